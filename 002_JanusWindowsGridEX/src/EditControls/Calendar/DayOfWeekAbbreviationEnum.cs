@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX.EditControls.Calendar
+{
+    internal enum DayOfWeekAbbreviationEnum
+    {
+        UseFirstLetter,
+        UseAbbreviatedName
+    }
+}

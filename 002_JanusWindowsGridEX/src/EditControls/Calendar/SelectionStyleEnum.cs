@@ -1,0 +1,11 @@
+using System;
+
+namespace Janus.Windows.GridEX.EditControls.Calendar
+{
+    internal enum SelectionStyleEnum
+    {
+        Single,
+        Range,
+        Free
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+	public enum EditButton
+	{
+		Button,
+		UpButton,
+		DownButton
+	}
+}

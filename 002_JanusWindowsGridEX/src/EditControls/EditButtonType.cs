@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+	public enum EditButtonType
+	{
+		SingleButton,
+		UpDownButtons
+	}
+}

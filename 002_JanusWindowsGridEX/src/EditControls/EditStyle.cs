@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+	internal enum EditStyle
+	{
+		Text,
+		Combo,
+		DropDownList,
+		None
+	}
+}

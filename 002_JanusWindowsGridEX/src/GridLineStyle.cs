@@ -1,0 +1,9 @@
+namespace Janus.Windows.GridEX
+{
+	public enum GridLineStyle
+	{
+		Default,
+		SmallDots,
+		Solid
+	}
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public enum GroupChangeAction
+	{
+		Add,
+		Remove,
+		Move,
+		SortOrderChange
+	}
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX
+{
+	public enum GroupRowVisualStyle
+	{
+		Standard,
+		Outlook2003
+	}
+}

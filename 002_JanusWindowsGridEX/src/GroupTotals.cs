@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public enum GroupTotals
+	{
+		Default,
+		Never,
+		Always,
+		ExpandedGroup
+	}
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.GridEX
+{
+	public interface IFilterCondition
+    {
+        #region Properties
+
+        GridEXFilterCondition FilterCondition { get; }
+
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX
+{
+	public enum ImageSource
+	{
+		InternalImageList,
+		ExternalImageList
+	}
+}

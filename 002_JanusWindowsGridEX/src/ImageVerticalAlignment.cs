@@ -1,0 +1,12 @@
+namespace Janus.Windows.GridEX
+{
+	public enum ImageVerticalAlignment
+	{
+		Empty,
+		Center,
+		Near,
+		Far,
+		TopOfText,
+		BottomOfText
+	}
+}

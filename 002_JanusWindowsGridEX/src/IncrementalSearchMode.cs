@@ -1,0 +1,9 @@
+namespace Janus.Windows.GridEX
+{
+	public enum IncrementalSearchMode
+	{
+		None,
+		FirstCharacter,
+		AllCharacters
+	}
+}

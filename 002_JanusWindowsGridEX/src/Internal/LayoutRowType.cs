@@ -1,0 +1,16 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    internal enum LayoutRowType
+    {
+        GroupByBox,
+        ColumnHeader,
+        DataRow,
+        NewRow,
+        GroupHeaderRow,
+        GroupTotalRow,
+        TotalRow,
+        FilterRow,
+        Space,
+        EmptyRow,
+    }
+}

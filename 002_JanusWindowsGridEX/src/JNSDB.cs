@@ -1,0 +1,4 @@
+namespace Janus.Windows.GridEX
+{
+	internal delegate void DropListHideCallback(bool cancel);
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public enum LogicalOperator
+	{
+		None,
+		And,
+		Or,
+		Xor
+	}
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public enum NumericEditFormatMask
+	{
+		General,
+		Currency,
+		Number,
+		Percent
+	}
+}

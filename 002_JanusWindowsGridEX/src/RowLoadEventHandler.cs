@@ -1,0 +1,4 @@
+namespace Janus.Windows.GridEX
+{
+	public delegate void RowLoadEventHandler(object sender, RowLoadEventArgs e);
+}

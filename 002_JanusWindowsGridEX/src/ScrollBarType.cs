@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX
+{
+	internal enum ScrollBarType
+	{
+		Vertical,
+		Horizontal
+	}
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.GridEX
+{
+	public enum ScrollBars
+	{
+		None,
+		Automatic,
+		Vertical,
+		Horizontal,
+		Both
+	}
+}

@@ -1,0 +1,4 @@
+namespace Janus.Windows.GridEX
+{
+	public delegate void SizingColumnSetEventHandler(object sender, SizingColumnSetEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.GridEX
+{
+	public enum TextAlignment
+	{
+		Empty,
+		Near,
+		Center,
+		Far
+	}
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX
+{
+	public enum UpDownStyle
+	{
+		UpDownCombo,
+		UpDownList
+	}
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.GridEX
+{
+	public enum VisualStyle
+	{
+		Default,
+		Standard,
+		Office2003
+	}
+}

@@ -1,0 +1,9 @@
+using System.Windows.Forms;
+
+namespace Janus.Windows.GridEX.Accessibility
+{
+    internal interface JNSEG
+    {
+        GridEXColumn Column { get;  }
+    }
+}

@@ -1,0 +1,4 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+    internal delegate void JNSEV(object sender, JNSEU e);
+}

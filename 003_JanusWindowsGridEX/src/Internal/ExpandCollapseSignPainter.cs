@@ -1,0 +1,143 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Janus.Windows.GridEX.Data;
+using Janus.Windows.GridEX;
+
+
+namespace Janus.Windows.GridEX.Internal
+{
+	/// <summary>
+	/// LayoutItem expand collapse sign painter.
+	/// </summary>
+	internal class ExpandCollapseSignPainter : JNSO
+	{
+		/// <summary>
+		/// LayoutItem expand collapse sign painter.
+		/// </summary>
+		/// <param name="owner">Owner.</param>
+		/// <param name="drawingStyle">Drawing style.</param>
+		internal ExpandCollapseSignPainter(JNSN owner, JNSEA drawingStyle) : base(owner, drawingStyle)
+		{
+		}
+
+		/// <summary>
+		/// Paints the background.
+		/// </summary>
+		/// <param name="g">Graphic device.</param>
+		/// <param name="item">Layout item (column header).</param>
+		/// <param name="style">Computed format style for painting.</param>
+		/// <param name="rect">Layout item rectangle.</param>
+		/// <param name="selected">Item is selected.</param>
+		/// <param name="focused">GridEX has focus.</param>
+		internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		{
+		}
+
+		/// <summary>
+		/// Paints the foreground.
+		/// </summary>
+		/// <param name="g">Graphics device.</param>
+		/// <param name="item">Layout item (column header)</param>
+		/// <param name="style">Computed format style for painting.</param>
+		/// <param name="rect">Layout item rectangle.</param>
+		/// <param name="selected">Item is selected.</param>
+		/// <param name="focused">GridEX has focus.</param>
+		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		{
+			if (this.a(rect))
+				return;
+
+			Rectangle imageRectangle = new Rectangle(0, 0, rect.Height - 4, rect.Height - 4);
+			imageRectangle.X = rect.X + (rect.Width - imageRectangle.Width) / 2;
+			imageRectangle.Y = rect.Y + (rect.Height - imageRectangle.Height) / 2;
+			Color foreColor = style.ForeColor;
+			if (ge.a() == VisualStyle.Standard)
+			{
+				if (ge.cal)
+				{
+					this.PaintCaptionCircle(g, rect, selected);
+					if (selected)
+					{
+						if (item.blb)
+							foreColor = ge.a().a(GridColors.CardCaptionGradient);
+						else
+							foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
+					}
+					else
+					{
+						if (item.blb)
+							foreColor = Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText));
+						else
+							foreColor = ge.a().a(GridColors.CardCaptionText);
+					}
+				}
+				else if (item.blb)
+				{
+					JNSO.a(g, imageRectangle, Appearance.RaisedLight, style.i());
+					imageRectangle.Inflate(-1,-1);
+				}
+			}
+			else if (item.blb)
+			{
+				foreColor = Color.Black;
+				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ge.a().a(GridColors.HotElement), ge.a().a(GridColors.HotElementGradient), 90);
+				g.FillRectangle(brush, imageRectangle);
+				brush.Dispose();
+				if (ge.a() != VisualStyle.Office2007)
+				{
+					Pen pen = new Pen(ge.a().a(GridColors.HotElementBorder));
+					JNSBB.a(g, pen, imageRectangle);
+					pen.Dispose();
+				}
+			}
+			else if (ge.cal)
+			{
+				if (selected)
+					foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
+				else
+					foreColor = ge.a().a(GridColors.CardCaptionText);
+			}
+
+			bool isFilter = Data.JNSBV.a(item.bli.GridEXRow.a()).b();
+			if (!isFilter)
+			{
+				JNSO.a(g, JNSBB.a(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+			}
+			else
+			{
+				JNSO.a(g, JNSBB.a(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+			}
+		}
+
+		private void PaintCaptionCircle(Graphics g, Rectangle rect, bool selected)
+		{
+			rect.Inflate(-2, -2);
+			rect.Height -= 1;
+			if (rect.Width != rect.Height)
+			{
+				if (rect.Width > rect.Height)
+					rect.Width = rect.Height;
+				else
+					rect.Height = rect.Width;
+			}
+			Brush brush;
+			Pen pen;
+			if (selected)
+			{
+				brush = new SolidBrush(Color.FromArgb(192, ge.a().a(GridColors.SelectedCardCaption)));
+				pen = new Pen(Color.FromArgb(124, ge.a().a(GridColors.CardCaption)));
+			}
+			else
+			{
+				brush = new SolidBrush(Color.FromArgb(192, ge.a().a(GridColors.CardCaption)));
+				pen = new Pen(Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText)));
+			}
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			g.FillEllipse(brush, rect);
+			g.DrawEllipse(pen, rect);
+			g.SmoothingMode = SmoothingMode.Default;
+			pen.Dispose();
+			brush.Dispose();
+		}
+	}
+}

@@ -1,0 +1,350 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    using System.Drawing;
+    using System.Windows.Forms;
+    using System.Drawing.Drawing2D;
+    using Janus.Windows.Common;
+
+    internal class JNSAA : JNSO
+    {
+        internal bool _isThemedScrollBar;
+        internal ControlStyle _UpDownPainter;
+        internal bool _shrinkUp;
+        internal bool _shrinkDown;
+
+        internal JNSAA(JNSN owner, JNSEA drawingStyle)
+            : base(owner, drawingStyle)
+        {
+            _isThemedScrollBar = false;
+        }
+
+        internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+        {
+            if (ge.a())
+            {
+                if (ge.a() != null)
+                {
+                    if (item.blt == LayoutItemType.CellUpButton ||
+                        item.blt == LayoutItemType.CellDownButton)
+                    {
+                        if (item.blb || item.blc)
+                            ge.a().DrawBorder(g, rect, item.blb, item.blc, item.c(), item.blr);
+                    }
+                    else
+                        ge.a().DrawBorder(g, rect, item.blb, item.blc, item.c(), item.blr, _shrinkUp, _shrinkDown);
+                }
+                else
+                {
+                    if (item.c())
+                    {
+                        Pen outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
+                        JNSBB.a(g, outPen, rect);
+                        outPen.Dispose();
+                    }
+                    else if (item.blb || item.blc)
+                    {
+                        Pen outPen = new Pen(ge.a().a(GridColors.HotElementBorder));
+                        JNSBB.a(g, outPen, rect);
+                        outPen.Dispose();
+                    }
+                    else
+                    {
+                        Pen outPen = new Pen(ge.a().a(GridColors.ControlBorder));
+                        JNSBB.a(g, outPen, rect);
+                        outPen.Dispose();
+                    }
+                }
+            }
+            else if (!ge.cal)
+            {
+                if (_UpDownPainter != null)
+                {
+                    if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.blb || item.blc))
+                        JNSBB.a(g, _UpDownPainter, rect, BorderStyle.Flat);
+                    else
+                        _UpDownPainter.c(g, rect, item.blb, item.blc);
+                }
+            }
+        }
+
+        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
+
+            if (ge.a() != null)
+            {
+                rect.Inflate(-1, -1);
+                ge.a().DrawEditButtonBackground(g, rect, item.blb, item.blc, item.c());
+            }
+            else if (ge.a())
+            {
+                Color darkColor;
+                Color lightColor;
+                
+                if (item.c())
+                    darkColor =
+                    lightColor = ge.a().a(GridColors.DisabledColor);
+                else if (item.blc)
+                {
+                    darkColor = ge.a().a(GridColors.PressedElement);
+                    lightColor = ge.a().a(GridColors.PressedElementGradient);
+                }
+                else if (item.blb)
+                {
+                    darkColor = ge.a().a(GridColors.HotElement);
+                    lightColor = ge.a().a(GridColors.HotElementGradient);
+                }
+                else
+                {
+                    darkColor = ge.a().a(GridColors.Button);
+                    lightColor = ge.a().a(GridColors.ButtonGradient);
+                }
+                LinearGradientBrush lgb =
+                    new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), darkColor, lightColor, 90F);
+ 
+                Blend blend = null;
+                if (ge.cal)
+                {
+                    blend = new Blend(4);
+                    blend.Positions = new float[] { 0.0f, 0.53f, 0.53f, 1.0f };
+                    if (!ge.a().a())
+                        blend.Factors = new float[] { 0.0f, 0.17f, 0.19f, 1.0f };
+                    else
+                        blend.Factors = new float[] { 0.0f, 0.6f, 0.6f, 1.0f };
+                    lgb.Blend = blend;
+                }
+                else
+                {
+                    blend = new Blend(4);
+                    blend.Positions = new float[] { 0.0f, 0.53f, 0.53f, 1.0f };
+                    blend.Factors = new float[] { 0.0f, 0.3f, 0.35f, 1.0f };
+                    lgb.Blend = blend;
+                }
+                g.FillRectangle(lgb, rect);
+                lgb.Dispose();
+            }
+            else if (ge.cal)
+            {
+                switch (item.blt)
+                {
+                    case LayoutItemType.CellUpDownBackground:
+                        break;
+                    case LayoutItemType.Cell:
+                    case LayoutItemType.CardCell:
+                    case LayoutItemType.CellColumnButton:
+                        if (item.a() == ButtonStyle.DownArrow)
+                        {
+                            JNSFC.b(g, rect, item.blb, item.blc, !item.c());
+                        }
+                        else
+                            JNSFC.a(g, rect, item.blb, item.blc, item.c());
+                        break;
+                    case LayoutItemType.CellDropDownButton:
+                        if(JNSBB.cmz())
+                        {
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            JNSCL.a(g, rect, !item.c());
+                        }
+                        else
+                            JNSFC.b(g, rect, item.blb, item.blc, !item.c());
+                        break;                        
+                    case LayoutItemType.FilterClearButton:
+                    case LayoutItemType.FilterRowDropDown:
+                        JNSFC.a(g, rect, item.blb, item.blc, item.c());
+                        break;                    
+                    case LayoutItemType.CellDownButton:
+                        JNSFC.l(g, rect, item.blb, item.blc, true);
+                        break;
+                    case LayoutItemType.CellUpButton:
+                        JNSFC.l(g, rect, item.blb, item.blc, true);
+                        break;
+                }
+            }
+            else
+            {
+                if (_UpDownPainter != null)
+                    _UpDownPainter.b(g, rect, item.blb, item.blc);
+            }
+        }
+
+        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (_UpDownPainter != null)
+            {
+                ImageList il = gf.GetImageList();
+                int arrowType = 1;
+                Image image = null;
+                int imageIndex = -1;
+                if (item.blj != null)
+                {
+                    if (item.a() == ButtonStyle.ButtonCell)
+                    {
+                        image = item.b(gf.GetImageList());
+                        imageIndex = item.cqj();
+                        string imageKey = item.cqi();
+                        if (imageKey.Length > 0 && gf.GetImageList() != null)
+                            imageIndex = gf.GetImageList().Images.IndexOfKey(imageKey);
+                    }
+                    if (image == null)
+                        image = item.blj.ButtonImage;
+                }
+                else if (item.bku is JNSA)
+                {
+                    JNSA jnsa = (JNSA)item.bku;
+                    image = jnsa.dm;
+                    imageIndex = jnsa.a();
+                    il = jnsa.dj;
+                }
+                else
+                    image = item.bls;
+                int arrowSpace = 0;
+                ButtonStyle buttonStyle;
+                switch (item.blt)
+                {
+                    case LayoutItemType.CellUpDownBackground:
+                        return;
+                    case LayoutItemType.CellUpButton:
+                        buttonStyle = ButtonStyle.DownArrow;
+                        arrowType = -1;
+                        arrowSpace = rect.Width - 2;
+                        break;
+                    case LayoutItemType.CellDropDownButton:
+                        arrowSpace = rect.Width - 2;
+                        buttonStyle = ButtonStyle.DownArrow;
+                        break;
+                    case LayoutItemType.CellDownButton:
+                        arrowSpace = rect.Width - 2;
+                        buttonStyle = ButtonStyle.DownArrow;
+                        break;                                                                    
+                    case LayoutItemType.FilterClearButton:
+                        buttonStyle = ButtonStyle.Image;
+                        image = JNSBB.a(JNSBL.C(), Color.Magenta);
+                        break;
+                    case LayoutItemType.FilterRowDropDown:
+                        if (item.blj.FilterRowComparison == ConditionOperator.IsEmpty || item.blj.FilterRowComparison == ConditionOperator.NotIsEmpty)
+                            buttonStyle = ButtonStyle.TextButton;
+                        else
+                        {
+                            buttonStyle = ButtonStyle.Image;
+                            image = JNSCY.a(item.blj.FilterRowComparison);
+                        }
+                        break;
+                    default:
+                        arrowSpace = rect.Width - 2;
+                        buttonStyle = item.a();                        
+                        break;
+                }
+                switch (buttonStyle)
+                {
+                    case ButtonStyle.ButtonCell:
+                        Font f = GetFont(style);
+                        JNSDQ renderer = GetTextRenderer(item.bky, style);
+                        JNSBB.a(g, _UpDownPainter.b(), item.b(), image,
+                            rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(gf.RightToLeft), imageIndex, il, gf.IsPrinting());
+                        break;
+                    case ButtonStyle.Ellipsis:
+                        if (ge.a())
+                        {
+                            Brush br;
+
+                            if (ge.a() != null)
+                            {
+                                if (item.c())
+                                    br = new SolidBrush(ge.a().DisabledGlyphColor);
+                                else
+                                    br = new SolidBrush(ge.a().GlyphColor);
+                            }
+                            else
+                            {
+                                if (item.c())
+                                    br = new SolidBrush(ge.a().a(GridColors.DisabledBorder));
+                                else
+                                    br = new SolidBrush(ge.a().a(GridColors.ButtonText));
+                            }
+                            rect.Offset(1, 0);
+                            ControlStyle.a(g, rect, br);
+                            br.Dispose();
+                        }
+                        else
+                        {
+                            if(ge.cal)
+                            {
+                                rect.Inflate(-1, -1);
+                            }
+                            _UpDownPainter.d(g, rect, item.blc, !item.c());
+                        }
+                        break;
+                    case ButtonStyle.Image:
+                        if (image != null)
+                        {
+                            g.DrawImageUnscaled(image, rect.X + (rect.Width - image.Width)/2, rect.Y + (rect.Height - image.Height)/2);
+                        }
+                        else if (imageIndex >= 0 && il != null)
+                        {
+                            Rectangle renderingRectangle = Rectangle.Inflate(rect, -1, -1);
+                            il.Draw(g, renderingRectangle.X + (renderingRectangle.Width - il.ImageSize.Width) / 2, renderingRectangle.Y + (renderingRectangle.Height - il.ImageSize.Height) / 2, imageIndex);
+                        }
+                        break;
+                    case ButtonStyle.TextButton:
+                        if (item.b().Length > 0)
+                        {
+                            JNSDQ r = new JNSDQ(ge.b());
+                            r.a(StringAlignment.Center);
+                            r.b(StringAlignment.Center);
+                            r.a(true);
+                            if (item.cql(gf.RightToLeft))
+                                r.a(RightToLeft.Yes);
+
+                            Color textColor = _UpDownPainter.ControlTextColor;
+                            if (item.c())
+                            {
+                                if (ge.a() != null)
+                                    textColor = ge.a().DisabledGlyphColor;
+                                else
+                                    textColor = ge.a().a(GridColors.DisabledBorder);
+                            }
+                            else
+                            {
+                                if (ge.a() != null)
+                                    textColor = ge.a().GlyphColor;
+                            }
+                            r.a(g, item.b(), rect, gf.DefaultFont, textColor);
+                        }
+                        break;
+                    case ButtonStyle.DownArrow:
+                        if (ge.a() != null)
+                        {
+                            ge.a().DrawButtonArrow(g, rect, arrowType, item.blb, item.blc, item.c());
+                        }
+                        else if (ge.a())
+                        {
+                            Pen outPen;
+                            if (!item.c())
+                                outPen = new Pen(ge.a().a(GridColors.ButtonText));
+                            else
+                                outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
+
+                            ControlStyle.a(g, arrowSpace, rect, arrowType, outPen);
+                            outPen.Dispose();
+                        }
+                        else if (!ge.cal)
+                        {
+                            Pen outPen;
+                            if (item.c())
+                                outPen = _UpDownPainter.e();
+                            else
+                                outPen = _UpDownPainter.b();
+                            if (item.blt == LayoutItemType.CellDownButton ||
+                                item.blt == LayoutItemType.CellUpButton)
+                            {
+                                arrowSpace = rect.Height + 2;
+                            }
+                            ControlStyle.a(g, arrowSpace, rect, arrowType, outPen);
+                        }
+                        break;
+                }
+            }
+        }
+    }
+}

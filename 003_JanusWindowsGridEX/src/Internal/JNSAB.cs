@@ -1,0 +1,51 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    using System.Drawing;
+    using Janus.Windows.Common;
+
+    internal class JNSAB : JNSAA
+    {
+        internal JNSAB(JNSN owner, JNSEA drawingStyle)
+            : base(owner, drawingStyle)
+        {
+        }
+
+        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (ge.a())
+            {
+                if (item.blt != LayoutItemType.CellUpDownBackground &&
+                    !item.blb && !item.blc)
+                    return;
+            }
+            else if (ge.cal)
+            {
+                switch (item.blt)
+                {
+                    case LayoutItemType.CellUpDownBackground:
+                        return;
+                    case LayoutItemType.CellDownButton:
+                        if (JNSBB.cmz())
+                        {
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            ControlStyle.a(g, rect.Width, rect, 1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
+                        }
+                        else
+                            JNSFC.l(g, rect, item.blb, item.blc, !item.c());
+                        return;
+                    case LayoutItemType.CellUpButton:
+                        if (JNSBB.cmz())
+                        {
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            ControlStyle.a(g, rect.Width, rect, -1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
+                        }
+                        else
+                            JNSFC.k(g, rect, item.blb, item.blc, !item.c());
+                        return;    
+                }
+            }
+            
+            base.PaintBackground(g, item, style, rect, selected, focused);
+        }
+    }
+}

@@ -1,0 +1,380 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    internal class JNSAG : JNSO
+	{
+		internal bool gr;
+		Pen headerBorderPen;
+
+		internal JNSAG(JNSN owner, JNSEA drawingStyle)
+			: base(owner, drawingStyle)
+		{
+		}
+
+		internal override void OnDispose()
+		{
+			if (this.headerBorderPen != null)
+			{
+				this.headerBorderPen.Dispose();
+				this.headerBorderPen = null;
+			}
+		}
+
+		internal Pen a()
+		{
+			if (this.headerBorderPen == null)
+			{
+				this.headerBorderPen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
+			}
+			return this.headerBorderPen;
+		}
+
+        internal override void PaintGridlines(Graphics g, JNSCY item, Rectangle rect)
+		{
+		}
+
+		internal override Brush GetForeBrush(GridEXFormatStyle style, JNSCY item, bool selected, bool focused)
+		{
+			if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
+			{
+				if (item.blc || item.blb)
+				{
+					return new SolidBrush(System.Drawing.Color.Black);
+				}
+			}
+
+			return base.GetForeBrush(style, item, selected, focused);
+		}
+
+        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
+            {
+                if (item.blc)
+                {
+                    this.ge.a().DrawEditButtonBackground(g, rect, false, true, false);
+                    return;
+                }
+                if (item.blb)
+                {
+                    this.ge.a().DrawEditButtonBackground(g, rect, true, false, false);
+                    return;
+                }
+            }
+            base.PaintBackground(g, item, style, rect, selected, focused);
+        }
+
+		internal override Brush GetBackBrush(Rectangle rect, JNSCY item, GridEXFormatStyle style, bool selected, bool focused)
+		{
+
+            Color Col1 = Color.Empty;
+            Color Col2 = Color.Empty;
+            if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2007)
+            {
+                ColorBlend colorBlend = null;
+                if (item.blc)
+                {
+                    colorBlend = new ColorBlend();
+                    colorBlend.Colors = new Color[]
+							{
+								this.ge.a().a(Office2007Colors.HeaderPressed1),
+								this.ge.a().a(Office2007Colors.HeaderPressed2),
+								this.ge.a().a(Office2007Colors.HeaderPressed3),
+								this.ge.a().a(Office2007Colors.HeaderPressed4)
+							};
+                    colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
+                }
+                else if (item.blb)
+                {
+                    colorBlend = new ColorBlend();
+                    colorBlend.Colors = new Color[]
+						{
+							this.ge.a().a(Office2007Colors.HeaderHot1),
+							this.ge.a().a(Office2007Colors.HeaderHot2),
+							this.ge.a().a(Office2007Colors.HeaderHot3),
+							this.ge.a().a(Office2007Colors.HeaderHot4)
+						};
+                    colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
+                }
+                else
+                {
+                    colorBlend = new ColorBlend();
+                    colorBlend.Colors = new Color[]
+						{
+							this.ge.a().a(Office2007Colors.Header1),
+							ge.a().a(Office2007Colors.Header2),
+							ge.a().a(Office2007Colors.Header3),
+							ge.a().a(Office2007Colors.Header4)
+						};
+                    colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
+                }
+                LinearGradientBrush brush = new LinearGradientBrush(System.Drawing.Rectangle.Inflate(rect, 0, 1), Col1, Col2, 90f);
+                if (colorBlend != null)
+                    brush.InterpolationColors = colorBlend;
+                return brush;
+            }
+            else if (this.ge.a() == VisualStyle.Standard)
+            {
+                Blend theBlend = null;
+                bool theIsPressedHot = (this.ge.a() == VisualStyle.Standard);
+                if (item.blc)
+                {
+                    Col1 = this.ge.a().a(GridColors.PressedElement);
+                    Col2 = this.ge.a().a(GridColors.PressedElementGradient);
+                    theIsPressedHot = false;
+                }
+                else
+                {
+                    if (this.ge.a() == VisualStyle.VS2010)
+                    {
+                        theBlend = new Blend(4);
+                        theBlend.Positions = new float[] { 0, 0.35F, 0.5F, 1.0F };
+                        theBlend.Factors = new float[] { 0.2F, 0.25F, 1.0F, 1.0F };
+                    }
+                    if (item.blb)
+                    {
+                        Col1 = this.ge.a().a(GridColors.HotElement);
+                        Col2 = this.ge.a().a(GridColors.HotElementGradient);
+                        theIsPressedHot = false;
+                    }
+                }
+                if (this.ge.cal)
+                {
+                    if (!item.blc && !item.blb)
+                    {
+                        Col1 = this.ge.a().a(GridColors.Header);
+                        Col2 = this.ge.a().a(GridColors.HeaderGradient);
+                    }
+                    if (theIsPressedHot && theBlend == null)
+                    {
+                        theBlend = new Blend(4);
+                        theBlend.Positions = new float[] { 0F, 0.35F, 0.5F, 1.0F };
+                        theBlend.Factors = new float[] { 0F, 0.17F, 0.19F, 1.0F };
+                    }
+                }
+                else
+                {
+                    if (!item.blc && !item.blb)
+                    {
+                        Col1 = style.BackColor;
+                        Col2 = style.BackColorGradient;
+                        if (Col2.IsEmpty)
+                            Col2 = JNSBB.a(Col1, Color.Black, 0.5F);
+                    }
+                }
+                rect.Y--;
+                rect.Height++;
+                LinearGradientBrush brush = new LinearGradientBrush(rect, Col1, Col2, LinearGradientMode.Vertical);
+                if (theBlend != null)
+                    brush.Blend = theBlend;
+
+                return brush;
+            }
+            else if (this.ge.cal == true)
+            {
+                if (item.blc)
+                {
+                    Col1 = this.ge.a().a(GridColors.PressedElement);
+                    Col2 = this.ge.a().a(GridColors.PressedElementGradient);
+                }
+                else
+                {
+                    Col1 = this.ge.a().a(GridColors.Header);
+                    Col2 = this.ge.a().a(GridColors.HeaderGradient);
+                }
+                LinearGradientBrush brush = new LinearGradientBrush(System.Drawing.Rectangle.Inflate(rect, 0, 1), Col1, Col2, 90f);
+                return brush;
+            }
+            else
+            {
+                return base.GetBackBrush(rect, item, style, selected, focused);
+            }
+		}
+
+        internal override void PaintBackgroundImage(Graphics g, Rectangle rect, GridEXFormatStyle style)
+        {
+            if (this.ge.cal == false)
+            {
+                if (this.ge.a() == VisualStyle.Standard)
+                    return;
+                base.PaintBackgroundImage(g, rect, style);
+            }
+        }
+
+		internal override Rectangle GetForegroundRect(Rectangle rect, JNSCY item, GridEXFormatStyle style)
+		{
+			Rectangle result;
+			if (this.ge.a() == VisualStyle.Standard)
+			{
+				result = Rectangle.Inflate(rect, -1, -1);
+			}
+			else if (this.ge.cal == true)
+			{
+				result = new Rectangle(rect.X + 1, rect.Y + 1, rect.Width - 3, rect.Height - 3);
+			}
+			else
+			{
+				return base.GetForegroundRect(rect, item, style);
+			}
+			result = item.c(result, item.cql(this.gf.RightToLeft));
+			return result;
+		}
+
+		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		{
+			base.PaintForeground(g, item, style, rect, selected, focused);
+		}
+
+		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		{
+			if (this.ge.a() == VisualStyle.Standard)
+			{
+				if (item.blc || item.blb)
+				{
+					Pen pen = new Pen(this.ge.a().a(GridColors.HotElementBorder));
+					if (item.h())
+					{
+						rect.Y--;
+						rect.Height++;
+					}
+					JNSBB.a(g, pen, rect);
+					pen.Dispose();
+					pen = null;
+				}
+				else
+				{
+					if (this.ge.a() != VisualStyle.VS2010)
+					{
+						//Draw the white lines
+						if ((item.blh & BorderFlags.ConnectorLeft) == BorderFlags.ConnectorLeft)
+						{
+							g.DrawLine(Pens.White, rect.X, rect.Y + 4, rect.X, rect.Bottom - 4);
+						}
+						if ((item.blh & BorderFlags.ConnectorTop) == BorderFlags.ConnectorTop)
+						{
+							g.DrawLine(Pens.White, rect.X, rect.Y, rect.Right - 1, rect.Y);
+						}
+					}
+					Pen pen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
+					if ((item.blh & BorderFlags.ConnectorRight) == BorderFlags.ConnectorRight)
+					{
+						g.DrawLine(pen, rect.Right - 1, rect.Y + 3, rect.Right - 1, rect.Bottom - 5);
+					}
+					if ((item.blh & BorderFlags.ConnectorBottom) == BorderFlags.ConnectorBottom)
+					{
+						g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					}
+					if ((item.blh & BorderFlags.Left) == BorderFlags.Left)
+					{
+						g.DrawLine(pen, rect.X, rect.Y, rect.X, rect.Bottom - 1);
+					}
+					if ((item.blh & BorderFlags.Top) == BorderFlags.Top)
+					{
+                        g.DrawLine(pen, rect.X, rect.Y, rect.Right - 1, rect.Y);
+					}
+					if ((item.blh & BorderFlags.Right) == BorderFlags.Right)
+					{
+						g.DrawLine(pen, rect.Right - 1, rect.Y, rect.Right - 1, rect.Bottom - 1);
+					}
+					if ((item.blh & BorderFlags.Bottom) == BorderFlags.Bottom)
+					{
+						g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					}
+					if (item.h())
+					{
+						g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
+					}
+					pen.Dispose();
+				}
+			}
+			else if (this.ge.cal == true)
+			{
+				if (item.blc)
+				{
+					g.DrawLine(this.a(), rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					g.DrawLine(this.a(), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					rect.Inflate(-2, -2);
+				}
+				else if (item.blb)
+				{
+					g.DrawLine(this.a(), rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					g.DrawLine(this.a(), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					rect.Width--;
+					rect.Height--;
+					LinearGradientBrush brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 90f);
+					Pen pen = new Pen(brush);
+					JNSBB.a(g, pen, rect);
+					pen.Dispose();
+					brush.Dispose();
+					rect.Inflate(-1, -1);
+					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSBB.a(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSBB.a(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
+					pen = new Pen(brush);
+					JNSBB.a(g, pen, rect);
+					pen.Dispose();
+					brush.Dispose();
+				}
+				else
+				{
+					g.DrawLine(SystemPens.ControlLightLight, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
+					g.DrawLine(SystemPens.ControlLightLight, rect.Left, rect.Top, rect.Right - 1, rect.Top);
+                    Pen pen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
+					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					pen.Dispose();
+					rect.Inflate(-1, -1);
+					pen = new Pen(JNSBB.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.35f));
+					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					if (item.h())
+					{
+						g.DrawLine(pen, rect.Left - 1, rect.Y - 1, rect.Right - 1, rect.Y - 1);
+					}
+					pen.Dispose();
+					rect.Width--;
+					rect.Height--;
+					pen = new Pen(JNSBB.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.1f));
+					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					pen.Dispose();
+					rect.Width--;
+					rect.Height--;
+				}
+			}
+			else if (this.gr && style.Appearance == Appearance.Flat)
+			{
+				Pen pen = null;
+				bool flag = false;
+				if (this.gf is ControlStyle)
+				{
+					pen = ((ControlStyle)this.gf).a();
+				}
+				else
+				{
+					pen = new Pen(JNSBB.a(style.i(), Color.Black, 0.5f));
+					flag = true;
+				}
+				if (item.h())
+				{
+					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
+				}
+				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+				g.DrawLine(pen, rect.Right - 1, rect.Y, rect.Right - 1, rect.Bottom - 1);
+				if (flag)
+				{
+					pen.Dispose();
+				}
+			}
+			else
+			{
+				base.PaintAddornments(g, item, style, rect);
+			}
+		}
+    }
+}

@@ -1,0 +1,145 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAH : JNSAG
+	{
+		internal JNSAH(JNSN owner, JNSEA drawingStyle)
+			: base(owner, drawingStyle)
+		{
+		}
+
+
+		internal override Rectangle GetForegroundRect(Rectangle rect, JNSCY item, GridEXFormatStyle style)
+		{
+			Rectangle rect2 = base.GetForegroundRect(rect, item, style);
+			if (item.blj != null && item.blx)
+			{
+                SortOrder theSortOrder = SortOrder.Unsorted;
+				if (item.ble != null)
+				{
+					theSortOrder = item.ble.SortOrder;
+				}
+				else
+				{
+					if(item.blj != null)
+					{
+						switch (item.blj.SortIndicator)
+						{
+							case SortIndicator.Ascending:
+								theSortOrder = SortOrder.Ascending;
+								break;
+							case SortIndicator.Descending:
+								theSortOrder = SortOrder.Descending;
+								break;
+							case SortIndicator.Automatic:
+								theSortOrder = item.blj.SortOrder;
+								break;
+						}
+					}
+				}
+				if (theSortOrder != SortOrder.Unsorted)
+				{
+					if (rect2.Width > 17)
+					{
+						if (item.cql(this.gf.RightToLeft))
+						{
+							rect2.X += 17;
+						}
+						rect2.Width -= 17;
+					}
+					else
+					{
+						rect2.Width = 0;
+					}
+				}
+			}
+			return rect2;
+		}
+
+		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		{
+            SortOrder direction = SortOrder.Unsorted;
+			if (item.blx)
+			{
+				if (item.ble != null)
+				{
+					direction = item.ble.SortOrder;
+				}
+				else
+				{
+                    if (item.blj != null)
+                    {
+                        switch (item.blj.SortIndicator)
+                        {
+                            case SortIndicator.Ascending:
+                                direction = SortOrder.Ascending;
+                                break;
+                            case SortIndicator.Descending:
+                                direction = SortOrder.Descending;
+                                break;
+                            case SortIndicator.Automatic:
+                                direction = item.blj.SortOrder;
+                                break;
+                        }
+                    }
+
+				}
+			}
+
+			Image image = null;
+            if (direction == SortOrder.Ascending)
+            {
+                image = JNSBB.a(JNSBL.G(), Color.Magenta);
+            }
+			else if (direction == SortOrder.Descending)
+			{
+                image = JNSBB.a(JNSBL.g(), Color.Magenta);
+			}
+			if (image != null)
+			{
+				Rectangle rect2 = base.GetForegroundRect(rect, item, style);
+				int x = 0;
+				if (item.cql(this.gf.RightToLeft))
+				{
+					x = rect2.X;
+					if (item.bln < 2)
+					{
+						x += 2 - item.bln;
+					}
+					rect2.Width = image.Width;
+				}
+				else
+				{
+					x = rect2.Right - image.Width;
+					if (item.bln < 2)
+					{
+						x -= 2 - item.bln;
+					}
+					if (x > rect2.X)
+					{
+						rect2.X = x;
+						rect2.Width = image.Width;
+					}
+				}
+				Color glyphTintColor = ge.a().a(GridColors.SortArrow);
+				JNSO.a(g, image, rect2, glyphTintColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+			}
+			base.PaintAddornments(g, item, style, rect);
+
+			 if(ge.a() == VisualStyle.Standard && !ge.cal && item.blc)
+			{
+				SolidBrush brush = new SolidBrush(Color.FromArgb(122, Color.Black));
+				g.FillRectangle(brush, rect);
+				brush.Dispose();
+			}
+
+		}
+	}
+}

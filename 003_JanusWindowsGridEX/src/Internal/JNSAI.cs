@@ -1,0 +1,72 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAI : JNSAH
+	{
+		private JNSEA checkStyle;
+
+		internal JNSAI(JNSN owner, JNSEA drawingStyle, JNSEA checkStyle)
+			: base(owner, drawingStyle)
+		{
+			this.checkStyle = checkStyle;
+		}
+
+		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		{
+			if (!this.a(rect))
+			{
+				if (!item.blj.UseHeaderSelector)
+				{
+					base.PaintForeground(g, item, style, rect, selected, focused);
+				}
+				else
+				{
+					TriState triState = TriState.False;
+					object anonymous = item.a();
+					if (anonymous is RowCheckState)
+					{
+						RowCheckState rowCheckState = (RowCheckState)anonymous;
+                        if (rowCheckState == RowCheckState.Checked)
+                        {
+                            triState = TriState.True;
+                        }
+                        else if (rowCheckState == RowCheckState.Mixed)
+                        {
+                            triState = TriState.Empty;
+                        }
+                        else if (rowCheckState == RowCheckState.Unchecked)
+                        {
+                            triState = TriState.False;
+                        }
+					}
+					if (this.ge.a() == VisualStyle.Standard)
+					{
+						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+					}
+					else if (this.ge.a() == VisualStyle.VS2010)
+					{
+						JNSDT.b(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+					}
+					else if (this.checkStyle.a() == true)
+					{
+						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+
+					}
+					else if (this.checkStyle.cal == true)
+					{
+						JNSDT.a(g, rect, null, triState, item.blb, item.blc, true, true, true);
+					}
+					else
+					{
+						JNSDT.a(g, rect, null, triState, true, true, true);
+					}
+				}
+			}
+		}
+	}
+}

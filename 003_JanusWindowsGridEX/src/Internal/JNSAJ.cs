@@ -1,0 +1,30 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAJ : JNSAH
+	{
+		internal JNSAJ(JNSN owner, JNSEA drawingStyle) : base(owner, drawingStyle)
+		{
+		}
+
+
+		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		{
+			base.PaintAddornments(g, item, style, rect);
+			
+			if (ge.a() == VisualStyle.Office2007 && !item.blb && !item.blc)
+			{
+				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
+				JNSBB.a(g, thePen, rect);
+				thePen.Dispose();
+			}
+		}
+	}
+}

@@ -1,0 +1,105 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+using System.Windows.Forms;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAK : JNSAG
+	{
+		internal JNSAK(JNSN owner, JNSEA drawingStyle)
+			: base(owner, drawingStyle)
+		{
+		}
+		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		{
+			if (this.a(rect) || item == null || item.a() == null)
+			{
+				return;
+			}
+			if (this.gf.RightToLeft)
+			{
+				rect.X += 16;
+			}
+			rect.Width -= 16;
+			if (rect.Width < 0)
+			{
+				return;
+			}
+			base.PaintForeground(g, item, style, rect, false, false);
+		}
+
+		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		{
+			base.PaintAddornments(g, item, style, rect);
+
+			if (item.bli != null && item.bli.GridEXRow != null)
+			{
+				GridEX gridEXControl = item.bli.GridEXRow.GridEX;
+
+				if (gridEXControl == null)
+					return;
+
+				bool isCurrentRow = (gridEXControl.Row == item.bli.GridEXRow.Position);
+				if (item.bli.GridEXRow.a() is JNSH)
+					isCurrentRow = false;
+				bool isFilterRow = (item.bli.GridEXRow.RowType == RowType.FilterRow);
+				bool isNewRecord = (item.bli.GridEXRow.RowType == RowType.NewRecord);
+				bool isTotalRow = (item.bli.GridEXRow.RowType == RowType.TotalRow);
+				bool isRowDirty = false;
+				if ((isCurrentRow) && (!isFilterRow) && (item.bli.GridEXRow.a()))
+				{
+					isRowDirty = true;
+				}
+				Color glyphTintColor = ge.a().a(GridColors.HeaderBorder);
+                if (ge.a() == VisualStyle.Standard && !ge.cal && style != null && !style.ForeColor.IsEmpty)
+                {
+                            glyphTintColor = style.ForeColor;
+                }else if( ge.a() == VisualStyle.Office2010){
+                    Color tempGlyphColor = ge.a().a(GridColors.HeaderGlyph);
+                    if (!tempGlyphColor.IsEmpty)
+                        glyphTintColor = tempGlyphColor;
+                }
+				if (isRowDirty)
+				{
+					if (!this.gf.IsPrinting())
+					{
+						JNSO.a(g, JNSBB.a(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					}
+				}
+				else if (isFilterRow)
+				{
+					JNSO.a(g, JNSBB.a(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+				}
+				else if (isTotalRow)
+				{
+					JNSO.a(g, JNSBB.a(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
+				}
+				else if (isCurrentRow)
+				{
+					if (!gf.IsPrinting())
+					{
+						JNSO.a(g, JNSBB.a(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					}
+				}
+				else if (isNewRecord)
+				{
+					JNSO.a(g, JNSBB.a(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+				}
+				if (gridEXControl.ShowErrors && item.bli.GridEXRow.b().Length > 0)
+				{
+					Image image = gridEXControl.bG();
+					if (image != null)
+					{
+						Rectangle rect2 = rect;
+						rect2.Inflate(-2, -2);
+						JNSBB.a(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(gf.RightToLeft), -1, null, gf.IsPrinting());
+					}
+				}
+			}
+		}
+    }
+}

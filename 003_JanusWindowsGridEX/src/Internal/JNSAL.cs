@@ -1,0 +1,183 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Data;
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAL
+	{
+		private Color color;
+		private JNSN owner;
+		private Pen pen;
+
+		internal JNSAL(Color color, JNSN owner)
+		{
+			this.owner = owner;
+			this.color = color;
+		}
+
+		private Pen GetPen()
+		{
+			if (this.pen == null)
+			{
+				this.pen = new Pen(this.color);
+			}
+			return this.pen;
+		}
+
+		internal virtual void PaintGridlines(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		{
+			Pen pen;
+            if (!owner.IsPrinting() && item.a() != null)
+            {
+                pen = item.a().a();
+            }
+            else
+            {
+                pen = this.GetPen();
+            }
+
+			bool outlook2003 = false;
+
+			if(item.blt == LayoutItemType.GroupHeaderRow ||
+					item.blt == LayoutItemType.GroupExpandBox)
+			{
+				if (item.bli != null && item.bli.GridEXRow != null)
+				{
+					GridEX grid = item.bli.GridEXRow.GridEX;
+					if (grid != null)
+					{
+						outlook2003 = (grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
+					}
+				}
+			}
+
+			
+			if (outlook2003)
+			{
+				Brush brGroupBorder = new SolidBrush(this.color);
+				Rectangle rcGroupBorder = new Rectangle(rect.X, rect.Bottom - 2, rect.Width, 2);
+				g.FillRectangle(brGroupBorder, rcGroupBorder);
+				brGroupBorder.Dispose();
+			}
+			else if (item.i())
+			{
+				g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+			}
+			bool flag = false;
+			if (owner.IsPrinting())
+			{
+				if (item.blt == LayoutItemType.GroupExpandBox && item.a() != null)
+				{
+					GridLines gridLines = item.a().a();
+					flag = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
+				}
+				else if (item.blt != LayoutItemType.GroupHeaderRow)
+				{
+					flag = item.j();
+				}
+			}
+			bool flag2 = item.j();
+			if (item.a() != null && this.owner.IsPrinting())
+			{
+				bool flag3 = false;
+				if (item.blt == LayoutItemType.ItemCell || item.blt == LayoutItemType.EmptyCell)
+				{
+					flag3 = true;
+				}
+				if (flag3 && item.a().a() == GridLines.RowOutline)
+				{
+					JNSCX jNSCX = item.bli as JNSCX;
+					if (jNSCX != null)
+					{
+						Rectangle rectangle = item.cqh();
+						Rectangle rectangle2 = jNSCX.cqe();
+						flag2 = (rectangle.Right == rectangle2.Right);
+						flag = (rectangle.Left == rectangle2.Left);
+					}
+				}
+			}
+            if (rightToLeft)
+            {
+                if (flag && item.blt != LayoutItemType.Connector && item.blt != LayoutItemType.ExpandBox)
+                {
+                    g.DrawLine(pen, rect.Right + 1, rect.Top, rect.Right + 1, rect.Bottom - 1);
+                }
+                if (flag2)
+                {
+                    g.DrawLine(pen, rect.X, rect.Top, rect.X, rect.Bottom - 1);
+                }
+            }
+            else
+            {
+                if (flag && item.blt != LayoutItemType.Connector && item.blt != LayoutItemType.ExpandBox)
+                {
+                    g.DrawLine(pen, rect.X - 1, rect.Top, rect.X - 1, rect.Bottom - 1);
+                }
+                if (flag2)
+                {
+                    g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+                }
+            }
+		}
+
+		internal void a(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		{
+			if (item.h())
+			{
+				Pen pen;
+                if (!owner.IsPrinting() && item.a() != null)
+                {
+                    pen = item.a().a();
+                }
+                else
+                {
+                    pen = this.GetPen();
+                }
+
+				if (item.blt == LayoutItemType.CardCell)
+				{
+					g.DrawLine(pen, rect.X - 1, rect.Y - 1, rect.Right - 1, rect.Y - 1);
+				}
+				else
+				{
+					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);
+				}
+			}
+			if (item.g())
+			{
+				Pen pen;
+                if (!owner.IsPrinting() && item.a() != null) 
+                {
+                    pen = item.a().a();
+                }
+                else
+                {
+                    pen = this.GetPen();
+                }
+
+				if (rightToLeft)
+				{
+					g.DrawLine(pen, rect.Right - 1, rect.Y - 1, rect.Right - 1, rect.Bottom - 1);
+				}
+				else
+				{
+					g.DrawLine(pen, rect.X - 1, rect.Y - 1, rect.X - 1, rect.Bottom - 1);
+				}
+			}
+		}
+
+
+
+		internal void cln()
+		{
+			if (this.pen != null)
+			{
+				this.pen.Dispose();
+				this.pen = null;
+			}
+		}
+	}
+}

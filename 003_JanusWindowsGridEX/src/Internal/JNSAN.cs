@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    /// <exclude />
+    internal interface JNSAN
+    {
+        void Refresh();
+    }
+}

@@ -1,0 +1,12 @@
+namespace Janus.Windows.GridEX.Internal
+{
+	/// <exclude />
+    internal interface JNSBF
+    {
+        void AddListener(JNSAN listener);
+
+        void RemoveListener(JNSAN listener);
+
+        void StartDrag(JNSCY item, int offsetX, int offsetY);
+    }
+}

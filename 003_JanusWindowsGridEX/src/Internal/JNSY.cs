@@ -1,0 +1,29 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    using System.Drawing;
+
+    internal class JNSY : JNSO
+    {
+        internal JNSY(JNSN owner, JNSEA drawingStyle)
+            : base(owner, drawingStyle)
+        {
+        }
+
+        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+        }
+
+        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            GridEXRow row = item.bli.GridEXRow;
+            if (row != null && row.GridEX != null &&
+                row.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+            {
+                int margin = (int)((rect.Height - 1) * 0.33f);
+                rect.Y += margin;
+                rect.Height -= margin;
+            }
+            base.PaintForeground(g, item, style, rect, selected, focused);
+        }
+    }
+}

@@ -1,0 +1,63 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+
+    internal class JNSZ : JNSO
+    {
+        internal JNSZ(JNSN owner, JNSEA drawingStyle)
+            : base(owner, drawingStyle)
+        {
+        }
+
+        internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+        {
+            ;
+        }
+
+        internal override void PaintGridlines(Graphics g, JNSCY item, Rectangle rect)
+        {
+            ;
+        }
+
+        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            if (this.a(rect))
+                return;
+
+            if (ge.a() == VisualStyle.Office2007)
+            {
+                LinearGradientBrush lgBrush = new LinearGradientBrush(
+                    Rectangle.Inflate(rect, 1, 1),
+                    ge.a().a(GridColors.GroupByBox),
+                    ge.a().a(GridColors.GroupByBoxGradient),
+                    90);
+
+                Blend blend = new Blend();
+                blend.Factors = new float[] { 0f, 1f, 1f};
+                blend.Positions = new float[] { 0f, 0.5f, 1f };
+                lgBrush.Blend = blend;
+
+                g.FillRectangle(lgBrush, rect);
+                lgBrush.Dispose();
+            }
+            else if (ge.cal)
+            {
+                Brush b = new LinearGradientBrush(
+                    Rectangle.Inflate(rect, 1, 1),
+                    ge.a().a(GridColors.GroupByBox),
+                    ge.a().a(GridColors.GroupByBoxGradient),
+                    90);
+                g.FillRectangle(b, rect);
+                b.Dispose();
+            }
+            else
+                base.PaintBackground(g, item, style, rect, false, false);
+        }
+
+        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        {
+            ;
+        }
+    }
+}

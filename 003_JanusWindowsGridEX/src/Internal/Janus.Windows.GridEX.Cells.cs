@@ -1,0 +1,709 @@
+namespace Janus.Windows.GridEX.Internal
+{
+    using System;
+    using System.Collections;
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+    using System.Windows.Forms;
+    using Janus.Data;
+    using Janus.Windows.GridEX;
+    using Janus.Windows.GridEX.EditControls;
+
+    internal class ListCellPainter : CellPainter {
+	internal ListCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	}
+
+	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (((item.GetValue() is IList)) && ((item.Column != null))) {
+		CellTextRenderer renderer = this.GetTextRenderer(item, style);
+		Brush brush = this.GetForeBrush(style, item, selected, focused);
+		Font font = this.GetFont(style);
+		ILookUpTable lookUpTable = null;
+		if (((item.Column.ValueList != null)) && (item.Column.ValueList.ReplaceValues)) {
+		    lookUpTable = item.Column.ValueList;
+		} else if (((item.Column.DropDown != null)) && (item.Column.DropDown.ReplaceValues)) {
+		    lookUpTable = item.Column.DropDown;
+		}
+		PaintList(g, rect, item.GetValue(), lookUpTable, this.Host.GetImageList(), font, brush, renderer, item.IsRightToLeftColumn(this.Host.RightToLeft));
+		if (brush != null) {
+		    brush.Dispose();
+		    brush = null;
+		    return;
+		}
+		return;
+	    }
+	    base.PaintForeground(g, item, style, rect, selected, focused);
+	}
+
+	internal static void PaintList(Graphics g, Rectangle bounds, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, Brush brush, CellTextRenderer renderer, bool rightToLeft) {
+	    if ((value is global::System.Collections.IList)) {
+		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
+		renderer.SetWordWrap(false);
+		if (rightToLeft) {
+		    renderer.SetRightToLeft(RightToLeft.Yes);
+		}
+		IList list = (IList) value;
+		int position;
+		int limit;
+		if (rightToLeft) {
+		    position = bounds.Right;
+		    limit = bounds.Left;
+		} else {
+		    position = bounds.X;
+		    limit = bounds.Right;
+		}
+		for (int index = 0; index < list.Count; index++) {
+		    object itemValue = list[index];
+		    IJanusValueItem valueItem = null;
+		    if (lookUpTable != null) {
+			valueItem = lookUpTable.GetItemFromValue(itemValue);
+		    }
+		    Image image = null;
+		    string text = "";
+		    string imageKey = "";
+		    int imageIndex = -1;
+		    if (valueItem == null) {
+			image = null;
+			text = string.Concat(itemValue);
+		    } else {
+			image = valueItem.Image;
+			text = valueItem.Text;
+			imageIndex = valueItem.ImageIndex;
+		    }
+		    int imageTop;
+		    int listImageTop;
+		    if (image != null) {
+			if (rightToLeft) {
+			    position -= 2 + image.Width;
+			    if (position < limit) {
+				return;
+			    }
+			} else {
+			    position += 2;
+			    if (position > limit) {
+				return;
+			    }
+			}
+			imageTop = (bounds.Y + ((bounds.Height - image.Height) / 2));
+			g.DrawImage(image, position, imageTop);
+			if (!rightToLeft) {
+			    position += image.Width + 2;
+			} else {
+			    position -= 2;
+			}
+		    } else if (imageList != null) {
+			if (imageKey.Length > 0) {
+			    imageIndex = imageList.Images.IndexOfKey(imageKey);
+			}
+			if ((imageIndex >= 0) && (imageIndex < imageList.Images.Count)) {
+			    if (rightToLeft) {
+				position -= imageList.ImageSize.Width + 2;
+				if (position < limit) {
+				    return;
+				}
+			    } else {
+				position += 2;
+				if (position > limit) {
+				    return;
+				}
+			    }
+			    listImageTop = (bounds.Y + ((bounds.Height - imageList.ImageSize.Height) / 2));
+			    imageList.Draw(g, new Point(position, listImageTop), imageIndex);
+			    if (rightToLeft) {
+				position -= 2;
+			    } else {
+				position += imageList.ImageSize.Width + 2;
+			    }
+			}
+		    }
+		    if (index < (list.Count - 1)) {
+			text += ";";
+		    }
+		    Rectangle textBounds;
+		    RectangleF layoutBounds;
+		    float textWidth;
+		    StringFormat format;
+		    Region[] regions;
+		    if (text.Length > 0) {
+			if (rightToLeft) {
+			    if (position <= limit) {
+				return;
+			    }
+			    textBounds = Rectangle.FromLTRB(limit, bounds.Y, position, bounds.Bottom);
+			} else {
+			    if (position >= bounds.Right) {
+				return;
+			    }
+			    textBounds = Rectangle.FromLTRB(position, bounds.Y, limit, bounds.Bottom);
+			}
+			renderer.DrawString(g, text, textBounds, font, brush);
+			layoutBounds = new RectangleF((float) textBounds.X, (float) textBounds.Y, (float) textBounds.Width, (float) textBounds.Height);
+			textWidth = 0f;
+			if (renderer.UsesGdi) {
+			    SizeF size = renderer.MeasureString(g, text, font, 0);
+			    textWidth = size.Width;
+			    if (rightToLeft) {
+				position -= (int) textWidth;
+			    } else {
+				position += (int) textWidth;
+			    }
+			} else {
+			    format = new StringFormat(renderer.GetStringFormat());
+			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
+				new CharacterRange(0, text.Length)
+			    });
+			    regions = g.MeasureCharacterRanges(text, font, layoutBounds, format);
+			    if ((regions != null) && (regions.Length > 0)) {
+				if (regions[0].IsEmpty(g)) {
+				    break;
+				}
+				if (rightToLeft) {
+				    RectangleF regionBounds = regions[0].GetBounds(g);
+				    position = (int) regionBounds.Left - 4;
+				} else {
+				    position = (int) regions[0].GetBounds(g).Right + 4;
+				}
+			    } else {
+				textWidth = renderer.MeasureString(g, text, font, 0).Width;
+				if (rightToLeft) {
+				    position -= (int) textWidth;
+				} else {
+				    position += (int) textWidth;
+				}
+			    }
+			    format.Dispose();
+			}
+		    }
+		}
+	    }
+	}
+
+	internal static int MeasureList(Graphics g, object value, ILookUpTable lookUpTable, ImageList imageList, Font font, CellTextRenderer renderer) {
+	    if ((value is global::System.Collections.IList)) {
+		renderer.SetAlignment(global::System.Drawing.StringAlignment.Near);
+		renderer.SetWordWrap(false);
+		IList list = (IList) value;
+		int width = 0;
+		for (int index = 0; index < list.Count; index++) {
+		    object itemValue = list[index];
+		    IJanusValueItem valueItem = null;
+		    if (lookUpTable != null) {
+			valueItem = lookUpTable.GetItemFromValue(itemValue);
+		    }
+		    Image image = null;
+		    string text = "";
+		    string imageKey = "";
+		    int imageIndex = -1;
+		    if (valueItem == null) {
+			image = null;
+			text = string.Concat(itemValue);
+		    } else {
+			image = valueItem.Image;
+			text = valueItem.Text;
+			imageIndex = valueItem.ImageIndex;
+		    }
+		    if (image != null) {
+			width += 4 + image.Width;
+		    } else if (imageList != null) {
+			if (imageKey.Length > 0) {
+			    imageIndex = imageList.Images.IndexOfKey(imageKey);
+			}
+			if ((imageIndex >= 0) && (imageIndex < imageList.Images.Count)) {
+			    width += imageList.ImageSize.Width + 4;
+			}
+		    }
+		    if (index < (list.Count - 1)) {
+			text += ";";
+		    }
+		    RectangleF layoutArea;
+		    StringFormat format;
+		    Region[] regions;
+		    if (text.Length > 0) {
+			if (renderer.UsesGdi) {
+			    width += (int) renderer.MeasureString(g, text, font, 0).Width;
+			} else {
+			    layoutArea = new RectangleF(0f, 0f, 32000f, font.Height * 2);
+			    format = new StringFormat(renderer.GetStringFormat());
+			    format.SetMeasurableCharacterRanges(new CharacterRange[] {
+				new CharacterRange(0, text.Length)
+			    });
+			    regions = g.MeasureCharacterRanges(text, font, layoutArea, format);
+			    if ((regions != null) && (regions.Length > 0)) {
+				if (regions[0].IsEmpty(g)) {
+				    break;
+				}
+				width += (int) Math.Abs(regions[0].GetBounds(g).Width) + 4;
+			    } else {
+				width += (int) renderer.MeasureString(g, text, font, 0).Width;
+			    }
+			    format.Dispose();
+			}
+		    }
+		}
+		return width;
+	    }
+	    return -1;
+	}
+    }
+
+    internal class ImageCellPainter : CellPainter {
+	internal ImageCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	}
+
+	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (this.IsOutsideClip(rect)) {
+		return;
+	    }
+	    object value = item.GetValue();
+	    Bitmap bitmap = null;
+	    if (!DrawingHelper.IsNull(value)) {
+		Image image = value as Image;
+		if (image != null) {
+		    if (item.Column.BoundImageSize.IsEmpty) {
+			bitmap = new Bitmap(image);
+		    } else {
+			bitmap = new Bitmap(image, item.Column.BoundImageSize);
+		    }
+		    if (!item.Column.BoundImageMaskColor.IsEmpty) {
+			bitmap.MakeTransparent(item.Column.BoundImageMaskColor);
+		    }
+		    image = bitmap;
+		}
+		DrawingHelper.DrawImageAndText(g, null, "", image, rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, null, null, item.IsRightToLeftColumn(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+		if (bitmap != null) {
+		    bitmap.Dispose();
+		    return;
+		}
+		return;
+	    }
+	}
+    }
+
+    internal class WrappedTextCellPainter : CellPainter {
+	internal WrappedTextCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	    this.UseEllipsis = false;
+	}
+
+	internal override CellTextRenderer GetTextRenderer(LayoutItemInfo item, GridEXFormatStyle style) {
+	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
+	    renderer.SetWordWrap(true);
+	    if (this.Host.RightToLeft) {
+		renderer.SetRightToLeft(RightToLeft.Yes);
+	    }
+	    return renderer;
+	}
+    }
+
+    internal class RowCheckCellPainter : CellPainter {
+	internal RowCheckCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	}
+
+	internal override void PaintAddornments(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect) {
+	}
+
+	internal override void PaintBackground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	}
+
+	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (this.IsOutsideClip(rect)) {
+		return;
+	    }
+	    bool enabled = true;
+	    if ((item.Owner is LayoutRowInfo)) {
+		LayoutRowInfo row = (LayoutRowInfo) item.Owner;
+		if (row.RowType == LayoutRowType.EmptyRow) {
+		    return;
+		}
+		if ((row.RowType == LayoutRowType.NewRow) && (row.GridEXRow != null) && !row.GridEXRow.Selected) {
+		    return;
+		}
+		GridEXRow parentRow = row.ParentRow;
+		if ((parentRow != null) && (parentRow.RowType == RowType.GroupHeader) && (parentRow.GridEX != null) && (parentRow.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
+		    int offset = (int) ((rect.Height - 1) * 0.33f);
+		    rect.Y += offset;
+		    rect.Height -= offset;
+		}
+	    }
+	    if (item.GetCell() != null) {
+		enabled = item.GetCell().Enabled;
+	    }
+	    object value = item.GetValue();
+	    RowCheckState checkState = RowCheckState.Unchecked;
+	    if ((value is RowCheckState)) {
+		checkState = (RowCheckState) value;
+	    }
+	    TriState state = TriState.Empty;
+	    switch (checkState) {
+		case RowCheckState.Unchecked:
+		    state = TriState.False;
+		    break;
+		case RowCheckState.Checked:
+		    state = TriState.True;
+		    break;
+	    }
+	    if (this.Theme.ColorTable != null) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, true, item.IsHot, item.IsPressed, true, enabled);
+		return;
+	    }
+	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, true, item.IsHot, item.IsPressed, true, enabled);
+		return;
+	    }
+	    if (this.Theme.IsThemed) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, true, item.IsHot, item.IsPressed, true, enabled);
+		return;
+	    }
+	    if (this.Theme.IsOfficeStyle) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.IsHot, item.IsPressed, true, true, enabled);
+		return;
+	    }
+	    Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, true, true, enabled);
+	}
+    }
+
+    internal class CheckBoxCellPainter : CellPainter {
+	private TextAlignment checkAlignment;
+
+	internal CheckBoxCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	    this.HandlesMouse = true;
+	    this.checkAlignment = TextAlignment.Center;
+	}
+
+	internal TextAlignment CheckAlignment {
+	    get {
+		return this.checkAlignment;
+	    }
+	    set {
+		this.checkAlignment = value;
+	    }
+	}
+
+	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (base.IsOutsideClip(rect)) {
+		return;
+	    }
+	    LayoutRowInfo row = item.Owner as LayoutRowInfo;
+	    if (row != null) {
+		if (row.RowType == LayoutRowType.EmptyRow) {
+		    return;
+		}
+		if ((row.RowType == LayoutRowType.NewRow) && !selected) {
+		    return;
+		}
+		if ((row.RowType == LayoutRowType.FilterRow) && (item.Column != null) && item.Column.ActAsSelector) {
+		    return;
+		}
+	    }
+	    object value = item.GetValue();
+	    bool isRowCheck = false;
+	    TriState state = TriState.Empty;
+	    if (item.Column != null) {
+		if ((value is RowCheckState)) {
+		    RowCheckState rowCheckState = (RowCheckState) value;
+		    switch (rowCheckState) {
+			case RowCheckState.Checked:
+			    state = TriState.True;
+			    break;
+			case RowCheckState.Unchecked:
+			    state = TriState.False;
+			    break;
+		    }
+		    isRowCheck = true;
+		} else if (Janus.Windows.GridEX.EditControls.CheckBoxDrawer.ValueEquals(item.Column.CheckBoxTrueValue, value)) {
+		    state = TriState.True;
+		} else if (Janus.Windows.GridEX.EditControls.CheckBoxDrawer.ValueEquals(item.Column.CheckBoxFalseValue, value)) {
+		    state = TriState.False;
+		}
+	    }
+	    bool enabled = true;
+	    if (item.Owner != null) {
+		GridEXCell cell = null;
+		if (item.Owner.GridEXRow != null) {
+		    cell = item.Owner.GridEXRow.Cells[item.Column];
+		}
+		if (cell != null) {
+		    enabled = cell.Enabled;
+		    if (cell.Text.Length > 0) {
+			Image image = null;
+			if (cell.HasValue) {
+			    image = cell.Image;
+			}
+			if (image != null) {
+			    DrawingHelper.DrawImageAndText(g, null, "", image, rect, ImageHorizontalAlignment.Near, ImageVerticalAlignment.Center, null, null, item.IsRightToLeftColumn(this.Host.RightToLeft), -1, null, this.Host.IsPrinting());
+			    if (this.checkAlignment == TextAlignment.Near) {
+				rect.X += image.Width + 4;
+				rect.Width -= image.Width + 4;
+			    }
+			}
+		    }
+		}
+	    }
+	    if (this.Theme.ColorTable != null) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		return;
+	    }
+	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		return;
+	    }
+	    if (this.Theme.IsThemed) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		return;
+	    }
+	    if (this.Theme.IsOfficeStyle) {
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.IsHot, item.IsPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		return;
+	    }
+	    Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+	}
+    }
+
+    internal class GroupByBoxInfoPainter : CellPainter {
+	internal GroupByBoxInfoPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	}
+
+	internal override void PaintGridlines(Graphics g, LayoutItemInfo item, Rectangle rect) {
+	}
+
+	internal override Brush GetBackBrush(Rectangle rect, LayoutItemInfo item, GridEXFormatStyle style, bool selected, bool focused) {
+	    if (this.Theme.IsThemed && this.Theme.IsOfficeStyle) {
+		rect.Inflate(1, 1);
+		LinearGradientBrush brush = new LinearGradientBrush(rect, this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 90f);
+		return brush;
+	    }
+	    if (this.Theme.IsOfficeStyle) {
+		rect.Inflate(1, 1);
+		LinearGradientBrush brush = new LinearGradientBrush(rect, this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 0f);
+		return brush;
+	    }
+	    return base.GetBackBrush(rect, item, style, selected, focused);
+	}
+
+	internal override void PaintBackground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (this.IsOutsideClip(rect)) {
+		return;
+	    }
+	    if (this.Theme.ColorTable != null) {
+		Brush brush = this.GetBackBrush(rect, item, style, selected, focused);
+		if (brush != null) {
+		    GraphicsPath path = new GraphicsPath();
+		    path.AddArc(rect.X, rect.Y, 8, 8, 180, 90);
+		    path.AddLine(rect.X + 4, rect.Y, rect.Right - 4, rect.Y);
+		    path.AddArc(rect.Right - 8, rect.Y, 8, 8, 270, 90);
+		    path.AddLine(rect.Right, rect.Y + 4, rect.Right, rect.Bottom - 4);
+		    path.AddArc(rect.Right - 8, rect.Bottom - 8, 8, 8, 0, 90);
+		    path.AddLine(rect.Right - 4, rect.Bottom, rect.X + 4, rect.Bottom);
+		    path.AddArc(rect.X, rect.Bottom - 8, 8, 8, 90, 90);
+		    path.AddLine(rect.X, rect.Bottom - 4, rect.X, rect.Y + 4);
+		    g.SmoothingMode = SmoothingMode.AntiAlias;
+		    g.FillPath(brush, path);
+		    brush.Dispose();
+		    brush = null;
+		    g.SmoothingMode = SmoothingMode.Default;
+		    path.Dispose();
+		}
+		this.PaintBackgroundImage(g, rect, style);
+		return;
+	    }
+	    if (this.Theme.IsThemed) {
+		Brush brush = this.GetBackBrush(rect, item, style, selected, focused);
+		if (brush != null) {
+		    g.FillRectangle(brush, rect);
+		    brush.Dispose();
+		}
+		this.PaintBackgroundImage(g, rect, style);
+		return;
+	    }
+	    base.PaintBackground(g, item, style, rect, selected, focused);
+	}
+
+	internal override void PaintBackgroundImage(Graphics g, Rectangle rect, GridEXFormatStyle style) {
+	    if (this.Theme.IsOfficeStyle) {
+		return;
+	    }
+	    base.PaintBackgroundImage(g, rect, style);
+	}
+    }
+
+    internal class GroupRowPainter : CellPainter {
+	internal Rectangle gradientBounds;
+
+	internal GroupRowPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	    this.gradientBounds = new Rectangle(0, 0, 200, 200);
+	}
+
+	internal override Brush GetBackBrush(Rectangle rect, LayoutItemInfo item, GridEXFormatStyle style, bool selected, bool focused) {
+	    if (selected) {
+		if (focused) {
+		    return base.GetBackBrush(rect, item, style, selected, focused);
+		}
+	    }
+	    Rectangle cellBounds = rect;
+	    GridEX grid = null;
+	    if (((item != null) && (item.Owner != null)) && (item.Owner.GridEXRow != null)) {
+		grid = item.Owner.GridEXRow.GridEX;
+	    }
+	    if ((grid != null) && (grid.GroupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)) {
+		return base.GetBackBrush(rect, item, style, selected, focused);
+	    }
+	    if ((grid != null) && (grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
+		if (((item.RowPart == LayoutItemType.GroupHeaderRow) || (item.RowPart == LayoutItemType.GroupExpandBox))) {
+		    GridEXFormatStyle tableStyle = grid.GetGroupRowFormatStyle(item.Owner.GridEXRow.Table);
+		    GridEXFormatStyle rowStyle = tableStyle.Combine(item.Owner.GridEXRow.RowStyle);
+		    return rowStyle.CreateBackBrush(rect);
+		}
+	    }
+	    if (this.Theme.IsThemed || this.Theme.IsOfficeStyle) {
+		Color startColor;
+		Color endColor;
+		if (this.Theme.IsOfficeStyle) {
+		    startColor = this.Theme.ColorTable.GetColor(GridColors.GroupRow);
+		    endColor = this.Theme.ColorTable.GetColor(GridColors.GroupRowGradient);
+		} else {
+		    startColor = style.BackColor;
+		    if (style.BackColorGradient.IsEmpty) {
+			endColor = style.BackColor;
+			startColor = DrawingHelper.Blend(Color.White, endColor, 0.75f);
+		    } else {
+			endColor = style.BackColorGradient;
+		    }
+		}
+		rect = Rectangle.Inflate(this.gradientBounds, 1, 1);
+		Brush brush;
+		if (this.Theme.VisualStyle == VisualStyle.Office2007) {
+		    if (item.RowPart == LayoutItemType.GroupIndent) {
+			brush = new SolidBrush(endColor);
+		    } else {
+			cellBounds.Inflate(0, 1);
+			brush = new LinearGradientBrush(cellBounds, startColor, endColor, 90f);
+		    }
+		} else {
+		    brush = new LinearGradientBrush(rect, startColor, endColor, 0f);
+		}
+		return brush;
+	    }
+	    return base.GetBackBrush(rect, item, style, selected, focused);
+	}
+
+	internal override void PaintAddornments(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect) {
+	}
+    }
+
+    internal class GroupHeaderCellPainter : GroupRowPainter {
+	internal GroupHeaderCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
+	}
+
+	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	    if (this.IsOutsideClip(rect)) {
+		return;
+	    }
+	    int captionX = -1;
+	    int frozenX = 0;
+	    foreach (LayoutItemInfo cell in item.Owner.Items) {
+		if (((cell.RowRedraw) && (cell.RowPart == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
+		    if (cell.RedrawFirstDirty) {
+			if (frozenX == 0) {
+			    frozenX = cell.Bounds.X;
+			} else {
+			    frozenX = Math.Min(cell.Bounds.X, frozenX);
+			}
+		    }
+		    if (cell.GetText().Length > 0) {
+			if (((cell.Bounds.X < captionX) || (captionX == -1))) {
+			    captionX = cell.Bounds.X;
+			}
+		    }
+		}
+	    }
+	    int width;
+	    GridEX grid;
+	    if (captionX != -1) {
+		width = captionX - item.Bounds.X;
+		if (((item.Owner != null) && (item.Owner.GridEXRow != null))) {
+		    grid = item.Owner.GridEXRow.GridEX;
+		    if (((grid != null) && (grid.FrozenColumns != 0))) {
+			if ((frozenX - item.Bounds.X) > grid.HorizontalScrollPosition) {
+			    width -= grid.HorizontalScrollPosition;
+			} else {
+			    width = frozenX - item.Bounds.X;
+			}
+		    }
+		}
+		if (this.Host.RightToLeft) {
+		    rect.X = rect.Right - width;
+		}
+		rect.Width = width;
+	    }
+	    GridEXRow row = item.Owner.GridEXRow;
+	    if (((row.GridEX != null) && (row.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))) {
+		int offset = (int) ((rect.Height - 1) * 0.33f);
+		rect.Y += offset;
+		rect.Height -= offset;
+	    }
+	    if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		rect.X += item.Indent;
+	    }
+	    rect.Width -= item.Indent;
+	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
+	    if (item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		renderer.SetRightToLeft(RightToLeft.Yes);
+	    }
+	    renderer.SetWordWrap(false);
+	    renderer.SetTrimming(StringTrimming.EllipsisCharacter);
+	    Font font = this.GetFont(style);
+	    Brush brush = this.GetForeBrush(style, item, selected, focused);
+	    if (row.Group.GroupPrefix.Length > 0) {
+		int prefixWidth = 0;
+		prefixWidth = DrawingHelper.Ceiling(renderer.MeasureString(g, row.Group.GroupPrefix, font, 0).Width);
+		if (brush != null) {
+		    renderer.DrawString(g, row.Group.GroupPrefix, rect, font, brush);
+		}
+		if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		    rect.X += prefixWidth;
+		}
+		rect.Width -= prefixWidth;
+	    }
+	    if (rect.Width < 0) {
+		return;
+	    }
+	    Image image = null;
+	    if (row.GroupImage != null) {
+		image = row.GroupImage;
+	    } else if (row.GroupImageKey.Length > 0) {
+		image = this.GetImage(row.GroupImageKey);
+	    } else {
+		image = this.GetImage(row.GroupImageIndex);
+	    }
+	    if (image != null) {
+		if (!item.IsRightToLeftColumn(this.Host.RightToLeft)) {
+		    g.DrawImage(image, rect.X, rect.Y + ((rect.Height - image.Height) / 2), image.Width, image.Height);
+		    rect.X += image.Width + 2;
+		} else {
+		    g.DrawImage(image, rect.Right - image.Width, rect.Y + ((rect.Height - image.Height) / 2), image.Width, image.Height);
+		}
+		rect.Width -= image.Width + 2;
+		if (rect.Width < 0) {
+		    return;
+		}
+	    }
+	    string caption = row.GroupCaption;
+	    if (!DrawingHelper.IsSingleLine(caption)) {
+		caption = DrawingHelper.ToSingleLine(caption);
+	    }
+	    if (((row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)) && (row.ConditionRowCount > 0)) {
+		if (row.Table.GroupConditionCountTitle.Length == 0) {
+		    caption = caption + "[" + row.ConditionRowCount + "]";
+		} else {
+		    caption = caption + "[" + row.ConditionRowCount + " " + row.Table.GroupConditionCountTitle + "]";
+		}
+	    }
+	    if ((caption.Length > 0) && (brush != null)) {
+		renderer.DrawString(g, caption, rect, this.GetFont(style), brush);
+	    }
+	    if (brush != null) {
+		brush.Dispose();
+	    }
+	    renderer.Release();
+	}
+    }
+}

@@ -1,0 +1,361 @@
+namespace Janus.Windows.GridEX.Internal
+{
+	using System;
+	using System.Drawing;
+    using Janus.Windows.GridEX;
+    using System.Security;
+    using System.Security.Permissions;
+
+	internal class ScreenDragImage : JNSG
+	{
+		private const int SrcCopy = 0x00CC0020;
+
+		private bool isDrawn;
+		private Rectangle imageBounds;
+		private Rectangle arrowsBounds;
+		private Bitmap image;
+		private IntPtr background = System.IntPtr.Zero;
+		private Point lastLocation;
+		private IntPtr arrowsBackground = IntPtr.Zero;
+
+		public ScreenDragImage ( Graphics g , JNSCY item , int width , int height )
+		{
+			this.Initialize ( g , item , width , height ) ;
+		}
+
+		private void Initialize ( Graphics graphics , JNSCY item , int width , int height )
+		{
+			if ( width > 10000 )
+			{
+				width = 10000 ;
+			}
+			if ( height > 10000 )
+			{
+				height = 10000 ;
+			}
+			this.fo = item ;
+			this.imageBounds = new Rectangle ( 0 , 0 , width , height ) ;
+
+			this.image = new Bitmap ( width , height , graphics ) ;
+
+			IntPtr screenDC = JNSBK.cns ( System.IntPtr.Zero ) ;
+
+			this.image = new Bitmap ( width , height ) ;
+			this.background = JNSBK.a ( screenDC , width , height ) ;
+
+			JNSBK.cnu ( System.IntPtr.Zero , screenDC ) ;
+		}
+
+		internal override void Move ( )
+		{
+			int left , top ;
+
+			IntPtr screenDC = System.IntPtr.Zero , captureDC = System.IntPtr.Zero , backgroundDC = System.IntPtr.Zero , oldBitmap = System.IntPtr.Zero, captureBitmap = System.IntPtr.Zero ;
+			IntPtr hbitmap =  this.image.GetHbitmap ( ) ;
+
+			try
+			{
+				Point p = System.Windows.Forms.Cursor.Position ;
+				left = p.X ;
+				top = System.Windows.Forms.Cursor.Position.Y ;
+				screenDC = JNSBK.cns ( System.IntPtr.Zero ) ;
+				Point location = new Point ( left - this.fs.X , top - this.fs.Y ) ;
+
+				backgroundDC = JNSBK.d ( screenDC ) ;
+
+				oldBitmap = JNSBK.b ( backgroundDC , this.background ) ;
+
+				int offsetX , offsetY ;
+
+				if ( isDrawn )
+				{
+					offsetX = lastLocation.X - location.X ;
+					offsetY = lastLocation.Y - location.Y ;
+				}
+				else
+				{
+					offsetX = 0 ;
+					offsetY = 0 ;
+					JNSBK.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , screenDC , location.X , location.Y , SrcCopy ) ;
+				}
+
+				captureBitmap = this.CaptureScreen ( screenDC , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
+
+				captureDC = JNSBK.d ( screenDC ) ;
+
+				JNSBK.b ( captureDC , captureBitmap ) ;
+
+				JNSBK.a ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+
+
+				this.DrawBitmap ( screenDC , hbitmap , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
+				this.DrawBitmap ( backgroundDC , hbitmap , -offsetX , -offsetY , this.imageBounds.Width, this.imageBounds.Height);
+
+				if ( isDrawn )
+				{
+					JNSBK.a ( screenDC , lastLocation.X , lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+				}
+
+				JNSBK.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , captureDC , 0 , 0 , SrcCopy ) ;
+
+				this.lastLocation = location ;
+
+				isDrawn = true ;
+			}
+			finally
+			{
+				if ( backgroundDC != System.IntPtr.Zero )
+				{
+					JNSBK.b ( backgroundDC , oldBitmap ) ;
+
+					JNSBK.b ( backgroundDC ) ;
+				}
+				if ( captureBitmap != System.IntPtr.Zero )
+				{
+					JNSBK.cnt ( captureBitmap ) ;
+				}
+				if ( captureDC != System.IntPtr.Zero )
+				{
+					JNSBK.b ( captureDC ) ;
+				}
+				if ( hbitmap != System.IntPtr.Zero )
+				{
+					JNSBK.cnt ( hbitmap ) ;
+				}
+
+				JNSBK.cnu ( JNSBK.a ( ) , screenDC ) ;
+			}
+		}
+
+		private void DrawBitmap ( IntPtr targetDC , IntPtr bitmap , int x , int y , int width , int height )
+		{
+			IntPtr memoryDC = JNSBK.d ( targetDC ) ;
+
+			IntPtr oldBitmap = JNSBK.b ( memoryDC , bitmap ) ;
+
+			JNSBK.a ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
+
+			JNSBK.b ( memoryDC , oldBitmap ) ;
+
+			JNSBK.b ( memoryDC ) ;
+		}
+
+		public override System.Drawing.Graphics GetGraphics ( )
+		{
+            System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(this.image);
+            g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+            return g;
+		}
+
+		public override void EraseHeader ( )
+		{
+			IntPtr screenDC = System.IntPtr.Zero ;
+			IntPtr windowDC = System.IntPtr.Zero;
+
+			try
+			{
+				if ( this.isDrawn && this.background != System.IntPtr.Zero )
+				{
+					windowDC = JNSBK.a();
+					screenDC = JNSBK.cns ( windowDC ) ;
+
+					this.DrawBitmap ( screenDC , background , this.lastLocation.X , this.lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
+				}
+				
+				this.isDrawn = false ;
+			}
+			finally
+			{
+                JNSBK.cnu(windowDC, screenDC);
+			}
+		}
+
+		public override void EraseArrows ( )
+		{
+			if ( ( this.arrowsBackground == System.IntPtr.Zero ) )
+			{
+				return ;
+			}
+
+			IntPtr screenDC = System.IntPtr.Zero, windowDC = System.IntPtr.Zero;
+			Graphics g = null ;
+			SecurityPermission permission = new SecurityPermission ( SecurityPermissionFlag.UnmanagedCode ) ;
+			permission.Assert() ;
+			try
+			{
+				EraseHeader();
+				windowDC = JNSBK.a();
+				screenDC = JNSBK.cns ( windowDC ) ;
+				g = Graphics.FromHdc(screenDC);
+
+				this.DrawBitmap ( screenDC , this.arrowsBackground , this.arrowsBounds.X , this.arrowsBounds.Y , this.arrowsBounds.Width , this.arrowsBounds.Height ) ;
+				this.Move();
+			}
+			finally
+			{
+				arrowsBounds = Rectangle.Empty;
+				if ( this.arrowsBackground != System.IntPtr.Zero )
+				{
+					JNSBK.cnt ( this.arrowsBackground ) ;
+					this.arrowsBackground = System.IntPtr.Zero ;
+				}
+
+
+				if ( g != null )
+				{
+					g.Dispose ( ) ;
+					g = null ;
+				}
+
+                JNSBK.cnu(windowDC, screenDC);
+				CodeAccessPermission.RevertAssert ( ) ;
+			}
+		}
+
+		private void DrawArrowShapes ( Graphics graphics, Rectangle bounds)
+		{
+			Pen p = new Pen(Color.Red);
+			
+			for (int i = 0; i < 4; i++)
+				graphics.DrawLine ( p,  3, i,
+					6, i);
+			graphics.DrawLine(p, 0, 4,
+				9, 4);
+			graphics.DrawLine(p, 1, 5,
+				8, 5);
+            graphics.DrawLine(p, 2, 6,
+                7, 6);
+			graphics.DrawLine(p, 3, 7,
+				6, 7);
+			graphics.DrawLine(p, 4, 8,
+				5, 8);
+
+			for (int i = 1; i < 5; i++)
+				graphics.DrawLine(p, 3, bounds.Height - i,
+					6, bounds.Height - i);
+
+			graphics.DrawLine(p, 0, bounds.Height - 5, 9, bounds.Height - 5);
+			graphics.DrawLine(p, 1, bounds.Height - 6, 8, bounds.Height - 6);
+			graphics.DrawLine(p, 2, bounds.Height - 7, 7, bounds.Height - 7);
+			graphics.DrawLine(p, 3, bounds.Height - 8, 6, bounds.Height - 8);
+			graphics.DrawLine(p, 4, bounds.Height - 9, 5, bounds.Height - 9);
+
+			p.Dispose();
+			p = null;
+		}
+
+		public override void DrawArrows ( Rectangle rect )
+		{
+			rect.Width = 0 ;
+			rect.Inflate ( 5 , 10 ) ;
+
+			if ( ( this.arrowsBackground != System.IntPtr.Zero ) && (!(this.arrowsBounds != rect)) )
+			{
+				return ;
+			}
+
+			this.EraseArrows ( ) ;
+			this.arrowsBounds = rect ;
+
+			IntPtr screenDC = System.IntPtr.Zero, hDCWindow = System.IntPtr.Zero, arrowsBitmap = System.IntPtr.Zero;
+			Graphics g = null ;
+			Bitmap bitmap = null ;
+
+			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+			permission.Assert();
+
+			try
+			{
+				this.EraseHeader();
+				hDCWindow = JNSBK.a();
+				screenDC = JNSBK.cns ( hDCWindow ) ;
+				if ( ( this.arrowsBackground != System.IntPtr.Zero ) )
+				{
+					JNSBK.cnt ( this.arrowsBackground ) ;
+					this.arrowsBackground = System.IntPtr.Zero ;
+				}
+
+				this.arrowsBackground = this.CaptureScreen ( screenDC , rect.Left , rect.Top , rect.Width , rect.Height ) ;
+				arrowsBitmap = this.CaptureScreen ( screenDC , rect.Left , rect.Top , rect.Width , rect.Height ) ;
+
+				bitmap = new Bitmap ( rect.Width , rect.Height ) ;
+
+                g = Graphics.FromImage(bitmap);
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                IntPtr hdc = g.GetHdc();
+				this.DrawBitmap ( hdc , arrowsBitmap , 0 , 0 , rect.Width , rect.Height ) ;
+				g.ReleaseHdc ( hdc ) ;
+
+				this.DrawArrowShapes ( g, this.arrowsBounds ) ;
+
+				JNSBK.cnt ( arrowsBitmap ) ;
+
+				arrowsBitmap = bitmap.GetHbitmap ( ) ;
+
+				this.DrawBitmap ( screenDC , arrowsBitmap , rect.X , rect.Y , rect.Width , rect.Height ) ;
+
+				JNSBK.cnt ( arrowsBitmap ) ;
+
+				this.Move();
+			}
+            catch { }
+			finally
+			{
+				JNSBK.cnu(hDCWindow, screenDC);
+
+                if (g != null)
+                {
+                    g.Dispose();
+                    g = null;
+                }
+
+				if ( bitmap != null )
+				{
+					bitmap.Dispose ( ) ;
+					bitmap = null ;
+				}
+
+				CodeAccessPermission.RevertAssert ( ) ;
+			}
+		}
+
+		private IntPtr CaptureScreen ( IntPtr sourceDC , int x , int y , int width , int height )
+		{
+			IntPtr bitmap = System.IntPtr.Zero ;
+			
+			bitmap = JNSBK.a ( sourceDC , width , height ) ;
+
+			IntPtr memoryDC = JNSBK.d ( sourceDC ) ;
+
+			IntPtr oldBitmap = JNSBK.b ( memoryDC , bitmap ) ;
+
+			JNSBK.a ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
+
+			JNSBK.b ( memoryDC , oldBitmap) ;
+
+			JNSBK.b ( memoryDC ) ;
+
+			return bitmap ;
+		}
+
+		public override void Dispose ( )
+		{
+			if ( this.image != null )
+			{
+				this.image.Dispose ( ) ;
+				this.image = null ;
+			}
+			if ( this.background != System.IntPtr.Zero )
+			{
+				JNSBK.cnt ( this.background ) ;
+				this.background = System.IntPtr.Zero ;
+			}
+			if ( this.arrowsBackground != System.IntPtr.Zero )
+			{
+				JNSBK.cnt ( this.arrowsBackground ) ;
+				this.arrowsBackground = System.IntPtr.Zero ;
+			}
+		}
+
+	}
+}

@@ -1,0 +1,19 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+	internal interface JNSAM
+	{
+        Janus.Windows.GridEX.Internal.JNSEA GetDrawingStyle(GridStyleArea styleArea);
+
+		Font ControlStyleFont { get; }
+
+		bool IsRightToLeft { get; }
+
+		ImageList GetImageList();
+
+		void OnControlStyleChanged();
+    }
+}

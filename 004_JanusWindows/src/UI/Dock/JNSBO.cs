@@ -1,0 +1,21 @@
+using System.Windows.Forms;
+using Janus.Windows.UI.CommandBars.UIDesigner;
+using Janus.Windows.UI.Internal;
+using Janus.Windows.UI.Internal.Drawing;
+using Janus.Windows.UI.Internal.Editors;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.UI.Dock
+{
+	/// <summary>
+	/// Painter for the Standard visual style. It always builds its own color scheme, with true as
+	/// the second scheme argument.
+	/// </summary>
+	internal class JNSBO : JNSAA
+	{
+		internal JNSBO(UIPanelManager manager) : base(manager, false)
+		{
+			yh = new JNSB(PanelVisualStyle.Standard, true, yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+		}
+	}
+}

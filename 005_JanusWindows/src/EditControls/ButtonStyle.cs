@@ -1,0 +1,11 @@
+namespace Janus.Windows.EditControls
+{
+    public enum ButtonStyle
+    {
+        Default,
+        Button,
+        DropDownButton,
+        DropDown,
+        Ellipsis
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.EditControls
+{
+    public enum ComboStyle
+    {
+        Combo,
+        DropDownList
+    }
+}

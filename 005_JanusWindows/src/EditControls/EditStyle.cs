@@ -1,0 +1,10 @@
+namespace Janus.Windows.EditControls
+{
+    internal enum EditStyle
+    {
+        Text,
+        Combo,
+        DropDownList,
+        None
+    }
+}

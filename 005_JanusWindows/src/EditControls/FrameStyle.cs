@@ -1,0 +1,9 @@
+namespace Janus.Windows.EditControls
+{
+    public enum FrameStyle
+    {
+        None,
+        Top,
+        Frame
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.EditControls
+{
+    public enum HoverMode
+    {
+        Highlight,
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.EditControls
+{
+    public enum ImageAlignment
+    {
+        Center,
+        Top,
+        Bottom
+    }
+}

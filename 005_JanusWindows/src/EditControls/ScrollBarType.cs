@@ -1,0 +1,8 @@
+namespace Janus.Windows.EditControls
+{
+    internal enum ScrollBarType
+    {
+        Vertical,
+        Horizontal
+    }
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.EditControls
+{
+    public enum ScrollBars
+    {
+        None,
+        Automatic,
+        Vertical,
+        Horizontal,
+        Both
+    }
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.EditControls
+{
+    public enum TextAlignment
+    {
+        Empty,
+        Near,
+        Center,
+        Far
+    }
+}

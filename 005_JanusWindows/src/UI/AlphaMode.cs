@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI
+{
+    public enum AlphaMode
+    {
+        Empty,
+        Opaque,
+        Transparent,
+        UseAlpha
+    }
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI
+{
+    public enum BackgroundImageDrawMode
+    {
+        Empty,
+        None,
+        Tile,
+        Center,
+        Stretch
+    }
+}

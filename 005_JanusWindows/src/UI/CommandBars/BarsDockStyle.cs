@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum BarsDockStyle
+    {
+        Left,
+        Top,
+        Bottom,
+        Right,
+        Floating
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum CommandBarType
+    {
+        ToolBar,
+        Menu
+    }
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum CommandMergeType
+    {
+        Default,
+        Add,
+        Replace,
+        MergeItems,
+        Hide
+    }
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum DialogType
+    {
+        Customize,
+        NewCommandBar,
+        RenameCommandBar,
+        Keyboard
+    }
+}

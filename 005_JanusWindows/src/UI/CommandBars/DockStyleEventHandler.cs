@@ -1,0 +1,4 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public delegate void DockStyleEventHandler(object sender, DockStyleEventArgs e);
+}

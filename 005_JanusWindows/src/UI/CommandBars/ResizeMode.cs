@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    internal enum ResizeMode
+    {
+        Top,
+        Left,
+        Right,
+        Bottom,
+        Floating
+    }
+}

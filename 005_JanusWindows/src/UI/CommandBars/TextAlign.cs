@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum TextAlign
+    {
+        Default,
+        Underneath,
+        Right
+    }
+}

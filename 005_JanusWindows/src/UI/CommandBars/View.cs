@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.CommandBars
+{
+    public enum View
+    {
+        Default,
+        SmallIcons,
+        LargeIcons
+    }
+}

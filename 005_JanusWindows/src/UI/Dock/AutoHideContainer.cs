@@ -1,0 +1,388 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.Dock.Internal;
+
+namespace Janus.Windows.UI.Dock
+{
+	internal class AutoHideContainer : Panel
+	{
+		Timer showTimer;
+		Timer hideTimer;
+		UIPanelBase panel;
+		UIPanelManager panelManager;
+		AutoHideStripDock dock;
+		Rectangle originalRectangle;
+		UIAutoHideStrip strip;
+		Control parent;
+		DockStyle dockStyle;
+		int step;
+		System.ComponentModel.Container components;
+
+		internal void show(bool animate, bool activate)
+		{
+			this.panel.setAutoHideVisible();
+			this.parent = panel.Parent;
+			this.dockStyle = panel.Dock;
+			Rectangle orgRect = this.originalRectangle;
+			switch (dock)
+			{
+				case AutoHideStripDock.Bottom:
+					this.DockPadding.Top = 1;
+					this.panel.DockCore = DockStyle.Top;
+
+					orgRect.Y = orgRect.Bottom; orgRect.Height = 0;
+					break;
+				case AutoHideStripDock.Left:
+					this.DockPadding.Right = 1;
+					this.panel.DockCore = DockStyle.Right;
+					orgRect.Width = 0;
+					break;
+				case AutoHideStripDock.Right:
+					this.DockPadding.Left = 1;
+					this.panel.DockCore = DockStyle.Left;
+					orgRect.X = orgRect.Right; orgRect.Width = 0;
+					break;
+				case AutoHideStripDock.Top:
+					this.DockPadding.Bottom = 1;
+					this.panel.DockCore = DockStyle.Bottom;
+					orgRect.Height = 0;
+					break;
+			}
+
+			this.panelManager.ContainerControl.Controls.Add(this);
+			this.Bounds = orgRect;
+			this.BringToFront();
+			this.Visible = true;
+
+			this.panel.Parent = this;
+			this.panel.Visible = true;
+			this.panel.Resize += new EventHandler(pnControl_Resize);
+			Parent.Resize += new EventHandler(Parent_Resize);
+		    showTimer = new Timer();
+			showTimer.Interval = 25;
+			this.step = 4;
+		    showTimer.Tick += new EventHandler(show_Tick);
+			if (activate)
+				this.panel.Activate();
+			showTimer.Start();
+
+		}
+
+		void Parent_Resize(object sender, EventArgs e)
+		{
+			hide();
+		}
+
+		void show_Tick(object sender, EventArgs e)
+		{
+			this.step += 8;
+			Rectangle rectangleAutoHide = this.Bounds;
+
+		    bool endAnimation = false;
+
+		    switch (dock)
+			{
+				case AutoHideStripDock.Left:
+					rectangleAutoHide.Width = rectangleAutoHide.Width + this.step;
+					break;
+				case AutoHideStripDock.Top:
+					rectangleAutoHide.Height = rectangleAutoHide.Height + this.step;
+					break;
+				case AutoHideStripDock.Right:
+					rectangleAutoHide.X = rectangleAutoHide.X - this.step;
+					rectangleAutoHide.Width = rectangleAutoHide.Width + this.step;
+					break;
+				case AutoHideStripDock.Bottom:
+					rectangleAutoHide.Y = rectangleAutoHide.Y - this.step;
+					rectangleAutoHide.Height = rectangleAutoHide.Height + this.step;
+					break;
+			}
+			switch (dock)
+			{
+				case AutoHideStripDock.Left:
+				case AutoHideStripDock.Right:
+					if (rectangleAutoHide.Width > this.originalRectangle.Width)
+					{
+                        //End of animation
+					    endAnimation = true;
+                        rectangleAutoHide = this.originalRectangle;
+					}
+					break;
+				case AutoHideStripDock.Top:
+				case AutoHideStripDock.Bottom:
+					if (rectangleAutoHide.Height > this.originalRectangle.Height)
+					{
+                        //End of animation
+					    endAnimation = true;
+                        rectangleAutoHide = originalRectangle;
+					}
+					break;
+			}
+			this.Bounds = rectangleAutoHide;
+			this.Update();
+			if (endAnimation)
+			{
+				this.DestroyTimer();
+				if (!this.ContainsFocus)
+					this.StartHideTimer();
+			}
+		}
+		private void DestroyTimer()
+		{
+			if (this.showTimer != null)
+			{
+				Timer tmp = this.showTimer;
+				this.showTimer = null;
+				tmp.Stop();
+				tmp.Tick -= new EventHandler(show_Tick);
+				tmp.Dispose();
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			this.panelManager.VisualStyle.hideContainer(e.Graphics, this.panel, this.ClientRectangle);
+			base.OnPaint(e);
+		}
+
+        private void hideTimer_Tick(object sender, EventArgs e)
+		{
+			try
+			{
+
+				if (this.IsDisposed)
+				{
+					DestroyHideTimer();
+					hide(false);
+				}
+
+                var mustHide = true;
+				Point mousePosition = this.PointToClient(Cursor.Position);
+
+				if (!this.panel.IsAutoHideVisible)
+					mustHide = false;
+				else if (this.panel.Capture || this.ClientRectangle.Contains(mousePosition))
+					mustHide = false;
+				else if (this.strip != null)
+				{
+
+					mousePosition = this.strip.PointToClient(Cursor.Position);
+					if (this.strip.PanelFromPoint(mousePosition.X, mousePosition.Y) == this.panel)
+						mustHide = false;
+
+				}
+
+				if (mustHide)
+				{
+					DestroyHideTimer();
+					hide(true);
+				}
+			}
+			catch
+			{
+				//Object destroyed
+				DestroyHideTimer();
+				hide(false);
+			}
+		}
+		private void DestroyHideTimer()
+		{
+			if (this.hideTimer != null)
+			{
+
+				Timer tmp = this.hideTimer;
+				this.hideTimer = null;
+				tmp.Stop();
+				tmp.Tick -= new EventHandler(hideTimer_Tick);
+				tmp.Dispose();
+			}
+		}
+		private void StartHideTimer()
+		{
+			if (this.hideTimer != null)
+				DestroyHideTimer();
+
+			this.step = 4;
+			this.hideTimer = new Timer();
+			this.hideTimer.Interval = 1000;
+			this.hideTimer.Tick += new EventHandler(hideTimer_Tick);
+			this.hideTimer.Start();
+		}
+		#region - Overrides -
+		protected override void OnEnter(EventArgs e)
+		{
+			this.DestroyHideTimer();
+			base.OnEnter(e);
+		}
+
+		protected override void OnLeave(EventArgs e)
+		{
+			this.StartHideTimer();
+			base.OnLeave(e);
+		}
+
+		#endregion
+
+		internal void hide(bool animate)
+		{
+			if (animate)
+			{
+				this.showTimer = new Timer();
+				this.showTimer.Interval = 22;
+				this.showTimer.Tick += new EventHandler(hide_Tick);
+				this.showTimer.Start();
+			}
+			else
+				this.hide();
+		}
+		private void hide_Tick(object sender, EventArgs e)
+		{
+			this.step += 8;
+			Rectangle rectangleAutoHide = this.Bounds;
+
+			bool endAnimation = false;
+
+			switch (dock)
+			{
+				case AutoHideStripDock.Left:
+					rectangleAutoHide.Width = rectangleAutoHide.Width - this.step;
+					break;
+				case AutoHideStripDock.Top:
+					rectangleAutoHide.Height = rectangleAutoHide.Height - this.step;
+					break;
+				case AutoHideStripDock.Right:
+					rectangleAutoHide.X = rectangleAutoHide.X + this.step;
+					rectangleAutoHide.Width = rectangleAutoHide.Width - this.step;
+					break;
+				case AutoHideStripDock.Bottom:
+					rectangleAutoHide.Y = rectangleAutoHide.Y + this.step;
+					rectangleAutoHide.Height = rectangleAutoHide.Height - this.step;
+					break;
+			}
+
+			switch (dock)
+			{
+				case AutoHideStripDock.Left:
+				case AutoHideStripDock.Right:
+					if (rectangleAutoHide.Width <= 0)
+						endAnimation = true;
+					break;
+				case AutoHideStripDock.Top:
+				case AutoHideStripDock.Bottom:
+					if (rectangleAutoHide.Height <= 0)
+						endAnimation = true;
+					break;
+			}
+
+			if (endAnimation)
+				this.hide();
+			else
+			{
+				this.Bounds = rectangleAutoHide;
+				this.Update();
+				if (this.Parent != null && !this.Parent.IsDisposed)
+					this.Parent.Update();
+			}
+		}
+		private void ChangeParentControl(Control childControl, Control newParentControl)
+		{
+			if (newParentControl != childControl.Parent)
+			{
+				Form f = null;
+				if (childControl.TopLevelControl is Form)
+					f = (Form)childControl.TopLevelControl;
+
+				if (f != null)
+				{
+					if (f.ActiveControl == childControl || childControl.Contains(f.ActiveControl))
+					{
+						childControl.Hide();
+						f.SelectNextControl(childControl, true, true, true, true);
+						childControl.Show();
+					}
+				}
+
+				childControl.Parent = newParentControl;
+			}
+		}
+
+		internal void hide()
+		{
+			try
+			{
+				this.DestroyHideTimer();
+				this.DestroyTimer();
+
+				this.panel.Resize -= new EventHandler(pnControl_Resize);
+				if (this.Parent != null)
+					this.Parent.Resize -= new EventHandler(Parent_Resize);
+
+				this.panel.AutoHideContainer = null;
+				this.panel.DockCore = dockStyle;
+
+				if (this.parent != null)
+					this.panel.ResumeLayout(this.parent);
+				else
+					this.panel.ResumeLayout((Control)null);
+
+			    ChangeParentControl(this, null);
+
+				this.Dispose();
+				this.DestroyHideTimer();
+
+				if (this.strip != null)
+					this.strip.unReferenceAutoHideContainer();
+
+			}
+			catch { }
+		}
+
+		internal UIPanelBase getPanel
+		{
+		    get { return this.panel; }
+		}
+
+	    private void pnControl_Resize(object sender, EventArgs e)
+		{
+			switch (this.dock)
+			{
+				case AutoHideStripDock.Left:
+					this.Width = this.panel.Width + 1;
+					break;
+				case AutoHideStripDock.Right:
+					Rectangle panelBounds = this.Bounds;
+					panelBounds.X = panelBounds.Right - (this.panel.Width + 1);
+					panelBounds.Width = this.panel.Width + 1;
+					this.Bounds = panelBounds;
+					break;
+				case AutoHideStripDock.Top:
+					this.Height = this.panel.Height + 1;
+					break;
+				case AutoHideStripDock.Bottom:
+					panelBounds = this.Bounds;
+					panelBounds.Y = panelBounds.Bottom - (this.panel.Height + 1);
+					panelBounds.Height = this.panel.Height + 1;
+					this.Bounds = panelBounds;
+					break;
+
+			}
+		}
+
+	    protected override void Dispose(bool disposing)
+		{
+			if (disposing && (this.components != null))
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.ClientSize = new System.Drawing.Size(272, 248);
+			this.Name = "AutoHideContainer";
+		}
+	}
+}

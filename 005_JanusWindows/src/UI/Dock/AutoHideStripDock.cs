@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum AutoHideStripDock
+    {
+        Left,
+        Top,
+        Bottom,
+        Right
+    }
+}

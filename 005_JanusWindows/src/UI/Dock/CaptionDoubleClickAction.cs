@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum CaptionDoubleClickAction
+    {
+        Default,
+        None,
+        ToggleDockState
+    }
+}

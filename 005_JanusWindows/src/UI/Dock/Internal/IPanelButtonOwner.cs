@@ -1,0 +1,7 @@
+namespace Janus.Windows.UI.Dock.Internal
+{
+    public interface IPanelButtonOwner
+    {
+        void Invalidate(object button);
+    }
+}

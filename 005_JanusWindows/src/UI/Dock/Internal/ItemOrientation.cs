@@ -1,0 +1,8 @@
+namespace Janus.Windows.UI.Dock.Internal
+{
+    internal enum ItemOrientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

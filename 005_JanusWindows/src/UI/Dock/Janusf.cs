@@ -1,0 +1,544 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using Janus.Windows.UI.Dock.Internal;
+
+namespace Janus.Windows.UI.Dock
+{
+    internal class Janusf : Janusd, IMessageFilter
+    {
+        #region Types
+
+        internal enum fn
+        {
+            a = 0,
+            b = 1,
+        }
+        internal struct fm
+        {
+            internal Rectangle a;
+            internal UIPanelBase b;
+            internal UIPanelBase c;
+
+            internal fm(Rectangle bounds, UIPanelBase first, UIPanelBase second)
+            {
+                a = bounds;
+                b = first;
+                c = second;
+            }
+        }
+        #endregion Types
+
+        private Janusf.fn tileOrientation = Janusf.fn.a;
+        protected Janusf.fm[] wg;
+        private int splitterIndex = -1;
+        private Rectangle dragBounds;
+        private Rectangle splitterRectangle;
+        private Point dragStart;
+
+        internal Janusf(UIPanelGroup group, Janusf.fn orientation) : base(group)
+        {
+            tileOrientation = orientation;
+            splitterIndex = -1;
+            wg = null;
+        }
+
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            switch (m.Msg)
+            {
+                case 256:
+                    if ((int)m.WParam == 27)
+                    {
+                        a(0, 0, true);
+                    }
+                    break;
+                case 15:
+                    h();
+                    break;
+                case 162:
+                case 165:
+                case 168:
+                case 172:
+                case 517:
+                case 520:
+                case 524:
+                    return true;
+            }
+            return false;
+        }
+        private bool IsHorizontal()
+        {
+            return tileOrientation == Janusf.fn.a;
+        }
+        internal override bool m()
+        {
+            return true;
+        }
+
+        internal override bool a(MouseEventArgs e)
+        {
+            if (e.Button == MouseButtons.Left)
+            {
+                splitterIndex = d(e.X, e.Y);
+            }
+            if (splitterIndex != -1)
+            {
+                BeginSplitterDrag(e.X, e.Y);
+                return false;
+            }
+            return true;
+        }
+
+        internal override void a(Janusd layout)
+        {
+            if (layout.g && layout.e == vp.GroupStyle)
+            {
+                layout.g = false;
+                layout.f = layout.b.DockIndex + layout.f;
+                layout.b = vp;
+            }
+        }
+
+        internal override bool j()
+        {
+            return false;
+        }
+
+        internal override bool n()
+        {
+            return vp.IsRootFloatingWindow && t().Count > 1;
+        }
+
+        internal override bool b(MouseEventArgs e)
+        {
+            if (splitterIndex != -1)
+            {
+                MoveSplitter(e.X, e.Y);
+                return false;
+            }
+            return true;
+        }
+
+        internal override bool c(MouseEventArgs e)
+        {
+            if (splitterIndex != -1)
+            {
+                a(e.X, e.Y, false);
+                return false;
+            }
+            return true;
+        }
+
+        internal override void a(PaintEventArgs e)
+        {
+            if (wg != null)
+            {
+                UIPanelManager uIPanelManager = null;
+                if (vp != null)
+                {
+                    uIPanelManager = vp.PanelManager;
+                }
+                if (uIPanelManager != null)
+                {
+                    Janusa painter = uIPanelManager.au();
+                    foreach (Janusf.fm splitter in wg)
+                    {
+                        painter.a(e.Graphics, splitter.a);
+                    }
+                }
+            }
+        }
+
+        internal override bool c(UIPanelBase panel)
+        {
+            return false;
+        }
+
+        internal override void e(UIPanelBase panel)
+        {
+            if (!t().Contains(panel))
+            {
+                return;
+            }
+            if (t().Count < 1)
+            {
+                this.b();
+                return;
+            }
+            int totalSize = 0;
+            foreach (UIPanelBase item in t())
+            {
+                totalSize += item.TileSize;
+            }
+            int available = 0;
+            if (IsHorizontal())
+            {
+                available = vp.Width;
+            }
+            else
+            {
+                available = vp.Height;
+            }
+            available -= vp.RealSplitterSize * (t().Count - 1);
+            float ratio = (float)available / (float)totalSize;
+            foreach (UIPanelBase item in t())
+            {
+                item.TileSize = (int)((float)item.TileSize * ratio);
+            }
+            totalSize = 0;
+            foreach (UIPanelBase item in t())
+            {
+                totalSize += item.TileSize;
+            }
+            if (totalSize != available)
+            {
+                panel.TileSize -= totalSize - available;
+            }
+            int index = t().IndexOf(panel);
+            UIPanelBase neighbor = this.FindAdjacentPanel(index, true);
+            if (neighbor == null)
+            {
+                neighbor = this.FindAdjacentPanel(index, false);
+            }
+            if (neighbor == null)
+            {
+                this.b();
+                return;
+            }
+            int currentSize = 0;
+            if (IsHorizontal())
+            {
+                currentSize = panel.Width;
+            }
+            else
+            {
+                currentSize = panel.Height;
+            }
+            totalSize = panel.TileSize + neighbor.TileSize;
+            panel.TileSize = currentSize;
+            neighbor.TileSize = totalSize - currentSize;
+            this.b();
+        }
+
+        private UIPanelBase FindAdjacentPanel(int index, bool ignoreVisibility)
+        {
+            int found = -1;
+            for (int i = index + 1; i < t().Count; i++)
+            {
+                UIPanelBase candidate = (UIPanelBase)t()[i];
+                if (ignoreVisibility || candidate.a6())
+                {
+                    found = i;
+                    break;
+                }
+            }
+            if (found == -1)
+            {
+                for (int i = index - 1; i >= 0; i--)
+                {
+                    UIPanelBase candidate = (UIPanelBase)t()[i];
+                    if (ignoreVisibility || candidate.a6())
+                    {
+                        found = i;
+                        break;
+                    }
+                }
+            }
+            if (found == -1)
+            {
+                return null;
+            }
+            return (UIPanelBase)t()[found];
+        }
+
+        private int GetLength(Size size)
+        {
+            if (IsHorizontal())
+            {
+                return size.Width;
+            }
+            return size.Height;
+        }
+
+        internal override Size a()
+        {
+            int width = 0;
+            int height = -1;
+            foreach (UIPanelBase item in t())
+            {
+                Size minimumSize = item.GetMinimumSize();
+                width += minimumSize.Width;
+                if (height < minimumSize.Height)
+                {
+                    height = minimumSize.Height;
+                }
+            }
+            width += (t().Count - 1) * vp.RealSplitterSize;
+            if (height > 0)
+            {
+                height += vp.CaptionSize;
+            }
+            return new Size(width, height);
+        }
+
+        internal override Size c()
+        {
+            int width = 0;
+            int height = 0;
+            bool limited = t().Count > 0;
+            foreach (UIPanelBase item in t())
+            {
+                Size maximumSize = item.GetMaximumSize();
+                if (limited)
+                {
+                    if (maximumSize.Width == 0)
+                    {
+                        limited = false;
+                    }
+                    else
+                    {
+                        width += maximumSize.Width;
+                    }
+                }
+                if (height > maximumSize.Height || height == 0)
+                {
+                    height = maximumSize.Height;
+                }
+            }
+            if (limited)
+            {
+                width += (t().Count - 1) * vp.RealSplitterSize;
+                if (height > 0)
+                {
+                    height += vp.CaptionSize;
+                }
+            }
+            return new Size(width, height);
+        }
+
+        internal override Cursor a(Point point)
+        {
+            if (wg != null)
+            {
+                int index = d(point.X, point.Y);
+                if (index != -1)
+                {
+                    if (IsHorizontal())
+                    {
+                        return Cursors.VSplit;
+                    }
+                    return Cursors.HSplit;
+                }
+            }
+            return base.a(point);
+        }
+
+        protected int d(int x, int y)
+        {
+            if (wg != null)
+            {
+                for (int i = 0; i < wg.Length; i++)
+                {
+                    Janusf.fm splitter = wg[i];
+                    if (splitter.a.Contains(x, y) && splitter.b.a6() && splitter.c.a6())
+                    {
+                        return i;
+                    }
+                }
+            }
+            return -1;
+        }
+        private void BeginSplitterDrag(int x, int y)
+        {
+            splitterIndex = d(x, y);
+            if (splitterIndex == -1)
+            {
+                return;
+            }
+            Janusf.fm splitter = wg[splitterIndex];
+            int num;
+            if (!IsHorizontal())
+            {
+                Rectangle area = new Rectangle(v().Left, splitter.b.Top, v().Width, splitter.b.Height + splitter.c.Height);
+                Rectangle firstRange;
+                firstRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
+                num = splitter.b.GetMaximumSize().Height;
+                if (num > 0 && num < firstRange.Height)
+                {
+                    firstRange.Height = num;
+                }
+                num = splitter.b.GetMinimumSize().Height;
+                if (num > 0)
+                {
+                    firstRange.Y += num;
+                    firstRange.Height -= num;
+                }
+                firstRange.Height += splitter.a.Height;
+                Rectangle secondRange;
+                secondRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
+                num = splitter.c.GetMaximumSize().Height;
+                if (num > 0 && num < secondRange.Height)
+                {
+                    secondRange.Y = secondRange.Bottom - num;
+                    secondRange.Height = num;
+                }
+                num = splitter.c.GetMinimumSize().Height;
+                if (num > 0)
+                {
+                    secondRange.Height -= num;
+                }
+                secondRange.Height += splitter.a.Height;
+                dragBounds = Rectangle.Intersect(firstRange, secondRange);
+                if (dragBounds.IsEmpty)
+                {
+                    dragBounds = splitter.a;
+                }
+            }
+            else
+            {
+                Rectangle area = new Rectangle(splitter.b.Left, v().Top, splitter.b.Width + splitter.c.Width, v().Height);
+                Rectangle firstRange;
+                firstRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
+                num = splitter.b.GetMaximumSize().Width;
+                if (num > 0 && num < firstRange.Width)
+                {
+                    firstRange.Width = num;
+                }
+                num = splitter.b.GetMinimumSize().Width;
+                if (num > 0)
+                {
+                    firstRange.X += num;
+                    firstRange.Width -= num;
+                }
+                firstRange.Width += splitter.a.Width;
+                Rectangle secondRange;
+                secondRange = new Rectangle(area.Left, area.Top, area.Width, area.Height);
+                num = splitter.c.GetMaximumSize().Width;
+                if (num > 0 && num < secondRange.Width)
+                {
+                    secondRange.X = secondRange.Right - num;
+                    secondRange.Width = num;
+                }
+                num = splitter.c.GetMinimumSize().Width;
+                if (num > 0)
+                {
+                    secondRange.Width -= num;
+                }
+                secondRange.Width += splitter.a.Width;
+                dragBounds = Rectangle.Intersect(firstRange, secondRange);
+                if (dragBounds.IsEmpty)
+                {
+                    dragBounds = splitter.a;
+                }
+            }
+            dragBounds.Location = vp.PointToScreen(dragBounds.Location);
+            splitterRectangle = splitter.a;
+            splitterRectangle.Location = vp.PointToScreen(splitterRectangle.Location);
+            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            dragStart = splitterRectangle.Location;
+            Application.AddMessageFilter(this);
+        }
+        private Rectangle GetSplitterRectangle(int x, int y)
+        {
+            Point point = vp.PointToScreen(new Point(x, y));
+            Rectangle empty = Rectangle.Empty;
+            int position;
+            if (!IsHorizontal())
+            {
+                position = point.Y - vp.RealSplitterSize / 2;
+                if (position < dragBounds.Y)
+                {
+                    position = dragBounds.Y;
+                }
+                else if (position + vp.RealSplitterSize > dragBounds.Bottom)
+                {
+                    position = dragBounds.Bottom - vp.RealSplitterSize;
+                }
+                empty = new Rectangle(dragBounds.X, position, dragBounds.Width, vp.RealSplitterSize);
+            }
+            else
+            {
+                position = point.X - vp.RealSplitterSize / 2;
+                if (position < dragBounds.Left)
+                {
+                    position = dragBounds.Left;
+                }
+                else if (position + vp.RealSplitterSize > dragBounds.Right)
+                {
+                    position = dragBounds.Right - vp.RealSplitterSize;
+                }
+                empty = new Rectangle(position, dragBounds.Y, vp.RealSplitterSize, dragBounds.Height);
+            }
+            return empty;
+        }
+        private void MoveSplitter(int x, int y)
+        {
+            Rectangle rectangle = GetSplitterRectangle(x, y);
+            if (rectangle != splitterRectangle)
+            {
+                Janusr.a(splitterRectangle, vp.RealSplitterSize);
+                splitterRectangle = rectangle;
+                Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            }
+        }
+        internal void h()
+        {
+            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            splitterRectangle = Rectangle.Empty;
+        }
+        internal void a(int x, int y, bool cancel)
+        {
+            Janusr.a(splitterRectangle, vp.RealSplitterSize);
+            if (!cancel)
+            {
+                Janusf.fm splitter = wg[splitterIndex];
+                if (vp.PanelManager != null)
+                {
+                    vp.PanelManager.a4();
+                }
+                this.y();
+                if (!IsHorizontal())
+                {
+                    int size = splitter.b.Height;
+                    size += splitterRectangle.Y - dragStart.Y;
+                    splitter.b.Height = size;
+                    size = splitter.c.Height;
+                    size += dragStart.Y - splitterRectangle.Y;
+                    splitter.c.Height = size;
+                    foreach (UIPanelBase item in t())
+                    {
+                        item.TileSize = item.Height;
+                    }
+                }
+                else
+                {
+                    int size = splitter.b.Width;
+                    size += splitterRectangle.X - dragStart.X;
+                    splitter.b.Width = size;
+                    size = splitter.c.Width;
+                    size += dragStart.X - splitterRectangle.X;
+                    splitter.c.Width = size;
+                    foreach (UIPanelBase item in t())
+                    {
+                        item.TileSize = item.Width;
+                    }
+                }
+                w();
+                this.b();
+                if (vp.PanelManager != null)
+                {
+                    vp.PanelManager.a1();
+                }
+            }
+            else
+            {
+                vp.Capture = false;
+            }
+            dragBounds = Rectangle.Empty;
+            splitterIndex = -1;
+            Application.RemoveMessageFilter(this);
+            splitterRectangle = Rectangle.Empty;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum MdiGroupOrientation
+    {
+        Horizontal,
+        Vertical
+    }
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelCaptionStyle
+    {
+        UseDefault,
+        Standard,
+        Dark,
+        Light
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelDockState
+    {
+        Docked,
+        Floating
+    }
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelDropAction
+    {
+        CreateGroup,
+        InsertInGroup,
+        DockedReposition,
+        FloatingReposition
+    }
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelGroupStyle
+    {
+        HorizontalTiles,
+        VerticalTiles,
+        Tab,
+        OfficeTaskPane,
+        OutlookNavigator
+    }
+}

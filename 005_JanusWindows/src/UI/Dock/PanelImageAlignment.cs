@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelImageAlignment
+    {
+        UseDefault,
+        Near,
+        Far
+    }
+}

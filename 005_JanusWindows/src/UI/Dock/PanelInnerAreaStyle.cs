@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.Dock
+{
+    public enum PanelInnerAreaStyle
+    {
+        UseDefault,
+        UseFormatStyle,
+        ContainerPanel,
+        Window,
+        AppWorkspace
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.Dock
+{
+    internal enum ResizeMode
+    {
+        NoResize,
+        Vertical,
+        Horizontal
+    }
+}

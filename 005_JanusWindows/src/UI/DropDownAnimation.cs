@@ -1,0 +1,15 @@
+namespace Janus.Windows.UI
+{
+    using System;
+
+    public enum DropDownAnimation
+    {
+        Default,
+        None,
+        Unfold,
+        Slide,
+        Fade,
+        Random,
+        System
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI
+{
+    public enum InheritableBoolean
+    {
+        Default,
+        True,
+        False
+    }
+}

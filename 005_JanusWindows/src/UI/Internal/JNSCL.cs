@@ -1,0 +1,956 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using Janus.Windows.UI.Dock;
+
+namespace Janus.Windows.UI.Internal
+{
+    /// <summary>
+    /// Base item held by an item collection. It tracks bounds and state, and some state changes
+    /// repaint the item's area.
+    /// </summary>
+    internal class JNSCK
+    {
+        #region Private members
+
+        private bool _Enabled = true;
+        private bool _Visible = true;
+        private UIFormatStyle _FormatStyle = null;
+        private bool _ForeColorSet = false;
+        private bool _Focused = false;
+
+        #endregion
+
+        #region Constructors
+
+        public JNSCK()
+        {
+        }
+        public JNSCK(string text, System.Windows.Forms.Control parentControl)
+        {
+            this.ParentControl = parentControl;
+            this.Text = text;
+        }
+        public JNSCK(System.Windows.Forms.Control parentControl)
+        {
+            this.ParentControl = parentControl;
+        }
+        public JNSCK(string text)
+        {
+            this.Text = text;
+        }
+        public JNSCK(string text, Rectangle bounds)
+        {
+            this.Text = text;
+            this.Bounds = bounds;
+        }
+
+        #endregion
+
+        #region PUBLIC Properties
+
+        public bool Enabled
+        {
+            get { return this._Enabled; }
+            set { this._Enabled = value; }
+        }
+        /// <summary>
+        /// A change repaints only when the item belongs to a collection; an item with just a parent
+        /// control is not invalidated here.
+        /// </summary>
+        public bool Visible
+        {
+            get { return this._Visible; }
+            set
+            {
+                if (this._Visible != value)
+                {
+                    this._Visible = value;
+
+                    // Owner invalidates the collection's parent control, including its child
+                    // controls.
+                    if (this.Collection != null)
+                    {
+                        this.Collection.Owner(this.Bounds);
+                    }
+                }
+            }
+        }
+        public UIFormatStyle FormatStyle
+        {
+            get { return this._FormatStyle; }
+        }
+        public bool ForeColorSet
+        {
+            get { return this._ForeColorSet; }
+            set
+            {
+                if (this._ForeColorSet != value)
+                {
+                    this._ForeColorSet = value;
+
+                    if (this.Collection != null)
+                    {
+                        Rectangle bounds = this.Bounds;
+                        // Grown by 2 pixels on each side, so a 10x10 box at (5,5) becomes 14x14 at
+                        // (3,3) and the text colour change is not clipped at the border.
+                        bounds.Inflate(2, 2);
+                        this.Collection.Owner(bounds);
+                    }
+                    else if (this.ParentControl != null)
+                    {
+                        Rectangle bounds = this.Bounds;
+                        bounds.Inflate(2, 2);
+                        this.ParentControl.Invalidate(bounds);
+                    }
+                }
+            }
+        }
+        public bool Focused
+        {
+            get { return this._Focused; }
+            set
+            {
+                if (this._Focused != value)
+                {
+                    this._Focused = value;
+
+                    if (this.Collection != null)
+                    {
+                        this.Collection.Owner(this.Bounds);
+                    }
+                    else if (this.ParentControl != null)
+                    {
+                        this.ParentControl.Invalidate(this.Bounds);
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region PUBLIC members
+
+        public Janus.Windows.UI.Internal.JNSCM Collection = null;
+
+        public bool IsClone = false;
+
+        /// <summary>
+        /// Position in the owning collection, or -1 when the item is not in one; the collection
+        /// keeps this value in step.
+        /// </summary>
+        public int CollectionIndex = -1;
+
+        public string Text = string.Empty;
+
+        public Image SubImage = null;
+
+        public Rectangle ImageBounds = Rectangle.Empty;
+
+        public Rectangle Bounds = Rectangle.Empty;
+
+        public Rectangle TextBounds = Rectangle.Empty;
+
+        public System.Windows.Forms.Control ParentControl = null;
+
+        public bool Pressed = false;
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Command bar item: it ties a UICommand to layout rectangles and to state such as selected and
+    /// checked.
+    /// </summary>
+    internal class JNSCL : JNSCK
+    {
+        #region Private members
+
+        private System.Windows.Forms.AccessibleRole _AccessibleRole;
+        private System.Windows.Forms.AccessibleObject _AccessibleObject = null;
+
+        #endregion
+
+        #region Constructors
+
+        public JNSCL()
+        {
+        }
+        public JNSCL(Janus.Windows.UI.CommandBars.UICommand command, string text)
+        {
+            this.Text = text;
+            this.Command = command;
+        }
+
+        #endregion
+
+        #region PUBLIC Properties
+
+        public bool SubMenuOpen = false;
+
+        public Janus.Windows.UI.CommandBars.UICommandBar Owner = null;
+
+        private string _Name = string.Empty;
+
+        public string Name
+        {
+            get { return this._Name; }
+            set { this._Name = value; }
+        }
+        private bool _StartGroup = false;
+
+        public bool StartGroup
+        {
+            get { return this._StartGroup; }
+            set { this._StartGroup = value; }
+        }
+
+        public Janus.Windows.UI.CommandBars.UICommand Command = null;
+
+        public bool PaintFasterFood = false;
+
+        public bool Selected = false;
+
+        public System.Drawing.Rectangle ArrowBounds = Rectangle.Empty;
+
+        public bool Checked = false;
+
+        public System.Drawing.Rectangle CheckBounds = Rectangle.Empty;
+
+        /// <summary>
+        /// Needs Command to be set whenever SubImage is null; a command-less item with no sub image
+        /// fails here.
+        /// </summary>
+        public bool HasIcon
+        {
+            get
+            {
+                if (this.SubImage != null) return true;
+                if (this.Command.IsChecked) return true;
+                if (this.Command.Icon != null) return true;
+
+                return false;
+            }
+        }
+
+        public System.Windows.Forms.AccessibleRole AccessibleRole
+        {
+            get { return this._AccessibleRole; }
+            set { this._AccessibleRole = value; }
+        }
+
+        /// <summary>
+        /// Created on first use and then cached, so a parent control set later does not change an
+        /// object already made.
+        /// </summary>
+        public System.Windows.Forms.AccessibleObject AccessibleObject
+        {
+            get
+            {
+                if (this._AccessibleObject == null)
+                {
+                    System.Windows.Forms.Control ctl = null;
+                    // The collection's parent control takes priority over the item's own.
+                    if (this.Collection != null)
+                    {
+                        ctl = Collection.ParentControl;
+                    }
+                    else
+                    {
+                        ctl = this.ParentControl;
+                    }
+
+                    this._AccessibleObject = new Janus.Windows.UI.CommandBars.JNSAC(this, ctl);
+                }
+                return this._AccessibleObject;
+            }
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Item list bound to one parent control that is invalidated for repaints. Owner needs
+    /// ParentControl to be non-null.
+    /// </summary>
+    internal class JNSCM : System.Collections.CollectionBase
+    {
+        #region Constructors
+
+        internal JNSCM(System.Windows.Forms.Control parent)
+        {
+            this.ParentControl = parent;
+        }
+
+        #endregion
+
+        #region Internal members
+
+        internal System.Windows.Forms.Control ParentControl = null;
+
+        internal void Owner(System.Drawing.Rectangle rect)
+        {
+            this.ParentControl.Invalidate(rect, true);
+            
+        }
+
+        #endregion
+
+        #region Public members
+
+        /// <summary>
+        /// Appends and sets the index to the old count, so the new item's CollectionIndex equals
+        /// its list position.
+        /// </summary>
+        public void Add(JNSCK value)
+        {
+            value.Collection = this;
+            value.CollectionIndex = base.List.Count;
+            base.List.Add(value);
+        }
+
+        /// <summary>
+        /// An index past the end is clamped to an append; a negative index is passed to the list
+        /// unchanged.
+        /// </summary>
+        public void Insert(int index, JNSCK value)
+        {
+            if (index > base.List.Count)
+            {
+                index = base.List.Count;
+            }
+            value.Collection = this;
+            base.List.Insert(index, value);
+            // Every item after the insert point shifts, so all indexes are renumbered.
+            this.UpdateIndex();
+        }
+
+        public int IndexOf(JNSCK value)
+        {
+            return base.List.IndexOf(value);
+        }
+
+        /// <summary>
+        /// Items not in the list are ignored. The index is reset before removal, and
+        /// OnRemoveComplete then renumbers the rest.
+        /// </summary>
+        public void Remove(JNSCK value)
+        {
+            if (base.List.Contains(value))
+            {
+                value.Collection = null;
+                value.CollectionIndex = -1;
+                base.List.Remove(value);
+            }
+        }
+
+        protected override void OnRemoveComplete(int index, object value)
+        {
+            this.UpdateIndex();
+        }
+
+        private void UpdateIndex()
+        {
+            for(int i = 0 ; i < base.Count ; i++)
+            {
+                ((JNSCK)base.InnerList[i]).CollectionIndex = i;
+            }
+        }
+
+        #endregion
+
+        #region Accessors
+
+        public JNSCL GetItem(int i)
+        {
+            return (JNSCL)base.List[i];
+        }
+        /// <summary>
+        /// Linear search; every element must be a command item with a non-null Command, or the cast
+        /// or the call fails.
+        /// </summary>
+        public JNSCL this[Janus.Windows.UI.CommandBars.UICommand cmd]
+        {
+            get
+            {
+                foreach (JNSCL jnsc in base.List)
+                {
+                    if (jnsc.Command.Equals(cmd))
+                    {
+                        return jnsc;
+                    }
+                }
+                return null;
+            }
+        }
+        /// <summary>
+        /// Linear search; every element must be a tab item with a non-null TabPage.
+        /// </summary>
+        public JNSCN this[Janus.Windows.UI.Tab.UITabPage tabPage]
+        {
+            get
+            {
+                foreach (JNSCN jnsc in base.List)
+                {
+                    if (jnsc.TabPage.Equals(tabPage))
+                    {
+                        return jnsc;
+                    }
+                }
+                return null;
+            }
+        }
+        /// <summary>
+        /// Finds an item by its stored CollectionIndex first and falls back to list position, so an
+        /// out-of-range value throws from the list.
+        /// </summary>
+        public JNSCK this[int CollectionIndex]
+        {
+            get
+            {
+                foreach (JNSCK obj in base.List)
+                {
+                    if (obj.CollectionIndex == CollectionIndex)
+                    {
+                        return obj;
+                    }
+                }
+
+                return (JNSCK)base.List[CollectionIndex];
+            }
+        }
+
+        public bool Contains(JNSCK value)
+        {
+            return base.List.Contains(value);
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Tab item that hit-tests and paints its own tab shape for top, bottom, left or right strips.
+    /// </summary>
+    internal class JNSCN : JNSCK
+    {
+        #region Private members
+
+        private Janus.Windows.UI.Tab.UITabPage _TabPage = null;
+        private System.Windows.Forms.AccessibleObject _AccessibleObject = null;
+        private bool _IsSelected = false;
+        /// <summary>
+        /// True by default, so a new tab takes the wide first-tab slant until a caller clears this.
+        /// </summary>
+        private bool _IsFirst = true;
+
+        #endregion
+
+        #region Constructors
+
+        public JNSCN()
+        {
+        }
+        public JNSCN(System.Windows.Forms.Control parentControl)
+        {
+            this.ParentControl = parentControl;
+        }
+        public JNSCN(string text, Janus.Windows.UI.Tab.UITabPage tabPage, Janus.Windows.UI.Tab.TabStripAlignment tabAlignment)
+        {
+            this.Text = text;
+            this.TabPage = tabPage;
+            this.TabAlignment = tabAlignment;
+        }
+
+        #endregion
+
+        #region PUBLIC properties
+
+        public Janus.Windows.UI.Tab.UITabPage TabPage
+        {
+            get { return this._TabPage; }
+            set { this._TabPage = value; }
+        }
+
+        public System.Windows.Forms.AccessibleObject AccessibleObject
+        {
+            get
+            {
+                if (this._AccessibleObject == null)
+                {
+                    this._AccessibleObject = new Janus.Windows.UI.Tab.JNSDC(this);
+                }
+                return this._AccessibleObject;
+            }
+        }
+
+        /// <summary>
+        /// With a separator, the test also covers the slanted or 5-pixel lead-in area in front of
+        /// the tab. Without one, only Bounds is tested.
+        /// </summary>
+        public bool IsInBounds(int x, int y, bool HasSeperator)
+        {
+            if (HasSeperator == false)
+            {
+                if (this.Bounds.Contains(x, y)) return true;
+            }
+            else
+            {
+                Rectangle OuterBounds = Rectangle.Empty;
+                Rectangle Seperator;
+                int seperatorHeight = 0;
+                switch (this.TabAlignment)
+                {
+                    case Janus.Windows.UI.Tab.TabStripAlignment.Top:
+                    case Janus.Windows.UI.Tab.TabStripAlignment.Bottom:
+                        {
+                            // A first tab's slant is as long as the tab is thick; later tabs keep
+                            // only a 5-pixel strip.
+                            seperatorHeight = this.Bounds.Height;
+                            if (this.IsFirst == false)
+                            {
+                                seperatorHeight = 5;
+                            }
+                            // When drawn right to left, the separator sits before Bounds and the
+                            // whole of Bounds is the body, unless a separator is being pressed.
+                            if (this.ToRightToLeft == false || (this.PressedSeperator == true && HasSeperator == true))
+                            {
+                                Seperator = new Rectangle(
+                                        this.Bounds.X, this.Bounds.Y,
+                                        seperatorHeight, this.Bounds.Height);
+
+                                OuterBounds = new Rectangle(
+                                        this.Bounds.X + seperatorHeight, this.Bounds.Y,
+                                        this.Bounds.Width - seperatorHeight, this.Bounds.Height);
+                            }
+                            else
+                            {
+                                Seperator = new Rectangle(
+                                        this.Bounds.X - seperatorHeight, this.Bounds.Y,
+                                        seperatorHeight, this.Bounds.Height);
+
+                                OuterBounds = this.Bounds;
+                            }
+
+                            if (this.IsFirst == false)
+                            {
+                                if (Seperator.Contains(x, y)) return true;
+                            }
+                            else
+                            {
+                                // On a first tab only the triangle past the diagonal counts. For a
+                                // top tab of height 20, a point at dx 5 and dy 15 has a sum of 20,
+                                // which is not less than 20, so it hits.
+                                if ((x >= Seperator.Left) && (x <= Seperator.Right))
+                                {
+                                    if (this.TabAlignment == Janus.Windows.UI.Tab.TabStripAlignment.Top)
+                                    {
+                                        if (x -
+                                            Seperator.X +
+                                            (y - this.Bounds.Y) >= Seperator.Height)
+                                        {
+                                            return true;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (x -
+                                            Seperator.X +
+                                            (this.Bounds.Bottom - y) >= this.Bounds.Height)
+                                        {
+                                            return true;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                    case Janus.Windows.UI.Tab.TabStripAlignment.Left:
+                    case Janus.Windows.UI.Tab.TabStripAlignment.Right:
+                        {
+                            // Vertical strips use width in place of height, so a first tab's slant
+                            // is as long as the tab is wide.
+                            seperatorHeight = this.Bounds.Width;
+                            if (this.IsFirst == false)
+                            {
+                                seperatorHeight = 5;
+                            }
+                            if (this.ToRightToLeft == false || (this.PressedSeperator == true && HasSeperator == true))
+                            {
+                                Seperator = new Rectangle(
+                                this.Bounds.X, this.Bounds.Y,
+                                this.Bounds.Width, seperatorHeight);
+
+                                OuterBounds = new Rectangle(
+                                    this.Bounds.X, this.Bounds.Y + seperatorHeight,
+                                    this.Bounds.Width, this.Bounds.Height - seperatorHeight);
+                            }
+                            else
+                            {
+                                Seperator = new Rectangle(
+                                    this.Bounds.X, this.Bounds.Y - seperatorHeight,
+                                    this.Bounds.Width, seperatorHeight);
+
+                                OuterBounds = this.Bounds;
+                            }
+
+                            if (this.IsFirst == false)
+                            {
+                                if (Seperator.Contains(x, y)) return true;
+                            }
+                            else
+                            {
+                                // Same diagonal test turned for vertical strips: the offset along
+                                // the strip plus the offset across it must reach the tab width.
+                                if ((y >= Seperator.Top) && (y <= Seperator.Bottom))
+                                {
+                                    if (this.TabAlignment == Janus.Windows.UI.Tab.TabStripAlignment.Left)
+                                    {
+                                        if (y -
+                                            Seperator.Y +
+                                            (x - this.Bounds.X) >= this.Bounds.Width)
+                                        {
+                                            return true;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (y -
+                                            Seperator.Top +
+                                            (this.Bounds.Right - x) >= this.Bounds.Width)
+                                        {
+                                            return true;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        break;
+                }
+                // The body test runs after the separator tests; when right to left, the body is
+                // the whole of Bounds.
+                if (OuterBounds.Contains(x, y)) return true;
+            }
+            return false;
+        }
+
+        public bool IsSelected
+        {
+            get { return this._IsSelected; }
+            set { this._IsSelected = value; }
+        }
+        public bool IsFirst
+        {
+            get { return this._IsFirst; }
+            set { this._IsFirst = value; }
+        }
+
+        public bool PageScrollButtonPushed = false;
+        public bool PressedSeperator = false;
+
+        public Janus.Windows.UI.Tab.TabStripAlignment TabAlignment = Janus.Windows.UI.Tab.TabStripAlignment.Bottom;
+
+        public bool ToRightToLeft = false;
+
+        public int TabPageId = -1;
+
+        /// <summary>
+        /// Fills and outlines the tab outline for the given alignment. Graphics smoothing mode is
+        /// restored before returning.
+        /// </summary>
+        public void Draw(
+            System.Drawing.Graphics g,
+            Janus.Windows.UI.Tab.TabStripAlignment alignment,
+            Color borderColor,
+            UIFormatStyle FormatStyle,
+            Color backColor,
+            JNSCX theme,
+            bool selected,
+            bool inclusive)
+        {
+            // An empty or negative rectangle would give a degenerate path and a gradient brush
+            // over zero bounds, so drawing is skipped.
+            if (this.Bounds.Width <= 0 ||
+                this.Bounds.Height <= 0) return;
+
+            Color clrColor = FormatStyle.BackColor;
+            Color clrShadow = Color.Empty;
+            Color clrLight = Color.Empty;
+
+            // An inclusive themed tab takes both gradient colours from the theme and ignores the
+            // format style.
+            if (inclusive == true && theme != null)
+            {
+                clrLight = theme.cdl;
+                clrShadow = theme.cdm;
+            }
+            else
+            {
+                if (clrColor.IsEmpty == true)
+                {
+                    if (theme == null)
+                    {
+                        clrColor = backColor;
+                    }
+                    else
+                    {
+                        clrColor = theme.F;
+                    }
+                }
+
+                if (inclusive == true)
+                {
+                    clrLight = clrColor;
+                    if (FormatStyle.BackColorGradient.IsEmpty == true)
+                    {
+                        clrShadow = clrLight;
+                    }
+                    else
+                    {
+                        clrShadow = FormatStyle.BackColorGradient;
+                    }
+                }
+                else
+                {
+                    // The light edge is the back colour blended 30% toward the window colour.
+                    clrLight = JNSCH.GetColor(clrColor, System.Drawing.SystemColors.Window, 0.30f);
+                    // A solid mode makes both gradient ends the same, so the fill comes out flat.
+                    if (FormatStyle.BackgroundGradientMode != Janus.Windows.UI.BackgroundGradientMode.Solid)
+                    {
+                        if (FormatStyle.BackColorGradient.IsEmpty == true)
+                        {
+                            clrShadow = clrColor;
+                        }
+                        else
+                        {
+                            clrShadow = FormatStyle.GetSecondBackColor();
+                        }
+                    }
+                    else
+                    {
+                        clrShadow = clrLight;
+                    }
+                }
+            }
+
+            System.Drawing.Brush brushBackground = null;
+            System.Drawing.Pen penColor;
+            if (theme != null)
+            {
+                penColor = theme.GetPen();
+            }
+            else
+            {
+                penColor = new Pen(borderColor);
+            }
+            System.Drawing.Drawing2D.SmoothingMode sm = g.SmoothingMode;
+            System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
+            Rectangle r = this.Bounds;
+            switch (alignment)
+            {
+                case Janus.Windows.UI.Tab.TabStripAlignment.Top:
+                    {
+                        int left;
+                        // The long slant applies only to a first tab that is either left to right
+                        // or selected; other tabs get a 5-pixel bevel.
+                        if (this.IsFirst == true && (this.ToRightToLeft == false || this.IsSelected == true))
+                        {
+                            left = r.Left + r.Height;
+                        }
+                        else
+                        {
+                            left = r.Left + 5;
+                        }
+                        // Moved one pixel left so the slant meets the previous tab's edge.
+                        left--;
+
+                        // A selected tab is one pixel taller, so it covers the strip's border line
+                        // below it.
+                        if (selected) r.Height += 1;
+
+                        path.AddLine(left, r.Top, r.Right - 3, r.Top);
+                        path.AddLine(r.Right - 3, r.Top, r.Right - 1, r.Top + 2);
+                        path.AddLine(r.Right - 1, r.Top + 2, r.Right - 1, r.Bottom);
+
+                        // A selected tab, or the first tab when selected, runs the full slant down
+                        // to the bottom edge; others use a short vertical edge.
+                        if (this.IsSelected == true ||
+                            (selected && this.IsFirst))
+                        {
+                            path.AddLine(r.Right - 1, r.Bottom, left - r.Height, r.Bottom);
+                            path.AddLine(left - r.Height, r.Bottom - 1, left - 5, r.Top + 3);
+                            path.AddLine(left - 5, r.Top + 3, left, r.Top);
+                        }
+                        else
+                        {
+                            path.AddLine(r.Right - 1, r.Bottom, left - 5, r.Bottom);
+                            path.AddLine(left - 5, r.Bottom, left - 5, r.Top + 3);
+                            path.AddLine(left - 5, r.Top + 3, left, r.Top);
+                        }
+
+                        brushBackground = new System.Drawing.Drawing2D.LinearGradientBrush(path.GetBounds(),
+                            clrLight, clrShadow,
+                            System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+                    }
+                    break;
+                case Janus.Windows.UI.Tab.TabStripAlignment.Bottom:
+                    {
+                        // Bottom tabs are drawn one pixel higher, mirroring the top case.
+                        r.Y -= 1;
+
+                        int left;
+                        if (this.IsFirst == true && (this.ToRightToLeft == false || this.IsSelected == true))
+                        {
+                            left = r.Left + r.Height;
+                        }
+                        else
+                        {
+                            left = r.Left + 5;
+                        }
+                        int bottom = r.Bottom - 1;
+                        left--;
+
+                        if (selected)
+                        {
+                            r.Y -= 1;
+                            r.Height += 1;
+                        }
+
+                        path.AddLine(left, bottom, r.Right - 3, bottom);
+                        path.AddLine(r.Right - 3, bottom, r.Right - 1, bottom - 2);
+                        path.AddLine(r.Right - 1, bottom - 2, r.Right - 1, r.Top);
+
+                        if (this.IsSelected == true ||
+                            (selected && this.IsFirst))
+                        {
+                            path.AddLine(r.Right - 1, r.Top, left - r.Height, r.Top);
+                            path.AddLine(left - r.Height, r.Top + 1, left - 5, bottom - 3);
+                            path.AddLine(left - 5, bottom - 3, left, bottom);
+                        }
+                        else
+                        {
+                            path.AddLine(r.Right - 1, r.Top, left - 5, r.Top);
+                            path.AddLine(left - 5, r.Top, left - 5, bottom - 3);
+                            path.AddLine(left - 5, bottom - 3, left, bottom);
+                        }
+
+                        // The gradient rectangle is grown by one pixel upward, so the gradient
+                        // does not wrap at the last path row.
+                        RectangleF r2 = path.GetBounds();
+                        r2.Y = r2.Y -1;
+                        r2.Height = r2.Height + 1;
+                        brushBackground = new System.Drawing.Drawing2D.LinearGradientBrush(r2,
+                            clrLight, clrShadow, -90f);
+
+                        g.FillPath(brushBackground, path);
+                    }
+                    break;
+                case Janus.Windows.UI.Tab.TabStripAlignment.Left:
+                    {
+                        int top;
+                        if (this.IsFirst == true && (this.ToRightToLeft == false || this.IsSelected == true))
+                        {
+                            top = r.Top + r.Width;
+                        }
+                        else
+                        {
+                            top = r.Top + 5;
+                        }
+                        top--;
+
+                        if (selected) r.Width += 1;
+
+                        path.AddLine(r.Left, top, r.Left, r.Bottom - 3);
+                        path.AddLine(r.Left, r.Bottom - 3, r.Left + 2, r.Bottom - 1);
+                        path.AddLine(r.Left + 2, r.Bottom - 1, r.Right, r.Bottom - 1);
+
+                        if (this.IsSelected == true ||
+                            (selected && this.IsFirst))
+                        {
+                            path.AddLine(r.Right, r.Bottom, r.Right, top - r.Width);
+                            path.AddLine(r.Right, top - r.Width, r.Left + 3, top - 5);
+                            path.AddLine(r.Left + 3, top - 5, r.Left, top);
+                        }
+                        else
+                        {
+                            path.AddLine(r.Right, r.Bottom, r.Right, top - 5);
+                            path.AddLine(r.Right, top - 5, r.Left + 3, top - 5);
+                            path.AddLine(r.Left + 3, top - 5, r.Left, top);
+                        }
+
+                        brushBackground = new System.Drawing.Drawing2D.LinearGradientBrush(path.GetBounds(),
+                            clrShadow, clrLight,
+                            180f);
+
+                        g.FillPath(brushBackground, path);
+                    }
+                    break;
+                case Janus.Windows.UI.Tab.TabStripAlignment.Right:
+                    {
+                        // Right tabs shift one pixel left, mirroring the left case.
+                        r.X -= 1;
+                        int right = r.Right - 1;
+
+                        int top;
+                        if (this.IsFirst == true && (this.ToRightToLeft == false || this.IsSelected == true))
+                        {
+                            top = r.Top + r.Width;
+                        }
+                        else
+                        {
+                            top = r.Top + 5;
+                        }
+                        top--;
+
+                        if (selected)
+                        {
+                            r.X -= 1;
+                            r.Width += 1;
+                        }
+
+                        path.AddLine(right, top, right, r.Bottom - 3);
+                        path.AddLine(right, r.Bottom - 3, right - 2, r.Bottom - 1);
+                        path.AddLine(right - 2, r.Bottom - 1, r.Left, r.Bottom - 1);
+
+                        if (this.IsSelected == true ||
+                            (selected && this.IsFirst))
+                        {
+                            path.AddLine(r.Left, r.Bottom, r.Left, top - r.Width);
+                            path.AddLine(r.Left, top - r.Width, right - 3, top - 5);
+                            path.AddLine(right - 3, top - 5, right, top);
+                        }
+                        else
+                        {
+                            path.AddLine(r.Left, r.Bottom, r.Left, top - 5);
+                            path.AddLine(r.Left, top - 5, right - 3, top - 5);
+                            path.AddLine(right - 3, top - 5, right, top);
+                        }
+
+                        // Widened by one pixel to the left, so the gradient does not wrap at the
+                        // path edge.
+                        RectangleF r2 = path.GetBounds();
+                        r2.X = r2.X - 1;
+                        r2.Width = r2.Width + 1;
+                        brushBackground = new System.Drawing.Drawing2D.LinearGradientBrush(r2,
+                            clrLight, clrShadow,
+                            180f);
+
+                        g.FillPath(brushBackground, path);
+                    }
+                    break;
+            }
+
+            // All alignments reach this shared fill. A null brush here would mean an alignment
+            // that matched no case.
+            g.FillPath(brushBackground, path);
+
+            // Anti-aliasing is applied only to the outline; the caller's mode is restored on the
+            // next line after it.
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+            g.DrawPath(penColor, path);
+
+            g.SmoothingMode = sm;
+        }
+
+        #endregion
+    }
+}

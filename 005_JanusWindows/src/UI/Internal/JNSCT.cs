@@ -1,0 +1,5352 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Drawing2D;
+using System.Runtime;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.Collections;
+using System.Windows.Forms;
+using System.Security.Permissions;
+using System.Security;
+using System.Threading;
+using Janus.Windows.UI.CommandBars;
+using Janus.Windows.EditControls;
+using Janus.Windows.UI;
+using View = Janus.Windows.UI.CommandBars.View;
+
+namespace Janus.Windows.UI.Internal
+{
+	internal partial class JNSCT : System.Windows.Forms.Control, JNSAD, Janus.Windows.UI.CommandBars.JNSY
+	{
+		
+		internal bool byb = false;
+		
+		internal bool byc = false;
+		
+		private bool byd = false;
+		
+		private System.Drawing.Size bye;
+		
+		private System.Drawing.Point byf;
+		
+		internal JNSCL byg = null;
+		
+		internal bool byh = true;
+		
+		private System.Windows.Forms.Timer byi;
+		
+		private System.Windows.Forms.Timer byj;
+		
+		private System.Windows.Forms.Timer byk;
+		
+		private System.Windows.Forms.Timer byl;
+		
+		private System.ComponentModel.IContainer bym;
+		
+		internal JNSCM byn = null;
+		
+		private JNSCK byo;
+		
+		private JNSCK byp;
+		
+		private JNSCK byq;
+		
+		private JNSCK byr;
+		
+		private int bys = 0;
+		
+		private int byt;
+		
+		private int byu = 0;
+		
+		internal bool byv;
+		
+		private System.Drawing.Rectangle byw;
+		
+		private bool byx = false;
+		
+		private bool byy;
+		
+		internal UIPopupSettings byz;
+		
+		private System.Drawing.Rectangle bza;
+		
+		private System.Drawing.Rectangle bzb;
+		
+		private bool bzc = false;
+		
+		private System.Drawing.Rectangle bzd;
+		
+		private JNSCV bze;
+		
+		private System.Drawing.Size bzf;
+		
+		private int bzg;
+		
+		private int bzh;
+		
+		private UICommand bzi = null;
+		
+		private bool bzj;
+		
+		private int bzk;
+		
+		private bool bzl = true;
+		
+		private bool bzm;
+		
+		private int bzn;
+		
+		private bool bzo;
+		
+		internal bool bzp = false;
+		
+		private bool bzq;
+		
+		private System.Drawing.Point bzr = System.Drawing.Point.Empty;
+		
+		private bool bzs;
+		
+		private bool bzt = false;
+		
+		internal bool bzu = false;
+		
+		private System.Drawing.Rectangle bzv = Rectangle.Empty;
+		
+		private System.Drawing.Rectangle bzw = Rectangle.Empty;
+		
+		private bool bzx = false;
+		
+		private bool bzy = false;
+		
+		internal int bzz;
+		
+		private bool caa;
+		
+		private bool cab = true;
+		
+		private bool cac;
+		
+		internal int cad = 0;
+		
+		private bool cae = false;
+		
+		private UICommand[] caf;
+		
+		private bool cag;
+		
+		private bool cah;
+		
+		private int cai = -1;
+		
+		private UICommand caj = null;
+		
+		internal bool cak = false;
+		
+		internal JNSCM cal = null;
+		
+		private UICommandCollection cam;
+		
+		private bool can = false;
+		
+		private JNSAD cao;
+		
+		private JNSCT cap;
+		
+		private bool caq = false;
+		
+		private bool car;
+		
+		private JNSCX cas = null;
+		
+		private bool cat;
+		
+		private DropDownAnimation cau;
+		
+		private VisualStyle cav;
+		
+		private JNSCL caw;
+		
+		private JNSCL cax;
+		
+		private JNSCY cay = null;
+		
+		private ToolTip caz = null;
+		
+		private JNSCK cba;
+		
+		/// <summary>
+		/// Subscribes b(object, EventArgs) to every command in cam so a change to any command
+		/// repaints this menu; b() undoes it with the same handler, so the two must stay paired.
+		/// </summary>
+		private void a()
+		{
+			foreach (UICommand command in cam)
+			{
+				command.a(new System.EventHandler(this.b));
+			}
+		}
+		
+		/// <summary>
+		/// Detaches the handler that a() attached; Dispose calls this so commands stop holding a
+		/// reference to a disposed menu.
+		/// </summary>
+		private void b()
+		{
+			foreach (UICommand command in cam)
+			{
+				command.b(new System.EventHandler(this.b));
+			}
+		}
+		
+		System.Drawing.Point JNSAD.MousePoint
+		{
+			get
+			{
+				return cao.MousePoint;
+			}
+			set
+			{
+				cao.MousePoint = value;
+			}
+		}
+		
+		System.Drawing.Size JNSAD.LargeImageSize
+		{
+			get
+			{
+				if ((object) cao != null)
+				{
+					return cao.LargeImageSize;
+				}
+				return System.Drawing.Size.Empty;
+			}
+		}
+		
+		System.Drawing.Size JNSAD.SmallImageSize
+		{
+			get
+			{
+				if ((object) cao != null)
+				{
+					return cao.SmallImageSize;
+				}
+				return System.Drawing.Size.Empty;
+			}
+		}
+		
+		bool JNSAD.UseSmallImages
+		{
+			get
+			{
+				return (object) cao == null || cao.UseSmallImages;
+			}
+		}
+		
+		System.Windows.Forms.Form JNSAD.FindForm
+		{
+			get
+			{
+				return cao.FindForm;
+			}
+		}
+		
+		UICommandManager JNSAD.CommandManagerOwner
+		{
+			get
+			{
+				return u();
+			}
+		}
+		
+		bool JNSAD.ShowToolTips
+		{
+			get
+			{
+				return G();
+			}
+		}
+		
+		bool JNSAD.ShowInfrequentItems
+		{
+			get
+			{
+				return (object) cao == null || cao.ShowInfrequentItems;
+			}
+			set
+			{
+				if ((object) cao != null)
+				{
+					cao.ShowInfrequentItems = value;
+				}
+			}
+		}
+		
+		System.Windows.Forms.Control Janus.Windows.UI.CommandBars.JNSY.Control
+		{
+			get
+			{
+				return this;
+			}
+		}
+		
+		JNSCM Janus.Windows.UI.CommandBars.JNSY.LayoutItems
+		{
+			get
+			{
+				return byn;
+			}
+		}
+		
+		UICommand Janus.Windows.UI.CommandBars.JNSY.SelectedCommand
+		{
+			get
+			{
+				return n();
+			}
+			set
+			{
+				this.b(value);
+			}
+		}
+		
+		/// <summary>
+		/// Teardown order matters: timers and tooltips stop first, then the owner's selection is
+		/// cleared, handlers are removed from hosted controls before they are cleared, and the
+		/// child menu is disposed before the components container.
+		/// </summary>
+		protected override void Dispose(bool disposing)
+		{
+			try
+			{
+				AccessibilityNotifyClients(AccessibleEvents.SystemMenuPopupEnd, 0);
+			}
+			catch
+			{
+			}
+			
+			B();
+			// Setting cae ends the modal loop in k(), so no further messages are pumped for this
+			// menu once disposal starts.
+			cae = true;
+			H();
+			
+			if ((object) byg != null && (object) byg.boo != null && (object) u() != null && !u().aex)
+			{
+				byg.boo.Z();
+			}
+			
+			if (ContainsFocus && (object) u() != null && (object) u().u() != null)
+			{
+				JNSCH.csf(u().u());
+			}
+			
+			// Hosted command controls outlive this popup, so the Resize, MouseMove and LostFocus
+			// handlers must be removed here or the controls keep calling into a disposed menu.
+			foreach (System.Windows.Forms.Control child in this.Controls)
+			{
+				child.Resize -= new System.EventHandler(this.a);
+				child.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.a);
+				child.LostFocus -= new System.EventHandler(c);
+			}
+			DestroyHandle();
+			this.Controls.Clear();
+			
+			if ((object) bze != null)
+			{
+				bze.DestroyHandle();
+				bze = null;
+			}
+			
+			// A parent popup drops its selected item; a bar clears its selected command only when
+			// that command is the one this popup dropped from.
+			if (cao is JNSCT)
+			{
+				((JNSCT) cao).a((JNSCL) null);
+			}
+			else if ((object) byg != null && (object) cao.SelectedCommand == (object) byg.boo)
+			{
+				cao.SelectedCommand = null;
+			}
+			else if (cao is UICommandBar)
+			{
+				if ((object) t().B() != null)
+				{
+					t().B().b((JNSCK)null);
+				}
+			}
+			
+			b();
+			B();
+			D();
+			A();
+			
+			if ((object) this.ChildMenu != null)
+			{
+				this.ChildMenu = null;
+			}
+			
+			if (disposing && (object) bym != null)
+			{
+				bym.Dispose();
+			}
+			
+			// The owner form is invalidated and updated at once so the area the popup covered is
+			// redrawn without waiting for the next paint.
+			if (cao != null && (object) cao.FindForm != null)
+			{
+				cao.FindForm.Invalidate();
+				cao.FindForm.Update();
+			}
+			
+			Events.Dispose();
+			base.Dispose(disposing);
+		}
+		
+		/// <summary>
+		/// Resolves the command's picture: a direct image wins, else an index into the owner's
+		/// image list, small or large by view. An index outside the list, or a failing lookup,
+		/// gives null rather than an exception.
+		/// </summary>
+		private Image a(UICommand command)
+		{
+			if (command.q() != null)
+			{
+				return command.q();
+			}
+			
+			ImageList imageList = ImageList(command);
+			if (imageList != null)
+			{
+				if (v() == View.SmallIcons || bzy)
+				{
+					if (command.t() >= 0 && command.t() < imageList.Images.Count)
+					{
+						try
+						{
+							return imageList.Images[command.t()];
+						}
+						catch
+						{
+							return null;
+						}
+					}
+				}
+				else if (command.x() >= 0 && command.x() < imageList.Images.Count)
+				{
+					try
+					{
+						return imageList.Images[command.x()];
+					}
+					catch
+					{
+						return null;
+					}
+				}
+			}
+			return null;
+		}
+		
+		/// <summary>
+		/// Pressed applies only when the item is both selected and hot; each state alone maps to
+		/// Selected or Hot.
+		/// </summary>
+		private UIFormatStyle a(JNSCK item, UIFormatStyle baseStyle)
+		{
+			UIFormatStyle result = new UIFormatStyle(baseStyle);
+			if (item.d() && item.c())
+			{
+				result = result.a(byz.StateStyles.PressedFormatStyle);
+			}
+			else if (item.d())
+			{
+				result = result.a(byz.StateStyles.SelectedFormatStyle);
+			}
+			else if (item.c())
+			{
+				result = result.a(byz.StateStyles.HotFormatStyle);
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// Styles are layered in a fixed order, later layers overriding earlier ones: infrequent,
+		/// then the command's own style, then one state layer (disabled, checked, or hot). Only one
+		/// state branch runs, so disabled beats checked and checked beats hot.
+		/// </summary>
+		internal UIFormatStyle a(JNSCL item, UIFormatStyle baseStyle, bool isSelected, bool isHot, bool isInfrequent, bool isChecked, bool forceApply)
+		{
+			UIFormatStyle result = new UIFormatStyle(baseStyle);
+			if (isInfrequent)
+			{
+				// In the Standard style the infrequent layer is only forced when forceApply is
+				// set; other styles always apply it.
+				bool applyInfrequent = false;
+				if (cav != VisualStyle.Standard || forceApply)
+				{
+					applyInfrequent = true;
+				}
+				result = result.a(byz.InfrequentItemsFormatStyle, applyInfrequent);
+			}
+			if (!item.boo.O().FormatStyle.a())
+			{
+				result = result.a(item.boo.O().FormatStyle, forceApply);
+			}
+			// Under the Standard unthemed look a disabled item is styled as enabled; the disabled
+			// look is drawn later by the text routine instead.
+			bool enabled = ((JNSCK)item).b() || !cat && cav == VisualStyle.Standard;
+			if (!enabled)
+			{
+				result = result.a(byz.StateStyles.DisabledFormatStyle, forceApply);
+				if (!item.boo.O().DisabledFormatStyle.a())
+				{
+					result = result.a(item.boo.O().DisabledFormatStyle, forceApply);
+				}
+			}
+			else if (isChecked)
+			{
+				if (isHot || (object) item == (object) caw)
+				{
+					result = result.a(byz.StateStyles.PressedFormatStyle, forceApply);
+					if (!item.boo.O().PressedFormatStyle.a())
+					{
+						result = result.a(item.boo.O().PressedFormatStyle, forceApply);
+					}
+				}
+				else
+				{
+					result = result.a(byz.StateStyles.SelectedFormatStyle, forceApply);
+					if (!item.boo.O().SelectedFormatStyle.a())
+					{
+						result = result.a(item.boo.O().SelectedFormatStyle, forceApply);
+					}
+				}
+			}
+			else if (!byx)
+			{
+				if (isSelected || isHot)
+				{
+					result = result.a(byz.StateStyles.HotFormatStyle, forceApply);
+					if (!item.boo.O().HotFormatStyle.a())
+					{
+						result = result.a(item.boo.O().HotFormatStyle, forceApply);
+					}
+				}
+			}
+			return result;
+		}
+		
+		/// <summary>
+		/// For small icons the owner's configured size wins, then the icon, then the image, then
+		/// the image list, falling back to 16x16. Large icons always use the owner's large size.
+		/// </summary>
+		internal Size a(View view, UICommand command)
+		{
+			if (view == View.SmallIcons)
+			{
+				if (!cao.SmallImageSize.IsEmpty)
+				{
+					return cao.SmallImageSize;
+				}
+				
+				if (command.p() != null)
+				{
+					return command.p().Size;
+				}
+				if (command.q() != null)
+				{
+					return command.q().Size;
+				}
+				
+				ImageList imageList = ImageList(command);
+				if (imageList != null)
+				{
+					return imageList.ImageSize;
+				}
+				return new Size(16, 16);
+			}
+			return cao.LargeImageSize;
+		}
+		
+		/// <summary>
+		/// Measures one menu row and widens imageColumnWidth to the widest image seen, so every row
+		/// shares one image column. Separators get a fixed height: 8 themed-classic, 10 Standard, 3
+		/// otherwise.
+		/// </summary>
+		private Size a(Graphics graphics, JNSCL item, string text, UICommand command, StringFormat format, UIFormatStyle style, ref int imageColumnWidth)
+		{
+			if (command.S())
+			{
+				if (cat && bzs)
+				{
+					return new Size(0, 8);
+				}
+				else if (cav == VisualStyle.Standard)
+				{
+					return new Size(0, 10);
+				}
+				else
+				{
+					return new Size(0, 3);
+				}
+			}
+			
+			// In the bar-hosting layout (bzp) a marker is appended to the text before measuring so
+			// the width leaves room for it.
+			if (bzp && text.Length > 0)
+			{
+				text += global::b.a("ᒉ");
+			}
+			
+			int width = 0;
+			if (text.Length > 0)
+			{
+				UIFormatStyle textStyle = a(item, style, item.d(), item.c(), item.boo.W(), item.boo.IsChecked, true);
+				
+				if (item.boo.B() && item.boo.IsEnabled)
+				{
+					textStyle.FontBold = TriState.True;
+				}
+				
+				// The 4 extra pixels pad the measured text so it is not clipped at the row edge.
+				width = (int) graphics.MeasureString(text, textStyle.ctx(Font), 0, format).Width + 4;
+			}
+			
+			int height = (int) Font.GetHeight(graphics);
+			
+			if (!cat || !bzs)
+			{
+				if (cav == VisualStyle.Standard)
+				{
+					height += 2;
+				}
+				else
+				{
+					height += 7;
+				}
+			}
+			
+			int imageMargin = 8;
+			if (cav == VisualStyle.Standard)
+			{
+				imageMargin = 6;
+			}
+			
+			int imageWidth = 0;
+			if (command.p() != null)
+			{
+				bzt = true;
+				
+				Size iconSize = a(v(), command);
+				
+				imageWidth = iconSize.Width + imageMargin;
+				width += imageWidth;
+				if (iconSize.Height + 2 > height)
+				{
+					height = iconSize.Height + 2;
+				}
+			}
+			else
+			{
+				Image image = a(command);
+				
+				if (image != null)
+				{
+					Size imageSize = a(v(), command);
+					
+					bzt = true;
+					
+					imageWidth = imageSize.Width + imageMargin;
+					width += imageWidth;
+					
+					if (imageSize.Height + 2 > height)
+					{
+						height = imageSize.Height + 2;
+					}
+				}
+				else if (command.Control == null || command.CommandType == CommandType.ColorPickerCommand || command.CommandType == CommandType.ControlPopup)
+				{
+					width += imageColumnWidth;
+				}
+			}
+			
+			if (command.Control != null && command.CommandType != CommandType.ControlPopup && command.CommandType != CommandType.ColorPickerCommand)
+			{
+				if ((object) command.Control is UIComboBase)
+				{
+					UIComboBase combo = (UIComboBase) command.Control;
+					combo.UseThemes = cat;
+					combo.VisualStyle = cav;
+					combo.a(graphics);
+				}
+				
+				if (command.Control.Height + 2 > height)
+				{
+					height = command.Control.Height + 2;
+				}
+				width += command.Control.Width + 4;
+				
+				// Parent commands with an inline control get 17 more pixels for the submenu arrow,
+				// the same width the arrow is drawn with.
+				if (command.IsParent)
+				{
+					width += 17;
+				}
+			}
+			
+			if (imageColumnWidth < imageWidth)
+			{
+				imageColumnWidth = imageWidth;
+			}
+			
+			height += 4;
+			width += 4;
+			
+			// The height is rounded up to even, e.g. 23 becomes 24, which keeps centered content
+			// on whole pixels.
+			if (height % 2 != 0)
+			{
+				height++;
+			}
+			
+			// Minimum row heights: 20 for the themed-classic look, otherwise 24, or 20 when bzs is
+			// set.
+			if (cat && bzs)
+			{
+				height -= 2;
+				if (height < 20)
+				{
+					height = 20;
+				}
+			}
+			else if (height < 24)
+			{
+				if (!bzs)
+				{
+					height = 24;
+				}
+				else if (height < 20)
+				{
+					height = 20;
+				}
+			}
+			
+			return new Size(width, height);
+		}
+		
+		/// <summary>
+		/// Computes byu, the height available for the item list: the larger gap above or below the
+		/// owner rectangle for a drop-down (minus bzz when opening upward), or the whole work area
+		/// for a side submenu, minus the border size in bzf.
+		/// </summary>
+		private void c()
+		{
+			Rectangle workingArea = Screen.GetWorkingArea(byw);
+			
+			if (byh)
+			{
+				if (workingArea.Bottom - byw.Bottom < byw.Top - workingArea.Top)
+				{
+					byu = byw.Top - workingArea.Top;
+					if (bzz > 0)
+					{
+						byu -= bzz;
+					}
+				}
+				else
+				{
+					byu = workingArea.Bottom - byw.Bottom;
+				}
+				byu -= bzf.Height;
+			}
+			else
+			{
+				byu = workingArea.Height;
+				byu -= bzf.Height;
+			}
+		}
+		
+		/// <summary>
+		/// Positions the popup against the owner rectangle (bzw). Drop-downs open below unless they
+		/// do not fit and there is more room above; submenus open to the right unless they do not
+		/// fit and there is more room on the left. Also sets byu to the space left in the chosen
+		/// direction.
+		/// </summary>
+		private Point a(Size size)
+		{
+			byw = bzw;
+			
+			Rectangle workingArea = Screen.GetWorkingArea(byw);
+			Point location = byw.Location;
+			
+			if (byv && !byh)
+			{
+				location.X -= byw.Width;
+			}
+			
+			if (bzp && byh)
+			{
+				location.X = byw.Right - size.Width;
+				
+				if (location.X < workingArea.X)
+				{
+					location.X = workingArea.X;
+				}
+			}
+			
+			if (byh)
+			{
+				// The direction is chosen again only when not expanding, so a menu that grows to
+				// show infrequent items keeps its side.
+				if (!byx)
+				{
+					byv = false;
+					
+					if (location.Y + size.Height + byw.Height > workingArea.Bottom && workingArea.Bottom - byw.Bottom < byw.Top - workingArea.Top)
+					{
+						byv = true;
+					}
+				}
+				
+				if (!byv)
+				{
+					location.Y = byw.Bottom;
+					byu = workingArea.Bottom - byw.Bottom;
+					
+					// Non-Standard drop-downs overlap the bar by 3 pixels so the menu joins its
+					// button; Standard ones opening upward are shifted 3 the other way.
+					if (byg == null && cav != VisualStyle.Standard)
+					{
+						location.Y -= 3;
+					}
+				}
+				else
+				{
+					if (bzz > 0)
+					{
+						byw.Y -= bzz;
+					}
+					
+					location.Y = byw.Top - size.Height;
+					
+					// When the menu would start above the screen top it is pinned at 0.
+					if (location.Y < 0)
+					{
+						size.Height = location.Y;
+						location.Y = 0;
+					}
+					
+					if (byg == null && cav == VisualStyle.Standard)
+					{
+						location.Y += 3;
+					}
+					if (location.Y < workingArea.Top)
+					{
+						location.Y = workingArea.Top;
+					}
+					
+					byu = byw.Top - workingArea.Top;
+				}
+				
+				if (byw.Left + size.Width > workingArea.Right)
+				{
+					// Context menus flip to the left of the anchor when they run off the right
+					// edge; other drop-downs are slid back inside the screen.
+					if (cao is UIContextMenu)
+					{
+						location.X = byw.X - size.Width;
+					}
+					else
+					{
+						location.X = workingArea.Right - size.Width;
+					}
+				}
+				byu -= bzf.Height;
+			}
+			else
+			{
+				if (!byx && location.X + size.Width + byw.Width > workingArea.Right && workingArea.Right - byw.Right < byw.X - workingArea.X)
+				{
+					byv = true;
+				}
+				
+				if (!byv)
+				{
+					// The 3-pixel overlap makes a submenu touch its parent's border in the
+					// themed-classic and bar-hosting looks.
+					if (cat && bzs)
+					{
+						byw.X -= 3;
+					}
+					else if (cao is JNSCT)
+					{
+						JNSCT parentMenu = (JNSCT) cao;
+						if (parentMenu.bzp)
+						{
+							byw.X -= 3;
+						}
+					}
+					location.X = byw.Right;
+				}
+				else
+				{
+					if (cat && bzs)
+					{
+						byw.X += 3;
+					}
+					else if (cao is JNSCT)
+					{
+						JNSCT parentMenu = (JNSCT) cao;
+						if (parentMenu.bzp)
+						{
+							byw.X += 3;
+						}
+					}
+					
+					location.X = byw.Left - size.Width;
+					
+					if (location.X < workingArea.Left)
+					{
+						location.X = workingArea.Left;
+					}
+				}
+				
+				if (byw.Top + size.Height > workingArea.Bottom)
+				{
+					location.Y = workingArea.Bottom - size.Height;
+				}
+				
+				byu = workingArea.Height;
+				if (location.Y < workingArea.Top)
+				{
+					location.Y = workingArea.Top;
+				}
+				byu -= bzf.Height;
+			}
+			
+			return location;
+		}
+		
+		/// <summary>
+		/// Window styles for a top-level popup: no parent, a popup window that clips siblings and
+		/// children, topmost and tool-window extended bits, plus the no-activate bit on Windows NT
+		/// 5 and later and non-NT platforms, so opening the menu does not take activation from the
+		/// owner form.
+		/// </summary>
+		protected override System.Windows.Forms.CreateParams CreateParams
+		{
+			get
+			{
+				CreateParams createParams = base.CreateParams;
+				createParams.Parent = System.IntPtr.Zero;
+				createParams.Style = unchecked((int) 0x80000000);
+				createParams.Style |= 0x04000000;
+				createParams.Style |= 0x02000000;
+				createParams.ExStyle += 0x8;
+				createParams.ExStyle += 0x80;
+				
+				if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+				{
+					createParams.ExStyle += 0x08000000;
+				}
+				else if (Environment.OSVersion.Version.Major > 4)
+				{
+					createParams.ExStyle += 0x08000000;
+				}
+				return createParams;
+			}
+		}
+		
+		/// <summary>
+		/// Hit test against this menu and, recursively, every parent popup, so a click in any open
+		/// level counts as inside. While expanding, 13 pixels are added below to cover the height
+		/// still being animated.
+		/// </summary>
+		private bool a(BRARORA.j point)
+		{
+			System.Drawing.Rectangle bounds = this.Bounds;
+			
+			if (!bzc && byx)
+			{
+				bounds.Height += 13;
+			}
+			
+			if (bounds.Contains(point.a, point.b))
+			{
+				return true;
+			}
+			else if (cao is JNSCT && ((JNSCT)cao).a(point))
+			{
+				return true;
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Finds the deepest open popup under a screen point, searching this menu then its child
+		/// chain; null when outside all of them.
+		/// </summary>
+		internal JNSCT a(Point screenPoint)
+		{
+			Rectangle clientBounds = this.ClientRectangle;
+			Point clientPoint = PointToClient(screenPoint);
+			if (clientBounds.Contains(clientPoint))
+			{
+				return this;
+			}
+			else if (this.ChildMenu != null)
+			{
+				return this.ChildMenu.a(screenPoint);
+			}
+			return null;
+		}
+		
+		/// <summary>
+		/// Left arrow: the pending key message is removed first so it is not dispatched again. In a
+		/// menu with hosted bar items it moves up instead; otherwise it closes this level or moves
+		/// the bar to the previous drop-down.
+		/// </summary>
+		private bool d()
+		{
+			BRARORA.bf message = new BRARORA.bf();
+			BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
+			
+			if (this.cal != null && this.cal.Count > 0)
+			{
+				f();
+				return true;
+			}
+			
+			if (cao is UICommandBar)
+			{
+				UICommandBar commandBar = t();
+				commandBar.a((JNSCT) null);
+				
+				if (commandBar.z())
+				{
+					commandBar.a(byg, false, true);
+				}
+				else
+				{
+					commandBar.a(byg, false, false);
+				}
+			}
+			else if (cao is JNSCT)
+			{
+				((JNSCT) cao).ChildMenu = null;
+			}
+			
+			return true;
+		}
+		
+		/// <summary>
+		/// Up arrow. In the bar-hosting layout, a selected enabled parent opens its submenu instead
+		/// of moving.
+		/// </summary>
+		private bool e()
+		{
+			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
+			{
+				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
+				
+				this.a(cax, true);
+				return true;
+			}
+			
+			return f();
+		}
+		
+		/// <summary>
+		/// Moves the hot item up, skipping separators. If the target row is scrolled out of view it
+		/// clears the hot item and scrolls so the row becomes visible; returns false only when
+		/// nothing can be selected.
+		/// </summary>
+		private bool f()
+		{
+			int startIndex = -1;
+			
+			if (cax != null)
+			{
+				startIndex = cax.bog - 1;
+			}
+			
+			if (byn.Count == 0)
+			{
+				return false;
+			}
+			
+			if (startIndex < 0)
+			{
+				startIndex = byn.Count - 1;
+			}
+			
+			// lastVisible is the index of the last row shown when bzk rows are hidden at the
+			// bottom.
+			int lastVisible = byn.Count - 1 - bzk;
+			for (int index = startIndex; index >= 0; index--)
+			{
+				JNSCL item = (JNSCL) byn.a(index);
+				
+				if (!item.boo.S())
+				{
+					if (!((JNSCK) item).a())
+					{
+						b((JNSCL) null);
+						bzh = startIndex;
+						
+						if (startIndex < byt)
+						{
+							L();
+						}
+						else
+						{
+							bzj = false;
+							if (startIndex <= lastVisible)
+							{
+								byt = startIndex;
+							}
+							else
+							{
+								byt = lastVisible + 1;
+							}
+							N();
+						}
+					}
+					else
+					{
+						b(item);
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Moves the hot item down, wrapping to the top after the end. A trailing separator is not
+		/// counted; an expand button adds one virtual slot, and reaching it expands the menu to
+		/// show infrequent items.
+		/// </summary>
+		private bool g()
+		{
+			int startIndex = 0;
+			
+			if (cax != null)
+			{
+				startIndex = cax.bog + 1;
+			}
+			
+			bool hasExpandButton = false;
+			
+			int count = byn.Count;
+			if (count <= 0)
+			{
+				return false;
+			}
+			
+			JNSCL lastItem = (JNSCL) byn.a(count - 1);
+			if (lastItem.boo.S())
+			{
+				count--;
+			}
+			
+			if (byq != null)
+			{
+				count++;
+				hasExpandButton = true;
+			}
+			
+			if (startIndex > count - 1)
+			{
+				startIndex = 0;
+			}
+			
+			for (int index = startIndex; index < count; index++)
+			{
+				if (startIndex == count - 1)
+				{
+					if (hasExpandButton)
+					{
+						cax = null;
+						byc = true;
+						if (cao != null)
+						{
+							cao.ShowInfrequentItems = true;
+						}
+						N();
+						return true;
+					}
+				}
+				
+				JNSCL item = (JNSCL) byn.a(index);
+				
+				if (!item.boo.S())
+				{
+					if (!((JNSCK) item).a())
+					{
+						b((JNSCL) null);
+						bzh = startIndex;
+						
+						if (startIndex < byt)
+						{
+							bzj = true;
+							byt = startIndex;
+							N();
+						}
+						else
+						{
+							K();
+						}
+					}
+					else
+					{
+						b(item);
+					}
+					return true;
+				}
+			}
+			return false;
+		}
+		
+		private bool h()
+		{
+			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
+			{
+				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
+				
+				this.a(cax, true);
+				return true;
+			}
+			
+			return g();
+		}
+		
+		/// <summary>
+		/// Right arrow: opens the hot item's submenu when it is an enabled parent; otherwise asks
+		/// the bar to move to the next drop-down. Returns false when there is no bar rotation, so
+		/// the key is handled by the caller.
+		/// </summary>
+		private bool i()
+		{
+			if (ChildMenu == null)
+			{
+				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
+				
+				if (cal != null && cal.Count > 0)
+				{
+					g();
+					return true;
+				}
+				else if (F() != null && cax.boo.IsParent && ((JNSCK)cax).b())
+				{
+					this.a(cax, true);
+					return true;
+				}
+				
+				UICommandBar commandBar = t();
+				
+				if (commandBar != null)
+				{
+					if (commandBar.z())
+					{
+						commandBar.a((JNSCT) null);
+						commandBar.a(byg, true, false);
+					}
+					else
+					{
+						return false;
+					}
+				}
+				return true;
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// True when the handle belongs to a hosted control, one of its descendants, or a hosted
+		/// drop-down window, so input aimed at inline controls is passed through.
+		/// </summary>
+		private bool a(System.IntPtr handle, System.Windows.Forms.Control.ControlCollection controls)
+		{
+			foreach (System.Windows.Forms.Control control in controls)
+			{
+				if (control.Handle == handle)
+				{
+					return true;
+				}
+				else if (BRARORA.cso(control.Handle, handle))
+				{
+					return true;
+				}
+				else if (control is JNSF)
+				{
+					if (((JNSF) control).DropWindowHandle == handle)
+					{
+						return true;
+					}
+					else if (BRARORA.cso(((JNSF) control).DropWindowHandle, handle))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Finds the visible command whose hosted control, descendant or drop-down window is the
+		/// given control; isDropWindow is set only for a direct drop-window match.
+		/// </summary>
+		private UICommand a(System.Windows.Forms.Control control, ref bool isDropWindow)
+		{
+			foreach (JNSCL item in byn)
+			{
+				UICommand command = item.boo;
+				if (command != null && command.D() && command.Control != null)
+				{
+					if (command.Control == control)
+					{
+						return command;
+					}
+					else if (BRARORA.cso(command.Control.Handle, control.Handle))
+					{
+						return command;
+					}
+					else if (command.Control is JNSF)
+					{
+						JNSF dropControl = (JNSF) command.Control;
+						if ((System.IntPtr) dropControl.DropWindowHandle == control.Handle)
+						{
+							isDropWindow = true;
+							return command;
+						}
+						else if (BRARORA.cso(dropControl.DropWindowHandle, control.Handle))
+						{
+							return command;
+						}
+					}
+				}
+			}
+			return null;
+		}
+		
+		/// <summary>
+		/// True when the handle is one of this menu's ancestor popups.
+		/// </summary>
+		private bool a(System.IntPtr handle)
+		{
+			if (cao is JNSCT)
+			{
+				JNSCT menu = (JNSCT) cao;
+				while (menu != null)
+				{
+					if (menu.Handle == handle)
+					{
+						return true;
+					}
+					else if (menu.cao is JNSCT)
+					{
+						menu = (JNSCT) menu.cao;
+					}
+					else
+					{
+						menu = null;
+					}
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// True when the top of the owner chain is a context menu; any other non-popup owner gives
+		/// false.
+		/// </summary>
+		private bool j()
+		{
+			JNSAD owner = cao;
+			while (owner != null)
+			{
+				if (owner is UIContextMenu)
+				{
+					return true;
+				}
+				else if (owner is JNSCT)
+				{
+					owner = ((JNSCT) owner).cao;
+				}
+				else
+				{
+					return false;
+				}
+			}
+			return false;
+		}
+		
+		/// <summary>
+		/// Modal message loop run while the menu is open. Messages are peeked and handled here
+		/// before dispatch so clicks outside close the menu and keys drive navigation. cae ends the
+		/// loop.
+		/// </summary>
+		private void k()
+		{
+			BRARORA.bf message = new BRARORA.bf();
+			
+			bool handled = false;
+			System.Drawing.Point cursorPosition;
+			BRARORA.j screenPoint = new BRARORA.j();
+			
+			bool closeManager = false;
+			
+			while (!cae)
+			{
+				if (BRARORA.csk())
+				{
+					while (!cae && BRARORA.a(ref message, 0, 0u, 0u, 0u))
+					{
+						bool discard = false;
+						
+						switch (message.bxl)
+						{
+							// Mouse move. Ignored while tearing off (can) or when aimed at this
+							// window, which handles its own moves.
+							case 0x0200:
+								if ((object) u() != null && can || (base.IsDisposed || message.a == base.Handle))
+								{
+									break;
+								}
+								
+								cursorPosition = System.Windows.Forms.Cursor.Position;
+								System.Drawing.Point moveClientPoint = base.PointToClient(cursorPosition);
+								
+								if (base.ClientRectangle.Contains(moveClientPoint))
+								{
+									JNSCL hoverItem = this.a(moveClientPoint.X, moveClientPoint.Y);
+									if (hoverItem != null)
+									{
+										if (!((JNSCK)hoverItem).b() || hoverItem.boo.S())
+										{
+											hoverItem = null;
+										}
+									}
+									
+									// The hot item is reassigned only on change, and the submenu
+									// timer starts only for an item whose submenu is not already
+									// open.
+									if ((object) hoverItem == (object) this.F())
+									{
+										break;
+									}
+									
+									this.b(hoverItem);
+									
+									if (hoverItem == null || ((object) this.ChildMenu != null && this.ChildMenu.byg == hoverItem))
+									{
+										break;
+									}
+									
+									z();
+									break;
+								}
+								else if (!j())
+								{
+									break;
+								}
+								else
+								{
+									SecurityPermission movePermission = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode);
+									movePermission.Assert();
+									System.Windows.Forms.Control controlUnderMouse = null;
+									try
+									{
+										controlUnderMouse = System.Windows.Forms.Control.FromHandle(message.a);
+									}
+									finally
+									{
+										CodeAccessPermission.RevertAssert();
+									}
+									
+									if (controlUnderMouse is JNSCT)
+									{
+										break;
+									}
+									
+									if (cab)
+									{
+										b((JNSCL) null);
+										cab = false;
+									}
+									
+									UIContextMenu contextMenu = cao as UIContextMenu;
+									
+									if (contextMenu == null || contextMenu.SourceControl == controlUnderMouse)
+									{
+										break;
+									}
+									
+									// For a context menu, the first move over a different control
+									// is let through and later ones are discarded.
+									if (cac)
+									{
+										discard = true;
+									}
+									cac = true;
+									break;
+								}
+							
+							// Button-up and non-client button-up messages. bzr is cleared so a
+							// release ends any pending tear-off drag.
+							case 0x00a2:
+							case 0x00a3:
+							case 0x00a5:
+							case 0x00a6:
+							case 0x00a8:
+							case 0x00a9:
+							case 0x00ac:
+							case 0x0202:
+							case 0x0203:
+							case 0x0205:
+							case 0x0206:
+							case 0x0208:
+							case 0x0209:
+							case 0x020C:
+								bzr = System.Drawing.Point.Empty;
+								
+								cursorPosition = System.Windows.Forms.Cursor.Position;
+								
+								if (base.Capture)
+								{
+									JNSCH.a((System.Windows.Forms.Control)this, false);
+									// A release near the drag handle, inflated by 10 pixels, is
+									// swallowed so the tear-off gesture does not also close the
+									// menu.
+									if (byr != null)
+									{
+										System.Drawing.Rectangle dragHandleBounds = byr.bol;
+										dragHandleBounds.Inflate(10, 10);
+										dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
+										if (dragHandleBounds.Contains(cursorPosition))
+										{
+											discard = true;
+											break;
+										}
+									}
+								}
+								
+								screenPoint.a = cursorPosition.X;
+								screenPoint.b = cursorPosition.Y;
+								
+								UICommandBar upCommandBar = t();
+								if ((object) upCommandBar != null && (System.IntPtr) upCommandBar.Handle == message.a)
+								{
+									break;
+								}
+								
+								if (!this.a(screenPoint))
+								{
+									if (this.a(message.a, this.Controls))
+									{
+										SecurityPermission upPermission = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode);
+										upPermission.Assert();
+										System.Windows.Forms.Control upControl = null;
+										try
+										{
+											upControl = System.Windows.Forms.Control.FromHandle(message.a);
+										}
+										finally
+										{
+											CodeAccessPermission.RevertAssert();
+										}
+										
+										// Passing cae by reference means a release on a hosted
+										// drop-down window closes the menu.
+										UICommand upCommand = a(upControl, ref cae);
+										
+										if (upCommand != null)
+										{
+											break;
+										}
+									}
+									
+									// cag lets one release that belongs to the press opening the
+									// menu pass without closing it.
+									if (cag)
+									{
+										cag = false;
+										break;
+									}
+									cae = true;
+									break;
+								}
+								else if (message.a != this.Handle)
+								{
+									if (cag)
+									{
+										cag = false;
+										break;
+									}
+									
+									SecurityPermission otherPermission = new SecurityPermission( SecurityPermissionFlag.UnmanagedCode);
+									otherPermission.Assert();
+									System.Windows.Forms.Control otherControl = null;
+									try
+									{
+										otherControl = System.Windows.Forms.Control.FromHandle(message.a);
+									}
+									finally
+									{
+										CodeAccessPermission.RevertAssert();
+									}
+									
+									if (otherControl != null)
+									{
+										UICommand otherCommand = a(otherControl, ref cae);
+										
+										if (otherCommand != null || a(otherControl.Handle))
+										{
+											break;
+										}
+										
+										closeManager = true;
+										cae = true;
+										break;
+									}
+									
+									cae = true;
+									break;
+								}
+								
+								break;
+							
+							// Button-down messages. A press outside every open popup closes the
+							// whole menu unless it lands on the item that opened it or on a hosted
+							// control.
+							case 0x00a1:
+							case 0x00a4:
+							case 0x00a7:
+							case 0x00ab:
+							case 0x0201:
+							case 0x0204:
+							case 0x0207:
+							case 0x020B:
+								cag = false;
+								
+								cursorPosition = System.Windows.Forms.Cursor.Position;
+								screenPoint.a = cursorPosition.X;
+								screenPoint.b = cursorPosition.Y;
+								
+								if (!base.Bounds.Contains(screenPoint.a, screenPoint.b))
+								{
+									if (this.a(screenPoint))
+									{
+										break;
+									}
+									
+									UICommandBar downCommandBar = t();
+									if (downCommandBar != null)
+									{
+										System.Drawing.Point barPoint = downCommandBar.PointToClient(new System.Drawing.Point(screenPoint.a, screenPoint.b));
+										JNSCL barItem = downCommandBar.a(barPoint.X, barPoint.Y);
+										if (barItem != null && barItem.Equals(byg))
+										{
+											break;
+										}
+									}
+									
+									if (this.a(message.a, this.Controls))
+									{
+										break;
+									}
+									
+									cao.MousePoint = System.Windows.Forms.Cursor.Position;
+									
+									if (this.t() != null)
+									{
+										t().CommandManager.d((UICommandBar) null);
+									}
+									
+									this.p();
+									break;
+								}
+								else if (message.a == this.Handle)
+								{
+									System.Drawing.Point downClientPoint = PointToClient(cursorPosition);
+									JNSCL downItem = null;
+									
+									if (base.ClientRectangle.Contains(downClientPoint))
+									{
+										downItem = this.a(downClientPoint.X, downClientPoint.Y);
+										if (downItem != null)
+										{
+											if (!((JNSCK)downItem).b() || downItem.boo.S())
+											{
+												downItem = null;
+											}
+										}
+									}
+									
+									if ((object) downItem != (object) this.F())
+									{
+										this.b(downItem);
+										break;
+									}
+									else if (F() != null && F().boo.Control != null && F().boo.Control.ContainsFocus)
+									{
+										cae = true;
+										break;
+									}
+								}
+								break;
+							
+							case 0x0104:
+							case 0x0100:
+								// System keys: Alt (0x12) closes the menu; other system keys are
+								// treated as ordinary key-downs unless aimed at a hosted control.
+								if (message.bxl == 0x0104)
+								{
+									if ((int) (System.IntPtr) message.b == 0x12)
+									{
+										cae = true;
+										discard = true;
+										break;
+									}
+									else if (this.a(message.a, this.Controls))
+									{
+										break;
+									}
+									
+									message.bxl = 0x100;
+								}
+								
+								bzx = false;
+								
+								// Keys aimed at a hosted control pass through except Enter and
+								// Escape; all others are discarded after being handled here.
+								if (!this.a(message.a, this.Controls))
+								{
+									discard = true;
+									
+									switch ((int) message.b)
+									{
+										// 38, 40, 37, 39 are the Up, Down, Left and Right virtual
+										// keys; 9 is Tab, 13 Enter, 27 Escape.
+										case 38:
+											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											e();
+											break;
+										
+										case 9:
+											if (Control.ModifierKeys == Keys.Control && u() != null)
+											{
+												BRARORA.bf tabMessage = new BRARORA.bf();
+												BRARORA.a(ref tabMessage, System.IntPtr.Zero, 0u, 0u);
+												
+												u().F();
+												discard = false;
+												handled = true;
+												break;
+											}
+											
+											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											h();
+											break;
+										
+										case 40:
+											// Ctrl+Down expands infrequent items instead of
+											// moving.
+											if (Control.ModifierKeys == Keys.Control)
+											{
+												if (byq == null)
+												{
+													break;
+												}
+												
+												M();
+												break;
+											}
+											
+											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											h();
+											break;
+										
+										case 37:
+											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											
+											if (!d())
+											{
+												break;
+											}
+											discard = false;
+											handled = true;
+											break;
+										
+										case 39:
+											cao.MousePoint = System.Windows.Forms.Cursor.Position;
+											
+											if (!i())
+											{
+												break;
+											}
+											discard = false;
+											handled = true;
+											break;
+										
+										case 13:
+											if (F() == null)
+											{
+												break;
+											}
+											
+											if (((JNSCK)F()).b())
+											{
+												if (F().boo.Control != null && F().boo.D())
+												{
+													JNSCH.csf(F().boo.Control);
+													break;
+												}
+												
+												// Enter on an enabled parent opens its submenu with
+												// the first item selected; on a command it stops the
+												// submenu timer and executes it.
+												if (this.ChildMenu == null && F().boo.IsParent && ((JNSCK)F()).b() && !F().boo.S())
+												{
+													BRARORA.bf openMessage = new BRARORA.bf();
+													BRARORA.a(ref openMessage, System.IntPtr.Zero, 0u, 0u);
+													
+													discard = false;
+													handled = true;
+													
+													this.a(F(), true);
+													break;
+												}
+												
+												BRARORA.bf executeMessage = new BRARORA.bf();
+												BRARORA.a(ref executeMessage, System.IntPtr.Zero, 0u, 0u);
+												discard = false;
+												handled = true;
+												
+												B();
+												F().boo.ad();
+												
+												if (t() == null || t().CommandManager == null)
+												{
+													break;
+												}
+												
+												t().CommandManager.d((UICommandBar) null);
+												break;
+											}
+											
+											// Enter on a disabled item closes the menu without
+											// executing.
+											cae = true;
+											
+											if (t() == null)
+											{
+												break;
+											}
+											
+											t().CommandManager.d((UICommandBar) null);
+											break;
+										
+										case 27:
+											// Escape during tear-off cancels it: the floating bar
+											// created for it is removed and this menu shown again.
+											if (can && u() != null)
+											{
+												BRARORA.cta();
+												
+												UICommandBar floatingBar = null;
+												if (byg != null)
+												{
+													floatingBar = u().CommandBars.a(byg.boo);
+												}
+												
+												if (floatingBar != null)
+												{
+													u().CommandBars.Remove(floatingBar);
+												}
+												
+												base.Visible = true;
+												can = false;
+												break;
+											}
+											else if (cao is UICommandBar)
+											{
+												t().a(byg, false, false);
+												t().yj = false;
+												cae = true;
+												break;
+											}
+											else if (cao is JNSCT)
+											{
+												JNSCT parentMenu = (JNSCT) cao;
+												parentMenu.ChildMenu = null;
+												break;
+											}
+											cae = true;
+											break;
+										
+										// Other keys act as mnemonics. Bit 0x400000 in the key
+										// flags marks a repeated key, which is ignored; only
+										// upper-case letters and digits come through as virtual
+										// keys here.
+										default:
+											BRARORA.bf charMessage = new BRARORA.bf();
+											BRARORA.a(ref charMessage, System.IntPtr.Zero, 0u, 0u);
+											
+											discard = false;
+											handled = true;
+											
+											int keyFlags = ((System.IntPtr) message.c).ToInt32();
+											if ((keyFlags & 4194304) == 4194304)
+											{
+												break;
+											}
+											char keyChar = (char) (int) message.b;
+											
+											if (!char.IsLetterOrDigit(keyChar) || char.IsLower(keyChar))
+											{
+												break;
+											}
+											
+											this.a(keyChar);
+											break;
+									}
+								}
+								else if ((int) (System.IntPtr) message.b == (int) Keys.Enter)
+								{
+									BRARORA.d(BRARORA.a(System.IntPtr.Zero, 0x7F00u));
+									
+									if (F() != null)
+									{
+										B();
+										F().boo.ad();
+									}
+									cae = true;
+									break;
+								}
+								else if ((int) (System.IntPtr) message.b == (int) Keys.Escape && base.ContainsFocus)
+								{
+									JNSCH.csf((System.Windows.Forms.Control)this);
+									break;
+								}
+								break;
+							
+							case 0x0105:
+							case 0x0101:
+								if (!this.a(message.a, this.Controls))
+								{
+									discard = true;
+								}
+								
+								cao.MousePoint = System.Windows.Forms.Cursor.Position;
+								break;
+						}
+						
+						// Discarded messages are removed from the queue; unhandled ones are
+						// translated and dispatched as usual; handled ones were already removed.
+						if (discard)
+						{
+							BRARORA.bf removeMessage = new BRARORA.bf();
+							BRARORA.a(ref removeMessage, System.IntPtr.Zero, 0u, 0u);
+						}
+						else if (!handled)
+						{
+							if (BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u))
+							{
+								BRARORA.a(ref message);
+								try
+								{
+									BRARORA.b(ref message);
+								}
+								catch(System.Runtime.InteropServices.SEHException)
+								{
+								}
+							}
+						}
+						else
+						{
+							handled = false;
+						}
+					}
+				}
+			}
+			
+			if (closeManager && t() != null)
+			{
+				t().CommandManager.d((UICommandBar) null);
+			}
+		}
+		
+		/// <summary>
+		/// Picks the first visible, enabled command whose mnemonic matches, case-insensitively: a
+		/// parent opens its submenu, any other command runs. Ignored while a submenu is open.
+		/// </summary>
+		private void a(char mnemonic)
+		{
+			mnemonic = char.ToLower(mnemonic);
+			
+			if (ChildMenu == null)
+			{
+				for (int index = 0; index < byn.Count; index++)
+				{
+					UICommand command = ((JNSCL) byn.a(index)).boo;
+					
+					if (command.R() && command.IsEnabled && command.T() && Enabled && command.CommandType != CommandType.Separator)
+					{
+						char commandMnemonic = char.ToLower(command.Mnemonic);
+						
+						if (mnemonic == commandMnemonic)
+						{
+							b(byn.a(command));
+							
+							if (command.IsParent)
+							{
+								a(F(), true);
+							}
+							else
+							{
+								B();
+								command.ad();
+							}
+							return;
+						}
+					}
+				}
+			}
+		}
+		
+		internal int l()
+		{
+			return cai;
+		}
+		
+		/// <summary>
+		/// Sets the drop-indicator row. The marker is drawn with reversible lines, so the old
+		/// marker is drawn again to erase it before the new one is drawn.
+		/// </summary>
+		internal void a(int index)
+		{
+			if (cai != index)
+			{
+				Graphics graphics = CreateGraphics();
+				
+				if (cai >= 0)
+				{
+					this.b(graphics);
+				}
+				
+				cai = index;
+				
+				if (cai >= 0)
+				{
+					this.b(graphics);
+				}
+				
+				graphics.Dispose();
+				graphics = null;
+			}
+		}
+		
+		/// <summary>
+		/// Drops a dragged command at a screen point during customizing. A point over the upper
+		/// half of a row inserts before it, the lower half after it; points on separators retry one
+		/// pixel beyond the separator.
+		/// </summary>
+		internal void a(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
+		{
+			if (byg != null && byg.boo == command)
+			{
+				return;
+			}
+			
+			Point clientPoint = PointToClient(screenPoint);
+			JNSCL targetItem = this.b(clientPoint.Y);
+			int targetIndex = -1;
+			bool insertAfter = false;
+			
+			if (targetItem != null)
+			{
+				if (clientPoint.Y > targetItem.bol.Top + targetItem.bol.Height / 2)
+				{
+					insertAfter = true;
+				}
+				else
+				{
+					insertAfter = false;
+				}
+				
+				if (targetItem.boo.S())
+				{
+					if (insertAfter)
+					{
+						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Bottom + 1));
+						this.a(command, clientPoint, sourceCollection, copy);
+						return;
+					}
+					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Top - 1));
+					this.a(command, clientPoint, sourceCollection, copy);
+					return;
+				}
+				targetIndex = targetItem.bog;
+			}
+			else if (byr != null && byr.bol.Contains(clientPoint.X, clientPoint.Y))
+			{
+				targetIndex = 0;
+				insertAfter = false;
+			}
+			
+			UICommand newCommand = command;
+			
+			if (copy)
+			{
+				newCommand = command.Clone();
+				if (command.k())
+				{
+					newCommand.vl = CommandMergeType.Add;
+				}
+			}
+			
+			bool isOwnCommand = false;
+			
+			if (sourceCollection != null)
+			{
+				isOwnCommand = Commands.Contains(command);
+			}
+			
+			int oldIndex = -1;
+			bool fromCommandBar = false;
+			if (!copy && t() != null && t().Commands.Contains(command))
+			{
+				fromCommandBar = true;
+			}
+			
+			if (isOwnCommand && !copy)
+			{
+				JNSCL oldItem = byn.a(command);
+				if (oldItem != null)
+				{
+					// Dropping a command onto itself or into the gap beside it leaves the list
+					// unchanged.
+					if (oldItem.bog == targetIndex ||
+						(oldItem.bog - 1 == targetIndex && insertAfter != false) || 
+						(oldItem.bog + 1 == targetIndex && !insertAfter))
+					{
+						a(-1);
+						ChildMenu = null;
+						return;
+					}
+					
+					oldIndex = oldItem.bog;
+				}
+			}
+			
+			if (sourceCollection != null && !copy)
+			{
+				// Merged commands are cloned with Add merge type and the original hidden, so the
+				// merge source list is not altered directly.
+				if (command.k())
+				{
+					if (sourceCollection == cam && targetIndex > 0)
+					{
+						if (cam.adc != null && cam.adc.Contains(command))
+						{
+							cam.adc.Remove(command);
+						}
+						sourceCollection.Remove(command);
+					}
+					else
+					{
+						newCommand = command.Clone();
+						newCommand.vl = CommandMergeType.Add;
+						InheritableBoolean visible = command.wu;
+						command.Visible = InheritableBoolean.False;
+						newCommand.wu = visible;
+						newCommand.b((UICommand) null);
+					}
+				}
+				
+				if (sourceCollection.Contains(command))
+				{
+					sourceCollection.Remove(command);
+				}
+			}
+			
+			if (targetIndex >= 0)
+			{
+				if (insertAfter)
+				{
+					targetIndex++;
+				}
+				// Removing the old entry shifts later indices down by one, e.g. moving row 1 to
+				// before row 4 inserts at index 3.
+				if (oldIndex >= 0 && oldIndex < targetIndex)
+				{
+					targetIndex--;
+				}
+				if (newCommand.BaseCommand == null)
+				{
+					newCommand = new UICommand(command);
+					if (command.CommandManager != null && command.CommandManager != u())
+					{
+						newCommand.MergeType = CommandMergeType.Add;
+						newCommand.a(command.CommandManager.Id, true);
+					}
+				}
+				
+				Commands.Insert(targetIndex, newCommand);
+				newCommand.a(targetIndex);
+				
+				Graphics graphics = CreateGraphics();
+				this.a(graphics);
+				graphics.Dispose();
+				graphics = null;
+				
+				this.b(newCommand);
+			}
+			
+			a(-1);
+			ChildMenu = null;
+			if (fromCommandBar && t() != null)
+			{
+				t().a((JNSCT) null);
+			}
+		}
+		
+		internal void m()
+		{
+			a(-1);
+			if (this.ChildMenu != null)
+			{
+				ChildMenu.m();
+			}
+		}
+		
+		/// <summary>
+		/// Drag-over feedback: draws the insertion marker and opens a submenu when hovering a
+		/// parent that is not the dragged command or a command sharing its base.
+		/// </summary>
+		internal void b(UICommand command, System.Drawing.Point screenPoint, UICommandCollection sourceCollection, bool copy)
+		{
+			if (t() != null)
+			{
+				t().g(-1);
+			}
+			
+			if (cao is JNSCT)
+			{
+				JNSCT parentMenu = (JNSCT) cao;
+				parentMenu.a(-1);
+			}
+			
+			Point clientPoint = PointToClient(screenPoint);
+			JNSCL targetItem = this.b(clientPoint.Y);
+			int targetIndex = -1;
+			bool insertAfter = false;
+			
+			bool isOwnCommand = false;
+			if (sourceCollection != null)
+			{
+				isOwnCommand = Commands.Contains(command);
+			}
+			
+			if (targetItem != null)
+			{
+				if (clientPoint.Y > targetItem.bol.Top + targetItem.bol.Height / 2)
+				{
+					insertAfter = true;
+				}
+				else
+				{
+					insertAfter = false;
+				}
+				if (targetItem.boo.S())
+				{
+					if (insertAfter)
+					{
+						clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Bottom + 1));
+						this.b(command, clientPoint, sourceCollection, copy);
+						return;
+					}
+					clientPoint = PointToScreen(new System.Drawing.Point(targetItem.bol.X, targetItem.bol.Top - 1));
+					this.b(command, clientPoint, sourceCollection, copy);
+					return;
+				}
+				targetIndex = targetItem.bog;
+			}
+			else if (this.byr != null && this.byr.bol.Contains(clientPoint.X, clientPoint.Y))
+			{
+				targetIndex = 0;
+				insertAfter = false;
+			}
+			
+			// Flipping between before and after erases the marker so the next draw is not reversed
+			// onto stale pixels.
+			if (cah != insertAfter)
+			{
+				if (cai >= 0)
+				{
+					Graphics graphics = CreateGraphics();
+					this.b(graphics);
+					cai = -1;
+					graphics.Dispose();
+					graphics = null;
+				}
+				cah = insertAfter;
+			}
+			
+			if (isOwnCommand && !copy)
+			{
+				JNSCL oldItem = byn.a(command);
+				
+				if (oldItem != null)
+				{
+					if (oldItem.bog == targetIndex || (oldItem.bog - 1 == targetIndex && insertAfter != false) || (oldItem.bog + 1 == targetIndex && insertAfter == false))
+					{
+						targetIndex = -1;
+					}
+					
+					if (oldItem == targetItem)
+					{
+						targetItem = null;
+					}
+				}
+			}
+			
+			this.a(targetIndex);
+			
+			if (targetItem != null && targetItem.boo.IsParent && command != targetItem.boo.BaseCommand && command.BaseCommand != targetItem.boo.BaseCommand)
+			{
+				this.a(targetItem, false);
+				return;
+			}
+			
+			this.ChildMenu = null;
+		}
+		
+		internal void c(System.Drawing.Point screenPoint)
+		{
+			if (t() != null)
+			{
+				t().h((UICommand) null);
+			}
+			
+			if (ChildMenu != null)
+			{
+				ChildMenu = null;
+			}
+			
+			Point clientPoint = PointToClient(screenPoint);
+			JNSCL item = this.b(clientPoint.Y);
+			
+			if (item != null && !item.boo.S())
+			{
+				caj = null;
+				this.b(item.boo);
+				ChildMenu = null;
+				u().a(Point.Empty, 0);
+			}
+		}
+		
+		internal JNSCL d(System.Drawing.Point screenPoint)
+		{
+			if (cao is JNSCT)
+			{
+				JNSCT parentMenu = (JNSCT) cao;
+				parentMenu.b((UICommand) null);
+			}
+			
+			if (ChildMenu != null)
+			{
+				cap.b((UICommand) null);
+			}
+			
+			Point clientPoint = PointToClient(screenPoint);
+			JNSCL item = this.b(clientPoint.Y);
+			
+			if (item != null && !item.boo.S())
+			{
+				this.b(item.boo);
+				
+				System.Drawing.Rectangle itemBounds = item.bol;
+				itemBounds.Location = PointToScreen(itemBounds.Location);
+				
+				JNSV contextMenu = new JNSV(t().CommandManager, item.boo, Commands, itemBounds);
+				contextMenu.cpj();
+				
+				return item;
+			}
+			return null;
+		}
+		
+		public UICommand n()
+		{
+			return caj;
+		}
+		
+		/// <summary>
+		/// Selecting a command in customize mode opens its submenu when it is a parent; selecting
+		/// the same command again toggles the submenu.
+		/// </summary>
+		public void b(UICommand command)
+		{
+			if (caj != command)
+			{
+				caj = command;
+				if (caj != null)
+				{
+					if (t().CommandManager != null)
+					{
+						t().CommandManager.a((Janus.Windows.UI.CommandBars.JNSY) this);
+					}
+					
+					if (caj.IsParent && !this.IsDisposed)
+					{
+						this.a(o(), false);
+					}
+					else
+					{
+						ChildMenu = null;
+					}
+				}
+				
+				u().b(command);
+				Invalidate();
+			}
+			else if (caj != null)
+			{
+				if (this.cap != null)
+				{
+					ChildMenu = null;
+				}
+				else if (caj.IsParent)
+				{
+					this.a(o(), false);
+				}
+			}
+		}
+		
+		internal JNSCL o()
+		{
+			if (caj != null)
+			{
+				return byn.a(caj);
+			}
+			return null;
+		}
+		
+		public override System.Windows.Forms.Cursor Cursor
+		{
+			get
+			{
+				System.Drawing.Point clientPoint = base.PointToClient(System.Windows.Forms.Cursor.Position);
+				
+				if (byr != null && byr.bol.Contains(clientPoint))
+				{
+					return System.Windows.Forms.Cursors.SizeAll;
+				}
+				
+				JNSCL item = this.a(clientPoint.X, clientPoint.Y);
+				
+				if (item != null && item.boo != null && item.boo.Cursor != null)
+				{
+					return item.boo.Cursor;
+				}
+				return base.Cursor;
+			}
+			set
+			{
+				base.Cursor = value;
+			}
+		}
+		
+		/// <summary>
+		/// Closes this menu when it was opened for the given command, else asks the child chain; a
+		/// root popup closes the whole menu.
+		/// </summary>
+		public void c(UICommand command)
+		{
+			if (byg != null)
+			{
+				if (byg.boo == command)
+				{
+					base.Dispose();
+				}
+				else if (this.ChildMenu != null)
+				{
+					ChildMenu.c(command);
+				}
+			}
+			else
+			{
+				p();
+			}
+		}
+		
+		public void p()
+		{
+			if (cao is UICommandBar)
+			{
+				UICommandBar commandBar = (UICommandBar) cao;
+				commandBar.a((JNSCT) null);
+				commandBar.e(false);
+			}
+			else if (cao is JNSCT)
+			{
+				((JNSCT) cao).p();
+			}
+			else if (cao is UIContextMenu)
+			{
+				UIContextMenu contextMenu = (UIContextMenu) cao;
+				contextMenu.a((JNSCT) null);
+				contextMenu.b(false);
+			}
+			else
+			{
+				((UICommandBar) cao).a((JNSCT) null);
+			}
+		}
+		
+		private void q()
+		{
+			this.bym = new System.ComponentModel.Container();
+		}
+		
+		private void a(object sender, System.EventArgs e)
+		{
+			N();
+		}
+		
+		/// <summary>
+		/// Lays out items from the bar's hidden overflow into rows of at most width - 2 pixels and
+		/// moves the normal items below them. Returns the height used, plus 5 when there is any.
+		/// </summary>
+		internal int a(Graphics graphics, ref int width, int left, int top, System.Drawing.StringFormat format)
+		{
+			cal = new JNSCM(this);
+			System.Collections.ArrayList commandBars = new System.Collections.ArrayList();
+			
+			if (t().C() != null)
+			{
+				commandBars = t().C().a().a(t().C().e(), false);
+			}
+			else
+			{
+				commandBars.Add(t());
+			}
+			
+			int x = left + 1;
+			int y = top + 2;
+			int rowHeight = 0;
+			
+			int totalHeight = 0;
+			int maxRight = width - 2;
+			
+			JNSCM rowItems = new JNSCM(null);
+			UIFormatStyle barStyle = null;
+			UIFormatStyle itemStyle = null;
+			
+			int insertIndex = 0;
+			
+			foreach (UICommandBar commandBar in commandBars)
+			{
+				if (!commandBar.IsFullShown && commandBar.abj != null)
+				{
+					barStyle = commandBar.O().FormatStyle;
+					itemStyle = null;
+					
+					for (int index = 0; index < commandBar.abj.Count; index++)
+					{
+						JNSCL item = commandBar.abj.csj(index);
+						item.c(false);
+						item.bon = commandBar;
+						itemStyle = barStyle;
+						item.bol = Rectangle.Empty;
+						
+						if (!item.boo.O().FormatStyle.a())
+						{
+							itemStyle = itemStyle.a(item.boo.O().FormatStyle);
+						}
+						
+						
+						Size itemSize = commandBar.a(graphics, item, x, y, format, itemStyle, true);
+						
+						// A single item wider than the row widens the menu and restarts the layout
+						// from scratch.
+						if (itemSize.Width > maxRight)
+						{
+							width = itemSize.Width + 4;
+							return a(graphics, ref width, left, top, format);
+						}
+						
+						x += itemSize.Width;
+						
+						if (x > maxRight)
+						{
+							UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+							rowItems.Clear();
+							y += rowHeight;
+							
+							x = left + 1;
+							totalHeight += rowHeight;
+							rowHeight = 0;
+							// index-- revisits the item that did not fit so it starts the next
+							// row.
+							index--;
+						}
+						else
+						{
+							if (itemSize.Height > rowHeight)
+							{
+								rowHeight = itemSize.Height;
+							}
+							
+							item.a(item.boo.IsParent);
+							
+							if (item.boo.Control != null && !item.a())
+							{
+								System.Windows.Forms.Control control = item.boo.Control;
+								int controlX = item.bol.X + (item.bol.Width - control.Width) / 2;
+								int controlY = item.bol.Y + (item.bol.Height - control.Height) / 2;
+								System.Drawing.Rectangle controlBounds = new Rectangle(controlX, controlY, control.Width, control.Height);
+								control.Enabled = ((JNSCK)item).b();
+								control.Font = Font;
+								
+								if (!this.Controls.Contains(control))
+								{
+									control.Resize += new System.EventHandler(this.a);
+									control.MouseMove += new System.Windows.Forms.MouseEventHandler(this.a);
+									control.LostFocus += new System.EventHandler(c);
+									this.Controls.Add(control);
+								}
+								
+								if (control is UIFontPicker)
+								{
+									((UIFontPicker) control).UseFontInFontNames = u().UseFontInFontNames;
+								}
+								
+								bzl = false;
+								
+								control.Bounds = controlBounds;
+							}
+							
+							rowItems.a(item);
+							
+							item.c = true;
+							
+							cal.a(item);
+							byn.a(insertIndex, item);
+							insertIndex++;
+						}
+					}
+				}
+			}
+			
+			totalHeight += rowHeight;
+			
+			UICommandBar.a(rowHeight, rowItems, TextAlign.Right);
+			
+			if (totalHeight > 0)
+			{
+				totalHeight += 5;
+			}
+			
+			// Only items not marked as overflow items (c) are pushed down.
+			foreach (JNSCL item in byn)
+			{
+				if (!item.c)
+				{
+					item.bol.Y += totalHeight;
+					item.boj.Y += totalHeight;
+					item.boi.Y += totalHeight;
+				}
+			}
+			return totalHeight;
+		}
+		
+		private void a(object sender, CommandEventArgs e)
+		{
+			if (e.Command.Tag != null && e.Command.Tag is Form)
+			{
+				Form form = e.Command.Tag as Form;
+				UIPermission permission = new UIPermission(UIPermissionWindow.AllWindows);
+				permission.Assert();
+				try
+				{
+					form.Activate();
+				}
+				finally
+				{
+					CodeAccessPermission.RevertAssert();
+				}
+			}
+			cae = true;
+		}
+		
+		/// <summary>
+		/// Uses the same string format as OnPaint so measured and drawn text agree.
+		/// </summary>
+		internal void a(Graphics graphics)
+		{
+			System.Drawing.StringFormat format = new StringFormat();
+			format.FormatFlags |= StringFormatFlags.NoWrap;
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
+			format.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
+			format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+			a(graphics, format);
+			format.Dispose();
+			format = null;
+		}
+		
+		public UICommandCollection Commands
+		{
+			get
+			{
+				return cam;
+			}
+		}
+		
+		internal bool r()
+		{
+			return can;
+		}
+		
+		internal void a(bool value)
+		{
+			can = value;
+		}
+		
+		public JNSAD s()
+		{
+			return cao;
+		}
+		
+		public void a(JNSAD owner)
+		{
+			cao = owner;
+		}
+		
+		public UICommandBar t()
+		{
+			if (cao is UICommandBar)
+			{
+				return (UICommandBar) cao;
+			}
+			else if (cao is JNSCT)
+			{
+				return ((JNSCT) cao).t();
+			}
+			return null;
+		}
+		
+		public UICommandManager u()
+		{
+			return cao.CommandManagerOwner;
+		}
+		
+		internal View v()
+		{
+			if (t() != null)
+			{
+				return t().u();
+			}
+			else if (cao is UIContextMenu)
+			{
+				return ((UIContextMenu) cao).k();
+			}
+			return View.SmallIcons;
+		}
+		
+		/// <summary>
+		/// Replacing the child menu disposes the old one, which in turn disposes its own child
+		/// chain.
+		/// </summary>
+		public JNSCT ChildMenu
+		{
+			get
+			{
+				return cap;
+			}
+			set
+			{
+				if (cap != value)
+				{
+					A();
+					cai = -1;
+					
+					if (cap != null)
+					{
+						cap.Dispose();
+					}
+					
+					cap = value;
+					bzo = false;
+					Invalidate();
+				}
+			}
+		}
+		
+		public bool w()
+		{
+			return caq;
+		}
+		
+		public void b(bool value)
+		{
+			caq = value;
+		}
+		
+		internal void b(object sender, System.EventArgs e)
+		{
+			N();
+		}
+		
+		internal JNSCL a(int x, int y)
+		{
+			foreach (JNSCL item in byn)
+			{
+				if (((JNSCK) item).a() && item.bol.Contains(x, y))
+				{
+					return item;
+				}
+			}
+			
+			if (bzp && cal != null && cal.Count > 0)
+			{
+				foreach (JNSCL item in cal)
+				{
+					if (item.bol.Contains(x, y))
+					{
+						return item;
+					}
+				}
+			}
+			
+			return null;
+		}
+		
+		private JNSCL b(int y)
+		{
+			foreach (JNSCL item in byn)
+			{
+				if (((JNSCK) item).a() && item.bol.Contains(item.bol.X, y))
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+		
+		private JNSCK b(int x, int y)
+		{
+			if (byq != null && byq.bol.Contains(x, y))
+			{
+				return byq;
+			}
+			else if (byo != null && byo.bol.Contains(x, y))
+			{
+				return byo;
+			}
+			else if (byp != null && byp.bol.Contains(x, y))
+			{
+				return byp;
+			}
+			else if (byr != null && byr.bol.Contains(x, y))
+			{
+				return byr;
+			}
+			return null;
+		}
+		
+		internal bool x()
+		{
+			return car;
+		}
+		
+		internal void c(bool value)
+		{
+			car = value;
+		}
+		
+		/// <summary>
+		/// Keeps the shadow window 4 pixels larger than the menu in both directions.
+		/// </summary>
+		protected override void OnResize(System.EventArgs e)
+		{
+			if (bze != null)
+			{
+				bze.a(new Rectangle(byf, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)));
+			}
+			
+			base.OnResize(e);
+		}
+		
+		private void a(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			this.OnMouseMove(JNSCH.a((System.Windows.Forms.Control) sender, this, e));
+		}
+		
+		private void c(object sender, System.EventArgs e)
+		{
+			if (sender is UIComboBase)
+			{
+				((UIComboBase) sender).OnAcceptChanges(System.EventArgs.Empty);
+			}
+		}
+		
+		/// <summary>
+		/// The shadow window exists only while visible, is never made for the Standard unthemed
+		/// look, and only when JNSCW.b() allows it.
+		/// </summary>
+		protected override void OnVisibleChanged(System.EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			
+			if (!base.Visible)
+			{
+				if (bze != null)
+				{
+					bze.DestroyHandle();
+					bze = null;
+				}
+			}
+			else if (bze == null && bzq)
+			{
+				if (cat || cav != VisualStyle.Standard)
+				{
+					if (JNSCW.b())
+					{
+						bze = new JNSCV();
+						bze.a(new Rectangle(base.Location, new Size(base.Bounds.Width + 4, base.Bounds.Height + 4)), cat, cav);
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Tear-off: reuses or creates a floating bar for this submenu's command, hides the menu,
+		/// and starts a floating drag with the cursor at the same relative spot on the bar.
+		/// </summary>
+		private void y()
+		{
+			UICommandBar commandBar = u().CommandBars.a(byg.boo.BaseCommand);
+			
+			foreach (System.Windows.Forms.Control child in this.Controls)
+			{
+				child.Resize -= new System.EventHandler(this.a);
+				child.MouseMove -= new System.Windows.Forms.MouseEventHandler(this.a);
+				child.LostFocus -= new System.EventHandler(c);
+			}
+			
+			if (commandBar == null)
+			{
+				string barKey = u().a(byg.boo.Key);
+				
+				commandBar = new UICommandBar(barKey);
+				commandBar.a(byg.boo.BaseCommand);
+				
+				u().CommandBars.Add(commandBar);
+			}
+			
+			if (commandBar == null || !u().CommandBars.Contains(commandBar))
+			{
+				return;
+			}
+			
+			commandBar.d(false);
+			
+			System.Drawing.Point cursorPosition = System.Windows.Forms.Cursor.Position;
+			commandBar.FloatingLocation = cursorPosition;
+			
+			if (commandBar.B() == null)
+			{
+				commandBar.zm = true;
+				commandBar.DockStyle = BarsDockStyle.Floating;
+			}
+			
+			System.Drawing.Rectangle dragHandleBounds = byr.bol;
+			dragHandleBounds.Inflate(10, 10);
+			dragHandleBounds.Location = PointToScreen(dragHandleBounds.Location);
+			
+			Visible = false;
+			
+			commandBar.B().aiy = ResizeMode.Floating;
+			JNSCH.a((Control)commandBar.B(), true);
+			commandBar.B().aja = cursorPosition;
+			
+			commandBar.B().aiz = new JNSU(commandBar, ResizeMode.Floating, cursorPosition, bzr);
+			// The grab point's X is scaled to the bar width; e.g. grabbing at 50 of a 200-pixel
+			// menu over a 120-pixel bar gives 30.
+			commandBar.B().aiz.su.X = (int) (((float) bzr.X / (float) base.Width) * commandBar.FloatingSize.Width);
+			commandBar.B().aiz.st = dragHandleBounds;
+			commandBar.B().aiz.ss = this;
+		}
+		
+		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			
+			if (t() != null && !t().H())
+			{
+				return;
+			}
+			
+			if (byx)
+			{
+				return;
+			}
+			
+			if (t() != null && u().aex)
+			{
+				return;
+			}
+			
+			// A left-button drag that leaves the handle area by more than 10 pixels starts
+			// tear-off.
+			if (e.Button == MouseButtons.Left && !bzr.IsEmpty)
+			{
+				if (c(e.X, e.Y))
+				{
+					this.a(true);
+					y();
+				}
+				return;
+			}
+			
+			if (byg != null)
+			{
+				cao.SelectedCommand = byg.boo;
+			}
+			
+			JNSCK button = this.b(e.X, e.Y);
+			
+			a(button);
+			
+			if (button != null)
+			{
+				b((JNSCL) null);
+				this.a((JNSCL) null);
+				return;
+			}
+			
+			JNSCL item = this.a(e.X, e.Y);
+			
+			if (item != F())
+			{
+				b(item);
+				
+				if (item != null && item.boo != null && item.boo.IsParent && ((JNSCK) item).b())
+				{
+					if (this.ChildMenu == null || this.ChildMenu.byg != item)
+					{
+						z();
+					}
+				}
+			}
+		}
+		
+		protected override System.Windows.Forms.AccessibleObject CreateAccessibilityInstance()
+		{
+			return new JNSCU(this);
+		}
+		
+		protected override void OnDoubleClick(EventArgs e)
+		{
+			base.OnDoubleClick(e);
+			
+			System.Drawing.Point clientPoint = PointToClient(System.Windows.Forms.Cursor.Position);
+			JNSCL item = this.a(clientPoint.X, clientPoint.Y);
+			
+			if (item != null && ((JNSCK)item).b() && item.boo.IsParent)
+			{
+				foreach (UICommand command in item.boo.Commands)
+				{
+					if (command.IsEnabled && command.IsVisible && command.B())
+					{
+						B();
+						command.ad();
+					}
+				}
+			}
+		}
+		
+		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			bzr = Point.Empty;
+			
+			if (e.Button == MouseButtons.Left && bzc)
+			{
+				JNSCL item = this.a(e.X, e.Y);
+				
+				if (item != null && item.boo.d())
+				{
+					if (!item.boo.IsParent || (this.cal != null && this.cal.csi((JNSCK)item)))
+					{
+						if (item.boo.CommandManager != null && t() != null)
+						{
+							t().abr = true;
+						}
+						
+						item.boo.ad();
+						
+						if (t() != null)
+						{
+							t().abr = false;
+						}
+						
+						if (u() != null)
+						{
+							u().d((UICommandBar) null);
+						}
+						
+						if (item.boo.IsParent)
+						{
+							p();
+						}
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// True when the point is outside the drag handle inflated by 10 pixels.
+		/// </summary>
+		internal bool c(int x, int y)
+		{
+			System.Drawing.Rectangle dragHandleBounds = byr.bol;
+			dragHandleBounds.Inflate(10, 10);
+			if (!dragHandleBounds.Contains(x, y))
+			{
+				return true;
+			}
+			return false;
+		}
+		
+		protected override void OnMouseEnter(EventArgs e)
+		{
+			base.OnMouseEnter(e);
+			this.cab = true;
+		}
+		
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			
+			if (J() != null && !can)
+			{
+				this.a((JNSCK)null);
+			}
+			
+			this.b((JNSCL) null);
+		}
+		
+		private Brush a(Color color1, Color color2, float ratio)
+		{
+			return JNSCH.a(JNSCH.a(color2, color1, ratio), 255, AlphaMode.Opaque);
+		}
+		
+		private void a(Graphics graphics, JNSCL item)
+		{
+			if (!cat || !bzs)
+			{
+				if (cav == VisualStyle.Standard)
+				{
+					graphics.DrawLine(System.Drawing.SystemPens.ControlDark, item.bol.X + 13, item.bol.Y + 5, item.bol.Right - 13, item.bol.Y + 5);
+					graphics.DrawLine(System.Drawing.SystemPens.ControlLightLight, item.bol.X + 13, item.bol.Y + 6, item.bol.Right - 13, item.bol.Y + 6);
+				}
+				else
+				{
+					System.Drawing.Pen pen = null;
+					
+					if (cat)
+					{
+						pen = new System.Drawing.Pen(cas.E);
+					}
+					else
+					{
+						pen = new System.Drawing.Pen(JNSCH.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+					}
+					
+					graphics.DrawLine(pen, item.bol.X + item.boi.Width + 8, item.bol.Y + 1, item.bol.Right, item.bol.Y + 1);
+					pen.Dispose();
+					pen = null;
+				}
+			}
+			else
+			{
+				System.Drawing.Pen pen = new System.Drawing.Pen(JNSCH.a(SystemColors.ControlDark, SystemColors.Window, 0.7f));
+				graphics.DrawLine(pen, item.bol.X + 1, item.bol.Y + 3, item.bol.Right - 2, item.bol.Y + 3);
+				pen.Dispose();
+				pen = null;
+			}
+		}
+		
+		/// <summary>
+		/// Draws a hosted bar item in the bar-hosting layout; its background depends on the style
+		/// and on whether a submenu is open.
+		/// </summary>
+		private void a(Graphics graphics, JNSCL item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
+		{
+			UIFormatStyle backStyle = null;
+			
+			System.Drawing.Rectangle bounds = item.bol;
+			bounds.Inflate(-2, -2);
+			
+			Brush backBrush = null;
+			Color borderColor = Color.Empty;
+			
+			if (this.RealStyle == VisualStyle.OfficeXP)
+			{
+				if (cap != null)
+				{
+					backStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+				}
+				else
+				{
+					backStyle = a(item, itemStyle, false, false, item.c(), false, false);
+				}
+				
+				borderColor = ControlPaint.Dark(backStyle.BackColor, 0.4f);
+				
+				backBrush = backStyle.a(bounds);
+			}
+			else if (RealStyle == VisualStyle.Office2003)
+			{
+				if (cas != null)
+				{
+					borderColor = cas.cdh;
+					if (cap != null)
+					{
+						Color openColor = JNSCH.a(cas.v, cas.w, 0.8f);
+						backBrush = new System.Drawing.SolidBrush(openColor);
+					}
+					else
+					{
+						bool highlighted = (object) item == (object) caw || item.c();
+						backBrush = cas.a(((JNSCK)item).b(), highlighted, highlighted);
+					}
+				}
+				else
+				{
+					if (cap != null)
+					{
+						backStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+						backStyle.BackColor = backStyle.b();
+						backStyle.BackgroundGradientMode = BackgroundGradientMode.Solid;
+						backStyle.Blend = -1f;
+					}
+					else
+					{
+						backStyle = a(item, itemStyle, false, item.c(), false, false, false);
+					}
+					
+					borderColor = ControlPaint.Dark(byz.StateStyles.FormatStyle.BackColor, 0.4f);
+					
+					backBrush = backStyle.a(bounds);
+				}
+			}
+			else
+			{
+				backStyle = baseStyle;
+				
+				bounds.Inflate(2, 2);
+				
+				if (item.c() || cap != null)
+				{
+					Color backColor = baseStyle.BackColor;
+					JNSCH.a(graphics, backColor, ControlPaint.Dark(backColor, 0f), bounds, BorderStyle.SunkenLight3D);
+				}
+			}
+			
+			if (backBrush != null)
+			{
+				graphics.FillRectangle(backBrush, bounds);
+			}
+			
+			if (item == caw || item.c())
+			{
+				if (RealStyle != VisualStyle.Standard)
+				{
+					System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor);
+					JNSCH.a(graphics, borderPen, bounds);
+					borderPen.Dispose();
+					borderPen = null;
+				}
+			}
+			
+			if (this.cav != VisualStyle.Standard)
+			{
+				this.b(graphics, item, format, itemStyle, itemStyle);
+			}
+			else
+			{
+				this.b(graphics, item, format, baseStyle, baseStyle);
+			}
+			
+			if (backStyle != null)
+			{
+				backStyle.ctw();
+			}
+		}
+		
+		/// <summary>
+		/// Draws a row background. Hot or selected rows get the full highlight; in the Standard
+		/// look it begins past the image or check column so the sunken box stays visible.
+		/// </summary>
+		private void a(Graphics graphics, JNSCL item, UIFormatStyle itemStyle, bool imageAreaPainted, UIFormatStyle infrequentStyle)
+		{
+			if (!imageAreaPainted || item.c() || item.d())
+			{
+				System.Drawing.Rectangle bounds = item.bol;
+				
+				if (item.bop)
+				{
+					System.Drawing.Pen linePen;
+					
+					if (item.boo.W())
+					{
+						linePen = System.Drawing.SystemPens.ControlDark;
+					}
+					else
+					{
+						linePen = System.Drawing.SystemPens.ControlLightLight;
+					}
+					
+					graphics.DrawLine(linePen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
+					bounds.Y += 1;
+					bounds.Height -= 1;
+				}
+				
+				if (cav != VisualStyle.Standard)
+				{
+					bounds.Inflate(-1, -1);
+				}
+				else
+				{
+					bounds.Inflate(-1, 0);
+					
+					if (item.c() || item.d())
+					{
+						View view = v();
+						if (view == View.LargeIcons && bzy)
+						{
+							view = View.SmallIcons;
+						}
+						
+						System.Drawing.Image image = JNSCH.csg(ImageList(item.boo), item, view);
+						
+						if (image != null)
+						{
+							int imageAreaWidth = bza.Width;
+							bounds.X += imageAreaWidth - 1;
+							bounds.Width -= imageAreaWidth - 1;
+						}
+						else if (item.boo.IsChecked)
+						{
+							int checkWidth = 0;
+							
+							if (car)
+							{
+								checkWidth = item.bot.Width;
+							}
+							else
+							{
+								checkWidth = item.boi.Width;
+							}
+							
+							bounds.X += (int)(checkWidth) - 1;
+							bounds.Width -= (int)(checkWidth) - 1;
+						}
+					}
+				}
+				
+				System.Drawing.Brush backBrush = null;
+				System.Drawing.Pen borderPen = null;
+				
+				bool disposeBrush = false;
+				if (cas != null)
+				{
+					borderPen = cas.a();
+					backBrush = cas.a(((JNSCK)item).b(), false, (object) item == (object) caw || item.c());
+					if (backBrush != null)
+					{
+						graphics.FillRectangle(backBrush, bounds);
+					}
+					disposeBrush = true;
+				}
+				else
+				{
+					borderPen = new System.Drawing.Pen(itemStyle.a(item.c() || item.d(), false));
+					JNSCH.a(graphics, itemStyle, bzd, bounds);
+				}
+				
+				if (cav != VisualStyle.Standard)
+				{
+					if (item.c() || item.d())
+					{
+						if (!byx)
+						{
+							JNSCH.a(graphics, borderPen, bounds);
+						}
+					}
+				}
+				
+				if (borderPen != null && cas == null)
+				{
+					borderPen.Dispose();
+					borderPen = null;
+				}
+				
+				if (disposeBrush)
+				{
+					if (backBrush != null)
+					{
+						backBrush.Dispose();
+						backBrush = null;
+					}
+				}
+			}
+			else if (cas == null)
+			{
+				System.Drawing.Rectangle textBounds = item.boj;
+				textBounds.Width += item.bol.Right - item.boj.Right;
+				textBounds.Inflate(-1, -1);
+				
+				JNSCH.a(graphics, itemStyle, bzd, textBounds);
+				
+				if (item.boo.W())
+				{
+					if (imageAreaPainted && cav != VisualStyle.Standard)
+					{
+						JNSCH.a(graphics, infrequentStyle, bzd, item.boi);
+					}
+				}
+			}
+			else if (item.boo.W())
+			{
+				if (imageAreaPainted)
+				{
+					Brush infrequentBrush = cas.b(item.boi);
+					
+					if (infrequentBrush != null)
+					{
+						graphics.FillRectangle(infrequentBrush, item.boi);
+						infrequentBrush.Dispose();
+						infrequentBrush = null;
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Paints the image column. Returns true only when a brush was made, which tells item
+		/// drawing the column is already filled.
+		/// </summary>
+		private bool a(Graphics graphics, System.Drawing.Rectangle clipRectangle)
+		{
+			Brush brush = null;
+			
+			if (!bzp && bza.Height > 0 && bza.Width > 0 && cav != VisualStyle.Standard)
+			{
+				if (cas != null)
+				{
+					brush = cas.a(bza);
+					if (brush != null)
+					{
+						graphics.FillRectangle(brush, bza);
+					}
+				}
+				else
+				{
+					if (cav == VisualStyle.Office2003)
+					{
+						System.Drawing.Rectangle gradientBounds = bza;
+						// Office2003 gradients cover only the first 24 pixels; the rest is filled
+						// with the gradient end color.
+						gradientBounds.Width = 24;
+						brush = byz.ImageAreaFormatStyle.a(gradientBounds);
+						
+						JNSCH.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, gradientBounds);
+						
+						if (bza.Width > 24)
+						{
+							Brush restBrush = new System.Drawing.SolidBrush(byz.ImageAreaFormatStyle.BackColorGradient);
+							
+							if (restBrush != null)
+							{
+								gradientBounds.X = gradientBounds.Right;
+								gradientBounds.Width = bza.Right - gradientBounds.Width;
+								graphics.FillRectangle(restBrush, gradientBounds);
+								restBrush.Dispose();
+								restBrush = null;
+							}
+						}
+					}
+					else
+					{
+						brush = byz.ImageAreaFormatStyle.a(bza);
+						JNSCH.a(graphics, byz.ImageAreaFormatStyle, clipRectangle, bza);
+					}
+				}
+				
+				if (brush != null)
+				{
+					brush.Dispose();
+					brush = null;
+					return true;
+				}
+			}
+			return false;
+		}
+		
+		private void a(Graphics graphics, UIFormatStyle baseStyle, System.Drawing.StringFormat format, Rectangle clipRectangle)
+		{
+			bool imageAreaPainted = a(graphics, clipRectangle);
+			
+			UIFormatStyle infrequentStyle = new UIFormatStyle(byz.InfrequentItemsFormatStyle);
+			
+			foreach (JNSCL item in byn)
+			{
+				if (!item.c && ((JNSCK) item).a())
+				{
+					if (!byx || !item.boo.W())
+					{
+						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
+						{
+							UIFormatStyle itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.W(), false, false);
+							
+							if (bzp)
+							{
+								a(graphics, item, format, itemStyle, baseStyle);
+							}
+							else if (item.boo.S())
+							{
+								a(graphics, item);
+							}
+							else
+							{
+								a(graphics, item, itemStyle, imageAreaPainted, infrequentStyle);
+								b(graphics, item, format, itemStyle, baseStyle);
+								
+								if (bzp && cav == VisualStyle.OfficeXP)
+								{
+									System.Drawing.Color backColor = baseStyle.BackColor;
+									
+									if (backColor.IsEmpty)
+									{
+										backColor = SystemColors.Control;
+									}
+									
+									Pen pen = new Pen(ControlPaint.Dark(backColor, 0.4f));
+									pen.Dispose();
+									pen = null;
+								}
+							}
+							itemStyle.ctw();
+						}
+					}
+				}
+			}
+			
+			if (byr != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byr.bol).IsEmpty)
+				{
+					if (cas != null)
+					{
+						cas.a(graphics, byr);
+					}
+					else if (cav == VisualStyle.Standard)
+					{
+						System.Drawing.Rectangle handleBounds = byr.bol;
+						handleBounds.Inflate(-1, -1);
+						
+						if (byr.c() || byr.d())
+						{
+							graphics.FillRectangle(SystemBrushes.ActiveCaption, handleBounds);
+						}
+						else
+						{
+							graphics.FillRectangle(SystemBrushes.InactiveCaption, handleBounds);
+						}
+					}
+					else
+					{
+						UIFormatStyle handleStyle;
+						
+						if (cav == VisualStyle.Office2003 && !byr.c() && !byr.d())
+						{
+							handleStyle = new UIFormatStyle(byz.ImageAreaFormatStyle);
+							if (!handleStyle.BackColorGradient.IsEmpty)
+							{
+								handleStyle.BackColor = JNSCH.a(SystemColors.Control, SystemColors.Window, 0.87f);
+								handleStyle.BackgroundGradientMode = BackgroundGradientMode.Solid;
+							}
+						}
+						else
+						{
+							handleStyle = a(byr, byz.ImageAreaFormatStyle);
+						}
+						
+						a(graphics, byr, handleStyle, false);
+						
+						handleStyle.ctw();
+					}
+				}
+			}
+			
+			if (byq != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.bol).IsEmpty)
+				{
+					if (cas != null)
+					{
+						System.Drawing.Rectangle expandBounds = byq.bol;
+						expandBounds.Inflate(-1, -1);
+						
+						Brush expandBrush = cas.a(true, byq.d(), byq.c());
+						if (expandBrush != null)
+						{
+							graphics.FillRectangle(expandBrush, expandBounds);
+							expandBrush.Dispose();
+							expandBrush = null;
+						}
+						
+						if (byq.d() || byq.c())
+						{
+							JNSCH.a(graphics, cas.a(), expandBounds);
+						}
+						
+						Image expandImage = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
+						
+						expandBounds.Inflate(0, -1);
+						
+						this.a(graphics, expandBounds, false, expandImage);
+					}
+					else
+					{
+						UIFormatStyle expandStyle = a(byq, baseStyle);
+						if (cav == VisualStyle.Standard)
+						{
+							expandStyle = expandStyle.a(byz.InfrequentItemsFormatStyle);
+						}
+						
+						this.a(graphics, byq, expandStyle, imageAreaPainted);
+						expandStyle.ctw();
+					}
+				}
+			}
+			
+			if (byp != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.bol).IsEmpty)
+				{
+					this.a(graphics, byp, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, imageAreaPainted);
+				}
+			}
+			
+			if (byo != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.bol).IsEmpty)
+				{
+					this.a(graphics, byo, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, imageAreaPainted);
+				}
+			}
+			
+			byz.ImageAreaFormatStyle.ctw();
+			infrequentStyle.ctw();
+		}
+		
+		private void b(Graphics graphics, UIFormatStyle baseStyle, System.Drawing.StringFormat format, System.Drawing.Rectangle clipRectangle)
+		{
+			UIFormatStyle itemStyle = null;
+			UIFormatStyle highlightStyle = new UIFormatStyle(baseStyle);
+			
+			highlightStyle.ForeColor = System.Drawing.SystemColors.HighlightText;
+			highlightStyle.BackColor = System.Drawing.SystemColors.Highlight;
+			
+			foreach (JNSCL item in byn)
+			{
+				if (((JNSCK) item).a())
+				{
+					if (!byx || !item.boo.W())
+					{
+						if (!System.Drawing.Rectangle.Intersect(clipRectangle, item.bol).IsEmpty)
+						{
+							if (item.boo.S())
+							{
+								itemStyle = a(item, baseStyle, false, false, false, false, true);
+								a(graphics, item);
+							}
+							else if (item.c() || item.d())
+							{
+								System.Drawing.Rectangle bounds = item.bol;
+								graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, bounds);
+								
+								this.b(graphics, item, format, highlightStyle, highlightStyle);
+							}
+							else
+							{
+								itemStyle = a(item, baseStyle, item.d(), item.c(), item.boo.W(), item.boo.IsChecked, true);
+								
+								this.b(graphics, item, format, itemStyle, baseStyle);
+							}
+							if (itemStyle != null)
+							{
+								itemStyle.ctw();
+							}
+						}
+					}
+				}
+			}
+			
+			if (byq != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byq.bol).IsEmpty)
+				{
+					if (byq.c())
+					{
+						a(graphics, byq, highlightStyle, false);
+					}
+					else
+					{
+						a(graphics, byq, baseStyle, false);
+					}
+				}
+			}
+			
+			if (byp != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byp.bol).IsEmpty)
+				{
+					a(graphics, byp, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, false);
+				}
+			}
+			
+			if (byo != null)
+			{
+				if (!System.Drawing.Rectangle.Intersect(clipRectangle, byo.bol).IsEmpty)
+				{
+					a(graphics, byo, (Brush) null, baseStyle.BackColor, System.Drawing.Color.Empty, baseStyle.ForeColor, false);
+				}
+			}
+			
+			if (byr != null)
+			{
+				System.Drawing.Rectangle handleBounds = byr.bol;
+				handleBounds.Inflate((40 - byr.bol.Width) / 2, -1);
+				handleBounds.Height -= 1;
+				
+				if (byr.c() || byr.d())
+				{
+					graphics.FillRectangle(System.Drawing.SystemBrushes.Highlight, byr.bol);
+				}
+				
+				JNSCX.a(graphics, handleBounds, false);
+			}
+			highlightStyle.ctw();
+		}
+		
+		private void b(Graphics graphics, System.Drawing.Rectangle bounds)
+		{
+			bounds.X = bzd.Left + bzf.Width;
+			bounds.Width = bzd.Width - bzf.Width * 2;
+			
+			System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Black, 2);
+			JNSCH.a(graphics, pen, bounds);
+			pen.Dispose();
+			pen = null;
+		}
+		
+		private void b(Graphics graphics)
+		{
+			int y = 0;
+			JNSCL item = null;
+			
+			if (byn.Count == 0)
+			{
+				if (byr != null)
+				{
+					y += byr.bol.Height;
+				}
+			}
+			else if (cai >= byn.Count)
+			{
+				item = (JNSCL) byn.a(byn.Count - 1);
+			}
+			else
+			{
+				item = (JNSCL) byn.a(cai);
+			}
+			
+			JNSCL nextItem;
+			if (item != null)
+			{
+				if (cah)
+				{
+					if (cai < byn.Count - 1)
+					{
+						nextItem = (JNSCL) byn.a(cai + 1);
+						
+						if (!nextItem.boo.S())
+						{
+							y = nextItem.bol.Top;
+						}
+						else
+						{
+							y = item.bol.Bottom - 6;
+						}
+					}
+					else
+					{
+						y = item.bol.Bottom - 6;
+					}
+				}
+				else
+				{
+					y = item.bol.Top;
+				}
+			}
+			
+			int x = base.ClientRectangle.Left + 1;
+			int width = base.ClientRectangle.Width - 3;
+			
+			Point screenPoint = PointToScreen(new Point(x, y));
+			
+			x = screenPoint.X;
+			y = screenPoint.Y;
+			
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x, y), new System.Drawing.Point(x, y + 5), SystemColors.Window);
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x + 1, y + 1), new System.Drawing.Point(x + 1, y + 4), SystemColors.Window);
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x + 2, y + 2), new System.Drawing.Point(x + width, y + 2), SystemColors.Window);
+			
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x + 2, y + 3), new System.Drawing.Point(x + width, y + 3), SystemColors.Window);
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x + width, y), new System.Drawing.Point(x + width, y + 5), SystemColors.Window);
+			ControlPaint.DrawReversibleLine(new System.Drawing.Point(x + width - 1, y + 1), new System.Drawing.Point(x + width - 1, y + 4), SystemColors.Window);
+		}
+		
+		/// <summary>
+		/// Painting resets the marker index because the repaint wipes any reversible marker. byd
+		/// requests a relayout, keeping the hot command through it.
+		/// </summary>
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			cai = -1;
+			
+			System.Drawing.StringFormat format = new StringFormat();
+			format.FormatFlags |= StringFormatFlags.NoWrap;
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
+			format.HotkeyPrefix = System.Drawing.Text.HotkeyPrefix.Show;
+			format.FormatFlags |= StringFormatFlags.MeasureTrailingSpaces;
+			
+			if (byd)
+			{
+				UICommand hotCommand = null;
+				if (F() != null && F().boo != null)
+				{
+					hotCommand = cax.boo;
+				}
+				
+				a(e.Graphics, format);
+				
+				if (hotCommand != null)
+				{
+					b(byn.a(hotCommand));
+				}
+			}
+			
+			UIFormatStyle style = null;
+			if (cat)
+			{
+				if (bzs)
+				{
+					style = new UIFormatStyle();
+					style.BackColor = System.Drawing.SystemColors.Menu;
+					style.ForeColor = SystemColors.ControlText;
+				}
+				else
+				{
+					if (cas == null)
+					{
+						cas = new JNSCX(global::b.a("ᒶᓎᓗᓞ"), true);
+					}
+					style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+				}
+			}
+			else
+			{
+				style = new UIFormatStyle(byz.StateStyles.FormatStyle);
+			}
+			
+			if (cas == null)
+			{
+				JNSCH.a(e.Graphics, style, e.ClipRectangle, bzd);
+			}
+			else
+			{
+				cas.a(e.Graphics, bzd);
+			}
+			
+			if (!bzb.IsEmpty)
+			{
+				UIFormatStyle sidebarStyle = new UIFormatStyle(byz.SidebarFormatStyle);
+				JNSCH.a(e.Graphics, sidebarStyle, bzd, bzb);
+				sidebarStyle.ctw();
+			}
+			
+			if (!cat || !bzs)
+			{
+				a(e.Graphics, style, format, e.ClipRectangle);
+				a(e.Graphics, style);
+			}
+			else
+			{
+				b(e.Graphics, style, format, e.ClipRectangle);
+				
+				JNSCH.a(e.Graphics, System.Drawing.SystemPens.ControlDark, bzd);
+			}
+			
+			if (bzp && cal != null && cal.Count > 0)
+			{
+				foreach (JNSCL item in cal)
+				{
+					item.bon.a(e.Graphics, cas, item, item.bon.O(), format, e.ClipRectangle);
+				}
+			}
+			
+			if (o() != null)
+			{
+				b(e.Graphics, o().bol);
+			}
+			
+			// The theme renderer is rebuilt on every paint and released at the end.
+			if (cas != null)
+			{
+				cas.ctc();
+				cas = null;
+			}
+			
+			style.ctw();
+			
+			byz.cqh();
+			
+			format.Dispose();
+			format = null;
+		}
+		
+		private void a(System.Drawing.Graphics graphics, UIFormatStyle style)
+		{
+			System.Drawing.Color backColor = style.BackColor;
+			
+			if (backColor.IsEmpty)
+			{
+				backColor = SystemColors.Control;
+			}
+			
+			bool disposePen = true;
+			if (cav != VisualStyle.Standard)
+			{
+				System.Drawing.Pen pen = null;
+				
+				if (cas != null && RealStyle == VisualStyle.Office2003)
+				{
+					backColor = cas.u;
+					pen = cas.a();
+					disposePen = false;
+				}
+				else
+				{
+					pen = new System.Drawing.Pen(ControlPaint.Dark(backColor, 0.4f));
+				}
+				
+				JNSCH.a(graphics, pen, bzd);
+				
+				if (disposePen)
+				{
+					pen.Dispose();
+					pen = null;
+				}
+				
+				// Erases the border where a drop-down touches its bar button, so menu and button
+				// look joined.
+				if (cao is UICommandBar)
+				{
+					if (RealStyle != VisualStyle.Office2003 || !bzp)
+					{
+						if (cas != null)
+						{
+							pen = new System.Drawing.Pen(backColor);
+						}
+						else
+						{
+							pen = new System.Drawing.Pen(style.a());
+						}
+						System.Drawing.Point ownerLocation = bzv.Location;
+						ownerLocation = base.PointToClient(ownerLocation);
+						
+						if (byh)
+						{
+							if (!byv)
+							{
+								graphics.DrawLine(pen, ownerLocation.X + 1, bzd.Y, ownerLocation.X + bzv.Width - 2, bzd.Y);
+							}
+							else
+							{
+								graphics.DrawLine(pen, ownerLocation.X + 1, bzd.Bottom - 1, ownerLocation.X + bzv.Width - 2, bzd.Bottom - 1);
+							}
+						}
+						else if (!byv)
+						{
+							graphics.DrawLine(pen, bzd.X, ownerLocation.Y + 1, bzd.X, ownerLocation.Y + bzv.Height - 2);
+						}
+						else
+						{
+							graphics.DrawLine(pen, bzd.Right - 1, ownerLocation.Y + 1, bzd.Right - 1, ownerLocation.Y + bzv.Height - 2);
+						}
+						pen.Dispose();
+						pen = null;
+					}
+				}
+				else if (cao is JNSCT && RealStyle == VisualStyle.OfficeXP && ((JNSCT) cao).bzp && !byg.c)
+				{
+					pen = new System.Drawing.Pen(byz.ImageAreaFormatStyle.a());
+					
+					System.Drawing.Point ownerLocation = byw.Location;
+					
+					ownerLocation = base.PointToClient(ownerLocation);
+					
+					if (!byv)
+					{
+						graphics.DrawLine(pen, bzd.X, ownerLocation.Y + 1, bzd.X, ownerLocation.Y + byw.Height - 6);
+					}
+					else
+					{
+						graphics.DrawLine(pen, bzd.Right - 1, ownerLocation.Y + 1, bzd.Right - 1, ownerLocation.Y + byw.Height - 6);
+					}
+					
+					pen.Dispose();
+					pen = null;
+				}
+			}
+			else
+			{
+				System.Drawing.Rectangle bounds = bzd;
+				
+				System.Drawing.Pen pen = new Pen(backColor);
+				
+				graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
+				graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
+				
+				pen.Dispose();
+				pen = null;
+				
+				pen = new Pen(ControlPaint.DarkDark(backColor));
+				
+				graphics.DrawLine(pen, bounds.Right - 1, bounds.Y, bounds.Right - 1, bounds.Bottom - 1);
+				graphics.DrawLine(pen, bounds.X, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+				
+				pen.Dispose();
+				pen = null;
+				
+				bounds.Inflate(-1, -1);
+				
+				pen = new Pen(ControlPaint.LightLight(backColor));
+				
+				graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
+				graphics.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
+				
+				pen.Dispose();
+				pen = null;
+				
+				pen = new System.Drawing.Pen(ControlPaint.Dark(backColor, 0));
+				
+				graphics.DrawLine(pen, bounds.Right - 1, bounds.Y, bounds.Right - 1, bounds.Bottom - 1);
+				graphics.DrawLine(pen, bounds.X, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+				
+				pen.Dispose();
+				pen = null;
+			}
+		}
+		
+		private void b(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.StringFormat format, UIFormatStyle itemStyle, UIFormatStyle baseStyle)
+		{
+			if (item.boo.B() && item.boo.IsEnabled)
+			{
+				itemStyle.FontBold = TriState.True;
+			}
+			
+			a(graphics, item, format, itemStyle.ctx(Font), itemStyle.a(), baseStyle, itemStyle.BackColor, itemStyle.ForeColor);
+		}
+		
+		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.Rectangle bounds, UIFormatStyle style, System.Drawing.Color backColor)
+		{
+			UIFormatStyle checkStyle = null;
+			if (cav != VisualStyle.Standard)
+			{
+				if (cas != null)
+				{
+					cas.a(graphics, bounds, item);
+				}
+				else
+				{
+					if (!cat || !bzs)
+					{
+						checkStyle = a(item, style, true, item.c(), item.boo.W(), true, false);
+					}
+					JNSCH.a(graphics, bounds, checkStyle, cat && bzs, item.c(), ((JNSCK)item).b());
+				}
+			}
+			else
+			{
+				if (((JNSCK)item).b())
+				{
+					if (!item.c() || item.d())
+					{
+						Brush brush = JNSCH.a(System.Drawing.SystemColors.Control);
+						
+						if (brush != null)
+						{
+							graphics.FillRectangle(brush, bounds);
+							brush.Dispose();
+							brush = null;
+						}
+					}
+				}
+				
+				JNSCH.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, bounds, BorderStyle.SunkenLight3D);
+			}
+			
+			if (checkStyle != null)
+			{
+				checkStyle.ctw();
+			}
+		}
+		
+		/// <summary>
+		/// Draws image, check box, text, shortcut and submenu arrow. Drawing errors are swallowed
+		/// so one bad item does not break the menu.
+		/// </summary>
+		private void a(System.Drawing.Graphics graphics, JNSCL item, System.Drawing.StringFormat format, System.Drawing.Font font, System.Drawing.Brush textBrush, UIFormatStyle style, System.Drawing.Color backColor, System.Drawing.Color foreColor)
+		{
+			try
+			{
+				System.Drawing.Rectangle imageBounds = item.boi;
+				if (item.bop)
+				{
+					{
+						imageBounds.Y += 1;
+						imageBounds.Height -= 1;
+					}
+				}
+				
+				System.Drawing.Size imageSize = Size.Empty;
+				bool isChecked = item.boo.IsChecked;
+				
+				if (backColor.IsEmpty)
+				{
+					backColor = SystemColors.Control;
+				}
+				
+				Color pickerColor;
+				
+				if (item.boo.p() != null)
+				{
+					imageSize = a(v(), item.boo);
+					imageBounds.X += (imageBounds.Width - imageSize.Width) / 2;
+					imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
+					imageBounds.Size = imageSize;
+					
+					if (isChecked && !car)
+					{
+						a(graphics, item, imageBounds, style, backColor);
+						isChecked = false;
+					}
+					
+					pickerColor = item.boo.m();
+					
+					if (!(pickerColor.Equals(Color.Empty)) && item.boo.CommandType == CommandType.ColorPickerCommand)
+					{
+						System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
+						System.Drawing.Imaging.ColorMap colorMap = new System.Drawing.Imaging.ColorMap();
+						colorMap.NewColor = (Color) item.boo.ControlValue;
+						colorMap.OldColor = item.boo.m();
+						attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
+						
+						JNSCH.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+						
+						attributes.Dispose();
+					}
+					else
+					{
+						JNSCH.a(graphics, item.boo.p(), (Image) null, -1, (ImageList) null, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+					}
+				}
+				else
+				{
+					View view = v();
+					if (view == View.LargeIcons && bzy)
+					{
+						view = View.SmallIcons;
+					}
+					
+					ImageList imageList = ImageList(item.boo);
+					Image image = JNSCH.csg(imageList, item, view);
+					int imageIndex = JNSCH.a(imageList, item, view);
+					
+					if (image != null)
+					{
+						imageSize = a(v(), item.boo);
+						imageBounds.X += (imageBounds.Width - imageSize.Width) / 2;
+						imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
+						imageBounds.Size = imageSize;
+						
+						if (isChecked && !car)
+						{
+							System.Drawing.Rectangle checkBounds = imageBounds;
+							if (!cat && cav == VisualStyle.Standard)
+							{
+								checkBounds.Inflate(2, 2);
+							}
+							
+							a(graphics, item, checkBounds, style, backColor);
+							isChecked = false;
+						}
+						else if (!cat && item.c() && cav == VisualStyle.Standard)
+						{
+							System.Drawing.Rectangle hotBounds = imageBounds;
+							hotBounds.Inflate(2, 2);
+							
+							JNSCH.a(graphics, System.Drawing.SystemColors.Control, System.Drawing.SystemColors.ControlDark, hotBounds, BorderStyle.RaisedLight3D);
+						}
+						
+						pickerColor = item.boo.m();
+						if (!(pickerColor.Equals(Color.Empty)) && item.boo.CommandType == CommandType.ColorPickerCommand)
+						{
+							System.Drawing.Imaging.ImageAttributes attributes = new System.Drawing.Imaging.ImageAttributes();
+							System.Drawing.Imaging.ColorMap colorMap = new System.Drawing.Imaging.ColorMap();
+							colorMap.NewColor = (Color) item.boo.ControlValue;
+							colorMap.OldColor = item.boo.m();
+							attributes.SetRemapTable(new System.Drawing.Imaging.ColorMap[] {colorMap},  System.Drawing.Imaging.ColorAdjustType.Bitmap);
+							
+							JNSCH.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, attributes);
+							
+							attributes.Dispose();
+						}
+						else
+						{
+							JNSCH.a(graphics, (System.Drawing.Icon) null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.c() || item.d(), false, backColor, cav, cat, (System.Drawing.Imaging.ImageAttributes) null);
+						}
+					}
+				}
+				
+				if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+				{
+					if (item.c() || item.d())
+					{
+						System.Drawing.SolidBrush grayBrush = new SolidBrush( System.Drawing.SystemColors.GrayText);
+						graphics.DrawString(item.bok, font, grayBrush,  item.boj,  format);
+						
+						if (item.a() !=  "")
+						{
+							format.Alignment = StringAlignment.Far;
+							graphics.DrawString(item.a(), font, grayBrush, item.boj, format);
+							format.Alignment = StringAlignment.Near;
+						}
+						
+						grayBrush.Dispose();
+						grayBrush = null;
+					}
+					else
+					{
+						ControlPaint.DrawStringDisabled(graphics, item.bok, font, backColor, item.boj, format);
+						
+						if (item.a() !=  "")
+						{
+							format.Alignment = StringAlignment.Far;
+							ControlPaint.DrawStringDisabled(graphics, item.a(), font, backColor, item.boj, format);
+							format.Alignment = StringAlignment.Near;
+						}
+					}
+				}
+				else if (textBrush != null)
+				{
+					System.Drawing.Rectangle textBounds = item.boj;
+					if (item.bop)
+					{
+						{
+							textBounds.Y += 1;
+							textBounds.Height -= 1;
+						}
+					}
+					
+					graphics.DrawString(item.bok, font, textBrush, textBounds, format);
+					
+					if (item.a() !=  "")
+					{
+						format.Alignment = StringAlignment.Far;
+						graphics.DrawString(item.a(), font, textBrush, textBounds, format);
+						format.Alignment = StringAlignment.Near;
+					}
+				}
+				
+				if (item.boo.IsParent)
+				{
+					if (bzp)
+					{
+						if (foreColor == Color.Empty)
+						{
+							if (!((JNSCK)item).b())
+							{
+								foreColor = SystemColors.ControlDark;
+							}
+							else
+							{
+								foreColor = SystemColors.ControlText;
+							}
+						}
+						
+						System.Drawing.Rectangle arrowBounds;
+						if (!cat || !bzs)
+						{
+							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
+						}
+						else
+						{
+							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
+						}
+						
+						if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+						{
+							if (item.c() || item.d() || cat)
+							{
+								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
+								JNSCH.b(graphics, 10, arrowBounds, 1, grayPen);
+								grayPen.Dispose();
+								grayPen = null;
+							}
+							else
+							{
+								JNSCH.b(graphics, 10, arrowBounds, 1, backColor);
+							}
+						}
+						else
+						{
+							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
+							JNSCH.b(graphics, 10, arrowBounds, 1, arrowPen);
+							arrowPen.Dispose();
+							arrowPen = null;
+						}
+					}
+					else
+					{
+						System.Drawing.Rectangle arrowBounds;
+						if (!cat || !bzs)
+						{
+							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 19, item.bol.Y, 17, item.bol.Height);
+						}
+						else
+						{
+							arrowBounds = new System.Drawing.Rectangle(item.bol.Right - 17, item.bol.Y, 17, item.bol.Height);
+						}
+						
+						if (!((JNSCK)item).b() && cav == VisualStyle.Standard)
+						{
+							if (item.c() || item.d() || cat)
+							{
+								System.Drawing.Pen grayPen = new System.Drawing.Pen(SystemColors.GrayText);
+								JNSCH.a(graphics, 17, arrowBounds, 1, grayPen);
+								grayPen.Dispose();
+								grayPen = null;
+							}
+							else
+							{
+								JNSCH.a(graphics, 17, arrowBounds, 1, backColor);
+							}
+							
+						}
+						else
+						{
+							System.Drawing.Pen arrowPen = new System.Drawing.Pen(foreColor);
+							JNSCH.a(graphics, 17, arrowBounds, 1, arrowPen);
+							arrowPen.Dispose();
+							arrowPen = null;
+						}
+					}
+				}
+				
+				// Check marks are 16x16, or 20x20 in Standard; in large-icon view they match the
+				// image height, less 8 when themed.
+				if (isChecked)
+				{
+					imageSize = new Size(16, 16);
+					if (!cat && cav == VisualStyle.Standard)
+					{
+						imageSize = new Size(20, 20);
+					}
+					
+					if (v() == View.LargeIcons)
+					{
+						imageSize = new Size(imageBounds.Size.Height, imageBounds.Size.Height);
+						
+						if (cat || cav != VisualStyle.Standard)
+						{
+							imageSize.Height -= 8;
+							imageSize.Width -= 8;
+						}
+					}
+					
+					if (car)
+					{
+						imageBounds = item.bot;
+					}
+					
+					imageBounds.X += (imageBounds.Width - imageSize.Width) / 2;
+					imageBounds.Y += (imageBounds.Height - imageSize.Height) / 2;
+					imageBounds.Size = imageSize;
+					
+					if (!cat || !bzs)
+					{
+						a(graphics, item, imageBounds, style, SystemColors.Control);
+					}
+					
+					System.Drawing.Image checkImage = JNSCH.a(global::b.a("ᒬᓑᓎᓌᓔᒗᓋᓖᓙ"));
+					
+					if (checkImage != null)
+					{
+						JNSCH.a(graphics, checkImage, imageBounds, foreColor);
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+		
+		private void a(Graphics graphics, JNSCK button, UIFormatStyle style, bool imageAreaPainted)
+		{
+			Brush backBrush = style.a(button.bol);
+			if (style.ForeColor.IsEmpty)
+			{
+				style.ForeColor = SystemColors.ControlText;
+			}
+			a(graphics, button, backBrush, style.BackColor, style.a(button.c() || button.d(), false), style.ForeColor, imageAreaPainted);
+		}
+		
+		private void a(System.Drawing.Graphics graphics, JNSCK button, Brush backBrush, Color backColor, Color borderColor, Color foreColor, bool imageAreaPainted)
+		{
+			System.Drawing.Rectangle bounds = button.bol;
+			
+			if (backBrush != null)
+			{
+				if (!imageAreaPainted && cav != VisualStyle.Standard || (button.c() || button.d()))
+				{
+					bounds.Inflate(-1, -1);
+					graphics.FillRectangle(backBrush, bounds);
+					
+					if (cav != VisualStyle.Standard && (button.c() || button.d()) && !byx)
+					{
+						System.Drawing.Pen borderPen = new System.Drawing.Pen(borderColor);
+						JNSCH.a(graphics, borderPen, bounds);
+						borderPen.Dispose();
+						borderPen = null;
+					}
+				}
+				else if (cav != VisualStyle.Standard && !this.cat)
+				{
+					bounds.Width -= bza.Width;
+					bounds.X += bza.Width;
+					bounds.Inflate(-1, -1);
+					
+					graphics.FillRectangle(backBrush, bounds);
+				}
+			}
+			
+			if (button.bok == global::b.a("ᒯᓕᓘᓊᓝᓒᓗᓐᒫᓊᓛ"))
+			{
+				int lineCount = 3;
+				int lineY = bounds.Y + 1;
+				
+				System.Drawing.Pen linePen;
+				if (button.c() || button.d())
+				{
+					linePen = new Pen(SystemColors.Highlight);
+					
+					lineCount = 2;
+					lineY += 1;
+				}
+				else
+				{
+					Brush lineBrush = new System.Drawing.SolidBrush(JNSCH.a(foreColor, backColor, 0.2f));
+					linePen = new Pen(lineBrush);
+					lineBrush.Dispose();
+					lineBrush = null;
+				}
+				
+				int lineX = bounds.X + (bounds.Width - 33) / 2;
+				if (lineX < 0)
+				{
+					lineX = 0;
+				}
+				
+				for (int line = 0; line < lineCount; line++)
+				{
+					graphics.DrawLine(linePen, lineX, lineY, lineX + 33, lineY);
+					lineY += 2;
+				}
+			}
+			
+			Image image = null;
+			
+			if (button.bok == global::b.a("ᒲᓗᓏᓛᓎᓚᓞᓎᓗᓝᒲᓝᓎᓖᓜᒫᓊᓛ"))
+			{
+				if (cav == VisualStyle.Standard && button.c() && button.c())
+				{
+					JNSCH.a(graphics, SystemColors.Control, SystemColors.ControlDark, bounds, BorderStyle.RaisedLight3D);
+				}
+				
+				image = JNSCH.a(global::b.a("ᒬᓑᓎᓟᓛᓘᓗᒭᓘᓠᓗᓁᒹᒗᓋᓖᓙ"));
+				
+				if (cav == VisualStyle.Office2003)
+				{
+					System.Drawing.Rectangle circleBounds = button.bol;
+					circleBounds.Inflate(0, -2);
+					a(graphics, circleBounds, button.c(), image);
+					return;
+				}
+			}
+			else if (button.bok == global::b.a("ᒫᓘᓝᓝᓘᓖᒻᓎᓋᓊᓛ"))
+			{
+				image = JNSCH.a(global::b.a("ᒭᓘᓠᓗᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
+			}
+			else if (button.bok == global::b.a("ᒽᓘᓙᒻᓎᓋᓊᓛ"))
+			{
+				image = JNSCH.a(global::b.a("ᒾᓙᒪᓛᓛᓘᓠᒗᓋᓖᓙ"));
+			}
+			
+			if (image != null)
+			{
+				bounds = button.bol;
+				
+				JNSCH.a(graphics, image, bounds, foreColor);
+			}
+		}
+		
+		/// <summary>
+		/// Draws a round gradient button with the image centered, restoring the previous smoothing
+		/// mode afterwards.
+		/// </summary>
+		public void a(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, bool hot, System.Drawing.Image image)
+		{
+			bounds.Height -= 1;
+			bounds.X += (bounds.Width - bounds.Height) / 2;
+			bounds.Width = bounds.Height;
+			
+			System.Drawing.Drawing2D.PathGradientBrush gradientBrush;
+			
+			System.Drawing.Drawing2D.GraphicsPath path = new System.Drawing.Drawing2D.GraphicsPath();
+			
+			bounds.Inflate(1, 1);
+			path.AddEllipse(bounds);
+			
+			System.Drawing.Drawing2D.SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
+			
+			Color surroundColor;
+			if (cas == null)
+			{
+				surroundColor = JNSCH.a(byz.ImageAreaFormatStyle.a(), byz.ImageAreaFormatStyle.b(), 0.5f);
+			}
+			else
+			{
+				surroundColor = JNSCH.a(cas.v, cas.w, 0.5f);
+			}
+			
+			gradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(path);
+			gradientBrush.CenterPoint = new PointF(bounds.X, bounds.Y);
+			gradientBrush.SurroundColors = new Color[] {surroundColor};
+			gradientBrush.CenterColor = Color.White;
+			
+			graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+			
+			bounds.Inflate(-1, -1);
+			
+			graphics.FillEllipse(gradientBrush, bounds);
+			
+			Pen pen = new Pen(gradientBrush);
+			graphics.DrawEllipse(pen, bounds);
+			
+			graphics.SmoothingMode = oldSmoothingMode;
+			
+			pen.Dispose();
+			pen = null;
+			path.Dispose();
+			path = null;
+			gradientBrush.Dispose();
+			gradientBrush = null;
+			
+			bounds.Offset(1, 1);
+			
+			if (image != null)
+			{
+				Rectangle imageBounds = 
+					new Rectangle(bounds.Left + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
+				
+				imageBounds.Offset(-1, 0);
+				
+				graphics.DrawImage(image, imageBounds, 0, 0, image.Width, 
+					image.Height, GraphicsUnit.Pixel);
+			}
+		}
+		
+		/// <summary>
+		/// Submenu open delay: 600 ms for hosted bar items, 400 ms for normal ones. The interval is
+		/// fixed when the timer is first created.
+		/// </summary>
+		private void z()
+		{
+			if (byi == null)
+			{
+				byi = new System.Windows.Forms.Timer();
+				
+				if (cal != null && cal.csi((JNSCK)cax))
+				{
+					byi.Interval = 600;
+				}
+				else
+				{
+					byi.Interval = 400;
+				}
+				
+				byi.Tick += new System.EventHandler(g);
+			}
+			
+			byi.Start();
+		}
+		
+		/// <summary>
+		/// The close timer is started only when none is running, so repeated hovers do not push the
+		/// close back.
+		/// </summary>
+		private void c(int interval)
+		{
+			if (byl == null)
+			{
+				byl = new System.Windows.Forms.Timer();
+				byl.Tick += new System.EventHandler(f);
+				byl.Interval = interval;
+				byl.Start();
+			}
+		}
+		
+		private void d(int interval)
+		{
+			if (byk == null)
+			{
+				byk = new System.Windows.Forms.Timer();
+				byk.Tick += new System.EventHandler(e);
+			}
+			else
+			{
+				byk.Stop();
+			}
+			
+			byk.Interval = interval;
+			byk.Start();
+		}
+		
+		/// <summary>
+		/// Timers are detached from their field before they are stopped so a re-entrant call sees
+		/// null and does nothing.
+		/// </summary>
+		private void A()
+		{
+			try
+			{
+				if (byl != null)
+				{
+					System.Windows.Forms.Timer timer = byl;
+					
+					byl = null;
+					
+					timer.Stop();
+					
+					if (timer != null)
+					{
+						timer.Tick -= new System.EventHandler(f);
+						if (timer != null)
+						{
+							timer.Dispose();
+							timer = null;
+						}
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+		
+		private void B()
+		{
+			try
+			{
+				if (byi != null)
+				{
+					System.Windows.Forms.Timer timer = byi;
+					
+					byi = null;
+					
+					timer.Stop();
+					
+					if (timer != null)
+					{
+						timer.Tick -= new System.EventHandler(g);
+						if (timer != null)
+						{
+							timer.Dispose();
+							timer = null;
+						}
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+		
+		private void C()
+		{
+			if (byj != null)
+			{
+				try
+				{
+					System.Windows.Forms.Timer timer = byj;
+					byj = null;
+					timer.Stop();
+					timer.Tick -= new System.EventHandler(d);
+					
+					if (timer != null)
+					{
+						timer.Dispose();
+						timer = null;
+					}
+				}
+				catch
+				{
+				}
+			}
+		}
+		
+		private void D()
+		{
+			if (byk != null)
+			{
+				try
+				{
+					System.Windows.Forms.Timer timer = byk;
+					
+					byk = null;
+					
+					timer.Stop();
+					
+					timer.Tick -= new System.EventHandler(e);
+					
+					if (timer != null)
+					{
+						timer.Dispose();
+						timer = null;
+					}
+				}
+				catch
+				{
+				}
+			}
+		}
+		
+		public System.Windows.Forms.ImageList ImageList(UICommand cmd)
+		{
+			return cao.ImageList(cmd);
+		}
+		
+		public bool CanUseThemes
+		{
+			get
+			{
+				return cat;
+			}
+		}
+		
+		public DropDownAnimation RealAnimation
+		{
+			get
+			{
+				return cau;
+			}
+		}
+		
+		public VisualStyle RealStyle
+		{
+			get
+			{
+				return cav;
+			}
+		}
+		
+		public UICommand SelectedCommand
+		{
+			get
+			{
+				if (E() != null)
+				{
+					return E().boo;
+				}
+				return null;
+			}
+			set
+			{
+				a(byn.a(value));
+			}
+		}
+		
+		public JNSCL E()
+		{
+			return caw;
+		}
+		
+		public void a(JNSCL item)
+		{
+			if (caw != item)
+			{
+				if (caw != null)
+				{
+					caw.d(false);
+				}
+				
+				caw = item;
+				
+				if (caw != null)
+				{
+					B();
+					
+					caw.d(true);
+				}
+			}
+		}
+		
+		internal JNSCL F()
+		{
+			return cax;
+		}
+		
+		/// <summary>
+		/// Changes the hot item. When the old item's hosted control has focus, the change is
+		/// refused so typing there is not interrupted.
+		/// </summary>
+		internal void b(JNSCL item)
+		{
+			if (cax != item)
+			{
+				if (bzm)
+				{
+					D();
+					H();
+					bzm = false;
+				}
+				
+				if (bzo)
+				{
+					D();
+					d(bzn);
+				}
+				
+				if (cax != null)
+				{
+					H();
+					
+					if (cax.boo.Control != null && cax.boo.Control.ContainsFocus)
+					{
+						return;
+					}
+					
+					cax.c(false);
+					
+					if (item != null)
+					{
+						B();
+					}
+					cax.boo.af();
+				}
+				
+				cax = item;
+				
+				if (cax != null)
+				{
+					// Disabled commands still raise their hover event but do not become hot.
+					if (cax.boo != null && !cax.boo.d())
+					{
+						cax.boo.ae();
+						return;
+					}
+					
+					if (cax.boo.ToolTipText.Length > 0)
+					{
+						a(cax.boo.ToolTipText);
+					}
+					
+					if (ChildMenu != null && item != null)
+					{
+						if (ChildMenu.byg != item)
+						{
+							// Moving to another item while a different submenu is open starts the
+							// 400 ms close timer; returning to its item cancels it.
+							if (cap.byg != null && cap.byg.boo != item.boo)
+							{
+								c(400);
+							}
+							else
+							{
+								A();
+							}
+						}
+						else
+						{
+							A();
+						}
+					}
+					
+					if (cax != E())
+					{
+						if (ChildMenu != null && cap.byg == cax)
+						{
+							a(cax);
+						}
+						else
+						{
+							a((JNSCL) null);
+						}
+					}
+					
+					if (cax.boo != null)
+					{
+						cax.boo.ae();
+					}
+					
+					cax.c(true);
+					cax.a(AccessibleRole.MenuItem);
+					
+					try
+					{
+						AccessibilityNotifyClients(AccessibleEvents.Focus, cax.bog);
+					}
+					catch
+					{
+					}
+				}
+			}
+		}
+		
+		private bool G()
+		{
+			return cao != null && cao.ShowToolTips;
+		}
+		
+		internal void H()
+		{
+			if (cay != null)
+			{
+				cay.o();
+				cay = null;
+			}
+			
+			if (caz != null)
+			{
+				caz.Dispose();
+				caz = null;
+			}
+		}
+		
+		internal void I()
+		{
+			if (G())
+			{
+				string text = u().BuiltInTexts[CommandsBuiltInText.ExpandToolTipText];
+				
+				a(text);
+			}
+		}
+		
+		internal void a(string text)
+		{
+			if (G())
+			{
+				if (JNSCW.c())
+				{
+					if (cay == null)
+					{
+						cay = new JNSCY(Font);
+						cay.a(text, this);
+					}
+					else
+					{
+						cay.a(text);
+					}
+				}
+				else
+				{
+					if (caz == null)
+					{
+						caz = new ToolTip();
+						caz.ShowAlways = true;
+					}
+					
+					caz.SetToolTip(this, text);
+				}
+			}
+		}
+		
+		private JNSCK J()
+		{
+			return cba;
+		}
+		
+		/// <summary>
+		/// Hot state for scroll, expand and drag-handle buttons. Scroll buttons repeat every 100
+		/// ms; the expand button waits 750 ms, or none when bzn is not positive.
+		/// </summary>
+		private void a(JNSCK button)
+		{
+			if (cba != button)
+			{
+				if (cba != null)
+				{
+					cba.c(false);
+					D();
+					
+					H();
+				}
+				
+				cba = button;
+				
+				if (cba != null)
+				{
+					bzo = false;
+					
+					if (cba.bok != global::b.a("ᒯᓕᓘᓊᓝᓒᓗᓐᒫᓊᓛ"))
+					{
+						int delay = 100;
+						
+						if (cba == byq)
+						{
+							I();
+							delay = 750;
+							
+							cba.c(true);
+							
+							if (bzn <= 0)
+							{
+								delay = 0;
+							}
+						}
+						
+						if (delay > 0)
+						{
+							this.d(delay);
+						}
+					}
+					else
+					{
+						cba.c(true);
+					}
+				}
+			}
+		}
+		
+		/// <summary>
+		/// 0x1C (activate-app) closes the whole menu unless byb is set; 0x21 (mouse-activate)
+		/// returns 3 so clicking the popup does not activate it.
+		/// </summary>
+		protected override void WndProc(ref System.Windows.Forms.Message m)
+		{
+			if (!bzq)
+			{
+				base.WndProc(ref m);
+				return;
+			}
+			
+			switch (m.Msg)
+			{
+				case 0x001C:
+					if (!byb)
+					{
+						this.p();
+					}
+					break;
+				
+				case 0x0021:
+					m.Result = (System.IntPtr) 3;
+					break;
+				
+				default:
+					base.WndProc(ref m);
+					break;
+			}
+		}
+		
+		/// <summary>
+		/// Expand animation: after a first 25 ms tick the step is 4 px every 5 ms, then triples
+		/// each tick, e.g. 4, 12, 36.
+		/// </summary>
+		private void d(object sender, System.EventArgs e)
+		{
+			if (byj.Interval == 25)
+			{
+				bzg = 4;
+				byj.Interval = 5;
+			}
+			else
+			{
+				bzg *= 3;
+			}
+			
+			bys += bzg;
+			N();
+		}
+		
+		private void e(object sender, System.EventArgs e)
+		{
+			if (cba != null)
+			{
+				if (cba.bok == global::b.a("ᒲᓗᓏᓛᓎᓚᓞᓎᓗᓝᒲᓝᓎᓖᓜᒫᓊᓛ"))
+				{
+					M();
+					return;
+				}
+				else if (cba.bok == global::b.a("ᒫᓘᓝᓝᓘᓖᒻᓎᓋᓊᓛ"))
+				{
+					K();
+					return;
+				}
+				else if (cba.bok == global::b.a("ᒽᓘᓙᒻᓎᓋᓊᓛ"))
+				{
+					L();
+					return;
+				}
+			}
+			else
+			{
+				if (bzm)
+				{
+					M();
+					return;
+				}
+				if (bzo)
+				{
+					if (bzx)
+					{
+						M();
+					}
+					else if (byq !=  null)
+					{
+						byq.c(true);
+					}
+					bzo = false;
+				}
+			}
+		}
+		
+		private void f(object sender, System.EventArgs e)
+		{
+			this.A();
+			if (cap != null)
+			{
+				System.Drawing.Point clientPoint = cap.PointToClient(System.Windows.Forms.Cursor.Position);
+				if (!cap.ClientRectangle.Contains(clientPoint))
+				{
+					ChildMenu = null;
+				}
+			}
+		}
+		
+		private void g(object sender, System.EventArgs e)
+		{
+			B();
+			if (cax != null && cax.boo.IsParent)
+			{
+				a(cax, false);
+				return;
+			}
+			ChildMenu = null;
+		}
+		
+		/// <summary>
+		/// Opens a submenu beside the item unless one for the same command is already open.
+		/// </summary>
+		internal void a(JNSCL item, bool selectFirst)
+		{
+			if (ChildMenu == null || ChildMenu.byg.boo != item.boo)
+			{
+				UIPopupSettings popupSettings = byz.a(item.boo.P(), (UIStateStyles) null);
+				
+				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
+				
+				childMenu.byh = false;
+				childMenu.byv = false;
+				
+				ChildMenu = childMenu;
+				
+				childMenu.byc = selectFirst;
+				childMenu.b(PointToScreen(item.bol.Location));
+			}
+		}
+		
+		/// <summary>
+		/// Opens the submenu chain down to a nested command, searching child commands by key.
+		/// </summary>
+		internal void a(UICommand command, System.Drawing.Point screenPoint)
+		{
+			bzq = false;
+			
+			this.b(screenPoint);
+			JNSCL item = byn.a(command);
+			
+			if (item != null)
+			{
+				bzq = true;
+				a(item, true);
+				return;
+			}
+			
+			foreach (JNSCL candidate in byn)
+			{
+				if (!candidate.boo.S() && this.a(command.Key, candidate.boo))
+				{
+					item = candidate;
+					break;
+				}
+			}
+			
+			if (item != null)
+			{
+				UIPopupSettings popupSettings = byz.a(item.boo.P(), (UIStateStyles) null);
+				
+				JNSCT childMenu = new JNSCT(item.boo.Commands, item, this, popupSettings, bzq);
+				childMenu.byh = false;
+				
+				ChildMenu = childMenu;
+				childMenu.byc = true;
+				childMenu.a(command, PointToScreen(item.bol.Location));
+			}
+		}
+		
+		/// <summary>
+		/// Depth-first search of the command tree for a key, compared case-insensitively with the
+		/// invariant culture.
+		/// </summary>
+		internal bool a(string key, UICommand parent)
+		{
+			CultureInfo culture = CultureInfo.InvariantCulture;
+			
+			foreach (UICommand child in parent.Commands)
+			{
+				if (string.Compare(key, child.Key, true, culture) == 0)
+				{
+					return true;
+				}
+				else if (this.a(key, child))
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+		
+		private void K()
+		{
+			if (byy)
+			{
+				bzj = false;
+				
+				byt++;
+				
+				N();
+			}
+		}
+		
+		private void L()
+		{
+			if (byt > 0)
+			{
+				bzj = true;
+				
+				byt--;
+				
+				N();
+			}
+		}
+		
+		/// <summary>
+		/// Shows infrequent items. Without hosted controls (bzl) it animates; otherwise it expands
+		/// at once, moving the hot item off any focused control.
+		/// </summary>
+		private void M()
+		{
+			if (cao !=  null && !cao.ShowInfrequentItems)
+			{
+				if (ChildMenu !=  null)
+				{
+					this.ChildMenu = null;
+				}
+				if (bzl)
+				{
+					byx = true;
+					byj = new System.Windows.Forms.Timer();
+					byj.Interval = 25;
+					byj.Tick += new EventHandler(this.d);
+					if (cao !=  null)
+					{
+						cao.ShowInfrequentItems = true;
+					}
+					bys = 1;
+					byj.Enabled = true;
+					N();
+				}
+				else
+				{
+					if (cax !=  null && cax.boo.Control != null && cax.boo.Control.ContainsFocus)
+					{
+						bzi = cax.boo;
+						cax = null;
+					}
+					
+					if (cao != null)
+					{
+						cao.ShowInfrequentItems = true;
+					}
+					
+					bys = -1;
+					N();
+				}
+			}
+		}
+		
+		/// <summary>
+		/// Marks layout stale and repaints this menu and every open child.
+		/// </summary>
+		internal void N()
+		{
+			byd = true;
+			base.Invalidate(true);
+			
+			if (ChildMenu != null)
+			{
+				ChildMenu.N();
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI
+{
+    internal enum PredefinedStyle
+    {
+        None,
+        Rebar,
+        CommandBar
+    }
+}

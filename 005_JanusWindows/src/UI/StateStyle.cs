@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI
+{
+    internal enum StateStyle
+    {
+        Normal,
+        Hot,
+        Selected,
+        Pressed,
+        Disabled
+    }
+}

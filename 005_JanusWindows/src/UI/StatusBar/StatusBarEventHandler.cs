@@ -1,0 +1,4 @@
+namespace Janus.Windows.UI.StatusBar
+{
+    public delegate void StatusBarEventHandler(object sender, StatusBarEventArgs e);
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.StatusBar
+{
+    public enum StatusBarPanelType
+    {
+        Item,
+        ControlContainer,
+        ProgressBar,
+        ToggleKeyState
+    }
+}

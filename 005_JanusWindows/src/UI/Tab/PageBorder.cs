@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.Tab
+{
+    public enum PageBorder
+    {
+        All,
+        StripLine,
+        None
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI.Tab
+{
+    internal enum TabBorderStyle
+    {
+        Rounded,
+        Truncated,
+        Full
+    }
+}

@@ -1,0 +1,4 @@
+namespace Janus.Windows.UI.Tab
+{
+    public delegate void TabCancelEventHandler(object sender, TabCancelEventArgs e);
+}

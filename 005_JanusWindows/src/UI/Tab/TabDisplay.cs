@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.Tab
+{
+    public enum TabDisplay
+    {
+        ImageAndText,
+        Text,
+        Image,
+        ImageAndTextOnSelected
+    }
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.UI.Tab
+{
+    public enum TabStripAlignment
+    {
+        Top,
+        Left,
+        Right,
+        Bottom
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.UI
+{
+    public enum TriState
+    {
+        Empty,
+        False,
+        True
+    }
+}

@@ -1,0 +1,19 @@
+/*
+ * Template container for the template builder that discards every parsed child object.
+ */
+namespace Janus.Web.UI.CommandBars
+{
+    using System.Web.UI;
+
+    [ControlBuilder(typeof(TemplateBuilder))]
+    internal class JNST : IParserAccessor
+    {
+        public JNST()
+        {
+        }
+
+        void IParserAccessor.AddParsedSubObject(object obj)
+        {
+        }
+    }
+}

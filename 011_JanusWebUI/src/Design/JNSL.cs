@@ -1,0 +1,34 @@
+/*
+ * Subclasses JNSG and, after the base entries, adds CommandBars, Command, PopupSettings and
+ * StateStyles with their types to the inherited filteredProperties table.
+ */
+using System.Windows.Forms;
+
+using Janus.Web.UI ;
+using Janus.Web.UI.CommandBars;
+
+namespace Janus.Web.UI.Design
+{
+	internal class JNSL : JNSG
+	{
+		public JNSL( )
+		{
+		}
+
+		protected override void FillFilteredProperties( )
+		{
+			base.FillFilteredProperties( ) ;
+
+			// CommandBars is registered as JNST when InDesigner is true, otherwise as
+			// UICommandContainer.
+			if ( InDesigner )
+				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.JNST ) ) ;
+			else
+				filteredProperties.Add( "CommandBars" , typeof( Janus.Web.UI.CommandBars.UICommandContainer ) ) ;
+
+			filteredProperties.Add( "Command" , typeof( Janus.Web.UI.CommandBars.UICommand ) ) ;
+			filteredProperties.Add( "PopupSettings" , typeof( Janus.Web.UI.CommandBars.UIPopupSettings ) ) ;
+			filteredProperties.Add( "StateStyles" , typeof( UIStateStyles ) ) ;
+		}
+	}
+}

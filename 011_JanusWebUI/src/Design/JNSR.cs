@@ -1,0 +1,20 @@
+/*
+ * Adds a Proxies entry paired with UICallbackInstance to the base filtered-property list, after
+ * the base entries are filled.
+ */
+namespace Janus.Web.UI.Design
+{
+    internal class JNSR : JNSG
+    {
+        public JNSR()
+        {
+
+        }
+
+        protected override void FillFilteredProperties()
+        {
+            base.FillFilteredProperties();
+            a.Add(@"Proxies", typeof(Janus.Web.UI.Callback.UICallbackInstance));
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Data.Internal
+{
+    internal class InternalPlaceholder
+    {
+        public InternalPlaceholder()
+        {
+        }
+    }
+}

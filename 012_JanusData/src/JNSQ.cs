@@ -1,0 +1,170 @@
+using System;
+using System.ComponentModel;
+
+
+namespace Janus.Data
+{
+    internal class JNSQ : IComparable, IEditableObject, JNSO
+    {
+        internal int IndexedRowCache;
+        private JNSO _parentNode;
+        private int DataRowIndex;
+        private object id;
+        private object parentID;
+
+        private JNSP _selfReferencingManager;
+        private JNSN _childRows;
+        internal bool isEditing;
+
+        internal JNSQ(JNSP selfReferencingManager, int dataRowIndex)
+        {
+            _childRows = new JNSN(selfReferencingManager, this);
+            DataRowIndex = dataRowIndex;
+            _selfReferencingManager = selfReferencingManager;
+        }
+
+        internal void SetCache(JanusRowCache d)
+        {
+            id = d.Values[0];
+        }
+
+        internal JNSO ParentNode
+        {
+            get { return this._parentNode; }
+        }
+
+        internal JNSN ChildRows
+        {
+            get { return this._childRows; }
+        }
+
+        internal int DataIndex
+        {
+            get { return this.DataRowIndex; }
+            set { this.DataRowIndex = value; }
+        }
+
+        internal object GetID()
+        {
+            return this.id;
+        }
+
+        internal void SetID(object id)
+        {
+            this.id = id;
+        }
+
+        internal object GetParentID()
+        {
+            return this.parentID;
+        }
+
+        internal void SetParentID(object parentID)
+        {
+            this.parentID = parentID;
+        }
+
+        internal object GetListObject()
+        {
+            if (this.DataRowIndex >= 0 && this.DataRowIndex < this._selfReferencingManager.SourceList.Count)
+            {
+                object value = this._selfReferencingManager.SourceList[DataRowIndex];
+                return value;
+            }
+            return null;
+        }
+
+        #region IComparable Members
+
+        int IComparable.CompareTo(object o)
+        {
+            object val;
+            JNSQ other = o as JNSQ;
+            if (other != null)
+            {
+                val = other.GetID(); 
+            }
+            else
+            {
+                val = o;
+            }
+            return JNSE.Compare(this._selfReferencingManager.DataSourceManager.CurrentCulture, this.id, val, null, true, true);
+        }
+
+        #endregion
+
+        #region IEditableObject Members
+
+        void IEditableObject.BeginEdit()
+        {
+            IEditableObject lo = GetListObject() as IEditableObject;
+            if (lo != null)
+                lo.BeginEdit();
+            else
+                this.isEditing = true;
+        }
+
+        void IEditableObject.EndEdit()
+        {
+            IEditableObject lo = GetListObject() as IEditableObject;
+            if (lo != null)
+                lo.EndEdit();
+            else
+                if (this.isEditing)
+                {
+                    this.isEditing = false;
+                    _selfReferencingManager.RowChanged(this, true);
+                    return;
+                }
+            this.isEditing = false;
+            _selfReferencingManager.RowChanged(this);
+        }
+
+        void IEditableObject.CancelEdit()
+        {
+            IEditableObject lo = GetListObject() as IEditableObject;
+            if (lo != null)
+                lo.CancelEdit();
+            this.isEditing = false;
+        }
+
+        #endregion
+
+        internal void SetParentNode(JNSO node, bool notify)
+        {
+            if (node != _parentNode)
+            {
+                if (this._parentNode != null)
+                {
+                    this._parentNode.RemoveNode(this);
+                }
+                this._parentNode = node;
+                if (node != null)
+                    node.AddNode(this, notify);
+            }
+        }
+
+        void JNSO.AddNode(JNSQ node, bool notify)
+        {
+            _childRows.AddNode(node, notify);
+        }
+
+        void JNSO.RemoveNode(JNSQ node)
+        {
+            this._childRows.RemoveNode(node);
+        }
+
+        JNSP JNSO.SelfReferencingManager
+        {
+            get { return _selfReferencingManager; }
+        }
+
+        JNSN JNSO.ChildRows
+        {
+            get 
+            { 
+                return _childRows; 
+            }
+        }
+    }
+}

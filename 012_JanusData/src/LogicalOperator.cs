@@ -1,0 +1,10 @@
+namespace Janus.Data
+{
+    public enum LogicalOperator
+    {
+        None,
+        And,
+        Or,
+        Xor,
+    }
+}

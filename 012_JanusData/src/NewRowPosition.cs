@@ -1,0 +1,9 @@
+namespace Janus.Data
+{
+    public enum NewRowPosition
+    {
+        Default,
+        TopRow,
+        BottomRow
+    }
+}

@@ -1,0 +1,9 @@
+namespace Janus.Data
+{
+    public enum ParentRootMode
+    {
+        NullValue,
+        SelfReferencingNode,
+        UseParentRootValue
+    }
+}

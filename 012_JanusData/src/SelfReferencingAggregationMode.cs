@@ -1,0 +1,8 @@
+namespace Janus.Data
+{
+    public enum SelfReferencingAggregationMode
+    {
+        AllRows,
+        RootRows
+    }
+}

@@ -1,0 +1,1009 @@
+/*
+ * Shows a grid table's header layout in a horizontally scrollable control and lets the user
+ * select, move and resize headers with the mouse. a() rebuilds the layout after every change and
+ * recomputes the total width, the selection rectangle and the scroll state. A mouse down either
+ * starts a width drag on a header's right edge, or selects the header and starts a move once the
+ * cursor leaves the drag threshold. Both kinds of drag run inside a blocking DoDragDrop, with
+ * OnQueryContinueDrag driving each step.
+ */
+#region Using directives
+
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Design;
+using System.Security;
+using System.Security.Permissions;
+using System.Web;
+using System.Web.UI.WebControls;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+#endregion
+
+namespace Janus.Web.GridEX.Designer.Design
+{
+	internal class JNSAO : JNSE
+	{
+		#region Fields
+
+		/// <summary>
+		/// Pixel margin that sets how far past a header's left edge a resize must stay, and how
+		/// wide the edge zones are that auto-scroll during a header drag.
+		/// </summary>
+		private const int padding = 8;
+
+		private JNSP m_gridPainter = null;
+		private GridEXTable table = null;
+		private Janus.Web.GridEX.Designer.Internal.JNSAK layoutSource = null;
+		/// <summary>
+		/// Scroll position in layout pixels. Write it through the offset property so the value is
+		/// clamped and the display follows.
+		/// </summary>
+		private int _offset = 0;
+		private int width = 0;
+		private Object _selectedObject = null;
+		private Rectangle selectionRect = new Rectangle();
+		private EventHandler selectedObjectChange;
+
+		/// <summary>
+		/// During a resize, dragData.a is the leftmost x the guide line may reach and dragData.b is
+		/// the x of the line currently drawn, or -1 when no line is drawn.
+		/// </summary>
+		private Janus.Web.GridEX.Designer.Internal.JNSAD dragData = new Janus.Web.GridEX.Designer.Internal.JNSAD();
+		private Janus.Web.GridEX.Designer.Internal.JNSAL dragSource = null;
+		private bool dragging = false;
+
+		private Janus.Web.GridEX.Designer.Internal.JNSY indicator = null;
+		private bool dragDrop = false;
+		/// <summary>
+		/// beginTableDrag is true only while beginDrag waits for the cursor to leave the drag
+		/// threshold; cancelTableDrag records that it left.
+		/// </summary>
+		private bool beginTableDrag = false;
+		private bool cancelTableDrag = false;
+		private Rectangle dragRect = Rectangle.Empty;
+
+		private Janus.Web.GridEX.Designer.Internal.JNSAL hintSource = null;
+		private EventHandler headerDraggedEvent;
+
+		private Cursor savedCursor;
+
+		#endregion
+
+		#region Methods
+
+		public JNSAO()
+		{
+			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+			SetStyle(ControlStyles.UserPaint, true);
+			AllowDrop = true;
+		}
+
+		/// <summary>
+		/// Must run before anything else. Until it does, m_gridPainter is null, so a() returns at
+		/// once and OnPaint only paints the base.
+		/// </summary>
+		public void a(GridEXTable t)
+		{
+			this.m_gridPainter = new JNSP(t.GridEX);
+			this.table = t;
+			this.RightToLeft = this.m_gridPainter.RightToLeft;
+			a();
+		}
+
+		protected override void OnResize(EventArgs e)
+		{
+			base.OnResize(e);
+			a();
+		}
+
+		internal void a()
+		{
+			if (this.m_gridPainter == null)
+				return;
+
+			Graphics g = this.CreateGraphics();
+
+			this.layoutSource = PaintGridEXTable.a(this.table, g, this.m_gridPainter.a(this.table));
+			this.layoutSource.xs = this.h().Location;
+
+			// Calculate table width.
+			this.width = 0;
+			// Width is the largest right edge among the items, so items ending at 120 and 340 give
+			// a width of 340.
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			{
+				if (l.xv.Right > this.width)
+					this.width = l.xv.Right;
+			}
+
+			this.d();
+
+			// Scrolling is enabled only when the headers are wider than h(). Otherwise _offset is
+			// reset directly, which skips the setter's k().d call.
+			if (this.width > this.h().Width)
+			{
+				this.k().e(6);
+				this.a(0, this.width, this.h().Width, this._offset);
+				this.b(true);
+			}
+			else
+			{
+				this.b(false);
+				this._offset = 0;
+			}
+
+			g.Dispose();
+			this.Invalidate();
+		}
+
+		private int offset
+		{
+			get
+			{
+				return this._offset;
+			}
+			set
+			{
+				// Keeps the view from scrolling past either end of the table. With width 500 and
+				// h() 300 wide, 250 becomes 200 and -10 becomes 0; when width is smaller than h(),
+				// the first clamp goes negative and the second brings it back to 0.
+				if (value + this.h().Width > this.width)
+					value = this.width - this.h().Width;
+
+				if (value < 0)
+					value = 0;
+
+				if (this._offset != value)
+				{
+					this._offset = value;
+					this.k().d(this._offset);
+					this.Invalidate();
+				}
+			}
+		}
+
+		internal object selectedObject
+		{
+			get
+			{
+				return this._selectedObject;
+			}
+			set
+			{
+				if (this._selectedObject != value)
+				{
+					this._selectedObject = value;
+					this.d();
+					this.Invalidate();
+					this.OnSelectedObjectChange(EventArgs.Empty);
+				}
+			}
+		}
+
+		public event EventHandler SelectedObjectChange
+		{
+			add
+			{
+				this.selectedObjectChange += value;
+			}
+			remove
+			{
+				this.selectedObjectChange -= value;
+			}
+		}
+
+		protected virtual void OnSelectedObjectChange(EventArgs e)
+		{
+			if (this.selectedObjectChange != null)
+				this.selectedObjectChange(this, e);
+		}
+
+		/// <summary>
+		/// Computes selectionRect in unscrolled layout coordinates. For a column set it is the
+		/// union of every item whose ya is the set or whose column belongs to it, and for a column
+		/// it is the first item whose xt matches.
+		/// </summary>
+		private void d()
+		{
+			this.selectionRect = Rectangle.Empty;
+
+			if (this.layoutSource == null)
+				return;
+
+			if (this._selectedObject is GridEXColumnSet)
+			{
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				{
+					if (l.ya == this._selectedObject || (l.xt != null && l.xt.ColumnSet == this._selectedObject))
+					{
+						if (this.selectionRect.IsEmpty)
+							this.selectionRect = l.aeq();
+						else
+							this.selectionRect = Rectangle.Union(this.selectionRect, l.aeq());
+					}
+				}
+			}
+			else if (this._selectedObject is GridEXColumn)
+			{
+				foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+				{
+					if (l.xt == this._selectedObject)
+					{
+						this.selectionRect = l.aeq();
+						break;
+					}
+				}
+			}
+			else
+				this.selectionRect = Rectangle.Empty;
+		}
+
+		protected internal override void OnScrollBarScroll(int scrollCode)
+		{
+			// Both handled codes read the position back from k().f() through the clamping offset
+			// setter; any other code is ignored.
+			switch (scrollCode)
+			{
+				case 2:
+					this.offset = this.k().f();
+					break;
+				case 3:
+					this.offset = this.k().f();
+					break;
+			}
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+
+			if (this.layoutSource != null)
+			{
+				object c = null;
+				// A hit on a header's right edge takes priority over selection and starts a width
+				// resize.
+				Janus.Web.GridEX.Designer.Internal.JNSAL l = this.b(e.X, e.Y);
+				if (l != null)
+				{
+					Rectangle r = this.a(l.aeq(), l.xz);
+					dragSource = l;
+
+					this.dragData.b = -1;
+					this.dragging = true;
+					// The minimum line x is the header's left edge plus padding. With r.Right 180
+					// and width 100 it is 88, which dragColumnWidth turns into a width of 9.
+					if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.dragData.a = r.Right - (int)l.xt.Width.Value + JNSAO.padding;
+					else
+						this.dragData.a = r.Right - (int)l.ya.Width.Value + JNSAO.padding;
+
+					// This call blocks until the mouse is released, while OnQueryContinueDrag
+					// moves the guide line and applies the width at the end.
+					this.DoDragDrop(this, DragDropEffects.None);
+				}
+				else
+				{
+					l = null;
+
+					// The first item containing the point decides the selection: a column header
+					// selects its xt, a column-set header its ya, and any other item clears the
+					// selection.
+					foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l0 in this.layoutSource.a)
+					{
+						Rectangle r = this.a(l0.aeq(), l0.xz);
+						if (r.Contains(e.X, e.Y))
+						{
+							if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+								c = l0.xt;
+							else if (l0.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								c = l0.ya;
+							l = l0;
+							break;
+						}
+					}
+
+					this.selectedObject = c;
+					if (l != null && c != null)
+						startDragDrop(e, l);
+				}
+			}
+		}
+
+		protected override void OnGiveFeedback(GiveFeedbackEventArgs e)
+		{
+			base.OnGiveFeedback(e);
+			if (this.dragging)
+			{
+				e.UseDefaultCursors = false;
+				this.a(Cursors.VSplit, true);
+			}
+			if (this.dragDrop || this.beginTableDrag)
+			{
+				e.UseDefaultCursors = false;
+			}
+		}
+
+		internal int TableWidth
+		{
+			get
+			{
+				if (this.layoutSource != null)
+					return this.layoutSource.b;
+				else
+					return 0;
+			}
+		}
+
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			if (this.m_gridPainter == null)
+			{
+				base.OnPaint(e);
+				return;
+			}
+
+			Rectangle r;
+
+			// Headers are painted between the painter's E() and B(), the same bracketing used when
+			// painting the drag indicator. Empty headers use the local a(Graphics, Rectangle)
+			// instead.
+			PaintGridEXFormatStyle f = this.m_gridPainter.a(this.table);
+			this.m_gridPainter.E();
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			{
+				r = this.a(l.aeq(), l.xz);
+
+				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader)
+					this.a(e.Graphics, r);
+				else
+					this.m_gridPainter.d(e.Graphics, l, f, r);
+			}
+			this.m_gridPainter.B();
+
+			Brush b;
+
+			if (!this.selectionRect.IsEmpty)
+			{
+				b = new SolidBrush(Color.FromArgb(125, SystemColors.Highlight));
+				e.Graphics.FillRectangle(b, a(this.selectionRect, true));
+				b.Dispose();
+			}
+
+			if (this.table.ColumnSets.Count == 0)
+			{
+				StringFormat drawFormat = new StringFormat();
+				drawFormat.Alignment = StringAlignment.Center;
+				e.Graphics.DrawString(
+					ResourceCultureManager.get("GridEXDesigner_LayoutDragColumnStripe_Message"),
+					this.Font,
+					SystemBrushes.ControlDark,
+					this.h(),
+					drawFormat);
+				drawFormat.Dispose();
+			}
+
+			base.a(e.Graphics, (Janus.Web.GridEX.Designer.Internal.JNSAH)null);
+		}
+
+		private Janus.Web.GridEX.Designer.Internal.JNSAK a(Point p)
+		{
+			// Returns layoutSource only when p.Y lies from xs.Y up to, but not including, xs.Y
+			// plus its b value; x is never checked.
+			if (this.layoutSource != null && p.Y >= this.layoutSource.xs.Y && p.Y < layoutSource.xs.Y + this.layoutSource.b)
+				return this.layoutSource;
+
+			return null;
+		}
+
+		/// <summary>
+		/// Runs a placeholder drag over a DragSize rectangle centered on the mouse, which
+		/// OnQueryContinueDrag cancels as soon as the cursor leaves it. A true result means the
+		/// user moved far enough to start a real header drag; releasing inside the rectangle
+		/// returns false.
+		/// </summary>
+		private bool beginDrag(int x, int y)
+		{
+			bool oldValue = this.AllowDrop;
+			this.AllowDrop = true;
+
+			Point mouse = new Point(x, y);
+			mouse = this.PointToScreen(mouse);
+			this.beginTableDrag = true;
+			this.cancelTableDrag = false;
+
+			Size dragSize = SystemInformation.DragSize;
+			dragRect = new Rectangle(mouse.X - dragSize.Width / 2, mouse.Y - dragSize.Height / 2, dragSize.Width, dragSize.Height);
+			this.DoDragDrop(dragRect, DragDropEffects.None);
+
+			this.beginTableDrag = false;
+
+			this.AllowDrop = oldValue;
+			return this.cancelTableDrag;
+		}
+
+		private void showHeaderWidth()
+		{
+			Point mp = Cursor.Position;
+			mp = this.PointToClient(mp);
+
+			int x = mp.X;
+			if (x < dragData.a)
+				x = dragData.a;
+
+			if (x == dragData.b)
+				return;
+
+			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			// Erase previous line.
+			//
+			if (this.dragData.b != -1)
+			{
+				// DrawReversibleLine inverts pixels, so drawing the old line again erases it. Both
+				// lines run in screen coordinates from the header's top to the bottom of h().
+				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
+			}
+
+			// Draw current line.
+			//
+			dragData.b = x;
+
+			Point startPosition = this.PointToScreen(new Point(dragData.b, r.Top));
+			Point endPosition = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+			ControlPaint.DrawReversibleLine(startPosition, endPosition, System.Drawing.Color.Black);
+		}
+
+		/// <summary>
+		/// Ends a resize by erasing the last guide line and then, unless the drag was cancelled,
+		/// adding x - r.Right + 1 to the width and rebuilding the layout. Releasing at r.Right - 1
+		/// leaves the width unchanged, and each pixel further right adds one.
+		/// </summary>
+		private void dragColumnWidth(bool e)
+		{
+			dragging = false;
+
+			Point mp = Cursor.Position;
+			mp = this.PointToClient(mp);
+
+			int x = mp.X;
+			if (x < dragData.a)
+				x = dragData.a;
+
+			Rectangle r = this.a(dragSource.aeq(), dragSource.xz);
+			if (dragData.b != -1)
+			{
+				Point top = this.PointToScreen(new Point(dragData.b, r.Top));
+				Point bottom = this.PointToScreen(new Point(this.dragData.b, h().Bottom));
+				ControlPaint.DrawReversibleLine(top, bottom, System.Drawing.Color.Black);
+			}
+
+			// Apply the new width unless the drag was cancelled.
+			//
+			if (!e)
+			{
+				if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+					dragSource.xt.Width = (int)dragSource.xt.Width.Value + (x - r.Right + 1);
+				else if (dragSource.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+					dragSource.ya.Width = (int)dragSource.ya.Width.Value + (x - r.Right + 1);
+				this.a();
+			}
+		}
+
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			if (this.dragging)
+			{
+				if (e.Action == DragAction.Continue)
+					showHeaderWidth();
+				else
+					this.dragColumnWidth(e.Action == DragAction.Cancel);
+			}
+
+
+			// Only show a drag ui once we move away from the start drag position
+			//
+			if (this.beginTableDrag)
+			{
+				Point p = Cursor.Position;
+				if (!dragRect.Contains(p))
+				{
+					e.Action = DragAction.Cancel;
+					this.cancelTableDrag = true;
+				}
+				return;
+			}
+			else if (this.dragDrop)
+			{
+				processDragDrop(e);
+				return;
+			}
+			else
+				base.OnQueryContinueDrag(e);
+		}
+
+		private void startDragDrop(MouseEventArgs me, Janus.Web.GridEX.Designer.Internal.JNSAL item)
+		{
+			if (me.Button != MouseButtons.Left)
+				return;
+
+			if (this.beginDrag(me.X, me.Y))
+			{
+				Rectangle r = this.a(item.aeq(), item.xz);
+
+				if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+				{
+					GridEXColumn col = item.xt;
+
+					// The column is detached and the layout rebuilt before the drag starts. It is
+					// re-added only when dropped on an empty header, so a drop anywhere else
+					// leaves it removed.
+					item.ya.Remove(col);
+					this.a();
+					this.Update();
+					this.a(item, me.X - r.X, me.Y - r.Y);
+				}
+				else
+				{
+					// A column set stays in place and travels in a DataObject, while the indicator
+					// shows a copy of its header painted at the origin.
+					PaintGridEXFormatStyle f = m_gridPainter.a(item.a());
+
+					this.AllowDrop = true;
+					this.dragDrop = true;
+
+					Graphics g = CreateGraphics();
+					indicator = PaintIndicator(g, item, r.Width, r.Height);
+					g.Dispose();
+					g = null;
+
+					this.Update();
+
+					indicator.a(true);
+
+					g = indicator.GetGraphics();
+					indicator.pk = new Point(me.X - r.X, me.Y - r.Y);
+					r.Offset(-r.X, -r.Y);
+
+					item.yc = false;
+					item.yb = false;
+					m_gridPainter.E();
+					m_gridPainter.d(g, item, f, r);
+
+					m_gridPainter.B();
+					item.yc = true;
+
+					f.aeu();
+
+					DataObject data = new DataObject();
+					data.SetData("Janus.GridEX.Designer.HeaderItem", false, item);
+
+					DoDragDrop(data, DragDropEffects.Move);
+				}
+			}
+		}
+
+		private Janus.Web.GridEX.Designer.Internal.JNSY PaintIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.JNSAL l, int w, int h)
+		{
+			// When the unmanaged-code demand succeeds a JNSAG indicator is used; if it throws
+			// SecurityException, a plain JNSY is created instead.
+			try
+			{
+				new SecurityPermission(SecurityPermissionFlag.UnmanagedCode).Demand();
+				return createIndicator(g, l, w, h);
+			}
+			catch (SecurityException)
+			{
+				return new Janus.Web.GridEX.Designer.Internal.JNSY(g, l, w, h);
+			}
+		}
+
+		private Janus.Web.GridEX.Designer.Internal.JNSY createIndicator(Graphics g, Janus.Web.GridEX.Designer.Internal.JNSAL l, int w, int h)
+		{
+			return new Janus.Web.GridEX.Designer.Internal.JNSAG(g, l, w ,h);
+		}
+
+		/// <summary>
+		/// Drags a detached column item. Its header is painted into the indicator at the origin,
+		/// with x and y as the grab point, and AllowDrop is restored once DoDragDrop returns.
+		/// </summary>
+		internal void a(Janus.Web.GridEX.Designer.Internal.JNSAL l, int x, int y)
+		{
+			Rectangle r = l.aeq();
+			PaintGridEXFormatStyle f = this.m_gridPainter.a(l.a());
+			bool oldValue = this.AllowDrop;
+			this.AllowDrop = true;
+			this.dragDrop = true;
+
+			Graphics g = CreateGraphics();
+			this.indicator = this.PaintIndicator(g, l, r.Width, r.Height);
+			g.Dispose();
+			g = null;
+
+			this.Update();
+			this.indicator.a(true);
+
+			g = this.indicator.GetGraphics();
+			this.indicator.pk = new Point(x, y);
+			r.Offset(-r.X, -r.Y);
+
+			m_gridPainter.E();
+
+			l.yc = false;
+			m_gridPainter.d(g, l, f, r);
+			l.yc = true;
+
+			m_gridPainter.B();
+			f.aeu();
+
+			DoDragDrop(l, DragDropEffects.Move);
+
+			this.AllowDrop = oldValue;
+		}
+
+		/// <summary>
+		/// Runs on each continue step of a header drag. It accepts the target only when it is the
+		/// column-header row of the dragged item's own table, auto-scrolls near the edges, and
+		/// finds either an empty header for a column (hintSource) or an insert position for a
+		/// column set (pd).
+		/// </summary>
+		private void moveDrop(QueryContinueDragEventArgs e)
+		{
+			// Position indicator on mouse cursor
+			//
+			Point cp = Cursor.Position;
+			this.indicator.Move();
+
+			// Hit test
+			//
+			cp = this.PointToClient(cp);
+
+			Janus.Web.GridEX.Designer.Internal.JNSAK target = this.a(cp);
+
+			this.indicator.pf = target;
+			if (target != null)
+			{
+				if (target.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+				{
+					if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+						this.indicator.a(target.xo == this.indicator.pg.xt.Table);
+					else
+						this.indicator.a(target.xo == this.indicator.pg.ya.Table);
+
+					if (this.indicator.a())
+					{
+						// Scroll horizontally when the cursor is near an edge.
+						//
+						if (cp.X > 0 && cp.X < JNSAO.padding)
+						{
+							if (offset > 0)
+							{
+								this.indicator.EraseArrows();
+								this.indicator.EraseHeader();
+								this.offset = this.offset - 10 * JNSAO.padding;
+								this.Update();
+								indicator.Move();
+							}
+						}
+						else if (cp.X > this.h().Right - JNSAO.padding)
+						{
+							// The new offset is capped so the table's end meets h().Right. With
+							// width 1000, h().Right 400 and offset 560, 640 is capped to 600.
+							int width = PaintGridEXTable.adn(target.xo);
+							if (width - offset > this.h().Right)
+							{
+								this.indicator.EraseArrows();
+								this.indicator.EraseHeader();
+								int newOffset = offset + 10 * JNSAO.padding;
+								if (width - newOffset < this.h().Right)
+									newOffset = width - this.h().Right;
+
+								this.offset = newOffset;
+								this.Update();
+								indicator.Move();
+							}
+						}
+
+						// Show rect marker
+						//
+						Rectangle drawRect = Rectangle.Empty;
+
+						this.indicator.pd = -1;
+						
+						bool flag = false;
+
+						foreach (Janus.Web.GridEX.Designer.Internal.JNSAL item in target.a)
+						{
+							drawRect = this.a(item.aeq(), item.xz);
+
+							if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader)
+							{
+								// A dragged column only targets empty headers. Entering a new one
+								// highlights it as the hint, and flag records that the cursor is
+								// still on a hint.
+								if (item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.EmptyHeader && drawRect.Contains(cp))
+								{
+									if (item == this.indicator.pg)
+										break;
+									else if (item != this.hintSource)
+									{
+										this.hintSource = item;
+										this.selectionRect = item.aeq();
+										this.indicator.EraseHeader();
+										this.Invalidate();
+										this.Update();
+										indicator.Move();
+									}
+									flag = true;
+									break;
+								}
+							}
+							else if (this.indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+								&& item.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader
+								&& drawRect.Contains(cp))
+							{
+								if (item == this.indicator.pg)
+									break;
+
+								// The right half of a column-set header inserts after it (Position
+								// + 1) and the left half before it. The marker becomes a
+								// zero-width rectangle on that edge.
+								if (cp.X - drawRect.X > drawRect.Right - cp.X)
+								{
+									drawRect = new Rectangle(drawRect.Right, drawRect.Top, 0, drawRect.Height);
+									indicator.pd = item.ya.Position + 1;
+								}
+								else
+								{
+									drawRect = new Rectangle(drawRect.Left, drawRect.Top, 0, drawRect.Height);
+									indicator.pd = item.ya.Position;
+								}
+
+								break;
+							}
+
+						}
+
+						if (this.indicator.pd != -1)
+						{
+							Rectangle sourceRect = this.a(this.indicator.pg.aeq(), this.indicator.pg.xz);
+							// Arrows stay hidden when the marker sits on the dragged header's own
+							// left or right edge in the same row. Otherwise x is clamped to
+							// 0..h().Right before it is converted to screen coordinates.
+							if (drawRect.X != sourceRect.X && drawRect.X != sourceRect.Right || drawRect.Y != sourceRect.Y)
+							{
+								if (drawRect.X < 0)
+									drawRect.X = 0;
+								if (drawRect.X > this.h().Right)
+									drawRect.X = this.h().Right;
+								drawRect.Location = this.PointToScreen(drawRect.Location);
+								indicator.DrawArrows(drawRect);
+							}
+							else
+								this.indicator.EraseArrows();
+						}
+						else
+							this.indicator.EraseArrows();
+
+						if (!flag && this.hintSource != null)
+						{
+							this.hintSource = null;
+							this.selectionRect = Rectangle.Empty;
+							this.indicator.EraseHeader();
+							this.Invalidate();
+							this.Update();
+							indicator.Move();
+						}
+					}
+				}
+				else
+					this.indicator.a(false);
+			}
+			else
+				this.indicator.a(false);
+		}
+
+		/// <summary>
+		/// The layout changes only on a drop onto an accepted target that has a marker or a hint.
+		/// In every case the indicator is disposed, the layout rebuilt and headerDragged raised.
+		/// </summary>
+		private void processDragDrop(QueryContinueDragEventArgs e)
+		{
+			if (e.Action == DragAction.Continue)
+			{
+				if (this.indicator != null)
+					this.moveDrop(e);
+			}
+			else
+			{
+				if (this.indicator != null)
+				{
+					this.indicator.EraseArrows();
+					this.indicator.EraseHeader();
+
+					if (e.Action == DragAction.Drop
+						&& this.indicator.a()
+						&& this.indicator.pf != null)
+					{
+						if (this.indicator.pd != -1 || this.hintSource != null)
+						{
+							if (this.indicator.pf.xr == Janus.Web.GridEX.Designer.Internal.LayoutRowType.ColumnHeader)
+							{
+								if (indicator.pg.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+								{
+									// pd counts positions with the dragged set still present, so a
+									// later target shifts down by one. A set at 1 dropped at pd 4
+									// ends at 3, and pd 0 gives 0.
+									if (this.indicator.pd <= this.indicator.pg.ya.Position)
+										this.indicator.pg.ya.Position = this.indicator.pd;
+									else
+										this.indicator.pg.ya.Position = this.indicator.pd - 1;
+									this.indicator.pg.ya.Visible = true;
+								}
+								else if (hintSource != null)
+								{
+									// The column is added to the hinted header's ya with that
+									// item's xx and xw, and the column becomes the selection.
+									this.hintSource.ya.Add(this.indicator.pg.xt, this.hintSource.xx, this.hintSource.xw);
+									selectedObject = indicator.pg.xt;
+								}
+							}
+						}
+					}
+
+					this.indicator.Dispose();
+					this.indicator = null;
+
+					this.a();
+
+					this.OnHeaderDragged(EventArgs.Empty);
+				}
+			}
+		}
+
+		internal event EventHandler headerDragged
+		{
+			add
+			{
+				this.headerDraggedEvent += value;
+			}
+			remove
+			{
+				this.headerDraggedEvent -= value;
+			}
+		}
+
+		protected virtual void OnHeaderDragged(EventArgs e)
+		{
+			if (this.headerDraggedEvent != null)
+				this.headerDraggedEvent(this, e);
+		}
+
+		/// <summary>
+		/// Maps a layout rectangle to control coordinates, subtracting offset only when flag is
+		/// set. Right-to-left, x is mirrored within the larger of width and h().Width from
+		/// h().Left, plus ch. For example, h() at 0 and 400 wide, width 300 and r.Right 100 give
+		/// 300 plus ch.
+		/// </summary>
+		private Rectangle a(Rectangle r, bool flag)
+		{
+			if (RightToLeft == RightToLeft.No)
+			{
+				if (flag)
+					r.Offset(-offset, 0);
+				return r;
+			}
+			else
+			{
+				// Calculate table width.
+				int tableWidth = 0;
+				if (width < this.h().Width)
+				{
+					Rectangle rr = this.h();
+					tableWidth = rr.Width;
+				}
+				else
+					tableWidth = width;
+
+				tableWidth += this.h().Left;
+				int left = tableWidth - r.Right;
+
+				left += this.ch;
+				if (flag)
+					left -= offset;
+
+				r.X = left;
+				return r;
+			}
+		}
+
+		/// <summary>
+		/// Draws an empty header with frame lines on its bottom and right edges. The remaining
+		/// area, one pixel smaller each way, is filled with a blend of white and the control
+		/// colour.
+		/// </summary>
+		private void a(Graphics graph, Rectangle r)
+		{
+			graph.DrawLine(SystemPens.WindowFrame, r.Left, r.Bottom - 1, r.Right - 1, r.Bottom - 1);
+			graph.DrawLine(SystemPens.WindowFrame, r.Right - 1, r.Top, r.Right - 1, r.Bottom - 1);
+
+			r.Width -= 1;
+			r.Height -= 1;
+
+			Brush b = new SolidBrush(Janus.Web.GridEX.Designer.Internal.JNSAC.a(Color.White, SystemColors.Control, 0.75f));
+			graph.FillRectangle(b, r);
+			b.Dispose();
+			b = null;
+		}
+
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			Janus.Web.GridEX.Designer.Internal.JNSAL l = b(e.X, e.Y);
+			if (l != null)
+			{
+				this.a(Cursors.VSplit, true);
+				return;
+			}
+
+			this.a(null, false);
+		}
+
+		/// <summary>
+		/// Each column or column-set header has a 5-pixel edge zone from r.Right - 3 through
+		/// r.Right + 1, and the first match in layout order wins.
+		/// </summary>
+		private Janus.Web.GridEX.Designer.Internal.JNSAL b(int x, int y)
+		{
+			Point p = new Point(x, y);
+			foreach (Janus.Web.GridEX.Designer.Internal.JNSAL l in this.layoutSource.a)
+			{
+				Rectangle r = this.a(l.aeq(), l.xz);
+				if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+				{
+					Rectangle rr = new Rectangle(r.Right - 3, r.Top, 5, r.Height);
+					if (rr.Contains(p))
+					{
+						if (l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnHeader || l.xy == Janus.Web.GridEX.Designer.Internal.LayoutItemType.ColumnSetHeader)
+							return l;
+					}
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Changes the cursor only when it differs. A null cursor restores the saved one, or
+		/// Default if none was saved; when b is true, the current cursor is saved before switching.
+		/// </summary>
+		private void a(Cursor cursor, bool b)
+		{
+			if (this.Cursor != cursor)
+			{
+				if (cursor == null)
+				{
+					if (savedCursor == null)
+						this.Cursor = Cursors.Default;
+					else
+					{
+						this.Cursor = savedCursor;
+						savedCursor = null;
+					}
+				}
+				else
+				{
+					if (b)
+						savedCursor = this.Cursor;
+					this.Cursor = cursor;
+				}
+			}
+		}
+
+		#endregion
+	}
+}

@@ -1,0 +1,6 @@
+namespace Valdaza.Kernel.Tags.LayoutV2
+{
+  public class ValdazaLayoutStrings : ValdazaLayoutStringsBase
+  {
+  }
+}

@@ -1,0 +1,84 @@
+using System;
+
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
+
+using Valdaza.Kernel.Core.CoreElements;
+
+using Valdaza.Kernel.Core.State;
+using Valdaza.Kernel.Core.Connector;
+using Valdaza.Kernel.Core.Server;
+using Valdaza.Kernel.Core.Compiler;
+
+using Valdaza.Kernel.Tags.Publications.Interface;
+
+using Ubiquis.Kernel.Expressions;
+
+namespace Valdaza.Kernel.Tags.Publications
+{
+    //------------------------------------------------------------------------------------
+    public sealed class ValdazaHeading : ValdazaPublicationItem, IHeading
+    {
+        public class Factory : ValdazaPublicationItem.Factory
+        {
+            public Factory(String name, String valdazaTagName, String valdazaTagPrefix, Type tp)
+                : base(name, valdazaTagName, valdazaTagPrefix, tp)
+            {
+            }
+
+            public override UbiSerializableObject CreateObject(Object parent)
+            {
+                return new ValdazaHeading(parent);
+            }
+
+            public override Boolean IsEditEnabled
+            {
+                get
+                {
+                    return false;
+                }
+            }
+
+            public override bool IsAbstract
+            {
+                get
+                {
+                    return false;
+                }
+            }
+        }
+
+        public static Factory FACTORY = new Factory("ValdazaHeading", "heading", "valdaza-publication", typeof(ValdazaHeading));
+
+        public ValdazaHeading(Object parent) : base(FACTORY, parent)
+        {
+        }
+        protected override void CompileExpression(ProgCompileContext compileContext)
+        {
+            base.CompileExpression(compileContext);
+        }
+
+        public override Boolean PropagateOperationToExpression(UbiOperation operation, UbiOperationParameter parameter)
+        {
+            Boolean ret = true;
+
+            ret = ret && base.PropagateOperationToExpression(operation, parameter);
+            return ret;
+        }
+
+        public int FrameCount
+        {
+            get { return ChildrenCount; }
+        }
+
+        public IFrame GetFrame(int index)
+        {
+            return (IFrame)GetChild(index);
+        }
+
+        public IFrame GetFrame(string frameName)
+        {
+            return (IFrame)GetChild(frameName);
+        }
+    }
+}

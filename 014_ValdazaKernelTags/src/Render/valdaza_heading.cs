@@ -1,0 +1,48 @@
+using System;
+using System.Drawing.Design;
+using Sage.Shared.Core;
+using Valdera.Kernel.Core;
+using Valdera.Kernel.Core.Utils;
+using Valdera.Kernel.Expressions;
+using Valdera.Kernel.Meta;
+using Valdaza.Kernel.Tags.Publications.Helpers;
+using Valdaza.Kernel.Tags.Publications.Interface;
+using Valdaza.Kernel.Core.Render;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreElements;
+
+namespace Valdaza.Kernel.Tags.Render
+{
+	//##############################################################################################################
+	public sealed partial class valdaza_heading: ValdazaRenderPublicationObject, IHeading
+	{
+		//================================================================================
+		//	STATIC DEFINITIONS
+		//================================================================================
+
+		public static Factory FACTORY = new Factory("valdaza_heading", "heading", "valdaza-render", typeof(valdaza_heading));
+
+		//================================================================================
+		//	FACTORY CLASS
+		//================================================================================
+
+		[GlobalizedObject("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
+		public new class Factory: ValdazaRenderPublicationObject.Factory
+		{
+			//================================================================================
+			//	CONSTRUCTORS
+			//================================================================================
+
+                public Factory(string name, string valdazaTagName, string valdazaTagPrefix, Type tp)
+                    : base(name, valdazaTagName, valdazaTagPrefix, tp) { }
+
+			//================================================================================
+			//	PROPERTIES TO OVERRIDE
+			//================================================================================
+
+                public override UbiSerializableObject CreateObject(object parent) { return new valdaza_heading(parent); }
+                public override bool IsEditEnabled { get { return  false; } }
+                public override bool IsAbstract { get { return false; } }
+        	}
+	}
+}

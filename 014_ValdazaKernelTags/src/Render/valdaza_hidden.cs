@@ -1,0 +1,45 @@
+using System;
+using System.Drawing.Design;
+using Sage.Shared.Core;
+using Valdera.Kernel.Core;
+using Valdera.Kernel.Core.Utils;
+using Valdera.Kernel.Expressions;
+using Valdera.Kernel.Meta;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreElements;
+
+namespace Valdaza.Kernel.Tags.Render
+{
+	//##############################################################################################################
+	public sealed partial class valdaza_hidden: valdaza_formelement
+	{
+		//================================================================================
+		//	STATIC DEFINITIONS
+		//================================================================================
+
+		public static Factory FACTORY = new Factory("valdaza_hidden", "hidden", "valdaza-render", typeof(valdaza_hidden));
+
+		//================================================================================
+		//	FACTORY CLASS
+		//================================================================================
+
+		[GlobalizedObject("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
+		public new class Factory: valdaza_formelement.Factory
+		{
+			//================================================================================
+			//	CONSTRUCTORS
+			//================================================================================
+
+                public Factory(string name, string valdazaTagName, string valdazaTagPrefix, Type tp)
+                    : base(name, valdazaTagName, valdazaTagPrefix, tp) { }
+
+			//================================================================================
+			//	PROPERTIES TO OVERRIDE
+			//================================================================================
+
+                public override UbiSerializableObject CreateObject(object parent) { return new valdaza_hidden(parent); }
+                public override bool IsEditEnabled { get { return  true; } }
+                public override bool IsAbstract { get { return false; } }
+        	}
+	}
+}

@@ -1,0 +1,4 @@
+namespace Janus.Web.GridEX
+{
+	public delegate void ColumnActionEventHandler(object sender, ColumnActionEventArgs e);
+}

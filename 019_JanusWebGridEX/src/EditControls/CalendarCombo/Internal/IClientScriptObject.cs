@@ -1,0 +1,11 @@
+using System.Web.UI;
+
+namespace Janus.Web.GridEX.EditControls.CalendarCombo.Internal
+{
+	internal interface IClientScriptObject
+	{
+		string ObjectID { get; }
+
+		string GetScriptDefinition();
+	}
+}

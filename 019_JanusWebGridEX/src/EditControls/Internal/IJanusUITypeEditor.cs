@@ -1,0 +1,7 @@
+namespace Janus.Web.GridEX.EditControls.Internal
+{
+	internal interface IJanusUITypeEditor
+	{
+		TrialLicense GetTrialLicense();
+	}
+}

@@ -1,0 +1,10 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+namespace Janus.Web.GridEX.EditControls.Internal
+{
+    internal interface IMultiColumnComboBoxSchemeClient
+    {
+        WebControl Control { get; }
+    }
+}

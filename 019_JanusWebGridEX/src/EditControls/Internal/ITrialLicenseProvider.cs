@@ -1,0 +1,7 @@
+namespace Janus.Web.GridEX.EditControls.Internal
+{
+    internal interface ITrialLicenseProvider
+    {
+        ITrialLicense GetTrialLicense();
+    }
+}

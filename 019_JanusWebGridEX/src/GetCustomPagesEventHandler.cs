@@ -1,0 +1,4 @@
+namespace Janus.Web.GridEX
+{
+	public delegate void GetCustomPagesEventHandler(object sender, GetCustomPagesEventArgs e);
+}

@@ -1,0 +1,626 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Globalization;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Web.Caching;
+using System.Web.Hosting;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+using Janus.Web.Common;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+	#region GridEX UI Control
+
+	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	{
+		#region viewstate support
+		protected override void LoadViewState(object savedState)
+		{
+			try
+			{
+				if(savedState == null) return;
+				object[] myState = (object[])savedState;
+				if(myState == null) return;
+				if(myState.Length != C_GRIDEXVIEWSTATECOUNT)
+					throw new ArgumentOutOfRangeException();
+
+				bool bXMLLoaded = false;
+				base.LoadViewState(myState[0]);
+				__loadBackwardStyles();
+
+				if(!IsXMLLayoutLinked())
+				{
+					if(SupportsCallBackAndXMLLayout())
+					{
+						if(myState[6] != null)
+						{
+							((IStateManager)this.Layouts).LoadViewState(myState[6]);
+							bXMLLoaded = true;
+						}
+
+						this._supportsCallBacks = true;
+						this.__dataBind();
+						this._supportsCallBacks = false;
+					}
+					else return;
+				}
+
+				this.EnsureChildControls();
+
+				if(myState[1] != null)
+				{
+					bool bRootCreated = false;
+					if(this.RootTable == null)
+					{
+						this._skipCleaningChildControls = false;
+						this.__setRootTable(new Janus.Web.GridEX.GridEXTable(this), false);
+						this._skipCleaningChildControls = true;
+						bRootCreated = true;
+					}
+
+					((IStateManager)this.RootTable).LoadViewState(myState[1]);
+
+					if(bRootCreated) _cleanChildControls();
+				}
+
+				if(myState[27] != null)
+					if(this.AllowPaging == AllowPaging.Custom && this.RowStateMode == RowStateMode.Lite)
+						((GridEXPageIndexBaseObject)this.PageNavigatorSettings).LoadViewState(myState[27]);
+
+				__selectEx(myState[2], false, false);
+
+				if(myState[3] != null)
+					((IStateManager)this.SelectedItems).LoadViewState(myState[3]);
+
+				if(myState[4] != null)
+				{
+					object[] myColCollection = (object[])myState[4];
+					if(this._columnsCollection == null) this._columnsCollection = new ArrayList();
+					this._columnsCollection.Clear();
+					this._columnsCollection.AddRange(myColCollection);
+				}
+
+				if(myState[5] != null)
+					((IStateManager)this.ClientEvents).LoadViewState(myState[5]);
+
+				if(myState[6] != null)
+					if(!bXMLLoaded)
+						((IStateManager)this.Layouts).LoadViewState(myState[6]);
+
+				if(myState[7] != null)
+					((IStateManager)this.AlternatingRowFormatStyle).LoadViewState(myState[7]);
+	            
+				if(myState[8] != null)
+					((IStateManager)this.GroupByBoxFormatStyle).LoadViewState(myState[8]);
+
+				if(myState[9] != null)
+					((IStateManager)this.GroupByBoxInfoFormatStyle).LoadViewState(myState[9]);
+
+				if(myState[10] != null)
+					((IStateManager)this.GroupRowFormatStyle).LoadViewState(myState[10]);
+
+				if(myState[11] != null)
+					((IStateManager)this.GroupIndentFormatStyle).LoadViewState(myState[11]);
+
+				if(myState[12] != null)
+					((IStateManager)this.GroupRowIndentJunctionFormatStyle).LoadViewState(myState[12]);
+
+				if(myState[13] != null)
+					((IStateManager)this.GroupTotalRowFormatStyle).LoadViewState(myState[13]);
+
+				if(myState[14] != null)
+					((IStateManager)this.HeaderFormatStyle).LoadViewState(myState[14]);
+
+				if(myState[15] != null)
+					((IStateManager)this.NewRowFormatStyle).LoadViewState(myState[15]);
+
+				if(myState[16] != null)
+					((IStateManager)this.PageNavigatorFormatStyle).LoadViewState(myState[16]);
+
+				if(myState[17] != null)
+					((IStateManager)this.PreviewRowFormatStyle).LoadViewState(myState[17]);
+
+				if(myState[18] != null)
+					((IStateManager)this.RowFormatStyle).LoadViewState(myState[18]);
+
+				if(myState[19] != null)
+					((IStateManager)this.SelectedFormatStyle).LoadViewState(myState[19]);
+
+				if(myState[20] != null)
+					((IStateManager)this.TableHeaderFormatStyle).LoadViewState(myState[20]);
+
+				if(myState[21] != null)
+					((IStateManager)this.TotalRowFormatStyle).LoadViewState(myState[21]);
+
+				if(myState[22] != null)
+					((IStateManager)this.FocusCellFormatStyle).LoadViewState(myState[22]);
+
+				if(myState[23] != null)
+					((IStateManager)this.RowHotFormatStyle).LoadViewState(myState[23]);
+
+				if(myState[24] != null)
+					((IStateManager)this.RowPressedFormatStyle).LoadViewState(myState[24]);
+
+				if(myState[25] != null)
+					((IStateManager)this.FormatStyles).LoadViewState(myState[25]);
+
+				if(myState[26] != null)
+					((IStateManager)this.ScrollBarFormatStyle).LoadViewState(myState[26]);
+
+				if(myState[27] != null)
+					((IStateManager)this.PageNavigatorSettings).LoadViewState(myState[27]);
+
+				if(myState[28] != null)
+					((IStateManager)this.BuiltInTexts).LoadViewState(myState[28]);
+
+				if(myState[29] != null)
+					((IStateManager)this.SchemeItems).LoadViewState(myState[29]);
+
+				if(myState[30] != null)
+					this.AddedColumnIndexes = new System.Collections.ArrayList((int[])myState[30]);
+
+				if(myState[31] != null)
+				{
+					this._skipCleaningChildControls = true;
+					____loadunboundcolumns(myState[31]);
+					this._skipCleaningChildControls = false;
+				}
+
+				__cleanViewStateCache();
+
+				this.___cleanCallbackData(false);
+
+				if(this.ViewState[C_CURRENTROWINDEX] != null)
+				{
+					try
+					{
+						this.__selectEx(this.__calculateRowNode(
+							(int)this.ViewState[C_CURRENTROWINDEX]), false, false);
+					}
+					catch{}
+				}
+
+				if(this._savedStateQueue != null)
+				{
+					this._savedStateQueue = null;
+				}
+			}
+			catch(Exception e)
+			{
+				throw e;
+			}
+		}
+
+		protected override void TrackViewState()
+		{
+			base.TrackViewState();
+
+			if(this.RootTable != null)
+				((IStateManager)this.RootTable).TrackViewState();
+			if(this._columnsCollection != null)
+				((IStateManager)this._columnsCollection).TrackViewState();
+			if(this._selectedItems != null)
+				((IStateManager)this._selectedItems).TrackViewState();
+			if(this._clientEvents != null)
+				((IStateManager)this._clientEvents).TrackViewState();
+			if(this._layouts != null)
+				((IStateManager)this._layouts).TrackViewState();
+			if(this._alternatingRowFormatStyle != null)
+				((IStateManager)this._alternatingRowFormatStyle).TrackViewState();
+			if(this._groupByBoxFormatStyle != null)
+				((IStateManager)this._groupByBoxFormatStyle).TrackViewState();
+			if(this._groupByBoxInfoFormatStyle != null)
+				((IStateManager)this._groupByBoxInfoFormatStyle).TrackViewState();
+			if(this._groupRowFormatStyle != null)
+				((IStateManager)this._groupRowFormatStyle).TrackViewState();
+			if(this._groupIndentFormatStyle != null)
+				((IStateManager)this._groupIndentFormatStyle).TrackViewState();
+			if(this._groupRowIndentJunctionFormatStyle != null)
+				((IStateManager)this._groupRowIndentJunctionFormatStyle).TrackViewState();
+			if(this._groupTotalRowFormatStyle != null)
+				((IStateManager)this._groupTotalRowFormatStyle).TrackViewState();
+			if(this._headerFormatStyle != null)
+				((IStateManager)this._headerFormatStyle).TrackViewState();
+			if(this._newRowFormatStyle != null)
+				((IStateManager)this._newRowFormatStyle).TrackViewState();
+			if(this._pageNavigatorFormatStyle != null)
+				((IStateManager)this._pageNavigatorFormatStyle).TrackViewState();
+			if(this._previewRowFormatStyle != null)
+				((IStateManager)this._previewRowFormatStyle).TrackViewState();
+			if(this._rowFormatStyle != null)
+				((IStateManager)this._rowFormatStyle).TrackViewState();
+			if(this._selectedFormatStyle != null)
+				((IStateManager)this._selectedFormatStyle).TrackViewState();
+			if(this._tableHeaderFormatStyle != null)
+				((IStateManager)this._tableHeaderFormatStyle).TrackViewState();
+			if(this._totalRowFormatStyle != null)
+				((IStateManager)this._totalRowFormatStyle).TrackViewState();
+			if(this._focusCellFormatStyle != null)
+				((IStateManager)this._focusCellFormatStyle).TrackViewState();
+			if(this._rowHotFormatStyle != null)
+				((IStateManager)this._rowHotFormatStyle).TrackViewState();
+			if(this._rowPressedFormatStyle != null)
+				((IStateManager)this._rowPressedFormatStyle).TrackViewState();
+			if(this._formatStyles != null)
+				((IStateManager)this._formatStyles).TrackViewState();
+			if(this._scrollBarFormatStyle != null)
+				((IStateManager)this._scrollBarFormatStyle).TrackViewState();
+			if(this._pageNavigatorSettings != null)
+				((IStateManager)this._pageNavigatorSettings).TrackViewState();
+			if(this._builtInTexts != null)
+				((IStateManager)this._builtInTexts).TrackViewState();
+			if(this._schemeItems != null)
+				((IStateManager)this._schemeItems).TrackViewState();
+			if(this.__standartStylesCacheInfo != null)
+				this.__standartStylesCacheInfo.TrackViewState();
+			if(this._unboundColumnCollection != null)
+				((IStateManager)this._unboundColumnCollection).TrackViewState();
+		}
+
+		#endregion
+
+		private void myDrawLayeredPageSelector(HtmlTextWriter writer, GridEXPageNavigatorPanelCollection navigators)
+		{
+			if(navigators != null)
+			{
+				for(int i = 0; i < navigators.Count; i++)
+				{
+					GridEXPageNavigatorPanel myPanel = navigators[i];
+					if(myPanel is GridEXPageNavigatorPageSelectorSliderPanel && myPanel.Visible)
+					{
+						int positionIndex = myPanel.SortOrder;
+						if(positionIndex == -1) positionIndex = 0;
+						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}__slideseclectortemplate_{1}", this.ClientID, positionIndex));
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "absolute");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.ZIndex, "2000000");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
+                        
+						if((myPanel as GridEXPageNavigatorPageSelectorSliderPanel).ClientSideTemplate == null)
+						{
+							writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, "#FFFFFF");
+							writer.AddStyleAttribute("border", "1px solid #AAABBB");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "5px 10px 5px 10px");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(20).ToString());
+							writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
+							writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "center");
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Div);
+
+						if((myPanel as GridEXPageNavigatorPageSelectorSliderPanel).ClientSideTemplate == null)
+						{
+							string[] segments = (myPanel as GridEXPageNavigatorPageSelectorSliderPanel).SliderPageSelectorText.Split(new char[]{'|'});
+							if(segments != null && segments.Length == 2)
+							{
+								writer.Write(segments[0]);
+								writer.Write("&nbsp;");
+								writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, "bold");
+								writer.RenderBeginTag(HtmlTextWriterTag.Span);
+								writer.RenderEndTag();
+								writer.Write("&nbsp;");
+								writer.Write(segments[1]);
+								writer.Write("&nbsp;");
+								writer.AddStyleAttribute(HtmlTextWriterStyle.FontWeight, "bold");
+								writer.RenderBeginTag(HtmlTextWriterTag.Span);
+								writer.RenderEndTag();
+							}
+						}
+
+						writer.RenderEndTag();
+					}
+				}
+			}		
+		}
+
+		private void DrawLayeredPageSelector(HtmlTextWriter writer)
+		{
+			if(this.PageNavigatorSettings.PageNavigatorPosition == PageNavigatorPosition.Bottom)
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.BottomPageNavigatorPanels);
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.TopPageNavigatorPanels);
+			}
+			else if(this.PageNavigatorSettings.PageNavigatorPosition == PageNavigatorPosition.Both)
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.BottomPageNavigatorPanels);
+			}
+			else
+			{
+				myDrawLayeredPageSelector(writer, this.PageNavigatorSettings.TopPageNavigatorPanels);
+			}
+		}
+
+		internal protected string RegisterExtraHTML()
+		{
+			StringWriter swriter = new StringWriter();
+			HtmlTextWriter writer = new  HtmlTextWriter(swriter);
+
+			RenderCommonObjects(writer);
+			renderGarbageDiv(writer);
+
+            DrawLayeredPageSelector(writer);
+
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && !(this is GridEXDropDown) && _dropDownList != null && _dropDownList.Count > 0)
+			{
+				foreach(GridEXDropDown myDropDown in _dropDownList)
+				{
+					myDropDown.RenderControl(writer);
+				}
+			}
+
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && this._hiddenColumnChooser != null)
+			{
+				this._hiddenColumnChooser.RenderControl(writer);
+			}
+				
+			if(SupportsCallBackAndXMLLayout() && !this.IsSmallMode() && this._hiddenFieldChooser != null)
+			{
+				this._hiddenFieldChooser.RenderControl(writer);
+			}
+
+			return swriter.ToString();
+		}
+
+		[EditorBrowsableAttribute(EditorBrowsableState.Never)]
+		internal protected virtual void RegisterStartupScript()
+		{
+			if(!IsXMLLayoutLinked() || !SupportsCallBackAndXMLLayout())
+				return;
+
+            
+			if(this.IsSmallMode())
+				return;
+
+			StringBuilder builder = new StringBuilder();
+
+
+			if(!this.SendHiddenColumnsToClient || this.AddedColumnIndexes.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYHIDDENCOLUMN_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYHIDDENCOLUMN, this.ClientID);
+				}
+			}
+
+			if(_columnsCollection == null || _columnsCollection.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITCOLUMNSCOLLECTION_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCOLUMNSCOLLECTION, this.ClientID);
+				}
+			}
+
+			if(this.ClientEvents == null || this.ClientEvents.Count == 0)
+			{
+				if(IsTablet())
+				{
+					_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYEVENTS_TABLET, this.ClientID);
+				}
+				else
+				{
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITEMPTYEVENTS, this.ClientID);
+				}
+			}
+
+			string alwaysCallBackVal = this.__generateTriggerString();
+
+			if(IsTablet())
+			{
+				_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_INITCLIENTSIDE_TABLET, this.ClientID, alwaysCallBackVal);
+			}
+			else
+			{
+				builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCLIENTSIDE, this.ClientID, alwaysCallBackVal);
+			}
+
+			if(!this.IsAJaxEnabled())
+			{
+				if(this._hiddenColumnChooser != null)
+				{
+					DateTimeFormatInfo myCulture = CultureInfo.CurrentCulture.DateTimeFormat;
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCALENDARTEMPLATE,
+							  this._hiddenColumnChooser.ClientID,
+							  (int)myCulture.FirstDayOfWeek,
+							  myCulture.AMDesignator, myCulture.PMDesignator);
+				}
+
+				if(this._hiddenFieldChooser != null)
+				{
+					DateTimeFormatInfo myCulture = CultureInfo.CurrentCulture.DateTimeFormat;
+					builder.AppendFormat(GridEXCommon.CacheScripts.C_INITCALENDARTEMPLATE,
+						this._hiddenFieldChooser.ClientID,
+						(int)myCulture.FirstDayOfWeek,
+						myCulture.AMDesignator, myCulture.PMDesignator);
+				}
+			}
+
+			if(IsTablet())
+			{
+				_initScriptBuilder.AppendFormat(GridEXCommon.CacheScripts.C_CACHEDATA_TABLET, 
+					this.ClientID, this.__GetCacheInPageOnDemand() ? 1 : 0);
+				_initScriptBuilder.Append(this.RootTable.getTableCachedData());
+			}
+			else
+			{
+				if(this.OperationMode == OperationMode.CallBack)
+				{
+					foreach(GridEXTable myTable in this.Tables)
+					{
+						if(myTable.IsMainTable == false && myTable.bindChildTable())
+						{
+							foreach(GridEXColumn col in myTable.Columns)
+							{
+								if(col.DropDown != null)
+								{
+									if(col.EditType == EditType.MultiColumnCombo || col.EditType == EditType.MultiColumnDropDown)
+									{
+										builder.AppendFormat(GridEXCommon.CacheScripts.C_LOADDATACACHE, col.DropDown.ClientID);
+									}
+								}
+							}
+						}
+					}
+				}
+				builder.AppendFormat(GridEXCommon.CacheScripts.C_CACHEDATA, 
+					this.ClientID, this.__GetCacheInPageOnDemand() ? 1 : 0,
+					this.DataMode == DataMode.Unbound ? 1 : 0);
+			}
+
+            if(this.IsAJaxEnabled())
+                Janus.Web.Common.JanusCommon.RegisterAJAXClientScriptBlockEx(
+                    GetDefaultScriptManager(), this,
+                    typeof(GridEX), string.Format("{0}_clientside", this.ClientID),
+                    string.Format("__clientside_{0}", this.ClientID),
+                    this.__translateGlobalResourceString(builder.ToString(), string.Empty)
+                    );
+            else
+            this.Page.ClientScript.RegisterClientScriptBlock(
+				typeof(GridEX), string.Format("{0}_clientside", this.ClientID), 
+				string.Format("__GridEX_startup_scripts__{0}(\r\ndoNothing);\r\n", builder.ToString()));
+
+			if(this._columnListSetupScript != null)
+			{
+				StringBuilder builder2 = new StringBuilder();
+				for(int i = 0; i < this._columnListSetupScript.Count; i++)
+				{
+					if(i > 0) builder2.Append("\r\n");
+					builder2.AppendFormat("__GridEX_controlobject_load__{0}", this._columnListSetupScript[i]);
+				}
+				string setupScript = string.Format(GridEXCommon.CacheScripts.C_INITCOLUMNLISTEDIT, 
+					builder2.ToString());
+
+				if(this.IsAJaxEnabled())
+					Janus.Web.Common.JanusCommon.RegisterAJAXStartupScriptEx(
+						GetDefaultScriptManager(), this,
+						typeof(GridEX),
+						string.Format("__GridEX_startup_scripts__{0}__1", this.ClientID),
+						string.Format("__GridEX_startup_scripts__{0}(event || window.event);", this.ClientID),
+						this.__translateGlobalResourceString(setupScript, string.Empty)
+						);
+				else
+				{
+					setupScript = string.Format("__GridEX_startup_scripts__{0} = function doNothing()\r\n{{\r\n{1}\r\n}};", this.ClientID, setupScript);
+
+					this.Page.ClientScript.RegisterStartupScript(
+						typeof(GridEX), string.Format("__GridEX_startup_scripts__{0}__1", this.ClientID), 
+						setupScript);
+				}
+			}
+
+			if(!string.IsNullOrEmpty(_outlookGroupByBoxClientSide))
+			{
+				if(this.IsAJaxEnabled())
+					Janus.Web.Common.JanusCommon.RegisterAJAXStartupScriptEx(
+						GetDefaultScriptManager(), this,
+						typeof(GridEX),
+						string.Format("__GridEX_outlookGroupByBox_setup_{0}", this.ClientID),
+						string.Format("__GridEX_startup_scripts__{0}(evet || window.event);", this.ClientID),
+						this.__translateGlobalResourceString(_outlookGroupByBoxClientSide, string.Empty)
+						);
+				else
+				{
+					string clientSideScript = string.Format("__GridEX_startup_scripts__{0} = function doNothin()\r\n{{\r\n{1}\r\n}};", this.ClientID, _outlookGroupByBoxClientSide);
+					this.Page.ClientScript.RegisterStartupScript(
+						typeof(GridEX), string.Format("__GridEX_outlookGroupByBox_setup_{0}", this.ClientID), 
+						clientSideScript);
+				}
+			}
+		}
+
+		protected virtual void AddCustomStyleAttributesToRender(HtmlTextWriter writer)
+		{
+			if(this.VisualStyle == VisualStyle.Custom || this.VisualStyle == VisualStyle.Office2003)
+			{
+				if(!this.IsHeaderStyleHeader())
+				{
+					string headerStyleColor = string.Empty;
+					if(this.VisualStyle == VisualStyle.Office2003Blue)
+					{
+						headerStyleColor = "#FDD8AD";
+					}
+					else if(this.VisualStyle == VisualStyle.Office2003Olive)
+					{
+						headerStyleColor = "#E7EFC5";
+					}
+					else if(this.VisualStyle == VisualStyle.Office2003Silver)
+					{
+						headerStyleColor = "#F9ECE5";
+					}
+					writer.AddStyleAttribute("border",
+						string.Format("1px solid {0}", headerStyleColor));
+				}
+			}
+			else if(this.BorderColor.IsEmpty && this.BorderStyle == BorderStyle.NotSet)
+			{
+				if(this.BorderWidth.IsEmpty)
+				{
+					writer.AddStyleAttribute("border-top",
+						string.Format("1px solid {0}", ColorTranslator.ToHtml(SystemColors.GrayText)));
+					writer.AddStyleAttribute("border-left",
+						string.Format("1px solid {0}", ColorTranslator.ToHtml(SystemColors.GrayText)));
+					writer.AddStyleAttribute("border-right-color",
+						"ActiveBorder #D4D0C8 #D4D0C8 #D4D0C8");
+					writer.AddStyleAttribute("border-bottom-color",
+						"ActiveBorder #D4D0C8 #D4D0C8 #D4D0C8");
+				}
+			}
+		}
+
+		protected override void AddAttributesToRender(HtmlTextWriter writer)
+		{	
+			if(!this.Width.IsEmpty)
+			{
+				if(IsChrom())
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
+				}
+				else if(!isIPad())
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+				}
+			}
+
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px 2px 2px 2px");
+
+			writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
+
+			if(!this.Enabled)
+			{
+				writer.AddAttribute("mufag", "true");
+			}
+
+			AddCustomStyleAttributesToRender(writer);
+
+			Color tempColor = Color.Empty;
+			if(!this.ControlStyle.BackColor.IsEmpty)
+			{
+				tempColor = this.ControlStyle.BackColor;
+				this.ControlStyle.BackColor = Color.Empty;
+			}
+
+			base.AddAttributesToRender(writer);
+
+			if(!tempColor.IsEmpty)
+			{
+				this.ControlStyle.BackColor = tempColor;
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,998 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Design;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Design;
+using Janus.Web.GridEX.Internal;
+using Janus.Web.Common;
+using Janus.Web.Common.Design;
+using Janus.Web.Common.Layouts;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+	#region GridEX
+	public partial class GridEX:DataBoundControl,JNSA,IJanusXmlLayoutsSupport,IJanusControl,INamingContainer,IPostBackDataHandler,IPostBackEventHandler,ICallbackEventHandler
+	{
+		#region Support & Internal methods, properties and variables
+		#region PrepareRows
+		private void PrepareRows()
+		{
+			try
+            {
+				if (RootTable != null)
+                {
+					RootTable.ResetRenderState();
+                }
+            
+				if (needsRefresh)
+                {
+					rowsPrepared = false;
+                }
+		
+				needsRefresh = false;
+				
+				bool alternate = false;
+				
+				GridEXRow[] rows = null;
+        
+                if (IsPagingEnabled())
+                {
+					EnsureCurrentPage();
+					rows = GetRowsInPage();
+                }
+                else
+                    rows = GetRowsWithoutPage();
+
+				//Verifica as hierquias na cache e libera a memria
+				if (cachedHierarchyTables != null && cachedHierarchyTables.Count > 0)
+                {
+					foreach(GridEXTable table in cachedHierarchyTables)
+					{
+						table.HierarchyRows = null;
+						table.GetRenderInfo().AlternatingCounter = 0;
+						table.GetRenderInfo().Reset();
+					}
+					cachedHierarchyTables.Clear();
+                }
+				if (rowCache != null)
+                {
+					rowCache.Clear();
+                }
+			
+				if(this.Page.IsPostBack && selectedItems != null && selectedItems.Count >0)
+				{
+					if(currentRow != null && (object) currentRow == (object) selectedItems[0].GetRow())
+					{
+						if(!currentRow.IsVisible)
+						{
+							selectedItems.RemoveInternal(currentRow);
+							this.currentRow = null;
+						}
+					}
+					else
+					{
+						GridEXRow row = selectedItems[0].GetRow();
+						if(row.Position != -1)
+							SetCurrentRow(row);
+					}
+				}
+			
+				if(FilterMode != FilterMode.None)
+                {
+					AddFixedRow(FilterRow); 
+                }
+				
+				if(RootTable.HasNewRecordRow())
+                {
+					AddFixedRow(GetNewRecord());
+                }
+				
+				if(TotalRowPosition == TotalRowPosition.BottomFixed && RootTable.HasTotalRow())
+                {
+					AddFixedRow(GetTotalRow());
+                }
+
+				bool selectFirstRow =  (selectedItems == null || selectedItems.Count == 0) && SelectionMode != SelectionMode.NoSelection;
+            
+                foreach(GridEXRow row in rows)
+				{
+					if(row.Position != -1)
+					{
+						if (!row.Table.HasHierarchyRows())
+						{
+							row.Table.HierarchyRows = true;
+							row.Table.GetRenderInfo().Reset();
+							if (preparedTables == null)
+                            {
+								preparedTables = new ArrayList();
+                            }
+							preparedTables.Add(row.Table.GetRenderInfo());
+						}
+						if((!this.Page.IsPostBack && !IsInCallback() && selectFirstRow) ||
+							(this.Page.IsPostBack && !IsInCallback() && selectFirstRow))
+						{
+							if(row.RowType == RowType.Record)
+							{
+								SelectedItems.AddInternal(row ,false);
+								if(currentRow == null)
+									SetCurrentRow(row);
+								OnSelectionChanged(EventArgs.Empty);
+								selectFirstRow = false;
+							}
+						}
+
+						alternate = false;
+						row.PrepareCells();
+						row.IsFormatting = true;
+						FormatRow(row);
+						row.IsFormatting = false;
+ 				
+					
+						if(needsRefresh || hierarchyChanged)
+						{
+							if(!hierarchyChanged || ChildLoadingMode != ChildLoadingMode.OnPageLoad)
+							{
+								rowStyles.Remove(0, rowStyles.Length);
+								if(AlternatingColors)
+								{
+									foreach(GridEXTable t in Tables)
+									{
+										t.GetRenderInfo().AlternatingCounter = 0;
+									}
+								}
+								RebuildRows();
+								UpdateRows(false);
+								PrepareRows();
+								return;
+							}
+						}
+
+						if(row.RowType == RowType.Record && AlternatingColors)
+						{
+							if(row.ParentRow == null)
+							{
+								if(((row.GetRenderInfo().AlternatingCounter + 1) % 2) == 0)
+                                {
+									alternate = true;
+                                }
+								row.GetRenderInfo().AlternatingCounter ++;
+							}
+							else
+							{
+								if(((row.ParentRow.ChildAlternatingCounter + 1) % 2) == 0)
+                                {
+									alternate= true;
+                                }
+								row.ParentRow.ChildAlternatingCounter ++;
+							}
+							row.SetAlternating(alternate);
+						}
+
+						((JNSS)row).SetStyleClass();
+						row.ApplyFormatConditions();
+						if(((JNSS)row).StyleClass.AppearanceType == StyleType.Row || 
+							((JNSS)row).StyleClass.AppearanceType == StyleType.RowCondition)
+						{
+							if(rowStyles.Length > 0)
+								rowStyles.Append(",");
+							rowStyles.AppendFormat("{{'Key':'{0}','ClassName':'{1}','SelectedClassName':'{2}'}}",
+								row.RowIndex,((JNSS)row).StyleClass.ClassName,
+								((JNSS)row).SelectedStyleClass.ClassName);
+						}
+					}
+				}
+
+				if(selectFirstRow && currentRow == null) //Cursor  selecao inicial
+				{
+					if(selectedItems == null ||  selectedItems.Count == 0) //Define inicialmente a posicao na primeira linha
+					{
+						foreach(GridEXRow row in rows)
+						{
+							if(row.Position != -1 && row.RowType != Janus.Web.GridEX.RowType.FilterRow)
+							{
+								if(!(row.RowType == RowType.NewRecord && 
+									row.Table.ParentTable == null))
+								{
+									SelectedItems.Add(row);
+									SetCurrentRow(row);
+									OnSelectionChanged(EventArgs.Empty);
+									break;
+								}
+							}
+						}
+					}
+				}
+				rowsPrepared = true;
+			}
+			catch (Exception)
+			{
+				throw;
+			}
+		}
+		#endregion
+
+		#region CallBackCSSDefinition
+		/// <summary>
+		/// Gets or sets the style definition kept in the view state. Supports the infrastructure of the GridEX control and is not intended to be used directly from your code.
+		/// </summary>
+		internal string CallBackCSSDefinition
+		{
+			get
+			{
+				string o = (string) this.ViewState["AbsDataViewName"];
+				if(o != null)
+					return o;
+				else
+					return string.Empty;
+			}
+			set
+			{
+				this.ViewState["AbsDataViewName"] = value;
+			}
+		}
+		#endregion
+
+		internal bool IsCallBackCSSDefinitionChanged(string value)
+		{
+			bool result =  !(String.Compare(CallBackCSSDefinition,value,true) == 0);
+			return result;
+		}
+		
+		#region PrepareRender
+		private void PrepareRender(EventArgs e)
+		{
+			if(RootTable != null)
+			{
+				RootTable.GetRenderInfo().Reset();
+			}
+		
+			this.rowStyles = new StringBuilder();
+			
+			if(renderEnabled)
+				PrepareRows();
+			if(renderEnabled && rowsUpdatePending)
+			{
+				this.UpdateRows(false);
+				rowsUpdatePending = false;
+			}
+						
+			this.tableStyles = new StringBuilder();
+
+            if (RootTable != null)
+            {
+                RootTable.GetRenderInfo().WriteStyles(tableStyles);
+            }
+			this.bIsStarting = true;
+
+
+			if(renderEnabled)
+			{
+				if(!IsRenderSuppressed())
+				{
+					//Call Base.OnPreRender
+					if(this.preRenderNotifier != null)
+						this.preRenderNotifier.Notify(e);
+					if(this.secondaryPreRenderNotifier != null)
+						this.secondaryPreRenderNotifier.Notify(e);
+					base.OnPreRender(e);
+				}
+			
+				if(preparedTables != null && preparedTables.Count > 0)
+				{
+					foreach(JNSAI t in preparedTables)
+					{
+						t.WriteStyles(tableStyles);
+					}
+				}
+
+				if(!IsRenderSuppressed())
+				{
+					if(IsPartialUpdate())
+					{
+						styleScript = String.Format("Q('{0}')._BC('{1}');",
+							this.ClientID,this.EncodeStyleDefinitions(tableStyles.ToString(),""));
+					}
+					else
+					{
+						JanusClient.RegisterCSSDefinition(
+							this, tableStyles.ToString(), this.ClientID + "_sample");
+
+						if(this.OperationMode == OperationMode.CallBack)
+                        {
+                            this.CallBackCSSDefinition = tableStyles.ToString().Trim();
+                        }
+					}
+				}
+			
+				if(IsRenderSuppressed())
+				{
+					base.OnPreRender(e);
+				}
+			}
+			else
+			{
+				//Call Base.OnPreRender
+				base.OnPreRender(e);
+			}
+
+			this.bIsStarting = false;
+		}
+		#endregion
+
+		#region RegisterStyleDefinitions
+		private void RegisterStyleDefinitions(string definitions)
+		{
+            if (IsRenderSuppressed() || this.Page.IsCallback)
+            {
+                return;
+            }
+
+            if (String.IsNullOrEmpty(definitions)) return;
+
+			StringBuilder sb = new StringBuilder();
+
+			sb.AppendFormat(@"if(typeof(__cwgex_style__{0}) == 'undefined'){{window.__cwgex_style__{0}=true;if(typeof(document.createStyleSheet)!='undefined') document.createStyleSheet().cssText={1};else document.write('<style type=""text/css"">{0}{{'+{1}+'}}</style>');}}window._JanusEXCID={2};if(typeof(__cwclt)!='undefined') __cwclt = ''+__cwclt+window._JanusEXCID +' ';else __cwclt=''+window._JanusEXCID+' ';", definitions);
+
+            if (IsDesignMode)
+            {
+                return;
+            }
+            this.Page.ClientScript.RegisterClientScriptBlock(typeof(GridEX),
+						"cwInternalStyles", sb.ToString());
+       
+		}
+		#endregion
+
+		#region RegisterColorScheme
+		private void RegisterColorScheme()
+		{
+            if (IsRenderSuppressed())
+            {
+                return;
+            }
+			
+			if(this.ColorScheme != null)
+			{
+				string sclUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX),
+								this.ColorScheme.FileName);
+                if (!IsRenderSuppressed())
+                {
+				
+					if (IsPartialUpdate())
+                    {
+						if(deferredStyleSheets == null)
+                        {
+							deferredStyleSheets = new ArrayList();
+                        }
+						deferredStyleSheets.Add(sclUrl);
+                    }
+					else
+						JanusClient.RegisterColorSchemeFile(this, sclUrl);
+                }
+
+				if(IsExplorerStyle() || IsOffice2003Style())
+				{
+					sclUrl = this.Page.ClientScript.GetWebResourceUrl(typeof(GridEX),
+						String.Format("Janus.Web.GridEX.ClientResources.Styles.{0}.gridEX.css",((object)VisualStyle).ToString().ToLower()));
+                    if (!IsRenderSuppressed())
+                    {
+				
+						if (IsPartialUpdate())
+						{
+							if(deferredStyleSheets == null)
+                            {
+								deferredStyleSheets = new ArrayList();
+                            }
+							deferredStyleSheets.Add(sclUrl);
+						}
+						else
+							JanusClient.RegisterColorSchemeFile(this, sclUrl);
+                    }
+				}
+			}
+		}
+		#endregion
+
+		#region PreRenderAll
+		private void PreRenderAll()
+		{
+			this.OnPreRender(EventArgs.Empty);
+			if(dropDowns != null)
+			{
+				foreach(GridEXDropDown dropDown in dropDowns)
+				{
+					dropDown.OnPreRender(EventArgs.Empty);
+				}
+			}
+		}
+		#endregion
+
+		#region OnPreRender
+		/// <summary>
+		/// Raises the OnPreRender event (use the Load event when possible).
+		/// </summary>
+		/// <remarks>
+		/// <P>PreRender event occurs before the GridEX control is rendered onscreen, so you can change values before control display.</P>
+		/// </remarks>
+		/// <param name="e"><see cref="EventArgs"/> object that contains the event data.</param>
+		protected override void OnPreRender(EventArgs e)
+		{
+			if(this.ParentTable != null || this.ParentTableSettingsRowIndex != -1 || this.ParentRow != null)
+				validateDataMember = false;
+
+            //Ensure that all DataBound operations took place before 
+            //start creating client scripts
+            this.EnsureDataBound();           
+
+			validateDataMember = true;
+
+			this.renderEnabled = true;
+			
+			this.styleDefinitions = JNSBQ.BuildStyleDefinitions((WebControl) this,this.ID,styleSheetPrefix);
+
+			RegisterStyleDefinitions(styleDefinitions);
+
+			if(!HasClientEvents() && 
+				this.OperationMode == OperationMode.CallBack
+				&& !IsRenderSuppressed() && !IsPartialUpdate() && !IsInCallback())
+			{
+				this.renderEnabled = false;
+			}
+
+
+			if (this.renderEnabled)
+			{
+				if(hierarchyChanged || dataChanged)
+				{
+					RebuildRows();
+					UpdateRows(false);
+				}
+				
+				if(pstrSelectedKeys != null ||
+					pendingSelectedRow != null)
+				{
+					GridEXRow row = null;
+					if(pstrSelectedKeys != null)
+					{
+						JanusRow dataRow = dataView.FindDataRow(pstrSelectedKeys);
+						if(dataRow != null)
+						{
+							row = this.GetRowLocator().GetRow(dataRow);
+						}
+					}
+					else if(pendingSelectedRow != null)
+					{
+						row = pendingSelectedRow;
+					}
+					
+					if(row != null && row.Position != -1)
+					{
+						if(GetPageCount() > 0 && this.AllowPaging != AllowPaging.Custom)
+						{
+							int page = GetPageOfRow(row);
+							if(GetCurrentPage() != page && page > 0 && page <= GetPageCount())
+							{
+								isChangingPage = true;
+								ChangePage(GetCurrentPage(), page);
+								isChangingPage = false;
+							}
+						}
+
+						if(row.Selected == false)
+						{
+							SelectedItems.Clear();
+							SelectedItems.AddInternal(row, true);
+							OnSelectionChanged(EventArgs.Empty);
+						}
+						else
+						{
+							SetCurrentRow(row);
+						}
+					}
+				}
+				
+				pstrSelectedKeys = null;
+				pendingSelectedRow = null;
+		
+				if(RootTable == null)
+				{
+					if(IsStartup)
+					{
+						if(!IsColorSchemeSuppressed())
+							RegisterColorScheme();
+					}
+					
+                    return;
+				}
+				
+				if(IsPagingEnabled())
+				{
+					//Refresh a Page Navigator do topo e do rodap
+					foreach (GridEXPageNavigatorPanel panel in this.PageNavigatorSettings.BottomPageNavigatorPanels)
+					{
+						if (panel is GridEXPageNavigatorTemplatePanel)
+						{
+							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
+							if ((templatePanel.Template != null) &&
+								(templatePanel.ContentControl != null) &&
+								(templatePanel.ContentControl.Parent != null))
+							{
+								templatePanel.ContentControl.DataBind();
+							}
+						}
+					}
+					foreach (GridEXPageNavigatorPanel panel in this.PageNavigatorSettings.TopPageNavigatorPanels)
+					{
+						if (panel is GridEXPageNavigatorTemplatePanel)
+						{
+							GridEXPageNavigatorTemplatePanel templatePanel = (GridEXPageNavigatorTemplatePanel)panel;
+							if ((templatePanel.Template != null) &&
+								(templatePanel.ContentControl != null) &&
+								(templatePanel.ContentControl.Parent != null))
+							{
+								templatePanel.ContentControl.DataBind();
+							}
+						}
+					}
+				}
+			}
+			
+			this.Page.ClientScript.GetPostBackEventReference(this, "");
+			
+			if(this.OperationMode == OperationMode.CallBack ||
+				HasCallbackEvents())
+			{
+				this.Page.ClientScript.GetCallbackEventReference(this,"","","");
+			}
+
+			PrepareColumns();
+			
+			if(this.IsStartup)
+			{
+				if(!IsColorSchemeSuppressed())
+					RegisterColorScheme();
+			}
+			PrepareHierarchy();
+
+			PrepareRender(e);
+
+			if(IsDesignMode)
+			{
+				//Load the Dropdown when in the Designer.
+				if(dropDowns != null)
+				{
+					foreach(GridEXDropDown dropDown in dropDowns)
+					{
+						dropDown.IsDesignerLoading = true;
+						dropDown.BindForDesigner(true);
+						dropDown.Visible = true;
+						dropDown.OnPreRender(e);
+						dropDown.IsDesignerLoading = false;
+					}
+				}
+			}
+			
+			if(!IsRenderSuppressed())
+			{
+				RegisterScriptFiles();
+			
+				RegisterClientObjects();
+
+				RegisterStyleSheets();
+				
+				RegisterStartupScript();
+			}
+			
+			this.Page.RegisterRequiresPostBack(this);
+			this.Page.RegisterRequiresRaiseEvent(this);
+			preRenderDone = true;
+		}
+		#endregion
+
+		#region CreateLayoutFromStream
+		/// <summary>
+		/// Creates a <see cref="IJanusLayout">IJanusLayout</see> from the given parameters. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="stream">A <see cref="Stream">Stream</see> where the layout data is stored.</param>
+		IJanusLayout IJanusControl.CreateLayoutFromStream(Stream stream)
+		{
+			return GridEXLayout.FromStream(stream);
+		}
+		#endregion
+
+		#region CreateLayoutFromXMLReader
+		/// <summary>
+		/// Creates a <see cref="IJanusLayout">IJanusLayout</see> from the given parameters. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="xmlReader">A <see cref="System.Xml.XmlReader">XmlReader</see> object that represents the layout XML definitions.</param>
+		IJanusLayout IJanusControl.CreateLayoutFromXMLReader(System.Xml.XmlReader xmlReader)
+		{
+			return GridEXLayout.FromXMLReader(xmlReader);
+		}
+		#endregion
+
+		#region CreateLayoutFromXMLString
+		/// <summary>
+		/// Creates a <see cref="IJanusLayout">IJanusLayout</see> from the given parameters. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="xmlString">A <see cref="String">String</see> containing the layout XML definitions.</param>
+		IJanusLayout IJanusControl.CreateLayoutFromXMLString(string xmlString)
+		{
+			return GridEXLayout.FromXMLString(xmlString);
+		}
+		#endregion
+
+		#region CreateObject
+		/// <summary>
+		/// Creates an object from the given type. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="type">A <see cref="Type">Type</see> for the object to be created. Supported types are IJanusControl and IJanusFilterCondition.</param>
+		object IJanusControl.CreateObject(Type type)
+		{
+			if (type == typeof(IJanusControl))
+			{
+				return new GridEX();
+			}
+			else if (type == typeof(IJanusFilterCondition))
+			{
+				return new GridEXFilterCondition();
+			}
+			else
+			{
+				throw new System.NotSupportedException();
+			}
+		}
+		#endregion
+
+		#region CreateLayout
+		/// <summary>
+		/// Creates the current layout for the GridEX control. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <returns>A <see cref="IJanusLayout">IJanusLayout</see> representing the current layout.</returns>
+		IJanusLayout IJanusControl.GetLayout()
+		{
+			return GetLayout();
+		}
+		#endregion
+
+		#region GetVersion
+		/// <summary>
+		/// Gets the version of the GridEX control. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <returns>A <see cref="String">String</see> representing the version.</returns>
+		string IJanusControl.GetVersion()
+		{
+			return GetVersion();
+		}
+		#endregion
+
+		#region LayoutsCollection
+		/// <summary>
+		/// Saved layouts collection. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		IList IJanusControl.Layouts
+		{
+			get
+			{
+				return this.savedLayouts;
+			}
+		}
+		#endregion
+
+		#region LoadJanusLayout(IJanusLayout)
+		/// <summary>
+		/// Loads the specified layout into the GridEX control. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="layout">A <see cref="IJanusLayout">IJanusLayout</see> representing the layout to be loaded.</param>
+		void IJanusControl.LoadJanusLayout(IJanusLayout layout)
+		{
+			if (!(layout is GridEXLayout))
+			{
+				throw new System.InvalidOperationException();
+			}
+
+			LoadLayout((GridEXLayout) layout);
+		}
+		#endregion
+
+		#region LoadLayoutFile(Stream)
+		/// <summary>
+		/// Loads a layout from the given stream. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="stream">A <see cref="Stream">Stream</see> from where the layout is loaded.</param>
+		void IJanusControl.LoadLayout(Stream stream)
+		{
+			LoadLayoutFile(stream);
+		}
+		#endregion
+
+		#region SaveLayoutFile(Stream)
+		/// <summary>
+		/// Saves a layout into the given stream. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="stream">A <see cref="Stream">Stream</see> where the layout is saved.</param>
+		void IJanusControl.SaveLayout(Stream stream)
+		{
+            SaveLayoutFile(stream);
+		}
+		#endregion
+
+		#region Identifier
+		/// <summary>
+		/// Gets the unique identifier of the control. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get
+			{
+				return null;
+			}
+		}
+		#endregion
+
+		#region IsCollection
+		/// <summary>
+		/// Gets whether the control is a collection. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		bool	IJanusXmlLayoutsSupport.IsCollection
+		{
+			get
+			{
+				return false;
+			}
+		}
+		#endregion
+
+		#region Deserialize
+		/// <summary>
+		/// Deserializes the XML layout. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="info">Layout information.</param>
+		void	IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
+		{
+			 Deserialize(info, default(PersistenceMode));
+		}
+		#endregion
+
+		#region Serialize
+		/// <summary>
+		/// Serializes the XML layout. Supports the infrastructure of the Janus Web Controls and is not intended to be called directly from your code.
+		/// </summary>
+		/// <param name="writer">Layout output.</param>
+		void	IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+		{
+			this.Serialize(writer);
+			if (savedLayouts != null && savedLayouts.Count > 0)
+                writer.AddValue("Layouts", this.savedLayouts);
+		}
+		#endregion
+
+		#region Serialize(writer)
+		private void Serialize(JanusLayoutWriter writer)
+		{
+            if (currentLayout != null)
+            {
+				currentLayout.Update();
+				if ((currentLayout.GetPersistenceMode() & PersistenceMode.TableStructure) == 0)
+                    WriteTable(writer);
+
+				if ((currentLayout.GetPersistenceMode() & PersistenceMode.FormatStyles) == 0)
+                    WriteFormatStyles(writer);
+
+				if ((currentLayout.GetPersistenceMode() & PersistenceMode.DropDowns) == 0)
+                    WriteDropDowns(writer);
+
+				if ((currentLayout.GetPersistenceMode() & PersistenceMode.AppearanceProperties) == 0)
+                    WriteAppearance(writer);
+
+				if ((currentLayout.GetPersistenceMode() & PersistenceMode.OtherProperties) == 0)
+				{
+                    WritePropertyValues(writer);
+                    WriteSelectedItems(writer);
+				}
+			}
+			else
+			{
+				WriteTable(writer);
+				WriteFormatStyles(writer);
+				WriteDropDowns(writer);
+				WriteAppearance(writer);
+                WritePropertyValues(writer);
+				WriteSelectedItems(writer);
+			}
+		}
+		#endregion
+
+		#region WriteDropDowns
+		private void WriteDropDowns(JanusLayoutWriter info)
+		{
+			if (dropDowns != null && dropDowns.Count >  0)
+            {
+				info.AddValue("DropDowns", dropDowns);
+            }
+		}
+		#endregion
+
+		#region WriteTable
+		private void WriteTable(JanusLayoutWriter info)
+		{
+			if(RootTable != null)
+				info.AddValue("Table", RootTable);
+		}
+		#endregion
+
+		#region WriteFormatStyles
+		private void WriteFormatStyles(JanusLayoutWriter info)
+		{
+			if(formatStyles != null && formatStyles.Count > 0)
+				info.AddValue("FormatStyles", formatStyles);
+        }
+		#endregion
+
+		#region ClearFormatStyles
+		private void ClearFormatStyles()
+		{
+			alternatingRowFormatStyle = null;
+			filterRowFormatStyle = null;
+			focusCellFormatStyle = null;
+			groupByBoxFormatStyle = null;
+			groupByBoxInfoFormatStyle = null;
+			groupRowFormatStyle = null;
+			headerFormatStyle = null;
+			newRowFormatStyle = null;
+			pageNavigatorFormatStyle = null;
+			previewRowFormatStyle = null;
+			rowFormatStyle = null;
+			selectedFormatStyle = null;
+			tableHeaderFormatStyle = null;
+			totalRowFormatStyle = null;
+		}
+		#endregion
+
+		#region ReadAppearance
+		private void ReadAppearance(JanusLayoutReader info)
+		{
+			this.ClearFormatStyles();
+			this.BackColor = (Color) JanusLayoutReader.GetPropertyValue(info, "BackColor",typeof(Color), Color.Empty);
+			this.BorderColor = (Color) JanusLayoutReader.GetPropertyValue(info,"BorderColor",typeof(Color), Color.Empty);
+			this.BorderStyle = (BorderStyle) JanusLayoutReader.GetPropertyValue(info,"BorderStyle",typeof(BorderStyle), BorderStyle.None);
+			this.BorderWidth = (Unit) JanusLayoutReader.GetPropertyValue(info,"BorderWidth",typeof(Unit), Unit.Empty);
+			
+            this.Font.Bold = (bool) JanusLayoutReader.GetPropertyValue(info,"Font.Bold",typeof(bool), false);
+			this.Font.Italic = (bool) JanusLayoutReader.GetPropertyValue(info,"Font.Italic",typeof(bool), false);
+            this.Font.Name = (string) JanusLayoutReader.GetPropertyValue(info,"Font.Name",typeof(string), string.Empty);
+
+            string strFontNames = (string)JanusLayoutReader.GetPropertyValue(info, "Font.Names", typeof(string), String.Empty);
+            if (strFontNames != null && strFontNames.Length > 0)
+                this.Font.Names = strFontNames.Split(',');
+            else
+                this.Font.Names = new string[] {};
+
+			this.Font.Overline = (bool) JanusLayoutReader.GetPropertyValue(info,"Font.Overline",typeof(bool), false);
+			this.Font.Size = (FontUnit) JanusLayoutReader.GetPropertyValue(info,"Font.Size",typeof(FontUnit), FontUnit.Empty);
+			this.Font.Strikeout = (bool) JanusLayoutReader.GetPropertyValue(info,"Font.Strikeout",typeof(bool), false);
+			this.Font.Underline = (bool) JanusLayoutReader.GetPropertyValue(info,"Font.Underline",typeof(bool), false);
+			this.ForeColor = (Color) JanusLayoutReader.GetPropertyValue(info,"ForeColor",typeof(Color), Color.Empty);
+			this.GridLineColor = (Color) JanusLayoutReader.GetPropertyValue(info,"GridLineColor",typeof(Color), SystemColors.ScrollBar);
+			this.GridLines = (GridLines) JanusLayoutReader.GetPropertyValue(info,"GridLines",typeof(GridLines), Janus.Web.GridEX.GridLines.Both);
+			this.GridLineStyle = (GridLineStyle) JanusLayoutReader.GetPropertyValue(info,"GridLineStyle",typeof(GridLineStyle), GridLineStyle.Solid);
+			this.Height = (Unit) JanusLayoutReader.GetPropertyValue(info,"Height",typeof(Unit), Unit.Empty);
+			this.Width = (Unit) JanusLayoutReader.GetPropertyValue(info,"Width",typeof(Unit), Unit.Empty);
+
+            PropertyValue pv = null; 
+
+			pv = info["AlternatingRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.AlternatingRowFormatStyle);
+			else
+				alternatingRowFormatStyle = null;
+
+			pv = info["FilterRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.FilterRowFormatStyle);
+			else
+				filterRowFormatStyle = null;
+
+			pv = info["FocusCellFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.FocusCellFormatStyle);
+			else
+				focusCellFormatStyle = null;
+
+			pv = info["GroupByBoxFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupByBoxFormatStyle);
+			else
+				groupByBoxFormatStyle = null;
+
+			pv = info["GroupByBoxInfoFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupByBoxInfoFormatStyle);
+			else
+				groupByBoxInfoFormatStyle = null;
+
+			pv = info["GroupRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupRowFormatStyle);
+			else
+				groupRowFormatStyle = null;
+
+			pv = info["GroupIndentFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupIndentFormatStyle);
+			else
+				groupIndentFormatStyle = null;
+
+			pv = info["GroupRowIndentJunctionFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupRowIndentJunctionFormatStyle);
+			else
+				groupRowIndentJunctionFormatStyle = null;
+
+			pv = info["GroupTotalRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.GroupTotalRowFormatStyle);
+			else
+				groupTotalRowFormatStyle = null;
+
+			pv = info["HeaderFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.HeaderFormatStyle);
+			else
+				headerFormatStyle = null;
+
+			pv = info["NewRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.NewRowFormatStyle);
+			else
+				newRowFormatStyle = null;
+
+			pv = info["PageNavigatorFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.PageNavigatorFormatStyle);
+			else
+				pageNavigatorFormatStyle = null;
+
+			pv = info["PreviewRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.PreviewRowFormatStyle);
+			else
+				previewRowFormatStyle = null;
+
+			pv = info["RowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.RowFormatStyle);
+			else
+				rowFormatStyle = null;
+
+			pv = info["SelectedFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.SelectedFormatStyle);
+			else
+				selectedFormatStyle = null;
+
+			pv = info["TableHeaderFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.TableHeaderFormatStyle);
+			else
+				tableHeaderFormatStyle = null;
+
+			pv = info["TotalRowFormatStyle"];
+			if ( pv != null)
+				pv.DeserializeObject(this.TotalRowFormatStyle);
+			else
+				totalRowFormatStyle = null;
+		}
+		#endregion
+		#endregion
+	}
+	#endregion
+}

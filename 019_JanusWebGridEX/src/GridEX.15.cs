@@ -1,0 +1,165 @@
+using System.Drawing;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using Janus.Web.Common;
+using Janus.Web.Common.Layouts;
+using EncodedStrings = global::a;
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX
+	{
+		private void WriteAppearanceValues(JanusLayoutWriter janusLayoutWriter)
+		{
+			Color backColor = base.BackColor;
+			if (!backColor.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), (object)base.BackColor);
+			}
+			backColor = base.BorderColor;
+			if (!backColor.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), (object)base.BorderColor);
+			}
+			if (base.BorderStyle != BorderStyle.None)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), (object)base.BorderStyle);
+			}
+			Unit borderWidth = base.BorderWidth;
+			if (!borderWidth.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒫᓘᓛᓍᓎᓛᓀᓒᓍᓝᓑ"), (object)base.BorderWidth);
+			}
+			if (base.Font.Bold)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒫᓘᓕᓍ"), (object)base.Font.Bold);
+			}
+			if (base.Font.Italic)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒲᓝᓊᓕᓒᓌ"), (object)base.Font.Italic);
+			}
+			if (base.Font.Name != EncodedStrings.asl("") && base.Font.Name.Length > 0)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒷᓊᓖᓎ"), (object)base.Font.Name);
+			}
+			if (base.Font.Names != null && base.Font.Names.Length > 0)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒷᓊᓖᓎᓜ"), (object)string.Join(EncodedStrings.asl("ᒕ"), base.Font.Names));
+			}
+			if (base.Font.Overline)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒸᓟᓎᓛᓕᓒᓗᓎ"), (object)base.Font.Overline);
+			}
+			Unit size = base.Font.Size.Unit;
+			if (!base.Font.Size.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒼᓒᓣᓎ"), (object)base.Font.Size);
+			}
+			if (base.Font.Strikeout)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒼᓝᓛᓒᓔᓎᓘᓞᓝ"), (object)base.Font.Strikeout);
+			}
+			if (base.Font.Underline)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓗᓝᒾᓗᓍᓎᓛᓕᓒᓗᓎ"), (object)base.Font.Underline);
+			}
+			backColor = base.ForeColor;
+			if (!backColor.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"), (object)base.ForeColor);
+			}
+			if (this.GridLineColor != SystemColors.ScrollBar)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), (object)this.GridLineColor);
+			}
+			if (this.GridLines != GridLines.Both)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), (object)this.GridLines);
+			}
+			if (this.GridLineStyle != GridLineStyle.Solid)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), (object)this.GridLineStyle);
+			}
+			Unit height = base.Height;
+			if (!height.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒱᓎᓒᓐᓑᓝ"), (object)base.Height);
+			}
+			height = base.Width;
+			if (!height.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᓀᓒᓍᓝᓑ"), (object)base.Width);
+			}
+			if (this.acj != null && !this.acj.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acj);
+			}
+			if (this.acl != null && !this.acl.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓒᓕᓝᓎᓛᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acl);
+			}
+			if (this.afu != null && !this.afu.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒯᓘᓌᓞᓜᒬᓎᓕᓕᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.afu);
+			}
+			if (this.acm != null && !this.acm.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acm);
+			}
+			if (this.acn != null && !this.acn.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acn);
+			}
+			if (this.acp != null && !this.acp.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acp);
+			}
+			if (this.acq != null && !this.acq.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acq);
+			}
+			if (this.acr != null && !this.acr.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒻᓘᓠᒲᓗᓍᓎᓗᓝᒳᓞᓗᓌᓝᓒᓘᓗᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acr);
+			}
+			if (this.aco != null && !this.aco.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.aco);
+			}
+			if (this.acs != null && !this.acs.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acs);
+			}
+			if (this.act != null && !this.act.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.act);
+			}
+			if (this.acu != null && !this.acu.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓊᓐᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acu);
+			}
+			if (this.acv != null && !this.acv.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.acv);
+			}
+			if (this.acw != null && !this.acw.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.RowFormatStyle);
+			}
+			if (this.acx != null && !this.acx.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.SelectedFormatStyle);
+			}
+			if (this.acy != null && !this.acy.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.TableHeaderFormatStyle);
+			}
+			if (this.acz != null && !this.acz.IsEmpty)
+			{
+				janusLayoutWriter.AddValue(EncodedStrings.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.TotalRowFormatStyle);
+			}
+		}
+	}
+}

@@ -1,0 +1,497 @@
+#region--- Imports ---
+using System;
+using System.Collections;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using System.Resources;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Xml;
+using Janus.Web.Common;
+using Janus.Web.Data;
+using Janus.Web.GridEX.Design;
+using Janus.Web.GridEX.EditControls;
+#endregion
+
+namespace Janus.Web.GridEX {
+    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
+
+        #region--- Eventos del Proceso ASP.NET ---
+        /// <summary>
+        /// Realiza el procesamiento de los datos contenidos en el objeto HTTP de solicitud POST.
+        /// </summary>
+        /// <param name="postDataKey">Clave de los datos de publicación.</param>
+        /// <param name="values">Diccionario que contiene todas las claves y todos los valores de los datos de publicación.</param>
+        protected virtual bool LoadPostData(string postDataKey, NameValueCollection values) {
+            if (ahg) {
+                this.baw();
+                this.c(false);
+            }
+            if (this.RequiresDataBinding) {
+                EnsureDataBound();
+            }
+            if (E()) {
+                this.bah();
+            }
+            if (this.b()) {
+                this.adw = values[this.ClientID + "eventparameter"];
+                this.adx = values[this.ClientID + "IsSimple"];
+                if (!string.IsNullOrEmpty(this.adx)) {
+                    string isPostBackClientID = values["__EVENTTARGET"];
+                    string isPostBackMethodName = values["__EVENTARGUMENT"];
+                    if (isPostBackClientID != null && isPostBackMethodName != null && string.Compare(isPostBackClientID, this.ClientID, true) == 0 && string.Compare(isPostBackMethodName, "DoPostBack", true) == 0) { this.aig = false; }
+                }
+                string value = values.Get(this.ClientID + "CurrentColumn");
+                if (!string.IsNullOrEmpty(value)) {
+                    this.CurrentColumn = this.bal(value);
+                }
+            }
+            if (!this.b()) {
+                string sKey = string.Format("{0}-ClientTableId@", this.ClientID);
+                string sKey2 = string.Format("{0}-ClientRowId@", this.ClientID);
+                foreach (string sValue in values) {
+                    if (sValue.IndexOf(sKey) >= 0) {
+                        if (this.ady == null) { this.ady = new System.Collections.ArrayList(); }
+                        this.ady.Add(sValue);
+                        this.ady.Add(values[sValue]);
+                    }
+                    else if (sValue.IndexOf(sKey2) >= 0) {
+                        if (this.adz == null) { this.adz = new System.Collections.ArrayList(); }
+                        this.adz.Add(sValue);
+                        this.adz.Add(values[sValue]);
+                    }
+                }
+            }
+            if (this.b() && this.ColumnAutoResize == true) {
+                this.ach = string.IsNullOrEmpty(values.Get(this.ClientID + "ReszieableIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "ReszieableIndex"));
+            }
+            if (this.b()) {
+                this.aci = string.IsNullOrEmpty(values.Get(this.ClientID + "FroozenDividerIndex")) ? -1 : int.Parse(values.Get(this.ClientID + "FroozenDividerIndex"));
+            }
+            ArrayList rootTableWithRows = null;
+            if (this.Tables.Count > 0) {
+                // Tables analysis...
+                string hidClientTableInfo = null;
+                foreach(GridEXTable table in this.Tables) {
+                    hidClientTableInfo = values.Get(table.e() + "ExpandedRows");
+                    if (!string.IsNullOrEmpty(hidClientTableInfo)) {
+                        table.b(hidClientTableInfo);
+                    }
+                    if (rootTableWithRows == null) {
+                        if (table.e()) {
+                            rootTableWithRows = new ArrayList();
+                            rootTableWithRows.Add(table);
+                        }
+                    }
+                    else if (!rootTableWithRows.Contains(table) && table.e()) {
+                        rootTableWithRows.Add(table);
+                    }
+                }
+                string hidClientRows = values.Get(this.ClientID + "Rows");
+                if (!string.IsNullOrEmpty(hidClientRows)) {
+                    string[] rows = hidClientRows.Split('|');
+                    foreach(string info in rows) {
+                        string[] infoRow = info.Split(',');
+                        GridEXTable table = this.Tables.a(infoRow[0]);
+                        if (rootTableWithRows.Contains(table)) {
+                            if (table.ParentTable == null) {
+                                //we're dealing with a root table
+                                this.b(infoRow[1] == "1");
+                            }
+                            else {
+                                this.a(infoRow[1] == "1", table, infoRow[2]);
+                            }
+                        }
+                    }
+                }
+            }
+            string hidClientRow = values.Get(this.ClientID + "RowsAux");
+            if (!string.IsNullOrEmpty(hidClientRow) && this.a() != null) {
+                string[] rows = hidClientRow.Split('|');
+                string[] infoRow = null;
+                GridEXRow row = null;
+                foreach (string info in rows) {
+                    infoRow = info.Split(',');
+                    row = this.a().bfm(infoRow[0]);
+                    if (row != null) {
+                        row.h(infoRow[1] == "1");
+                        if (infoRow[2] != "-1" && row.RowType == RowType.Record) {
+                            row.PreviewRowVisible = infoRow[2] == "1";
+                        }
+                        if (infoRow[3] != "-1") {
+                            if ((row.RowType == RowType.Record || row.RowType == RowType.GroupHeader) == true) {
+                                if (rootTableWithRows != null) {
+                                    bool hasRootTable = rootTableWithRows.Contains(row.Table);
+                                    if (hasRootTable && row.Table.cy == null) {
+                                        bool state = infoRow[3] == "1";
+                                        if (state != row.IsChecked || this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild && row.ChildrenLoaded == true && row.Children > 0) {
+                                            row.IsChecked = state;
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                        if (row.RowType == RowType.FilterRow) {
+                            if (infoRow[4] == "1") {
+                                if (this.adx.Length == 0 || this.adx.IndexOf("GridFilter") == -1) {
+                                    this.agk = true;
+                                }
+                            }
+                        }
+                        this.SelectedItems.ave(row, infoRow[4] == "1");
+                        if (infoRow[5] == "1") {
+                            this.c(row);
+                            if (this.RowStateMode == RowStateMode.Lite && this.adj != null && this.adj.RowType == RowType.NewRecord) {
+                                this.ail = this.adj;
+                            }
+                        }
+                        else if (infoRow[5] == "-1" && this.adj == row) {
+                            this.c((GridEXRow)null);
+                        }
+                    }
+                }
+            }
+            if ((this.S() && this.OperationMode == OperationMode.Server) || this.S()) {
+                this.Page.RegisterRequiresPostBack(this);
+            }
+            if (!this.T() && this.adx != null && this.adx.Length > 0) {
+                return true;
+            }
+            if (this.x() && ((GridEXDropDown)this).a() != null) {
+                ComboBase list = ((GridEXDropDown)this).a();
+                list.ayu();
+            }
+            return false;
+        }
+        bool IPostBackDataHandler.LoadPostData(string postDataKey, NameValueCollection values) {
+            if (this.I() && this.aij) {
+                return false;
+            }
+            bool changed = LoadPostData(postDataKey, values);
+            if (changed) {
+                if (this.T() || this.S()) {
+                    string argument = this.Page.Request["__EVENTARGUMENT"];
+                    if (string.IsNullOrEmpty(argument)) {
+                        argument = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒹᒪᒻᒪᒶ")];
+                    }
+                    if (string.Compare(argument, global::a.asl("ᒻᓎᓜᓞᓖᓎᒮᓍᓒᓝᓒᓗᓐ"), true) == 0) {
+                        string target = this.Page.Request["__EVENTTARGET"];
+                        if (string.IsNullOrEmpty(target)) {
+                            target = this.Page.Request[global::a.asl("ᓈᓈᒬᒪᒵᒵᒫᒪᒬᒴᒲᒭ")];
+                        }
+                        if (string.Compare(target, this.UniqueID, true) == 0 && !this.I() && !this.S()) {
+                            changed = false;
+                        }
+                    }
+                }
+            }
+            else if (this.T() && !string.IsNullOrEmpty(this.adx)) {
+                changed = true;
+                this.aii = true;
+            }
+            this.aij = true;
+            return changed;
+        }
+        /// <summary>
+        /// Procesa los datos enviados desde el cliente.
+        /// </summary>
+        protected virtual void RaisePostDataChangedEvent() {
+            if (this.adx.Length > 0) {
+                if (this.ahg) { this.baw(); }
+                this.adx = this.adx.Replace("_AmpersandString_", "&");
+                this.adx = this.adx.Replace("_PercentString_", "%");
+                if (this.adx.IndexOf("<ApplyFilter") >= 0) {
+                    if (this.FilterMode != FilterMode.None) {
+                        this.ProcessClientFilter();
+                    }
+                } else if (this.adx.IndexOf("rows callback-non-groupedupdate") >= 0) {
+                    this.bdq();
+                }
+                else if (this.UpdateMode == UpdateMode.RowUpdateBatch) {
+                    if (this.adx.IndexOf("<Rows IsGrouped='true'>") >= 0 || this.adx.IndexOf("<Rows IsGrouped=\"true\">") >= 0) {
+                        this.ProcessClientRows();
+                    } else if (this.adx.IndexOf("<Rows IsGrouped='false'>") >= 0){
+                        this.ProcessClientRows();
+                    }
+                    else {
+                        this.bdq();
+                    }
+                }
+                else {
+                    this.ProcessClientRows();
+                }
+            }
+            if(this.aii) {
+                this.adx = string.Empty;
+            }
+        }
+        void IPostBackDataHandler.RaisePostDataChangedEvent() {
+            RaisePostDataChangedEvent();
+        }
+        /// <summary>
+        /// Procesa un evento devuelto de un control ASP.NET durante el ciclo de vida.
+        /// </summary>
+        /// <param name="eventArgument">Cadena opcional de datos sobre el evento.</param>
+        protected virtual void RaisePostBackEvent(string eventArgument) {
+            if (!string.IsNullOrEmpty(eventArgument)) {
+                if (this.T() == true) { return; } //procesado en RaisePostData
+                if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒰᓛᓘᓞᓙᓜᒬᓑᓊᓗᓐᓒᓗᓐ")) == 0) {
+                    this.l(eventArgument);
+                }
+                else if (string.Compare(eventArgument, global::a.asl("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0) {
+                    this.V();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒫᓞᓝᓝᓘᓗᒬᓕᓒᓌᓔ"), 0) >= 0) {
+                    this.t(eventArgument);
+                }
+                else if (eventArgument.IndexOf("<DoubleClick>", 0) >= 0) {
+                    this.OnDoubleClick(EventArgs.Empty);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒵᓒᓗᓔᒬᓕᓒᓌᓔᓎᓍ"), 0) >= 0) {
+                    this.v(eventArgument);
+                }
+                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ"), true) == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) == 0) {
+                    this.j(eventArgument);
+                }
+                else if (string.Compare(eventArgument, global::a.asl("ᒬᓘᓕᓞᓖᓗᒶᓘᓟᓎᓍ"), true) == 0) {
+                    this.U();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓊᓗᓐᓎᒹᓊᓐᓎᒼᓒᓣᓎ")) == 0) {
+                    this.q(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒹᓊᓐᓎ"), 0) == 0) {
+                    this.s(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓑᓘᓠᒫᓕᓘᓌᓔ"), 0) >= 0) {
+                    this.r(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒬᓘᓕᓞᓖᓗᒼᓠᓊᓙᓙᓒᓗᓐ"), 0) >= 0) {
+                    this.W();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓕᓒᓌᓔᒱᓎᓊᓍᓎᓛᒼᓎᓕᓎᓌᓝᓘᓛ"), 0) == 0) {
+                    this.k(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᓎᓍᒬᓑᓊᓗᓐᓎᓍ"), 0) == 0) {
+                    this.x(eventArgument);
+                }
+                else if (eventArgument.IndexOf("DoPostBack", 0) == 0) {
+                    this.bdo();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒣ"), 0) == 0) {
+                    this.n(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0) == 0) {
+                    this.m(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓡᓙᓊᓗᓍ"), 0) == 0) {
+                    this.n(string.Empty);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒣ"), 0) == 0) {
+                    this.p(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎᒪᓗᓍᒼᓎᓕᓎᓌᓝᒣ"), 0) == 0) {
+                    this.o(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓕᓊᓙᓜᓎ"), 0) == 0) {
+                    this.p(string.Empty);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒼᓎᓕᓎᓌᓝᓒᓘᓗᒬᓑᓊᓗᓐᓎᓍᒣ"), 0) == 0) {
+                    this.w(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒮᓍᓒᓝᒣ"), 0) == 0) {
+                    this.i(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓊᓗᓌᓎᓕᒮᓍᓒᓝᒣ"), 0) == 0) {
+                    this.HandleReservedCommandA(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓘᓖᓖᓒᓝᒮᓍᓒᓝᒣ"), 0) == 0) {
+                    this.h(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒭᓎᓕᓎᓝᓎᒣ"), 0) == 0) {
+                    this.e(eventArgument);
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒪᓙᓙᓕᓢᒯᓒᓕᓝᓎᓛᒣ"), 0) == 0) {
+                    this.bdg();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒻᓎᓖᓘᓟᓎᒯᓒᓕᓝᓎᓛᒣ"), 0) == 0) {
+                    this.bdi();
+                }
+                else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0) == 0) {
+                    this.HandleReservedCommandB(eventArgument);
+                }
+                if (this.aeu != null) {
+                    this.aeu.Update();
+                }
+            }
+        }
+        void IPostBackEventHandler.RaisePostBackEvent(string eventArgument) {
+            RaisePostBackEvent(eventArgument);
+        }
+        #endregion
+        #region--- Métodos Privados ---
+        /// <summary>
+        /// Devuelve la fila a partir del clientid de la cache.
+        /// </summary>
+        private GridEXRow GetRowByClientId(string ClientID) {
+            GridEXRow gridEXRow = null;
+            try {
+                int rowIndex = ClientID.LastIndexOf('_');
+                int id = int.Parse(ClientID.Substring(rowIndex + 1));
+                gridEXRow = this.ahf.bfl(id);
+            } catch{}
+            return gridEXRow;
+        }
+        /// <param name="eventArgument">Valor de la cadena proveniente del Evento</param>
+        internal void e(string eventArgument) {
+            GridEXRow row = this.GetRowByClientId(eventArgument);
+            if (row == null) {
+                return;
+            }
+            ArrayList rows = new ArrayList();
+            rows.Add(row);
+            this.b(rows);
+        }
+        private void HandleReservedCommandA(string eventArgument) {
+        }
+        private void HandleReservedCommandB(string eventArgument) {
+        }
+        internal void bdg() {
+        }
+        internal void bdi() {
+            if (this.RowStateMode == RowStateMode.Lite && this.adu == false) {
+                this.DataBind();
+            }
+            if (this.RootTable == null) throw new InvalidOperationException();
+            if (this.FilterRow == null) return;
+            this.RootTable.RemoveFilter();
+        }
+        /// <summary>
+        /// Aplica un filtro basado en el contenido de la fila del filtro.
+        /// </summary>
+        private void ApplyFilterRow(GridEXRow row) {
+            CancelEventArgs e = new CancelEventArgs();
+            OnApplyingFilter(e);
+            if (!e.Cancel && FilterMode == FilterMode.Automatic) {
+                Object value = null;
+                GridEXFilterCondition grpFC = new GridEXFilterCondition();
+                if (IsTrackingViewState) {
+                    ((IStateManager)grpFC).TrackViewState();
+                }
+                grpFC.vv = true; //auto creado
+                foreach (GridEXCell cell in row.Cells) {
+                    if (cell.Value != null && cell.Text != global::a.asl("") || (cell.Column.FilterRowComparison == ConditionOperator.IsEmpty || cell.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)) {
+                        value = cell.Value;
+                        if (cell.Column.CompareTarget == ColumnCompareTarget.Text) {
+                            value = cell.Text;
+                        }
+                        GridEXFilterCondition fc;
+                        if (value is string) {
+                            string strValue = (string)value;
+                            if (strValue == "*") {
+                                strValue = "**";
+                            }
+                            if (strValue.StartsWith("*") && strValue.EndsWith("*")) {
+                                strValue = strValue.Substring(1, strValue.Length - 2);
+                                fc = new GridEXFilterCondition(cell.Column, ConditionOperator.Contains, strValue);
+                                grpFC.AddCondition(LogicalOperator.And, fc);
+                            } else if (strValue.EndsWith("*")) {
+                                fc = new GridEXFilterCondition(cell.Column, ConditionOperator.BeginsWith, strValue.Substring(0, strValue.Length - 1));
+                                grpFC.AddCondition(LogicalOperator.And, fc);
+                            } else if (strValue.StartsWith("*")) {
+                                strValue = strValue.Substring(1);
+                                fc = new GridEXFilterCondition(cell.Column, ConditionOperator.EndsWith, strValue);
+                                grpFC.AddCondition(LogicalOperator.And, fc);
+                            } else {
+                                fc = new GridEXFilterCondition(cell.Column, cell.Column.FilterRowComparison, strValue);
+                                grpFC.AddCondition(LogicalOperator.And, fc);
+                            }
+                        } else {
+                            fc = new GridEXFilterCondition(cell.Column, cell.Column.FilterRowComparison, value);
+                            grpFC.AddCondition(LogicalOperator.And, fc);
+                        }
+                    }
+                }
+                // Set FilterCondition object for root table
+                if (grpFC != null && grpFC.Conditions.Count > 0) {
+                    this.RootTable.FilterCondition = grpFC;
+                } else {
+                    if (this.RootTable.FilterCondition != null) {
+                        this.RootTable.RemoveFilter();
+                    }
+                }
+            }
+            OnFilterApplied(EventArgs.Empty);
+        }
+        internal void h(string eventArgument) {
+        }
+        internal void i(string eventArgument) {
+        }
+        private string EscapeClientXml(string s) {
+            bool found = false;
+            while (!found) { // Make sure both versions are included
+                if (s.IndexOf("<![CDATA[") >= 0 && s.IndexOf("&lt;![CDATA[") < 0) {
+                    s = s.Replace("<![CDATA[", "&lt;![CDATA[");
+                }
+                else { found = true; }
+            }
+            found = false;
+            while (!found) { // remove unwanted chars
+                if (s.IndexOf("\u000b") >= 0) {
+                    s = s.Replace("\u000b", "&#x0B;");
+                }
+                else { found = true; }
+            }
+            return s;
+        }
+        /// <summary>
+        /// Procesa las filas enviadas desde el cliente.
+        /// </summary>
+        private void ProcessClientRows() {
+            if (this.adx != null && this.adx.Length > 0) {
+                XmlAttribute xmlAttr = null;
+                XmlDocument doc = new XmlDocument();
+                doc.XmlResolver = null;
+                doc.LoadXml(EscapeClientXml(this.adx));
+                xmlAttr = doc.DocumentElement.Attributes["IsGrouped"];
+                if (xmlAttr == null || xmlAttr.Value.Length == 0) {
+                    throw new Exception("Los datos enviados desde el cliente estan corruptos:\rNo tiene el atributo IsGrouped o su valor es null o vacío.");
+                }
+                if (xmlAttr.Value == "1") {
+                    this.d(doc.DocumentElement);
+                } else if (xmlAttr.Value == global::a.asl("ᒛ")) {
+                    this.e(doc.DocumentElement);
+                } else if (xmlAttr.Value == global::a.asl("ᒜ")) {
+                    if (doc.DocumentElement.ChildNodes.Count > 0) {
+                        if (doc.DocumentElement.ChildNodes.Count > 1) {
+                            this.b(doc.DocumentElement);
+                        } else {
+                            this.c(doc.DocumentElement.ChildNodes[0]);
+                        }
+                    } else {
+                        this.c(doc.DocumentElement);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Ejecuta la filtración de los Datos.
+        /// </summary>
+        private void ProcessClientFilter() {
+            if (this.adx != null && this.adx.Length > 0) {
+                XmlAttribute xmlAttr = null;
+                XmlDocument doc = new XmlDocument();
+                doc.XmlResolver = null;
+                doc.LoadXml(EscapeClientXml(this.adx));
+                xmlAttr = doc.DocumentElement.Attributes["IsGrouped"];
+                if (xmlAttr == null || xmlAttr.Value.Length == 0) {
+                    throw new Exception("Los datos enviados desde el cliente estan corruptos:\rNo tiene el atributo IsGrouped o su valor es null o vacío.");
+                }
+                if (xmlAttr.Value == "callback-apply-filter") {
+                    this.a(doc.DocumentElement);
+                }
+            }
+        }
+        #endregion
+    }
+}

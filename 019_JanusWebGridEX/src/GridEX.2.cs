@@ -1,0 +1,609 @@
+using System;
+using System.ComponentModel;
+using System.Web.UI.WebControls;
+using System.Web.UI;
+using Janus.Web.GridEX.Data;
+using Janus.Web.Data;
+using Janus.Web.Common;
+using System.Web.UI.Design;
+
+namespace Janus.Web.GridEX {
+	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport {
+		[Category("Table View")]
+		[Description("Gets or sets a value indicating whether a total row should be displayed at the end of the list.")]
+		[DefaultValue(InheritableBoolean.False)]
+		public InheritableBoolean TotalRow {
+			get { return Janus.Web.GridEX.Data.JNSV.a(this.aeq.TableTotalRows); }
+			set {
+				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.JNSV.a(value, false);
+				if (this.TotalRow != InheritableBoolean.False) {
+					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;
+				}
+				else {
+					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = null;
+				}
+			}
+		}
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		[DefaultValue(null)]
+		[Description("Gets a GridEXClientEvents object to set up gridex client events. ")]
+		[PersistenceMode(PersistenceMode.InnerProperty)]
+		public GridEXClientEvents ClientEvents {
+			get {
+				if (this.adi == null) {
+					adi = new GridEXClientEvents();
+					if (IsTrackingViewState)
+						((IStateManager)this.adi).TrackViewState();
+				}
+
+				return this.adi;
+			}
+		}
+		internal int NavigatorPageBlock {
+			get { return this.PageNavigatorSettings.CurrentPageBlock; }
+			set { this.PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (Object)value); }
+		}
+		internal int NavigatorPageIndex {
+			get { return this.PageNavigatorSettings.CurrentPageIndex; }
+			set {
+				if (value != this.PageNavigatorSettings.CurrentPageIndex) {
+					aci = -1;
+				}
+				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), (Object)value);
+			}
+		}
+		[DefaultValue(ChildLoadingMode.OnDemand)]
+		[Description("Gets or sets a value containing the loading mode of children rows. ")]
+		public ChildLoadingMode ChildLoadingMode {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒬᓑᓒᓕᓍᒵᓘᓊᓍᓒᓗᓐᒶᓘᓍᓎ")];
+				return ah != null ? (ChildLoadingMode)ah : ChildLoadingMode.OnDemand;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(ChildLoadingMode), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == ChildLoadingMode.OnDemand) {
+					ViewState[global::a.asl("ᒬᓑᓒᓕᓍᒵᓘᓊᓍᓒᓗᓐᒶᓘᓍᓎ")] = null;
+				}
+				else {
+					ViewState[global::a.asl("ᒬᓑᓒᓕᓍᒵᓘᓊᓍᓒᓗᓐᒶᓘᓍᓎ")] = value;
+				}
+			}
+		}
+		[Category("Images")]
+		[DefaultValue("jsRemFilter.gif")]
+		[Description("Gets or sets a string that contains the URL image to display in filter row")]
+		public string ClearFilterImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒬᓕᓎᓊᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ");
+			}
+			set {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					ViewState[global::a.asl("ᒬᓕᓎᓊᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					ViewState[global::a.asl("ᒬᓕᓎᓊᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string ClearFilterImageUrl {
+			get {
+				if (string.Compare(ClearFilterImage, global::a.asl("ᓓᓜᒻᓎᓖᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					return bbf(ClearFilterImage);
+				}
+				return ClearFilterImage;
+			}
+		}
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
+		public int RecordCount { get { return this.aeq.a(); } }
+		private int RenderedRowCount {
+			get {
+				int ah = 0;
+				GridEXRow[] ai = GetRowsInPage();
+				foreach (GridEXRow @as in ai) {
+					ah += @as.bgl(ai);
+				}
+				if (this.y() && this.NavigatorPageIndex > 1) {
+					if (this.FilterMode != FilterMode.None) {
+						ah++;
+					}
+					if (this.NewRowPosition == NewRowPosition.TopRow) {
+						foreach (GridEXTable by in this.Tables) {
+							if (by.g()) {
+								ah++;
+								break;
+							}
+						}
+					}
+				}
+				return ah;
+			}
+		}
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
+		public int RowCount { get { return this.aeq.RowManager.Count; } }
+		[Description("Gets or sets a value that specifies how rows are checked in a hierarchical grid.")]
+		[DefaultValue(RowCheckStateBehavior.CheckIndividualRows)]
+		public RowCheckStateBehavior RowCheckStateBehavior {
+			get { return JNSV.a(this.aeq.CheckedBehavior); }
+			set {
+				this.aeq.CheckedBehavior = JNSV.a(value);
+				if (this.RowCheckStateBehavior != RowCheckStateBehavior.CheckIndividualRows) {
+					ViewState[global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ")] = this.RowCheckStateBehavior;
+				}
+				else {
+					ViewState[global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ")] = null;
+				}
+			}
+		}
+		internal JNSCN ThemeResources { get { return this.ahf; } }
+		internal bool ShowFilterRow {
+			get {
+				if (this.x()) {
+					return false;
+				}
+				return (this.FilterMode != FilterMode.None);
+			}
+		}
+		internal bool HasEditableTables {
+			get {
+				if (this.x()) {
+					return false;
+				}
+				if (this.aef == null) {
+					aef = false;
+					foreach (GridEXTable ah in this.Tables) {
+						if (ah.g() || ah.h()) {
+							aef = true;
+							break;
+						}
+					}
+				}
+				return (bool)aef;
+			}
+		}
+		internal bool HasDeletableTables {
+			get {
+				if (this.x()) {
+					return false;
+				}
+				if (this.aeg == null) {
+					aeg = false;
+					foreach (GridEXTable ah in this.Tables) {
+						if (ah.j()) {
+							aeg = true;
+							break;
+						}
+					}
+				}
+				return (bool)aeg;
+			}
+		}
+		[Description("Gets or sets a value indicating whether repeat broken hierarchy when the control is paged.")]
+		[DefaultValue(true)]
+		public bool RepeatBrokenHierarchy {
+			get {
+				if (ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒫᓛᓘᓔᓎᓗᒱᓒᓎᓛᓊᓛᓌᓑᓢ")] != null) {
+					return false;
+				}
+				return true;
+			}
+			set {
+				if (value) {
+					ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒫᓛᓘᓔᓎᓗᒱᓒᓎᓛᓊᓛᓌᓑᓢ")] = null;
+				}
+				else {
+					ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒫᓛᓘᓔᓎᓗᒱᓒᓎᓛᓊᓛᓌᓑᓢ")] = value;
+				}
+			}
+		}
+		[Category("Table View")]
+		[Description("Gets or sets a value indicating whether column headers should be rendered again in a table when the previous record is from another table.")]
+		[DefaultValue(InheritableBoolean.True)]
+		public InheritableBoolean RepeatHeaders {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ")];
+				if (ah != null) {
+					return (InheritableBoolean)ah;
+				}
+				return InheritableBoolean.True;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == InheritableBoolean.Default || value == InheritableBoolean.True) {
+					this.ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓎᓙᓎᓊᓝᒱᓎᓊᓍᓎᓛᓜ")] = value;
+				}
+			}
+		}
+		[DefaultValue("jsNextMonth.gif")]
+		[Description("Gets or sets a value containing the image to use in the row header indicator.")]
+		[Category("Images")]
+		[Editor(typeof(ImageUrlEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string RowHeadersImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ");
+			}
+			set {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), true) == 0) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string RowHeadersImageUrl {
+			get {
+				if (o() || p()) {
+					if (!n()) {
+						return ThemeResources.a(global::a.asl("ᓓᓜᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
+					}
+				}
+				if (String.Compare(global::a.asl("ᓓᓜᒷᓎᓡᓝᒶᓘᓗᓝᓑᒗᓐᓒᓏ"), RowHeadersImage, true) == 0) {
+					return bbf(RowHeadersImage);
+				}
+				return RowHeadersImage;
+			}
+		}
+		[Category("Images")]
+		[DefaultValue("newheader.gif")]
+		[Description("Gets or sets a value containing the image to use in the new row header indicator.")]
+		[Editor(typeof(ImageUrlEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string RowHeaderNewImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒷᓎᓠᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ");
+			}
+			set {
+				if (string.Compare(value, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒷᓎᓠᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒷᓎᓠᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string RowHeaderNewImageUrl {
+			get {
+				if (this.o() || this.p()) {
+					if (!this.o()) {
+						return this.ThemeResources.a(global::a.asl("ᓓᓜᒷᒻᓘᓠᒲᓗᓍᓒᓌᓊᓝᓘᓛᒗᓐᓒᓏ"));
+					}
+				}
+				if (String.Compare(this.RowHeaderNewImage, global::a.asl("ᓗᓎᓠᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					return bbf(this.RowHeaderNewImage);
+				}
+				return this.RowHeaderNewImage;
+			}
+		}
+		[Description("Gets or sets a value containing the image to use in the edit row header indicator. ")]
+		[DefaultValue("editheader.gif")]
+		[Category("Images")]
+		[Editor(typeof(ImageUrlEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string RowHeaderEditImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒮᓍᓒᓝᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ");
+			}
+			set {
+				if (string.Compare(value, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒮᓍᓒᓝᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒮᓍᓒᓝᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string RowHeaderEditImageUrl {
+			get {
+				if (string.Compare(this.RowHeaderEditImage, global::a.asl("ᓎᓍᓒᓝᓑᓎᓊᓍᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					return bbf(this.RowHeaderEditImage);
+				}
+				return this.RowHeaderEditImage;
+			}
+		}
+		[DefaultValue("jsFilter.gif")]
+		[Description("Gets or sets a value containing the image to use in the row header indicator for filter row. ")]
+		[Category("Images")]
+		[Editor(typeof(ImageUrlEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public string RowHeaderFilterImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ");
+			}
+			set {
+				if (string.Compare(value, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓒᓕᓝᓎᓛᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string RowHeaderFilterImageUrl {
+			get {
+				if (String.Compare(this.RowHeaderFilterImage, global::a.asl("ᓓᓜᒯᓒᓕᓝᓎᓛᒗᓐᓒᓏ"), true) == 0) {
+					return bbf(this.RowHeaderFilterImage);
+				}
+				return this.RowHeaderFilterImage;
+			}
+		}
+		[Description("Gets or sets a value that determines what is rendered in row headers.")]
+		[DefaultValue(RowHeaderContent.RowHeaderText)]
+		public RowHeaderContent RowHeaderContent {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ")];
+				if (ah != null) {
+					return (RowHeaderContent)ah;
+				}
+				return RowHeaderContent.RowHeaderText;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(RowHeaderContent), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value != this.RowHeaderContent) {
+					if (value == RowHeaderContent.Default || value == RowHeaderContent.RowHeaderText) {
+						this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ")] = null;
+					}
+					else {
+						this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒬᓘᓗᓝᓎᓗᓝ")] = value;
+					}
+				}
+			}
+		}
+		[Category("Table View")]
+		[DefaultValue(InheritableBoolean.False)]
+		[Description("Gets or sets a value indicating whether row headers should be shown.")]
+		public InheritableBoolean RowHeaders {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ")];
+				if (ah != null) {
+					return (InheritableBoolean)ah;
+				}
+				return InheritableBoolean.False;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == InheritableBoolean.False || value == InheritableBoolean.Default) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜ")] = value;
+				}
+			}
+		}
+		[Description("Gets or sets a value containing the mode to preserve rows state accross multiple request for the same page. ")]
+		[DefaultValue(RowStateMode.Complete)]
+		public RowStateMode RowStateMode {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒻᓘᓠᒼᓝᓊᓝᓎᒶᓘᓍᓎ")];
+				if (ah != null) {
+					return (RowStateMode)ah;
+				}
+				return RowStateMode.Complete;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(RowStateMode), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == RowStateMode.Complete) {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒼᓝᓊᓝᓎᒶᓘᓍᓎ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒻᓘᓠᒼᓝᓊᓝᓎᒶᓘᓍᓎ")] = value;
+				}
+			}
+		}
+		[Category("Table View")]
+		[Description("Gets or sets a value indicating whether table headers should be displayed.")]
+		[DefaultValue(InheritableBoolean.False)]
+		public InheritableBoolean TableHeaders {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ")];
+				if (ah != null) {
+					return (InheritableBoolean)ah;
+				}
+				return InheritableBoolean.False;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == InheritableBoolean.Default || value == InheritableBoolean.False) {
+					this.ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᓜ")] = value;
+				}
+			}
+		}
+		[Description("Gets or sets the distance between tables in hierarchical mode.")]
+		[Category("Table View")]
+		[DefaultValue(typeof(Unit), "4px")]
+		public Unit TableSpacing {
+			get {
+				object ah = ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ")];
+				if (ah != null) {
+					return (Unit)ah;
+				}
+				return Unit.Pixel(4);
+			}
+			set {
+				if (value.Type == UnitType.Pixel && value.Value == 4) {
+					ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ")] = null;
+				}
+				else {
+					ViewState[global::a.asl("ᒽᓊᓋᓕᓎᒼᓙᓊᓌᓒᓗᓐ")] = value;
+				}
+			}
+		}
+		internal ThemedArea ThemedAreas {
+			set {
+				if (!Enum.IsDefined(typeof(ThemedArea), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value == ThemedArea.None) {
+					this.ViewState[global::a.asl("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ")] = null;
+				}
+				else {
+					this.ViewState[global::a.asl("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ")] = value;
+				}
+			}
+			get {
+				object ah = this.ViewState[global::a.asl("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ")];
+				if (ah != null) {
+					return (ThemedArea)ah;
+				}
+				return ThemedArea.None;
+			}
+		}
+		internal string OpenedImageUrl {
+			get {
+				if (string.IsNullOrEmpty(this.aev)) {
+					aev = bbf(global::a.asl("ᓓᓜᓘᓙᓎᓗᒗᓐᓒᓏ"));
+				}
+				return this.aev;
+			}
+		}
+		internal string CollapseImageUrl {
+			get {
+				if (string.IsNullOrEmpty(this.aew)) {
+					aew = bbf(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒬᓘᓕᓕᓊᓙᓜᓎᒗᓐᓒᓏ"));
+				}
+				return this.aew;
+			}
+		}
+		internal string ClosedImageUrl {
+			get {
+				if (string.IsNullOrEmpty(this.aex)) {
+					aex = bbf(global::a.asl("ᓓᓜᓌᓕᓘᓜᓎᓍᒗᓐᓒᓏ"));
+				}
+				return this.aex;
+			}
+		}
+		internal string ExpandImageUrl {
+			get {
+				if (string.IsNullOrEmpty(this.aey)) {
+					aey = bbf(global::a.asl("ᓓᓜᒸᓞᓝᓕᓘᓘᓔᒮᓡᓙᓊᓗᓍᒗᓐᓒᓏ"));
+				}
+				return this.aey;
+			}
+		}
+		[DefaultValue("sum.gif")]
+		[Editor(typeof(ImageUrlEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Category("Images")]
+		[Description("Gets or sets a value indicating the URL of the image to display in a total row")]
+		public string TotalImage {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒲᓖᓊᓐᓎ")];
+				if (!string.IsNullOrEmpty(ah)) {
+					return ah;
+				}
+				return global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ");
+			}
+			set {
+				if (String.Compare(value, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), true) == 0) {
+					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒲᓖᓊᓐᓎ")] = null;
+				}
+				else {
+					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒲᓖᓊᓐᓎ")] = value;
+				}
+			}
+		}
+		internal string TotalImageUrl {
+			get {
+				if (String.Compare(TotalImage, global::a.asl("ᓜᓞᓖᒗᓐᓒᓏ"), true) == 0) {
+					return bbf(TotalImage);
+				}
+				return TotalImage;
+			}
+		}
+		[Description("Gets or sets a value indicating whether the total row should appear as the last scrollabe row or fixed at the bottom of the client area.")]
+		[DefaultValue(TotalRowPosition.BottomScrollable)]
+		public TotalRowPosition TotalRowPosition {
+			get {
+				object ah = this.ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")];
+				if (ah != null) {
+					return (TotalRowPosition)ah;
+				}
+				return TotalRowPosition.BottomScrollable;
+			}
+			set {
+				if (!Enum.IsDefined(typeof(TotalRowPosition), value)) {
+					throw new InvalidEnumArgumentException();
+				}
+				if (value != this.TotalRowPosition) {
+					if (value == TotalRowPosition.BottomScrollable) {
+						ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = null;
+					}
+					else {
+						ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠᒹᓘᓜᓒᓝᓒᓘᓗ")] = value;
+					}
+					if (this.aeq != null) {
+						this.aeq.RowManager.Refresh();
+					}
+				}
+			}
+		}
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false), DefaultValue(null)]
+		[Description("Gets or sets the current GridEXLayout holding tables and columns structure")]
+		public GridEXLayout CurrentLayout {
+			get { return aeu; }
+			set {
+				if (!ReferenceEquals(this.aeu, value)) {
+					if (!this.agw && this.bdc()) {
+						return;
+					}
+					if (this.aeu != null) {
+						this.aeu.a((GridEX)null);
+						this.aeu.qd = false;
+					}
+					this.aet = true;
+					aeu = value;
+					if (this.aeu != null) {
+						aeu.a(this);
+					}
+					this.bai();
+					this.CurrentLayoutKey = this.aeu != null ? this.aeu.a() : null;
+					this.aet = false;
+					this.azq();
+				}
+			}
+		}
+		private string CurrentLayoutKey {
+			get {
+				string ah = (string)this.ViewState[global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒵᓊᓢᓘᓞᓝᒲᒭ")];
+				if (ah != null) {
+					return ah;
+				}
+				return string.Empty;
+			}
+			set { ViewState[global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒵᓊᓢᓘᓞᓝᒲᒭ")] = value; }
+		}
+	}
+}

@@ -1,0 +1,780 @@
+using System;
+using System.Xml;
+using System.Collections;
+using System.IO;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing.Design;
+using System.Drawing.Imaging;
+using System.Resources;
+using System.Text;
+using System.Windows.Forms;
+using System.Security.Cryptography;
+using System.Web.Configuration;
+
+using Janus.Web.Common;
+using Janus.Web.Data;
+using Janus.Web.GridEX.Data;
+using Janus.Web.GridEX.Design;
+
+namespace Janus.Web.GridEX {
+    #region GridEX class
+
+    public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler {
+        protected virtual void OnFilterApplied(EventArgs e) {
+            EventHandler handler = (EventHandler)Events[aio];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        #region RecordAdded
+        [Description("Occurs After a new record has been added to the datasource.")]
+        public event RowActionEventHandler RecordAdded {
+            add {
+                Events.AddHandler(aip, value);
+            }
+            remove {
+                Events.RemoveHandler(aip, value);
+            }
+        }
+
+        protected virtual void OnRecordAdded(RowActionEventArgs e) {
+            RowActionEventHandler handler = (RowActionEventHandler)Events[aip];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion RecordAdded
+
+        #region DeletingRecord
+        [Description("Occurs before a row is deleted from the grid.")]
+        public event RowActionCancelEventHandler DeletingRecord {
+            add {
+                Events.AddHandler(aiq, value);
+            }
+            remove {
+                Events.RemoveHandler(aiq, value);
+            }
+        }
+
+        protected virtual void OnDeletingRecord(RowActionCancelEventArgs e) {
+            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[aiq];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion DeletingRecord
+
+        #region DeletingRecords
+        [Description("Occurs before one or more rows are about to be deleted.")]
+        public event System.ComponentModel.CancelEventHandler DeletingRecords {
+            add {
+                Events.AddHandler(air, value);
+            }
+            remove {
+                Events.RemoveHandler(air, value);
+            }
+        }
+
+        protected virtual void OnDeletingRecords(System.ComponentModel.CancelEventArgs e) {
+            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[air];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion DeletingRecords
+
+        #region ParseEditValue
+        [Description("Occurs when the control is about to update a cell with the value entered by the user.")]
+        public event ParseEditValueEventHandler ParseEditValue {
+            add {
+                Events.AddHandler(ais, value);
+            }
+            remove {
+                Events.RemoveHandler(ais, value);
+            }
+        }
+
+        protected virtual void OnParseEditValue(ParseEditValueEventArgs e) {
+            ParseEditValueEventHandler handler = (ParseEditValueEventHandler)Events[ais];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion ParseEditValue
+
+        #region RecordsDeleted
+        [Description("Occurs after one or more records have been deleted.")]
+        public event EventHandler RecordsDeleted {
+            add {
+                Events.AddHandler(ait, value);
+            }
+            remove {
+                Events.RemoveHandler(ait, value);
+            }
+        }
+
+        protected virtual void OnRecordsDeleted(EventArgs e) {
+            EventHandler handler = (EventHandler)Events[ait];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion RecordsDeleted
+
+        #region DropDownCallBack
+        [Description("CallBack event that occurs when a dropdown list is shown")]
+        public event ColumnActionEventHandler DropDownCallBack {
+            add {
+                Events.AddHandler(aiu, value);
+            }
+            remove {
+                Events.RemoveHandler(aiu, value);
+            }
+        }
+
+        internal string RenderDropDownContent(GridEXColumn column) {
+            string result = string.Empty;
+            if (column.HasValueList && column.ValueList != null) {
+                if (column.EditType == EditType.Combo || column.EditType == EditType.DropDownList) {
+                    StringBuilder html =              new StringBuilder();
+                    StringWriter stringWriter =       new StringWriter(html);
+                    HtmlTextWriter htmlWriter =       new HtmlTextWriter(stringWriter);
+                    column.Table.a().axg();
+                    column.Table.a().b(column, htmlWriter);
+                    XmlDocument document =      new XmlDocument();
+                    XmlNode rootNode =          document.CreateNode(XmlNodeType.Element, global::a.asl("ᒭᒻᒸᒹᒭᒸᓀᒷ"), global::a.asl(""));
+                    document.AppendChild(rootNode);
+                    XmlNode contentNode =       document.CreateNode(XmlNodeType.Element, global::a.asl("ᒱᒽᒶᒵ"), global::a.asl(""));
+                    rootNode.AppendChild(contentNode);
+                    XmlNode dataNode =          document.CreateNode(XmlNodeType.CDATA, global::a.asl(""), global::a.asl(""));
+                    dataNode.Value = html.ToString();
+                    contentNode.AppendChild(dataNode);
+                    StringWriter output =             new StringWriter();
+                    XmlTextWriter xmlWriter =   new XmlTextWriter(output);
+                    document.WriteTo(xmlWriter);
+                    result = output.ToString();
+                    return result;
+                }
+            }
+            if (column.DropDown != null) {
+                if (column.EditType == EditType.MultiColumnCombo || column.EditType == EditType.MultiColumnDropDown) {
+                    try {
+                        column.DropDown.Visible = true;
+                        column.DropDown.a(true);
+                        column.DropDown.f = true;
+                        result = column.DropDown.b(global::a.asl("ᒭᓛᓘᓙᒭᓘᓠᓗᒬᓊᓕᓕᒫᓊᓌᓔ"), false);
+                    } catch (Exception ex) {
+                        result = this.a(ex, global::a.asl("ᒭᒻᒸᒹᒭᒸᓀᒷ"));
+                    }
+                }
+            }
+
+            return result;
+        }
+
+        private string ProcessDropDownCallBack() {
+            if (adw == null || adw.Length == 0) {
+                return string.Empty;
+            }
+            string argument = adw;
+            string[] parts;
+            parts = argument.Split(new char[] {':'});
+            if (parts.Length != 2) {
+                throw new InvalidOperationException(global::a.asl("ᓒᓗᓟᓊᓕᓒᓍᒉᓎᓟᓎᓗᓝᒉᓍᓊᓝᓊ"));
+            }
+            GridEXTable table = Tables.a(parts[0]);
+            GridEXColumn column = table.Columns.a(parts[1]);
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiu];
+            if (handler != null) {
+                ColumnActionEventArgs args =      new ColumnActionEventArgs(column);
+                handler(this, args);
+            }
+            return RenderDropDownContent(column);
+        }
+        #endregion DropDownCallBack
+
+        #region DropDown
+        [Description("Occurs when a dropdown list is shown.")]
+        public event ColumnActionEventHandler DropDown {
+            add {
+                Events.AddHandler(aiv, value);
+            }
+            remove {
+                Events.RemoveHandler(aiv, value);
+            }
+        }
+
+        private void ProcessDropDown() {
+            if (adw == null || adw.Length == 0) {
+                return;
+            }
+            string argument = adw;
+            string[] parts;
+            parts = argument.Split(new char[] {':'});
+            if (parts.Length != 2) {
+                throw new InvalidOperationException(global::a.asl("ᓒᓗᓟᓊᓕᓒᓍᒉᓎᓟᓎᓗᓝᒉᓍᓊᓝᓊ"));
+            }
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aiv];
+            if (handler != null) {
+                GridEXTable table = Tables.a(parts[0]);
+                GridEXColumn column = table.Columns.a(parts[1]);
+                ColumnActionEventArgs args = new ColumnActionEventArgs(column);
+                handler(this, args);
+                if (column.HasValueList && column.ValueList != null) {
+                    column.ValueList.b = false;
+                    column.ValueList.it = GetRow().b();
+                    return;
+                }
+                column.DropDown.d = false;
+                column.DropDown.anh = GetRow().b();
+            }
+        }
+
+        internal bool HasDropDownHandlers() {
+            return !(Events[aiv] == null);
+        }
+
+        internal bool HasDropDownCallBackHandlers() {
+            return !(Events[aiu] == null);
+        }
+        #endregion DropDown
+
+        #region SortKeysChanged
+        [Description("Ocurrs after a change in the SortKeys collection has been committed.")]
+        public event EventHandler SortKeysChanged {
+            add {
+                Events.AddHandler(aiw, value);
+            }
+            remove {
+                Events.RemoveHandler(aiw, value);
+            }
+        }
+
+        protected virtual void OnSortKeysChanged(EventArgs e) {
+            EventHandler handler = (EventHandler)Events[aiw];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal void RaiseSortKeysChanged() {
+            OnSortKeysChanged(EventArgs.Empty);
+        }
+        #endregion SortKeysChanged
+
+        #region ColumnCommands
+        private void ProcessPostedRowUpdates() {
+            if (adx.Length > 0) {
+                XmlAttribute attribute = null;
+                XmlDocument document =       new XmlDocument();
+                document.XmlResolver = null;
+                document.LoadXml(bdd(adx));
+                XmlNodeList nodes =    document.SelectNodes(global::a.asl("ᓛᓘᓠᓜᒘᓛᓘᓠ"));
+                XmlNode node =           null;
+                GridEXTable table =         null;
+                GridEXRow row =       null;
+                GridEXRow[] rows =       (GridEXRow[]) Array.CreateInstance(typeof(GridEXRow), nodes.Count);
+                ArrayList addedNodes =       null;
+                ArrayList removedRows =       null;
+                int count =                nodes.Count;
+                for (int index = 0; index < count; index++) {
+                    node = nodes[index];
+                    attribute = node.Attributes[global::a.asl("ᓒᓍ")];
+                    if (attribute == null || attribute.Value.Length == 0) {
+                        throw new Exception(global::a.asl("ᓛᓘᓠᒉᓒᓍᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    string uniqueId = attribute.Value;
+                    attribute = node.Attributes[global::a.asl("ᓊᓌᓝᓒᓘᓗ")];
+                    if (attribute == null || attribute.Value.Length == 0) {
+                        throw new Exception(global::a.asl("ᓊᓌᓝᓒᓘᓗᒉᓒᓍᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    if (attribute.Value == global::a.asl("ᒚ")) {
+                        if (addedNodes == null) {
+                            addedNodes = new ArrayList();
+                        }
+                        addedNodes.Add(node);
+                        continue;
+                    } else if (attribute.Value == global::a.asl("ᒜ")) {
+                        if (removedRows == null) {
+                            removedRows = new ArrayList();
+                        }
+                        GridEXRow removedRow = ahf.bfm(uniqueId);
+                        if (removedRow == null) {
+                            throw new Exception(global::a.asl("ᓛᓘᓠᒉᓝᓘᒉᓍᓎᓕᓎᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                        }
+                        removedRows.Add(removedRow);
+                        continue;
+                    }
+                    row = ahf.bfm(uniqueId);
+                    if (row == null) {
+                        throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                    }
+                    rows[index] = row;
+                }
+                int rowCount = rows.Length;
+                for (int rowIndex = 0; rowIndex < rowCount; rowIndex++) {
+                    row = rows[rowIndex];
+                    if (row != null && row.Table != null && row != null) {
+                        int removedIndex = -1;
+                        if (removedRows != null) {
+                            removedIndex = removedRows.IndexOf(row);
+                        }
+                        if (row != null) {
+                            if (removedIndex != -1) {
+                                removedRows[removedIndex] = row;
+                            }
+                            node = nodes[rowIndex];
+                            attribute = node.Attributes[global::a.asl("ᓝᓊᓋᓕᓎ")];
+                            if (attribute == null || attribute.Value.Length == 0) {
+                                throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+                            }
+                            table = Tables.a(attribute.Value);
+                            row.d(true);
+                            this.c(row);
+                            this.b(node, row, table);
+                            row.d(false);
+                            continue;
+                        } else if (removedIndex != -1) {
+                            removedRows.RemoveAt(removedIndex);
+                        }
+                    }
+                }
+                if (addedNodes != null) {
+                    foreach (XmlNode addedNode in addedNodes) {
+                        this.d(addedNode);
+                    }
+                }
+                if (removedRows != null) {
+                    foreach (GridEXRow removedRow in removedRows) {
+                        this.c(removedRow);
+                        ArrayList deletedRows =     new ArrayList();
+                        deletedRows.Add(removedRow);
+                        this.b(deletedRows);
+                    }
+                }
+            }
+        }
+
+        private void CopyRowFromNode(XmlNode node) {
+            XmlAttribute attribute = node.Attributes[global::a.asl("ᓝᓊᓋᓕᓎ")];
+            if (attribute == null || attribute.Value.Length == 0) {
+                throw new Exception(global::a.asl("ᓝᓊᓋᓕᓎᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+            }
+            Tables.a(attribute.Value);
+            attribute = node.Attributes[global::a.asl("ᓒᓍ")];
+            if (attribute == null || attribute.Value.Length == 0) {
+                throw new Exception(global::a.asl("ᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓊᓝᓝᓛᓒᓋᓞᓝᓎᒉᓒᓜᒉᓗᓞᓕᓕᒉᓘᓛᒉᓒᓗᓟᓊᓕᓒᓍ"));
+            }
+            GridEXRow sourceRow = this.a().bfm(attribute.Value);
+            if (sourceRow == null) {
+                throw new Exception(global::a.asl("ᒾᓗᓊᓋᓕᓎᒉᓝᓘᒉᓏᓒᓗᓍᒉᓛᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒗ"));
+            }
+            if (sourceRow.RowType != RowType.Record) {
+                throw new Exception(global::a.asl("ᒻᓘᓠᒉᓐᓎᓗᓎᓛᓊᓝᓘᓛᒉᓒᓜᒉᓗᓘᓝᒉᓊᒉᓛᓎᓌᓘᓛᓍ"));
+            }
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            this.b(node, sourceRow, sourceRow.Table);
+        }
+
+        #endregion ColumnCommands
+
+        #region CellUpdated
+        [Description("Occurs after changes in a cell are copied into the row's buffer.")]
+        public event ColumnActionEventHandler CellUpdated {
+            add {
+                Events.AddHandler(aix, value);
+            }
+            remove {
+                Events.RemoveHandler(aix, value);
+            }
+        }
+
+        protected virtual void OnCellUpdated(ColumnActionEventArgs e) {
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aix];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion CellUpdated
+
+        #region UpdatingCell
+        [Description("Occurs before updating the changes in a cell to the row's buffer.")]
+        public event UpdatingCellEventHandler UpdatingCell {
+            add {
+                Events.AddHandler(aiy, value);
+            }
+            remove {
+                Events.RemoveHandler(aiy, value);
+            }
+        }
+
+        protected virtual void OnUpdatingCell(UpdatingCellEventArgs e) {
+            UpdatingCellEventHandler handler = (UpdatingCellEventHandler)Events[aiy];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion UpdatingCell
+
+        #region RecordUpdated
+        [Description("Occurs before updating the changes in a cell to the row's buffer.")]
+        public event RowActionEventHandler RecordUpdated {
+            add {
+                Events.AddHandler(aiz, value);
+            }
+            remove {
+                Events.RemoveHandler(aiz, value);
+            }
+        }
+
+        protected virtual void OnRecordUpdated(RowActionEventArgs e) {
+            RowActionEventHandler handler = (RowActionEventHandler)Events[aiz];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion RecordUpdated
+
+        #region UpdatingRecord
+        [Description("Occurs before the changes made by the user are committed to the datasource.")]
+        public event RowActionCancelEventHandler UpdatingRecord {
+            add {
+                Events.AddHandler(aja, value);
+            }
+            remove {
+                Events.RemoveHandler(aja, value);
+            }
+        }
+
+        protected virtual void OnUpdatingRecord(RowActionCancelEventArgs e) {
+            RowActionCancelEventHandler handler = (RowActionCancelEventHandler)Events[aja];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion UpdatingRecord
+
+        #region ColumnVisibleChanged
+        [Description("Occurss after a column is hidden")]
+        public event ColumnActionEventHandler ColumnVisibleChanged {
+            add {
+                Events.AddHandler(ajb, value);
+            }
+            remove {
+                Events.RemoveHandler(ajb, value);
+            }
+        }
+
+        protected virtual void OnColumnVisibleChanged(ColumnActionEventArgs e) {
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[ajb];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal void RaiseColumnVisibleChanged(GridEXColumn column) {
+            OnColumnVisibleChanged(new ColumnActionEventArgs(column));
+        }
+        #endregion ColumnVisibleChanged
+
+        #region ChildSourceRetrieved
+        [Description("Occurs when the child source is retrieved.")]
+        public event RetrieveActionEventHandler ChildSourceRetrieved {
+            add {
+                Events.AddHandler(ajc, value);
+            }
+            remove {
+                Events.RemoveHandler(ajc, value);
+            }
+        }
+
+        protected virtual void OnChildSourceRetrieved(RetrieveActionEventArgs e) {
+            RetrieveActionEventHandler handler = (RetrieveActionEventHandler)Events[ajc];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion ChildSourceRetrieved
+
+        #region ColumnHeaderClick
+        [Description("Occurs when the user clicks in a column header.")]
+        public event ColumnActionEventHandler ColumnHeaderClick {
+            add {
+                Events.AddHandler(ajd, value);
+            }
+            remove {
+                Events.RemoveHandler(ajd, value);
+            }
+        }
+
+        protected virtual void OnColumnHeaderClick(ColumnActionEventArgs e) {
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[ajd];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal void ProcessColumnHeaderClick(string eventArgument) {
+            string[] parts = null;
+            if (adw == null || adw.Length == 0) {
+                if (eventArgument == null || eventArgument.Length == 0 || eventArgument.IndexOf(global::a.asl("ᒬᓘᓕᓞᓖᓗᒱᓎᓊᓍᓎᓛᒬᓕᓒᓌᓔ")) < 0) {
+                    return;
+                }
+                string argument =           eventArgument.Substring(18);
+                parts = argument.Split(new char[] {':'});
+            } else {
+                string argument =      adw;
+                parts = argument.Split(new char[] {':'});
+            }
+            if (parts.Length != 2) {
+                throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
+            }
+            GridEXTable table = Tables.a(parts[0]);
+            GridEXColumn column = table.Columns.a(parts[1]);
+            OnColumnHeaderClick(new ColumnActionEventArgs(column));
+            azx();
+            if (AutomaticSort) {
+                table.a(column);
+            }
+        }
+        #endregion ColumnHeaderClick
+
+        #region ColumnMoved
+        private void ProcessColumnMoveCommand(string eventArgument) {
+            if (eventArgument == null || eventArgument.Length == 0) {
+                return;
+            }
+            string argument =     eventArgument.Substring(20);
+            string[] parts = argument.Split(new char[] {':'});
+            string tableKey = parts[0];
+            GridEXTable table = Tables.a(tableKey);
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            table.d(!(parts[1] == global::a.asl("ᒚ")));
+        }
+
+        [Description("Occurs after a column has been moved by the user.")]
+        public event ColumnActionEventHandler ColumnMoved {
+            add {
+                Events.AddHandler(aje, value);
+            }
+            remove {
+                Events.RemoveHandler(aje, value);
+            }
+        }
+
+        internal bool HasColumnMovedHandlers() {
+            return !(Events[aje] == null);
+        }
+
+        internal void RaiseColumnMoved() {
+            string argument =     adw;
+            string[] parts;
+            parts = argument.Split(new char[] {':'});
+            if (parts.Length != 2) {
+                throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
+            }
+            if (RowStateMode == RowStateMode.Lite && !adu) {
+                DataBind();
+            }
+            GridEXTable table = Tables.a(parts[0]);
+            GridEXColumn column = table.Columns.a(parts[1]);
+            ColumnActionEventHandler handler = (ColumnActionEventHandler)Events[aje];
+            if (handler != null) {
+                handler(this, new ColumnActionEventArgs(column));
+            }
+        }
+        #endregion ColumnMoved
+
+        #region CurrentLayoutChanged
+        [Description("Occurs after the CurrentLayout property has changed.")]
+        public event EventHandler CurrentLayoutChanged {
+            add {
+                Events.AddHandler(ajf, value);
+            }
+            remove {
+                Events.RemoveHandler(ajf, value);
+            }
+        }
+
+        protected virtual void OnCurrentLayoutChanged(EventArgs e) {
+            EventHandler handler = (EventHandler)Events[ajf];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion CurrentLayoutChanged
+
+        #region CurrentLayoutChanging
+        [Description("Occurs before the CurrentLayout property changes.")]
+        public event System.ComponentModel.CancelEventHandler CurrentLayoutChanging {
+            add {
+                Events.AddHandler(ajg, value);
+            }
+            remove {
+                Events.RemoveHandler(ajg, value);
+            }
+        }
+
+        protected virtual void OnCancelCurrentLayoutChanging(System.ComponentModel.CancelEventArgs e) {
+            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)Events[ajg];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        private bool IsCurrentLayoutChangingCanceled() {
+            System.ComponentModel.CancelEventArgs args = new System.ComponentModel.CancelEventArgs();
+            OnCancelCurrentLayoutChanging(args);
+            return args.Cancel;
+        }
+        #endregion CurrentLayoutChanging
+
+        #region GetNewRow
+        [Description("Occurs when the GridEX control is about to add a new row.")]
+        public event GetNewRowEventHandler GetNewRow {
+            add {
+                Events.AddHandler(ajh, value);
+            }
+            remove {
+                Events.RemoveHandler(ajh, value);
+            }
+        }
+
+        protected virtual void OnGetNewRow(GetNewRowEventArgs e) {
+            GetNewRowEventHandler handler = (GetNewRowEventHandler)Events[ajh];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal object GetNewRowObject(JanusNewDataRow newDataRow) {
+            GetNewRowEventArgs args =       new GetNewRowEventArgs();
+            OnGetNewRow(args);
+            if (args.NewRow == null) {
+                if (aeq.RootList != null && aeq.RootList is IBindingList) {
+                    return null;
+                }
+                JNSBE newRow =    new JNSBE(((JanusRow) newDataRow).Table as GridEXTable);
+                return newRow;
+            }
+            return args.NewRow;
+        }
+        #endregion GetNewRow
+
+        #region GroupByBoxHeaderClick
+        [Description("Occurs when the user clicks in a group by box header.")]
+        public event GroupActionEventHandler GroupByBoxHeaderClick {
+            add {
+                Events.AddHandler(aji, value);
+            }
+            remove {
+                Events.RemoveHandler(aji, value);
+            }
+        }
+
+        protected virtual void OnGroupByBoxHeaderClick(GroupActionEventArgs e) {
+            GroupActionEventHandler handler = (GroupActionEventHandler)Events[aji];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal void ProcessGroupByBoxHeaderClick() {
+            if (adw == null || adw.Length == 0) {
+                return;
+            }
+            string argument = adw;
+            string[] parts;
+            parts = argument.Split(new char[] {':'});
+            if (parts.Length != 2) {
+                throw new ArgumentException(global::a.asl("ᒮᓟᓎᓗᓝᒭᓊᓝᓊᒉᓒᓜᒉᓖᓊᓕᓏᓘᓛᓖᓎᓍ"));
+            }
+            GridEXTable table = Tables.a(parts[0]);
+            GridEXGroup group = table.Groups[int.Parse(parts[1])];
+            OnGroupByBoxHeaderClick(new GroupActionEventArgs(group));
+            azx();
+            table.asy(group);
+        }
+        #endregion GroupByBoxHeaderClick
+
+        #region GroupsChanged
+        [Description("Occurs after a change in the groups collection has been committed.")]
+        public event GroupsChangedEventHandler GroupsChanged {
+            add {
+                Events.AddHandler(ajj, value);
+            }
+            remove {
+                Events.RemoveHandler(ajj, value);
+            }
+        }
+
+        protected virtual void OnGroupsChanged(GroupsChangedEventArgs e) {
+            GroupsChangedEventHandler handler = (GroupsChangedEventHandler)Events[ajj];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+
+        internal void RaiseGroupsChanged(GridEXTable table) {
+            OnGroupsChanged(new GroupsChangedEventArgs(table));
+        }
+
+        internal void ApplyGroupChange(GridEXTable table, GridEXGroup group, GroupChangeAction action, int index, int columnPosition) {
+            if (action == GroupChangeAction.Remove && columnPosition != -1) {
+                group.Column.Position = columnPosition;
+                if (!group.Column.Visible && group.Table.d() == InheritableBoolean.True) {
+                    group.Column.Visible = true;
+                }
+            }
+            if (action == GroupChangeAction.Add) {
+                table.Groups.a(index, group);
+            } else if (action == GroupChangeAction.Move) {
+                table.Groups.b(index, group);
+            } else if (action == GroupChangeAction.Remove) {
+                GridEXColumn column =     group.Column;
+                table.Groups.RemoveAt(index);
+                if (!column.Visible && column.Table.d() == InheritableBoolean.True) {
+                    group.Column.Visible = true;
+                }
+            }
+            this.RaiseGroupsChanged(table);
+            this.azx();
+        }
+        #endregion GroupsChanged
+
+        #region GroupsChanging
+        [Description("Occurs before changes in the groups collection are applied.")]
+        public event GroupsChangingEventHandler GroupsChanging {
+            add {
+                Events.AddHandler(ajk, value);
+            }
+            remove {
+                Events.RemoveHandler(ajk, value);
+            }
+        }
+
+        protected virtual void OnGroupsChanging(GroupsChangingEventArgs e) {
+            GroupsChangingEventHandler handler = (GroupsChangingEventHandler)Events[ajk];
+            if (handler != null) {
+                handler(this, e);
+            }
+        }
+        #endregion GroupsChanging
+    }
+    #endregion GridEX class
+}

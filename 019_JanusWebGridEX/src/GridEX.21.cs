@@ -1,0 +1,970 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Data;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+    public partial class GridEX
+    {
+        /// <summary>Occurs each time a GridEXRow is loaded</summary>
+        [Description("Occurs each time a GridEXRow is loaded")]
+        public event RowLoadEventHandler LoadingRow
+        {
+            add
+            {
+                Events.AddHandler(ajl, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajl, value);
+            }
+        }
+
+        /// <summary>Occurs each time a GridEXRow is loaded</summary>
+        protected virtual void OnLoadingRow(RowLoadEventArgs e)
+        {
+            RowLoadEventHandler handler = Events[ajl] as RowLoadEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void ProcessGroups(string trx)
+        {
+            String[] sGroups = null;
+
+            if (adw == null || adw == string.Empty)
+            {
+                if (trx == null || trx.Length == 0 || trx.IndexOf("igcommand_groups") < 0)
+                    return;
+                string sInfo = trx.Substring(15);
+                string[] sParts = sInfo.Split(':');
+                if (Int32.Parse(sParts[0]) == 1)
+                {
+                    sGroups = new string[] { sParts[0], sParts[1], "-1", "-1", sParts[2], "-1" };
+                }
+                else if (Int32.Parse(sParts[0]) == 2)
+                {
+                    sGroups = new string[] { sParts[0], sParts[1], sParts[2], "-1", "-1", "-1" };
+                }
+            }
+            else
+            {
+                sGroups = adw.Split(':');
+            }
+
+            GroupChangeAction action = (GroupChangeAction)Int32.Parse(sGroups[0]);
+            string tableKey = sGroups[1];
+            GridEXTable table = Tables.GetKeyTable(tableKey);
+            int oldPos = sGroups[2] != "-1" ? Int32.Parse(sGroups[2]) : -1,
+            newPos = sGroups[3] != "-1" ? Int32.Parse(sGroups[3]) : -1,
+            prevGroupCount = sGroups[5] != "-1" ? Int32.Parse(sGroups[5]) : -1;
+            GridEXGroup group = null;
+
+            if (action == GroupChangeAction.Add)
+            {
+                string[] sGroupKey = sGroups[4].Split('|');
+                GridEXColumn column;
+                if (sGroupKey.Length == 1)
+                {
+                    column = table.Columns.GetKeyColumn(sGroupKey[0]);
+                }
+                else
+                {
+                    GridEXTable targetTable = Tables.GetKeyTable(sGroupKey[0]);
+                    column = targetTable.Columns.GetKeyColumn(sGroupKey[1]);
+                }
+                group = new GridEXGroup(column);
+            }
+            else
+            {
+                group = table.Groups[oldPos];
+            }
+            GroupsChangingEventArgs e = new GroupsChangingEventArgs(table, group, action, newPos);
+            OnGroupsChanging(e);
+            if (!e.Cancel)
+            {
+                RecreateGroups(table, group, e.Action, e.Action != GroupChangeAction.Remove ? e.ProposedPosition : oldPos, prevGroupCount);
+            }
+            else
+            {
+                if (RowStateMode == RowStateMode.Lite && !adu)
+                    DataBind();
+            }
+        }
+
+        private void ProcessExpanding()
+        {
+            string s = adw;
+            string[] sExpanding = s.Split(':');
+            if (sExpanding.Length != 4)
+                throw new ArgumentException("Expanding string has bad format");
+            GridEXTable table = Tables.GetKeyTable(sExpanding[0]);
+            GridEXColumn column = table.Columns.GetKeyColumn(sExpanding[3]);
+            table.Columns.Move(Int32.Parse(sExpanding[1]), Int32.Parse(sExpanding[2]));
+            table.SelfReferencingSettings.ExpandColumn = column;
+            if (RowStateMode == RowStateMode.Lite)
+            {
+                DataBind();
+            }
+        }
+
+        /// <summary>Occurs before a row is expanded.</summary>
+        [Description("Occurs before a row is expanded.")]
+        public event RowActionCancelEventHandler ExpandingRow
+        {
+            add
+            {
+                Events.AddHandler(ajm, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajm, value);
+            }
+        }
+
+        /// <summary>Occurs before a row is expanded.</summary>
+        protected virtual void OnExpandingRow(RowActionCancelEventArgs e)
+        {
+            RowActionCancelEventHandler handler = Events[ajm] as RowActionCancelEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        #region Childs
+
+        /// <summary>
+        /// Expands the row of the GridEX identified by the specified key.
+        /// </summary>
+        internal void ExpandRow(string args)
+        {
+            GridEXRow row = GetRowByKey(args);
+            if (row == null)
+                return;
+            ajn = true;
+            row.Expanded = true;
+            LoadExpandedRow(row, true);
+            ajn = false;
+        }
+
+        internal bool OnExpanding(JanusRow r)
+        {
+            if (r is JanusRootRow)
+                return true;
+            GridEXRow gr = GetExRow(r);
+
+            RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
+            OnExpandingRow(e);
+            return !e.Cancel;
+
+        }
+
+        /// <summary>
+        /// Expands the child data for a <see cref="GridEXRow"/> identified by the specified key, or for the current row when no key is given.
+        /// </summary>
+        internal void ExpandChildRow(string args)
+        {
+            GridEXRow row = null;
+            if (string.IsNullOrEmpty(args))
+            {
+                row = GetRow();
+            }
+            else
+            {
+                row = GetRowByKey(args);
+            }
+
+            if (row == null)
+                return;
+            ajo = true;
+            ajn = true;
+
+            RefreshChildRows(row, false);
+            row.Expanded = true;
+            ajn = false;
+        }
+
+        [Description("Occurs before a row is collapsed.")]
+        public event RowActionCancelEventHandler CollapsingRow
+        {
+            add
+            {
+                Events.AddHandler(ajp, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajp, value);
+            }
+        }
+
+        protected virtual void OnCollapsingRow(RowActionCancelEventArgs e)
+        {
+            RowActionCancelEventHandler handler = Events[ajp] as RowActionCancelEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void CollapseRow(string args)
+        {
+            GridEXRow row = GetRowByKey(args);
+            if (row == null)
+                return;
+            ajn = true;
+            row.Expanded = false;
+            OnCollapseRow(row);
+            ajn = false;
+        }
+
+        /// <summary>
+        /// Collapses the child data for a <see cref="GridEXRow"/> identified by the specified key, or for the current row when the key is empty.
+        /// </summary>
+        internal void CollapseChildRow(string args)
+        {
+            GridEXRow row = null;
+
+            if (args.Length == 0)
+            {
+                row = GetRow();
+            }
+            else
+            {
+                row = GetRowByKey(args);
+            }
+
+            if (row == null)
+                return;
+            ajn = true;
+            RefreshChildRows(row, false);
+            row.Expanded = false;
+            ajn = false;
+        }
+
+        #endregion
+
+        #region Events
+
+        [Description("Occurs when a value typed by the user is not present in the ValueList or DropDown associated with a column.")]
+        public event NotInListEventHandler NotInList
+        {
+            add
+            {
+                Events.AddHandler(ajq, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajq, value);
+            }
+        }
+
+        [Description("Occurs when the control retrieves the total of pages in a custom paged scenario.")]
+        public event GetCustomPagesEventHandler GetCustomPages
+        {
+            add
+            {
+                Events.AddHandler(ajr, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajr, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the GetCustomPages event of a GridEX.
+        /// </summary>
+        /// <param name="e">A GetCustomPagesEventArgs object that contains information about the GetCustomPages event.</param>
+        protected virtual void OnGetCustomPages(GetCustomPagesEventArgs e)
+        {
+            GetCustomPagesEventHandler handler = Events[ajr] as GetCustomPagesEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void RequestCustomPages()
+        {
+            ajs = null;
+            ajt = null;
+
+            GetCustomPagesEventArgs e = new GetCustomPagesEventArgs();
+            OnGetCustomPages(e);
+
+            if (PageNavigatorSettings.SendFirstRecordPerPage && e.TopPageRecords != null)
+            {
+                ajs = new ArrayList();
+                IList records = e.TopPageRecords;
+                for (int i = 0; i < records.Count; i++)
+                {
+                    ajs.Add(new Janus.Web.GridEX.Data.PageFirstRecord(records[i], RootTable));
+                }
+            }
+            if (PageNavigatorSettings.SendPageLimits && e.PageLimits != null)
+                ajt = e.PageLimits;
+
+            PageNavigatorSettings.SetValueDirect("RecordCount", e.RowsCount);
+            PageNavigatorSettings.SetValueDirect("PageCount", e.PageCount);
+        }
+
+        [Description("Occurs after the page count had been changed.")]
+        public event PageCountChangedEventHandler PageCountChanged
+        {
+            add
+            {
+                Events.AddHandler(aju, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(aju, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the PageCountChanged event of a GridEX.
+        /// </summary>
+        /// <param name="e">A PageCountChangedEventArgs object that contains information about the PageCountChanged event.</param>
+        protected virtual void OnPageCountChanged(PageCountChangedEventArgs e)
+        {
+            PageCountChangedEventHandler handler = Events[aju] as PageCountChangedEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void ChangePageCount(int newOne)
+        {
+            if (newOne != PageCount)
+            {
+                PageNavigatorSettings.SetValueDirect("PageCount", newOne);
+                OnPageCountChanged(new PageCountChangedEventArgs(newOne));
+            }
+        }
+
+        [Description("Occurs after the page size had been changed.")]
+        public event PageSizeChangedEventHandler PageSizeChanged
+        {
+            add
+            {
+                Events.AddHandler(ajv, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajv, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the PageSizeChanged event of a GridEX.
+        /// </summary>
+        /// <param name="e">A PageSizeChangedEventArgs object that contains information about the PageSizeChanged event.</param>
+        protected virtual void OnPageSizeChanged(PageSizeChangedEventArgs e)
+        {
+            PageSizeChangedEventHandler handler = Events[ajv] as PageSizeChangedEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        [Description("Occurs when the page size is changing.")]
+        public event PageSizeChangingEventHandler PageSizeChanging
+        {
+            add
+            {
+                Events.AddHandler(ajw, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajw, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the PageSizeChanging event of a GridEX.
+        /// </summary>
+        /// <param name="e">A PageSizeChangingEventArgs object that contains information about the PageSizeChanging event.</param>
+        protected virtual void OnPageSizeChanging(PageSizeChangingEventArgs e)
+        {
+            PageSizeChangingEventHandler handler = Events[ajw] as PageSizeChangingEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal void PageSizeChange(string trx)
+        {
+            int newPageSize = -1;
+            if (trx.IndexOf("igcommand_pagesizecontainer") == 0 || adw.IndexOf("igcommand_pagesizecontainer") == 0)
+            {
+                String sPageSize = this.Page.Request[this.ClientID + "_pageSizes"];
+                if (sPageSize != null && sPageSize.Length > 0)
+                {
+                    int pos = Int32.Parse(trx.Substring(16));
+                    String[] arrPagesize = sPageSize.Split(',');
+                    newPageSize = Int32.Parse(arrPagesize[pos]);
+                }
+            }
+            else
+            {
+                String sPageSize = this.Page.Request[this.ClientID + "_pageSizes"];
+                if (sPageSize != null && sPageSize.Length > 0)
+                {
+                    newPageSize = Int32.Parse(sPageSize);
+                }
+            }
+            if (newPageSize == -1)
+                throw new InvalidOperationException("Page Size argument missing from postback event");
+            if (newPageSize < 0)
+                throw new ArgumentOutOfRangeException("trx", "Page Size argument cannot be negative");
+
+            if (RowStateMode == RowStateMode.Lite && !adu)
+                DataBind();
+            PageSizeChangingEventArgs e = new PageSizeChangingEventArgs(PageSize, newPageSize);
+            OnPageSizeChanging(e);
+            if (!e.Cancel)
+            {
+                if (e != null)
+                    newPageSize = e.NewPageSize;
+                SetPageSize(newPageSize);
+                OnPageSizeChanged(new PageSizeChangedEventArgs(newPageSize));
+                PageChanged(true);
+                UpdateCaptions();
+            }
+        }
+
+        [Description("Occurs after the page block had been changed.")]
+        public event PageBlockChangedEventHandler PageBlockChanged
+        {
+            add
+            {
+                Events.AddHandler(ajx, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajx, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the PageBlockChanged event of a GridEX.
+        /// </summary>
+        /// <param name="e">A BlockChangedEventArgs object that contains information about the PageBlockChanged event.</param>
+        protected virtual void OnPageBlockChanged(BlockChangedEventArgs e)
+        {
+            PageBlockChangedEventHandler handler = Events[ajx] as PageBlockChangedEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        [Description("Occurs when the page block is changing.")]
+        public event PageBlockChangingEventHandler PageBlockChanging
+        {
+            add
+            {
+                Events.AddHandler(ajy, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajy, value);
+            }
+        }
+
+        internal void PageBlockChange(string trx)
+        {
+            if (trx.IndexOf("igcommand_blockpgr") < 0)
+                return;
+            string[] sBlockChangeParams = trx.Split(':');
+            int nPageBlockIndex = Int32.Parse(sBlockChangeParams[1]);
+            SetPageBlock(CurrentPageBlockIndex, nPageBlockIndex);
+        }
+
+        private void SetPageBlock(int currentBlockIndex, int nextBlockIndex)
+        {
+            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(PageBlockSize))))
+                throw new IndexOutOfRangeException("Page block index can only be between 1 and ");
+
+            if (RowStateMode == RowStateMode.Lite && !adu)
+                DataBind();
+
+            PageBlockChangingEventHandler handler = (PageBlockChangingEventHandler)Events[ajy];
+            BlockChangingEventArgs e = null;
+            if (handler != null)
+            {
+                e = new BlockChangingEventArgs(currentBlockIndex, nextBlockIndex);
+                handler(this, e);
+            }
+
+            if (e == null || !e.Cancel)
+            {
+                OnPageBlockChanging(currentBlockIndex, nextBlockIndex);
+            }
+        }
+
+        private void OnPageBlockChanging(int currentBlockIndex, int nextBlockIndex)
+        {
+            if (nextBlockIndex <= 0 || nextBlockIndex > Math.Ceiling((Convert.ToDouble(PageCount) / Convert.ToDouble(PageBlockSize))))
+                throw new IndexOutOfRangeException("Page block index can only be between 1 and ");
+            OnPageBlockChanged(new BlockChangedEventArgs(currentBlockIndex, nextBlockIndex));
+            if (currentBlockIndex != nextBlockIndex)
+            {
+                if (AllowPaging == AllowPaging.Custom)
+                {
+                    int targetPage = (nextBlockIndex - 1) * PageBlockSize + 1;
+                    RequestPageChange(PageNavigatorSettings.CurrentPageIndex, targetPage);
+                }
+                else
+                {
+                    agm = true;
+                    SetCurrentPageIndexDirect(nextBlockIndex);
+                    agm = false;
+                    if (!KeepSelectionOnSort)
+                    {
+                        adv = true;
+                    }
+                }
+            }
+        }
+                
+        [Description("Occurs when the control retrieves data for the specified page in a custom paged scenario. ")]
+        public event GetCustomPageDataEventHandler GetCustomPageData
+        {
+            add
+            {
+                Events.AddHandler(ajz, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ajz, value);
+            }
+        }
+
+        [Description("Occurs before the page index is changed")]
+        public event PageIndexChangingEventHandler PageIndexChanging
+        {
+            add
+            {
+                Events.AddHandler(aka, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(aka, value);
+            }
+        }
+
+        internal void PageChange(string trx)
+        {
+            int newPageIndex = -1;
+
+            if (trx.IndexOf("igcommand_pagecontainer") == 0 || trx.IndexOf("igcommand_pagecontainer") == 0)
+            {
+                string pagevalues = string.Empty;
+                if (trx.IndexOf("igcommand_pagecontainer") == 0)
+                {
+                    pagevalues = this.Page.Request[ClientID + "_selectedPage"];
+
+                }
+                else
+                {
+                    string[] temp = trx.Split(new char[] { ':' });
+                    pagevalues = temp[2];
+                }
+
+
+                if (pagevalues != null && pagevalues.Length > 0)
+                {
+                    if (trx.IndexOf("igcommand_pagecontainer") == 0)
+                    {
+                        int pos = -1;
+                        int endpos = trx.IndexOf("_selectedPage");
+                        if (endpos > 0)
+                        {
+                            pos = int.Parse(trx.Substring(10, endpos - 10));
+                        }
+                        else
+                        {
+                            pos = int.Parse(trx.Substring(10));
+                        }
+                        if (pagevalues.IndexOf(",") > 0)
+                        {
+                            String[] arrPagesize = pagevalues.Split(',');
+                            newPageIndex = int.Parse(arrPagesize[pos]);
+                        }
+                        else
+                        {
+                            newPageIndex = Int32.Parse(pagevalues);
+                        }
+                    }
+                    else
+                    {
+                        newPageIndex = Int32.Parse(pagevalues);
+                    }
+                }
+            }
+            else if (trx.IndexOf("igcommand_pagecontainer") == 0)
+            {
+
+                string[] temp = trx.Split(new char[] { ':' });
+                newPageIndex = int.Parse(temp[1]);
+
+
+            }
+            else
+            {
+                string pagevalues = this.Page.Request[ClientID + "_selectedPage"];
+                if (pagevalues != null && pagevalues.Length > 0)
+                {
+                    newPageIndex = Int32.Parse(pagevalues);
+                }
+            }
+
+            if (newPageIndex == -1)
+                throw new InvalidOperationException("Page index argument missing from postback event");
+            RequestPageChange(this.CurrentPageIndex, newPageIndex);
+        }
+
+        private void RequestCustomPageData()
+        {
+            GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[ajz];
+            GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(this.CurrentPageIndex);
+            if (handler != null)
+                handler(this, e);
+            OnPageIndexChange(e, this.CurrentPageIndex, this.CurrentPageIndex);
+        }
+
+        private bool RequestPageChange(int currentPageIndex, int nextPageIndex)
+        {
+            bool changed = false;
+            if (AllowPaging == AllowPaging.Custom)
+            {
+                if (RowStateMode == RowStateMode.Lite && !adu)
+                    DataBind();
+
+                if (nextPageIndex <= 0 || nextPageIndex > this.PageCount)
+                {
+                    if (this.PageCount > 0)
+                        nextPageIndex = 0;
+                    else
+                        throw new IndexOutOfRangeException("Could not validate page index");
+                }
+
+                GetCustomPageDataEventHandler handler = (GetCustomPageDataEventHandler)Events[ajz];
+                GetCustomPageDataEventArgs e = new GetCustomPageDataEventArgs(nextPageIndex);
+                if (handler != null)
+                    handler(this, e);
+                OnPageIndexChange(e, currentPageIndex, nextPageIndex);
+                changed = true;
+            }
+            else
+            {
+                if (RowStateMode == RowStateMode.Lite && !adu)
+                    DataBind();
+
+                if (nextPageIndex <= 0 || nextPageIndex > this.PageCount)
+                {
+                    if (this.PageCount > 0)
+                        nextPageIndex = 0;
+                    else
+                        throw new IndexOutOfRangeException("Page index can only be between 0 and ");
+                }
+
+                PageIndexChangingEventHandler handler = (PageIndexChangingEventHandler)Events[aka];
+                PageChangingEventArgs e = null;
+                if (handler != null)
+                {
+                    e = new PageChangingEventArgs(currentPageIndex, nextPageIndex);
+                    handler(this, e);
+                }
+                if (e == null || !e.Cancel)
+                {
+                    SetPageIndex(currentPageIndex, nextPageIndex);
+                    changed = true;
+                }
+            }
+            return changed;
+        }
+
+        private void OnPageIndexChange(GetCustomPageDataEventArgs e, int OldIndex, int NewIndex)
+        {
+            if (NewIndex < 0 || NewIndex > this.PageCount)
+                throw new IndexOutOfRangeException("Page index can only be between 0 and ");
+            
+            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[akb];
+            PageChangedEventArgs ev = null;
+            if (handler != null)
+            {
+                ev = new PageChangedEventArgs(OldIndex, NewIndex);
+                handler(this, ev);
+            }
+
+            agz = null;
+            if (e != null)
+                adt = e.DataSource;
+            else
+                adt = null;
+            OnDataPagingBound();
+
+            ChangePageIndex(NewIndex);
+
+            PageNavigatorSettings.SetValueDirect("FirstItemIndex", e.FirstItemIndex);
+            PageNavigatorSettings.SetValueDirect("LastItemIndex", e.LastItemIndex);
+            
+            OnDataChanged();
+            
+        }
+        
+        /// <summary>Occurs when the current page index is changed.</summary>
+        [Description("Occurs when the current page index is changed.")]
+        public event PageIndexChangedEventHandler PageIndexChanged
+        {
+            add
+            {
+                Events.AddHandler(akb, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(akb, value);
+            }
+        }
+
+        internal void SetPageIndex(int currentPageIndex, int nextPageIndex)
+        {
+            if (nextPageIndex < 0 || nextPageIndex > this.PageCount)
+                throw new IndexOutOfRangeException("Page index can only be between 0 and ");
+            PageIndexChangedEventHandler handler = (PageIndexChangedEventHandler)Events[akb];
+            PageChangedEventArgs e = null;
+            if (handler != null)
+            {
+                e = new PageChangedEventArgs(currentPageIndex, nextPageIndex);
+                handler(this, e);
+            }
+
+            if (nextPageIndex != currentPageIndex)
+            {
+                ChangePageIndex(nextPageIndex);
+
+                agm = !agl;
+                OnDataChanged();
+                agm = false;
+                if (!KeepSelectionOnSort)
+                {
+                    adv = true;
+                }
+            }
+
+        }
+        #endregion
+
+        #region Tables and groups
+
+        /// <summary>
+        /// Occurs when a table is retrieving records of a child source.
+        /// </summary>
+        [Description("Occurs when a table is retrieving records of a child source.")]
+        public event RetrieveActionCancelEventHandler RetrievingChildSource
+        {
+            add
+            {
+                Events.AddHandler(akc, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(akc, value);
+            }
+        }
+
+        /// <summary>
+        /// Raises the RetrievingChildSource event of a GridEX.
+        /// </summary>
+        /// <param name="e">A RetrieveActionCancelEventArgs object that contains information about the RetrievingChildSourceevent.</param>
+        protected virtual void OnRetrievingChildSource(RetrieveActionCancelEventArgs e)
+        {
+            RetrieveActionCancelEventHandler handler = (RetrieveActionCancelEventHandler)Events[akc];
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        internal System.Collections.IList GetChildRowSource(JanusRow parentRow, GridEXTable childTable)
+        {
+            if (!akd)
+                return null;
+            IList childDataSource = null;
+            GridEXRow row = GetExRow(parentRow);
+
+            RetrieveActionCancelEventArgs r = new RetrieveActionCancelEventArgs(row, childTable);
+            OnRetrievingChildSource(r);
+            if (!r.Cancel)
+            {
+                if (r.ChildDataSource is DataTable)
+                {
+                    childDataSource = new DataView((DataTable)r.ChildDataSource);
+                }
+                else if (r.ChildDataSource is IEnumerable && !(r.ChildDataSource is IList) || (r.ChildDataSource is IList && r.ChildDataSource is DataRow[]))
+                {
+                    childDataSource = ObjectsToDataTable(r.ChildDataSource, childTable);
+                }
+                else if (r.ChildDataSource is IList)
+                {
+                    childDataSource = (IList)r.ChildDataSource;
+                }
+            }
+            if (!r.Cancel)
+                OnChildSourceRetrieved(new RetrieveActionEventArgs(row, childTable, r.ChildDataSource));
+            return childDataSource;
+        }
+
+        [Description("Occurs after a row is collapsed.")]
+        public event RowActionEventHandler RowCollapsed
+        {
+            add
+            {
+                Events.AddHandler(ake, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(ake, value);
+            }
+        }
+
+        internal bool OnCollapsing(JanusRow r)
+        {
+            if (r is JanusRootRow)
+                return true;
+            GridEXRow gr = GetExRow(r);
+
+            RowActionCancelEventArgs e = new RowActionCancelEventArgs(gr);
+            OnCollapsingRow(e);
+            return !e.Cancel;
+
+        }
+
+        internal void OnCollapsed(Janus.Web.Data.JanusRow r)
+        {
+            if (!(r is JanusRootRow))
+            {
+                GridEXRow gr = GetExRow(r);
+                RowActionEventArgs e = new RowActionEventArgs(gr);
+                OnRowCollapsed(e);
+            }
+        }
+
+        /// <summary>
+        /// Raises the RowCollapsed event of a GridEX.
+        /// </summary>
+        /// <param name="e">A RowActionEventArgs object that contains information about the RowCollapsed event.</param>
+        protected virtual void OnRowCollapsed(RowActionEventArgs e)
+        {
+            RowActionEventHandler handler = Events[ake] as RowActionEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        [Description("Occurs after a row is expanded.")]
+        public event RowActionEventHandler RowExpanded
+        {
+            add
+            {
+                Events.AddHandler(akf, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(akf, value);
+            }
+        }
+
+        internal void OnExpanded(Janus.Web.Data.JanusRow r)
+        {
+            if (!(r is JanusRootRow))
+            {
+                GridEXRow gr = GetExRow(r);
+                RowActionEventArgs e = new RowActionEventArgs(gr);
+                OnRowExpanded(e);
+            }
+        }
+
+        /// <summary>
+        /// Raises the RowExpanded event of a GridEX.
+        /// </summary>
+        /// <param name="e">A RowActionEventArgs object that contains information about the RowExpanded event.</param>
+        protected virtual void OnRowExpanded(RowActionEventArgs e)
+        {
+            RowActionEventHandler handler = Events[akf] as RowActionEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+        #endregion
+
+        internal void OnExpandRow(GridEXRow row, bool raiseExpand)
+        {
+        }
+
+        internal void ToggleRow(JanusRow row)
+        {
+            GridEXTable t = (GridEXTable) row.Table;
+            if (t.IsSelfReferencing() || row is JanusDataRow)
+            {
+                row.Expanded = !row.Expanded;
+            }
+        }
+
+        internal void SetExpanded(JanusRow row, bool expanded)
+        {
+            if (row.Expanded != expanded)
+            {
+                ToggleRow(row);
+            }
+        }
+
+        internal string ConvertToXmlString(string s, string replaceStr)
+        {
+            s = this.Page.Server.HtmlEncode(s);
+            string crlf = new String(new char[] {'\r', '\n'});
+            s = s.Replace(crlf, replaceStr);
+            crlf = new String(new char[] {'\r'});
+            s = s.Replace(crlf, replaceStr);
+            crlf = new String(new char[] {'\n'});
+            s = s.Replace(crlf, replaceStr);
+            return s;
+        }
+
+        internal string ConvertObjToXmlString(object o)
+        {
+            if (o == null || o == DBNull.Value)
+                return string.Empty;
+            string s = ConvertToXmlString(o.ToString(), "&#013;");
+            s = s.Replace("&", "&amp;");
+            s = s.Replace("\"", "&quot;");
+            return s;
+        }
+
+        /// <summary>Occurs each time a GridEXRow is loaded for display in a GridEX control</summary>
+        [Description("Occurs each time a GridEXRow is loaded for display in a GridEX control")]
+        public event RowLoadEventHandler FormattingRow
+        {
+            add
+            {
+                Events.AddHandler(aa, value);
+            }
+            remove
+            {
+                Events.RemoveHandler(aa, value);
+            }
+        }
+
+        /// <summary>Occurs each time a GridEXRow is loaded for display in a GridEX control</summary>
+        protected virtual void OnFormattingRow(RowLoadEventArgs e)
+        {
+            RowLoadEventHandler handler = Events[aa] as RowLoadEventHandler;
+
+            if (handler != null)
+                handler(this, e);
+        }
+
+    }
+}

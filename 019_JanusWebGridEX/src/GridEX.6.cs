@@ -1,0 +1,881 @@
+using System;
+using System.Collections;
+using System.Web.UI.WebControls;
+
+namespace Janus.Web.GridEX {
+    /// <summary>
+    /// Represents the GridEX control.
+    /// </summary>
+    public partial class GridEX : DataBoundControl, JNSA {
+        #region AddItem
+        /// <summary>
+        /// Creates a new row at the specified position. Only works when BoundMode is Unbound.
+        /// </summary>
+        /// <param name="index">Zero-based index while inserting the new item.</param>
+        /// <returns>A GridEXRow that represents the newly added item.</returns>
+        public GridEXRow AddItem(int index) {
+            if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
+                throw new InvalidOperationException("You can call AddItem(index) within an unbound context only when BoundMode is Unbound.");
+            }
+            return this.b((Janus.Web.Data.JanusRow)this.aeq.AddItem(index));
+        }
+        /// <summary>
+        /// Creates a new row (record) at the specified position for the GridEX control.
+        /// </summary>
+        /// <param name="parent">The row that will be used as parent row.</param>
+        /// <returns>A GridEXRow that represents the newly added item.</returns>
+        public GridEXRow AddItem(GridEXRow parent) {
+            return AddItem(parent, (GridEXTable)null);
+        }
+        /// <summary>
+        /// Creates a new row (record) at the specified position for the GridEX control using the given child table.
+        /// </summary>
+        /// <param name="parent">The row that will be used as parent row.</param>
+        /// <param name="table">Represents a child table (collection of records) associated with the GridEX control.</param>
+        /// <returns>A GridEXRow that represents the newly added item.</returns>
+        public GridEXRow AddItem(GridEXRow parent, GridEXTable table) {
+            if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
+                throw new InvalidOperationException("You can call AddItem(index) within an unbound context only when BoundMode is Unbound.");
+            }
+            if(parent == null) {
+                if(table == null || table == this.RootTable) {
+                    return AddItem();
+                }
+                throw new ArgumentNullException("parent");
+            }
+            if(parent.GridEX != this) {
+                throw new InvalidOperationException("The parent row should lie within the context of this GridEX control.");
+            }
+
+            if(parent.RowType != RowType.Record) {
+                throw new InvalidOperationException("Can add records (new or existent) only to other records from a different table; can't add records to group rows, total rows, new row, etc.");
+            }
+
+            if(table == null) {
+                if(parent.Table.r()) {
+                    table = parent.Table;
+                } else if(parent.Table.ChildTables.Count == 0) {
+                    throw new InvalidOperationException("Can't add a new item row to a parent row from table " + parent.Table.Key + " since it doesn't have child tables.");
+                } else {
+                    table = parent.Table.ChildTables[0];
+                }
+            }
+            //Find the corresponding row.
+            Janus.Web.Data.JanusTableRow parentTableRow = null;
+            foreach(Janus.Web.Data.JanusTableRow currentParentTableRow in parent.a().Rows) {
+                if(currentParentTableRow.Table == table) {
+                    parentTableRow = currentParentTableRow;
+                    break;
+                }
+            }
+            //If there is no row, then the given table is not a child table of the parent table.
+            if(parentTableRow == null) {
+                throw new System.ComponentModel.InvalidEnumArgumentException("table");
+            }
+
+            Janus.Web.Data.JanusDataRow dataRow = this.aeq.AddItem((Janus.Web.Data.JanusDataRow)(object)parent.a(), table);
+
+            return this.b(dataRow);
+        }
+        #endregion
+
+        #region ClearItems
+        /// <summary>
+        /// Removes all the unbound rows or unbound child rows from GridEX. Does not do anything for databound tables (nothing will happen unless there are unbound child tables).
+        /// </summary>
+        public void ClearItems() {
+            if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
+                throw new InvalidOperationException("You can call ClearItems() within an unbound context only when BoundMode is Unbound.");
+            }
+            this.aeq.ClearItems();
+            if(adg != null) {
+                adg.Clear();
+            }
+            this.c((GridEXRow)null);
+        }
+        /// <summary>
+        /// Clears the structure of the GridEX and resets the SourceColumn property of each GridEXColumn to String.Empty.
+        /// </summary>
+        public void ClearStructure() {
+            this.a((GridEXTable)null, true);
+        }
+        #endregion
+
+        #region CollapseGroups
+        /// <summary>
+        /// Collapses all group rows in the closed hierarchy of groups and subgroups.
+        /// </summary>
+        public void CollapseGroups() {
+            this.aeq.CollapseGroups();
+        }
+        #endregion
+
+        #region CollapseRecords
+        /// <summary>
+        /// Collapses all records expanded in the GridEX hierarchy.
+        /// </summary>
+        public void CollapseRecords() {
+            aeq.CollapseDataRows(null);
+        }
+        /// <summary>
+        /// Collapses all records expanded in the GridEX hierarchy that belong to GridEXTable .
+        /// </summary>
+        /// <param name="table">The GridEXTable to look for its records.</param>
+        public void CollapseRecords(GridEXTable table) {
+            if(table != null && table.GridEX != this) {
+                throw new InvalidOperationException("The table's GridEX should be the same GridEX.");
+            }
+
+            aeq.CollapseDataRows(table);
+        }
+        #endregion
+
+        #region Delete
+        /// <summary>
+        /// Deletes all the selected records in the GridEX control and its child tables.
+        /// </summary>
+        /// <remarks>
+        /// If a group header row, filter row, or new row is selected, it is not deleted.
+        /// Also, if the record belonging to a child table of a record is selected (and not the record belonging to its parent table) the latter is not deleted if the ChildLoadingMode property of GridEX is not OnParentSelect.
+        /// </remarks>
+        public void Delete() {
+            ArrayList items = new ArrayList();
+            for(int i = 0; i < this.SelectedItems.Count; i++) {
+                GridEXSelectedItem item = this.SelectedItems[i];
+                items.Add(item.GetRow());
+            }
+            if(items.Count > 0) {
+                this.b(items);
+            }
+        }
+        #endregion
+
+        #region FindRecord
+        /// <summary>
+        /// Search for the first record for the specified table with the key(s) equals to the specified value(s).
+        /// If there is no data row that matches the specified search criterion, the method returns null.
+        /// </summary>
+        /// <param name="table">The table to look for its records.</param>
+        /// <param name="value">The primary key value of the row to be searched.</param>
+        /// <returns>GridEXRow</returns>
+        public GridEXRow FindRecord(GridEXTable table, object value) {
+            if(this.aeq == null || this.aeq.RootRow == null) {
+                return null;
+            }
+
+            Janus.Web.Data.JanusRow[] rows = ((Janus.Web.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            foreach(Janus.Web.Data.JanusRow currentRow in rows) {
+                if(currentRow is Janus.Web.Data.JanusDataRow) {
+                    Janus.Web.Data.JanusDataRow dataRow = currentRow as Janus.Web.Data.JanusDataRow;
+                    if(dataRow.DataRowKeys != null && Janus.Web.GridEX.Internal.JNSBQ.a(dataRow.DataRowKeys[0], value, null, true) == 0) {
+                        return this.b(currentRow);
+                    }
+                }
+            }
+
+            return null;
+        }
+        /// <summary>
+        /// Search for the first record for the specified table with the key(s) equals to the specified value(s).
+        /// If there is no data row that matches the specified search criterion, the method returns null.
+        /// </summary>
+        /// <param name="table">The table to look for its records.</param>
+        /// <param name="values">The primary key values of the row to be searched.</param>
+        /// <returns>GridEXRow</returns>
+        public GridEXRow FindRecord(GridEXTable table, object[] values) {
+            if(this.aeq == null || this.aeq.RootRow == null) {
+                return null;
+            }
+
+            if(table.CompositeDataKeyMembers.Count != values.Length) {
+                throw new InvalidOperationException();
+            }
+
+            Janus.Web.Data.JanusRow[] rows = ((Janus.Web.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            foreach(Janus.Web.Data.JanusRow currentRow in rows) {
+                if(currentRow is Janus.Web.Data.JanusDataRow) {
+                    Janus.Web.Data.JanusDataRow dataRow = currentRow as Janus.Web.Data.JanusDataRow;
+                    object[] dataRowValues = dataRow.DataRowKeys;
+                    bool match = true;
+                    for(int j = 0; j < dataRowValues.Length && match != false; j++) {
+                        if(Janus.Web.GridEX.Internal.JNSBQ.a(dataRowValues[j], values[j], null, true) != 0) {
+                            match = false;
+                        }
+                    }
+                    if(match) {
+                        return this.b(currentRow);
+                    }
+                }
+            }
+
+            return null;
+        }
+        #endregion FindRecord
+
+        #region CheckAllRecords
+        /// <summary>
+        /// Marks as checked all the unhidden records in the GridEX.
+        /// </summary>
+        /// <remarks>
+        /// Records provided by child tables that are not loaded, and records from child tables belonging to unchecked records are not marked as checked.
+        /// The method has no effect if the GridEXTable.CheckedMember of the root table is not set.
+        /// </remarks>
+        public void CheckAllRecords() {
+            if((object)this.aeq.RootRow != null) {
+                Janus.Web.Data.CheckedBehavior cb = this.aeq.CheckedBehavior;
+                this.aeq.CheckedBehavior = Janus.Web.Data.CheckedBehavior.DoNotApplyCheckedBehavior;
+                ((Janus.Web.Data.JanusRow)this.aeq.RootRow).IsChecked = true;
+                this.aeq.CheckedBehavior = cb;
+            }
+        }
+        #endregion CheckAllRecords
+
+        #region SetCheckState
+        internal void a(bool check, Janus.Web.Data.JanusRow[] rows, GridEXTable table) {
+            foreach(Janus.Web.Data.JanusRow row in rows) {
+                if(!row.IsVirtualRow() && row.Table is GridEXTable && row != null)
+                    if(row.Table == table || table == null) {
+                        if(row.IsChecked != check)
+                            row.IsChecked = check;
+                    }
+            }
+        }
+        private void b(bool check) {
+            if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
+                Janus.Web.Data.JanusRow[] rows = null;
+                if(this.y()) {
+                    rows = this.azp();
+                } else {
+                    rows = this.azl();
+                }
+                a(check, rows, this.RootTable);
+            } else {
+                ((Janus.Web.Data.JanusRow)aeq.RootRow).IsChecked = check;
+            }
+        }
+
+        private void a(bool check, GridEXTable table, string checkedMember) {
+            Janus.Web.Data.JanusRow checkedRow = this.ahf.a(checkedMember);
+            if(checkedRow != null) {
+                Janus.Web.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.JNSCH.a(checkedRow, table);
+                if(tableRow != null) {
+                    if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
+                        if(tableRow.ChildrenLoaded) {
+                            Janus.Web.Data.JanusRow[] visibleRows = this.azp();
+                            Janus.Web.Data.JanusRow[] children = tableRow.GetChildRows();
+                            foreach(Janus.Web.Data.JanusRow row in children) {
+                                if(Array.IndexOf(visibleRows, row) != -1 &&
+                                    row.IsChecked != check) {
+                                    row.IsChecked = check;
+                                }
+                            }
+                            return;
+                        }
+                    } else {
+                        if(tableRow.IsChecked != check) {
+                            tableRow.IsChecked = check;
+                        }
+                    }
+                }
+            }
+        }
+
+        #endregion SetCheckState
+        #region ExpandGroups
+        /// <summary>
+        /// Expands all closed groups in the groups hierarchy.
+        /// </summary>
+        public void ExpandGroups() {
+            this.aeq.ExpandGroups();
+        }
+        #endregion
+
+        #region ExpandRecords
+        /// <summary>
+        /// Expands all records for this GridEX hierarchy.
+        /// </summary>
+        public void ExpandRecords() {
+            aeq.ExpandDataRows(null);
+        }
+        /// <summary>
+        /// Expands all records for the specified table.
+        /// </summary>
+        /// <param name="table">The table to look for its records.</param>
+        public void ExpandRecords(GridEXTable table) {
+            if(table != null && table.GridEX != this) {
+                throw new InvalidOperationException("The table's GridEX should be the same GridEX.");
+            }
+
+            aeq.ExpandDataRows(table);
+        }
+        #endregion
+
+        #region UnCheckAllRecords
+        /// <summary>
+        /// Marks as unchecked all the records in the GridEX. Records provided by child tables that are not loaded are not affected.
+        /// </summary>
+        /// <remarks>
+        /// The method has no effect if the GridEXTable.CheckedMember of the root table is not set.
+        /// </remarks>
+        public void UnCheckAllRecords() {
+            if((object)this.aeq.RootRow != null) {
+                ((Janus.Web.Data.JanusRow)this.aeq.RootRow).IsChecked = false;
+            }
+        }
+        #endregion UnCheckAllRecords
+
+        #region GetCheckedRows/GetUncheckedRows
+        /// <summary>
+        /// Gets all the checked rows in the GridEX hierarchy.
+        /// If GridEXTable.ChildLoadingMode is set to Automatic or Manual,
+        /// the child tables that are not loaded indicate that the method
+        /// can not determine which child records are checked.
+        /// This method first sorts the records according to their ancestry criteria and then returns the ordered checked records (the rows are ordered in "preorder").
+        /// </summary>
+        /// <returns>An array of GridEXRow objects that represent the records marked as checked in the GridEX.</returns>
+        public GridEXRow[] GetCheckedRows() {
+            ArrayList checkedRows = this.aeq.beh();
+            GridEXRow[] checkedExRows = new GridEXRow[checkedRows.Count];
+            for(int i = 0; i < checkedRows.Count; i++) {
+                checkedExRows[i] = this.b((Janus.Web.Data.JanusRow)checkedRows[i]);
+            }
+            return checkedExRows;
+        }
+
+        /// <summary>
+        /// Gets all the unchecked rows in the GridEX hierarchy.
+        /// If GridEXTable. ChildLoadingMode is set to Automatic or Manual, the child tables that are not loaded indicate that the method can not determine which child records are unchecked.
+        /// This method first sorts the records according to their ancestry criteria and then returns the ordered unchecked records (the rows are ordered in "preorder”).
+        /// </summary>
+        /// <returns>An array of GridEXRow objects that represent the unchecked records in the GridEX hierarchy .</returns>
+        public GridEXRow[] GetUncheckedRows() {
+            ArrayList uncheckedRows = this.aeq.b();
+            GridEXRow[] uncheckedExRows = new GridEXRow[uncheckedRows.Count];
+            for(int i = 0; i < uncheckedRows.Count; i++) {
+                uncheckedExRows[i] = this.b((Janus.Web.Data.JanusRow)uncheckedRows[i]);
+            }
+            return uncheckedExRows;
+        }
+
+        private string rowsAsText(GridEXRow[] exRows) {
+            System.Xml.XmlDocument result = new System.Xml.XmlDocument();
+
+            // Create the root node
+            System.Xml.XmlNode elementRoot = result.CreateNode(System.Xml.XmlNodeType.Element, "root", "");
+            result.AppendChild(elementRoot);
+
+            foreach(GridEXRow exRow in exRows) {
+                System.Xml.XmlNode Row = result.CreateNode(System.Xml.XmlNodeType.Element, "Row", "");
+                System.Xml.XmlAttribute addAttribute = result.CreateAttribute("Key");
+                addAttribute.Value = exRow.b();
+                Row.Attributes.Append(addAttribute);
+
+                System.Xml.XmlAttribute addAttribute2 = result.CreateAttribute("Table");
+                addAttribute2.Value = exRow.Table.e();
+                Row.Attributes.Append(addAttribute2);
+
+                System.Xml.XmlAttribute addAttribute3 = result.CreateAttribute("CheckState");
+                addAttribute3.Value = exRow.RowType == RowType.Record ? (exRow.IsChecked ? "checked" : "uncheked") : "uncheked";
+                Row.Attributes.Append(addAttribute3);
+
+                System.Xml.XmlAttribute addAttribute4 = result.CreateAttribute("RowType");
+                addAttribute4.Value = ((int)exRow.RowType).ToString();
+                Row.Attributes.Append(addAttribute4);
+
+                if(exRow.RowType != RowType.GroupHeader) {
+                    System.Xml.XmlNode Cells = result.CreateNode(System.Xml.XmlNodeType.Element, "Cells", "");
+                    Row.AppendChild(Cells);
+
+                    foreach(GridEXCell exCell in exRow.Cells) {
+                        System.Xml.XmlNode Cell = result.CreateNode(System.Xml.XmlNodeType.Element, "Cell", "");
+                        System.Xml.XmlAttribute columnIndexAttribute = result.CreateAttribute("ColumnIndex");
+                        columnIndexAttribute.Value = exCell.Column.Index.ToString();
+                        Cell.Attributes.Append(columnIndexAttribute);
+
+                        System.Xml.XmlNode CellValue = result.CreateNode(System.Xml.XmlNodeType.CDATA, "", "");
+                        if(!Janus.Web.GridEX.Internal.JNSBQ.a(exCell.Value)) {
+                            CellValue.Value = exCell.Value.ToString();
+                        }
+                        Cell.AppendChild(CellValue);
+                        Cells.AppendChild(Cell);
+                    }
+                }
+
+                elementRoot.AppendChild(Row);
+            }
+            System.IO.StringWriter stringWriter = new System.IO.StringWriter();
+            System.Xml.XmlTextWriter stringResult = new System.Xml.XmlTextWriter(stringWriter);
+            result.WriteTo(stringResult);
+            return stringWriter.ToString();
+        }
+
+        private string bbz() {
+            GridEXRow[] checkedRows = this.GetCheckedRows();
+            return rowsAsText(checkedRows);
+        }
+        #endregion GetCheckedRows/GetUncheckedRows
+        #region GetClipString
+        /// <summary>
+        /// Returns a string that represents the current Clipboard selection in the GridEX control using the CrLf as row delimiters and "\t" as column delimiters, including headers for each table and its columns but not including parent row values for child tables
+        /// </summary>
+        /// <returns>A string containing all the currently selected records and split in rows and columns delimited by the specified delimiters.</returns>
+        public string GetClipString() {
+            return GetClipString(true, true, '\t', '\r');
+        }
+
+        /// <summary>
+        /// Returns a string that represents the current Clipboard selection in the GridEX control using the specified column and row delimiters.
+        /// </summary>
+        /// <param name="includeParentRows">Indicates whether the parent rows for each child tables should be included in the result.</param>
+        /// <param name="includeHeaders">Indicates whether the table headers should be preceded by a header for its columns.</param>
+        /// <param name="columnDelimeter">The delimiter used to separate column elements.</param>
+        /// <param name="rowDelimeter">The delimiter used to separate row elements.</param>        
+        /// <returns>A string containing all the currently selected records and split in rows and columns delimited by the specified delimiters.</returns>
+        public string GetClipString(bool includeParentRows, bool includeHeaders, char columnDelimeter, char rowDelimeter) {
+            if(this.adg == null || this.adg.Count == 0) {
+                return "";
+            }
+
+            ArrayList rows = new ArrayList();
+            foreach(GridEXSelectedItem item in this.adg) {
+                GridEXRow row = item.GetRow();
+                if(row.RowType == RowType.NewRecord || row.RowType == RowType.FilterRow) {
+                    continue;
+                }
+
+                if(includeParentRows) {
+                    for(GridEXRow parentRow = row.ParentRow; parentRow != null; parentRow = parentRow.ParentRow) {
+                        if(!parentRow.Selected && !rows.Contains(parentRow))
+                            rows.Add(parentRow);
+                    }
+                }
+
+                rows.Add(row);
+            }
+
+            System.Text.StringBuilder result = new System.Text.StringBuilder();
+            GridEXTable tableHeaderAdded = null;
+
+            bool isFirst = true;
+            foreach(GridEXRow exRow in rows) {
+                if(isFirst) {
+                    isFirst = false;
+                } else {
+                    result.Append(rowDelimeter);
+                }
+
+                if(includeHeaders && exRow.Table != tableHeaderAdded) {
+                    tableHeaderAdded = exRow.Table;
+                    if(exRow.Table.a(result, columnDelimeter, rowDelimeter)) {
+                        result.Append(rowDelimeter);
+                    }
+                }
+
+                exRow.a(result, columnDelimeter, rowDelimeter);
+            }
+            return result.ToString();
+
+        }
+        #endregion
+
+        #region GetRow
+        /// <summary>
+        /// Gets the current GridEXRow.
+        /// </summary>
+        /// <returns>A GridEXRow that represents the current row.</returns>
+        public GridEXRow GetRow() {
+            return adj;
+        }
+        /// <summary>
+        /// Returns a row object given a row index for the view.
+        /// </summary>
+        /// <param name="rowPosition">The row index to retrieve.</param>
+        /// <returns>The row indexed by rowPosition. Or null if the row is not found.</returns>
+        internal Janus.Web.Data.JanusRow baq(int rowPosition) {
+            Janus.Web.Data.JanusRow exRow = null;
+            if(this.agg != null) {
+                for(int i = 0; i < agg.Length && exRow == null; i++) {
+                    Janus.Web.Data.JanusRow currentExRow = agg[i];
+                    if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).b == rowPosition) {
+                        exRow = currentExRow;
+                    }
+                }
+            }
+            if(exRow == null) {
+                try {
+                    exRow = this.aeq.a(rowPosition);
+                } catch { }
+
+            }
+            return exRow;
+        }
+        /// <summary>
+        /// Returns the GridEXRow at the specified row index.
+        /// </summary>
+        /// <param name="rowPosition">The position of the row that is required.</param>
+        /// <returns>The row currently occupying the given row position. Or null if the row is not found.</returns>
+        public GridEXRow GetRow(int rowPosition) {
+            Janus.Web.Data.JanusRow dataRow = this.baq(rowPosition);
+            if(dataRow != null) {
+                return this.b(dataRow);
+            }
+            return null;
+        }
+        /// <summary>
+        /// Returns a GridEXRow object given a record object.
+        /// </summary>
+        /// <param name="dataRow">A record object whose associated GridEXRow is to be returned.</param>
+        /// <returns>The GridEXRow that matches the specified record. Or null if the row is not found.</returns>
+        public GridEXRow GetRow(object dataRow) {
+            Janus.Web.Data.JanusRow exRow = this.aeq.FindDataRow(dataRow);
+            if(exRow == null) {
+                return null;
+            }
+            return this.b(exRow);
+        }
+        /// <summary>
+        /// Gets an array containing all the GridEXRow in the GridEX control.
+        /// </summary>
+        /// <returns>An one-dimension array of GridEXRow, representing all the rows in the GridEX control.</returns>
+        public GridEXRow[] GetRows() {
+            return bbq(true);
+        }
+        internal GridEXRow[] bbq(bool includeHidden) {
+            if(aeq != null && aeq.RootRow != null) {
+                Janus.Web.Data.JanusRowCollection row = aeq.RootRow.Rows;
+                GridEXRow[] res = new GridEXRow[row.Count];
+                int j = 0;
+                for(int i = 0; i < row.Count; i++) {
+                    Janus.Web.Data.JanusRow tableRow = row[i];
+                    if(includeHidden || (!includeHidden && tableRow.Visible)) {
+                        res[j] = this.b(tableRow);
+                        j++;
+                    }
+                }
+                if((!includeHidden) && j != row.Count) {
+                    GridEXRow[] res2 = new GridEXRow[j];
+                    Array.Copy(res, res2, j);
+                    return res2;
+                }
+                return res;
+            }
+            return new GridEXRow[0];
+        }
+        private Janus.Web.Data.JanusRow azk() {
+            Janus.Web.Data.JanusTableRow rootTableRow = this.a().RootRow;
+            if(rootTableRow != null) {
+                // Try find and return the render total row
+                Janus.Web.Data.JanusRow jrow = rootTableRow.TotalRow;
+                if(jrow != null) {
+                    return jrow;
+                }
+            }
+            return null;
+        }
+        #endregion GetRow
+        #region GetTotal
+
+        /// <summary>
+        /// Returns the value of a GridEXColumn with the specified Aggregate.
+        /// </summary>
+        /// <param name="column">The GridEXColumn to return the value from.</param>
+        /// <param name="aggregateFunction">The AggregateFunction to apply.</param>
+        /// <returns>The value of the specified column based on the aggregate function.</returns>
+        public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction) {
+            return this.GetTotal(column, aggregateFunction, (GridEXFilterCondition)null);
+        }
+        /// <summary>
+        /// Returns the value of a GridEXColumn with the specified Aggregate and Conditional filter.
+        /// </summary>
+        /// <param name="column">The GridEXColumn to return the value from.</param>
+        /// <param name="aggregateFunction">The AggregateFunction to apply.</param>
+        /// <param name="filterCondition">The GridEXFilterCondition to apply.</param>
+        /// <returns>The value of the specified column based on the aggregate function.</returns>
+        public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition) {
+            if(aeq.RootRow != null) {
+                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.JNSV.a(aggregateFunction), filterCondition);
+            }
+            return null;
+        }
+        /// <summary>
+        /// Gets a GridEXRow object that represents the total row, if present, in the GridEX control.
+        /// </summary>
+        /// <returns>A GridEXRow object that represents the total row in the GridEX control.</returns>
+        public GridEXRow GetTotalRow() {
+            Janus.Web.Data.JanusRow exRow = azk();
+            if(exRow != null) {
+                return this.b(exRow);
+            }
+            return null;
+        }
+        #endregion
+
+        #region IGridEXFormatSyleHolder Members
+
+        internal GridEXFormatStyle bbo(GridEXTable table) {
+            GridEXFormatStyle result = new GridEXFormatStyle(this.GroupRowFormatStyle);
+            result.b(this.ControlStyle);
+            if((object)table != null) {
+                result.MergeWith(table.GroupRowFormatStyle);
+            }
+            return result;
+        }
+
+        internal GridEXFormatStyle b(GridEXTable table) {
+            GridEXFormatStyle result = new GridEXFormatStyle(this.HeaderFormatStyle);
+            result.b(this.ControlStyle);
+            if((object)table != null) {
+                result.MergeWith(table.HeaderFormatStyle);
+            }
+            return result;
+        }
+        internal GridEXFormatStyle c(GridEXTable table) {
+            GridEXFormatStyle result = new GridEXFormatStyle(this.RowFormatStyle);
+            result.b(this.ControlStyle);
+            if((object)table != null) {
+                result.MergeWith(table.RowFormatStyle);
+            }
+            return result;
+        }
+        internal GridEXFormatStyle a(GridEXTable table, int columnIndex) {
+            if(!this.AlternatingColors) {
+                return this.c(table);
+            }
+            if(columnIndex % 2 == 0) {
+                return this.c(table);
+            } else {
+                GridEXFormatStyle result = this.c(table);
+                result.MergeWith(this.AlternatingRowFormatStyle);
+                if(table != null) {
+                    result.MergeWith(table.AlternatingRowFormatStyle);
+                }
+                return result;
+            }
+        }
+        internal GridEXFormatStyle d(GridEXTable table) {
+            GridEXFormatStyle result = new GridEXFormatStyle(this.TotalRowFormatStyle);
+            result.b(this.ControlStyle);
+            if((object)table != null) {
+                result.MergeWith(table.TotalRowFormatStyle);
+            }
+            return result;
+        }
+
+        #endregion
+        #region SetValue
+        /// <summary>
+        /// Sets a value for a column of the selected row.
+        /// </summary>
+        /// <param name="column">The column to set its value.</param>
+        /// <param name="value">The value to be set.</param>
+        public void SetValue(GridEXColumn column, object value) {
+            if(adj != null) {
+                if(adj.RowType == RowType.Record || adj.RowType == RowType.NewRecord || adj.RowType == RowType.FilterRow) {
+                    if(value is string && column.Type != typeof(string) && column.BoundMode != Janus.Web.GridEX.ColumnBoundMode.UnboundFetch) {
+                        try {
+                            value = Janus.Web.Common.Layouts.PropertyValue.ConvertValue((string)value, column.Type);
+                        } catch { }
+                    }
+                    bool b = adj.aqv;
+                    bool c = this.DataChanged;
+                    if(!b)
+                        adj.BeginEdit();
+                    adj.Cells[column].a(value, true);
+                    if(!b)
+                        adj.EndEdit();
+                }
+            }
+        }
+        #endregion
+
+        #region hasAddedRows
+        private int AddRows(int rowPosition, ArrayList res, Janus.Web.Data.JanusRow[] row) {
+            foreach(Janus.Web.Data.JanusRow childRow in row) {
+                rowPosition = AddRows(rowPosition, res, childRow);
+            }
+            return rowPosition;
+        }
+        private int AddRows(int rowPosition, ArrayList res, Janus.Web.Data.JanusRow row) {
+            if(row.IsVirtualRow()) {
+                rowPosition = AddRows(rowPosition, res, row.GetChildRows());
+            } else {
+                if(!res.Contains(row)) {
+                    res.Add(row);
+                    (row.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                    rowPosition++;
+                }
+
+                if(this.ChildLoadingMode == Janus.Web.GridEX.ChildLoadingMode.OnPageLoad && row.ChildrenLoaded && !row.Expanded) {
+                    rowPosition = AddRows(rowPosition, res, row.GetChildRows());
+                } else if(this.ChildLoadingMode == Janus.Web.GridEX.ChildLoadingMode.OnPageLoad && row.ChildrenLoaded && (((object)(row.Table as GridEXTable).ParentTable) != null)) {
+                    rowPosition = AddRows(rowPosition, res, row.GetChildRows());
+                }
+
+
+            }
+            return rowPosition;
+        }
+        internal Janus.Web.Data.JanusRow[] azl() {
+            if(this.agg == null) {
+                if(ahg) {
+                    baw();
+                }
+                agg = new Janus.Web.Data.JanusRow[0];
+                ArrayList res = new ArrayList();
+                int rowPosition = 0;
+                for(int i = 0; i < aeq.RowManager.Count; i++) {
+                    Janus.Web.Data.JanusRow row = aeq.RowManager[i];
+                    rowPosition = AddRows(rowPosition, res, row);
+                }
+                if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
+                    Janus.Web.Data.JanusRow totalRow = azk();
+                    if(totalRow != null) {
+                        (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
+                    }
+                }
+                this.agg = (Janus.Web.Data.JanusRow[])res.ToArray(typeof(Janus.Web.Data.JanusRow));
+            }
+            return this.agg;
+        }
+        internal GridEXRow[] azm() {
+            if(agh == null) {
+                ArrayList res = new ArrayList();
+                Janus.Web.Data.JanusRow[] visibleRows = azl();
+                for(int i = 0; i < visibleRows.Length; i++) {
+                    res.Add(this.b(visibleRows[i]));
+                }
+                this.agh = (GridEXRow[])res.ToArray(typeof(GridEXRow));
+            }
+            return this.agh;
+
+        }
+
+        #endregion hasAddedRows
+
+        #region GetVersion
+        /// <summary>
+        /// Gets the current build number of the GridEX Web control.
+        /// </summary>
+        /// <returns>A String that reflects the current build number of the GridEX Web control.</returns>
+        public static string GetVersion() {
+            return typeof(GridEX).Assembly.GetName().Version.ToString();
+        }
+        internal static string bcd() {
+            string path = new System.Uri(typeof(GridEX).Assembly.EscapedCodeBase).LocalPath;
+            System.Diagnostics.FileVersionInfo info = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
+            return info.FileVersion;
+
+        }
+        internal static string bcf() {
+            return typeof(GridEX).Assembly.GetName().Version.Major.ToString();
+        }
+        #endregion
+        #region IsCellVisible
+        /// <summary>
+        /// Returns a value that indicates whether the cell of the column at the specified row position is visible (it is not collapsed using the alternative view).
+        /// </summary>
+        /// <param name="rowPosition">The position of the row.</param>
+        /// <param name="column">The column object to check for the visible value.</param>
+        /// <returns>true if the cell is visible.</returns>
+        public bool IsCellVisible(int rowPosition, GridEXColumn column) {
+            GridEXRow exRow = GetRow(rowPosition);
+            if(exRow == null) { return false; }
+            GridEXCell exCell = exRow.Cells[column];
+            return exCell.Column.Visible;
+        }
+        /// <summary>
+        /// Returns a value that indicates whether the cell of the column at the specified row position is visible (it is not collapsed using the alternative view).
+        /// </summary>
+        /// <param name="rowPosition">The position of the row.</param>
+        /// <param name="colPosition">The position of the column object to check</param>
+        /// <returns>true if the cell is visible.</returns>
+        public bool IsCellVisible(int rowPosition, int colPosition) {
+            GridEXRow exRow = GetRow(rowPosition);
+            if(exRow == null) { return false; }
+            GridEXCell exCell = exRow.Cells[colPosition];
+            return exCell.Column.Visible;
+        }
+        #endregion isCellVisible
+
+        #region RemoveFilters
+        /// <summary>
+        /// Removes all filters from the GridEX.
+        /// </summary>
+        public void RemoveFilters() {
+            if((object)RootTable != null) {
+                RootTable.asw();
+            }
+        }
+        #endregion
+
+        #region Reset
+        /// <summary>
+        /// Resets the structure and data of the GridEX control.
+        /// Clears the structure and data, as if the control was reloaded for the first time.
+        /// </summary>
+        public void Reset() {
+            Janus.Web.Common.Layouts.JanusLayoutReader lr = new Janus.Web.Common.Layouts.JanusLayoutReader();
+            this.a(lr, PersistenceMode.XmlFile);
+            this.a((object)null, "", true);
+        }
+        #endregion Reset
+        #region RetrieveStructure
+        /// <summary>
+        /// Retrieves all the fetched columns and root tables' structure for GridEX based on the DataMember.
+        /// </summary>
+        public void RetrieveStructure() {
+            RetrieveStructure(false);
+        }
+        /// <summary>
+        /// Retrieves all the fetched columns and structure for the root table and child tables for GridEX based on the DataMember.
+        /// </summary>
+        /// <param name="retrieveChildTables">Indicates whether all the child tables should be created for the root table.</param>
+        public void RetrieveStructure(bool retrieveChildTables) {
+            this.a((GridEXTable)null);
+
+            Object dataSource = this.bam(DataMember);
+            if(dataSource is IList) {
+                aeq.RootList = dataSource as IList;
+                aeq.CreateTableStructure(retrieveChildTables);
+            } else if(dataSource is System.Web.UI.Design.IDataSourceViewSchema) {
+                this.a(new GridEXTable(this));
+                this.RootTable.a(dataSource as System.Web.UI.Design.IDataSourceViewSchema);
+            } else {
+                this.a(new GridEXTable(this));
+                ((Janus.Web.GridEX.Design.IGridEXTableDesigner)this.RootTable).RetrieveStructure(retrieveChildTables);
+            }
+
+            if(this.RootTable != null) {
+                this.RootTable.b(this);
+                this.a(true);
+            }
+            aeq.amk = true;
+            aic = false;
+        }
+        #endregion
+
+        #region GoToPage
+        /// <summary>
+        /// Sets the index of the current visible page.
+        /// </summary>
+        /// <param name="newPageIndex">The target index at which to jump to; or -1 to jump to the last page.</param>
+        public void GoToPage(int newPageIndex) {
+            bool bs = bcl(this.b(), newPageIndex);
+            if(bs) {
+                bab();
+                agj = null;
+            }
+        }
+
+        #endregion
+        private bool bbb(GridEXRow actualDataRow) {
+            RowActionCancelEventArgs e = new RowActionCancelEventArgs(actualDataRow);
+            if(actualDataRow.RowType == RowType.Record) {
+                this.OnUpdatingRecord(e);
+            } else if(actualDataRow.RowType == RowType.NewRecord) {
+                this.OnAddingRecord(e);
+            }
+            return !e.Cancel;
+        }
+    }
+}

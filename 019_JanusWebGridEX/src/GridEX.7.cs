@@ -1,0 +1,915 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Web.UI.WebControls;
+using System.Data;
+using System.Web.UI;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+	#region GridEX
+	public partial class GridEX : DataBoundControl, JNSA, 
+		Janus.Web.Common.IJanusXmlLayoutsSupport, Janus.Web.Common.IJanusControl,
+		INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	{
+		#region Public methods
+
+		private void OnDataSourceViewSelected(IEnumerable data)
+		{
+			agi = data;
+		}
+
+		/// <summary>
+		/// Updates the DataSource of the control if the data of the control has been changed since the last time the data was fetched from the data source.
+		/// </summary>
+		public bool UpdateData()
+		{
+			bool updated = false;
+			try
+			{
+				if (ahc == null || ahc.a().Count == 0)
+				{
+					return true;
+				}
+				foreach (JanusRow key in ahc.a().Keys)
+				{
+					GridEXRow row = ahc.a(key);
+					if (row != null && (row.RowType == RowType.NewRecord || row.RowType == RowType.Record) && row.c())
+					{
+						row.BeginEdit();
+						bool canUpdate = bbb(row);
+						if (canUpdate)
+						{
+							foreach (GridEXCell cell in row.Cells)
+							{
+								if (cell.Column.BoundMode != ColumnBoundMode.UnboundFetch)
+								{
+									if (cell.DataChanged)
+									{
+										cell.Column.a(row.a(), cell.Value);
+									}
+									else if (row.RowType == RowType.NewRecord && cell.Column.DefaultValue != null)
+									{
+										cell.Column.a(row.a(), cell.Column.DefaultValue);
+									}
+								}
+							}
+							h(row);
+							row.EndEdit();
+							updated = true;
+						}
+						else
+						{
+							row.CancelEdit();
+						}
+					}
+				}
+			}
+			catch (Exception)
+			{
+				updated = false;
+			}
+			return updated;
+		}
+		#endregion Public methods
+
+		#region Static methods
+
+		internal static bool IsDataRowStateType(Type type)
+		{
+			if (typeof(DataRowState).IsAssignableFrom(type))
+			{
+				return true;
+			}
+			return false;
+		}
+
+		internal static bool IsListType(Type type)
+		{
+			if (typeof(IList).IsAssignableFrom(type) || typeof(IListSource).IsAssignableFrom(type))
+			{
+				return true;
+			}
+
+			return false;
+		}
+
+		internal static bool IsListProperty(PropertyDescriptor property)
+		{
+			return IsListType(property.PropertyType);
+		}
+
+		internal static bool IsByteArrayType(Type type)
+		{
+			if (typeof(byte[]).IsAssignableFrom(type))
+			{
+				return true;
+			}
+			return false;
+		}
+
+		internal static bool IsByteArrayProperty(PropertyDescriptor property)
+		{
+			return IsByteArrayType(property.PropertyType);
+		}
+
+		internal object GetDataSourceData(string dataMember)
+		{
+			IDataSource dataSource = GetDataSource();
+			if (dataSource != null && DataSource != null && !(DataSource is DataSet))
+			{
+				DataSourceView view = dataSource.GetView(dataMember);
+				try
+				{
+					view.Select(SelectArguments, OnDataSourceViewSelected);
+				}
+				catch
+				{
+					if (v())
+					{
+						if (afd != null)
+							return afd;
+						return DataSource;
+					}
+				}
+			}
+			else if (dataSource != null && agi == null)
+			{
+				DataSourceView view = dataSource.GetView(DataMember);
+				try
+				{
+					view.Select(SelectArguments, OnDataSourceViewSelected);
+				}
+				catch
+				{
+					if (v())
+					{
+						if (afd != null)
+							return afd;
+						return DataSource;
+					}
+				}
+			}
+			if (agi != null)
+				return agi;
+			return ResolveDataSource(DataSource, dataMember);
+		}
+
+		internal static System.Collections.Generic.List<Data.JNSBE> CreateDataItems(object source, GridEXTable table)
+		{
+			System.Collections.Generic.List<Data.JNSBE> items = new System.Collections.Generic.List<Data.JNSBE>();
+			if (source is IEnumerable)
+			{
+				IEnumerator enumerator = ((IEnumerable)source).GetEnumerator();
+				while (enumerator.MoveNext())
+				{
+					items.Add(new Data.JNSBE(enumerator.Current, table));
+				}
+			}
+
+			return items;
+		}
+
+		internal static object ResolveDataSource(object source)
+		{
+			return ResolveDataSource(source, "");
+		}
+
+		internal static object ResolveDataSource(object source, string dataMember)
+		{
+			if (source == null)
+				return null;
+			if (source is IEnumerable && !(source is IListSource))
+				return source;
+			IListSource listSource = (IListSource)source;
+			if (listSource != null)
+			{
+				IList list = listSource.GetList();
+				if (!listSource.ContainsListCollection)
+					return list;
+				ITypedList typedList = list as ITypedList;
+				if (typedList != null)
+				{
+					PropertyDescriptorCollection properties = typedList.GetItemProperties(new PropertyDescriptor[]{});
+					PropertyDescriptor property = null;
+					if (properties != null && properties.Count != 0)
+					{
+						if (dataMember.Length == 0)
+							property = properties[0];
+						else
+							property = properties.Find(dataMember, true);
+						if (property != null)
+						{
+							object item = list[0];
+							return property.GetValue(item);
+						}
+
+						throw new Exception("SelectedDataSourceAsIListNotSupported");
+					}
+
+					throw new Exception("SelectedDataSourceAsIListNotSupported");
+				}
+			}
+			return null;
+		}
+
+		internal static PropertyDescriptorCollection FindChildListProperties(object source, PropertyDescriptorCollection properties, string name)
+		{
+			try
+			{
+				if (source is ITypedList)
+				{
+					if (properties == null)
+						properties = ((ITypedList)source).GetItemProperties(new PropertyDescriptor[]{});
+				}
+				else if (properties == null)
+					properties = TypeDescriptor.GetProperties(source);
+				PropertyDescriptorCollection childProperties = null;
+
+				foreach (PropertyDescriptor property in properties)
+				{
+					if (GridEX.IsListProperty(property) && !GridEX.IsByteArrayProperty(property))
+					{
+						if (source is ITypedList)
+						{
+							ITypedList typedList = (ITypedList)source;
+							childProperties = typedList.GetItemProperties(new PropertyDescriptor[] { property });
+
+							if (string.Compare(property.Name, name, true) == 0)
+								return childProperties;
+							PropertyDescriptorCollection found = FindChildListProperties(source, childProperties, name);
+							if (found != null)
+								return found;
+						}
+						else
+						{
+							childProperties = TypeDescriptor.GetProperties(property.GetValue(source));
+							PropertyDescriptorCollection result = FindChildListProperties(source, childProperties, name);
+							return result;
+						}
+					}
+				}
+			}
+			catch
+			{
+			}
+
+			return null;
+		}
+
+		internal static PropertyDescriptorCollection GetChildListProperties(object source, System.String dataMember, System.String name)
+		{
+			object list = GridEX.ResolveDataSource(source, dataMember);
+			if (list == null)
+				return null;
+			return GridEX.FindChildListProperties(list, null, name);
+		}
+		#endregion Static methods
+
+		internal void CheckNoRecordsInPage(GridEXRow[] rows)
+		{
+			foreach (GridEXRow row in rows)
+			{
+				if (row.Position != -1 && row.RowType != RowType.GroupFooter && row.RowType != RowType.GroupHeader && (row.RowType != RowType.NewRecord || row.Table.a() != NewRowPosition.TopRow || row.Table.ParentTable != null))
+				{
+					aeb = false;
+					return;
+				}
+			}
+			aeb = true;
+		}
+
+		private void SaveCurrentRowForSort()
+		{
+			if (!KeepSelectionOnSort)
+				return;
+			if (adj == null)
+			{
+				if (SelectedItems.a() != null)
+				{
+					if (SelectedItems.a().a() is JanusDataRow)
+					{
+						agj = SelectedItems.a().a().DataRow;
+					}
+					else
+						aid = SelectedItems.a();
+				}
+			}
+			else
+			{
+				if (adj.a() is JanusDataRow)
+					agj = adj.a().DataRow;
+				else
+					aid = adj;
+			}
+		}
+
+		internal void SyncCurrentRowWithPage()
+		{
+			if (AllowPaging == AllowPaging.Custom)
+				return;
+			if (KeepSelectionOnSort && y())
+			{
+				if (this.adj == null)
+					c(this.SelectedItems.a());
+
+				if (this.adj != null && this.adj.IsVisible)
+				{
+					int pageIndex = this.bbc(this.adj);
+					if (this.b() != pageIndex && !agk && pageIndex > 0 && pageIndex <= g())
+					{
+						agl = true;
+						this.bcl(b(), pageIndex);
+						agl = false;
+					}
+				}
+				else
+					this.SelectFirstRowInPage();
+			}
+			else if (y())
+			{
+				if (this.SelectedItems.Count == 0)
+					this.SelectFirstRowInPage();
+				else if (this.SelectedItems.Count > 0 && this.SelectionMode != SelectionMode.NoSelection)
+				{
+					try
+					{
+						if (this.b() != this.bbc(this.SelectedItems[0].GetRow()))
+							this.SelectFirstRowInPage();
+					}
+					catch
+					{
+					}
+				}
+			}
+			else
+			{
+				if (this.adj == null)
+					c(this.SelectedItems.a());
+				if (this.adj != null)
+				{
+					if ((this.RowStateMode != RowStateMode.Lite && !this.adj.IsVisible) || !this.adj.p())
+					{
+						c((GridEXRow)null);
+						this.SelectedItems.Clear();
+					}
+				}
+			}
+		}
+
+		private void SelectFirstRowInPage()
+		{
+			GridEXRow[] rowsInPage = null;
+			if (!agl && SelectionMode == SelectionMode.MultipleSelection)
+			{
+				rowsInPage = GetRowsInPage();
+				foreach (GridEXRow row in rowsInPage)
+				{
+					foreach (GridEXSelectedItem item in SelectedItems)
+					{
+						if (item.GetRow() == row)
+						{
+							c(row);
+							return;
+						}
+					}
+				}
+			}
+
+			if ((!agl && !agm) || agm)
+			{
+				if (rowsInPage == null)
+					rowsInPage = GetRowsInPage();
+				if (rowsInPage.Length > 0)
+				{
+					foreach (GridEXRow candidate in rowsInPage)
+					{
+						if (candidate.RowType != RowType.NewRecord && candidate.RowType != RowType.FilterRow && candidate.RowType != RowType.GroupHeader)
+						{
+							c(candidate);
+							if (SelectionMode == SelectionMode.SingleSelection)
+								SelectedItems.Clear();
+							SelectedItems.a(adj, false);
+							OnSelectionChanged(EventArgs.Empty);
+							return;
+						}
+					}
+				}
+			}
+		}
+
+		private void CollectChildRows(JanusRow parent, ArrayList result)
+		{
+			if (parent is JanusDataRow)
+			{
+				if (((GridEXTable)parent.Table).HierarchicalMode == HierarchicalMode.SelfReferencing || ((GridEXTable)parent.Table).HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+				{
+					result.AddRange(parent.GetDataRows(parent.Table));
+					return;
+				}
+			}
+			foreach (JanusRow child in parent.GetChildRows())
+			{
+				if (child.IsVirtualRow())
+				{
+					CollectChildRows(child, result);
+				}
+				else
+				{
+					result.Add(child);
+					if (child.ChildrenLoaded && child.HasChildren())
+						CollectChildRows(child, result);
+				}
+			}
+		}
+
+		private void ClearPageRanges()
+		{
+			if (agn != null)
+				agn.Clear();
+		}
+
+		internal int GetRowCountBeforePage(int pageIndex)
+		{
+			if (pageIndex == 0)
+				return 0;
+			if (AllowPaging == AllowPaging.Custom)
+				return PageNavigatorSettings.a();
+			int count = 0;
+			for (int page = 0; page < pageIndex; page++)
+			{
+				Triplet range = (Triplet)agn[page];
+				count += (int)range.Third;
+			}
+			return count;
+		}
+
+		internal int GetRowCountThroughPage(int pageIndex)
+		{
+			if (AllowPaging == AllowPaging.Custom)
+				return PageNavigatorSettings.b();
+			Triplet range = (Triplet)agn[pageIndex];
+			return (int)range.Third + this.GetRowCountBeforePage(pageIndex);
+		}
+
+		private int BuildPageRanges(JanusRow[] rows)
+		{
+			bool sendFirstRecord = PageNavigatorSettings.SendFirstRecordPerPage;
+			int pageCount = 0;
+			JanusDataRow firstRecord = null;
+			ago = null;
+			ClearPageRanges();
+			if (PagingMode == PagingMode.AllRows)
+			{
+				int rowsInPage = 0;
+				PageNavigatorSettings.a("NumberOfRowsInResult", d());
+				if (RepeatBrokenHierarchy && rows != null)
+				{
+					int firstIndex = 0, current = -1, counter = 0;
+					while (current == -1 && counter < rows.Length)
+					{
+						if (((Data.JNSBV)rows[counter].Tag).b >= 0)
+						{
+							current = counter;
+						}
+						counter++;
+					}
+					int startPosition = 0, endPosition = 0;
+					if (agn == null)
+						agn = new ArrayList();
+					if (current == -1)
+					{
+						return 0;
+					}
+					firstIndex = current;
+					bool done = false;
+					JanusRow row = null;
+					while (true)
+					{
+						row = rows[current];
+						rowsInPage = 0;
+						startPosition = ((Data.JNSBV)row.Tag).b;
+						if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
+							firstRecord = row as JanusDataRow;
+						int parentLevels = 0;
+						if (pageCount > 0)
+						{
+							do
+							{
+								if (row.ParentRow != null && !(row.ParentRow is JanusRootRow))
+								{
+									if (row.ParentRow != null && !row.ParentRow.IsVirtualRow())
+										parentLevels++;
+									row = row.ParentRow;
+								}
+							}
+							while (row.ParentRow != null && !(row.ParentRow is JanusRootRow));
+						}
+						counter = parentLevels;
+						if (pageCount > 0)
+						{
+							if (RootTable.g())
+								counter++;
+							if (FilterMode != FilterMode.None)
+								counter++;
+						}
+						do
+						{
+							if (current != -1 && counter < i())
+							{
+								if (current - firstIndex + 1 < (rows.Length - firstIndex))
+									current++;
+								else
+								{
+									endPosition = ((Data.JNSBV)rows[current].Tag).b;
+									current = -1;
+								}
+								rowsInPage++;
+								counter++;
+							}
+						}
+						while (current != -1 && counter < i());
+
+						if (current == -1)
+							done = true;
+						else
+							endPosition = ((Data.JNSBV)rows[current - 1].Tag).b;
+
+						agn.Add(new Triplet(startPosition, endPosition, rowsInPage));
+						if (sendFirstRecord)
+						{
+							if (ago == null)
+								ago = new ArrayList();
+							ago.Add(firstRecord);
+							firstRecord = null;
+						}
+						pageCount++;
+
+						if (done)
+							break;
+					}
+					return pageCount;
+				}
+				else
+				{
+					int rowIndex = 0, pageStart = 0, pageEnd = 0;
+					pageCount = (int)Math.Ceiling(Convert.ToDouble(d()) / Convert.ToDouble(i()));
+					for (int page = 0; page < pageCount; page++)
+					{
+						firstRecord = null;
+						rowsInPage = i();
+						pageStart = page * i();
+						if (page + 1 == pageCount)
+						{
+							if (d() < (page + 1) * i())
+							{
+								rowsInPage = d() - pageStart;
+							}
+						}
+
+						pageEnd = pageStart + i() - 1;
+						if (sendFirstRecord && rows != null)
+						{
+							do
+							{
+								if (firstRecord == null)
+								{
+									if (rowIndex < rows.Length)
+									{
+										JanusRow candidate = rows[rowIndex];
+										if (candidate is JanusDataRow)
+										{
+											if (((Data.JNSBV)candidate.Tag).b >= pageStart && ((Data.JNSBV)candidate.Tag).b <= pageEnd)
+												firstRecord = candidate as JanusDataRow;
+										}
+										rowIndex++;
+									}
+								}
+							}
+							while (firstRecord == null && rowIndex < rows.Length);
+						}
+
+						if (agn == null)
+						{
+							agn = new ArrayList();
+						}
+
+						if (sendFirstRecord)
+						{
+							if (ago == null)
+								ago = new ArrayList();
+							ago.Add(firstRecord);
+						}
+						agn.Add(new Triplet(pageStart, pageEnd, rowsInPage));
+					}
+					return pageCount;
+				}
+			}
+			else if (PagingMode == PagingMode.ParentRecords)
+			{
+				bool visibleOnly = w();
+				ArrayList collapsedGroups = new ArrayList();
+				ArrayList expandedGroups = new ArrayList();
+				int rangeStart = 0, rangeRowCount = 0, parentCount = 0, totalRows = 0;
+				JanusRow lastRow = null;
+				if (agn == null)
+				{
+					agn = new ArrayList();
+				}
+
+				for (int index = 0; index < rows.Length; index++)
+				{
+					JanusRow row = rows[index];
+					if (((Data.JNSBV)row.Tag).b > -1)
+					{
+						lastRow = row;
+						if (((GridEXTable)row.Table).IsMainTable)
+						{
+							if (GridEXRow.bfr(row))
+							{
+								if (sendFirstRecord && firstRecord == null && row is JanusDataRow)
+									firstRecord = row as JanusDataRow;
+								parentCount++;
+								rangeRowCount++;
+								if (!visibleOnly || (visibleOnly && row.Visible))
+									totalRows++;
+								for (JanusRow ancestor = row; ancestor.ParentRow != null && !(ancestor.ParentRow is JanusRootRow) && ancestor.ParentRow is JanusGroupRow; ancestor = ancestor.ParentRow)
+								{
+									expandedGroups.Remove(ancestor.ParentRow);
+								}
+							}
+							else if (row is JanusGroupRow)
+							{
+								if (!row.Expanded)
+								{
+									if (row.ParentRow == null || row.ParentRow is JanusRootRow)
+									{
+										parentCount++;
+										if (this.ChildLoadingMode != ChildLoadingMode.OnPageLoad)
+											rangeRowCount += GridEXRow.d(row);
+										totalRows += GridEXRow.bgq(row);
+									}
+									else
+									{
+										expandedGroups.Remove(row.ParentRow);
+										collapsedGroups.Add(row);
+									}
+								}
+								else
+									expandedGroups.Add(row);
+							}
+						}
+						if (parentCount > 0 && parentCount % i() == 0)
+						{
+							int rangeEnd = ((Data.JNSBV)row.Tag).b;
+							if (row.ChildrenLoaded && row.HasChildren())
+							{
+								ArrayList children = new ArrayList();
+								this.CollectChildRows(row, children);
+								JanusRow[] childRows = (JanusRow[])children.ToArray(typeof(JanusRow));
+								if (childRows.Length > 0)
+								{
+									for (int k = childRows.Length - 1; k >= 0; k--)
+									{
+										if (((Data.JNSBV)childRows[k].Tag).b != -1)
+										{
+											rangeEnd = ((Data.JNSBV)childRows[k].Tag).b;
+											break;
+										}
+									}
+								}
+							}
+							if ((row is JanusGroupRow) && ((GridEXTable)row.Table).a() == GroupTotals.Always)
+								rangeEnd++;
+							if (sendFirstRecord)
+							{
+								if (ago == null)
+									ago = new ArrayList();
+								ago.Add(firstRecord);
+								firstRecord = null;
+							}
+							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
+							rangeRowCount = parentCount = 0;
+							pageCount++;
+							rangeStart = rangeEnd + 1;
+						}
+						continue;
+					}
+					if (row is JanusDataRow || (row is DataHolderRow))
+					{
+						if (((GridEXTable)row.Table).ParentTable == null)
+						{
+							if ((!visibleOnly || (visibleOnly && row.Visible)))
+								totalRows++;
+						}
+					}
+				}
+
+				if (parentCount == 0 && agn.Count > 0)
+				{
+					Triplet lastRange = (Triplet)agn[agn.Count - 1];
+					lastRange.Second = ((Data.JNSBV)lastRow.Tag).b;
+				}
+				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count > 0)
+				{
+					int rangeEnd = 0, index = 0;
+					ArrayList topGroups = new ArrayList();
+					for (; index < collapsedGroups.Count; index++)
+					{
+						JanusRow group = collapsedGroups[index] as JanusRow;
+						for (; group.ParentRow != null && (!(group.ParentRow is JanusRootRow) && group.ParentRow is JanusGroupRow); group = group.ParentRow)
+						{
+						}
+						if (group.ParentRow == null || group.ParentRow is JanusRootRow)
+						{
+							if (group is JanusGroupRow && !topGroups.Contains(group))
+							{
+								topGroups.Add(group);
+							}
+						}
+					}
+					index = 0;
+					rangeStart = rangeRowCount = 0;
+					for (; index < topGroups.Count; index++)
+					{
+						if (parentCount + 1 > 0 && ((parentCount + 1) % i() == 0))
+						{
+							if (index + 1 < topGroups.Count)
+							{
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b - 1;
+								if (sendFirstRecord)
+									firstRecord = ((JanusRow)topGroups[index + 1]).GetDataRows(((JanusRow)topGroups[index + 1]).Table)[0] as JanusDataRow;
+							}
+							else
+							{
+								rangeEnd = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b;
+								if (sendFirstRecord)
+									firstRecord = (topGroups[index] as JanusRow).GetDataRows((topGroups[index] as JanusRow).Table)[0] as JanusDataRow;
+							}
+							rangeRowCount += GridEXRow.d((topGroups[index] as JanusRow));
+							if (sendFirstRecord)
+							{
+								if (ago == null)
+									ago = new ArrayList();
+								ago.Add(firstRecord);
+							}
+							agn.Add(new Triplet(rangeStart, rangeEnd, rangeRowCount));
+							if (index + 1 < topGroups.Count)
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index + 1]).Tag).b;
+							else
+								rangeStart = ((Data.JNSBV)((JanusRow)topGroups[index]).Tag).b + 1;
+							parentCount = rangeRowCount = 0;
+							pageCount++;
+						}
+						else
+						{
+							parentCount++;
+							rangeRowCount += GridEXRow.d((topGroups[index] as JanusRow));
+						}
+					}
+					if (parentCount == 0)
+					{
+						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
+						if (RootTable.a() == NewRowPosition.BottomRow)
+						{
+							rangeEnd++;
+						}
+						if (RootTable.n())
+						{
+							rangeEnd++;
+						}
+						Triplet lastRange = (Triplet)agn[agn.Count - 1];
+						lastRange.Second = rangeEnd;
+					}
+					else
+					{
+						JanusRow[] groupRows = GridEXRow.bgs(topGroups[index - 1] as JanusRow);
+						rangeEnd = ((Data.JNSBV)groupRows[groupRows.Length - 1].Tag).b;
+						if (RootTable.a() == NewRowPosition.BottomRow)
+						{
+							rangeEnd++;
+						}
+						if (RootTable.n())
+						{
+							rangeEnd++;
+						}
+						Triplet range = new Triplet(rangeStart, rangeEnd, rangeRowCount);
+						if (sendFirstRecord)
+						{
+							firstRecord = null;
+							for (int k = 0; k < groupRows.Length && firstRecord == null; k++)
+							{
+								if (groupRows[k] is JanusDataRow && ((Data.JNSBV)groupRows[k].Tag).b >= rangeStart)
+								{
+									firstRecord = groupRows[k] as JanusDataRow;
+								}
+							}
+						}
+						if (sendFirstRecord)
+						{
+							if (ago == null)
+								ago = new ArrayList();
+							ago.Add(firstRecord);
+						}
+						agn.Add(range);
+						pageCount++;
+					}
+					return pageCount;
+				}
+				else if (parentCount == 0 && agn.Count == 0 && collapsedGroups.Count == 0)
+				{
+					int first = -1, last = -1;
+					int count = 0;
+					if (sendFirstRecord)
+						firstRecord = null;
+					for (int k = 0; k < rows.Length; k++)
+					{
+						if (((Data.JNSBV)rows[k].Tag).b > -1)
+						{
+							if (sendFirstRecord && firstRecord == null && rows[k] is JanusDataRow)
+								firstRecord = rows[k] as JanusDataRow;
+							if (first == -1)
+								first = ((Data.JNSBV)rows[k].Tag).b;
+							last = ((Data.JNSBV)rows[k].Tag).b;
+							if (rows[k] is JanusDataRow || rows[k] is DataHolderRow)
+							{
+								count++;
+							}
+						}
+					}
+					if (first != -1 && last != -1)
+					{
+						totalRows = count;
+						Triplet range = new Triplet(first, last, count);
+						if (sendFirstRecord)
+						{
+							if (ago == null)
+								ago = new ArrayList();
+							ago.Add(firstRecord);
+						}
+						agn.Add(range);
+						pageCount = 1;
+					}
+					else
+					{
+						totalRows = 0;
+						pageCount = 0;
+					}
+				}
+				else if (rangeStart < ((Data.JNSBV)lastRow.Tag).b + 1)
+				{
+
+					if (expandedGroups.Count > 0)
+					{
+						for (int k = 0; k < expandedGroups.Count; k++)
+						{
+							rangeRowCount += GridEXRow.d((expandedGroups[k] as JanusRow));
+						}
+					}
+					if (collapsedGroups.Count > 0)
+					{
+						for (int k = 0; k < collapsedGroups.Count; k++)
+						{
+							rangeRowCount += GridEXRow.d((collapsedGroups[k] as JanusRow));
+						}
+					}
+
+					if (sendFirstRecord)
+					{
+						firstRecord = null;
+						for (int k = 0; k < rows.Length && firstRecord == null; k++)
+						{
+							JanusRow candidate = rows[k];
+							if (candidate is JanusDataRow)
+							{
+								if (((Data.JNSBV)candidate.Tag).b >= rangeStart)
+									firstRecord = candidate as JanusDataRow;
+							}
+							else if (candidate is JanusGroupRow && candidate.Tag != null && ((Data.JNSBV)candidate.Tag).b >= rangeStart)
+							{
+								JanusRow[] dataRows = candidate.GetDataRows(candidate.Table);
+								if (dataRows != null && dataRows.Length > 0)
+									firstRecord = dataRows[0] as JanusDataRow;
+							}
+						}
+					}
+					if (sendFirstRecord)
+					{
+						if (ago == null)
+							ago = new ArrayList();
+						ago.Add(firstRecord);
+					}
+					agn.Add(new Triplet(rangeStart, ((Data.JNSBV)lastRow.Tag).b, rangeRowCount));
+					pageCount++;
+				}
+				PageNavigatorSettings.a("NumberOfRowsInResult", totalRows);
+				return pageCount;
+			}
+			else
+				throw new NotSupportedException();
+		}
+	}
+	#endregion GridEX
+}

@@ -1,0 +1,890 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.Drawing.Design;
+using System.Reflection;
+using System.Resources;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.Design;
+using System.Web.UI.WebControls;
+
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX:
+	DataBoundControl ,
+	IPostBackDataHandler,
+	JNSA,
+	INamingContainer,
+	Janus.Web.Common.IJanusXmlLayoutsSupport,
+    Janus.Web.Common.IJanusControl, IPostBackEventHandler, ICallbackEventHandler
+	{		
+		internal string bbf(string key)
+		{
+			return Page.ClientScript.GetWebResourceUrl(typeof(GridEX), String.Format(global::a.asl("ᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᓛᓎᓜᓘᓞᓛᓌᓎᓜᒗᓒᓖᓊᓐᓎᓜᒗᓤᒙᓦ"), key));
+		}
+
+		internal string bcj(string url)
+		{
+			try
+			{
+				url = ResolveClientUrl(url);
+			}
+			catch
+			{
+			}
+			return url;
+		}
+
+		/// <summary>
+		/// Gets the GridEXRow representation in a page for this grid.
+		/// </summary>
+		/// <returns>An array of GridEXRow elements.</returns>
+		public GridEXRow[] GetRowsInPage()
+		{
+			if (agp != null)
+				return agp;
+
+			if (AllowPaging ==  AllowPaging.Custom)
+			{
+				Janus.Web.Data.JanusRow[] rows = azl();
+				agp = new GridEXRow[rows.Length];
+				for (int i = 0; i < rows.Length; i++)
+				{
+					agp[i] = b(rows[i]);
+				}
+				return agp;
+			}
+			else
+			{
+				int from = j();
+				int to = f();
+				if (to < from) from = to;				
+				ArrayList list = a(b(), from, to);
+				agp = new GridEXRow[list.Count];
+				for (int i = 0; i < list.Count; i++)
+				{
+					agp[i] = b(list[i] as Janus.Web.Data.JanusRow);
+				}
+				return agp;
+			}
+		}
+
+		/// <summary>
+		/// Gets the data rows in the current page of the grid.
+		/// </summary>
+		/// <returns>The JanusRow elements.</returns>
+		internal Janus.Web.Data.JanusRow[] azp()
+		{
+			if (agq != null)
+				return agq;
+
+			int from = j();
+			int to = f();
+			if (to < from) from = to;
+			ArrayList attaux = a(b(), from, to);
+			agq = new Janus.Web.Data.JanusRow[attaux.Count];
+			attaux.CopyTo(agq, 0);
+			return agq;
+		}
+		
+		private string ban(string e)
+		{
+			string source = e;
+			const string physicalKey = ":";
+			string[] aticPhysical = source.Split(physicalKey.ToCharArray()) ;
+			int v = Int32.Parse(aticPhysical[1]);
+            if (v-1 >= g())
+                return string.Empty;
+			ArrayList list = bas(v);
+			GridEXRow[] rows = new GridEXRow[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				rows[i] = b(list[i] as Janus.Web.Data.JanusRow);
+			}
+			return a(rows);
+		}
+
+		internal ArrayList bas(int page)
+		{
+			if (!y()) return null;
+			if (agr != null)
+				return agr;
+						
+			int beforePage = -1;
+			Janus.Web.Data.JanusRow[] rows = new Janus.Web.Data.JanusRow[]{};
+			if (g() > 1)
+				rows = azl();
+			agr = new ArrayList();
+			for (int i= 0 ; i < g() && i < page; i++)
+			{
+				int index = i + 1;
+				if (index == b())
+					agr.Add(azp());
+				else
+				{
+					int localFrom = bba(index);
+					int localTo = a(localFrom, index);
+					if (localTo < localFrom) localFrom = localTo;
+					ArrayList attaux = a(rows, ref beforePage, index, localFrom, localTo);
+					agr.Add(attaux.ToArray(typeof(Janus.Web.Data.JanusRow)) as Janus.Web.Data.JanusRow[]);
+				}
+			}
+			return agr;
+		}
+
+		/// <summary>
+		/// Get the rows in a complete group
+		/// </summary>
+		internal Janus.Web.Data.JanusRow[] bbv(GridEXGroup group)
+		{
+			if (ags != null)
+			{
+				foreach (Pair cached in ags)
+				{
+					if (cached.First as GridEXGroup == group)
+						return cached.Second as Janus.Web.Data.JanusRow[];
+				}
+			}
+			if (ags == null)
+				ags = new ArrayList();
+			if (y())
+			{
+				ArrayList attaux = new ArrayList();
+				foreach (Janus.Web.Data.JanusRow r in azp())
+				{					
+					if (r is Janus.Web.Data.JanusGroupRow && r.Group == group)
+					{
+						attaux.Add(r);
+					}
+				}
+				Pair p = new Pair();
+				p.First = group;
+				p.Second = attaux.ToArray(typeof(Janus.Web.Data.JanusRow)) as Janus.Web.Data.JanusRow[];
+				return p.Second as Janus.Web.Data.JanusRow[];
+			}
+			else
+			{
+				Janus.Web.Data.JanusRow[] array = group.Table.a(group);
+				Pair p = new Pair();
+				p.First = group;
+				p.Second = array;
+				return array;
+			}
+		}					
+
+		internal static GridEXTableCollection bbp(GridEXTable table)
+		{
+			GridEXTableCollection gridEXTableCollection = new GridEXTableCollection();
+			if (table != null)
+			{
+				gridEXTableCollection.a(table);
+			}
+			return gridEXTableCollection;
+		}
+
+		private GridEXRow azr()
+		{
+			return GetRow(j());
+		}
+
+		private GridEXRow bbd(GridEXRow row)
+		{
+			if (row.ParentRow == null) return null;
+			if (row.ParentRow.RowType == RowType.Record)
+				return row.ParentRow;
+			else
+				return bbd(row.ParentRow);
+		}
+
+		private object a(GridEXRow row, object dataSource)
+		{
+			IEnumerator enumer = ((IEnumerable) dataSource).GetEnumerator();
+			bool found = false;
+			object val = null;
+			PropertyDescriptor pdaux = null;
+			PropertyDescriptorCollection propCol = null;
+			int columnKeyDataType = -1;
+			columnKeyDataType = row.Table.DataKeyMember.Length > 0 ? 1 : (row.Table.CompositeDataKeyMembers.Count > 0 ? 2 : -1);
+			string attName = string.Empty;
+			int jindex = 0, jlimit = (columnKeyDataType == 2? row.Table.CompositeDataKeyMembers.Count : -1);
+			bool foundComposite = (columnKeyDataType == 2);
+			while (enumer.MoveNext() && found == false)
+			{
+				propCol = TypeDescriptor.GetProperties(enumer.Current);
+				if (columnKeyDataType == 1)
+				{
+					pdaux = propCol.Find( row.Table.DataKeyMember, false);
+					if (pdaux != null)
+					{						
+						val = pdaux.GetValue(enumer.Current);
+						if (System.Collections.Comparer.Default.Compare( val, row.DataKeyValue ) == 0)
+						{
+							found = true;
+						}
+					}
+				}
+				else if (columnKeyDataType == 2)
+				{
+					foundComposite = true;
+					jindex = 0;
+					while ((jindex < jlimit) && (foundComposite != false))
+					{
+						attName = row.Table.CompositeDataKeyMembers[jindex].Key;
+						pdaux = propCol.Find(attName, false);
+						if (pdaux != null) 						
+						{
+							val = pdaux.GetValue( enumer.Current );
+							if (System.Collections.Comparer.Default.Compare(val, row.GetDataKeyValue(attName)) != 0)
+							{
+								foundComposite = false;
+							}
+							else
+							{
+								jindex++;
+							}
+						}
+						else
+						{
+							foundComposite = false;
+						}
+						
+					}
+					if (foundComposite == true)
+					{
+						found = true;
+					}
+				}
+			}
+			if (found == true)
+			{
+				return enumer.Current;
+			}
+			else
+			{			
+				return null;
+			}
+		}
+
+		private object bbe(GridEXRow row)
+		{
+			GridEXRow p = bbd(row);
+			if (p == null)
+			{						
+				object dataSource = a(DataSource, DataMember);
+				if (dataSource == null || !(dataSource is IEnumerable)) throw new NullReferenceException(global::a.asl("ᒲᓗᓟᓊᓕᓒᓍᒉᒬᓑᓒᓕᓍᒉᒭᓊᓝᓊᒼᓘᓞᓛᓌᓎ"));
+				if (row.Table.DataKeyMember.Length == 0 && row.Table.CompositeDataKeyMembers.Count == 0)
+				{
+					int i = 0;
+					dataSource = (dataSource as IEnumerable).GetEnumerator();
+					while ((dataSource as IEnumerator).MoveNext() && i != row.RowIndex)
+						i++;
+					return (dataSource as IEnumerator).Current;
+				}
+				else
+					return a(row, dataSource);
+			}
+			else
+			{
+				object parent = bbe(p);
+				if (parent == null) return null;										
+				PropertyDescriptorCollection props = TypeDescriptor.GetProperties(parent);
+				PropertyDescriptor pd = props.Find(row.Table.DataMember, false);
+				if (pd != null)
+				{
+					object dataSource = pd.GetValue(parent);
+					if (dataSource != null && dataSource is IEnumerable)						
+					{
+						if (row.Table.DataKeyMember.Length == 0 && row.Table.CompositeDataKeyMembers.Count == 0)
+						{
+							int i = 0;
+							dataSource = (dataSource as IEnumerable).GetEnumerator();
+							while ((dataSource as IEnumerator).MoveNext() && i != row.RowIndex)
+								i++;
+							return (dataSource as IEnumerator).Current;
+						}
+						else
+							return a(row, dataSource);
+					}
+				}
+			}
+			return null;		
+		}		
+
+		private void bcb(GridEXTable table)
+		{
+			if (adg != null)
+			{
+				GridEXRow row = null;
+				foreach (GridEXSelectedItem item in SelectedItems)
+				{                                                     
+					row = item.GetRow();
+					if (row.Table == table)
+					{						
+						if (row.Selected == false)
+							row.i(true);
+					}
+				}
+			}
+		}
+
+		private bool bao(string part)
+		{
+			return C().ToUpper().IndexOf(part.ToUpper()) >= 0;
+		}
+
+		private void g(int records)
+		{
+			int pages = (int) Math.Ceiling((double)records/(double)h());			
+			if (AllowPaging == Janus.Web.GridEX.AllowPaging.Custom)
+			{
+				Janus.Web.Data.JanusRow[] rows = azl();
+				f(0);
+				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).b);				
+			}
+			else
+			{
+				f(bba(records));
+				c(bbh(records));
+			}
+			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), records);
+			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
+		}
+		
+		internal bool a(Janus.Web.Data.JanusGroupRow parent)
+		{
+			int e = 0;
+			Janus.Web.Data.JanusRow p = parent;
+			while ((p != null) && (!(p is Janus.Web.Data.JanusRootRow)) && e < agt.Count)
+			{
+				if (p is Janus.Web.Data.JanusGroupRow)
+				{
+					if (agt[e] is Pair)
+					{
+						Janus.Web.Data.JanusGroupRow current = p as Janus.Web.Data.JanusGroupRow;                        						
+						if ((agt[e] as Pair).First == current.Group && (agt[e] as Pair).Second == current.GroupValue)
+							e++;
+						else return false;
+					}
+					else return false;
+				}
+				else if (p is Janus.Web.Data.JanusDataRow)
+				{
+					if (agt[e] is int)
+					{
+						Janus.Web.Data.JanusDataRow current = p as Janus.Web.Data.JanusDataRow;
+						if (current.DataRowIndex == (int)agt[e])
+							e++;
+						else return false;
+					}
+					else return false;
+				}								
+				p = p.ParentRow;
+			}
+			if (e == agt.Count)
+				if (p == null || p is Janus.Web.Data.JanusRootRow)
+					return true;
+			return false;
+		}
+
+		internal ArrayList bci(Janus.Web.Data.JanusGroupRow parent)
+		{
+            ArrayList sacA = new ArrayList();
+			Janus.Web.Data.JanusRow p = parent;
+			while ((p != null) && (!(p is Janus.Web.Data.JanusRootRow)))
+			{
+				if (p is Janus.Web.Data.JanusGroupRow)
+				{
+					Janus.Web.Data.JanusGroupRow current = p as Janus.Web.Data.JanusGroupRow;
+					sacA.Add(new Pair(current.Group, current.GroupValue));
+				}
+				else if (p is Janus.Web.Data.JanusDataRow)
+				{
+					Janus.Web.Data.JanusDataRow current = p as Janus.Web.Data.JanusDataRow;
+					sacA.Add(current.DataRowIndex);
+				}				
+				p = p.ParentRow;
+			}
+			return sacA;
+		}
+
+		internal void c(GridEXRow row)
+		{
+			a(row, false);
+		}
+
+		internal void a(GridEXRow row, bool selectItem)
+		{
+			adj = row;
+			if (adj != null && adj.a() != null)
+			{
+				if (adj.a() is Janus.Web.Data.JanusDataRow)
+				{
+					try
+					{
+						ahe = (adj.a() as Janus.Web.Data.JanusDataRow).DataRowIndex;
+						agt = null;
+					}
+					catch
+					{
+						ahe = -1;
+					}
+				}
+				else if (adj.a() is Janus.Web.Data.JanusGroupRow)
+				{
+					try
+					{
+						agt = bci(adj.a() as Janus.Web.Data.JanusGroupRow);					
+						ahe = -1;
+					}
+					catch
+					{
+						agt = null;
+					}
+				}
+			}
+			if (selectItem == true && SelectionMode == SelectionMode.SingleSelection)
+			{
+				if (adj.Selected == false)
+				{
+					SelectedItems.Clear();
+					SelectedItems.Add(adj);
+				}
+			}
+		}
+
+		private void h(int currentPage)
+		{
+			int from = (currentPage - 1) * h() + 1;
+			f(bba(from));
+			c(bbh(from));
+			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), from);
+			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), currentPage);
+			azz();
+		}
+
+		private int bba(int row)
+		{
+			int res = 0;			
+			if (RepeatBrokenHierarchy == false)
+			{
+				if (row > b())
+				{
+					res = f() + 1 + (row - 1 - b()) * i();
+				}
+				else if  (row < b())
+				{
+					res = j() - (b() - row)*i();
+				}
+				else
+				{
+					res = j();
+				}
+			}
+			else 
+			{
+				if (RepeatBrokenHierarchy == true || PagingMode == Janus.Web.GridEX.PagingMode.ParentRecords)
+				{
+					if (agn == null || agn.Count == 0)
+					{
+						return 0;
+					}
+					else
+					{
+						Triplet rt = (Triplet) agn[row-1];//x taken form vector of pages
+						res = (int) rt.First;
+					}
+				}
+			}
+			return res;
+		}
+
+		private int bad()
+		{
+			return a(j(), b());
+		}		
+
+		private int bbh(int from)
+		{
+			return a(j(), from);
+		}
+		private int a(int sp, int localFrom)
+		{
+			if (RepeatBrokenHierarchy == true || PagingMode == Janus.Web.GridEX.PagingMode.ParentRecords)
+			{
+				if (agn != null && agn.Count > 0)
+				{
+					Triplet rt = (Triplet) agn[localFrom - 1];
+					return (int) rt.Second;
+				}
+				else return 0;
+			}
+			else
+			{
+				if (RepeatBrokenHierarchy == false)
+				{
+					if (agn != null && agn.Count > 0)
+					{
+						Triplet rt = (Triplet) agn[localFrom - 1];
+						return (int) rt.Second;
+					}
+					else return sp + i();
+				}
+				return 0;
+			}
+		}
+
+		internal void c(bool reload)
+		{				  
+			if (r() == false)
+				 { PageNavigatorSettings.awf(); return; }
+
+			if (this.AllowPaging == AllowPaging.Custom)
+			{
+				X();
+				return;
+			}
+			i(a(azl()));
+			if (g() > 0)
+			{
+				if (adv == true || reload == false)
+				{
+					if (b() <= g())
+					{
+						f(bba(b()));
+					}
+					else
+					{
+						b(1);
+						f(0);
+					}											
+				}
+				else if (reload == true)
+				{
+					b(1);
+					f(0);						
+					PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), (int) Math.Ceiling((double)b() / (double)h()));
+				}
+				c(a(j(), b()));					
+			}
+			else
+			{
+				PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒲᓗᓍᓎᓡ"), null);
+				this.f(0);
+				c(a(j(), b()));
+			}
+		}
+		internal void bab()
+		{
+			if (agp != null)
+			{
+				Array.Clear(agp, 0, agp.Length);
+				agp = null;
+			}
+			if (agq != null)
+			{
+				Array.Clear(agq, 0, agq.Length);
+				agq = null;
+			}
+		}
+
+		#region PagingMethods
+		private int bbc(GridEXRow row)
+		{			
+			if (g() <= 0)
+				throw new InvalidOperationException();
+			if (row.Position == -1 && row.IsVisible == true)
+				throw new InvalidOperationException();
+
+			if (PagingMode == Janus.Web.GridEX.PagingMode.AllRows)
+			{
+				if (RepeatBrokenHierarchy == true)
+				{
+					if (agn == null || agn.Count == 0)
+					{
+						return 1;
+					}
+					else
+					{
+						for (int i = 0; i < agn.Count; i++)
+						{
+							Triplet rt = (Triplet) agn[i];
+							if (row.Position >= (int) rt.First && row.Position <= (int) rt.Second)
+							{
+								return i + 1;
+							}
+						}
+						return 1;
+					}
+				}
+				else
+				{
+					return (int) Math.Ceiling(Convert.ToDouble(row.Position)/Convert.ToDouble(i()));
+				}
+			}
+			else
+			{
+				if (agn == null || agn.Count == 0)
+				{
+					return 1;
+				}
+				else
+				{
+					for (int i = 0; i < agn.Count; i++)
+					{
+						Triplet rt = (Triplet) agn[i];
+						if (row.Position >= (int) rt.First && row.Position <= (int) rt.Second)
+						{
+							return i + 1;
+						}
+					}
+					return 1;
+				}
+			}
+		}
+
+		#endregion
+		#region Serialize/Deserialize
+		private string a(string view, TemplateType templateType)
+		{
+			
+			string finalView = string.Empty;
+			try
+			{
+				if (templateType == TemplateType.PreviewRow || templateType == TemplateType.Cell || templateType == TemplateType.PageNavigator)
+				{
+					Regex reg = null;
+					Match match = null;
+					if (templateType == TemplateType.PreviewRow)
+					{						
+						reg = new Regex(global::a.asl("ᒥᒎᒌᓅᓜᒔᒑᒨᓒᒣᒬᓘᓗᓝᓊᓒᓗᓎᓛᒗᒻᓘᓠᒒ"));
+						if (reg.IsMatch(view))
+						{
+							match = reg.Match(view);							
+							view = view.Replace(match.Value, global::a.asl("ᒥᒎᒌᒉᒑᒑᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᒰᓛᓒᓍᒮᓁᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒽᓎᓖᓙᓕᓊᓝᓎᒒᒉᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒᒗᒻᓘᓠ"));
+						}
+					}
+					else if  (templateType == TemplateType.PageNavigator)
+					{
+						reg = new Regex(global::a.asl("ᒥᒎᒌᓅᓜᒔᒑᒨᓒᒣᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒ"));
+						if (reg.IsMatch(view))
+						{
+							match = reg.Match(view);
+							view = view.Replace(match.Value, global::a.asl("ᒥᒎᒌᒉᒑᒑᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᒰᓛᓒᓍᒮᓁᒹᓊᓐᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒽᓎᓖᓙᓕᓊᓝᓎᒒᒉᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒ"));
+						}
+					}
+					else if (templateType == TemplateType.Cell)
+					{
+						reg = new Regex(global::a.asl("ᒥᒎᒌᓅᓜᒔᒑᒨᓒᒣᒬᓘᓗᓝᓊᓒᓗᓎᓛᒗᒻᓘᓠᒒ"));
+						if (reg.IsMatch(view))
+						{
+							match = reg.Match(view);
+							view = view.Replace(match.Value, global::a.asl("ᒥᒎᒌᒉᒑᒑᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᒰᓛᓒᓍᒮᓁᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎᒒᒉᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒᒗᒻᓘᓠ"));
+						}
+						else
+						{
+							reg = new Regex(global::a.asl("ᒥᒎᒌᓅᓜᒔᒑᒨᓒᒣᒬᓘᓗᓝᓊᓒᓗᓎᓛᒗᒽᓎᓡᓝᒒ"));
+							if (reg.IsMatch(view))
+							{
+								match = reg.Match(view);
+								view = view.Replace(match.Value, global::a.asl("ᒥᒎᒌᒉᒑᒑᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᒰᓛᓒᓍᒮᓁᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎᒒᒉᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒᒗᒽᓎᓡᓝ"));
+							}
+							else
+							{
+								reg = new Regex(global::a.asl("ᒥᒎᒌᓅᓜᒔᒑᒨᓒᒣᒬᓘᓗᓝᓊᓒᓗᓎᓛᒗᒿᓊᓕᓞᓎᒒ"));
+								if (reg.IsMatch(view))
+								{
+									match = reg.Match(view);
+									view = view.Replace(match.Value, global::a.asl("ᒥᒎᒌᒉᒑᒑᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒰᓛᓒᓍᒮᓁᒗᒰᓛᓒᓍᒮᓁᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎᒒᒉᒬᓘᓗᓝᓊᓒᓗᓎᓛᒒᒗᒿᓊᓕᓞᓎ"));
+								}
+							}
+						}
+					}
+				}		
+				StringBuilder temp = new StringBuilder();
+				temp.Append(global::a.asl("ᒥᒎᒩᒉᒬᓘᓗᓝᓛᓘᓕᒉᒎᒧᑶᑳ"));				
+				temp.Append(view);
+				finalView = temp.ToString();
+			}
+			catch
+			{
+               
+				finalView = string.Empty;
+			}
+			return finalView;
+		}
+
+		internal ITemplate bch(string value, TemplateType templateType)
+		{
+			if (value == null || value.Length == 0) return null;
+			
+			ITemplate template = null;
+			try
+			{
+				if (Site != null &&  Site.DesignMode)
+				{
+					IDesignerHost designerHost = (IDesignerHost)Site.GetService(typeof(IDesignerHost));
+					if (designerHost != null)
+					{
+						template = ControlParser.ParseTemplate(designerHost, value);
+					}				
+				}
+				else
+				{
+					string filename = string.Format(global::a.asl("ᓓᓐᓝᓤᒙᓦᒗᓊᓜᓌᓡ"), Page.Session.SessionID);
+                    string path = string.Format(global::a.asl("ᓤᒙᓦᓅᓤᒚᓦ"), Page.MapPath(TemplateSourceDirectory), filename);                  
+					StreamWriter sw = new StreamWriter(path, false);
+					sw.Write(a(value, templateType));
+					sw.Close();
+					template = Page.LoadTemplate(TemplateSourceDirectory + global::a.asl("ᒘ") + filename);
+					System.IO.File.Delete(path);
+				}
+			}
+			catch (Exception)
+			{
+                template = null;
+			}
+			return template;
+		}		
+
+		internal ArrayList a(int globalPageIndex, int fromPageIndex, int toPageIndex)
+		{
+			int v = -1;
+			return a(azl(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
+		}
+
+        internal ArrayList a(Janus.Web.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)
+		{
+			try
+			{				
+                ArrayList Ret = new ArrayList();
+                Janus.Web.Data.JanusRow row = null;
+				bool found = false;
+				int i = 0;
+				bool isValidOperation = true;
+				if (rows.Length == 0 || 
+					((fromPageIndex == 0 && toPageIndex == 0) && (rows.Length != 1 && (rows[rows.Length-1].Tag as Data.JNSBV).b != 0)))
+				{
+					if (!(fromPageIndex == 0 && toPageIndex == 0 && rows.Length > 0 && globalPageIndex > 0 && globalPageIndex < g()))
+					{
+						Ret.Capacity = 0;
+						isValidOperation = false;
+					}
+				}
+				if (isValidOperation == true)
+				{
+                    Janus.Web.Data.JanusRow parent;
+					if (PagingMode == Janus.Web.GridEX.PagingMode.AllRows)
+					{
+						#region AllRows Paging
+						while (idx == -1 && i < rows.Length)
+						{
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b == fromPageIndex)
+							{
+								idx = i;
+							}
+							i++;
+						}		
+						if (i == rows.Length && idx == -1)
+							return Ret;					
+						Janus.Web.Data.JanusRow current = rows[idx];
+						if (RepeatBrokenHierarchy == true && globalPageIndex > 1)
+						{
+                            while (current.ParentRow != null && !(current.ParentRow is Janus.Web.Data.JanusRootRow))
+							{
+								if (!current.ParentRow.IsVirtualRow() && !Ret.Contains(current.ParentRow))
+								{
+									Ret.Add(current.ParentRow);
+								}
+								current = current.ParentRow;
+							}
+							if (Ret.Count > 0)
+								Ret.Reverse();
+						}
+						do 
+						{
+							if (idx < rows.Length && found == false)
+							{
+								row = rows[idx];
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex)
+								{
+									Ret.Add(row);
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+										found = true;
+								}
+								idx++;
+							}
+							if (idx >= rows.Length)
+								break;
+						}
+						while (found == false);
+						#endregion
+					}
+					else if (PagingMode == Janus.Web.GridEX.PagingMode.ParentRecords)
+					{
+						#region ParentRecords
+						while (idx == -1 && i < rows.Length)
+						{
+							if ((rows[i].Tag as Janus.Web.GridEX.Data.JNSBV).b >= 0)
+							{
+								idx = i;
+							}
+							i++;
+						}
+						if (idx == -1 && i >= rows.Length) return Ret;					
+						do 
+						{
+							if (idx < rows.Length && found == false)
+							{
+								row = rows[idx];
+								if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b >= fromPageIndex && (row.Tag as Janus.Web.GridEX.Data.JNSBV).b <= toPageIndex) 
+								{
+									if (RepeatBrokenHierarchy == true)
+									{
+										if (row.ParentRow != null && !(row.ParentRow is Janus.Web.Data.JanusRootRow))
+										{
+											ArrayList sacaux = new ArrayList();
+											parent = row.ParentRow;
+											while (parent != null && !(parent is Janus.Web.Data.JanusRootRow))
+											{
+												if (!parent.IsVirtualRow() && !Ret.Contains(parent))
+												{
+													sacaux.Add(parent);
+												}
+												parent = parent.ParentRow;
+											}
+											sacaux.Reverse();
+											Ret.AddRange(sacaux);
+										}
+									}
+									if (!Ret.Contains(row))
+									{
+										Ret.Add(row);
+									}
+									if ((row.Tag as Janus.Web.GridEX.Data.JNSBV).b == toPageIndex)
+										found = true;
+								}
+								idx++;
+							}
+						}
+						while (idx < rows.Length && found == false);
+						#endregion
+					}
+				}
+				return Ret;
+			}
+			catch (Exception e)
+			{
+				throw e;
+			}
+		}
+
+		#endregion				
+	}
+}

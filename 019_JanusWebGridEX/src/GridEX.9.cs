@@ -1,0 +1,900 @@
+namespace Janus.Web.GridEX
+{
+	using System;
+    using System.ComponentModel.Design;
+	using System.ComponentModel.Design.Serialization;
+    using System.Security.Permissions;
+	using System.Web;
+	using System.Web.UI;
+	using System.Web.UI.Design;
+	using System.Web.UI.WebControls;
+	using Common = Janus.Web.Common;
+	using Localization = Janus.Web.Localization;
+	using Data = Janus.Web.Data;
+	using Design = Janus.Web.GridEX.Design;
+	using Interop = Janus.Web.Common.Interop;
+	using Janus.Web._GridEX;
+    using System.Security;
+	using System.Resources;
+
+	/// <summary>
+	/// Represents a GridEX Web server control.
+	/// </summary>
+	public partial class GridEX : DataBoundControl, JNSA, Common.IJanusXmlLayoutsSupport, Common.IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
+	{
+		private void AddFormatStyle(GridEXFormatStyle formatStyle)
+		{
+			string styleName = formatStyle.StyleName;
+			if (styleName != null)
+			{
+				switch(styleName)
+				{
+					case "AlternatingRowFormatStyle" :
+					{
+						if (alternatingRowFormatStyle == null)
+						{
+							alternatingRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.AlternatingRowFormatStyle);
+						}
+						alternatingRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)alternatingRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "EditorsFormatStyle" :
+					{
+						if (editorsFormatStyle == null)
+						{
+							editorsFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.EditorsFormatStyle);
+						}
+						editorsFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)editorsFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "FilterRowFormatStyle" :
+					{
+						if (filterRowFormatStyle == null)
+						{
+							filterRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FilterRowFormatStyle);
+						}
+						filterRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)filterRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+
+					case "FocusCellFormatStyle" :
+					{
+						if (focusCellFormatStyle == null)
+						{
+							focusCellFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.FocusCellFormatStyle);
+						}
+						focusCellFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)focusCellFormatStyle).TrackViewState();
+						}
+						return;
+					}
+
+					case "GroupByBoxFormatStyle" :
+					{
+						if (groupByBoxFormatStyle == null)
+						{
+							groupByBoxFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxFormatStyle);
+						}
+						groupByBoxFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupByBoxFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "GroupByBoxInfoFormatStyle" :
+					{
+						if (groupByBoxInfoFormatStyle == null)
+						{
+							groupByBoxInfoFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupByBoxInfoFormatStyle);
+						}
+						groupByBoxInfoFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupByBoxInfoFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "GroupTotalRowFormatStyle" :
+					{
+						if (groupTotalRowFormatStyle == null)
+						{
+							groupTotalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+						}
+						groupTotalRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupTotalRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "GroupRowFormatStyle" :
+					{
+						if (groupRowFormatStyle == null)
+						{
+							groupRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowFormatStyle);
+						}
+						groupRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "GroupIndentFormatStyle" :
+					{
+						if (groupIndentFormatStyle == null)
+						{
+							groupIndentFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupIndentFormatStyle);
+						}
+						groupIndentFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupIndentFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "GroupRowIndentJunctionFormatStyle" :
+					{
+						if (groupRowIndentJunctionFormatStyle == null)
+						{
+							groupRowIndentJunctionFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.GroupRowIndentJunctionFormatStyle);
+						}
+						groupRowIndentJunctionFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)groupRowIndentJunctionFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "HeaderFormatStyle" :
+					{
+						if (headerFormatStyle == null)
+						{
+							headerFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.HeaderFormatStyle);
+						}
+						headerFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)headerFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "NewRowFormatStyle" :
+					{
+						if (newRowFormatStyle == null)
+						{
+							newRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.NewRowFormatStyle);
+						}
+						newRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)newRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "PageNavigatorFormatStyle" :
+					{
+						if (pageNavigatorFormatStyle == null)
+						{
+							pageNavigatorFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PageNavigatorFormatStyle);
+						}
+						pageNavigatorFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)pageNavigatorFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "PreviewRowFormatStyle" :
+					{
+						if (previewRowFormatStyle == null)
+						{
+							previewRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.PreviewRowFormatStyle);
+						}
+						previewRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)previewRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "RowFormatStyle" :
+					{
+						if (rowFormatStyle == null)
+						{
+							rowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.RowFormatStyle);
+						}
+						rowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)rowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "SelectedFormatStyle" :
+					{
+						if (selectedFormatStyle == null)
+						{
+							selectedFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.SelectedFormatStyle);
+						}
+						selectedFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)selectedFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "TableHeaderFormatStyle" :
+					{
+						if (tableHeaderFormatStyle == null)
+						{
+							tableHeaderFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TableHeaderFormatStyle);
+						}
+						tableHeaderFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)tableHeaderFormatStyle).TrackViewState();
+						}
+						return;
+					}
+					case "TotalRowFormatStyle" :
+					{
+						if (totalRowFormatStyle == null)
+						{
+							totalRowFormatStyle = new GridEXFormatStyle(this, PredefinedStyle.TotalRowFormatStyle);
+						}
+						totalRowFormatStyle.MergeWith(formatStyle);
+						if (IsTrackingViewState)
+						{
+							((IStateManager)totalRowFormatStyle).TrackViewState();
+						}
+						return;
+					}
+				}
+			}
+			if (formatStylesColl == null)
+			{
+				formatStylesColl = new GridEXFormatStyleCollection(this);
+			}
+			formatStylesColl.Add(formatStyle);
+			SetRootTableRebind();
+		}
+		private void ProcessDropDowns()
+		{
+			foreach (GridEXDropDown dropDown in this.DropDowns)
+			{
+				ProcessDropDown(dropDown);
+			}
+		}
+		private void SetRootTableRebind()
+		{
+			if (RootTable != null)
+			{
+				RootTable.SetRebind(true);
+			}
+		}
+		private void ProcessDropDown(GridEXDropDown dropDown)
+		{
+			foreach (GridEXTable table in Tables)
+			{
+				if (table.Columns != null && table.Columns.Count > 0)
+				{
+					table.AddDropDown(dropDown);
+				}
+			}
+		}
+
+		internal JNSAV GetJNSAV()
+		{
+			return (jnsavProvider.a());		
+		}
+
+		/// <summary>
+		/// We parse <see cref="GridEXTable"/>, <see cref="GridEXFormatStyle"/>, <see cref="GridEXDropDown"/> and 
+		/// other objects that may be added to the <see cref="GridEX"/> control from markup at runtime, and add them
+		/// to appropriated collections.
+		/// </summary>
+		/// <param name="obj">The <see cref="object"/> being parsed from markup.</param>
+		protected override void AddParsedSubObject(object obj)
+		{
+			if (obj is GridEXTable)
+			{
+                SetRootTable((GridEXTable)obj);
+                ((GridEXTable)obj).SetOwner();
+                RootTable.parentTable = null;
+
+                if (dropDownCollection != null)
+				{
+					ProcessDropDowns();
+				}
+			}
+            else if (obj is GridEXFormatStyle)
+			{
+				AddFormatStyle((GridEXFormatStyle)obj);
+			}
+            else if (obj is GridEXScrollBarFormatStyle)
+			{
+				if (scrollBarFormatStyle == null)
+				{
+					scrollBarFormatStyle = new GridEXScrollBarFormatStyle();
+				}
+				scrollBarFormatStyle = (GridEXScrollBarFormatStyle)obj;
+			}
+            else if (obj is GridEXDropDown)
+			{
+				if (dropDownCollection == null)
+				{
+					dropDownCollection = new GridEXDropDownCollection(this);
+				}
+				dropDownCollection.Add((GridEXDropDown)obj, false);
+				if (RootTable != null)
+				{
+					ProcessDropDowns();
+				}
+			}
+            else if (obj is GridEXClientEvents)
+			{
+				clientEvents = (GridEXClientEvents)obj;
+			}
+			else if (obj is GridEXLayout)
+			{
+				if (layoutCollection == null)
+				{
+					layoutCollection = new GridEXLayoutCollection(this);
+				}
+				GridEXLayout layout = (GridEXLayout)obj;
+				layoutCollection.Add(layout);
+				layout.EndParse();
+				if (layout.IsCurrent)
+				{
+					currentGridEXLayout = layout;
+					currentGridEXLayout.SetGrid(this);
+				}
+			}
+			else if (obj is GridEXPageNavigatorSettings)
+			{
+				pageNavigatorSettings = (obj as GridEXPageNavigatorSettings);
+				pageNavigatorSettings.owner = this;
+			}
+			else if (obj is GridEXStoredBuiltInText)
+			{
+				GridEXStoredBuiltInText text = obj as GridEXStoredBuiltInText;
+				this.BuiltInTexts[text.GridEXBuiltInText] = text.Text;
+			}
+			else if (obj is StoredSchemeItem)
+			{
+				StoredSchemeItem item = obj as StoredSchemeItem;
+				this.SchemeItems[(GridEXSchemeItem)item.UseID] = item.CSS;
+			}
+            else if (obj is GridEXCallBackClientSideTemplates)
+			{
+				cbClientSideTemplates = obj as GridEXCallBackClientSideTemplates;
+				cbClientSideTemplates.owner = this;
+			}
+		}
+        private void CreateCalendarCombos(bool isBinding)
+        {
+            this.calCombo = null;
+            this.calendarComboEditor = null;
+            if (RootTable != null)
+            {
+                if (this.HasCalendarDropDown || this.HasCalendarCombo)
+                {
+                    this.CreateTableCalendarCombos(isBinding);
+                }
+            }
+        }
+        private void CreateTableCalendarCombos(bool isBinding)
+        {
+            foreach (GridEXTable table in this.Tables)
+            {
+                if (table.IsTemplateHierarchyTable || table.ParentTable == null && this.FilterMode != Janus.Web.GridEX.FilterMode.None)
+                {
+                    foreach (GridEXColumn column in table.Columns)
+                    {
+                        if (column.Visible && column.EditType == Janus.Web.GridEX.EditType.CalendarDropDown || column.EditTypeInternal == 13 && column.Table.ParentTable == null)
+                        {
+                            if (this.calCombo == null)
+                            {
+                                this.calCombo = new JNSCD(this);
+                                this.calCombo.Visible = false;
+                            }
+                        }
+                        else if (column.Visible && column.EditType == Janus.Web.GridEX.EditType.CalendarCombo || column.EditTypeInternal == 14 && column.Table.ParentTable == null)
+                        {
+                            if (this.calendarComboEditor == null)
+                            {
+                                this.calendarComboEditor = new JNSCD(this, true);
+                                this.calendarComboEditor.Visible = false;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+		private void CreatePageNavigatorTemplates(bool isBinding)
+		{
+			int index, length;
+			int[] arr;
+			int topIndex;
+			int[] topPnpIndexes;
+
+			if (!isBinding)
+			{
+				// Recreate Template of PageNavigator if exists
+				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUfncmbufQbhfObwjhbupsTfuujohtQfstjtufodfLfz")] != null)
+				{
+					pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+				}
+				else
+				{
+					pageNavigatorTemplate = null;
+				}
+				if (pageNavigatorTemplate != null)
+				{
+					this.Controls.Add(pageNavigatorTemplate);
+				}
+				// Recreate top PNP if exists
+				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUpqOjoPwfsmbqqjohPwfsmbqgmsLfzR")] != null)
+				{
+					index = 0;
+					arr = (int[])this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufUpqOjoPwfsmbqqjohPwfsmbqgmsLfzR")];
+					this.tnpTemplateContainers = new GridEXTemplatePanel[arr.Length];
+					foreach (GridEXPageNavigatorPanel panel in PageNavigatorSettings.TopPageNavigatorPanels)
+					{
+						if (panel is GridEXPageNavigatorTemplatePanel)
+						{
+							if (Array.IndexOf(arr, PageNavigatorSettings.TopPageNavigatorPanels.IndexOf(panel)) >= 0)
+							{
+								this.tnpTemplateContainers[index] = new GridEXTemplatePanel((GridEXPageNavigatorTemplatePanel)panel);
+								index++;
+							}
+						}
+					}
+				}
+				else
+				{
+					this.tnpTemplateContainers = null;
+				}
+				if (this.tnpTemplateContainers != null)
+				{
+					foreach (GridEXTemplatePanel container in this.tnpTemplateContainers)
+					{
+						if (container != null)
+						{
+							this.Controls.Add(container);
+						}
+					}
+				}
+				// Recreate bottom PNP if exists
+				if (this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufCpuupoOjoQbhfObwjhbupsQbofmsLfzR")] != null)
+				{
+					topIndex = 0;
+					topPnpIndexes = (int[])this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufCpuupoOjoQbhfObwjhbupsQbofmsLfzR")];
+					this.bnpTemplateContainers = new GridEXTemplatePanel[topPnpIndexes.Length];
+					foreach (GridEXPageNavigatorPanel panel in PageNavigatorSettings.BottomPageNavigatorPanels)
+					{
+						if (panel is GridEXPageNavigatorTemplatePanel)
+						{
+							if (Array.IndexOf(topPnpIndexes, PageNavigatorSettings.BottomPageNavigatorPanels.IndexOf(panel)) >= 0)
+							{
+								this.bnpTemplateContainers[topIndex] = new GridEXTemplatePanel((GridEXPageNavigatorTemplatePanel)panel);
+								topIndex++;
+							}
+						}
+					}
+				}
+				else
+				{
+					this.bnpTemplateContainers = null;
+				}
+				if (this.bnpTemplateContainers != null)
+				{
+					foreach (GridEXTemplatePanel container in this.bnpTemplateContainers)
+					{
+						if (container != null)
+						{
+							this.Controls.Add(container);
+						}
+					}
+				}
+			}
+			else
+			{
+				if (PageNavigatorSettings.PageNavigatorTemplate != null)
+				{
+					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(pageNavigatorTemplate);
+				}
+
+				tnpTemplateContainers = null;
+				length = PageNavigatorSettings.TopPageNavigatorPanels.GetPanelsCount();
+				if (length > 0)
+				{
+					index = 0;
+					tnpTemplateContainers = new GridEXTemplatePanel[length];
+					foreach (GridEXPageNavigatorPanel pnp in PageNavigatorSettings.TopPageNavigatorPanels)
+					{
+						if (pnp is GridEXPageNavigatorTemplatePanel)
+						{
+							if (((GridEXPageNavigatorTemplatePanel)pnp).Template != null)
+							{
+								this.tnpTemplateContainers[index] = new GridEXTemplatePanel((GridEXPageNavigatorTemplatePanel)pnp);
+								this.Controls.Add(this.tnpTemplateContainers[index]);
+								index++;
+							}
+						}
+					}
+				}
+				this.bnpTemplateContainers = null;
+				length = PageNavigatorSettings.BottomPageNavigatorPanels.GetPanelsCount();
+				if (length > 0)
+				{
+					index = 0;
+					this.bnpTemplateContainers = new GridEXTemplatePanel[length];
+					foreach (GridEXPageNavigatorPanel pnp in PageNavigatorSettings.BottomPageNavigatorPanels)
+					{
+						if (pnp is GridEXPageNavigatorTemplatePanel)
+						{
+							if (((GridEXPageNavigatorTemplatePanel)pnp).Template != null)
+							{
+								this.bnpTemplateContainers[index] = new GridEXTemplatePanel((GridEXPageNavigatorTemplatePanel)pnp);
+								this.Controls.Add(this.bnpTemplateContainers[index]);
+								index++;
+							}
+						}
+					}
+				}
+			}
+			if (PageNavigatorSettings.PageNavigatorTemplate != null)
+			{
+				if (this.pageNavigatorTemplate == null)
+				{
+					this.pageNavigatorTemplate = new GridEXPageNavigatorTemplate(this.PageNavigatorSettings);
+					this.Controls.Add(this.pageNavigatorTemplate);
+				}
+				ITemplate template = PageNavigatorSettings.PageNavigatorTemplate;
+				template.InstantiateIn(this.pageNavigatorTemplate);
+			}
+			if (this.tnpTemplateContainers != null)
+			{
+				foreach (GridEXTemplatePanel container in this.tnpTemplateContainers)
+				{
+					if (container != null)
+					{
+						if (container.theTemplate.Template != null)
+						{
+							container.theTemplate.Template.InstantiateIn(container);
+						}
+					}
+				}
+			}
+			if (this.bnpTemplateContainers != null)
+			{
+				foreach (GridEXTemplatePanel container in this.bnpTemplateContainers)
+				{
+					if (container != null)
+					{
+						if (container.theTemplate.Template != null)
+						{
+							container.theTemplate.Template.InstantiateIn(container);
+						}
+					}
+				}
+			}
+		}
+		private void CreateDropDowns(bool isBinding)
+		{
+			// Crear DropDowns dentro de este control (se exigen para el funcionamiento de la grilla)
+			if (!isBinding && this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufESptEpxot")] != null && !isLayoutLoading)
+			{
+				int dropDownsCount = (int)this.ViewState[Localization.Translate("fff-bdbhau-nfttupzuuwvmbufESptEpxot")];
+				this.DropDowns.clearCollection = true;
+				this.DropDowns.Clear();
+				for (int i = 0; i < dropDownsCount; ++i)
+				{
+					GridEXDropDown dropDown = new GridEXDropDown();
+					this.DropDowns.Add(dropDown, true);
+				}
+			}
+			if (this.dropDownCollection != null)
+			{
+				foreach (GridEXDropDown dDown in this.DropDowns)
+				{
+					if (!this.IsPostBackCallback())
+					{
+						if (isBinding && !dDown.isAddDeleBin)
+						{
+							dDown.DataBind();
+						}
+						this.Controls.Add(dDown);
+					}
+					dDown.Visible = false;
+				}
+			}
+		}
+		private void CreateInsertRowTemplate()
+		{
+			if (this.newRowPosition != null && this.insertRowTemplateData != null)
+			{
+				for (int i = 0; i < this.newRowPosition.Count; i++)
+				{
+					this.PerformingModeFlag = true;
+					GridEXRow insertRow = this.insertRowTemplateData.GetRowAt((int)this.newRowPosition[i]);
+					if (insertRow != null)
+					{
+						GridEXRowData rowData = this.insertRowTemplateData.Rows[this.newRowPosition[i]];
+						string newIDCell = null;
+						newIDCell = String.Format(Localization.Translate("kotfsuUfncmbufJotfsuSpxObnfp"), (int)this.newRowPosition[i]);
+						if (!String.Equals(insertRow.Cells.ID, newIDCell, StringComparison.InvariantCultureIgnoreCase))
+						{
+							insertRow.Cells.ClearChildViewStateMemberCollections();
+							insertRow.Cells.ID = newIDCell;
+						}
+						insertRow.BindInsertRow();
+						this.Controls.Add(insertRow.Cells);
+						if (this.RowStateMode != Janus.Web.GridEX.RowStateMode.Lite)
+						{
+							insertRow.RowStateHandle();
+						}
+						RowLoadEventArgs raiseEvent = new RowLoadEventArgs(insertRow);
+						this.OnLoadingRow(raiseEvent);
+					}
+					this.PerformingModeFlag = false;
+				}
+			}
+		}
+		protected override void CreateChildControls()
+		{
+			this.ChildControlsCreated = false;
+			this.Controls.Clear();
+			this.ClearChildState();
+			CreatePageNavigatorTemplates(false);
+			this.CreateDropDowns(false);
+		}
+
+		internal void LoadFromStream(Common.Layouts.JanusLayoutReader reader, PersistenceMode persistenceMode)
+		{
+			this.lastLoadedLayoutString = null;
+			this.lastLoadedQualifiedLayoutString = null;
+			PersistenceMode layoutPersistenceMode = persistenceMode;
+			if (persistenceMode == PersistenceMode.None)
+			{
+				layoutPersistenceMode = PersistenceMode.All;
+			}
+
+			bool readTableStructuresFlag = true;
+			bool readFormatStylesFlag = true;
+			bool readDropDownsFlag = true;
+			bool readAppearancePropertiesFlag = true;
+			bool readOtherPropertiesFlag = true;
+			if (layoutPersistenceMode != PersistenceMode.None)
+			{
+				readTableStructuresFlag = ((layoutPersistenceMode & PersistenceMode.TableStructure) != PersistenceMode.None);
+				readFormatStylesFlag = ((layoutPersistenceMode & PersistenceMode.FormatStyles) != PersistenceMode.None);
+				readDropDownsFlag = ((layoutPersistenceMode & PersistenceMode.DropDowns) != PersistenceMode.None);
+				readAppearancePropertiesFlag = ((layoutPersistenceMode & PersistenceMode.AppearanceProperties) != PersistenceMode.None);
+				readOtherPropertiesFlag = ((layoutPersistenceMode & PersistenceMode.OtherProperties) != PersistenceMode.None);
+			}
+			if (readFormatStylesFlag)
+			{
+				Common.Layouts.PropertyValue formatStylesProperty = reader[Localization.Translate("tuzmfTuzmfttUuzqfT")];
+				if (formatStylesProperty != null)
+				{
+                    if (formatStylesColl != null)
+                    {
+                        formatStylesColl.Clear();
+                    }
+					reader.DeserializeObject(Localization.Translate("tuzmfTuzmfttUuzqfT"), this.FormatStyles);
+				}
+			}
+			if (readDropDownsFlag)
+			{
+				Common.Layouts.PropertyValue dropDownsProperty = reader[Localization.Translate("ESptEpxot")];
+				if (dropDownsProperty != null)
+				{
+					if (this.isExpandDropDownsCollectionNeeded)
+					{
+						this.isLayoutLoading = true;
+					}
+					if (this.dropDownCollection == null)
+					{
+						this.dropDownCollection = new GridEXDropDownCollection(this);
+					}
+					dropDownsProperty.DeserializeObject(this.dropDownCollection);
+				}
+			}
+			if (readTableStructuresFlag)
+			{
+				if (isSelectableFields)
+				{
+					Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
+					if (rootTableProperty != null && RootTable != null)
+					{
+						rootTableProperty.DeserializeObject(RootTable);
+					}
+				}
+				else
+				{
+					Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
+					if (rootTableProperty != null)
+					{
+						GridEXTable gridEXTable = new GridEXTable();
+						gridEXTable.IsMainTable = true;
+						gridEXTable.SetGrid(this);
+						if (this.IsTrackingViewState)
+						{
+							((IStateManager)gridEXTable).TrackViewState();
+							isViewStateTrackingStarted = true;
+						}
+						rootTableProperty.DeserializeObject(gridEXTable);
+						this.SetRootTable(gridEXTable);
+					}
+					else
+					{
+						this.SetRootTable(null);
+					}
+					SetFieldsSelections();
+				}
+			}
+			if (readAppearancePropertiesFlag)
+			{
+                    LoadLayoutTag(reader);
+			}
+			if (readOtherPropertiesFlag)
+			{
+				LoadDataSourceProperty(reader);
+                LoadDataSourceIDProperty(reader);
+			}
+		}
+		public GridEXLayout GetLayout()
+		{
+			GridEXLayout layout = new GridEXLayout();
+			Common.Layouts.JanusLayoutWriter gridStateWriter = new Common.Layouts.JanusLayoutWriter();
+			SaveToLayout(gridStateWriter, layout.Resources);
+			Common.Layouts.JanusLayoutWriter.StoreInLayout(Localization.Translate("tuzmf"), gridStateWriter, layout);
+			layout.DataMember = this.DataMember;
+			layout.DataSource = this.DataSource;
+			return layout;
+		}
+
+		private void ClearAndReloadLayouts()
+		{
+            if (RootTable != null)
+            {
+                RootTable.ResetRowStates();
+            }
+            this.GetActiveRows().Clear();
+        }
+		private void SetCurrentLayout()
+		{
+			if (this.layoutCollection != null)
+			{
+				GridEXLayout currentLayout = this.layoutCollection.GetLayoutByKey(this.CurrentLayoutKey);
+				if (currentLayout != null)
+				{
+					this.isCurrentLayoutLoadedByCode = true;
+					this.CurrentLayout = currentLayout;
+					this.isCurrentLayoutLoadedByCode = false;
+				}
+			}
+		}
+
+        private void LoadFromCurrentLayout()
+        {
+            this.previousLayout = this.currentGridEXLayout;
+            GridEXLayout layout = null;
+            if (this.currentGridEXLayout != null)
+            {
+                layout = this.currentGridEXLayout.Clone() as GridEXLayout;
+            }
+            if (layout == null || layout.LayoutString == Localization.Translate(""))
+            {
+                if (layout == null)
+                {
+                    this.SetDataSourceFromLayout(null, Localization.Translate(""), true);
+                }
+                else
+                {
+                    this.SetDataSourceFromLayout(layout.DataSource, layout.DataMember, true);
+                }
+                LoadFromStream(new Common.Layouts.JanusLayoutReader(), PersistenceMode.All);
+            }
+            else
+            {
+                this.SetDataSourceFromLayout(this.currentGridEXLayout.DataSource, this.currentGridEXLayout.DataMember, true);
+                Common.Layouts.JanusLayoutReader gridConfiguration = Common.Layouts.JanusLayoutReader.FromLayout(layout);
+                Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
+                if (gridStateProperty != null)
+                {
+                    gridStateProperty.DeserializeObject(this);
+                }
+            }
+            if (!this.isCurrentLayoutLoadedByCode)
+            {
+                OnCurrentLayoutChanged(EventArgs.Empty);
+            }
+            RefreshAfterLayoutLoad();
+        }
+
+        private bool IsCurrentLayoutKeyPending
+        {
+            get
+            {
+                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                {
+                    if (this.CurrentLayoutKey.Length > 0)
+                    {
+                        return true;
+                    }
+                    return false;
+                }
+                if (this.currentGridEXLayout != null && this.CurrentLayoutKey.Length > 0 && String.Compare(this.currentGridEXLayout.Key, this.CurrentLayoutKey, true) != 0)
+                {
+                    return true;
+                }
+                return false;
+            }
+        }
+
+        private bool IsCurrentLayoutKeyInSync
+        {
+            get
+            {
+                if (this.layoutCollection == null || this.layoutCollection.Count == 0)
+                {
+                    if (this.CurrentLayoutKey.Length > 0)
+                    {
+                        return false;
+                    }
+                    return true;
+                }
+                if (this.CurrentLayoutKey.Length == 0)
+                {
+                    return true;
+                }
+                if (this.currentGridEXLayout != null && this.currentGridEXLayout.Key != this.CurrentLayoutKey)
+                {
+                    return false;
+                }
+                return true;
+            }
+        }
+
+		/// <exception cref="System.ArgumentNullException"></exception>
+		/// <exception cref="System.InvalidOperationException"></exception>
+		public void LoadLayout(GridEXLayout layout)
+		{
+			if (layout == null || layout.LayoutString == Localization.Translate(""))
+			{
+				throw new ArgumentNullException();
+			}
+			if (!layout.IsNotSaved)
+			{
+				throw new System.InvalidOperationException(Localization.Translate("Uif!mbzpvu!dmbtt!gspn!xijdi!uijt!mbzpvu!xbt!sfuvsofe!nvtu!cf!tbwfe!jo!upy!gpsnbu!upp!cfgpsf!mpbejoh/"));
+			}
+			layout = layout.Clone() as GridEXLayout;
+			Common.Layouts.JanusLayoutReader gridConfiguration = Common.Layouts.JanusLayoutReader.FromLayout(layout);
+			Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
+			if (gridStateProperty != null)
+			{
+				LoadFromStream(gridStateProperty.GetLayoutReader(), layout.PersistenceMode);
+			}
+		}
+	}
+}

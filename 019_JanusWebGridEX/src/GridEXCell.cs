@@ -1,0 +1,2594 @@
+using System;
+using System.Drawing;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.ComponentModel;
+using System.Text;
+using System.Xml.Serialization;
+using Janus.Web.Common;
+using Janus.Web.Common.Layouts;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+    #region GridEXCell
+    public class GridEXCell: GridEXSS
+    {
+        #region Private Fields
+
+        private GridEXColumn _column;
+        private GridEXRow _row;
+        private GridEXFormatStyle _formatStyle;
+        private GridEXFormatStyle _imageStyle;
+
+        private Internal.JNSO _styleClass;
+        private StateBag _attributes;
+        private bool _isDirty;
+        private bool _isEvaluated;
+        private JanusAttributeCollection _cellAttributes;
+        internal GridEXCellTemplate template;
+        private bool _isvaluemodified;
+        internal object _oldValue;
+        private int _ColIndex;
+        private object _newValue;
+        private bool _newValueSet;
+        private object _previousValue;
+        private GridEXFormatStyle _styleclassFormatStyle;
+        private bool _childlink = true;
+
+        #endregion
+
+        #region Constructor
+        internal GridEXCell()
+        {
+        }
+
+        internal GridEXCell(GridEXCell cell, GridEXRow row)
+        {
+            this._childlink = true;
+            this._column = cell._column;
+            this._row = row;
+            this._formatStyle = cell._formatStyle;
+            this._imageStyle = cell._imageStyle;
+            this._styleClass = cell._styleClass;
+            JNSAW.SetStateBagCopy(cell.ViewState, this.ViewState);
+        }
+
+        internal GridEXCell(GridEXRow row, GridEXColumn column)
+        {
+            this._row = row;
+            this.SetColumnIndex(((JanusCollectionElement)column).Index);
+            this._column = column;
+        }
+
+        #endregion
+
+        #region DTor
+
+        internal void Dispose()
+        {
+            if (_styleclassFormatStyle != null)
+                _styleclassFormatStyle.Dispose();            
+            _styleclassFormatStyle = null;
+            
+            if (this._formatStyle != null)
+                this._formatStyle.Dispose();
+            this._formatStyle = null;
+
+            if (this._imageStyle != null)
+                this._imageStyle.Dispose();
+            this._imageStyle = null;
+            _styleClass = null;
+            _column = null;
+            _row = null;
+            _attributes = null;
+        }
+
+        #endregion
+
+
+        #region Public API
+
+        public Janus.Web.Common.JanusAttributeCollection Attributes
+        {
+            get
+            {
+                if (this._cellAttributes == null)
+                {
+                    this._cellAttributes = new Janus.Web.Common.JanusAttributeCollection();
+                    if (this._isEvaluated)
+                        ((System.Web.UI.IStateManager)this._cellAttributes).TrackViewState();
+                }
+                return this._cellAttributes;
+            }
+        }
+
+        public GridEXColumn Column
+        {
+            get
+            {
+                return this._column;
+            }
+        }
+
+        public bool DataChanged
+        {
+            get
+            {
+                return this._isDirty;
+            }
+            set
+            {
+                if (_isDirty != value)
+                {
+                    _isDirty = value;
+                    if (_row != null)
+                    {
+                        if (_isDirty == true)
+                            _row.DataChanged = value;
+                        else if (_column.BoundMode != ColumnBoundMode.UnboundFetch)
+                            _isvaluemodified = false;
+                        else if (_newValueSet && _isvaluemodified)
+                            _newValue = _previousValue;
+                    }
+                }
+            }
+        }
+
+        public GridEXCellTemplate CellTemplate
+        {
+            get { return template; }
+        }
+
+        public GridEXFormatStyle FormatStyle
+        {
+            get
+            {
+                if (this._formatStyle == null)
+                {
+                    this._formatStyle = new GridEXFormatStyle();
+                    if (this._isEvaluated)
+                        ((System.Web.UI.IStateManager)this._formatStyle).TrackViewState();
+                }
+                return this._formatStyle;
+            }
+            set
+            {
+                if ((object)this._formatStyle != (object)value)
+                {
+                    this._formatStyle = value;
+                    if (this._isEvaluated && !((System.Web.UI.IStateManager)this._formatStyle).IsTrackingViewState)
+                        ((System.Web.UI.IStateManager)this._formatStyle).TrackViewState();
+                }
+            }
+        }
+
+        public GridEXFormatStyle ImageStyle
+        {
+            get
+            {
+                if (this._imageStyle == null)
+                {
+                    this._imageStyle = new GridEXFormatStyle();
+                    if (this._isEvaluated)
+                        ((System.Web.UI.IStateManager)this._imageStyle).TrackViewState();
+                }
+                return this._imageStyle;
+            }
+            set
+            {
+                if ((object)this._imageStyle != (object)value)
+                {
+                    this._imageStyle = value;
+                    if (this._isEvaluated && ((System.Web.UI.IStateManager)this._imageStyle).IsTrackingViewState)
+                        ((System.Web.UI.IStateManager)this._imageStyle).TrackViewState();
+                }
+            }
+        }
+
+        private string ResImage
+        {
+            get
+            {
+                string w = Image;
+                try
+                {
+                    w = TheGridEX.ResolveClientUrl(w);
+                }
+                catch { }
+                return w;
+            }
+        }
+
+        public string Image
+        {
+            get
+            {
+                string iconURL = (string)this.ViewState["image"];
+                if (iconURL != null && iconURL.Length > 0)
+                    return iconURL;
+                iconURL = string.Empty;
+                iconURL = Column.GetImageUrl(Value, Row, _childlink);                
+                return iconURL;
+            }
+            set
+            {
+                this.ViewState["image"] = value;
+            }
+        }
+
+        public string Text
+        {
+            get
+            {
+                string text = (string)this.ViewState["text"];
+                if (!string.IsNullOrEmpty(text))
+                    return text;
+                text = string.Empty;
+                if (string.IsNullOrEmpty(text))
+                {
+                    switch (Column.ColumnType)
+                    {
+                        case ColumnType.Text:
+                        case ColumnType.ImageAndText:
+                        case ColumnType.CheckBox:
+                        case ColumnType.Link:
+                            if (Row != null && Row.RowType == RowType.TotalRow || Row.RowType == RowType.GroupFooter)
+                                text = Column.GetFormattedText(this.Value);
+                            else
+                                text = Column.GetFormattedText(this.Value, true);
+                            break;
+                        case ColumnType.Template:
+                            if (this._row != null && this._row.RowType == RowType.FilterRow)
+                            {
+                                text = Column.GetFormattedText(Value, true);
+                            }
+                            break;
+                    }
+                }
+
+                if (string.IsNullOrEmpty(text) && Row != null && Row.RowType == RowType.FilterRow)
+                {
+                    if (JNSAW.IsNothing(Value))
+                        text = string.Empty;
+                    else
+                        text = Column.GetFormattedText(Value, true);
+                }
+                if (string.IsNullOrEmpty(text) && Column.ColumnType == ColumnType.Button)
+                {
+                    text = Column.ButtonText;
+                }
+                if (string.IsNullOrEmpty(text))
+                    text = Column.NullText;
+                return text;
+            }
+            set
+            {
+                this.ViewState["text"] = value;
+            }
+        }
+        private bool NewPasswordMode()
+        {
+            if (Column.PasswordChar != '\u0000')
+            {
+                if (!Column.WordWrap)
+                {
+                    if (Row.RowType == RowType.Record || Row.RowType == RowType.NewRecord || Row.RowType == RowType.FilterRow)
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        private string NewTextFormat()
+        {
+            if (Text.Length > 0 && string.Compare(Text, Column.NullText) != 0)
+            {
+                return new string(Column.PasswordChar, Text.Length);
+            }
+            return string.Empty;
+        }
+
+        private string GetHtmlText()
+        {
+            string text = Text;
+            if (string.Compare(text, Column.NullText) == 0)
+                return text;
+            return HttpUtility.HtmlEncode(text);
+        }
+        public string ToolTipText
+        {
+            get
+            {
+                string tt = (string)this.ViewState["tooltiptext"];
+                if (tt != null)
+                    return tt;
+                return string.Empty;
+            }
+            set
+            {
+                if(value == null || value.Length == 0)
+                    this.ViewState["tooltiptext"] = null;
+                else
+                    this.ViewState["tooltiptext"] = value;
+            }
+        }
+        public object Value
+        {
+            get
+            {
+                if (_column.ActAsSelector && _row.RowType == RowType.Record)
+                    return _row.IsChecked;
+                else if (_isvaluemodified || _column.BoundMode == ColumnBoundMode.UnboundFetch)
+                    return _newValue;
+                else
+                    return Row.GetRawData(_column);
+            }
+            set
+            {
+                if (_column.BoundMode == ColumnBoundMode.Bound
+                         && !_row.IsNewRow
+                         && _row.GridEX != null
+                         && _row.GridEX.GetRow() == _row)
+                {
+                    _row.GridEX.SetValue(_column, value);
+                    return;
+                }
+
+                if (_row.IsNewRow && _column.BoundMode != ColumnBoundMode.UnboundFetch
+                         && _row.DataRow != null)
+                {
+                    _oldValue = Value;
+                    if (_column.MultipleValues && JNSAW.IsNothing(value))
+                        value = new object[0];
+                    _column.SetValue(_row.DataRow, value);
+                    value = _row.GetRawData(_column);
+                }
+                this._newValue = value;
+                _isvaluemodified = true;
+            }
+        }
+
+        public GridEXRow Row
+        {
+            get
+            {
+                return this._row;
+            }
+        }
+
+        #endregion
+
+        #region Property Accessors     
+
+        private string GetEditControlName()
+        {
+            return string.Format("{0}_ECell{1}", this.TheGridEX.ClientID, ((JanusCollectionElement)this._column).Index);
+        }
+
+        private string GetEditControlIsNullName()
+        {
+            return string.Format("{0}_ENCell{1}", this.TheGridEX.ClientID, ((JanusCollectionElement)this._column).Index);
+        }
+
+        internal void SetColumnIndex(int ColumnIndex)
+        {
+            _ColIndex = ColumnIndex;
+        }
+
+        internal int GetColumnIndex()
+        {
+            return _ColIndex;
+        }
+        #endregion
+
+        #region Operations
+
+        private GridEX TheGridEX
+        {
+            get { return Row.GridEX; }
+        }
+
+        private GridEXTable Table
+        {
+            get
+            {
+                return Row.Table;
+            }
+        }
+
+        private JNSAI TableStyles
+        {
+            get
+            {
+                return Table.TableStyles;
+            }
+        }
+
+        private StateBag ViewState
+        {
+            get
+            {
+                if (this._attributes == null)
+                {
+                    this._attributes = new StateBag(false);
+                    if (this._isEvaluated)
+                        ((System.Web.UI.IStateManager)_attributes).TrackViewState();
+                }
+                return this._attributes;
+            }
+        }
+
+        public string Link
+        {
+            get
+            {
+                if (!string.IsNullOrEmpty((string)this.ViewState["link"]))
+                {
+                    string w = (string)this.ViewState["link"];
+                    try
+                    {
+                        w = TheGridEX.ResolveClientUrl(w);
+                    }
+                    catch { }
+                    return w;
+                }
+
+                string ldm = Column.LinkDataMember;
+                string lfs = Column.LinkFormatString;
+                string retVal = string.Empty;
+                if (ldm.Length > 0 && lfs.Length > 0)
+                {
+                    object val = Row.GetDataRowProp(ldm);
+                    if (JNSAW.IsNothing(val))
+                    {
+                        GridEXColumn col = Column.Table.Columns.TryFindByKey(ldm);
+                        if (col != null)
+                            val = Row.GetRawData(col);
+                    }
+
+                    if (!JNSAW.IsNothing(val))
+                    {
+                        retVal = string.Format(lfs, val);
+                        try
+                        {
+                            retVal = TheGridEX.ResolveClientUrl(retVal);
+                        }
+                        catch { }
+                    }
+                    else
+                    {
+                        retVal = string.Empty;
+                    }
+                }
+                else if (ldm.Length > 0)
+                {
+                    object val = Row.GetDataRowProp(ldm);
+                    if (JNSAW.IsNothing(val))
+                    {
+                        retVal = string.Empty;
+                    }
+                    else
+                        retVal = val.ToString();
+                }
+                else
+                    retVal = Column.Link;
+                return retVal;
+            }
+            set
+            {
+                this.ViewState["link"] = value;
+            }
+        }
+
+        private bool isteststyleEmpty()
+        {
+            return this.FormatStyle.Z();
+        }
+        private bool isFormatStyleEmpty()
+        {
+            if (FormatStyle.IsEmpty)
+                return true;
+            return false;
+        }
+
+        #endregion
+
+        #region DesignTime
+
+        internal static void AddDesignViewStyleAttributes(GridEXCell c, GridEXFormatStyle theStyle)
+        {
+            GridEXColumn Column = c.Column;
+            GridEXTable Table = c.Table;
+            JNSAI stylecoll = Table.TableStyles;
+
+            GridEXRow row = c.Row;
+            GridEX gridEX = Table.GridEX;
+            if (Table.PreviewRow && (row.PreviewRowVisible || ( Table.ExpandablePreviewRows && row.RowExpandable ) || gridEX.AllowInGroupPreview()))
+            {
+                // Stop Rendering bottom borders on normal rows that reside right before the PreviewRows
+                if (Table.GridLines != GridLines.Horizontal)
+                {
+                    theStyle.SetStyleAttribute("border-bottom-style", null);
+                    theStyle.BorderBottomWidth = Unit.Empty;
+                }
+                    
+                switch (Table.GridLines)
+                {
+                    case GridLines.Vertical:
+                    case GridLines.Both:
+                        if (stylecoll.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                        {
+                            theStyle.SetStyleAttribute("border-width", stylecoll.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                        }
+                        break;
+                    default:
+                        break;
+                }
+            }
+            else if (Column.ColumnSet != null)
+            {
+
+                if (Table.GridLines == GridLines.Outline)
+                {
+                    if (stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && row.IsWritingHeaders() == false && Column.ColumnSetRow + Column.RowSpan == Table.ColumnSetRowCount)
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                    }
+
+                    if (Column.ColumnSet.Position == Table.ColumnSets.Count - 1 && Column.ColumnSetColumn + Column.ColSpan == Column.ColumnSet.ColumnCount && stylecoll.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                    {
+                        theStyle.SetStyleAttribute("border-width", stylecoll.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                    }
+                }
+                if (Table.GridLines == GridLines.Both)
+                {
+                    if (stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && !row.IsWritingHeaders())
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                    }
+                }
+                if (Table.GridLines == GridLines.Vertical || Table.GridLines == GridLines.Both)
+                {
+                    if (stylecoll.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                    {
+                        theStyle.SetStyleAttribute("border-width", stylecoll.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                    }
+                }
+                else if (Table.GridLines == GridLines.Horizontal)
+                {
+                    if (stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && !row.IsWritingHeaders() && Column.ColumnSetRow + Column.RowSpan == Table.ColumnSetRowCount)
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                    }
+                }
+            }
+            else
+            {
+                if (stylecoll.StyleCollObject[GridEXObjects.BorderColor] != null)
+                {
+                    theStyle.SetStyleAttribute("border-color", stylecoll.StyleCollObject[GridEXObjects.BorderColor].ToString());
+                }
+                if (stylecoll.StyleCollObject[GridEXObjects.ColumnDividerLineColor] != null)
+                {
+                    theStyle.SetStyleAttribute("border-style", stylecoll.StyleCollObject[GridEXObjects.ColumnDividerLineColor].ToString());
+                }
+                if (stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && !row.IsWritingHeaders())
+                {
+                    theStyle.SetStyleAttribute("border-bottom-style", stylecoll.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                }
+                if (stylecoll.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                {
+                    theStyle.SetStyleAttribute("border-width", stylecoll.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                }
+            }
+
+            if (Table.RecordsNavigation == InheritableBoolean.True)
+            {
+                switch (Table.GridLines)
+                {
+                    case GridLines.Vertical:
+                    case GridLines.Both:
+                        if (c.Column.ColumnType == ColumnType.Template)
+                            theStyle.SetStyleAttribute("padding", "2px 3px 2px 3px");
+                        else
+                            theStyle.SetStyleAttribute("padding", "3px 0px 3px 0px");
+                        break;
+                    default:
+                        if (c.Column.ColumnType == ColumnType.Template)
+                            theStyle.SetStyleAttribute("padding", "2px 3px 2px 3px");
+                        else
+                            theStyle.SetStyleAttribute("padding", "3px 0px 3px 0px");
+                        break;
+                }
+            }
+        }
+        private void AddCustomAppearanceAttribute(GridEXFormatStyle theStyle)
+        {
+            switch (theStyle.Appearance)
+            {
+                case Appearance.Sunken:
+                case Appearance.Raised:
+                    theStyle.SetStyleAttribute("border-color", theStyle.BorderColors);
+                    theStyle.SetStyleAttribute("border-style", theStyle.BorderStyles);
+                    theStyle.SetStyleAttribute("border-width", theStyle.BorderWidths);
+                    if (!Row.IsWritingHeaders())
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", theStyle.BorderBottoms);
+                    }
+                    theStyle.SetStyleAttribute("padding", "2px 3px");
+                    break;
+                case Appearance.SunkenLight:
+                    theStyle.SetStyleAttribute("border-style", theStyle.BorderStyles);
+                    theStyle.SetStyleAttribute("border-width", theStyle.BorderWidths);
+                    if (!Row.IsWritingHeaders())
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", theStyle.BorderBottoms);
+                    }
+                    theStyle.SetStyleAttribute("padding", "2px 3px 2px 5px");
+                    break;
+                case Appearance.RaisedLight:
+                    theStyle.SetStyleAttribute("border-color", theStyle.BorderColors);
+                    theStyle.SetStyleAttribute("border-style", theStyle.BorderStyles);
+                    theStyle.SetStyleAttribute("border-width", theStyle.BorderWidths);
+                    if (!Row.IsWritingHeaders())
+                    {
+                        theStyle.SetStyleAttribute("border-bottom-style", theStyle.BorderBottoms);
+                    }
+                    theStyle.SetStyleAttribute("padding", "2px 3px 2px 5px");
+                    break;
+                default:
+                    AddDesignViewStyleAttributes(this, theStyle);
+                    break;
+            }
+            theStyle.IsDynamic = true;
+        }
+
+        private void AddStandardAttributes(HtmlTextWriter output)
+        {
+            if (this.TheGridEX.IsDesignMode() ||
+                (!this.TheGridEX.AllowRegisterOnClick() &&
+                    !this.TheGridEX.AllowRegisterServerOnClick()))
+            {
+                this._styleClass.AddDesignChildStyleAttributes(output);
+            }
+            else
+                output.AddAttribute(HtmlTextWriterAttribute.Class, _styleClass.ChildClassName);
+        }
+
+        private void AddPreviewRowStyle(HtmlTextWriter output)
+        {
+            if (this.TheGridEX.PreviewRow && Row.PreviewRowVisible)
+            {
+                switch (this.TheGridEX.GridLines)
+                {
+                    case GridLines.Vertical:
+                    case GridLines.Both:
+                        if (this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                            output.AddStyleAttribute("border-width", this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                        break;
+                    default:
+                        break;
+                }
+            }
+            else
+            {
+                if (Column.ColumnSet != null)
+                {
+                    if (TheGridEX.GridLines == GridLines.Both && this.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && !Row.IsWritingHeaders())
+                    {
+                        output.AddStyleAttribute("border-bottom-style", this.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                    }
+                    if (TheGridEX.GridLines == GridLines.Vertical || TheGridEX.GridLines == GridLines.Both)
+                    {
+                        if (this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                        {
+                            output.AddStyleAttribute("border-width", this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                        }
+                    }
+                }
+                else
+                {
+                    if (this.TableStyles.StyleCollObject[GridEXObjects.BorderColor] != null)
+                    {
+                        output.AddStyleAttribute("border-color", this.TableStyles.StyleCollObject[GridEXObjects.BorderColor].ToString());
+                    }
+                    if (this.TableStyles.StyleCollObject[GridEXObjects.ColumnDividerLineColor] != null)
+                    {
+                        output.AddStyleAttribute("border-style", this.TableStyles.StyleCollObject[GridEXObjects.ColumnDividerLineColor].ToString());
+                    }
+                    if (this.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null && !Row.IsWritingHeaders())
+                    {
+                        output.AddStyleAttribute("border-bottom-style", this.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                    }
+                    if (this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor] != null)
+                    {
+                        output.AddStyleAttribute("border-width", this.TableStyles.StyleCollObject[GridEXObjects.DividerLineColor].ToString());
+                    }
+                }
+            }
+        }
+        
+        private bool IsLastColumnChildUnit(GridEXColumn col, GridEXColumn refCol)
+        {
+            if (col.ColumnSetColumn == refCol.ColumnSetColumn && col.ColSpan == refCol.ColSpan)
+                return true;
+            return false;
+        }
+
+        private void AddColumnVisualProperty(HtmlTextWriter output, int maxWidth)
+        {
+            if (Row.RowType == RowType.Record && this.TheGridEX.Hierarchical)
+            {
+                if (this.TheGridEX.HierarchicalMode == HierarchicalMode.SelfReferencing ||
+                    this.TheGridEX.HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+                {
+                    if (this.TheGridEX.SelfReferencingSettings.ExpandColumn == this.Column ||
+                        (this.Column.ColumnSet != null && IsLastColumnChildUnit(this.Column, this.TheGridEX.SelfReferencingSettings.ExpandColumn)))
+                    {
+                        if (JNSAW.IsNotNothing(this.TheGridEX.Indent))
+                        {
+                            int indent = 0;
+                            if (this.Row.ParentRow == null || this.Row.ParentRow.Table == this.TheGridEX)
+                                indent = Row.GetIndent() * (int)this.TheGridEX.Indent.Value;
+                            if (indent > 0 || this.TheGridEX.SelfReferencingSettings.ExpandColumn != this.Column)
+                            {
+                                if (this.TheGridEX.SelfReferencingSettings.ExpandColumn != this.Column)
+                                    indent += 12;
+                                if (this.TheGridEX.IsRTL())
+                                {
+                                    output.AddStyleAttribute("padding-right", System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
+                                }
+                                else
+                                {
+                                    output.AddStyleAttribute("padding-left", System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+
+            if (maxWidth != -1 && Row.RowType != RowType.NewRecord && Row.RowType != RowType.TotalRow && Row.RowType != RowType.FilterRow)
+            {
+                if (JNSAW.IsNotNothing(Column.Width))
+                    maxWidth += (int)Column.Width.Value;
+                output.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width, maxWidth.ToString());
+            }
+
+            if (Column.WordWrap)
+            {
+                Unit maxh = Column.MaxHeight;
+                if (!maxh.IsEmpty)
+                {
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Height, Column.MaxHeight.ToString());
+                    output.AddStyleAttribute("white-space", "normal");
+                }
+            }
+        }
+
+        private void AddImageStyle(HtmlTextWriter output)
+        {
+            if (!Column.ImageStyle.IsEmpty || !this.ImageStyle.IsEmpty)
+            {   
+                GridEXFormatStyle imageStyle = new GridEXFormatStyle(this.Column.ImageStyle);
+                imageStyle.MergeWith(this.ImageStyle);
+                imageStyle.AddAttributesToRender(output);
+            }
+        }
+
+        private void AddID(HtmlTextWriter output)
+        {
+            if (Column.ColumnSet != null)
+            {
+                if (Column.RowSpan > 1)
+                    output.AddAttribute(HtmlTextWriterAttribute.Rowspan, Column.RowSpan.ToString());
+                if (Column.ColSpan > 1)
+                    output.AddAttribute(HtmlTextWriterAttribute.Colspan, Column.ColSpan.ToString());
+                output.AddAttribute(HtmlTextWriterAttribute.Valign, "Middle");
+
+                if (Row.RowType == RowType.Record && this.TheGridEX.PreviewRow && Column.RowSpan + Column.ColumnSetRow == this.TheGridEX.ColumnSetRowCount)
+                {
+                    if (Row.IsWritingHeaders())
+                    {
+                        if (this._styleClass != null && this._styleClass.StyleAttributes.BorderBottom.Length > 0)
+                            output.AddStyleAttribute("border-bottom-style", "none");
+                    }
+                    else
+                    {
+                        if (this._styleClass != null && this._styleClass.StyleAttributes.BorderBottom.Length == 0)
+                        {
+                            if (this.TheGridEX.GridLines == GridLines.Outline || this.TheGridEX.GridLines == GridLines.Both || this.TheGridEX.GridLines == GridLines.Horizontal)
+                            {
+                                if (this.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle] != null)
+                                    output.AddStyleAttribute("border-bottom-style", this.Table.TableStyles.StyleCollObject[GridEXObjects.ColumnSetRowDividerStyle].ToString());
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private string GetCustomFormatString()
+        {
+            object o = Column.GetCustomValue(Row.DataRow);
+            return this.FormatOLEString(o);
+        }
+
+        private string FormatOLEString(object o)
+        {
+            object[] arr = null;
+            if (o is object[])
+                arr = o as object[];
+            else if (o is string)
+            {
+                string[] ostrs = (o as string).Split(new char[] { ',' });
+                arr = new object[ostrs.Length];
+                for (int i = 0; i < ostrs.Length; i++)
+                    arr[i] = ostrs[i];
+            }
+            string newOleText = string.Empty;
+            if (!JNSAW.IsNothing(arr))
+            {
+                for (int i = 0; i < arr.Length; i++)
+                {
+                    if (i > 0)
+                        newOleText += ",";
+                    newOleText += JNSAW.ConvertToString(arr[i]);
+                }
+            }
+
+            return newOleText;
+        }
+
+        private void AddValue(HtmlTextWriter output)
+        {
+            if (_column.EditTarget == EditTarget.Value)
+            {
+                if (_column.Type == typeof(DateTime))
+                {
+                    if (!JNSAW.IsNothing(this.Value))
+                    {
+                        string fomatStr = this._column.FormatString;
+                        if (!this._column.Table.IsDefaultDateValue(ref fomatStr))
+                            output.AddAttribute(HtmlTextWriterAttribute.Value, ((DateTime)this.Value).ToString("d"));
+                    }
+                }
+                else if (_column.EditType != EditType.CheckBox)
+                {
+                    if (!JNSAW.IsNothing(this.Value))
+                        output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
+                }
+            }
+            else
+            {
+                if (_column.MultipleValues)
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Value, GetCustomFormatString());
+                }
+                else if (_column.EditType == EditType.MultiColumnCombo || _column.EditType == EditType.MultiColumnDropDown || _column.EditType == EditType.Combo || _column.EditType == EditType.DropDownList ||
+                    ((_column.FilterEditType == FilterEditType.Combo || _column.FilterEditType == FilterEditType.DropDownList) && Row.RowType == RowType.FilterRow))
+                {
+                    if (!JNSAW.IsNothing(Value))
+                        output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
+                }
+                else if (_column.EditType == EditType.CalendarCombo || _column.EditType == EditType.CalendarDropDown)
+                {
+                    if (_column.Type == typeof(DateTime) && !JNSAW.IsNothing(this.Value))
+                    {
+                        string fomatStr = this._column.FormatString;
+                        if (!this._column.Table.IsDefaultDateValue(ref fomatStr))
+                        {
+                            try
+                            {
+                                output.AddAttribute(HtmlTextWriterAttribute.Value, ((DateTime)this.Value).ToString("d"));
+                            }
+                            catch
+                            {
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        private void AddEditControlStates(HtmlTextWriter output)
+        {
+            output.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_", Column.EditControlID));
+            
+            //Output the Column Set ID
+            this.AddID(output);
+
+            if (Row.RowType == RowType.Record && this.TheGridEX.IsEditing() && Column.EditType != EditType.NoEdit)
+            {
+                if (this.NewPasswordMode() && string.Compare(Text, Column.NullText) != 0)
+                    output.AddAttribute("text", Text);
+
+                this.AddValue(output);
+            }
+            else if (Row.RowType == RowType.NewRecord && _column.EditType != EditType.NoEdit)
+            {
+                if (!JNSAW.IsNothing(_column.DefaultValue))
+                {
+                    if (_column.EditType == EditType.CalendarCombo || _column.EditType == EditType.CalendarDropDown)
+                    {
+                        if (_column.Type == typeof(DateTime))
+                        {
+                            try
+                            {
+                                object value = null;
+                                if (_column.DefaultValue is string)
+                                {
+                                    value = PropertyValue.ConvertValue(_column.DefaultValue.ToString(), typeof(DateTime));
+                                }
+                                else
+                                {
+                                    value = _column.DefaultValue;
+                                }
+                                string fomatStr = this._column.FormatString;
+                                if (fomatStr == "" || !this._column.Table.IsDefaultDateValue(ref fomatStr))
+                                {
+                                    output.AddAttribute("defaultValue", ((DateTime)value).ToString("d"));
+                                }
+                                else
+                                {
+                                    output.AddAttribute("defaultValue", ((DateTime)value).ToString(fomatStr));
+                                }
+                            }
+                            catch
+                            {
+                            }
+                        }
+                        else if (_column.EditType != EditType.NoEdit)
+                        {
+                            if (_column.EditType == EditType.Combo || _column.EditType == EditType.DropDownList ||
+                                _column.EditType == EditType.MultiColumnCombo || _column.EditType == EditType.MultiColumnDropDown)
+                            {
+                                output.AddAttribute("defaultValue", _column.DefaultValue.ToString());
+                            }
+                            else
+                                output.AddAttribute("defaultValue", _column.GetFormattedText(_column.DefaultValue, true));
+                        }
+                    }
+                    else if (_column.EditType != EditType.NoEdit)
+                    {
+                        if (_column.EditType == EditType.Combo || _column.EditType == EditType.DropDownList ||
+                           _column.EditType == EditType.MultiColumnCombo || _column.EditType == EditType.MultiColumnDropDown)
+                        {
+                            output.AddAttribute("defaultValue", _column.DefaultValue.ToString());
+                        }
+                        else
+                            output.AddAttribute("defaultValue", _column.GetFormattedText(_column.DefaultValue, true));
+                    }
+                    else
+                        output.AddAttribute("defaultValue", _column.GetFormattedText(_column.DefaultValue, true));
+                }
+
+                if (!JNSAW.IsNothing(Value))
+                {
+                    output.AddAttribute("yes", "1");
+                    if (_column.EditType == EditType.CalendarCombo ||
+                        _column.EditType == EditType.CalendarDropDown ||
+                        _column.EditType == EditType.Combo ||
+                        _column.EditType == EditType.DropDownList ||
+                        _column.EditType == EditType.MultiColumnCombo ||
+                        _column.EditType == EditType.MultiColumnDropDown)
+                        this.AddValue(output);
+                }
+            }
+
+            if (this.TheGridEX.FilterMode != FilterMode.None && Row.RowType == RowType.FilterRow
+                && TheGridEX.ParentTable == null)
+            {
+                this.AddValue(output);
+                if (this.NewPasswordMode() && String.Compare(Text, Column.NullText) != 0)
+                    output.AddAttribute("text", Text);
+            }
+
+            CellToolTip theTip = Column.ToolTipCell;
+            if (theTip != CellToolTip.NoToolTip)
+            {
+                string ttip = string.Empty;
+                if (theTip == CellToolTip.UseCellToolTipText)
+                {
+                    ttip = ToolTipText;
+                    if (ttip.Length == 0)
+                        ttip = Column.GetCellToolTipValue();
+                }
+                else if(theTip == CellToolTip.UseHeaderToolTip)
+                    ttip = Column.HeaderToolTip;
+                if (ttip.Length > 0)
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Title, ttip);
+                }
+            }
+
+            if (this.TheGridEX.Hierarchical)
+            {
+                if (this.TheGridEX.HierarchicalMode == HierarchicalMode.SelfReferencing ||
+                    this.TheGridEX.HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+                {
+                    if (this.TheGridEX.SelfReferencingSettings.HasValidColumn())
+                    {
+                        if (this.Column == this.TheGridEX.SelfReferencingSettings.ExpandColumn)
+                        {
+                            output.AddAttribute("datasrc", "expanded");
+                        }
+                    }
+                }
+            }
+            AddAttributes(output);
+        }
+
+        private void AddAttributes(HtmlTextWriter output)
+        {
+            if (this._cellAttributes != null)
+            {
+                string[] coll ={ "language", "datafld", "datasrc", "datafmt", "defaultValue", "yes" };
+                foreach (string key in _cellAttributes.Keys)
+                {
+                    if (System.Array.IndexOf(coll, key.ToLower()) == -1)
+                        output.AddAttribute(key, _cellAttributes[key]);
+                }
+            }
+        }
+
+        private void OutputValueContent(HtmlTextWriter output)
+        {
+            if (Column.ColumnType == ColumnType.CheckBox)
+            {
+                OuputChecBoxHtml(output);
+            }
+            else if (Column.ColumnType == ColumnType.Button)
+            {
+                OutputButtonHTML(output, Column.CellStyle);
+            }
+            else if (Column.ColumnType == ColumnType.Template)
+            {
+                if (Column.WantsTemplateCell(TemplateCells.NewRowCells))
+                {
+                    this.RenderColumnTemplate(output);
+                }
+            }
+            else
+            {
+                if (!JNSAW.IsNothing(Value))
+                {
+                    output.Write(this.GetHtmlText());
+                }
+                else if (TheGridEX.IsDesignMode())
+                {
+                    output.Write("&nbsp;");
+                }
+            }
+        }
+
+        private void OutputEditMode(HtmlTextWriter output)
+        {
+            if (Column.EditType != EditType.NoEdit)
+            {
+                OutputEditHTML(output);
+            }
+        }
+
+        private void InternalRender(HtmlTextWriter output, GridEXFormatStyle fmtstyle)
+        {
+            if (Row.RowType == RowType.Record)
+            {
+                if (Column.ShowRowSelector)
+                {
+                    OuputChecBoxHtml(output);
+                    output.Write("&nbsp;");
+                }
+
+                if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+                    OuputChecBoxHtml(output);
+                else
+                {
+                    switch (Column.ColumnType)
+                    {
+                        case ColumnType.CheckBox:
+                            break;
+                        case ColumnType.Text:
+                            OuputTextHTML(output, fmtstyle);
+                            break;
+                        case ColumnType.Image:
+                        case ColumnType.ImageAndText:
+                            OuputImageHTML(output);
+                            break;
+                        case ColumnType.Button:
+                            OutputButtonHTML(output, fmtstyle);
+                            break;
+                        case ColumnType.Link:
+                            OuputLinkHtml(output);
+                            break;
+                        case ColumnType.Template:
+                            if (Column.WantsTemplateCell(TemplateCells.RowCells))
+                            {
+                                this.RenderColumnTemplate(output);
+                            }
+                            break;
+                    }
+                }
+            }
+            else if (Row.RowType == RowType.FilterRow)
+            {
+                if (Column.ColumnType == ColumnType.Text ||
+                        Column.ColumnType == ColumnType.ImageAndText)
+                    OuputTextHTML(output, fmtstyle);
+                else if (Column.ActAsSelector ||
+                        (Column.ColumnType == ColumnType.CheckBox
+                        && Column.FilterEditType == FilterEditType.SameAsEditType && Column.EditType == EditType.CheckBox))
+                    OuputChecBoxHtml(output);
+                else if (Column.ColumnType == ColumnType.Link && Column.FilterEditType == FilterEditType.DropDownList && (!JNSAW.IsNothing(this.Value)))
+                    OuputTextHTML(output, fmtstyle);
+                else if (Column.ColumnType == ColumnType.Template)
+                {
+                    if (Column.WantsTemplateCell(TemplateCells.FilterRowCells))
+                    {
+                        this.RenderColumnTemplate(output);
+                    }
+                    else if (!JNSAW.IsNothing(this.Value))
+                        OuputTextHTML(output, fmtstyle);
+                }
+                else if (Column.ColumnType == ColumnType.Link)
+                    OuputLinkHtml(output);
+                else if (Column.ColumnType == ColumnType.Image)
+                    OuputImageHTML(output);
+            }
+        }
+
+        private void RenderColumnTemplate(HtmlTextWriter output)
+        {
+            if (this.template != null)
+            {
+                this.template.RenderControl(output);
+            }
+        }
+
+        private void OuputTextHTML(HtmlTextWriter output, GridEXFormatStyle fmtstyle)
+        {
+            if (this.NewPasswordMode())
+            {
+                output.Write(this.NewTextFormat());
+            }
+            else
+                output.Write(this.GetHtmlText());
+        }
+
+        private void OuputChecBoxHtml(HtmlTextWriter output)
+        {
+            output.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+            //Calc the Checkbox dimensions.
+            if (this.TheGridEX.IsXPStyle())
+            {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Height, System.Web.UI.WebControls.Unit.Pixel(15).ToString());
+                output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(15).ToString());
+            }
+            else
+            {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Height, System.Web.UI.WebControls.Unit.Pixel(11).ToString());
+                output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(11).ToString());
+            }
+
+            if (Row.RowType == RowType.NewRecord)
+            {
+                if (!JNSAW.IsNothing(_column.DefaultValue) && JNSAW.EqualValue(_column.CheckBoxTrueValue, _column.DefaultValue))
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Checked, "Checked");
+                }
+            }
+            else
+            {
+                bool isChecked = false;
+                if (_column.ActAsSelector || _column.ShowRowSelector)
+                    isChecked = Row.IsChecked;
+                else
+                {
+                    object first = _column.CheckBoxTrueValue;
+                    object second = Value;
+                    if (first != null && !JNSAW.IsNothing(second))
+                        first = System.Convert.ChangeType(first, second.GetType());
+                    isChecked = JNSAW.EqualValue(first, second);
+                }
+
+                if (isChecked)
+                    output.AddAttribute(HtmlTextWriterAttribute.Checked, "Checked");
+            }
+            if (Row.RowType != RowType.FilterRow)
+            {
+                if (!this.TheGridEX.AllowUserInteraction)
+                    output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent(string.Format("javascript:__onCheckClick('{0}')", Row.RowID)));
+                else if (this.TheGridEX.Page != null)
+                    output.AddAttribute("designPage", "1");
+            }
+
+            output.AddAttribute(HtmlTextWriterAttribute.Align, "left");
+            output.RenderBeginTag(HtmlTextWriterTag.Input);
+            output.RenderEndTag();
+        }
+
+        private void OutputButtonHTML(HtmlTextWriter output, GridEXFormatStyle fmtstyle)
+        {
+            output.AddAttribute(HtmlTextWriterAttribute.Type, "button");
+
+            output.AddAttribute(HtmlTextWriterAttribute.Value, Text, true);
+
+            output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+            if (!this.TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
+                output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
+            if (this.TheGridEX.Page != null && !this.TheGridEX.AllowUserInteraction && this.TheGridEX.Enabled)
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Onclick, this.TheGridEX.Page.ClientScript.GetPostBackEventReference(this.TheGridEX, string.Format("GridButtonClick|{0}|{1}", Row.RowID, ((JanusCollectionElement)Column).Index)));
+            }
+            else if (this.TheGridEX.Enabled)
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:GridButtonClick|{0}|{1}|{2}|{3}", this.TheGridEX.ClientID, Row.Table.TableStylesIndex, ((JanusCollectionElement)Column).Index, this.TheGridEX.AllowRegisterOnClick() ? 1 : -1), true);
+            }
+            output.RenderBeginTag(HtmlTextWriterTag.Input);
+            output.RenderEndTag();
+        }
+        private void OuputImageHTML(HtmlTextWriter output)
+        {
+            string imageurl = ResImage;
+            if (!string.IsNullOrEmpty(imageurl))
+            {
+                if (Column.ImageWidth != Unit.Empty)
+                    output.AddAttribute(HtmlTextWriterAttribute.Width, Column.ImageWidth.ToString());
+                if (Column.ImageHeight != Unit.Empty)
+                    output.AddAttribute(HtmlTextWriterAttribute.Height, Column.ImageHeight.ToString());
+
+                if (Column.ColumnType == ColumnType.ImageAndText || (Column.ColumnSet != null && this.TheGridEX.SelfReferencingSettings.ExpandColumn == this.Column))
+                {
+                    if (Column.ColumnSet == null && this.TheGridEX.SelfReferencingSettings.ExpandColumn == this.Column)
+                        output.AddAttribute(HtmlTextWriterAttribute.Align, Column.VerticalAlignment);
+                    else
+                        output.AddAttribute(HtmlTextWriterAttribute.Align, "Middle");
+                }
+                else if (Column.Alignment.Length > 0)
+                    output.AddAttribute(HtmlTextWriterAttribute.Align, Column.Alignment);
+
+                output.AddAttribute(HtmlTextWriterAttribute.Src, imageurl);
+                output.RenderBeginTag(HtmlTextWriterTag.Img);
+                output.RenderEndTag();
+            }
+
+            if (Column.ColumnType == ColumnType.ImageAndText)
+            {
+                output.Write(" ");
+                if (this.NewPasswordMode())
+                {
+                    output.Write(this.NewTextFormat());
+                }
+                else
+                    output.Write(this.GetHtmlText());
+            }
+        }
+        private void OuputLinkHtml(HtmlTextWriter output)
+        {
+            _childlink = false;
+            if (!string.IsNullOrEmpty(this.ResImage))
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Align, "Middle");
+                output.AddAttribute(HtmlTextWriterAttribute.Border, "0");                
+                output.AddAttribute(HtmlTextWriterAttribute.Src, this.ResImage);
+                AddImageStyle(output);
+                output.RenderBeginTag(HtmlTextWriterTag.Img);
+                output.RenderEndTag();
+                output.Write("&nbsp;");
+            }
+            _childlink = true;
+            if (this.TheGridEX.AllowRegisterServerOnClick())
+            {
+                if (Text.Length > 0 && string.Compare(Text, Column.NullText, true) != 0)
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Href,
+                            this.TheGridEX.Page.ClientScript.GetPostBackClientHyperlink(this.TheGridEX, string.Format("GridLinkClick|{0}|{1}", Row.RowID, ((JanusCollectionElement)Column).Index)));
+                    output.RenderBeginTag(HtmlTextWriterTag.A);
+                    output.Write(this.GetHtmlText());
+                    output.RenderEndTag();
+                }
+            }
+            else if(this.Link.Length > 0)
+            {                
+                if(this.Row.RowType != RowType.FilterRow)
+                {
+                    if (Column.LinkTarget.Length > 0)
+                        output.AddAttribute(HtmlTextWriterAttribute.Target, Column.LinkTarget);
+                    output.AddAttribute(HtmlTextWriterAttribute.Href, Link);
+                    output.RenderBeginTag(HtmlTextWriterTag.A);
+                }
+                output.Write(this.GetHtmlText());
+                if (this.Row.RowType != RowType.FilterRow)
+                    output.RenderEndTag();
+            }
+            else
+            {
+                output.Write(this.GetHtmlText());
+            }
+        }
+        private void OutputEditHTML(HtmlTextWriter output)
+        {
+            if (Column.EditType == EditType.CheckBox)
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+                if (!JNSAW.IsNothing(this.Value) && ((bool)this.Value) == true)
+                    output.AddAttribute(HtmlTextWriterAttribute.Checked, "Checked");
+                output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
+
+                output.RenderBeginTag(HtmlTextWriterTag.Input);
+                output.RenderEndTag();
+            }
+            else if (Column.IsMultiLineEdit())
+            {
+                if (Column.Width != Unit.Empty)
+                    output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
+
+                output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
+                output.AddAttribute(HtmlTextWriterAttribute.Wrap, "Soft");
+                output.RenderBeginTag(HtmlTextWriterTag.Textarea);
+                if (!JNSAW.IsNothing(Value))
+                    output.Write(this.TheGridEX.Page.Server.HtmlEncode(this.Value.ToString()));
+                output.RenderEndTag();
+            }
+            else
+            {
+                if (Column.Width != Unit.Empty)
+                    output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
+
+                output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
+                output.AddAttribute(HtmlTextWriterAttribute.Type, "text");
+                if (Column.MaxLength > 0)
+                    output.AddAttribute(HtmlTextWriterAttribute.Maxlength, Column.MaxLength.ToString());
+                output.AddAttribute(HtmlTextWriterAttribute.Value, JNSAW.IsNothing(this.Value) ? string.Empty : this.Value.ToString());
+
+                output.RenderBeginTag(HtmlTextWriterTag.Input);
+                output.RenderEndTag();
+            }
+        }
+
+        private void OutputFilterValueContent(HtmlTextWriter output)
+        {
+            //Find out if we have a valid Edit control
+            int val = -1;
+            switch (Column.FilterEditType)
+            {
+                case FilterEditType.NoEdit:
+                    break;
+                case FilterEditType.SameAsEditType:
+                    switch (Column.EditType)
+                    {
+                        case EditType.NoEdit:
+                            break;
+                        case EditType.CheckBox:
+                            val = 0;
+                            break;
+                        default:
+                            val = 1;
+                            break;
+                    }
+                    break;
+                default:
+                    val = 1;
+                    break;
+
+            }
+
+            if (val == 1)
+            {
+                if (Column.IsMultiLineEdit())
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlIsNullName());
+                    if (Column.Width != Unit.Empty)
+                        output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
+                    output.AddAttribute(HtmlTextWriterAttribute.Wrap, "Soft");
+                    output.RenderBeginTag(HtmlTextWriterTag.Textarea);
+                    if (!JNSAW.IsNothing(this.Value))
+                        output.Write(this.TheGridEX.Page.Server.HtmlEncode(this.Value.ToString()));
+                    output.RenderEndTag();
+                }
+                else
+                {
+                    output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlIsNullName());
+                    if (Column.Width != Unit.Empty)
+                        output.AddAttribute(HtmlTextWriterAttribute.Width, Column.Width.ToString());
+                    output.AddAttribute(HtmlTextWriterAttribute.Type, "text");
+                    if (!JNSAW.IsNothing(this.Value))
+                        output.AddAttribute(HtmlTextWriterAttribute.Value, this.Value.ToString());
+                    if (Column.MaxLength > 0)
+                        output.AddAttribute(HtmlTextWriterAttribute.Maxlength, Column.MaxLength.ToString());
+                    output.RenderBeginTag(HtmlTextWriterTag.Input);
+                    output.RenderEndTag();
+                }
+            }
+            else if (val == 0)
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Name, this.GetEditControlName());
+                output.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+                output.RenderBeginTag(HtmlTextWriterTag.Input);
+                output.RenderEndTag();
+            }
+        }
+
+        private void OutputWholeContent(HtmlTextWriter output)
+        {
+            this.OutputWholeContent(output, -1);
+        }
+
+        private void OutputWholeContent(HtmlTextWriter output, int maxWidth)
+        {
+            output.WriteLine();
+            this.AddEditControlStates(output);
+
+            if (this.TheGridEX.IsDesignMode() || !this.TheGridEX.AllowRegisterOnClick() && !this.TheGridEX.AllowRegisterServerOnClick())
+            {
+                _styleClass.AddDesignStyleAttributes(output);
+            }
+            else
+            {
+                if (_styleClass.IsCustomClass)
+                    AddPreviewRowStyle(output);
+
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ClassName);
+            }
+            if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+            {
+                bool addProperty = true;
+                if (!Column.ActAsSelector && Column.ShowRowSelector == false)
+                    addProperty = false;
+                if (addProperty)
+                    output.AddAttribute(HtmlTextWriterAttribute.Align, "left");
+            }
+            output.RenderBeginTag(HtmlTextWriterTag.Td);
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ContainerClassName);
+                output.RenderBeginTag(HtmlTextWriterTag.Div);
+            }
+            if (this.TheGridEX.IsEditing())
+            {
+                this.AddStandardAttributes(output);
+                this.AddColumnVisualProperty(output, maxWidth);
+                output.RenderBeginTag(HtmlTextWriterTag.Span);
+                if (!Column.ActAsSelector)
+                    this.InternalRender(output, Column.CellStyle);
+                output.RenderEndTag();
+            }
+            else
+            {
+                OutputFilterValueContent(output);
+            }
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.RenderEndTag();
+            }
+            output.RenderEndTag();
+        }
+
+        private void OutputNewRowContent(HtmlTextWriter output, int maxWidth)
+        {
+            output.WriteLine();
+            this.AddEditControlStates(output);
+
+            if (this.TheGridEX.IsDesignMode())
+            {
+                _styleClass.AddDesignStyleAttributes(output);
+            }
+            else
+            {
+                if (_styleClass.StyleAttributes.Z())
+                    AddPreviewRowStyle(output);
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ClassName);
+            }
+            if (Column.ActAsSelector || Column.ShowRowSelector || Column.ColumnType == ColumnType.CheckBox)
+                output.AddAttribute(HtmlTextWriterAttribute.Align, "left");
+            output.RenderBeginTag(HtmlTextWriterTag.Td);
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ContainerClassName);
+                output.RenderBeginTag(HtmlTextWriterTag.Div);
+            }
+            this.AddStandardAttributes(output);
+            this.AddColumnVisualProperty(output, maxWidth);
+            if (!Column.WordWrap && !Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox)
+                output.AddStyleAttribute("white-space", "nowrap");
+            output.RenderBeginTag(HtmlTextWriterTag.Span);
+            if (this.TheGridEX.IsEditing())
+            {
+                if (Column.ShowRowSelector)
+                    OuputChecBoxHtml(output);
+                if (!Column.ActAsSelector || Column.EditType == EditType.CheckBox)
+                    OutputValueContent(output);
+            }
+            else
+            {
+                OutputEditMode(output);
+            }
+            output.RenderEndTag();
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.RenderEndTag();
+            }
+            output.RenderEndTag();
+        }
+
+        private void OutputNewRowContent(HtmlTextWriter output)
+        {
+            this.OutputNewRowContent(output, -1);
+        }
+
+        private void OutputRecordContent(HtmlTextWriter output, GridEXFormatStyle fmtstyle)
+        {
+            this.AddEditControlStates(output);
+            if (this.TheGridEX.IsDesignMode() || !this.TheGridEX.AllowRegisterOnClick() && !this.TheGridEX.AllowRegisterServerOnClick())
+            {
+                _styleClass.AddDesignStyleAttributes(output);
+            }
+            else
+            {
+                if (_styleClass.IsCustomClass)
+                    AddPreviewRowStyle(output);
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ClassName);
+            }
+            if (!Column.ShowRowSelector)
+            {
+                if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+                    output.AddAttribute(HtmlTextWriterAttribute.Align, "left");
+            }
+            output.RenderBeginTag(HtmlTextWriterTag.Td);
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ContainerClassName);
+                if (Column.WordWrap)
+                {
+                    Unit maxh = Column.MaxHeight;
+                    if (!maxh.IsEmpty)
+                    {
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Height, Column.MaxHeight.ToString());
+                        output.AddStyleAttribute("white-space", "normal");
+                    }
+                }
+                output.RenderBeginTag(HtmlTextWriterTag.Div);
+            }
+            this.AddStandardAttributes(output);
+            this.AddColumnVisualProperty(output, -1);
+            output.RenderBeginTag(HtmlTextWriterTag.Span);
+
+            if (Table.Hierarchical)
+            {
+                if (Table.HierarchicalMode == HierarchicalMode.SelfReferencing ||
+                    Table.HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+                {
+                    if (Column == Table.SelfReferencingSettings.ExpandColumn)
+                    {
+                        bool showIcon = false;
+                        bool canExpand = (Row.ParentRow == null || Row.ParentRow.RowType != RowType.GroupHeader ||
+                                    TheGridEX.SelfReferencingSettings.HierarchicalGroupMode != HierarchicalGroupMode.AllRows)
+                            && (_row.ChildrenLoaded == false || _row.ChildrenCount != 0)
+                            && (!this.TheGridEX.ShowParentRows || Row.HasChildInGroup());
+
+                        if (((Table.ChildLoadingMode == ChildLoadingMode.OnPageLoad && Row.ChildrenLoaded) ||
+                            Table.ChildLoadingMode == ChildLoadingMode.OnDemand) && canExpand)
+                        {
+                            output.AddStyleAttribute("padding", "2px 3px");
+                            if (Row.Expanded)
+                            {
+                                output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent("javascript:__onCollapseIconClick"));
+                            }
+                            else
+                            {
+                                output.AddAttribute(HtmlTextWriterAttribute.Onclick, Row.Table.RenderCheckEvent("javascript:__onExpandIconClick"));
+                            }
+                        }
+                        else
+                        {
+                            showIcon = true;
+                            output.AddStyleAttribute("padding", "2px 3px");
+                        }
+
+                        output.RenderBeginTag(HtmlTextWriterTag.Span);
+                        if (showIcon)
+                        {
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, Table.GetBlankImage());
+                            output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+                            output.AddAttribute("spacer", "1");
+                            output.RenderBeginTag(HtmlTextWriterTag.Img);
+                            output.RenderEndTag();
+                        }
+
+                        if ((Table.ChildLoadingMode == ChildLoadingMode.OnDemand || Row.ChildrenLoaded) && canExpand)
+                        {
+                            string iconUrl;
+                            if (Row.Expanded)
+                            {
+                                iconUrl = Table.GetCollapseImage();
+                                if (string.IsNullOrEmpty(iconUrl))
+                                    iconUrl = Table.GetDefaultCollapseImage();
+                            }
+                            else
+                            {
+                                iconUrl = Table.GetExpandImage();
+                                if (string.IsNullOrEmpty(iconUrl))
+                                    iconUrl = Table.GetDefaultExpandImage();
+                            }
+                            if (Table.ChildLoadingMode == ChildLoadingMode.OnDemand)
+                            {
+                                output.AddAttribute(HtmlTextWriterAttribute.Align, "Middle");
+                                output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+                            }
+                            else
+                            {
+                                output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+                                output.AddAttribute(HtmlTextWriterAttribute.Align, "Middle");
+                            }
+                            output.AddAttribute(HtmlTextWriterAttribute.Src, iconUrl);
+                            output.RenderBeginTag(HtmlTextWriterTag.Img);
+                            output.RenderEndTag();
+                        }
+
+                        output.RenderEndTag();
+                        output.Write("&nbsp;");
+                    }
+                }
+            }
+
+
+            if (!this.TheGridEX.IsEditing() && _row.EditType == EditStatus.InEditOperation
+                    && Column.EditType != EditType.NoEdit)
+            {
+                this.OutputEditHTML(output);
+            }
+            else
+                this.InternalRender(output, Column.CellStyle);
+
+            output.RenderEndTag();
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.RenderEndTag();
+            }
+            output.RenderEndTag();
+        }
+
+        private void AddMergedAppearanceAttribute(HtmlTextWriter output, GridEXFormatStyle defaultColumnStyle, int maxWidth)
+        {
+            if (!defaultColumnStyle.IsDynamic)
+            {
+                this.AddCustomAppearanceAttribute(defaultColumnStyle);
+            }
+            output.AddAttribute(HtmlTextWriterAttribute.Id, Column.EditControlID + "_" );
+
+            if (this.TheGridEX.IsDesignMode() || 
+                !this.TheGridEX.AllowRegisterOnClick() && !this.TheGridEX.AllowRegisterServerOnClick())
+            {
+                _styleClass.AddDesignStyleAttributes(output);
+            }
+            else
+            {
+                if (_styleClass.StyleAttributes.Z())
+                    AddPreviewRowStyle(output);
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ClassName);
+            }
+            AddAttributes(output);
+            AddID(output);
+            output.RenderBeginTag(HtmlTextWriterTag.Td);
+
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ContainerClassName);
+                output.RenderBeginTag(HtmlTextWriterTag.Div);
+            }
+
+            this.AddStandardAttributes(output);
+            this.AddColumnVisualProperty(output, maxWidth);
+            output.RenderBeginTag(HtmlTextWriterTag.Span);
+            if (Column.ColumnType == ColumnType.Template &&
+                ((Row.RowType == RowType.TotalRow && Column.WantsTemplateCell(TemplateCells.TotalRowCells)) ||
+                    (Row.RowType == RowType.GroupFooter && Column.WantsTemplateCell(TemplateCells.GroupTotalRowCells))))
+            {
+                this.RenderColumnTemplate(output);
+            }
+            else
+            {
+                string aggVal = string.Empty;
+                if(!Column.ActAsSelector || Column.AggregateFunction != AggregateFunction.None)
+                {
+                    aggVal = Column.GetFormattedText(Value);
+                    if (aggVal.Length == 0)
+                        aggVal = Column.GetFormattedText(Text);
+                }
+                output.Write(HttpUtility.HtmlEncode(aggVal));
+            }
+
+            output.RenderEndTag();
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.RenderEndTag();
+            }
+            output.RenderEndTag();
+        }
+
+        private void AddMergedAppearanceAttribute(HtmlTextWriter output, GridEXFormatStyle defaultColumnStyle)
+        {
+            AddMergedAppearanceAttribute(output, defaultColumnStyle, -1);
+        }
+
+        private void OuputEmptyContent(HtmlTextWriter output)
+        {
+            this.AddEditControlStates(output);
+
+            if (this.TheGridEX.IsDesignMode() || 
+                    (!this.TheGridEX.AllowRegisterOnClick() && !this.TheGridEX.AllowRegisterServerOnClick()))
+            {
+                this._styleClass.AddDesignStyleAttributes(output);
+            }
+            else
+            {
+                if (this._styleClass.IsCustomClass)
+                    AddPreviewRowStyle(output);
+                output.AddAttribute(HtmlTextWriterAttribute.Class, this._styleClass.ClassName);
+            }
+            output.RenderBeginTag(HtmlTextWriterTag.Td);
+            this.AddStandardAttributes(output);
+            this.AddColumnVisualProperty(output, -1);
+            output.RenderBeginTag(HtmlTextWriterTag.Span);
+            
+            output.RenderEndTag();
+            output.RenderEndTag();
+        }
+
+        internal void OuputCell(HtmlTextWriter output, GridEXFormatStyle fmtstyle)
+        {
+            switch (this.Row.RowType)
+            {
+                case RowType.NewRecord:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.OutputNewRowContent(output);
+                    break;
+                case RowType.Record:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                    {
+                        this.OutputRecordContent(output, fmtstyle);
+                    }
+                    break;
+                case RowType.GroupFooter:
+                case RowType.TotalRow:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.AddMergedAppearanceAttribute(output, fmtstyle);
+                    break;
+                case RowType.FilterRow:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.OutputWholeContent(output);
+                    break;
+            }
+        }
+
+        internal void OutputCell(HtmlTextWriter output, GridEXFormatStyle fmtstyle, int maxWidth)
+        {
+            switch (this.Row.RowType)
+            {
+                case RowType.NewRecord:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.OutputNewRowContent(output, maxWidth);
+                    break;
+                case RowType.TotalRow:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.AddMergedAppearanceAttribute(output, fmtstyle, maxWidth);
+                    break;
+                case RowType.FilterRow:
+                    if (this.Column.ColumnSet != null && this.Column.Visible == false)
+                        this.OuputEmptyContent(output);
+                    else
+                        this.OutputWholeContent(output, maxWidth);
+                    break;
+            }
+        }
+
+        internal void CheckAndSetSelectedStyleClass()
+        {
+            if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+            {
+                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((GridEXSS)this).StyleClass.ChildClassName));
+            }
+        }
+
+        internal void AddClassStyle(HtmlTextWriter output, GridEXFormatStyle colStyle)
+        {
+            output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+
+            if (!Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox)
+                output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+
+            if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+            {
+                if (!Column.ShowRowSelector)
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Height, "100%");
+            }
+              
+            // Adjust the width a bit to accommodate the borders.
+            if (TheGridEX.IsColumnHeaderSelected(this.Row))
+            {
+                int indent = this.TheGridEX.GetHeaderbarColumnIndent();
+                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                {
+                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                        indent += (int)Column.Width.Value;
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
+                }
+                else if(!Column.Width.IsEmpty)
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
+            }
+            else if (!Column.Width.IsEmpty)
+                output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
+
+            if (Column.Trimming == Trimming.Ellipsis && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+            {
+                if (!TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
+                    output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
+
+            }
+            else if (Column.Trimming == Trimming.None && !Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox
+                && !TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");
+            }
+
+            switch (colStyle.Appearance)
+            {
+                case Appearance.Raised:
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.RaisedLight:
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.Sunken:
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
+                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                    output.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.SunkenLight:
+                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                default:
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+            }
+
+            colStyle.AddAttributesToRender(output);
+        }
+
+        internal void OuputClassStyle(StringBuilder sb)
+        {
+            System.Web.UI.WebControls.Unit w = GetColumnWidth();
+            if (!w.IsEmpty)
+            {
+                if (JNSAW.IsNotNothing(w) && this.TheGridEX.WantsStandardAppearance())
+                    w = System.Web.UI.WebControls.Unit.Pixel(JNSAW.ConvertToType<int>(w) - 1);
+                sb.AppendFormat(";{0}:{1};", System.Web.UI.HtmlTextWriterStyle.Width, w.ToString());
+            }
+        }
+        internal Unit GetColumnWidth()
+        {
+            // Adjust the width a bit to accommodate the borders.
+            if (TheGridEX.IsColumnHeaderSelected(this.Row))
+            {
+                int indent = this.TheGridEX.GetHeaderbarColumnIndent();
+                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                {
+                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                        indent += (int)Column.Width.Value;
+                    return System.Web.UI.WebControls.Unit.Pixel(indent);
+                }
+                else
+                    return Column.Width;
+            }
+            else
+                return Column.Width;
+        }
+
+        private string OutputScriptTD(StringBuilder sb)
+        {
+            sb.Append("<td");
+            sb.Append(";padding-left:2px;");
+            sb.Append("\">");
+            return sb.ToString();
+        }
+
+        internal void OutputIEStyle(StringBuilder sb, GridEXFormatStyle columnStyle)
+        {
+            sb.Append("<style"); 
+            this.TheGridEX.SetFixedLayout();
+            if (this.TheGridEX.IsThemedLayout() || this.TheGridEX.IsXPStyle())
+            {
+                if (Column.Trimming == Trimming.Ellipsis)
+                {
+                    sb.Append(";");
+                    sb.Append("TEXT-OVERFLOW:ellipsis");
+                }
+            }
+
+            if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                sb.Append(";WHITE-SPACE:nowrap;");
+
+            if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+            {
+                if (!Column.ShowRowSelector)
+                    sb.AppendFormat(";{0}:{1};", System.Web.UI.HtmlTextWriterStyle.Height, System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
+            }
+
+            if (this.TheGridEX.IsThemedLayout())
+                sb.AppendFormat(";{0}:{1};", System.Web.UI.HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
+            else
+                this.OuputClassStyle(sb);
+
+            sb.AppendFormat(";{0}:{1};", System.Web.UI.HtmlTextWriterStyle.Cursor, columnStyle.Cursor);
+
+            sb.Append(";OVERFLOW:hidden;POSITION:RELATIVE;");
+
+            if (!this.TheGridEX.IsCardView())
+            {
+                if (Column.Trimming == Trimming.Ellipsis && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                {
+                    sb.Append(";");
+                    sb.Append("TEXT-OVERFLOW:ellipsis");                    
+                }
+                else if (Column.Trimming == Trimming.None && 
+                    !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                {
+                    sb.Append(";");
+                    sb.Append("TEXT-OVERFLOW:clip");
+                }
+            }
+
+            if (!Column.WordWrap)
+                sb.Append("WHITE-SPACE:nowrap;");
+
+            if (columnStyle.Appearance != Appearance.Custom)
+            {
+                switch (columnStyle.Appearance)
+                {
+                    case Appearance.Raised:
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.BorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.BottomBorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                        if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                            sb.Append(";PADDING:1px 4px 1px 5px;");
+                        else
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        break;
+                    case Appearance.RaisedLight:
+                        if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                            sb.Append(";PADDING:1px 4px 1px 6px;");
+                        else
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        break;
+                    case Appearance.Sunken:
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.BorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.RightBorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.BottomBorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                        if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                            sb.Append(";PADDING:1px 4px 1px 5px;");
+                        else
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        break;
+                    case Appearance.SunkenLight:
+                        sb.AppendFormat(";{0}:{1};", GridEXObjects.BottomBorderColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                        if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        else
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        break;
+                    default:
+                        if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        {
+                            if (Column.ColumnType == ColumnType.Template)
+                            {
+                                sb.Append(";PADDING:1px 3px 1px 3px;");
+                            }
+                            else
+                                sb.Append(";PADDING:1px 4px 1px 6px;");
+                        }
+                        else
+                            sb.Append(";PADDING:1px 4px 1px 4px;");
+                        break;
+                }
+            }
+            if (this.TheGridEX.IsThemedLayout() && string.Compare(columnStyle.TextAlign, "right", true) == 0)
+                sb.Append(";TEXT-ALIGN:right;");
+
+            sb.Append("\">");
+        }
+
+        internal void CheckContent()
+        {
+            if (this._attributes != null && this._attributes.Keys.Count > 0)
+            {
+                JNSAW.CompactStateBag(this._attributes);
+            }
+        }
+
+        internal void SetText(string newValue)
+        {
+            this.ViewState["text"] = newValue;
+        }
+
+        internal void ResetDirty()
+        {
+            this._isvaluemodified = false;
+            this._previousValue = null;
+            this._newValueSet = false;
+            this._isDirty = false;
+        }
+        internal void SetValue(object newValue, bool modified)
+        {
+            if (_column.ActAsSelector && _row.RowType == RowType.Record)
+            {
+                if (newValue is bool)
+                {
+                    _row.IsChecked = (bool)newValue;
+                    DataChanged = true;
+                }
+                return;
+            }
+
+            if (_newValue != newValue || !_isvaluemodified)
+            {
+                _oldValue = _newValue;
+                if(!_newValueSet)
+                {
+                    _previousValue = _newValue;
+                    _newValueSet = true;
+                }
+                this._newValue = newValue;
+                _isvaluemodified = true;
+            }
+
+            if (modified == true)
+                DataChanged = true;
+        }
+       
+        internal void ResetStyleClass()
+        {
+            _styleClass = null;
+        }
+
+        internal object SaveViewState()
+        {
+            object o0 = this._attributes == null?null:((System.Web.UI.IStateManager)this._attributes).SaveViewState();
+            object o1 = this._cellAttributes == null?null:((System.Web.UI.IStateManager)this._cellAttributes).SaveViewState();
+            object o2 = this.Value;
+            Triplet t = new Triplet();
+            t.First = o0; 
+            t.Second = o1;
+            t.Third = o2;
+            if(t.First == null && t.Second == null && t.Third == null)
+                return null;
+            return t;
+        }
+
+        internal void LoadViewState(object o)
+        {
+            if (o == null)
+                return;
+            System.Web.UI.Triplet t = (Triplet) o;
+            if (t.First != null)
+            {
+                ((System.Web.UI.IStateManager)this.ViewState).LoadViewState(t.First);
+                this._column = Row.Table.Columns[this.GetColumnIndex()];
+            }
+            if (t.Second != null)
+            {
+                ((System.Web.UI.IStateManager)this.Attributes).LoadViewState(t.Second);
+            }
+            this.SetValue(t.Third, false);
+        }
+
+        private object SaveStyleViewState(GridEXFormatStyle style)
+        {
+            if (style == null)
+                return null;
+            if (style.isRegisteredStyleClass())
+                return null;
+            if (style.IsEmpty)
+                return null;
+            return ((System.Web.UI.IStateManager)style).SaveViewState();
+        }
+
+        #endregion
+
+        #region GridEXSS Members
+
+        Janus.Web.GridEX.Internal.JNSO GridEXSS.StyleClass
+        {
+            get { return _styleClass; }
+        }
+        Janus.Web.GridEX.Internal.JNSO GridEXSS.SelectedStyleClass
+        {
+            get { return null; }
+        }
+
+        void GridEXSS.ApplyDesignStyleSheet()
+        {
+            if (!_styleClass.StyleAttributes.IsDynamic)
+            {
+                if (_styleClass.StyleAttributes.Appearance == Appearance.Empty)
+                    _styleClass.StyleAttributes.Appearance = ((GridEXSS)Row).StyleClass.StyleAttributes.Appearance;
+                this.AddCustomAppearanceAttribute(_styleClass.StyleAttributes);
+            }
+
+            if (TheGridEX.IsColumnHeaderSelected(this.Row))
+            {
+                int indent = this.TheGridEX.GetHeaderbarColumnIndent();
+                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                {
+                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                        indent += (int)Column.Width.Value;
+                    this._styleClass.StyleAttributes.Width = System.Web.UI.WebControls.Unit.Pixel(indent);
+                }
+            }
+        }
+
+        void GridEXSS.AddDesignStyleAttributes(HtmlTextWriter output)
+        {
+            this._styleClass.StyleAttributes.AddAttributesToRender(output);
+        }
+
+        void GridEXSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
+        {
+            output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+
+            if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+            {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+            }
+
+            if (Column.ActAsSelector || Column.ColumnType == ColumnType.CheckBox)
+            {
+                if (!Column.ShowRowSelector)
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Height, System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
+            }
+
+
+            // Adjust the width a bit to accommodate the borders.
+            if (TheGridEX.IsColumnHeaderSelected(this.Row))
+            {
+                int indent = this.TheGridEX.GetHeaderbarColumnIndent();
+                if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                {
+                    if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                        indent += (int)Column.Width.Value;
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, System.Web.UI.WebControls.Unit.Pixel(indent).ToString());
+                }
+                else if (!Column.Width.IsEmpty)
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
+            }
+            else if (!Column.Width.IsEmpty)
+                output.AddStyleAttribute(HtmlTextWriterStyle.Width, Column.Width.ToString());
+
+            if (Column.Trimming == Trimming.Ellipsis && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+            {
+                if (!TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
+                    output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
+
+            }
+            else if (Column.Trimming == Trimming.None && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox
+                && !TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
+            {
+                output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");
+            }
+
+            switch (_formatStyle.Appearance)
+            {
+                case Appearance.Raised:
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.RaisedLight:
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.Sunken:
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
+                    output.AddStyleAttribute("border-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));
+                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                    output.AddStyleAttribute("border-right-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.ControlDarkDark));
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 5px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                case Appearance.SunkenLight:
+                    output.AddStyleAttribute("border-bottom-color", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.GrayText));
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+                default:
+                    if (!Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 6px");
+                    else
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "1px 4px 1px 4px");
+                    break;
+            }
+        }
+
+        private bool _IsProccessing;
+        bool GridEXSS.ConditionalFormatting
+        {
+            get { return _IsProccessing; }
+        }
+
+        private Boolean _IsCloned;
+        bool GridEXSS.IsRegistered
+        {
+            get { return _IsCloned; }
+        }
+
+        void GridEXSS.BeginFormatCondition()
+        {
+            _IsProccessing = true;
+            _styleclassFormatStyle = null;
+        }
+
+        void GridEXSS.EndFormatCondition()
+        {
+            if (_styleclassFormatStyle != null)
+            {
+                Janus.Web.GridEX.Internal.JNSO row_sc = ((GridEXSS)Row).StyleClass;
+                if (row_sc.RegisterMode != StyleType.Row && row_sc.RegisterMode != StyleType.RowCondition)
+                {
+                    this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
+                    if (this._styleClass == null)
+                    {
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        this._styleClass = new Internal.JNSO(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                        this._styleClass.ClassName = clsname;
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            this._styleClass.SetRegisterClassName(string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName));
+                        this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}", this._styleClass.ClassName);
+                    }
+                }
+                else if (row_sc.RegisterMode == StyleType.RowCondition && _styleClass.RegisterMode != StyleType.CustomCell)
+                {
+                    GridEXFormatStyle tmpfs = new GridEXFormatStyle(_styleClass.StyleAttributes);
+                    tmpfs.MergeWith(_styleclassFormatStyle);
+                    this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, tmpfs);
+                    if (this._styleClass == null)
+                    {
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        this._styleClass = new Internal.JNSO(this, tmpfs, StyleType.CustomCell, row_sc);
+                        this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                        this._styleClass.ClassName = clsname;
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            this._styleClass.SetRegisterClassName(string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName));
+                        this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}", this._styleClass.ClassName);
+                    }
+                }
+                else if (_styleClass.RegisterMode != StyleType.CustomCell)
+                    _styleClass.StyleAttributes.MergeWith(_styleclassFormatStyle);
+                else
+                {
+                    this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
+                    if (this._styleClass == null)
+                    {
+                        string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
+                        this._styleClass = new Internal.JNSO(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this._styleClass.ClassName = clsname;
+                        this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            this._styleClass.SetRegisterClassName(string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName));
+                        this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}", this._styleClass.ClassName);
+                    }
+                }
+            }
+            _IsProccessing = false;
+            _styleclassFormatStyle = null;
+        }
+
+        void GridEXSS.ApplyFormatCondition(GridEXFormatStyle style, bool allowMerge)
+        {
+            if (!style.IsEmpty)
+            {
+                if (allowMerge)
+                {
+                    if (_styleclassFormatStyle == null)
+                    {
+                        _styleclassFormatStyle = new GridEXFormatStyle(_styleClass.StyleAttributes);
+                        if (_styleClass is Janus.Web.GridEX.Internal.JNSAX)
+                            _styleclassFormatStyle.Width = Unit.Empty;
+                    }
+                    _styleclassFormatStyle.MergeWith(style);
+                    if (!style.Width.IsEmpty)
+                    {
+                        _styleclassFormatStyle.Width = style.Width;
+                    }
+                }
+            }
+        }
+
+        void GridEXSS.RegenerateStyleClass()
+        {   
+            Janus.Web.GridEX.Internal.JNSO row_sc = ((GridEXSS)Row).StyleClass;
+            if (!row_sc.StyleAttributes.ForeColor.IsEmpty)
+            {
+                switch (this.Column.ColumnType)
+                {
+                    case Janus.Web.GridEX.ColumnType.Image:
+                    case Janus.Web.GridEX.ColumnType.ImageAndText:
+                    case Janus.Web.GridEX.ColumnType.CheckBox:
+                    case Janus.Web.GridEX.ColumnType.Template:
+                        break;
+                    case Janus.Web.GridEX.ColumnType.Link:
+                        if (_styleClass.RegisterMode != StyleType.CustomCell)
+                        {
+                            GridEXFormatStyle fs = new GridEXFormatStyle(_styleClass.StyleAttributes);
+                            fs.ForeColor = row_sc.StyleAttributes.ForeColor;
+                            Janus.Web.GridEX.Internal.JNSO newSc = Table.GridEX.ConditionalStyles.GetStyleClass(StyleType.SelectedLinkCell, fs, row_sc);
+                            if (newSc == null)
+                            {
+                                newSc = new Internal.JNSO(this, fs, StyleType.SelectedLinkCell, row_sc);
+                                newSc.ClassName = _styleClass.ClassName;
+                                newSc.ChildClassName = _styleClass.ChildClassName;
+                                Table.GridEX.ConditionalStyles.AddStyleClass(newSc);
+                            }                           
+                        }                        
+                        break;
+                }
+            }            
+        }
+
+        void GridEXSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
+        {
+            try
+            {
+                Janus.Web.GridEX.Internal.JNSO sc = ((GridEXSS)Row).SelectedStyleClass;
+                Janus.Web.GridEX.Internal.JNSAX.OutputDefinitionForGridRow(sc.RegisterMode, sc.StyleAttributes, this._styleClass.ClassName, this, styledefinition);
+                GridEXFormatStyle ccfs = new GridEXFormatStyle(_styleClass.StyleAttributes);                
+                if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()))
+                {
+                    styledefinition.AppendFormat("\r.{0} .{1}{2}", sc.RegisterMode, this._styleClass.ClassName, sc.StyleAttributes.ToSelectedStyleString());
+                }
+
+                if (Column.ColumnType == ColumnType.ImageAndText)
+                {
+                    ccfs = new GridEXFormatStyle(Column.ImageStyle);
+                    ccfs.MergeWith(this.ImageStyle);
+                    if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()))
+                    {
+                        styledefinition.AppendFormat("\r.{0} .{1}_Image{2}", sc.RegisterMode, this._styleClass.ClassName, sc.StyleAttributes.ToSelectedStyleString());
+                    }
+                }
+                if (Column.ColumnType == ColumnType.Link)
+                {
+                    ccfs = new GridEXFormatStyle(Column.CellStyle);
+                    ccfs.MergeWith(_styleClass.StyleAttributes);
+                    if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()) ||
+                        (this._styleClass.RegisterMode == StyleType.RowCell && !sc.StyleAttributes.isRegisteredStyleClass()))
+                    {
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            sc.StyleAttributes.IsDynamic = false;
+                        styledefinition.AppendFormat("\r.{0} .{1}_Link{2}", sc.RegisterMode, this._styleClass.ClassName, sc.StyleAttributes.ToSelectedStyleString());
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            sc.StyleAttributes.IsDynamic = true;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        void GridEXSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
+		{
+            string Registerprop = string.Empty;
+            if (!this._styleClass.IsCustomClass)
+            {
+                Registerprop = string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName);
+                // Act as SameAsRow mode
+                if (!this._styleClass.StyleAttributes.IsDynamic)
+                {
+                    if (this._styleClass.StyleAttributes.Appearance == Appearance.Empty)
+                        this._styleClass.StyleAttributes.Appearance = ((GridEXSS)Row).StyleClass.StyleAttributes.Appearance;
+                    this.AddCustomAppearanceAttribute(this._styleClass.StyleAttributes);
+                }
+
+                // Adjust the width a bit to accommodate the borders.
+                if (TheGridEX.IsColumnHeaderSelected(this.Row))
+                {
+                    int indent = this.TheGridEX.GetHeaderbarColumnIndent();
+                    if (indent != -1 && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
+                    {
+                        if (!Column.Width.IsEmpty && JNSAW.IsNotNothing(Column.Width))
+                            indent += (int)Column.Width.Value;
+                        this._styleClass.StyleAttributes.Width = System.Web.UI.WebControls.Unit.Pixel(indent);
+                    }
+                }
+
+                if (Column.WordWrap && Column.Table.GridEX.Hierarchical == true)
+                {
+                    if (Column.Table.HierarchicalMode == HierarchicalMode.SelfReferencing ||
+                        Column.Table.HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+                    {
+                        if (Column.Table.SelfReferencingSettings.ExpandColumn == Column)
+                        {
+                            this._styleClass.StyleAttributes.Overflow = "hidden";
+                        }
+                    }
+                }
+                styledefinition.AppendFormat("\r{0} {1}", Registerprop, this._styleClass.StyleAttributes.ToStyleString());
+            }
+
+            if (this.TheGridEX.WantsColumnWordWrap())
+            {
+                StringBuilder sb = new StringBuilder();
+                this.OutputScriptTD(sb);
+                styledefinition.AppendFormat("\r.{0} {1}", this._styleClass.ContainerClassName, sb.ToString());
+            }
+
+            StringBuilder firstlinestyle = new StringBuilder();
+            this.OutputIEStyle(firstlinestyle, this._styleClass.StyleAttributes);
+            styledefinition.AppendFormat("\r.{0} {1}", this._styleClass.ChildClassName, firstlinestyle.ToString());
+
+            if ((Column.ColumnType == ColumnType.Image || Column.ColumnType == ColumnType.ImageAndText ||
+                    (Column.ColumnType == ColumnType.Link && this.Image.Length > 0)))
+            {
+                GridEXFormatStyle ccfs = new GridEXFormatStyle(Column.ImageStyle);
+                ccfs.MergeWith(this.ImageStyle);
+
+                styledefinition.AppendFormat("\r{0}_Image {1}", Registerprop, ccfs.ToStyleString());
+
+            }
+
+            if (Column.ColumnType == ColumnType.Link)
+            {
+                GridEXFormatStyle ccfs = new GridEXFormatStyle(Column.CellStyle);
+                ccfs.MergeWith(this._styleClass.StyleAttributes);
+                styledefinition.AppendFormat("\r{0}_Link {1}", Registerprop, ccfs.ToStyleString());
+            }
+
+            if (Column.ColumnType == ColumnType.Button)
+            {
+                GridEXFormatStyle ccfs = new GridEXFormatStyle(Column.CellStyle);
+                ccfs.MergeWith(this._styleClass.StyleAttributes);
+                styledefinition.AppendFormat("\r{0}_Button {1}", Registerprop, ccfs.ToStyleString());
+            }
+            _IsCloned = true;
+            CheckAndSetSelectedStyleClass();
+        }
+
+        void GridEXSS.SetSelectedStyleClass(Janus.Web.GridEX.Internal.JNSO styleclass)
+        {
+
+        }
+
+        void GridEXSS.SetStyleClass(Janus.Web.GridEX.Internal.JNSO styleclass)
+        {
+
+        }
+
+        void GridEXSS.SetStyleClass()
+        {
+            try
+            {
+                if (isteststyleEmpty())
+                {
+                    // Register new FormatStyle
+                    _styleClass = TheGridEX.ConditionalStyles.GetStyleClass(StyleType.CustomCell, this.FormatStyle);
+                    if (_styleClass == null)
+                    {
+                        this._styleClass = new Janus.Web.GridEX.Internal.JNSO(this, FormatStyle, StyleType.CustomCell, ((GridEXSS)Row).StyleClass);
+                        this._styleClass.ClassName = this._styleClass.StyleAttributes.CssClass;
+                        this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}_0", this._styleClass.ClassName);
+                        TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                    }
+                }
+                else if (!isFormatStyleEmpty())
+                {
+                    // Clone a new formatstyle from column.CellStyle
+                    GridEXFormatStyle newFsFromCC = new GridEXFormatStyle(Column.CellStyle);
+                    newFsFromCC.MergeWith(FormatStyle);
+                    if (!newFsFromCC.Width.IsEmpty)
+                        newFsFromCC.Width = Unit.Empty;
+                    _styleClass = TheGridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, newFsFromCC);
+                    if (_styleClass == null)
+                    {
+                        int RegCounter = TheGridEX.ConditionalStyles.GetStyleTableCounter();
+                        _styleClass = new Janus.Web.GridEX.Internal.JNSO(this, newFsFromCC, StyleType.CustomCell, ((GridEXSS)Row).StyleClass);
+                        _styleClass.ClassName = string.Format("gridEXCellStyle{0}_{1}", RegCounter.ToString(), Column.EditControlID);
+                        if (!TheGridEX.WantsStandardAppearance())
+                            _styleClass.ClassName = JNSAW.EscapeClientName(_styleClass.ClassName);
+                        if (this.TheGridEX.WantsStandardAppearance())
+                            this._styleClass.SetRegisterClassName(string.Format("gridEXCommonCell_{0}", this._styleClass.ClassName));
+                        _styleClass.ChildClassName = string.Format("gridEXCellStyle{0}_{1}_0", RegCounter.ToString(), Column.EditControlID);
+                        if (!TheGridEX.WantsStandardAppearance())
+                            _styleClass.ChildClassName = JNSAW.EscapeClientName(_styleClass.ChildClassName);
+                        TheGridEX.ConditionalStyles.AddStyleClass(_styleClass);
+                    }
+                }
+                else if (Row.RowType == RowType.Record || Row.RowType == RowType.NewRecord || Row.RowType == RowType.TotalRow || Row.RowType == RowType.FilterRow)
+                {
+                    Pair pr = (Pair)this.TheGridEX.cellidleTemplate[((JanusCollectionElement)_column).Index];
+                    if (pr != null)
+                    {
+                        if (pr.Second == null)
+                        {
+                            this._styleClass = new Janus.Web.GridEX.Internal.JNSAX(this, ((GridEXColumn)pr.First).CellStyle);
+                            TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                            pr.Second = this._styleClass;
+                        }
+                        else
+                        {
+                            this._styleClass = (Janus.Web.GridEX.Internal.JNSAX)pr.Second;
+                            if (TheGridEX.ConditionalStyles.FindStyleClass(_styleClass) == null)
+                                TheGridEX.ConditionalStyles.AddStyleClass(_styleClass);
+                        }
+                    }
+                }
+                else if (Row.RowType == RowType.GroupFooter)
+                {
+                    Pair pr = (Pair)this.TheGridEX.cellidleGroupTemplate[((JanusCollectionElement)_column).Index];
+                    if (pr != null)
+                    {
+                        if (pr.Second == null)
+                        {
+                            this._styleClass = new Janus.Web.GridEX.Internal.JNSCJ(this, ((GridEXColumn)pr.First).CellStyle);
+                            TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
+                            pr.Second = this._styleClass;
+                        }
+                        else
+                        {
+                            this._styleClass = (Janus.Web.GridEX.Internal.JNSCJ)pr.Second;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }            
+        }
+        #endregion
+    }
+    #endregion
+}

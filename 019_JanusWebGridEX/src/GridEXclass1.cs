@@ -1,0 +1,875 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Resources;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.Design;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Data;
+using Janus.Web.GridEX.Design;
+
+using System.Security.Permissions;
+using System.Security;
+using System.Timers;
+using Janus.Web.GridEX.Internal;
+using Janus.Web.Common;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX : DataBoundControl, JNSA, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler, IJanusXmlLayoutsSupport, IJanusControl
+	{
+		#region RightToLeft
+
+		[DefaultValue(false),
+		Description("Gets or sets a value indicating whether GridEX control elements are aligned to support locales using right-to-left fonts.")]
+		public bool RightToLeft
+		{
+			get
+			{
+				object val = ViewState["RightToLeft"];
+				return (val != null && (bool) val);
+			}
+			set
+			{
+				if (!value)
+					ViewState["RightToLeft"] = null;
+				else
+					ViewState["RightToLeft"] = value;
+			}
+		}
+
+		internal bool IsRightToLeft()
+		{
+			if (RightToLeft)
+				return true;
+
+			if (IsDropDownList)
+			{
+				GridEXDropDown dropDown = (GridEXDropDown) this;
+				if (dropDown.GridEX != null)
+					return dropDown.GridEX.RightToLeft;
+				else
+					return dropDown.BindingControl.RightToLeft;
+			}
+
+			return false;
+		}
+
+		#endregion
+		// ROOT TABLE
+
+		#region RootTable
+		[PersistenceMode(PersistenceMode.InnerProperty),
+	Browsable(false),
+	DefaultValue(null)]
+		public GridEXTable RootTable
+		{
+			get { return (GridEXTable) aeq.RootTable; }
+			set { SetRootTable(value); }
+		}
+
+		internal void SetRootTable(GridEXTable val)
+		{
+			SetRootTable(val, true);
+		}
+
+		internal void OnRootTableChanged(bool val)
+		{
+			if (val)
+			{
+				SetCurrentRow(null);
+				if (adg != null)
+					adg.Clear();
+				adg = null;
+				if (ahx != null)
+					ahx.Clear();
+				ahx = null;
+				if(agg != null)
+					Array.Clear(agg, 0, agg.Length);
+				agg = null;
+				if (agq != null)
+					Array.Clear(agq, 0, agq.Length);
+				agq = null;
+				if (afz)
+					Controls.Clear();
+				ConnectRootTable();
+			}
+			if (aeq.RootTable != null && IsTrackingViewState)
+			{
+				GridEXTable gridEXTable = aeq.RootTable as GridEXTable;
+				if (!((IStateManager) gridEXTable).IsTrackingViewState || agv)
+					gridEXTable.ResetViewStateTracking();
+				((IStateManager) gridEXTable).TrackViewState();
+				agv = false;
+			}
+		}
+		
+		
+		internal void SetRootTable(GridEXTable val, bool notify)
+		{
+			bool changed = false;
+			if (aeq.RootTable != val)
+			{
+				changed = true;
+				if (RootTable != null)
+					RootTable.Owner = null;
+				aeq.RootTable = val;
+				if (val != null)
+					val.Owner = this;
+			}
+			OnRootTableChanged(changed);
+		}
+		#endregion
+
+		#region Row
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),
+		Browsable(false)]
+		public int Row
+		{
+			get
+			{
+				return (adj != null) ? adj.Position : emptyCurrentRow;
+			}
+			set
+			{
+				if (value == emptyCurrentRow)
+					SetCurrentRow(null);
+				else
+				{
+					bool currentRowNotFound = true;
+					foreach (JanusRow r in GetLoadedDataRows())
+					{
+						if (r.Tag != null && (r.Tag as GridEXRuntimeRowData).Position == value)
+						{
+							SetCurrentRow(GetRowFromJanusRow(r));
+							currentRowNotFound = false;
+							break;
+						}
+					}
+					if (currentRowNotFound)
+						SetCurrentRow(null);
+				}
+				SelectCurrentRow(true);
+			}
+		}
+
+		private void SelectCurrentRow(bool newCurrentRow)
+		{
+			SelectedItems.Clear();
+			if (adj != null)
+				SelectedItems.Add(adj, (newCurrentRow == false));
+		}
+		#endregion
+
+		#region RecordExpandImage
+
+		[
+		Category("Images"),
+		Description("Gets or sets a value that contains the expand image to use in record rows."),
+		DefaultValue(""),
+		Editor("System.Web.UI.Design.ImageUrlEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		public string RecordExpandImage
+		{
+			get
+			{
+				string s = (string) ViewState["recordExpandImage"];
+
+				if (!string.IsNullOrEmpty(s))
+					return s;
+				else
+					return string.Empty;
+			}
+			set
+			{
+				if (string.IsNullOrEmpty(value))
+					ViewState["recordExpandImage"] = null;
+				else
+					ViewState["recordExpandImage"] = value;
+			}
+		}
+
+		[
+		Browsable(false),
+		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
+		]
+		internal string RecordExpandImageUrl
+		{
+			get
+			{
+				if (string.IsNullOrEmpty(aga))
+				{
+					string imageUrl = this.RecordExpandImage;
+					try
+					{
+						imageUrl = this.ResolveClientUrl(imageUrl);
+					}
+					catch
+					{
+					}
+					this.aga = imageUrl;
+				}
+				return this.aga;
+			}
+		}
+
+		#endregion
+
+		#region RecordCollapseImage
+
+		[
+		Category("Images"),
+		Description("Gets or sets a value that contains the collapse image to use in record rows."),
+		DefaultValue(""),
+		Editor("System.Web.UI.Design.ImageUrlEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		public string RecordCollapseImage
+		{
+			get
+			{
+				string s = (string) ViewState["recordCollapseImage"];
+
+				if (!string.IsNullOrEmpty(s))
+					return s;
+				else
+					return string.Empty;
+			}
+
+			set
+			{
+				if (string.IsNullOrEmpty(value))
+					ViewState["recordCollapseImage"] = null;
+				else
+					ViewState["recordCollapseImage"] = value;
+			}
+		}
+
+		[
+		Browsable(false),
+		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
+		]
+		internal string RecordCollapseImageUrl
+		{
+			get
+			{
+				if (string.IsNullOrEmpty(agb))
+				{
+					string imageUrl = this.RecordCollapseImage;
+					try
+					{
+						imageUrl = this.ResolveClientUrl(imageUrl);
+					}
+					catch
+					{
+					}
+					this.agb = imageUrl;
+				}
+				return this.agb;
+			}
+		}
+
+		#endregion
+
+		#region RecordAlignmentImage
+
+		[
+		Category("Images"),
+		Description("Gets or sets a value that contains an alignment image used in a hierarchical structure to align the items that doesn't have children with the parent items."),
+		DefaultValue("jsAlignment.gif"),
+		Editor("System.Web.UI.Design.ImageUrlEditor", typeof(System.Drawing.Design.UITypeEditor))]
+		public string RecordAlignmentImage
+		{
+			get
+			{
+				string s = (string) ViewState["recordAlignmentImage"];
+
+				if (!string.IsNullOrEmpty(s))
+					return s;
+				else
+					return "jsAlignment.gif";
+			}
+
+			set
+			{
+				if (string.Compare(value, "jsAlignment.gif", true) == 0)
+					ViewState["recordAlignmentImage"] = null;
+				else
+					ViewState["recordAlignmentImage"] = value;
+			}
+		}
+
+		[
+		Browsable(false),
+		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
+		]
+		internal string RecordAlignmentImageUrl
+		{
+			get
+			{
+				if (string.IsNullOrEmpty(agc))
+				{
+					string imageUrl;
+					if (string.Compare(RecordAlignmentImage, "jsAlignment.gif", true) == 0)
+						imageUrl = GetResourceUrl(RecordAlignmentImage);
+					else
+						imageUrl = RecordAlignmentImage;
+
+					this.agc = imageUrl;
+				}
+				return this.agc;
+			}
+		}
+
+
+		#endregion
+
+		#region SelectedItems
+
+		[
+		Browsable(false),
+		DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)
+		]
+		public GridEXSelectedItemCollection SelectedItems
+		{
+			get
+			{
+				if (adg == null)
+				{
+					adg = new GridEXSelectedItemCollection(this);
+					if (IsTrackingViewState)
+						((IStateManager) adg).TrackViewState();
+				}
+
+				return adg;
+			}
+		}
+
+		#endregion
+		#region SelectionMode
+
+		[Category("Behavior"),
+		Description("Gets or sets a value that determines how the user can select rows in the control."),
+		DefaultValue(SelectionMode.SingleSelection)]
+		public SelectionMode SelectionMode
+		{
+			get
+			{
+				object val = ViewState["SelectionMode"];
+				return (val == null) ? SelectionMode.SingleSelection : (SelectionMode) val;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(SelectionMode), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+
+				if (value == SelectionMode.SingleSelection)
+					ViewState["SelectionMode"] = null;
+				else
+					ViewState["SelectionMode"] = value;
+			}
+		}
+
+		#endregion
+		#region SelectOnExpand
+
+		[Category("Table View"),
+		Description("Gets or sets a value indicating if a row should be selected when an expand operation occurrs. "),
+		DefaultValue(true)]
+		public bool SelectOnExpand
+		{
+			get
+			{
+				object val = ViewState["SelectOnExpand"];
+				return (val == null || ((bool) val));
+			}
+			set
+			{
+				if (value)
+					ViewState["SelectOnExpand"] = null;
+				else
+					ViewState["SelectOnExpand"] = value;
+			}
+		}
+
+		#endregion
+
+		#region SendDataKeyValuesToClient
+
+		[
+		DefaultValue(false),
+		Description("Gets or sets a value indicating if data key values of rows should be available on client side.")
+		]
+		public bool SendDataKeyValuesToClient
+		{
+			get
+			{
+				object val = ViewState["SendDataKeyValues"];
+				return val != null && (bool) val;
+			}
+			set
+			{
+				if (!value)
+					ViewState["SendDataKeyValues"] = null;
+				else
+					ViewState["SendDataKeyValues"] = value;
+			}
+		}
+
+		#endregion
+
+		#region SendHiddenColumnsToClient
+
+		[
+		DefaultValue(false),
+		Description("Gets or sets a value indicating if values of hidden cells should be available on client side. ")
+		]
+		public bool SendHiddenColumnsToClient
+		{
+			get
+			{
+				object val = ViewState["SendHiddenColumnsToClient"];
+				return val != null && (bool) val;
+			}
+			set
+			{
+				if (!value)
+					ViewState["SendHiddenColumnsToClient"] = null;
+				else
+					ViewState["SendHiddenColumnsToClient"] = value;
+			}
+		}
+
+		#endregion
+
+		#region GroupTotalRowFormatStyle
+
+		[
+		Category("Predefined Styles"),
+		PersistenceMode(PersistenceMode.InnerProperty),
+		Description("Format settings used to render group total rows."),
+		NotifyParentProperty(true),
+		TypeConverter(typeof(ExpandableObjectConverter))
+		]
+		public GridEXFormatStyle GroupTotalRowFormatStyle
+		{
+			get
+			{
+				if (aco == null)
+				{
+					aco = new GridEXFormatStyle(this, PredefinedStyle.GroupTotalRowFormatStyle);
+
+					if (IsTrackingViewState)
+						((IStateManager) aco).TrackViewState();
+				}
+				return aco;
+			}
+		}
+
+		#endregion
+	
+		#region Private properties
+
+		internal JNSAL ResourceManager()
+		{
+			if (agd == null)
+				agd = new JNSAL(this, VisualStyle);
+
+			return agd;
+		}
+
+		#endregion
+		
+		#region Misc
+
+		[DefaultValue(typeof(SystemColors), "ScrollBar"),
+		Category("Appearance"),
+		Description("Gets or sets the color used to render grid lines.")]
+		public Color GridLineColor
+		{
+			get
+			{
+				object val = ViewState["GridLineColor"];
+				return (val == null) ? SystemColors.ScrollBar : (Color) val;
+			}
+			set
+			{
+				if (value == SystemColors.ScrollBar)
+					ViewState["GridLineColor"] = null;
+				else
+					ViewState["GridLineColor"] = value;
+			}
+		}
+
+		[Category("Appearance"),
+		DefaultValue(GridLines.Both),
+		Description("Gets or sets a value indicating how lines between cells will be drawn.")]
+		public GridLines GridLines
+		{
+			get
+			{
+				object val = ViewState["GridLines"];
+				return (val == null) ? GridLines.Both : (GridLines) val;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(GridLines), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+
+				if (value == GridLines.Default || value == GridLines.Both)
+					ViewState["GridLines"] = null;
+				else
+					ViewState["GridLines"] = value;
+			}
+		}
+
+		[Category("Appearance"),
+		DefaultValue(GridLineStyle.Solid),
+		Description("Gets or sets the style of the grid lines.")]
+		public GridLineStyle GridLineStyle
+		{
+			get
+			{
+				object val = ViewState["GridLineStyle"];
+				return (val == null) ? GridLineStyle.Solid : (GridLineStyle) val;
+
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(GridLineStyle), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+
+				if ((value == GridLineStyle.Default || value == GridLineStyle.Solid))
+					ViewState["GridLineStyle"] = null;
+				else
+					ViewState["GridLineStyle"] = value;
+			}
+		}
+
+		private string BrowserName()
+		{
+			return Page.Request.Browser.Browser;
+		}
+
+		private int BrowserMajorVersion()
+		{
+			return Page.Request.Browser.MajorVersion;
+		}
+
+		private string BrowserPlatform()
+		{
+			return Page.Request.Browser.Platform;
+		}
+
+		private double GetBrowserVersion()
+		{
+			if (BrowserPlatform() == "Win32")
+			{
+				string userAgent = Page.Request.UserAgent.ToUpper();
+				string[] arr = userAgent.Split(';');
+				foreach (string s in arr)
+				{
+					if (s.IndexOf("MSIE ") >= 0)
+						return double.Parse(s.Substring(11));
+				}
+			}
+
+			return 4;
+		}
+
+		private bool HasGroups()
+		{
+			if (RootTable == null)
+				return false;
+
+			foreach (GridEXTable t in Tables)
+			{
+				if (t.Groups.Count > 0)
+					return true;
+			}
+			return false;
+		}
+
+		internal bool RootTableHasChildTables()
+		{
+			return (RootTable != null && RootTable.HasChildTables());
+		}
+
+		internal bool AnyTableHasChildTables()
+		{
+			foreach (GridEXTable t in Tables)
+			{
+				if (t.HasChildTables())
+					return true;
+			}
+			return false;
+		}
+		#endregion
+
+		#region Private Methods
+
+		internal JNSO TabOp()
+		{
+			return adh;
+		}
+
+		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
+		{
+			new JNSCF().a(aeh.a().b());
+			age.Enabled = false;
+			age.Dispose();
+			age = null;
+		}
+
+		private void InitializeLicense()
+		{
+			try
+			{
+				PermissionSet ps = new PermissionSet(PermissionState.Unrestricted);
+				ps.Assert();
+				
+				if (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
+				{
+					object lockd;
+					lock (lockd = typeof(LicenseManager)){
+					LicenseContext oCurContext = LicenseManager.CurrentContext;
+  					try 
+  					{
+  						LicenseManager.CurrentContext = new JNSAY();
+  						LicenseManager.LockContext(agf);
+  						aeh = LicenseManager.Validate(typeof(GridEX), this) as JNSAU;
+						} 
+  					catch 
+						{
+							aeh = new JNSBR().w(typeof(GridEX)) as JNSAU;
+							if (aeh == null)
+								aeh = new JNSAU(new JNSBR(), typeof(GridEX), true, false);
+						}
+						finally 
+						{
+						LicenseManager.UnlockContext(agf);
+						LicenseManager.CurrentContext = oCurContext;
+					}
+					}
+				}
+				else
+				{
+					aeh = LicenseManager.Validate(typeof(GridEX), this) as JNSAU;
+				}
+
+				if (aeh != null && aeh.k() && aeh.a() != null && aeh.a().b())
+				{
+					age = new Timer();
+					age.AutoReset = false;
+					age.Elapsed += new ElapsedEventHandler(this.Timer_Elapsed);
+					age.Enabled = true;
+					age.Interval = 2000;
+				}
+			}
+			catch
+			{
+			}
+			finally
+			{
+				try
+				{
+					CodeAccessPermission.RevertAssert();
+				}
+				catch
+				{
+				}
+			}
+		}
+
+		internal void CollapseGroup(GridEXGroup group)
+		{
+			if (aeq.RootList == null && RequiresDataBinding)
+				this.EnsureDataBound();
+			aeq.CollapseGroup(group);
+		}
+
+		internal void ExpandGroup(GridEXGroup group)
+		{
+			if (aeq.RootList == null && RequiresDataBinding)
+				this.EnsureDataBound();
+			aeq.ExpandGroup(group);
+		}
+
+		internal JanusRow[] GetLoadedDataRows(JanusTableBase table)
+		{
+			if (aeq.RootRow == null)
+				return new JanusRow[0];
+
+			return aeq.RootRow.GetLoadedDataRows(table);
+		}
+
+		internal JanusRow[] GetChildRows(JanusRow parent, JanusTableBase table)
+		{
+			if (parent.ChildrenLoaded)
+			{
+				return parent.GetDataRows(table);
+			}
+			else
+				return new JanusRow[0];
+
+		}
+
+		internal JanusRow[] GetVisibleChildRows(JanusRow parent, JanusTableBase table)
+		{
+			if (parent.ChildrenLoaded)
+			{
+				ArrayList tmp = new ArrayList();
+				JanusRow[] all = AllRows;
+
+				JanusRow[] childs = parent.GetDataRows(table);
+				foreach (JanusRow r in childs)
+				{
+					if (Array.IndexOf(all, r) != -1)
+						tmp.Add(r);
+				}
+
+				return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
+			}
+			else
+				return new JanusRow[0];
+
+		}
+
+		internal JanusRow[] GetTableRows(JanusTableBase table)
+		{
+			ArrayList tmp = new ArrayList();
+			JanusRow[] all = AllRows;
+
+			foreach (JanusRow r in all)
+			{
+				if (r is JanusDataRow && r.Table is GridEXTable && r.Table == table)
+					tmp.Add(r);
+			}
+
+			return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
+			
+		}
+		
+		internal JanusRow[] GetCheckedTableRows(JanusTableBase table)
+		{
+			ArrayList tmp = new ArrayList();
+
+			JanusRow[] all = AllRows;
+			
+			foreach (JanusRow r in all)
+			{
+				if (r is JanusDataRow && r.Table is GridEXTable && r.Table == table && r.IsChecked)
+					tmp.Add(r);
+			}
+
+			return (JanusRow[]) tmp.ToArray(typeof(JanusRow));
+		}
+
+		internal JanusRow[] GetCheckedChildRows(JanusRow parent, JanusTableBase table)
+		{
+			if (parent.ChildrenLoaded)
+			{
+				ArrayList ret = new ArrayList();
+				
+				foreach (JanusRow row in parent.GetDataRows(table))
+				{
+					if (Hierarchical)
+					{
+						if (!akd && row.ChildrenLoaded && row.IsChecked || akd && row.IsChecked)
+							ret.Add(row);
+					}
+					else if (row.IsChecked)
+						ret.Add(row);
+				}
+				
+				return (JanusRow[]) ret.ToArray(typeof(JanusRow));
+			}
+			else
+				return new JanusRow[0];
+		}
+
+		internal JanusRow[] GetTableRowList(JanusTableBase table)
+		{
+			
+			ArrayList ret = this.aeq.GetTableRowList(table);
+			return  (JanusRow[]) ret.ToArray(typeof(JanusRow));
+		}
+
+		private GridEXRow[] ToGridEXRows(ArrayList list)
+		{
+			GridEXRow[] gridEXRows = new GridEXRow[list.Count];
+			for (int i = 0; i < list.Count; i++)
+			{
+				gridEXRows[i] = GetRowFromJanusRow(list[i] as JanusRow);
+			}
+
+			return gridEXRows;
+		}
+
+		internal GridEXRow[] GetGroupRows(GridEXTable table, GridEXGroup group)
+		{
+			ArrayList groupRows = aeq.GetRows(table as JanusTableBase, group as JanusGroupBase);
+			return ToGridEXRows(groupRows);
+		}
+		
+		internal JanusRow[] GetGroupDataRows(GridEXTable table, GridEXGroup group)
+		{
+			return (JanusRow[]) aeq.GetRows(table as JanusTableBase, group as JanusGroupBase).ToArray(typeof(JanusRow));
+		}
+
+		internal GridEXRow[] GetTableGridEXRows(GridEXTable table)
+		{
+			ArrayList all = aeq.GetRows(table);
+			return ToGridEXRows(all);
+		}
+
+		#endregion
+
+
+		#region Public methods
+
+		#region For BindingMode = DataSource
+
+		public GridEXRow AddItem(params object[] rowValues)
+		{
+			if (BoundMode == BoundMode.Bound)
+				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
+
+			JanusDataRow jrow = aeq.AddItem();
+
+			GridEXRow outRow = GetRowFromJanusRow(jrow);
+			if (rowValues != null)
+			{
+				outRow.BeginEdit();
+				for (int i = 0; i < rowValues.Length; i++)
+				{
+					outRow.Cells[i].Value = rowValues[i];
+				}
+				outRow.EndEdit();
+			}
+			return outRow;
+		}
+
+		public GridEXRow AddItem()
+		{
+			if (BoundMode == BoundMode.Bound)
+				throw new InvalidOperationException("AddItem method can be called only when BindingMode property is set to Source");
+
+			return GetRowFromJanusRow(aeq.AddItem());
+		}
+
+		#endregion
+
+		#endregion
+	}
+}

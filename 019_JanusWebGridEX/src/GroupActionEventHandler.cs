@@ -1,0 +1,4 @@
+namespace Janus.Web.GridEX
+{
+	public delegate void GroupActionEventHandler(object sender, GroupActionEventArgs e);
+}

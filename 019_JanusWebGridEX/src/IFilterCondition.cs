@@ -1,0 +1,10 @@
+namespace Janus.Web.GridEX
+{
+	public interface IFilterCondition
+	{
+		GridEXFilterCondition FilterCondition
+		{
+			get;
+		}
+	}
+}

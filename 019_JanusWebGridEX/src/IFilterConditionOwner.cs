@@ -1,0 +1,13 @@
+using System.ComponentModel;
+
+namespace Janus.Web.GridEX
+{
+	[EditorBrowsable(EditorBrowsableState.Never)]
+	public interface IFilterConditionOwner
+	{
+		GridEXTable Table
+		{
+			get;
+		}
+	}
+}

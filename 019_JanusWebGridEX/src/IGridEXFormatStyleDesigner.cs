@@ -1,0 +1,9 @@
+namespace Janus.Web.GridEX
+{
+	public interface IGridEXFormatStyleDesigner
+	{
+		object GetOwner();
+
+		void SetOwner(object owner);
+	}
+}

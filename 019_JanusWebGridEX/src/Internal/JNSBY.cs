@@ -1,0 +1,408 @@
+using System;
+using System.Drawing;
+using System.Text;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Design;
+
+namespace Janus.Web.GridEX.Internal
+{
+	#region JNSBY
+
+	/// <summary>
+	/// Summary description for JNSBY.
+	/// </summary>
+	internal class JNSBY : JNSO
+	{
+		#region Private members
+
+		private GridEXColumn _column;
+
+		#endregion
+
+		#region Constructors
+
+		public JNSBY(GridEXColumn column, GridEXFormatStyle formatStyle)
+		{
+			this._column         = column;
+			this.m_formatStyle    = formatStyle;
+			this.m_styleType = StyleType.ColumnHeader;
+		}
+
+		#endregion
+
+		#region Properties
+
+		internal GridEXColumn Column
+		{
+			get{return _column;}
+		}
+
+		public override string ClassName
+		{
+			get
+			{
+				if (m_formatStyle.IsEmpty)
+					return m_formatStyle.CssClass;
+
+				return base.ClassName;
+			}
+			set
+			{
+				base.ClassName = value;
+			}
+		}
+
+		#endregion
+
+		#region Methods
+
+		public override void ClearStyleClass()
+		{
+			this.Column.ClearStyleClass();
+		}
+
+		#region GetStyleAttributes
+
+		public static void SetDefaultCustomStyles(GridEXFormatStyle theStyle, GridEXColumn column)
+		{
+			SetDefaultCustomStyles(theStyle);
+
+			Unit colWidth = theStyle.Width;
+			if (colWidth.IsEmpty)
+			{
+				if (!column.Width.IsEmpty)
+					theStyle.Width = column.Width;
+			}
+
+			theStyle.SetStyleAttribute("vertical-align", "middle");
+			if (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			{
+				theStyle.SetStyleAttribute("overflow-y", "hidden");
+			}
+
+		}
+
+		public static void SetDefaultCustomStyles(GridEXFormatStyle theStyle)
+		{
+			if(theStyle.Appearance != Appearance.Custom)
+			{
+				switch(theStyle.Appearance)
+				{
+					case Appearance.Sunken:
+					case Appearance.Raised:
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("padding",				"6px");
+						break;
+
+					case Appearance.SunkenLight:
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("padding",				"6px 5px 6px");
+						break;
+
+					case Appearance.RaisedLight:
+						theStyle.SetStyleAttribute("border-right",		theStyle.BorderSize4.ToString());
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("border-bottom",		theStyle.BorderSize3.ToString());
+						theStyle.SetStyleAttribute("padding",				"6px");
+						break;
+
+					default:
+						theStyle.SetStyleAttribute("border-top",			theStyle.BorderSize1.ToString());
+						theStyle.SetStyleAttribute("border-left",			theStyle.BorderSize2.ToString());
+						theStyle.SetStyleAttribute("padding",				"6px 5px 6px 6px");
+						break;
+				}
+			}
+		}
+
+		#endregion
+
+		public static Unit GetColumnHeaderWidth(GridEXColumn column)
+		{
+			Unit theWidth = Unit.Empty;
+
+			if (column.GridEXStyle._columnHeaderWidth.IsEmpty)
+			{
+				if (column.IsGrouped || column.IsSorted)
+				{
+					if (column.Width.IsPixel())
+					{
+						if (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails)
+						{
+							if (column.ColumnSet != null)
+							{
+								theWidth = Unit.Pixel((int)(column.GetColumnLevelWidth() - 16 - 1));
+							}
+							else
+							{
+								theWidth = (column.Width.GetPixelValue() - 16 - 1 < 0) ? Unit.Pixel((int)column.Width.GetPixelValue()) : Unit.Pixel((int)(column.Width.GetPixelValue() - 16 - 1)) ;
+							}
+						}
+						else
+						{
+							theWidth = column.Width;
+						}
+					}
+					else
+					{
+						theWidth = column.Width;
+					}
+				}
+				else
+				{
+					theWidth = column.Width;
+				}
+				if (!theWidth.IsEmpty) { if (theWidth.IsPixel()) { if (theWidth.GetPixelValue() > 0) { theWidth = Unit.Pixel((int)(theWidth.GetPixelValue() - 1)); } else {theWidth = Unit.Pixel(0); } } }
+			}
+			else
+			{
+				theWidth = column.GridEXStyle._columnHeaderWidth;
+			}
+			return theWidth;
+		}
+		public static void GetColumnHeaderStyleAttributes(GridEXFormatStyle theStyle, GridEXColumn column, bool shouldSetWidth, bool performCustomSettings)
+		{
+			if (shouldSetWidth && column != null)
+			{
+				if (!column.Width.IsEmpty)
+				{
+					Unit Width = GetColumnHeaderWidth(column);
+					if (!Width.IsEmpty)
+					{
+						theStyle.Width = Width;
+					}
+				}
+			}
+			if (column != null && !column.GridEX.FreezeGrouping)
+			{
+				theStyle.SetStyleAttribute("overflow-x", "hidden");
+			}
+			if (column == null || (!column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails))
+			{
+				theStyle.SetStyleAttribute("overflow-y", "hidden");
+			}
+
+			theStyle.SetStyleAttribute("vertical-align", "middle");
+			if (column != null && !column.GridEX.AllowFiltering && !column.GridEX.FreezeGrouping && !column.GridEX.ShowExpandDetails)
+			{
+				column.GridEX.ShowColumnHeaders();
+			}
+
+			if (column != null && column.ColumnSet != null && column.GridEX.FreezeGrouping)
+			{
+				theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
+			}
+			else
+			{
+				if(theStyle.VerticalAlign == "" || theStyle.VerticalAlign == "bottom")
+				{
+					if (column != null && (column.GridEX.FreezeGrouping || column.GridEX.ShowExpandDetails))
+					{
+						theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
+					}
+					else
+					{
+						theStyle.Height = System.Web.UI.WebControls.Unit.Empty;
+					}
+				}
+			}
+
+			if (column == null || !column.GridEX.IsDesignMode)
+			{
+				if (!performCustomSettings)
+				{
+					if(theStyle.Appearance != Appearance.Custom)
+					{
+						switch(theStyle.Appearance)
+						{
+							case Appearance.Sunken:
+								theStyle.SetStyleAttribute("border-top",			string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.Window)));
+								theStyle.SetStyleAttribute("border-left",			string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.Window)));
+								theStyle.SetStyleAttribute("border-bottom",		string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+								theStyle.SetStyleAttribute("border-right",		string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+								break;
+
+							case Appearance.SunkenLight:
+								theStyle.SetStyleAttribute("border-right",		string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.GrayText)));
+								break;
+
+							case Appearance.Raised:
+								theStyle.SetStyleAttribute("border-top",			string.Format("solid 2px {0} ", System.Drawing.ColorTranslator.ToHtml(SystemColors.GrayText)));
+								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								break;
+
+							case Appearance.RaisedLight:
+								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 6px 6px 6px");
+								break;
+
+							default:
+								theStyle.AddAttribute(HtmlTextWriterStyle.Padding, "6px 5px 6px 6px");
+								break;
+						}
+					}
+				}
+			}
+		}
+
+		public override void AddDesignStyleAttributes(System.Web.UI.HtmlTextWriter output)
+		{
+             
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
+
+			if(!this.Column.HasExtraSettings)
+			{
+				GetColumnHeaderStyleAttributes(theColStyle, this.Column, true, false);
+			}
+			else
+			{
+				SetDefaultCustomStyles(theColStyle);
+			}
+
+			theColStyle.AddAttributesToRender(output);
+		}
+
+		public override void AddDesignExtraStyleAttributes(System.Web.UI.HtmlTextWriter output)
+		{
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
+             
+           
+			GetColumnHeaderStyleAttributes(theColStyle, this.Column, true, (Column.VisualStyle == VisualStyle.Standard ? false : true));
+
+            output.AddStyleAttribute("vertical-align", "middle");
+			Unit Width = theColStyle.Width;
+			if (!Width.IsEmpty) { output.AddStyleAttribute(HtmlTextWriterStyle.Width, theColStyle.Width.ToString()); }
+		}
+
+		public override void AddDesignChildStyleAttributes(System.Web.UI.HtmlTextWriter output)
+		{
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
+			theColStyle.Appearance = m_formatStyle.Appearance;
+			GetColumnHeaderStyleAttributes(theColStyle, this.Column, false, (Column.VisualStyle == VisualStyle.Standard ? false : true));
+			theColStyle.AddChildAttributesToRender(output);
+		}
+
+		private string GetCssColumnHeaderStyleAttributes(GridEXFormatStyle theStyle)
+		{
+			StringBuilder theCssStyle = new StringBuilder();
+			theCssStyle.Append("{");
+			theCssStyle.Append("padding:6px;");
+			theCssStyle.Append("vertical-align:middle;");
+			if (!theStyle.Width.IsEmpty)
+			{
+				theCssStyle.AppendFormat("width:{0};", theStyle.Width.ToString());
+			}
+			theCssStyle.Append("}");
+			return theCssStyle.ToString();
+		}
+
+		public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
+		{
+			bool _useSchemes = this.Column.GridEX.HasSchemings;
+			GridEXFormatStyle _style = new GridEXFormatStyle(m_formatStyle);
+
+			if(!m_formatStyle.IsEmpty)
+			{
+				if (!_useSchemes)
+				{
+					if (Column.GridEX.VisualStyle == VisualStyle.Standard && Column.HasExtraSettings)
+					{
+						SetDefaultCustomStyles(_style, this.Column);
+					}
+					else
+					{
+						SetDefaultCustomStyles(_style);
+					}
+					
+                    
+				}
+
+				ClassName = String.Format("{0}{1}", GetColumnColumnHeadersStyleName(), this.Column.Index);
+				if (_useSchemes)
+				{
+					if (Column.GridEX.FreezeGrouping)
+					{
+						ClassName = Column.GridEX.SchemeItems[GridEXSchemeItem.ColumnHeader] + "." + ClassName;
+					}
+					else
+					{
+						ClassName = Column.GridEX.GridEXStyles._gridEXSchemeManager.GetStyle(GridEXSchemeElement.ColumnHeader) + "." + ClassName;
+					}
+				}
+				if (!Column.IsAJAXEnabled)
+				{
+					ClassName = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ClassName);
+				}
+				
+				if (_useSchemes)
+				{
+					styledefinition.AppendFormat(" {0}{1}", this.ClassName, _style.GetCssStyleAttributesAsString());
+				}
+				else
+				{
+					styledefinition.AppendFormat(" {0}{1}", this.ClassName, _style.GetCssStyleAttributesAsString());
+				}
+
+			}
+
+			_style = new GridEXFormatStyle();
+			_style.Cursor		= m_formatStyle.Cursor;
+			_style.VerticalAlign = m_formatStyle.VerticalAlign;
+
+			if (_useSchemes)
+			{
+				_style.Appearance	= Appearance.RaisedLight;
+			}
+			else
+			{
+				_style.Appearance   = m_formatStyle.Appearance;
+			}
+
+			if (Column.IsAJAXEnabled)
+			{
+				SetDefaultCustomStyles(_style);
+			}
+			else
+			{
+				GetColumnHeaderStyleAttributes(_style, this.Column, true, (Column.GridEX.VisualStyle == VisualStyle.Standard ? false : true));
+			}
+			if (Column.HasExtraSettings)
+			{
+				this.ClassNameExtraSettings = string.Format("{0}{1}",GetColumnColumnHeadersExtraSettingsStyleName(),this.Column.Index);
+				if (!Column.IsAJAXEnabled)
+				{
+					ClassNameExtraSettings = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ClassNameExtraSettings);
+				}
+					
+				styledefinition.AppendFormat(" {0}{1}", this.ClassNameExtraSettings,GetCssColumnHeaderStyleAttributes(_style));
+			}
+			this.ChildClassName = string.Format("{0}{1}",GetColumnColumnHeaderChildStyleName(),this.Column.Index);
+			if (!Column.IsAJAXEnabled)
+			{
+				this.ChildClassName = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ChildClassName);
+			}
+			styledefinition.AppendFormat(" {0}{1}", this.ChildClassName, _style.GetCssStyleAttributesAsString());
+
+			if (!m_formatStyle.IsEmpty)
+			{
+				if (this.Column.ColumnType == ColumnType.Image || this.Column.ColumnType == ColumnType.ImageAndText)
+				{
+					if (!this.Column.ImageStyle.IsEmpty)
+					{
+						styledefinition.AppendFormat(" {0} .{1}{2}", this.ClassName, IMGStyle.IMGStyleName, this.Column.ImageStyle.GetCssStyleAttributesAsString());
+					}
+				}
+			}
+		}
+
+		#endregion
+	}
+
+	#endregion
+}

@@ -1,0 +1,239 @@
+using System.Drawing;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Text;
+using System.Web;
+using Janus.Web.GridEX;
+using Janus.Web.GridEX.Design;
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX.Internal
+{
+    /// <summary>
+    /// This is an internal System class. Do not work with this API.
+    /// </summary>
+    internal class JNSCJ : JNSO
+    {
+        public JNSCJ (GridEXCell cell, GridEXFormatStyle formatStyle)
+        {
+            ft = (JNSS) cell;
+            fs = StyleType.GroupFooterCell;
+            fw = new GridEXFormatStyle (formatStyle);
+        }
+
+        public GridEXCell This { get { return (GridEXCell) ft; } }
+
+        public GridEXColumn Column
+        {
+            get { return This.Column; }
+        }
+
+        private GridEXRow Row { get { return This.Row; } }
+
+        public override void ClearStyleClass() { This.ClearStyleClass(); }
+        protected void BeginStyles (StringBuilder sb) { This.BeginStyles(sb, fw); }
+
+        private Color GetBackColor (GridEXFormatStyle style)
+        {
+            if (style.BackColor != Color.Empty) {
+                return style.BackColor;
+            }
+
+            if (f.Row != null) {
+                if (! f.Row.HeaderStyle.BackColor.IsEmpty) {
+                    return f.Row.HeaderStyle.BackColor;
+                }
+            }
+
+            JNSO rowstyle = f.Row.GroupByBox;
+            if (rowstyle != null) {
+                return rowstyle.Style.BackColor;
+            }
+            return Color.Empty;
+        }
+
+        private void ApplyAppearance (GridEXFormatStyle style)
+        {
+            if (This.GridEX.aw() || This.GridEX.af())
+            {
+                if (f.Style.UseSkinBackground == InheritableBoolean.True)
+                    style.SetStyleAttribute("backgroundImage", "none");
+
+                if (style.Appearance != Appearance.Custom || string.IsNullOrEmpty(style.CssClass))
+                    style.Appearance = Appearance.Empty;
+            }
+
+            if (style.Appearance != Appearance.Custom)
+            {
+                switch (style.Appearance)
+                {
+                    case Appearance.Sunken:
+                    case Appearance.Raised:
+                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
+                        style.SetStyleAttribute("borderLeftColor", style.GetBorderLeftColor());
+                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
+                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
+                        style.SetStyleAttribute("borderStyle", "solid");
+                        break;
+
+                    case Appearance.SunkenLight:
+                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
+                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
+                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
+                        style.SetStyleAttribute("borderStyle", "solid solid solid none");
+                        break;
+
+                    case Appearance.RaisedLight:
+                        style.SetStyleAttribute("borderRightColor", style.GetBorderRightColor());
+                        style.SetStyleAttribute("borderTopColor", style.GetBorderTopColor());
+                        style.SetStyleAttribute("borderBottomColor", style.GetBorderBottomColor());
+                        style.SetStyleAttribute("borderLeftColor", style.GetBorderLeftColor());
+                        style.SetStyleAttribute("borderStyle", "solid solid solid none");
+                        break;
+
+                    default:
+                        {
+                            if (Column.ColumnSet != null) {
+                                if (Column.ColumnSetRow + Column.RowSpan == Column.Table.ColumnSetRowCount) {
+                                    style.SetStyleAttribute("borderBottomColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
+                                }
+
+                                if (Column.Table.ColumnSets.srg == Column.ColumnSet.Position) {
+                                    if (Column.ColumnSetColumn == Column.ColumnSet.ColumnCount || Column.ColumnSetColumn + Column.ColSpan == Column.ColumnSet.ColumnCount) {
+                                        style.SetStyleAttribute("borderRightColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
+                                    }
+                                }
+
+                                if (Column.ColumnSetRow == 0) {
+                                    JNSO columnsetstyle = Column.Table.TableHeader.Style;
+                                    if (columnsetstyle != null && !columnsetstyle.Style.ff () && columnsetstyle.Style.BorderTop.Length > 0) {
+                                        style.SetStyleAttribute("borderTop", string.Format ("{0}px {1} {2}", columnsetstyle.Style.a ().ToString (), columnsetstyle.Style.BorderStyle, ColorTranslator.ToHtml (GetBackColor (style))));
+                                    }
+                                }
+
+                            } else {
+
+                                if (Column.Position == f.Style.Columns.sdc) {
+                                    style.SetStyleAttribute("borderRightColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
+                                }
+
+                                style.SetStyleAttribute("borderBottomColor", f.Style[SR.ColorScheme.BorderLines].ToString ());
+                            }
+                            
+                            if (f.Style.UseSkinBackground == InheritableBoolean.True)
+                                style.SetStyleAttribute("backgroundImage", "none");
+                        }
+                        break;
+                }
+            }
+
+            style.FinalizeSelfStyle (true);
+        }
+
+        public override void RegisterSelectedStyleSheetDefinition (JNSO selectedclass, StringBuilder styledefinition)
+        {
+            GridEXFormatStyle selectedstyle = selectedclass.Style;
+            if (! f.Style.HasForeColor() && ! selectedclass.Style.HasForeColor()) {
+                styledefinition.AppendFormat("{0}.{1}, {0}.{2} {{color: {3};}}", (object)GridEXStyleSheet.grs, (object)selectedclass.ClassName, (object)ClassName, (object)selectedclass.Style.ForeColor);
+            }
+
+            string selectedstylesheet = JNSAX.RegisterSelectedStyleSheetDefinition (Column, selectedstyle, selectedclass.ClassName, ClassName);
+            if (selectedstylesheet.Length > 0) {
+                styledefinition.Append (selectedstylesheet);
+            }
+        }
+
+        public override void AddDesignStyleAttributes (HtmlTextWriter output)
+        {
+            fw.AddAttributesToRender (output);
+        }
+
+        public override void AddDesignChildStyleAttributes (HtmlTextWriter output)
+        {
+            This.AddDesignChildStyleAttributes (output, fw);
+        }
+
+        public override void ApplyDesignStyleSheet()
+        {
+            if (! fw.fc()) {
+                if (fw.Appearance == Appearance.Empty) {
+                    fw.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                }
+                ApplyAppearance (fw);
+            }
+        }
+
+        protected string BuildWrapperStyle()
+        {
+            StringBuilder sb = new StringBuilder ();
+
+            sb.Append("{");
+            sb.Append("border-top-color:silver;border-left-color:silver;border-bottom-color:silver;border-right-color:silver;border-style:solid;");
+            sb.Append("background-image:none;");
+
+            if (This.Column.ColumnType == ColumnType.Image) {
+                sb.Append("vertical-align:top;text-align:left;");
+            }
+
+            This.BeginStyles(sb);
+
+            sb.Append("}");
+
+            return sb.ToString();
+        }
+
+        public override void RegisterStyleSheetDefinition (StringBuilder styledefinition)
+        {
+            ClassName = This.UniqueID + "_DGR";
+            if (! f.Design) {
+                ClassName = JNSAW.b(fp);
+            }
+
+            if (f.@as ())
+            {
+                fr = This.UniqueID + "_DSRDGR";
+                if (!f.Design)
+                {
+                    fr = JNSAW.b(fr);
+                }
+            }
+
+            ChildClassName = This.UniqueID + "_DGRC";
+
+            if (! f.Design) {
+                ChildClassName = JNSAW.b(fq);
+            }
+
+            if (! fw.fc()) 
+            {
+                if (fw.Appearance == Appearance.Empty) 
+                {
+                    fw.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                }
+
+                fw.CopyUnsetPropertiesFrom(((JNSS) This).StyleClass.Style);
+
+                ApplyAppearance(fw);
+            }
+
+            if (f.Design && This.AllowSize) {
+                fw.Width = Unit.Empty;
+            }
+
+            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fp, fw.AY ()});
+
+            if (f.@as ())
+            {
+                styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fr, BuildWrapperStyle() });
+            }
+
+            StringBuilder ss = new StringBuilder ();
+            BeginStyles(ss);
+
+            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fq, ss.ToString () });
+
+            This.ClearLayoutStylesForeColorAlignment ();
+        }
+
+    }
+}

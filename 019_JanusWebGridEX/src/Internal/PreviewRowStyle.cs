@@ -1,0 +1,201 @@
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Text;
+using System.Drawing;
+
+namespace Janus.Web.GridEX.Internal
+{
+    internal class PreviewRowStyle : JNSO
+    {
+        public PreviewRowStyle(GridEXFormatStyle formatStyle)
+        {
+            fw = formatStyle;
+            fs = StyleType.PreviewRowContent;
+        }
+
+        public override void AddDesignStyleAttributes(HtmlTextWriter output)
+        {
+            output.AddStyleAttribute(HtmlTextWriterStyle.Width, global::a.asl("ᒚᒙᒙᒎ"));
+            output.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
+            switch (fw.Appearance)
+            {
+                case Appearance.Sunken:
+                case Appearance.Raised:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), fw.BorderTop);
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+                    break;
+                case Appearance.RaisedLight:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), fw.BorderTop);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡ"));
+                    break;
+                case Appearance.SunkenLight:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡ"));
+                    break;
+                default:
+                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
+                    {
+                        output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
+                    }
+                    break;
+            }
+        }
+
+        public override void AddDesignChildStyleAttributes(HtmlTextWriter output)
+        {
+            output.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
+            output.AddStyleAttribute(HtmlTextWriterStyle.Width, global::a.asl("ᒚᒙᒙᒎ"));
+            output.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
+            switch (fw.Appearance)
+            {
+                case Appearance.Raised:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    break;
+                case Appearance.RaisedLight:
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    break;
+                case Appearance.Sunken:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.Window)));
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.Window)));
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    break;
+                case Appearance.SunkenLight:
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    break;
+                default:
+                    output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), string.Format(global::a.asl("ᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦ"), a().PreviewRowLeftMargin.ToString()));
+                    break;
+            }
+        }
+
+        public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
+        {
+            StringBuilder props = new StringBuilder();
+
+            props.Append(global::a.asl("ᓤ"));
+            if (a().ColumnAutoResize)
+            {
+                props.Append(global::a.asl("ᓠᓒᓍᓝᓑᒣᒚᒙᒙᒎᒤ"));
+            }
+            else
+            {
+                int width = 0;
+                foreach (GridEXColumn col in a().a())
+                {
+                    if (col.Visible && JNSAW.ayq(col.Width))
+                    {
+                        width += JNSAW.ayr(col.Width);
+                    }
+                }
+
+                if (width > 0)
+                {
+                    props.AppendFormat(global::a.asl("ᓠᓒᓍᓝᓑᒣᓤᒚᓦᒤ"), HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
+                }
+            }
+
+            if (a().o())
+            {
+                if (fw.Appearance != Appearance.Custom || string.IsNullOrEmpty(fw.CssClass))
+                {
+                    fw.Appearance = Appearance.Empty;
+                }
+            }
+
+            props.Append(global::a.asl("ᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤ"));
+            switch (fw.Appearance)
+            {
+                case Appearance.Sunken:
+                case Appearance.Raised:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), fw.BorderTop);
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
+                    break;
+                case Appearance.RaisedLight:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), fw.BorderTop);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡᒤ"));
+                    break;
+                case Appearance.SunkenLight:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡᒤ"));
+                    break;
+                default:
+                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")] != null)
+                    {
+                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓋᓘᓝᓝᓘᓖ")].ToString());
+                    }
+
+                    if (a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")] != null)
+                    {
+                        props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), a().a()[global::a.asl("ᓐᓛᓒᓍᓕᓒᓗᓎᓛᓒᓐᓑᓝ")].ToString());
+                    }
+
+                    props.Append(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
+                    break;
+            }
+            props.Append(global::a.asl("ᓦ"));
+
+            ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), a().e());
+            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fp, props.ToString());
+            props.Remove(0, props.Length);
+
+            props.Append(global::a.asl("ᓤ"));
+            props.Append(global::a.asl("ᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤ"));
+            if (!a().o() || (a().o() && !a().ExpandablePreviewRows))
+            {
+                props.Append(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗᒣᓛᓎᓕᓊᓝᓒᓟᓎᒤ"));
+            }
+            props.Append(global::a.asl("ᓠᓘᓛᓍᒖᓠᓛᓊᓙᒣᓋᓛᓎᓊᓔᒖᓠᓘᓛᓍᒤ"));
+
+            switch (fw.Appearance)
+            {
+                case Appearance.Raised:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒝᓙᓡᒉᒝᓙᓡᒉᒝᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    break;
+                case Appearance.RaisedLight:
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒞᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    break;
+                case Appearance.Sunken:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.Window));
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.Window));
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒜᓙᓡᒉᒛᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    break;
+                case Appearance.SunkenLight:
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒜᓙᓡᒉᒜᓙᓡᒉᒞᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    break;
+                default:
+                    props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒟᓙᓡᒉᒙᓙᓡᒉᒟᓙᓡᒉᓤᒙᓦᒤ"), a().PreviewRowLeftMargin.ToString());
+                    break;
+            }
+
+            props.Append(global::a.asl("ᓦ"));
+            ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), a().e());
+            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fq, props.ToString());
+        }
+    }
+}

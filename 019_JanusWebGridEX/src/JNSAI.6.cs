@@ -1,0 +1,614 @@
+using System;
+using System.Drawing;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX;
+using Janus.Web.GridEX.Internal;
+
+namespace Janus.Web.GridEX
+{
+	internal partial class JNSAI : WebControl, INamingContainer
+	{
+		private void b(HtmlTextWriter writer, GridEXFormatStyle headerStyle, bool nested, GridEXRow row)
+		{
+			writer.Indent++;
+			if (!nested)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
+				
+					if (this.a().ParentTable != null)
+					{
+						writer.AddAttribute("tableID", this.a().ParentTable.e());
+					}
+                    writer.AddAttribute("columnSetID", this.a().e());
+					if (row != null && row.ParentRow != null)
+					{
+						writer.AddAttribute("parentRowID", row.ParentRow.b());
+					}
+                    writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
+					if (this.a().a().Table != row.Table && !row.IsVisible || this.a().a().Table == row.Table && row.IsVisible)
+					{
+                        writer.AddStyleAttribute("display", "none");
+					}
+					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+						writer.AddStyleAttribute("border-style", "solid");
+						writer.RenderBeginTag(HtmlTextWriterTag.Td);
+							writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+							writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+                            writer.AddStyleAttribute("border-collapse", "collapse");
+							writer.RenderBeginTag(HtmlTextWriterTag.Table);
+							writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+								if (row.ParentRow != null)
+								{
+									this.a().adq = row;
+									row.ParentRow.a().g(writer);
+									this.a().adq = null;
+								}
+								if (b(row))
+								{
+									row.a().f(writer);
+								}
+                                writer.AddStyleAttribute("border-style", "solid");
+								writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			}
+			if (this.a().A())
+			{
+                writer.AddAttribute("align", "right");
+			}
+            writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
+			this.a(writer, false, headerStyle);
+			writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+			if (!this.a().e())
+			{
+				writer.AddStyleAttribute("overflow", Unit.Pixel(0).ToString());
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+			if (this.a().A())
+			{
+				writer.AddAttribute("align", "right");
+			}
+			Array columnSets = this.a().ColumnSets.a();
+			bool isFirst = true;
+			int totalWidth;
+			if (!this.a().e() || this.a().f())
+			{
+                writer.AddStyleAttribute("border-collapse", "collapse");
+				totalWidth = 0;
+				if (this.a().f() == InheritableBoolean.True)
+				{
+					totalWidth += this.a(RowHeaderType.ColumnSetHeader, row);
+				}
+				foreach (GridEXColumnSet columnSet in columnSets)
+				{
+					if (columnSet.Visible)
+					{
+						if (isFirst && axl(row))
+						{
+							totalWidth += columnSet.avm(this.a().ast());
+						}
+						else
+						{
+							totalWidth += columnSet.avm(-1);
+						}
+						isFirst = false;
+					}
+				}
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(totalWidth).ToString());
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+			if (!this.a().e() || this.a().f())
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+				if (this.a().f() == InheritableBoolean.True)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a(RowHeaderType.ColumnSetHeader, row)).ToString());
+					writer.RenderBeginTag(HtmlTextWriterTag.Col);
+					writer.RenderEndTag();
+				}
+				foreach (GridEXColumnSet columnSet in columnSets)
+				{
+					if (columnSet.Visible)
+					{
+						if (isFirst && axl(row))
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.avm(this.a().ast())).ToString());
+						}
+						else
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(columnSet.avm(-1)).ToString());
+						}
+						isFirst = false;
+						writer.RenderBeginTag(HtmlTextWriterTag.Col);
+						writer.RenderEndTag();
+					}
+				}
+				writer.RenderEndTag();
+			}
+			bool hasCaption = false;
+			foreach (GridEXColumnSet columnSet in columnSets)
+			{
+				if (columnSet.Visible && !string.IsNullOrEmpty(columnSet.Caption))
+				{
+					hasCaption = true;
+					break;
+				}
+			}
+			bool captionRowStarted = false;
+			foreach (GridEXColumnSet columnSet in columnSets)
+			{
+				if (hasCaption && columnSet.Visible)
+				{
+					if (!captionRowStarted)
+					{
+						writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+						if (this.a().f() == InheritableBoolean.True)
+						{
+							columnSet.a(writer, headerStyle, string.Empty);
+						}
+						captionRowStarted = true;
+					}
+					columnSet.f(writer, headerStyle);
+				}
+			}
+			if (captionRowStarted)
+			{
+				writer.RenderEndTag();
+			}
+			isFirst = true;
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+			if (this.a().f() == InheritableBoolean.True)
+			{
+				this.a(writer, headerStyle, nested, RowHeaderType.ColumnSetHeader, row);
+			}
+			isFirst = true;
+			foreach (GridEXColumnSet columnSet in columnSets)
+			{
+				if (columnSet.Visible)
+				{
+					if (isFirst && axl(row))
+					{
+						columnSet.a(writer, headerStyle, this.a().ast());
+					}
+					else
+					{
+						columnSet.a(writer, headerStyle, -1);
+					}
+					isFirst = false;
+				}
+			}
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+			if (!nested)
+			{
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+			writer.Indent--;
+		}
+
+		internal void b(HtmlTextWriter writer, GridEXRow row, bool nested)
+		{
+			if (this.a().b() == InheritableBoolean.True && this.a().b() == InheritableBoolean.True)
+				{
+					this.a().ct = row;
+					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + "/HEADER"];
+					if (this.a().c() == InheritableBoolean.True && this.a().CellLayoutMode == CellLayoutMode.UseColumnSets)
+					{
+						b(writer, headerStyle, nested, row);
+					}
+					else if (this.a().b() == InheritableBoolean.True)
+					{
+						this.a(writer, headerStyle, nested, row);
+					}
+					this.a().ct = null;
+				}
+			}
+
+		private void g(HtmlTextWriter writer)
+		{
+			c(writer);
+			c(writer, null, true);
+			e(writer);
+			f(writer);
+		}
+
+		internal void c(HtmlTextWriter writer, GridEXRow row, bool nested)
+		{
+			this.a(writer, row, nested);
+			b(writer, row, nested);
+			if (this.a().ParentTable == null)
+			{
+				this.tf = true;
+			}
+		}
+
+		internal void h(HtmlTextWriter writer)
+		{
+			if (this.a().TotalRowPosition == TotalRowPosition.BottomFixed && this.a().n())
+			{
+				this.a(writer, this.a().GetTotalRow(), InternalGridEXObjectType.TotalRow);
+			}
+		}
+
+		internal void i(HtmlTextWriter writer)
+		{
+			if (this.a().FilterMode != FilterMode.None && this.a().ParentTable == null || (this.a().ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow))
+			{
+				if (this.a().FilterMode != FilterMode.None && this.a().ParentTable == null)
+				{
+					b(writer, this.a().FilterRow, InternalGridEXObjectType.FilterRow);
+				}
+				if (this.a().ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow)
+				{
+					b(writer, this.a().b(), InternalGridEXObjectType.NewRecord);
+				}
+			}
+		}
+
+		private void a(HtmlTextWriter writer, GridEXRow row, InternalGridEXObjectType objectType)
+		{
+			if (row == null)
+			{
+				return;
+			}
+			this.j(writer);
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
+			writer.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
+			this.b(writer, false);
+			row.a().RenderControl(writer);
+			this.b(writer);
+		}
+
+		private void b(HtmlTextWriter writer, GridEXRow row, InternalGridEXObjectType objectType)
+		{
+			if (row == null)
+			{
+				return;
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int)objectType).ToString());
+			writer.AddStyleAttribute("border-collapse", "collapse");
+			if (!this.a().A())
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+			}
+			if (this.a().A())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+			if (!this.a().e())
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Left, Unit.Pixel(0).ToString());
+			}
+			if (!this.a().Hierarchical && this.a().ParentTable == null && this.a().Groups.Count == 0 && this.a().b())
+			{
+				writer.AddStyleAttribute("border-collapse", "collapse");
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}tc", new object[]
+				{
+					this.a().e()
+				}));
+				if (!this.a().e() || this.a().f())
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.c()).ToString());
+				}
+			}
+			if (this.a().A())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Dir, "rtl");
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+			row.a().RenderControl(writer);
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+			this.j(writer);
+		}
+
+		private void j(HtmlTextWriter writer)
+		{
+			GridEXFormatStyle separatorStyle = null;
+			if (this.a().o() || this.a().p())
+			{
+				separatorStyle = new GridEXFormatStyle();
+				separatorStyle.Appearance = Appearance.RaisedLight;
+				if (this.a().n())
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.TopRowSeparator]);
+				}
+				else if (this.a().o())
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.TopRowSeparator));
+				}
+				else
+				{
+					this.a().a().a(separatorStyle, GridEXSchemeElement.TopRowSeparator);
+				}
+			}
+			else
+			{
+				if (this.a().b() == InheritableBoolean.True)
+				{
+					separatorStyle = this.a().a()[this.a().e() + "/HEADER"];
+				}
+				else
+				{
+					separatorStyle = this.a().HeaderFormatStyle;
+				}
+				if (separatorStyle.BackColor != Color.Empty)
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(separatorStyle.BackColor));
+				}
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, 8.ToString());
+			if (!this.a().o())
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "1px");
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+			}
+			if (this.a().p() || this.a().o())
+			{
+				if (this.a().p())
+				{
+					separatorStyle.AddAttributesToRender(writer);
+				}
+			}
+			else
+			{
+				separatorStyle.e(writer);
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			separatorStyle.c(writer, false);
+			writer.RenderBeginTag(HtmlTextWriterTag.Span);
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		internal void k(HtmlTextWriter writer)
+		{
+			if (this.a().ParentTable == null && this.a().ChildTables.Count == 0 || (this.a().ParentTable == null && !this.a().Hierarchical))
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+				int indent = this.a().HierarchyLevel * 18 + 4;
+				writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
+				writer.AddStyleAttribute("border-color", "Black;");
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				writer.AddStyleAttribute("border-style", "solid");
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+				writer.RenderBeginTag(HtmlTextWriterTag.Table);
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+				for (int groupCount = this.a().Groups.Count, index = 0; index < groupCount; index++)
+				{
+					if (index > 0)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(8).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(1).ToString());
+						writer.RenderBeginTag(HtmlTextWriterTag.Td);
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(1).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(8).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(Color.Black));
+						writer.RenderBeginTag(HtmlTextWriterTag.Div);
+						writer.RenderEndTag();
+						writer.RenderEndTag();
+					}
+					GridEXGroup group = this.a().Groups[index];
+					group.a(writer);
+				}
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+			else
+			{
+				if (this.a().Groups.Count > 0 || (this.a().Hierarchical && this.a().y()))
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
+					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+					int indent = this.a().HierarchyLevel * 18 + 4;
+					writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
+					writer.AddStyleAttribute("border-color", "Black;");
+					writer.RenderBeginTag(HtmlTextWriterTag.Td);
+					writer.AddStyleAttribute("border-style", "solid");
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					writer.RenderBeginTag(HtmlTextWriterTag.Table);
+					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+					GridEXFormatStyle headerStyle = null;
+					bool useScheme = this.a().o() || this.a().p();
+					if (useScheme)
+					{
+						headerStyle = new GridEXFormatStyle();
+						headerStyle.Appearance = Appearance.Custom;
+						if (this.a().n())
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
+						}
+						else if (this.a().p())
+						{
+							this.a().a().a(headerStyle, GridEXSchemeElement.GroupHeaderTable);
+						}
+						else
+						{
+							if (!this.a().e().u())
+							{
+								this.a().e().c(writer);
+							}
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderTable));
+						}
+					}
+					else
+					{
+						headerStyle = this.a().e();
+						headerStyle.aa();
+					}
+					writer.AddAttribute(HtmlTextWriterAttribute.Type, "2");
+					headerStyle.VerticalAlign = "top";
+					if (!useScheme || this.a().p())
+					{
+						headerStyle.AddAttributesToRender(writer);
+					}
+					writer.RenderBeginTag(HtmlTextWriterTag.Td);
+					writer.AddStyleAttribute("border-collapse", "collapse");
+					headerStyle.f(writer);
+					writer.RenderBeginTag(HtmlTextWriterTag.Span);
+					string imageUrl = this.a().h();
+					if (!string.IsNullOrEmpty(imageUrl))
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
+						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+						writer.AddAttribute(HtmlTextWriterAttribute.Src, imageUrl);
+						writer.RenderBeginTag(HtmlTextWriterTag.Img);
+						writer.RenderEndTag();
+						writer.Write("&nbsp;");
+					}
+					if (useScheme && this.a().Caption.Length == 0)
+					{
+						writer.Write("&nbsp;");
+					}
+					else
+					{
+						writer.Write(this.a().Caption);
+					}
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+					writer.WriteLine();
+					foreach (GridEXGroup group in this.a().Groups)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(8).ToString());
+						writer.RenderBeginTag(HtmlTextWriterTag.Td);
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(1).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(8).ToString());
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(Color.Black));
+						writer.RenderBeginTag(HtmlTextWriterTag.Div);
+						writer.RenderEndTag();
+						writer.RenderEndTag();
+						writer.WriteLine();
+						group.a(writer);
+						writer.WriteLine();
+					}
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+				}
+				if (this.a().Hierarchical)
+				{
+					foreach (GridEXTable childTable in this.a().ChildTables)
+					{
+						childTable.a().k(writer);
+					}
+				}
+			}
+		}
+
+		internal void l(HtmlTextWriter writer)
+		{
+			writer.AddStyleAttribute("border-bottom-color", "Black");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+			writer.AddStyleAttribute("border-bottom-color", "Black");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
+			if (!this.a().e())
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			}
+			else
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Span);
+			}
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		internal void c(HtmlTextWriter writer, bool expanded)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("Grids['{0}'].DoExpandCollapse('{1}')/* AllowMultipleExpand */;", new object[]
+			{
+				this.a().ClientID,
+				this.a().e()
+			}));
+			writer.AddStyleAttribute("border-bottom-color", "Black");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Valign, "bottom");
+			if (!this.a().e())
+			{
+				writer.AddStyleAttribute("cursor", this.a().a());
+			}
+			if (this.a().o())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a());
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "center");
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(18).ToString());
+			if (!this.a().e())
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			}
+			else
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Span);
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
+			writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+			if (expanded)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().a());
+			}
+			else
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().g());
+			}
+			if (!string.IsNullOrEmpty(this.a().PreviewRowExpandableToolTip))
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Title, this.a().PreviewRowExpandableToolTip);
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Img);
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+			writer.RenderEndTag();
+		}
+
+		internal void a(HtmlTextWriter writer, RowHeaderType headerType)
+		{
+			this.a(writer, headerType, null);
+		}
+
+		internal void a(HtmlTextWriter writer, RowHeaderType headerType, GridEXRow row)
+		{
+			GridEXFormatStyle headerStyle;
+			if (this.a().b() == InheritableBoolean.True)
+			{
+				headerStyle = this.a().a()[this.a().e() + "/HEADER"];
+			}
+			else
+			{
+				headerStyle = new GridEXFormatStyle(this.a().d());
+			}
+			this.a(writer, headerStyle, this.a().ParentTable != null, headerType, row);
+		}
+	}
+}

@@ -1,0 +1,664 @@
+namespace Janus.Web.GridEX
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using System.Text;
+    using System.Drawing;
+    using System.Drawing.Design;
+    using System.Drawing.Printing;
+    using System.Web;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using Janus.Web.GridEX.Internal;
+    using Janus.Web.GridEX.EditControls;
+    
+    internal partial class JNSAI : WebControl, INamingContainer
+    {
+        private GridEXTable tableOwner;
+        
+        private GridEXRow currentRow;
+        
+        private JNSBZ popup;
+        
+        private Hashtable values;
+        
+        private StringBuilder scriptBuilder;
+        
+        internal int groupedRowWidth = -1;
+        
+        internal int columnsWidth = -1;
+        
+        internal int rowWidth = -1;
+        
+        internal int totalWidth = -1;
+        
+        internal int counter;
+        
+        internal bool scrollVertically = false;
+        
+        internal SortedList primaryCache;
+        
+        internal SortedList secondaryCache;
+        
+        private Hashtable lookupTable;
+
+        internal bool stateFlag;
+
+        public JNSAI(GridEXTable tableOwner): base(System.Web.UI.HtmlTextWriterTag.Div)
+        {
+            this.tableOwner = tableOwner;
+        }
+        
+        public override void Dispose()
+        {
+            if (popup != null) {
+                popup.SL();
+            }
+            
+            popup = null;
+            base.Dispose();
+        }
+        
+        internal GridEX Grid
+        {
+            get
+            {
+                return this.tableOwner.GridEX;
+            }
+        }
+        
+        internal Hashtable Values
+        {
+            get
+            {
+                if (values == null) {
+                    values = new Hashtable();
+                }
+                
+                return values;
+            }
+        }
+
+        internal GridEXTable Table
+        {
+            get
+            {
+                return this.tableOwner;
+            }
+        }
+        
+        internal string ClientObjectScript
+        {
+            get
+            {
+                return String.Format("document.getElementById(\'{0}\').grid", this.Grid.Name);
+            }
+        }
+        
+        internal int ParentIndent
+        {
+            get
+            {
+                int num = 0;
+                if (this.Grid.ParentTable != null) {
+                    
+                    if ((this.Grid.ParentTable.Groups.Count > 0)) {
+                        num = (num + (this.Grid.ParentTable.Groups.Count * ControlDataManager.GX(this.Grid.GroupIndent)));
+                    }
+                    
+                    if ((this.Grid.ParentTable.f() == InheritableBoolean.True)) {
+                        num = (num + ControlDataManager.GX(this.Grid.ParentTable.RowHeaderWidth));
+                    }
+                    
+                    num = (num + ControlDataManager.GX(this.Grid.Indent));
+                    num = (num + this.Grid.ParentTable.HI().ParentIndent);
+                }
+                
+                return num;
+            }
+        }
+        
+        internal int GroupedRowWidth
+        {
+            get
+            {
+                if (this.groupedRowWidth == -1) {
+                    int num = 0;
+                    num = (num + this.RowWidth);
+                    if ((this.Grid.Groups.Count > 0)) {
+                        
+                        if ((this.Grid.GroupRowVisualStyle == GroupRowVisualStyle.Standard)) {
+                            num = (num + (this.Grid.Groups.Count * ControlDataManager.GX(this.Grid.GroupIndent)));
+                        }
+                        else {
+                            num = (num + ((this.Grid.Groups.Count - 1) * ControlDataManager.GX(this.Grid.GroupIndent)));
+                        }
+                    }
+                    
+                    this.groupedRowWidth = num;
+                }
+                
+                return this.groupedRowWidth;
+            }
+        }
+        
+        internal int ColumnsWidth
+        {
+            get
+            {
+                if (this.columnsWidth == -1) {
+                    int num = 0;
+                    if ((this.Grid.f() == InheritableBoolean.True)) {
+                        num = (num + ControlDataManager.GX(this.Grid.RowHeaderWidth));
+                    }
+                    
+                    if (this.Grid.PreviewRow && this.Grid.ExpandablePreviewRows) {
+                        num = (num + 18);
+                    }
+                    
+                    if (this.Grid.o()) {
+                        foreach (GridEXColumnSet cSet in this.Grid.ColumnSets.HL()) {
+                            if (cSet.Visible) {
+                                num = (num + cSet.Gx());
+                            }
+                        }
+                    }
+                    else {
+                        bool FirstTime = true;
+                        foreach (GridEXColumn col in this.Grid.Columns.HL()) {
+                            if (col.Visible) {
+                                num = (num + col.Gx(FirstTime));
+                                
+                                if (FirstTime) {
+                                    FirstTime = false;
+                                }
+                            }
+                        }
+                    }
+                    
+                    if (num >= 0) {
+                        this.columnsWidth = num;
+                    }
+                }
+                
+                return this.columnsWidth;
+            }
+        }
+        
+        internal int RowWidth
+        {
+            get
+            {
+                if (this.rowWidth == -1) {
+                    int num = this.ColumnsWidth;
+                    if ((this.Grid.Hierarchical && (this.Grid.HierarchicalMode == HierarchicalMode.UseChildTables) && (this.Grid.ChildTables.Count > 0))) {
+                        num = (num + 18);
+                    }
+                    
+                    if (num > 0) {
+                        this.rowWidth = num;
+                    }
+                }
+                
+                return this.rowWidth;
+            }
+        }
+        
+        internal int TotalWidth
+        {
+            get
+            {
+                if (this.totalWidth == -1) {
+                    int num = 0;
+                    num = (num + this.GroupedRowWidth);
+                    
+                    if ((this.Grid.Hierarchical && (this.Grid.HierarchicalMode == HierarchicalMode.UseChildTables))) {
+                        num = (num + this.Grid.GC());
+                    }
+                    
+                    if (num > 0) {
+                        this.totalWidth = num;
+                    }
+                }
+                
+                return this.totalWidth;
+            }
+        }
+        
+        internal JNSBZ Popup
+        {
+            get
+            {
+                if (popup == null) {
+                    popup = new JNSBZ(this);
+                }
+                
+                return popup;
+            }
+        }
+
+        internal GridEXRow CurrentRow
+        {
+            get
+            {
+                return this.currentRow;
+            }
+            set
+            {
+                this.currentRow = value;
+            }
+        }
+        
+        internal StringBuilder ScriptBuilder
+        {
+            get
+            {
+                if (this.Grid.ParentTable == null) {
+                    if (this.scriptBuilder == null) {
+                        this.scriptBuilder = new StringBuilder();                }
+
+                    return this.scriptBuilder;
+                }
+                else {
+                    return this.Grid.ParentTable.HI().ScriptBuilder;
+                }
+            }
+        }
+
+        internal void RaisePreRender(EventArgs e)
+        {
+            this.OnPreRender(e);
+        }
+        
+        internal void ResetLayout()
+        {
+            this.secondaryCache = null;
+            this.primaryCache = null;
+            this.g();
+            this.axm();
+            this.Grid.SK();
+            this.h();
+            foreach (GridEXTable t in this.Grid.ChildTables) {
+                t.HI().ResetLayout();
+            }
+        }
+        
+        internal void RegisterDefaultStyle()
+        {
+            this.Grid.SK();
+            GridEXFormatStyle defaultStyle = this.Grid.l();
+            defaultStyle.Key = (this.Grid.Name + "_DefaultStyle");
+            
+            if (this.Grid.o()) {
+                defaultStyle.BorderStyle = BorderStyle.None;
+                defaultStyle.Height = Unit.Percentage(100);
+            }
+            
+            if (!defaultStyle.IsEmpty) {
+                Janus.Web.GridEX.Internal.Style style = new Janus.Web.GridEX.Internal.Style(StyleType.RowDefault, defaultStyle);
+                this.Grid.SB(style);
+            }
+        }
+        
+        internal void Unload()
+        {
+            this.Grid.SL();
+            foreach (GridEXTable t in this.Grid.ChildTables) {
+                t.HI().Unload();
+            }
+        }
+        
+        internal void PrepareRender()
+        {
+            this.counter = 0;
+            if (this.Grid.t()) {
+                
+                if (this.Grid.h() || ((this.Grid.ParentTable == null) && (this.Grid.FilterRow != null))) {
+                    foreach (GridEXColumn col in this.Grid.Columns) {
+                        if (col.Visible && (((col.EditType == EditType.TextBox)
+                                    && !col.a_1())
+                                    || (((this.Grid.ParentTable == null)
+                                    && (col.GZ() == 2))
+                                    || (col.GZ() == 12)))) {
+                            
+                            if ((col.PasswordChar != 0) && !col.WordWrap) {
+                                this.Grid.HE()["ShowPasswordings"] = 1;
+                            }
+                            else {
+                                if (!col.a_1()) {
+                                    this.Grid.HE()["ShowEditings"] = 1;
+                                }
+                                else {
+                                    this.Grid.HE()["ShowMultiLineEditings"] = 1;
+                                }
+                            }
+                        }
+                        else if ((col.Visible && (col.EditType == EditType.TextBox) && col.a_1())) {
+                            this.Grid.HE()["ShowMultiLineEditings"] = 1;
+                        }
+                        
+                        if ((col.Visible && !this.Grid.x() && (col.DropDown != null))) {
+                            if (((col.EditType == EditType.MultiColumnDropDown) || (col.EditType == EditType.MultiColumnCombo) || ((this.Grid.ParentTable == null) && (col.GZ() == 17)) || (col.GZ() == 18))) {
+                                col.DropDown.Visible = true;
+                                col.DropDown.a(true);
+                                if ((col.EditType == EditType.MultiColumnCombo || col.GZ() == 17)) {
+                                    col.DropDown.b(true);
+                                }
+                            }
+                        }
+                        
+                        if ((col.Visible && ((col.EditType == EditType.CalendarDropDown) || ((this.Grid.ParentTable == null) && (col.GZ() == 13))))) {
+                            this.Popup.Visible = true;
+                        }
+                        else {
+                            if ((col.Visible && ((col.EditType == EditType.CalendarCombo) || ((this.Grid.ParentTable == null) && (col.GZ() == 14))))) {
+                                this.Popup.Visible = true;
+                            }
+                        }
+                        
+                        if ((this.Grid.f() == InheritableBoolean.True)) {
+                            this.Grid.HE()["ShowProgressiveSearchFocuses"] = 1;
+                        }
+                    }
+                }
+                
+                if ((this.Grid.f() == InheritableBoolean.True)) {
+                    this.Grid.HE()["ShowFocusRectangles"] = 1;
+                }
+            }
+            
+            this.g();
+            this.axm();
+            this.Grid.ClearStyles();
+            this.h();
+            foreach (GridEXTable t in this.Grid.ChildTables) {
+                t.HI().PrepareRender();
+            }
+        }
+        
+        internal void AppendClientData(StringBuilder value)
+        {
+            if (((this.Grid.ParentTable != null) && (this.Grid.ChildLoadingMode == ChildLoadingMode.OnDemand) && !this.Grid.t())) {
+                return;
+            }
+            
+            this.b(value);
+            if ((this.Grid.a_1() && !this.Grid.T())) {
+                this.RegisterHiddenState();
+            }
+
+            foreach (GridEXTable child in this.Grid.ChildTables) {
+                child.HI().AppendClientData(value);
+            }
+        }
+        
+        protected override void OnPreRender(EventArgs e)
+        {
+            base.OnPreRender(e);
+        }
+        
+        public override void RenderBeginTag(HtmlTextWriter output)
+        {
+            if (this.Grid.ParentTable == null) {
+                if (!this.Grid.v() && (this.Grid.OperationMode == OperationMode.CallBack) && !this.Grid.T() && !this.Grid.S()) {
+                    output.AddStyleAttribute("float", "left");
+                }
+                
+                output.AddAttribute(HtmlTextWriterAttribute.Name, this.Grid.Name);
+                if (!this.Grid.ColumnAutoResize) {
+                    
+                    if (this.Grid.Width.IsEmpty) {
+                        if (this.Grid.e()) {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
+                        }
+                    }
+                    else {
+                        if ((this.Grid.RootTable.n() && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed))) {
+                            if (!this.Grid.e()) {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
+                            }
+                            else {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "auto");
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "auto");
+                            }
+                        }
+                        else {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
+                        }
+                    }
+                }
+                
+                base.RenderBeginTag(output);
+            }
+        }
+        
+        public override void RenderEndTag(HtmlTextWriter output)
+        {
+            if (this.Grid.ParentTable == null) {
+                base.RenderEndTag(output);
+            }
+            
+            if (this.Grid.x()) {
+                GridEXDropDown ddwn = this.Grid as GridEXDropDown;
+                if ((ddwn.a() != null) && (ddwn.a() is CheckedComboBox)) {
+                    CheckedComboBox cddwn = ddwn.a() as CheckedComboBox;
+                    cddwn.b(output);
+                }
+            }
+        }
+        
+        protected override void RenderContents(HtmlTextWriter output)
+        {
+            try {
+                if ((this.Grid.ParentTable == null)) {
+                    this.c(output, null, true);
+                    if ((this.Grid.x() == false)) {
+                        this.i(output);
+                    }
+                    
+                    this.e(output);
+                    this.h(output);
+                }
+            }
+            catch (Exception ex) {
+                throw ex;
+            }
+        }
+        
+        private void RegisterHiddenState()
+        {
+            if (((this.Grid.b() == InheritableBoolean.True) || (this.Grid.c() == InheritableBoolean.True))) {
+                this.Grid.Page.ClientScript.RegisterHiddenField(String.Format("ClientAPI_{0}", this.Grid.Name), String.Empty);
+            }
+        }
+        
+        private void AddContainerStyle(HtmlTextWriter output, GridEXFormatStyle style)
+        {
+            if ((style != null)) {
+                if (!style.BackColor.IsEmpty && (this.Grid.o() == false) && (this.Grid.p() == false) && (style.Z() == false)) {
+                    output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(style.BackColor));
+                }
+            }
+            
+            output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+            if ((((this.Grid.ParentTable == null) && this.Grid.n()) && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed)) == false) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+            }
+            
+            if (!this.Grid.e()) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Left, "0px");
+            }
+            
+            if (style != null && !style.Height.IsEmpty) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Height, style.Height.ToString());
+            }
+        }
+        
+        private void AddTableStyle(HtmlTextWriter output, bool autoResizeFirstTime, GridEXFormatStyle style)
+        {
+            if (this.Grid.ColumnAutoResize) {
+                if (!this.Grid.k()) {
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
+                }
+                
+                if (this.Grid.v()) {
+                    output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
+                }
+            }
+            
+            if (autoResizeFirstTime == false) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Width, "100%");
+            }
+            
+            if ((this.Grid.A() == false) && (this.Grid.v() == false)) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+            }
+            
+            if (((style != null) && !style.u())) {
+                style.c(output);
+            }
+            
+            if (style != null && style.Z()) {
+                output.AddAttribute(HtmlTextWriterAttribute.Class, style.CssClass);
+            }
+        }
+        
+        private void AddScrollAreaStyle(HtmlTextWriter output, bool autoResizeFirstTime)
+        {
+            output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+            if (!this.Grid.BackColor.IsEmpty) {
+                output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(this.Grid.BackColor));
+            }
+            
+            output.AddStyleAttribute(HtmlTextWriterStyle.Width, "100%");
+            if ((autoResizeFirstTime == false)) {
+                if ((this.Grid.ColumnAutoResize && this.Grid.b())) {
+                    
+                    if (!this.Grid.Height.IsEmpty) {
+                        if ((this.Grid.Height.Type != UnitType.Percentage)) {
+                            if ((this.Grid.Height.Type == UnitType.Pixel)) {
+                                int value = (ControlDataManager.GX(this.Grid.Height) - this.Grid.e());
+                                output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
+                            }
+                            else {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Grid.Height.ToString());
+                            }
+                        }
+                    }
+                    
+                    if ((this.Grid.e() == false)) {
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "visible");
+                    }
+                    else {
+                        if ((this.Grid.h() == false)) {
+                            
+                            output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "auto");
+                            if (this.scrollVertically == true) {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "auto");
+                            }
+                            else {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "visible");
+                            }
+                        }
+                        else {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "visible");
+                            output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "auto");
+                        }
+                    }
+                }
+                else {
+                    if (!this.Grid.Height.IsEmpty && (!this.Grid.b() || (this.Grid.Height.Type == UnitType.Percentage) == false)) {
+                        if ((this.Grid.Height.Type == UnitType.Pixel)) {
+                            int value = (ControlDataManager.GX(this.Grid.Height) - this.Grid.e());
+                            output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(value).ToString());
+                        }
+                        else {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Grid.Height.ToString());
+                        }
+                    }
+                    
+                    if ((this.Grid.e() == false)) {
+                        output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "visible");
+                    }
+                    else {
+                        if (!this.Grid.Width.IsEmpty) {
+                            if (((this.Grid.RootTable.n() && (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed)) && !this.Grid.Width.IsEmpty && (this.Grid.Width.Type == UnitType.Pixel))) {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "auto");
+                            }
+                            else {
+                                output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "visible");
+                            }
+                        }
+                        
+                        if (this.scrollVertically == true) {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "auto");
+                        }
+                        else {
+                            output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "visible");
+                        }
+                    }
+                }
+            }
+            else {
+                output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "auto");
+            }
+        }
+
+        internal bool IsNonDataRow(GridEXRow row)
+        {
+            if (row == null) {
+                return true;
+            }
+            
+            if (row.RowType == RowType.GroupHeader) {
+                return true;
+            }
+            
+            if (row.RowType == RowType.NewRecord) {
+                return true;
+            }
+            
+            if (row.RowType == RowType.FilterRow) {
+                return true;
+            }
+            
+            if (row.RowType == RowType.TotalRow) {
+                return true;
+            }
+            
+            return false;
+        }
+        
+        private bool IsRecordLevelRow(GridEXRow row)
+        {
+            if (row == null) {
+                return false;
+            }
+            
+            if (row.RowType == RowType.Record) {
+                if ((row.ParentRow == null || (row.ParentRow.RowType == RowType.Record))) {
+                    return true;
+                }
+            }
+            
+            if ((row.RowType == RowType.Record) && (row.ParentRow != null) && (row.ParentRow.RowType == RowType.GroupHeader)) {
+                return true;
+            }
+            
+            if ((row.RowType == RowType.GroupHeader) && (row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record)) {
+                return true;
+            }
+            
+            if ((row.RowType == RowType.NewRecord) && (row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record)) {
+                return true;
+            }
+            
+            if ((row.RowType == RowType.TotalRow) && (row.ParentRow != null) && (row.ParentRow.RowType == RowType.Record)) {
+                return true;
+            }
+            
+            return false;
+        }
+    }
+}

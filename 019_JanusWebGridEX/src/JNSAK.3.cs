@@ -1,0 +1,729 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Internal;
+using Janus.Web.Data;
+using Janus.Web.Common;
+
+
+namespace Janus.Web.GridEX
+{
+	#region Rows
+
+	/// <summary>
+	/// Represents a group header row in the 
+	/// <see cref="Janus.Web.GridEX.GridEX">GridEX</see> control.
+	/// </summary>
+    internal partial class JNSAK : WebControl, INamingContainer, IPostBackEventHandler
+    {
+		private void o(HtmlTextWriter writer)
+		{
+			if (this.a() == null)
+				return;
+
+			int innerRowsMarginLef = -1;
+			int childWidth = -1;
+			int indent = -1;
+
+			bool blockedChildren = this.a().o() || this.a().p();
+			JNSCC groupStyles = (JNSCC) this.a().a().s();
+			GridEXFormatStyle baseStyle = this.a().a();
+
+			AddAttributesToRender(writer);
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+
+			if (!this.a().b())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+			}
+			else
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+
+            writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+
+            if (this.a().b())
+            {
+                if ((this.a().Group.Index > 0) || ((this.a().ParentTable != null)))
+                {
+                    writer.AddStyleAttribute("MARGIN-LEFT", "-1px");
+                }
+            }
+
+			childWidth = e();
+
+			indent = this.a().d();
+
+			if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+				innerRowsMarginLef = (((JanusCollectionBase) this.a().Groups).Count - 1) * JNSAW.ayr(this.a().GroupIndent);
+			else
+				innerRowsMarginLef = ((JanusCollectionBase) this.a().Groups).Count * JNSAW.ayr(this.a().GroupIndent);
+
+			if (this.a().Group.Index != 0)
+				innerRowsMarginLef -= this.a().Group.Index * JNSAW.ayr(this.a().GroupIndent);
+
+			if (!this.a().e() || this.a().f())
+			{
+				if (childWidth > 0)
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(indent + innerRowsMarginLef).ToString());
+			}
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+
+			if (this.a().b())
+			{
+				if (!this.a().e() || this.a().f())
+				{
+					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+					if (vb.ParentRow != null)
+					{
+						vb.ParentRow.a().i(writer);
+					}
+
+					if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.a().Indent.ToString());
+						writer.RenderBeginTag(HtmlTextWriterTag.Col);
+						writer.RenderEndTag();
+					}
+
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(indent + innerRowsMarginLef).ToString());
+					writer.RenderBeginTag(HtmlTextWriterTag.Col);
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+				}
+			}
+
+			int width;
+			int groupOffset;
+			GridEXFormatStyle groupHeaderActionStyle;
+			GridEXFormatStyle groupHeaderActionJunctionStyle;
+            string srcImage, srcImgClientFilter, srcImageAndDesigner, strAlign, strBorder, srcImgClientFilter2;
+            GridEXFormatStyle groupHeaderActionStyle2;
+			int count;
+			string[] infoProperties;
+			string[] infoRangeProperties;
+			string[] infoPropertiesImags;
+			string[] infoRangePropertiesImgs;
+
+			GridEXFormatStyle groupHeaderChildStyle;
+
+			if (vb.ParentRow != null)
+			{
+				FontUnit valSource = baseStyle.Font.Size;
+				if (!valSource.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, baseStyle.Font.Size.ToString()); }
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+			if (vb.ParentRow != null)
+			{
+				this.a().adq = this.a();
+				vb.ParentRow.a().g(writer);
+				this.a().adq = null;
+			}
+
+			if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
+            {
+				vg = true;
+				f(writer);
+				vg = true;
+            }
+
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+
+			if (!((this.a().o() || this.a().p())))
+			{
+				writer.AddStyleAttribute("HORIZONTAL-ALIGN", "center");
+			}
+
+			if (!this.a().b())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+			}
+			else
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+
+			if (this.a().b())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("G{0}", this.a().e()));
+			}
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+
+			if (this.a().Selected)
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, b().ClassName);
+			else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
+				this.a().AddDesignStyleAttributes(writer);
+			else
+				writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) GridEXRowType.GroupHeaderRow).ToString());
+			c(writer);
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+			writer.RenderBeginTag(HtmlTextWriterTag.Td);
+			writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+
+            writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+
+			if (this.a().b())
+			{
+				writer.AddStyleAttribute("MARGIN", "0px 0px 0px -1px");
+			}
+
+			if (this.a().p())
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+			writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(this.a().GroupIndent)).ToString());
+			writer.RenderBeginTag(HtmlTextWriterTag.Col);
+			writer.RenderEndTag();
+
+			width = (innerRowsMarginLef + indent) - JNSAW.ayr(this.a().GroupIndent) + (this.a().RenderGroupRowsInStrictMode ? this.a().atm(this.a().Group.Index) : 0);
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
+
+			if (this.a().Group.Index != 0)
+			{
+				groupOffset = this.a().Group.Index * JNSAW.ayr(this.a().GroupIndent);
+				if (this.a().e())
+					groupOffset += this.a().RenderGroupRowsInStrictMode ? this.a().b(this.a().Group.Index) : 0;
+				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
+			}
+			writer.RenderBeginTag(HtmlTextWriterTag.Col);
+			writer.RenderEndTag();
+
+			writer.RenderEndTag();
+
+			{
+				FontUnit valSource = baseStyle.Font.Size;
+				if (!valSource.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, baseStyle.Font.Size.ToString()); }
+				if (!this.a().e())
+				{
+					Unit valSource0 = baseStyle.Height;
+					if (!valSource0.IsEmpty) { writer.AddStyleAttribute(HtmlTextWriterStyle.Height, baseStyle.Height.ToString()); }
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+				if (this.a().ChildLoadingMode == ChildLoadingMode.OnPageLoad)
+					writer.AddAttribute(HtmlTextWriterAttribute.Name, "GR");
+
+
+				if (blockedChildren)
+				{
+					srcImage = string.Empty;
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, this.a().GroupIndent.ToString());
+
+					if (this.a().p())
+					{
+						groupHeaderActionStyle = new GridEXFormatStyle();
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
+						else
+							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
+						groupHeaderActionStyle.AddAttributesToRender(writer);
+					}
+					else if (this.a().n())
+					{
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							srcImage = this.a().SchemeItems[GridEXSchemeItem.GroupHeaderActionOutlook2003];
+						else
+							srcImage = this.a().SchemeItems[GridEXSchemeItem.GroupHeaderAction];
+					}
+					else
+					{
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
+						else
+							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderAction);
+					}
+
+					if ((this.a().Expanded == false) && (this.a().GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
+					{
+						if (this.a().n())
+							srcImage += " " + this.a().SchemeItems[GridEXSchemeItem.GroupHeaderActionJunction];
+						else
+						{
+							groupHeaderActionJunctionStyle = new GridEXFormatStyle();
+							a().a().a(groupHeaderActionJunctionStyle, GridEXSchemeElement.GroupHeaderActionJunction);
+							if (groupHeaderActionJunctionStyle.BorderBottom != "")
+								writer.AddStyleAttribute("BORDER-RIGHT", groupHeaderActionJunctionStyle.BorderBottom);
+						}
+					}
+
+					if (srcImage != "")
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, srcImage);
+
+				}
+				else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
+					groupStyles.a(writer);
+				else
+				{
+					if (this.a().Expanded)
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.c());
+						if (groupStyles.anx.Z())
+						{
+							if (JNSAW.ayr(groupStyles.ann) > 0)
+							{
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(JNSAW.ayr(groupStyles.ann) - (1)).ToString());
+							}
+							else
+							{
+								writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel((0)).ToString());
+							}
+						}
+					}
+					else
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.a());
+				}
+
+				if ((this.a().ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
+				{
+					if (this.a().Expanded)
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+					else
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+				}
+
+				writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
+
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				if ((this.a().ChildLoadingMode == ChildLoadingMode.OnDemand) || (!this.a().b()))
+				{
+					switch (this.a().GroupRowVisualStyle)
+					{
+						default:
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
+							break;
+
+					}
+
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+					if ((!((this.a().o()) || (this.a().p()))) && (this.a().Expanded == true))
+					{
+						if (!groupStyles.anx.Z())
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.d());
+						}
+					}
+					writer.RenderBeginTag(HtmlTextWriterTag.Span);
+
+					if (this.a().e())
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+
+						if (this.a().GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003)
+							writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
+
+						if (this.a().Expanded)
+						{
+							if ((this.a().GroupCollapseImage.Length == 0) && (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+							else
+							{
+								srcImgClientFilter = this.a().GroupCollapseImage;
+								if (srcImgClientFilter.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										else
+											srcImgClientFilter = this.a().h();
+									}
+									else
+										srcImgClientFilter = this.a().h();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter);
+							}
+						}
+						else
+						{
+							if ((this.a().GroupExpandImage.Length == 0) && (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+							else
+							{
+								srcImgClientFilter2 = this.a().GroupExpandImage;
+								if (srcImgClientFilter2.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										else
+											srcImgClientFilter2 = this.a().j();
+									}
+									else
+										srcImgClientFilter2 = this.a().j();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter2);
+							}
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Img);
+						writer.RenderEndTag();
+					}
+					else
+					{
+						if (!this.a().b())
+						{
+							if (this.a().Expanded)
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
+							else
+								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
+
+							writer.AddStyleAttribute("CURSOR", this.a().a());
+							writer.RenderBeginTag(HtmlTextWriterTag.A);
+						}
+
+						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+						writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
+
+						if (this.a().Expanded)
+						{
+							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+							else
+							{
+								if (this.a().GroupCollapseImage.Length == 0)
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().h());
+								else
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().GroupCollapseImage);
+							}
+						}
+						else
+						{
+							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+							else
+							{
+								if (this.a().GroupExpandImage.Length == 0)
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().j());
+								else
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().GroupExpandImage);
+							}
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Img);
+						writer.RenderEndTag();
+					}
+
+					writer.RenderEndTag();	// Span
+				}
+				else
+				{
+					if (this.a().e())
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
+						writer.RenderBeginTag(HtmlTextWriterTag.Span);
+						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+						writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
+
+						if ((this.a().ChildLoadingMode == ChildLoadingMode.OnPageLoad) && (this.a().Expanded))
+						{
+							if ((this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.a().GroupCollapseImage.Length == 0))
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+							else
+							{
+								srcImage = this.a().GroupCollapseImage;
+								if (srcImage.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImage = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										else
+											srcImage = this.a().h();
+									}
+									else
+										srcImage = this.a().h();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImage);
+							}
+						}
+						else
+						{
+							if ((this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.a().GroupExpandImage.Length == 0))
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+							else
+							{
+								srcImgClientFilter = this.a().GroupExpandImage;
+								if (srcImgClientFilter.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImgClientFilter = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										else
+											srcImgClientFilter = this.a().j();
+									}
+									else
+										srcImgClientFilter = this.a().j();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter);
+							}
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Img);
+						writer.RenderEndTag();
+
+						writer.RenderEndTag();	// Span
+					}
+					else
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
+						writer.RenderBeginTag(HtmlTextWriterTag.Span);
+						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+						writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
+
+						if (this.a().Expanded)
+						{
+							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
+							else
+							{
+								srcImgClientFilter2 = this.a().GroupCollapseImage;
+								if (srcImgClientFilter2.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImgClientFilter2 = this.a().a().a(GridEXSchemeElement.GroupCollapseFilterImage);
+										else
+											srcImgClientFilter2 = this.a().h();
+									}
+									else
+										srcImgClientFilter2 = this.a().h();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImgClientFilter2);
+							}
+						}
+						else
+						{
+							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
+							else
+							{
+								srcImageAndDesigner = this.a().GroupExpandImage;
+								if (srcImageAndDesigner.Length == 0)
+								{
+									if ((this.a().o()) || (this.a().p()))
+									{
+										if (!(this.a().n()))
+											srcImageAndDesigner = this.a().a().a(GridEXSchemeElement.GroupExpandFilterImage);
+										else
+											srcImageAndDesigner = this.a().j();
+									}
+									else
+										srcImageAndDesigner = this.a().j();
+								}
+
+								writer.AddAttribute(HtmlTextWriterAttribute.Src, srcImageAndDesigner);
+							}
+						}
+
+						writer.RenderBeginTag(HtmlTextWriterTag.Img);
+						writer.RenderEndTag();
+						writer.RenderEndTag();	// Span
+					}
+				}
+
+				writer.RenderEndTag();	// Td
+				
+				if ((this.a().o()) || (this.a().p()))
+				{
+					if (a().A())
+						writer.AddStyleAttribute(HtmlTextWriterStyle.TextAlign, "right");
+
+					if (this.a().p())
+					{
+						groupHeaderActionStyle2 = new GridEXFormatStyle();
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
+						else
+							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
+						groupHeaderActionStyle2.AddAttributesToRender(writer);
+					}
+					else if (this.a().n())
+					{
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderChild]);
+						else
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderChildOutlook2003]);
+					}
+					else
+					{
+						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChild));
+						else
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
+					}
+				}
+				else
+				{
+					if (!this.a().a().Z())
+					{
+						if (this.a().v() == false)
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ChildClassName);
+						}
+						else
+						{
+							groupHeaderChildStyle = this.a().a();
+							Janus.Web.GridEX.Internal.JNSO.a(groupHeaderChildStyle, this.a().A());
+							if (this.a().A() == false)
+							{
+								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");
+							}
+							else
+							{
+								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "right");
+							}
+							groupHeaderChildStyle.AddAttributesToRender(writer);
+						}
+					}
+					else
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					}
+				}
+
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				b(writer, this.a().a());
+				writer.AddStyleAttribute("DISPLAY", "block");
+				writer.RenderBeginTag(HtmlTextWriterTag.Span);
+
+				if ((this.a().e()) && (this.a().f()))
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Align, "center");
+
+					writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
+					if (this.a().IsChecked)
+						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
+
+					if (JanusClient.SupportsUpLevelScripts(this.a()))
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.a().ClientID, this.a().GetRecordCount()));
+
+					writer.RenderBeginTag(HtmlTextWriterTag.Input);
+					writer.RenderEndTag();
+				}
+
+				strAlign = this.a(this.a().GroupIndent);
+				if (strAlign.Length > 0)
+					writer.Write(strAlign);
+
+				writer.Write(this.a().Group.GroupPrefix);
+				writer.Write("&nbsp;");
+
+				strBorder = this.a().a();
+
+				if (!String.IsNullOrEmpty(strBorder))
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
+					writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
+
+					writer.AddAttribute(HtmlTextWriterAttribute.Src, strBorder);
+					writer.RenderBeginTag(HtmlTextWriterTag.Img);
+					writer.RenderEndTag();
+					writer.Write("&nbsp;");
+				}
+
+				writer.Write(this.a().GroupCaption);
+				writer.Write("&nbsp;");
+
+				if (this.a().ShowGroupConditionCount)
+				{
+					count = this.a().GroupConditionCount;
+					if (count > 0)
+					{
+						writer.Write(String.Format("{0}{1}", count, this.a().GroupConditionCountTitle));
+						writer.Write("&nbsp;");
+					}
+				}
+
+				if (this.a().CompleteGroupInfo != GroupInfo.None || this.a().BrokenGroupInfo != GroupInfo.None)
+				{
+					if ((this.a().CompleteGroupInfo != GroupInfo.None) && (this.a().f()))
+					{
+						if (this.a().CompleteGroupInfo == GroupInfo.Count)
+						{
+							infoProperties = this.a().GroupCountInfoText.Split('|');
+							if (infoProperties.Length == 2)
+							{
+								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.a().a(this.a(), this.a().w()), infoProperties[1]));
+							}
+						}
+						else
+						{
+							infoRangeProperties = this.a().GroupRangeInfoText.Split('|');
+							if (infoRangeProperties.Length == 4)
+							{
+								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.a().a(this.a(), this.a().w()), infoRangeProperties[2], infoRangeProperties[3]));
+							}
+						}
+					}
+					else if ((this.a().BrokenGroupInfo != GroupInfo.None) && (this.a().e()))
+					{
+						if (this.a().BrokenGroupInfo == GroupInfo.Count)
+						{
+							infoPropertiesImags = this.a().GroupCountInfoText.Split('|');
+							if (infoPropertiesImags.Length == 2)
+							{
+								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.a().a(this.a(), this.a().w()), infoPropertiesImags[1]));
+							}
+						}
+						else
+						{
+							infoRangePropertiesImgs = this.a().GroupRangeInfoText.Split('|');
+							if (infoRangePropertiesImgs.Length == 4)
+							{
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.a().bga(), infoRangePropertiesImgs[1], this.a().bgc(), infoRangePropertiesImgs[2], this.a().GetRecordCount(this.a()), infoRangePropertiesImgs[3]));
+							}
+						}
+					}
+				}
+
+				writer.RenderEndTag();		// Span
+
+				writer.RenderEndTag();		// Td
+				writer.RenderEndTag();		// Tr
+				writer.RenderEndTag();		// Table
+				writer.RenderEndTag();		// Td
+
+				writer.RenderEndTag();		// Tr
+				writer.RenderEndTag();		// Table
+				writer.RenderEndTag();		// Td
+				writer.RenderEndTag();		// Tr
+
+				writer.RenderEndTag();		// Table
+				writer.RenderEndTag();		// Td
+				writer.RenderEndTag();		// Tr
+			}
+        }
+
+    }
+
+
+	#endregion
+
+
+
+}

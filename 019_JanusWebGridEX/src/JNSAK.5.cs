@@ -1,0 +1,647 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using Janus.Web.GridEX.Internal;
+
+namespace Janus.Web.GridEX
+{
+	internal partial class JNSAK : WebControl, INamingContainer, System.Web.UI.IPostBackEventHandler
+	{
+		private GridEXRow vb;
+		private void r(HtmlTextWriter z)
+		{
+			if (this.a() == null)
+			{
+				return;
+			}
+			GridEXFormatStyle formatStyle = this.a().a();
+			if (this.a().PreviewRow)
+			{
+				bool flag = this.a().Selected;
+				this.AddAttributesToRender(z);
+				z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				{
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+					if (this.a().AllowColWidthResize)
+					{
+						z.AddStyleAttribute("table-layout", "fixed");
+						if (!this.a().e() && (!this.a().Hierarchical || this.a().HierarchicalMode == HierarchicalMode.UseChildTables))
+						{
+							z.AddStyleAttribute(HtmlTextWriterStyle.Width, this.d().ToString());
+						}
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					if (!this.a().e())
+					{
+						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+						this.j(z);
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+						z.RenderBeginTag(HtmlTextWriterTag.Col);
+						z.RenderEndTag();
+						z.RenderEndTag();
+					}
+					if (formatStyle != null)
+					{
+						FontUnit size = formatStyle.Font.Size;
+						if (!size.IsEmpty)
+						{
+							z.AddStyleAttribute(HtmlTextWriterStyle.FontSize, formatStyle.Font.Size.ToString());
+						}
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+					this.a().adq = this.a();
+					this.k(z);
+					this.a().adq = null;
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+					if (!this.a().AllowCellWidthResize)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					}
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					if (!this.a().o())
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.a().e()));
+						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+						if (this.a().AllowColWidthResize)
+						{
+							z.AddStyleAttribute("table-layout", "fixed");
+							if (!this.a().e())
+							{
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+							}
+						}
+					}
+					if (this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					if (!this.a().o() && this.a().AllowColWidthResize)
+					{
+						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+						if (this.a().f() == InheritableBoolean.True)
+						{
+							int num = -1;
+							if (this.a().PreviewRow)
+							{
+								num = this.a().b(RowHeaderType.RowWithPreview, null);
+							}
+							else
+							{
+								num = this.a().b(RowHeaderType.Row, null);
+							}
+							if (num != -1)
+							{
+								z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(num).ToString());
+							}
+							z.RenderBeginTag(HtmlTextWriterTag.Col);
+							z.RenderEndTag();
+						}
+						if (this.a().ExpandablePreviewRows)
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Type, "NUMBER");
+							z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(18).ToString());
+							z.RenderBeginTag(HtmlTextWriterTag.Col);
+							z.RenderEndTag();
+						}
+						this.e(z);
+						z.RenderEndTag();
+					}
+					if (!this.a().o())
+					{
+						if (flag)
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+						}
+						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						{
+							this.a().AddDesignStyleAttributes(z);
+						}
+						else
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						}
+						if (this.a().AllowMultiSelect)
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
+						}
+						if (this.a().ExpandRowByRow)
+						{
+							this.b(z);
+						}
+						this.c(z);
+					}
+					else
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.Height, "2px");
+					}
+					if (this.a().PreviewRow)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Type, 4.ToString());
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Type, 3.ToString());
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				}
+				if (this.a().o())
+				{
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					this.a().f();
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
+					if (flag)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					}
+					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					{
+						this.a().AddDesignStyleAttributes(z);
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					}
+					if (this.a().AllowMultiSelect)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
+					}
+					if (this.a().ExpandRowByRow)
+					{
+						this.b(z);
+					}
+					if (this.a().PreviewRow)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Type, 4.ToString());
+					}
+					this.c(z);
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				}
+				if (this.a().f() == InheritableBoolean.True)
+				{
+					if (this.a().PreviewRow)
+					{
+						this.a().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.a());
+					}
+					else
+					{
+						this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
+					}
+				}
+				if (this.a().ExpandablePreviewRows)
+				{
+					if (this.a().PreviewRow)
+					{
+						this.a().c(z, this.a().PreviewRowVisible);
+					}
+					else
+					{
+						this.a().l(z);
+					}
+				}
+				if (this.a().o())
+				{
+					GridEXColumnSetCollection columnSets = this.a().ColumnSets;
+					IEnumerator enumerator = columnSets.a().GetEnumerator();
+					try
+					{
+						while (enumerator.MoveNext())
+						{
+							GridEXColumnSet current = (GridEXColumnSet)enumerator.Current;
+							if (current.Visible)
+							{
+								z.WriteLine();
+								z.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+								z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+								Unit width = current.Width;
+								if (!width.IsEmpty && this.a().AllowCellWidthResize)
+								{
+									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current.Width.ToString());
+								}
+								width = this.a().ColumnSetRowHeight;
+								if (!width.IsEmpty)
+								{
+									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+								}
+								z.RenderBeginTag(HtmlTextWriterTag.Td);
+								this.a(current, z, formatStyle);
+								z.RenderEndTag();
+							}
+						}
+					}
+					finally
+					{
+						IDisposable disposable = enumerator as IDisposable;
+						if (disposable != null)
+						{
+							disposable.Dispose();
+						}
+					}
+					if (!this.a().b())
+					{
+						if (this.a().h() || this.a().j())
+						{
+							this.h(z, formatStyle);
+						}
+					}
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+				}
+				else
+				{
+					this.j(z, formatStyle);
+				}
+				z.RenderEndTag();
+				if (this.a().PreviewRow)
+				{
+					z.AddAttribute(HtmlTextWriterAttribute.Type, 6.ToString());
+					if (flag)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().g().ClassName);
+					}
+					else if (this.a().AllowMultiSelect)
+					{
+						if (this.a().DesignTimeSelected)
+						{
+							this.a().a().c().AddDesignStyleAttributes(z);
+						}
+						else
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().c().ClassName);
+						}
+					}
+					else if (this.a().DesignTimeSelected)
+					{
+						this.a().a().f().AddDesignStyleAttributes(z);
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().f().ClassName);
+					}
+					if (this.a().AllowMultiSelect)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
+					}
+					this.d(z);
+					if (!this.a().PreviewRowVisible)
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+					if (this.a().o())
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+						z.RenderBeginTag(HtmlTextWriterTag.Td);
+						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+						z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+						z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+						if (this.a().AllowColWidthResize)
+						{
+							z.AddStyleAttribute("table-layout", "fixed");
+							z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowPreviewData{0}", this.a().e()));
+						}
+						z.RenderBeginTag(HtmlTextWriterTag.Table);
+						if (this.a().AllowColWidthResize)
+						{
+							z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+							z.AddAttribute(HtmlTextWriterAttribute.Width, this.a().c().ToString());
+							if (this.a().ParentRow != null && this.a().ParentRow.RowType == RowType.GroupHeader)
+							{
+								int num2 = 0;
+								if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								{
+									num2 = (this.a().Groups.Count - 1) * JNSAW.ayr(this.a().GroupIndent);
+								}
+								else
+								{
+									num2 = this.a().Groups.Count * JNSAW.ayr(this.a().GroupIndent);
+								}
+								if (num2 != 0)
+								{
+									z.AddAttribute("marginLeft", num2.ToString());
+								}
+							}
+							z.RenderBeginTag(HtmlTextWriterTag.Col);
+							z.RenderEndTag();
+							z.RenderEndTag();
+						}
+						z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
+						z.RenderBeginTag(HtmlTextWriterTag.Tr);
+					}
+					if (this.a().f() == InheritableBoolean.True)
+					{
+						this.a().drawHeaderElement(z, RowHeaderType.RowPreview, this.a());
+					}
+					ColumnCell columnCell = (ColumnCell)this.a().a().e();
+					if (!this.a().o())
+					{
+						int num3 = (int)this.a().a().a()["ColumnCount"];
+						if (this.a().ExpandablePreviewRows)
+						{
+							num3++;
+						}
+						z.AddAttribute(HtmlTextWriterAttribute.Colspan, num3.ToString());
+					}
+					if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					{
+						columnCell.AddDesignStyleAttributes(z);
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, columnCell.ClassName);
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					if (this.a().DesignTimeSelected || (!this.a().AllowDelete && !this.a().AllowEdit))
+					{
+						columnCell.AddDesignChildStyleAttributes(z);
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, columnCell.ChildClassName);
+					}
+					z.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
+					z.RenderBeginTag(HtmlTextWriterTag.Span);
+					if (this.a().PreviewRowTemplate != null)
+					{
+						this.a().PreviewRowTemplate.RenderControl(z);
+					}
+					else
+					{
+						z.Write(this.a().PreviewRowText);
+					}
+					z.RenderEndTag();
+					z.RenderEndTag();
+					if (this.a().o())
+					{
+						z.RenderEndTag();
+						z.RenderEndTag();
+						z.RenderEndTag();
+					}
+					z.RenderEndTag();
+				}
+				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				{
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					return;
+				}
+			}
+			else
+			{
+				bool flag2 = this.a().Selected;
+				this.AddAttributesToRender(z);
+				z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				{
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+					if (this.a().AllowColWidthResize)
+					{
+						z.AddStyleAttribute("table-layout", "fixed");
+						if ((!this.a().e() || this.a().f()) && (!this.a().Hierarchical || this.a().HierarchicalMode == HierarchicalMode.UseChildTables))
+						{
+							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
+						}
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					if (!this.a().e() || this.a().f())
+					{
+						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+						this.j(z);
+						z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+						z.RenderBeginTag(HtmlTextWriterTag.Col);
+						z.RenderEndTag();
+						z.RenderEndTag();
+					}
+					if (formatStyle != null)
+					{
+						FontUnit size = formatStyle.Font.Size;
+						if (!size.IsEmpty)
+						{
+							z.AddStyleAttribute(HtmlTextWriterStyle.FontSize, formatStyle.Font.Size.ToString());
+						}
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+					this.a().adq = this.vb;
+					this.k(z);
+					this.a().adq = null;
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					if (!this.a().AllowCellWidthResize)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					}
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					if (!this.a().o())
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("GridEXRowData{0}", this.a().e()));
+						z.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
+						if (this.a().AllowColWidthResize)
+						{
+							z.AddStyleAttribute("table-layout", "fixed");
+							if (!this.a().e() || this.a().f())
+							{
+								z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+							}
+						}
+					}
+					if (this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
+					}
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					if (!this.a().o() && this.a().AllowColWidthResize)
+					{
+						z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+						if (this.a().f() == InheritableBoolean.True)
+						{
+							int num4 = -1;
+							if (this.a().PreviewRow)
+							{
+								num4 = this.a().b(RowHeaderType.RowWithPreview, null);
+							}
+							else
+							{
+								num4 = this.a().b(RowHeaderType.Row, null);
+							}
+							if (num4 != -1)
+							{
+								z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(num4).ToString());
+							}
+							z.RenderBeginTag(HtmlTextWriterTag.Col);
+							z.RenderEndTag();
+						}
+						this.e(z);
+						z.RenderEndTag();
+					}
+					if (!this.a().o())
+					{
+						if (flag2)
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+						}
+						else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+						{
+							this.a().AddDesignStyleAttributes(z);
+						}
+						else
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+						}
+						if (this.a().AllowMultiSelect)
+						{
+							z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
+						}
+						if (this.a().ExpandRowByRow)
+						{
+							this.b(z);
+						}
+						this.c(z);
+					}
+					else
+					{
+						z.AddStyleAttribute(HtmlTextWriterStyle.Height, "2px");
+					}
+					z.AddAttribute(HtmlTextWriterAttribute.Type, 3.ToString());
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				}
+				if (this.a().o())
+				{
+					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+					z.RenderBeginTag(HtmlTextWriterTag.Td);
+					z.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
+					z.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
+					this.a().f();
+					z.RenderBeginTag(HtmlTextWriterTag.Table);
+					z.AddAttribute(HtmlTextWriterAttribute.Height, "2px");
+					if (flag2)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					}
+					else if ((this.a().DesignTimeSelected && !this.a().n()) || (!this.a().AllowDelete && !this.a().AllowEdit))
+					{
+						this.a().AddDesignStyleAttributes(z);
+					}
+					else
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					}
+					if (this.a().AllowMultiSelect)
+					{
+						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
+					}
+					if (this.a().ExpandRowByRow)
+					{
+						this.b(z);
+					}
+					this.c(z);
+					z.RenderBeginTag(HtmlTextWriterTag.Tr);
+				}
+				if (this.a().f() == InheritableBoolean.True)
+				{
+					this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
+				}
+				if (this.a().PreviewRow && this.a().ExpandablePreviewRows && this.a().PreviewRow)
+				{
+					this.a().c(z, false);
+				}
+				if (this.a().o())
+				{
+					GridEXColumnSetCollection columnSets2 = this.a().ColumnSets;
+					IEnumerator enumerator2 = columnSets2.a().GetEnumerator();
+					try
+					{
+						while (enumerator2.MoveNext())
+						{
+							GridEXColumnSet current2 = (GridEXColumnSet)enumerator2.Current;
+							if (current2.Visible)
+							{
+								z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
+								z.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
+								Unit width2 = current2.Width;
+								if (!width2.IsEmpty && this.a().AllowCellWidthResize)
+								{
+									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current2.Width.ToString());
+								}
+								width2 = this.a().ColumnSetRowHeight;
+								if (!width2.IsEmpty)
+								{
+									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+								}
+								z.RenderBeginTag(HtmlTextWriterTag.Td);
+								this.a(current2, z, formatStyle);
+								z.RenderEndTag();
+							}
+						}
+					}
+					finally
+					{
+						IDisposable disposable2 = enumerator2 as IDisposable;
+						if (disposable2 != null)
+						{
+							disposable2.Dispose();
+						}
+					}
+					if (!this.a().b())
+					{
+						if (this.a().h() || this.a().j())
+						{
+							this.h(z, formatStyle);
+						}
+					}
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+				}
+				else
+				{
+					this.j(z, formatStyle);
+				}
+				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				{
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+					z.RenderEndTag();
+				}
+				z.RenderEndTag();
+			}
+		}
+	}
+}

@@ -1,0 +1,513 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+
+using Janus.Web.Data;
+
+namespace Janus.Web.GridEX
+{
+	internal partial class JNSAK : System.Web.UI.WebControls.WebControl, System.Web.UI.INamingContainer, System.Web.UI.IPostBackEventHandler
+	{
+		private void RenderTotalRow(HtmlTextWriter writer)
+		{
+			if(this.a() == null)
+			{
+				return;
+			}
+			GridEXFormatStyle formatStyle = this.a().a();
+			bool selected = this.a().Selected;
+			this.AddAttributesToRender(writer);
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+			bool nested = (vb.ParentRow != null || this.a().Hierarchical || (this.a().ParentTable == null && this.a().Groups.Count > 0)) && (this.a().ParentTable != null || !this.a().n() || this.a().TotalRowPosition != TotalRowPosition.BottomFixed);
+			bool fixedBottomTotal = this.a().ParentTable == null && this.a().Groups.Count > 0 && this.a().n() && this.a().TotalRowPosition == TotalRowPosition.BottomFixed;
+			if(nested || fixedBottomTotal)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				if(!this.a().b())
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+				}
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
+				if(this.a().b())
+				{
+					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
+					if(!this.a().e())
+					{
+						int width = this.d();
+						if(this.a().ParentRow != null)
+						{
+							width += JNSAW.ayr(this.a().Indent);
+						}
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
+					}
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Table);
+				if(this.a().b() && !this.a().e())
+				{
+					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+					this.j(writer);
+					if(vb.ParentRow != null)
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.a().Indent.ToString());
+						writer.RenderBeginTag(HtmlTextWriterTag.Col);
+						writer.RenderEndTag();
+					}
+					writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(this.a().c()).ToString());
+					writer.RenderBeginTag(HtmlTextWriterTag.Col);
+					writer.RenderEndTag();
+					writer.RenderEndTag();
+				}
+				if(formatStyle != null)
+				{
+					FontUnit fontSize = formatStyle.Font.Size;
+					if(!fontSize.IsEmpty)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, formatStyle.Font.Size.ToString());
+					}
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+				if(vb.ParentRow != null)
+				{
+					this.a().adq = this.a();
+					vb.ParentRow.a().g(writer);
+					this.a().adq = null;
+					this.f(writer);
+				}
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				if(!this.a().b())
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+				}
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
+				writer.AddAttribute(HtmlTextWriterAttribute.Id, String.Format(global::a.asl("ᓤᒙᓦᓈᓒ"), this.a().e().ToString()));
+				if(!this.a().o())
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Position, global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
+					if(this.a().b())
+					{
+						writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
+					}
+					if(!this.a().e())
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
+					}
+				}
+				if(this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Table);
+				if(!this.a().o() && this.a().b())
+				{
+					writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+					if(this.a().f() == InheritableBoolean.True)
+					{
+						int headerWidth = this.a().b(RowHeaderType.TotalRow, null);
+						if(headerWidth != -1)
+						{
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
+						}
+						writer.RenderBeginTag(HtmlTextWriterTag.Col);
+						writer.RenderEndTag();
+					}
+					this.e(writer);
+					writer.RenderEndTag();
+				}
+				if(!this.a().o())
+				{
+					if(selected)
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+					}
+					else if(this.a().v() || (!this.a().b() && !this.a().d()))
+					{
+						this.a().AddDesignStyleAttributes(writer);
+					}
+					else
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+					}
+					this.c(writer);
+				}
+				else
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
+				}
+				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+			}
+			if(this.a().o())
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒚ"));
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
+				this.a().f();
+				writer.RenderBeginTag(HtmlTextWriterTag.Table);
+				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
+				if(selected)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+				}
+				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				{
+					this.a().AddDesignStyleAttributes(writer);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				}
+				this.c(writer);
+				writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+			}
+			if(this.a().f() == InheritableBoolean.True)
+			{
+				this.a().a(writer, RowHeaderType.TotalRow);
+			}
+			if(this.a().ExpandablePreviewRows && this.a().Groups != null && this.a().Groups.Count == 0)
+			{
+				this.a().l(writer);
+			}
+			if(this.a().o())
+			{
+				Array columnSets = this.a().ColumnSets.a();
+				foreach(GridEXColumnSet columnSet in columnSets)
+				{
+					if(columnSet.Visible)
+					{
+						writer.WriteLine();
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, global::a.asl("ᓝᓘᓙ"));
+						if(!columnSet.Width.IsEmpty && this.a().e())
+						{
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Width, columnSet.Width.ToString());
+						}
+						if(!this.a().ColumnSetRowHeight.IsEmpty)
+						{
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+						}
+						writer.RenderBeginTag(HtmlTextWriterTag.Td);
+						this.a(columnSet, writer, formatStyle);
+						writer.RenderEndTag();
+					}
+				}
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+			else
+			{
+				this.c(writer, formatStyle);
+			}
+			if(nested || fixedBottomTotal)
+			{
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+				writer.RenderEndTag();
+			}
+			writer.RenderEndTag();
+		}
+
+		private void AddTotalRowAttributes(HtmlTextWriter writer)
+		{
+			GridEXFormatStyle formatStyle = this.a().a();
+			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
+			this.a(writer, formatStyle);
+			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			{
+				if(this.a().Selected)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+				}
+				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				{
+					this.a().AddDesignStyleAttributes(writer);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				}
+				this.c(writer);
+			}
+		}
+
+		private void AddGroupFooterAttributes(HtmlTextWriter writer)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.GroupFooter)).ToString());
+		}
+
+		private void AddGroupHeaderAttributes(HtmlTextWriter writer)
+		{
+			this.a().a();
+			if(this.a().e())
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.GroupHeader)).ToString());
+			if(this.a().Expanded)
+			{
+				writer.AddAttribute(global::a.asl("ᓜᓝᓊᓝᓞᓜ"), global::a.asl("ᒚ"));
+			}
+		}
+
+		private void AddFilterRowAttributes(HtmlTextWriter writer)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.FilterRow)).ToString());
+			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			{
+				if(this.a().Selected)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				}
+				this.c(writer);
+			}
+		}
+
+		private void AddNewRecordAttributes(HtmlTextWriter writer)
+		{
+			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.NewRecord)).ToString());
+			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			{
+				if(this.a().Selected)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				}
+				this.c(writer);
+			}
+		}
+
+		private void AddRecordAttributes(HtmlTextWriter writer)
+		{
+			GridEXFormatStyle formatStyle = this.a().a();
+			if(this.a().e())
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
+			}
+			this.a(writer);
+			if(!this.a().Hierarchical && vb.ParentRow == null)
+			{
+				if(this.a().n() || this.a().PreviewRow)
+				{
+					if(this.a().i())
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.Record)).ToString());
+					}
+					else
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.MiscRecord)).ToString());
+					}
+					this.a(writer, formatStyle, true);
+				}
+			}
+			else if(this.a().Hierarchical || vb.ParentRow != null)
+			{
+				if(!this.a().n())
+				{
+					this.a(writer, formatStyle, false);
+				}
+			}
+			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null)
+			{
+				if(this.a().Selected)
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
+				}
+				else if(this.a().v() || (!this.a().b() && !this.a().d()))
+				{
+					this.a().AddDesignStyleAttributes(writer);
+				}
+				else
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().ClassName);
+				}
+				if(this.a().x())
+				{
+					this.b(writer);
+				}
+				if(this.a().a())
+				{
+					writer.AddAttribute(HtmlTextWriterAttribute.Alt, global::a.asl("ᒚ"));
+				}
+				this.c(writer);
+			}
+			if(this.a().Expanded)
+			{
+				writer.AddAttribute(global::a.asl("ᓜᓝᓊᓝᓞᓜ"), global::a.asl("ᒚ"));
+			}
+			if(this.a().SendDataKeyValuesToClient && this.a().CompositeDataKeyValues != null)
+			{
+				string[] keyValues = new string[(this.a().CompositeDataKeyValues.Length)];
+				for(int i = 0; i < this.a().CompositeDataKeyValues.Length; i++)
+				{
+					keyValues[i] = Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.a().CompositeDataKeyValues[i]);
+				}
+				writer.AddAttribute(global::a.asl("ᓔᓎᓢᓜ"), String.Join(global::a.asl("ᒍ"), keyValues), true);
+			}
+		}
+
+		protected override void AddAttributesToRender(HtmlTextWriter writer)
+		{
+			switch(this.a().RowType)
+			{
+			case RowType.NewRecord:
+				this.AddNewRecordAttributes(writer);
+				break;
+			case RowType.Record:
+				this.AddRecordAttributes(writer);
+				break;
+			case RowType.GroupHeader:
+				this.AddGroupHeaderAttributes(writer);
+				break;
+			case RowType.GroupFooter:
+				this.AddGroupFooterAttributes(writer);
+				break;
+			case RowType.FilterRow:
+				this.AddFilterRowAttributes(writer);
+				break;
+			case RowType.TotalRow:
+				this.AddTotalRowAttributes(writer);
+				break;
+			}
+			writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().b());
+			if(this.Parent != null)
+			{
+				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
+			}
+			writer.AddAttribute(global::a.asl("ᓝ"), this.a().e().ToString());
+			if(this.a().ParentTable != null)
+			{
+				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.a().ParentTable.e().ToString());
+			}
+			if(this.a().ParentRow != null)
+			{
+				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.a().ParentRow.b());
+			}
+			if(this.a().IsChecked)
+			{
+				writer.AddAttribute(global::a.asl("ᓌᓑᓎᓌᓔᓎᓍ"), global::a.asl("ᓝᓛᓞᓎ"));
+			}
+			if(!this.a().IsVisible)
+			{
+				writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"), global::a.asl("ᓗᓘᓗᓎ"));
+			}
+		}
+
+		protected override Object SaveViewState()
+		{
+			return base.SaveViewState();
+		}
+
+		protected override void LoadViewState(Object savedState)
+		{
+			base.LoadViewState(savedState);
+		}
+
+		protected override void Render(HtmlTextWriter writer)
+		{
+			this.RenderContents(writer);
+		}
+
+		protected override void RenderContents(HtmlTextWriter writer)
+		{
+			if(this.a().Position == -1 && !(this.a().a() is JanusNewDataRow))
+			{
+				if(!(this.a().a() is JanusTotalRow) || this.a().Table.ParentTable != null || this.a().TotalRowPosition != TotalRowPosition.BottomFixed)
+				{
+					return;
+				}
+			}
+			if(this.vc && !this.a().aho)
+			{
+				return;
+			}
+			if(!(this.a().TableSpacing.IsEmpty))
+			{
+				if(((this.a().v() != null && this.a().v() != this.a().Table.e()) || (this.a().v() == null && this.a().Table.ParentTable != null)))
+				{
+					this.a().a(writer, this.a());
+				}
+			}
+			if(this.a().e() == InheritableBoolean.True || (this.a().ParentTable == null && !this.a().a().tf) || (this.a().ParentTable != null && !this.a().bfq().bgo(this.a())))
+			{
+				if(((this.a().v() != null && this.a().v() != this.a().Table.e()) || (this.a().v() == null && this.a().Table.ParentTable != null || this.a().adr)))
+				{
+					if(this.a().RowType != RowType.GroupFooter)
+					{
+						this.a().c(writer, this.a(), false);
+						this.a().adr = false;
+						if(this.a().e() == InheritableBoolean.False && this.a().ParentTable != null)
+						{
+							this.a().bfq().bgn(this.a().Table);
+						}
+					}
+					else
+					{
+						this.a().adr = true;
+					}
+				}
+			}
+			if(this.a().IsVisible)
+			{
+				this.a().a(this.a());
+			}
+			switch(this.a().RowType)
+			{
+			case RowType.NewRecord:
+				this.q(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			case RowType.FilterRow:
+				this.p(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			case RowType.Record:
+				this.r(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			case RowType.GroupHeader:
+				this.o(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			case RowType.GroupFooter:
+				this.n(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			case RowType.TotalRow:
+				this.RenderTotalRow(writer);
+				this.a().b(this.a().Table.e());
+				break;
+			}
+		}
+	}
+}

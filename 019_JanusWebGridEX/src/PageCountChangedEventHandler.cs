@@ -1,0 +1,4 @@
+namespace Janus.Web.GridEX
+{
+	public delegate void PageCountChangedEventHandler(object sender, PageCountChangedEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace Janus.Web.GridEX
+{
+	public delegate void SelectorCheckedEventHandler(object sender, SelectorCheckedEventArgs e);
+}

@@ -1,0 +1,214 @@
+using System.Web;
+using System.Text;
+using System.Web.UI;
+
+using Janus.Web.GridEX.Internal;
+using Janus.Web.GridEX.StyleLayout;
+#if EMBEDDER
+using Janus.Web.GridEX.Embedder;
+#endif
+
+
+namespace Janus.Web.GridEX.StyleLayout
+{
+	internal class ColumnHeaderStyleLayout : JNSBG
+	{
+		private GridEXColumn column;
+        private ColumnHeaderStyleOwner styleOwner;
+
+        public ColumnHeaderStyleLayout(GridEXColumn column, ColumnHeaderStyleOwner styleOwner) : base()
+		{
+            this.column = column;
+            this.styleOwner = styleOwner;
+		}
+
+        void JNSBG.ApplyStyle(HtmlTextWriter writer)
+        {
+            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((JNSBG)this).IsSchemeLayout)) || column.GridEX.p())
+            {
+                if (column.GridEX.n())
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, styleOwner.CssName);
+                }
+                else
+                {
+                    GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
+                    if (column.GridEX.p())
+                    {
+                        column.GridEX.a().a(style, GridEXSchemeElement.ColumnHeader);
+                    }
+                    else if (!(style.t()))
+                    {
+                        style.aa();
+                    }
+                    if ((!column.GridEX.m()) && (!column.GridEX.k()))
+                    {
+                        style.SetStyleAttribute("text-overflow", "ellipsis");
+                    }
+                    style.SetStyleAttribute("white-space", "nowrap");
+                    style.AddAttributesToRender(writer);
+                }
+            }
+            else
+            {
+                writer.AddAttribute(HtmlTextWriterAttribute.Class, styleOwner.CssName);
+            }
+        }
+
+        bool JNSBG.IsDefaultLayout
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        bool JNSBG.IsSchemeLayout
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        StyleOwner JNSBG.StyleOwner
+        {
+            get
+            {
+                return styleOwner;
+            }
+        }
+	
+
+		void JNSBG.ApplyChildStyle(HtmlTextWriter writer)
+		{
+            if ((column.GridEX.v() && !(((JNSBG)this).IsSchemeLayout)) || column.GridEX.p())
+            {
+                GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
+                if (!column.GridEX.p())
+                {
+                    style.Appearance = styleOwner.FormatStyle.Appearance;
+                }
+                JNSBY.a(style, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                style.b(writer, !column.GridEX.p());
+            }
+            else
+            {
+                if (column.ku)
+                {
+                    writer.AddStyleAttribute(HtmlTextWriterStyle.Width, JNSBY.a(column).ToString());
+                }
+                if (!(styleOwner.FormatStyle.Z()))
+                {
+                    if (column.ActAsSelector || column.ShowRowSelector)
+                    {
+                        if (!(column.ShowRowSelector))
+                        {
+                            if ((column.GridEX != null) && ((column.GridEX.m() || column.GridEX.k())))
+                            {
+                            }
+                            else
+                            {
+                                writer.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");
+                            }
+                            writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
+                        }
+                        writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px");
+                    }
+                }
+                if (!(styleOwner.FormatStyle.Z()))
+                {
+                    writer.AddAttribute(HtmlTextWriterAttribute.Class, styleOwner.ChildCssName);
+                }
+            }
+		}
+        private string GetMZStyleDefinition(GridEXFormatStyle style)
+        {
+            StringBuilder sb = new StringBuilder();
+            sb.Append("padding:0;");
+            sb.Append("margin:0;");
+            sb.Append("background-image:none;");
+            System.Web.UI.WebControls.Unit width = style.Width;
+            if (!width.IsEmpty)
+            {
+                sb.AppendFormat("width:{0};", style.Width.ToString());
+            }
+            GridEXColumn column = this.column;
+            if ((column != null) && (column.GridEX != null))
+            {
+                if (column.GridEX.j() || column.GridEX.l())
+                {
+                    if (column.Trimming == Trimming.Ellipsis)
+                    {
+                        sb.Append("overflow:hidden;");
+                        sb.Append("white-space:nowrap;");
+                    }
+                }
+            }
+            sb.Append("text-overflow:clip;");
+            return sb.ToString();
+        }
+
+
+        void JNSBG.AppendStyleDefinition(StringBuilder builder)
+        {
+            StyleOwner owner = styleOwner;
+            if (!(owner.FormatStyle.Z()) && !(owner.DefinitionApplied))
+            {
+                bool flag = column.GridEX.o();
+                if (!flag)
+                {
+                    if (column.GridEX.d() && !column.GridEX.e())
+                    {
+                        JNSBY.a(owner.FormatStyle, column);
+                    }
+                    else
+                    {
+                        JNSBY.a(owner.FormatStyle);
+                    }
+                }
+                owner.FormatStyle.SetStyleAttribute("white-space", "nowrap");
+                if ((!column.GridEX.m()) && (!column.GridEX.k()))
+                {
+                    owner.FormatStyle.SetStyleAttribute("text-overflow", "ellipsis");
+                }
+                string alignment;
+                if (flag)
+                {
+                    alignment = owner.FormatStyle.ad();
+                    if (!(column.GridEX.n()) || !(alignment == "left"))
+                    {
+                        builder.AppendFormat(".{0} {{{1}}}", owner.CoreCssName, alignment);
+                    }
+                }
+                else
+                {
+                    builder.AppendFormat(".{0} {{{1}}}", owner.CoreCssName, owner.FormatStyle.ac());
+                }
+                GridEXFormatStyle style2 = new GridEXFormatStyle();
+                style2.Cursor = owner.FormatStyle.Cursor;
+                style2.VerticalAlign = owner.FormatStyle.VerticalAlign;
+                if (flag)
+                {
+                    style2.Appearance = Appearance.RaisedLight;
+                }
+                else
+                {
+                    style2.Appearance = owner.FormatStyle.Appearance;
+                }
+                JNSBY.a(style2, column, false, column.GridEX.VisualStyle != VisualStyle.Standard);
+                if (!(column.GridEX.e()))
+                {
+                    builder.AppendFormat(".{0} {{{1}}}", owner.CssNameMZ, this.GetMZStyleDefinition(style2));
+                }
+                string childCssName = owner.ChildCssName;
+                if (!(column.GridEX.b()))
+                {
+                    childCssName = JNSAW.b(childCssName);
+                }
+                builder.AppendFormat(".{0} {{{1}}}", childCssName, style2.ac());
+                owner.DefinitionApplied = true;
+            }
+        }
+	}
+}

@@ -1,0 +1,43 @@
+namespace Janus.Web.GridEX
+{
+	internal enum StyleType
+	{
+		RowDefault = 0x00000000,
+		SelectedRowDefault = 0x00000001,
+		AlternateRowDefault = 0x00000002,
+		SelectedAlternateRowDefault = 0x00000003,
+		AlternatePreviewRowDefault = 0x00000004,
+		PreviewRowDefault = 0x00000005,
+		SelectedPreviewRowDefault = 0x00000006,
+		TotalRowDefault = 0x00000007,
+		ColumnDefault = 0x00000008,
+		Row = 0x00000009,
+		SelectedRow = 0x0000000A,
+		CustomCell = 0x0000000C,
+		HierarchicalRowHeader = 0x0000000D,
+		GroupRowDefault = 0x0000000E,
+		GroupRowHeader = 0x0000000F,
+		RowHeader = 0x00000010,
+		PreviewRowContent = 0x00000011,
+		ColumnHeader = 0x00000012,
+		ColumnExpandHierarchy = 0x00000013,
+		NewRecordDefault = 0x00000014,
+		RowCell = 0x00000015,
+		NewRecordCell = 0x00000016,
+		TotalCell = 0x00000017,
+		SingleSelectedRowDefault = 0x00000018,
+		RowCondition = 0x00000019,
+		FilterDefault = 0x0000001A,
+		FilterCell = 0x0000001B,
+		GroupFooterRowDefault = 0x0000001C,
+		GroupFooterCell = 0x0000001D,
+		SelectedGroupRowDefault = 0x0000001E,
+		FocusCell = 0x0000001F,
+		FocusRow = 0x00000020,
+		RowValueListItem = 0x00000021,
+		SelectedRowValueListItem = 0x00000022,
+		SelectedLinkCell = 0x00000023,
+		RowHot = 0x00000024,
+		RowPressed = 0x00000025
+	}
+}

@@ -1,0 +1,830 @@
+using System;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.ComponentModel.Design;
+using System.Collections;
+using System.Drawing;
+using System.Text;
+using Janus.Web.GridEX.Design;
+using Janus.Web.GridEX.Internal;
+using Janus.Web.Data;
+using Janus.Web.GridEX.StyleLayout;
+
+namespace Janus.Web.GridEX
+{
+	/// <exclude/>
+	internal partial class JNSAI : WebControl, INamingContainer
+	{
+		#region Methods
+
+#region styles processing and rendering
+
+		private void h()
+		{
+
+			te = new Hashtable();
+
+			if (sr.b() == InheritableBoolean.True)
+			{		
+				GridEXFormatStyle headerStyle;
+
+
+				foreach (GridEXColumn column in a().Columns)
+				{
+					if (column.Visible || 
+						column.ColumnSet != null && !column.Visible)
+					{
+						if (a().o() || a().v() && a().n())
+						{
+							headerStyle = new GridEXFormatStyle();
+						}
+						else
+						{
+							headerStyle = a().d();
+						}						
+
+						if (column.ColumnSet != null)
+						{
+							headerStyle.Height = Unit.Empty;
+							headerStyle.MergeWith(column.ColumnSet.HeaderStyle);
+
+						}
+						headerStyle.MergeWith(column.HeaderStyle);
+
+						
+
+						StyleOwner lastStyleOwner = null;
+						int lastStyleOwnerCssClassIndex = 0;
+						JNSBG[] stylesStack = JNSCM.a(te, typeof(JNSBH));
+
+
+						if (stylesStack != null)
+						{
+							for (int i = 0; i < stylesStack.Length; i++)
+							{
+								JNSBG styleUser = stylesStack[i];
+
+								if  (styleUser.StyleOwner.FormatStyle.d(headerStyle))
+								{
+									lastStyleOwner = styleUser.StyleOwner;
+									lastStyleOwnerCssClassIndex = i + 1;
+									break;
+								}
+							}
+						}
+
+
+						JNSBH inversionState;
+						if (lastStyleOwner != null)
+						{
+							inversionState = new JNSBH(column, (JNSBF) lastStyleOwner);
+						}
+						else
+						{
+							bool includeSchemeCss = a().o() || a().v() && a().n();
+
+							JNSBF styleOwner = new JNSBF(headerStyle);
+
+							if (!headerStyle.Z())
+							{
+								string s = string.Format(global::a.asl("ᓤᒙᓦᓤᒚᓦᒪ"), column.e(), lastStyleOwnerCssClassIndex);
+
+								s = JNSAW.b(s);
+								string coreCssName = s;
+
+								styleOwner.CoreCssName = s;
+
+
+								if (includeSchemeCss)
+								{
+									if (!a().n())
+									{
+										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+
+										if (!headerStyle.IsEmpty)
+											s = s + global::a.asl("ᒉ") + coreCssName;
+									}
+									else
+									{
+										s = a().SchemeItems[GridEXSchemeItem.ColumnHeader];
+										if (!headerStyle.IsEmpty)
+											s = s + global::a.asl("ᒉ") + coreCssName;
+									}
+								}
+
+								styleOwner.CssName = s;
+							}
+							else
+							{
+								string s = string.Empty;
+
+								if (includeSchemeCss)
+								{
+									if (!a().n())
+									{
+										s = a().a().a(GridEXSchemeElement.ColumnHeader);
+									}
+									else
+									{
+										s = a().SchemeItems[GridEXSchemeItem.ColumnHeader];
+									}
+									if (!string.IsNullOrEmpty(headerStyle.CssClass)) 
+									{
+										// Scheme Css, Column Css
+										s = s + global::a.asl("ᒉ") + headerStyle.CssClass;
+									}
+									styleOwner.CssName = s;
+								}
+
+							}
+
+							inversionState = new JNSBH(column, styleOwner);
+						}	
+	
+						column.ks = inversionState;
+						JNSCM.a(te, typeof(JNSBH), inversionState);
+					}
+				}
+			}
+
+#region headers
+
+			if (a().f() == InheritableBoolean.True)
+			{
+
+				if (sr.b() == InheritableBoolean.True ||
+					sr.c() == InheritableBoolean.True && sr.CellLayoutMode == CellLayoutMode.UseColumnSets)
+				{
+					string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+					JNSAS kx = new JNSAS(a().a()[kr], this);
+					a().b(kx);
+				}
+				else
+				{
+					JNSAS kx = new JNSAS(new GridEXFormatStyle(a().HeaderFormatStyle), this);
+					a().b(kx);
+				}
+			}
+
+#endregion
+
+#region SelectedItem
+
+			if (a().SelectionMode == SelectionMode.MultipleSelection && 
+				!a().aft)
+			{
+				GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
+				JNSO kx = new JNSO(StyleType.FocusRow, formatStyle);
+				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), a().ClientID));
+				a().b(kx);
+				a().afq = kx.ClassName;
+				a().aft = true;
+			}
+#endregion
+
+#region Filter styles
+			if (a().FilterMode != FilterMode.None && a().ParentTable == null)
+			{
+				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
+                
+				JNSO kx = new JNSO(StyleType.FilterDefault, formatStyle);
+				a().b(kx);
+
+
+
+			}
+
+#endregion
+
+#region NewRecord styles
+			if (a().g())
+			{
+				GridEXFormatStyle style = a().a();
+				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
+				a().a().a(style);
+				a().b(new JNSO(StyleType.NewRecordDefault, style));
+				if (tc == null) {tc = new SortedList(); this.a(tc);}
+			}
+#endregion
+
+#region TotalRow styles
+			if (a().TotalRowPosition == TotalRowPosition.BottomFixed && a().ParentTable == null || 
+				a().n())
+			{
+				GridEXFormatStyle style = a().m();
+				style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+				if (a().o())
+				{
+					style.BorderStyle = BorderStyle.None;
+					style.Height = Unit.Percentage(100);
+				}
+				a().a().a(style);
+				a().b(new JNSO(StyleType.TotalRowDefault, style));
+				if (tc == null) {tc = new SortedList(); this.a(tc);}
+			}
+#endregion
+
+#region Rows styles
+
+			if ((a().t()
+				|| a().v() && a().ChildLoadingMode == ChildLoadingMode.OnPageLoad
+				&& a().ParentTable != null))
+			{
+				GridEXFormatStyle style;
+				JNSO js;
+				
+#region RowDefault style
+
+				style = a().l();
+				style.Key = a().e() + global::a.asl("ᓛᓘᓠ");
+				if (a().o())
+				{
+					style.BorderStyle = BorderStyle.None;
+					style.Height = Unit.Percentage(100);
+				}
+
+				if (tc == null) {tc = new SortedList(); this.a(tc);}
+
+				a().a().a(style);
+
+				if (!style.IsEmpty)
+				{
+					js = new JNSO(StyleType.RowDefault, style);
+					a().b(js);
+				}
+#endregion
+				
+#region RowHot style
+
+
+				style = a().k();
+				if (!style.IsEmpty || a().n())
+				{
+					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓑᓘᓝ");
+					if (a().o())
+					{
+						style.BorderStyle = BorderStyle.None;
+						style.Height = Unit.Percentage(100);
+					}
+				}
+				a().a().a(style);
+
+				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowHot]))
+				{					
+					js = new JNSO(StyleType.RowHot, style);
+					a().b(js);
+				}
+#endregion
+
+#region RowPressed style
+
+				style = a().b();
+				if (!style.IsEmpty || a().n())
+				{
+					style.Key = a().e() + global::a.asl("ᓛᓘᓠᓙᓛᓎᓜᓜᓎᓍ");
+					if (a().o())
+					{
+						style.BorderStyle = BorderStyle.None;
+						style.Height = Unit.Percentage(100);
+					}
+				}
+				a().a().a(style);
+
+				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowPressed]))
+				{					
+					js = new JNSO(StyleType.RowPressed, style);
+					a().b(js);
+				}
+
+#endregion
+
+#region FocusCell style
+				if (a().h() || a().FilterMode != FilterMode.None)
+				{
+					if (!a().afs)
+					{
+						if (!a().o())
+						{
+							GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
+							if (!formatStyle.Z() && !formatStyle.IsEmpty)
+							{
+								JNSO kx = new JNSO(StyleType.FocusCell, formatStyle);
+								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), a().ClientID));
+								a().b(kx);
+								a().afr = kx.ClassName;
+							}
+							else if (formatStyle.Z())
+							{
+								a().afr = formatStyle.CssClass;
+							}
+							else
+							{
+								a().afr = string.Empty;
+							}
+						}
+						else
+						{
+							a().afr = global::a.asl("ᓏᓘᓌᓞᓜᒬᓎᓕᓕ");
+						}
+						
+						a().afs = true;
+					}
+				}
+#endregion
+
+#region SelectedItem style
+
+				style = a().l();
+				style.a(a().a(), false);
+				Unit bw = a().a().a().BorderWidth;
+				if (!bw.IsEmpty)
+				{
+					style.BorderWidth = a().a().a().BorderWidth;
+				}
+				a().a().a(style);
+				
+
+				if (a().o())
+				{
+					style.Height = Unit.Percentage(100);
+				}
+
+				JNSO jt = new JNSO(StyleType.SelectedRowDefault, style);
+				a().b(jt);	
+	
+#endregion
+
+#region AlternateRow styles
+				if (a().AlternatingColors)
+				{
+					style = a().n();
+					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
+					if (a().o())
+					{
+						style.BorderStyle = BorderStyle.None;
+						style.Height = Unit.Percentage(100);
+					}
+					a().a().a(style);
+
+					if (!style.IsEmpty)
+					{
+						a().b(new JNSO(StyleType.AlternateRowDefault, style));
+					}
+
+					style = new GridEXFormatStyle(style);
+					style.a(a().a(), false);
+					if (a().o())
+					{
+						style.BorderStyle = BorderStyle.None;
+						style.Height = Unit.Percentage(100);
+					}
+					a().b(new JNSO(StyleType.SelectedAlternateRowDefault, style));
+
+				}
+#endregion
+
+
+#region PreviewRow styles
+
+				if (a().PreviewRow)
+				{
+						style = a().j();
+						style.Key = a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
+						a().a().a(style);
+
+					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓛᓘᓠ")]);
+					style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+
+					if (!style.IsEmpty)
+					{
+						JNSO laa = new JNSO(StyleType.PreviewRowDefault, style);
+						a().b(laa);
+					}
+
+					a().b(new JNSP(style));
+
+					if (a().AlternatingColors)
+					{
+						style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓊᓕᓝ")]);
+						style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+
+						JNSO nz = new JNSO(StyleType.AlternatePreviewRowDefault, style);
+						a().b(nz);
+					}
+				}
+
+				if (a().PreviewRow)
+				{
+					Unit previewRowMinHeight = a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
+					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
+					style.a(a().a(), false);
+					if (!previewRowMinHeight.IsEmpty)
+					{
+						style.Height = previewRowMinHeight;
+					}
+					a().b(new JNSO(StyleType.SelectedPreviewRowDefault, style));
+	
+
+				}
+
+#endregion
+
+
+#region Group styles
+				if (a().Groups != null && a().Groups.Count > 0)
+				{
+					style = a().f();
+					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+					a().a().a(style);
+					a().b(new JNSO(StyleType.GroupRowDefault, style));
+
+					a().b(new JNSCC(a().GroupIndent, style, a().h(), a().g()));
+					style = new GridEXFormatStyle(a().f());
+					style.a(a().a(), false);
+					if (!a().a().a().BorderWidth.IsEmpty)
+					{
+						style.BorderWidth = a().a().a().BorderWidth;
+					}
+					if (a().o())
+					{
+						style.Height = a().f().Height;
+					}
+					a().b(new JNSO(StyleType.SelectedGroupRowDefault, style));
+
+					if (a().a() != GroupTotals.Never)
+					{ 
+						style = a().i();
+						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓝᓘᓝᓊᓕᓛᓘᓠ");
+						if (a().o())
+						{
+							style.BorderStyle = BorderStyle.None;
+							style.Height = Unit.Percentage(100);
+						}
+						a().a().a(style);
+						a().b(new JNSO(StyleType.GroupFooterRowDefault, style));
+
+						td = new SortedList();
+						this.a(td);
+					}
+				}
+#endregion
+
+#region InnerTotalRow style
+
+				if (a().n() && a().ParentTable != null)
+				{
+					style = a().m();
+					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
+					if (a().o())
+					{
+						style.BorderStyle = BorderStyle.None;
+						style.Height = Unit.Percentage(100);
+					}
+					a().a().a(style);
+					a().b(new JNSO(StyleType.TotalRowDefault, style));
+				}
+#endregion
+
+#region Misc styles
+
+				if (a().Hierarchical || a().Groups.Count > 0)
+				{
+					if (a().b() == InheritableBoolean.True)
+					{
+						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						GridEXFormatStyle ih = a().a()[kr];
+						a().b(new JNSBX(ih.BackColor, a().Hierarchical, a().Indent));
+
+					}
+					else
+					{
+						a().b(new JNSBX(a().d().BackColor, a().Hierarchical, a().Indent));
+
+					}
+				}
+#endregion
+
+				if (a().Hierarchical && 
+					(a().HierarchicalMode == HierarchicalMode.SelfReferencing ||
+					a().HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
+				{
+					a().b(new JNSAM());
+				}
+
+			}
+				else if (!a().t() && a().r() && 
+					!a().RepeatBrokenHierarchy &&
+					a().Hierarchical &&
+					a().ChildTables.Count > 0)
+			{
+				GridEXFormatStyle style;
+
+#region Misc styles
+
+				if (a().Hierarchical || a().Groups.Count > 0)
+				{
+					if (a().b() == InheritableBoolean.True)
+					{
+						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
+						GridEXFormatStyle ih = a().a()[kr];
+						a().b(new JNSBX(ih.BackColor, a().Hierarchical, a().Indent));
+
+					}
+					else
+					{
+						a().b(new JNSBX(a().d().BackColor, a().Hierarchical, a().Indent));
+
+					}
+
+					if (a().Groups.Count > 0)
+					{
+						style = a().f();
+						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
+						a().a().a(style);
+
+						a().b(new JNSCC(a().GroupIndent, style, a().h(), a().g(), true));
+
+					}
+				}
+#endregion
+
+			}
+
+
+#endregion
+
+		}
+
+		private void b(StringBuilder sb)
+		{
+			JNSBG[] stylesStack = JNSCM.a(te, typeof(JNSBH));
+			if (stylesStack != null)
+			{
+				for (int i = 0; i < stylesStack.Length; i++)
+				{
+					JNSBG styleUser = stylesStack[i];
+					styleUser.AppendStyleDefinition(sb);
+				}
+			}
+
+			a().a(sb);
+
+			if (!a().d())
+			{
+			}
+
+		}
+
+		private void a(HtmlTextWriter writer, GridEXFormatStyle formatStyle, bool usedForGroup, GridEXRow row)
+		{
+
+			if (!usedForGroup)
+			{
+				if (a().e())
+				{
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
+				}
+				if (a().ParentTable != null)
+				{
+					writer.AddAttribute(global::a.asl("ᓙᓝ"), a().ParentTable.e());
+				}
+				writer.AddAttribute(global::a.asl("ᓝ"), a().e());
+				if (row != null && row.ParentRow != null)
+				{
+					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.b());
+				}
+				writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
+				if (a().ChildLoadingMode == ChildLoadingMode.OnPageLoad)
+				{
+					if (a().a().Table != row.Table && !row.IsVisible ||
+						a().a().Table == row.Table && row.IsVisible ||
+						a().a().Table == row.Table && a().a() == row.ParentRow && a().a().RowType == RowType.GroupHeader &&!a().a().Expanded)
+					{
+						
+						writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"), global::a.asl("ᓗᓘᓗᓎ"));
+					}
+				}
+
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
+				writer.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
+				if (a().b())
+				{
+					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
+				}
+				if (!a().e() || a().f())
+				{
+					if (row.ParentRow != null)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(row.a().d()).ToString());
+					}
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Table);
+
+				if (a().b())
+				{
+					if (!a().e() || a().f())
+					{
+						if (row.ParentRow != null)
+						{
+							writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+							row.a().j(writer);
+							if (!a().f())
+							{
+								int rowHeaderWidth = b(RowHeaderType.Row, row);
+								writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(rowHeaderWidth).ToString());
+								writer.RenderBeginTag(HtmlTextWriterTag.Col);
+								writer.RenderEndTag();
+							}
+							writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(c()).ToString());
+							writer.RenderBeginTag(HtmlTextWriterTag.Col);
+							writer.RenderEndTag();
+
+							writer.RenderEndTag();
+						}
+					}
+				}
+
+				if (row != null && ((JNSS) row).StyleClass != null)
+				{
+
+					FontUnit rowFontSize = ((JNSS) row).StyleClass.a().Font.Size;
+					if (!rowFontSize.IsEmpty)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, ((JNSS) row).StyleClass.a().Font.Size.ToString());
+					}
+
+				}
+				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+				if (row.ParentRow != null)
+				{
+					a().adq = row;
+					row.aqk = false;
+					row.ParentRow.a().g(writer);
+					a().adq = null;	
+					row.aqk = true;
+				}
+
+				if (b(row))
+				{
+					row.a().vg = false;
+					row.a().f(writer);
+					row.a().vg = true;
+				}
+
+				writer.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
+				writer.RenderBeginTag(HtmlTextWriterTag.Td);
+
+
+			}
+
+			if (a().A())
+			{
+				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
+			}
+
+			writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
+#region alignment
+
+			a(writer, usedForGroup, formatStyle);
+
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Div);
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellpadding, global::a.asl("ᒙ"));
+			writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, global::a.asl("ᒙ"));
+
+#endregion
+
+			a(writer, formatStyle);
+
+			if (a().b())
+			{
+				writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"), global::a.asl("ᓏᓒᓡᓎᓍ"));
+				if (!a().e() || a().f())
+				{
+					if (!usedForGroup)
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(c()).ToString());
+					}
+					else
+					{
+						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(b()).ToString());
+					}
+				}
+			}
+			if (a().A())
+			{
+				writer.AddAttribute(global::a.asl("ᓍᓒᓛ"), global::a.asl("ᓛᓝᓕ"));
+			}
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Table);
+
+#region Colgroup
+
+			bool isFirstColumn = true;
+			int fixedWidthColumnsCount = -1;
+			int actualColumnWidth = 0;
+			if (a().b())
+			{
+				writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
+				if (a().f() == InheritableBoolean.True)
+				{
+					int headerWidth = b(RowHeaderType.ColumnHeader, row);
+					if (headerWidth != -1)
+					{
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(headerWidth).ToString());
+					}
+					writer.RenderBeginTag(HtmlTextWriterTag.Col);
+					writer.RenderEndTag();
+				}
+
+				foreach (GridEXColumn column in a().Columns.a())
+				{
+					if (column.Visible)
+					{
+						if (isFirstColumn && axl(row))
+						{
+							fixedWidthColumnsCount = a().ast();
+							actualColumnWidth = column.a(fixedWidthColumnsCount, a().PreviewRow && a().ExpandablePreviewRows);
+						}
+						else
+						{
+							actualColumnWidth = column.a(-1, false);
+						}
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(actualColumnWidth).ToString());
+						writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format(global::a.asl("ᓌᓤᒙᓦ"), column.Index));
+						writer.RenderBeginTag(HtmlTextWriterTag.Col);
+						writer.RenderEndTag();
+
+						isFirstColumn = false;
+					}
+				}
+				writer.RenderEndTag();
+			}
+#endregion
+
+
+			FontUnit fu = formatStyle.Font.Size;
+			if (!fu.IsEmpty)
+			{
+				writer.AddStyleAttribute(HtmlTextWriterStyle.FontSize, formatStyle.Font.Size.ToString());
+			}
+
+			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
+
+			if (a().f() == InheritableBoolean.True)
+			{
+				a(writer, formatStyle, usedForGroup, RowHeaderType.ColumnHeader, row);
+			}
+
+			
+			isFirstColumn = true;
+			foreach (GridEXColumn column in a().Columns.a())
+			{
+				if (column.Visible)
+				{
+					if (isFirstColumn && axl(row))
+					{
+						fixedWidthColumnsCount = a().ast();
+						column.a(writer, formatStyle, -1, fixedWidthColumnsCount, a().PreviewRow && a().ExpandablePreviewRows);
+					}
+					else
+					{
+						if (isFirstColumn && row.RowType == RowType.Record)
+							column.kv = true;
+						column.a(writer, formatStyle, -1, -1,  isFirstColumn && a().PreviewRow && a().ExpandablePreviewRows);
+					}
+					isFirstColumn = false;
+				}
+			}
+
+			writer.RenderEndTag(); // Tr
+
+
+			
+
+			writer.RenderEndTag(); // Table
+			writer.RenderEndTag(); // Div
+			if (!usedForGroup)
+			{
+				writer.RenderEndTag(); // Td
+				writer.RenderEndTag(); // Tr
+
+				writer.RenderEndTag(); // Table
+				writer.RenderEndTag(); // Td
+				writer.RenderEndTag(); // Tr
+			}
+			
+		}
+
+		#endregion
+		#endregion
+ }
+}

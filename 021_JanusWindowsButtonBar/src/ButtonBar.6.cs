@@ -1,0 +1,1383 @@
+/*
+ * Implements the mouse, keyboard and animation behaviour of a button bar that shows groups as
+ * headers, with the items of one group in a content area held in bo. Mouse down records the
+ * pressed item or group and a screen point in ct. Mouse move either starts a drag-and-drop, or
+ * updates the hover state, cursor and tooltip. Mouse up turns a press and release on the same
+ * target into a click, which can trigger an animated group switch in e(ButtonBarGroup). In-place
+ * renaming uses the shared editor am, whose Tag holds the object being edited, and z() commits its
+ * text. Several appearance properties fall back to the visual style manager in ew or to system
+ * defaults when left unset.
+ */
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Runtime.Remoting.Messaging;
+using System.Security;
+using System.Security.Permissions;
+using System.Runtime.CompilerServices;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.ButtonBar.Design;
+using Janus.Windows.ButtonBar.Internal;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.ButtonBar
+{
+    public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    {
+        /// <summary>
+        /// Called repeatedly during DoDragDrop. Once the drag stops (dropped or cancelled) while an
+        /// item drag is active, the item's pressed look is dropped and aq is cleared. On every
+        /// other call the drag may be cancelled.
+        /// </summary>
+        protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+        {
+            if (e.Action != DragAction.Continue && this.de != null)
+            {
+                // The item keeps its state only when the dragged item is also dk and bh is set;
+                // otherwise it goes back to Normal.
+                if (this.de != this.dk || !this.bh)
+                {
+                    this.de.jp = ItemState.Normal;
+                }
+                this.aq = null;
+            }
+            else
+            {
+                base.OnQueryContinueDrag(e);
+                // Control.MousePosition is in screen coordinates, so it is converted to client
+                // coordinates before d receives it.
+                Point location = Control.MousePosition;
+                location = base.PointToClient(location);
+                this.d(location.X, location.Y);
+                // When cf is set, the drag is cancelled at once, before Escape is even checked.
+                if (this.cf)
+                {
+                    e.Action = DragAction.Cancel;
+                }
+                else if (e.EscapePressed)
+                {
+                    // Escape cancels the drag. First, each of bz, cc and cd that still holds
+                    // something other than -1 is cleared through its drawing call with a null or
+                    // -1 argument.
+                    if (this.bz != -1)
+                    {
+                        this.a((Graphics)null, -1);
+                    }
+                    if (this.cc != -1)
+                    {
+                        this.a((Graphics)null, (ButtonBarItem)null);
+                    }
+                    if (this.cd != -1)
+                    {
+                        this.e((Graphics)null, (ButtonBarGroup)null);
+                    }
+                    e.Action = DragAction.Cancel;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Leaving the control clears both the hovered item and the hovered group, which repaints
+        /// their rectangles, and hides any tooltip, so nothing stays highlighted once the pointer
+        /// is outside.
+        /// </summary>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            this.f((ButtonBarItem)null);
+            this.g((ButtonBarGroup)null);
+            this.y();
+        }
+
+        /// <summary>
+        /// Shows text as a tooltip, but only while ShowToolTips (cm) is on and the owning form is
+        /// missing or holds the focus. Depending on PRIREREL.a(), it either reuses the JNSQ instance in
+        /// ci, re-applying colors and font each time, or replaces the standard ToolTip in ch with a
+        /// new one.
+        /// </summary>
+        private void a(string text)
+        {
+            if (this.cm)
+            {
+                Form form = null;
+                // FindForm runs under an asserted UIPermission, and the assertion is reverted in
+                // the finally block even if the lookup throws.
+                UIPermission uIPermission = new UIPermission(UIPermissionWindow.AllWindows);
+                uIPermission.Assert();
+                try
+                {
+                    form = base.FindForm();
+                }
+                finally
+                {
+                    CodeAccessPermission.RevertAssert();
+                }
+                if (form == null || form.ContainsFocus)
+                {
+                    if (PRIREREL.a())
+                    {
+                        if (this.ci == null)
+                        {
+                            // ci is created lazily on the first tooltip and is released only by
+                            // y().
+                            this.ci = new JNSQ(this.Font, this.UseCompatibleTextRendering);
+                        }
+                        if (this.K() != null)
+                        {
+                            // The tooltip colors follow the info colors from K() when it returns a
+                            // value; otherwise the JNSQ keeps whatever colors it already had.
+                            this.ci.b(this.K().InfoColor);
+                            this.ci.a(this.K().InfoTextColor);
+                        }
+                        this.ci.a(this.Font);
+                        this.ci.b(0);
+                        this.ci.a(text, this);
+                    }
+                    else
+                    {
+                        // A ToolTip holds on to its text per control, so the old instance is
+                        // disposed before a new one is created for the new text.
+                        if (this.ch != null)
+                        {
+                            this.ch.Dispose();
+                            this.ch = null;
+                        }
+                        this.ch = new ToolTip();
+                        this.ch.SetToolTip(this, text);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hides and releases both kinds of tooltip, then resets cp (index of the item whose tip is
+        /// showing) and cq (index of the group whose tip is showing) to -1. OnMouseMove uses those
+        /// -1 values to decide that no tip is currently shown.
+        /// </summary>
+        private void y()
+        {
+            if (this.ci != null)
+            {
+                this.ci.r();
+                this.ci = null;
+            }
+            if (this.ch != null)
+            {
+                this.ch.Dispose();
+                this.ch = null;
+            }
+            this.cp = -1;
+            this.cq = -1;
+        }
+
+        /// <summary>
+        /// When the control is disabled, the current an.d() and ak.d() values are stored in cl and
+        /// ck, and both an and ak are given false. When it is enabled again, each is given its
+        /// current d() value. I() runs in both cases.
+        /// </summary>
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            if (base.Enabled)
+            {
+                this.an.a(this.an.d());
+                this.ak.a(this.ak.d());
+            }
+            else
+            {
+                this.cl = this.an.d();
+                this.ck = this.ak.d();
+                this.an.a(false);
+                this.ak.a(false);
+            }
+            this.I();
+        }
+
+        /// <summary>
+        /// Only checked when a tooltip is about to be shown, so switching it off does not hide a
+        /// tip that is already visible.
+        /// </summary>
+        [DefaultValue(true)]
+        [Category("Behavior")]
+        [Description("Indicates whether a ToolTip is shown when the mouse passes over a group or item.")]
+        public bool ShowToolTips
+        {
+            get
+            {
+                return this.cm;
+            }
+            set
+            {
+                this.cm = value;
+            }
+        }
+
+        /// <summary>
+        /// cn is a nullable override. While it is null, the getter returns
+        /// VisualStyleManager.DefaultUseCompatibleTextRendering, so the control follows the global
+        /// setting until a value is set explicitly.
+        /// </summary>
+        [Description("Specifies whether the text rendering should be compatible with previous release of Windows Forms.")]
+        public bool UseCompatibleTextRendering
+        {
+            get
+            {
+                if (this.cn != null)
+                {
+                    return this.cn.Value;
+                }
+                return VisualStyleManager.DefaultUseCompatibleTextRendering;
+            }
+            set
+            {
+                // With lifted nullable comparison, null != value is true, so the first explicit
+                // set always stores the value and repaints, even when it equals the default.
+                if (this.cn != value)
+                {
+                    this.cn = new bool?(value);
+                    this.a(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Changing it repaints through a(false), because mnemonic handling changes how captions
+        /// are drawn.
+        /// </summary>
+        [DefaultValue(true)]
+        [Category("Behavior")]
+        [Description("Indicates whether an ampersand (&) is included in the text of the control.")]
+        public bool UseMnemonic
+        {
+            get
+            {
+                return this.co;
+            }
+            set
+            {
+                if (this.co != value)
+                {
+                    this.co = value;
+                    this.a(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Clearing cn puts the property back on the global default. Together with
+        /// ShouldSerializeUseCompatibleTextRendering, this follows the designer
+        /// Reset/ShouldSerialize naming pattern.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetUseCompatibleTextRendering()
+        {
+            if (this.cn != null)
+            {
+                this.cn = null;
+                this.a(false);
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeUseCompatibleTextRendering()
+        {
+            return this.cn != null;
+        }
+
+        /// <summary>
+        /// Swaps the control cursor while preserving the original. The first non-null cursor stores
+        /// the existing Cursor in cr, and later cursors never overwrite cr. A null argument
+        /// restores cr and clears it. Example: Default, then Hand, then IBeam, then null brings
+        /// back Default, not Hand.
+        /// </summary>
+        private void a(Cursor cursor)
+        {
+            if (cursor == null)
+            {
+                if (this.cr != null)
+                {
+                    base.Cursor = this.cr;
+                    this.cr = null;
+                }
+            }
+            else if (cursor != this.Cursor)
+            {
+                if (this.cr == null)
+                {
+                    this.cr = this.Cursor;
+                }
+                base.Cursor = cursor;
+            }
+        }
+
+        /// <summary>
+        /// Has three branches. The first runs while the left button is held after a press (ct not
+        /// empty) and DragMode is not None; it may start a drag. The second handles hover over
+        /// items inside bo. The third handles hover over group headers outside bo.
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (e.Button == MouseButtons.Left && this.ct != Point.Empty && this.dl != DragMode.None)
+            {
+                Point position = Control.MousePosition;
+                // The drag starts only when e approves the current screen position. The item
+                // recorded in de takes precedence. A group drag needs both a pressed group in dj
+                // and AllowDragGroups.
+                if (this.e(position.X, position.Y))
+                {
+                    if (this.de != null)
+                    {
+                        // The AllowDrop value is saved, PRIREREL.a is called with true, and the saved
+                        // value is passed back to it afterwards. DoDragDrop blocks until the drag
+                        // ends, so x() and the reset of ct and cf run only after the drop or
+                        // cancel.
+                        bool allowDrop = base.AllowDrop;
+                        PRIREREL.a(this, true);
+                        base.DoDragDrop(this.de, DragDropEffects.All);
+                        this.x();
+                        PRIREREL.a(this, allowDrop);
+                        this.ct = Point.Empty;
+                        this.cf = false;
+                    }
+                    else if (this.dj != null && this.cs)
+                    {
+                        bool allowDrop2 = base.AllowDrop;
+                        PRIREREL.a(this, true);
+                        base.DoDragDrop(this.dj, DragDropEffects.All);
+                        this.x();
+                        PRIREREL.a(this, allowDrop2);
+                        this.ct = Point.Empty;
+                        this.cf = false;
+                    }
+                }
+            }
+            else if (this.bo.Contains(e.X, e.Y))
+            {
+                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                this.g((ButtonBarGroup)null);
+                // While the left button is held, only the pressed item (de) gets hover feedback;
+                // other items under the pointer are treated as empty space. Disabled items, and
+                // items when the dp group is disabled, get none.
+                if (buttonBarItem != null && (e.Button != MouseButtons.Left || buttonBarItem == this.de) && buttonBarItem.Enabled && this.dp.Enabled)
+                {
+                    this.a(buttonBarItem.Cursor);
+                    // Item and group tips are tracked in separate fields, cp for iq and cq for gw,
+                    // so an item and a group with the same index never hide each other's tip. A
+                    // tip is replaced only when the pointer reaches a different item.
+                    if (buttonBarItem.ToolTipText != string.Empty && this.cp != buttonBarItem.iq)
+                    {
+                        if (this.cp != -1 || this.cq != -1)
+                        {
+                            this.y();
+                        }
+                        this.cp = buttonBarItem.iq;
+                        this.a(buttonBarItem.ToolTipText);
+                    }
+                    else if (this.cp != buttonBarItem.iq)
+                    {
+                        this.y();
+                    }
+                    this.f(buttonBarItem);
+                    return;
+                }
+                // Empty space or a non-hoverable item restores the saved cursor, hides tips and
+                // clears the hover item.
+                this.a((Cursor)null);
+                this.y();
+                this.f((ButtonBarItem)null);
+                return;
+            }
+            else
+            {
+                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                // Follows the same rules as the item branch. While the left button is held, only
+                // the group pressed on mouse down (dj) is highlighted, so dragging off a header
+                // drops its Selected state through g.
+                if (buttonBarGroup != null && (e.Button != MouseButtons.Left || buttonBarGroup == this.dj) && buttonBarGroup.Enabled)
+                {
+                    this.a(buttonBarGroup.Cursor);
+                    if (buttonBarGroup.ToolTipText != string.Empty && this.cq != buttonBarGroup.gw)
+                    {
+                        if (this.cp != -1 || this.cq != -1)
+                        {
+                            this.y();
+                        }
+                        this.cq = buttonBarGroup.gw;
+                        this.a(buttonBarGroup.ToolTipText);
+                    }
+                    else if (this.cq != buttonBarGroup.gw)
+                    {
+                        this.y();
+                    }
+                    this.g(buttonBarGroup);
+                }
+                else
+                {
+                    this.a((Cursor)null);
+                    this.y();
+                    this.g((ButtonBarGroup)null);
+                }
+                // Outside bo no item can be hovered, so any item highlight left over from the
+                // content area is cleared.
+                this.f((ButtonBarItem)null);
+            }
+        }
+
+        /// <summary>
+        /// Read only when a drag starts in OnMouseMove, so changing it has no effect on a drag
+        /// already in progress.
+        /// </summary>
+        [Category("Behavior")]
+        [DefaultValue(true)]
+        [Description("Indicates whether the user can drag groups to change their position in the ButtonBar.")]
+        public bool AllowDragGroups
+        {
+            get
+            {
+                return this.cs;
+            }
+            set
+            {
+                this.cs = value;
+            }
+        }
+
+        /// <summary>
+        /// Opens the shared editor am over an item. Any edit already open is committed first, and a
+        /// null item only commits. The editor gets the item's text with the caret at the end.
+        /// </summary>
+        public void RenameItem(ButtonBarItem item)
+        {
+            // Update flushes pending paints before the rectangles are read.
+            this.Update();
+            if (base.Controls.Contains(this.am))
+            {
+                this.z();
+            }
+            if (item == null)
+            {
+                return;
+            }
+            this.am.Tag = item;
+            this.am.Text = item.Text;
+            Rectangle bounds = item.b();
+            // In SmallText view the editor uses the rectangle from item.c(). When SelectionArea is
+            // FullItem, the item rectangle is made 6 pixels taller.
+            if (this.dp.View == SubLevel.SmallText)
+            {
+                bounds = item.c();
+            }
+            else if (this.ep == SelectionArea.FullItem)
+            {
+                bounds.Height += 6;
+            }
+            else if (this.dv == ButtonBarOrientation.Horizontal)
+            {
+                this.CreateGraphics();
+            }
+            // Shrinks by 2 on every side. For example, 100x20 at (10,40) becomes 96x16 at (12,42),
+            // keeping the editor inside the item's frame.
+            bounds.Inflate(-2, -2);
+            this.am.Bounds = bounds;
+            this.am.SelectionStart = item.Text.Length;
+            this.am.ScrollToCaret();
+            base.Controls.Add(this.am);
+            PRIREREL.a(this.am);
+        }
+
+        /// <summary>
+        /// Same flow as RenameItem, but the editor always covers the group's header Bounds, shrunk
+        /// by 2 pixels on each side.
+        /// </summary>
+        public void RenameGroup(ButtonBarGroup group)
+        {
+            this.Update();
+            if (base.Controls.Contains(this.am))
+            {
+                this.z();
+            }
+            if (group == null)
+            {
+                return;
+            }
+            this.am.Tag = group;
+            this.am.Text = group.Text;
+            Rectangle bounds = group.Bounds;
+            bounds.Inflate(-2, -2);
+            this.am.Bounds = bounds;
+            this.am.SelectionStart = group.Text.Length;
+            this.am.ScrollToCaret();
+            base.Controls.Add(this.am);
+            PRIREREL.a(this.am);
+        }
+
+        /// <summary>
+        /// Losing focus commits any open rename, so leaving the control keeps the typed text rather
+        /// than discarding it.
+        /// </summary>
+        protected override void OnLeave(EventArgs e)
+        {
+            this.z();
+            base.OnLeave(e);
+        }
+
+        /// <summary>
+        /// Commits the editor. When its text differs from the Tag object's Text, the new text is
+        /// written back and ItemRenamed or GroupRenamed is raised; identical text raises nothing.
+        /// Returns true only when the editor was a child control and has been removed.
+        /// ProcessDialogKey uses that to consume Return.
+        /// </summary>
+        private bool z()
+        {
+            if (this.am.Tag != null)
+            {
+                if (this.am.Tag is ButtonBarItem)
+                {
+                    ButtonBarItem buttonBarItem = (ButtonBarItem)this.am.Tag;
+                    if (this.am.Text != buttonBarItem.Text)
+                    {
+                        buttonBarItem.Text = this.am.Text;
+                        this.OnItemRenamed(new ItemEventArgs(buttonBarItem));
+                    }
+                    if (base.Controls.Contains(this.am))
+                    {
+                        base.Controls.Remove(this.am);
+                        return true;
+                    }
+                }
+                else if (this.am.Tag is ButtonBarGroup)
+                {
+                    ButtonBarGroup buttonBarGroup = (ButtonBarGroup)this.am.Tag;
+                    if (this.am.Text != buttonBarGroup.Text)
+                    {
+                        buttonBarGroup.Text = this.am.Text;
+                        this.OnGroupRenamed(new GroupEventArgs(buttonBarGroup));
+                    }
+                    if (base.Controls.Contains(this.am))
+                    {
+                        base.Controls.Remove(this.am);
+                        return true;
+                    }
+                }
+                // This line is reached only when the editor was not among the child controls, or
+                // Tag held neither an item nor a group.
+                this.am.Tag = null;
+            }
+            return false;
+        }
+
+        [UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
+        protected override bool ProcessDialogKey(Keys key)
+        {
+            // Return commits the rename and is consumed only if an editor was actually open.
+            // Otherwise it goes on to base processing.
+            if (key == Keys.Return)
+            {
+                if (this.z())
+                {
+                    return true;
+                }
+            }
+            else if (key == Keys.Escape)
+            {
+                // Escape clears Tag before removing the editor, so a later z() (for example from
+                // OnLeave or the next mouse down) finds no target and discards the typed text.
+                this.am.Tag = null;
+                if (base.Controls.Contains(this.am))
+                {
+                    base.Controls.Remove(this.am);
+                    return true;
+                }
+            }
+            return base.ProcessDialogKey(key);
+        }
+
+        /// <summary>
+        /// Scrolls by one step per wheel event whatever the size of delta. A negative delta calls
+        /// t() when an is visible and an.d() is true; a positive delta calls s() under the same
+        /// test on ak. Nothing happens before the handle exists or while the client area is empty.
+        /// </summary>
+        private void a(int delta)
+        {
+            if (base.Created)
+            {
+                Rectangle clientRectangle = base.ClientRectangle;
+                if (clientRectangle.Width > 0 && base.ClientRectangle.Height > 0)
+                {
+                    if (delta < 0)
+                    {
+                        if (this.an != null && this.an.Visible && this.an.d())
+                        {
+                            this.t();
+                            return;
+                        }
+                    }
+                    else if (delta > 0 && this.ak != null && this.ak.Visible && this.ak.d())
+                    {
+                        this.s();
+                    }
+                }
+            }
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            this.a(e.Delta);
+        }
+
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            this.a(false);
+        }
+
+        /// <summary>
+        /// Any open rename is committed first. ct gets the screen position, which OnMouseMove needs
+        /// to be non-empty before starting a drag and OnMouseUp resets. A left press records the
+        /// pressed item (aq and de) or the pressed group (di and dj).
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            PRIREREL.a(this);
+            this.z();
+            this.ct = Control.MousePosition;
+            if (e.Button == MouseButtons.Left)
+            {
+                if (this.bo.Contains(e.X, e.Y))
+                {
+                    ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                    if (buttonBarItem != null && buttonBarItem.Enabled && this.dp.Enabled)
+                    {
+                        // The hover is cleared before the state change and set again after it, so
+                        // the old hover rectangle and the newly pressed item both get repainted.
+                        this.f((ButtonBarItem)null);
+                        buttonBarItem.jp = ItemState.SelectedFocus;
+                        this.aq = buttonBarItem;
+                        this.f(buttonBarItem);
+                        this.de = buttonBarItem;
+                        return;
+                    }
+                }
+                else
+                {
+                    ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                    if (buttonBarGroup != null && buttonBarGroup.Enabled)
+                    {
+                        buttonBarGroup.hh = ItemState.Selected;
+                        this.di = buttonBarGroup;
+                        base.Invalidate(buttonBarGroup.Bounds);
+                        // de is set to null so that a later drag from this press drags the group,
+                        // not an item left over from an earlier press.
+                        this.de = null;
+                        this.dj = buttonBarGroup;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Flag test. With cu = Header | Item, asking for Item gives a nonzero AND and returns
+        /// true; asking for an area not set gives None and returns false.
+        /// </summary>
+        internal bool a(OwnerDrawnArea area)
+        {
+            return (this.cu & area) != OwnerDrawnArea.None;
+        }
+
+        /// <summary>
+        /// The setter only stores the flags and repaints nothing, so a change shows at the next
+        /// paint.
+        /// </summary>
+        [Category("Behavior")]
+        [Editor(typeof(JNSE), typeof(UITypeEditor))]
+        [TypeConverter(typeof(FlagsEnumConverter))]
+        [Description("Gets or sets a value specifying which area of a ButtonBar control needs to be drawn manually.")]
+        [DefaultValue(OwnerDrawnArea.None)]
+        public OwnerDrawnArea OwnerDrawnArea
+        {
+            get
+            {
+                return this.cu;
+            }
+            set
+            {
+                this.cu = value;
+            }
+        }
+
+        [Editor(typeof(JNSE), typeof(UITypeEditor))]
+        [Description("Gets or sets a value specifying which parts of the ButtonBar will be drawn using Windows XP Visual Styles.")]
+        [TypeConverter(typeof(FlagsEnumConverter))]
+        [Category("Appearance")]
+        public ThemedArea ThemedAreas
+        {
+            // Whenever a visual style manager is attached (ew), it overrides the stored value,
+            // giving All or None from its UseThemes. cv is returned only when no manager is set.
+            get
+            {
+                if (this.ew != null)
+                {
+                    if (this.ew.UseThemes)
+                    {
+                        return ThemedArea.All;
+                    }
+                    return ThemedArea.None;
+                }
+                return this.cv;
+            }
+            set
+            {
+                if (this.cv != value)
+                {
+                    this.cv = value;
+                    this.a(false);
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeThemedAreas()
+        {
+            // The default is All, which is why only other values are serialized and
+            // ResetThemedAreas assigns All.
+            return this.cv != ThemedArea.All;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetThemedAreas()
+        {
+            this.ThemedAreas = ThemedArea.All;
+        }
+
+        /// <summary>
+        /// Frame timer for the group-switch animation. DateTime ticks are 100 ns, so 150000 ticks
+        /// is 15 milliseconds. The method returns true once at least that long has passed since
+        /// lastTicks.
+        /// </summary>
+        internal bool a(long lastTicks)
+        {
+            DateTime dateTime = DateTime.Now;
+            long elapsed = dateTime.Ticks - lastTicks;
+            return elapsed >= 150000L;
+        }
+
+        /// <summary>
+        /// Turns a press and release into a click. A group click fires only when the header under
+        /// the pointer is still Selected, meaning it was pressed and the pointer never left it. An
+        /// item click fires only when the release lands on the same item that was pressed (aq).
+        /// </summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            this.ct = Point.Empty;
+            if (!this.bo.Contains(e.X, e.Y))
+            {
+                ButtonBarGroup buttonBarGroup = this.b(e.X, e.Y);
+                if (buttonBarGroup != null && buttonBarGroup.hh == ItemState.Selected)
+                {
+                    GroupEventArgs groupEventArgs = new GroupEventArgs(buttonBarGroup);
+                    this.OnGroupClick(groupEventArgs);
+                    buttonBarGroup.hh = ItemState.Normal;
+                    base.Invalidate(buttonBarGroup.Bounds);
+                    // The header's Normal look is painted synchronously before the click handler's
+                    // group switch, which may run a blocking animation.
+                    base.Update();
+                    if (buttonBarGroup != this.dp)
+                    {
+                        this.f((ButtonBarItem)null);
+                        // The animated switch in e runs only when bq is false, bo has a positive
+                        // size and aw is UnfoldEffect.None. Otherwise SelectedGroup is assigned
+                        // directly.
+                        if (!this.bq && this.bo.Height > 0 && this.bo.Width > 0 && this.aw == UnfoldEffect.None)
+                        {
+                            this.e(buttonBarGroup);
+                        }
+                        else
+                        {
+                            this.SelectedGroup = buttonBarGroup;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                ButtonBarItem buttonBarItem = this.a(e.X, e.Y);
+                if (buttonBarItem != null)
+                {
+                    if (buttonBarItem == this.aq)
+                    {
+                        if (this.dh != null)
+                        {
+                            this.dh.vg();
+                            this.dh.b();
+                            this.dh = null;
+                        }
+                        // The selection is changed before InvokeOnClick, so click handlers already
+                        // see the clicked item as SelectedItem.
+                        this.SelectedItem = buttonBarItem;
+                        this.aq = null;
+                        buttonBarItem.InvokeOnClick();
+                        base.Invalidate();
+                    }
+                    else if (this.aq != null)
+                    {
+                        // Released on a different item, or on empty space, cancels the press: the
+                        // pressed item goes back to Normal and is handed to g, and no click is
+                        // raised.
+                        this.aq.jp = ItemState.Normal;
+                        this.g(this.aq);
+                        this.aq = null;
+                    }
+                }
+                else if (this.aq != null)
+                {
+                    this.aq.jp = ItemState.Normal;
+                    this.g(this.aq);
+                    this.aq = null;
+                }
+            }
+            // The drag sources are cleared on every release, so the next mouse move cannot start a
+            // drag without a new press.
+            this.dj = null;
+            this.de = null;
+            if (this.dk != null && this.dk.jp != ItemState.Normal && !this.bh)
+            {
+                this.f(this.dk);
+                this.f((ButtonBarItem)null);
+            }
+        }
+
+        /// <summary>
+        /// Raises ItemClick for item through OnItemClick.
+        /// </summary>
+        internal void e(ButtonBarItem item)
+        {
+            ItemEventArgs e = new ItemEventArgs(item);
+            this.OnItemClick(e);
+        }
+
+        /// <summary>
+        /// Switches to group with a sliding animation that runs synchronously on the UI thread. cz
+        /// blocks reentry while it runs. Two bitmaps are drawn, cw showing the current layout and
+        /// cx showing the layout with group selected, and the loop below blends them frame by frame
+        /// until the new content is in place.
+        /// </summary>
+        private void e(ButtonBarGroup group)
+        {
+            this.cc = -1;
+            long ticks = DateTime.Now.Ticks;
+            // A disabled group, or a call made while an animation is already running, is ignored.
+            // In the disabled case SelectedGroup does not change.
+            if (!group.Enabled || this.cz)
+            {
+                return;
+            }
+            this.cz = true;
+            if (this.aj != null)
+            {
+                this.aj.Stop();
+            }
+            // SelectedGroup is assigned at once, but dp is put back to the old group below, so the
+            // captured bounds and the first bitmap still reflect the layout before the switch.
+            ButtonBarGroup previousGroup = this.dp;
+            this.SelectedGroup = group;
+            this.dc = true;
+            this.db = true;
+            bool animating = true;
+            Rectangle clipBounds = Rectangle.Empty;
+            // When dn is false the selection change is all that happens and no animation runs. The
+            // cd state is cleared before returning.
+            if (!this.dn)
+            {
+                this.cz = false;
+                if (this.cd != -1)
+                {
+                    this.e((Graphics)null, (ButtonBarGroup)null);
+                    this.cd = -1;
+                }
+                return;
+            }
+            // an and ak are hidden during the animation and shown again only at the end of the
+            // method.
+            this.an.Visible = false;
+            this.ak.Visible = false;
+            bool horizontal = false;
+            if (this.dv == ButtonBarOrientation.Horizontal)
+            {
+                horizontal = true;
+            }
+            this.dp = previousGroup;
+            int extent = 0;
+            Graphics graphics = base.CreateGraphics();
+            BufferedGraphicsContext context = BufferedGraphicsManager.Current;
+            // With ScrollLocation.LeftTop, the current header and the one after it are stretched
+            // across the full extent of bo (width when vertical, height and top when horizontal)
+            // before capture.
+            if (this.bk == ScrollLocation.LeftTop)
+            {
+                Rectangle currentBounds = this.dp.Bounds;
+                Rectangle nextBounds = Rectangle.Empty;
+                if (this.dp.gw < this.da.Count - 1)
+                {
+                    nextBounds = this.da[this.dp.gw + 1].Bounds;
+                }
+                if (!horizontal)
+                {
+                    currentBounds.Width = this.bo.Width;
+                    nextBounds.Width = this.bo.Width;
+                    this.cy = new Rectangle(0, 0, this.bn.Width + this.bn.Left, group.Bounds.Bottom);
+                    clipBounds = new Rectangle(0, this.bo.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.dp.Bounds.Bottom);
+                }
+                else
+                {
+                    currentBounds.Height = this.bo.Height;
+                    nextBounds.Height = this.bo.Height;
+                    currentBounds.Y = this.bo.Top;
+                    nextBounds.Y = this.bo.Top;
+                    this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
+                    clipBounds = new Rectangle(this.bo.Left + 1, 0, group.Bounds.Right - this.dp.Bounds.Right, this.bn.Height + this.bn.Top);
+                }
+                this.dp.a(currentBounds);
+                if (this.dp.gw < this.da.Count - 1)
+                {
+                    this.da[this.dp.gw + 1].a(nextBounds);
+                }
+            }
+            else if (!horizontal)
+            {
+                this.cy = new Rectangle(0, 0, this.bn.Width + this.bn.Left, group.Bounds.Bottom);
+                clipBounds = new Rectangle(0, this.bo.Top, this.bn.Width + this.bn.Left, group.Bounds.Bottom - this.dp.Bounds.Bottom);
+            }
+            else
+            {
+                this.cy = new Rectangle(0, 0, group.Bounds.Right, this.bn.Height + this.bn.Top);
+                clipBounds = new Rectangle(this.bo.Left + 1, 0, group.Bounds.Right - this.dp.Bounds.Right, this.bn.Height + this.bn.Top);
+            }
+            BufferedGraphics bufferedGraphics;
+            // Selecting an earlier group (lower gw) makes the content slide down (or right).
+            // Selecting a later group makes the new content come up from the bottom (or in from
+            // the right). Each direction defines its own cy source rectangle and clip.
+            if (group.gw < previousGroup.gw)
+            {
+                if (!horizontal)
+                {
+                    this.cy = new Rectangle(0, 0, base.ClientRectangle.Width, this.bo.Bottom - group.Bounds.Bottom);
+                    clipBounds = new Rectangle(this.bn.Left, group.Bounds.Bottom, this.bn.Width + this.bn.Left, this.bo.Bottom - group.Bounds.Bottom);
+                }
+                else
+                {
+                    this.cy = new Rectangle(group.Bounds.Right, this.bn.Top, this.bo.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
+                    clipBounds = new Rectangle(group.Bounds.Right, this.bn.Top, this.bo.Right - group.Bounds.Right, this.bn.Height + this.bn.Top);
+                }
+                // A target region with no area cannot be animated, so the method returns without
+                // painting. A normal paint shows the new selection.
+                if (this.cy.Width <= 0 || this.cy.Height <= 0)
+                {
+                    this.cz = false;
+                    return;
+                }
+                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics imageGraphics = Graphics.FromImage(this.cw);
+                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
+                imageGraphics = bufferedGraphics.Graphics;
+                if (!horizontal)
+                {
+                    extent = this.bo.Height;
+                }
+                else
+                {
+                    extent = this.bo.Width;
+                }
+                // Captures the old state into cw. r() and dp = group then switch the layout, and
+                // the new state is drawn into cx.
+                this.a(imageGraphics, clipBounds, true);
+                bufferedGraphics.Render();
+                this.r();
+                this.dp = group;
+                this.d(imageGraphics);
+                try
+                {
+                    this.d(imageGraphics, group);
+                }
+                catch
+                {
+                    this.a(true);
+                    bufferedGraphics.Dispose();
+                    this.cz = false;
+                    return;
+                }
+                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                imageGraphics.Dispose();
+                this.bm = new SolidBrush(this.P());
+                imageGraphics = Graphics.FromImage(this.cx);
+                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
+                imageGraphics = bufferedGraphics.Graphics;
+                this.a(imageGraphics, clipBounds, true);
+                bufferedGraphics.Render();
+                imageGraphics.Dispose();
+                graphics.Clip = new Region(clipBounds);
+                // Each frame moves 10 pixels more than the previous one, so the slide accelerates:
+                // 10, 20, 30 and so on, giving cumulative offsets 10, 30, 60, 100.
+                int step = 10;
+                if (!horizontal)
+                {
+                    this.cy.Y = group.Bounds.Bottom;
+                    Rectangle revealed = new Rectangle(this.cy.Left, group.Bounds.Bottom, this.cy.Width, 0);
+                    // Busy-wait loop that draws a frame only once the 15 ms timer elapses. For
+                    // example, with cy.Y starting at 60 and extent 300, frames are drawn at 60,
+                    // 70, 90, 120, 160, 210 and 270. Y then reaches 340, is clamped to bo.Bottom
+                    // minus the header height, and the eighth frame ends the loop.
+                    while (animating)
+                    {
+                        if (this.a(ticks))
+                        {
+                            ticks = DateTime.Now.Ticks;
+                            if (this.cy.Y > extent)
+                            {
+                                this.cy.Y = this.bo.Bottom - group.Bounds.Height;
+                                animating = false;
+                            }
+                            // cw is drawn shifted down by cy, while the strip of cx above it,
+                            // growing by the same step, reveals the new content behind the moving
+                            // old image.
+                            graphics.DrawImage(this.cw, this.cy, this.cy.Left, revealed.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            this.cy.Y += step;
+                            revealed.Height += step;
+                            step += 10;
+                        }
+                    }
+                }
+                else
+                {
+                    this.cy.X = group.Bounds.Right;
+                    Rectangle revealed = new Rectangle(group.Bounds.Right, this.cy.Top, 0, this.cy.Height);
+                    while (animating)
+                    {
+                        if (this.a(ticks))
+                        {
+                            ticks = DateTime.Now.Ticks;
+                            if (this.cy.X > extent)
+                            {
+                                this.cy.X = this.bo.Right - group.Bounds.Width;
+                                animating = false;
+                            }
+                            graphics.DrawImage(this.cw, this.cy, revealed.Left, this.cy.Top, this.cy.Width, this.cy.Height, GraphicsUnit.Pixel);
+                            graphics.DrawImage(this.cx, revealed, revealed.Left, revealed.Top, revealed.Width, revealed.Height, GraphicsUnit.Pixel);
+                            this.cy.X += step;
+                            revealed.Width += step;
+                            step += 10;
+                        }
+                    }
+                }
+            }
+            else
+            {
+                // Later group: the old image stays fixed and the new content rises from the bottom
+                // (or comes in from the right), clipped to clipBounds.
+                if (this.cy.Width <= 0 || this.cy.Height <= 0)
+                {
+                    this.cz = false;
+                    return;
+                }
+                int bottom = this.bo.Bottom;
+                int right = this.bo.Right;
+                int sourceBottom = this.dp.Bounds.Bottom;
+                int sourceRight = this.dp.Bounds.Right;
+                this.cw = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                Graphics imageGraphics = Graphics.FromImage(this.cw);
+                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, clipBounds.Width, clipBounds.Height));
+                imageGraphics = bufferedGraphics.Graphics;
+                this.a(imageGraphics, clipBounds, true);
+                bufferedGraphics.Render();
+                this.r();
+                this.dp = group;
+                this.d(imageGraphics);
+                try
+                {
+                    this.d(imageGraphics, group);
+                }
+                catch
+                {
+                    this.a(true);
+                    bufferedGraphics.Dispose();
+                    this.cz = false;
+                    return;
+                }
+                this.cx = new Bitmap(this.cy.Width, this.cy.Height, graphics);
+                imageGraphics.Dispose();
+                imageGraphics = Graphics.FromImage(this.cx);
+                bufferedGraphics = context.Allocate(imageGraphics, new Rectangle(0, 0, this.cy.Width, this.cy.Height));
+                imageGraphics = bufferedGraphics.Graphics;
+                this.a(imageGraphics, this.bn, true);
+                bufferedGraphics.Render();
+                imageGraphics.Dispose();
+                graphics.Clip = new Region(clipBounds);
+                this.cy.X = 0;
+                this.cy.Y = 0;
+                // When en is set, the slide starts from the bottom (or right) edge of bn instead
+                // of bo.
+                if (this.en)
+                {
+                    bottom = this.bn.Bottom;
+                    right = this.bn.Right;
+                }
+                int step = 10;
+                if (!horizontal)
+                {
+                    Rectangle target = new Rectangle(this.cy.Left, bottom, this.cy.Width, this.cy.Height);
+                    // With bottom 400 and bo.Top 100, frames are drawn at Y 400, 390, 370, 340,
+                    // 300, 250, 190 and 120. Y then drops to 40, which is above bo.Top, so it is
+                    // clamped to 100 and a ninth frame draws the content in its final position.
+                    while (animating)
+                    {
+                        if (this.a(ticks))
+                        {
+                            ticks = DateTime.Now.Ticks;
+                            if (target.Y < this.bo.Top)
+                            {
+                                animating = false;
+                                target.Y = this.bo.Top;
+                            }
+                            graphics.DrawImage(this.cw, this.cy);
+                            graphics.DrawImage(this.cx, target, target.Left, sourceBottom, target.Width, target.Height, GraphicsUnit.Pixel);
+                            this.cy.Y -= step;
+                            target.Y -= step;
+                            step += 10;
+                        }
+                    }
+                }
+                else
+                {
+                    Rectangle target = new Rectangle(right, this.cy.Top, this.cy.Width, this.cy.Height);
+                    while (animating)
+                    {
+                        if (this.a(ticks))
+                        {
+                            ticks = DateTime.Now.Ticks;
+                            if (target.X < this.bo.Left)
+                            {
+                                animating = false;
+                                target.X = this.bo.Left;
+                            }
+                            graphics.DrawImage(this.cw, this.cy);
+                            graphics.DrawImage(this.cx, target, sourceRight, target.Top, target.Width, target.Height, GraphicsUnit.Pixel);
+                            this.cy.X -= step;
+                            target.X -= step;
+                            step += 10;
+                        }
+                    }
+                }
+            }
+            // Cleanup runs only after a completed animation. The scroll buttons come back and the
+            // bitmaps, screen Graphics and buffer are released. Invalidate plus Update then
+            // repaints synchronously from the real layout, replacing the last blended frame.
+            this.an.Visible = true;
+            this.ak.Visible = true;
+            this.r();
+            this.cw.Dispose();
+            this.cx.Dispose();
+            graphics.Dispose();
+            bufferedGraphics.Dispose();
+            this.cz = false;
+            base.Invalidate();
+            base.Update();
+        }
+
+        /// <summary>
+        /// Returns the live collection in da, not a copy, so callers that change it change the
+        /// control's groups.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        [Browsable(false)]
+        public ButtonBarGroupCollection Groups
+        {
+            get
+            {
+                return this.da;
+            }
+        }
+
+        /// <summary>
+        /// Replaces the group collection and requests a full reset and repaint, including the
+        /// cached df.
+        /// </summary>
+        internal void a(ButtonBarGroupCollection groups)
+        {
+            this.da = groups;
+            this.a(true);
+        }
+
+        /// <summary>
+        /// Clears db and invalidates the control, leaving dc untouched, unlike a(bool), which
+        /// clears both.
+        /// </summary>
+        internal void A()
+        {
+            this.db = false;
+            base.Invalidate();
+        }
+
+        /// <summary>
+        /// Brings a group's container control in line with its Container flag. If the flag is off,
+        /// any existing container is disposed. If it is on and a container exists without an owner
+        /// group (fo), the container is linked to this group and bar. If it is on and none exists,
+        /// a container is created with empty bounds, added to the site's Container when there is
+        /// one, and added as a child. Every path ends with a full reset.
+        /// </summary>
+        internal void f(ButtonBarGroup group)
+        {
+            if (!group.Container)
+            {
+                if (group.ContainerControl != null)
+                {
+                    group.ContainerControl.Dispose();
+                    group.ContainerControl = null;
+                }
+            }
+            else if (group.ContainerControl != null)
+            {
+                if (group.ContainerControl.fo == null)
+                {
+                    group.ContainerControl.fo = group;
+                    group.ContainerControl.fn = this;
+                }
+            }
+            else
+            {
+                ButtonBarContainerControl buttonBarContainerControl = new ButtonBarContainerControl(this, group);
+                group.ContainerControl = buttonBarContainerControl;
+                buttonBarContainerControl.Bounds = Rectangle.Empty;
+                if (base.Container != null)
+                {
+                    base.Container.Add(buttonBarContainerControl);
+                }
+                base.Controls.Add(buttonBarContainerControl);
+            }
+            this.a(true);
+        }
+
+        /// <summary>
+        /// Full visual reset. It clears the hovered item, clears df only when resetItem is true,
+        /// resets the dc and db flags, and invalidates this control together with its child
+        /// controls.
+        /// </summary>
+        internal void a(bool resetItem)
+        {
+            this.f((ButtonBarItem)null);
+            if (resetItem)
+            {
+                this.df = null;
+            }
+            this.dc = false;
+            this.db = false;
+            this.Invalidate(true);
+        }
+
+        internal void B()
+        {
+            this.Invalidate();
+        }
+
+        [Category("Appearance")]
+        [Description("The color of the border of the control and headers when its border style is flat.")]
+        public Color FlatBorderColor
+        {
+            // An empty stored color means unset. It resolves to the style manager's
+            // ControlDarkColor when ew is attached, and to SystemColors.ControlDark otherwise.
+            get
+            {
+                if (this.dd.IsEmpty)
+                {
+                    if (this.ew != null)
+                    {
+                        return this.ew.ControlDarkColor;
+                    }
+                    return SystemColors.ControlDark;
+                }
+                else
+                {
+                    return this.dd;
+                }
+            }
+            set
+            {
+                if (this.dd != value)
+                {
+                    this.dd = value;
+                    // dy receives the raw value, which may be Empty, while the scroll buttons
+                    // receive the resolved FlatBorderColor, so resetting to Empty still gives them
+                    // a real color.
+                    this.dy.g(value);
+                    if (this.an != null)
+                    {
+                        this.an.tp.g(this.FlatBorderColor);
+                        this.an.Invalidate();
+                    }
+                    if (this.ak != null)
+                    {
+                        this.ak.tp.g(this.FlatBorderColor);
+                        this.ak.Invalidate();
+                    }
+                    base.Invalidate(base.ClientRectangle);
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeFlatBorderColor()
+        {
+            return !this.dd.IsEmpty;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetFlatBorderColor()
+        {
+            // Assigning Color.Empty puts the property back on the fallback chain, which is also
+            // why ShouldSerializeFlatBorderColor tests IsEmpty.
+            this.FlatBorderColor = Color.Empty;
+        }
+
+        [SpecialName]
+        private ButtonBarGroup C()
+        {
+            return this.di;
+        }
+
+        [SpecialName]
+        private void g(ButtonBarGroup value)
+        {
+            if (this.di != value)
+            {
+                if (this.di != null)
+                {
+                    this.di.hh = ItemState.Normal;
+                    base.Invalidate(this.di.Bounds);
+                }
+                this.di = value;
+                if (this.di != null)
+                {
+                    if (this.di.hh != ItemState.Selected)
+                    {
+                        this.di.hh = ItemState.Focus;
+                    }
+                    base.Invalidate(this.di.Bounds);
+                }
+            }
+        }
+
+        [SpecialName]
+        private ButtonBarItem D()
+        {
+            return this.dg;
+        }
+    }
+}

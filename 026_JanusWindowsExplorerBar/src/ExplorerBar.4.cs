@@ -1,0 +1,1229 @@
+/*
+ * Paints the side panel's groups, their expand and close buttons, and picks each group's image.
+ * For each visible group, a header style is chosen from its state (disabled, pressed, hot or
+ * selected). The header is painted by an owner-draw handler or by the built-in code, and then an
+ * expanded group's items area is filled, bordered and given its watermark. Buttons are drawn per
+ * visual style and usually finish with a black glyph recoloured to a state colour. Resize, font
+ * and visibility changes all call m. System colour changes refresh the colour holders and re-apply
+ * visual style to every stored format style. Field mn is created lazily and shared by the themed
+ * drawing paths.
+ */
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Janus.Windows.Common;
+using System.Reflection.Emit;
+using System.ComponentModel;
+using Janus.Windows.ExplorerBar.Design;
+using System.Configuration;
+using Janus.Windows.Common.Layouts;
+using System.Xml.Serialization;
+using System.Security.Permissions;
+using System.Drawing.Imaging;
+using System.Runtime.CompilerServices;
+
+namespace Janus.Windows.ExplorerBar
+{
+    /// <summary>
+    /// Specialized ExplorerBar that enables the creation and grouping of applications shortcuts.
+    /// </summary>
+    public partial class ExplorerBar : Control, JNSD, ISupportInitialize, IVisualStyleManagerListener, IJanusXmlLayoutsSupport, IMessageFilter, ISupportVisualStyles, IPersistComponentSettings
+    {
+        #region Custom Functions
+
+        /// <summary>
+        /// Pushes the four scroll values into jr in a fixed order: minimum, maximum, large change,
+        /// then value.
+        /// </summary>
+        internal void UpdateScrollBar(int minimum, int maximum, int largeChange, int value)
+        {
+            // Any exception from the jr calls is swallowed, including a NullReferenceException
+            // when jr is null, so the caller always continues.
+            try
+            {
+                jr.b(minimum);
+                jr.c(maximum);
+                // A large change of zero or below is replaced by 1, so jr never receives a
+                // non-positive page size. For example, 0 or -5 becomes 1, and 120 stays 120.
+                if (largeChange > 0)
+                {
+                    jr.a(largeChange);
+                }
+                else
+                {
+                    jr.a(1);
+                }
+                jr.d(value);
+            }
+            catch
+            {
+            }
+        }
+        /// <summary>
+        /// Builds the control-wide style. The style first receives nn, F() and G(), and only if
+        /// that leaves BackColor empty is the effective back colour filled in. ForeColor is always
+        /// overwritten with the effective fore colour, whatever a set.
+        /// </summary>
+        private ExplorerBarFormatStyle CreateControlFormatStyle()
+        {
+            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle();
+            style.a(nn, F(), G());
+            if (style.BackColor.IsEmpty)
+                style.BackColor = this.GetEffectiveBackColor();
+            style.ForeColor = this.GetEffectiveForeColor();
+            return style;
+        }
+
+        #endregion
+
+        #region Events
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.Resize"/> event.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            // m runs after the base handler has raised Resize, so subscribers see the event before
+            // m runs. The font and visibility handlers below follow the same order.
+            m();
+        }
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.FontChanged"/> event.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+            // A font change calls m, in the same order as a resize.
+            m();
+        }
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.VisibleChanged"/> event.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // Showing or hiding the control also calls m after the base event.
+            m();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.SystemColorsChanged"/> event.
+        /// </summary>
+        /// <param name="e"></param>
+        protected override void OnSystemColorsChanged(EventArgs e)
+        {
+            // The base event is raised first, then jt, jv, ju and jw each receive i() in turn.
+            // RefreshVisualStyle runs last and replaces jw with a new JNSP, so jw's update here
+            // applies to the object that is about to be replaced.
+            base.OnSystemColorsChanged(e);
+            jt.a(this.i());
+            jv.a(this.i());
+            ju.a(this.i());
+            jw.a(this.i());
+            this.RefreshVisualStyle();
+        }
+        /// <summary>
+        /// Clears lb and passes the visual style, Office 2007 scheme and custom colour to jr. It
+        /// then rebuilds jw from those same three values and hands kd and the stored format styles
+        /// to a. kl has all five of its states passed, while km and kn have only their normal and
+        /// disabled styles passed.
+        /// </summary>
+        private void RefreshVisualStyle()
+        {
+            lb = null;
+            // When jr is null its three updates are skipped, but jw and the format styles are
+            // still rebuilt.
+            if (jr != null)
+            {
+                jr.a(VisualStyle);
+                jr.a(Office2007ColorScheme);
+                jr.a(Office2007CustomColor);
+            }
+            jw = new JNSP(VisualStyle, Office2007ColorScheme, Office2007CustomColor);
+            a(kd);
+            a(km.FormatStyle);
+            a(km.DisabledFormatStyle);
+            a(kl.FormatStyle);
+            a(kl.HotFormatStyle);
+            a(kl.SelectedFormatStyle);
+            a(kl.PressedFormatStyle);
+            a(kl.DisabledFormatStyle);
+            a(kn.FormatStyle);
+            a(kn.DisabledFormatStyle);
+        }
+        /// <summary>
+        /// When ll is false, a(graphics) runs before any group, so whatever it draws lies
+        /// underneath the headers and items.
+        /// </summary>
+        private void PaintControl(Graphics graphics, Rectangle clipRectangle)
+        {
+            if (!ll)
+            {
+                a(graphics);
+            }
+            PaintGroups(graphics, clipRectangle);
+        }
+        /// <summary>
+        /// Layers styles from general to specific. The copy of kl's items style is merged with the
+        /// group's items style, and then with the item's own style when an item is given. Each
+        /// merge goes through a on the previous result, and C() runs before any of it.
+        /// </summary>
+        internal void ApplyContainerFormatStyle(ExplorerBarContainerControl container, ExplorerBarGroup group, ExplorerBarItem item)
+        {
+            this.C();
+            bool themedItems = this.a(ThemedArea.Items);
+            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(this.kl.FormatStyle);
+            style = style.a(group.ItemsStateStyles.FormatStyle);
+            if (item != null)
+            {
+                style = style.a(item.StateStyles.FormatStyle);
+            }
+            container.a(style);
+            // When item areas are themed and the merged style asks for a theme background, mn is
+            // created if missing, so later themed drawing finds an instance.
+            if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (mn == null))
+            {
+                mn = new JNSQ();
+            }
+        }
+        /// <summary>
+        /// VS2005 item areas never get a border, whatever the group says. Otherwise Default defers
+        /// to mr, True shows the border and False hides it. For example, a group with
+        /// ShowGroupBorder True under VS2005 still returns false.
+        /// </summary>
+        internal bool ShowsGroupBorder(ExplorerBarGroup group)
+        {
+            VisualStyle itemsStyle = this.b(ExplorerArea.Items);
+            if (itemsStyle == VisualStyle.VS2005)
+            {
+                return false;
+            }
+            if (group.ShowGroupBorder == TriState.Default)
+                return this.mr;
+            if (group.ShowGroupBorder == TriState.True)
+                return true;
+            return false;
+        }
+        /// <summary>
+        /// Merges baseStyles with the item's state styles. It then copies the item's own back
+        /// colour, gradient colour and gradient mode over the merged result, so those three come
+        /// from the item alone, even when the item leaves them empty.
+        /// </summary>
+        private ExplorerBarFormatStyle GetItemFormatStyle(ExplorerBarItem item, ExplorerBarStateStyles baseStyles)
+        {
+            ExplorerBarStateStyles styles = baseStyles.a(item.StateStyles);
+            styles.FormatStyle.BackColor = item.StateStyles.FormatStyle.BackColor;
+            styles.FormatStyle.BackColorGradient = item.StateStyles.FormatStyle.BackColorGradient;
+            styles.FormatStyle.BackgroundGradientMode = item.StateStyles.FormatStyle.BackgroundGradientMode;
+            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(styles.FormatStyle);
+            // The state layers apply only when the item, the control and the item's group are all
+            // enabled; otherwise only the disabled layer is added.
+            if ((item.Enabled && Enabled) && item.Group.Enabled)
+            {
+                bool selected;
+                selected = false;
+                // selected is true when lv is set and this item is lu, or when this item is ls and
+                // its fe is Focus.
+                if (((this.lv == true) && (item == this.lu)) || ((item == this.ls) && (item.fe == ItemState.Focus)))
+                {
+                    selected = true;
+                }
+                // Precedence is: selected with Focus gives Pressed, Focus alone gives Hot,
+                // selected alone gives Selected, and anything else gives the plain merged style.
+                // For example, item ls in Focus state always gets Pressed, because the test above
+                // marks it selected.
+                if ((selected && (item.fe == ItemState.Focus)))
+                {
+                    return style.a(styles.PressedFormatStyle);
+                }
+                if (item.fe == ItemState.Focus)
+                {
+                    return style.a(styles.HotFormatStyle);
+                }
+                if (selected)
+                {
+                    return style.a(styles.SelectedFormatStyle);
+                }
+            }
+            else
+            {
+                return style.a(styles.DisabledFormatStyle);
+            }            
+            return style;
+        }
+        /// <summary>
+        /// Special groups start from a copy of kn and all others from km. The group's own state
+        /// styles are then merged on top.
+        /// </summary>
+        private ExplorerBarFormatStyle GetGroupHeaderFormatStyle(ExplorerBarGroup group)
+        {
+            ExplorerBarStateStyles styles;
+            if (group.SpecialGroup)
+            {
+                styles = new ExplorerBarStateStyles(this.kn);
+            }
+            else
+            {
+                styles = new ExplorerBarStateStyles(this.km);
+            }
+            styles = styles.a(group.StateStyles);
+            ExplorerBarFormatStyle style = new ExplorerBarFormatStyle(styles.FormatStyle);
+            // The state from group.a() maps SelectedFocus to Pressed, Focus to Hot and Selected to
+            // Selected. A disabled group or control gets the disabled layer, and any other state
+            // returns the merged style unchanged.
+            if (group.Enabled && Enabled)
+            {
+                if (group.a() == ItemState.SelectedFocus)
+                {
+                    return style.a(styles.PressedFormatStyle);
+                }
+                if (group.a() == ItemState.Focus)
+                {
+                    return style.a(styles.HotFormatStyle);
+                }
+                if (group.a() == ItemState.Selected)
+                {
+                    return style.a(styles.SelectedFormatStyle);
+                }
+            }
+            else
+            {
+                return style.a(styles.DisabledFormatStyle);
+            }     
+            return style;
+        }
+        private void PaintGroups(Graphics graphics, Rectangle clipRectangle)
+        {            
+            bool themedItems = this.a(ThemedArea.Items);
+            Color borderColor = Color.Empty;
+            bool ownerDrawHeaders = this.a(OwnerDrawnArea.GroupHeader);
+            this.a(OwnerDrawnArea.Item);
+            bool handled = false;
+            // mn is created here whenever na is set, so the themed drawing below has an instance
+            // even if ApplyContainerFormatStyle never made one.
+            if (mn == null && na)
+            {
+                mn = new JNSQ();
+            }
+            // Groups are painted in lh order, and hidden groups are skipped entirely, border
+            // included.
+            foreach (ExplorerBarGroup @group in this.lh)
+            {
+                if (@group.Visible)
+                {
+                    // Header painting is skipped when the clip misses the header bounds c(). The
+                    // border colour below is still derived from the header style even then.
+                    Rectangle visibleArea = Rectangle.Intersect(clipRectangle, @group.c());
+                    ExplorerBarFormatStyle headerStyle = GetGroupHeaderFormatStyle(@group);
+                    // The header back colour becomes the default border colour for the items area,
+                    // with alpha from headerStyle.a applied when it is not 255. For example, an
+                    // alpha of 128 turns an opaque blue header into a half-transparent blue
+                    // border.
+                    borderColor = headerStyle.BackColor;
+                    int alpha = headerStyle.a(headerStyle.Alpha, headerStyle.BackColorAlphaMode);
+                    if (alpha != 255)
+                    {
+                        borderColor = Color.FromArgb(alpha, borderColor);
+                    }
+                    if (!visibleArea.IsEmpty)
+                    {
+                        // With owner-drawn headers, the DrawExplorerBarArea handler runs first and
+                        // can set Handled to suppress the built-in header painting.
+                        if (ownerDrawHeaders)
+                        {
+                            DrawExplorerBarAreaEventArgs headerArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.GroupHeader, @group.c(), @group);
+                            OnDrawExplorerBarArea(headerArgs);
+                            handled = headerArgs.Handled;
+                        }
+                        if (!handled)
+                        {
+                            // The built-in header is painted with the state style chosen above;
+                            // the final true is passed on to a.
+                            a(graphics, @group, @group.c(), headerStyle, true);
+                        }
+                        // Only the control-wide VS2005 style draws a line one pixel below the
+                        // header. Themed headers take a colour from JNSE.a on mn.m and mn.n with
+                        // 0.83. Otherwise the header style's brush for c() is used, and no line is
+                        // drawn when that brush is null.
+                        if (VisualStyle == VisualStyle.VS2005)
+                        {
+                            bool themedHeader = this.a(ThemedArea.GroupHeader);
+                            Pen linePen = null;
+                            Brush lineBrush;
+                            if (themedHeader)
+                            {
+                                linePen = new Pen(JNSE.a(mn.m, mn.n, 0.83f));
+                            }
+                            else
+                            {
+                                lineBrush = headerStyle.b(@group.c());
+                                if (lineBrush != null)
+                                {
+                                    linePen = new Pen(lineBrush);
+                                }
+                            }
+                            if (linePen != null)
+                            {
+                                graphics.DrawLine(linePen, @group.c().X, @group.c().Bottom + 1, @group.c().Right - 1, @group.c().Bottom + 1);
+                                linePen.Dispose();
+                                linePen = null;
+                            }
+                        }
+                    }
+                    // headerStyle.th() is called once the header and line are finished; the style
+                    // is not used again for this group.
+                    headerStyle.th();
+                    // The items area is painted only for an expanded group that has items and pl
+                    // false, and only where d() meets the clip.
+                    if (@group.Expanded && (@group.Items.Count > 0) && !@group.pl)
+                    {
+                        visibleArea = Rectangle.Intersect(clipRectangle, @group.d());
+                        if (!visibleArea.IsEmpty)
+                        {
+                            // The control's items styles are copied and then merged with the
+                            // group's items styles, as in ApplyContainerFormatStyle.
+                            ExplorerBarStateStyles itemsStyles = new ExplorerBarStateStyles(kl);                            
+                            itemsStyles = itemsStyles.a(@group.ItemsStateStyles);
+                            if (ownerDrawHeaders)
+                            {
+                                DrawExplorerBarAreaEventArgs itemsArgs = new DrawExplorerBarAreaEventArgs(graphics, this, ExplorerBarArea.Items, @group.d(), @group);
+                                OnDrawExplorerBarArea(itemsArgs);
+                                handled = itemsArgs.Handled;
+                            }
+                            if (!handled)
+                            {
+                                // Without item theming, or when the merged style asks for no theme
+                                // background, the area is filled with the style's brush for d().
+                                // Otherwise the themed background is tried first, and the brush
+                                // becomes the fallback when a returns false.
+                                if (!themedItems || itemsStyles.FormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
+                                {
+                                    a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                }
+                                else
+                                {
+                                    if (!a(graphics, itemsStyles.FormatStyle.BackgroundThemeStyle, @group.d(), @group.d(), ExplorerArea.Items, false, @group.SpecialGroup, @group.Enabled, false))
+                                    {
+                                        a(graphics, @group, @group.d(), itemsStyles.FormatStyle.b(@group.d()), clipRectangle);
+                                    }
+                                }
+                            }
+                            // Themed item areas always use white for the border, replacing the
+                            // header-derived colour.
+                            if (themedItems)
+                            {
+                                borderColor = Color.White;
+                            }
+                            // Items are drawn after the background, then the watermark is drawn
+                            // over d(), and itemsStyles.a() is called last.
+                            a(graphics, @group, clipRectangle, itemsStyles, borderColor);
+                            @group.WatermarkImage.a(graphics, @group.d());
+                            itemsStyles.a();
+                        }
+                    }
+                    // The border is drawn for every expanded group with a non-empty d(), even when
+                    // it has no items or pl is set.
+                    if (@group.Expanded && (@group.d() != Rectangle.Empty))
+                    {
+                        if (themedItems)
+                        {
+                            borderColor = Color.White;
+                        }
+                        PaintGroupBorder(graphics, @group, @group.d(), borderColor);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Draws only when ShowsGroupBorder allows it and group.rb is set; the passed colour may be
+        /// replaced below.
+        /// </summary>
+        internal void PaintGroupBorder(Graphics graphics, ExplorerBarGroup group, Rectangle bounds, Color borderColor)
+        {
+            if (this.ShowsGroupBorder(group) && group.rb)
+            {
+                bool themedItems = this.a(ThemedArea.Items);
+                VisualStyle itemsStyle = this.b(ExplorerArea.Items);
+                // Themed or Office item areas ignore the passed colour: Office 2007 uses h().j and
+                // the others use white. Other non-Standard styles keep the colour and widen the
+                // bounds by one pixel instead.
+                if (themedItems || (itemsStyle == VisualStyle.Office2003 || itemsStyle == VisualStyle.Office2007))
+                {
+                    if (itemsStyle == VisualStyle.Office2007)
+                        borderColor = this.h().j;
+                    else
+                        borderColor = Color.White;
+                }
+                else if (itemsStyle != VisualStyle.Standard)
+                {
+                    bounds.Width += 1;
+                }
+                Pen borderPen = new Pen(borderColor);
+                // Without a visible caption, meaning ShowGroupCaption is false or the header
+                // height is 0, the whole rectangle is outlined through JNSE.a.
+                if (!group.ShowGroupCaption || group.HeaderHeight == 0)
+                {
+                    // Container groups move up one pixel and grow by one, so the bottom edge stays
+                    // put. For example, Y 50 and Height 100 become Y 49 and Height 101, and the
+                    // bottom is still 150.
+                    if (group.Container)
+                    {
+                        bounds.Y -= 1;
+                        bounds.Height += 1;
+                    }
+                    JNSE.a(graphics, borderPen, bounds);
+                }
+                else
+                {
+                    // With a caption, Office 2003 gets a closed rectangle drawn one pixel inside
+                    // the right and bottom edges. Other styles draw only the left, right and
+                    // bottom edges, leaving the top open below the header.
+                    if (itemsStyle == VisualStyle.Office2003)
+                    {
+                        graphics.DrawRectangle(borderPen, bounds.Left, bounds.Top, bounds.Width - 1, bounds.Height - 1);
+                    }
+                    else
+                    {
+                        graphics.DrawLine(borderPen, bounds.Left, bounds.Top, bounds.Left, bounds.Top + bounds.Height - 1);
+                        graphics.DrawLine(borderPen, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Top + bounds.Height - 1);
+                        graphics.DrawLine(borderPen, bounds.Left, bounds.Top + bounds.Height - 1, bounds.Right - 1, bounds.Top + bounds.Height - 1);
+                    }
+                }
+                borderPen.Dispose();
+                borderPen = null;
+            }
+        }
+        /// <summary>
+        /// Looks up an image index by key, and only when the group has neither Image nor Icon.
+        /// Disabled groups try DisabledImageKey, and Focus or SelectedFocus groups try
+        /// FocusImageKey. A miss on either falls through to ImageKey. The result -1 means no key
+        /// matched, and any exception also yields -1.
+        /// </summary>
+        private int GetGroupImageIndexFromKey(ExplorerBarGroup group)
+        {
+            if (group.Image == null && group.Icon == null)
+            {
+                try
+                {
+                    if (ImageList != null)
+                    {
+                        if (!group.Enabled || !Enabled)
+                        {
+                            // An empty key, or one that lr does not hold, is skipped rather than
+                            // treated as an error.
+                            if (group.DisabledImageKey.Length > 0 && lr.Images.ContainsKey(group.DisabledImageKey))
+                            {
+                                return lr.Images.IndexOfKey(group.DisabledImageKey);
+                            }
+                        }
+                        else if (group.a() == ItemState.Focus || group.a() == ItemState.SelectedFocus)
+                        {
+                            if (group.FocusImageKey.Length > 0 && lr.Images.ContainsKey(group.FocusImageKey))
+                            {
+                                return lr.Images.IndexOfKey(group.FocusImageKey);
+                            }
+                        }
+                        if (group.ImageKey.Length > 0 && lr.Images.ContainsKey(group.ImageKey))
+                        {
+                            return lr.Images.IndexOfKey(group.ImageKey);
+                        }
+                    }
+                }
+                catch
+                {
+                    return -1;
+                }
+            }
+            return -1;
+        }
+        /// <summary>
+        /// Follows the same state order as the key lookup but by index, with each index checked
+        /// against lr's image count. It then falls back to the control-wide key mw and then the
+        /// index mv. For example, with 5 images, a disabled group with DisabledImageIndex 7 is out
+        /// of range, so an ImageIndex of 2 is returned.
+        /// </summary>
+        private int GetGroupImageIndex(ExplorerBarGroup group)
+        {
+            if (group.Image == null && group.Icon == null)
+            {
+                try
+                {
+                    if (lr != null)
+                    {
+                        if (!group.Enabled || !Enabled)
+                        {
+                            if (group.DisabledImageIndex >= 0 && group.DisabledImageIndex < lr.Images.Count)
+                            {
+                                return group.DisabledImageIndex;
+                            }
+                        }
+                        else if (group.a() == ItemState.Focus || group.a() == ItemState.SelectedFocus)
+                        {
+                            if (group.FocusImageIndex >= 0 && group.FocusImageIndex < lr.Images.Count)
+                            {
+                                return group.FocusImageIndex;
+                            }
+                        }
+                        if (group.ImageIndex >= 0 && group.ImageIndex < lr.Images.Count)
+                        {
+                            return group.ImageIndex;
+                        }
+                        if (mw.Length > 0 && lr.Images.ContainsKey(mw))
+                        {
+                            return lr.Images.IndexOfKey(mw);
+                        }
+                        if (mv >= 0 && mv < lr.Images.Count)
+                        {
+                            return mv;
+                        }
+                    }
+                }
+                catch
+                {
+                    return -1;
+                }
+            }
+            return -1;
+        }
+        /// <summary>
+        /// Image wins outright. A group that has only an Icon gets null here, because both index
+        /// lookups return -1 when Icon is set.
+        /// </summary>
+        private Image GetGroupImage(ExplorerBarGroup group)
+        {
+            if (group.Image != null)
+            {
+                return group.Image;
+            }
+            try
+            {
+                if (lr != null)
+                {
+                    // Keys are tried before indexes, and a -1 from the key lookup triggers the
+                    // index lookup.
+                    int index = this.GetGroupImageIndexFromKey(group);
+                    if (index == -1)
+                    {
+                        index = this.GetGroupImageIndex(group);
+                    }
+                    // The index is range-checked again before lr is read; any exception from the
+                    // lookups yields null.
+                    if (index >= 0 && index < lr.Images.Count)
+                    {
+                        return lr.Images[index];
+                    }
+                }
+            }
+            catch
+            {
+                return null;
+            }
+            return null;
+        }
+        /// <summary>
+        /// Recolours only the pure black pixels of the glyph to color and draws the glyph at its
+        /// own size, centred in bounds.
+        /// </summary>
+        private void DrawTintedGlyph(Graphics graphics, Image glyph, Rectangle bounds, Color color)
+        {
+            ImageAttributes attributes = new ImageAttributes();
+            ColorMap colorMap = new ColorMap();
+            colorMap.NewColor = color;
+            colorMap.OldColor = Color.Black;
+            ColorMap[] remapTable;
+            ColorMap[] maps = new ColorMap[1];
+            maps[0] = colorMap;
+            remapTable = maps;
+            attributes.SetRemapTable(remapTable);
+            // Centring uses integer division. For example, a 9x9 glyph in a 16x16 box at (10,20)
+            // lands at (13,23), since (16-9)/2 is 3; a glyph larger than bounds gets negative
+            // offsets and overhangs.
+            Rectangle target = new Rectangle(bounds.Left + (bounds.Width - glyph.Width) / 2,
+                    bounds.Top + (bounds.Height - glyph.Height) / 2, glyph.Width, glyph.Height);
+            graphics.DrawImage(glyph, target, 0, 0, glyph.Width, glyph.Height, GraphicsUnit.Pixel, attributes);
+
+        }
+        private void PaintCloseButton(Graphics graphics, ExplorerBarGroup group, ExplorerBarFormatStyle style)
+        {
+            // hot needs both the group and the control enabled, and then group.b().
+            bool enabled = group.Enabled && this.Enabled;
+            bool hot = (enabled == true) && group.b();
+            // Nothing is drawn unless ShowCloseButton is set and group.a() is not empty.
+            if (group.ShowCloseButton && group.a() != Rectangle.Empty)
+            {
+                bool themed = this.a(ThemedArea.GroupHeader);
+                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+                VisualStyle currentStyle = visualStyle;
+                // Office 2007 hands the button to h(). Office 2003 uses mn when themed, and
+                // otherwise draws a fill and frame only when hot. VS2005 draws the same hot-only
+                // fill and frame. Other styles use mn when themed and return without a glyph, or
+                // otherwise use JNSE.a. Every path except that themed return then adds the tinted
+                // close glyph.
+                switch (currentStyle)
+                {
+                    case VisualStyle.Office2007:
+                        this.h().a(graphics, group.a(), hot, enabled);
+                        break;
+                    case VisualStyle.Office2003:
+                        if (themed)
+                        {
+                            this.mn.a(graphics, group.a(), hot, enabled);
+                            break;
+                        }
+                        else
+                        {
+                            if (hot)
+                            {
+                                // The hot fill comes from GetHotButtonBackColor. The frame uses
+                                // the system highlight colour unless i() supplies its own, and the
+                                // pen is disposed in finally even if the frame drawing throws.
+                                Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
+                                if (hotBrush != null)
+                                {
+                                    graphics.FillRectangle(hotBrush, group.a());
+                                }
+                                Color frameColor = SystemColors.Highlight;
+                                if (this.i() != null)
+                                {
+                                    frameColor = this.i().HighlightColor;
+                                }
+                                Pen framePen = new Pen(frameColor);
+                                try
+                                {
+                                    JNSE.a(graphics, framePen, group.a());
+                                }
+                                finally
+                                {
+                                    if (framePen != null)
+                                    {
+                                        framePen.Dispose();
+                                    }
+                                }
+                                hotBrush.Dispose();
+                                hotBrush = null;
+                            }
+                            break;
+                        }
+                    case VisualStyle.VS2005:
+                        if (hot)
+                        {
+                            Brush vsBrush = new SolidBrush(this.GetHotButtonBackColor());
+                            if (vsBrush != null)
+                            {
+                                graphics.FillRectangle(vsBrush, group.a());
+                            }
+                            Color vsFrameColor = SystemColors.Highlight;
+                            if (this.i() != null)
+                            {
+                                vsFrameColor = this.i().HighlightColor;
+                            }
+                            Pen vsFramePen = new Pen(vsFrameColor);
+                            try
+                            {
+                                JNSE.a(graphics, vsFramePen, group.a());
+                            }
+                            finally
+                            {
+                                if (vsFramePen != null)
+                                {
+                                    vsFramePen.Dispose();
+                                }
+                            }
+                            vsBrush.Dispose();
+                            vsBrush = null;
+                        }
+                        break;
+                    default:
+                        if (themed)
+                        {
+                            this.mn.a(graphics, group.a(), group.a(), hot, enabled);
+                            return;
+                        }
+                        else
+                        {
+                            JNSE.a(graphics, group.a(), hot, style, group.a());
+                            break;
+                        }
+                }
+                Image glyph = JNSE.a(JNSA.c());
+                Rectangle bounds = group.a();
+                if (glyph != null)
+                {
+                    // The glyph colour is grey text when disabled. A hot special group outside
+                    // VS2005 gets control text, and everything else gets the style's fore colour.
+                    // Each colour is taken from i() when it exists and from SystemColors
+                    // otherwise.
+                    Color glyphColor;
+                    if (enabled)
+                    {
+                        if (group.SpecialGroup && visualStyle != VisualStyle.VS2005 && hot)
+                        {
+                            if (this.i() != null)
+                            {
+                                glyphColor = this.i().ControlTextColor;
+                            }
+                            else
+                            {
+                                glyphColor = SystemColors.ControlText;
+                            }
+                        }
+                        else
+                        {
+                            glyphColor = style.ForeColor;
+                        }
+                    }
+                    else if (this.i() != null)
+                    {
+                        glyphColor = this.i().GrayTextColor;
+                    }
+                    else
+                    {
+                        glyphColor = SystemColors.GrayText;
+                    }
+                    this.DrawTintedGlyph(graphics, glyph, bounds, glyphColor);
+                }
+            }
+        }
+        /// <summary>
+        /// Takes the control, highlight and window colours from i(), or from the system when i() is
+        /// null. It combines control with highlight at 0.1, and that result with window at 0.33.
+        /// </summary>
+        private Color GetHotButtonBackColor()
+        {
+            Color controlColor, highlightColor, windowColor;
+            if (this.i() != null)
+            {
+                controlColor = this.i().ControlColor;
+                highlightColor = this.i().HighlightColor;
+                windowColor = this.i().WindowColor;
+            }
+            else
+            {
+                controlColor = SystemColors.Control;
+                windowColor = SystemColors.Window;
+                highlightColor = SystemColors.Highlight;
+            }
+            Color blended = JNSE.a(controlColor, highlightColor, 0.1f);
+            Color result = JNSE.a(blended, windowColor, 0.33f);
+            // Brightness averages R, G and B and scales the result to 0..1; white gives 1.0 and a
+            // mid grey of 128 gives about 0.50.
+            float brightness = (result.R + result.G + result.B) / 3f / 255f;
+            // Colours that are too light are rebuilt: blended is first combined with black at 1 -
+            // (brightness - 0.45), and then with window at 0.33. For example, a brightness of 0.9
+            // gives a factor of 0.55.
+            if (brightness >= 0.85f)
+            {
+                float darkness = brightness - 0.45f;
+                return JNSE.a(JNSE.a(blended, Color.Black, 1f - darkness), windowColor, 0.33f);
+            }
+            return result;
+        }
+        private void PaintExpandButton(Graphics graphics, ExplorerBarGroup group, bool hot, ExplorerBarFormatStyle style, bool expanded)
+        {
+            bool enabled = group.Enabled && this.Enabled;
+            // Only expandable groups whose b() is not empty get a button.
+            if (group.Expandable && group.b() != Rectangle.Empty)
+            {
+                // An image from lr replaces all other drawing. Expanded groups look for
+                // ExpandButtonImageKey and then ExpandButtonImageIndex; collapsed groups look for
+                // CollapsedButtonImageKey and then CollapsedButtonImageIndex.
+                Image customImage = null;
+                if (expanded)
+                {
+                    if (this.lr != null)
+                    {
+                        if (group.ExpandButtonImageKey.Length > 0 && this.lr.Images.ContainsKey(group.ExpandButtonImageKey))
+                        {
+                            customImage = this.lr.Images[group.ExpandButtonImageKey];
+                        }
+                        else
+                        {
+                            if (group.ExpandButtonImageIndex >= 0 && group.ExpandButtonImageIndex < this.lr.Images.Count)
+                            {
+                                customImage = this.lr.Images[group.ExpandButtonImageIndex];
+                            }
+                        }
+                    }
+                }
+                else if (this.lr != null)
+                {
+                    if (group.CollapsedButtonImageKey.Length > 0 && this.lr.Images.ContainsKey(group.CollapsedButtonImageKey))
+                    {
+                        customImage = this.lr.Images[group.CollapsedButtonImageKey];
+                    }
+                    else
+                    {
+                        if (group.CollapsedButtonImageIndex >= 0 && group.CollapsedButtonImageIndex < this.lr.Images.Count)
+                        {
+                            customImage = this.lr.Images[group.CollapsedButtonImageIndex];
+                        }
+                    }
+                }
+                if (customImage != null)
+                {
+                    // The image is drawn into b() from a source region of b()'s size at the
+                    // image's top-left corner, so it is clipped rather than scaled.
+                    graphics.DrawImage(customImage, group.b(), 0, 0, group.b().Width, group.b().Height, GraphicsUnit.Pixel);
+                    return;
+                }
+                VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+                bool themed = this.a(ThemedArea.GroupHeader);
+                VisualStyle currentStyle = visualStyle;
+                // Themed VS2005 uses the system tree view open or closed glyph, chosen from
+                // group.Expanded rather than the expanded argument, and then returns. Themed
+                // default styles also return after mn draws. All other paths fall through to the
+                // tinted glyph.
+                switch (currentStyle)
+                {
+                    case VisualStyle.Office2007:
+                        this.h().a(graphics, group.b(), hot, enabled);
+                        break;
+                    case VisualStyle.Office2003:
+                        if (themed)
+                        {
+                            this.mn.a(graphics, group.b(), hot, enabled);
+                        }
+                        else
+                        {
+                            // The unthemed Office 2003 button draws only its hot state, with the
+                            // same fill and frame as the close button.
+                            if (hot)
+                            {
+                                Brush hotBrush = new SolidBrush(this.GetHotButtonBackColor());
+                                if (hotBrush != null)
+                                {
+                                    graphics.FillRectangle(hotBrush, group.b());
+                                }
+                                Color frameColor = SystemColors.Highlight;
+                                if (this.i() != null)
+                                {
+                                    frameColor = this.i().HighlightColor;
+                                }
+                                Pen framePen = new Pen(frameColor);
+                                try
+                                {
+                                    JNSE.a(graphics, framePen, group.b());
+                                }
+                                finally
+                                {
+                                    if (framePen != null)
+                                    {
+                                        framePen.Dispose();
+                                    }
+                                }
+                                hotBrush.Dispose();
+                                hotBrush = null;
+                            }
+                        }
+                        break;
+                    case VisualStyle.VS2005:
+                        if (themed)
+                        {
+                            System.Windows.Forms.VisualStyles.VisualStyleElement element;
+                            if (group.Expanded)
+                            {
+                                element = System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Opened;
+                            }
+                            else
+                            {
+                                element = System.Windows.Forms.VisualStyles.VisualStyleElement.TreeView.Glyph.Closed;
+                            }
+                            System.Windows.Forms.VisualStyles.VisualStyleRenderer renderer = new System.Windows.Forms.VisualStyles.VisualStyleRenderer(element);
+                            renderer.DrawBackground(graphics, group.b());
+                            return;
+                        }
+                        break;
+                    default:
+                        if (themed)
+                        {
+                            this.mn.a(graphics, group.b(), group.SpecialGroup, expanded, hot, enabled);
+                            return;
+                        }
+                        else
+                        {
+                            JNSE.a(graphics, group.b(), hot, style, false);
+                            break;
+                        }
+                }
+                // The glyph set depends on the control-wide VisualStyle, not on the header style
+                // used above. A glyph that fails to load leaves glyph null, and nothing more is
+                // drawn.
+                Image glyph = null;
+                if (expanded)
+                {
+                    try
+                    {
+                        if (this.VisualStyle != VisualStyle.VS2005)
+                        {
+                            glyph = JNSE.a(JNSA.b());
+                        }
+                        else
+                        {
+                            glyph = JNSE.a(JNSA.e());
+                        }
+                    }
+                    catch
+                    {
+
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        if (this.VisualStyle != VisualStyle.VS2005)
+                        {
+                            glyph = JNSE.a(JNSA.a());
+                        }
+                        else
+                        {
+                            glyph = JNSE.a(JNSA.d());
+                        }
+                    }
+                    catch
+                    {
+
+                    }
+                }
+                if (glyph != null)
+                {
+                    // The colour rules match the close button, except that a special group also
+                    // gets control text whenever the header style is VS2005, hot or not.
+                    Color glyphColor;
+                    if (enabled)
+                    {
+                        if (group.SpecialGroup)
+                        {
+                            if (hot || visualStyle == VisualStyle.VS2005)
+                            {
+                                if (this.i() != null)
+                                {
+                                    glyphColor = this.i().ControlTextColor;
+                                }
+                                else
+                                {
+                                    glyphColor = SystemColors.ControlText;
+                                }
+                            }
+                            else
+                            {
+                                glyphColor = style.ForeColor;
+                            }
+                        }
+                        else
+                        {
+                            glyphColor = style.ForeColor;
+                        }
+                    }
+                    else if (this.i() != null)
+                    {
+                        glyphColor = this.i().GrayTextColor;
+                    }
+                    else
+                    {
+                        glyphColor = SystemColors.GrayText;
+                    }
+                    this.DrawTintedGlyph(graphics, glyph, group.b(), glyphColor);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Hidden from the designer and from IntelliSense; reads and writes go straight to the base
+        /// control.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never), Browsable(false), Description("The background color for the control.")]
+        public override Color BackColor
+        {
+            get
+            {
+                return base.BackColor;
+            }
+            set
+            {
+                base.BackColor = value;
+            }
+        }
+
+        /// <summary>
+        /// Hidden from the property grid, with an empty string as its default; reads and writes go
+        /// straight to the base control.
+        /// </summary>
+        [Browsable(false), DefaultValue("")]
+        public override string Text
+        {
+            get
+            {
+                return base.Text;
+            }
+            set
+            {
+                base.Text = value;
+            }
+        }
+        /// <summary>
+        /// When ForeColor is still the system control text colour and i() exists, i()'s
+        /// ControlTextColor is used instead. Any other fore colour is returned exactly as set.
+        /// </summary>
+        [SpecialName]
+        internal Color GetEffectiveForeColor()
+        {
+            if (this.ForeColor == SystemColors.ControlText && (this.i() != null))
+            {
+                return this.i().ControlTextColor;
+            }
+            return base.ForeColor;
+        }
+
+        /// <summary>
+        /// A back colour left at SystemColors.Window, which ShouldSerializeBackColor treats as the
+        /// default, is replaced by i().WindowColor when i() exists.
+        /// </summary>
+        [SpecialName]
+        internal Color GetEffectiveBackColor()
+        {
+            if ((!this.ShouldSerializeBackColor() && (this.i() != null)))
+            {
+                return this.i().WindowColor;
+            }
+            return this.BackColor;
+        }
+        /// <summary>
+        /// Determines which predefined background is used to draw an area when using Windows XP Visual Styles.
+        /// </summary>
+        [DefaultValue(BackgroundThemeStyle.ControlBackground), Description("Determines which predefined background is used to draw an area when using Windows XP Visual Styles."), Category("Appearance")]
+        public BackgroundThemeStyle BackgroundThemeStyle
+        {
+            get
+            {
+                return this.mm;
+            }
+            // None is rejected with ArgumentException. Setting the current value does nothing, and
+            // a new value repaints the control together with its child controls.
+            set
+            {
+                if (value == BackgroundThemeStyle.None)
+                {
+                    throw new ArgumentException();
+                }
+                if (mm != value)
+                {
+                    this.mm = value;
+                    this.Invalidate(true);
+                }
+            }
+        }
+        /// <summary>
+        /// Indicates whether the <see cref="P:Janus.Windows.ExplorerBar.ExplorerBar.BackColor"/> property differs from its default value, which is <see cref="F:System.Drawing.SystemColors.Window"/>.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeBackColor()
+        {
+            // Color.Equals also compares the named-colour state, so an ARGB value equal to Window
+            // but created from numbers still counts as changed.
+            return !this.BackColor.Equals(SystemColors.Window);
+        }
+
+        /// <summary>
+        /// After a reset, ShouldSerializeBackColor returns false and the effective back colour
+        /// follows i() again.
+        /// </summary>
+        public override void ResetBackColor()
+        {
+            this.BackColor = SystemColors.Window;
+        }
+        /// <summary>
+        /// Empty or negative bounds draw nothing. The corner radius is 4 for Office 2003 and 2
+        /// otherwise. Default corners mean rounded left corners in Office 2003 and none elsewhere.
+        /// </summary>
+        private void PaintHeaderBackground(Graphics graphics, Rectangle bounds, ExplorerBarFormatStyle style)
+        {
+            if (bounds.Width <= 0 || bounds.Height <= 0)
+            {
+                return;
+            }
+            Brush brush = style.b(bounds);
+            VisualStyle visualStyle = this.b(ExplorerArea.GroupHeader);
+            int radius = 2;
+            if (visualStyle == VisualStyle.Office2003)
+            {
+                radius = 4;
+            }
+            HeaderRoundCorners corners = this.kv;
+            if (corners == HeaderRoundCorners.Default)
+            {
+                if (visualStyle == VisualStyle.Office2003)
+                {
+                    corners = HeaderRoundCorners.Left;
+                }
+                else
+                {
+                    corners = HeaderRoundCorners.None;
+                }
+            }
+            GraphicsPath path = JNSE.a(bounds, corners, radius);
+            // A null brush leaves the path unfilled, and the Office 2003 outline below is skipped
+            // as well.
+            if (brush != null)
+                graphics.FillPath(brush, path);
+            // Office 2003 also draws an antialiased outline in the fill brush and redraws each
+            // rounded corner as a 4-pixel diagonal. The previous smoothing mode is restored
+            // afterwards. For example, with radius 4 the left corner line runs from (Left+1,
+            // Top+4) to (Left+4, Top+1).
+            if ((visualStyle == VisualStyle.Office2003) && (brush != null))
+            {
+                SmoothingMode smoothing = graphics.SmoothingMode;
+                graphics.SmoothingMode = SmoothingMode.AntiAlias;
+                Pen pen = new Pen(brush);
+                graphics.DrawPath(pen, path);
+                if (visualStyle == VisualStyle.Office2003)
+                {
+                    pen.Width = 4;
+                }
+                if (corners == HeaderRoundCorners.Left || corners == HeaderRoundCorners.Both)
+                {
+                    graphics.DrawLine(pen, bounds.Left + 1, bounds.Top + radius, bounds.Left + radius, bounds.Top + 1);
+                }
+                if (corners == HeaderRoundCorners.Right || corners == HeaderRoundCorners.Both)
+                {
+                    graphics.DrawLine(pen, bounds.Right - radius - 1, bounds.Top + 1, bounds.Right - 2, bounds.Top + radius);
+                }              
+                pen.Dispose();
+                pen = null;
+                graphics.SmoothingMode = smoothing;
+            }
+            // The path is disposed on every path through the method, including when the brush is
+            // null.
+            path.Dispose();
+            path = null;
+        }
+        /// <summary>
+        /// Swaps Near and Far only when RightToLeft is Yes; every other value passes through
+        /// unchanged.
+        /// </summary>
+        private Alignment AdjustAlignmentForRightToLeft(Alignment alignment)
+        {
+            if (RightToLeft == RightToLeft.Yes)
+            {
+                if (alignment == Alignment.Far)
+                {
+                    alignment = Alignment.Near;
+                }
+                else if (alignment == Alignment.Near)
+                {
+                    alignment = Alignment.Far;
+                }
+            }
+            return alignment;
+        }
+    }
+}

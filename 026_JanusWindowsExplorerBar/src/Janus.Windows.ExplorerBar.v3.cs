@@ -1,0 +1,1204 @@
+/*
+ * Paints and animates the control's groups. DrawGroupHeader lays out a header's caption, image and
+ * text around the expand and close buttons. It then paints either the plain look or, when themed,
+ * the themed background with text, buttons and image on top, through DrawThemedBackground and
+ * DrawThemedText; both resolve a per-area visual style through GetAreaVisualStyle. AnimateGroup
+ * renders the area below a group once into an off-screen bitmap and slides it 15 pixels per frame,
+ * paced by IsFrameDue, whose shared interval mq shrinks with every frame. GetItemImage picks an
+ * item's image by its state, trying keys through GetItemImageKeyIndex before indexes through
+ * GetItemImageIndex, with control-level defaults that the Default* properties keep mutually
+ * exclusive.
+ */
+namespace Janus.Windows.ExplorerBar
+{
+    public partial class ExplorerBar : System.Windows.Forms.Control, Janus.Windows.ExplorerBar.JNSD, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.IVisualStyleManagerListener, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, System.Windows.Forms.IMessageFilter, Janus.Windows.Common.ISupportVisualStyles, System.Configuration.IPersistComponentSettings
+    {
+        /// <summary>
+        /// Paints one group header inside bounds. When graphics is null the method creates its own
+        /// from the control and disposes it at the end; a caller-supplied graphics is left open.
+        /// The passed style object is written to (ForegroundThemeStyle and cn), so those changes
+        /// stay visible to the caller after the call. drawText only gates the caption text;
+        /// background, buttons, image and focus cue are drawn regardless.
+        /// </summary>
+        private void DrawGroupHeader(System.Drawing.Graphics graphics, Janus.Windows.ExplorerBar.ExplorerBarGroup group, System.Drawing.Rectangle bounds, Janus.Windows.ExplorerBar.ExplorerBarFormatStyle style, bool drawText)
+        {
+            // With the caption hidden nothing is painted, not even the focus rectangle, and the
+            // graphics argument is never touched.
+            if (!group.ShowGroupCaption)
+            {
+                return;
+            }
+            System.Drawing.Rectangle textBounds = bounds;
+            System.Drawing.Rectangle captionBounds = bounds;
+            bool ownsGraphics = false;
+            // Themed when the header area is themed or resolves to Office2007. The themed path
+            // paints the background first and puts text, buttons and image on top of it
+            // afterwards.
+            bool themed = this.a(Janus.Windows.ExplorerBar.ThemedArea.GroupHeader) || this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader) == Janus.Windows.ExplorerBar.VisualStyle.Office2007;
+            bool enabled = default(bool);
+            bool focused = default(bool);
+            System.Drawing.Image groupImage = default(System.Drawing.Image);
+            System.Drawing.Rectangle imageBounds = default(System.Drawing.Rectangle);
+            System.Drawing.Size imageSize = default(System.Drawing.Size);
+            int imageHeight = 0;
+            int imageWidth = 0;
+            int imageTop = 0;
+            int centeredLeft = 0;
+            Janus.Windows.ExplorerBar.Alignment imageAlignment = default(Janus.Windows.ExplorerBar.Alignment);
+            System.Drawing.Bitmap disabledIcon = null;
+            int imageIndex = 0;
+            Janus.Windows.ExplorerBar.JNSN textRenderer = default(Janus.Windows.ExplorerBar.JNSN);
+            Janus.Windows.ExplorerBar.Alignment textAlignment = default(Janus.Windows.ExplorerBar.Alignment);
+            System.Drawing.Font font = default(System.Drawing.Font);
+            System.Drawing.Bitmap themedDisabledIcon = null;
+            int themedImageIndex = 0;
+            System.Drawing.Color focusColor = default(System.Drawing.Color);
+            System.Drawing.Pen focusPen = default(System.Drawing.Pen);
+            System.Drawing.Rectangle focusBounds = default(System.Drawing.Rectangle);
+            // Reserves room for the expand button: the caption rectangle narrows by the button
+            // width and, for a left-aligned button, moves right by the same amount, so image and
+            // text are laid out beside the button.
+            if (group.Expandable)
+            {
+                System.Drawing.Rectangle expandButtonBounds = group.c();
+                if (expandButtonBounds.Height > 0 && group.b() != System.Drawing.Rectangle.Empty)
+                {
+                    captionBounds.Width -= group.a();
+                    if (group.b() == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
+                    {
+                        captionBounds.X += group.a();
+                    }
+                }
+            }
+            // Same reservation for the close button; both can apply. With a 20-pixel expand button
+            // and a 16-pixel close button on a 200-pixel header the caption ends up 164 pixels
+            // wide.
+            if (group.ShowCloseButton && group.a() != System.Drawing.Rectangle.Empty)
+            {
+                captionBounds.Width = captionBounds.Width - group.a().Width;
+                if (group.a() == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
+                {
+                    captionBounds.X = captionBounds.X + group.a().Width;
+                }
+            }
+            textBounds = captionBounds;
+            // Text is inset 2 pixels on every side, except in VS2005 where only the left and right
+            // edges are inset and the full caption height is kept.
+            if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.VS2005)
+            {
+                textBounds.Inflate(-2, -2);
+            }
+            else
+            {
+                textBounds.Inflate(-2, 0);
+            }
+            // Lets callers paint outside a paint event; ownsGraphics makes sure only a Graphics
+            // created here is disposed at the end.
+            if (graphics == null)
+            {
+                graphics = CreateGraphics();
+                ownsGraphics = true;
+            }
+            enabled = Enabled && group.Enabled;
+            focused = false;
+            // A style without a foreground theme takes the control default held in mx
+            // (DefaultForegroundThemeStlye); the assignment changes the passed style object
+            // itself.
+            if (style.ForegroundThemeStyle == default(Janus.Windows.ExplorerBar.ForegroundThemeStyle))
+            {
+                style.ForegroundThemeStyle = mx;
+            }
+            // focused is only true for an enabled header in the Focus or SelectedFocus state, so a
+            // disabled group is never painted focused even while it holds that state. With a
+            // themed Item foreground the style's cn flag is also set to True.
+            if (enabled)
+            {
+                if (group.a() == Janus.Windows.ExplorerBar.ItemState.Focus || group.a() == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                {
+                    focused = true;
+                    if (themed && style.ForegroundThemeStyle == Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item)
+                    {
+                        style.cn = Janus.Windows.ExplorerBar.TriState.True;
+                    }
+                }
+            }
+            // Plain look, or themed look whose background theme is None: the background and the
+            // buttons are painted here, before image and text, so those land on top.
+            if (!themed || style.BackgroundThemeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.None)
+            {
+                this.a(graphics, bounds, style);
+                if (group.Expandable)
+                {
+                    this.a(graphics, group, focused, style, group.Expanded);
+                }
+                if (group.ShowCloseButton)
+                {
+                    b(graphics, group, style);
+                }
+            }
+            // The image is laid out when the group has an image or an icon; otherwise imageBounds
+            // stays Empty and both image steps below draw nothing.
+            groupImage = h(group);
+            imageBounds = System.Drawing.Rectangle.Empty;
+            if (groupImage != null || group.Icon != null)
+            {
+                imageSize = this.a(group);
+                imageHeight = imageSize.Height;
+                imageWidth = imageSize.Width;
+                imageTop = 0;
+                // Vertical placement: centered when the header is taller than the image, otherwise
+                // bottom-aligned 2 pixels above the bottom edge. Example: header top 10, height 25
+                // and a 16-pixel image give a top of (25 - 16) / 2 + 10 = 14; a 16-pixel-high
+                // header gives bottom - 2 - 16.
+                if (bounds.Height > imageHeight)
+                {
+                    imageTop = (bounds.Height - imageHeight) / 2 + bounds.Top;
+                }
+                else
+                {
+                    imageTop = bounds.Bottom - 2 - imageHeight;
+                }
+                // Only used for centered alignment: half of the caption width left over after the
+                // image, e.g. (100 - 16) / 2 = 42.
+                centeredLeft = (captionBounds.Width - imageWidth) / 2;
+                imageAlignment = this.a(group.ImageAlignment);
+                // Near puts the image 5 pixels inside the caption's left edge and starts the text
+                // 6 pixels past it; Far puts it 5 pixels inside the right edge and trims the text
+                // width by the image width plus 9; anything else centers the image and leaves the
+                // text rectangle alone. Example for Near with caption X 20 and a 16-pixel image:
+                // image X 25, text X 41 + 6 = 47.
+                if (imageAlignment == Janus.Windows.ExplorerBar.Alignment.Near)
+                {
+                    imageBounds = new System.Drawing.Rectangle(captionBounds.X + 5, imageTop, imageWidth, imageHeight);
+                    textBounds.X = imageBounds.Right + 6;
+                    textBounds.Width -= imageBounds.Width + 6;
+                }
+                else if (imageAlignment == Janus.Windows.ExplorerBar.Alignment.Far)
+                {
+                    imageBounds = new System.Drawing.Rectangle(captionBounds.Right - imageWidth - 5, imageTop, imageWidth, imageHeight);
+                    textBounds.Width -= imageBounds.Width + 9;
+                }
+                else
+                {
+                    imageBounds = new System.Drawing.Rectangle(centeredLeft, imageTop, imageWidth, imageHeight);
+                }
+                // Unthemed images are drawn here; the themed path repeats the same choice after
+                // its background is painted so the background does not cover the image.
+                if (!themed)
+                {
+                    // An icon wins over an image. A disabled icon is first copied into a bitmap of
+                    // the layout size, because ControlPaint.DrawImageDisabled takes an Image, and
+                    // that temporary bitmap is disposed straight after drawing.
+                    if (group.Icon != null)
+                    {
+                        if (enabled)
+                        {
+                            graphics.DrawIcon(group.Icon, imageBounds);
+                        }
+                        else
+                        {
+                            disabledIcon = new System.Drawing.Bitmap(group.Icon.ToBitmap(), imageBounds.Size);
+                            System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, disabledIcon, imageBounds.X, imageBounds.Y, style.BackColor);
+                            disabledIcon.Dispose();
+                            disabledIcon = null;
+                        }
+                    }
+                    else if (enabled)
+                    {
+                        // Index from f, falling back to g when f gives -1. lr draws the image
+                        // directly only when the index is inside its Images and its ImageSize
+                        // equals the layout size; in every other case the image from h is drawn
+                        // scaled into imageBounds.
+                        imageIndex = f(group);
+                        if (imageIndex == -1)
+                        {
+                            imageIndex = g(group);
+                        }
+                        if (imageIndex >= 0 && this.lr != null && imageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
+                        {
+                            this.lr.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, imageIndex);
+                        }
+                        else
+                        {
+                            graphics.DrawImage(groupImage, imageBounds);
+                        }
+                    }
+                    else
+                    {
+                        // Disabled images are drawn grayed at their own size at the layout's
+                        // top-left corner, against the style's BackColor.
+                        System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, groupImage, imageBounds.X, imageBounds.Y, style.BackColor);
+                    }
+                }
+            }
+            // The renderer flag is the inverse of UseCompatibleTextRendering. Horizontal alignment
+            // follows the group's TextAlignment, with anything but Near or Far treated as center;
+            // vertical alignment is always centered and overlong captions end in an ellipsis.
+            textRenderer = new Janus.Windows.ExplorerBar.JNSN(!UseCompatibleTextRendering);
+            textRenderer.c(this.mb);
+            textAlignment = this.a(group.TextAlignment);
+            if (textAlignment == Janus.Windows.ExplorerBar.Alignment.Near)
+            {
+                textRenderer.a(System.Drawing.StringAlignment.Near);
+            }
+            else if (textAlignment == Janus.Windows.ExplorerBar.Alignment.Far)
+            {
+                textRenderer.a(System.Drawing.StringAlignment.Far);
+            }
+            else
+            {
+                textRenderer.a(System.Drawing.StringAlignment.Center);
+            }
+            textRenderer.b(System.Drawing.StringAlignment.Center);
+            textRenderer.a(System.Drawing.StringTrimming.EllipsisCharacter);
+            font = style.a(Font);
+            this.GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader);
+            // Plain text is drawn only when the style supplies a brush; with a null brush the
+            // caption has no text at all.
+            if (!themed)
+            {
+                if (drawText)
+                {
+                    if (style.a() != null)
+                    {
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                    }
+                    drawText = false;
+                }
+            }
+            // Themed order: background, then text, then expand button, close button and image, so
+            // each of them lands on top of the background.
+            if (themed)
+            {
+                this.DrawThemedBackground(graphics, style.BackgroundThemeStyle, bounds, bounds, Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader, focused, false, enabled, group.Expandable);
+                if (drawText)
+                {
+                    // With a foreground theme the text goes through DrawThemedText; with None it
+                    // falls back to the style's plain brush, as on the unthemed path.
+                    if (style.ForegroundThemeStyle != Janus.Windows.ExplorerBar.ForegroundThemeStyle.None)
+                    {
+                        this.DrawThemedText(graphics, group.Text, font, style, textBounds, Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader, textRenderer, focused, enabled);
+                    }
+                    else if (style.a() != null)
+                    {
+                        textRenderer.a(graphics, group.Text, textBounds, font, style.a());
+                    }
+                }
+                this.a(graphics, group, focused, style, group.Expanded);
+                if (group.ShowCloseButton)
+                {
+                    b(graphics, group, style);
+                }
+                // Same icon-before-image choice and same lr size check as the unthemed path, now
+                // drawn over the themed background.
+                if (group.Icon != null)
+                {
+                    if (enabled)
+                    {
+                        graphics.DrawIcon(group.Icon, imageBounds);
+                    }
+                    else
+                    {
+                        themedDisabledIcon = new System.Drawing.Bitmap(group.Icon.ToBitmap(), imageBounds.Size);
+                        System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, themedDisabledIcon, imageBounds.X, imageBounds.Y, style.BackColor);
+                        themedDisabledIcon.Dispose();
+                        themedDisabledIcon = null;
+                    }
+                }
+                else if (groupImage != null)
+                {
+                    if (enabled)
+                    {
+                        themedImageIndex = f(group);
+                        if (themedImageIndex == -1)
+                        {
+                            themedImageIndex = g(group);
+                        }
+                        if (themedImageIndex >= 0 && this.lr != null && themedImageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
+                        {
+                            this.lr.Draw(graphics, imageBounds.X, imageBounds.Y, imageBounds.Width, imageBounds.Height, themedImageIndex);
+                        }
+                        else
+                        {
+                            graphics.DrawImage(groupImage, imageBounds);
+                        }
+                    }
+                    else
+                    {
+                        System.Windows.Forms.ControlPaint.DrawImageDisabled(graphics, groupImage, imageBounds.X, imageBounds.Y, style.BackColor);
+                    }
+                }
+            }
+            // The dotted focus rectangle needs ShowFocusRectangle, focus inside the control, this
+            // group being the one held in ng, and kt set; it sits 2 pixels inside the header
+            // bounds. Its color is i().ControlTextColor when i() returns an object, otherwise the
+            // system ControlText color.
+            if (this.ShowFocusRectangle && this.ContainsFocus && (object)group == (object)this.ng && this.kt)
+            {
+                focusColor = System.Drawing.SystemColors.ControlText;
+                if ((object)i() != null)
+                {
+                    focusColor = i().ControlTextColor;
+                }
+                focusPen = new System.Drawing.Pen(focusColor);
+                focusPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
+                focusBounds = bounds;
+                focusBounds.Inflate(-2, -2);
+                Janus.Windows.ExplorerBar.JNSE.a(graphics, focusPen, focusBounds);
+                focusPen.Dispose();
+                focusPen = null;
+            }
+            textRenderer.uj();
+            style.th();
+            // Disposes only a Graphics created at the start of this call.
+            if (ownsGraphics)
+            {
+                graphics.Dispose();
+                graphics = null;
+            }
+        }
+        /// <summary>
+        /// Slides the content below a group header in or out. The client area and the region below
+        /// the header are rendered once into contentBitmap, with unpainted pixels made transparent
+        /// through a magenta key; each frame repaints frameBitmap, copies the content onto it at a
+        /// new offset and blits the whole frame to the screen. The loop runs on the calling thread
+        /// and only returns after the last frame, then repaints the control.
+        /// </summary>
+        private void AnimateGroup(Janus.Windows.ExplorerBar.ExplorerBarGroup group)
+        {
+            // mp stays true while the frames run and is set back to false just before the final
+            // repaint in both branches.
+            this.mp = true;
+            long lastTicks = 0L;
+            System.Drawing.Bitmap contentBitmap = null;
+            System.Drawing.Bitmap frameBitmap = null;
+            bool relayout = false;
+            System.Drawing.Rectangle previousBounds = default(System.Drawing.Rectangle);
+            System.Drawing.Graphics contentGraphics = null;
+            System.Drawing.Graphics frameGraphics = null;
+            System.Drawing.Graphics screenGraphics = null;
+            System.Drawing.BufferedGraphicsContext bufferContext = null;
+            System.Drawing.BufferedGraphics contentBuffer = null;
+            System.Drawing.BufferedGraphics frameBuffer = null;
+            bool animating = default(bool);
+            int offset = 0;
+            Janus.Windows.ExplorerBar.ExplorerBarFormatStyle groupStyle = null;
+            Janus.Windows.ExplorerBar.ExplorerBarFormatStyle headerStyle = null;
+            System.Drawing.Rectangle collapseBounds = default(System.Drawing.Rectangle);
+            System.Drawing.Rectangle collapseTarget = default(System.Drawing.Rectangle);
+            bool wasVisible = false;
+            bool isVisible = false;
+            System.Drawing.Rectangle expandBounds = default(System.Drawing.Rectangle);
+            System.Drawing.Rectangle expandTarget = default(System.Drawing.Rectangle);
+            System.DateTime now = System.DateTime.Now;
+            lastTicks = now.Ticks;
+            contentBitmap = null;
+            frameBitmap = null;
+            relayout = false;
+            // The old lf is kept as previousBounds and handed to every frame's background repaint,
+            // while lf is reset to the current client area and sizes all bitmaps and buffers.
+            previousBounds = this.lf;
+            this.lf = ClientRectangle;
+            contentGraphics = null;
+            frameGraphics = null;
+            screenGraphics = CreateGraphics();
+            bufferContext = System.Drawing.BufferedGraphicsManager.Current;
+            C();
+            animating = true;
+            offset = 0;
+            // DrawThemedText dereferences mn without a null check and DrawThemedBackground returns
+            // false without it for non-Office2007 styles, so mn is created here when na is set or
+            // the background area is themed.
+            if (this.na && this.mn == null)
+            {
+                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+            }
+            // Special groups copy their style from kf and derive the header style with kk; other
+            // groups use ke and kj. th() is called on both copies at the end.
+            if (group.SpecialGroup)
+            {
+                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.kf);
+                headerStyle = groupStyle.a(this.kk);
+            }
+            else
+            {
+                groupStyle = new Janus.Windows.ExplorerBar.ExplorerBarFormatStyle(this.ke);
+                headerStyle = groupStyle.a(this.kj);
+            }
+            if (this.a(Janus.Windows.ExplorerBar.ThemedArea.Background) && this.mn == null)
+            {
+                this.mn = new Janus.Windows.ExplorerBar.JNSQ();
+            }
+            // Expanded is already false here, so this branch is the collapse: the content moves up
+            // 15 pixels per frame.
+            if (!group.Expanded)
+            {
+                group.rb = true;
+                this.a(screenGraphics, group, true, headerStyle, true);
+                if (group.ShowCloseButton)
+                {
+                    b(screenGraphics, group, headerStyle);
+                }
+                // Returns without animating only when the client area has neither width nor
+                // height, clearing rb first.
+                if (this.lf.Width <= 0 && this.lf.Height <= 0)
+                {
+                    group.rb = false;
+                    return;
+                }
+                // Both bitmaps are as tall as the client area plus the group's d() height, leaving
+                // room for the whole slide distance.
+                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
+                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Height, screenGraphics);
+                frameGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
+                // Each bitmap gets a BufferedGraphics over it; drawing goes to the buffer's
+                // Graphics and Render() copies the buffer into the bitmap, which is why Render
+                // runs before MakeTransparent and before any frame uses the bitmaps.
+                frameBuffer = bufferContext.Allocate(frameGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameGraphics = frameBuffer.Graphics;
+                contentGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
+                contentBuffer = bufferContext.Allocate(contentGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentGraphics = contentBuffer.Graphics;
+                // Antialiased text for the content image in every style except Office2003, and
+                // except Standard when the items area is themed.
+                if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
+                {
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    {
+                        contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                    }
+                }
+                // Magenta marks every pixel the content painting leaves untouched; MakeTransparent
+                // then clears those pixels so the repainted background shows through them in each
+                // frame.
+                collapseBounds = new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Bottom + group.d().Height);
+                contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
+                this.a(contentGraphics, collapseBounds);
+                this.b(contentGraphics, collapseBounds);
+                this.b(frameGraphics, collapseBounds);
+                contentBuffer.Render();
+                frameBuffer.Render();
+                contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
+                if (this.ms == Janus.Windows.ExplorerBar.Effect.Fade)
+                {
+                    this.a(contentGraphics, group.d(), 190);
+                }
+                // Screen output is clipped to everything below the header: the full width with a
+                // single column, only the group's own column when Columns is above 1.
+                if (this.Columns <= 1)
+                {
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                }
+                else
+                {
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.d().X, group.c().Bottom, group.d().Width, this.lf.Height - group.c().Bottom));
+                }
+                {
+                    System.Drawing.Rectangle client = ClientRectangle;
+                    // collapseTarget starts right under the header and spans the client width and
+                    // the full bitmap height.
+                    collapseTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom, ClientRectangle.Width, contentBitmap.Height);
+                    while (animating)
+                    {
+                        // The loop polls without sleeping; a frame is drawn only when IsFrameDue
+                        // reports that enough time has passed since lastTicks.
+                        if (this.IsFrameDue(lastTicks))
+                        {
+                            System.DateTime frameTime = System.DateTime.Now;
+                            lastTicks = frameTime.Ticks;
+                            // Collapse step of 15 pixels up per frame. With a d() height of 100
+                            // the offsets run 15, 30 ... 105, so the seventh frame ends the loop
+                            // and snaps the content top to header bottom - 100 + 1.
+                            offset += 15;
+                            collapseTarget.Y -= 15;
+                            if (offset >= group.d().Height)
+                            {
+                                group.rb = false;
+                                System.Drawing.Rectangle headerBounds = group.c();
+                                collapseTarget.Y = headerBounds.Bottom - group.d().Height + 1;
+                                animating = false;
+                            }
+                            // Each frame repaints the frame buffer for previousBounds, copies the
+                            // content slice starting at the header's bottom edge into
+                            // collapseTarget, renders the buffer into frameBitmap and blits that
+                            // bitmap unscaled at the control's origin.
+                            this.a(frameGraphics, previousBounds);
+                            frameGraphics.DrawImage(contentBitmap, collapseTarget, collapseTarget.Left, group.c().Bottom, collapseTarget.Width, collapseTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            frameBuffer.Render();
+                            screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
+                        }
+                    }
+                    // After the loop lf loses the group's d() height, and the control with its
+                    // children is invalidated and updated at once so the final layout replaces the
+                    // last frame.
+                    this.lf.Height -= group.d().Height;
+                    group.rb = false;
+                    this.mp = false;
+                    this.a(screenGraphics);
+                    Invalidate(true);
+                    Update();
+                }
+            }
+            else
+            {
+                // Expand: this.a(screenGraphics) may change jr.Visible. If jr became visible it is
+                // hidden for the duration of the animation, ll is set and a relayout is requested;
+                // its visibility is restored after the last frame.
+                wasVisible = this.jr.Visible;
+                this.a(screenGraphics);
+                isVisible = this.jr.Visible;
+                if (isVisible != wasVisible)
+                {
+                    if (isVisible)
+                    {
+                        this.jr.Visible = false;
+                        this.ll = true;
+                        relayout = true;
+                    }
+                }
+                this.a(screenGraphics, group, true, headerStyle, false);
+                if (group.ShowCloseButton)
+                {
+                    b(screenGraphics, group, headerStyle);
+                }
+                if (this.lf.Width <= 0 && this.lf.Height <= 0)
+                {
+                    return;
+                }
+                // In this branch the bitmaps are as tall as lf plus the bottom of d(), while the
+                // buffers over them cover lf plus d()'s height.
+                contentBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                contentGraphics = System.Drawing.Graphics.FromImage(contentBitmap);
+                contentBuffer = bufferContext.Allocate(contentGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                contentGraphics = contentBuffer.Graphics;
+                if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Office2003)
+                {
+                    if (this.VisualStyle != Janus.Windows.ExplorerBar.VisualStyle.Standard || !this.a(Janus.Windows.ExplorerBar.ThemedArea.Items))
+                    {
+                        contentGraphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
+                    }
+                }
+                frameBitmap = new System.Drawing.Bitmap(this.lf.Width, this.lf.Height + group.d().Bottom, screenGraphics);
+                frameGraphics = System.Drawing.Graphics.FromImage(frameBitmap);
+                frameBuffer = bufferContext.Allocate(frameGraphics, new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Height + group.d().Height));
+                frameGraphics = frameBuffer.Graphics;
+                expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.lf.Height + group.d().Bottom);
+                contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
+                this.a(contentGraphics, expandBounds);
+                this.b(contentGraphics, expandBounds);
+                this.b(frameGraphics, expandBounds);
+                contentBuffer.Render();
+                frameBuffer.Render();
+                contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
+                if (this.ms == Janus.Windows.ExplorerBar.Effect.Fade)
+                {
+                    this.a(contentGraphics, group.d(), 190);
+                }
+                if (this.Columns <= 1)
+                {
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(this.lf.X, group.c().Bottom, this.lf.Width, this.lf.Height - group.c().Bottom));
+                }
+                else
+                {
+                    screenGraphics.Clip = new System.Drawing.Region(new System.Drawing.Rectangle(group.c().X, group.c().Bottom, group.c().Width, this.lf.Height - group.c().Bottom));
+                }
+                {
+                    System.Drawing.Rectangle client = ClientRectangle;
+                    // The expand target starts one d() height above the header bottom, so the
+                    // content starts outside the clip, which begins at the header bottom, and
+                    // moves down into view.
+                    expandTarget = new System.Drawing.Rectangle(client.Left, group.c().Bottom - group.d().Height, ClientRectangle.Width, contentBitmap.Height);
+                    while (animating)
+                    {
+                        if (this.IsFrameDue(lastTicks))
+                        {
+                            lastTicks = System.DateTime.Now.Ticks;
+                            // The test adds 15 before comparing, so with a d() height of 100 the
+                            // loop stops on the frame where offset goes from 90 to 105 and snaps
+                            // the content to the header bottom; seven frames, as for a collapse.
+                            expandTarget.Y += 15;
+                            if (offset + 15 >= group.d().Height)
+                            {
+                                expandTarget.Y = group.c().Bottom;
+                                animating = false;
+                            }
+                            offset += 15;
+                            this.a(frameGraphics, previousBounds);
+                            frameGraphics.DrawImage(contentBitmap, expandTarget, expandTarget.Left, group.c().Bottom, expandTarget.Width, expandTarget.Height, System.Drawing.GraphicsUnit.Pixel);
+                            frameBuffer.Render();
+                            screenGraphics.DrawImageUnscaled(frameBitmap, 0, 0);
+                        }
+                    }
+                    this.mp = false;
+                    this.jr.Visible = isVisible;
+                    this.lf.Height -= group.d().Height;
+                    // When jr's visibility changed, m() runs a full relayout instead of a plain
+                    // invalidate; Update() then paints at once in either case.
+                    if (relayout)
+                    {
+                        m();
+                    }
+                    else
+                    {
+                        Invalidate(true);
+                    }
+                    Update();
+                }
+            }
+            // Disposes the buffers, bitmaps and graphics created above, including the screen
+            // Graphics.
+            if (contentBuffer != null)
+            {
+                contentBuffer.Dispose();
+            }
+            if (frameBuffer != null)
+            {
+                frameBuffer.Dispose();
+            }
+            if (frameGraphics != null)
+            {
+                frameGraphics.Dispose();
+            }
+            if (contentBitmap != null)
+            {
+                contentBitmap.Dispose();
+            }
+            if (frameBitmap != null)
+            {
+                frameBitmap.Dispose();
+            }
+            if (contentGraphics != null)
+            {
+                contentGraphics.Dispose();
+            }
+            if (screenGraphics != null)
+            {
+                screenGraphics.Dispose();
+            }
+            headerStyle.th();
+            groupStyle.th();
+        }
+        /// <summary>
+        /// True once mq milliseconds (10,000 ticks each) have passed since startTicks; each true
+        /// result shortens mq by 5, so later frames come faster. Example: mq at 30 gives waits of
+        /// 30, 25, then 20 ms; once mq reaches zero or below every call returns true. This method
+        /// never resets mq.
+        /// </summary>
+        internal bool IsFrameDue(long startTicks)
+        {
+            long elapsed = System.DateTime.Now.Ticks - startTicks;
+            if (elapsed >= mq * 10000L)
+            {
+                mq = mq - 5;
+                return true;
+            }
+            return false;
+        }
+        [System.ComponentModel.Description("Indicates whether a border is drawn around a group.")]
+        [System.ComponentModel.Category("Appearance")]
+        [System.ComponentModel.DefaultValue(true)]
+        public bool ShowGroupBorder
+        {
+            get
+            {
+                return this.mr;
+            }
+            // A real change relayouts through m() when me is set and otherwise only invalidates;
+            // assigning the current value does nothing.
+            set
+            {
+                if (this.mr != value)
+                {
+                    this.mr = value;
+                    if (this.me)
+                    {
+                        m();
+                    }
+                    else
+                    {
+                        Invalidate(true);
+                    }
+                }
+            }
+        }
+        [System.ComponentModel.Description("Indicates which effect to use when groups are expanded/collapsed.")]
+        [System.ComponentModel.DefaultValue(Janus.Windows.ExplorerBar.Effect.Fade)]
+        [System.ComponentModel.Category("Behavior")]
+        public Janus.Windows.ExplorerBar.Effect Effect
+        {
+            get
+            {
+                return this.ms;
+            }
+            // No repaint; AnimateGroup reads the value on the next expand or collapse to decide
+            // whether to take the Fade step.
+            set
+            {
+                this.ms = value;
+            }
+        }
+        [System.ComponentModel.TypeConverterAttribute(typeof(Janus.Windows.ExplorerBar.Design.ImageIndexConverter))]
+        [System.ComponentModel.DefaultValue(-1)]
+        [System.ComponentModel.Description("Specifies the default image list index value of the image displayed in the items.")]
+        [System.ComponentModel.Editor(typeof(Janus.Windows.ExplorerBar.Design.ImageIndexEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Category("Appearance")]
+        public int DefaultItemImageIndex
+        {
+            get
+            {
+                return this.mt;
+            }
+            // Index and key are exclusive: a new index clears DefaultItemImageKey, and m() runs
+            // after any real change.
+            set
+            {
+                if (this.mt != value)
+                {
+                    this.mt = value;
+                    this.mu = "";
+                    m();
+                }
+            }
+        }
+        [System.ComponentModel.TypeConverterAttribute(typeof(Janus.Windows.ExplorerBar.Design.ImageKeyConverter))]
+        [System.ComponentModel.Editor(typeof(Janus.Windows.ExplorerBar.Design.ImageKeyEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.Description("The key accessor for the default image in the ImageList displayed in the items.")]
+        [System.ComponentModel.Category("Appearance")]
+        [System.ComponentModel.DefaultValue("")]
+        public string DefaultItemImageKey
+        {
+            get
+            {
+                return this.mu;
+            }
+            // null is stored as an empty string, so this setter never leaves mu null for the
+            // mu.Length check in GetItemImageIndex. A new key sets the default index to -1.
+            set
+            {
+                if (value == null)
+                {
+                    value = "";
+                }
+                if (this.mu != value)
+                {
+                    this.mu = value;
+                    this.mt = -1;
+                    m();
+                }
+            }
+        }
+        [System.ComponentModel.Editor(typeof(Janus.Windows.ExplorerBar.Design.ImageIndexEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.DefaultValue(-1)]
+        [System.ComponentModel.Description("Specifies the default image list index value of the image displayed in the groups.")]
+        [System.ComponentModel.Category("Appearance")]
+        [System.ComponentModel.TypeConverterAttribute(typeof(Janus.Windows.ExplorerBar.Design.ImageIndexConverter))]
+        public int DefaultGroupImageIndex
+        {
+            get
+            {
+                return this.mv;
+            }
+            // Same exclusivity for groups: a new index clears DefaultGroupImageKey and m() runs.
+            set
+            {
+                if (this.mv != value)
+                {
+                    this.mv = value;
+                    this.mw = "";
+                    m();
+                }
+            }
+        }
+        [System.ComponentModel.Editor(typeof(Janus.Windows.ExplorerBar.Design.ImageKeyEditor), typeof(System.Drawing.Design.UITypeEditor))]
+        [System.ComponentModel.TypeConverterAttribute(typeof(Janus.Windows.ExplorerBar.Design.ImageKeyConverter))]
+        [System.ComponentModel.Description("The key accessor for the default image in the ImageList displayed in the groups.")]
+        [System.ComponentModel.DefaultValue("")]
+        [System.ComponentModel.Category("Appearance")]
+        public string DefaultGroupImageKey
+        {
+            get
+            {
+                return this.mw;
+            }
+            // null becomes an empty string and a new key resets DefaultGroupImageIndex to -1
+            // before m() runs.
+            set
+            {
+                if (value == null)
+                {
+                    value = "";
+                }
+                if (this.mw != value)
+                {
+                    this.mw = value;
+                    this.mv = -1;
+                    m();
+                }
+            }
+        }
+        /// <summary>
+        /// Returns an index into lr's Images, or -1. Only plain items without their own Image or
+        /// Icon get one. A state index is tried first; a missing or out-of-range state index falls
+        /// through to ImageIndex, then to the default key mu, then to the default index mt. Any
+        /// exception also gives -1.
+        /// </summary>
+        private int GetItemImageIndex(Janus.Windows.ExplorerBar.ExplorerBarItem item)
+        {
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            {
+                return -1;
+            }
+            if (item.Image == null && item.Icon == null)
+            {
+                try
+                {
+                    if (this.lr != null)
+                    {
+                        // Disabled wins over selection and focus: a disabled item, group or
+                        // control shows ImageDisabledIndex even for the item held in lu. Otherwise
+                        // being lu beats the Focus and SelectedFocus states.
+                        if (!item.Enabled || !Enabled || !item.Group.Enabled)
+                        {
+                            if (item.ImageDisabledIndex >= 0 && item.ImageDisabledIndex < this.lr.Images.Count)
+                            {
+                                return item.ImageDisabledIndex;
+                            }
+                        }
+                        else if ((object)item == (object)this.lu)
+                        {
+                            if (item.ImageSelectedIndex >= 0 && item.ImageSelectedIndex < this.lr.Images.Count)
+                            {
+                                return item.ImageSelectedIndex;
+                            }
+                        }
+                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        {
+                            if (item.ImageFocusIndex >= 0 && item.ImageFocusIndex < this.lr.Images.Count)
+                            {
+                                return item.ImageFocusIndex;
+                            }
+                        }
+                        if (item.ImageIndex >= 0 && item.ImageIndex < this.lr.Images.Count)
+                        {
+                            return item.ImageIndex;
+                        }
+                        if (this.mu.Length > 0 && this.lr.Images.ContainsKey(this.mu))
+                        {
+                            return this.lr.Images.IndexOfKey(this.mu);
+                        }
+                        if (this.mt >= 0 && this.mt < this.lr.Images.Count)
+                        {
+                            return this.mt;
+                        }
+                    }
+                }
+                catch
+                {
+                    return -1;
+                }
+            }
+            return -1;
+        }
+        /// <summary>
+        /// Key counterpart of GetItemImageIndex with the same state order, ending at ImageKey; it
+        /// has no control-level default fallback, so an empty or unknown key gives -1. The key
+        /// properties are read through .Length, so they are expected to be non-null.
+        /// </summary>
+        private int GetItemImageKeyIndex(Janus.Windows.ExplorerBar.ExplorerBarItem item)
+        {
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            {
+                return -1;
+            }
+            if (item.Image == null && item.Icon == null)
+            {
+                try
+                {
+                    if (this.lr != null)
+                    {
+                        if (!item.Enabled || !Enabled || !item.Group.Enabled)
+                        {
+                            if (item.ImageDisabledKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageDisabledKey))
+                            {
+                                return this.lr.Images.IndexOfKey(item.ImageDisabledKey);
+                            }
+                        }
+                        else if ((object)item == (object)this.lu)
+                        {
+                            if (item.ImageSelectedKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageSelectedKey))
+                            {
+                                return this.lr.Images.IndexOfKey(item.ImageSelectedKey);
+                            }
+                        }
+                        else if (item.fe == Janus.Windows.ExplorerBar.ItemState.Focus || item.fe == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                        {
+                            if (item.ImageFocusKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageFocusKey))
+                            {
+                                return this.lr.Images.IndexOfKey(item.ImageFocusKey);
+                            }
+                        }
+                        if (item.ImageKey.Length > 0 && this.lr.Images.ContainsKey(item.ImageKey))
+                        {
+                            return this.lr.Images.IndexOfKey(item.ImageKey);
+                        }
+                    }
+                }
+                catch
+                {
+                    return -1;
+                }
+            }
+            return -1;
+        }
+        /// <summary>
+        /// An item's own Image is returned as is. Otherwise the key index is tried before the
+        /// numeric one, so a key beats an index even across states: a selected item with no
+        /// selected key but an ImageKey found at position 3 gets image 3 even when
+        /// ImageSelectedIndex is set. Items with an Icon and no Image get null, since both lookups
+        /// return -1 for them.
+        /// </summary>
+        private System.Drawing.Image GetItemImage(Janus.Windows.ExplorerBar.ExplorerBarItem item)
+        {
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            {
+                return null;
+            }
+            if (item.Image != null)
+            {
+                return item.Image;
+            }
+            try
+            {
+                if (this.lr != null)
+                {
+                    int index = GetItemImageKeyIndex(item);
+                    if (index == -1)
+                    {
+                        index = GetItemImageIndex(item);
+                    }
+                    if (index >= 0 && index < this.lr.Images.Count)
+                    {
+                        return this.lr.Images[index];
+                    }
+                }
+            }
+            catch
+            {
+                return null;
+            }
+            return null;
+        }
+        [System.ComponentModel.DefaultValue(Janus.Windows.ExplorerBar.ForegroundThemeStyle.None)]
+        [System.ComponentModel.Description("Determines which predefined foreground is as the default used to draw an area when using themes.")]
+        [System.ComponentModel.Category("Appearance")]
+        public Janus.Windows.ExplorerBar.ForegroundThemeStyle DefaultForegroundThemeStlye
+        {
+            get
+            {
+                return this.mx;
+            }
+            // The default enum value is rejected with ArgumentException because DrawGroupHeader
+            // replaces that value with mx; the check only runs when the value actually changes.
+            set
+            {
+                if (this.mx != value)
+                {
+                    if (value == default(Janus.Windows.ExplorerBar.ForegroundThemeStyle))
+                    {
+                        throw new System.ArgumentException();
+                    }
+                    this.mx = value;
+                    Invalidate(true);
+                }
+            }
+        }
+        /// <summary>
+        /// VS2005 and Office2007 areas skip theming and use the style's brush, drawing nothing when
+        /// it is null. Other styles switch on ForegroundThemeStyle: the two header kinds go to mn
+        /// with the special flag, Item picks an enabled or gray brush, and any other value draws
+        /// nothing.
+        /// </summary>
+        private void DrawThemedText(System.Drawing.Graphics graphics, string text, System.Drawing.Font font, Janus.Windows.ExplorerBar.ExplorerBarFormatStyle style, System.Drawing.Rectangle bounds, Janus.Windows.ExplorerBar.ExplorerArea area, Janus.Windows.ExplorerBar.JNSN textRenderer, bool focused, bool enabled)
+        {
+            System.Drawing.Brush brush = null;
+            Janus.Windows.ExplorerBar.VisualStyle areaStyle = this.GetAreaVisualStyle(area);
+            if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.VS2005 || areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
+            {
+                if (style.a() != null)
+                {
+                    textRenderer.a(graphics, text, bounds, font, style.a());
+                }
+                return;
+            }
+            switch (style.ForegroundThemeStyle)
+            {
+                case Janus.Windows.ExplorerBar.ForegroundThemeStyle.GroupHeader:
+                    mn.a(graphics, font, text, areaStyle, false, bounds, textRenderer, focused, enabled);
+                    break;
+                case Janus.Windows.ExplorerBar.ForegroundThemeStyle.SpecialGroupHeader:
+                    mn.a(graphics, font, text, areaStyle, true, bounds, textRenderer, focused, enabled);
+                    break;
+                case Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item:
+                    // Enabled item text: Office2003 wraps mn.x in a new brush, other styles take
+                    // the brush from mn.c(focused). Disabled text uses i().GrayTextColor when i()
+                    // returns an object, else the system GrayText color.
+                    if (enabled)
+                    {
+                        if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2003)
+                        {
+                            brush = new System.Drawing.SolidBrush(mn.x);
+                        }
+                        else
+                        {
+                            brush = mn.c(focused);
+                        }
+                        if (brush != null)
+                        {
+                            textRenderer.a(graphics, text, bounds, font, brush);
+                        }
+                    }
+                    else
+                    {
+                        if ((object)i() != null)
+                        {
+                            brush = new System.Drawing.SolidBrush(i().GrayTextColor);
+                        }
+                        else
+                        {
+                            brush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.GrayText);
+                        }
+                        textRenderer.a(graphics, text, bounds, font, brush);
+                    }
+                    break;
+            }
+            // The brush from whichever Item branch ran is disposed here; the header branches leave
+            // brush null.
+            if (brush != null)
+            {
+                brush.Dispose();
+                brush = null;
+            }
+        }
+        /// <summary>
+        /// Maps an area to its override in VisualStyleAreas. Areas outside the switch, and
+        /// overrides set to Default, resolve to the control's VisualStyle, so Default only comes
+        /// back when VisualStyle itself is Default.
+        /// </summary>
+        internal Janus.Windows.ExplorerBar.VisualStyle GetAreaVisualStyle(Janus.Windows.ExplorerBar.ExplorerArea area)
+        {
+            Janus.Windows.ExplorerBar.VisualStyle style = Janus.Windows.ExplorerBar.VisualStyle.Default;
+            switch (area)
+            {
+                case Janus.Windows.ExplorerBar.ExplorerArea.Background:
+                    style = VisualStyleAreas.BackgroundStyle;
+                    break;
+                case Janus.Windows.ExplorerBar.ExplorerArea.GroupHeader:
+                    style = VisualStyleAreas.GroupHeaderStyle;
+                    break;
+                case Janus.Windows.ExplorerBar.ExplorerArea.Items:
+                    style = VisualStyleAreas.ItemsStyle;
+                    break;
+                case Janus.Windows.ExplorerBar.ExplorerArea.Border:
+                    style = VisualStyleAreas.BorderStyle;
+                    break;
+                case Janus.Windows.ExplorerBar.ExplorerArea.HoverItem:
+                    style = VisualStyleAreas.HoverItemStyle;
+                    break;
+                case Janus.Windows.ExplorerBar.ExplorerArea.SelectedItem:
+                    style = VisualStyleAreas.SelectedItemStyle;
+                    break;
+            }
+            if (style == Janus.Windows.ExplorerBar.VisualStyle.Default)
+            {
+                style = this.VisualStyle;
+            }
+            return style;
+        }
+        /// <summary>
+        /// Returns true when the background was painted or needs no painting, and false when a
+        /// non-Office2007 style needs mn and mn is null. Office2007 paints through h(), every other
+        /// style through mn. Theme styles outside the switch, such as None, return true without
+        /// drawing.
+        /// </summary>
+        internal bool DrawThemedBackground(System.Drawing.Graphics graphics, Janus.Windows.ExplorerBar.BackgroundThemeStyle themeStyle, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipBounds, Janus.Windows.ExplorerBar.ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
+        {
+            Janus.Windows.ExplorerBar.VisualStyle areaStyle = GetAreaVisualStyle(area);
+            // An empty clip rectangle counts as done, so callers never fall back to a plain
+            // background for it.
+            if (clipBounds.Width <= 0 || clipBounds.Height <= 0)
+            {
+                return true;
+            }
+            Janus.Windows.ExplorerBar.HeaderRoundCorners corners = default(Janus.Windows.ExplorerBar.HeaderRoundCorners);
+            switch (themeStyle)
+            {
+                case Janus.Windows.ExplorerBar.BackgroundThemeStyle.ControlBackground:
+                    if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
+                    {
+                        h().a(graphics, bounds, clipBounds);
+                        return true;
+                    }
+                    if (mn != null)
+                    {
+                        mn.a(graphics, bounds, clipBounds, areaStyle);
+                        return true;
+                    }
+                    return false;
+                case Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items:
+                    if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
+                    {
+                        h().a(graphics, bounds, clipBounds, highlighted, selected);
+                        return true;
+                    }
+                    if (mn != null)
+                    {
+                        mn.a(graphics, bounds, clipBounds, areaStyle, highlighted, selected);
+                        return true;
+                    }
+                    return false;
+                case Janus.Windows.ExplorerBar.BackgroundThemeStyle.GroupHeader:
+                case Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader:
+                    // Header corners come from kv; while kv holds its default value they follow
+                    // the style: Left for Office2003, None for VS2005, Both for every other style.
+                    corners = kv;
+                    if (kv == default(Janus.Windows.ExplorerBar.HeaderRoundCorners))
+                    {
+                        if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2003)
+                        {
+                            corners = Janus.Windows.ExplorerBar.HeaderRoundCorners.Left;
+                        }
+                        else if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.VS2005)
+                        {
+                            corners = Janus.Windows.ExplorerBar.HeaderRoundCorners.None;
+                        }
+                        else
+                        {
+                            corners = Janus.Windows.ExplorerBar.HeaderRoundCorners.Both;
+                        }
+                    }
+                    if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
+                    {
+                        h().a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
+                        return true;
+                    }
+                    if (mn != null)
+                    {
+                        mn.a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, areaStyle, corners);
+                        return true;
+                    }
+                    return false;
+                // The inverted header has no Office2007 branch; it always uses mn and ignores the
+                // resolved area style.
+                case Janus.Windows.ExplorerBar.BackgroundThemeStyle.GroupHeaderInverted:
+                    if (mn != null)
+                    {
+                        mn.a(graphics, bounds, false);
+                        return true;
+                    }
+                    return false;
+                default:
+                    return true;
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+namespace Janus.Windows.ExplorerBar
+{
+    using System;
+    using Janus.Windows.Common;
+
+    public class ON
+    {
+
+        private object target;
+        private string name = "";
+
+        internal ON(object obj, string name)
+        {
+            target = obj;
+            this.name = name;
+        }
+
+        public object Object
+        {
+            get { return target; }
+            set { target = value; }
+        }
+        public string Name
+        {
+            get { return this.name; }
+            set { this.name = value; }
+        }
+        public override string ToString()
+        {
+            return this.Name;
+        }
+    }
+}

@@ -1,0 +1,3 @@
+namespace Janus.Windows.GridEX.EditControls.Calendar {
+    internal delegate void CalendarEventHandler(object sender, Janusb e);
+}

@@ -1,0 +1,3 @@
+namespace Janus.Windows.GridEX.EditControls {
+    internal delegate void ListEventHandler(object sender, Janusl e);
+}

@@ -1,0 +1,3 @@
+namespace Janus.Windows.GridEX.EditControls {
+    internal delegate void ItemEventHandler(object sender, Janusi e);
+}

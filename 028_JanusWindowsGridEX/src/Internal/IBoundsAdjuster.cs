@@ -1,0 +1,7 @@
+using System.Drawing;
+
+namespace Janus.Windows.GridEX.Internal {
+    internal interface IBoundsAdjuster {
+        Rectangle AdjustBounds(Rectangle bounds);
+    }
+}

@@ -1,0 +1,5 @@
+namespace Janus.Windows.GridEX.Internal {
+    internal interface IElementHandler {
+        void Handle(Janusan element);
+    }
+}

@@ -1,0 +1,3 @@
+namespace Janus.Windows.GridEX.Internal {
+    internal delegate void InternalEventHandler(object sender, Janusai e);
+}

@@ -1,0 +1,6 @@
+using System.Collections;
+
+internal class Janusa
+{
+	internal static Hashtable akz;
+}

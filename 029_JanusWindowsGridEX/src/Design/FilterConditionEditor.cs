@@ -1,0 +1,89 @@
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+using System.Drawing.Design;
+
+namespace Janus.Windows.GridEX.Design
+{
+	/// <summary>
+	/// Primarily designed as a container for filter configurations. Implements standard 
+	/// popup editor for GridEXFilterCondition design time property.
+	/// </summary>
+	[EditorBrowsable(EditorBrowsableState.Advanced)]
+	[Browsable(false)]
+	public class FilterConditionEditor : UITypeEditor
+	{
+		/// <summary>
+		/// Constructor.
+		/// </summary>
+		public FilterConditionEditor()
+		{
+		}
+		
+		/// <summary>
+		/// Edits the specified object's value using the editor style indicated by the <see cref="GetEditStyle"/> method.
+		/// </summary>
+		/// <param name="context"></param>
+		/// <param name="provider"></param>
+		/// <param name="value"></param>
+		/// <returns></returns>
+		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value) 
+		{
+			if (context != null && context.Instance != null && provider != null) 
+			{
+				try 
+				{
+					GridEXFilterCondition filterCondition = (GridEXFilterCondition)value;
+					if (filterCondition != null)
+						filterCondition = filterCondition.Clone();
+					FrmSegment segmentForm = new FrmSegment();
+					segmentForm.SetFilterCondition(filterCondition);
+					GridEXCustomGroupRow group;
+					GridEXGroupHeaderTotal groupHeaderTotal;
+					GridEXStoredFilter storedFilter;
+					if ((group = context.Instance as GridEXCustomGroupRow) != null)
+					{
+						segmentForm.SetTable(group.CustomGroup);							
+					}
+					else if ((groupHeaderTotal = context.Instance as GridEXGroupHeaderTotal) != null) 
+					{
+						segmentForm.SetTable(groupHeaderTotal.GroupTotal);
+					}
+					else if ((storedFilter = context.Instance as GridEXStoredFilter) != null) 
+					{
+						segmentForm.SetTable(storedFilter.Filter);
+					}
+					else 
+					{
+						segmentForm.SetTable((GridEXTable)((Janus.Data.IConditionOwner)context.Instance).Table);
+					}
+					segmentForm.Text = context.PropertyDescriptor.Name;							
+					segmentForm.ShowDialog();
+					if (segmentForm.DialogResult == DialogResult.OK)
+					{
+						value = segmentForm.GetFilterCondition();							
+					}
+				} 
+				catch (Exception exception) 
+				{					
+					MessageBox.Show(exception.ToString());
+				}
+			}
+			return value;
+		}
+
+		/// <summary>
+		/// Gets the editor style used by the <see cref="EditValue"/> method.
+		/// </summary>
+		/// <param name="context"></param>
+		/// <returns></returns>
+		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context) 
+		{
+			if (context != null && context.Instance != null) 
+			{
+				return UITypeEditorEditStyle.Modal;
+			}
+			return base.GetEditStyle(context);
+		}
+	}
+}

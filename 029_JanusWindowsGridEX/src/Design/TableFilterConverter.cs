@@ -1,0 +1,35 @@
+namespace Janus.Windows.GridEX.Design
+{
+    using System;
+    using System.ComponentModel;
+    using System.Drawing.Design;
+    using System.Globalization;
+    using System.Windows.Forms.Design;
+
+    [EditorBrowsable(EditorBrowsableState.Advanced), Browsable(false)]
+    public class TableFilterConverter : TypeConverter
+    {
+        public override bool CanConvertTo(ITypeDescriptorContext context, Type type)
+        {
+            if (type == typeof(string))
+            {
+                return true;
+            }
+            return base.CanConvertTo(context, type);
+        }
+
+        public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
+        {
+            if (value is GridEXFilterCondition)
+            {
+                return ((GridEXFilterCondition) value).ToString();
+            }
+            if (value is GridEXStoredFilter)
+            {
+                GridEXStoredFilter filter = (GridEXStoredFilter) value;
+                return ("No Stored Filter [" + filter.Table.StoredFilters.IndexOf(filter)) + "] (" + filter.Key + ")";
+            }
+            return "None selected";
+        }
+    }
+}

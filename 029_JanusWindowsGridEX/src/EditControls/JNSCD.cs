@@ -1,0 +1,224 @@
+namespace Janus.Windows.GridEX.EditControls {
+	using System;
+	using System.Drawing;
+	using System.Windows.Forms;
+
+	internal class JNSCD : JNSBT {
+		internal JNSCD(JNSCA editContainer) : base(editContainer) {
+		}
+		
+		JNSDA GetComboEditor() {
+			return (JNSDA) base.EditControl;
+		}
+
+		public override bool HandlesMouseWheel {
+			get {
+				return this.GetComboEditor().F();
+			}
+		}
+
+		public override GridEXValueListItemCollection EditValueList {
+			get {
+				if (this.GetComboEditor() != null)
+					return this.GetComboEditor().e();
+				else
+					return null;
+			}
+			set {
+				if (this.GetComboEditor() != null) 
+					this.GetComboEditor().a(value);
+			}
+		}
+
+		protected override Control CreateEditControl() {
+			JNSDA editControl = new JNSDA();
+			if (this.a() != null)
+				editControl.a(this.a().a());
+			((JNSC) editControl).a(this.a());
+			editControl.c(new EventHandler(this.EditControl_Changed));
+			editControl.e(new EventHandler(this.EditControl_DroppingList));
+			((JNSC) editControl).a(new JNSBS(this.EditControl_DropDownHide));
+			editControl.a(new EventHandler(this.EditControl_ItemChanged));
+			return editControl;
+		}
+		
+		private void EditControl_ItemChanged(object sender, EventArgs e) {
+			this.OnChange(EventArgs.Empty);
+		}
+
+		EditType editType;
+		public override EditType EditType {
+			get {
+				return this.editType;
+			}
+			set {
+				this.editType = value;
+				switch (this.editType) {
+					case EditType.NoEdit:
+						((JNSC) this.GetComboEditor()).a(EditStyle.None);
+						break;
+					case EditType.TextBox:
+						((JNSC) this.GetComboEditor()).a(EditStyle.Text);
+						break;
+					case EditType.Combo:
+						((JNSC) this.GetComboEditor()).a(EditStyle.Combo);
+						break;
+					case EditType.DropDownList:
+						((JNSC) this.GetComboEditor()).a(EditStyle.DropDownList);
+						break;
+					default:
+						throw new InvalidOperationException();
+				}
+			}
+		}
+
+		public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell) {
+			base.StartEdit( grid, column, style, value, image, capture, control, isFilterCell);
+
+			JNSDA editControl = this.GetComboEditor();
+
+			((JNSC) editControl).c(column.PasswordChar);
+			if (column.TextAlignment != TextAlignment.Near)
+				((JNSC) editControl).a(column.TextAlignment);
+			else
+				((JNSC) editControl).a(style.TextAlignment);
+			((JNSC) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+			editControl.b(column.AutoComplete);
+			((JNSC) editControl).a(style.ImageHorizontalAlignment);
+			((JNSC) editControl).a(style.ImageVerticalAlignment);
+			editControl.fi = grid.SelectedFormatStyle;
+			((JNSC) editControl).b(column.InputMask);
+			((JNSC) editControl).b(column.MaskPrompt);
+			editControl.i(column.IncludeLiterals);
+			((JNSC) editControl).a(image);
+			((JNSC) editControl).a(grid.ai());
+            bool hasValueList = column.HasValueList;
+            if (isFilterCell && (this.editType == EditType.TextBox)) hasValueList = false;
+			if (hasValueList) {
+				if (column.EditValueList != null)
+					editControl.a(column.EditValueList);
+				else if (column.ValueList != null)
+					editControl.a(column.ValueList);
+			} else
+				editControl.a((GridEXValueListItemCollection) null);
+			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
+                editControl.f(true);
+			else
+                editControl.f(false);
+			if (isFilterCell)
+                editControl.g(true);
+			else
+                editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
+            editControl.e(column.WordWrap);
+			((JNSC) editControl).b(column.LineAlignment);
+			editControl.a(column.LeftMargin, column.TopMargin, column.RightMargin, column.BottomMargin);
+			editControl.BackColor = JNSCA.a(grid, style);
+			editControl.ForeColor = JNSCA.b(grid, style);
+			editControl.Font = JNSCA.c(grid, style);
+			editControl.a(grid.Font);
+			((JNSC) editControl).a(column.MaxLength);
+			((JNSC) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));
+			((JNSC) editControl).a(column.CharacterCasing);
+			((JNSC) editControl).a(this.a().Type);
+			editControl.b(value);
+		}
+
+
+		public override void OnDropDownButtonMouseDown() {
+			((JNSC) this.GetComboEditor()).h();
+		}
+
+		public override Control DropControl {
+			get {
+				return this.GetComboEditor().GetDropControl();
+			}
+		}
+
+		public override void DropList() {
+			((JNSC) this.GetComboEditor()).c(true);
+		}
+
+		public override void InitEdit(char editChar) {
+			((JNSC) this.GetComboEditor()).a(editChar);
+		}
+
+		protected override void OnControlStyleChanged() {
+			if (this.GetComboEditor() != null)
+				((JNSC) this.GetComboEditor()).a(this.a());
+		}
+
+		public override void SetComboVirtualWidth(int virtualWidth) {
+			this.GetComboEditor().eb = virtualWidth;
+		}
+
+		public override object Value {
+			get {
+				return this.GetComboEditor().i();
+			}
+			set {
+				this.GetComboEditor().a(value);
+			}
+		}
+
+		public override MaskEdit GetMaskEdit() {
+			return this.GetComboEditor().H();
+		}
+
+		public override bool NotInList {
+			get {
+				return this.GetComboEditor().k();
+			}
+		}
+
+		protected override void OnUseThemesChanged() {
+			((JNSC) this.GetComboEditor()).b(this.b());
+		}
+
+		public override TextBox EditTextBox {
+			get {
+				return this.GetComboEditor().ec;
+			}
+		}
+
+		public override bool DroppedDown {
+			get {
+				return ((JNSC) this.GetComboEditor()).i();
+			}
+			set {
+				((JNSC) this.GetComboEditor()).c(value);
+			}
+		}
+
+		public override void ReevaluateValue() {
+			this.GetComboEditor().d();
+		}
+
+
+		public override bool DoMouseWheel(int delta) {
+			return ((JNSC) this.GetComboEditor()).b(delta);
+		}
+
+		public override void Destroy() {
+			JNSDA editControl = this.GetComboEditor();
+			if (editControl != null) {
+				editControl.d(new EventHandler(this.EditControl_Changed));
+				editControl.f(new EventHandler(this.EditControl_DroppingList));
+				((JNSC) editControl).b(new JNSBS(this.EditControl_DropDownHide));
+				editControl.b(new EventHandler(this.EditControl_ItemChanged));
+			}
+			base.Destroy();
+		}
+
+		private void EditControl_Changed(object sender, EventArgs e) {
+			this.OnChange(e);
+		}
+		
+		private void EditControl_DroppingList(object sender, EventArgs e) {
+			this.OnDroppingList(e);
+		}
+
+		private void EditControl_DropDownHide(object sender, JNSBR e) {
+			this.OnDropDownHide(e);
+		}
+	}
+}

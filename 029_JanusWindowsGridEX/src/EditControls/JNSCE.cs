@@ -1,0 +1,172 @@
+namespace Janus.Windows.GridEX.EditControls {
+	using System;
+	using System.Drawing;
+	using System.Windows.Forms;
+	using Janus.Windows.GridEX.EditControls.Calendar;
+
+	internal class JNSCE : JNSBT {
+		internal JNSCE(JNSCA editContainer) : base(editContainer) {
+		}
+
+		JNSER GetCalendarEditor() {
+			return (JNSER) base.EditControl;
+		}
+		
+		protected override Control CreateEditControl() {
+			JNSER editControl = new JNSER();
+			((JNSC) editControl).a(this.a());
+			editControl.c(new EventHandler(this.EditControl_Changed));
+			editControl.e(new EventHandler(this.EditControl_DroppingList));
+			((JNSC) editControl).a(new JNSBS(this.EditControl_DropDownHide));
+			return editControl;
+		}
+
+		EditType editType;
+		public override EditType EditType {
+			get {
+				return this.editType;
+			}
+			set {
+				this.editType = value;
+				switch (this.editType) {
+					case EditType.CalendarCombo:
+						((JNSC) this.GetCalendarEditor()).a(EditStyle.Combo);
+						break;
+					case EditType.CalendarDropDown:
+						((JNSC) this.GetCalendarEditor()).a(EditStyle.DropDownList);
+						break;
+					default:
+						throw new InvalidOperationException();
+				}
+			}
+		}
+
+		public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell) {
+			base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
+			JNSER editControl = this.GetCalendarEditor();
+			if (column.TextAlignment != TextAlignment.Near)
+				((JNSC) editControl).a(column.TextAlignment);
+			else
+				((JNSC) editControl).a(style.TextAlignment);
+			((JNSC) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+			((JNSC) editControl).a(style.ImageHorizontalAlignment);
+			((JNSC) editControl).a(style.ImageVerticalAlignment);
+			editControl.fi = grid.SelectedFormatStyle;
+			if (column.CalendarTodayButtonVisible != TriState.False)
+				editControl.a(grid.BuiltInTexts[GridEXBuiltInText.CalendarTodayButton]);
+			else
+				editControl.a("");
+			if (column.CalendarNoneButtonVisible != TriState.False || isFilterCell)
+				editControl.b(grid.BuiltInTexts[GridEXBuiltInText.CalendarNoneButton]);
+			else
+				editControl.b("");
+			((JNSC) editControl).b(column.InputMask);
+			((JNSC) editControl).b(column.MaskPrompt);
+			editControl.i(column.IncludeLiterals);
+			((JNSC) editControl).a(image);
+			((JNSC) editControl).a(grid.ai());
+			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
+				editControl.f(true);
+			else
+				editControl.f(false);
+			editControl.c(column.FormatString);
+			editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
+			((JNSC) editControl).a(this.a());
+			editControl.e(column.WordWrap);
+			((JNSC) editControl).b(column.LineAlignment);
+			editControl.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
+			editControl.b(value);
+			editControl.BackColor = JNSCA.a(grid, style);
+			editControl.ForeColor = JNSCA.b(grid, style);
+			editControl.Font = JNSCA.c(grid, style);
+			((JNSC) editControl).a(column.MaxLength);
+			((JNSC) editControl).b(this.b());
+			((JNSC) editControl).a(column.CharacterCasing);
+		}
+
+		public override void OnDropDownButtonMouseDown() {
+			this.GetCalendarEditor().h();
+		}
+
+		public override Control DropControl {
+			get {
+				return this.GetCalendarEditor().GetDropControl();
+			}
+		}
+
+		public override void DropList() {
+			this.GetCalendarEditor().c(true);
+		}
+
+		public override void InitEdit(char editChar) {
+			((JNSC) this.GetCalendarEditor()).a(editChar);
+		}
+
+		protected override void OnControlStyleChanged() {
+			if (this.GetCalendarEditor() != null)
+				((JNSC) this.GetCalendarEditor()).a(this.a());
+		}
+
+		public override void SetComboVirtualWidth(int virtualWidth) {
+			this.GetCalendarEditor().eb = virtualWidth;
+		}
+
+		public override object Value {
+			get {
+				return this.GetCalendarEditor().b();
+			}
+			set {
+				this.GetCalendarEditor().a(value);
+			}
+		}
+
+		public override MaskEdit GetMaskEdit() {
+			return this.GetCalendarEditor().H();
+		}
+
+		protected override void OnUseThemesChanged() {
+			((JNSC) this.GetCalendarEditor()).b(this.b());
+		}
+		
+		public override TextBox EditTextBox {
+			get {
+				return this.GetCalendarEditor().ec;
+			}
+		}
+
+		public override bool DroppedDown {
+			get {
+				return this.GetCalendarEditor().i();
+			}
+			set {
+				this.GetCalendarEditor().c(value);
+			}
+		}
+
+		public override bool DoMouseWheel(int delta) {
+			return ((JNSC) this.GetCalendarEditor()).b(delta);
+		}
+
+		public override void Destroy() {
+			JNSER editControl = this.GetCalendarEditor();
+			if (editControl != null) {
+				editControl.d(new EventHandler(this.EditControl_Changed));
+				editControl.f(new EventHandler(this.EditControl_DroppingList));
+				((JNSC) editControl).b(new JNSBS(this.EditControl_DropDownHide));
+			}
+			base.Destroy();
+		}
+
+		private void EditControl_Changed(object sender, EventArgs e) {
+			this.OnChange(e);
+		}
+		
+		private void EditControl_DroppingList(object sender, EventArgs e) {
+			this.OnDroppingList(e);
+		}
+
+		private void EditControl_DropDownHide(object sender, JNSBR e) {
+			this.OnDropDownHide(e);
+		}
+	}
+}

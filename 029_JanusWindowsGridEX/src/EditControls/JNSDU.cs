@@ -1,0 +1,131 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+
+namespace Janus.Windows.GridEX.EditControls
+{
+    internal class JNSDU : JNSBT
+    {
+        internal JNSDU(JNSCA editContainer)
+            : base(editContainer)
+        {
+        }
+
+        private JNSDH CheckBoxControl
+        {
+            get
+            {
+                return (JNSDH)base.EditControl;
+            }
+        }
+
+        public override void InitEdit(char editChar)
+        {
+            this.CheckBoxControl.a(editChar);
+        }
+
+        public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell)
+        {
+            base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
+            this.CheckBoxControl.BackColor = JNSCA.a(grid, style);
+            this.CheckBoxControl.ForeColor = JNSCA.b(grid, style);
+            this.CheckBoxControl.d((grid.View == View.TableView));
+
+            this.CheckBoxControl.a(this.a());
+            if (column.ActAsSelector && (grid.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild))
+            {
+                this.CheckBoxControl.c(RowCheckState.Mixed);
+                this.CheckBoxControl.d(RowCheckState.Checked);
+                this.CheckBoxControl.e(RowCheckState.Unchecked);
+
+                this.CheckBoxControl.e(false);
+                this.CheckBoxControl.bip = true;
+            }
+            else
+            {
+                this.CheckBoxControl.c(column.CheckBoxNullValue);
+                this.CheckBoxControl.e(column.CheckBoxTriState);
+                this.CheckBoxControl.d(column.CheckBoxTrueValue);
+                this.CheckBoxControl.e(column.CheckBoxFalseValue);
+                this.CheckBoxControl.bip = false;
+            }
+            this.CheckBoxControl.b(value);
+            this.CheckBoxControl.a(this.b());
+        }
+
+        public override void ToggleCheckBoxValue()
+        {
+            this.CheckBoxControl.f();
+        }
+
+        public override object Value
+        {
+            get
+            {
+                return this.CheckBoxControl.a();
+            }
+            set
+            {
+                this.CheckBoxControl.a(value);
+            }
+        }
+
+        protected override Control CreateEditControl()
+        {
+            if (this.a() != null)
+            {
+                JNSDH control = new JNSDH(this.a());
+                control.c(new EventHandler(this.OnCheckBoxChanged));
+                control.a(this.a());
+                return control;
+            }
+            return null;
+        }
+
+        public override EditType EditType
+        {
+            get
+            {
+                return EditType.CheckBox;
+            }
+            set
+            {
+                if (value != EditType.CheckBox)
+                {
+                    throw new InvalidOperationException();
+                }
+            }
+        }
+
+        protected override void OnUseThemesChanged()
+        {
+            if (this.CheckBoxControl != null)
+            {
+                this.CheckBoxControl.a(this.b());
+            }
+        }
+
+        public override void Destroy()
+        {
+            if (this.CheckBoxControl != null)
+            {
+                this.CheckBoxControl.d(new EventHandler(this.OnCheckBoxChanged));
+            }
+            base.Destroy();
+        }
+
+        private void OnCheckBoxChanged(object sender, EventArgs e)
+        {
+            OnChange(e);
+        }
+
+        protected override void OnControlStyleChanged()
+        {
+            if (this.CheckBoxControl != null)
+            {
+                this.CheckBoxControl.a(this.a());
+            }
+        }
+    }
+}

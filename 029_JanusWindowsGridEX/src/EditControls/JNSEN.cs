@@ -1,0 +1,251 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Data;
+
+namespace Janus.Windows.GridEX.EditControls
+{
+	internal class JNSEN : JNSBT
+	{
+		private EditType _editType;
+
+		internal JNSEN( JNSCA editContainer )
+			: base( editContainer )
+		{
+		}
+
+		private JNSD ComboEdit
+		{
+			get
+			{
+				return (JNSD)this.EditControl;
+			}
+		}
+
+		public override GridEXDropDown EditDropDown
+		{
+			get
+			{
+				return ( this.ComboEdit == null ) ? null : this.ComboEdit.a();
+			}
+			set
+			{
+				this.ComboEdit.a( value );
+			}
+		}
+
+		protected override Control CreateEditControl()
+		{
+			JNSD textEdit = new JNSD(null);
+			((JNSC)textEdit).a(this.a());
+			textEdit.c( new EventHandler(this.HandleEditChanged) );
+			textEdit.e( new EventHandler(this.HandleEditDroppingList) );
+			((JNSC)textEdit).a(new JNSBS(this.HandleEditDropDownHide));
+			return textEdit;
+		}
+
+		public override EditType EditType
+		{
+			get
+			{
+				return this._editType;
+			}
+			set
+			{
+				this._editType = value;
+				switch ( this._editType )
+				{
+					case EditType.TextBox:
+					    ((JNSC)this.ComboEdit).a(EditStyle.Text);
+						break;
+					case EditType.MultiColumnCombo:
+						((JNSC)this.ComboEdit).a(EditStyle.Combo);
+						break;
+					case EditType.MultiColumnDropDown:
+						((JNSC)this.ComboEdit).a(EditStyle.DropDownList);
+						break;
+					default:
+						throw new InvalidOperationException();
+				}
+			}
+		}
+
+		public override void StartEdit(GridEX grid, GridEXColumn column, GridEXFormatStyle style, object value, Image image, bool capture, Control control, bool isFilterCell)
+		{
+			base.StartEdit (grid, column, style, value, image, capture, control, isFilterCell);
+
+		    JNSD textEdit = this.ComboEdit;
+			textEdit.a( column.DropDown );
+
+			if (column.TextAlignment != TextAlignment.Empty)
+			{
+			    ((JNSC)textEdit).a(column.TextAlignment);
+			}
+			else
+			{
+			    ((JNSC)textEdit).a(style.TextAlignment);
+			}
+
+			textEdit.a(column.AutoComplete);
+			((JNSC)textEdit).b(column.InputMask);
+			((JNSC)textEdit).a( this.a() );
+			((JNSC)textEdit).b(column.MaskPrompt);
+			textEdit.i(column.IncludeLiterals);
+			((JNSC)textEdit).a( image );
+			((JNSC)textEdit).a(grid.ai());
+			((JNSC)textEdit).a( column.a(style, !grid.UseCompatibleTextRendering));
+			((JNSC)textEdit).a(style.ImageHorizontalAlignment);
+			((JNSC)textEdit).a(style.ImageVerticalAlignment);
+			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
+			{
+				textEdit.f( true);
+			}
+			else
+			{
+				textEdit.f( false);
+			}
+			textEdit.g((column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link));
+			textEdit.e( column.WordWrap);
+			((JNSC)textEdit).b(column.LineAlignment);
+			textEdit.a(column.LeftMargin, column.TopMargin-1, column.RightMargin, column.BottomMargin-1);
+			textEdit.b( value);
+			textEdit.BackColor = JNSCA.a(grid, style);
+			textEdit.ForeColor = JNSCA.b(grid, style);
+			textEdit.Font = JNSCA.c(grid, style);
+			((JNSC)textEdit).a(column.MaxLength);
+			((JNSC)textEdit).b(this.b());
+			((JNSC)textEdit).a(column.CharacterCasing);
+        }
+
+		public override void OnDropDownButtonMouseDown()
+		{
+			this.ComboEdit.h( );
+		}
+
+		public override Control DropControl
+		{
+			get
+			{
+				return this.ComboEdit.GetDropControl();
+			}
+		}
+
+		public override void DropList()
+		{
+			this.ComboEdit.c(true);
+		}
+
+		public override void InitEdit(char editChar)
+		{
+			((JNSC)this.ComboEdit).a(editChar);
+		}
+
+		protected override void OnControlStyleChanged()
+		{
+			if ( this.ComboEdit != null )
+			{
+				((JNSC)this.ComboEdit).a(this.a());
+			}
+		}
+
+		public override void SetComboVirtualWidth(int virtualWidth)
+		{
+			this.ComboEdit.eb = virtualWidth;
+		}
+
+		public override object Value
+		{
+			get
+			{
+			    return this.ComboEdit.e();
+			}
+			set
+			{
+				this.ComboEdit.a(value);
+			}
+		}
+
+		public override MaskEdit GetMaskEdit()
+		{
+			return this.ComboEdit.H();
+		}
+
+		public override bool NotInList
+		{
+			get
+			{
+				return	this.ComboEdit.g();
+			}
+		}
+
+		protected override void OnUseThemesChanged()
+		{
+			((JNSC)this.ComboEdit).b(this.b());
+		}
+
+		public override TextBox EditTextBox
+		{
+			get
+			{
+				return this.ComboEdit.ec;
+			}
+		}
+
+		public override bool DroppedDown
+		{
+			get
+			{
+				return this.ComboEdit.i();
+			}
+			set
+			{
+				this.ComboEdit.c(value);
+			}
+		}
+
+		public override void ReevaluateValue()
+		{
+			this.ComboEdit.d();
+		}
+
+		public override bool HandlesMouseWheel
+		{
+			get
+			{
+			    return this.ComboEdit.F();
+			}
+		}
+
+		public override bool DoMouseWheel(int delta)
+		{
+			return ((JNSC)this.ComboEdit).b(delta);
+		}
+
+		public override void Destroy()
+		{
+			JNSD textEdit = this.ComboEdit;
+			if (textEdit != null)
+			{
+				textEdit.d(new EventHandler(this.HandleEditChanged));
+				textEdit.f(new EventHandler(this.HandleEditDroppingList));
+				((JNSC)textEdit).b(new JNSBS(this.HandleEditDropDownHide));
+			}
+			base.Destroy();
+		}
+
+		private void HandleEditChanged(object sender, EventArgs e)
+		{
+			this.OnChange(e);
+		}
+
+		private void HandleEditDroppingList(object sender, EventArgs e)
+		{
+			this.OnDroppingList(e);
+		}
+
+		private void HandleEditDropDownHide(object sender, JNSBR e)
+		{
+			this.OnDropDownHide(e);
+		}
+	}
+}

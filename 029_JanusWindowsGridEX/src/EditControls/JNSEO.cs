@@ -1,0 +1,80 @@
+namespace Janus.Windows.GridEX.EditControls
+{
+	internal class JNSEO {
+		internal JNSEO(Janus.Windows.GridEX.Internal.JNSDP drawingStyle, ControlStyle controlStyle) {
+			this.drawingStyle = drawingStyle;
+			this.controlStyle = controlStyle;
+		}
+		
+		internal void a(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, System.Drawing.Font font, string text, bool pressed, bool hot, bool rightToLeft) {
+			if (this.drawingStyle.a() != null) {
+				this.drawingStyle.a().DrawEditButtonBackground(graphics, bounds, hot, pressed, false);
+				this.drawingStyle.a().DrawBorder(graphics, bounds, hot, pressed, false, false);
+				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
+				textFormat.a(System.Drawing.StringAlignment.Center);
+				Janus.Windows.GridEX.Internal.JNSCK.a(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
+				return;
+			}
+			if (this.drawingStyle.a()) {
+				this.DrawGradientButton(graphics, bounds, font, text, pressed, hot, rightToLeft);
+				return;
+			}
+			if (this.drawingStyle.bmo) {
+				Janus.Windows.GridEX.Internal.JNSAC.a(graphics, bounds, hot, pressed, false);
+				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
+				textFormat.a(System.Drawing.StringAlignment.Center);
+				Janus.Windows.GridEX.Internal.JNSCK.a(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
+				return;
+			}
+			this.DrawStyledButton(graphics, bounds, font, text, pressed, hot, rightToLeft);
+		}
+		
+		private void DrawStyledButton(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, System.Drawing.Font font, string text, bool pressed, bool hot, bool rightToLeft) {
+			controlStyle.a(graphics, bounds, hot, pressed);
+			bounds.Inflate(-2, -2);
+			if (pressed && controlStyle.b()) {
+				bounds.Offset(1, 1);
+			}
+			DrawButtonText(graphics, text, bounds, font, controlStyle.ControlTextColor, rightToLeft, drawingStyle.b());
+		}
+		
+		private void DrawGradientButton(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, System.Drawing.Font font, string text, bool pressed, bool hot, bool rightToLeft) {
+			System.Drawing.Color colorTop;
+			System.Drawing.Color colorBottom;
+			if (pressed) {
+				colorTop = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.PressedElement);
+				colorBottom = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.PressedElementGradient);
+			} else if (hot) {
+				colorTop = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.HotElement);
+				colorBottom = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.HotElementGradient);
+			} else {
+				colorTop = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.Button);
+				colorBottom = this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.ButtonGradient);
+			}
+			System.Drawing.Brush backBrush = new System.Drawing.Drawing2D.LinearGradientBrush(System.Drawing.Rectangle.Inflate(bounds, 1, 1), colorTop, colorBottom, 90f);
+			graphics.FillRectangle(backBrush, bounds);
+			backBrush.Dispose();
+			System.Drawing.Pen pen = new System.Drawing.Pen(this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.ControlBorder));
+			Janus.Windows.GridEX.Internal.JNSCK.a(graphics, pen, bounds);
+			pen.Dispose();
+			DrawButtonText(graphics, text, bounds, font, System.Drawing.SystemColors.ControlText, rightToLeft, drawingStyle.b());
+		}
+		
+		private static void DrawButtonText(System.Drawing.Graphics graphics, string text, System.Drawing.Rectangle bounds, System.Drawing.Font font, System.Drawing.Color color, bool rightToLeft, bool formatOption) {
+			Janus.Windows.GridEX.Internal.JNSBO format = new Janus.Windows.GridEX.Internal.JNSBO(formatOption);
+			format.a(System.Drawing.StringAlignment.Center);
+			if (rightToLeft) {
+				format.a(System.Windows.Forms.RightToLeft.Yes);
+			}
+			format.a(graphics, text, bounds, font, color);
+			format.clb();
+		}		
+		
+		#region Fields
+		
+		private Janus.Windows.GridEX.Internal.JNSDP drawingStyle;
+		
+		private ControlStyle controlStyle;
+		#endregion		
+	}
+}

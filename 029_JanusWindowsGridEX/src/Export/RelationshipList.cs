@@ -1,0 +1,34 @@
+using System.Collections;
+
+namespace Janus.Windows.GridEX.Export
+{
+	internal class RelationshipList
+	{
+		ArrayList relationships;
+
+		public RelationshipList()
+		{
+			relationships = new ArrayList();
+		}
+
+		public string GetRelationshipId(JNSBP relationship)
+		{
+			if (relationship.clo())
+				return null;
+			foreach (JNSBP existing in relationships)
+			{
+				if (existing.a(relationship))
+					return existing.b();
+			}
+			if (relationship.b() == null)
+				relationship.b("rId" + (relationships.Count + 1));
+			relationships.Add(relationship);
+			return relationship.b();
+		}
+
+		public ArrayList GetRelationships()
+		{
+			return relationships;
+		}
+	}
+}

@@ -1,0 +1,1195 @@
+/*
+ * Handles scrolling, header clicks, check-box toggles and mouse input for the grid. Horizontal
+ * small scroll steps are moved to column header edges. Row and column moves first try
+ * TryFastVerticalScroll or TryFastHorizontalScroll, which shift the pixels already in the aft
+ * buffer through ScrollBuffer and paint only the uncovered strip through PaintInvalidatedArea;
+ * they return false whenever a shift cannot be done. HandleMouseDown records the click count, the
+ * pressed item, the selection anchor and a drag rectangle in fields. OnMouseUp reads those fields
+ * to decide clicks, sorting, check toggles and links, then clears them. While a selection drag is
+ * outside the rows, ExtendMouseSelection and a timer keep scrolling and extending the selection.
+ */
+using System;
+using System.Configuration;
+using System.Configuration.Provider;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Security;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Data;
+using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.Internal.Printing;
+using Janus.Windows.GridEX.Data;
+using System.Runtime.ConstrainedExecution;
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+	{
+		#region scrolling
+
+		/// <summary>
+		/// Returns the horizontal scroll position of the column header that starts before the current position.
+		/// </summary>
+		private int GetPreviousColumnScrollPosition()
+		{
+			// A value of -1 means no usable column edge was found, and at the end it becomes a
+			// fixed 20-pixel step back from vg.
+			int position = -1;
+			// This Graphics is used only to build the header layout row and is disposed before the
+			// result is returned.
+			Graphics g = this.CreateGraphics();
+			Janus.Windows.GridEX.Internal.JNSCY previous = null;
+			Janus.Windows.GridEX.Internal.JNSCY next = null;
+
+			if (this.RootTable != null)
+			{
+				GridEXFormatStyle style1 = b(this.RootTable);
+				Janus.Windows.GridEX.Internal.JNSCX rl = this.RootTable.a(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
+				int offset = b(rl);
+				Rectangle bounds;
+
+				// Only column and empty headers whose baq flag is set take part. next records any
+				// header whose right edge passes vg, and previous keeps the header starting
+				// furthest right among those that begin before vg + offset.
+				foreach (Janus.Windows.GridEX.Internal.JNSCY co in rl.azw)
+				{
+					if (co.bbe == Internal.LayoutItemType.ColumnHeader ||
+						co.bbe == Internal.LayoutItemType.EmptyHeader)
+					{
+						if (co.baq)
+						{
+							bounds = co.cnc();
+							if (bounds.Right > vg)
+								next = co;
+
+							// Example: with vg = 300, offset = 0 and headers starting at 0, 120
+							// and 250, the header at 250 wins and 250 is returned.
+							if (bounds.X < vg + offset)
+							{
+								if (previous != null && previous.cnc().X >= bounds.X)
+									continue;
+
+								previous = co;
+								position = bounds.X - offset;
+							}
+						}
+					}
+				}
+
+				// If no header starts before the position, the result is 0. If no header reaches
+				// past vg, the result falls back to vg - 20.
+				if (previous == null)
+					position = 0;
+				else if (next == null)
+					position = -1;
+			}
+
+			g.Dispose();
+
+			if (position == -1)
+				return vg - 20;
+			return position;
+		}
+
+		protected internal override void OnScrollBarScrollEvent(ScrollEventArgs e)
+		{
+			base.OnScrollBarScrollEvent(e);
+
+			// Only horizontal small steps in table view with vp at -1 are changed. Increments take
+			// their value from L(), and decrements move back to the previous column start.
+			if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll && this.View == View.TableView && vp == -1)
+			{
+				if (e.Type == ScrollEventType.SmallIncrement)
+				{
+					e.NewValue = L();
+					return;
+				}
+
+				if (e.Type == ScrollEventType.SmallDecrement)
+					e.NewValue = GetPreviousColumnScrollPosition();
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether the drawn content can be shifted instead of being repainted.
+		/// </summary>
+		private bool CanUseFastScroll()
+		{
+			// The shift is refused while va is set, when aft is null, when there is a background
+			// image or an owner-drawn background, when an empty grid has info text to show, or
+			// when vl holds a group header or group total row.
+			if (va)
+				return false;
+			if (aft == null)
+				return false;
+			if (ve.Image != null)
+				return false;
+			if (this.BackgroundImage != null)
+				return false;
+			if ((this.OwnerDrawnAreas & GridEXOwnerDrawnArea.Background) != 0)
+				return false;
+			if (this.RowCount == 0 && afc[GridEXBuiltInText.EmptyGridInfo].Length > 0)
+				return false;
+
+			if (vl != null)
+			{
+				foreach (Janus.Windows.GridEX.Internal.JNSCX layoutRow in vl)
+				{
+					if (layoutRow.bab == Internal.LayoutRowType.GroupHeaderRow ||
+						layoutRow.bab == Internal.LayoutRowType.GroupTotalRow)
+						return false;
+				}
+			}
+
+			return true;
+		}
+
+		private bool TryFastHorizontalScroll(int oldPosition, int newPosition)
+		{
+			if (!CanUseFastScroll() || bw() != 0 || base.d())
+				return false;
+
+			Rectangle area = this.ClientRectangle;
+
+			// The shifted area is narrowed so it starts below the lowest column header row in vm,
+			// and header pixels are not moved here. For example, a header at Y 0 with height 24
+			// turns a 200-pixel client area into Y 24, height 176.
+			if (vm != null)
+			{
+				int bottom;
+				foreach (Janus.Windows.GridEX.Internal.JNSCX layoutRow in vm)
+				{
+					if (layoutRow.bab == Internal.LayoutRowType.ColumnHeader)
+					{
+						bottom = layoutRow.a().Y + layoutRow.azz;
+						if (bottom > area.Y)
+						{
+							area.Height = area.Bottom - bottom;
+							area.Y = bottom;
+						}
+					}
+				}
+			}
+
+			// dx is positive when the position decreases, so pixels move right. Going from 100 to
+			// 140 gives dx = -40.
+			int dx = oldPosition - newPosition;
+			this.ScrollBuffer(dx, 0, area, true);
+			bH();
+			return true;
+		}
+
+		/// <summary>
+		/// Nothing happens when bG() is empty or aft is null. va is true only during the e(...)
+		/// call, and CanUseFastScroll refuses while va is set, so no shift can start during this
+		/// paint.
+		/// </summary>
+		private void PaintInvalidatedArea()
+		{
+			if (bG().IsEmpty || aft == null)
+				return;
+
+			this.a(bG());
+			va = true;
+			this.e(aft.Graphics);
+			va = false;
+			b(Rectangle.Empty);
+		}
+
+		/// <summary>
+		/// Returns false without shifting when the jump is at least as large as the span of rows on
+		/// screen. For example, first row 10, last visible row 30 and new first row 35 give a delta
+		/// of 25, which is at least 20.
+		/// </summary>
+		private bool TryFastVerticalScroll(int oldFirstRow, int newFirstRow)
+		{
+			if (!CanUseFastScroll())
+				return false;
+
+			int lastVisible = LastVisibleRow(false);
+			int visibleCount = lastVisible - oldFirstRow;
+			int delta = newFirstRow - oldFirstRow;
+
+			if (Math.Abs(delta) >= visibleCount || vl == null || newFirstRow < 0 || newFirstRow >= this.RowCount)
+				return false;
+
+			Rectangle clientBefore = this.ClientRectangle;
+
+			// Scrolling down: the layout row of the new first row is looked up before
+			// e(newFirstRow) and the calls that follow, and the change in its Y gives the distance
+			// to shift.
+			if (newFirstRow > oldFirstRow)
+			{
+				if (!q(newFirstRow))
+					return false;
+
+				// Pending invalid areas are painted first, so the pixels about to be moved are
+				// current.
+				PaintInvalidatedArea();
+				if (aft == null)
+					return false;
+
+				GridEXRow row = GetRow(newFirstRow);
+				Janus.Windows.GridEX.Internal.JNSCX layoutRow = null;
+				// Any row type not listed leaves layoutRow null, and the fast path is given up.
+				switch (row.RowType)
+				{
+					case RowType.GroupFooter:
+						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						break;
+					case RowType.GroupHeader:
+						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						break;
+					case RowType.NewRecord:
+						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						break;
+					case RowType.Record:
+						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						break;
+					case RowType.TotalRow:
+						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						break;
+				}
+
+				if (layoutRow == null)
+					return false;
+
+				int oldTop = layoutRow.a().Y;
+
+				vu = vl.cmv();
+				this.e(newFirstRow);
+				vj = false;
+				ValidateWindow();
+				this.a(aft.Graphics);
+				if (vu != null)
+				{
+					vu.cmu();
+					vu = null;
+				}
+
+				int newTop = layoutRow.a().Y;
+				// shift is how far the row moved up. For example, oldTop 180 and newTop 60 give
+				// 120. A shift of zero or less returns false.
+				int shift = oldTop - newTop;
+				int scrollTop = vs;
+
+				if (shift > 0)
+				{
+					ValidateWindow();
+					// Pixels from vs down to vt move up by shift. ScrollBuffer then invalidates
+					// and paints the strip uncovered at the bottom.
+					Rectangle scrollArea = this.ClientRectangle;
+					scrollArea.Y = scrollTop;
+					scrollArea.Height = vt - scrollTop;
+					this.ScrollBuffer(0, -shift, scrollArea, true);
+
+					Rectangle invalidArea;
+					// If the row did not land exactly at vs, the band from vs to newTop is painted
+					// as well.
+					if (newTop != vs)
+					{
+						invalidArea = this.ClientRectangle;
+						invalidArea.Y = vs;
+						invalidArea.Height = newTop - vs;
+						this.Invalidate(invalidArea);
+						PaintInvalidatedArea();
+					}
+
+					if (vn != null && vn.a() > 0)
+					{
+						invalidArea = this.ClientRectangle;
+						invalidArea.Y = vt;
+						invalidArea.Height = this.Height - vt;
+						this.Invalidate(invalidArea);
+						PaintInvalidatedArea();
+					}
+
+					bH();
+				}
+				else
+				{
+					return false;
+				}
+			}
+			else if (newFirstRow < oldFirstRow)
+			{
+				// Scrolling up: the old first row is measured instead, because it moves down by
+				// shift. The region from oldTop to vt moves down, which uncovers oldTop to oldTop
+				// + shift, and the band above oldTop is painted separately.
+				if (!q(oldFirstRow))
+					return false;
+
+				PaintInvalidatedArea();
+
+				GridEXRow row = GetRow(oldFirstRow);
+				Janus.Windows.GridEX.Internal.JNSCX layoutRow = null;
+				switch (row.RowType)
+				{
+					case RowType.GroupFooter:
+						layoutRow = vl.a(Internal.LayoutRowType.GroupTotalRow, row.a(), false);
+						break;
+					case RowType.GroupHeader:
+						layoutRow = vl.a(Internal.LayoutRowType.GroupHeaderRow, row.a(), false);
+						break;
+					case RowType.NewRecord:
+						layoutRow = vl.a(Internal.LayoutRowType.NewRow, row.a(), false);
+						break;
+					case RowType.Record:
+						layoutRow = vl.a(Internal.LayoutRowType.DataRow, row.a(), false);
+						break;
+					case RowType.TotalRow:
+						layoutRow = vl.a(Internal.LayoutRowType.TotalRow, row.a(), false);
+						break;
+				}
+
+				if (layoutRow == null)
+					return false;
+
+				int oldTop = layoutRow.a().Y;
+
+				vu = vl.cmv();
+				this.e(newFirstRow);
+				vj = false;
+				t();
+				if (vu != null)
+				{
+					vu.cmu();
+					vu = null;
+				}
+
+				int newTop = layoutRow.a().Y;
+				int shift = newTop - oldTop;
+				int scrollTop = oldTop;
+
+				if (shift > 0)
+				{
+					ValidateWindow();
+					Rectangle scrollArea = this.ClientRectangle;
+					scrollArea.Y = scrollTop;
+					scrollArea.Height = vt - scrollTop;
+					this.ScrollBuffer(0, shift, scrollArea, true);
+
+					Rectangle invalidArea;
+					if (oldTop != vs)
+					{
+						invalidArea = this.ClientRectangle;
+						invalidArea.Y = vs;
+						invalidArea.Height = oldTop - vs;
+						this.Invalidate(invalidArea);
+						PaintInvalidatedArea();
+					}
+
+					if (vn != null && vn.a() > 0)
+					{
+						invalidArea = this.ClientRectangle;
+						invalidArea.Y = vt;
+						invalidArea.Height = this.Height - vt;
+						this.Invalidate(invalidArea);
+						PaintInvalidatedArea();
+					}
+
+					bH();
+				}
+				else
+				{
+					return false;
+				}
+			}
+
+			// The shifted pixels match the old client size, so any change of the client rectangle
+			// during the relayout invalidates the whole control.
+			if (clientBefore != this.ClientRectangle)
+				this.Invalidate();
+
+			return true;
+		}
+
+		/// <summary>
+		/// Shifts the drawn content of the given area and returns the area uncovered by the shift.
+		/// </summary>
+		private Rectangle ScrollBuffer(int dx, int dy, Rectangle area, bool invalidate)
+		{
+			// With no movement, an empty rectangle is returned and the buffer is not touched.
+			if (dy == 0 && dx == 0)
+				return Rectangle.Empty;
+
+			// Unmanaged code permission is asserted for the native call and reverted in the
+			// finally block.
+			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+			permission.Assert();
+			try
+			{
+				JNSCV.cp scrollRect = default(JNSCV.cp);
+				scrollRect.a = area.Left;
+				scrollRect.b = area.Top;
+				scrollRect.c = area.Right;
+				scrollRect.d = area.Bottom;
+				JNSCV.cp clipRect = scrollRect;
+
+				// The device context comes from the aft buffer's Graphics. It is released right
+				// after the call, because the Graphics cannot be drawn with while its HDC is held.
+				Graphics g = aft.Graphics;
+				IntPtr hdc = g.GetHdc();
+				JNSCV.a(hdc, dx, dy, ref scrollRect, ref clipRect, IntPtr.Zero, ref scrollRect);
+				g.ReleaseHdc(hdc);
+
+				// An odd shift flips the 0/1 rendering origin on that axis and an even shift
+				// leaves it unchanged. Hatch patterns drawn later into the uncovered strip then
+				// keep the same parity as the moved pixels.
+				if (dy % 2 != 0)
+					ToggleRenderingOriginY();
+				if (dx % 2 != 0)
+					ToggleRenderingOriginX();
+
+				// The returned rectangle is the uncovered strip, and dy takes precedence when both
+				// shifts are nonzero. For example, dy = -30 on an area spanning 100 to 400 gives Y
+				// 370 with height 30.
+				if (dy != 0)
+				{
+					if (dy < 0)
+					{
+						area.Y = area.Bottom + dy;
+						area.Height = -dy;
+					}
+					else
+					{
+						area.Height = dy;
+					}
+				}
+				else if (dx != 0)
+				{
+					// Horizontal strips are widened by 2 pixels. For example, dx = -40 on an area
+					// ending at 500 gives X 458, width 42, and dx = 40 gives width 42 from the
+					// left edge.
+					if (dx < 0)
+					{
+						dx -= 2;
+						area.X = area.Right + dx;
+						area.Width = -dx;
+					}
+					else
+					{
+						dx += 2;
+						area.Width = dx;
+					}
+				}
+
+				if (invalidate)
+				{
+					this.Invalidate(area);
+					PaintInvalidatedArea();
+				}
+			}
+			finally
+			{
+				CodeAccessPermission.RevertAssert();
+			}
+
+			return area;
+		}
+
+		/// <summary>
+		/// Switches the buffer's rendering origin Y between 0 and 1, and any other value becomes 0.
+		/// </summary>
+		private void ToggleRenderingOriginY()
+		{
+			if (aft != null)
+			{
+				Point origin = aft.Graphics.RenderingOrigin;
+				if (origin.Y == 0)
+					origin.Y = 1;
+				else
+					origin.Y = 0;
+				aft.Graphics.RenderingOrigin = origin;
+			}
+		}
+
+		/// <summary>
+		/// Same switch as ToggleRenderingOriginY, applied to X.
+		/// </summary>
+		private void ToggleRenderingOriginX()
+		{
+			if (aft != null)
+			{
+				Point origin = aft.Graphics.RenderingOrigin;
+				if (origin.X == 0)
+					origin.X = 1;
+				else
+					origin.X = 0;
+				aft.Graphics.RenderingOrigin = origin;
+			}
+		}
+
+		/// <summary>
+		/// The rectangle runs from 0,0 to the right and bottom of Bounds. Bounds is in parent
+		/// coordinates, so the rectangle is larger than the client area by Left and Top but always
+		/// covers it.
+		/// </summary>
+		private void ValidateWindow()
+		{
+			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+			permission.Assert();
+			try
+			{
+				JNSCV.cp rect = default(JNSCV.cp);
+				Rectangle bounds = this.Bounds;
+				rect.a = 0;
+				rect.b = 0;
+				rect.d = bounds.Bottom;
+				rect.c = bounds.Right;
+				JNSCV.a(this.Handle, ref rect);
+				b(Rectangle.Empty);
+				afu = true;
+			}
+			finally
+			{
+				CodeAccessPermission.RevertAssert();
+			}
+		}
+		#endregion
+
+		#region header clicks and check boxes
+
+		/// <summary>
+		/// The click event is always raised for a non-null column. Sorting and group reordering
+		/// happen only while yv is set.
+		/// </summary>
+		private void ColumnHeaderClicked(GridEXColumn column)
+		{
+			if (column == null)
+				return;
+
+			OnColumnHeaderClick(new ColumnActionEventArgs(column));
+
+			if (yv)
+			{
+				// xt is true only while this method changes group and sort order, and it is
+				// cleared before EnsureVisible.
+				xt = true;
+				bool shift = (Control.ModifierKeys & Keys.Shift) != 0;
+				bool control = (Control.ModifierKeys & Keys.Control) != 0;
+				bool handled = false;
+
+				// A column grouped in any table in xv flips that group's order if OnGroupsChanging
+				// does not cancel. It counts as handled even when cancelled, so no new sort key is
+				// added afterwards.
+				foreach (GridEXTable table in xv)
+				{
+					GridEXGroup group = table.a(column);
+					if (group != null)
+					{
+						handled = true;
+						GroupsChangingEventArgs args = new GroupsChangingEventArgs(group, column.Table, GroupChangeAction.SortOrderChange, group.Index);
+						OnGroupsChanging(args);
+						if (!args.Cancel)
+						{
+							if (group.SortOrder == SortOrder.Ascending)
+								group.SortOrder = SortOrder.Descending;
+							else
+								group.SortOrder = SortOrder.Ascending;
+							OnGroupsChanged(new GroupsChangedEventArgs(group.Table));
+						}
+					}
+				}
+
+				// For an existing key on a sortable column: Ctrl removes the key, and Shift flips
+				// only its order. A plain click replaces all keys with this column in the opposite
+				// order, between ckt() and cku(). The loop stops right after, because the key
+				// collection has changed.
+				foreach (GridEXSortKey sortKey in column.Table.SortKeys)
+				{
+					if (sortKey.Column == column && column.AllowSort)
+					{
+						handled = true;
+						if (control)
+						{
+							column.Table.SortKeys.Remove(sortKey);
+						}
+						else if (shift)
+						{
+							if (sortKey.SortOrder == SortOrder.Ascending)
+								sortKey.SortOrder = SortOrder.Descending;
+							else
+								sortKey.SortOrder = SortOrder.Ascending;
+						}
+						else
+						{
+							column.Table.ckt();
+							column.Table.SortKeys.Clear();
+							if (sortKey.SortOrder == SortOrder.Ascending)
+								column.Table.SortKeys.Add(new GridEXSortKey(column, SortOrder.Descending));
+							else
+								column.Table.SortKeys.Add(new GridEXSortKey(column, SortOrder.Ascending));
+							column.Table.cku();
+						}
+						OnSortKeysChanged(EventArgs.Empty);
+						break;
+					}
+				}
+
+				// A sortable column with no key gets a key from the one-argument constructor.
+				// Without Shift it replaces all other keys, with Shift it is added to them, and
+				// Ctrl adds nothing.
+				if (!handled && !control && column.AllowSort)
+				{
+					if (!shift)
+						column.Table.SortKeys.Clear();
+					column.Table.SortKeys.Add(new GridEXSortKey(column));
+					OnSortKeysChanged(EventArgs.Empty);
+				}
+
+				xt = false;
+				EnsureVisible(this.Row);
+			}
+		}
+
+		/// <summary>
+		/// When yv is set and OnGroupsChanging does not cancel, the group's order flips. Any order
+		/// other than Ascending becomes Ascending.
+		/// </summary>
+		private void GroupByBoxHeaderClicked(GridEXGroup group)
+		{
+			if (group == null)
+				return;
+
+			OnGroupByBoxHeaderClick(new GroupActionEventArgs(group));
+
+			if (yv)
+			{
+				GroupsChangingEventArgs args = new GroupsChangingEventArgs(group, group.Table, GroupChangeAction.SortOrderChange, group.Index);
+				OnGroupsChanging(args);
+				if (!args.Cancel)
+				{
+					if (group.SortOrder == SortOrder.Ascending)
+						group.SortOrder = SortOrder.Descending;
+					else
+						group.SortOrder = SortOrder.Ascending;
+					OnGroupsChanged(new GroupsChangedEventArgs(group.Table));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Acts only if the cursor is still over the pressed item and K().d() is true, and cell up
+		/// and down buttons also call xz.d(). b(null) runs on every path, including when the cursor
+		/// has left the item.
+		/// </summary>
+		private void ReleasePressedButton(MouseEventArgs e)
+		{
+			Point p = this.PointToClient(System.Windows.Forms.Cursor.Position);
+
+			if (this.a(K().cnc(), K().baq).Contains(p.X, p.Y) && K().d())
+			{
+				K().ban = false;
+				wd.bam = false;
+				if (wd.bbe == Internal.LayoutItemType.CellDownButton || wd.bbe == Internal.LayoutItemType.CellUpButton)
+				{
+					if (xz != null)
+						xz.d();
+				}
+
+				Janus.Windows.GridEX.Internal.JNSCY pressed = K();
+				b((Janus.Windows.GridEX.Internal.JNSCY)null);
+				Janus.Windows.GridEX.Internal.JNSCK.a((Control)this, false);
+				h(pressed);
+			}
+
+			b((Janus.Windows.GridEX.Internal.JNSCY)null);
+		}
+
+		/// <summary>
+		/// A null row toggles uh.RootRow. Otherwise, only when aE() is true, the table row from
+		/// JNSDN.cod(row) is toggled. The new state is Unchecked only when the old one is Checked,
+		/// so any other state becomes Checked. The toggle and event happen only if this.a(...)
+		/// returns true.
+		/// </summary>
+		private void ToggleHeaderCheckState(JanusRow row)
+		{
+			if (row == null)
+			{
+				if (uh.RootRow != null)
+				{
+					JanusRow rootRow = uh.RootRow;
+					RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(rootRow.CheckedState);
+					RowCheckState newState = RowCheckState.Checked;
+					if (oldState == RowCheckState.Checked)
+						newState = RowCheckState.Unchecked;
+
+					if (this.a((GridEXRow)null, CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+					{
+						rootRow.IsChecked = !rootRow.IsChecked;
+						this.n();
+						OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(null, CheckStateChangeType.ColumnHeaderChange, oldState, newState));
+						return;
+					}
+				}
+			}
+			else if (aE())
+			{
+				JanusRow tableRow = Janus.Windows.GridEX.Data.JNSDN.cod(row);
+				RowCheckState oldState = Janus.Windows.GridEX.Data.JNSEB.a(tableRow.CheckedState);
+				RowCheckState newState = RowCheckState.Checked;
+				if (oldState == RowCheckState.Checked)
+					newState = RowCheckState.Unchecked;
+
+				if (this.a(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState))
+				{
+					tableRow.IsChecked = !tableRow.IsChecked;
+					this.n();
+					OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(this.g(tableRow.ParentRow), CheckStateChangeType.ColumnHeaderChange, oldState, newState));
+				}
+			}
+		}
+		#endregion
+
+		#region mouse
+
+		/// <summary>
+		/// Completes what HandleMouseDown started. Each press field (K(), wu, ws, wo, wi) is
+		/// resolved and cleared, and a click counts only when the release is still over the same
+		/// item.
+		/// </summary>
+		protected override void OnMouseUp(MouseEventArgs e)
+		{
+			bool buttonReleased = false;
+			wp = Rectangle.Empty;
+
+			if (K() != null)
+			{
+				buttonReleased = true;
+				ReleasePressedButton(e);
+			}
+
+			if (CurrentCellDroppedDown)
+			{
+				Control dropDownControl = xz.e();
+				if (dropDownControl != null && !dropDownControl.Capture)
+					Janus.Windows.GridEX.Internal.JNSCK.a(dropDownControl, true);
+			}
+
+			// Resetting wl drops the drag anchor, so the next ExtendMouseSelection sets a new one.
+			wl = -1;
+			StopSelectionScrollTimer();
+
+			if (wr)
+				d(false);
+			if (wg)
+				this.e(false);
+			if (wx)
+				this.c(false);
+			if (vx)
+				vx = false;
+
+			if (wu != null)
+			{
+				// A header click fires only when the release is inside the header that was
+				// pressed. A selector column that uses a header selector toggles the check state
+				// instead of sorting.
+				if (this.a(wu.cnc(), wu.baq).Contains(e.X, e.Y))
+				{
+					if (wu.bbe == Internal.LayoutItemType.ColumnHeader)
+					{
+						if (wu.bau.ActAsSelector && wu.bau.UseHeaderSelector)
+						{
+							ToggleHeaderCheckState(wu.a());
+							OnColumnHeaderClick(new ColumnActionEventArgs(wu.bau));
+						}
+						else
+						{
+							ColumnHeaderClicked(wu.bau);
+						}
+					}
+					else if (wu.bbe == Internal.LayoutItemType.GroupByBoxHeader)
+					{
+						GroupByBoxHeaderClicked(wu.bap);
+					}
+				}
+
+				wu.ban = false;
+				wu = null;
+				h((Graphics)null);
+				this.Invalidate();
+			}
+
+			if (ws != null)
+			{
+				Janus.Windows.GridEX.Internal.JNSCY item = this.e(e.X, e.Y);
+				// The deferred action runs only if the release hits the same item type, row and
+				// column as the press.
+				if (ws.bbe == item.bbe && ws.bat.GridEXRow == item.bat.GridEXRow && ws.bau == item.bau)
+					this.a(item, MouseButtons.Left, true);
+				ws = null;
+			}
+
+			// wn holds the click count from the press. A double click is raised only if no pressed
+			// button was released, a count of 1 raises a click, and higher counts raise nothing.
+			if (wn == 2 && !buttonReleased)
+			{
+				wn = 0;
+				OnDoubleClick(EventArgs.Empty);
+				this.OnMouseDoubleClick(e);
+			}
+			else if (wn == 1)
+			{
+				wn = 0;
+				this.OnClick(EventArgs.Empty);
+				this.OnMouseClick(e);
+			}
+
+			base.OnMouseUp(e);
+
+			if (wo != null)
+			{
+				// A row or card selector toggles on release inside its bounds. A selector in a
+				// column header row toggles the header state, and group header rows report
+				// GroupRowChange.
+				if (wo.bbe == Internal.LayoutItemType.CardSelector || wo.bbe == Internal.LayoutItemType.RowSelector)
+				{
+					wo.ban = false;
+					Rectangle bounds = this.a(wo.cnc(), wo.baq);
+					if (bounds.Contains(e.X, e.Y))
+					{
+						Janus.Windows.GridEX.Internal.JNSCX headerRow = wo.bat as Janus.Windows.GridEX.Internal.JNSCX;
+						if (headerRow != null && headerRow.bab == Internal.LayoutRowType.ColumnHeader)
+						{
+							ToggleHeaderCheckState(wo.a());
+						}
+						else
+						{
+							GridEXRow row = wo.bat.GridEXRow;
+							RowCheckState oldState = row.CheckState;
+							RowCheckState newState = RowCheckState.Checked;
+							if (oldState == RowCheckState.Checked)
+								newState = RowCheckState.Unchecked;
+
+							CheckStateChangeType changeType = CheckStateChangeType.RowChange;
+							if (row.RowType == RowType.GroupHeader)
+								changeType = CheckStateChangeType.GroupRowChange;
+
+							if (this.a(row, changeType, oldState, newState))
+							{
+								row.IsChecked = !row.IsChecked;
+								this.n();
+								OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(row, changeType, oldState, newState));
+							}
+						}
+					}
+
+					wo = null;
+					this.Invalidate(bounds);
+				}
+			}
+
+			if (wi != null)
+			{
+				// The link event fires only when the link under the cursor on release is the one
+				// recorded on press.
+				Janus.Windows.GridEX.Internal.JNSCY link = this.g(e.X, e.Y);
+				if (link == wi)
+					OnLinkClicked(new ColumnActionEventArgs(link.bau));
+				wi = null;
+			}
+		}
+
+		/// <summary>
+		/// Focuses the visible editor xz when ya is null, and the grid otherwise. The UI permission
+		/// for all windows is asserted around Select and reverted in finally.
+		/// </summary>
+		private void FocusGridOrEditor()
+		{
+			UIPermission permission = new UIPermission(UIPermissionWindow.AllWindows);
+			permission.Assert();
+			try
+			{
+				if (xz != null && ya == null)
+				{
+					if (xz.Visible)
+						xz.Select();
+					else
+						base.Select();
+				}
+				else
+				{
+					base.Select();
+				}
+			}
+			finally
+			{
+				CodeAccessPermission.RevertAssert();
+			}
+		}
+
+		/// <summary>
+		/// The timer is created only once, and repeated calls while it exists keep it. Its first
+		/// delay is 150 ms.
+		/// </summary>
+		private void StartSelectionScrollTimer()
+		{
+			if (wj == null)
+			{
+				wj = new Timer();
+				wj.Interval = 150;
+				wj.Tick += new EventHandler(this.SelectionScrollTimerTick);
+				wj.Start();
+			}
+		}
+
+		private void StopSelectionScrollTimer()
+		{
+			if (wj != null)
+			{
+				wj.Stop();
+				wj.Dispose();
+				wj = null;
+			}
+		}
+
+		private void SelectionScrollTimerTick(object sender, EventArgs e)
+		{
+			Timer timer = (Timer)sender;
+			timer.Stop();
+			Point p = System.Windows.Forms.Cursor.Position;
+			p = this.PointToClient(p);
+			ExtendMouseSelection(p.X, p.Y);
+			// The selection step may stop and dispose the timer, so it restarts at 50 ms only
+			// while wj still exists.
+			if (wj != null)
+			{
+				timer.Interval = 50;
+				timer.Start();
+			}
+		}
+
+		private void ExtendMouseSelection(int x, int y)
+		{
+			int position = -1;
+			bool outside = false;
+
+			// Above vs, FirstRow moves to vh - 1 and the selection extends to vh. Below the client
+			// area, FirstRow advances one row unless q(RowCount - 1) is true, and the selection
+			// extends to the row at the bottom edge, or to the last row.
+			if (y < vs)
+			{
+				this.FirstRow = vh - 1;
+				position = vh;
+				outside = true;
+			}
+			else if (y > this.ClientRectangle.Bottom)
+			{
+				if (!q(this.RowCount - 1))
+					this.FirstRow = vh + 1;
+				position = RowPositionFromPoint(x, this.ClientRectangle.Bottom - 1);
+				if (position == -1)
+					position = this.RowCount - 1;
+				outside = true;
+			}
+			else
+			{
+				position = RowPositionFromPoint(x, y);
+			}
+
+			if (position < 0)
+				return;
+
+			// The first valid position after wl was reset becomes the anchor and selects nothing.
+			if (wl == -1)
+			{
+				wl = position;
+				wm = position;
+				return;
+			}
+
+			// Only multi-selection modes select the range from wl to wm, kept to one table for
+			// MultipleSelectionSameTable. The timer keeps running only while the cursor is outside
+			// the rows.
+			if (xg != SelectionMode.SingleSelection && wm != position)
+			{
+				wm = position;
+				this.a(wl, wm, xg == SelectionMode.MultipleSelectionSameTable);
+				if (GetRow(position).Selected)
+					w(position);
+				this.Update();
+				if (outside)
+					StartSelectionScrollTimer();
+			}
+
+			if (!outside)
+				StopSelectionScrollTimer();
+		}
+
+		private void HandleMouseDown(MouseEventArgs e)
+		{
+			// OnMouseUp reads this click count. A double click only passes an item whose d() is
+			// true to b(...) and skips the rest of the handling.
+			wn = e.Clicks;
+
+			if (e.Clicks == 2)
+			{
+				Janus.Windows.GridEX.Internal.JNSCY clicked = this.e(e.X, e.Y);
+				if (clicked.d())
+					b(clicked);
+				base.OnMouseDown(e);
+				return;
+			}
+
+			while (!vj)
+				t();
+
+			wk = e.Button;
+			wp = Rectangle.Empty;
+
+			// The rest of the press handling runs only when the grid holds focus, is in design
+			// mode, or is a GridEXDropDown.
+			if (!this.ContainsFocus && !(this is GridEXDropDown))
+				FocusGridOrEditor();
+
+			if (xz != null)
+			{
+				Control child = this.GetChildAtPoint(new Point(e.X, e.Y));
+				if (xz == child && xz.c() != null && xz.m() == EditType.CheckBox)
+					xz.j();
+			}
+
+			if (this.ContainsFocus || this.DesignMode || this is GridEXDropDown)
+			{
+				bool handled;
+				if (vf == View.TableView)
+					handled = d(e);
+				else
+					handled = HandleSpecialMouseDown(e);
+
+				if (!handled)
+				{
+					// A plain left press where f(x, y) is true sets the drag anchor wl, and
+					// negative positions leave it at -1.
+					if (e.Button == MouseButtons.Left && f(e.X, e.Y) && Control.ModifierKeys == Keys.None)
+					{
+						wl = RowPositionFromPoint(e.X, e.Y);
+						if (wl < 0)
+							wl = -1;
+					}
+
+					Janus.Windows.GridEX.Internal.JNSCY item = this.e(e.X, e.Y);
+					if (item.a(this))
+					{
+						ws = null;
+						this.a(item, e.Button, false);
+						wp = Rectangle.Empty;
+						if (ws != null)
+						{
+							// wp is twice the system drag size, centred on the press point. For
+							// example, a 4×4 drag size and a press at (100, 50) give (96, 46, 8,
+							// 8).
+							if (!ws.d())
+								wp = new Rectangle(e.X - SystemInformation.DragSize.Width, e.Y - SystemInformation.DragSize.Height, SystemInformation.DragSize.Width * 2, SystemInformation.DragSize.Height * 2);
+						}
+						else if (e.Button == MouseButtons.Right || this.EditMode == EditMode.EditOff)
+						{
+							if (item != null && !item.d())
+								wp = new Rectangle(e.X - SystemInformation.DragSize.Width, e.Y - SystemInformation.DragSize.Height, SystemInformation.DragSize.Width * 2, SystemInformation.DragSize.Height * 2);
+						}
+					}
+
+					// Selectors are shown pressed and kept in wo, so OnMouseUp can toggle their
+					// check state on release.
+					if (item.bbe == Internal.LayoutItemType.CardSelector || item.bbe == Internal.LayoutItemType.RowSelector)
+					{
+						item.ban = true;
+						wo = item;
+						this.Invalidate(this.a(item.cnc(), item.baq));
+					}
+
+					if (item.d())
+					{
+						item = this.e(e.X, e.Y);
+						if (item.d())
+							b(item);
+						else
+							b((Janus.Windows.GridEX.Internal.JNSCY)null);
+					}
+
+					if (e.Button == MouseButtons.Left)
+					{
+						if (vf == View.TableView)
+						{
+							// In table view, an expand hit toggles the row when it is xq's row or
+							// when SelectOnExpand is false. Otherwise the row is not toggled here.
+							int expandPosition = this.j(e.X, e.Y);
+							if (expandPosition != -1)
+							{
+								JanusRow row = aR()[expandPosition];
+								if (xq != null && xq.a() == row)
+								{
+									row.Expanded = !row.Expanded;
+								}
+								else if (!this.SelectOnExpand)
+								{
+									row.Expanded = !row.Expanded;
+									if (xq != null && !xq.IsVisible)
+										this.Row = expandPosition;
+								}
+
+								if (item.bbe == Internal.LayoutItemType.SelfReferencingExpandBox && item.bau != null && item.bau.Table.SelfReferencingSettings.AutoSizeColumnOnExpand)
+									this.a(item.bau, true);
+							}
+							else
+							{
+								wi = this.g(e.X, e.Y);
+							}
+						}
+						else
+						{
+							// In other views a group row toggles only after UpdateData succeeds,
+							// when DataChanged is set, and the row is then scrolled into view.
+							int groupPosition = k(e.X, e.Y);
+							if (groupPosition != -1)
+							{
+								if (!this.DataChanged || UpdateData())
+								{
+									GridEXRow row = GetRow(groupPosition);
+									row.Expanded = !row.Expanded;
+									this.n();
+									EnsureVisible(groupPosition);
+								}
+							}
+							else
+							{
+								wi = this.g(e.X, e.Y);
+							}
+						}
+					}
+				}
+			}
+
+			base.OnMouseDown(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			HandleMouseDown(e);
+			// c(null) runs after every press, whichever path HandleMouseDown took.
+			this.c((Janus.Windows.GridEX.Internal.JNSCY)null);
+		}
+
+		private bool HandleSpecialMouseDown(MouseEventArgs e)
+		{
+			// A result other than -1 from i(x, y), stored in wh.a, runs X() and reports the press
+			// as handled. A -1 leaves the press to the general handling.
+			wh.a = this.i(e.X, e.Y);
+			if (wh.a != -1)
+			{
+				X();
+				return true;
+			}
+			return false;
+		}
+		#endregion
+	}
+}

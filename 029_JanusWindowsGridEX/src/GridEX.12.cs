@@ -1,0 +1,1470 @@
+/*
+ * Finds which layout item, row, card, column edge, list item or expand box lies under a client
+ * point, and uses those hits for hot tracking and tooltips. In normal layout it walks the top,
+ * bottom and body row lists; in any other layout it walks the card list. ProcessMouseMove first
+ * deals with drag, pressed and customize states. Only when no button is down does it hit-test and
+ * call SetHotItem, which also picks the tooltip item. Layout properties store their backing field
+ * and call n(); the rest of the file expands rows and cards, selects the image list, and maps
+ * positions, data records and totals to GridEXRow objects through dataManager and g.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Data;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+	/// <summary>
+	/// The GridEX offers a rich feature set including support for creating nested records and associated records that can be nested infinitely deep.
+	/// </summary>
+	[LicenseProvider(typeof(GridEXLicenseProvider))]
+	[System.Security.Permissions.UIPermission(System.Security.Permissions.SecurityAction.InheritanceDemand, Window=System.Security.Permissions.UIPermissionWindow.AllWindows)]
+	[DefaultEvent("FormattingRow")]
+	[DefaultProperty("DataSource")]
+	[ToolboxItem(true)]
+	[Designer(typeof(GridEXDesigner))]
+	[System.ComponentModel.ComplexBindingProperties("DataSource", "DataMember")]
+	public partial class GridEX : 
+		ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, 
+		ITextBoxOwner,
+		JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+	{
+        /// <summary>
+        /// Gets the cell located at the ( clientX, clientY ) coordinates, in parent's client coordinates
+        /// </summary>
+        /// <param name="jncw"></param>
+        /// <param name="clientX"></param>
+        /// <param name="clientY"></param>
+        /// <returns></returns>
+        private JNSCY GetItemAt(JNSCW jncw, int clientX, int clientY)
+        {
+            // A row is tested on its vertical span first, from a().Y to a().Y + azz with both ends
+            // included, so only the items of a row that can hold the point are tested. For
+            // example, with Y = 100 and azz = 20, clientY 100 through 120 passes, and a boundary
+            // pixel goes to whichever row comes first in jncw.
+            int i;
+            if (jncw != null)
+            {
+                foreach (JNSCX jnsr in jncw)
+                {
+                    if (clientY >= jnsr.a().Y)
+                    {
+                        if (clientY <= jnsr.a().Y + jnsr.azz)
+                        {
+                            for (i = 0; i < jnsr.azw.Count; i++)
+                            {
+                                JNSCY jnsc = (JNSCY)jnsr.azw[i];
+                                // Only items whose bba flag is set are hit-tested; any other item
+                                // is skipped even when its rectangle contains the point.
+                                if (jnsc.bba)
+                                {
+                                    Rectangle rect = a(jnsc.cnc(), jnsc.baq);
+                                    // A preview row's rectangle is moved so that it starts at
+                                    // ClientRectangle.X. In left-to-right mode this happens when
+                                    // it starts left of the client area; in right-to-left mode it
+                                    // happens when it starts right of it. Setting X keeps the
+                                    // width, so the rectangle is shifted, not resized.
+                                    if (jnsc.bbe == LayoutItemType.PreviewRow)
+                                    {
+                                        if (RightToLeft == RightToLeft.Yes)
+                                        {
+                                            if (rect.X > ClientRectangle.X)
+                                                rect.X = ClientRectangle.X;
+                                        }
+                                        else
+                                        {
+                                            if (rect.X < ClientRectangle.X)
+                                                rect.X = ClientRectangle.X;
+                                        }
+                                    }
+                                    if (rect.Contains(clientX, clientY))
+                                    {
+                                        // Once the parent item is hit, its enabled children in bah
+                                        // are tested, so a child that contains the point wins. If
+                                        // no child contains it, the parent item itself is
+                                        // returned.
+                                        if (jnsc.bah != null)
+                                        {
+                                            foreach (JNSCY jdsn in jnsc.bah)
+                                            {
+                                                if (jdsn.bba)
+                                                {
+                                                    rect = this.a(jdsn.cnc(), jdsn.baq);
+                                                    if (rect.Contains(clientX, clientY))
+                                                        return jdsn;
+                                                }
+                                            }
+                                        }
+                                        return jnsc;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            // Reached when jncw is null or when no enabled item of a row spanning clientY contains
+            // the point.
+            return null;
+        }
+
+		/// <summary>
+		/// Gets the cell placed at (clientX, clientY).
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns></returns>
+		private JNSCY GetItemAt(int clientX, int clientY)
+		{
+			JNSCY jnsc;
+			// The lists are searched in the order top, bottom, body, and the first non-null hit is
+			// returned, so where rows overlap, top and bottom rows take precedence over body rows.
+			if (this.layoutMode == LayoutMode.Normal)
+			{
+				jnsc = this.GetItemAt(topRows, clientX, clientY);
+				if (jnsc != null)
+					return jnsc;
+				jnsc = this.GetItemAt(bottomRows, clientX, clientY);
+				if (jnsc != null)
+					return jnsc;
+				jnsc = this.GetItemAt(bodyRows, clientX, clientY);
+				if (jnsc != null)
+					return jnsc;
+			}
+			else if (cards != null)
+			{
+				int i;                
+				Rectangle rect;
+				JNSCY jnsc2;
+				foreach (JNSCJ jcnc in cards)
+				{
+					// Card bounds from cly() are converted with RectangleToParentClient before the
+					// point is tested, matching the coordinate space used for item rectangles from
+					// a(cnc(), baq).
+					if (RectangleToParentClient(jcnc.cly(), false).Contains(clientX, clientY))
+					{
+						// Card items are scanned from last to first, so where item rectangles
+						// overlap, the one later in avy wins.
+						for (i = jcnc.avy.Count - 1; i >= 0; i--)
+						{
+							jnsc2 = (JNSCY)jcnc.avy[i];
+							if (jnsc2.bba)
+							{
+								rect = this.a(jnsc2.cnc(), jnsc2.baq);
+								if (rect.Contains(clientX, clientY))
+								{
+									if (jnsc2.bah != null)
+									{
+										foreach (JNSCY jcnd in jnsc2.bah)
+										{
+											if (jcnd.bba)
+											{
+												rect = this.a(jcnd.cnc(), jcnd.baq);
+												if (rect.Contains(clientX, clientY))
+													return jcnd;
+											}
+										}
+									}
+									return jnsc2;
+								}
+							}
+						}
+					}
+				}
+			}
+			// When nothing matches in either layout, the result is JNSCY.b() rather than the null
+			// returned by the list overload.
+			return JNSCY.b();
+		}
+	
+		/// <summary>
+		/// Returns the first top row, then the first body row, whose span contains point.Y. Here
+		/// the span is half-open, from a().Y inclusive to a().Y + azz exclusive, so a boundary
+		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and bottomRows
+		/// is not searched.
+		/// </summary>
+		private JNSCX GetRowAt(Point point)
+		{
+			if (!ClientRectangle.Contains(point))
+				return null;
+
+			// Search in all rows.
+			if (topRows != null)
+			{                
+				foreach (JNSCX jsnr in topRows)
+				{
+					if (point.Y >= jsnr.a().Y)
+					{
+						if (point.Y < jsnr.a().Y + jsnr.azz)
+							return jsnr;
+					}
+				}
+			}
+			if (bodyRows != null)
+			{
+				foreach (JNSCX jsnr in bodyRows)
+				{
+					if (point.Y >= jsnr.a().Y)
+					{
+						if (point.Y < jsnr.a().Y + jsnr.azz)
+							return jsnr;
+					}
+				}
+			}
+			return null;
+		}
+
+		
+		/// <summary>
+		/// Tests cly() against the point directly, without the RectangleToParentClient conversion
+		/// used in GetItemAt, and returns the first card that contains it.
+		/// </summary>
+		private JNSCJ GetCardAt(Point point)
+		{
+			Rectangle r = ClientRectangle;
+			if (!r.Contains(point))
+				return null;
+
+			if (cards != null)
+			{
+				foreach (JNSCJ jcnc in cards)
+				{
+					if (jcnc.cly().Contains(point))
+						return jcnc;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Nothing is rebuilt when the item is unchanged, so repeated mouse moves over one item
+		/// leave its tooltip alone.
+		/// </summary>
+		private void SetToolTipItem(JNSCY jnsr)
+		{
+			if (this.toolTipItem != jnsr)
+			{
+				this.toolTipItem = jnsr;
+				// The tooltip is hidden for a null item, and for the cell at a(currentRow,
+				// currentColumn) when EditMode is Never.
+				if (this.toolTipItem == null || (this.toolTipItem == this.a(this.currentRow, this.currentColumn) && this.EditMode == EditMode.Never))
+				{
+					HideToolTip();
+					return;
+				}
+				EnsureToolTip();
+				string toolTipText = string.Empty;
+				Point pointScreenCoords = Point.Empty;
+				// The rendering mode, size and box are reset on every item change, so a word-wrap
+				// width or a box set for the previous item does not carry over.
+				this.toolTip.UseCompatibleTextRendering = false;
+				this.toolTip.Size = new Size(0, 0);
+				this.toolTip.box = null;
+				switch (this.toolTipItem.bbe)
+				{
+					case LayoutItemType.Cell:
+					case LayoutItemType.TotalRowCell:
+					case LayoutItemType.GroupTotalCell:
+					case LayoutItemType.CardCell:
+						// A non-empty ToolTipText on the cell takes precedence over the column's
+						// CellToolTip setting.
+						if (this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText.Length > 0)
+						{
+							toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].ToolTipText;
+						}
+						else if (null != this.toolTipItem.bau)
+						{
+							switch (this.toolTipItem.bau.CellToolTip)
+							{
+								case CellToolTip.FetchToolTipText:
+									// FetchToolTipText sets the placeholder text "#" and points
+									// toolTip.box at this grid. This is the only case here where
+									// box is set; GetFetchedToolTipText is the method that raises
+									// FetchCellToolTipText for the tooltip item.
+									toolTipText = "#";
+									toolTip.box = this;
+									break;
+								case CellToolTip.UseCellToolTipText:
+									toolTipText = this.toolTipItem.bat.GridEXRow.Cells[this.toolTipItem.bau].CellToolTipText;
+									break;
+								case CellToolTip.UseHeaderToolTip:
+									toolTipText = this.toolTipItem.bau.HeaderToolTip;
+									break;
+								case CellToolTip.TruncatedText:
+									{
+										// TruncatedText gives text only when the size needed by
+										// a() exceeds the cell's text rectangle in width or
+										// height. For example, text needing 120 px in a 90 px wide
+										// cell gets a tooltip, while text needing 80 px gets none.
+										// When it shows, the tooltip is anchored at the cell's
+										// screen location.
+										Rectangle rectangle = this.toolTipItem.c(this.toolTipItem.cnc(), RightToLeft == RightToLeft.Yes);
+										Size size = rectangle.Size;
+										Size size2 = this.toolTipItem.a();
+										if (size2.Width > size.Width || (this.toolTipItem.a().Height > size.Height))
+										{
+											pointScreenCoords = this.a(this.toolTipItem.cnc(), this.toolTipItem.baq).Location;
+											pointScreenCoords = PointToScreen(pointScreenCoords);
+											toolTipText = this.toolTipItem.b();
+											// With word wrap, the tooltip width is fixed to the
+											// cell's text width with height 0, and compatible text
+											// rendering is turned on.
+											if (this.toolTipItem.bau.WordWrap)
+											{
+												toolTip.UseCompatibleTextRendering = true;
+												toolTip.Size = new Size(size.Width, 0);
+											}
+										}
+									}
+									break;
+								default:
+									break;
+							}
+						}
+						break;
+					case LayoutItemType.ColumnHeader:
+					case LayoutItemType.CardHeader:
+						toolTipText = this.toolTipItem.bau.HeaderToolTip;
+						break;
+					case LayoutItemType.ColumnSetHeader:
+						toolTipText = this.toolTipItem.bbh.HeaderToolTip;
+						break;
+					// Row headers and card captions show the row's RootTableToolTip, but only when
+					// the item has a GridEXRow.
+					case LayoutItemType.RowHeader:
+					case LayoutItemType.CardCaption:
+						if (this.toolTipItem.bat.GridEXRow != null)
+							toolTipText = this.toolTipItem.bat.GridEXRow.RootTableToolTip;
+						break;
+					// These item types never get text, so an empty string is passed on below.
+					case LayoutItemType.PreviewRow:
+					case LayoutItemType.GroupByBoxInfo:
+					case LayoutItemType.GroupByBoxHeader:
+					case LayoutItemType.GroupHeaderRow:
+						break;
+					case LayoutItemType.CellColumnButton:
+						if (this.toolTipItem.bau != null)
+							toolTipText = this.toolTipItem.bau.ButtonToolTipText;
+						break;
+				}
+
+				// The tooltip is first cleared with empty text, then given its anchor point, the
+				// item's screen rectangle and the color scheme. The new text is set last, after
+				// all of these.
+				this.toolTip.PointScreenCoords = pointScreenCoords;
+				this.toolTip.a(string.Empty);
+				Rectangle r = this.a(toolTipItem.cnc(), toolTipItem.baq);
+				r.Location = this.PointToScreen(r.Location);
+				this.toolTip.ControlRect = r;
+				this.toolTip.a(GetColorScheme());
+				this.toolTip.a(toolTipText);
+			}
+		}
+
+		/// <summary>
+		/// Called when [cell tooltip text will be shown].
+		/// </summary>
+		/// <returns></returns>
+		internal string GetFetchedToolTipText()
+		{
+            // Only cell-like item types that have both a row and a column raise
+            // FetchCellToolTipText. Whatever handlers put in e.ToolTipText is returned; every
+            // other case gives an empty string.
+            if (toolTipItem != null
+                && toolTipItem.bat != null
+                && toolTipItem.bat.GridEXRow != null
+                && toolTipItem.bau != null
+                && (toolTipItem.bbe == LayoutItemType.CardCell
+                || toolTipItem.bbe == LayoutItemType.Cell
+                || toolTipItem.bbe == LayoutItemType.TotalRowCell
+                || toolTipItem.bbe == LayoutItemType.GroupTotalCell))
+            {
+                var e = new FetchCellToolTipTextEventArgs(toolTipItem.bat.GridEXRow, toolTipItem.bau);
+                OnFetchCellToolTipText(e);
+                return e.ToolTipText;
+            }
+            return string.Empty;
+		}
+
+        /// <summary>
+        /// Hides the tooltip by setting empty text; it does nothing when no tooltip has been
+        /// created yet.
+        /// </summary>
+        private void HideToolTip()
+        {
+            if (this.toolTip != null)
+                toolTip.a(string.Empty);
+        }
+
+        /// <summary>
+        /// The tooltip is created on first need and kept afterwards; UseCompatibleTextRendering is
+        /// read only at that moment.
+        /// </summary>
+        private void EnsureToolTip()
+        {
+            if (this.toolTip == null)
+            {
+                this.toolTip = new JNSEE(this, UseCompatibleTextRendering);
+            }
+        }
+
+		/// <summary>
+		/// Moves hot tracking from the old item to the new one: the old item gets bam cleared and e
+		/// called on it. Every new non-null item becomes the tooltip item, but it is marked hot
+		/// only when jnsc.a(controlManager.a()) is true, so a tooltip can show for an item that is
+		/// not hot.
+		/// </summary>
+		private void SetHotItem(JNSCY jnsc)
+		{
+			// Any exception while switching items is swallowed, so mouse movement carries on even
+			// if a repaint or tooltip step fails part way through.
+			try
+			{
+				if (jnsc != this.hotItem)
+				{
+					if (this.hotItem != null)
+					{
+						this.hotItem.bam = false;
+						this.e(hotItem);
+					}
+					if (jnsc != null)
+					{
+                        this.SetToolTipItem(jnsc);
+						if (jnsc.a(controlManager.a()))
+						{
+							hotItem = jnsc;
+							hotItem.bam = true;
+							this.e(hotItem);
+						}
+						else
+						{
+							hotItem = null;
+						}
+					}
+					else
+					{                        
+                        this.SetToolTipItem(null);                        
+						hotItem = null;
+					}
+				}
+			}
+			catch
+			{
+			}
+		}
+
+        /// <summary>
+        /// Processes the on move mouse.
+        /// </summary>
+        /// <param name="e">The <see cref="System.Windows.Forms.MouseEventArgs"/> instance containing the event data.</param>
+        /// <returns>True if no MouseMove Event should be fired</returns>
+		internal bool ProcessMouseMove(MouseEventArgs e)
+		{
+            // With tooltips turned off, the move goes straight to the base handler and true is
+            // returned. Drag, pressed-state and hot-tracking handling are all skipped.
+            if (!this.allowToolTip)
+            {
+                base.OnMouseMove(e);
+                return true;
+            }
+
+			int clientX;
+			if (e.Button != 0)
+			{
+				// UpdatePressedItem runs only when K() returns an item.
+				if (K() != null)
+					UpdatePressedItem(e);
+				// During a column drag, X is clamped before d is called: any X outside the client
+				// rectangle becomes ClientRectangle.X + 1. For example, with a client area of
+				// 0..500, X = 620 becomes 1.
+				if (this.columnDragIndex != -1)
+				{
+					clientX = e.X;
+					if (clientX < ClientRectangle.X || clientX > ClientRectangle.Right)
+						clientX = ClientRectangle.X + 1;
+					d(clientX, e.Y);                    
+				}
+				else if (!this.rowDragRectangle.IsEmpty)
+				{
+					// RowDrag is raised only once the pointer leaves rowDragRectangle. The
+					// rectangle is then emptied, so it fires once per press.
+					if (!this.rowDragRectangle.Contains(e.X, e.Y))
+					{
+						this.OnRowDrag(new RowDragEventArgs(rowDragLastPosition));
+						rowDragRectangle = Rectangle.Empty;
+					}
+				}
+			}
+			else
+			{
+                this.b((JNSCY)null);
+			}
+			// Pressed group-by-box, header and add-new states are checked in that order. The first
+			// one set is handled and ends processing with true, so no hot tracking happens.
+			if (this.pressedGroupByBox)
+			{
+				Z();
+				return true;
+			}
+			if (this.pressedHeader)
+			{
+				Y();
+				return true;
+			}
+			if (this.pressedAddNewButton)
+			{
+				aa();
+				return true;
+			}
+
+			// Moving outside customizeArea ends column customization. V() runs only when the mode
+			// was 1, and customizeArea and customMode are reset in every case.
+			if (customizeColumn && !customizeArea.Contains(e.X, e.Y))
+			{
+				int tmpRet = customMode;
+				customizeColumn =  false;
+				if (tmpRet == 1)
+				{						
+					V();
+				}
+				customizeArea = Rectangle.Empty;
+				customMode = 0;
+				return true;
+			}
+            // Hit testing and hot tracking happen only when no mouse button is down.
+            if (e.Button == MouseButtons.None)
+            {
+                JNSCY jnsc = GetItemAt(e.X, e.Y);
+                SetHotItem(jnsc);
+            }
+            // Returning false tells the caller that the MouseMove event was raised normally.
+            base.OnMouseMove(e);
+			return false;
+		}
+
+		/// <summary>
+		/// Raises the <see cref="System.Windows.Forms.Control.MouseMove"/> event.
+		/// </summary>
+		/// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"></see> that contains the event data.</param>
+		protected override void OnMouseMove(MouseEventArgs e)
+		{            
+			// The return value is not used here.
+			this.ProcessMouseMove(e);
+		}
+
+		/// <summary>
+		/// Acts only when K().d() is true. Inside the item's rectangle, K().ban is set when
+		/// hoveredCell.ban was false; outside, it is cleared when hoveredCell.ban was true. For
+		/// spinner up or down buttons, spinner.g() or spinner.f() is called alongside, and each
+		/// change repaints with e(hoveredCell).
+		/// </summary>
+		private void UpdatePressedItem(MouseEventArgs e)
+		{
+			if (K().d())
+			{
+                if (this.a(K().cnc(), K().baq).Contains(e.X, e.Y))
+				{
+                    if (!hoveredCell.ban)
+					{
+						K().ban = true;
+                        if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+						{
+							if (this.spinner != null)
+								this.spinner.g();
+						}
+						this.e(hoveredCell);                        
+					}
+                    return;
+				}
+				else if (hoveredCell.ban)
+				{
+                    K().ban = false;
+                    if (this.hoveredCell.bbe == LayoutItemType.CellDownButton || this.hoveredCell.bbe == LayoutItemType.CellUpButton)
+					{
+						if (this.spinner != null)
+							this.spinner.f();
+					}
+					this.e(hoveredCell);
+				}
+			}
+		}
+
+        private bool IsRowSelectArea(int clientX, int clientY)
+        {
+            // Row headers, group indents and connectors always count as row-select areas; a Cell
+            // counts only under the condition below, and every other item type does not.
+            JNSCY jnsc = GetItemAt(clientX, clientY);
+            switch (jnsc.bbe)
+            {
+                case LayoutItemType.RowHeader:
+                case LayoutItemType.GroupIndent:
+                case LayoutItemType.Connector:
+                    return true;
+                case LayoutItemType.Cell:
+                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.bat.GridEXRow != null)
+                        return true;
+                    return false;
+                default:
+                    return false;
+            }
+        }
+
+		/// <summary>
+		/// Raises the <see cref="System.Windows.Forms.Control.MouseLeave"/> event.
+		/// </summary>
+		/// <param name="e">An <see cref="T:System.EventArgs"></see> that contains the event data.</param>
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+            // Clearing the hot item also hides the tooltip, through SetToolTipItem(null).
+            SetHotItem(null);
+		}
+
+		/// <summary>
+		/// Is cell hyperlink.
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns></returns>
+		private JNSCY GetLinkItemAt(int clientX, int clientY)
+		{
+			// Returns the hit item only when it is a Cell or CardCell whose column has
+			// ColumnType.Link; otherwise null.
+			JNSCY jsnr = GetItemAt(clientX, clientY);
+			if (jsnr != null)
+			{
+				if (jsnr.bbe == LayoutItemType.Cell || jsnr.bbe == LayoutItemType.CardCell)
+				{
+					if (jsnr.bau != null && jsnr.bau.ColumnType == ColumnType.Link)
+						return jsnr;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Hits the test column edge.
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns></returns>
+		private JNSCY GetColumnEdgeAt(int clientX, int clientY)
+		{
+			// Only a column-header row is searched. Each column or column-set header has a 5-pixel
+			// grab zone starting 3 pixels before its right edge, or before its left edge in
+			// right-to-left mode. With Right = 200 the zone covers X 197 to 201.
+			Point point = new Point(clientX, clientY);
+			JNSCX jsnr = GetRowAt(point);
+			if (jsnr != null && jsnr.bab == LayoutRowType.ColumnHeader)
+			{
+				bool flag;
+				foreach (JNSCY jdsn in jsnr.azw)
+				{
+					Rectangle rect = a(jdsn.cnc(), jdsn.baq);
+					if (jdsn.bbe == LayoutItemType.ColumnHeader || jdsn.bbe == LayoutItemType.ColumnSetHeader)
+					{
+						Rectangle rectangle2;
+						if (RightToLeft == RightToLeft.No)
+							rectangle2 = new Rectangle(rect.Right - 3, rect.Top, 5, rect.Height);
+						else
+							rectangle2 = new Rectangle(rect.Left - 3, rect.Top, 5, rect.Height);
+						if (rectangle2.Contains(point))
+						{
+							// The first header whose zone holds the point decides the result: it
+							// is returned if AllowSize is set, otherwise null is returned without
+							// checking later headers.
+							if (jdsn.bbe == LayoutItemType.ColumnHeader)
+							{
+								flag = jdsn.bau.AllowSize;
+								if (flag)
+									return jdsn;
+								else
+									return null;
+							}
+							if (jdsn.bbe == LayoutItemType.ColumnSetHeader)
+							{
+								flag = jdsn.bbh.AllowSize;
+								if (flag)
+									return jdsn;
+								else
+									return null;
+							}
+						}
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Hits the test list item.
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns></returns>
+		private int GetListItemAt(int clientX, int clientY)
+		{
+			// Returns the index of the first entry in listItemBounds that contains the point after
+			// RectangleToParentClient conversion, or -1 when none does or the array is null.
+			if (listItemBounds != null)
+			{
+				for (int i = 0; i < listItemBounds.Length; i++)
+				{
+					if (RectangleToParentClient(listItemBounds[i], false).Contains(clientX, clientY))
+						return i;
+				}
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// Gets the position of the row whose expand box is located at the specified point.
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns>The row position, or -1 if there is no expand box at the point.</returns>
+		private int GetExpandBoxRowAt(int clientX, int clientY)
+		{
+			// Row, group and self-referencing expand boxes all map to the Position of their row's
+			// GridEXRow.
+			if (bodyRows == null)
+				return -1;
+			JNSCY node = GetItemAt(clientX, clientY);
+			if (node.bbe == LayoutItemType.ExpandBox || node.bbe == LayoutItemType.GroupExpandBox || node.bbe == LayoutItemType.SelfReferencingExpandBox)
+				return  node.bat.GridEXRow.Position;
+			return -1;
+		}
+
+		/// <summary>
+		/// Gets the position of the card whose expand box is located at the specified point.
+		/// </summary>
+		/// <param name="clientX">The client x.</param>
+		/// <param name="clientY">The client y.</param>
+		/// <returns>The card position, or -1 if there is no card expand box at the point.</returns>
+		private int GetCardExpandBoxAt(int clientX, int clientY)
+		{
+			// Checks the CardExpandBox items of every card directly, without testing the card
+			// bounds first, and returns record.a() of the first box that contains the point.
+			if (this.cards == null)
+				return -1;
+		    foreach (JNSCJ record in this.cards)
+		    {
+                foreach (JNSCY node in record.avy)
+                {
+                    if (node.bbe == LayoutItemType.CardExpandBox)
+                    {
+                        Rectangle rect = a(node.cnc(), node.baq);
+                        if (rect.Contains(clientX, clientY))
+                        {
+                            return record.a();
+                        }
+                    }
+                }
+		    }
+			return -1;
+		}
+
+		/// <summary>
+		/// Sets the expand state of a row.
+		/// </summary>
+		/// <param name="row">Row to toggle.</param>
+		/// <param name="toExpand">True to expand the row, false to collapse it.</param>
+		internal void ToggleRowExpand(JanusRow row, bool toExpand)
+		{
+			// Toggles only when the current state differs from toExpand, so asking for the state a
+			// row already has does nothing. In card layout the current state comes from
+			// JNSDN.a(row).b().
+			if (layoutMode == LayoutMode.Normal)
+			{
+				if (row.Expanded != toExpand)
+					ToggleRowExpand(row);
+			}
+			else
+			{
+				if (JNSDN.a(row).b() != toExpand)
+					ToggleCardExpand(row);
+			}
+		}
+
+		/// <summary>
+		/// Flips Expanded only for rows of an expandable table or rows that are JanusDataRow, then
+		/// calls n(). No changes are accepted and no expand events are raised here.
+		/// </summary>
+		internal void ToggleRowExpand(JanusRow row)
+		{
+			GridEXTable gridEXTable = (GridEXTable)row.Table;
+			if (gridEXTable.IsExpandable() || row is JanusDataRow)
+			{
+				row.Expanded = !row.Expanded;
+				this.n();
+			}
+		}
+
+		/// <summary>
+		/// Does nothing unless expandableCards is on. AcceptChanges must succeed first, then
+		/// IsOKToCollapseCard or IsOKToExpandCard can veto the change. Only after that does the
+		/// state flip, n() run, and RowExpanded or RowCollapsed fire to match the new state.
+		/// </summary>
+		internal void ToggleCardExpand(JanusRow row)
+		{
+            if (this.expandableCards)
+			{
+				if (!AcceptChanges())
+				{
+					return;
+				}
+				JNSBW jwsrd = JNSDN.a(row);
+				if (jwsrd.b())
+				{
+					if (!IsOKToCollapseCard(row))
+					{
+						return;
+					}
+				}
+				else if (!IsOKToExpandCard(row))
+				{
+					return;
+				}
+				jwsrd.b(!jwsrd.b());
+				n();
+				GridEXRow gridExRow = g(row);
+				if (jwsrd.b())
+				{
+					OnRowExpanded(new RowActionEventArgs(gridExRow));
+				}
+				else
+				{
+					OnRowCollapsed(new RowActionEventArgs(gridExRow));
+				}
+			}
+		}
+
+        /// <summary>
+        /// Gets or sets the text displayed under the Group By Box when the GroupByBoxVisible property is true and there are no table headers in the Group By Box.
+        /// </summary>
+		[Browsable(false)]
+        [Obsolete("'GroupByBoxInfoText' will be removed in future versions. Use GridEX.BuiltInTexts(GridEXBuiltInText.GroupByBoxInfo) instead.")]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public string GroupByBoxInfoText
+        {
+            // The text is stored only in BuiltInTexts under GroupByBoxInfo; this property just
+            // forwards to it.
+            get { return this.BuiltInTexts[GridEXBuiltInText.GroupByBoxInfo]; }
+            set { this.BuiltInTexts[GridEXBuiltInText.GroupByBoxInfo] = value; }
+        }
+
+		/// <summary>
+		/// Determines whether the 'Group By Box' should be drawn.
+		/// </summary>
+		[Category("Table View")]
+		[DefaultValue(true)]
+		[Description("Determines whether the 'Group By Box' should be drawn.")]
+		public bool GroupByBoxVisible
+		{
+			get
+			{
+				return groupByBoxVisible;
+			}
+			set
+			{
+				// Like most layout setters here, this one stores the value and calls n() only when
+				// the value actually changes.
+				if (value != groupByBoxVisible)
+				{
+					groupByBoxVisible = value;
+					this.n();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The distance, in pixels, to indent each of the child tables.
+		/// </summary>
+		[Category("Table View")]
+		[DefaultValue(18)]
+		[Description("The distance, in pixels, to indent each of the child tables.")]
+		public int Indent
+		{
+			get
+			{
+				return indent;
+			}
+			set
+			{
+				// Values below 9 throw, so 8 is rejected and 9 is stored.
+				if (value < 9)
+					throw new ArgumentOutOfRangeException("Indent");
+				if (value != indent)
+				{
+					indent = value;
+					this.n();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The distance, in pixels, to indent group levels.
+		/// </summary>
+		[DefaultValue(16)]
+		[Category("Table View")]
+		[Description("The distance, in pixels, to indent group levels.")]
+		public int GroupIndent
+		{
+			get
+			{
+				return groupIndent;
+			}
+			set
+			{
+				// Same lower bound as Indent: values below 9 throw.
+				if (value < 9)
+				{
+					throw new ArgumentOutOfRangeException();
+				}
+				if (value != groupIndent)
+				{
+					groupIndent = value;
+					this.n();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Determines how the user can select rows in the control.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(SelectionMode.SingleSelection)]
+		[Description("Determines how the user can select rows in the control.")]
+		public SelectionMode SelectionMode
+		{
+			get
+			{
+				return selectionMode;
+			}
+			set
+			{
+				// Only the field is updated; n() is not called for a selection mode change.
+				if (value != selectionMode)
+				{
+					selectionMode = value;                    
+				}
+			}
+		}
+
+		/// <summary>
+		/// Determines how the selected cell is highlighted.
+		/// </summary>
+		[DefaultValue(CellSelectionMode.EntireRow)]
+		[Description("Determines how the selected cell is highlighted.")]
+		[Category("Behavior")]
+		public CellSelectionMode CellSelectionMode
+		{
+			get
+			{
+				return cellSelectionMode;
+			}
+			set
+			{
+				// Always calls n(), even when the value is unchanged.
+				cellSelectionMode = value;
+				n();
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether tree lines should be drawn in hierarchical mode.
+		/// </summary>
+		[Category("Appearance")]
+		[DefaultValue(true)]
+		[Description("Indicates whether tree lines should be drawn in hierarchical mode.")]
+		public bool TreeLines
+		{
+			get
+			{
+				return treeLines;
+			}
+			set
+			{
+				if (value != treeLines)
+				{
+					treeLines = value;
+					n();
+				}
+			}
+		}
+
+        /// <summary>
+        /// The color of tree lines in hierarchical mode.
+        /// </summary>
+		[Category("Appearance")]
+		[Description("The color of tree lines in hierarchical mode.")]
+		public Color TreeLineColor
+		{
+			get
+			{
+				return treeLineColor;
+			}
+			set
+			{
+				if (value != treeLineColor)
+				{
+					treeLineColor = value;
+					n();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Resets the TreeLineColor to its default value.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetTreeLineColor()
+		{
+            // ControlDark is the default value; ShouldSerializeTreeLineColor compares against the
+            // same color.
+            this.TreeLineColor = SystemColors.ControlDark;
+		}
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeTreeLineColor()
+		{
+            // The color is serialized only when it differs from ControlDark.
+            return !treeLineColor.Equals(SystemColors.ControlDark);
+		}
+
+		private Pen GetTreeLinePen()
+		{
+			// The pen is created on first use and cached until ReleaseResources disposes it and
+			// clears the field.
+			if (treeLinePen == null)
+			{
+				treeLinePen = new Pen(treeLineColor);
+			}
+			return treeLinePen;
+		}
+
+		private Pen GetTreeLineDotPen()
+		{
+			if (treeLineDotPen == null)
+			{
+				// Built once through JNSCK.a from treeLineColor with Color.Empty, then cached the
+				// same way as the solid pen.
+				treeLineDotPen = JNSCK.a(treeLineColor, Color.Empty);
+			}
+			return treeLineDotPen;
+		}
+
+		/// <summary>
+		/// Releasing the popup tooltip, both pens, the RootTable state, layoutCache and the
+		/// controlManager state. The pen fields are set to null after disposal, so the getters
+		/// build new pens on their next call.
+		/// </summary>
+		private void ReleaseResources()
+		{
+			if (popupToolTip != null)
+			{
+				popupToolTip.ciz();
+				popupToolTip = null;
+			}
+			if (treeLinePen != null)
+			{
+				treeLinePen.Dispose();
+				treeLinePen = null;
+			}
+			if (treeLineDotPen != null)
+			{
+				treeLineDotPen.Dispose();
+				treeLineDotPen = null;
+			}
+			if (RootTable != null)
+			{
+				RootTable.cki();
+			}
+			layoutCache = null;
+            controlManager.cpo();
+		}
+
+        /// <summary>
+        /// Indicates whether the control should display hierarchical tables.
+        /// </summary>
+		[Category("Behavior")]
+		[DefaultValue(false)]
+		[Description("Indicates whether the control should display hierarchical tables.")]
+		public bool Hierarchical
+		{
+			get
+			{
+				return this.hierarchical;
+			}
+			set
+			{
+				// A change collapses records, shows the field chooser again when one exists, and
+				// then refreshes the grid rows.
+				if (value != this.hierarchical)
+				{
+					this.hierarchical = value;
+					CollapseRecords();
+					if (fieldChooser != null)
+						ShowFieldChooser();
+                    this.RefreshGridRows();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The ImageList that contains the images used in the control.
+		/// </summary>
+		[Browsable(false)]
+		[Obsolete("ExternalImageList is no longer supported. Use ImageList property instead.")]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		[DefaultValue(null)]
+		[Category("Appearance")]
+		[Description("The ImageList that contains the images used in the control.")]
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public ImageList ExternalImageList
+		{
+			get
+			{
+				return imageList;
+			}
+			set
+			{
+				// Shares the imageList field with ImageList, so setting either property changes
+				// both.
+				if (value != imageList)
+				{
+					imageList = value;                    
+                    n();
+				}
+			}
+		}
+		/// <summary>
+		/// The ImageList that contains the images used in the control.
+		/// </summary>
+		[DefaultValue(null)]
+		[Category("Appearance")]
+		[Description("The ImageList that contains the images used in the control.")]
+		public ImageList ImageList
+		{
+			get
+			{
+				return imageList;
+			}
+			set
+			{
+				if (value != imageList)
+				{
+					imageList = value;
+					n();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the image list.
+		/// </summary>
+		/// <returns></returns>
+		protected override ImageList GetControlImageList()
+		{
+			return GetImageList();
+		}
+
+		/// <summary>
+		/// Use the image lists in this order:
+		/// parent drop down image list, built-in images, control image list.
+		/// </summary>
+		/// <returns></returns>
+		internal ImageList GetImageList()
+		{
+			// A drop-down with a parent uses its parent grid's list, which in turn applies the
+			// same rules. Otherwise the express theme uses BuiltInImages, and in all other cases
+			// the control's own imageList is used.
+			if(this is GridEXDropDown)
+			{
+				GridEXDropDown dp = this as GridEXDropDown;
+				if (dp.ParentGridViewDropDown != null)
+					return dp.ParentGridViewDropDown.GridEX.GetImageList();
+			}
+
+			if (UseExpressTheme)
+			{
+ 				return BuiltInImages;
+			}   
+			return imageList; 
+		}
+
+        /// <summary>
+        /// Gets the image by index.
+        /// </summary>
+        /// <param name="imageIndex">Index of the image.</param>
+        /// <returns></returns>
+        private Image GetImage(int imageIndex)
+        {
+            // Index -1, a missing list or an index out of range gives null instead of throwing.
+            if (imageIndex != -1)
+            {
+                ImageList il = GetImageList();
+                if (il != null && imageIndex >= 0 && imageIndex < il.Images.Count)
+                    return il.Images[imageIndex];
+            }
+            return null;
+        }
+
+
+        /// <summary>
+        /// Gets the image by key.
+        /// </summary>
+        /// <param name="imageKey">Key of the image.</param>
+        /// <returns></returns>
+        private Image GetImage(string imageKey)
+        {
+            // An empty key, a missing list or a key the list does not contain gives null.
+            if (imageKey.Length > 0)
+            {
+                ImageList il = GetImageList();
+                if (il != null && il.Images.ContainsKey(imageKey))
+                    return il.Images[imageKey];
+            }
+            return null;
+        }
+        /// <summary>
+        /// Determines the image size.
+        /// </summary>
+        /// <value>The size of the image.</value>
+        /// <returns>
+        /// A value indicating the size of the images that are associated with the grid.
+        /// </returns>
+        internal Size ImageSize
+        {
+            get
+            {
+                // Follows the same theme rule as GetImageList but reads imageList directly,
+                // without going to a parent drop-down's list, and returns Size.Empty when there is
+                // no list.
+                if (UseExpressTheme)
+                    return BuiltInImages.ImageSize;
+                else if (imageList != null)
+                    return imageList.ImageSize;
+                return Size.Empty;
+            }
+        }
+
+		/// <summary>
+		/// Refilters the grid.
+		/// </summary>
+		/// <param name="refilteringTable">The refiltering table.</param>
+		internal void Refilter(GridEXTable refilteringTable)
+		{
+			// Calls rebind(false) and then n().
+			rebind(false);
+			n();
+		}
+
+		/// <summary>
+		/// Refreshes the totals.
+		/// </summary>
+		internal void RefreshTotals()
+		{
+			// After the row manager refresh, every group footer or total row waiting in
+			// refreshRows gets apm set, and the list is then cleared with c().
+			dataManager.RowManager.Refresh();
+			foreach (GridEXRow updateTotalRow in refreshRows)
+			{
+				if (updateTotalRow.RowType == RowType.GroupFooter || updateTotalRow.RowType == RowType.TotalRow)
+					updateTotalRow.apm = true;
+			}
+			refreshRows.c();
+
+			// A current footer or total row is set to null and then back to the same position so
+			// that it is set again. For example, Row 12 becomes SetRow(null) followed by
+			// SetRow(GetRow(12)).
+			if (this.currentRow != null)
+			{
+                if (this.currentRow.RowType == RowType.GroupFooter || this.currentRow.RowType == RowType.TotalRow)
+				{
+					int pos = Row;
+					SetRow((GridEXRow)null, true);
+				    SetRow(GetRow(pos), true);
+				}
+			}
+			n();
+		}
+
+
+		/// <summary>
+		/// Gets the GridEXRow object for the current row specified by the <see cref="Row"/> property. 
+		/// </summary>
+		/// <returns></returns>
+		public GridEXRow GetRow()
+		{
+			// activeRow is used while it still belongs to a table. Otherwise Row is looked up,
+			// with Row == -3 giving null, and any exception from the lookup also gives null.
+			if (activeRow != null && activeRow.Table != null)
+				return activeRow;
+			try
+			{
+				if (Row != -3)
+					return GetRow(Row);
+				else
+					return null;
+			}
+			catch
+			{
+				return null;
+			}
+		}
+
+
+		/// <summary>
+		/// Gets the GridEXRow object for a specified row position.
+		/// </summary>
+		/// <param name="rowPosition">The row position.</param>
+		/// <returns></returns>
+		public GridEXRow GetRow(int rowPosition)
+		{
+			// Position lookup goes through dataManager.a, and the result is wrapped by g; no range
+			// check is done here.
+			JanusRow row = dataManager.a(rowPosition);
+			return g(row);
+		}
+
+		private GridEXRow GetDisplayRow(int rowPosition)
+		{
+			// Negative positions: -2 gives al() when newRecordNavigationMode is not None, -1 gives
+			// g(dataManager.a()) when an() is true, and any other negative value gives null.
+			if (rowPosition < 0)
+			{
+				if (rowPosition == -2 && newRecordNavigationMode != NewRecordNavigationMode.None)
+				{
+					return al();
+				}
+				else if (rowPosition == -1 && an())
+				{
+					return g(dataManager.a());
+				}
+				return null;
+			}
+			else if (DisplayRows.IsIndexSuspend)
+				return null;
+			else if (rowPosition == TableHeaderPosition)
+			{
+				return g(dataManager.a());
+			}
+			else if (rowPosition <= RowCount - 1)
+			{
+				return g(DisplayRows[rowPosition]);
+			}
+			else
+			{
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// Gets the GridEXRow object for a specified DataRow.
+		/// </summary>
+		/// <param name="dataRow">The data row.</param>
+		/// <returns></returns>
+		public GridEXRow GetRow(object dataRow)
+		{
+			// Gives null when the data record is not found by FindDataRow.
+			JanusRow row = dataManager.FindDataRow(dataRow);
+			if (row == null)
+				return null;
+			return g(row);
+		}
+
+		/// <summary>
+		/// Gets an array of all the GridEXRow objects the grid contains.
+		/// </summary>
+		/// <returns></returns>
+		public GridEXRow[] GetRows()
+		{
+			// Returns only top-level rows of the root row that pass IsRowVisible, in their
+			// original order. The result is an empty array, never null, when there is no data
+			// manager or root row.
+			if (dataManager != null && dataManager.RootRow != null)
+			{
+				JanusRowCollection rows = dataManager.RootRow.Rows;
+				List<GridEXRow> gridRows = new List<GridEXRow>();
+				for (int i = 0; i < rows.Count; i++)
+				{
+					if (rows[i].IsRowVisible())
+					{
+						gridRows.Add(g(rows[i]));
+					}
+				}
+				return gridRows.ToArray();
+			}
+		    return new GridEXRow[0];
+		}
+
+		/// <summary>
+		/// Gets the data rows.
+		/// </summary>
+		/// <returns></returns>
+		public GridEXRow[] GetDataRows()
+		{
+			if (dataManager != null && dataManager.RootRow != null)
+			{
+				// Collects the root row's data rows for RootTable and wraps each one with g, with
+				// no visibility filter here.
+				JanusRow[] dataRows = dataManager.RootRow.GetDataRows(RootTable);
+				GridEXRow[] gridRows = new GridEXRow[dataRows.Length];
+				for (int i = 0; i < dataRows.Length; i++)
+				{
+					gridRows[i] = g(dataRows[i]);
+				}
+				return gridRows;
+			}
+		    return new GridEXRow[0];
+		}
+
+		/// <summary>
+		/// Gets the total row.
+		/// </summary>
+		/// <returns></returns>
+		public GridEXRow GetTotalRow()
+		{
+			// Gives null when there is no root row or the root row has no total row.
+			JanusTableRow rootRow = dataManager.RootRow;
+			if (rootRow != null)
+			{
+				JanusRow totalRow = rootRow.TotalRow;
+				if (totalRow != null)
+					return g(totalRow);
+			}
+			return null;
+		}
+
+		internal GridEXRow GetGridEXRow(JanusRow row, bool checkRowVisible)
+		{		
+			// When checkRowVisible is true, a(row) is called before the row is wrapped.
+			if (checkRowVisible)
+				a(row);				
+			return g(row);
+		}
+		internal void RefreshRowTotal(GridEXRow row)
+		{
+            // The pending entry is looked up in refreshRows by row.a(). Only when it is this same
+            // row object is apm set, refreshRows cleared and n() called; otherwise nothing
+            // happens.
+            GridEXRow row2 = refreshRows.a(row.a());
+
+			if (row2 == row)
+			{
+				row.apm = true;
+				refreshRows.c();
+				n();
+			}			
+		}
+    }
+}

@@ -1,0 +1,1537 @@
+/*
+ * Routes keyboard input for the grid into changes of the current row and column, and keeps the
+ * current cell scrolled into view. OnKeyDown and OnKeyPress turn keys into calls to HandleDown,
+ * HandleUp, gotoNextCell, gotoPreviousCell, LastColumn and the page-index helpers, which finally
+ * set Row, Col or CurrentColumn. Row reads the row held in xq, and CurrentColumn reads xs. Both
+ * the Row setter and the CurrentColumn setter end in EnsureVisible, which picks EnsureTableVisible
+ * or EnsureCardVisible by view. The xt flag is raised around several moves so EnsureVisible
+ * returns early until the move is complete, and then it is called once for the final position.
+ * GetRow, GetGridEXRow and GetFilterRow build or look up row wrappers, raising LoadingRow for
+ * every wrapper whose data row is not of the new-row type.
+ */
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Security.Permissions;
+
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common.Layouts;
+namespace Janus.Windows.GridEX
+{
+    /// <summary>
+    /// A powerful grid that allows constructing hierarchical tables of data using complex layouts before presenting them.
+    /// </summary>
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner,
+        IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, JNSB
+    {
+        /// <summary>
+        /// Builds a fresh GridEXRow on every call without looking in xo, and returns null for a
+        /// null data row. LoadingRow is raised for every wrapper except one over a new-row data
+        /// row. Only when insert is true is the wrapper passed on to a(grRow, false).
+        /// </summary>
+        internal GridEXRow GetRow(Janus.Data.JanusRow dr, bool insert)
+        {
+            if (dr == null)
+                return null;
+            GridEXRow grRow = new GridEXRow(dr, this);
+            if (!(dr is Janus.Data.JanusNewDataRow))
+                OnLoadingRow(new RowLoadEventArgs(grRow));
+            if (insert)
+            {
+                this.a(grRow, false);
+            }
+            return grRow;
+        }
+
+        /// <summary>
+        /// Raises FormattingRow first and sets apo only after the handlers have returned, so
+        /// handlers run before the flag changes.
+        /// </summary>
+        internal void FormatRow(GridEXRow row)
+        {
+            OnFormattingRow(new RowLoadEventArgs(row));
+            row.apo = true;
+        }
+
+        /// <summary>
+        /// Resolves a data row in a fixed order. It tries the row in xq when its a() returns dr,
+        /// then the xo lookup, then the filter row for JNSDC data rows. As a last resort it builds
+        /// a new wrapper, hands it to xo.b, raises LoadingRow and calls a(grRow, false).
+        /// </summary>
+        internal GridEXRow GetGridEXRow(Janus.Data.JanusRow dr)
+        {
+            int row;
+            if (xq != null && dr == xq.a())
+            {
+                // When vv is set, the current row is cleared and then set again at the same
+                // position through ChangeCurrentRow. vv is reset so this happens only once, and
+                // the row left in xq after that is what gets returned.
+                if (vv)
+                {
+                    row = xq.Position;
+                    ChangeCurrentRow(null, true);
+                    ChangeCurrentRow(GetRow(row), true);
+                    vv = false;
+                }
+                return xq;
+            }
+
+            // A data row that has no table is never resolved, even when xo might hold it.
+            if (dr == null || dr.Table == null)
+                return null;
+
+            GridEXRow grRow = xo.a(dr);
+
+            if (grRow == null)
+            {
+                if (dr is Janus.Windows.GridEX.Data.JNSDC)
+                    grRow = this.GetFilterRow();
+                else if (xq != null && dr == xq.a())
+                    grRow = xq;
+                else
+                {
+                    grRow = new GridEXRow(dr, this);
+                    xo.b(grRow);
+
+                    if (!(dr is Janus.Data.JanusNewDataRow))
+                        OnLoadingRow(new RowLoadEventArgs(grRow));
+
+                    this.a(grRow, false);
+                }
+            }
+            return grRow;
+        }
+
+        /// <summary>
+        /// Creates the filter row lazily and caches it in xp. Creation needs FilterMode other than
+        /// None and a row from uh.a() that has a table. Until then the result is null. Once xp
+        /// exists it is returned without testing FilterMode again.
+        /// </summary>
+        internal GridEXRow GetFilterRow()
+        {
+            if (xp == null &&
+                FilterMode != FilterMode.None &&
+                uh.a() != null &&
+                uh.a().Table != null)
+                xp = new GridEXRow(uh.a(), this);
+            return xp;
+        }
+
+        [Browsable(false)]
+        public GridEXRow FilterRow
+        {
+            get { return GetFilterRow(); }
+        }
+
+        /// <summary>
+        /// Gives the number of rows per page for the paging keys, taken from base.k().d(). Values
+        /// of zero or below become 1 so a page move always covers at least one row; for example 0
+        /// gives 1.
+        /// </summary>
+        private int PageRowCount()
+        {
+            if (base.k().d() > 0)
+                return base.k().d();
+            return 1;
+        }
+
+        /// <summary>
+        /// Claims the arrow, Home and End keys so the form does not spend them on focus changes and
+        /// they reach OnKeyDown. keyData carries modifier bits, so combinations such as Shift+Up
+        /// match none of these cases and fall to the base decision. F2 is claimed only when xs and
+        /// xq are both set and the column's EditType is not NoEdit.
+        /// </summary>
+        [UIPermission(SecurityAction.Assert, Window = UIPermissionWindow.AllWindows)]
+        protected override bool IsInputKey(Keys keyData)
+        {
+            switch (keyData)
+            {
+                case Keys.Up:
+                case Keys.Down:
+                case Keys.Home:
+                case Keys.End:
+                case Keys.Left:
+                case Keys.Right:                    
+                    return true;
+                case Keys.F2:
+                    if (xs != null && xq != null && xs.EditType != EditType.NoEdit)
+                        return true;
+                    return base.IsInputKey(keyData);
+                default:
+                    return base.IsInputKey(keyData);
+            }
+        }
+
+        /// <summary>
+        /// Base handlers run first, so KeyDown subscribers can set Handled and block the built-in
+        /// navigation. Nothing is done while yg is set.
+        /// </summary>
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            if (yg)
+                return;
+            if (!e.Handled)
+            {
+                Keys key = e.KeyCode;
+                // Under right-to-left layout the horizontal arrows are swapped in table view. In
+                // card views Left becomes Down and Right becomes Up. Only the local key is
+                // remapped and e.KeyCode is left alone, which is why the Alt+Down test below reads
+                // e.KeyCode.
+                if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
+                {
+                    if (vf == View.Table)
+                    {
+                        if (key == Keys.Left)
+                            key = Keys.Right;
+                        else if (key == Keys.Right)
+                            key = Keys.Left;
+                    }
+                    else
+                    {
+                        if (key == Keys.Left)
+                            key = Keys.Down;
+                        else if (key == Keys.Right)
+                            key = Keys.Up;
+                    }
+                }
+
+                // Alt+Down is tested before the switch, so it never reaches HandleDown, and it
+                // returns without marking the key handled.
+                if (e.KeyCode == Keys.Down && e.Alt)
+                {
+                    this.a(false, '\0', false);
+                    if (xz != null)
+                        xz.h();
+                    return;
+                }
+
+                switch (key)
+                {
+                    case Keys.Down:
+                        HandleDown();
+                        break;
+                    case Keys.Up:
+                        HandleUp();
+                        break;
+                    // In table view, Right on a collapsed group header calls d(0) and e(xq.a()),
+                    // and on an expanded header it moves Row down by one. On a collapsed record
+                    // for which JNSDN.e(xq.a()) holds, the row expands when d(xq) gives no column
+                    // or xs already equals it; otherwise the next cell is used. With no current
+                    // row, az() runs only if l(0, 0) returns true. Card views always take the next
+                    // cell.
+                    case Keys.Right:
+                        if (vf == View.Table)
+                        {
+                            if (xq != null)
+                                if (xq.RowType == RowType.GroupHeader)
+                                {
+                                    if (!xq.Expanded)
+                                    {
+                                        d(0);
+                                        this.e(xq.a());
+                                    }
+                                    else
+                                        Row += 1;
+                                }
+                                else
+                                {
+                                    if (Janus.Windows.GridEX.Data.JNSDN.e(xq.a()) && !xq.Expanded)
+                                    {
+                                        GridEXColumn col = d(xq);
+                                        if (col == null || xs == col)
+                                            xq.Expanded = true;
+                                        else
+                                            gotoNextCell();
+                                    }
+                                    else
+                                        gotoNextCell();
+                                }
+                            else
+                                if (l(0, 0))
+                                    az();
+                        }
+                        else
+                            gotoNextCell();
+                        break;
+                    // Mirrors Right. An expanded group header calls d(0) and e(xq.a()). A
+                    // collapsed header moves up one row only when t(Row - 1) accepts that
+                    // position. An expanded expandable record collapses when there is no current
+                    // column, no column from e(xq), or xs already is that column. Unlike Right, a
+                    // missing current row does nothing in table view.
+                    case Keys.Left:
+                        if (vf == View.Table)
+                        {
+                            if (xq != null)
+                                if (xq.RowType == RowType.GroupHeader)
+                                {
+                                    if (xq.Expanded)
+                                    {
+                                        d(0);
+                                        this.e(xq.a());
+                                    }
+                                    else
+                                        if (t(Row - 1))
+                                            Row--;
+                                }
+                                else
+                                {
+                                    if (Janus.Windows.GridEX.Data.JNSDN.e(xq.a()) && xq.Expanded)
+                                    {
+                                        GridEXColumn col = e(xq);
+                                        if (CurrentColumn == null || col == null || xs == col)
+                                            xq.Expanded = false;
+                                        else
+                                            gotoPreviousCell();
+                                    }
+                                    else
+                                        gotoPreviousCell();
+                                }
+                        }
+                        else
+                            gotoPreviousCell();
+                        break;
+                    case Keys.Home:
+                        // Home calls d(0) and then sets Col to 0. The Col setter moves forward
+                        // past any columns that c(xq, column) rejects.
+                        d(0);
+                        Col = 0;
+                        break;
+                    case Keys.End:
+                        // End goes through LastColumn. On a group header it passes the row to w
+                        // without choosing a column.
+                        LastColumn(Row);
+                        break;
+                    case Keys.F2:
+                        this.a(false, '\0', false);
+                        break;
+                    case Keys.F4:
+                        // KeyData equals KeyCode only when no Shift, Control or Alt bit is set, so
+                        // modified F4 is ignored and left unhandled. The cell is made visible and
+                        // painted with Update before xz.h() runs.
+                        if (e.KeyCode != e.KeyData)
+                            return;
+                        EnsureVisible();
+                        this.a(false, '\0', false);
+                        Update();
+                        if (xz != null)
+                            xz.h();
+                        break;
+                    // Shift+PageDown passes the page target to w and, if w returns true, rebuilds
+                    // the selection between the new Row and wf. In MultipleSelectionSameTable the
+                    // target becomes the first row of the current table at or after the page
+                    // target. For example, a target of 10 calls NextRowOfTable(9), which starts
+                    // scanning at 10, and the range is then limited to that table.
+                    case Keys.PageDown:
+                        if (e.Shift)
+                        {
+                            if (SelectionMode == SelectionMode.MultipleSelection)
+                            {
+                                if (!w(RowIndexByPageDown()))
+                                    break;
+                                SelectRange(Row, wf, false);
+                                Update();
+                            }
+                            else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
+                            {
+                                Janus.Data.JanusRow otherRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
+                                if (otherRow == null || !w(otherRow.RowManagerPosition))
+                                    break;
+                                SelectRange(Row, wf, true);
+                                Update();
+                            }
+                        }
+                        else if (e.Control)
+                        {
+                            if (this.SelectionMode == SelectionMode.MultipleSelection)
+                            {
+                                if (w(RowIndexByPageDown()))
+                                    Update();
+                            }
+                            else if (xg == SelectionMode.MultipleSelectionSameTable)
+                            {
+                                Janus.Data.JanusRow nextRow = NextRowOfTable(RowIndexByPageDown() - 1, CurrentTable);
+                                if (nextRow != null && w(nextRow.RowManagerPosition))
+                                    Update();
+                            }
+                        }
+                        else
+                        {
+                            xt = true;
+                            if (w(RowIndexByPageDown()))
+                            {
+                                az();
+                                xt = false;
+                                EnsureVisible();
+                                Update();
+                            }
+                            else
+                                xt = false;
+                        }
+                        break;
+                    // PageUp mirrors PageDown. PreviousRowOfTable(target + 1) scans down from the
+                    // target itself; for example, a target of 3 checks rows 3 to 0. If no row of
+                    // the current table lies there, NextRowOfTable(0) is used instead, and it
+                    // starts scanning at row 1.
+                    case Keys.PageUp:
+                        if (e.Shift)
+                        {
+                            if (SelectionMode == SelectionMode.MultipleSelection)
+                            {
+                                if (!w(RowIndexByPageUp()))
+                                    break;
+                                SelectRange(Row, wf, false);
+                                Update();
+                            }
+                            else if (SelectionMode == SelectionMode.MultipleSelectionSameTable)
+                            {
+                                Janus.Data.JanusRow otherRow = PreviousRowOfTable(RowIndexByPageUp() + 1, CurrentTable);
+                                if (otherRow == null)
+                                    otherRow = NextRowOfTable(0, CurrentTable);
+                                if (otherRow == null || !w(otherRow.RowManagerPosition))
+                                    break;
+                                SelectRange(Row, wf, true);
+                                Update();
+                            }
+                        }
+                        else if (e.Control)
+                        {
+                            if (this.SelectionMode == SelectionMode.MultipleSelection)
+                            {
+                                if (w(RowIndexByPageUp()))
+                                    Update();
+                            }
+                            else if (xg == SelectionMode.MultipleSelectionSameTable)
+                            {
+                                Janus.Data.JanusRow previousRow = PreviousRowOfTable(RowIndexByPageUp() + 1, CurrentTable);
+                                if (previousRow == null)
+                                {
+                                    previousRow = NextRowOfTable(0, CurrentTable);
+                                }
+                                if (previousRow != null && w(previousRow.RowManagerPosition))
+                                    Update();
+                            }
+                        }
+                        else
+                        {
+                            xt = true;
+                            if (w(RowIndexByPageUp()))
+                            {
+                                az();
+                                xt = false;
+                                EnsureVisible();
+                                Update();
+                            }
+                            else
+                                xt = false;
+                        }
+                        break;
+                    case Keys.Delete:
+                        // On the filter row with a current column, Delete clears that cell's value
+                        // and calls UpdateData, then returns with the key already marked handled.
+                        // Anywhere else it calls Delete().
+                        if (CurrentRow != null && CurrentRow.RowType == RowType.FilterRow && CurrentColumn != null)
+                        {
+                            SetValue(CurrentColumn, null);
+                            UpdateData();
+                            e.Handled = true;
+                            return;
+                        }
+                        Delete();
+                        break;
+                    case Keys.Space:
+                        // When there is no current column and the current row is a record or new
+                        // record, Space calls h with the opposite of IsChecked for the first
+                        // visible column, in Columns order, that has ActAsSelector or
+                        // ShowRowSelector set. The loop stops at that first match, so the state
+                        // flips only once. Only the ActAsSelector case raises CellValueChanged.
+                        az();
+                        if (xs == null && xq != null && xq.Table != null)
+                            if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
+                                foreach (GridEXColumn col in xq.Table.Columns)
+                                {
+                                    if (col.ActAsSelector && col.Visible)
+                                    {
+                                        this.h(!xq.IsChecked);
+                                        OnCellValueChanged(new ColumnActionEventArgs(col));
+                                        break;
+                                    }
+                                    if (col.ShowRowSelector && col.Visible)
+                                    {
+                                        this.h(!xq.IsChecked);
+                                        break;
+                                    }
+                                }
+                        break;
+                    // These keys, and every key that reaches the default case, return without
+                    // setting Handled, so other handlers can still use them.
+                    case Keys.Select:
+                    case Keys.Print:
+                    case Keys.Execute:
+                    case Keys.Snapshot:
+                    case Keys.Insert:
+                    case Keys.F3:    
+                        return;
+                    default:
+                        return;
+                }
+                // Only cases that end in break get here, so the only keys marked handled are those
+                // this switch acted on.
+                e.Handled = true;
+            }
+        }
+
+        /// <summary>
+        /// True when RootTable.i() holds and RootTable.a() is NewRowPosition.TopRow. Only in that
+        /// case do the moves below go from row 0 up to position -1.
+        /// </summary>
+        private bool IsNewRowOnTop()
+        {
+            return (this.RootTable.i()
+                    && this.RootTable.a() == NewRowPosition.TopRow);
+        }
+
+        /// <summary>
+        /// Returns the first row strictly after position whose Table is gridEXTable, or null. A
+        /// negative position becomes -1 when the new row is on top, so the scan starts at 0;
+        /// otherwise it becomes 0 and the scan starts at 1. A position past the end is clamped to
+        /// the last row, which leaves nothing to scan. For example, position 4 with RowCount 10
+        /// checks rows 5 through 9.
+        /// </summary>
+        private Janus.Data.JanusRow NextRowOfTable(int position, GridEXTable gridEXTable)
+        {
+            if (position < 0)
+                if (IsNewRowOnTop())
+                    position = -1;
+                else
+                    position = 0;
+            if (position > RowCount - 1)
+                position = RowCount - 1;
+            JanusRowManager rows = aR();
+            for (int pos = position + 1; pos < RowCount; pos++)
+            {
+                if (rows[pos].Table == gridEXTable)
+                    return rows[pos];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns the nearest row strictly before position whose Table matches, scanning toward 0,
+        /// or null. Position 0 returns null at once. A negative position becomes -1 or 0, so the
+        /// loop starts at -2 or -1 and never runs, which also gives null.
+        /// </summary>
+        private Janus.Data.JanusRow PreviousRowOfTable(int position, GridEXTable gridEXTable)
+        {
+            if (position < 0)
+                if (IsNewRowOnTop())
+                    position = -1;
+                else
+                    position = 0;
+            else if (position == 0)
+                return null;
+            JanusRowManager rows = aR();
+            for (int pos = position-1; pos>=0; pos--)
+            {
+                if (rows[pos].Table == gridEXTable)
+                {
+                    return rows[pos];
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Clears xw, then calls u for every position from the smaller to the larger of pos and
+        /// endPos, inclusive; for example, 7 and 3 give positions 3 to 7, five calls. With
+        /// sameTable only positions whose row has the table of xq are taken, and -2 is taken when
+        /// that table is RootTable. xx stays true for the whole loop, and SelectionChanged is
+        /// raised once after it.
+        /// </summary>
+        private void SelectRange(int pos, int endPos, bool sameTable)
+        {
+            xx = true;
+            xw.Clear();
+
+            if (pos > endPos)
+            {
+                int p = pos;
+                pos = endPos;
+                endPos = p;
+            }
+            if (sameTable)
+            {
+                JanusRowManager rows = aR();
+                for (int p = pos; p <= endPos; p++)
+                {
+                    if ((p == -2 && xq.Table == RootTable)
+                        || rows[p].Table == xq.Table)
+                        u(p);
+                }
+            }
+            else
+            {
+                for (int p = pos; p <= endPos; p++)
+                    u(p);
+            }
+
+            xx = false;
+            this.OnSelectionChanged(EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Characters are handled only while yg is clear, xz is null and the base handlers left
+        /// Handled false. On a group header whose table's p() holds, '+' expands and '-' collapses.
+        /// In card views with no current column, either sign calls f(xq.a()).
+        /// </summary>
+        protected override void OnKeyPress(KeyPressEventArgs e)
+        {
+            base.OnKeyPress(e);
+            if (yg)
+                return;
+            if (xz == null)
+            {
+                if (!e.Handled)
+                {
+                    if (xq != null)
+                    {
+                        if (xq.RowType == RowType.GroupHeader && CurrentTable.p())
+                        {
+                            if (e.KeyChar == '+')
+                                xq.Expanded = true;
+                            else if (e.KeyChar == '-')
+                                xq.Expanded = false;
+                        }
+                        else if (vf != View.Table)
+                            if (xs == null)
+                                if (e.KeyChar == '+' || e.KeyChar == '-')
+                                    f(xq.a());
+                    }
+
+                    // The sign keys are not consumed above, so they fall through to this test. If
+                    // a(e.KeyChar) returns false, a printable character calls a(false, KeyChar,
+                    // false). If xz is then set, the same character is sent to xz.a and any
+                    // exception it throws is discarded.
+                    if (!this.a(e.KeyChar))
+                        if (!Char.IsControl(e.KeyChar))
+                        {
+                            this.a(false, e.KeyChar, false);
+
+                            if (xz != null && !char.IsControl(e.KeyChar))
+                            {
+                                try
+                                {
+                                    xz.a(e.KeyChar);
+                                }
+                                catch { }
+                            }
+                        }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Dialog keys such as Tab, Enter and Escape go through a(keyData) before the form's own
+        /// handling. A true result stops the key at the grid.
+        /// </summary>
+        [UIPermission(SecurityAction.Assert, Window = UIPermissionWindow.AllWindows)]
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (this.a(keyData))
+                return true;
+            else
+                return base.ProcessDialogKey(keyData);
+        }
+
+        /// <summary>
+        /// In table view with UseColumns layout, or with no current column, Down goes to the next
+        /// row through CheckNextRow. Otherwise it scans bdu[r, xs.k] for r from xs.j + 1 up to
+        /// ColumnSetRowCount - 1 and takes the first entry that is neither null nor xs, staying in
+        /// the same row. Update repaints invalidated areas at once, so each move is drawn before
+        /// the next key arrives.
+        /// </summary>
+        private void HandleDown()
+        {
+            if (vf == View.Table)
+            {
+                if (CurrentTable != null)
+                {
+                    if (CurrentTable.CellLayoutMode == CellLayoutMode.UseColumns)
+                    {
+                        CheckNextRow(true);
+                        Update();
+                        return;
+                    }
+
+                    if (xs == null)
+                    {
+                        CheckNextRow(true);
+                        Update();
+                        return;
+                    }
+
+                    GridEXColumn nextCol = null;
+                    for (int nextRow = xs.j + 1; nextRow < CurrentTable.ColumnSetRowCount; nextRow++)
+                    {
+                        nextCol = xs.bdu[nextRow, xs.k];
+                        if (nextCol != null && nextCol != xs)
+                            break;
+                        else
+                            nextCol = null;
+                    }
+
+                    if (nextCol != null)
+                    {
+                        d(nextCol);
+                        az();
+                        Update();
+                        return;
+                    }
+
+                    // When no lower entry exists, the topmost non-null entry in the same slot is
+                    // chosen on the next row. Nothing moves on the last row, but the loop still
+                    // stops at that entry.
+                    for (int ncol = 0; ncol < CurrentTable.ColumnSetRowCount; ncol++)
+                    {
+                        nextCol = xs.bdu[ncol, xs.k];
+                        if (nextCol != null)
+                        {
+                            if ((Row < RowCount - 1))
+                            {
+                                this.c(Row + 1, nextCol);
+                                az();
+                                Update();
+                            }
+                            break;
+                        }
+                    }
+                }
+                else
+                {
+                    CheckNextRow(true);
+                    Update();
+                }
+            }
+            else
+            {
+                // In card views with no current row, Down calls l(0, 0). With no current column it
+                // calls l(Row, 0) when JNSDN.a(xq.a()).b() holds, and otherwise calls c(Row + 1,
+                // null). With a current column it takes the next cell.
+                if (xq == null)
+                {
+                    l(0, 0);
+                    az();
+                    Update();
+                }
+                else
+                {
+                    if (xs == null)
+                    {
+                        bool expandable = Janus.Windows.GridEX.Data.JNSDN.a(xq.a()).b();
+                        if (expandable)
+                            l(Row, 0);
+                        else
+                        {
+                            this.c(Row + 1, (GridEXColumn)null);
+                            az();
+                        }
+                    }
+                    else
+                        gotoNextCell();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Mirrors HandleDown, scanning bdu upward from xs.j - 1 to 0 in the same xs.k slot. When
+        /// that finds nothing, the bottom-most entry of the slot is used on the previous row. From
+        /// row 0 that means position -1, and only when the new row is on top. Card views always
+        /// take the previous cell.
+        /// </summary>
+        private void HandleUp()
+        {
+            if (vf == View.Table)
+            {
+                if (CurrentTable != null)
+                {
+                    if (CurrentTable.CellLayoutMode == CellLayoutMode.UseColumns)
+                    {
+                        CheckPreviousRow(true);
+                        Update();
+                        return;
+                    }
+                    if (xs == null)
+                    {
+                        CheckPreviousRow(true);
+                        Update();
+                        return;
+                    }
+
+                    GridEXColumn nextCol = null;
+                    for (int nextRow = xs.j - 1; nextRow >= 0; nextRow--)
+                    {
+                        nextCol = xs.bdu[nextRow, xs.k];
+                        if (nextCol != null && nextCol != xs)
+                            break;
+                        else
+                            nextCol = null;
+                    }
+
+                    if (nextCol != null)
+                    {
+                        d(nextCol);
+                        az();
+                        Update();
+                        return;
+                    }
+
+                    for (int ncol = CurrentTable.ColumnSetRowCount - 1; ncol >= 0; ncol--)
+                    {
+                        nextCol = xs.bdu[ncol, xs.k];
+                        if (nextCol != null)
+                        {
+                            if (Row == 0)
+                            {
+                                if (IsNewRowOnTop())
+                                {
+                                    this.c(-1, nextCol);
+                                    az();
+                                    Update();
+                                }
+                            }
+                            else if (Row > 0)
+                            {
+                                this.c(Row - 1, nextCol);
+                                az();
+                                Update();
+                            }
+                            break;
+                        }
+                    }
+                }
+                else
+                {
+                    CheckPreviousRow(true);
+                    Update();
+                }
+            }
+            else
+            {
+                if (xq == null)
+                {
+                    l(0, 0);
+                    az();
+                    Update();
+                }
+                else
+                {
+                    gotoPreviousCell();
+                }
+            }
+        }
+
+        /// <summary>
+        /// With no current row this goes to l(0, 0), and on a group header to l(Row + 1, 0) after
+        /// d(0). Otherwise l(Row, Col + 1) is used until xs reaches the column d(xq) returns; with
+        /// no current column Col is -1, so Col + 1 targets position 0. At that last column the move
+        /// wraps to column 0 of the next row, except in SingleCard view. On the last row, a changed
+        /// new record is committed with UpdateData instead, and if that succeeds Col returns to 0.
+        /// </summary>
+        private void gotoNextCell()
+        {
+            if (xq == null)
+            {
+                l(0, 0);
+                az();
+            }
+            else if (xq.RowType == RowType.GroupHeader)
+            {
+                d(0);
+                l(Row + 1, 0);
+                az();
+            }
+            else
+            {
+                GridEXColumn nextLastColumn = d(xq);
+                if (xs != nextLastColumn)
+                {
+                    this.l(Row, Col + 1);
+                    az();
+                }
+                else
+                {
+                    if (vf != View.SingleCard)
+                        if (Row != RowCount - 1)
+                        {
+                            if (this.l(Row + 1, 0))
+                            {
+                                az();
+                                if (vf == View.Table)
+                                    d(0);
+                                else
+                                    f(0);
+                            }
+                        }
+                        else if (xq != null && xq.RowType == RowType.NewRecord && DataChanged)
+                        {
+                            if (UpdateData())
+                            {
+                                az();
+                                Col = 0;
+                            }
+                        }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Does nothing unless t(position) accepts the position. A group header is passed to w
+        /// without a column. Any other row gets c(position, d(row)), using the same column that the
+        /// Col setter treats as the upper bound.
+        /// </summary>
+        private void LastColumn(int position)
+        {
+            if (!t(position))
+                return;
+            GridEXRow rw = this.GetRow(position);
+            if (rw.RowType == RowType.GroupHeader)
+            {
+                w(position);
+                az();
+            }
+            else
+            {
+                GridEXColumn nextLastCol = d(rw);
+                this.c(position, nextLastCol);
+                az();
+            }
+        }
+
+        /// <summary>
+        /// Never moves in SingleCard view. With no current row it goes to position 0. Otherwise it
+        /// advances only while Row is below RowCount - 1. From -2 the next position is -1 when
+        /// t(-1) accepts it, and 0 otherwise. xt blocks scrolling during w and az, and
+        /// EnsureVisible then runs once for the final row.
+        /// </summary>
+        private void CheckNextRow(bool activate)
+        {
+            if (vf == View.SingleCard)
+                return;
+            if (xq == null)
+            {
+                w(0);
+                if (activate)
+                    az();
+            }
+            else
+            {
+                if (Row < RowCount - 1)
+                {
+                    xt = true;
+                    if (Row == -2)
+                    {
+                        if (t(-1))
+                            w(-1);
+                        else
+                            w(0);
+                    }
+                    else
+                        w(Row + 1);
+                    if (activate)
+                        az();
+                    xt = false;
+                    this.EnsureVisible();
+                }
+            }
+        }
+
+        /// <summary>
+        /// With no current row it sets Row to -1 if t(-1) accepts it, or else to 0 if t(0) accepts
+        /// it. In table view, row 0 goes to -1 when the new row is on top, or else to -2 when zi is
+        /// not FilterMode.None. From -1 it goes to -2 under the same filter test. Card views stop
+        /// at row 0. Only the Row &gt; 0 branch raises xt and scrolls explicitly.
+        /// </summary>
+        void CheckPreviousRow(bool activate)
+        {
+            if (vf == View.SingleCard)
+                return;
+            if (xq == null)
+            {
+                if (t(-1))
+                {
+                    this.Row = -1;
+                    return;
+                }
+                else
+                    if (t(0))
+                {
+                    this.Row = 0;
+                }
+            }
+            else
+            {
+                if (Row == 0)
+                {
+                    if (vf == View.Table)
+                    {
+                        if (IsNewRowOnTop())
+                        {
+                            w(-1);
+                            if (activate)
+                                az();
+                        }
+                        else
+                            if (zi != FilterMode.None)
+                            {
+                                w(-2);
+                                if (activate)
+                                    az();
+                            }
+                    }
+                }
+                else
+                    if (Row > 0)
+                    {
+                        xt = true;
+                        w(Row - 1);
+                        if (activate)
+                            az();
+                        xt = false;
+                        this.EnsureVisible();
+                    }
+                    else
+                        if (Row == -1)
+                            if (zi != FilterMode.None)
+                            {
+                                w(-2);
+                                if (activate)
+                                    az();
+                            }
+            }
+        }
+
+        /// <summary>
+        /// Card views go forward one row. In table view with base.h() true, the target is Row +
+        /// PageRowCount() - 1; for example, Row 5 with 20 rows per page gives 24. With base.h()
+        /// false the target is the last row. Results are clamped to RowCount - 1, which gives -1
+        /// for an empty grid.
+        /// </summary>
+        private int RowIndexByPageDown()
+        {
+            int index;
+            if (this.View != View.Table)
+                index = Row + 1;
+            else if (base.h())
+                index = Row + PageRowCount() - 1;
+            else
+                return RowCount - 1;
+            if (index >= RowCount)
+                index = RowCount - 1;
+            return index;
+        }
+
+        /// <summary>
+        /// Card views step back one row and never go below 0, though an empty grid yields -1. In
+        /// table view with base.h() true, Row 24 with 20 rows per page gives 5. Row 10 gives -9,
+        /// which becomes 0 because Row is positive. From Row 0 or below the result is -1 when the
+        /// new row is on top, and 0 otherwise. Without base.h() the target is 0, or -1 from row 0
+        /// or below with the new row on top.
+        /// </summary>
+        private int RowIndexByPageUp()
+        {
+            int index;
+            if (this.View != View.Table)
+            {
+                index = Row - 1;
+                if (index < 0)
+                    index = 0;
+                if (index > RowCount - 1)
+                    index = -1;
+                return index;
+            }
+            if (base.h())
+            {
+                index = Row - PageRowCount() + 1;
+                if (index < 0 && Row > 0)
+                    return 0;
+                if (index <= -1)
+                {
+                    if (IsNewRowOnTop())
+                        return -1;
+                    return 0;
+                }
+                return index;
+            }
+            if (Row <= 0 && IsNewRowOnTop())
+                return -1;
+            return 0;
+        }
+
+        /// <summary>
+        /// On a group header this goes to the last column of the row above. Otherwise, when xs is
+        /// set and is not the column e(xq) returns, positions Col - 1 down to 0 are scanned for the
+        /// first column that c(xq, column) accepts. The result, or null when none is accepted, is
+        /// passed to d.
+        /// </summary>
+        private void gotoPreviousCell()
+        {
+            if (xq == null)
+                return;
+            if (xq.RowType == RowType.GroupHeader)
+            {
+                LastColumn(Row - 1);
+                return;
+            }
+            GridEXColumn firstColumn = e(xq);
+            GridEXColumn previousColumn = null;
+            if (xs != null && xs != firstColumn)
+            {
+                for (int position = Col - 1; position >= 0; position--)
+                {
+                    GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(position);
+                    if (c(xq, column))
+                    {
+                        previousColumn = column;
+                        break;
+                    }
+                }
+                d(previousColumn);
+                return;
+            }
+            // At the first column, or with no current column, the move goes to the last column of
+            // the previous row, except in SingleCard view.
+            if (vf != View.SingleCard)
+                LastColumn(Row - 1);
+        }
+
+        /// <summary>
+        /// Clamps position before assigning Row. Values below -1 become -1. A value of -1 becomes 0
+        /// when uh.a() is null and rows exist. Values past the end become RowCount - 1. For
+        /// example, with 8 rows and uh.a() null, -5 gives 0 and 12 gives 7.
+        /// </summary>
+        internal void MoveToRow(int position)
+        {
+            if (position < -1)
+                position = -1;
+            if (position == -1 && uh.a() == null && RowCount > 0)
+                position = 0;
+            if (position >= RowCount)
+                position = RowCount - 1;
+            Row = position;
+        }
+
+        /// <summary>
+        /// A position that t rejects is replaced by -3, the value Row reports when there is no
+        /// current row. az is skipped when the row reached is already selected.
+        /// </summary>
+        private void MoveToRowKeepingSelection(int position)
+        {
+            if (!t(position) && position != -3)
+                position = -3;
+            w(position);
+            if (xq == null || !xq.Selected)
+                az();
+        }
+
+        /// <summary>
+        /// Same substitution of -3 as above, but az always runs.
+        /// </summary>
+        private void MoveToRowAndSelect(int position)
+        {
+            if (!t(position) && position != -3)
+                position = -3;
+            w(position);
+            az();
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public int Row
+        {
+            // Returns -3 when there is no current row, so -1 and -2 are free to mean real
+            // positions.
+            get
+            {
+                if (xq != null)
+                    return xq.Position;
+                return -3;
+            }
+            // Throws for any value that t rejects, except -3, which can always be assigned. xt is
+            // held around w and az so EnsureVisible returns early there, and the final
+            // EnsureVisible scrolls once.
+            set
+            {
+                if (!t(value) && value != -3)
+                    throw new ArgumentOutOfRangeException();
+                xt = true;
+                w(value);
+                az();
+                xt = false;
+                this.EnsureVisible();
+            }
+        }
+
+        /// <summary>
+        /// Does nothing when row is already in xq. The outgoing row gets CancelEdit when its a()
+        /// holds and xr is false; this runs before xq is replaced so it applies to the old row. A
+        /// NewRecord row gets h() before it becomes current. ui takes the DataRow of a record, and
+        /// for other rows it is cleared only when isForward is true. aN() runs after the switch.
+        /// </summary>
+        void ChangeCurrentRow(GridEXRow row, bool isForward)
+        {
+            if (xq != row)
+            {
+                if (xq != null &&
+                    xq.a() && !xr)
+                    xq.CancelEdit();
+
+                if (row != null && row.RowType == RowType.NewRecord)
+                    row.h();
+
+                if (row != null && row.RowType == RowType.Record)
+                    ui = row.DataRow;
+                else
+                    if (isForward)
+                        ui = null;
+
+                xq = row;
+
+                aN();
+            }
+        }
+        
+        /// <summary>
+        /// Ignores -1 and any position outside 0 to aR().Count - 1, including -2 and -3. For a
+        /// valid position it passes value to JNSDN.a(dr).a for the data row that uh.a(pos) returns.
+        /// </summary>
+        private void SetRowState(int pos, bool value)
+        {
+            if (pos == -1)
+                return;
+            if (pos >= 0 && pos < aR().Count)
+            {
+                Janus.Data.JanusRow dr = uh.a(pos);
+                Janus.Windows.GridEX.Data.JNSDN.a(dr).a(value);
+            }
+        }
+
+		[Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public int Col
+        {
+            get
+            {
+                // -1 means no current column.
+                if (xs == null)
+                    return -1;
+                return xs.Position;
+            }
+            // Throws for values below -1, and returns at once when the value is already current.
+            // -1 sets xs to null directly, skipping the CurrentColumn setter and its
+            // CurrentCellChanging event. Nothing changes when CurrentTable is null or d(xq)
+            // returns null.
+            set
+            {
+                if (value < -1)
+                    throw new ArgumentOutOfRangeException();
+
+                if (value == Col)
+                    return;
+                if (value == -1)
+                {
+                    xs = null;
+                    return;
+                }
+                if (CurrentTable == null)
+                    return;
+
+                // Values at or past the position of d(xq) select that column. A rejected position
+                // retries the next one through recursion. For example, Col = 2 with positions 2
+                // and 3 rejected and d(xq) at position 5 tries 4 next.
+                GridEXColumn nextLastColumn = d(xq);
+                if (nextLastColumn != null)
+                    if (value < nextLastColumn.Position)
+                    {
+                        GridEXColumn column = CurrentTable.Columns.GetColumnInPosition(value);
+                        if (c(xq, column))
+                            this.CurrentColumn = column;
+                        else
+                            this.Col = value + 1;
+                    }
+                    else
+                        this.CurrentColumn = nextLastColumn;
+            }
+        }
+        [Browsable(false)]
+        public GridEXTable CurrentTable
+        {
+            // Falls back to RootTable when there is no current row.
+            get { return xq != null ? xq.Table : RootTable; }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public GridEXColumn CurrentColumn
+        {
+            get
+            {
+                return this.xs;
+            }
+            // A column from a table other than the current row's is not stored; only its Position
+            // is passed to Col, which picks the column at that position in the current table.
+            // Otherwise CurrentCellChanging may cancel the change (it is not raised while afh is
+            // set), and aE() must return true before xs changes.
+            set
+            {
+                if (value != this.xs)
+                {
+                    if (xq != null && value != null && xq.Table != value.Table)
+                    {
+                        Col = value.Position;
+                        return;
+                    }
+
+                    CurrentCellChangingEventArgs ce = new CurrentCellChangingEventArgs(xq, value, false);
+                    if (!afh)
+                        OnCurrentCellChanging(ce);
+                    if (ce.Cancel)
+                        return;
+                    if (!aE())
+                        return;
+                    this.xs = value;
+
+                    // After xs changes, the cell is scrolled into view except on group headers,
+                    // and f(xq) runs. When ym is set and the control has focus, a(false, '\0',
+                    // false) is called. CurrentCellChanged follows, and like the changing event it
+                    // is not raised while afh is set.
+                    if (xq != null)
+                        if (xq.RowType != RowType.GroupHeader)
+                            EnsureVisible();
+
+                    f(xq);
+
+                    if (ym && this.ContainsFocus)
+                        this.a(false, '\0', false);
+
+                    if (!afh)
+                        OnCurrentCellChanged(EventArgs.Empty);
+                }
+            }
+        }
+
+        public void EnsureVisible()
+        {
+            EnsureVisible(Row, this.xs);
+        }
+
+        public void EnsureVisible(int rowPosition)
+        {
+            // Passing a null column limits the scroll to the row; no horizontal adjustment is
+            // made.
+            EnsureVisible(rowPosition, null);           
+        }
+
+        /// <summary>
+        /// Returns at once while xt is set or before the window handle exists. OnHandleCreated
+        /// calls EnsureVisible again, so a position set earlier is scrolled to once the handle
+        /// exists. Views other than table and the two card views just get rowPosition as FirstRow.
+        /// </summary>
+        public void EnsureVisible(int rowPosition, GridEXColumn column)
+        {
+            if (xt || !IsHandleCreated)
+                return;
+            if (vf == View.Table)
+                EnsureTableVisible(rowPosition, column);
+            else if (vf == View.CardView || vf == View.SingleCard)
+                EnsureCardVisible(rowPosition, column);
+            else
+                this.FirstRow = rowPosition;
+        }
+
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            EnsureVisible();
+        }
+
+        /// <summary>
+        /// Returns the largest Right edge among the rectangles b produces for items that i accepts,
+        /// skipping group header rows. It returns 0 when bw() is 0 or no item qualifies.
+        /// </summary>
+        private int GetMaxGroupTopPosition(JNSCX rowLayout)
+        {
+            int top = 0;
+            if (bw() != 0)
+                foreach (JNSCY rowCell in rowLayout.azw)
+                {
+                    if (i(rowCell) && rowCell.bbe != LayoutItemType.GroupHeaderRow)
+                    {
+                        Rectangle r = b(rowCell.cnc(), rowCell.baq);
+                        if (r.Right > top)
+                            top = r.Right;
+                    }
+                }
+            return top;
+        }
+
+        /// <summary>
+        /// Does nothing after disposal, or for a row outside -1 to RowCount - 1 unless it is -2
+        /// with zi not FilterMode.None. It calls t() repeatedly until vj is true. Rows other than
+        /// -1 and -2 that q rejects become FirstRow when at or above vh, and otherwise go to
+        /// o(row).
+        /// </summary>
+        private void EnsureTableVisible(int row, GridEXColumn column)
+        {
+            if (this.IsDisposed || this.Disposing)
+                return;
+
+            if (!(row >= -1 && row < RowCount || row == -2 && zi != FilterMode.None))
+                return;
+            while (!vj)
+                t();
+
+            if (row != -1 && row != -2 && !q(row))
+            {
+                if (row <= vh)
+                    FirstRow = row;
+                else
+                    o(row);
+            }
+            // Horizontal adjustment is made only for a visible column of this grid. The row layout
+            // is built with a temporary Graphics that is disposed right after offset is computed
+            // from rowLayout.a(bw()), ClientRectangle.Left and ge.
+            if (column != null && column.Visible)
+            {
+                if (column.Table == null || column.Table.GridEX != this)
+                    return;
+
+                GridEXFormatStyle style = b(column.Table);
+                System.Drawing.Graphics g = this.CreateGraphics();
+                JNSCX rowLayout = column.Table.a(g, null, null, style, bw(), true);
+                int offset = rowLayout.a(bw()) - ClientRectangle.Left + ge;
+
+                g.Dispose();
+                g = null;
+
+                // When column.Table.a() is false, the layout origin's X is replaced with
+                // column.Table.b(true) before any item is measured.
+                if (!column.Table.a())
+                {
+                    Point p = rowLayout.a();
+                    p.X = column.Table.b(true);
+                    rowLayout.a(p);
+                }
+                // Only the first item for the column that i rejects is used. If it starts at or
+                // left of offset, d receives 0 for position 0, or else the cell's left minus
+                // offset. If it ends past the client width, the overflow is used, never below 0
+                // and capped so the left edge stays at offset. For example, a cell at 500 to 640
+                // in a 600-wide client with offset 20 gives 40, and a cell at 50 to 700 gives 100,
+                // which is capped to 30.
+                foreach (JNSCY item in rowLayout.azw)
+                    if (item.bau == column)
+                        if (!i(item))
+                        {
+                            Rectangle r = b(item.cnc(), item.baq);
+                            if (r.Left <= offset)
+                            {
+                                if (column.Position == 0)
+                                    d(0);
+                                else
+                                {
+                                    r = item.cnc();
+                                    d(r.Left - offset);
+                                }
+                            }
+                            else if (r.Right > ClientRectangle.Right - ClientRectangle.Left)
+                            {
+                                r = item.cnc();
+                                int newW = r.Right - ClientRectangle.Width;
+                                if (newW <= 0)
+                                    newW = 0;
+                                if (r.Left - newW < offset)
+                                    newW = r.Left - offset;
+                                d(newW);
+                            }
+                            break;
+                        }
+                // cjq runs on the style from b(column.Table) once the item loop is done, even when
+                // no item matched.
+                style.cjq();
+            }
+        }
+
+        /// <summary>
+        /// Negative rows are ignored, so -1 and -2 are never scrolled to in card views. After the
+        /// same wait on vj as the table routine, a row that r rejects becomes FirstRow when it is
+        /// before vh, and otherwise goes to p(row).
+        /// </summary>
+        private void EnsureCardVisible(int row, GridEXColumn column)
+        {
+            if (row < 0 || row >= RowCount)
+                return;
+
+            while (!vj)
+                t();
+
+            if (!r(row))
+            {
+                if (row < vh)
+                    FirstRow = row;
+                else
+                    p(row);
+            }
+
+            if (column != null && column.Visible)
+            {
+                // When the column is the one e(xq) returns and u() is not 0, f(0) is called before
+                // the card cell is searched.
+                if (column == e(xq) && u() != 0)
+                    f(0);
+
+                if (column.Table.GridEX != this)
+                    return;
+
+                // Finds the card whose a() equals row, then the CardCell for the column. A cell
+                // whose mapped bounds already lie inside ClientRectangle needs nothing. Otherwise,
+                // using the cell's layout rectangle, a top above u() passes bounds.Top - 4 to f;
+                // for example, a top of 100 passes 96. A bottom past the client bottom passes the
+                // overflow plus 4; for example, 510 against 480 passes 34.
+                for (int i = vk.a(), k = 0; k < i; k++)
+                {
+                    if (k < vk.a())
+                    {
+                        Janus.Windows.GridEX.Internal.JNSCJ card = vk.a(k);
+                        if (card.a() == row)
+                        {
+                            foreach (JNSCY cell in card.avy)
+                                if (cell.bbe == LayoutItemType.CardCell && cell.bau == column)
+                                {
+                                    Rectangle bounds = this.a(cell.cnc(), cell.baq);
+
+                                    if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
+                                        break;
+
+                                    bounds = cell.cnc();
+
+                                    if (bounds.Top - u() < 0)
+                                    {
+                                        f(bounds.Top - 4);
+                                        break;
+                                    }
+
+                                    if (bounds.Bottom > ClientRectangle.Bottom)
+                                        f(bounds.Bottom + 4 - ClientRectangle.Bottom);
+
+                                    break;
+                                }
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,1306 @@
+/*
+ * Starts in-place editing of the current cell or filter-row cell. It picks a built-in or custom
+ * editor and raises EditingCell and InitCustomEdit so handlers can cancel the edit, change the
+ * starting value or supply a control. Editor mouse, click and key events are re-raised on the
+ * grid, with mouse coordinates converted to grid space, so grid-level handlers receive them. The
+ * filter row's condition drop-down builds an operator list that depends on the column type; when
+ * it closes, it applies or clears the filter and restores the text selection. Delete removes
+ * selected records in reverse order while the position listener is detached, and validation
+ * flushes pending edits.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.Collections;
+using Janus.Data;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.GridEX.EditControls;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX
+	{
+		#region Cell edit
+
+		/// <summary>
+		/// Returns at once when xz is already set or xu is true. xu stays raised for the whole
+		/// call, so an event raised by EnsureVisible, EditingCell or the editor setup cannot start
+		/// a nested edit. It is cleared on each normal exit.
+		/// </summary>
+		private void StartCellEdit(bool fromKey, char keyChar, bool deferActivation)
+		{
+			if (xz != null || xu)
+				return;
+
+			xu = true;
+			EnsureVisible();
+			// Exceptions from t() are swallowed so they cannot stop the edit from starting; t()
+			// runs only while vj is false.
+			if (!vj)
+			{
+				try
+				{
+					t();
+				}
+				catch
+				{
+				}
+			}
+
+			// The item for the current row xq and column xs is tested with g(item). When it is
+			// rejected, the else branch tries filter-row editing through b(xq, xs) instead.
+			Janus.Windows.GridEX.Internal.JNSCY item = this.a(xq, xs);
+			if (g(item))
+			{
+				// Records in yn whether the cell already had changes before editing began, read
+				// before PrepareCellUpdate runs.
+				yn = item.bat.GridEXRow.Cells[item.bau].DataChanged;
+				PrepareCellUpdate();
+
+				bool cancel = false;
+				// The starting value comes from item.a(). For a grouped column with multiple
+				// values, an unchanged cell takes xs.b applied to xq.a() instead.
+				object value = item.a();
+				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
+					value = xs.b(xq.a());
+
+				bool editsText = item.bau.EditTarget == EditTarget.Text;
+				bool replacesByValueList = item.bau.HasValueList && item.bau.ValueList.ReplaceValues;
+				bool replacesByDropDown = item.bau.DropDown != null && item.bau.DropDown.ReplaceValues;
+				// Text-targeted columns start from the display text item.b(). A replacing value
+				// list, a replacing drop-down or a check-box editor keeps the value chosen above
+				// instead.
+				if (editsText && !replacesByValueList && !replacesByDropDown && item.bau.EditType != EditType.CheckBox)
+					value = item.b();
+
+				if (xs != null)
+				{
+					// EditingCell handlers may cancel the edit or replace the value the editor
+					// starts with.
+					EditingCellEventArgs editingArgs = new EditingCellEventArgs(xs, value);
+					OnEditingCell(editingArgs);
+					cancel = editingArgs.Cancel;
+					value = editingArgs.Value;
+				}
+
+				// The item is looked up again after EditingCell, because handlers may have changed
+				// the current row or column. If it is no longer accepted by g, the guard is
+				// cleared and nothing is edited.
+				item = this.a(xq, xs);
+				if (!g(item))
+				{
+					xu = false;
+					return;
+				}
+
+				if (!cancel)
+				{
+					// yc holds ContainsFocus only while yb.A() runs, and is reset to false right
+					// after.
+					ad();
+					yc = this.ContainsFocus;
+					yb.A();
+					yc = false;
+					// From here xz is the editor used by the rest of the call. Its control style
+					// comes from EditorsControlStyle when aag is set, otherwise from gk.
+					xz = yb;
+					xz.RightToLeft = item.bau.RightToLeft;
+					if (aag)
+						xz.a(EditorsControlStyle);
+					else
+						xz.a(gk);
+
+					// The editor control is added only once and is reused by later edits.
+					if (!this.Controls.Contains(xz))
+						this.Controls.Add(xz);
+
+					if (item.bau.EditType == EditType.Custom)
+					{
+						// InitCustomEditor may set xz back to null. The null checks after this
+						// branch rely on that, so no focus or EditModeChanged follows a refused
+						// custom editor.
+						InitCustomEditor(item, value, keyChar);
+					}
+					else
+					{
+						// The editor image is looked up in order: item.b(ai()), then
+						// this.a(item.cnd()), then this.i(item.cne()). The first non-null result
+						// wins.
+						GridEXFormatStyle style = f(item);
+						Image image = item.b(ai());
+						if (image == null)
+							image = this.a(item.cnd());
+						if (image == null)
+							image = this.i(item.cne());
+
+						xz.a(this, item.bau, style, value, image, fromKey, (Control)null);
+						if (EditTextBox != null)
+							EditTextBox.SelectAll();
+						// The editor width comes from the item bounds, computed with the grid's
+						// right-to-left setting.
+						xz.b(item.b(item.bav, this.RightToLeft == RightToLeft.Yes).Width);
+					}
+
+					aF();
+					// A key-started edit with deferred activation only runs aA(). Otherwise
+					// k(true) runs and, when wb is set, focus goes to the editor's inner control
+					// p() if there is one, else to the editor itself.
+					if (fromKey && deferActivation)
+					{
+						aA();
+					}
+					else
+					{
+						k(true);
+						if (xz != null && wb)
+						{
+							if (xz.p() != null)
+								xz.p().Select();
+							else
+								xz.Select();
+						}
+					}
+				}
+			}
+			else
+			{
+				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
+				// When item.bah is set, k and e run on the item before the editor opens.
+				item = b(xq, xs);
+				if (item != null && item.bau.FilterEditType != FilterEditType.NoEdit)
+				{
+					if (item.bah != null)
+					{
+						k(item);
+						this.e(item);
+					}
+
+					// With SameAsEditType the filter cell follows the column's EditType, so a
+					// NoEdit column gets no filter editor. Any other FilterEditType always opens
+					// one.
+					if (item.bau.FilterEditType != FilterEditType.SameAsEditType || item.bau.EditType != EditType.NoEdit)
+					{
+						yb.A();
+						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
+						if (xz != null)
+							xz.b(item.b(item.bav, this.RightToLeft == RightToLeft.Yes).Width);
+					}
+				}
+			}
+
+			// xz.j() runs only for key-started edits, and only once an editor exists.
+			if (fromKey && xz != null)
+				xz.j();
+
+			// EditModeChanged is raised only when an editor actually ended up in xz, whatever path
+			// was taken.
+			if (xz != null)
+			{
+				f(xq);
+				OnEditModeChanged(EventArgs.Empty);
+			}
+			xu = false;
+		}
+
+		/// <summary>
+		/// Acts only in CellUpdate mode with a current row. Record and new-record rows whose apy is
+		/// false get aK, xq.g and f in that order before the editor opens; other row types are left
+		/// alone.
+		/// </summary>
+		private void PrepareCellUpdate()
+		{
+			if (this.UpdateMode != Janus.Windows.GridEX.UpdateMode.CellUpdate || xq == null)
+				return;
+
+			bool isDataRow = xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord;
+			if (isDataRow && !xq.apy)
+			{
+				aK();
+				xq.g();
+				f(xq);
+			}
+		}
+
+		private void InitCustomEditor(Janus.Windows.GridEX.Internal.JNSCY item, object value, char keyChar)
+		{
+			// A missing Font is filled from the grid Font through cjo and cloned, so the style
+			// holds its own Font instance.
+			GridEXFormatStyle style = f(item);
+			if (style.Font == null)
+				style.Font = (Font)style.cjo(this.Font).Clone();
+
+			InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.bau, style, value, keyChar);
+			OnInitCustomEdit(args);
+			// A handler that leaves EditControl null refuses the custom editor. xz is cleared, so
+			// StartCellEdit neither focuses an editor nor raises EditModeChanged.
+			if (args.EditControl == null)
+			{
+				xz = null;
+				return;
+			}
+
+			xz.a(this, item.bau, style, value, item.b(ai()), false, args.EditControl);
+		}
+
+		/// <summary>
+		/// Selector columns (ActAsSelector) never get a filter editor.
+		/// </summary>
+		private void StartFilterCellEdit(Janus.Windows.GridEX.Internal.JNSCY item, char keyChar, bool fromKey, bool deferActivation)
+		{
+			if (item.bau.ActAsSelector)
+				return;
+
+			xz = yb;
+			if (HasEditorsControlStyle)
+				xz.a(EditorsControlStyle);
+			else
+				xz.a(gk);
+			this.Controls.Add(xz);
+
+			// Non-custom filter editors use the base style from this.a(null) merged with the
+			// column's CellStyle, not the per-item style f(item).
+			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
+			GridEXFormatStyle cellStyle = baseStyle.a(item.bau.CellStyle);
+			object value = item.a();
+
+			bool customBySameEditType = item.bau.FilterEditType == FilterEditType.SameAsEditType && item.bau.EditType == EditType.Custom;
+			// The custom path is taken when FilterEditType is Custom, and also when it is
+			// SameAsEditType on a column whose EditType is Custom.
+			if (customBySameEditType || item.bau.FilterEditType == FilterEditType.Custom)
+			{
+				GridEXFormatStyle style = f(item);
+				if (style.Font == null)
+					style.Font = (Font)style.cjo(this.Font).Clone();
+
+				InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.bau, style, value, keyChar);
+				OnInitCustomEdit(args);
+				// Filter editors always receive zi as their image. On the custom path, fromKey is
+				// passed as false.
+				xz.a(this, item.bau, style, value, zi, false, args.EditControl);
+			}
+			else
+			{
+				xz.a(this, item.bau, cellStyle, value, zi, fromKey, (Control)null);
+			}
+
+			aF();
+			if (fromKey && deferActivation)
+				aA();
+			else
+				k(true);
+		}
+
+		/// <summary>
+		/// Distinct values are produced only for columns of the root table; columns of child tables
+		/// get null.
+		/// </summary>
+		internal GridEXValueListItemCollection GetDistinctValues(GridEXColumn column)
+		{
+			if (column.Table != RootTable)
+				return null;
+
+			return (GridEXValueListItemCollection)(object)uh.GetNonDuplicatedList(column.Table, column, true);
+		}
+
+		#endregion
+
+		#region Filter row
+
+		/// <summary>
+		/// Ignores drop-downs that do not belong to the current editor xz. DropDownHide is raised
+		/// for every row, but only the filter row continues.
+		/// </summary>
+		private void OnEditorDropDownHide(object sender, Janus.Windows.GridEX.EditControls.JNSBR e)
+		{
+			if (sender != xz)
+				return;
+
+			b((Janus.Windows.GridEX.Internal.JNSCY)null);
+			OnDropDownHide(new DropDownHideEventArgs(xz.c(), e.a()));
+			if (xq.RowType != RowType.FilterRow)
+				return;
+
+			// WhenValueChanges reapplies the filter at once. Default, when e.a() is true, runs aE
+			// and n(false) and then reopens the editor on the same cell. Other modes do nothing
+			// here.
+			switch (afx)
+			{
+				case Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges:
+					ApplyFilterRowKeepingSelection();
+					break;
+				case Janus.Windows.GridEX.FilterRowUpdateMode.Default:
+					if (e.a())
+					{
+						aE();
+						this.n(false);
+						StartCellEdit(false, '\0', false);
+					}
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Does nothing in WhenReturnKeyIsPressed mode. The text box caret and selection length are
+		/// captured before n(false) so they can be put back afterwards.
+		/// </summary>
+		private void ApplyFilterRowKeepingSelection()
+		{
+			if (afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed)
+				return;
+
+			// The current column is kept in yf across n(false) and assigned back afterwards; yf is
+			// then cleared.
+			yf = CurrentColumn;
+			int selectionStart = -1;
+			int selectionLength = -1;
+			if (EditTextBox != null)
+			{
+				selectionStart = EditTextBox.SelectionStart;
+				selectionLength = EditTextBox.SelectionLength;
+			}
+
+			this.n(false);
+			CurrentColumn = yf;
+			yf = null;
+			// Restoring continues only while Row is still -2. aJ runs first, and the saved
+			// selection is applied only when one was captured (start >= 0) and a text box still
+			// exists.
+			if (Row != -2)
+				return;
+
+			aJ();
+			if (selectionStart >= 0 && EditTextBox != null)
+			{
+				EditTextBox.SelectionStart = selectionStart;
+				EditTextBox.SelectionLength = selectionLength;
+			}
+		}
+
+		/// <summary>
+		/// Dispatches on item.bbe. Column buttons raise ColumnButtonClick only when the item has a
+		/// grid row, and filter clear buttons clear that cell. The filter drop-down builds the
+		/// condition list, preselects the entry for the column's current FilterRowComparison, and
+		/// shows it at the item's bounds converted to screen coordinates.
+		/// </summary>
+		private void HandleLayoutButtonClick(Janus.Windows.GridEX.Internal.JNSCY item)
+		{
+			if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
+			{
+				if (item.bat.GridEXRow != null)
+					OnColumnButtonClick(new ColumnActionEventArgs(item.bau));
+			}
+			else if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterClearButton)
+			{
+				ClearFilterCell(item.bau, item.bat.GridEXRow);
+			}
+			else if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
+			{
+				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.bau);
+				yd = new Janus.Windows.GridEX.EditControls.JNSG();
+				yd.a(conditions);
+				yd.hd = conditions.Count;
+
+				// A 16x16 ImageList is handed to the list; each condition item carries its own
+				// image.
+				ImageList images = new ImageList();
+				images.ImageSize = new Size(16, 16);
+				yd.a(images);
+				yd.a(conditions[(object)item.bau.FilterRowComparison]);
+
+				Rectangle bounds = this.a(item.cnc(), item.baq);
+				bounds.Location = this.PointToScreen(bounds.Location);
+				// The grid passes itself as the JNSB container. Its OnDropListHide below handles
+				// the closing list and disposes yd.
+				yd.a(bounds, (JNSB)this);
+				Janus.Windows.GridEX.Internal.JNSCK.a((Control)yd, true);
+			}
+		}
+
+		/// <summary>
+		/// Ends editing with aE and moves Row to -2. It then resets the column's comparison, sets
+		/// the filter cell value to null and calls n(true).
+		/// </summary>
+		private void ClearFilterCell(GridEXColumn column, GridEXRow row)
+		{
+			aE();
+			Row = -2;
+			// For IsEmpty and NotIsEmpty conditions the cell is marked DataChanged before the
+			// comparison is reset.
+			if (column.FilterRowComparison == ConditionOperator.NotIsEmpty || column.FilterRowComparison == ConditionOperator.IsEmpty)
+				row.Cells[column].DataChanged = true;
+
+			column.ResetFilterRowComparison();
+			xq.Cells[column].a((object)null, true);
+			this.n(true);
+			// Exceptions from this second assignment to Row are ignored, so ClearFilterButtonClick
+			// can still be raised.
+			try
+			{
+				Row = -2;
+			}
+			catch
+			{
+			}
+
+			if (row != null)
+				OnClearFilterButtonClick(new ColumnActionEventArgs(column));
+		}
+
+		/// <summary>
+		/// Every list starts with a Clear entry keyed by DBNull, followed by Equal and NotEqual.
+		/// Boolean and check-box columns go straight to IsEmpty and NotIsEmpty. Example: an Int32
+		/// column yields Clear, Equal, NotEqual, the four ordering operators, IsEmpty and
+		/// NotIsEmpty, nine items in all.
+		/// </summary>
+		private GridEXValueListItemCollection CreateFilterConditionList(GridEXColumn column)
+		{
+			GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
+			conditions.Add(DBNull.Value, afc[GridEXBuiltInText.FilterRowConditionClear],
+				(Image)Janus.Windows.GridEX.Internal.JNSCK.a(JNSBX.I(), Color.Magenta));
+			conditions.Add(ConditionOperator.Equal, afc[GridEXBuiltInText.FilterRowConditionEqual]);
+			conditions.Add(ConditionOperator.NotEqual, afc[GridEXBuiltInText.FilterRowConditionNotEqual]);
+
+			bool isBoolean = column.ColumnType == ColumnType.CheckBox || column.DataTypeCode == TypeCode.Boolean;
+			if (!isBoolean)
+			{
+				if (column.CompareTarget == ColumnCompareTarget.Text || column.DataTypeCode == TypeCode.String)
+				{
+					conditions.Add(ConditionOperator.BeginsWith, afc[GridEXBuiltInText.FilterRowConditionBeginsWith]);
+					conditions.Add(ConditionOperator.EndsWith, afc[GridEXBuiltInText.FilterRowConditionEndsWith]);
+					conditions.Add(ConditionOperator.Contains, afc[GridEXBuiltInText.FilterRowConditionContains]);
+					// NotContains is offered only when it is already the column's comparison, so
+					// the current setting can still be matched and preselected.
+					if (column.FilterRowComparison == ConditionOperator.NotContains)
+						conditions.Add(ConditionOperator.NotContains, afc[GridEXBuiltInText.FilterRowConditionNotContains]);
+				}
+				else
+				{
+					conditions.Add(ConditionOperator.GreaterThan, afc[GridEXBuiltInText.FilterRowConditionGreaterThan]);
+					conditions.Add(ConditionOperator.GreaterThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual]);
+					conditions.Add(ConditionOperator.LessThan, afc[GridEXBuiltInText.FilterRowConditionLessThan]);
+					conditions.Add(ConditionOperator.LessThanOrEqualTo, afc[GridEXBuiltInText.FilterRowConditionLessThanOrEqual]);
+				}
+			}
+
+			conditions.Add(ConditionOperator.IsEmpty, afc[GridEXBuiltInText.FilterRowConditionIsEmpty]);
+			conditions.Add(ConditionOperator.NotIsEmpty, afc[GridEXBuiltInText.FilterRowConditionNotIsEmpty]);
+
+			// Images are assigned per operator afterwards. The DBNull Clear entry keeps the image
+			// it was given when added.
+			foreach (GridEXValueListItem condition in (IEnumerable)conditions)
+			{
+				if (condition.Value != (object)DBNull.Value)
+					condition.Image = Janus.Windows.GridEX.Internal.JNSCY.a((ConditionOperator)condition.Value);
+			}
+			return conditions;
+		}
+
+		#endregion
+
+		#region Edit control mouse events
+
+		/// <summary>
+		/// Editor mouse events are re-raised through the base class after JNSCK.a converts them
+		/// from the editor to the grid, so grid-level handlers receive them.
+		/// </summary>
+		private void OnEditorMouseDown(object sender, MouseEventArgs e)
+		{
+			base.OnMouseDown(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+		}
+
+		private void OnEditorMouseUp(object sender, MouseEventArgs e)
+		{
+			// MouseUp is dropped once the grid has no window handle.
+			if (!this.IsHandleCreated)
+				return;
+
+			base.OnMouseUp(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+		}
+
+		private void OnEditorMouseMove(object sender, MouseEventArgs e)
+		{
+			base.OnMouseMove(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+		}
+
+		private void OnEditorMouseClick(object sender, MouseEventArgs e)
+		{
+			base.OnMouseClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+		}
+
+		private void OnEditorMouseDoubleClick(object sender, MouseEventArgs e)
+		{
+			base.OnMouseDoubleClick(Janus.Windows.GridEX.Internal.JNSCK.a((Control)sender, this, e));
+		}
+
+		private void OnEditorClick(object sender, EventArgs e)
+		{
+			base.OnClick(e);
+		}
+
+		/// <summary>
+		/// The double-clicked row is found from the cursor position before DoubleClick is raised.
+		/// Only row-related areas are considered, and a position of -3 gives no row. RowDoubleClick
+		/// follows DoubleClick only when a row was found.
+		/// </summary>
+		private void OnEditorDoubleClick(object sender, EventArgs e)
+		{
+			Point point = this.PointToClient(Control.MousePosition);
+			GridEXRow row = null;
+			int position;
+			switch (HitTest(point.X, point.Y))
+			{
+				case GridArea.RowHeader:
+				case GridArea.CardCaption:
+				case GridArea.CardColumnHeader:
+				case GridArea.Cell:
+				case GridArea.GroupRow:
+				case GridArea.GroupTotalRow:
+				case GridArea.TotalRow:
+				case GridArea.NewRowCell:
+				case GridArea.FilterRow:
+				case GridArea.GroupIndent:
+				case GridArea.PreviewRow:
+				case GridArea.CellButton:
+					position = RowPositionFromPoint(point.X, point.Y);
+					if (position != -3)
+						row = GetRow(position);
+					break;
+			}
+
+			base.OnDoubleClick(e);
+			if (row != null)
+				OnRowDoubleClick(new RowActionEventArgs(row));
+		}
+
+		#endregion
+
+		#region IJanusContainer Members
+
+		/// <summary>
+		/// No work is needed for this notification.
+		/// </summary>
+		void JNSB.OnComputeRows()
+		{
+		}
+
+		/// <summary>
+		/// Acts only while a condition list yd exists. On confirmation, the DBNull entry clears the
+		/// filter cell. Any other entry sets the operator, marks the cell changed and reapplies the
+		/// filter. yd is disposed and cleared whether or not the list was cancelled.
+		/// </summary>
+		void JNSB.OnDropListHide(bool cancel)
+		{
+			if (yd != null)
+			{
+				yd.c(cancel);
+
+				if (!cancel)
+				{
+					Janus.Windows.GridEX.GridEXValueListItem value = yd.k();
+					if (value.Value == System.DBNull.Value)
+					{
+						this.ClearFilterCell(xs, xp);
+					}
+					else
+					{
+						EditType editType = Janus.Windows.GridEX.EditControls.JNSCA.a(xs);
+						// A check-box filter cell with no value gets false as its editor value
+						// before the operator is stored.
+						if (editType == EditType.CheckBox && xp.Cells[xs].Value == null
+							&& xz != null)
+						{
+							xz.a((object)false);
+						}
+
+						xs.FilterRowComparison =
+							(ConditionOperator)value.Value;
+						xp.Cells[xs].DataChanged = true;
+
+						ApplyFilterRowKeepingSelection();
+
+						// If Row has moved away from -2 after reapplying, j(false) runs, and
+						// editing restarts only when ym is set.
+						if (Row != -2)
+						{
+							this.j(false);
+
+							if (ym)
+							{
+								this.StartCellEdit(false, '\0', false);
+							}
+						}
+					}
+				}
+
+				this.Cursor = Cursors.Default;
+				if (yd != null)
+				{
+					yd.Dispose();
+					yd = null;
+				}
+			}
+		}
+
+		#endregion
+
+		#region CheckRow/UncheckRow
+		/// <summary>
+		/// ye guards re-entry: while j(xq) redraws after a refused change, a nested call returns at
+		/// once. this.a must approve the change from the old state to the new one. On refusal, the
+		/// row is redrawn and no event is raised.
+		/// </summary>
+		internal void SetCurrentRowChecked(bool value)
+		{
+			if (ye)
+				return;
+
+			RowCheckState rowCheckState = xq.CheckState;
+			if (this.RowCheckStateBehavior ==
+								Janus.Windows.GridEX.RowCheckStateBehavior.CheckStateDependsOnChild)
+			{
+				RowCheckState newCheckState = RowCheckState.Checked;
+				if (!value)
+					newCheckState = RowCheckState.Unchecked;
+				// In CheckStateDependsOnChild mode the new CheckState is assigned and j(xq) runs.
+				// The other branch sets IsChecked instead.
+				if (!this.a(xq, CheckStateChangeType.RowChange,
+													  rowCheckState,
+													  newCheckState))
+				{
+					ye = true;
+					this.j(xq);
+					ye = false;
+					return;
+				}
+				xq.CheckState = newCheckState;
+				this.j(xq);
+			}
+			else
+			{
+				RowCheckState newCheckState = RowCheckState.Unchecked;
+				if (value)
+					newCheckState = RowCheckState.Checked;
+				if (!this.a(xq, CheckStateChangeType.RowChange,
+												rowCheckState,
+												newCheckState))
+				{
+					ye = true;
+					this.j(xq);
+					ye = false;
+					return;
+				}
+				xq.IsChecked = value;
+			}
+			// The event reports the state read back from xq.CheckState, so it carries whatever the
+			// setter stored.
+			OnRowCheckStateChanged(new RowCheckStateChangeEventArgs(xq, CheckStateChangeType.RowChange,
+							rowCheckState,
+												xq.CheckState));
+		}
+		#endregion
+
+		#region EditControl events
+
+		/// <summary>
+		/// Needs a current column, row and editor. Selector columns turn the editor value into the
+		/// row's check state. Other columns mark the cell changed and, on a row's first change, may
+		/// add a new row and raise FirstChange.
+		/// </summary>
+		private void OnEditorValueChanged(object sender, System.EventArgs e)
+		{
+			if (xs != null && xq != null && xz != null)
+			{
+				if (xs.ActAsSelector)
+				{
+					object value = xz.k();
+					bool cv = false;
+
+					// A RowCheckState value counts as checked only when it is Checked. Any other
+					// value is read as a bool.
+					if (value is RowCheckState)
+					{
+						RowCheckState rowCheckState = (RowCheckState)value;
+						if (rowCheckState == RowCheckState.Checked)
+							cv = true;
+					}
+					else
+					{
+						cv = (bool)value;
+					}
+
+					SetCurrentRowChecked(cv);
+				}
+				else
+				{
+					EnsureVisible();
+
+					// First change to the row. A new-record row on a table whose new row sits at
+					// the bottom gets an extra new row. Filter rows skip FirstChange, but all rows
+					// reach f(xq).
+					if (!xq.a())
+					{
+						if (xq.RowType == RowType.NewRecord &&
+							xq.Table.a() == Janus.Windows.GridEX.NewRowPosition.BottomRow)
+						{
+							((Janus.Data.JanusNewDataRow)xq.a()).AddExtraNewRow();
+							// Invalidate followed by Update repaints at once, so the extra row is
+							// drawn before k(true) runs.
+							this.Invalidate();
+							this.Update();
+							k(true);
+						}
+
+						if (xq.RowType != RowType.FilterRow)
+						{
+							xq.Cells[xs].DataChanged = true;
+							OnFirstChange(new RowActionEventArgs(xq));
+						}
+
+						f(xq);
+					}
+
+					xq.Cells[xs].DataChanged = true;
+				}
+
+				// Data rows raise CellValueChanged. A filter row in WhenValueChanges mode
+				// reapplies the filter immediately instead.
+				if (xq != null)
+				{
+					if (xq.RowType != RowType.FilterRow)
+						OnCellValueChanged(new ColumnActionEventArgs(xs));
+					else if (afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
+						ApplyFilterRowKeepingSelection();
+				}
+			}
+		}
+		#endregion
+
+		#region ITextBoxOwner Members
+
+		/// <summary>
+		/// yg is true only while the editor's key event is re-raised through the grid's own key
+		/// handlers, so code they run can check it.
+		/// </summary>
+		private void OnEditorKeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			yg = true;
+
+			OnKeyDown(e);
+
+			yg = false;
+		}
+
+		private void OnEditorKeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			yg = true;
+			this.OnKeyUp(e);
+			yg = false;
+		}
+
+		private void OnEditorKeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		{
+			yg = true;
+			OnKeyPress(e);
+			yg = false;
+		}
+		#endregion
+
+		#region Delete row method
+
+		/// <summary>
+		/// Deletes the selected records.
+		/// </summary>
+		public void Delete()
+		{
+			// Does nothing when nothing is selected.
+			if (xw.Count <= 0)
+			{
+				return;
+			}
+
+			// tempPosition starts at Row and drops to the lowest non-negative position among
+			// collected rows. After deletion the grid moves there, or one row up when that
+			// position is past the end. Example: Row 7 with rows 3 and 5 selected gives 3; if only
+			// 3 rows remain, row 2 is used.
+			int tempPosition = Row;
+
+			// The selection is sorted so that the reversed list below deletes later rows first.
+			xw.Sort();
+			System.Collections.ArrayList dataRowsToDelete = new System.Collections.ArrayList(xw.Count);
+			foreach (Janus.Windows.GridEX.GridEXSelectedItem selectedItem in xw)
+			{
+				// Only data rows whose table passes Table.k() are collected. Other selected items
+				// are ignored, and an empty result returns before any event.
+				if (selectedItem.bnw is JanusDataRow && selectedItem.Table.k())
+				{
+					dataRowsToDelete.Add(selectedItem.bnw);
+
+					if (
+						selectedItem.Position >= 0 &&
+						selectedItem.Position < tempPosition
+						)
+					{
+						tempPosition = selectedItem.Position;
+					}
+				}
+			}
+			if (dataRowsToDelete.Count == 0)
+			{
+				return;
+			}
+
+			// DeletingRecords can cancel the whole batch before anything is changed.
+			System.ComponentModel.CancelEventArgs e23 = new System.ComponentModel.CancelEventArgs(false);
+			this.OnDeletingRecords(e23);
+			if (e23.Cancel)
+			{
+				return;
+			}
+
+			this.j(false);
+			this.CancelCurrentEdit();
+
+
+			// Delete records
+			int flag1 = 0;
+			// xx is true and xy false while rows are deleted. xx is cleared in finally, and xy is
+			// set again after it.
+			xx = true;
+			xy = false;
+
+			try
+			{
+				dataRowsToDelete.Reverse();
+				// When un is set, the PositionChanged handler on um is detached for the loop and
+				// attached again in finally.
+				if (un)
+				{
+					um.PositionChanged -= new System.EventHandler(this.a);
+				}
+
+				for (int i = 0; i < dataRowsToDelete.Count; i++)
+				{
+					Janus.Data.JanusDataRow dataRow = (Janus.Data.JanusDataRow)dataRowsToDelete[i];
+					// Rows that refuse deletion, or whose DeletingRecord handler cancels, are
+					// skipped. flag1 counts only rows actually deleted.
+					if (dataRow.CanDelete())
+					{
+						Janus.Windows.GridEX.GridEXRow gridExRow = this.g(dataRow);
+						gridExRow.b(false);
+
+						Janus.Windows.GridEX.RowActionCancelEventArgs e2 = new Janus.Windows.GridEX.RowActionCancelEventArgs(gridExRow);
+						this.OnDeletingRecord(e2);
+
+						if (e2.Cancel)
+						{
+							continue;
+						}
+
+						dataRow.Delete();
+						flag1++;
+					}
+				}
+			}
+			catch (System.Exception exception1)
+			{
+				// HandleAnError gets throwIfNotHandle true, so the exception is rethrown when
+				// EventErrorHandling is off. The finally block still restores the position and
+				// handlers.
+				this.HandleAnError(exception1, true);
+			}
+			finally
+			{
+				// afd is clamped against RecordCount, while the row the grid moves to is clamped
+				// against RowCount.
+				if (tempPosition < RecordCount)
+				{
+					afd = tempPosition;
+				}
+				else
+				{
+					afd = tempPosition - 1;
+				}
+
+				if (un)
+				{
+					um.PositionChanged += new System.EventHandler(this.a);
+				}
+				xx = false;
+				if (tempPosition < RowCount)
+				{
+					this.n(tempPosition);
+				}
+				else
+				{
+					this.n(tempPosition - 1);
+				}
+			}
+			xy = true;
+			// RecordsDeleted and SelectionChanged are raised only if at least one row was deleted.
+			// Refresh runs either way.
+			if (flag1 > 0)
+			{
+				this.OnRecordsDeleted(System.EventArgs.Empty);
+				this.EnsureVisible();
+				OnSelectionChanged(System.EventArgs.Empty);
+			}
+
+			this.Refresh();
+		}
+
+		#endregion
+
+		#region Delete row without multiSelection
+
+		/// <summary>
+		/// Deletes one Record row without raising DeletingRecords or DeletingRecord and without
+		/// checking CanDelete. Null or non-record rows are ignored. The new position follows the
+		/// same rule as Delete(), and no RecordsDeleted event is raised.
+		/// </summary>
+		internal void Delete(Janus.Windows.GridEX.GridEXRow gridExRow)
+		{
+			// Delete record
+			bool flag1 = false;
+
+			if (gridExRow != null && gridExRow.RowType == RowType.Record)
+			{
+				int tempPosition = Row;
+
+				xw.Sort();
+				if (gridExRow.Position >= 0 && gridExRow.Position < tempPosition)
+				{
+					tempPosition = gridExRow.Position;
+				}
+
+				this.j(false);
+				this.CancelCurrentEdit();
+
+				xx = true;
+				xy = false;
+				try
+				{
+					if (un)
+					{
+						um.PositionChanged -= new System.EventHandler(this.a);
+					}
+					gridExRow.b(false);
+					gridExRow.a().Delete();
+					flag1 = true;
+				}
+				catch (System.Exception exception1)
+				{
+					this.HandleAnError(exception1, true);
+				}
+				finally
+				{
+					if (tempPosition < RecordCount)
+					{
+						afd = tempPosition;
+					}
+					else
+					{
+						afd = tempPosition - 1;
+					}
+					if (un)
+					{
+						um.PositionChanged += new System.EventHandler(this.a);
+					}
+					xx = false;
+					if (tempPosition < RowCount)
+					{
+						this.n(tempPosition);
+					}
+					else
+					{
+						this.n(tempPosition - 1);
+					}
+				}
+
+				xy = true;
+				if (flag1)
+				{
+					this.EnsureVisible();
+					OnSelectionChanged(System.EventArgs.Empty);
+				}
+				this.Refresh();
+			}
+		}
+
+		#endregion
+
+		#region OnValidating
+
+		/// <summary>
+		/// yh is true for the whole validation. Focus change is cancelled when aE() fails to end
+		/// editing.
+		/// </summary>
+		protected override void OnValidating(System.ComponentModel.CancelEventArgs e)
+		{
+			yh = true;
+			EditMode editMode = this.EditMode;
+
+			if (!aE())
+				e.Cancel = true;
+
+			// When aej is set, pending changes go through UpdateData. A failure restores the
+			// previous EditMode and cancels. A filter row without changes is also passed to
+			// UpdateData, and that result is not checked.
+			if (!e.Cancel && aej)
+			{
+				if (DataChanged)
+				{
+					if (!UpdateData())
+					{
+						this.EditMode = editMode;
+						e.Cancel = true;
+					}
+				}
+				else if (xq != null && xq.RowType == RowType.FilterRow)
+				{
+					UpdateData();
+				}
+			}
+
+			// Llama al evento de validacion que puede cancelar el evento
+			base.OnValidating(e);
+
+			// j(false) runs only when neither this method nor any Validating handler cancelled.
+			if (!e.Cancel)
+				this.j(false);
+
+			yh = false;
+		}
+		#endregion
+
+		#region HandleAnError
+
+		/// <summary>
+		/// With EventErrorHandling (yi) on, Error is raised with DisplayErrorMessage preset from
+		/// throwIfNotHandle. If it stays true, the message is shown and focus returns through
+		/// JNSCK.cme when the grid held it. With it off, the exception is rethrown only when
+		/// throwIfNotHandle is set; otherwise it is dropped.
+		/// </summary>
+		private void HandleAnError(Exception ex, bool throwIfNotHandle)
+		{
+			if (yi)
+			{
+				ErrorEventArgs ea = new ErrorEventArgs(ex);
+				ea.DisplayErrorMessage = throwIfNotHandle;
+				OnError(ea);
+
+				if (ea.DisplayErrorMessage)
+				{
+					bool contains = ContainsFocus;
+					MessageBox.Show(ea.ErrorMessage);
+					if (contains)
+						JNSCK.cme(this);
+				}
+
+				return;
+			}
+
+			if (throwIfNotHandle)
+				throw ex;
+		}
+		#endregion
+
+		#region EventErrorHandling
+
+		/// <summary>
+		/// Indicates whether the Error event should be raised when an exception occurs.
+		/// </summary>
+		[Description("Indicates whether the Error event should be raised when an exception occurs.")]
+		[DefaultValue(true)]
+		public bool EventErrorHandling
+		{
+			get { return yi; }
+			set { yi = value; }
+		}
+		#endregion
+
+		#region Grid EX events
+
+		private void OnControlEnter(System.Object sender, System.EventArgs e)
+		{
+			F();
+		}
+
+		private void OnControlLeave(System.Object sender, System.EventArgs e)
+		{
+			G();
+		}
+
+		#endregion
+
+		#region IsSelectableColumn, IsSelectableCell
+
+		/// <summary>
+		/// Both helpers test against current state: one pairs a position with the current column
+		/// xs, the other pairs a column with the current row's position.
+		/// </summary>
+		private bool IsSelectablePosition(int position)
+		{
+			return this.IsSelectable(position, xs);
+		}
+
+		private bool IsSelectableColumn(Janus.Windows.GridEX.GridEXColumn columnId)
+		{
+			return this.IsSelectable(xq.Position, columnId);
+		}
+
+		/// <summary>
+		/// Is Selectable cell
+		/// </summary>
+		/// <param name="position"></param>
+		/// <param name="column"></param>
+		/// <returns></returns>
+		private bool IsSelectableCellAt(int position, int column)
+		{
+			// Rows are resolved as follows. Positions below -2, or -1 when an() is false, give no
+			// row. Position ay() maps to the row from uh.a(), and positions past RowCount-1 give
+			// none. Others come from uh.a(position).
+			Janus.Windows.GridEX.GridEXRow row;
+			Janus.Windows.GridEX.GridEXColumn columnId = null;
+			if (
+				position < -2 ||
+				(position == -1 && !an()))
+			{
+				row = null;
+			}
+			else if (position == ay())
+			{
+				row = this.g((Janus.Data.JanusRow)uh.a());
+			}
+			else if (position > RowCount - 1)
+			{
+				row = null;
+			}
+			else
+			{
+				row = this.g(uh.a(position));
+			}
+
+			if (row != null &&
+				column >= 0 && column < row.Table.Columns.Count)
+			{ // Row exists, Column is in the collection
+
+				Janus.Windows.GridEX.GridEXColumn currentColumn = d(row);
+				if (currentColumn != null)
+				{
+
+					// Columns before d(row)'s position must be visible, in a visible column set
+					// and pass IsSelectableCell. A rejected column recurses with column+1, walking
+					// right until one passes or d(row)'s column is reached. Example: column 2
+					// hidden, column 3 selectable, d(row) at 5 gives column 3.
+					if (column < currentColumn.Position)
+					{
+						Janus.Windows.GridEX.GridEXColumn dataColumn = row.Table.Columns.GetColumnInPosition(column);
+
+						bool isVisible = dataColumn.Visible;
+						if (dataColumn.ColumnSet != null && !dataColumn.ColumnSet.Visible)
+							isVisible = false;
+
+						if (IsSelectableCell(row, dataColumn) && isVisible != false)
+						{
+							columnId = dataColumn;
+						}
+						else
+						{
+							return IsSelectableCellAt(position, column + 1);
+						}
+					}
+					else
+						columnId = currentColumn;
+				}
+			}
+			else
+				columnId = null;
+
+			return this.IsSelectable(position, columnId);
+		}
+		#endregion
+
+		#region IsCurrent, IsSelectable, IsItemSelectable, DidMouseMoveCell
+
+		/// <summary>
+		/// Items without a grid row, or whose row returns null from a(), count as selectable.
+		/// Filter-row items are checked at position -2 with their column. Expand boxes and group
+		/// headers are checked by row only. Other items use the row position and column, passing
+		/// touchingCheckBox through.
+		/// </summary>
+		private bool IsItemSelectable(Janus.Windows.GridEX.Internal.JNSCY LI_3, bool touchingCheckBox)
+		{
+			if (LI_3 != null && LI_3.bat.GridEXRow != null && LI_3.bat.GridEXRow.a() != null)
+			{
+
+				if (LI_3.bat.GridEXRow.RowType == RowType.FilterRow)
+					return this.a(-2, LI_3.bau, touchingCheckBox);
+				else if (LI_3.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.SelfReferencingExpandBox)
+					return this.IsSelectable(LI_3.bat.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
+				else if (LI_3.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+					return this.IsSelectable(LI_3.bat.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
+				else return this.a(LI_3.bat.GridEXRow.Position, LI_3.bau, touchingCheckBox);
+			}
+
+			return true;
+		}
+
+		internal bool PendingState
+		{
+			get { return yj; }
+			set { yj = value; }
+		}
+		#endregion
+
+		#region Row and Column IsSelectable, Selectable, SelectableCell
+		/// <summary>
+		/// Same as the three-argument a with touchingCheckBox false.
+		/// </summary>
+		private bool IsSelectable(int position, Janus.Windows.GridEX.GridEXColumn column)
+		{
+			return this.a(position, column, false);
+		}
+
+		/// <summary>
+		/// Cell is selectable
+		/// </summary>
+		/// <param name="row"></param>
+		/// <param name="column"></param>
+		/// <returns></returns>
+		private static bool IsSelectableCell(Janus.Windows.GridEX.GridEXRow row, Janus.Windows.GridEX.GridEXColumn column)
+		{
+			// A cell needs a row and a column that is both Selectable and Visible. In
+			// UseColumnSets layout the column also needs bdu set and a visible ColumnSet.
+			if (row == null || column == null || !column.Selectable || !column.Visible)
+				return false;
+
+			if (column.Table != null && column.Table.CellLayoutMode == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
+				if (column.bdu == null || !column.ColumnSet.Visible)
+					return false;
+
+			// Each row type maps to one SelectableCells flag, except that group headers always
+			// pass and unlisted row types never do. Example: a column with only RowCells set is
+			// selectable in record rows but not in the new row or the filter row.
+			switch (row.RowType)
+			{
+				case RowType.FilterRow:
+					return (column.SelectableCells & SelectableCells.FilterRowCells) != 0;
+				case RowType.NewRecord:
+					return (column.SelectableCells & SelectableCells.NewRowCells) != 0;
+				case RowType.GroupFooter:
+					return (column.SelectableCells & SelectableCells.GroupTotalRowCells) != 0;
+				case RowType.GroupHeader:
+					return true;
+				case RowType.Record:
+					return (column.SelectableCells & SelectableCells.RowCells) != 0;
+				case RowType.TotalRow:
+					return (column.SelectableCells & SelectableCells.TotalRowCells) != 0;
+				default:
+					return false;
+			}
+		}
+		#endregion
+
+	}
+}

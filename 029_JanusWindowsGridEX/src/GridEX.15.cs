@@ -1,0 +1,1377 @@
+/*
+ * Moves the grid's selected cell, commits or discards the in-place edit and the row edit, and
+ * keeps the edit control placed over its cell. moveCurrentCell raises CurrentCellChanging, ends
+ * any open edit through tryEndEdit, commits the row through UpdateData when the row changes, moves
+ * um.Position to the matching data row and then raises CurrentCellChanged. tryEndEdit moves the
+ * edit control out of xz into aev while it converts the value and raises ParseEditValue and
+ * UpdatingCell; every refusal puts the control back into xz and returns false, and success
+ * detaches its events and hides it. endEdit and cancelEdit choose their steps from the RowType of
+ * xq, and ensureEdit calls BeginEdit on xq with the um handlers detached. The flags yk and afh are
+ * set around data source changes that the grid makes itself.
+ */
+#pragma warning disable 1591
+#pragma warning disable 1587
+#pragma warning disable 0168
+#pragma warning disable 660
+#pragma warning disable 661
+#pragma warning disable 169
+#pragma warning disable 1574
+namespace Janus.Windows.GridEX
+{
+	using System;
+	using System.Collections;
+	using System.ComponentModel;
+	using System.Globalization;
+	using System.Drawing;
+	using System.Windows.Forms;
+	using System.Data;
+
+	using Janus.Data;
+	using Janus.Windows.GridEX.EditControls;
+
+	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, System.ComponentModel.ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Windows.GridEX.Internal.JNSAD, Janus.Windows.GridEX.Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+    {
+        #region Private methods
+        /// <summary>
+        /// Returns false when the move is refused: the changing event is cancelled, the open edit
+        /// cannot end, UpdateData fails, or the filter row guard below applies. A column from a
+        /// different table than the target row is replaced by the column e(row) returns.
+        /// </summary>
+        private bool moveCurrentCell(int rowIndex, Janus.Windows.GridEX.GridEXColumn column, bool invalidate)
+        {
+            Janus.Windows.GridEX.GridEXRow row = this.j(rowIndex);
+            Janus.Windows.GridEX.GridEXColumn col;
+
+            // A null row or column leaves col null, so only the row is moved.
+            if (column != null && row != null)
+            {
+                if (row != null && column.Table == row.Table)
+                {
+                    col = column;
+
+                    // When c(row, col) is false, the request goes to l with the column's bcs or
+                    // bct, chosen by CellLayoutMode, and that result is returned without running
+                    // the rest of the method.
+                    if (!this.c(row, col))
+                    {
+                        if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                            return this.l(rowIndex, col.bcs);
+                        else
+                            return this.l(rowIndex, col.bct);
+                    }
+                }
+                else
+                {
+                    col = this.e(row);
+                }
+
+                // Outside Table view the column is kept only when the flag read through JNSDN for
+                // the row's data, held in group, is true.
+                if (col != null && vf != View.Table)
+                {
+                    bool group = Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b();
+
+                    if (!group)
+                        col = null;
+                }
+            }
+            else
+            {
+                col = null;
+            }
+
+            // The same row and column are already held, so it succeeds without raising any events.
+            if (row == xq && col == xs)
+                return true;
+
+            // The move is refused, with no events, when it would leave xq while xq is also xp, afx
+            // is WhenReturnKeyIsPressed and xq.a() returns true.
+            if (xq != null && row != xq && xq == xp && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenReturnKeyIsPressed && xq.a())
+            {
+                return false;
+            }
+
+            // Both the changing and changed events are skipped while afh is set; cancelEdit sets
+            // afh around its row reset.
+            Janus.Windows.GridEX.CurrentCellChangingEventArgs e = new CurrentCellChangingEventArgs(row, col, false);
+            if (!afh)
+                OnCurrentCellChanging(e);
+
+            if (e.Cancel)
+                return false;
+
+            // The open edit must end first; a value that is rejected keeps the cell where it is.
+            if (!tryEndEdit())
+                return false;
+
+            // When yd is set, the drop list is closed through the JNSB interface before the row is
+            // touched again.
+            if (yd != null)
+                ((JNSB) this).OnDropListHide(true);
+
+            // "row" could have been modified by EndEdit (case when sorted by the edited column).
+            row = this.j(rowIndex);
+            // A value other than -1 in wl drops the column from the move.
+            if (wl != -1)
+                col = null;
+            // Entering another row commits the row being left; if that fails, the selection stays
+            // put.
+            if (row != xq)
+            {
+                if (!UpdateData())
+                    return false;
+
+                // An index that t rejects is clamped to the last row, so rowIndex 12 with RowCount
+                // 10 becomes 9. The value -3 is left as it is and later leads to b being given a
+                // null row.
+                if (!this.t(rowIndex) && rowIndex != -3)
+                    rowIndex = RowCount - 1;
+
+                if (rowIndex != -3)
+                {
+                    // The row object fetched before the commit can be stale afterwards, because it
+                    // moved, lost its data manager or is hidden. It is fetched again, and
+                    // invalidate is turned off so a() later gets false. Total and new data rows
+                    // are always fetched again but keep invalidate.
+                    if (row == null || row.a() == null || row.Position != rowIndex || row.a().DataSourceManager == null || !row.IsVisible)
+                    {
+                        invalidate = false;
+                        row = this.j(rowIndex);
+                    }
+                    else if ((row.a() is JanusTotalRow))
+                    {
+                        row = this.j(rowIndex);
+                    }
+                    else if ((row.a() is JanusNewDataRow))
+                    {
+                        row = this.j(rowIndex);
+                    }
+                    // f runs on xq both before and after b, so it reaches the row held before b
+                    // and the one held after it.
+                    this.f(xq);
+                    this.b(row, true);
+                    this.f(xq);
+                }
+                else
+                {
+                    this.f(xq);
+                    this.b((GridEXRow)null, true);
+                }
+            }
+            else if (xs != col)
+                this.f(xq);
+
+            // tryEndEdit runs again after the row switch, and its result is not checked.
+            tryEndEdit();
+
+            // xs takes col only when xq exists and belongs to the column's table; otherwise it
+            // becomes null.
+            xs = xq != null && col != null && xq.Table == col.Table ? col : null;
+            if (row != null)
+            {
+                // A row whose Position is -1 is replaced by xq for the position sync below.
+                if (row.Position == -1)
+                    row = xq;
+                // When um is set and yj is true, um.Position moves to the DataRowIndex of the
+                // row's data. When there is no data row but the list has items, it moves to 0. yk
+                // stays true during the assignment. A failure is shown through a(ex, true), yk is
+                // cleared, and the handler a(um, EventArgs.Empty) is called directly. The
+                // assignment is made only when the row's data has a ParentCollection.
+                if (um != null && yj)
+                {
+                    JanusDataRow r = Janus.Windows.GridEX.Data.JNSDN.coc(row.a());
+                    int position = -1;
+
+                    if (r != null)
+                    {
+                        position = r.DataRowIndex;
+                    }
+                    else if (um.Count > 0)
+                    {
+                        position = 0;
+                    }
+
+                    if (position != -1 && um.Position != position)
+                    {
+                        yk = true;
+
+                        if (row.a().ParentCollection != null)
+                        {
+                            try
+                            {
+                                um.Position = position;
+                            }
+                            catch (System.Exception ex)
+                            {
+                                this.a(ex, true);
+                                yk = false;
+                                this.a((object)um, EventArgs.Empty);
+                            }
+                        }
+                        yk = false;
+                    }
+                }
+            }
+
+            // A filter row with afx set to WhenValueChanges applies its values through UpdateData
+            // on every move.
+            if (xq != null && xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && afx == Janus.Windows.GridEX.FilterRowUpdateMode.WhenValueChanges)
+            {
+                UpdateData();
+            }
+
+            EnsureVisible();
+
+            // With AutoEdit on and focus inside the grid, a(invalidate, '\0', false) runs.
+            // invalidate is forced false when the column finally held in xs differs from the one
+            // requested.
+            if (ym && ContainsFocus)
+            {
+                if (xs != column)
+                    invalidate = false;
+                this.a(invalidate, '\0', false);
+            }
+
+            if (!afh)
+                OnCurrentCellChanged(EventArgs.Empty);
+
+            return true;
+        }
+		#endregion
+		#region Editing
+		#region IEditableObject members
+
+		/// <summary>
+		/// Ends the open edit and keeps its value.
+		/// </summary>
+		private bool tryEndEdit()
+		{
+			return tryEndEdit(true);
+		}
+		/// <summary>
+		/// Returns true when there is no edit to end, or when the edit ended. Returns false when
+		/// the value was refused, with the control left in xz. With update false, a changed value
+		/// is thrown away. Nothing happens while yf is set. During processing xz is null and the
+		/// control sits in aev, so handlers raised here see no open edit.
+		/// </summary>
+		private bool tryEndEdit(bool update)
+		{
+			JNSCA ec = xz;
+			if (ec != null && yf == null)
+			{
+				aev = ec;
+				xz = null;
+				// The value is processed only when xq, its a() and xs are all set; otherwise the
+				// control is just closed below.
+				if (xq != null && xq.a() != null && xs != null)
+				{
+					ec.d(false);
+					GridEXColumn column = xs;
+
+					object value = null;
+					bool dataChanged = false;
+					bool discard = false;
+					Exception ex = null;
+
+                    // Selector columns never write a value: update is forced off.
+                    if (CurrentColumn.ActAsSelector)
+					    update = false;
+
+					// For a Custom editor the EndCustomEdit handler supplies the value and
+					// DataChanged. CancelUpdate starts as the opposite of update.
+					if (ec.m() == EditType.Custom)
+					{
+						EndCustomEditEventArgs ecuce = new EndCustomEditEventArgs(xq, ec.c(), ec.p(), ec.n());
+						ecuce.CancelUpdate = !update;
+						OnEndCustomEdit(ecuce);
+
+						// g, the handler that addEditControlEvents attaches to the control, runs
+						// with xz briefly restored so it sees the control, and xz is cleared again
+						// afterwards.
+						if (ecuce.DataChanged)
+						{
+							xz = ec;
+							this.g(ec, EventArgs.Empty);
+							xz = null;
+						}
+
+                        // A handler that sets CancelUpdate during a commit keeps the editor open
+                        // and makes the caller's move fail.
+                        if (ecuce.CancelUpdate && update) 
+                        {
+                            this.xz = ec;
+                            this.aev = null;
+                            Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+                            return false;
+                        }
+
+						dataChanged = ecuce.DataChanged;
+						value = ecuce.Value;
+					}
+					else if (ec.l())
+					{
+						if (update)
+						{
+							bool setEditValueTarget = false;
+							// An invalid masked text is passed to InputMaskError. CancelUpdate
+							// keeps editing, DiscardChanges turns update off so the value is
+							// dropped, and ContinueUpdate takes the raw text as the value and
+							// skips reading it from the control.
+							if (update && ec.o() != null && !ec.o().IsTextValid())
+							{
+								InputMaskErrorEventArgs ipmeare = new InputMaskErrorEventArgs(ec.c(), ec.o().Text, InputMaskErrorAction.CancelUpdate);
+								OnInputMaskError(ipmeare);
+
+								switch (ipmeare.Action)
+								{
+									case InputMaskErrorAction.CancelUpdate:
+										xz = ec;
+										Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+										return false;
+									case InputMaskErrorAction.DiscardChanges:
+										update = false;
+										break;
+									case InputMaskErrorAction.ContinueUpdate:
+										value = ipmeare.Text;
+										setEditValueTarget = true;
+										break;
+                                    default:
+                                        break;
+								}
+							}
+							// The list check runs only for LimitToList columns when ec.q() is
+							// true, and never for the filter row.
+							if (update && ec.c().LimitToList && ec.q() && xq.RowType != RowType.FilterRow)
+							{
+								// For multiple values each entry is looked up in EditValueList,
+								// then ValueList, then DropDown. A null table skips the check.
+								// Every entry that is not found raises NotInList: Cancel keeps
+								// editing, and otherwise ec.v() runs and the loop goes on.
+								if (ec.c().MultipleValues)
+								{
+									if (ec.k() is IList)
+									{
+										IList values = (IList)ec.k();
+
+										ILookUpTable table = null;
+
+										if (ec.c().HasValueList)
+										{
+											if (ec.c().EditValueList != null)
+												table = ec.c().EditValueList;
+											else
+												table = ec.c().ValueList;
+										}
+										else
+										{
+											table = ec.c().DropDown;
+										}
+
+										foreach (object o in values)
+										{
+											string s = string.Concat(o);
+											if (table != null && table.GetItemFromValue(o) == null)
+											{
+												NotInListEventArgs args = new NotInListEventArgs(ec.c(), s,true);
+												OnNotInList(args);
+
+												if (args.Cancel)
+												{
+													xz = ec;
+													aev = null;
+													Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+													return false;
+												}
+												else
+												{
+													ec.v();
+                                                }
+											}
+										}
+									}
+								}
+								else
+								{
+									// A single value raises NotInList here with no lookup of its
+									// own; ec.q() has already gated it. The text is empty when
+									// ec.k() is null, and a cancel selects xz through Select
+									// instead of cme.
+									string textValue = "";
+									if (ec.k() != null)
+										textValue = Janus.Windows.GridEX.Internal.JNSCK.a(ec.k());
+
+									NotInListEventArgs d = new NotInListEventArgs(ec.c(), textValue,true);
+									OnNotInList(d);
+
+									if (d.Cancel)
+									{
+										xz = ec;
+										aev = null;
+										xz.Select();
+										return false;
+									}
+									else
+									{
+										ec.v();
+									}
+								}
+							}
+							if (!setEditValueTarget)
+							{
+								value = ec.k();
+
+                                // A NumericEdit whose a() returns true gives its Text in place of
+                                // the value from k().
+                                NumericEdit numericEdit = ec.t() as NumericEdit;
+                                if (numericEdit != null && numericEdit.a())
+                                    value = numericEdit.Text;
+
+                                // A filter row that compares by text takes the text shown by
+                                // ec.p().
+                                if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.c().CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text && !ec.c().MultipleValues && ec.p() != null)
+                                    {
+                                        value = ec.p().Text;
+                                    }
+							}
+
+							object convertedValue = null;
+							try
+							{
+								// The target type is the column Type, except that a text-compare
+								// filter row always uses string.
+								Type t = ec.c().Type;
+							    if (this.xq.RowType == Janus.Windows.GridEX.RowType.FilterRow && ec.c().CompareTarget == Janus.Windows.GridEX.ColumnCompareTarget.Text)
+							        t = typeof(string);
+
+								if (!ec.c().MultipleValues)
+								{
+									// Conversion runs only when the value's type differs from the
+									// target. An empty string on a normal row becomes the column
+									// default from b. A DateTime string is read with ParseExact
+									// and FormatString, and if that fails with Parse in the
+									// current culture. Other strings go through JNSCK. A
+									// non-string value that is not assignable tries JNSCK, then
+									// Convert.ChangeType, so a long 5 for an int column becomes 5
+									// if JNSCK returns null.
+									if (value != null && value != DBNull.Value && value.GetType() != t)
+									{
+										string str = value as string;
+										if (str != null)
+										{
+											if (str.Length == 0 && this.xq.RowType != RowType.FilterRow)
+												convertedValue = ec.c().b(xq.DataRow);
+											else
+											{
+                                                if (t == typeof(DateTime))
+                                                {
+                                                    try
+                                                    {
+                                                        convertedValue = DateTime.ParseExact((string)value, ec.c().FormatString, CultureInfo.CurrentCulture, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
+                                                    }
+                                                    catch
+                                                    {
+                                                        // Read using current culture.
+                                                        convertedValue = DateTime.Parse((string)value, (IFormatProvider)null, DateTimeStyles.AllowLeadingWhite | DateTimeStyles.AllowTrailingWhite | DateTimeStyles.AllowInnerWhite | DateTimeStyles.NoCurrentDateDefault);
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    convertedValue = Janus.Windows.GridEX.Internal.JNSCK.a(str, t, Janus.Windows.GridEX.Internal.JNSCK.a());
+                                                }
+											}
+										}
+										else if (t.IsAssignableFrom(value.GetType()))
+											convertedValue = value;
+										else
+										{
+											convertedValue = Janus.Windows.GridEX.Internal.JNSCK.a(value, t);
+											if (convertedValue == null && value != null)
+												convertedValue = System.Convert.ChangeType(value, t);
+										}
+									}
+									else if (value == null && this.xq.RowType != RowType.FilterRow)
+										convertedValue = ec.c().b(xq.DataRow);
+									else
+										convertedValue = value;
+								}
+								else
+								{
+									convertedValue = value;
+								}
+							}
+							catch (Exception e)
+							{
+								ex = e;
+							}
+
+							// A null result on a normal row is replaced by the default that
+							// CurrentColumn.b gives for the data row.
+							if (convertedValue == null && this.xq.RowType != RowType.FilterRow)
+								convertedValue = CurrentColumn.b(xq.DataRow);
+
+							// Raise the event;
+							ParseEditValueEventArgs pevea = new ParseEditValueEventArgs(xq, ec.c(), convertedValue, value);
+							pevea.ParseException = ex;
+							// The handler may replace ConvertedValue and set or clear
+							// ParseException. dataChanged becomes true for every non-custom
+							// commit, even when the value is unchanged.
+							OnParseEditValue(pevea);
+
+							// Assign the converted value.
+							value = pevea.ConvertedValue;
+							ex = pevea.ParseException;
+							dataChanged = true;
+						}
+					}
+
+					if (dataChanged)
+					{
+						if (update)
+						{
+							// An empty string is turned into the column default from b before
+							// UpdatingCell, on filter rows as well.
+							string svalue = value as string;
+							if (svalue != null && svalue.Length == 0)
+								value = column.b(xq.DataRow);
+
+							// UpdatingCell is raised only for normal rows, with yl holding the
+							// arguments while it runs. A handler that sets Value to something
+							// different drops the earlier failure: for example, a parse error on
+							// "abc" followed by a Value of 0 writes 0.
+							UpdatingCellEventArgs ecuce = new UpdatingCellEventArgs(ec.c(), ec.n(), value);
+							if (this.xq.RowType != RowType.FilterRow)
+							{
+								yl = ecuce;
+								OnUpdatingCell(ecuce);
+								yl = null;
+
+								if (ecuce.Value != null && !ecuce.Value.Equals(value))
+									ex = null;
+							}
+
+							if (ecuce.Cancel == false)
+							{
+								// In CellUpdate mode a normal row is written at once. If row
+								// editing has not started (apy false), ensureEdit and g begin it
+								// for Record and NewRecord rows.
+								if (aer == Janus.Windows.GridEX.UpdateMode.CellUpdate && this.xq.RowType != RowType.FilterRow)
+								{
+									if (ex == null)
+									{
+										try
+										{
+											// Begin editing the row if it is not edited already.
+											if (!xq.apy)
+											{
+												if (xq.RowType == RowType.Record || xq.RowType == RowType.NewRecord)
+												{
+                                                    this.ensureEdit();
+													xq.g();
+												}
+											}
+											// A bound column sets Cells[column].Value and then
+											// refreshes the cell through a, h and e. An
+											// UnboundFetch column only stores the value in the
+											// cell through a.
+											if (!(column.BoundMode == Janus.Windows.GridEX.ColumnBoundMode.UnboundFetch))
+											{
+												xq.Cells[column].Value = ecuce.Value;
+
+												xq.Cells[column.Index].a(xq.Cells[column].Value, true);
+												xq.h();
+												xq.Cells[column.Index].e();      
+											}
+											else
+											{
+												xq.Cells[column.Index].a(ecuce.Value, true);
+											}
+										}
+										catch (Exception exp)
+										{
+											ex = exp;
+										}
+									}
+
+									// A write or parse failure is handled by the column's
+									// InvalidValueAction. Both CancelUpdate choices keep the
+									// editor open and return false; both DiscardChanges choices
+									// report the error and go on to close the editor. The second
+									// argument of a chooses whether a message is shown.
+									if (ex != null && column != null)
+									{
+										switch (column.a())
+										{
+											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
+												this.a(ex, false);
+												xz = ec;
+												aev = null;
+												return false;
+											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
+												this.a(ex, true);
+												xz = ec;
+												aev = null;
+												return false;
+											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
+												this.a(ex, true);
+												break;
+											case Janus.Windows.GridEX.InvalidValueAction.DiscardChanges:
+												this.a(ex, false);
+												break;
+                                            default:
+                                                break;
+										}
+									}
+								}
+								else
+								{
+									// In RowUpdate mode or on a filter row the value goes into the
+									// cell only. A failure under a CancelUpdate action puts
+									// ecuce.Value back into the control, ignoring errors, and
+									// keeps editing. Under the other actions a discard flag is
+									// taken from the column's action.
+									if (ex != null && aer == Janus.Windows.GridEX.UpdateMode.RowUpdate)
+									{
+										bool cancelUpdate = false;
+										switch (column.a())
+										{
+											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdate:
+												this.a(ex, false);
+												cancelUpdate = true;
+												break;
+											case Janus.Windows.GridEX.InvalidValueAction.CancelUpdateAndShowErrorMessage:
+												this.a(ex, true);
+												cancelUpdate = true;
+												break;
+											case Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage:
+											case Janus.Windows.GridEX.InvalidValueAction.ContinueAndShowErrorMessage:
+												this.a(ex, true);
+												break;
+											case Janus.Windows.GridEX.InvalidValueAction.DiscardChanges:
+											case Janus.Windows.GridEX.InvalidValueAction.Continue:
+												this.a(ex, false);
+												break;
+                                            default:
+                                                break;
+                                        }
+										if (cancelUpdate && ec != null)
+										{
+											try
+											{
+												ec.a(ecuce.Value);
+											}
+											catch
+											{
+											}
+											xz = ec;
+											aev = null;
+											Janus.Windows.GridEX.Internal.JNSCK.cme(this.xz);
+											return false;
+										}
+										else
+										{
+											discard = ec.c().a() == Janus.Windows.GridEX.InvalidValueAction.DiscardChanges || ec.c().a() ==
+												Janus.Windows.GridEX.InvalidValueAction.DiscardChangesAndShowErrorMessage;
+										}
+									}
+								    // The cell is updated unless discarding; a filter row with zi
+								    // set to Manual is always updated.
+								    if (!discard || this.xq.RowType == RowType.FilterRow && zi == FilterMode.Manual)
+								    {
+                                        xq.Cells[column.Index].a(ecuce.Value, true);
+								    }
+								}
+
+							    // CellUpdated is raised for every committed normal row cell,
+							    // whichever update mode is in use.
+							    if (xq.RowType != RowType.FilterRow)
+                                    this.OnCellUpdated(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.c()));
+							}
+							else
+							{
+								// A cancelled UpdatingCell puts ecuce.Value back into the control,
+								// keeps the edit open, runs f on xq and returns false.
+								if (ec != null)
+								{
+									try
+									{
+										ec.a(ecuce.Value);
+									}
+									catch
+									{
+									}
+									xz = ec;
+									aev = null;
+									this.f(xq);
+									return false;
+								}
+							}
+						}
+					}
+				}
+				// Reached after success or after a discard. Custom editors get x(). CellEdited is
+				// raised for normal rows. The events are detached and the control hidden. Focus
+				// returns to the grid through cme only when the grid held focus. EditModeChanged
+				// is raised only if no handler has opened a new editor in xz meanwhile.
+				if (ec != null)
+				{
+					xz = null;
+					if (ec.m() == EditType.Custom)
+						ec.x();
+				    if (xq != null && xq.RowType != RowType.FilterRow)
+				        this.OnCellEdited(new Janus.Windows.GridEX.ColumnActionEventArgs(ec.c()));
+
+					removeEditControlEvents(ec);
+
+					if (this.ContainsFocus)
+					{
+						ec.Hide();
+						Janus.Windows.GridEX.Internal.JNSCK.cme(this);
+					}
+					else
+					{
+						ec.Hide();
+					}
+					ec = null;
+					aev = null;
+				    if (xz == null) OnEditModeChanged(EventArgs.Empty);
+				}
+			}
+			return true;
+		}
+		#endregion
+		/// <summary>
+		/// Must detach the same handlers that addEditControlEvents attaches; d and b here pair with
+		/// c and a there. Delegates for the same method and target compare equal, so a new delegate
+		/// removes the one added earlier.
+		/// </summary>
+		private void removeEditControlEvents(JNSCA ec)
+		{
+			if (ec != null)
+			{
+				ec.GotFocus -= new EventHandler(h);
+				ec.LostFocus -= new EventHandler(this.i);
+				ec.MouseWheel -= new MouseEventHandler(f);
+				ec.d(new EventHandler(this.j));
+				ec.b(new Janus.Windows.GridEX.EditControls.JNSBS(this.a));
+				ec.b(new EventHandler(this.g));
+				ec.KeyPress -= new KeyPressEventHandler(this.a);
+				ec.KeyDown -= new KeyEventHandler(this.a);
+				ec.KeyUp -= new KeyEventHandler(b);
+				ec.MouseDown -= new MouseEventHandler(this.a);
+				ec.MouseUp -= new MouseEventHandler(b);
+				ec.MouseMove -= new MouseEventHandler(this.c);
+				ec.MouseClick -= new MouseEventHandler(d);
+				ec.MouseDoubleClick -= new MouseEventHandler(this.e);
+				ec.Click -= new EventHandler(this.e);
+				ec.DoubleClick -= new EventHandler(f);
+			}
+		}
+
+		/// <summary>
+		/// Attaches the grid's handlers to the control in xz and does nothing when xz is null.
+		/// Calling it twice without removeEditControlEvents in between attaches each += handler
+		/// twice.
+		/// </summary>
+		private void addEditControlEvents()
+		{
+			if (xz != null)
+			{
+				xz.GotFocus += new EventHandler(h);
+				xz.LostFocus += new EventHandler(this.i);
+				xz.MouseWheel += new MouseEventHandler(f);
+				xz.c(new EventHandler(this.j));
+				xz.a(new Janus.Windows.GridEX.EditControls.JNSBS(this.a));
+				xz.a(new EventHandler(this.g));
+				xz.KeyPress += new KeyPressEventHandler(this.a);
+				xz.KeyDown += new KeyEventHandler(this.a);
+				xz.KeyUp += new KeyEventHandler(b);
+				xz.MouseDown += new MouseEventHandler(this.a);
+				xz.MouseUp += new MouseEventHandler(b);
+				xz.MouseClick += new MouseEventHandler(d);
+				xz.MouseDoubleClick += new MouseEventHandler(this.e);
+				xz.MouseMove += new MouseEventHandler(this.c);
+				xz.Click += new EventHandler(this.e);
+				xz.DoubleClick += new EventHandler(f);
+			}
+		}
+		/// <summary>
+		/// Stored in ym. Turning it on while no edit control is in xz calls a(false, '\0', false)
+		/// at once, and setting the same value again does nothing.
+		/// </summary>
+		[Category("Behavior"), DefaultValue(false), Description("Indicates whether the control should enter into edit mode when a cell is selected.")]
+		public bool AutoEdit
+		{
+			get
+			{
+			    return ym;
+			}
+			set
+			{
+			    if (value != ym)
+			    {
+			        ym = value;
+			        if (ym && xz == null)
+			        {
+			            this.a(false, '\0', false);
+			        }
+			    }
+			}
+		}
+
+        /// <summary>
+        /// Commits according to the RowType of xq and does nothing when xq is null.
+        /// </summary>
+        private void endEdit()
+		{
+            if (xq != null)
+				switch (xq.RowType)
+				{
+					// The filter row ends its edit and then calls n(true).
+					case Janus.Windows.GridEX.RowType.FilterRow:
+						tryEndEdit();
+						this.n(true);
+						return;
+					case Janus.Windows.GridEX.RowType.Record:
+						// The column index and the next row are taken before UpdateData, because
+						// the commit can reorder rows. The next row is fetched only when xq is not
+						// the last row.
+						int currentColumnIndex = Col;
+
+						GridEXRow nextRow = null;
+                        if (Row < RowCount - 1)
+                            nextRow = GetRow(Row + 1);
+                        
+                        if (!this.UpdateData())
+                            break;
+
+                        // In Table view the selection moves to the saved next row if it still has
+                        // a data manager, otherwise f(true) runs. The column index is then
+                        // restored and the control repaints at once.
+                        if (vf == View.Table)
+                        {
+                            if (nextRow != null && nextRow.a() != null && nextRow.a().DataSourceManager != null)
+                            {
+                                MoveTo(nextRow);
+                            }
+                            else
+                            {
+                                this.f(true);
+                            }
+                            Col = currentColumnIndex;
+                            Update();
+                        }
+                        else
+                        {
+                            // In card view with no column selected (Col -1) and ExpandableCards
+                            // on, the card's Expanded state toggles instead of committing further.
+                            if (currentColumnIndex == -1 && ExpandableCards)
+                            {
+                                xq.Expanded = !xq.Expanded;
+                                break;
+                            }
+                            this.f(true);
+                            Col = currentColumnIndex;
+                            Update();
+                        }
+						break;
+					// A new record goes on only if its edit ended and data changed. With Row not
+					// -1 it commits, and for BottomRow placement moves to Row + 1, or to the last
+					// row when t rejects that index.
+					case Janus.Windows.GridEX.RowType.NewRecord:
+						if (!this.tryEndEdit())
+							break;
+						if (DataChanged == false)
+							break;
+
+						if (Row != -1)
+						{
+							if (UpdateData() && xq != null && xq.Table.a() == NewRowPosition.BottomRow)
+							{
+								int r = Row + 1;
+								if (this.t(r))
+								{
+									Row = r;
+								}
+								else
+								{
+									MoveLast();
+								}
+							}
+							break;
+						}
+
+                        if (xq != null)
+                            ensureEdit();
+
+						// A DataRowView is unwrapped to its DataRow, so GetRow can find the added
+						// row after the commit.
+						object o = xq.DataRow;
+						if (o is DataRowView)
+							o = ((DataRowView)o).Row;
+
+                        if (UpdateData())
+                        {
+                            GridEXRow row;
+
+                            switch (afw)
+                            {
+                                case NewRowEnterKeyBehavior.Default:
+                                case NewRowEnterKeyBehavior.AddRowAndStayInCurrentCell:
+                                case NewRowEnterKeyBehavior.AddRowAndMoveToFirstCellInNewRow:
+
+                                    row = GetRow(o);
+                                    if (row != null)
+                                    {
+                                        JanusRow jrow = row.a();
+
+                                        // When the JNSDN flag is false it is set true, the grid is
+                                        // repainted at once, and then the flag is restored and the
+                                        // grid repainted again.
+                                        bool oldExpanded = Janus.Windows.GridEX.Data.JNSDN.a(jrow).a();
+                                        if (!oldExpanded)
+                                        {
+                                            jrow.EnsureVisible();
+
+                                            this.EnsureVisible(jrow.RowManagerPosition);
+
+                                            Janus.Windows.GridEX.Data.JNSDN.a(jrow).a(true);
+                                            this.Invalidate();
+                                            this.Update();
+
+                                            Janus.Windows.GridEX.Data.JNSDN.a(jrow).a(oldExpanded);
+                                            this.Invalidate();
+                                            this.Update();
+                                        }
+                                    }
+
+                                    // The selection then returns to the new-record row;
+                                    // AddRowAndMoveToFirstCellInNewRow also sets Col to 0.
+                                    MoveToNewRecord();
+
+                                    if (afw == NewRowEnterKeyBehavior.AddRowAndMoveToFirstCellInNewRow)
+                                        Col = 0;
+
+                                    break;
+
+                                case NewRowEnterKeyBehavior.AddRowAndMoveToAddedRow:
+                                    row = GetRow(o);
+                                    if (row != null)
+                                        MoveTo(row);
+                                    break;
+
+                                default:
+                                    break;
+                            }
+                        }
+                        
+                        // With AutoEdit on, a(false, '\0', false) is called after the new record
+                        // is handled.
+                        if (ym)
+                            this.a(false, '\0', false);
+						break;
+
+					// A group header row calls e with xq.a() instead of committing.
+					case RowType.GroupHeader:
+						this.e(xq.a());
+						break;
+				}
+		}
+
+		/// <summary>
+		/// Discards changes on Record and NewRecord rows only. An open cell edit whose cell changed
+		/// is handled first; otherwise, if the row has changes, the whole row is discarded.
+		/// </summary>
+		private void cancelEdit()
+		{
+		    if (xq != null)
+			{
+                if (xq.RowType == Janus.Windows.GridEX.RowType.Record || xq.RowType == Janus.Windows.GridEX.RowType.NewRecord)
+				{
+					bool cancelRow = false;
+					// The row edit is cancelled too only when no other cell changed. If only Name
+					// changed, CancelingCellEdit and then CancelingRowEdit run; if Price had
+					// changed earlier as well, only the cell is cancelled.
+					if (EditMode == Janus.Windows.GridEX.EditMode.EditOn && xs != null && xq.Cells[xs].DataChanged)
+					{
+						cancelRow = true;
+						foreach (GridEXCell cell in xq.Cells)
+							if (cell.DataChanged && cell.Column != xs)
+							{
+								cancelRow = false;
+								break;
+							}
+
+						ColumnActionCancelEventArgs cce = new ColumnActionCancelEventArgs(xs, false);
+						OnCancelingCellEdit(cce);
+
+						if (cce.Cancel)
+							return;
+
+						if (cancelRow)
+						{
+							RowActionCancelEventArgs cre = new RowActionCancelEventArgs(xq);
+							OnCancelingRowEdit(cre);
+
+							if (cre.Cancel)
+								return;
+						}
+
+                        // tryEndEdit(false) drops the edit value. The cell's DataChanged flag is
+                        // restored from yn, and xq.d() runs.
+                        if (this.tryEndEdit(false))
+                        {
+                            if (xq != null && xs != null)
+                                xq.Cells[xs].DataChanged = yn;
+
+                            xq.d();
+
+                            // When xq.a() is false, the row is reset with yk and afh set, so
+                            // moveCurrentCell raises no cell events. xq is cleared and n(row)
+                            // runs, then the column is restored.
+                            if (!xq.a())
+                            {
+                                // This may happen in new record, particularly when a combo is used.
+                                int row = Row;
+                                int col = Col;
+                                yk = true;
+                                afh = true;
+                                xq.b(false);
+                                xq.CancelEdit();
+                                xq = null;
+                                this.n(row);
+                                Col = col;
+                                this.n();
+                                yk = false;
+                                afh = false;
+                            }
+                            else
+                            {
+                                this.f(xq);
+                            }
+                            this.f(xq);
+                        }
+						OnCellEditCanceled(new Janus.Windows.GridEX.ColumnActionEventArgs(xs));
+						if (cancelRow)
+							OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
+					}
+					else if (DataChanged)
+					{
+						RowActionCancelEventArgs cre = new RowActionCancelEventArgs(xq);
+						OnCancelingRowEdit(cre);
+
+						if (cre.Cancel)
+							return;
+						if (xq.apy)
+						{
+							yk = true;
+
+							int rowPosition = Row;
+							xq.b(false);
+							xq.CancelEdit();
+							xq = null;
+							this.n(rowPosition);
+							this.n();
+							yk = false;
+						}
+						else if (xq.DataRow != null)
+						{
+							int rowPosition = Row;
+							yk = true;
+							xq.b(false);
+							xq.CancelEdit();
+							xq = null;
+							this.n(rowPosition);
+							this.n();
+							yk = false;
+						}
+						DataChanged = false;
+						OnRowEditCanceled(new Janus.Windows.GridEX.RowActionEventArgs(xq));
+					}
+					bf();
+				}
+			}
+		}
+		#endregion
+
+        #region Drop Down list
+        /// <summary>
+        /// Calls d() on the edit control and hides it. cme(this) runs only when the grid contained
+        /// focus.
+        /// </summary>
+        private void hideDropDownList()
+		{
+			if (xz != null)
+			{
+				xz.d();
+				if (this.ContainsFocus)
+				{
+					xz.Hide();
+					Janus.Windows.GridEX.Internal.JNSCK.cme(this);
+				}
+				else
+				{
+					xz.Hide();
+				}
+			}
+		}
+
+		private void updateEditControl()
+		{
+			updateEditControl(false);
+		}
+
+		/// <summary>
+		/// Does nothing while ya is set or vj is false. The style comes from b for the filter row
+		/// and from a for other rows; with refreshList and a bah list, k and e are applied to it
+		/// first.
+		/// </summary>
+		private void updateEditControl(bool refreshList)
+		{
+			if (ya != null || !vj)
+				return;
+			if (xz != null && xq != null && xs != null)
+			{
+				Janus.Windows.GridEX.Internal.JNSCY cellStyle;
+				if (xq.RowType == Janus.Windows.GridEX.RowType.FilterRow)
+				{
+					cellStyle = this.b(xq, xs);
+				}
+				else
+				{
+					cellStyle = this.a(xq, xs);
+				}
+				if (cellStyle != null)
+				{
+					if (refreshList && cellStyle.bah != null)
+					{
+						this.k(cellStyle);
+						this.e(cellStyle);
+					}
+					// The cell rectangle is computed and then mirrored by the style when
+					// RightToLeft is Yes.
+					Rectangle cellRectangle = this.a(cellStyle.cnc(), cellStyle.baq);
+					cellRectangle = cellStyle.a(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+
+	                Rectangle clientRectangle = ClientRectangle;
+
+		            // The area the editor may use is cut from the left by th minus one pixel of
+		            // overlap. With a client width of 500 and th of 40, X becomes 39 and the width
+		            // 460. In right-to-left layout X returns to ClientRectangle.Left, which is 0
+		            // in Windows Forms, so the width stays 460.
+		            if (bw() != 0 && cellStyle.baq)
+					{
+						int th = 0;
+						th = this.a((Janus.Windows.GridEX.Internal.JNSCX)cellStyle.bat);
+						if (th != 0)
+						{
+							clientRectangle = new Rectangle(clientRectangle.Left + th - 1, clientRectangle.Top, clientRectangle.Width - th, clientRectangle.Height);
+						    if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
+						    {
+						        Rectangle cr = ClientRectangle;
+						        clientRectangle.X = cr.Left;
+						        clientRectangle.Width += ClientRectangle.Left;
+						    }
+						}
+					}
+					// In Table view with a valid Row the editor area stops at vt.
+					if (vf == View.Table && Row >= 0 && Row < RowCount)
+						clientRectangle.Height = vt - clientRectangle.Top;
+
+					// The old bounds are invalidated before the move, so the spot the editor
+					// leaves is repainted.
+					Invalidate(xz.Bounds);
+
+                    xz.a(cellRectangle, clientRectangle);
+				 
+	                Size size = cellStyle.b(cellStyle.bav, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+					xz.b(size.Width);
+					// On first showing, focus goes to the control or to its inner control p(), and
+					// only while the grid holds focus; errors while focusing are ignored.
+					if (!xz.Visible)
+					{
+						xz.Show();
+						if (this.ContainsFocus)
+						{
+							try
+							{
+								if (xz.p() == null)
+								{
+									ActiveControl = xz;
+									xz.Focus();
+								}
+								else
+								{
+									ActiveControl = xz.p();
+									Janus.Windows.GridEX.Internal.JNSCK.cme(xz.p());
+								}
+							}
+							catch
+							{
+							}
+						}
+					}
+					xz.Update();
+				}
+			}
+		}
+
+		#endregion
+
+        /// <summary>
+        /// Returns true when there is no row in xq. It ends the cell edit first, and a refusal
+        /// returns false. With DataChanged, aL() commits and ym is restored afterwards. A filter
+        /// row applies through n(false). A row edit with no changes is cancelled for a new record
+        /// and ended otherwise.
+        /// </summary>
+        public bool UpdateData()
+		{
+			if (xq == null)
+				return true;
+
+		    if (!tryEndEdit())
+		    {
+		        return false;
+		    }
+		    else if (DataChanged)
+		    {
+		        bool autoedit = ym;
+		        bool updated = aL();
+		        ym = autoedit;
+
+		        return updated;
+		    }
+		    else if (xq != null && xq.RowType == RowType.FilterRow)
+			{
+                tryEndEdit();
+                return this.n(false);
+			}
+
+            if (xq != null && xq.apy)
+            {
+                if (xq.RowType == RowType.NewRecord)
+                {
+                    xq.CancelEdit();
+                }
+                else
+                {
+                    xq.EndEdit();
+                }
+            }
+			return true;
+		}
+
+		/// <summary>
+		/// Commits a row whose a() is true, and cancels the edit of any other row. AddingRecord or
+		/// UpdatingRecord can refuse the commit. When DataChanged is false it returns true without
+		/// ending the edit. xq briefly holds the row found again for the data source, so the
+		/// RecordAdded or RecordUpdated handlers see it; it is restored only if those handlers left
+		/// it unchanged.
+		/// </summary>
+		private bool endChangedRow(GridEXRow row)
+		{
+			if (row != null)
+			{
+                if (row.a())
+				{
+					ensureEdit();
+					
+					object rowSource = row.DataRow;
+					if (rowSource is DataRowView)
+						rowSource = ((DataRowView) rowSource).Row;
+
+					if (!canUpdateRow(row))
+						return false;
+
+					if (!DataChanged)
+						return true;
+
+                    yk = true;
+                    row.EndEdit();
+                    yk = false;
+                    
+                    GridEXRow tmpRow = xq;
+
+					GridEXRow gridexRow = GetRow(rowSource);
+					if (gridexRow == null)
+						gridexRow = xq;
+
+					xq = gridexRow;
+
+				    if (row.RowType == RowType.NewRecord)
+				    {
+				        OnRecordAdded(EventArgs.Empty);
+				    }
+				    else
+				    {
+				        OnRecordUpdated(EventArgs.Empty);
+				    }
+
+				    if (xq == gridexRow)
+						xq = tmpRow;
+				}
+				else
+				{
+					yk = true;
+					row.CancelEdit();
+					yk = false;
+                    return true;
+				}
+			}
+		    return true;
+		}
+
+		/// <summary>
+		/// Raises AddingRecord for new records and UpdatingRecord otherwise, and returns true
+		/// unless the handler cancels.
+		/// </summary>
+		private bool canUpdateRow(GridEXRow row)
+		{
+		    CancelEventArgs ce = new CancelEventArgs(false);
+			if (row.RowType == RowType.NewRecord)
+				OnAddingRecord(ce);
+			else
+				OnUpdatingRecord(ce);
+
+            return !ce.Cancel;
+		}
+
+		/// <summary>
+		/// When un is set, the um PositionChanged and ItemChanged handlers are detached while
+		/// BeginEdit runs and reattached at the end. For a new root-table row, um.List is searched
+		/// from the end for its data. Position moves there only if it differs, and then c() runs on
+		/// every cell.
+		/// </summary>
+		private void ensureEdit()
+		{
+			if (un)
+			{
+                um.PositionChanged -= new EventHandler(this.a);
+                um.ItemChanged -= new ItemChangedEventHandler(this.a);
+			}
+		    xq.BeginEdit();
+			if (xq.RowType == RowType.NewRecord && xq.DataRow != null && xq.Table == RootTable && um != null)
+			{
+			    for (int i = um.Count - 1; i >= 0; i--)
+			    {
+			        if (um.List[i] == xq.DataRow)
+			        {
+			            if (um.Position == i)
+			                break;
+			            um.Position = i;
+
+			            foreach (GridEXCell cell in xq.Cells)
+			            {
+                            cell.c();
+			            }
+			            break;
+			        }
+			    }
+			}
+			if (un)
+			{
+			    um.PositionChanged += new EventHandler(this.a);
+			    um.ItemChanged += new ItemChangedEventHandler(this.a);
+			}
+		}
+	}
+}

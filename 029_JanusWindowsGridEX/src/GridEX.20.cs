@@ -1,0 +1,1190 @@
+/*
+ * Extends the grid control with layout persistence, row checking, type-ahead search, error images,
+ * frozen columns, cursor selection, theme colours and row expand/collapse notifications. Layouts
+ * are written and read under a "GridEX" key, so a stream from SaveLayoutFile can be read back by
+ * LoadLayoutFile or through the LayoutStream setter. Typed characters build a search prefix that a
+ * timer clears after five seconds of inactivity. ErrorImageIndex and ErrorImageKey exclude each
+ * other, and bv picks the image from whichever one is in force. Most property setters call n()
+ * only when the value really changes.
+ */
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Design;
+using System.IO;
+using System.Windows.Forms;
+using System.Security.Permissions;
+using System.Collections;
+using System.Diagnostics;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.Data;
+
+namespace Janus.Windows.GridEX
+{
+    public partial class GridEX : ScrollableBase, ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB         {
+        /// <summary>
+        /// Builds a layout snapshot of the control's current state and attaches the data binding to
+        /// it.
+        /// </summary>
+        public GridEXLayout GetLayout()
+        {
+            GridEXLayout layout = new GridEXLayout();
+            JanusLayoutWriter writer = new JanusLayoutWriter();
+            // A drop-down grid serializes itself through its IJanusXmlLayoutsSupport
+            // implementation; every other grid writes through a(writer, layout.a()).
+            if (this is GridEXDropDown)
+            {
+                ((IJanusXmlLayoutsSupport)this).Serialize(writer);
+            }
+            else
+            {
+                this.a(writer, layout.a());
+            }
+            // Stores the writer under the same "GridEX" key that LoadLayoutFile looks up, then
+            // copies DataMember and DataSource onto the layout.
+            JanusLayoutWriter.StoreInLayout("GridEX", writer, layout);
+            layout.DataMember = this.DataMember;
+            layout.DataSource = this.DataSource;
+            return layout;
+        }
+        /// <summary>
+        /// Reads a layout stream written by SaveLayoutFile and applies it, including the
+        /// highlighted rows and the layout that becomes CurrentLayout.
+        /// </summary>
+        public void LoadLayoutFile(Stream stream)
+        {
+            // Commits any pending edit first. If the commit fails, DataChanged is cleared so the
+            // edit is dropped rather than left to conflict with the layout being loaded.
+            if (!this.UpdateData())
+            {
+                this.DataChanged = false;
+            }
+            JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
+            PropertyValue pv = reader["GridEX"];
+            // A stream without a "GridEX" entry is ignored; only the commit above has any effect.
+            if (pv != null)
+            {
+                this.xq = null;
+                JanusLayoutReader layoutReader = pv.GetLayoutReader();
+                this.a(layoutReader, 0);
+                // Clears uy before deserializing, so entries from the previous layout never carry
+                // over into the loaded set.
+                this.uy.Clear();
+                pv = layoutReader["HilightedRows"];
+                if (pv != null)
+                {
+                    pv.DeserializeObject(this.uy);
+                }
+                // uy.cjl() yields either a layout or null, and that choice picks one of the two
+                // branches below.
+                GridEXLayout layout = this.uy.cjl();
+                if (layout != null)
+                {
+                    this.uy.a(layout);
+                    // Assigns ut and up onto the layout before it becomes CurrentLayout, so the
+                    // new layout carries them from the start.
+                    layout.bof = this.ut;
+                    layout.c = this.up;
+                    this.CurrentLayout = layout;
+                    // Applies the rest of the reader's contents through c only after CurrentLayout
+                    // has been replaced.
+                    this.c(layoutReader);
+                }
+                else
+                {
+                    // With no layout there is nothing further to apply, so OnLayoutLoad is raised
+                    // here directly.
+                    this.CurrentLayout = null;
+                    this.OnLayoutLoad(EventArgs.Empty);
+                }
+                this.n();
+            }
+        }
+        /// <summary>
+        /// Writes the whole control into the stream under the "GridEX" key, with a LayoutType
+        /// string identifying this type.
+        /// </summary>
+        public void SaveLayoutFile(Stream stream)
+        {
+            // Calls uw.Update() when uw exists, before the control is captured, so the saved state
+            // includes it.
+            if (this.uw != null)
+            {
+                this.uw.Update();
+            }
+            PropertyValue pv = new PropertyValue("GridEX", this);
+            pv.LayoutType = "Janus.Windows.GridEX.GridEX, Janus.Windows.GridEX";
+            JanusLayoutWriter writer = new JanusLayoutWriter(pv, true);
+            writer.FillStream(stream);
+        }
+        /// <summary>
+        /// Lets format styles owned by this grid trigger the same refresh, n(), that property
+        /// setters use.
+        /// </summary>
+        void Janus.Windows.GridEX.Internal.IFormatStyleOwner.InvalidateFormatStyleLayout()
+        {
+            this.n();
+        }
+        Janus.Windows.GridEX.GridEX Janus.Windows.GridEX.Internal.IFormatStyleOwner.GridEX
+        {
+            get
+            {
+                return this;
+            }
+        }
+        /// <summary>
+        /// Plain stored flag; nothing in this code reads aej.
+        /// </summary>
+        [DefaultValue(true), Description("Indicates whether the control should update the current row when users moves to another control."), Category("Behavior")]        public bool UpdateOnLeave
+        {
+            get
+            { 
+                return this.aej;
+            }
+            set
+            { 
+                this.aej = value;
+            }
+        }
+        /// <summary>
+        /// Plain stored flag kept in aek.
+        /// </summary>
+        [Category("Behavior"), Description("Indicates whether the should should wait for presenting the edit control in a cell when the user clicks in it."), DefaultValue(false)]        public bool DelayEditionOnClick
+        {
+            get
+            { 
+                return this.aek;
+            }
+            set
+            { 
+                this.aek = value;
+            }
+        }
+        /// <summary>
+        /// Runs W() after the base handler so colour-dependent state is rebuilt whenever system
+        /// colours change.
+        /// </summary>
+        protected override void OnSystemColorsChanged(EventArgs e)
+        {
+            base.OnSystemColorsChanged(e);
+            this.W();
+        }
+        /// <summary>
+        /// Called after a row's check state changes: it mirrors the new state into xz when needed,
+        /// then redraws.
+        /// </summary>
+        internal void j(GridEXRow row)
+        {
+            // The state is pushed to xz only when row.a() and xq.a() are the same object by
+            // reference, xs acts as a selector and xz exists.
+            if (this.xq != null && (object)row.a() == (object)this.xq.a() && this.xs != null && this.xs.ActAsSelector && this.xz != null)
+            {
+                // With CheckStateDependsOnChild the tri-state CheckState is passed on, so a partly
+                // checked parent keeps its indeterminate look; otherwise only the boolean
+                // IsChecked is passed.
+                if (this.RowCheckStateBehavior == RowCheckStateBehavior.CheckStateDependsOnChild)
+                {
+                    this.xz.a(row.CheckState);
+                }
+                else
+                {
+                    this.xz.a(row.IsChecked);
+                }
+            }
+            this.a(row, true);
+            this.Invalidate();
+        }
+        /// <summary>
+        /// Checks every row by setting IsChecked on the root row. It does nothing unless aE() is
+        /// true and a root row exists.
+        /// </summary>
+        public void CheckAllRecords()
+        {
+            if (this.aE() && this.uh.RootRow != null)
+            {
+                // Saves CheckedBehavior and puts SingleCheck in force while the root is checked,
+                // then restores it. The caller's setting is therefore the same after the call.
+                CheckedBehavior behavior = this.uh.CheckedBehavior;
+                this.uh.CheckedBehavior = CheckedBehavior.SingleCheck;
+                this.uh.RootRow.IsChecked = true;
+                this.uh.CheckedBehavior = behavior;
+                this.n();
+            }
+        }
+        /// <summary>
+        /// The exact mirror of CheckAllRecords, clearing IsChecked on the root row under
+        /// SingleCheck and then restoring the previous behavior.
+        /// </summary>
+        public void UnCheckAllRecords()
+        {
+            if (this.aE() && this.uh.RootRow != null)
+            {
+                CheckedBehavior behavior = this.uh.CheckedBehavior;
+                this.uh.CheckedBehavior = CheckedBehavior.SingleCheck;
+                this.uh.RootRow.IsChecked = false;
+                this.uh.CheckedBehavior = behavior;
+                this.n();
+            }
+        }
+        /// <summary>
+        /// True for any state other than Unchecked, so a partly checked root also counts as having
+        /// checked rows. Without a root row the result is false.
+        /// </summary>
+        public bool HasCheckedRows
+        {
+            get
+            {
+                return this.uh.RootRow != null && this.uh.RootRow.CheckedState != CheckedState.Unchecked;
+            }
+        }
+        /// <summary>
+        /// Converts the data rows from uh.cjh() into grid rows through g, in the list's order. An
+        /// empty list gives an empty array, never null.
+        /// </summary>
+        public GridEXRow[] GetCheckedRows()
+        {
+            ArrayList list = this.uh.cjh();
+            GridEXRow[] rs = new GridEXRow[list.Count];
+            for (int i = 0; i < list.Count; i++)
+            {
+                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+            }
+            return rs;
+        }
+        /// <summary>
+        /// Same conversion as GetCheckedRows, applied to the list from uh.b().
+        /// </summary>
+        public GridEXRow[] GetUncheckedRows()
+        {
+            ArrayList list = this.uh.b();
+            GridEXRow[] rs = new GridEXRow[list.Count];
+            for (int i = 0; i < list.Count; i++)
+            {
+                rs[i] = this.g((Janus.Data.JanusRow)list[i]);
+            }
+            return rs;
+        }
+        /// <summary>
+        /// Asks listeners whether a data row may expand. The root row is always allowed and raises
+        /// no event; any other row raises ExpandingRow and is refused only when a handler sets
+        /// Cancel.
+        /// </summary>
+        internal bool j(Janus.Data.JanusRow row)
+        {
+            if (row is JanusRootRow)
+            {
+                return true;
+            }
+            GridEXRow gridRow = this.g(row);
+            RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
+            this.OnExpandingRow(args);
+            return !args.Cancel;
+        }
+        /// <summary>
+        /// Collapse counterpart of the method above: the root row always passes, and other rows
+        /// raise CollapsingRow and honour Cancel.
+        /// </summary>
+        internal bool k(Janus.Data.JanusRow row)
+        {
+            if (row is JanusRootRow)
+            {
+                return true;
+            }
+            GridEXRow gridRow = this.g(row);
+            RowActionCancelEventArgs args = new RowActionCancelEventArgs(gridRow);
+            this.OnCollapsingRow(args);
+            return !args.Cancel;
+        }
+        /// <summary>
+        /// Raises RowExpanded for any row other than the root and then calls n(). The refresh runs
+        /// only for non-root rows.
+        /// </summary>
+        internal void l(Janus.Data.JanusRow row)
+        {
+            if (!(row is JanusRootRow))
+            {
+                GridEXRow gridRow = this.g(row);
+                RowActionEventArgs args = new RowActionEventArgs(gridRow);
+                this.OnRowExpanded(args);
+                this.n();
+            }
+        }
+        /// <summary>
+        /// Raises RowCollapsed for any row other than the root. Unlike the expand notification, it
+        /// calls no n() afterwards.
+        /// </summary>
+        internal void m(Janus.Data.JanusRow row)
+        {
+            if (!(row is JanusRootRow))
+            {
+                GridEXRow gridRow = this.g(row);
+                RowActionEventArgs args = new RowActionEventArgs(gridRow);
+                this.OnRowCollapsed(args);
+            }
+        }
+        /// <summary>
+        /// Redraws zj together with its children and tells xz whether the EditControls area is
+        /// currently themed.
+        /// </summary>
+        protected override void OnThemedAreasChanged()
+        {
+            base.OnThemedAreasChanged();
+            if (this.zj != null)
+                this.zj.Invalidate(true);
+            if (this.xz != null)
+                this.xz.c((this.ThemedAreas & ThemedArea.EditControls) != ThemedArea.None);
+        }
+        [Description("Text used as tool tip for cells"), DefaultValue("")]        public string CellToolTipText
+        {
+            get
+            { 
+                return this.ael;
+            }
+            // Null is rejected with ArgumentNullException; use an empty string to clear the text.
+            set
+            {
+                if (value == null)
+                    throw new ArgumentNullException();
+                this.ael = value;
+            }
+        }
+        [Description("Indicates which tool tip text is used in cells."), Category("Behavior"), DefaultValue(CellToolTip.UseCellToolTipText)]        public CellToolTip CellToolTip
+        {
+            get
+            { 
+                return this.aem;
+            }
+            // Rejects undefined enum values. None is stored as UseCellToolTipText, so the property
+            // never reads back as None.
+            set
+            {
+                if (!Enum.IsDefined(typeof(CellToolTip), value))
+                {
+                    throw new InvalidEnumArgumentException();
+                }
+                if (value == CellToolTip.None)
+                {
+                    value = CellToolTip.UseCellToolTipText;
+                }
+                this.aem = value;
+            }
+        }
+        /// <summary>
+        /// None, the default, turns type-ahead searching off: bu then returns null, and a(char)
+        /// does nothing and returns false.
+        /// </summary>
+        [Description("Specifies how the control will search records when the user types the control"), DefaultValue(IncrementalSearchMode.None)]        public IncrementalSearchMode IncrementalSearchMode
+        {
+            get
+            { 
+                return this.aen;
+            }
+            set
+            {
+                if (!Enum.IsDefined(typeof(IncrementalSearchMode), value))
+                {
+                    throw new InvalidEnumArgumentException();
+                }
+                this.aen = value;
+            }
+        }
+        [Description("Represents the column in the RootTable the control should search for values when it is in incremental search mode."), TypeConverter(typeof(ColumnConverter)), Editor(typeof(ColumnEditor), typeof(UITypeEditor)), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DefaultValue((String)null)]        public GridEXColumn SearchColumn
+        {
+            get
+            { 
+                return this.aeo;
+            }
+            // Null is accepted and makes bu fall back to the first sort key. Any other column must
+            // belong to RootTable, or ArgumentException is thrown.
+            set
+            {
+                if (value != null && value.Table != this.RootTable)
+                {
+                    throw new ArgumentException("Only columns from root table can be set to SearchColumn property.");
+                }
+                this.aeo = value;
+            }
+        }
+        /// <summary>
+        /// Picks the column that type-ahead searches. It returns SearchColumn when set, otherwise
+        /// the first sort key's column, otherwise null. It also returns null when RootTable is null
+        /// or the mode is None.
+        /// </summary>
+        private GridEXColumn bu()
+        {
+            if (this.RootTable != null && this.IncrementalSearchMode != IncrementalSearchMode.None)
+            {
+                if (this.aeo == null)
+                {
+                    if (this.RootTable.SortKeys.Count > 0)
+                    {
+                        return this.RootTable.SortKeys[0].Column;
+                    }
+                }
+                else
+                {
+                    return this.aeo;
+                }
+            }
+            return null;
+        }
+        /// <summary>
+        /// Handles one typed character for the incremental search. It returns false only when there
+        /// is no search column or no rows, and true even when nothing matches.
+        /// </summary>
+        private bool a(char c)
+        {
+            GridEXColumn column = this.bu();
+            if (column == null || this.RowCount == 0)
+            {
+                return false;
+            }
+            // FirstCharacter mode replaces the prefix with the single character on every
+            // keystroke, so typing "a" twice searches "a" twice and moves on from the current row
+            // each time.
+            if (this.IncrementalSearchMode == IncrementalSearchMode.FirstCharacter)
+            {
+                this.aep = string.Concat(c);
+                int pos = this.Row;
+                if (pos < 0)
+                {
+                    pos = -1;
+                }
+                // If nothing matches from the current position, it searches again with a start of
+                // -1, the same value any negative current row is clamped to.
+                if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                {
+                    this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1);
+                }
+            }
+            else
+            {
+                // Stops a running timer so the five-second window restarts from this keystroke, or
+                // creates the timer on the first keystroke.
+                if (this.aeq != null)
+                {
+                    this.aeq.Stop();
+                }
+                if (this.aeq == null)
+                {
+                    this.aeq = new Timer();
+                    this.aeq.Interval = 5000;
+                    this.aeq.Tick += new EventHandler(SearchTimer_Tick);
+                }
+                // Other modes add the character to the prefix: typing "b" then "o" searches "b"
+                // and then "bo".
+                this.aep = this.aep + c;
+                bool sortedBySearchColumn = false;
+                // Looks for the case where there are no groups and the first sort key is the
+                // search column.
+                if (this.RootTable.Groups.Count == 0 && this.RootTable.SortKeys.Count > 0 && this.RootTable.SortKeys[0].Column == column)
+                {
+                    sortedBySearchColumn = true;
+                }
+                else
+                {
+                    sortedBySearchColumn = false;
+                }
+                // In that case every search starts at -1 rather than at the current row, and a
+                // miss clears the prefix so the next keystroke starts a fresh word.
+                if (sortedBySearchColumn)
+                {
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                    {
+                        this.aep = "";
+                    }
+                }
+                else
+                {
+                    // Otherwise it searches from the current row first and retries from -1. The
+                    // prefix is cleared only when both searches fail.
+                    int pos = this.Row;
+                    if (pos < 0)
+                    {
+                        pos = -1;
+                    }
+                    if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, pos, 1))
+                    {
+                        if (!this.Find(column, ConditionOperator.BeginsWith, this.aep, -1, 1))
+                        {
+                            this.aep = "";
+                        }
+                    }
+                }
+                if (this.aeq != null)
+                {
+                    // An empty prefix disposes the timer and sets it to null, so the next
+                    // keystroke creates a new one. A non-empty prefix restarts the countdown.
+                    if (this.aep.Length == 0)
+                    {
+                        this.aeq.Dispose();
+                        this.aeq = null;
+                    }
+                    else
+                    {
+                        this.aeq.Start();
+                    }
+                }
+            }
+            return true;
+        }
+        /// <summary>
+        /// Fires after 5000 ms without a keystroke. It clears the prefix and releases the timer, so
+        /// the next character begins a new search.
+        /// </summary>
+        private void SearchTimer_Tick(object sender, EventArgs e)
+        {
+            this.aep = "";
+            this.aeq.Stop();
+            this.aeq.Dispose();
+            this.aeq = null;
+        }
+        /// <summary>
+        /// Same as the three-argument overload with no filter condition.
+        /// </summary>
+        public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction)
+        {
+            return this.GetTotal(column, aggregateFunction, null);
+        }
+        /// <summary>
+        /// Asks the root row for the aggregate, after converting the function through JNSEB.a.
+        /// Returns null when there is no root row.
+        /// </summary>
+        public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition)
+        {
+            if (this.uh.RootRow != null)
+            {
+                return this.uh.RootRow.GetTotal(column, JNSEB.a(aggregateFunction), filterCondition);
+            }
+            return null;
+        }
+        /// <summary>
+        /// Reads the file version of the assembly's file, found by turning its escaped code base
+        /// URI into a local path.
+        /// </summary>
+        public static string GetGridEXVersionString()
+        {
+            string path = new Uri(typeof(GridEX).Assembly.EscapedCodeBase).LocalPath;
+            FileVersionInfo info = FileVersionInfo.GetVersionInfo(path);
+            return info.FileVersion;
+        }
+        [Description("Determines when the control updates the data source."), DefaultValue(UpdateMode.RowUpdate)]        public UpdateMode UpdateMode
+        {
+            get
+            { 
+                return this.aer;
+            }
+            set
+            {
+                if (!Enum.IsDefined(typeof(UpdateMode), value))
+                {
+                    throw new InvalidEnumArgumentException();
+                }
+                // Setting the same mode again does nothing. When the mode changes away from
+                // CellUpdate, UpdateData runs first so pending cell changes are committed under
+                // the old mode.
+                if (this.aer != value)
+                {
+                    if (this.aer == UpdateMode.CellUpdate)
+                    {
+                        this.UpdateData();
+                    }
+                    this.aer = value;
+                    // Entering CellUpdate converts the two Continue actions that the
+                    // InvalidValueAction setter refuses in this mode. Continue becomes
+                    // DiscardChanges, and ContinueAndShowErrorMessage becomes
+                    // DiscardChangesAndShowErrorMessage.
+                    if (this.aer == UpdateMode.CellUpdate)
+                    {
+                        if (this.aew == InvalidValueAction.Continue)
+                        {
+                            this.aew = InvalidValueAction.DiscardChanges;
+                        }
+                        else
+                        {
+                            if (this.aew == InvalidValueAction.ContinueAndShowErrorMessage)
+                            {
+                                this.aew = InvalidValueAction.DiscardChangesAndShowErrorMessage;
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        [Description("Indicates whether the error image is shown in cells with errors."), DefaultValue(true)]        public bool ShowErrors
+        {
+            get
+            { 
+                return this.aes;
+            }
+            set
+            {
+                // n() runs only on a real change.
+                if (value != this.aes)
+                {
+                    this.aes = value;
+                    this.n();
+                }
+            }
+        }
+        /// <summary>
+        /// Chooses the error image. A non-empty ErrorImageKey wins. Otherwise an index of -2 gives
+        /// the bitmap from JNSBX.i() with magenta made transparent, and any other index goes to
+        /// i(aet).
+        /// </summary>
+        internal Image bv()
+        {
+            if (this.aeu.Length > 0)
+            {
+                return this.a(this.aeu);
+            }
+            if (this.aet == -2)
+            {
+                Bitmap bp = JNSBX.i();
+                bp.MakeTransparent(Color.Magenta);
+                return bp;
+            }
+            return this.i(this.aet);
+        }
+        [Description("The image list index value of the image displayed in rows and cells with errors."), DefaultValue(-2), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), TypeConverter(typeof(ImageIndexConverter))]        public int ErrorImageIndex
+        {
+            get
+            { 
+                return this.aet;
+            }
+            // Values below -2 throw. Any value other than -1 clears ErrorImageKey, so
+            // ErrorImageKey "err" followed by ErrorImageIndex 3 makes bv use index 3.
+            set
+            {
+                if (value < -2)
+                {
+                    throw new ArgumentException();
+                }
+                if (this.aet != value)
+                {
+                    this.aet = value;
+                    if (this.aet != -1)
+                    {
+                        this.aeu = "";
+                    }
+                    this.n();
+                }
+            }
+        }
+        [Description("The key accessor for the error image in the ImageList."), TypeConverter(typeof(ImageIndexConverter)), Editor(typeof(ImageIndexEditor), typeof(UITypeEditor)), DefaultValue("")]        public string ErrorImageKey
+        {
+            get
+            { 
+                return this.aeu;
+            }
+            // Null is stored as an empty string. A non-empty key sets the index to -1, which ties
+            // the pair back to the image key in bv.
+            set
+            {
+                if (value == null)
+                {
+                    value = "";
+                }
+                if (this.aeu != value)
+                {
+                    this.aeu = value;
+                    if (this.aeu.Length > 0)
+                    {
+                        this.aet = -1;
+                    }
+                    this.n();
+                }
+            }
+        }
+        /// <summary>
+        /// Returns the bounds of the card showing the given row position. It first calls t()
+        /// repeatedly until vj is true.
+        /// </summary>
+        public Rectangle GetCardBounds(int rowPosition)
+        {
+            while (!this.vj)
+            {
+                this.t();
+            }
+            // When vf is 0, or no card in vk has the requested position, the result is
+            // Rectangle.Empty.
+            if (this.vf != 0)
+            {
+                foreach (JNSCJ card in this.vk)
+                {
+                    if (card.awg.Position == rowPosition)
+                    {
+                        return this.a(card.cly(), true);
+                    }
+                }
+            }
+            return Rectangle.Empty;
+        }
+        /// <summary>
+        /// Selects all text in the current editor. When aev exists, its t() editor is used, and
+        /// nothing happens if t() is null.
+        /// </summary>
+        public void SelectCurrentCellText()
+        {
+            if (this.aev != null)
+            {
+                if (this.aev.t() != null)
+                {
+                    this.aev.t().SelectAll();
+                }
+            }
+            else
+            {
+                // Otherwise, when editing is allowed, a(false, '\0', false) is called first, and
+                // the edit text box is selected only when xz and EditTextBox both exist.
+                if (this.EditMode != EditMode.EditOff)
+                {
+                    this.a(false, '\0', false);
+                }
+                if (this.xz != null && this.EditTextBox != null)
+                {
+                    this.EditTextBox.SelectAll();
+                }
+            }
+        }
+        [Description("Determines the behavior of the control when an invalid value has been entered by the user in a cell."), DefaultValue(InvalidValueAction.DiscardChanges)]        public InvalidValueAction InvalidValueAction
+        {
+            get
+            { 
+                return this.aew;
+            }
+            // Rejects undefined values. In CellUpdate mode the two Continue actions throw unless
+            // ul is set, matching the conversion done by the UpdateMode setter.
+            set
+            {
+                if (!Enum.IsDefined(typeof(InvalidValueAction), value))
+                {
+                    throw new InvalidEnumArgumentException();
+                }
+                if (this.aer == UpdateMode.CellUpdate && !this.ul)
+                {
+                    if (value == InvalidValueAction.Continue || value == InvalidValueAction.ContinueAndShowErrorMessage)
+                    {
+                        throw new InvalidOperationException("InvalidValueAction.Continue and InvalidValueAction.ContinueAndShowErrorMessage are not a valid value for InvalidValueAction property when UpdateMode property in set to UpdateMode.CellUpdate");
+                    }
+                }
+                // None is stored as DiscardChanges, so the property never reads back as None.
+                if (value == InvalidValueAction.None)
+                {
+                    value = InvalidValueAction.DiscardChanges;
+                }
+                this.aew = value;
+            }
+        }
+        /// <summary>
+        /// Treats letters and digits as input characters, so Windows Forms delivers them to this
+        /// control instead of processing them as mnemonics.
+        /// </summary>
+        [UIPermission(SecurityAction.Assert, Window = UIPermissionWindow.AllWindows)]        protected override bool IsInputChar(char charCode)
+        {
+            if (char.IsLetterOrDigit(charCode))
+            {
+                return true;
+            }
+            return base.IsInputChar(charCode);
+        }
+        [Description("Specifies the number of columns at the left that are fixed in the control.\n\r Setting this property to -1 will make just the row header fixed."), DefaultValue(0)]        public int FrozenColumns
+        {
+            get
+            { 
+                return this.aex;
+            }
+            // -1 is the lowest accepted value; anything lower throws ArgumentOutOfRangeException.
+            // n() runs only when the value changes.
+            set
+            {
+                if (value < -1)
+                {
+                    throw new ArgumentOutOfRangeException();
+                }
+                if (value != this.aex)
+                {
+                    this.aex = value;
+                    this.n();
+                }
+            }
+        }
+        /// <summary>
+        /// Frozen column count actually in effect. It is 0 when vf is nonzero, or when xm is set
+        /// and xv holds more than one entry, and FrozenColumns otherwise.
+        /// </summary>
+        private int bw()
+        {
+            if (this.vf != 0)
+            {
+                return 0;
+            }
+            if (this.xm && this.xv.Count > 1)
+            {
+                return 0;
+            }
+            return this.aex;
+        }
+        /// <summary>
+        /// True for layout items that are not baq and are neither preview rows nor table headers.
+        /// </summary>
+        private static bool i(JNSCY item)
+        {
+            if (!item.baq && item.bbe != LayoutItemType.PreviewRow && item.bbe != LayoutItemType.TableHeader)
+            {
+                return true;
+            }
+            return false;
+        }
+        /// <summary>
+        /// Width of the frozen area for a row: the largest Right among its items that are not baq.
+        /// For example, items ending at 80 and 140 give 140.
+        /// </summary>
+        private int b(JNSCX row)
+        {
+            if (this.vf == 0 && this.bw() != 0)
+            {
+                // Rows whose azx.CellLayoutMode is not JNSAS.Grid get 0. So do all rows when vf is
+                // nonzero or no columns are frozen.
+                if (row.azx.CellLayoutMode != JNSAS.Grid)
+                {
+                    return 0;
+                }
+                int right = 0;
+                Rectangle bounds;
+                foreach (JNSCY item in row.azw)
+                {
+                    if (!item.baq)
+                    {
+                        bounds = item.cnc();
+                        if (bounds.Right > right)
+                        {
+                            right = bounds.Right;
+                        }
+                    }
+                }
+                return right;
+            }
+            return 0;
+        }
+        [DefaultValue(false), Browsable(false)]        public bool CurrentCellDroppedDown
+        {
+            get
+            {
+                return this.xz != null && this.xz.u();
+            }
+            // Acts only on a change. It scrolls the current row into view and calls a(false, '\0',
+            // false) before telling xz the new dropped state.
+            set
+            {
+                if (this.CurrentCellDroppedDown != value)
+                {
+                    this.EnsureVisible();
+                    this.a(false, '\0', false);
+                    if (this.xz != null)
+                    {
+                        this.xz.d(value);
+                        // When opening with no mouse button held, the drop-down button from xz.e()
+                        // is passed to JNSCK.a with true, unless it already has capture.
+                        if (Control.MouseButtons == MouseButtons.None)
+                        {
+                            if (value)
+                            {
+                                Control btn = this.xz.e();
+                                if (btn != null && !btn.Capture)
+                                {
+                                    JNSCK.a(btn, true);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Picks a cursor for the current mouse position, or returns null so the Cursor getter
+        /// falls back to the base cursor.
+        /// </summary>
+        internal Cursor bx()
+        {
+            Cursor cursor = null;
+            System.Drawing.Point p = this.PointToClient(Cursor.Position);
+            if (this.vf == 0)
+            {
+                // When vf is 0, a hit on f gives the cursor from JNSCK.cmg(). A splitter from h,
+                // or an item with a non-empty b() or a non-null a(ai()), then overrides it.
+                if (this.f(p.X, p.Y))
+                {
+                    cursor = JNSCK.cmg();
+                }
+                JNSCY splitter = this.h(p.X, p.Y);
+                if (splitter != null)
+                {
+                    cursor = Cursors.VSplit;
+                }
+                else
+                {
+                    JNSCY item = this.g(p.X, p.Y);
+                    if (item != null && (item.b().Length > 0 || item.a(this.ai()) != null))
+                    {
+                        cursor = Cursors.Hand;
+                    }
+                }
+            }
+            else
+            {
+                // Otherwise a hit on i, anything other than -1, gives SizeWE. Failing that, an
+                // item with a non-empty b() or a non-null b(ai()) gives the hand cursor.
+                int column = this.i(p.X, p.Y);
+                if (column != -1)
+                {
+                    cursor = Cursors.SizeWE;
+                }
+                else
+                {
+                    JNSCY item = this.g(p.X, p.Y);
+                    if (item != null)
+                    {
+                        if (item.b().Length > 0 || item.b(this.ai()) != null)
+                        {
+                            cursor = Cursors.Hand;
+                        }
+                    }
+                }
+            }
+            return cursor;
+        }
+        public override Cursor Cursor
+        {
+            get
+            {
+                // Until vj is true the base cursor is returned and no hit testing runs.
+                if (!this.vj)
+                    return base.Cursor;
+                Cursor cursor = this.bx();
+                if (cursor == null)
+                {
+                    return base.Cursor;
+                }
+                return cursor;
+            }
+            set
+            {
+                base.Cursor = value;
+            }
+        }
+        [Obsolete("LayoutStream property will be removed in future versions. Use DesignTimeLayout property instead."), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), DefaultValue((String)null), Browsable(false)]        public Stream LayoutStream
+        {
+            // Reading always returns null. Setting a non-null stream loads it through
+            // LoadLayoutFile, and setting null does nothing.
+            get
+            { 
+                return null;
+            }
+            set
+            {
+                if (value != null)
+                {
+                    this.LoadLayoutFile(value);
+                }
+            }
+        }
+        /// <summary>
+        /// Calls cjn on every stored format-style field, then runs n() once after all of them.
+        /// </summary>
+        protected override void OnVisualStyleAreaChanged()
+        {
+            base.OnVisualStyleAreaChanged();
+            this.aba.cjn();
+            this.aau.cjn();
+            this.aav.cjn();
+            this.abb.cjn();
+            this.abl.cjn();
+            this.abm.cjn();
+            this.abn.cjn();
+            this.abc.cjn();
+            this.abd.cjn();
+            this.abe.cjn();
+            this.abf.cjn();
+            this.aaz.cjn();
+            this.aay.cjn();
+            this.abi.cjn();
+            this.aax.cjn();
+            this.abj.cjn();
+            this.abk.cjn();
+            this.abg.cjn();
+            this.aaw.cjn();
+            this.n();
+        }
+        /// <summary>
+        /// Background colour for a predefined style, read from the gk colour table under the
+        /// matching GridColors entry. Styles without an entry, such as NewRowFormatStyle, give
+        /// Color.Empty.
+        /// </summary>
+        internal Color a(PredefinedStyle i)
+        {
+            switch (i)
+            {
+                case PredefinedStyle.GroupByBoxFormatStyle:
+                    return this.gk.a().h().a().a(GridColors.GroupByBox);
+                case PredefinedStyle.GroupByBoxInfoFormatStyle:
+                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfo);
+                case PredefinedStyle.HeaderFormatStyle:
+                    return this.gk.a().e().a().a(GridColors.Header);
+                case PredefinedStyle.GroupRowFormatStyle:
+                    return this.gk.a().c().a().a(GridColors.GroupRow);
+                case PredefinedStyle.AlternatingRowFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.AlternatingRow);
+                case PredefinedStyle.CardCaptionFormatStyle:
+                    return this.gk.a().f().a().a(GridColors.CardCaption);
+                case PredefinedStyle.SelectedInactiveFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.SelectedInactive);
+                case PredefinedStyle.RowFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.WindowColor);
+                case PredefinedStyle.SelectedFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                case PredefinedStyle.NewRowFormatStyle:
+                case PredefinedStyle.GroupTotalRowFormatStyle:
+                case PredefinedStyle.TotalRowFormatStyle:
+                case PredefinedStyle.PreviewRowFormatStyle:
+                case PredefinedStyle.FilterRowFormatStyle:
+                case PredefinedStyle.CardColumnHeaderFormatStyle:
+                case PredefinedStyle.LinkFormatStyle:
+                case PredefinedStyle.RowWithErrorsFormatStyle:
+                case PredefinedStyle.TableHeaderFormatStyle:
+                case PredefinedStyle.FocusCellFormatStyle:
+                    return Color.Empty;
+                default:
+                    return Color.Empty;
+            }
+        }
+        /// <summary>
+        /// Gradient colour for a style. Only the styles listed have one; all others give
+        /// Color.Empty.
+        /// </summary>
+        internal Color b(PredefinedStyle i)
+        {
+            switch (i)
+            {
+                case PredefinedStyle.SelectedFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.HighlightColor);
+                case PredefinedStyle.GroupByBoxFormatStyle:
+                    return this.gk.a().h().a().a(GridColors.GroupByBoxGradient);
+                case PredefinedStyle.GroupByBoxInfoFormatStyle:
+                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoGradient);
+                case PredefinedStyle.HeaderFormatStyle:
+                    return this.gk.a().e().a().a(GridColors.HeaderGradient);
+                case PredefinedStyle.GroupRowFormatStyle:
+                    return this.gk.a().c().a().a(GridColors.GroupRowGradient);
+                case PredefinedStyle.CardCaptionFormatStyle:
+                    return this.gk.a().f().a().a(GridColors.CardCaptionGradient);
+                default:
+                    return Color.Empty;
+            }
+        }
+        /// <summary>
+        /// Text colour for a style, read from the same gk chains as the background colours.
+        /// </summary>
+        internal Color c(PredefinedStyle i)
+        {
+            switch (i)
+            {
+                case PredefinedStyle.RowFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.WindowTextColor);
+                case PredefinedStyle.GroupByBoxInfoFormatStyle:
+                    return this.gk.a().h().a().a(GridColors.GroupByBoxInfoText);
+                case PredefinedStyle.HeaderFormatStyle:
+                    return this.gk.a().e().a().a(GridColors.HeaderText);
+                case PredefinedStyle.GroupRowFormatStyle:
+                    // Outlook2003 group rows use GlyphColor when c().a() is not null. Otherwise
+                    // they use Highlight when bmo is set and ControlDark when it is not. Other
+                    // group row styles use GroupRowText.
+                    if (this.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                    {
+                        if (this.gk.a().c().a() != null)
+                        {
+                            return this.gk.a().c().a().GlyphColor;
+                        }
+                        if (this.gk.a().c().bmo)
+                        {
+                            return SystemColors.Highlight;
+                        }
+                        return SystemColors.ControlDark;
+                    }
+                    return this.gk.a().c().a().a(GridColors.GroupRowText);
+                case PredefinedStyle.CardCaptionFormatStyle:
+                    return this.gk.a().f().a().a(GridColors.CardCaptionText);
+                case PredefinedStyle.SelectedFormatStyle:
+                    return this.gk.a().i().a().a(GridColors.HighlightTextColor);
+                default:
+                    return Color.Empty;
+            }
+        }
+        /// <summary>
+        /// Discards the pending edit by clearing DataChanged, without writing anything to the data
+        /// source.
+        /// </summary>
+        public void CancelCurrentEdit()
+        {
+            this.DataChanged = false;
+        }
+        /// <summary>
+        /// Sets aey to true while the control holds focus. Without focus, aey is true unless za is
+        /// HideSelection.HideSelection.
+        /// </summary>
+        private void by()
+        {
+            if (this.ContainsFocus)
+            {
+                this.aey = true;
+            }
+            else
+            {
+                this.aey = this.za != HideSelection.HideSelection;
+            }
+        }
+        /// <summary>
+        /// Reports whether a layout item belongs to a selected row. Items with no bat or no row are
+        /// never selected.
+        /// </summary>
+        private static bool j(JNSCY item)
+        {
+            switch (item.bbe)
+            {
+                case LayoutItemType.Cell:
+                case LayoutItemType.GroupHeaderRow:
+                case LayoutItemType.GroupExpandBox:
+                case LayoutItemType.GroupTotalCell:
+                    {
+                        if (item.bat == null || item.bat.GridEXRow == null)
+                        {
+                            return false;
+                        }
+                        return item.bat.GridEXRow.Selected;
+                    }
+                case LayoutItemType.CardCaption:
+                case LayoutItemType.CardExpandBox:
+                    {
+                        if (item.bat == null || item.bat.GridEXRow == null)
+                        {
+                            return false;
+                        }
+                        return item.bat.GridEXRow.Selected;
+                    }
+                // An empty cell counts as selected only when its row is a selected GroupFooter.
+                case LayoutItemType.EmptyCell:
+                    {
+                        return item.bat != null && item.bat.GridEXRow != null && item.bat.GridEXRow.RowType == RowType.GroupFooter && item.bat.GridEXRow.Selected;
+                    }
+                default:
+                    return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,755 @@
+/*
+ * Computes the card view's layout. PerformCalcCardsSize walks rows from index vh and builds each
+ * card with CreateRowDrawing. It stacks the cards top to bottom and starts a new column when the
+ * next card would pass the client bottom. PerformCalcRowSize instead lays out only the row at vh,
+ * as one card as wide as the client area. Both passes collect drawings in vk, store the tallest
+ * card height in vr and set scroll ranges from it, and JNSSetVScrolling later clamps offsets
+ * against that same vr. CreatePrintRowDrawing reuses the measuring code with a width taken from
+ * the page's card columns.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Runtime.CompilerServices;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, JNSB
+	{
+        /// <summary>
+        /// Calls a on every item of every drawing in the list, passing the right-to-left flag and
+        /// the inverse of UseCompatibleTextRendering; a null list does nothing.
+        /// </summary>
+        private void PaintRowExpandAreas(ArrayList cardDrawings, Graphics g)
+		{
+            if (cardDrawings != null)
+            {
+                for (int i = 0; i < cardDrawings.Count; ++i)
+                {
+                    Internal.JNSCI drawing = cardDrawings[i] as Internal.JNSCI;
+                    for (int j = 0; j < drawing.Items.Count; ++j)
+                    {
+                        Internal.JNSCY bf = (Internal.JNSCY)drawing.Items[j];
+                        bf.a(gk.a().d(), RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
+                    }
+                }
+            }
+        }
+
+		/// <summary>
+		/// Must run before vr is read. It sets vj and refills vk from the row at vh onward,
+		/// stopping once a new column would start past the client's right edge, so only cards that
+		/// begin on screen are built.
+		/// </summary>
+		private void PerformCalcCardsSize(Graphics g)
+		{
+			vj = true;
+
+            if (vk == null)
+                vk = new Janus.Windows.GridEX.Internal.JNSCH();
+            vk.clw();
+
+			// The extra gap is 5 pixels only when the Cards style lookup is non-null and ys is
+			// set, and 0 otherwise. It widens both the column step and the vertical gap between
+			// cards.
+			int spacing = 0;
+            if (gk.a(GridStyleArea.Cards).a() != null && ys)
+                spacing = 5;
+            JNSAdjustVirtualVerticalScroll(CardWidth + spacing);
+
+		    // This check comes after vk is cleared and the separator array is rebuilt, so a grid
+		    // with no root table still ends with an empty layout.
+		    if (RootTable == null)
+			    return;
+
+		    Rectangle clientRectangle = ClientRectangle;
+
+			xo.a(xq);
+
+			int width = 0;
+			int p = 0;
+			// tNoFirst is the zero-based column index of the card being placed; p counts the cards
+			// in the first column.
+			int tNoFirst = 0;
+
+		    GridEXFormatStyle ci = x();
+            Janus.Data.JanusRowManager rowManager = aR();
+            Point pLocation = new Point(yq, yq);
+
+			int line = vh;
+
+			Janus.Data.JanusRow current = null;
+			if (line >= 0 && line < rowManager.Count)
+				current = rowManager[line];
+
+			while (current != null)
+			{
+				GridEXRow gRow = this.g(current);
+
+				this.a(gRow, false);
+				gRow.apm = false;
+
+				GridEXFormatStyle formatStyle = h(gRow.a());
+				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+
+				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
+
+                cFormatStyle.cjq();
+                formatStyle.cjq();
+
+				// The first card of a column is placed without the overflow check, so a card
+				// taller than the client still takes the top slot instead of being pushed on to
+				// the next column without end.
+				if (pLocation.Y == yq)
+					drawing.awf = pLocation;
+				else
+				{
+					// Example with yq 10, spacing 0, card height 100 and client bottom 350: cards
+					// sit at Y 10, 120 and 230. The next Y is 340, and 340 + 100 > 350, so that
+					// card moves right by CardWidth + yq into column 1 at Y 10.
+					if ((pLocation.Y - spacing) + drawing.c() > clientRectangle.Bottom)
+					{
+						pLocation.X = pLocation.X + CardWidth + yq + spacing;
+						if (pLocation.X > clientRectangle.Right)
+							break;
+						tNoFirst = tNoFirst + 1;
+						pLocation.Y = yq;
+					}
+					drawing.awf = pLocation;
+				}
+
+				// width counts the cards taken as fully visible and is later used as the
+				// horizontal scroll page.
+				if (pLocation.X == CardSpacing || pLocation.X + drawing.d() < clientRectangle.Right)
+					width = width + 1;
+
+				drawing.awc = tNoFirst;
+
+				if (tNoFirst == 0)
+					p = p + 1;
+
+				vk.a(drawing);
+				// The next Y adds the card height plus yq and the extra gap, matching the
+				// subtraction of spacing in the overflow test above.
+				pLocation.Y = pLocation.Y + drawing.c() + yq + spacing;
+
+				line = line + 1;
+
+				if (line >= 0 && line < rowManager.Count)
+					current = rowManager[line];
+				else
+					current = null;
+			}
+
+			vk.a(width);
+
+			xo.c();
+
+			// vr becomes the tallest card whose left edge lies left of the right bound. The
+			// vertical scrollbar width is removed from that bound when base.h() is false.
+			vr = 0;
+			foreach (Internal.JNSCJ de in vk)
+			{
+				Rectangle r = de.cly();
+				Rectangle rc = ClientRectangle;
+				int right = rc.Right;
+				if (!base.h())
+					right = right - SystemInformation.VerticalScrollBarWidth;
+				if (r.X < right)
+				{
+					if (de.c() > vr)
+						vr = de.c();
+				}
+			}
+
+			// The range passed is vr + 2 * yq, the same bound JNSSetVScrolling clamps to. When the
+			// tallest card fits, vq is reset so no stale offset remains.
+			if (vr + yq > ClientRectangle.Height)
+			{
+				base.a(true);
+				b(0, vr + yq * 2, ClientRectangle.Height, vq);
+				base.k().f(4);
+			}
+			else
+			{
+				vq = 0;
+				base.a(false);
+			}
+
+			// Horizontal scrolling is enabled only when fewer cards than RowCount are fully
+			// visible; vh is passed as the current position.
+			if (width < RowCount)
+			{
+				base.a(0, RowCount - 1, width, vh);
+				base.j().f(p);
+				base.b(true);
+			}
+			else
+				base.b(false);
+		}
+
+		/// <summary>
+		/// Builds a single card for the row at vh, stretched to the client width minus yq on both
+		/// sides and the extra gap. It never enables horizontal scrolling.
+		/// </summary>
+		private void PerformCalcRowSize(Graphics g)
+		{
+			vj = true;
+
+			if (RootTable == null)
+				return;
+
+			if (vk == null)
+				this.vk = new Janus.Windows.GridEX.Internal.JNSCH();
+
+            int spacing = 0;
+            if (gk.a(GridStyleArea.Cards).a() != null && ys)
+                spacing = 5;
+
+			vk.clw();
+
+			Rectangle clientRectangle = ClientRectangle;
+
+			xo.a(xq);
+
+			int width = 0;
+			int p = 0;
+            int height = 0;
+
+			GridEXFormatStyle ci = x();
+			Janus.Data.JanusRowManager rowManager = this.aR();
+			Point pLocation = new Point(yq, yq);
+
+			// n(FirstRow) is called whenever FirstRow differs from Row, before vh is read.
+			if (FirstRow != Row)
+				n(FirstRow);
+
+			int line = vh;
+
+			Janus.Data.JanusRow current = null;
+			if (line >= 0 && line < rowManager.Count)
+				current = rowManager[line];
+
+            Internal.JNSCJ last = null;
+
+			if (current != null)
+			{
+				GridEXRow gRow = this.g(current);
+
+				this.a(gRow, false);
+				gRow.apm = false;
+
+				GridEXFormatStyle formatStyle = h(gRow.a());
+				GridEXFormatStyle cFormatStyle = this.a(RootTable, gRow.a());
+
+				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);
+                
+                cFormatStyle.cjq();
+                formatStyle.cjq();
+
+                if (pLocation.Y == yq)
+					last.awf = pLocation;
+				else
+				{
+					if (pLocation.Y + last.c() > clientRectangle.Bottom)
+					{
+						pLocation.X = pLocation.X + CardWidth + yq;
+						p = p + 1;
+						pLocation.Y = yq;
+					}
+					last.awf = pLocation;
+				}
+
+				if (pLocation.X == CardSpacing || pLocation.X + last.d() < clientRectangle.Right)
+				{
+					width = width + 1;
+				}
+
+				last.awc = p;
+
+				if (p == 0)
+					height = height + 1;
+
+				vk.a(last);
+				pLocation.Y = pLocation.Y + last.c() + yq;
+			}
+
+			// vk.a always receives 1 here, because at most one card is built.
+			vk.a(1);
+
+			xo.c();
+
+			vr = 0;
+			foreach (Internal.JNSCJ de in vk)
+				if (de.c() > vr)
+					vr = de.c();
+
+			// The extra gap is included in both the overflow test and the scroll range. In this
+			// single-card pass it is added once rather than per card.
+			if (vr + yq + spacing > ClientRectangle.Height)
+			{
+				base.a(true);
+				b(0, vr + yq * 2 + spacing, ClientRectangle.Height, vq);
+				base.k().f(4);
+			}
+			else
+			{
+				if (last != null)
+				{
+					// When the card fits with room to spare and aan is set, it is centred
+					// vertically. Example: client height 400 and card height 100 give Y = 150.
+					if (vr + this.CardSpacing * 2 < ClientRectangle.Height && aan)
+						last.awf = new Point(yq, (ClientRectangle.Height - last.c()) / 2);
+				}
+				vq = 0;
+				base.a(false);
+			}
+
+			base.b(false);
+		}
+
+		/// <summary>
+		/// Returns vq, the vertical offset set by JNSSetVScrolling and reset to 0 when the layout
+		/// fits.
+		/// </summary>
+		private int JNSVdisplacement
+		{
+			get
+			{
+				return vq;
+			}
+		}
+
+		/// <summary>
+		/// Clamps the requested offset to the range 0 through vr + 2 * yq minus the client height.
+		/// Example: vr 600, yq 10 and height 400 turn a request of 300 into 220, and any negative
+		/// result becomes 0.
+		/// </summary>
+		private void JNSSetVScrolling(int offset)
+		{
+			// vj is set by both layout passes; while it is false and a view is active, t() is
+			// called first, before vr is used as the limit.
+			if (this.vf != View.None && !vj)
+				t();
+
+			int maxOffset = vr + yq * 2;
+			if (offset + ClientRectangle.Height > maxOffset)
+				offset = maxOffset - ClientRectangle.Height;
+			if (offset < 0)
+				offset = 0;
+
+			// An unchanged offset does nothing: no repaint and no Scroll event.
+			if (offset != vq)
+			{
+				aI();
+				vq = offset;
+				base.k().e(vq);
+				Invalidate();
+				k(true);
+				OnScroll(EventArgs.Empty);
+			}
+		}
+
+        /// <summary>
+        /// Rebuilds yx with one slot per whole card step that fits in the client width. It fills
+        /// the slots with 2-pixel-wide rectangles only when yw is set.
+        /// </summary>
+        private void JNSAdjustVirtualVerticalScroll(int width)
+        {
+            int count;
+            Rectangle clientRect = ClientRectangle;
+            count = clientRect.Width / width;
+            yx = new Rectangle[count];
+            if (yw && count > 0)
+            {
+                int line = 0;
+                int pos = CardSpacing / 2;
+                while (true)
+                {
+                    // Example with width 105, CardSpacing 10 and client right 500: pos starts at 5
+                    // and then takes 120, 235, 350 and 465, filling four slots before 580 ends the
+                    // loop.
+                    pos += width + CardSpacing;
+                    if (pos >= ClientRectangle.Right)
+                        break;
+                    yx[line] = new Rectangle(pos, CardSpacing, 2, ClientRectangle.Height - CardSpacing);
+                    line = line + 1;
+                }
+            }
+        }
+
+		/// <summary>
+		/// Divides the page width evenly among the card columns, using integer division, and
+		/// subtracts yq. Example: 800 / 3 - 10 = 256. The card is measured with designMode true, so
+		/// its fields are always laid out.
+		/// </summary>
+		internal Janus.Windows.GridEX.Internal.JNSCJ CreatePrintRowDrawing(Graphics g, GridEXPrintDocument doc, GridEXRow row, Rectangle availableRectangle, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
+		{
+			int cardWidth = availableRectangle.Width / doc.CardColumnsPerPage - yq;
+
+			return CreateRowDrawing(g, true, row, gridStyle, columnHeaderStyle, cc, cardWidth);
+		}
+
+		/// <summary>
+		/// Uses yo as the card width.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc)
+		{
+			return CreateRowDrawing(g, designMode, row, gridStyle, columnHeaderStyle, cc, yo);
+		}
+
+		/// <summary>
+		/// Returns a drawing whose avy items are the caption, optional expand box and selector,
+		/// then a header and a cell for each shown field. Its awd size is the card width by the
+		/// summed height.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCJ CreateRowDrawing(Graphics g, bool designMode, GridEXRow row, GridEXFormatStyle gridStyle, GridEXFormatStyle columnHeaderStyle, GridEXFormatStyle cc, int cardWidth)
+		{
+            if (RootTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
+                return b(g, designMode, row, gridStyle, columnHeaderStyle, cc, cardWidth);
+
+		    int captionHeight = 0;
+
+            // The height of aj() also serves as the minimum height for ImageAndText fields and as
+            // the default height for Image fields without an image.
+            Size imageSize = aj();
+
+            captionHeight = imageSize.Height;
+
+            Janus.Windows.GridEX.Internal.JNSCJ renderer = new Janus.Windows.GridEX.Internal.JNSCJ(Janus.Windows.GridEX.Internal.LayoutRowType.DataRow, RootTable);
+			renderer.awg = row;
+
+			int caption_0001 = 0;
+
+            if (yz)
+            {
+                if (row.CardCaptionText.Length > 0 && row.Table.Columns.bbp != null)
+                {
+                    Janus.Windows.GridEX.Internal.JNSBO ftext = Internal.JNSCK.a(gridStyle, !UseCompatibleTextRendering);
+                    // The caption is measured at cardWidth - 4 within the caption column's
+                    // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
+                    // it is a single font line plus 8; for example, a font height of 15.4 gives
+                    // 23.
+                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.a(g, gridStyle.cjo(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
+                    ftext.clb();
+                }
+                else
+                {
+                    caption_0001 = (int)gridStyle.cjo(this.Font).GetHeight(g) + 8;
+                }
+
+                renderer.awb = caption_0001;
+
+                Janus.Windows.GridEX.Internal.JNSCY item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardCaption, renderer, null, new Rectangle(0, 0, cardWidth + 1, caption_0001));
+                Janus.Windows.GridEX.Internal.JNSCY captionItem = item;
+                item.baw = 2;
+
+                if (RootTable.Columns.bbq != null)
+                    item.bbd = row.Cells[RootTable.Columns.bbq.Index].a(ai());
+
+                if (this.aes && this.a(row))
+                    item.bbd = this.bv();
+
+                renderer.avy.Add(item);
+
+                if (yy)
+                {
+                    // The expand box is a square as tall as the caption and sits at the right end.
+                    // captionItem.bay is set to that size plus 4.
+                    item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardExpandBox, renderer, null, new Rectangle(cardWidth - caption_0001 - 2, 0, caption_0001, caption_0001));
+                    captionItem.bay = caption_0001 + 4;
+                    renderer.avy.Add(item);
+                }
+
+                bool isSelectorVisible = false;
+                GridEXColumn selectorColumn = null;
+
+                // Only the first column with ActAsSelector is considered, and its Visible flag
+                // decides whether the selector is shown.
+                foreach (GridEXColumn column in RootTable.Columns)
+                {
+                    if (column.ActAsSelector)
+                    {
+                        isSelectorVisible = column.Visible;
+                        selectorColumn = column;
+                        break;
+                    }
+                }
+
+                if (isSelectorVisible)
+                {
+                    // The selector is a square, as tall as the caption, at X = 2. The caption's
+                    // baw grows from 2 to that height plus 4.
+                    captionItem.baw = captionItem.bav.Height + 4;
+                    Rectangle r = captionItem.bav;
+                    r.Width = r.Height;
+                    r.X = 2;
+
+                    item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardSelector, renderer, selectorColumn, r);
+                    renderer.avy.Add(item);
+                    renderer.awa = item;
+                }
+            }
+
+			int dist = caption_0001;
+
+			// Fields are laid out whenever yy is off or the card is measured for design or print.
+			// Otherwise they are laid out only when JNSDN reports b() for the row.
+			if ((designMode || Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b() || !yy))
+			{
+				dist += yr;
+
+				int maxCaptionWidth = 0;
+
+				GridEXColumn[] columns = new GridEXColumn[RootTable.Columns.Count];
+
+				foreach (GridEXColumn column in RootTable.Columns)
+				{
+					// The columns are placed by their bcs value, so the second loop visits fields
+					// in bcs order rather than collection order.
+					columns[column.bcs] = column;
+                    int hCaptionWidth = 0;
+
+					if (column.Visible && column.Caption.Length > 0 && column.CardViewCaptionVisible && !column.ActAsSelector)
+					{
+						Image im = column.HeaderImage;
+                        if (im == null)
+                        {
+                            im = this.i(column.HeaderImageIndex);
+                            if (im == null)
+                                im = this.a(column.HeaderImageKey);
+                        }
+
+						GridEXFormatStyle sc = columnHeaderStyle.a(column.HeaderStyle);
+					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(sc, !UseCompatibleTextRendering);
+						hCaptionWidth = this.a(g, column.Caption, sc, ftext, im, column);
+                        ftext.clb();
+						// A derived style has cjq called only when it is a different object from
+						// the style it was derived from. This pattern repeats below and leaves the
+						// shared base styles untouched.
+						if (sc != columnHeaderStyle)
+							sc.cjq();
+					}
+
+					if (hCaptionWidth > maxCaptionWidth)
+						maxCaptionWidth = hCaptionWidth;
+				}
+
+				// The label column is capped at cardWidth - 4, so very long header text cannot
+				// take the whole card.
+				if (maxCaptionWidth > cardWidth - 4)
+					maxCaptionWidth = cardWidth - 4;
+
+				GridEXFormatStyle nc = cc.a(row.RowStyle);
+
+				GridEXFormatStyle nc2 = nc.a(row.a());
+				Font font = nc2.cjo(this.Font);
+				int lineHeight = Internal.JNSCK.a(font.GetHeight(g)) + 2;
+
+				foreach (GridEXColumn column in columns)
+				{
+					if (column.Visible && !column.ActAsSelector)
+					{
+						int columnHeight = lineHeight;
+
+						// A BoundImage field takes its height from the cell's ImageSize, then the
+						// column's BoundImageSize, then the value's own image, plus margins. With
+						// none of these it keeps lineHeight.
+						if (column.ColumnType == ColumnType.BoundImage)
+						{
+                            Size imSize = row.Cells[column.Index].ImageSize;
+                            if (imSize.IsEmpty)
+                            {
+                                if (column.BoundImageSize != Size.Empty)
+                                {
+                                    Size size = column.BoundImageSize;
+                                    columnHeight = size.Height + column.TopMargin + column.BottomMargin;
+                                }
+                                else
+                                {
+                                    Image image = row.Cells[column.Index].Value as Image;
+                                    if (image != null)
+                                    {
+                                        Size size = image.Size;
+                                        columnHeight = size.Height + column.TopMargin + column.BottomMargin;
+                                    }
+                                }
+                            }
+                            else
+                                columnHeight = row.Cells[column.Index].ImageSize.Height + column.TopMargin + column.BottomMargin;
+						}
+						else if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
+						{
+							GridEXFormatStyle nc3 = nc2.a(column.CellStyle);
+							GridEXFormatStyle nc4 = nc3.a(row.Cells[column.Index].a());
+							GridEXFormatStyle nc5 = nc4.a(row.Cells[column.Index].FormatStyle);
+							Font fontColumn = nc5.cjo(this.Font);
+
+							// Text is measured only when its font differs from the row font or it
+							// wraps; otherwise it keeps lineHeight. The measuring width is the
+							// space left after the label column and the margins.
+							if (fontColumn != font || column.WordWrap)
+							{
+								Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(nc5, !UseCompatibleTextRendering);
+								columnHeight = Internal.JNSCK.a(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
+                                ftext.clb();
+							}
+
+							if (column.ColumnType == ColumnType.ImageAndText && columnHeight < captionHeight)
+								columnHeight = captionHeight;
+
+							columnHeight += column.TopMargin + column.BottomMargin;
+
+							if (nc5 != nc4)
+								nc5.cjq();
+							if (nc4 != nc3)
+								nc4.cjq();
+							if (nc3 != nc2)
+								nc3.cjq();
+						}
+						else if (column.ColumnType == ColumnType.Image)
+						{
+							int y = captionHeight;
+							Image im = row.Cells[column.Index].Image;
+
+							if (im != null)
+								y = im.Height;
+
+							columnHeight = y + column.TopMargin + column.BottomMargin;
+						}
+						else if (column.ColumnType == ColumnType.CheckBox)
+						{
+							// A check box has a fixed height. Example: margins of 2 and 2 give 18,
+							// then 19 after the +1 below, and 20 with horizontal gridlines.
+							columnHeight = 10 + 4 + column.TopMargin + column.BottomMargin;
+						}
+
+						columnHeight += 1;
+
+						if (this.yt == CardViewGridlines.Both || this.yt == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
+							columnHeight += 1;
+
+						// A field with empty text is skipped unless yu is set, and skipped fields
+						// add no height.
+						if (yu || row.Cells[column.Index].Text.Length > 0)
+						{
+							int columnStart = yr;
+							int captionWidth = 0;
+
+							if (column.CardViewCaptionVisible)
+							{
+								captionWidth = maxCaptionWidth;
+
+								Janus.Windows.GridEX.Internal.JNSCY item2 = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardHeader, renderer, column);
+								item2.bav = new Rectangle(columnStart, dist, captionWidth, columnHeight);
+
+								// With FieldsOnly gridlines and a non-zero yr, the header starts 1
+								// pixel higher and is 1 pixel taller.
+								if (yr > 0 && yt == CardViewGridlines.FieldsOnly)
+									item2.bav = new Rectangle(columnStart, dist - 1, captionWidth, columnHeight + 1);
+
+								switch (yt)
+								{
+									case CardViewGridlines.FieldsOnly:
+										if (yr == 0)
+											item2.bar = BorderFlags.Right;
+										break;
+									case CardViewGridlines.Horizontal:
+										item2.bar = BorderFlags.Bottom;
+										if (yr > 0)
+											item2.bar |= BorderFlags.Top;
+										break;
+									case CardViewGridlines.Vertical:
+										item2.bar = BorderFlags.Right;
+										if (yr > 0)
+											item2.bar |= BorderFlags.Left;
+										break;
+									case CardViewGridlines.Both:
+										item2.bar = BorderFlags.Right | BorderFlags.Bottom;
+										if (yr > 0)
+											item2.bar |= BorderFlags.Left | BorderFlags.Top;
+										break;
+								}
+
+								renderer.avy.Add(item2);
+
+								columnStart += maxCaptionWidth + yr;
+							}
+
+							if (cardWidth > captionWidth)
+							{
+								Janus.Windows.GridEX.Internal.JNSCY item2 = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
+								item2.a(column);
+
+								switch (yt)
+								{
+									case CardViewGridlines.Both:
+									case CardViewGridlines.FieldsOnly:
+										item2.bar = BorderFlags.Bottom;
+										if (yr > 0)
+										{
+                                            item2.bar |= BorderFlags.Left | BorderFlags.Top | BorderFlags.Right;
+										}
+										break;
+									case CardViewGridlines.Horizontal:
+										item2.bar = BorderFlags.Bottom;
+										if (yr > 0)
+											item2.bar |= BorderFlags.Top;
+										break;
+									case CardViewGridlines.Vertical:
+										if (yq > 0)
+											item2.bar = BorderFlags.Left | BorderFlags.Right;
+										break;
+									default:
+										break;
+								}
+
+								// The cell ends yr before the card's right edge whether or not
+								// there is a label. Example: cardWidth 200, caption 60 and yr 4
+								// give X 68 and width 128, ending at 196.
+								if (captionWidth > 0)
+									item2.bav = new Rectangle(columnStart, dist, cardWidth - captionWidth - yr * 3, columnHeight);
+								else
+									item2.bav = new Rectangle(columnStart, dist, cardWidth - yr * 2, columnHeight);
+
+								renderer.avy.Add(item2);
+							}
+
+							dist += columnHeight + yr;
+						}
+					}
+				}
+
+				if (nc2 != nc)
+					nc2.cjq();
+				if (nc != cc)
+					nc.cjq();
+			}
+
+			// When horizontal lines are drawn and fields were laid out, one pixel is taken back so
+			// the total height does not count the pixel added to the last field for its line.
+			if (this.yt == CardViewGridlines.Both || this.yt == CardViewGridlines.Horizontal || this.CardViewGridlines == CardViewGridlines.FieldsOnly)
+			{
+				if (designMode || Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b() || !yy)
+				{
+					dist -= 1;
+				}
+			}
+
+			renderer.awd = new Size(cardWidth, dist);
+
+			return renderer;
+		}
+	}
+}

@@ -1,0 +1,876 @@
+/*
+ * Builds the stack of layout rows that the grid paints and keeps the formatted grid rows in step
+ * with data changes. The layout pass a(Graphics, bool) sets horizontal scrolling from the root
+ * table width. It then stacks the group-by band, the column header, the filter and top new-record
+ * rows into vm, pins a bottom-fixed total row into vn, and fills vl with spacer, header, group,
+ * total, data and empty rows read from the row manager. Every grid row placed goes through
+ * a(GridEXRow, bool), which applies format conditions and raises OnFormattingRow only once unless
+ * forced. The refresh methods set apm on the visible rows a data change touches and move the
+ * current row when needed, and the print method gathers rows from uh by print range and view.
+ */
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.Drawing.Text;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Data;
+using System.Configuration;
+using System.Drawing.Design;
+using System.Resources;
+using System.Security;
+using System.Security.Permissions;
+using Janus.Windows.GridEX.Export;
+using Janus.Windows.GridEX.Internal;
+
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Data;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.EditControls;
+namespace Janus.Windows.GridEX
+{
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    {
+        internal void v()
+        {
+            a(false);
+        }
+
+        /// <summary>
+        /// Measures the group-by band at the top of the client area and stores its height in vw.
+        /// When the box is hidden or there is no root table, vw becomes 0 and nothing is measured,
+        /// so later code sees an empty band. The height is returned so the caller can move its top
+        /// coordinate down by that amount.
+        /// </summary>
+        private int b(Internal.JNSCW layoutRows, Graphics graphics)
+        {
+            int height = 0;
+            int top = ClientRectangle.Top;
+            if (!GroupByBoxVisible || null == RootTable)
+            {
+                vw = 0;
+                return height;
+            }
+            // layoutRows and the current top go to the five-argument overload, which supplies the
+            // height; in the layout pass the list given here is vm.
+            height = a(layoutRows, graphics, RootTable, xm, top);
+            vw = height;
+            return height;
+        }
+
+        /// <summary>
+        /// Rebuilds all layout rows. With measureAll false the data rows start at index vh and stop
+        /// once top reaches vt. With measureAll true, vh is set to 0 and the bottom edge no longer
+        /// stops the loop, so every remaining row is laid out. vj starts true and ends false when
+        /// the pass stops early after a change in horizontal scrollbar state.
+        /// </summary>
+        private void a(Graphics graphics, bool measureAll)
+        {
+            // vs follows the lower edge of the fixed rows above the data. It stays 0 when no
+            // header, filter or top new-record row is placed.
+            vs = 0;
+            GridEXTable previousTable = RootTable;
+            vj = true;
+            int top = ClientRectangle.Top;
+            Rectangle clientBounds = ClientRectangle;
+            // vt is the lower limit for data rows. It starts at the client bottom and shrinks by
+            // the height of a bottom-fixed total row.
+            vt = clientBounds.Bottom;
+            if (zk)
+            {
+                foreach (GridEXTable childTable in xv)
+                {
+                    if (childTable.akz)
+                    {
+                        childTable.a(clientBounds.Width);
+                    }
+                }
+            }
+            // The three lists are created on first use and reused by later passes. vm gets the
+            // fixed top rows, vn the bottom-fixed total row, and vl everything laid out in the
+            // data area.
+            if (vl == null)
+            {
+                vl = new Internal.JNSCW();
+            }
+            if (vm == null)
+            {
+                vm = new Internal.JNSCW();
+            }
+            if (vn == null)
+            {
+                vn = new Internal.JNSCW();
+            }
+            // vl gets vu == null as its argument. Later steps ask vu for a layout row first and
+            // build a new one only when vu returns null.
+            vl.a(vu == null);
+            vm.cmu();
+            vn.cmu();
+
+            // The root table width in vi is compared with the client width below to decide whether
+            // horizontal scrolling is needed.
+            if (RootTable != null)
+            {
+                vi = RootTable.a(false);
+            }
+            else
+            {
+                // With no root table, only the group-by band is measured, vi falls back to the
+                // client width, and the pass ends.
+                base.a(false);
+                base.b(false);
+                this.d(0);
+                vi = clientBounds.Width;
+                b(vm, graphics);
+                return;
+            }
+
+                // A table wider than the client area scrolls only the part to the right of the
+                // frozen width. For example, vi = 1200, client width 800 and frozenWidth 150 give
+                // visibleWidth 650, and base.a receives 0, 1049, 650 and vg.
+                if (vi > clientBounds.Width)
+                {
+                    // The frozen width starts with xf for each group, then adds the widths of the
+                    // visible columns, or visible column sets in set layout, in the first bw()
+                    // positions. Hidden ones add nothing.
+                    int frozenWidth = 0;
+                    if (this.bw() > 0)
+                    {
+                        frozenWidth += this.xf * RootTable.Groups.Count;
+                        if (RootTable.CellLayoutMode == CellLayoutMode.ColumnLayout)
+                        {
+                            for (int position = 0; position < this.bw(); position++)
+                            {
+                                GridEXColumn column = RootTable.Columns.GetColumnInPosition(position);
+                                if (column.Visible)
+                                {
+                                    frozenWidth += column.Width;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            for (int setPosition = 0; setPosition < this.bw(); setPosition++)
+                            {
+                                // The bound check stops bw() from reading past the number of
+                                // column sets.
+                                if (setPosition < RootTable.ColumnSets.Count)
+                                {
+                                    GridEXColumnSet columnSet = RootTable.ColumnSets.GetColumnSetInPosition(setPosition);
+                                    if (columnSet.Visible)
+                                    {
+                                        frozenWidth += columnSet.Width;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    int visibleWidth = clientBounds.Width - frozenWidth;
+                    base.a(0, vi - frozenWidth - 1, visibleWidth, vg);
+                    // If base.i() was false before base.b(true), vj is cleared and the pass
+                    // returns right after changing the scrollbar state, leaving the rows unbuilt.
+                    if (!base.i())
+                    {
+                        vj = false;
+                    }
+                    base.b(true);
+                    HorizontalScroll.SmallChange = 8;
+                    if (!vj)
+                    {
+                        return;
+                    }
+                }
+                else
+                {
+                    // When the table fits, the offset is reset to 0. The pass stops early if
+                    // base.i() was true before base.b(false).
+                    this.d(0);
+                    if (base.i())
+                    {
+                        vj = false;
+                    }
+                    base.b(false);
+                    if (!vj)
+                    {
+                        return;
+                    }
+                }
+
+                // The group-by band comes first, and every fixed row below is placed under it.
+                top += b(vm, graphics);
+
+                // The root column header row is placed under the band and ends the fixed area so
+                // far. When xd is set, it gets the azy flag, which the data loop otherwise gives
+                // only to rows that follow a spacer.
+                if (RootTable.f()) {
+                    GridEXFormatStyle formatStyle = this.b(RootTable);
+                    Internal.JNSCX layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
+                    formatStyle.cjq();
+                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    top += layoutRow.azz;
+                    vs = top;
+                    if (xd)
+                    {
+                        layoutRow.azy = true;
+                    }
+
+                    vm.cmx(layoutRow);
+                }
+
+                // The filter row is added whenever a filter mode is active. Its bad value comes
+                // from al() instead of from a grid row.
+                if (zi != FilterMode.None) {
+                    GridEXFormatStyle formatStyle = this.a(RootTable);
+                    Internal.JNSCX layoutRow = RootTable.a(graphics, formatStyle, bw());
+                    layoutRow.bad = this.al();
+                    formatStyle.cjq();
+                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    top += layoutRow.azz;
+                    vs = top;
+                    vm.cmx(layoutRow);
+                }
+
+                // rowIndex keeps the value vh had before measureAll sets vh to 0.
+                int rowIndex = vh;
+                if (measureAll)
+                {
+                    vh = 0;
+                }
+
+                JanusRowManager rowManager = this.aR();
+                // xo.a(xq) here is paired with xo.c() at the end of the data loop.
+                this.xo.a(this.xq);
+
+                // A top-positioned new-record row for the root table is fixed under the filter
+                // row, so it does not scroll with the data. Its apm flag is cleared and it is
+                // formatted before its layout row is built.
+                if (RootTable.i() && (RootTable.a() == NewRowPosition.TopRow && null != uh.a()))
+                {
+                    GridEXRow row = this.g(uh.a());
+                    // apm is the flag the refresh methods set on affected visible rows; placing a
+                    // row in the layout clears it.
+                    row.apm = false;
+                    this.a(row, false);
+                    GridEXFormatStyle formatStyle = this.i(RootTable);
+                    Internal.JNSCX layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
+                    formatStyle.cjq();
+                    layoutRow.bad = row;
+                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    top += layoutRow.azz;
+                    vm.cmx(layoutRow);
+                    vs = top;
+                }
+
+                // A bottom-fixed total row is placed before any data row so that vt already
+                // excludes it. For example, a client bottom of 400 and a total row height of 20
+                // place the row at y 380, and data rows stop at 380. The row is used only if it
+                // really is the root table's total row.
+                if (afj == TotalRowPosition.BottomFixed && uh.a() != null)
+                {
+                    GridEXRow row = this.g(uh.a());
+                    if (row.RowType == RowType.TotalRow && row.Table == RootTable)
+                    {
+                        row.apm = false;
+                        this.a(row, false);
+                        GridEXFormatStyle formatStyle = this.f(RootTable);
+                        Internal.JNSCX layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
+                        formatStyle.cjq();
+                        layoutRow.bad = row;
+                        vt -= layoutRow.azz;
+                        layoutRow.a(new Point(ClientRectangle.Left, vt));
+                        vn.cmx(layoutRow);
+                    }
+                }
+
+                // rowsTop marks where the data area begins; it is later given to vl with the
+                // area's height.
+                int rowsTop = top;
+                {
+                    JanusRow currentRow = null;
+                    if (rowIndex >= 0 && rowIndex < rowManager.Count)
+                    {
+                        currentRow = rowManager[rowIndex];
+                    }
+                    JanusRow previousRow = null;
+                    bool isFirst = true;
+                    int rowPosition = -1;
+                    GridEXTable table = null;
+                    bool afterSpace = false;
+
+                    // Rows are taken in row-manager order until the manager runs out or, unless
+                    // measureAll is set, the next top reaches vt.
+                    while (currentRow != null && (top < vt || measureAll) )
+                    {
+                        Internal.JNSCX layoutRow;
+                        table = (GridEXTable)currentRow.Table;
+                        // A change of table between rows can add a spacer of height zd, followed
+                        // by that table's column header.
+                        if (previousTable != table )
+                        {
+                            if (zd > 0)
+                            {
+                                // When layout starts partway down the list, the row just above the
+                                // first visible one stands in as the previous row. This lets a
+                                // spacer appear at the very top.
+                                if (previousRow == null && rowIndex > 0)
+                                {
+                                    previousRow = rowManager[rowIndex - 1];
+                                }
+                                if (previousRow != null)
+                                {
+                                    // afterSpace makes the next header or data row carry azy,
+                                    // which marks it as following a spacer.
+                                    afterSpace = true;
+                                    layoutRow = null;
+                                    if( vu != null )
+                                        layoutRow = vu.a(Internal.LayoutRowType.Space, currentRow, true );
+                                    if( layoutRow == null )
+                                    {
+                                        layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
+                                        layoutRow.azv = currentRow;
+                                    }
+                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    vl.cmx(layoutRow);
+                                    top += layoutRow.azz;
+                                }
+                                // On the first row, previousRow is cleared again after the spacer,
+                                // so the header test below always passes for it.
+                                if (isFirst)
+                                {
+                                    previousRow = null;
+                                }
+                            }
+
+                            // A header is drawn when table.l() is true, when JNSDN.c(currentRow)
+                            // is true, or when no previous row exists, and only if table.f()
+                            // allows headers. azu is true only when JNSDN.c is false and a
+                            // previous row exists.
+                            if (table.l() || JNSDN.c(currentRow) || previousRow == null)
+                            {
+                                if (table.f())
+                                {
+                                    if( vu != null )
+                                        layoutRow = vu.a(Internal.LayoutRowType.ColumnHeader, currentRow, true );
+                                    else
+                                        layoutRow = null;
+                                    if( layoutRow == null )
+                                    {
+                                        GridEXFormatStyle formatStyle = this.b(table) ;
+                                        layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
+                                        formatStyle.cjq();
+                                        layoutRow.azv = currentRow;
+                                        layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
+                                    }
+                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    if (afterSpace)
+                                    {
+                                        layoutRow.azy = true;
+                                        afterSpace = false;
+                                    }
+
+                                    vl.cmx(layoutRow);
+                                    top += layoutRow.azz;
+                                }
+
+                            }
+                            // previousTable is updated only on a change, so consecutive rows of
+                            // one table never repeat the spacer or header.
+                            previousTable = table;
+                        }
+
+                        isFirst = false;
+
+                        // Every row is formatted and has apm cleared before its layout row is
+                        // chosen, including rows that vu supplies.
+                        GridEXRow row = this.g(currentRow);
+                        this.a(row, false);
+                        row.apm = false;
+
+                        // Each row type tries vu first with its own LayoutRowType and builds a new
+                        // layout row with a type-specific style only on a miss. Every style has
+                        // cjq() called after the build.
+                        switch (row.RowType)
+                        {
+                            case RowType.GroupHeader:
+                                if( vu != null )
+                                    layoutRow = vu.a(Internal.LayoutRowType.GroupHeaderRow, currentRow, true );
+                                else
+                                    layoutRow = null;
+                                if( layoutRow == null )
+                                {
+                                    GridEXFormatStyle formatStyle = this.g(table);
+                                    Internal.JNSCX headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
+                                    formatStyle.cjq();
+                                    layoutRow = headerRow;
+                                }
+                                break;
+                            case RowType.NewRecord:
+                                if( vu != null )
+                                    layoutRow = vu.a(Internal.LayoutRowType.NewRow, currentRow, true );
+                                else
+                                    layoutRow = null;
+                                if( layoutRow == null )
+                                {
+                                    GridEXFormatStyle formatStyle;
+                                    // A top-positioned new-record row is built like the fixed one
+                                    // above. Otherwise it gets the position-based style used for
+                                    // data rows, and bab is set to NewRow.
+                                    if(table.a()== NewRowPosition.TopRow)
+                                    {
+                                        formatStyle = this.i(table);
+                                        Internal.JNSCX newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
+                                        layoutRow = newRow;
+                                    }
+                                    else
+                                    {
+                                        rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
+                                        formatStyle = this.a(table, rowPosition);
+                                        Internal.JNSCX newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                        newRow.bab = Internal.LayoutRowType.NewRow;
+                                        layoutRow = newRow;
+                                    }
+                                    formatStyle.cjq();
+                                }
+
+                                break;
+                            case RowType.GroupFooter:
+                                if( vu != null )
+                                    layoutRow = vu.a(Internal.LayoutRowType.GroupTotalRow, currentRow, true );
+                                else
+                                    layoutRow = null;
+                                if( layoutRow == null )
+                                {
+                                    GridEXFormatStyle formatStyle = h(table);
+                                    Internal.JNSCX footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
+                                    formatStyle.cjq();
+                                    layoutRow = footerRow;
+                                }
+                                break;
+                            case RowType.TotalRow:
+                                if( vu != null )
+                                    layoutRow = vu.a(Internal.LayoutRowType.TotalRow, currentRow, true );
+                                else
+                                    layoutRow = null;
+                                if( layoutRow == null )
+                                {
+                                    GridEXFormatStyle formatStyle = f(table);
+                                    Internal.JNSCX totalRow;
+                                    // When table.a() is true, the total row is built without the
+                                    // previous row; otherwise the previous row is passed just as
+                                    // for data rows.
+                                    if (table.a())
+                                    {
+                                        totalRow = table.d(graphics, row, null, formatStyle, bw() );
+                                    }
+                                    else
+                                    {
+                                        totalRow = table.d(graphics, row, previousRow, formatStyle, bw());
+                                    }
+                                    formatStyle.cjq();
+                                    layoutRow = totalRow;
+                                }
+                                break;
+                            default:
+
+                                if( vu != null )
+                                    layoutRow = vu.a(Internal.LayoutRowType.DataRow, currentRow, true );
+                                else
+                                    layoutRow = null;
+                                if( layoutRow == null )
+                                {
+                                    // The style index is the row's position among its parent's
+                                    // children, not its index in the row manager.
+                                    rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
+                                    GridEXFormatStyle formatStyle = a(table, rowPosition);
+                                    Internal.JNSCX dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                    formatStyle.cjq();
+                                    layoutRow = dataRow;
+                                }
+
+                                break;
+                        }
+                        // For root-table rows, rowPosition is reset to row.a(), so empty rows
+                        // added later continue counting from the last root row.
+                        if (row.Table == RootTable)
+                        {
+                            rowPosition = row.a();
+                        }
+                        layoutRow.bad = row;
+                        // e holds the row-manager index, which links the painted row back to its
+                        // place in the list.
+                        layoutRow.e = rowIndex;
+                        layoutRow.a(new Point(ClientRectangle.Left, top));
+                        if (afterSpace)
+                        {
+                            layoutRow.azy = true;
+                            afterSpace = false;
+                        }
+                        layoutRow.azv = currentRow;
+                        vl.cmx(layoutRow);
+                        top += layoutRow.azz;
+                        // previousRow feeds the next row's build and the next table-change check.
+                        previousRow = currentRow;
+
+                        rowIndex++;
+                        if (rowIndex < rowManager.Count)
+                        {
+                            currentRow = rowManager[rowIndex];
+                        }
+                        else
+                        {
+                            currentRow = null;
+                        }
+                    }
+
+                    // When zy is set, the space left above vt is filled with empty rows that share
+                    // one GridEXRow over uh.a(). rowPosition goes up by one for each, so each
+                    // empty row gets the style for the next position. For example, after root row
+                    // 6 the fill uses positions 7, 8 and so on.
+                    if (zy && top < vt)
+                    {
+                        GridEXRow row = new GridEXRow( uh.a() , this );
+                        while (top < vt )
+                        {
+                            rowPosition++;
+                            GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
+                            Internal.JNSCX emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
+                            formatStyle.cjq();
+                            emptyRow.bab = Internal.LayoutRowType.EmptyRow;
+                            previousRow = uh.a();
+                            emptyRow.bad = row;
+                            emptyRow.e = rowPosition;
+                            emptyRow.a(new Point(ClientRectangle.Left, top));
+                            vl.cmx(emptyRow);
+                            top += emptyRow.azz;
+                        }
+                    }
+                    // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60
+                    // and vt 380 give a height of 320.
+                    vl.a(rowsTop, vt - rowsTop);
+                    // When the grid has more rows than vl.c(), base.a(true) is called after b
+                    // receives the full row range, vl.c() and vh; for example 500 rows and c() =
+                    // 16 give b(0, 499, 16, vh). Otherwise FirstRow goes back to 0 and
+                    // base.a(false) is called.
+                    if (RowCount > vl.c())
+                    {
+                        b(0, RowCount - 1, vl.c(), vh);
+                        base.a(true);
+                    }
+                    else
+                    {
+                        FirstRow = 0;
+                        base.a(false);
+                    }
+                    this.xo.c();
+                }
+        }
+
+        /// <summary>
+        /// Formats a grid row once. apo records that it was done, and force repeats the work. Rows
+        /// whose a() is null or has no parent are skipped. When aes is set, data and new-record
+        /// rows first run the row and cell overloads of a, with j cleared.
+        /// </summary>
+        internal void a(GridEXRow row, bool force)
+        {
+            if (row != null && row.a() != null && row.a().ParentRow != null)
+            {
+                if (!row.apo || force)
+                {
+                    if (aes)
+                    {
+                        if (row.RowType == RowType.Data || row.RowType == RowType.NewRecord)
+                        {
+                            if (row.DataRow != null)
+                            {
+                                row.j = false;
+                                a(row);
+                            }
+                            foreach (GridEXCell cell in row.Cells)
+                            {
+                                if (cell != null )
+                                    a(cell);
+                            }
+                        }
+                    }
+                    if (row.RowType == RowType.Data)
+                    {
+                        if (row.DataRow != null)
+                        {
+                            // Each enabled condition that matches is applied in collection order.
+                            // It styles the whole row, or only the target column's cell, and
+                            // always the preview style.
+                            foreach (GridEXFormatCondition condition in row.Table.FormatConditions)
+                            {
+                                if (condition.Enabled && condition.a(row.a()))
+                                {
+                                    if (condition.TargetColumn == null)
+                                        row.a( condition.FormatStyle, condition.AllowMerge );
+                                    else
+                                        row.Cells[ condition.TargetColumn.Index ].a( condition.FormatStyle, condition.AllowMerge );
+                                    row.b(condition.PreviewRowFormatStyle, condition.AllowMerge);
+                                }
+                            }
+                        }
+                    }
+                    else if (row.RowType == RowType.GroupHeader)
+                    {
+                        // A group header counts the rows matching the group condition into apt
+                        // when counts are shown, and takes the condition's style only if at least
+                        // one row matches. When the condition is used without a count, apt keeps
+                        // its old value. With no condition, apt is 0.
+                        if (row.Table.UseGroupCondition && row.Table.ShowGroupConditionCount)
+                        {
+                            JanusRow[] matchingRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
+                            int matchCount = matchingRows.Length;
+                            row.apt = matchCount;
+                            if (matchCount > 0)
+                                row.a(row.Table.GroupCondition.FormatStyle, false);
+                        }
+                        else if (row.Table.UseGroupCondition)
+                        {
+                            JanusRow[] groupRows = row.a().GetDataRows(row.Table, row.Table.GroupCondition);
+                            int groupCount = groupRows.Length;
+                            if (groupCount > 0)
+                                row.a( row.Table.GroupCondition.FormatStyle, false );
+                        }
+                        else
+                        {
+                            row.apt = 0;
+                        }
+                    }
+                    // The event is raised before apo is set, so a handler sees the row while it is
+                    // still marked unformatted.
+                    OnFormattingRow(new RowLoadEventArgs(row));
+                    row.apo = true;
+                }
+            }
+        }
+
+        #region Internal Methods
+
+        /// <summary>
+        /// Points every selected item that holds oldRow at newRow instead. The match is by
+        /// reference, and other items are left alone.
+        /// </summary>
+        internal void a( JanusRow oldRow, JanusRow newRow )
+        {
+            foreach (GridEXSelectedItem item in SelectedItems )
+            {
+                if( item.bnw == oldRow )
+                    item.bnw = newRow ;
+            }
+        }
+
+        /// <summary>
+        /// Responds to a change on row. Visible rows below it and its own grid row get apm, and the
+        /// display is refreshed if any were found. If the current row wraps row, or is not the
+        /// filter row and its row has no DataSourceManager, the current row is dropped. The
+        /// position is then restored.
+        /// </summary>
+        internal void a( JanusRow row )
+        {
+            if( row == null )
+                return;
+            GridEXRow gridRow = null ;
+            gridRow = xo.a( row );
+            bool invalidated = false;
+            foreach (GridEXRow visibleRow in xo)
+            {
+                if( visibleRow.a( ) != null && visibleRow.a( ).IsDescendentOf( row ) )
+                {
+                    invalidated = true ;
+                    visibleRow.apm = true ;
+                }
+            }
+            if( gridRow != null )
+            {
+                invalidated = true;
+                gridRow.apm = true ;
+            }
+            if (invalidated)
+            {
+                xo.c();
+                n();
+            }
+            bool currentRowReset = false ;
+            if (row != null)
+            {
+                JNSDN.a( row ).a() ;
+            }
+            if( xq != null && xq.a() != null )
+            {
+                if( xq.a() == row || xq.RowType != RowType.FilterRow && xq.a().DataSourceManager == null )
+                {
+                    this.j( false );
+                    currentRowReset = true;
+                    this.b((GridEXRow)null, false);
+                    this.xs = null;
+                }
+            }
+            try
+            {
+                if( currentRowReset )
+                {
+                    // When yk is false, a row still within RowCount goes to m if deleted, or to n
+                    // with xx set and xy cleared around the call. A position at or past the end
+                    // moves back one, so position 10 of 10 rows becomes n(9).
+                    if( !yk )
+                    {
+                        if (row.RowManagerPosition < RowCount)
+                        {
+                            if (row is JanusDataRow && ((JanusDataRow)row).IsDataRowDeleted)
+                            {
+                                m(row.RowManagerPosition);
+                            }
+                            else
+                            {
+                                xx = true;
+                                xy = false;
+                                n(row.RowManagerPosition);
+                                xy = true;
+                                xx = false;
+                            }
+                        }
+                        else
+                        {
+                            n(row.RowManagerPosition - 1);
+                        }
+                    }
+                }
+                else
+                {
+                    // If the current row was kept, its position is restored with m unless the row
+                    // manager's index is suspended.
+                    if( xq != null && !uh.RowManager.IsIndexSuspend )
+                        m(xq.Position);
+                }
+            }
+            catch
+            {
+            }
+            n();
+        }
+
+        /// <summary>
+        /// Responds to a change below row. Every visible group header and total row gets apm, and
+        /// each visible row that row descends from gets apm only when its app is false. If the
+        /// current row wraps row and xr is false, c(row) also runs for it.
+        /// </summary>
+        internal void b(JanusRow row)
+        {
+            if (row == null)
+                return;
+            GridEXRow gridRow = null ;
+            gridRow = xo.a( row );
+            bool invalidated = false;
+            foreach (GridEXRow visibleRow in xo)
+            {
+                if( visibleRow.RowType == RowType.GroupHeader || visibleRow.RowType == RowType.TotalRow )
+                {
+                    invalidated = true ;
+                    visibleRow.apm = true ;
+                }
+                if (row != null && row.IsDescendentOf(visibleRow.a()))
+                {
+                    invalidated = true ;
+                    visibleRow.apm =!visibleRow.app ;
+                }
+            }
+            invalidated |= !( gridRow == null );
+            if (invalidated)
+            {
+                xo.c();
+                n();
+            }
+            if (xq != null && xq.a() == row && !xr)
+            {
+                this.c(row);
+            }
+            n();
+        }
+
+        /// <summary>
+        /// Refreshes the one grid row for row. When the current row wraps it and xq.a() is true,
+        /// only Format runs. Otherwise the grid row, or the current row if it matches, gets apm.
+        /// </summary>
+        internal void c(JanusRow row)
+        {
+            if (xq != null && xq.a() == row && xq.a())
+            {
+                xq.Format();
+                return;
+            }
+            GridEXRow gridRow = xo.a( row );
+            bool invalidated = false;
+            bool isCurrent = false;
+            if( xq != null && xq.a() == row )
+                gridRow = xq ;
+            if (gridRow != null)
+            {
+                gridRow.apm = true;
+                invalidated = true;
+                if (gridRow == xq)
+                {
+                    isCurrent = true;
+                }
+            }
+            if (invalidated)
+            {
+                xo.c();
+                n();
+            }
+            if (isCurrent)
+            {
+                // When the current row's apy is false, vv is set and reformatting is skipped.
+                // Otherwise every cell's bvi is cleared and the row is formatted again with force,
+                // because apo would block a normal pass.
+                if (!xq.apy)
+                {
+                    vv = true;
+                    return;
+                }
+                foreach (GridEXCell cell in xq.Cells)
+                {
+                    cell.bvi = false;
+                }
+                a(xq, true);
+            }
+        }
+
+        /// <summary>
+        /// Collects the rows to print. A Selection print range limits them to selected rows.
+        /// Hierarchical printing uses uh.b only in the default view of a hierarchical grid. Other
+        /// views never include collapsed rows.
+        /// </summary>
+        internal ArrayList a(GridEXPrintDocument document)
+        {
+            this.aR();
+            ArrayList rows;
+            bool selectionOnly = false;
+            if ( document.PrinterSettings.PrintRange == PrintRange.Selection )
+            {
+                selectionOnly = true ;
+            }
+            if( document.PrintHierarchical && vf == View.Default && Hierarchical )
+                rows = uh.b( document.PrintCollapsedRows , selectionOnly );
+            else if( vf == View.Default )
+                rows = uh.a( document.PrintCollapsedRows , selectionOnly );
+            else
+                rows = uh.a( false , selectionOnly );
+            // The bottom-fixed total row is placed apart from the data rows during layout, so it
+            // is appended last here.
+            if (vf == View.Default && afj == TotalRowPosition.BottomFixed && uh.a() != null)
+            {
+                rows.Add(uh.a());
+            }
+            return rows;
+        }
+
+        #endregion
+    }
+}

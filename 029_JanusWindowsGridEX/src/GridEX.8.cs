@@ -1,0 +1,1102 @@
+/*
+ * Paints the grid's layout rows by building a chain of format styles for each item and passing
+ * each item, its style and a clip rectangle to a(graphics, item, style, bounds). It also reports
+ * which row or card is last on screen. Each row painter first skips rows whose vertical band
+ * misses o(). It then splits the row at a(row): items for which i(item) is true are clipped to the
+ * frozen part on the left, and the rest to the scrollable part. Styles are layered table, row,
+ * column, cell, then error, selection or focus; the selection layer comes from
+ * GetSelectedFormatStyle and depends on xh, xw, xs and xq. Row and cell error text comes from
+ * IDataErrorInfo or DataRow sources through HasRowError and the UpdateCellError overloads.
+ */
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    {
+        /// <summary>
+        /// Paints every item of the row with one new default GridEXFormatStyle, so no table, row,
+        /// cell or selection styling is layered in. Nothing is drawn when the row's band, from
+        /// row.a().Y down row.azz pixels across the full client width, does not meet o(). The
+        /// clipBounds argument goes to each item unchanged.
+        /// </summary>
+        private void DrawRowItems(Graphics graphics, JNSCX row, JNSCX otherRow, Rectangle clipBounds)
+        {
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            {
+                GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
+                foreach (JNSCY item in row.azw)
+                {
+                    a(graphics, item, emptyStyle, clipBounds);
+                }
+            }
+        }
+        /// <summary>
+        /// In TableView the rows area runs vertically from vs to vt across the full client width;
+        /// in every other view it is the whole ClientRectangle. For example, with vs 40 and vt 400
+        /// on a control 600 wide starting at x 0, the result spans (0,40) to (600,400).
+        /// </summary>
+        [SpecialName]
+        private Rectangle GetRowsBounds()
+        {
+            if (vf == Janus.Windows.GridEX.View.TableView)
+                return Rectangle.FromLTRB(ClientRectangle.Left, vs, ClientRectangle.Right, vt);
+            return ClientRectangle;
+        }
+        /// <summary>
+        /// Paints a total row. Each item starts from f(row.Table) with the row's RowStyle on top,
+        /// then the column's CellStyle when it has one, then the cell's FormatStyle, and finally
+        /// the selection style when the row is selected.
+        /// </summary>
+        private void DrawTotalRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            {
+                GridEXFormatStyle tableStyle = f(row.Table);
+                GridEXFormatStyle rowStyle = tableStyle.a(row.bad.RowStyle);
+                GridEXFormatStyle selectedStyle = null;
+                // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
+                // it is set only if xw.Count exceeds 1 or xs is null, so with xw.Count of 1 and xs
+                // set no selection style is taken.
+                if (row.bad.Selected)
+                {
+                    if (xh == CellSelectionMode.EntireRow)
+                    {
+                        selectedStyle = GetSelectedFormatStyle();
+                    }
+                    else
+                    {
+                        if (xw.Count > 1 || xs == null)
+                        {
+                            selectedStyle = GetSelectedFormatStyle();
+                        }
+                    }
+                }
+                else
+                {
+                    selectedStyle = null;
+                }
+                // Splits the row at the x returned by a(row). For example, with bounds from 0 to
+                // 800 and a(row) of 120, the frozen part is 0..120 and the scrollable part
+                // 120..800; both then pass through a(rect, false) and are intersected with o().
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
+                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                foreach (JNSCY item in row.azw)
+                {
+                    // The separator is clipped only to o(), while other items get the frozen or
+                    // scrollable part chosen by i(item). The bounds parameter is reassigned on
+                    // every pass, so its original value is not used again after the split.
+                    if (item.bbe == LayoutItemType.TotalRowSeparator)
+                    {
+                        bounds = o();
+                    }
+                    else if (!i(item))
+                    {
+                        bounds = scrollableBounds;
+                    }
+                    else
+                    {
+                        bounds = frozenBounds;
+                    }
+                    // Here each item is tested against the part chosen above rather than against
+                    // o(), so an item lying outside its own frozen or scrollable part is skipped.
+                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    if (!Rectangle.Intersect(bounds, itemBounds).IsEmpty)
+                    {
+                        GridEXFormatStyle columnStyle = rowStyle;
+                        GridEXFormatStyle cellStyle;
+                        // Items with no column (item.bau null) take the row style as is. Otherwise
+                        // the column CellStyle is layered only when it is set, and the cell's own
+                        // FormatStyle always follows.
+                        if (item.bau != null)
+                        {
+                            if (item.bau.CellStyle != null)
+                            {
+                                columnStyle = rowStyle.a(item.bau.CellStyle);
+                            }
+                            cellStyle = columnStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                        }
+                        else
+                        {
+                            cellStyle = columnStyle;
+                        }
+                        GridEXFormatStyle finalStyle;
+                        // In a selected row only EmptyCell and TotalRowCell items get the
+                        // selection layer. In the row that is xq, the cell whose column is xs
+                        // keeps its plain cell style, while every such cell in other selected rows
+                        // is highlighted.
+                        if (row.bad.Selected)
+                        {
+                            if (item.bbe == LayoutItemType.EmptyCell || item.bbe == LayoutItemType.TotalRowCell)
+                            {
+                                if (row.bad == xq)
+                                {
+                                    if ((xs == null || item.bau != xs))
+                                    {
+                                        finalStyle = cellStyle.a(selectedStyle);
+                                    }
+                                    else
+                                    {
+                                        finalStyle = cellStyle;
+                                    }
+                                }
+                                else
+                                {
+                                    finalStyle = cellStyle.a(selectedStyle);
+                                }
+                            }
+                            else
+                            {
+                                finalStyle = cellStyle;
+                            }
+                        }
+                        else
+                        {
+                            finalStyle = cellStyle;
+                        }
+                        a(graphics, item, finalStyle, bounds);
+                        // Derived styles get cjq from the outermost inward, each only when it is a
+                        // different instance from the style it was built on. This runs only for
+                        // items with a column that are not preview rows, so rowStyle and
+                        // tableStyle are never given cjq in this method.
+                        if (item.bau != null && item.bbe != LayoutItemType.PreviewRow)
+                        {
+                            if (finalStyle != cellStyle)
+                            {
+                                finalStyle.cjq();
+                            }
+                            if (cellStyle != columnStyle)
+                            {
+                                cellStyle.cjq();
+                            }
+                            if (columnStyle != rowStyle)
+                            {
+                                columnStyle.cjq();
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Paints a group header row; rows without a GridEXRow return before any style is built.
+        /// The group style is chosen by afb, then RowStyle and row.bad.a() are layered on it, and
+        /// the selection style is added for selected rows.
+        /// </summary>
+        private void DrawGroupHeaderRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            if (row.GridEXRow == null)
+            {
+                return;
+            }
+            GridEXFormatStyle groupStyle;
+            // With UseRowStyle the group header starts from a(row.azx, row.a()). Outlook2003 and
+            // every other afb value both layer the group's clt() on g(row.Table), so the two
+            // remaining branches build the same chain.
+            if (afb == GroupRowVisualStyle.UseRowStyle)
+            {
+                groupStyle = a(row.azx, row.a());
+            }
+            else
+            {
+                if (afb == GroupRowVisualStyle.Outlook2003)
+                {
+                    groupStyle = g(row.Table);
+                    groupStyle = groupStyle.a(row.GridEXRow.Group.clt());
+                }
+                else
+                {
+                    GridEXFormatStyle tableGroupStyle = g(row.Table);
+                    groupStyle = tableGroupStyle.a(row.GridEXRow.Group.clt());
+                }
+            }
+            GridEXFormatStyle rowStyle = groupStyle.a(row.bad.RowStyle);
+            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.bad.a());
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            {
+                GridEXFormatStyle finalRowStyle;
+                if (row.bad.Selected)
+                {
+                    GridEXFormatStyle selectedStyle = GetSelectedFormatStyle();
+                    finalRowStyle = rowFormatStyle.a(selectedStyle);
+                }
+                else
+                {
+                    finalRowStyle = rowFormatStyle;
+                }
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
+                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                // Group header cells are painted only when item.b() has text, and are clipped to
+                // the frozen or scrollable part. Every other item is painted with the whole-row
+                // style and the method's bounds, without the split.
+                foreach (JNSCY item in row.azw)
+                {
+                    if (item.bbe == LayoutItemType.GroupHeaderCell)
+                    {
+                        if ((item.b()).Length > 0)
+                        {
+                            Rectangle itemBounds = a(item.cnc(), item.baq);
+                            if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                            {
+                                GridEXFormatStyle totalStyle = null;
+                                GridEXFormatStyle cellStyle = null;
+                                GridEXFormatStyle finalStyle = null;
+                                // When the cell's bvt is a GridEXGroupHeaderTotal, its FormatStyle
+                                // sits between the row style and the cell's own FormatStyle;
+                                // otherwise the cell style sits directly on the row style. In both
+                                // cases a selected row adds GetSelectedFormatStyle on top, with no
+                                // exception for the current cell.
+                                GridEXGroupHeaderTotal headerTotal = row.bad.Cells[item.bau.Index].bvt as GridEXGroupHeaderTotal;
+                                if (headerTotal != null)
+                                {
+                                    totalStyle = rowFormatStyle.a(headerTotal.FormatStyle);
+                                    cellStyle = totalStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                                    if (row.bad.Selected)
+                                    {
+                                        finalStyle = cellStyle.a(GetSelectedFormatStyle());
+                                    }
+                                    else
+                                    {
+                                        finalStyle = cellStyle;
+                                    }
+                                }
+                                else
+                                {
+                                    cellStyle = rowFormatStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                                    if (row.bad.Selected)
+                                    {
+                                        finalStyle = cellStyle.a(GetSelectedFormatStyle());
+                                    }
+                                    else
+                                    {
+                                        finalStyle = cellStyle;
+                                    }
+                                }
+                                if (!i(item))
+                                {
+                                    a(graphics, item, finalStyle, scrollableBounds);
+                                }
+                                else
+                                {
+                                    a(graphics, item, finalStyle, frozenBounds);
+                                }
+                            }
+                        }
+                    }
+                    else
+                    {
+                        Rectangle itemBounds = a(item.cnc(), item.baq);
+                        if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                        {
+                            a(graphics, item, finalRowStyle, bounds);
+                        }
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Decides whether a row is in error. When row.j is false, the error text is read from the
+        /// data item, checking IDataErrorInfo.Error first and then DataRow.RowError; a null from
+        /// either is passed to row.a as an empty string. Data items of neither kind leave row.a
+        /// uncalled. The answer is whether row.b() is non-empty afterward.
+        /// </summary>
+        private static bool HasRowError(GridEXRow row)
+        {
+            try
+            {
+                if (!row.j)
+                {
+                    if (row.DataRow is IDataErrorInfo)
+                    {
+                        IDataErrorInfo errorInfo = (IDataErrorInfo)row.DataRow;
+                        row.a(errorInfo.Error == null ? "" : errorInfo.Error);
+                    }
+                    else if (row.DataRow is DataRow)
+                    {
+                        row.a(((DataRow)row.DataRow).RowError == null ? "" : ((DataRow)row.DataRow).RowError);
+                    }
+                }
+                return (row.b()).Length > 0;
+            }
+            catch (Exception exception)
+            {
+                row.a(exception.Message);
+                return true;
+            }
+        }
+        /// <summary>
+        /// Refreshes one cell's error marker from its row's data item, and does nothing while aes
+        /// is false. IDataErrorInfo is tested before DataRow, so a data item implementing that
+        /// interface never reaches the DataRow overload. Other data items leave the cell unchanged.
+        /// </summary>
+        internal void UpdateCellError(GridEXCell cell)
+        {
+            if (!aes)
+            {
+                return;
+            }
+            GridEXRow row = cell.Row;
+            if (row.DataRow is IDataErrorInfo)
+            {
+                IDataErrorInfo errorInfo = (IDataErrorInfo)row.DataRow;
+                UpdateCellError(errorInfo, cell);
+                return;
+            }
+            if (row.DataRow is DataRow)
+            {
+                UpdateCellError((DataRow)row.DataRow, cell);
+            }
+        }
+        /// <summary>
+        /// Reads the DataRow's column error for the cell's DataMember. Unbound columns, rows with
+        /// no Table and members missing from the table's Columns are left alone, so GetColumnError
+        /// is only asked about a column that exists.
+        /// </summary>
+        private void UpdateCellError(DataRow dataRow, GridEXCell cell)
+        {
+            if (cell == null || cell.Column.BoundMode != BoundMode.Bound)
+            {
+                return;
+            }
+            if (dataRow.Table == null || dataRow.Table.Columns[cell.Column.DataMember] == null)
+            {
+                return;
+            }
+            string error = dataRow.GetColumnError(cell.Column.DataMember);
+            // On error, the text goes to cell.a, cell.Image is set from bv(), and cell.b receives
+            // whether that image is non-null. With no error the text is cleared; the image is
+            // removed only when cell.b() reports true, so when it is false cell.Image is left as
+            // it is.
+            if (error.Length > 0)
+            {
+                cell.a(error);
+                cell.Image = bv();
+                cell.b(cell.Image != null);
+            }
+            else
+            {
+                cell.a("");
+                if (cell.b())
+                {
+                    cell.Image = null;
+                    cell.b(false);
+                }
+            }
+        }
+        /// <summary>
+        /// Same update for an IDataErrorInfo source. The indexer is only read for a bound column
+        /// with a non-empty DataMember, MultipleValues off and a non-null Column.a().
+        /// </summary>
+        private void UpdateCellError(IDataErrorInfo errorInfo, GridEXCell cell)
+        {
+            if (cell == null || errorInfo == null || cell.Column == null || cell.Column.BoundMode != BoundMode.Bound)
+            {
+                return;
+            }
+            string error = "";
+            // Exceptions from the indexer are swallowed, leaving error empty. A null result is
+            // also treated as no error, so both paths clear the cell's error text.
+            try
+            {
+                if (cell.Column.BoundMode == BoundMode.Bound && cell.Column.DataMember.Length > 0 && !cell.Column.MultipleValues && cell.Column.a() != null)
+                {
+                    error = errorInfo[cell.Column.DataMember];
+                }
+            }
+            catch
+            {
+            }
+            if (error != null && error.Length > 0)
+            {
+                cell.a(error);
+                cell.Image = bv();
+                cell.b(cell.Image != null);
+            }
+            else
+            {
+                cell.a("");
+                if (cell.b())
+                {
+                    cell.Image = null;
+                    cell.b(false);
+                }
+            }
+        }
+        /// <summary>
+        /// Two nulls match, and a null with a non-null does not. Otherwise the rows match when
+        /// their a() values are equal by ==, so the GridEXRow objects themselves are not compared
+        /// by reference.
+        /// </summary>
+        private static bool IsSameRow(GridEXRow first, GridEXRow second)
+        {
+            if (first == null)
+            {
+                if (second == null)
+                {
+                    return true;
+                }
+                return false;
+            }
+            if (second == null)
+            {
+                return false;
+            }
+            if (first.a() == second.a())
+            {
+                return true;
+            }
+            return false;
+        }
+        /// <summary>
+        /// Paints a data, new or empty row. A base style is picked by row type, and RowStyle and
+        /// row.bad.a() are layered on it. Each visible item then adds link, column, cell, error and
+        /// selection layers. A preview item is held back and painted last with a chain of its own.
+        /// </summary>
+        private void DrawDataRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            JNSCY previewItem = null;
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            {
+                GridEXFormatStyle baseStyle = null;
+                GridEXFormatStyle newRowStyle = null;
+                GridEXFormatStyle customNewRowStyle = null;
+                GridEXFormatStyle selectedStyle = null;
+                // A new row placed at the top uses i(row.Table) alone. A new row elsewhere starts
+                // from the same a(row.Table, row.a()) style as data rows, adds abh, then adds the
+                // table's NewRowFormatStyle when one is set. Empty rows and data rows share the
+                // plain a(row.Table, row.a()) base.
+                if (row.bab == LayoutRowType.NewRow)
+                {
+                    if (row.Table.a() == NewRowPosition.TopRow)
+                    {
+                        baseStyle = i(row.Table);
+                    }
+                    else
+                    {
+                        baseStyle = a(row.Table, row.a());
+                        newRowStyle = baseStyle.a(abh);
+                        baseStyle = newRowStyle;
+                        if (row.Table != null && row.Table.NewRowFormatStyle != null)
+                        {
+                            customNewRowStyle = baseStyle.a(row.Table.NewRowFormatStyle);
+                            baseStyle = customNewRowStyle;
+                        }
+                    }
+                }
+                else if (row.bab == LayoutRowType.EmptyRow)
+                {
+                    baseStyle = a(row.Table, row.a());
+                }
+                else
+                {
+                    baseStyle = a(row.Table, row.a());
+                }
+                // Same selection rule as the other row painters: when xh is not EntireRow,
+                // selectedStyle is set only when xw.Count exceeds 1 or xs is null.
+                if (row.bad.Selected)
+                {
+                    if (xh == CellSelectionMode.EntireRow)
+                    {
+                        selectedStyle = GetSelectedFormatStyle();
+                    }
+                    else
+                    {
+                        if (xw.Count > 1 || xs == null)
+                        {
+                            selectedStyle = GetSelectedFormatStyle();
+                        }
+                    }
+                }
+                GridEXFormatStyle rowStyle = baseStyle.a(row.bad.RowStyle);
+                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.bad.a());
+                GridEXFormatStyle columnCellStyle = null;
+                GridEXFormatStyle cellStyle = null;
+                GridEXFormatStyle cellFormatStyle = null;
+                GridEXFormatStyle linkStyle = rowStyle;
+                // Items for which i(item) is true are clipped to the part left of a(row), others
+                // to the part right of it, while NewRowSeparator items use o() alone.
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
+                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                foreach (JNSCY item in row.azw)
+                {
+                    // The preview item is only remembered here; the item != previewItem check
+                    // below keeps it out of the per-cell painting. previewItem is assigned only
+                    // inside the visible-row branch, so a row off screen paints no preview either.
+                    if (item.bbe == LayoutItemType.PreviewRow)
+                    {
+                        previewItem = item;
+                    }
+                    if (item.bbe == LayoutItemType.NewRowSeparator)
+                    {
+                        bounds = o();
+                    }
+                    else if (!i(item))
+                    {
+                        bounds = scrollableBounds;
+                    }
+                    else
+                    {
+                        bounds = frozenBounds;
+                    }
+                    if (item != previewItem)
+                    {
+                        Rectangle itemBounds = a(item.cnc(), item.baq);
+                        // An item is painted when its overlap with o() has positive height.
+                        if (Rectangle.Intersect(o(), itemBounds).Height > 0)
+                        {
+                            // Link columns get aav layered on the row style first. The column's
+                            // CellStyle, the cell's a() and the cell's FormatStyle then follow in
+                            // that order. Items without a column, and preview items, use the row
+                            // style directly.
+                            if (item.bau != null && item.bbe != LayoutItemType.PreviewRow)
+                            {
+                                if (item.bau.ColumnType == ColumnType.Link)
+                                {
+                                    linkStyle = rowFormatStyle.a(aav);
+                                }
+                                else
+                                {
+                                    linkStyle = rowFormatStyle;
+                                }
+                                columnCellStyle = linkStyle.a(item.bau.CellStyle);
+                                cellStyle = columnCellStyle.a(row.bad.Cells[item.bau.Index].a());
+                                cellFormatStyle = cellStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                            }
+                            else
+                            {
+                                cellFormatStyle = rowFormatStyle;
+                            }
+                            GridEXFormatStyle errorStyle;
+                            // Only rows of type DataRow are checked with HasRowError, and aau is
+                            // layered over the cell style when it reports an error, so new and
+                            // empty rows never get the error layer.
+                            if (row.bab == LayoutRowType.DataRow)
+                            {
+                                if (HasRowError(row.bad))
+                                {
+                                    errorStyle = cellFormatStyle.a(aau);
+                                }
+                                else
+                                {
+                                    errorStyle = cellFormatStyle;
+                                }
+                            }
+                            else
+                            {
+                                errorStyle = cellFormatStyle;
+                            }
+                            GridEXFormatStyle finalStyle;
+                            // In a selected row only Cell and EmptyCell items are highlighted. In
+                            // the row matching xq by IsSameRow, while the control contains focus,
+                            // the cell in column xs gets aaw when FocusCellDisplayMode is
+                            // UseFocusCellFormatStyle and abj otherwise. When focus is elsewhere,
+                            // that cell is highlighted like its neighbours.
+                            if (row.bad.Selected)
+                            {
+                                if (item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.EmptyCell)
+                                {
+                                    if (IsSameRow(row.bad, xq))
+                                    {
+                                        if (xs == null || item.bau != xs || !ContainsFocus)
+                                        {
+                                            finalStyle = errorStyle.a(selectedStyle);
+                                        }
+                                        else
+                                        {
+                                            if (ContainsFocus)
+                                            {
+                                                if (FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
+                                                {
+                                                    finalStyle = errorStyle.a(aaw);
+                                                }
+                                                else
+                                                {
+                                                    finalStyle = errorStyle.a(abj);
+                                                }
+                                            }
+                                            else
+                                            {
+                                                finalStyle = errorStyle;
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        finalStyle = errorStyle.a(selectedStyle);
+                                    }
+                                }
+                                else
+                                {
+                                    finalStyle = errorStyle;
+                                }
+                            }
+                            else
+                            {
+                                finalStyle = errorStyle;
+                            }
+                            a(graphics, item, finalStyle, bounds);
+                            // Styles get cjq from the outermost inward, each skipped when its step
+                            // produced the instance it was built on; the row-level styles are
+                            // handled once after the loop.
+                            if (finalStyle != errorStyle)
+                            {
+                                finalStyle.cjq();
+                            }
+                            if (errorStyle != null && errorStyle != cellFormatStyle)
+                            {
+                                errorStyle.cjq();
+                            }
+                            if (cellFormatStyle != null && cellFormatStyle != rowFormatStyle)
+                            {
+                                cellFormatStyle.cjq();
+                            }
+                            if (cellStyle != null && cellStyle != columnCellStyle)
+                            {
+                                cellStyle.cjq();
+                            }
+                            if (columnCellStyle != null && columnCellStyle != linkStyle)
+                            {
+                                columnCellStyle.cjq();
+                            }
+                            if (linkStyle != null && linkStyle != rowFormatStyle)
+                            {
+                                linkStyle.cjq();
+                            }
+                        }
+                    }
+                }
+                // The row-level chain gets cjq after all items are painted. baseStyle holds the
+                // last base picked, so for a new row with NewRowFormatStyle it is that custom
+                // layer.
+                if (rowFormatStyle != null)
+                {
+                    rowFormatStyle.cjq();
+                }
+                if (rowStyle != null)
+                {
+                    rowStyle.cjq();
+                }
+                if (baseStyle != null)
+                {
+                    baseStyle.cjq();
+                }
+                // For a new row, a(graphics, row) is called only after its cells are painted.
+                if (row.bab == LayoutRowType.NewRow)
+                {
+                    a(graphics, row);
+                }
+            }
+            // The preview starts from a(row.Table, row.a()) and adds abi. It then adds the
+            // PreviewRowFormatStyle when previewItem.a() has one, then row.bad.b(), and finally
+            // the selection style when row.GridEXRow is selected, with no focus-cell exception.
+            if (previewItem != null)
+            {
+                GridEXFormatStyle customPreviewStyle = null;
+                GridEXFormatStyle previewBaseStyle = a(row.Table, row.a());
+                GridEXFormatStyle previewStyle = previewBaseStyle.a(abi);
+                if (previewItem.a() != null && previewItem.a().PreviewRowFormatStyle != null)
+                {
+                    customPreviewStyle = previewStyle.a(previewItem.a().PreviewRowFormatStyle);
+                    previewStyle = customPreviewStyle;
+                }
+                GridEXFormatStyle previewCellStyle = previewStyle.a(row.bad.b());
+                GridEXFormatStyle previewFinalStyle;
+                if (row.GridEXRow.Selected)
+                {
+                    previewFinalStyle = previewCellStyle.a(GetSelectedFormatStyle());
+                }
+                else
+                {
+                    previewFinalStyle = previewCellStyle;
+                }
+                a(graphics, previewItem, previewFinalStyle, bounds);
+                // Each layer of the preview chain gets cjq once the preview has been painted.
+                if (previewFinalStyle != null)
+                {
+                    previewFinalStyle.cjq();
+                }
+                if (previewCellStyle != null)
+                {
+                    previewCellStyle.cjq();
+                }
+                if (customPreviewStyle != null)
+                {
+                    customPreviewStyle.cjq();
+                }
+                if (previewStyle != null)
+                {
+                    previewStyle.cjq();
+                }
+                if (previewBaseStyle != null)
+                {
+                    previewBaseStyle.cjq();
+                }
+            }
+        }
+        /// <summary>
+        /// Returns the Position of the last row or card on screen, scanning the layout backward and
+        /// stopping at the first match. FirstRow is returned when nothing matches, or when the view
+        /// is neither TableView nor CardView.
+        /// </summary>
+        public int LastVisibleRow(bool includePartialRows)
+        {
+            int result = FirstRow;
+            if (vf == Janus.Windows.GridEX.View.TableView)
+            {
+                if (vl != null)
+                {
+                    // For example, with ClientRectangle.Bottom at 300, a row spanning 280..320 is
+                    // taken when includePartialRows is true, because its top is above 300. When it
+                    // is false the row is skipped and the scan moves to an earlier row ending at
+                    // or above 300. Layout rows with a null bad are skipped in both modes.
+                    for (int index = vl.a() - 1; index >= 0; index--)
+                    {
+                        JNSCX layoutRow = vl.a(index);
+                        Rectangle rowBounds = a(layoutRow.cmz(), true);
+                        if (includePartialRows)
+                        {
+                            if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.bad == null)
+                            {
+                                continue;
+                            }
+                            result = layoutRow.bad.Position;
+                            break;
+                        }
+                        else
+                        {
+                            if (rowBounds.Bottom <= ClientRectangle.Bottom && layoutRow.bad != null)
+                            {
+                                result = layoutRow.bad.Position;
+                                break;
+                            }
+                        }
+                    }
+                }
+            }
+            else if (vf == Janus.Windows.GridEX.View.CardView && vk != null)
+            {
+                // Cards are tested on the horizontal axis instead. With includePartialRows, a card
+                // counts once its left edge lies before ClientRectangle.Right; without it, only
+                // when its right edge fits.
+                for (int cardIndex = vk.a() - 1; cardIndex >= 0; cardIndex--)
+                {
+                    JNSCJ card = vk.a(cardIndex);
+                    Rectangle cardBounds = a(card.cly(), true);
+                    if (includePartialRows)
+                    {
+                        if (cardBounds.Left >= ClientRectangle.Right)
+                        {
+                            continue;
+                        }
+                        result = card.awg.Position;
+                        break;
+                    }
+                    else
+                    {
+                        if (cardBounds.Right <= ClientRectangle.Right)
+                        {
+                            result = card.awg.Position;
+                            break;
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+        /// <summary>
+        /// Paints the filter row with a(row.Table) as base and each column's CellStyle on top. In a
+        /// selected row, FilterRowCell and EmptyCell items are highlighted, except the xs column's
+        /// cell when xq is this row. After all items, b(graphics, row) is called.
+        /// </summary>
+        private void DrawFilterRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            GridEXFormatStyle tableStyle = a(row.Table);
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (Rectangle.Intersect(o(), rowBounds).IsEmpty == false)
+            {
+                GridEXFormatStyle selectedStyle = null;
+                if (row.GridEXRow.Selected)
+                {
+                    if (xh == CellSelectionMode.EntireRow)
+                    {
+                        selectedStyle = GetSelectedFormatStyle();
+                    }
+                    else if (xw.Count > 1 || xs == null)
+                    {
+                        selectedStyle = GetSelectedFormatStyle();
+                    }
+                }
+                GridEXFormatStyle cellStyle = null;
+                GridEXFormatStyle finalStyle = null;
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
+                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                foreach (JNSCY item in row.azw)
+                {
+                    if (item.bbe == LayoutItemType.NewRowSeparator)
+                    {
+                        bounds = o();
+                    }
+                    else if (!i(item))
+                    {
+                        bounds = scrollableBounds;
+                    }
+                    else
+                    {
+                        bounds = frozenBounds;
+                    }
+                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    {
+                        if (item.bau != null)
+                        {
+                            cellStyle = tableStyle.a(item.bau.CellStyle);
+                        }
+                        else
+                        {
+                            cellStyle = tableStyle;
+                        }
+                        if (row.bad.Selected)
+                        {
+                            if (item.bbe == LayoutItemType.FilterRowCell || item.bbe == LayoutItemType.EmptyCell)
+                            {
+                                if (xq == row.GridEXRow)
+                                {
+                                    if (xs == null || item.bau != xs)
+                                    {
+                                        finalStyle = cellStyle.a(selectedStyle);
+                                    }
+                                    else
+                                    {
+                                        finalStyle = cellStyle;
+                                    }
+                                }
+                                else
+                                {
+                                    finalStyle = cellStyle.a(selectedStyle);
+                                }
+                            }
+                            else
+                            {
+                                finalStyle = cellStyle;
+                            }
+                        }
+                        else
+                        {
+                            finalStyle = cellStyle;
+                        }
+                        a(graphics, item, finalStyle, bounds);
+                    }
+                }
+                b(graphics, row);
+            }
+        }
+        /// <summary>
+        /// True while the control or a child has focus, or while the current cell's drop-down is
+        /// open; in either case GetSelectedFormatStyle returns abj.
+        /// </summary>
+        private bool HasFocusOrDropDown()
+        {
+            return (ContainsFocus || CurrentCellDroppedDown);
+        }
+        /// <summary>
+        /// Returns abj whenever HasFocusOrDropDown is true. Otherwise za decides: Highlight still
+        /// returns abj, HighlightInactive returns abk, and any other value returns null.
+        /// </summary>
+        private GridEXFormatStyle GetSelectedFormatStyle()
+        {
+            if (HasFocusOrDropDown())
+                return abj;
+            switch (za)
+            {
+
+                case HideSelection.Highlight:
+                    return abj;
+                case HideSelection.HighlightInactive:
+                    return abk;
+                default:
+                    return null;
+            }
+        }
+        /// <summary>
+        /// Paints a group total row from h(row.Table), the group's clt() and RowStyle, adding each
+        /// cell's FormatStyle for items with a column. Selected rows highlight only EmptyCell and
+        /// GroupTotalCell items, with no exception for xq or the xs column. Every item is clipped
+        /// to the frozen or scrollable part chosen by i(item).
+        /// </summary>
+        private void DrawGroupTotalRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
+            {
+                GridEXFormatStyle tableStyle = h(row.Table);
+                GridEXFormatStyle groupStyle = tableStyle.a(row.bad.Group.clt());
+                GridEXFormatStyle rowStyle = groupStyle.a(row.bad.RowStyle);
+                GridEXFormatStyle selectedStyle = null;
+                GridEXFormatStyle cellStyle = null;
+                GridEXFormatStyle finalStyle = null;
+                if (row.bad.Selected)
+                {
+                    if (xh == CellSelectionMode.EntireRow)
+                    {
+                        selectedStyle = GetSelectedFormatStyle();
+                    }
+                    else
+                    {
+                        if (xw.Count > 1 || xs == null)
+                        {
+                            selectedStyle = GetSelectedFormatStyle();
+                        }
+                    }
+                }
+                else
+                {
+                    selectedStyle = null;
+                }
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
+                frozenBounds = Rectangle.Intersect(frozenBounds, o());
+                foreach (JNSCY item in row.azw)
+                {
+                    if (!i(item))
+                    {
+                        bounds = scrollableBounds;
+                    }
+                    else
+                    {
+                        bounds = frozenBounds;
+                    }
+                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    {
+                        if (item.bau != null)
+                        {
+                            cellStyle = rowStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                        }
+                        else
+                        {
+                            cellStyle = rowStyle;
+                        }
+                        if (row.bad.Selected)
+                        {
+                            if (item.bbe == LayoutItemType.EmptyCell || item.bbe == LayoutItemType.GroupTotalCell)
+                            {
+                                finalStyle = cellStyle.a(selectedStyle);
+                            }
+                            else
+                            {
+                                finalStyle = cellStyle;
+                            }
+                        }
+                        else
+                        {
+                            finalStyle = cellStyle;
+                        }
+                        a(graphics, item, finalStyle, bounds);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Paints the column header row from b(row.Table). The row band here starts at row.a().X
+        /// rather than ClientRectangle.X. The frozen and scrollable parts pass through a(rect,
+        /// false) but are not intersected with o().
+        /// </summary>
+        private void DrawHeaderRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        {
+            Rectangle originalBounds = bounds;
+            Rectangle rowBounds = new Rectangle(row.a().X, row.a().Y, ClientRectangle.Width, row.azz);
+            rowBounds = Rectangle.Intersect(o(), rowBounds);
+            if (!rowBounds.IsEmpty)
+            {
+                GridEXFormatStyle headerStyle = b(row.Table);
+                GridEXFormatStyle itemStyle = null;
+                Rectangle scrollableBounds = Rectangle.FromLTRB(a(row), bounds.Top, bounds.Right, bounds.Bottom);
+                Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
+                scrollableBounds = a(scrollableBounds, false);
+                frozenBounds = a(frozenBounds, false);
+                foreach (JNSCY item in row.azw)
+                {
+                    // A TableHeader item is clipped to the bounds the method received and styled
+                    // by c(item.a()) alone. Column headers layer the column's HeaderStyle, items
+                    // with bbh layer that HeaderStyle, and other items use the header style as is.
+                    if (item.bbe == LayoutItemType.TableHeader)
+                    {
+                        bounds = originalBounds;
+                    }
+                    else if (!i(item))
+                    {
+                        bounds = scrollableBounds;
+                    }
+                    else
+                    {
+                        bounds = frozenBounds;
+                    }
+                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
+                    {
+                        if (item.bbe == LayoutItemType.TableHeader)
+                        {
+                            itemStyle = c(item.a());
+                        }
+                        else if (item.bau != null)
+                        {
+                            itemStyle = headerStyle.a(item.bau.HeaderStyle);
+                        }
+                        else if (item.bbh != null)
+                        {
+                            itemStyle = headerStyle.a(item.bbh.HeaderStyle);
+                        }
+                        else
+                        {
+                            itemStyle = headerStyle;
+                        }
+                        a(graphics, item, itemStyle, bounds);
+                        // Per-item styles get cjq right after painting unless they are headerStyle
+                        // itself. headerStyle gets cjq once, after the loop.
+                        if (itemStyle != headerStyle)
+                        {
+                            itemStyle.cjq();
+                        }
+                    }
+                }
+                if (headerStyle != null)
+                {
+                    headerStyle.cjq();
+                }
+            }
+        }
+    }
+}

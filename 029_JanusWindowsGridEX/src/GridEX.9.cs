@@ -1,0 +1,1231 @@
+/*
+ * Paints card-view rows, the group-by band with its headers and connector lines, focus frames and
+ * rollover feedback, and prints layout items onto pages. Screen painting goes through DrawRow,
+ * which turns a layout item into a client rectangle and hands it on with the clipping area.
+ * DrawPrinterRow paints the same items through a per-item table, mirrored for right-to-left.
+ * Format styles are built as chains, and each intermediate that is a new object is passed to cjq
+ * afterwards. The wb flag makes base focus handlers run once per visit to the control and its
+ * children.
+ */
+namespace Janus.Windows.GridEX
+{
+    using Janus.Data;
+    using Janus.Windows.Common;
+    using Janus.Windows.Common.Layouts;
+    using Janus.Windows.GridEX.EditControls;
+    using Janus.Windows.GridEX.Internal;
+    using System;
+    using System.ComponentModel;
+    using System.ComponentModel.Design;
+    using System.Configuration;
+    using System.Data;
+    using System.Drawing;
+    using System.Drawing.Design;
+    using System.Drawing.Drawing2D;
+    using System.Drawing.Imaging;
+    using System.Drawing.Printing;
+    using System.Reflection;
+    using System.Runtime.CompilerServices;
+    using System.Security.Permissions;
+    using System.Windows.Forms;
+
+    /// <summary>
+    /// Defines a rich user interface control that displays data in a two-dimensional grid format.
+    /// </summary>
+    public partial class GridEX : ScrollableBase, IFormatStyleOwner, ISupportInitialize, IJanusContainer, ISupportFilterEditor, IJanusXmlLayoutsSupport, ITextBoxOwner, IPersistComponentSettings
+    {
+        /// <summary>
+        /// Draws one card: fills its background, paints each layout item with a style chain chosen
+        /// by item type, then frames the card when ys is set. A derived style is passed to cjq only
+        /// when it is a different object from the style it came from, so the caller's formatStyle
+        /// is never passed to cjq here.
+        /// </summary>
+        private void DrawFormattedRow(Graphics g, JNSCJ rowElement, GridEXFormatStyle formatStyle)
+        {
+            GridEXFormatStyle rowFormatStyle;
+            // Selected cards get a style derived from formatStyle. It is used for the caption, the
+            // expand box and the fallback frame color, and is passed to cjq at the end only if it
+            // differs from formatStyle.
+            if (rowElement.GridEXRow.Selected)
+                rowFormatStyle = formatStyle.a(A());
+            else
+                rowFormatStyle = formatStyle;
+
+            // headerFormatStyle starts the card-body chain and is also used for item types that
+            // have no case of their own. hotHeaderFormatStyle is the base for card headers.
+            GridEXFormatStyle headerFormatStyle = this.a(RootTable, rowElement.b());
+            GridEXFormatStyle hotHeaderFormatStyle = h(rowElement.b());
+            // The chain runs from the header style to the row's RowStyle and then to the row's own
+            // style, giving formatStyle2, which every card cell starts from.
+            GridEXFormatStyle combinedFormatStyle = headerFormatStyle.a(rowElement.GridEXRow.RowStyle);
+            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.a());
+            Rectangle rect = this.a(rowElement.cma(), true);
+            // A null brush means nothing is filled. Otherwise only the part of the card inside o()
+            // is painted, and nothing is painted when the two do not overlap.
+            Brush backBrush = formatStyle2.a(rect);
+
+            if (backBrush != null)
+            {
+                Rectangle rect2 = Rectangle.Intersect(o(), rect);
+                if (!rect2.IsEmpty)
+                    g.FillRectangle(backBrush, rect2);
+            }
+
+            rect = this.a(rowElement.cly(), true);
+            rect.Inflate(1, 1);
+
+            // Each item's rectangle is intersected with o(). Headers and cells with an empty
+            // intersection are skipped. Selector, caption, expand box and other items are drawn
+            // regardless and rely on the clipping area passed to DrawRow.
+            foreach (JNSCY item in rowElement.avy)
+            {
+                Rectangle rect3 = this.a(item.cnc(), item.baq);
+                rect3 = Rectangle.Intersect(rect3, o());
+
+                switch (item.bbe)
+                {
+                    case LayoutItemType.CardHeader:
+                        {
+                            if (!rect3.IsEmpty)
+                            {
+                                // The column's HeaderStyle is layered on the hot header style.
+                                // When the layering returns the same object, nothing is passed to
+                                // cjq.
+                                GridEXFormatStyle headerStyle = hotHeaderFormatStyle.a(item.bau.HeaderStyle);
+                                DrawRow(g, item, headerStyle, o());
+                                if (headerStyle != hotHeaderFormatStyle)
+                                    headerStyle.cjq();
+                            }
+
+                            break;
+                        }
+
+                    case LayoutItemType.CardCell:
+                        if (!rect3.IsEmpty)
+                        {
+                            if (item.bau != null)
+                            {
+                                GridEXFormatStyle baseStyle;
+                                // Link columns add aav below the column's CellStyle, so column,
+                                // row-cell and cell settings are layered after it.
+                                if (item.bau.ColumnType == ColumnType.Link)
+                                    baseStyle = formatStyle2.a(aav);
+                                else
+                                    baseStyle = formatStyle2;
+
+                                GridEXFormatStyle columnStyle = baseStyle.a(item.bau.CellStyle);
+                                // Each layer is derived from the previous one in this order: base,
+                                // column CellStyle, the row cell's a() style, then the cell's
+                                // FormatStyle. The cell is looked up by the column's collection
+                                // Index.
+                                GridEXFormatStyle rowCellStyle = columnStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.bau).Index].a());
+                                GridEXFormatStyle formatting = rowCellStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.bau).Index].FormatStyle);
+                                GridEXFormatStyle hotFormatStyle;
+
+                                // aau is layered on top only when a(rowElement.awg) returns true.
+                                if (a(rowElement.awg))
+                                    hotFormatStyle = formatting.a(aau);
+                                else
+                                    hotFormatStyle = formatting;
+                                DrawRow(g, item, hotFormatStyle, o());
+
+                                // Styles are passed to cjq in reverse order of creation, each only
+                                // when it is a new object. The chain stops at formatStyle2, which
+                                // is handled after the loop.
+                                if (hotFormatStyle != formatting)
+                                    hotFormatStyle.cjq();
+                                if (formatting != rowCellStyle)
+                                    formatting.cjq();
+                                if (rowCellStyle != columnStyle)
+                                    rowCellStyle.cjq();
+                                if (columnStyle != formatStyle2)
+                                    columnStyle.cjq();
+                            }
+                            else
+                            {
+                                // Card cells without a column use the card-body style directly.
+                                DrawRow(g, item, formatStyle2, o());
+                            }
+                        }
+
+                        break;
+                    case LayoutItemType.CardSelector:
+                        // The selector gets a new default style rather than a card style, so card,
+                        // row and selection styling never reach it.
+                        GridEXFormatStyle formatStyle1 = new GridEXFormatStyle();
+
+                        DrawRow(g, item, formatStyle1, o());
+
+                        break;
+                    case LayoutItemType.CardCaption:
+                        {
+                            // The caption uses the selection-aware style with the row's own style
+                            // layered on top.
+                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
+                            DrawRow(g, item, captionStyle, o());
+                            break;
+                        }
+
+                    case LayoutItemType.CardExpandBox:
+                        {
+                            DrawRow(g, item, rowFormatStyle, o());
+                            break;
+                        }
+
+                    default:
+                        {
+                            DrawRow(g, item, headerFormatStyle, o());
+                            break;
+                        }
+                }
+            }
+
+            // Releases run in reverse order of derivation and only for distinct objects, so
+            // headerFormatStyle itself is never passed to cjq here.
+            if (formatStyle2 != combinedFormatStyle)
+            {
+                formatStyle2.cjq();
+                formatStyle2 = null;
+            }
+
+            if (combinedFormatStyle != headerFormatStyle)
+            {
+                combinedFormatStyle.cjq();
+                combinedFormatStyle = null;
+            }
+
+            // The frame is chosen in this order: a border color from gk's style when one exists;
+            // else gridlines on three sides when bmo is set; else a rectangle in the card's back
+            // color.
+            if (ys)
+            {
+                if (gk.a().f().a() != null)
+                {
+                    Pen gridPen = new Pen(gk.a().f().a().BorderColor);
+                    Rectangle frameRect = this.a(rowElement.cly(), true);
+                    frameRect.Inflate(1, 1);
+                    JNSCK.a(g, gridPen, frameRect);
+                    gridPen.Dispose();
+                    gridPen = null;
+                }
+                else if (gk.a().f().bmo)
+                {
+                    Color color = gk.a().f().a().a(GridColors.Gridline);
+                    Pen gridPen = new Pen(color);
+                    // Example: a cma() rectangle of (10,20,100,50) grows to 101 by 51. Lines run
+                    // at x 10 and x 110 from y 20 to y 70, plus one along y 70. No top line is
+                    // drawn, and a zero-height rectangle draws nothing.
+                    Rectangle frameRect = this.a(rowElement.cma(), true);
+
+                    if (frameRect.Height > 0)
+                    {
+                        frameRect.Width++;
+                        frameRect.Height++;
+
+                        g.DrawLine(gridPen, frameRect.Left, frameRect.Bottom - 1,
+                            frameRect.Left, frameRect.Top);
+                        g.DrawLine(gridPen, frameRect.Left, frameRect.Bottom - 1,
+                            frameRect.Right - 1, frameRect.Bottom - 1);
+                        g.DrawLine(gridPen, frameRect.Right - 1, frameRect.Top,
+                            frameRect.Right - 1, frameRect.Bottom - 1);
+
+                        // Clean up
+                        gridPen.Dispose();
+                    }
+                }
+                else
+                {
+                    Pen gridPen = new Pen(rowFormatStyle.BackColor);
+                    Rectangle frameRect = this.a(rowElement.cly(), true);
+                    frameRect.Inflate(1, 1);
+                    JNSCK.a(g, gridPen, frameRect);
+                    gridPen.Dispose();
+                    gridPen = null;
+                }
+            }
+
+            // Released only after the frame, because the fallback frame reads
+            // rowFormatStyle.BackColor.
+            if (rowFormatStyle != formatStyle)
+                rowFormatStyle.cjq();
+
+            // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
+            // The previous clip is restored before the temporary region is disposed.
+            if (gk.a().f().a() != null && ys)
+            {
+                Region clipRegion = new Region(o());
+                Region originalClip = g.Clip;
+                g.Clip = clipRegion;
+
+                Rectangle rect2 = this.a(rowElement.cly(), true);
+                rect2.Inflate(1, 1);
+                DrawRectangle(g, rect2);
+                g.Clip = originalClip;
+
+                clipRegion.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Builds a one-pixel-high black strip whose alpha drops by 20 per pixel: 100, 80, 60, 40,
+        /// 20 from left to right.
+        /// </summary>
+        private Bitmap CreateShadowLineBitmap()
+        {
+            Bitmap bitmap = new Bitmap(5, 1);
+            int alpha = 100;
+            for (int x = 0; x < 5; x++)
+            {
+                bitmap.SetPixel(x, 0, Color.FromArgb(alpha, Color.Black));
+                alpha -= 20;
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Builds a 5x5 black tile. Each row starts at rowAlpha and steps down by rowAlpha / 5 per
+        /// pixel, and rowAlpha drops by 16 per row. Row 0 is 90, 72, 54, 36, 18; row 4 starts at
+        /// 26, steps by 5 and ends at 6.
+        /// </summary>
+        private Bitmap CreateCornerShadowBitmap()
+        {
+            Bitmap bitmap = new Bitmap(5, 5);
+            int rowAlpha = 90;
+            for (int y = 0; y < 5; y++)
+            {
+                int alpha = rowAlpha;
+                for (int x = 0; x < 5; x++)
+                {
+                    bitmap.SetPixel(x, y, Color.FromArgb(alpha, Color.Black));
+                    alpha -= rowAlpha / 5;
+                }
+                rowAlpha -= 16;
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Same scheme, starting at 180 and dropping 20 per row. Row 0 is 180, 144, 108, 72, 36;
+        /// row 4 is 100, 80, 60, 40, 20.
+        /// </summary>
+        private Bitmap CreateDarkCornerShadowBitmap()
+        {
+            Bitmap bitmap = new Bitmap(5, 5);
+            int rowAlpha = 180;
+            for (int y = 0; y < 5; y++)
+            {
+                int alpha = rowAlpha;
+                for (int x = 0; x < 5; x++)
+                {
+                    bitmap.SetPixel(x, y, Color.FromArgb(alpha, Color.Black));
+                    alpha -= rowAlpha / 5;
+                }
+                rowAlpha -= 20;
+            }
+            return bitmap;
+        }
+
+        /// <summary>
+        /// Creates the frame renderer on first use and returns the same instance afterwards, so
+        /// repeated DrawRectangle calls share one object.
+        /// </summary>
+        private PRIREREL GetFrameRenderer()
+        {
+            if (wa == null)
+                wa = new PRIREREL();
+            return wa;
+        }
+
+        private void DrawRectangle(Graphics g, Rectangle rect)
+        {
+            wa = GetFrameRenderer();
+            wa.a(g, rect);
+        }
+
+        /// <summary>
+        /// Reports focus when the control or any child control holds it, not only when the
+        /// control's own window does.
+        /// </summary>
+        public override bool Focused
+        {
+            get { return ContainsFocus; }
+        }
+
+        /// <summary>
+        /// wb guards the base handler, so moving focus among the grid and its children runs the
+        /// base got-focus logic once, until BrowseStateBackward clears the flag.
+        /// </summary>
+        private void BrowseStateForward()
+        {
+            if (!wb)
+            {
+                wb = true;
+                base.OnGotFocus(EventArgs.Empty);
+                ax();
+            }
+        }
+        /// <summary>
+        /// Acts only when focus has left the control and all its children; losing focus to a child
+        /// does nothing. It calls c(true) and d(true) when wx and wr are set, clears wb, runs the
+        /// base lost-focus logic, calls ax() and finally passes null to c.
+        /// </summary>
+        private void BrowseStateBackward()
+        {
+            if (wb && !ContainsFocus)
+            {
+                if (wx)
+                    this.c(true);
+
+                if (wr)
+                    d(true);
+
+                wb = false;
+
+                base.OnLostFocus(EventArgs.Empty);
+
+                ax();
+
+                this.c((JNSCY)null);
+            }
+        }
+
+        /// <summary>
+        /// Neither focus override calls its base handler directly. Both go through the wb-guarded
+        /// methods, which call the base handlers themselves.
+        /// </summary>
+        protected override void OnGotFocus(EventArgs e)
+        {
+            BrowseStateForward();
+        }
+
+        protected override void OnLostFocus(EventArgs e)
+        {
+            BrowseStateBackward();
+        }
+
+        protected override void OnEnter(EventArgs e)
+        {
+            // With AutoEdit on, a current xs, EditMode off and the current cell visible, a(false,
+            // '\0', false) is called with wc held true for the duration of the call and reset
+            // afterwards.
+            if (this.AutoEdit && xs != null && this.EditMode == EditMode.EditOff && IsCellVisible(Row, CurrentColumn))
+            {
+                wc = true;
+                this.a(false, '\0', false);
+                wc = false;
+            }
+
+            // If xz is visible, focus moves into it: to xz.p() when that is non-null, otherwise to
+            // xz itself.
+            if (xz != null && xz.Visible)
+            {
+                if (xz.p() != null)
+                    xz.p().Select();
+                else
+                    xz.Select();
+            }
+
+            base.OnEnter(e);
+            ax();
+        }
+        protected override void OnLeave(EventArgs e)
+        {
+            // While yc is set, leaving is ignored entirely: both the base Leave handling and ax()
+            // are skipped.
+            if (yc)
+                return;
+
+            base.OnLeave(e);
+
+            ax();
+        }
+        /// <summary>
+        /// Empty when xd is false or vw is below 1. Otherwise it is the full-width top band of the
+        /// client area, vw pixels tall; a 400x300 client with vw 28 gives (0,0,400,28).
+        /// </summary>
+        private Rectangle ClientRectangleGroupByBox
+        {
+            get
+            {
+                if (!xd || vw < 1)
+                    return Rectangle.Empty;
+                else
+                {
+                    Rectangle rect = this.ClientRectangle;
+                    rect.Height = vw;
+                    return rect;
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Draws nothing when the band is empty or lies outside o(). The background is painted for
+        /// a new layout item that carries no row and no column.
+        /// </summary>
+        internal void DrawGroupByBoxBackground(Graphics g, bool printing)
+        {
+            Rectangle boxRect = ClientRectangleGroupByBox;
+            if (boxRect.IsEmpty)
+                return;
+
+            if (!Rectangle.Intersect(o(), boxRect).IsEmpty)
+            {
+                GridEXFormatStyle boxStyle = w();
+                this.a(g, new JNSCY(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, o());
+            }
+
+        }
+#region GroupByBox Drawing
+        /// <summary>
+        /// The band spans the client width, starts at the layout's Y and is azz tall; if it misses
+        /// o(), no items are drawn. Info, header, connector and table-header items are handled, and
+        /// any other item type in azw is skipped.
+        /// </summary>
+        private void DrawGroupByBoxControls(Graphics g, JNSCX layout)
+        {
+            GridEXFormatStyle itemStyle;
+            Rectangle rect = this.ClientRectangle;
+            rect.Height = layout.azz;
+            rect.Y = layout.a().Y;
+
+            if (!Rectangle.Intersect(o(), rect).IsEmpty)
+            {
+                foreach (JNSCY item in layout.azw)
+                {
+                    if (item.bbe == LayoutItemType.GroupByBoxInfo)
+                    {
+                        itemStyle = this.j(item.a());
+
+                        DrawRow(g, item, itemStyle, o());
+
+                        itemStyle.cjq();
+                    }
+                    else if (item.bbe == LayoutItemType.GroupByBoxHeader)
+                    {
+                        // Headers tied to a column layer the column's HeaderStyle. Otherwise a
+                        // copy of the item style is made, so hotItemStyle is a new object in that
+                        // case.
+                        itemStyle = b(item.a());
+                        GridEXFormatStyle hotItemStyle;
+                        if (item.bap.Column != null)
+                            hotItemStyle = itemStyle.a(item.bap.Column.HeaderStyle);
+                        else
+                            hotItemStyle = new GridEXFormatStyle(itemStyle);
+
+                        DrawRow(g, item, hotItemStyle, o());
+                        hotItemStyle.cjq();
+                        itemStyle.cjq();
+                    }
+                    else if (item.bbe == LayoutItemType.GroupByBoxConnector)
+                    {
+                        // Connectors get no icon rectangle, so DrawConnector centres its lines on
+                        // the item.
+                        Rectangle itemRect = this.a(item.cnc(), item.baq);
+                        DrawConnector(g, item, itemRect, Rectangle.Empty);
+                    }
+                    else if (item.bbe == LayoutItemType.GroupByBoxTableHeader)
+                    {
+                        itemStyle = this.j(item.a());
+                        Rectangle itemRect = this.a(item.cnc(), item.baq);
+                        DrawRow(g, item, itemStyle, o());
+                        itemStyle.cjq();
+                    }
+                }
+            }
+
+        }
+
+        /// <summary>
+        /// Draws the connector segments named by the item's bar flags. The pen uses the group-by
+        /// box header-text color when that area has a style, and WindowFrame otherwise.
+        /// </summary>
+        private void DrawConnector(Graphics g, JNSCY layoutColumn, Rectangle itemRect, Rectangle iconRect)
+        {
+            Pen connectorPen;
+            if (gk.a(GridStyleArea.GroupByBox).a() != null)
+                connectorPen = new Pen(gk.a(GridStyleArea.GroupByBox).a().a(GridColors.HeaderText));
+            else
+                connectorPen = new Pen(SystemColors.WindowFrame);
+
+            // With no icon, an 8x8 box is centred on the item and then collapsed to its centre
+            // point, so every line meets there. An item at (10,20,20,16) gives the point (20,28).
+            if (iconRect.IsEmpty)
+            {
+                iconRect = new Rectangle(0, 0, 8, 8);
+                iconRect.X = itemRect.X + (itemRect.Width - iconRect.Width) / 2;
+                iconRect.Y = itemRect.Y + (itemRect.Height - iconRect.Height) / 2;
+                iconRect.X += iconRect.Width / 2;
+                iconRect.Y += iconRect.Height / 2;
+                iconRect.Width = 0;
+                iconRect.Height = 0;
+            }
+
+            // The left segment runs from the item's left edge to one pixel before the centre, at
+            // the centre's height; in right-to-left layout the same flag draws on the right side.
+            // For the example above, x 10 to 19 at y 28.
+            if ((layoutColumn.bar & BorderFlags.ConnectorLeft) != 0)
+            {
+                if (RightToLeft == RightToLeft.No)
+                    g.DrawLine(connectorPen, itemRect.Left, iconRect.Top + (iconRect.Height / 2),
+                        iconRect.Left - 1, iconRect.Top + (iconRect.Height / 2));
+                else
+                    g.DrawLine(connectorPen, iconRect.Right, iconRect.Top + (iconRect.Height / 2),
+                        itemRect.Right, iconRect.Top + (iconRect.Height / 2));
+            }
+
+            // The top segment starts bax pixels below the item's top and ends one pixel above the
+            // centre.
+            if ((layoutColumn.bar & BorderFlags.ConnectorTop) != 0)
+            {
+                g.DrawLine(connectorPen,
+                    iconRect.Left + (iconRect.Width / 2), itemRect.Top + layoutColumn.bax,
+                    iconRect.Left + (iconRect.Width / 2), iconRect.Top - 1);
+            }
+
+            // The right segment mirrors the left one, running from the centre to the item's right
+            // edge, and is swapped to the left side in right-to-left layout.
+            if ((layoutColumn.bar & BorderFlags.ConnectorRight) != 0)
+            {
+                if (RightToLeft == RightToLeft.No)
+                    g.DrawLine(connectorPen, iconRect.Right, iconRect.Top + (iconRect.Height / 2),
+                        itemRect.Right, iconRect.Top + (iconRect.Height / 2));
+                else
+                    g.DrawLine(connectorPen, itemRect.Left, iconRect.Top + (iconRect.Height / 2),
+                        iconRect.Left - 1, iconRect.Top + (iconRect.Height / 2));
+            }
+
+            // The bottom segment runs from the centre down to the item's bottom edge.
+            if ((layoutColumn.bar & BorderFlags.ConnectorBottom) != 0)
+            {
+                g.DrawLine(connectorPen,
+                    iconRect.Left + (iconRect.Width / 2), iconRect.Bottom,
+                    iconRect.Left + (iconRect.Width / 2), itemRect.Bottom);
+            }
+
+            connectorPen.Dispose();
+        }
+#endregion
+
+        /// <summary>
+        /// True when no print document is attached, or when the attached one has
+        /// PrintCellBackground set.
+        /// </summary>
+        private bool PrinterCellBackground
+        {
+            get
+            {
+                if (vb == null ||
+                    vb.PrintCellBackground)
+                    return true;
+                else
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Converts the item's layout rectangle using its baq flag and passes it, with the style
+        /// and clipping area, to the shared a overload.
+        /// </summary>
+        private void DrawRow(Graphics g, JNSCY layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
+        {
+            Rectangle rect = this.a(layoutColumn.cnc(), layoutColumn.baq);
+            this.a(g, layoutColumn, formatStyle, rect, clippingArea);
+        }
+
+        /// <summary>
+        /// For right-to-left grids, mirrors the row across the page bounds after dividing them by
+        /// PageScale. With scale 1, bounds X 50 and Right 850, and a row at X 100 with width 200:
+        /// offsetX is 50 and the new X is 850 - 50 - 200 = 600, so the row keeps its 50-unit
+        /// margin, now measured from the right edge.
+        /// </summary>
+        internal Rectangle GetPrintAdjustedRowRect(GridEXPrintDocument doc, Graphics g, Rectangle rowRect)
+        {
+            if (this.RightToLeft == System.Windows.Forms.RightToLeft.Yes)
+            {
+                Rectangle pageBounds = doc.aqm;
+                int pageRight = (int)((double)pageBounds.Right / g.PageScale);
+                int offsetX = rowRect.X - (int)((double)pageBounds.X / g.PageScale);
+                Rectangle rect = new Rectangle(pageRight - offsetX - rowRect.Width, rowRect.Top, rowRect.Width, rowRect.Height);
+
+                return rect;
+            }
+
+            return rowRect;
+        }
+
+        /// <summary>
+        /// Paints one layout item on a print page through the table found for it; nothing is
+        /// printed when no table is found. Painting runs in order: background, foreground,
+        /// adornments, gridlines.
+        /// </summary>
+        internal void DrawPrinterRow(Graphics g, GridEXPrintDocument doc, JNSCY layoutItem, GridEXFormatStyle formatStyle, Rectangle rowRect)
+        {
+            rowRect = this.GetPrintAdjustedRowRect(doc, g, rowRect);
+
+            // Starts from formatStyle derived for the document. Row headers, separators and group
+            // indents replace it with the document's own style for that item, while both connector
+            // types keep it.
+            GridEXFormatStyle myStyle = formatStyle.a(doc);
+
+            // Get Table for the Layout Item
+            JNSAJ table = doc.aqa.a().a(layoutItem);
+
+            if (table != null)
+            {
+
+                switch (layoutItem.bbe)
+                {
+                    case LayoutItemType.RowHeader:
+                    case LayoutItemType.NewRowSeparator:
+                    case LayoutItemType.TotalRowSeparator:
+                        myStyle = doc.e(layoutItem.a()).a(doc);
+                        break;
+
+                    case LayoutItemType.GroupIndent:
+                        myStyle = doc.a(layoutItem, false).a(doc);
+                        break;
+
+                    case LayoutItemType.Connector:
+                        break;
+
+                    case LayoutItemType.GroupByBoxConnector:
+                        break;
+                }
+
+                // OnDrawGridArea event
+                bool drawGridAreaEventHandled = false;
+                // Owner-drawn items raise DrawGridArea with a cloned font that is disposed right
+                // after the event, so handlers must not keep it. A handled event suppresses only
+                // the background and foreground; adornments and gridlines are still printed.
+                if (IsOwnerDrawn(layoutItem))
+                {
+                    Font currentFont = (Font)table.GetFont(myStyle).Clone();
+                    DrawGridAreaEventArgs e = new DrawGridAreaEventArgs(g, rowRect, currentFont,
+                        myStyle,
+                        table.GetTextRenderer(layoutItem, myStyle).a(),
+                        layoutItem, this);
+                    e.a = table;
+                    OnDrawGridArea(e);
+                    if (currentFont != null)
+                        currentFont.Dispose();
+
+                    if (e.Handled)
+                        drawGridAreaEventHandled = true;
+                }
+
+                // Background Paint
+                if (!drawGridAreaEventHandled)
+                {
+                    // The background is painted only when the document's PrintCellBackground is
+                    // set, whatever the grid's own setting.
+                    if (doc.PrintCellBackground)
+                        table.PaintBackground(g, layoutItem, myStyle, rowRect, false, false);
+                }
+
+                Rectangle foregroundRect = table.GetForegroundRect(rowRect, layoutItem, myStyle);
+
+                // Foreground Paint
+                if (!drawGridAreaEventHandled)
+                    table.PaintForeground(g, layoutItem, myStyle, foregroundRect, false, false);
+
+                table.PaintAddornments(g, layoutItem, myStyle, rowRect);
+
+                // aiy is refreshed from doc.aqa on every call, before PaintGridlines runs.
+                table.aiy = doc.aqa.a().a();
+                table.PaintGridlines(g, layoutItem, rowRect);
+            }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether a print document is attached and its TranslateSystemColors property is set.
+        /// </summary>
+        /// <seealso cref="Janus.Windows.GridEX.GridEXPrintDocument.TranslateSystemColors"/>
+        private bool PrinterTranslateSystemColors
+        {
+            get
+            {
+                if (vb != null && vb.TranslateSystemColors)
+                    return true;
+                else
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Area-level item types are decided by the grid's aap flags, and column-bound types by the
+        /// column's OwnerDrawnMode. Column-bound types are never owner drawn when bau is null, and
+        /// unlisted types return false.
+        /// </summary>
+        private bool IsOwnerDrawn(JNSCY layoutColumn)
+        {
+            switch (layoutColumn.bbe)
+            {
+                case LayoutItemType.CardCaption:
+                    return (aap & GridEXOwnerDrawnArea.CardCaption) != 0;
+                case LayoutItemType.GroupByBoxBackground:
+                    return (aap & GridEXOwnerDrawnArea.GroupByBoxBackground) != 0;
+                case LayoutItemType.GroupHeaderRow:
+                    return (aap & GridEXOwnerDrawnArea.GroupRow) != 0;
+                case LayoutItemType.CardCell:
+                    // CardCell and Cells require every bit of their flag to be set, while the
+                    // other column checks accept any bit.
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.CardCell) == ColumnOwnerDrawnMode.CardCell)
+                        return true;
+                    break;
+                case LayoutItemType.Cell:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.Cells) == ColumnOwnerDrawnMode.Cells)
+                        return true;
+                    break;
+                case LayoutItemType.CardHeader:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.CardHeader) != 0)
+                        return true;
+                    break;
+                // Group-by box headers share the ColumnHeader flag, so owner drawing of column
+                // headers also covers their copies in the group-by band.
+                case LayoutItemType.GroupByBoxHeader:
+                case LayoutItemType.ColumnHeader:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.ColumnHeader) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.GroupTotalCell:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.GroupTotalCell) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.TotalRowCell:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.TotalRowCell) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.FilterRowCell:
+                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.FilterRowCell) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.RowHeader:
+                    if ((aap & GridEXOwnerDrawnArea.RowHeaders) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.GroupByBoxInfo:
+                    if ((aap & GridEXOwnerDrawnArea.GroupByBoxInfoText) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.GroupByBoxTableHeader:
+                    if ((aap & GridEXOwnerDrawnArea.GroupByBoxTableInfo) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.PreviewRow:
+                    if ((aap & GridEXOwnerDrawnArea.PreviewRows) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.NewRowSeparator:
+                case LayoutItemType.TotalRowSeparator:
+                    if ((aap & GridEXOwnerDrawnArea.NewAndTotalRowSeparators) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.TableHeader:
+                    if ((aap & GridEXOwnerDrawnArea.TableHeaders) != 0)
+                        return true;
+                    break;
+                case LayoutItemType.ColumnSetHeader:
+                    if ((aap & GridEXOwnerDrawnArea.ColumnSetHeaders) != 0)
+                        return true;
+                    break;
+
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Switching the hot item clears ban on the old item and sets it on the new one, calling e
+        /// on each. Assigning the current item again does nothing, so the button actions below fire
+        /// once per entry.
+        /// </summary>
+        private JNSCY HotItem
+        {
+            get { return wd; }
+            set
+            {
+                if (wd != value)
+                {
+                    if (wd != null)
+                    {
+                        wd.ban = false;
+                        this.e(wd);
+                    }
+                    wd = value;
+                    if (wd != null)
+                    {
+                        wd.ban = true;
+                        this.e(wd);
+
+                        switch (wd.bbe)
+                        {
+                            // Entering a drop-down button while xz exists first calls Update, then
+                            // xz.b().
+                            case LayoutItemType.CellDropDownButton:
+                                if (xz != null)
+                                {
+                                    Update();
+                                    xz.b();
+                                }
+                                break;
+
+                            // Spin buttons call xz.a with -1 for the down button and 1 for the up
+                            // button.
+                            case LayoutItemType.CellUpButton:
+                            case LayoutItemType.CellDownButton:
+                                if (xz != null)
+                                {
+                                    if (wd.bbe == LayoutItemType.CellDownButton)
+                                        xz.a(-1);
+                                    else
+                                        xz.a(1);
+                                }
+                                break;
+
+                            default:
+                                break;
+                        }
+                    }
+                }
+            }
+        }
+
+
+
+        /// <summary>
+        /// Gets or sets a value indicating how the focus is displayed when <see cref="Janus.Windows.GridEX.GridEX.CellSelectionMode">CellSelectionMode</see> is SingleCell
+        /// </summary>
+        /// <value>The FocusCellDisplayMode that represents how the focus cell is displayed when CellSelectionMode is SingleCell.</value>
+        /// <remarks>
+        /// The focus cell drawn when CellSelectionMode is SingleCell can be displayed with the <see cref="Janus.Windows.GridEX.GridEX.FocusStyle">FocusStyle</see> or with the
+        /// focus cell format style.
+        /// </remarks>
+        /// <seealso cref="Janus.Windows.GridEX.GridEX.FocusCellDisplayMode"/>
+        [DefaultValue(FocusCellDisplayMode.UseFocusCellFormatStyle)]
+        public FocusCellDisplayMode FocusCellDisplayMode
+        {
+            get { return we; }
+            set
+            {
+                // An undefined value throws InvalidEnumArgumentException even when the stored
+                // value would not change. The grid is invalidated only on a real change.
+                if (!Enum.IsDefined((typeof(FocusCellDisplayMode)), value))
+                    throw new System.ComponentModel.InvalidEnumArgumentException();
+
+                if (we != value)
+                {
+                    we = value;
+                    this.Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// When wu.a(gk.a()) holds, the cell is marked through ban, passed to e and repainted at
+        /// once with Update. Otherwise an inverted rectangle is drawn directly on the screen.
+        /// </summary>
+        private void DrawRolloverCell(Graphics g)
+        {
+            if (wu != null)
+            {
+                if (wu.a(gk.a()))
+                {
+                    wu.ban = true;
+                    this.e(wu);
+                    Update();
+                }
+                else
+                {
+                    Rectangle rect = this.a(wu.cnc(), wu.baq);
+                    rect = Rectangle.Intersect(rect, ClientRectangle);
+
+                    // FillReversibleRectangle works in screen coordinates and inverts colors, so
+                    // drawing the same rectangle twice restores it. The rectangle is clipped to
+                    // the client area before conversion.
+                    rect.Location = PointToScreen(rect.Location);
+
+                    ControlPaint.FillReversibleRectangle(rect, Color.Black);
+                }
+            }
+        }
+
+#region Focus related Draw ------------------------------------------------------------------------------------------------------------------------
+
+        /// <summary>
+        /// Does nothing unless xq is set and z() returns true. When g is null, a Graphics is
+        /// created for the control and disposed at the end, unless the control is disposed or
+        /// disposing, in which case nothing is drawn.
+        /// </summary>
+        private void DrawFocusCell(Graphics g, JNSCX layout)
+        {
+            if (xq == null || !z())
+                return;
+
+            bool dispose = false;
+            if (g == null)
+            {
+                if (IsDisposed || Disposing)
+                    return;
+
+                dispose = true;
+                g = this.CreateGraphics();
+            }
+
+            Rectangle cellRect;
+            // The row frame is drawn for whole-row selection, when there is no current xs, when xw
+            // holds more than one entry, or on group header rows. The single-cell frame below may
+            // be drawn as well.
+            if (xh == CellSelectionMode.EntireRow ||
+                   xs == null ||
+                   xw.Count > 1 ||
+                   layout.bab == LayoutRowType.GroupHeaderRow)
+            {
+                cellRect = this.a(layout.cmz(), bw() == 0);
+                if (cellRect.Width > 0 && cellRect.Height > 0)
+                {
+                    // Clamped horizontally to the client area: X -5 with width 100 becomes X 0
+                    // with width 95.
+                    if (cellRect.Left < this.ClientRectangle.Left)
+                    {
+                        cellRect.Width = cellRect.Right - this.ClientRectangle.Left;
+                        cellRect.X = this.ClientRectangle.Left;
+                    }
+                    if (cellRect.Right > this.ClientRectangle.Right)
+                        cellRect.Width = this.ClientRectangle.Right - cellRect.X;
+
+                    // The height loses one pixel for Both, Horizontal and RowOutline gridlines;
+                    // the width loses one for None, Horizontal and RowOutline.
+                    if (layout.Table.a() == GridLines.Both || layout.Table.a() == GridLines.Horizontal
+                       || layout.Table.a() == GridLines.RowOutline)
+                        cellRect.Height--;
+
+                    if (layout.Table.a() == GridLines.None || layout.Table.a() == GridLines.Horizontal
+                       || layout.Table.a() == GridLines.RowOutline)
+                        cellRect.Width--;
+
+                    DrawCellExtended(g, cellRect, aad, false);
+                }
+            }
+
+            if (xs != null)
+            {
+                // In SingleCell mode the focused cell is framed when the layout has an item for
+                // xs. h() and g() each trim one pixel, from the width and the height respectively.
+                if (xh == CellSelectionMode.SingleCell)
+                {
+                    JNSCY layoutColumn = layout.b(xs);
+                    if (layoutColumn != null)
+                    {
+                        cellRect = this.a(layoutColumn.cnc(), layoutColumn.baq);
+                        if (layoutColumn.h())
+                            cellRect.Width -= 1;
+
+                        if (layoutColumn.g())
+                            cellRect.Height -= 1;
+
+                        FocusStyle appearance = aad;
+
+                        DrawCellExtended(g, cellRect, appearance, true);
+                    }
+                }
+            }
+
+            if (dispose)
+            {
+                g.Dispose();
+                g = null;
+            }
+        }
+
+        /// <summary>
+        /// Dotted draws a 50 percent black-and-white hatch outline. Solid uses the hot-element
+        /// border color from gk's style when i().a() is true, and abj's BackColor otherwise. Any
+        /// other style draws nothing.
+        /// </summary>
+        private void DrawCellExtended(Graphics g, Rectangle rect, FocusStyle appearance, bool cellFocus)
+        {
+            if (appearance == FocusStyle.Dotted)
+            {
+                Color backColor = Color.Black;
+                Color foreColor = Color.White;
+
+                Brush brush = new HatchBrush(HatchStyle.Percent50,
+                backColor, foreColor);
+                Pen backRectPen = new Pen(brush);
+                JNSCK.a(g, backRectPen, rect);
+                backRectPen.Dispose();
+                brush.Dispose();
+            }
+            else if (appearance == FocusStyle.Solid)
+            {
+                Pen framePen;
+                if (gk.a().i().a())
+                    framePen = new Pen(gk.a().i().a().a(GridColors.HotElementBorder));
+                else
+                    framePen = new Pen(abj.BackColor);
+
+                JNSCK.a(g, framePen, rect);
+                framePen.Dispose();
+                framePen = null;
+            }
+        }
+
+        /// <summary>
+        /// Card-view counterpart of DrawFocusCell: frames the whole card while the control or a
+        /// child has focus, with the same Graphics handling and horizontal clamping.
+        /// </summary>
+        private void DrawFocusRow(Graphics g, JNSCY layout)
+        {
+            if (!ContainsFocus)
+                return;
+
+            bool dispose = false;
+            if (g == null)
+            {
+                if (IsDisposed || Disposing)
+                    return;
+
+                dispose = true;
+                g = this.CreateGraphics();
+            }
+
+            Rectangle rowRect = this.a(layout.cnc(), true);
+            if (rowRect.Left < this.ClientRectangle.Left)
+            {
+                rowRect.Width = rowRect.Right - this.ClientRectangle.Left;
+                rowRect.X = this.ClientRectangle.Left;
+            }
+            if (rowRect.Right > this.ClientRectangle.Right)
+                rowRect.Width = this.ClientRectangle.Right - rowRect.X;
+
+            // For card gridlines Both, Horizontal or FieldsOnly the height loses one pixel, and
+            // the width also loses one when yr is nonzero.
+            if (yt == CardViewGridlines.Both ||
+               yt == CardViewGridlines.Horizontal ||
+               yt == CardViewGridlines.FieldsOnly)
+            {
+                rowRect.Height -= 1;
+                if (yr != 0)
+                    rowRect.Width -= 1;
+            }
+
+            this.DrawCellExtended(g, rowRect, aad, true);
+
+            if (dispose)
+            {
+                g.Dispose();
+                g = null;
+            }
+        }
+
+#endregion
+
+        /// <summary>
+        /// In TableView, codes 2 and 3 pass j().g() to d, and 3 also forces an immediate repaint.
+        /// Code 1 moves FirstRow from k().g() only when zx is set and otherwise just updates k().
+        /// Code 0 always moves FirstRow, and any other code does nothing.
+        /// </summary>
+        protected internal override void OnScrollBarScroll(int scrollCode)
+        {
+            if (vf == View.TableView)
+            {
+                switch (scrollCode)
+                {
+                    case 2:
+                        d(base.j().g());
+                        break;
+
+                    case 3:
+                        d(base.j().g());
+                        this.Update();
+                        break;
+
+                    case 1:
+                        if (zx)
+                        {
+                            this.FirstRow = base.k().g();
+                            this.Update();
+                        }
+                        else
+                            base.k().Update();
+                        break;
+
+                    case 0:
+                        this.FirstRow = base.k().g();
+                        break;
+                }
+            }
+            else
+            {
+                // In other views the roles swap: j() drives FirstRow for code 2, and for code 3
+                // only when zx is set, while codes 0 and 1 pass k().g() to f.
+                switch (scrollCode)
+                {
+                    case 2:
+                        this.FirstRow = base.j().g();
+                        break;
+
+                    case 3:
+                        if (zx)
+                            this.FirstRow = base.j().g();
+                        break;
+
+                    case 0:
+                    case 1:
+                        f(base.k().g());
+                        break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the root table's header layout with a temporary Graphics and returns the left
+        /// edge of the leftmost visible column or empty header to the right of vg, in vg's
+        /// coordinates. With vg 100, offset 10 and headers at X 50, 130 and 200, it returns 120.
+        /// Returns vg + 20 when there is no root table or no such header.
+        /// </summary>
+        private int GetNextVisibleColumnPosition()
+        {
+            int nextVisibleColumnPosition = -1;
+            Graphics g = this.CreateGraphics();
+            JNSCY lc = null;
+            if (this.RootTable != null)
+            {
+                GridEXFormatStyle headerFormatStyle = b(RootTable);
+                JNSCX layout = RootTable.a(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
+                int workOffsetValue = b(layout);
+                foreach (JNSCY item in layout.azw)
+                {
+                    if (item.bbe == LayoutItemType.ColumnHeader || item.bbe == LayoutItemType.EmptyHeader)
+                    {
+                        if (item.baq)
+                        {
+                            Rectangle rect = item.cnc();
+                            // Item X values include the offset from b(layout), so vg is shifted by
+                            // that offset before comparing, and the offset is removed from the
+                            // result.
+                            if (rect.X > vg + workOffsetValue)
+                            {
+                                // Keeps the leftmost candidate: a later header replaces it only
+                                // when it lies strictly to its left.
+                                if (lc != null && lc.cnc().X <= rect.X)
+                                    continue;
+
+                                lc = item;
+                                nextVisibleColumnPosition = rect.X - workOffsetValue;
+                            }
+                        }
+                    }
+                }
+            }
+            g.Dispose();
+
+            if (nextVisibleColumnPosition == -1)
+                return vg + 20;
+            else
+                return nextVisibleColumnPosition;
+        }
+
+    }
+}

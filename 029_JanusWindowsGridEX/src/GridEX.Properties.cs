@@ -1,0 +1,919 @@
+/*
+ * Handles mouse work on the grid's headers and rows. A left press over a resize area stores the
+ * header in wq and a clamp limit in wh.b; a press on a draggable header goes to BeginHeaderDrag
+ * instead. A header drag runs BeginHeaderDrag, then StartHeaderDragImage (or BeginDragItem from
+ * elsewhere), then EndHeaderDrag, all sharing the drag image in wt, the dragged item in wu and the
+ * flags wx and wy. Column and card resizes pair a Track method with an End method over the shared
+ * wh fields, calling JNSCK.a at the previous position in wh.d before the new one. SelectLayoutItem
+ * applies the selection mode to a clicked item, and two methods measure header and row height from
+ * the root table.
+ */
+using System.ComponentModel;
+using System.Drawing;
+using System.Security;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+	{
+		/// <summary>
+		/// Returns true when the press is consumed: either a left-button resize start on the item h
+		/// returns for the point, or a header drag on the item e returns; otherwise false.
+		/// </summary>
+		private bool HandleHeaderMouseDown(MouseEventArgs e)
+		{
+			JNSCY item = h(e.X, e.Y);
+			if (item != null && e.Button == MouseButtons.Left)
+			{
+				Rectangle bounds = this.a(item.cnc(), item.baq);
+				wq = item;
+				// wh.d at -1 means no resize line has been placed yet, so the first
+				// TrackColumnResize call skips clearing an old one.
+				wh.d = -1;
+				wr = true;
+				if (item.bbe == LayoutItemType.ColumnHeader)
+				{
+					// wh.b sits 8 pixels inside the header's far edge. Example left-to-right:
+					// bounds.Right 300 and Width 120 give wh.b = 188; the cursor is clamped to at
+					// least 188, so EndColumnResize yields 120 + (188 - 300 + 1) = 9 as the
+					// smallest width.
+					if (RightToLeft == RightToLeft.No)
+						wh.b = bounds.Right - item.bau.Width + 8;
+					else
+						wh.b = bounds.Left + item.bau.Width - 8;
+				}
+				else if (RightToLeft == RightToLeft.No)
+				{
+					wh.b = bounds.Right - item.bbh.Width + 8;
+				}
+				else
+				{
+					wh.b = bounds.Left + item.bbh.Width - 8;
+				}
+				return true;
+			}
+			item = this.e(e.X, e.Y);
+			if (item.b())
+			{
+				BeginHeaderDrag(e, item);
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A right press on a row that is already selected returns at once, so the existing
+		/// selection is kept.
+		/// </summary>
+		private void SelectLayoutItem(JNSCY item, MouseButtons button, bool forceSelection)
+		{
+			if (item.bat.GridEXRow != null && item.bat.GridEXRow.Selected && button == MouseButtons.Right)
+				return;
+			bool ensureVisible = false;
+			// Cell-type items for which c(row, column) is false, and items where d() is true, set
+			// ensureVisible; xt then stays true until selection is done and is cleared before
+			// EnsureVisible(Row).
+			if (item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.CardCell || item.bbe == LayoutItemType.FilterRowCell || item.bbe == LayoutItemType.GroupTotalCell || item.bbe == LayoutItemType.TotalRowCell)
+			{
+				if (!c(item.bat.GridEXRow, item.bau))
+					ensureVisible = true;
+			}
+			if (item.d())
+				ensureVisible = true;
+			if (ensureVisible)
+				xt = true;
+			switch (xg)
+			{
+				case SelectionMode.SingleSelection:
+					// A press on an already selected row, unless d() is true or selection is
+					// forced, leaves the selection as it is, remembers the item in ws and clears
+					// xt before returning.
+					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					{
+						ws = item;
+						xt = false;
+						return;
+					}
+					if (this.a(item, true))
+					{
+						az();
+						// Editing is started only when the item's bau equals xs and the left
+						// button was used; card headers and items where c() is true pass false for
+						// beginEdit.
+						if (item.bau == xs && button == MouseButtons.Left)
+						{
+							bool beginEdit = true;
+							if (item.bbe == LayoutItemType.CardHeader)
+								beginEdit = false;
+							else if (item.c())
+								beginEdit = false;
+							this.a(beginEdit, '\0', aek && !item.c());
+						}
+					}
+					break;
+				case SelectionMode.MultipleSelectionSameTable:
+					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					{
+						ws = item;
+						xt = false;
+						return;
+					}
+					// With Shift the range runs from the anchor wf to the new Row. If no anchor
+					// exists (wf < 0) it is set to Row first, so the range covers one row; with wf
+					// = 3 and a click on row 7 the call is a(3, 7, true).
+					if (Control.ModifierKeys == Keys.Shift)
+					{
+						// Shift and Control selections are refused across tables: a press in a
+						// table other than CurrentTable clears xt and does nothing.
+						if (item.a() != CurrentTable)
+						{
+							xt = false;
+							return;
+						}
+						if (this.a(item, true))
+						{
+							if (wf < 0)
+								wf = Row;
+							this.a(wf, Row, true);
+						}
+					}
+					else if (Control.ModifierKeys == Keys.Control)
+					{
+						if (item.a() != CurrentTable)
+						{
+							xt = false;
+							return;
+						}
+						// Control toggles the row: v(Row) is called when it was already selected,
+						// u(Row) otherwise, and the row becomes the new anchor.
+						if (item.bat.GridEXRow != null && this.a(item, true))
+						{
+							wf = Row;
+							if (item.bat.GridEXRow.Selected)
+								v(Row);
+							else
+								u(Row);
+						}
+					}
+					else if (this.a(item, true))
+					{
+						wf = Row;
+						az();
+						if (item.bau == xs && button == MouseButtons.Left)
+							this.a(true, '\0', aek && !item.c());
+					}
+					break;
+				// Unlike MultipleSelectionSameTable, this mode has no CurrentTable check, and
+				// Shift passes false as the last argument and uses wf as it stands, even when
+				// negative.
+				case SelectionMode.MultipleSelection:
+					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					{
+						ws = item;
+						xt = false;
+						return;
+					}
+					if (item.bat.GridEXRow != null && this.a(item, true))
+					{
+						if (Control.ModifierKeys == Keys.Shift)
+						{
+							this.a(wf, Row, false);
+						}
+						else if (Control.ModifierKeys == Keys.Control)
+						{
+							wf = Row;
+							if (item.bat.GridEXRow.Selected)
+								v(Row);
+							else
+								u(Row);
+						}
+						else
+						{
+							wf = Row;
+							az();
+							if (item.bau == xs && button == MouseButtons.Left)
+								this.a(true, '\0', aek && !item.c());
+						}
+					}
+					break;
+			}
+			// Only reached on paths that did not return early, so EnsureVisible runs after the
+			// selection has changed.
+			if (ensureVisible)
+			{
+				xt = false;
+				EnsureVisible(Row);
+			}
+		}
+
+		/// <summary>
+		/// Works only for the left button; if a drag image already exists (wx), the press ends that
+		/// drag as cancelled instead of starting another.
+		/// </summary>
+		private void BeginHeaderDrag(MouseEventArgs e, JNSCY item)
+		{
+			if (e.Button != MouseButtons.Left)
+				return;
+			if (wx)
+			{
+				EndHeaderDrag(true);
+				return;
+			}
+			bool allowDrag = false;
+			bool cancel = false;
+			// Column headers need zz and the column's AllowDrag; column sets read AllowDrag even
+			// when zz is false but raise DraggingColumnSet only when zz is true; group-by-box
+			// headers need AllowRemove and are cancelled otherwise.
+			if (zz && item.bbe == LayoutItemType.ColumnHeader)
+			{
+				allowDrag = item.bau.AllowDrag;
+				if (allowDrag)
+				{
+					ColumnActionCancelEventArgs columnArgs = new ColumnActionCancelEventArgs(item.bau, false);
+					OnDraggingColumn(columnArgs);
+					cancel = columnArgs.Cancel;
+				}
+			}
+			else if (item.bbe == LayoutItemType.ColumnSetHeader)
+			{
+				allowDrag = item.bbh.AllowDrag;
+				if (zz && allowDrag)
+				{
+					ColumnSetActionCancelEventArgs columnSetArgs = new ColumnSetActionCancelEventArgs(item.bbh, false);
+					OnDraggingColumnSet(columnSetArgs);
+					cancel = columnSetArgs.Cancel;
+				}
+			}
+			else if (item.bbe == LayoutItemType.GroupByBoxHeader)
+			{
+				if (!item.bap.AllowRemove)
+				{
+					cancel = true;
+				}
+				else
+				{
+					allowDrag = true;
+					GroupActionCancelEventArgs groupArgs = new GroupActionCancelEventArgs(item.bap, false);
+					OnDraggingGroup(groupArgs);
+					cancel = groupArgs.Cancel;
+				}
+			}
+			if (cancel)
+				return;
+			// wu is stored and h(null) called for every item that passes the cancel and aE()
+			// checks, even when allowDrag is false; wv and a(e.X, e.Y) are set only when dragging
+			// is allowed.
+			if (!aE())
+				return;
+			wu = item;
+			h((Graphics)null);
+			if (allowDrag)
+			{
+				wv = 1;
+				this.a(e.X, e.Y);
+			}
+		}
+
+		private void StartHeaderDragImage()
+		{
+			JNSCY item = wu;
+			Rectangle bounds = this.a(item.cnc(), item.baq);
+			// The table's format style is combined with the header style of the group's column,
+			// the column or the column set; a group with no column combines with null. Both styles
+			// are released with cjq() at the end.
+			GridEXFormatStyle tableStyle = b(item.a());
+			GridEXFormatStyle headerStyle;
+			if (item.bbe == LayoutItemType.GroupByBoxHeader)
+			{
+				if (item.bap.Column == null)
+					headerStyle = tableStyle.a((GridEXFormatStyle)null);
+				else
+					headerStyle = tableStyle.a(item.bap.Column.HeaderStyle);
+			}
+			else if (item.bbe == LayoutItemType.ColumnHeader)
+			{
+				headerStyle = tableStyle.a(item.bau.HeaderStyle);
+			}
+			else
+			{
+				headerStyle = tableStyle.a(item.bbh.HeaderStyle);
+			}
+			// wx is set before the drag header exists, so a second left press in BeginHeaderDrag
+			// ends this drag.
+			wx = true;
+			Graphics graphics = this.CreateGraphics();
+			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);
+			graphics.Dispose();
+			// Update() lets pending painting finish before wt.a(true) and the header is painted
+			// into wt.
+			this.Update();
+			wt.a(true);
+			graphics = wt.GetGraphics();
+			Point mouseDownPoint = vz;
+			// aju keeps the press point relative to the header. Example: press at (150, 30) on a
+			// header at (100, 20) gives (50, 10).
+			wt.aju = new Point(mouseDownPoint.X - bounds.X, mouseDownPoint.Y - bounds.Y);
+			// Moving the bounds to the origin makes the item paint at the top-left of the drag
+			// image rather than at its grid position.
+			bounds.Offset(-bounds.X, -bounds.Y);
+			// ban and bam are cleared only while painting; ban is set back to true afterwards, bam
+			// is left false.
+			item.ban = false;
+			item.bam = false;
+			this.a(bounds);
+			p();
+			this.a(graphics, item, headerStyle, bounds, bounds);
+			item.ban = true;
+			headerStyle.cjq();
+			tableStyle.cjq();
+		}
+
+		/// <summary>
+		/// The UnmanagedCode assertion covers only the JNSDE constructor; RevertAssert runs in
+		/// finally, so it is removed even if construction throws.
+		/// </summary>
+		private static JNSBH CreateDragHeader(Graphics graphics, JNSCY item, int width, int height)
+		{
+			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+			permission.Assert();
+			try
+			{
+				return new JNSDE(graphics, item, width, height);
+			}
+			finally
+			{
+				CodeAccessPermission.RevertAssert();
+			}
+		}
+
+		/// <summary>
+		/// Same sequence as StartHeaderDragImage, but the caller supplies the grab offset, the
+		/// table style is used as is, the bounds come from cnc() without conversion through a(...),
+		/// and JNSCK.a(this, true) runs last.
+		/// </summary>
+		internal void BeginDragItem(JNSCY item, int offsetX, int offsetY)
+		{
+			Rectangle bounds = item.cnc();
+			GridEXFormatStyle style = b(item.a());
+			wx = true;
+			Graphics graphics = this.CreateGraphics();
+			wt = CreateDragHeader(graphics, item, bounds.Width, bounds.Height);
+			graphics.Dispose();
+			this.Update();
+			wt.a(true);
+			graphics = wt.GetGraphics();
+			wt.aju = new Point(offsetX, offsetY);
+			bounds.Offset(-bounds.X, -bounds.Y);
+			p();
+			item.ban = false;
+			this.a(bounds);
+			this.a(graphics, item, style, bounds, bounds);
+			item.ban = true;
+			style.cjq();
+			JNSCK.a(this, true);
+		}
+
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			base.OnQueryContinueDrag(e);
+		}
+
+		/// <summary>
+		/// Returns 0 with no root table; otherwise the header height from RootTable.a, plus
+		/// RootTable.a(graphics) when q() is true.
+		/// </summary>
+		internal int GetColumnHeaderHeight(Graphics graphics)
+		{
+			if (RootTable == null)
+				return 0;
+			GridEXFormatStyle style = b(RootTable);
+			int height = RootTable.a(graphics, style, false);
+			style.cjq();
+			if (RootTable.q())
+				height += RootTable.a(graphics);
+			return height;
+		}
+
+		/// <summary>
+		/// With no root table the font height plus 4 is returned, cast truncating, so a 13.8-pixel
+		/// font gives 17. A RowHeight of -1 means the height is measured from a laid-out row; any
+		/// other value is returned as set.
+		/// </summary>
+		internal int GetRowHeight(Graphics graphics)
+		{
+			if (RootTable == null)
+				return (int)this.Font.GetHeight() + 4;
+			if (RootTable.RowHeight == -1)
+			{
+				GridEXFormatStyle style = this.e(RootTable);
+				GridEXRow row;
+				// An empty grid has no row 0, so a row built from uh.a() is laid out instead, at
+				// the full client width.
+				if (RecordCount == 0)
+					row = this.g((JanusRow)uh.a());
+				else
+					row = GetRow(0);
+				JNSCX rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
+				// azz is read before cna() and cjq() release the layout and the style.
+				int height = rowLayout.azz;
+				rowLayout.cna();
+				style.cjq();
+				return height;
+			}
+			return RootTable.RowHeight;
+		}
+
+		/// <summary>
+		/// wy guards against re-entry: it is set before any group or column event is raised and
+		/// cleared at the end, so a nested call does nothing. The cursor position is read once,
+		/// before the drop is applied.
+		/// </summary>
+		private void EndHeaderDrag(bool cancel)
+		{
+			Point mousePosition = this.PointToClient(Cursor.Position);
+			if (wt != null && !wy)
+			{
+				wy = true;
+				if (wu != null)
+				{
+					wu.ban = false;
+					wu = null;
+				}
+				wt.EraseArrows();
+				wt.EraseHeader();
+				if (!cancel)
+				{
+					bool droppedOnFieldChooser = false;
+					// Dropping on the visible zj hides the dragged column (only when c() is true
+					// and the table uses TableLayout) or the column set, and skips all other drop
+					// handling.
+					if (zj != null && zj.Visible && zj.c())
+					{
+						if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+						{
+							if (wt.ajq.bau.c() && wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							{
+								wt.ajq.bau.Visible = false;
+								droppedOnFieldChooser = true;
+							}
+						}
+						else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader)
+						{
+							wt.ajq.bbh.Visible = false;
+							droppedOnFieldChooser = true;
+						}
+					}
+					if (!droppedOnFieldChooser)
+					{
+						if (wt.a())
+						{
+							if (wt.ajp != null && wt.ajo != -1)
+							{
+								// Drop on a column header row with a valid position ajo.
+								if (wt.ajp.bab == LayoutRowType.ColumnHeader)
+								{
+									if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+									{
+										// A group header dropped here first removes its group,
+										// then moves its column to ajo when the table uses
+										// TableLayout; each step raises its own cancellable event.
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.a(), GroupChangeAction.Remove, -1);
+										OnGroupsChanging(removeArgs);
+										if (!removeArgs.Cancel)
+										{
+											removeArgs.Table.Groups.Remove(removeArgs.Group);
+											OnGroupsChanged(new GroupsChangedEventArgs(removeArgs.Table));
+										}
+										if (wt.ajq.bap != null && wt.ajq.bap.Column != null)
+										{
+											GridEXColumn groupColumn = wt.ajq.bap.Column;
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.bcs)
+											{
+												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
+												OnMovingColumn(moveArgs);
+												if (!moveArgs.Cancel)
+												{
+													// The "- 1" accounts for the column's own slot. If
+													// Position and bcs are both 2, a drop at 5 gives 4,
+													// a drop at 3 gives 2 (no move), and a drop at 1
+													// gives 1.
+													if (moveArgs.ProposedPosition < groupColumn.Position)
+														groupColumn.Position = moveArgs.ProposedPosition;
+													else if (moveArgs.ProposedPosition > groupColumn.bcs)
+														groupColumn.Position = moveArgs.ProposedPosition - 1;
+													groupColumn.Visible = true;
+													OnColumnMoved(new ColumnActionEventArgs(groupColumn));
+												}
+											}
+										}
+									}
+									else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader)
+									{
+										// Same index adjustment for column sets, but with no
+										// event: a drop at or before the current Position is used
+										// directly, later ones minus 1.
+										if (wt.ajo <= wt.ajq.bbh.Position)
+											wt.ajq.bbh.Position = wt.ajo;
+										else
+											wt.ajq.bbh.Position = wt.ajo - 1;
+										wt.ajq.bbh.Visible = true;
+									}
+									else if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.bau.bcs || !wt.ajq.bau.Visible))
+									{
+										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.bau, wt.ajo);
+										OnMovingColumn(columnMoveArgs);
+										if (!columnMoveArgs.Cancel)
+										{
+											if (columnMoveArgs.ProposedPosition < wt.ajq.bau.Position)
+												wt.ajq.bau.Position = columnMoveArgs.ProposedPosition;
+											else if (columnMoveArgs.ProposedPosition > wt.ajq.bau.bcs)
+												wt.ajq.bau.Position = columnMoveArgs.ProposedPosition - 1;
+											wt.ajq.bau.Visible = true;
+											OnColumnMoved(new ColumnActionEventArgs(wt.ajq.bau));
+										}
+									}
+								}
+								else if (wt.ajp.bab == LayoutRowType.GroupByBox)
+								{
+									// A column with a CustomGroup turns the dragged item into a
+									// group-by-box header for that group and clears bau, so the
+									// group-by-box header branch below handles it.
+									if (wt.ajq.bbe == LayoutItemType.ColumnHeader && wt.ajq.bau.CustomGroup != null)
+									{
+										wt.ajq.bbe = LayoutItemType.GroupByBoxHeader;
+										wt.ajq.bap = new GridEXGroup(wt.ajq.bau.CustomGroup);
+										wt.ajq.bau = null;
+									}
+									if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+									{
+										GridEXGroup newGroup = new GridEXGroup(wt.ajq.bau);
+										// A new group keeps the column's sort order unless that is
+										// None; it goes to the target row's table, or to the
+										// column's own table when that one cannot group by the
+										// column.
+										if (wt.ajq.bau.SortOrder != SortOrder.None)
+											newGroup.SortOrder = wt.ajq.bau.SortOrder;
+										GridEXTable targetTable = wt.ajp.Table;
+										if (!targetTable.CanGroupBy(wt.ajq.bau))
+											targetTable = wt.ajq.bau.Table;
+										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, wt.ajo);
+										OnGroupsChanging(addArgs);
+										if (!addArgs.Cancel)
+										{
+											targetTable.Groups.Insert(addArgs.ProposedPosition, newGroup);
+											OnGroupsChanged(new GroupsChangedEventArgs(targetTable));
+										}
+									}
+									else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+									{
+										// A group with no table but a CustomGroup is inserted into
+										// azx; a group already in azx is moved there with
+										// Groups.a.
+										if (wt.ajq.bap.Table == null && wt.ajq.bap.CustomGroup != null)
+										{
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
+											OnGroupsChanging(customAddArgs);
+											if (!customAddArgs.Cancel)
+											{
+												wt.ajp.azx.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.bap);
+												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
+											}
+										}
+										else if (wt.ajq.bap.Table == wt.ajp.azx)
+										{
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajp.azx, GroupChangeAction.Move, wt.ajo);
+											OnGroupsChanging(moveGroupArgs);
+											if (!moveGroupArgs.Cancel)
+											{
+												wt.ajp.azx.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.bap);
+												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
+											}
+										}
+										else
+										{
+											// Across tables the group is removed from its source
+											// and a new group for bau with the same sort order is
+											// added to azx. The two events are separate, so one
+											// can be cancelled while the other applies.
+											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.bau, wt.ajq.bap.SortOrder);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.a().a(), GroupChangeAction.Remove, -1);
+											OnGroupsChanging(changeArgs);
+											if (!changeArgs.Cancel)
+											{
+												wt.ajq.bap.a().Remove(wt.ajq.bap);
+												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
+											}
+											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
+											OnGroupsChanging(changeArgs);
+											if (!changeArgs.Cancel)
+											{
+												wt.ajp.azx.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
+												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
+											}
+										}
+									}
+								}
+							}
+							else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+							{
+								// A valid drop with no target position ungroups a group header and
+								// shows its column, hides a column header released outside the
+								// column header area, or hides a column set in UseColumnSets mode.
+								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.Table, GroupChangeAction.Remove, -1);
+								OnGroupsChanging(ungroupArgs);
+								if (!ungroupArgs.Cancel)
+								{
+									if (wt.ajq.bau != null)
+										wt.ajq.bau.Visible = true;
+									if (wt.ajq.bap != null && wt.ajq.bap.a() != null)
+									{
+										wt.ajq.bap.a().Remove(wt.ajq.bap);
+										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
+									}
+								}
+							}
+							else if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+							{
+								if (wt.ajq.bau.c() && wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+									wt.ajq.bau.Visible = false;
+							}
+							else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader && wt.ajq.bbh.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+							{
+								wt.ajq.bbh.Visible = false;
+							}
+						}
+						else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader && wt.ajq.bap.Table != null)
+						{
+							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.Table, GroupChangeAction.Remove, -1);
+							OnGroupsChanging(removeGroupArgs);
+							if (!removeGroupArgs.Cancel)
+							{
+								if (removeGroupArgs.Group.Column != null && removeGroupArgs.Group.Column.c())
+									removeGroupArgs.Group.Column.Visible = true;
+								removeGroupArgs.Table.Groups.Remove(removeGroupArgs.Group);
+								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
+							}
+						}
+						else if (wt.ajq.bbe == LayoutItemType.ColumnHeader && wt.ajq.bau.c() && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						{
+							wt.ajq.bau.Visible = false;
+						}
+					}
+				}
+				// The drag image is disposed on every non-reentrant path, cancelled or not, and
+				// the control and attached controls are repainted.
+				if (wt != null)
+				{
+					wt.Dispose();
+					wt = null;
+				}
+				wx = false;
+				this.Invalidate();
+				RefreshAttachedControls();
+				wy = false;
+			}
+		}
+
+		internal void RefreshAttachedControls()
+		{
+			// Nothing is refreshed while ul is set or afi is null.
+			if (!ul && afi != null)
+			{
+				foreach (JNSK attachedControl in afi)
+					attachedControl.Refresh();
+			}
+		}
+
+		private void BeginCardResize()
+		{
+			// The left-to-right lower bound scales with wh.a + 1. Example: CardSpacing 10 and wh.a
+			// 1 give (24 + 10) * 2 + 5 = 73. In right-to-left the client left edge is the lower
+			// bound and that value, passed through a(limit, false), gives the upper one.
+			aI();
+			wg = true;
+			if (RightToLeft == RightToLeft.No)
+			{
+				wh.b = (24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2;
+				wh.c = ClientRectangle.Right;
+			}
+			else
+			{
+				wh.b = ClientRectangle.Left;
+				Rectangle limit = new Rectangle((24 + CardSpacing) * (wh.a + 1) + CardSpacing / 2, 0, 0, 0);
+				wh.c = this.a(limit, false).Right;
+			}
+			wh.d = -1;
+		}
+
+		private void TrackCardResize()
+		{
+			// The cursor is clamped between wh.b and wh.c; an unchanged position does no work.
+			Point position = this.PointToClient(Cursor.Position);
+			int x = position.X;
+			if (x < wh.b)
+				x = wh.b;
+			if (x > wh.c)
+				x = wh.c;
+			if (x == wh.d)
+				return;
+			// The lines in yx are passed to JNSCK.a at the old width before g applies the new
+			// width, and again afterwards.
+			if (wh.d != -1)
+			{
+				foreach (Rectangle line in yx)
+				{
+					Rectangle lineBounds = this.a(line, false);
+					Point lineTop = this.PointToScreen(lineBounds.Location);
+					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
+					JNSCK.a(this, lineTop, lineBottom, Color.Black);
+				}
+			}
+			int cardWidth;
+			// The width is split over wh.a + 1 cards. Example: x 400, yq 10, wh.a 1, CardSpacing
+			// 10 give (400 - 5) / 2 - 10 = 187 with integer division; right-to-left measures x
+			// from the right edge.
+			if (RightToLeft == RightToLeft.Yes)
+				cardWidth = (ClientRectangle.Right - x - yq / 2) / (wh.a + 1) - CardSpacing;
+			else
+				cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+			this.g(cardWidth);
+			wh.d = x;
+			foreach (Rectangle line in yx)
+			{
+				Rectangle lineBounds = this.a(line, false);
+				Point lineTop = this.PointToScreen(lineBounds.Location);
+				Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
+				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+			}
+		}
+
+		private void TrackColumnResize()
+		{
+			Point position = this.PointToClient(Cursor.Position);
+			int x = position.X;
+			// Only one side is clamped: left-to-right keeps x at or above wh.b, right-to-left at
+			// or below it.
+			if (RightToLeft == RightToLeft.No)
+			{
+				if (x < wh.b)
+					x = wh.b;
+			}
+			else if (x > wh.b)
+			{
+				x = wh.b;
+			}
+			if (x == wh.d)
+				return;
+			Rectangle headerBounds = this.a(wq.cnc(), wq.baq);
+			Point lineTop, lineBottom;
+			if (wh.d != -1)
+			{
+				// The line at the old wh.d is passed again before wh.d moves, running from the
+				// header top to the client bottom.
+				lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
+				lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+			}
+			wh.d = x;
+			lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
+			lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+			JNSCK.a(this, lineTop, lineBottom, Color.Black);
+		}
+
+		private void EndColumnResize(bool cancel)
+		{
+			// wr is cleared first, so the resize state ends even when cancelled.
+			wr = false;
+			Point position = this.PointToClient(Cursor.Position);
+			int x = position.X;
+			if (RightToLeft == RightToLeft.No)
+			{
+				if (x < wh.b)
+					x = wh.b;
+			}
+			else if (x > wh.b)
+			{
+				x = wh.b;
+			}
+			Rectangle headerBounds = this.a(wq.cnc(), wq.baq);
+			if (wh.d != -1)
+			{
+				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
+				Point lineBottom = this.PointToScreen(new Point(wh.d, ClientRectangle.Bottom));
+				JNSCK.a(this, lineTop, lineBottom, Color.Black);
+			}
+			if (!cancel)
+			{
+				if (wq.bbe == LayoutItemType.ColumnHeader)
+				{
+					int columnWidth;
+					if (RightToLeft == RightToLeft.No)
+						columnWidth = wq.bau.Width + (x - headerBounds.Right + 1);
+					else
+						columnWidth = wq.bau.bds + (headerBounds.Left - x + 1);
+					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(wq.bau, columnWidth, false);
+					OnSizingColumn(columnArgs);
+					if (!columnArgs.Cancel)
+					{
+						// With zk set and TableLayout, the width goes through table.a and akz is
+						// set before n(); otherwise Width is assigned directly.
+						if (zk && wq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+						{
+							GridEXTable table = wq.bau.Table;
+							table.a(wq.bau, columnArgs.ProposedWidth);
+							table.akz = true;
+							this.n();
+						}
+						else
+						{
+							wq.bau.Width = columnArgs.ProposedWidth;
+						}
+					}
+				}
+				else if (wq.bbe == LayoutItemType.ColumnSetHeader)
+				{
+					int columnSetWidth;
+					if (RightToLeft == RightToLeft.No)
+						columnSetWidth = wq.bbh.Width + (x - headerBounds.Right + 1);
+					else
+						columnSetWidth = wq.bbh.Width + (headerBounds.Left - x + 1);
+					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(wq.bbh, columnSetWidth, false);
+					OnSizingColumnSet(columnSetArgs);
+					if (!columnSetArgs.Cancel)
+						wq.bbh.Width = columnSetArgs.ProposedWidth;
+				}
+				// k(true) runs after any non-cancelled resize, even if the Sizing event itself was
+				// cancelled.
+				k(true);
+			}
+		}
+
+		private void EndCardResize(bool cancel)
+		{
+			Point position = this.PointToClient(Cursor.Position);
+			int x = position.X;
+			if (x < wh.b)
+				x = wh.b;
+			if (x > wh.c)
+				x = wh.c;
+			if (wh.d != -1)
+			{
+				foreach (Rectangle line in yx)
+				{
+					Rectangle lineBounds = this.a(line, false);
+					Point lineTop = this.PointToScreen(lineBounds.Location);
+					Point lineBottom = this.PointToScreen(new Point(lineBounds.Left, lineBounds.Bottom));
+					JNSCK.a(this, lineTop, lineBottom, Color.Black);
+				}
+			}
+			if (!cancel)
+			{
+				int cardWidth;
+				if (RightToLeft == RightToLeft.No)
+				{
+					cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+				}
+				else
+				{
+					// Right-to-left mirrors x to its distance from the right edge, so the formula
+					// matches TrackCardResize.
+					x = ClientRectangle.Right - x;
+					cardWidth = (x - yq / 2) / (wh.a + 1) - CardSpacing;
+				}
+				SizingCardsEventArgs cardsArgs = new SizingCardsEventArgs(cardWidth, false);
+				OnSizingCards(cardsArgs);
+				if (!cardsArgs.Cancel)
+					CardWidth = cardsArgs.ProposedWidth;
+			}
+			else
+			{
+				// On cancel, yo is passed back to g, replacing the width applied live while
+				// tracking.
+				this.g(yo);
+			}
+			// wh.a is reset to -1 and wg cleared, so no card resize stays active after this call.
+			wh.a = -1;
+			wg = false;
+			Cursor = Cursors.Default;
+		}
+
+		/// <summary>
+		/// Returns false for hidden controls and for controls whose top-level control is not a
+		/// Form; otherwise tests the screen point in the control's client coordinates.
+		/// </summary>
+		private bool IsPointOverControl(Control control, Point screenPoint)
+		{
+			if (!control.Visible)
+				return false;
+			if (control.TopLevelControl == null || !(control.TopLevelControl is Form))
+				return false;
+			return control.ClientRectangle.Contains(control.PointToClient(screenPoint));
+		}
+	}
+}

@@ -1,0 +1,320 @@
+/*
+ * Saves the grid's appearance settings to a layout writer and reads them back from a layout
+ * reader, together with the cell values of xp. The save method writes most values only when they
+ * differ from a default. The load method asks for each key with that same default, so a key that
+ * was never written restores the default. Format styles and other style objects are reset before
+ * being read into, so nothing stale survives a load. The two cell methods store each non-empty
+ * cell value under a key built from "Cells" plus a number, and convert those values back when
+ * reading.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
+
+namespace Janus.Windows.GridEX
+{
+    public partial class GridEX
+    {
+        /// <summary>
+        /// Writes appearance values under fixed key names. The key names and default values must
+        /// stay in step with InternalLoadLayoutFromStreamInternal, which reads the same keys and
+        /// falls back to the same defaults when a key is missing.
+        /// </summary>
+        private void InternalSaveLayoutToStreamInternal(JanusLayoutWriter detailsWriter)
+        {
+            // TopCenter is also the load default, so leaving it out of the layout still restores
+            // TopCenter.
+            if (aga != ContentAlignment.TopCenter)
+                detailsWriter.AddValue("ImageAlignment", this.aga);
+
+            // Each format style is written only when its b() returns false. The load side resets
+            // every style before reading it, so a style that was skipped comes back in its reset
+            // state.
+            if (!this.aba.b())
+                detailsWriter.AddValue("SelectedFormatStyle", this.aba);
+            if (!this.aau.b())
+                detailsWriter.AddValue("NormalStyle", this.aau);
+            if (!this.aav.b())
+                detailsWriter.AddValue("HeaderFormatStyle", this.aav);
+            if (!this.abb.b())
+                detailsWriter.AddValue("PreviewRowFormatStyle", this.abb);
+            if (!this.abl.b())
+                detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.abl);
+            if (!this.abm.b())
+                detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.abm);
+            if (!this.abn.b())
+                detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.abn);
+            if (!this.abc.b())
+                detailsWriter.AddValue("CardCaptionFormatStyle", this.abc);
+            if (!this.abd.b())
+                detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.abd);
+            if (!this.abe.b())
+                detailsWriter.AddValue("CardFieldValueFormatStyle", this.abe);
+            if (!this.abf.b())
+                detailsWriter.AddValue("HeaderFieldsFormatStyle", this.abf);
+            if (!this.aaz.b())
+                detailsWriter.AddValue("AlternatingColorFormatStyle", this.aaz);
+            if (!this.aay.b())
+                detailsWriter.AddValue("TotalRowFormatStyle", this.aay);
+            if (!this.abi.b())
+                detailsWriter.AddValue("FilterRowButtonStyle", this.abi);
+            if (!this.aax.b())
+                detailsWriter.AddValue("FilterRowFormatStyle", this.aax);
+            if (!this.abj.b())
+                detailsWriter.AddValue("FilterRowInfoButtonStyle", this.abj);
+            if (!this.abk.b())
+                detailsWriter.AddValue("NewRecordFormatStyle", this.abk);
+            if (!this.abg.b())
+                detailsWriter.AddValue("GroupCaptionFormatStyle", this.abg);
+            if (!this.aaw.b())
+                detailsWriter.AddValue("GroupTotalsFormatStyle", this.aaw);
+            if (this.afb != GroupRowVisualStyle.Standard)
+                detailsWriter.AddValue("GroupRowVisualStyle", this.afb);
+
+            // Written with no condition; the load side reads it by deserializing into the existing
+            // ve object rather than replacing it.
+            detailsWriter.AddValue("ImageAlpha", ve);
+            // Only true is written; on load a missing key yields false, so both values round-trip.
+            if (zc)
+                detailsWriter.AddValue("ImageTransparentColorKey", this.zc);
+            if (this.BackgroundImage != null)
+                detailsWriter.AddValue("BackgroundImage", this.BackgroundImage);
+            if (this.zb != BackgroundImageDrawMode.Center)
+                detailsWriter.AddValue("BackgroundImageDrawMode", this.zb);
+            // -1 marks the unset value and is the load default too, so an unset value is never
+            // written.
+            if (this.aaq != -1)
+                detailsWriter.AddValue("ColorTransparent", this.aaq);
+            if (this.aar != AlphaMode.Opaque)
+                detailsWriter.AddValue("TransparentAlphaMode", this.aar);
+            if (this.aas != AlphaMode.Empty)
+                detailsWriter.AddValue("BackgroundImageCenterAlphaMode", this.aas);
+            if (this.aat != AlphaMode.Empty)
+                detailsWriter.AddValue("BackgroundImageAlternateAlphaMode", this.aat);
+            // Example: 0.5f is written, 0f is left out and read back as 0f.
+            if (this.aab != 0f)
+                detailsWriter.AddValue("BackgroundImageAlpha", this.aab);
+            // Written only when false, because the load default is true.
+            if (!this.aae)
+                detailsWriter.AddValue("DrawFlatBorders", this.aae);
+
+            // Color inequality also compares the colour's name and known-colour state, so an ARGB
+            // colour with the same shade as ControlDark still counts as different and is written.
+            if (this.zt != SystemColors.ControlDark)
+                detailsWriter.AddValue("HeaderStyleColor", this.zt);
+            if (this.GridLineStyle != GridLineStyle.SmallDots)
+                detailsWriter.AddValue("GridLineStyle", this.zv);
+            if (this.xj != SystemColors.ControlDark)
+                detailsWriter.AddValue("GroupByBoxStyleColor", this.xj);
+
+            // Two background keys exist: "BackColor" holds aac and "Background" holds the
+            // BackColor property, and each is loaded back into the member it came from.
+            if (this.aac != SystemColors.Window)
+                detailsWriter.AddValue("BackColor", this.aac);
+            if (this.BorderStyle != BorderStyle.SunkenLight3D)
+                detailsWriter.AddValue("BorderStyle", this.BorderStyle);
+            if (this.ThemedAreas != ThemedArea.All)
+                detailsWriter.AddValue("ThemedAreas", this.ThemedAreas);
+            if (this.ShouldSerializeFlatBorderColor())
+                detailsWriter.AddValue("FlatBorderColor", this.FlatBorderColor);
+            if (!this.BackColor.Equals(SystemColors.Window))
+                detailsWriter.AddValue("Background", this.BackColor);
+            // Font has no == overload, so != compares references; a separate but equal Font object
+            // is also written.
+            if (JNSCK.b(this) != null && this.Font != JNSCK.b(this).Font)
+                detailsWriter.AddValue("Font", this.Font);
+
+            if (this.ShouldSerializeScrollBarWidth())
+                detailsWriter.AddValue("ScrollBarWidth", this.ScrollBarWidth);
+
+            // The value under "ControlStyle" comes from gk. The load method resets gk and
+            // deserializes into it whether or not the key was written.
+            if (this.ControlStyle.cpn())
+                detailsWriter.AddValue("ControlStyle", gk);
+            // GridControlStyle is only saved while the override flag is set; on load aah is always
+            // reset first, so with the flag off it comes back reset.
+            if (aag)
+            {
+                detailsWriter.AddValue("OverrideControlStyleWithGridStyle", this.aag);
+                if (aah.cpn())
+                    detailsWriter.AddValue("GridControlStyle", aah);
+            }
+            // Always written, unlike most values here; the load side only applies it when the key
+            // is present.
+            detailsWriter.AddValue("VisualStyle", this.VisualStyle);
+            if (ShouldSerializeOffice2007ColorScheme())
+                detailsWriter.AddValue("Office2007ColorScheme", this.Office2007ColorScheme);
+            if (ShouldSerializeOffice2007CustomColor())
+                detailsWriter.AddValue("Office2007CustomColor", this.Office2007CustomColor);
+            if (VisualStyleAreas.a())
+                detailsWriter.AddValue("VisualStyleAreas", this.VisualStyleAreas);
+        }
+
+        /// <summary>
+        /// Calls Reset first so that properties absent from the layout end up at their reset values
+        /// instead of keeping what was on the grid before the load.
+        /// </summary>
+        private static void DeserializeFiledFormatStyle(JanusLayoutReader detailsReader, string propertyName, GridEXFormatStyle formatStyle)
+        {
+            formatStyle.Reset();
+            detailsReader.DeserializeObject(propertyName, formatStyle);
+        }
+
+        /// <summary>
+        /// Reads the keys written by InternalSaveLayoutToStreamInternal, passing each
+        /// GetPropertyValue call the same default the save side compares against. A layout that
+        /// omits a key therefore restores that default rather than leaving the current value.
+        /// </summary>
+        private void InternalLoadLayoutFromStreamInternal(JanusLayoutReader detailsReader)
+        {
+            #region Layout Properties.
+
+            DeserializeFiledFormatStyle(detailsReader, "SelectedFormatStyle", this.aba);
+            DeserializeFiledFormatStyle(detailsReader, "NormalStyle", this.aau);
+            DeserializeFiledFormatStyle(detailsReader, "HeaderFormatStyle", this.aav);
+            DeserializeFiledFormatStyle(detailsReader, "PreviewRowFormatStyle", this.abb);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarFormatStyle", this.abl);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalLineFormatStyle", this.abm);
+            DeserializeFiledFormatStyle(detailsReader, "RowSubtotalBarLineFormatStyle", this.abn);
+            DeserializeFiledFormatStyle(detailsReader, "CardCaptionFormatStyle", this.abc);
+            DeserializeFiledFormatStyle(detailsReader, "CardFieldCaptionFormatStyle", this.abd);
+            DeserializeFiledFormatStyle(detailsReader, "CardFieldValueFormatStyle", this.abe);
+            DeserializeFiledFormatStyle(detailsReader, "HeaderFieldsFormatStyle", this.abf);
+            DeserializeFiledFormatStyle(detailsReader, "AlternatingColorFormatStyle", this.aaz);
+            DeserializeFiledFormatStyle(detailsReader, "TotalRowFormatStyle", this.aay);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowButtonStyle", this.abi);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowFormatStyle", this.aax);
+            DeserializeFiledFormatStyle(detailsReader, "FilterRowInfoButtonStyle", this.abj);
+            DeserializeFiledFormatStyle(detailsReader, "NewRecordFormatStyle", this.abk);
+            DeserializeFiledFormatStyle(detailsReader, "GroupCaptionFormatStyle", this.abg);
+            DeserializeFiledFormatStyle(detailsReader, "GroupTotalsFormatStyle", this.aaw);
+
+            this.aga = (ContentAlignment)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageAlignment", typeof(ContentAlignment), ContentAlignment.TopCenter);
+            this.afb = (GroupRowVisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupRowVisualStyle", typeof(GroupRowVisualStyle), GroupRowVisualStyle.Standard);
+
+            // Runs before ImageAlpha is deserialized into ve, keeping that order.
+            InitializeWatermarkImage();
+            detailsReader.DeserializeObject("ImageAlpha", this.ve);
+
+            this.zc = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "ImageTransparentColorKey", typeof(bool), false);
+
+            // The default is null, so loading a layout saved without a background image clears any
+            // image currently set.
+            this.BackgroundImage = (Image)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImage", typeof(Image), null);
+            this.zb = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageDrawMode", typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Center);
+            this.aaq = (int)JanusLayoutReader.GetPropertyValue(detailsReader, "ColorTransparent", typeof(int), -1);
+            this.aar = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "TransparentAlphaMode", typeof(AlphaMode), AlphaMode.Opaque);
+            this.aas = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageCenterAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
+            this.aat = (AlphaMode)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlternateAlphaMode", typeof(AlphaMode), AlphaMode.Empty);
+            this.aab = (float)JanusLayoutReader.GetPropertyValue(detailsReader, "BackgroundImageAlpha", typeof(float), 0f);
+
+            this.aae = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "DrawFlatBorders", typeof(bool), true);
+
+            this.zt = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "HeaderStyleColor", typeof(Color), SystemColors.ControlDark);
+            this.zv = (GridLineStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "GridLineStyle", typeof(GridLineStyle), GridLineStyle.SmallDots);
+            this.xj = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "GroupByBoxStyleColor", typeof(Color), SystemColors.ControlDark);
+            this.aac = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "BackColor", typeof(Color), SystemColors.Window);
+
+            this.BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "BorderStyle", typeof(BorderStyle), BorderStyle.SunkenLight3D);
+
+            this.ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(detailsReader, "ThemedAreas", typeof(ThemedArea), ThemedArea.All);
+
+            this.FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "FlatBorderColor", typeof(Color), SystemColors.WindowFrame);
+            this.BackColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "Background", typeof(Color), SystemColors.Window);
+
+            // -1 means the key was absent; the current width is then kept instead of being
+            // overwritten.
+            int iScrollBarWidth = (int)JanusLayoutReader.GetPropertyValue(detailsReader, "ScrollBarWidth", typeof(int), -1);
+            if (iScrollBarWidth != -1)
+                this.ScrollBarWidth = iScrollBarWidth;
+
+
+            // The default is null, which in Windows Forms makes the control go back to its ambient
+            // font. This matches the save side, which only writes a Font that differs.
+            this.Font = (Font)JanusLayoutReader.GetPropertyValue(detailsReader, "Font", typeof(Font), null);
+
+
+            #endregion
+
+            gk.Reset();
+            detailsReader.DeserializeObject("ControlStyle", gk);
+
+            this.aag = (bool)JanusLayoutReader.GetPropertyValue(detailsReader, "OverrideControlStyleWithGridStyle", typeof(bool), false);
+
+            aah.Reset();
+            detailsReader.DeserializeObject("GridControlStyle", aah);
+
+            // Applied only when the key exists, so a layout lacking it keeps the current style
+            // instead of switching to Standard; the same variable is reused for the keys that
+            // follow.
+            PropertyValue pvVisualStyle = detailsReader["VisualStyle"];
+            if (pvVisualStyle != null)
+                this.VisualStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue(detailsReader, "VisualStyle", typeof(VisualStyle), VisualStyle.Standard);
+
+            pvVisualStyle = detailsReader["Office2007ColorScheme"];
+            if (pvVisualStyle != null)
+                this.Office2007ColorScheme = (Office2007ColorScheme)JanusLayoutReader.GetPropertyValue(detailsReader, "Office2007ColorScheme", typeof(Office2007ColorScheme), Office2007ColorScheme.Default);
+
+            pvVisualStyle = detailsReader["Office2007CustomColor"];
+            if (pvVisualStyle != null)
+                this.Office2007CustomColor = (Color)JanusLayoutReader.GetPropertyValue(detailsReader, "Office2007CustomColor", typeof(Color), Color.Empty);
+
+            // If present, the stored areas are deserialized into the existing VisualStyleAreas
+            // object; otherwise ckx() is called on it.
+            pvVisualStyle = detailsReader["VisualStyleAreas"];
+            if (pvVisualStyle != null)
+                pvVisualStyle.DeserializeObject(this.VisualStyleAreas);
+            else
+                this.VisualStyleAreas.ckx();
+        }
+
+        /// <summary>
+        /// Reads one value per cell of xp, keyed "Cells" plus the cell's position in the Cells
+        /// collection. A missing key leaves that cell untouched.
+        /// </summary>
+        private void InternalLoadCellFormats(JanusLayoutReader dataReader)
+        {
+            // Without RootTable or xp nothing is read, mirroring the guard in
+            // InternalSaveCellFormats.
+            if (this.RootTable != null && this.xp != null)
+                for (int i = 0; i < this.xp.Cells.Count; i++)
+                {
+                    // Values are requested as strings and converted afterwards, because the column
+                    // type is only known here.
+                    Object value = JanusLayoutReader.GetPropertyValue(dataReader, "Cells" + i.ToString(), typeof(string), null);
+                    if (value != null)
+                    {
+                        // Conversion happens only when the column has a Type and compares by type.
+                        // Example: a column of type int with stored "42" gets 42. In any other
+                        // case the raw string is passed on.
+                        if (this.xp.Cells[i].Column.Type != null && this.xp.Cells[i].Column.CompareTarget == CompareTarget.Type)
+                            value = PropertyValue.ConvertValue((string)value, this.xp.Cells[i].Column.Type);
+                        // zg is cleared each time a value is applied, and stays as it was when no
+                        // key matched.
+                        this.xp.Cells[i].a(value, true);
+                        this.zg = false;
+                    }
+                }
+        }
+
+        /// <summary>
+        /// Writes each cell's Value under "Cells" plus its column's Index, which the load side
+        /// reads back by cell position.
+        /// </summary>
+        private void InternalSaveCellFormats(JanusLayoutWriter dataWriter)
+        {
+            if (this.RootTable != null && this.xp != null)
+                foreach (GridEXCell cell in this.xp.Cells)
+                {
+                    // Cells with a null Value or empty Text are skipped, so on load they keep
+                    // whatever they hold.
+                    if (cell.Value != null && cell.Text.Length > 0)
+                        dataWriter.AddValue("Cells" + cell.Column.Index, cell.Value);
+                }
+        }
+    }
+}

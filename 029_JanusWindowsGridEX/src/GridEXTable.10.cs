@@ -1,0 +1,1231 @@
+using System;
+using System.ComponentModel;
+using System.Drawing.Design;
+using System.Text;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.GridEX.Data.ValueConverters;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.GridEX
+{
+	/// <summary>
+	/// Defines the metadata associated with a table in a GridEX object.
+	/// </summary>
+	public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
+	{
+
+		#region Public properties
+
+		internal bool AllowEditInternal
+		{
+			get
+			{
+				if (this.ald == InheritableBoolean.Default)
+				{
+					if (this.ParentTable != null)
+					{
+						return this.ParentTable.AllowEditInternal;
+					}
+					else if (this.GridEX != null)
+					{
+						return this.GridEX.AllowEditInternal;
+					}
+				}
+				else if (this.ald == InheritableBoolean.False)
+				{
+					return false;
+				}
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the message displayed when an empty new row is shown in the grid.
+		/// </summary>
+		[
+		DefaultValue(""),
+		Localizable(true),
+		Description("The text displayed in an empty new row.")
+		]
+		public string NewRowInfoText
+		{
+			get { return this.ale; }
+			set
+			{
+				if (this.ale != value)
+				{
+					this.ale = value;
+
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the property descriptors of the table.
+		/// </summary>
+		internal PropertyDescriptor[] GetTableProperties(bool requireCategorized, bool balancedCategorized)
+		{
+			return this.BaseGetProperties(requireCategorized, balancedCategorized);
+		}
+
+		internal void RetrieveFields()
+		{
+			BaseRetrieveFields();
+		}
+
+		internal void RetrieveTables()
+		{
+			BaseRetrieveChildTables();
+		}
+
+		/// <summary>
+		/// Gets or sets a value indicating whether the table displays a header panel.
+		/// </summary>
+		[
+		DefaultValue(InheritableBoolean.Default),
+		Description("Indicates whether a table header should be displayed.")
+		]
+		public InheritableBoolean TableHeader
+		{
+			get { return this.alf; }
+			set
+			{
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (this.alf != value)
+				{
+					this.alf = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		internal bool TableHeaderInternal
+		{
+			get
+			{
+				if (this.alf == InheritableBoolean.Default)
+				{
+					if (this.ParentTable != null)
+					{
+						return this.ParentTable.TableHeaderInternal;
+					}
+					else if (this.GridEX != null)
+					{
+						return this.GridEX.TableHeaderInternal;
+					}
+				}
+				else if (this.alf == InheritableBoolean.True)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the image list index value of the image displayed on the table header.
+		/// </summary>
+		[Editor(typeof(Janus.Windows.GridEX.Design.ImageIndexEditor), typeof(UITypeEditor)), DefaultValue(-1), Description("The image list index value of the image displayed on the table header."), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]
+		public int ImageIndex
+		{
+			get { return alg; }
+			set
+			{
+				if (value != alg)
+				{
+					if (alg != -1)
+						alh = "";
+					alg = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		internal bool HasImage
+		{
+			get
+			{
+				if (alg != -1)
+					return true;
+				if (alh.Length > 0)
+					return true;
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the key of the image displayed on the table header.
+		/// </summary>
+		[Editor(typeof(Janus.Windows.GridEX.Design.ImageIndexEditor), typeof(UITypeEditor)), DefaultValue(""), Description("The key of the image displayed on the table header."), TypeConverter(typeof(Janus.Windows.GridEX.Design.ImageIndexConverter))]
+		public string ImageKey
+		{
+			get { return alh; }
+			set
+			{
+				if (value == null)
+					value = "";
+				if (alh != value)
+				{
+					if (value.Length > 0)
+						alg = -1;
+					alh = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets a value indicating whether the user is allowed to group records in the table.
+		/// </summary>
+		[
+		DefaultValue(true),
+		Description("Indicates whether the user can group records in the table.")
+		]
+		public bool AllowGroup
+		{
+			get { return this.ali; }
+			set { this.ali = value; }
+		}
+
+		internal bool HasGroups
+		{
+			get
+			{
+				if (Groups.Count > 0) return true;
+				return false;
+			}
+		}
+
+		internal bool HasAnyGroup
+		{
+			get
+			{
+				foreach (GridEXTable ch in ChildTables)
+					if (ch.HasGroups || ch.HasAnyGroup)
+						return true;
+				return false;
+			}
+		}
+
+		internal GridEXTable TableGroupFlat
+		{
+			get
+			{
+				if (this.Groups.Count > 0)
+				{
+					return this;
+				}
+				else
+				{
+					if (this.ParentTable != null)
+					{
+						return this.ParentTable.TableGroupFlat;
+					}
+					else
+						return null;
+				}
+			}
+		}
+
+		internal bool AddHeaders(StringBuilder headersBuilder, char delimiter, char linebreak)
+		{
+			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.SingleColumn)
+				return AddSingleColumnHeader(headersBuilder, delimiter, linebreak);
+			else
+				return AddMultipleColumnHeader(headersBuilder, delimiter, linebreak);
+		}
+
+		/// <summary>
+		/// adds single column Header to ClipBoard object
+		/// </summary>
+		private bool AddSingleColumnHeader(StringBuilder headersBuilder, char delimiter, char linebreak)
+		{
+
+			if (!this.AllowManualColumnSelect && !this.TableHeaderInternal)
+				return false;
+
+			if (this.TableHeaderInternal)
+			{
+				headersBuilder.Append(Caption);
+				headersBuilder.Append(linebreak);
+			}
+
+			if (this.AllowManualColumnSelect)
+			{
+				//sorted by position
+				GridEXColumn[] cols = new GridEXColumn[Columns.Count];
+				foreach (GridEXColumn col in Columns)
+					cols[col.Position] = col;
+
+				bool first = true;
+
+				for (int i = 0; i < cols.Length; i++)
+					if (cols[i].Visible)
+					{
+						if (!first)
+							headersBuilder.Append(delimiter);
+						else
+							first = false;
+						headersBuilder.Append('"');
+						headersBuilder.Append(cols[i].Caption);
+						headersBuilder.Append('"');
+					}
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// adds mutiple column Header to ClipBoard object
+		/// </summary>
+		private bool AddMultipleColumnHeader(StringBuilder headersBuilder, char delimiter, char linebreak)
+		{
+			if (!this.TableHeaderInternal && !this.AllowManualColumnSelect && !this.AllowManualColumnSetSelect)
+				return false;
+
+			bool isFirstInLine = true;
+			if (this.TableHeaderInternal)
+			{
+				headersBuilder.Append(Caption);
+				isFirstInLine = false;
+			}
+
+			GridEXColumnSet[] sets = new GridEXColumnSet[ajy.Count];
+			foreach (GridEXColumnSet set in ajy)
+				sets[set._columnSetPosition] = set;
+			{
+				//add the headers
+				if (this.AllowManualColumnSetSelect)
+				{
+
+
+					if (!isFirstInLine)
+						headersBuilder.Append(linebreak);
+					isFirstInLine = false;
+
+					int c = 0;
+					for (int i = 0; i < sets.Length; i++)
+						if (sets[i].Visible)
+						{
+							for (int j = 0; j < c; j++)
+							{
+								headersBuilder.Append(delimiter);
+							}
+							headersBuilder.Append(sets[i].Caption);
+							c = sets[i].ColumnCount;
+						}
+				}
+
+			}
+
+
+
+			if (this.AllowManualColumnSelect)
+			{
+				for (int iRow = 0; iRow < this.ColumnSetRowCount; iRow++)
+				{
+					if (!isFirstInLine)
+						headersBuilder.Append(linebreak);
+					else
+						isFirstInLine = false;
+
+					bool isFirst = true;
+					for (int j = 0; j < sets.Length; j++)
+						if (sets[j].Visible)
+						{
+							for (int iCol = 0; iCol < sets[j].ColumnCount; iCol++)
+							{
+								if (!isFirst)
+									headersBuilder.Append(delimiter);
+								else
+									isFirst = false;
+								GridEXColumn column = sets[j][iRow, iCol];
+								if (column != null && column.Visible && column.ColumnSetRow == iRow && column.ColumnSetColumn == iCol)
+								{
+									headersBuilder.Append(column.Caption);
+								}
+							}
+						}
+				}
+			}
+			return true;
+		}
+
+		internal void RethinkFormatStyles()
+		{
+			if (!JNSCK.IsSilver(this.alt))
+				this.alt = null;
+			if (!JNSCK.IsSilver(this.alo))
+				this.alo = null;
+			if (!JNSCK.IsSilver(this.alp))
+				this.alp = null;
+			if (!JNSCK.IsSilver(this.alr))
+				this.alr = null;
+			if (!JNSCK.IsSilver(this.alq))
+				this.alq = null;
+			if (!JNSCK.IsSilver(this.alu))
+				this.alu = null;
+			if (!JNSCK.IsSilver(this.alw))
+				this.alw = null;
+			if (!JNSCK.IsSilver(this.alv))
+				this.alv = null;
+
+			foreach (GridEXColumn col in this.Columns)
+				col.RethinkFormatStyle();
+			foreach (GridEXColumnSet colSet in this.ajy)
+				colSet.RethinkFormatStyle();
+			foreach (GridEXFormatCondition formatCondition in this.akt)
+				formatCondition.SilverCheck();
+			foreach (GridEXTable childTable in this.ChildTables)
+				childTable.RethinkFormatStyles();
+		}
+
+		/// <summary>
+		/// Gets or sets user defined data to associate with a column.
+		/// </summary>
+		[DefaultValue(null), Description("User defined data to associate with the column."), TypeConverter("System.ComponentModel.StringConverter")]
+		public object Tag
+		{
+			get { return this.alj; }
+			set { this.alj = value; }
+		}
+
+		/// <summary>
+		/// Gets a collection of GroupTotalRow objects that belong to the table.
+		/// </summary>
+		[Browsable(false)]
+		public GridEXGroupHeaderTotalCollection GroupHeaderTotals
+		{
+			get { return (GridEXGroupHeaderTotalCollection)this.BaseGroupTotals; }
+		}
+
+		/// <summary>
+		/// Gets the stored filters for this table.
+		/// </summary>
+		[Browsable(false)]
+		public GridEXStoredFilterCollection StoredFilters
+		{
+			get { return (GridEXStoredFilterCollection)this.BaseStoredFilters; }
+		}
+
+		/// <summary>
+		/// Gets or sets the text to display in tool tips for cells that belong to the table.
+		/// </summary>
+		[DefaultValue(null), Description("The text to display in tool tips for cells that belong to the table.")]
+		public string CellToolTipText
+		{
+			get { return alk; }
+			set
+			{
+				alk = value;
+			}
+		}
+
+		internal string CellToolTipTextInternal
+		{
+			get
+			{
+				if (this.alk == null)
+				{
+					if (GridEX != null)
+						return GridEX.CellToolTipText;
+					return "";
+				}
+				return this.alk;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the type of tool tip to display when users hover over a cell.
+		/// </summary>
+		[DefaultValue(CellToolTip.Default), Description("Indicates which tool tip to use in cells that belong to this table.")]
+		public CellToolTip CellToolTip
+		{
+			get
+			{
+				return this.all;
+			}
+			set
+			{
+				this.all = value;
+			}
+		}
+
+		internal CellToolTip CellToolTipInternal
+		{
+			get
+			{
+				if (this.all == CellToolTip.Default)
+				{
+					if (GridEX != null)
+						return GridEX.CellToolTip;
+					return CellToolTip.UseCellToolTipText;
+				}
+				return this.all;
+			}
+		}
+
+		internal bool IsChildTable(string s)
+		{
+			if (DataMember == s)
+				return true;
+			return ParentTable != null && ParentTable.IsChildTable(s);
+		}
+
+		internal GridEXFormatStyle GetGroupFormatStyle(bool totalRow)
+		{
+			if (totalRow)
+			{
+				GridEXFormatStyle f = new GridEXFormatStyle((IFormatStyleOwner)null, PredefinedStyle.GroupRowFormatStyle);
+
+				if (ajx != null)
+				{
+					f = f.Combine(ajx.DefaultAlphaLevel, ajx.UseBlendColors, ajx.UseAlphaLevels, ajx.BlendColor);
+					f = f.Combine(ajx.GroupRowFormatStyle, false, false);
+				}
+
+				if (this.alu != null)
+					f = f.Combine(this.alu);
+
+				return f;
+			}
+			else
+			{
+				if (ajx != null)
+					return ajx.GetDefaultFormatStyle(this);
+				return this.alu;
+			}
+		}
+		#endregion //Public properties
+
+		#region Self reference members
+
+		/// <summary>
+		/// Gets the self referencing settings used by the current table.  
+		/// </summary>
+		[Browsable(false)]
+		public GridEXSelfReferencingSettings SelfReferencingSettings
+		{
+			get { return (GridEXSelfReferencingSettings)BaseSelfReferencingSettings; }
+		}
+
+		internal bool IsSelfReferencingTableInternal
+		{
+			get { return BaseIsSelfReferencingTable; }
+		}
+
+		internal GridEXColumn SelfReferencingExpandColumn
+		{
+			get
+			{
+				if (this.IsSelfReferencingTableInternal && BaseActAsSelfReferencingTable)
+				{
+					if (this.SelfReferencingSettings.ExpandColumn == null)
+					{
+						//Search for the first visible column
+						for (int i = 0; i < this.Columns.Count; i++)
+						{
+							GridEXColumn c = this.Columns.GetColumnInPosition(i);
+							if (c.Visible)
+								return c;
+						}
+						return null;
+					}
+					return this.SelfReferencingSettings.ExpandColumn;
+				}
+				return null;
+			}
+
+		}
+
+		#endregion Self reference members
+
+		#region Hierarchical members
+
+		/// <summary>
+		/// Gets or sets a value that determines the kind of hierarchy that should be used in the child rows of the table.
+		/// </summary>
+		[DefaultValue(HierarchicalMode.UseChildTables), Description("Determines the kind of hierarchy to use in child rows of the table.")]
+		public HierarchicalMode HierarchicalMode
+		{
+			get { return Janus.Windows.GridEX.Data.JNSEB.ToPublic(BaseHierarchicalMode); }
+			set { BaseHierarchicalMode = Janus.Windows.GridEX.Data.JNSEB.ToInternal(value); }
+		}
+
+		/// <summary>
+		///	Indicates whether a column can be used for grouping.
+		/// </summary>
+		/// <param name="column">The column to examine.</param>
+		/// <returns>Returns true if grouping can be done.</returns>
+		public bool CanGroupBy(GridEXColumn column)
+		{
+			return CanGroupByField(column);
+		}
+
+		/// <summary>
+		/// Gets or sets a value that determines what is rendered in row headers.
+		/// </summary>
+		[DefaultValue(RowHeaderContent.Default), Description("Determines what is rendered in row headers.")]
+		public RowHeaderContent RowHeaderContent
+		{
+			get
+			{
+				return this.alm;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(RowHeaderContent), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (this.alm != value)
+				{
+					this.alm = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		internal RowHeaderContent RowHeaderContentInternal
+		{
+			get
+			{
+				if (this.alm == RowHeaderContent.Default)
+				{
+					if (GridEX != null)
+						return GridEX.RowHeaderContent;
+					return RowHeaderContent.RowHeaderText;
+				}
+				return this.alm;
+			}
+		}
+
+		internal bool UseGroupRowSelectorInternal
+		{
+			get
+			{
+				if (aln == InheritableBoolean.Default)
+				{
+					if (GridEX != null)
+						return GridEX.UseGroupRowSelector;
+				}
+				else if (aln == InheritableBoolean.True)
+				{
+					return true;
+				}
+
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets a value that determines whether check box selectors are shown in group rows too.
+		/// </summary>
+		[DefaultValue(InheritableBoolean.Default), Description("Determines whether check box selectors are shown in group rows too.")]
+		public InheritableBoolean UseGroupRowSelector
+		{
+			get { return aln; }
+			set
+			{
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (this.aln != value)
+				{
+					aln = value;
+					if (GridEX != null)
+						GridEX.CauseRecalc();
+				}
+			}
+		}
+		#endregion //Hierarchical members
+
+		#region Table sorting members
+
+		internal void SuspendSort()
+		{
+			BaseSuspendSort();
+		}
+
+		internal void ResumeSort()
+		{
+			BaseResumeSort();
+		}
+
+		/// <summary>
+		/// This method is called whenever the sort settings are about to change.
+		/// It gives the application the possibility to cancel the operation by settings Cancel to true.
+		/// </summary>
+		/// <param name="change">Defines the type of change.</param>
+		/// <param name="sortField">The JanusSortFieldBase object affected by the change.</param>
+		/// <returns>A CollectionChangingAction value.</returns>
+		protected override CollectionChangingAction OnSortSettingsChanging(CollectionChangeType change, JanusSortFieldBase sortField)
+		{
+			if (GridEX != null && GridEX.UpdateData() == false)
+			{
+				return CollectionChangingAction.Cancel;
+			}
+			return CollectionChangingAction.Allow;
+		}
+
+		#endregion //Table sorting members
+
+		#region Table filtering members
+
+		/// <summary>
+		/// This method is called when the FilterCondition property changes its value.
+		/// </summary>
+		protected override void OnFilterConditionChanged()
+		{
+			base.OnFilterConditionChanged();
+
+			// Handle FilterConditions in GridEX:
+			if (GridEX != null)
+				GridEX.FilterApply(this);
+		}
+
+		#endregion //Table filtering members
+
+		#region Format Styles
+
+		/// <summary>
+		/// Gets the format settings used to draw the caption of the table in the 'Group By Box'.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw the caption of the table in the 'Group By Box'."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle GroupByBoxInfoFormatStyle
+		{
+			get
+			{
+				if (this.alo == null)
+				{
+					this.alo = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alo;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (value != this.alo)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+
+					if (this.alo != null && this.alo.GridEXTable == this)
+						this.alo.GridEXTable = null;
+
+					this.alo = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw the rows that belong to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw cells in rows that belong to the table. "),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle RowFormatStyle
+		{
+			get
+			{
+				if (this.alp == null)
+				{
+					this.alp = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alp;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (value != this.alp)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alp != null && this.alp.GridEXTable == this)
+						this.alp.GridEXTable = null;
+
+					this.alp = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw row headers that belongs to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw row headers that belongs to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle RowHeaderFormatStyle
+		{
+			get
+			{
+				if (this.alq == null)
+				{
+					this.alq = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alq;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (value != this.alq)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							value.GridEX != GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alq != null && this.alq.GridEXTable == this)
+						this.alq.GridEXTable = null;
+
+					this.alq = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the format settings used to draw column and row headers.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw column and row headers that belongs to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle HeaderFormatStyle
+		{
+			get
+			{
+				if (this.alr == null)
+				{
+					this.alr = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alr;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (value != this.alr)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							value.GridEX != GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alr != null && this.alr.GridEXTable == this)
+						this.alr.GridEXTable = null;
+
+					this.alr = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw table headers.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw table headers."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle TableHeaderFormatStyle
+		{
+			get
+			{
+				if (this.als == null)
+				{
+					this.als = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.als;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (value != this.als)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							value.GridEX != GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.als != null && this.als.GridEXTable == this)
+						this.als.GridEXTable = null;
+
+					this.als = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw alternating rows in the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw alternating rows in the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle AlternatingRowFormatStyle
+		{
+			get
+			{
+				if (this.alt == null)
+				{
+					this.alt = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alt;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.alt != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alt != null && this.alt.GridEXTable == this)
+						this.alt.GridEXTable = null;
+
+					this.alt = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw group header rows that belong to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw group header rows that belong to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle GroupRowFormatStyle
+		{
+			get
+			{
+				if (this.alu == null)
+				{
+					this.alu = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alu;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.alu != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alu != null && this.alu.GridEXTable == this)
+						this.alu.GridEXTable = null;
+
+					this.alu = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw group total rows that belongs to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw group total rows that belongs to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle GroupTotalRowFormatStyle
+		{
+			get
+			{
+				if (this.alv == null)
+				{
+					this.alv = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alv;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.alv != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alv != null && this.alv.GridEXTable == this)
+						this.alv.GridEXTable = null;
+
+					this.alv = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw cells in the total row for the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw cells in the total row for the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle TotalRowFormatStyle
+		{
+			get
+			{
+				if (this.alw == null)
+				{
+					this.alw = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alw;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.alw != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							GridEX != value.GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alw != null && this.alw.GridEXTable == this)
+						this.alw.GridEXTable = null;
+
+					this.alw = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw cells in the new row(s) that belong to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw cells in the new row(s) that belong to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle NewRowFormatStyle
+		{
+			get
+			{
+				if (this.alx == null)
+				{
+					this.alx = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.alx;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.alx != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							value.GridEX != GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.alx != null && this.alx.GridEXTable == this)
+						this.alx.GridEXTable = null;
+
+					this.alx = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the format settings used to draw previews rows under the rows that belongs to the table.
+		/// </summary>
+		[
+		Category("Format Styles"),
+		Description("Format settings used to draw previews rows under the rows that belongs to the table."),
+		Editor(typeof(Janus.Windows.GridEX.Design.FormatStylePropertyEditor), typeof(UITypeEditor))
+		]
+		public GridEXFormatStyle PreviewRowFormatStyle
+		{
+			get
+			{
+				if (this.aly == null)
+				{
+					this.aly = new GridEXFormatStyle(this, PredefinedStyle.None);
+				}
+				return this.aly;
+			}
+			set
+			{
+				if (value == null)
+				{
+					value = new GridEXFormatStyle();
+				}
+				if (this.aly != value)
+				{
+					if (value.IsPredefinedFormatStyle())
+					{
+						if (GridEX == null ||
+							value.GridEX != GridEX)
+							throw new InvalidOperationException();
+					}
+					else
+					{
+						if (value.GridEXTable != null)
+							throw new InvalidOperationException();
+						value.GridEXTable = this;
+					}
+					if (this.aly != null && this.aly.GridEXTable == this)
+						this.aly.GridEXTable = null;
+
+					this.aly = value;
+					this.EnsureCompletelyRetrieved();
+				}
+			}
+		}
+		#endregion //Format Styles
+
+		#region IFormatStyleOwner Members
+
+		GridEX IFormatStyleOwner.GridEX
+		{
+			get { return this.GridEX; }
+		}
+
+		void IFormatStyleOwner.InvalidateFormatStyleLayout()
+		{
+			this.EnsureCompletelyRetrieved();
+		}
+
+		#endregion //IFormatStyleOwner Members
+	}
+}

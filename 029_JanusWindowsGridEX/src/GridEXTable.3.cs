@@ -1,0 +1,711 @@
+using System;
+using System.Drawing;
+using Janus.Windows.GridEX.Internal;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+
+namespace Janus.Windows.GridEX
+{
+    public partial class GridEXTable : JanusTableBase, IFormatStyleOwner , IJanusXmlLayoutsSupport
+    {
+
+        #region "Internal Methods"
+        internal TableLayoutRow Layout(Graphics g, JanusRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn, bool forceHeader)
+        {
+
+            int tableHeaderLeft = 0;
+            int tableheaderWidth = 0;
+            int rowHeaderWidth = 0;
+            int newRowHeight = 0;
+            int tableHeaderHeight = GetTableHeaderHeight(g);
+            int[] setHeaderHeightArray = new int[akb];
+            Font font = GridEX.Font;
+
+            TableLayoutItem layoutItem;
+            // Layout
+            TableLayoutRow row = new TableLayoutRow(LayoutRowType.ColumnHeader,this);
+
+            //Process the Heights of the Headers
+            if (IsHeaderVisible() || forceHeader)
+            {
+                int tempHeight;
+                for (int x = 0; x < akb; x++)
+                {
+                    tempHeight = formatStyle.GetFont(font).Height * akh;
+                    if (tempHeight < (GridEX.GetNewRowCellHeight().Height + 2)) { tempHeight = GridEX.GetNewRowCellHeight().Height + 2; }
+                    foreach (GridEXColumnSet cs in ajy)
+                    {
+                        for (int y = 0; y < cs.ColumnCount; y++)
+                        {
+
+                            if (cs[x, y] != null)
+                            {
+                                if (cs[x, y].HeaderStyle != null)
+                                {
+                                    GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs[x, y].HeaderStyle);
+                                    int tempNewHeight = tempStyle.GetFont(font).Height * akh;
+                                    if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
+                                    if (tempStyle != formatStyle)
+                                    {
+                                        tempStyle.Free(); tempStyle = null;
+                                    }
+                                }
+                                y += cs[x, y].ColumnSpan - 1;//Skip this.
+                            }
+                        }
+                    }
+
+                    setHeaderHeightArray[x] = tempHeight + 4;
+                    row.Height += setHeaderHeightArray[x];
+                }
+            }
+
+            if (IsFlatMultiHeader())
+            {
+                newRowHeight = formatStyle.GetFont(font).Height * akj;
+                if (newRowHeight < (GridEX.GetNewRowCellHeight().Height + 2)) { newRowHeight = GridEX.GetNewRowCellHeight().Height + 2; }
+                foreach (GridEXColumnSet cs in ajy)
+                {
+                    if (cs.HeaderStyle != null)
+                    {
+                        GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs.HeaderStyle);
+                        int tempNewHeight = tempStyle.GetFont(font).Height * akj;
+                        if (tempNewHeight > newRowHeight) { newRowHeight = tempNewHeight; }
+                        if (tempStyle != formatStyle)
+                        {
+                            tempStyle.Free(); tempStyle = null;
+                        }
+
+                    }
+                }
+                newRowHeight = newRowHeight + 4;
+                row.Height += newRowHeight;
+
+            }
+
+            if ((member == null || nextMember == null) && IsTableHeaderVisible())
+            {
+                row.Top = tableHeaderHeight;
+                tableheaderWidth = GetTableHeaderWidth(true);
+                if (IsRowHeaderVisible())
+                {
+                    tableheaderWidth += RowHeaderWidth;
+                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+
+                    if (IsCollapsed())
+                    {
+                        layoutItem.Borders |= BorderFlags.ConnectorTop;
+                    }
+                    row.Items.Add(layoutItem);
+                    layoutItem.Visible = (startColumn == 0);
+                    row.Left += tableheaderWidth;
+                    tableheaderWidth = 0;
+                }
+            }
+            else
+            {
+                row.Height += tableHeaderHeight;
+                tableheaderWidth = FormatRow(row, member, false, true);
+                foreach (TableLayoutItem li in row.Items)
+                {
+                    li.Visible = startColumn == 0;
+                }
+
+                tableHeaderLeft = row.Left;
+
+                row.Top += tableHeaderHeight;
+                row.Height -= tableHeaderHeight;
+
+
+                if (IsRowHeaderVisible())
+                {
+                    tableheaderWidth += RowHeaderWidth;
+                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+
+                    if (IsCollapsed())
+                    {
+                        layoutItem.Borders = layoutItem.Borders| BorderFlags.ConnectorTop;
+                    }
+
+                    row.Items.Add(layoutItem);
+                    layoutItem.Visible = (startColumn == 0);
+                    row.Left += tableheaderWidth;
+                    tableheaderWidth = 0;
+                }
+            }
+
+            {
+
+                int headerWidth = 0;
+                int maxRight = 0;
+                int startLeft = row.Left;
+                int allColumnsWidth = startLeft;
+                int setHeaderRowWidth = 0;
+                rowHeaderWidth = tableheaderWidth;
+                bool processTop = !IsCollapsed();
+
+
+                //Copy the columnsets to an array. so they are in the right place.
+                GridEXColumnSet[] arColumnSet = new GridEXColumnSet[ajy.Count];
+
+                for (int x = 0; x < ajy.Count; x++)
+                {
+                    GridEXColumnSet cs = ajy[x];
+                    int index = cs.ColumnSetOrder;
+                    arColumnSet[index] = cs;
+                }
+
+                //Find the Visible Columns
+                int firstVisible = -1, lastVisible = -1;
+                for (int n = 0; n < arColumnSet.Length; n++)
+                {
+                    if (arColumnSet[n].Visible)
+                    {
+                        if (firstVisible == -1)
+                        {
+                            firstVisible = n;
+                        }
+                        lastVisible = n;
+                    }
+                }
+
+
+
+
+                if (IsFlatMultiHeader())
+                {
+                    row.Height = newRowHeight;
+                    allColumnsWidth = startLeft + rowHeaderWidth;
+                    row.Left = startLeft;
+
+                    for (int i = 0; i < ajy.Count; i++)
+                    {
+                        GridEXColumnSet cs = arColumnSet[i];
+                        if (cs.Visible)
+                        {
+
+                            setHeaderRowWidth = cs.Width + rowHeaderWidth;
+                            layoutItem = new TableLayoutItem(LayoutItemType.ColumnSetHeader, row, null, new Rectangle(row.Left, row.Top, setHeaderRowWidth, row.Height));
+
+                            if (i == firstVisible)
+                            {
+                                if (IsRowHeaderVisible())
+                                {
+                                    layoutItem.Borders |= BorderFlags.ConnectorLeft;
+                                }
+
+                            }
+                            else
+                                layoutItem.Borders |= BorderFlags.ConnectorLeft;
+
+                            if (processTop)
+                                layoutItem.Borders |= BorderFlags.ConnectorTop;
+
+                            if (i == lastVisible)
+                            {
+                                layoutItem.Borders |= BorderFlags.Right;
+                            }
+                            else
+                                layoutItem.Borders |= BorderFlags.ConnectorRight;
+
+                            row.Left += setHeaderRowWidth;
+                            if (rowHeaderWidth != 0)
+                            {
+                                layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                rowHeaderWidth = 0;
+                            }
+                            layoutItem.GridEXColumnSet = cs;
+                            layoutItem.Visible = cs.Position >= startColumn;
+                            row.Items.Add(layoutItem);
+                        }
+                    }
+                    row.Top += row.Height;
+                    processTop = false;
+                }
+
+
+                if (IsHeaderVisible() || forceHeader)
+                {
+                    for (int x = 0; x < akb; x++)
+                    {
+                        row.Height = setHeaderHeightArray[x];
+                        rowHeaderWidth = tableheaderWidth;
+                        allColumnsWidth = startLeft + rowHeaderWidth;
+                        row.Left = startLeft;
+                        for (int i = 0; i < ajy.Count; i++)
+                        {
+                            GridEXColumnSet cs = arColumnSet[i];
+                            if (cs.Visible)
+                            {
+                                for (int j = 0, n = cs.ColumnCount; j < n; ++j)
+                                {
+                                    GridEXColumn column = cs[x, j];
+                                    if (column != null && column.Visible && column.RowIndex == x && column.ColumnIndex == j)
+                                    {
+                                        headerWidth = column.Width + rowHeaderWidth;
+
+                                        //Set the current row Height to the current Header Height with multiple column values. 
+                                        int currentRowHeight = 0;
+                                        if (column.ColumnRowSpan > 1)
+                                        {
+                                            for (int y = column.RowIndex; y < column.RowIndex + column.ColumnRowSpan; y++)
+                                            {
+                                                currentRowHeight += setHeaderHeightArray[y];
+                                            }
+                                        }
+                                        else { currentRowHeight = row.Height; }
+
+
+                                        Rectangle r = new Rectangle(row.Left, row.Top, headerWidth, currentRowHeight);
+                                        layoutItem = new TableLayoutItem(LayoutItemType.ColumnHeader, row, column, r);
+
+                                        if (i != firstVisible || j != 0)
+                                        {
+                                            layoutItem.Borders = BorderFlags.ConnectorLeft;
+                                        }
+
+
+                                        if (processTop && x == 0)
+                                        {
+
+                                            if (IsFlatMultiHeader() || IsCollapsed())
+                                            {
+                                                layoutItem.Borders |= BorderFlags.Top;
+                                            }
+                                            else
+                                                layoutItem.Borders |= BorderFlags.ConnectorTop;
+                                        }
+                                        else
+                                        {
+                                            layoutItem.Borders |= BorderFlags.ConnectorTop;
+                                        }
+
+                                        if (i == lastVisible && j + column.ColumnSpan == n)
+                                        {
+                                            layoutItem.Borders |= BorderFlags.Right;
+                                        }
+                                        else
+                                            layoutItem.Borders |= BorderFlags.ConnectorRight;
+
+                                        layoutItem.Borders |= BorderFlags.Bottom;
+
+                                        if (column.ActAsSelector && column.UseHeaderSelector)
+                                        {
+                                            layoutItem.DrawRowSelector(member);
+                                        }
+                                        layoutItem.GridEXColumnSet = cs;
+                                        row.Left += layoutItem.Bounds.Width;
+
+                                        if (rowHeaderWidth != 0)
+                                        {
+                                            layoutItem.RowHeaderWidth = rowHeaderWidth;
+                                            rowHeaderWidth = 0;
+                                        }
+
+                                        if (maxRight < r.Right)
+                                            maxRight = r.Right;
+
+                                        row.Items.Add(layoutItem);
+                                        layoutItem.Visible = (cs.Position >= startColumn);
+                                    }
+                                    else if (column == null || !column.Visible)
+                                    {
+                                        int tempWidth = cs.GetColumnWidth(j) + rowHeaderWidth;
+                                        int tempHeight = row.Height;
+                                        Rectangle r = new Rectangle(row.Left, row.Top, tempWidth, tempHeight);
+                                        layoutItem = new TableLayoutItem(LayoutItemType.EmptyHeader, row, null, r);
+                                        layoutItem.RowHeaderWidth = j;
+                                        layoutItem.RowIndex = x;
+                                        layoutItem.GridEXColumnSet = cs;
+                                        row.Left += layoutItem.Bounds.Width;
+                                        if (rowHeaderWidth != 0)
+                                        {
+
+                                            rowHeaderWidth = 0;
+                                        }
+                                        if (maxRight < r.Right)
+                                        {
+                                            maxRight = r.Right;
+
+                                        }
+                                        row.Items.Add(layoutItem);
+
+                                        layoutItem.Visible = (cs.Position >= startColumn);
+
+                                    }
+                                    else
+                                    {
+                                        if (column.RowIndex != x)
+                                            row.Left += cs.GetColumnWidth(j) + rowHeaderWidth;
+
+                                        rowHeaderWidth = 0;
+                                    }
+
+                                }
+                                row.Left = allColumnsWidth + cs.Width;
+                                allColumnsWidth = row.Left;
+                            }
+                        }
+                        row.Top += row.Height;
+                        processTop = false;
+                    }
+
+
+
+
+
+
+                }
+
+
+
+                if (IsCollapsed())
+                {
+                    Rectangle r = new Rectangle(tableHeaderLeft, 0, GetCollapsedTableHeaderWidth(true), tableHeaderHeight);
+                    layoutItem = new TableLayoutItem(LayoutItemType.TableHeader, row, null, r);
+                    row.Items.Add(layoutItem);
+                    layoutItem.Visible = startColumn == 0;
+                }
+
+
+                row.Width = 0;
+                row.Left = tableHeaderLeft;
+                row.Height = row.Top;
+            }
+            row.Offset(new Point(0, 0));
+            return row;
+        }
+        internal TableLayoutRow Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
+        {
+            if (ajz == CellLayoutMode.UseColumnSets)
+            {
+                return CompleteLayout(g, member, nextMember, formatStyle, startColumn);
+            }
+            int tableheaderWidth = 0;
+            int rowHeaderWidth = 0;
+            Font font = GridEX.Font;
+            int newRowCellHeight = 0;
+            TableLayoutItem layoutItem;
+            // Layout
+            TableLayoutRow row;
+            Size gexNewRowSize = GridEX.GetNewRowCellHeight();
+            newRowCellHeight = gexNewRowSize.Height;
+            row = new TableLayoutRow(LayoutRowType.NewRow,this);
+            if (aku == -1)
+            {
+                GridEXFormatStyle rowStyle = formatStyle.GetProperty(member.RowStyle);
+                Font rowFont = rowStyle.GetFont(font);
+                int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
+                row.Height = 0;
+                foreach (GridEXColumn column in Columns)
+                {
+                    if (column.Visible)
+                    {
+                        int rowHeight = fontHeight;
+                        if (column.ColumnType == ColumnType.BoundImage)
+                        {
+                            if (member.Cells[column.Index].ImageSize.IsEmpty)
+                            {
+                                if (column.BoundImageSize != Size.Empty)
+                                {
+                                    rowHeight = column.BoundImageSize.Height + column.TopMargin + column.BottomMargin;
+                                }
+                                else
+                                {
+                                    Image image = member.Cells[column.Index].Value as Image;
+                                    if (image != null)
+                                        rowHeight = image.Size.Height + column.TopMargin + column.BottomMargin;
+                                }
+                            }
+                            else
+                            {
+                                rowHeight = member.Cells[column.Index].ImageSize.Height + column.TopMargin + column.BottomMargin;
+                            }
+                        }
+                        else if (column.ColumnType == ColumnType.Link
+                            || column.ColumnType == ColumnType.Text
+                            || column.ColumnType == ColumnType.ImageAndText)
+                        {
+                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
+                            GridEXFormatStyle formatStyle2 = formatStyle1.GetProperty(member.Cells[column.Index].FormatStyle);
+                            Font cellFont = formatStyle2.GetFont(font);
+                            if (cellFont != rowFont || column.WordWrap)
+                            {
+                                WordWrap wordWrap = column.GetWordWrap(formatStyle2, !GridEX.UseCompatibleTextRendering);
+                                rowHeight = LayoutHelper.ConvertToInt(g, cellFont, member.Cells[column.Index].Text, wordWrap, column.ActualWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                wordWrap.Dispose();
+                            }
+                            if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight) rowHeight = newRowCellHeight;
+                            rowHeight += column.TopMargin + column.BottomMargin;
+                            if (formatStyle2 != formatStyle1)
+                                formatStyle2.Free();
+
+                            if (formatStyle1 != rowStyle)
+                                formatStyle1.Free();
+                        }
+                        else if (column.ColumnType == ColumnType.ImageAndText)
+                        {
+                            rowHeight = newRowCellHeight + column.TopMargin + column.BottomMargin;
+                        }
+                        else if (column.ColumnType == ColumnType.CheckBox)
+                        {
+                            rowHeight = 16 - 2 + column.TopMargin + column.BottomMargin;
+                        }
+                        if (row.Height < rowHeight)
+                            row.Height = rowHeight;
+                    }
+                }
+                if (row.Height < newRowCellHeight + 2)
+                    row.Height = newRowCellHeight + 2;
+
+                row.Height += 2;
+
+                if (rowStyle != formatStyle)
+                    rowStyle.Free();
+            }
+            else
+                row.Height = aku;
+
+            if (nextMember == null && IsTableHeaderVisible())
+            {
+                tableheaderWidth = GetTableHeaderWidth(true);
+                if (startColumn != 0)
+                {
+                    foreach (TableLayoutItem li in row.Items)
+                    {
+                        li.Visible = false;
+                    }
+                }
+                rowHeaderWidth = row.Left;
+                if (IsRowHeaderVisible())
+                {
+                    tableheaderWidth += RowHeaderWidth;
+                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem.Borders |= BorderFlags.ConnectorTop;
+                    layoutItem.Visible = (startColumn == 0);
+                    row.Items.Add(layoutItem);
+                    row.Left += tableheaderWidth;
+                    tableheaderWidth = 0;
+                }
+            }
+            else
+            {
+
+                if (NewRowPosition == NewRowPosition.TopRow)
+                    row.Height += 4;
+
+                tableheaderWidth = FormatRow(row, member.Row, false, true);
+                if (startColumn != 0)
+                {
+                    foreach (TableLayoutItem li in row.Items)
+                    {
+                        li.Visible = false;
+                    }
+                }
+                rowHeaderWidth = row.Left;
+                if (NewRowPosition == NewRowPosition.TopRow)
+                    row.Height -= 4;
+
+                if (IsRowHeaderVisible())
+                {
+                    tableheaderWidth += RowHeaderWidth;
+                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem.Borders |= BorderFlags.ConnectorTop;
+                    layoutItem.Visible = startColumn == 0;
+                    row.Items.Add(layoutItem);
+                    row.Left += tableheaderWidth;
+                    tableheaderWidth = 0;
+                }
+            }
+
+            {
+                TableLayoutItem[] li = new TableLayoutItem[Columns.Count];
+                for (int n = 0; n < Columns.Count; n++)
+                {
+                    GridEXColumn column = Columns[n];
+                    int index = column.ColumnOrder;
+                    li[index] = new TableLayoutItem(LayoutItemType.Cell, row, column);
+                }
+                for (int n = 0; n < li.Length; n++)
+                {
+                    if (li[n].Column.Visible)
+                    {
+                        int cellWidth = li[n].Column.Width + tableheaderWidth;
+                        Rectangle r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
+                        layoutItem = new TableLayoutItem(LayoutItemType.Cell, row, li[n].Column, r);
+
+                        if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+                            layoutItem.Border = BorderFlags.Bottom;
+
+                        if (GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
+                            layoutItem.Border |= BorderFlags.Right;
+
+                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+                        layoutItem.DrawRowSelector(li[n].Column);
+                        row.Left += layoutItem.Bounds.Width;
+                        if (tableheaderWidth != 0)
+                        {
+                            layoutItem.RowHeaderWidth += tableheaderWidth;
+                            tableheaderWidth = 0;
+                        }
+                        row.Items.Add(layoutItem);
+                    }
+                }
+
+                row.Top += row.Height;
+
+                if (NewRowPosition == NewRowPosition.TopRow)
+                {
+
+                    //We should add a thin a line to seperate the New row.
+                    int separatorWidth = row.Left - rowHeaderWidth;
+                    row.Height = 4;
+                    row.Left = rowHeaderWidth;
+                    Rectangle r = new Rectangle(row.Left, row.Top, separatorWidth, row.Height);
+                    layoutItem = new TableLayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
+                    row.Left += layoutItem.Bounds.Width;
+                    row.Items.Add(layoutItem);
+                }
+                row.Height = row.Top = row.Top + row.Height;
+                row.Offset(new Point(0, 0));
+
+                return row;
+            }
+        }
+        internal TableLayoutRow Layout(Graphics g, GridEXFormatStyle formatStyle, int startColumn)
+        {
+            if (ajz == CellLayoutMode.UseColumnSets)
+            {
+                return CompleteLayout(g, formatStyle, startColumn);
+            }
+            Rectangle r;
+            int tableheaderWidth = 0;
+            int rowHeaderWidth = 0;
+            Font font = GridEX.Font;
+            int newRowCellHeight = GridEX.GetNewRowCellHeight().Height;
+            if (newRowCellHeight < 16) { newRowCellHeight = 17; }
+
+            TableLayoutItem layoutItem;
+            // Layout
+            TableLayoutRow row = new TableLayoutRow(LayoutRowType.FilterRow, this);
+            if (aku == -1)
+            {
+                GridEXFormatStyle rowStyle = formatStyle;
+                Font rowFont = rowStyle.GetFont(font);
+                int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
+                row.Height = 0;
+
+
+
+                foreach (GridEXColumn column in Columns)
+                {
+                    if (column.Visible)
+                    {
+                        int rowHeight = fontHeight;
+                        if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
+                        {
+                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
+                            Font cellFont = formatStyle1.GetFont(font);
+                            if (cellFont != rowFont) rowHeight = LayoutHelper.ConvertToInt(cellFont.GetHeight(g));
+                            if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight)
+                                rowHeight = newRowCellHeight;
+                            rowHeight += column.TopMargin + column.BottomMargin;
+                            if (formatStyle1 != rowStyle)
+                                formatStyle1.Free();
+                        }
+                        else if (column.ColumnType == ColumnType.CheckBox)
+                        {
+                            rowHeight = 16 - 2 + column.TopMargin + column.BottomMargin;
+                        }
+                        if (row.Height < rowHeight)
+                            row.Height = rowHeight;
+                    }
+                }
+                if (row.Height < newRowCellHeight + 2)
+                    row.Height = newRowCellHeight + 2;
+
+                row.Height += 2;
+            }
+            else
+                row.Height = aku;
+
+            tableheaderWidth = GetTableHeaderWidth(true);
+            if (startColumn != 0)
+            {
+                foreach (TableLayoutItem li in row.Items)
+                {
+                    li.Visible = false;
+                }
+            }
+
+            rowHeaderWidth = row.Left;
+
+            if (IsRowHeaderVisible())
+            {
+                tableheaderWidth += RowHeaderWidth;
+
+                layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                layoutItem.Borders = BorderFlags.Right | BorderFlags.Bottom;
+                if (IsCollapsed() || IsHeaderVisible()) layoutItem.Borders |= BorderFlags.ConnectorTop;
+                layoutItem.Visible = startColumn == 0;
+                row.Items.Add(layoutItem);
+                row.Left += tableheaderWidth;
+                tableheaderWidth = 0;
+            }
+
+            {
+                TableLayoutItem[] li = new TableLayoutItem[Columns.Count];
+                for (int n = 0; n < Columns.Count; n++)
+                {
+                    GridEXColumn column = Columns[n];
+                    int index = column.ColumnOrder;
+                    li[index] = new TableLayoutItem(LayoutItemType.FilterRowCell, row, column);
+                }
+
+                for (int n = 0; n < li.Length; n++)
+                {
+                    if (li[n].Column.Visible)
+                    {
+                        int cellWidth = li[n].Column.Width + tableheaderWidth;
+                        r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
+                        layoutItem = new TableLayoutItem(LayoutItemType.FilterRowCell, row, li[n].Column, r);
+                        if (GridLines == GridLines.Both || GridLines == GridLines.Vertical)
+                            layoutItem.Border = BorderFlags.Right;
+                        if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
+                            layoutItem.Border |= BorderFlags.Bottom;
+
+                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+
+                        layoutItem.DrawRowSelector(li[n].Column);
+                        row.Left += layoutItem.Bounds.Width;
+                        if (tableheaderWidth != 0)
+                        {
+                            layoutItem.RowHeaderWidth += tableheaderWidth;
+                            tableheaderWidth = 0;
+                        }
+                        row.Items.Add(layoutItem);
+                    }
+                }
+
+                row.Top += row.Height;
+
+
+                //Add a thin line to separate the filter row.
+                int separatorWidth = row.Left - rowHeaderWidth;
+                row.Height = 4;
+                row.Left = rowHeaderWidth;
+                r = new Rectangle(row.Left, row.Top, separatorWidth, row.Height);
+                layoutItem = new TableLayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
+                row.Left += layoutItem.Bounds.Width;
+                row.Items.Add(layoutItem);
+                row.Height = row.Top = row.Top + row.Height;
+
+                row.Offset(new Point(0, 0));
+                return row;
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,730 @@
+using System;
+using System.Drawing;
+using System.Data;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+
+using Janus.Data;
+
+using Janus.Windows.GridEX.Data;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+namespace Janus.Windows.GridEX
+{
+	/// <summary>
+	/// Represents a Table object in a <see cref="GridEX"/> control.
+	/// </summary>
+	public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
+	{
+        internal JNSCX BuildGroupTotalPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int columnsHOffset) {
+            int width = 0;
+
+            int[] aCLayoutHeights = new int[akb];
+
+            System.Drawing.Font ctDefFont = this.GridEX.Font;
+
+            int ctCHeight = 0;
+            ctCHeight = this.GridEX.CalcCellHeight().Height;
+
+            int indentWidth = 0;
+
+            JNSCX objCX = new JNSCX(LayoutRowType.GroupTotalRow, this);
+            JNSCY rect;
+
+            GridEXFormatStyle ctgStyle, rowStyle;
+            Font tempFont;
+            int tempLayoutHeightSize;
+
+            #region Calculate Layout
+            if (aku == -1)
+            {
+                ctgStyle = ctDefStyle.GetComputedStyle(ctRow.Group.GetTotalRowStyle());
+                rowStyle = ctgStyle.GetComputedStyle(ctRow.RowStyle);
+
+                tempFont = rowStyle.GetFont(ctDefFont);
+                tempLayoutHeightSize = JNSCK.FromDoubleToInt(tempFont.GetHeight(g)) + 2;
+
+                objCX.layoutHeight = 0;
+
+
+                for (int i = 0; i < akb; i++)
+                {
+                    aCLayoutHeights[i] = tempLayoutHeightSize;
+
+                    foreach (GridEXColumnSet cs in ajy)
+                    {
+                        if (cs.Visible)
+                        {
+                            for (int j = 0; j < cs.ColumnCount; j++)
+                            {
+
+                                GridEXColumn c1 = cs[i, j];
+                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                {
+
+                                    int l = tempLayoutHeightSize;
+
+                                    GridEXFormatStyle dataStyle = rowStyle.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                    Font font = dataStyle.GetFont(ctDefFont);
+
+                                    if (font != tempFont)
+                                    {
+                                        l = (int)font.GetHeight(g) + 2;
+                                    }
+
+                                    if (ctRow.Cells[c1.Index].HasImage() && l < ctCHeight)
+                                    {
+                                        l = ctCHeight = c1.TopMargin + c1.BottomMargin;
+                                    }
+
+                                    l += c1.TopMargin + c1.BottomMargin;
+
+                                    if (dataStyle != rowStyle)
+                                    {
+                                        dataStyle.Dispose();
+                                    }
+
+                                    if (c1.rowSpan > 1)
+                                    {
+                                        int heightMinusRow = 0;
+                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        {
+                                            heightMinusRow += aCLayoutHeights[k];
+                                        }
+
+                                        l -= heightMinusRow;
+                                    }
+
+                                    if (l > aCLayoutHeights[i])
+                                        aCLayoutHeights[i] = l;
+                                }
+                            }
+                        }
+                    }
+
+                    objCX.layoutHeight += aCLayoutHeights[i];
+
+                    if (rowStyle != ctgStyle)
+                    {
+                        rowStyle.Dispose();
+                    }
+                    if (ctgStyle != ctDefStyle)
+                    {
+                        ctgStyle.Dispose();
+                    }
+                }
+            }
+            else
+            {
+                for (int i = 0; i < akb; i++)
+                {
+                    aCLayoutHeights[i] = aku;
+                }
+
+                objCX.layoutHeight = akb * aku;
+            }
+            #endregion
+
+            #region Row Headers
+            {
+                AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
+                if (columnsHOffset != 0)
+                {
+                    foreach (JNSCY cxRekt in objCX.rectCels)
+                    {
+                        cxRekt.UseHOffset = false;
+                    }
+                }
+
+                int groupIndex = ctRow.GetRowNode().ParentRow.Group.Index;
+                int indentLevels = Groups.Count - (groupIndex + 1);
+                if (!IsGroupIndented(Groups[Groups.Count - 1]) && indentLevels > 0)
+                {
+                    indentLevels--;
+                }
+
+                indentWidth = indentLevels * GetGroupIndent();
+                if (AreRowHeadersVisible())
+                {
+                    indentWidth += RowHeaderWidth;
+                }
+                if (IsHierarchical() && this.HierarchicalMode == HierarchicalMode.Default)
+                {
+                    indentWidth += GetExpandColumnWidth();
+                }
+
+                width = objCX.layoutWidth;
+            }
+            #endregion
+
+            {
+                int originLayoutWidth = objCX.layoutWidth;
+
+                // Layout Columns
+
+                #region Columns
+                // Traverse every layout row.
+                // create the layouts horizontally
+                {
+                    GridEXColumnSet[] ctLayouts = new GridEXColumnSet[ajy.Count];
+                    GridEXColumnSet lastPosOnFirstRow = null;
+                    // Store the other layouts if there
+                    for (int i = 0; i < ajy.Count; i++)
+                    {
+                        GridEXColumnSet l = ajy[i];
+                        int pos = l.position;
+                        ctLayouts[pos] = l;
+                        if (lastPosOnFirstRow == null || lastPosOnFirstRow.position < pos)
+                        {
+                            lastPosOnFirstRow = l;
+                        }
+                    }
+
+
+                    //Cycle through the layouts
+                    for (int i = 0; i < akb; i++)
+                    {
+                        int startwidth = indentWidth;
+                        objCX.layoutHeight = aCLayoutHeights[i];
+                        objCX.layoutWidth = originLayoutWidth;
+                        for (int j = 0; j < ajy.Count; j++)
+                        {
+
+                            GridEXColumnSet ctLayout = ctLayouts[j];
+                            if (ctLayout.Visible)
+                            {
+                                for (int k = 0; k < ctLayout.ColumnCount; k++)
+                                {
+                                    GridEXColumn ctCol = ctLayout[i, k];
+                                    if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                    {
+                                        int layoutWidth = ctCol.Width + startwidth;
+                                        int layoutHeight = 0;
+
+                                        //handle spanning indexes
+                                        if (ctCol.rowSpan > 1)
+                                        {
+                                            for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                            {
+                                                layoutHeight += aCLayoutHeights[lHIndex];
+                                            }
+                                        }
+                                        else
+                                        {
+                                            layoutHeight = aCLayoutHeights[i];
+                                        }
+
+                                        Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                        rect = new JNSCY(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
+
+                                        rect.ConfigureWith(ctCol);
+                                        if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                        {
+                                            rect.Edges = BorderFlags.Right;
+                                        }
+                                        if (ctCol.ColumnSetRow + ctCol.rowSpan == akb)
+                                        {
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                            {
+                                                rect.Edges |= BorderFlags.Bottom;
+                                            }
+                                        }
+
+                                        objCX.layoutWidth += rect.BoundsClient.Width;
+
+                                        if (startwidth != 0)
+                                        {
+                                            rect.OffSetX += startwidth;
+                                            startwidth = 0;
+                                        }
+
+                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
+                                        objCX.rectCels.Add(rect);
+                                    }
+                                    else if (ctCol == null || ctCol.Visible == false)
+                                    {
+                                        int columnWidth = ctLayout.GetColumnWidth(k) + startwidth;
+                                        int columnHeight = objCX.layoutHeight;
+                                        Rectangle rect3 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, columnWidth, columnHeight);
+
+                                        rect = new JNSCY(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
+                                        if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                            rect.Edges = BorderFlags.Right;
+                                        if (i == akb - 1)
+                                        {
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                                rect.Edges |= BorderFlags.Bottom;
+                                        }
+                                        objCX.layoutWidth += rect.BoundsClient.Width;
+
+                                        if (startwidth != 0)
+                                        {
+                                            rect.OffSetX += startwidth;
+                                            startwidth = 0;
+                                        }
+                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
+                                        objCX.rectCels.Add(rect);
+                                    }
+                                    else
+                                    {
+                                        if (ctCol.ColumnSetRow != i)
+                                        {
+                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                        }
+
+                                        startwidth = 0;
+                                    }
+                                }
+                            }
+                        }
+                        objCX.layoutTop += objCX.layoutHeight;
+
+                    }
+                }
+                #endregion
+
+                objCX.layoutHeight = objCX.layoutTop;
+                objCX.layoutWidth = width;
+                objCX.layoutMargin = 0;
+                objCX.ResetExtreme(new Point(0, 0));
+
+                return objCX;
+            }
+        }
+
+        internal JNSCX BuildPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int left, int columnsHOffset)
+        {
+            int width = 0;
+            int layoutCount = 0;
+
+            int[] aCLayoutHeights = new int[this.akb];
+
+            Font ctDefFont = this.GridEX.Font;
+            GridEXFormatStyle s3, s4;
+            Font font;
+            int textWidth, tempLayoutHeightSize;
+            int ctCHeight = 0;
+            int cellHeight;
+            JNSCY rect;
+            ctCHeight = this.GridEX.CalcCellHeight().Height;
+
+
+            JNSCX objCX = new JNSCX(LayoutRowType.DataRow, this);
+
+            if (ctRow != null && ctRow.GetRowNode() != null && ctRow.GetRowNode() is JNSO)
+            {
+                objCX.RowType = LayoutRowType.EmptyRow;
+            }
+
+            #region Calculate Layout
+            if (this.aku == -1)
+            {
+                s3 = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
+                s4 = s3.GetComputedStyle(ctRow.GetRowNode());
+
+                font = s4.GetFont(ctDefFont);
+                tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
+
+                for (int i = 0; i < this.akb; i++)
+                {
+                    aCLayoutHeights[i] = tempLayoutHeightSize;
+
+                    foreach (GridEXColumnSet cs in this.ajy)
+                    {
+                        if (cs.Visible)
+                        {
+                            for (int j = 0; j < cs.ColumnCount; j++)
+                            {
+
+                                GridEXColumn c1 = cs[i, j];
+                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                {
+
+                                    int c1Width = tempLayoutHeightSize;
+                                    if (c1.ColumnType == ColumnType.BoundImage)
+                                    {
+                                        Size imgSize = ctRow.Cells[c1.Index].ImageSize;
+                                        if (imgSize.IsEmpty)
+                                        {
+                                            if (c1.BoundImageSize != Size.Empty)
+                                            {
+                                                imgSize = c1.BoundImageSize;
+                                                c1Width = imgSize.Height + c1.TopMargin + c1.BottomMargin;
+                                            }
+                                            else
+                                            {
+                                                Image img = ctRow.Cells[c1.Index].Value as Image;
+
+                                                if (img != null)
+                                                {
+                                                    imgSize = img.Size;
+                                                    c1Width = imgSize.Height + c1.TopMargin + c1.BottomMargin;
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            imgSize = ctRow.Cells[c1.Index].ImageSize;
+                                            c1Width = imgSize.Height + c1.TopMargin + c1.BottomMargin;
+                                        }
+                                    }
+                                    else if (c1.ColumnType == ColumnType.Link || c1.ColumnType == ColumnType.Text || c1.ColumnType == ColumnType.ImageAndText)
+                                    {
+                                        GridEXFormatStyle s1 = s4.GetComputedStyle(c1.CellStyle);
+                                        GridEXFormatStyle s2 = s1.GetComputedStyle(ctRow.Cells[c1.Index].GetCellStyle());
+                                        GridEXFormatStyle s5 = s2.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                        Font cellFont = s5.GetFont(ctDefFont);
+
+                                        if (cellFont != font || c1.WordWrap)
+                                        {
+                                            JNSBO drawRectangle = c1.getStringFormat(s5, !this.GridEX.UseCompatibleTextRendering);
+                                            c1Width = JNSCK.MeasureString(g, cellFont, ctRow.Cells[c1.Index].Text, drawRectangle, c1.ActualWidth - c1.LeftMargin - c1.RightMargin - 2, c1.MinLines, c1.MaxLines);
+                                            drawRectangle.Dispose();
+                                        }
+
+                                        if (c1.ColumnType == ColumnType.ImageAndText)
+                                        {
+                                            if (c1Width < ctCHeight)
+                                            {
+                                                c1Width = ctCHeight;
+                                            }
+                                        }
+                                        c1Width += c1.TopMargin + c1.BottomMargin;
+
+                                        if ((s5.ImageVerticalAlignment == ImageVerticalAlignment.TopOfText)
+                                            || (s5.ImageVerticalAlignment == ImageVerticalAlignment.BottomOfText))
+                                        {
+                                            Image img = ctRow.Cells[c1.Index].GetImage(this.GridEX.GetImageList());
+                                            if (img != null)
+                                            {
+                                                c1Width += img.Height + 4;
+                                            }
+                                        }
+
+                                        if (s5 != s2)
+                                        {
+                                            s5.Dispose();
+                                        }
+                                        if (s2 != s1)
+                                        {
+                                            s2.Dispose();
+                                        }
+                                        if (s1 != s4)
+                                        {
+                                            s1.Dispose();
+                                        }
+                                    }
+                                    else if (c1.ColumnType == ColumnType.CheckBox)
+                                    {
+                                        c1Width = 14 + c1.TopMargin + c1.BottomMargin;
+                                    }
+
+                                    if (c1.rowSpan > 1)
+                                    {
+                                        int heightMinusRow = 0;
+                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        {
+                                            heightMinusRow += aCLayoutHeights[k];
+                                        }
+
+                                        c1Width -= heightMinusRow;
+                                    }
+
+                                    if (c1Width > aCLayoutHeights[i])
+                                        aCLayoutHeights[i] = c1Width;
+                                }
+                            }
+                        }
+                    }
+
+                    //Check Size
+                    if (aCLayoutHeights[i] < ctCHeight + 2)
+                        aCLayoutHeights[i] = ctCHeight + 2;
+
+                    //Add the margins
+                    aCLayoutHeights[i] = aCLayoutHeights[i] + 2;
+
+                    if (GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.Both)
+                        aCLayoutHeights[i]++;
+
+                    objCX.layoutHeight += aCLayoutHeights[i];
+
+                    if (s4 != s3)
+                    {
+                        s4.Dispose();
+                    }
+                    if (s3 != ctDefStyle)
+                    {
+                        s3.Dispose();
+                    }
+                }
+            }
+            else
+            {
+                for (int i = 0; i < this.akb; i++)
+                {
+                    aCLayoutHeights[i] = this.aku;
+                }
+
+                objCX.layoutHeight = this.akb * this.aku;
+            }
+            #endregion
+
+            #region Row Headers
+            {
+                int rowHeaderWidth = 0;
+                if (objCX.RowType == LayoutRowType.EmptyRow)
+                {
+                    rowHeaderWidth = GetRowHeadersWidth(true);
+
+                    if (AreRowHeadersVisible())
+                    {
+                        rowHeaderWidth += this.RowHeaderWidth;
+                        rect = new JNSCY(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
+                        rect.HeaderEdges = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
+                        rect.UseHOffset = columnsHOffset == 0;
+                        objCX.rectCels.Add(rect);
+
+                        objCX.layoutWidth += rowHeaderWidth;
+                        rowHeaderWidth = 0;
+                    }
+                }
+                else
+                {
+                    AddChildRecordBorders(objCX, ctRow.GetRowNode());
+                    if (columnsHOffset != 0)
+                    {
+                        foreach (JNSCY cxRekt in objCX.rectCels)
+                        {
+                            cxRekt.UseHOffset = false;
+                        }
+                    }
+                }
+
+                layoutCount = objCX.rectCels.Count;
+                width = objCX.layoutWidth;
+
+
+                {
+                    int originLayoutWidth = objCX.layoutWidth;
+
+                    // Layout Columns
+
+                    #region Columns
+                    // Traverse every layout row.
+                    // create the layouts horizontally
+                    {
+                        GridEXColumnSet[] ctLayouts = new GridEXColumnSet[this.ajy.Count];
+                        //Store the other layouts if there
+                        for (int i = 0; i < this.ajy.Count; i++)
+                        {
+                            GridEXColumnSet l = this.ajy[i];
+                            int pos = l.position;
+                            ctLayouts[pos] = l;
+                        }
+
+                        //Cycle through the layouts
+                        for (int i = 0; i < this.akb; i++)
+                        {
+                            int startwidth = rowHeaderWidth;
+                            objCX.layoutHeight = aCLayoutHeights[i];
+                            objCX.layoutWidth = originLayoutWidth;
+                            for (int j = 0; j < this.ajy.Count; j++)
+                            {
+
+                                GridEXColumnSet ctLayout = ctLayouts[j];
+                                if (ctLayout.Visible)
+                                {
+                                    for (int k = 0; k < ctLayout.ColumnCount; k++)
+                                    {
+                                        GridEXColumn ctCol = ctLayout[i, k];
+                                        if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                        {
+                                            int layoutWidth = ctCol.Width + startwidth;
+                                            int layoutHeight = 0;
+
+                                            //handle spanning indexes
+                                            if (ctCol.rowSpan > 1)
+                                            {
+                                                for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                                {
+                                                    layoutHeight += aCLayoutHeights[lHIndex];
+                                                }
+                                            }
+                                            else
+                                            {
+                                                layoutHeight = aCLayoutHeights[i];
+                                            }
+
+                                            Rectangle rectLayout = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                            rect = new JNSCY(LayoutItemType.Cell, objCX, ctCol, rectLayout);
+
+                                            rect.ConfigureWith(ctCol);
+
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                                rect.Edges = BorderFlags.Right;
+
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                                rect.Edges |= BorderFlags.Bottom;
+
+                                            objCX.layoutWidth += rect.BoundsClient.Width;
+
+                                            if (startwidth != 0)
+                                            {
+                                                rect.OffSetX += startwidth;
+                                                startwidth = 0;
+                                            }
+
+                                            objCX.rectCels.Add(rect);
+                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                        }
+                                        else if (ctCol == null || ctCol.Visible == false)
+                                        {
+                                            int layoutWidth = ctLayout.GetColumnWidth(k) + startwidth;
+                                            int layoutHeight = objCX.layoutHeight;
+                                            Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+
+                                            rect = new JNSCY(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
+
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical || GetActualGridLines() == GridLines.RowOutline)
+                                                rect.Edges = BorderFlags.Right;
+
+                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.RowOutline)
+                                                rect.Edges |= BorderFlags.Bottom;
+
+                                            objCX.layoutWidth += rect.BoundsClient.Width;
+
+                                            if (startwidth != 0)
+                                            {
+                                                rect.OffSetX += startwidth;
+                                                startwidth = 0;
+                                            }
+
+                                            objCX.rectCels.Add(rect);
+                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                        }
+                                        else if (ctCol.columnSetRow != i)
+                                        {
+                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                            startwidth = 0;
+                                        }
+                                    }
+                                }
+                            }
+                            objCX.layoutTop += objCX.layoutHeight;
+
+                        }
+
+                        objCX.layoutTop -= objCX.layoutHeight;
+                        objCX.layoutMargin = objCX.layoutWidth - 1;
+                    }
+                    #endregion
+
+                    // Preview Row
+
+                    #region Preview Row
+                    if (ctRow.PreviewRowVisible)
+                    {
+                        string text = ctRow.PreviewRowText;
+                        if (!JNSCK.IsSubstituteString(text))
+                        {
+                            text = JNSCK.GetSubstituteString(text);
+                        }
+                        if (text.Length > 0)
+                        {
+
+                            GridEXFormatStyle rowTableStyle = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.GetComputedStyle(ctRow.GetRowNode());
+
+                            GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.GetComputedStyle(this.GridEX.PreviewRowFormatStyle);
+                            if (this.aly != null)
+                            {
+                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.GetComputedStyle(this.aly);
+                                rowPreviewTableStyle.Dispose();
+                                rowPreviewTableStyle = tempFormatStyle;
+                            }
+
+                            int rowTableWidth = 0;
+                            objCX.layoutTop += objCX.layoutHeight;
+                            textWidth = GetColsWidth();
+                            if (textWidth > left)
+                            {
+                                textWidth = left;
+                            }
+                            rowTableWidth = this.akc + 2;
+
+                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                rowTableWidth++;
+
+                            textWidth -= rowTableWidth;
+
+                            SizeF size = new SizeF(0, 0);
+                            rect = new JNSCY(LayoutItemType.PreviewRow, objCX, null);
+                            JNSBO sf = rect.getStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
+                            sf.SetWordWrap(true);
+
+                            size = sf.MeasureString(g, text, rowPreviewTableStyle.GetFont(ctDefFont), textWidth);
+                            textWidth += rowTableWidth;
+                            cellHeight = (int)rowPreviewTableStyle.GetFont(ctDefFont).GetHeight(g);
+
+                            objCX.layoutHeight = (int)size.Height;
+                            if (objCX.layoutHeight > cellHeight * this.akg)
+                                objCX.layoutHeight = cellHeight * this.akg;
+
+                            objCX.layoutHeight += 6;
+
+                            Rectangle bounds = new Rectangle(width, objCX.layoutTop, textWidth, objCX.layoutHeight);
+
+                            rect = new JNSCY(LayoutItemType.PreviewRow, objCX, null, bounds);
+                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                rect.Edges = BorderFlags.Right;
+                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                rect.Edges |= BorderFlags.Bottom;
+
+                            objCX.layoutWidth += rect.BoundsClient.Width;
+                            rect.OffSetX = this.akc;
+                            rect.OffSetY = 2;
+                            rect.OffSetT = 2;
+                            rect.OffSetB = 2;
+                            rect.UseHOffset = columnsHOffset == 0;
+                            objCX.rectCels.Add(rect);
+
+                            for (int index = 0; index < layoutCount; index++)
+                            {
+                                ((JNSCY)objCX.rectCels[index]).BoundsClient.Height += objCX.layoutHeight;
+                            }
+
+                            foreach (JNSCY cxRekt in objCX.rectCels)
+                            {
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Edges & BorderFlags.Bottom) != 0))
+                                {
+                                    cxRekt.Edges = cxRekt.Edges ^ BorderFlags.Bottom;
+                                }
+                            }
+
+                            if (rowPreviewTableStyle != rowTableDataStyle) {
+                                rowPreviewTableStyle.Dispose();
+                            }
+                            if (rowTableDataStyle != rowTableStyle) {
+                                rowTableDataStyle.Dispose();
+                            }
+                            if (rowTableStyle != ctDefStyle) {
+                                rowTableStyle.Dispose();
+                            }
+                        }
+                    }
+                    #endregion
+
+                    objCX.layoutHeight = objCX.layoutTop + objCX.layoutHeight;
+                    objCX.layoutWidth = width;
+                    objCX.layoutTop = -1;
+                    objCX.ResetExtreme(new Point(0, 0));
+
+                    return objCX;
+                }
+            }
+            #endregion
+        }
+	}
+}

@@ -1,0 +1,1204 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Janus.Data;
+using Janus.Windows.GridEX.Internal;
+using Janus.Windows.GridEX.Data;
+
+namespace Janus.Windows.GridEX
+{
+	/// <summary>
+	/// Represents a table that is a source of data for the <see cref="GridEX">GridEX</see> control. 
+	/// </summary>
+	public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	{
+        #region Layout calculation methods
+
+        internal JNSCX GetGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
+        {
+            if (this.ajz == CellLayoutMode.UseColumnSets)
+            {
+                return GetGroupTotalHeaderLayoutRowForColumnSets(
+                    graphics, group, gBand, groupStyle, freezeLevel); 
+            }
+            else
+            {
+                int x = 0;
+                int offset = 0;
+                Font defaultFont = GridEX.Font;
+                int maxHeight = 0;
+                maxHeight = GridEX.GetMaxColumnHeaderHeight().Height;
+
+                LayoutItemType cellItemType = LayoutItemType.GroupTotalCell;
+
+                JNSCX row = new JNSCX(LayoutRowType.GroupTotalRow, this);
+                JNSCY cell;
+
+                GridEXFormatStyle groupTotalRowStyle;
+                Font groupTotalRowFont;
+                int groupTotalRowHeight;
+                int cellHeight;
+                GridEXFormatStyle columnStyle;
+                Font columnFont;
+                if (aku == -1)
+                {
+                    groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
+                    groupTotalRowFont = groupTotalRowStyle.GetFont(defaultFont);
+                    groupTotalRowHeight = (int) groupTotalRowFont.GetHeight(graphics) + 2;
+                    row.Height = 0;
+
+                    foreach (GridEXColumn c in this.Columns)
+                    {
+                        if (c.Visible)
+                        {
+                            cellHeight = groupTotalRowHeight;
+                            columnStyle = groupTotalRowStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+                            columnFont = columnStyle.GetFont(defaultFont);
+                            if (columnFont != groupTotalRowFont)
+                            {
+                                cellHeight = (int) columnFont.GetHeight(graphics) + 2;
+                            }
+
+                            if (group.Cells[c.Index].HasImage)
+                            {
+                                if (cellHeight < maxHeight)
+                                {
+                                    cellHeight = maxHeight = c.TopMargin + c.BottomMargin;
+                                }
+                            }
+
+                            cellHeight += c.TopMargin + c.BottomMargin;
+
+                            if (columnStyle != groupTotalRowStyle)
+                            {
+                                columnStyle.Dispose();
+                            }
+
+                            if (row.Height < cellHeight)
+                            {
+                                row.Height = cellHeight;
+                            }
+                        }
+                    }
+
+                    if (row.Height < maxHeight + 2)
+                    {
+                        row.Height = maxHeight + 2;
+                    }
+                    row.Height += 2;
+
+                    if (groupTotalRowStyle != groupStyle)
+                    {
+                        groupTotalRowStyle.Dispose();
+                    }
+                }
+                else
+                {
+                    row.Height = aku;
+                }
+
+                SetLayoutRowBaseProperties(row, group.Parent.ParentRow, false, true);
+
+                if ((freezeLevel != 0))
+                {
+                    foreach (JNSCY c in row.Cells)
+                    {
+                        c.Scrollable = false;
+                    }
+                }
+
+                int groupLevel = group.Parent.ParentRow.Group.Index;
+                int invisibleCount = this.Groups.Count - (groupLevel + 1);
+
+                if (!IsSimpleGroup(this.Groups[this.Groups.Count - 1]) && invisibleCount > 0)
+                {
+                    invisibleCount--;
+                }
+
+                x = invisibleCount * this.GetIndentWidth();
+
+                if (IsHierarchicalTable())
+                {
+                    x += this.RowHeaderWidth;
+                }
+                if (IsAddingChildTables() && HierarchicalMode == HierarchicalMode.Normal)
+                {
+                    x += GetChildTablesHeaderWidth();
+                }
+                
+                offset = row.Left;
+
+                // Create the columns cells.
+                JNSCY[] cells = new JNSCY[this.Columns.Count];
+                for (int i = 0; i < this.Columns.Count; i++)
+                {
+                    GridEXColumn c = this.Columns[i] as GridEXColumn;
+                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    cells[layoutOrder] = new JNSCY(LayoutItemType.ColumnHeader, row, c);
+                }
+
+                for (int i = 0; i < cells.Length; i++)
+                {
+                    if (cells[i].GridEXColumn.Visible)
+                    {
+                        int width = cells[i].GridEXColumn.Width + x;
+                        Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
+                        cell = new JNSCY(cellItemType, row, cells[i].GridEXColumn, rect);
+                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        {
+                            cell.Scrollable = false;
+                        }
+
+                        if ((i == cells.Length - 1 && this.GetDefaultOrGridEXGridLines() == GridLines.Both) || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
+                        {
+                            cell.BorderToPaint = BorderFlags.Right;
+                        }
+                        cell.BorderToPaint |= BorderFlags.Bottom;
+
+                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+
+                        if (x != 0)
+                        {
+                            cell.Left += x;
+                            x = 0;
+                        }
+
+                        row.Left += cell.Rectangle.Width;
+                        row.Cells.Add(cell);
+                    }
+                }
+
+
+                row.Right = row.Left - 1;
+                row.Height = row.Top + row.Height;
+                row.Left = offset;
+                row.Top = -1;
+
+                
+                row.SetOffset(new Point(0, 0));
+                return row;
+            }
+        }
+
+		internal void LayoutGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel, JNSCX row, JNSCY gridEXGroup)
+		{
+            if (this.ajz == CellLayoutMode.UseColumnSets)
+			{
+                return;
+			}
+            else
+            {
+                Font defaultFont = GridEX.Font;
+
+                LayoutItemType cellItemType = LayoutItemType.GroupHeaderCell;
+
+                JNSCY cell;
+
+                if (aku == -1)
+                {
+                    GridEXFormatStyle groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+                    Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
+                    int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
+
+                    foreach (GridEXColumn c in Columns)
+                    {
+                        if (c.Visible)
+                        {
+                            int cellHeight = groupTotalRowHeight;
+                            GridEXFormatStyle columnStyle = groupBaseRowStyle;
+                            GridEXGroupHeaderTotal groupHeaderTotalColumn = group.Cells[c.Index].ValueAsIGridEXBuilder as GridEXGroupHeaderTotal;
+                            if (groupHeaderTotalColumn != null)
+                            {
+                                columnStyle = groupBaseRowStyle.GetSubStyle(groupHeaderTotalColumn.FormatStyle);
+                            }
+
+                            GridEXFormatStyle gridEXStyle = columnStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+
+                            Font columnFont = gridEXStyle.GetFont(defaultFont);
+
+                            if (columnFont != groupTotalRowFont)
+                            {
+                                JNSBO writer = c.GetTextPrinterWriter(gridEXStyle, !this.GridEX.UseCompatibleTextRendering);
+                                if (c.WordWrap)
+                                {
+                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                      group.Cells[c.Index].Text, writer,
+                                      c.Width - c.LeftMargin - c.RightMargin - 2, c.MinLines, c.MaxLines);
+                                    writer.IsMeasure = false;
+                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                                                          group.Cells[c.Index].Text,
+                                                                          writer,
+                                                                          c.Width - c.LeftMargin - c.RightMargin - 2,
+                                                                          c.MinLines, c.MaxLines);
+
+                                }
+                                else
+                                {
+                                    cellHeight = GraphicsUtilities.CalcRowHeight(graphics, columnFont,
+                                       group.Cells[c.Index].Text, writer,
+                                       c.Width - c.LeftMargin - c.RightMargin - 2, 1, 1);
+                                }
+                                cellHeight++;
+                            }
+
+                            cellHeight += c.TopMargin + c.BottomMargin;
+
+                            if (gridEXStyle != columnStyle)
+                            {
+                                gridEXStyle.Dispose();
+                            }
+                            if (columnStyle != groupBaseRowStyle)
+                            {
+                                columnStyle.Dispose();
+                            }
+                            if (row.Height < cellHeight)
+                            {
+                                row.Height = cellHeight;
+                            }
+                            if (row.Height < cellHeight)
+                            {
+                                row.Height = cellHeight;
+                            }
+                        }
+                    }
+
+                    if (groupBaseRowStyle != groupTotalRowStyle)
+                    {
+                        groupBaseRowStyle.Dispose();
+                    }
+                    if (groupTotalRowStyle != groupStyle)
+                    {
+                        groupTotalRowStyle.Dispose();
+                    }
+                }
+                if (gridEXGroup.Rectangle.Height < row.Height)
+                {
+                    foreach (JNSCY item in row.Cells)
+                    {
+                        item.Rectangle.Height = row.Height;
+                    }
+                    if (gridEXGroup.Cells != null)
+                    {
+                        foreach (JNSCY parentColumn in gridEXGroup.Cells)
+                        {
+                            parentColumn.Rectangle.Height = row.Height;
+                        }
+                    }
+                }
+
+                // Create the columns cells.
+                JNSCY[] cells = new JNSCY[this.Columns.Count];
+                for (int i = 0; i < this.Columns.Count; i++)
+                {
+                    GridEXColumn c = this.Columns[i] as GridEXColumn;
+                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    cells[layoutOrder] = new JNSCY(LayoutItemType.ColumnHeader, row, c);
+                }
+
+                row.Left = GetCurrentRowWidth(true);
+                if (IsHierarchicalTable())
+                {
+                    row.Left += this.RowHeaderWidth;
+                }
+                bool firstLeft = true;
+                for (int i = 0; i < cells.Length; i++)
+                {
+                    if (cells[i].GridEXColumn.Visible)
+                    {
+                        int width = cells[i].GridEXColumn.Width;
+                        Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
+                        cell = new JNSCY(cellItemType, row, cells[i].GridEXColumn, rect);
+                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        {
+                            cell.Scrollable = false;
+                        }
+
+                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+
+                        row.Left += cell.Rectangle.Width;
+                        row.Cells.Add(cell);
+                        if (firstLeft)
+                        {
+                            firstLeft = false;
+                            cell.OwnsUIState = false;
+                        }
+                    }
+                }
+                row.Right = row.Left - 1;
+                row.Height = row.Top + row.Height;
+                row.SetOffset(new Point(0, 0));
+            }
+		}
+
+        /// <summary>
+        /// Gets the layout row for a group header row.
+        /// </summary>
+        /// <param name="graphics">A graphics instance used to measure the cells.</param>
+        /// <param name="group">The group the group header row belongs to.</param>
+        /// <param name="gBand">The band row node of the band collection the group belongs to.</param>
+        /// <param name="groupStyle">The formatting style for the group header row.</param>
+        /// <returns>The calculated layout row.</returns>
+        internal JNSCX GetGroupHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
+        {
+            int finalWidth = 0;
+            bool hasCaptions = false;
+            foreach (GridEXCell cell in group.Cells)
+            {
+                if (cell.Text.Length != 0)
+                {
+                    hasCaptions = true;
+                    break;
+                }
+            }
+
+            // Create the row.
+            int offset = 0;
+            JNSCX row = new JNSCX(LayoutRowType.GroupHeaderRow, this);
+            JNSCY cell;
+
+            // Calculate the row height.
+            if (aku == -1)
+            {
+                int maxImageHeight = 0;
+                Size maxSize = GridEX.GetMaxColumnHeaderHeight();
+                maxImageHeight = maxSize.Height;
+                if (group.GroupImage != null)
+                {
+                    maxImageHeight = group.GroupImage.Size.Height;
+                }
+
+                GridEXFormatStyle groupStyleSub = groupStyle.GetSubStyle(group.Group.GroupFormatStyle);
+                GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.GetSubStyle(group.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+
+                row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
+                if (row.Height < maxImageHeight + 4)
+                {
+                    row.Height = maxImageHeight + 4;
+                }
+                if (row.Height < 14)
+                {
+                    row.Height = 14;
+                }
+
+                if (groupBaseRowStyle != groupBaseRowIndentStyle)
+                {
+                    groupBaseRowStyle.Dispose();
+                }
+                if (groupBaseRowIndentStyle != groupStyleSub)
+                {
+                    groupBaseRowIndentStyle.Dispose();
+                }
+                if (groupStyleSub != groupStyle)
+                {
+                    groupStyleSub.Dispose();
+                }
+            }
+            else
+            {
+                row.Height = aku;
+            }
+
+            if ((GridEX != null) && (GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
+            {
+                row.Height = (int) ((float) row.Height * 1.618f) + 1;
+            }
+			
+            SetLayoutRowBaseProperties(row, group.Parent);
+
+            foreach (JNSCY c in row.Cells)
+            {
+                c.Scrollable = (freezeLevel == 0);
+            }
+
+            finalWidth = GetCurrentRowWidth(true) + GetGroupIndentWidth();
+            if (IsHierarchicalTable())
+            {
+                finalWidth += this.RowHeaderWidth;
+            } 
+            finalWidth -= row.Left;
+
+            Rectangle rect = new Rectangle(row.Left, row.Top, finalWidth, row.Height);
+            cell = new JNSCY(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);
+            cell.Scrollable = (freezeLevel == 0);
+
+            // Add Row selector
+            if (this.RowSelectorStyle != RowSelectorStyle.None)
+            {
+                JNSCY rowIndicatorCell = new JNSCY(LayoutItemType.RowSelector, row, null);
+                rowIndicatorCell.Rectangle = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
+                cell.Cells = new JNSCY[] {rowIndicatorCell};
+                cell.Left += 18;
+                rowIndicatorCell.Scrollable = (freezeLevel == 0);
+            }
+
+            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
+            {
+                cell.BorderToPaint = BorderFlags.Right;
+            }
+
+            if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
+            {
+                cell.BorderToPaint |= BorderFlags.Bottom;
+            }
+
+            if (row.Cells.Count == 0)
+            {
+                offset = 0;
+            }
+            else
+            {
+                offset = ((JNSCY) row.Cells[row.Cells.Count - 1]).Rectangle.Left - 1;
+            }
+            row.Left = row.Left + GetCurrentRowWidth(true);
+            row.Cells.Add(cell);
+            if (hasCaptions)
+            {
+                LayoutGroupTotalHeaderLayoutRow(graphics, group, gBand, groupStyle, freezeLevel, row, cell); 
+            }
+            row.Height = row.Top + row.Height;
+            row.Right = row.Left - 1;
+            row.Top = -1;
+            row.Left = offset;
+            row.SetOffset(new Point(0, 0));
+
+            return row;
+        }
+
+        internal bool IsAddingChildTables()
+        {
+            if (this.ChildTables == null || this.GridEX == null)
+            {
+                return false;
+            }
+            if (this.HierarchicalMode == HierarchicalMode.SelfReferencing)
+            {
+                return true;
+            }
+            return this.ChildTables.Count != 0 && this.GridEX.Hierarchical;
+        }
+
+        internal bool HasChildTables()
+        {
+            if (this.ChildTables == null)
+            {
+                return false;
+            }
+            return this.ChildTables.Count != 0;
+        }
+
+        #endregion
+
+		#region Grid Lines
+
+		/// <summary>
+		/// Indicates the color used to draw grid lines in the cells that belongs to the table.
+		/// </summary>
+		/// <remarks>
+		/// If GridLines property is not <code>GridLines.None</code>, the control will paint a line
+		/// between cells belonging to this table, using the color specified in this property. If
+		/// this property is set to Color.Empty, then the color indicated by <see cref="GridEX.GridLineColor"/>,
+        /// will be used.
+		/// </remarks>
+		[Description("Indicates the color used to draw grid lines in the cells that belongs to the table.")]
+		public Color GridLineColor
+		{
+			get {return this.akm;}
+			set
+			{
+				if (value != this.akm)
+				{
+					this.akm = value;
+                    OnGridLineChanged();
+				}
+			}
+		}
+
+        /// <summary>
+        /// Resets the <see cref="GridLineColor"/> to its default color.
+        /// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetGridLineColor()
+		{
+			this.GridLineColor = Color.Empty;
+		}
+
+        /// <summary>
+        /// Determines if the <see cref="GridLineColor"/> should be serialized.
+        /// </summary>
+        /// <returns>A boolean indicating whether the <see cref="GridLineColor"/> should be serialized.</returns>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeGridLineColor()
+		{
+			return (!this.akm.Equals(Color.Empty));
+		}
+
+		/// <summary>
+		/// Indicates how lines between cells will be drawn.  Defaults to GridLines.Default.
+		/// </summary>
+		/// <remarks>
+		/// If this property is set to <code>GridLines.Default</code> then the value of the
+		/// <see cref="GridEX.GridLines">GridEX.GridLines</see> property will be used.
+		/// </remarks>
+		[Description("Indicates how lines between cells will be drawn.")]
+		[DefaultValue(GridLines.Default)]
+		public GridLines GridLines
+		{
+			get {return this.akn;}
+			set
+			{
+				if (value != this.akn)
+				{
+					this.akn = value;
+                    OnGridLineChanged();
+				}
+			}
+		}
+
+		internal GridLines GetDefaultOrGridEXGridLines()
+		{
+			switch (this.akn)
+			{
+				case GridLines.Default:
+				    return (GridEX != null) ? GridEX.GetDefaultOrGridEXGridLines() : GridLines.Both;
+				default:
+					return this.akn;
+			}
+		}
+
+		/// <summary>
+		/// Specifies the style of the grid lines.
+		/// </summary>
+		[Description("Specifies the style of the grid lines.")]
+		[DefaultValue(GridLineStyle.Default)]
+		public GridLineStyle GridLineStyle
+		{
+			get {return this.ako;}
+			set
+			{
+				if (value != this.ako)
+				{
+					this.ako = value;
+                    OnGridLineChanged();
+				}
+			}
+		}
+
+		private Color GetDefaultOrGridLineColor()
+		{
+			if (this.akm.Equals(Color.Empty))
+			{
+				if (GridEX != null)
+				{
+					return this.GridEX.GetDefaultOrGridLineColor();
+				}
+				return System.Drawing.SystemColors.ControlDark;
+			}
+			return this.akm;
+		}
+
+		internal Pen GridLinePen
+		{
+			get
+			{
+				if (this.akp == null)
+				{
+					GridLineStyle gridLineStyle = this.ako;
+					if (gridLineStyle == GridLineStyle.Default)
+					{
+                        if(GridEX !=  null)gridLineStyle = this.GridEX.GridLineStyle;
+					}
+					if (gridLineStyle == GridLineStyle.Solid)
+					{
+						this.akp = new Pen(this.GetDefaultOrGridLineColor(), 1);
+					}
+					else
+					{
+                        if (this.GridEX != null)
+                        {
+                            GridEXFormatStyle style = this.GridEX.GetDefaultInherited(this);
+                            this.akp = GraphicsUtilities.CreateContrastingPen(this.GetDefaultOrGridLineColor(), style.BackColor);
+                        }
+                        else
+                        {
+                            this.akp = GraphicsUtilities.CreateContrastingPen(this.GetDefaultOrGridLineColor(), System.Drawing.SystemColors.Window);
+                        }
+						
+					}
+				}
+
+				return this.akp;
+			}
+		}
+
+		internal void DisposeResources()
+		{
+			if (this.akp != null)
+			{
+				this.akp.Dispose();
+				this.akp = null;
+			}
+
+			if (this.ChildTables != null)
+			{
+				foreach (GridEXTable childTable in this.ChildTables)
+				{
+                    childTable.DisposeResources();
+				}
+			}
+		}
+
+		#endregion
+
+
+		#region String properties
+
+		/// <summary>
+		/// The key used to identify an object in a collection.
+		/// </summary>
+		[Description("The key used to identify an object in a collection.")]
+		public string Key
+		{
+            get { return this.BaseKey; }
+            set { this.BaseKey = value; }
+		}
+		#endregion
+
+		#region Inheritable boolean properties
+
+		/// <summary>
+		/// Indicates whether the user can add rows.
+		/// </summary>
+		[DefaultValue(InheritableBoolean.Default)]
+		[Description("Indicates whether the user can add rows.")]
+		public InheritableBoolean AllowAddNew
+		{
+            get { return JNSEB.RO(this.BaseAllowAddNew); }
+            set { this.BaseAllowAddNew = JNSEB.GET(value); }
+		}
+
+        /// <summary>
+        /// Determines whether the user can group rows in the table using columns from its child tables.
+        /// </summary>
+		[DefaultValue(InheritableBoolean.Default)]
+		[Description("Determines whether the user can group rows in the table using columns from its child tables.")]
+		public InheritableBoolean AllowChildTableGroups
+		{
+			get { return JNSEB.RO(BaseAllowChildTableGroups); }
+			set { BaseAllowChildTableGroups = JNSEB.GET(value); }
+		}
+
+        internal bool GetDefaultOrGridEXAllowAddNew()
+		{
+			switch (this.AllowAddNew)
+			{
+				case InheritableBoolean.False:
+					return false;
+				case InheritableBoolean.True:
+					return true;
+				default:
+					return (this.GridEX != null) && this.GridEX.GetAllowAddNew();
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether the user can edit rows.
+		/// </summary>
+		/// <remarks>
+		/// To temporarilly stop the user from making changes in the table use <see cref="InheritableBoolean">InheritableBoolean.False</see>.
+		/// </remarks>
+		[Description("Indicates whether the user can edit rows.")]
+		[DefaultValue(InheritableBoolean.Default)]
+		public InheritableBoolean AllowEdit
+		{
+			get {return this.akq;}
+			set
+			{
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+
+                if (this.akq != value)
+                {
+                    if (this.GridEX != null)
+                    {
+                        bool earlyUpdate = false;
+                        if (value == InheritableBoolean.False)
+                        {
+                            earlyUpdate = true;
+                        }
+                        else if (value == InheritableBoolean.Default && this.GridEX.GetAllowEdit())
+                        {
+                            earlyUpdate = true;
+                        }
+
+                        if (earlyUpdate && !this.GridEX.UpdateData())
+                        {
+                            throw new InvalidOperationException();
+                        }
+                    }
+                    this.akq = value;
+                }
+			}
+		}
+
+        /// <summary>
+        /// Evaluates this setting against the root-level "grid" setting to determine
+        /// what the correct setting should be during execution.
+        /// </summary>
+        /// <returns>A boolean indicating the value of the setting during execution.</returns>
+		internal bool GetDefaultOrGridEXAllowEdit()
+		{
+			switch (this.akq)
+			{
+				case InheritableBoolean.False:
+					return false;
+				case InheritableBoolean.True:
+					return true;
+				default:
+					return (GridEX == null || GridEX.GetAllowEdit());
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether the user can delete rows.
+		/// </summary>
+		/// <remarks>
+		/// To temporary disable deletion of rows use <see cref="InheritableBoolean">InheritableBoolean.False</see>.
+		/// </remarks>
+		[DefaultValue(InheritableBoolean.Default)]
+		[Description("Indicates whether the user can delete rows.")]
+		public InheritableBoolean AllowDelete
+		{
+			get {return this.akr;}
+			set
+			{
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				this.akr = value;
+			}
+		}
+
+        /// <summary>
+        /// Evaluates this setting against the root-level "grid" setting to determine
+        /// what the correct setting should be during execution.
+        /// </summary>
+        /// <returns>A boolean indicating the value of the setting during execution.</returns>
+		internal bool GetDefaultOrGridEXAllowDelete()
+		{
+			switch (this.akr)
+			{
+				case InheritableBoolean.False:
+					return false;
+				case InheritableBoolean.True:
+					return true;
+				default:
+					return (GridEX != null && GridEX.GetAllowDelete());
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether the new row should appear as the last row or in top rows.
+		/// </summary>
+		[DefaultValue(NewRowPosition.Default)]
+		[Description("Indicates whether the new row should appear as the last row or in top rows.")]
+		public NewRowPosition NewRowPosition
+		{
+			get {return JNSEB.RO(this.BaseNewRowPosition);}
+			set {this.BaseNewRowPosition = JNSEB.GET(value);}
+		}
+
+        /// <summary>
+        /// Evaluates this setting against the root-level "grid" setting to determine
+        /// what the correct setting should be during execution.
+        /// </summary>
+        /// <returns>The value of the setting during execution.</returns>
+		internal NewRowPosition GetDefaultOrGridEXNewRowPosition()
+		{
+			if (this.NewRowPosition == NewRowPosition.Default)
+			{
+			    return (GridEX != null) ? GridEX.GetNewRowPosition() : NewRowPosition.TopRow;
+			}
+			else
+			{
+				return this.NewRowPosition;
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether column headers should be drawn again when the previous record is from another table.
+		/// </summary>
+		[DefaultValue(InheritableBoolean.Default)]
+		[Description("Indicates whether column headers should be drawn again when the previous record is from another table.")]
+		public InheritableBoolean RepeatHeaders
+		{
+			get {return this.aks;}
+			set
+			{
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+			    if (value == this.aks) return;
+			    this.aks = value;
+			    OnGridLineChanged();
+			}
+		}
+
+        /// <summary>
+        /// Evaluates this setting against the root-level "grid" setting to determine
+        /// what the correct setting should be during execution.
+        /// </summary>
+        /// <returns>A boolean indicating the value of the setting during execution.</returns>
+		internal bool GetDefaultOrGridEXRepeatHeaders()
+		{
+			if (this.aks == InheritableBoolean.Default)
+			{
+                if (GridEX != null)
+                {
+                    return GridEX.GetRepeatHeaders();
+                }
+			}
+			else if (this.aks == InheritableBoolean.False)return false;
+            
+			return true;
+		}
+
+		#endregion
+
+		#region Format Conditions
+
+		/// <summary>
+		/// Describes a condition that must be satisfied in order to apply a given Format Style to
+		/// cells or rows.
+		/// </summary>
+        [DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Content)]
+        [Browsable(false)]
+		public GridEXFormatConditionCollection FormatConditions
+		{
+			get {return this.akt;}
+		}
+
+		#endregion
+
+		#region Other properties
+
+		/// <summary>
+		/// Determines when group total rows should be shown.
+		/// </summary>
+		[DefaultValue(GroupTotals.Default)]
+		[Description("Determines when group total rows should be shown.")]
+		public GroupTotals GroupTotals
+		{
+			get {return JNSEB.RO(this.BaseGroupTotalRows);}
+			set {this.BaseGroupTotalRows = JNSEB.GET(value);}
+		}
+		#endregion
+
+        #region query builder        
+
+        internal void RaiseQueryBuilderTableChanged()
+        {
+            GridEX src = GridEX;
+            if (src != null)
+            {
+	            src.RaiseQueryBuilderTableChanged(this);
+            }
+        }
+        internal void RaiseQueryBuilderColumnChanged()
+        {
+            GridEX src = GridEX;
+            if (src != null)
+            {
+	            src.RaiseQueryBuilderColumnChanged(this);
+            }
+        }
+        #endregion
+
+        #region Column & Child Tables & Sorting Keys collections
+
+		protected override void OnFieldRemoved(JanusFieldBase field)
+		{
+			GridEXColumn col = field as GridEXColumn;
+
+			if (col != null && col.ColumnSet != null)
+			{
+				col.ColumnSet.Remove(col);
+			}
+
+			// Remove format conditions that use this column.
+			for (int i = this.akt.Count - 1; i >= 0; i--)
+			{
+				GridEXFormatCondition formatCondition = this.akt[i];
+				if (formatCondition.Column == col)
+				{
+					this.akt.RemoveAt(i);
+				}
+				else if (formatCondition.TargetColumn == col)
+				{
+					formatCondition.TargetColumn = null;
+				}
+			}
+
+			// Clear group header totals aligned to this column.
+			for (int i = this.GroupHeaderTotals.Count - 1; i >= 0; i--)
+			{
+				GridEXGroupHeaderTotal groupHeaderTotal = this.GroupHeaderTotals[i];
+				if (groupHeaderTotal.ColumnAlign == col)
+				{
+					groupHeaderTotal.ColumnAlign = null;
+				}
+			}
+
+			base.OnFieldRemoved (field);
+		}
+
+		internal bool HasCyclicRelation(GridEXTable table)
+		{
+			GridEXTable iterTable = table;
+
+			while (iterTable != null && iterTable != this)
+			{
+				iterTable = iterTable.ParentTable;
+			}
+			if (iterTable == this)
+			{
+				return true;
+			}
+
+			return false;
+		}
+
+		internal GridEXTable GetRecordTable(GridEXTable table)
+		{
+			if (table == null)
+			{
+				return null;
+			}
+			if (table == this)
+			{
+				return this;
+			}
+			GridEXTable iter = table;
+			while ((iter.ParentTable != null) && (iter.ParentTable != this))
+			{
+				iter = iter.ParentTable;
+			}
+			return iter;
+		}
+
+		#endregion
+
+        [Browsable(false)]
+		public int HierarchyLevel
+		{
+			get
+			{
+                if (IsRoot() || (this.ParentTable ==null))
+                    return 0;
+			    return this.ParentTable.HierarchyLevel+1;
+			}
+		}
+
+		private void ClearSelectedItems()
+        {
+            GridEX src = GridEX;
+            if (src != null)
+            {
+                src.ClearSelectedItems();
+            }
+        }
+
+		/// <summary>
+		/// Indicates whether total rows should be displayed for the table.
+		/// </summary>
+		[Description("Indicates whether total rows should be displayed for the table.")]
+		[DefaultValue(InheritableBoolean.Default)]
+		public InheritableBoolean TotalRow
+		{
+			get {return JNSEB.RO(this.BaseTotalRow);}
+			set {this.BaseTotalRow = JNSEB.GET(value);}
+		}
+        /// <summary>
+        /// Evaluates this setting against the root-level "grid" setting to determine
+        /// what the correct setting should be during execution.
+        /// </summary>
+        /// <returns>A boolean indicating the value of the setting during execution.</returns>
+		internal bool GetDefaultOrGridEXTotalRow()
+		{
+			if (TotalRow == InheritableBoolean.Default)
+			{
+                if (GridEX != null && GridEX.TotalRow == InheritableBoolean.True)
+                {
+                    return true;
+                }
+			}
+			else if (TotalRow == InheritableBoolean.True)
+			{
+				return true;
+			}
+			return false;
+		}
+
+		internal int GetTablesCount()
+		{
+			int count = 0;
+
+			foreach (GridEXTable table in this.ChildTables)
+			{
+				count+= table.GetTablesCount();
+			}
+			count += this.ChildTables.Count;
+			return count;
+		}
+#region get minimum table header height
+        
+        /// <summary>
+        /// Returns the height in pixels of the column headers of this table.
+        /// </summary>
+        /// <param name="fAddGroupHeaders">Flag to force the calculation even when no column header
+        /// or filter row is shown. Ignored when the table uses column sets.</param>
+        /// <returns>Integer indicating the height of the tallest header</returns>
+		internal int GetMaxColumnHeaderHeightForTable(Graphics graphics, GridEXFormatStyle groupStyle, bool fAddGroupHeaders)
+		{
+			if (this.ajz == CellLayoutMode.Default)
+			{
+                if (!fAddGroupHeaders && !this.IsAddingColumnHeader() && !this.IsAddingFilterRow())
+				{
+					return 0;
+				}
+
+				Font defaultFont = this.GridEX.Font;
+
+				int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+                if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+                {
+                    requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+                }
+				if (this.IsAddingColumnHeader())
+				{
+					int minHeight = 0;
+					foreach (GridEXColumn column in this.Columns)
+					{
+						if (column.HeaderStyle != null)
+						{
+							GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(column.HeaderStyle);
+							minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+							if (minHeight > requiredWidth)
+							{
+								requiredWidth = minHeight;
+							}
+							if (columnStyle != groupStyle)
+							{
+								columnStyle.Dispose();
+							}
+						}
+					}
+				}
+                requiredWidth += 3;
+				return requiredWidth;
+			}
+			else
+			{
+                if (!this.IsAddingColumnHeader() && !this.IsAddingColumnSetHeader() && !this.IsAddingFilterRow())
+				{
+					return 0;
+				}
+				JNSCX headerRow = this.GetHeaderLayoutRowForColumnSets(graphics, null, null, groupStyle, 0, false);
+				return headerRow.Height;
+			}
+		}
+
+		internal int GetMaxColumnSetHeaderHeight(Graphics graphics, GridEXFormatStyle groupStyle)
+		{
+			Font defaultFont = this.GridEX.Font;
+
+			int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 2;
+            if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+            {
+                requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+            }
+			int minHeight = 0;
+			foreach (GridEXColumnSet columnSet in this.ColumnSets)
+			{
+				if (columnSet.HeaderStyle != null)
+				{
+					GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(columnSet.HeaderStyle);
+					minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
+					if (minHeight > requiredWidth)
+					{
+						requiredWidth = minHeight;
+					}
+					columnStyle.Dispose();
+				}
+			}
+
+			requiredWidth += 2;
+			return requiredWidth;
+		}
+
+        internal int GetMaxFilterRowHeight(Graphics graphics)
+        {
+            if (!this.IsAddingFilterRow())
+            {
+                return 0;
+            }
+
+            GridEXFormatStyle groupStyle = this.GridEX.GetFilterRowFormatStyle(this);
+
+            Font defaultFont = this.GridEX.Font;
+
+            int requiredWidth = GraphicsUtilities.RoundToInt(groupStyle.GetFont(defaultFont).GetHeight(graphics)) + 5;
+            if (requiredWidth < this.GridEX.GetMaxColumnHeaderHeight().Height + 2)
+            {
+                requiredWidth = this.GridEX.GetMaxColumnHeaderHeight().Height + 2;
+            }
+
+            requiredWidth += 2;
+            return requiredWidth;
+        }
+
+        #endregion
+
+        internal void RefreshSortIndicators()
+        {
+            foreach (GridEXTable childTable in this.ChildTables)
+            {
+                childTable.RefreshSortIndicators();
+            }
+            foreach (GridEXColumn column in this.Columns)
+            {
+                column.SetSortIndicator(SortOrder.Unsorted);
+            }
+            foreach (GridEXSortKey sortKey in this.SortKeys)
+            {
+                sortKey.Column.SetSortIndicator(sortKey.SortOrder);
+            }
+            foreach (GridEXGroup group in this.Groups)
+            {
+                group.Column.SetSortIndicator(group.SortOrder);
+            }
+        }
+
+        /// <summary>
+        /// Finds a  <see cref="GridEXGroup">GridEXGroup</see> in the collection for a given <see cref="GridEXColumn">GridEXColumn</see>.         
+        /// </summary>
+        /// <param name="column">The column used to group</param>
+        /// <returns>The first GridEXGroup instance found, or <b>null</b>.</returns>
+        internal GridEXGroup GetGroupByColumn(GridEXColumn column)
+        {
+            foreach (GridEXGroup group in this.Groups)
+            {
+                if (group.Column == column)
+                {
+                    return group;
+                }
+            }
+            return null;
+        }
+	}
+}

@@ -1,0 +1,816 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+
+using Janus.Data;
+
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Design;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
+	{
+		[System.ComponentModel.Description("Indicates the height of the rows that belong to the table.")]
+		[System.ComponentModel.DefaultValue(-1)]
+		public int RowHeight
+		{
+			get
+			{
+				return this.aku;
+			}
+			set
+			{
+				if (value <= 0 && value != -1)
+				{
+					throw new ArgumentOutOfRangeException();
+				}
+				if (value != this.aku)
+				{
+					this.aku = value;
+					this.ckd();
+				}
+			}
+		}
+
+		[System.ComponentModel.Description("Represents the format condition that is applied in the group rows that belongs to the table.")]
+		[System.ComponentModel.DesignerSerializationVisibility(System.ComponentModel.DesignerSerializationVisibility.Content)]
+		public GridEXFormatCondition GroupCondition
+		{
+			get
+			{
+				return this.akv;
+			}
+		}
+
+		[System.ComponentModel.DefaultValue(false)]
+		[System.ComponentModel.Description("Indicates whether the group condition should be used or not to format group rows.")]
+		public bool UseGroupCondition
+		{
+			get
+			{
+				return this.akw && this.akv.Enabled;
+			}
+			set
+			{
+				if (value != this.akw)
+				{
+					this.akw = value;
+					this.ckd();
+				}
+			}
+		}
+
+		[System.ComponentModel.Description("Specifies whether the count of rows that meet the criteria in the GroupCondition settings, will be displayed in group rows.")]
+		[System.ComponentModel.DefaultValue(false)]
+		public bool ShowGroupConditionCount
+		{
+			get
+			{
+				return this.akx;
+			}
+			set
+			{
+				if (value != this.akx)
+				{
+					this.akx = value;
+					this.ckd();
+				}
+			}
+		}
+
+		[System.ComponentModel.DefaultValue("")]
+		[System.ComponentModel.Localizable(true)]
+		[System.ComponentModel.Description("The text displayed in a group row when one or more rows in the group meet the criteria specified in the GroupCondition object's properties.")]
+		public string GroupConditionCountTitle
+		{
+			get
+			{
+				return this.aky;
+			}
+			set
+			{
+				if (value != this.aky)
+				{
+					this.aky = value;
+					this.ckd();
+				}
+			}
+		}
+
+		[System.ComponentModel.Editor(typeof(TableFilterConditionEditor), typeof(UITypeEditor))]
+		[System.ComponentModel.DefaultValue(null)]
+		[System.ComponentModel.Description("Represents the GridEXFilterCondition or GridEXStoredFilter applied to the rows that belongs to the table.")]
+		[System.ComponentModel.TypeConverter(typeof(TableFilterConverter))]
+		public IFilterCondition FilterCondition
+		{
+			get
+			{
+				return (IFilterCondition)this.BaseFilterCondition;
+			}
+			set
+			{
+				Janus.Data.IFilterCondition filterCondition = (Janus.Data.IFilterCondition)value;
+				if (filterCondition != this.BaseFilterCondition)
+				{
+					if (this.GridEX != null)
+					{
+						this.GridEX.FirstRow = 0;
+					}
+					this.BaseFilterCondition = filterCondition;
+				}
+			}
+		}
+
+		[System.ComponentModel.Browsable(false)]
+		public GridEXFilterCondition FilterApplied
+		{
+			get
+			{
+				if (this.FilterCondition != null)
+				{
+					return (GridEXFilterCondition)this.FilterCondition.FilterCondition;
+				}
+				return null;
+			}
+		}
+
+		[System.ComponentModel.DefaultValue(true)]
+		[System.ComponentModel.Description("Indicates whether parent rows should be filtered when applying a filter condition to the table.")]
+		public bool FilterParentRows
+		{
+			get
+			{
+				return this.BaseFilterParentRows;
+			}
+			set
+			{
+				this.BaseFilterParentRows = value;
+			}
+		}
+
+		public void ApplyFilter(GridEXFilterCondition condition)
+		{
+			this.FilterCondition = condition;
+		}
+
+		public void RemoveFilter()
+		{
+			this.FilterCondition = null;
+		}
+
+		internal void ClearFilters()
+		{
+			this.FilterCondition = null;
+			foreach (GridEXTable gridEXTable in this.ChildTables)
+			{
+				gridEXTable.ClearFilters();
+			}
+			foreach (GridEXColumn gridEXColumn in this.Columns)
+			{
+				gridEXColumn.ResetFilterRowComparison();
+			}
+		}
+
+		internal void AutoSizeColumns(int width)
+		{
+			if (this.ajz == CellLayoutMode.SingleCell)
+			{
+				this.AutoSizeSingleCellColumns(width);
+				return;
+			}
+			this.AutoSizeColumnSets(width);
+		}
+
+		internal void ResizeColumn(GridEXColumn column, int width)
+		{
+			if (this.GridEX == null || this.ajz != CellLayoutMode.SingleCell)
+			{
+				return;
+			}
+			int minimumWidth = 0;
+			int followingWidth = 0;
+			int totalWidth = 0;
+			GridEXColumn[] orderedColumns = new GridEXColumn[this.Columns.Count];
+			GridEXColumn lastColumn = null;
+			foreach (GridEXColumn gridEXColumn in this.Columns)
+			{
+				orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+				if (gridEXColumn.Visible)
+				{
+					if (lastColumn == null || lastColumn.bcs < gridEXColumn.bcs)
+					{
+						lastColumn = gridEXColumn;
+					}
+					totalWidth += gridEXColumn.bds;
+				}
+			}
+			if (totalWidth == 0)
+			{
+				return;
+			}
+			int position = column.Position;
+			if (column == lastColumn)
+			{
+				return;
+			}
+			for (int i = position + 1; i < orderedColumns.Length; i++)
+			{
+				GridEXColumn gridEXColumn = orderedColumns[i];
+				if (gridEXColumn.Visible && gridEXColumn != column)
+				{
+					followingWidth += orderedColumns[i].bds;
+					if (gridEXColumn.AllowSize)
+					{
+						minimumWidth += 8;
+					}
+					else
+					{
+						minimumWidth += gridEXColumn.bds;
+					}
+				}
+			}
+			if (width > followingWidth + column.bds - minimumWidth)
+			{
+				width = followingWidth + column.bds - minimumWidth;
+			}
+			int delta = column.bds - width;
+			int distributed = 0;
+			for (int j = position + 1; j < orderedColumns.Length; j++)
+			{
+				GridEXColumn gridEXColumn = orderedColumns[j];
+				if (gridEXColumn.Visible && gridEXColumn.AllowSize && gridEXColumn != column)
+				{
+					int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)followingWidth));
+					if (gridEXColumn.bds + share >= 8)
+					{
+						gridEXColumn.bds += share;
+						distributed += share;
+					}
+					else
+					{
+						distributed += 8 - gridEXColumn.bds;
+						gridEXColumn.bds = 8;
+					}
+				}
+			}
+			while (distributed != delta)
+			{
+				int changedCount = 0;
+				for (int j = position + 1; j < orderedColumns.Length; j++)
+				{
+					GridEXColumn gridEXColumn = orderedColumns[j];
+					if (distributed != delta && gridEXColumn.Visible && gridEXColumn.AllowSize && gridEXColumn != column)
+					{
+						int step = 1;
+						if (delta < 0)
+						{
+							step = -1;
+						}
+						if (gridEXColumn.bds + step >= 8)
+						{
+							changedCount++;
+							gridEXColumn.bds += step;
+							distributed += step;
+						}
+					}
+				}
+				if (changedCount == 0)
+				{
+					break;
+				}
+			}
+			column.bds = width;
+			this.ckd();
+		}
+
+		private void AutoSizeSingleCellColumns(int width)
+		{
+			this.akz = false;
+			int indentWidth = this.b(true);
+			if (this.e())
+			{
+				indentWidth += this.RowHeaderWidth;
+			}
+			int minimumWidth = 0;
+			int sizableWidth = 0;
+			int totalWidth = 0;
+			int visibleCount = 0;
+			foreach (GridEXColumn gridEXColumn in this.Columns)
+			{
+				if (gridEXColumn.Visible)
+				{
+					visibleCount++;
+					totalWidth += gridEXColumn.bds;
+					if (gridEXColumn.AllowSize)
+					{
+						minimumWidth += 8;
+						sizableWidth += gridEXColumn.bds;
+					}
+					else
+					{
+						minimumWidth += gridEXColumn.bds;
+					}
+				}
+			}
+			if (totalWidth == 0 || totalWidth + indentWidth == width)
+			{
+				return;
+			}
+			if (visibleCount == 1 && this.u() && this.cjx().Visible)
+			{
+				GridEXColumn expandColumn = this.cjx();
+				if (this.SelfReferencingSettings.AutoSizeColumnOnExpand)
+				{
+					this.GridEX.a(expandColumn, false);
+					this.akz = false;
+					return;
+				}
+			}
+			minimumWidth += indentWidth;
+			if (minimumWidth >= width)
+			{
+				foreach (GridEXColumn gridEXColumn in this.Columns)
+				{
+					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
+					{
+						gridEXColumn.bds = 8;
+					}
+				}
+			}
+			else
+			{
+				totalWidth += indentWidth;
+				int delta = width - totalWidth;
+				int distributed = 0;
+				foreach (GridEXColumn gridEXColumn in this.Columns)
+				{
+					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
+					{
+						int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)sizableWidth));
+						if (gridEXColumn.bds + share >= 8)
+						{
+							gridEXColumn.bds += share;
+							distributed += share;
+						}
+						else
+						{
+							distributed += 8 - gridEXColumn.bds;
+							gridEXColumn.bds = 8;
+						}
+					}
+				}
+				GridEXColumn[] orderedColumns = new GridEXColumn[this.Columns.Count];
+				foreach (GridEXColumn gridEXColumn in this.Columns)
+				{
+					if (gridEXColumn.bcs == -1)
+					{
+						orderedColumns[gridEXColumn.Index] = gridEXColumn;
+					}
+					else
+					{
+						orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+					}
+				}
+				while (distributed != delta)
+				{
+					int changedCount = 0;
+					for (int j = this.Columns.Count - 1; j >= 0; j--)
+					{
+						GridEXColumn gridEXColumn = orderedColumns[j];
+						if (distributed != delta && gridEXColumn.Visible && gridEXColumn.AllowSize)
+						{
+							int step = 1;
+							if (delta < 0)
+							{
+								step = -1;
+							}
+							if (gridEXColumn.bds + step >= 8)
+							{
+								changedCount++;
+								gridEXColumn.bds += step;
+								distributed += step;
+							}
+						}
+					}
+					if (changedCount == 0)
+					{
+						break;
+					}
+				}
+			}
+			this.ckd();
+		}
+
+		private void AutoSizeColumnSets(int width)
+		{
+			this.akz = false;
+			int indentWidth = this.b(true);
+			if (this.e())
+			{
+				indentWidth += this.RowHeaderWidth;
+			}
+			int minimumWidth = 0;
+			int sizableWidth = 0;
+			int totalWidth = 0;
+			foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+			{
+				if (gridEXColumnSet.Visible)
+				{
+					if (gridEXColumnSet.AllowSize)
+					{
+						totalWidth += gridEXColumnSet.Width;
+						minimumWidth += gridEXColumnSet.ColumnCount * 8;
+						sizableWidth += gridEXColumnSet.Width;
+					}
+					else
+					{
+						totalWidth += gridEXColumnSet.Width;
+						minimumWidth += gridEXColumnSet.Width;
+					}
+				}
+			}
+			if (totalWidth == 0 || totalWidth == width)
+			{
+				return;
+			}
+			minimumWidth += indentWidth;
+			if (minimumWidth >= width)
+			{
+				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				{
+					if (gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
+					{
+						gridEXColumnSet.Width = gridEXColumnSet.ColumnCount * 8;
+					}
+				}
+			}
+			else
+			{
+				totalWidth += indentWidth;
+				int delta = width - totalWidth;
+				int distributed = 0;
+				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				{
+					if (gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
+					{
+						int share = (int)((float)delta * ((float)gridEXColumnSet.Width / (float)sizableWidth));
+						if (gridEXColumnSet.Width + share >= gridEXColumnSet.ColumnCount * 8)
+						{
+							gridEXColumnSet.Width += share;
+							distributed += share;
+						}
+						else
+						{
+							distributed += gridEXColumnSet.ColumnCount * 8 - gridEXColumnSet.Width;
+							gridEXColumnSet.Width = gridEXColumnSet.ColumnCount * 8;
+						}
+					}
+				}
+				GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[this.ajy.Count];
+				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				{
+					orderedColumnSets[gridEXColumnSet.dh] = gridEXColumnSet;
+				}
+				while (distributed != delta)
+				{
+					int changedCount = 0;
+					for (int j = this.ajy.Count - 1; j >= 0; j--)
+					{
+						GridEXColumnSet gridEXColumnSet = orderedColumnSets[j];
+						if (distributed != delta && gridEXColumnSet.Visible && gridEXColumnSet.AllowSize)
+						{
+							int step = 1;
+							if (delta < 0)
+							{
+								step = -1;
+							}
+							if (gridEXColumnSet.Width + step >= gridEXColumnSet.ColumnCount * 8)
+							{
+								changedCount++;
+								gridEXColumnSet.Width += step;
+								distributed += step;
+							}
+						}
+					}
+					if (changedCount == 0)
+					{
+						break;
+					}
+				}
+			}
+			this.ckd();
+		}
+
+		internal int GetPrintPageCount()
+		{
+			if (this.ala != null)
+			{
+				return this.ala.c;
+			}
+			return 0;
+		}
+
+		internal void PreparePrintLayout(GridEXPrintDocument printDocument, Rectangle bounds)
+		{
+			if (this.ala == null)
+			{
+				this.ala = new JNSS(this);
+				int indentWidth = this.b(printDocument.PrintHierarchical);
+				if (this.e())
+				{
+					indentWidth += this.RowHeaderWidth;
+				}
+				if (printDocument.FitColumns == FitColumnsMode.SizingNone)
+				{
+					this.ala.a(indentWidth, bounds.Width, printDocument.ExpandFarColumn);
+					return;
+				}
+				this.ala.a(indentWidth, printDocument.ExpandFarColumn);
+				if (printDocument.FitColumns == FitColumnsMode.SizingColumns)
+				{
+					this.ala.oq[0].cje(bounds.Width);
+				}
+			}
+		}
+
+		internal JNSCX CreatePrintHeaderLayout(Graphics graphics, GridEXPrintDocument pd, JanusRow row, JanusRow nextRow, GridEXFormatStyle pageHeaderStyle)
+		{
+			int layoutLeft = 0;
+			int headerLeft = 0;
+			int indent = 0;
+			int columnSetHeaderHeight = 0;
+			int headerRowCount;
+			if (this.ajz == CellLayoutMode.SingleCell)
+			{
+				headerRowCount = 1;
+			}
+			else if (this.d())
+			{
+				headerRowCount = this.akb;
+			}
+			else
+			{
+				headerRowCount = 0;
+			}
+			Font font = this.GridEX.Font;
+			int defaultRowHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+			int tableHeaderHeight = 0;
+			JNSCX layout = new JNSCX(LayoutRowType.ColumnHeader, this);
+			if (this.q())
+			{
+				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
+				tableHeaderStyle.a(pageHeaderStyle.a());
+				tableHeaderHeight = JNSCK.a(tableHeaderStyle.cjo(this.GridEX.Font).GetHeight(graphics)) + 2;
+				if (tableHeaderHeight < this.GridEX.aj().Height + 2)
+				{
+					tableHeaderHeight = this.GridEX.aj().Height + 2;
+				}
+				tableHeaderHeight += 2;
+				layout.azz += tableHeaderHeight;
+			}
+			int[] rowHeights = new int[headerRowCount];
+			for (int i = 0; i < headerRowCount; i++)
+			{
+				rowHeights[i] = defaultRowHeight;
+				for (int j = 0; j < this.ala.c; j++)
+				{
+					JNSS page = this.ala.oq[j];
+					for (int k = 0; k < page.a(); k++)
+					{
+						JNSR cell = page.a(i, k);
+						if (cell != null && cell.b + cell.d - 1 == i && cell.a == k)
+						{
+							int cellHeight;
+							if (cell.oj.HeaderStyle != null)
+							{
+								GridEXFormatStyle headerStyle = pageHeaderStyle.a(cell.oj.HeaderStyle);
+								cellHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+								if (headerStyle != pageHeaderStyle)
+								{
+									headerStyle.cjq();
+								}
+							}
+							else
+							{
+								cellHeight = defaultRowHeight;
+							}
+							if (cell.d > 1)
+							{
+								int spannedHeight = 0;
+								for (int l = cell.b; l < cell.b + cell.d - 1; l++)
+								{
+									spannedHeight += rowHeights[l];
+								}
+								cellHeight -= spannedHeight;
+							}
+							if (cellHeight > rowHeights[i])
+							{
+								rowHeights[i] = cellHeight + 4;
+							}
+							k += cell.c - 1;
+						}
+					}
+				}
+				layout.azz += rowHeights[i];
+			}
+			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+			{
+				columnSetHeaderHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akj;
+				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
+				{
+					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
+					{
+						GridEXFormatStyle headerStyle = pageHeaderStyle.a(gridEXColumnSet.HeaderStyle);
+						int setHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akj;
+						if (setHeight > columnSetHeaderHeight)
+						{
+							columnSetHeaderHeight = setHeight;
+						}
+						if (headerStyle != pageHeaderStyle)
+						{
+							headerStyle.cjq();
+						}
+					}
+				}
+				columnSetHeaderHeight += 4;
+				layout.azz += columnSetHeaderHeight;
+			}
+			if (row == null || nextRow == null)
+			{
+				layout.c = tableHeaderHeight;
+				indent = this.b(pd.PrintHierarchical);
+				headerLeft = layout.baa;
+				if (this.e())
+				{
+					indent += this.RowHeaderWidth;
+					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.azz - tableHeaderHeight);
+					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					layout.azw.Add(rowHeaderItem);
+					layout.baa += indent;
+					indent = 0;
+				}
+			}
+			else if (row is JanusGroupRow)
+			{
+				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				layoutLeft = layout.baa;
+				headerLeft = layout.baa;
+				if (this.e())
+				{
+					indent += this.RowHeaderWidth;
+					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.azz - tableHeaderHeight);
+					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					layout.azw.Add(rowHeaderItem);
+					layout.baa += indent;
+					indent = 0;
+				}
+			}
+			else
+			{
+				indent = this.a(layout, row, false, pd.PrintHierarchical);
+				layoutLeft = layout.baa;
+				headerLeft = layout.baa;
+				if (this.e())
+				{
+					indent += this.RowHeaderWidth;
+					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.azz - tableHeaderHeight);
+					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					layout.azw.Add(rowHeaderItem);
+					layout.baa += indent;
+					indent = 0;
+				}
+			}
+			layout.c = tableHeaderHeight;
+			foreach (JNSCY existingItem in layout.azw)
+			{
+				existingItem.bao = 0;
+			}
+			int pageLeft = layout.baa;
+			int pendingIndent = indent;
+			int headerTop = layout.c;
+			for (int pageIndex = 0; pageIndex < this.ala.c; pageIndex++)
+			{
+				layout.c = headerTop;
+				JNSS page = this.ala.oq[pageIndex];
+				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
+				{
+					layout.azz = columnSetHeaderHeight;
+					layout.baa = pageLeft;
+					GridEXColumnSet previousColumnSet = null;
+					for (int m = 0; m < page.a(); m++)
+					{
+						GridEXColumnSet columnSet = page.a(m);
+						if (columnSet != previousColumnSet)
+						{
+							previousColumnSet = columnSet;
+							int columnSetWidth = page.a(columnSet) + pendingIndent;
+							Rectangle columnSetBounds = new Rectangle(layout.baa, layout.c, columnSetWidth, layout.azz);
+							JNSCY columnSetItem = new JNSCY(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
+							columnSetItem.bao = pageIndex;
+							layout.baa += columnSetWidth;
+							if (pendingIndent != 0)
+							{
+								columnSetItem.baw = pendingIndent;
+								pendingIndent = 0;
+							}
+							columnSetItem.bbh = columnSet;
+							layout.azw.Add(columnSetItem);
+						}
+					}
+					layout.c += layout.azz;
+				}
+				for (int rowIndex = 0; rowIndex < headerRowCount; rowIndex++)
+				{
+					layout.azz = rowHeights[rowIndex];
+					if (pageIndex == 0)
+					{
+						pendingIndent = indent;
+					}
+					else
+					{
+						pendingIndent = 0;
+					}
+					layout.baa = pageLeft;
+					for (int columnIndex = 0; columnIndex < page.a(); columnIndex++)
+					{
+						JNSR cell = page.a(rowIndex, columnIndex);
+						if (cell != null && cell.b == rowIndex && cell.a == columnIndex)
+						{
+							int cellWidth = page.cjd(cell.a, cell.a + cell.c - 1) + pendingIndent;
+							int cellHeight = 0;
+							if (cell.d > 1)
+							{
+								for (int l = cell.b; l < cell.b + cell.d; l++)
+								{
+									cellHeight += rowHeights[l];
+								}
+							}
+							else
+							{
+								cellHeight = layout.azz;
+							}
+							Rectangle bounds = new Rectangle(layout.baa, layout.c, cellWidth, cellHeight);
+							JNSCY headerItem = new JNSCY(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
+							headerItem.bao = pageIndex;
+							layout.baa += headerItem.bav.Width;
+							if (pendingIndent != 0)
+							{
+								headerItem.baw = pendingIndent;
+								pendingIndent = 0;
+							}
+							layout.azw.Add(headerItem);
+						}
+						else if (cell == null)
+						{
+							int emptyWidth = page.cjd(columnIndex, columnIndex) + pendingIndent;
+							int emptyHeight = layout.azz;
+							Rectangle emptyBounds = new Rectangle(layout.baa, layout.c, emptyWidth, emptyHeight);
+							JNSCY emptyItem = new JNSCY(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
+							emptyItem.bao = pageIndex;
+							layout.baa += emptyItem.bav.Width;
+							if (pendingIndent != 0)
+							{
+								emptyItem.baw = pendingIndent;
+								pendingIndent = 0;
+							}
+							layout.azw.Add(emptyItem);
+						}
+						else
+						{
+							if (cell.b != rowIndex)
+							{
+								layout.baa += page.cjd(columnIndex, columnIndex) + pendingIndent;
+							}
+							pendingIndent = 0;
+						}
+					}
+					layout.c += layout.azz;
+				}
+				if (this.q())
+				{
+					int tableHeaderLeft = 0;
+					if (pageIndex == 0)
+					{
+						tableHeaderLeft = headerLeft;
+					}
+					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.baa - tableHeaderLeft, tableHeaderHeight);
+					JNSCY tableHeaderItem = new JNSCY(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
+					tableHeaderItem.bao = pageIndex;
+					layout.azw.Add(tableHeaderItem);
+				}
+				pageLeft = 0;
+			}
+			layout.d = 0;
+			layout.baa = layoutLeft;
+			layout.azz = layout.c;
+			layout.a(new Point(0, 0));
+			return layout;
+		}
+	}
+}

@@ -1,0 +1,697 @@
+using System;
+using System.Drawing;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX
+{
+    #region GridEXTable Class
+	/// <summary>
+	/// Detailles the state of a Table element ( without its data). 
+	/// </summary>
+    public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
+	{
+		#region Internal Methods
+		internal JNSCX GenerateRowLayout(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
+			JanusRow jdrw, GridEXFormatStyle formatStyle)
+		{
+			int startX = 0;
+
+			int colSets;
+
+            if (ajz == CellLayoutMode.UseColumns)
+                colSets = 1;
+            else
+                colSets = akb;
+
+			Font docFont = GridEX.Font;
+			int PRETXTHeight = 0;
+			Size sz = GridEX.aj();
+			PRETXTHeight = sz.Height;
+
+			int[] maxHS = new int[colSets];
+
+			JNSCY litem;
+			JNSCX layi = new JNSCX(LayoutRowType.DataRow, this);
+
+			// Estimate max sizes.
+            if (aku == -1)
+            {
+                GridEXFormatStyle rs = formatStyle.a(row.RowStyle);
+                GridEXFormatStyle rsn = rs.a(row.a());
+                Font maxHsf = rsn.cjo(docFont);
+
+                int p = JNSCK.a(maxHsf.GetHeight(grx)) + 2;
+
+                for (int i = 0; i < colSets; i++)
+                {
+                    maxHS[i] = p;
+
+                    for (int j = 0; j < ala.c; j++)
+                    {
+                    	JNSS fInf = ala.oq[j];
+
+                        for (int k = 0; k < fInf.a(); k++)
+                        {
+                            JNSR info = fInf.a(i, k);
+                            if (info == null || info.b + info.d - 1 != i || info.a != k)
+                                continue;
+                            GridEXColumn column = info.oj;
+                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+
+                            int t = p;
+
+                            if (column.ColumnType == ColumnType.BoundImage)
+                            {
+                                Size imageSize = row.Cells[column.Index].ImageSize;
+                                if (imageSize.IsEmpty)
+                                {
+                                    if (column.BoundImageSize != Size.Empty)
+                                    {
+                                        imageSize = column.BoundImageSize;
+                                        t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                    }
+                                    else
+                                    {
+                                        Image inObj1 = row.Cells[column.Index].Value as Image;
+                                        if (inObj1 != null)
+                                        {
+                                            imageSize = inObj1.Size;
+                                            t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    imageSize = row.Cells[column.Index].ImageSize;
+                                    t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                }
+                            }
+                            else if (column.ColumnType == ColumnType.Link ||
+                                column.ColumnType == ColumnType.Text ||
+                                column.ColumnType == ColumnType.ImageAndText)
+                            {
+                                GridEXFormatStyle linkTwoStyles = rsn.a(column.CellStyle);
+                                GridEXFormatStyle printStyles = linkTwoStyles.a(row.Cells[column.Index].a());
+                                GridEXFormatStyle fs = printStyles.a(row.Cells[column.Index].FormatStyle);
+
+                                Font f = fs.cjo(docFont);
+
+                                if (f != maxHsf || column.WordWrap)
+                                {
+                                    JNSBO sbrush = column.a(fs, false);
+                                    t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    sbrush.clb();
+                                }
+
+                                if (column.ColumnType == ColumnType.ImageAndText &&
+                                    t < PRETXTHeight)
+                                    t = PRETXTHeight;
+                                t += column.TopMargin + column.BottomMargin;
+
+                                if (fs != printStyles)
+                                    fs.cjq();
+                                if (printStyles != linkTwoStyles)
+                                    printStyles.cjq();
+                                if (linkTwoStyles != rsn)
+                                    linkTwoStyles.cjq();
+                            }
+                            else if (column.ColumnType == ColumnType.Image)
+                            {
+                                t = PRETXTHeight + column.TopMargin + column.BottomMargin;
+                            }
+                            else if (column.ColumnType == ColumnType.CheckBox)
+                            {
+                                t = 14 + column.TopMargin + column.BottomMargin;
+                            }
+
+                            if (column.m > 1 && colSets > 1)
+                            {
+                                int unw = 0;
+                                for (int inx = column.j; inx < column.j + column.m - 1; inx++)
+                                    unw += maxHS[inx];
+                                t -= unw;
+                            }
+
+                            if (t > maxHS[i])
+                                maxHS[i] = t;
+                        }
+                    }
+
+                    if (maxHS[i] < PRETXTHeight + 2)
+                        maxHS[i] = PRETXTHeight + 2;
+
+                    maxHS[i] += 2;
+
+                    layi.azz += maxHS[i];
+                }
+
+                if (rsn != rs)
+                    rsn.cjq();
+                if (rs != formatStyle)
+                    rs.cjq();
+            }
+            else
+            {
+                for (int i = 0; i < colSets; i++)
+                {
+                    maxHS[i] = aku;
+                }
+
+                layi.azz = colSets * aku;
+            }
+
+            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+
+            foreach (JNSCY ll in layi.azw)
+                ll.bao = 0;
+
+            int count = layi.azw.Count;
+            int rowStartX = layi.baa;
+            int rowStartY = layi.c;
+            int previewHeight = 0;
+
+            for (int setIndex = 0; setIndex < ala.c; setIndex++)
+            {
+                layi.c = rowStartY;
+                JNSS fInf = ala.oq[setIndex];
+
+                for (int i = 0; i < colSets; i++)
+                {
+                    layi.azz = maxHS[i];
+                    layi.baa = rowStartX;
+
+                    for (int k = 0; k < fInf.a(); k++)
+                    {
+                        JNSR info = fInf.a(i, k);
+                        if (info != null && info.b == i && info.a == k)
+                        {
+                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+                            int cellHeight = 0;
+                            if (info.d > 1)
+                            {
+                                for (int r = info.b; r < info.b + info.d; r++)
+                                    cellHeight += maxHS[r];
+                            }
+                            else
+                                cellHeight = maxHS[i];
+
+                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            litem = new JNSCY(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem.bao = setIndex;
+                            litem.a(info.oj);
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            {
+                                litem.bar = BorderFlags.Right;
+
+                                if (layi.baa == 0)
+                                    litem.bar |= BorderFlags.Left;
+                            }
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                                litem.bar |= BorderFlags.Bottom;
+
+                            layi.baa += litem.bav.Width;
+
+                            layi.azw.Add(litem);
+                        }
+                        else if (info == null)
+                        {
+                            int emptyWidth = fInf.cjd(k, k);
+                            int emptyHeight = layi.azz;
+                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            litem = new JNSCY(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
+                            litem.bao = setIndex;
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            {
+                                litem.bar = BorderFlags.Right;
+
+                                if (layi.baa == 0)
+                                    litem.bar |= BorderFlags.Left;
+                            }
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                                litem.bar |= BorderFlags.Bottom;
+
+                            layi.baa += litem.bav.Width;
+
+                            layi.azw.Add(litem);
+                        }
+                        else if (info.b != i)
+                        {
+                            layi.baa += fInf.cjd(k, k);
+                        }
+                    }
+
+                    layi.c += layi.azz;
+                }
+
+                layi.d = layi.baa - 1;
+
+			    // PreviewRow
+                if (row.PreviewRowVisible)
+                {
+                    string previewRowText = row.PreviewRowText;
+                    if (previewRowText.Length > 0)
+                    {
+                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
+                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        if (aly != null)
+                        {
+                            GridEXFormatStyle tps = printStyles.a(aly);
+                            printStyles.cjq();
+                            printStyles = tps;
+                        }
+
+                        int prevs = layi.d - rowStartX;
+
+                        int previewSize = akc + 2;
+
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            previewSize++;
+
+                        prevs -= previewSize;
+
+                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
+                        litem.bao = setIndex;
+                        JNSBO dummy = litem.a(formatStyle, false);
+                        dummy.b(true);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+
+                        prevs += previewSize + 1;
+
+                        if (setIndex == 0)
+                        {
+                            string pStr = global::a.ciu("ᓁ");
+                            for (int line = 1; line < akg; line++)
+                                pStr += global::a.ciu("ᑳᑶᓁ");
+
+                            layi.azz = (int)pTextSize.Height;
+
+                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+
+                            if (layi.azz > hR)
+                                layi.azz = hR;
+
+                            layi.azz += 6;
+
+                            previewHeight = layi.azz;
+                        }
+                        else
+                            layi.azz = previewHeight;
+
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.azz);
+
+                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
+                        litem.bao = setIndex;
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        {
+                            litem.bar = BorderFlags.Right;
+
+                            if (count == 0 || setIndex != 0)
+                                litem.bar |= BorderFlags.Left;
+                        }
+
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            litem.bar |= BorderFlags.Bottom;
+
+                        layi.baa += litem.bav.Width;
+
+                        litem.baw = akc;
+                        litem.bax = 2;
+                        litem.bay = 2;
+                        litem.baz = 2;
+
+                        layi.azw.Add(litem);
+
+                        if (setIndex == 0)
+                        {
+                            for (int lx = 0; lx < count; lx++)
+                            {
+                                ((JNSCY)layi.azw[lx]).bav.Height += layi.azz;
+                            }
+                        }
+
+                        foreach (JNSCY v in layi.azw)
+                        {
+                            if (v.bbe == LayoutItemType.Cell && v.bav.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                                v.k = false;
+                        }
+
+                        if (printStyles != rowSecStyle)
+                            printStyles.cjq();
+                        if (rowSecStyle != rowStyles)
+                            rowSecStyle.cjq();
+                        if (rowStyles != formatStyle)
+                            rowStyles.cjq();
+
+                        layi.c += layi.azz;
+                    }
+                }
+
+                rowStartX = 0;
+            }
+
+            layi.d = 0;
+            layi.baa = startX;
+            layi.azz = layi.c;
+
+			layi.a(new Point(0, 0));
+
+			return layi;
+		}
+
+		internal JNSCX GenerateRowLayoutFromCellStyles(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
+			JanusRow jdrw, GridEXFormatStyle formatStyle)
+		{
+			int startX = 0;
+
+			int colSets;
+
+            if (ajz == CellLayoutMode.UseColumns)
+                colSets = 1;
+            else
+                colSets = akb;
+
+			Font docFont = GridEX.Font;
+			int PRETXTHeight = 0;
+			Size sz = GridEX.aj();
+			PRETXTHeight = sz.Height;
+
+			int[] maxHS = new int[colSets];
+
+			JNSCY litem;
+			JNSCX layi = new JNSCX(LayoutRowType.DataRow, this);
+
+			// Estimate max sizes.
+            if (aku == -1)
+            {
+                for (int i = 0; i < colSets; i++)
+                {
+                    maxHS[i] = -1;
+
+                    for (int j = 0; j < ala.c; j++)
+                    {
+                    	JNSS fInf = ala.oq[j];
+
+                        for (int k = 0; k < fInf.a(); k++)
+                        {
+                            JNSR info = fInf.a(i, k);
+                            if (info == null || info.b + info.d - 1 != i || info.a != k)
+                                continue;
+                            GridEXColumn column = info.oj;
+
+                            int t = -1;
+
+                            if (column.ColumnType == ColumnType.BoundImage)
+                            {
+                                Size imageSize = row.Cells[column.Index].ImageSize;
+                                if (imageSize.IsEmpty)
+                                {
+                                    if (column.BoundImageSize != Size.Empty)
+                                    {
+                                        imageSize = column.BoundImageSize;
+                                        t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                    }
+                                    else
+                                    {
+                                        Image inObj1 = row.Cells[column.Index].Value as Image;
+                                        if (inObj1 != null)
+                                        {
+                                            imageSize = inObj1.Size;
+                                            t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    imageSize = row.Cells[column.Index].ImageSize;
+                                    t = imageSize.Height + column.TopMargin + column.BottomMargin;
+                                }
+                            }
+                            else if (column.ColumnType == ColumnType.Link ||
+                                column.ColumnType == ColumnType.Text ||
+                                column.ColumnType == ColumnType.ImageAndText)
+                            {
+                                GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.oj]);
+                                Font f = fs.cjo(docFont);
+
+                                JNSBO sbrush = column.a(fs, false);
+                                t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                sbrush.clb();
+
+                                if (column.ColumnType == ColumnType.ImageAndText &&
+                                    t < PRETXTHeight)
+                                    t = PRETXTHeight;
+                                t += column.TopMargin + column.BottomMargin;
+                            }
+                            else if (column.ColumnType == ColumnType.Image)
+                            {
+                                t = PRETXTHeight + column.TopMargin + column.BottomMargin;
+                            }
+                            else if (column.ColumnType == ColumnType.CheckBox)
+                            {
+                                t = 14 + column.TopMargin + column.BottomMargin;
+                            }
+
+                            if (column.m > 1 && colSets > 1)
+                            {
+                                int unw = 0;
+                                for (int inx = column.j; inx < column.j + column.m - 1; inx++)
+                                    unw += maxHS[inx];
+                                t -= unw;
+                            }
+
+                            if (t > maxHS[i])
+                                maxHS[i] = t;
+                        }
+                    }
+
+                    if (maxHS[i] < PRETXTHeight + 2)
+                        maxHS[i] = PRETXTHeight + 2;
+
+                    maxHS[i] += 2;
+
+                    layi.azz += maxHS[i];
+                }
+            }
+            else
+            {
+                for (int i = 0; i < colSets; i++)
+                {
+                    maxHS[i] = aku;
+                }
+
+                layi.azz = colSets * aku;
+            }
+
+            this.a(layi, row.a(), true, printDocument.PrintHierarchical);
+
+            foreach (JNSCY ll in layi.azw)
+                ll.bao = 0;
+
+            int count = layi.azw.Count;
+            int rowStartX = layi.baa;
+            int rowStartY = layi.c;
+            int previewHeight = 0;
+
+            for (int setIndex = 0; setIndex < ala.c; setIndex++)
+            {
+                layi.c = rowStartY;
+                JNSS fInf = ala.oq[setIndex];
+
+                for (int i = 0; i < colSets; i++)
+                {
+                    layi.azz = maxHS[i];
+                    layi.baa = rowStartX;
+
+                    for (int k = 0; k < fInf.a(); k++)
+                    {
+                        JNSR info = fInf.a(i, k);
+                        if (info != null && info.b == i && info.a == k)
+                        {
+                            int w1 = fInf.cjd(info.a, info.a + info.c - 1);
+                            int cellHeight = 0;
+                            if (info.d > 1)
+                            {
+                                for (int r = info.b; r < info.b + info.d; r++)
+                                    cellHeight += maxHS[r];
+                            }
+                            else
+                                cellHeight = maxHS[i];
+
+                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            litem = new JNSCY(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem.bao = setIndex;
+                            litem.a(info.oj);
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            {
+                                litem.bar = BorderFlags.Right;
+
+                                if (layi.baa == 0)
+                                    litem.bar |= BorderFlags.Left;
+                            }
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                                litem.bar |= BorderFlags.Bottom;
+
+                            layi.baa += litem.bav.Width;
+
+                            layi.azw.Add(litem);
+                        }
+                        else if (info == null)
+                        {
+                            int emptyWidth = fInf.cjd(k, k);
+                            int emptyHeight = layi.azz;
+                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            litem = new JNSCY(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
+                            litem.bao = setIndex;
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            {
+                                litem.bar = BorderFlags.Right;
+
+                                if (layi.baa == 0)
+                                    litem.bar |= BorderFlags.Left;
+                            }
+
+                            if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                                litem.bar |= BorderFlags.Bottom;
+
+                            layi.baa += litem.bav.Width;
+
+                            layi.azw.Add(litem);
+                        }
+                        else if (info.b != i)
+                        {
+                            layi.baa += fInf.cjd(k, k);
+                        }
+                    }
+
+                    layi.c += layi.azz;
+                }
+
+                layi.d = layi.baa - 1;
+
+			    // PreviewRow
+                if (row.RowType == RowType.Record && row.PreviewRowVisible)
+                {
+                    string previewRowText = row.PreviewRowText;
+                    if (previewRowText.Length > 0)
+                    {
+                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
+                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        if (aly != null)
+                        {
+                            GridEXFormatStyle tps = printStyles.a(aly);
+                            printStyles.cjq();
+                            printStyles = tps;
+                        }
+
+                        int prevs = layi.d - rowStartX;
+
+                        int previewSize = akc + 2;
+
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                            previewSize++;
+
+                        prevs -= previewSize;
+
+                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
+                        litem.bao = setIndex;
+                        JNSBO dummy = litem.a(formatStyle, false);
+                        dummy.b(true);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+
+                        prevs += previewSize + 1;
+
+                        if (setIndex == 0)
+                        {
+                            string pStr = global::a.ciu("ᓁ");
+                            for (int line = 1; line < akg; line++)
+                                pStr += global::a.ciu("ᑳᑶᓁ");
+
+                            layi.azz = (int)pTextSize.Height;
+
+                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+
+                            if (layi.azz > hR)
+                                layi.azz = hR;
+
+                            layi.azz += 6;
+
+                            previewHeight = layi.azz;
+                        }
+                        else
+                            layi.azz = previewHeight;
+
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.azz);
+
+                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
+                        litem.bao = setIndex;
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
+                        {
+                            litem.bar = BorderFlags.Right;
+
+                            if (count == 0 || setIndex != 0)
+                                litem.bar |= BorderFlags.Left;
+                        }
+
+                        if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
+                            litem.bar |= BorderFlags.Bottom;
+
+                        layi.baa += litem.bav.Width;
+
+                        litem.baw = akc;
+                        litem.bax = 2;
+                        litem.bay = 2;
+                        litem.baz = 2;
+
+                        layi.azw.Add(litem);
+
+                        if (setIndex == 0)
+                        {
+                            for (int lx = 0; lx < count; lx++)
+                            {
+                                ((JNSCY)layi.azw[lx]).bav.Height += layi.azz;
+                            }
+                        }
+
+                        foreach (JNSCY v in layi.azw)
+                        {
+                            if (v.bbe == LayoutItemType.Cell && v.bav.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                                v.k = false;
+                        }
+
+                        if (printStyles != rowSecStyle)
+                            printStyles.cjq();
+                        if (rowSecStyle != rowStyles)
+                            rowSecStyle.cjq();
+                        if (rowStyles != formatStyle)
+                            rowStyles.cjq();
+
+                        layi.c += layi.azz;
+                    }
+                }
+
+                rowStartX = 0;
+            }
+
+            layi.d = 0;
+            layi.baa = startX;
+            layi.azz = layi.c;
+
+			layi.a(new Point(0, 0));
+
+			return layi;
+		}
+		#endregion
+	}
+    #endregion
+}

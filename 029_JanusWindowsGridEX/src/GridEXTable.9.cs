@@ -1,0 +1,816 @@
+using System;
+using System.ComponentModel;
+using System.Text;
+using Janus.Windows.GridEX.Data;
+using System.Drawing;
+using Janus.Data;
+using Janus.Windows.GridEX.Internal;
+using System.ComponentModel.Design.Serialization;
+using System.ComponentModel.Design;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.GridEX
+{
+	#region GridEXTable
+
+	/// <summary>
+	/// Represents a table definition for <see cref="Janus.Windows.GridEX.GridEX"/> control.
+	/// </summary>
+	public partial class GridEXTable : Janus.Data.JanusTableBase, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport
+	{
+		/// <summary>
+		/// Indicates whether columns that belongs to the table should be hidden when groupping by them.
+		/// </summary>
+		[Description("Indicates whether columns that belongs to the table should be hidden when groupping by them.")]
+		[DefaultValue(InheritableBoolean.Default)]
+		public InheritableBoolean HideColumnsWhenGrouped
+		{
+			get { return this.alb; }
+			set 
+			{
+				if (this.alb != value)
+				{
+					this.alb = value;
+					this.OnTableLayoutChanged();
+				}
+			}
+		}
+
+		internal bool IsHideColumnsWhenGrouped
+		{
+			get 
+			{
+				if (this.HideColumnsWhenGrouped == InheritableBoolean.Default)
+				{
+					if (this.GridEX != null)
+						return this.GridEX.IsHideColumnsWhenGrouped;
+				}
+				else 
+					if (this.HideColumnsWhenGrouped == InheritableBoolean.True)
+						return true;
+				return false;
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether columns should be hidden when the user drops them out of the control.
+		/// </summary>
+		[Description("Indicates whether columns should be hidden when the user drops them out of the control.")]
+		[DefaultValue(InheritableBoolean.Default)]
+		public InheritableBoolean AllowRemoveColumns
+		{
+			get { return this.alc; }
+			set 
+			{ 
+				if(!Enum.IsDefined(typeof(InheritableBoolean), value))
+					throw new InvalidEnumArgumentException();
+				this.alc = value;
+			}
+		}
+
+		internal bool IsAllowRemoveColumns
+		{
+			get 
+			{
+				switch (this.AllowRemoveColumns)
+				{
+					case InheritableBoolean.True:
+						return true;
+					case InheritableBoolean.False:
+						return false;
+				}
+
+				if (this.GridEX != null)
+					return this.GridEX.IsAllowRemoveColumns;
+				return false;
+			}
+		}
+
+		internal GroupTotals IsGroupTotals
+		{
+			get
+			{
+				return this.GroupTotals == GroupTotals.Default ?
+					this.GridEX == null ? GroupTotals.Never : this.GridEX.GroupTotals :
+					this.GroupTotals;
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether groups should be collapsed or expanded when groups are calculated.
+		/// </summary>
+		[Description("Indicates whether groups should be collapsed or expanded when groups are calculated.")]
+		[DefaultValue(GroupMode.Default)]
+		public GroupMode GroupMode
+		{
+			get 
+			{
+				return JNSEB.Convert(base.BaseGroupMode);
+			}
+			set 
+			{ 
+				base.BaseGroupMode = JNSEB.Convert(value);
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether groups can be expanded and collapsed.
+		/// </summary>
+		[Description("Indicates whether groups can be expanded and collapsed.")]
+		[DefaultValue(InheritableBoolean.Default)]
+		public InheritableBoolean ExpandableGroups
+		{
+			get { return this.ald; }
+			set 
+			{ 
+				if(!Enum.IsDefined(typeof(InheritableBoolean), value))
+					throw new InvalidEnumArgumentException();
+
+				if (this.ald != value)
+				{
+                    this.ald = value;
+					this.OnTableLayoutChanged();
+				}
+			}
+		}
+       
+		#region Metodos utilitarios
+
+		#region Layout - Calculo del alto.
+
+		internal Internal.JNSCX GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		{
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			Font gridFont = GridEX.Font;
+			int minLines = 0;
+
+			minLines = GridEX.GetDefaultFontSize().Height;
+
+			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
+			int[] rowHeights = new int[rowCount];
+			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.TotalRow, this);
+			if (this.aku == -1)
+			{
+				GridEXFormatStyle headerFormatStyle = defaultStyle.GetFormatStyle(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				Font rowFont = rowFormatStyle.GetFont(gridFont);
+				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+
+				// se calcula cual es el alto mínimo de cada fila de celdas.
+				// también se calcula cuál es la altura máxima de una fila.
+				for (int index = 0; index < rowCount; index++)
+				{
+					rowHeights[index] = rowHeight;
+					for (int col = 0; col < this.ala.LevelCount; col++)
+					{
+						JNSS lvlLayout = this.ala.Levels[col];
+						for (int i = 0; i < lvlLayout.Count; i++)
+						{
+							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+							if(jnsr == null)
+								continue;
+							if (jnsr.RLineIndex + jnsr.RLineSpan - 1 == index && jnsr.ColumnIndex == i)
+							{
+								GridEXColumn column = jnsr.Column;
+								int cellHeight = rowHeight;
+								if (column.ColumnType == ColumnType.BoundImage)
+								{
+									if (gridRow.Cells[column.Index].ImageSize.IsEmpty)
+									{
+										if (column.BoundImageSize != Size.Empty)
+											cellHeight = column.BoundImageSize.Height + column.TopMargin + column.BottomMargin;
+										else
+											if (gridRow.Cells[column.Index].Value is Image)
+												cellHeight = (gridRow.Cells[column.Index].Value as Image).Size.Height + column.TopMargin + column.BottomMargin;
+									}
+									else
+										cellHeight = gridRow.Cells[column.Index].ImageSize.Height + column.TopMargin + column.BottomMargin;
+								}
+								else if (column.ColumnType == ColumnType.Link || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
+								{
+									GridEXFormatStyle columnsHeaderFormatStyle = rowFormatStyle.GetFormatStyle(column.CellStyle);
+									GridEXFormatStyle columnFormatStyle = columnsHeaderFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].ApplyFormatStyle());
+									GridEXFormatStyle cellFormatStyle = columnFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+
+									Font cellFont = cellFormatStyle.GetFont(gridFont);
+
+									// Calcula el alto del texto.
+									if (cellFont != rowFont || column.WordWrap)
+									{
+										Internal.JNSBO draw = column.GetTextDrawParams(cellFormatStyle, false);
+										cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
+											column.MinLines, column.MaxLines);
+										draw.Free();
+									}
+
+									if (column.ColumnType == ColumnType.ImageAndText)
+									{
+										if (cellHeight < minLines)
+											cellHeight = minLines;
+									}
+
+
+									// Calcula el alto del borde y de los márgenes
+									cellHeight += column.TopMargin + column.BottomMargin;
+
+									// Libera los recursos si es necesario.
+									if (cellFormatStyle != columnFormatStyle)
+										cellFormatStyle.Free();
+									if (columnFormatStyle != columnsHeaderFormatStyle)
+										columnFormatStyle.Free();
+									if (columnsHeaderFormatStyle != rowFormatStyle)
+										columnsHeaderFormatStyle.Free();
+								}
+								else if (column.ColumnType == ColumnType.Image)
+								{
+									cellHeight = minLines + column.TopMargin + column.BottomMargin;
+								}
+								else if (column.ColumnType == ColumnType.CheckBox)
+								{
+									cellHeight = 14 + column.TopMargin + column.BottomMargin;
+								}
+
+								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
+								if (column.ColumnSpan > 1)
+								{
+									int extra = 0;
+									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+										extra += rowHeights[j];
+									cellHeight -= extra;
+								}
+
+								if (cellHeight > rowHeights[index])
+									rowHeights[index] = cellHeight;
+							}
+						}
+					}
+
+					// Verifica que la altura mínima sea aceptada
+					if (rowHeights[index] < minLines + 2)
+						rowHeights[index] = minLines + 2;
+
+					// agrega el margen al alto de las celdas.
+					rowHeights[index] += 2;
+
+					total.DetailAreaHeight += rowHeights[index];
+				}
+
+				// Libera los resursos.
+				if (rowFormatStyle != headerFormatStyle)
+					rowFormatStyle.Free();
+				if (headerFormatStyle != defaultStyle)
+					headerFormatStyle.Free();
+			}
+			else
+			{
+				for (int index = 0; index < rowCount; index++)
+					rowHeights[index] = this.aku;
+				total.DetailAreaHeight = rowCount * this.aku;
+			}
+
+			// Borde de la izquierda de la tabla.
+			int bottomWidth = 0;
+			int start = 0;
+			int extraright = 0;
+
+			if (dataRow == null)
+			{
+				// El ancho del cuerpo de la tabla.
+				total.DetailAreaHeight += 4; 
+				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				start = total.BodyStartX;
+				total.DetailAreaHeight -= 4;
+				total.Y += 4;
+
+				// Agrega el borde izquierdo de la tabla.
+				if(IsRowHeaderVisible)
+				{
+					extraright += this.RowHeaderWidth;
+					JNSCY item = new JNSCY(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					total.LayoutItems.Add(item);
+					total.BodyStartX += extraright;
+					extraright = 0;
+				}
+			}
+			else
+			{
+				total.DetailAreaHeight += 4;
+				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
+				start = total.BodyStartX;
+				total.DetailAreaHeight -= 4;
+				total.Y += 4;
+
+				// Agrega el borde izquierdo de la tabla.
+				if(IsRowHeaderVisible)
+				{
+					extraright += this.RowHeaderWidth;
+					JNSCY item = new JNSCY(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					total.LayoutItems.Add(item);
+					total.BodyStartX += extraright;
+					extraright = 0;
+				}
+			}
+
+			foreach (JNSCY item in total.LayoutItems)
+				item.RowIndex = 0;
+
+			// Cuerpo de la tabla.
+			{
+				int rowStartVar = total.BodyStartX;
+				int rowHeadersGap = extraright;
+
+				// Cuerpo de la tabla.
+				int totalH = total.Y;
+
+				#region Calculo de la posición de las celdas
+				for (int col = 0; col < this.ala.LevelCount; col++)
+				{
+					total.Y = totalH;
+					JNSS lvlLayout = this.ala.Levels[col];
+					Rectangle bounds = new Rectangle(start, total.Y - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
+					start = 0;
+
+					JNSCY layout = new JNSCY(LayoutItemType.TotalRowSeparator, total, null, bounds);
+					layout.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					layout.RowIndex = col;
+					total.LayoutItems.Add(layout);
+
+					for (int index = 0; index < rowCount; index++)
+					{
+						total.DetailAreaHeight = rowHeights[index];
+						
+						if (col == 0)
+							extraright = rowHeadersGap;
+						else
+							extraright = 0;
+
+						total.BodyStartX = rowStartVar;
+
+						for (int i = 0; i < lvlLayout.Count; i++)
+						{
+							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+
+							if (jnsr != null && jnsr.RLineIndex == index && jnsr.ColumnIndex == i)
+							{
+								int bw = lvlLayout.GetMinReferenceAreaAllocation(jnsr.ColumnIndex, jnsr.ColumnIndex + jnsr.ColumnSpan - 1) +
+									extraright;
+								int bh = 0;
+								if (jnsr.RLineSpan > 1)
+								{
+									for (int k = jnsr.RLineIndex; k < jnsr.RLineIndex + jnsr.RLineSpan; k++)
+										bh += rowHeights[k];
+								}
+								else
+									bh = rowHeights[index];
+
+								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								layout = new JNSCY(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
+								layout.RowIndex = col;
+								layout.LoadColorBorderThikness(jnsr.Column);
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
+								{
+									layout.Borders = BorderFlags.Right;
+									if (total.BodyStartX == 0)
+										layout.Borders |= BorderFlags.Left;
+								}
+
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+									layout.Borders |= BorderFlags.Bottom;
+
+								total.BodyStartX += layout.Bounds.Width;
+								if (extraright != 0)
+								{
+									layout.ExtraAtLeft = extraright;
+									extraright = 0;
+								}
+								total.LayoutItems.Add(layout);
+							}
+							else if (jnsr == null)
+							{
+								int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
+								int bh = total.DetailAreaHeight;
+
+								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								layout = new JNSCY(LayoutItemType.EmptyCell, total, null, bounds);
+								layout.RowIndex = col;
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
+								{
+									layout.Borders = BorderFlags.Right;
+									if (total.BodyStartX == 0)
+										layout.Borders |= BorderFlags.Left;
+								}
+
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+									layout.Borders = layout.Borders | BorderFlags.Bottom;
+								total.BodyStartX += layout.Bounds.Width;
+								if (extraright != 0)
+								{
+									layout.ExtraAtLeft = extraright;
+									extraright = 0;
+								}
+								total.LayoutItems.Add(layout);
+							}
+							else
+							{
+								if (jnsr.RLineIndex != index)
+									total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i) + extraright;
+								extraright = 0;
+							}
+						}
+
+						total.Y += total.DetailAreaHeight;
+					}
+
+					rowStartVar = 0;
+				}
+				#endregion
+				
+				total.RowIndex = 0;
+				total.BodyStartX = bottomWidth;
+				total.DetailAreaHeight = total.Y;
+				total.SetNewOrigin(new Point(0, 0));
+
+				return total;
+			}
+		}
+
+		internal JNSCX GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		{
+			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
+			Font gridFont = GridEX.Font;
+			int minLines = 0;
+
+			minLines = GridEX.GetDefaultFontSize().Height;
+
+			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
+			int[] rowHeights = new int[rowCount];
+			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.GroupTotalRow, this);
+			if (this.aku == -1)
+			{
+				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
+				Font rowFont = headerFormatStyle.GetFont(gridFont);
+				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
+								
+				// se calcula cual es el alto mínimo de cada fila de celdas.
+				// también se calcula cuál es la altura máxima de una fila.
+				for (int index = 0; index < rowCount; index++)
+				{
+					rowHeights[index] = rowHeight;
+					for (int col = 0; col < this.ala.LevelCount; col++)
+					{
+						JNSS lvlLayout = this.ala.Levels[col];
+						for (int i = 0; i < lvlLayout.Count; i++)
+						{
+							JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+							if (jnsr == null)
+								continue;
+							if (jnsr.RLineIndex + jnsr.RLineSpan - 1 == index && jnsr.ColumnIndex == i)
+							{
+								GridEXColumn column = jnsr.Column;
+								int cellHeight = rowHeight;
+								GridEXFormatStyle cellLevelFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+								Font cellFont = cellLevelFormatStyle.GetFont(gridFont);
+
+								// Calcula el alto del texto.
+								if (cellFont != rowFont || column.WordWrap)
+								{
+									Internal.JNSBO draw = column.GetTextDrawParams(cellLevelFormatStyle, false);
+									cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
+										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
+										column.MinLines, column.MaxLines);
+									draw.Free();
+								}
+
+								// Calcula el alto del borde y de los márgenes
+								cellHeight += column.TopMargin + column.BottomMargin;
+
+								// Libera los resursos.
+								if (cellLevelFormatStyle != headerFormatStyle)
+									cellLevelFormatStyle.Free();
+
+								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
+								if (column.ColumnSpan > 1)
+								{
+									int spanExtra = 0;
+									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+										spanExtra += rowHeights[j];
+									cellHeight -= spanExtra;
+								}
+
+								if (cellHeight > rowHeights[index])
+									rowHeights[index] = cellHeight;
+							}
+						}
+					}
+
+					// Verifica que la altura mínima sea aceptada
+					if (rowHeights[index] < minLines + 2)
+						rowHeights[index] = minLines + 2;
+
+					// agrega el margen al alto de las celdas.
+					rowHeights[index] += 2;
+
+					total.DetailAreaHeight += rowHeights[index];
+				}
+
+				// Libera los resursos.
+				if (headerFormatStyle != columnLevelFormatStyle)
+					headerFormatStyle.Free();
+				if (columnLevelFormatStyle != defaultStyle)
+					columnLevelFormatStyle.Free();
+			}
+			else
+			{
+				for (int index = 0; index < rowCount; index++)
+					rowHeights[index] = this.aku;
+				total.DetailAreaHeight = rowCount * this.aku;
+			}
+
+			// Borde de la izquierda de la tabla.
+			int bottomWidth = 0;
+			CalcTableBodyWidth(total, gridRow.Totals, false, printDocument.PrintHierarchical);
+			foreach (JNSCY item in total.LayoutItems)
+				item.RowIndex = 0;
+
+			// Calcula el ancho de todos los grupos.
+			// El ancho total es el ancho de los grupos definidos + el ancho de los niveles sin definir.
+            int productType = Groups.IndexOf(gridRow.ParentRow.Group);
+			int definedGroups = this.Groups.Count - (productType + 1);
+            var lastGroup = Groups[Groups.Count - 1];
+			if (!GroupedColumnVisible(lastGroup) && definedGroups > 0)
+				definedGroups--;
+			int extra = definedGroups * this.RowLevelGroupWidth;
+
+			// Borde de la columna izquiera de Row Header.
+			if (IsRowHeaderVisible)
+				extra += this.RowHeaderWidth;
+			if (HasHierarchy && printDocument.PrintHierarchical)
+				extra += this.HierarchicalIndentWidth;
+			int rowStartVar = total.BodyStartX;
+			int rowHeadersGap = extra;
+
+			// Cuerpo de la tabla.
+			int totalH = total.Y;
+
+			#region Calculo de la posición de las celdas
+			for (int col = 0; col < this.ala.LevelCount; col++)
+			{
+				total.Y = totalH;
+				JNSS lvlLayout = this.ala.Levels[col];
+				for (int index = 0; index < rowCount; index++)
+				{
+					total.DetailAreaHeight = rowHeights[index];
+
+					if (col == 0)
+						extra = rowHeadersGap;
+					else
+						extra = 0;
+
+					total.BodyStartX = rowStartVar;
+
+					for (int i = 0; i < lvlLayout.Count; i++)
+					{
+						JNSR jnsr = lvlLayout.GetColumnSetInfo(index, i);
+
+						if (jnsr != null && jnsr.RLineIndex == index && jnsr.ColumnIndex == i)
+						{
+							int bw = lvlLayout.GetMinReferenceAreaAllocation(jnsr.ColumnIndex, jnsr.ColumnIndex + jnsr.ColumnSpan - 1) +
+								extra;
+							int bh = 0;
+							if (jnsr.RLineSpan > 1)
+							{
+								for (int k = jnsr.RLineIndex; k < jnsr.RLineIndex + jnsr.RLineSpan; k++)
+									bh += rowHeights[k];
+							}
+							else
+								bh = rowHeights[index];
+
+							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							JNSCY layout = new JNSCY(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
+							layout.RowIndex = col;
+
+							layout.LoadColorBorderThikness(jnsr.Column);
+
+							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
+								layout.Borders = BorderFlags.Right;
+							if(total.BodyStartX == 0)
+							{
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
+									layout.Borders = layout.Borders | BorderFlags.Left;
+							}
+							if (jnsr.RLineIndex + jnsr.RLineSpan == this.akb)
+							{
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+									layout.Borders = layout.Borders | BorderFlags.Bottom;
+							}
+
+							if (extra != 0)
+							{
+								layout.ExtraAtLeft += extra;
+								extra = 0;
+							}
+
+							total.BodyStartX += layout.Bounds.Width;
+							total.LayoutItems.Add(layout);
+						}
+						else if (jnsr == null)
+						{
+							int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
+							int bh = total.DetailAreaHeight;
+
+							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							JNSCY layout = new JNSCY(LayoutItemType.EmptyCell, total, null, bounds);
+							layout.RowIndex = col;
+
+							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
+								layout.Borders = BorderFlags.Right;
+							if (total.BodyStartX == 0)
+							{
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
+									layout.Borders = layout.Borders | BorderFlags.Left;
+							}
+							if (index == this.akb - 1)
+							{
+								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+									layout.Borders = layout.Borders | BorderFlags.Bottom;
+							}
+
+							if (extra != 0)
+							{
+								layout.ExtraAtLeft += extra;
+								extra = 0;
+							}
+
+							total.BodyStartX += layout.Bounds.Width;
+							total.LayoutItems.Add(layout);
+						}
+						else
+						{
+							if (jnsr.RLineIndex != index)
+								total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i);
+							extra = 0;
+						}
+					}
+
+					total.Y += total.DetailAreaHeight;
+				}
+
+				rowStartVar = 0;
+			}
+			#endregion
+
+			total.RowIndex = 0;
+			total.BodyStartX = bottomWidth;
+			total.DetailAreaHeight = total.Y;
+			total.SetNewOrigin(new Point(0, 0));
+
+			return total;			
+		}
+
+		#endregion
+
+		internal Internal.JNSCX GetLayoutGroupHeader(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		{
+			bool hasCaption = false;
+			foreach (GridEXCell gridCell in gridRow.Cells)
+			{
+				if (gridCell.Text.Length > 0)
+				{
+					hasCaption = true;
+					break;
+				}
+			}
+			if (this.ajz == Janus.Windows.GridEX.CellLayoutMode.UseColumnSets)
+				hasCaption = false;
+
+			// Verifica cual es la altura mínima del header.
+			int leftPosition = 0;
+
+            int minLines = this.GridEX.GetDefaultFontSize().Height;
+
+			// Borde de la izquierda de la tabla en 'x'.
+			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.GroupHeaderRow, this);
+
+			{
+				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				total.DetailAreaHeight = 4 + (int)rowFormatStyle.GetFont(this.GridEX.Font).GetHeight(graphics);
+
+				if (total.DetailAreaHeight < minLines + 2)
+					total.DetailAreaHeight = minLines + 2;
+				if (total.DetailAreaHeight < 12) total.DetailAreaHeight = 12;
+
+				// Libera los recursos temporales.
+				if (rowFormatStyle != headerFormatStyle)
+					rowFormatStyle.Free();
+				if (headerFormatStyle != rowLevelFormatStyle)
+					headerFormatStyle.Free();
+				if (rowLevelFormatStyle != defaultStyle)
+					rowLevelFormatStyle.Free();
+
+				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
+				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);
+				foreach (JNSCY item in total.LayoutItems)
+					item.RowIndex = 0;
+
+				// Crea el primer link.
+				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.BodyStartX;
+				Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+				Internal.JNSCY layout = new Internal.JNSCY(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+				layout.RowIndex = 0;
+				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+					layout.Borders = BorderFlags.Right;
+				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+					layout.Borders = layout.Borders | BorderFlags.Bottom;
+				if (total.LayoutItems.Count > 0)
+					leftPosition = ((JNSCY)(total.LayoutItems[total.LayoutItems.Count - 1])).Bounds.Left - 1;
+				else
+					leftPosition = 0;
+
+				total.BodyStartX += layout.Bounds.Width;
+				total.LayoutItems.Add(layout);
+
+				// Calcula la posición de cada link.
+				for (int i = 1; i < this.ala.LevelCount; i++)
+				{
+					total.BodyStartX = 0;
+					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
+					bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+					layout = new Internal.JNSCY(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+					layout.RowIndex = i;
+					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+						layout.Borders = BorderFlags.Left | BorderFlags.Right;
+					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
+						layout.Borders = layout.Borders | BorderFlags.Bottom;
+					total.LayoutItems.Add(layout);
+				}
+
+				// Esta seccion calculará el ancho de cada uno de los niveles.
+				// 1. Calcula cual será el ancho asignado al texto (que corresponde con el último grupo).
+				if (hasCaption)
+				{
+					int extra = 0;
+					Janus.Windows.GridEX.Internal.JNSCX caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
+					int minWidth = this.CalcMinCaptionWidth(true);
+					if (IsRowHeaderVisible)
+						minWidth += this.RowHeaderWidth;
+
+					int captionWidth = int.MaxValue;
+					foreach (JNSCY info in caption.LayoutItems)
+					{
+						if (info.RowIndex == 0 && info.LayoutItemType == LayoutItemType.GroupHeaderCell)
+							if (info.Bounds.Left < captionWidth)
+								captionWidth = info.Bounds.Left;
+					}
+					minWidth -= captionWidth;
+
+					// Asigna el ancho a cada link para colocar el caption.
+					foreach (JNSCY captionElement in caption.LayoutItems)
+					{
+						if (captionElement.LayoutItemType == LayoutItemType.GroupHeaderCell)
+						{
+							if (extra != captionElement.RowIndex)
+							{
+								captionElement.LayoutItemType = Internal.LayoutItemType.GroupHeaderCell;
+								if (captionElement.RowIndex == 0)
+									captionElement.Bounds.X += minWidth;
+
+								captionElement.Row = total;
+								total.LayoutItems.Add(captionElement);
+							}
+							else
+								extra++;
+						}
+					}
+
+					if(total.DetailAreaHeight != caption.DetailAreaHeight)
+					{
+						foreach (JNSCY captionElement in total.LayoutItems)
+						{
+							captionElement.Bounds.Height = caption.DetailAreaHeight;
+						}
+
+						total.DetailAreaHeight = caption.DetailAreaHeight;
+					}
+				}
+
+				total.DetailAreaHeight += total.Y;
+				total.RowIndex = total.BodyStartX - 1;
+				total.Y = -1;
+				total.BodyStartX = leftPosition;
+				total.SetNewOrigin(new Point(0, 0));
+				
+				return total;
+			}
+		}
+		#endregion
+	}
+
+	#endregion
+}

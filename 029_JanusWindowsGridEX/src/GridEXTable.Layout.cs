@@ -1,0 +1,569 @@
+using System.Drawing;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.GridEX.Internal;
+
+namespace Janus.Windows.GridEX {
+  /// <summary>
+  /// Represents a table in a GridEX control.
+  /// </summary>
+  public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport {
+
+    internal LayoutRow CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+      int width = 0;
+      int[] rowHeights = new int[akb];
+      Font defaultFont = GridEX.Font;
+      int imageHeight = 0;
+      imageHeight = GridEX.GetImageSize().Height;
+
+      LayoutItemType t = LayoutItemType.FilterRowCell;
+
+      LayoutRow row = new LayoutRow(LayoutRowType.FilterRow, this);
+      LayoutItem c;
+
+      if (aku == -1) {
+        GridEXFormatStyle fs = defaultFormatStyle;
+        Font f = fs.EffectiveFont(defaultFont);
+        int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
+
+        for (int r = 0; r < akb; r++) {
+          rowHeights[r] = rh;
+          foreach (GridEXColumnSet columnSet in ajy) {
+            if (columnSet.Visible) {
+              for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
+                GridEXColumn col = columnSet[r, cc];
+                if (col != null && col.Visible && col.GetRowIndex() == r && col.ColumnIndex == cc) {
+                  int nrh = rh;
+                  if (col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
+                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
+                    Font cf = cs.EffectiveFont(defaultFont);
+                    if (cf != f) {
+                      nrh = LayoutUtils.CeilingF(cf.GetHeight(g));
+                    }
+                    if (col.ColumnType == ColumnType.ImageAndText && nrh < imageHeight) {
+                      nrh = imageHeight;
+                    }
+                    nrh += col.TopMargin + col.BottomMargin;
+                    if (cs != fs) {
+                      cs.ClearCache();
+                    }
+                  }
+                  else if (col.ColumnType == ColumnType.CheckBox) {
+                    nrh = 14 + col.TopMargin + col.BottomMargin;
+                  }
+                  if (col.RowSpan > 1) {
+                    int bh = 0;
+                    for (int i = col.RowIndex; i < (col.RowIndex + col.RowSpan - 1); i++) {
+                      bh += rowHeights[i];
+                    }
+                    nrh -= bh;
+                  }
+
+                  if (nrh > rowHeights[r]) {
+                    rowHeights[r] = nrh;
+                  }
+                }
+              }
+            }
+          }
+          if (rowHeights[r] < imageHeight + 2) {
+            rowHeights[r] = imageHeight + 2;
+          }
+          rowHeights[r] += 2;
+          row.layoutItemRowHeight += rowHeights[r];
+        }
+      } else {
+        for (int r = 0; r < akb; r++) {
+          rowHeights[r] = aku;
+        }
+        row.layoutItemRowHeight = akb * aku;
+      }
+
+      width = GetTableWidth(true);
+
+      if (frozenColumnPos != 0) {
+        foreach (LayoutItem cell in row.layoutItems) {
+          cell.needsScrolling = false;
+        }
+      }
+      if (GetShowRowHeaders()) {
+        width += RowHeaderWidth;
+        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+        c.BorderColorFlags = BorderFlags.Right | BorderFlags.Bottom;
+        if (NeedsVerticalScrollBar() || NeedsHorizontalScrollBar() || HasVerticalScrollBar())
+          c.BorderColorFlags |= BorderFlags.ConnectorTop;
+
+        c.needsScrolling = frozenColumnPos == 0;
+        row.layoutItems.Add(c);
+        row.layoutItemColumnPos += width;
+        width = 0;
+      }
+
+      int offsetWidth = 0;
+      int save = row.layoutItemColumnPos;
+      int save2 = row.layoutItemColumnPos;
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+
+      // order the column sets layout based on their arrangement in table
+      for (int i = 0; i < ajy.Count; i++) {
+        GridEXColumnSet columnSet = ajy[i];
+        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+      }
+      for (int r = 0; r < akb; r++) {
+        offsetWidth = width;
+        row.layoutItemRowHeight = rowHeights[r];
+        row.layoutItemColumnPos = save2;
+        for (int s = 0; s < ajy.Count; s++) {
+          GridEXColumnSet columnSet = orderedColumnSets[s];
+          if (columnSet.Visible) {
+            for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
+              GridEXColumn col = columnSet[r, cc];
+              if (col != null && col.Visible && col.RowIndex == r && col.ColumnIndex == cc) {
+                int columnWidth = col.Width + offsetWidth;
+                int rowHeight = 0;
+                if (col.RowSpan > 1) {
+                  for (int i = col.RowIndex; i < (col.RowIndex + col.RowSpan); i++) {
+                    rowHeight += rowHeights[i];
+                  }
+                }
+                else {
+                  rowHeight = rowHeights[r];
+                }
+
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(t, row, col, bounds);
+                c.Initialize(col);
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                  c.Borders = BorderFlags.Right;
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                  c.Borders |= BorderFlags.Bottom;
+
+                row.layoutItemColumnPos += c.Bounds.Width;
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                row.layoutItems.Add(c);
+              }
+              else if (col == null || !col.Visible) {
+                int columnWidth = columnSet.GetColumnWidth(cc) + offsetWidth;
+                int rowHeight = row.layoutItemRowHeight;
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
+
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                  c.Borders = BorderFlags.Right;
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                  c.Borders |= BorderFlags.Bottom;
+
+                row.layoutItemColumnPos += c.Bounds.Width;
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                row.layoutItems.Add(c);
+              }
+              else {
+                if (col.RowIndex != r) {
+                  row.layoutItemColumnPos += columnSet.GetColumnWidth(cc) + offsetWidth;
+                }
+                offsetWidth = 0;
+              }
+            }
+          }
+        }
+        row.layoutItemRowPos += row.layoutItemRowHeight;
+      }
+
+      row.layoutItemWidth = row.layoutItemColumnPos;
+      row.layoutItemRowHeight = 4;
+      Rectangle bounds2 = new Rectangle(0, row.layoutItemRowPos, row.layoutItemWidth, row.layoutItemRowHeight);
+      c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds2);
+      row.layoutItems.Add(c);
+      row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
+      row.layoutItemColumnPos = save;
+      row.layoutItemRowPos = -1;
+      row.SetOffset(new Point(0, 0));
+      return row;
+    }
+
+    internal LayoutRow CreateGridEXLayoutRow(Graphics g, GridEXRow gr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+
+      int width = 0;
+      int save6 = 0;
+      int[] rowHeights = new int[akb];
+      Font defaultFont = GridEX.Font;
+      LayoutItemType t = LayoutItemType.Cell;
+      LayoutItem c;
+
+      LayoutRow row = new LayoutRow(LayoutRowType.NewRow, this);
+
+      if (aku == -1) {
+        GridEXFormatStyle fs = defaultFormatStyle;
+        Font f = fs.EffectiveFont(defaultFont);
+        int rh = (int) f.GetHeight(g) + 2;
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = rh;
+          foreach (GridEXColumnSet columnSet in ajy) {
+            if (columnSet.Visible) {
+              for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
+                GridEXColumn col = columnSet[i, cc];
+                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                  int nrh = rh;
+                  if (col.ColumnType == ColumnType.BoundImage) {
+                    if (col.BoundImageSize != Size.Empty) {
+                      Size nh = col.BoundImageSize;
+                      nrh = nh.Height + col.TopMargin + col.BottomMargin;
+                    }
+                    else {
+                      Image im = gr.Cells[((JanusCollectionElement) col).Index].Value as Image;
+                      if (im != null)
+                        nrh = im.Size.Height + col.TopMargin + col.BottomMargin;
+                    }
+                  }
+                  else if (col.ColumnType == ColumnType.Link || col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
+                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
+                    Font cf = cs.EffectiveFont(defaultFont);
+                    if (cf != f || col.WordWrap) {
+                      TextFormat sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
+                      nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
+                      sf.Release();
+                    }
+                    nrh += col.TopMargin + col.BottomMargin;
+                  }
+                  if (col.RowSpan > 1) {
+                    int bh = 0;
+                    for (int ic = col.RowIndex; ic < (col.RowIndex + col.RowSpan - 1); ic++) {
+                      bh += rowHeights[ic];
+                    }
+                    nrh -= bh;
+                  }
+                  if (nrh > rowHeights[i]) {
+                    rowHeights[i] = nrh;
+                  }
+                }
+              }
+            }
+          }
+          rowHeights[i] += 2;
+          // Add the additional line for the horizontal border
+          if (
+            GetEffectiveGridLines() == GridLines.Horizontal ||
+            GetEffectiveGridLines() == GridLines.Both
+            )
+            rowHeights[i]++;
+
+          row.layoutItemRowHeight += rowHeights[i];
+        }
+      }
+      else {
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = aku;
+        }
+        row.layoutItemRowHeight = akb * aku;
+      }
+      if (r == null && IsRootTable()) {
+        width = GetTableWidth(true);
+        save6 = row.layoutItemColumnPos;
+        if (GetShowRowHeaders()) {
+          width += RowHeaderWidth;
+          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+          row.layoutItems.Add(c);
+          c.needsScrolling = frozenColumnPos == 0;
+          row.layoutItemColumnPos += width;
+          width = 0;
+        }
+      }
+      else {
+        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+          row.layoutItemRowHeight += 4;
+        }
+        width = AddIndentItems(row, gr.GetDataRow(), false, true);
+        save6 = row.layoutItemColumnPos;
+        if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+          row.layoutItemRowHeight -= 4;
+        }
+
+        if (GetShowRowHeaders()) {
+          width += RowHeaderWidth;
+          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+          row.layoutItems.Add(c);
+          row.layoutItemColumnPos += width;
+          width = 0;
+        }
+      }
+
+      int offsetWidth = 0;
+      int save2 = row.layoutItemColumnPos;
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+
+      // order the column sets layout based on their arrangement in table
+      for (int i = 0; i < ajy.Count; i++) {
+        GridEXColumnSet columnSet = ajy[i];
+        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+      }
+      for (int i = 0; i < akb; i++) {
+        offsetWidth = width;
+        row.layoutItemRowHeight = rowHeights[i];
+        row.layoutItemColumnPos = save2;
+        for (int s = 0; s < ajy.Count; s++) {
+          GridEXColumnSet columnSet = orderedColumnSets[s];
+          if (columnSet.Visible) {
+            for (int j = 0; j < columnSet.ColumnCount; j++) {
+              GridEXColumn col = columnSet[i, j];
+              if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == j) {
+                int columnWidth = col.Width + offsetWidth;
+                int rowHeight = 0;
+                if (col.RowSpan > 1) {
+                  for (int k = col.RowIndex; k < (col.RowIndex + col.RowSpan); k++) {
+                    rowHeight += rowHeights[k];
+                  }
+                }
+                else {
+                  rowHeight = rowHeights[i];
+                }
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(t, row, col, bounds);
+                c.Initialize(col);
+                row.layoutItemColumnPos += c.Bounds.Width;
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                row.layoutItems.Add(c);
+                if (columnSet.Position < frozenColumnPos) {
+                  c.needsScrolling = false;
+                }
+              }
+              else if (col == null || !col.Visible) {
+                int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
+                int rowHeight = row.layoutItemRowHeight;
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
+
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                  c.Borders = BorderFlags.Right;
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                  c.Borders |= BorderFlags.Bottom;
+
+                row.layoutItemColumnPos += c.Bounds.Width;
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                row.layoutItems.Add(c);
+                if (columnSet.Position < frozenColumnPos) {
+                  c.needsScrolling = false;
+                }
+              }
+              else {
+                if (col.ColumnSetRow != i) {
+                  row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
+                }
+                offsetWidth = 0;
+              }
+            }
+          }
+        }
+        row.layoutItemRowPos += row.layoutItemRowHeight;
+      }
+
+      if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
+        int width2 = row.layoutItemColumnPos - save6;
+        row.layoutItemRowHeight = 4;
+        row.layoutItemColumnPos = save6;
+        Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width2, row.layoutItemRowHeight);
+        c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds);
+        row.layoutItemColumnPos += c.Bounds.Width;
+        row.layoutItems.Add(c);
+      }
+
+      row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
+      row.SetOffset(new Point(0, 0));
+      return row;
+    }
+
+    internal LayoutRow CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+
+      int save = 0;
+      int[] rowHeights = new int[akb];
+      Font defaultFont = GridEX.Font;
+      int imageHeight = 0;
+      imageHeight = GridEX.GetImageSize().Height;
+      int width = 0;
+      LayoutItem c;
+
+      LayoutItemType t = LayoutItemType.TotalRowCell;
+
+      LayoutRow row = new LayoutRow(LayoutRowType.TotalRow, this);
+
+      if (aku == -1) {
+        GridEXFormatStyle fs = defaultFormatStyle.EffectiveStyle(tr.RowStyle);
+        Font f = fs.EffectiveFont(defaultFont);
+        int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
+
+        row.layoutItemRowHeight = 0;
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = rh;
+          foreach (GridEXColumnSet columnSet in ajy) {
+            if (columnSet.Visible) {
+              for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
+                GridEXColumn col = columnSet[i, cc];
+                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                  int nrh = rh;
+                  GridEXFormatStyle cs = fs.EffectiveStyle(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
+                  Font cf = cs.EffectiveFont(defaultFont);
+                  if (cf != f || col.WordWrap) {
+                    TextFormat sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
+                    nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
+                    sf.Release();
+                  }
+
+                  if (tr.Cells[((JanusCollectionElement) col).Index].IsInEditMode() && (nrh < imageHeight)) {
+                    nrh = imageHeight;
+                  }
+                  nrh += col.TopMargin + col.BottomMargin;
+
+                  if (cs != fs) {
+                    cs.ClearCache();
+                  }
+                  if (col.RowSpan > 1) {
+                    int bh = 0;
+                    for (int ic = col.RowIndex; ic < (col.RowIndex + col.RowSpan - 1); ic++) {
+                      bh += rowHeights[ic];
+                    }
+                    nrh -= bh;
+                  }
+                  if (nrh > rowHeights[i]) {
+                    rowHeights[i] = nrh;
+                  }
+                }
+              }
+            }
+          }
+          row.layoutItemRowHeight += rowHeights[i];
+          if (fs != defaultFormatStyle) {
+            fs.ClearCache();
+          }
+        }
+      }
+      else {
+        for (int i = 0; i < akb; i++) {
+          rowHeights[i] = aku;
+        }
+        row.layoutItemRowHeight = akb * aku;
+      }
+
+      row.layoutItemRowHeight += 4;
+      width = AddIndentItems(row, tr.GetDataRow(), false, true);
+
+      save = row.layoutItemColumnPos;
+      row.layoutItemRowHeight -= 4;
+      row.layoutItemRowPos += 4;
+
+      if (GetShowRowHeaders()) {
+        width += RowHeaderWidth;
+        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+        c.BorderColorFlags |= BorderFlags.ConnectorTop;
+        row.layoutItems.Add(c);
+        row.layoutItemColumnPos += width;
+        width = 0;
+      }
+
+      if (frozenColumnPos != 0) {
+        foreach (LayoutItem cell in row.layoutItems) {
+          cell.needsScrolling = false;
+        }
+      }
+
+      int offsetWidth = 0;
+      int save2 = row.layoutItemColumnPos;
+      GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
+
+      // order the column sets layout based on their arrangement in table
+      for (int i = 0; i < ajy.Count; i++) {
+        GridEXColumnSet columnSet = ajy[i];
+        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+      }
+      for (int i = 0; i < akb; i++) {
+        offsetWidth = width;
+        row.layoutItemRowHeight = rowHeights[i];
+        row.layoutItemColumnPos = save2;
+        for (int s = 0; s < ajy.Count; s++) {
+          GridEXColumnSet columnSet = orderedColumnSets[s];
+          if (columnSet.Visible) {
+            for (int j = 0; j < columnSet.ColumnCount; j++) {
+              GridEXColumn col = columnSet[i, j];
+              if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == j) {
+                int columnWidth = col.Width + offsetWidth;
+
+                int rowHeight = 0;
+                if (col.RowSpan > 1) {
+                  for (int k = col.RowIndex; k < (col.RowIndex + col.RowSpan); k++) {
+                    rowHeight += rowHeights[k];
+                  }
+                }
+                else {
+                  rowHeight = rowHeights[i];
+                }
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(t, row, col, bounds);
+                c.Initialize(col);
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                  c.Borders = BorderFlags.Right;
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                  c.Borders |= BorderFlags.Bottom;
+                row.layoutItemColumnPos += c.Bounds.Width;
+
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                row.layoutItems.Add(c);
+              }
+              else if (col == null || !col.Visible) {
+                int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
+                int rowHeight = row.layoutItemRowHeight;
+                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
+
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                  c.Borders = BorderFlags.Right;
+                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                  c.Borders |= BorderFlags.Bottom;
+
+                row.layoutItemColumnPos += c.Bounds.Width;
+                if (offsetWidth != 0) {
+                  c.offset += offsetWidth;
+                  offsetWidth = 0;
+                }
+                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                row.layoutItems.Add(c);
+              }
+              else {
+                if (col.ColumnSetRow != i) {
+                  row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
+                }
+                offsetWidth = 0;
+              }
+            }
+          }
+        }
+        row.layoutItemRowPos += row.layoutItemRowHeight;
+      }
+      int width2 = row.layoutItemColumnPos - save;
+      row.layoutItemColumnPos = save;
+      Rectangle bounds2 = new Rectangle(row.layoutItemColumnPos, 0, width2, 4);
+      c = new LayoutItem(LayoutItemType.TotalRowSeparator, row, null, bounds2);
+      row.layoutItemColumnPos += c.Bounds.Width;
+      row.layoutItems.Add(c);
+      row.layoutItemRowHeight = row.layoutItemRowPos;
+
+      row.SetOffset(new Point(0, 0));
+      return row;
+    }
+  }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.GridEX
+{
+	interface IPopupable
+	{
+		void OnDropListHide(bool cancel);
+		void OnComputeRows();
+	}
+}

@@ -1,0 +1,650 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+using Janus.Data;
+using Janus.Windows.GridEX.Design;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    /// <summary>
+    /// Lists the hidden columns or column sets of a table so they can be shown again.
+    /// </summary>
+    internal class FieldChooserList : ScrollableBase
+    {
+        private GridEX grid = null;
+
+        /// <summary>
+        /// Gets or sets the GridEX object to work with.
+        /// </summary>
+        internal GridEX Grid
+        {
+            get
+            {
+                return this.grid;
+            }
+            set
+            {
+                if (value != this.grid)
+                {
+                    this.grid = value;
+                    if (this.grid != null)
+                    {
+                        GridEXDropDown dropDown = this.grid as GridEXDropDown;
+                        if (dropDown != null)
+                        {
+                            if (dropDown.ownerCell != null &&
+                                dropDown.ownerCell.GridEX != null)
+                            {
+                                this.Initialize(dropDown.ownerCell.GridEX.DefaultControlStyle);
+                            }
+                            else
+                            {
+                                this.Initialize(new ControlStyle(this));
+                            }
+                        }
+                        else
+                        {
+                            this.Initialize(this.grid.ControlStyle);
+                        }
+                        this.UpdateTable();
+                    }
+                    else
+                    {
+                        this.Initialize((ControlStyle)null);
+                        this.UpdateTable();
+                    }
+                }
+            }
+        }
+
+
+        private const int defaultMaxVisibleRows = 8;
+
+        private int maxVisibleRows = defaultMaxVisibleRows;
+
+        public FieldChooserList()
+        {
+            this.AllowDrop = true;
+            this.SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, true);
+            this.SetStyle(System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, true);
+            this.SetStyle(System.Windows.Forms.ControlStyles.UserPaint, true);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+        }
+
+        private Janus.Windows.GridEX.Design.JNSN designSurface;
+
+        internal Janus.Windows.GridEX.Design.JNSN DesignSurface
+        {
+            get
+            {
+                return this.designSurface;
+            }
+            set
+            {
+                this.designSurface = value;
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the number of visible rows in the list.
+        /// </summary>
+        public int MaxVisibleRows
+        {
+            get
+            {
+                return this.maxVisibleRows;
+            }
+            set
+            {
+                if (this.maxVisibleRows != value)
+                {
+                    this.maxVisibleRows = value;
+                    this.UpdateTable();
+                }
+            }
+        }
+
+        private GridEXTable table;
+
+        /// <summary>
+        /// Gets or sets the GridEXTable to edit.
+        /// </summary>
+        public GridEXTable Table
+        {
+            get
+            {
+                return this.table;
+            }
+            set
+            {
+                if (this.table != value)
+                {
+                    this.table = value;
+                    this.scroll = 0;
+                    this.UpdateTable();
+                }
+            }
+        }
+
+        private bool showColumnSet;
+
+        /// <summary>
+        /// Gets or sets whether the list shows the columns that belong to no column set.
+        /// </summary>
+        internal bool ShowColumnSet
+        {
+            get
+            {
+                return this.showColumnSet;
+            }
+            set
+            {
+                if (this.showColumnSet != value)
+                {
+                    this.showColumnSet = value;
+                    this.UpdateTable();
+                }
+            }
+        }
+
+        private int totalRows = 0;
+        private int rowHeight = 16;
+
+        /// <summary>
+        /// Rebuilds the list rows for the current table.
+        /// </summary>
+        public void UpdateTable()
+        {
+            this.totalRows = 0;
+            if (this.grid != null)
+            {
+                if (this.showColumnSet)
+                {
+                    if (this.table != null)
+                    {
+                        GridEXColumn[] goodColumns;
+                        {
+                            foreach (GridEXColumn column in this.table.Columns)
+                            {
+                                if (column.ColumnSet == null)
+                                {
+                                    this.totalRows++;
+                                }
+                            }
+
+                            goodColumns = new GridEXColumn[this.totalRows];
+                            int n = 0;
+                            foreach (GridEXColumn column in this.table.Columns)
+                            {
+                                if (column.ColumnSet == null)
+                                {
+                                    goodColumns[n] = column;
+                                    n++;
+                                }
+                            }
+                        }
+                        GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                        switch (formatStyle.Appearance)
+                        {
+                            case Janus.Windows.GridEX.Appearance.Raised:
+                            case Janus.Windows.GridEX.Appearance.Sunken:
+                                this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Sunken;
+                                break;
+                            case Janus.Windows.GridEX.Appearance.RaisedLight:
+                            case Janus.Windows.GridEX.Appearance.SunkenLight:
+                                this.BorderStyle = Janus.Windows.GridEX.BorderStyle.SunkenLight3D;
+                                break;
+                            default:
+                                this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Flat;
+                                break;
+                        }
+
+                        // Declare the layout columns.
+                        this.rowHeight = GetRowHeight();
+                        this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                        {
+                            int top = ClientRectangle.Top;
+                            int width = ClientRectangle.Width;
+                            for (int i = this.scroll; i < goodColumns.Length; i++)
+                            {
+                                GridEXColumn column = goodColumns[i];
+
+                                JNSCY row = new JNSCY(LayoutItemType.ColumnHeader, this.layoutColumns, column);
+                                row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                top += this.rowHeight;
+                                this.layoutColumns.rows.Add(row);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    if (this.table == null)
+                        this.table = this.grid.RootTable;
+                    if (this.table != null)
+                    {
+                        if (this.table.CellLayoutMode == CellLayoutMode.Managed)
+                        {
+                            foreach (GridEXColumn column in this.table.Columns)
+                            {
+                                if (!column.Visible && column.ShowInFieldChooser)
+                                {
+                                    if (!column.ShowWhenGrouped || column.Group == null)
+                                    {
+                                        this.totalRows++;
+                                    }
+                                }
+                            }
+
+                            GridEXColumn[] goodColumns = new GridEXColumn[this.totalRows];
+                            int n = 0;
+                            foreach (GridEXColumn column in this.table.Columns)
+                            {
+                                if (!column.Visible && column.ShowInFieldChooser)
+                                {
+                                    if (!column.ShowWhenGrouped || column.Group == null)
+                                    {
+                                        goodColumns[n] = column;
+                                        n++;
+                                    }
+                                }
+                            }
+                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            switch (formatStyle.Appearance)
+                            {
+                                case Janus.Windows.GridEX.Appearance.Raised:
+                                case Janus.Windows.GridEX.Appearance.Sunken:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Sunken;
+                                    break;
+                                case Janus.Windows.GridEX.Appearance.RaisedLight:
+                                case Janus.Windows.GridEX.Appearance.SunkenLight:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.SunkenLight3D;
+                                    break;
+                                default:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Flat;
+                                    break;
+                            }
+
+                            // Declare the layout columns.
+                            this.rowHeight = this.GetRowHeight();
+                            this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                            {
+                                int top = ClientRectangle.Top;
+                                int width = ClientRectangle.Width;
+                                for (int i = this.scroll; i < goodColumns.Length; i++)
+                                {
+                                    GridEXColumn column = goodColumns[i];
+
+                                    JNSCY row = new JNSCY(LayoutItemType.ColumnHeader, this.layoutColumns, column);
+                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    top += this.rowHeight;
+                                    this.layoutColumns.rows.Add(row);
+                                }
+                            }
+                        }
+                        else // Column Set Mode.
+                        {
+                            foreach (GridEXColumnSet columnSet in this.table.ColumnSets)
+                            {
+                                if (!columnSet.Visible && columnSet.ShowInFieldChooser)
+                                    this.totalRows++;
+                            }
+
+                            GridEXColumnSet[] goodColumns = new GridEXColumnSet[this.totalRows];
+                            int n = 0;
+                            foreach (GridEXColumnSet columnSet in this.table.ColumnSets)
+                            {
+                                if (!columnSet.Visible && columnSet.ShowInFieldChooser)
+                                {
+                                    goodColumns[n] = columnSet;
+                                    n++;
+                                }
+                            }
+                            GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                            switch (formatStyle.Appearance)
+                            {
+                                case Janus.Windows.GridEX.Appearance.Raised:
+                                case Janus.Windows.GridEX.Appearance.Sunken:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Sunken;
+                                    break;
+                                case Janus.Windows.GridEX.Appearance.RaisedLight:
+                                case Janus.Windows.GridEX.Appearance.SunkenLight:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.SunkenLight3D;
+                                    break;
+                                default:
+                                    this.BorderStyle = Janus.Windows.GridEX.BorderStyle.Flat;
+                                    break;
+                            }
+
+                            // Declare the layout columns.
+                            this.rowHeight = this.GetRowHeight();
+                            this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                            {
+                                int top = ClientRectangle.Top;
+                                int width = ClientRectangle.Width;
+                                for (int i = this.scroll; i < goodColumns.Length; i++)
+                                {
+                                    GridEXColumnSet columnSet = goodColumns[i];
+
+                                    JNSCY row = new JNSCY(LayoutItemType.ColumnSetHeader, this.layoutColumns, null);
+                                    row.columnSet = columnSet;
+                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    top += this.rowHeight;
+                                    this.layoutColumns.rows.Add(row);
+                                }
+                            }
+                        }
+                    }
+                }
+                if (this.layoutColumns != null && this.maxVisibleRows >= 0)
+                {
+                    this.layoutColumns.a(new Point(this.ge, this.ge));
+                    int height = this.ge * 2;
+                    this.Height = height + this.rowHeight * this.maxVisibleRows;
+                    this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
+                    base.a(this.totalRows > this.maxVisibleRows);
+                }
+                this.Invalidate();
+            }
+            else
+            {
+                this.layoutColumns = null;
+            }
+        }
+
+        /// <summary>
+        /// Handles the ScrollBarScroll event.
+        /// </summary>
+        protected internal override void OnScrollBarScroll(int scrollCode)
+        {
+            switch ((ScrollEventType)scrollCode)
+            {
+                case ScrollEventType.SmallDecrement:
+                case ScrollEventType.SmallIncrement:
+                    this.ScrollTo(base.k().g());
+                    return;
+            }
+        }
+
+        /// <summary>
+        /// Paints the list rows.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            e.Graphics.FillRectangle(this.BackgroundBrush, this.ClientRectangle);
+
+            if (this.grid != null && this.table != null)
+            {
+                this.grid.p();
+                GridEXFormatStyle formatStyle = this.grid.b(this.table);
+                foreach (JNSCY row in this.layoutColumns.rows)
+                {
+                    this.grid.a(e.Graphics, row, formatStyle, row.rectangle, row.rectangle);
+                }
+                formatStyle.cjq();
+
+                base.a(e.Graphics);
+            }
+        }
+        /// <summary>
+        /// Handles the OnVisibleChanged event.
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            UpdateTable();
+        }
+
+        /// <summary>
+        /// Gets the scroll value.
+        /// </summary>
+        public int ScrollPosition
+        {
+            get
+            {
+                return this.scroll;
+            }
+        }
+
+        /// <summary>
+        /// Scrolls the list.
+        /// </summary>
+        public void ScrollTo(int value)
+        {
+            if (value > this.totalRows - this.maxVisibleRows)
+            {
+                value = this.totalRows - this.maxVisibleRows;
+            }
+
+            if (value < 0)
+            {
+                value = 0;
+            }
+
+            if (value != this.scroll)
+            {
+                this.scroll = value;
+                this.UpdateTable();
+                base.k().e(this.scroll);
+                this.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Handle the OnResize event.
+        /// </summary>
+        protected override void OnResize(EventArgs e)
+        {
+            this.UpdateTable();
+            base.OnResize(e);
+        }
+
+        /// <summary>
+        /// Gets the row height based on table setting and a nonexcessive value.
+        /// </summary>
+        private int GetRowHeight()
+        {
+            if (this.IsDisposed || this.Disposing)
+                return 0;
+
+            GridEXFormatStyle style = this.grid.b(this.table);
+            Graphics graphics = this.CreateGraphics();
+            int height = JNSCK.a(style.cjo(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
+            if (height < this.grid.aj().Height + 2)
+                height = this.grid.aj().Height + 2;
+
+            // Make it taller.
+            height += 2;
+            graphics.Dispose();
+            graphics = null;
+
+            return height;
+        }
+
+        private JNSCY Column
+        {
+            get
+            {
+                return this.pressedItem;
+            }
+            set
+            {
+                if (value != this.pressedItem)
+                {
+                    if (this.pressedItem != null)
+                        this.pressedItem.rowPressed = false;
+
+                    this.pressedItem = value;
+                    if (this.pressedItem != null)
+                    {
+                        this.Hilite = null;
+                        this.pressedItem.rowPressed = true;
+                    }
+                    this.Invalidate();
+                }
+            }
+        }
+
+        private JNSCY Hilite
+        {
+            get
+            {
+                return this.highLitedItem;
+            }
+            set
+            {
+                if (value != this.highLitedItem)
+                {
+                    if (this.highLitedItem != null)
+                        this.highLitedItem.rowHighlighted = false;
+
+                    this.highLitedItem = value;
+                    if (this.highLitedItem != null)
+                        this.highLitedItem.rowHighlighted = true;
+                    this.Invalidate();
+                }
+            }
+        }
+
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+
+            Point p = Cursor.Position;
+            p = this.PointToClient(p);
+
+            if (this.layoutColumns != null && this.grid != null)
+            {
+                foreach (JNSCY row in this.layoutColumns.rows)
+                {
+                    Rectangle r = row.cnc();
+
+                    if (r.Contains(p.X, p.Y))
+                    {
+                        if (this.showColumnSet)
+                        {
+                            break;
+                        }
+                        else
+                        {
+                            if (row.bau != null)
+                            {
+                                row.bau.Visible = true;
+                                this.grid.EnsureVisible(this.grid.Row, row.bau);
+                            }
+                            else if (row.columnSet != null)
+                            {
+                                row.columnSet.Visible = true;
+                            }
+                        }
+                        this.UpdateTable();
+                        this.Update();
+                        break;
+                    }
+                }
+            }
+        }
+
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            base.OnMouseDown(e);
+            if (e.Clicks == 2)
+            {
+                this.isDoubleClicking = true;
+                return;
+            }
+
+            // Hit test
+            if (this.layoutColumns != null && this.grid != null)
+            {
+                foreach (JNSCY row in this.layoutColumns.rows)
+                {
+                    Rectangle r = row.cnc();
+
+                    if (r.Contains(e.X, e.Y))
+                    {
+                        this.Column = row;
+                        this.Update();
+
+                        if (this.showColumnSet)
+                        {
+                            this.designSurface.FireClickColumnView(row, e.X - r.X, e.Y - r.Y);
+                            break;
+                        }
+
+                        this.grid.a(row, e.X - r.X, e.Y - r.Y);
+                        break;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Handles the OnMouseMove event.
+        /// </summary>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+
+            JNSCY highLite = null;
+            if (this.layoutColumns != null && this.grid != null)
+            {
+                Rectangle r;
+                foreach (JNSCY row in this.layoutColumns.rows)
+                {
+                    r = row.cnc();
+                    if (r.Contains(e.X, e.Y))
+                    {
+                        highLite = row;
+                        break;
+                    }
+                }
+            }
+            this.Hilite = highLite;
+        }
+
+        /// <summary>
+        /// Handle the OnMouseUp event.
+        /// </summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            this.Column = null;
+            if (this.isDoubleClicking)
+            {
+                this.isDoubleClicking = false;
+            }
+        }
+
+        /// <summary>
+        /// Handle the OnMouseLeave event.
+        /// </summary>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            this.Hilite = null;
+        }
+
+        /// <summary>
+        /// Clears the pressed item.
+        /// </summary>
+        internal void ResetPressedItem()
+        {
+            this.Column = null;
+        }
+
+        private bool isDoubleClicking = true;
+
+        private JNSCX layoutColumns;
+
+        private int scroll = 0;
+
+        private JNSCY pressedItem = null;
+        private JNSCY highLitedItem = null;
+    }
+}

@@ -1,0 +1,7 @@
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSAH {
+		private JNSAH() {
+		}
+	}
+}

@@ -1,0 +1,106 @@
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Janus.Windows.GridEX;
+using c = System.Collections.Generic;
+using d = System.Windows.Forms.ScrollBarRenderer;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    /// <summary>
+    /// Paints group rows with a themed gradient background.
+    /// </summary>
+    internal class JNSAQ : JNSAJ
+    {
+        internal System.Drawing.Rectangle a;
+        /// <summary>
+        /// Initializes a new instance of the <see cref="JNSAQ"/> class.
+        /// </summary>
+        /// <param name="owner">The owner.</param>
+        /// <param name="drawingStyle">The drawing style.</param>
+        internal JNSAQ(JNSAI owner, JNSDP drawingStyle)
+            : base(owner, drawingStyle)
+        {
+            this.a = new System.Drawing.Rectangle(0, 0, 200, 200);
+        }
+
+        /// <summary>
+        /// Gets the backcolor brush.
+        /// </summary>
+        /// <param name="rect">The rect.</param>
+        internal override Brush GetBackBrush(System.Drawing.Rectangle rect, JNSCY item, GridEXFormatStyle style, bool selected, bool focused)
+        {
+            if (selected && focused)
+                return base.GetBackBrush(rect, item, style, selected, focused);
+
+            System.Drawing.Rectangle rectFirst = rect;
+           
+            GridEX grid =null;
+            if ( item != null && item.bat != null && item.bat.GridEXRow != null )
+                grid=item.bat.GridEXRow.GridEX ;
+            if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
+                return base.GetBackBrush(rect, item, style, selected, focused);
+
+            if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+                if (item.bbe == LayoutItemType.GroupHeaderRow || item.bbe == LayoutItemType.GroupExpandBox)
+                {
+                    GridEXFormatStyle tableStyle = grid.e(item.bat.GridEXRow.Table);
+                    GridEXFormatStyle rowStyle = tableStyle.a(item.bat.GridEXRow.RowStyle );                                        
+                    return rowStyle.a(rect);
+                }
+
+            if (aiw.a() || aiw.bmo)
+            {
+                System.Drawing.Color color1;
+                System.Drawing.Color color2;
+
+                if (aiw.bmo)
+                {
+                    color1 = aiw.a().a(GridColors.GroupRow);
+                    color2 = aiw.a().a(GridColors.GroupRowGradient);
+                }
+                else
+                {
+                    color1 = style.BackColor;
+                    if (style.BackColorGradient.IsEmpty)
+                    {
+                        color2 = style.BackColor;
+                        color1 = JNSCK.a(Color.White, color2, 0.75f);
+                    }
+                    else
+                        color2 = style.BackColorGradient;
+                }
+
+                rect = System.Drawing.Rectangle.Inflate(a, 1, 1);
+
+                Brush brush;
+
+                if (aiw.a() == VisualStyle.Office2007)
+                {
+                    if (item.bbe == LayoutItemType.GroupIndent)
+                        brush = new SolidBrush(color2);
+                    else
+                    {
+                        rectFirst.Inflate(0, 1);
+                        brush = new LinearGradientBrush(rectFirst, color1, color2, 90);
+                    }
+                }
+                else
+                    brush = new LinearGradientBrush(rect, color1, color2, 0F);
+
+                return brush;
+            }
+
+            return base.GetBackBrush(rect, item, style, selected, focused);
+        }
+
+        /// <summary>
+        /// Paints no adornments.
+        /// </summary>
+        /// <param name="g">The g.</param>
+        /// <param name="rect">The rect.</param>
+        internal override void PaintAddornments(System.Drawing.Graphics g, JNSCY item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
+        {
+        }
+    }
+}

@@ -1,0 +1,385 @@
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using Janus.Windows.GridEX;
+using c = System.Collections.Generic;
+using d = System.Windows.Forms.ScrollBarRenderer;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    /// <summary>
+    /// Paints the buttons shown in grid cells.
+    /// </summary>
+    internal class JNSAV : JNSAJ
+    {
+        internal bool a;
+        internal ControlStyle aje;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="JNSAV"/> class.
+        /// </summary>
+        /// <param name="owner">The owner.</param>
+        /// <param name="drawingStyle">The drawing style.</param>
+        internal JNSAV(JNSAI owner, JNSDP drawingStyle)
+            : base(owner, drawingStyle)
+        {
+            this.a = false;
+        }
+
+        /// <summary>
+        /// Paints the button border.
+        /// </summary>
+        /// <param name="g">The g.</param>
+        /// <param name="rect">The rect.</param>
+        internal override void PaintAddornments(System.Drawing.Graphics g, JNSCY item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
+        {
+            if (aiw.a())
+            {
+                if (aiw.a() != null)
+                {
+                    if (item.bbe == LayoutItemType.CellUpButton || item.bbe == LayoutItemType.CellDownButton)
+                    {
+                        if (item.bam || item.ban)
+                            aiw.a().DrawBorder(g, rect, item.bam, item.ban, item.bbb, item.bbc);
+                    }
+                    else
+                        aiw.a().DrawBorder(g, rect, item.bam, item.ban, item.bbb, item.bbc);
+                    return;
+                }                
+
+                Pen pen;
+
+                if (item.bam || item.ban)
+                {
+                    pen = new Pen(aiw.a().a(GridColors.HotElementBorder));
+                    JNSCK.a(g, pen, rect);
+                    pen.Dispose();
+                    return;
+                }
+
+                pen = new Pen(aiw.a().a(GridColors.ControlBorder));
+                JNSCK.a(g, pen, rect);
+                pen.Dispose();
+            }
+            else if (!aiw.bmo)
+            {
+                if (aje != null)
+                {
+                    if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.bam && !item.ban)
+                        JNSCK.a(g, aje, rect, BorderStyle.Flat);
+                    else
+                        aje.c(g, rect, item.bam, item.ban);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Paints the button background.
+        /// </summary>
+        /// <param name="g">The g.</param>
+        /// <param name="rect">The rect.</param>
+        /// <param name="item">The button.</param>
+        internal override void PaintBackground(System.Drawing.Graphics g, JNSCY item,
+            GridEXFormatStyle style, System.Drawing.Rectangle rect, bool selected, bool focused)
+        {
+            if (rect.Width <= 0 || rect.Height <= 0)
+                return;
+            
+            if (aiw.a() != null)
+            {
+                rect.Inflate(-1, -1);
+
+                aiw.a().DrawEditButtonBackground(g, rect, item.bam, item.ban, item.bbb);
+            }
+            else if (aiw.a())
+            {
+                System.Drawing.Color color1;
+                System.Drawing.Color color2;
+
+                if (item.bbb)
+                {
+                    color1 = aiw.a().a(GridColors.DisabledColor);
+                    color2 = color1;
+                }
+                else if (item.ban)
+                {
+                    color1 = aiw.a().a(GridColors.PressedElement);
+                    color2 = aiw.a().a(GridColors.PressedElementGradient);
+                }
+                else if (item.bam)
+                {
+                    color1 = aiw.a().a(GridColors.HotElement);
+                    color2 = aiw.a().a(GridColors.HotElementGradient);
+                }
+                else
+                {
+                    color1 = aiw.a().a(GridColors.Button);
+                    color2 = aiw.a().a(GridColors.ButtonGradient);
+                }
+
+                LinearGradientBrush brush = new LinearGradientBrush(
+                                            System.Drawing.Rectangle.Inflate(rect, 1, 1),
+                                            color1, color2, 90);
+
+                System.Drawing.Drawing2D.Blend blend = null;
+
+                if (aiw.bmo)
+                {
+                    blend = new Blend(4);
+                    blend.Positions = new float[] { 0.0F, 0.53F, 0.53F, 1.0F };
+                    if (!aiw.a().a())
+                        blend.Factors = new float[] { 0.0F, 0.17F, 0.19F, 1.0F };
+                    else
+                        blend.Factors = new float[] { 0.0F, 0.6F, 0.6F, 1.0F };
+                    brush.Blend = blend;
+                }
+                else
+                {
+                    blend = new Blend(4);
+                    blend.Positions = new float[] { 0.0F, 0.53F, 0.53F, 1.0F };
+                    blend.Factors = new float[] { 0.0F, 0.3F, 0.35F, 1.0F };
+                    brush.Blend = blend;
+                }
+
+                g.FillRectangle(brush, rect);
+                brush.Dispose();
+            }
+            else if (aiw.bmo)
+            {
+                switch (item.bbe)
+                {
+                    case LayoutItemType.CellUpDownBackground:
+                        break;
+                    case LayoutItemType.Cell:
+                    case LayoutItemType.CardCell:
+                    case LayoutItemType.CellColumnButton:
+                        if (item.a() == ButtonStyle.DownArrow)
+                            JNSAC.b(g, rect, item.bam, item.ban, !item.bbb);
+                        else
+                            JNSAC.a(g, rect, item.bam, item.ban, item.bbb);
+                        break;
+                    case LayoutItemType.CellDropDownButton:
+                        JNSAC.b(g, rect, item.bam, item.ban, !item.bbb);
+                        break;
+                    case LayoutItemType.FilterClearButton:
+                    case LayoutItemType.FilterRowDropDown:
+                        JNSAC.a(g, rect, item.bam, item.ban, item.bbb);
+                        break;
+                    case LayoutItemType.CellDownButton:
+                        JNSAC.l(g, rect, item.bam, item.ban, true);
+                        break;
+                    case LayoutItemType.CellUpButton:
+                        JNSAC.l(g, rect, item.bam, item.ban, true);
+                        break;
+                }
+            }
+            else if (aje != null)
+                aje.b(g, rect, item.bam, item.ban);
+        }
+
+        /// <summary>
+        /// Paints the button text.
+        /// </summary>
+        /// <param name="g">The g.</param>
+        /// <param name="rect">The rect.</param>
+        internal override void PaintForeground(System.Drawing.Graphics g, JNSCY item,
+            GridEXFormatStyle style, System.Drawing.Rectangle rect, bool selected, bool focused)
+        {
+            if (aje == null)
+                return;
+
+            ImageList imageList = aix.GetImageList();
+            int arrowDirection = 1;
+            ButtonStyle style2;
+            Image image = null;
+            int imageIndex = -1;
+            if (item.bau != null)
+            {
+                if (item.a() == ButtonStyle.ButtonCell)
+                {
+                    image = item.b(aix.GetImageList());
+                    imageIndex = item.cne();
+                    string imageKey = item.cnd();
+                    if (imageKey.Length > 0 && aix.GetImageList() != null)
+                        imageIndex = aix.GetImageList().Images.IndexOfKey(imageKey);
+                }
+
+                if (image == null)
+                    image = item.bau.ButtonImage;
+            }
+            else if (item.baf is JNSI)
+            {
+                JNSI radioButton = (JNSI)item.baf;
+                image = radioButton.lf;
+                imageIndex = radioButton.a();
+                imageList = radioButton.lc;
+            }
+            else
+                image = item.bbd;
+
+            int arrowWidth = 0;
+            switch (item.bbe)
+            {
+                case LayoutItemType.CellUpDownBackground:
+                    return;
+                case LayoutItemType.CellUpButton:
+                    style2 = ButtonStyle.DownArrow;
+                    arrowDirection = -1;
+                    arrowWidth = rect.Width - 2;
+                    break;
+                case LayoutItemType.CellDropDownButton:
+                    arrowWidth = rect.Width - 2;
+                    style2 = ButtonStyle.DownArrow;
+                    break;
+                case LayoutItemType.CellDownButton:
+                    arrowWidth = rect.Width - 2;
+                    style2 = ButtonStyle.DownArrow;
+                    break;
+                case LayoutItemType.FilterClearButton:
+                    style2 = ButtonStyle.Image;
+                    image = JNSCK.a(JNSBX.C(), Color.Magenta);
+                    break;
+                case LayoutItemType.FilterRowDropDown:
+                    if (item.bau.FilterRowComparison == ConditionOperator.IsEmpty ||
+                        item.bau.FilterRowComparison == ConditionOperator.NotIsEmpty)
+                    {
+                        style2 = ButtonStyle.TextButton;
+                    }
+                    else
+                    {
+                        style2 = ButtonStyle.Image;
+                        image = JNSCY.a(item.bau.FilterRowComparison);
+                    }
+                    break;
+                default:
+                    arrowWidth = rect.Width - 2;
+                    style2 = item.a();
+                    break;
+            }
+
+            switch (style2)
+            {
+                case ButtonStyle.ButtonCell:
+                    {
+                        Font font;
+                        JNSBO stringFormat;
+
+                        font = GetFont(style);
+                        stringFormat = GetTextRenderer(item.baj, style);
+
+                        JNSCK.a(g, aje.b(), item.b(), image, rect,
+                            style.ImageHorizontalAlignment, style.ImageVerticalAlignment, stringFormat, font, item.a(aix.RightToLeft), imageIndex, imageList, aix.IsPrinting());
+                        break;
+                    }
+                case ButtonStyle.Ellipsis:
+                    {
+                        if (aiw.a())
+                        {
+                            Brush pen;
+                            if (aiw.a() != null)
+                            {
+                                if (item.bbb)
+                                    pen = new SolidBrush(aiw.a().DisabledGlyphColor);
+                                else
+                                    pen = new SolidBrush(aiw.a().GlyphColor);
+                            }
+                            else
+                            {
+                                if (item.bbb)
+                                    pen = new SolidBrush(SystemColors.GrayText);
+                                else
+                                    pen = new SolidBrush(aiw.a().a(GridColors.ButtonText));
+                            }
+
+                            rect.Offset(1, 0);
+                            ControlStyle.a(g, rect, pen);
+
+                            pen.Dispose();
+                        }
+                        else
+                        {
+                            if (aiw.bmo)
+                                rect.Inflate(-1, -1);
+
+                            aje.e(g, rect, item.ban, !item.bbb);
+                        }
+                        break;
+                    }
+                case ButtonStyle.Image:
+                    if (image != null)
+                    {
+                        g.DrawImageUnscaled(image,
+                            rect.X + (rect.Width - image.Width) / 2,
+                            rect.Y + (rect.Height - image.Height) / 2);
+                    }
+                    else if (imageIndex >= 0 && imageList != null)
+                    {
+                        Rectangle rectangle = Rectangle.Inflate(rect, -1, -1);
+                        imageList.Draw(g,
+                            rectangle.X + (rectangle.Width - imageList.ImageSize.Width) / 2,
+                            rectangle.Y + (rectangle.Height - imageList.ImageSize.Height) / 2,
+                            imageIndex);
+                    }
+                    break;
+                case ButtonStyle.TextButton:
+                    if (item.b().Length > 0)
+                    {
+                        JNSBO stringFormat = new JNSBO(aiw.b());
+                        stringFormat.a(StringAlignment.Center);
+                        stringFormat.b(StringAlignment.Center);
+                        stringFormat.a(true);
+                        if (item.a(aix.RightToLeft))
+                            stringFormat.a(RightToLeft.Yes);
+
+                        Color color = aje.ControlTextColor;
+                        if (item.bbb)
+                        {
+                            if (aiw.a() != null)
+                                color = aiw.a().DisabledGlyphColor;
+                            else
+                                color = SystemColors.GrayText;
+                        }
+                        else if (aiw.a() != null)
+                            color = aiw.a().GlyphColor;
+
+                        stringFormat.a(g, item.b(), rect, aix.DefaultFont, color);
+                    }
+                    break;
+
+                case ButtonStyle.DownArrow:
+                    if (aiw.a() != null)
+                    {
+                        aiw.a().DrawButtonArrow(g, rect,
+                             arrowDirection, item.bam, item.ban, item.bbb);
+                    }
+                    else if (aiw.a())
+                    {
+                        Pen pen;
+                        if (!item.bbb)
+                            pen = new Pen(aiw.a().a(GridColors.ButtonText));
+                        else
+                            pen = new Pen(aiw.a().a(GridColors.ControlDark));
+
+                        ControlStyle.a(g, arrowWidth, rect, arrowDirection, pen);
+
+                        pen.Dispose();
+                    }
+                    else if (!aiw.bmo)
+                    {
+                        Pen pen;
+                        if (item.bbb)
+                            pen = aje.e();
+                        else
+                            pen = aje.b();
+
+                        if (item.bbe == LayoutItemType.CellDownButton || item.bbe == LayoutItemType.CellUpButton)
+                            arrowWidth = rect.Height + 2;
+
+
+                        ControlStyle.a(g, arrowWidth, rect, arrowDirection, pen);
+                    }
+                    break;
+            }
+        }
+    }
+}

@@ -1,0 +1,203 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+
+namespace Janus.Windows.GridEX.Internal
+{
+	internal class JNSCW : IEnumerable
+	{
+		private ArrayList innerList;
+		private int height;
+		private int countVisible;
+		internal JNSCW()
+		{
+			innerList = new ArrayList();
+		}
+
+		internal int Count
+		{
+			get
+			{
+				return innerList.Count;
+			}
+		}
+
+		internal bool Contains(JNSCX layoutRow)
+		{
+			return innerList.Contains(layoutRow);
+		}
+
+		internal JNSCX this[int index]
+		{
+			get
+			{
+				return (JNSCX)innerList[index];
+			}
+		}
+
+		internal void Add(JNSCX layoutRow)
+		{
+			innerList.Add(layoutRow);
+		}
+
+		internal void Insert(JNSCX layoutRow)
+		{
+			Insert(0, layoutRow);
+		}
+
+		internal void Insert(int index, JNSCX layoutRow)
+		{
+			innerList.Insert(index, layoutRow);
+		}
+
+		internal void Clear()
+		{
+			Clear(true);
+		}
+
+		internal void Clear(bool releaseCells)
+		{
+			if(releaseCells)
+			{
+				foreach(JNSCX layoutRow in this)
+				{
+					foreach(JNSCY cell in layoutRow.list_0)
+					{
+						cell.method_0(null);
+					}
+					layoutRow.list_0.Clear();
+				}
+			}
+			innerList.Clear();
+		}
+
+		public IEnumerator GetEnumerator()
+		{
+			return innerList.GetEnumerator();
+		}
+
+		internal int Height
+		{
+			get
+			{
+				return height;
+			}
+		}
+
+		internal void Sort()
+		{
+			innerList.Sort(new JNSCW.LocationComparer());
+		}
+
+		internal void SetTop(int startTop, int availableHeight)
+		{
+			int top = startTop;
+			int count = 0;
+			int countVisible = 0;
+			height = 0;
+			foreach(JNSCX layoutRow in innerList)
+			{
+				Point location;
+				location = layoutRow.Location;
+				location.Y = top;
+				layoutRow.Location = location;
+				top += layoutRow.int_0;
+				height += layoutRow.int_0;
+
+				if(layoutRow.layoutRowType_0 != LayoutRowType.ColumnHeader &&
+					layoutRow.layoutRowType_0 != LayoutRowType.Space)
+				{
+					++count;
+				}
+
+				if (layoutRow.layoutRowType_0 != LayoutRowType.EmptyRow &&
+					layoutRow.layoutRowType_0 != LayoutRowType.Space &&
+					layoutRow.layoutRowType_0 != LayoutRowType.ColumnHeader)
+				{
+					if (layoutRow.Location.Y + layoutRow.int_0 <= startTop + availableHeight)
+					{
+						countVisible++;
+
+					}
+
+				}
+			}
+            this.countVisible = countVisible;
+
+
+		}
+
+		internal int CountVisible
+		{
+			get
+			{
+				return countVisible;
+			}
+		}
+
+		internal JNSCX Find(LayoutRowType layoutRowType, Janus.Data.JanusRow row, bool clearFromList)
+		{
+			if(row == null)
+			{
+				return null;
+			}
+
+			foreach(JNSCX layoutRow in this)
+			{
+				if(layoutRow.layoutRowType_0 == layoutRowType &&
+					layoutRow.bookmark_0 == row)
+				{
+                    if(clearFromList)
+                    {
+                        innerList.Remove(layoutRow);
+                    }
+
+                    return(layoutRow);
+				}
+			}
+			return null;
+		}
+
+		internal int IndexOfColumnHeader(GridEXTable table)
+		{
+			for(int i = 0; i < innerList.Count; i++)
+			{
+				JNSCX layoutRow = this[i];
+				if(layoutRow.layoutRowType_0 == LayoutRowType.ColumnHeader && layoutRow.gridEXTable_0 == table)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		internal JNSCW Clone()
+		{
+			JNSCW copy = new JNSCW();
+			foreach(JNSCX layoutRow in this)
+			{
+				copy.Add(layoutRow);
+			}
+			return copy;
+		}
+		internal ArrayList GetInnerList()
+		{
+			return innerList;
+		}
+
+		#region class LocationComparer
+
+		internal class LocationComparer : IComparer
+		{
+			int IComparer.Compare(object x, object y)
+			{
+				JNSCX first = x as JNSCX;
+				JNSCX second = y as JNSCX;
+				Point location = first.Location;
+				return location.Y.CompareTo(second.Location.Y);
+			}
+		}
+		#endregion // class LocationComparer
+	}
+}

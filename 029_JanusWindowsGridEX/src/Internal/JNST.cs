@@ -1,0 +1,49 @@
+using System.Drawing;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    /// <summary>
+    /// For print layout
+    /// </summary>    
+    internal class JNST
+    {
+        private int usedHeight;
+        private int left;
+        private int rc;
+        private int top;
+        internal JNSCW ot;
+        private int maxTableValue = 1;
+
+        internal JNST(Rectangle marginBounds, float scale)
+        {
+            this.rc = (int) (marginBounds.Height / scale);
+            this.left = (int) (marginBounds.Left / scale);
+            this.top = (int) (marginBounds.Top / scale);
+            this.ot = new JNSCW();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public int a()
+        {
+            return this.maxTableValue;
+        }
+
+        internal bool a(JNSCX pageElement, bool force)
+        {
+            if (!force && (this.ot.a() != 0) && (this.usedHeight + pageElement.azz >= this.rc))
+            {
+                return false;
+            }
+            this.ot.cmx(pageElement);
+            pageElement.a(new Point(this.left, this.top));
+            this.top += (int) pageElement.azz;
+            this.usedHeight += (int) pageElement.azz;
+            if (pageElement.Table.f() > this.maxTableValue)
+            {
+                this.maxTableValue = pageElement.azx.f();
+            }
+            return true;
+
+        }
+    }
+}

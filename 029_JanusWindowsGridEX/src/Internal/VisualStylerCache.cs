@@ -1,0 +1,594 @@
+using System.Drawing;
+using Janus.Windows.GridEX.Design;
+
+namespace Janus.Windows.GridEX.Internal
+{
+    internal class VisualStylerCache
+    {
+        private JNSDP groupByBoxStyle;
+        private JNSDP gridLinesStyle;
+        private JNSDP groupRowsStyle;
+        private JNSDP checkBoxesStyle;
+        private JNSDP headersStyle;
+        private JNSDP editControlsStyle;
+        private JNSDP borderStyle;
+        private JNSDP cardsStyle;
+        private JNSDP treeGlyphsStyle;
+        private JNSAJ[] stylers;
+        private ControlStyle controlStyle;
+        private JNSBG gridLinesPen;
+        internal Rectangle groupRowBounds;
+        internal TextAlignment checkBoxAlignment;
+        internal ControlStyle buttonControlStyle;
+        internal Color treeBackColor;
+        internal bool useTreeBackColor;
+
+        internal VisualStylerCache(ControlStyle owner)
+        {
+            this.treeBackColor = SystemColors.Control;
+            this.useTreeBackColor = true;
+            this.groupRowBounds = new Rectangle(0, 0, 100, 100);
+            this.checkBoxAlignment = TextAlignment.Center;
+            this.controlStyle = owner;
+            this.stylers = new JNSAJ[23];
+        }
+
+        internal void Release()
+        {
+            this.ClearStylers();
+            this.headersStyle = null;
+            this.cardsStyle = null;
+            this.borderStyle = null;
+            this.editControlsStyle = null;
+            this.buttonControlStyle = null;
+            this.gridLinesStyle = null;
+            this.groupByBoxStyle = null;
+            this.groupRowsStyle = null;
+            this.checkBoxesStyle = null;
+            this.treeGlyphsStyle = null;
+            this.controlStyle = null;
+            this.stylers = null;
+        }
+
+        internal JNSBG GridLinesPen
+        {
+            get
+            {
+                if (this.gridLinesPen == null)
+                {
+                    Color color = Color.Empty;
+                    if (this.GridLines.IsWindowsTheme)
+                    {
+                        color = this.GridLines.WindowsStyle.GetForeColor(GridColors.Gridline);
+                    }
+                    else if (this.controlStyle.Owner is GridEX)
+                    {
+                        color = ((GridEX)this.controlStyle.Owner).GridLineColor;
+                    }
+                    else if (this.controlStyle.Owner is GridEXPrintDocument)
+                    {
+                        color = ((GridEXPrintDocument)this.controlStyle.Owner).GridEX.GridLineColor;
+                    }
+                    this.gridLinesPen = new JNSBG(color, this.controlStyle);
+                }
+                return this.gridLinesPen;
+            }
+        }
+
+        internal JNSDP BorderStyle
+        {
+            get
+            {
+                if (this.borderStyle == null)
+                {
+                    this.borderStyle = this.controlStyle.GetStyle(GridStyleArea.ControlBorder);
+                }
+                return this.borderStyle;
+            }
+        }
+
+        internal JNSDP TreeGlyphs
+        {
+            get
+            {
+                if (this.treeGlyphsStyle == null)
+                {
+                    this.treeGlyphsStyle = this.controlStyle.GetStyle(GridStyleArea.TreeGliphs);
+                }
+                return this.treeGlyphsStyle;
+            }
+        }
+
+        internal JNSDP GroupRows
+        {
+            get
+            {
+                if (this.groupRowsStyle == null)
+                {
+                    this.groupRowsStyle = this.controlStyle.GetStyle(GridStyleArea.GroupRows);
+                }
+                return this.groupRowsStyle;
+            }
+        }
+
+        internal JNSDP EditControls
+        {
+            get
+            {
+                if (this.editControlsStyle == null)
+                {
+                    this.editControlsStyle = this.controlStyle.GetStyle(GridStyleArea.EditControls);
+                }
+                return this.editControlsStyle;
+            }
+        }
+
+        internal JNSDP Headers
+        {
+            get
+            {
+                if (this.headersStyle == null)
+                {
+                    this.headersStyle = this.controlStyle.GetStyle(GridStyleArea.Headers);
+                }
+                return this.headersStyle;
+            }
+        }
+
+        internal JNSDP Cards
+        {
+            get
+            {
+                if (this.cardsStyle == null)
+                {
+                    this.cardsStyle = this.controlStyle.GetStyle(GridStyleArea.Cards);
+                }
+                return this.cardsStyle;
+            }
+        }
+
+        internal JNSDP CheckBoxes
+        {
+            get
+            {
+                if (this.checkBoxesStyle == null)
+                {
+                    this.checkBoxesStyle = this.controlStyle.GetStyle(GridStyleArea.CheckBoxes);
+                }
+                return this.checkBoxesStyle;
+            }
+        }
+
+        internal JNSDP GroupByBox
+        {
+            get
+            {
+                if (this.groupByBoxStyle == null)
+                {
+                    this.groupByBoxStyle = this.controlStyle.GetStyle(GridStyleArea.GroupByBox);
+                }
+                return this.groupByBoxStyle;
+            }
+        }
+
+        internal JNSDP GridLines
+        {
+            get
+            {
+                if (this.gridLinesStyle == null)
+                {
+                    this.gridLinesStyle = this.controlStyle.GetStyle(GridStyleArea.Gridlines);
+                }
+                return this.gridLinesStyle;
+            }
+        }
+
+        internal void Reset()
+        {
+            this.groupByBoxStyle = null;
+            this.gridLinesStyle = null;
+            this.groupRowsStyle = null;
+            this.checkBoxesStyle = null;
+            this.headersStyle = null;
+            this.editControlsStyle = null;
+            this.borderStyle = null;
+            this.cardsStyle = null;
+            this.treeGlyphsStyle = null;
+            this.ClearStylers();
+        }
+
+        internal void ClearStylers()
+        {
+            for (int i = 0; i < this.stylers.Length; i++)
+            {
+                if (this.stylers[i] != null)
+                {
+                    this.stylers[i].Dispose();
+                    this.stylers[i] = null;
+                }
+            }
+            if (this.gridLinesPen != null)
+            {
+                this.gridLinesPen.cjt();
+                this.gridLinesPen = null;
+            }
+        }
+
+        internal JNSAJ VisualStyler(JNSCY item)
+        {
+            switch (item.bbe)
+            {
+                case LayoutItemType.Cell:
+                case LayoutItemType.CardCell:
+                    if (item.bau != null)
+                    {
+                        if (item.bau.ColumnType == ColumnType.CheckBox)
+                        {
+                            return this.CheckBox();
+                        }
+                        if (item.bau.ColumnType == ColumnType.BoundImage)
+                        {
+                            return this.BoundImage();
+                        }
+                        if (item.bau.MultipleValues)
+                        {
+                            return this.Multiline();
+                        }
+                    }
+                    return this.Cell();
+                case LayoutItemType.PreviewRow:
+                    return this.PreviewRow();
+                case LayoutItemType.CellColumnButton:
+                case LayoutItemType.CellDropDownButton:
+                case LayoutItemType.FilterClearButton:
+                case LayoutItemType.FilterRowDropDown:
+                case LayoutItemType.FreeButton:
+                    return this.Button();
+                case LayoutItemType.CellUpButton:
+                case LayoutItemType.CellDownButton:
+                case LayoutItemType.CellUpDownBackground:
+                    return this.UpDown3DBox();
+                case LayoutItemType.GroupByBoxBackground:
+                    return this.GroupbyBoxBorder3D();
+                case LayoutItemType.CardSelector:
+                    return this.CheckBox();
+                case LayoutItemType.GroupByBoxInfo:
+                case LayoutItemType.GroupByBoxTableHeader:
+                    return this.GroupByBoxHeader();
+                case LayoutItemType.FilterRowCell:
+                    if (item.bau != null)
+                    {
+                        if (item.bau.ColumnType == ColumnType.CheckBox)
+                        {
+                            if ((item.bau.EditType == EditType.CheckBox && item.bau.FilterEditType == FilterEditType.SameAsEditType || item.bau.FilterEditType == FilterEditType.CheckBox) && !JNSCK.cmh(item.a()))
+                            {
+                                return this.CheckBox();
+                            }
+                        }
+                        else if (item.bau.MultipleValues)
+                        {
+                            return this.Multiline();
+                        }
+                    }
+                    return this.Cell();
+                case LayoutItemType.GroupHeaderCell:
+                    return this.GroupHeaderCell();
+                case LayoutItemType.TotalRowCell:
+                case LayoutItemType.CardHeader:
+                    return this.Cell();
+                case LayoutItemType.EmptyCell:
+                    if (item.bat.GridEXRow != null && item.bat.GridEXRow.RowType == RowType.GroupFooter)
+                    {
+                        return this.GroupRow();
+                    }
+                    return this.Cell();
+                case LayoutItemType.CardCaption:
+                    return this.CardCaption();
+                case LayoutItemType.GroupHeaderRow:
+                    return this.GroupHeaderRow();
+                case LayoutItemType.GroupTotalCell:
+                case LayoutItemType.GroupIndent:
+                    return this.GroupRow();
+                case LayoutItemType.GroupExpandBox:
+                    return this.GroupExpandBox(item);
+                case LayoutItemType.NewRowSeparator:
+                case LayoutItemType.TotalRowSeparator:
+                case LayoutItemType.ColumnSetHeader:
+                case LayoutItemType.EmptyHeader:
+                case LayoutItemType.TableHeader:
+                    return this.EmptyHeader();
+                case LayoutItemType.RowHeader:
+                    return this.RowHeader();
+                case LayoutItemType.ColumnHeader:
+                    if (item.bau != null)
+                    {
+                        if (item.bau.ActAsSelector && item.bau.UseHeaderSelector)
+                        {
+                            return this.CheckBoxHeader();
+                        }
+                    }
+                    return this.ColumnHeader();
+                case LayoutItemType.GroupByBoxHeader:
+                    return this.GroupByBoxHeaderCell();
+                case LayoutItemType.ExpandBox:
+                case LayoutItemType.SelfReferencingExpandBox:
+                    return this.ExpandBox();
+                case LayoutItemType.CardExpandBox:
+                    return this.CardExpandBox();
+                case LayoutItemType.Connector:
+                    return this.Connector();
+                case LayoutItemType.RowSelector:
+                    return this.RowSelector();
+            }
+            return null;
+        }
+
+        private JNSAJ GroupByBoxHeader()
+        {
+            if (this.stylers[1] == null)
+            {
+                JNSAP styler = new JNSAP(this.controlStyle, this.GroupByBox);
+                this.stylers[1] = styler;
+            }
+            return this.stylers[1];
+        }
+
+        private JNSAJ Cell()
+        {
+            if (this.stylers[0] == null)
+            {
+                JNSAJ styler = new JNSAJ(this.controlStyle, this.GridLines);
+                this.stylers[0] = styler;
+            }
+            return this.stylers[0];
+        }
+
+        private JNSAJ GroupHeaderRow()
+        {
+            if (this.stylers[2] == null)
+            {
+                JNSAR styler = new JNSAR(this.controlStyle, this.GroupRows);
+                styler.rectangle = this.groupRowBounds;
+                this.stylers[2] = styler;
+            }
+            return this.stylers[2];
+        }
+
+        private JNSAJ GroupRow()
+        {
+            if (this.stylers[3] == null)
+            {
+                JNSAQ styler = new JNSAQ(this.controlStyle, this.GroupRows);
+                styler.rectangle = this.groupRowBounds;
+                this.stylers[3] = styler;
+            }
+            return this.stylers[3];
+        }
+
+        private JNSAJ GroupExpandBox(JNSCY item)
+        {
+            JNSAS styler = (JNSAS)this.stylers[4];
+            if (styler == null)
+            {
+                styler = new JNSAS(this.controlStyle, this.GroupRows);
+                styler.rectangle = this.groupRowBounds;
+                this.stylers[4] = styler;
+            }
+            if (styler.ajd != item.a())
+            {
+                if (item.a() != null)
+                {
+                    styler.ajc = item.a().ckh(((JNSAI)this.controlStyle).IsPrinting());
+                    if (this.controlStyle.Owner is GridEXPrintDocument)
+                    {
+                        styler.ajc = styler.ajc.UpdateFormatStyle((GridEXPrintDocument)this.controlStyle.Owner);
+                    }
+                }
+                styler.ajd = item.a();
+            }
+            return this.stylers[4];
+        }
+
+        private JNSAJ EmptyHeader()
+        {
+            if (this.stylers[5] == null)
+            {
+                JNSBB styler = new JNSBB(this.controlStyle, this.Headers);
+                styler.ajj = this.controlStyle.Wallpaper;
+                this.stylers[5] = styler;
+            }
+            return this.stylers[5];
+        }
+
+        private JNSAJ ColumnHeader()
+        {
+            if (this.stylers[6] == null)
+            {
+                JNSBC styler = new JNSBC(this.controlStyle, this.Headers);
+                styler.ajj = this.controlStyle.Wallpaper;
+                this.stylers[6] = styler;
+            }
+            return this.stylers[6];
+        }
+
+        private JNSAJ GroupByBoxHeaderCell()
+        {
+            if (this.stylers[22] == null)
+            {
+                JNSBE styler = new JNSBE(this.controlStyle, this.Headers);
+                styler.ajj = this.controlStyle.Wallpaper;
+                this.stylers[22] = styler;
+            }
+            return this.stylers[22];
+        }
+
+        private JNSAJ RowHeader()
+        {
+            if (this.stylers[7] == null)
+            {
+                JNSBF styler = new JNSBF(this.controlStyle, this.Headers);
+                styler.ajj = this.controlStyle.Wallpaper;
+                this.stylers[7] = styler;
+            }
+            return this.stylers[7];
+        }
+
+        private JNSAJ Connector()
+        {
+            if (this.stylers[9] == null)
+            {
+                JNSAZ styler = new JNSAZ(this.controlStyle, this.GridLines, this.treeBackColor, this.useTreeBackColor);
+                this.stylers[9] = styler;
+            }
+            return this.stylers[9];
+        }
+
+        private JNSAJ ExpandBox()
+        {
+            if (this.stylers[8] == null)
+            {
+                JNSBA styler = new JNSBA(this.controlStyle, this.TreeGlyphs, this.treeBackColor, this.useTreeBackColor);
+                this.stylers[8] = styler;
+            }
+            return this.stylers[8];
+        }
+
+        private JNSAJ RowSelector()
+        {
+            if (this.stylers[21] == null)
+            {
+                JNSAN styler = new JNSAN(this.controlStyle, this.CheckBoxes);
+                this.stylers[21] = styler;
+            }
+            return this.stylers[21];
+        }
+
+        private JNSAJ CheckBox()
+        {
+            if (this.stylers[10] == null)
+            {
+                JNSAO styler = new JNSAO(this.controlStyle, this.CheckBoxes);
+                styler.a(this.checkBoxAlignment);
+                this.stylers[10] = styler;
+            }
+            return this.stylers[10];
+        }
+
+        private JNSAJ CheckBoxHeader()
+        {
+            if (this.stylers[11] == null)
+            {
+                JNSBD styler = new JNSBD(this.controlStyle, this.Headers, this.CheckBoxes);
+                styler.ajj = this.controlStyle.Wallpaper;
+                this.stylers[11] = styler;
+            }
+            return this.stylers[11];
+        }
+
+        private JNSAJ CardExpandBox()
+        {
+            if (this.stylers[12] == null)
+            {
+                JNSAY styler = new JNSAY(this.controlStyle, this.Cards);
+                this.stylers[12] = styler;
+            }
+            return this.stylers[12];
+        }
+
+        private JNSAJ CardCaption()
+        {
+            if (this.stylers[13] == null)
+            {
+                JNSAX styler = new JNSAX(this.controlStyle, this.Cards);
+                this.stylers[13] = styler;
+            }
+            return this.stylers[13];
+        }
+
+        internal JNSAJ Button()
+        {
+            if (this.stylers[14] == null)
+            {
+                JNSAV styler = new JNSAV(this.controlStyle, this.EditControls);
+                if (this.buttonControlStyle != null)
+                {
+                    styler.aje = this.buttonControlStyle;
+                }
+                else
+                {
+                    styler.aje = this.controlStyle;
+                }
+                this.stylers[14] = styler;
+            }
+            return this.stylers[14];
+        }
+
+        private JNSAJ BoundImage()
+        {
+            if (this.stylers[18] == null)
+            {
+                JNSAL styler = new JNSAL(this.controlStyle, this.GridLines);
+                this.stylers[18] = styler;
+            }
+            return this.stylers[18];
+        }
+
+        private JNSAJ GroupHeaderCell()
+        {
+            if (this.stylers[20] == null)
+            {
+                JNSAT styler = new JNSAT(this.controlStyle, this.GridLines);
+                this.stylers[20] = styler;
+            }
+            return this.stylers[20];
+        }
+
+        private JNSAJ Multiline()
+        {
+            if (this.stylers[19] == null)
+            {
+                JNSAK styler = new JNSAK(this.controlStyle, this.GridLines);
+                this.stylers[19] = styler;
+            }
+            return this.stylers[19];
+        }
+
+        private JNSAJ UpDown3DBox()
+        {
+            if (this.stylers[17] == null)
+            {
+                JNSAW styler = new JNSAW(this.controlStyle, this.EditControls);
+                if (this.buttonControlStyle != null)
+                {
+                    styler.aje = this.buttonControlStyle;
+                }
+                else
+                {
+                    styler.aje = this.controlStyle;
+                }
+                this.stylers[17] = styler;
+            }
+            return this.stylers[17];
+        }
+
+        private JNSAJ GroupbyBoxBorder3D()
+        {
+            if (this.stylers[15] == null)
+            {
+                JNSAU styler = new JNSAU(this.controlStyle, this.GroupByBox);
+                this.stylers[15] = styler;
+            }
+            return this.stylers[15];
+        }
+
+        private JNSAJ PreviewRow()
+        {
+            if (this.stylers[16] == null)
+            {
+                JNSAM styler = new JNSAM(this.controlStyle, this.GridLines);
+                this.stylers[16] = styler;
+            }
+            return this.stylers[16];
+        }
+    }
+}

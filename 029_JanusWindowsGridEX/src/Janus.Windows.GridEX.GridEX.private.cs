@@ -1,0 +1,1289 @@
+/*
+ * Lays out the grid's rows and cards to find which row scrolling should show first, keeps the
+ * selected-items collection and each row's selected flag in step, and repaints the rows or cells
+ * affected. o() and p() measure with a temporary Graphics: table view walks rows upward from a
+ * target row in b(), and card view stacks cards backward in columns in a(). Selection changes flag
+ * the row, invalidate its band through h(), and raise SelectionChanged unless xx is set; az() sets
+ * xx so a full rebuild raises at most one event. Cell lookups search the row layouts in vl, vm and
+ * vn, or the cards in vk. f() merges a cell's format style in layers, and g() decides whether a
+ * cell can be edited.
+ */
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Text;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEX : 
+		ScrollableBase,
+		ISupportInitialize,
+		Internal.IFormatStyleOwner,
+		Common.Layouts.IJanusXmlLayoutsSupport,
+		Common.ITextBoxOwner,
+		Internal.JNSAD,
+		Internal.IJanusContainer,
+		Janus.Data.ISupportFilterEditor,
+		System.Configuration.IPersistComponentSettings,
+		JNSB
+	{
+        /// <summary>
+        /// Uses the header row's table when a header row is given, otherwise CurrentTable. It scans
+        /// positions from the highest down to 0 and returns the first column that c(rowHeader,
+        /// column) accepts, so it picks the last accepted column in display order. It returns null
+        /// when no position qualifies.
+        /// </summary>
+        internal GridEXColumn d(GridEXRow rowHeader)
+        {
+            int num;
+            GridEXTable currentTable = CurrentTable;
+            if (rowHeader != null)
+            {
+                currentTable = rowHeader.Table;
+            }
+            if (currentTable == null || currentTable.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            {
+                num = currentTable.Columns.Count;
+            }
+            else
+            {
+                num = currentTable.ColumnSets.a();
+            }
+            // The count comes from Columns in one-column-set-per-column mode and from
+            // ColumnSets.a() in other modes, so the scan covers one slot per position.
+            for (int i = num - 1; i >= 0; i--)
+            {
+                GridEXColumn columnInPosition = currentTable.Columns.GetColumnInPosition(i);
+                if (c(rowHeader, columnInPosition))
+                {
+                    return columnInPosition;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Counterpart of d() that scans from position 0 upward, so it returns the first accepted
+        /// column in display order. It returns null when there is no header row or the row has no
+        /// table.
+        /// </summary>
+        internal static GridEXColumn e(GridEXRow rowHeader)
+        {
+            if(rowHeader == null || rowHeader.Table == null)
+                return null;
+
+            GridEXColumn[] columnInPosition;
+            
+            if(rowHeader.Table.CellLayoutMode == GridEXCellLayoutMode.OneColumnSetPerColumn)
+            {
+                columnInPosition = new GridEXColumn[rowHeader.Table.Columns.Count];
+            }
+            else
+            {
+                columnInPosition = new GridEXColumn[rowHeader.Table.ColumnSets.a()];
+            }
+
+
+            // Builds an array indexed by Position and skips columns at -1. For example, columns A
+            // at Position 2 and B at Position 0 in a three-slot array give [B, null, A]. Unfilled
+            // slots stay null and are still passed to c().
+            foreach(GridEXColumn column in rowHeader.Table.Columns)
+                if(column.Position != -1)
+                    columnInPosition[column.Position] = column;
+
+            foreach(GridEXColumn column in columnInPosition)
+            {
+                if(c(rowHeader, column))
+                    return column;
+            }
+            
+            return null;
+        }
+        /// <summary>
+        /// Computes a first row for table view that still keeps rowIndex in view, then assigns it
+        /// to FirstRow. It does nothing on a disposed or disposing control, since CreateGraphics
+        /// needs a live control.
+        /// </summary>
+        private void o(int rowIndex)
+        {
+            if(IsDisposed || Disposing)
+                return;
+
+            // The Graphics is only needed for measuring and is disposed before FirstRow is set.
+            Graphics g = CreateGraphics();
+            int firstRow = this.b(g, rowIndex);
+            g.Dispose();
+            g = null;
+
+            this.FirstRow = firstRow;
+        }
+        /// <summary>
+        /// Outside card view the requested row simply becomes FirstRow. Card view needs the card
+        /// layout in a() to find the first row.
+        /// </summary>
+        private void p(int rowIndex)
+        {
+            if(IsDisposed || Disposing)
+                return;
+
+            if(vf != Janus.Windows.GridEX.View.CardView)
+            {
+                FirstRow = rowIndex;
+                return;
+            }
+
+            Graphics g = CreateGraphics();
+            int firstRow  = this.a(g, rowIndex);
+            g.Dispose();
+            g = null;
+
+            this.FirstRow = firstRow;
+        }
+        
+        /// <summary>
+        /// Card-view counterpart of b(). It first tries to answer from the current card list in vk,
+        /// otherwise it rebuilds vk by stacking cards from rowIndex back toward row 0. Cards fill
+        /// columns top to bottom, and a new column starts when the client height would overflow.
+        /// Example with yq 4, no extra spacing, a bottom of 300 and cards 100 high: cards sit at Y
+        /// 4, 108, and the third (212 + 100 &gt; 300) moves to the next column.
+        /// </summary>
+        private int a(Graphics g, int rowIndex)
+        {
+			// Keeps calling t() until vj is true before vk and vh are read.
+			while (!vj)
+			{
+				this.t();
+			}
+			Internal.JNSCJ card = null;
+			if (this.vk != null)
+			{
+				foreach (Internal.JNSCJ item in this.vk)
+				{
+					if (item.a() == rowIndex)
+					{
+						card = item;
+						break;
+					}
+				}
+			}
+			// When the requested row already has a card, the result comes from that card. A card
+			// with awc 0 gives vh, otherwise the result is the row of the card with awc 1 whose Y
+			// equals yq. If no card matches, control falls through to a full rebuild.
+			if (card != null)
+			{
+				if (card.awc == 0)
+				{
+					return vh;
+				}
+				foreach (Internal.JNSCJ item in vk)
+				{
+					if (item.awc == 1 && item.awf.Y == yq)
+					{
+						return item.a();
+					}
+				}
+			}
+			if (vk == null)
+			{
+				vk = new Internal.JNSCH();
+			}
+			vk.clw();
+			Rectangle clientRectangle = base.ClientRectangle;
+			xo.a(xq);
+			int columnIndex = 0;
+			GridEXFormatStyle cardStyle = x();
+			Janus.Data.JanusRowManager rows = aR();
+			Point point = new Point(yq, yq);
+			int extraSpacing = 0;
+			// Cards are spaced 5 pixels further apart only when the Cards style area's a() is
+			// non-null and ys is set.
+			if (gk.a(GridStyleArea.Cards).a() != null && ys)
+			{
+				extraSpacing = 5;
+			}
+			int i = rowIndex;
+			Janus.Data.JanusRow dataRow = null;
+			if (i >= 0 && i < rows.Count)
+			{
+				dataRow = rows[i];
+			}
+			while (dataRow != null)
+			{
+				GridEXRow row = this.g(dataRow);
+                this.a(row, false);
+                row.apm = false;
+
+				GridEXFormatStyle tableStyle = h(row.Table);
+
+				// Each style is passed to cjq() once the card item has been measured, as every
+				// style obtained in this file is.
+				GridEXFormatStyle rootStyle = a(RootTable, row.Table);
+				Internal.JNSCJ cardItem = a(g, false, row, cardStyle, tableStyle, rootStyle);
+				rootStyle.cjq();
+				tableStyle.cjq();
+				// Only the very first card skips the height check, so it is placed even if it is
+				// taller than the client area.
+				if (point.Y == yq)
+				{
+					cardItem.awf = point;
+				}
+				else
+				{
+                    // point.Y already includes the spacing added after the previous card, so that
+                    // spacing is subtracted before testing the bottom edge.
+                    if (point.Y - extraSpacing + cardItem.c() > clientRectangle.Bottom)
+					{
+						point.X += yo + yq + extraSpacing;
+						// A new column that would cross the right edge ends the layout. Row i does
+						// not fit, so the first row shown is i + 1.
+						if (point.X + cardItem.d() > clientRectangle.Right)
+						{
+							return i + 1;
+						}
+						columnIndex++;
+						point.Y = yq;
+					}
+					cardItem.awf = point;
+				}
+				// The card keeps its column index, which the early-return check above reads on
+				// later calls. i decreases, so layout proceeds toward row 0.
+				cardItem.awc = columnIndex;
+				vk.a(cardItem);
+				point.Y += cardItem.c() + yq + extraSpacing;
+				i--;
+				if (i >= 0 && i < rows.Count)
+				{
+					dataRow = rows[i];
+				}
+				else
+				{
+					dataRow = null;
+				}
+			}
+			// When every row down to 0 fits, the loop ends with i at -1, and that value is
+			// returned.
+			return i;
+		}
+		/// <summary>
+		/// Finds the smallest first row for which rows firstRow through rowIndex fit in vt - vs.
+		/// Each pass moves firstRow up by one and re-sums the heights. heights caches measured row
+		/// heights (-1 means not measured), so each row is laid out once. Example: 100 available,
+		/// rows 30 high, rowIndex 5. Starting at 5 gives 30, at 4 gives 60, at 3 gives 90, and at 2
+		/// gives 120, which breaks, so the result is 3. When the height is not positive or there
+		/// are no rows, rowIndex is returned unchanged.
+		/// </summary>
+		private int b(Graphics g, int rowIndex)
+		{
+			int availableHeight = (vt - vs);
+			if (availableHeight <= 0 || aR() == null)
+			{
+				return rowIndex;
+			}
+			GridEXFormatStyle style;
+			Janus.Data.JanusRowManager rows = aR();
+			int[] heights = new int[rows.Count];
+			for (int i = 0; i < rows.Count; i++)
+			{
+				heights[i] = -1;
+			}
+			int firstRow = rowIndex;
+			int result = rowIndex;
+			Internal.JNSCX rowLayout;
+			while (true)
+			{
+				GridEXTable currentTable = RootTable;
+				int totalHeight = 0;
+				int top = vs;
+				Janus.Data.JanusRow dataRow = null;
+				int position = firstRow;
+				if (position >= 0 && position < rows.Count)
+				{
+					dataRow = rows[position];
+				}
+				Janus.Data.JanusRow previousRow = null;
+				// A pass also stops at the client bottom or once it has passed rowIndex.
+				while (dataRow != null && top < this.ClientRectangle.Bottom && position <= rowIndex)
+				{
+					GridEXTable table = (GridEXTable)dataRow.Table;
+					int rowHeight = 0;
+					// A change of table adds zd spacing when positive. It also adds the height
+					// from table.a(g, style, false), plus table.a(g) when q() holds, if l() or
+					// JNSDN.c() is true or the row is the first of the pass. These heights are not
+					// cached in heights.
+					if (currentTable != table)
+					{
+						if (zd > 0)
+						{
+							totalHeight += zd;
+							top += zd;
+						}
+						if (table.l() || Janus.Windows.GridEX.Data.JNSDN.c(dataRow) || previousRow == null)
+						{
+							style = this.b(table);
+							rowHeight = table.a(g, style, false);
+							if (table.q())
+							{
+								rowHeight += table.a(g);
+							}
+							style.cjq();
+							totalHeight += rowHeight;
+							top += rowHeight;
+						}
+						currentTable = table;
+					}
+					if (heights[position] == -1)
+					{
+						GridEXRow row = g(dataRow);
+                        this.a(row, false);
+                        row.apm = false;
+						// Each row type gets its own style and layout method. Group headers, group
+						// footers and top new records use table-level styles. Other new records
+						// and data rows use a style chosen by the row's position among its
+						// parent's children, and their layout is given the client width.
+						switch (row.RowType)
+						{
+							case RowType.GroupHeader:
+								style = this.g(table);
+								rowLayout = table.g(g, row, previousRow, style, this.bw());
+								style.cjq();
+								break;
+							case RowType.NewRecord:
+							{
+								if (table.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+								{
+									style = this.i(table);
+									rowLayout = table.a(g, row, previousRow, style, this.bw());
+								}
+								else
+								{
+									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
+									style = this.a(table, childPosition);
+
+									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
+								}
+								style.cjq();
+								break;
+							}
+							case RowType.GroupFooter:
+								style = h(table);
+								rowLayout = table.f(g, row, previousRow, style, this.bw());
+								style.cjq();
+								break;
+							case RowType.TotalRow:
+								style = f(table);
+								// When table.u() holds, the total row is measured without a
+								// previous row.
+								if (table.u())
+								{
+									rowLayout = table.d(g, row, null, style, this.bw());
+								}
+								else
+								{
+									rowLayout = table.d(g, row, previousRow, style, this.bw());
+								}
+								style.cjq();
+								break;
+							default:
+								{
+									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
+									style = this.a(table, childPosition);
+									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
+									style.cjq();
+									break;
+								}
+						}
+						// The height is read and cached before cna() is called on the layout.
+						rowLayout.bad = row;
+						rowHeight = rowLayout.azz;
+						heights[position] = rowHeight;
+						rowLayout.cna();
+					}
+					else
+					{
+						rowHeight = heights[position];
+					}
+					totalHeight += rowHeight;
+					if (totalHeight > availableHeight)
+					{
+						break;
+					}
+					previousRow = dataRow;
+					position++;
+					if (position < rows.Count)
+					{
+						dataRow = rows[position];
+					}
+					else
+					{
+						dataRow = null;
+					}
+				}
+				// The pass overflowed, so the previous firstRow stays as the result. Otherwise
+				// this firstRow fits and one more row above it is tried.
+				if (totalHeight >= availableHeight + 1)
+				{
+					break;
+				}
+				result = firstRow;
+				if (firstRow <= 0)
+				{
+					break;
+				}
+				firstRow--;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Returns true when position lies in [vh, vh + vl.c()); for example, vh 10 and c() 5
+		/// accept 10 through 14. It returns true outright when vl is null.
+		/// </summary>
+		private bool q(int position)
+		{
+			if (vl == null)
+			{
+				return true;
+			}
+			while (!vj)
+			{
+				this.t();
+			}
+			if (position >= vh && position < vh + vl.c())
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Same range test against the card count vk.b(). Unlike q(), it returns false when vk is
+		/// null.
+		/// </summary>
+		private bool r(int position)
+		{
+			while (!vj)
+			{
+				this.t();
+			}
+			if (vk != null && position >= vh && position < vh + vk.b())
+			{
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Does nothing while ul is set. When a filter mode is active, it drops xp and removes the
+		/// root table's filter. When xo is null, it returns before m(true) and n() run.
+		/// </summary>
+		internal void l(GridEXTable table)
+		{
+			if (ul)
+			{
+				return;
+			}
+			aE();
+			W();
+			if (zi != FilterMode.None)
+			{
+				xp = null;
+				RootTable.RemoveFilter();
+			}
+			if (xo == null)
+			{
+				return;
+			}
+			m(true);
+			this.n();
+		}
+
+		internal void m(GridEXTable table)
+		{
+			this.aE();
+			this.n();
+		}
+
+		/// <summary>
+		/// After refreshing uh, it passes RootTable.i() to fx.b() only when both RootTable and fx
+		/// exist, then calls n().
+		/// </summary>
+		internal void au()
+		{
+			uh.Refresh(false);
+            if (RootTable != null && fx != null)
+            {
+                this.fx.b(RootTable.i());
+            }
+			this.n();
+		}
+
+		/// <summary>
+		/// Returns a new collection holding just the given table, or an empty one for null.
+		/// </summary>
+		internal static GridEXTableCollection n(GridEXTable table)
+		{
+			GridEXTableCollection gridEXTableCollection = new GridEXTableCollection();
+            if (table != null)
+            {
+                gridEXTableCollection.a(table);
+            }
+			return gridEXTableCollection;
+		}
+
+		internal void av()
+		{
+			// Tables is replaced, not modified, so it holds only RootTable (or nothing) afterward.
+			xv = n(RootTable);
+			this.n();
+		}
+
+		/// <summary>
+		/// Gets all the <see cref="GridEXTable">tables</see> associated to the current <see cref="RootTable"/>.
+		/// </summary>
+		[Browsable(false)]
+		public GridEXTableCollection Tables
+		{
+			// Returns the collection av() last built. A reference taken earlier still points to
+			// the previous collection.
+			get
+			{
+				return xv;
+			}
+		}
+		
+		/// <summary>
+		/// Selects the row at position and returns its new item. It throws
+		/// InvalidOperationException in single selection when something is already selected, or
+		/// when a same-table multiple selection would mix tables. It throws ArgumentNullException
+		/// when t() rejects the position. An already-flagged row adds no item and returns null, yet
+		/// SelectionChanged is still raised unless xx is set.
+		/// </summary>
+		internal GridEXSelectedItem s(int position)
+		{
+			if (xg == Janus.Windows.GridEX.SelectionMode.SingleSelection && xw.Count > 0)
+			{
+				throw new System.InvalidOperationException();
+			}
+			if (!t(position))
+			{
+				throw new System.ArgumentNullException();
+			}
+			Janus.Data.JanusRow row = uh.a(position);
+			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
+			{
+				foreach (GridEXSelectedItem selectedItem in xw)
+				{
+					Janus.Windows.GridEX.GridEXRow lastSelectedRow = selectedItem.GetRow();
+					if (lastSelectedRow.Table != row.Table)
+					{
+						throw new System.InvalidOperationException();
+					}
+				}
+			}
+			GridEXSelectedItem item = null;
+			if (!Janus.Windows.GridEX.Data.JNSDN.a(row).a())
+			{
+				item = new GridEXSelectedItem(this, row);
+				// The row is flagged and repainted before the item joins xw.
+				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
+				this.h(row);
+				xw.a(item);
+			}
+			// xx suppresses the event, which lets az() make several changes under one
+			// notification.
+			if (!xx)
+			{
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			}
+			return item;
+		}
+
+		/// <summary>
+		/// Expands all of the collapsed rows of the control.
+		/// </summary>
+		public void ExpandGroups()
+		{
+			uh.ExpandGroups();
+		}
+
+		internal void b(GridEXGroup group)
+		{
+			uh.ExpandGroup(group);
+		}
+
+		internal void c(GridEXGroup group)
+		{
+			uh.CollapseGroup(group);
+		}
+
+		/// <summary>
+		/// Collapses all of the expanded rows of the control.
+		/// </summary>
+		public void CollapseGroups()
+		{
+			uh.CollapseGroups();
+		}
+
+		/// <summary>
+		/// Expands the collapsed records in the control.
+		/// </summary>
+		public void ExpandRecords()
+		{
+			ExpandRecords(null);
+		}
+
+		/// <summary>
+		/// Expands the collapsed records in the specified table.
+		/// </summary>
+		/// <param name="table">The <see cref="GridEXTable"/> to expand its children.</param>
+		public void ExpandRecords(GridEXTable table)
+		{
+			if (table != null && table.GridEX != this)
+			{
+				throw new InvalidOperationException(Strings.GetString("InvalidTableInGrid"));
+			}
+
+			// A null table is passed through to uh. Afterward, null falls back to RootTable for
+			// the auto-size check, which resizes the column from cjx() when u() holds and
+			// AutoSizeColumnOnExpand is set.
+			uh.ExpandDataRows(table);
+
+			if (table == null)
+			{
+				table = RootTable;
+			}
+			if (table != null && table.u() && table.SelfReferencingSettings.AutoSizeColumnOnExpand)
+			{
+				GridEXColumn column = table.cjx();
+				if (column != null)
+				{
+					column.AutoSize();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Collapse all of the records in the control.
+		/// </summary>
+		public void CollapseRecords()
+		{
+			// Unlike ExpandRecords, there is no ownership check and no column auto-size.
+			uh.CollapseDataRows(null);
+		}
+
+		/// <summary>
+		/// Collapses all of the records of the specified table.
+		/// </summary>
+		/// <param name="table">The <see cref="GridEXTable"/> to expand its children.</param>
+		public void CollapseRecords(GridEXTable table)
+		{
+			if (table != null && table.GridEX != this)
+			{
+				throw new InvalidOperationException(Strings.GetString("InvalidTableInGrid"));
+			}
+			uh.CollapseDataRows(table);
+		}
+
+		/// <summary>
+		/// Clears the row's selected flag and the item's bnv, then repaints the row. It does not
+		/// remove the item from xw.
+		/// </summary>
+		internal void a(GridEXSelectedItem item)
+		{
+			Janus.Windows.GridEX.Data.JNSDN.a(item.bnw).a(false);
+			item.bnv = false;
+			this.h(item.bnw);
+			if (!xx)
+			{
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Returns early on an empty selection, so no event is raised. Each row is unflagged and
+		/// repainted before xw.cnv() runs.
+		/// </summary>
+		internal void aw()
+		{
+			if (xw.Count == 0)
+			{
+				return;
+			}
+			foreach (GridEXSelectedItem selectedItem in xw)
+			{
+				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.bnw).a(false);
+				this.h(selectedItem.bnw);
+				selectedItem.bnv = false;
+			}
+			xw.cnv();
+			if (!xx)
+			{
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Gets the collection of selected rows.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public GridEXSelectedItemCollection SelectedItems
+		{
+			get
+			{
+				return xw;
+			}
+		}
+
+		/// <summary>
+		/// In table view it looks in vl, then vm, then vn for the layout whose row's a() is this
+		/// data row. It invalidates a full-width band with one pixel of margin: Y 40 and height 20
+		/// become Y 39 and height 22. With no match nothing is invalidated. Other views repaint the
+		/// whole control.
+		/// </summary>
+		private void h(Janus.Data.JanusRow row)
+		{
+			if (row == null)
+			{
+				return;
+			}
+			if (vf == View.TableView)
+			{
+				Internal.JNSCX rowLayout = null;
+				if (this.vl != null)
+				{
+					foreach (Internal.JNSCX item in this.vl)
+					{
+						if (item.bad != null && item.bad.a() == row)
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout == null && this.vm != null)
+				{
+					foreach (Internal.JNSCX item in this.vm)
+					{
+						if (item.bad != null && item.bad.a() == row)
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout == null && this.vn != null)
+				{
+					foreach (Internal.JNSCX item in this.vn)
+					{
+						if (item.bad != null && item.bad.a() == row)
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout != null)
+				{
+					Rectangle rc = new System.Drawing.Rectangle(this.ClientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+					rc.Inflate(1, 1);
+					this.Invalidate(rc);
+				}
+			}
+			else
+			{
+				this.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Repaints just one layout item's rectangle, with one pixel of margin on every side.
+		/// </summary>
+		private void e(Internal.JNSCY item)
+		{
+			if (item == null)
+			{
+				return;
+			}				
+			Rectangle rc = this.a(item.cnc(), item.baq);
+			rc.Inflate(1, 1);
+			this.Invalidate(rc);
+		}
+
+		/// <summary>
+		/// Same search and repaint as h(), but layouts are matched to the GridEXRow through
+		/// a(item.bad, gridExRow).
+		/// </summary>
+		internal void f(GridEXRow gridExRow)
+		{
+			if (gridExRow == null)
+			{
+				return;
+			}
+			if (vf == View.TableView)
+			{
+				Internal.JNSCX rowLayout = null;
+				if (this.vl != null)
+				{
+					foreach (Internal.JNSCX item in this.vl)
+					{
+						if (a(item.bad, gridExRow))
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout == null && this.vm != null)
+				{
+					foreach (Internal.JNSCX item in this.vm)
+					{
+						if (a(item.bad, gridExRow))
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout == null && this.vn != null)
+				{
+					foreach (Internal.JNSCX item in this.vn)
+					{
+						if (a(item.bad, gridExRow))
+						{
+							rowLayout = item;
+							break;
+						}
+					}
+				}
+				if (rowLayout != null)
+				{
+					Rectangle rc = new Rectangle(ClientRectangle.Left, rowLayout.a().Y, ClientRectangle.Width, rowLayout.azz);
+					rc.Inflate(1, 1);
+					this.Invalidate(rc);
+				}
+			}
+			else
+			{
+				this.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Does nothing until vj is set. In table view it repaints each selected row in vl and vm,
+		/// without the margin h() adds, and vn is not searched.
+		/// </summary>
+		private void ax()
+		{
+			if (!this.vj)
+			{
+				return;
+			}
+			if (this.View == View.TableView)
+			{
+				if (vl != null)
+					foreach (Internal.JNSCX rowLayout in this.vl)
+					{
+						if (rowLayout.bad != null && rowLayout.bad.Selected)
+						{
+							System.Drawing.Rectangle clientRectangle = this.ClientRectangle;
+							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+							this.Invalidate(rc);
+						}
+					}
+				if (this.vm != null)
+					foreach (Internal.JNSCX rowLayout in this.vm)
+					{
+						if (rowLayout.bad != null && rowLayout.bad.Selected)
+						{
+							System.Drawing.Rectangle clientRectangle = this.ClientRectangle;
+							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+							this.Invalidate(rc);
+						}
+					}
+			}
+			else
+			{
+				this.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// -3 is always rejected. -2 is accepted only when a filter mode is active, and -1 only in
+		/// table view when RootTable.i() holds and new rows sit at the top. The value from ay() is
+		/// accepted, so with RowCount 10 and a total row, 10 passes but 11 fails. Other positions
+		/// must lie in 0 to Count - 1.
+		/// </summary>
+		private bool t(int position)
+		{
+			if (position == -3)
+			{
+				return false;
+			}
+			else if (position == -2)
+			{
+				return zi != Janus.Windows.GridEX.FilterMode.None;
+			}
+			else if (position == -1)
+			{
+				if (RootTable != null && RootTable.i() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
+				{
+					return vf == View.TableView;
+				}
+				return false;
+			}
+			else
+			{
+				int num = this.ay();
+				if (num != -1 && position == num)
+				{
+					return true;
+				}
+				// -3 to -1 are handled above, so position < -1 only catches values below -3.
+				if (position < -1 || position >= aR().Count)
+				{
+					return false;
+				}
+				return true;
+			}
+		}
+
+		/// <summary>
+		/// Returns RowCount when the root table's TotalRow is True, or when it is Inherit and the
+		/// grid's is True. Otherwise it returns -3, which t() has already rejected before
+		/// comparing.
+		/// </summary>
+		private int ay()
+		{
+			if (RootTable != null)
+			{
+				if (RootTable.TotalRow == InheritableBoolean.True)
+				{
+					return RowCount;
+				}
+				if ((RootTable.TotalRow == InheritableBoolean.Inherit) && this.TotalRow == InheritableBoolean.True)
+				{
+					return RowCount;
+				}
+			}
+			return -3;
+		}
+
+		/// <summary>
+		/// Invalid positions are ignored silently instead of throwing as s() does.
+		/// </summary>
+		private void u(int position)
+		{
+			if (!this.t(position))
+			{
+				return;
+			}
+			this.xw.Add(position);
+		}
+
+		/// <summary>
+		/// Stops after the first match, so one item at most is removed and the loop does not
+		/// continue over the changed collection.
+		/// </summary>
+		private void v(int position)
+		{
+			foreach (GridEXSelectedItem selectedItem in this.xw)
+			{
+				if (selectedItem.Position == position)
+				{
+					this.xw.Remove(selectedItem);
+					break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Makes the selection exactly the current Row. It skips the work when Row is -3 with
+		/// nothing selected, or when the single selected item already has Row and xq's row. While
+		/// rebuilding, xx is set so per-item events stay quiet, and one SelectionChanged is raised
+		/// only when xy is set.
+		/// </summary>
+		private void az()
+		{
+			if (Row == -3 && xw.Count == 0)
+			{
+				return;
+			}
+			if (xw.Count == 1 && xw[0].Position == Row && ((xq != null) && (xq.a() == xw[0].bnw)))
+			{
+				return;
+			}
+
+			xx = true;
+			xw.Clear();
+			this.u(Row);
+			// A Row of -2 resets wf to 0; any other Row is copied.
+			if (Row == -2)
+			{
+				wf = 0;
+			}
+			else
+			{
+				wf = Row;
+			}
+			if (xy)
+			{
+				this.OnSelectionChanged(System.EventArgs.Empty);
+			}
+			xx = false;
+		}
+
+		/// <summary>
+		/// Finds the layout item for a cell. Table view searches vm before vl, matching rows
+		/// through a(). Card view matches the card whose awg is the row and looks for a CardCell
+		/// item. It returns null when no item is found.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCY a(GridEXRow row, GridEXColumn column)
+		{
+			if (row == null || column == null)
+			{
+				return null;
+			}
+			if (vf == View.TableView)
+			{
+				Janus.Windows.GridEX.Internal.LayoutItemType itemType = Internal.LayoutItemType.Cell;
+				if (this.vm != null)
+				{
+					foreach (Internal.JNSCX rowLayout in this.vm)
+					{
+						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
+						{
+							foreach (Internal.JNSCY item in rowLayout.azw)
+							{
+								if (item.bau == column && item.bbe == itemType)
+								{
+									return item;
+								}
+							}
+						}
+					}
+				}
+				if (this.vl != null)
+				{
+					foreach (Internal.JNSCX rowLayout in this.vl)
+					{
+						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
+						{
+							foreach (Internal.JNSCY item in rowLayout.azw)
+							{
+								if (item.bau == column && item.bbe == Internal.LayoutItemType.Cell)
+								{
+									return item;
+								}
+							}
+						}
+					}
+				}
+			}
+			else if (this.vk != null)
+			{
+				foreach (Internal.JNSCJ card in this.vk)
+				{
+					if (card.awg == row)
+					{
+						foreach (Internal.JNSCY item in card.avy)
+						{
+							if (item.bau == column && item.bbe == Internal.LayoutItemType.CardCell)
+							{
+								return item;
+							}
+						}
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Finds the FilterRowCell item, searching only vm and matching the row by reference.
+		/// </summary>
+		private Janus.Windows.GridEX.Internal.JNSCY b(GridEXRow row, GridEXColumn column)
+		{
+			if (row == null || column == null)
+			{
+				return null;
+			}
+			if (vf == View.TableView && this.vm != null)
+			{
+				foreach (Internal.JNSCX rowLayout in this.vm)
+				{
+					if (rowLayout.bad == row)
+					{
+						foreach (Internal.JNSCY item in rowLayout.azw)
+						{
+							if (item.bau == column && item.bbe == Internal.LayoutItemType.FilterRowCell)
+							{
+								return item;
+							}
+						}
+					}
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Builds a cell's style in layers: the table style for the row (the top new-row style for
+		/// top new records), then RowStyle, row.a(), the column's CellStyle, the cell's a() and
+		/// FormatStyle. After that it applies aau when a(row) holds, and aaw or abj when the
+		/// control has focus or wc is set. Each intermediate that differs from the next layer is
+		/// released with cjq(), and only the final style goes to the caller.
+		/// </summary>
+		private GridEXFormatStyle f(Internal.JNSCY item)
+		{
+			GridEXRow row = item.bat.GridEXRow;
+            GridEXFormatStyle bn;
+
+            if (item.a().a() == NewRowPosition.TopRow
+                && row.RowType == RowType.NewRecord)
+            {
+                bn = this.i(item.a());
+            }
+            else
+            {
+                bn = this.a(item.a(), row.a());
+            }
+			
+			GridEXFormatStyle bn2 = bn.a(row.RowStyle);
+			GridEXFormatStyle bn3 = bn2.a(row.a());
+			GridEXFormatStyle bn4 = bn3.a(item.bau.CellStyle);
+			GridEXFormatStyle bn5 = bn4.a(row.Cells[item.bau.Index].a());
+			GridEXFormatStyle bn6 = bn5.a(row.Cells[item.bau.Index].FormatStyle);
+			GridEXFormatStyle bn7;
+			if (this.a(item.bat.GridEXRow))
+			{
+				bn7 = bn6.a(this.aau);
+			}
+			else
+			{
+				bn7 = bn6;
+			}
+			GridEXFormatStyle bn8;
+			if (this.ContainsFocus || wc)
+			{
+				if (this.FocusCellDisplayMode == FocusCellDisplayMode.FocusedCell)
+				{
+					bn8 = bn7.a(this.aaw);
+				}
+				else
+				{
+					bn8 = bn7.a(this.abj);
+				}
+			}
+			else
+			{
+				bn8 = bn7;
+			}
+			if (bn != bn2)
+			{
+				bn.cjq();
+			}
+			if (bn2 != bn3)
+			{
+				bn2.cjq();
+			}
+			if (bn3 != bn4)
+			{
+				bn3.cjq();
+			}
+			if (bn4 != bn5)
+			{
+				bn4.cjq();
+			}
+			if (bn5 != bn6)
+			{
+				bn5.cjq();
+			}
+			if (bn7 != bn8)
+			{
+				bn7.cjq();
+			}
+			return bn8;
+		}
+
+		/// <summary>
+		/// Any pending timer is unhooked and disposed, so calling again restarts the
+		/// double-click-time wait instead of adding a second timer.
+		/// </summary>
+		private void aA()
+		{
+			if (this.ya != null)
+			{
+                this.ya.Tick -= new System.EventHandler(d);
+				this.ya.Dispose();
+				this.ya = null;
+			}
+			this.ya = new System.Windows.Forms.Timer();
+			this.ya.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
+            this.ya.Tick += new System.EventHandler(d);
+			this.ya.Enabled = true;
+		}
+
+		/// <summary>
+		/// One-shot tick: the timer is stopped and disposed before k(true) runs, so k(true) runs
+		/// once per wait.
+		/// </summary>
+		private void d(object sender, System.EventArgs e)
+		{
+			this.ya.Stop();
+            this.ya.Tick -= new System.EventHandler(d);
+			this.ya.Dispose();
+			this.ya = null;
+            this.k(true);
+		}
+
+		/// <summary>
+		/// Decides whether a cell can be edited. Link and button cells never can. Filter-row cells
+		/// follow FilterEditType, with SameAsEditType deferring to EditType. Selector columns
+		/// always can. New-record cells need an EditType other than NoEdit and item.a().i(), and
+		/// other cells need an EditType other than NoEdit and item.a().j().
+		/// </summary>
+		private static bool g(Janus.Windows.GridEX.Internal.JNSCY item)
+		{
+			if (item == null)
+			{
+				return false;
+			}
+			if (item.bat == null || item.bat.GridEXRow == null)
+			{
+				return false;
+			}
+			if (item.bau.ColumnType == Janus.Windows.GridEX.ColumnType.Link || item.bau.ButtonStyle == Janus.Windows.GridEX.ButtonStyle.ButtonCell)
+			{
+				return false;
+			}
+			if (item.bat.GridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow)
+			{
+				if (item.bau.EditType == Janus.Windows.GridEX.EditType.NoEdit && item.bau.FilterEditType == Janus.Windows.GridEX.FilterEditType.SameAsEditType)
+				{
+					return false;
+				}
+				if (item.bau.FilterEditType == Janus.Windows.GridEX.FilterEditType.NoEdit)
+				{
+					return false;
+				}
+				return true;
+			}
+			if (item.bau.ActAsSelector)
+			{
+				return true;
+			}
+			if (item.bat.GridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
+			{
+				return item.bau.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().i();
+			}
+			return item.bau.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().j();
+		}
+	}
+}

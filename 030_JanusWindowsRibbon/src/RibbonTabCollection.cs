@@ -1,0 +1,453 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design.Serialization;
+using System.Globalization;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.Ribbon
+{
+	public class RibbonTabCollection : CollectionBase, IJanusXmlLayoutsSupport
+	{
+		private JNSB owner;
+
+		internal IList<RibbonTab> bel;
+
+		string IJanusXmlLayoutsSupport.Identifier => null;
+
+		bool IJanusXmlLayoutsSupport.IsCollection => true;
+
+		string IJanusXmlLayoutsSupport.CollectionElementName => global::a.bjq("ᒽᓊᓋ");
+
+		internal RibbonTabCollection(JNSB owner)
+		{
+			this.owner = owner;
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+		{
+			int index = 0;
+			PropertyValue propertyValue = reader[global::a.bjq("ᒽᓊᓋ") + index];
+			ArrayList loadedTabs = new ArrayList();
+			while (propertyValue != null)
+			{
+				JanusLayoutReader layoutReader = propertyValue.GetLayoutReader();
+				string name = (string)JanusLayoutReader.GetPropertyValue(layoutReader, global::a.bjq("ᒷᓊᓖᓎ"), typeof(string), global::a.bjq(""));
+				RibbonTab ribbonTab = a(name);
+				if (ribbonTab == null)
+				{
+					ribbonTab = new RibbonTab();
+				}
+				if (ribbonTab.Container == null)
+				{
+					if (!(owner is Ribbon) && owner.Ribbon != null)
+					{
+						owner.Ribbon.a(owner as Component, global::a.bjq("ᒴᓎᓢ"));
+					}
+					AddToContainer(ribbonTab, name);
+					ribbonTab.a(owner);
+				}
+				propertyValue.DeserializeObject(ribbonTab);
+				loadedTabs.Add(ribbonTab);
+				ribbonTab.a(index);
+				index++;
+				propertyValue = reader[global::a.bjq("ᒽᓊᓋ") + index];
+			}
+			for (int i = 0; i < Count; i++)
+			{
+				RibbonTab existingTab = (RibbonTab)List[i];
+				if (!loadedTabs.Contains(existingTab))
+				{
+					existingTab.Dispose();
+					i--;
+				}
+			}
+			a();
+			foreach (RibbonTab item in loadedTabs)
+			{
+				b(item);
+			}
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
+		{
+			int index = 0;
+			foreach (RibbonTab inner in this)
+			{
+				info.AddValue(global::a.bjq("ᒽᓊᓋ") + index, inner);
+				index++;
+			}
+		}
+
+		private void AddToContainer(Component component, string name)
+		{
+			if (owner != null)
+			{
+				Ribbon ribbon = owner.Ribbon;
+				if (ribbon != null && ribbon.r() && ribbon.Container != null)
+				{
+					if (name != null && name.Length > 0 && ribbon.Site != null)
+					{
+						INameCreationService nameCreationService = (INameCreationService)ribbon.Site.GetService(typeof(INameCreationService));
+						if (nameCreationService == null || nameCreationService.IsValidName(name))
+						{
+							ribbon.Container.Add(component, name);
+						}
+						else
+						{
+							ribbon.Container.Add(component);
+						}
+					}
+					else
+					{
+						ribbon.Container.Add(component);
+					}
+				}
+			}
+		}
+
+		public void Add(RibbonTab tab)
+		{
+			List.Add(tab);
+		}
+
+		public void AddRange(RibbonTab[] tabs)
+		{
+			RibbonTab[] array = tabs;
+			foreach (RibbonTab tab in array)
+			{
+				Add(tab);
+			}
+		}
+
+		public void Insert(int index, RibbonTab tab)
+		{
+			List.Insert(index, tab);
+		}
+
+		public void Remove(RibbonTab tab)
+		{
+			List.Remove(tab);
+		}
+
+		internal void a(RibbonTab tab)
+		{
+			if (Contains(tab))
+			{
+				InnerList.Remove(tab);
+				tab.a((JNSB)null);
+				UpdateIndexes();
+			}
+		}
+
+		internal void b(RibbonTab tab)
+		{
+			InnerList.Add(tab);
+			UpdateIndexes();
+			if (!tab.c())
+			{
+				tab.a(owner);
+			}
+		}
+
+		public new void Clear()
+		{
+			for (int index = 0; index < base.List.Count; index--, index++)
+			{
+				RibbonTab tab = (RibbonTab)base.List[index];
+				Remove(tab);
+			}
+		}
+
+		internal void a()
+		{
+			for (int index = 0; index < base.List.Count; index--, index++)
+			{
+				RibbonTab tab = (RibbonTab)base.List[index];
+				a(tab);
+			}
+		}
+
+		public bool Contains(RibbonTab tab)
+		{
+			return List.Contains(tab);
+		}
+
+		public bool Contains(string key)
+		{
+			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
+			foreach (RibbonTab item in (IEnumerable)base.List)
+			{
+				if (string.Compare(key, item.Key, true, invariantCulture) == 0)
+				{
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public int IndexOf(RibbonTab tab)
+		{
+			return List.IndexOf(tab);
+		}
+
+		internal RibbonTab a(string name)
+		{
+			if (name.Length == 0)
+			{
+				return null;
+			}
+			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
+			foreach (RibbonTab item in (IEnumerable)base.List)
+			{
+				if (string.Compare(name, item.Name, true, invariantCulture) == 0)
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+
+		public RibbonTab this[int index] => (RibbonTab)base.List[index];
+
+		public RibbonTab this[string key]
+		{
+			get
+			{
+				CultureInfo invariantCulture = CultureInfo.InvariantCulture;
+				foreach (RibbonTab item in (IEnumerable)base.List)
+				{
+					if (string.Compare(key, item.Key, true, invariantCulture) == 0)
+					{
+						return item;
+					}
+				}
+				throw new ArgumentOutOfRangeException(global::a.bjq("ᒽᓑᓎᓛᓎᒉᓒᓜᒉᓗᓘᒉᓘᓋᓓᓎᓌᓝᒉᓠᓒᓝᓑᒉᒐ") + key + global::a.bjq("ᒐᒉᓔᓎᓢᒉᓒᓗᒉᓝᓑᓎᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒗ"));
+			}
+		}
+
+		private void UpdateIndexes()
+		{
+			for (int index = 0; index < Count; index++)
+			{
+				((RibbonTab)List[index]).a(index);
+			}
+		}
+
+		protected override void OnInsertComplete(int index, object value)
+		{
+			UpdateIndexes();
+			RibbonTab ribbonTab = (RibbonTab)value;
+			if (!ribbonTab.c())
+			{
+				ribbonTab.a(owner);
+			}
+			owner.TabAdded(ribbonTab);
+		}
+
+		protected override void OnRemoveComplete(int index, object value)
+		{
+			UpdateIndexes();
+			RibbonTab ribbonTab = (RibbonTab)value;
+			if (!ribbonTab.c())
+			{
+				ribbonTab.a((JNSB)null);
+			}
+			owner.TabRemoved(ribbonTab);
+		}
+
+		internal RibbonTab b(string key)
+		{
+			CultureInfo invariantCulture = CultureInfo.InvariantCulture;
+			foreach (RibbonTab item in (IEnumerable)base.List)
+			{
+				if (item.Key != null && string.Compare(item.Key, key, true, invariantCulture) == 0)
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+
+		private void StoreIndexes()
+		{
+			for (int index = 0; index < base.List.Count; index++)
+			{
+				RibbonTab ribbonTab = (RibbonTab)base.List[index];
+				ribbonTab.b(index);
+			}
+		}
+
+		internal void d()
+		{
+			bel = new List<RibbonTab>();
+			for (int index = 0; index < base.List.Count; index++)
+			{
+				RibbonTab ribbonTab = (RibbonTab)base.List[index];
+				if (ribbonTab.c())
+				{
+					bel.Add(ribbonTab);
+					InnerList.Remove(ribbonTab);
+					index--;
+				}
+			}
+		}
+
+		internal void e()
+		{
+			if (bel == null)
+			{
+				return;
+			}
+			foreach (RibbonTab item in bel)
+			{
+				if (item.e() < base.InnerList.Count)
+				{
+					base.InnerList.Insert(item.e(), item);
+				}
+				else
+				{
+					base.InnerList.Add(item);
+				}
+				if (owner != null)
+				{
+					if (owner.Ribbon != null)
+					{
+						item.a(owner.Ribbon.gu, false);
+					}
+				}
+				else
+				{
+					item.a(false);
+				}
+			}
+			bel = new List<RibbonTab>();
+		}
+
+		internal void a(RibbonTabCollection other)
+		{
+			other.StoreIndexes();
+			StoreIndexes();
+			foreach (RibbonTab item in other)
+			{
+				if (!item.AllowMerge)
+				{
+					continue;
+				}
+				CommandMergeType mergeType = item.MergeType;
+				RibbonTab existingTab = b(item.Key);
+				if (owner != null)
+				{
+					item.a(owner.Ribbon, true);
+				}
+				else
+				{
+					item.a(true);
+				}
+				item.a(owner.Ribbon);
+				switch (mergeType)
+				{
+				case CommandMergeType.Add:
+					List.Add(item);
+					break;
+				case CommandMergeType.Hide:
+					if (existingTab != null && !Contains(item))
+					{
+						existingTab.d(true);
+						item.yy = existingTab;
+					}
+					break;
+				case CommandMergeType.MergeItems:
+					if (existingTab != null)
+					{
+						existingTab.Groups.a(item.Groups);
+					}
+					else
+					{
+						List.Add(item);
+					}
+					break;
+				default:
+					if (existingTab != null)
+					{
+						if (!Contains(item))
+						{
+							item.yy = existingTab;
+							a(existingTab, item);
+						}
+					}
+					else
+					{
+						List.Add(item);
+					}
+					break;
+				}
+			}
+			BRARORA comparer = new BRARORA();
+			InnerList.Sort(comparer);
+			UpdateIndexes();
+		}
+
+		internal void f()
+		{
+			int index = 0;
+			while (index < Count)
+			{
+				RibbonTab ribbonTab = (RibbonTab)List[index];
+				if (!ribbonTab.c())
+				{
+					ribbonTab.d(false);
+					ribbonTab.Groups.d();
+				}
+				else if (ribbonTab.yy != null)
+				{
+					if (ribbonTab.MergeType == CommandMergeType.Hide)
+					{
+						ribbonTab.yy.d(false);
+					}
+					else
+					{
+						a(ribbonTab, ribbonTab.yy);
+					}
+					ribbonTab.yy = null;
+					if (owner != null)
+					{
+						ribbonTab.a(owner.Ribbon, false);
+					}
+					else
+					{
+						ribbonTab.a(false);
+					}
+					ribbonTab.a((Ribbon)null);
+				}
+				else
+				{
+					Remove(ribbonTab);
+					index--;
+					if (owner != null)
+					{
+						ribbonTab.a(owner.Ribbon, false);
+					}
+					else
+					{
+						ribbonTab.a(false);
+					}
+					ribbonTab.a((Ribbon)null);
+				}
+				index++;
+			}
+			JNSCV comparer = new JNSCV();
+			InnerList.Sort(comparer);
+			UpdateIndexes();
+		}
+
+		internal void a(RibbonTab externaltab, RibbonTab internaltab)
+		{
+			int index = List.IndexOf(externaltab);
+			List[index] = internaltab;
+			internaltab.a(index);
+		}
+	}
+}

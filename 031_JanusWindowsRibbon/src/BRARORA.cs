@@ -1,0 +1,303 @@
+using Janus.Windows.UI.CommandBars;
+
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class BRARORA : JNSW
+    {
+        #region Fields
+
+        /// <summary>
+        /// Indica si se muestra o no la imagen.
+        /// </summary>
+        private bool showImage;
+        private int textWidth;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Construye un nuevo objeto de elemento de comando.
+        /// </summary>
+        /// <param name="command">Comando referenciado por el <see cref="BRARORA"/>.</param>
+        /// <param name="owner">Propietario del <see cref="BRARORA"/>.</param>
+        /// <param name="layoutItemOwner">Elemento propietario.</param>
+        public BRARORA(ContainerControlCommand command, JNSAD owner, JNSW layoutItemOwner)
+            : base(command, owner, layoutItemOwner)
+        {
+            this.showImage = !(command.Style == CommandStyle.Image);
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Obtiene el command del elemento.
+        /// </summary>
+        public ContainerControlCommand Command
+        {
+            get
+            {
+                return this.cm as ContainerControlCommand;
+            }
+        }
+
+        /// <summary>
+        /// Obtiene el control del elemento.
+        /// </summary>
+        public Control Control
+        {
+            get
+            {
+                if (this.cm is ContainerControlCommand)
+                {
+                    return ((ContainerControlCommand)this.cm).Control;
+                }
+
+                return null;
+            }
+        }
+
+        public override CommandType CommandType
+        {
+            get
+            {
+                return CommandType.ContainerControl;
+            }
+        }
+
+        /// <summary>
+        /// Obtiene o establece si se muestra o no la imagen.
+        /// </summary>
+        internal bool ShowImage
+        {
+            get
+            {
+                return this.showImage;
+            }
+            set
+            {
+                this.showImage = value;
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Calcula el ancho total del commando cuando son los elementos completos que se muestran.
+        /// </summary>
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            if (this.Control != null)
+            {
+
+                this.imageDrawn = JNSDJ.hasImage(this.cm as ButtonCommand,CommandSizeStyle.Small, this.Layout.GetImageList(this.Layout), this.Layout.GetLargeImageList(this.Layout));
+                textRenderer.a(false);
+                this.textWidth = 0;
+                if (this.ShowImage && this.Command.Text.Length > 0)
+                {
+                    this.textWidth = (int)textRenderer.a(g, this.Command.Text, this.Command.ForegroundStyle, font, 0, 0).Width + 1;
+                    this.textDrawn = true;
+                }
+                else
+                {
+                    this.textDrawn = false;
+                }
+
+                // su a la imagen
+                int imageWidth = 0;
+                if (this.imageDrawn)
+                {
+                    imageWidth = this.Layout.SmallImageSize.Width + 4;
+                }
+
+                int textBoxWidth = 0;
+                if (this.Command != null || this.Layout.IsInDesignMode)
+                {
+                    textBoxWidth = this.Command.ControlWidth;
+                    if (this.imageDrawn && this.textDrawn)
+                        textBoxWidth += 2;// for next column
+                    else if (this.textDrawn)
+                        textBoxWidth += 4;//number of pixels for no image and text
+                }
+                this.itemWidth = imageWidth + this.textWidth + textBoxWidth;
+            }
+
+            base.AssignItemWidth(this.itemWidth);
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            if (this.Control != null)
+            {
+                int right = left;
+                int iWidth;
+                if (this.imageDrawn)
+                {
+                    Size sz = this.Layout.SmallImageSize;
+                    iWidth = sz.Width;
+                    
+                    // si se muestra
+                    this.imageRectangle = new Rectangle(left + 2, top + 2, iWidth, this.Layout.SmallImageSize.Height);
+
+                    this.textRectangle = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
+                    right += iWidth + 4 + this.textWidth;
+                }
+                else if (this.textDrawn)
+                {
+                    this.textRectangle = new Rectangle(left + 2, top, this.textWidth, itemHeight);
+                    right += this.textWidth + 4;
+                }
+
+                if (this.Control != null && !this.Control.IsDisposed)
+                {
+                    right = left + width - this.Command.ControlWidth;
+                    Rectangle boundsTextBox = new Rectangle(right, top + (itemHeight - this.Control.Height) / 2, this.Command.ControlWidth, this.Control.Height);
+                    
+                    // Control arriba pq sino no comboboxs se muestran bien
+                    if ((itemHeight - this.Control.Height) % 2 != 0)
+                    {
+                        boundsTextBox.Y = boundsTextBox.Y + 1;
+                    }
+
+                    if (!this.Control.ContainsFocus && this.Control.Visible)
+                    {
+                        this.Control.Visible = false;
+                    }
+                     this.Control.Bounds = boundsTextBox;
+                    this.AdjustControl(this.Control);
+                    this.Control.Visible = Control.Visible;                      
+                }
+                this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+            }
+        }
+
+        /// <summary>
+        /// Adjust the control position on its parent control.
+        /// </summary>
+        /// <param name="control">Control a ajustar</param>
+        private void AdjustControl(System.Windows.Forms.Control control)
+        {
+            if (this.Layout != null && this.Layout.ParentControl != null && !this.Layout.ParentControl.Controls.Contains(control))
+            {
+                if (this.Layout.ParentControl is Ribbon && ((Ribbon)this.Layout.ParentControl).Minimized)
+                    return;// Do not add
+                this.Layout.ParentControl.Controls.Add(control);
+            }
+        }
+
+        public override void MoveY(int y)
+        {
+            int offsetY = this.visibleRectangle.Y - y;
+
+            this.visibleRectangle.Y = y;
+
+            if (!this.textRectangle.IsEmpty)
+            {
+                this.textRectangle.Y -= offsetY;
+            }
+
+            if (!this.imageRectangle.IsEmpty)
+            {
+                this.imageRectangle.Y -= offsetY;
+            }
+
+            if (this.Control != null)
+            {
+                Rectangle ctrlBounds = this.Control.Bounds;
+                ctrlBounds.Y -= offsetY;
+                this.Control.Bounds = ctrlBounds;
+            }
+        }
+
+        /// <summary>
+        /// Dibuja el <see cref="BRARORA"/>.
+        /// </summary>
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+            Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            this.Control.BringToFront();
+
+            if (this.textDrawn)
+            {
+                textRenderer.b(StringAlignment.Center);
+                textRenderer.a(StringAlignment.Near);
+                textRenderer.a(g, this.Command.Text, this.textRectangle, this.Command.ForegroundStyle, font, 
+                    foreColor, colorScheme.en, this.Layout.IsEnabled);
+            }
+
+            if (this.imageDrawn)
+            {
+                JNSDJ.a(g, (ButtonCommand)this.Command, this.Layout.GetLargeImageList(this.Layout), this.Layout.GetImageList(this.Layout), this.imageRectangle, this.Command.SizeStyle, false, colorScheme);
+            }
+        }
+
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        {
+            int x = 0;
+            int y = 0;
+            Rectangle r = this.imageRectangle;
+            if (r.IsEmpty)
+            {
+                if (this.Control != null)
+                {
+                    r = this.Control.Bounds;
+                }
+                else
+                {
+                    r = this.visibleRectangle;
+                }
+            }
+
+            int iAttempt = this.KeyTipAttempt;
+
+            if (this.KeyTipAttempt > 3)
+            {
+                iAttempt = this.KeyTipAttempt % 3;
+            }
+
+            // one letter keytip
+            if (keyTip.Length == 1)
+            {
+                keyTip = "";
+            }
+
+            //keytip width
+            int modKeyTip = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+
+            // x is the same
+            x = r.X + (r.Width - modKeyTip) / 2;
+
+
+            switch (iAttempt)
+            {
+                case 0:
+
+                    // set to top
+                    y = r.Y - 8;
+
+                    break;
+                case 1:
+
+                    // set to middle
+                    y = r.Y + (r.Height - (font.Height + 1)) / 2;
+
+                    break;
+                default:
+
+                    // set to bottom
+                    y = r.Bottom - 6;
+                    break;
+            }
+
+            // return the location
+            return new Point(x, y);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,699 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using Janus.Utils;
+using Janus.Windows.CommandBars.UI.Internal;
+using Janus.Windows.UI;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class BackstagePopup : ScrollableBase, JNSAD
+	{
+		private BackstageMenu backstageMenu;
+		private Ribbon ribbon;
+		private nint ownerHandle = IntPtr.Zero;
+		internal JNSAB itemsPanel;
+		private JNSAD parentHost;
+		private BackstageTab selectedTab;
+		private JNSW selectedItem;
+		internal Rectangle tabBounds;
+		internal System.Windows.Forms.Panel tabPagePanel;
+		private bool forwardMouseWheel = true;
+
+		public BackstagePopup(Ribbon ribbon, BackstageMenu backStageMenu)
+		{
+			this.ribbon = ribbon;
+			parentHost = ribbon;
+			backstageMenu = backStageMenu;
+			itemsPanel = new JNSAB(backStageMenu, this);
+			tabPagePanel = new System.Windows.Forms.Panel();
+			Controls.Add(tabPagePanel);
+			SetStyle(System.Windows.Forms.ControlStyles.UserPaint, value: true);
+			SetStyle(System.Windows.Forms.ControlStyles.AllPaintingInWmPaint, value: true);
+			SetStyle(System.Windows.Forms.ControlStyles.OptimizedDoubleBuffer, value: true);
+			SetStyle(System.Windows.Forms.ControlStyles.ResizeRedraw, value: true);
+			SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, value: true);
+			SetStyle(System.Windows.Forms.ControlStyles.Selectable, value: true);
+			BackColor = Color.FromArgb(254, 254, 254);
+			TabStop = true;
+			OfficeColorScheme = this.ribbon.C();
+			OfficeCustomColor = this.ribbon.D();
+			VisualStyle = this.ribbon.VisualStyle;
+			OfficeScrollBarStyle = this.ribbon.OfficeScrollBarStyle;
+			MinSize = new Size(400, 300);
+		}
+
+		public BackstageMenu OwnerMenu
+		{
+			get
+			{
+				return backstageMenu;
+			}
+		}
+
+		public BackstageTab SelectedTab
+		{
+			get
+			{
+				return selectedTab;
+			}
+			set
+			{
+				if (selectedTab != value)
+				{
+					if (selectedTab != null)
+					{
+						selectedTab.Selected = false;
+						if (tabPagePanel.Controls.Contains(selectedTab.TabPage))
+						{
+							tabPagePanel.Controls.Remove(selectedTab.TabPage);
+						}
+					}
+					selectedTab = value;
+					if (selectedTab != null)
+					{
+						selectedTab.Selected = true;
+						if (!tabPagePanel.Controls.Contains(selectedTab.TabPage))
+						{
+							tabPagePanel.Controls.Add(selectedTab.TabPage);
+						}
+					}
+				}
+			}
+		}
+
+		internal void EnsureFocusItem()
+		{
+			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() == null)
+			{
+				if (itemsPanel.nj.Count > 0)
+				{
+					((JNSAA)(object)itemsPanel).a(itemsPanel.nj[0]);
+				}
+				else
+				{
+					itemsPanel.nm = true;
+				}
+			}
+		}
+
+		private JNSW SelectedItemCore
+		{
+			get
+			{
+				return selectedItem;
+			}
+			set
+			{
+				if (selectedItem != value)
+				{
+					if (selectedItem != null)
+					{
+						selectedItem.Selected = false;
+					}
+					selectedItem = value;
+					if (selectedItem != null)
+					{
+						selectedItem.Selected = true;
+					}
+					if (value is JNSAC)
+					{
+						SelectedTab = ((JNSAC)(object)value).a();
+					}
+				}
+			}
+		}
+
+		protected override System.Windows.Forms.CreateParams CreateParams
+		{
+			get
+			{
+				System.Windows.Forms.CreateParams result = base.CreateParams;
+				result.Style = 1107296256;
+				result.ExStyle = 134217728;
+				return result;
+			}
+		}
+
+		internal Ribbon OwnerRibbon
+		{
+			get
+			{
+				return ribbon;
+			}
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			ribbon = null;
+			Controls.Clear();
+			base.Dispose(disposing);
+		}
+
+		protected override void OnMouseCaptureChanged(EventArgs e)
+		{
+			base.OnMouseCaptureChanged(e);
+			TryShow(tabBounds);
+		}
+
+		[System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.LinkDemand, UnmanagedCode = true)]
+		protected override void WndProc(ref System.Windows.Forms.Message msg)
+		{
+			if (msg.Msg == 33)
+			{
+				msg.Result = (IntPtr)3;
+				base.WndProc(ref msg);
+			}
+			else if (msg.Msg == 522 && forwardMouseWheel)
+			{
+				if (SelectedTab != null && SelectedTab.TabPage != null)
+				{
+					forwardMouseWheel = false;
+					JNSDP.a(SelectedTab.TabPage.Handle, 522, msg.WParam, msg.LParam);
+					forwardMouseWheel = true;
+				}
+			}
+			else
+			{
+				base.WndProc(ref msg);
+			}
+		}
+
+		protected override void ComputeLayout()
+		{
+			base.ComputeLayout();
+			if (ribbon != null)
+			{
+				Graphics graphics = CreateGraphics();
+				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				LayoutContent(graphics, textRenderer);
+				graphics.Dispose();
+			}
+		}
+
+		internal void UpdatePopupBounds()
+		{
+			if (ribbon != null)
+			{
+				Point point = new Point(0, tabBounds.Bottom + 1);
+				Graphics graphics = CreateGraphics();
+				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				itemsPanel.CalculateFullItemWidth(graphics, textRenderer, ribbon.Font);
+				if (itemsPanel.mu > 0)
+				{
+					Location = point;
+					if (ribbon.Parent != null)
+					{
+						Size size = ribbon.Parent.ClientRectangle.Size;
+						size.Height -= tabBounds.Bottom + 1;
+						Size = size;
+						BringToFront();
+					}
+					else
+					{
+						Size size2 = ribbon.Size;
+						size2.Height -= tabBounds.Bottom + 1;
+						Size = size2;
+					}
+					LayoutContent(graphics, textRenderer);
+				}
+				else
+				{
+					Size = Size.Empty;
+				}
+				graphics.Dispose();
+			}
+			Invalidate(invalidateChildren: true);
+		}
+
+		internal bool TryShow(Rectangle o)
+		{
+			tabBounds = o;
+			ribbon.z();
+			if (ribbon.Parent != null)
+			{
+				Parent = ribbon.Parent;
+			}
+			else
+			{
+				Parent = ribbon;
+			}
+			UpdatePopupBounds();
+			if (!Size.IsEmpty)
+			{
+				Show();
+				JNSDJ.bre(this);
+				tabPagePanel.Show();
+				return true;
+			}
+			return false;
+		}
+
+		internal Rectangle GetScreenBounds()
+		{
+			if (itemsPanel != null)
+			{
+				return new Rectangle(PointToScreen(Point.Empty), ClientRectangle.Size);
+			}
+			return Rectangle.Empty;
+		}
+
+		public void ShowPopup(Rectangle o)
+		{
+			tabBounds = o;
+			if (ribbon != null)
+			{
+				UpdatePopupBounds();
+				Graphics graphics = CreateGraphics();
+				JNSDL textRenderer = new JNSDL(!ribbon.UseCompatibleTextRendering);
+				LayoutContent(graphics, textRenderer);
+				Show();
+				JNSDJ.bre(this);
+				JNSDP.brm(Handle, 4);
+				if (ribbon.z())
+				{
+					tabPagePanel.Show();
+				}
+			}
+		}
+
+		private void LayoutContent(Graphics o, JNSDL p)
+		{
+			if (ClientRectangle.Width <= 0 || ClientRectangle.Height <= 0)
+			{
+				return;
+			}
+			int num = Math.Max(MinSize.Height, ClientRectangle.Height);
+			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.mu, num);
+			foreach (JNSW item in itemsPanel.nj)
+			{
+				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).a().a() && SelectedItemCore != item)
+				{
+					SelectedItemCore = item;
+					break;
+				}
+			}
+			int height = num - 2;
+			int num2 = Math.Max(ClientRectangle.Width, MinSize.Width) - itemsPanel.mu;
+			int width = Math.Max(MinSize.Width, num2);
+			int left = itemsPanel.mu - ScrollPosition.X;
+			tabPagePanel.Bounds = new Rectangle(left, 2, ClientRectangle.Width - itemsPanel.mu + ScrollPosition.X, ClientRectangle.Height - 2);
+			if (selectedItem != null && selectedItem is JNSAC)
+			{
+				BackstageTab backstageTab = ((JNSAC)(object)selectedItem).a();
+				if (backstageTab != null)
+				{
+					backstageTab.TabPage.Bounds = new Rectangle(0, -ScrollPosition.Y, width, height);
+				}
+			}
+			Invalidate(invalidateChildren: true);
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			Color color = JNSDJ.a(backstageMenu.b(), Color.White, 0.85f);
+			System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+			using (Pen pen = new Pen(linearGradientBrush))
+			{
+				e.Graphics.DrawLine(pen, 0, 0, Right - 1, 0);
+			}
+			linearGradientBrush.Dispose();
+			color = JNSDJ.a(backstageMenu.BackColor, backstageMenu.b(), 0.3f);
+			linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(Bounds, color, Color.FromArgb(0, color), System.Drawing.Drawing2D.LinearGradientMode.Horizontal);
+			using (Pen pen2 = new Pen(linearGradientBrush))
+			{
+				if (!tabBounds.IsEmpty)
+				{
+					if (ribbon.t())
+					{
+						e.Graphics.DrawLine(pen2, 0, 0, tabBounds.Width - 1, 0);
+					}
+					else
+					{
+						e.Graphics.DrawLine(pen2, tabBounds.X + 1, 0, tabBounds.Right - 2, 0);
+					}
+				}
+				e.Graphics.DrawLine(pen2, 0, 1, Right - 1, 1);
+			}
+			linearGradientBrush.Dispose();
+			JNSDL p = new JNSDL(!ribbon.UseCompatibleTextRendering);
+			if (itemsPanel != null)
+			{
+				Rectangle rectangle = new Rectangle(0, 2, itemsPanel.mu - ScrollPosition.X, ClientRectangle.Height);
+				Region clip = e.Graphics.Clip;
+				Region region = new Region(rectangle);
+				e.Graphics.Clip = region;
+				itemsPanel.Paint(e.Graphics, p, ribbon.bes, ribbon.Font, ribbon.ForeColorDark, rectangle);
+				e.Graphics.Clip = clip;
+				region.Dispose();
+			}
+		}
+
+		protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			HandleMouseMove(e);
+		}
+
+		protected override void OnMouseDown(System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			HandleMouseDown(e);
+		}
+
+		protected override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseUp(e);
+			HandleMouseUp(e);
+		}
+
+		internal void SelectPreviousItem()
+		{
+			if (itemsPanel != null)
+			{
+				itemsPanel.SelectPrevious();
+			}
+		}
+
+		internal void SelectNextItem()
+		{
+			if (itemsPanel != null)
+			{
+				itemsPanel.SelectNext();
+			}
+		}
+
+		protected override bool ProcessDialogKey(System.Windows.Forms.Keys keyData)
+		{
+			System.Windows.Forms.Keys keys = keyData;
+			if (keys == System.Windows.Forms.Keys.Down)
+			{
+				SelectNextItem();
+				return true;
+			}
+			if (keys != System.Windows.Forms.Keys.Space && keys != System.Windows.Forms.Keys.Return)
+			{
+				if (keys == System.Windows.Forms.Keys.Up)
+				{
+					SelectPreviousItem();
+					return true;
+				}
+				return base.ProcessDialogKey(keyData);
+			}
+			if (itemsPanel != null && ((JNSAA)(object)itemsPanel).a() != null)
+			{
+				if (((JNSAA)(object)itemsPanel).a().CommandType == CommandType.SmallButton)
+				{
+					((JNSAA)(object)itemsPanel).a().a().InvokeOnClick();
+				}
+				return true;
+			}
+			return base.ProcessDialogKey(keyData);
+		}
+
+		protected override void OnMouseLeave(EventArgs e)
+		{
+			base.OnMouseLeave(e);
+			((JNSAA)(object)itemsPanel).a((JNSW)null);
+			if (ribbon != null)
+			{
+				ribbon.d((JNSW)null);
+			}
+		}
+
+		internal bool HandleMouseDown(System.Windows.Forms.MouseEventArgs o)
+		{
+			if (ribbon != null && ribbon.w() != null)
+			{
+				ribbon.w().Activate();
+			}
+			JNSDJ.bre(this);
+			if (itemsPanel.ml.Contains(o.X, o.Y))
+			{
+				itemsPanel.OnMouseDown(o);
+				return true;
+			}
+			if (n() != null)
+			{
+				Rectangle bounds = n().Bounds;
+				if (bounds.Contains(o.X, o.Y))
+				{
+					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
+					n().c(e);
+					return true;
+				}
+			}
+			if (m() != null)
+			{
+				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (m().Bounds.Contains(point2.X, point2.Y))
+				{
+					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
+					m().c(e2);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		internal bool HandleMouseMove(System.Windows.Forms.MouseEventArgs o)
+		{
+			if (itemsPanel.ml.Contains(o.X, o.Y))
+			{
+				itemsPanel.OnMouseMove(o);
+				return true;
+			}
+			if (n() != null)
+			{
+				Rectangle bounds = n().Bounds;
+				if (bounds.Contains(o.X, o.Y))
+				{
+					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
+					n().b(e);
+					return true;
+				}
+			}
+			if (m() != null)
+			{
+				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (m().Bounds.Contains(point2.X, point2.Y))
+				{
+					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
+					m().b(e2);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		internal bool HandleMouseUp(System.Windows.Forms.MouseEventArgs o)
+		{
+			if (itemsPanel.ml.Contains(o.X, o.Y))
+			{
+				itemsPanel.OnMouseUp(o);
+				return true;
+			}
+			if (n() != null)
+			{
+				Rectangle bounds = n().Bounds;
+				if (bounds.Contains(o.X, o.Y))
+				{
+					Point point = n().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+					System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point.X, point.Y, o.Delta);
+					n().a(e);
+					return true;
+				}
+			}
+			if (m() != null)
+			{
+				Point point2 = m().PointToClient(PointToScreen(new Point(o.X, o.Y)));
+				if (m().Bounds.Contains(point2.X, point2.Y))
+				{
+					System.Windows.Forms.MouseEventArgs e2 = new System.Windows.Forms.MouseEventArgs(o.Button, o.Clicks, point2.X, point2.Y, o.Delta);
+					m().a(e2);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		internal int HitTest(Point o)
+		{
+			if (n() != null && n().Bounds.Contains(o))
+			{
+				return 3;
+			}
+			Point point = PointToScreen(o);
+			if (m() != null && m().Bounds.Contains(m().PointToClient(point)))
+			{
+				return 4;
+			}
+			if (ClientRectangle.Contains(o))
+			{
+				if (itemsPanel.ml.Contains(o))
+				{
+					return 2;
+				}
+				if (tabPagePanel.Bounds.Contains(o))
+				{
+					return 1;
+				}
+			}
+			return 0;
+		}
+
+		internal virtual System.Collections.Generic.IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+		{
+			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
+			if (ribbon != null)
+			{
+				ribbon.a((object)OwnerMenu);
+				foreach (JNSW item in itemsPanel.nj)
+				{
+					if (item.a() is JNSC)
+					{
+						JNSC command = (JNSC)(object)item.a();
+						if (!command.HasKeyTip)
+						{
+							continue;
+						}
+						Point keyTipLocation = item.GetKeyTipLocation(g, textRenderer, Font, command.KeyTip);
+						if (keyTipLocation.Y >= ClientRectangle.Bottom || keyTipLocation.Y < ClientRectangle.Top)
+						{
+							continue;
+						}
+						System.Windows.Forms.Control parentControl = parentHost.ParentControl;
+						Point screenPoint = PointToScreen(keyTipLocation);
+						bool isEnabled = item.a().IsEnabled;
+						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
+						keyTipView.a(b: true);
+						keyTipView.aje = isEnabled;
+						keyTipView.c(a: true);
+						keyTipView.a(parentControl, screenPoint);
+						JNSCO keyTip = new JNSCO(command.KeyTip, item.a(), item, keyTipView, isEnabled);
+						list.Add(keyTip);
+					}
+				}
+			}
+			return list;
+		}
+
+		System.Windows.Forms.AccessibleObject JNSAD.AccessibilityObject => AccessibilityObject;
+
+		System.Windows.Forms.Control JNSAD.ParentControl => this;
+
+		int JNSAD.SmallItemHeight => parentHost.SmallItemHeight;
+
+		Size JNSAD.SmallImageSize => parentHost.SmallImageSize;
+
+		Size JNSAD.LargeImageSize => parentHost.LargeImageSize;
+
+		Font JNSAD.Font => parentHost.Font;
+
+		JNSDF JNSAD.ColorScheme => parentHost.ColorScheme;
+
+		System.Windows.Forms.ImageList JNSAD.GetImageList(CommandBase command)
+		{
+			return parentHost.GetImageList(command);
+		}
+
+		System.Windows.Forms.ImageList JNSAD.GetLargeImageList(CommandBase command)
+		{
+			return parentHost.GetLargeImageList(command);
+		}
+
+		int JNSAD.MaxItemRows => parentHost.MaxItemRows;
+
+		VisualStyle JNSAD.VisualStyle => VisualStyle;
+
+		JNSW JNSAD.FocusItem
+		{
+			get
+			{
+				return ((JNSAA)(object)itemsPanel).a();
+			}
+			set
+			{
+				((JNSAA)(object)itemsPanel).a(value);
+			}
+		}
+
+		JNSW JNSAD.MouseDownItem
+		{
+			get
+			{
+				if (parentHost != null)
+				{
+					return parentHost.MouseDownItem;
+				}
+				return null;
+			}
+			set
+			{
+				parentHost.MouseDownItem = value;
+			}
+		}
+
+		JNSW JNSAD.ActiveInputItem
+		{
+			get
+			{
+				return parentHost.ActiveInputItem;
+			}
+			set
+			{
+				parentHost.ActiveInputItem = value;
+			}
+		}
+
+		System.ComponentModel.ISite JNSAD.Site => parentHost.Site;
+
+		Point JNSAD.PointToScreen(Point clientPoint) => PointToScreen(clientPoint);
+
+		bool JNSAD.UseCompatibleTextRendering => parentHost.UseCompatibleTextRendering;
+
+		System.Windows.Forms.RightToLeft JNSAD.RightToLeft => parentHost.RightToLeft;
+
+		bool JNSAD.IsInDesignMode => parentHost.IsInDesignMode;
+
+		JNSAI JNSAD.ChildMenu
+		{
+			get
+			{
+				return ribbon.d();
+			}
+			set
+			{
+				ribbon.a(value);
+			}
+		}
+
+		CommandCollection JNSAD.Commands => backstageMenu.Commands;
+
+		System.Windows.Forms.Form JNSAD.ParentForm => parentHost.ParentForm;
+
+		JNSW JNSAD.SelectedItem
+		{
+			get
+			{
+				return SelectedItemCore;
+			}
+			set
+			{
+				SelectedItemCore = value;
+			}
+		}
+
+		bool JNSAD.ShowToolTips => parentHost.ShowToolTips;
+
+		void JNSAD.ShowQuickCustomizeMenu(CommandBase command)
+		{
+			ribbon.a(command, ribbon.bha);
+		}
+
+		Janus.Windows.Ribbon.Ribbon JNSAD.Ribbon => ribbon;
+	}
+}

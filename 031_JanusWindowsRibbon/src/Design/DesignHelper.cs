@@ -1,0 +1,510 @@
+using System.Drawing.Design;
+using Janus.Windows.ToolbarBuilder;
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using Janus.Windows.Common;
+using Janus.Windows.Ribbon.Fluent;
+using Janus.Windows.Ribbon.Internal;
+using Janus.Windows.Ribbon.RibbonItems;
+
+namespace Janus.Windows.Ribbon.Design
+{
+    /// <summary>
+    /// Defines a set of methods for design.
+    /// </summary>
+    public class DesignHelper
+    {
+        public static void ShowAboutBox(Ribbon ribbon)
+        {
+            using (AboutBoxOfficeForm aboutBox = new AboutBoxOfficeForm())
+            {
+                aboutBox.ShowAboutBox(ribbon);
+            }
+        }
+
+        public static void ShowAboutBox(RibbonStatusBar statusBar)
+        {
+            using (AboutBoxOfficeForm aboutBox = new AboutBoxOfficeForm())
+            {
+                aboutBox.ShowAboutBox(statusBar);
+            }
+        }
+
+        public static DialogResult ShowRibbonDesigner(Ribbon ribbon)
+        {
+            using (RibbonDesigner ribbonDesigner = new RibbonDesigner())
+            {
+                ribbonDesigner.Initialize(ribbon);
+                return ribbonDesigner.DialogResult;
+            }
+        }
+
+        public static DialogResult ShowRibbonDesigner(RibbonStatusBar statusBar)
+        {
+            using (RibbonDesigner ribbonDesigner = new RibbonDesigner())
+            {
+                ribbonDesigner.Initialize(statusBar);
+                return ribbonDesigner.DialogResult;
+            }
+        }
+
+        public static void RemoveFromOwner(RibbonTab tab)
+        {
+            tab.Owner.RemoveCore(tab);
+        }        
+        public static void RemoveFromOwner(CommandBase command)
+        {
+            if (command.GetCommandsOwner() != null)
+            {
+                command.GetCommandsOwner().RemoveCore(command);
+            }
+        }
+
+        public static System.ComponentModel.Component GetOwner(CommandBase command)
+        {
+            return command.GetCommandsOwner() as System.ComponentModel.Component;
+        }
+
+        public static CommandBase GetCommandAt(object glyphOwner, Point point)
+        {
+            ItemsBox itemsBox = glyphOwner as ItemsBox;
+            if (itemsBox != null)
+                return itemsBox.GetCommandAt(point);
+
+            return null;
+        }
+
+        public static Rectangle GetCommandBounds(object glyphOwner, CommandBase command)
+        {
+            ItemsBox itemsBox = glyphOwner as ItemsBox;
+            if (itemsBox != null)
+                return itemsBox.GetCommandBounds(command);
+
+            return Rectangle.Empty;
+        }
+
+        public static Rectangle GetBackstageBarBounds(object glyphOwner)
+        {
+            ItemsBox itemsBox = glyphOwner as ItemsBox;
+            if (itemsBox != null)
+                return itemsBox.GetBackstageBarBounds();
+
+            return Rectangle.Empty;
+        }
+
+        public static bool ProcessBackstageMouseDown(Ribbon ribbon, MouseButtons button, int x, int y)
+        {
+            return ribbon.ProcessBackstageMouseDown(button, x, y);
+        }
+
+        public static bool ProcessBackstageMouseUp(Ribbon ribbon, MouseButtons button, int x, int y)
+        {
+            return ribbon.ProcessBackstageMouseUp(button, x, y);
+        }
+
+        public static bool ProcessBackstageMouseMove(Ribbon ribbon, MouseButtons button, int x, int y)
+        {
+            return ribbon.ProcessBackstageMouseMove(button, x, y);
+        }
+
+        public static ISupportsDesignerMouse GetRibbonGroup(Ribbon ribbon, Point pt)
+        {
+            return ribbon.groupsPanel.GetRibbonGroup(pt.X, pt.Y);
+        }
+
+        public static ISupportsDesignerMouse GetPanelHandler(RibbonStatusBar statusBar, Point pt)
+        {
+            return statusBar.GetPanelHandler(pt.X, pt.Y);
+        }
+
+        public static void SetDesignerMouse(Ribbon ribbon, bool value)
+        {
+            ribbon.SetDesignerMouse(value);
+        }
+        public static void SetDesignerMouse(RibbonStatusBar statusBar, bool value)
+        {
+            statusBar.SetDesignerMouse(value);
+        }
+
+        public static void SetDesigner(RibbonStatusBar statusBar, object designer)
+        {
+            statusBar.Designer = designer;
+        }
+
+        public static void SetDesigner(Ribbon ribbon, object designer)
+        {
+            ribbon.Designer = designer;
+
+            try
+            {
+                if (designer != null && ribbon.Site != null)
+                {
+                    IDesignerHost host = (IDesignerHost)ribbon.Site.GetService(typeof(IDesignerHost));
+                    if (host != null)
+                    {
+                        ribbon.allowItemRecursion = !host.Loading;
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+
+        }
+
+        public static void SetDesigner(RibbonContextMenu contextMenu, object designer)
+        {
+            contextMenu.Designer = designer;
+        }
+
+        public static void HideChildMenu(RibbonContextMenu contextMenu)
+        {
+            if (contextMenu.PopupMenuChild != null)
+                contextMenu.PopupMenuChild.ClosePopup();
+        }
+
+        public static void ShowChildMenu(RibbonContextMenu contextMenu)
+        {
+            if (contextMenu.PopupMenuChild != null)
+                contextMenu.PopupMenuChild.ShowPopup();
+        }
+
+        public static bool ProcessChildMenuComponentSelected(RibbonContextMenu contextMenu, ISelectionService selectionService)
+        {
+            if (contextMenu.PopupMenuChild != null)
+                return contextMenu.PopupMenuChild.OnComponentSelected(selectionService);
+            else
+                return false;
+        }
+
+        public static void PerformFormSubclassVisibleChanged(OfficeFormAdorner formAdorner)
+        {
+            if (formAdorner != null && formAdorner.ParentRibbon != null)
+            {
+                ((OfficeForm)formAdorner.ParentRibbon).OnVisibleChanged(null, EventArgs.Empty);
+            }
+        }
+
+        public static void AddLayoutCompleteHandler(RibbonStatusBar statusBar, EventHandler eh)
+        {
+            statusBar.LayoutComplete += eh;
+        }
+        public static void RemoveLayoutCompleteHandler(RibbonStatusBar statusBar, EventHandler eh)
+        {
+            statusBar.LayoutComplete -= eh;
+        }
+
+        public static void AddLayoutCompleteHandler(Ribbon ribbon, EventHandler eh)
+        {
+            ribbon.LayoutComplete += eh;
+        }
+        public static void RemoveLayoutCompleteHandler(Ribbon ribbon, EventHandler eh)
+        {
+            ribbon.LayoutComplete -= eh;
+        }
+
+        public static int HitTest(RibbonStatusBar statusBar, Point pt)
+        {
+            return (int)statusBar.HitTest(pt.X, pt.Y);
+        }
+
+        public static int HitTest(Ribbon ribbon, Point pt)
+        {
+            return (int)ribbon.HitTest(pt.X, pt.Y);
+        }
+
+        public static int BackstageHitTest(Ribbon ribbon, Point screenPt)
+        {
+            return ribbon.BackstageHitTest(screenPt);
+        }
+
+        public static bool GetDesignerItemPressed(RibbonStatusBar statusBar)
+        {
+            return statusBar.designerItemPressed;
+        }
+
+        public static void SetDesignerItemPresed(RibbonStatusBar statusBar, bool value)
+        {
+            statusBar.designerItemPressed = value;
+        }
+        public static bool GetDesignerItemPressed(Ribbon ribbon)
+        {
+            return ribbon.designerItemPressed;
+        }
+
+        public static void SetDesignerItemPresed(Ribbon ribbon, bool value)
+        {
+            ribbon.designerItemPressed = value;
+        }
+
+        public static bool IsRibbonGroup(CommandBase command)
+        {
+            return command.CommandType == CommandType.RibbonGroup;
+        }
+
+        public static int GetCommandIndex(CommandBase command)
+        {
+            return command.Index;
+        }
+
+        public static CommandType GetCommandType(CommandBase command)
+        {
+            return command.CommandType;
+        }
+
+        public static CommandType GetCommandType(System.ComponentModel.Component component)
+        {
+            ICommandsCollectionOwner owner = component as ICommandsCollectionOwner;
+            if (owner != null)
+                return owner.CommandType;
+
+            return CommandType.CommandBase;
+        }
+
+        public static bool IsCommandOwner(CommandBase command)
+        {
+            return command as ICommandsCollectionOwner != null;
+        }
+
+        public static bool IsHorizontalLayout(System.ComponentModel.Component component)
+        {
+            ICommandsCollectionOwner owner = component as ICommandsCollectionOwner;
+            return (owner != null && owner.LayoutDirection == BoxStyle.Horizontal);
+        }
+        public static void SetChildMenuVisibility(RibbonStatusBar statusBar, bool visible)
+        {            
+            if (statusBar.PopupMenuChild != null)
+            {
+                if(visible)
+                    statusBar.PopupMenuChild.ShowPopup();
+                else
+                    statusBar.PopupMenuChild.ClosePopup();
+            }
+        }
+        public static void SetChildMenuVisibility(Ribbon ribbon, bool visible)
+        {
+            if (ribbon.PopupMenuChild != null)
+            {
+                if (visible)
+                    ribbon.PopupMenuChild.ShowPopup();
+                else
+                    ribbon.PopupMenuChild.ClosePopup();
+            }
+        }
+
+        public static void PerformDesignModeSelectionChanged(RibbonStatusBar statusBar, ISelectionService selectionService)
+        {
+            if (statusBar.PopupMenuChild != null)
+                statusBar.PopupMenuChild.OnComponentSelected(selectionService);
+        }
+        public static void PerformDesignModeSelectionChanged(Ribbon ribbon, ISelectionService selectionService)
+        {
+            if (ribbon.PopupMenuChild != null)
+                ribbon.PopupMenuChild.OnComponentSelected(selectionService);
+        }
+
+        public static void ShowFileMenu(Ribbon ribbon)
+        {
+            ribbon.ShowFileMenu_DesignTime();
+        }
+
+        public static bool OwnerCanParentCommandType(object owner, CommandType commandType)
+        {
+            ICommandsCollectionOwner cco = owner as ICommandsCollectionOwner;
+            return (cco != null && cco.CanBeParentTo(commandType));
+        }
+
+        public static int GetVisibleGroupsCount(Ribbon ribbon)
+        {
+            return ribbon.VisibleGroupsCount;
+        }
+
+        public static Rectangle GetRibbonBounds(Ribbon ribbon)
+        {
+            return ribbon.GetRibbonBounds();
+        }
+
+        public static object GetItemsBox(Ribbon ribbon, CommandBase command)
+        {
+            return ribbon.GetItemsBox(command) as OverflowRibbonItem.OverflowPopUp;
+        }
+
+        public static object GetItemsBox(RibbonStatusBar statusBar, CommandBase command)
+        {
+            return statusBar.GetItemsBox(command) as OverflowRibbonItem.OverflowPopUp;
+        }
+
+        public static object GetDropInfo(object itemsBox, Point pt, CommandBase command)
+        {
+            OverflowRibbonItem.OverflowPopUp ob = itemsBox as OverflowRibbonItem.OverflowPopUp;
+            if (ob != null)
+                return ob.GetDropInfo(pt, command);
+
+            return null;
+        }
+
+        public static Rectangle GetDropRect(object dropInfo)
+        {
+            TabDropInfo di = dropInfo as TabDropInfo;
+            if (di != null)
+                return di.dropRect;
+            else
+                throw new ArgumentException();
+        }
+
+        public static int GetDropIndex(object dropInfo)
+        {
+            TabDropInfo di = dropInfo as TabDropInfo;
+            if (di != null)
+                return di.Index;
+            else
+                throw new ArgumentException();
+        }
+
+        public static Rectangle GetTabBounds(Ribbon ribbon, RibbonTab tab)
+        {
+            return ribbon.GetTabBounds(tab);
+        }
+
+        public static void DrawGlyphHot(Control ctl, Graphics graphics, Rectangle bounds)
+        {
+            ItemsBox itemsBox = ctl as ItemsBox;
+            if (itemsBox != null)
+            {
+                RibbonColorScheme colorScheme = itemsBox.ColorScheme;
+                RibbonPainter.DrawRectangleFromColorScheme(graphics, bounds, colorScheme, true);
+            }
+        }
+
+        public static void InsertCommand(CommandBase owner, int index, CommandBase command)
+        {
+            ICommandsCollectionOwner cco = owner as ICommandsCollectionOwner;
+            if (cco != null)
+                cco.InsertCommand(index, command);
+        }
+
+        public static void InsertCommandInOwner(CommandBase command, int index, CommandBase commandToInsert)
+        {
+            if (command.GetCommandsOwner() != null)
+                command.GetCommandsOwner().InsertCommand(index, commandToInsert);
+        }
+
+        public static int GetSmallItemHeight(RibbonContextMenu cm)
+        {
+            return cm.SmallItemHeight;
+        }
+
+        public static void ShowBackStageMenu(Ribbon ribbon)
+        {
+            ribbon.ShowBackstageMenu_DesignTime();
+        }
+
+        public static void PerformDesignHostComplete(Ribbon ribbon)
+        {
+            LayoutEngine layout = ribbon.layoutEngine as LayoutEngine;
+            ribbon.allowItemRecursion = true;
+            ribbon.Invalidate();
+            if (layout != null)
+            {
+                layout.PerformLayout(null, EventArgs.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Raise the IDesigner.SetDirty method.
+        /// </summary>
+        public static void Designer_SetDirty(object designer, System.ComponentModel.Component component, string propertyName)
+        {
+            if (designer == null)
+                return;
+
+            System.Reflection.MethodInfo setDirty = designer.GetType().GetMethod("SetDirty");
+            if (setDirty != null)
+            {
+                try
+                {
+                    setDirty.Invoke(designer, new object[] { component, propertyName });
+                }
+                catch
+                {
+                }
+            }
+        }
+        
+        /// <summary>
+        /// Raise the ISelectionService.SetSelectedComponents method.
+        /// </summary>
+        public static bool Designer_SelectComponent(object designer, System.ComponentModel.Component component)
+        {
+            if (designer == null)
+                return false;
+
+            System.Reflection.MethodInfo setSelectedComponents = designer.GetType().GetMethod("SetSelectedComponents");
+            if (setSelectedComponents != null)
+            {
+                try
+                {
+                    object retVal = setSelectedComponents.Invoke(designer, new object[] { component });
+                    return (bool)retVal;
+                }
+                catch
+                {
+                }
+            }
+
+            return false;
+        }
+
+        public static bool Designer_Locked(object designer)
+        {
+            if (designer == null)
+                return false;
+
+            System.Reflection.MethodInfo setSelectedComponents = designer.GetType().GetMethod("get_Locked");
+            if (setSelectedComponents != null)
+            {
+                try
+                {
+                    bool retVal = (bool)setSelectedComponents.Invoke(designer, null);
+                    return retVal;
+                }
+                catch
+                {
+                }
+            }
+
+            return false;
+        }
+
+        private static bool? _janusControlsAreStronglyNamed;
+        internal static void CheckJanusControlsAreStronglyNamed()
+        {
+            if (!_janusControlsAreStronglyNamed.HasValue)
+            {
+                try
+                {
+                    System.Reflection.Assembly.Load("Janus.Windows.Ribbon, Version=3.4.0.0, Culture=neutral, PublicKeyToken=9f94edfaa660ab12");
+                    _janusControlsAreStronglyNamed = true;
+                }
+                catch
+                {
+                    _janusControlsAreStronglyNamed = false;
+                }
+            }
+
+            if (!_janusControlsAreStronglyNamed.Value)
+                throw new Exception("The assemblies of version 4.0 of the Janus Ribbon products are not strongly named that's why they don't work with versions 3.4 of the Janus Ribbon products. To use both versions in your application, you will need to recompile both versions to make them strongly named and use the 'Janus.Windows.NativeInterop.LoadOtherAssembliesHelper()' API.");
+        }
+    }
+
+    internal class TabDropInfo
+    {
+        public int Index = 0;
+        public Rectangle dropRect;
+    }
+}

@@ -1,0 +1,311 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layout;
+
+namespace Janus.Windows.Ribbon
+{
+	/// <summary>
+	/// Represents the designer button that adds a new command to a status bar.
+	/// </summary>
+	internal class ItemButtonAddCommand : RibbonButtonBase
+	{
+		private int textstartwidth = 12;
+
+		private RibbonContextMenu contextMenu;
+
+		private RibbonStatusBar ribbonStatusBar;
+
+		private ContainerControl ownerRibbonTab;
+
+		private Rectangle vector;
+
+		private Rectangle splitRectangle;
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="ItemButtonAddCommand"/> class.
+		/// </summary>
+		/// <param name="statusBar">The status bar that owns the item.</param>
+		/// <param name="owner">The parent container of the item.</param>
+		internal ItemButtonAddCommand(RibbonStatusBar statusBar, ContainerControl owner)
+			: base(statusBar)
+		{
+			this.ribbonStatusBar = statusBar;
+			this.ownerRibbonTab = owner;
+		}
+
+		/// <summary>
+		/// Gets the command type of the current item.
+		/// </summary>
+		public override CommandType CommandType
+		{
+			get { return CommandType.SmallButton; }
+		}
+
+		/// <summary>
+		/// Releases all resources used by this item (and any child objects). 
+		/// </summary>
+		/// <remarks>
+		/// If <see cref="RibbonItem.Container"/> is set to null, this method removes this instance from its containing control.  
+		/// This method is not typically called directly, but should be called by a class' override 
+		/// of <see cref="System.ComponentModel.Component.Dispose(bool)"/>.
+		/// </remarks>
+		public override void Dispose()
+		{
+			if (this.contextMenu != null)
+			{
+				this.contextMenu.CommandClick -= this.contextMenu_CommandClick;
+				this.contextMenu.Dispose();
+				this.contextMenu = null;
+			}
+			base.Dispose();
+		}
+
+		/// <summary>
+		/// Calculates the item width.
+		/// </summary>
+		/// <param name="g">The <see cref="System.Drawing.Graphics"/> associated with the ribbon.</param>
+		/// <param name="textRenderer">The <see cref="Janus.Windows.Ribbon.TextRenderer"/> used to draw the item caption.</param>
+		/// <param name="font">The <see cref="System.Drawing.Font"/> of the ribbon.</param>
+		public override void CalculateFullItemWidth(Graphics g, TextRenderer textRenderer, Font font)
+		{
+			textRenderer.DisableMnemonics = false;
+			this.textstartwidth = 12;
+
+			int width = (int)textRenderer.MeasureString(g, StringResources.AddCmdStr, null, font, 0, 0).Width + 2;
+			this.IsImageContainer = true;
+			this.fullItemWidth = width + textstartwidth;
+		}
+
+		/// <summary>
+		/// Computes the the layout of the current item.
+		/// </summary>
+		/// <param name="g">The <see cref="System.Drawing.Graphics"/> associated with the ribbon.</param>
+		/// <param name="textRenderer">The <see cref="Janus.Windows.Ribbon.TextRenderer"/> used to draw the item caption.</param>
+		/// <param name="left">The left coordinates of the item.</param>
+		/// <param name="top">The top coordinates of the item.</param>
+		/// <param name="width">The width of the item.</param>
+		/// <param name="itemHeight">The height of the item.</param>
+		public override void ComputeLayout(Graphics g, TextRenderer textRenderer, int left, int top, int width, int itemHeight)
+		{
+			displayRectangle = new Rectangle(left + 2, top, width - 4, itemHeight);
+			innerRectangle = new Rectangle(left, top, width, itemHeight);
+			this.vector = new Rectangle(this.innerRectangle.Right - textstartwidth, this.innerRectangle.Top, textstartwidth, this.innerRectangle.Height);
+			this.splitRectangle = new Rectangle(this.innerRectangle.Right - textstartwidth - 1, this.displayRectangle.Y, textstartwidth + 1, this.displayRectangle.Height);
+		}
+
+		/// <summary>
+		/// Paints the current item.
+		/// </summary>
+		/// <param name="g">The <see cref="System.Drawing.Graphics"/> associated with the ribbon.</param>
+		/// <param name="textRenderer">The <see cref="Janus.Windows.Ribbon.TextRenderer"/> used to draw the item caption.</param>
+		/// <param name="colorScheme">The color scheme used to draw the current item.</param>
+		/// <param name="font">The <see cref="System.Drawing.Font"/> used to display the item.</param>
+		/// <param name="foreColor">The foreground color of the text displayed by the item.</param>
+		/// <param name="clipRectangle">The <see cref="System.Drawing.Rectangle"/> of the item's displayed contents.</param>
+		public override void Paint(Graphics g, TextRenderer textRenderer, ColorScheme colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			if (this.Pushed)
+				VisualStyleHelper.FillPushedItem(g, innerRectangle, colorScheme, true);
+			else
+				VisualStyleHelper.FillItem(g, innerRectangle, colorScheme, true);
+			Rectangle displayRectangle = this.displayRectangle;
+			textRenderer.DisableMnemonics = true;
+			textRenderer.StringAlignment = StringAlignment.Near;
+			textRenderer.LineAlignment = StringAlignment.Center;
+			displayRectangle.Y += 2;
+			using (Brush foreBrush = new SolidBrush(foreColor))
+				textRenderer.DrawText(g, StringResources.AddCmdStr, displayRectangle, font, foreBrush);
+
+			textRenderer.DisableMnemonics = false;
+			displayRectangle = this.vector;
+			displayRectangle.Offset(0, 1);
+			
+			using (Pen highlightPen = new Pen(Color.FromArgb(130, Color.White)))
+				DrawingHelper.DrawSides(g, displayRectangle.Width, displayRectangle, 1, highlightPen);
+
+			using (Pen dividerPen = new Pen(colorScheme.ClnBorder))
+				DrawingHelper.DrawSides(g, vector.Width, vector, 1, dividerPen);
+		}
+
+		/// <summary>
+		/// Captures the mouse down event.
+		/// </summary>
+		/// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> object that contains the event data.</param>
+		public override void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				Point point = ownerRibbonTab.PointToScreen(new Point(innerRectangle.Left, innerRectangle.Bottom));
+				this.Pushed = true;
+				this.ribbonStatusBar.designerMenuShowing = true;
+				GetContextMenu().OwnerItemHeight = this.innerRectangle.Height;
+				GetContextMenu().Show(point);
+				this.ribbonStatusBar.designerMenuShowing = false;
+				this.Pushed = false;
+			}
+		}
+
+		/// <summary>
+		/// Gets the context menu of the status bar.
+		/// </summary>
+		/// <returns>The <see cref="RibbonContextMenu"/> associated with the current status bar.</returns>
+		public RibbonContextMenu GetContextMenu()
+		{
+			if (this.contextMenu == null)
+			{
+				this.contextMenu = new RibbonContextMenu();
+				this.contextMenu.VisualStyle = base.GetRibbonVisualStyle();
+				this.contextMenu.ImageList = ownerRibbonTab.DesingerImageList;
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.StatusBarPanel))
+				{
+					ButtonCommand button = new ButtonCommand("StatusBarPanel", StringResources.StatusBarItemStr);
+					button.ImageIndex = 4;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.SmallButton))
+				{
+					ButtonCommand button = new ButtonCommand("SmallButton", StringResources.ButtonObjectStr2);
+					button.ImageIndex = 4;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.DropDownButton))
+				{
+					ButtonCommand button = new ButtonCommand("SmallDropDownButton", StringResources.DropdownObjectStr2);
+					button.ImageIndex = 6;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.ButtonGroup))
+				{
+					ButtonCommand button = new ButtonCommand("ButtonGroup", StringResources.ButtonGroupStr2);
+					button.ImageIndex = 1;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.Separator))
+				{
+					ButtonCommand button = new ButtonCommand("Separator", "Separator");
+					button.ImageIndex = 0;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.Label))
+				{
+					ButtonCommand button = new ButtonCommand("Label", "Label");
+					button.ImageIndex = 11;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.ContainerControl))
+				{
+					ButtonCommand button = new ButtonCommand("ComboBox", "ComboBox");
+					button.ImageIndex = 3;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.ContainerControl))
+				{
+					ButtonCommand button = new ButtonCommand("CheckBox", "CheckBox");
+					button.ImageIndex = 2;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.ContainerControl))
+				{
+					ButtonCommand button = new ButtonCommand("TextBox", "TextBox");
+					button.ImageIndex = 9;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				if (ownerRibbonTab.CanAddCommand(CommandType.ContainerControl))
+				{
+					ButtonCommand button = new ButtonCommand("ContainerControl", StringResources.CmdStr10);
+					button.ImageIndex = 7;
+					this.contextMenu.Commands.Add(button);
+				}
+
+				this.contextMenu.CommandClick += contextMenu_CommandClick;
+			}
+
+			return this.contextMenu;
+		}
+
+		/// <summary>
+		/// Occurs when a <see cref="Command"/> is clicked from the <see cref="RibbonContextMenu"/>.
+		/// </summary>
+		/// <param name="sender">The source of the event.</param>
+		/// <param name="e">A <see cref="CommandEventArgs"/> that contains the event data.</param>
+		private void contextMenu_CommandClick(object sender, CommandEventArgs e)
+		{
+			CommandBase command = null;
+			switch (e.Command.Key)
+			{
+				case @"StatusBarPanel":
+					command = new StatusBarPanel();
+					((ButtonCommand)command).SizeStyle = CommandSizeStyle.Small;
+					break;
+				case @"SmallButton":
+					command = new ButtonCommand();
+					((ButtonCommand)command).SizeStyle = CommandSizeStyle.Small;
+					break;
+				case @"SmallDropDownButton":
+					command = new DropDownCommand();
+					((ButtonCommand)command).SizeStyle = CommandSizeStyle.Small;
+					break;
+				case @"ComboBox":
+					command = new ComboBoxCommand();
+					break;
+				case @"CheckBox":
+					command = new CheckBoxCommand();
+					break;
+				case @"ContainerControl":
+					command = new ContainerControlCommand();
+					break;
+				case @"Separator":
+					command = new SeparatorCommand();
+					break;
+				case @"TextBox":
+					command = new TextBoxCommand();
+					break;
+				case @"Label":
+					command = new LabelCommand();
+					break;
+				case @"ButtonGroup":
+					command = new ButtonGroup();
+					break;
+				default:
+					break;
+			}
+
+			ownerRibbonTab.AddNewCommand(command, false);
+
+			switch (e.Command.Key)
+			{
+				case @"StatusBarPanel":
+					((ButtonCommand)command).Text = command.Key;
+					break;
+				case @"SmallButton":
+					((ButtonCommand)command).Text = command.Key;
+					break;
+				case @"SmallDropDownButton":
+					((ButtonCommand)command).Text = command.Key;
+					break;
+				case @"Label":
+					((LabelCommand)command).Text = command.Key;
+					break;
+				default:
+					break;
+			}
+
+			ribbonStatusBar.InvalidateWrapper(command);
+
+			if (command is DropDownCommand)
+				((DropDownCommand)command).DropDown();
+		}
+	}
+}

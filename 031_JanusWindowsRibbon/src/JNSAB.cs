@@ -1,0 +1,448 @@
+namespace Janus.Windows.Ribbon
+{
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.ComponentModel.Design;
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+
+    internal class JNSAB : JNSAA
+    {
+        private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
+        internal bool nm;
+
+        public JNSAB(BackstageMenu backStageMenu, JNSAD owner) : base(null, owner, null)
+        {
+            this.backstageMenu = backStageMenu;
+            this.nf = backStageMenu.Ribbon;
+        }
+
+        [SpecialName]
+        public JNSW a()
+        {
+            if (((JNSW) this).a() != null)
+            {
+                return this.ng.SelectedItem;
+            }
+            return null;
+        }
+
+        [SpecialName]
+        public void a(JNSW g)
+        {
+            if (((JNSW) this).a() != null)
+            {
+                ((JNSW) this).a().SelectedItem = g;
+            }
+        }
+
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            this.nj = new List<JNSW>();
+            JNSW item = null;
+            int val = 0;
+            JNSW j = null;
+            foreach (global::Janus.Windows.Ribbon.CommandBase base2 in this.backstageMenu.Commands)
+            {
+                if (base2.Visible)
+                {
+                    item = this.CreateLayoutItem(base2);
+                    if (base2 is BackstageTab)
+                    {
+                        if (j == null)
+                        {
+                            j = item;
+                        }
+                    }
+                    item.CalculateFullItemWidth(g, textRenderer, font);
+                    val = Math.Max(item.mu, val);
+                    this.nj.Add(item);
+                }
+            }
+            if ((this.nm && (this.nj.Count > 0)) && (base.a() == null))
+            {
+                base.a(this.nj[0]);
+                this.nm = false;
+            }
+            if (this.nf.z())
+            {
+                JNSAP jnsap = new JNSAP(this.nf, this);
+                jnsap.CalculateFullItemWidth(g, textRenderer, font);
+                val = Math.Max(jnsap.mu, val);
+                this.nj.Add(jnsap);
+            }
+            if (this.a() == null)
+            {
+                this.a(j);
+            }
+            if (val == 0)
+            {
+                if (this.nf.z() || (this.nj.Count > 0))
+                {
+                    val = 150;
+                }
+                else
+                {
+                    this.mu = 0;
+                    this.a(0);
+                    return;
+                }
+            }
+            this.mu = val + 12;
+            this.a(this.mu);
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int barHeight)
+        {
+            int num = left;
+            int num2 = top + 6;
+            if (this.nj != null)
+            {
+                foreach (JNSW jnsw in this.nj)
+                {
+                    int num3 = this.a(jnsw, ((JNSW) this).a().SmallItemHeight * ((JNSW) this).a().MaxItemRows) + 4;
+                    jnsw.ComputeLayout(g, textRenderer, num, num2, width, num3);
+                    if (num3 < (((JNSW) this).a().SmallItemHeight + 4))
+                    {
+                        num3 = ((JNSW) this).a().SmallItemHeight + 4;
+                    }
+                    num2 += num3 + 2;
+                }
+            }
+            this.ml = new Rectangle(left, top, this.mu, barHeight);
+        }
+
+        public override void OnMouseDown(MouseEventArgs e)
+        {
+            JNSW item = this.a(e.X, e.Y);
+            if ((item != null) && (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab))
+            {
+                this.a(item);
+            }
+            else
+            {
+                ((JNSW) this).a().MouseDownItem = item;
+            }
+            if (item != null)
+            {
+                if (e.Button == MouseButtons.Left)
+                {
+                    item.Pushed = true;
+                }
+                item.OnMouseDown(e);
+                if (((this.nf != null) && this.nf.z()) && (item.a() != null))
+                {
+                    this.nf.a((Component) item.a());
+                }
+            }
+            else
+            {
+                ((JNSW) this).a().MouseDownItem = this;
+            }
+        }
+
+        public override void OnMouseMove(MouseEventArgs e)
+        {
+            JNSW item = this.a(e.X, e.Y);
+            if ((e.Button != MouseButtons.None) && (item != ((JNSW) this).a().MouseDownItem))
+            {
+                base.a((JNSW) null);
+            }
+            else
+            {
+                base.a(item);
+                if (item != null)
+                {
+                    item.OnMouseMove(e);
+                }
+                else if (this.nf != null)
+                {
+                    this.nf.d((JNSW) null);
+                }
+            }
+        }
+
+        public override void OnMouseUp(MouseEventArgs e)
+        {
+            JNSW item = this.a(e.X, e.Y);
+            if (item != null)
+            {
+                item.OnMouseUp(e);
+            }
+        }
+
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            this.PaintBackground(g, colorScheme, this.ml);
+            foreColor = Color.Black;
+            if ((this.nf != null) && this.nf.y())
+            {
+                foreColor = Color.White;
+            }
+            foreach (JNSW jnsw in this.nj)
+            {
+                Rectangle rectangle = Rectangle.Intersect(clipRectangle, jnsw.ml);
+                if ((rectangle.Width > 0) && (rectangle.Height > 0))
+                {
+                    jnsw.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+                }
+            }
+            if ((this.nf != null) && this.nf.z())
+            {
+                this.a(g);
+            }
+        }
+
+        protected void a(Graphics g)
+        {
+            if (this.nf.Site != null)
+            {
+                ISelectionService service = (ISelectionService) this.nf.Site.GetService(typeof(ISelectionService));
+                if (service != null)
+                {
+                    foreach (Component component in service.GetSelectedComponents())
+                    {
+                        if (component is CommandBase)
+                        {
+                            foreach (JNSW jnsw in this.nj)
+                            {
+                                if (jnsw.mz == component)
+                                {
+                                    this.DrawSelectionFrame(g, jnsw.ml, DashStyle.Dot);
+                                    break;
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        private void DrawSelectionFrame(Graphics g, Rectangle r, DashStyle dashStyle)
+        {
+            Pen pen = new Pen(Color.Black) { DashStyle = dashStyle };
+            if (r.Height <= 4)
+            {
+                r.Y -= 2;
+                r.Height = 4;
+            }
+            JNSDJ.a(g, pen, r);
+            pen.Dispose();
+        }
+
+        public override JNSW CreateLayoutItem(global::Janus.Windows.Ribbon.CommandBase command)
+        {
+            switch (command.CommandType)
+            {
+                case Janus.Windows.Ribbon.CommandType.SmallButton:
+                case Janus.Windows.Ribbon.CommandType.LargeButton:
+                    return new JNSY((ButtonCommand) command, ((JNSW) this).a(), this);
+
+                case Janus.Windows.Ribbon.CommandType.BackstageTab:
+                    return new JNSAC((BackstageTab) command, ((JNSW) this).a(), this);
+            }
+            return null;
+        }
+
+        internal override void AddNewCommand(CommandBase command, bool editItem)
+        {
+            if (this.backstageMenu != null)
+            {
+                if (this.nf != null)
+                {
+                    this.nf.a(this.backstageMenu, "Add");
+                }
+                this.backstageMenu.Commands.Add(command);
+            }
+        }
+
+        private void PaintBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
+        {
+            Color color = Color.Empty;
+            Color color2 = Color.Empty;
+            switch (this.nf.C())
+            {
+                case OfficeColorScheme.Custom:
+                    {
+                        Color baseColor = this.nf.D();
+                        color = JNSDJ.a(baseColor, Color.White, 0.43f);
+                        color2 = JNSDJ.a(baseColor, Color.White, 0.6f);
+                        break;
+                    }
+                case OfficeColorScheme.Blue:
+                    color = Color.FromArgb(0xed, 0xf5, 0xfc);
+                    color2 = Color.FromArgb(0xc3, 0xd4, 0xeb);
+                    break;
+
+                case OfficeColorScheme.Silver:
+                    color = Color.FromArgb(0xfb, 0xfc, 0xfd);
+                    color2 = Color.FromArgb(0xe0, 0xe3, 0xe7);
+                    break;
+
+                case OfficeColorScheme.Black:
+                    color = Color.FromArgb(0x71, 0x71, 0x71);
+                    color2 = Color.FromArgb(0x3a, 0x3a, 0x3a);
+                    break;
+            }
+            Rectangle rect = bounds;
+            rect.Height = Math.Max(bounds.Height, 0x1e5);
+            if ((rect.Width > 0) && (rect.Height > 0))
+            {
+                Brush brush = new LinearGradientBrush(rect, color, color2, LinearGradientMode.Vertical);
+                try
+                {
+                    g.FillRectangle(brush, this.ml);
+                }
+                finally
+                {
+                    if (brush != null)
+                    {
+                        brush.Dispose();
+                    }
+                }
+                for (int j = 0; j < 6; j++)
+                {
+                    Pen pen = new Pen(Color.FromArgb(new int[] { 0x41, 0x25, 30, 0x16, 13, 4 }[j], colorScheme.H));
+                    try
+                    {
+                        g.DrawLine(pen, (bounds.Right - 1) - j, bounds.Y, (bounds.Right - 1) - j, bounds.Bottom - 1);
+                    }
+                    finally
+                    {
+                        if (pen != null)
+                        {
+                            pen.Dispose();
+                        }
+                    }
+                }
+            }
+        }
+
+        public virtual void SelectNext()
+        {
+            if (this.nj == null)
+            {
+                return;
+            }
+            int index = 0;
+            if (base.a() != null)
+            {
+                index = this.nj.IndexOf(base.a()) + 1;
+            }
+            else if (this.a() != null)
+            {
+                index = this.nj.IndexOf(this.a()) + 1;
+            }
+            int count = this.nj.Count;
+            if (count <= 0)
+            {
+                return;
+            }
+            JNSW jnsw = this.nj[count - 1];
+            if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
+            {
+                count--;
+            }
+            if (index > (count - 1))
+            {
+                index = 0;
+            }
+            for (int i = index; i < count; i++)
+            {
+                JNSW item = this.nj[i];
+                if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
+                {
+                    if ((item.CommandType != Janus.Windows.Ribbon.CommandType.Gallery) || ((JNSDI) item).bqz())
+                    {
+                        if (item.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
+                        {
+                            this.a(item);
+                            if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                            {
+                                JNSDJ.bre(((JNSW) this).a().ParentControl);
+                            }
+                        }
+                        base.a(this.nj[i]);
+                        return;
+                    }
+                }
+                else if (index == (count - 1))
+                {
+                    base.a((JNSW) null);
+                    this.Invalidate();
+                }
+            }
+        }
+
+        public virtual void SelectPrevious()
+        {
+            if (this.nj == null)
+            {
+                return;
+            }
+            int index = -1;
+            if (base.a() != null)
+            {
+                index = this.nj.IndexOf(base.a()) - 1;
+            }
+            else if (this.a() != null)
+            {
+                index = this.nj.IndexOf(this.a()) - 1;
+            }
+            int count = this.nj.Count;
+            if (count <= 0)
+            {
+                return;
+            }
+            if (index < 0)
+            {
+                index = this.nj.Count - 1;
+            }
+            int num3 = 0;
+            for (int i = index; i >= 0; i--)
+            {
+                num3 = i;
+                JNSW jnsw = this.nj[i];
+                if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.Separator)
+                {
+                    if (index != 0)
+                    {
+                        continue;
+                    }
+                    jnsw = this.GetLastSelectableItem();
+                    num3 = ((JNSV) jnsw).a();
+                    if (jnsw == null)
+                    {
+                        return;
+                    }
+                }
+                if (jnsw.CommandType == Janus.Windows.Ribbon.CommandType.BackstageTab)
+                {
+                    this.a(jnsw);
+                    if ((((JNSW) this).a() != null) && (((JNSW) this).a().ParentControl != null))
+                    {
+                        JNSDJ.bre(((JNSW) this).a().ParentControl);
+                    }
+                }
+                base.a(this.nj[num3]);
+                return;
+            }
+        }
+
+        private JNSW GetLastSelectableItem()
+        {
+            for (int i = this.nj.Count - 1; i >= 0; i--)
+            {
+                JNSW item = this.nj[i];
+                if (item.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
+                {
+                    return item;
+                }
+            }
+            return null;
+        }
+    }
+}

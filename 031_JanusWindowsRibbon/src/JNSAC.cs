@@ -1,0 +1,389 @@
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSAC : JNSW
+    {
+        private BackstageTab backstageTab;
+
+        private BackstageMenu backstageMenu;
+
+        public JNSAC(BackstageTab backStageTab, JNSAD owner, JNSW layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
+        {
+            this.backstageTab = backStageTab;
+            JNSAE backstageOwner = owner as JNSAE;
+            if (backstageOwner != null)
+            {
+                this.backstageMenu = backstageOwner.a();
+            }
+        }
+
+        public BackstageTab Tab
+        {
+            get
+            {
+                return this.backstageTab;
+            }
+        }
+
+        public override CommandType CommandType
+        {
+            get
+            {
+                return Janus.Windows.Ribbon.CommandType.BackstageTab;
+            }
+        }
+
+        public override void CalculateFullItemWidth(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, System.Drawing.Font font)
+        {
+            if (this.backstageTab != null && this.backstageTab.Font != null)
+            {
+                font = this.backstageTab.Font;
+            }
+            base.q = (base.n != null);
+            if (base.p != null)
+            {
+                this.f = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.p.GetImageList(base.n) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.p.GetImageList(base.n).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
+                textRenderer.c(false);
+                int num = 0;
+                if (this.TabText.Length > 0)
+                {
+                    num = (int)textRenderer.a(g, this.TabText, this.backstageTab.ForegroundStyle, font, 0, 0).Width;
+                    this.d = true;
+                    if (!this.f)
+                    {
+                        num += 4;
+                    }
+                }
+                else
+                {
+                    this.d = false;
+                }
+                int num2 = 0;
+                if (this.f)
+                {
+                    System.Drawing.Size size = this.TabImageSize;
+                    num2 = size.Width + 6;
+                }
+                this.e = num2 + num;
+                if (this.e < this.TabImageSize.Width + 6)
+                {
+                    this.e = this.TabImageSize.Width + 6;
+                }
+                this.e += 28;
+            }
+            this.by(this.e);
+        }
+
+        public override void ComputeLayout(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            if (base.p != null)
+            {
+                this.h = new System.Drawing.Rectangle(left, top, width, itemHeight);
+                left += 6;
+                width -= 12;
+                if (this.f)
+                {
+                    int width2 = this.TabImageSize.Width;
+                    int height = this.TabImageSize.Height;
+                    if (!this.d)
+                    {
+                        this.c = new System.Drawing.Rectangle(left + 15, top + (itemHeight - height) / 2, width2, height);
+                    }
+                    else
+                    {
+                        this.c = new System.Drawing.Rectangle(left + 14, top + (itemHeight - height) / 2, width2, height);
+                    }
+                    this.i = new System.Drawing.Rectangle(left + width2 + 16, top, width - width2 - 4, itemHeight);
+                    return;
+                }
+                this.i = new System.Drawing.Rectangle(left + 14, top, width - 4, itemHeight);
+            }
+        }
+
+        private void DrawSelectedBackground(System.Drawing.Graphics g, System.Drawing.Rectangle bounds, System.Drawing.Color baseColor)
+        {
+            System.Drawing.Drawing2D.SmoothingMode smoothingMode = g.SmoothingMode;
+            System.Drawing.Rectangle rect = bounds;
+            System.Drawing.Color color = baseColor;
+            if (rect.Height > 0 && rect.Width > 0)
+            {
+                using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, baseColor, color, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+                {
+                    g.FillRectangle(linearGradientBrush, bounds);
+                }
+            }
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+            System.Drawing.Color color2 = System.Windows.Forms.ControlPaint.Light(baseColor);
+            this.DrawGlow(g, bounds, baseColor);
+            int num = Janus.Windows.Ribbon.JNSDJ.a(baseColor);
+            if (num > 120)
+            {
+                color2 = Janus.Windows.Ribbon.JNSDJ.b(baseColor, 0.35f);
+            }
+            else
+            {
+                color2 = Janus.Windows.Ribbon.JNSDJ.b(baseColor, 0.1f);
+            }
+            int[] array = new int[]
+            {
+                255,
+                80,
+                25
+            };
+            for (int i = 0; i < 3; i++)
+            {
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.FromArgb(array[i], color2)))
+                {
+                    g.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
+                    g.DrawLine(pen, bounds.X, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+                }
+                bounds.Inflate(0, -1);
+            }
+            g.SmoothingMode = smoothingMode;
+            System.Drawing.Drawing2D.GraphicsPath graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
+            float num2 = bounds.Y + (bounds.Height - 15) / 2f;
+            float num3 = num2 + 8f;
+            float num4 = num2 + 16f;
+            float num5 = (float)(bounds.Right - 8);
+            float right = (float)bounds.Right;
+            int[] array2 = new int[]
+            {
+                135,
+                55,
+                32,
+                18,
+                8
+            };
+            for (int j = 0; j < 5; j++)
+            {
+                System.Drawing.RectangleF rect2 = new System.Drawing.RectangleF(num5, num2, right - num5, num4 - num2);
+                using (System.Drawing.Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(System.Drawing.RectangleF.Inflate(rect2, 1f, 1f), System.Drawing.Color.FromArgb(array2[j] - 8, color2), System.Drawing.Color.FromArgb(array2[j], color2), System.Drawing.Drawing2D.LinearGradientMode.Horizontal))
+                {
+                    using (System.Drawing.Pen pen2 = new System.Drawing.Pen(brush))
+                    {
+                        g.DrawLine(pen2, right, num2, num5 + 0.5f, num3);
+                        g.DrawLine(pen2, num5 + 1f, num3 + 1f, right, num4);
+                    }
+                }
+                num5 -= 1f;
+                num2 -= 1f;
+                num4 += 1f;
+            }
+            num2 = bounds.Y + (bounds.Height - 15) / 2f;
+            num3 = num2 + 8f;
+            num4 = num2 + 16f;
+            num5 = (float)(bounds.Right - 8);
+            right = (float)bounds.Right;
+            graphicsPath.AddLine(right, num2 + 1f, num5 + 1f, num3);
+            graphicsPath.AddLine(num5 + 1f, num3, right, num4 - 1f);
+            g.FillPath(System.Drawing.Brushes.White, graphicsPath);
+        }
+
+        internal void DrawGlow(System.Drawing.Graphics g, System.Drawing.Rectangle bounds, System.Drawing.Color baseColor)
+        {
+            System.Drawing.Rectangle glowBounds = System.Drawing.Rectangle.Empty;
+            glowBounds = bounds;
+            if (glowBounds.Width <= 0 || glowBounds.Height <= 0)
+            {
+                return;
+            }
+            int num = Janus.Windows.Ribbon.JNSDJ.a(baseColor);
+            System.Drawing.Region clip = g.Clip;
+            System.Drawing.Region region = new System.Drawing.Region(bounds);
+            g.Clip = region;
+            System.Drawing.Drawing2D.SmoothingMode smoothingMode = g.SmoothingMode;
+            g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
+            System.Drawing.Drawing2D.GraphicsPath graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
+            graphicsPath.AddRectangle(glowBounds);
+            System.Drawing.Drawing2D.PathGradientBrush pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(graphicsPath);
+            if (num > 120)
+            {
+                pathGradientBrush.CenterColor = System.Drawing.Color.FromArgb(5, System.Drawing.Color.Black);
+            }
+            else
+            {
+                pathGradientBrush.CenterColor = System.Drawing.Color.FromArgb(35, System.Drawing.Color.White);
+            }
+            System.Drawing.Color[] array = new System.Drawing.Color[1];
+            array[0] = System.Drawing.Color.Empty;
+            pathGradientBrush.SurroundColors = array;
+            pathGradientBrush.CenterPoint = new System.Drawing.Point(glowBounds.X + glowBounds.Width / 2, glowBounds.Y + glowBounds.Height / 2);
+            g.FillRectangle(pathGradientBrush, bounds);
+            double num2 = 2.0;
+            double num3 = 2.0;
+            double num4 = 2.0;
+            if (num > 120)
+            {
+                num2 = 1f + (1f - baseColor.R / 255f);
+                num3 = 1f + (1f - baseColor.G / 255f);
+                num4 = 1f + (1f - baseColor.B / 255f);
+            }
+            double num5 = System.Math.Min(baseColor.R * num2, 255.0);
+            double num6 = System.Math.Min(baseColor.G * num3, 255.0);
+            double num7 = System.Math.Min(baseColor.B * num4, 255.0);
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(255, Janus.Windows.Ribbon.JNSDJ.a(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.85f));
+            glowBounds = new System.Drawing.Rectangle(bounds.X - bounds.Width / 2, bounds.Top - bounds.Height / 2, bounds.Width + bounds.Width / 2 * 2, bounds.Height * 3);
+            graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
+            graphicsPath.AddEllipse(glowBounds);
+            pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(graphicsPath);
+            pathGradientBrush.CenterColor = color;
+            System.Drawing.Color[] array2 = new System.Drawing.Color[1];
+            array2[0] = System.Drawing.Color.FromArgb(0, System.Drawing.Color.White);
+            pathGradientBrush.SurroundColors = array2;
+            pathGradientBrush.CenterPoint = new System.Drawing.Point(glowBounds.X + glowBounds.Width / 2, glowBounds.Y + glowBounds.Height / 2);
+            g.FillPath(pathGradientBrush, graphicsPath);
+            graphicsPath.Dispose();
+            pathGradientBrush.Dispose();
+            glowBounds = new System.Drawing.Rectangle(bounds.X + bounds.Width / 6, bounds.Top - bounds.Height / 2, bounds.Width / 3 * 2, bounds.Height * 3);
+            graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
+            graphicsPath.AddEllipse(glowBounds);
+            pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(graphicsPath);
+            color = System.Drawing.Color.FromArgb(160, Janus.Windows.Ribbon.JNSDJ.a(System.Drawing.Color.FromArgb((int)num5, (int)num6, (int)num7), System.Drawing.Color.White, 0.65f));
+            pathGradientBrush.CenterColor = color;
+            System.Drawing.Color[] array3 = new System.Drawing.Color[1];
+            array3[0] = System.Drawing.Color.Transparent;
+            pathGradientBrush.SurroundColors = array3;
+            pathGradientBrush.CenterPoint = new System.Drawing.Point(glowBounds.X + glowBounds.Width / 2, glowBounds.Y + glowBounds.Height / 2);
+            g.FillPath(pathGradientBrush, graphicsPath);
+            pathGradientBrush.Dispose();
+            g.Clip = clip;
+            region.Dispose();
+            g.SmoothingMode = smoothingMode;
+        }
+
+        internal override void DrawButtonBackground(System.Drawing.Graphics g, System.Drawing.Rectangle rect, Janus.Windows.Ribbon.JNSDF colorScheme, Janus.Windows.Ribbon.CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+        {
+            System.Drawing.Color color = System.Drawing.Color.FromArgb(252, 161, 10);
+            if (this.backstageMenu != null)
+            {
+                color = this.backstageMenu.BackColor;
+            }
+            if (selected)
+            {
+                this.DrawSelectedBackground(g, rect, color);
+            }
+            else if (hot)
+            {
+                int num = Janus.Windows.Ribbon.JNSDJ.a(color);
+                System.Drawing.Color color2;
+                System.Drawing.Color color3;
+                if (num > 120)
+                {
+                    color3 = Janus.Windows.Ribbon.JNSDJ.a(color, System.Drawing.Color.White, 0.25f);
+                    color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.3f);
+                }
+                else
+                {
+                    color3 = Janus.Windows.Ribbon.JNSDJ.a(color, System.Drawing.Color.White, 0.15f);
+                    color2 = Janus.Windows.Ribbon.JNSDJ.a(color, 0.6f);
+                }
+                using (System.Drawing.Pen pen = new System.Drawing.Pen(color2))
+                {
+                    g.DrawLine(pen, rect.X, rect.Y, rect.Right - 1, rect.Y);
+                    g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
+                }
+                System.Drawing.Rectangle rect2 = System.Drawing.Rectangle.Inflate(rect, -1, -1);
+                using (System.Drawing.SolidBrush solidBrush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(100, color3)))
+                {
+                    g.FillRectangle(solidBrush, rect2);
+                }
+                using (System.Drawing.Pen pen2 = new System.Drawing.Pen(System.Drawing.Color.FromArgb(200, System.Drawing.Color.White)))
+                {
+                    g.DrawLine(pen2, rect.X, rect.Y + 1, rect.Right - 1, rect.Y + 1);
+                    g.DrawLine(pen2, rect.X, rect.Bottom - 2, rect.Right - 1, rect.Bottom - 2);
+                }
+            }
+        }
+
+        public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, Janus.Windows.Ribbon.JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
+        {
+            if (base.n != null)
+            {
+                if (base.p != null)
+                {
+                    if (this.backstageTab != null && this.backstageTab.Font != null)
+                    {
+                        font = this.backstageTab.Font;
+                    }
+                    bool flag = base.Hot || base.Active;
+                    bool flag2 = base.Pushed;
+                    if (base.Selected || ((base.p.IsEnabled || base.Active) && (flag || flag2)))
+                    {
+                        this.DrawButtonBackground(g, this.h, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
+                    }
+                    if (this.d)
+                    {
+                        System.Drawing.Rectangle rectangle = this.i;
+                        textRenderer.a(System.Drawing.StringAlignment.Center);
+                        textRenderer.b(System.Drawing.StringAlignment.Near);
+                        textRenderer.a(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.p.IsEnabled);
+                        textRenderer.c(false);
+                    }
+                    if (this.f)
+                    {
+                        Janus.Windows.Ribbon.JNSDJ.a(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.p.GetImageList(base.n), this.c, this.backstageTab.IsEnabled, base.p.Ribbon.bd(), colorScheme);
+                    }
+                }
+            }
+        }
+
+        public string TabText
+        {
+            get
+            {
+                return this.backstageTab.Text;
+            }
+        }
+
+        public System.Drawing.Size TabImageSize
+        {
+            get
+            {
+                return base.p.SmallImageSize;
+            }
+        }
+
+        public override System.Drawing.Point GetKeyTipLocation(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, System.Drawing.Font font, string keyTip)
+        {
+            if (this.backstageTab != null && this.backstageTab.Font != null)
+            {
+                font = this.backstageTab.Font;
+            }
+            if (keyTip.Length == 1)
+            {
+                keyTip = global::a.bpk("ᓀ");
+            }
+            System.Drawing.SizeF sizeF = textRenderer.a(g, keyTip, font, 0, 0);
+            int x = this.i.X - (int)sizeF.Width + 4;
+            int y = this.i.Y + this.i.Height / 2 - (int)sizeF.Height - 4;
+            return new System.Drawing.Point(x, y);
+        }
+
+        public override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
+        {
+            if (base.p is Janus.Windows.Ribbon.JNSD && base.p.IsEnabled)
+            {
+                if (e.Button == System.Windows.Forms.MouseButtons.Left)
+                {
+                    if (this.g.Ribbon != null && this.g.Ribbon.bg() != null)
+                    {
+                        this.g.Ribbon.bg().d(Janus.Windows.Ribbon.CommandCloseReason.CommandClicked);
+                    }
+                    base.p.InvokeOnClick();
+                }
+                else if (base.p != null && base.p.MouseDownItem == this && e.Button == System.Windows.Forms.MouseButtons.Right)
+                {
+                    base.p.ShowQuickCustomizeMenu(base.p);
+                }
+                ((Janus.Windows.Ribbon.JNSD)base.p).InvokeMouseUp(e);
+                return;
+            }
+            if (e.Button == System.Windows.Forms.MouseButtons.Right && base.p != null && base.p.MouseDownItem == this)
+            {
+                if (base.p != null && base.p.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
+                {
+                    base.p.ShowQuickCustomizeMenu(base.p);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,986 @@
+namespace Janus.Windows.Ribbon
+{
+
+
+
+	internal class JNSAJ : JNSAI
+	{
+		ControlBoxMenu menu;
+		JNSBD leftPanel;
+		JNSBD rightPanel;
+		JNSBD bottomPanel;
+		int bottomAreaHeight;
+		JNSAN backstageItem;
+		System.Collections.Generic.IList<JNSW> allItems;
+
+
+		public JNSAJ(ControlBoxMenu controlBoxMenu)
+			: base(controlBoxMenu.Ribbon, null, null, null)
+		{
+			menu = controlBoxMenu;
+			sp = controlBoxMenu.Ribbon;
+			sr = new System.Drawing.Size(12, 24);
+			ss = 18;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			sp = null; 
+			if (leftPanel != null)
+			{
+				leftPanel.Dispose();
+			}
+			if (rightPanel != null)
+			{
+				rightPanel.Dispose();
+			}
+			if (bottomPanel != null)
+			{
+				bottomPanel.Dispose();
+			}
+			leftPanel = null;
+			rightPanel = null;
+			bottomPanel = null;
+			menu = null;
+			allItems = null;
+			base.Dispose(disposing);
+		}
+
+		void BuildItemList()
+		{
+			allItems = new System.Collections.Generic.List < JNSW >();
+			if (leftPanel != null)
+			{
+				foreach (JNSW  item in leftPanel.vw)
+				{
+					allItems.Add(item);
+				}
+			}
+			if (rightPanel != null)
+			{
+				foreach (JNSW  item in rightPanel.vw)
+				{
+					allItems.Add(item);
+				}
+			}
+			if (bottomPanel != null)
+			{
+				for (int i = bottomPanel.vw.Count - 1; i >= 0; i--)
+				{
+					allItems.Add(bottomPanel.vw[i]);
+				}
+			}
+		}
+
+		public override void DropCommand(DropDownCommand cmd)
+		{
+			if (cmd.l() is DropDownCommand && cmd.l() != e())
+			{
+				DropCommand(cmd.l() as DropDownCommand);
+				if (j() != null)
+				{
+					j().DropCommand(cmd);
+				}
+				return;
+			}
+			foreach (JNSW  entry in qn)
+			{
+				if (entry is JNSBD)
+				{
+					JNSBD panel = (JNSBD)entry;
+					foreach (JNSW child in panel.vw)
+					{
+						if (child.a() == cmd && child.HasChildren)
+						{
+							ShowChildMenu(child, true);
+							return;
+						}
+					}
+				}
+				else if (entry.a() == cmd && entry.HasChildren)
+				{
+					ShowChildMenu(entry, true);
+					return;
+				}
+			}
+		}
+
+		public override void ComputeMenuBounds(System.Drawing.Graphics g)
+		{
+			bottomAreaHeight = 0;
+			if (d() == VisualStyle.Office2007)
+			{
+				sr = new System.Drawing.Size(12, 24);
+			}
+			else
+			{
+				if (sp != null)
+				{
+					ss = sp.beu - 1;
+				}
+				else
+				{
+					ss = 18;
+				}
+				bottomAreaHeight = 16;
+				sr = new System.Drawing.Size(2, ss);
+			}
+			int num = 0;
+			qn = new System.Collections.ArrayList();
+			JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+			textRenderer.c(true);
+			int height = sr.Height;
+			rw = 0;
+			int num2 = 0;
+			int num3 = 0;
+			if (menu.LeftCommands.Count > 0 || sb)
+			{
+				leftPanel = new JNSBD(menu.LeftCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Left);
+				leftPanel.CalculateFullItemWidth(g, textRenderer, Font);
+				if ((menu.LeftPanelWidth > 0) && (leftPanel.vw.Count > 0))
+				{
+					leftPanel.mu = menu.LeftPanelWidth;
+				}
+				if (leftPanel.mu > 0)
+				{
+					qn.Add(leftPanel);
+					num = num + leftPanel.mu;
+					num2 = leftPanel.a(rf.SmallItemHeight);
+				}
+				else
+				{
+					leftPanel = null;
+				}
+			}
+			else
+			{
+				leftPanel = null;
+			}
+			if (menu.RightCommands.Count > 0 || sb)
+			{
+				rightPanel = new JNSBD(menu.RightCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Right);
+				rightPanel.CalculateFullItemWidth(g, textRenderer, Font);
+				if ((menu.RightPanelWidth > 0) && (rightPanel.vw.Count > 0))
+				{
+					rightPanel.mu = menu.RightPanelWidth;
+				}
+				if (rightPanel.mu > 0)
+				{
+					qn.Add(rightPanel);
+					num = num + rightPanel.mu;
+					num3 = rightPanel.a(rf.SmallItemHeight);
+				}
+				else
+				{
+					rightPanel = null;
+				}
+			}
+			else
+			{
+				rightPanel = null;
+			}
+			if (menu.BottomCommands.Count > 0 || sb)
+			{
+				bottomPanel = new JNSBD(menu.BottomCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Bottom);
+				bottomPanel.CalculateFullItemWidth(g, textRenderer, Font);
+				if (bottomPanel.mu > 0)
+				{
+					qn.Add(bottomPanel);
+					int val = bottomPanel.a(rf.SmallItemHeight) + 1;
+					if (d() == VisualStyle.Office2010)
+					{
+						val = val + 3;
+					}
+					bottomAreaHeight = System.Math.Max(bottomAreaHeight, val);
+					if (bottomPanel.mu > num)
+					{
+						num = bottomPanel.mu;
+					}
+				}
+				else
+				{
+					bottomPanel = null;
+				}
+			}
+			else
+			{
+				bottomPanel = null;
+			}
+			if (num3 > num2)
+			{
+				height = height + num3;
+			}
+			else
+			{
+				height = height + num2;
+			}
+			BuildItemList();
+			height = height + bottomAreaHeight;
+			num += sr.Width;
+			if (rt)
+			{
+				num += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+			}
+			System.Drawing.Size size = new System.Drawing.Size(num, height);
+			System.Drawing.Point position = GetPosition(size);
+			if (size.Height > qz)
+			{
+				size.Height = qz;
+				size.Width += System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+				position = GetPosition(size);
+				rt = true;
+			}
+			rw = System.Math.Max(num2, num3);
+			Bounds = new System.Drawing.Rectangle(position, size);
+			ComputeLayout(g, textRenderer);
+			qs = false;
+		}
+
+		public override void ComputeLayout(System.Drawing.Graphics g, JNSDL textRenderer)
+		{
+			SuspendLayout();
+			qm = ClientRectangle;
+			qm.Inflate(-sr.Width / 2, 0);
+			qm.Height -= (sr.Height + bottomAreaHeight);
+			qm.Y += ss;
+			int x = qm.Left;
+			int num = qm.Top;
+			int height = qm.Height;
+			int left = x;
+			if (rs < 0)
+			{
+				rs = 0;
+			}
+			num = num - rs;
+			if ((sp != null && sp.o() == ControlBoxMode.BackstageMenu) || sp.o() == ControlBoxMode.ControlBoxTab)
+			{
+				backstageItem = new JNSAN(sp.BackstageMenu);
+				backstageItem.CalculateFullItemWidth(g, textRenderer, sp.Font);
+				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.mu, ss - 1);
+			}
+			if (leftPanel != null)
+			{
+				leftPanel.ComputeLayout(g, textRenderer, left, num, leftPanel.mu, height + rs);
+				left = left + leftPanel.mu;
+			}
+			if (rightPanel != null)
+			{
+				rightPanel.ComputeLayout(g, textRenderer, left, num, rightPanel.mu, height + rs);
+			}
+			if (bottomPanel != null)
+			{
+				if (d() == VisualStyle.Office2007)
+				{
+					bottomPanel.ComputeLayout(g, textRenderer, x, qm.Bottom + 4, qm.Width, bottomAreaHeight - 1);
+				}
+				else
+				{
+					bottomPanel.ComputeLayout(g, textRenderer, x, qm.Bottom + 2, qm.Width - 4, bottomAreaHeight - 1);
+				}
+			}
+			if (FocusItem == null && qv)
+			{
+				foreach (JNSW  item in allItems)
+				{
+					if (item.mo && item.CommandType != CommandType.Separator && (item.CommandType != CommandType.Gallery || ((JNSDI)item).bqz()))
+					{
+						FocusItem = item;
+						break;
+					}
+				}
+				qv = false;
+			}
+			int num3 = rf.SmallItemHeight;
+			if ((qu != null) && (qu.a() is DropDownCommand) && (((DropDownCommand)qu.a()).CommandsSizeStyle == CommandSizeStyle.Large))
+			{
+				num3 = rf.LargeImageSize.Height + 12;
+			}
+			if (rt)
+			{
+				a(qm, 0, rw - 1, qm.Height, rs, num3);
+			}
+			ResumeLayout();
+			qr = false;
+		}
+
+		internal override void ShowChildMenu(JNSW item, bool selectItem)
+		{
+			if (j() == null || j().qu.a() != item.a())
+			{
+				if (a(CommandCloseReason.CommandFocused))
+				{
+					DropDownCommand dropDownCommand = item.a() as DropDownCommand;
+					if (dropDownCommand != null && dropDownCommand.c())
+					{
+						JNSAI jNSAI = new JNSAI(this, dropDownCommand.Commands, item, item.a() as DropDownCommand);
+						if (leftPanel != null && leftPanel.vw.Contains(item))
+						{
+							if (rightPanel != null)
+							{
+								jNSAI.sj = new System.Drawing.Size(rightPanel.ml.Width - 4, qm.Height);
+								jNSAI.sk = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+							}
+							else if (menu.RightPanelWidth > 0)
+							{
+								jNSAI.sj = new System.Drawing.Size(menu.RightPanelWidth - 4, qm.Height);
+								jNSAI.sk = PointToScreen(new System.Drawing.Point(leftPanel.ml.Right, leftPanel.ml.Top));
+							}
+							jNSAI.su = CommandSizeStyle.Large;
+						}
+						jNSAI.qw = false;
+						jNSAI.qx = false;
+						jNSAI.qv = selectItem;
+						jNSAI.a(PointToScreen(item.ml.Location));
+					}
+				}
+			}
+		}
+
+		void DrawOffice2010Border(System.Drawing.Graphics g)
+		{
+			System.Drawing.Rectangle clientRectangle = ClientRectangle;
+			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(clientRectangle.X, clientRectangle.Top, clientRectangle.Width, ss);
+			System.Drawing.Rectangle rect2 = new System.Drawing.Rectangle(clientRectangle.X, clientRectangle.Bottom - bottomAreaHeight, clientRectangle.Width, bottomAreaHeight);
+			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, rz.dj, rz.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			{
+				System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);
+				blend.Positions = new[] { 0f, 0.2f, 0.8f, 1f };
+				blend.Factors = new[] { 0f, 0.3f, 0.35f, 1f };
+				linearGradientBrush.Blend = blend;
+				g.FillRectangle(linearGradientBrush, rect);
+			}
+			if (backstageItem != null)
+			{
+				System.Drawing.Color foreColorDark = sp.ForeColorDark;
+				if (!backstageItem.Selected)
+				{
+					foreColorDark = sp.ForeColorLight;
+				}
+				JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+				backstageItem.Paint(g, textRenderer, sp.bes, sp.Font, foreColorDark, ClientRectangle);
+			}
+			using (System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect2, rz.dj, rz.dl, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			{
+				System.Drawing.Drawing2D.Blend blend2 = new System.Drawing.Drawing2D.Blend(4);
+				blend2.Positions = new[] { 0f, 0.2f, 0.8f, 1f };
+				blend2.Factors = new[] { 0f, 0.3f, 0.35f, 1f };
+				linearGradientBrush2.Blend = blend2;
+				g.FillRectangle(linearGradientBrush2, rect2);
+			}
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
+			{
+				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+				g.DrawLine(pen, clientRectangle.X, rect.Bottom - 1, clientRectangle.Right - 1, rect.Bottom - 1);
+				g.DrawLine(pen, rect2.X, rect2.Y, rect2.Right - 1, rect2.Y);
+			}
+			DrawApplicationButton(g);
+		}
+
+		protected override void DrawBorder(System.Drawing.Graphics g)
+		{
+			if (d() == VisualStyle.Office2010)
+			{
+				DrawOffice2010Border(g);
+				return;
+			}
+			System.Drawing.Rectangle clientRectangle = ClientRectangle;
+			using (System.Drawing.Pen pen = new System.Drawing.Pen(rz.cj))
+			{
+				clientRectangle = JNSDJ.a(g, pen, clientRectangle);
+			}
+			using (System.Drawing.Pen pen2 = new System.Drawing.Pen(rz.ck))
+			{
+				clientRectangle = JNSDJ.a(g, pen2, clientRectangle);
+			}
+			int val = (sr.Width - 8) / 2;
+			int val2 = 14;
+			int val3 = 2 + bottomAreaHeight;
+			System.Drawing.Rectangle rect = new System.Drawing.Rectangle(clientRectangle.Left, clientRectangle.Top, clientRectangle.Width, val2);
+			System.Drawing.Rectangle rect2 = new System.Drawing.Rectangle(clientRectangle.Left, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
+			System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(clientRectangle.Right - val, val2, val, clientRectangle.Height - val2 - bottomAreaHeight);
+			System.Drawing.Rectangle rect4 = new System.Drawing.Rectangle(clientRectangle.Left, clientRectangle.Bottom - val3, clientRectangle.Width, val3);
+			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(rz.cl))
+			{
+				g.FillRectangle(brush, rect2);
+				g.FillRectangle(brush, rect3);
+			}
+			int val4 = rect.Height / 2;
+			System.Drawing.Rectangle rect5 = new System.Drawing.Rectangle(rect.X, rect.Y, rect.Width, val4);
+			System.Drawing.Rectangle rect6 = new System.Drawing.Rectangle(rect.X, rect5.Bottom, rect.Width, rect.Bottom - rect5.Bottom);
+			using (System.Drawing.Brush brush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, rz.cm, rz.cn, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			{
+				g.FillRectangle(brush2, rect5);
+			}
+			using (System.Drawing.Brush brush3 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, rz.co, rz.cp, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+			{
+				g.FillRectangle(brush3, rect6);
+			}
+			if (val3 >= 4)
+			{
+				val4 = val3 / 2;
+				rect5 = new System.Drawing.Rectangle(rect4.X, rect4.Y, rect4.Width, val4 - 1);
+				rect6 = new System.Drawing.Rectangle(rect4.X, rect5.Bottom, rect4.Width, rect4.Bottom - rect5.Bottom);
+				using (System.Drawing.Brush brush4 = new System.Drawing.Drawing2D.LinearGradientBrush(rect5, rz.cq, rz.cr, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				{
+					g.FillRectangle(brush4, rect5);
+				}
+				rect6.Y -= 1;
+				using (System.Drawing.Brush brush5 = new System.Drawing.Drawing2D.LinearGradientBrush(rect6, rz.cs, rz.di, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+				{
+					rect6.Y += 1;
+					g.FillRectangle(brush5, rect6);
+				}
+			}
+			else
+			{
+				using (System.Drawing.Brush brush6 = new System.Drawing.SolidBrush(rz.cl))
+				{
+					g.FillRectangle(brush6, rect4);
+				}
+			}
+			System.Drawing.Rectangle rect7 = new System.Drawing.Rectangle(rect2.Right, rect.Bottom, rect3.X - rect2.Right, rect4.Top - rect.Bottom);
+			using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.ck))
+			{
+				rect7 = JNSDJ.a(g, pen3, rect7);
+			}
+			using (System.Drawing.Pen pen4 = new System.Drawing.Pen(rz.cj))
+			{
+				rect7 = JNSDJ.a(g, pen4, rect7);
+			}
+			DrawApplicationButton(g);
+		}
+
+		protected override void OnDragDrop(System.Windows.Forms.DragEventArgs e)
+		{
+			FocusItem = null;
+			if (e.Data.GetDataPresent(typeof(JNSCQ)))
+			{
+				JNSCQ jNSCQ = (JNSCQ)e.Data.GetData(typeof(JNSCQ));
+				System.Drawing.Point point = PointToClient(new System.Drawing.Point(e.X, e.Y));
+				JNSW jNSW = a(point.X, point.Y);
+				if (jNSW != null && jNSW != jNSCQ.a())
+				{
+					int num = 0;
+					if (leftPanel.vw.Contains(jNSW))
+					{
+						num = leftPanel.vw.IndexOf(jNSW);
+						if (menu.LeftCommands.Contains(jNSCQ.a().a()))
+						{
+							menu.LeftCommands.a(num, jNSCQ.a().a());
+						}
+						else
+						{
+							menu.a(jNSCQ.a().a());
+							menu.LeftCommands.Insert(num, jNSCQ.a().a());
+						}
+					}
+					else if (rightPanel.vw.Contains(jNSW))
+					{
+						num = rightPanel.vw.IndexOf(jNSW);
+						if (menu.RightCommands.Contains(jNSCQ.a().a()))
+						{
+							menu.RightCommands.a(num, jNSCQ.a().a());
+						}
+						else
+						{
+							menu.a(jNSCQ.a().a());
+							menu.RightCommands.Insert(num, jNSCQ.a().a());
+						}
+					}
+					else if (bottomPanel.vw.Contains(jNSW))
+					{
+						num = bottomPanel.vw.IndexOf(jNSW);
+						if (menu.BottomCommands.Contains(jNSCQ.a().a()))
+						{
+							menu.BottomCommands.a(num, jNSCQ.a().a());
+						}
+						else
+						{
+							menu.a(jNSCQ.a().a());
+							menu.BottomCommands.Insert(num, jNSCQ.a().a());
+						}
+					}
+					y();
+				}
+			}
+			base.OnDragDrop(e);
+		}
+
+		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+		{
+			System.Drawing.Rectangle clientRectangle = ClientRectangle;
+			if ((clientRectangle.Width <= 0) || (ClientRectangle.Height <= 0))
+			{
+				return;
+			}
+			using (System.Drawing.Brush brush = new System.Drawing.SolidBrush(rz.p))
+			{
+				e.Graphics.FillRectangle(brush, ClientRectangle);
+			}
+			if ((qn != null) && (qn.Count > 0))
+			{
+				JNSDL textRenderer = new JNSDL(!rf.UseCompatibleTextRendering);
+				textRenderer.c(true);
+				if (qs)
+				{
+					ComputeMenuBounds(e.Graphics);
+				}
+				if (qr)
+				{
+					ComputeLayout(e.Graphics, textRenderer);
+				}
+				System.Drawing.Color parentForeColor = ForeColor;
+				if (base.a() != null)
+				{
+					parentForeColor = base.a().ForeColorDark;
+				}
+				foreach (JNSW item in qn)
+				{
+					if (item != bottomPanel)
+					{
+						System.Drawing.Rectangle rectangle2 = System.Drawing.Rectangle.Intersect(e.ClipRectangle, item.ml);
+						if ((rectangle2.Width > 0) && (rectangle2.Height > 0))
+						{
+							item.Paint(e.Graphics, textRenderer, rf.ColorScheme, Font, parentForeColor, e.ClipRectangle);
+						}
+					}
+				}
+				DrawBorder(e.Graphics);
+				if (bottomPanel != null)
+				{
+					bottomPanel.Paint(e.Graphics, textRenderer, rf.ColorScheme, Font, parentForeColor, e.ClipRectangle);
+				}
+			}
+			else
+			{
+				DrawBorder(e.Graphics);
+			}
+			if ((leftPanel != null) && (rightPanel != null))
+			{
+				if (d() == VisualStyle.Office2010)
+				{
+					System.Drawing.Color x = rz.X;
+					System.Drawing.Rectangle rect = new System.Drawing.Rectangle(leftPanel.ml.Right, leftPanel.ml.Top, 1, leftPanel.ml.Height);
+					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect, rz.W, x, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+					System.Drawing.Drawing2D.Blend blend = new System.Drawing.Drawing2D.Blend(4);
+					blend.Positions = new[] { 0f, 0.33f, 0.85f, 1f };
+					blend.Factors = new[] { 0f, 0.6f, 1f, 1f };
+					linearGradientBrush.Blend = blend;
+					System.Drawing.Pen pen = new System.Drawing.Pen(linearGradientBrush);
+					e.Graphics.DrawLine(pen, rect.Right - 2, rect.Top, rect.Right - 2, rect.Bottom - 1);
+					System.Drawing.Drawing2D.LinearGradientBrush linearGradientBrush2 = new System.Drawing.Drawing2D.LinearGradientBrush(rect, System.Drawing.Color.FromArgb(40, rz.I), System.Drawing.Color.FromArgb(128, rz.I), System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+					linearGradientBrush2.Blend = blend;
+					System.Drawing.Pen pen2 = new System.Drawing.Pen(linearGradientBrush2);
+					e.Graphics.DrawLine(pen2, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
+					e.Graphics.DrawLine(pen2, rect.Right - 3, rect.Top, rect.Right - 3, rect.Bottom - 1);
+					linearGradientBrush2.Dispose();
+					pen2.Dispose();
+					pen.Dispose();
+					linearGradientBrush.Dispose();
+				}
+				else
+				{
+					using (System.Drawing.Pen pen3 = new System.Drawing.Pen(rz.r))
+					{
+						e.Graphics.DrawLine(pen3, leftPanel.ml.Right, leftPanel.ml.Top, leftPanel.ml.Right, leftPanel.ml.Bottom - 1);
+					}
+				}
+			}
+			if (sb)
+			{
+				base.a(e.Graphics);
+			}
+		}
+
+		void DrawApplicationButton(System.Drawing.Graphics g)
+		{
+			if (sp.bgo != null)
+			{
+				System.Drawing.Rectangle bga = sp.bga;
+				if (sp.p())
+				{
+					bga.Y -= sp.bgq;
+				}
+				if (sp.bgo.Pushed || sp.bgo.a())
+				{
+					JNSBY.b(g, bga, rz);
+				}
+				else if ((sp.bgo.Hot || sp.bgo.Active) || sp.bgo.my)
+				{
+					if (sp.bgo.na != 255)
+					{
+						JNSBY.a(g, bga, rz);
+					}
+					JNSBY.a(g, bga, sp.bgo.na, rz);
+				}
+				else
+				{
+					JNSBY.a(g, bga, rz);
+				}
+				if (sp.w() != null)
+				{
+					System.Drawing.Rectangle rectangle = bga;
+					rectangle.Inflate(-6, -6);
+					rectangle.X++;
+					rectangle.Y++;
+					JNSDJ.a(g, sp.r(), rectangle, true, System.Drawing.SystemColors.Window, sp.t());
+				}
+			}
+		}
+
+		public override void HandleKeyLeft()
+		{
+			if (FocusItem != null && j() == null)
+			{
+				if (rightPanel != null && rightPanel.vw.Contains(FocusItem))
+				{
+					if (leftPanel != null)
+					{
+						int x = leftPanel.ml.X + 4;
+						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						JNSW jNSW = leftPanel.a(x, num);
+						if (jNSW == null)
+						{
+							FocusItem = leftPanel.c();
+						}
+						if (jNSW != null)
+						{
+							FocusItem = jNSW;
+						}
+					}
+					return;
+				}
+				if (leftPanel != null && leftPanel.vw.Contains(FocusItem))
+				{
+					if (rightPanel != null)
+					{
+						int x2 = rightPanel.ml.X + 4;
+						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						JNSW jNSW2 = rightPanel.a(x2, num2);
+						if (jNSW2 == null)
+						{
+							FocusItem = rightPanel.c();
+						}
+						if (jNSW2 != null)
+						{
+							FocusItem = jNSW2;
+						}
+					}
+					return;
+				}
+				if (bottomPanel != null && bottomPanel.vw.Contains(FocusItem))
+				{
+					int num3 = bottomPanel.vw.IndexOf(FocusItem);
+					for (int i = num3 - 1; i >= 0; i--)
+					{
+						if (bottomPanel.vw[i].mn)
+						{
+							FocusItem = bottomPanel.vw[i];
+							return;
+						}
+					}
+					for (int j = bottomPanel.vw.Count - 1; j >= 0; j--)
+					{
+						if (bottomPanel.vw[j].mn)
+						{
+							FocusItem = bottomPanel.vw[j];
+							return;
+						}
+					}
+				}
+			}
+			if (rf is JNSAI)
+			{
+				b(CommandCloseReason.Keyboard);
+			}
+		}
+
+		public override bool HandleKeyRight(JNSDP.n msg)
+		{
+			if (FocusItem != null && j() == null)
+			{
+				if (FocusItem.mo && FocusItem.HasChildren)
+				{
+					JNSDP.n nmsg = default(JNSDP.n);
+					JNSDP.a(ref nmsg, System.IntPtr.Zero, 0u, 0u);
+					ShowChildMenu(FocusItem, true);
+					return true;
+				}
+				if (leftPanel != null && leftPanel.vw.Contains(FocusItem))
+				{
+					if (rightPanel != null)
+					{
+						int x = rightPanel.ml.X + 4;
+						int num = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						JNSW jNSW = rightPanel.a(x, num);
+						if (jNSW == null)
+						{
+							FocusItem = rightPanel.c();
+						}
+						if (jNSW != null)
+						{
+							FocusItem = jNSW;
+						}
+					}
+					return false;
+				}
+				if (rightPanel != null && rightPanel.vw.Contains(FocusItem))
+				{
+					if (leftPanel != null)
+					{
+						int x2 = leftPanel.ml.X + 4;
+						int num2 = FocusItem.ml.Top + FocusItem.ml.Height / 2;
+						JNSW jNSW2 = leftPanel.a(x2, num2);
+						if (jNSW2 == null)
+						{
+							FocusItem = leftPanel.c();
+						}
+						if (jNSW2 != null)
+						{
+							FocusItem = jNSW2;
+						}
+					}
+					return false;
+				}
+				if (bottomPanel != null && bottomPanel.vw.Contains(FocusItem))
+				{
+					int num3 = bottomPanel.vw.IndexOf(FocusItem);
+					for (int i = num3 + 1; i < bottomPanel.vw.Count; i++)
+					{
+						if (bottomPanel.vw[i].mn)
+						{
+							FocusItem = bottomPanel.vw[i];
+							return false;
+						}
+					}
+					for (int j = 0; j < bottomPanel.vw.Count; j++)
+					{
+						if (bottomPanel.vw[j].mn)
+						{
+							FocusItem = bottomPanel.vw[j];
+							return false;
+						}
+					}
+				}
+			}
+			return false;
+		}
+
+		public override void SelectPrevious()
+		{
+			int num = -1;
+			if (FocusItem != null)
+			{
+				num = allItems.IndexOf(FocusItem) - 1;
+			}
+			int count = allItems.Count;
+			if (count <= 0)
+			{
+				return;
+			}
+			if (num < 0)
+			{
+				num = allItems.Count - 1;
+			}
+			for (int i = num; i >= 0; i--)
+			{
+				JNSW jNSW = allItems[i];
+				if (jNSW.CommandType == CommandType.Separator)
+				{
+					if (num != 0)
+					{
+						continue;
+					}
+					jNSW = GetLastNonSeparatorItem();
+					if (jNSW == null)
+					{
+						return;
+					}
+				}
+				else if (jNSW.CommandType == CommandType.Gallery && !((JNSDI)jNSW).bqy())
+				{
+					continue;
+				}
+				FocusItem = jNSW;
+				if (menu == null || jNSW.a() == null || menu.BottomCommands.Contains(jNSW.a()))
+				{
+					break;
+				}
+				if (jNSW.ml.Bottom > qm.Bottom)
+				{
+					a(g() + (jNSW.ml.Bottom - qm.Bottom));
+					return;
+				}
+				if (jNSW.ml.Top >= qm.Top)
+				{
+					break;
+				}
+				a(g() - (qm.Top - jNSW.ml.Top));
+				return;
+			}
+		}
+
+		public override void SelectNext()
+		{
+			int num = 0;
+			if (FocusItem != null)
+			{
+				num = allItems.IndexOf(FocusItem) + 1;
+			}
+			int num2 = allItems.Count;
+			if (num2 <= 0)
+			{
+				return;
+			}
+			JNSW jNSW = allItems[num2 - 1];
+			if (jNSW.CommandType == CommandType.Separator)
+			{
+				num2--;
+			}
+			if (num > num2 - 1)
+			{
+				FocusItem = null;
+				qv = true;
+				a(0);
+				x();
+				return;
+			}
+			for (int i = num; i < num2; i++)
+			{
+				JNSW jNSW2 = allItems[i];
+				if (jNSW2.CommandType != CommandType.Separator)
+				{
+					if (jNSW2.CommandType != CommandType.Gallery || ((JNSDI)jNSW2).bqz())
+					{
+						FocusItem = jNSW2;
+						if (menu == null || jNSW2.a() == null || menu.BottomCommands.Contains(jNSW2.a()) || jNSW2.ml.Bottom <= qm.Bottom)
+						{
+							break;
+						}
+						a(g() + (jNSW2.ml.Bottom - qm.Bottom));
+						return;
+					}
+					continue;
+				}
+				if (num == num2 - 1)
+				{
+					FocusItem = null;
+					qv = true;
+					a(0);
+					x();
+				}
+			}
+		}
+
+		JNSW GetLastNonSeparatorItem()
+		{
+			int i = allItems.Count - 1;
+			while (i >= 0)
+			{
+				JNSW  item = allItems[i];
+				if (item.CommandType == CommandType.Separator)
+				{
+					i--;
+				}
+				else
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+
+		internal override System.Collections.Generic.IList<JNSCO> GetKeyTips(System.Drawing.Graphics g, JNSDL textRenderer)
+		{
+			if (j() != null)
+			{
+				return j().GetKeyTips(g, textRenderer);
+			}
+			System.Collections.Generic.IList<JNSCO> list = new System.Collections.Generic.List<JNSCO>();
+			if (base.a() != null)
+			{
+				foreach (JNSW current in allItems)
+				{
+					if (current.a() is JNSC)
+					{
+						JNSC jNSC = (JNSC)current.a();
+						if (jNSC.HasKeyTip)
+						{
+							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);
+							if (keyTipLocation.Y < ClientRectangle.Bottom && keyTipLocation.Y >= ClientRectangle.Top)
+							{
+								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, d(), rz);
+								jNSDD.a(true);
+								jNSDD.aje = current.a().IsEnabled;
+								jNSDD.c(true);
+								jNSDD.a(rf.ParentControl, PointToScreen(keyTipLocation));
+								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.aje);
+								list.Add(item);
+							}
+						}
+					}
+				}
+			}
+			return list;
+		}
+
+		internal override bool OnComponentSelected(System.ComponentModel.Design.ISelectionService sS)
+		{
+			b(false);
+			if (sS != null && sS.SelectionCount > 0)
+			{
+				foreach (System.ComponentModel.Component current in sS.GetSelectedComponents())
+				{
+					if (current is CommandBase)
+					{
+						CommandBase commandBase = current as CommandBase;
+						if (e() == current)
+						{
+							d(null);
+							return true;
+						}
+						bool flag = commandBase is GalleryItem;
+						foreach (JNSW current2 in allItems)
+						{
+							if (flag)
+							{
+								if (current2.a() == commandBase.l())
+								{
+									d(null);
+									return true;
+								}
+							}
+							else if (current2.a() == commandBase)
+							{
+								d(current2);
+								return true;
+							}
+						}
+					}
+				}
+				d(null);
+				if (j() != null)
+				{
+					if (!j().OnComponentSelected(sS))
+					{
+						n();
+					}
+					return false;
+				}
+				n();
+				return false;
+			}
+			d(null);
+			if (j() != null)
+			{
+				j().OnComponentSelected(sS);
+				return false;
+			}
+			return false;
+		}
+	}
+
+
+
+
+}

@@ -1,0 +1,343 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.UI;
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSAN : JNSAL, JNSAM
+	{
+		private BackstageMenu backstageMenu;
+		public JNSAN(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
+		{
+			backstageMenu = backStageMenu;
+			backStageMenu.gv = this;
+		}
+		public BackstageMenu a()
+		{
+			return backstageMenu;
+		}
+		public override AccessibleObject AccessibilityObject
+		{
+			get
+			{
+				if (backstageMenu != null)
+				{
+					return backstageMenu.c();
+				}
+				return base.AccessibilityObject;
+			}
+		}
+		public override void Dispose()
+		{
+			base.Dispose();
+			if (backstageMenu != null)
+			{
+				backstageMenu.gv = null;
+			}
+			backstageMenu = null;
+		}
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
+		{
+			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).a().GetImageList(((JNSW)this).a()), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			mu = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
+			if (mv)
+			{
+				mu += ((JNSW)this).a().SmallImageSize.Width + 4;
+			}
+			mu += 30;
+			ty = 0;
+			((JNSW)this).a(mu);
+		}
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			int num = 0;
+			if (mv)
+			{
+				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((JNSW)this).a().SmallImageSize.Height) / 2, ((JNSW)this).a().SmallImageSize.Width, ((JNSW)this).a().SmallImageSize.Height);
+				num += ((JNSW)this).a().SmallImageSize.Width + 4;
+			}
+			else
+			{
+				((JNSV)this).c = Rectangle.Empty;
+			}
+			int num2 = width + ty + 8;
+			int num3 = (int)textRenderer.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).a().Font, 0, 0).Width + 1;
+			if (num3 > num2)
+			{
+				mm = new Rectangle(left + num, top, num2, itemHeight);
+			}
+			else
+			{
+				mm = new Rectangle(left + num, top, num3, itemHeight);
+			}
+			ml = new Rectangle(left, top, width, itemHeight);
+			bpq();
+		}
+		private void PaintNormalTab(Graphics g, JNSDF h)
+		{
+			SmoothingMode smoothingMode = g.SmoothingMode;
+			Rectangle tabBounds = ml;
+			tabBounds.Height += 1;
+			if (nf.q())
+			{
+				tabBounds.Height += 1;
+			}
+			Rectangle rectangle = tabBounds;
+			rectangle.Inflate(-1, -1);
+			rectangle.Height += 2;
+			rectangle.Y--;
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddLine(tabBounds.X + 2, tabBounds.Y, tabBounds.Right - 2, tabBounds.Y);
+			graphicsPath.AddLine(tabBounds.Right - 2, tabBounds.Y, tabBounds.Right - 1, tabBounds.Y + 1);
+			graphicsPath.AddLine(tabBounds.Right - 1, tabBounds.Y + 1, tabBounds.Right - 1, tabBounds.Bottom - 1);
+			graphicsPath.AddLine(tabBounds.Right - 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Bottom - 1);
+			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Y + 1);
+			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Y + 1, tabBounds.X + 2, tabBounds.Y);
+			Color backColor = backstageMenu.BackColor;
+			Color backColor2 = backColor;
+			if (rectangle.Height > 0 && rectangle.Width > 0)
+			{
+				using (LinearGradientBrush brush = new LinearGradientBrush(rectangle, backColor, backColor2, LinearGradientMode.Vertical))
+				{
+					g.FillPath(brush, graphicsPath);
+				}
+			}
+			graphicsPath.Dispose();
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
+			Color color = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.5f);
+			if (base.Hot)
+			{
+				color = JNSDJ.a(color, Color.White, 0.7f);
+			}
+			using (Pen pen = new Pen(color))
+			{
+				g.DrawPath(pen, graphicsPath);
+			}
+			graphicsPath.Dispose();
+			a(g, tabBounds, backColor);
+			tabBounds.Height--;
+			graphicsPath = GetTabPath(tabBounds);
+			int num = JNSDJ.a(backColor);
+			if (num > 120)
+			{
+				color = JNSDJ.b(backstageMenu.a(), 0.15f);
+			}
+			else
+			{
+				color = JNSDJ.b(backstageMenu.a(), 0.1f);
+			}
+			using (Pen pen2 = new Pen(color))
+			{
+				g.DrawPath(pen2, graphicsPath);
+			}
+			graphicsPath.Dispose();
+			g.SmoothingMode = smoothingMode;
+		}
+		private void PaintSelectedTab(Graphics g, JNSDF h)
+		{
+			SmoothingMode smoothingMode = g.SmoothingMode;
+			Rectangle tabBounds = ml;
+			tabBounds.Height += 2;
+			Rectangle rectangle = tabBounds;
+			rectangle.Inflate(-1, -1);
+			rectangle.Height += 2;
+			rectangle.Y--;
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddLine(tabBounds.X + 2, tabBounds.Y, tabBounds.Right - 2, tabBounds.Y);
+			graphicsPath.AddLine(tabBounds.Right - 2, tabBounds.Y, tabBounds.Right - 1, tabBounds.Y + 1);
+			graphicsPath.AddLine(tabBounds.Right - 1, tabBounds.Y + 1, tabBounds.Right - 1, tabBounds.Bottom - 1);
+			graphicsPath.AddLine(tabBounds.Right - 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Bottom - 1);
+			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Bottom - 1, tabBounds.X + 1, tabBounds.Y + 1);
+			graphicsPath.AddLine(tabBounds.X + 1, tabBounds.Y + 1, tabBounds.X + 2, tabBounds.Y);
+			Color color = backstageMenu.a();
+			Color backColor = color;
+			if (rectangle.Height > 0 && rectangle.Width > 0)
+			{
+				using (LinearGradientBrush brush = new LinearGradientBrush(rectangle, color, backColor, LinearGradientMode.Vertical))
+				{
+					g.FillPath(brush, graphicsPath);
+				}
+			}
+			graphicsPath.Dispose();
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			graphicsPath = GetTabPath(Rectangle.Inflate(tabBounds, -1, -1));
+			Color color2 = JNSDJ.a(backstageMenu.b(), backstageMenu.BackColor, 0.1f);
+			using (Pen pen = new Pen(color2))
+			{
+				g.DrawPath(pen, graphicsPath);
+			}
+			graphicsPath.Dispose();
+			b(g, tabBounds, backstageMenu.BackColor);
+			tabBounds.Height--;
+			graphicsPath = GetTabPath(tabBounds);
+			int num = JNSDJ.a(backstageMenu.BackColor);
+			if (num > 120)
+			{
+				color2 = JNSDJ.b(backstageMenu.a(), 0.2f);
+			}
+			else
+			{
+				color2 = JNSDJ.b(backstageMenu.a(), 0.1f);
+			}
+			using (Pen pen2 = new Pen(color2))
+			{
+				g.DrawPath(pen2, graphicsPath);
+			}
+			graphicsPath.Dispose();
+			g.SmoothingMode = smoothingMode;
+		}
+		internal override GraphicsPath GetTabPath(Rectangle rect)
+		{
+			GraphicsPath result = new GraphicsPath();
+			result.AddLine(rect.X, rect.Bottom - 1, rect.X, rect.Y + 2);
+			result.AddArc(rect.X, rect.Y, 4, 4, -180f, 90f);
+			result.AddLine(rect.X + 3, rect.Y, rect.Right - 3, rect.Y);
+			result.AddArc(rect.Right - 5, rect.Y, 4, 4, -90f, 90f);
+			result.AddLine(rect.Right - 1, rect.Y + 2, rect.Right - 1, rect.Bottom - 1);
+			return result;
+		}
+		internal void a(Graphics g, Rectangle h, Color i)
+		{
+			h.Height--;
+			Rectangle empty = Rectangle.Empty;
+			empty = h;
+			if (empty.Width <= 0 || empty.Height <= 0)
+			{
+				return;
+			}
+			int num = JNSDJ.a(i);
+			Region clip = g.Clip;
+			Region region = new Region(h);
+			g.Clip = region;
+			SmoothingMode smoothingMode = g.SmoothingMode;
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddRectangle(empty);
+			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
+			if (num > 120)
+			{
+				pathGradientBrush.CenterColor = Color.FromArgb(15, Color.Black);
+			}
+			else
+			{
+				pathGradientBrush.CenterColor = Color.FromArgb(35, Color.White);
+			}
+			pathGradientBrush.SurroundColors = new Color[1] { Color.Empty };
+			pathGradientBrush.CenterPoint = new Point(empty.X + empty.Width / 2, empty.Y + empty.Height / 2);
+			g.FillRectangle(pathGradientBrush, h);
+			empty = new Rectangle(h.X - h.Width / 2, h.Top + h.Height - h.Height / 2, h.Width + h.Width / 2 * 2, h.Height);
+			if (empty.Width <= 0 || empty.Height <= 0)
+			{
+				return;
+			}
+			Color c3 = backstageMenu.b();
+			if (base.Hot)
+			{
+				c3 = JNSDJ.a(c3, Color.White, 0.4f);
+			}
+			graphicsPath = new GraphicsPath();
+			graphicsPath.AddEllipse(empty);
+			pathGradientBrush = new PathGradientBrush(graphicsPath);
+			pathGradientBrush.CenterColor = c3;
+			pathGradientBrush.SurroundColors = new Color[1] { Color.FromArgb(0, Color.White) };
+			pathGradientBrush.CenterPoint = new Point(empty.X + empty.Width / 2, empty.Y + empty.Height / 2);
+			g.FillPath(pathGradientBrush, graphicsPath);
+			graphicsPath.Dispose();
+			pathGradientBrush.Dispose();
+			empty = new Rectangle(h.X - h.Width / 3, h.Top - 7, h.Width + h.Width / 3 * 2, 14);
+			graphicsPath = new GraphicsPath();
+			graphicsPath.AddEllipse(empty);
+			pathGradientBrush = new PathGradientBrush(graphicsPath);
+			c3 = Color.FromArgb(150, c3);
+			pathGradientBrush.CenterColor = c3;
+			pathGradientBrush.SurroundColors = new Color[1] { Color.Transparent };
+			pathGradientBrush.CenterPoint = new Point(empty.X + empty.Width / 2, empty.Y + empty.Height / 2);
+			g.FillPath(pathGradientBrush, graphicsPath);
+			pathGradientBrush.Dispose();
+			g.Clip = clip;
+			region.Dispose();
+			g.SmoothingMode = smoothingMode;
+		}
+		internal void b(Graphics g, Rectangle h, Color i)
+		{
+			h.Height--;
+			Rectangle empty = Rectangle.Empty;
+			empty = h;
+			if (empty.Width <= 0 || empty.Height <= 0)
+			{
+				return;
+			}
+			Region clip = g.Clip;
+			Region region = new Region(h);
+			g.Clip = region;
+			SmoothingMode smoothingMode = g.SmoothingMode;
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+			GraphicsPath graphicsPath = new GraphicsPath();
+			graphicsPath.AddRectangle(empty);
+			int num = JNSDJ.a(i);
+			PathGradientBrush pathGradientBrush = new PathGradientBrush(graphicsPath);
+			if (num > 120)
+			{
+				pathGradientBrush.CenterColor = Color.FromArgb(15, Color.Black);
+			}
+			else
+			{
+				pathGradientBrush.CenterColor = Color.FromArgb(35, Color.White);
+			}
+			pathGradientBrush.SurroundColors = new Color[1] { Color.Empty };
+			pathGradientBrush.CenterPoint = new Point(empty.X + empty.Width / 2, empty.Y + empty.Height / 2);
+			g.FillRectangle(pathGradientBrush, h);
+			empty = new Rectangle(h.X - h.Width / 2, h.Top + h.Height - h.Height / 2, h.Width + h.Width / 2 * 2, h.Height);
+			if (empty.Width <= 0 || empty.Height <= 0)
+			{
+				return;
+			}
+			Color c3 = backstageMenu.b();
+			graphicsPath = new GraphicsPath();
+			graphicsPath.AddEllipse(empty);
+			pathGradientBrush = new PathGradientBrush(graphicsPath);
+			pathGradientBrush.CenterColor = c3;
+			pathGradientBrush.SurroundColors = new Color[1] { Color.FromArgb(0, Color.White) };
+			pathGradientBrush.CenterPoint = new Point(empty.X + empty.Width / 2, empty.Y + empty.Height / 2);
+			g.FillPath(pathGradientBrush, graphicsPath);
+			graphicsPath.Dispose();
+			pathGradientBrush.Dispose();
+			g.Clip = clip;
+			region.Dispose();
+			g.SmoothingMode = smoothingMode;
+		}
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		{
+			if (Selected || nf.q())
+			{
+				PaintSelectedTab(g, colorScheme);
+			}
+			else
+			{
+				PaintNormalTab(g, colorScheme);
+			}
+			if (mv)
+			{
+				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSV)this).c, true, false, colorScheme);
+			}
+			if (((JNSAL)this).a())
+			{
+				JNSDL jNSDL = new JNSDL(false);
+				jNSDL.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+				jNSDL.brk();
+			}
+			else
+			{
+				textRenderer.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
+			}
+		}
+		void JNSAM.DropDown(bool selectFirstItem)
+		{
+			if (nf != null)
+			{
+				nf.a(this);
+			}
+		}
+	}
+}

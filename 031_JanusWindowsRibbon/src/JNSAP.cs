@@ -1,0 +1,140 @@
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.UI;
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSAP : JNSW
+	{
+		private RibbonContextMenu contextMenu;
+		private JNSZ owner;
+		private Rectangle arrowBounds;
+		private Rectangle dropDownBounds;
+		private int arrowWidth = 12;
+		internal JNSAP(Ribbon ribbon, JNSZ owner)
+			: base((Control)ribbon)
+		{
+			nf = ribbon;
+			this.owner = owner;
+		}
+		public override CommandType CommandType => CommandType.SmallButton;
+
+		public override void Dispose()
+		{
+			if (contextMenu != null)
+			{
+				contextMenu.CommandClick -= OnContextMenuCommandClick;
+				contextMenu.Dispose();
+				contextMenu = null;
+			}
+			base.Dispose();
+		}
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			textRenderer.a(false);
+			arrowWidth = 12;
+			int num = (int)textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
+			mw = true;
+			mu = num + arrowWidth;
+		}
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			mm = new Rectangle(left + 2, top, width - 4, itemHeight);
+			ml = new Rectangle(left, top, width, itemHeight);
+			arrowBounds = new Rectangle(ml.Right - arrowWidth - 1, ml.Top, arrowWidth, ml.Height);
+			dropDownBounds = new Rectangle(ml.Right - arrowWidth - 1, mm.Y, arrowWidth + 1, mm.Height);
+		}
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			if (base.Pushed)
+			{
+				JNSBY.c(g, ml, colorScheme, true);
+			}
+			else
+			{
+				JNSBY.e(g, ml, colorScheme, true);
+			}
+			Rectangle c = mm;
+			textRenderer.b(StringAlignment.Center);
+			textRenderer.a(StringAlignment.Center);
+			using (Brush brush = new SolidBrush(foreColor))
+			{
+				textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), c, font, brush);
+			}
+			textRenderer.a(false);
+			c.Y += 2;
+			c = arrowBounds;
+			c.Offset(0, 1);
+			using (Pen pen = new Pen(Color.FromArgb(130, Color.White)))
+			{
+				JNSDJ.a(g, c.Width, c, 1, pen);
+			}
+			using (Pen pen2 = new Pen(colorScheme.bZ))
+			{
+				JNSDJ.a(g, arrowBounds.Width, arrowBounds, 1, pen2);
+			}
+		}
+		public override void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left)
+			{
+				Point location = owner.PointToScreen(new Point(ml.Left, ml.Bottom));
+				base.Pushed = true;
+				nf.bgz = true;
+				a().akq = ml.Height;
+				a().Show(location);
+				nf.bgz = false;
+				base.Pushed = false;
+			}
+		}
+		public RibbonContextMenu a()
+		{
+			if (contextMenu == null)
+			{
+				contextMenu = new RibbonContextMenu();
+				contextMenu.VisualStyle = ((JNSW)this).a();
+				contextMenu.ImageList = owner.DesingerImageList;
+				if (owner.CanAddCommand(Janus.Windows.Ribbon.CommandType.BackstageTab))
+				{
+					ButtonCommand buttonCommand = new ButtonCommand(global::a.bpk("ᒫᓊᓌᓔᓜᓝᓊᓐᓎᒽᓊᓋ"), global::a.bpk("ᒫᓊᓌᓔᓜᓝᓊᓐᓎᒉᒽᓊᓋ"));
+					buttonCommand.ImageIndex = 4;
+					contextMenu.Commands.Add(buttonCommand);
+				}
+				if (owner.CanAddCommand(Janus.Windows.Ribbon.CommandType.SmallButton))
+				{
+					ButtonCommand buttonCommand2 = new ButtonCommand(global::a.bpk("ᒫᓞᓝᓝᓘᓗᒬᓘᓖᓖᓊᓗᓍ"), global::a.bpk("ᒫᓞᓝᓝᓘᓗᒉᒬᓘᓖᓖᓊᓗᓍ"));
+					buttonCommand2.ImageIndex = 4;
+					contextMenu.Commands.Add(buttonCommand2);
+				}
+				contextMenu.CommandClick += OnContextMenuCommandClick;
+			}
+			return contextMenu;
+		}
+		private void OnContextMenuCommandClick(object sender, CommandEventArgs e)
+		{
+			CommandBase commandBase = null;
+			string key = e.Command.Key;
+			if (key == global::a.bpk("ᒫᓊᓌᓔᓜᓝᓊᓐᓎᒽᓊᓋ"))
+			{
+				commandBase = new BackstageTab();
+			}
+			else if (key == global::a.bpk("ᒫᓞᓝᓝᓘᓗᒬᓘᓖᓖᓊᓗᓍ"))
+			{
+				ButtonCommand buttonCommand = new ButtonCommand();
+				buttonCommand.SizeStyle = CommandSizeStyle.Small;
+				commandBase = buttonCommand;
+			}
+			owner.AddNewCommand(commandBase, false);
+			string key2 = e.Command.Key;
+			if (key2 == global::a.bpk("ᒫᓞᓝᓝᓘᓗᒬᓘᓖᓖᓊᓗᓍ"))
+			{
+				((ButtonCommand)commandBase).Text = commandBase.Key;
+			}
+			else if (key2 == global::a.bpk("ᒫᓊᓌᓔᓜᓝᓊᓐᓎᒽᓊᓋ"))
+			{
+				((BackstageTab)commandBase).Text = commandBase.Key;
+			}
+			nf.d(commandBase);
+		}
+	}
+}

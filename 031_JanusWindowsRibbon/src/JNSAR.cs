@@ -1,0 +1,67 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSAR : JNSAQ
+    {
+        /// <summary>
+        /// The owner gallery.
+        /// </summary>
+        private Janus.Windows.Ribbon.Gallery _gallery;
+
+        #region · Constructors ·
+
+        internal JNSAR(Ribbon ribbon, Gallery gallery)
+            : base(null, null, null, false)
+        {
+            this._ribbon = ribbon;
+            _gallery = gallery;
+        }
+
+        #endregion
+
+        #region · Computing layout ·
+
+        public override void CalculateFullItemWidth(Graphics g, DrawTextRenderer textRenderer, Font font)
+        {
+            this._rectanglePrefWidth = (int)textRenderer.MeasureString(g, "__more_options__", font, 0, 0).Width + 4;
+            base.a(this._rectanglePrefWidth);
+        }
+
+        public override void ComputeLayout(Graphics g, DrawTextRenderer textRenderer, int left, int top, int width, int itemHeight)
+        {
+            this._rectangle = new Rectangle(left, top, width, itemHeight);
+        }
+
+        #endregion
+
+        public override void Paint(Graphics g, DrawTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        {
+            // Backgounrd.
+            JNSBY.e(g, this._rectangle, colorScheme, true);
+
+            using (Brush foreBrush = new SolidBrush(foreColor))
+            {
+                textRenderer.DrawString(g, "__more_options__", this._rectangle, font, foreBrush);
+            }
+        }
+
+        /// <summary>
+        /// Adds a new item to the gallery.
+        /// </summary>
+        /// <param name="e">Arguments.</param>
+        public override void OnMouseUp(MouseEventArgs e)
+        {
+            this._ribbon.UnselectItem(_gallery, GalleryController.Name);
+
+            // Create a new item and add it to the gallery collection.
+            GalleryItem newItem = new GalleryItem();
+            this._gallery.GalleryItems.Add(newItem);
+
+            // Edit the text of the item.
+            if (newItem.Site != null)
+                newItem.Text = newItem.Site.Name;
+        }
+    }
+}

@@ -1,0 +1,2272 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.Ribbon.Collections;
+
+
+namespace Janus.Windows.Ribbon
+{
+    internal partial class JNSAT : JNSAA, JNSAS, JNSAM, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
+    {
+        
+        #region Private members
+
+        private IList<JNSDK> groupLayout;
+        internal IList<JNSDK> galleryGroupLayout;
+        public bool vertical;
+        internal int fullHeight;
+        internal int fullWidth;
+        internal int height;
+        internal int width;
+        private Rectangle titleTextBounds;
+        private bool isSingleRow;
+        private int titleWidth;
+        private Rectangle titleRectangle;
+        internal JNSAY dialogBox;
+        private Timer hotTrackTimer;
+        private int hotTrackOpacity;
+
+        private Rectangle pictureRectangle;
+        private bool popupOpened;
+        private bool customContentCenter;
+        private bool hotTrack = true;
+
+        #endregion
+
+        #region Constructors
+
+        internal JNSAT(RibbonGroup group, Ribbon ribbon, JNSAD owner)
+            : base(group, owner, null)
+        {
+            if (group != null)
+            {
+                isSingleRow = group.Text.IndexOf(Environment.NewLine) <= 0;
+            }
+
+            Ribbon = ribbon;
+            hotTrackOpacity = 255;
+        }
+        #endregion
+
+        public RibbonGroup Group
+        {
+            get
+            {
+                return this.Command as RibbonGroup;
+            }
+        }
+
+        #region Accessibility
+
+        public override AccessibleRole AccessibleRole
+        {
+            get
+            {
+                if (this.Parent != null && this.Parent.AccessibleRole != AccessibleRole.Default)
+                    return this.Parent.AccessibleRole;
+                return AccessibleRole.ToolBar;
+            }
+        }
+
+        public override string AccessibleName
+        {
+            get
+            {
+                if (Parent != null && Parent.AccessibleName != null && Parent.AccessibleName.Length > 0)
+                    return Parent.AccessibleName;
+                if (Group != null && Group.Text != null)
+                {
+                    string s = Group.Text.Replace(Environment.NewLine, "");
+                    if (s.Length > 0)
+                        return s;
+                }
+                return base.AccessibleName;
+            }
+        }
+
+        public override string AccessibleDescription
+        {
+            get
+            {
+                if (this.Group != null)
+                {
+                    if (Parent.AccessibleDescription != null && Parent.AccessibleDescription.Length > 0)
+                        return Parent.AccessibleDescription;
+                    if (this.Group.SuperTipSettings != null)
+                    {
+                        string s = this.Group.SuperTipSettings.Text;
+                        if (s != null && s.Length > 0)
+                            return s;
+                    }
+                }
+                return base.AccessibleDescription;
+            }
+        }
+
+        public override string DefaultAcction
+        {
+            get
+            {
+                if (this.vertical)
+                    return RibbonLocalizedStrings.GroupExpandVertical;
+                return base.DefaultAcction;
+            }
+        }
+
+        public override void DoDefaultAction()
+        {
+            if (vertical)
+                ShowPopup();
+        }
+
+        #endregion
+        #region Public properties
+        public string Text
+        {
+            get
+            {
+                if (!this.vertical || this.isSingleRow)
+                    return this.Group.Text;
+                return this.Group.Text + Environment.NewLine;
+            }
+        }
+
+        public bool ContentCenter
+        {
+            get
+            {
+                return customContentCenter;
+            }
+            set
+            {
+                if (Ribbon != null && Ribbon.FormRibbonStyle != FormRibbonStyle.None
+                    && Ribbon.FindForm() != null)
+                    value = false;
+
+                if (customContentCenter != value)
+                {
+                    customContentCenter = value;
+                    Ribbon.Invalidate();
+                }
+            }
+        }
+
+        public override bool Hot
+        {
+            get
+            {
+                return base.Hot;
+            }
+            set
+            {
+                if (base.Hot != value)
+                {
+                    base.Hot = value;
+
+                    if (!value && dialogBox != null)
+                    {
+                        dialogBox.Hot = false;
+                    }
+
+                    if (!vertical)
+                        RunHotTrackTimer();
+                }
+            }
+        }
+
+        public bool PopupOpened
+        {
+            get { return popupOpened; }
+            set
+            {
+                if (popupOpened != value)
+                {
+                    popupOpened = value;
+                    Hot = false;
+                    Invalidate();
+                }
+            }
+        }
+
+        #endregion
+
+        private void AddGalleryGroup(JNSDK subGroup)
+        {
+            if (galleryGroupLayout == null)
+                galleryGroupLayout = new List<JNSDK>();
+            galleryGroupLayout.Add(subGroup);
+        }
+
+        #region Layout methods
+
+
+        public void Measure(Graphics g, JNSDL textRenderer, Font font)
+        {
+            if (vertical)
+            {
+                titleWidth = (int)textRenderer.MeasureString(g, "AAA", GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                if (titleWidth < 12)
+                    titleWidth = 12;
+
+                int maxWidth = 0;
+                if (!isSingleRow)
+                {
+                    maxWidth = JNSDJ.FindBestWidth(g, textRenderer, Group, GroupStyle.ForegroundStyle, font, 0, titleWidth);
+                    RectangleF layoutRectangle = JNSDJ.MeasureString(g, Group.Text,
+                        new Rectangle(0, 0, maxWidth, font.Height * 2), Parent.Font
+                    );
+
+                    if (layoutRectangle.Right > maxWidth - 4)
+                        maxWidth += titleWidth;
+                }
+                else
+                {
+                    maxWidth = (int)textRenderer.MeasureString(g, Group.Text, GroupStyle.ForegroundStyle, font, 0, 0).Width;
+                }
+
+                if (maxWidth > Parent.LargeImageSize.Width + 10)
+                    optimalWidth = maxWidth;
+                else
+                    optimalWidth = Parent.LargeImageSize.Width + 10;
+
+                if (Parent.VisualStyle == VisualStyle.Office2010)
+                    optimalWidth += 2;
+
+
+                textRenderer.Translate(false);
+            }
+            
+            else
+            {
+                int itemWidth = Group.ItemsSpace;
+
+                int subWidth = 0;
+                int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+
+                int subY = 0;
+                int maxX = 0;
+
+                int i;
+                foreach (JNSW item in Layouts)
+                {
+                    item.CalculateFullItemWidth(g, textRenderer, font);
+                    i = GetAdjustedHeight(item, subHeight);
+
+                    if ((subY + i) > subHeight)
+                    {
+                        maxX += subWidth + itemWidth;
+                        subY = i;
+                        subWidth = item.optimalWidth;
+                    }
+                    else
+                    {
+                        if (item.optimalWidth > subWidth)
+                        {
+                            subWidth = item.optimalWidth;
+                            subY += i + itemWidth;
+                        }
+                        else
+                            subY += i + itemWidth;
+                    }
+
+                    item.ComputeFrom = Rectangle.Bottom;
+                }
+
+                if (dialogBox != null)
+                    dialogBox.ComputeFrom = Rectangle.Bottom;
+
+                if (subWidth > 0)
+                    maxX += subWidth;
+
+                if (fullWidth > maxX)
+                {
+                    vertical = true;
+                    Measure(g, textRenderer, font); // reexecutare
+                    return;
+                }
+
+                Padding margin = Ribbon != null ? Ribbon.GroupPadding : new Padding(4);
+
+                if (!vertical)
+                {
+                    optimalWidth = maxX + margin.Left + margin.Right;
+                }
+                else
+                    optimalWidth = maxX + 4;
+            }
+
+        }
+
+
+        /// <summary>
+        /// Indicates if hot track is enabled
+        /// </summary>
+        public bool HotTrack
+        {
+            get { return hotTrack; }
+            set { hotTrack = value; }
+        }
+
+
+        public bool MoveIntoDirection(int groupIndex, int groupItemRow, bool forward)
+        {
+            if (groupIndex < groupLayout.Count && groupIndex >= 0)
+            {
+                JNSDK tabGroup = groupLayout[groupIndex];
+                int maxRows = Parent.MaxItemRows - 1;
+                if ((tabGroup.commands.Count - 2) > (maxRows) && (tabGroup.commands.Count % 3) != 0)
+                {
+                    maxRows = tabGroup.commands.Count % 3;
+                }
+
+                if (groupItemRow > maxRows)
+                    groupItemRow = maxRows;
+
+                if (groupItemRow > tabGroup.commands.Count - 1)
+                    groupItemRow = tabGroup.commands.Count - 1;
+
+                if (tabGroup.CommandType == CommandType.LargeButton)
+                    groupItemRow = 0;
+
+                JNSW item;
+                if (forward)
+                    item = tabGroup.commands[groupItemRow];
+                else
+                {
+                    int overlap = tabGroup.commands.Count % 3;
+                    if (groupItemRow > 0 && overlap > 0 && Parent.MaxItemRows > overlap)
+                        groupItemRow--;
+                    item = tabGroup.commands[tabGroup.commands.Count - groupItemRow - 1];
+                }
+
+                if (item.Command is SeparatorCommand)
+                {
+                    if (forward)
+                        return MoveIntoDirection(groupIndex + 1, groupItemRow, forward);
+                    else
+                        return MoveIntoDirection(groupIndex - 1, groupItemRow, forward);
+                }
+
+                if (item.Owner is JNSAS && item.Owner != this)
+                {
+                    if (forward)
+                        return ((JNSAS)item.Owner).MoveRight(null);
+                    else
+                        return ((JNSAS)item.Owner).MoveLeft(null);
+                }
+
+                if (item is JNSAS)
+                {
+                    if (forward)
+                        return ((JNSAS)item).SelectFirstItem();
+                    else
+                        return ((JNSAS)item).SelectLastItem();
+                }
+
+                Parent.ActiveInputItem = item;
+
+                return true;
+            }
+
+            return false;
+        }
+        #endregion
+        #region Painting methods
+
+       
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, String keyTip)
+        {
+            if (keyTip.Length == 1)
+                keyTip = ".";
+            int textWidth = (int)textRenderer.MeasureString(g, keyTip, font, 0, 0).Width;
+            int x = Rectangle.X + (Rectangle.Width - textWidth) / 2;
+            int y = Rectangle.Bottom - 1;
+            return new Point(x, y);
+        }
+
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            Layouts = new List<JNSW>();
+            vertical = false;
+
+            int itemWidth = Group.ItemsSpace;
+            int subWidth = 0;
+            int width = Parent.SmallItemHeight * Parent.MaxItemRows;
+
+            int totalHeight = 0;
+            int totalWidth = 0;
+            int row = 0;
+
+            this.groupLayout = new List<JNSDK>();
+            this.galleryGroupLayout = null;
+
+            JNSDK lastGroup = null;
+            bool ignoreSizingState = false;
+            bool subItemAdded = false;
+            bool startNewGroup = true;
+
+            foreach (CommandBase command in Group.Commands)
+            {
+                if (!command.Visible)
+                    continue;
+
+                JNSW item = CreateLayoutItem(command);
+                item.CalculateFullItemWidth(g, textRenderer, font);
+
+                int heightMargin = GetAdjustedHeight(item, width);
+                if (totalHeight + heightMargin > width)
+                {
+                    row = 0;
+
+                    totalWidth += subWidth + itemWidth;
+                    totalHeight = heightMargin + itemWidth;
+
+                    if (lastGroup != null)
+                    {
+                        lastGroup.Width = subWidth;
+                        if ((subItemAdded
+                            || item.CommandType == CommandType.ContainerControl
+                            || (item.CommandType == CommandType.ButtonGroup
+                            && heightMargin != Ribbon.SmallItemSize))
+                            )
+                        {
+                            ignoreSizingState = true;
+                            startNewGroup = false;
+                        }
+                        else
+                        {
+                            startNewGroup = true;
+                        }
+                    }
+
+                    subWidth = item.optimalWidth;
+                }
+                else
+                {
+                    if (item.optimalWidth > subWidth)
+                    {
+                        subWidth = item.optimalWidth;
+                        totalHeight += heightMargin + itemWidth;
+                    }
+                    else
+                        totalHeight += heightMargin + itemWidth;
+                }
+
+                CommandType commandType = item.CommandType;
+                if (commandType == CommandType.ButtonGroup ||
+                    commandType == CommandType.ContainerControl)
+                {
+                    subItemAdded = true;
+                    commandType = CommandType.SmallButton;
+                }
+
+                if (lastGroup == null || commandType != lastGroup.CommandType ||
+                    ignoreSizingState)
+                {
+                    // schimbam groupul
+                    ignoreSizingState = false;
+
+                    if (startNewGroup && lastGroup != null && lastGroup.Width <= 0)
+                        lastGroup.Width = subWidth;
+
+                    row = 0;
+
+                    lastGroup = new JNSDK(Ribbon, commandType);
+                    lastGroup.Width = subWidth;
+                    groupLayout.Add(lastGroup);
+
+                    if (commandType == CommandType.Gallery)
+                        AddGalleryGroup(lastGroup);
+                }
+
+                item.rowIndex = row;
+                item.groupIndex = groupLayout.Count - 1;
+
+                lastGroup.commands.Add(item);
+                Layouts.Add(item);
+
+                row++;
+                if (row >= Parent.MaxItemRows)
+                    row = 0;
+            }
+
+            if (lastGroup != null)
+                lastGroup.Width = subWidth;
+
+            for (int groupIndex = 0; groupIndex < groupLayout.Count; groupIndex++)
+            {
+                JNSDK itemGroup = groupLayout[groupIndex];
+                foreach (JNSW item in itemGroup.commands)
+                {
+                    if (item.CommandType == CommandType.ContainerControl)
+                    {
+                        item.AttachContainerGroup(itemGroup.Bounds);
+                    }
+
+                    if (item.CommandType == CommandType.ButtonGroup)
+                    {
+                        totalWidth = AdjustedGroupForVersion(item as JNSDG, groupIndex, totalWidth, width);
+                    }
+
+                }
+            }
+
+
+            if (HasDialogBox && Parent.ShowDialogBox)
+            {
+                JNSW item = new JNSAV(Ribbon, this);
+                item.CalculateFullItemWidth(g, textRenderer, font);
+
+                int heightMargin = GetAdjustedHeight(item, width);
+                if (totalHeight + heightMargin > width)
+                {
+                    row = 0;
+                    totalWidth += subWidth + itemWidth;
+                    totalHeight = heightMargin + itemWidth;
+
+                    subWidth = item.optimalWidth;
+                }
+                else
+                {
+                    if (item.optimalWidth > subWidth)
+                    {
+                        subWidth = item.optimalWidth;
+                        totalHeight += heightMargin + itemWidth;
+                    }
+                    else
+                        totalHeight += heightMargin + itemWidth;
+                }
+
+                CommandType commandType = item.CommandType;
+                if (lastGroup == null || commandType != lastGroup.CommandType)
+                {
+                    // schimbam groupul
+                    row = 0;
+
+                    lastGroup = new JNSDK(Ribbon, commandType);
+                    groupLayout.Add(lastGroup);
+                }
+
+                item.rowIndex = row;
+                item.groupIndex = groupLayout.Count - 1;
+                lastGroup.commands.Add(item);
+                Layouts.Add(item);
+
+                row++;
+
+                if (row >= Parent.MaxItemRows)
+                    row = 0;
+            }
+
+            if (subWidth > 0)
+                totalWidth += subWidth;
+
+            Padding margin = Ribbon != null ? Ribbon.GroupPadding : new Padding(4);
+            if (!vertical)
+            {
+                optimalWidth = totalWidth + margin.Left + margin.Right;
+            }
+            else
+                optimalWidth = totalWidth + 4;
+
+            this.width = optimalWidth;
+
+            // calculeaza latimea titlului
+            int titleWidth = (int)textRenderer.MeasureString(g, Text, GroupStyle.ForegroundStyle, font, 0, 0).Width + 1;
+            if (vertical)
+                titleWidth += 2;
+
+            int galleryGroupWidth = 0;
+            fullHeight = titleWidth + galleryGroupWidth + 2;
+            fullWidth = fullHeight;
+            height = Ribbon.SmallItemSize + galleryGroupWidth + 2;
+
+            if (fullHeight > optimalWidth)
+                optimalWidth = fullHeight;
+        }
+
+
+
+        private int AdjustedGroupForVersion(JNSDG item, int groupIndex, int totalHeight, int width)
+        {
+            JNSDK itemGroup = groupLayout[groupIndex];
+
+            if (item != null && Parent.VisualStyle == VisualStyle.Office2010)
+            {
+                if (groupIndex == groupLayout.Count - 1)
+                {
+                    item.ShowItemSplitters = false;
+                    item.optimalWidth -= 6;
+                    totalHeight -= 6;
+                }
+                else
+                {
+                    JNSDK nextGroup = groupLayout[groupIndex + 1];
+                    int nextGroupTotalHeight = 0;
+                    foreach (JNSW subItem in nextGroup.commands)
+                    {
+                        nextGroupTotalHeight += GetAdjustedHeight(subItem, width);
+                    }
+
+                    int groupTotalHeight = 0;
+                    foreach (JNSW subItem in itemGroup.commands)
+                    {
+                        if (subItem == item)
+                            break;
+
+                        groupTotalHeight += GetAdjustedHeight(subItem, width);
+                    }
+
+                    if (groupTotalHeight >= nextGroupTotalHeight)
+                    {
+                        item.ShowItemSplitters = false;
+                        item.optimalWidth -= 6;
+                    }
+                }
+            }
+
+            return totalHeight;
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            if (HasLargeItem || vertical)
+            {
+                int top2 = Parent.VisualStyle == VisualStyle.Office2007 ? 5 : 1;
+
+                pictureRectangle = new Rectangle(left, top + top2, Parent.LargeImageSize.Width, Parent.LargeImageSize.Height);
+                Size size = Parent.SmallImageSize;
+                int h = (int)(pictureRectangle.Height * 0.2) + 1;
+
+                Rectangle imageRectangle = new Rectangle(
+                    pictureRectangle.X + (pictureRectangle.Width - size.Width) / 2,
+                    pictureRectangle.Y + (pictureRectangle.Height - size.Height - h) / 2,
+                    size.Width,
+                    size.Height
+                );
+
+                subImageRectangle = imageRectangle;
+            }
+            else
+            {
+                pictureRectangle = Rectangle.Empty;
+                subImageRectangle = Rectangle.Empty;
+            }
+
+
+
+            int textWidth = 0;
+            int titleTop;
+            if (!vertical)
+            {
+                textWidth = width;
+                titleRectangle = new Rectangle(left + 1, top + itemHeight - Ribbon.GroupCaptionHeight - 1, width - 2, Ribbon.GroupCaptionHeight);
+
+                if (Group.DialogButtonVisible)
+                {
+                    dialogBox = new JNSAY(Parent, this);
+                    dialogBox.Rectangle = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
+                    textWidth -= 18;
+
+                    if (Parent.VisualStyle == VisualStyle.Office2010)
+                        dialogBox.Rectangle.Offset(-1, 3);
+                }
+                else
+                    dialogBox = null;
+
+                textRectangle = new Rectangle(left, top + itemHeight - Ribbon.GroupCaptionHeight - 1,
+                    textWidth, Ribbon.GroupCaptionHeight + 1);
+            }
+            else
+            {
+                textWidth = (int)textRenderer.MeasureString(g, Text, GroupStyle.ForegroundStyle, Parent.Font, 0, 0).Width;
+
+                dialogBox = null;
+                textWidth = width;
+
+                titleTop = top + Parent.LargeImageSize.Height;
+                if (Parent.VisualStyle == VisualStyle.Office2007)
+                    titleTop += 12;
+                else
+                    titleTop += 4;
+
+                textRectangle = new Rectangle(left, titleTop, textWidth, Parent.Font.Height * 2);
+
+                Font font = GroupStyle.ForegroundStyle.GetFont(Parent.Font);
+                titleTextBounds = JNSDJ.MeasureString(g, textRenderer, Group.Text, textRectangle, font, titleWidth, isSingleRow);
+                if (Parent.VisualStyle == VisualStyle.Office2010)
+                    titleTextBounds.Y -= 3;
+
+                GroupStyle.ForegroundStyle.ReleaseFont();
+                RemoveContainersControlFromParent();
+
+                titleRectangle = Rectangle.Empty;
+            }
+
+            Rectangle = new Rectangle(left, top, width, itemHeight);
+
+            if (!vertical)
+            {
+                LayoutGroup(g, textRenderer, width);
+                if (Group.CenterItems)
+                    AdjustSubItemHeight();
+            }
+
+            ComputePictureRectangle();
+        }
+
+        private void LayoutGroup(Graphics g, JNSDL textRenderer, int width)
+        {
+
+            int x = Rectangle.Left + Ribbon.GroupPadding.Left;
+            int y = Rectangle.Top + Ribbon.GroupPadding.Top;
+            int itemWidth = Group.ItemsSpace;
+
+            int maxWidth = 0;
+            int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+
+            foreach (JNSW item in Layouts)
+            {
+                int realHeight = GetAdjustedHeight(item, Parent.SmallItemHeight * Parent.MaxItemRows);
+
+                if ((y + realHeight) > Rectangle.Top + subHeight + 2)
+                {
+                    y = Rectangle.Top + Ribbon.GroupPadding.Top;
+                    x += maxWidth + itemWidth;
+                    maxWidth = 0;
+                }
+
+                item.ComputeFrom = Rectangle.Bottom;
+                item.ComputeLayout(g, textRenderer, x, y, item.Width, realHeight);
+
+                if (realHeight < Parent.SmallItemHeight)
+                    realHeight = Parent.SmallItemHeight;
+
+                y += realHeight + itemWidth;
+
+                if (item.Rectangle.Width > maxWidth)
+                    maxWidth = item.Rectangle.Width;
+
+            }
+
+            if (dialogBox != null)
+                dialogBox.ComputeFrom = Rectangle.Bottom;
+        }
+
+
+        /// <summary>
+        /// Adjusts the height of the items in each sub group.
+        /// This method is called only if CenterItems is True
+        /// </summary>
+        private void AdjustSubItemHeight()
+        {
+            int subHeight = Parent.SmallItemHeight * Parent.MaxItemRows;
+            foreach (JNSDK group in groupLayout)
+            {
+                group.AdjustHeigh(subHeight, Group.ItemsSpace);
+            }
+        }
+
+        public bool HasResizableItem(bool ignoreSizingState)
+        {
+            if (Ribbon != null && Ribbon.IsDocked)
+                return false;
+
+            if (Group == null)
+                return false;
+
+            if (fullHeight > width && fullHeight > height)
+                return true;
+
+            if (Group.AllowAutoSizeItems && !vertical)
+            {
+                foreach (JNSDK group in groupLayout)
+                {
+                    if (group.HasResizableItem(ignoreSizingState))
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        public void SetVertical(Graphics g, JNSDL textRenderer, bool makeVertical, Font font)
+        {
+            if (Group != null)
+            {
+                if (Group.AllowAutoSizeItems)
+                {
+                    for (int i = groupLayout.Count - 1; i >= 0; i--)
+                    {
+                        JNSDK group = groupLayout[i];
+                        if (group.HasResizableItem(true))
+                        {
+                            group.ResizeItems();
+                            Measure(g, textRenderer, font);
+                            break;
+                        }
+                    }
+                }
+
+                if (makeVertical)
+                {
+                    vertical = true;
+                    Measure(g, textRenderer, font);
+                }
+            }
+        }
+
+
+
+
+       
+        private void ComputePictureRectangle()
+        {
+            if (vertical)
+            {
+                int optimalWidth = Rectangle.Width;
+                int pos = 0;
+
+                if (!this.pictureRectangle.IsEmpty)
+                {
+                    pos = (optimalWidth - this.subImageRectangle.Width) / 2;
+                    pos += Rectangle.X;
+                    this.subImageRectangle.X = pos;
+
+                    pos = (optimalWidth - this.pictureRectangle.Width) / 2;
+                    pos += Rectangle.X;
+                    this.pictureRectangle.X = pos;
+                }
+            }
+        }
+
+        #endregion
+
+
+        #region Popup Methods
+
+        public void ClosePopups()
+        {
+            if (Ribbon != null)
+            {
+                JNSDQ popupCoordinator = Ribbon.PopupCoordinator;
+                popupCoordinator.ClosePopup(this);
+            }
+        }
+
+        public void ShowPopup()
+        {
+            ClosePopups();
+
+            this.PopupOpened = true;
+
+            JNSDC tabPopup = new JNSDC(Ribbon, Group.Commands, this, Group);
+            tabPopup.Disposed += new EventHandler(OnPopupDisposed);
+            Rectangle r = Rectangle;
+
+            if (Parent.VisualStyle == VisualStyle.Office2010)
+                r.Y += 2;
+
+            tabPopup.Show(Parent.PointToScreen(new Point(r.X, r.Top)));
+        }
+
+        private void OnPopupDisposed(object sender, EventArgs e)
+        {
+            this.PopupOpened = false;
+
+        }
+
+        #endregion
+
+        #region Paint methods
+
+        private void DrawOffice2003NonVerticalHotTrackedRectangle(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        {
+            Rectangle rectangle = titleRectangle;
+            rectangle.Y -= 1;
+
+            if (rectangle.Width <= 0 || rectangle.Height <= 0)
+                return;
+
+            if (titleRectangle.Width <= 0 || titleRectangle.Height <= 0)
+                return;
+
+            textRenderer.HorizontalAlignment = StringAlignment.Center;
+            textRenderer.VerticalAlignment = StringAlignment.Far;
+            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
+
+            textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+                foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
+            );
+
+            if (Group.DialogButtonVisible)
+            {
+                dialogBox.Paint(graphics, textRenderer, colorScheme, font, foreColor, Rectangle.Empty);
+            }
+        }
+
+        private void DrawOffice2003NonVerticalGroupTextarea(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor)
+        {
+            Rectangle bgBounds = titleRectangle;
+            bgBounds.Y -= 1;
+
+            if (bgBounds.Width <= 0 || bgBounds.Height <= 0)
+                return;
+
+            if (titleRectangle.Width <= 0 || titleRectangle.Height <= 0)
+                return;
+
+            if (Hot || this.hotTrackOpacity != 255)
+            {
+                if (this.hotTrackOpacity < 255)
+                {
+                    using (Brush bgDownBrush = new LinearGradientBrush(bgBounds, colorScheme.RibbonGroupTextBottomGradientStart, colorScheme.RibbonGroupTextBottomGradientEnd, LinearGradientMode.Vertical))
+                    {
+                        graphics.FillRectangle(bgDownBrush, titleRectangle);
+                    }
+                }
+
+                using (Brush brush = new LinearGradientBrush(bgBounds,
+                    Color.FromArgb(this.hotTrackOpacity, colorScheme.RibbonGroupTextRectangleGradientStart),
+                    Color.FromArgb(this.hotTrackOpacity, colorScheme.RibbonGroupTextRectangleGradientEnd),
+                    LinearGradientMode.Vertical))
+                {
+                    graphics.FillRectangle(brush, titleRectangle);
+                }
+
+                using (Pen pen3 = new Pen(Color.FromArgb(10, Color.White)))
+                {
+                    graphics.DrawLine(pen3, titleRectangle.Left, titleRectangle.Y, titleRectangle.X, titleRectangle.Bottom - 1);
+                }
+            }
+            else
+            {
+                using (Brush brush = new LinearGradientBrush(bgBounds, colorScheme.RibbonGroupTextBottomGradientStart, colorScheme.RibbonGroupTextBottomGradientEnd, LinearGradientMode.Vertical))
+                {
+                    graphics.FillRectangle(brush, titleRectangle);
+                }
+
+                using (Pen pen4 = new Pen(Color.FromArgb(30, Color.White)))
+                {
+                    graphics.DrawLine(pen4, titleRectangle.Left, titleRectangle.Y, titleRectangle.X, titleRectangle.Bottom - 1);
+                }
+            }
+
+            textRenderer.HorizontalAlignment = StringAlignment.Center;
+            textRenderer.VerticalAlignment = StringAlignment.Center;
+            textRenderer.Trimming = StringTrimming.EllipsisCharacter;
+
+            textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle, font,
+                foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
+            );
+
+            if (Group.DialogButtonVisible)
+            {
+                dialogBox.Paint(graphics, textRenderer, colorScheme, font, foreColor, Rectangle.Empty);
+            }
+        }
+
+        private void DrawOffice2003SubTabNormal(Graphics graphics, JNSDF colorScheme)
+        {
+            Rectangle rectangle = Rectangle;
+            rectangle.Inflate(-2, -2);
+
+            int h = rectangle.Height - titleRectangle.Height + 1;
+            int h1 = (int)(h * 0.2) - 3;
+
+            Rectangle r1 = new Rectangle(rectangle.X, rectangle.Y, rectangle.Width, h1);
+            Rectangle r2 = new Rectangle(rectangle.X, r1.Bottom, rectangle.Width, h - h1);
+
+            Brush brush1 = new LinearGradientBrush(r1, colorScheme.RibbonGroupNormalTopGradientStart, colorScheme.RibbonGroupNormalTopGradientEnd, LinearGradientMode.Vertical);
+            Brush brush2 = new LinearGradientBrush(Rectangle.Inflate(r2, 0, 1), colorScheme.RibbonGroupNormalBottomGradientStart, colorScheme.RibbonGroupNormalBottomGradientEnd, LinearGradientMode.Vertical);
+
+            graphics.FillRectangle(brush1, r1);
+            graphics.FillRectangle(brush2, r2);
+
+            brush1.Dispose();
+            brush2.Dispose();
+        }
+
+        private void DrawOffice2003SubTab(Graphics graphics, JNSDF colorScheme)
+        {
+            Rectangle r = Rectangle;
+            r.Height += 1;
+            r.Width -= 3;
+
+            Rectangle r1 = r;
+            r1.Y -= 1;
+            r1.Height += 1;
+            LinearGradientBrush brush = new LinearGradientBrush(r1, colorScheme.RibbonGroupHotTrakedTopGradientStart, colorScheme.RibbonGroupHotTrakedBottomGradientStart, LinearGradientMode.Vertical);
+
+            Blend blend = new Blend(5);
+            blend.Positions = new float[] { 0f, 0.15f, 0.35f, 0.9f, 1f };
+            blend.Factors = new float[] { 0f, 0.3f, 0.35f, 1f, 1f };
+            brush.Blend = blend;
+
+            graphics.FillRectangle(brush, r);
+            brush.Dispose();
+
+            double i;
+            if (vertical)
+            {
+                i = hotTrackOpacity / 255d * 155d;
+                JNSBY.DrawShadow(graphics, r, Color.FromArgb((int)i, colorScheme.RibbonGroupHotTrakedLight));
+            }
+            else
+            {
+                double alpha = hotTrackOpacity / 255d * 210d;
+                JNSBY.DrawFadeShadow(graphics, r, Color.FromArgb((int)alpha, colorScheme.RibbonGroupHotTrakedLight));
+            }
+        }
+
+        private void DrawOffice2003HotTrackedRectangle(Graphics graphics, JNSDF colorScheme)
+        {
+            Rectangle bgBounds = Rectangle;
+            bgBounds.Inflate(-1, -2);
+            int bgMaxHeight = bgBounds.Height - titleRectangle.Height + 1;
+
+            int bgTopHeight = (int)(bgMaxHeight * 0.2);
+
+            Rectangle r1 = new Rectangle(bgBounds.X, bgBounds.Y, bgBounds.Width, bgTopHeight);
+            Rectangle r2 = new Rectangle(bgBounds.X, r1.Bottom, bgBounds.Width, bgMaxHeight - bgTopHeight);
+
+            Brush BgTopBrush, BgBottomBrush;
+
+            if (vertical)
+            {
+                BgTopBrush = new LinearGradientBrush(r1,
+                    Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupVerticalTopBackground),
+                    Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupVerticalTopBackground),
+                    LinearGradientMode.Vertical);
+                BgBottomBrush = new LinearGradientBrush(r2,
+                    Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupVerticalBottomBackground),
+                    Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupVerticalBottomGradientEnd),
+                    LinearGradientMode.Vertical);
+            }
+            else
+            {
+                BgTopBrush = new LinearGradientBrush(r1,
+                 Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupHotTrakedTopGradientStart),
+                 Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupHotTrakedTopGradientEnd),
+                 LinearGradientMode.Vertical
+                 );
+
+                r2.Y -= 1;
+                BgBottomBrush = new LinearGradientBrush(r2,
+                  Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupHotTrakedBottomGradientStart),
+                  Color.FromArgb(hotTrackOpacity, colorScheme.RibbonGroupHotTrakedBottomGradientEnd),
+                  LinearGradientMode.Vertical
+                );
+
+                r2.Y += 1;
+            }
+
+            graphics.FillRectangle(BgTopBrush, r1);
+            graphics.FillRectangle(BgBottomBrush, r2);
+
+            BgTopBrush.Dispose();
+            BgBottomBrush.Dispose();
+        }
+
+        private void DrawOffice2003PressedGroup(Graphics graphics, JNSDF colorScheme)
+        {
+            Rectangle r = Rectangle;
+            r.Width -= 3;
+            r.Inflate(0, 2);
+
+            Rectangle r1 = r;
+            r1.Y -= 1;
+            r1.Height += 1;
+            LinearGradientBrush brush = new LinearGradientBrush(r1, colorScheme.DarkTabGroupTopGradientStart, colorScheme.DarkTabGroupBottomGradientStart, LinearGradientMode.Vertical);
+            r.Height += 1;
+
+            Blend blend = new Blend(5);
+            blend.Positions = new float[] { 0f, 0.2f, 0.66f, 0.95f, 1f };
+            blend.Factors = new float[] { 0f, 0.05f, 0.8f, 0.95f, 1f };
+            brush.Blend = blend;
+
+            graphics.FillRectangle(brush, r);
+            brush.Dispose();
+        }
+
+        private void DrawOffice2003HotTrackedGroupBorder(Graphics g, JNSDF colorScheme)
+        {
+            DrawOffice2003HotTrackedRectangle(g, colorScheme);
+
+            Color borderColor1 = colorScheme.RibbonGroupHotTrakedBorderStart;
+            Color borderColor2 = colorScheme.RibbonGroupHotTrakedBorderEnd;
+            if (vertical)
+            {
+                borderColor1 = colorScheme.RibbonGroupVerticalHotTrakedBorderStart;
+                borderColor2 = colorScheme.RibbonGroupVerticalHotTrakedBorderEnd;
+            }
+
+            if (hotTrackOpacity < 255)
+            {
+                if (!vertical)
+                {
+                    borderColor1 = colorScheme.DarkTabGroupTopColor1;
+                    borderColor2 = colorScheme.DarkTabGroupTopColor2;
+                }
+                else
+                {
+                    borderColor1 = colorScheme.DarkTabGroupBackColor1;
+                    borderColor2 = colorScheme.DarkTabGroupBackColor2;
+                }
+            }
+
+            Rectangle r = Rectangle;
+            r.Height += 1;
+            LinearGradientBrush brush = new LinearGradientBrush(r, borderColor1, borderColor2, LinearGradientMode.Vertical);
+            Pen pen1 = new Pen(brush);
+            Rectangle r1 = Rectangle;
+
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(r1.X, r1.Y, 6, 6, -180, 90);
+            path.AddLine(r1.X + 2, r1.Y, r1.Right - 3, r1.Y);
+
+            path.AddArc(r1.Right - 7, r1.Y, 6, 6, -90, 90);
+            path.AddLine(r1.Right - 1, r1.Y + 2, r1.Right - 1, r1.Bottom - 3);
+
+            path.AddArc(r1.Right - 7, r1.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(r1.Right - 3, r1.Bottom - 1, r1.X + 2, r1.Bottom - 1);
+
+            path.AddArc(r1.X, r1.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(r1.X, r1.Bottom - 3, r1.X, r1.Y + 2);
+
+            g.DrawPath(pen1, path);
+            r1.Inflate(-1, -1);
+            g.SmoothingMode = oldMode;
+
+            LinearGradientBrush innerBrush = new LinearGradientBrush(r,
+                Color.FromArgb(125, Color.White), Color.FromArgb(125, Color.White),
+                LinearGradientMode.Vertical);
+            Pen innerPen = new Pen(innerBrush);
+
+            if (Ribbon.OfficeColorScheme == OfficeColorScheme.Blue)
+            {
+                g.DrawLine(innerPen, r1.X + 1, r1.Y, r1.Right - 2, r1.Y);
+                g.DrawLine(innerPen, r1.Right - 1, r1.Y + 1, r1.Right - 1, r1.Bottom - 2);
+                g.DrawLine(innerPen, r1.Right - 2, r1.Bottom - 1, r1.X + 1, r1.Bottom - 1);
+                g.DrawLine(innerPen, r1.X, r1.Bottom - 2, r1.X, r1.Y + 1);
+            }
+            else
+            {
+                g.DrawLine(innerPen, r1.X + 1, r1.Y, r1.Right - 2, r1.Y);
+                g.DrawLine(innerPen, r1.Right - 1, r1.Y + 1, r1.Right - 1, r1.Bottom - 2 - titleRectangle.Height);
+                g.DrawLine(innerPen, r1.X, r1.Bottom - 2 - titleRectangle.Height, r1.X, r1.Y + 1);
+            }
+
+            innerBrush.Dispose();
+            innerPen.Dispose();
+            brush.Dispose();
+            pen1.Dispose();
+        }
+
+        public void DrawOffice2003NonVerticalNormalGroup(Graphics graphics, JNSDF colorScheme)
+        {
+            Rectangle inflatedRectangle;
+            SmoothingMode oldSmoothingMode = graphics.SmoothingMode;
+
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(Rectangle.X, Rectangle.Y, 6, 6, -180, 90);
+            path.AddLine(Rectangle.X + 2, Rectangle.Y, Rectangle.Right - 3, Rectangle.Y);
+
+            path.AddArc(Rectangle.Right - 7, Rectangle.Y, 6, 6, -90, 90);
+            path.AddLine(Rectangle.Right - 1, Rectangle.Y + 2, Rectangle.Right - 1, Rectangle.Bottom - 3);
+
+            path.AddArc(Rectangle.Right - 7, Rectangle.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(Rectangle.Right - 3, Rectangle.Bottom - 1, Rectangle.X + 2, Rectangle.Bottom - 1);
+
+            path.AddArc(Rectangle.X, Rectangle.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(Rectangle.X, Rectangle.Bottom - 3, Rectangle.X, Rectangle.Y + 2);
+
+            graphics.SmoothingMode = SmoothingMode.None;
+
+            Rectangle topRectangle = Rectangle;
+            topRectangle.Inflate(-1, -1);
+
+            int topHeight = (int)Math.Round(Rectangle.Height * 0.2f) - 1;
+
+            topRectangle = new Rectangle(topRectangle.X, topRectangle.Y, topRectangle.Width, topHeight + 1);
+
+            inflatedRectangle = topRectangle;
+            inflatedRectangle.Y--;
+            inflatedRectangle.Height += 2;
+
+            Brush brush = new LinearGradientBrush(inflatedRectangle, colorScheme.DarkTabGroupTopGradientStart, colorScheme.DarkTabGroupTopGradientMid, LinearGradientMode.Vertical);
+            topRectangle.Height++;
+
+            graphics.FillRectangle(brush, topRectangle);
+            brush.Dispose();
+
+            Rectangle bottomRectangle = Rectangle.FromLTRB(topRectangle.X, topRectangle.Y + topHeight, topRectangle.Right,
+                Rectangle.Bottom - 2
+                );
+
+            inflatedRectangle = bottomRectangle;
+            brush = new LinearGradientBrush(inflatedRectangle, colorScheme.DarkTabGroupBottomGradientStart, colorScheme.DarkTabGroupBottomGradientMid, LinearGradientMode.Vertical);
+
+            bottomRectangle.Y++;
+
+            graphics.FillRectangle(brush, bottomRectangle);
+            brush.Dispose();
+
+            inflatedRectangle = this.Rectangle;
+            inflatedRectangle.Inflate(-1, 0);
+            inflatedRectangle.Height = 4;
+
+            LinearGradientBrush gradientBrush1 = new LinearGradientBrush(inflatedRectangle,
+                colorScheme.DarkTabGroupInnerStroke,
+                Color.FromArgb(0, colorScheme.DarkTabGroupInnerStroke), LinearGradientMode.Vertical);
+
+            Blend blend = new Blend();
+            blend.Positions = new float[] { 0f, 0.25f, 0.5f, 0.75f, 1f };
+            blend.Factors = new float[] { 0f, 0.3f, 0.66f, 0.9f, 1f };
+            gradientBrush1.Blend = blend;
+
+            inflatedRectangle.Height -= 1;
+            inflatedRectangle.Y += 1;
+
+            graphics.FillRectangle(gradientBrush1, inflatedRectangle);
+            gradientBrush1.Dispose();
+
+            graphics.SmoothingMode = SmoothingMode.AntiAlias;
+
+            inflatedRectangle = new Rectangle(this.Rectangle.X, this.Rectangle.Top - 1, this.Rectangle.Width, this.Rectangle.Height + 2);
+            LinearGradientBrush normalOutlineBrush = new LinearGradientBrush(inflatedRectangle,
+                colorScheme.DarkTabGroupOuterStrokeTopEnd, colorScheme.DarkTabGroupOuterStrokeBottom, LinearGradientMode.Vertical);
+
+            using (Pen pen1 = new Pen(normalOutlineBrush))
+            {
+                graphics.DrawPath(pen1, path);
+                path.Dispose();
+            }
+
+            normalOutlineBrush.Dispose();
+
+            normalOutlineBrush = new LinearGradientBrush(inflatedRectangle, Color.FromArgb(40, Color.White), Color.FromArgb(8, Color.White), LinearGradientMode.Vertical);
+            normalOutlineBrush.SetSigmaBellShape(0.2f, 0.5f);
+
+            using (Pen pen1 = new Pen(normalOutlineBrush))
+            {
+                graphics.DrawLine(pen1, Rectangle.X + 1, Rectangle.Y + 2, Rectangle.X + 1, Rectangle.Bottom - 3);
+            }
+
+            Rectangle rOutline = new Rectangle(Rectangle.X + 1, Rectangle.Bottom - 2, Rectangle.Width - 2, 2);
+            graphics.FillRectangle(normalOutlineBrush, rOutline);
+            normalOutlineBrush.Dispose();
+            graphics.SmoothingMode = oldSmoothingMode;
+        }
+
+        #endregion
+
+        #region Paint for Normal 2003
+        internal void PaintOffice2003Normal(Graphics g, JNSDF colorScheme)
+        {
+            if (Hot)
+            {
+                DrawOffice2003HotTrackedGroupBorder(g, colorScheme);
+                return;
+            }
+
+            DrawOffice2003SubTabNormal(g, colorScheme);
+
+            Color groupBackColor1 = colorScheme.DarkTabGroupBackColor1;
+            Color groupBackColor2 = colorScheme.DarkTabGroupBackColor2;
+
+            Rectangle r = Rectangle;
+            r.Height += 1;
+            LinearGradientBrush brush = new LinearGradientBrush(r, groupBackColor1, groupBackColor2, LinearGradientMode.Vertical);
+            LinearGradientBrush innerBrush = new LinearGradientBrush(r,
+                Color.FromArgb(125, Color.White), Color.FromArgb(40, Color.White),
+                LinearGradientMode.Vertical);
+
+            Pen pen1 = new Pen(brush);
+            Rectangle r1 = Rectangle;
+
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(r1.X, r1.Y, 6, 6, -180, 90);
+            path.AddLine(r1.X + 2, r1.Y, r1.Right - 3, r1.Y);
+
+            path.AddArc(r1.Right - 7, r1.Y, 6, 6, -90, 90);
+            path.AddLine(r1.Right - 1, r1.Y + 2, r1.Right - 1, r1.Bottom - 3);
+
+            path.AddArc(r1.Right - 7, r1.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(r1.Right - 3, r1.Bottom - 1, r1.X + 2, r1.Bottom - 1);
+
+            path.AddArc(r1.X, r1.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(r1.X, r1.Bottom - 3, r1.X, r1.Y + 2);
+
+            g.DrawPath(pen1, path);
+            r1.Inflate(-1, -1);
+            g.SmoothingMode = oldMode;
+
+            Pen innerPen = new Pen(innerBrush);
+            g.DrawLine(innerPen, r1.X + 1, r1.Y, r1.Right - 2, r1.Y);
+            g.DrawLine(innerPen, r1.Right - 1, r1.Y + 1, r1.Right - 1, r1.Bottom - 2);
+            g.DrawLine(innerPen, r1.Right - 2, r1.Bottom - 1, r1.X + 1, r1.Bottom - 1);
+            g.DrawLine(innerPen, r1.X, r1.Bottom - 2, r1.X, r1.Y + 1);
+
+            innerPen.Dispose();
+            brush.Dispose();
+            pen1.Dispose();
+            innerBrush.Dispose();
+        }
+
+        #endregion
+
+        #region Paint for Hot Track 2003
+
+        private void DrawOffice2003HotTrackGroup(Graphics g, JNSDF colorScheme)
+        {
+            DrawOffice2003SubTab(g, colorScheme);
+
+            Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
+
+            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+
+            Rectangle r2 = r;
+            Color topBottomColorWhite = colorScheme.DarkTabGroupTopColor2;
+            if (Ribbon.IsContextual)
+            {
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                topBottomColorWhite = Color.FromArgb(178, JNSDJ.Shade(Color.White, JNSDJ.Shade(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+            }
+
+            LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, topBottomColorWhite, LinearGradientMode.Vertical);
+            Blend blend = new Blend(4);
+            blend.Positions = new float[] { 0f, 0.33f, 0.85f, 1f };
+            blend.Factors = new float[] { 0f, 0.6f, 1f, 1f };
+            brush.Blend = blend;
+
+            Pen pen1 = new Pen(brush);
+            g.DrawLine(pen1, r.Right - 2, r.Top, r.Right - 2, r.Bottom - 1);
+
+            LinearGradientBrush brush2 = new LinearGradientBrush(r2, Color.FromArgb(25, colorScheme.RibbonContextGroupHotTrakedShadowColor), colorScheme.RibbonContextGroupHotTrakedShadowColor, LinearGradientMode.Vertical);
+            Pen pen12 = new Pen(brush2);
+            g.DrawLine(pen12, r.Right - 1, r.Top, r.Right - 1, r.Bottom - 1);
+
+            brush2.Dispose();
+            pen12.Dispose();
+
+            double d = hotTrackOpacity / 255d;
+            pen12 = new Pen(Color.FromArgb((int)(255d * d), colorScheme.RibbonContextGroupHotTrakedShadowColor));
+            g.DrawLine(pen12, r.X, r.Bottom - 1, r.Right - 4, r.Bottom - 1);
+            pen12.Dispose();
+
+            brush2 = new LinearGradientBrush(r2, Color.FromArgb((int)(26d * d), colorScheme.RibbonContextGroupHotTrakedShadowColor),
+               Color.FromArgb((int)(225d * d), colorScheme.RibbonContextGroupHotTrakedShadowColor), LinearGradientMode.Vertical);
+            blend = new Blend(3);
+            blend.Positions = new float[] { 0f, 0.3f, 1f };
+            blend.Factors = new float[] { 0f, 1f, 1f };
+
+            brush2.Blend = blend;
+            pen12 = new Pen(brush2);
+            g.DrawLine(pen12, r.Right - 3, r.Top, r.Right - 3, r.Bottom - 1);
+
+            brush2.Dispose();
+            pen12.Dispose();
+
+            pen1.Dispose();
+            brush.Dispose();
+        }
+
+        private void DrawGroupShadow(Graphics g, JNSDF colorScheme)
+        {
+            if (PopupOpened)
+            {
+                DrawOffice2003PressedGroup(g, colorScheme);
+            }
+            else if (Hot || this.hotTrackOpacity != 255)
+            {
+                DrawOffice2003HotTrackGroup(g, colorScheme);
+                return;
+            }
+
+            Padding margin = Ribbon != null ? Ribbon.GroupMargin : Padding.Empty;
+
+            Rectangle r = new Rectangle(Rectangle.X, Rectangle.Y - margin.Top, Rectangle.Width, Rectangle.Height + margin.Top + margin.Bottom - 1);
+
+            Rectangle r2 = r;
+            Color endColor = colorScheme.DarkTabGroupTopColor2;
+            if (Ribbon.IsContextual)
+            {
+                Color clr = ((RibbonContextualTab)Ribbon.SelectedTab.Tab).BackColor;
+                endColor = Color.FromArgb(178, JNSDJ.Shade(Color.White, JNSDJ.Shade(colorScheme.RibbonContextGroupHotTrakedStartColor, clr, 0.4f), 0.25f));
+            }
+
+            LinearGradientBrush brush = new LinearGradientBrush(r2, colorScheme.DarkTabGroupTopColor1, endColor, LinearGradientMode.Vertical);
+            Blend blend = new Blend(4);
+            blend.Positions = new float[] { 0f, 0.33f, 0.85f, 1f };
+            blend.Factors = new float[] { 0f, 0.6f, 1f, 1f };
+            brush.Blend = blend;
+
+            Pen pen1 = new Pen(brush);
+            g.DrawLine(pen1, r.Right - 2, r.Top, r.Right - 2, r.Bottom - 1);
+
+            LinearGradientBrush shadowBrush = new LinearGradientBrush(r2,
+                Color.FromArgb(40, colorScheme.RibbonContextGroupHotTrakedShadowColor),
+                Color.FromArgb(128, colorScheme.RibbonContextGroupHotTrakedShadowColor), LinearGradientMode.Vertical);
+            shadowBrush.Blend = blend;
+
+            Pen shadowPen = new Pen(shadowBrush);
+            g.DrawLine(shadowPen, r.Right - 1, r.Top, r.Right - 1, r.Bottom - 1);
+            g.DrawLine(shadowPen, r.Right - 3, r.Top, r.Right - 3, r.Bottom - 1);
+
+            shadowBrush.Dispose();
+            shadowPen.Dispose();
+            pen1.Dispose();
+            brush.Dispose();
+        }
+
+        private void DrawOffice2003NonVerticalGroup(Graphics g, JNSDF colorScheme)
+        {
+            if (Hot || this.hotTrackOpacity != 255)
+            {
+                DrawOffice2003HotTrackedGroupBorder(g, colorScheme);
+                return;
+            }
+
+            Color topColor1 = colorScheme.DarkTabGroupTopColor1;
+            Color topColor2 = colorScheme.DarkTabGroupTopColor2;
+
+            Rectangle rect1 = Rectangle;
+            rect1.Height += 1;
+
+            Brush brush = new LinearGradientBrush(rect1,
+                Color.FromArgb(150, Color.White), Color.FromArgb(150, Color.White),
+                LinearGradientMode.Vertical);
+            Brush brush1 = new LinearGradientBrush(Rectangle.Inflate(rect1, 0, 1),
+                topColor1, topColor2, LinearGradientMode.Vertical);
+
+            Pen topPen = new Pen(brush1);
+            Pen bottomPen = new Pen(brush);
+            Rectangle r = Rectangle;
+
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+
+            r.Offset(1, 1);
+            GraphicsPath path = new GraphicsPath();
+            g.DrawArc(bottomPen, r.X, r.Y, 6, 6, -180, 90);
+            g.DrawLine(bottomPen, r.X + 2, r.Y, r.Right - 3, r.Y);
+
+            g.DrawArc(bottomPen, r.Right - 7, r.Y, 6, 6, -90, 90);
+            g.DrawLine(bottomPen, r.Right - 1, r.Y + 2, r.Right - 1, r.Bottom - 3);
+
+            g.DrawArc(bottomPen, r.Right - 7, r.Bottom - 7, 6, 6, 0, 90);
+            g.DrawLine(bottomPen, r.Right - 3, r.Bottom - 1, r.X + 2, r.Bottom - 1);
+
+            g.DrawArc(bottomPen, r.X, r.Bottom - 7, 6, 6, 90, 90);
+            g.DrawLine(bottomPen, r.X, r.Bottom - 3 - titleRectangle.Height, r.X, r.Y + 2);
+
+            g.DrawPath(bottomPen, path);
+
+            r.Offset(-1, -1);
+
+
+
+            path = new GraphicsPath();
+
+            path.AddArc(r.X, r.Y, 6, 6, -180, 90);
+            path.AddLine(r.X + 2, r.Y, r.Right - 3, r.Y);
+
+            path.AddArc(r.Right - 7, r.Y, 6, 6, -90, 90);
+            path.AddLine(r.Right - 1, r.Y + 2, r.Right - 1, r.Bottom - 3);
+
+            path.AddArc(r.Right - 7, r.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(r.Right - 3, r.Bottom - 1, r.X + 2, r.Bottom - 1);
+
+            path.AddArc(r.X, r.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
+
+            g.DrawPath(topPen, path);
+            g.SmoothingMode = oldMode;
+
+            brush.Dispose();
+            bottomPen.Dispose();
+            brush1.Dispose();
+            topPen.Dispose();
+        }
+
+        #endregion
+
+        #region HOT TRACKING
+
+        private void DrawSubImageBox(Graphics g, JNSDF colorScheme)
+        {
+            Rectangle r1 = pictureRectangle;
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(r1.X, r1.Y, 6, 6, -180, 90);
+            path.AddLine(r1.X + 2, r1.Y, r1.Right - 3, r1.Y);
+
+            path.AddArc(r1.Right - 7, r1.Y, 6, 6, -90, 90);
+            path.AddLine(r1.Right - 1, r1.Y + 2, r1.Right - 1, r1.Bottom - 4);
+
+            path.AddArc(r1.Right - 7, r1.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(r1.Right - 3, r1.Bottom - 1, r1.X + 2, r1.Bottom - 1);
+
+            path.AddArc(r1.X, r1.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(r1.X, r1.Bottom - 3, r1.X, r1.Y + 2);
+
+            Rectangle inflatedRect = r1;
+            inflatedRect.Inflate(-1, -1);
+
+            Brush brush = new LinearGradientBrush(inflatedRect, Color.FromArgb(80, Color.White), Color.FromArgb(160, Color.White), LinearGradientMode.Vertical);
+            g.FillRectangle(brush, inflatedRect);
+
+            int height = (int)(r1.Height * 0.2) + 1;
+
+            Rectangle r2 = new Rectangle(r1.X + 1, r1.Bottom - 1 - height, r1.Width - 2, height);
+            using (Brush brush1 = new SolidBrush(colorScheme.RibbonGroupTextBottomGradientStart))
+            {
+                g.FillRectangle(brush1, r2);
+            }
+
+            Pen pen = new Pen(colorScheme.DarkTabGroupBackColor1);
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            g.DrawPath(pen, path);
+
+            g.SmoothingMode = oldMode;
+            pen.Dispose();
+        }
+
+        private void DrawHotTrackedVerticalImage(Graphics g, JNSDF colorScheme)
+        {
+            Rectangle r = pictureRectangle;
+            r.Width -= 1;
+            r.Height -= 1;
+
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(r.X, r.Y, 6, 6, -180, 90);
+            path.AddLine(r.X + 2, r.Y, r.Right - 3, r.Y);
+
+            path.AddArc(r.Right - 7, r.Y, 6, 6, -90, 90);
+            path.AddLine(r.Right - 1, r.Y + 2, r.Right - 1, r.Bottom - 4);
+
+            path.AddArc(r.Right - 7, r.Bottom - 7, 6, 6, 0, 90);
+            path.AddLine(r.Right - 3, r.Bottom - 1, r.X + 2, r.Bottom - 1);
+
+            path.AddArc(r.X, r.Bottom - 7, 6, 6, 90, 90);
+            path.AddLine(r.X, r.Bottom - 3, r.X, r.Y + 2);
+
+            Rectangle inflatedRect = r;
+            inflatedRect.Inflate(-1, -1);
+
+            Brush brush2 = new LinearGradientBrush(inflatedRect, colorScheme.RibbonGroupNormalTopGradientStart, colorScheme.RibbonGroupNormalTopGradientEnd, LinearGradientMode.Vertical);
+            g.FillRectangle(brush2, inflatedRect);
+
+            Brush borderBrush = new LinearGradientBrush(r, colorScheme.RibbonGroupHotTrakedBoder1, colorScheme.RibbonGroupHotTrakedBoder2, LinearGradientMode.Vertical);
+            Pen pen = new Pen(borderBrush);
+
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            g.DrawPath(pen, path);
+            g.SmoothingMode = oldMode;
+
+            pen.Dispose();
+            borderBrush.Dispose();
+        }
+
+
+        #endregion
+
+        private void InternalPaintOffice2010(Graphics graphics, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle r)
+        {
+            if (vertical)
+            {
+                DrawGroupShadow(graphics, colorScheme);
+                textRenderer.Translate(true);
+                textRenderer.HorizontalAlignment = StringAlignment.Center;
+                textRenderer.VerticalAlignment = StringAlignment.Near;
+
+                foreColor = Ribbon.ForeColorDark;
+
+                textRenderer.Render(graphics, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                    font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
+                );
+
+                Rectangle textShadowRectangle = titleTextBounds;
+                textShadowRectangle.Offset(0, 1);
+
+                JNSBY.DrawFade(graphics, textShadowRectangle, 1, CaptionShadow, colorScheme.RibbonInactiveGroupTextColor);
+
+                if (!this.subImageRectangle.IsEmpty)
+                {
+                    DrawHotTrackedVerticalImage(graphics, colorScheme);
+
+                    JNSDJ.DrawIcon(graphics, Group.Icon, Group.Image, Group.ImageIndex,
+                       Group.ImageKey,
+                       Parent.GetImageList(Parent),
+                       this.subImageRectangle, Group.IsEnabled, false, colorScheme
+                       );
+                }
+            }
+            else
+            {
+                if (HotTrack)
+                    DrawGroupShadow(graphics, colorScheme);
+
+                DrawOffice2003NonVerticalHotTrackedRectangle(graphics, textRenderer, colorScheme, font, foreColor);
+
+                foreach (JNSW item in Layouts)
+                {
+                    Rectangle r1 = Rectangle.Intersect(r, item.Rectangle);
+                    if (r1.Width > 0 && r1.Height > 0)
+                        item.Paint(graphics, textRenderer, colorScheme, font, Ribbon.ForeColorDark, r);
+                }
+            }
+        }
+
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+
+            if (Parent.VisualStyle == VisualStyle.Office2010)
+            {
+                InternalPaintOffice2010(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+                return;
+            }
+
+            if (vertical)
+            {
+                if (PopupOpened)
+                    DrawOffice2003NonVerticalNormalGroup(g, colorScheme);
+                else
+                    PaintOffice2003Normal(g, colorScheme);
+
+                textRenderer.Translate(true);
+                textRenderer.HorizontalAlignment = StringAlignment.Center;
+                textRenderer.VerticalAlignment = StringAlignment.Near;
+
+                foreColor = Ribbon.ForeColorDark;
+                textRenderer.Render(g, this.Text, textRectangle, this.GroupStyle.ForegroundStyle,
+                    font, foreColor, colorScheme.RibbonGroupTextSmoothing, Group.IsEnabled
+                );
+
+                Rectangle r1 = titleTextBounds;
+                r1.Offset(0, 1);
+
+                using (Pen shadow = new Pen(Color.FromArgb(130, Color.White)))
+                {
+                    JNSDJ.DrawTextEffect(g, this.titleWidth, r1, 1, shadow);
+                }
+
+                Color col = colorScheme.RibbonGroupTextColor;
+                if (!Group.IsEnabled)
+                {
+                    col = colorScheme.RibbonInactiveGroupTextColor;
+                }
+
+                using (Pen titleBarLine = new Pen(col))
+                {
+                    JNSDJ.DrawTextEffect(g, titleWidth, titleTextBounds, 1, titleBarLine);
+                }
+            }
+            else
+            {
+                DrawOffice2003NonVerticalGroupTextarea(g, textRenderer, colorScheme, font, foreColor);
+                DrawOffice2003NonVerticalGroup(g, colorScheme);
+
+                foreach (JNSW item in Layouts)
+                {
+                    Rectangle r1 = Rectangle.Intersect(clipRectangle, item.Rectangle);
+                    if (r1.Width > 0 && r1.Height > 0)
+                        item.Paint(g, textRenderer, colorScheme, font, Ribbon.ForeColorDark, clipRectangle);
+                }
+            }
+
+            if (!this.subImageRectangle.IsEmpty)
+            {
+                DrawSubImageBox(g, colorScheme);
+
+                JNSDJ.DrawIcon(g, Group.Icon, Group.Image, Group.ImageIndex,
+                    Group.ImageKey, Parent.GetImageList(Parent),
+                    this.subImageRectangle, Group.IsEnabled, false, colorScheme);
+            }
+        }
+
+        #region Mouse Support
+        public override void OnMouseDown(MouseEventArgs e)
+        {
+            if (!Group.Enabled)
+            {
+                base.OnMouseDown(e);
+                return;
+            }
+
+            if (vertical)
+            {
+                if (e.Button == MouseButtons.Left)
+                    ShowPopup();
+            }
+            else
+            {
+                if (dialogBox != null && e.Button == MouseButtons.Left)
+                {
+                    bool pushed = dialogBox.Rectangle.Contains(e.X, e.Y);
+                    if (pushed != dialogBox.Pushed)
+                        dialogBox.Pushed = pushed;
+                }
+
+                base.OnMouseDown(e);
+            }
+
+
+        }
+        public override void OnMouseMove(MouseEventArgs e)
+        {
+            if (dialogBox != null && Group.Enabled)
+            {
+                dialogBox.Hot = dialogBox.Rectangle.Contains(e.X, e.Y);
+            }
+
+            base.OnMouseMove(e);
+        }
+
+        public override void OnMouseUp(MouseEventArgs e)
+        {
+            if (dialogBox != null && dialogBox.Pushed && Group.Enabled)
+            {
+                dialogBox.Pushed = false;
+                dialogBox.Hot = false;
+
+                if (dialogBox.Rectangle.Contains(e.X, e.Y))
+                {
+                    Ribbon.OnCommandClick(CommandCloseReason.CommandClicked);
+                    Group.OnPopupDialogButtonClicked();
+                }
+            }
+            else
+                base.OnMouseUp(e);
+        }
+
+        #endregion
+
+        #region Design Mode support
+
+        internal override Janus.Windows.Ribbon.Design.JNSE GetDropInfo(Point pt, CommandBase command)
+        {
+            if (vertical)
+                return null;
+
+            if (Layouts.Count == 0)
+            {
+                Janus.Windows.Ribbon.Design.JNSE di2 = new Janus.Windows.Ribbon.Design.JNSE();
+                di2.Bounds = Rectangle;
+                di2.Index = 0;
+                return di2;
+            }
+
+            Rectangle clip = Rectangle;
+            clip.Inflate(-2, -2);
+            clip.Height -= titleRectangle.Height;
+
+            if (clip.Contains(pt))
+            {
+                foreach (JNSDK subGroup in groupLayout)
+                {
+                    Rectangle r = subGroup.Rectangle;
+
+                    if (r.X <= pt.X && r.Right >= pt.X)
+                    {
+                        // calculam ce item trebuie
+                        if (subGroup.commands.Count == 1 && subGroup.commands[0].Command == command)
+                            return null;
+
+                        if (pt.Y < r.Y)
+                        {
+                            Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
+                            JNSW firstcommand = subGroup.commands[0];
+                            di.Bounds = new Rectangle(r.X, firstcommand.Rectangle.Y, r.Width, firstcommand.Rectangle.Height);
+                            di.Index = Layouts.IndexOf(firstcommand);
+                            return di;
+                        }
+                        else
+                        {
+                            JNSW lastCommand = subGroup.commands[subGroup.commands.Count - 1];
+                            Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
+                            di.Bounds = new Rectangle(r.X, lastCommand.Rectangle.Y + lastCommand.Rectangle.Height, r.Width, lastCommand.Rectangle.Height);
+                            di.Index = Layouts.IndexOf(lastCommand);
+
+                            if (!subGroup.HasCommand(command))
+                                di.Index++;
+
+                            return di;
+                        }
+                    }
+                }
+            }
+
+            return null;
+        }
+
+        #endregion
+
+        #region HotTrack Support
+
+        private void RunHotTrackTimer()
+        {
+            if (hotTrackTimer == null)
+            {
+                if (Hot)
+                    this.hotTrackOpacity = 100;
+                else
+                    this.hotTrackOpacity = 200;
+
+                hotTrackTimer = new Timer();
+                hotTrackTimer.Interval = 100;
+
+                hotTrackTimer.Tick += OnAnimateHotTrackItem;
+                hotTrackTimer.Start();
+            }
+        }
+        private void StopHotTrackTimer()
+        {
+            if (hotTrackTimer != null)
+            {
+
+                hotTrackTimer.Stop();
+                hotTrackTimer.Tick -= OnAnimateHotTrackItem;
+                hotTrackTimer.Dispose();
+                hotTrackTimer = null;
+            }
+
+            hotTrackOpacity = 255;
+        }
+
+        private void OnAnimateHotTrackItem(object state, EventArgs e)
+        {
+            if (Hot)
+            {
+                hotTrackOpacity += 55;
+                if (hotTrackOpacity >= 255)
+                {
+                    hotTrackOpacity = 255;
+                    StopHotTrackTimer();
+                }
+                else
+                    hotTrackTimer.Interval = 50;
+            }
+            else
+            {
+                hotTrackOpacity -= 55;
+                if (hotTrackOpacity < 100)
+                {
+                    hotTrackOpacity = 255;
+                    StopHotTrackTimer();
+                }
+                else
+                    hotTrackTimer.Interval = 50;
+
+
+            }
+
+            if (Parent != null && Parent.ParentControl != null)
+            {
+                Rectangle r = Rectangle;
+                r.Inflate(2, 2);
+                Parent.ParentControl.Invalidate(r);
+                Parent.ParentControl.Update();
+            }
+        }
+        #endregion
+
+        #region SelectHandlingMethods
+
+        bool JNSAS.SelectLastItem()
+        {
+            for (int i = Layouts.Count - 1; i >= 0; i--)
+            {
+                JNSW item = Layouts[i];
+                if (!(item.Command is SeparatorCommand))
+                {
+                    if (item is JNSAS)
+                        if (((JNSAS)item).SelectLastItem())
+                            return true;
+
+                    Parent.ActiveInputItem = item;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        bool JNSAS.SelectFirstItem()
+        {
+            foreach (JNSW item in Layouts)
+            {
+                if (!(item.Command is SeparatorCommand))
+                {
+                    if (item is JNSAS)
+                        if (((JNSAS)item).SelectFirstItem())
+                            return true;
+                    Parent.ActiveInputItem = item;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        bool JNSAS.MoveNext(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                if (((JNSAS)this).SelectFirstItem())
+                    return true;
+
+                if (dialogBox != null)
+                {
+                    Parent.ActiveInputItem = dialogBox;
+                    return true;
+                }
+
+                return false;
+            }
+
+            JNSDK group = this.groupLayout[selectedItem.groupIndex];
+
+            if (group.HoverNext(selectedItem))
+                return true;
+
+            int rowNumber = 0;
+            int nextGroupIndex = selectedItem.groupIndex + 1;
+            return MoveIntoDirection(nextGroupIndex, rowNumber, true);
+        }
+
+        bool JNSAS.MovePrevious(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                if (((JNSAS)this).SelectLastItem())
+                    return true;
+
+                if (dialogBox != null)
+                {
+                    Parent.ActiveInputItem = dialogBox;
+                    return true;
+                }
+
+                return false;
+            }
+
+            JNSDK group = this.groupLayout[selectedItem.groupIndex];
+
+            if (group.HoverPrevious(selectedItem))
+                return true;
+
+            int row = 0;
+            int subIndex = selectedItem.groupIndex - 1;
+            return MoveIntoDirection(subIndex, row, false);
+        }
+
+        bool JNSAS.MoveRight(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+                return ((JNSAS)this).SelectFirstItem();
+
+            JNSDK group = groupLayout[selectedItem.groupIndex];
+            if (group.HoverRight(selectedItem))
+                return true;
+
+            int row = selectedItem.rowIndex;
+            int groupIndex = selectedItem.groupIndex + 1;
+
+            if (selectedItem.CommandType == CommandType.LargeButton)
+                row = Parent.MaxItemRows / 2;
+
+            return MoveIntoDirection(groupIndex, row, true);
+        }
+
+        bool JNSAS.MoveLeft(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+                return ((JNSAS)this).SelectLastItem();
+
+            JNSDK group = groupLayout[selectedItem.groupIndex];
+            if (group.HoverLeft(selectedItem))
+                return true;
+
+            int row = selectedItem.rowIndex;
+            int groupIndex = selectedItem.groupIndex - 1;
+
+            if (selectedItem.CommandType == CommandType.LargeButton)
+                row = Parent.MaxItemRows / 2;
+
+            return MoveIntoDirection(groupIndex, row, false);
+        }
+
+        bool JNSAS.MoveDown(JNSW selectedItem)
+        {
+            int groupIndex = -1;
+
+            if (selectedItem == null)
+                groupIndex = 0;
+            else
+            {
+                if (selectedItem == this.dialogBox)
+                {
+                    return Ribbon.QuickAccessBar != null
+                        && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon
+                        && Ribbon.QuickAccessBar.SetHoveringItem(this.Rectangle.X + this.Rectangle.Width / 2);
+                }
+
+                if (selectedItem.Owner != this)
+                {
+                    if (selectedItem.Owner is JNSAS)
+                    {
+                        return ((JNSAS)selectedItem.Owner).MoveDown(selectedItem);
+                    }
+                    else
+                    {
+                        selectedItem = selectedItem.Owner;
+                        while (selectedItem != null)
+                        {
+                            if (selectedItem.Owner == this)
+                            {
+                                break;
+                            }
+
+                            selectedItem = selectedItem.Owner;
+                        }
+                    }
+                }
+
+                if (selectedItem == null)
+                    return false;
+
+                groupIndex = selectedItem.groupIndex;
+            }
+
+
+            JNSDK group = null;
+            if (groupIndex >= 0 && groupLayout.Count > groupIndex)
+                group = groupLayout[groupIndex];
+
+            if (group != null)
+            {
+                bool nextCommandHovered = group.HoverDown(selectedItem);
+                if (!nextCommandHovered)
+                {
+                    if (dialogBox != null)
+                    {
+                        Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                        return true;
+                    }
+                    else if (Ribbon.QuickAccessBar != null
+                        && Ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
+                        nextCommandHovered = Ribbon.QuickAccessBar.SetHoveringItem(this.Rectangle.X + this.Rectangle.Width / 2);
+                }
+
+                return nextCommandHovered;
+            }
+
+            return false;
+        }
+
+        bool JNSAS.MoveUp(JNSW selectedItem)
+        {
+            int groupIndex = -1;
+
+            if (selectedItem == null)
+            {
+                groupIndex = 0;
+                if (dialogBox != null)
+                {
+                    Ribbon.OnLayoutCommandMouseDown(dialogBox);
+                    return true;
+                }
+            }
+            else
+            {
+                if (selectedItem.Owner != this)
+                {
+                    if (selectedItem.Owner is JNSAS)
+                    {
+                        return ((JNSAS)selectedItem.Owner).MoveUp(selectedItem);
+                    }
+                    else
+                    {
+                        selectedItem = selectedItem.Owner;
+                        while (selectedItem != null)
+                        {
+                            if (selectedItem.Owner == this)
+                            {
+                                break;
+                            }
+
+                            selectedItem = selectedItem.Owner;
+                        }
+                    }
+                }
+
+                if (selectedItem == null)
+                    return false;
+
+                if (selectedItem == dialogBox)
+                {
+                    selectedItem = null;
+                    groupIndex = 0;
+                }
+                else
+                    groupIndex = selectedItem.groupIndex;
+
+            }
+
+            JNSDK group = null;
+            if (groupIndex >= 0 && groupLayout.Count > groupIndex)
+                group = groupLayout[groupIndex];
+
+            return group != null && group.HoverUp(selectedItem);
+        }
+
+        CommandBase JNSAS.GetCommandAt(int x, int y)
+        {
+            if (Rectangle.Contains(x, y))
+            {
+                foreach (JNSW item in Layouts)
+                {
+                    if (item.Rectangle.Contains(x, y))
+                    {
+                        if (item is JNSAS)
+                        {
+                            return ((JNSAS)item).GetCommandAt(x, y);
+                        }
+
+                        return item.Command;
+                    }
+                }
+
+                return this.Command;
+            }
+
+            return null;
+        }
+
+        JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+        {
+            foreach (JNSW item in Layouts)
+            {
+                if (item.Command == command)
+                    return item;
+
+                if (item is JNSAS)
+                {
+                    JNSW cmd = ((JNSAS)item).GetCommandLayoutItem(command);
+                    if (cmd != null)
+                        return cmd;
+                }
+            }
+
+            return null;
+        }
+
+        void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        {
+            bool useCompatibleTextRendering = Parent.UseCompatibleTextRendering;
+            if (dialogBox != null && Group.DialogButtonKeyTip.Length > 0)
+            {
+                JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                    Group.DialogButtonKeyTip, Group.Ribbon.VisualStyle, Group.Ribbon.ColorScheme);
+
+                keyTipToolTip.CenterText = true;
+                keyTipToolTip.Mode = true;
+                keyTipToolTip.IsEnabled = Group.IsEnabled;
+
+                if (!vertical)
+                {
+                    if (showToolTip)
+                        keyTipToolTip.Show(Parent.ParentControl, Parent.PointToScreen(dialogBox.GetKeyTipLocation(g, textRenderer, font, Group.DialogButtonKeyTip)));
+                }
+
+                JNSCO keyTip = new JNSCO(Group.DialogButtonKeyTip, Group, dialogBox, keyTipToolTip, keyTipToolTip.IsEnabled);
+                keyTips.Add(keyTip);
+            }
+
+            foreach (JNSW item in Layouts)
+            {
+                if (item is JNSAS)
+                {
+                    ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, vertical ? false : showToolTip);
+                }
+                else if (item.Command is JNSC)
+                {
+                    JNSC currentCommand = (JNSC)item.Command;
+                    if (currentCommand.HasKeyTip)
+                    {
+                        JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                            currentCommand.KeyTip, Parent, Group.Ribbon.ColorScheme
+                            );
+
+                        keyTipToolTip.CenterText = true;
+                        keyTipToolTip.Mode = true;
+                        keyTipToolTip.IsEnabled = item.Command.IsEnabled;
+
+                        if (!vertical)
+                        {
+                            if (showToolTip)
+                                keyTipToolTip.Show(Parent.ParentControl,
+                                    Parent.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, currentCommand.KeyTip)));
+                        }
+
+                        JNSCO keyTip = new JNSCO(currentCommand.KeyTip, item.Command, item, keyTipToolTip, keyTipToolTip.IsEnabled);
+
+                        keyTips.Add(keyTip);
+                    }
+                }
+            }
+
+
+            if (vertical)
+            {
+                JNSC subCommand = Group;
+
+                if (subCommand.HasKeyTip)
+                {
+                    JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
+                        subCommand.KeyTip, Parent, Group.Ribbon.ColorScheme
+                        );
+
+
+                    keyTipToolTip.CenterText = true;
+                    keyTipToolTip.Mode = true;
+                    keyTipToolTip.IsEnabled = Group.IsEnabled;
+
+                    if (showToolTip)
+                        keyTipToolTip.Show(Parent.ParentControl,
+                            Parent.PointToScreen(GetKeyTipLocation(g, textRenderer, font, subCommand.KeyTip)));
+
+                    JNSCO keyTip = new JNSCO(subCommand.KeyTip, Group, this, keyTipToolTip, keyTipToolTip.IsEnabled);
+                    keyTips.Add(keyTip);
+                }
+            }
+        }
+
+        void JNSAS.RemoveControls()
+        {
+            RemoveContainersControlFromParent();
+        }
+
+        void JNSAM.DropDown(bool selectFirstItem)
+        {
+            ShowPopup();
+        }
+
+        bool Janus.Windows.Ribbon.Design.ISupportsDesignerMouse.DesignerMouseIn
+        {
+            get { return ContentCenter; }
+            set { ContentCenter = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,123 @@
+using System.Drawing;
+using System.Windows.Forms;
+namespace Janus.Windows.Ribbon
+{
+    /// <summary>
+    /// Special item, which is an extended <see cref="T:Janus.Windows.Ribbon.JNSW"/> that used only internally to display the dialog button to 
+    /// add an element on the group to support Dialog Button SuperTip.
+    /// </summary>
+    internal class JNSAY : JNSW
+    {
+        #region Constructor
+        /// <summary>
+        /// Initializes a new instance of the <see cref="JNSAY"/> class.
+        /// </summary>   
+        /// <param name="owner">The owner.</param>
+        /// <param name="layoutItemOwner"></param>
+        public JNSAY(JNSAD owner, JNSW layoutItemOwner)
+            : base(null, owner, layoutItemOwner)
+        {
+        }
+
+        #endregion
+        
+        /// <summary>
+        /// Gets string value containing the text associated with this Control.
+        /// </summary>
+        public override string AccessibleName
+        {
+            get
+            {
+                string text = "";
+                GalleryGroup group = Owner as GalleryGroup;
+                if (group != null && group.PopupGallery != null)
+                    text = group.PopupGallery.DialogButtonSuperTipSettings.HeaderText;
+                if (text != null && text.Length > 0)
+                    return text;
+                return base.AccessibleName;
+            }
+        }
+
+        /// <summary>
+        /// Invalidates the item area.
+        /// </summary>
+        public override void Invalidate()
+        {
+            if (Root != null && Root.ParentControl != null)
+                Root.ParentControl.Invalidate(ClientRectangle);
+        }
+
+        /// <summary>
+        /// Paints the item
+        /// </summary>
+        /// <param name="g">The graphics object to paint with</param>
+        /// <param name="clipRectangle">The clipping rectangle.</param>
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            if (Hot || Active)
+            {
+                if (Pushed)
+                    JNSBY.a(g, this.ClientRectangle, colorScheme, true);
+                else
+                    JNSBY.e(g, this.ClientRectangle, colorScheme, true);
+            }
+
+            Image image = JNSDJ.a(JNSBM.b());
+            if (image != null)
+            {
+                Rectangle imageBounds = new Rectangle(ClientRectangle.X + (ClientRectangle.Width - image.Size.Width) / 2 + 1,
+                                                   ClientRectangle.Y + (ClientRectangle.Height - image.Size.Height) / 2,
+                                                   image.Size.Width, image.Size.Height);
+                JNSDJ.a(g, image, imageBounds, colorScheme.em);
+            }
+        }
+
+        /// <summary>
+        /// Gets the location of the key tip in the current layout coordinates.
+        /// </summary>
+        /// <param name="g">The graphics object used to paint.</param>
+        /// <param name="font">The font of this item</param>
+        /// <param name="keyTip">The key tip text</param>
+        /// <returns></returns>
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        {
+            if (keyTip.Length == 1)
+                keyTip = "Z";
+            int width = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+            int x = ClientRectangle.X + (ClientRectangle.Width - width) / 2;
+            int y = ClientRectangle.Bottom + 2;
+
+            return new Point(x, y);
+        }
+        /// <summary>
+        /// Sets or gets the hot state of this item
+        /// </summary>
+        public override bool Hot
+        {
+            get
+            {
+                return base.Hot;
+            }
+            set
+            {
+                if (value != base.Hot)
+                {
+                    base.Hot = value;
+                    GalleryGroup group = Owner as GalleryGroup;
+                    if (group != null && group.PopupGallery.Ribbon != null)
+                    {
+                        if (value)
+                        {
+                            group.PopupGallery.Ribbon.d(null);
+                            group.PopupGallery.Ribbon.d(this);
+                        }
+                        else
+                        {
+                            group.PopupGallery.Ribbon.d(null);
+                        }
+                    }
+                }
+            }
+        }
+    }
+}

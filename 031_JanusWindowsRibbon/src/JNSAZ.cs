@@ -1,0 +1,66 @@
+/*
+ * Draws a label item that never takes focus: its caption, aligned by the size style, and, when
+ * flagged, its image.
+ */
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSAZ : JNSX
+	{
+
+		public JNSAZ(LabelCommand command, JNSAD owner, JNSW layoutItemOwner)
+			: base(command, owner, layoutItemOwner)
+		{
+		}
+
+		public override bool Focusable
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+		public override CommandType CommandType
+		{
+			get
+			{
+				return CommandType.Label;
+			}
+		}
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		{
+			// Text is drawn only when mw is set, inside mm; the Large style swaps the two
+			// alignments used for other sizes and moves the text down 2 pixels.
+			if (mw)
+			{
+				Rectangle item = mm;
+				if (base.SizeStyle == CommandSizeStyle.Large)
+				{
+					textRenderer.a(true);
+					textRenderer.b(StringAlignment.Near);
+					textRenderer.a(StringAlignment.Center);
+					item.Y += 2;
+				}
+				else
+				{
+					textRenderer.b(StringAlignment.Center);
+					textRenderer.a(StringAlignment.Near);
+				}
+				textRenderer.a(g, base.Text, item, base.a().ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).a().IsEnabled);
+				// Resetting to false after every text draw keeps the setting made for Large from
+				// staying on the renderer for later draws.
+				textRenderer.a(false);
+			}
+			// The image goes in the bounds held in c, taken from the large or small image list by
+			// size style.
+			if (mv)
+			{
+				JNSDJ.a(g, base.a(), ((JNSW)this).a().GetLargeImageList(((JNSW)this).a()), ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+			}
+
+		}
+    }
+}

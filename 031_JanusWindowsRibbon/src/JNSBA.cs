@@ -1,0 +1,159 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Ribbon.Docking;
+using System.Drawing.Drawing2D;
+using Janus.Windows.Ribbon.Internal;
+using Crownwood.Magic.Docking;
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSBA : JNSW
+    {
+        ButtonCommand buttonCommand;
+        Size smallImageSize;
+
+        public JNSBA(ButtonCommand command, JNSAD owner, Size smallImageSize)
+            : base(command, owner, null)
+        {
+            buttonCommand = command;
+            this.smallImageSize = smallImageSize;
+        }
+
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+
+            CliSmall = JNSDJ.a(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageList);
+
+            textRenderer.a(false);
+            int textWidth = 0;
+            if (buttonCommand.Text.Length > 0)
+            {
+                textWidth = (int)textRenderer.a(g,buttonCommand.Text, buttonCommand.ForegroundStyle, font).Width + 1;
+                CliText = true;
+                if (!CliSmall)
+                    textWidth += 4;
+            }
+            else
+                CliText = false;
+            int imageWidth = 0;
+            if (CliSmall)
+                imageWidth = smallImageSize.Width + 6;
+            CliItemWidth = imageWidth + textWidth;
+            if (CliItemWidth < smallImageSize.Width + 6)
+                CliItemWidth = smallImageSize.Width + 6;
+            SetFullItemWidth(CliItemWidth);
+        }
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            if (CliSmall)
+            {
+                int imageWidth = smallImageSize.Width;
+                int imageHeight = smallImageSize.Height;
+                ImageBounds = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
+                CliTextBounds = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
+            }
+            else
+            {
+                CliTextBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
+            }
+            CliClientRectangle = new Rectangle(left, top, width, itemHeight);
+        }
+
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            bool isHot = (Hot || Active);
+            bool isPushed = Pushed;
+            bool isChecked = buttonCommand.Checked;
+
+            if (IsEnabled || Active)
+            {
+                if (isHot || isChecked || isPushed) 
+                {
+                    DrawButtonBackground(g, ClientRectangle, colorScheme, CommandSizeStyle.Small, isHot, isChecked, isPushed);
+                }
+                else
+                    DrawRectangle(g, colorScheme);
+            }
+            else
+                DrawRectangle(g, colorScheme);
+            if (CliText)
+            {
+                Rectangle rectangle = CliTextBounds;
+                textRenderer.b(StringAlignment.Center);
+                textRenderer.a(StringAlignment.Near);
+                textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Root, foreColor,colorScheme.en,IsEnabled);
+                textRenderer.a(false);
+            }
+            if (CliSmall)
+            {
+                JNSDJ.a(g, buttonCommand, Root.GetLargeImageList(Root), Root.GetImageList(Root), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+            }
+        }
+        private void DrawRectangle(Graphics g, JNSDF colorScheme)
+        {
+            Rectangle rectangle = ClientRectangle;
+            rectangle.Inflate(-1, -1);
+
+            if (VisualStyle == VisualStyle.Office2010)
+            {
+                using (LinearGradientBrush backgroundBrush = new LinearGradientBrush(rectangle, colorScheme.dj, colorScheme.dl, LinearGradientMode.Vertical))
+                {
+                    Blend blend = new Blend(4);
+                    blend.Positions = new float[] { 0f, 0.2f, 0.8f, 1.0f };
+                    blend.Factors = new float[] { 0f, 0.3f, 0.35f, 1.0f };
+                    backgroundBrush.Blend = blend;
+                    g.FillRectangle(backgroundBrush, rectangle);
+                }
+            }
+            else
+            {
+                Rectangle buttonTopHalf = rectangle;
+                buttonTopHalf.Height = rectangle.Height / 2 - 1;
+                using (Brush backgroundBrush = new LinearGradientBrush(buttonTopHalf, colorScheme.dj, colorScheme.dk, LinearGradientMode.Vertical))
+                {
+                    g.FillRectangle(backgroundBrush, buttonTopHalf);
+                }
+
+                {
+
+                    Rectangle buttonBottomHalf
+                        = new Rectangle(buttonTopHalf.X, buttonTopHalf.Bottom, buttonTopHalf.Width, rectangle.Bottom - buttonTopHalf.Bottom);
+                    buttonBottomHalf.Y -= 1; //Compensate 1 BUG
+                    using (Brush backgroundBrush = new LinearGradientBrush(buttonBottomHalf, colorScheme.dl, colorScheme.dm, LinearGradientMode.Vertical))
+                    {
+                        buttonBottomHalf.Y += 1; //Compensate 1 BUG
+                        g.FillRectangle(backgroundBrush, buttonBottomHalf);
+                    }
+                }
+            }
+            {
+                SmoothingMode previousSmoothingMode = g.SmoothingMode;
+                {
+                    Rectangle rectangle1 = ClientRectangle;
+                    using (Pen pen = new Pen(colorScheme.ct))
+                    {
+                        //Then draw the edges
+                        g.DrawLine(pen, rectangle1.X + 2, rectangle1.Y, rectangle1.Right - 3, rectangle1.Y);
+                        g.DrawLine(pen, rectangle1.Right - 1, rectangle1.Y + 2, rectangle1.Right - 1, rectangle1.Bottom - 3);
+                        g.DrawLine(pen, rectangle1.Right - 3, rectangle1.Bottom - 1, rectangle1.X + 2, rectangle1.Bottom - 1);
+                        g.DrawLine(pen, rectangle1.X, rectangle1.Bottom - 3, rectangle1.X, rectangle1.Y + 2);
+
+
+
+                        //Draw the corners
+
+                        g.SmoothingMode = SmoothingMode.AntiAlias;
+                        g.DrawArc(pen, rectangle1.X, rectangle1.Y, 4, 4, -180, 90);
+                        g.DrawArc(pen, rectangle1.Right - 5, rectangle1.Y, 4, 4, -90, 90);
+                        g.DrawArc(pen, rectangle1.X, rectangle1.Bottom - 5, 4, 4, 180, -90);
+                        g.DrawArc(pen, rectangle1.Right - 5, rectangle1.Bottom - 5, 4, 4, 90, -90);
+
+                        g.SmoothingMode = previousSmoothingMode;
+                        pen.Dispose();
+                    }
+                    g.SmoothingMode = previousSmoothingMode;
+                }
+            }
+
+        }
+    }
+}

@@ -1,0 +1,446 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Ribbon.Docking;
+using System.Drawing.Drawing2D;
+using Janus.Windows.Ribbon.Internal;
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSBB : JNSW, JNSAM
+    {
+        internal bool CliLeftPart;
+        bool Left;
+        bool Mid;
+        bool Right;
+        internal Rectangle DropDownBounds;
+        protected bool DontUsePaintHelper;
+
+        public JNSBB(ButtonCommand command, JNSAD owner)
+            : base(command, owner, null)
+        {
+            DontUsePaintHelper = true;
+        }
+        /// <summary>
+        /// Gets the accessible role.
+        /// </summary>
+        public override AccessibleRole AccessibleRole
+        {
+            get
+            {
+                if (Root != null && Root.AccessibleRole != AccessibleRole.Default)
+                    return Root.AccessibleRole;
+                if (HasChildren)
+                    return AccessibleRole.MenuPopup;
+                else
+                    return AccessibleRole.MenuItem;
+            }
+        }
+        /// <summary>
+        /// Gets the Dropdown command or null if not dropdown button
+        /// </summary>
+        public DropDownCommand DDCommand
+        {
+            get { return base.Command as DropDownCommand; }
+        }
+        /// <summary>
+        /// Gets a value indicating whether the command has a shotcut assigned and is running on a Ribbon that shows shortcuts in menus
+        /// </summary>
+        public bool ShowShortcut
+        {
+            get
+            {
+                if (this.DDCommand != null && this.DDCommand.Shortcut != Shortcut.None)
+                {
+                    if (ContainerControl != null)
+                    {
+                        if (ContainerControl.Ribbon != null)
+                            return ContainerControl.Ribbon.ShowShortcutInMenus;
+                        else
+                            if (ContainerControl is ContextMenuStripControl)
+                            {
+                                RibbonContextMenu menu = ((ContextMenuStripControl)ContainerControl).CliContext;
+                                if (menu != null)
+                                    return menu.ShowShortcutInMenus;
+                            }
+                    }
+                    return true;
+                }
+                return false;
+            }
+        }
+
+        public bool ButtonLeftMouseEnter
+        {
+            get { return Left; }
+            set
+            {
+                if (Left != value)
+                {
+                    Left = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        public bool ButtonRightMouseEnter
+        {
+            get { return Right; }
+            set
+            {
+                if (Right != value)
+                {
+                    Right = value;
+                    Invalidate();
+                }
+            }
+        }
+
+        public bool ButtonMiddleMouseEnter
+        {
+            get { return Mid; }
+            set
+            {
+                if (Mid != value)
+                {
+                    Mid = value;
+                    Invalidate();
+                }
+            }
+        }
+        /// <summary>
+        /// Gets a value indicating whether this item has children. It they do the item will Dropdown when mouse is over
+        /// </summary>
+        public override bool HasChildren
+        {
+            get
+            {
+                if (DDCommand != null)
+                {
+                    if (DDCommand.Commands.Count > 0)
+                        return true;
+                    if (ContainerControl is Gallery)
+                        return true;
+                    if (ContainerControl is MdiListCommand && ContainerControl.ParentForm != null && ContainerControl.ParentForm.MdiChildren.Length > 0)
+                        return true;
+                }
+                return false;
+            }
+        }
+        /// <summary>
+        /// Gets the command as <see cref="ButtonCommand"/>, or if the the implemented command type is different null.
+        /// </summary>
+        public ButtonCommand ButtonCommand
+        {
+            get { return base.Command as ButtonCommand; }
+        }
+        /// <summary>
+        /// Gets the command type associated with this item
+        /// </summary>
+        /// <returns>Always <see cref="Janus.Windows.Ribbon.CommandType.SmallButton"/></returns>
+        public override CommandType CommandType
+        {
+            get { return Janus.Windows.Ribbon.CommandType.SmallButton; }
+        }
+        /// <summary>
+        /// Gets the location of the key tip in the current layout coordinates.
+        /// </summary>
+        /// <param name="g">The graphics object used to paint.</param>
+        /// <param name="font">The font of this item</param>
+        /// <param name="keyTip">The key tip text</param>
+        /// <returns></returns>
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        {
+            return new Point(
+                ClientRectangle.X + 12,
+                ClientRectangle.Bottom - 12
+                );
+        }
+        /// <summary>
+        /// Computes the bounding box and layout rectangle for this item
+        /// </summary>
+        /// <param name="g">Graphics object use to paint</param>
+        /// <param name="left">X coordinate of client rectangle</param>
+        /// <param name="top">Y coordinate of client rectangle</param>
+        /// <param name="width">width of the client rectangle</param>
+        /// <param name="itemHeight">height of the client rectangle</param>
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            int dropWidth = 18;
+            if (ContainerControl != null)
+            {
+                Size imageSize = ContainerControl.SmallImageSize;
+                int imageWidth = imageSize.Width + 8;
+                ImageBounds = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
+                CliTextBounds = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
+                CliClientRectangle = new Rectangle(left, top, width, itemHeight);
+                if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
+                    DropDownBounds = new Rectangle(ClientRectangle.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
+            }
+        }
+        /// <summary>
+        /// Computes the value of the ItemWidth property based on the internat state of the item
+        /// </summary>
+        /// <param name="g">The graphics object used to paint</param>
+        /// <param name="font">The font of this item</param>
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            if (ContainerControl != null)
+            {
+                int dropWidth = 18;
+                CliSmall = JNSDJ.a(DDCommand, CommandSizeStyle.Small, 
+                    (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageListSmall,
+                    (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageList);
+                int imageWidth = ContainerControl.SmallImageSize.Width + 8;
+                string val = this.DDCommand.Text;
+                if (ShowShortcut)
+                    val += "   |   " + JNSDJ.a(this.DDCommand.Shortcut);
+                int textWidth = (int)textRenderer.a(g,val, this.DDCommand.ForegroundStyle, ContainerControl.Font).Width + 1 + 8;
+                CliItemWidth = imageWidth + textWidth + dropWidth;
+            }
+        }
+
+        /// <summary>
+        /// Method that's called when the mouse is moved over the item
+        /// </summary>
+        /// <param name="e"></param>
+        public override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (DropDownBounds.Contains(e.X, e.Y))
+                ButtonRightMouseEnter = true;
+            else
+                ButtonRightMouseEnter = false;
+        }
+
+        /// <summary>
+        /// Method that's called when a mouse button is pressed on the item
+        /// </summary>
+        /// <param name="e"></param>
+        public override void OnMouseDown(MouseEventArgs e)
+        {
+            CliLeftPart = false;
+            if (e.Button == MouseButtons.Left && this.DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
+            {
+                if (!DropDownBounds.Contains(e.X, e.Y))
+                    CliLeftPart = true;
+            }
+            base.OnMouseDown(e);
+        }
+
+        /// <summary>
+        /// Paints the item
+        /// </summary>
+        /// <param name="g">The graphics object to paint with</param>
+        /// <param name="clipRectangle">The clipping rectangle.</param>
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            if (Hot || Selected)
+            {
+                bool enabled = IsEnabled;
+
+                if (enabled)
+                    DrawButtonBackground(g, ClientRectangle, colorScheme, CommandSizeStyle.Small, true, false, false);
+                else
+                    JNSBY.f(g, this.ClientRectangle, colorScheme, true);
+                  
+            }
+
+            if (HasChildren)
+            {
+                Pen arrowPen = new Pen(foreColor);
+
+                Rectangle arrowRect = new Rectangle(
+                    ClientRectangle.Right - 19, 
+                    ClientRectangle.Y, 
+                    18, 
+                    ClientRectangle.Height);
+                JNSDJ.b(g, 17, arrowRect, 1, arrowPen);
+                arrowPen.Dispose();
+            }
+
+            textRenderer.b(StringAlignment.Center);
+            textRenderer.a(StringAlignment.Near);
+            textRenderer.a(g, DDCommand.Text, CliTextBounds, DDCommand.ForegroundStyle, Root, foreColor, colorScheme.en, IsEnabled);
+            if (ShowShortcut)
+            {
+                textRenderer.a(StringAlignment.Far);
+                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), CliTextBounds, DDCommand.ForegroundStyle, Root, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.a(StringAlignment.Near);
+            }
+            if (DDCommand != null)
+            {
+                if (DDCommand.Checked)
+                {
+                    Rectangle infIma = ImageBounds;
+                    infIma.Inflate(2, 2);
+                    DrawCheckBoxText(g, infIma, colorScheme, CliSmall, foreColor);
+                }
+            }
+            if (CliSmall)
+                JNSDJ.a(g, DDCommand, Root.GetLargeImageList(Root), Root.GetImageList(Root), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+        }
+        
+        
+        internal void DrawCheckBoxText(Graphics g, Rectangle rectangle, JNSDF c, bool smallImageSize, Color foreColor)
+        {
+            SmoothingMode prevSmooth = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            Color color1 = c.bD;
+            Pen checkBorderPen = new Pen(color1);
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(rectangle.X, rectangle.Y, 4, 4, -180, 90);
+            path.AddLine(rectangle.X + 2, rectangle.Y, rectangle.Right - 3, rectangle.Y);
+            path.AddArc(rectangle.Right - 5, rectangle.Y, 4, 4, -90, 90);
+            path.AddLine(rectangle.Right - 1, rectangle.Y + 2, rectangle.Right - 1, rectangle.Bottom - 3);
+            path.AddArc(rectangle.Right - 5, rectangle.Bottom - 5, 4, 4, 0, 90);
+            path.AddLine(rectangle.Right - 3, rectangle.Bottom - 1, rectangle.X + 2, rectangle.Bottom - 1);
+            path.AddArc(rectangle.X, rectangle.Bottom - 5, 4, 4, 90, 90);
+            path.AddLine(rectangle.X, rectangle.Bottom - 3, rectangle.X, rectangle.Y + 2);
+
+            using (Brush brush = new SolidBrush(c.bE))
+            {
+                g.FillPath(brush, path);
+            }
+            g.DrawPath(checkBorderPen, path);
+
+            checkBorderPen.Dispose();
+
+            g.SmoothingMode = prevSmooth;
+
+            if (!smallImageSize)
+            {
+                Image image = JNSDJ.a(JNSBM.a());
+                Rectangle bounds = ImageBounds;
+                if (image != null)
+                {
+                    
+                        JNSDJ.a(g, image, bounds, foreColor);
+                }
+            }
+        }
+
+        internal void DrawButtonBackground(Graphics g, JNSDF c, bool hot, bool selected, bool pushed)
+        {
+            Rectangle ddBounds = DropDownBounds;
+            Rectangle clientBounds = this.ClientRectangle;
+            clientBounds.Inflate(0, -2);
+            clientBounds.Width -= DropDownBounds.Width;
+            if (ButtonLeftMouseEnter || Mid)
+            {
+                Region left = new Region(new Rectangle(CliClientRectangle.X, CliClientRectangle.Y, CliClientRectangle.Width - DropDownBounds.Width, CliClientRectangle.Height));
+                Region oldClip = g.Clip;
+                g.Clip = left;
+                base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, true, selected && !ButtonLeftMouseEnter, false);
+                left.Dispose();
+                left = new Region(new Rectangle(ddBounds.X, CliClientRectangle.Y, ddBounds.Width, CliClientRectangle.Height));
+                g.Clip = left;
+                base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed);
+                g.Clip = oldClip;
+                left.Dispose();
+            }
+            else
+                if (hot)
+                {
+                    Region left = new Region(new Rectangle(CliClientRectangle.X, CliClientRectangle.Y, CliClientRectangle.Width - DropDownBounds.Width, CliClientRectangle.Height));
+                    Region oldClip = g.Clip;
+                    g.Clip = left;
+                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed && !ButtonRightMouseEnter);
+                    left.Dispose();
+                    left = new Region(new Rectangle(ddBounds.X, CliClientRectangle.Y, ddBounds.Width, CliClientRectangle.Height));
+                    g.Clip = left;
+                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, true, false, false);
+                    g.Clip = oldClip;
+                    left.Dispose();
+                }
+                else
+                {
+                    if (!hot && !selected && pushed)
+                        return;
+                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed);
+                }
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(150, Color.White)))
+            {
+                if (ButtonRightMouseEnter)
+                {
+                    if (!DDCommand.Checked || ButtonLeftMouseEnter)
+                        g.FillRectangle(brush, clientBounds);
+                }
+                else
+                    if (hot || pushed)
+                    {
+                        Rectangle innerDrop = ddBounds;
+                        innerDrop.Inflate(0, -1);
+                        innerDrop.Width -= 1;
+                        g.FillRectangle(brush, innerDrop);
+                    }
+            }
+
+            Color col = Color.Empty;
+            if (ButtonLeftMouseEnter || Mid || Right)
+            {
+                if (ButtonLeftMouseEnter)
+                    col = c.aV;
+                else
+                    if (Right)
+                        if (Mid)
+                            col = c.aU;
+                        else
+                            col = c.aT;
+            }
+            else
+                if (hot)
+                    if (pushed)
+                        col = c.aU;
+                    else
+                        if (selected)
+                            col = c.aW;
+                        else
+                            col = c.aT;
+                else
+                    col = c.aV;
+            using (Pen innerPen = new Pen(col))
+            {
+                g.DrawLine(innerPen, ddBounds.X, ddBounds.Y + 1, ddBounds.X, ddBounds.Bottom - 2);
+            }
+        }
+        
+        internal override void DrawButtonBackground(Graphics g, Rectangle rect, JNSDF colorScheme, CommandSizeStyle sizeStyle, bool hot, bool selected, bool pushed)
+        {
+            if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
+            {
+                DrawButtonBackground(g, colorScheme, hot, selected, pushed);
+            }
+            else
+                base.DrawButtonBackground(g, rect, colorScheme, sizeStyle, hot, selected, pushed);
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether this item is focusable. This overrides the <see cref="JNSV"/>.<see cref="JNSW.Focusable"/> value.
+        /// </summary>
+        public override bool Focusable
+        {
+            get
+            {
+                if (ContainerControl != null && ContainerControl.CommandType == CommandType.Label)
+                    return false;
+                return true;
+            }
+        }
+        void JNSAM.DropDown(bool selectFirstItem)
+        {
+            if (DDCommand != null)
+            {
+                DropDown(selectFirstItem);
+            }
+        }
+        /// <summary>
+        /// Drops down the flyout associated with this contorl, if any.
+        /// </summary>
+        /// <param name="selectFirstItem">Set true if should select the first item in the dropdown.</param>
+        public virtual void DropDown(bool selectFirstItem)
+        {
+            DDCommand.DropDown();
+
+        }
+    }
+}

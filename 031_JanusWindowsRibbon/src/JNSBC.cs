@@ -1,0 +1,60 @@
+/*
+ * Measures and lays out a menu button with an 18-pixel drop-down arrow area.
+ * CalculateFullItemWidth decides whether a small image is shown (mv) and stores the total width in
+ * mu. ComputeLayout reuses mv, so it must run after measuring; it places the image, the text
+ * rectangle mm and the full bounds ml. Both do nothing when a() returns null.
+ */
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSBC : JNSBB
+	{
+		public JNSBC(ButtonCommand command, JNSAD owner)
+			: base(command, owner)
+		{
+		}
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			if (((JNSW)this).a() != null)
+			{
+				int dropDownButtonWidth = 18;
+				mv = JNSDJ.a(base.a(), CommandSizeStyle.Small, ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSW)this).a().GetLargeImageList(((JNSW)this).a()));
+				int imageWidth = 0;
+				if (mv)
+				{
+					imageWidth = ((JNSW)this).a().SmallImageSize.Width + 8;
+				}
+				// The measured width is truncated, then 5 pixels of padding are added.
+				int textWidth = ((int)textRenderer.a(g, base.a().Text, base.a().ForegroundStyle, ((JNSW)this).a().Font, 0, 0).Width) + 1 + 4;
+				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
+				// 55 + 18 = 97.
+				mu = imageWidth + textWidth + dropDownButtonWidth;
+			}
+		}
+
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			int dropDownButtonWidth = 18;
+			if (((JNSW)this).a() != null)
+			{
+				Size size = ((JNSW)this).a().SmallImageSize;
+				int imageWidth = 0;
+				if (mv)
+				{
+					imageWidth = size.Width + 8;
+					((JNSV)this).c = new Rectangle(left + 4, top + 4, size.Width, size.Height);
+				}
+				else
+				{
+					((JNSV)this).c = Rectangle.Empty;
+				}
+				// Text starts 7 pixels past the image column and leaves the arrow plus 2 pixels;
+				// left 0, width 97, image 24 gives x 31, width 53.
+				mm = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropDownButtonWidth - 2, itemHeight);
+				ml = new Rectangle(left, top, width, itemHeight);
+			}
+		}
+	}
+}

@@ -1,0 +1,413 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Collections;
+using Janus.Windows.Ribbon.Design;
+
+namespace Janus.Windows.Ribbon
+{
+	/// <summary>
+	/// Summary description for JNSBD.
+	/// </summary>
+	internal class JNSBD : JNSW, JNSZ
+	{
+		#region Private Members
+
+		internal IList<JNSW> items;
+		private CommandCollection m_commands;
+		private JNSAI menuOwner;
+		private int smallItemHeight;
+		private ControlBoxPanelType panelType;
+		private JNSW focusedItem;
+		private JNSW pressedItem;
+		private JNSCW containerLayoutItem;
+
+		#endregion
+
+		#region Constructor
+
+		public JNSBD(CommandCollection commands, JNSAD owner, JNSAI menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+			: base(null, owner, null)
+		{
+			m_commands = commands;
+			this.menuOwner = menuOwner;
+			this.smallItemHeight = smallItemHeight;
+			this.panelType = panelType;
+		}
+
+		#endregion
+
+		#region IDisposable Members
+
+		public override void Dispose()
+		{
+			this.ClearHotItemTimers();
+
+			onMouseDownItem = null;
+			m_commands = null;
+			onMouseMoveItem = null;
+			menuOwner = null;
+			(this as JNSW).Owner = null;
+			items.Clear();
+		}
+
+		#endregion
+
+		#region JNSZ Members
+
+		bool JNSZ.CanAddCommand(CommandType commandType)
+		{
+			if (panelType == ControlBoxPanelType.Bottom && commandType != CommandType.SmallButton)
+			{
+				return false;
+			}
+
+			return true;
+		}
+
+		void JNSZ.AddNewCommand(CommandBase command, bool editItem)
+		{
+			if (menuOwner != null)
+			{
+				menuOwner.AddNewCommand(command, m_commands, editItem);
+			}
+		}
+
+		Point JNSZ.PointToScreen(Point clientPoint)
+		{
+			if (menuOwner != null)
+			{
+				return menuOwner.PointToScreen(clientPoint);
+			}
+			return clientPoint;
+		}
+
+		Control JNSZ.Control
+		{
+			get { return menuOwner; }
+		}
+
+		ImageList JNSZ.DesingerImageList
+		{
+			get
+			{
+				if (menuOwner != null && menuOwner.Ribbon != null)
+				{
+					return menuOwner.Ribbon.ImagesSmall;
+				}
+				return null;
+			}
+		}
+
+		#endregion
+
+		#region Public Members
+
+		public override AccessibleRole AccessibleRole
+		{
+			get { return AccessibleRole.Grouping; }
+		}
+
+		public JNSCW ContainerLayoutItem
+		{
+			get
+			{
+				if (containerLayoutItem == null)
+				{
+					containerLayoutItem = new JNSCW(this.Command as ContainerControlCommand, this, false);
+				}
+				return containerLayoutItem;
+			}
+			set
+			{
+				if (containerLayoutItem != value)
+				{
+					if (containerLayoutItem != null)
+					{
+						containerLayoutItem.Dispose();
+					}
+					containerLayoutItem = value;
+				}
+			}
+		}
+
+		internal JNSW FocusedItem
+		{
+			get { return focusedItem; }
+			set
+			{
+				if (focusedItem != value)
+				{
+					focusedItem = value;
+					Invalidate();
+				}
+			}
+		}
+
+		internal JNSW PressedItem
+		{
+			get { return pressedItem; }
+			set
+			{
+				if (pressedItem != value)
+				{
+					pressedItem = value;
+					Invalidate();
+				}
+			}
+		}
+
+		protected JNSW CreateLayoutItem(CommandBase command)
+		{
+			if (command == menuOwner.editCommand)
+			{
+				CommandSizeStyle style = CommandSizeStyle.Small;
+				if (command is ButtonCommand && panelType == ControlBoxPanelType.Top)
+				{
+					style = CommandSizeStyle.Large;
+				}
+				menuOwner.editItem = new JNSCR(command, menuOwner, style);
+				return menuOwner.editItem;
+			}
+
+			switch (command.CommandType)
+			{
+				case CommandType.Gallery:
+					return new JNSDI(command as Gallery, this.Owner, -1, menuOwner);
+
+				case CommandType.ContainerControl:
+					return new JNSCT(command as ContainerControlCommand, this.Owner, panelType != ControlBoxPanelType.Bottom);
+
+				case CommandType.Separator:
+					JNSDN separator = new JNSDN(command, this.Owner);
+					if (panelType == ControlBoxPanelType.Right)
+					{
+						separator.vertical = true;
+					}
+					return separator;
+
+				default:
+					if (panelType == ControlBoxPanelType.Top)
+					{
+						return new JNSDM(command as ButtonCommand, this.Owner);
+					}
+					else if (panelType == ControlBoxPanelType.Bottom)
+					{
+						return new JNSBA(command as ButtonCommand, this.Owner, menuOwner.menu.SmallImageSize);
+					}
+					else
+					{
+						return new JNSBC(command as ButtonCommand, this.Owner);
+					}
+			}
+		}
+
+		protected int GetLayoutItemHeight(JNSW item, int defaultSmallItemHeight)
+		{
+			if (item is JNSCR)
+			{
+				return (item as JNSCR).layoutItemHeight;
+			}
+			switch (item.CommandType)
+			{
+				case CommandType.LargeButton:
+					return (item as JNSDM).staticHeight;
+
+				case CommandType.SmallButton:
+					return defaultSmallItemHeight;
+
+				case CommandType.Gallery:
+					JNSDI galleryItem = item as JNSDI;
+					return galleryItem.GetGalleryLayoutItemSize().Height;
+
+				case CommandType.Separator:
+					if (item is JNSCU)
+					{
+						return 2;
+					}
+					return (item as JNSDN).GetSeparatorHeight(menuOwner.Font);
+
+				default:
+					return defaultSmallItemHeight;
+			}
+		}
+
+		public int GetContentHeight(int defaultSmallItemHeight)
+		{
+			int height = 0;
+			
+			if (panelType == ControlBoxPanelType.Bottom)
+			{
+				return defaultSmallItemHeight;
+			}
+
+			foreach (JNSW child in items)
+			{
+				height += GetLayoutItemHeight(child, defaultSmallItemHeight);
+			}
+			return height;
+		}
+
+		internal JNSW GetLayoutItem(int x, int y)
+		{
+			if (items != null)
+			{
+				foreach (JNSW item in items)
+				{
+					if (item.Bounds.Contains(x, y))
+					{
+						return item;
+					}
+				}
+			}
+			return null;
+		}
+
+		internal JNSW LastItem
+		{
+			get
+			{
+				for (int i = items.Count - 1; i >= 0; i--)
+				{
+					JNSW item = items[i];
+					if (item.CommandType != CommandType.Separator)
+					{
+						return item;
+					} 
+				}
+				return null;
+			}
+		}
+
+		public bool HandleMnemonic(char mnemonic)
+		{
+			for (int i = 0; i < items.Count; i++)
+			{
+				CommandBase command = items[i].Command;
+
+				if (command != null && command.HasMnemonic && command.IsEnabled && command.Visible && command is ButtonCommand)
+				{
+					char cmdMnemonic = Char.ToLower((command as ButtonCommand).Mnemonic);
+					if (mnemonic == cmdMnemonic)
+					{
+						menuOwner.FocusItem = items[i];
+						if (menuOwner.FocusItem.HasChildren)
+						{
+							menuOwner.ShowChildMenu(menuOwner.FocusItem, true);
+						}
+						else
+						{
+							menuOwner.ClosePopup();
+							command.InvokeOnClick();
+						}
+
+						return true;
+					}
+				}
+			}
+
+			return false;
+		}
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			items = new List<JNSW>();
+
+			JNSW commandLayoutItem;
+
+			foreach (CommandBase command in m_commands)
+			{
+                if (command != null && command.Visible)
+				{
+					commandLayoutItem = CreateLayoutItem(command);
+					items.Add(commandLayoutItem);
+				}
+			}
+
+			if (menuOwner.containerExists)
+			{
+				items.Add(ContainerLayoutItem);
+			}
+
+			int maxWidth = 0;
+			foreach (JNSW item in items)
+			{
+				item.CalculateFullItemWidth(g, textRenderer, menuOwner.Font);
+
+				if (panelType == ControlBoxPanelType.Bottom)
+				{
+					maxWidth += item.fullItemWidth + 6 /*spacing*/;
+				}
+				else if (item.fullItemWidth > maxWidth)
+				{
+					maxWidth = item.fullItemWidth;
+				}
+			}
+
+			fullItemWidth = maxWidth;
+		}
+
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int panelHeight)
+		{
+			this.Bounds = new Rectangle(left, top, width, panelHeight);
+
+			int cy = top;
+
+			if (panelType != ControlBoxPanelType.Bottom)
+			{
+				for (int i = 0; i < items.Count; i++)
+				{
+					JNSW item = items[i];
+					int panelItemHeight = GetLayoutItemHeight(item, smallItemHeight);
+					item.ComputeLayout(g, textRenderer, left, cy, width, panelItemHeight);
+					if (item is JNSCT)
+					{
+						if (item.Bounds.Top < this.Bounds.Top || item.Bounds.Bottom > this.Bounds.Bottom)
+						{
+							(item as JNSCT).InitPanelLayoutItems();
+						}
+					}
+					cy += panelItemHeight;
+				}
+			}
+			else
+			{
+				int cx = this.Bounds.Right + 2;
+				for (int i = 0; i < items.Count; i++)
+				{
+					JNSW item = items[i];
+					int itemHeight = GetLayoutItemHeight(item, smallItemHeight);
+
+					cx -= item.fullItemWidth;
+					item.ComputeLayout(g, textRenderer, cx, cy, item.fullItemWidth, itemHeight);
+					cx -= 6;
+				}
+			}
+		}
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			// Fill panel background.
+			if (panelType == ControlBoxPanelType.Right)
+			{
+				Color backgroundColor = colorScheme.cellBackColor;
+				using (Brush backBrush = new SolidBrush(backgroundColor))
+				{
+					g.FillRectangle(backBrush, this.Bounds);
+				}
+			}
+
+			foreach (JNSW item in items)
+			{
+				Rectangle rc = Rectangle.Intersect(clipRectangle,item.Bounds);
+				if (rc.Width > 0 && rc.Height > 0)
+				{
+					item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+				}
+				
+			}
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,202 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	/// <summary>
+	/// Summary description for JNSBG.
+	/// </summary>
+	internal class JNSBG : JNSX
+	{
+		#region Private Members
+		
+		private bool textCenterAligned;
+
+		#endregion
+
+		#region Constructor
+
+		public JNSBG(ButtonCommand command, JNSAD owner, JNSW layoutItemOwner)
+			: base(command, owner, layoutItemOwner)
+		{
+			textCenterAligned = command.CommandStyle != CommandStyle.Image;
+			this.UseTopText = command.Text.IndexOf("|") <= 0;
+		}
+
+		#endregion
+
+		#region Public and Internal Members
+
+		public override AccessibleRole AccessibleRole
+		{
+			get
+			{
+				if (this.Command != null &&
+					this.Command.AccessibleRole != AccessibleRole.Default)
+				{
+					return this.Command.AccessibleRole;
+				}
+
+				if (this.Command != null && this.Command.PanelBehavior == PanelBehavior.Label)
+				{
+					return AccessibleRole.Pane;
+				}
+				return base.AccessibleRole;
+			}
+		}
+
+		public override bool Focusable
+		{
+			get
+			{
+				if (this.Command != null)
+				{
+					if (this.Command.PanelBehavior == PanelBehavior.Label)
+					{
+						return false;
+					}
+					return true;
+				}
+				return base.Focusable;
+			}
+		}
+		public new StatusBarPanel Command
+		{
+			get { return base.Command as StatusBarPanel; }
+		}
+
+		public override void OnMouseUp(MouseEventArgs e)
+		{
+			if (this.Owner is JNSD && this.Owner.Enabled)
+			{
+				if (e.Button == MouseButtons.Left)
+				{
+					if ((this.Pushed) && (this.Command.PanelBehavior == PanelBehavior.Command))
+					{
+						Command.InvokeOnClick();
+					}
+				}
+				else if (this.Owner.MouseDownItem == this)
+				{
+					this.Owner.ShowQuickCustomizeMenu(base.Command);
+				}
+
+				(this.Owner as JNSD).InvokeMouseUp(e);
+			}
+		}
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			base.CalculateFullItemWidth(g, textRenderer, font);
+			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
+			{
+				fullItemWidth = this.Command.Width;
+			}
+		}
+
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			this.Bounds = new Rectangle(left, top, width, itemHeight);
+			if (this.Command != null)
+			{
+				if (imageAndTextAreaExists)
+				{
+					textRenderer.AlignTextToLeft();
+
+					switch (this.Command.TextAlignment)
+					{
+						case HorizontalAlignment.Left:
+							textRenderer.SetStringAlignment(StringAlignment.Near);
+							break;
+						case HorizontalAlignment.Center:
+							textRenderer.SetStringAlignment(StringAlignment.Center);
+							break;
+						case HorizontalAlignment.Right:
+							textRenderer.SetStringAlignment(StringAlignment.Far);
+							break;
+					}
+
+					int itemImageWidth, itemImageHeight;
+					Size imgBounds = this.SmallItemSize;
+
+					itemImageWidth = this.SmallItemSize.Width;
+					itemImageHeight = this.SmallItemSize.Height;
+					imgBounds = SmallItemSize;
+
+					Rectangle textBounds = this.Bounds;
+
+					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Command.Font, this.Command.ForegroundStyle);
+					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
+					textArea = textBounds;
+				}
+				else
+				{
+					this.textArea = new Rectangle(left + 2, top, width - 4, itemHeight);
+				}
+			}
+
+		}
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+		{			
+			StringAlignment align = textRenderer.GetOldAlignment();
+			switch (this.Command.TextAlignment)
+			{
+				case HorizontalAlignment.Left:
+					textRenderer.SetStringAlignment(StringAlignment.Near);
+					break;
+				case HorizontalAlignment.Center:
+					textRenderer.SetStringAlignment(StringAlignment.Center);
+					break;
+				case HorizontalAlignment.Right:
+					textRenderer.SetStringAlignment(StringAlignment.Far);
+					break;
+			}
+
+			bool hot = this.Hot || this.Active;
+			bool pushed = this.Pushed;
+			bool selected = this.Command.Checked;
+
+			// Check Hot, Pushed States for StatusBarPanel.
+			if (this.Command.PanelBehavior == PanelBehavior.Label)
+			{
+				hot = false;
+				pushed = false;
+			}
+
+			if (DroppedDown)
+			{
+				pushed = false;
+				selected = true;
+				hot = false;
+			}
+
+			if (this.Command.IsEnabled || this.Active)
+			{
+				if (hot || selected || pushed)
+				{
+					DrawButtonBackground(g, this.Bounds, colorScheme, this.SizeStyle, hot, selected, pushed);
+				}
+			}
+
+			// Draw Text.
+			if (this.UseTopText)
+			{
+				Rectangle txtBounds = this.textArea;
+				textRenderer.SetStringAlignment(StringAlignment.Center);
+				textRenderer.ShowMnemonic(false);
+				textRenderer.DrawText(g, this.Text, txtBounds, this.Command.ForegroundStyle, font, foreColor, colorScheme.commandTextHiddenColor, this.Command.IsEnabled);
+			}
+
+			// Draw image.
+			if (imageAndTextAreaExists)
+			{
+				JNSDJ.DrawButtonImageAndText(g, this.Command, this.Command.GetLargeImageList(this.Owner), this.Command.GetImageList(this.Owner), this.imageArea, this.SizeStyle, this.UseBitmap, colorScheme);
+			}
+
+			textRenderer.SetStringAlignment(align);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,438 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSBH : JNSAI
+    {
+        private int iconHeight;
+
+        #region Constructor.
+
+        public JNSBH(Ribbon ribbon, JNSAD owner, ArrayList layoutItems, JNSW item)
+            : base(owner, null, item, null)
+        {
+            this.ribbon = ribbon;
+            this.layoutItems = layoutItems;
+
+            foreach (JNSW layoutItem in this.layoutItems)
+            {
+                layoutItem.Owner = this;
+            }
+            this.iconHeight = item.bounds.Height;
+        }
+
+        #endregion
+
+        #region Overridden properties.
+
+        internal override JNSW FocusItem
+        {
+            get
+            {
+                return base.focusItem;
+            }
+            set
+            {
+                if (this.focusItem != value)
+                {
+                    if (this.focusItem != null)
+                    {
+                        if (value == null && this.ParentItem != null && this.focusItem == this.ParentItem.parentItem)
+                        {
+                            return;
+                        }
+
+                        this.focusItem.Hot = false;
+                        if (this.focusItem.Owner is JNSD)
+                        {
+                            ((JNSD)this.focusItem.Owner).InvokeMouseLeave();
+                        }
+                    }
+
+                    if (value != null)
+                    {
+                        if (value.Owner is JNSD)
+                        {
+                            ((JNSD)value.Owner).InvokeMouseEnter();
+                        }
+                        if (!value.Focusable)
+                        {
+                            value = null;
+                        }
+                    }
+
+                    base.focusItem = value;
+
+                    if (this.focusItem != null)
+                    {
+                        if (this.ownerMenu is JNSAI)
+                        {
+                            ((JNSAI)this.ownerMenu).FocusItem = null;
+                        }
+
+                        if (this.focusItem != this.CloseItem)
+                        {
+                            if (this.ParentItem != null && this.ParentItem.parentItem == this.focusItem)
+                            {
+                                this.FocusItemElement(this.focusItem);
+                            }
+                            else
+                            {
+                                base.FocusItemElement(null);
+                            }
+                        }
+
+                        this.focusItem.Hot = true;
+                    }
+                    this.SetUpKeyTipsForItem(this.focusItem);
+                    this.Invalidate();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Overridden methods.
+
+        public override void ComputeMenuBounds(Graphics g)
+        {
+            JNSDL textRenderer = new JNSDL(!this.MenuControl.UseCompatibleTextRendering);
+
+            int width = 2 + 2;
+            int height = 2 + 2;
+            if (this.VisualStyle == VisualStyle.Office2010)
+            {
+                width += 2;
+                height += 2;
+            }
+
+            foreach (JNSW layoutItem in this.layoutItems)
+            {
+                layoutItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
+                width += layoutItem.fullWidth;
+            }
+            height += this.iconHeight;
+
+            Size fixedSize = new Size(width, height);
+
+            Point loc = this.GetPosition(fixedSize);
+
+            this.Bounds = new Rectangle(loc, fixedSize);
+
+            this.ComputeLayout(g, textRenderer);
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer)
+        {
+            this.clientRectangle = this.ClientRectangle;
+            this.clientRectangle.Inflate(-3, -3);
+
+            int locX = 2; // 1 client + 1 border.
+            int locY = 2; // 1 client + 1 border.
+            if (this.VisualStyle == VisualStyle.Office2010) { locX++; locY++; }
+
+            foreach (JNSW item in this.layoutItems)
+            {
+                item.ComputeLayout(g, null, locX, locY, item.fullWidth, this.iconHeight);
+                locX += item.bounds.Width;
+            }
+
+            if (this.FocusItem == null && this.selectFirst && this.layoutItems.Count > 0)
+            {
+                this.FocusItem = (JNSW)this.layoutItems[0];
+                this.selectFirst = false;
+            }
+
+            if (this.VisualStyle == VisualStyle.Office2010)
+            {
+                Rectangle rect = this.ClientRectangle;
+                GraphicsPath gp = new GraphicsPath();
+                gp.AddArc(rect.X, rect.Y, 4, 4, -180, 90);
+                gp.AddLine(rect.X + 2, rect.Y, rect.Right - 3, rect.Y);
+
+                gp.AddArc(rect.Right - 5, rect.Y, 4, 4, -90, 90);
+                gp.AddLine(rect.Right - 1, rect.Y + 2, rect.Right - 1, rect.Bottom - 3);
+
+                gp.AddArc(rect.Right - 5, rect.Bottom - 5, 4, 4, 0, 90);
+                gp.AddLine(rect.Right - 3, rect.Bottom - 1, rect.X + 2, rect.Bottom - 1);
+
+                gp.AddArc(rect.X, rect.Bottom - 5, 4, 4, 90, 90);
+                gp.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
+
+                this.Region = new Region(gp);
+            }
+
+        }
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.MouseMove"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            JNSW item = this.GetItemAt(e.X, e.Y);
+            if (this.isActiveInLayout)
+            {
+                if (item is JNSCW)
+                {
+                    item.OnMouseMove(e);
+                }
+                this.TrackMouseLeave(item);
+            }
+            else
+            {
+                if (item != null)
+                {
+                    item.OnMouseMove(e);
+                }
+
+                if (item != this.FocusItem)
+                {
+                    this.isInternalFocusChange = true;
+                    this.FocusItem = item;
+                    this.isInternalFocusChange = false;
+                }
+            }
+        }
+        #endregion
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.MouseDown"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            JNSW item = this.GetItemAt(e.X, e.Y);
+            this.MenuControl.MouseDownItem = item;
+            if (item != null && e.Button == MouseButtons.Left)
+            {
+                item.Pushed = true;
+            }
+            if (item != null)
+            {
+                item.OnMouseDown(e);
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.MouseUp"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="T:System.Windows.Forms.MouseEventArgs"/> that contains the event data. </param>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            JNSW item = this.GetItemAt(e.X, e.Y);
+            if (item != null)
+            {
+                item.OnMouseUp(e);
+            }
+        }
+
+        #region Overridden events.
+
+        /// <summary>
+        /// Raises the <see cref="E:System.Windows.Forms.Control.Paint"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="T:System.Windows.Forms.PaintEventArgs"/> that contains the event data. </param>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this.VisualStyle == VisualStyle.Office2010)
+            {
+                this.DrawOuterBorder(e.Graphics, this.ribbon.colorScheme, this.ClientRectangle);
+            }
+            else
+            {
+                this.OnPaintByOffice2010(e.Graphics, this.ribbon.colorScheme);
+            }
+            if (this.layoutItems != null && this.layoutItems.Count > 0)
+            {                
+                JNSDL textRenderer = new JNSDL(!this.MenuControl.UseCompatibleTextRendering);
+                if (this.isForceCalculateMenuBounds)
+                {
+                    this.ComputeMenuBounds(e.Graphics); // This may have slow resizing performance.
+                }
+                if (this.isForceComputeLayout)
+                {
+                    this.ComputeLayout(e.Graphics, textRenderer);
+                }
+
+                Color color = this.ForeColor;
+				if (this.MenuControl != null)
+				{
+					color = this.MenuControl.ForeColorDark;
+				}
+
+                foreach (JNSW item in this.layoutItems)
+                {
+                    item.Paint(e.Graphics, textRenderer, this.MenuControl.ColorScheme, this.Font, color, e.ClipRectangle);
+                }
+            }
+        }
+        #region Office2010MenuPanel.
+
+        private void DrawOuterBorder(Graphics g, JNSDF profile, Rectangle rect)
+        {
+            Rectangle rect3 = rect;
+            System.Drawing.Brush brush6 = new SolidBrush(profile.MenuPanelBackColor3);
+            g.FillRectangle(brush6, rect3);
+
+#region OuterBorder
+            // Draw lines
+
+            LinearGradientBrush waterBrush = new LinearGradientBrush(rect, profile.OuterBorder, profile.OuterBorderGradient, LinearGradientMode.Vertical);
+            Pen waterPen = new Pen(waterBrush);
+
+            // Top line from the left hand side. (See line order.)
+            g.DrawLine(waterPen, rect.X + 1, rect.Y, rect.Right - 2, rect.Y);
+            // Left line from the top. 
+            g.DrawLine(waterPen, rect.X, rect.Y + 1, rect.X, rect.Bottom - 2);
+            // Bottom line
+            g.DrawLine(waterPen, rect.X + 1, rect.Bottom - 1, rect.Right - 2, rect.Bottom - 1);
+            // Right line;
+            g.DrawLine(waterPen, rect.Right - 1, rect.Bottom - 2, rect.Right - 1, rect.Y + 2);
+
+            waterPen.Dispose();
+            waterBrush.Dispose();
+            #endregion
+        }
+
+        private void OnPaintByOffice2010(Graphics g, JNSDF profile)
+        {
+#region Outer Border
+            // Left top - Top line - Right top
+            // Left side                   Right side
+            // Left bottom - Bottom line  - Right bottom
+
+            // Info
+            // X, Y starts at the left-top
+            // Width - X Width and Y is an int for the width of the rect.
+
+            SmoothingMode mode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            // Draw graphics path
+            Color outerLineColor = profile.tab2010QuickAccessBorbder;
+            Pen pen1 = new Pen(outerLineColor);
+            // Inner border
+            Rectangle rect = this.ClientRectangle;
+            rect.Height--;
+            rect.Width--;
+            // outer border
+            GraphicsPath outerBorderPath = new GraphicsPath();
+            outerBorderPath.AddArc(rect.X, rect.Y, 4, 4, -180, 90);
+            outerBorderPath.AddLine(rect.X + 2, rect.Y, rect.Right - 3, rect.Y);
+
+            outerBorderPath.AddArc(rect.Right - 5, rect.Y, 4, 4, -90, 90);
+            outerBorderPath.AddLine(rect.Right - 1, rect.Y + 2, rect.Right - 1, rect.Bottom - 3);
+
+            outerBorderPath.AddArc(rect.Right - 5, rect.Bottom - 5, 4, 4, 0, 90);
+            outerBorderPath.AddLine(rect.Right - 3, rect.Bottom - 1, rect.X + 2, rect.Bottom - 1);
+
+            outerBorderPath.AddArc(rect.X, rect.Bottom - 5, 4, 4, 90, 90);
+            outerBorderPath.AddLine(rect.X, rect.Bottom - 3, rect.X, rect.Y + 2);
+
+            Color panelColor = this.ownerMenu != null ? this.ownerMenu.OFBackColor : profile.MenuPanelBackColor2;
+            using (System.Drawing.Brush brush = new SolidBrush(panelColor))
+            {
+                g.FillPath(brush, outerBorderPath);
+            }
+            g.DrawPath(pen1, outerBorderPath);
+
+            pen1.Dispose();
+
+            g.SmoothingMode = mode;
+#endregion
+        }
+        #endregion
+        #endregion
+
+        internal override IList<JNSCO> GetKeyTips(Graphics g, JNSDL textRenderer)
+        {
+            if (this.ParentItem != null)
+            {
+                return this.ParentItem.GetKeyTips(g, textRenderer);
+            }
+
+            IList<JNSCO> result = new List<JNSCO>();
+
+            int number = 1;
+            string totalKeyTipSequence = "";
+            bool isEnded = false;
+            string roman = "IidiiiiviiviiiixiXxixiixiiixivivixviiviiiixixxIidiiiiviiviiiixixxxxxxxxxxxxxixiiixiii";
+
+            foreach (JNSW item in this.ribbon.ribbonLayout.items)
+            {
+                if (this.layoutItems.Contains(item))
+                {
+                    string currentKeyTip;
+                    // Roman
+                    if (!isEnded)
+                    {
+                        currentKeyTip = totalKeyTipSequence + number;
+                    }
+                    else
+                    {
+                        currentKeyTip = totalKeyTipSequence + roman.Substring(number, 1);
+                    }
+
+                    JNSDD keyTipTip = new JNSDD(this.ribbon.Font, this.ribbon.UseCompatibleTextRendering, currentKeyTip, this.MenuControl.VisualStyle, this.MenuControl.colorScheme);
+                    keyTipTip.ImageDrawed = true;
+                    keyTipTip.setByParent = true;
+                    keyTipTip.Enabled = item.ParentAsCommandBase.IsEnabled;
+                    keyTipTip.Show(this.ribbon, PointToScreen(item.GetKeyTipLocation(g, textRenderer, this.ribbon.Font, currentKeyTip)));
+                    JNSCO commandKeyTips = new JNSCO(currentKeyTip, item.ParentAsCommandBase, item, keyTipTip, keyTipTip.Enabled);
+                    result.Add(commandKeyTips);
+                }
+                if (!isEnded && totalKeyTipSequence.Length > 0)
+                {
+                    number--;
+                    if (number <= 0)
+                    {
+                        isEnded = true;
+                    }
+                }
+                else
+                {
+                    number++;
+                }
+                // For more than 9.
+                if (!isEnded && number > 9)
+                {
+                    totalKeyTipSequence = "";
+                    number = 9;
+                }
+            }
+            return result;
+        }
+
+        public override void HandleKeyUp()
+        {
+            if (this.FocusItem == null)
+            {
+                this.SelectNext();
+            }
+        }
+
+        public override void HandleKeyDown()
+        {
+            if (this.FocusItem == null)
+            {
+                this.SelectNext();
+            }
+        }
+
+        public override void HandleKeyLeft()
+        {
+            this.SelectPrevious();
+        }
+
+        public override bool HandleKeyRight(JNSDP.n msg)
+        {
+            this.SelectNext();
+            return false;
+        }
+    }
+}

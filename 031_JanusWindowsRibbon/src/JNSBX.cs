@@ -1,0 +1,186 @@
+using Janus.Windows.Common;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Ribbon.Internal;
+using System.Drawing.Drawing2D;
+using Janus.Windows.UI.Dock;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSBX : JNSW, JNSAM
+	{
+		private JNSBI qaBarOwner;
+
+		public JNSBX(Ribbon ribbon, JNSBI qaBarOwner) : base(null, ribbon, null)
+		{
+            this.nf = ribbon;
+			this.qaBarOwner = qaBarOwner;
+            this.ms = "EmptyItem";
+		}
+
+		public override void Invalidate()
+		{
+			if (this.qaBarOwner != null)
+			{
+				this.qaBarOwner.Invalidate(true);
+			}
+		}
+
+		#region Private Members
+
+		#endregion
+
+		#region Public Members
+
+		#region Properties
+
+		#region Overridden Properties
+
+		public override string DefaultAcction
+		{
+			get
+			{
+                return "QAMenu";
+			}
+		}
+
+		#endregion
+
+		#endregion
+
+		#region DoDefaultAction
+
+		public override void DoDefaultAction()
+		{
+			this.ShowQuickAccessMenu();
+		}
+
+		#endregion
+
+		#region Size calculation methods
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			this.mu = 13;
+		}
+
+		#endregion
+
+		#region ComputeLayout
+
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+            this.ml = new Rectangle(left, top, width, itemHeight); ;
+		}
+
+		#region Painting
+
+		#region OnPaint
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			if (this.mo)
+			{
+				if (Hot || Active)
+				{
+					if (Selected || Pushed)
+					{
+                        JNSBY.c(g, this.ml, colorScheme, true);
+					}
+					else
+					{
+                        JNSBY.e(g, this.ml, colorScheme, true);
+						}
+				}
+				else if (Selected)
+				{
+					JNSBY.d(g, this.ml, colorScheme, true);
+				}
+			}
+
+            Color penColorBlack = mo ? Color.FromArgb(80, Color.White) : Color.FromArgb(80, colorScheme.ca);
+            Color penColorWhite = mo ? colorScheme.bZ : colorScheme.ca;
+
+            Pen penWhite = new Pen(penColorBlack);
+            Pen penBlack = new Pen(penColorWhite);            
+            Rectangle itemRect = this.ml;
+            itemRect.Offset(0, 1);
+            itemRect.Inflate(-1, -1);
+            Rectangle penRectWhite = itemRect;
+
+            int penWidth = itemRect.Width / 2;
+            if (penWidth % 2 == 0) 
+                --penWidth;
+            int penHeightHalf = penWidth / 2 + 1;
+
+            int penTop = itemRect.Top + (itemRect.Height - penHeightHalf - 2) / 2;
+            int penBottomLeft = itemRect.X + (itemRect.Width - penWidth) / 2;
+
+            if (this.a() == VisualStyle.Office2010)
+            {
+                g.DrawLine(penBlack, penBottomLeft - 1, penTop, penBottomLeft + penWidth, penTop);
+
+                using (Pen penBlack2 = new Pen(penColorBlack))
+                    g.DrawLine(penBlack2, penBottomLeft - 1, penTop + 1, penBottomLeft + penWidth, penTop + 1);
+            }
+            else
+            {
+                g.DrawLine(penBlack, penBottomLeft, penTop, penBottomLeft + penWidth - 1, penTop);
+
+                using (Pen penBlack2 = new Pen(penColorBlack))
+                    g.DrawLine(penBlack2, penBottomLeft, penTop + 1, penBottomLeft + penWidth - 1, penTop + 1);
+            }
+
+            penRectWhite.Offset(0, 3);
+            itemRect.Offset(0, 2);
+
+            JNSDJ.a(g, penRectWhite.Width, penRectWhite, 1, penWhite);
+            JNSDJ.a(g, itemRect.Width, itemRect, 1, penBlack);
+
+            penWhite.Dispose();
+            penBlack.Dispose();
+        }
+
+        #endregion
+
+        #endregion
+
+		#endregion //ComputeLayout
+		#region QuickAccess implementation
+
+		public override void OnMouseDown(MouseEventArgs e)
+		{
+			if (this.mo)
+			{
+				if (e.Button == MouseButtons.Left)
+				{
+					this.ShowQuickAccessMenu();
+				}
+			}
+		}
+
+		public void ShowQuickAccessMenu()
+		{
+			if (nf != null)
+			{
+				if (!Active)
+				{
+					this.Active = true;
+                    nf.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Bottom)), this.ml.Size);
+					this.Hot = false;
+					this.Active = false;
+				}
+			}
+		}
+
+		#endregion
+		#endregion
+		#region Explicit Interface Implmentations
+
+		void JNSAM.DropDown(bool selectFirstItem)
+		{
+			this.ShowQuickAccessMenu();
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,111 @@
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCA : JNSBZ
+	{
+		private JNSBI qaBarOwner;
+
+		public JNSCA(DropDownCommand command, JNSAD owner, JNSBI qaBarOwner)
+			: base(command, owner, null)
+		{
+			this.qaBarOwner = qaBarOwner;
+		}
+
+		public override bool UseBitmap
+		{
+			get
+			{
+				if (this.mz.i() && this.mz.a() != null)
+				{
+					return ((JNSW)this).a().a().t();
+				}
+				return (((JNSW)this).a().Ribbon != null && ((JNSW)this).a().Ribbon.t());
+			}
+		}
+
+		public override void Invalidate()
+		{
+			if (this.qaBarOwner != null)
+			{
+				this.qaBarOwner.Invalidate(true);
+			}
+		}
+
+		public override int ArrowWidth
+		{
+			get
+			{
+				return 12;
+			}
+		}
+
+		public override Janus.Windows.Ribbon.CommandSizeStyle SizeStyle
+		{
+			get
+			{
+				return CommandSizeStyle.Small;
+			}
+			set
+			{
+                base.SizeStyle = value;
+			}
+		}
+
+		public override bool ShowText
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+                base.ShowText = value;
+			}
+		}
+
+		public override Size SmallItemSize
+		{
+			get
+			{
+				return new Size(16, 16);
+			}
+		}
+
+		public override void DropDown(bool selectFirstItem)
+		{
+			if (!this.canDropDown)
+			{
+				return;
+			}
+			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
+			if (dropDown.c())
+			{
+				JNSAD owner = ((JNSW)this).a().ParentControl as JNSAD;
+				if (owner == null && ((JNSW)this).a() is Ribbon)
+				{
+					owner = (Ribbon)((JNSW)this).a();
+				}
+				JNSAI pop = new JNSAI(owner, dropDown.Commands, this, dropDown);
+				pop.qv = selectFirstItem;
+				this.DroppedDown = true;
+				this.canDropDown = false;
+				pop.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Y)));
+				this.canDropDown = true;
+				this.DroppedDown = false;
+			}
+		}
+
+		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		{
+			if (keyTip.Length == 1)
+			{
+				keyTip = (global::a.bpk("ᓀ"));
+			}
+			int keyTipWidth = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
+			int keyTipY = this.ml.Bottom - 10;
+			return this.qaBarOwner.PointToScreen(this, new Point(keyTipX, keyTipY));
+		}
+	}
+}

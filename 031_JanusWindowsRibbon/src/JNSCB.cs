@@ -1,0 +1,92 @@
+using System.Drawing;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCB : JNSX
+	{
+		private JNSBI qaBarOwner;
+
+		public JNSCB(ButtonCommand command, JNSAD owner, JNSBI qaBarOwner)
+			: base(command, owner, null)
+		{
+			this.qaBarOwner = qaBarOwner;
+		}
+
+		public override bool UseBitmap
+		{
+			get
+			{
+				if (this.mz.i() && this.mz.a() != null)
+				{
+					return ((JNSW)this).a().a().t();
+				}
+				return (((JNSW)this).a().Ribbon != null && ((JNSW)this).a().Ribbon.t());
+			}
+		}
+
+		public override Janus.Windows.Ribbon.CommandSizeStyle SizeStyle
+		{
+			get
+			{
+				return CommandSizeStyle.Small;
+			}
+			set
+			{
+                base.SizeStyle = value;
+			}
+		}
+
+		public override bool ShowText
+		{
+			get
+			{
+				return false;
+			}
+			set
+			{
+                base.ShowText = value;
+			}
+		}
+
+		public override Size SmallItemSize
+		{
+			get
+			{
+				return new Size(16, 16);
+			}
+		}
+
+		public override void Invalidate()
+		{
+			if (this.qaBarOwner != null)
+			{
+				this.qaBarOwner.Invalidate(true);
+			}
+		}
+
+		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		{
+			if (keyTip.Length == 1)
+			{
+				keyTip = (global::a.bpk("ᓀ"));
+			}
+			int keyTipWidth = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
+			int keyTipX = this.ml.X + (this.ml.Width - keyTipWidth) / 2;
+			int keyTipY = this.ml.Bottom - 10;
+			if (this.mn)
+			{
+				return this.qaBarOwner.PointToScreen(this, new Point(keyTipX, keyTipY));
+			}
+			return new Point(keyTipX, keyTipY);
+		}
+
+		internal Ribbon GetRibbon()
+		{
+			if (((JNSW)this).a() != null)
+			{
+				return ((JNSW)this).a().Ribbon;
+			}
+			return null;
+		}
+	}
+}

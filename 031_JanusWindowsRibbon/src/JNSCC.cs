@@ -1,0 +1,107 @@
+using System.Collections;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCC : NativeWindow
+	{
+		private static ArrayList instances;
+
+		private MdiClient mdiClient;
+		private bool handleCreated;
+
+		internal static void Attach(MdiClient client)
+		{
+			if (JNSCC.instances == null)
+			{
+				JNSCC.instances = new ArrayList();
+			}
+			foreach (JNSCC f in JNSCC.instances)
+			{
+				if (f.mdiClient == client)
+				{
+					return;
+				}
+			}
+			JNSCC window = new JNSCC(client, true, false);
+			JNSCC.instances.Add(window);
+		}
+
+		internal static void Detach(MdiClient client)
+		{
+			if (JNSCC.instances == null || client == null)
+			{
+				return;
+			}
+			JNSCC f = null;
+			foreach (JNSCC g in JNSCC.instances)
+			{
+				if (g.mdiClient == client)
+				{
+					f = g;
+					break;
+				}
+			}
+			if (f != null)
+			{
+				f.Dispose();
+				JNSCC.instances.Remove(f);
+			}
+		}
+
+		private JNSCC(MdiClient ctl, bool menu, bool tabs)
+		{
+			this.mdiClient = ctl;
+			if (ctl.Visible)
+			{
+				AssignHandle(ctl.Handle);
+			}
+			ctl.VisibleChanged += new EventHandler(OnClientVisibleChanged);
+			ctl.HandleDestroyed += new EventHandler(OnClientHandleDestroyed);
+			ctl.HandleCreated += new EventHandler(OnClientHandleCreated);
+		}
+
+		private void OnClientVisibleChanged(object sender, EventArgs e)
+		{
+			if (this.mdiClient != null && this.mdiClient.Visible && !this.handleCreated)
+			{
+				AssignHandle(this.mdiClient.Handle);
+			}
+		}
+
+		private void OnClientHandleDestroyed(object sender, EventArgs e)
+		{
+			ReleaseHandle();
+			this.handleCreated = false;
+		}
+
+		private void OnClientHandleCreated(object sender, EventArgs e)
+		{
+			AssignHandle(this.mdiClient.Handle);
+			this.handleCreated = true;
+		}
+
+		internal void Dispose()
+		{
+			ReleaseHandle();
+			this.mdiClient.VisibleChanged -= new EventHandler(OnClientVisibleChanged);
+			this.mdiClient.HandleCreated -= new EventHandler(OnClientHandleCreated);
+			this.mdiClient.HandleDestroyed -= new EventHandler(OnClientHandleDestroyed);
+			this.mdiClient = null;
+		}
+
+		[
+		SecurityPermission(SecurityAction.LinkDemand, UnmanagedCode=true)]
+		protected override void WndProc(ref Message m)
+		{
+			if (m.Msg == 560 || m.Msg == 0x234)
+			{
+				m.Result = IntPtr.Zero;
+				return;
+			}
+			base.WndProc(ref m);
+		}
+	}
+}

@@ -1,0 +1,275 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCD
+	{
+		private Janus.Windows.Ribbon.JNSV maximizeButton;
+		private Janus.Windows.Ribbon.JNSV minimizeButton;
+		private Janus.Windows.Ribbon.JNSV closeButton;
+		private Janus.Windows.Ribbon.JNSV hotButton;
+
+		private Ribbon ribbon;
+		private Rectangle bounds;
+
+		public JNSCD(Ribbon ribbon)
+		{
+			this.ribbon = ribbon;
+			this.maximizeButton = new JNSV(ribbon);
+			this.minimizeButton = new JNSV(ribbon);
+			this.closeButton = new JNSV(ribbon);
+		}
+
+		internal AccessibleObject GetMaximizeAccessibilityObject()
+		{
+			if (this.maximizeButton != null)
+			{
+				return this.maximizeButton.AccessibilityObject;
+			}
+			return null;
+		}
+
+		internal AccessibleObject GetMinimizeAccessibilityObject()
+		{
+			if (this.minimizeButton != null)
+			{
+				return this.minimizeButton.AccessibilityObject;
+			}
+			return null;
+		}
+
+		internal AccessibleObject GetCloseAccessibilityObject()
+		{
+			if (this.closeButton != null)
+			{
+				return this.closeButton.AccessibilityObject;
+			}
+			return null;
+		}
+
+		public Janus.Windows.Ribbon.JNSV GetHotButton()
+		{
+			return this.hotButton;
+		}
+
+		public void SetHotButton(Janus.Windows.Ribbon.JNSV value)
+		{
+			if (this.hotButton != value)
+			{
+				if (this.hotButton != null)
+				{
+					this.hotButton.Hot = false;
+				}
+				this.hotButton = value;
+				if (this.hotButton != null)
+				{
+					this.hotButton.Hot = true;
+				}
+				this.ribbon.Invalidate(this.bounds);
+				if (this.ribbon.t())
+				{
+					this.ribbon.g(true);
+				}
+			}
+		}
+
+		public bool ProcessMouseUp(MouseEventArgs e)
+		{
+			if (this.maximizeButton.Pushed)
+			{
+				this.maximizeButton.Pushed = false;
+				if (this.maximizeButton.ml.Contains(e.X, e.Y))
+				{
+					this.ribbon.aG();
+					return true;
+				}
+			}
+			if (this.minimizeButton.Pushed)
+			{
+				this.minimizeButton.Pushed = false;
+				if (this.minimizeButton.ml.Contains(e.X, e.Y))
+				{
+					this.ribbon.aH();
+					return true;
+				}
+			}
+			if (this.closeButton.Pushed)
+			{
+				this.closeButton.Pushed = false;
+				if (this.closeButton.ml.Contains(e.X, e.Y))
+				{
+					this.ribbon.aF();
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public bool ProcessMouseDown(MouseEventArgs e)
+		{
+			if (this.bounds.Contains(e.X, e.Y) && e.Button == MouseButtons.Left)
+			{
+				JNSV rbButton = this.HitTest(e.X, e.Y);
+				if (rbButton != null && rbButton.mo)
+				{
+					rbButton.Pushed = true;
+					this.ribbon.Invalidate(this.bounds);
+					return true;
+				}
+			}
+			return false;
+		}
+
+		public string GetToolTipText()
+		{
+			if (this.GetHotButton() == null)
+			{
+				return (global::a.bpk(""));
+			}
+            if (this.GetHotButton() == this.minimizeButton)
+            {
+                return ribbon.BuiltInTexts[RibbonBuiltInText.Minimize];
+            }
+            else if (this.GetHotButton() == this.closeButton)
+            {
+                return ribbon.BuiltInTexts[RibbonBuiltInText.Close];
+            }
+            else if (this.GetHotButton() == this.maximizeButton)
+            {
+                return ribbon.BuiltInTexts[RibbonBuiltInText.Restore];
+            }
+            return (global::a.bpk(""));
+		}
+
+		public bool ProcessMouseMove(Point location)
+		{
+			if (this.bounds.Contains(location.X, location.Y))
+			{
+				Janus.Windows.Ribbon.JNSV btn = this.HitTest(location.X, location.Y);
+				if (btn != null && !btn.mo)
+				{
+					btn = null;
+				}
+
+				this.SetHotButton(btn);
+				return btn != null;
+			}
+
+			this.SetHotButton(null);
+
+			return false;
+		}
+
+		public Janus.Windows.Ribbon.JNSV HitTest(int x, int y)
+		{
+			Rectangle r = this.maximizeButton.ml;
+			r.Inflate(1, 1);
+			if (r.Contains(x, y))
+			{
+				return this.maximizeButton;
+			}
+			r = this.closeButton.ml;
+			r.Inflate(1, 1);
+			if (r.Contains(x, y))
+			{
+				return this.closeButton;
+			}
+			r = this.minimizeButton.ml;
+			r.Inflate(1, 1);
+			if (r.Contains(x, y))
+			{
+				return this.minimizeButton;
+			}
+
+			return null;
+		}
+
+		public void Layout(Rectangle location, int minXToStartAt)
+		{
+			int y = location.Y;
+			int x = location.X;
+			int buttonWidth = location.Width / 3;
+			if (x < minXToStartAt)
+			{
+				x = minXToStartAt;
+			}
+			this.bounds = new Rectangle(x, y, location.Width, location.Height);
+			this.minimizeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			x += buttonWidth;
+			this.maximizeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			x += buttonWidth;
+			this.closeButton.ml = new Rectangle(x, y, buttonWidth, buttonWidth);
+			if (this.ribbon.aD() != null)
+			{
+				if (!this.ribbon.aD().ControlBox)
+				{
+					this.closeButton.mo = false;
+					this.maximizeButton.mo = false;
+					this.minimizeButton.mo = false;
+				}
+				else
+				{
+					this.closeButton.mo = true;
+					if (!this.ribbon.aD().MinimizeBox)
+					{
+						this.minimizeButton.mo = false;
+					}
+					else
+					{
+						this.minimizeButton.mo = true;
+					}
+					if (!this.ribbon.aD().MaximizeBox)
+					{
+						this.maximizeButton.mo = false;
+					}
+					else
+					{
+						this.maximizeButton.mo = true;
+					}
+				}
+			}
+		}
+
+		internal void Paint(Graphics g)
+		{
+			// Minimize.
+			PaintButtonBackground(g, this.minimizeButton);
+			JNSBY.b(g, this.minimizeButton.ml, this.ribbon.bes, true, this.minimizeButton.Hot, this.minimizeButton.Pushed, this.minimizeButton.mo);
+			// Maximize\restore.
+			PaintButtonBackground(g, this.maximizeButton);
+			JNSBY.b(g, this.maximizeButton.ml, this.ribbon.bes, true, this.maximizeButton.Hot, this.maximizeButton.Pushed);
+			// Close.
+			PaintButtonBackground(g, this.closeButton);
+			JNSBY.f(g, this.closeButton.ml, this.ribbon.bes, true, this.closeButton.Hot, this.closeButton.Pushed);
+		}
+
+		internal void PaintButtonGlyphs(Graphics g)
+		{
+			// Minimize.
+			PaintButtonBackground(g, this.minimizeButton);
+			JNSBY.a(g, Rectangle.Inflate(this.minimizeButton.ml, -2, -2), this.ribbon.bes, true, false, false, this.minimizeButton.mo);
+			// Maximize\restore.
+			PaintButtonBackground(g, this.maximizeButton);
+			JNSBY.a(g, Rectangle.Inflate(this.maximizeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+			// Close.
+			PaintButtonBackground(g, this.closeButton);
+			JNSBY.e(g, Rectangle.Inflate(this.closeButton.ml, -2, -2), this.ribbon.bes, true, false, false);
+		}
+
+		private void PaintButtonBackground(Graphics g, JNSV btn)
+		{
+			if (btn.Hot)
+			{
+				if (btn.Pushed)
+				{
+					JNSBY.a(g, btn.ml, this.ribbon.bes, true);
+				}
+				else
+				{
+					JNSBY.e(g, btn.ml, this.ribbon.bes, true);
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,34 @@
+using System.Collections;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCG : IComparer
+	{
+		internal JNSCG()
+		{
+		}
+
+		public int Compare(object x, object y)
+		{
+			if (x == null || y == null || x == y)
+			{
+				return 0;
+			}
+			RibbonContextualTab left = (RibbonContextualTab)x;
+			RibbonContextualTab right = (RibbonContextualTab)y;
+			int num = left.MergeOrder;
+			num = num.CompareTo(right.MergeOrder);
+			if (num == 0)
+			{
+				bool leftIsContextual = left.e();
+				bool rightIsContextual = right.e();
+				num = leftIsContextual.CompareTo(rightIsContextual);
+				if (num == 0)
+				{
+					num = left.c().CompareTo(right.c());
+				}
+			}
+			return num;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCI : IComparer
+	{
+		internal JNSCI()
+		{
+		}
+
+		public int Compare(object x, object y)
+		{
+			if (x == null || y == null || x == y)
+			{
+				return 0;
+			}
+			RibbonTab left = (RibbonTab)x;
+			RibbonTab right = (RibbonTab)y;
+			int num = left.e();
+			num = num.CompareTo(right.e());
+			if (num == 0)
+			{
+				num = left.Index.CompareTo(right.Index);
+			}
+			return num;
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Collections;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSCJ : IComparer
+	{
+		internal JNSCJ()
+		{
+		}
+
+		public int Compare(object x, object y)
+		{
+			if (x == null || y == null || x == y)
+			{
+				return 0;
+			}
+			RibbonContextualTab left = (RibbonContextualTab)x;
+			RibbonContextualTab right = (RibbonContextualTab)y;
+			int num = left.g();
+			num = num.CompareTo(right.g());
+			if (num == 0)
+			{
+				num = left.c().CompareTo(right.c());
+			}
+			return num;
+		}
+	}
+}

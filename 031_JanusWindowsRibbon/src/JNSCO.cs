@@ -1,0 +1,74 @@
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSCO
+    {
+        private string keyTip;
+        private object command;
+        private JNSDD toolTip;
+        private bool isEnabled;
+        private JNSW layoutItem;
+
+        public JNSCO(string keyTip, object command, JNSW layoutItem, JNSDD toolTip, bool enabled)
+        {
+            this.keyTip = keyTip;
+            this.command = command;
+            this.toolTip = toolTip;
+            this.isEnabled = enabled;
+            this.layoutItem = layoutItem;
+        }
+
+        public void ReleaseToolTip()
+        {
+            if (this.toolTip != null)
+            {
+                this.toolTip.DestroyTooltip();
+            }
+        }
+
+        public bool IsEnabled
+        {
+            get
+            {
+                return this.isEnabled;
+            }
+        }
+
+        public string KeyTip
+        {
+            get
+            {
+                return this.keyTip;
+            }
+            set
+            {
+                this.keyTip = value;
+            }
+        }
+
+        public object Command
+        {
+            get
+            {
+                return this.command;
+            }
+        }
+
+        public JNSW LayoutItem
+        {
+            get
+            {
+                return this.layoutItem;
+            }
+        }
+
+        public JNSDD ToolTip
+        {
+            get
+            {
+                return this.toolTip;
+            }
+        }
+    }
+}

@@ -1,0 +1,273 @@
+using Janus.Windows.UI.CommandBars;
+
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSCP : JNSW
+    {
+        #region Fields
+
+        /// <summary>
+        /// Representa el rectángulo para el texto del comando.
+        /// </summary>
+        internal Rectangle textBounds;
+
+        private RibbonContextualTab contextualTab;
+
+        /// <summary>
+        /// Indica si la fila está o no marcada.
+        /// </summary>
+        internal bool Checked = false;
+
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Construye un nuevo objeto de elemento de comando.
+        /// </summary>
+        /// <param name="tab">Comando referenciado.</param>
+        /// <param name="owner">Propietario del <see cref="JNSCP"/>.</param>
+        public JNSCP(RibbonContextualTab tab,JNSAD owner)
+            : base(null, owner,null)
+        {
+            this.contextualTab = tab;
+            this._Ribbon = owner.Ribbon;
+        }
+
+        #endregion
+
+        #region Propiedades
+      
+        /// <summary>
+        /// Obtiene la pestaña contextual.
+        /// </summary>
+        public RibbonContextualTab ContextualTab
+        {
+            get
+            {
+                return this.contextualTab;
+            }
+        }
+        public override AccessibleStates AccessibleState
+        {
+            get
+            {
+                return AccessibleStates.None;
+            }
+        }
+        #endregion
+
+        #region Métodos
+
+        /// <summary>
+        /// Calcula el ancho total de la parte relacionada con la pestaña de ficha contextual del elemento cuando son los elementos completos que se muestran.
+        /// </summary>
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
+        {
+            Font textFont = font;
+            bool setbold = false;
+            if (this.VisualStyle == VisualStyle.Office2010 && !textFont.Bold)
+            {
+                
+                textFont = new Font(font, FontStyle.Bold);
+                setbold = true;
+            }
+            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Layout.GetImageList (Layout),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.itemWidth = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
+            if (this.imageDrawn)
+            {
+                this.itemWidth += Layout.SmallImageSize.Width + 4;
+            }
+            //añadimos de manera provisional unos pixeles
+            this.itemWidth += 6;
+            this.AssignItemWidth(itemWidth);
+            if (setbold==true)
+            {
+                textFont.Dispose();
+            }
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+
+            int iconWidth = 0;
+            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Layout.GetImageList(Layout), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+
+            if (this.imageDrawn)
+            {
+                this.imageRectangle = new Rectangle(left + 4, top + (itemHeight - 5 - Layout.SmallImageSize.Height) / 2 + 5, Layout.SmallImageSize.Width, Layout.SmallImageSize.Height);
+                iconWidth += Layout.SmallImageSize.Width + 4;
+            }
+            else
+            {
+                this.imageRectangle = Rectangle.Empty;
+            }
+
+            this.textBounds = new Rectangle(left + iconWidth, top + 5, this.visibleRectangle.Width - iconWidth, itemHeight - 5);
+        }
+
+        /// <summary>
+        /// Dibuja el <see cref="JNSCP"/>.
+        /// </summary>
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            Font textFont = font;
+            bool setbold = false;
+            if (this.VisualStyle == VisualStyle.Office2010 && !textFont.Bold)
+            {
+
+                setbold = true;
+                textFont = new Font(font, FontStyle.Bold);
+            }
+            textRenderer.a(StringAlignment.Center);
+            if (this.imageDrawn && !this._Ribbon.isContextualTabInvisible)
+            {
+                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Layout.GetImageList(Layout), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+            }
+                Ribbon ActTab = this.ContextualTab.yc;
+                if (this.ContextualTab.e())
+                {
+                    ActTab = this.ContextualTab.b();
+                }
+                if (ActTab != null && ActTab.t() && ActTab.u() && this.VisualStyle == VisualStyle.Office2007)
+                {
+                    JNSDJ.a(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
+                    if (this.VisualStyle == VisualStyle.Office2007)
+                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme.aB);
+                    else
+                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme);
+                }
+                else
+                {
+                    if (this.VisualStyle == VisualStyle.Office2007)
+                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme.dH);
+                    else
+                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme);
+                    if (this._Ribbon.t())
+                    {
+                        JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
+                        traslucent_holoPen_VistaGlass_Softkey_Mask.a(StringTrimming.EllipsisCharacter);
+                        traslucent_holoPen_VistaGlass_Softkey_Mask.a(g, this.ContextualTab.Text, this.textBounds, textFont, foreColor);
+                    }
+                    else
+                    {
+                        textRenderer.a(StringTrimming.EllipsisCharacter);
+                        textRenderer.a(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
+                    }
+                }
+                if (this.imageDrawn && this._Ribbon.isContextualTabInvisible)
+                {
+                    //la ribbon está minimizada o la ficha contextual no se muestra
+                    Image im = this.ContextualTab.Image;
+                    if (this.ContextualTab.Icon != null)
+                        im = this.ContextualTab.Icon.ToBitmap();
+
+
+                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Layout.GetImageList(Layout), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+
+                }
+                if(setbold==true)
+                    textFont.Dispose();
+            
+        }
+
+        private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
+        {
+            if (this._Ribbon.t())
+                themeColor = Color.FromArgb(254, themeColor);
+            Rectangle colorTabArea = new Rectangle(visibleBounds.X, visibleBounds.Y + 1, visibleBounds.Width, 4);
+            using (System.Drawing.Brush brush = new SolidBrush(themeColor))
+            {
+                g.FillRectangle(brush, colorTabArea);
+            }
+            Rectangle fillRectangle = new Rectangle(visibleBounds.X +1, visibleBounds.Y +1 + 4,
+                visibleBounds.Width - 2, visibleBounds.Height - 5 + this._Ribbon.activeTabHeightOffset - 5);
+            if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
+            {
+                Color colorTab = JNSDJ.a (themeColor, Color.White, 0.75F);
+                using (LinearGradientBrush linearBrush = new LinearGradientBrush(fillRectangle,
+                    System.Drawing.Color.FromArgb(170, colorTab),
+                    System.Drawing.Color.FromArgb(5, colorTab),
+                    LinearGradientMode.Vertical))
+                {
+                    Blend blend = new Blend(5);
+                    blend.Positions = new float[] { 0f, 0.5F, 0.51F, 0.8f, 1f };
+                    blend.Factors = new float[] { 0f, 0.33F, 0.36F, 0.9f, 1f };
+                    linearBrush.Blend = blend;
+                    g.FillRectangle(linearBrush, fillRectangle);
+                    linearBrush.Dispose();
+                    //BORDES LATERALES
+                    fillRectangle = new Rectangle(visibleBounds.X , visibleBounds.Y ,
+                visibleBounds.Width , visibleBounds.Height +this._Ribbon.activeTabHeightOffset);
+                    using (LinearGradientBrush linearBrush2 = new LinearGradientBrush(fillRectangle,
+                        themeColor,
+                        System.Drawing.Color.FromArgb(20, themeColor),
+                        LinearGradientMode.Vertical))
+                    {
+                        blend = new Blend(5);
+                        blend.Positions = new float[] { 0f, 0.5F, 0.51F, 0.8f, 1f };
+                        blend.Factors = new float[] { 0f, 0.15F, 0.2f, 0.8f, 1f };
+                        linearBrush2.Blend = blend;
+                        using (Pen pen = new Pen(linearBrush2))
+                        {
+                                g.DrawLine(pen, fillRectangle.X, visibleBounds.Y + 1, fillRectangle.X, visibleBounds.Bottom - 1);
+                                g.DrawLine(pen, fillRectangle.Right - 1, visibleBounds.Y + 1, fillRectangle.Right - 1, visibleBounds.Bottom - 1);
+                            pen.Dispose();
+                        }
+                        linearBrush2.Dispose();
+
+                        Brush whitener = new LinearGradientBrush(fillRectangle,
+                    Color.FromArgb(200, Color.White),
+                    Color.FromArgb(10, Color.White),
+                    LinearGradientMode.Vertical);
+                        Pen whitenerPen = new Pen(whitener);
+                            g.DrawLine(whitenerPen, fillRectangle.X - 1, visibleBounds.Y + 1, fillRectangle.X - 1, visibleBounds.Bottom - 1);
+                            g.DrawLine(whitenerPen, fillRectangle.Right, visibleBounds.Y + 1, fillRectangle.Right, visibleBounds.Bottom - 1);
+                        whitenerPen.Dispose();
+                        whitener.Dispose();
+                    }
+                    
+                }
+            }
+        }
+
+        private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, Color shadowColor)
+        {
+            if (visibleBounds.Width <= 0 || visibleBounds.Height <= 0)
+                return;
+            LinearGradientBrush topGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(192, JNSDJ.c(themeColor, 1f)), LinearGradientMode.Vertical);
+            Blend blend = new Blend();
+            blend.Positions = new float[] { 0f, 0.25F, 0.75F, 1f };
+            blend.Factors = new float[] { 0f, 0.1F, 0.3F, 1f };
+            topGrad.Blend = blend;
+            g.FillRectangle(topGrad, visibleBounds);
+            topGrad.Dispose();
+ 
+            LinearGradientBrush bottomGrad = new LinearGradientBrush(Rectangle.Inflate(visibleBounds, 1, 0),
+               Color.FromArgb(62, themeColor),
+               Color.FromArgb(255, themeColor),
+               LinearGradientMode.Horizontal);
+            bottomGrad.SetSigmaBellShape(0.5F);
+            Pen pen = new Pen(bottomGrad);
+            g.DrawLine(pen,
+                visibleBounds.X, visibleBounds.Bottom - 1, visibleBounds.Right - 1, visibleBounds.Bottom - 1);
+            pen.Dispose();
+            bottomGrad.Dispose();
+ 
+            //borders
+            LinearGradientBrush borderGrad = new LinearGradientBrush(visibleBounds, Color.Transparent, Color.FromArgb(127, shadowColor), LinearGradientMode.Vertical);
+            pen = new Pen(borderGrad);
+            g.DrawLine(pen, visibleBounds.X, visibleBounds.Y, visibleBounds.X, visibleBounds.Bottom);
+            g.DrawLine(pen, visibleBounds.Right - 1, visibleBounds.Y, visibleBounds.Right - 1, visibleBounds.Bottom);
+            pen.Dispose();
+            borderGrad.Dispose();
+ 
+        }
+        #endregion
+    }
+}

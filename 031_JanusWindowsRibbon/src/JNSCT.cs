@@ -1,0 +1,244 @@
+using Janus.Windows.UI.CommandBars;
+
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSCT : BRARORA
+    {
+        #region Fields
+        /// <summary>
+        /// Represents the text width.
+        /// </summary>
+        private int textWidth;
+
+        /// <summary>
+        /// Indicates whether the image background is painted.
+        /// </summary>
+        private bool drawImageMenuBackground;
+        #endregion
+
+        #region Constructors
+
+        /// <summary>
+        /// Constructs a new instance of <see cref="JNSCT"/>.
+        /// </summary>
+        /// <param name="command"></param>
+        /// <param name="owner"></param>
+        /// <param name="drawImageMenuBackground"></param>
+        public JNSCT(ContainerControlCommand command, JNSAD owner,
+            bool drawImageMenuBackground): base(command, owner, null)
+        {
+            this.drawImageMenuBackground = drawImageMenuBackground;
+        }
+
+        #endregion
+
+        public override CommandType CommandType
+        {
+            get
+            {
+                return CommandType.ContainerControl;
+            }
+        }
+
+        #region Properties
+
+        /// <summary>
+        /// Obtiene el comando del elemento.
+        /// </summary>
+        public new ButtonCommand Command
+        {
+            get
+            {
+                return this.cm as ButtonCommand;
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+        {            
+                // compute the location
+                return new Point(this.visibleRectangle.X + 12, this.visibleRectangle.Bottom - 12);
+        }
+
+        /// <summary>
+        /// Calculates the total width of the item when showing the full items.
+        /// </summary>
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            if (this.Control != null)
+            {
+                int iImageAndMargin;
+                iImageAndMargin = this.Layout.SmallImageSize.Width + 8;
+
+                this.imageDrawn = JNSDJ.hasImage(this.cm as ButtonCommand, CommandSizeStyle.Small, this.Layout.GetImageList(this.Layout), this.Layout.GetLargeImageList(this.Layout));
+
+                textRenderer.a(false);
+                this.textWidth = 0;
+                if (this.ShowImage && base.Command.Text.Length > 0)
+                {
+                    this.textWidth = (int)textRenderer.a(g, base.Command.Text, base.Command.ForegroundStyle, font, 0, 0).Width + 1 * 2;
+                    this.textDrawn = true;
+                }
+                else
+                {
+                    this.textDrawn = false;
+                }
+
+                int textBoxWidth = 0;
+                if (base.Command != null)
+                {
+                    textBoxWidth = base.Command.ControlWidth;
+                    if (this.textDrawn)
+                    {
+                        textBoxWidth += (3) * 2;
+                    }
+                }
+                this.itemWidth = iImageAndMargin + this.textWidth + textBoxWidth;
+            }
+
+            base.AssignItemWidth(this.itemWidth);
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            if (this.Control != null)
+            {
+                Size sz = this.Layout.SmallImageSize;
+                int iImageAndMargin = sz.Width + 8;
+
+                // si se muestra
+                this.imageRectangle = new Rectangle(left + 4, top + 4, sz.Width, sz.Height);
+
+                if (this.textDrawn)
+                {
+                    this.textRectangle = new Rectangle(left + iImageAndMargin + 7, top,
+                        this.textWidth, itemHeight);
+                }
+
+                if (this.Control != null)
+                {
+                    Rectangle boundsTextBox = new Rectangle(left + width - base.Command.ControlWidth - 1 * 2,
+                        top + (itemHeight - this.Control.Height) / 2,
+                        base.Command.ControlWidth, this.Control.Height);
+                    this.Control.Bounds = boundsTextBox;
+                    this.AdjustControl(this.Control);
+                }
+
+                this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+            }
+        }
+
+        internal void RemoveControl()
+        {
+            if (this.Layout != null && this.Layout.ParentControl != null && this.Layout.ParentControl.Controls.Contains(this.Control))
+            {
+                this.Layout.ParentControl.Controls.Remove(this.Control);
+            }
+        }
+
+        internal void AdjustControl(Control control)
+        {
+            if (this.Layout != null && this.Layout.ParentControl != null && !this.Layout.ParentControl.Controls.Contains(control))
+            {
+                this.Layout.ParentControl.Controls.Add(control);
+            }
+        }
+
+        /// <summary>
+        /// Paints the <see cref="JNSCT"/>.
+        /// </summary>
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+            Font font, Color foreColor, Rectangle clipRect)
+        {
+            if (this.Control != null)
+            {
+                this.Control.BringToFront();
+            }
+
+            if (this.drawImageMenuBackground)
+            {
+                // Draws the image rectangle.            
+                using (System.Drawing.Brush brush = new SolidBrush(colorScheme.q))
+                {
+                    g.FillRectangle(brush, this.imageRectangle);
+                }
+            }
+                Pen pen = new Pen(colorScheme.r);
+                if(this.Layout.IsEnabled && this.Hot)
+                    DrawButtonBackground(g, this.visibleRectangle, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
+                        textRenderer.b(StringAlignment.Center);
+                        textRenderer.a(StringAlignment.Near);
+                        textRenderer.a(g, base.Command.Text, this.textRectangle, base.Command.ForegroundStyle, font, 
+                            foreColor, colorScheme.en, this.cm.IsEnabled);
+
+                if (this.Command != null && this.Command.Checked)
+                {
+                    Rectangle checkRect = this.imageRectangle;
+                    checkRect.Inflate(2, 2);
+
+                    DrawCheck(g, checkRect, colorScheme, imageDrawn, foreColor);
+                }
+                        if (this.imageDrawn)
+                        {
+                            // si se muestra
+                            JNSDJ.a(g, this.Command, this.Layout.GetLargeImageList(this.Layout), this.Layout.GetImageList(this.Layout), this.imageRectangle, CommandSizeStyle.Small ,false, colorScheme);
+
+                        }
+
+                
+                pen.Dispose();
+            
+        }
+
+        /// <summary>
+        /// Draws the check.
+        /// </summary>
+        /// <param name="g">The graphics object.</param>
+        /// <param name="rectangle">The target rectangle.</param>
+        /// <param name="colorScheme">The theme color scheme.</param>
+        internal void DrawCheck(Graphics g, Rectangle rectangle, JNSDF colorScheme, bool imageDrawn, Color foreColor)
+        {
+            // Draws the background.
+            SmoothingMode oldMode = g.SmoothingMode;
+            g.SmoothingMode = SmoothingMode.AntiAlias;
+            Color borderSelected = colorScheme.bD;
+            Pen pen = new Pen(borderSelected);
+            GraphicsPath path = new GraphicsPath();
+            path.AddArc(rectangle.X, rectangle.Y, 4, 4, 180, 90);
+            path.AddLine(rectangle.X + 2, rectangle.Y, rectangle.Right - 3, rectangle.Y);
+            path.AddArc(rectangle.Right - 5, rectangle.Y, 4, 4, 270, 90);
+            path.AddLine(rectangle.Right - 1, rectangle.Y + 2, rectangle.Right - 1, rectangle.Bottom - 3);
+            path.AddArc(rectangle.Right - 5, rectangle.Bottom - 5, 4, 4, 0, 90);
+            path.AddLine(rectangle.Right - 3, rectangle.Bottom - 1, rectangle.X + 2, rectangle.Bottom - 1);
+            path.AddArc(rectangle.X, rectangle.Bottom - 5, 4, 4, 90, 90);
+            path.AddLine(rectangle.X, rectangle.Bottom - 3, rectangle.X, rectangle.Y + 2);
+            using (System.Drawing.Brush backFill = new SolidBrush(colorScheme.bE))
+            {
+                g.FillPath(backFill, path);
+            }
+            g.DrawPath(pen, path);
+            pen.Dispose();
+            g.SmoothingMode = oldMode;
+            // Draws a check mark.
+            if (!imageDrawn)
+            {
+                Image check = JNSDJ.GetResourceImage(ImageResourceName.Checked);
+
+                Rectangle checkBounds = this.imageRectangle;
+
+                if (check != null)
+                {
+                    JNSDJ.a(g, check, checkBounds, foreColor);
+                }
+            }
+        }
+        #endregion
+    }
+}

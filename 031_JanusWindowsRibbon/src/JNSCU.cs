@@ -1,0 +1,67 @@
+using Janus.Windows.UI.CommandBars;
+
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+    internal class JNSCU : JNSW
+    {
+        #region Constructors
+
+        /// <summary>
+        /// Constructs a new instance of <see cref="JNSCU"/>.
+        /// </summary>
+        /// <param name="parentControl"></param>
+        public JNSCU(Control parentControl)
+            : base(parentControl)
+        {
+        }
+
+        #endregion
+
+        #region Properties
+
+        /// <summary>
+        /// Represents the role of the <see cref="Control"/>.
+        /// </summary>
+        public override AccessibleRole AccessibleRole
+        {
+            get
+            {
+                if (this.Command != null && this.Command.AccessibleRole != AccessibleRole.Default)
+                {
+                    return this.Command.AccessibleRole;
+                }
+                return AccessibleRole.Separator;
+            }
+        }
+
+        public override CommandType CommandType
+        {
+            get
+            {
+                return CommandType.Separator;
+            }
+        }
+        #endregion
+
+        #region Methods
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+        {
+            this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+        }
+
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
+            Font font, Color foreColor, Rectangle clipRect)
+        {
+            using (Pen pen = new Pen(colorScheme.r))
+            {
+                g.DrawLine(pen, this.visibleRectangle.X, this.visibleRectangle.Top,
+                    this.visibleRectangle.Right - 1, this.visibleRectangle.Top);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,629 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using ButtonStyle=Janus.Windows.Ribbon.ButtonStyle;
+
+namespace Janus.Windows.Ribbon
+{
+	#region Internal classes for command layout engine
+	
+	#region Command group LayoutItem command
+
+	internal class JNSDG : JNSAA, JNSAS
+	{
+		public JNSDG(CommandBase command, JNSAD owner, JNSW layoutItemOwner)
+			: base(command, owner, layoutItemOwner)
+		{
+		}
+
+        private bool drawBorder = true;
+
+		public bool DrawBorder
+		{
+			get { return drawBorder; }
+			set { drawBorder = value; }
+		}
+
+		public override AccessibleRole AccessibleRole
+		{
+			get
+			{
+				if (CommandBase != null && CommandBase.AccessibleRole != AccessibleRole.Default)
+				{
+					return CommandBase.AccessibleRole;
+				}
+
+				return AccessibleRole.Grouping;
+			}
+		}
+
+		public ButtonGroup CommandBase
+		{
+            get
+			{
+				return Command as ButtonGroup;
+			}
+		}
+
+		public override CommandType CommandType
+		{
+			get { return CommandType.ButtonGroup; }
+		}
+
+		public override bool Focusable
+		{
+			get
+			{
+				return false;
+			}
+		}
+
+        private int ButtonGroupDistance
+		{
+			get
+			{
+				if (Style == ButtonStyle.TextOnly)
+				{
+					return 2;
+				}
+
+				return 0;
+			}
+		}
+
+		public int GetFullItemHeight(int maximumHeight)
+		{
+			int maxHeight = CommandBase.SmallItemHeight;
+			int num;
+
+			foreach (JNSW layoutItemBase in CommandLayoutItems)
+			{
+				num = GetFullItemHeight(layoutItemBase, maximumHeight);
+
+				if (num > maxHeight)
+				{
+					maxHeight = num;
+				}
+			}
+
+			return maxHeight;
+		}
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			this.CommandLayoutItems = new List<JNSW>();
+			JNSW layoutItem = null;
+			int minWidth = 4;
+
+			if (VisualStyle == VisualStyle.Office2010)
+			{
+				minWidth = 3;
+
+				if (drawBorder)
+				{
+					minWidth += 6;
+				}
+			}
+
+			foreach (CommandBase command in CommandBase.Commands)
+			{
+				if (command.Visible)
+				{
+					layoutItem = CreateLayoutItem(command);
+					layoutItem.CalculateFullItemWidth(g, textRenderer, font);
+					minWidth += layoutItem.ItemWidth;
+
+					CommandLayoutItems.Add(layoutItem);
+				}
+			}
+
+			if (CommandLayoutItems.Count > 0)
+			{
+				minWidth += (CommandLayoutItems.Count - 1)*ButtonGroupDistance;
+			}
+			else
+			{
+				minWidth += CommandBase.SmallImageSize.Width;
+			}
+
+			ItemWidth = minWidth;
+
+			base.CalculateFullItemWidth(minWidth);
+		}
+
+       	public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
+		{
+			Region = new Rectangle(left, top, width, height);
+
+			int currentLeft = Region.Left;
+
+			if (Style == ButtonStyle.TextOnly)
+			{
+				currentLeft += 2;
+			}
+			else
+			{
+				currentLeft += 3;
+			}
+
+			int currentTop = Region.Top;
+            
+			int mw;
+			foreach (JNSW layoutItem in CommandLayoutItems)
+			{
+				mw = GetFullItemHeight(layoutItem, CommandBase.SmallItemHeight * CommandBase.MaxItemRows);
+				layoutItem.ParentRow = ParentRow;
+				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.GetCalcWidth(), mw);
+				currentLeft += layoutItem.ItemWidth + ButtonGroupDistance;
+			}
+		}
+
+	    bool JNSAS.MoveNext(JNSW selectedItem)
+		{
+			if (selectedItem == null)
+			{
+				return ((JNSAS)this).SelectFirstItem();
+			}
+
+			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) + 1;
+
+			for (int i = selectedIndex; i < CommandLayoutItems.Count; i++)
+			{
+				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MoveNext(this);
+			}
+
+			return false;
+		}       	
+        
+	    bool JNSAS.MovePrevious(JNSW selectedItem)
+		{
+			if (selectedItem == null)
+			{
+				return ((JNSAS)this).SelectLastItem();
+			}
+
+			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) - 1;
+
+			for (int i = selectedIndex; i >= 0; i--)
+			{
+				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MovePrevious(this);
+			}
+
+			return false;
+		}
+
+	    bool JNSAS.MoveRight(JNSW selectedItem)
+		{
+			if (selectedItem == null)
+			{
+				return ((JNSAS)this).SelectFirstItem();
+			}
+
+			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) + 1;
+
+			for (int i = selectedIndex; i < CommandLayoutItems.Count; i++)
+			{
+				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MoveRight(this);
+			}
+
+			return false;
+		}
+
+	    bool JNSAS.MoveLeft(JNSW selectedItem)
+		{
+			if (selectedItem == null)
+			{
+				return ((JNSAS)this).SelectLastItem();
+			}
+
+			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) - 1;
+
+			for (int i = selectedIndex; i >= 0; i--)
+			{
+				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MoveLeft(this);
+			}
+
+			return false;
+		}
+
+	    bool JNSAS.MoveDown(JNSW selectedItem)
+		{
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MoveDown(this);
+			}
+
+			return false;
+		}
+
+	    bool JNSAS.MoveUp(JNSW selectedItem)
+		{
+			if (LayoutItemOwner is JNSAS)
+			{
+				return ((JNSAS)LayoutItemOwner).MoveUp(this);
+			}
+
+			return false;
+		}
+
+	    bool JNSAS.SelectLastItem()
+		{
+			for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
+			{
+				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
+
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					if (layoutItem is JNSAS && (((JNSAS)layoutItem).SelectLastItem()))
+					{
+						return true;
+					}
+
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			return false;
+		}
+	
+		bool JNSAS.SelectFirstItem()
+		{
+			foreach (JNSW layoutItem in CommandLayoutItems)
+			{
+				if (!(layoutItem.CommandBase is SeparatorCommand))
+				{
+					if (layoutItem is JNSAS && (((JNSAS)layoutItem).SelectFirstItem()))
+					{
+						return true;
+					}
+
+					CommandBase.ActiveInputItem = layoutItem;
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+	    void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+		{
+			bool useCompatibleTextRendering = CommandBase.UseCompatibleTextRendering;
+			
+			foreach (JNSW layoutItem in CommandLayoutItems)
+			{
+				if (layoutItem is JNSAS)
+				{
+					((JNSAS)layoutItem).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
+				}
+				else if (layoutItem.CommandBase is JNSC)
+				{
+					JNSC command = (JNSC)layoutItem.CommandBase;
+					
+					if (command.HasKeyTip)
+					{
+						JNSDD keyTipTooltip = new JNSDD(font, useCompatibleTextRendering, command.KeyTip, CommandBase, CommandBase.Ribbon.KeyTipFormat);
+						keyTipTooltip.FocusOnShow = true;
+						keyTipTooltip.ShowFocusRectangle = true;
+						keyTipTooltip.Focused = layoutItem.CommandBase.IsEnabled;
+
+						if (showToolTip)
+						{
+							keyTipTooltip.Show(CommandBase.ParentControl, CommandBase.ParentControl.PointToScreen(
+								layoutItem.GetKeyTipLocation(g, textRenderer, font, command.KeyTip)));
+						}
+
+						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.CommandBase, layoutItem, keyTipTooltip, keyTipTooltip.Focused);
+						keyTips.Add(ki);
+					}
+				}
+			}
+		}
+
+	    CommandBase JNSAS.GetCommandAt(int x, int y)
+		{
+			if (Region.Contains(x, y))
+			{
+				foreach (JNSW layoutItem in CommandLayoutItems)
+				{
+					if (layoutItem.Region.Contains(x, y))
+					{
+						if (layoutItem is JNSAS)
+						{
+							return ((JNSAS)layoutItem).GetCommandAt(x, y);
+						}
+						
+						return layoutItem.CommandBase;
+					}
+				}
+
+				return CommandBase;
+			}
+
+			return null;
+		}
+
+	    JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+		{
+			foreach (JNSW layoutItem in CommandLayoutItems)
+			{
+				if (layoutItem.CommandBase == command)
+				{
+					return layoutItem;
+				}
+
+				if (layoutItem is JNSAS)
+				{
+					JNSW layout = ((JNSAS)layoutItem).GetCommandLayoutItem(command);
+
+					if (layout != null)
+					{
+						return layout;
+					}
+				}
+			}
+
+			return null;
+		}
+
+		void JNSAS.RemoveControls()
+		{
+			if (CommandBase!=null && CommandBase.ParentControl != null)
+			{
+				foreach (JNSW layoutItem in CommandLayoutItems)
+				{
+					if (layoutItem is BRARORA)
+					{
+						Control control = ((BRARORA)layoutItem).Control;
+
+						if (CommandBase.ParentControl.Controls.Contains(control))
+						{
+							CommandBase.ParentControl.Controls.Remove(control);
+						}
+					}
+					else if (layoutItem is JNSAS)
+					{
+						((JNSAS)layoutItem).RemoveControls();
+					}
+				}
+			}
+		}
+
+	    private void PaintItems(Graphics g, JNSDL textRenderer, JNSDF scheme, Font font, Color foreColor, Rectangle clip)
+		{
+			for (int i = 0; i < CommandLayoutItems.Count; i++)
+			{
+				JNSW item = CommandLayoutItems[i];
+				Rectangle intersect = Rectangle.Intersect(clip, item.Region);
+				if (intersect.Width > 0 && intersect.Height > 0)
+				{
+					item.Paint(g, textRenderer, scheme, font, foreColor, clip);
+				}
+			}
+
+			if(DrawBorder)
+			{
+                Rectangle orig = Region;
+				Rectangle border = orig;
+				border.Y -= 1;
+				border.Height += 1;
+
+				Blend blend = new Blend(3);
+				blend.Positions = new float[] { 0, 0.5f, 1 };
+				blend.Factors = new float[] { 0, 1, 0 };
+				LinearGradientBrush brush = new LinearGradientBrush(border, scheme.SeparatorDarkStart, scheme.SeparatorDarkEnd, LinearGradientMode.Vertical);
+				brush.Blend = blend;
+				Pen pen = new Pen(brush);
+				g.DrawLine(pen, orig.Right - 2, orig.Y, orig.Right - 2, orig.Bottom - 1);
+               
+				
+				LinearGradientBrush brush2 = new LinearGradientBrush(border, scheme.SeparatorLightStart, scheme.SeparatorLightEnd, LinearGradientMode.Vertical);
+				blend = new Blend(3);
+				blend.Positions = new float[] { 0, 0.5f, 1 };
+				blend.Factors = new float[] { 0, 0.1f, 1 };
+				brush2.Blend = blend;
+				Pen pen2 = new Pen(brush2);
+				g.DrawLine(pen2, orig.Right - 1, orig.Y, orig.Right - 1, orig.Bottom - 1);
+				g.DrawLine(pen2, orig.Right - 3, orig.Y, orig.Right - 3, orig.Bottom - 1);
+
+				pen2.Dispose();
+				pen.Dispose();
+				brush.Dispose();
+				brush2.Dispose();
+			}
+		}
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			if(VisualStyle == VisualStyle.Office2010)
+			{
+				PaintItems(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+			}
+			else
+			{
+				DrawOutlineOffice(g, colorScheme);
+
+				for (int i = 0; i < CommandLayoutItems.Count; i++)
+				{
+					JNSW layoutItem = CommandLayoutItems[i];
+
+					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.Region);
+					if (intersect.Width > 0 && intersect.Height > 0)
+					{
+						layoutItem.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+					}
+
+					if (i + 1 < CommandLayoutItems.Count)
+					{
+						DrawCommandSeparator(g, layoutItem.Region.Right, colorScheme.ButtonGroupBorder);
+					}
+				}
+			}
+		}
+
+		private void DrawCommandSeparator(Graphics g, int left, Color c)
+		{
+			int top = Region.Top + 1;
+
+			Pen pen = new Pen(Color.FromArgb(30, c));
+			g.DrawLine(pen, left, top, left, Region.Bottom - 2);
+			left++;
+			pen.Dispose();
+
+			pen = new Pen(Color.FromArgb(50, Color.White));
+			g.DrawLine(pen, left, top, left, Region.Bottom - 2);
+			pen.Dispose();
+		}
+
+		private Rectangle DrawOutlineOffice(Graphics g, JNSDF scheme)
+		{
+			Rectangle region = Region;
+			Rectangle region2 = region;
+			region2.Inflate(-1, -1);
+
+			DrawSubBackgroundOffice(g, region2, scheme);
+
+			Color color = scheme.ButtonGroupBorder;
+			Color darkColor = ControlPaint.Dark(color);
+
+			region.Y -= 1;
+			LinearGradientBrush brush = new LinearGradientBrush(region, Color.FromArgb(145, color), Color.FromArgb(50, darkColor), LinearGradientMode.Vertical);
+			region.Y += 1;
+			
+			Pen pen = new Pen(brush);
+			LinearGradientBrush brushS = new LinearGradientBrush(region2, Color.FromArgb(60, Color.White), Color.FromArgb(110, Color.White), LinearGradientMode.Vertical);		
+			Pen penS = new Pen(brushS);
+
+			SmoothingMode mode = g.SmoothingMode;
+			g.SmoothingMode = SmoothingMode.AntiAlias;
+
+			GraphicsPath path = new GraphicsPath();
+			path.AddArc(region.X, region.Y, 4, 4, -180, 90);
+			path.AddLine(region.X + 2, region.Y, region.Right - 3, region.Y);
+			path.AddArc(region.Right - 5, region.Y, 4, 4, -90, 90);
+			path.AddLine(region.Right - 1, region.Y + 2, region.Right - 1, region.Bottom - 3);
+			path.AddArc(region.Right - 5, region.Bottom - 5, 4, 4, 0, 90);
+			path.AddLine(region.Right - 3, region.Bottom - 1, region.X + 2, region.Bottom - 1);
+			path.AddArc(region.X, region.Bottom - 5, 4, 4, 90, 90);
+			path.AddLine(region.X, region.Bottom - 3, region.X, region.Y + 2);
+			g.DrawPath(pen, path);
+
+			region.Inflate(-1, -1);
+			path = new GraphicsPath();
+			path.AddArc(region.X, region.Y, 4, 4, -180, 90);
+			path.AddLine(region.X + 2, region.Y, region.Right - 3, region.Y);
+			path.AddArc(region.Right - 5, region.Y, 4, 4, -90, 90);
+			path.AddLine(region.Right - 1, region.Y + 2, region.Right - 1, region.Bottom - 3);
+			path.AddArc(region.Right - 5, region.Bottom - 5, 4, 4, 0, 90);
+			path.AddLine(region.Right - 3, region.Bottom - 1, region.X + 2, region.Bottom - 1);
+			path.AddArc(region.X, region.Bottom - 5, 4, 4, 90, 90);
+			path.AddLine(region.X, region.Bottom - 3, region.X, region.Y + 2);
+			g.DrawPath(penS, path);
+
+			g.SmoothingMode = mode;
+			brush.Dispose();
+			pen.Dispose();
+			
+			brushS.Dispose();
+			penS.Dispose();
+
+			return region;
+		}
+		
+		private void DrawSubBackgroundOffice(Graphics g, Rectangle rect, JNSDF scheme)
+		{
+			if (rect.Width > 0 && rect.Height > 0)
+			{
+				int subH = (int)Math.Round(rect.Height*.4);
+				Rectangle subR = new Rectangle(rect.X, rect.Y, rect.Width, subH);
+
+				LinearGradientBrush subBrush = new LinearGradientBrush(subR, scheme.ButtonGroupTopStart, scheme.ButtonGroupTopEnd, LinearGradientMode.Vertical);
+				g.FillRectangle(subBrush, subR);
+
+				subBrush.Dispose();
+
+				Rectangle mainR = new Rectangle(rect.X, rect.Y + subH, rect.Width, rect.Height - subH);
+				mainR.Y -= 1;
+				subBrush = new LinearGradientBrush(mainR, scheme.ButtonGroupBottomStart, scheme.ButtonGroupBottomEnd, LinearGradientMode.Vertical);
+				mainR.Y += 1;
+				g.FillRectangle(subBrush, mainR);
+
+				subBrush.Dispose();
+			}
+		}
+
+		public override void MoveY(int y)
+		{
+			base.MoveY(y);
+			
+			foreach (JNSW layoutItem in CommandLayoutItems)
+			{
+				layoutItem.MoveY(y);
+			}
+		}
+
+        internal override Janus.Windows.Ribbon.Design.JNSE GetDropInfo(Point point, CommandBase command)
+		{
+			if (CommandLayoutItems.Count == 0)
+			{
+				Janus.Windows.Ribbon.Design.JNSE d = new Janus.Windows.Ribbon.Design.JNSE();
+				d.Index = 0;
+				d.Bounds = Region;
+
+				return d;
+			}
+
+			return null;
+		}
+	}
+	
+	#endregion
+	
+	#endregion
+}

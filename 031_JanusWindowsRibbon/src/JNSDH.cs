@@ -1,0 +1,685 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Drawing;
+using System.Windows.Forms;
+#if DEBUG
+#endif
+using Janus.Windows.Ribbon.Design;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.Ribbon
+{
+    /// <exclude/>
+    internal class JNSDH : JNSAA, JNSAS
+    {
+        private IList<JNSDK> mColumns;
+
+		#region Constructors
+
+        public JNSDH(CommandBox command, Janus.Windows.Ribbon.JNSAD owner, JNSW layoutItemOwner)
+            : base(command, owner, layoutItemOwner)
+        {
+            
+        }
+
+		#endregion
+
+        #region Property
+
+        new public CommandBox Command
+        {
+            get { return base.Command as CommandBox; }            
+        }
+
+        public override AccessibleRole AccessibleRole
+        {
+            get
+            {
+                if (Command != null && Command.AccessibleRole != AccessibleRole.Default)
+                    return Command.AccessibleRole;
+                return AccessibleRole.Grouping;
+            }
+        }
+
+        public override bool Focusable
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        public override CommandType CommandType
+        {
+            get
+            {
+                return CommandType.Box;
+            }
+        }
+        
+        #endregion
+
+        #region Method
+
+        public int GetMinSmallHeight(int height)
+        {
+            if (Command.BoxStyle == BoxStyle.Horizontal)
+            {
+                int h = Command.SmallItemHeight;
+                foreach (JNSW item in this.mItems)
+                {
+                    int max = GetMinSmallHeight(item, height);
+                    if (max > h)
+                        h = max;
+                }
+                return h;
+            }
+            return height;
+        }
+		internal override JNSE GetDropInfo(Point pt, CommandBase command)
+        {
+            if (mItems.Count == 0)
+            {
+                JNSE tgl = new JNSE();
+                tgl.Ruq = ML;
+                tgl.Ref = 0;
+                return tgl;
+            }
+            bool ctrlPressed = Control.ModifierKeys == Keys.Control;
+            foreach (JNSDK col in mColumns)
+            {
+                Rectangle colRect = col.GetBounds();
+                if (Command.BoxStyle == BoxStyle.Vertical)
+                {
+                    if (colRect.X > pt.X || colRect.Right < pt.X)
+                        continue;
+                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                        return null;
+                    if (pt.Y < colRect.Y)
+                    {
+                        JNSE tgl = new JNSE();
+                        JNSW firstItem = col.Items[0];
+                        tgl.Ruq = new Rectangle(colRect.X, firstItem.ML.Y, colRect.Width, firstItem.ML.Height);
+                        tgl.Ref = mItems.IndexOf(firstItem);
+                        return tgl;
+                    }
+                    else
+                    {
+                        JNSW lastItem = col.Items[col.Items.Count - 1];
+                        JNSE tgl = new JNSE();
+                        tgl.Ruq = new Rectangle(colRect.X, lastItem.ML.Y + lastItem.ML.Height, colRect.Width, lastItem.ML.Height);
+                        tgl.Ref = mItems.IndexOf(lastItem);
+                        if (ctrlPressed || !col.Includes(command))
+                            tgl.Ref++;
+                        return tgl;
+                    }
+                }
+                else
+                {
+                    if (colRect.Y > pt.Y || colRect.Bottom < pt.Y)
+                        continue;
+                    if (!ctrlPressed && col.Items.Count == 1 && col.Items[0].GetInternalCommand() == command)
+                            return null;
+                    if (pt.X < colRect.X)
+                    {
+                        JNSE tgl = new JNSE();
+                        JNSW firstItem = col.Items[0];
+                        tgl.Ruq = new Rectangle(firstItem.ML.X, colRect.Y, firstItem.ML.Width, colRect.Height);
+                        tgl.Ref = mItems.IndexOf(firstItem);
+                        return tgl;
+                    }
+                    else
+                    {
+                        JNSW lastItem = col.Layout()[col.Items.Count - 1];
+                        JNSE tgl = new JNSE();
+                        tgl.Ruq = new Rectangle(lastItem.ML.X + lastItem.ML.Width - 10, colRect.Y,
+                            lastItem.ML.Width, colRect.Height);
+                        tgl.Ref = mItems.IndexOf(lastItem);
+                        if (ctrlPressed || !col.Includes(command))
+                            tgl.Ref++;
+                        return tgl;
+                    }
+                }
+            }
+            return null;
+        }
+
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+        {
+            mItems = new List<JNSW>();
+             
+            int maxWidth = 0;
+            int height = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
+            
+            int curHeight = 0;
+            int totalWidth = 0;
+            int curRow = 0;
+            int space = this.Command.ItemsSpace;
+            mColumns = new List<JNSDK>();
+            JNSDK curColumn = null;
+            if (Command.BoxStyle == BoxStyle.Vertical)
+            {
+                foreach (CommandBase command in this.Command.Commands)
+                {
+                    if (command.Visible)
+                    {
+                        // Prepare layout item.
+                        JNSW item = CreateLayoutItem(command);
+                        item.CalculateFullItemWidth(g, textRenderer, font);
+
+                        int itemHeight = GetMinSmallHeight(item, height);
+                        if (curHeight + itemHeight > height)
+                        {
+                            curRow = 0;
+                            totalWidth += maxWidth + space;
+                            curHeight = itemHeight;
+                            maxWidth = item.mFullItemWidth;
+                        }
+                        else if (item.mFullItemWidth > maxWidth)
+                        {
+                            maxWidth = item.mFullItemWidth;
+                            curHeight += itemHeight;
+                        }
+                        else
+                        {
+                            curHeight += itemHeight;
+                        }
+                        
+                        CommandType columnType = item.CommandType;
+                        if (columnType == CommandType.ButtonGroup || columnType == CommandType.ContainerControl)
+                            columnType = CommandType.SmallButton;
+                        if (curColumn == null || columnType != curColumn.ColumnType)
+                        {
+                            curRow = 0;
+                            curColumn = new JNSDK(Ribbon, columnType);
+                            mColumns.Add(curColumn);
+                        }
+                        item.mColumn = curRow;
+                        item.mIndexColumn = mColumns.Count - 1;
+                        curColumn.Items.Add(item);
+                        mItems.Add(item);
+                        curRow++;
+                        if (curRow >= Ribbon.MaxItemRows)
+                            curRow = 0;
+                    }
+                }
+                if (maxWidth > 0)
+                    totalWidth += maxWidth;
+            }
+            else
+            {
+                foreach (CommandBase command in this.Command.Commands)
+                {
+                    if (command.Visible)
+                    {
+                        // Prepare layout item.
+                        JNSW item = CreateLayoutItem(command);
+                        item.CalculateFullItemWidth(g, textRenderer, font);
+                        item.mColumn = 0;
+                        item.mIndexColumn = 0;
+                        if (curColumn == null)
+                        {
+                            CommandType commandType = item.CommandType;
+                            if (commandType == CommandType.ButtonGroup || commandType == CommandType.ContainerControl)
+                                commandType = CommandType.SmallButton;
+                            curColumn = new JNSDK(Ribbon, commandType);
+                            mColumns.Add(curColumn);
+                        }
+                        curColumn.Items.Add(item);
+                        mItems.Add(item);
+                        totalWidth += item.mFullItemWidth;
+                    }
+                }
+                totalWidth += (mItems.Count - 1) * space;
+            }
+
+            if (totalWidth == 0 && Ribbon.IsInDesignMode)
+            {
+                totalWidth = height;
+            }
+            mFullItemWidth = totalWidth;
+            
+            base.SetFullItemWidth(mFullItemWidth);
+        }
+
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int height)
+        {
+            ML = new Rectangle(left, top, width, height);
+            int x = ML.Left;
+            int y = ML.Top;
+            int maxWidth = 0;
+
+            int realHeight = Ribbon.SmallItemHeight * Ribbon.MaxItemRows + 0;
+            int space = this.Command.ItemsSpace;
+
+            if (Command.BoxStyle == BoxStyle.Vertical)
+            {
+                foreach (JNSW item in mItems)
+                {
+                    int itemMinHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    if (y + itemMinHeight > ML.Top + realHeight + 2)
+                    {
+                        y = ML.Top;
+                        x += maxWidth;
+                        maxWidth = 0;
+                    }
+                    item.mRTLEnabled = mRTLEnabled;
+                    item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
+                    y += itemMinHeight + space;
+                    if (item.ML.Width > maxWidth)
+                        maxWidth = item.ML.Width;
+                }
+            }
+            else
+            {
+                foreach (JNSW item in mItems)
+                {
+                    int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
+                    item.mRTLEnabled = mRTLEnabled;
+                    item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
+                    x += item.ML.Width + space;
+                }
+            }
+            if (Command.CenterItems && Command.BoxStyle == BoxStyle.Vertical)
+            {
+                CenterColumns();
+            }
+        }
+
+        private void CenterColumns()
+        {
+            int total = this.ML.Height;
+            foreach (JNSDK column in mColumns)
+            {
+                column.Center(total, Command.ItemsSpace);
+            }
+        }
+
+        public bool AllowAutoSizeItems()
+        {
+            if (((CommandBox)Command).AllowAutoSizeItems)
+            {
+                foreach (JNSDK column in mColumns)
+                {
+                    if (column.CanAutoSizeItems(true))
+                        return true;
+                }
+            }
+            return false;
+        }
+
+        public void AutoSizeItems(Graphics g, JNSDL textRenderer, bool reduceHeight, Font font)
+        {
+            if (((CommandBox)Command).AllowAutoSizeItems)
+            {
+                for (int i = mColumns.Count - 1; i >= 0; i--)
+                {
+                    JNSDK column = mColumns[i];
+                    if (column.CanAutoSizeItems(true))
+                    {
+                        column.AutoSizeItems();
+                        return;
+                    }
+                }
+            }
+        }
+
+        public override void MoveY(int y)
+        {
+            base.MoveY(y);
+            foreach (JNSW item in mItems)
+            {
+                item.MoveY(y);
+            }
+        }
+
+        public bool SelectItem(int column, int row, bool goDown)
+        {
+            if (column < mColumns.Count && column >= 0)
+            {
+                JNSDK col = mColumns[column];
+                int maxRowIndex = Ribbon.MaxItemRows - 1;
+                if (col.Items.Count - 2 > maxRowIndex && col.Items.Count % 3 != 0)
+                    maxRowIndex = col.Items.Count % 3;
+            
+                if (row > maxRowIndex)
+                    row = maxRowIndex;
+                if (row > col.Items.Count - 1)
+                    row = col.Items.Count - 1;
+                if (col.ColumnType == CommandType.LargeButton)
+                    row = 0;
+                JNSW itemToGo;
+                if (goDown)
+                {
+                    itemToGo = col.Items[row];
+                }
+                else
+                {
+                    int rest = col.Items.Count % 3;
+                    if (row > 0 && rest > 0 && Ribbon.MaxItemRows > rest)
+                        row--;
+                    itemToGo = col.Items[col.Items.Count - row - 1];
+                }
+
+                if (itemToGo.Command is SeparatorCommand)
+                {
+                    return goDown ? SelectItem(column + 1, row, goDown) : SelectItem(column - 1, row, goDown);
+                }
+                if (itemToGo.GetContainerItem() is JNSAS && itemToGo.GetContainerItem() != this)
+                {
+                    return goDown ? ((JNSAS)itemToGo.GetContainerItem()).MoveRight(null) : ((JNSAS)itemToGo.GetContainerItem()).MoveLeft(null);
+                }
+
+                if (itemToGo is JNSAS)
+                {
+                    return goDown ? ((JNSAS)itemToGo).SelectFirstItem() : ((JNSAS)itemToGo).SelectLastItem();
+                }
+                else
+                {
+                    Ribbon.ActiveInputItem = itemToGo;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        bool JNSAS.MoveNext(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                if (((JNSAS)this).SelectFirstItem())
+                    return true;
+                return false;
+            }
+            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            if (colDone.IsLastItem(selectedItem))
+                return true;
+
+            int row = 0;
+            int column = selectedItem.mIndexColumn + 1;
+            return SelectItem(column, row, true);
+        }
+
+        bool JNSAS.MovePrevious(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                if (((JNSAS)this).SelectLastItem())
+                    return true;
+                return false;
+            }
+
+            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            if (colDone.IsFirstItem(selectedItem))
+                return true;
+            
+            int row = 0;
+            int column = selectedItem.mIndexColumn - 1;
+            return SelectItem(column, row, false);
+        }
+
+        bool JNSAS.MoveRight(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                return ((JNSAS)this).SelectFirstItem();
+            }
+
+            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            if (colDone.IsLastColumnItem(selectedItem))
+                return true;
+
+            int row = selectedItem.mColumn;
+            int column = selectedItem.mIndexColumn + 1;
+
+            if (selectedItem.CommandType == CommandType.LargeButton)
+                row = Ribbon.MaxItemRows / 2;
+
+            if (SelectItem(column, row, true))
+                return true;
+            return GetContainerOverItem() is JNSAS && ((JNSAS)GetContainerOverItem()).MoveRight(this);
+        }
+
+        bool JNSAS.MoveLeft(JNSW selectedItem)
+        {
+            if (selectedItem == null)
+            {
+                return ((JNSAS)this).SelectLastItem();
+            }
+
+            JNSDK colDone = mColumns[selectedItem.mIndexColumn];
+            if (colDone.IsFirstColumnItem(selectedItem))
+                return true;
+
+            int row = selectedItem.mColumn;
+            int column = selectedItem.mIndexColumn - 1;
+
+            if (selectedItem.CommandType == CommandType.LargeButton)
+                row = Ribbon.MaxItemRows / 2;
+
+            if (SelectItem(column, row, false))
+                return true;
+            return GetContainerOverItem() is JNSAS && ((JNSAS)GetContainerOverItem()).MoveLeft(this);
+        }
+
+        bool JNSAS.MoveDown(JNSW selectedItem)
+        {
+            if (Command.BoxStyle == BoxStyle.Vertical)
+            {
+                int colNum = -1;
+                if (selectedItem == null)
+                {
+                    colNum = 0;
+                }
+                else
+                {
+                    if (selectedItem.GetContainerItem() != this)
+                    {
+                        if (selectedItem.GetContainerItem() is JNSAS)
+                            return ((JNSAS)selectedItem.GetContainerItem()).MoveDown(selectedItem);
+                        selectedItem = selectedItem.GetContainerItem();
+                        while (selectedItem != null)
+                        {
+                            if (selectedItem.GetContainerItem() == this)
+                                break;
+                            selectedItem = selectedItem.GetContainerItem();
+                        }
+                    }
+
+                    if (selectedItem == null)
+                        return false;
+
+                    colNum = selectedItem.mIndexColumn;
+                }
+                JNSDK colDone = null;
+                if (colNum >= 0)
+                    colDone = mColumns[colNum];
+                if (colDone != null)
+                    return colDone.SelectGoDown(selectedItem);
+            }
+            return false;
+        }
+
+        bool JNSAS.MoveUp(JNSW selectedItem)
+        {
+            if (Command.BoxStyle == BoxStyle.Vertical)
+            {
+                int colNum = -1;
+                if (selectedItem == null)
+                {
+                    colNum = 0;
+                }
+                else
+                {
+                    if (selectedItem.GetContainerItem() != this)
+                    {
+                        if (selectedItem.GetContainerItem() is JNSAS)
+                            return ((JNSAS)selectedItem.GetContainerItem()).MoveUp(selectedItem);
+                        selectedItem = selectedItem.GetContainerItem();
+                        while (selectedItem != null)
+                        {
+                            if (selectedItem.GetContainerItem() == this)
+                                break;
+                            selectedItem = selectedItem.GetContainerItem();
+                        }
+                    }
+                    if (selectedItem == null)
+                        return false;
+                    colNum = selectedItem.mIndexColumn;
+                }
+                JNSDK colDone = null;
+                if (colNum >= 0)
+                    colDone = mColumns[colNum];
+                if (colDone != null)
+                    return colDone.SelectGoUp(selectedItem);
+            }
+            return false;
+        }
+        
+        bool JNSAS.SelectLastItem()
+        {
+            for (int i = mItems.Count - 1; i >= 0; i--)
+            {
+                JNSW item = mItems[i];
+                if (!(item.GetInternalCommand() is SeparatorCommand))
+                {
+                    if (item is JNSAS)
+                    {
+                        if (((JNSAS)item).SelectLastItem())
+                            return true;
+                    }
+                    else
+                    {
+                        Ribbon.ActiveInputItem = item;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        bool JNSAS.SelectFirstItem()
+        {
+            foreach (JNSW item in mItems)
+            {
+                if (!(item.GetInternalCommand() is SeparatorCommand))
+                {
+                    if (item is JNSAS)
+                    {
+                        if (((JNSAS)item).SelectFirstItem())
+                            return true;
+                    }
+                    else
+                    {
+                        Ribbon.ActiveInputItem = item;
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        {
+            bool useGDI = Ribbon.UseCompatibleTextRendering;
+            foreach (JNSW item in mItems)
+            {
+                if (item is JNSAS)
+                {
+                    ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
+                }
+                else if (item.GetInternalCommand() is JNSC)
+                {
+                    JNSC cmd = (JNSC)item.GetInternalCommand();
+                    if (cmd.HasKeyTip)
+                    {
+                        JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon, this.Ribbon.Office2007KeyTipBorderColor);
+                        toolTip.JNSBR(true);
+                        toolTip.IsKeyTipMode = true;
+                        toolTip.IsEnabled = item.GetInternalCommand().IsEnabled;
+                        if (showToolTip)
+                            toolTip.Show(this.Ribbon.ParentControl, this.Ribbon.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));
+
+                        JNSCO keyTip = new JNSCO(cmd.KeyTip, item.GetInternalCommand(), item, toolTip, toolTip.IsEnabled);
+
+                        keyTips.Add(keyTip);
+                    }
+                }
+            }
+        }
+
+        CommandBase JNSAS.GetCommandAt(int x, int y)
+        {
+            if (ML.Contains(x, y))
+            {
+                foreach (JNSW item in mItems)
+                {
+                    if (item.ML.Contains(x, y))
+                    {
+                        if (item is JNSAS)
+                            return ((JNSAS)item).GetCommandAt(x, y);
+                        else
+                            return item.GetInternalCommand();
+                    }
+                }
+                return this.Command;
+            }
+            return null;
+        }
+        JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+        {
+            foreach (JNSW item in mItems)
+            {
+                if (item.GetInternalCommand() == command)
+                    return item;
+                if (item is JNSAS)
+                {
+                    JNSW foundItem = ((JNSAS)item).GetCommandLayoutItem(command);
+                    if (foundItem != null)
+                        return foundItem;
+                }
+            }
+            return null;
+        }
+        
+        void JNSAS.RemoveControls()
+        {
+            if (Command != null && Command.ParentControl != null)
+            {
+                foreach (JNSW item in mItems)
+                {
+                    if (item is BRARORA)
+                    {
+                        Control ctrl = ((BRARORA)item).Item;
+                        if (Command.ParentControl.Controls.Contains(ctrl))
+                            Command.ParentControl.Controls.Remove(ctrl);
+                    }
+                    else if (item is JNSAS)
+                    {
+                        ((JNSAS)item).RemoveControls();
+                    }
+                }
+            }
+        }
+        
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        {
+            if (Ribbon.IsInDesignMode)
+            {
+                Pen pen = new Pen(Color.Black);
+                pen.DashStyle = DashStyle.Dot;
+                JNSDJ.JNSDI(g, pen, ML);                
+                pen.Dispose();
+            }
+            foreach (JNSW item in mItems)
+            {
+                Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ML);
+                if (intersect.Width > 0 && intersect.Height > 0)
+                    item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,163 @@
+/*
+ * Paints a menu item as either a thin separator line or, when its command supplies text, a
+ * captioned heading band. The text comes from a GalleryItem's Text or a SeparatorCommand's Title.
+ */
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.UI.CommandBars;
+
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSDN : JNSW
+	{
+		private string text;
+		private RibbonForegroundStyle foregroundStyle;
+		internal bool simpleStyle;
+
+		public JNSDN(CommandBase command, JNSAD owner) : base(command, owner, null)
+		{
+			if (command is GalleryItem)
+			{
+				text = ((GalleryItem)command).Text;
+				foregroundStyle = ((GalleryItem)command).ForegroundStyle;
+				return;
+			}
+			if (command is SeparatorCommand)
+			{
+				text = ((SeparatorCommand)command).Title;
+				foregroundStyle = ((SeparatorCommand)command).ForegroundStyle;
+				return;
+			}
+			text = global::a.bpk("");
+		}
+
+		public string SeparatorText
+		{
+			get
+			{
+				return text;
+			}
+		}
+
+		public override AccessibleRole AccessibleRole
+		{
+			get
+			{
+				// The command's own role wins unless it is Default; otherwise captioned items read
+				// as static text and plain ones as separators.
+				if (GetCommand() != null && GetCommand().AccessibleRole != AccessibleRole.Default)
+				{
+					return GetCommand().AccessibleRole;
+				}
+
+				if (text.Length > 0)
+				{
+					return AccessibleRole.StaticText;
+				}
+
+				return AccessibleRole.Separator;
+			}
+		}
+
+		public int GetHeight(Font font)
+		{
+			if (text.Length > 0)
+			{
+				return font.Height + 6;
+			}
+			return 2;
+		}
+
+		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			if (text.Length > 0)
+			{
+				// Example: text measured at 40.6 pixels gives (int)40.6 + 1 + 17 = 58. An untitled
+				// item is always 4 wide.
+				mu = (int)textRenderer.MeasureText(g, text, foregroundStyle, font, 0, 0).Width + 1;
+				mu += 17;
+				return;
+			}
+			mu = 4;
+		}
+
+		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			ml = new Rectangle(left, top, width, itemHeight);
+
+			// mm, which Paint uses as the text area, starts 10 pixels in from the left.
+			mm = new Rectangle(left + 10, top, width - 7, itemHeight);
+		}
+
+		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+		{
+			Pen pen = new Pen(colorScheme.r);
+			if (text.Length > 0)
+			{
+				Rectangle ml = this.ml;
+				if (!simpleStyle)
+				{
+					using (Brush brush = new SolidBrush(colorScheme.s))
+					{
+						g.FillRectangle(brush, ml);
+					}
+				}
+
+				{
+					// Only Alignment is saved and restored, so LineAlignment stays Center on the
+					// shared renderer after this call.
+					StringAlignment previousAlignment = textRenderer.Alignment;
+
+					textRenderer.LineAlignment = StringAlignment.Center;
+
+					textRenderer.Alignment = StringAlignment.Near;
+
+					textRenderer.DrawText(g, text, mm, foregroundStyle, font, foreColor, colorScheme.en, enableGlowColor: true);
+
+					textRenderer.Alignment = previousAlignment;
+
+
+					// Only a heading where GetRow returns 0 gets a line along its bottom edge.
+					if (GetRow() == 0)
+					{
+						g.DrawLine(pen, this.ml.Left, this.ml.Bottom - 1, this.ml.Right - 1, this.ml.Bottom - 1);
+					}
+				}
+				
+			}
+			else
+			{
+				if (GetVisualStyle() == VisualStyle.Office2010)
+				{
+					pen.DashStyle = DashStyle.Dash;
+				}
+				int left = this.ml.Left;
+				// Outside simpleStyle, the line starts SmallImageSize.Width + 16 pixels right of
+				// the item's left edge.
+				if (!simpleStyle)
+				{
+					left += GetOwner().SmallImageSize.Width + 16;
+				}
+
+				g.DrawLine(pen, left, this.ml.Top, this.ml.Right - 1, this.ml.Top);
+				// simpleStyle pairs the line with a white line one pixel below it.
+				if (simpleStyle)
+				{
+					g.DrawLine(Pens.White, left, this.ml.Top + 1, this.ml.Right - 1, this.ml.Top + 1);
+				}
+			}
+			pen.Dispose();
+		}
+
+		public override CommandType CommandType
+		{
+			get
+			{
+				return Janus.Windows.Ribbon.CommandType.Separator;
+			}
+		}
+	}
+}

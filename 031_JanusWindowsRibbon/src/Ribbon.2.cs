@@ -1,0 +1,1295 @@
+/*
+ * Draws the ribbon's caption, tabs, quick access toolbar and groups in a fixed order, and hands
+ * mouse input to the strip, the base group, the toolbar and the tabs, stopping at the first one
+ * that takes it. Resizing, font, parent, visibility and system color changes recompute the layout,
+ * recolor the window frame and, for an MDI child with a border, clip the control with a Region
+ * that hides the caption. rootNode, ribbonStrip, ribbonTabs, ribbonBaseGroup, quickAccessToolbar
+ * and the backstage flags are shared by these paths, so a change in one handler shows up in the
+ * others. The remaining members store event handlers in the control's Events list and raise them
+ * on request.
+ */
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Drawing.Design;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.UI;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using System.ComponentModel;
+using System.Diagnostics.CodeAnalysis;
+using System.Configuration;
+using System.Runtime.CompilerServices;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon : System.Windows.Forms.Control, IMessageFilter, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
+    {
+        /// <summary>
+        /// Sends a mouse-up at screen point (x, y) to ActiveChild. Returns whatever
+        /// ActiveChild.ChildOnMouseUp returns, and false when there is no ActiveChild.
+        /// </summary>
+        internal bool DoMouseUp(MouseButtons button, int x, int y)
+        {
+            if (ActiveChild != null)
+            {
+                // x and y are screen coordinates, so they are converted into ActiveChild's client
+                // space before the event args are built.
+                Point point = ActiveChild.PointToClient(new Point(x, y));
+                // The synthesized event always reports one click and a wheel delta of zero.
+                MouseEventArgs args = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+                return ActiveChild.ChildOnMouseUp(args);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// The mouse-down counterpart of DoMouseUp, returning ActiveChild.ChildOnMouseDown's
+        /// result, or false when there is no ActiveChild.
+        /// </summary>
+        internal bool DoMouseDown(MouseButtons button, int x, int y)
+        {
+            if (ActiveChild != null)
+            {               
+                Win32.MSG msg;
+                msg = new Win32.MSG();
+                Win32.PeekMessage(ref msg, IntPtr.Zero, 0x0200u, 0x020Du);
+                // As in DoMouseUp, the screen point is translated to ActiveChild's client
+                // coordinates.
+                Point point = ActiveChild.PointToClient(new Point(x, y));
+                MouseEventArgs args = new MouseEventArgs(button, 1, point.X, point.Y, 0);
+                return ActiveChild.ChildOnMouseDown(args);
+            }
+            return false;
+        }
+
+        #region Private methods
+        /// <summary>
+        /// Paints in layers, so later steps cover earlier ones: the minimized or user-expanded
+        /// layout first, then the background under the ribbon, the window frame, tabs, the toolbar
+        /// below the ribbon, the base group, OnPaint2 and finally the backstage bottom lines.
+        /// Reordering these steps changes which layer ends up on top.
+        /// </summary>
+        private void PaintTitleBar(Graphics g, Rectangle background)
+        {
+            if (Minimized)
+            {
+                // The minimized state uses the other PaintTitleBar overload with true before Paint
+                // runs.
+                PaintTitleBar(g, true);
+                Paint(g);
+                
+                // While rootNode is null, the minimized path returns here and the background,
+                // tabs, toolbar and base group are not painted. OnResize sets rootNode to null on
+                // every resize.
+                if (rootNode == null) return;
+                
+                // The toolbar is shrunk until it fits. Example: a toolbar 320 wide in a LayoutArea
+                // 300 wide calls Shrink until Width is at most 300, or stops early when
+                // hasCollapsedItem returns false or Width drops to zero or below.
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null)
+                {
+                    quickAccessToolbar.ComputeLayout(g, LayoutArea.X, LayoutArea.Bottom);
+                    while (quickAccessToolbar.Width > LayoutArea.Width)
+                    {
+                        if (!quickAccessToolbar.hasCollapsedItem())
+                        {
+                            break;
+                        }
+                        quickAccessToolbar.Shrink(g);
+                        if (quickAccessToolbar.Width <= 0) { break; }
+                    }
+                }
+            }
+            else if (ribbonExpandedByUser)
+            {
+                // When the user has expanded the ribbon, Paint and the same toolbar fitting run,
+                // but there is no rootNode check and no title-bar overload call.
+                Paint(g);
+
+                if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null)
+                {
+                    quickAccessToolbar.ComputeLayout(g, LayoutArea.X, LayoutArea.Bottom);
+                    while (quickAccessToolbar.Width > LayoutArea.Width)
+                    {
+                        if (!quickAccessToolbar.hasCollapsedItem())
+                        {
+                            break;
+                        }
+                        quickAccessToolbar.Shrink(g);
+                        if (quickAccessToolbar.Width <= 0) { break; }
+                    }
+                }
+            }
+
+            // Paint the area under the ribbon control to solve a problem when the background is an image.
+            if (backgroundBottomRect.Width > 0 && backgroundBottomRect.Height > 0)
+            {
+                // bottomRect starts below both caption heights. Example: captionBarHeight 24,
+                // defaultCaptionBarHeight 30 and a client height of 150 give Y = 54 and Height =
+                // 96. A zero or negative result is skipped by the next check.
+                Rectangle bottomRect = new Rectangle(0, captionBarHeight + defaultCaptionBarHeight, ClientRectangle.Width, ClientRectangle.Height - captionBarHeight - defaultCaptionBarHeight);
+
+                if (bottomRect.Height > 0 && bottomRect.Width > 0)
+                {
+                    // A vertical gradient between the two appearance colors fills only the area
+                    // below the captions.
+                    using (Brush brush = new LinearGradientBrush(bottomRect, appearance.B, appearance.A, LinearGradientMode.Vertical))
+                    {
+                        g.FillRectangle(brush, bottomRect);
+                    }
+                }
+            }
+            else
+            {
+                //Prevent anything is painted when Rectangle is not valid.
+                if (ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
+                {
+                    // With no valid backgroundBottomRect, the whole client area is filled with a
+                    // single color instead.
+                    using (Brush brush = new SolidBrush(appearance.B))
+                    {
+                        g.FillRectangle(brush, ClientRectangle);
+                    }
+                }
+            }
+
+            if (HasActiveForm)
+            {
+                // The frame is colored here unless this is an MDI child whose ribbonStrip already
+                // has a non-client handle.
+                if (!IsMDIChild || ribbonStrip.NonClientHandle() == IntPtr.Zero)
+                {
+                    ribbonStrip.ColorRibbonWindowFrame(g, true, true);
+                }
+            }
+
+            
+            // Tabs are not painted while the backstage is active.
+            if (!this.activeBackstage)
+            {
+                ribbonTabs.Paint(g, background);
+            }
+
+            // This call does not test quickAccessToolbar for null the way the layout code above
+            // does, so the toolbar must exist whenever the position is BelowRibbon.
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon)
+            {
+                quickAccessToolbar.OnPaint(g, appearance, background);
+                
+            }
+
+            // The base group is painted after the tabs, so it is drawn over them wherever they
+            // overlap.
+            if (!ribbonBaseGroup.IsEmpty())
+            {
+                ribbonBaseGroup.Paint(g, background);
+            }
+
+            // OnPaint2 runs after all ribbon parts, so anything it draws lies on top of them.
+            OnPaint2(g);            
+
+            // With the backstage open and the toolbar above the ribbon, two one-pixel lines are
+            // drawn along the bottom edge.
+            if (this.activeBackstage && QuickAccessPosition == QuickAccessPosition.AboveRibbon)
+            {
+                // An MDI child using this visual style gets no bottom lines at all.
+                if (this.IsMDIChild && this.VisualStyle == VisualStyle.Office2010) return;
+                Color sideBarColor2010 = appearance.F;
+                // The default border color is the system control color at alpha 120 out of 255.
+                // The style tested below replaces both colors with appearance.H.
+                Color borderColor2010 = Color.FromArgb(120, System.Drawing.SystemColors.Control);
+                if (this.VisualStyle == VisualStyle.Office2010)
+                {
+                    sideBarColor2010 = appearance.H;
+                    borderColor2010 = appearance.H;
+                }
+
+                Pen sideBarPen = new Pen(sideBarColor2010);
+                Pen borderPen = new Pen(borderColor2010);
+
+                // The side-bar line goes on the second-to-last pixel row and the border line on
+                // the last row. Both span from ClientRectangle.X to Right - 1.
+                g.DrawLine(sideBarPen, ClientRectangle.X, ClientRectangle.Bottom - 2, ClientRectangle.Right - 1, ClientRectangle.Bottom - 2);
+                g.DrawLine(borderPen, ClientRectangle.X, ClientRectangle.Bottom - 1, ClientRectangle.Right - 1, ClientRectangle.Bottom - 1);
+
+                sideBarPen.Dispose();
+                borderPen.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Handles the Resize event of the Control.
+        /// </summary>
+        /// <param name="e">The event arguments for this event.</param>
+        protected override void OnResize(EventArgs e)
+        {
+            // The base Resize event is raised before the ribbon adjusts itself.
+            base.OnResize(e);
+            if (rootNode != null)
+            {
+                // rootNode is disposed and cleared on every resize. Until it is set again, the
+                // minimized branch of PaintTitleBar stops right after Paint.
+                rootNode.Dispose();
+                rootNode = null;
+            }
+
+            // The full refresh runs only when the stored ribbonHeight no longer matches the
+            // control's Height, so a width-only resize skips it.
+            if (ribbonHeight != Height)
+            {
+                refreshRibbon();
+            }
+
+            if (HasActiveForm)
+            {
+                // The caption strip, defaultCaptionBarHeight tall, is recolored unless this is an
+                // MDI child under custom MDI that handles its own title bar.
+                if (!(IsMDIChild && UseCustomMDI && HandlesTitleBar))
+                {
+                    Rectangle captionRect = new Rectangle(this.ClientRectangle.X, ClientRectangle.Y, ClientRectangle.Width, defaultCaptionBarHeight);
+                    ribbonStrip.ColorRibbonWindowFrame(captionRect);
+                }
+            }
+
+            // Strip colors and the ribbon window are updated on every resize, even when the height
+            // is unchanged.
+            ribbonStrip.SetColors();
+
+            ChangeRibbonWindow(false);
+
+            // Every path below sets SelectedTabWidthChanged to the same value and calls
+            // ParentRibbonResized, whatever state the tabs are in.
+            if (this.ribbonTabs != null && !this.ribbonTabs.TabsBounds.IsEmpty && this.IsHandleCreated)
+            {
+                if (this.ribbonTabs.Height != 0)
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+                else
+                {
+                    this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                    this.ParentRibbonResized();
+                }
+            }
+            else
+            {
+                // Example: a client width of 800 with InnerPadding of 4 on the left and 6 on the
+                // right gives 790.
+                this.SelectedTabWidthChanged = ClientRectangle.Width - this.InnerPadding.Left - this.InnerPadding.Right;
+                this.ParentRibbonResized();
+            }
+
+            if (this.Parent != null)
+            {
+                // A custom-MDI child with a visible border is clipped so the caption rows lie
+                // outside the control's Region.
+                if (IsMDIChild && UseCustomMDI && ParentForm.FormBorderStyle != FormBorderStyle.None)
+                {
+                    // Example: a client rectangle of 0,0,800,150 with defaultCaptionBarHeight 30
+                    // becomes 0,30,800,120. If the caption bar is shown in the style tested below
+                    // and captionBarHeight is 24, it becomes 0,54,800,96.
+                    Rectangle rectMDI = ClientRectangle;
+                    rectMDI.Y += defaultCaptionBarHeight;
+                    rectMDI.Height -= defaultCaptionBarHeight;
+
+                    if (this.VisualStyle == VisualStyle.Office2010 && this.ShowCaptionBar)
+                    {
+                        rectMDI.Y += captionBarHeight;
+                        rectMDI.Height -= captionBarHeight;
+                    }
+
+                    Region region = new Region(rectMDI);
+                    this.Region = region;
+
+                    // Expanded, only the clipped area of the parent form is repainted. Minimized,
+                    // the whole form is invalidated, because the visible area changes by more than
+                    // the region.
+                    if (!this.Minimized)
+                    {
+                        Region region2 = new Region(rectMDI);
+                        ParentForm.Invalidate(region2);
+                    }
+                    else
+                    {
+                        ParentForm.Invalidate();
+                    }
+                }
+                else
+                {
+                    // Clearing Region makes the whole control visible again in every other case.
+                    this.Region = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Change region used by MDIChild.
+        /// </summary>
+        internal void ApplyMdiRegion()
+        {
+            // Computes the same clipping rectangle as the MDI branch of OnResize, but only sets
+            // Region and repaints nothing. Both computations must be changed together.
+            Rectangle rectMDI = ClientRectangle;
+            rectMDI.Y += defaultCaptionBarHeight;
+            rectMDI.Height -= defaultCaptionBarHeight;
+
+            if (this.VisualStyle == VisualStyle.Office2010 && this.ShowCaptionBar)
+            {
+                rectMDI.Y += captionBarHeight;
+                rectMDI.Height -= captionBarHeight;
+            }
+
+            Region region = new Region(rectMDI);
+            this.Region = region;
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.FontChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnFontChanged(EventArgs e)
+        {
+            base.OnFontChanged(e);
+
+            // Text size drives the layout, so the ribbon is refreshed, the parent is notified, and
+            // the window is updated, in that order.
+            refreshRibbon();
+            ParentRibbonResized();
+            ChangeRibbonWindow(false);
+
+            if (pnlBackstage != null)
+            {
+                // The backstage panel, when it exists, follows the ribbon's font.
+                pnlBackstage.Font = Font;
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.ParentChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnParentChanged(EventArgs e)
+        {
+            base.OnParentChanged(e);
+
+            // The parent form lookup and control box setup run only at run time, not in the
+            // designer.
+            if (!this.DesignMode)
+            {
+                this.SetParentForm(FormHelper.GetParentForm(this));
+                // The flag passed is true only when the ribbon sits directly on its parent form,
+                // not inside another container.
+                this.ChangeCorrectVisibleForm(this.Parent == this.ParentForm && this.Parent != null);
+
+                // Control box coordinates depend on where the ribbon sits in the form, so they are
+                // recomputed before the ribbon is refreshed.
+                InitControlBoxCoords();
+
+                refreshRibbon();
+            }
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.EnabledChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+
+            // Only ribbonPanel is repainted, and only when it exists.
+            if (ribbonPanel != null)
+                ribbonPanel.Invalidate();
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.LocationChanged"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnLocationChanged(EventArgs e)
+        {
+            base.OnLocationChanged(e);
+
+            // Moving the control moves the control box, so its coordinates are recomputed after
+            // every location change.
+            InitControlBoxCoords();
+        }
+       
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.DoubleClick"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnDoubleClick(EventArgs e)
+        {
+            base.OnDoubleClick(e);
+
+            // A close-on-double-click action applies only when the control box exists, ch is set,
+            // the ribbon handles the title bar, and the pointer is inside ribbonControlRect.
+            if (ribbonControlBox != null && ch != null && HandlesTitleBar && ControlBoxDoubleClickAction == ControlBoxDoubleClickAction.Close)
+            {
+                // EventArgs carries no position, so the current cursor position is read and
+                // converted to client coordinates.
+                Point point = PointToClient(Cursor.Position);
+                if (ribbonControlRect.Contains(point))
+                {
+                    ch.Close();
+                    // Returning here keeps a double-click on the control box from also toggling
+                    // the minimized state.
+                    return;
+                }
+            }
+
+            if (ribbonBaseGroup != null)
+            {
+                Point p = PointToClient(Cursor.Position);
+                // The minimize toggle applies only when the double-click lands on a MarkerTab
+                // whose Tab is not null.
+                MarkerTab t = ribbonBaseGroup.GetTabAt(p.X, p.Y);
+                if (DoubleClickMinimizeRibbon && t != null && t.Tab != null)
+                {
+                    // Minimizing also requires EnableClickMinimize. Restoring below does not, so a
+                    // ribbon minimized in code can still be restored by double-click.
+                    if (!Minimized && EnableClickMinimize)
+                    {
+                        Minimized = true;
+                        return;
+                    }
+
+                    if (Minimized)
+                    {
+                        Minimized = false;
+                        // After restoring, SetSelectedTab is called with null.
+                        SetSelectedTab(null);
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.Click"/> event.
+        /// </summary>
+        /// <param name="e">An <see cref="System.EventArgs"/> that contains the event data.</param>
+        protected override void OnClick(EventArgs e)
+        {
+            base.OnClick(e);
+        }
+        /// <summary>
+        /// Returns the accessibility object for the control.
+        /// </summary>
+        /// <returns>The accessibility object for this control.</returns>
+        protected override System.Windows.Forms.AccessibleObject CreateAccessibilityInstance()
+        {
+            // Screen readers are given a RibbonAccessibleObject created for this ribbon.
+            return new RibbonAccessibleObject(this);
+        }
+
+        /// <inheritdoc />
+        protected override void WndProc(ref Message m)
+        {
+            const int WM_NCHITTEST = 0x84;
+
+            // The hit test is handled here only for a non-MDI ribbon whose caption bar is shown
+            // and whose nonClientArea and ribbonStrip both exist.
+            if (m.Msg == WM_NCHITTEST && nonClientArea != null && ribbonStrip != null && !IsMDIChild && ShowCaptionBar)
+            {
+                // LParam holds the screen point packed into one integer, and Point(int) takes X
+                // from the low 16 bits and Y from the high 16 bits.
+                Point wordPoint = new Point(m.LParam.ToInt32());
+                Point point = PointToClient(wordPoint);
+                if (ch != null && ch.FormBorderStyle != FormBorderStyle.None)
+                {
+                    // Points inside the strip's caption rectangle on a bordered window are
+                    // answered with -1, and base processing is skipped. All other points go to the
+                    // base control.
+                    if (ribbonStrip.CaptionInvalidateRect().Contains(point))
+                    {
+                        m.Result = new System.IntPtr(-1);
+                        return;
+                    }
+                }
+            }
+            base.WndProc(ref m);
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseDown"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            // The selected-tab change is cleared on every mouse-down, before any button or hit
+            // test is checked.
+            ChangeSelectedTab(null);
+            if (e.Button == MouseButtons.Left)
+            {
+                // With the left button, focus is taken from any child control on the form, so no
+                // control there keeps keyboard focus.
+                if (ContainsFocus && ParentForm != null)
+                    ParentForm.ActiveControl = null;
+
+                // The caption strip gets the first chance. When it takes the click, the base
+                // MouseDown event is not raised and no other part sees it.
+                if (HasActiveForm && ribbonStrip.OnMouseDown(new Point(e.X, e.Y)))
+                {
+                    return;
+                }
+                // In ControlBoxButton mode, a left click inside ribbonControlRect opens the
+                // backstage instead of reaching the tabs.
+                if (FormControlBoxMode == ControlBoxMode.ControlBoxButton && ribbonControlBox != null && ribbonControlRect.Contains(e.X, e.Y))
+                {
+                    backstageButtonClick();
+                    return;
+                }
+            }
+            else if (HasActiveForm && ribbonStrip.OnMouseDown(new Point(e.X, e.Y)))
+            {
+                return;
+            }
+
+            // The public MouseDown event is raised only after the strip and the control box have
+            // declined the click.
+            base.OnMouseDown(e);
+
+            // The remaining parts are tried in a fixed order (base group, then the toolbar below
+            // the ribbon, then the tabs), and the first that returns true ends the chain.
+            if (ribbonBaseGroup.OnMouseDown(e))
+                return;
+
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseDown(new Point(e.X, e.Y), e.Button))
+                return;
+
+            // While the backstage is active, tabs receive mouse-down only when
+            // IsRightToLeftContextMenu returns true.
+            if (!activeBackstage || IsRightToLeftContextMenu())
+            {
+                ribbonTabs.OnMouseDown(e);
+            }
+
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseUp"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            // Unlike mouse-down, the base event is raised first, so MouseUp subscribers see every
+            // release.
+            base.OnMouseUp(e);
+            if (HasActiveForm && ribbonStrip.OnMouseUp(new Point(e.X, e.Y), e.Button))
+            {
+                // When the strip handles the release, the active item is reset and no other part
+                // is notified.
+                ResetActiveItem(null);
+                return;
+            }
+            // A release taken by the toolbar returns without resetting the active item.
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseUp(new Point(e.X, e.Y), e.Button))
+                return;
+
+
+            // The base group and the tabs are both offered the release, and each one that handles
+            // it resets the active item.
+            if (ribbonBaseGroup != null && ribbonBaseGroup.OnMouseUp(e))
+                ResetActiveItem(null);
+
+            if (ribbonTabs != null && ribbonTabs.OnMouseUp(e))
+            {
+                ResetActiveItem(null);
+            }
+
+        }    
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.MouseMove"/> event.
+        /// </summary>
+        /// <param name="e">A <see cref="System.Windows.Forms.MouseEventArgs"/> that contains the event data.</param>
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            // Hover tracking is skipped when there is no parent form, or when the ribbon sits
+            // directly on a top-level, non-MDI form that lacks focus. Only the base event is
+            // raised then.
+            if (ParentForm == null || (!ParentForm.ContainsFocus && Parent == ParentForm && !ParentForm.IsMdiChild))
+            {
+                base.OnMouseMove(e);
+                return;
+            }
+
+            if (HasActiveForm)
+            {
+                // When the strip takes the hover, the tabs' hot group and active tab are cleared
+                // so only one part looks highlighted.
+                if (ribbonStrip.OnMouseMove(new Point(e.X, e.Y)))
+                {
+                    ribbonTabs.SetHotGroup(null);
+                    ribbonTabs.SetActiveTab(null);
+                    return;
+                }
+            }
+            else
+            {
+                // Without an active form, the strip is not asked. Hovering ribbonControlRect marks
+                // the control box as the current item and leaves anywhere else clear it.
+                if (ribbonControlRect.Contains(e.X, e.Y))
+                {
+                    ribbonStrip.SetCurrentItem(ribbonControlBox);
+                    return;
+                }
+                ribbonStrip.SetCurrentItem(null);
+            }
+
+            base.OnMouseMove(e);
+
+            // A hover over the base group also clears any tab highlight, as for the strip.
+            if (ribbonBaseGroup.OnMouseMove(new Point(e.X, e.Y)))
+            {
+                ribbonTabs.SetHotGroup(null);
+                ribbonTabs.SetActiveTab(null);
+                return;
+            }
+
+            if (QuickAccessPosition == QuickAccessPosition.BelowRibbon && quickAccessToolbar != null && quickAccessToolbar.OnMouseMove(new Point(e.X, e.Y)))
+                return;
+
+            // As with mouse-down, tabs track hover during the backstage only when
+            // IsRightToLeftContextMenu returns true.
+            if (!activeBackstage || IsRightToLeftContextMenu())
+                ribbonTabs.OnMouseMove(e);
+        }
+
+        /// <summary>
+        /// Resolves the actualizations when the mouse leaves the Control
+        /// </summary>
+        /// <param name="e">Stores a Event Argumen</param>
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            // Leaving the control clears hover state on the strip, the base group and the toolbar,
+            // and the tabs are repainted.
+            if (HasActiveForm)
+                ribbonStrip.ResetState();
+
+            ribbonBaseGroup.ResetState();
+            ribbonTabs.Invalidate();
+
+            if (quickAccessToolbar != null)
+                quickAccessToolbar.SetActiveItem(null);
+        }
+
+        /// <summary>
+        /// Raises the <see cref="System.Windows.Forms.Control.VisibleChanged"/> event.
+        /// </summary>
+        /// <param name="e">Event Arguments</param>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // While _backstageCalling is set, the visibility change is not saved, so changes made
+            // during backstage calls do not replace the saved state.
+            if (!_backstageCalling)
+                SaveVisibleState();
+            // The strip re-checks whether a control box exists each time visibility changes.
+            if (ribbonStrip != null)
+                ribbonStrip.UpdateControlBoxExists();
+
+            if (nonClientArea != null && ParentForm != null && !this.DesignMode)
+            {
+                if (IsMDIChild)
+                {
+                    // An MDI child's parent form gets a SetWindowPos call with zero position and
+                    // size and the flags shown.
+                    Win32.SetWindowPos(ParentForm.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                }
+                else
+                {
+                    // Other parent forms grow by one pixel and shrink back, which runs their
+                    // resize handling twice and leaves the original width.
+                    ParentForm.Width += 1;
+                    ParentForm.Width -= 1;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Resets the control when the visual style is changed
+        /// </summary>
+        /// <param name="e">Event Arguments</param>
+        protected override void OnSystemColorsChanged(EventArgs e)
+        {
+            base.OnSystemColorsChanged(e);
+
+            // The cached nonClientArea is disposed and cleared, so it cannot outlive the old
+            // colors. The theme notification goes out first, and only when ch has a created
+            // handle.
+            if (nonClientArea != null)
+            {
+                if (ch != null && ch.IsHandleCreated)
+                    Win32.NotifyThemeChanged(ParentForm.Handle, "ThemeChanged");
+                nonClientArea.Dispose();
+                nonClientArea = null;
+            }
+
+            // The ribbon is refreshed twice: once here after the non-client area is dropped, and
+            // again below after composition and strip colors are updated.
+            refreshRibbon();
+
+            // Composition is queried only on OS major version 6 or later. In the designer, or on
+            // earlier versions, it is always false.
+            if (Environment.OSVersion.Version.Major >= 6)
+            {
+                bool compositionEnabled = false;
+                Win32.DwmIsCompositionEnabled(ref compositionEnabled);
+                IsCompositionEnabled = (compositionEnabled && !DesignMode);
+            }
+            else
+                IsCompositionEnabled = false;
+
+            if (ch != null)
+            {
+                // The form visibility handling is re-applied with true and false when ch is set,
+                // before the colors are reset.
+                this.ChangeCorrectVisibleForm(true, false);
+            }
+
+            if (ribbonStrip != null)
+            {
+                ribbonStrip.SetColors();
+            }
+
+            refreshRibbon();
+
+            // The control box and the quick access toolbar are rebuilt after the final refresh, so
+            // they pick up the new colors.
+            ResetRibbonControl();
+            ResetQuickAccessToolbar();
+
+            try
+            {
+                //Handle over mdi parent.
+                Width += 1;
+                Width -= 1;
+
+                if (ch != null)
+                {
+                    if (Environment.OSVersion.Version.Major >= 6)
+                    {
+                        // On OS major version 6 or later, ch gets a SetWindowPos call with the
+                        // flags shown and its layout is resumed. ch and all its children are then
+                        // invalidated on every version.
+                        Win32.SetWindowPos(ch.Handle, IntPtr.Zero, 0, 0, 0, 0, 0x0020 | 0x0010 | 0x0002 | 0x0001);
+                        ch.ResumeLayout();
+                    }
+
+                    ch.Invalidate(true);
+                }
+            }
+            catch { }
+        }
+
+        protected override void SetVisibleCore(bool value)
+        {
+            // The requested visibility is recorded in _visibleOnSetVisible unless
+            // _backstageCalling is set, which mirrors the guard in OnVisibleChanged.
+            if (!this._backstageCalling)
+                this._visibleOnSetVisible = value;
+            base.SetVisibleCore(value);
+        }
+
+        #endregion
+
+        #region Protected methods that call Events
+
+        /// <summary>
+        /// Event fired when the drop-down window of a command is about to close.
+        /// </summary>
+        [Description("Occurs when the drop-down window of one of the commands is about to be closed.")]
+        public event DropDownClosingEventHandler CommandDropDownClosing
+        {
+            // Handlers are kept in the control's Events list under the event's key. Adding
+            // combines delegates and removing takes one off.
+            add { this.Events.AddHandler(CommandDropDownClosingEvent, value); }
+            remove { this.Events.RemoveHandler(CommandDropDownClosingEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CommandDropDownClosing event.
+        /// </summary>
+        /// <param name="e">An DropDownClosingEventArgs that contains the event data.</param>
+        protected virtual void OnCommandDropDownClosing(DropDownClosingEventArgs e)
+        {
+            // The list returns null when no handler is registered, so the event is raised only
+            // when a delegate exists.
+            DropDownClosingEventHandler handler = (DropDownClosingEventHandler)this.Events[CommandDropDownClosingEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the drop-down window of a command is just closed.
+        /// </summary>
+        [Description("Occurs when the drop-down window of one of the commands is closed.")]
+        public event CommandEventHandler CommandDropDownClosed
+        {
+            add { this.Events.AddHandler(CommandDropDownClosedEvent, value); }
+            remove { this.Events.RemoveHandler(CommandDropDownClosedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CommandDropDownClosed event.
+        /// </summary>
+        /// <param name="e">An CommandEventArgs that contains the event data.</param>
+        protected virtual void OnCommandDropDownClosed(CommandEventArgs e)
+        {
+            // Every raiser below follows this pattern: fetch the delegate by key, cast it to the
+            // event's handler type, and invoke it with this ribbon as sender.
+            CommandEventHandler handler = (CommandEventHandler)this.Events[CommandDropDownClosedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the drop-down window of a command is about to open.
+        /// </summary>
+        [Description("Occurs when the drop-down window of one of the commands is opening.")]
+        public event CommandCancelEventHandler CommandDropDownOpening
+        {
+            add { this.Events.AddHandler(CommandDropDownOpeningEvent, value); }
+            remove { this.Events.RemoveHandler(CommandDropDownOpeningEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CommandDropDownOpening event.
+        /// </summary>
+        /// <param name="e">An CommandCancelEventArgs that contains the event data.</param>
+        protected virtual void OnCommandDropDownOpening(CommandCancelEventArgs e)
+        {
+            // Handlers run synchronously, so any Cancel value they set on e can be read once this
+            // method returns.
+            CommandCancelEventHandler handler = (CommandCancelEventHandler)this.Events[CommandDropDownOpeningEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the drop-down window of a command is just opened.
+        /// </summary>
+        [Description("Occurs when the drop-down window of one of the commands is opened.")]
+        public event CommandEventHandler CommandDropDownOpened
+        {
+            add { this.Events.AddHandler(CommandDropDownOpenedEvent, value); }
+            remove { this.Events.RemoveHandler(CommandDropDownOpenedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CommandDropDownOpened event.
+        /// </summary>
+        /// <param name="e">An CommandEventArgs that contains the event data.</param>
+        protected virtual void OnCommandDropDownOpened(CommandEventArgs e)
+        {
+            CommandEventHandler handler = (CommandEventHandler)this.Events[CommandDropDownOpenedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a command on the Ribbon is finally clicked
+        /// </summary>
+        [Description("Occurs when the user clicks on a Command.")]
+        public event CommandEventHandler CommandClick
+        {
+            add { this.Events.AddHandler(CommandClickEvent, value); }
+            remove { this.Events.RemoveHandler(CommandClickEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CommandClick event.
+        /// </summary>
+        /// <param name="e">An CommandEventArgs that contains the event data.</param>
+        protected virtual void OnCommandClick(CommandEventArgs e)
+        {
+            // CommandClick handlers receive the same CommandEventArgs instance that was passed in.
+            CommandEventHandler handler = (CommandEventHandler)this.Events[CommandClickEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a command is added to the quickAccessToolbar.
+        /// </summary>
+        [Description("Occurs when a Command is added to the QuickAccesssCommands collection. .")]
+        public event CommandEventHandler QuickAccessCommandAdded
+        {
+            add { this.Events.AddHandler(QuickAccessCommandAddedEvent, value); }
+            remove { this.Events.RemoveHandler(QuickAccessCommandAddedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the QuickAccessCommandAdded event
+        /// </summary>
+        /// <param name="e">An CommandEventArgs that contains the event data.</param>
+        protected virtual void OnQuickAccessCommandAdded(CommandEventArgs e)
+        {
+            // Raised with the command's event args after it is added to the quick access commands.
+            // With no subscriber, nothing happens.
+            CommandEventHandler handler = (CommandEventHandler)this.Events[QuickAccessCommandAddedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a command is removed to the quickAccessToolbar.
+        /// </summary>
+        [Description("Occurs when a Command is removed from the QuickAccesssCommands collection. .")]
+        public event CommandEventHandler QuickAccessCommandRemoved
+        {
+            add { this.Events.AddHandler(QuickAccessCommandRemovedEvent, value); }
+            remove { this.Events.RemoveHandler(QuickAccessCommandRemovedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the QuickAccessCommandRemoved event
+        /// </summary>
+        /// <param name="e">An CommandEventArgs that contains the event data.</param>
+        protected virtual void OnQuickAccessCommandRemoved(CommandEventArgs e)
+        {
+            // The removal counterpart of QuickAccessCommandAdded, using its own key in the Events
+            // list.
+            CommandEventHandler handler = (CommandEventHandler)this.Events[QuickAccessCommandRemovedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when click on a customize command group.
+        /// </summary>
+        [Description("Occurs when a command in the CustomizeMenu is clicked.")]
+        public event CustomizeCommandClickEventHandler CustomizeCommandClick
+        {
+            add { this.Events.AddHandler(CustomizeCommandClickEvent, value); }
+            remove { this.Events.RemoveHandler(CustomizeCommandClickEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CustomizeCommandClick event.
+        /// </summary>
+        /// <param name="e">An CustomizeCommandClickEventArgs that contains the event data.</param>
+        protected virtual void OnCustomizeCommandClick(CustomizeCommandClickEventArgs e)
+        {
+            // The args are passed on unchanged, so handlers can inspect the clicked customize
+            // command.
+            CustomizeCommandClickEventHandler handler = (CustomizeCommandClickEventHandler)this.Events[CustomizeCommandClickEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a Layout is loaded
+        /// </summary>
+        [Description("Occurs after a layout is loaded.")]
+        public event EventHandler LayoutLoad
+        {
+            add { this.Events.AddHandler(LayoutLoadEvent, value); }
+            remove { this.Events.RemoveHandler(LayoutLoadEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the LayoutLoad event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnLayoutLoad(EventArgs e)
+        {
+            // LayoutLoad subscribers get the plain EventArgs passed by the caller.
+            EventHandler handler = (EventHandler)this.Events[LayoutLoadEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a new layout is set
+        /// </summary>
+        [Description("Occurs after the CurrentLayout property has changed.")]
+        public event EventHandler CurrentLayoutChanged
+        {
+            add { this.Events.AddHandler(CurrentLayoutChangedEvent, value); }
+            remove { this.Events.RemoveHandler(CurrentLayoutChangedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CurrentLayoutChanged event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnCurrentLayoutChanged(EventArgs e)
+        {
+            EventHandler handler = (EventHandler)this.Events[CurrentLayoutChangedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a new layout is being set
+        /// </summary>
+        [Description("Occurs before the CurrentLayout property has changed")]
+        public event System.ComponentModel.CancelEventHandler CurrentLayoutChanging
+        {
+            add { this.Events.AddHandler(CurrentLayoutChangingEvent, value); }
+            remove { this.Events.RemoveHandler(CurrentLayoutChangingEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the CurrentLayoutChanging event.
+        /// </summary>
+        /// <param name="e">An CancelEventArgs that contains the event data.</param>
+        protected virtual void OnCurrentLayoutChanging(CancelEventArgs e)
+        {
+            // As a cancelable event, handlers can set Cancel before the current layout is
+            // replaced.
+            System.ComponentModel.CancelEventHandler handler = (System.ComponentModel.CancelEventHandler)this.Events[CurrentLayoutChangingEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a new tab is finally selected.
+        /// </summary>
+        [Description("Event fired when the SelectedTab property has changed.")]
+        public event TabEventHandler SelectedTabChanged
+        {
+            add { this.Events.AddHandler(SelectedTabChangedEvent, value); }
+            remove { this.Events.RemoveHandler(SelectedTabChangedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the SelectedTabChanged event.
+        /// </summary>
+        /// <param name="e">An TabEventArgs that contains the event data.</param>
+        protected virtual void OnSelectedTabChanged(TabEventArgs e)
+        {
+            // Raised once the selection has changed, with the tab carried in TabEventArgs.
+            TabEventHandler handler = (TabEventHandler)this.Events[SelectedTabChangedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when a new tab is about to be selected.
+        /// </summary>
+        [Description("Event fired when a new RibbonTab is about to be selected")]
+        public event TabCancelEventHandler ChangingSelectedTab
+        {
+            add { this.Events.AddHandler(ChangingSelectedTabEvent, value); }
+            remove { this.Events.RemoveHandler(ChangingSelectedTabEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the ChangingSelectedTab event.
+        /// </summary>
+        /// <param name="e">An TabCancelEventArgs that contains the event data.</param>
+        protected virtual void OnChangingSelectedTab(TabCancelEventArgs e)
+        {
+            // Raised before the selection changes, and Cancel set by a handler stays on e for the
+            // caller.
+            TabCancelEventHandler handler = (TabCancelEventHandler)this.Events[ChangingSelectedTabEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the minimized property will be changed
+        /// </summary>
+        [Description("Event fired when the Minimized property has changed.")]
+        public event EventHandler MinimizedChanged
+        {
+            add { this.Events.AddHandler(MinimizedChangedEvent, value); }
+            remove { this.Events.RemoveHandler(MinimizedChangedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the MinimizedChanged event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnMinimizedChanged(EventArgs e)
+        {
+            // Subscribers are notified with the args supplied by the caller.
+            EventHandler handler = (EventHandler)this.Events[MinimizedChangedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the ControlBox is about to open
+        /// </summary>
+        [Description("Event fired when the ControlBox menu is about to be opened.")]
+        public event CancelEventHandler ControlBoxOpening
+        {
+            add { this.Events.AddHandler(ControlBoxOpeningEvent, value); }
+            remove { this.Events.RemoveHandler(ControlBoxOpeningEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the ControlBoxOpening event.
+        /// </summary>
+        /// <param name="e">An CancelEventArgs that contains the event data.</param>
+        protected virtual void OnControlBoxOpening(CancelEventArgs e)
+        {
+            // Cancel set here is left on e for the code opening the control box menu.
+            CancelEventHandler handler = (CancelEventHandler)this.Events[ControlBoxOpeningEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the ControlBox was opened
+        /// </summary>
+        [Description("Occurs when the ControlBoxMenu is opened.")]
+        public event EventHandler ControlBoxOpened
+        {
+            add { this.Events.AddHandler(ControlBoxOpenedEvent, value); }
+            remove { this.Events.RemoveHandler(ControlBoxOpenedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the ControlBoxOpened event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnControlBoxOpened(EventArgs e)
+        {
+            // Raised after the control box menu is open, using its own key in the Events list.
+            EventHandler handler = (EventHandler)this.Events[ControlBoxOpenedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the ControlBox was closing
+        /// </summary>
+        [Description("Occurs when the ControlBox menu is about to be closed.")]
+        public event CancelEventHandler ControlBoxClosing
+        {
+            add { this.Events.AddHandler(ControlBoxClosingEvent, value); }
+            remove { this.Events.RemoveHandler(ControlBoxClosingEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the ControlBoxClosing event.
+        /// </summary>
+        /// <param name="e">An CancelEventArgs that contains the event data.</param>
+        protected virtual void OnControlBoxClosing(CancelEventArgs e)
+        {
+            // Cancel set by a handler stays on e for the code closing the control box menu.
+            CancelEventHandler handler = (CancelEventHandler)this.Events[ControlBoxClosingEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the ControlBox was closed
+        /// </summary>
+        [Description("Occurs when the ControlBox menu is closed.")]
+        public event EventHandler ControlBoxClosed
+        {
+            add { this.Events.AddHandler(ControlBoxClosedEvent, value); }
+            remove { this.Events.RemoveHandler(ControlBoxClosedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the ControlBoxClosed event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnControlBoxClosed(EventArgs e)
+        {
+            // Raised after the control box menu has closed.
+            EventHandler handler = (EventHandler)this.Events[ControlBoxClosedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the Backstage was closing
+        /// </summary>
+        [Description("Occurs when the Backstage menu is about to be closed.")]
+        public event CancelEventHandler BackstageClosing
+        {
+            add { this.Events.AddHandler(BackstageClosingEvent, value); }
+            remove { this.Events.RemoveHandler(BackstageClosingEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the BackstageClosing event.
+        /// </summary>
+        /// <param name="e">An CancelEventArgs that contains the event data.</param>
+        protected virtual void OnBackstageClosing(CancelEventArgs e)
+        {
+            // Cancel set by a handler stays on e for the code closing the backstage.
+            CancelEventHandler handler = (CancelEventHandler)this.Events[BackstageClosingEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the Backstage was closed
+        /// </summary>
+        [Description("Occurs when the Backstage menu is closed.")]
+        public event EventHandler BackstageClosed
+        {
+            add { this.Events.AddHandler(BackstageClosedEvent, value); }
+            remove { this.Events.RemoveHandler(BackstageClosedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the BackstageClosed event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnBackstageClosed(EventArgs e)
+        {
+            // Raised after the backstage has closed.
+            EventHandler handler = (EventHandler)this.Events[BackstageClosedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the Backstage was Opening
+        /// </summary>
+        [Description("Event fired when the Backstage menu is about to be opened.")]
+        public event CancelEventHandler BackstageOpening
+        {
+            add { this.Events.AddHandler(BackstageOpeningEvent, value); }
+            remove { this.Events.RemoveHandler(BackstageOpeningEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the BackstageOpening event.
+        /// </summary>
+        /// <param name="e">An CancelEventArgs that contains the event data.</param>
+        protected virtual void OnBackstageOpening(CancelEventArgs e)
+        {
+            // Cancel set by a handler stays on e for the code opening the backstage.
+            CancelEventHandler handler = (CancelEventHandler)this.Events[BackstageOpeningEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// Event fired when the Backstage was opened
+        /// </summary>
+        [Description("Occurs when the Backstage is opened.")]
+        public event EventHandler BackstageOpened
+        {
+            add { this.Events.AddHandler(BackstageOpenedEvent, value); }
+            remove { this.Events.RemoveHandler(BackstageOpenedEvent, value); }
+        }
+        /// <summary>
+        /// Triggers the BackstageOpened event.
+        /// </summary>
+        /// <param name="e">An EventArgs that contains the event data.</param>
+        protected virtual void OnBackstageOpened(EventArgs e)
+        {
+            // Raised after the backstage has opened.
+            EventHandler handler = (EventHandler)this.Events[BackstageOpenedEvent];
+            if (handler != null)
+                handler(this, e);
+        }
+
+        /// <summary>
+        /// These internal events are ordinary delegate fields, not entries in the Events list, so
+        /// they are raised by invoking the field directly.
+        /// </summary>
+        internal event EventHandler InternalLayoutChanged;
+
+        internal event EventHandler InternalStyleChanged;
+
+        internal event EventHandler InternalStateChanged;
+
+        /// <summary>
+        /// Event fired when a ribbon is merged into this ribbon.
+        /// </summary>
+        public event EventHandler RibbonMerged;
+
+        /// <summary>
+        /// Event fired when a merged ribbon is removed from this ribbon.
+        /// </summary>
+        public event EventHandler RibbonUnmerged;
+
+        #endregion
+    }
+}

@@ -1,0 +1,459 @@
+/*
+ * Restores the ribbon's state from a JanusLayoutReader, keeps an off-screen drawing buffer, and
+ * tears the control down on disposal. Deserialize reads single settings first, then fills the
+ * contextual tab, tab, control box and quick access collections through helper methods that empty
+ * a collection when its key is missing. It then reselects a tab, lays out and redraws. Painting
+ * shares the bhp buffer and the bhq flag: SetBufferedGraphics allocates the buffer,
+ * UpdateBufferedGraphics paints into it at most once, and OnInvalidated marks it stale. Dispose
+ * saves settings, unhooks handlers, and detaches and disposes every owned command, tab and menu
+ * before the base class runs.
+ */
+namespace Janus.Windows.Ribbon
+{
+	using System.Drawing;
+	using System.Drawing.Drawing2D;
+	using System.Timers;
+	using System.ComponentModel;
+	using System.Windows.Forms.Design;
+	using System.Windows.Forms;
+	using System.Resources;
+	using Janus.Windows.Common;
+	using Janus.Windows.Common.Layouts;
+
+	/// <summary>
+	/// Represents a Ribbon control.
+	/// </summary>
+	public partial class Ribbon
+	{
+        #region Static events
+        /// <summary>
+        /// Each field holds a distinct object whose reference identity alone tells one event key
+        /// from another; the objects carry no data.
+        /// </summary>
+        private static readonly object EventCustomization = new object();
+        private static readonly object EventCommandValueChanging = new object();
+        private static readonly object EventCommandClick = new object();
+        private static readonly object EventCommandCheckedChanged = new object();
+        private static readonly object EventCommandComboValueChanged = new object();
+        private static readonly object EventCreateCommand = new object();
+        private static readonly object EventSelectedTabChanged = new object();
+        private static readonly object EventLayout = new object();
+        private static readonly object EventLayoutComplete = new object();
+        private static readonly object EventCommandUpdatingCommandBarVisibility = new object();
+        private static readonly object EventCommandUpdatingChildCommandBarVisibility = new object();
+        private static readonly object EventTabUpdatingTabVisibility = new object();
+        private static readonly object EventTabUpdatingGroupGroupVisibility = new object();
+        private static readonly object EventMinimizeTab = new object();
+        private static readonly object EventToolTipPopUp = new object();
+        private static readonly object EventCustomDraw = new object();
+        private static readonly object EventCustomDraw2 = new object();
+        private static readonly object EventGalleryItemChecked = new object();
+        private static readonly object EventCommandImageSizeChanged = new object();
+        private static readonly object EventAdditional1 = new object();
+        private static readonly object EventAdditional2 = new object();
+        private static readonly object EventAdditional3 = new object();
+        private static readonly object EventAdditional4 = new object();
+        #endregion
+
+		#region -- Serialization & Tools --
+
+		#region -- Serialization --
+
+        /// <summary>
+        /// Reads the properties of this Ribbon object from a JanusLayoutReader object.
+        /// </summary>
+        internal void Deserialize(JanusLayoutReader reader)
+        {
+            // Each GetPropertyValue call returns the stored value, or the given default when the
+            // key is absent; for example, a layout without ImageSize yields 16x16 for bed.
+            bfs = ((bool)JanusLayoutReader.GetPropertyValue(reader, "Office2007Style", typeof(bool), true));
+            PropertyValue pv = reader["GroupsDisplayModeOptions"];
+            // When GroupsDisplayModeOptions is absent, bgf keeps whatever values it already had;
+            // it is not reset.
+            if (pv != null)
+            {
+                pv.DeserializeObject(bgf);
+            }
+
+            bhr = ((int)JanusLayoutReader.GetPropertyValue(reader, "AlwaysShowGroupCaptions", typeof(int), 9000));
+            bee = ((Size)JanusLayoutReader.GetPropertyValue(reader, "GroupCaptionButtonSize", typeof(Size), new Size(32, 32)));
+            bef = ((int)JanusLayoutReader.GetPropertyValue(reader, "MinimumHeaderWidth", typeof(int), 3));
+            
+            bgk = ((QuickAccessPosition)JanusLayoutReader.GetPropertyValue(reader, "QuickAccessPosition", typeof(QuickAccessPosition), QuickAccessPosition.AboveRibbon));
+            bgd = ((bool)JanusLayoutReader.GetPropertyValue(reader, "ShowQuickAccessToolbar", typeof(bool), true));
+            bfd = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptionButton", typeof(bool), false);
+            bfe = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowSingleGroupCaption", typeof(bool), false);
+            bep = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowGroupCaptions", typeof(bool), true);
+            bed = ((Size)JanusLayoutReader.GetPropertyValue(reader, "ImageSize", typeof(Size), new Size(16, 16)));
+
+            bfb = (int)JanusLayoutReader.GetPropertyValue(reader, "LiteModeWidth", typeof(int), 210);
+            beq = (int)JanusLayoutReader.GetPropertyValue(reader, "DefaultTabHeight", typeof(int), 34);
+            bhk = (string)JanusLayoutReader.GetPropertyValue(reader, "HelpUrl", typeof(string), "");
+            bhj = (string)JanusLayoutReader.GetPropertyValue(reader, "PinUrl", typeof(string), "");
+            bij = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoLockCommands", typeof(bool), true);
+            // The defaults for these two colors come from bes, so a missing key keeps the colors
+            // bes currently reports.
+            bhf = (Color) JanusLayoutReader.GetPropertyValue(reader, "ForeColorWhenTextIsHidden", typeof(Color), bes.ForeColorWhenTextIsHidden);
+            bhe = (Color)JanusLayoutReader.GetPropertyValue(reader, "ForeColor", typeof(Color), bes.ForeColor);
+            bhi = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowProductInformationButton", typeof(bool), true);
+            bgm = (bool)JanusLayoutReader.GetPropertyValue(reader, "IsRightToLeft", typeof(bool), false);
+            bhd = (Size)JanusLayoutReader.GetPropertyValue(reader, "MinimumSize", typeof(Size), Size.Empty);
+            // The two VisualStyleManager_Office2007 values are read only to serve as fallbacks: if
+            // OfficeColorScheme is absent, the stored Office2007 scheme converted by
+            // ToOfficeColorScheme is used, and if OfficeCustomColor is absent, the stored
+            // Office2007 custom color is used.
+            Office2007ColorScheme color = (Office2007ColorScheme)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007ColorScheme", typeof(Office2007ColorScheme), Office2007ColorScheme.Default);
+            Color customColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "VisualStyleManager_Office2007CustomColor", typeof(Color), Color.Empty);
+            OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, "OfficeColorScheme", typeof(OfficeColorScheme), color.ToOfficeColorScheme());
+            OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "OfficeCustomColor", typeof(Color), customColor);
+            bin = (OfficeScrollBarStyle) JanusLayoutReader.GetPropertyValue(reader, "OfficeScrollBarStyle", typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
+            bgs = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoHideApplicationMenu", typeof(bool), true);
+            ShowControlBoxButton = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowControlBoxButton", typeof(bool), true);
+            bhz = (ControlBoxMode)JanusLayoutReader.GetPropertyValue(reader, "ControlBoxMode", typeof(ControlBoxMode), ControlBoxMode.Default);
+            bhl = (Font)JanusLayoutReader.GetPropertyValue(reader, "OverlayFont", typeof(Font), null);
+            bhs = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayTextColorIndex", typeof(int), -1);
+            bim = (int)JanusLayoutReader.GetPropertyValue(reader, "OverlayMargin", typeof(int), 48);
+            bht = (bool)JanusLayoutReader.GetPropertyValue(reader, "AnimateCommandClick", typeof(bool), true);
+            // A null default lets a missing key be told apart from a stored false: absent gives
+            // beg null, a stored true or false is kept as is.
+            object someObject = JanusLayoutReader.GetPropertyValue(reader, "BufferedInvalidation", typeof(bool), null);
+            if (someObject != null)
+            {
+                beg = (bool)someObject;
+            }
+            else
+            {
+                beg = null;
+            }
+            
+            // The tab collections are filled before the menus, the option command and the command
+            // collections, and all of them before selection and layout run.
+            DeserializeContextualTabs(reader);
+            DeserializeTabs(reader);
+
+            pv = reader["ControlBoxOptions"];
+            if (pv != null)
+                pv.DeserializeObject(bdy);
+            pv = reader["ApplicationMenu"];
+            if (pv != null)
+                pv.DeserializeObject(bhy);
+            pv = reader["OptionCommand"];
+            if (pv != null)
+                pv.DeserializeObject(bia);
+
+            DeserializeQuickAccessCommands(reader);
+            DeserializeControlBoxCommands(reader);
+            
+            // The selection held in ber is cleared before EnsureSelectedTab runs, so the selection
+            // is settled against the freshly read collections.
+            if (ber != null)
+                ber.SetSelected(false);
+            ber = null;
+            
+            int selTabIndex = (int)JanusLayoutReader.GetPropertyValue(reader, "SelectedTabIndex", typeof(int), -1);
+
+            // Selection, relayout and redraw run once, only after every property and collection
+            // has been restored.
+            EnsureSelectedTab();
+            ReLayoutRibbon();
+            RedrawRibbon();
+		}
+
+		/// <summary>
+		/// With a Tabs entry, the stored tabs are read into the existing bdz collection; without
+		/// one, every current tab is disposed, so the layout leaves no tabs.
+		/// </summary>
+		private void DeserializeTabs(JanusLayoutReader reader)
+        {
+            PropertyValue pv = reader["Tabs"];
+            if (pv != null)
+                pv.DeserializeObject(bdz);
+            else
+            {
+	            // The i++ and i-- cancel out, so each pass disposes bdz[0]; the loop ends only
+	            // when Count reaches zero.
+	            for (int i = 0; i < bdz.Count; i++, i--)
+	            { 
+					bdz[i].Dispose();
+	            }
+            }
+                
+        }
+
+        /// <summary>
+        /// Unlike the tab helpers, a missing key here clears bdx without disposing its commands.
+        /// </summary>
+        private void DeserializeControlBoxCommands(JanusLayoutReader reader)
+        {
+            PropertyValue pv = reader["ControlBoxCommands"];
+            if (pv != null)
+                pv.DeserializeObject(bdx);
+            else
+                bdx.Clear();
+        }
+
+        private void DeserializeQuickAccessCommands(JanusLayoutReader reader)
+        {
+            PropertyValue pv = reader["QuickAccessCommands"];
+            if (pv != null)
+                pv.DeserializeObject(bdw);
+            else
+                bdw.Clear();
+        }
+
+        private void DeserializeContextualTabs(JanusLayoutReader reader)
+        {
+            PropertyValue pv = reader["ContextualTabs"];
+            if (pv != null)
+                pv.DeserializeObject(bea);
+            else
+            {
+	            // Same pattern as for tabs: the index stays at 0 and the loop ends only when bea
+	            // becomes empty.
+	            for (int i = 0; i < bea.Count; i++, i--)
+	            { 
+					bea[i].Dispose();
+	            }
+            }
+        }
+
+
+
+        #region -- Painting of Components --
+    
+        /// <summary>
+        /// Paints the whole visual style into the buffer only when bhq says it is stale and a
+        /// buffer exists; after one paint, calls do nothing until OnInvalidated resets bhq.
+        /// </summary>
+        private void UpdateBufferedGraphics(Rectangle rect)
+        {
+            if (bhq) return;
+            if (bhp == null) return;
+            PaintVisualStyle(bhp.Graphics, rect);
+            bhq = true;
+        }
+        
+        protected override void OnInvalidated(InvalidateEventArgs e)
+        {
+            // Any invalidation marks the buffered image stale, so the next UpdateBufferedGraphics
+            // repaints it.
+            bhq = false;
+            base.OnInvalidated(e);
+        }
+    
+        /// <summary>
+        /// The control's own DoubleBuffered is turned off because drawing goes through bhp. With no
+        /// handle or an empty size, bhp stays null and buffered painting is skipped.
+        /// </summary>
+        private void SetBufferedGraphics()
+        {
+            DoubleBuffered = false;
+            
+            if (!IsHandleCreated) return;
+        
+            #region (Re)Create buffered graphics
+            
+            // The old buffer is disposed first, so resizing never keeps a buffer of the previous
+            // size.
+            if (bhp != null)
+            {
+                bhp.Dispose();
+                bhp = null;
+            }
+            Rectangle r = this.Bounds;
+            if (r.Width <= 0 || r.Height <= 0) return;
+
+            // The context's maximum is set one pixel wider and taller than the control, e.g.
+            // 801x151 for bounds of 800x150, so this allocation stays within it.
+            BufferedGraphicsManager.Current.MaximumBuffer = new Size(this.Bounds.Width + 1, this.Bounds.Height + 1);
+            // Bounds is in parent coordinates; moving the rectangle to 0,0 makes the buffer cover
+            // the control's client area.
+            r.Location = new Point(0, 0);
+            Graphics graphics = CreateGraphics();
+            bhp = BufferedGraphicsManager.Current.Allocate(graphics, r);
+            graphics.Dispose();
+            // A new buffer starts blank, so it is marked stale to force the first paint.
+            bhq = false;
+            
+            #endregion
+        }
+
+
+        #endregion
+
+		#endregion
+
+		#endregion
+
+        /// <summary>
+        /// A change to the visual style manager's defaults reapplies the visual style to this
+        /// ribbon.
+        /// </summary>
+        void IVisualStyleManagerListener.OnDefaultSettingsChanged()
+        {
+            UpdateVisualStyle();
+        }
+
+        #region -- Initializer/Disposer --
+        protected override void Dispose(bool disposing)
+        {
+            // Settings are saved first, while tabs and commands still exist; design mode never
+            // saves.
+            if (bif && !this.DesignMode)
+            {
+                SaveComponentSettings();
+            }
+            // bjv is set before teardown; the check further down reads the same field on bfu so
+            // that SetOwnerRibbon is skipped once bfu's bjv is set.
+            bjv = true;
+            if (disposing && bju != null)
+            {
+                bju.Dispose();
+            }
+            
+            if(bff != null)
+            {
+                // Handlers are removed before each object is disposed, so a late event cannot call
+                // back into this ribbon.
+                bff.ToolTipPopUp -= new ToolTipPopUpEventHandler(_popupInfoToolTipPopUp);
+                ((Component)bff).Dispose();
+                bff = null;
+            }
+
+            StopControlBoxAnimation();
+
+            if (bgp != null)
+            {
+                bgp.CommandClick -= new CommandEventHandler(ContextMenu_CommandClick);
+                bgp.Dispose();
+            }
+            // Removing the listener stops OnDefaultSettingsChanged from being called after
+            // disposal.
+            VisualStyleManager.RemoveListener(this);
+            StopCaptionTimer();
+            
+            // Each command is detached from this ribbon as host and owner before being disposed.
+            for (int i = 0; i < QuickAccessCommands.Count; i++)
+            {
+                QuickAccessCommands[i].SetRibbonHost(null);
+                QuickAccessCommands[i].CommandsOwner = null;
+                QuickAccessCommands[i].Dispose();
+            }
+            
+            for (int i = 0; i < bdx.Count; i++)
+            {
+                bdx[i].SetRibbonHost(null);
+                bdx[i].CommandsOwner = null;
+                bdx[i].Dispose();
+            }
+            
+            // Tabs and contextual tabs are likewise unlinked from the ribbon (host or owner set to
+            // null) before Dispose.
+            for (int i = 0; i < Tabs.Count; i++)
+            {
+                Tabs[i].SetTabHost(null);
+                Tabs[i].Dispose();
+            }
+
+            for (int i = 0; i < ContextualTabs.Count; i++)
+            {
+                ContextualTabs[i].Owner = null;
+                ContextualTabs[i].Dispose();
+            }
+            
+            if(bhy != null)
+            {
+                bhy.Dispose();
+            }
+
+            if(bia != null)
+            {
+                bia.Dispose();
+            }
+
+            if (GetOwnerForm() != null)
+            {
+                this.SetOwnerForm(null);
+            }
+
+            if (bel != null)
+            {
+                bel = null;
+            }
+
+            // Any exception from SetOwnerRibbon is swallowed so the rest of disposal, including
+            // base.Dispose, still runs.
+            if (bfu != null)
+            {
+                try
+                {
+                    if (!bfu.bjv)
+                    {
+                        bfu.SetOwnerRibbon(null);
+                    }
+                }
+                catch
+                {
+
+                }
+
+            }
+
+            base.Dispose(disposing);
+        }
+         
+		#region Component Designer generated code
+		/// <summary>
+		/// Required method for Designer support - do not modify 
+		/// the contents of this method with the code editor.
+		/// </summary>
+		private void InitializeComponent()
+		{
+            this.bju = new System.ComponentModel.Container();
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Ribbon));
+            this.bjw = new System.Windows.Forms.ImageList(this.bju);
+            this.SuspendLayout();
+            // 
+            // imageList1
+            // 
+            this.bjw.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            this.bjw.TransparentColor = System.Drawing.Color.Transparent;
+            this.bjw.Images.SetKeyName(0, "Add.Ico");
+            this.bjw.Images.SetKeyName(1, "Options.ico");
+            this.bjw.Images.SetKeyName(2, "QatAbove.Ico");
+            this.bjw.Images.SetKeyName(3, "QatBelow.Ico");
+            this.bjw.Images.SetKeyName(4, "QatMoveDown.ico");
+            this.bjw.Images.SetKeyName(5, "QatMoveUp.ico");
+            this.bjw.Images.SetKeyName(6, "QatRemove.ico");
+            this.bjw.Images.SetKeyName(7, "IconContextCustom.ico");
+            this.bjw.Images.SetKeyName(8, "MinusSBCommand.ico");
+            this.bjw.Images.SetKeyName(9, "PlusSBCommand.ico");
+            this.bjw.Images.SetKeyName(10, "AutoHide16.bmp");
+            this.bjw.Images.SetKeyName(11, "Pin16.bmp");
+            this.bjw.Images.SetKeyName(12, "IconExpandUp.ico");
+            this.bjw.Images.SetKeyName(13, "IconExpandDown.ico");
+            // 
+            // Ribbon
+            // 
+            this.Dock = System.Windows.Forms.DockStyle.Top;
+            this.ResumeLayout(false);
+
+		} 
+
+		#endregion
+		#endregion
+
+
+        #region IRibbonHost Members
+
+        /// <summary>
+        /// Exposes the control's own AccessibilityObject through the IRibbonHost interface.
+        /// </summary>
+        AccessibleObject IRibbonHost.AccessibilityObject
+        {
+            get { return AccessibilityObject; }
+        }
+
+        #endregion
+    }
+}

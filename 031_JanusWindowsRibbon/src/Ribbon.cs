@@ -1,0 +1,1946 @@
+/*
+ * Holds the ribbon control's appearance properties, hot and pushed item tracking, merge entry
+ * points, hit testing, command lookup, contextual tab activation, height calculation, layout
+ * invalidation, backstage toggling, drop-down routing and painting. Layout is lazy. Invalidation
+ * methods set _invalidateRibbonTabLayout for the tab headers and _invalidateRibbon for the body,
+ * and _DrawTo, _InnerDrawRibbon or painting later redo only the flagged part. Lookups that return
+ * bounds or items force that layout first, so their answers match the current state. UpdateHeight
+ * derives the title bar, tab row and body heights from the font and window frame and assigns
+ * Height. Painting copies a back buffer that is rebuilt only when invalid, and the shadow object,
+ * when one exists, is refreshed after layout changes.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.Ribbon
+{
+    public partial class Ribbon : Control, IRibbonParent, IRibbonStateContainer, IMessageFilter, IMergeableRibbonStateContainer, ISmartComponent, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
+    {
+        /// <summary>
+        /// Designer reset hook for the old scheme property; setting Default makes
+        /// EffectiveOfficeColorScheme fall back to the VisualStyleManager scheme.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [Obsolete]
+        public void ResetOffice2007ColorScheme()
+        {
+            OfficeColorScheme = OfficeColorScheme.Default;
+        }
+
+        /// <summary>
+        /// Always false, so the designer never writes the old custom color property.
+        /// </summary>
+        [Obsolete]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeOffice2007CustomColor()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Forwards to the current reset so the old and new property names clear the same field.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [Obsolete]
+        public void ResetOffice2007CustomColor()
+        {
+            ResetOfficeCustomColor();
+        }
+
+        /// <summary>
+        /// A custom color is serialized only when one was set; Color.Empty stands for inheriting
+        /// the VisualStyleManager default, as EffectiveOfficeCustomColor shows.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeOfficeCustomColor()
+        {
+            return _officeCustomColor != Color.Empty;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetOfficeCustomColor()
+        {
+            OfficeCustomColor = Color.Empty;
+        }
+
+        /// <summary>
+        /// Changing the style invalidates the quick access groups, recomputes the height, relays
+        /// out everything and clears the pushed item. Height changes because UpdateHeight treats
+        /// Office2010 on a classic frame specially.
+        /// </summary>
+        [DefaultValue(VisualStyle.Office2007)]
+        [Description("Specifies after which appearance style the control will be formatted")]
+        public VisualStyle VisualStyle
+        {
+            get
+            {
+                return _visualStyle;
+            }
+            set
+            {
+                if (_visualStyle != value)
+                {
+                    _visualStyle = value;
+                    // The toolbar is created on demand, for example by UpdateHeight when it sits
+                    // below the ribbon, so it can still be null here.
+                    if (_ribbonQuickAccessToolbar != null)
+                    {
+                        this._ribbonQuickAccessToolbar.InvalidateGroups();
+                    }
+                    UpdateHeight();
+                    InvalidateRibbonLayout();
+                    ResetPushedState();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The setter only stores the value and triggers no invalidation, so the new scrollbar
+        /// style shows on the next repaint that reads it.
+        /// </summary>
+        [DefaultValue(OfficeScrollBarStyle.Dark)]
+        [Description("Represents the style of the scrollbar when the VisualStyle of the control is Office2010")]
+        public OfficeScrollBarStyle OfficeScrollBarStyle
+        {
+            get
+            {
+                return _officeScrollBarStyle;
+            }
+            set
+            {
+                if (_officeScrollBarStyle != value)
+                {
+                    _officeScrollBarStyle = value;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Default defers to the VisualStyleManager scheme, converted through RibbonHelper; any
+        /// explicit scheme is returned unchanged.
+        /// </summary>
+        internal OfficeColorScheme EffectiveOfficeColorScheme
+        {
+            get
+            {
+                if (_officeColorScheme == OfficeColorScheme.Default)
+                {
+                    return RibbonHelper.ConvertFromOffice2007ColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+                }
+                return _officeColorScheme;
+            }
+        }
+
+        /// <summary>
+        /// An empty custom color means the control inherits the VisualStyleManager default.
+        /// </summary>
+        internal Color EffectiveOfficeCustomColor
+        {
+            get
+            {
+                if (_officeCustomColor.IsEmpty)
+                {
+                    return VisualStyleManager.DefaultOfficeCustomColor;
+                }
+                return _officeCustomColor;
+            }
+        }
+
+        /// <summary>
+        /// Set by UpdateHeight and widened by _DrawTo_Body before each body layout.
+        /// </summary>
+        internal Rectangle BodyBounds
+        {
+            get
+            {
+                return _bodyBounds;
+            }
+        }
+
+        /// <summary>
+        /// A stored width of zero or less means no explicit width. The client width minus the body
+        /// margins is then used, so an 800 px wide control with left and right margins of 3 yields
+        /// 794.
+        /// </summary>
+        internal int BodyWidth
+        {
+            get
+            {
+                if (_bodyWidth <= 0)
+                {
+                    return ClientRectangle.Width - BodyMargin.Left - BodyMargin.Right;
+                }
+                return _bodyWidth;
+            }
+        }
+
+        /// <summary>
+        /// Acts only on a real change: the shadow refreshes without the full-refresh flag and the
+        /// control repaints.
+        /// </summary>
+        internal bool MinimizedState
+        {
+            get
+            {
+                return _minimized;
+            }
+            set
+            {
+                if (_minimized != value)
+                {
+                    _minimized = value;
+                    RefreshShadow(false);
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Read by the header layout as the caption indent. On a classic frame with a shadow it
+        /// also becomes the caption area's width in UpdateHeight.
+        /// </summary>
+        internal int CaptionIndent
+        {
+            get
+            {
+                return _captionIndent;
+            }
+            set
+            {
+                _captionIndent = value;
+            }
+        }
+
+        /// <summary>
+        /// Recomputed by UpdateHeight from the tab text size and the font.
+        /// </summary>
+        internal int TabRowHeight
+        {
+            get
+            {
+                return _tabRowHeight;
+            }
+        }
+
+        internal object StateTag
+        {
+            get
+            {
+                return _stateTag;
+            }
+            set
+            {
+                _stateTag = value;
+            }
+        }
+
+        /// <summary>
+        /// The pushed item. The previous item is un-pushed before the new one is pushed, so at most
+        /// one item tracked here is Pushed. Assigning the current value does nothing.
+        /// </summary>
+        internal RibbonItem Target
+        {
+            get
+            {
+                return _target;
+            }
+            set
+            {
+                if (_target != value)
+                {
+                    if (_target != null)
+                    {
+                        _target.Pushed = false;
+                    }
+                    _target = value;
+                    if (_target != null)
+                    {
+                        _target.Pushed = true;
+                    }
+
+                    Invalidate();
+                }
+            }
+        }
+
+        /// <summary>
+        /// On a change, the old hot item is told UnHot, cleared and sent a mouse-leave if it is
+        /// mouse-aware. The new item is sent a mouse-enter before its focusability is checked, so a
+        /// non-focusable item receives the enter notification but is stored as no hot item.
+        /// Visualization events then fire with whatever was stored, which may be null.
+        /// </summary>
+        internal RibbonItem HotItem
+        {
+            get
+            {
+                return _ribbonItemHot;
+            }
+            set
+            {
+                if (_ribbonItemHot != value)
+                {
+                    if (_ribbonItemHot != null)
+                    {
+                        _ribbonItemHot.UnHot();
+                        _ribbonItemHot.Hot = false;
+
+                        if (_ribbonItemHot.Item is IMouseAwareCommand)
+                        {
+                            ((IMouseAwareCommand)_ribbonItemHot.Item).InvokeMouseLeave();
+                        }
+                    }
+
+                    if (value != null)
+                    {
+                        if (value.Item is IMouseAwareCommand)
+                        {
+                            ((IMouseAwareCommand)value.Item).InvokeMouseEnter();
+                        }
+
+                        // Non-focusable items are never kept as the hot item.
+                        if (!value.Focusable)
+                        {
+                            value = null;
+                        }
+                    }
+
+                    _ribbonItemHot = value;
+
+                    if (_ribbonItemHot != null)
+                    {
+                        _ribbonItemHot.Hot = true;
+                    }
+
+                    InvokeVisualizationEvents(_ribbonItemHot);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Zero when no tab is laid out.
+        /// </summary>
+        internal int GroupLayoutCount
+        {
+            get
+            {
+                if (_currentRibbonTabInfo != null)
+                    return _currentRibbonTabInfo.GroupLayouts.Count;
+                return 0;
+            }
+        }
+
+        /// <summary>
+        /// Unmerges the current ribbon.
+        /// </summary>
+        public void UnmergeRibbon()
+        {
+            // Passing null to _MergeRibbon is the unmerge path.
+            _MergeRibbon(null);
+        }
+
+        /// <summary>
+        /// Merges the specified ribbon to the current ribbon, if it is different.
+        /// </summary>
+        /// <param name="mergedRibbon">The <see cref="Ribbon"/> to merge.</param>
+        public void MergeRibbon(Ribbon mergedRibbon)
+        {
+            _MergeRibbon(mergedRibbon);
+            // The creating-merged flag is cleared only after the merge has finished.
+            _creatingMergedRibbon = false;
+        }
+
+        /// <summary>
+        /// Gets a <see cref="RibbonTab"/> object at the location given by <paramref name="x"/> and <paramref name="y"/> parameters given relative to control's parent.
+        /// </summary>
+        /// <param name="x">The x coordinate.</param>
+        /// <param name="y">The y coordinate.</param>
+        /// <returns>
+        /// A <see cref="RibbonTab"/> object at the location given by <paramref name="x"/> and <paramref name="y"/> parameters, if any tab is there, else a null reference.
+        /// </returns>
+        public RibbonTab GetTabAt(int x, int y)
+        {
+            // Delegates to the tab header layout. The result is null when the headers have not
+            // been built or no header group covers the point.
+            if (_ribbonTabHeaders != null)
+            {
+                RibbonTabHeaderGroup ribbonTabHeaderGroup = _ribbonTabHeaders.GetTabHeaderGroupAt(x, y);
+                if (ribbonTabHeaderGroup != null)
+                {
+                    return ribbonTabHeaderGroup.RibbonTab;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gets a <see cref="RibbonTab"/> object at the location given by <paramref name="pt"/> parameter given relative to control's parent.
+        /// </summary>
+        /// <param name="pt">The location at which, the <see cref="RibbonTab"/> object is to be searched.</param>
+        /// <returns>A <see cref="RibbonTab"/> object at the location given by <paramref name="pt"/> parameter, if any tab is there, else a null reference.</returns>
+        public RibbonTab GetTabAt(Point pt)
+        {
+            return GetTabAt(pt.X, pt.Y);
+        }
+
+        /// <summary>
+        /// Gets a <see cref="RibbonTab"/> object at the cursor's location.
+        /// </summary>
+        /// <returns>A <see cref="RibbonTab"/> object at the cursor's location, if any tab is there, else a null reference.</returns>
+        public RibbonTab GetTabAt()
+        {
+            // The cursor position is in screen coordinates and is converted to client coordinates
+            // before the lookup.
+            Point pt = PointToClient(Cursor.Position);
+            return GetTabAt(pt.X, pt.Y);
+        }
+
+        /// <summary>
+        /// Gets a <see cref="CommandBase"/> object at the location given by <paramref name="pt"/> parameter given relative to control's parent.
+        /// </summary>
+        /// <param name="pt">The location at which, the <see cref="CommandBase"/> object is to be searched.</param>
+        /// <returns>A <see cref="CommandBase"/> object at the location given by <paramref name="pt"/> parameter, if any command is there, else a null reference.</returns>
+        public CommandBase GetCommandAt(Point pt)
+        {
+            return GetCommandAt(pt.X, pt.Y);
+        }
+
+        /// <summary>
+        /// Gets a <see cref="CommandBase"/> object at the cursor's location.
+        /// </summary>
+        /// <returns>A <see cref="CommandBase"/> object at the cursor's location, if any command is there, else a null reference.</returns>
+        public CommandBase GetCommandAt()
+        {
+            return GetCommandAt(PointToClient(Cursor.Position));
+        }
+
+        /// <summary>
+        /// Gets a <see cref="CommandBase"/> object at the location given by <paramref name="x"/> and <paramref name="y"/> parameters given relative to control's parent.
+        /// </summary>
+        /// <param name="x">The x coordinate.</param>
+        /// <param name="y">The y coordinate.</param>
+        /// <returns>A <see cref="CommandBase"/> object at the location given by <paramref name="x"/> and <paramref name="y"/> parameters, if any command is there, else a null reference.</returns>
+        public CommandBase GetCommandAt(int x, int y)
+        {
+            // The current tab's body is searched first; the quick access toolbar is consulted only
+            // when the body has no command at the point. With no current tab info the method
+            // returns null without consulting the toolbar.
+            if (_currentRibbonTabInfo != null)
+            {
+                CommandBase cmd = _currentRibbonTabInfo.GetCommandAt(x, y);
+                if (cmd == null && _ribbonQuickAccessToolbar != null)
+                {
+                    RibbonItem ri = _ribbonQuickAccessToolbar.GetItemAt(
+                        new Point(x, y));
+                    if (ri != null)
+                    {
+                        // The toolbar item may wrap something that is not a CommandBase, in which
+                        // case the 'as' cast yields null.
+                        return ri.Item as CommandBase;
+                    }
+                }
+                return cmd;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gets a <see cref="CommandCollection"/> containing all the commands added currently to ribbon.
+        /// </summary>
+        /// <returns>A <see cref="CommandCollection"/> containing all the commands added currently to ribbon.</returns>
+        public CommandCollection GetAllCommands()
+        {
+            // The Hashtable, keyed by the object itself, works as a set. A command that appears in
+            // the quick access toolbar and also in a group is collected once. Hashtable order is
+            // unspecified, so the returned order does not follow the ribbon layout.
+            Hashtable commandsHashtable = new Hashtable();
+
+            _FillHash(QuickAccessCommands, commandsHashtable);
+
+            _FillHash(QuickAccessCustomizeList, commandsHashtable);
+
+            _FillHash(ControlBoxMenu.LeftCommands, commandsHashtable);
+            _FillHash(ControlBoxMenu.RightCommands, commandsHashtable);
+            _FillHash(ControlBoxMenu.BottomCommands, commandsHashtable);
+
+            foreach (RibbonTab rt1 in _ribbonTabs)
+            {
+                _FillHash(rt1.Groups, commandsHashtable);
+            }
+
+            // Child tab groups are walked separately from the top-level tabs, and only when
+            // present.
+            if (_ribbonTabs.ChildTabGroups != null)
+            {
+                foreach (RibbonTab childTab in _ribbonTabs.ChildTabGroups)
+                {
+                    _FillHash(childTab.Groups, commandsHashtable);
+                }
+            }
+
+            // Commands on contextual tabs are collected even when those tabs are not active.
+            foreach (RibbonContextualTab rContextualTab in _contextualTabs)
+            {
+                foreach (RibbonTab rt in rContextualTab.Tabs)
+                {
+                    _FillHash(rt.Groups, commandsHashtable);
+                }
+            }
+
+            CommandCollection cc = new CommandCollection(null, false);
+            // Groups are stored in the same table by the group overload, so RibbonGroup objects
+            // also end up in the returned collection.
+            foreach (CommandBase item in commandsHashtable.Values)
+            {
+                cc.Add(item);
+            }
+
+            return cc;
+        }
+
+        /// <summary>
+        /// Recurses into container commands. The ContainsKey test both removes duplicates and stops
+        /// recursion on a command reached a second time, so shared or cyclic nesting cannot loop.
+        /// Each type test is independent, so a command matching several types has each of its
+        /// collections walked.
+        /// </summary>
+        private void _FillHash(CommandCollection col, Hashtable hash)
+        {
+            foreach (CommandBase cmd in col)
+            {
+                if (!hash.ContainsKey(cmd))
+                {
+                    hash.Add(cmd, cmd);
+                    if (cmd is DropDownCommand)
+                    {
+                        _FillHash(((DropDownCommand)cmd).Commands, hash);
+                    }
+                    if (cmd is Gallery)
+                    {
+                        _FillHash(((Gallery)cmd).GalleryItems, hash);
+                    }
+                    if (cmd is CommandBox)
+                    {
+                        _FillHash(((CommandBox)cmd).Commands, hash);
+                    }
+                    if (cmd is ButtonGroup)
+                    {
+                        _FillHash(((ButtonGroup)cmd).Commands, hash);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gallery items are treated as leaves, so there is no recursion here.
+        /// </summary>
+        private void _FillHash(GalleryItemCollection col, Hashtable hash)
+        {
+            foreach (CommandBase cmd in col)
+            {
+                if (!hash.ContainsKey(cmd))
+                {
+                    hash.Add(cmd, cmd);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Each group is recorded before its commands so that a group reached twice is skipped
+        /// along with its contents.
+        /// </summary>
+        private void _FillHash(RibbonGroupCollection col, Hashtable hash)
+        {
+            foreach (RibbonGroup rg in col)
+            {
+                if (!hash.ContainsKey(rg))
+                {
+                    hash.Add(rg, rg);
+                    _FillHash(rg.Commands, hash);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns Empty before the handle exists, because layout needs CreateGraphics. A stale
+        /// header layout is rebuilt together with the body before the bounds are read, so callers
+        /// get positions that match the current state.
+        /// </summary>
+        internal Rectangle GetTabHeaderGroupBounds(RibbonTab tab)
+        {
+            if (!IsHandleCreated)
+            {
+                return Rectangle.Empty;
+            }
+
+            if (_invalidateRibbonTabLayout)
+            {
+                _DrawTo();
+                _InnerDrawRibbon();
+            }
+
+            RibbonTabHeaderGroup ribbonTabHeaderGroup = _ribbonTabHeaders.GetTabHeaderGroup(tab);
+            if (ribbonTabHeaderGroup != null)
+            {
+                return ribbonTabHeaderGroup.Bounds;
+            }
+            else
+            {
+                return Rectangle.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Bounds come from the laid-out item. Combo boxes are shrunk by 3 px at the top and
+        /// bottom, so a 22 px high combo reports 16 px.
+        /// </summary>
+        internal Rectangle GetCommandBounds(CommandBase command)
+        {
+            RibbonItem item = _GetRibbonItem(command);
+            if (item != null)
+            {
+                Rectangle r = item.ClientBounds;
+                if (item is RibbonComboBox)
+                {
+                    r.Inflate(0, -3);
+                }
+                return r;
+            }
+
+            return Rectangle.Empty;
+        }
+
+        /// <summary>
+        /// Returns null before the handle exists. Header and body layouts are refreshed
+        /// independently according to their flags. The item is looked up in the current tab first
+        /// and then in the active popup, for commands shown only there.
+        /// </summary>
+        internal RibbonItem _GetRibbonItem(CommandBase command)
+        {
+            if (!IsHandleCreated)
+            {
+                return null;
+            }
+
+            if (_invalidateRibbonTabLayout)
+            {
+                _DrawTo();
+            }
+
+            if (_invalidateRibbon)
+            {
+                _InnerDrawRibbon();
+            }
+
+            RibbonItem item = null;
+
+            if (_currentRibbonTabInfo != null)
+            {
+                item = _currentRibbonTabInfo.GetCommandItem(command);
+            }
+            if (item == null && GetActivePopup() != null)
+            {
+                item = GetActivePopup().GetCommandItem(command);
+            }
+
+            return item;
+        }
+
+        /// <summary>
+        /// When a contextual tab turns inactive outside design mode, it leaves the active header
+        /// list, headers and layout are invalidated, and a new selected tab is computed if the
+        /// selected tab belonged to it. Otherwise the tab is shown, which covers active tabs and
+        /// every tab in design mode. In that case the tab must belong to ContextualTabs, it is
+        /// added once, and a selection is computed only if nothing is selected. The shadow is
+        /// refreshed in both cases.
+        /// </summary>
+        internal void OnContextualTabVisibleChanged(RibbonContextualTab contextualTab)
+        {
+            if (!contextualTab.Active && !DesignMode)
+            {
+                if (_activeContextualTabHeadersGroups.Contains(contextualTab))
+                {
+                    _activeContextualTabHeadersGroups.Remove(contextualTab);
+                    this._ribbonTabHeaders.InvalidateHeaders();
+                    this._captionArea.InvalidateTabsHeader();
+                    // Headers were invalidated just above, so the false argument avoids
+                    // invalidating them again.
+                    _InvalidateLayout(false);
+                    if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                    {
+                        _CalculateSelectedTab();
+                    }
+                }
+            }
+            else
+            {
+                if (!ContextualTabs.Contains(contextualTab))
+                {
+                    return;
+                }
+
+                // Prevents a tab from appearing twice in the header list when it is reported
+                // visible repeatedly.
+                if (!_activeContextualTabHeadersGroups.Contains(contextualTab))
+                {
+                    _activeContextualTabHeadersGroups.Add(contextualTab);
+                }
+
+                this._ribbonTabHeaders.InvalidateHeaders();
+                if (this._captionArea != null)
+                    this._captionArea.InvalidateTabsHeader();
+                // Selection is computed only when nothing is selected, so showing a contextual tab
+                // does not take the selection from the current tab.
+                if (this._selectedRibbonTab == null)
+                {
+                    _CalculateSelectedTab();
+                }
+                _InvalidateLayout(false);
+                this.InvalidateTabLayout();
+            }
+
+            if (_shadow != null)
+            {
+                _shadow.Refresh(false);
+            }
+        }
+
+        /// <summary>
+        /// When asked, the tab is registered in the ribbon's designer container under its name, and
+        /// an empty Key takes the Name. After its state is refreshed, a tab that turned inactive is
+        /// switched back on if the hook form itself, or the focused control or one of its
+        /// ancestors, is among the tab's associated controls. An active tab is routed to the
+        /// visibility handler.
+        /// </summary>
+        internal void OnContextualTabActiveChanged(RibbonContextualTab contextualTab, bool addToContainer)
+        {
+            if (addToContainer && Container != null && contextualTab.Container == null)
+            {
+                if (contextualTab.Name != null && contextualTab.Name.Length > 0)
+                {
+                    Container.Add(contextualTab, contextualTab.Name);
+                }
+                else
+                {
+                    Container.Add(contextualTab);
+                }
+
+                if (contextualTab.Key.Length == 0)
+                {
+                    contextualTab.Key = contextualTab.Name;
+                }
+            }
+
+            contextualTab.RefreshState();
+
+            if (!contextualTab.Active && !DesignMode)
+            {
+                if (GetHookForm() != null)
+                {
+                    if (contextualTab.Controls.Contains(GetHookForm()))
+                    {
+                        contextualTab.Active = true;
+                    }
+                    else
+                    {
+                        // Walks from the form's focused control up its parent chain using
+                        // RibbonHelper.GetParent, stopping at the first control the tab is
+                        // associated with.
+                        Control tempC = GetHookForm().ActiveControl;
+                        while (tempC != null)
+                        {
+                            if (contextualTab.Controls.Contains(tempC))
+                            {
+                                contextualTab.Active = true;
+                                break;
+                            }
+                            tempC = RibbonHelper.GetParent(tempC);
+                        }
+                    }
+                }
+            }
+            else
+            {
+                OnContextualTabVisibleChanged(contextualTab);
+            }
+        }
+
+        /// <summary>
+        /// Optionally removes the tab from its designer container and clears its state. The tab is
+        /// deactivated unless IsSkip says otherwise. If it was in the active header list it is
+        /// removed and the selection is recomputed when needed. Headers are invalidated again after
+        /// the conditional, so they refresh even for a tab that was never listed. Finally a full
+        /// layout and a full shadow refresh follow.
+        /// </summary>
+        internal void OnContextualTabRemoved(RibbonContextualTab contextualTab, bool removeFromContainer)
+        {
+            if (removeFromContainer && contextualTab.Container != null)
+            {
+                contextualTab.Container.Remove(contextualTab);
+            }
+
+            contextualTab.ClearState();
+            if (!contextualTab.IsSkip())
+            {
+                contextualTab.Active = false;
+            }
+            if (_activeContextualTabHeadersGroups.Contains(contextualTab))
+            {
+                _activeContextualTabHeadersGroups.Remove(contextualTab);
+                this._ribbonTabHeaders.InvalidateHeaders();
+                _captionArea.InvalidateTabsHeader();
+                _InvalidateLayout(false);
+                if (contextualTab.Tabs.Contains(_selectedRibbonTab))
+                {
+                    _CalculateSelectedTab();
+                }
+            }
+            this._ribbonTabHeaders.InvalidateHeaders();
+            if (_captionArea != null)
+                _captionArea.InvalidateTabsHeader();
+            InvalidateRibbonLayout();
+            RefreshShadow(true);
+        }
+
+        /// <summary>
+        /// Returns true when the ribbon holds focus, when the hook form exists but does not hold
+        /// focus, or when any associated control holds focus. It returns false only when focus is
+        /// elsewhere inside the form, or when there is no hook form and no candidate holds focus.
+        /// </summary>
+        internal Boolean CheckContextualTabParentControlStates(RibbonContextualTab curRCT)
+        {
+            if (ContainsFocus)
+            {
+                return true;
+            }
+
+            if (GetHookForm() != null && !GetHookForm().ContainsFocus)
+            {
+                return true;
+            }
+
+            foreach (Control c in curRCT.Controls)
+            {
+                if (c.ContainsFocus)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
+        /// Checks areas in priority order: control box button, then the quick access customize
+        /// button, then the tab headers. Earlier checks win where areas overlap. A header result of
+        /// TabBodyElement is refined by the current tab's own hit test into the specific body
+        /// element.
+        /// </summary>
+        internal HitTest _GetHitTest(int x, int y)
+        {
+            if (!_controlBoxButtonBounds.IsEmpty && _controlBoxButtonBounds.Contains(x, y))
+            {
+                return HitTest.ControlBoxButton;
+            }
+
+            if (_ribbonQuickAccessToolbar != null && _ribbonQuickAccessToolbar.CustomizeButton != null &&
+                _ribbonQuickAccessToolbar.CustomizeButton.ClientBounds.Contains(x, y))
+            {
+                return HitTest.CustomizeButton;
+            }
+
+            HitTest result = _ribbonTabHeaders.HitTest(x, y);
+
+            if (result == HitTest.TabBodyElement)
+            {
+                result = _currentRibbonTabInfo.HitTest(x, y);
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// The screen point is converted to the application menu window's client coordinates. The
+        /// result is 0 when that window is not open.
+        /// </summary>
+        internal int GetControlBoxHeight(Point pt)
+        {
+            if (GetApplicationMenuWindow() != null)
+            {
+                Point point = GetApplicationMenuWindow().PointToClient(pt);
+                return GetApplicationMenuWindow().GetControlBoxHeight(point);
+            }
+
+            return 0;
+        }
+
+        /// <summary>
+        /// A shadow is created only when the ribbon is docked at the top at Y 0, lies in the
+        /// non-client region, handles the title bar and the hook window has a handle. A window
+        /// property with value 1 is set on the hook form. A classic frame gets a Shadow; otherwise
+        /// a WinVistaShadow receives the DWM flags. The hook region and caption bounds are then set
+        /// up from the hook window's client rectangle.
+        /// </summary>
+        private void _CreateShadow(bool checkDwm, bool showShadow)
+        {
+            if (IsNonClientRegionContained && Dock == DockStyle.Top)
+            {
+                if ((Location.Y == 0) && this.HandlesTitleBar && _hookWindow.IsHandleCreated)
+                {
+                    if (_hookWindow != null)
+                        NativeMethods.SetWindowProperty(GetHookForm().Handle, global::StringDecoder.Decode("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"), new IntPtr(1));
+
+                    if (IsClassicFrame())
+                    {
+                        _shadow = new Shadow(GetHookForm(), this);
+                    }
+                    else
+                    {
+                        _shadow = new WinVistaShadow(GetHookForm(), this, checkDwm, showShadow);
+                    }
+                    _SetupHookRegion();
+                    if (_hookWindow != null)
+                    {
+                        _shadow.SetCaptionBounds(_hookWindow.ClientRectangle);
+                        _shadow.Refresh(false);
+                        UpdateHookCaptionBounds();
+                    }
+                    else
+                    {
+                        Rectangle rct = ClientRectangle;
+                        Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
+                        _captionArea.SetCaptionBounds(captionBounds);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// The height is recomputed once a handle exists, because text measurement in UpdateHeight
+        /// uses the real font only with a handle.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            UpdateHeight();
+        }
+
+        /// <summary>
+        /// Invalidates the layout and updates the control's height.
+        /// </summary>
+        internal void UpdateHeight()
+        {
+            UpdateHeight(IsMinimizedLayoutDesired());
+        }
+
+        /// <summary>
+        /// Invalidates the layout and updates the control's height.
+        /// </summary>
+        internal void UpdateHeight(Boolean checkDwm)
+        {
+            // Skipped while a tab is added at design time or a merge is running, so intermediate
+            // states never resize the control. Worked example with a default font: a caption
+            // height of 23 is raised to 26, then +4 when the ribbon handles the title bar in the
+            // non-client region, giving 30. A measured text height of 15 beats a tab text height
+            // of 13, so the row becomes 16 + 6 = 22 and tabs start at 25.
+            if (_designTimeAddingTab || _isMerging)
+            {
+                return;
+            }
+
+            try
+            {
+                if (AllowsTitleBarContent())
+                {
+                    int titleBarHeight = SystemInformation.CaptionHeight;
+                    if (_hookWindow != null && ((_hookWindow.FormBorderStyle == FormBorderStyle.FixedToolWindow) || (_hookWindow.FormBorderStyle == FormBorderStyle.SizableToolWindow)))
+                    {
+                        titleBarHeight = SystemInformation.ToolWindowCaptionHeight;
+                    }
+
+                    // The title bar is never shorter than 26 px, even with small system caption
+                    // metrics.
+                    if (titleBarHeight < 26)
+                    {
+                        titleBarHeight = 26;
+                    }
+
+                    _titleBarHeight = titleBarHeight;
+
+                    if (this.IsNonClientRegionContained && HandlesTitleBar)
+                    {
+                        _titleBarHeight += 4;
+                    }
+                }
+                else
+                {
+                    _titleBarHeight = 0;
+                }
+
+                _tabRowHeight = _tabTextSize.Height;
+
+                // Font.Height is the fallback until a handle exists. Afterwards the measured text
+                // height is used, plus one pixel for fonts that RibbonHelper does not consider
+                // default.
+                int additionalHeight = Font.Height;
+                if (!IsDisposed && IsHandleCreated)
+                {
+                    additionalHeight = TextRenderer.MeasureText(global::StringDecoder.Decode("ᓀ"), Font, Size.Empty).Height;
+                    if (!RibbonHelper.IsDefaultFont(Font))
+                    {
+                        additionalHeight++;
+                    }
+                }
+
+                // The row is the larger of the tab text height and the measured text height plus
+                // one.
+                if (additionalHeight + 1 > _tabRowHeight)
+                {
+                    _tabRowHeight = additionalHeight + 1;
+                }
+
+                _tabRowHeight += 6;
+
+                // A _layoutSetting of -1 means the tab top is computed; any other value is used
+                // directly.
+                if (_layoutSetting != -1)
+                {
+                    _ribbonTabsTop = _layoutSetting;
+                }
+                else
+                {
+                    _ribbonTabsTop = _tabRowHeight + 3;
+
+                    if (this.VisualStyle == VisualStyle.Office2010 && IsClassicFrame())
+                    {
+                        _ribbonTabsTop += 1;
+                    }
+                }
+
+                // A collapsed ribbon has no tab row.
+                if (IsCollapsed())
+                {
+                    _ribbonTabsTop = 0;
+                }
+
+                // A borderless hook form has no title bar. With no hook form or no shadow, a
+                // collapsed ribbon also drops its title bar.
+                if (GetHookForm() != null && GetHookForm().FormBorderStyle == FormBorderStyle.None)
+                {
+                    _titleBarHeight = 0;
+                }
+                else if (GetHookForm() == null || _shadow == null)
+                {
+                    if (IsCollapsed())
+                    {
+                        _titleBarHeight = 0;
+                    }
+                }
+
+                // The bar base height is at least 14 px.
+                _barBaseHeight = Font.Height;
+                if (_barBaseHeight < 14)
+                {
+                    _barBaseHeight = 14;
+                }
+
+                int tabBodyHeight;
+
+                if (!_bodyCollapsed)
+                {
+                    // The body height is the item rows times the row height, plus the bar base and
+                    // the paddings. With ItemRows 3, a 22 px row, a 14 px base and zero paddings
+                    // that is 80 px.
+                    tabBodyHeight = _tabRowHeight * ItemRows + _barBaseHeight + BodyPadding.Top + BodyPadding.Bottom;
+                    tabBodyHeight += GroupPadding.Top + GroupPadding.Bottom;
+
+                    // A body is reserved only when a tab is selected and either regular tabs exist
+                    // or the selected tab comes from a contextual tab; otherwise the body has zero
+                    // size.
+                    if (_selectedRibbonTab != null && (_ribbonTabs.Count > 0 || _selectedRibbonTab.Group is RibbonContextualTab))
+                    {
+                        _setBodyHeight = _ribbonTabsTop + tabBodyHeight + this.BodyMargin.Bottom;
+                        _bodyBounds = new Rectangle(this.BodyMargin.Left,
+                            _ribbonTabsTop + _titleBarHeight,
+                            ClientRectangle.Width - this.BodyMargin.Left - this.BodyMargin.Right,
+                            tabBodyHeight + this.BodyMargin.Bottom);
+                    }
+                    else
+                    {
+                        _setBodyHeight = _ribbonTabsTop;
+                        _bodyBounds = new Rectangle(this.BodyMargin.Left, _ribbonTabsTop + _titleBarHeight, 0, 0);
+                    }
+                    // On a classic frame in Office2010 the body moves up one pixel and the height
+                    // loses one. This cancels the extra pixel added to the tab top, so the total
+                    // height is unchanged.
+                    if (IsClassicFrame() && this.VisualStyle == VisualStyle.Office2010)
+                    {
+                        _bodyBounds.Y -= 1;
+                        _setBodyHeight--;
+                    }
+                }
+                else
+                {
+                    // A collapsed body leaves only the tab row and the bottom margin.
+                    _setBodyHeight = _ribbonTabsTop + this.BodyMargin.Bottom;
+                    _bodyBounds = new Rectangle(this.BodyMargin.Left, _ribbonTabsTop + _titleBarHeight, 0, 0);
+                }
+
+                if (_captionArea != null && AllowsTitleBarContent())
+                {
+                    Rectangle rct = ClientRectangle;
+                    Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
+                    // On a classic frame with a shadow, the caption area is limited to
+                    // CaptionIndent instead of the full width.
+                    if (IsClassicFrame() && _shadow != null)
+                        captionBounds.Width = CaptionIndent;
+
+                    _captionArea.SetCaptionBounds(captionBounds);
+                }
+
+                // A quick access toolbar below the ribbon adds a fixed 26 px and is created here
+                // if it does not exist yet.
+                if (_quickAccessToolbarPosition == QuickAccessPosition.BelowRibbon)
+                {
+                    int quickAccessHeight = 26;
+                    _setBodyHeight += quickAccessHeight;
+                    if (_ribbonQuickAccessToolbar == null)
+                    {
+                        _ribbonQuickAccessToolbar = new RibbonQuickAccessToolbar(this);
+                    }
+                }
+
+                // The title bar is added last; assigning Height resizes the control.
+                _setBodyHeight += _titleBarHeight;
+                Height = _setBodyHeight;
+            }
+            catch { }
+        }
+
+        /// <summary>
+        /// Uses the caller's Graphics to refresh stale headers. Passing false means layoutCompleted
+        /// is not raised for this refresh.
+        /// </summary>
+        internal Rectangle GetContextualTabBounds(Graphics graphics, RibbonContextualTab contextualTab)
+        {
+            if (_ribbonTabHeaders != null)
+            {
+                if (_invalidateRibbonTabLayout)
+                {
+                    _DrawTo_Graphics(graphics, false);
+                    _InnerDrawRibbon();
+                }
+                return _ribbonTabHeaders.GetContextualTabBounds(contextualTab);
+            }
+            return Rectangle.Empty;
+        }
+
+        /// <summary>
+        /// Refreshes the body width from BodyWidth each time so that resizes take effect. Only a
+        /// body with positive width and height clears _invalidateRibbon and is laid out, so a
+        /// zero-size body keeps the flag set and is retried later. A collapsed body is laid out
+        /// into the existing group bounds rather than the body rectangle.
+        /// </summary>
+        private void _DrawTo_Body(Graphics graphics)
+        {
+            _bodyBounds.Width = BodyWidth;
+            if (_bodyBounds.Width > 0 && _bodyBounds.Height > 0)
+            {
+                _invalidateRibbon = false;
+
+                if (!_bodyCollapsed)
+                {
+                    _currentRibbonTabInfo.Layout(graphics, _bodyBounds);
+                }
+                else
+                {
+                    _currentRibbonTabInfo.Layout(graphics,
+                        _currentRibbonTabInfo.RibbonGroupBounds);
+                }
+                if (_layoutCompleted != null)
+                {
+                    _layoutCompleted(this, EventArgs.Empty);
+                }
+            }
+            else
+            {
+                // When there is no room for the body and the ribbon is not minimized, the tab's
+                // items are hidden.
+                if (!Minimized)
+                {
+                    _currentRibbonTabInfo.HideItems();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The header area starts below the title bar and is _ribbonTabsTop high; it is empty when
+        /// the ribbon is collapsed. Office2010 on a classic frame with a caption bar shifts it
+        /// right by the control box width. With no selected tab the body shrinks to zero size.
+        /// layoutCompleted is raised only for the non-client drawing path.
+        /// </summary>
+        internal void _DrawTo_Graphics(Graphics graphics, bool drawOnNonClientArea)
+        {
+            Rectangle nonClientAreaRectangle = Rectangle.Empty;
+
+            if (!IsCollapsed())
+            {
+                Rectangle rct = ClientRectangle;
+                nonClientAreaRectangle = new Rectangle(rct.Left,
+                    ClientRectangle.Top + _titleBarHeight, ClientRectangle.Width, _ribbonTabsTop);
+                if (IsClassicFrame() && this.VisualStyle == VisualStyle.Office2010 && ShowCaptionBar)
+                    nonClientAreaRectangle.X = nonClientAreaRectangle.X + this.ControlBoxBounds.Width;
+            }
+
+            // The flag is cleared before the layout runs.
+            _invalidateRibbonTabLayout = false;
+            _ribbonTabHeaders.LayoutRibbonTabHeaders(graphics, nonClientAreaRectangle, _captionIndent);
+
+            if (SelectedTab == null)
+            {
+                _bodyBounds = new Rectangle(_bodyBounds.X, _bodyBounds.Top, 0, 0);
+            }
+
+            if (_layoutCompleted != null)
+            {
+                if (drawOnNonClientArea)
+                {
+                    _layoutCompleted(this, EventArgs.Empty);
+                }
+            }
+        }
+
+        /// <summary>
+        /// A temporary Graphics from CreateGraphics is used only for measuring during the body
+        /// layout and is disposed right after.
+        /// </summary>
+        private void _InnerDrawRibbon()
+        {
+            using (Graphics g = CreateGraphics())
+            {
+                _DrawTo_Body(g);
+            }
+        }
+
+        /// <summary>
+        /// Lays out the headers first and then the body, because the body rectangle depends on the
+        /// header layout.
+        /// </summary>
+        private void _DrawTo()
+        {
+            using (Graphics g = CreateGraphics())
+            {
+                _DrawTo_Graphics(g, true);
+            }
+            _InnerDrawRibbon();
+        }
+
+        /// <summary>
+        /// e is compared against fixed property names. For a quick access command, the caption
+        /// groups are invalidated, and two of the names also invalidate the toolbar groups. The
+        /// active popup and, for backstage commands, the application menu items are relaid out. A
+        /// change to the last hot command triggers a full layout invalidation, with header
+        /// invalidation for only one name. Other commands get a deferred body layout, and only for
+        /// four names. The body is always flagged and repainted.
+        /// </summary>
+        internal void _RequestLayout(CommandBase cmd, string e)
+        {
+            if (_quickAccessCommands.Contains(cmd))
+            {
+                if (_captionArea != null)
+                {
+                    _captionArea.InvalidateTabsGroups();
+                }
+
+                if (e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ") || e == global::StringDecoder.Decode("ᒲᓝᓎᓖᒽᓢᓙᓎ"))
+                {
+                    if (_ribbonQuickAccessToolbar != null)
+                        this._ribbonQuickAccessToolbar.InvalidateGroups();
+                }
+            }
+
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateLayout(cmd, false);
+            }
+            if (GetApplicationMenuWindow() != null
+                && this.BackstageMenu.Commands.Contains(cmd))
+            {
+                GetApplicationMenuWindow().InvalidateItems();
+            }
+
+            if (_lastHotCommand == cmd)
+            {
+                _InvalidateLayout(e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ"));
+                RefreshShadow(false);
+            }
+            else if (e == global::StringDecoder.Decode("ᒿᓒᓜᓒᓋᓕᓎ")
+                     || e == global::StringDecoder.Decode("ᒮᓗᓊᓋᓕᓎᓍ")
+                     || e == global::StringDecoder.Decode("ᒬᓘᓗᓝᓛᓘᓕ")
+                     || e == global::StringDecoder.Decode("ᒲᓝᓎᓖᒽᓢᓙᓎ"))
+            {
+                if (_currentRibbonTabInfo != null)
+                {
+                    _currentRibbonTabInfo.LayoutDeferred();
+                }
+            }
+
+            _invalidateRibbon = true;
+
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Flags only the header layout and invalidates the backstage view layout, if one is open.
+        /// </summary>
+        internal void _InvalidateLayout()
+        {
+            _invalidateRibbonTabLayout = true;
+
+            if (_backstageView != null)
+            {
+                _backstageView.InvalidateLayout();
+            }
+
+            Invalidate();
+        }
+
+        /// <summary>
+        /// Repaints the children too. A classic frame with title bar content also needs a full
+        /// shadow refresh, since the frame is drawn there.
+        /// </summary>
+        internal void InvalidateWithShadow()
+        {
+            Invalidate(true);
+            if (IsClassicFrame() && AllowsTitleBarContent() && _shadow != null)
+            {
+                RefreshShadow(true);
+            }
+        }
+
+        /// <summary>
+        /// Flags both layouts, with the body flag set through InvalidateTabLayout. Headers are
+        /// reset only when asked; caption groups always are. On a classic frame with a shadow,
+        /// clearing NonClientBounds makes the header bounds get recomputed before the full shadow
+        /// refresh.
+        /// </summary>
+        internal void _InvalidateLayout(bool invalidateHeaders)
+        {
+            _invalidateRibbonTabLayout = true;
+            InvalidateTabLayout();
+            if (invalidateHeaders)
+            {
+                if (_ribbonTabHeaders != null)
+                {
+                    _ribbonTabHeaders.InvalidateHeaders();
+                }
+                if (_captionArea != null)
+                {
+                    _captionArea.InvalidateTabsHeader();
+                }
+            }
+            if (_captionArea != null)
+            {
+                _captionArea.InvalidateTabsGroups();
+            }
+            Invalidate();
+            if (IsClassicFrame() && AllowsTitleBarContent() && _shadow != null)
+            {
+                if (_ribbonTabHeaders != null)
+                {
+                    _ribbonTabHeaders.NonClientBounds = Rectangle.Empty;
+                }
+                RefreshShadow(true);
+            }
+        }
+
+        internal void InvalidateTabLayout()
+        {
+            _invalidateRibbon = true;
+            Invalidate();
+        }
+
+        /// <summary>
+        /// The heaviest invalidation: both flags, header reset, deferred body layout and a repaint
+        /// that includes children.
+        /// </summary>
+        internal void InvalidateRibbonLayout()
+        {
+            _invalidateRibbonTabLayout = true;
+            _invalidateRibbon = true;
+            if (_ribbonTabHeaders != null)
+            {
+                _ribbonTabHeaders.InvalidateHeaders();
+            }
+            if (_currentRibbonTabInfo != null)
+            {
+                _currentRibbonTabInfo.LayoutDeferred();
+            }
+            Invalidate(true);
+        }
+
+        internal void UpdateHookCaptionBounds()
+        {
+            if (_shadow != null)
+            {
+                _shadow.InvalidateNonClientArea();
+            }
+        }
+
+        /// <summary>
+        /// Suppressed during a merge, so the frame is not repainted for intermediate merge states.
+        /// </summary>
+        internal void RefreshShadow(bool value)
+        {
+            if (_shadow != null && !_isMerging)
+            {
+                _shadow.Refresh(value);
+            }
+        }
+
+        internal bool HasShadow
+        {
+            get
+            {
+                return _shadow != null;
+            }
+        }
+
+        /// <summary>
+        /// The hook handle stays IntPtr.Zero until the hook form has a handle. With title bar
+        /// content allowed, the caption area gets the handle only when the ribbon lies in the
+        /// non-client region and handles the title bar, and IntPtr.Zero otherwise. Without title
+        /// bar content it always gets the handle.
+        /// </summary>
+        private void _SetupHookRegion()
+        {
+            IntPtr hookHandle = IntPtr.Zero;
+            if (GetHookForm() != null && GetHookForm().IsHandleCreated)
+            {
+                hookHandle = GetHookForm().Handle;
+            }
+
+            if (_captionArea != null)
+            {
+                if (AllowsTitleBarContent())
+                {
+                    if (IsNonClientRegionContained && HandlesTitleBar)
+                    {
+                        _captionArea.SetupHookRegion(hookHandle);
+                    }
+                    else
+                    {
+                        _captionArea.SetupHookRegion(IntPtr.Zero);
+                    }
+                }
+                else
+                {
+                    _captionArea.SetupHookRegion(hookHandle);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The shadow should show only when _showShadow is set and the frame is classic, the ribbon
+        /// is not both non-client and handling the title bar, or it is not docked at the top at Y
+        /// 0. When the desired state changes, a missing shadow is created and the height, tab
+        /// layout and non-client area are refreshed. The last state is remembered so repeated calls
+        /// skip that work.
+        /// </summary>
+        internal void OnRibbonWindowTextChanged()
+        {
+            bool showShadow = false;
+            if (_showShadow)
+            {
+                if (IsClassicFrame())
+                {
+                    showShadow = true;
+                }
+                else if (!IsNonClientRegionContained || !HandlesTitleBar)
+                {
+                    showShadow = true;
+                }
+                else if (Dock != DockStyle.Top || Location.Y != 0)
+                {
+                    showShadow = true;
+                }
+            }
+
+            if (showShadow != _shadowShown)
+            {
+                if (_shadow == null)
+                {
+                    _CreateShadow(true, false);
+                }
+                UpdateHeight();
+                InvalidateTabLayout();
+                UpdateHookCaptionBounds();
+            }
+
+            _SetupHookRegion();
+
+            if (_captionArea != null)
+            {
+                if (showShadow)
+                {
+                    Rectangle rct = ClientRectangle;
+                    Rectangle captionBounds = new Rectangle(rct.X, ClientRectangle.Y, ClientRectangle.Width, _titleBarHeight);
+                    _captionArea.SetCaptionBounds(captionBounds);
+                }
+            }
+
+            _shadowShown = showShadow;
+        }
+
+        /// <summary>
+        /// The quick access toolbar is repainted only when the command is on it; the active popup
+        /// always refreshes its items.
+        /// </summary>
+        internal void InvalidateCommand(CommandBase command)
+        {
+            Invalidate(true);
+            if (_ribbonQuickAccessToolbar != null && QuickAccessCommands.Contains(command))
+            {
+                _ribbonQuickAccessToolbar.Invalidate(false);
+            }
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateItems();
+            }
+        }
+
+        internal void InvalidateCommands()
+        {
+            Invalidate(true);
+            if (_ribbonQuickAccessToolbar != null)
+            {
+                _ribbonQuickAccessToolbar.Invalidate(false);
+            }
+            if (GetActivePopup() != null)
+            {
+                GetActivePopup().InvalidateItems();
+            }
+        }
+
+        /// <summary>
+        /// Visualization state is cleared first. The Closing handler can cancel, in which case the
+        /// view is kept, but the backstage is still marked inactive and the layout is invalidated
+        /// either way.
+        /// </summary>
+        internal void CloseBackstage()
+        {
+            if (_backstageView != null)
+            {
+                InvokeVisualizationEvents(null);
+                CancelEventArgs cancelArgs = new CancelEventArgs();
+                OnBackstageClosing(cancelArgs);
+                if (!cancelArgs.Cancel)
+                {
+                    SetBackstageView(null);
+                    EventArgs closedArgs = new EventArgs();
+                    OnBackstageClosed(closedArgs);
+                }
+                SetBackstageActive(false);
+                _InvalidateLayout(false);
+            }
+        }
+
+        /// <summary>
+        /// Stale headers are laid out first so the backstage header bounds are current. The 'as'
+        /// cast yields null when the header group for the backstage menu is not a
+        /// BackstageTabHeaderGroup.
+        /// </summary>
+        internal void ToggleBackstage()
+        {
+            if (_ribbonTabHeaders != null)
+            {
+                if (_invalidateRibbonTabLayout)
+                {
+                    _DrawTo();
+                }
+                ToggleBackstage(_ribbonTabHeaders.GetTabHeaderGroup(this.BackstageMenu) as BackstageTabHeaderGroup);
+            }
+        }
+
+        /// <summary>
+        /// Focus is cleared and any popup is closed before the backstage opens or closes. Opening
+        /// can be canceled by the Opening handler. A view that fails to show is disposed and never
+        /// stored. On a classic frame the header rectangle is raised one pixel before it is passed
+        /// to Show.
+        /// </summary>
+        internal void ToggleBackstage(BackstageTabHeaderGroup header)
+        {
+            SetFocusedItem(null);
+            if (GetActivePopup() != null)
+            {
+                SetActivePopup(null);
+            }
+
+            if (_backstageView == null)
+            {
+                CancelEventArgs cancelArgs = new CancelEventArgs();
+                OnBackstageOpening(cancelArgs);
+                if (!cancelArgs.Cancel)
+                {
+                    BackstageView view = new BackstageView(this, this.BackstageMenu);
+                    view.VisualStyle = this.VisualStyle;
+                    Rectangle headerBounds = header.Bounds;
+                    if (IsClassicFrame())
+                    {
+                        headerBounds.Y -= 1;
+                    }
+                    if (view.Show(headerBounds))
+                    {
+                        SetBackstageView(view);
+                        EventArgs openedArgs = new EventArgs();
+                        OnBackstageOpened(openedArgs);
+                        if (_focusBackstageOnOpen)
+                        {
+                            FocusBackstage();
+                        }
+                    }
+                    else
+                    {
+                        view.Dispose();
+                    }
+                }
+                _InvalidateLayout(false);
+            }
+            else
+            {
+                CloseBackstage();
+            }
+        }
+
+        /// <summary>
+        /// Compares by reference, so only additions to the quick access collection raise the event.
+        /// </summary>
+        internal void OnCommandAdded(CommandBase command, CommandCollection collection)
+        {
+            if (_quickAccessCommands == collection)
+            {
+                CommandEventArgs args = new CommandEventArgs(command);
+                OnQuickAccessCommandAdded(args);
+            }
+        }
+
+        /// <summary>
+        /// As with additions, only removals from the quick access collection raise the event.
+        /// </summary>
+        internal void OnCommandRemoved(CommandBase command, CommandCollection collection)
+        {
+            if (_quickAccessCommands == collection)
+            {
+                CommandEventArgs args = new CommandEventArgs(command);
+                OnQuickAccessCommandRemoved(args);
+            }
+        }
+
+        /// <summary>
+        /// Acts only while a popup is open. Toggling the command that is already dropped closes all
+        /// drop-downs; any other command toggles its submenu inside the popup.
+        /// </summary>
+        internal void ToggleDropDownCommand(DropDownCommand command)
+        {
+            if (GetActivePopup() != null)
+            {
+                if (GetActivePopup().GetDroppedCommand() == command)
+                {
+                    CloseDropDowns(CommandCloseReason.CloseCalled);
+                }
+                else
+                {
+                    GetActivePopup().ToggleSubMenu(command);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Disabled or hidden commands are ignored. The parent chain is walked upward. A tab that
+        /// is not selected is selected and its body laid out at once so its items exist. A
+        /// collapsed group opens through its popup, with _droppingCommand set only during that
+        /// call. A command nested in a drop-down first opens its parent recursively. Control box
+        /// commands go through the popup or the control box menu. Otherwise the matching item in
+        /// the current tab is dropped.
+        /// </summary>
+        internal void ShowDropDown(DropDownCommand command)
+        {
+            if (!command.Enabled || !command.Visible)
+            {
+                return;
+            }
+
+            RibbonTab tab = null;
+            IRibbonParent parent = command.GetParent();
+            while (parent != null)
+            {
+                if (parent is RibbonTab)
+                {
+                    tab = (RibbonTab)parent;
+                    if (tab == SelectedTab)
+                    {
+                        break;
+                    }
+                    // The body is laid out immediately, not deferred, so the item lookup at the
+                    // end finds the new tab's items.
+                    using (Graphics g = CreateGraphics())
+                    {
+                        SelectedTab = tab;
+                        _DrawTo_Body(g);
+                    }
+                    break;
+                }
+
+                if (parent is RibbonGroup)
+                {
+                    if (_currentRibbonTabInfo != null)
+                    {
+                        // The group is looked up directly, and if that fails by searching for the
+                        // command, before its collapsed state is checked.
+                        RibbonGroupLayout groupLayout = _currentRibbonTabInfo.GetGroupLayout(parent as RibbonGroup);
+                        if (groupLayout == null)
+                        {
+                            groupLayout = _currentRibbonTabInfo.FindGroupLayout(command);
+                        }
+                        if (groupLayout != null && groupLayout.IsCollapsed)
+                        {
+                            // While set, _droppingCommand tells the popup which command to drop
+                            // once it is shown; it is cleared when the call returns.
+                            _droppingCommand = command;
+                            if (groupLayout.IsPopupShown() && GetActivePopup() != null)
+                            {
+                                GetActivePopup().DropCommand(_droppingCommand);
+                            }
+                            else
+                            {
+                                groupLayout.ShowPopup();
+                            }
+                            _droppingCommand = null;
+                            return;
+                        }
+                        if (groupLayout != null)
+                        {
+                            parent = groupLayout.Group.GetParent();
+                        }
+                        else
+                        {
+                            parent = ((CommandBase)parent).GetParent();
+                        }
+                    }
+                    else
+                    {
+                        parent = ((CommandBase)parent).GetParent();
+                    }
+                }
+                else
+                {
+                    // The walk stops at the first parent that is neither a tab, a group nor a
+                    // command, such as the ribbon itself.
+                    if (!(parent is CommandBase))
+                    {
+                        break;
+                    }
+                    parent = ((CommandBase)parent).GetParent();
+                }
+            }
+
+            if (command.GetParent() is DropDownCommand)
+            {
+                if (GetActivePopup() != null && GetActivePopup().GetDroppedCommand() == command.GetParent())
+                {
+                    GetActivePopup().DropCommand(command);
+                    return;
+                }
+                // Only the first caller sets _droppingCommand, so in a nested chain the innermost
+                // requested command stays recorded while the outer drop-downs open.
+                if (_droppingCommand == null)
+                {
+                    _droppingCommand = command;
+                }
+                ShowDropDown(command.GetParent() as DropDownCommand);
+                _droppingCommand = null;
+                return;
+            }
+
+            // A command whose parent is the ribbon itself is handled only if it belongs to the
+            // control box menu; any other such command returns without dropping.
+            if (parent == this)
+            {
+                bool isControlBoxCommand = false;
+                if (this.ControlBoxMenu.LeftCommands.Contains(command) || this.ControlBoxMenu.RightCommands.Contains(command) || this.ControlBoxMenu.BottomCommands.Contains(command))
+                {
+                    isControlBoxCommand = true;
+                }
+                if (isControlBoxCommand)
+                {
+                    if (GetActivePopup() != null)
+                    {
+                        GetActivePopup().DropCommand(command);
+                        return;
+                    }
+                    if (_controlBoxButton != null)
+                    {
+                        if (_droppingCommand == null)
+                        {
+                            _droppingCommand = command;
+                        }
+                        ShowControlBoxMenu();
+                        _droppingCommand = null;
+                    }
+                }
+                return;
+            }
+
+            if (_currentRibbonTabInfo.GroupLayouts != null)
+            {
+                foreach (RibbonGroupLayout groupLayout in _currentRibbonTabInfo.GroupLayouts)
+                {
+                    foreach (RibbonItem item in groupLayout.Items)
+                    {
+                        if (item.Item == command)
+                        {
+                            // A matching item that is not a drop-down item ends the search in this
+                            // group without dropping anything.
+                            if (!(item is RibbonDropDownItem))
+                            {
+                                break;
+                            }
+                            ((RibbonDropDownItem)item).DropDown(true);
+                            break;
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// When the ribbon loses focus, each active contextual tab is re-evaluated. It stays active
+        /// if the hook form or the focused control's chain is among its associated controls. It is
+        /// deactivated when focus is elsewhere and it has at least one associated control; tabs
+        /// with no controls are left alone.
+        /// </summary>
+        protected override void OnLeave(EventArgs e)
+        {
+            if (_activeContextualTabHeadersGroups.Count > 0)
+            {
+                for (int i = 0; i < _activeContextualTabHeadersGroups.Count; i++)
+                {
+                    RibbonContextualTab contextualTab = _activeContextualTabHeadersGroups[i];
+                    if (contextualTab.Controls.Contains(GetHookForm()))
+                    {
+                        contextualTab.Active = true;
+                    }
+                    else
+                    {
+                        bool containsFocus = false;
+                        for (Control c = GetHookForm().ActiveControl; c != null; c = RibbonHelper.GetParent(c))
+                        {
+                            if (contextualTab.Controls.Contains(c))
+                            {
+                                contextualTab.Active = true;
+                                containsFocus = true;
+                                break;
+                            }
+                        }
+                        if (!containsFocus && contextualTab.Controls.Count > 0)
+                        {
+                            contextualTab.Active = false;
+                            // The index is stepped back so that, if the deactivated tab left the
+                            // list, the entry that moved into this index is not skipped.
+                            i--;
+                        }
+                    }
+                }
+            }
+            base.OnLeave(e);
+        }
+
+        /// <summary>
+        /// Intentionally empty: the whole client area is painted from the back buffer, so erasing
+        /// the background first would only cause flicker.
+        /// </summary>
+        protected override void OnPaintBackground(PaintEventArgs pevent)
+        {
+        }
+
+        /// <summary>
+        /// The first paint with a shadow triggers one full shadow refresh and then sets
+        /// skipRefreshing. A zero-size control or a re-entrant call only runs the base paint, and
+        /// the re-entrant case invalidates again so the skipped paint is requested anew. The parent
+        /// form is hooked on the first paint unless a theme change is in progress. The back buffer
+        /// is created on demand, re-rendered when invalid and copied to the screen.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this._shadow != null && !this._shadow.skipRefreshing)
+            {
+                _shadow.Refresh(true);
+                _shadow.skipRefreshing = true;
+            }
+            Rectangle bounds = ClientRectangle;
+            if (bounds.Width == 0 || ClientRectangle.Height == 0 || _isPainting)
+            {
+                base.OnPaint(e);
+                if (_isPainting)
+                    Invalidate(true);
+                return;
+            }
+            // Guards against re-entrant painting while the back buffer is being rendered.
+            _isPainting = true;
+
+            try
+            {
+                if (_hookWindow == null)
+                {
+                    if (!IsInThemeChanging() || this._inThemeChangingTermination)
+                    {
+                        Form parentForm = RibbonHelper.GetParentForm(this);
+                        HookForm(parentForm);
+                    }
+                }
+
+                if (!_backBufferValid || _backBuffer == null)
+                {
+                    if (_backBuffer == null)
+                    {
+                        _CreateBackBuffer();
+                    }
+                    _RenderBackBuffer(ClientRectangle);
+                }
+
+                if (_backBufferValid && _backBuffer != null)
+                {
+                    _backBuffer.Render(e.Graphics);
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.ToString());
+            }
+            base.OnPaint(e);
+            _isPainting = false;
+        }
+
+        /// <summary>
+        /// Screen coordinates are converted to the application menu window's client coordinates,
+        /// and the event is built with a click count of 1 and zero wheel delta. The result is false
+        /// when no menu window is open.
+        /// </summary>
+        internal bool RaiseControlBoxMenuMouseDown(MouseButtons buttons, int x, int y)
+        {
+            if (GetApplicationMenuWindow() != null)
+            {
+                Point pt = GetApplicationMenuWindow().PointToClient(new Point(x, y));
+                System.Windows.Forms.MouseEventArgs e = new System.Windows.Forms.MouseEventArgs(buttons, 1, pt.X, pt.Y, 0);
+                return GetApplicationMenuWindow().RaiseControlBoxMouseDown(e);
+            }
+
+            return false;
+        }
+    }
+}

@@ -1,0 +1,1347 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI;
+using Janus.Windows.UI.StatusBar;
+using System.Drawing.Design;
+
+namespace Janus.Windows.Ribbon
+{
+    class RibbonTitleBar
+    {
+        private Ribbon ribbon;
+
+        private Rectangle bounds;
+
+        private Size frameSize = Size.Empty;
+
+        internal Font captionFont;
+
+        private Point menuPoint = Point.Empty;
+
+        internal bool showingSystemMenu;
+        public RibbonTitleBar(Ribbon ribbon)
+        {
+            this.ribbon = ribbon;
+            this.contextualTabsDirty = true;
+            this.layoutDirty = true;
+            this.formHandle = IntPtr.Zero;
+            this.frameSize = Size.Empty;
+        }
+        public void ResetFont()
+        {
+            if (captionFont != null)
+            {
+                captionFont.Dispose();
+                captionFont = null;
+            }
+        }
+        private JNSV CloseButton
+        {
+            get
+            {
+                if (this.ribbon.V())
+                {
+                    return this.ribbon.bex.qa;
+                }
+                return null;
+            }
+        }
+        private JNSV MinimizeButton
+        {
+            get
+            {
+                if (this.ribbon.V())
+                {
+                    return this.ribbon.bex.qc;
+                }
+                return null;
+            }
+        }
+        private JNSV HelpButton
+        {
+            get
+            {
+                if (this.ribbon.V())
+                {
+                    return this.ribbon.bex.qd;
+                }
+                return null;
+            }
+        }
+        private JNSV MaximizeButton
+        {
+            get
+            {
+                if (this.ribbon.V())
+                {
+                    return this.ribbon.bex.qb;
+                }
+                return null;
+            }
+        }
+        private VisualStyle CurrentVisualStyle
+        {
+            get
+            {
+                if (this.ribbon != null)
+                {
+                    return this.ribbon.VisualStyle;
+                }
+                return CurrentVisualStyle;
+            }
+        }
+
+
+
+        private Rectangle layoutBounds;
+
+        public IntPtr FormHandle
+        {
+            get
+            {
+                return this.formHandle;
+            }
+            set
+            {
+                this.formHandle = value;
+            }
+        }
+
+        public Rectangle Bounds
+        {
+            get
+            {
+                return this.bounds;
+            }
+            set
+            {
+                if (this.bounds != value)
+                {
+                    this.bounds = value;
+                    this.layoutBounds = this.bounds;
+                    this.layoutDirty = true;
+                }
+            }
+        }
+
+        public Rectangle ControlBoxBounds
+        {
+            get
+            {
+                return this.controlBoxButton.ml;
+            }
+        }
+        public int TopBorderHeight
+        {
+            get
+            {
+                int height = this.FrameSize.Height;
+                if (height > 4)
+                {
+                    height = 4;
+                }
+                return height;
+            }
+        }
+
+        public Size FrameSize
+        {
+            get
+            {
+                return this.frameSize;
+            }
+            set
+            {
+                if (this.frameSize != value)
+                {
+                    this.frameSize = value;
+                    this.layoutDirty = true;
+                }
+            }
+        }
+
+        public string DocumentText
+        {
+            get
+            {
+                string text = "";
+                if (this.ribbon != null && this.ribbon.w() != null)
+                {
+                    text = this.ribbon.DocumentName;
+                    if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
+                    {
+                        text += "Separator";
+                    }
+                }
+                return text;
+            }
+        }
+        public string ApplicationText
+        {
+            get
+            {
+                string text = "";
+                if (this.ribbon != null && this.ribbon.w() != null)
+                {
+                    text = this.ribbon.ApplicationName;
+                }
+                return text;
+            }
+        }
+        public string CaptionText
+        {
+            get
+            {
+                string text = "";
+                if (this.ribbon != null && this.ribbon.w() != null)
+                {
+                    text = this.ribbon.DocumentName;
+                    if (text.Length > 0 && this.ribbon.ApplicationName.Length > 0)
+                    {
+                        text += "Separator";
+                    }
+                    text += this.ribbon.ApplicationName;
+                }
+                return text;
+            }
+        }
+
+        public JNSDF ColorScheme
+        {
+            get
+            {
+                if (this.ribbon != null)
+                {
+                    return this.ribbon.bes;
+                }
+                return null;
+            }
+        }
+        private JNSV hotButton;
+
+        private JNSV pushedButton;
+
+        private JNSV pressedCaptionButton;
+
+        private JNSV hotCaptionButton;
+
+        public JNSV HotButton
+        {
+            get
+            {
+                return this.hotButton;
+            }
+            set
+            {
+                if (this.hotButton != value)
+                {
+                    if (this.hotButton != null)
+                    {
+                        this.hotButton.Hot = false;
+                    }
+                    this.hotButton = value;
+                    if (this.hotButton != null)
+                    {
+                        this.hotButton.Hot = true;
+                    }
+                    this.Invalidate(true);
+                }
+            }
+        }
+        public JNSV PushedButton
+        {
+            get
+            {
+                return this.pushedButton;
+            }
+            set
+            {
+                if (this.pushedButton != value)
+                {
+                    if (this.pushedButton != null)
+                    {
+                        this.pushedButton.Pushed = false;
+                    }
+                    this.pushedButton = value;
+                    if (this.pushedButton != null)
+                    {
+                        this.pushedButton.Pushed = true;
+                    }
+                    this.Invalidate(true);
+                }
+            }
+        }
+        internal JNSV PressedCaptionButton
+        {
+            get
+            {
+                return this.pressedCaptionButton;
+            }
+            set
+            {
+                if (this.pressedCaptionButton != value)
+                {
+                    if (this.pressedCaptionButton != null)
+                    {
+                        this.pressedCaptionButton.Pushed = false;
+                    }
+                    this.pressedCaptionButton = value;
+                    if (this.pressedCaptionButton != null)
+                    {
+                        this.HotCaptionButton = null;
+                        this.pressedCaptionButton.Pushed = true;
+                    }
+                    this.Invalidate(true);
+                }
+            }
+        }
+        internal JNSV HotCaptionButton
+        {
+            get
+            {
+                return this.hotCaptionButton;
+            }
+            set
+            {
+                if (this.hotCaptionButton != value)
+                {
+                    if (this.hotCaptionButton != null)
+                    {
+                        this.hotCaptionButton.Hot = false;
+                    }
+                    this.hotCaptionButton = value;
+                    if (this.hotCaptionButton != null)
+                    {
+                        this.hotCaptionButton.Hot = true;
+                    }
+                    this.Invalidate(true);
+                }
+            }
+        }
+        internal IList<JNSCP> contextualTabs;
+
+        private bool contextualTabsDirty;
+
+        internal bool layoutDirty;
+
+        public void CreateContextualTabs()
+        {
+            this.contextualTabs = new List<JNSCP>();
+            if (this.ribbon.Visible && !this.ribbon.aB())
+            {
+                foreach (RibbonContextualTab current in this.ribbon.s())
+                {
+                    this.contextualTabs.Add(new JNSCP(current, this.ribbon));
+                }
+            }
+            this.contextualTabsDirty = false;
+        }
+        internal void InvalidateContextualTabs()
+        {
+            this.contextualTabsDirty = true;
+            this.layoutDirty = true;
+        }
+        internal void InvalidateLayout()
+        {
+            this.layoutDirty = true;
+            Redraw();
+        }
+        private IntPtr formHandle;
+
+        public Font CaptionFont
+        {
+            get
+            {
+                if (this.captionFont != null)
+                {
+                    return this.captionFont;
+                }
+                if (this.ribbon.TitleBarFont != null)
+                {
+                    this.captionFont = new Font(this.ribbon.TitleBarFont.FontFamily, SystemFonts.CaptionFont.Size, this.ribbon.TitleBarFont.Style);
+                    return this.captionFont;
+                }
+                return SystemFonts.CaptionFont;
+            }
+        }
+        public bool HandleMouseMove(Point point)
+        {
+            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            {
+                if (this.quickAccessToolbar != null)
+                {
+                    ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+                }
+                this.HotButton = (JNSV)this.controlBoxButton;
+                return true;
+            }
+            if (this.iconBounds.Contains(point))
+            {
+                return true;
+            }
+            this.HotButton = null;
+            return this.quickAccessToolbar != null && this.quickAccessToolbar.a(point);
+        }
+        private void SendSystemMessage(Point point, int message, IntPtr wParam)
+        {
+            this.showingSystemMenu = true;
+            this.menuPoint = point;
+            JNSDP.a(this.ribbon.w().Handle, message, wParam, IntPtr.Zero);
+            this.showingSystemMenu = false;
+            this.menuPoint = Point.Empty;
+
+        }
+        private JNSW controlBoxButton;
+
+        private JNSDB quickAccessToolbar;
+
+        internal Rectangle iconBounds;
+        public bool HandleRightButtonDown(Point point)
+        {
+            if (this.ribbon != null)
+            {
+                this.ribbon.d((JNSW)null);
+            }
+            if (this.iconBounds.Contains(point))
+            {
+                return this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+            }
+            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            {
+                return true;
+            }
+            return this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Right);
+        }
+        public bool HandleDoubleClick(Point point)
+        {
+            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            {
+                if (!this.ribbon.z() && this.ribbon.ControlBoxDoubleClickAction == RibbonFormControlBoxDoubleClickAction.Close && this.ribbon.w() != null)
+                {
+                    this.ribbon.w().Close();
+                }
+                return true;
+            }
+            Rectangle iconArea = this.iconBounds;
+            iconArea.Inflate(1, 1);
+            return iconArea.Contains(point) && this.ribbon != null && this.ribbon.o() != ControlBoxMode.ControlBoxButton;
+        }
+        public bool HandleMouseDown(Point point)
+        {
+            if (this.ribbon != null)
+            {
+                this.ribbon.d((JNSW)null);
+            }
+            if (this.iconBounds.Contains(point))
+            {
+                return this.ribbon != null && this.ribbon.o() == ControlBoxMode.ControlBoxButton;
+            }
+            if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            {
+                this.PushedButton = (JNSV)this.controlBoxButton;
+                this.ribbon.ax();
+                return true;
+            }
+            if (this.quickAccessToolbar != null && ((JNSBI)this.quickAccessToolbar).a(point, MouseButtons.Left))
+            {
+                return true;
+            }
+            if (this.contextualTabs != null)
+            {
+                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        JNSCP current = enumerator.Current;
+                        if (current.ml.Contains(point))
+                        {
+                            return true;
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+        public bool HandleMouseUp(Point point, MouseButtons button)
+        {
+            this.PushedButton = null;
+            if (this.ribbon == null)
+            {
+                return false;
+            }
+            if (button == MouseButtons.Right && this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+            {
+                this.ribbon.a((CommandBase)null, false);
+                return true;
+            }
+            if (this.quickAccessToolbar != null && this.quickAccessToolbar.b(point, button))
+            {
+                this.ribbon.b((JNSW)null);
+                return true;
+            }
+            if (button == MouseButtons.Left)
+            {
+                if (this.contextualTabs != null)
+                {
+                    using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                    {
+                        while (enumerator.MoveNext())
+                        {
+                            JNSCP current = enumerator.Current;
+                            if (current.ml.Contains(point))
+                            {
+                                foreach (RibbonTab tab in current.a().Tabs)
+                                {
+                                    if (tab.Visible && tab.Enabled)
+                                    {
+                                        this.ribbon.SelectedTab = tab;
+                                        if (this.ribbon.Minimized)
+                                        {
+                                            this.ribbon.bek.bso();
+                                        }
+                                        if (this.ribbon.z())
+                                        {
+                                            this.ribbon.a((Component)current.a());
+                                        }
+                                        return true;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                if (this.controlBoxButton != null && this.controlBoxButton.ml.Contains(point))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private Rectangle applicationNameBounds;
+
+        private Rectangle documentNameBounds;
+        public void ClearButtonStates()
+        {
+            this.HotCaptionButton = null;
+            this.PressedCaptionButton = null;
+            if (this.HotButton == this.controlBoxButton)
+            {
+                Rectangle buttonArea = this.ribbon.bga;
+                if (!buttonArea.Contains(this.ribbon.PointToClient(Cursor.Position)))
+                {
+                    this.HotButton = null;
+                }
+            }
+            else
+            {
+                this.HotButton = null;
+            }
+            if (this.quickAccessToolbar != null)
+            {
+                ((JNSBI)this.quickAccessToolbar).a((JNSW)null);
+            }
+        }
+        public void ComputeLayout(Graphics g, JNSDL textRenderer)
+        {
+            if (this.contextualTabsDirty)
+            {
+                CreateContextualTabs();
+            }
+            if (this.ribbon.Visible && this.ribbon.o() == ControlBoxMode.ControlBoxButton && !this.ribbon.aB())
+            {
+                if (this.ribbon.bgo == null)
+                {
+                    this.ribbon.bgo = new JNSAO(this.ribbon);
+                }
+            }
+            else
+            {
+                this.ribbon.bgo = null;
+            }
+            this.controlBoxButton = this.ribbon.bgo;
+            this.layoutDirty = false;
+            int topOffset = 0;
+            if (!this.ribbon.p())
+            {
+                this.ribbon.bga = new Rectangle(4, this.layoutBounds.Y + TopBorderHeight - this.layoutBounds.Height + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
+            }
+            else
+            {
+                if (this.ribbon.x())
+                {
+                    topOffset += 4;
+                }
+                int iconLeft = 4;
+                Size systemSize = this.ribbon.A();
+                if (!systemSize.IsEmpty)
+                {
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + Math.Min(8, this.ribbon.A().Height) + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                }
+                else
+                {
+                    this.ribbon.bga = new Rectangle(this.layoutBounds.X + iconLeft, this.layoutBounds.Y + 4, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                }
+                if (this.ribbon.x())
+                {
+                    topOffset -= 2;
+                }
+            }
+            if (this.formHandle == IntPtr.Zero)
+            {
+                this.frameSize = Size.Empty;
+            }
+            else
+            {
+                this.frameSize = this.ribbon.A();
+            }
+            Size iconSize = this.ribbon.aw();
+            int iconWidth = iconSize.Width;
+            int leftOffset = (this.ribbon.o() == ControlBoxMode.ControlBoxButton) ? 4 : 1;
+            if (this.ribbon.t())
+            {
+                leftOffset += this.frameSize.Width;
+            }
+            if (this.controlBoxButton != null)
+            {
+                if (this.ribbon.x())
+                {
+                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 10 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                }
+                else
+                {
+                    this.controlBoxButton.ml = new Rectangle(this.layoutBounds.X + leftOffset, this.layoutBounds.Y + 8 + topOffset, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                }
+                this.iconBounds = Rectangle.Empty;
+            }
+            else
+            {
+                int iconTop = this.layoutBounds.Y + (this.layoutBounds.Height - 4 - this.ribbon.aw().Height) / 2 + 2;
+                if (this.ribbon.t())
+                {
+                    if (this.ribbon.x())
+                    {
+                        iconTop += 4;
+                    }
+                    else
+                    {
+                        iconTop += 2;
+                    }
+                }
+                Version windows8Version = new Version(6, 2, 9200, 0);
+                bool onWindows8 = false;
+                if (Environment.OSVersion.Platform == System.PlatformID.Win32NT && (Environment.OSVersion.Version >= windows8Version && this.ribbon != null && (this.ribbon.Dock == System.Windows.Forms.DockStyle.Top && this.ribbon.u()) && this.ribbon.HandlesTitleBar && this.ribbon.p()))
+                {
+                    leftOffset += 6;
+                    onWindows8 = true;
+                }
+                this.iconBounds = new Rectangle(this.layoutBounds.X + leftOffset, iconTop, this.ribbon.aw().Width, this.ribbon.aw().Height);
+                if (this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.QuickAccessCommands.Count == 0)
+                {
+                    iconWidth = this.layoutBounds.Height - 8;
+                }
+                if (onWindows8)
+                {
+                    leftOffset += 3;
+                }
+            }
+            int availableWidth = this.layoutBounds.Width - iconWidth - 12;
+            int left = this.layoutBounds.X + iconWidth;
+            if (this.ribbon.o() == ControlBoxMode.ControlBoxButton)
+            {
+                left += leftOffset + 6;
+            }
+            else
+            {
+                left += leftOffset + 4;
+            }
+            if (MinimizeButton != null)
+            {
+                availableWidth -= MinimizeButton.ml.Width;
+            }
+            if (MaximizeButton != null)
+            {
+                availableWidth -= MaximizeButton.ml.Width;
+            }
+            if (CloseButton != null)
+            {
+                availableWidth -= CloseButton.ml.Width;
+            }
+            if (HelpButton != null)
+            {
+                availableWidth -= HelpButton.ml.Width;
+            }
+            if (this.ribbon.Visible && !this.ribbon.aB() && this.ribbon.QuickAccessPosition == RibbonQuickAccessToolbarPosition.AboveRibbon)
+            {
+                if (this.quickAccessToolbar == null)
+                {
+                    this.quickAccessToolbar = new JNSDB(this.ribbon, this);
+                    this.ribbon.bem = this.quickAccessToolbar;
+                }
+                if (this.frameSize.Height > 0)
+                {
+                    this.quickAccessToolbar.ComputeLayout(g, left, this.layoutBounds.Y + this.frameSize.Height + topOffset);
+                }
+                else
+                {
+                    this.quickAccessToolbar.ComputeLayout(g, left, this.layoutBounds.Y + 1 + topOffset);
+                }
+                if (this.quickAccessToolbar.wk.Width > 0)
+                {
+                    int remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                    while (remaining < 30)
+                    {
+                        if (!this.quickAccessToolbar.bpz())
+                        {
+                            break;
+                        }
+                        this.quickAccessToolbar.Shrink(g);
+                        if (this.quickAccessToolbar.wk.Width > 0)
+                        {
+                            remaining = availableWidth - (this.quickAccessToolbar.wk.Width + 20);
+                        }
+                        else
+                        {
+                            remaining = availableWidth - 10;
+                        }
+                    }
+                    availableWidth = remaining;
+                    if (this.quickAccessToolbar.wk.Width > 0)
+                    {
+                        left += this.quickAccessToolbar.wk.Width + 20;
+                    }
+                    else
+                    {
+                        left += 10;
+                    }
+                }
+            }
+            else
+            {
+                this.quickAccessToolbar = null;
+            }
+            Rectangle captionArea = new Rectangle(left, this.layoutBounds.Y + topOffset, availableWidth, this.layoutBounds.Height);
+            int tabsLeft = -1;
+            int tabsRight = -1;
+            using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+            {
+                while (enumerator.MoveNext())
+                {
+                    JNSCP current = enumerator.Current;
+                    Rectangle tabBounds = this.ribbon.a(g, current.a());
+                    if (tabBounds.IsEmpty)
+                    {
+                        current.mn = false;
+                    }
+                    else
+                    {
+                        if (tabBounds.X < left)
+                        {
+                            if (this.quickAccessToolbar != null && this.quickAccessToolbar.wk.Width > 0)
+                            {
+                                int remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                while (remaining < 30)
+                                {
+                                    if (!this.quickAccessToolbar.bpz())
+                                    {
+                                        break;
+                                    }
+                                    this.quickAccessToolbar.Shrink(g);
+                                    if (this.quickAccessToolbar.wk.Width > 0)
+                                    {
+                                        remaining = tabBounds.X - (this.quickAccessToolbar.wk.Width + 20);
+                                    }
+                                    else
+                                    {
+                                        remaining = tabBounds.X - 10;
+                                    }
+                                }
+                                availableWidth = remaining;
+                                if (this.quickAccessToolbar.wk.Width > 0)
+                                {
+                                    left += this.quickAccessToolbar.wk.Width + 20;
+                                }
+                                else
+                                {
+                                    left += 10;
+                                }
+                            }
+                            else
+                            {
+                                int overlap = left - tabBounds.X - 10;
+                                tabBounds.X = left - 10;
+                                tabBounds.Width -= overlap;
+                                current.ags = false;
+                            }
+                        }
+                        else
+                        {
+                            current.ags = true;
+                        }
+                        if (this.ribbon.t() && this.ribbon.o() == ControlBoxMode.ControlBoxButton && this.ribbon.VisualStyle == VisualStyle.Office2007)
+                        {
+                            tabBounds.Offset(this.frameSize.Width, 0);
+                        }
+                        current.agq = tabBounds;
+                        if (tabBounds.Right > captionArea.Right)
+                        {
+                            tabBounds.Width = captionArea.Right - tabBounds.X;
+                        }
+                        if (tabBounds.Width <= 0)
+                        {
+                            current.ml = Rectangle.Empty;
+                            current.mn = false;
+                        }
+                        else
+                        {
+                            current.mn = true;
+                            if (tabsLeft == -1 || tabBounds.X < tabsLeft)
+                            {
+                                tabsLeft = tabBounds.X;
+                            }
+                            if (tabsRight == -1 || tabBounds.Right > tabsRight)
+                            {
+                                tabsRight = tabBounds.Right;
+                            }
+                            current.ComputeLayout(g, textRenderer, tabBounds.Left, this.layoutBounds.Top, tabBounds.Width, this.layoutBounds.Height);
+                        }
+                    }
+                }
+            }
+            Rectangle textArea = Rectangle.Empty;
+            textRenderer.a(StringAlignment.Center);
+            if (tabsLeft != -1)
+            {
+                string text = this.DocumentText + ApplicationText;
+                int captionWidth = (int)textRenderer.a(g, text, CaptionFont, 0, 0).Width;
+                Rectangle leftArea = new Rectangle(captionArea.Left, captionArea.Top, tabsLeft - captionArea.Left, this.layoutBounds.Height);
+                if ((captionArea.Right - captionWidth) / 2 > tabsRight)
+                {
+                    textArea = new Rectangle(tabsRight, captionArea.Top, captionArea.Right - tabsRight, captionArea.Height);
+                }
+                else if (leftArea.Width < captionWidth)
+                {
+                    Rectangle rightArea = new Rectangle(tabsRight, this.layoutBounds.Top + this.frameSize.Height, captionArea.Right - tabsRight, this.layoutBounds.Height - this.frameSize.Height);
+                    if (rightArea.Width > captionWidth)
+                    {
+                        textArea = rightArea;
+                    }
+                    else
+                    {
+                        textArea = leftArea;
+                    }
+                }
+                else
+                {
+                    textArea = leftArea;
+                }
+            }
+            else
+            {
+                textArea = new Rectangle(captionArea.Left, captionArea.Top, captionArea.Width, captionArea.Height);
+            }
+            if (!textArea.IsEmpty)
+            {
+                int documentWidth = (int)textRenderer.a(g, DocumentText, CaptionFont, 0, 0).Width;
+                int applicationWidth = 0;
+                if (ApplicationText.Length > 0)
+                {
+                    applicationWidth = (int)textRenderer.a(g, ApplicationText, CaptionFont, 0, 0).Width;
+                }
+                if (documentWidth + applicationWidth > textArea.Width)
+                {
+                    int minimumWidth = (int)textRenderer.a(g, "Placeholder", CaptionFont, 0, 0).Width;
+                    applicationWidth = minimumWidth;
+                    if (textArea.Width - documentWidth <= minimumWidth)
+                    {
+                        applicationWidth = minimumWidth;
+                        documentWidth = textArea.Width - applicationWidth;
+                    }
+                    else
+                    {
+                        applicationWidth = textArea.Width - documentWidth;
+                    }
+                    this.documentNameBounds = new Rectangle(textArea.X, textArea.Y, documentWidth, textArea.Height);
+                    this.applicationNameBounds = new Rectangle(this.documentNameBounds.Right, textArea.Y, applicationWidth, textArea.Height);
+                    return;
+                }
+                if (this.ribbon.Visible && !this.ribbon.aB())
+                {
+                    this.documentNameBounds = new Rectangle(textArea.X + (textArea.Width - documentWidth - applicationWidth) / 2, textArea.Y, documentWidth, textArea.Height);
+                }
+                else
+                {
+                    this.documentNameBounds = new Rectangle(textArea.X, textArea.Y, documentWidth, textArea.Height);
+                }
+                this.applicationNameBounds = new Rectangle(this.documentNameBounds.Right, textArea.Y, applicationWidth, textArea.Height);
+            }
+        }
+        private void PaintActiveBackgroundFlat(Graphics g, Rectangle area)
+        {
+            Color aB = ColorScheme.aB;
+            Rectangle fillArea = new Rectangle(area.X, area.Y + 1, area.Width, area.Height - 1);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillArea, this.ColorScheme.cU, this.ColorScheme.cV, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+            g.FillRectangle(brush, fillArea);
+            brush.Dispose();
+            Pen pen = new Pen(aB);
+            g.DrawLine(pen, area.X, area.Y, area.Right - 1, area.Y);
+            pen.Dispose();
+            pen = new Pen(this.ColorScheme.aC);
+            g.DrawLine(pen, area.X, area.Y + 1, area.Right - 1, area.Y + 1);
+            pen.Dispose();
+        }
+        private void PaintInactiveBackgroundFlat(Graphics g, Rectangle area)
+        {
+            Color aF = ColorScheme.aF;
+            Rectangle fillArea = new Rectangle(area.X, area.Y + 1, area.Width, area.Height - 1);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(fillArea, this.ColorScheme.da, this.ColorScheme.db, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+            g.FillRectangle(brush, fillArea);
+            brush.Dispose();
+            Pen pen = new Pen(aF);
+            g.DrawLine(pen, area.X, area.Y, area.Right - 1, area.Y);
+            pen.Dispose();
+            pen = new Pen(this.ColorScheme.aG);
+            g.DrawLine(pen, area.X, area.Y + 1, area.Right - 1, area.Y + 1);
+            pen.Dispose();
+        }
+        private void PaintActiveBackground(Graphics g, Rectangle area)
+        {
+            if (CurrentVisualStyle == VisualStyle.Office2010)
+            {
+                this.PaintActiveBackgroundFlat(g, area);
+                return;
+            }
+            g.FillRectangle(Brushes.White, area);
+            Color aB = ColorScheme.aB;
+            Color cT = ColorScheme.cT;
+            Rectangle rectangle = new Rectangle(area.X, area.Y + 1, area.Width, area.Height - 2);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(rectangle, Color.Empty, Color.Empty, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+            System.Drawing.Drawing2D.ColorBlend colorBlend = new System.Drawing.Drawing2D.ColorBlend();
+            colorBlend.Colors = new Color[]
+			{
+				ColorScheme.cU,
+				ColorScheme.cV,
+				ColorScheme.cW,
+				ColorScheme.cX,
+				ColorScheme.cY,
+				ColorScheme.cZ
+			};
+            colorBlend.Positions = new float[]
+			{
+				0f,
+				0.111111112f,
+				0.111111112f,
+				0.296296299f,
+				0.296296299f,
+				1f
+			};
+            ((System.Drawing.Drawing2D.LinearGradientBrush)brush).InterpolationColors = colorBlend;
+            g.FillRectangle(brush, rectangle);
+            brush.Dispose();
+            Pen pen = new Pen(cT);
+            g.DrawLine(pen, area.X, area.Bottom - 1, area.Right - 1, area.Bottom - 1);
+            pen.Dispose();
+            pen = new Pen(aB);
+            g.DrawLine(pen, area.X, area.Y, area.Right - 1, area.Y);
+            pen.Dispose();
+        }
+        private void PaintInactiveBackground(Graphics g, Rectangle area)
+        {
+            if (CurrentVisualStyle == VisualStyle.Office2010)
+            {
+                PaintInactiveBackgroundFlat(g, area);
+                return;
+            }
+            g.FillRectangle(Brushes.White, area);
+            Color aF = ColorScheme.aF;
+            Color dd = ColorScheme.dd;
+            Rectangle rectangle = new Rectangle(area.X, area.Y + 1, area.Width, area.Height - 2);
+            Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(rectangle, Color.Empty, Color.Empty, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+            System.Drawing.Drawing2D.ColorBlend colorBlend = new System.Drawing.Drawing2D.ColorBlend();
+            colorBlend.Colors = new Color[]
+			{
+				ColorScheme.da,
+				ColorScheme.db,
+				ColorScheme.dc,
+				ColorScheme.dd
+			};
+            colorBlend.Positions = new float[]
+			{
+				0f,
+				0.296296299f,
+				0.296296299f,
+				1f
+			};
+            ((System.Drawing.Drawing2D.LinearGradientBrush)brush).InterpolationColors = colorBlend;
+            g.FillRectangle(brush, rectangle);
+            brush.Dispose();
+            Pen pen = new Pen(dd);
+            g.DrawLine(pen, area.X, area.Bottom - 1, area.Right - 1, area.Bottom - 1);
+            pen.Dispose();
+            pen = new Pen(aF);
+            g.DrawLine(pen, area.X, area.Y, area.Right - 1, area.Y);
+            pen.Dispose();
+        }
+        private void PaintBackground(Graphics g, Rectangle area, bool fill)
+        {
+            Rectangle rectangle = area;
+            if (ribbon.v())
+            {
+                if (fill)
+                {
+                    this.PaintActiveBackground(g, rectangle);
+                }
+            }
+            else
+            {
+                if (fill)
+                {
+                    this.PaintInactiveBackground(g, rectangle);
+                }
+            }
+            using (Pen pen = new Pen(ColorScheme.az))
+            {
+                g.DrawLine(pen, area.X, area.Bottom - 1, area.Right, area.Bottom - 1);
+            }
+            this.PaintCaptionButtons(g, null);
+        }
+        internal void PaintContextualTabs(Graphics g)
+        {
+            if (this.ribbon != null)
+            {
+                bool compatibleText = true;
+                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                {
+                    compatibleText = false;
+                }
+                JNSDL textRenderer = new JNSDL(compatibleText);
+                textRenderer.b(true);
+                this.PaintContextualTabs(g, textRenderer);
+            }
+        }
+        private void PaintContextualTabs(Graphics g, JNSDL textRenderer)
+        {
+            if (this.contextualTabs != null)
+            {
+                using (IEnumerator<JNSCP> enumerator = this.contextualTabs.GetEnumerator())
+                {
+                    while (enumerator.MoveNext())
+                    {
+                        JNSCP current = enumerator.Current;
+                        if (current.mn)
+                        {
+                            current.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, Color.White, Rectangle.Empty);
+                        }
+                    }
+                }
+            }
+        }
+        public void Paint(Graphics g, bool active, bool paintContextualTabs)
+        {
+            Region clipRegion = null;
+            Region oldClip = null;
+            Rectangle area = this.Bounds;
+            if (area.Width != 0 && this.Bounds.Height != 0)
+            {
+                if (this.formHandle == IntPtr.Zero || (this.ribbon.w() != null && this.ribbon.w().FormBorderStyle == FormBorderStyle.None))
+                {
+                    Brush brush = new SolidBrush(this.ribbon.h());
+                    try
+                    {
+                        g.FillRectangle(brush, this.Bounds);
+                    }
+                    finally
+                    {
+                        if (brush != null)
+                        {
+                            brush.Dispose();
+                        }
+                    }
+                }
+                else
+                {
+                    oldClip = g.Clip;
+                    clipRegion = new Region(this.Bounds);
+                    g.Clip = clipRegion;
+                    if (!this.ribbon.t())
+                    {
+                        this.PaintBackground(g, this.Bounds, true);
+                    }
+                }
+                bool compatibleText = true;
+                if (this.ribbon.t() && this.ribbon.u() && this.ribbon.x())
+                {
+                    compatibleText = false;
+                }
+                JNSDL textRenderer = new JNSDL(compatibleText);
+                textRenderer.b(true);
+                if (this.layoutDirty)
+                {
+                    this.ComputeLayout(g, textRenderer);
+                }
+                if (this.ribbon.Visible && !this.ribbon.aB())
+                {
+                    if (this.controlBoxButton != null)
+                    {
+                        if (this.ribbon != null)
+                        {
+                            Rectangle buttonArea = this.ribbon.bga;
+                            buttonArea.Inflate(6, 6);
+                            this.ribbon.Invalidate(buttonArea);
+                        }
+                        this.controlBoxButton.Paint(g, textRenderer, this.ribbon.bes, this.ribbon.Font, this.ribbon.ForeColorDark, Rectangle.Empty);
+                    }
+                    if (this.quickAccessToolbar != null)
+                    {
+                        this.quickAccessToolbar.OnPaint(g, this.ribbon.bes, Rectangle.Empty);
+                    }
+                    if (paintContextualTabs)
+                    {
+                        this.PaintContextualTabs(g, textRenderer);
+                    }
+                }
+                if (this.formHandle != IntPtr.Zero)
+                {
+                    if (this.CurrentVisualStyle == VisualStyle.Office2010 || !this.ribbon.Visible || this.ribbon.aB())
+                    {
+                        if (!this.iconBounds.IsEmpty)
+                        {
+                            Rectangle iconArea = this.iconBounds;
+                            if (this.ribbon.w() != null && this.ribbon.w().ShowIcon)
+                            {
+                                JNSDJ.a(g, this.ribbon.r(), iconArea, true, SystemColors.Window, this.ribbon.t() && this.ribbon.u());
+                            }
+                        }
+                    }
+                    if (this.CaptionText.Length > 0)
+                    {
+                        Color documentColor = this.ribbon.bes.dI;
+                        Color applicationColor = this.ribbon.bes.dK;
+                        if (!active)
+                        {
+                            documentColor = this.ribbon.bes.dJ;
+                            applicationColor = this.ribbon.bes.dL;
+                        }
+                        if (this.ribbon.t() && this.ribbon.u())
+                        {
+                            if (this.DocumentText.Length > 0 && this.ApplicationText.Length > 0)
+                            {
+                                Rectangle textBounds = this.documentNameBounds;
+                                textBounds.Width += this.applicationNameBounds.Width;
+                                string text = this.DocumentText + this.ApplicationText;
+                                JNSDJ.a(g, text, this.CaptionFont, textBounds, 10, this.ribbon.x());
+                            }
+                            else
+                            {
+                                if (this.DocumentText.Length > 0)
+                                {
+                                    Rectangle documentBounds = this.documentNameBounds;
+                                    string documentText = this.DocumentText;
+                                    JNSDJ.a(g, documentText, this.CaptionFont, documentBounds, 10, this.ribbon.x());
+                                }
+                                if (this.ApplicationText.Length > 0)
+                                {
+                                    Rectangle applicationBounds = this.applicationNameBounds;
+                                    JNSDJ.a(g, this.ApplicationText, this.CaptionFont, applicationBounds, 10, this.ribbon.x());
+                                }
+                            }
+                        }
+                        else
+                        {
+                            textRenderer.a(StringAlignment.Near);
+                            textRenderer.b(StringAlignment.Center);
+                            textRenderer.a(StringTrimming.EllipsisCharacter);
+                            if (this.DocumentText.Length > 0 && this.documentNameBounds.Width > 0)
+                            {
+                                Brush documentBrush = new SolidBrush(documentColor);
+                                try
+                                {
+                                    textRenderer.a(g, this.DocumentText, this.documentNameBounds, this.CaptionFont, documentBrush);
+                                }
+                                finally
+                                {
+                                    if (documentBrush != null)
+                                    {
+                                        documentBrush.Dispose();
+                                    }
+                                }
+                            }
+                            if (this.ApplicationText.Length > 0 && this.applicationNameBounds.Width > 0)
+                            {
+                                Brush applicationBrush = new SolidBrush(applicationColor);
+                                try
+                                {
+                                    textRenderer.a(g, this.ApplicationText, this.applicationNameBounds, this.CaptionFont, applicationBrush);
+                                }
+                                finally
+                                {
+                                    if (applicationBrush != null)
+                                    {
+                                        applicationBrush.Dispose();
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+                if (clipRegion != null)
+                {
+                    g.Clip = oldClip;
+                    clipRegion.Dispose();
+                }
+            }
+        }
+        internal void Invalidate(bool redraw)
+        {
+            if (this.formHandle != IntPtr.Zero && this.ribbon != null && this.ribbon.t())
+            {
+                this.ribbon.g(redraw);
+                return;
+            }
+            this.ribbon.Invalidate(this.Bounds);
+        }
+        internal void Redraw()
+        {
+            if (this.formHandle != IntPtr.Zero)
+            {
+                this.ribbon.U();
+                return;
+            }
+            this.ribbon.Invalidate(this.Bounds);
+        }
+        internal void RepaintCaptionButton(JNSV button)
+        {
+            if (this.ribbon != null)
+            {
+                this.ribbon.Invalidate();
+                using (Graphics graphics = this.ribbon.CreateGraphics())
+                {
+                    this.PaintCaptionButtons(graphics, button);
+                }
+            }
+        }
+        internal void PaintCaptionButtons(Graphics g, JNSV button)
+        {
+            if (button == null || button == this.CloseButton)
+            {
+                if (this.CloseButton != null && this.CloseButton.mn)
+                {
+                    PaintCloseButton(g);
+                }
+            }
+            if (button == null || button == MaximizeButton)
+            {
+                if (MaximizeButton != null && MaximizeButton.mn)
+                {
+                    PaintMaximizeButton(g);
+                }
+            }
+            if (button == null || button == MinimizeButton)
+            {
+                if (MinimizeButton != null && MinimizeButton.mn)
+                {
+                    PaintMinimizeButton(g);
+                }
+            }
+            if (button == null || button == HelpButton)
+            {
+                if (HelpButton != null && HelpButton.mn)
+                {
+                    PaintHelpButton(g);
+                }
+            }
+        }
+        private void PaintHelpButton(Graphics g)
+        {
+            if (HelpButton.ml.Width <= 0 || HelpButton.ml.Height <= 0)
+            {
+                return;
+            }
+            Rectangle buttonBounds = HelpButton.ml;
+            if (!ribbon.aB())
+            {
+                buttonBounds.Offset(-ribbon.A().Width, 0);
+            }
+            if (CurrentVisualStyle == VisualStyle.Office2007)
+            {
+                JNSBY.c(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+                JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+                return;
+            }
+            JNSBY.b(g, buttonBounds, ColorScheme, HelpButton.Hot, HelpButton.Pushed);
+            JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), HelpButton.Hot, HelpButton.Pushed);
+        }
+        private void PaintMaximizeButton(Graphics g)
+        {
+            if (MaximizeButton.ml.Width <= 0 || MaximizeButton.ml.Height <= 0)
+            {
+                return;
+            }
+            Rectangle buttonBounds = MaximizeButton.ml;
+            if (!ribbon.aB())
+            {
+                buttonBounds.Offset(-ribbon.A().Width, 0);
+            }
+            if (CurrentVisualStyle == VisualStyle.Office2007)
+            {
+                JNSBY.c(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+                if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+                {
+                    JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                    return;
+                }
+                JNSBY.d(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+                return;
+            }
+            JNSBY.b(g, buttonBounds, ColorScheme, MaximizeButton.Hot, MaximizeButton.Pushed);
+            if (this.ribbon.w().WindowState == FormWindowState.Maximized)
+            {
+                JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed);
+                return;
+            }
+            JNSBY.c(g, buttonBounds, ColorScheme, this.ribbon.v(), MaximizeButton.Hot, MaximizeButton.Pushed, MaximizeButton.mo);
+        }
+        private void PaintMinimizeButton(Graphics g)
+        {
+            if (MinimizeButton.ml.Width <= 0 || MinimizeButton.ml.Height <= 0)
+            {
+                return;
+            }
+            Rectangle buttonBounds = MinimizeButton.ml;
+            if (!ribbon.aB())
+            {
+                buttonBounds.Offset(-ribbon.A().Width, 0);
+            }
+            if (CurrentVisualStyle == VisualStyle.Office2007)
+            {
+                JNSBY.c(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+                JNSBY.b(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+                return;
+            }
+            JNSBY.b(g, buttonBounds, ColorScheme, MinimizeButton.Hot, MinimizeButton.Pushed);
+            JNSBY.a(g, buttonBounds, ColorScheme, this.ribbon.v(), MinimizeButton.Hot, MinimizeButton.Pushed, MinimizeButton.mo);
+        }
+        private void PaintCloseButton(Graphics g)
+        {
+            if (this.CloseButton.ml.Width <= 0 || this.CloseButton.ml.Height <= 0)
+            {
+                return;
+            }
+            Rectangle buttonBounds = this.CloseButton.ml;
+            if (!ribbon.aB())
+            {
+                buttonBounds.Offset(-ribbon.A().Width, 0);
+            }
+            if (CurrentVisualStyle == VisualStyle.Office2007)
+            {
+                JNSBY.c(g, buttonBounds, ColorScheme, this.CloseButton.Hot, this.CloseButton.Pushed);
+                JNSBY.f(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+                return;
+            }
+            JNSBY.e(g, buttonBounds, ColorScheme, this.ribbon.v(), this.CloseButton.Hot, this.CloseButton.Pushed);
+        }
+    }
+}

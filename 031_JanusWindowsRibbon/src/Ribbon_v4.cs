@@ -1,0 +1,1507 @@
+/*
+ * Connects a Ribbon control to its host form and to keyboard and mouse input. InitializeMembers
+ * sets every field to its starting value: it creates the command and tab collections, the
+ * JanusSuperTip held in bff and helper objects such as bek and bel, then calls N() and registers
+ * with VisualStyleManager. The ParentForm_* handlers respond to changes in the host form's handle,
+ * focus, MDI children, size and location. ProcessFilterMessage reads raw window messages and
+ * routes them: the wheel to tab scrolling, arrows and Tab to the MoveFocus* walk, typed characters
+ * to ProcessKeyTipChar and key combinations to ProcessShortcut. These methods share state in bfm
+ * (typed key tip text), bfp (the level KeyTipsBack returns from) and bfc (the command whose tip is
+ * shown).
+ */
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Collections;
+using Janus.Windows.Common;
+using System.Collections.Generic;
+using Janus.Windows.Common.Layouts;
+using System.Security;
+using System.Security.Permissions;
+namespace Janus.Windows.Ribbon
+{
+    #region Ribbon
+
+    public partial class Ribbon
+    {
+        #region 4.0 Members
+
+        /// <summary>
+        /// Returns the one JanusSuperTip that InitializeMembers creates. Content visibility makes
+        /// the designer serialize the settings inside it rather than assign a new instance.
+        /// ShowSuperTip reconfigures this same object before each Show.
+        /// </summary>
+        [Description("Represents the JanusSuperTip component to show the supertip settings of the commands")]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public Janus.Windows.Common.JanusSuperTip SuperTipComponent { get { return bff; } }
+        #endregion
+
+        #region Initialization
+
+        /// <summary>
+        /// Every other method here relies on the fields set in this method. ShowSuperTip reads bff
+        /// and bhr, the MoveFocus* methods read bek, bel and bfm, and ProcessShortcut walks the
+        /// collections built here. bia is handed to this ribbon before the tab collections exist,
+        /// and its image, visibility and hs flag are set only after aI() has run.
+        /// </summary>
+        private void InitializeMembers()
+        {
+            // The JNSDP.a query runs only when the OS major version is 6 or higher. On older
+            // systems bgr is forced to false. In design mode bgr is false whatever the query
+            // reports.
+            if (Environment.OSVersion.Version.Major >= 6)
+            {
+                bool enabled = false;
+                JNSDP.a(ref enabled);
+                bgr = enabled && !DesignMode;
+            }
+            else
+            {
+                bgr = false;
+            }
+            bib = true;
+            bff = new JanusSuperTip();
+            // Only the delay before a tip appears is fixed here; how long it stays is set per tip
+            // in ShowSuperTip from bhr.
+            bff.InitialDelay = 900;
+            bff.Font = Font;
+            bff.ToolTipPopUp += new ToolTipPopUpEventHandler(SuperTip_ToolTipPopUp);
+            bhk = global::a.bpk("");
+            bhj = global::a.bpk("");
+            bhd = Size.Empty;
+            bhc = true;
+            bgf = new BuiltInTextList(this);
+            // ShowSuperTip passes bhr to bff as AutoPopDelay. A value of zero or less makes it
+            // switch to ShowAlways instead.
+            bhr = 9000;
+            bdw = new CommandCollection(this, true);
+            bdx = new CommandCollection(this, true);
+            bdy = new ControlBoxMenu(this);
+            bhy = new BackstageMenu(this);
+            // bdw and bdx are built with this ribbon and true. beb is built with bhy as its owner
+            // argument and false as the flag.
+            beb = new CommandCollection(bhy, false);
+            bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
+            bia.a((JNSA)this);
+            bdz = new RibbonTabCollection(this);
+            bea = new RibbonContextualTabCollection(this);
+            bgi = new RibbonLayoutCollection(this);
+            bgw = OfficeColorScheme.Default;
+            bgx = Color.Empty;
+            aI();
+            bia.Image = JNSDJ.a(JNSBM.g());
+            bia.Visible = false;
+            bia.hs = false;
+            bef = 3;
+            bed = new Size(16, 16);
+            bee = new Size(32, 32);
+            bgu = new Size(4, 4);
+            ben = true;
+            beo = true;
+            bek = new JNSDR(this);
+            bel = new JNSDQ(this, this);
+            bfz = new JNSCL(this);
+            bec = new List<RibbonContextualTab>();
+            bhi = true;
+            bgq = 0;
+            beq = 34;
+            bhs = -1;
+            bfs = true;
+            bfb = 210;
+            bep = true;
+            bgd = true;
+            bgs = true;
+            bgt = true;
+            bht = true;
+            bhu = ControlBoxDoubleClickAction.CloseForm;
+            // N() and the VisualStyleManager registration come last, after every field has its
+            // starting value.
+            N();
+            VisualStyleManager.AddListener(this);
+        }
+        #endregion
+
+        #region Parent form events
+
+        /// <summary>
+        /// Acts only when bew exists. It passes the form's new handle, read through w(), to
+        /// JNSDP.b.
+        /// </summary>
+        private void ParentForm_HandleCreated(object sender, EventArgs e)
+        {
+            if (bew != null)
+            {
+                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+            }
+        }
+
+        /// <summary>
+        /// After the host form recreates its handle, W() runs first. bex is then either moved to
+        /// the new handle, which ends the method when z() is true, or the new handle goes to
+        /// JNSDP.b and bex is disposed. The closing a(!z(), true) runs both after that disposal and
+        /// when bex is null.
+        /// </summary>
+        private void ParentForm_HandleRecreated(object sender, EventArgs e)
+        {
+            W();
+            if (bex != null)
+            {
+                if (z())
+                {
+                    // The old handle is released before the new one is assigned, so bex is never
+                    // left bound to the destroyed window.
+                    bex.ReleaseHandle();
+                    bex.AssignHandle(w().Handle);
+                    return;
+                }
+                JNSDP.b(w().Handle, global::a.bpk("ᒳᓊᓗᓞᓜᓈᒻᓒᓋᓋᓘᓗ"));
+                bex.Dispose();
+            }
+            this.a(!z(), true);
+        }
+
+        private void ParentForm_LostFocus(object sender, EventArgs e)
+        {
+            // a(false) runs only while d() is null. Whatever d() refers to therefore keeps the
+            // ribbon's state while focus moves away from the form.
+            if (d() == null)
+            {
+                this.a(false);
+            }
+        }
+
+        private void ParentForm_Deactivate(object sender, EventArgs e)
+        {
+            // au() runs on every deactivation, and bex.a(false) runs whenever bex exists. As on
+            // LostFocus, a(false) is skipped while d() is non-null.
+            au();
+            if (bex != null)
+            {
+                bex.a(false);
+            }
+            if (d() == null)
+            {
+                this.a(false);
+            }
+        }
+
+        private void ParentForm_MdiChildActivate(object sender, EventArgs e)
+        {
+            // Does nothing unless u() is true.
+            if (!u())
+            {
+                return;
+            }
+            aE();
+            // On an MDI container, the ribbon merges with the one that b(bgc) returns, but only
+            // when both this ribbon and that one allow merging. bjr records that a merge was made.
+            // When no mergeable child ribbon is found later, a((Ribbon)null) runs only if a merge
+            // happened before.
+            if (w().IsMdiContainer)
+            {
+                if (bgc != null && AllowMerge)
+                {
+                    Ribbon childRibbon = b(bgc);
+                    if (childRibbon != null && childRibbon.AllowMerge)
+                    {
+                        this.a(childRibbon);
+                        bjr = true;
+                        T();
+                        return;
+                    }
+                }
+                if (AllowMerge && bjr)
+                {
+                    this.a((Ribbon)null);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The designer's rename event is raised for any renamed component. Each branch therefore
+        /// first checks that the command, tab or contextual tab belongs to this ribbon before
+        /// calling that item's own update method.
+        /// </summary>
+        private void ComponentChangeService_ComponentRename(object sender, System.ComponentModel.Design.ComponentRenameEventArgs e)
+        {
+            if (e.Component is CommandBase)
+            {
+                CommandBase command = (CommandBase)e.Component;
+                if (command.Ribbon == this)
+                {
+                    command.h();
+                }
+            }
+            else if (e.Component is RibbonTab)
+            {
+                RibbonTab tab = (RibbonTab)e.Component;
+                if (tab.Ribbon == this)
+                {
+                    tab.i();
+                }
+            }
+            else if (e.Component is RibbonContextualTab)
+            {
+                RibbonContextualTab contextualTab = (RibbonContextualTab)e.Component;
+                if (contextualTab.Ribbon == this)
+                {
+                    contextualTab.j();
+                }
+            }
+        }
+
+        private void ParentForm_ControlRemoved(object sender, ControlEventArgs e)
+        {
+            // Every MdiClient removed from the form is passed to JNSCC.b, with no design-mode or
+            // handle check.
+            if (e.Control is MdiClient)
+            {
+                JNSCC.b((MdiClient)e.Control);
+            }
+        }
+
+        private void ParentForm_ControlAdded(object sender, ControlEventArgs e)
+        {
+            // An added MdiClient is passed to JNSCC.a only at run time, after the form handle
+            // exists and while u() is true.
+            if (!DesignMode && w().IsHandleCreated && e.Control is MdiClient && u())
+            {
+                JNSCC.a((MdiClient)e.Control);
+            }
+        }
+
+        private void ParentForm_LocationChanged(object sender, EventArgs e)
+        {
+            // bez.f() runs on every move of the form, and also on every resize (see
+            // ParentForm_SizeChanged), but only while bez exists.
+            if (bez != null)
+            {
+                bez.f();
+            }
+        }
+
+        private void ParentForm_SizeChanged(object sender, EventArgs e)
+        {
+            UpdateVisibilityForFormSize();
+            if (bez != null)
+            {
+                bez.f();
+            }
+        }
+
+        /// <summary>
+        /// Sets Visible from the form size. With MinimumFormSize 500x0, a form 500 wide hides the
+        /// ribbon because the test is &gt;=, not &gt;. At 501 wide Visible is set back to bhc. A
+        /// zero width or height turns off the check for that axis. Minimized or hidden forms leave
+        /// Visible untouched. bhb is set true at the start.
+        /// </summary>
+        private void UpdateVisibilityForFormSize()
+        {
+            bhb = true;
+            if (DesignMode)
+            {
+                return;
+            }
+            if (w() != null && w().Visible && w().WindowState != FormWindowState.Minimized)
+            {
+                if (MinimumFormSize.Width > 0 && MinimumFormSize.Width >= w().Width)
+                {
+                    Visible = false;
+                    return;
+                }
+                if (MinimumFormSize.Height > 0 && MinimumFormSize.Height >= w().Height)
+                {
+                    Visible = false;
+                    return;
+                }
+                // Restores bhc rather than true, so the result follows whatever bhc holds.
+                Visible = bhc;
+                // For an MDI child form, N() runs again when aB() is true and the ribbon already
+                // has a height.
+                if (w().IsMdiChild && aB() && Height > 0)
+                {
+                    N();
+                }
+            }
+            bhb = false;
+        }
+
+        internal bool IsRibbonVisible
+        {
+            get
+            {
+                // False when w() returns no form, as well as when either the ribbon or its form is
+                // hidden.
+                return Visible && w() != null && w().Visible;
+            }
+        }
+        #endregion
+
+        #region Timers and command events
+
+        private void Command_Click(object sender, CommandEventArgs e)
+        {
+            // When bfo is set and a different command is clicked, the click only drops bfo through
+            // d().DropCommand and ends. Otherwise bfn makes ap() run once, and bfn is then
+            // cleared.
+            if (bfo != null && bfo != e.Command)
+            {
+                d().DropCommand(bfo);
+                bfo = null;
+                return;
+            }
+            if (bfn)
+            {
+                ap();
+                bfn = false;
+            }
+        }
+
+        /// <summary>
+        /// Moves bfr 10 pixels per tick toward the available width, which is the client width minus
+        /// g().Left and g().Right. Once bfr plus bel.a() crosses that width, bfr snaps to it and
+        /// av() runs. Example: 600 available, bel.a() of 0 and bfr at 625. The ticks give 615, then
+        /// 605, then 595, which is snapped to 600 before av() is called.
+        /// </summary>
+        private void AnimationTimer_Tick(object sender, EventArgs e)
+        {
+            if (bfr > ClientRectangle.Width - g().Left - g().Right)
+            {
+                bfr -= 10;
+                if (bfr + bel.a() < ClientRectangle.Width - g().Left - g().Right)
+                {
+                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    av();
+                }
+            }
+            else
+            {
+                bfr += 10;
+                if (bfr + bel.a() > ClientRectangle.Width - g().Left - g().Right)
+                {
+                    bfr = ClientRectangle.Width - g().Left - g().Right;
+                    av();
+                }
+            }
+            // Update() paints at once inside the tick, so each 10-pixel step is drawn before the
+            // next tick.
+            S();
+            Update();
+        }
+
+        private void KeyTipsTimer_Tick(object sender, EventArgs e)
+        {
+            // au() runs on every tick first. a(true) is called only when m() and bhv are both
+            // false. bhn then records that call, so the Alt key-up handled in ProcessFilterMessage
+            // does not toggle it back with a(!m()).
+            au();
+            if (!m() && !bhv)
+            {
+                this.a(true);
+                bhn = true;
+            }
+        }
+
+        private void SuperTip_ToolTipPopUp(object sender, ToolTipPopUpEventArgs e)
+        {
+        }
+        #endregion
+
+        #region Tab selection
+
+        /// <summary>
+        /// Acts only on a created control with a non-empty client area, and a delta of zero does
+        /// nothing. A negative delta (wheel turned toward the user) calls bek.i(false), the same
+        /// call MoveFocusNext makes. A positive delta calls bek.j(false) unless the tab at index 0
+        /// is already selected.
+        /// </summary>
+        private void ScrollTabs(int delta)
+        {
+            if (Created && ClientRectangle.Width > 0 && ClientRectangle.Height > 0)
+            {
+                if (delta < 0)
+                {
+                    bek.i(false);
+                    return;
+                }
+                if (delta > 0)
+                {
+                    if (SelectedTab != null && SelectedTab.Index == 0)
+                    {
+                        return;
+                    }
+                    bek.j(false);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Searches from the SelectedTab index (when ber is set) to the end, then wraps around from
+        /// 0. Example: five tabs, index 2 selected but hidden, tabs 3 and 4 hidden, so tab 0 is
+        /// chosen. Contextual tabs in bec are searched only when Tabs is empty. SelectedTab becomes
+        /// null when nothing visible is found.
+        /// </summary>
+        private void SelectFirstVisibleTab()
+        {
+            if (Tabs.Count > 0)
+            {
+                int startIndex = 0;
+                if (ber != null)
+                {
+                    startIndex = SelectedTab.Index;
+                }
+                for (int i = startIndex; i < bdz.Count; i++)
+                {
+                    RibbonTab tab = bdz[i];
+                    if (tab.Visible)
+                    {
+                        SelectedTab = tab;
+                        return;
+                    }
+                }
+                // Reached only when no tab from startIndex onward is visible. It rescans from 0,
+                // including tabs the first loop already checked.
+                for (int i = 0; i < bdz.Count; i++)
+                {
+                    RibbonTab tab = bdz[i];
+                    if (tab.Visible)
+                    {
+                        SelectedTab = tab;
+                        return;
+                    }
+                }
+                return;
+            }
+            if (bec != null && bec.Count > 0)
+            {
+                foreach (RibbonContextualTab contextualTab in bec)
+                {
+                    foreach (RibbonTab tab in contextualTab.Tabs)
+                    {
+                        if (tab.Visible)
+                        {
+                            SelectedTab = tab;
+                            return;
+                        }
+                    }
+                }
+                SelectedTab = null;
+                return;
+            }
+            SelectedTab = null;
+        }
+        #endregion
+
+        #region Keyboard navigation
+
+        /// <summary>
+        /// Returns wParam (the virtual key) plus the Shift and Control flags read from
+        /// ModifierKeys. Adding works like OR because the modifier flags sit above the 16-bit key
+        /// code, so Shift+Tab gives Keys.Tab | Keys.Shift. The result can be matched against Keys
+        /// or cast to Shortcut. While Alt is held no modifier is added at all; callers that need
+        /// Alt add Keys.Alt themselves, as the WM_SYSKEYDOWN branch does.
+        /// </summary>
+        private int GetKeyData(IntPtr wParam)
+        {
+            int keyData = (int)wParam;
+            if ((ModifierKeys & Keys.Alt) != Keys.Alt)
+            {
+                if ((ModifierKeys & Keys.Shift) == Keys.Shift)
+                {
+                    keyData += (int)Keys.Shift;
+                }
+                if ((ModifierKeys & Keys.Control) == Keys.Control)
+                {
+                    keyData += (int)Keys.Control;
+                }
+            }
+            return keyData;
+        }
+
+        /// <summary>
+        /// Each MoveFocus* method starts the same way: ar(), then bfp and bfm are cleared. This
+        /// drops a partly typed key tip sequence, and a later KeyTipsBack with bfp null ends in
+        /// a(false). Down is then given to bem when it owns the focused element l(), otherwise to
+        /// bez when present, otherwise to bel.c.
+        /// </summary>
+        private void MoveFocusDown()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bem != null && bem.bqc(l()))
+            {
+                ((JNSAS)bem).MoveDown(l());
+                return;
+            }
+            if (bez != null)
+            {
+                bez.i();
+                return;
+            }
+            bel.c(l());
+        }
+
+        /// <summary>
+        /// Up follows the same bem-then-bez order. From a JNSAL element, focus goes to bem only
+        /// when the quick access bar is above the ribbon, at the element's horizontal centre; for
+        /// ml.X 100 and Width 40 that is 120. From any other element bel.bsf is tried. If it cannot
+        /// move, focus returns to the element bek gives for SelectedTab.
+        /// </summary>
+        private void MoveFocusUp()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bem != null && bem.bqc(l()))
+            {
+                ((JNSAS)bem).MoveUp(l());
+                return;
+            }
+            if (bez != null)
+            {
+                bez.h();
+                return;
+            }
+            if (l() is JNSAL)
+            {
+                if (bgk == QuickAccessPosition.AboveRibbon && bem != null)
+                {
+                    bem.a(l().ml.X + l().ml.Width / 2);
+                }
+            }
+            else
+            {
+                bool moved = bel.bsf(l());
+                if (!moved)
+                {
+                    this.a((JNSW)bek.a(SelectedTab));
+                }
+            }
+        }
+
+        /// <summary>
+        /// bgo sits at the ends of the bek row. Left from bgo calls bek.bsj(). Left from the first
+        /// bek element, when that element is the one for ber and bgo exists, moves to bgo. Any
+        /// other Left on a JNSAL element, or with nothing focused, calls bek.j(true) and then
+        /// focuses the element for ber. Elements owned by bem go to its MoveLeft, and all others go
+        /// to bel.bsb.
+        /// </summary>
+        private void MoveFocusLeft()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bek.bsj();
+                return;
+            }
+            if (bem != null && bem.bqc(l()))
+            {
+                ((JNSAS)bem).MoveLeft(l());
+                return;
+            }
+            if (l() == null || l() is JNSAL)
+            {
+                if (bek.a().IndexOf((JNSAL)l()) == 0 && ((JNSAL)l()).a() == ber && bgo != null)
+                {
+                    this.a((JNSW)bgo);
+                    return;
+                }
+                bek.j(true);
+                this.a((JNSW)bek.a(ber));
+                return;
+            }
+            bel.bsb(l());
+        }
+
+        /// <summary>
+        /// Mirrors MoveFocusLeft. The last bek element for ber leads to bgo, and bgo itself calls
+        /// bek.bsi(). Otherwise bek.i(true) runs before the element for ber is focused. Unlike the
+        /// left case, a null l() skips the bgo test.
+        /// </summary>
+        private void MoveFocusRight()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bek.bsi();
+                return;
+            }
+            if (bem != null && bem.bqc(l()))
+            {
+                ((JNSAS)bem).MoveRight(l());
+                return;
+            }
+            if (l() == null || l() is JNSAL)
+            {
+                if (l() != null && bek.a().IndexOf((JNSAL)l()) == bek.a().Count - 1 && ((JNSAL)l()).a() == ber && bgo != null)
+                {
+                    this.a((JNSW)bgo);
+                    return;
+                }
+                bek.i(true);
+                this.a((JNSW)bek.a(ber));
+                return;
+            }
+            bel.bse(l());
+        }
+
+        /// <summary>
+        /// Tab order as coded. From bgo, focus goes to bem through MoveNext(null), or to the
+        /// element for SelectedTab when there is no bem. From a JNSAL element, bel.brw() is tried,
+        /// and bek.i(false) runs when it returns false. From any other element, bel.b is tried;
+        /// when it cannot move, focus goes to bgo, or to bem when bgo is null.
+        /// </summary>
+        private void MoveFocusNext()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                if (bem != null)
+                {
+                    ((JNSAS)bem).MoveNext(null);
+                    return;
+                }
+                JNSAL tabElement = bek.a(SelectedTab);
+                if (tabElement != null)
+                {
+                    this.a((JNSW)tabElement);
+                }
+            }
+            else
+            {
+                if (bem != null && bem.bqc(l()))
+                {
+                    ((JNSAS)bem).MoveNext(l());
+                    return;
+                }
+                if (l() is JNSAL)
+                {
+                    if (!bel.brw())
+                    {
+                        bek.i(false);
+                    }
+                }
+                else if (bel != null)
+                {
+                    bool moved = bel.b(l());
+                    if (!moved)
+                    {
+                        if (bgo != null)
+                        {
+                            this.a((JNSW)bgo);
+                            return;
+                        }
+                        if (bem != null)
+                        {
+                            ((JNSAS)bem).MoveNext(null);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reverses MoveFocusNext. bgo goes back through bel.c(). A JNSAL element goes to bem
+        /// through MovePrevious(null), or to bgo when there is no bem. An element under bel that
+        /// cannot move back goes to the element for SelectedTab.
+        /// </summary>
+        private void MoveFocusPrevious()
+        {
+            ar();
+            bfp = null;
+            bfm = global::a.bpk("");
+            if (bgo != null && l() == bgo)
+            {
+                bel.c();
+                return;
+            }
+            if (bem != null && bem.bqc(l()))
+            {
+                ((JNSAS)bem).MovePrevious(l());
+                return;
+            }
+            if (l() is JNSAL)
+            {
+                if (bem != null)
+                {
+                    ((JNSAS)bem).MovePrevious(null);
+                    return;
+                }
+                if (bgo != null)
+                {
+                    this.a((JNSW)bgo);
+                }
+            }
+            else if (bel != null)
+            {
+                bool moved = bel.bsc(l());
+                if (!moved)
+                {
+                    JNSAL tabElement = bek.a(SelectedTab);
+                    if (tabElement != null)
+                    {
+                        this.a((JNSW)tabElement);
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region Message filtering
+
+        /// <summary>
+        /// Returns true when the message is consumed. It returns false early when the top-level
+        /// control is missing or disabled. It also returns false when this ribbon's form is neither
+        /// the active form nor the active form's active MDI child; in that case it calls au() and
+        /// a(false) first.
+        /// </summary>
+        private bool ProcessFilterMessage(ref Message msg)
+        {
+            bool handled = false;
+            Control topLevel = JNSDJ.brd(this);
+            if (topLevel == null || !topLevel.Enabled)
+            {
+                return false;
+            }
+            // Reading Form.ActiveForm requires UIPermission for all windows, so the permission is
+            // asserted here and reverted in the finally block. Any exception during the check
+            // counts as not active, and the message is left alone.
+            UIPermission permission = new UIPermission(UIPermissionWindow.AllWindows);
+            permission.Assert();
+            try
+            {
+                try
+                {
+                    Form form = FindForm();
+                    if (form != Form.ActiveForm &&
+                        (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || Form.ActiveForm.ActiveMdiChild != form))
+                    {
+                        au();
+                        this.a(false);
+                        return false;
+                    }
+                }
+                catch
+                {
+                    return false;
+                }
+            }
+            finally
+            {
+                CodeAccessPermission.RevertAssert();
+            }
+            // Activation messages and any mouse button press, in the client or non-client area,
+            // call a(false) but leave handled false. The message still reaches its target.
+            switch (msg.Msg)
+            {
+                case 6: // WM_ACTIVATE
+                case 28: // WM_ACTIVATEAPP
+                    this.a(false);
+                    break;
+                case 161: // WM_NCLBUTTONDOWN
+                case 164: // WM_NCRBUTTONDOWN
+                case 167: // WM_NCMBUTTONDOWN
+                case 513: // WM_LBUTTONDOWN
+                case 516: // WM_RBUTTONDOWN
+                case 519: // WM_MBUTTONDOWN
+                case 523: // WM_XBUTTONDOWN
+                    this.a(false);
+                    break;
+                case 522: // WM_MOUSEWHEEL
+                    // The wheel scrolls tabs only when the ribbon is not Minimized and q() is
+                    // false. The cursor must also be over the ribbon, and focus must not be on one
+                    // of its child controls.
+                    if (!Minimized && !q() && ClientRectangle.Contains(PointToClient(Cursor.Position)) && (!ContainsFocus || Focused))
+                    {
+                        int delta = 0;
+                        try
+                        {
+                            // The delta is the signed high word of the low 32 bits of wParam. On
+                            // 64-bit, shifting left and then right by 32 sign-extends those 32
+                            // bits. >> 16 then keeps the high word with its sign, and / 120 counts
+                            // notches. 0x00780000 gives 120, so 1. A high word of -120 gives -1. A
+                            // half notch of 60 gives 0, which ScrollTabs ignores.
+                            if (IntPtr.Size == 8)
+                            {
+                                delta = (int)((long)msg.WParam << 32 >> 32);
+                            }
+                            else
+                            {
+                                delta = (int)msg.WParam;
+                            }
+                            delta = (delta >> 16) / 120;
+                        }
+                        catch
+                        {
+                            // On any exception, the sign of the whole wParam decides the
+                            // direction.
+                            delta = (long)msg.WParam > 0L ? 1 : -1;
+                        }
+                        ScrollTabs(delta);
+                        handled = true;
+                    }
+                    break;
+                case 256: // WM_KEYDOWN
+                    {
+                        // au() runs on every key press before the key is examined.
+                        au();
+                        Keys keyData = (Keys)GetKeyData(msg.WParam);
+                        switch (keyData)
+                        {
+                            // Escape, the arrows and Tab return straight away, handled only when
+                            // m() is true. These keys never reach ProcessShortcut below.
+                            case Keys.Escape:
+                                Z();
+                                if (m())
+                                {
+                                    KeyTipsBack();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Left:
+                                if (m())
+                                {
+                                    MoveFocusLeft();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Shift | Keys.Tab:
+                                if (m())
+                                {
+                                    MoveFocusPrevious();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Tab:
+                                if (m())
+                                {
+                                    if (ModifierKeys == Keys.Shift)
+                                    {
+                                        MoveFocusPrevious();
+                                    }
+                                    else
+                                    {
+                                        MoveFocusNext();
+                                    }
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Right:
+                                if (m())
+                                {
+                                    MoveFocusRight();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Down:
+                                if (m())
+                                {
+                                    MoveFocusDown();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.Up:
+                                if (m())
+                                {
+                                    MoveFocusUp();
+                                    handled = true;
+                                }
+                                return handled;
+                            case Keys.F4:
+                                // F4 is consumed only when m() is true and l() is a JNSAM, which
+                                // gets DropDown(true). Otherwise the case breaks out to the
+                                // shortcut lookup, so an F4 Shortcut can still fire.
+                                if (m() && l() is JNSAM)
+                                {
+                                    ((JNSAM)l()).DropDown(true);
+                                    return true;
+                                }
+                                break;
+                            case Keys.Enter:
+                            case Keys.Space:
+                                // Enter and Space are consumed whenever m() is true, even when l()
+                                // is null or its command is disabled; in those cases nothing runs.
+                                // A JNSAM drops down, and a command that is a JNSD gets
+                                // InvokeOnClick. Other commands are ignored.
+                                if (m())
+                                {
+                                    if (l() != null && (l().a() == null || l().a().Enabled))
+                                    {
+                                        if (l() is JNSAM)
+                                        {
+                                            ((JNSAM)l()).DropDown(true);
+                                        }
+                                        else if (l().a() is JNSD)
+                                        {
+                                            l().a().InvokeOnClick();
+                                        }
+                                    }
+                                    handled = true;
+                                }
+                                return handled;
+                        }
+                        // Keys and Shortcut share numeric values, so the key combination is cast
+                        // directly: Keys.Control | Keys.C equals Shortcut.CtrlC. Enum.IsDefined
+                        // limits the lookup to combinations that exist as Shortcut values.
+                        Shortcut shortcut = (Shortcut)keyData;
+                        if (Enum.IsDefined(typeof(Shortcut), shortcut))
+                        {
+                            // The unmanaged code permission is asserted only around
+                            // Control.FromHandle and always reverted. If the lookup fails, control
+                            // stays null and ProcessShortcut still runs.
+                            SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+                            securityPermission.Assert();
+                            Control control = null;
+                            try
+                            {
+                                try
+                                {
+                                    control = Control.FromHandle(msg.HWnd);
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            finally
+                            {
+                                CodeAccessPermission.RevertAssert();
+                            }
+                            if (ProcessShortcut(shortcut, control, msg))
+                            {
+                                handled = true;
+                            }
+                        }
+                        break;
+                    }
+                case 262: // WM_SYSCHAR
+                    // Runs only when m() is false and bhv is true. F10 is cast through GetKeyData,
+                    // and any other key is cast as Keys.Alt plus wParam. Only letters and digits
+                    // get through, whether or not they form a defined Alt shortcut; they cause
+                    // a(true) and then ProcessKeyTipChar. A key whose lParam has bit 4194304 set
+                    // is skipped. handled stays false in every case.
+                    if (!m() && bhv)
+                    {
+                        bool isAltKey = false;
+                        Shortcut shortcut;
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            shortcut = (Shortcut)GetKeyData(msg.WParam);
+                        }
+                        else
+                        {
+                            isAltKey = true;
+                            shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                        }
+                        if (!Enum.IsDefined(typeof(Shortcut), shortcut) || isAltKey && char.IsLetterOrDigit((char)(int)msg.WParam))
+                        {
+                            int lParam = msg.LParam.ToInt32();
+                            if ((lParam & 4194304) != 4194304)
+                            {
+                                char keyChar = (char)(int)msg.WParam;
+                                if (char.IsLetterOrDigit(keyChar))
+                                {
+                                    this.a(true);
+                                    ProcessKeyTipChar(keyChar);
+                                }
+                            }
+                        }
+                    }
+                    break;
+                case 258: // WM_CHAR
+                    // While m() is true, a typed character goes to ProcessKeyTipChar and is
+                    // consumed. The exception is when bii is set and PreProcessMessage takes the
+                    // message; then a(false) runs instead. bii is cleared by the first character
+                    // it lets through, and PreProcessMessage is not called while bii is false.
+                    if (m())
+                    {
+                        if (!bii || !PreProcessMessage(ref msg))
+                        {
+                            bii = false;
+                            ProcessKeyTipChar((char)(int)msg.WParam);
+                            handled = true;
+                        }
+                        else
+                        {
+                            this.a(false);
+                        }
+                    }
+                    break;
+                case 261: // WM_SYSKEYUP
+                    // Skipped when Control alone is held. For F10, a(false) runs unless bho shows
+                    // that the matching key-down just called a(true). For Alt (Keys.Menu), a(!m())
+                    // toggles unless bhn shows the timer already called a(true). Both keys are
+                    // marked handled either way. Both flags are cleared after every system key-up,
+                    // so they never outlive one press.
+                    au();
+                    if (ModifierKeys != Keys.Control)
+                    {
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            if (!bho)
+                            {
+                                this.a(false);
+                            }
+                            handled = true;
+                        }
+                        else if ((int)msg.WParam == (int)Keys.Menu)
+                        {
+                            if (!bhn)
+                            {
+                                this.a(!m());
+                            }
+                            handled = true;
+                        }
+                    }
+                    bho = false;
+                    bhn = false;
+                    break;
+                case 260: // WM_SYSKEYDOWN
+                    // While m() is true, Alt plus any key other than Alt or F10 goes to
+                    // ProcessKeyTipChar when it is not a defined Alt shortcut, and that method's
+                    // result becomes handled. When m() and bhv are both false, a defined shortcut
+                    // is searched in the same way as for WM_KEYDOWN.
+                    if (m())
+                    {
+                        if ((int)msg.WParam != (int)Keys.Menu && (int)msg.WParam != (int)Keys.F10)
+                        {
+                            Shortcut shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                            if (!Enum.IsDefined(typeof(Shortcut), shortcut))
+                            {
+                                handled = ProcessKeyTipChar((char)(int)msg.WParam);
+                            }
+                        }
+                    }
+                    else if (!bhv)
+                    {
+                        Shortcut shortcut;
+                        if ((int)msg.WParam == (int)Keys.F10)
+                        {
+                            shortcut = (Shortcut)GetKeyData(msg.WParam);
+                        }
+                        else
+                        {
+                            shortcut = (Shortcut)((int)Keys.Alt + (int)msg.WParam);
+                        }
+                        if (Enum.IsDefined(typeof(Shortcut), shortcut))
+                        {
+                            au();
+                            SecurityPermission securityPermission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
+                            securityPermission.Assert();
+                            Control control = null;
+                            try
+                            {
+                                try
+                                {
+                                    control = Control.FromHandle(msg.HWnd);
+                                }
+                                catch
+                                {
+                                }
+                            }
+                            finally
+                            {
+                                CodeAccessPermission.RevertAssert();
+                            }
+                            if (ProcessShortcut(shortcut, control, msg))
+                            {
+                                handled = true;
+                            }
+                            else if ((int)msg.WParam == (int)Keys.F10 &&
+                                (control == null || control.PreProcessControlMessage(ref msg) == PreProcessControlState.MessageNotNeeded))
+                            {
+                                // An F10 that matched no shortcut calls a(true) and sets bho,
+                                // unless the focused control wants the message. bho stops the
+                                // following key-up from undoing this.
+                                this.a(true);
+                                bho = true;
+                            }
+                        }
+                        else if ((int)msg.WParam == (int)Keys.Menu)
+                        {
+                            // A bare Alt press calls at(). Any other key that is not a shortcut
+                            // calls au().
+                            at();
+                        }
+                        else
+                        {
+                            au();
+                        }
+                    }
+                    break;
+            }
+            return handled;
+        }
+        #endregion
+
+        #region Drop downs and supertips
+
+        /// <summary>
+        /// Returns true when d() is null or the close went ahead. Returns false when the
+        /// DropDownCommand refused through a(reason), or when a ControlBoxClosing handler set
+        /// Cancel. On success, a((JNSAI)null) runs, while a(false) is skipped for keyboard closes.
+        /// </summary>
+        internal bool CloseDropDown(CommandCloseReason reason)
+        {
+            if (d() != null)
+            {
+                if (d().e() != null && d().e() is DropDownCommand)
+                {
+                    DropDownCommand dropDown = d().e() as DropDownCommand;
+                    if (dropDown.a(reason))
+                    {
+                        if (reason != CommandCloseReason.Keyboard)
+                        {
+                            this.a(false);
+                        }
+                        this.a((JNSAI)null);
+                        return true;
+                    }
+                    return false;
+                }
+                // Any object from d() other than a DropDownCommand takes this path. It raises the
+                // cancelable ControlBoxClosing before closing and ControlBoxClosed after.
+                CancelEventArgs args = new CancelEventArgs();
+                OnControlBoxClosing(args);
+                if (args.Cancel)
+                {
+                    return false;
+                }
+                if (reason != CommandCloseReason.Keyboard)
+                {
+                    this.a(false);
+                }
+                this.a((JNSAI)null);
+                OnControlBoxClosed(EventArgs.Empty);
+                return true;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Tooltip settings come from the element's command. ButtonCommand, GalleryItem,
+        /// RibbonGroup and BackstageTab each carry SuperTipSettings. A JNSAY element uses
+        /// DialogButtonSuperTipSettings from its JNSAT parent and takes that parent's command. With
+        /// no element, no command or empty settings, any shown tip is hidden.
+        /// </summary>
+        internal void ShowSuperTip(JNSW element)
+        {
+            if (!ShowToolTips)
+            {
+                return;
+            }
+            ButtonCommand buttonCommand = null;
+            SuperTipSettings settings = null;
+            CommandBase command = null;
+            if (element != null)
+            {
+                command = element.a();
+                if (element.mz is ButtonCommand)
+                {
+                    buttonCommand = element.a() as ButtonCommand;
+                    settings = ((ButtonCommand)element.a()).SuperTipSettings;
+                }
+                else if (element.a() is GalleryItem)
+                {
+                    settings = ((GalleryItem)element.a()).SuperTipSettings;
+                }
+                else if (element.a() is RibbonGroup)
+                {
+                    settings = ((RibbonGroup)element.a()).SuperTipSettings;
+                }
+                else if (element.a() is BackstageTab)
+                {
+                    settings = ((BackstageTab)element.a()).SuperTipSettings;
+                }
+                else if (element is JNSAY)
+                {
+                    JNSAT groupElement = element.nd as JNSAT;
+                    if (groupElement != null)
+                    {
+                        command = ((JNSW)groupElement).a();
+                        settings = groupElement.a().DialogButtonSuperTipSettings;
+                    }
+                }
+            }
+            if (element == null || command == null || settings == null || settings.IsEmpty)
+            {
+                HideSuperTip();
+                return;
+            }
+            // bfc holds the command whose tip is up, so calling again for the same command does
+            // not restart the tip. HideSuperTip clears bfc so that the next call shows a tip
+            // again.
+            if (command != bfc)
+            {
+                HideSuperTip();
+                bfc = command;
+                string shortcutText = global::a.bpk("");
+                // When ShowShortcutInToolTips is on and the button has a Shortcut, the JNSDJ.a
+                // text for that Shortcut is added to the header text between two further strings.
+                if (ShowShortcutInToolTips && buttonCommand != null && buttonCommand.Shortcut != Shortcut.None)
+                {
+                    shortcutText = string.Concat(shortcutText, global::a.bpk("ᒉᒑ"), JNSDJ.a(buttonCommand.Shortcut), global::a.bpk("ᒒ"));
+                }
+                // The header change is made on the object Clone() returns, not on settings itself.
+                SuperTipSettings tipSettings = settings.Clone();
+                tipSettings.HeaderText = string.Concat(tipSettings.HeaderText, shortcutText);
+                // bhr, 9000 from InitializeMembers, is the auto-pop delay. Zero or less keeps the
+                // tip up through ShowAlways.
+                if (bhr <= 0)
+                {
+                    bff.ShowAlways = true;
+                }
+                else
+                {
+                    bff.ShowAlways = false;
+                    bff.AutoPopDelay = bhr;
+                }
+                bff.BodyWidth = SuperTipWidth;
+                bff.OfficeColorScheme = JNSDJ.brb(C());
+                bff.OfficeCustomColor = D();
+                // Most tips sit 2 pixels below element.f. Groups and JNSAI and JNSAE commands use
+                // the bottom of ml instead. Elements owned by bem sit 5 pixels below ml and use
+                // bem.PointToScreen. Other points are converted to screen coordinates through
+                // element.a() when it exists, otherwise through the ribbon.
+                Point location = new Point(element.ml.X, element.f + 2);
+                if (element.a() is RibbonGroup)
+                {
+                    location = new Point(element.ml.X, element.ml.Bottom + 2);
+                }
+                if (bem != null && bem.bqc(element))
+                {
+                    location = bem.PointToScreen(element, new Point(element.ml.X, element.ml.Bottom + 5));
+                }
+                else if (element.a() != null)
+                {
+                    if (element.a() is JNSAI)
+                    {
+                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                    }
+                    else if (element.a() is JNSAE)
+                    {
+                        location = new Point(element.ml.X, element.ml.Bottom + 2);
+                    }
+                    location = element.a().PointToScreen(location);
+                }
+                else
+                {
+                    location = PointToScreen(location);
+                }
+                bff.Show(tipSettings, this, location, bhr);
+            }
+        }
+
+        internal void HideSuperTip()
+        {
+            if (bff != null)
+            {
+                bff.HideActiveToolTip();
+            }
+            // Clearing bfc makes the next ShowSuperTip treat any command as new, even the one just
+            // hidden.
+            bfc = null;
+        }
+        #endregion
+
+        #region Shortcuts and key tips
+
+        /// <summary>
+        /// Searches in a fixed order and stops at the first match: regular tabs, contextual tabs
+        /// from s(), then the control box left, right and bottom commands. These first five are
+        /// searched only when bek exists. QuickAccessCommands and QuickAccessCustomizeList come
+        /// next. Ctrl+F1 toggles Minimized only when no command claimed it, so a command bound to
+        /// Ctrl+F1 wins.
+        /// </summary>
+        private bool ProcessShortcut(Shortcut shortcut, Control control, Message msg)
+        {
+            if (bek != null)
+            {
+                foreach (RibbonTab tab in Tabs)
+                {
+                    if (tab.a(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (RibbonContextualTab contextualTab in s())
+                {
+                    if (contextualTab.a(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.LeftCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.RightCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+                foreach (CommandBase command in ControlBoxMenu.BottomCommands)
+                {
+                    if (command.SearchShortcut(shortcut, control, msg))
+                    {
+                        return true;
+                    }
+                }
+            }
+            foreach (CommandBase command in QuickAccessCommands)
+            {
+                if (command.SearchShortcut(shortcut, control, msg))
+                {
+                    return true;
+                }
+            }
+            foreach (CommandBase command in QuickAccessCustomizeList)
+            {
+                if (command.SearchShortcut(shortcut, control, msg))
+                {
+                    return true;
+                }
+            }
+            if (shortcut == Shortcut.CtrlF1)
+            {
+                Minimized = !Minimized;
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// bfm collects the typed characters and is compared, ignoring case, with each key tip text
+        /// in bfi. An exact match empties bfm and returns true. Otherwise the tips that start with
+        /// bfm are passed to a(matches); when none do, the last character is removed again. With
+        /// tips FA, FB and H: f narrows the list to FA and FB, x is discarded leaving f, and a
+        /// completes FA. Every other result is false, including when bfi is null.
+        /// </summary>
+        internal bool ProcessKeyTipChar(char keyChar)
+        {
+            bfm += keyChar.ToString();
+            if (bfi != null)
+            {
+                IList<JNSCO> matches = new List<JNSCO>();
+                foreach (JNSCO keyTip in bfi)
+                {
+                    if (string.Compare(bfm, keyTip.a(), true) == 0)
+                    {
+                        bfm = global::a.bpk("");
+                        // The boolean keyTip.a() chooses between calling this.a with the tip's two
+                        // values and ending with a(false).
+                        if (keyTip.a())
+                        {
+                            this.a(keyTip.a(), keyTip.a());
+                        }
+                        else
+                        {
+                            this.a(false);
+                        }
+                        return true;
+                    }
+                    if (keyTip.a().Length > bfm.Length)
+                    {
+                        string prefix = keyTip.a().Substring(0, bfm.Length);
+                        if (string.Compare(prefix, bfm, true) == 0)
+                        {
+                            matches.Add(keyTip);
+                        }
+                    }
+                }
+                if (matches.Count == 0)
+                {
+                    bfm = bfm.Remove(bfm.Length - 1);
+                }
+                else
+                {
+                    this.a(matches);
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Steps back one level, chosen by the type of bfp. The ribbon itself calls a(false), and a
+        /// tab or BackstageMenu calls aq(). A group calls ap() with bfp set to SelectedTab when d()
+        /// is non-null, and b(SelectedTab) otherwise. With bfp null, a(false) runs.
+        /// </summary>
+        internal void KeyTipsBack()
+        {
+            bfm = global::a.bpk("");
+            ar();
+            if (bfp != null)
+            {
+                if (bfp is Ribbon)
+                {
+                    this.a(false);
+                    return;
+                }
+                if (bfp is RibbonTab || bfp is BackstageMenu)
+                {
+                    aq();
+                    return;
+                }
+                if (bfp is RibbonGroup)
+                {
+                    if (d() != null)
+                    {
+                        bfp = SelectedTab;
+                        ap();
+                        return;
+                    }
+                    b(SelectedTab);
+                    return;
+                }
+                // A drop-down is resolved through its owner from l(). An owning drop-down calls
+                // ap(). If the owner is the ribbon, ap() runs when d() is a JNSAJ and bgo exists;
+                // otherwise ber, when set, takes the ribbon's place. bfp then becomes that owner
+                // and the method recurses on it. A null owner does nothing.
+                if (bfp is DropDownCommand)
+                {
+                    JNSA owner = ((CommandBase)bfp).l();
+                    if (owner != null)
+                    {
+                        if (owner is DropDownCommand)
+                        {
+                            ap();
+                            return;
+                        }
+                        if (owner == this)
+                        {
+                            if (d() != null && d() is JNSAJ && bgo != null)
+                            {
+                                ap();
+                                return;
+                            }
+                            if (ber != null)
+                            {
+                                owner = ber;
+                            }
+                        }
+                        bfp = owner;
+                        KeyTipsBack();
+                    }
+                }
+            }
+            else
+            {
+                this.a(false);
+            }
+        }
+        #endregion
+    }
+    #endregion
+}

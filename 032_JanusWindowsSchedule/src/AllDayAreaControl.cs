@@ -1,0 +1,1652 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// Displays the date headers, the owner headers and the all-day area of a <see cref="Schedule"/>.
+	/// </summary>
+	internal class AllDayAreaControl : Control
+	{
+		private System.ComponentModel.IContainer components;
+		internal bool hasHiddenAppointments = false;
+		internal bool layoutRequired = true;
+		private Rectangle previousButtonBounds = Rectangle.Empty;
+		private Rectangle nextButtonBounds = Rectangle.Empty;
+		private Schedule schedule;
+		internal JNSC columns = new JNSC();
+		private System.Windows.Forms.Timer scrollTimer;
+		internal int rowHeight;
+		private DateCollection dates;
+		internal bool showOwners = false;
+		private int leftDayPanelWidth;
+		private ScheduleDayOfWeek workWeek;
+		private ScheduleDayOfWeek startDay;
+		internal int columnWidth;
+		internal int columnCount;
+		private ScrollBarStyle scrollBarStyle;
+		internal JNSV dayHeaders;
+		internal JNSV ownerHeaders;
+		private bool useLongDates = true;
+		private JNSZ moreAppointmentsIndicator;
+		private Rectangle allDayAreaBounds = Rectangle.Empty;
+		private JNSAO verticalScrollBar = null;
+		private Rectangle displayBounds;
+		private int headerHeight;
+		private bool pageButtonsVisible;
+		private bool previousButtonPushed;
+		private bool nextButtonPushed;
+		private bool nextButtonHighlighted;
+		private JNSW hotHeader;
+		private bool previousButtonHighlighted;
+		private System.Drawing.Brush buttonBackgroundBrush = null;
+		private System.Drawing.Brush headerBackgroundBrush = null;
+		private Point lastMouseUpPoint = Point.Empty;
+
+		internal AllDayAreaControl(Schedule schedule, DateCollection dates, int rowHeight, int leftDayPanel, ScheduleDayOfWeek workWeek, ScheduleDayOfWeek startDay)
+		{
+			this.SetDays(dates);
+			this.rowHeight = rowHeight;
+			this.SetLeftDayPanelWidth(leftDayPanel);
+			this.workWeek = workWeek;
+			this.startDay = startDay;
+			this.schedule = schedule;
+			columnCount = this.GetDates().Count;
+			this.SetScrollBarBounds(schedule.DayNavigationButtons);
+			scrollBarStyle = schedule.ScrollBarStyle;
+			this.InitializeComponent();
+			SetStyle(ControlStyles.UserPaint, true);
+			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
+			this.BackColor = this.schedule.s();
+		}
+
+		protected override void OnDoubleClick(EventArgs e)
+		{
+			// A fast double click on a page button would otherwise raise the schedule's
+			// double-click action, usually creating an appointment. Only the paging from the two
+			// clicks should happen.
+			if (previousButtonBounds.Contains(lastMouseUpPoint) || nextButtonBounds.Contains(lastMouseUpPoint))
+			{
+				return;
+			}
+			base.OnDoubleClick(e);
+		}
+
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+            Point point = new Point(e.X, e.Y);
+			// The hot header is tracked only when headers are drawn unthemed in Normal style, or
+			// in PopUp or FlatBorderless style.
+			if ((!schedule.a(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Normal) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
+			{
+				JNSW dayHeader = GetDayHeader(point);
+				this.SetHotHeader(dayHeader);
+			}
+			if (e.Button == MouseButtons.Left)
+			{
+				// Clicks on a page button are consumed, so the base handler never sees them.
+				if (this.ArePageButtonsVisible() && this.UpdateButtonStates(point, true, true))
+				{
+					return;
+				}
+				else if (columns != null)
+				{
+					if (verticalScrollBar != null)
+					{
+						// Each column's up and down arrows either hand the column to the schedule
+						// in Manual hidden-appointment mode, or page the all-day scroll bar by one
+						// step. The event is consumed in both cases.
+						foreach (JNSAM column in columns)
+						{
+							if (column.akl != null)
+							{
+								if (column.akl.yq.Contains(e.X, e.Y))
+								{
+									if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
+                                    {
+                                        schedule.i(column.a());
+                                    }
+                                    else
+                                    {
+                                        verticalScrollBar.d(verticalScrollBar.i());
+                                    }
+                                    return;
+								}
+							}
+
+							if (column.akm != null)
+							{
+								if (column.akm.yq.Contains(e.X, e.Y))
+								{
+                                    if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
+                                    {
+										schedule.i(column.a());
+                                    }
+                                    else
+                                    {
+                                        verticalScrollBar.d(verticalScrollBar.h());
+                                    }
+                                    return;
+                                }
+							}
+						}
+					}
+				}
+			}
+			base.OnMouseDown(e);
+		}
+
+		private void InitializeComponent()
+		{
+			components = new Container();
+			scrollTimer = new System.Windows.Forms.Timer(this.components);
+			scrollTimer.Interval = 150;
+			scrollTimer.Tick += new EventHandler(this.OnScrollTimerTick);
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && this.components != null)
+			{
+				this.components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+        internal DateCollection GetDates()
+        {
+            return this.dates;
+        }
+
+        /// <summary>
+        /// Reference comparison. Assigning the same collection again does not force a new layout.
+        /// </summary>
+        internal void SetDays(DateCollection value)
+        {
+            if ((object)this.dates != (object)value)
+            {
+                this.dates = value;
+                this.layoutRequired = true;
+            }
+        }
+
+        internal int GetLeftDayPanelWidth()
+        {
+            return this.leftDayPanelWidth;
+        }
+
+        internal void SetLeftDayPanelWidth(int value)
+        {
+            this.leftDayPanelWidth = value;
+        }
+
+        private void DrawSelection(System.Drawing.Graphics g, Rectangle rectangle)
+        {
+            ScheduleFormatStyle formatStyle = null;
+            if (!this.schedule.ContainsFocus && this.schedule.HideSelection != HideSelection.Selection)
+            {
+                if (this.schedule.HideSelection == HideSelection.HighlightInactive)
+                {
+                    formatStyle = new ScheduleFormatStyle(this.schedule.SelectedInactiveFormatStyle);
+                }
+            }
+            else
+            {
+                formatStyle = new ScheduleFormatStyle(this.schedule.SelectedFormatStyle);
+            }
+            if (formatStyle != null)
+            {
+                Brush brush = formatStyle.a(rectangle);
+                if (brush != null)
+                {
+                    g.FillRectangle(brush, rectangle);
+                    brush.Dispose();
+                }
+            }
+        }
+
+        private void OnPaintAllDayArea(Graphics g)
+        {
+            // Drawing is clipped to the all-day area, so headers that start under the left day
+            // panel are cut off there. The previous clip is restored at the end.
+            System.Drawing.Region clip_intersection = new System.Drawing.Region(this.allDayAreaBounds);
+            System.Drawing.Region save_clip = g.Clip;
+            g.Clip = clip_intersection;
+            // A zero column count is raised to 1, and the count is capped at DayColumns when that
+            // is positive. Later code can then divide and compare against it without a zero case.
+            if (this.columnCount == 0)
+            {
+                this.columnCount = 1;
+            }
+            if (this.columnCount > this.schedule.DayColumns && this.schedule.DayColumns > 0)
+            {
+                this.columnCount = this.schedule.DayColumns;
+            }
+            // Separator lines are only drawn strictly between left and right. When page buttons
+            // are shown, each limit moves inward by rowHeight, the button width, so no line is
+            // drawn through a button.
+            int left = this.schedule.ml - 5 - this.displayBounds.Left;
+            int right = this.displayBounds.Right;
+            if (this.pageButtonsVisible)
+            {
+                left += this.rowHeight;
+                right -= this.rowHeight;
+            }
+            VisualStyle visualStyle = schedule.a(ScheduleArea.AllDayArea);
+            Pen separatorPen = null;
+            if (JNSAT.a(visualStyle) && this.schedule.a(ThemedArea.Headers))
+            {
+                separatorPen = new Pen(JNSY.a(schedule.VisualStyle));
+            }
+            else
+            {
+                separatorPen = new Pen(System.Windows.Forms.ControlPaint.DarkDark(schedule.a(visualStyle)));
+            }
+            // A range spanning at least a full day is shaded per column. A selection within a
+            // single day is not painted here.
+            bool multiDaySelection = ((this.schedule.SelectedDays.End.Subtract(this.schedule.SelectedDays.Start)).TotalDays >= 1);
+            for (int j = 0; j < this.dayHeaders.Count; j++)
+            {
+                JNSW dayHeader = this.dayHeaders.a(j);
+                DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
+                    this.schedule, 
+                    OwnerDrawnArea.DateHeader, 
+                    dayHeader.yq, 
+                    dayHeader);
+                this.schedule.a(drawArgs);
+                if (!drawArgs.Handled)
+                {
+                    this.PaintHeader(g, dayHeader, dayHeader.a(), true);
+                    // Per-date selection and separators are drawn only when owner headers are
+                    // absent. Otherwise the owner header loop below draws them per owner.
+                    if ((!this.showOwners || !this.schedule.ShowOwnersHeader))
+                    {
+                        if (multiDaySelection)
+                        {
+							DateRange selectionStart = this.schedule.SelectedDays;
+							if (selectionStart.Start.Date <= dayHeader.a())
+							{
+								DateRange selectionEnd = this.schedule.SelectedDays;
+								// End is exclusive. A selection ending at midnight of a date does
+								// not shade that date.
+								if (selectionEnd.End > dayHeader.a())
+								{
+                                    Rectangle r = new Rectangle(dayHeader.yq.X + 1,
+										dayHeader.yq.Bottom,
+										dayHeader.yq.Width - 2,
+										this.Bounds.Bottom - dayHeader.yq.Bottom);
+                                    DrawSelection(g, r);
+                                }
+                            }
+                        }
+                        if (visualStyle == VisualStyle.Office2007)
+                        {
+                            Rectangle bounds1 = dayHeader.yq;
+                            // The first and last headers are widened to cover the page buttons, so
+                            // the Office 2007 border meets the control edges.
+                            if (pageButtonsVisible)
+                            {
+                                if (j == 0)
+                                {
+                                    bounds1.X -= this.previousButtonBounds.Width;
+                                    bounds1.Width += this.previousButtonBounds.Width;
+                                }
+
+                                if (j == dayHeaders.Count - 1)
+                                {
+                                    bounds1.Width += this.nextButtonBounds.Width;
+                                }
+                            }
+
+                            // Today's column gets a doubled line on both sides in the current-time
+                            // color. Other days get single lines.
+                            if (dayHeader.a().Date == DateTime.Today &&
+                                this.schedule.HighlightCurrentTime != TriState.False)
+                            {
+                                using (Pen pen = new Pen(this.schedule.aM().p))
+                                {
+                                    g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
+                                    g.DrawLine(pen, bounds1.Right - 2, bounds1.Bottom, bounds1.Right - 2, this.Bounds.Bottom - 1);
+                                    g.DrawLine(pen, bounds1.X, bounds1.Bottom, bounds1.X, this.Bounds.Bottom - 1);
+                                    g.DrawLine(pen, bounds1.X + 1, bounds1.Bottom, bounds1.X + 1, this.Bounds.Bottom - 1);
+                                    g.DrawLine(pen, bounds1.X, this.Bounds.Bottom - 2, bounds1.Right - 1, this.Bounds.Bottom - 2);
+                                }
+                            }
+                            else
+                            {
+                                using (Pen pen = new Pen(this.schedule.aM().j))
+                                {
+                                    g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
+                                    g.DrawLine(pen, bounds1.X, bounds1.Bottom, bounds1.X, this.Bounds.Bottom - 1);
+
+                                    g.DrawLine(pen, bounds1.X, this.Bounds.Bottom - 2, bounds1.Right - 1, this.Bounds.Bottom - 2);
+                                }
+                            }
+
+                            // Office 2007 draws its own borders, so the classic separators below
+                            // are skipped.
+                            continue;
+                        }
+
+                        if (this.schedule.HeaderAppearance != Appearance.Normal ||
+                                this.schedule.ao())
+                        {
+                            if (dayHeader.yq.Right < right && dayHeader.yq.Right > left)
+                            {
+                                if (JNSAT.a(visualStyle))
+                                {
+                                    g.DrawLine(separatorPen,
+                                        dayHeader.yq.Right - 1,
+                                        dayHeader.yq.Bottom + 3,
+                                        dayHeader.yq.Right - 1,
+                                        this.Bounds.Bottom - 7);
+                                    g.DrawLine(SystemPens.ControlLightLight,
+                                        dayHeader.yq.Right,
+                                        dayHeader.yq.Bottom + 4,
+                                        dayHeader.yq.Right,
+                                        this.Bounds.Bottom - 6);
+                                }
+                                else
+                                {
+                                    g.DrawLine(separatorPen,
+                                        dayHeader.yq.Right,
+                                        dayHeader.yq.Bottom + 1,
+                                        dayHeader.yq.Right,
+                                        this.Bounds.Bottom - 2);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+            if (this.showOwners && this.schedule.ShowOwnersHeader)
+            {
+                int headerTop = this.displayBounds.Top + this.rowHeight;
+                int ownerHeaderBottom = headerTop + this.rowHeight;
+                left = this.schedule.ml - this.schedule.hg - this.displayBounds.Left;
+
+                foreach (JNSW ownerHeader in this.ownerHeaders)
+                {
+                    DrawScheduleAreaEventArgs ownerDrawArgs = new DrawScheduleAreaEventArgs(g, this.schedule, OwnerDrawnArea.OwnerHeader, ownerHeader.yq, ownerHeader);
+                    this.schedule.a(ownerDrawArgs);
+                    if (!ownerDrawArgs.Handled)
+                    {
+                        this.PaintHeader(g, ownerHeader, false, false);
+                        if (multiDaySelection)
+                        {
+                            DateRange selectionStart = this.schedule.SelectedDays;
+                            if (selectionStart.Start.Date <= ownerHeader.a())
+                            {
+                                DateRange selectionEnd = this.schedule.SelectedDays;
+                                // With owners shown, only the current owner's column in the
+                                // selected date range is shaded.
+                                if (selectionEnd.End > ownerHeader.a() && (object)this.schedule.CurrentOwner == (object)ownerHeader.a())
+                                {
+                                    Rectangle r = new Rectangle(ownerHeader.yq.X + 1,
+										ownerHeader.yq.Bottom,
+										ownerHeader.yq.Width - 2,
+										this.Bounds.Bottom - ownerHeader.yq.Bottom);
+                                    DrawSelection(g, r);
+                                }
+                            }
+                        }
+                        if (visualStyle == VisualStyle.Office2007)
+                        {
+                            using (Pen pen = new Pen(this.schedule.aM().j))
+                            {
+                                g.DrawLine(pen,
+                                    ownerHeader.yq.Right - 1, 
+                                    ownerHeader.yq.Bottom,
+                                    ownerHeader.yq.Right - 1,
+                                    this.Bounds.Bottom - 1);
+
+                                g.DrawLine(pen,
+                                    ownerHeader.yq.X, 
+                                    ownerHeader.yq.Bottom - 1,
+                                    ownerHeader.yq.X,
+                                    this.Bounds.Bottom - 1);
+
+                                g.DrawLine(pen,
+                                    ownerHeader.yq.X,
+                                    this.Bounds.Bottom - 1,
+                                    ownerHeader.yq.Right - 1,
+                                    this.Bounds.Bottom - 1);
+                            }
+                        }
+                        else if (((this.schedule.HeaderAppearance != Appearance.Normal ||
+                                this.schedule.ao())))
+                        {
+                            if (ownerHeader.yq.Right < this.displayBounds.Right && ownerHeader.yq.Right > left)
+                            {
+                                if (JNSAT.a(visualStyle))
+                                {
+                                    g.DrawLine(separatorPen,
+                                        ownerHeader.yq.Right - 1,
+                                        ownerHeaderBottom + 3,
+                                        ownerHeader.yq.Right - 1,
+                                        this.Bounds.Bottom - 7);
+                                    g.DrawLine(SystemPens.ControlLightLight,
+                                        ownerHeader.yq.Right,
+                                        ownerHeaderBottom + 4,
+                                        ownerHeader.yq.Right,
+                                        this.Bounds.Bottom - 6);
+                                }
+                                else
+                                {
+                                    g.DrawLine(separatorPen,
+                                        ownerHeader.yq.Right,
+                                        ownerHeaderBottom + 1,
+                                        ownerHeader.yq.Right,
+                                        this.Bounds.Bottom - 2);
+                                }
+                            }
+                        }
+                    }
+                }
+
+                if (visualStyle == VisualStyle.Office2007 &&
+                    this.schedule.HighlightCurrentTime != TriState.False)
+                {
+                    // Index i mirrors j in the date loop above. It is needed to widen the first
+                    // and last headers for the page buttons.
+                    int i = 0;
+                    foreach (JNSW dayHeader in this.dayHeaders)
+                    {
+                        Rectangle bounds1 = dayHeader.yq;
+                        if (pageButtonsVisible)
+                        {
+                            if (i == 0)
+                            {
+                                bounds1.X -= this.previousButtonBounds.Width;
+                                bounds1.Width += this.previousButtonBounds.Width;
+                            }
+
+                            if (i == dayHeaders.Count - 1)
+                            {
+                                bounds1.Width += this.nextButtonBounds.Width;
+                            }
+                        }
+
+                        if (dayHeader.a().Date == DateTime.Today)
+                        {
+                            using (Pen pen = new Pen(this.schedule.aM().p))
+                            {
+                                // With owner headers, today's border starts at headerHeight, under
+                                // both header rows, instead of under the date header.
+                                g.DrawLine(
+                                    pen, bounds1.Right - 1, 
+                                    this.headerHeight,
+                                    bounds1.Right - 1, 
+                                    this.Bounds.Bottom - 1);
+                                g.DrawLine(
+                                    pen, bounds1.Right - 2, 
+                                    this.headerHeight,
+                                    bounds1.Right - 2, 
+                                    this.Bounds.Bottom - 1);
+                                g.DrawLine(pen, 
+                                    bounds1.X, 
+                                    this.headerHeight,
+                                    bounds1.X, 
+                                    this.Bounds.Bottom - 1);
+                                g.DrawLine(
+                                    pen, bounds1.X + 1, 
+                                    this.headerHeight,
+                                    bounds1.X + 1, 
+                                    this.Bounds.Bottom - 1);
+                                g.DrawLine(pen, 
+                                    bounds1.X, 
+                                    this.Bounds.Bottom - 1,
+                                    bounds1.Right - 1, 
+                                    this.Bounds.Bottom - 1);
+                            }
+                        }
+
+
+                        i++;
+                    }
+                }
+            }
+
+            // Created once per paint and disposed here. Every path through this method must reach
+            // this point.
+            separatorPen.Dispose();
+            separatorPen = null;
+
+            if (pageButtonsVisible)
+            {
+                this.PaintNavigationButton(g, previousButtonBounds, -1, previousButtonPushed, previousButtonHighlighted);
+                this.PaintNavigationButton(g, nextButtonBounds, 1, nextButtonPushed, nextButtonHighlighted);
+            }
+
+            clip_intersection.Dispose();
+            clip_intersection = null;
+
+            g.Clip = save_clip;
+        }
+
+        private void ReleasePaintResources()
+        {
+            if (this.buttonBackgroundBrush != null)
+            {
+                this.buttonBackgroundBrush.Dispose();
+                this.buttonBackgroundBrush = null;
+            }
+
+            this.scrollBarStyle.j();
+            if (this.schedule != null)
+            {
+                this.schedule.am();
+            }
+        }
+
+        public bool ArePageButtonsVisible()
+        {
+            return this.pageButtonsVisible;
+        }
+
+		public void SetPageButtonsVisible(bool value)
+		{
+			if (pageButtonsVisible != value)
+			{
+				pageButtonsVisible = value;
+				layoutRequired = true;
+				Invalidate();
+			}
+		}
+
+        private void UpdateColumnCount()
+        {
+            if (this.showOwners)
+            {
+                // Example: 3 owners and 2 dates give 6 columns, before the DayColumns cap.
+                this.columnCount = this.schedule.jk.Count * this.dates.Count;
+            }
+            else
+            {
+                this.columnCount = this.dates.Count;
+            }
+
+            if (this.columnCount > this.schedule.DayColumns && this.schedule.DayColumns > 0)
+            {
+                this.columnCount = this.schedule.DayColumns;
+            }
+        }
+
+		internal void RemoveScrollBar()
+		{
+			if (this.verticalScrollBar != null)
+			{
+				this.verticalScrollBar.Dispose();
+				this.verticalScrollBar = null;
+			}
+		}
+
+        private void OnVerticalScroll(object sender, EventArgs e)
+        {
+            // The new scroll position is copied into the schedule before it re-lays out the
+            // all-day appointments.
+            schedule.hl = verticalScrollBar.j();
+            schedule.au();
+        }
+
+		/// <summary>
+		/// Created lazily on the first call, including from the constructor. Later calls only move
+		/// it. Style and colors are re-applied every time so scheme changes reach an existing bar.
+		/// </summary>
+		internal void SetScrollBarBounds(Rectangle bounds)
+		{
+			if (this.verticalScrollBar == null)
+			{
+				this.verticalScrollBar = new JNSAO(ScrollBarType.Vertical);
+				this.verticalScrollBar.Bounds = bounds;
+				this.verticalScrollBar.a(new EventHandler(this.OnVerticalScroll));
+				Controls.Add(verticalScrollBar);
+			}
+			else
+			{
+				this.verticalScrollBar.Bounds = bounds;
+			}
+			this.verticalScrollBar.a(schedule.VisualStyle);
+			this.verticalScrollBar.amg = schedule.ScrollBarStyle;
+			this.verticalScrollBar.a(schedule.Office2007ColorScheme);
+			this.verticalScrollBar.a(schedule.Office2007CustomColor);
+		}
+
+        internal void LayoutHeaders(System.Drawing.Graphics g)
+        {
+            int scrollBarWidth = 0;
+            if (schedule.d())
+            {
+                scrollBarWidth = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
+            }
+            int headerTop = this.ClientRectangle.Top;
+            this.headerHeight = this.rowHeight;
+            int ownerHeaderTop = this.ClientRectangle.Top;
+            // Left edge of the all-day area in this control's coordinates, which are the
+            // schedule's client coordinates shifted by hg.
+            int allDayLeft = (this.schedule.ml - this.schedule.ClientRectangle.Left) - this.schedule.hg;
+            int availableWidth = this.ClientRectangle.Width - scrollBarWidth;
+            this.displayBounds = new Rectangle(this.ClientRectangle.Left,
+                this.ClientRectangle.Top, 
+                availableWidth,
+                this.ClientRectangle.Height);
+
+            this.allDayAreaBounds = new Rectangle(allDayLeft,
+                this.displayBounds.Top,
+                this.displayBounds.Width - allDayLeft, 
+                this.displayBounds.Height);
+            this.UpdateColumnCount();
+
+            if (this.showOwners && this.schedule.ShowOwnersHeader)
+            {
+                ownerHeaderTop += this.rowHeight;
+                this.headerHeight += this.rowHeight;
+            }
+
+            int columnTop = this.headerHeight + this.displayBounds.Top;
+            this.ownerHeaders = null; 
+            this.dayHeaders = new JNSV();
+            int columnLeft = this.GetLeftDayPanelWidth();
+            int columnHeight = this.displayBounds.Height - this.headerHeight;
+            int contentLeft = (this.schedule.ml -
+                this.schedule.hg) -
+                this.schedule.ClientRectangle.Left;
+
+            // extraWidth is the spare width left after laying out columnCount fixed-width columns.
+            // It is added to the last column or columns that reach the right edge, so the row
+            // fills the control.
+            int extraWidth = (availableWidth -
+                (contentLeft + (this.columnWidth * this.columnCount)));
+
+            int currentWidth = this.columnWidth;
+
+            this.columns.bcl();
+            int ownerCount = this.schedule.jk.Count;
+            int dayExtraWidth = 0;
+
+            if (this.showOwners)
+            {
+                foreach (DateTime date1 in this.GetDates())
+                {
+                    // With owners, a date column spans ownerCount owner widths. dayExtraWidth
+                    // keeps adding extraWidth to each date that would reach the right edge.
+                    if (columnLeft + currentWidth * ownerCount + currentWidth > this.displayBounds.Left + availableWidth - extraWidth)
+                    {
+                        dayExtraWidth += extraWidth;
+                    }
+                    else
+                    {
+                        dayExtraWidth = 0;
+                    }
+
+                    JNSAM column = new JNSAM(date1);
+                    column.ale = new Rectangle(columnLeft,
+                        columnTop,
+                        currentWidth * ownerCount + dayExtraWidth,
+                        columnHeight);
+
+                    Rectangle headerBounds = new Rectangle(columnLeft,
+                        headerTop,
+                        currentWidth * ownerCount + dayExtraWidth,
+                        this.rowHeight);
+
+                    this.columns.a(column);
+                    columnLeft += currentWidth * ownerCount + dayExtraWidth;
+
+                    JNSW header = new JNSW(headerBounds, String.Empty);
+                    header.a(date1); 
+                    this.dayHeaders.a(header);
+                    column.akk = header;
+                }
+            }
+            else
+            {
+                foreach (DateTime date1 in this.GetDates())
+                {
+                    // Without owners, the column that ends within columnCount pixels of the right
+                    // edge is stretched to end exactly at it. Example: right 500, left 400, width
+                    // 95 gives 5 extra pixels, so the column is 100 wide.
+                    if ((this.displayBounds.Right - columnLeft - currentWidth < this.columnCount) && (this.displayBounds.Left + availableWidth) - columnLeft - currentWidth > 0)
+                    {
+                        extraWidth = (this.displayBounds.Left + availableWidth) - columnLeft - currentWidth;
+                    }
+                    else
+                    {
+                        extraWidth = 0;
+                    }
+
+                    JNSAM column = new JNSAM(date1);
+                    column.ale = new Rectangle(columnLeft, 
+                        columnTop,
+                        currentWidth + extraWidth, 
+                        columnHeight);
+
+                    Rectangle headerBounds = new Rectangle(columnLeft, 
+                        headerTop,
+                        currentWidth + extraWidth, 
+                        this.rowHeight);
+                    this.columns.a(column);
+                    columnLeft += currentWidth + extraWidth;
+
+                    JNSW header = new JNSW(headerBounds, String.Empty);
+                    header.a(date1);
+                    this.dayHeaders.a(header);
+                    column.akk = header;
+                }
+            }
+
+            if (this.pageButtonsVisible)
+            {
+                // The page buttons are cut out of the first and last visible headers. Headers at
+                // both edges must exist, or no button bounds are set and hit tests keep their old
+                // values.
+                JNSW header = this.GetDayHeader(new Point(contentLeft + 2, headerTop + 2));
+                JNSW header2 = this.GetDayHeader(new Point((this.displayBounds.Left + availableWidth) - 2, headerTop + 2));
+                if ((header != null) && (header2 != null))
+                {
+                    Rectangle bounds1 = header.yq;
+                    Rectangle bounds2 = new Rectangle(
+                        ((this.displayBounds.Left + availableWidth) - this.rowHeight), headerTop,
+                        this.rowHeight, this.rowHeight);
+
+                    bounds1.X = contentLeft;
+                    bounds1.Height = this.rowHeight;
+                    this.previousButtonBounds = bounds1;
+                    this.nextButtonBounds = bounds2;
+
+                    // The previous button is square, rowHeight by rowHeight, at the left edge of
+                    // the content area.
+                    previousButtonBounds.Width = this.previousButtonBounds.Height;
+
+                    bounds1.Width -= bounds1.Height;
+                    bounds1.X += bounds1.Height;
+
+                    // Header bounds are shrunk in place. yq must be a mutable field for these
+                    // edits to stick.
+                    header.yq.X += bounds1.Height;
+                    header.yq.Width -= bounds1.Height;
+
+                    header2.yq.Width -= bounds2.Height;
+                }
+            }
+            else
+            {
+                previousButtonBounds = Rectangle.Empty;
+                nextButtonBounds = Rectangle.Empty;
+            }
+
+            if (showOwners)
+            {
+                ownerHeaders = new JNSV();
+                ArrayList owners = schedule.jk;
+                // columnIndex counts owner columns across all dates, starting at 1. Only the final
+                // column, with index columnCount, may take the leftover width.
+                int columnIndex = 1;  
+                columnLeft = this.GetLeftDayPanelWidth();
+                currentWidth = this.columnWidth;
+
+                foreach (DateTime date1 in this.GetDates())
+                {
+                    currentWidth = this.columnWidth;
+                    foreach (ScheduleAppointmentOwner owner1 in owners)
+                    {
+                        if ((this.displayBounds.Right - columnLeft - currentWidth < this.columnCount)
+                            && (this.displayBounds.Left + availableWidth) - columnLeft - currentWidth > 0)
+                        {
+                            if ((this.columnCount > currentWidth) && (columnIndex < this.columnCount))
+                            {
+                                extraWidth = 0;
+                            }
+                            else
+                            {
+                                extraWidth = (this.displayBounds.Left + availableWidth) - columnLeft - currentWidth;
+                            }
+                        }
+                        else
+                        {
+                            extraWidth = 0;
+                        }
+
+                        Rectangle headerBounds = new Rectangle(columnLeft,
+                            ownerHeaderTop,
+                            currentWidth + extraWidth,
+                            this.rowHeight);
+
+                        columnLeft += currentWidth + extraWidth;
+
+                        JNSW ownerHeader = new JNSW(headerBounds, owner1.Text);
+                        ownerHeader.a(owner1.ImageIndex);
+                        ownerHeader.a(date1);
+                        ownerHeader.a(owner1);
+                        this.ownerHeaders.a(ownerHeader);
+                        columnIndex++;
+                    }
+                }
+            }
+
+            bool useCustomFormat = true;
+            // Only the default formats are measured. A custom format is applied as written,
+            // whatever its width.
+            if (this.schedule.CustomDateFormat == "")
+            {
+                this.MeasureDayHeaders(g);
+                useCustomFormat = false;
+            }
+
+
+            if (this.schedule.d())
+            {
+                Rectangle scrollBarBounds = new Rectangle(this.displayBounds.Right, 
+                    this.displayBounds.Top, 
+                    scrollBarWidth, 
+                    this.displayBounds.Height);
+                this.SetScrollBarBounds(scrollBarBounds);
+
+                // Visible rows are rows that fit below the headers, each rowHeight plus spacing
+                // hn. The count is capped at MaxAllDayRows, one more when there is no add-new row.
+                int visibleRows = (this.displayBounds.Height - this.headerHeight) / (this.rowHeight + this.schedule.hn);
+                if (this.schedule.MaxAllDayRows > 0)
+                {
+                    int maxRows = this.schedule.MaxAllDayRows;
+                    if (this.schedule.AddNewMode == AddNewMode.None)
+                    {
+                        maxRows++;
+                    }
+                    if (visibleRows > maxRows)
+                    {
+                        visibleRows = maxRows;
+                    }
+                }
+
+                // The range runs from 0 to hk - 1. When the window is larger than that maximum,
+                // the bar is disabled.
+                this.InitializeVerticalScrollBar(0,
+                    this.schedule.hk - 1,
+                    visibleRows,
+                    this.schedule.hl);
+            }
+            else
+            {
+                this.RemoveScrollBar();
+            }
+            foreach (JNSW header in this.dayHeaders)
+            {
+                if (useCustomFormat)
+                {
+                    // An invalid custom format throws FormatException. The header then shows a
+                    // message instead of breaking the paint.
+                    try
+                    {
+                        header.a(header.a().Date.ToString(this.schedule.CustomDateFormat,
+                            System.Windows.Forms.Application.CurrentCulture));
+                    }
+                    catch
+                    {
+                        header.a("Change `CustomDateFormat` please");
+                    }
+                }
+                else if (this.useLongDates)
+                {
+                    header.a(header.a().Date.ToLongDateString());
+                }
+                else
+                {
+                    header.a(header.a().Date.ToShortDateString());
+                }
+            }
+
+            // Each column with hidden appointments gets 13x13 arrow boxes at its top-right and
+            // bottom-right corners. OnMouseDown and OnPaint use these for hit testing and drawing.
+            foreach (JNSAM hiddenRange in this.schedule.mn)
+            {
+                JNSAM range = this.columns.a(hiddenRange.a(), hiddenRange.a());
+                if (range != null)
+                {
+                    if (hiddenRange.c())
+                    {
+                        Rectangle r1 = new Rectangle(range.ale.Right - 16, 
+                            range.ale.Top + 2, 13, 13);
+                        range.akm = new JNSW(hiddenRange.a(), r1);
+                    }
+
+                    if (hiddenRange.d())
+                    {
+                        Rectangle r2 = new Rectangle(range.ale.Right - 16, 
+                            range.ale.Bottom - 15, 13, 13);
+                        range.akl = new JNSW(hiddenRange.a(), r2);
+                    }
+                }
+            }
+
+            this.layoutRequired = false;
+        }
+
+        internal void ScrollToAppointment(ScheduleAppointment appointment)
+        {
+            // Paging happens only when a row limit is set and a scroll bar exists. If the
+            // appointment is not listed, index ends up equal to the list count.
+            if (this.schedule.MaxAllDayRows > 0 && this.verticalScrollBar != null &&
+                this.schedule != null && this.schedule.ou != null)
+            {
+                int index = 0;
+                foreach (JNSAZ item in this.schedule.ou)
+                {
+                    if ((object)item.a() == (object)appointment)
+                    {
+                        break;
+                    }
+                    index++;
+                }
+
+                // Scrolls only when the row lies outside the visible window. The last visible row
+                // counts as outside, so it is brought to the top.
+                if (index >= this.verticalScrollBar.j() + this.verticalScrollBar.g() - 1 ||
+                    index < this.verticalScrollBar.j())
+                {
+                    this.verticalScrollBar.d(index);
+                }
+            }
+        }
+
+        internal void InitializeVerticalScrollBar(int minimumValue, int maximumValue,
+            int window, int position)
+        {
+            // Exceptions from the scroll bar setters, for example when the range is empty, are
+            // swallowed, and the bar keeps its previous state.
+            try
+            {
+                this.verticalScrollBar.b(minimumValue);
+                this.verticalScrollBar.c(maximumValue);
+                // The window is clamped to at least 1.
+                if (window > 0)
+                {
+                    this.verticalScrollBar.a(window);
+                }
+                else
+                {
+                    this.verticalScrollBar.a(1);
+                }
+                this.verticalScrollBar.d(position);
+                if (window > maximumValue)
+                {
+                    this.verticalScrollBar.Enabled = false;
+                }
+                else
+                {
+                    this.verticalScrollBar.Enabled = true;
+                }
+            }
+            catch
+            { }
+        }
+
+        /// <summary>
+        /// If the long date does not fit in any header, all headers use short dates. Headers partly
+        /// hidden at the left or right edge are measured only by their visible width, minus a page
+        /// button when buttons are shown.
+        /// </summary>
+        private void MeasureDayHeaders(Graphics g)
+        {
+            this.useLongDates = true;
+            string text;
+            int contentLeft = (this.schedule.ml - this.schedule.hg) - this.schedule.ClientRectangle.Left;
+            int availableWidth = 0;
+            foreach (JNSW header in this.dayHeaders)
+            {
+                text = header.a().Date.ToLongDateString();
+                JNSAB textMetrics = new JNSAB(!schedule.UseCompatibleTextRendering);
+                int textWidth = (int)textMetrics.a(g,
+                    text,
+                    this.Font,
+                    0).Width;
+
+                textMetrics.bdi();
+                availableWidth = header.yq.Width;
+                if (header.yq.X < contentLeft)
+                {
+                    availableWidth = header.yq.Right - contentLeft;
+                    if (this.pageButtonsVisible)
+                    {
+                        availableWidth -= this.rowHeight;
+                    }
+                }
+                if (header.yq.Right > this.displayBounds.Right)
+                {
+                    availableWidth = this.displayBounds.Right - header.yq.X;
+                    if (this.pageButtonsVisible)
+                    {
+                        availableWidth -= this.rowHeight;
+                    }
+                }
+                // availableWidth of 0 or less, a header fully off screen, never forces short
+                // dates.
+                if (textWidth >= availableWidth && availableWidth > 0)
+                {
+                    this.useLongDates = false;
+                    break;
+                }
+            }
+        }
+
+        internal void OnPaintCanvas(System.Drawing.Graphics g, System.Drawing.Rectangle r)
+        {
+            System.Drawing.Rectangle clipBounds = System.Drawing.Rectangle.Intersect(this.ClientRectangle, r);
+
+            Brush brush = new SolidBrush(this.schedule.s());
+            g.FillRectangle(brush, clipBounds);
+            brush.Dispose();
+
+            ScheduleFormatStyle navigatorStyle = new ScheduleFormatStyle(this.schedule.TimeNavigatorFormatStyle);
+            Rectangle navigatorBounds = this.ClientRectangle;
+
+            // The time navigator strip covers the control from the left edge up to one pixel past
+            // the start of the all-day area.
+            navigatorBounds.Width = this.allDayAreaBounds.Left + 1;
+
+            // The all-day background starts below the date header row, and below the owner row too
+            // when owners are shown.
+            Rectangle allDayBounds = new Rectangle(allDayAreaBounds.Left,
+                allDayAreaBounds.Top + rowHeight,
+                allDayAreaBounds.Width,
+                allDayAreaBounds.Height - rowHeight);
+
+            if (this.showOwners && this.schedule.ShowOwnersHeader)
+            {
+                allDayBounds.Y += rowHeight;
+                allDayBounds.Height -= rowHeight;
+            }
+
+            // The strip is made as tall as this control plus the schedule, so a gradient lines up
+            // with the navigator drawn in the schedule body.
+            navigatorBounds.Height = this.ClientRectangle.Height + this.schedule.ClientRectangle.Height;
+            if (!this.schedule.a(ThemedArea.TimeNavigator))
+            {
+                brush = navigatorStyle.a(navigatorBounds);
+                if (brush != null)
+                {
+                    g.FillRectangle(brush, navigatorBounds);
+                }
+            }
+            else
+            {
+                this.schedule.a(g, navigatorBounds);
+            }
+
+            if (!this.schedule.a(ThemedArea.AllDayArea))
+            {
+                ScheduleFormatStyle allDayStyle = new ScheduleFormatStyle(this.schedule.AllDayAreaBackgroundStyle);
+                Rectangle brushBounds = allDayBounds;
+
+                // The brush is built one pixel wider on each side than the area it fills, so its
+                // edges fall outside the filled rectangle.
+                brushBounds.Inflate(1, 0);
+
+                brush = allDayStyle.a(brushBounds);
+                if (brush != null)
+                {
+                    g.FillRectangle(brush, allDayBounds);
+                }
+                allDayStyle.bfp();
+            }
+            else
+            {
+                this.schedule.b(g, allDayBounds);
+            }
+            navigatorStyle.bfp();
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this.schedule != null)
+            {
+                this.schedule.k(e.Graphics);
+            }
+            else
+            {
+                return;
+            }
+
+            // Layout is rebuilt lazily on the first paint after dates, page button visibility,
+            // size or navigation change. Bounds used by the drawing and hit-testing code below are
+            // only valid after this step.
+            if (layoutRequired)
+            {
+                this.LayoutHeaders(e.Graphics);
+            }
+
+            DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(e.Graphics,
+                this.schedule,
+                OwnerDrawnArea.AllDayArea,
+                this.displayBounds,
+                null);
+
+            this.schedule.a(drawArgs);
+
+            if (!drawArgs.Handled)
+            {
+                this.OnPaintCanvas(e.Graphics,
+                    e.ClipRectangle);
+            }
+
+            // The order is canvas, then headers and separators, then appointments. Later steps
+            // paint over earlier ones, so swapping them would hide appointments behind the header
+            // background.
+            this.OnPaintAllDayArea(e.Graphics);
+
+            this.OnPaintAppointments(e.Graphics, e.ClipRectangle);
+
+            // Office 2007 draws the per-column arrows itself. Other styles use one shared
+            // indicator control at the bottom right, created on demand and disposed once nothing
+            // is hidden.
+            if (this.schedule.VisualStyle == VisualStyle.Office2007)
+            {
+                foreach (JNSAM column in this.columns)
+                {
+                    JNSAM column2 = this.columns.a(column.a(), column.a());
+                    if (column2 != null)
+                    {
+                        if (column.akm != null)
+                        {
+                            this.schedule.aM().a(e.Graphics,
+                                column.akm.yq,
+                                -1,
+                                column.akm.a());
+                        }
+                        if (column.akl != null)
+                        {
+                            this.schedule.aM().a(e.Graphics,
+                                column.akl.yq,
+                                1,
+                                column.akl.a());
+                        }
+                    }
+                }
+            }
+            else if (this.hasHiddenAppointments)
+            {
+                if (this.moreAppointmentsIndicator == null)
+                {
+                    this.moreAppointmentsIndicator = new JNSZ(this.schedule, this.dates[0], -1, HiddenAppointmentMode.Manual);
+                    this.Controls.Add(this.moreAppointmentsIndicator);
+                }
+
+                this.moreAppointmentsIndicator.Bounds = new Rectangle(this.displayBounds.Right - 24, this.displayBounds.Height - 12, 20, 8);
+            }
+            else if (this.moreAppointmentsIndicator != null)
+            {
+                this.moreAppointmentsIndicator.Dispose();
+                this.moreAppointmentsIndicator = null;
+            }
+            
+            // Cached brushes are released after each paint, so the next paint builds them again
+            // for the current bounds and colors.
+            this.ReleasePaintResources();
+
+        }
+
+        private void OnPaintAppointments(Graphics g, System.Drawing.Rectangle clip)
+        {
+            foreach (JNSAZ app in this.schedule.ou)
+            {
+                // Appointments that are not visible, or whose bounds fall below the control or up
+                // into the header rows, are treated as hidden. Their bounds are cleared so hit
+                // testing cannot find them, and the hidden flag drives the more-appointments
+                // indicator after this method returns.
+                if (!app.ayd || app.ayg.Bottom > this.displayBounds.Bottom ||
+                    app.ayg.Top < this.displayBounds.Top + this.headerHeight)
+                {
+                    if (app.ayd)
+                    {
+                        app.ayd = false;
+                    }
+
+                    this.hasHiddenAppointments = true;
+                    app.ayg = Rectangle.Empty;
+                }
+                else
+                {
+                    Rectangle bounds = System.Drawing.Rectangle.Intersect(clip, app.ayg);
+                    // Only appointments that overlap the repaint rectangle and start at or right
+                    // of the all-day area are drawn. This keeps appointments from painting over
+                    // the left day panel.
+                    if(bounds.IsEmpty == false && app.ayg.Left >= allDayAreaBounds.Left)
+                    {
+                        DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
+                            this.schedule, 
+                            OwnerDrawnArea.Appointments,
+                            app.ayg, 
+                            app.a());
+
+                        this.schedule.a(drawArgs);
+                        if (!drawArgs.Handled)
+                        {
+                            app.b(g);
+                        }
+                    }
+                }
+            }
+
+            if (this.schedule.aN() != null)
+            {
+                if (this.Bounds.Contains(this.schedule.aN().ayg))
+                {
+                    this.schedule.aN().b(g);
+                }
+            }
+        }
+
+        private void MovePrevious()
+        {
+            this.schedule.MovePrevious();
+            this.layoutRequired = true;
+        }
+
+        private void MoveNext()
+        {
+            this.schedule.MoveNext();
+            this.layoutRequired = true;
+        }
+
+        public bool PreviousButtonPushed()
+        {
+            return this.previousButtonPushed;
+        }
+
+        /// <summary>
+        /// Pressing pages once right away, then starts the repeat timer with the double-click time
+        /// as the first delay. OnScrollTimerTick then shortens the interval to 150 ms, so holding
+        /// the button pages repeatedly.
+        /// </summary>
+        public void PreviousButtonPushed(bool value)
+        {
+            if (this.previousButtonPushed != value)
+            {
+                this.previousButtonPushed = value;
+                this.Invalidate(this.previousButtonBounds);
+                if (value)
+                {
+                    this.MovePrevious();
+                    this.scrollTimer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
+                    this.scrollTimer.Start();
+                }
+                else
+                {
+                    this.scrollTimer.Stop();
+                }
+            }
+        }
+
+        public bool NextButtonPushed()
+        {
+            return this.nextButtonPushed;
+        }
+
+        /// <summary>
+        /// Unlike the previous button, a press is ignored while the timer is already running.
+        /// Release stops the timer only when it is running.
+        /// </summary>
+        public void NextButtonPushed(bool value)
+        {
+            if (this.nextButtonPushed != value)
+            {
+                this.nextButtonPushed = value;
+                this.Invalidate(this.nextButtonBounds);
+                // If a repeat is already active because the previous button was held, pressing
+                // next does not start a second paging sequence.
+                if (!this.scrollTimer.Enabled)
+                {
+                    if (value)
+                    {
+                        this.MoveNext();
+                        this.scrollTimer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
+                        this.scrollTimer.Start();
+                        return;
+                    }
+                }
+                if (this.scrollTimer.Enabled && !value)
+                {
+                    this.scrollTimer.Stop();
+                }
+            }
+        }
+
+        public bool NextButtonHighlighted()
+        {
+            return this.nextButtonHighlighted;
+        }
+
+        public void NextButtonHighlighted(bool value)
+        {
+            if (this.nextButtonHighlighted != value)
+            {
+                this.nextButtonHighlighted = value;
+                this.Invalidate(this.nextButtonBounds);
+            }
+        }
+
+        public void SetHotHeader(JNSW value)
+        {
+            if ((object)value != (object)this.hotHeader)
+            {
+                if (this.hotHeader != null)
+                {
+                    this.hotHeader.a(false);
+                }
+                this.hotHeader = value;
+                if (value != null)
+                {
+                    this.hotHeader.a(true);
+                }
+                this.Invalidate();
+            }
+        }
+
+        private void PaintHeader(Graphics g, 
+            JNSW header, bool highlight, 
+            bool isDateHeader)
+        {
+            Rectangle r1 = header.yq;
+            // The page button rectangles keep their full bounds. Other headers are clipped to the
+            // content area and kept clear of the page buttons.
+            if (!header.Equals(this.previousButtonBounds) &&
+                !header.Equals(this.nextButtonBounds))
+            {
+                int contentLeft = (this.schedule.ml - 
+                    this.schedule.hg) - 
+                    this.schedule.ClientRectangle.Left;
+                int offset;
+                // A header that starts left of the content area is shifted right so its text
+                // begins inside it, taking ga into account.
+                if ((r1.X < contentLeft) && (r1.Right > contentLeft))
+                {
+                    offset = (this.schedule.ml - 
+                        this.schedule.hg) - 
+                        r1.X - this.schedule.ga;
+
+                    r1.X += offset;
+                    r1.Width -= offset;
+                }
+                if (r1.Right > this.displayBounds.Right)
+                {
+                    int width = this.displayBounds.Right - r1.X;
+                    if (this.pageButtonsVisible)
+                    {
+                        width -= this.rowHeight;
+                    }
+                    r1.Width = width;
+                }
+            }
+
+            this.schedule.a(g,
+                header,
+                highlight,
+                r1, isDateHeader);
+        }
+
+        public bool PreviousButtonHighlighted()
+        {
+            return previousButtonHighlighted;
+        }
+
+        public void PreviousButtonHighlighted(bool value)
+        {
+            if (previousButtonHighlighted != value)
+            {
+                previousButtonHighlighted = value;
+                Invalidate(previousButtonBounds);
+            }
+        }
+
+        /// <summary>
+        /// Date headers are searched before owner headers. Returns null when the point hits
+        /// neither, and after the first layout only.
+        /// </summary>
+        internal JNSW GetDayHeader(Point pt)
+        {
+            if (this.dayHeaders != null)
+            {
+                foreach (JNSW dayHeader in this.dayHeaders)
+                {
+                    if (dayHeader.yq.Contains(pt))
+                    {
+                        return dayHeader;
+                    }
+                }
+            }
+            if (this.ownerHeaders != null)
+            {
+                foreach (JNSW ownerHeader in this.ownerHeaders)
+                {
+                    if (ownerHeader.yq.Contains(pt))
+                    {
+                        return ownerHeader;
+                    }
+                }
+            }
+            return null;
+        }
+
+		/// <summary>
+		/// Returns true when the point is over either page button. The button not under the point
+		/// is always un-highlighted and released, so moving off a button while dragging cancels its
+		/// repeat.
+		/// </summary>
+		private bool UpdateButtonStates(Point point, bool highlighted, bool pushed)
+        {
+            if (this.previousButtonBounds.Contains(point))
+            {
+                this.PreviousButtonHighlighted(highlighted);
+                this.PreviousButtonPushed(pushed);
+                return true;
+            }
+            else
+            {
+                this.PreviousButtonHighlighted(false);
+                this.PreviousButtonPushed(false);
+                if (this.nextButtonBounds.Contains(point))
+                {
+                    this.NextButtonHighlighted(highlighted);
+                    this.NextButtonPushed(pushed);
+                    return true;
+                }
+                else
+                {
+                    this.NextButtonHighlighted(false);
+                    this.NextButtonPushed(false);
+                    return false;
+                }
+            }
+        }
+
+        protected override void OnMouseMove(System.Windows.Forms.MouseEventArgs e)
+        {
+            Point pt = new Point(e.X, e.Y);
+            if (e.Button == System.Windows.Forms.MouseButtons.Left)
+            {
+                // While the left button is held over a page button, the event is consumed, so
+                // dragging across it does not start a selection.
+                if (this.UpdateButtonStates(pt, true, true))
+                {
+                    return;
+                }
+                base.OnMouseMove(e);
+            }
+            else
+            {
+                if (this.schedule.HeaderAppearance == Appearance.PopUp)
+                {
+                    this.UpdateButtonStates(pt, true, false);
+                }
+                if (this.schedule.a(ThemedArea.Headers))
+                {
+                    this.UpdateButtonStates(pt, true, false);
+                }
+                base.OnMouseMove(e);
+            }
+        }
+
+        protected override void OnMouseLeave(EventArgs e)
+        {
+            base.OnMouseLeave(e);
+            this.PreviousButtonHighlighted(false);
+            this.NextButtonHighlighted(false);
+            this.PreviousButtonPushed(false);
+            this.NextButtonPushed(false);
+            this.SetHotHeader(null);
+        }
+
+        /// <summary>
+        /// Both buttons are released before the base handler runs, which stops any repeat timer.
+        /// The point is stored so OnDoubleClick can tell whether the double click landed on a page
+        /// button.
+        /// </summary>
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            this.PreviousButtonPushed(false);
+            this.NextButtonPushed(false);
+            this.lastMouseUpPoint = new Point(e.X, e.Y);
+            base.OnMouseUp(e);
+        }
+
+        /// <summary>
+        /// Cached for the first rectangle it is asked for, until ReleasePaintResources clears it.
+        /// </summary>
+        private Brush GetButtonBackground(Rectangle rectangle)
+        {
+			if (buttonBackgroundBrush == null)
+			{
+				ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.AllDayAreaBackgroundStyle);
+				this.buttonBackgroundBrush = formatStyle.a(rectangle);
+			}
+            return this.buttonBackgroundBrush;
+        }
+
+        private Brush GetHeaderBackground(Rectangle rectangle)
+        {
+            ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.HeadersFormatStyle);
+            // A new brush is created on every call. The previous one is overwritten without being
+            // disposed.
+            headerBackgroundBrush = formatStyle.a(rectangle);
+            return headerBackgroundBrush;
+        }
+
+        private void PaintNavigationButton(
+            Graphics g, Rectangle rectangle, 
+            int direction, bool pushed, 
+            bool highlighted)
+        {
+            DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g,
+                this.schedule,
+                OwnerDrawnArea.ScrollDayButton,
+                rectangle,
+                null);
+
+            this.schedule.a(drawArgs);
+            if (drawArgs.Handled)
+            {
+                return;
+            }
+
+            if (!this.schedule.a(ThemedArea.Headers))
+            {
+                Color backColor = Color.Empty;
+                ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.HeadersFormatStyle);
+                // The header brush spans the whole header row, so a gradient matches the
+                // neighbouring headers.
+                Rectangle r1 = this.displayBounds;
+                r1.Width -= this.GetLeftDayPanelWidth();
+                r1.X = this.GetLeftDayPanelWidth();
+                r1.Height = rectangle.Height;
+
+                Brush brush = formatStyle.a(r1);
+                backColor = formatStyle.BackColor;
+                Color arrowColor = formatStyle.ForeColor;
+
+                if (arrowColor == Color.Empty)
+                {
+                    arrowColor = this.schedule.r();
+                }
+                // In Normal style the button grows by one pixel to overlap the header borders. It
+                // is then pulled back at the control edges so it stays inside.
+                if (this.schedule.HeaderAppearance == Appearance.Normal)
+                {
+                    rectangle.Inflate(1, 1);
+                    if (rectangle.Left <= this.GetLeftDayPanelWidth())
+                    {
+                        rectangle.X += 1;
+                        rectangle.Width -= 1;
+                    }
+                    if (rectangle.Right >= this.displayBounds.Right)
+                    {
+                        rectangle.Width -= 1;
+                    }
+                }
+
+                this.scrollBarStyle.a(g,
+                    rectangle,
+                    highlighted,
+                    pushed,
+                    this.schedule.HeaderAppearance,
+                    backColor, 
+                    brush);
+
+                rectangle.Inflate(-2, -2);
+
+                this.scrollBarStyle.a(g,
+                    rectangle,
+                    arrowColor,
+                    direction, 
+                    false,
+                    false,
+                    true,
+                    this.schedule.HeaderAppearance);
+                formatStyle.bfp();
+                this.scrollBarStyle.j();
+                return;
+            }
+
+            // direction is -1 for previous and 1 for next.
+            bool isPrevious = false;
+            if (direction == -1)
+            {
+                isPrevious = true;
+            }
+            this.schedule.a(g, rectangle, isPrevious, pushed, highlighted);
+        }
+
+        /// <summary>
+        /// Empty on purpose. OnPaintCanvas fills the whole background itself, and with
+        /// AllPaintingInWmPaint set, an erase here would only cause flicker.
+        /// </summary>
+        protected override void OnPaintBackground(PaintEventArgs e){}
+
+        protected override void OnResize(EventArgs e)
+        {
+            base.OnResize(e);
+            this.layoutRequired = true;
+            this.Invalidate();
+        }
+
+        /// <summary>
+        /// After the first tick the interval drops back to 150 ms. Previous wins when both flags
+        /// are set.
+        /// </summary>
+        private void OnScrollTimerTick(object sender, System.EventArgs e)
+        {
+            this.scrollTimer.Interval = 150;
+            if (this.previousButtonPushed)
+            {
+                this.MovePrevious();
+                return;
+            }
+            if (this.nextButtonPushed)
+            {
+                this.MoveNext();
+            }
+        }
+    }
+}

@@ -1,0 +1,1686 @@
+/*
+ * Lays out appointments in the day views, the all-day strip and the month view, and paints the
+ * control's background. Each visible day is handled by SetAppPositions. It starts the list jx with
+ * one empty slot array, and PlaceNextAppointment puts each appointment, in start-time order, into
+ * the first array where CanFitAppointment finds its slots free, adding a new array when none has
+ * room. A second pass then turns each appointment's array index into a rectangle. All-day items go
+ * through AdjustAllDaySizes, AllDayLayout and PlaceAllDayLayout, which use GetFreeTop to stack
+ * rows. Month layout runs in SetMonthAppPositions, and the property setters repaint or refresh
+ * only when a value actually changes.
+ */
+using System;
+using System.Globalization;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Text;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.Schedule.Design;
+
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// Represents the Schedule (a.k.a. Calendar) control.
+	/// </summary>
+	public partial class Schedule : ScrollableBase
+	{
+		/// <summary>
+		/// Helper method for finding the most convinient column that could hold an appointment.
+		/// </summary>
+		/// <param name="dayNows">The day the time to compute belongs to.</param>
+		/// <param name="appsTempAss"></param>
+		/// <param name="appTime"></param>
+		/// <param name="dateInstance"></param>
+		/// <remarks>
+		/// All params are for internal use.
+		/// </remarks>
+		private void PlaceNextAppointment(ScheduleAppointment[] appsTempAss, ScheduleAppointment appTime, DateTime dateInstance,
+			DateToPaint dayNows)
+		{
+			// The Office 2007 style indexes slots one per minute, so it has its own placement and
+			// returns before the slot arithmetic below runs.
+			if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+			{
+				PlaceNextAppointmentOffice2007(appsTempAss, appTime, dateInstance, dayNows);
+				return;
+			}
+
+			int lengthInMinutes, startTimeInMinutes, columnsNumber, ikBigY,
+				startAt, j, prefferedCol;
+			ScheduleAppointment[] parrayNowIsMyArray;
+			TimeSpan visibleTimeSpan = appTime.VisibleDuration(dateInstance);
+
+			// Both values are for the given day only and are cut to whole minutes.
+			lengthInMinutes = (int) visibleTimeSpan.TotalMinutes;
+			startTimeInMinutes = (int) appTime.VisibleStartTime(dateInstance).TotalMinutes;
+			// Counts the jj-sized slots the appointment touches. The offset inside its first slot
+			// is added to its length, and the check below rounds the result up. Example with jj =
+			// 30, start at 555 minutes and length 45: 15 + 45 = 60, which gives 2 slots starting
+			// at slot 18. With length 50 the sum is 65, which gives 2 with a remainder, so 3
+			// slots.
+			columnsNumber = ((startTimeInMinutes%this.jj) + lengthInMinutes)/this.jj;
+			// The vertical origin is jz, unless mj exists, in which case its bottom edge is used
+			// instead.
+			ikBigY = this.jz;
+			if(this.mj != null)
+			{
+				ikBigY = this.mj.Bottom;
+			}
+			if(((startTimeInMinutes%this.jj) + lengthInMinutes)%this.jj != 0)
+			{
+				columnsNumber = columnsNumber + 1;
+			}
+			// A zero-length appointment still claims one slot, so it keeps a column and a visible
+			// height.
+			if(columnsNumber == 0)
+			{
+				columnsNumber = columnsNumber + 1;
+			}
+			startAt = startTimeInMinutes/this.jj;
+			// Clamps the range so the fill loop never runs past index 1440.
+			if(startAt + columnsNumber > 1440)
+			{
+				columnsNumber = 1440-startAt;
+			}
+			if (CanFitAppointment(appsTempAss, appTime, dateInstance))
+			{
+				// Marks every covered slot with the appointment, so later appointments tested
+				// against this array see those slots as taken.
+				for (j = startAt;j < startAt + columnsNumber; j++)
+				{
+					appsTempAss.SetValue(appTime, j);
+				}
+				// Index records which array (side-by-side column) took the appointment.
+				// SetAppPositions later uses it as the appointment's left column.
+				appTime.Index = this.jx.IndexOf(appsTempAss);
+				// The top moves up by mm.GetOffset() rows. Example with startAt 18, lj 20, origin
+				// 50 and offset 16: 360 + 50 - 320 = 90.
+				appTime.BoundsTop = (startAt*this.lj) + ikBigY - (this.mm.GetOffset()*this.lj);
+				appTime.BoundsHeight = columnsNumber*this.lj;
+				AdjustHourColWidth(appTime, dateInstance, startAt, columnsNumber, dayNows, true);
+			}
+			else
+			{
+				//try next column
+				prefferedCol = this.jx.IndexOf(appsTempAss);
+				// When the failed array is the last one, a new empty array of the same length is
+				// appended. The number of arrays therefore grows to the deepest overlap, and the
+				// recursion stops at the first array where the appointment fits.
+				if(prefferedCol == this.jx.Count - 1)
+				{
+					parrayNowIsMyArray = new ScheduleAppointment[appsTempAss.Length];
+					this.jx.Add(parrayNowIsMyArray);
+					this.PlaceNextAppointment(parrayNowIsMyArray, appTime, dateInstance, dayNows);
+				}
+				else
+				{
+					this.PlaceNextAppointment((ScheduleAppointment[]) this.jx[prefferedCol + 1], appTime, dateInstance, dayNows);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Helper method for finding the most convinient column that could hold an appointment
+		/// (Office 2007 style, one slot per minute).
+		/// </summary>
+		/// <param name="dayNows">The day the time to compute belongs to.</param>
+		/// <param name="appsTempAss"></param>
+		/// <param name="appTime"></param>
+		/// <param name="dateInstance"></param>
+		/// <remarks>
+		/// All params are for internal use.
+		/// </remarks>
+		private void PlaceNextAppointmentOffice2007(ScheduleAppointment[] appsTempAss, ScheduleAppointment appTime, DateTime dateInstance,
+												  DateToPaint dayNows)
+		{
+			int lengthInMinutes, startTimeInMinutes, columnsNumber, ikBigY,
+				startAt, j, prefferedCol;
+			ScheduleAppointment[] parrayNowIsMyArray;
+			TimeSpan visibleTimeSpan = appTime.VisibleDuration(dateInstance);
+
+			lengthInMinutes = (int)visibleTimeSpan.TotalMinutes;
+			startTimeInMinutes = (int)appTime.VisibleStartTime(dateInstance).TotalMinutes;
+			// Each slot is one minute here, and an appointment claims at least jj slots. Example:
+			// a 10-minute appointment at 600 with jj 30 fills slots 600 to 629.
+			columnsNumber = Math.Max(lengthInMinutes, jj);
+			ikBigY = this.jz;
+			if (this.mj != null)
+			{
+				ikBigY = this.mj.Bottom;
+			}
+			// Shifts every appointment in this style one pixel up from the origin.
+			ikBigY--;
+			if (columnsNumber == 0)
+			{
+				columnsNumber = columnsNumber + 1;
+			}
+			bool hitEnd = true;
+			startAt = startTimeInMinutes;
+
+			// An appointment too close to the end is pulled back so that a full jj block still
+			// fits. Example with length 1440 and jj 30: a start of 1430 becomes 1410, and hitEnd
+			// turns false for AdjustHourColWidth.
+			if (startAt + jj > appsTempAss.Length)
+			{
+				startAt = appsTempAss.Length - jj;
+				hitEnd = false;
+			}
+
+			if (startAt + columnsNumber > 1440)
+			{
+				columnsNumber = 1440 - startAt;
+			}
+
+			// CanFitAppointmentEndOffice2007 applies the same start pull-back. With the 1440-entry
+			// arrays SetAppPositions creates in this style, its length clamp matches the one
+			// above, so the checked range is the filled range.
+			if (CanFitAppointmentEndOffice2007(appsTempAss, appTime, dateInstance))
+			{
+				for (j = startAt; j < startAt + columnsNumber; j++)
+				{
+					appsTempAss.SetValue(appTime, j);
+				}
+
+				appTime.Index = this.jx.IndexOf(appsTempAss);
+
+				// Computed in floating point, so a start inside a slot lands between rows. Example
+				// with jj 30 and lj 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
+				// offset are applied.
+				appTime.BoundsTop = (int)((double)startAt / (double)jj * lj + ikBigY - mm.GetOffset() * lj);
+				// The height is measured in MinuteInterval units rather than jj, with at least one
+				// unit. Example: 45 minutes with MinuteInterval 30 and lj 20 gives 1.5 × 20 = 30
+				// pixels.
+				int heightInMinutes = Math.Max(lengthInMinutes, MinuteInterval);
+				appTime.BoundsHeight = (int)Math.Round((double)heightInMinutes / (double)MinuteInterval * lj);
+
+				AdjustHourColWidth(appTime, dateInstance, startAt, columnsNumber, dayNows, hitEnd);
+			}
+			else
+			{
+				//try next column
+				prefferedCol = this.jx.IndexOf(appsTempAss);
+				if (prefferedCol == this.jx.Count - 1)
+				{
+					parrayNowIsMyArray = new ScheduleAppointment[appsTempAss.Length];
+					this.jx.Add(parrayNowIsMyArray);
+					PlaceNextAppointmentOffice2007(parrayNowIsMyArray, appTime, dateInstance, dayNows);
+				}
+				else
+				{
+					PlaceNextAppointmentOffice2007((ScheduleAppointment[])this.jx[prefferedCol + 1], appTime, dateInstance, dayNows);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Helper method for sorting the cached appointments.
+		/// </summary>
+		internal void SortAppTime()
+		{
+			// Outside DayView only kd is sorted. In DayView every SortingCache in op is sorted by
+			// start time instead. Placement is first-fit, so this order decides which appointments
+			// take the leftmost arrays.
+			if (this.ju != ScheduleView.DayView)
+			{
+				MonthAppointmentComparer ompString = new MonthAppointmentComparer();
+				this.kd.Sort(ompString);
+				return;
+			}
+
+			foreach (DayAppointments appInCache in op)
+			{
+				AppByStartTime appByStartTime = new AppByStartTime();
+				appInCache.SortingCache.Sort(appByStartTime);
+			}
+		}
+
+		private void SetAppPositions()
+		{
+			try
+			{
+				// Layout needs the control's handle and sizes, so nothing is done before the
+				// control is created.
+				if (!Created)
+				{
+					return;
+				}
+
+				// The slot count per array is qg × 24 in the classic style and 1440 in Office
+				// 2007, matching how each placement method indexes its slots.
+				int columns = (int)qg * 24;
+				if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+				{
+					columns = 1440;
+				}
+				bool hasMoreDown = false;
+				bool hasMoreUp = false;
+
+				// do some checkup before placing the stuff
+				if (this.jy)
+				{
+					// When jy is set, UpdateAppointmentsAssignmentIndex runs and jy is cleared.
+					// Otherwise only the existing caches are re-sorted.
+					UpdateAppointmentsAssignmentIndex();
+					this.jy = false;
+				}
+				else
+				{
+					SortAppTime();
+				}
+
+				try {
+					// Every rectangle is cleared first, so an appointment that is not laid out in
+					// this pass keeps an empty rectangle and is not painted.
+					foreach (ApplayoutAppointment appInCache in ot) {
+						appInCache.PaintingRect = Rectangle.Empty;
+						appInCache.ResetOffScreenState();
+					}
+				} catch { }
+
+				// clRect leaves out the top jz pixels, and each appointment rectangle is clipped
+				// to it further down.
+				Rectangle clRect = this.ClientRectangle;
+				clRect.Y += jz;
+				clRect.Height -= jz;
+				foreach (DateToPaint inAss in this.mn)
+				{
+					inAss.ProceedExceededCell = false;
+					inAss.ProceedExceededCellDown = false;
+					// The arrays are rebuilt for every day, so array indexes, and with them Index,
+					// only compare within one day.
+					this.jx = new ArrayList();
+					this.jw = new ScheduleAppointment[columns];
+					this.jx.Add(this.jw);
+					ArrayList applicableApps;
+					// The appointments come from op for this day. When grouped they are filtered
+					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
+					// also stored in kd.
+					if (IsGroupedByOwner())
+					{
+						applicableApps = op.OverlappingAppts(inAss.Date, inAss.Owner).SortingCache;
+					}
+					else
+					{
+						if (CurrentOwner == null)
+						{
+							applicableApps = op.OverlappingAppts(inAss.Date).SortingCache;
+						}
+						else
+						{
+							applicableApps = op.OverlappingAppts(inAss.Date, CurrentOwner).SortingCache;
+						}
+					}
+
+					this.kd = applicableApps;
+					foreach (ScheduleAppointment scheduleAppointment in applicableApps)
+					{
+						// When ld is set, appointments of 24 hours or more are left to the all-day
+						// strip, which AdjustAllDaySizes only fills when ld is set. Appointments
+						// starting after this day are skipped.
+						if (ld && scheduleAppointment.DurationInHours >= 24) continue;
+						if (scheduleAppointment.StartTime.Date > inAss.Date) continue;
+
+						PlaceNextAppointment(this.jw, scheduleAppointment, inAss.Date, inAss);
+					}
+					// The second pass runs only over the ot entries that belong to this day and
+					// owner, and turns their array positions into rectangles.
+					foreach (ApplayoutAppointment curAppG in this.ot)
+					{
+						if (curAppG.Date == inAss.Date && curAppG.Owner == inAss.Owner)
+						{
+							ScheduleAppointment sApp = curAppG.ScheduleAppointment;
+							int sOffsetLeft = 0;
+							int maxWidthX = 0;
+							int sFindCol = sApp.Index;
+							int iKline;
+							// Widens the appointment across the next arrays where it would also
+							// fit, stopping at the first conflict. Example: with 3 arrays, an
+							// appointment in array 0 whose time is free in arrays 1 and 2 spans
+							// all three.
+							for (iKline = sApp.Index + 1; iKline < this.jx.Count; iKline++)
+							{
+								if (CanFitAppointment((ScheduleAppointment[])this.jx[iKline], sApp, inAss.Date))
+								{
+									sFindCol = iKline;
+								}
+								else
+								{
+									break;
+								}
+							}
+
+							// The width starts at the day's width plus hg and the left edge at the
+							// day's left minus hg. Office 2007 then trims 11 pixels and shifts the
+							// left edge by 1.
+							maxWidthX = inAss.DisplayRectangle.Width + hg;
+							sOffsetLeft = inAss.DisplayRectangle.Left - hg;
+
+							if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+							{
+								maxWidthX -= 11;
+								sOffsetLeft += 1;
+							}
+
+							// Each array gets an equal share of the width, with at least 10
+							// pixels. Example: 200 pixels over 25 arrays gives 8, which becomes
+							// 10, and the span is capped at array 20.
+							int currentWidth = maxWidthX / this.jx.Count;
+
+							if (currentWidth < 10)
+							{
+								if (sFindCol > maxWidthX / 10)
+								{
+									sFindCol = maxWidthX / 10;
+								}
+								currentWidth = 10;
+							}
+
+							// Example with day left 100, width 200 and hg 2: maxWidthX is 202 and
+							// the left edge 98, so 2 arrays get 101 each. An appointment in array
+							// 1 spanning one array gets width 99 and left 199.
+							maxWidthX = currentWidth * (sFindCol - sApp.Index + 1) - hg;
+							sOffsetLeft += currentWidth * sApp.Index;
+
+							Rectangle curRect = new Rectangle(sOffsetLeft, sApp.BoundsTop, maxWidthX, sApp.BoundsHeight);
+
+							// StartVisible is tested against the unclipped top, so it is false
+							// when the start is scrolled above the area.
+							if (sApp.BoundsTop < (jz + this.ClientRectangle.Top))
+							{
+								curAppG.StartVisible = false;
+							}
+							else
+							{
+								curAppG.StartVisible = true;
+							}
+
+							// Clips the rectangle to the area below jz, then caps the right edge
+							// at hg pixels inside the day.
+							curRect = Rectangle.Intersect(clRect, curRect);
+
+							// adjust width to not get over the border of the hour column.
+							if (curRect.Right > (inAss.DisplayRectangle.Right - hg))
+							{
+								curRect.Width = (Math.Max(0, inAss.DisplayRectangle.Right - curRect.X - hg));
+							}
+
+							if (curRect.Height > 0 && curRect.Width > 0)
+							{
+								curAppG.PaintingRect = curRect;
+
+								// When lw refers to this appointment, its inverted outline is
+								// drawn at once with a new Graphics.
+								if (this.lw != null && this.lw.Object == curAppG.ScheduleAppointment)
+								{
+									using (Graphics workingGraphics = this.CreateGraphics())
+									{
+										curAppG.DrawInvertForm(workingGraphics, this.lw);
+									}
+								}
+							}
+							else
+							{
+								curAppG.PaintingRect = Rectangle.Empty;
+							}
+
+							// Uses the unclipped bounds. A top within 2 pixels of the area's
+							// bottom counts as hidden below. A bottom at or above jz + 5 counts as
+							// hidden above. Both the day's flags and the overall flags are set.
+							if (maxWidthX > 0 && sApp.BoundsHeight > 0)
+							{
+								if (sApp.BoundsTop + 2 >= GetAppointmentsAreaBottom())
+								{
+									inAss.ProceedExceededCellDown = true;
+									hasMoreDown = true;
+								}
+								else if (sApp.BoundsTop + sApp.BoundsHeight <= (jz + 5 + this.ClientRectangle.Top))
+								{
+									inAss.ProceedExceededCell = true;
+									hasMoreUp = true;
+								}
+							}
+
+							inAss.ColumnCount = jx.Count;
+						}
+					}
+				}
+
+				// Scroll up down buttons
+				if (VisualStyle != Janus.Windows.Schedule.VisualStyle.Office2007)
+				{
+					if (hasMoreUp)
+					{
+						this.PaintScrollDownInAppointments(this.jq[0], 1,
+							new Rectangle(
+								this.ml - 24, this.jz + 2, 20, 8), HiddenAppointmentMode.Manual);
+					}
+
+					if (hasMoreDown)
+					{
+						this.PaintScrollDownInAppointments(this.jq[0], -1,
+							new Rectangle(
+								this.ml - 24, GetAppointmentsAreaBottom() - 9, 20, 8),
+								HiddenAppointmentMode.Manual);
+					}
+				}
+				else
+				{
+					// paint office 2007 style scrolling
+					foreach (DateToPaint onDTPaint in this.mn)
+					{
+						if (onDTPaint.ProceedExceededCell)
+						{
+							Rectangle offStateUP = new Rectangle(onDTPaint.DisplayRectangle.Right - 16, onDTPaint.DisplayRectangle.Top + 2, 13, 13);
+							onDTPaint.DatesHeaderScrollUp = new ThumbDescriptionQuery(onDTPaint.Date, offStateUP);
+						}
+						else
+						{
+							onDTPaint.DatesHeaderScrollUp = null;
+						}
+
+						if (onDTPaint.ProceedExceededCellDown)
+						{
+							Rectangle offStateDN = new Rectangle(onDTPaint.DisplayRectangle.Right - 16, onDTPaint.DisplayRectangle.Bottom - 15, 13, 13);
+							onDTPaint.DatesHeaderScrollDown = new ThumbDescriptionQuery(onDTPaint.Date, offStateDN);
+						}
+						else
+						{
+							onDTPaint.DatesHeaderScrollDown = null;
+						}
+					}
+				}
+
+				// These steps run only after every day is placed, since they work on the finished
+				// rectangles.
+				this.ReAdjustAllDayApps();
+				this.AdjustAppSizes(0);
+				this.RefreshScrollState();
+				this.ov = 0;
+				foreach (ApplayoutAppointment visibleApp in this.ot)
+				{
+					// Rectangles starting left of ml - 6 are dropped. The others get their inner
+					// layout and are cut at the bottom of clRect, with EndVisible recording
+					// whether the end still shows.
+					if (visibleApp.PaintingRect.Left > this.ml - 6)
+					{
+						visibleApp.CalculateLayout();
+						if (visibleApp.PaintingRect.Bottom > clRect.Bottom)
+						{
+							visibleApp.PaintingRect.Height = clRect.Bottom - visibleApp.PaintingRect.Top;
+							visibleApp.EndVisible = false;
+						}
+						else
+						{
+							visibleApp.EndVisible = true;
+						}
+						visibleApp.NeedsRedraw = true;
+					}
+					else
+					{
+						visibleApp.PaintingRect = Rectangle.Empty;
+					}
+
+					// Any rectangle reaching past the client area's right edge is dropped as well.
+					if (visibleApp.PaintingRect.Right > this.ClientRectangle.Right)
+					{
+						visibleApp.PaintingRect = Rectangle.Empty;
+					}
+				}
+
+				// The arrays are needed only during this call and are released here.
+				this.jx = null;
+				if (this.mj != null)
+				{
+					this.mj.BringToFront();
+				}
+
+				qe = false;
+
+				if (this.ju == ScheduleView.DayView)
+				{
+					// In Office 2007 DayView with no appointments at all, the find-appointment
+					// buttons are painted if ShowFindAppointmentButtons is set. Otherwise the
+					// all-day area is repainted.
+					if (ot.Count == 0 && ou.Count == 0 && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 && ShowFindAppointmentButtons)
+					{
+						using (Graphics workingGraphics = this.CreateGraphics())
+						{
+							PaintOffice2007FindAppointmentButtons(workingGraphics);
+						}
+					}
+					else
+					{
+						this.PaintAllDayAreaAlone();
+					}
+				}
+			}
+			catch
+			{
+
+			}
+		}
+
+		/// <summary>
+		/// Sets the buttons that scroll to the hidden appointments of each day.
+		/// </summary>
+		private void SetScrollUpDownApps()
+		{
+			Rectangle offStateDN;
+			// Office 2007 stores a thumb for each day with hidden appointments, while the classic
+			// style paints its button at once using the mode in ox. Days without hidden
+			// appointments have their flag and thumb cleared.
+			foreach (DateToPaint inAss in this.mn)
+			{
+				if (inAss.HasHiddenAppointments)
+				{
+					if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+					{
+						offStateDN = new Rectangle(inAss.DisplayRectangle.Right - 16, inAss.DisplayRectangle.Bottom - 15, 13, 13);
+						inAss.ProceedExceededCellDown = true;
+						inAss.DatesHeaderScrollDown = new ThumbDescriptionQuery(inAss.Date, offStateDN);
+					}
+					else
+					{
+						offStateDN = new Rectangle(inAss.DisplayRectangle.Right - 21, inAss.DisplayRectangle.Bottom - 9, 20, 8);
+						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, ox);
+					}
+				}
+				else
+				{
+					inAss.ProceedExceededCellDown = false;
+					inAss.DatesHeaderScrollDown = null;
+				}
+			}
+
+			this.RefreshScrollState();
+			this.ov = 0;
+		}
+
+		/// <summary>
+		/// Helper method for finding the first free position in the All-day area.
+		/// </summary>
+		/// <param name="x"></param>
+		/// <param name="y"></param>
+		/// <returns>
+		/// The first position on the Y-axis where the appointment can be placed.
+		/// </returns>
+		private int GetFreeTop(int x, int y)
+		{
+			// Tests a single point at the left edge against every ou rectangle. On a hit it moves
+			// down one row of lj + hn and tries again, so the result is the first free row.
+			// Example with lj 20 and hn 2: an occupied y of 21 becomes 43.
+			foreach (ApplayoutAppointment KspsPoint in this.ou)
+			{
+				if (KspsPoint.PaintingRect.Contains(x, y))
+				{
+					y += lj + hn;
+					return GetFreeTop(x, y);
+				}
+			}
+
+			return y;
+		}
+
+		/// <summary>
+		/// Gets or sets the mode of the alternating backcolor on day view.
+		/// </summary>
+		[Description("The mode of the alternating backcolor on day view")]
+		[DefaultValue(Janus.Windows.Schedule.HourEvenOdd.None)]
+		[Category("Appearance")]
+		public HourEvenOdd HourEvenOdd
+		{
+			get
+			{
+				return kb;
+			}
+			set
+			{
+				// Values outside the enum are rejected, and a repaint happens only when the value
+				// changes.
+				if (!Enum.IsDefined(typeof(HourEvenOdd), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (kb != value)
+				{
+					kb = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lays out an all-day appointment when the days are grouped by owner.
+		/// </summary>
+		/// <param name="aApp"></param>
+		/// <param name="fromDate">The first day the appointment is laid out from.</param>
+		private void AllDayLayoutByOwner(ApplayoutAppointment aApp, DateTime fromDate)
+		{
+			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
+			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
+			// right.
+			int visibleColWidth = this.mj.ColumnWidth;
+			int widthForOtherColumn = 0;
+			int hSkip = this.hg;
+			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
+			pxAllCol = pxAllCol + hSkip;
+			ScheduleAppointment aVal = aApp.ScheduleAppointment;
+			DateTime tossIn = aVal.EndTime;
+			bool bDoSched = false;
+			bool eDoSched = false;
+			DateTime dayDate;
+			ApplayoutAppointment nextApp;
+			foreach (DateToPaint ksdd in this.mn)
+			{
+				if (ksdd.Owner.Matches(aVal.Owner))
+				{
+					dayDate = ksdd.Date;
+					// bDoSched marks the appointment's first day. eDoSched marks a day in which
+					// the end falls, up to and including the next midnight.
+					if (dayDate == aVal.StartTime.Date)
+					{
+						bDoSched = true;
+					}
+					else
+					{
+						bDoSched = false;
+					}
+
+					if ((dayDate <= tossIn) && (dayDate.AddDays(1) >= tossIn))
+					{
+						eDoSched = true;
+					}
+					else
+					{
+						eDoSched = false;
+					}
+
+					// Only the first matching day is laid out here, one column wide and narrowed
+					// by hg on both sides. With hg 0, the first day is inset 5 pixels and the last
+					// day narrowed 5 more, or 1 pixel if the appointment continues.
+					if (fromDate <= dayDate && aVal.EndTime > dayDate)
+					{
+						widthForOtherColumn += visibleColWidth;
+						if (widthForOtherColumn <= 0)
+						{
+							continue;
+						}
+
+						widthForOtherColumn -= hSkip*2;
+						if (hg == 0)
+						{
+							if (bDoSched)
+							{
+								pxAllCol += 5;
+								widthForOtherColumn -= 5;
+							}
+
+							if (eDoSched)
+							{
+								widthForOtherColumn -= 5;
+							}
+							else
+							{
+								widthForOtherColumn -= 1;
+							}
+						}
+
+						PlaceAllDayLayout(aApp, widthForOtherColumn, bDoSched, eDoSched, pxAllCol);
+						// Later days get their own layout from GetAllDayLayout and are placed by
+						// recursing from the next day. This stops at the last day in jq or the
+						// appointment's last day.
+						if (ksdd.Date < jq[jq.Count - 1].Date && ksdd.Date < aVal.endTime.Date)
+						{
+							nextApp = GetAllDayLayout(aVal);
+							AllDayLayoutByOwner(nextApp, ksdd.Date.AddDays(1));
+						}
+						return;
+					}
+
+					pxAllCol += visibleColWidth;
+				}
+				else
+				{
+					pxAllCol += visibleColWidth;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Places an all-day appointment at the first free row of its column.
+		/// </summary>
+		/// <param name="aApp"></param>
+		/// <param name="width"></param>
+		/// <param name="startsHere">True if the appointment starts on the laid out day.</param>
+		/// <param name="endsHere">True if the appointment ends on the laid out day.</param>
+		/// <param name="left"></param>
+		private void PlaceAllDayLayout(ApplayoutAppointment aApp, int width, bool startsHere, bool endsHere, int left)
+		{
+			// The row search starts one row below the client top, one row lower when grouped and
+			// qx is set, and moves up hl rows.
+			int sY = this.lj + ClientRectangle.Top + 1;
+			if (IsGroupedByOwner() && qx)
+			{
+				sY += lj;
+			}
+
+			sY -= this.hl * this.lj;
+			this.kc = this.GetFreeTop(left, sY);
+			aApp.PaintingRect = new Rectangle(left, this.kc, width, this.lj);
+
+			if (this.lw != null && this.lw.Object == aApp.ScheduleAppointment)
+			{
+				using (Graphics workingGraphics = this.CreateGraphics())
+				{
+					aApp.DrawInvertForm(workingGraphics, this.lw);
+				}
+			}
+
+			aApp.StartsHere = startsHere;
+			aApp.EndsHere = endsHere;
+			// ContinuedFromPrevious and ContinuesToNext are only ever set to true here, never
+			// cleared.
+			if (!startsHere)
+			{
+				aApp.ContinuedFromPrevious = true;
+			}
+
+			if (!endsHere)
+			{
+				aApp.ContinuesToNext = true;
+			}
+
+			// Segments ending left of ml are not marked for redraw.
+			if (aApp.PaintingRect.Right >= this.ml)
+			{
+				aApp.NeedsRedraw = true;
+			}
+		}
+
+		/// <summary>
+		/// Applies the layout of an all-day appointment.
+		/// </summary>
+		/// <param name="appTime"></param>
+		private void AllDayLayout(ApplayoutAppointment appTime)
+		{
+			// Grouped views lay out one segment per day. The code below builds a single rectangle
+			// across all visible days.
+			if (IsGroupedByOwner())
+			{
+				this.AllDayLayoutByOwner(appTime, appTime.ScheduleAppointment.startTime.Date);
+				return;
+			}
+
+			int pix = this.mj.ColumnWidth;
+			int otherColumn = 0;
+			int pwSkip = this.hg;
+			// The added and subtracted hg cancel, so the left edge starts at ml.
+			int cacheHsep = this.ml - this.hg;
+			cacheHsep += pwSkip;
+
+			ScheduleAppointment app = appTime.ScheduleAppointment;
+			System.DateTime ending = app.EndTime;
+			bool mid = false;
+			bool end = false;
+			System.DateTime curY, actDay;
+			System.DateTime startDT = app.StartTime;
+			curY = startDT.Date;
+			actDay = this.mn.GetDay(0).Date;
+			// The walk starts at the first day, or at day ms when not all days are shown as
+			// columns and rg and ms are positive.
+			if (DayColumns < this.mn.Count && rg > 0 && this.ms > 0)
+			{
+				actDay = this.mn.GetDay(ms).Date;
+			}
+
+			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
+			// 10:00 to D4 00:00, D1 shifts the left edge to 160. D2 and D3 add 200 to the width,
+			// D2 sets mid, and D3 sets end. The result is 200 - 2 × hg.
+			foreach (System.DateTime x in this.mj.DateList)
+			{
+				if (x >= actDay)
+				{
+					System.DateTime s = app.StartTime;
+					if (s.Date <= x && app.EndTime > x)
+					{
+						otherColumn += pix;
+					}
+					else if (app.StartTime.Date > x)
+					{
+						cacheHsep += pix;
+					}
+
+					if (x == curY)
+					{
+						mid = true;
+					}
+
+					if (x <= ending && x.AddDays(1) >= ending)
+					{
+						end = true;
+					}
+				}
+			}
+
+			otherColumn -= pwSkip * 2;
+			if (hg == 0)
+			{
+				if (mid)
+				{
+					cacheHsep += 5;
+					otherColumn -= 5;
+				}
+
+				if (end)
+				{
+					otherColumn -= 5;
+				}
+				else
+				{
+					otherColumn -= 1;
+				}
+			}
+
+			int sY = this.lj + ClientRectangle.Top + 1;
+			if (IsGroupedByOwner() && qx)
+			{
+				sY += lj;
+			}
+
+			// Unlike PlaceAllDayLayout, the upward move uses the full row pitch of lj + hn.
+			sY -= this.hl * (this.lj + this.hn);
+			this.kc = this.GetFreeTop(cacheHsep, sY);
+			appTime.PaintingRect = new Rectangle(cacheHsep, this.kc, otherColumn, this.lj);
+			{
+				if (this.lw != null && this.lw.Object == appTime.ScheduleAppointment)
+				{
+					using (Graphics workingGraphics = this.CreateGraphics())
+					{
+						appTime.DrawInvertForm(workingGraphics, this.lw);
+					}
+				}
+
+				appTime.StartsHere = mid;
+				appTime.EndsHere = end;
+				if (!mid)
+				{
+					appTime.ContinuedFromPrevious = true;
+				}
+
+				if (!end)
+				{
+					appTime.ContinuesToNext = true;
+				}
+
+				appTime.NeedsRedraw = true;
+			}
+		}
+
+		/// <summary>
+		/// Determines whether there a continuous, empty space from the startpoint for the specified appointment.
+		/// </summary>
+		/// <param name="matrix">The indexes that represent the time intervals (columns).</param>
+		/// <param name="appTime">The appointment to check the space for.</param>
+		/// <param name="js"></param>
+		/// <returns>
+		/// Returns true if empty, false if taken.
+		/// </returns>
+		internal bool CanFitAppointmentEndOffice2007(ScheduleAppointment[] matrix, ScheduleAppointment appTime, DateTime js)
+		{
+			int lenMi, startMi, lLongerThanWidth, startCAt;
+			// Mirrors PlaceNextAppointmentOffice2007: at least jj one-minute slots, with the start
+			// pulled back at the end of the array. It returns false at the first occupied slot.
+			TimeSpan javaCoffee = appTime.VisibleDuration(js);
+			lenMi = (int)javaCoffee.TotalMinutes;
+			startMi = (int)appTime.VisibleStartTime(js).TotalMinutes;
+
+			lLongerThanWidth = Math.Max(lenMi, this.jj);
+			if (lLongerThanWidth == 0)
+			{
+				lLongerThanWidth = lLongerThanWidth + 1;
+			}
+
+			startCAt= startMi;
+			if (startCAt + this.jj > matrix.Length)
+			{
+				startCAt = matrix.Length - this.jj;
+			}
+
+			// Keeps the scan inside the array when the appointment runs past its end.
+			if (lLongerThanWidth + startCAt > matrix.Length)
+			{
+				lLongerThanWidth = matrix.Length - startCAt;
+			}
+
+			for (int i = startCAt; i < startCAt + lLongerThanWidth; i++)
+			{
+				if (matrix[i] != null)
+				{
+					return false;
+				}
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Determines whether there a continuous, empty space from the startpoint for the specified appointment.
+		/// </summary>
+		/// <param name="matrix">The indexes that represent the time intervals (columns).</param>
+		/// <param name="appTime">The appointment to check the space for.</param>
+		/// <param name="forTime"></param>
+		/// <returns>
+		/// Returns true if empty, false if taken.
+		/// </returns>
+		internal bool CanFitAppointment(ScheduleAppointment[] matrix, ScheduleAppointment appTime, DateTime forTime)
+		{
+			// The slot arithmetic matches PlaceNextAppointment, except that the length is clamped
+			// to this array's length.
+			if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+			{
+				return CanFitAppointmentEndOffice2007(matrix, appTime, forTime);
+			}
+
+			int lenMi, startMi, columnsWidth, startCAt;
+			TimeSpan javaCoffee = appTime.VisibleDuration(forTime);
+			lenMi = (int) javaCoffee.TotalMinutes;
+			startMi = (int) appTime.VisibleStartTime(forTime).TotalMinutes;
+
+			columnsWidth = ((startMi % this.jj) + lenMi)/this.jj;
+			if (((startMi % this.jj) + lenMi)%this.jj != 0)
+			{
+				columnsWidth = columnsWidth + 1;
+			}
+
+			if (columnsWidth == 0)
+			{
+				
+				columnsWidth = columnsWidth + 1;
+			}
+
+			// When the start lies beyond the array, the length goes negative, the loop does
+			// nothing, and the result is true.
+			startCAt = startMi/this.jj;
+
+			if (startCAt + columnsWidth > matrix.Length)
+			{
+				columnsWidth = matrix.Length-startCAt;
+			}
+
+			for (int i = startCAt; i < startCAt + columnsWidth; i++)
+			{
+				if (matrix[i] != null)
+				{
+					return false;
+				}
+			}
+
+			return true;
+		}
+
+		/// <summary>
+		/// Translates the origin .NET day of week value into a local integer interval.
+		/// </summary>
+		/// <param name="sValue"></param>
+		/// <returns>
+		/// Sunday => 1, Monday => 2, ... , Saturday => 7.
+		/// </returns>
+		internal int SGetDayNumber(DayOfWeek sValue)
+		{
+			// Defined values give (int)sValue + 1. Any undefined value falls back to 1, the same
+			// as Sunday.
+			switch (sValue)
+			{
+				case System.DayOfWeek.Sunday:
+					return 1;
+				case System.DayOfWeek.Monday:
+					return 2;
+				case System.DayOfWeek.Tuesday:
+					return 3;
+				case System.DayOfWeek.Wednesday:
+					return 4;
+				case System.DayOfWeek.Thursday:
+					return 5;
+				case System.DayOfWeek.Friday:
+					return 6;
+				case System.DayOfWeek.Saturday:
+					return 7;
+				default:
+					return 1;
+			}
+		}
+
+		/// <summary>
+		/// Translates a ScheduleDayOfWeek value into a local integer interval.
+		/// </summary>
+		/// <param name="dayVal"></param>
+		/// <returns>
+		/// Sunday => 1, Monday => 2, ... , Saturday => 7.
+		/// </returns>
+		internal int SGetDayOfWeek(ScheduleDayOfWeek dayVal)
+		{
+			// Undefined values also return 1, the same as Sunday.
+			switch (dayVal)
+			{
+				case ScheduleDayOfWeek.Sunday:
+					return 1;
+				case ScheduleDayOfWeek.Monday:
+					return 2;
+				case ScheduleDayOfWeek.Tuesday:
+					return 3;
+				case ScheduleDayOfWeek.Wednesday:
+					return 4;
+				case ScheduleDayOfWeek.Thursday:
+					return 5;
+				case ScheduleDayOfWeek.Friday:
+					return 6;
+				case ScheduleDayOfWeek.Saturday:
+					return 7;
+				default:
+					return 1;
+			}
+		}
+
+		/// <summary>
+		/// Helper method for finding the first free position below the appointments in the time area.
+		/// </summary>
+		/// <param name="x"></param>
+		/// <param name="y"></param>
+		/// <returns>
+		/// The first position on the Y-axis where the appointment can be placed.
+		/// </returns>
+		private int GetFreeTopBelow(int x, int y)
+		{
+			// Like GetFreeTop, but it checks the ot rectangles one pixel below y.
+			foreach (ApplayoutAppointment KspsPoint in this.ot)
+			{
+				if (KspsPoint.PaintingRect.Contains(x, y + 1))
+				{
+					y += lj + hn;
+					return GetFreeTopBelow(x, y);
+				}
+			}
+
+			return y;
+		}
+
+		/// <summary>
+		/// Lays out the appointments of the month view.
+		/// </summary>
+		private void SetMonthAppPositions()
+		{
+			if (!Created)
+			{
+				return;
+			}
+
+			// Hidden-appointment flags and rectangles are cleared before layout, so
+			// SetScrollUpDownApps only sees this pass's state.
+			foreach (DateToPaint dayToReset in this.mn)
+			{
+				dayToReset.HasHiddenAppointments = false;
+			}
+
+			foreach (ApplayoutAppointment appToReset in this.ot)
+			{
+				appToReset.PaintingRect = Rectangle.Empty;
+				appToReset.ResetOffScreenState();
+			}
+
+			DateTime outCall;
+			int left, top;
+			ApplayoutAppointment twoByFour;
+			DateRange nominaltotal;
+			if (this.jy)
+			{
+				// The range ends the day after the last shown day, so appointments on that day are
+				// fetched. pq filters them when grouped or when CurrentOwner is set, and jy is
+				// cleared after the fetch.
+				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date.AddDays(1));
+				if (IsGroupedByOwner() || CurrentOwner != null)
+				{
+					this.kd = this.jm.GetAppointmentsInRange(nominaltotal, true, pq);
+				}
+				else
+				{
+					this.kd = this.jm.GetAppointmentsInRange(nominaltotal, true);
+				}
+				this.jy = false;
+			}
+			else
+			{
+				SortAppTime();
+			}
+
+			foreach (ScheduleAppointment wsTe in this.kd)
+			{
+				foreach (DateToPaint dtanow in this.mn)
+				{
+					// An end at exactly midnight after the start is moved back a day, so the
+					// appointment does not show on that next day. Example: 9:00 on D1 to 00:00 on
+					// D3 appears on D1 and D2 only.
+					outCall = wsTe.EndTime;
+					if (outCall > wsTe.StartTime)
+					{
+						if (outCall.TimeOfDay.TotalHours == 0)
+						{
+							outCall = outCall.Subtract(new TimeSpan(24, 0, 0));
+						}
+					}
+
+					if (dtanow.Date >= wsTe.StartTime.Date && dtanow.Date <= outCall)
+					{
+						left = dtanow.DisplayRectangle.Left;
+						top = dtanow.DisplayRectangle.Top + lj + hn;
+						twoByFour = this.CreateMonthLayout(left, top, dtanow, wsTe, WeekFont, false);
+						// CreateMonthLayout may return null, and then the day is skipped.
+						// Otherwise the entry gets a row inset 4 pixels on each side.
+						if (twoByFour != null)
+						{
+							twoByFour.PaintingRect = new Rectangle(dtanow.DisplayRectangle.Left + 4, twoByFour.RowTop, dtanow.DisplayRectangle.Width - 8, lj);
+							if (dtanow.Date != wsTe.StartTime.Date)
+							{
+								twoByFour.StartsHere = false;
+							}
+
+							if (dtanow.Date != outCall.Date)
+							{
+								twoByFour.EndsHere = false;
+							}
+
+							if (this.lw != null && this.lw.Object == twoByFour.ScheduleAppointment)
+							{
+								using (Graphics workingGraphics = this.CreateGraphics())
+								{
+									twoByFour.DrawInvertForm(workingGraphics, this.lw);
+								}
+							}
+						}
+					}
+				}
+			}
+
+			// SetScrollUpDownApps runs after the layout because it reads the hidden flags the
+			// layout sets.
+			this.ReAdjustAllDayApps();
+			this.SetScrollUpDownApps();
+			this.AdjustAppSizes(0);
+			qe = false;
+		}
+
+		/// <summary>
+		/// Represents the text on the find next appointment button.
+		/// </summary>
+		[DefaultValue("Next Appointment")]
+		[Description("Represents the text on the find next appointmnet button")]
+		public string NextAppointmentText
+		{
+			get
+			{
+				return kf;
+			}
+			set
+			{
+				if (kf != value)
+				{
+					kf = value;
+					// Changing either find-button caption rebuilds the buttons rather than only
+					// repainting.
+					UpdateFindAppointmentButtons();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the text on the find previous appointment button.
+		/// </summary>
+		[DefaultValue("Previous Appointment")]
+		[Description("Represents the text on the find previous appointmnet button")]
+		public string PreviousAppointmentText
+		{
+			get
+			{
+				return kg;
+			}
+			set
+			{
+				if (kg != value)
+				{
+					kg = value;
+					UpdateFindAppointmentButtons();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the text on the new appointment button.
+		/// </summary>
+		[Description("Represents the text on the new appointment button")]
+		[DefaultValue("Click to add appointment")]
+		public string NewAppointmentText
+		{
+			get
+			{
+				return kh;
+			}
+			set
+			{
+				if (kh != value)
+				{
+					kh = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the text on the all-day appointments used to specify the start time of the appointment.
+		/// </summary>
+		[DefaultValue("From")]
+		[Description("Represents the text on the all-day appointments used to specify the start time of the Appointment")]
+		public string FromText
+		{
+			get
+			{
+				return ki;
+			}
+			set
+			{
+				if (ki != value)
+				{
+					ki = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the text on the all-day appointments used to specify the end time of the appointment.
+		/// </summary>
+		[DefaultValue("To")]
+		[Description("Represents the text on the all-day appointments used to specify the end time of the Appointment")]
+		public string ToText
+		{
+			get
+			{
+				return kj;
+			}
+			set
+			{
+				if (kj != value)
+				{
+					kj = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Indicates the custom date-time format string for the header in the Schedule.
+		/// </summary>
+		[DefaultValue("")]
+		[Category("Dates/Times")]
+		[Description("Indicates the custom date-time format string for the header in the Schedule")]
+		public string CustomDateFormat
+		{
+			get
+			{
+				return kk;
+			}
+			set
+			{
+				if (kk != value)
+				{
+					kk = value;
+					// A new format rebuilds the date headers instead of just invalidating.
+					UpdateDateHeaders();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lays out the all-day appointments and grows the All-day area to fit them.
+		/// </summary>
+		/// <param name="g">Graphics object. It has to carry the font information for the calculations.</param>
+		/// <returns>Returns true if a new height is set for the All-day area.</returns>
+		private bool AdjustAllDaySizes(Graphics g)
+		{
+			if (this.mj != null)
+			{
+				this.mj.HasResizeHandle = false;
+			}
+
+			foreach (ApplayoutAppointment inAssNow in this.ou)
+			{
+				inAssNow.NeedsRedraw = false;
+				inAssNow.PaintingRect = Rectangle.Empty;
+				inAssNow.ResetOffScreenState();
+			}
+
+			// With ld off, ke is emptied and no all-day layout is done, which is why
+			// SetAppPositions keeps long appointments in the day columns in that case.
+			if (!this.ld)
+			{
+				if (this.ke == null)
+				{
+					this.ke = new ArrayList();
+				}
+				else
+				{
+					this.ke.Clear();
+				}
+				return false;
+			}
+
+			ApplayoutAppointment allDayApp;
+			DateRange nominaltotal;
+			if (this.jy)
+			{
+				// Unlike month view, this range ends at the last day. pq is applied only when not
+				// grouped and CurrentOwner is set. jy is not cleared here.
+				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date);
+				if (!IsGroupedByOwner() && CurrentOwner != null)
+				{
+					this.ke = this.jm.GetAppointmentsInRange(nominaltotal, false, pq);
+				}
+				else
+				{
+					this.ke = this.jm.GetAppointmentsInRange(nominaltotal, false);
+				}
+			}
+			else
+			{
+				this.ke.Sort(new AppByStartTime());
+			}
+
+			foreach (ScheduleAppointment scheduleAppointment in this.ke)
+			{
+				// Only appointments of 24 hours or more go in the strip. A rectangle whose left
+				// edge lies left of ml - hn or past the right edge is dropped.
+				if (scheduleAppointment.DurationInHours >= 24)
+				{
+					allDayApp = GetAllDayLayout(scheduleAppointment);
+					if (allDayApp != null)
+					{
+						this.AllDayLayout(allDayApp);
+						if (allDayApp.PaintingRect.Left + 1 < this.ml - this.hn || allDayApp.PaintingRect.Left + 1 > this.ClientRectangle.Right)
+						{
+							allDayApp.PaintingRect = Rectangle.Empty;
+						}
+
+						if (this.mj != null)
+						{
+							this.mj.Invalidate();
+						}
+					}
+				}
+			}
+
+			if (this.mj != null && UsesWideAllDayArea())
+			{
+				this.mj.WideAreaPaintMode = true;
+				this.mj.Invalidate();
+			}
+
+			this.RefreshAllDayScrollState();
+			this.oy = 0;
+			// The strip only grows here. When the needed height exceeds jz, the area is resized,
+			// the other controls are laid out again, and the method returns true.
+			int textFormat = this.CalculateAllDayAreaHeight() + 2;
+			if (this.jz < textFormat)
+			{
+				this.jz = textFormat;
+				if (this.mj != null)
+				{
+					this.mj.Height = this.jz;
+					this.AdjustSizesOfControlsAndFormsNow(g);
+					return true;
+				}
+			}
+
+			return false;
+		}
+
+		/// <summary>
+		/// Determines the default AlphaMode used in format styles with AlphaMode empty.
+		/// </summary>
+		[Category("Appearance")]
+		[DefaultValue(AlphaMode.Opaque)]
+		[Description("Determines the default AlphaMode used in format styles with AlphaMode empty.")]
+		public AlphaMode DefaultAlphaMode
+		{
+			get
+			{
+				return kl;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(AlphaMode), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				// Empty is what the styles fall back from, so it is refused as the default itself.
+				if (value == AlphaMode.Empty)
+				{
+					throw new InvalidOperationException();
+				}
+				if (kl != value)
+				{
+					kl = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the default BackColorAlphaMode used in format styles with BackColorAlphaMode empty.
+		/// </summary>
+		[Description("Represents the default BackColorAlphaMode used in format styles with BackColorAlphaMode empty.")]
+		[Category("Appearance")]
+		[DefaultValue(AlphaMode.Empty)]
+		public AlphaMode DefaultBackColorAlphaMode
+		{
+			get
+			{
+				return km;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(AlphaMode), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (value != km)
+				{
+					km = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Represents the default ForeColorAlphaMode used in format styles with ForeColorAlphaMode empty.
+		/// </summary>
+		[Category("Appearance")]
+		[DefaultValue(AlphaMode.Empty)]
+		[Description("Represents the default ForeColorAlphaMode used in format styles with ForeColorAlphaMode empty.")]
+		public AlphaMode DefaultForeColorAlphaMode
+		{
+			get
+			{
+				return kn;
+			}
+			set
+			{
+				if (!Enum.IsDefined(typeof(AlphaMode), value))
+				{
+					throw new InvalidEnumArgumentException();
+				}
+				if (value != kn)
+				{
+					kn = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Determines the default alpha level used in format styles with Alpha property empty.
+		/// </summary>
+		[Description("Determines the default alpha level used in format styles with Alpha property empty.")]
+		[DefaultValue(255)]
+		[Category("Appearance")]
+		public int DefaultAlpha
+		{
+			get
+			{
+				return ko;
+			}
+			set
+			{
+				// Only 0 to 255 is accepted, and an out-of-range value throws before anything
+				// changes.
+				if (value < 0 || value > 255)
+				{
+					throw new ArgumentOutOfRangeException();
+				}
+				if (ko != value)
+				{
+					ko = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether the Tab key is handled by the control to select items.
+		/// </summary>
+		[DefaultValue(true)]
+		[Description("Indicates whether the Tab key is handled by the control to select items.")]
+		[Category("Behavior")]
+		public bool AcceptsTab
+		{
+			get
+			{
+				return kp;
+			}
+			set
+			{
+				// Stored without a repaint, since it only affects key handling.
+				kp = value;
+			}
+		}
+
+		/// <summary>
+		/// Paints the background, the background image and the watermark image.
+		/// </summary>
+		/// <param name="g"></param>
+		/// <param name="bounds">The area filled with the background color.</param>
+		/// <param name="imageBounds">The area the images are drawn in.</param>
+		/// <param name="image">The background image; can be null.</param>
+		/// <param name="clipRect">The area to repaint.</param>
+		internal void PaintBackground(Graphics g, Rectangle bounds, Rectangle imageBounds, Image image, Rectangle clipRect)
+		{
+			// The fill covers only the part of bounds inside clipRect, and nothing happens when
+			// that part is empty.
+			Rectangle paintRect = Rectangle.Intersect(clipRect, bounds);
+			if (paintRect.Width == 0 || paintRect.Height == 0)
+			{
+				return;
+			}
+
+			Brush backBrush = null;
+			if (ju == ScheduleView.MonthView && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+			{
+				backBrush = new SolidBrush(GetOffice2007Colors().MonthBackColor);
+			}
+			else
+			{
+				backBrush = new SolidBrush(GetBackgroundColor());
+			}
+
+			g.FillRectangle(backBrush, paintRect);
+			// The brush is created for each call and disposed right after the fill.
+			backBrush.Dispose();
+			backBrush = null;
+
+			paintRect = Rectangle.Intersect(clipRect, imageBounds);
+			// When the clipped image area is empty, the method returns here, so neither image nor
+			// watermark is drawn.
+			if (paintRect.Width == 0 || paintRect.Height == 0)
+			{
+				return;
+			}
+
+			if (image != null)
+			{
+				// Any ImageDrawMode other than these three draws no image.
+				switch (kr)
+				{
+					case ImageDrawMode.Centered:
+						ImageHelper.DrawCentered(g, image, imageBounds, paintRect);
+						break;
+					case ImageDrawMode.Stretched:
+						ImageHelper.DrawStretched(g, image, imageBounds, paintRect);
+						break;
+					case ImageDrawMode.Tiled:
+						ImageHelper.DrawTiled(g, image, imageBounds, paintRect);
+						break;
+				}
+			}
+
+			if (WatermarkImage.Image != null)
+			{
+				// The watermark is drawn over the whole imageBounds, after the background image.
+				// Reading WatermarkImage creates kq, so kq is set by this point.
+				kq.Draw(g, imageBounds);
+			}
+		}
+
+		/// <summary>
+		/// Indicates how to draw a watermark image in the background.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		[Description("Indicates how to draw a watermark image in the background.")]
+		[Category("Appearance")]
+		[TypeConverter(typeof(ExpandableObjectConverter))]
+		public ScheduleWatermarkImage WatermarkImage
+		{
+			get
+			{
+				// Created on first read, so the getter never returns null.
+				if (kq == null)
+				{
+					kq = new ScheduleWatermarkImage(this);
+				}
+				return kq;
+			}
+		}
+
+		/// <summary>
+		/// Follows the Windows Forms designer pattern of ShouldSerialize and Reset methods. It
+		/// returns false while the watermark has never been created, so nothing is written for it.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeWatermarkImage()
+		{
+			if (kq == null)
+			{
+				return false;
+			}
+			return kq.ShouldSerialize();
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetWatermarkImage()
+		{
+			// Goes through the getter, so resetting also creates the watermark object if needed.
+			WatermarkImage.Reset();
+		}
+	}
+}

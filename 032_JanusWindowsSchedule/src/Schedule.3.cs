@@ -1,0 +1,733 @@
+/*
+ * Chooses a layout for the current view, computes pixel rectangles for each visible date, and
+ * fills the text of the headers and labels drawn around them. UpdateUI dispatches to the day
+ * drawer, the month layout or the week layout, creating a Graphics when none is passed and
+ * disposing only the one it created. Both layouts walk the dates in jq, reuse a matching cell from
+ * mp or create one, and collect the cells in mn. Headers go into hm and week-range labels into hu;
+ * these are rebuilt on every pass. Working-hour lookups combine the control's schema with an
+ * owner's schema, or find hours already stored on a cell.
+ */
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Globalization;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.Schedule
+{
+  public partial class Schedule
+  {
+    /// <summary>
+    /// Places each date from jq left to right and wraps to the next row when one more column would
+    /// pass h(). Cell width is the integer share of the usable width, and cell height is the share
+    /// of the height left after the headers. The leftover pixels, plus one, go to the last cell of
+    /// each row and to the last row.
+    /// </summary>
+    private void InternalDrawMonthView(Graphics graphics)
+    {
+      this.L();
+      if (base.m())
+      {
+        base.b(false);
+        return;
+      }
+      base.a(0);
+      // With a single row, the control switches its View to week view and draws that layout
+      // instead.
+      if (this.mo == 1)
+      {
+        this.View = ScheduleView.WeekView;
+        this.DrawWeekView(graphics);
+        return;
+      }
+      this.K();
+      this.z();
+      int num = 0;
+      bool flag = false;
+      // The left label column is shown when hx is True, or when it is Default under the Office
+      // 2007 style; its width, lj, shifts every cell to the right.
+      if (this.hx == TriState.True || (this.hx == TriState.Default && this.VisualStyle == VisualStyle.Office2007))
+      {
+        num = this.lj;
+        flag = true;
+      }
+      int headerHeight = this.lj;
+      int num3 = base.ClientRectangle.Height - headerHeight;
+      int num4 = ClientRectangle.Left + num;
+      int num5 = headerHeight + base.ClientRectangle.Top;
+      // When both ap() and qx hold, an extra band of lj+1 pixels is reserved above the cells and
+      // removed from their height.
+      if (this.ap() && this.qx)
+      {
+        num5 += headerHeight + 1;
+        num3 -= headerHeight + 1;
+      }
+      base.o().c(104);
+      this.b(0, 104, this.Weeks, this.hj);
+      base.a(true);
+      // When pu is set there are six columns, because Saturday and Sunday share one column, split
+      // vertically.
+      int num6 = 7;
+      if (this.pu)
+      {
+        num6--;
+      }
+      // Example: a width of 703 with no label column and 7 columns gives cells 100 wide; the
+      // remainder 3 becomes num7 = 4, which is added to each row's last cell.
+      int num7 = (base.ClientRectangle.Width - num) % num6;
+      int num8 = num3 % this.mo;
+      num7++;
+      num8++;
+      int num9 = num3 / this.mo;
+      int num10 = (base.ClientRectangle.Width - num) / num6;
+      this.mn.bcl();
+      Rectangle empty = Rectangle.Empty;
+      // In shared-weekend mode, Saturday takes the top half num11 and Sunday takes num11 plus the
+      // odd pixel num12, so a row height of 81 splits into 40 and 41.
+      int num11 = num9 / 2;
+      int num12 = num9 % 2;
+      int num13 = 1;
+      string text = string.Empty;
+      DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
+      bool flag2 = false;
+      bool flag3 = false;
+      int width = 1;
+      int num14 = 0;
+      this.hm = new JNSV();
+      this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
+      int num15 = base.ClientRectangle.Top;
+      this.hu = new JNSV();
+      if (this.ap() && this.qx)
+      {
+        num15 += this.lj;
+      }
+      JNSAB graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+      foreach (DateTime val in this.jq)
+      {
+        // Only the first cell and the first day of each month show a month name. Office 2007
+        // abbreviates names longer than three characters; otherwise the full name is used, falling
+        // back to the abbreviation when its measured width reaches the column width.
+        if (text == string.Empty || val.Day == 1)
+        {
+          if (this.VisualStyle == VisualStyle.Office2007 && currentInfo.GetMonthName(val.Month).Length > 3)
+          {
+            text = currentInfo.GetAbbreviatedMonthName(val.Month) + " " + val.Day;
+          }
+          else
+          {
+            text = currentInfo.GetMonthName(val.Month) + " " + val.Day;
+          }
+          int width2 = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
+          if (width2 >= num10)
+          {
+            text = currentInfo.GetAbbreviatedMonthName(val.Month) + " " + val.Day;
+          }
+        }
+        else
+        {
+          text = val.Day.ToString(Application.CurrentCulture);
+        }
+        int num16 = num9;
+        if (this.pu)
+        {
+          if (val.DayOfWeek == DayOfWeek.Saturday)
+          {
+            num16 = num11;
+            flag2 = true;
+          }
+          else if (val.DayOfWeek == DayOfWeek.Sunday)
+          {
+            num16 = num11 + num12;
+            flag3 = true;
+          }
+        }
+        // num13 counts rows from 1. The last row gets the extra height num8, except for Saturday,
+        // whose Sunday cell below it absorbs that height instead.
+        if (num13 == this.mo && !flag2)
+        {
+          num16 += num8;
+        }
+        empty = new Rectangle(num4, num5, num10, num16);
+        // The cell for this date is searched across the whole index range of mp; when found, it is
+        // reused with new bounds and text instead of being created.
+        JNSAM cell = this.a(val, 0, this.mp.Count - 1);
+        if (cell == null)
+        {
+          cell = new JNSAM(val, empty, text);
+        }
+        else
+        {
+          cell.ale = empty;
+          cell.a(text);
+        }
+        if (this.VisualStyle == VisualStyle.Office2007)
+        {
+          Rectangle rectangle = new Rectangle(num4, num5, num10, this.lj);
+          cell.akk = new JNSW(val, rectangle);
+        }
+        // Dates before pa or after oz are flagged false through f, and dates inside that range are
+        // flagged true.
+        if (val < this.pa || val > this.oz)
+        {
+          cell.f(false);
+        }
+        else
+        {
+          cell.f(true);
+        }
+        // Despite its name, width holds the cell's 1-based column within its row and is reset to 1
+        // on every wrap.
+        cell.b(width);
+        // There are three row-end cases here. A shared Sunday ends the row. Any other day ends it
+        // unless it is Saturday. A Saturday in the last column only moves down so that Sunday
+        // lands below it.
+        if (empty.Right + num10 > this.h())
+        {
+          cell.ale.Width += num7;
+          if (cell.akk != null)
+          {
+            cell.akk.yq.Width += num7;
+          }
+          if (flag3)
+          {
+            Rectangle rectangle2;
+            // The week label spans from below the Office 2007 per-cell header to the row bottom.
+            // In shared mode num5 points at the Sunday half, so num11 is subtracted to reach the
+            // row top. The label's range runs from six days before this date up to this date.
+            if (flag)
+            {
+              int num17 = 0;
+              if (this.VisualStyle == VisualStyle.Office2007)
+              {
+                num17 = this.lj;
+              }
+              int num18 = num5 + num17;
+              if (this.pu)
+              {
+                num18 -= num11;
+              }
+              rectangle2 = base.ClientRectangle;
+              Rectangle cellSize = new Rectangle(rectangle2.Left, num18, num, num9 - num17);
+              JNSW rectangle3 = new JNSW(cellSize, string.Empty);
+              rectangle3.yh = new DateRange(val.AddDays(-6.0), val);
+              this.hu.a(rectangle3);
+            }
+            num5 += num16;
+            rectangle2 = base.ClientRectangle;
+            num4 = rectangle2.Left + num;
+            num13++;
+            width = 1;
+          }
+          else if (!flag2)
+          {
+            if (flag)
+            {
+              int num19 = 0;
+              if (this.VisualStyle == VisualStyle.Office2007)
+              {
+                num19 = this.lj;
+              }
+              Rectangle rectangle2 = base.ClientRectangle;
+              Rectangle cellSize2 = new Rectangle(rectangle2.Left, num5 + num19, num, num16 - num19);
+              JNSW rectangle4 = new JNSW(cellSize2, string.Empty);
+              rectangle4.yh = new DateRange(val.AddDays(-6.0), val);
+              this.hu.a(rectangle4);
+            }
+            num4 = base.ClientRectangle.Left + num;
+            num5 += num16;
+            num13++;
+            width = 1;
+          }
+          else
+          {
+            num5 += num16;
+          }
+        }
+        else
+        {
+          // Outside the last column, the position moves one column right. A shared Saturday
+          // instead drops down by its own height and undoes the column move. A shared Sunday
+          // climbs by its height less num12, with num8 added back in the last row, so the net
+          // climb is always num11 and the next Monday starts at the row top.
+          num4 += num10;
+          width++;
+          if (this.pu)
+          {
+            if (flag2)
+            {
+              num5 += num16;
+              num4 -= num10;
+              width--;
+            }
+            else if (flag3)
+            {
+              num5 -= num16 - num12;
+              if (num13 == this.mo)
+              {
+                num5 += num8;
+              }
+            }
+          }
+        }
+        // Only the first seven dates produce day-name headers. A shared Sunday adds none, because
+        // the Saturday header covers the merged column. A header that passes h() is trimmed by one
+        // pixel.
+        if (num14 < 7)
+        {
+          bool flag4 = false;
+          DayOfWeek val3 = DayOfWeek.Monday;
+          if (flag2)
+          {
+            flag4 = true;
+            val3 = val.DayOfWeek;
+          }
+          else if (!flag3)
+          {
+            flag4 = true;
+            val3 = val.DayOfWeek;
+          }
+          if (flag4)
+          {
+            JNSW headerColumn = new JNSW(new Rectangle(cell.ale.Left, num15, cell.ale.Width, this.lj), string.Empty);
+            if (headerColumn.yq.Right > this.h())
+            {
+              headerColumn.yq.Width -= 1;
+            }
+            headerColumn.a(val3);
+            headerColumn.a(cell.a());
+            this.hm.a(headerColumn);
+          }
+          num14++;
+        }
+        // The weekend flags describe only the current date, so they are cleared before the next
+        // one.
+        flag2 = false;
+        flag3 = false;
+        if (this.ap())
+        {
+          cell.a(CurrentOwner);
+        }
+        this.mn.a(cell);
+      }
+      // Once every cell is placed, the week labels are measured, the measurer and style are
+      // released, and the day-name text is chosen last.
+      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.jb);
+      Font font = formatStyle.bfo(MonthFont);
+      LabelMeasure(graphics, graphicsUtilsMeasure, font, false);
+      graphicsUtilsMeasure.bdi();
+      formatStyle.bfp();
+      this.x();
+      this.qd = false;
+      DrawLabels(graphics);
+    }
+
+
+    /// <summary>
+    /// Full day names are tried on every header in order. At the first one that does not fit its
+    /// header width, all headers are rewritten with abbreviated names so every header uses the same
+    /// form. A shared Saturday header names both weekend days.
+    /// </summary>
+    private void DrawLabels(Graphics graphics)
+    {
+      DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
+      bool flag = true;
+      JNSAB graphicsUtilsMeasure;
+      foreach (JNSW item in this.hm)
+      {
+        string text;
+        if (this.pu && item.a() == DayOfWeek.Saturday)
+        {
+          text = currentInfo.GetDayName(item.a()) + " " + currentInfo.GetDayName(DayOfWeek.Sunday);
+        }
+        else
+        {
+          text = currentInfo.GetDayName(item.a());
+        }
+        graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+        int width = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
+        graphicsUtilsMeasure.bdi();
+        if (width >= item.yq.Width)
+        {
+          flag = false;
+          break;
+        }
+        item.a(text);
+      }
+      if (flag)
+      {
+        return;
+      }
+      foreach (JNSW current in this.hm)
+      {
+        string text2;
+        if (this.pu && current.a() == DayOfWeek.Saturday)
+        {
+          text2 = currentInfo.GetAbbreviatedDayName(current.a()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
+        }
+        else
+        {
+          text2 = currentInfo.GetAbbreviatedDayName(current.a());
+        }
+        current.a(text2);
+      }
+    }
+
+    /// <summary>
+    /// Each label reads like "Mar 02 - 08", or "Mar 30 - Apr 05" when the range crosses a month.
+    /// Its measured width plus one is compared with the label's height, the long side of the narrow
+    /// left column. When any label fails, a recursive pass with forceDrawing set assigns the text
+    /// of every label without measuring and ends the loop.
+    /// </summary>
+    private void LabelMeasure(Graphics graphics, JNSAB graphicsUtilsMeasure, Font style, bool forceDrawing = false)
+    {
+      if (this.hu != null)
+      {
+        foreach (JNSW current in this.hu)
+        {
+          DateTime start = current.yh.Start;
+          DateTime end = current.yh.End;
+          if (!forceDrawing)
+          {
+            string text = start.ToString("MMM dd");
+            string text2 = string.Empty;
+            if (end.Month == start.Month)
+            {
+              text2 = end.ToString("dd");
+            }
+            else
+            {
+              text2 = end.ToString("MMM dd");
+            }
+            string text3 = text + " - " + text2;
+            int num = (int)graphicsUtilsMeasure.a(graphics, text3, MonthFont, 0).Width + 1;
+            if (num > current.yq.Height)
+            {
+              LabelMeasure(graphics, graphicsUtilsMeasure, style, true);
+              return;
+            }
+            current.a(text3);
+          }
+          else
+          {
+            string str = start.ToString("MMM dd");
+            string text4 = string.Empty;
+            if (end.Month == start.Month)
+            {
+              text4 = end.ToString("dd");
+            }
+            else
+            {
+              text4 = end.ToString("MMM dd");
+            }
+            current.a(str + " - " + text4);
+          }
+        }
+      }
+    }
+
+    /// <summary>
+    /// Adds one header for each cell in mn, lj tall at the top of the cell, holding its long date
+    /// and measured with the current view's font. If any long date does not fit, every header
+    /// switches to the short date. A non-empty kk format overrides both choices.
+    /// </summary>
+    private void BuildDayHeaders(Graphics graphics)
+    {
+      bool fits = true;
+      string text;
+      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.jb);
+      Rectangle bounds;
+      JNSW header;
+      JNSAB graphicsUtilsMeasure;
+      int textWidth;
+      foreach (JNSAM cell in this.mn)
+      {
+        DateTime cellDate = cell.a();
+        text = cellDate.ToLongDateString();
+        bounds = cell.ale;
+        bounds.Height = this.lj;
+        if (bounds.Right > this.h())
+        {
+          bounds.Width -= 1;
+        }
+        header = new JNSW(bounds, text);
+        header.a(cell.a());
+        graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
+        textWidth = (int)graphicsUtilsMeasure.a(graphics, text, this.GetViewFont(formatStyle), 0).Width;
+        graphicsUtilsMeasure.bdi();
+        if (textWidth >= header.yq.Width)
+        {
+          fits = false;
+        }
+        header.a(cell.a());
+        this.hm.a(header);
+      }
+      if (this.kk != string.Empty)
+      {
+        foreach (JNSW item in this.hm)
+        {
+          DateTime headerDate = item.a();
+          text = headerDate.Date.ToString(this.kk, Application.CurrentCulture);
+          item.a(text);
+        }
+      }
+      else if (!fits)
+      {
+        foreach (JNSW item in this.hm)
+        {
+          DateTime headerDate = item.a();
+          text = headerDate.Date.ToShortDateString();
+          item.a(text);
+        }
+      }
+      formatStyle.bfp();
+    }
+
+    /// <summary>
+    /// Any view other than day or week uses the month font. When a style is given, the font is
+    /// passed through its bfo.
+    /// </summary>
+    internal Font GetViewFont(ScheduleFormatStyle style)
+    {
+      if (this.ju == ScheduleView.DayView)
+      {
+        if (style != null)
+        {
+          return style.bfo(DayFont);
+        }
+        return DayFont;
+      }
+      if (this.ju == ScheduleView.WeekView)
+      {
+        if (style != null)
+        {
+          return style.bfo(WeekFont);
+        }
+        return WeekFont;
+      }
+      if (style != null)
+      {
+        return style.bfo(MonthFont);
+      }
+      return MonthFont;
+    }
+
+    /// <summary>
+    /// Arranges the dates in two columns of three rows, with Saturday and Sunday splitting one row.
+    /// A column fills top-down, and the next date starts a new column when a cell's bottom plus its
+    /// height passes i(). When the second column begins, num4 widens by the leftover width plus
+    /// one; for example, a width of 501 gives columns of 250 and 252.
+    /// </summary>
+    private void DrawWeekView(Graphics graphics)
+    {
+      this.L();
+      bool flag = false;
+      if (base.m())
+      {
+        base.b(false);
+        return;
+      }
+      base.a(0);
+      // Week-range labels are not used in this view. LabelMeasure does nothing while hu is null.
+      this.hu = null;
+      if (graphics == null)
+      {
+        graphics = this.CreateGraphics();
+        flag = true;
+      }
+      this.K();
+      this.z();
+      int columnHeaderHeight = this.lj;
+      this.b(0, 104, 1, this.hj);
+      base.a(true);
+      int num = this.ClientRectangle.Top;
+      int num2;
+      // Row height is a third of the client height, less the header band when both ap() and qx
+      // hold.
+      if (!this.ap() || !this.qx)
+      {
+        num2 = this.ClientRectangle.Height / 3;
+      }
+      else
+      {
+        num2 = (this.ClientRectangle.Height - columnHeaderHeight) / 3;
+        num += columnHeaderHeight;
+      }
+      int num3 = num;
+      int num4 = this.ClientRectangle.Width / 2;
+      int num5 = this.ClientRectangle.Width % 2;
+      // The leftover height, plus one, is added to the last cell in each column.
+      int num6 = this.ClientRectangle.Height % 3;
+      num5++;
+      num6++;
+      this.mn.bcl();
+      Rectangle empty = Rectangle.Empty;
+      int num7 = num2 / 2;
+      int num8 = num2 % 2;
+      int num9 = 1;
+      int num10 = this.ClientRectangle.Left;
+      this.hm = new JNSV();
+      this.ks = this.ClientRectangle;
+      foreach (DateTime current in this.jq)
+      {
+        if (num9 == 2)
+        {
+          num4 += num5;
+          num9 = 0;
+        }
+        int num11 = num2;
+        JNSAM cell;
+        if (current.DayOfWeek == DayOfWeek.Saturday)
+        {
+          empty = new Rectangle(num10, num3, num4, num7);
+          cell = this.a(current, 0, this.mp.Count - 1);
+          if (cell == null)
+          {
+            cell = new JNSAM(current, empty);
+          }
+          else
+          {
+            cell.ale = empty;
+          }
+          num11 = num7;
+        }
+        else if (current.DayOfWeek == DayOfWeek.Sunday)
+        {
+          empty = new Rectangle(num10, num3, num4, num7 + num8);
+          cell = this.a(current, 0, this.mp.Count - 1);
+          if (cell == null)
+          {
+            cell = new JNSAM(current, empty);
+          }
+          else
+          {
+            cell.ale = empty;
+          }
+          num11 = num7 + num8;
+        }
+        else
+        {
+          empty = new Rectangle(num10, num3, num4, num2);
+          cell = this.a(current, 0, this.mp.Count - 1);
+          if (cell == null)
+          {
+            cell = new JNSAM(current, empty);
+          }
+          else
+          {
+            cell.ale = empty;
+          }
+        }
+        // For a day that ends its column, the cell is lengthened. Any day other than Saturday then
+        // moves the position to the top of the next column.
+        if (empty.Bottom + num11 > this.i())
+        {
+          cell.ale.Height += num6;
+          if (current.DayOfWeek != DayOfWeek.Saturday)
+          {
+            num10 += num4;
+            num3 = num;
+            num9++;
+          }
+        }
+        else
+        {
+          num3 += num11;
+        }
+        if (current < this.pa || current > this.oz)
+        {
+          cell.f(false);
+        }
+        else
+        {
+          cell.f(true);
+        }
+        if (this.ap())
+        {
+          cell.a(CurrentOwner);
+        }
+        this.mn.a(cell);
+      }
+      this.BuildDayHeaders(graphics);
+      this.q();
+      if (flag)
+      {
+        graphics.Dispose();
+        graphics = null;
+      }
+      this.qd = false;
+    }
+
+    /// <summary>
+    /// With an owner, the owner's schema is combined with the control's schema for the range;
+    /// without one, only the control's schema is used.
+    /// </summary>
+    internal ScheduleHourRangeCollection GetWorkingHours(DateRange dr, ScheduleAppointmentOwner owner)
+    {
+      ScheduleHourRangeCollection scheduleHourRangeCollection = null;
+      if (owner != null)
+      {
+        scheduleHourRangeCollection = this.WorkingHourSchema.a(dr, owner.WorkingHourSchema);
+      }
+      else
+      {
+        scheduleHourRangeCollection = this.WorkingHourSchema.bfi(dr);
+      }
+      return scheduleHourRangeCollection;
+    }
+
+    /// <summary>
+    /// Returns the hours stored on the first cell whose date and owner both match. If no cell
+    /// matches, a new collection is created for this control.
+    /// </summary>
+    private ScheduleHourRangeCollection FindDisplayAndWorkingHours(ArrayList appointmentsLayout, DateTime itemDate, ScheduleAppointmentOwner owner)
+    {
+      foreach (JNSAM appointmentsLayout2 in appointmentsLayout)
+      {
+        DateTime cellDate = appointmentsLayout2.a();
+        ScheduleAppointmentOwner cellOwner = appointmentsLayout2.a();
+        if (cellDate == itemDate && cellOwner == owner)
+        {
+          ScheduleHourRangeCollection workingHours = appointmentsLayout2.a();
+          return workingHours;
+        }
+      }
+      return new ScheduleHourRangeCollection(this);
+    }
+
+    /// <summary>
+    /// Does nothing until the control has been created. Any view other than day or month uses the
+    /// week layout.
+    /// </summary>
+    internal void UpdateUI(Graphics ui)
+    {
+      if (!this.Created)
+      {
+        return;
+      }
+      bool flag = false;
+      if (ui == null)
+      {
+        ui = this.CreateGraphics();
+        flag = true;
+      }
+      switch (this.ju)
+      {
+        case ScheduleView.DayView:
+          this.g(ui);
+          break;
+        case ScheduleView.MonthView:
+          this.InternalDrawMonthView(ui);
+          break;
+        default:
+          this.DrawWeekView(ui);
+          break;
+      }
+      if (flag)
+      {
+        ui.Dispose();
+        ui = null;
+      }
+    }
+  }
+}

@@ -1,0 +1,1237 @@
+/*
+ * Lays out the schedule control and keeps its appointments in step with a bound data list.
+ * SetDateUI is the layout pass. It trims the dates to the allowed range and rebuilds one
+ * ScheduleDay per date, or per date and owner. It then measures the time ruler, fits slot rows to
+ * the client height, fills each day with AppointmentView slots, resets the scroll bars and lays
+ * out the appointments. CreateAuxButtons and DestroyAuxButtons place or remove the two FindButton
+ * controls. The data methods read and write row values through accessor fields (GetValue,
+ * SetValue, IsReadOnly). They wrap writes in BeginEdit/EndEdit when the row is an IEditableObject,
+ * and they lower a flag (mt, mz or na) while writing. An active FilterConditionApplied can then
+ * move the appointment out of jm, or back into it.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.Security.Permissions;
+using System.Windows.Forms;
+using System.Windows.Forms.Design;
+using System.Xml.Serialization;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.Schedule.ColorPicker;
+using Janus.Windows.Schedule.Design;
+
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// Represents a schedule control.
+	/// </summary>
+	public partial class Schedule : ScrollableBase, System.ComponentModel.ISupportInitialize, 
+		IJanusXmlLayoutsSupport, ITextBoxOwner, IPersistComponentSettings
+	{
+		#region Public properties
+
+		/// <summary>
+		/// Indicates whether a user can drag appointments over non working time.
+		/// </summary>
+		[DefaultValue(true)]
+		[Category("Behavior")]
+		[Description("Indicates whether the user can drag the appoinments over non working times")]
+		public bool AllowDragInNonWorkingTime
+		{
+			set{ this.mu = value; }
+			get{ return this.mu; }
+		}
+
+		/// <summary>
+		/// Gets or sets a valie indicating whethe the user will be allowed to drag and move appointments.
+		/// </summary>
+		[DefaultValue(AllowAppointmentDrag.All)]
+		[Category("Behavior")]
+		[Description("Indicates which options the user has when dragging appointments.")]
+		[TypeConverter(typeof(FlagsEnumConverter))]
+		[Editor(typeof(FlagsEnumEditor),typeof(System.Drawing.Design.UITypeEditor))]
+		public AllowAppointmentDrag AllowAppointmentDrag
+		{
+			get{ return this.mv; }
+			set
+			{
+				// Only a real change walks the appointments. In work week view the collection ou
+				// gets the same flags, so both stay consistent.
+				if(mv != value)
+				{
+					mv = value;
+					// go through the appointments to update them
+					foreach (IAppointment appointment in ot)
+						appointment.SetAllowDrag(value);
+					if (ju==ScheduleView.WorkWeek)
+						foreach (IAppointment appointment in ou)
+							appointment.SetAllowDrag(value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets a value indicating whether appointments can be editted.
+		/// </summary>
+		[Description("Indicates whether edits are allowed")]
+		[DefaultValue(true)]
+		[Category("Behavior")]
+		public bool AllowEdit
+		{
+			get{ return this.mw; }
+			set
+			{
+				// As with AllowAppointmentDrag, the appointments in ot are updated, and those in
+				// ou too when in work week view.
+				if(mw != value)
+				{
+					mw = value;
+					// go through the appointments to update them
+					foreach (IAppointment appointment in ot)
+						appointment.SetAllowEdit(value);
+					
+					if (ju==ScheduleView.WorkWeek)
+						foreach (IAppointment appointment in ou)
+							appointment.SetAllowEdit(value);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Determines whether the user can resize day columns when in day or work week view.
+		/// </summary>
+		[DefaultValue(true)]
+		[Category("Behavior")]
+		[Description("Determines whether the user can resize day columns when in day or work week view.")]
+		public bool AllowDayResize
+		{
+			set{ my = value; }
+			get{ return my; }
+		}
+		#endregion
+
+		/// <summary>
+		/// Sets up the date related UI
+		/// </summary>
+		/// <param name="graphics">Graphics to use.  If null one is created</param>
+		private void SetDateUI(Graphics graphics)
+		{
+			//keep track if created
+			bool wasCreated = false;
+			// A Graphics created here is disposed before every return, including the early exits
+			// after synchronization. A Graphics passed in by the caller is left open.
+			if(graphics == null)
+			{
+				graphics = CreateGraphics();
+				wasCreated = true;
+			}
+			
+			hu = null;
+			int minuteva = (int)qg;
+			int hourva = minuteva * 24;	// number of intervals in a day
+			// Worked example: with minuteva 4, DayStartHour 8 and DayEndHour 18, hourva is 96 and
+			// intervalConst is 40 slots.
+			int intervalConst = minuteva * (this.DayEndHour - this.DayStartHour);
+
+			SetAppointmentWidthValues();
+			this.InitMaskBounds();
+
+			bool areDatesAdded = false;
+			hg = 5;
+			if (this.VisualStyle == VisualStyle.Office2007)
+				hg = 0;
+
+			// An empty date list is seeded with jp's date through Dates.
+			if (this.jq.Count == 0)
+			{
+				this.Dates.Add(this.jp.Date);
+				areDatesAdded = true;
+			}
+			
+			// Dates before pa's date or after oz are dropped. The i-- after RemoveAt keeps the
+			// loop from skipping the element that slides into the freed index.
+			for(int i=0;i<this.jq.Count;i++)
+			{
+				DateTime day = (DateTime)this.jq[i];
+				if (day.Date < this.pa.Date || day.Date > this.oz)
+				{
+					this.jq.RemoveAt(i);
+					areDatesAdded = true;
+					i--;
+				}
+			}
+
+			// The list is seeded again if pruning emptied it, so jq[0] below has an element.
+			if (this.jq.Count == 0)
+			{
+				this.Dates.Add(this.jp.Date);
+				areDatesAdded = true;
+			}
+
+			// jp must be one of the shown dates; otherwise it moves to the first one.
+			if (!jq.Contains(jp))
+			{
+				this.jp = (DateTime)jq[0];
+			}
+
+			// With jt set and a single date, SetDate takes over and areDatesAdded is cleared, so
+			// this method does not raise DatesChanged.
+			if(jt && jq.Count==1)
+			{
+				this.SetDate((DateTime)jq[0]);
+				areDatesAdded = false;
+			}
+
+			if (areDatesAdded)
+			{
+				// ri is true only while OnDatesChanged runs. mr makes the loops below request hour
+				// ranges again for every day.
+				ri = true;
+				mr = true;
+				OnDatesChanged(System.EventArgs.Empty);
+				ri = false;
+				SetHourRanges();
+			}
+
+			ArrayList oldList = null;
+
+			// When mr is false the old ScheduleDay objects are kept so their hour ranges can be
+			// copied onto the rebuilt days instead of being queried again.
+			if (!mr)
+			{
+				oldList = new ArrayList();
+				foreach (ScheduleDay d in mn)
+					oldList.Add(d);
+			}
+
+			//set up our visual DayViews
+			mn = new Janus.Windows.Schedule.ScheduleDayCollection();
+			// In owner view a ScheduleDay is made for each date and owner pair, grouped by date: 2
+			// dates and 3 owners give 6 columns in mn.
+			if (this.IsOwnerView())
+			{
+				foreach (DateTime day in this.jq)
+				{
+					foreach (ScheduleAppointmentOwner ownerAdded in jk)
+					{
+						ScheduleDay appView = new ScheduleDay(day,ownerAdded);
+						if (mr)
+						{
+							// Fresh ranges for the span from day to day+1 are passed through
+							// OnQueryHourRange. Handlers may replace e.HourRanges before they are
+							// applied.
+							DateRange dayRange = new DateRange(day, day.AddDays(1));
+							ScheduleHourRangeCollection hourRanges = GetHourRangesAtDateFromDB(dayRange, ownerAdded);
+							QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(hourRanges, day, ownerAdded);
+							OnQueryHourRange(e);
+							appView.SetHourRanges(e.HourRanges);
+						}
+						else
+						{
+							ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, ownerAdded);
+							appView.SetHourRanges(hourRangeCollection);
+						}
+						mn.Add(appView);
+					}
+				}
+			}
+			else
+			{
+				foreach (DateTime day in this.jq)
+				{
+					ScheduleDay appView = new ScheduleDay(day);
+					if (mr)
+					{
+						DateRange dayRange = new DateRange(day, day.AddDays(1));
+						ScheduleHourRangeCollection hourRanges = GetHourRangesAtDateFromDB(dayRange, null);
+						QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(hourRanges, day, null);
+						OnQueryHourRange(e);
+						appView.SetHourRanges(e.HourRanges);
+					}
+					else
+					{
+						ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, null);
+						appView.SetHourRanges(hourRangeCollection);
+					}
+					mn.Add(appView);
+				}
+			}
+
+			oldList = null;
+			// Clearing mr makes the next layout reuse the existing hour ranges.
+			mr = false;
+
+			//set the primary offset
+			if(mm != null)
+			{
+				// mm's slot index carries the vertical position across rebuilds. If it falls
+				// before DayStartHour it is moved there: jj 30 and hour 8 give mq 16.
+				mq = mm.GetViewMinute();
+				TimeSpan maskTimeSpan = new System.TimeSpan(0, jj * mq, 0);
+				if(maskTimeSpan.Hours < this.DayStartHour)
+					mq = this.DayStartHour * 60 / jj;
+			}
+			else if(mq<0) 
+				mq = (int)lz.TotalMinutes / jj;
+
+			// used for rowHourCalculation
+			int rowcount = mn.Count;
+
+			// Everything from here to ml works out the width of the time ruler.
+			SizeF addsize;
+			ScheduleFormat format = new ScheduleFormat(!UseCompatibleTextRendering);
+			int maxWidthLeft = 0;
+			int maxWidth = 0;
+			string s = CultureInfo.CurrentCulture.DateTimeFormat.AMDesignator;
+			// A culture with an empty AM designator is measured as AM, so the left part of the
+			// ruler never has zero width.
+			if (s==string.Empty)
+				s="AM";
+			float textWidth;
+
+			addsize = format.MeasureString(graphics, s, this.DayFont, 0);
+			maxWidthLeft = (int)addsize.Width;
+
+			if (this.UseCompatibleTextRendering)
+				maxWidthLeft += 2;
+
+			if (this.qg == Interval.SixtyMinutes)
+			{
+				addsize = format.MeasureString(graphics, "22 AM", this.ku, 0);
+				textWidth = addsize.Width;
+				// The ruler width is the sample hour text plus the designator width.
+				maxWidth = (int)textWidth + maxWidthLeft;
+			}
+			else
+			{
+				textWidth = format.MeasureString(graphics, "22 AM", this.ku, 0).Width;
+				maxWidth = (int)textWidth + maxWidthLeft;
+			}
+
+			format.ResetFormat();
+
+			// Buttons Start Where The TimeRuler Ends
+			this.ml = maxWidth + 5 + hg + ClientRectangle.Left;
+
+			this.hm.Clear();
+
+			// Column Width Of Day Views
+			int columnWidth = 0;
+			// When rg is between 1 and rowcount-1, only rg columns share the width and the rest
+			// scroll sideways. Width 800, ml 60, hg 5 and rg 3 give (800-60-10)/3 = 243 pixels.
+			if (rg < rowcount && rg > 0)
+				columnWidth = (this.GetAvailableWidth() - ml - (rg - 1) * hg)/rg;
+			else
+				columnWidth =(this.GetAvailableWidth() - ml - (rowcount - 1) * hg)/rowcount;
+
+			// The header is created on the first layout and only re-sized later. Its shown width
+			// is moved left by ms column widths to follow horizontal scrolling.
+			if (mj==null)
+			{
+				this.mj = new DateHeaderContainer(this, jq, lj, ml-hg-ClientRectangle.Left
+					-ms*(columnWidth+hg), this.kw, this.kx);
+				this.mj.SetShownWidth(ml - hg - ClientRectangle.Left
+					-ms*(columnWidth+hg));
+				this.mj.showOwners = this.IsOwnerView();
+				this.mj.Font = this.DayFont;
+				this.mj.dayViewWidth = columnWidth+hg;
+				this.mj.BringToFront();
+				this.mj.Bounds= new Rectangle(ClientRectangle.Left,
+					ClientRectangle.Top,GetHeaderControlWidth(),this.jz);
+			
+				Controls.Add(this.mj);
+				this.mj.NumViews=rowcount;
+
+				// Synchronization Is Taking Place
+				if (this.AttemptSynchronization(graphics))
+				{
+					this.SetScrollBounds(this.mj,false);
+					if (wasCreated)
+						graphics.Dispose();
+					return;
+				}
+
+				// With ld the header height comes from the title. Otherwise it is lk, plus one
+				// more lk in owner view when qx is set.
+				if (ld)
+					this.jz = GetTitleHeight()+2;
+				else
+				{
+					this.jz = this.lk;
+
+					if (this.IsOwnerView() && qx)
+						jz += this.lk;
+				}
+
+				this.SetScrollBounds(this.mj,false);
+			}
+			else
+			{
+				// The header stays hidden while its bounds, width and dates change, and is shown
+				// again once the layout is done.
+				this.mj.Visible = false;
+				this.mj.SetShownWidth(ml
+					-hg-ClientRectangle.Left-ms*(columnWidth+hg));
+				this.mj.showOwners = this.IsOwnerView();
+				this.mj.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
+					GetHeaderControlWidth(), this.jz);
+				this.mj.dayViewWidth = columnWidth+hg;
+				this.mj.NumViews=rowcount;
+
+				// Synchronization Is Taking Place
+				if (this.AttemptSynchronization(graphics))
+				{
+					if (wasCreated)
+						graphics.Dispose();
+					return;
+				}
+
+				this.jz = GetTitleHeight()+2;
+				this.mj.rowHeight = lj;
+				this.mj.SetDates(this.jq);
+				this.mj.layoutChanged = true;
+			}
+
+			// Must Have The Same Height In Order To Draw Line Properly
+			if (ld)
+			{
+				this.jz = GetTitleHeight()+2;
+				this.mj.rowHeight = lj;
+			}
+			else
+			{
+				this.jz = this.lk;
+
+				if (this.IsOwnerView() && qx)
+					jz += this.lk;
+				this.mj.rowHeight = lk;
+			}
+			this.mj.SetShownWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
+
+			// Set Up Bounds For Hours To Not Require A Resize	
+			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.jz) / lj );
+			int intNewResizeControlValue = (this.ClientRectangle.Height - this.jz) / lj;
+			newResizeControlValue = (newResizeControlValue - intNewResizeControlValue) * lj;	// how many extra pixels exist
+			this.ka = (int)System.Math.Round(newResizeControlValue);
+		
+			// if there's uncovered space, and not resizing then spread entries over uncovered space
+			if (this.ka > 0)
+			{
+				// With ld the leftover goes to the header. Otherwise it is divided over the slots,
+				// which is 19/21 = 0 extra pixels in the example above.
+				if (ld)
+					this.jz += this.ka;
+				else
+				{
+					int actualResizeControlValue = 
+						(this.ClientRectangle.Height - this.jz) / lj;
+					if (actualResizeControlValue>0)
+						this.lj += this.ka/actualResizeControlValue;
+				}
+			}
+		
+			// Make Sure Time Ruler Doesn't Exceed Bounds
+			int minuteDifference = (this.ClientRectangle.Height - this.jz) / lj;
+			// If more slots fit than the working day holds, lj grows so that exactly intervalConst
+			// slots fill the area: 460 pixels and 40 slots give lj 11. With ld the header takes
+			// the remainder.
+			if (minuteDifference > intervalConst)
+			{
+				lj = (this.ClientRectangle.Height - this.jz) / intervalConst;
+				if (ld)
+					this.jz += this.ClientRectangle.Height - this.jz - intervalConst * lj;
+				minuteDifference = intervalConst;
+			}
+
+			// The first slot is pulled back so the view ends no later than the day's last slot or
+			// DayEndHour. It is then raised to DayStartHour if that went too far, and floored at
+			// zero. Example: hourva 48, 20 visible slots and mq 40 give mq 28.
+			int bottomDifference = mq + minuteDifference;
+	
+			// not too few minutes on screen
+			if (bottomDifference>hourva)
+				mq -= bottomDifference - hourva;
+
+			// cant move beyond our given ending point
+			if(mq + minuteDifference > this.DayEndHour * minuteva)
+			{
+				mq -= mq + minuteDifference - this.DayEndHour * minuteva;
+				if(mq < this.DayStartHour * minuteva)
+					mq = this.DayStartHour * minuteva;
+			}
+
+			if(mq<0)
+				mq=0;
+			
+			// mk is the time of day of the first shown slot, and mm is moved to the same index if
+			// it differs.
+			this.mk = new System.TimeSpan(0,mq * jj, 0);
+			if (mm != null && mm.GetViewMinute() != mq)
+				mm.SetViewMinute(mq);
+	
+			// With ld, when the rest of the day fits with room to spare, the header takes the
+			// spare pixels so the last slot ends at the bottom.
+			if(ld)
+			{
+				if( this.ClientRectangle.Height - (hourva-mq) * lj - this.jz>0)
+					this.jz = this.ClientRectangle.Height - (hourva - mq) * lj;
+			}
+
+			// A fixed header makes the scroll minimum equal its height.
+			if (!this.HasFixedHeader())
+				this.SetScrollMinimumAmt(0);
+			else
+				this.SetScrollMinimumAmt(this.jz);
+
+			qd = false;
+
+			// Page scroll drawing is turned off only when every working slot fits on screen.
+			if ((this.ClientRectangle.Height - this.jz)/lj >= intervalConst)
+				this.SetDrawPageScroll(false);
+			else
+				this.SetDrawPageScroll(true);
+		
+			//NOTE: The following block determines how many day views to draw and column width.
+			// If there are too many the day view columns must scroll.
+			
+			if (rg < rowcount && rg > 0)
+				columnWidth = (this.GetAvailableWidth() - ml - (rg - 1) * hg)/rg;
+			else
+				columnWidth = (this.GetAvailableWidth() - ml - (rowcount - 1) * hg)/rowcount;
+				
+			int buttonTop = this.jz + ClientRectangle.Top;
+			// ks spans the day column area below the header, from one gap left of ml to the
+			// available width.
+			this.ks = new System.Drawing.Rectangle(ml-hg, this.jz,
+				this.GetAvailableWidth()-(ml-hg),
+				(int)(this.ClientRectangle.Height) - this.jz);
+		
+			// make sure that the buttons left aligned with TimeRuler
+			int left = ml-ms*(hg+columnWidth);
+			int extraPix = 0;
+
+			foreach (ScheduleDay appView in mn)
+			{
+				appView.applyView.Clear();
+				// If the space left after this column is positive but fewer pixels than there are
+				// columns, the remainder widens the column to the edge. For example, 3 spare
+				// pixels with 5 columns add 3.
+				if (GetAvailableWidth()-left-columnWidth< rowcount 
+					&& GetAvailableWidth()-left-columnWidth>0)
+				{
+					if (rowcount > columnWidth && appView.GetIndex() < mn.Count - 1)
+						extraPix = 0;
+					else
+						extraPix = GetAvailableWidth() - left - columnWidth;
+				}
+				else 
+					extraPix = 0;
+
+				appView.ApplyBounds = new System.Drawing.Rectangle(left, this.jz + ClientRectangle.Top
+					, columnWidth + extraPix, this.ClientRectangle.Height - this.jz);
+				buttonTop = this.jz + ClientRectangle.Top;
+				// Slots before mq are built upward from the header line, above the visible area.
+				// They run backward from one slot before mk, each keeping its own index and start
+				// time.
+				System.DateTime hourLabel = appView.applyBounds.Add(mk.Subtract(new System.TimeSpan(0,jj,0)));
+				
+				for (int i=mq-1;i>=0;i--)
+				{
+					buttonTop -= lj;
+					System.Drawing.Rectangle r = new System.Drawing.Rectangle(left, buttonTop,
+						columnWidth+extraPix, lj);
+					AppointmentView slot = new AppointmentView(i,r);
+					slot.SetIntervalStartTime(hourLabel);
+					slot.SetDayOfTheWeek(appView.applyBounds.DayOfWeek);
+					// Working time is judged per slot from the day, the slot start and the slot
+					// length.
+					slot.SetIsWorkingTime(  this.IsWorkingTime(appView.applyBounds, hourLabel,
+						new System.TimeSpan(0,jj,0)));
+					slot.SetViewMinute(i);
+					appView.applyView.AddSubView(slot);
+					slot.SetDay(appView);
+					hourLabel = hourLabel.Subtract(new System.TimeSpan(0,jj,0));
+				}
+
+				// MinuteRectsApplied is called after the earlier slots are added and before the
+				// visible ones; keep that order.
+				appView.applyView.MinuteRectsApplied();
+				buttonTop = this.jz + ClientRectangle.Top;
+				hourLabel = appView.applyBounds.Add(mk);
+
+				// Slots from mq to the end of the day are built downward from jz, one row of
+				// height lj each, with the start time moving forward jj minutes per slot.
+				for(int i=mq;i<hourva;i++)
+				{
+					System.Drawing.Rectangle r = new System.Drawing.Rectangle(
+						left, buttonTop, columnWidth + extraPix, lj);
+				
+					AppointmentView slot = new AppointmentView(i,r);
+					slot.SetIntervalStartTime(hourLabel);
+					buttonTop+=lj;
+					slot.SetDayOfTheWeek(appView.applyBounds.DayOfWeek);
+					slot.SetIsWorkingTime(this.IsWorkingTime(appView.applyBounds,hourLabel,
+						new System.TimeSpan(0,jj,0)));
+					appView.applyView.AddSubView(slot);
+					slot.SetDay(appView);
+					hourLabel = hourLabel.AddMinutes(jj);
+				}
+
+				// The next column begins after this width, the gap, and any extra pixels given to
+				// this column.
+				left += (columnWidth + hg + extraPix);
+			}
+			
+			//NOTE: This must be called in the second run for appointmentViews to map correctly to their corresponding
+			// AppointmentView object in  the day views.
+			if (this.mm == null)
+				this.mm = mn.GetMinuteView(0).applyView.GetRelative(mq);
+			else
+				this.mm = mn.GetMinuteView(0).applyView.GetRelative(this.mm.GetViewMinute());
+		
+			//need to reset our up and down scroll
+			int offset = mq - GetPageScrollMinimumAmt();
+
+			this.VerticalDisplayScrollBar.Value = offset;
+			this.SetVerticalScrollParams(0, intervalConst - 1, minuteDifference, offset);
+			this.mj.Size= new Size(GetHeaderControlWidth(), this.jz);
+			this.mj.Visible=true;
+		
+			// Appointments are placed only after the slots and scroll values exist.
+			this.LayoutScheduleAppointments();
+
+			// Making Sure Not To Query A Time After A Max
+			mq = this.mm.GetViewMinute();
+
+			// If the day's last slot ends above the bottom, the bar moves on by the whole slots of
+			// empty space. Example: 45 spare pixels with lj 20 add 2.
+			if (mq + VerticalDisplayScrollBar.Maximum >= hourva)
+			{
+				int scrollMaxAmount = this.GetAvailableHeight() - mn.GetMinuteView(0).applyView.GetRelative(hourva-1).rect.Bottom;
+				int amount = scrollMaxAmount/this.lj;
+				if (amount>0)
+				{
+					DisplayScrollBar displayScrollBar = this.VerticalDisplayScrollBar;
+					displayScrollBar.Value = displayScrollBar.Value + amount;
+				}
+			}
+		
+			if (wasCreated) // Dispose Of The Graphics Object
+				graphics.Dispose();
+
+			try 
+			{
+				// Columns of 1 pixel or less scroll one column per page. Otherwise a page is as
+				// many columns as fit, and the scroll arrows are drawn only when not all columns
+				// fit. Requiring columnWidth above 1 keeps columnWidth-1 from being zero, and any
+				// exception just shows the arrows.
+				if (columnWidth <=1)
+				{
+					this.SetScrollParams(0, rowcount-1,1, ms);
+					if (rowcount>1)
+						this.SetScrollDrawingParams(true);
+					else 
+						this.SetScrollDrawingParams(false);
+				}
+				else
+				{
+					this.SetScrollParams(0, rowcount-1,(GetAvailableWidth() - ml)/ (columnWidth) , ms);
+					if ((GetAvailableWidth() - ml) / (columnWidth-1) >= rowcount)
+						this.SetScrollDrawingParams(false);
+					else 
+						this.SetScrollDrawingParams(true);
+				}
+			}
+			catch
+			{
+				this.SetScrollDrawingParams(true);
+			}
+		}
+
+		/// <summary>
+		/// Removes the previous/next appointment buttons.
+		/// </summary>
+		private void DestroyAuxButtons()
+		{
+			// Nulling the fields lets the next CreateAuxButtons build fresh buttons.
+			if (hz != null)
+			{
+				hz.Dispose();
+				hz = null;
+			}
+			if (ia != null)
+			{
+				ia.Dispose();
+				ia = null;
+			}
+		}
+
+		/// <summary>
+		/// Handles FindButtons when previous/next text is drawn bewteen the time ruler and 1st day view.
+		/// </summary>
+		/// <param name="graphics"></param>
+		private void CreateAuxButtons(Graphics graphics)
+		{
+			// Button width is the font height plus 6, never under 24 pixels.
+			int h=DayFont.Height + 6;
+            if (h<24)
+                h=24;
+			
+			// The buttons are created once and reused on later layouts.
+			if (this.hz==null)
+				this.hz = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
+			if (this.ia==null)
+				this.ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
+
+			ScheduleFormat format = new ScheduleFormat(false);
+			format.CenterAlign(true);
+
+			
+			// The measured text width becomes the button's height (space), so the longer label
+			// decides the length of both buttons.
+			int textHeightPrev = (int)format.MeasureString(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
+			int textHeightNext = (int)format.MeasureString(graphics, NextAppointmentText, DayFont, 0).Width+1;
+			int maxTextHeight =textHeightPrev;
+
+			if (textHeightNext>textHeightPrev)
+				maxTextHeight = textHeightNext;
+			
+			int space=maxTextHeight+64;
+
+			// The buttons are centred on the control's height. If that puts them above the header,
+			// 32-pixel buttons are centred below the header instead: Height 300, jz 200 and text
+			// 180 give a start of 234. If even that does not fit, both buttons are removed.
+			int startPoint = (this.Height - space)/2;
+			bool veryShort = false;
+
+			if (startPoint <this.jz)
+			{
+				veryShort = true;
+				space = 32;
+				int hSpace = this.Height-this.jz;
+				startPoint = this.jz+(hSpace-space)/2;
+
+				if (startPoint < this.jz)	// Too little space to draw buttons
+				{
+					this.DestroyAuxButtons();
+					return;
+				}
+			}
+
+			// The previous button sits at the left edge of the columns and the next button is
+			// flush with the right edge. If the two overlap, both are removed.
+			Rectangle leftR = new Rectangle(ml-hg , startPoint , h,space);
+			Rectangle rightR = new Rectangle(ClientRectangle.Right-h,startPoint,h,space);
+
+			// Window Too Small To Draw Time Ruler
+			if (rightR.X<leftR.Right)
+			{
+				this.DestroyAuxButtons();
+				return;
+			}
+
+			this.hz.Bounds= leftR;
+			this.ia.Bounds= rightR;
+
+			this.hz.compressedWidth = veryShort;
+
+			this.ia.compressedWidth = veryShort;
+
+			// Each button is enabled only when an earlier or later appointment exists.
+			this.hz.Enabled = PreviousAppointmentsExist(false);
+			this.ia.Enabled = NextAppointmentsExist(false);
+
+			this.hz.SetState(graphics, false);
+			this.ia.SetState(graphics, false);
+
+			Controls.Add(this.hz);
+			Controls.Add(this.ia);
+			this.hz.BringToFront();
+			this.ia.BringToFront();
+		}
+
+		/// <summary>
+		/// Synchronizes internal collection to the data source.
+		/// </summary>
+		/// <param name="positionChange">The position where the object was added.</param>
+		private void UpdateDataBinding(int positionChange)
+		{
+			ScheduleAppointment appointment = null;
+			// Nothing is built unless nw is set. Null or DBNull values leave the start and end at
+			// DateTime.MinValue and the texts empty.
+			if (nw!=null)
+			{
+				object startTime;
+				object endTime = null;
+				DateTime startTimeTime = DateTime.MinValue;
+				DateTime endTimeTime = DateTime.MinValue;
+				string description= string.Empty;
+				string text = string.Empty;
+				object owner;
+				
+				object row = nn.List[positionChange];
+
+				startTime = nw.GetValue(row);
+				if (startTime!=null && startTime!=System.DBNull.Value)
+					startTimeTime = (DateTime)startTime;
+
+				if (this.nx!=null)
+				{
+					endTime = nx.GetValue(row);
+					if (endTime!=null && endTime!=System.DBNull.Value)
+						endTimeTime = (DateTime)endTime;
+				}
+
+				if (ny!=null)
+				{
+					object buffer =ny.GetValue(row);
+
+					if (buffer!=null && buffer!=DBNull.Value)
+						text = buffer.ToString();
+				}
+
+				if (nz!=null)
+				{
+					object buffer = nz.GetValue(row);
+
+					if (buffer!=null && buffer!=DBNull.Value)
+						description = buffer.ToString();
+
+				}
+
+				if (nv!=null)
+					owner =nv.GetValue(row);
+				else 
+					owner = null;
+				// With no end time the appointment gets zero length at its start time.
+				if (endTimeTime!=DateTime.MinValue)
+                    appointment = getAppointment(startTimeTime, endTimeTime, text);
+				else 
+                    appointment = getAppointment(startTimeTime, startTimeTime, text);
+
+				// A DBNull owner is not copied; a null or real value is.
+				if (owner != DBNull.Value)
+					appointment.Owner = owner;
+				appointment.Description=description;
+				// updateDataSource is false only while the recurrence string is applied. A string
+				// the setter rejects leaves RecurrencePattern null.
+				appointment.updateDataSource = false;
+				if (this.oa!=null)
+				{
+					object ob =  this.oa.GetValue(row);
+					if (ob != null && ob.GetType() == typeof(string))
+					{
+						string recurrenceInfoStr = (string)ob;
+						if(recurrenceInfoStr.Length != 0)
+						{
+							try
+							{
+								appointment.RecurrencePatternInfo = recurrenceInfoStr;
+							}
+							catch
+							{
+								appointment.RecurrencePattern = null;
+							}
+						}
+					}
+				}
+                appointment.updateDataSource = true;
+
+				// Only non-empty string values are applied as settings, and errors from the
+				// SettingsInfo setter are swallowed.
+				if (this.ob != null)
+				{
+					object ob = this.ob.GetValue(row);
+					if (ob != null && ob.GetType() == typeof(string))
+					{
+						string settingsInfoStr = (string)ob;
+						if(settingsInfoStr.Length != 0)
+						{
+							try
+							{
+								appointment.SettingsInfo = (string)ob;
+							}
+							catch{}
+						}
+					}
+				}
+			}
+
+			// just in case no exceptions have been added we need to add an appointment to the collection
+			// explicitly
+			if (appointment!=null)
+			{
+				// dbItem and schedule are set only while the appointment is added, with qv marking
+				// the add as a data source notification. Example: with 5 items in jn, position 2
+				// inserts at 2 and position 4 appends.
+				appointment.dbItem = nn.List[positionChange];
+				appointment.schedule = this;
+				qv = AddAction.DataSourceNotification;
+				if (positionChange < jn.Count - 1)
+				{
+					jy = true;
+					jm.Insert(positionChange, appointment);
+				}
+				else
+				{
+					jy = true;
+					jm.Add(appointment);
+				}
+				appointment.dbItem=null;
+				appointment.schedule = null;
+			}
+		}
+
+        /// <summary>
+        /// Resets the reminders on all appointments.
+        /// </summary>
+        private void ResetDataReminders()
+        {
+            // Reminders are reset only when the bound list has rows.
+            if(nn!=null && nn.Count>0)
+                ResetReminders();
+        }
+
+		/// <summary>
+		/// Used to remove an appointment from the internal collection or the data source
+		/// </summary>
+		/// <param name="appointment">The appointment to remove.</param>
+		private void RemoveAppointmentFromDataSource(ScheduleAppointment appointment)
+		{
+			// Skipped when gz is set or nothing is bound. mt is false during the removal and true
+			// afterwards, even if the removal throws, because errors are swallowed.
+			if (!gz && nn!=null)
+			{
+				mt = false;
+
+				try
+				{
+					object row;
+					// The row is looked up only to wrap the removal in BeginEdit/EndEdit; the
+					// removal itself is done by dataRowIndex.
+					if (appointment.dbItem!=null)
+					{
+						row = appointment.dbItem as object;
+					}
+					else
+					{
+						row = nn.List[appointment.dataRowIndex];
+					}
+					
+					if (row is System.ComponentModel.IEditableObject)
+						((IEditableObject)row).BeginEdit();
+					nn.RemoveAt(appointment.dataRowIndex);
+					if (row is System.ComponentModel.IEditableObject)
+						((IEditableObject)row).EndEdit();
+				}
+				catch
+				{
+					mt = true;
+				}
+				appointment.dataRowIndex = -1;
+				mt = true;
+			}
+		}
+
+		/// <summary>
+		/// Adds an appointment to the data source.
+		/// </summary>
+		/// <param name="appointment">The appointment to add.</param>
+		internal void AddAppointmentToDataSource(ScheduleAppointment appointment)
+		{
+			// The write goes ahead when gz is clear, when the appointment is a recurrence
+			// exception, or when gx is missing or does not hold it. In every case it needs a data
+			// list and an appointment without a DataRow.
+			if (!gz || appointment.recurrenceState == RecurrenceState.Exception || gx == null || !gx.Contains(appointment))
+			{
+				if (GetDataList() != null && appointment.DataRow == null)
+				{
+					na = false;
+					object row = null;
+					bool isNewObject = false;
+					// Unless oc is set, GetNewObject handlers may supply the row. Such a row is
+					// added to the list by hand at the end.
+					if (!oc)
+					{
+						GetNewObjectEventArgs e = new GetNewObjectEventArgs();
+						OnGetNewObject(e);
+						row = e.NewObject;
+					}
+
+					if (row == null)
+					{
+						// If AddNew throws, the appointment is taken out of jm and jn before the
+						// exception is rethrown.
+						try
+						{
+							nn.AddNew();
+							row = nn.Current;
+						}
+						catch (Exception ex)
+						{
+							jm.RemoveInternal(appointment);
+							jn.RemoveInternal(appointment);
+							throw ex;
+						}
+					}
+					else
+						isNewObject = true;
+
+					if (nw != null)
+					{
+						appointment.dbItem = row;
+						// An exception appointment with no row index takes the last index of the
+						// list.
+						if (appointment.dataRowIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
+							appointment.dataRowIndex = nn.List.Count - 1;
+
+						// Read-only accessors are skipped and a null owner is not written.
+						nw.SetValue(row, appointment.StartTime);
+						if (nx != null)
+							nx.SetValue(row, appointment.EndTime);
+						if (ny != null && !ny.IsReadOnly)
+							ny.SetValue(row, appointment.Text);
+						if (nz != null && !nz.IsReadOnly)
+							nz.SetValue(row, appointment.Description);
+						if (nv != null && !nv.IsReadOnly)
+						{
+							object owner = appointment.Owner;
+							if (owner != null)
+								nv.SetValue(row, owner);
+						}
+						if (oa != null && !oa.IsReadOnly)
+							oa.SetValue(row, appointment.RecurrencePatternInfo);
+						if (ob != null && !ob.IsReadOnly)
+							ob.SetValue(row, appointment.SettingsInfo);
+
+						// Custom values go to non-system fields with IncludeInCopy and are then
+						// cleared from the appointment.
+						if (appointment.HasCustomValues())
+						{
+							foreach (ScheduleField field in Fields)
+							{
+								if (!IsSystemField(field) && field.IncludeInCopy)
+									SetRowValue(row, field.DataMember, appointment.GetValue(field));
+							}
+							appointment.ClearCustomValues();
+						}
+						appointment.SetBoundToDataSource(true);
+						appointment.schedule = this;
+					}
+
+					// A handler-supplied row is added with binding suspended, between
+					// BeginDataSourceUpdate and EndDataSourceUpdate. na, lowered at the start, is
+					// raised again only here.
+					if (isNewObject)
+					{
+						IList list = nn.List;
+						BeginDataSourceUpdate();
+						nn.SuspendBinding();
+						list.Add(row);
+						nn.ResumeBinding();
+						EndDataSourceUpdate();
+						na = true;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Writes the recurrence information of an appointment to the data source.
+		/// </summary>
+		/// <param name="appointment">The appointment to update.</param>
+		internal void UpdateRecurrenceInfo(ScheduleAppointment appointment)
+		{
+			if (nn != null)
+			{
+				// mz is false while writing. The row comes from dbItem, or else from the list at
+				// dataRowIndex.
+				mz = false;
+				object row;
+				if (appointment.dbItem != null)
+					row = appointment.dbItem;
+				else
+					row = nn.List[appointment.dataRowIndex];
+
+				// BeginEdit, EndEdit and EndCurrentEdit run only when the appointment is not in
+				// its own edit, so an edit in progress is not committed by this write.
+				if (!appointment.IsInEdit() && row is IEditableObject)
+					((IEditableObject)row).BeginEdit();
+				if (oa != null && !oa.IsReadOnly)
+					oa.SetValue(row, appointment.RecurrencePatternInfo);
+				if (!appointment.IsInEdit() && row is IEditableObject)
+					((IEditableObject)row).EndEdit();
+
+				// If the appointment fails the filter and is in jm, it is removed and keeps
+				// schedule set to this. Otherwise schedule is set to null.
+				if (FilterConditionApplied != null)
+				{
+					if (appointment.Schedule == null)
+						appointment.schedule = this;
+					if (!FilterConditionApplied.IsMatch(appointment) && jm.Contains(appointment))
+					{
+						appointment.removingByFilter = true;
+						jm.RemoveInternal(appointment);
+						appointment.schedule = this;
+						appointment.removingByFilter = false;
+					}
+					else
+						appointment.schedule = null;
+				}
+
+				if (!appointment.IsInEdit())
+					nn.EndCurrentEdit();
+			}
+			mz = true;
+		}
+
+		/// <summary>
+		/// Writes the settings information of an appointment to the data source.
+		/// </summary>
+		/// <param name="appointment">The appointment to update.</param>
+		internal void UpdateSettingsInfo(ScheduleAppointment appointment)
+		{
+			// With neither dbItem nor a row index there is no row, so mz is restored and nothing
+			// is written.
+			if (nn != null)
+			{
+				mz = false;
+				object row;
+				if (appointment.dbItem != null)
+					row = appointment.dbItem;
+				else if (appointment.dataRowIndex >= 0)
+					row = nn.List[appointment.dataRowIndex];
+				else
+				{
+					mz = true;
+					return;
+				}
+
+				if (!appointment.IsInEdit() && row is IEditableObject)
+					((IEditableObject)row).BeginEdit();
+				if (ob != null && !ob.IsReadOnly)
+					ob.SetValue(row, appointment.SettingsInfo);
+				if (!appointment.IsInEdit() && row is IEditableObject)
+					((IEditableObject)row).EndEdit();
+
+				// A failed filter match removes the appointment from jm; a match does not add it
+				// back.
+				if (FilterConditionApplied != null && !FilterConditionApplied.IsMatch(appointment) && jm.Contains(appointment))
+				{
+					appointment.removingByFilter = true;
+					jm.RemoveInternal(appointment);
+					appointment.schedule = this;
+					appointment.removingByFilter = false;
+				}
+
+				if (!appointment.IsInEdit())
+					nn.EndCurrentEdit();
+			}
+			mz = true;
+			// Settings of a recurrence exception also make the master's recurrence info be written
+			// again.
+			if (appointment.RecurrenceState == RecurrenceState.Exception && appointment.MasterAppointment != null)
+				UpdateRecurrenceInfo(appointment.MasterAppointment);
+		}
+
+		/// <summary>
+		/// Writes the times, text, description and owner of an appointment to the data source.
+		/// </summary>
+		/// <param name="appointment">The appointment to update.</param>
+		private void UpdateAppointmentInDataSource(ScheduleAppointment appointment)
+		{
+			if (!gz)
+			{
+				if (nn != null)
+				{
+					// An occurrence is not written here; CreateException turns it into an
+					// exception instead.
+					if (appointment.RecurrenceState == RecurrenceState.Occurrence)
+					{
+						appointment.CreateException();
+						return;
+					}
+
+					mz = false;
+					object row;
+					if (appointment.dbItem != null)
+						row = appointment.dbItem;
+					else
+						row = nn.List[appointment.dataRowIndex];
+
+					if (!appointment.IsInEdit() && row is IEditableObject)
+						((IEditableObject)row).BeginEdit();
+
+					// nb is true only while the start and end times are written.
+					nb = true;
+					if (nw != null)
+						nw.SetValue(row, appointment.StartTime);
+					if (nx != null)
+						nx.SetValue(row, appointment.EndTime);
+					nb = false;
+
+					if (ny != null && !ny.IsReadOnly)
+						ny.SetValue(row, appointment.Text);
+					if (nz != null && !nz.IsReadOnly)
+						nz.SetValue(row, appointment.Description);
+					if (nv != null && !nv.IsReadOnly)
+					{
+						object owner = appointment.Owner;
+						if (owner != null)
+							nv.SetValue(row, owner);
+					}
+
+					if (!appointment.IsInEdit() && row is IEditableObject)
+						((IEditableObject)row).EndEdit();
+
+					// After the write the filter decides membership: a non-matching appointment
+					// leaves jm and a matching one absent from jm is added back.
+					if (FilterConditionApplied != null)
+					{
+						bool matches = FilterConditionApplied.IsMatch(appointment);
+						if (!matches)
+						{
+							if (jm.Contains(appointment))
+							{
+								appointment.removingByFilter = true;
+								jm.RemoveInternal(appointment);
+								appointment.schedule = this;
+								appointment.removingByFilter = false;
+							}
+						}
+						else if (!jm.Contains(appointment))
+							jm.AddInternal(appointment);
+					}
+
+					if (!appointment.IsInEdit())
+						nn.EndCurrentEdit();
+				}
+				mz = true;
+			}
+		}
+
+		/// <summary>
+		/// Gets the appointment bound to the given row of the data source.
+		/// </summary>
+		/// <param name="rowIndex">The index of the row.</param>
+		private ScheduleAppointment GetAppointmentByRowIndex(int rowIndex)
+		{
+			// Linear search of jn that returns the first appointment with this row index, or null
+			// if none has it.
+			foreach (ScheduleAppointment appointment in jn)
+			{
+				if (appointment.dataRowIndex == rowIndex)
+					return appointment;
+			}
+			return null;
+		}
+	}
+}

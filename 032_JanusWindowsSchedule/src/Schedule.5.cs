@@ -1,0 +1,741 @@
+/*
+ * Keeps the control's appointments in step with a bound list and writes its appearance and
+ * behaviour settings into a layout. Setting DataSource or DataMember, or calling SetDataBinding,
+ * goes through SetDataConnection, which gets a CurrencyManager from a BindingContext and hands it
+ * to WireCurrencyManager. When the control is hosted, SetDataConnection binds to a table built by
+ * CreateDataSourceAsTable instead. List and item change events arrive through the two
+ * CurrencyManager handlers, are marshalled to the UI thread with Invoke, and are routed to add,
+ * refresh, remove, move or full reload of appointments. A refreshed appointment is re-checked
+ * against the active filter, which decides whether it stays in jm.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Configuration;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Imaging;
+using System.Runtime.Serialization;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.Schedule.Design;
+
+namespace Janus.Windows.Schedule
+    {
+	/// <summary>
+	/// Represents a <see cref="ScrollableBase"/> calendar control that can be used to display time.
+	/// </summary>
+	public partial class Schedule : ScrollableBase, ISupportInitialize, ITextBoxOwner, IJanusXmlLayoutsSupport, IPersistComponentSettings
+    {
+        #region Private Methods
+
+        /// <summary>
+        /// Rebuilds the appointment at itemIndex from row itemIndex of nn.List. Each value starts
+        /// as the appointment's current one and is replaced only when its getter is set and returns
+        /// something other than null or DBNull, so an unbound or empty column keeps the old value.
+        /// For example, with nx null the end time stays as it was while the start time still
+        /// follows nw.
+        /// </summary>
+        private void RefreshItem(int itemIndex)
+        {
+            ScheduleAppointment a = this.GetAppointment(itemIndex);
+            // Nothing is refreshed when no appointment sits at this index or when nw is null, so
+            // nw must be set before any other column is read.
+            if (a != null && this.nw != null)
+            {
+                object id, end, label, place;
+
+                object category = a.category;
+                DateTime startTime = a.startTime, endTime = a.endTime;
+                string labelString = a.label, location = a.location;
+
+                id = this.nw.GetValue(this.nn.List[itemIndex]);
+                // The cast requires a DateTime in this column; any other type throws
+                // InvalidCastException, and the same holds for the end time and the two string
+                // columns below.
+                if (id != null && id != DBNull.Value)
+                    startTime = (DateTime)id;
+
+                if (this.nx != null)
+                {
+                    end = this.nx.GetValue(this.nn.List[itemIndex]);
+                    if (end != null && end != DBNull.Value)
+                        endTime = (DateTime)end;
+                }
+
+                if (this.ny != null)
+                {
+                    label = this.ny.GetValue(this.nn.List[itemIndex]);
+                    if (label != null && label != DBNull.Value)
+                        labelString = (string)label;
+                }
+
+                if (this.nz != null)
+                {
+                    place = this.nz.GetValue(this.nn.List[itemIndex]);
+                    if (place != null && place != DBNull.Value)
+                        location = (string)place;
+                }
+
+                // Category is taken from the row even when the row holds null, and DBNull becomes
+                // null, so clearing the column clears the category instead of keeping the old one.
+                if (this.nv != null)
+                {
+                    category = this.nv.GetValue(this.nn.List[itemIndex]);
+                    if (category == DBNull.Value)
+                        category = null;
+                }
+
+                // isPatternSetVisible stays false while the recurrence and settings strings are
+                // applied, and is set back to true once both are done.
+                a.isPatternSetVisible = false;
+                if (this.oa != null)
+                {
+                    object obj = this.oa.GetValue(this.nn.List[itemIndex]);
+                    // Only a value whose runtime type is exactly string is used; an empty string
+                    // or a value of another type leaves the current recurrence as it is.
+                    if (obj != null && obj.GetType() == typeof(string))
+                    {
+                        string s = (string)obj;
+                        if (s.Length > 0)
+                            try
+                            {
+                                a.RecurrencePatternInfo = s;
+                            }
+                            catch
+                            {
+                                // A string that RecurrencePatternInfo rejects clears the
+                                // recurrence pattern, and the exception goes no further.
+                                a.RecurrencePattern = null;
+                            }
+                    }
+                }
+                if (this.ob != null)
+                {
+                    object obj = this.ob.GetValue(this.nn.List[itemIndex]);
+                    if (obj != null && obj.GetType() == typeof(string))
+                    {
+                        string s = (string)obj;
+                        if (s.Length > 0)
+                            try
+                            {
+                                // A settings string that throws is ignored, and the appointment
+                                // keeps the settings it had.
+                                a.SettingsInfo = (string)obj;
+                            }
+                            catch
+                            {
+                            }
+                    }
+                }
+                a.isPatternSetVisible = true;
+
+                // All scalar values go in through one SetValue call, after recurrence and
+                // settings. Each is either the row's value or the old one.
+                a.SetValue(startTime, endTime, labelString, category, location);
+
+                // With a filter active, an appointment that fails it is taken out of jm and owned
+                // directly by this control, and one that passes is added back to jm with owner
+                // cleared. With no filter, membership in jm is left unchanged.
+                if (this.FilterConditionApplied != null)
+                {
+                    // An appointment with no Schedule gets this control as owner before IsValid
+                    // runs.
+                    if (a.Schedule == null)
+                        a.owner = this;
+
+                    if (!this.FilterConditionApplied.IsValid(a))
+                    {
+                        if (this.jm.Contains(a))
+                        {
+                            // isMovingToList is true only while InternalRemove runs.
+                            a.isMovingToList = true;
+                            this.jm.InternalRemove(a);
+                            a.owner = this;
+                            a.isMovingToList = false;
+                        }
+                    }
+                    else
+                    {
+                        if (!this.jm.Contains(a))
+                        {
+                            this.jm.InternalAdd(a);
+                            a.owner = null;
+                        }
+                    }
+                }
+                this.jy = true;
+                this.qe = true;
+                Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Removes the appointment at itemIndex from both jm and jn and then raises
+        /// OnAppointmentRemoved; an index with no appointment does nothing.
+        /// </summary>
+        private void RemoveItem(int itemIndex)
+        {
+            ScheduleAppointment a = this.GetAppointment(itemIndex);
+            if (a != null)
+            {
+                // An edit in progress on this appointment is ended before it leaves the
+                // collections.
+                if (a.IsEditing)
+                    this.EndEdit();
+
+                this.jy = true;
+                this.jm.InternalRemove(a);
+                this.jn.InternalRemove(a);
+                this.OnAppointmentRemoved(a);
+                this.qe = true;
+                this.Invalidate();
+            }
+        }
+
+		#endregion
+
+		#region Private Properties
+        /// <summary>
+        /// True only when the edit currency manager's list is an IBindingList that reports
+        /// SupportsChangeNotification. A null list or a plain IList gives false. When it is true,
+        /// an indexed item-changed notification does not refresh the item in HandleListItemChanged.
+        /// </summary>
+        internal bool NeedToCreateCurrencyManger
+        {
+            get
+            {
+                if (this.EditCurrencyManager.List == null) return false;
+                if (!typeof(IBindingList).IsAssignableFrom(this.EditCurrencyManager.List.GetType())) return false;
+                return ((IBindingList) this.EditCurrencyManager.List).SupportsChangeNotification;
+            }
+        }
+        /// <summary>
+        /// The currency manager may raise this event on another thread. Invoke blocks that thread
+        /// until the UI thread has run HandleListItemChanged, and Sleep(0) then gives up the rest
+        /// of its time slice.
+        /// </summary>
+        private void CurrencyManager_ItemChanged(object sender, ItemChangedEventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<ItemChangedEventArgs>(this.HandleListItemChanged), new object[] { e });
+                System.Threading.Thread.Sleep(0);
+            }
+            else
+                this.HandleListItemChanged(e);
+        }
+
+        /// <summary>
+        /// An index of -1 means the whole list changed. Both jm and jn are cleared and ReloadItems
+        /// rebuilds them, with ll true only during the reload.
+        /// </summary>
+        private void HandleListItemChanged(ItemChangedEventArgs e)
+        {
+            if (e.Index != -1)
+            {
+                if (!this.NeedToCreateCurrencyManger && this.mz)
+                    RefreshItem(e.Index);
+            }
+            else
+            {
+                // For a list that supports change notification, the full reload is skipped while
+                // the edit currency manager's list is the same object as nc.
+                if (this.NeedToCreateCurrencyManger)
+                {
+                    if ((this.EditCurrencyManager.List != this.nc))
+                    {
+                        jm.InternalClear();
+                        jn.InternalClear();
+                        ll = true;
+                        ReloadItems();
+                        ll = false;
+                    }
+                }
+                else
+                {
+                    jm.InternalClear();
+                    jn.InternalClear();
+                    ll = true;
+                    ReloadItems();
+                    ll = false;
+                }
+            }
+        }
+        /// <summary>
+        /// Same marshalling as CurrencyManager_ItemChanged, here for list-level changes.
+        /// </summary>
+        private void CurrencyManager_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new Action<ListChangedEventArgs>(this.HandleListChanged), new object[] { e });
+                System.Threading.Thread.Sleep(0);
+            }
+            else
+                this.HandleListChanged(e);
+        }
+
+        /// <summary>
+        /// Routes each kind of list change. ItemChanged refreshes only while mz is true, and
+        /// ItemDeleted removes only while mt is true. Other change types, such as property
+        /// descriptor changes, are ignored.
+        /// </summary>
+        private void HandleListChanged(ListChangedEventArgs e)
+        {
+            switch (e.ListChangedType)
+            {
+                case ListChangedType.ItemAdded:
+                    this.HandleItemAdded(e.NewIndex);
+                    break;
+
+                case ListChangedType.ItemChanged:
+                    if (this.mz)
+                        RefreshItem(e.NewIndex);
+                    break;
+
+                case ListChangedType.ItemDeleted:
+                    if (this.mt)
+                        RemoveItem(e.NewIndex);
+                    break;
+
+                case ListChangedType.ItemMoved:
+                    // A move with a negative OldIndex is handled as an addition at NewIndex.
+                    // Otherwise only jn is reordered, and jm keeps its order.
+                    if (e.OldIndex < 0)
+                        this.HandleItemAdded(e.NewIndex);
+                    else
+                        this.jn.InternalMove(e.OldIndex, e.NewIndex);
+                    break;
+
+                // Unlike the -1 case in HandleListItemChanged, a Reset reloads without clearing jm
+                // and jn here first. ll is true only while ReloadItems runs.
+                case ListChangedType.Reset:
+                    ll = true;
+                    this.ReloadItems();
+                    ll = false;
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// New rows become appointments only while na is true.
+        /// </summary>
+        private void HandleItemAdded(int newIndex)
+        {
+            if (this.na)
+            {
+                // A DataRowView whose IsNew is still true belongs to a row that has not yet been
+                // committed to its table, so no appointment is created for it at this point.
+                if (this.nn.List[newIndex] is DataRowView && ((DataRowView)this.nn.List[newIndex]).IsNew)
+                    return;
+                AddItem(newIndex);
+            }
+        }
+        #endregion
+
+		#region Data Binding
+        /// <summary>
+        /// Represents the data source that the Schedule is displaying data for.
+        /// </summary>
+        /// <value>Accepted values are <see cref="T:System.Collections.IList">IList</see> and
+        /// <see cref="T:System.ComponentModel.IListSource">IListSource</see>.</value>
+        /// <exception cref="T:System.ArgumentException">DataSource is set to an invalid data type</exception>
+        /// <exception cref="T:System.Reflection.TargetInvocationException">DataSource doesn't implement the
+        /// <see cref="T:System.Collections.IList">IList</see> or
+        /// <see cref="T:System.ComponentModel.IListSource">IListSource</see> interface.</exception>
+        [RefreshProperties(RefreshProperties.Repaint)]
+        [Category("Data")]
+        [DefaultValue(null)]
+        [Description("Represent the data source that the Schedule is displaying data for")]
+        [AttributeProvider(typeof(IListSource)), TypeConverter("System.Windows.Forms.Design.DataSourceConverter, System.Design")]
+        public object DataSource
+        {
+            get
+            {
+                return this.nd;
+            }
+            set
+            {
+                // CheckAndBreakOnData always runs first, with whether the new value is null.
+                this.CheckAndBreakOnData(value == null);
+
+                // The old source's Disposed handler is detached, and the new one's attached, only
+                // when the value actually changes. Assigning the same component twice therefore
+                // adds no second subscription, and disposing the source sets DataSource back to
+                // null.
+                if (this.nd is IComponent && this.nd != value)
+                    ((IComponent)this.nd).Disposed -= new EventHandler(DataSource_Disposed);
+
+                bool changed = !(this.nd == value);
+
+                if (value == null)
+                    this.nd = null;
+
+                SetDataConnection(value, this.ne, false);
+
+                if (this.nd is IComponent)
+                {
+                    if (changed)
+                        ((IComponent)this.nd).Disposed += new EventHandler(DataSource_Disposed);
+                }
+
+                this.OnDataSourceChanged(EventArgs.Empty);
+                // Clearing the source also clears DataMember, and that setter calls
+                // SetDataConnection again with an empty member.
+                if (value == null)
+                    this.DataMember = string.Empty;
+            }
+        }
+
+        private void DataSource_Disposed(object sender, EventArgs e)
+        {
+            this.DataSource = null;
+        }
+        /// <summary>
+        /// Sets the data source to which the control is bound.
+        /// </summary>
+        /// <param name="dataSource">A data source for the control.</param>
+        /// <param name="dataMember">The specific field or property within
+        /// <paramref name="dataSource">dataSource</paramref> to which the
+        /// data-bound control is bound.</param>
+        /// <exception cref="T:System.ArgumentException">DataSource is set to an invalid data type, or
+        /// dataSource is null.</exception>
+        /// <exception cref="T:System.Reflection.TargetInvocationException">DataSource doesn't implement the
+        /// <see cref="T:System.Collections.IList">IList</see> or
+        /// <see cref="T:System.ComponentModel.IListSource">IListSource</see> interface.</exception>
+        public void SetDataBinding(object dataSource, string dataMember)
+        {
+            // force is true here, so the currency manager is rewired even when the source and
+            // member are the same as before.
+            this.SetDataConnection(dataSource, new System.Windows.Forms.BindingMemberInfo(dataMember), true);
+        }
+
+        /// <summary>
+        /// Gets or sets the specific list in the data source to which the control binds.
+        /// </summary>
+        /// <value>The name of a list in a data source. The default is an empty string ("").</value>
+        /// <exception cref="T:System.ArgumentException">The assigned value is invalid. For example, the value is
+        /// not empty, is not a valid property or field name, or there is no CurrencyManager to represent the
+        /// data source specified by the <see cref="DataSource">DataSource</see> property..</exception>
+        [Category("Data")]
+        [DefaultValue("")]
+        [Description("The name of a list in a data source from which the control displays its data.")]
+        [Editor("System.Windows.Forms.Design.DataMemberListEditor, System.Design", typeof(UITypeEditor))]
+        public string DataMember
+        {
+            get
+            {
+                return this.ne.BindingMember;
+            }
+            set
+            {
+                // On any exception the previous member info is restored before the exception is
+                // thrown again, so a failed assignment leaves DataMember unchanged.
+                System.Windows.Forms.BindingMemberInfo OLDMemberInfo = this.ne;
+                try
+                {
+                    // The hosted branch of SetDataConnection never stores the member, so it is
+                    // stored here when hosted.
+                    if (this.IsHosted)
+                        this.ne = new System.Windows.Forms.BindingMemberInfo(value);
+                    this.SetDataConnection(this.nd, new System.Windows.Forms.BindingMemberInfo(value), false);
+                }
+                catch (Exception exception)
+                {
+                    this.ne = OLDMemberInfo;
+                    throw exception;
+                }
+            }
+        }
+
+        /// <summary>
+        /// There are two paths. When not hosted, the given source and member are stored and bound
+        /// through BindingContext. When hosted, the arguments are not used and the control binds to
+        /// its own table od.
+        /// </summary>
+        void SetDataConnection(object newDataSource, System.Windows.Forms.BindingMemberInfo newDataMember, bool force)
+        {
+            if (this.IsHosted)
+                this.CheckAndBreakOnData(newDataSource == null);
+
+            // CurrencyManager was not created yet. we need to set force to true then.
+            if (this.nn == null)
+                force = true;
+
+            if (!this.IsHosted)
+            {
+                // do we need a rebind?  whenever any of our parameters change.
+                bool dataSourceChanged = !(this.nd == newDataSource);
+                bool dataMemberChanged = !this.ne.Equals(newDataMember);
+                // Rebinding happens only when forced, when nn is still null, or when source or
+                // member differ. For example, setting DataMember to its current value once nn
+                // exists does nothing.
+                if (force || dataSourceChanged || dataMemberChanged)
+                {
+                    if (this.nd is IComponent)
+                        ((IComponent)this.nd).Disposed -= new EventHandler(DataConnection_Disposed);
+
+                    this.nd = newDataSource;
+                    this.ne = newDataMember;
+
+                    if (this.nd is IComponent)
+                        ((IComponent)this.nd).Disposed += new EventHandler(DataConnection_Disposed);
+
+                    System.Windows.Forms.CurrencyManager _NewCurrencyManager = null;
+                    // No manager is requested for a null source, for DBNull, or while
+                    // BindingContext is null. nf then becomes null and WireCurrencyManager
+                    // receives null.
+                    if (newDataSource != null &&
+                        this.BindingContext != null &&
+                        newDataSource != System.Convert.DBNull)
+                    {
+                        // The cast requires the source and member to resolve to a list. A binding
+                        // that yields a PropertyManager throws InvalidCastException.
+                        _NewCurrencyManager = (System.Windows.Forms.CurrencyManager)this.BindingContext[newDataSource, newDataMember.BindingMember];
+                    }
+
+                    if (this.nf != _NewCurrencyManager)
+                        this.nf = _NewCurrencyManager;
+
+                    if (dataSourceChanged || dataMemberChanged || force)
+                        this.WireCurrencyManager(this.nf);
+                }
+            }
+            else
+            {
+                // no table created yet, then create one
+                if (this.od == null)
+                {
+                    force = true;
+                    this.CreateDataSourceAsTable();
+                }
+
+                if (this.od != null)
+                {
+                    // always rebind if explicitly told to
+                    if (this.BindingContext != null)
+                    {
+                        if (force && this.od != null)
+                            this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)this.BindingContext[this.od]);
+                    }
+                    else
+                    {
+                        // With no BindingContext, a new one is created just for this lookup, and
+                        // wiring then happens on every call, not only when forced.
+                        System.Windows.Forms.BindingContext b = new System.Windows.Forms.BindingContext();
+                        this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)b[this.od]);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Drops the binding with an empty member and force true. On the unhosted path
+        /// WireCurrencyManager is called with a null manager once the source is gone.
+        /// </summary>
+        void DataConnection_Disposed(object sender, EventArgs e)
+        {
+            SetDataConnection(null, new System.Windows.Forms.BindingMemberInfo(string.Empty), true);
+        }
+
+        /// <summary>
+        /// True when one of nf's item properties is of an IList type and its name equals
+        /// BindingField exactly, with case counted. It is false when nf is null.
+        /// </summary>
+        private bool DataMemberListIsList(System.Windows.Forms.BindingMemberInfo newDataMember)
+        {
+            if (this.nf == null)
+                return false;
+            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.nf.GetItemProperties();
+            int nProps = propertyDescriptorCollection.Count;
+            bool found = false;
+            for (int i = 0; i < nProps; i++)
+            {
+                if (typeof(IList).IsAssignableFrom(propertyDescriptorCollection[i].PropertyType))
+                    if (propertyDescriptorCollection[i].Name.Equals(newDataMember.BindingField))
+                    {
+                        found = true;
+                        break;
+                    }
+            }
+            return found;
+        }
+        /// <summary>
+        /// The counterpart for properties that are not lists. Here the name match ignores case, so
+        /// a field bound as "start" matches a property named "Start".
+        /// </summary>
+        private bool DataMemberListIsField(System.Windows.Forms.BindingMemberInfo newDataMember)
+        {
+            if (this.nf == null)
+                return false;
+            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.nf.GetItemProperties();
+            int nProps = propertyDescriptorCollection.Count;
+            bool found = false;
+            for (int i = 0; i < nProps; i++)
+            {
+                if (!typeof(IList).IsAssignableFrom(propertyDescriptorCollection[i].PropertyType))
+                    if (string.Compare(propertyDescriptorCollection[i].Name, newDataMember.BindingField, true) == 0)
+                    {
+                        found = true;
+                        break;
+                    }
+            }
+            return found;
+        }
+        #endregion
+
+        #region Collections Enhancement
+
+        /// <summary>
+        /// Currency manager associated with the data connection.
+        /// </summary>
+        protected System.Windows.Forms.CurrencyManager CurrencyManager
+        {
+            get
+            {
+                return this.nf;
+            }
+        }
+
+        [Browsable(false)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public ScheduleFieldCollection Fields
+        {
+            get
+            {
+                return this.ng;
+            }
+        }
+        #endregion
+
+		#region Layouts serialization / deserialization
+		/// <summary>
+		/// Writes each setting only when it differs from its default, as decided by its
+		/// ShouldSerialize method or by a literal comparison. A setting left at its default
+		/// produces no entry in the layout.
+		/// </summary>
+		private void SerializeControlLayout( JanusLayoutWriter layoutWriter )
+		{
+			if (this.ShouldSerializeAllDayAreaBackgroundStyle())
+				layoutWriter.AddValue ("AllDayAreaBackgroundStyle", this.jc);
+			if (this.ShouldSerializeAlternatingHourBackgroundStyle())
+				layoutWriter.AddValue ("AlternatingHourBackgroundStyle", this.ix);
+			if (this.ShouldSerializeAlternatingMonthDaysFormatStyle())
+				layoutWriter.AddValue ("AlternatingMonthDaysFormatStyle", this.iw);
+			if (this.ShouldSerializeAlternatingWorkingHourBackgroundStyle())
+				layoutWriter.AddValue ("AlternatingWorkingHourBackgroundStyle", this.jf);
+			//
+			if (this.ShouldSerializeAppointmentOutLineColor())
+				layoutWriter.AddValue("AppointmentOutLineColor", this.pf);
+			if (this.ShouldSerializeAppointmentsFormatStyle())
+				layoutWriter.AddValue("AppointmentsFormatStyle", this.jd);
+			if (this.ShouldSerializeBackColor())
+				layoutWriter.AddValue("BackColor", this.BackColor);
+			if (this.ShouldSerializeBlendColor())
+				layoutWriter.AddValue("BlendColor", this.iq);
+			//
+			if (this.ShouldSerializeDayFont())
+                layoutWriter.AddValue("DayFont", this.lb);
+            if (this.ShouldSerializeFlatBorderColor())
+                layoutWriter.AddValue("FlatBorderColor", this.FlatBorderColor);
+			//
+			if (this.ShouldSerializeGridLineColor())
+                layoutWriter.AddValue("GridLineColor", this.lm);
+			if (this.ShouldSerializeGridLineColorLight())
+                layoutWriter.AddValue("GridLineColorLight", this.ln);
+			//
+			if (this.ShouldSerializeHeadersFormatStyle())
+				layoutWriter.AddValue("HeadersFormatStyle", this.jb);
+			if (this.ShouldSerializeHourBackgroundStyle())
+				layoutWriter.AddValue("HourBackgroundStyle", this.it);
+			if (this.ShouldSerializeMonthDaysFormatStyle())
+				layoutWriter.AddValue("MonthDaysFormatStyle", this.iv);
+			if (this.ShouldSerializeMonthFont())
+                layoutWriter.AddValue("MonthFont", this.kv);
+			//
+			if (this.ShouldSerializeScrollBarStyle())
+				layoutWriter.AddValue("ScrollBarStyle", this.ScrollBarStyle);
+			if (this.ShouldSerializeSelectedFormatStyle())
+				layoutWriter.AddValue("SelectedFormatStyle", this.iy);
+			if (this.ShouldSerializeSelectedInactiveFormatStyle())
+				layoutWriter.AddValue("SelectedInactiveFormatStyle", this.iz);
+			if (this.ShouldSerializeTimeNavigatorFormatStyle())
+				layoutWriter.AddValue("TimeNavigatorFormatStyle", this.ja);
+			//
+			if (this.ShouldSerializeWeekDaysBackgroundStyle())
+				layoutWriter.AddValue("WeekDaysBackgroundStyle", this.iu);
+			if (this.ShouldSerializeWeekFont())
+                layoutWriter.AddValue("WeekFont", this.kz);
+			if (this.ShouldSerializeWorkingHourBackgroundStyle())
+				layoutWriter.AddValue("WorkingHourBackgroundStyle", this.je);
+			//
+			if (this.VisualStyle != VisualStyle.Standard)
+				layoutWriter.AddValue("VisualStyle", this.VisualStyle);
+			if (VisualStyleAreas.ShouldSerialize() )
+				layoutWriter.AddValue("VisualStyleAreas", this.VisualStyleAreas ); 
+			//
+			if (this.ko != 255)
+                layoutWriter.AddValue("BackgroundTransparency", this.ko);
+			if (this.kl != AlphaMode.Opaque)
+                layoutWriter.AddValue("BackgroundImageAlphaMode", this.kl);
+			if (this.km != 0)
+                layoutWriter.AddValue("ThemedImageAlphaMode", this.km);
+            if (this.kn != 0)
+                layoutWriter.AddValue("WatermarkImageAlphaMode", this.kn);
+			if (this.BackgroundImage != null)
+                layoutWriter.AddValue("BackgroundImage", this.BackgroundImage);
+			if (this.kr != 0)
+                layoutWriter.AddValue("BackgroundImageDrawMode", this.kr);
+			// BorderStyle is compared with SunkenLight3D and View with Day; only other values are
+			// written.
+			if (this.BorderStyle != BorderStyle.SunkenLight3D)
+				layoutWriter.AddValue("BorderStyle", this.BorderStyle);
+			if (this.pr != ClockStyle.Enhanced)
+				layoutWriter.AddValue("ClockStyle", this.pr);
+			if (this.ip != 0f)
+                layoutWriter.AddValue("AlphaBlendTransparency", this.ip);
+			if (this.ps != Appearance.Light3D)
+				layoutWriter.AddValue("Appearance", this.ps);
+			// The boolean settings below are written only when they are false, so true is treated
+			// as their default.
+			if (!this.qw)
+                layoutWriter.AddValue("AllowUserReorderTime", this.qw );
+			if (!this.ld)
+                layoutWriter.AddValue("AutoNotifyChanges", this.ld);
+			if (this.hx != 0)
+				layoutWriter.AddValue ("AllowEdit", this.hx);
+			if (!this.qj)
+				layoutWriter.AddValue("AutoAdjustTimeWindow", this.qj);
+			if (this.ThemedAreas != ThemedArea.All)
+				layoutWriter.AddValue("ThemedAreas", this.ThemedAreas);
+			if (this.Office2007ColorScheme != 0)
+                layoutWriter.AddValue("Office2007ColorScheme", this.Office2007ColorScheme);
+			if (!this.Office2007CustomColor.IsEmpty)
+                layoutWriter.AddValue("Office2007CustomColor", this.Office2007CustomColor);
+			if (this.View != ScheduleView.Day)
+				layoutWriter.AddValue ("View", this.View);
+			if (this.ShouldSerializeWatermarkImage())
+				layoutWriter.AddValue("WatermarkImage", this.kq);
+			// Font is written whenever it differs from Control.DefaultFont, which includes a font
+			// taken from the parent.
+			if (!this.Font.Equals(Control.DefaultFont))
+				layoutWriter.AddValue("Font", this.Font );
+		}
+
+        /// <summary>
+        /// Resets the style before reading it back. Properties missing from the layout, which were
+        /// left out because they held defaults, then return to their defaults instead of keeping
+        /// earlier values.
+        /// </summary>
+        private void DeserializeFormatStyle(JanusLayoutReader layoutReader, string valueFormatStyle, ScheduleFormatStyle formatStyleObject)
+        {
+            formatStyleObject.Reset();
+            layoutReader.DeserializeObject(valueFormatStyle, formatStyleObject);
+        }
+		#endregion
+	}
+}

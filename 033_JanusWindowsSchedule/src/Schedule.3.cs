@@ -1,0 +1,1330 @@
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.Schedule
+{
+    public partial class Schedule : ScrollableBase
+    {
+        #region Background Color
+
+        public new Color BackColor
+        {
+            get { return base.BackColor; }
+            set { base.BackColor = value; }
+        }
+        internal Color _ControlTextColor
+        {
+            get
+            {
+                if (ForeColor == SystemColors.ControlText && StyleInformation != null)
+                    return StyleInformation.ControlTextColor;
+                else
+                    return base.ForeColor;
+            }
+        }
+        internal Color _WindowColor
+        {
+            get
+            {
+                if (!ShouldSerializeBackColor() && StyleInformation != null)
+                    return StyleInformation.WindowColor;
+                else
+                    return BackColor;
+            }
+        }
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeBackColor()
+        {
+            return !BackColor.Equals(SystemColors.Window);
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetBackColor()
+        {
+            this.BackColor = SystemColors.Window;
+        }
+        #endregion
+
+        #region Selected Day
+
+        internal ScheduleItem _SelectedDay
+        {
+            get { return _selectedDay; }
+            set
+            {
+                if (_selectedDay != value)
+                {
+                    if (_selectedDay != null)
+                        _selectedDay.IsSelected = false;
+
+                    _selectedDay = value;
+
+                    if (_selectedDay != null)
+                    {
+                        _selectedDay.IsSelected = true;
+                        this.SetCursor(null);
+                    }
+
+                    this.Invalidate(true);
+                }
+            }
+        }
+        #endregion
+
+        #region Focused Day
+
+        internal ScheduleItem _FocusedDay
+        {
+            get { return this._focusedDay; }
+            set
+            {
+                if (this._focusedDay != value)
+                {
+                    if (this._focusedDay != null)
+                        this._focusedDay.IsFocused = false;
+
+                    this._focusedDay = value;
+
+                    if (this._focusedDay != null)
+                    {
+                        this._focusedDay.IsFocused = true;
+                    }
+
+                    this.Invalidate(true);
+                }
+            }
+        }
+        #endregion
+
+        #region Selected Appointment
+
+        internal ScheduleItem _SelectedAppointment
+        {
+            get { return _selectedAppointment; }
+            set
+            {
+                if (_selectedAppointment != value)
+                {
+                    if (_selectedAppointment != null)
+                        _selectedAppointment.IsSelected = false;
+
+                    _selectedAppointment = value;
+
+                    if (_selectedAppointment != null)
+                    {
+                        _selectedAppointment.IsSelected = true;
+                        this.SetCursor(null);
+                    }
+
+                    this.Invalidate(true);
+                }
+            }
+        }
+        #endregion
+
+        #region DateRange
+
+        private void UpdateDates(System.DateTime value)
+        {
+            int firstDayOfWeek = this.From(this.FirstDayOfWeek);
+            firstDayOfWeek--;
+            int dayofweek = (int)value.DayOfWeek;
+            int daysInAdvance = 6;
+            if (dayofweek > firstDayOfWeek)
+                daysInAdvance = dayofweek - firstDayOfWeek;
+            else if (dayofweek == firstDayOfWeek)
+                daysInAdvance = 0;
+            else
+                daysInAdvance = 7 - (firstDayOfWeek - dayofweek);
+
+            System.DateTime startdate = value.Date;
+
+            if (startdate.AddDays(-daysInAdvance) < this.NormalizeDate(this._minDate))
+            {
+                this.Date = value.AddDays(1);
+                return;
+            }
+
+            startdate = value.Date;
+            System.DateTime date = startdate.AddDays(-daysInAdvance);
+            System.DateTime enddate = date.AddDays(7);
+            this._dates.Clear();
+            while (date < enddate)
+            {
+                if ((ScheduleHelper.From(date.DayOfWeek) & this.workWeek) != 0)
+                {
+                    if (!this._dates.Contains(date.Date))
+                        this._dates.Add(date);
+                }
+                date = date.AddDays(1);
+            }
+
+            System.DateTime enddate1 = this._dates[this._dates.Count - 1];
+            if (enddate1.Date > this.NormalizeMaxDate(this._maxDate))
+            {
+                System.DateTime startDate = this._dates[0];
+                if (startDate.AddDays(-7) > this.NormalizeDate(this.Date))
+                {
+                    this.Date = this.Date.AddDays(-1);
+                    return;
+                }
+            }
+            //setting the public Date property without triggering DatePropertyChnaged
+            this._date = this._dates[0];
+
+            _datesUpdated = true;
+
+            this.OnDatesChanged(EventArgs.Empty);
+        }
+
+        private bool ShouldChangeWorkWeek()
+        {
+            if (this.View == ScheduleView.DayView)
+            {
+                foreach (System.DateTime i in this._dates)
+                {
+                    if ((ScheduleHelper.From(i.DayOfWeek) & this.workWeek) == 0)
+                        return false;
+                }
+            }
+            return false;
+        }
+
+        public bool IsValidRange()
+        {
+            System.DateTime previousValue = this._dates[0];
+
+            for (int i = 1; i < this._dates.Count; i++)
+            {
+                System.DateTime currentvalue = this._dates[i];
+                if (currentvalue != previousValue.AddDays(1))
+                    return false;
+
+                previousValue = previousValue.AddDays(1);
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Gets the current date range displayed by the control.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public DateRange DateRange
+        {
+            get { return _dates.Count > 0 ? new DateRange(_dates[0], _dates[_dates.Count - 1]) : new DateRange(DateTime.MinValue, DateTime.MinValue); }
+        }
+        #endregion
+
+        private void ReallocateAppointments()
+        {
+            if (!this.Created)
+                return;
+
+            int appHeight = _appHeight;
+
+            foreach (ScheduleDay day in this._days)
+            {
+                day.NeedsVerticalScroll = false;
+            }
+
+            //reset all AppointmentVisuals
+            foreach (AppointmentVisual appVisual in this._visuals)
+            {
+                appVisual.Bounds = Rectangle.Empty;
+                appVisual.NeedsUpdate();
+            }
+
+            //when the dates changed, ask the appointment collection
+            //for the appointments between the first and the last day
+            if (this._allocationDates)
+            {
+                DateRange dr = new DateRange(this._days[0].Date, this._days[this._days.Count - 1].Date);
+                if (this.HasEvents || this.CurrentOwner != null)
+                {
+                    this._appCollection = this._col.BetweenDates(dr, true, this._filterFlags);
+                }
+                else
+                {
+                    this._appCollection = this._col.BetweenDates(dr, true);
+                }
+                _allocationDates = false;
+            }
+            else
+            {
+                this.UpdateAppointments();
+            }
+
+            foreach (ScheduleAppointment app in this._appCollection)
+            {
+
+                ScheduleDay day = this._days[app.StartTime.Date];
+
+                if (day == null || app.StartTime.Date < this._days[0].Date)
+                    day = this._days[0];
+
+                int x = day.Bounds.Left;
+                int y = day.Bounds.Top + appHeight + 4;
+
+                AppointmentVisual vis = this.AllocateAppointment(x, y, day, app, this.MonthFont, false);
+                if (vis == null)
+                    continue;
+                vis.Bounds = new Rectangle(day.Bounds.Left + 4, vis.Top, 0, appHeight);
+
+                if (vis.Date == app.StartTime.Date)
+                    vis.IsShowDate = true;
+                else
+                    vis.IsContinued = true;
+
+                this.ReallocateAppointmentsMonth(vis, day);
+
+                //if the current visual is already selected 
+                //let 's draw it selected 
+                if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == vis.Appointment)
+                {
+                    Graphics g = this.CreateGraphics();
+                    try
+                    {
+                        vis.Draw(g, this.SelectedAppointment);
+                    }
+                    finally
+                    {
+                        g.Dispose();
+                    }
+                }
+
+            }
+
+            this.DistributeVisuals();
+
+            this.Calculate(0);
+
+            this.RepositionControls();
+
+            this._needsUpdate = false;
+
+        }
+
+        private void ReallocateAppointments(AppointmentVisual visual, ScheduleDay day)
+        {
+            int daynr = day.Index;
+            int dayWidth = day.Bounds.Width;
+            System.DateTime cur = day.Date;
+            int lastDayIndex = 6;
+
+            if (this._workingFirstDay == ScheduleDayOfWeek.Monday)
+                lastDayIndex++;
+
+            bool firstTime = true;
+
+            if (visual.Appointment.StartTime.Date.AddDays(1) < visual.Appointment.EndTime)
+            {
+                int index = day.WeekIndex;
+                while (true)
+                {
+                    if (index > lastDayIndex)
+                    {
+                        //the appointment continues on the next row
+                        visual.IsShowEndDate = false;
+
+                        if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
+                            visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
+                        if (daynr >= this._days.Count)
+                            break;
+                        ScheduleDay tmpday = this._days[daynr];
+                        int x = tmpday.Bounds.Left;
+                        int y = tmpday.Bounds.Top + _appHeight + 4;
+
+                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        if (tmp == null)
+                            break;
+                        Rectangle bounds = this._days[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
+                        tmp.IsShowDate = false;
+                        this.ReallocateAppointments(tmp, this._days[daynr]);
+                        if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
+                        {
+                            tmp.Bounds.X = tmp.Bounds.X - 4;
+                            tmp.Bounds.Width = tmp.Bounds.Width + 4;
+                        }
+
+                        break;
+                    }
+                    else
+                    {
+                        //appointment continues
+                        if (daynr < this._days.Count)
+                        {
+                            if (cur.DayOfWeek == DayOfWeek.Sunday || cur.DayOfWeek == DayOfWeek.Saturday)
+                            {
+                                ScheduleDay tmpday = this._days[daynr];
+
+                                if (cur.DayOfWeek == DayOfWeek.Saturday)
+                                {
+                                    if ((visual.Top + _appHeight) <= tmpday.Bounds.Bottom)
+                                    {
+                                        // this saturday has enough space to allocate the appointment
+                                        visual.Bounds.Width += dayWidth;
+                                    }
+                                    else
+                                    {
+                                        int x = tmpday.Bounds.Left;
+                                        int y = tmpday.Bounds.Top + _appHeight + 4;
+
+                                        AppointmentVisual tmp;
+                                        if (firstTime == true)
+                                            tmp = visual;
+                                        else
+                                            tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, true);
+
+                                        if (tmp != null)
+                                        {
+                                            tmp.Bounds = new Rectangle(tmpday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
+
+                                            tmp.IsShowDate = false;
+                                            visual.IsShowEndDate = false;
+                                            if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
+                                            {
+                                                tmp.IsShowEndDate = false;
+                                            }
+
+                                            if (visual.Appointment.StartTime.Date == tmpday.Date)
+                                            {
+                                                tmp.IsShowDate = true;
+                                            }
+
+                                            if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
+                                            {
+                                                Graphics g = this.CreateGraphics();
+                                                try
+                                                {
+                                                    tmp.Draw(g, this.SelectedAppointment);
+                                                }
+                                                finally
+                                                {
+                                                    g.Dispose();
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            visual.IsShowEndDate = false;
+                                            visual.IsTruncated = true;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    //may have several visuals if vertical appointments
+                                    ScheduleDay nextday = this._days[daynr];
+                                    int x = nextday.Bounds.Left;
+                                    int y = nextday.Bounds.Top + _appHeight + 4;
+
+                                    AppointmentVisual tmp;
+                                    if (firstTime == true)
+                                    {
+                                        tmp = visual;
+                                    }
+                                    else
+                                    {
+                                        tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                    }
+                                    if (tmp != null)
+                                    {
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
+
+                                        tmp.IsShowDate = false;
+                                        visual.IsShowEndDate = false;
+
+                                        if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
+                                        {
+                                            tmp.IsShowEndDate = false;
+                                        }
+
+                                        if (visual.Appointment.StartTime.Date == tmpday.Date)
+                                        {
+                                            tmp.IsShowDate = true;
+                                        }
+
+                                        if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
+                                        {
+                                            Graphics g = this.CreateGraphics();
+                                            try
+                                            {
+                                                tmp.Draw(g, this.SelectedAppointment);
+                                            }
+                                            finally
+                                            {
+                                                g.Dispose();
+                                            }
+                                        }
+                                    }
+                                    else
+                                    {
+                                        visual.IsShowEndDate = false;
+                                        visual.IsTruncated = true;
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                if (cur.DayOfWeek == DayOfWeek.Monday && firstTime == false)
+                                {
+                                    ScheduleDay nextday = this._days[daynr];
+                                    int x = nextday.Bounds.Left;
+                                    int y = nextday.Bounds.Top + _appHeight + 4;
+
+                                    AppointmentVisual tmp;
+
+                                    tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                    if (tmp != null)
+                                    {
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, 0, _appHeight);
+
+                                        tmp.IsShowDate = false;
+                                        visual.IsShowEndDate = false;
+                                        visual.IsTruncated = false;
+
+                                        this.ReallocateAppointments(tmp, nextday);
+                                        break;
+
+                                    }
+
+                                    visual.IsShowEndDate = false;
+                                    visual.IsTruncated = true;
+                                }
+                                else
+                                {
+                                    visual.Bounds.Width += dayWidth;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            break;
+                        }
+                    }
+                    firstTime = false;
+                    daynr++;
+                    index++;
+                    cur = cur.AddDays(1);
+                    if (cur >= visual.Appointment.EndTime)
+                        break;
+                }
+            }
+            else
+            {
+                visual.Bounds.Width += dayWidth;
+            }
+
+            visual.Bounds.Width -= 8;
+        }
+
+        private void ReallocateAppointmentsMonth(AppointmentVisual visual, ScheduleDay day)
+        {
+            if (this.View == ScheduleView.MonthView && this.AllowVerticalAppointments)
+            {
+                this.ReallocateAppointments(visual, day);
+                return;
+            }
+
+            int daynr = day.Index;
+            int dayWidth = day.Bounds.Width;
+            System.DateTime cur = day.Date;
+
+            if (visual.Appointment.StartTime.Date < this.DateRange.Start)
+            {
+                visual.IsShowDate = false;
+            }
+
+            if (visual.Appointment.StartTime.Date == visual.Appointment.EndTime.Date)
+            {
+                visual.Bounds.Width = dayWidth;
+            }
+            else
+            {
+                int max = 7;
+
+                int index = day.WeekIndex;
+                while (true)
+                {
+
+                    if (index > max)
+                    {
+                        //the appointment continues on the next row
+                        visual.IsShowEndDate = false;
+
+                        if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
+                            visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
+
+                        if (daynr >= this._days.Count)
+                            break;
+                        ScheduleDay tmpday = this._days[daynr];
+                        int x = tmpday.Bounds.Left;
+                        int y = tmpday.Bounds.Top + _appHeight + 4;
+
+                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        if (tmp == null)
+                            break;
+                        Rectangle bounds = this._days[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
+                        tmp.IsShowDate = false;
+                        this.ReallocateAppointmentsMonth(tmp, this._days[daynr]);
+                        if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
+                        {
+                            tmp.Bounds.X = tmp.Bounds.X - 4;
+                            tmp.Bounds.Width = tmp.Bounds.Width + 4;
+                        }
+                        break;
+                    }
+
+                    //appointment continues
+                    cur = cur.AddDays(1);
+                    daynr++;
+                    index++;
+                    visual.Bounds.Width += dayWidth;
+
+                    if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == visual.Appointment)
+                    {
+                        Graphics g = this.CreateGraphics();
+                        try
+                        {
+                            visual.Draw(g, this.SelectedAppointment);
+                        }
+                        finally
+                        {
+                            g.Dispose();
+                        }
+                    }
+
+                    if (cur >= visual.Appointment.EndTime)
+                        break;
+                }
+            }
+            visual.Bounds.Width -= 8;
+
+            if (visual.Appointment.EndTime.Date > this.DateRange.End.Date.AddDays(1))
+            {
+                visual.IsShowEndDate = false;
+            }
+        }
+        #region MonthFont/WeekFont/DayFont Colors
+
+        internal Font DayHeaderFont
+        {
+            get { return this._dayHeaderFont; }
+            set
+            {
+                if (this._dayHeaderFont != value)
+                {
+                    this._dayHeaderFont = value;
+                    if (View == ScheduleView.DayView)
+                        this.RedrawControls();
+                }
+            }
+        }
+
+        [Localizable(true)]
+        [Category("Fonts")]
+        [Description("The font of the text displayed by the Schedule and the appointments on month view")]
+        public Font MonthFont
+        {
+            get
+            {
+                if (this._MonthFont == null)
+                {
+                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    if (parentControl == null)
+                        return Control.DefaultFont;
+                    return parentControl.Font;
+                }
+                return this._MonthFont;
+            }
+
+            set
+            {
+                if (this._MonthFont != value)
+                {
+                    this._MonthFont = value;
+                    this.UpdateCalendarRowHeight();
+                    if (View == Janus.Windows.Schedule.ScheduleView.MonthView)
+                        this.RedrawControls();
+
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeMonthFont()
+        {
+            return _MonthFont != null;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetMonthFont()
+        {
+
+            this.MonthFont = null;
+        }
+        #endregion
+
+        #region Work Week
+        [Category("Dates/Times"),
+        Description("Indicates the working days of the week"),
+        Localizable(true),
+        Editor(typeof(FlagsEnumEditor), typeof(System.Drawing.Design.UITypeEditor)),
+        DefaultValue(ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday),
+        TypeConverter(typeof(FlagsEnumConverter))]
+        public ScheduleDayOfWeek WorkWeek
+        {
+            get { return this.workWeek; }
+            set
+            {
+                if (this.workWeek != value)
+                {
+                    if (value == 0)
+                        throw new System.ArgumentException();
+
+                    this.workWeek = value;
+                    if (this._allocateDatesNow)
+                    {
+                        this.UpdateDates(this._date);
+                        this._allocationDates = true;
+                    }
+                    this.RedrawControls();
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void Reset()
+        {
+            this._images.Clear();
+            this._appo.Clear();
+            this._AppointmentGroups.Clear();
+            this.FilterCondition = null;
+            this._categoryNames.Clear();
+            this.CategoryColor.Reset();
+            this.AppAlternatingBackgroundColor.Reset();
+            this.AppBackgroundColor.Reset();
+            this.AppForeColor.Reset();
+            this.TodayVisualBackgroundColor.Reset();
+            this.TodayVisualForeColor.Reset();
+            this.ScheduleDayFirstHalfBackColor.Reset();
+            this.ScheduleDaySecondHalfBackColor.Reset();
+            this.ScheduleDayBackColor.Reset();
+            this.ScheduleDayWeekendBackColor.Reset();
+            this.ActiveAppointmentBackColor.Reset();
+            this.ActiveAppointmentForeColor.Reset();
+            this.HourBackColor.Reset();
+
+            this.RedrawControls();
+        }
+        #endregion
+
+        #region FirstDayOfWeek
+        [Category("Dates/Times"),
+        Description("The first day of the week as displayed in the Schedule"),
+        Localizable(true),
+        DefaultValue(ScheduleDayOfWeek.Sunday)]
+        public ScheduleDayOfWeek FirstDayOfWeek
+        {
+            get { return this.firstDayOfWeek; }
+            set
+            {
+                if (this.firstDayOfWeek != value)
+                {
+                    this.firstDayOfWeek = value;
+                    this._workingFirstDay = value;
+                    this.RedrawControls();
+                }
+            }
+        }
+        #endregion
+
+        #region WeekFont
+        /// <summary>
+        /// Gets or sets the font of the text displayed by the <see cref="Schedule"/>
+        /// control in the week view.
+        /// </summary>
+        /// <value>The value to use as an week font.</value>
+        [
+        Localizable(true),
+        Category("Fonts"),
+        Description("The font of the text displayed by the Schedule and the appointments on week view.")
+        ]
+        public Font WeekFont
+        {
+            get
+            {
+                if (this._WeekFont == null)
+                {
+                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    if (parentControl == null)
+                        return Control.DefaultFont;
+                    return parentControl.Font;
+                }
+                return this._WeekFont;
+            }
+            set
+            {
+                if (this._WeekFont != value)
+                {
+                    this._WeekFont = value;
+                    this.UpdateCalendarRowHeight();
+                    if (View == Janus.Windows.Schedule.ScheduleView.WeekView)
+                        this.RedrawControls();
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeWeekFont()
+        {
+            return _WeekFont != null;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetWeekFont()
+        {
+            this.WeekFont = null;
+        }
+        #endregion
+
+        #region UseCompatibleTextRendering
+        [System.ComponentModel.Description("Specifies whether the text rendering should be compatible with previous release of Windows Forms.")]
+        public bool UseCompatibleTextRendering
+        {
+            get
+            {
+                return this.useCompatibleTextRendering.HasValue ? this.useCompatibleTextRendering.Value : VisualStyleManager.DefaultUseCompatibleTextRendering;
+            }
+            set
+            {
+                if (this.useCompatibleTextRendering != value)
+                {
+                    this.useCompatibleTextRendering = value;
+                    RedrawControls();
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetUseCompatibleTextRendering()
+        {
+            if (useCompatibleTextRendering.HasValue)
+            {
+                useCompatibleTextRendering = null;
+                RedrawControls();
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeUseCompatibleTextRendering()
+        {
+            return useCompatibleTextRendering.HasValue;
+        }
+        #endregion
+
+        public ScheduleAppointment[] GetAppointmentsFromDate(DateTime date)
+        {
+            ArrayList tmp = this._col.BetweenDates(date);
+            ScheduleAppointment[] col = new ScheduleAppointment[tmp.Count];
+            int i = 0;
+            foreach (ScheduleAppointment ap in tmp)
+            {
+                col.SetValue(ap, i);
+                i++;
+            }
+            return col;
+        }
+
+        public ScheduleAppointment[] GetAppointmentsFromRange(DateRange range)
+        {
+            ArrayList tmp = this._col.BetweenDates(range);
+            ScheduleAppointment[] col = new ScheduleAppointment[tmp.Count];
+            int i = 0;
+            foreach (ScheduleAppointment ap in tmp)
+            {
+                col.SetValue(ap, i);
+                i++;
+            }
+            return col;
+        }
+
+        public ScheduleAppointment[] GetAppointmentsFromRange(DateRange range, ScheduleAppointmentOwner owner)
+        {
+            if (this.HasEvents)
+            {
+                ArrayList tmp = this._col.BetweenDatesFilter(range, owner.Value);
+                ScheduleAppointment[] col = new ScheduleAppointment[tmp.Count];
+                int i = 0;
+                foreach (ScheduleAppointment ap in tmp)
+                {
+                    col.SetValue(ap, i);
+                    i++;
+                }
+                return col;
+            }
+            else
+            {
+                return GetAppointmentsFromRange(range);
+            }
+        }
+
+        #region Day Font
+
+        [
+        Localizable(true),
+        Category("Fonts"),
+        Description("The font of the text displayed by the Schedule and the appointments on day view")
+        ]
+        public Font DayFont
+        {
+            get
+            {
+                if (this._DayFont == null)
+                {
+                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    if (parentControl == null)
+                        return Control.DefaultFont;
+                    return parentControl.Font;
+                }
+                return this._DayFont;
+            }
+            set
+            {
+                if (this._DayFont != value)
+                {
+                    this._DayFont = value;
+                    this.UpdateCalendarRowHeight();
+                    if (View == ScheduleView.DayView)
+                        this.RedrawControls();
+
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeDayFont()
+        {
+            return _DayFont != null;
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetDayFont()
+        {
+
+            this.DayFont = null;
+        }
+
+        protected override void OnParentFontChanged(EventArgs e)
+        {
+            base.OnParentFontChanged(e);
+            if (_DayFont == null && View == ScheduleView.DayView)
+            {
+                this.UpdateCalendarRowHeight();
+                this.RedrawControls();
+            }
+            else if (_WeekFont == null && View == ScheduleView.WeekView)
+            {
+                this.UpdateCalendarRowHeight();
+                this.RedrawControls();
+
+            }
+            else if (_MonthFont == null && View == ScheduleView.MonthView)
+            {
+                this.UpdateCalendarRowHeight();
+                this.RedrawControls();
+            }
+        }
+        #endregion
+
+        #region DayNavigationButtons
+
+        [Category("Behavior"),
+        Description("Indicates whether the day-navigation buttons are displayed"),
+        DefaultValue(false)]
+        public bool DayNavigationButtons
+        {
+            get
+            {
+                return this.showDayNavigation;
+            }
+
+            set
+            {
+                if (this.showDayNavigation != value)
+                {
+                    this.showDayNavigation = value;
+                    if (this._tabDays != null)
+                        this._tabDays.ShowDayNavigation(value);
+                }
+            }
+        }
+
+        #endregion
+
+        #region ShowAllDayArea
+
+        [Category("Behavior"),
+        Description("Specifies whether the all-day area is displayed"),
+        DefaultValue(true)]
+        public bool ShowAllDayArea
+        {
+            get
+            {
+                return this.showAllDayArea;
+            }
+
+            set
+            {
+                if (this.showAllDayArea != value)
+                {
+                    this.showAllDayArea = value;
+                    this.yheadheight = 0;
+
+                    if (this._View == ScheduleView.DayView)
+                    {
+                        this._allocationDates = true;
+                        this.RedrawControls();
+                    }
+                }
+            }
+        }
+
+        #endregion
+
+        #region DayStartHour
+
+        [Category("Dates/Times"),
+        Description("Indicates the start of the hour range displayed by the Schedule on DayView."),
+        DefaultValue(0)]
+        public int DayStartHour
+        {
+            get
+            {
+                return this.dayStartHour;
+            }
+            set
+            {
+                if (value >= this.DayEndHour)
+                {
+                    throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Error"));
+                }
+                else if (value < 0 || value > 23)
+                {
+                    throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Range"));
+                }
+                else if (this.dayStartHour != value)
+                {
+                    this.dayStartHour = value;
+                    this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
+                    if (this.View == ScheduleView.DayView)
+                        this.RedrawControls();
+                }
+            }
+        }
+        #endregion
+
+        #region DayEndHour
+
+        [Category("Dates/Times"),
+        Description("Indicates the end of the hour range displayed by the Schedule on DayView."),
+        DefaultValue(24)]
+        public int DayEndHour
+        {
+            get
+            {
+                return this.dayEndHour;
+            }
+            set
+            {
+                if (value <= this.dayStartHour)
+                {
+                    throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Error"));
+                }
+                else if (value < 1 || value > 24)
+                {
+                    throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayEndHour.Range"));
+                }
+                else if (this.dayEndHour != value)
+                {
+                    this.dayEndHour = value;
+                    this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
+                    if (this.View == ScheduleView.DayView)
+                        this.RedrawControls();
+                }
+            }
+        }
+        #endregion
+
+        #region WorkStartTime
+
+        [Category("Dates/Times"),
+        Description("Indicates the start time of the day for the working hours."),
+        Localizable(true)]
+        public TimeSpan WorkStartTime
+        {
+            get
+            {
+                return this.workStartTime;
+            }
+
+            set
+            {
+                if (this.workStartTime != value)
+                {
+                    this.workStartTime = value;
+                    if (this._selection.Start.TimeOfDay == this.workStartTime && this._selection.End.TimeOfDay == this.workStartTime.Add(new TimeSpan(0, this._minute, 0)))
+                        this.SetSelection(this._selection.Start.Date.Add(this.workStartTime), this._selection.Start.AddMinutes(this._minute));
+
+                    this.RedrawControls();
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeWorkStartTime()
+        {
+            return !this.workStartTime.Equals(new TimeSpan(8, 0, 0));
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetWorkStartTime()
+        {
+            this.WorkStartTime = new TimeSpan(8, 0, 0);
+        }
+        #endregion
+
+        #region WorkEndTime
+
+        [Category("Dates/Times"),
+        Description("Indicates the end time of the day for the working hours."),
+        Localizable(true)]
+        public TimeSpan WorkEndTime
+        {
+            get
+            {
+                return this.workEndTime;
+            }
+
+            set
+            {
+                if (this.workEndTime != value)
+                {
+                    this.workEndTime = value;
+                    this.RedrawControls();
+                }
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeWorkEndTime()
+        {
+            return !this.workEndTime.Equals(new TimeSpan(17, 0, 0));
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetWorkEndTime()
+        {
+            this.WorkEndTime = new TimeSpan(17, 0, 0);
+        }
+        #endregion
+
+        #region RowHeight
+        /// <summary>
+        /// Gets or sets the height of a row displayed in the <see cref="Schedule"/> control.
+        /// </summary>
+        /// <value>The value indicating the height of a row displayed in the <see cref="Schedule"/> control.</value>
+        /// <returns>The value indicating the height of a row displayed in the <see cref="Schedule"/> control.</returns>
+        /// <remarks>
+        /// If RowHeight is not set the height will be calculated.
+        /// </remarks>
+        [DefaultValue(-1),
+        Description("Specifies the height of the rows in the control ")]
+        public int RowHeight
+        {
+            get
+            {
+                return this.rowHeight;
+            }
+            set
+            {
+                if (this.rowHeight != value)
+                {
+                    this.rowHeight = value;
+                    this.UpdateCalendarRowHeight();
+                    this.RedrawControls();
+                }
+            }
+        }
+
+        private void UpdateCalendarRowHeight()
+        {
+            if (this.rowHeight <= 0)
+            {
+                Font font = null;
+                if (this.View == ScheduleView.DayView)
+                    font = this.DayFont;
+                else if (this.View == ScheduleView.WeekView)
+                    font = this.WeekFont;
+                else
+                    font = this.MonthFont;
+
+                if (font != null)
+                {
+                    _appHeightConstant = (int)font.GetHeight() + 6;
+
+                    if (_appHeightConstant <= 18)
+                        _appHeightConstant += 3;
+                }
+                else
+                {
+                    _appHeightConstant = 21;
+                }
+
+                ImageList il = this.GetImageList();
+                if (il != null)
+                {
+                    if (_appHeightConstant < il.ImageSize.Height + 5)
+                        _appHeightConstant = il.ImageSize.Height + 5;
+                }
+                if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+                    _appHeightConstant = _appHeightConstant + 4;
+            }
+            else
+            {
+                _appHeightConstant = this.rowHeight;
+            }
+
+            _appHeight = _appHeightConstant;
+
+            if (this.View == ScheduleView.DayView)
+            {
+                int hours = (int)this._timeScale * (this.dayEndHour - this.dayStartHour);
+
+                if (this.yheadheight == 0)
+                {
+                    if (this.showAllDayArea == false)
+                    {
+                        this.yheadheight = _appHeightConstant;
+
+                        if (HasEvents && this._ownerHeaderVisible)
+                            this.yheadheight += _appHeightConstant;
+                    }
+                    else
+                    {
+                        this.yheadheight = _appHeight * 2 + 2;
+                        if (this.HasEvents && this._ownerHeaderVisible)
+                            this.yheadheight += _appHeight;
+                    }
+                }
+
+                if ((_appHeight * hours) < this.ClientRectangle.Height - this.yheadheight && this.rowHeight <= 0)
+                    _appHeight = (this.ClientRectangle.Height - this.yheadheight) / hours;
+
+            }
+
+        }
+
+        #endregion
+
+        #region EnsureVisible(DateTime date)
+        /// <summary>
+        /// EnsureVisible looks for the date supplied as a parameter and sets the relevant controls
+        /// to display it.
+        /// </summary>
+        /// <param name="date"></param>
+        public void EnsureVisible(System.DateTime date, ScheduleAppointmentOwner owner)
+        {
+            if (this._layoutNeedsUpdate == true)
+            {
+                this.RepositionControls(null);
+            }
+            //start with the current date if not displayed
+            //jump to the new date
+
+            if (!this._dates.Contains(date.Date))
+            {
+                if (this.Date.Date != date.Date)
+                {
+                    this.Date = date;
+                    this.RepositionControls(null);
+
+                }
+            }
+
+            //now if the argument has hours too
+            //make sure the view is scrolled down so
+            //the hours matches
+
+            if (this.View == ScheduleView.DayView)
+            {
+                int value = ((int)date.TimeOfDay.TotalMinutes - (this.dayStartHour * 60)) / this._minute;
+                int pageSize = (this.ClientRectangle.Height - this.yheadheight) / _appHeight;
+                if (this._verticalScroll != null)
+                {
+                    int maximum = this._verticalScroll.Value + pageSize;
+                    if (value < this._verticalScroll.Value || value >= maximum)
+                    {
+                        base.BaseVerticalScrollBar.Value = value;
+                    }
+                }
+                else
+                {
+                    this.TopVisibleHour = value;
+                }
+
+                if (this.DaysPerPage > 0)
+                {
+                    ScheduleDay selectedday = null;
+
+                    if (this.HasEvents && owner != null)
+                    {
+                        selectedday = this.GetDay(date, owner);
+                    }
+                    else
+                    {
+                        selectedday = this.SelectDay(date);
+                    }
+
+                    if (selectedday != null && (selectedday.Index < this.FirstDayVisible || selectedday.Index > this.FirstDayVisible + this.DaysPerPage - 1))
+                    {
+                        base.BaseHorizontalScrollBar.Value = selectedday.Index;
+                    }
+                }
+            }
+            else
+            {
+                if (this.HasEvents && owner != null)
+                {
+                    this.CurrentOwner = owner;
+                }
+            }
+        }
+
+        public void EnsureVisible(ScheduleAppointment appointment)
+        {
+            if (appointment == null)
+                return;
+
+            this.EnsureVisible(appointment.StartTime, this.GetOwner(appointment.Category));
+
+            //if appointment is all day it is displayed in the all-day area
+            if (appointment.Duration.TotalDays >= 1 && this.View == ScheduleView.DayView)
+            {
+                if (this._tabDays != null)
+                    this._tabDays.ShowAllDay(appointment);
+            }
+        }
+        #endregion
+    }
+
+}

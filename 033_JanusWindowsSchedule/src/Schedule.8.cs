@@ -1,0 +1,337 @@
+namespace Janus.Windows.Schedule
+{
+    using Janus.Windows;
+    using Janus.Windows.Common;
+    using Janus.Windows.Common.Layouts;
+    using System;
+    using System.CodeDom.Compiler;
+    using System.ComponentModel;
+    using System.ComponentModel.Design;
+    using System.Configuration;
+    using System.Drawing;
+    using System.Drawing.Design;
+    using System.Drawing.Drawing2D;
+    using System.Runtime.CompilerServices;
+    using System.Windows.Forms;
+
+    [Designer("Janus.Windows.Schedule.Design.ScheduleDesigner, Janus.Windows.Schedule.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf"), DefaultProperty("Date"), DefaultEvent("AppointmentChanged"), ToolboxItem(true), LicenseProvider(typeof(ScheduleLicenseProvider)), ListBindable(true)]
+    public partial class Schedule : ScrollableBase, JNSE, JNSAI, JNSAJ, IJanusXmlLayoutsSupport, ISupportInitialize, JNSD, ITextBoxOwner, IPersistComponentSettings
+    {
+        private void ReadLayoutProperties(JanusLayoutReader reader)
+        {
+            this.aen = (System.Drawing.StringAlignment) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), typeof(System.Drawing.StringAlignment), System.Drawing.StringAlignment.Center);
+            this.ags = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), typeof(bool), true);
+            this.amk = (AddNewMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), typeof(AddNewMode), Janus.Windows.Schedule.AddNewMode.Automatic);
+            this.ajb = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓊᓢᒻᓎᓜᓒᓣᓎ"), typeof(bool), true);
+            this.aix = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), typeof(bool), true);
+            this.ahx = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(bool), true);
+            this.aiy = (AllowAppointmentDrag) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), typeof(AllowAppointmentDrag), Janus.Windows.Schedule.AllowAppointmentDrag.All);
+            this.aiz = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
+            this.alt = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), typeof(bool), false);
+            this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
+            this.ang = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
+            this.ahf = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), false);
+            this.ahb = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
+            this.aky = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
+            this.amg = (HideSelection) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), typeof(HideSelection), Janus.Windows.Schedule.HideSelection.HideSelection);
+            this.age = (HourEvenOdd) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), typeof(HourEvenOdd), Janus.Windows.Schedule.HourEvenOdd.None);
+            this.alu = (ImageSource) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), typeof(ImageSource), Janus.Windows.Schedule.ImageSource.ExternalImageList);
+            this.Interval = (Interval) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), typeof(Interval), Janus.Windows.Schedule.Interval.ThirtyMinutes);
+            this.ala = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MaxValue.Date.AddYears(-1));
+            this.alb = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MinValue.AddMonths(1));
+            this.ail = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓞᓕᓝᓒᒼᓎᓕᓎᓌᓝ"), typeof(bool), true);
+            this.ali = (TimeFormat) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), typeof(TimeFormat), Janus.Windows.Schedule.TimeFormat.TwelveHours);
+            this.VerticalScrollBar = (VerticalScrollBar) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(VerticalScrollBar), Janus.Windows.Schedule.VerticalScrollBar.Automatic);
+            this.Weeks = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓎᓎᓔᓜ"), typeof(int), 5);
+            this.ahk = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(0x11, 0, 0));
+            this.ahj = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            this.HighlightCurrentTime = (TriState) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), typeof(TriState), TriState.Empty);
+            this.aeo = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒶᓒᓗᓞᓝᓎᓜᒲᓗᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛ"), typeof(bool), false);
+            this.adp = (TriState) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(TriState), TriState.Empty);
+            this.aep = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒯᓒᓗᓍᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), true);
+            this.aev = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒹᓛᓎᓏᓒᓡ"), typeof(string), a.bcu(""));
+            object optionalValue = JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), typeof(bool), null);
+            if (optionalValue != null)
+            {
+                this.ahd = new bool?((bool) optionalValue);
+            }
+            this.amj = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), typeof(int), -1);
+            ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
+            this.agz = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), week);
+            this.MultiOwner = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), typeof(bool), false);
+            this.ahr = (TimeHintOnAppointments) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), typeof(TimeHintOnAppointments), Janus.Windows.Schedule.TimeHintOnAppointments.Automatic);
+            this.FirstVisibleTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            this.ahi = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), typeof(int), 0x18);
+            this.ahh = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), typeof(int), 0);
+            this.Date = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓝᓎ"), typeof(DateTime), DateTime.Today);
+            this.agk = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒷᓎᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒬᓕᓒᓌᓔᒉᓝᓘᒉᓊᓍᓍᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
+            this.agi = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒷᓎᓡᓝᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒷᓎᓡᓝᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
+            this.agj = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
+            this.agm = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒽᓘ"), typeof(string), a.bcu("ᒽᓘ"));
+            this.agl = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓛᓘᓖ"), typeof(string), a.bcu("ᒯᓛᓘᓖ"));
+            this.ama = (OwnerDrawnArea) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), typeof(OwnerDrawnArea), Janus.Windows.Schedule.OwnerDrawnArea.None);
+            this.RowHeight = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), typeof(int), -1);
+        }
+
+        private void WriteLayoutProperties(JanusLayoutWriter writer)
+        {
+            if (!this.ags)
+            {
+                writer.AddValue(a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), this.ags);
+            }
+            if (this.amk != AddNewMode.Off)
+            {
+                writer.AddValue(a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), this.AddNewMode);
+            }
+            if (this.aen != System.Drawing.StringAlignment.Center)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), this.aen);
+            }
+            if (!this.ajb)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒭᓊᓢᒻᓎᓜᓒᓣᓎ"), this.ajb);
+            }
+            if (!this.ahx)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), this.ahx);
+            }
+            if (!this.aix)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), this.aix);
+            }
+            if (this.aiy != Janus.Windows.Schedule.AllowAppointmentDrag.All)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), this.aiy);
+            }
+            if (!this.aiz)
+            {
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), this.aiz);
+            }
+            if (this.aev != a.bcu(""))
+            {
+                writer.AddValue(a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒹᓛᓎᓏᓒᓡ"), this.aev);
+            }
+            if (this.alt)
+            {
+                writer.AddValue(a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), this.alt);
+            }
+            if (!this.amh)
+            {
+                writer.AddValue(a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), this.amh);
+            }
+            writer.AddValue(a.bcu("ᒭᓊᓝᓎ"), this.afs);
+            if (this.ang != -1)
+            {
+                writer.AddValue(a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), this.ang);
+            }
+            if (this.ahf)
+            {
+                writer.AddValue(a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), this.ahf);
+            }
+            if (this.ahb != ScheduleDayOfWeek.Sunday)
+            {
+                writer.AddValue(a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), this.ahb);
+            }
+            if (this.aky != Janus.Windows.Schedule.HiddenAppointmentMode.Off)
+            {
+                writer.AddValue(a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), this.aky);
+            }
+            if (this.amg != Janus.Windows.Schedule.HideSelection.HideSelection)
+            {
+                writer.AddValue(a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), this.amg);
+            }
+            if (this.age != Janus.Windows.Schedule.HourEvenOdd.None)
+            {
+                writer.AddValue(a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), this.age);
+            }
+            if (this.alu != Janus.Windows.Schedule.ImageSource.ExternalImageList)
+            {
+                writer.AddValue(a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), this.alu);
+            }
+            if (this.amf != Janus.Windows.Schedule.Interval.ThirtyMinutes)
+            {
+                writer.AddValue(a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), this.amf);
+            }
+            if (this.ShouldSerializeMaxDate())
+            {
+                writer.AddValue(a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), this.ala);
+            }
+            if (this.ShouldSerializeMinDate())
+            {
+                writer.AddValue(a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), this.alb);
+            }
+            if (!this.ail)
+            {
+                writer.AddValue(a.bcu("ᒶᓞᓕᓝᓒᒼᓎᓕᓎᓌᓝ"), this.ail);
+            }
+            if (this.ali != Janus.Windows.Schedule.TimeFormat.TwelveHours)
+            {
+                writer.AddValue(a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), this.ali);
+            }
+            if (this.VerticalScrollBar != Janus.Windows.Schedule.VerticalScrollBar.Automatic)
+            {
+                writer.AddValue(a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.VerticalScrollBar);
+            }
+            if (this.air != 5)
+            {
+                writer.AddValue(a.bcu("ᓀᓎᓎᓔᓜ"), this.air);
+            }
+            if (this.ShouldSerializeWorkEndTime())
+            {
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), this.ahk);
+            }
+            if (this.ShouldSerializeWorkStartTime())
+            {
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), this.ahj);
+            }
+            if (this.aeo)
+            {
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒶᓒᓗᓞᓝᓎᓜᒲᓗᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛ"), this.aeo);
+            }
+            if (!this.aep)
+            {
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒯᓒᓗᓍᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒫᓞᓝᓝᓘᓗᓜ"), this.aep);
+            }
+            if (this.adp != TriState.Empty)
+            {
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.adp);
+            }
+            if (this.aem != TriState.Empty)
+            {
+                writer.AddValue(a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), this.aem);
+            }
+            ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
+            if (this.agz != week)
+            {
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), this.agz);
+            }
+            if (this.ahr != Janus.Windows.Schedule.TimeHintOnAppointments.Off)
+            {
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.ahr);
+            }
+            if (this.ShouldSerializeFirstVisibleTime())
+            {
+                writer.AddValue(a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), this.aic);
+            }
+            if (this.ahh != 0)
+            {
+                writer.AddValue(a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), this.ahh);
+            }
+            if (this.ahi != 0x18)
+            {
+                writer.AddValue(a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), this.ahi);
+            }
+            if (this.amj != -1)
+            {
+                writer.AddValue(a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.amj);
+            }
+            if (this.ama != Janus.Windows.Schedule.OwnerDrawnArea.None)
+            {
+                writer.AddValue(a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), this.ama);
+            }
+            if (this.ahd.HasValue)
+            {
+                writer.AddValue(a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), this.ahd);
+            }
+            if (this.ahl != -1)
+            {
+                writer.AddValue(a.bcu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), this.ahl);
+            }
+            if (this.agk != a.bcu("ᒬᓕᓒᓌᓔᒉᓝᓘᒉᓊᓍᓍᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"))
+            {
+                writer.AddValue(a.bcu("ᒷᓎᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), this.agk);
+            }
+            if (this.agi != a.bcu("ᒷᓎᓡᓝᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"))
+            {
+                writer.AddValue(a.bcu("ᒷᓎᓡᓝᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), this.agi);
+            }
+            if (this.agj != a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"))
+            {
+                writer.AddValue(a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), this.agj);
+            }
+            if (this.agm != a.bcu("ᒽᓘ"))
+            {
+                writer.AddValue(a.bcu("ᒽᓘᒽᓎᓡᓝ"), this.agm);
+            }
+            if (this.agl != a.bcu("ᒯᓛᓘᓖ"))
+            {
+                writer.AddValue(a.bcu("ᒯᓛᓘᓖᒽᓎᓡᓝ"), this.agl);
+            }
+        }
+
+        [DefaultValue((string) null), Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        public ScheduleLayout CurrentLayout
+        {
+            get
+            {
+                return this.ajl;
+            }
+            set
+            {
+                if ((value != null) && (value.b() != this))
+                {
+                    throw new InvalidOperationException(a.bcu("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
+                }
+                if ((value != null) && !value.a())
+                {
+                    throw new InvalidOperationException(a.bcu("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
+                }
+                if (this.ajl != value)
+                {
+                    this.agb = true;
+                    this.amc = true;
+                    this.amd = true;
+                    CancelEventArgs args = new CancelEventArgs(false);
+                    this.OnCurrentLayoutChanging(args);
+                    if (!args.Cancel)
+                    {
+                        if (this.ajl != null)
+                        {
+                            this.ajl.a(null);
+                            this.ajl.auq = false;
+                        }
+                        this.ajl = value;
+                        if (this.ajl != null)
+                        {
+                            this.ajl.a(this);
+                        }
+                        if (!this.ael)
+                        {
+                            this.ApplyCurrentLayout();
+                        }
+                    }
+                }
+            }
+        }
+
+        private void ApplyCurrentLayout()
+        {
+            this.ajm = this.ajl;
+            ScheduleLayout anotherLayout = null;
+            if (this.ajl != null)
+            {
+                anotherLayout = this.ajl.bfk();
+            }
+            if ((anotherLayout == null) || (anotherLayout.LayoutString == a.bcu("")))
+            {
+                this.a(new JanusLayoutReader(), PersistenceMode.None);
+                this.a(null, new BindingMemberInfo(a.bcu("")), true);
+            }
+            else
+            {
+                JanusLayoutReader reader = JanusLayoutReader.FromLayout(anotherLayout);
+                PropertyValue layoutData = reader[a.bcu("ᒼᓌᓑᓎᓍᓞᓕᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+                if (layoutData != null)
+                {
+                    layoutData.DeserializeObject(this);
+                }
+                this.a(this.ajl.DataSource, new BindingMemberInfo(this.ajl.DataMember), true);
+                if (!this.ael)
+                {
+                    this.OnLayoutLoad(EventArgs.Empty);
+                }
+            }
+            this.OnCurrentLayoutChanged(EventArgs.Empty);
+        }
+    }
+}

@@ -1,0 +1,989 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using System.Collections;
+using System.Diagnostics;
+using Janus.Windows.Common;
+using System.Configuration;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.Schedule.Design;
+
+
+namespace Janus.Windows.Schedule
+{
+	public partial class Schedule : ScrollableBase, IScheduleFormatStyleOwner, IScheduleItemsOwner, IScheduleDrawingHost, IJanusXmlLayoutsSupport, ISupportInitialize, IWorkingHoursOwner, ITextBoxOwner, IPersistComponentSettings
+	{
+        /// <summary>
+        /// Resets the style properties of the MonthDaysFormatStyle.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetMonthDaysFormatStyle()
+        {
+            _monthDaysFormatStyle.Reset();
+        }
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the days of the odd months when the Schedule is in month view.
+		/// </summary>
+		/// <value>The alternating month days format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the days of the odd months when the Schedule is in month view.")]
+		public ScheduleFormatStyle AlternatingMonthDaysFormatStyle { get { return _alternatingMonthDaysFormatStyle; } }
+
+		/// <summary>
+		/// Determines whether the AlternatingMonthDaysFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAlternatingMonthDaysFormatStyle()
+		{
+			return _alternatingMonthDaysFormatStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the AlternatingMonthDaysFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAlternatingMonthDaysFormatStyle()
+		{
+			_alternatingMonthDaysFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the background of alternating rows in day or work week views.
+		/// </summary>
+		/// <value>The alternating hour background style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of alternating rows in day or work week views.")]
+		public ScheduleFormatStyle AlternatingHourBackgroundStyle { get { return _alternatingHourBackgroundStyle; } }
+
+		/// <summary>
+		/// Determines whether the AlternatingHourBackgroundStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAlternatingHourBackgroundStyle()
+		{
+			return _alternatingHourBackgroundStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the AlternatingHourBackgroundStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAlternatingHourBackgroundStyle()
+		{
+			_alternatingHourBackgroundStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the selected items in the Schedule.
+		/// </summary>
+		/// <value>The selected format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the selected items in the Schedule.")]
+		public ScheduleFormatStyle SelectedFormatStyle { get { return _selectedFormatStyle; } }
+
+		/// <summary>
+		/// Determines whether the SelectedFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeSelectedFormatStyle()
+		{
+			return _selectedFormatStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the SelectedFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetSelectedFormatStyle()
+		{
+			_selectedFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the selected items in the Schedule when the control does not have the focus.
+		/// </summary>
+		/// <value>The selected inactive format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the selected items in the Schedule when the control does not have the focus.")]
+		public ScheduleFormatStyle SelectedInactiveFormatStyle { get { return _selectedInactiveFormatStyle; } }
+
+		/// <summary>
+		/// Determines whether the SelectedInactiveFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeSelectedInactiveFormatStyle()
+		{
+			return _selectedInactiveFormatStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the SelectedInactiveFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetSelectedInactiveFormatStyle()
+		{
+			_selectedInactiveFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// Returns the ScheduleFormatStyle object used to draw the time navigator of the Schedule.
+		/// </summary>
+		/// <value>The time navigator format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("Returns the ScheduleFormatStyle object used to draw the time navigator of the Schedule.")]
+		public ScheduleFormatStyle TimeNavigatorFormatStyle { get { return _timeNavigatorFormatStyle; } }
+
+		/// <summary>
+		/// Determines whether the TimeNavigatorFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeTimeNavigatorFormatStyle()
+		{
+			return _timeNavigatorFormatStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the TimeNavigatorFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetTimeNavigatorFormatStyle()
+		{
+			_timeNavigatorFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle used to draw the headers in the Schedule control.
+		/// </summary>
+		/// <value>The headers format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle used to draw the headers in the Schedule control.")]
+		public ScheduleFormatStyle HeadersFormatStyle
+		{get{return _headersFormatStyle;}}
+
+		/// <summary>
+		/// Determines whether the HeadersFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeHeadersFormatStyle()
+		{
+			return _headersFormatStyle.ShouldSerialize();
+		}
+
+		/// <summary>
+		/// Resets the style properties of the HeaderFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetHeaderFormatStyle()
+		{
+			_headersFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle to apply to the all-day area on day and work-week view. 
+		/// </summary>
+		/// <value>The all day area background style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle to apply to the all-day area on day and work-week view.")]
+		public ScheduleFormatStyle AllDayAreaBackgroundStyle { get { return _allDayAreaBackgroundStyle; } }
+		
+		/// <summary>
+		/// Determines whether the AllDayAreaBackgroundStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAllDayAreaBackgroundStyle()
+		{
+			return _allDayAreaBackgroundStyle.ShouldSerialize();
+		}
+		
+		/// <summary>
+		/// Resets the style properties of the AllDayAreaBackgroundStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAllDayAreaBackgroundStyle()
+		{
+			_allDayAreaBackgroundStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the ScheduleAppointment objects in the Schedule control.
+		/// </summary>
+		/// <value>The appointments format style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appointments"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the ScheduleAppointment objects in the Schedule control.")]
+		public ScheduleFormatStyle AppointmentsFormatStyle { get { return _appointmentsFormatStyle; } }
+		
+		/// <summary>
+		/// Determines whether the AppointmentsFormatStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAppointmentsFormatStyle()
+		{
+			return _appointmentsFormatStyle.ShouldSerialize();
+		}
+		
+		/// <summary>
+		/// Resets the style properties of the AppointmentFormatStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAppointmentFormatStyle()
+		{
+			_appointmentsFormatStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the background of the rows, in the working hour range,  when the Schedule is in day or work week views.
+		/// </summary>
+		/// <value>The working hour background style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of the rows, in the working hour range,  when the Schedule is in day or work week views.")]
+		public ScheduleFormatStyle WorkingHourBackgroundStyle { get { return _workingHourBackgroundStyle; } }
+		
+		/// <summary>
+		/// Determines whether the WorkingHourBackgroundStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeWorkingHourBackgroundStyle()
+		{
+			return _workingHourBackgroundStyle.ShouldSerialize();
+		}
+		
+		/// <summary>
+		/// Resets the style properties of the WorkingHourBackgroundStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetWorkingHourBackgroundStyle()
+		{
+			_workingHourBackgroundStyle.Reset();
+		}
+
+		/// <summary>
+		/// The ScheduleFormatStyle object used to draw the background of alternating rows, in the working hour range, when the Schedule is in day or work week views.
+		/// </summary>
+		/// <value>The alternating working hour background style.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
+         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of alternating rows, in the working hour range, when the Schedule is in day or work week views.")]
+		public ScheduleFormatStyle AlternatingWorkingHourBackgroundStyle { get { return _alternatingWorkingHourBackgroundStyle; } }
+		
+		/// <summary>
+		/// Determines whether the AlternatingWorkingHourBackgroundStyle property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAlternatingWorkingHourBackgroundStyle()
+		{
+			return _alternatingWorkingHourBackgroundStyle.ShouldSerialize();
+		}
+		
+		/// <summary>
+		/// Resets the style properties of the AlternatingWorkingHourBackgroundStyle.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAlternatingWorkingHourBackgroundStyle()
+		{
+			_alternatingWorkingHourBackgroundStyle.Reset();
+		}
+    
+        /// <summary>
+		/// Initializes the collections, format styles and default values of the control.
+		/// </summary>
+		private void InitializeControl()
+		{
+			//interval
+			_iconFont=(Font) Control.DefaultFont.Clone();
+			_interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
+
+			_minuteInterval=60/(int)_interval;
+
+			#region instantiate properties
+			this._recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
+			this._allAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,_minuteInterval,true);
+			this._dateAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,_minuteInterval,false);
+			this._conditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
+            this._fields = new ScheduleFieldCollection(this);
+			this._storedFilters=new ScheduleStoredFilterCollection(this);
+			this._owners = new Janus.Windows.Schedule.ScheduleAppointmentOwnerCollection(this);
+			this._selectedAppointments=new ScheduleSelectedAppointments(this);
+            this._scheduleLayouts =new ScheduleLayoutCollection(this);
+			this._dates=new Janus.Windows.Schedule.DateCollection(this);
+
+
+			this._viewType=Janus.Windows.Schedule.ScheduleView.DayView;
+			this._previousView=Janus.Windows.Schedule.ScheduleView.DayView;
+			#endregion
+
+
+			this.InitializeAppointmentType();
+			
+			//adjust headers height
+			this._headerHeight=2*_borderSize+ 10 + ClientRectangle.Top;
+
+			this._nonWorkingHour = new TimeSpan(0,0,0);
+
+			this._firstDayOfWeek=ScheduleDayOfWeek.Sunday;
+			this._visibleDays=ScheduleDayOfWeek.Monday|ScheduleDayOfWeek.Tuesday|ScheduleDayOfWeek.Wednesday|ScheduleDayOfWeek.Thursday|ScheduleDayOfWeek.Friday;
+
+			//init time navigator
+			this._timeNavigatorItems = new DrawableItemCollection();
+			//init the calendar days
+			this.InitializeVisibleDays(true);
+			//init appointments collection
+			this._activeAppointments=new DrawableItemCollection();
+
+			this._lastRange=new DateRange(DateTime.MinValue,DateTime.MinValue);
+			
+            this._dayStart = new TimeSpan(8, 0, 0);
+			this._dayEnd =new TimeSpan(17,0,0);
+
+			this._toolTipTimer = new Timer();
+			this._toolTipTimer.Tick+=new EventHandler(OnToolTipTimerTick);
+
+			this._settingsKey = EncodedStrings.Decode("");
+			this._appointmentMargin = 4;
+
+			this._hourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.Hour);
+			this._hourBackgroundStyle.Key = EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			
+			this._alternatingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
+			this._alternatingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+
+			this._alternatingWorkingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
+			this._alternatingWorkingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+
+			this._workingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.WorkHour);
+			this._workingHourBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+
+			this._selectedFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.Selected);
+			this._selectedFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._selectedInactiveFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.SelectedInactive);
+			this._selectedInactiveFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._allDayAreaBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.AllDay);
+			this._allDayAreaBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+
+			this._appointmentsFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Appointment);
+			this._appointmentsFormatStyle.Key = EncodedStrings.Decode("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._timeNavigatorFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.TimeNavigator);
+			this._timeNavigatorFormatStyle.Key = EncodedStrings.Decode("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._headersFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.Header);
+			HeadersFormatStyle.Key = EncodedStrings.Decode("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._dayViewFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
+			this._dayViewFormatStyle.Key = EncodedStrings.Decode("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+
+			this._monthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
+			this._monthDaysFormatStyle.Key = EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+			this._alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
+			this._alternatingMonthDaysFormatStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+
+            this._currentDate = this._displayDate.Add(this._dayStart);
+            Date = DateTime.Today;
+            Dates.SetDate(this._displayDate.Date);
+			
+			this._dayViewHourRanges=new ScheduleHourRangeCollection(this);
+			this._workingHourSchema=new WorkingHoursSchema(this,_dayViewHourRanges);
+			this._accessibilityRectangle = Janus.Windows.Schedule.OwnerDrawnArea.None;
+		} 
+		
+        /// <summary>
+        /// Gets schedule version as string.
+        /// </summary>
+        /// <returns>Schedule version</returns>
+        public static string GetScheduleVersionString()
+        {
+            string ln = new Uri(typeof(Schedule).Assembly.EscapedCodeBase).LocalPath;
+            FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(ln);
+
+            return fvi.FileVersion;
+        }
+        private int GetClientRectangleMarginRight()
+        {
+            Rectangle ret = ClientRectangle;
+            return ret.Width + ClientRectangle.Left;
+        }
+        private int GetClientRectangleMarginBottom()
+        {
+            Rectangle ret = ClientRectangle;
+            return ret.Height + ClientRectangle.Top;
+        }
+		/// <summary>
+		/// Shows or updates the tooltip with the date reached by scrolling.
+		/// </summary>
+		private void ShowDateToolTip() 
+		{
+            DateTime currentDate;
+            int daysToAdd = (base.GetVerticalScrollBar().Value - _weekScrollDistance) * 7;
+            try
+            {
+                currentDate = Date.AddDays(daysToAdd);
+            }
+            catch
+            {
+                currentDate = Date;
+            }
+            if (_scrollToolTip == null)
+            {
+                _scrollToolTip = new ScrollDateToolTip(this, currentDate, -1, Janus.Windows.Schedule.HiddenAppointmentMode.Manual);
+
+                Point location = Cursor.Position;
+                Graphics graphics = CreateGraphics();
+                location = PointToClient(location);
+
+                LabelFormatStyle format = new LabelFormatStyle(!UseCompatibleTextRendering);
+                Size size = format.CalculateSize(graphics, currentDate.ToShortDateString(), Font, 0).ToSize();
+                format.Close();
+                size.Width += 2;
+                size.Height += 2;
+                Rectangle bounds =
+                    new Rectangle(GetClientRectangleMarginRight() - size.Width - 5, location.Y, size.Width, size.Height);
+                _scrollToolTip.Bounds =
+                    bounds;
+                _scrollToolTip.Show(true);
+
+                graphics.Dispose();
+                graphics = null;
+
+                Controls.Add(_scrollToolTip);
+            }
+            else
+            {
+                _scrollToolTip.DisplayDate = currentDate;
+                _scrollToolTip.Invalidate();
+            }
+		}
+
+        /// <summary>
+        /// Gets the minute interval used in the control.
+        /// </summary>
+        [Browsable(false)]
+        public int MinuteInterval
+        {
+            get
+            {
+                return _minuteInterval;
+            }
+        }
+        /// <summary>
+        /// Releases the resources used by the control.
+        /// </summary>
+        /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (this._saveSettings && !this.DesignMode)
+            {
+                this.SaveComponentSettings();
+            }
+            if (_tlTip != null) { _tlTip.Dispose(); _tlTip = null; }
+            if (_toolTipTimer != null)
+            {
+                _toolTipTimer.Stop();
+                _toolTipTimer.Tick -= new EventHandler(OnToolTipTimerTick);
+                _toolTipTimer.Dispose();
+                _toolTipTimer = null;
+            }
+            //
+            this.FinalizeAppointmentType();
+
+            if (_renamingHost != null && !_renamingHost.IsDisposed)
+                this.HideInnerControl(this._renamingHost, true);
+            if (_timer != null)
+            {
+                try
+                {
+                    _timer.Enabled = false;
+                    _timer.Tick -= new EventHandler(OnTimerTick);
+                    _timer.Dispose();
+                    _timer = null;
+                }
+                catch { }
+            }
+
+            //attempt to free up memory
+            if (disposing && imageResizer != null)
+                imageResizer.Dispose();
+            base.Dispose(disposing);
+        }
+		
+
+		private void InitializeSelectedOwners()
+		{
+			this._selectedOwners = new ArrayList();
+			foreach (ScheduleAppointmentOwner owner in _owners)
+			{
+				if (owner.Visible)
+					_selectedOwners.Add(owner);
+			}
+		}
+		/// <summary>
+		/// Gets a collection of the appointment owners that can be used to group appointments.
+		/// </summary>
+		/// <value>The owners.</value>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
+         Browsable(false)]
+		public ScheduleAppointmentOwnerCollection Owners
+		{
+			get{return _owners;}
+		}
+		
+		/// <summary>
+		/// Gets the collection of appointments displayed in this schedule control.
+		/// </summary>
+		/// <value>The appointments.</value>
+		[Browsable(false)]
+		public ScheduleAppointmentCollection Appointments
+		{
+			get{return _allAppointments;}
+		}
+		
+		/// <summary>
+		/// Gets the collection of recurrence appointments displayed in this schedule control.
+		/// </summary>
+		/// <value>The recurrence appointments.</value>
+		[Browsable(false)]
+		public RecurrenceAppointmentCollection RecurrenceAppointments
+		{
+			get{return this._recurrenceAppointments;}
+		}
+
+		/// <summary>
+		/// Represents the first visible date in the control
+		/// </summary>
+		/// <value></value>
+		[Localizable(true),Category("Dates/Times"),Description("Represents the first visible date in the control")]
+		public DateTime Date
+		{
+			get{return _displayDate;}
+			set
+			{
+				if (this._displayDate != value.Date)
+				{
+					if (!this.OnDatesChanging())
+						return;
+
+					if (this._toolTip != null)
+					{
+                        this._toolTip.Close();
+						this._toolTip = null;
+					}
+					DateTime oldDate = this._displayDate;
+					this._displayDate = value.Date;
+                    this._displayDate = this.NormalizeDate(this._displayDate);
+					if (this.View == ScheduleView.DayView)
+					{
+						this._dates.ClearDates();
+						this.Dates.SetDate(this._displayDate.Date);
+                        this._flagDateChanged = true;
+                        this._isExecutingDatesChanged = true;
+                        this.OnDatesChanged(EventArgs.Empty);
+                        this._flagDateChanged = false;
+						this.AttemptToChangeView();
+					}
+					else if (this.View == ScheduleView.WorkWeek)
+						this.UpdateVisibleDates();
+					else
+					{	
+						//scroll to the day of the specified date
+						int days = (int)((_displayDate.Ticks- oldDate.Ticks)/(TimeSpan.TicksPerDay*7));
+						this._weekScrollDistance += days;
+						ScheduleScrollBar scrollBar = base.GetVerticalScrollBar();
+						scrollBar.Value = scrollBar.Value + days;
+						this.UpdateVisibleDates();
+					}
+					if (this.View != ScheduleView.DayView)
+						this.AttemptToChangeView();
+					_layoutChanged = true;
+					this.RefreshUI();
+				}
+			}		
+		}
+
+        /// <summary>
+        /// Determines whether the Date property should be serialized.
+        /// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeDate()
+		{
+			return _displayDate!=DateTime.Today;
+		}
+        
+        /// <summary>
+        /// Resets the value of the Date property to the current date.
+        /// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetDate()
+		{
+			Date=DateTime.Today;
+		}
+
+		/// <summary>
+		/// Represents the collection of the dates displayed by this Schedule
+		/// </summary>
+		/// <value></value>
+		[Category("Dates/Times"),Description("Represents the collection of the dates displayed by this Schedule"),DesignerSerializationVisibility(DesignerSerializationVisibility.Content),Editor("System.ComponentModel.Design.CollectionEditor, System.Design", typeof(System.Drawing.Design.UITypeEditor))]
+		public DateCollection Dates
+		{
+			get {return this._dates;}
+		}
+
+		/// <summary>
+		/// Gets the workingHourSchema.
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),Browsable(false)]
+		public WorkingHoursSchema WorkingHourSchema
+		{
+			get{return this._workingHourSchema;}
+		}
+
+		/// <summary>
+		/// Determines whether the Dates property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeDates()
+		{
+			if (this._currentLayout != null)
+				return false;
+			return this._viewType==ScheduleView.DayView&&this._dates.Count>1;
+		}
+
+		/// <summary>
+		/// Resets the value of the Dates property to its default value.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetDates()
+		{
+			this._dates=new Janus.Windows.Schedule.DateCollection(this);
+			if (this._renamingHost!=null)
+				this._renamingHost.SetCalendar(this._dates);
+			this._layoutChanged = true;
+			this.RefreshUI();
+		}
+
+		/// <summary>
+		/// Determines whether the DayViewHourRange property should be serialized.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeDayViewHourRange()
+		{
+			if (this._currentLayout != null)
+				return false;
+			return this._dayViewHourRanges.Count > 0;
+		}
+
+		/// <summary>
+		/// Resets the value of the DayViewHourRange property to its default value.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetDayViewHourRange()
+		{
+			this._dayViewHourRanges.Clear();
+			this.Invalidate();
+		}
+
+		/// <summary>
+        /// Represents the collection of ScheduleHourRange object used to format the rows in the Schedule control.
+		/// </summary>
+		/// <value></value>
+        [Browsable(false),Description("Represents the collection of ScheduleHourRange object used to format the rows in the Schedule control.")
+        , Obsolete("This property is obsolete. Use WorkingHourSchema.WorkingHoursRange property instead.")]
+        public ScheduleHourRangeCollection DayViewHourRanges
+        {
+            get { return this._dayViewHourRanges; }
+        }
+
+		private void Schedule_MouseDoubleClick(object sender, MouseEventArgs e)
+		{	
+			base.OnMouseDoubleClick(e);
+		}
+		private void Schedule_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			base.OnMouseClick(e);
+		}
+		private void Schedule_DoubleClick(object sender, System.EventArgs e)
+		{
+			this.OnDoubleClick(e);
+		}
+
+		#region Mouse methods wrapper
+		private void Schedule_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			if (!this.DesignMode)
+			{
+				Point pos =Cursor.Position;
+				pos = PointToClient(pos);
+				MouseEventArgs args = new MouseEventArgs(e.Button,e.Clicks,pos.X,pos.Y,e.Delta);
+				this.OnMouseDown(args);
+			}
+		}
+
+		private void Schedule_MouseUp(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+			MouseEventArgs args = new MouseEventArgs(e.Button,e.Clicks,pos.X,pos.Y,e.Delta);
+			this.OnMouseUp(args);
+		}
+
+		private void Schedule_DragOver(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+            DragEventArgs args = new DragEventArgs(e.Data,e.KeyState,pos.X,pos.Y,e.AllowedEffect,e.Effect);
+			this.OnDragOver(args);
+		}
+
+		private void Schedule_DragDrop(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+			DragEventArgs args = new DragEventArgs(e.Data,e.KeyState,pos.X,pos.Y,e.AllowedEffect,e.Effect);
+			this.OnDragDrop(args);
+		}
+		private void Schedule_Click(object sender, System.EventArgs e)
+		{
+			this.OnClick(e);
+		}
+		private void Schedule_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+
+			MouseEventArgs args = new MouseEventArgs(e.Button,e.Clicks,pos.X,pos.Y,e.Delta);
+			this.OnMouseMove(args);
+		}
+		private void Schedule_DragLeave(object sender, System.EventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+			if (!ClientRectangle.Contains(pos))
+				this.OnDragLeave(e);
+		}
+		private void Schedule_MouseLeave(object sender, System.EventArgs e)
+		{
+			Point pos =Cursor.Position;
+			pos = PointToClient(pos);
+			if (!ClientRectangle.Contains(pos))
+				this.OnMouseLeave(e);
+		}
+		private void Schedule_KeyPress(object sender, System.Windows.Forms.KeyPressEventArgs e)
+		{
+			this.OnKeyPress(e);
+		}
+		private void Schedule_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			this.OnKeyDown(e);
+		}
+		private void Schedule_KeyUp(object sender, System.Windows.Forms.KeyEventArgs e)
+		{
+			this.OnKeyUp(e);
+		}
+		#endregion
+
+		#region View
+		/// <summary>
+		/// Specifies the style used to display dates in a Schedule control.
+		/// </summary>
+		[Category("Appearance"),Description("Specifies the style used to display dates in a Schedule control."),DefaultValue(Janus.Windows.Schedule.ScheduleView.DayView)]
+		public ScheduleView View
+		{
+			get{return this._previousView;}
+			set
+			{
+				if (!Enum.IsDefined(typeof(ScheduleView),value))
+					throw new InvalidEnumArgumentException();
+
+				if (this._previousView != value)
+				{
+					this._isExecutingDatesChanged = true;
+					if (!this.OnDatesChanging())
+						return;
+
+					//redraw the whole schedule control
+					this.Invalidate(true);
+
+					//reset the bounds of the day items to force their recalculation
+					foreach (DateItem dailyItem in this._dayItems)
+						dailyItem.BoundingRectangle = Rectangle.Empty;
+
+					#region Special actions when changing from/to day view mode
+
+					if (this._viewType==ScheduleView.DayView)
+					{
+						if (this._renamingHost!=null)
+						{
+							this.HideInnerControl(this._renamingHost,true);
+                            this._renamingHost.Dispose();
+							this._renamingHost = null;
+                            this.Controls.Remove(this._renamingHost);
+
+							this.UpdateOwnerVisibility();
+						}
+
+						ScheduleAppointmentComparer comparer  = new ScheduleAppointmentComparer();
+
+						this._allAppointments.InnerItems.Sort(comparer);
+
+                        DateTime scrollTarget = _lastRange.Start;
+                        scrollTarget = scrollTarget.Date;
+                        _currentDate = scrollTarget;
+                        _lastTopDate = scrollTarget;
+                        //scroll to the range containing the current date
+                        if ((value == ScheduleView.WeekView) || (value == ScheduleView.MonthView))
+                        {
+                            if (_lastRange.End.Date != scrollTarget || _lastRange.End.TimeOfDay != TimeSpan.Zero)
+                                this.ScrollTo(new DateRange(scrollTarget, this._lastRange.End.Date.AddDays(1.0)));
+                            else
+                                this.ScrollTo(new DateRange(scrollTarget, this._lastRange.End.Date));
+                        }
+                        else
+                        {
+                            _currentDate = _currentDate.Add(_lastRange.Start.TimeOfDay);
+                            _lastTopDate = _currentDate;
+                            this.ScrollTo(new DateRange(scrollTarget, scrollTarget.AddMinutes(this._minuteInterval)));
+                        }
+					}
+					else
+					{
+						//adjust the date to be between the available days if necessary
+						if (this._displayDate<this._min.Date)
+							this._displayDate=this._min.Date;
+						if (this._displayDate>this._max.Date)
+							this._displayDate=this._max.Date;
+
+						//adjust the start of the visible rows from midnight to the start of day hour
+						ScheduleAppointmentTimeComparer comparer  = new ScheduleAppointmentTimeComparer();
+
+						this._allAppointments.InnerItems.Sort(comparer);
+
+						DateTime scrollTarget = this._lastRange.Start.Date.Add(_dayStart);
+						_currentDate = scrollTarget;
+						_lastTopDate = scrollTarget;
+						this.ScrollTo(new DateRange(scrollTarget,scrollTarget.AddMinutes(this._minuteInterval)));
+					}
+					this.RecalculateLayout();
+					if (value == ScheduleView.DayView || value == ScheduleView.WeekView) 
+						this._dates.ClearDates();
+					#endregion
+					if(value == ScheduleView.WorkWeek)
+					{
+						_isWorkWeek = true;
+						value = ScheduleView.DayView;
+						this._previousView = ScheduleView.WorkWeek;
+						_layoutChanged = true;
+						this._refreshVisibleDays = true;
+                        this._viewType = value;
+                        this.SynchronizeDatesToGrid(_displayDate);
+					}
+					else
+					{
+						_isWorkWeek = false;
+						this._previousView = value;
+					}
+
+					this._viewType=value;
+					//
+					EventArgs args = new EventArgs();
+					_layoutChanged = true;
+					this.InitializeAppointmentType();
+					this.RefreshUI();
+					if (this._viewType != ScheduleView.DayView)
+						this.UpdateVisibleDates();
+					else if (this._previousView == ScheduleView.DayView)
+					{
+						this._dates.SetDate(this._displayDate);
+						this.UpdateRenamingHost();
+					}
+		
+					this.OnViewChanged(args);
+					this.AttemptToChangeView();
+				}
+			}
+		}
+
+
+		/// <summary>
+		/// Specifies whether the Schedule should change its View property after clicking on the scroll button of the days.
+		/// </summary>
+		[Description("Specifies whether the Schedule should change its View property after clicking on the scroll button of the days."),DefaultValue(Janus.Windows.Schedule.TriState.Empty)]
+		public Janus.Windows.Schedule.TriState ViewNavigationMode
+		{
+			get{return this._viewNavigationMode;}
+			set
+			{
+				if (this._viewNavigationMode!=value)
+				{
+					this._viewNavigationMode=value;
+				}
+			}
+		}
+		
+		/// <summary>
+        /// Indicates whether a header for the weeks on month view should be displayed.
+		/// </summary>
+		[Description("Indicates whether a header for the weeks on month view should be displayed."),DefaultValue(Janus.Windows.Schedule.TriState.Empty)]
+		public Janus.Windows.Schedule.TriState ShowWeekHeaders
+		{
+			get{return this._showWeekHeaders;}
+			set
+			{
+				if (this._showWeekHeaders!=value)
+				{
+					this._showWeekHeaders=value;
+					if (this._viewType==ScheduleView.MonthView)
+						this.RefreshUI();
+				}
+			}
+		}
+		#endregion
+
+        /// <summary>
+        /// Gets or sets the site of the control.
+        /// </summary>
+        public override ISite Site
+        {
+            get { return base.Site; }
+            set
+            {
+                base.Site = value;
+                if (this.DesignMode == true)
+                    DesignHelper.AcceptVisualStyle();
+            }
+        }
+
+		internal bool IsViewNavigationEnabled
+		{
+			get
+			{
+				if (this._timeNavigatorItems != null && this._timeNavigatorItems.Count > 1)
+				{
+					if (this._viewNavigationMode == Janus.Windows.Schedule.TriState.True)
+						return true;
+					if (this._viewNavigationMode == Janus.Windows.Schedule.TriState.Empty && this.IsDefaultViewNavigation())
+						return true;
+				}
+				return false;
+			}
+		}
+
+		internal void InvalidateAll()
+		{
+			this.Invalidate(true);
+		}
+
+		internal ScheduleAppointment CreateAppointment(DateTime start, DateTime end, string text)
+		{
+			return this.CreateAppointmentInstance(start, end, text);
+		}
+
+		/// <summary>
+		/// Creates the appointment object used by the control for the specified start, end and text.
+		/// </summary>
+		protected virtual ScheduleAppointment CreateAppointmentInstance(DateTime start, DateTime end, string text)
+		{
+			return new ScheduleAppointment(start, end, text);
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Janus.Windows.TimeLine
+{
+	public enum AlphaMode
+	{
+		Empty,
+		Opaque,
+		Transparent,
+		UseAlpha
+	}
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.TimeLine.Data
+{
+    class JNSH
+    {
+        internal TimeLineItem item;
+
+        internal JNSH()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Janus.Windows.TimeLine.Data
+{
+    class JNSI
+    {
+        internal TimeLineGroupRow row;
+
+        internal JNSI()
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Janus.Windows.TimeLine
+{
+	public enum DayOfWeekAbbreviation
+	{
+		UseFirstLetter,
+		UseAbbreviatedName
+	}
+}

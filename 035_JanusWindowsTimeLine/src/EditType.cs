@@ -1,0 +1,11 @@
+namespace Janus.Windows.TimeLine
+{
+	internal enum EditType
+	{
+		Add,
+		Remove,
+		Change,
+		Clear,
+		None
+	}
+}

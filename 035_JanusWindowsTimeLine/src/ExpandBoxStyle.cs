@@ -1,0 +1,10 @@
+namespace Janus.Windows.TimeLine
+{
+	public enum ExpandBoxStyle
+	{
+		UseDefault,
+		Classic,
+		Arrows,
+		UseCustomGlyph
+	}
+}

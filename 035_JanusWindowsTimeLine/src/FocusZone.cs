@@ -1,0 +1,10 @@
+namespace Janus.Windows.TimeLine
+{
+	internal enum FocusZone
+	{
+		TopTierScale,
+		BottomTierScale,
+		MiddleTierScale,
+		Items
+	}
+}

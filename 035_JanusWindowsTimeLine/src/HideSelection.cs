@@ -1,0 +1,9 @@
+namespace Janus.Windows.TimeLine
+{
+	public enum HideSelection
+	{
+		Highlight,
+		HideSelection,
+		HighlightInactive
+	}
+}

@@ -1,0 +1,9 @@
+namespace Janus.Windows.TimeLine.Internal
+{
+  internal class NamespaceDoc
+  {
+    private NamespaceDoc()
+    {
+    }
+  }
+}

@@ -1,0 +1,997 @@
+/*
+ * Paints the timeline's lower time scale and the shaded interval columns beneath it, marks the
+ * current time, draws background and watermark images, and resolves the format styles used for
+ * owner-drawn items, group rows and row headers. Interval drawing walks left to right in steps of
+ * one interval width. For Month and Year intervals it advances the date by whole calendar units,
+ * and otherwise by aen seconds, so labels and backgrounds line up only because both loops start
+ * from the same aligned date. Working-time checks consult WorkingHourSchema ranges first and fall
+ * back on the daily bounds afw/afx and the weekday mask afy. Focus changes and in-place editing
+ * share state such as ahp, afm and afn with the rest of the control.
+ */
+namespace Janus.Windows.TimeLine
+{
+    using Janus.Data;
+    using Janus.Windows.Common;
+    using Janus.Windows.Common.Layouts;
+    using Janus.Windows.TimeLine.Data;
+    using Janus.Windows.TimeLine.Internal;
+    using System;
+    using System.ComponentModel;
+    using System.Configuration;
+    using System.Drawing;
+    using System.Drawing.Drawing2D;
+    using System.Globalization;
+    using System.Windows.Forms;
+
+    public partial class TimeLine : ScrollableBase, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    {
+        /// <summary>
+        /// Draws the labels and tick marks of the lower time scale across bounds. It starts at
+        /// pixel left and moves intervalWidth pixels per interval until it reaches the right edge.
+        /// Each interval gets its own DrawTimeLineAreaEventArgs, so owner-draw code can replace the
+        /// label text. Tick marks and the closing bottom border are drawn in every case.
+        /// </summary>
+        internal void a(Graphics graphics, JNSAB textPainter, DateTime startDate, Rectangle bounds, float left, int intervalWidth, bool themed, TimeLineFormatStyle formatStyle, RectangleF selectedBounds)
+        {
+            DateTimeFormatInfo formatInfo = DateTimeFormatInfo.CurrentInfo;
+            // The label box is inset 2 pixels from the top and ends 8 above the bottom. For
+            // example, with bounds Top 0 and Height 30 the box spans y 2 to 22, lineTop is 21,
+            // each tick runs from 23 to 29, and the border is at 29.
+            RectangleF intervalBounds = new RectangleF(left, (float) (bounds.Top + 2), (float) intervalWidth, (float) (bounds.Height - 10));
+            int x = (int) left;
+            Font font = this.BottomTier.Font;
+            Pen pen = null;
+            // When themed, the pen comes from aer for the lower-tier visual style. Otherwise it is
+            // built from formatStyle's colour for ak().
+            VisualStyle visualStyle = this.a(ThemedArea.LowerTierScale);
+            if (themed)
+            {
+                pen = this.aer.a(visualStyle);
+            }
+            else
+            {
+                pen = new Pen(formatStyle.a(this.ak()));
+            }
+            float lineTop = intervalBounds.Bottom - 1f;
+            string text = "";
+            string format = this.ap();
+            // The first date is aligned by the same call that starts the background loop, which
+            // keeps the text and the shaded columns on the same intervals.
+            DateTime date = this.a(startDate, this.BottomTier.Interval, this.BottomTier.Count);
+            // Week numbers are added only when the aed flag is set and the bottom tier counts in
+            // weeks.
+            bool showWeekNumber = this.aed && (this.BottomTier.Interval == TimeLineInterval.Week);
+            while ((double) x < ((double) bounds.Right))
+            {
+                string dayName;
+                // A format of exactly "W" gives only the abbreviated day name for the current
+                // culture, for example "Mon" in an English culture.
+                if (format == "W")
+                {
+                    text = formatInfo.GetAbbreviatedDayName(date.DayOfWeek);
+                }
+                else
+                {
+                    // If DateTime.ToString throws on the format, the raw format text is shown
+                    // instead, so one bad format does not stop painting.
+                    try
+                    {
+                        text = date.ToString(format, formatInfo);
+                    }
+                    catch
+                    {
+                        text = format;
+                    }
+                    // ToString copies an unrecognised "W" into the output as literal text. Here
+                    // every uppercase W in the formatted result is replaced by the abbreviated day
+                    // name.
+                    if (format.IndexOf("W", 0) >= 0)
+                    {
+                        dayName = formatInfo.GetAbbreviatedDayName(date.DayOfWeek);
+                        text = text.Replace("W", dayName);
+                    }
+                }
+                if (showWeekNumber)
+                {
+                    // The week number is taken from the start of the week that contains date,
+                    // using the control's WeekRule and the first weekday converted from
+                    // FirstDayOfWeek.
+                    System.DayOfWeek firstDay = JNSY.apw(this.FirstDayOfWeek);
+                    DateTime weekStart = JNSY.a(date, firstDay);
+                    int weekNumber = formatInfo.Calendar.GetWeekOfYear(weekStart, this.WeekRule, firstDay);
+                    // The label becomes aee, a space, the week number, the fixed literal, and then
+                    // the original text.
+                    object[] parts = new object[] { this.aee, " ", weekNumber, ". tj. ", text };
+                    text = string.Concat(parts);
+                }
+                // Each interval gets a fresh copy of formatStyle, so merging a highlight into it
+                // never changes the caller's style. ard is called on the copy before the next
+                // pass.
+                TimeLineFormatStyle intervalStyle = new TimeLineFormatStyle(formatStyle);
+                // Only intervals that lie wholly inside a non-empty selectedBounds are
+                // highlighted. With focus, or when aga is Highlight, afz is merged. Without focus,
+                // agb is merged only when aga is HighlightInactive. In any other case the plain
+                // style is kept.
+                if (!selectedBounds.IsEmpty && selectedBounds.Contains(intervalBounds))
+                {
+                    if (!this.ContainsFocus && (this.aga != HideSelection.Highlight))
+                    {
+                        if (this.aga == HideSelection.HighlightInactive)
+                        {
+                            intervalStyle = intervalStyle.a(this.agb);
+                        }
+                    }
+                    else
+                    {
+                        intervalStyle = intervalStyle.a(this.afz);
+                    }
+                }
+                Brush brush = intervalStyle.arf(this.ak());
+                DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, JNSY.a(intervalBounds), null, brush, date);
+                this.a(drawArgs);
+                // When drawArgs comes back with Handled set, the built-in label is skipped, but
+                // the tick mark below is still drawn.
+                if (!drawArgs.Handled)
+                {
+                    textPainter.a(graphics, text, JNSY.a(intervalBounds), font, brush);
+                }
+                graphics.DrawLine(pen, (float) x, lineTop + 2f, (float) x, lineTop + 8f);
+                // Months and years vary in length, so they step by Count calendar units. AddMonths
+                // clamps the day of the month: starting from Jan 31 with Count 1, the next date is
+                // the last day of February, and every later date keeps that smaller day number.
+                if (this.BottomTier.Interval == TimeLineInterval.Month)
+                {
+                    date = date.AddMonths(this.BottomTier.Count);
+                }
+                else if (this.BottomTier.Interval == TimeLineInterval.Year)
+                {
+                    date = date.AddYears(this.BottomTier.Count);
+                }
+                else
+                {
+                    date = date.AddSeconds((double) this.aen);
+                }
+                // x always moves by the same pixel width, whatever the calendar length of the
+                // interval.
+                x += intervalWidth;
+                intervalBounds.X = (float) x;
+                intervalStyle.ard();
+            }
+            // This closing line runs along the last pixel row of bounds, below all the ticks.
+            graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
+        }
+
+        /// <summary>
+        /// Draws a 5-pixel gradient bar at the current time, only when now lies strictly between
+        /// FirstDate and LastDate. The position is the client left plus (offset - aeg) * aad. For
+        /// example, offset 10, aeg 4 and aad 20 put the bar 120 pixels from the left edge.
+        /// </summary>
+        private void a(Graphics graphics)
+        {
+            DateTime now = DateTime.Now;
+            if ((this.FirstDate < now) && (this.LastDate > now))
+            {
+                double offset = this.a(this.adt, now);
+                float x = this.ClientRectangle.Left + ((float) ((offset - this.aeg) * this.aad));
+                Color startColor = Color.FromArgb(0xef, 0xe2, 0xbc);
+                Color endColor = Color.FromArgb(0xf8, 0xce, 0x6a);
+                // The bar spans from x-2 to x+2 so it is centred on the computed position. Its
+                // height is zp.
+                Rectangle markerBounds = new Rectangle(((int) x) - 2, this.ClientRectangle.Top, 5, this.zp);
+                // The gradient runs horizontally (angle 0) between two fixed colours. The brush is
+                // disposed right after use.
+                Brush brush = new LinearGradientBrush(markerBounds, startColor, endColor, 0f);
+                graphics.FillRectangle(brush, markerBounds);
+                brush.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Fills each bottom-tier interval column, below the header height base.h(), with the style
+        /// picked for that interval's date range. The picker receives fresh copies of the
+        /// working-time and background styles for every interval, so changes it makes do not carry
+        /// over to the next one.
+        /// </summary>
+        internal void a(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
+        {
+            DateTime intervalStart = this.a(startDate, this.BottomTier.Interval, this.BottomTier.Count);
+            DateTime intervalEnd = intervalStart;
+            int x = left;
+            int intervalSeconds = this.aen;
+            int bottom = bounds.Bottom;
+            // When groups exist and acl has entries, the fill stops at the bottom of the last
+            // entry in acl if that is higher than bounds.Bottom. The area below the last group
+            // then gets no interval shading.
+            if (((this.Groups.Count > 0) && (this.acl != null)) && (this.acl.Count > 0))
+            {
+                Janus.Windows.TimeLine.Internal.JNSAG lastGroup = (Janus.Windows.TimeLine.Internal.JNSAG) this.acl[this.acl.Count - 1];
+                Rectangle groupBounds = lastGroup.a();
+                if (groupBounds.Bottom < bottom)
+                {
+                    bottom = lastGroup.a().Bottom;
+                }
+            }
+            while (x < bounds.Right)
+            {
+                // The interval end uses the same stepping rules as the label loop, so the shaded
+                // columns line up with the labels.
+                if (this.BottomTier.Interval == TimeLineInterval.Year)
+                {
+                    intervalEnd = intervalStart.AddYears(this.BottomTier.Count);
+                }
+                else if (this.BottomTier.Interval == TimeLineInterval.Month)
+                {
+                    intervalEnd = intervalStart.AddMonths(this.BottomTier.Count);
+                }
+                else
+                {
+                    intervalEnd = intervalStart.AddSeconds((double) intervalSeconds);
+                }
+                DateRange range = new DateRange(intervalStart, intervalEnd);
+                TimeLineFormatStyle workingStyle = new TimeLineFormatStyle(this.WorkingTimeFormatStyle);
+                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.BackgroundFormatStyle);
+                TimeLineFormatStyle intervalStyle = this.a(range, backgroundStyle, workingStyle);
+                Rectangle intervalBounds = new Rectangle(x, base.h() + bounds.Top, intervalWidth, bottom - base.h());
+                Brush brush = intervalStyle.a(intervalBounds);
+                if (brush != null)
+                {
+                    graphics.FillRectangle(brush, intervalBounds);
+                    intervalStyle.ard();
+                }
+                // An interval's background image is drawn over its fill, with the interval
+                // rectangle used both as the target and as the clip.
+                if (intervalStyle.BackgroundImage != null)
+                {
+                    this.a(graphics, Rectangle.Ceiling((RectangleF) intervalBounds), intervalStyle.BackgroundImage, intervalStyle.BackgroundImageDrawMode, intervalBounds);
+                }
+                x += intervalWidth;
+                // Each end becomes the next start, so the intervals chain together with no gap or
+                // overlap.
+                intervalStart = intervalEnd;
+            }
+        }
+
+        /// <summary>
+        /// Returns true only when every step-sized slice from startTime onward counts as working
+        /// time. The first failing slice returns false at once. A zero or negative span returns
+        /// true without checking any slice.
+        /// </summary>
+        public bool IsWorkingTime(DateTime startTime, DateTime endTime)
+        {
+            TimeSpan duration = endTime.Subtract(startTime);
+            TimeLineHourRangeCollection hourRanges;
+            // When endTime falls exactly on midnight, schema ranges are fetched only up to that
+            // date. Otherwise one more day is added so endTime's own day is covered. Both Mon
+            // 09:00 to Wed 00:00 and Mon 09:00 to Tue 17:00 request Mon through Wed.
+            if (endTime.Date == endTime)
+            {
+                hourRanges = this.WorkingHourSchema.asb(new DateRange(startTime.Date, endTime.Date));
+            }
+            else
+            {
+                hourRanges = this.WorkingHourSchema.asb(new DateRange(startTime.Date, endTime.Date.AddDays(1.0)));
+            }
+            // The step length in seconds comes from b(startTime, false).
+            TimeSpan step = new TimeSpan(0, 0, this.b(startTime, false));
+            DateTime current = startTime;
+            // The last slice may extend past endTime. For example, a 90-minute span with a
+            // 60-minute step checks two full hours.
+            double remainingSeconds = duration.TotalSeconds;
+            while (remainingSeconds > 0.0)
+            {
+                if (!this.a(hourRanges, current, step))
+                {
+                    return false;
+                }
+                remainingSeconds -= step.TotalSeconds;
+                current = current.Add(step);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Decides whether the single slice from start to start+length is working time. The first
+        /// schema range for which JNSY.a returns true decides the answer, so the order of
+        /// hourRanges matters.
+        /// </summary>
+        internal bool a(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
+        {
+            DateRange range = new DateRange(start, start.Add(length));
+            if (hourRanges != null)
+            {
+                foreach (TimeLineHourRange hourRange in hourRanges)
+                {
+                    if (JNSY.a(range, hourRange.DayOfWeek, hourRange))
+                    {
+                        return hourRange.IsWorkingTime;
+                    }
+                }
+            }
+            // Fallback when no schema range decides: the slice must start at or after afw, end at
+            // or before afx, and its weekday bit must be set in afy. Both bounds use start's date.
+            // With afw 08:00 and afx 17:00, a 16:00 to 17:00 slice passes but 16:30 to 17:30
+            // fails.
+            if ((start >= start.Date.Add(this.afw)) && ((start.Add(length) <= start.Date.Add(this.afx)) && ((JNSY.a(start.DayOfWeek) & this.afy) != 0)))
+            {
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// When a range is supplied, its IsWorkingTime alone decides. Otherwise the start day must
+        /// be in afy. A span of one whole day or more then counts as working outright, because the
+        /// cast to int truncates, so 1.5 days counts as 1. A shorter span must fit between afw and
+        /// afx.
+        /// </summary>
+        internal bool a(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
+        {
+            if (hourRange != null)
+            {
+                return hourRange.IsWorkingTime;
+            }
+            DateRange range = new DateRange(start, start.Add(length));
+            DayOfWeek day = JNSY.a(range.Start.DayOfWeek);
+            if ((this.afy & day) != 0)
+            {
+                TimeSpan endTime;
+                if (((int) range.End.Subtract(range.Start).TotalDays) < 1)
+                {
+                    endTime = range.End.TimeOfDay;
+                    // An end exactly at midnight of a later day is treated as 24:00. For example,
+                    // Mon 23:00 to Tue 00:00 compares 24 hours against afx instead of zero.
+                    if ((endTime == TimeSpan.Zero) && (range.End.Date > range.Start.Date))
+                    {
+                        endTime = new TimeSpan(1, 0, 0, 0);
+                    }
+                    if ((range.Start.TimeOfDay >= this.afw) && (endTime <= this.afx))
+                    {
+                        return true;
+                    }
+                }
+                else
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Returns the brush from the resolved style for ak(), or null when d gives no style for
+        /// the area.
+        /// </summary>
+        internal Brush b(DrawTimeLineAreaEventArgs args)
+        {
+            TimeLineFormatStyle style = this.d(args);
+            if (style != null)
+            {
+                return style.arf(this.ak());
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Returns a brush sized to args.Bounds from the resolved style, or null when no style
+        /// applies.
+        /// </summary>
+        internal Brush c(DrawTimeLineAreaEventArgs args)
+        {
+            TimeLineFormatStyle style = this.d(args);
+            if (style != null)
+            {
+                return style.a(args.Bounds);
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Resolves the format style for an owner-drawn area by starting from the area's base style
+        /// and merging more specific styles over it, with later merges winning. Areas not handled
+        /// here return null.
+        /// </summary>
+        internal TimeLineFormatStyle d(DrawTimeLineAreaEventArgs args)
+        {
+            TimeLineFormatStyle style = null;
+            switch (args.OwnerDrawnArea)
+            {
+                case OwnerDrawnArea.RowHeader:
+                    {
+                        TimeLineGroupRow groupRow = args.GroupRow;
+                        style = new TimeLineFormatStyle(this.agn, this.E(), this.C(), this.D());
+                        // Group rows and row headers merge the group's FormatStyle and then the
+                        // row's own. Each merge happens only when that style's c() is false.
+                        if (groupRow != null)
+                        {
+                            if (!groupRow.Group.FormatStyle.c())
+                            {
+                                style = style.a(groupRow.Group.FormatStyle);
+                            }
+                            if (!groupRow.FormatStyle.c())
+                            {
+                                style = style.a(groupRow.FormatStyle);
+                            }
+                        }
+                        break;
+                    }
+                case OwnerDrawnArea.GroupRow:
+                    {
+                        TimeLineGroupRow groupRow = args.GroupRow;
+                        style = new TimeLineFormatStyle(this.ago, this.E(), this.C(), this.D());
+                        if (groupRow != null)
+                        {
+                            if (!groupRow.Group.FormatStyle.c())
+                            {
+                                style = style.a(groupRow.Group.FormatStyle);
+                            }
+                            if (!groupRow.FormatStyle.c())
+                            {
+                                style = style.a(groupRow.FormatStyle);
+                            }
+                        }
+                        break;
+                    }
+                case OwnerDrawnArea.ControlBackground:
+                    style = new TimeLineFormatStyle(this.agd);
+                    // An empty BackColor in agd is filled with al(), so the control background
+                    // always has a colour.
+                    if (style.BackColor.IsEmpty)
+                    {
+                        style.BackColor = this.al();
+                    }
+                    break;
+
+                case OwnerDrawnArea.Items:
+                    {
+                        TimeLineItem item = args.Item;
+                        if (item != null)
+                        {
+                            style = new TimeLineFormatStyle(this.agc, this.E(), this.C(), this.D());
+                            // Only conditions that are enabled, that evaluate true for the item,
+                            // and that have AllowMerge set are applied here, in agu order. The
+                            // item's own style is applied last.
+                            foreach (TimeLineFormatCondition condition in this.agu)
+                            {
+                                if (condition.Enabled && condition.EvaluateItem(item) && condition.AllowMerge)
+                                {
+                                    style = style.a(condition.FormatStyle);
+                                }
+                            }
+                            if ((item.FormatStyle != null) && !item.FormatStyle.c())
+                            {
+                                style = style.a(item.FormatStyle);
+                            }
+                        }
+                        break;
+                    }
+            }
+            return style;
+        }
+
+        /// <summary>
+        /// Performs the default drawing for an owner-drawn area. owner must be a JNSAG for group
+        /// rows and row headers, otherwise nothing is drawn.
+        /// </summary>
+        internal void a(DrawTimeLineAreaEventArgs args, object owner)
+        {
+            switch (args.OwnerDrawnArea)
+            {
+                case OwnerDrawnArea.Items:
+                    {
+                        TimeLineItem item = args.Item;
+                        if (item == null)
+                        {
+                            return;
+                        }
+                        // Three separate style chains are built for the item body, its bar and its
+                        // estimated bar, each starting from its own base style.
+                        TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.agc, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle appliedItemStyle = itemStyle;
+                        TimeLineFormatStyle appliedBarStyle = barStyle;
+                        TimeLineFormatStyle appliedEstimatedBarStyle = estimatedBarStyle;
+                        // Conditions run in agu order. A merging condition layers over what
+                        // earlier conditions applied. A non-merging one rebuilds all three chains
+                        // from the base styles, discarding earlier results. If A (merge) and then
+                        // B (no merge) both match, the result is base plus B.
+                        foreach (TimeLineFormatCondition condition in this.agu)
+                        {
+                            if (condition.Enabled && condition.EvaluateItem(item))
+                            {
+                                if (condition.AllowMerge)
+                                {
+                                    appliedItemStyle = appliedItemStyle.a(condition.FormatStyle);
+                                    appliedBarStyle = appliedBarStyle.a(condition.ItemsBarFormatStyle);
+                                    appliedEstimatedBarStyle = appliedEstimatedBarStyle.a(condition.ItemsEstimatedBarFormatStyle);
+                                }
+                                else
+                                {
+                                    appliedItemStyle = itemStyle.a(condition.FormatStyle);
+                                    appliedBarStyle = barStyle.a(condition.ItemsBarFormatStyle);
+                                    appliedEstimatedBarStyle = estimatedBarStyle.a(condition.ItemsEstimatedBarFormatStyle);
+                                }
+                            }
+                        }
+                        // Item-level styles are merged last, so they override every condition.
+                        if (!item.FormatStyle.c())
+                        {
+                            appliedItemStyle = appliedItemStyle.a(item.FormatStyle);
+                        }
+                        if (!item.ItemBarFomatStyle.c())
+                        {
+                            appliedBarStyle = appliedBarStyle.a(item.ItemBarFomatStyle);
+                        }
+                        if (!item.ItemEstimatedBarFormatStyle.c())
+                        {
+                            appliedEstimatedBarStyle = appliedEstimatedBarStyle.a(item.ItemEstimatedBarFormatStyle);
+                        }
+                        this.a(args.Graphics, item, this.ClientRectangle, appliedItemStyle, appliedBarStyle, appliedEstimatedBarStyle, args.Bounds, !this.ahn);
+                        // ard is called on all three applied styles after drawing.
+                        appliedItemStyle.ard();
+                        appliedEstimatedBarStyle.ard();
+                        appliedBarStyle.ard();
+                        return;
+                    }
+                case OwnerDrawnArea.ControlBackground:
+                    // The area bounds serve as both the target and the clip.
+                    this.a(args.Graphics, args.Bounds, this.BackgroundImage, args.Bounds);
+                    return;
+
+                case OwnerDrawnArea.GroupRow:
+                    {
+                        Janus.Windows.TimeLine.Internal.JNSAG group = owner as Janus.Windows.TimeLine.Internal.JNSAG;
+                        if (group == null)
+                        {
+                            return;
+                        }
+                        VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
+                        bool themed = this.b(ThemedArea.GroupRows);
+                        TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.ago, this.E(), this.C(), this.D());
+                        // The group row is drawn with no text painter and with themed and visual
+                        // settings taken from the GroupRows area.
+                        TimeLineGroupRow groupRow = this.c(group.a());
+                        this.a(args.Graphics, args.Bounds, group, groupRow, (JNSAB) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
+                        return;
+                    }
+                case OwnerDrawnArea.RowHeader:
+                    {
+                        Janus.Windows.TimeLine.Internal.JNSAG group = owner as Janus.Windows.TimeLine.Internal.JNSAG;
+                        if (group != null)
+                        {
+                            bool themed = this.b(ThemedArea.RowHeader);
+                            TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.agn, this.E(), this.C(), this.D());
+                            VisualStyle visualStyle = this.a(ThemedArea.RowHeader);
+                            // The row header is drawn in two calls, the first placed just below
+                            // the header at base.h() + ClientRectangle.Top + 1, the second using
+                            // the group's top and c().
+                            this.a(args.Graphics, base.h() + this.ClientRectangle.Top + 1, group, group.a(), args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.a(args.Graphics, this.ClientRectangle, group, group.a().Top, group.c(), themed, headerStyle, false);
+                        }
+                        break;
+                    }
+            }
+        }
+
+        /// <summary>
+        /// Paints the control background only where bounds overlaps clipBounds. It fills agd's
+        /// colour (or al() when agd has none), then draws BackgroundImage in afv mode, then the
+        /// watermark. Nothing is drawn when the overlap is empty.
+        /// </summary>
+        internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
+        {
+            Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
+            if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
+            {
+                TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.agd);
+                if (backgroundStyle.BackColor.IsEmpty)
+                {
+                    backgroundStyle.BackColor = this.al();
+                }
+                Brush brush = backgroundStyle.a(visibleBounds);
+                if (brush != null)
+                {
+                    graphics.FillRectangle(brush, visibleBounds);
+                }
+                backgroundStyle.ard();
+                if (this.BackgroundImage != null)
+                {
+                    this.a(graphics, bounds, this.BackgroundImage, this.afv, clipBounds);
+                }
+                if (this.WatermarkImage != null)
+                {
+                    // The WatermarkImage getter creates aho on first access, so this check always
+                    // passes and aho exists before aho.a runs.
+                    this.aho.a(graphics, bounds);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Draws image inside bounds according to drawMode. Empty falls back to afv, and if afv is
+        /// also Empty the image is stretched. clipBounds only decides whether anything is drawn;
+        /// the drawing itself covers all of bounds.
+        /// </summary>
+        internal void a(Graphics graphics, Rectangle bounds, Image image, BackgroundImageDrawMode drawMode, Rectangle clipBounds)
+        {
+            Rectangle visibleBounds = Rectangle.Intersect(clipBounds, bounds);
+            if ((visibleBounds.Width != 0) && (visibleBounds.Height != 0))
+            {
+                if (drawMode == BackgroundImageDrawMode.Empty)
+                {
+                    drawMode = this.afv;
+                }
+                if (image != null)
+                {
+                    switch (drawMode)
+                    {
+                        case BackgroundImageDrawMode.Empty:
+                        case BackgroundImageDrawMode.Stretch:
+                            graphics.DrawImage(image, bounds, new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+                            return;
+
+                        case BackgroundImageDrawMode.Tile:
+                            {
+                                // TextureBrush tiles from the origin of the drawing surface, not
+                                // from bounds' corner, so the pattern keeps its position as bounds
+                                // moves.
+                                Brush brush = new TextureBrush(image, WrapMode.Tile);
+                                graphics.FillRectangle(brush, bounds);
+                                brush.Dispose();
+                                return;
+                            }
+                        case BackgroundImageDrawMode.Center:
+                            {
+                                // The clip is narrowed to bounds and restored afterwards, so an
+                                // image larger than bounds is cropped. For example, bounds 100
+                                // wide with an image 140 wide gives x = X - 20.
+                                Region clipRegion = new Region(bounds);
+                                Region previousClip = graphics.Clip;
+                                graphics.Clip = clipRegion;
+                                int x = bounds.X + ((bounds.Width - image.Width) / 2);
+                                int y = bounds.Y + ((bounds.Height - image.Height) / 2);
+                                graphics.DrawImage(image, new Rectangle(x, y, image.Width, image.Height), new Rectangle(0, 0, image.Width, image.Height), GraphicsUnit.Pixel);
+                                graphics.Clip = previousClip;
+                                clipRegion.Dispose();
+                                return;
+                            }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Tiles the image from the top-left of bounds in whole-image steps without clipping, so
+        /// the last row and column can overhang bounds.
+        /// </summary>
+        private void a(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        {
+            for (int y = bounds.Y; y < bounds.Bottom; y += image.Height)
+            {
+                for (int x = bounds.X; x < bounds.Right; x += image.Width)
+                {
+                    Rectangle tileBounds = new Rectangle(x, y, image.Width, image.Height);
+                    graphics.DrawImage(image, tileBounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Centres the image in bounds at its natural size, without narrowing the clip.
+        /// </summary>
+        private void b(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        {
+            int x = bounds.X + ((bounds.Width - image.Width) / 2);
+            int y = bounds.Y + ((bounds.Height - image.Height) / 2);
+            Rectangle imageBounds = new Rectangle(x, y, image.Width, image.Height);
+            graphics.DrawImage(image, imageBounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+        }
+
+        /// <summary>
+        /// Stretches the whole image over bounds.
+        /// </summary>
+        private void c(Graphics graphics, Image image, Rectangle bounds, Rectangle clipBounds)
+        {
+            graphics.DrawImage(image, bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+        }
+
+        [Description("Indicates how to draw a watermark image in the background."), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"), TypeConverter(typeof(ExpandableObjectConverter))]
+        public TimeLineWatermarkImage WatermarkImage
+        {
+            // aho is created on first access, so this property never returns null.
+            get
+            {
+                if (this.aho == null)
+                {
+                    this.aho = new TimeLineWatermarkImage(this);
+                }
+                return this.aho;
+            }
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeWatermarkImage()
+        {
+            // Nothing is serialized when the watermark was never created.
+            if (this.aho == null)
+            {
+                return false;
+            }
+            return this.aho.ShouldSerialize();
+        }
+
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetWatermarkImage()
+        {
+            // Goes through the getter, which creates aho if needed before resetting it.
+            this.WatermarkImage.Reset();
+        }
+
+        /// <summary>
+        /// Returns false when Cancel is set on the args after OnEditingItem. e() checks this before
+        /// creating an in-place editor.
+        /// </summary>
+        internal bool m(TimeLineItem item)
+        {
+            ItemCancelEventArgs args = new ItemCancelEventArgs(item);
+            this.OnEditingItem(args);
+            return !args.Cancel;
+        }
+
+        /// <summary>
+        /// Called with the item once its edit is done.
+        /// </summary>
+        internal void n(TimeLineItem item)
+        {
+            ItemEventArgs args = new ItemEventArgs(item);
+            this.OnItemEdited(args);
+        }
+
+        private FocusZone aq()
+        {
+            return this.ahp;
+        }
+
+        /// <summary>
+        /// Switching to the same zone does nothing. Otherwise the old zone is cleaned up first (afq
+        /// and afp cleared for Items, a(false) on a tier), then ahp is set, then a(true) is called
+        /// on the new tier. Entering Items needs no extra step.
+        /// </summary>
+        private void b(FocusZone focusZone)
+        {
+            if (this.ahp != focusZone)
+            {
+                switch (this.ahp)
+                {
+                    case FocusZone.Items:
+                        this.afq = null;
+                        this.afp = null;
+                        break;
+
+                    case FocusZone.BottomTierScale:
+                        this.BottomTier.a(false);
+                        break;
+
+                    case FocusZone.MiddleTierScale:
+                        this.MiddleTier.a(false);
+                        break;
+
+                    case FocusZone.TopTierScale:
+                        this.TopTier.a(false);
+                        break;
+                }
+                this.ahp = focusZone;
+                switch (this.ahp)
+                {
+                    case FocusZone.BottomTierScale:
+                        this.BottomTier.a(true);
+                        break;
+
+                    case FocusZone.MiddleTierScale:
+                        this.MiddleTier.a(true);
+                        break;
+
+                    case FocusZone.TopTierScale:
+                        this.TopTier.a(true);
+                        break;
+                }
+            }
+        }
+
+        [Category("Behavior"), Description("Indicates whether the Tab key is handled by the control to select items."), DefaultValue(true)]
+        public bool AcceptsTab
+        {
+            get
+            {
+                return this.ahq;
+            }
+            set
+            {
+                this.ahq = value;
+            }
+        }
+
+        /// <summary>
+        /// Returns the x position just right of the group columns: left + agp * (Groups.Count - 1)
+        /// + 1, plus RowHeaderWidth when the last group is shown as a row header. With left 0, agp
+        /// 20, 3 groups and width 100 the result is 141. With no groups, left is returned
+        /// unchanged.
+        /// </summary>
+        internal int f(int left)
+        {
+            if (this.Groups.Count <= 0)
+            {
+                return left;
+            }
+            int result = (left + (this.agp * (this.Groups.Count - 1))) + 1;
+            if (this.ShowLastGroupAsRowHeader)
+            {
+                result += this.RowHeaderWidth;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// With afm set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
+        /// for afm. When vetoed, it only repaints. With only afl set, it toggles afl.a(), repaints
+        /// that area and counts calls in ahr.
+        /// </summary>
+        private void e(object sender, EventArgs args)
+        {
+            if (this.afm != null)
+            {
+                this.ar();
+                if (this.AllowEdit)
+                {
+                    if (this.m(this.afm))
+                    {
+                        this.afn = new JNSAD(this, this.afm, this.zt);
+                        base.Controls.Add(this.afn);
+                        // The editor starts at afm's bounds and is clipped to the space between
+                        // the group columns and the client's right edge.
+                        Rectangle editorBounds = JNSY.a(this.afm.alh);
+                        int minLeft = this.f(this.ClientRectangle.Left);
+                        // Overflow on the left is cut from the width and the left edge moved to
+                        // minLeft, and sh is set false. For example, X 120 and width 200 with
+                        // minLeft 141 become X 141 and width 179.
+                        if (editorBounds.X < minLeft)
+                        {
+                            int overflow = minLeft - editorBounds.X;
+                            this.afn.sh = false;
+                            editorBounds.Width -= overflow;
+                            editorBounds.X = minLeft;
+                        }
+                        // Overflow on the right is cut from the width only, and si is set false.
+                        if (editorBounds.Right > this.ClientRectangle.Right)
+                        {
+                            int overflow = editorBounds.Right - this.ClientRectangle.Right;
+                            this.afn.si = false;
+                            editorBounds.Width -= overflow;
+                        }
+                        this.afn.Bounds = editorBounds;
+                    }
+                    else
+                    {
+                        this.Invalidate();
+                    }
+                }
+            }
+            else if (this.afl != null)
+            {
+                this.afl.a(!this.afl.a());
+                this.Invalidate(JNSY.a(this.afl.alh));
+                this.ahr++;
+                // Once ahr goes past 4, ar() ends the toggling.
+                if (this.ahr > 4)
+                {
+                    this.ar();
+                }
+            }
+        }
+
+        /// <summary>
+        /// zl is stopped and its Interval reset to the system double-click time only when zl exists
+        /// and is enabled. i(null) runs in every case.
+        /// </summary>
+        private void ar()
+        {
+            if ((this.zl != null) && this.zl.Enabled)
+            {
+                this.zl.Stop();
+                this.zl.Interval = SystemInformation.DoubleClickTime;
+            }
+            this.i(null);
+        }
+
+        internal JNSL @as()
+        {
+            // The cast throws InvalidCastException if zk's root table is not a JNSL.
+            return (JNSL) this.zk.RootTable;
+        }
+
+        /// <summary>
+        /// Gives the row's JNSH tag a TimeLineItem once; a holder that already has one is left
+        /// alone. When abw is set, that single instance is rebound to this row rather than a new
+        /// item being made. Otherwise a new item is created with ala taken from ada, and OnItemRead
+        /// is called.
+        /// </summary>
+        internal void d(JanusRow row)
+        {
+            JNSH holder = (JNSH) row.Tag;
+            if (holder.a == null)
+            {
+                if (this.abw != null)
+                {
+                    this.abw.ake = row as DataHolderRow;
+                    holder.a = this.abw;
+                }
+                else
+                {
+                    holder.a = new TimeLineItem(row as DataHolderRow);
+                    holder.a.ala = this.ada;
+                    this.OnItemRead(new ItemEventArgs(holder.a));
+                }
+            }
+        }
+
+        #region ISupportFilterEditor Members
+
+        IJanusCondition ISupportFilterEditor.CreateCondition()
+        {
+            return new TimeLineFilterCondition();
+        }
+
+        IJanusTable ISupportFilterEditor.RootTable
+        {
+            get { return this.@as(); }
+        }
+
+        /// <summary>
+        /// Handlers are stored in the Events list under the key abs.
+        /// </summary>
+        event EventHandler ISupportFilterEditor.RootTableChanged
+        {
+            add { this.Events.AddHandler(abs, value); }
+            remove { this.Events.RemoveHandler(abs, value); }
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Each new object() has a distinct identity that can serve as an EventHandlerList key by
+        /// reference, as abs does for RootTableChanged.
+        /// </summary>
+        private static readonly object zr = new object();
+        private static readonly object zy = new object();
+        private static readonly object zz = new object();
+        private static readonly object abd = new object();
+        private static readonly object abe = new object();
+        private static readonly object abf = new object();
+        private static readonly object abg = new object();
+        private static readonly object abh = new object();
+        private static readonly object abi = new object();
+        private static readonly object abj = new object();
+        private static readonly object abk = new object();
+        private static readonly object abl = new object();
+        private static readonly object abm = new object();
+        private static readonly object abn = new object();
+        private static readonly object abo = new object();
+        private static readonly object abp = new object();
+        private static readonly object abq = new object();
+        private static readonly object abr = new object();
+        private static readonly object abs = new object();
+        private static readonly object abt = new object();
+        private static readonly object abu = new object();
+        private static readonly object abv = new object();
+        private static readonly object abx = new object();
+        private static readonly object aby = new object();
+        private static readonly object abz = new object();
+        private static readonly object aca = new object();
+        private static readonly object acb = new object();
+        private static readonly object acc = new object();
+        private static readonly object acd = new object();
+        private static readonly object ace = new object();
+        private static readonly object acf = new object();
+        private static readonly object acg = new object();
+    }
+}

@@ -1,0 +1,326 @@
+/*
+ * Restores and stores the timeline's display settings inside a named layout. LoadLayoutProperties
+ * reads each setting by key from a JanusLayoutReader and falls back to a built-in default when the
+ * key is absent. Along the way it passes the date range into zn. SaveLayoutProperties writes a key
+ * to a JanusLayoutWriter only when the current value differs from that same default, so a layout
+ * holds just the changes. SaveCalendarLayout separately writes the zn object under its own key
+ * whenever it is called.
+ */
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Drawing.Drawing2D;
+using System.Globalization;
+using System.Resources;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.TimeLine
+{
+    public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    {
+        /// <summary>
+        /// Most settings go straight into backing fields; MouseWheelBehavior, VerticalScrollBar and
+        /// TimescaleTiers are the only ones assigned through their public properties.
+        /// </summary>
+        private void LoadLayoutProperties(JanusLayoutReader reader)
+        {
+            // aat is cleared before any setting is read and set back to true only on the last
+            // line, so it stays false for the whole load and also stays false if a read throws
+            // partway through.
+            aat = false;
+            ahq = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
+            aae = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
+            aag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
+            aah = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
+            ahe = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "FirstDayOfWeek", typeof(DayOfWeek), DayOfWeek.Sunday);
+            aga = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), HideSelection.HighlightInactive);
+            agz = (ImageSource)JanusLayoutReader.GetPropertyValue(reader, "ImageSource", typeof(ImageSource), ImageSource.ExternalImageList);
+            aci = (string)JanusLayoutReader.GetPropertyValue(reader, "ImageKey", typeof(string), string.Empty);
+            acj = (string)JanusLayoutReader.GetPropertyValue(reader, "ImageIndex", typeof(string), string.Empty);
+            // Default is one month after DateTime.MinValue. The min date is handed to zn before
+            // MaxDate is even read, and only when zn is not null.
+            adt = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MinDate", typeof(DateTime), DateTime.MinValue.AddMonths(1));
+            if (zn != null)
+            {
+                zn.i(adt);
+            }
+            // Default is one year before DateTime.MaxValue; zn.A runs between this read and the
+            // zn.h call that receives the max date, and that call order is kept.
+            adu = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
+            zn.A();
+            zn.h(adu);
+            aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
+            MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
+            VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);
+            ahd = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
+            // Read with a null default, so an absent key leaves acm untouched instead of forcing a
+            // value; the save side mirrors this by writing acm whenever it has a value.
+            object propertyValue = JanusLayoutReader.GetPropertyValue(reader, "ShowHorizontalGridLines", typeof(bool), null);
+            if (propertyValue != null)
+            {
+                acm = (bool)propertyValue;
+            }
+            // Both layout-name keys fall back to the literal Current, the same string the save
+            // method compares against before writing.
+            ahl = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
+            aee = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
+            aed = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
+            aea = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
+            // The numeric defaults read here and below (7, 5000, 120, -1, 20) are the exact
+            // literals the save method compares against.
+            adn = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
+            aak = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
+            ack = (ItemToolTip)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTip", typeof(ItemToolTip), ItemToolTip.UseToolTipText);
+            afa = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTipDuration", typeof(int), 5000);
+            aas = (ItemSizeMode)JanusLayoutReader.GetPropertyValue(reader, "ItemSizeMode", typeof(ItemSizeMode), ItemSizeMode.TextBased);
+            TimescaleTiers = (TimescaleTiers)JanusLayoutReader.GetPropertyValue(reader, "TimescaleTiers", typeof(TimescaleTiers), TimescaleTiers.TwoTiers);
+            // Each tier is rebuilt with a Tahoma 8 font and its own interval (Day, Week and Month
+            // for tiers 1 to 3) before any stored data is applied. A layout without a TimescaleN
+            // key therefore gets that fresh default tier rather than keeping the previous one.
+            agh = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Day);
+            PropertyValue tierValue1;
+            // The indexer yields null for a missing key; when the key is present, the stored value
+            // is deserialized onto the newly built Timescale object.
+            if ((tierValue1 = reader["Timescale1"]) != null)
+            {
+                tierValue1.DeserializeObject(agh);
+            }
+            agg = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Week);
+            PropertyValue tierValue2;
+            if ((tierValue2 = reader["Timescale2"]) != null)
+            {
+                tierValue2.DeserializeObject(agg);
+            }
+            agf = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Month);
+            PropertyValue tierValue3;
+            if ((tierValue3 = reader["Timescale3"]) != null)
+            {
+                tierValue3.DeserializeObject(agf);
+            }
+            // P runs only after all three tiers have been rebuilt and before the work-time
+            // settings are read.
+            P();
+            afw = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkStartTime", typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            afx = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkEndTime", typeof(TimeSpan), new TimeSpan(17, 0, 0));
+            // Combined with bitwise OR; the save method builds the identical expression, so the
+            // load default and the save comparison agree.
+            DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
+            afy = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
+            aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
+            abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
+            aba = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
+            abc = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
+            aec = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
+            aey = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
+            adq = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
+            aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
+            aex = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
+            aat = true;
+        }
+
+        /// <summary>
+        /// Each setting is written only when it differs from the default used by
+        /// LoadLayoutProperties, and an absent key reloads as that default. For example, a
+        /// GroupNameWidth of 150 is written and restored as 150, while 120 is omitted and comes
+        /// back as 120 on load. A changed default must be changed in both methods. Otherwise a
+        /// value equal to the save-side default is skipped and reloads as something else.
+        /// </summary>
+        private void SaveLayoutProperties(JanusLayoutWriter writer)
+        {
+            // Several conditions test a public property while the written value comes from its
+            // backing field, as with AcceptsTab and ahq here.
+            if (!AcceptsTab)
+            {
+                writer.AddValue("AcceptsTab", ahq);
+            }
+            if (AllowItemDrag != AllowItemDrag.All)
+            {
+                writer.AddValue("AllowItemDrag", aag);
+            }
+            if (!DropDownNavigator)
+            {
+                writer.AddValue("DropDownNavigator", aah);
+            }
+            if (!AllowEdit)
+            {
+                writer.AddValue("AllowEdit", aae);
+            }
+            if (ahe != DayOfWeek.Sunday)
+            {
+                writer.AddValue("FirstDayOfWeek", ahe);
+            }
+            if (aga != HideSelection.HighlightInactive)
+            {
+                writer.AddValue("HideSelection", aga);
+            }
+            if (agz != ImageSource.ExternalImageList)
+            {
+                writer.AddValue("ImageSource", agz);
+            }
+            if (aci != string.Empty)
+            {
+                writer.AddValue("ImageKey", aci);
+            }
+            if (acj != string.Empty)
+            {
+                writer.AddValue("ImageIndex", acj);
+            }
+            // Min and max dates defer to ShouldSerializeMinDate and ShouldSerializeMaxDate rather
+            // than comparing inline with the load defaults.
+            if (ShouldSerializeMinDate())
+            {
+                writer.AddValue("MinDate", adt);
+            }
+            if (ShouldSerializeMaxDate())
+            {
+                writer.AddValue("MaxDate", adu);
+            }
+            if (MouseWheelBehavior != MouseWheelBehavior.Automatic)
+            {
+                writer.AddValue("MouseWheelBehavior", MouseWheelBehavior);
+            }
+            if (VerticalScrollBar != VerticalScrollBar.Automatic)
+            {
+                writer.AddValue("VerticalScrollBarVisibility", VerticalScrollBar);
+            }
+            if (ahd != CalendarWeekRule.FirstDay)
+            {
+                writer.AddValue("WeekRange", ahd);
+            }
+            if (ahl != "Current")
+            {
+                writer.AddValue("LayoutName", ahl);
+            }
+            if (aee != "Current")
+            {
+                writer.AddValue("DefaultLayout", aee);
+            }
+            // Booleans defaulting to false are written only when true, and those defaulting to
+            // true only when false.
+            if (aed)
+            {
+                writer.AddValue("AutoSaveDefaultLayout", aed);
+            }
+            if (!aaf)
+            {
+                writer.AddValue("ShowScrollButtonForVerticalBar", aaf);
+            }
+            if (agi != TimescaleTiers.TwoTiers)
+            {
+                writer.AddValue("TimescaleTiers", agi);
+            }
+            // Each tier decides through arx whether it is stored; a skipped tier is rebuilt from
+            // its Tahoma 8 default on the next load.
+            if (agh.arx())
+            {
+                writer.AddValue("Timescale1", agh);
+            }
+            if (agg.arx())
+            {
+                writer.AddValue("Timescale2", agg);
+            }
+            if (agf.arx())
+            {
+                writer.AddValue("Timescale3", agf);
+            }
+            if (afa != 5000)
+            {
+                writer.AddValue("ItemToolTipDuration", afa);
+            }
+            if (aak)
+            {
+                writer.AddValue("ItemsAutoSize", aak);
+            }
+            if (ItemToolTip != ItemToolTip.UseToolTipText)
+            {
+                writer.AddValue("ItemToolTip", ack);
+            }
+            // Work times use ShouldSerialize methods; on load their fallbacks are 8:00 and 17:00.
+            if (ShouldSerializeWorkStartTime())
+            {
+                writer.AddValue("WorkStartTime", afw);
+            }
+            if (ShouldSerializeWorkEndTime())
+            {
+                writer.AddValue("WorkEndTime", afx);
+            }
+            DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
+            if (afy != workWeek)
+            {
+                writer.AddValue("WeekDays", afy);
+            }
+            if (!aaz)
+            {
+                writer.AddValue("ShowNonWorkingHours", aaz);
+            }
+            if (abb != GroupMode.Default)
+            {
+                writer.AddValue("GroupMode", abb);
+            }
+            if (aba != 120)
+            {
+                writer.AddValue("GroupNameWidth", aba);
+            }
+            if (abc)
+            {
+                writer.AddValue("AutoStretchCalendarToGroupNameWidth", abc);
+            }
+            if (!aec)
+            {
+                writer.AddValue("AllowSaveWeeklyData", aec);
+            }
+            // The conditions test the fields aea and adn, while the written values come from the
+            // ItemLayoutMode and ItemsDurationBarHeight properties.
+            if (aea != ItemLayoutMode.NewRowOnOverlap)
+            {
+                writer.AddValue("ItemLayoutMode", ItemLayoutMode);
+            }
+            if (adn != 7)
+            {
+                writer.AddValue("ItemsDurationBarHeight", ItemsDurationBarHeight);
+            }
+            if (aey != OwnerDrawnArea.None)
+            {
+                writer.AddValue("OwnerDrawnArea", aey);
+            }
+            if (aas != ItemSizeMode.TextBased)
+            {
+                writer.AddValue("ItemSizeMode", aas);
+            }
+            // acm is nullable. Any set value is written, whether true or false, and null writes
+            // nothing, so the next load leaves the field as it already is.
+            if (acm.HasValue)
+            {
+                writer.AddValue("ShowHorizontalGridLines", acm);
+            }
+            // Default -1 matches the load fallback for WorkingHourOpacity, and 20 below does the
+            // same for ItemDurationBarOpacity.
+            if (adq != -1)
+            {
+                writer.AddValue("WorkingHourOpacity", adq);
+            }
+            if (aef != 20)
+            {
+                writer.AddValue("ItemDurationBarOpacity", aef);
+            }
+            if (aex != TimeFormat.TwelveHours)
+            {
+                writer.AddValue("TimeFormat", aex);
+            }
+        }
+
+        /// <summary>
+        /// Writes zn under DateTimeStepsAndInterval on every call, with no default check and apart
+        /// from the property keys above; LoadLayoutProperties does not read this key.
+        /// </summary>
+        private void SaveCalendarLayout(JanusLayoutWriter writer)
+        {
+            writer.AddValue("DateTimeStepsAndInterval", zn);
+        }
+    }
+}

@@ -1,0 +1,470 @@
+/*
+ * Saves the control's appearance into a layout and restores it. SaveLayoutProperties writes each
+ * setting only when it differs from its default. LoadLayoutProperties reads every key back and
+ * uses that same default when the key is absent, so the two methods must agree on keys and
+ * defaults. CurrentLayout swaps the attached TimeLineLayout and calls LoadCurrentLayout, which
+ * either clears the control or deserializes the stored layout data and rebinds to the layout's
+ * data source. CurrentItem moves focus to an item and HighlightCurrentTime toggles a flag and
+ * repaints.
+ */
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.TimeLine
+{
+	[LicenseProvider(typeof(TimeLineLicenseProvider))]
+	[DefaultProperty("DataSource")]
+	[Designer("Janus.Windows.TimeLine.Design.TimeLineDesigner, Janus.Windows.TimeLine.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
+	[ListBindable(true)]
+	[ToolboxItem(true)]
+	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+	{
+		/// <summary>
+		/// Writes only values that differ from their defaults, which keeps layouts small. Each test
+		/// here mirrors the fallback passed in LoadLayoutProperties. For example, a group indent of
+		/// 20 or a border style of SunkenLight3D writes nothing and reads back as that same value.
+		/// A new setting needs a key here and a read with the same key and default there.
+		/// </summary>
+		private void SaveLayoutProperties(JanusLayoutWriter writer)
+		{
+			if (ShouldSerializeBackColor())
+			{
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), BackColor);
+			}
+			if (ShouldSerializeBlendColor())
+			{
+				writer.AddValue(global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), adl);
+			}
+			if (ShouldSerializeGridLineColor())
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), ahk);
+			}
+			if (ShouldSerializeGroupRowsFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), ago);
+			}
+			if (ShouldSerializeItemsBarFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+			}
+			if (ShouldSerializeItemsFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agc);
+			}
+			if (ShouldSerializeItemsEstimatedBarFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
+			}
+			if (ShouldSerializeLowerScaleTierFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
+			}
+			if (ShouldSerializeUpperScaleTiersFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+			}
+			// These three styles are tested through their own ShouldSerialize method rather than a
+			// control-level one, but they are stored and reloaded the same way as the other format
+			// styles.
+			if (age.ShouldSerialize())
+			{
+				writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), age);
+			}
+			if (agd.ShouldSerialize())
+			{
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+			}
+			if (agn.ShouldSerialize())
+			{
+				writer.AddValue(global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agn);
+			}
+			if (ShouldSerializeScrollBarStyle())
+			{
+				writer.AddValue(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ph);
+			}
+			if (ShouldSerializeSelectedFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), afz);
+			}
+			if (ShouldSerializeSelectedInactiveFormatStyle())
+			{
+				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agb);
+			}
+			if (BackgroundImage != null)
+			{
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), BackgroundImage);
+			}
+			if (afv != BackgroundImageDrawMode.Stretch)
+			{
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), afv);
+			}
+			if (BorderStyle != BorderStyle.SunkenLight3D)
+			{
+				writer.AddValue(global::a.apr("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), BorderStyle);
+			}
+			// The defaults tested here (255, Opaque, the enum defaults, 0 and -1) are the same
+			// values the load side falls back to, so an omitted entry round-trips to its default.
+			if (adj != 255)
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), adj);
+			}
+			if (adg != AlphaMode.Opaque)
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adg);
+			}
+			if (adh != default(AlphaMode))
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adh);
+			}
+			if (adk != 0f)
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), adk);
+			}
+			if (adi != default(AlphaMode))
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adi);
+			}
+			if (ade != -1)
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), ade);
+			}
+			// The key string is written only when it has characters, so an empty key leaves the
+			// entry out of the layout entirely.
+			if (adc.Length > 0)
+			{
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), adc);
+			}
+			if (agp != 20)
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), agp);
+			}
+			if (ahh != default(ExpandBoxStyle))
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), ahh);
+			}
+			if (ahi != null)
+			{
+				writer.AddValue(global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), ahi);
+			}
+			if (ahj != null)
+			{
+				writer.AddValue(global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), ahj);
+			}
+			if (agq != Appearance.Light3D)
+			{
+				writer.AddValue(global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), agq);
+			}
+			if (agr != default(ItemsLineStyle))
+			{
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), agr);
+			}
+			if (ahg != default(GridLineStyle))
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), ahg);
+			}
+			if (ahf != GridLines.None)
+			{
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), ahf);
+			}
+			if (!FlatBorderColor.IsEmpty)
+			{
+				writer.AddValue(global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), FlatBorderColor);
+			}
+			// The test reads the MaximumLabelLength property, but the value written is the field
+			// aeb, which the load side assigns directly.
+			if (MaximumLabelLength != -1)
+			{
+				writer.AddValue(global::a.apr("ᒶᓊᓡᓒᓖᓞᓖᒵᓊᓋᓎᓕᓀᓒᓍᓝᓑ"), aeb);
+			}
+			// ShowItemsDurationBar is read back with a fallback of true, so only false is stored.
+			// The estimated-duration bar falls back to false, so only true is stored.
+			if (!ShowItemsDurationBar)
+			{
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), adx);
+			}
+			if (ShowItemsEstimatedDurationBar)
+			{
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), ady);
+			}
+			// adz follows the same pattern: it is written only when false and read back with a
+			// fallback of true.
+			if (!adz)
+			{
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), adz);
+			}
+			if (ThemedAreas != ThemedArea.All)
+			{
+				writer.AddValue(global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), ThemedAreas);
+			}
+			if (ShouldSerializeWatermarkImage())
+			{
+				writer.AddValue(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), aho);
+			}
+			// Font is compared by value with DefaultFont. On load, the current Font is the
+			// fallback, so a layout without this entry keeps the font already set rather than
+			// resetting it.
+			if (!Font.Equals(DefaultFont))
+			{
+				writer.AddValue(global::a.apr("ᒯᓘᓗᓝ"), Font);
+			}
+			if (VisualStyle != VisualStyle.Standard)
+			{
+				writer.AddValue(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), VisualStyle);
+			}
+			// Whether VisualStyleAreas is written depends on its own a() check. On load, the same
+			// key is deserialized into ot rather than assigned through the property.
+			if (VisualStyleAreas.a())
+			{
+				writer.AddValue(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), VisualStyleAreas);
+			}
+			if (OfficeColorScheme != OfficeColorScheme.Default)
+			{
+				writer.AddValue(global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), OfficeColorScheme);
+			}
+			if (!OfficeCustomColor.IsEmpty)
+			{
+				writer.AddValue(global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), OfficeCustomColor);
+			}
+			if (OfficeScrollBarStyle != default(OfficeScrollBarStyle))
+			{
+				writer.AddValue(global::a.apr("ᒸᓏᓏᓒᓌᓎᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), OfficeScrollBarStyle);
+			}
+		}
+
+		/// <summary>
+		/// Resets the style before deserializing into it, so properties missing from the layout
+		/// return to their defaults. Without the reset, they would keep values from the previously
+		/// loaded layout. The existing style object is filled in place, not replaced.
+		/// </summary>
+		private void LoadFormatStyle(JanusLayoutReader reader, string name, TimeLineFormatStyle style)
+		{
+			style.Reset();
+			reader.DeserializeObject(name, style);
+		}
+
+		/// <summary>
+		/// Restores every value written by SaveLayoutProperties, passing the matching default as
+		/// fallback. Most values are assigned to fields directly. BackgroundImage, BorderStyle,
+		/// BackColor, FlatBorderColor, ThemedAreas, Font, VisualStyle and the Office settings go
+		/// through their property setters. k() is called last, after every value has been assigned.
+		/// </summary>
+		private void LoadLayoutProperties(JanusLayoutReader reader)
+		{
+			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), ago);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agc);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
+			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
+			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
+			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), afz);
+			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agb);
+			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), age);
+			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
+			LoadFormatStyle(reader, global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agn);
+			// Images fall back to null, so loading a layout without a background image clears any
+			// image currently shown.
+			BackgroundImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), typeof(Image), null);
+			afv = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Stretch);
+			BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(BorderStyle), BorderStyle.SunkenLight3D);
+			adj = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
+			adg = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
+			adh = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
+			adi = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+			ade = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
+			adc = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
+			agp = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
+			ahj = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), typeof(Image), null);
+			ahi = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), typeof(Image), null);
+			ahh = (ExpandBoxStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), typeof(ExpandBoxStyle), ExpandBoxStyle.UseDefault);
+			agq = (Appearance)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
+			agr = (ItemsLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(ItemsLineStyle), ItemsLineStyle.None);
+			ahg = (GridLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.SmallDots);
+			ahf = (GridLines)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.None);
+			aeb = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒶᓊᓡᓒᓖᓞᓖᒵᓊᓋᓎᓕᓀᓒᓍᓝᓑ"), typeof(int), -1);
+			BackColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
+			adl = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			ahk = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			adx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
+			ady = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
+			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			adz = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
+			ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), typeof(ThemedArea), ThemedArea.All);
+			Font = (Font)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓘᓗᓝ"), typeof(Font), Font);
+			// The scroll bar style and watermark image are reset and then filled in place, like
+			// the format styles above.
+			ph.Reset();
+			reader.DeserializeObject(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ph);
+			ResetWatermarkImage();
+			reader.DeserializeObject(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), aho);
+			reader.DeserializeObject(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), ot);
+			VisualStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), typeof(VisualStyle), VisualStyle.Standard);
+			OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(OfficeColorScheme), OfficeColorScheme.Default);
+			OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			OfficeScrollBarStyle = (OfficeScrollBarStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), typeof(OfficeScrollBarStyle), OfficeScrollBarStyle.Dark);
+			k();
+		}
+
+		/// <summary>
+		/// Assigning the value already held does nothing. A change stores the flag, calls ad() and
+		/// repaints the whole control.
+		/// </summary>
+		[Description("Specifies whether the current date-time will be highlighted")]
+		[DefaultValue(false)]
+		public bool HighlightCurrentTime
+		{
+			get
+			{
+				return aak;
+			}
+			set
+			{
+				if (aak != value)
+				{
+					aak = value;
+					ad();
+					Invalidate();
+				}
+			}
+		}
+
+		[Browsable(false)]
+		[DefaultValue((string)null)]
+		public TimeLineItem CurrentItem
+		{
+			get
+			{
+				return afq;
+			}
+			set
+			{
+				// Null is allowed and clears the current item. Any other item must be contained in
+				// ada, or an ArgumentException is thrown before any state changes.
+				if (value != null && !ada.Contains(value))
+				{
+					throw new ArgumentException(global::a.apr("ᒽᓑᓎᒉᓟᓊᓕᓞᓎᒉᓖᓞᓜᓝᒉᓋᓎᒉᓒᓗᒉᓝᓑᓎᒉᒲᓝᓎᓖᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗ"));
+				}
+				// Focus moves to the Items zone and afp is cleared before the new item is stored,
+				// so afp never keeps a value from the previous item.
+				b(FocusZone.Items);
+				afp = null;
+				afq = value;
+				// For a non-null item, the control scrolls to it and calls k(value). Only then is
+				// afp computed from the item's location, with X and Y truncated to int.
+				if (value != null)
+				{
+					EnsureVisible(value);
+					k(value);
+				}
+				if (value != null)
+				{
+					afp = a((int)afq.alh.Location.X, (int)afq.alh.Location.Y);
+					// This early return skips the Invalidate below, so the explicit repaint
+					// happens only when the current item is cleared.
+					return;
+				}
+				Invalidate();
+			}
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		[Browsable(false)]
+		[DefaultValue((string)null)]
+		public TimeLineLayout CurrentLayout
+		{
+			get
+			{
+				return aal;
+			}
+			set
+			{
+				// A layout must pass two checks before anything changes: arm() must return this
+				// control, and a() must be true. Otherwise an InvalidOperationException is thrown.
+				// Null skips both checks and detaches the current layout.
+				if (value != null && value.arm() != this)
+				{
+					throw new InvalidOperationException(global::a.apr("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
+				}
+				if (value != null && !value.a())
+				{
+					throw new InvalidOperationException(global::a.apr("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
+				}
+				if (aal != value)
+				{
+					// A handler of the changing event can set Cancel. The old layout then stays
+					// attached and no other state changes.
+					CancelEventArgs e = new CancelEventArgs(false);
+					OnCurrentLayoutChanging(e);
+					if (e.Cancel)
+					{
+						return;
+					}
+					// The old layout is detached by passing null to its a method and clearing its
+					// als flag before the new layout is attached.
+					if (aal != null)
+					{
+						aal.a((TimeLine)null);
+						aal.als = false;
+					}
+					aal = value;
+					if (aal != null)
+					{
+						aal.a(this);
+					}
+					// While ahc is set, the new layout is only attached: LoadCurrentLayout and U()
+					// are skipped, and no changed event is raised.
+					if (ahc)
+					{
+						return;
+					}
+					LoadCurrentLayout();
+					U();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Records aal in aam, then obtains a layout from aal through arn(). With no layout or an
+		/// empty layout string, it passes a new empty reader to a and calls a with a null data
+		/// source and an empty binding member. Otherwise it deserializes the stored data into this
+		/// control and binds to the attached layout's DataSource and DataMember.
+		/// OnCurrentLayoutChanged is raised on both paths; OnLayoutLoad is raised only on the
+		/// second, and only when ahc is false.
+		/// </summary>
+		private void LoadCurrentLayout()
+		{
+			aam = aal;
+			TimeLineLayout layout = null;
+			if (aal != null)
+			{
+				layout = aal.arn();
+			}
+			if (layout == null || layout.LayoutString == global::a.apr(""))
+			{
+				a(new JanusLayoutReader(), default(PersistenceMode));
+				a((object)null, new System.Windows.Forms.BindingMemberInfo(global::a.apr("")), true);
+			}
+			else
+			{
+				JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
+				// The lookup can return null when the layout holds no entry under this key. V()
+				// still runs first, and the data binding below is still applied.
+				PropertyValue layoutData = reader[global::a.apr("ᒽᓒᓖᓎᒵᓒᓗᓎᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+				V();
+				if (layoutData != null)
+				{
+					layoutData.DeserializeObject(this);
+				}
+				a(aal.DataSource, new System.Windows.Forms.BindingMemberInfo(aal.DataMember), true);
+				if (!ahc)
+				{
+					OnLayoutLoad(EventArgs.Empty);
+				}
+			}
+			OnCurrentLayoutChanged(EventArgs.Empty);
+		}
+	}
+}

@@ -1,0 +1,1232 @@
+/*
+ * Raises the control's events and applies the layout and edit results behind them. Every event
+ * stores its handlers in the control's shared Events list, and each has a protected virtual
+ * raiser. The internal wrappers skip raising while isInitializing is set, and they turn cancelable
+ * arguments into a bool that callers act on. Edited items are written back into their bound rows
+ * while ignoreChangeEvents holds the item. UpdateLayout rebuilds the rendered rows from layoutRows
+ * according to group expansion, clamps the first visible row, gives every row its bounds, lays out
+ * the items and sets the vertical scroll range. Expand, collapse, prefix and text-rendering
+ * changes all end in UpdateLayout or UpdateView, and Reset restores every default at once.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Text;
+using System.Globalization;
+using System.Runtime;
+using Janus.Data;
+using Janus.Windows;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.TimeLine;
+using Janus.Windows.TimeLine.Data;
+using Janus.Windows.TimeLine.Internal;
+
+namespace Janus.Windows.TimeLine
+{
+	public partial class TimeLine
+	{
+        #region Public events
+        /// <summary>
+        /// Event fired when when the Text of the item is being changed by the user.
+        /// </summary>
+        [Description("Event fired when when the Text of the item is being changed by the user.")]
+        public event ValidatingItemTextEventHandler ValidatingItemText
+        {
+            // Handlers are combined in the Events list under the EventValidatingItemText key, so
+            // no delegate field is needed. Adding the same handler twice means it is called twice.
+            add { Events.AddHandler(EventValidatingItemText, value); }
+            remove { Events.RemoveHandler(EventValidatingItemText, value); }
+        }
+        /// <summary>
+        /// Reads the combined delegate for the key. A null delegate means no handler is attached
+        /// and nothing is raised. An override that does not call the base method stops the event
+        /// from reaching handlers.
+        /// </summary>
+        protected virtual void OnValidatingItemText(ValidatingItemTextEventArgs e)
+        {
+            ValidatingItemTextEventHandler val =
+              (ValidatingItemTextEventHandler)Events[EventValidatingItemText];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when a TimeLineItem was dropped
+        /// </summary>
+        [Description("Event fired when a TimeLineItem was dropped")]
+        public event ItemEventHandler ItemDropped
+        {
+            add { Events.AddHandler(EventItemDropped, value); }
+            remove { Events.RemoveHandler(EventItemDropped, value); }
+        }
+        /// <summary>
+        /// All handlers receive the same ItemEventArgs, one after another, in the order they were
+        /// attached.
+        /// </summary>
+        protected virtual void OnItemDropped(ItemEventArgs e)
+        {
+            ItemEventHandler h = (ItemEventHandler)Events[EventItemDropped];
+            if (h != null)
+            {
+                h(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when the item is about to be dropped.
+        /// </summary>
+		[Description("Event fired when the item is about to be dropped.")]
+        public event DroppingItemEventHandler DroppingItem
+        {
+            add { Events.AddHandler(EventDroppingItem, value); }
+            remove { Events.RemoveHandler(EventDroppingItem, value); }
+        }
+        /// <summary>
+        /// Handlers may change the shared args, and the code that raised the event reads the result
+        /// after this call returns.
+        /// </summary>
+        protected virtual void OnDroppingItem(DroppingItemEventArgs e)
+        {
+            DroppingItemEventHandler val =
+                (DroppingItemEventHandler)Events[EventDroppingItem];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when an item is about to be dragged in the TimeLine control.
+        /// </summary>
+        [Description("Event fired when an item is about to be dragged in the TimeLine control.")]
+        public event ItemDragEventHandler ItemDrag
+        {
+            add { Events.AddHandler(EventItemDrag, value); }
+            remove { Events.RemoveHandler(EventItemDrag, value); }
+        }
+        protected virtual void OnItemDrag(ItemDragEventArgs e)
+        {
+            ItemDragEventHandler val =
+                (ItemDragEventHandler)Events[EventItemDrag];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when an item is been dragged in the TimeLine control.
+        /// </summary>
+        [Description("Event fired when an item is been dragged in the TimeLine control.")]
+        public event DraggingItemEventHandler DraggingItem
+        {
+            // DraggingItem adds, removes and raises its handlers under the EventItemTime key. The
+            // accessors and OnDraggingItem must keep using that same key, or attached handlers are
+            // never called.
+            add { Events.AddHandler(EventItemTime, value); }
+            remove { Events.RemoveHandler(EventItemTime, value); }
+        }
+        protected virtual void OnDraggingItem(DraggingItemEventArgs e)
+        {
+            DraggingItemEventHandler val =
+                (DraggingItemEventHandler)Events[EventItemTime];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when the TimeLine control is about to add a new item
+        /// </summary>
+        [Description("Event fired when the TimeLine control is about to add a new item")]
+        public event GetNewObjectEventHandler GetNewObject
+        {
+            add { Events.AddHandler(EventGetNewObject, value); }
+            remove { Events.RemoveHandler(EventGetNewObject, value); }
+        }
+        protected virtual void OnGetNewObject(GetNewObjectEventArgs e)
+        {
+            GetNewObjectEventHandler val =
+                (GetNewObjectEventHandler)Events[EventGetNewObject];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when a TimeLineItem is about to be added to the Items collection
+        /// </summary>
+        [Description("Event fired when a TimeLineItem is about to be added to the Items collection")]
+        public event ItemCancelEventHandler AddingItem
+        {
+            add { Events.AddHandler(EventAddingItem, value); }
+            remove { Events.RemoveHandler(EventAddingItem, value); }
+        }
+		
+		/// <summary>
+		/// During initialization this returns true without raising AddingItem, so items loaded then
+		/// are always accepted. Otherwise it returns false when Cancel ends up true. Every handler
+		/// shares one args object, so the last handler to write Cancel decides the result.
+		/// </summary>
+		internal bool OnAddingItem(TimeLineItem item)
+		{
+			if (isInitializing) return true;
+
+			ItemCancelEventArgs args = new ItemCancelEventArgs(item);
+			OnAddingItem(args);
+			
+			return !args.Cancel;
+		}
+        protected virtual void OnAddingItem(ItemCancelEventArgs e)
+        {
+            ItemCancelEventHandler val =
+                (ItemCancelEventHandler)Events[EventAddingItem];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when one of the TimeLineItem objects in the Items collection is changing in one its properties
+        /// </summary>
+        [Description("Event fired when one of the TimeLineItem objects in the Items collection is changing in one its properties")]
+        public event ItemChangeCancelEventHandler ItemChanging
+        {
+            add { Events.AddHandler(EventItemChanging, value); }
+            remove { Events.RemoveHandler(EventItemChanging, value); }
+        }
+		/// <summary>
+		/// The caller owns the args and reads e.Cancel after this call. During initialization
+		/// nothing is raised, so Cancel keeps whatever value the caller gave it.
+		/// </summary>
+		internal void RaiseItemChanging(ItemChangeCancelEventArgs e)
+		{
+			if (isInitializing) return;
+			OnItemChanging(e);
+		}
+		/// <summary>
+		/// Private and not virtual, so derived classes cannot intercept it. It is raised only as
+		/// the last notification step of Reset, before the repaint.
+		/// </summary>
+		private void OnReset(System.EventArgs e)
+		{
+			EventHandler h = (EventHandler)Events[EventReset];
+			if (h != null)
+				h(this, e);
+		}
+
+        protected virtual void OnItemChanging(ItemChangeCancelEventArgs e)
+        {
+            ItemChangeCancelEventHandler val =
+                (ItemChangeCancelEventHandler)Events[EventItemChanging];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when one of the TimeLineItem objects in the Items collection has changed in one its properties
+        /// </summary>
+        [Description("Event fired when one of the TimeLineItem objects in the Items collection has changed in one its properties")]
+        public event ItemChangeEventHandler ItemChanged
+        {
+            add { Events.AddHandler(EventItemChanged, value); }
+            remove { Events.RemoveHandler(EventItemChanged, value); }
+        }
+		/// <summary>
+		/// Builds the args from the item and the kind of change, and is suppressed entirely during
+		/// initialization.
+		/// </summary>
+		internal void OnItemChanged(TimeLineItem item, ItemChange change)
+		{
+			if (isInitializing) return;
+			ItemChangeEventArgs e = new ItemChangeEventArgs(item, change);
+			OnItemChanged(e);
+		}
+        protected virtual void OnItemChanged(ItemChangeEventArgs e)
+        {
+            ItemChangeEventHandler val =
+                (ItemChangeEventHandler)Events[EventItemChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when a TimeLineItem was added to the Items collection
+        /// </summary>
+        [Description("Event fired when a TimeLineItem was added to the Items collection")]
+        public event ItemEventHandler ItemAdded
+        {
+            add { Events.AddHandler(EventItemAdded, value); }
+            remove { Events.RemoveHandler(EventItemAdded, value); }
+        }
+        protected virtual void OnItemAdded(ItemEventArgs e)
+        {
+            ItemEventHandler val =
+                (ItemEventHandler)Events[EventItemAdded];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when a TimeLineItem was removed from the Items collection
+        /// </summary>
+        [Description("Event fired when a TimeLineItem was removed from the Items collection")]
+        public event ItemEventHandler ItemRemoved
+        {
+            add { Events.AddHandler(EventItemRemoved, value); }
+            remove { Events.RemoveHandler(EventItemRemoved, value); }
+        }
+		/// <summary>
+		/// Suppressed during initialization, like the other internal item wrappers.
+		/// </summary>
+		internal void OnItemRemoved(TimeLineItem item)
+		{
+			if (isInitializing) return;
+			ItemEventArgs e = new ItemEventArgs(item);
+			OnItemRemoved(e);
+		}
+		/// <summary>
+		/// In bound mode this returns null without raising GetNewObject. Otherwise it returns
+		/// whatever a handler put in NewObject, which is null when no handler is attached or none
+		/// sets it.
+		/// </summary>
+		internal object OnGetNewObject(JanusNewDataRow newRow)
+		{
+			if (boundMode)
+				return null;
+			GetNewObjectEventArgs e = new GetNewObjectEventArgs();
+			OnGetNewObject(e);
+		
+			return e.NewObject;
+		}
+		/// <summary>
+		/// Clears every reference the control holds to the removed row's item: selection, current
+		/// item and drop target. A row that carries no item is ignored.
+		/// </summary>
+		internal void OnRowRemoved(JanusRow row)
+		{
+			TimeLineItem item = ItemRowHelper.GetItem(row);
+			if (item != null)
+			{
+				// Contains is checked first, so Remove runs only for an item that is actually
+				// selected.
+				if (this.SelectedItems.Contains(item))
+					this.SelectedItems.Remove(item);
+				if (item == this.CurrentItem)
+					this.CurrentItem = null;
+				if (item == this.DropTarget)
+					this.DropTarget = null;
+			}
+		}
+		/// <summary>
+		/// Empties the selection and also clears CurrentItem, so no item keeps focus.
+		/// </summary>
+		internal void ClearSelection()
+		{
+			this.SelectedItems.Clear();
+			this.CurrentItem = null;
+		}
+		/// <summary>
+		/// Copies the item's estimated times, actual times and text into its bound row and commits
+		/// them with EndEdit. Nothing happens when no list is bound.
+		/// </summary>
+		internal void RefreshItem(TimeLineItem item)
+		{
+			if (BoundList != null)
+			{
+				// ignoreChangeEvents holds this item only while its row is being written, and is
+				// set back to null afterwards.
+				ignoreChangeEvents = item;
+				// The row is kept in a local because item.Row is cleared before the values are
+				// written. All the writes go through this local.
+				JanusRow row = item.Row;
+				item.Row = null;
+				
+				row.SetValue(EstimatedEndTimeField, item.EstimatedEndTime);
+				row.SetValue(EstimatedStartTimeField, item.EstimatedStartTime);
+				row.SetValue(StartTimeField, item.StartTime);
+				row.SetValue(EndTimeField, item.EndTime);
+				row.SetValue(TextField, item.Text);
+				row.EndEdit();
+
+				ignoreChangeEvents = null;
+			}
+		}
+
+		/// <summary>
+		/// Writes the item's times and text into its row between BeginEdit and EndEdit, then fills
+		/// the custom fields from the layout reader. Nothing happens when no list is bound.
+		/// </summary>
+		internal void ReadLayout(TimeLineItem item, JanusLayoutReader layoutReader)
+		{
+			if (BoundList != null)
+			{
+				ignoreChangeEvents = item;
+				JanusRow row = item.Row;
+				row.BeginEdit();
+				row.SetValue(StartTimeField, item.StartTime);
+                row.SetValue(EndTimeField, item.EndTime);
+                row.SetValue(TextField, item.Text);
+				row.SetValue(EstimatedStartTimeField, item.EstimatedStartTime);
+				row.SetValue(EstimatedEndTimeField, item.EstimatedEndTime);
+				// Each field is read from the layout property "Field" plus its position in Fields.
+				// With three fields, the properties read are Field0, Field1 and Field2, in that
+				// order.
+				int columnNumber = 0;
+				foreach (TimeLineField field in Fields)
+				{
+					object val = JanusLayoutReader.GetPropertyValue(layoutReader, "Field" + columnNumber, field.Type, null);
+					// A null value leaves that field's current row value as it is. The counter
+					// still advances, so the following fields keep their positions.
+					if (val != null)
+					{
+						row.SetValue(field, val);
+					}
+					columnNumber++;
+				}
+				row.EndEdit();
+				ignoreChangeEvents = null;
+			}
+		}
+		/// <summary>
+		/// Raises ItemAdded with the item, except during initialization.
+		/// </summary>
+		internal void OnItemAdding(TimeLineItem item)
+		{
+			if (isInitializing) return;
+			ItemEventArgs e = new ItemEventArgs(item);
+			OnItemAdded(e);
+		}
+        protected virtual void OnItemRemoved(ItemEventArgs e)
+        {
+            ItemEventHandler val =
+                (ItemEventHandler)Events[EventItemRemoved];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when a TimeLineItem is about to be removed from the Items collection.
+        /// </summary>
+        [Description("Event fired when a TimeLineItem is about to be removed from the Items collection.")]
+        public event ItemCancelEventHandler RemovingItem
+        {
+            add { Events.AddHandler(EventRemovingItem, value); }
+            remove { Events.RemoveHandler(EventRemovingItem, value); }
+        }
+		/// <summary>
+		/// Same pattern as OnAddingItem: it returns true during initialization, and otherwise
+		/// returns false when a handler leaves Cancel set.
+		/// </summary>
+		internal bool OnRemovingItem(TimeLineItem item)
+		{
+			if (isInitializing) return true;
+
+			ItemCancelEventArgs args = new ItemCancelEventArgs(item);
+			OnRemovingItem(args);
+			
+			return !args.Cancel;
+		}
+        protected virtual void OnRemovingItem(ItemCancelEventArgs e)
+        {
+            ItemCancelEventHandler val =
+                (ItemCancelEventHandler)Events[EventRemovingItem];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Occurs after a layout is loaded.
+        /// </summary>
+        [Description("Occurs after a layout is loaded.")]
+        public event EventHandler LayoutLoad
+        {
+            add { Events.AddHandler(EventLayoutLoad, value); }
+            remove { Events.RemoveHandler(EventLayoutLoad, value); }
+        }
+        protected virtual void OnLayoutLoad(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventLayoutLoad];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Occurs after the CurrentLayout property has changed.
+        /// </summary>
+        [Description("Occurs after the CurrentLayout property has changed.")]
+        public event EventHandler CurrentLayoutChanged
+        {
+            add { Events.AddHandler(EventCurrentLayoutChanged, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanged, value); }
+        }
+
+        protected virtual void OnCurrentLayoutChanged(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventCurrentLayoutChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when SelectedRange property of the TimeLine changes.
+        /// </summary>
+        [Description("Event fired when SelectedRange property of the TimeLine changes.")]
+        public event EventHandler SelectedRangeChanged
+        {
+            add { Events.AddHandler(EventSelectedRangeChanged, value); }
+            remove { Events.RemoveHandler(EventSelectedRangeChanged, value); }
+        }
+        protected virtual void OnSelectedRangeChanged(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventSelectedRangeChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when LastDate property of the TimeLine changes.
+        /// </summary>
+        [Description("Event fired when LastDate property of the TimeLine changes.")]
+        public event EventHandler LastDateChanged
+        {
+            add { Events.AddHandler(EventLastDateChanged, value); }
+            remove { Events.RemoveHandler(EventLastDateChanged, value); }
+        }
+        protected virtual void OnLastDateChanged(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventLastDateChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Occurs when the user scrolls the Timeline control.
+        /// </summary>
+        [Description("Occurs when the user scrolls the Timeline control.")]
+        public event EventHandler VerticalScrollPositionChanged
+        {
+            add { Events.AddHandler(EventVerticalScrollPositionChanged, value); }
+            remove { Events.RemoveHandler(EventVerticalScrollPositionChanged, value); }
+        }
+        protected virtual void OnVerticalScrollPositionChanged(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventVerticalScrollPositionChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when FirstDate property of the TimeLine changes.
+        /// </summary>
+        [Description("Event fired when FirstDate property of the TimeLine changes.")]
+        public event EventHandler FirstDateChanged
+        {
+            add { Events.AddHandler(EventFirstDateChanged, value); }
+            remove { Events.RemoveHandler(EventFirstDateChanged, value); }
+        }
+        protected virtual void OnFirstDateChanged(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventFirstDateChanged];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Occurs before the CurrentLayout property changes
+        /// </summary>
+        [Description("Occurs before the CurrentLayout property changes")]
+        public event CancelEventHandler CurrentLayoutChanging
+        {
+            add { Events.AddHandler(EventCurrentLayoutChanging, value); }
+            remove { Events.RemoveHandler(EventCurrentLayoutChanging, value); }
+        }
+        /// <summary>
+        /// The caller checks e.Cancel after this returns, to decide whether CurrentLayout goes on
+        /// to change.
+        /// </summary>
+        protected virtual void OnCurrentLayoutChanging(CancelEventArgs e)
+        {
+            CancelEventHandler val =
+                (CancelEventHandler)Events[EventCurrentLayoutChanging];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired when the edit operation of a TimeLineItem in the TimeLine is ended
+        /// </summary>
+        [Description("Event fired when the edit operation of a TimeLineItem in the TimeLine is ended")]
+        public event ItemEventHandler ItemEdited
+        {
+            add { Events.AddHandler(EventItemEdited, value); }
+            remove { Events.RemoveHandler(EventItemEdited, value); }
+        }
+        protected virtual void OnItemEdited(ItemEventArgs e)
+        {
+            ItemEventHandler val =
+                (ItemEventHandler)Events[EventItemEdited];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        /// <summary>
+        /// Event fired after the items collection is loaded using the LoadItems methos.
+        /// </summary>
+        [Description("Event fired after the items collection is loaded using the LoadItems methos.")]
+        public event EventHandler ItemsLoaded
+        {
+            add { Events.AddHandler(EventItemsLoaded, value); }
+            remove { Events.RemoveHandler(EventItemsLoaded, value); }
+        }
+        protected virtual void OnItemsLoaded(EventArgs e)
+        {
+            EventHandler val =
+                (EventHandler)Events[EventItemsLoaded];
+            if (val != null)
+            {
+                val(this, e);
+            }
+        }
+        #endregion
+
+		/// <summary>
+		/// Ends the pending edit of the data row behind an item.
+		/// </summary>
+		/// <param name="item">The item to refetch</param>
+		public void Refetch(TimeLineItem item)
+		{
+			// A null item is ignored. Otherwise only EndEdit is called on the item's row, which
+			// ends its pending edit.
+			if (item == null)
+				return;
+			item.Row.EndEdit();
+		}
+
+		/// <summary>
+		/// Measures all rows again and then rebuilds the layout and the view. It does nothing while
+		/// itemsLayoutInfo is null.
+		/// </summary>
+		internal void RecalculateItems()
+		{
+			if (itemsLayoutInfo != null)
+			{
+				Graphics g = CreateGraphics();
+				// Measurement starts one pixel below the top offset inside the client area.
+				// UpdateLayout and calculateVisibleRows use the same starting point, so measured
+				// and positioned rows line up.
+				int top = GetTopOffset() + ClientRectangle.Top + 1;
+				this.MeasureRows(g, layout.RootRow.Rows, itemsLayoutInfo, top);
+				// CreateGraphics returns a new Graphics on each call, so this one is disposed as
+				// soon as measuring is done.
+				g.Dispose();
+				g = null;
+				UpdateLayout();
+				UpdateView();
+			}
+		}
+
+		/// <summary>
+		/// Returns the group rows at the top level of the TimeLine control.
+		/// </summary>
+		public TimeLineGroupRow[] GetGroupRows()
+		{
+			// Only rows directly under the root are examined, so nested groups are not included.
+			// With no groups defined, the result is an empty array, never null.
+			ArrayList groupRows = new ArrayList();
+			if (Groups.Count > 0)
+			{
+				foreach (JanusRow row in layout.RootRow.Rows)
+				{
+					// Top-level rows that are not group rows, such as records, are skipped.
+					JanusGroupRow groupRow = row as JanusGroupRow;
+					if (groupRow != null)
+						groupRows.Add(layout.GetTimeLineGroupRow(groupRow));
+				}
+			}
+			// The ArrayList is copied into a typed array of exactly the matched count.
+			TimeLineGroupRow[] result = new TimeLineGroupRow[groupRows.Count];
+			for (int i = 0; i < groupRows.Count; i++)
+			{
+				result[i] = (TimeLineGroupRow)groupRows[i];
+			}
+			return result;
+		}
+
+		internal void OnFormattingGroupRow(TimeLineGroupRow groupRow)
+		{
+			// Unlike the item wrappers, this is raised even during initialization.
+			FormattingGroupRowEventArgs e = new FormattingGroupRowEventArgs(groupRow);
+			OnFormattingGroupRow(e);
+		}
+
+		/// <summary>
+		/// Restores the default settings of the TimeLine control.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void Reset()
+		{
+			// Every format style is reset in place, so existing references to these style objects
+			// remain valid.
+			itemFormatStyle.Reset();
+			selectedItemFormatStyle.Reset();
+			groupRowFormatStyle.Reset();
+			headerFormatStyle.Reset();
+			dateHeaderFormatStyle.Reset();
+			todayFormatStyle.Reset();
+			focusItemFormatStyle.Reset();
+			estimatedTimeFormatStyle.Reset();
+			BackgroundImage = null;
+			imageDrawMode = Janus.Windows.TimeLine.BackgroundImageDrawMode.Stretch;
+			// BorderStyle, BackColor, FlatBorderColor, ThemedAreas, MouseWheelBehavior and
+			// VerticalScrollBar are assigned through their properties, so their setters run. The
+			// other settings are written straight to fields, without any per-setting notification.
+			this.BorderStyle = Janus.Windows.TimeLine.BorderStyle.SunkenLight3D;
+			opacity = 255;
+			alphaMode = AlphaMode.Opaque;
+			imageAlphaMode = AlphaMode.Empty;
+			gradientAngle = 0f;
+			backgroundAlphaMode = AlphaMode.Empty;
+			lineIndent = -1;
+			theme = "";
+			indentWidth = 20;
+			appearance = Appearance.Light3D;
+			itemsLineStyle = Janus.Windows.TimeLine.ItemsLineStyle.None;
+			lineWidth = -1;
+			BackColor = SystemColors.Window;
+			shadowColor = Color.Empty;
+			flatBorderInResizableControl = true;
+			drawFlatBorder = true;
+			FlatBorderColor = SystemColors.ControlDark;
+			flatBorderInThemedControl = true;
+			ThemedAreas = ThemedArea.All;
+			visualStyleSettings.Reset();
+			showTooltips = true;
+			allowItemDrag = true;
+			firstDayOfWeek = DayOfWeek.Sunday;
+			hideSelection = Janus.Windows.TimeLine.HideSelection.HighlightInactive;
+			imageSource = Janus.Windows.TimeLine.ImageSource.ExternalImageList;
+			itemsPrefix = string.Empty;
+			itemsSuffix = string.Empty;
+			// minDate sits one month above DateTime.MinValue and maxDate one year below
+			// DateTime.MaxValue. Stepping back a month from minDate, or forward a year from
+			// maxDate, therefore stays within DateTime's range.
+			minDate = DateTime.MinValue.AddMonths(1);
+			maxDate = DateTime.MaxValue.AddYears(-1);
+			this.MouseWheelBehavior = Janus.Windows.TimeLine.MouseWheelBehavior.Automatic;
+			this.VerticalScrollBar = Janus.Windows.TimeLine.VerticalScrollBar.Automatic;
+			calendarWeekRule = CalendarWeekRule.FirstDay;
+			headerDateFormat = "";
+			imageList = null;
+			imageIndexMember = null;
+			// A new, empty items collection and a new root table replace the old ones. References
+			// held to the old collection no longer reflect the control.
+			items = new TimeLineItemCollection(this);
+			layout.RootTable = new TimeLineDataTable(this);
+			// Raised with a null field and EditType.Clear, so code listening for field changes
+			// sees the field list as cleared.
+			OnFieldsChanged(null, EditType.Clear);
+			// Measurements are dropped before Reset is raised and the control repaints, so the
+			// next paint measures again with the default styles.
+			ResetMeasurements();
+			OnReset(EventArgs.Empty);
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Represents the string displayed before the text of the items.
+		/// </summary>
+		[Description("Represents the string displayed before the text of the items.")]
+		[Category("Timeline Items")]
+        [DefaultValue("")]
+		public string ItemsPrefix
+		{
+			get { return itemsPrefix; }
+			// Assigning the current value does nothing. A different value re-measures the rows
+			// through RecalculateItems.
+			set
+			{
+				if (itemsPrefix != value)
+				{
+					itemsPrefix = value;
+
+					RecalculateItems();
+				}
+			}
+		}
+		/// <summary>
+		/// Represents the string displayed after the text of the items.
+		/// </summary>
+		[Description("Represents the string displayed after the text of the items.")]
+		[Category("Timeline Items")]
+        [DefaultValue("")]
+		public string ItemsSuffix
+		{
+			get { return itemsSuffix; }
+			set
+			{
+				if (itemsSuffix != value)
+				{
+					itemsSuffix = value;
+					RecalculateItems();
+				}
+			}
+		}
+		/// <summary>
+		/// Specifies what will be the text for the tooltip of the items
+		/// </summary>
+		[Category("Timeline Items")]
+		[Description("Specifies what will be the text for the tooltip of the items")]
+		[DefaultValue(ItemToolTip.UseToolTipText)]
+		public ItemToolTip ItemToolTip
+		{
+            get { return itemToolTip; }
+            // Only the field is stored. No repaint or re-measure follows, so the change shows the
+            // next time a tooltip is produced.
+            set { itemToolTip = value; }
+		}		
+
+		/// <summary>
+		/// Expands all the groups in the TimeLine control
+		/// </summary>
+        public void ExpandGroups()
+        {
+            // Any pending layout is run first, so layoutRows is up to date before every group row
+            // in it is expanded. A single UpdateLayout and repaint follow.
+            if (layoutUpdating) PerformPendingLayout();
+            foreach (RenderedItem item in layoutRows)
+            {
+                if (item.Type == RowType.Group)
+                    item.Row.Expanded = true;
+            }
+            UpdateLayout();
+            Invalidate();
+        }
+		/// <summary>
+		/// Collapses all the groups in the TimeLine control
+		/// </summary>
+        public void CollapseGroups()
+        {
+            // Same order as ExpandGroups, but every group row is collapsed.
+            if (layoutUpdating) PerformPendingLayout();
+            foreach (RenderedItem item in layoutRows)
+            {
+                if (item.Type == RowType.Group)
+                    item.Row.Expanded = false;
+            }
+            UpdateLayout();
+            Invalidate();
+        }
+
+		/// <summary>
+		/// Collapses a group of the TimeLine control.
+		/// </summary>
+		/// <param name="group">The group to be collapsed</param>
+		public void CollapseGroup(TimeLineGroup group)
+		{
+			// While a layout is pending, only a repaint is requested and the pending pass applies
+			// the collapse. ExpandGroup needs no such check, because UpdateLayout runs any pending
+			// layout itself.
+			layout.CollapseGroup(group);
+
+            if (layoutUpdating)
+            {
+                Invalidate();
+                return;
+            }
+            UpdateLayout();
+			Invalidate();
+		}
+		/// <summary>
+		/// Expands a group of the TimeLine control.
+		/// </summary>
+		/// <param name="group">The group to be expanded</param>
+		public void ExpandGroup(TimeLineGroup group)
+		{
+			layout.ExpandGroup(group);
+
+            UpdateLayout();
+
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Counts how many rendered rows, starting at firstRow's index, fit completely above the
+		/// client bottom. Each row advances by its height minus one, so adjacent rows overlap by
+		/// one pixel. Example: with RowHeight 20, a starting y of 21 and a bottom of 100, rows
+		/// start at 21, 40, 59 and 78; the next would end at 116, so the count is 4.
+		/// </summary>
+		private int calculateVisibleRows()
+		{				
+			int startRow = 0;
+			if (firstRow != null)
+				startRow = firstRow.Index;
+						
+			int currentY = GetTopOffset() + ClientRectangle.Top + 1;
+			int count = 0;
+            // Before the first UpdateLayout there is no rendered list, and the count is 0.
+            if (_renderedItems != null)
+            {
+                for (int i = startRow; i < _renderedItems.Count; i++)
+                {
+                    RenderedItem item = (RenderedItem)_renderedItems[i];
+                    if (item.Type == RowType.Group)
+                    {
+                        if (currentY + GroupRowHeight - 1 > ClientRectangle.Bottom)
+                            break;
+                        currentY += GroupRowHeight - 1;
+                    }
+                    else
+                    {
+                        if (currentY + RowHeight - 1 > ClientRectangle.Bottom)
+                            break;
+                        currentY += RowHeight - 1;
+                    }
+                    count++;
+                }
+            }
+			return count;
+		}
+		/// <summary>
+		/// Rebuilds the rendered rows and rowsArray, the list of items to place, from layoutRows.
+		/// It then clamps the first visible index, assigns bounds to every row, lays out the items
+		/// and sets the vertical scroll range.
+		/// </summary>
+		private void UpdateLayout()
+		{	
+			if (layoutUpdating)
+				PerformPendingLayout();
+	
+            // Both lists are created anew on each call. Rows that are not added here keep the
+            // empty bounds given to them below.
+            _renderedItems = new ArrayList();
+            rowsArray = new ArrayList();
+
+			// With no layout rows, the empty area begins at the client bottom. The method returns
+			// before the scroll range and scroll bar are touched, so they keep their previous
+			// state.
+			if (layoutRows == null || layoutRows.Count == 0)
+			{
+				emptyAreaTop = ClientRectangle.Bottom;
+				return;
+			}
+			// lastVisible says whether the rows that follow belong to an expanded group. It starts
+			// true, so records that come before any group are shown. lastGroupIndex is the group
+			// level of the last group row taken.
+			bool lastVisible = true;
+			int lastGroupIndex = 0;
+			int firstVisibleIndex = 0;
+            if (firstRow != null)
+                firstVisibleIndex = firstRow.Index;
+			foreach (RenderedItem rowBase in layoutRows)
+			{
+				rowBase.Bounds = Rectangle.Empty;
+				if (rowBase.Type == RowType.Group)
+				{
+					// A group row is considered only when the rows under the previous group are
+					// visible, or when its level is the same as or outer to that group's. Example:
+					// if an outer group at level 0 is collapsed, its level-1 subgroups are
+					// skipped, and the next level-0 group is shown again.
+					if (rowBase.Row.Group != null && (lastVisible || 
+						rowBase.Row.Group.Index <= lastGroupIndex))
+					{
+						rowBase.Index = _renderedItems.Count;
+                        // The group row itself is listed unless it belongs to the last group level
+                        // and ShowLastGroupAsRowHeader is on. In that case the row is not listed,
+                        // and lastVisible is set to true so its items are still collected.
+                        if (rowBase.Row.Group != null && rowBase.Row.Group.Index != Groups.Count - 1
+                            || ShowLastGroupAsRowHeader == false)
+                        {
+                            _renderedItems.Add(rowBase);
+                            lastVisible = rowBase.IsExpanded;
+                        }
+                        else
+                        {
+                            lastVisible = true;
+                        }
+						lastGroupIndex = rowBase.Row.Group.Index;
+						// The items of a visible group are queued for layout, and each one records
+						// the rendered row it will be drawn in.
+						if (rowBase.Row.Group != null && lastVisible)
+                        {
+                            foreach (JanusRow _row in rowBase.Row.Rows)
+                            {
+                                JanusDataRow row = _row as JanusDataRow;
+                                // Only visible data rows that have a DataHolder whose Tag is an
+                                // ItemTag contribute an item.
+                                if (row != null && row.Visible && row.DataHolder != null)
+                                {
+                                    ItemTag tag = row.DataHolder.Tag as ItemTag;
+                                    if (tag != null)
+                                    {
+                                        // In header mode the items take the group's own index.
+                                        // Otherwise they take the index one past it, the row right
+                                        // after the listed group row. Example: a group listed at
+                                        // index 3 puts its items in row 4.
+                                        if (ShowLastGroupAsRowHeader)
+                                            tag.Item.RowIndex = rowBase.Index;
+                                        else
+                                            tag.Item.RowIndex = rowBase.Index + 1;
+                                        rowsArray.Add(tag.Item);
+                                    }
+                                }
+                            }
+						}
+					}
+				}
+				else
+				{
+					// Record rows are listed only while the enclosing group is visible.
+					if (lastVisible && rowBase.Type == RowType.Record)
+					{
+						rowBase.Index = _renderedItems.Count;
+						_renderedItems.Add(rowBase);
+					}
+				}
+			}
+			int top = GetTopOffset() + ClientRectangle.Top + 1;
+			int visibleRows = calculateVisibleRows();
+			// If not even one row fits from the current first row, scrolling returns to the top
+			// and the count is taken again.
+			if (visibleRows <= 0 && layoutRows.Count > 0)
+			{
+				firstVisibleIndex = 0;
+				firstRow = layoutRows.GetRow(firstVisibleIndex);
+				visibleRows = calculateVisibleRows();		
+			}
+			top = GetTopOffset() + ClientRectangle.Top + 1;
+			// A first index past the last full page is pulled back to the final page, then kept
+			// within 0 and layoutRows.Count - 1.
+			if (firstVisibleIndex > 0 && firstVisibleIndex > layoutRows.Count - visibleRows)
+			{
+				firstVisibleIndex = layoutRows.Count - visibleRows;
+				if (firstVisibleIndex < 0)
+					firstVisibleIndex = 0;
+				if (firstVisibleIndex > layoutRows.Count - 1)
+					firstVisibleIndex = layoutRows.Count - 1;
+				firstRow = layoutRows.GetRow(firstVisibleIndex);
+			}
+			
+			// The same clamp is applied against the rendered count. Example: with 10 rendered
+			// rows, 4 visible and a first index of 8, the first index becomes 6.
+			if (_renderedItems.Count - visibleRows > 0 && firstVisibleIndex > _renderedItems.Count - visibleRows)
+				firstVisibleIndex = _renderedItems.Count - visibleRows;
+			// This loop ends after at most one assignment, because the new value is never above
+			// the count. A negative result is raised to 0 on the next line.
+			while (firstVisibleIndex > _renderedItems.Count) 
+				firstVisibleIndex = _renderedItems.Count - visibleRows;
+			if (firstVisibleIndex < 0)
+				firstVisibleIndex = 0;
+
+            // The forward pass stacks rows downward from the first visible one. Rows that fall
+            // past the bottom still get bounds below the client area.
+            for (int i = firstVisibleIndex; i < _renderedItems.Count; i++)
+            {
+                RenderedItem layoutEl = (RenderedItem)_renderedItems[i];
+                if (layoutEl.Type == RowType.Group)
+                {
+                    int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, GroupRowHeight);
+                    top += GroupRowHeight - 1;
+                }
+                else
+                {
+                    int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, RowHeight);
+                    if (layoutEl.Row != null)
+                    {
+                        // An item's bounds move to the row's new top while keeping their left,
+                        // width and height. Empty item bounds stay empty.
+                        Rectangle oldRect = layoutEl.ItemBounds;
+                        if (!oldRect.IsEmpty)
+                            layoutEl.ItemBounds = new Rectangle(layoutEl.ItemBounds.Left,
+									top,
+									layoutEl.ItemBounds.Width,
+									layoutEl.ItemBounds.Height);
+                    }
+                    top += RowHeight - 1;
+                }
+            }
+            // emptyAreaTop is where the rows stop, and the unused area of the control begins
+            // there.
+            emptyAreaTop = top;
+            top = GetTopOffset() + ClientRectangle.Top + 1;
+            // The backward pass stacks the rows before the first visible one upward from the top
+            // offset, so they get bounds above the client area.
+            for (int i = firstVisibleIndex - 1; i >= 0; i--)
+            {
+                RenderedItem layoutEl = (RenderedItem)_renderedItems[i];
+                if (layoutEl.Type == RowType.Group)
+                {
+                    int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
+                    top -= GroupRowHeight - 1;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, GroupRowHeight);
+                }
+                else
+                {
+                    int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
+                    top -= RowHeight - 1;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, RowHeight);
+                    if (layoutEl.Row != null)
+                    {
+                        Rectangle oldRect = layoutEl.ItemBounds;
+                        if (!oldRect.IsEmpty)
+                            layoutEl.ItemBounds = new Rectangle(layoutEl.ItemBounds.Left,
+									top,
+									layoutEl.ItemBounds.Width,
+									layoutEl.ItemBounds.Height);
+                    }
+                }
+            }
+            // Without groups, every visible root row that has an item adds that item to row 0, so
+            // all bars share the first row.
+            if (Groups.Count == 0)
+            {
+                foreach (JanusRow _row in layout.RootRow.Rows)
+                {
+                    if (_row.Visible)
+                    {
+                        TimeLineItem item = ItemRowHelper.GetItem(_row);
+                        if (item != null)
+                        {
+                            item.RowIndex = 0;
+                            rowsArray.Add(item);
+                        }
+                    }
+                }
+            }
+            // LayoutItems runs only after rowsArray has been completely filled by both branches
+            // above.
+            LayoutItems();
+            if (firstRow == null) firstRow = (RenderedItem)_renderedItems[0];
+            else if (firstRow.Index > _renderedItems.Count-1) firstRow = (RenderedItem)_renderedItems[_renderedItems.Count-1];
+
+            // The scroll range runs from 0 to the last rendered index, with a page size of
+            // visibleRows and the position at firstRow.Index. The bar is hidden when every row
+            // fits. Example: 12 rows with 5 visible shows it, while 4 rows with 5 visible hides
+            // it.
+            SetVerticalParameters(0, _renderedItems.Count - 1, visibleRows, firstRow.Index);
+            if (visibleRows >= _renderedItems.Count)
+                SetVScrollBar(false);
+            else
+                SetVScrollBar(true);
+        }
+
+		/// <summary>
+		/// Specifies whether the text rendering should be compatible with previous release of Windows Forms.
+		/// </summary>
+		[Description("Specifies whether the text rendering should be compatible with previous release of Windows Forms.")]
+        public bool UseCompatibleTextRendering
+        {
+            get
+            {
+                // A null backing value means no explicit setting, so the getter returns
+                // VisualStyleManager's default.
+                var value = this.useCompatibleTextRendering;
+                return value == null
+                    ? VisualStyleManager.DefaultUseCompatibleTextRendering
+                    : value.GetValueOrDefault();
+            }
+            set
+            {
+                var useCompTextRendering = this.useCompatibleTextRendering;
+                // The value is stored when it differs or when nothing has been stored yet.
+                // Explicitly setting a value equal to the default therefore still pins it, and
+                // ShouldSerializeUseCompatibleTextRendering then returns true.
+                if (useCompTextRendering != value || !useCompTextRendering.HasValue)
+                {
+                    this.useCompatibleTextRendering = value;
+                    // Text metrics may change, so measurements are dropped, the view is rebuilt
+                    // and the drop-down calendar is told to lay out again.
+                    ResetMeasurements();
+                    UpdateView();
+
+                    if (this.DropDownCalendar != null)
+                    {
+                        this.DropDownCalendar.InvalidateLayout();
+                    }
+                }
+            }
+        }
+        /// <summary>
+        /// Sets TooltipFont to null through its property. This is the designer's Reset method for
+        /// that property.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetTooltipFont()
+        {
+            this.TooltipFont = null;
+        }
+        /// <summary>
+        /// Clears the explicit setting so the getter follows the default again. If nothing was set,
+        /// nothing is recalculated.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public void ResetUseCompatibleTextRendering()
+        {
+            if (this.useCompatibleTextRendering != null)
+            {
+                this.useCompatibleTextRendering = null;
+
+                ResetMeasurements();
+                UpdateView();
+
+                if (this.DropDownCalendar != null)
+                {
+                    this.DropDownCalendar.InvalidateLayout();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The Windows Forms designer calls this to decide whether to persist the property. It
+        /// persists it only when an explicit value is stored.
+        /// </summary>
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        public bool ShouldSerializeUseCompatibleTextRendering()
+        {
+            return this.useCompatibleTextRendering != null;
+        }
+
+        /// <summary>
+        /// The getter returns boundMode. Assigning the same value does nothing.
+        /// </summary>
+        internal bool UpdateListMode
+        {
+            get { return boundMode; }
+            set
+            {
+                if (boundMode != value)
+                {
+                    // UnbindList runs while boundMode is still true, and BindList runs only after
+                    // boundMode has become true, so each always sees bound mode.
+                    if (boundMode)
+                        this.UnbindList();
+                    boundMode = value;
+                    if (boundMode)
+                        this.BindList();
+                }
+            }
+        }
+	}
+}

@@ -1,0 +1,1335 @@
+/*
+ * Keeps the control's visible date window in step with wheel and scroll-bar input, moves between
+ * items inside groups, checks the timescale tiers and paints everything. Every date move ends by
+ * setting FirstDate after two clamps: first to MinDate, then so that the current span (LastDate
+ * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.t().l()
+ * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
+ * work is flagged in aem, aes and aej, and OnPaint and EnsureVisible clear these flags in that
+ * order by calling J, then M, then L. Suspending timescale validation takes a snapshot through N;
+ * resuming restores it through O and throws if the tiers fail the check.
+ */
+using System;
+using System.ComponentModel;
+using System.Configuration;
+using System.Data;
+using System.Data.Common;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Globalization;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
+using Janus.Windows.TimeLine.Data;
+using Janus.Windows.TimeLine.Internal;
+
+namespace Janus.Windows.TimeLine
+{
+    public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
+    {
+        // Methods
+        private TimeLineHourRange a(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
+        {
+            // Returns the first range in collection order that JNSY.a matches for dateRange and
+            // the range's DayOfWeek, so an earlier entry wins when several ranges match.
+            foreach (TimeLineHourRange range in hourRanges)
+            {
+                if (JNSY.a(dateRange, range.DayOfWeek, range))
+                {
+                    return range;
+                }
+            }
+            // Returns null when the collection is empty or no range matches.
+            return null;
+        }
+
+        internal void M()
+        {
+            // The rebuild is skipped when aat is unset or ahc is set, but aej is still raised
+            // below, so a repaint is always requested.
+            if (this.aat && !this.ahc)
+            {
+                if (this.ads == null)
+                {
+                    // The JNSAH is created on first use and then reused, so it is cleared instead
+                    // of being replaced.
+                    this.ads = new JNSAH();
+                }
+                this.ads.Clear();
+                JNSAG jnsag = new JNSAG(RowType.SourceRow, (JanusRow)this.zk.RootRow, null);
+                Graphics graphics = base.CreateGraphics();
+                // The starting y is one pixel below base.h() measured from the client top, which
+                // is the same offset OnPaint uses for the top of the item clip.
+                int num = (base.h() + base.ClientRectangle.Top) + 1;
+                // aes is cleared before the rebuild so that OnPaint and EnsureVisible do not call
+                // M again for the same pending change.
+                this.aes = false;
+                this.a(graphics, ((JanusRow)this.zk.RootRow).Rows, jnsag, num);
+                this.s();
+                // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
+                // the rebuild and s() are done.
+                graphics.Dispose();
+                graphics = null;
+            }
+            // Setting aej makes the next OnPaint or EnsureVisible call L before it uses the
+            // layout.
+            this.aej = true;
+            this.Invalidate();
+        }
+
+        internal void a(TimeLineField field, EditType editType)
+        {
+            // Field edits are applied to aco only when t() is true and aco exists; otherwise they
+            // are ignored.
+            if (this.t() && (this.aco != null))
+            {
+                switch (editType)
+                {
+                    case EditType.Change:
+                        // Change requires no column work and falls out of the switch.
+                        break;
+
+                    case EditType.Add:
+                        // Only fields with custom mapping get a column in aco, added under their
+                        // DataMember with the field's Type.
+                        if (field.DataMemberMapping == DataMemberMapping.Custom)
+                        {
+                            this.aco.Columns.Add(field.DataMember, field.Type);
+                        }
+                        return;
+
+                    case EditType.Remove:
+                        if (field.DataMemberMapping == DataMemberMapping.Custom)
+                        {
+                            // Removal is by DataMember name and again only for custom-mapped
+                            // fields, mirroring the Add case.
+                            this.aco.Columns.Remove(field.DataMember);
+                        }
+                        return;
+
+                    case EditType.Clear:
+                        this.u();
+                        break;
+
+                    default:
+                        return;
+                }
+            }
+        }
+
+        public void SuspendTimescaleValidation()
+        {
+            // Clearing aek makes a(TimescaleTiers) return true for every tier combination, so tier
+            // properties can be changed one at a time without failing the interval check in
+            // between.
+            this.aek = false;
+            // N takes the snapshot that O restores if the tiers turn out to be invalid on resume.
+            this.N();
+        }
+
+        public void ResumeTimescaleValidation()
+        {
+            // Validation is turned back on before the check; otherwise a(agi) would pass
+            // automatically.
+            this.aek = true;
+            if (!this.a(this.agi))
+            {
+                // The snapshot is restored before throwing, so the control keeps its last valid
+                // tier setup.
+                this.O();
+                throw new ArgumentException(global::a.apr("ᒪᓗᒉᓞᓙᓙᓎᓛᒉᓝᓒᓎᓛᒉᓑᓊᓜᒉᓕᓎᓜᓜᒉᓝᓒᓖᓎᒉᓙᓎᓛᒉᓝᓒᓌᓔᒉᓝᓑᓊᓗᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᒉᓝᓒᓎᓛᓜᒉᓋᓎᓕᓘᓠᒉᓒᓝᒗ"));
+            }
+            // Reached only when the tiers pass the check; P flags aem so the next paint or
+            // EnsureVisible calls J.
+            this.P();
+        }
+
+        private void N()
+        {
+            // Saves agi into ael and calls arz on the three timescale objects agf, agg and agh; O
+            // undoes both steps with asa.
+            this.ael = this.agi;
+            this.agf.arz();
+            this.agg.arz();
+            this.agh.arz();
+        }
+
+        private void O()
+        {
+            // Puts agi back from the snapshot that N took and calls asa on the same three
+            // timescale objects.
+            this.agi = this.ael;
+            this.agf.asa();
+            this.agg.asa();
+            this.agh.asa();
+        }
+
+        internal void P()
+        {
+            // aem stays set until a paint or EnsureVisible sees it; those callers first resume
+            // validation if it is off, then call J.
+            this.aem = true;
+            this.U();
+        }
+
+        internal bool a(TimescaleTiers tiers)
+        {
+            // The check uses the control's own TimescaleTiers and tier properties. It passes at
+            // once when validation is suspended, when ahc is set, or when only one tier is shown.
+            if (this.aek && (!this.ahc && (this.TimescaleTiers != TimescaleTiers.OneTier)))
+            {
+                // In two-tier mode only BottomTier against MiddleTier is compared; three-tier mode
+                // also requires MiddleTier to be no longer than TopTier.
+                if (this.a(this.BottomTier, this.MiddleTier))
+                {
+                    if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && !this.a(this.MiddleTier, this.TopTier))
+                    {
+                        return false;
+                    }
+                }
+                else
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        internal bool a(Timescale lowerTier, Timescale upperTier)
+        {
+            // Both tiers are turned into a length in seconds (interval unit times Count) and
+            // compared. An interval outside the seven cases below leaves its length at 0.
+            int num = 0;
+            int num2 = 0;
+            TimeLineInterval interval = lowerTier.Interval;
+            switch (interval)
+            {
+                case TimeLineInterval.Second:
+                    num = lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Minute:
+                    num = 60 * lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Hour:
+                    num = 3600 * lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Day:
+                    num = 86400 * lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Week:
+                    num = 604800 * lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Month:
+                    // A month is counted as a fixed 28 days here, so the comparison does not
+                    // depend on the calendar.
+                    num = 2419200 * lowerTier.Count;
+                    break;
+
+                case TimeLineInterval.Year:
+                    // A year is counted as 365 days.
+                    num = 31536000 * lowerTier.Count;
+                    break;
+            }
+            interval = upperTier.Interval;
+            switch (interval)
+            {
+                case TimeLineInterval.Second:
+                    num2 = upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Minute:
+                    num2 = 60 * upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Hour:
+                    num2 = 3600 * upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Day:
+                    num2 = 86400 * upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Week:
+                    num2 = 604800 * upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Month:
+                    num2 = 2419200 * upperTier.Count;
+                    break;
+
+                case TimeLineInterval.Year:
+                    num2 = 31536000 * upperTier.Count;
+                    break;
+            }
+            // Equal lengths pass. For example, a lower tier of Hour with Count 6 gives 21600, an
+            // upper tier of Day with Count 1 gives 86400, and 21600 <= 86400 passes; Day 2 against
+            // Hour 12 gives 172800 > 43200 and fails.
+            return (num <= num2);
+        }
+
+        internal void Q()
+        {
+            // Requests a rebuild through L on the next paint without doing the work now.
+            this.aej = true;
+            this.Invalidate();
+        }
+
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            this.b(e.Delta);
+        }
+
+        private void b(int delta)
+        {
+            // Wheel scrolling is ignored until the handle exists, and also while afm is set or aaa
+            // is set.
+            if (base.Created && ((this.afm == null) && !this.aaa))
+            {
+                // The base class handles the wheel first; the date window moves only when pk is
+                // set after that call.
+                base.b(delta);
+                if (this.pk)
+                {
+                    // The local copy of aad is taken just before the divisions below, so the ratio
+                    // aad / this.aad is 1 and each notch moves the window by one whole unit of the
+                    // bottom tier.
+                    int aad = this.aad;
+                    int num2 = 0;
+                    // A negative delta moves the window later and a positive one moves it earlier;
+                    // a zero delta leaves the step at 0, so time becomes aac unchanged.
+                    if (delta < 0)
+                    {
+                        num2 = 1;
+                    }
+                    else if (delta > 0)
+                    {
+                        num2 = -1;
+                    }
+                    DateTime time = this.FirstDate;
+                    if (this.BottomTier.Interval == TimeLineInterval.Year)
+                    {
+                        float num3 = num2 * (((float)aad) / ((float)this.aad));
+                        // For a yearly bottom tier, one notch is the number of days in aac's year,
+                        // for example 365 days forward for a downward notch in a non-leap year.
+                        num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.aac.Year);
+                        time = this.aac.AddDays((double)num3);
+                    }
+                    else if (this.BottomTier.Interval == TimeLineInterval.Month)
+                    {
+                        float num4 = num2 * (((float)aad) / ((float)this.aad));
+                        // For a monthly bottom tier, one notch is the number of days in aac's
+                        // month, so a downward notch from a 30-day month moves 30 days.
+                        num4 *= DateTime.DaysInMonth(this.aac.Year, this.aac.Month);
+                        time = this.aac.AddDays((double)num4);
+                    }
+                    else
+                    {
+                        // For finer tiers, one notch is aen seconds, added to aac.
+                        float num5 = (num2 * (((float)aad) / ((float)this.aad))) * this.aen;
+                        time = this.aac.AddSeconds((double)num5);
+                    }
+                    if (time < this.MinDate)
+                    {
+                        time = this.MinDate;
+                    }
+                    // The MaxDate clamp runs after the MinDate clamp, so when the span is wider
+                    // than MaxDate minus MinDate the result can land before MinDate.
+                    if (time.Add(this.LastDate.Subtract(this.FirstDate)) > this.MaxDate)
+                    {
+                        time = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
+                    }
+                    this.FirstDate = time;
+                    // After FirstDate changes, base.t().t() is called and ok is resynced to
+                    // base.t().l(), so a later ThumbTrack event does not count this move again.
+                    base.t().t();
+                    this.ok = base.t().l();
+                }
+            }
+        }
+
+        public void ScrollUp(int steps)
+        {
+            // Nothing happens while base.u() is not visible; the new value is passed to e
+            // unchanged, with no range check here.
+            if (base.u().Visible)
+            {
+                base.u().e(base.u().l() - steps);
+            }
+        }
+
+        public void ScrollDown(int steps)
+        {
+            if (base.u().Visible)
+            {
+                base.u().e(base.u().l() + steps);
+            }
+        }
+
+        public void ScrollRight(int steps)
+        {
+            if (base.t().Visible)
+            {
+                // ok is shifted by the same step count because the ThumbTrack branch of
+                // OnHorizontalScroll measures movement as base.t().l() minus ok.
+                base.t().e(base.t().l() + steps);
+                this.ok -= steps;
+                this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
+            }
+        }
+
+        public void ScrollLeft(int steps)
+        {
+            if (base.t().Visible)
+            {
+                base.t().e(base.t().l() - steps);
+                this.ok += steps;
+                this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
+            }
+        }
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
+        public int VerticalScrollbarPosition
+        {
+            get
+            {
+                // Returns 0 when base.u() is null; the setter below ignores the value in that
+                // case.
+                if (base.u() != null)
+                {
+                    return base.u().l();
+                }
+                return 0;
+            }
+            set
+            {
+                if (base.u() != null)
+                {
+                    base.u().e(value);
+                }
+            }
+        }
+
+        protected override void OnScrollBarScroll(int scrollCode)
+        {
+            // When af() is false, codes 7, 8 and 12 only call base.t().f with ok. Every other code
+            // calls base.u().f with the index from ags.b(), or 0 when ags is null, and raises
+            // VerticalScrollPositionChanged.
+            if (!this.af())
+            {
+                switch (scrollCode)
+                {
+                    case 7:
+                    case 8:
+                    case 12:
+                        base.t().f(this.ok);
+                        return;
+                }
+                int num = 0;
+                if (this.ags != null)
+                {
+                    num = this.ags.b();
+                }
+                base.u().f(num);
+                this.OnVerticalScrollPositionChanged(EventArgs.Empty);
+                return;
+            }
+            // When af() is true, codes above 6 other than 7 do nothing.
+            if (scrollCode > 6)
+            {
+                if (scrollCode == 7)
+                {
+                    // Code 7 with oj set: at MinDate, yo is set to i(). Otherwise, if l() sits at
+                    // i(), yo is set to i() plus h(), capped at r(). Either way s() then applies
+                    // yo, so the thumb rests at its lower end only while the window truly starts
+                    // at MinDate.
+                    if (this.oj)
+                    {
+                        if (this.FirstDate == this.MinDate)
+                        {
+                            base.t().yo = base.t().i();
+                            base.t().s();
+                        }
+                        else if (base.t().l() == base.t().i())
+                        {
+                            base.t().yo = base.t().i() + base.t().h();
+                            if (base.t().yo > base.t().r())
+                            {
+                                base.t().yo = base.t().r();
+                            }
+                            base.t().s();
+                        }
+                    }
+                    // ok is resynced after each adjustment so that ThumbTrack deltas start from
+                    // the applied position.
+                    this.ok = base.t().l();
+                    if (this.oj)
+                    {
+                        // The mirror check for the upper end allows a one-minute margin before
+                        // MaxDate. Away from that end, a thumb at r() is pulled back by h(), but
+                        // not below i().
+                        if (this.LastDate >= this.MaxDate.AddMinutes(-1.0))
+                        {
+                            base.t().yo = base.t().r();
+                            base.t().s();
+                        }
+                        else if (base.t().l() == base.t().r())
+                        {
+                            base.t().yo = base.t().r() - base.t().h();
+                            if (base.t().yo < base.t().i())
+                            {
+                                base.t().yo = base.t().i();
+                            }
+                            base.t().s();
+                        }
+                    }
+                    this.ok = base.t().l();
+                }
+                return;
+            }
+            if (this.ags != null)
+            {
+                // For codes 6 and below, ags becomes the entry of acl at the position l(), or null
+                // when the position is past the end. This runs only while ags is non-null.
+                if (base.u().l() < this.acl.Count)
+                {
+                    this.ags = (JNSAG) this.acl[base.u().l()];
+                }
+                else
+                {
+                    this.ags = null;
+                }
+                this.OnVerticalScrollPositionChanged(EventArgs.Empty);
+                this.s();
+                base.Invalidate();
+            }
+        }
+
+        protected internal override void OnScrollFindNext(EventArgs e)
+        {
+        }
+
+        private void a(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        {
+            JanusRow[] rows;
+            JanusRow row2;
+            JanusRow dataRow = null;
+            JanusRow row = null;
+            TimeLineItem item;
+            // Searches the given group's row, or the root when there is no group or the group has
+            // no row. The search goes backward and finds the last item that starts at or before
+            // fromDate.
+            if ((fromGroup != null) && (fromGroup.a() != null))
+            {
+                row = fromGroup.a();
+            }
+            else
+            {
+                row = this.aj().RootRow;
+            }
+            rows = row.GetDataRows(this.zk.RootTable);
+            for (int i = rows.Length - 1; i >= 0; i--)
+            {
+                row2 = rows[i];
+                item = JNSK.a(row2);
+                if ((item == null) || !(fromDate >= item.StartTime))
+                {
+                    continue;
+                }
+                // An item that starts exactly at fromDate is taken only if its b() differs from
+                // itemIndex and its d() is no greater than itemRow. This keeps the search from
+                // landing on the item it started from.
+                if (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() <= itemRow)))
+                {
+                    dataRow = row2;
+                    break;
+                }
+            }
+            if (dataRow != null)
+            {
+                item = JNSK.a(dataRow);
+                // The found item is used only if it starts strictly between MinDate and MaxDate;
+                // otherwise the search falls back to the group returned by f().
+                if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
+                {
+                    this.afq = item;
+                    // k selects the item and b(dataRow) scrolls it into view. Update then forces
+                    // the pending paint, so the layout that alh reads is current.
+                    this.k(this.afq);
+                    this.b(dataRow);
+                    base.Update();
+                    // afq is assigned again after the calls above, so the location lookup reads
+                    // this item's alh whatever those calls left in afq.
+                    this.afq = item;
+                    // The group for the focused item is found from the item's own position through
+                    // a(x, y).
+                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    return;
+                }
+            }
+            // Fallback when no earlier item qualifies: the group from f() is focused instead, afq
+            // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
+            // nothing for a row without a visible item.
+            JNSAG jnsag = this.f();
+            if (jnsag != null)
+            {
+                this.afp = jnsag;
+                this.afq = null;
+                this.b(this.afp);
+                this.b(this.afp.a());
+            }
+        }
+
+        private void a(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        {
+            JanusRow[] rows;
+            JanusRow row2;
+            JanusRow dataRow = null;
+            JanusRow row = null;
+            TimeLineItem item;
+            object obj2;
+            if ((fromGroup != null) && (fromGroup.a() != null))
+            {
+                row = fromGroup.a();
+            }
+            else
+            {
+                row = this.aj().RootRow;
+            }
+            rows = row.GetDataRows(this.zk.RootTable);
+            for (int i = rows.Length - 1; i >= 0; i--)
+            {
+                row2 = rows[i];
+                item = JNSK.a(row2);
+                if (item == null)
+                {
+                    continue;
+                }
+                // The group filter reads the value of the last group's field, so Groups must hold
+                // at least one group when this overload is used.
+                obj2 = item.GetValue(this.Groups[this.Groups.Count - 1].Field);
+                // A non-null groupValue must be Equals to the item's value; a null groupValue
+                // matches only a null value. The same start-time and tie rules as the ungrouped
+                // backward search apply.
+                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate >= item.StartTime) && (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() <= itemRow))))
+                {
+                    dataRow = row2;
+                    break;
+                }
+            }
+            if (dataRow != null)
+            {
+                item = JNSK.a(dataRow);
+                if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
+                {
+                    this.afq = item;
+                    this.k(this.afq);
+                    this.b(dataRow);
+                    base.Update();
+                    this.afq = item;
+                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    return;
+                }
+            }
+            JNSAG jnsag = this.f();
+            if (jnsag != null)
+            {
+                this.afq = null;
+                this.afp = jnsag;
+                this.b(this.afp);
+                this.b(this.afp.a());
+            }
+        }
+
+        private void b(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        {
+            JanusRow[] rows;
+            JanusRow row2;
+            JanusRow dataRow = null;
+            JanusRow row = null;
+            TimeLineItem item;
+            object obj2;
+            if ((fromGroup != null) && (fromGroup.a() != null))
+            {
+                row = fromGroup.a();
+            }
+            else if ((fromGroup != null) && (fromGroup.a() != null))
+            {
+                row = fromGroup.a().a();
+            }
+            else
+            {
+                row = this.aj().RootRow;
+            }
+            rows = row.GetDataRows(this.zk.RootTable);
+            // Forward search: takes the first item in row order that starts at or after fromDate.
+            // On an exact tie it requires a different b() and a d() at or after itemRow.
+            for (int i = 0; i < rows.Length; i++)
+            {
+                row2 = rows[i];
+                item = JNSK.a(row2);
+                if (item == null)
+                {
+                    continue;
+                }
+                obj2 = item.GetValue(this.Groups[this.Groups.Count - 1].Field);
+                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate <= item.StartTime) && (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() >= itemRow))))
+                {
+                    dataRow = row2;
+                    break;
+                }
+            }
+            if (dataRow != null)
+            {
+                item = JNSK.a(dataRow);
+                // afq is set before the range check, so it keeps this item even when the check
+                // fails and a fallback below runs. This overload checks EndTime, not StartTime,
+                // against MaxDate.
+                this.afq = item;
+                if (((item != null) && (item.StartTime > this.MinDate)) && (item.EndTime < this.MaxDate))
+                {
+                    this.k(this.afq);
+                    this.b(dataRow);
+                    base.Update();
+                    this.afq = item;
+                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    return;
+                }
+            }
+            // First fallback: the first item in the row that starts after MinDate. Neither
+            // groupValue nor fromDate nor MaxDate is checked here.
+            for (int j = 0; j < rows.Length; j++)
+            {
+                row2 = rows[j];
+                item = JNSK.a(row2);
+                if ((item != null) && (item.StartTime > this.MinDate))
+                {
+                    this.afq = item;
+                    this.k(this.afq);
+                    this.b(row2);
+                    base.Update();
+                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    return;
+                }
+            }
+            // Last fallback: the group from e() is focused with no item, and e() may return null,
+            // which leaves afq untouched.
+            this.afp = this.e();
+            if (this.afp != null)
+            {
+                this.afq = null;
+                this.b(this.afp);
+                this.b(this.afp.a());
+            }
+        }
+
+        private void b(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        {
+            JanusRow[] rows;
+            JanusRow row2;
+            JanusRow dataRow = null;
+            JanusRow row = null;
+            TimeLineItem item;
+            if ((fromGroup != null) && (fromGroup.a() != null))
+            {
+                row = fromGroup.a();
+            }
+            else
+            {
+                row = this.aj().RootRow;
+            }
+            rows = row.GetDataRows(this.zk.RootTable);
+            for (int i = 0; i < rows.Length; i++)
+            {
+                row2 = rows[i];
+                item = JNSK.a(row2);
+                if (item == null)
+                {
+                    continue;
+                }
+                // Items starting before fromDate are skipped; ties are handled as in the grouped
+                // forward search.
+                if (!(fromDate <= item.StartTime))
+                {
+                    continue;
+                }
+                if (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() >= itemRow)))
+                {
+                    dataRow = row2;
+                    break;
+                }
+            }
+            if (dataRow != null)
+            {
+                item = JNSK.a(dataRow);
+                if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
+                {
+                    this.afq = item;
+                    this.k(this.afq);
+                    this.b(dataRow);
+                    base.Update();
+                    this.afq = item;
+                    // The null guard protects the alh read, in case afq was cleared by k, b or the
+                    // forced paint.
+                    if (this.afq != null)
+                    {
+                        this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    }
+                    return;
+                }
+            }
+            // As in the grouped version, this fallback takes the first item after MinDate in the
+            // row, whatever its start time.
+            for (int j = 0; j < rows.Length; j++)
+            {
+                row2 = rows[j];
+                item = JNSK.a(row2);
+                if ((item != null) && (item.StartTime > this.MinDate))
+                {
+                    this.afq = item;
+                    this.k(this.afq);
+                    this.b(row2);
+                    base.Update();
+                    this.afq = item;
+                    if (this.afq != null)
+                    {
+                        this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    }
+                    return;
+                }
+            }
+            this.afp = this.e();
+            if (this.afp != null)
+            {
+                this.afq = null;
+                this.b(this.afp);
+                this.b(this.afp.a());
+            }
+        }
+
+        public void EnsureVisible(TimeLineItem item)
+        {
+            // The result of af() is not used here.
+            this.af();
+            if (item != null)
+            {
+                // Pending work is cleared in the same order as OnPaint (J, then M, then L), so row
+                // layout is current before the row search.
+                if (this.aem)
+                {
+                    if (!this.aek)
+                    {
+                        this.ResumeTimescaleValidation();
+                    }
+                    this.J();
+                }
+                if (this.aes)
+                {
+                    this.M();
+                }
+                if (this.aej)
+                {
+                    this.L();
+                }
+                // Only when the item is found in the row tree is it scrolled into view; an item
+                // not bound to any row is ignored.
+                JanusRow dataRow = this.a(((JanusRow) this.zk.RootRow).Rows, item);
+                if (dataRow != null)
+                {
+                    this.b(dataRow);
+                }
+            }
+        }
+
+        private JanusRow a(JanusRowCollection rows, TimeLineItem itemToFind)
+        {
+            // Depth-first search in row order that checks each row before its children and returns
+            // the first row whose item is == itemToFind; a null collection returns null.
+            if (rows != null)
+            {
+                foreach (JanusRow row in rows)
+                {
+                    TimeLineItem item = JNSK.a(row);
+                    if (item == itemToFind)
+                    {
+                        return row;
+                    }
+                    JanusRow row2 = this.a(row.Rows, itemToFind);
+                    if (row2 != null)
+                    {
+                        return row2;
+                    }
+                }
+            }
+            return null;
+        }
+
+        public void EnsureVisible(DateTime date)
+        {
+            // The result of af() is not used here.
+            this.af();
+            if (this.aem)
+            {
+                if (!this.aek)
+                {
+                    this.ResumeTimescaleValidation();
+                }
+                this.J();
+            }
+            // The target is moved back by the pixel width in front of the item area: the columns
+            // of all groups but the last (agp each), plus aba when abc is set, plus
+            // ClientRectangle.Left. That width is converted into bottom-tier units by dividing by
+            // aad, so date ends up just inside the item area.
+            DateTime agy = date;
+            if (this.BottomTier.Interval == TimeLineInterval.Year)
+            {
+                double groupsRowsCount = 0.0;
+                if (this.Groups.Count > 0)
+                {
+                    groupsRowsCount = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad);
+                    if (this.abc)
+                    {
+                        groupsRowsCount += ((float) this.aba)/((float) this.aad);
+                    }
+                }
+                groupsRowsCount += ((float) base.ClientRectangle.Left)/((float) this.aad);
+                // Whole units go back as years; the fraction goes back as days of the resulting
+                // year, plus one. For example, a width of 2.5 units moves back 2 years and then
+                // 0.5 × 365 = 182, plus 1, giving 183 days.
+                agy = agy.AddYears(-((int) groupsRowsCount));
+                int num2 = DateTime.IsLeapYear(agy.Year) ? 366 : 365;
+                int num3 = ((int) ((groupsRowsCount - ((int) groupsRowsCount))*num2)) + 1;
+                agy = agy.AddDays(-num3);
+            }
+            else if (this.BottomTier.Interval == TimeLineInterval.Month)
+            {
+                double num1 = 0.0;
+                if (this.Groups.Count > 0)
+                {
+                    num1 = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad);
+                    if (this.abc)
+                    {
+                        num1 += ((float) this.aba)/((float) this.aad);
+                    }
+                }
+                num1 += ((float) base.ClientRectangle.Left)/((float) this.aad);
+                agy = agy.AddMonths(-((int) num1));
+                // The month case is the same: whole months first, then the fraction times the days
+                // of the resulting month, plus one day.
+                int num3 = ((int) ((num1 - ((int) num1))*DateTime.DaysInMonth(agy.Year, agy.Month))) + 1;
+                agy = agy.AddDays(-num3);
+            }
+            else
+            {
+                int num1 = 0;
+                if (this.Groups.Count > 0)
+                {
+                    // For finer tiers, each part is turned into seconds through aen and rounded
+                    // down. The group and row-header parts each get one more second, while the
+                    // Left part does not. For example, agp 100, two groups, aad 40 and aen 3600
+                    // give 100/40 × 3600 + 1 = 9001 seconds.
+                    num1 = ((int) ((((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad))*this.aen)) + 1;
+                    if (this.abc)
+                    {
+                        num1 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                    }
+                }
+                num1 += (int) (((((float) base.ClientRectangle.Left)/((float) this.aad))*this.aen));
+                agy = agy.AddSeconds((double)-num1);
+            }
+            // If the result equals DateTime.MinValue, FirstDate falls back to adt.
+            if (agy > DateTime.MinValue)
+            {
+                this.FirstDate = agy;
+            }
+            else
+            {
+                this.FirstDate = this.adt;
+            }
+        }
+
+        private void b(JanusRow dataRow)
+        {
+            TimeLineItem item = JNSK.a(dataRow);
+            // Rows whose item is missing or whose ake is not visible are ignored.
+            if ((item != null) && item.ake.Visible)
+            {
+                dataRow.EnsureVisible();
+                // num is item.c() plus item.d(). If l() plus h() is less than num + 1, l() is
+                // moved so that num is the last position shown; if l() is past num, l() becomes
+                // num. For example, l 10, h 5 and num 20 give e(16).
+                int num = item.c() + item.d();
+                if ((base.u().l() + base.u().h()) < (num + 1))
+                {
+                    base.u().e(((num + 1) - base.u().h()));
+                }
+                else if (base.u().l() > num)
+                {
+                    base.u().e(num);
+                }
+                int num2 = 0;
+                // For yearly and monthly tiers the date offset is left to EnsureVisible(DateTime),
+                // which does its own month and year arithmetic.
+                if ((this.BottomTier.Interval == TimeLineInterval.Year) || (this.BottomTier.Interval == TimeLineInterval.Month))
+                {
+                    this.EnsureVisible(item.StartTime);
+                }
+                else
+                {
+                    // The offset in front of the item uses item.a() columns of width agp, plus the
+                    // row-header width aba when abc is set. Each part is converted to seconds
+                    // through aad and aen, plus one second.
+                    if (item.a() > 0)
+                    {
+                        num2 = ((int) ((((float) (this.agp*item.a()))/((float) this.aad))*this.aen)) + 1;
+                        if (this.abc)
+                        {
+                            num2 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                        }
+                    }
+                    else if ((this.Groups.Count > 0) && this.ShowLastGroupAsRowHeader)
+                    {
+                        num2 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                    }
+                    DateTime startTime = item.StartTime;
+                    if (startTime > DateTime.MinValue)
+                    {
+                        // The start time is first passed through a(DateTime, TimeLineInterval,
+                        // int) with the bottom tier's interval and count, and then moved back by
+                        // the offset, so the item lands just after the header columns.
+                        startTime = this.a(startTime, this.BottomTier.Interval, this.BottomTier.Count);
+                        startTime = startTime.AddSeconds((double)-num2);
+                        this.FirstDate = startTime;
+                    }
+                    else
+                    {
+                        this.FirstDate = this.adt;
+                    }
+                }
+                // i(item) runs after both the vertical and the date adjustment.
+                this.i(item);
+            }
+        }
+
+        protected internal override void OnScrollFindPrevious(EventArgs e)
+        {
+        }
+
+        protected internal override void OnHorizontalScroll(ScrollEventType eventType)
+        {
+            int num = 0;
+            int num2 = 0;
+            DateTime fromDate = this.FirstDate;
+            ScrollEventType type = eventType;
+            switch (type)
+            {
+                case ScrollEventType.SmallDecrement:
+                    num = -1;
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.SmallIncrement:
+                    num = 1;
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.LargeDecrement:
+                    num = -base.t().h() / base.t().j();
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.LargeIncrement:
+                    num = base.t().h() / base.t().j();
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.ThumbPosition:
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.EndScroll:
+                    num2 = this.aad;
+                    break;
+
+                case ScrollEventType.ThumbTrack:
+                    num = base.t().l() - this.ok;
+                    num2 = 8;
+                    break;
+            }
+            if (this.BottomTier.Interval == TimeLineInterval.Year)
+            {
+                if ((num2 % this.aad) == 0)
+                {
+                    int num3 = ((num * num2) / this.aad);
+                    fromDate = this.aac.AddYears(num3*this.BottomTier.Count);
+                }
+                else
+                {
+                    float num3 = num * (((float) num2) / ((float) this.aad));
+                    num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.aac.Year);
+                    this.ok = base.t().l();
+                    fromDate = this.aac.AddDays((double)(num3*this.BottomTier.Count));
+                }
+            }
+            else if (this.BottomTier.Interval == TimeLineInterval.Month)
+            {
+                if ((num2 % this.aad) == 0)
+                {
+                    int num3 = (num * num2) / this.aad;
+                    fromDate = this.aac.AddMonths(num3 * this.BottomTier.Count);
+                }
+                else
+                {
+                    float num3 = num * (((float) num2) / ((float) this.aad));
+                    num3 *= DateTime.DaysInMonth(this.aac.Year, this.aac.Month);
+                    this.ok = base.t().l();
+                    fromDate = this.aac.AddDays((double)(num3 * this.BottomTier.Count));
+                }
+            }
+            else
+            {
+                float num3 = num*((((float) num2)/((float) this.aad))*this.aen);
+                fromDate = this.aac.AddSeconds((double) ((int) Math.Ceiling((double) num3)));
+                if (fromDate != this.FirstDate)
+                {
+                    this.ok = base.t().l();
+                }
+            }
+            if (fromDate < this.MinDate)
+            {
+                fromDate = this.MinDate;
+            }
+            if (fromDate.Add(this.LastDate.Subtract(this.FirstDate)) > this.MaxDate)
+            {
+                fromDate = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
+            }
+            this.FirstDate = fromDate;
+        }
+
+        internal bool R()
+        {
+            return this.aeo;
+        }
+
+        internal void c(bool value)
+        {
+            // c acts only when the value changes. It invalidates and calls base.k(); called from
+            // OnPaint, a change therefore queues one more paint.
+            if (this.aeo != value)
+            {
+                this.aeo = value;
+                this.Invalidate();
+                base.k();
+            }
+        }
+
+        internal Pen S()
+        {
+            // Uses the themed pen from aer when the border is themed, creating aer if needed.
+            // Otherwise it returns a new Pen on each call, which the caller then owns.
+            if (this.b(ThemedArea.Border))
+            {
+                if (this.aer == null)
+                {
+                    this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                }
+                return this.aer.a(this.a(ThemedArea.Border));
+            }
+            return new Pen(SystemColors.ControlDarkDark);
+        }
+
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            // Theming is on when base.n() is true, or when some themed area is set and JNSAM.a
+            // accepts base.m(). aer is created here because the drawing calls below read it.
+            if (base.n() || ((this.ThemedAreas != ThemedArea.None) && JNSAM.a(base.m())))
+            {
+                this.c(true);
+                if (this.aer == null)
+                {
+                    this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                }
+            }
+            else
+            {
+                this.c(false);
+            }
+            // Pending tier changes (J), rebuilds (M) and layout (L) are applied first, in this
+            // order, because each step reads what the one before produced.
+            if (this.aem)
+            {
+                if (!this.aek)
+                {
+                    this.ResumeTimescaleValidation();
+                }
+                this.J();
+            }
+            if (this.aes)
+            {
+                this.M();
+            }
+            if (this.aej)
+            {
+                this.L();
+            }
+            // The background is offered to owner drawing first; the default background is drawn
+            // only when the handler leaves Handled false.
+            DrawTimeLineAreaEventArgs args = new DrawTimeLineAreaEventArgs(e.Graphics, this, OwnerDrawnArea.ControlBackground, base.ClientRectangle, null, null, DateTime.MinValue);
+            this.a(args);
+            if (!args.Handled)
+            {
+                this.a(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
+            }
+            // The call with FirstDate, aad and adr is skipped for yearly, monthly and weekly
+            // bottom tiers.
+            if (!((this.BottomTier.Interval == TimeLineInterval.Year) || ((this.BottomTier.Interval == TimeLineInterval.Month) || (this.BottomTier.Interval == TimeLineInterval.Week))))
+            {
+                this.a(e.Graphics, base.ClientRectangle, this.FirstDate, this.aad, (int) this.adr);
+            }
+            if (this.HighlightCurrentTime)
+            {
+                this.a(e.Graphics);
+            }
+            Janus.Windows.TimeLine.Internal.JNSAB format = new Janus.Windows.TimeLine.Internal.JNSAB(!this.UseCompatibleTextRendering);
+            format.a(StringAlignment.Near);
+            format.b(StringAlignment.Center);
+            format.a(StringTrimming.EllipsisCharacter);
+            Rectangle clientRectangle = base.ClientRectangle;
+            // The header height is base.h() + 1; the clip set below adds one more pixel so that
+            // the bottom edge of the tiers is drawn too.
+            clientRectangle.Height = base.h() + 1;
+            if (this.GridLines != GridLines.None)
+            {
+                this.a(e.Graphics, base.ClientRectangle);
+            }
+            this.a(e.Graphics, e.ClipRectangle, format);
+            // The caller's clip is saved and restored at the end, after the header and item clips
+            // have been set in turn.
+            Region clip = e.Graphics.Clip;
+            Region region2 = new Region(new Rectangle(clientRectangle.Left, clientRectangle.Top, clientRectangle.Width, clientRectangle.Height + 1));
+            e.Graphics.Clip = region2;
+            if (this.TimescaleTiers == TimescaleTiers.ThreeTiers)
+            {
+                bool aed = this.aed;
+                // The top tier draws with aed turned off when the middle tier is Month, Week or
+                // Day; the middle tier draws with it off when the bottom tier is Week.
+                if (aed && ((this.MiddleTier.Interval == TimeLineInterval.Month) || ((this.MiddleTier.Interval == TimeLineInterval.Week) || (this.MiddleTier.Interval == TimeLineInterval.Day))))
+                {
+                    aed = false;
+                }
+                this.a(e.Graphics, this.TopTier, this.aac, this.TopTier.a(), e.ClipRectangle, aed, true, true);
+            }
+            if (this.TimescaleTiers != TimescaleTiers.OneTier)
+            {
+                bool flag2 = this.aed;
+                if (flag2 && (this.BottomTier.Interval == TimeLineInterval.Week))
+                {
+                    flag2 = false;
+                }
+                // The next-to-last flag is true only when agi is TwoTiers, so the middle tier
+                // draws differently when it is the upper tier.
+                this.a(e.Graphics, this.MiddleTier, this.aac, this.MiddleTier.a(), e.ClipRectangle, flag2, this.agi == TimescaleTiers.TwoTiers, false);
+                // In three-tier mode a separator is drawn along the top edge of the middle tier.
+                // VS2010 uses aer's um color in a pen disposed here; other styles except
+                // Office2010 use the system ControlLightLight pen.
+                if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && (this.VisualStyle != VisualStyle.Office2010))
+                {
+                    if (this.VisualStyle == VisualStyle.VS2010)
+                    {
+                        if (this.aer == null)
+                        {
+                            this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                        }
+                        using (Pen pen = new Pen(this.aer.um))
+                        {
+                            e.Graphics.DrawLine(pen, this.MiddleTier.a().Left, this.MiddleTier.a().Top, this.MiddleTier.a().Right, this.MiddleTier.a().Top);
+                        }
+                    }
+                    else
+                    {
+                        e.Graphics.DrawLine(SystemPens.ControlLightLight, this.MiddleTier.a().Left, this.MiddleTier.a().Top, this.MiddleTier.a().Right, this.MiddleTier.a().Top);
+                    }
+                }
+            }
+            this.a(e.Graphics, this.aac, this.BottomTier.a(), this.adr, this.aad, e.ClipRectangle, this.BottomTier.b());
+            region2.Dispose();
+            region2 = null;
+            int x = clientRectangle.Left;
+            if (this.Groups.Count > 0)
+            {
+                // Items are clipped to the right of the group columns: all groups but the last
+                // take agp each, plus one pixel, plus RowHeaderWidth when the last group is shown
+                // as a row header. For example, three groups with agp 100 and Left 0 start at x
+                // 201, or 281 with an 80-pixel row header.
+                x = (((this.Groups.Count - 1) * this.agp) + clientRectangle.Left) + 1;
+                if (this.ShowLastGroupAsRowHeader && (this.Groups.Count > 0))
+                {
+                    x += this.RowHeaderWidth;
+                }
+            }
+            // The item clip starts one pixel below the header and extends to the right and bottom
+            // edges of the client area.
+            region2 = new Region(new Rectangle(x, (base.h() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.h()));
+            e.Graphics.Clip = region2;
+            this.a(e.Graphics, format, e.ClipRectangle);
+            region2.Dispose();
+            region2 = null;
+            e.Graphics.Clip = clip;
+            format.aqa();
+            this.a(e.Graphics, base.a(), this.aer, base.l());
+            // T releases aer and the other drawing resources once per paint, so S and the next
+            // paint create them again.
+            this.T();
+            // base.OnPaint runs after all custom drawing, so Paint handlers draw on top of the
+            // control.
+            base.OnPaint(e);
+            // LastDateChanged is raised after painting, because the paint is what settles
+            // LastDate, and aab is cleared so the event fires once per change.
+            if (this.aab)
+            {
+                this.OnLastDateChanged(EventArgs.Empty);
+                this.aab = false;
+            }
+        }
+
+        private void T()
+        {
+            if (this.aer != null)
+            {
+                // aer is released through aqn and set to null so the null checks elsewhere create
+                // a fresh one with the current VisualStyle and color scheme.
+                this.aer.aqn();
+                this.aer = null;
+            }
+            // agv, agx, agw and agy are disposed and set to null so the next paint creates them
+            // again.
+            if (this.agv != null)
+            {
+                this.agv.Dispose();
+                this.agv = null;
+            }
+            if (this.agx != null)
+            {
+                this.agx.Dispose();
+                this.agx = null;
+            }
+            if (this.agw != null)
+            {
+                this.agw.Dispose();
+                this.agw = null;
+            }
+            if (this.agy != null)
+            {
+                this.agy.Dispose();
+                this.agy = null;
+            }
+            this.ph.j();
+        }
+    }
+}

@@ -1,0 +1,1459 @@
+/*
+ * A timeline control that lays out grouped rows, answers hit tests, steps the current item by
+ * start time, shows item tooltips and runs item drags. Hit tests scan the row list acl for row
+ * rectangles and the list adv, from its end, for item rectangles. A drag starts in
+ * _PerformMoveItem, which clones the selected items into afb, hides the originals and blocks in
+ * DoDragDrop. While it runs, OnQueryContinueDrag snaps the time under the pointer and reshapes the
+ * clone afe. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
+ * to each OldItem, changing group fields where the target row allows it.
+ */
+namespace Janus.Windows.TimeLine
+{
+	using System;
+	using System.Collections;
+	using System.ComponentModel;
+	using System.Drawing;
+	using System.Drawing.Design;
+	using System.Globalization;
+	using System.Security;
+	using System.Security.Permissions;
+	using System.Windows.Forms;
+
+	using Janus.Data;
+	using Janus.Windows.Common;
+	using Janus.Windows.Common.Layouts;
+	using Janus.Windows.TimeLine.Internal;
+
+	/// <summary>
+	/// Represents a timebased Gantt chart control.
+	/// </summary>
+	public partial class TimeLine : ScrollableBase, ISupportInitialize, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
+	{
+		/// <summary>
+		/// Group rows are laid out before item rows, and then every laid-out row is stretched to
+		/// the client's right edge, so row rectangles span the new width after a resize. Rows with
+		/// an empty RowRect are skipped and keep their empty rectangle.
+		/// </summary>
+		protected override void OnClientResize()
+		{
+			_CalcGroupRows();
+
+			if (acl != null)
+			{
+				long t1 = DateTime.Now.Ticks;
+				_CalcItemRows();
+
+				foreach (GroupRow grow in acl)
+				{
+					Rectangle r1 = grow.RowRect;
+					if (r1.IsEmpty)
+						continue;
+					r1.Width = this.ClientRectangle.Right - r1.X;
+					grow.RowRect = r1;
+				}
+				t1 = (DateTime.Now.Ticks - t1);
+			}
+			this._Repaint();
+		}
+
+		/// <summary>
+		/// Recalculates the layout of the TimeLine control.
+		/// </summary>
+		internal void RecalculateLayout()
+		{
+			// _RecalculateLayout only raises a flag and invalidates, so _Repaint is added here to
+			// show the result straight away.
+			this._RecalculateLayout();
+			this._Repaint();
+		}
+
+		internal void _RecalculateLayout()
+		{
+			// The layout itself is not rebuilt here: only aes is set and the control invalidated,
+			// leaving the work to the code that reads aes.
+			this.aes = true;
+			this.Invalidate();
+		}
+
+		/// <summary>
+		/// Gets the group row at the cursor position.
+		/// </summary>
+		/// <returns>The group that was found, or null otherwise.</returns>
+		public TimeLineGroupRow GetGroupRowAt()
+		{
+			Point pt = PointToClient(System.Windows.Forms.Cursor.Position);
+			return this.GetGroupRowAt(pt);
+		}
+
+		/// <summary>
+		/// Gets the group row at the given position.
+		/// </summary>
+		/// <param name="pt">The Point from which the GroupRow is to be retrieved.</param>
+		/// <returns>The group that was found, or null otherwise.</returns>
+		public TimeLineGroupRow GetGroupRowAt(Point pt)
+		{
+			return GetGroupRowAt(pt.X, pt.Y);
+		}
+
+		/// <summary>
+		/// Gets the group row at the given position.
+		/// </summary>
+		/// <param name="x">The x-coordinate.</param>
+		/// <param name="y">The y-coordinate.</param>
+		public TimeLineGroupRow GetGroupRowAt(int x, int y)
+		{
+			try
+			{
+				// Record rows yield null. A group row maps directly, and any other row type climbs
+				// ParentRow until it reaches the nearest Group ancestor; if none exists the result
+				// is null.
+				var g1 = this._RowAtPoint(x, y);
+				if (g1 != null && g1.RowType != RowType.Record)
+				{
+					if (g1.RowType == RowType.Group)
+					{
+						var grow = g1.Row as JanusGroupRow;
+						return _GroupRowFromJanusGroupRow(grow);
+					}
+					g1 = g1.ParentRow;
+					while (g1 != null)
+					{
+						if (g1.RowType == RowType.Group)
+							return _GroupRowFromJanusGroupRow(g1.Row);
+						g1 = g1.ParentRow;
+					}
+				}
+				return null;
+			}
+			catch
+			{
+				// Any exception during the lookup is swallowed and reported as no group row.
+				return null;
+			}
+		}
+
+		private GroupRow _RowAtPoint(Point p1)
+		{
+			return this._RowAtPoint(p1.X, p1.Y);
+		}
+
+		private GroupRow _RowAtPoint(int x, int y)
+		{
+			if (acl != null)
+			{
+				// This is a linear scan in acl order, and the first row whose RowRect contains the
+				// point wins. It returns null when acl is null or no rectangle matches.
+				foreach (GroupRow row in acl)
+				{
+					if (row.RowRect.Contains(x, y))
+						return row;
+				}
+			}
+			return null;
+		}
+
+		private GroupRow _GetRow(int index)
+		{
+			if (acl != null)
+			{
+				// Matches on the row's Index value, not on its position in acl, so it returns null
+				// when no row carries that index.
+				foreach (GroupRow row in acl)
+				{
+					if (row.Index == index)
+						return row;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Gets a value indicating whether the specified coordinates are within
+		/// a given area of the TimeLine.
+		/// </summary>
+		/// <returns></returns>
+		public TimeLineArea HitTest()
+		{
+			Point pt = Cursor.Position;
+			pt = PointToClient(pt);
+			return HitTest(pt.X, pt.Y);
+		}
+
+		/// <summary>
+		/// Gets a value indicating whether the specified coordinates are within
+		/// a given area of the TimeLine.
+		/// </summary>
+		/// <param name="pt">The Point to check</param>
+		/// <returns></returns>
+		public TimeLineArea HitTest(Point pt)
+		{
+			return HitTest(pt.X, pt.Y);
+		}
+
+		/// <summary>
+		/// Gets a value indicating whether the specified coordinates are within
+		/// a given area of the TimeLine.
+		/// </summary>
+		/// <param name="x">X-coordinate</param>
+		/// <param name="y">Y-coordinate</param>
+		/// <returns></returns>
+		public TimeLineArea HitTest(int x, int y)
+		{
+			Rectangle clientBounds = ClientRectangle;
+			// The order of checks matters: items come first, then the three tier bands, then rows.
+			// Any client point that lies in no row reports GroupIndent, and points outside the
+			// client area report None.
+			if (clientBounds.Contains(x, y))
+			{
+				if (GetItemAt(x, y) != null)
+					return TimeLineArea.TimeLineItem;
+
+				if (MiddleTier.Bounds.Contains(x, y))
+					return TimeLineArea.MiddleTier;
+
+				if (BottomTier.Bounds.Contains(x, y))
+					return TimeLineArea.BottomTier;
+
+				if (TopTier.Bounds.Contains(x, y))
+					return TimeLineArea.TopTier;
+
+				if (acl != null)
+				{
+					foreach (GroupRow grp in acl)
+					{
+						Rectangle bounds = grp.RowRect;
+
+						if (bounds.Contains(x, y))
+						{
+							// For a group row the whole RowHeaderRect counts as the expand box;
+							// the rest of the row is GroupRow.
+							if (grp.RowType == RowType.Group)
+							{
+								Rectangle rowOffset = grp.RowHeaderRect;
+								if (rowOffset.Contains(x, y))
+									return TimeLineArea.ExpandBox; 
+								else
+									return TimeLineArea.GroupRow;
+							}
+
+							if (grp.RecordRow != null)
+							{
+								if (grp.RecordRow.ExpandBoxRectangle.Contains(x, y))
+									return TimeLineArea.ExpandBox;
+
+								// The row header band starts after agp pixels per nesting level.
+								// For example, with agp 16, Level 2 and a client left of 0, x must
+								// be strictly between 32 and 32 + RowHeaderWidth.
+								int offset = ClientRectangle.Left + agp * grp.Level;
+
+								if (x > offset && x < offset + this.RowHeaderWidth)
+								{
+									return TimeLineArea.RowHeader;
+								}
+							}
+
+							return TimeLineArea.Background;
+						}
+
+					}
+				}
+
+				return TimeLineArea.GroupIndent;
+			}
+
+			return TimeLineArea.None;
+		}
+
+		/// <summary>
+		/// Makes the first item in the TimeLine the current item.
+		/// </summary>
+		public void MoveFirst()
+		{
+			DateTime startTime = DateTime.MaxValue;
+			TimeLineItem item = null;
+			// look for the first item based on start time
+			foreach (TimeLineItem tItem in ada)
+			{
+				if (tItem.StartTime < startTime)
+				{
+					startTime = tItem.StartTime;
+					item = tItem;
+				}
+			}
+
+			this._GiveFocusTo(FocusZone.Items);
+			if (item != null)
+				this.CurrentItem = item;
+		}
+
+		/// <summary>
+		/// Makes the last item in the TimeLine the current item.
+		/// </summary>
+		public void MoveLast()
+		{
+			DateTime startTime = DateTime.MinValue;
+			TimeLineItem item = null;
+			// look for the last item based on start time
+			foreach (TimeLineItem tItem in ada)
+			{
+				if (tItem.StartTime > startTime)
+				{
+					startTime = tItem.StartTime;
+					item = tItem;
+				}
+			}
+
+			this._GiveFocusTo(FocusZone.Items);
+			if (item != null)
+				this.CurrentItem = item;
+		}
+
+		/// <summary>
+		/// Moves to the previous Item.
+		/// </summary>
+		public void MovePrevious()
+		{
+			if (this.CurrentItem != null)
+				this.MovePrevious(this.CurrentItem);
+		}
+
+		/// <summary>
+		/// Moves to the previous Item.
+		/// </summary>
+		/// <param name="item">The base item from which to locate the previous item</param>
+		/// <exception cref="ArgumentNullException"><c>item</c> is a null reference</exception>
+		public void MovePrevious(TimeLineItem item)
+		{
+			if (item == null)
+				throw new ArgumentNullException();
+
+			DateTime currentStartTime = item.StartTime;
+			DateTime previousStartTime = DateTime.MinValue;
+			int currentOffset = item.GetIndex();
+			TimeLineItem resultItem = null;
+			// Picks the latest start not after the current one. An item with the same start
+			// qualifies only if its GetIndex is lower, and because of the >= comparison later ties
+			// replace earlier ones. Example: the current item starts at 10:00 with index 5, and
+			// the candidates are 9:00 with index 2, 10:00 with index 3 and 10:00 with index 7.
+			// Index 7 is skipped, so index 3 wins.
+			foreach (TimeLineItem item1 in ada)
+			{
+				DateTime item1StartTime = item1.StartTime;
+				if (item1StartTime <= currentStartTime && item1StartTime >= previousStartTime)
+				{
+					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.GetIndex() >= currentOffset))
+						continue;
+
+					previousStartTime = item1.StartTime;
+					resultItem = item1;
+				}
+            }
+
+			this._GiveFocusTo(FocusZone.Items);
+
+			if (resultItem != null)
+				this.CurrentItem = resultItem;
+		}
+
+		/// <summary>
+		/// Moves to the previous item in the same group, based on the sameGroup parameter
+		/// </summary>
+		/// <param name="item">The item from where to start the search.</param>
+		/// <param name="sameGroup">true to move to the previous item in the same group, false to move to the previous item outside the group.</param>
+		/// <exception cref="ArgumentNullException"><c>item</c> is a null reference</exception>
+		public void MovePrevious(TimeLineItem item, bool sameGroup)
+		{
+			if (item == null)
+				throw new ArgumentNullException();
+
+			// When groups exist and sameGroup is false, the search falls back to the ungrouped
+			// start-time search.
+			if (!sameGroup && Groups.Count > 0)
+			{
+				this.MovePrevious(item);
+				return;
+			}
+
+			if (Groups.Count == 0)
+			{
+				// Without groups, the row is taken from acl at the item's own index, which relies
+				// on acl positions lining up with item indexes.
+				GroupRow row = (GroupRow)acl[item.GetIndex()];
+				this._FindPreviousItem(row, item.StartTime, item.Duration, item.GetIndex());
+			}
+			else
+			{
+				// With groups, the search runs on the group row at the item's level whose Index is
+				// one less than GroupRow, or on the record row at that level whose Index equals
+				// GroupRow. Record rows also pass their group value to _FindPreviousItem.
+				foreach (GroupRow grow in acl)
+				{
+					if (grow.RowType == RowType.Group)
+					{
+						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow - 1)
+							this._FindPreviousItem(grow, item.StartTime, item.Duration, item.GetIndex());
+					}
+					else if (grow.RecordRow != null)
+					{
+						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow)
+							this._FindPreviousItem(grow.RecordRow, item.StartTime, item.Duration, item.GetIndex(), grow.RecordRow.Group.GroupValue);
+					}
+				}
+			}
+			this._GiveFocusTo(FocusZone.Items);
+			// The _Find helpers leave their result in afq, which is scrolled into view and
+			// selected here instead of being assigned through CurrentItem.
+			if (afq != null)
+			{
+				this.EnsureVisible(this.afq);
+				this._SelectItem(this.afq);
+			}
+		}
+
+		/// <summary>
+		/// Moves to the next Item.
+		/// </summary>
+		public void MoveNext()
+		{
+			if (this.CurrentItem != null)
+				this.MoveNext(this.CurrentItem);
+		}
+
+		/// <summary>
+		/// Moves to the next Item.
+		/// </summary>
+		/// <exception cref="ArgumentNullException"><c>item</c> is a null reference</exception>
+		public void MoveNext(TimeLineItem item)
+		{
+			if (item == null)
+				throw new ArgumentNullException();
+
+			DateTime currentStartTime = item.StartTime;
+			DateTime nextStartTime = DateTime.MaxValue;
+			TimeLineItem resultItem = null;
+			// Picks the earliest start not before the current one. An item with the same start
+			// qualifies only if its GetIndex is higher, and the strict < comparison keeps the
+			// first tie found.
+			foreach (TimeLineItem item1 in ada)
+			{
+				DateTime item1StartTime = item1.StartTime;
+				if (item1StartTime >= currentStartTime && item1StartTime < nextStartTime)
+				{
+					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.GetIndex() <= item.GetIndex()))
+						continue;
+
+					nextStartTime = item1.StartTime;
+					resultItem = item1;
+				}
+			}
+			this._GiveFocusTo(FocusZone.Items);
+			if (resultItem != null)
+				this.CurrentItem = resultItem;
+		}
+
+		/// <summary>
+		/// Moves to the next item based on group.
+		/// </summary>
+		/// <param name="item">The item from where to start the search.</param>
+		/// <param name="sameGroup">true to find the next item in the same group, false to find an item outside the group.</param>
+		/// <exception cref="ArgumentNullException"><c>item</c> is a null reference</exception>
+		public void MoveNext(TimeLineItem item, bool sameGroup)
+		{
+			if (item == null)
+				throw new ArgumentNullException();
+
+			if (!sameGroup && Groups.Count > 0)
+			{
+				this.MoveNext(item);
+				return;
+			}
+
+			if (Groups.Count == 0)
+			{
+				// Same row choice as the grouped MovePrevious overload, but each match goes to
+				// _FindNextItem.
+				this._FindNextItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
+			}
+			else
+			{
+				foreach (GroupRow grow in acl)
+				{
+					if (grow.RowType == RowType.Group)
+					{
+						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow - 1)
+							this._FindNextItem(grow, item.StartTime, item.Duration, item.GetIndex());
+					}
+					else if (grow.RecordRow != null)
+					{
+						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow)
+							this._FindNextItem(grow.RecordRow, item.StartTime, item.Duration, item.GetIndex(), grow.RecordRow.Group.GroupValue);
+					}
+				}
+			}
+
+			this._GiveFocusTo(FocusZone.Items);
+			if (afq != null)
+			{
+				this.EnsureVisible(this.afq);
+				this._SelectItem(this.afq);
+			}
+		}
+
+		/// <summary>
+		/// Gets the next item in a given item's group
+		/// </summary>
+		public TimeLineItem GetNextItem(TimeLineItem item)
+		{
+			if (Groups.Count == 0)
+			{
+				// The result is read back from afq, which _FindNextItem leaves behind.
+				this._FindNextItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
+				return this.afq;
+			}
+
+			foreach (GroupRow grow in acl)
+			{
+				if (grow.RowType != RowType.Group && grow.RecordRow == null)
+                    continue;
+                    
+				// Unlike MoveNext, the first group or record row at the item's level is used,
+				// whatever its Index. The method returns null when no row has that level.
+				if (grow.Level == item.GroupIndex)
+				{
+					this._FindNextItem(grow, item.StartTime, item.Duration, item.GetIndex());
+
+					return this.afq;
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Gets the previous item in a given item's group
+		/// </summary>
+		public TimeLineItem GetPreviousItem(TimeLineItem item)
+		{
+			if (Groups.Count == 0)
+			{
+				this._FindPreviousItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
+				return this.afq;
+			}
+
+			foreach (GroupRow grow in acl)
+			{
+				if (grow.RowType != RowType.Group && grow.RecordRow == null)
+                    continue;
+                
+				// Same rule as GetNextItem: the first row at the item's level is searched, and the
+				// method returns null when none exists.
+				if (grow.Level == item.GroupIndex)
+				{
+					this._FindPreviousItem(grow, item.StartTime, item.Duration, item.GetIndex());
+					return this.afq;
+				}
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Retrieves all items from a given range.
+		/// </summary>
+		/// <param name="range">The range containing all matching items.</param>
+		public TimeLineItem[] GetItemsFromRange(DateRange range)
+		{
+			// The ArrayList from ada is copied into a typed array in the same order, so an empty
+			// match gives an empty array.
+			ArrayList arr = ada.GetItemsFromRange(range);
+			TimeLineItem[] itms = new TimeLineItem[arr.Count];
+			int count = 0;
+			foreach (TimeLineItem item in arr)
+			{
+				itms.SetValue(item, count);
+				++count;
+			}
+
+			return itms;
+		}
+
+		/// <summary>
+		/// Retrieves the item at a given point.
+		/// </summary>
+		/// <param name="x">X-coordinate of the point</param>
+		/// <param name="y">Y-coordinate of the point</param>
+		/// <returns>The item found at the given point (x, y).  A null reference if an item does not exist in the point.</returns>
+		public TimeLineItem GetItemAt(int x, int y)
+		{
+			// we will search starting from the end
+			if (adv == null)
+				return null;
+
+			// check if in area
+			if (x < this._RightX(ClientRectangle.Left))
+				return null;
+
+			Rectangle rMiddle = MiddleTier.Bounds;
+			if (rMiddle.Contains(x, y))
+				return null;
+
+			Rectangle rBottom = BottomTier.Bounds;
+			if (rBottom.Contains(x, y))
+				return null;
+
+			if (TopTier.Bounds.Contains(x, y))
+				return null;
+            
+			// Scanning from the end means that where items overlap, the one latest in adv wins.
+			for (int count = adv.Count - 1; count >= 0; count--)
+			{
+				TimeLineItem item = (TimeLineItem)adv[count];
+				if (item.ItemRect.Contains(x, y))
+					return item;
+			}
+
+			return null;
+		}
+
+		/// <summary>
+		/// Retrieves the item at a given point.
+		/// </summary>
+		/// <param name="pt">The point to check</param>
+		/// <returns>The item found at the given point.  A null reference if an item does not exist in the point.</returns>
+		public TimeLineItem GetItemAt(Point pt)
+		{
+			return this.GetItemAt(pt.X, pt.Y);
+		}
+
+		/// <summary>
+		/// Retrieves the item at a given point.
+		/// </summary>
+		/// <returns>The item found at the current cursor position.</returns>
+		public TimeLineItem GetItemAt()
+		{
+			Point pt = PointToClient(Cursor.Position);
+			return this.GetItemAt(pt.X, pt.Y);
+		}
+
+		private GroupRow CurrentGroupRow
+		{
+			get { return aet; }
+			set
+			{
+				// Assigning the same row does nothing. Otherwise the hot flag moves from the old
+				// row to the new one, and header invalidation is done only when group rows are
+				// themed.
+				if (aet != value)
+				{
+					if (aet != null)
+					{
+						aet.IsHot = false;
+						if (_IsThemed(ThemedArea.GroupRows))
+							Invalidate(aet.RowHeaderRect);
+					}
+
+					aet = value;
+
+					if (aet != null)
+					{
+						aet.IsHot = true;
+						if (_IsThemed(ThemedArea.GroupRows))
+							Invalidate(aet.RowHeaderRect);
+					}
+				}
+			}
+		}
+
+		private TimeLineItem ToolTipItem
+		{
+			get { return aew; }
+			set
+			{
+				// Reassigning the same item does nothing, so hovering inside one item does not
+				// rebuild its tooltip.
+				if (aew != value)
+				{
+					// The previous tooltip, of either kind, is torn down only when there was a
+					// previous item.
+					if (aew != null)
+					{
+						if (aev != null)
+						{
+							aev.Dispose();
+							aev = null;
+						}
+
+						if (aeu != null)
+						{
+							aeu.Close();
+							aeu = null;
+						}
+					}
+
+					aew = value;
+
+					if (aew != null)
+					{
+						string text = string.Empty;
+						// The text source follows ack. Any other value leaves the text empty, and
+						// an empty text shows no tooltip.
+						switch (ack)
+						{
+							case ItemToolTip.UseToolTipText:
+								text = aew.ToolTipText;
+								break;
+							case ItemToolTip.UseItemText:
+								text = aew.Text;
+								break;
+							case ItemToolTip.UseToolTipMember:
+								text = _GetToolTipMemberText(aew);
+								break;
+						}
+
+						if (text.Length > 0)
+							this._ShowItemToolTip(aew, text);
+					}
+				}
+			}
+		}
+
+		[Description("Indicates the hour time format for the TimeLine")]
+		[Localizable(true)]
+		[DefaultValue(TimeFormat.TwelveHours)]
+		[Category("Timescale")]
+		public TimeFormat TimeFormat
+		{
+			get { return this.aex; }
+			set
+			{
+				// A repaint is requested only when the value actually changes.
+				if (this.aex != value)
+				{
+					aex = value;
+					Invalidate();
+				}
+			}
+		}
+        
+		/// <summary>
+		/// Specifies which TimeLine area needs to be owner painted.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(OwnerDrawnArea.None)]
+		[Editor(typeof(Design.FlagsEnumEditor), typeof(UITypeEditor))]
+		[Description("Specifies which area of a TimeLine control needs to be drawn manually.")]
+		[TypeConverter(typeof(Design.FlagsEnumConverter))]
+		public OwnerDrawnArea OwnerDrawnArea
+		{
+			get { return this.aey; }
+			set
+			{
+				// Only a changed value triggers a repaint.
+				if (this.aey != value)
+				{
+					aey = value;
+					Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets the working hour schema used by this timeline.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public WorkingHoursSchema WorkingHourSchema
+		{
+			get { return aez; }
+		}
+
+		/// <summary>
+		/// Determines the length of time the tooltip remains visible if the pointer is stationary inside the tooltip region
+		/// </summary>
+		[DefaultValue(5000)]
+		[Description("Determines the length of time the tooltip remains visible if the pointer is stationary inside the tooltip region")]
+		[Category("Behavior")]
+		public int ToolTipDelay
+		{
+			get { return this.afa; }
+			// Existing tooltips keep their delay; the new value is applied when the next tooltip
+			// is created in _ShowItemToolTip.
+			set { afa = value; }
+		}
+
+		private void _ShowItemToolTip(TimeLineItem item, string text)
+		{
+            UIPermission windowPermission = new UIPermission(UIPermissionWindow.AllWindows);
+            // FindForm runs under an asserted window permission, which the finally block reverts
+            // so the assert never outlives the call.
+            windowPermission.Assert();
+            Form form = null;
+            try
+            {
+                form=this.FindForm();
+            }
+            finally
+            {
+                UIPermission.RevertAssert();
+            }
+			
+			// A tooltip appears only when the control has no form or its form contains the focus.
+			if (form == null || form.ContainsFocus)
+			{
+				if (ToolTipRenderer.IsSupported())
+				{
+					// A new tooltip is built only when none exists; the ToolTipItem setter clears
+					// the old one before calling here.
+					if (aeu == null)
+					{
+						if (aeu == null)
+						{
+							this.aeu = new TimeLineToolTip(this.UseCompatibleTextRendering);
+						}
+
+						if (this.CurrentTheme != null)
+						{
+							aeu.BackColor = this.CurrentTheme.InfoColor;
+							aeu.ForeColor = this.CurrentTheme.InfoTextColor;
+						}
+
+						aeu.Delay = this.afa;
+						aeu.Font = this.TooltipFont;
+						aeu._Show(text, this);
+					}
+				}
+				else
+				{
+					// When the custom renderer is not supported, the standard ToolTip is used
+					// instead, with afa as its automatic delay.
+					if (aev == null)
+					{
+
+						this.aev = new ToolTip();
+						aev.AutomaticDelay = this.afa;
+						aev.ShowAlways = true;
+						aev.SetToolTip(this, text);
+					}
+				}
+			}
+		}
+
+		internal DateTime _CalcGroupDate(DateTime dd, TimeLineInterval tunit, int nUnit)
+		{
+			int remainder;
+			// Snaps dd down to the start of its bucket of nUnit intervals. An nUnit of 1 only
+			// truncates the smaller fields, and an unknown interval returns dd unchanged.
+			switch (tunit)
+			{
+				case TimeLineInterval.Second:
+					if (nUnit != 1)
+					{
+						remainder = (dd.Second % nUnit);
+						if (remainder > 0)
+							dd = dd.AddSeconds(-remainder);
+					}
+					break;
+				case TimeLineInterval.Day:
+					dd = dd.Date;
+					if (nUnit != 1)
+					{
+						// Days are counted from DateTime.MinValue, so multi-day buckets follow
+						// that count rather than month or week boundaries.
+						remainder = (int)(dd.Ticks / TimeSpan.TicksPerDay) % nUnit;
+						if (remainder > 0)
+							dd = dd.AddDays(-remainder);
+					}
+					break;
+				case TimeLineInterval.Hour:
+					dd = new DateTime(dd.Year, dd.Month, dd.Day, dd.Hour, 0, 0);
+					if (nUnit != 1)
+					{
+						// For example, with nUnit 6 and an hour of 14, the remainder is 2, because
+						// a whole day of hours is divisible by 6, so the result is 12:00.
+						remainder = (int)(dd.Ticks / TimeSpan.TicksPerHour) % nUnit;
+						if (remainder > 0)
+							dd = dd.AddHours(-remainder);
+					}
+					break;
+				case TimeLineInterval.Minute:
+					dd = new DateTime(dd.Year, dd.Month, dd.Day, dd.Hour, dd.Minute, 0);
+					if (nUnit != 1)
+					{
+						// For example, with nUnit 15 the minute of day 637 (10:37) gives a
+						// remainder of 7, so the result is 10:30.
+						remainder = (int)(dd.Ticks / TimeSpan.TicksPerMinute) % nUnit;
+						if (remainder > 0)
+							dd = dd.AddMinutes(-remainder);
+					}
+					break;
+				case TimeLineInterval.Year:
+					dd = new DateTime(dd.Year, 1, 1, 0, 0, 0);
+					if (nUnit != 1)
+					{
+						// The year number itself is lowered to the nearest multiple of nUnit.
+						remainder = dd.Year % nUnit;
+						if (remainder != 0)
+							dd = dd.AddYears(-remainder);
+					}
+					break;
+				case TimeLineInterval.Month:
+					dd = new DateTime(dd.Year, dd.Month, 1, 0, 0, 0);
+					if (nUnit != 1)
+					{
+						// Months are counted as Year * 12 + Month. With nUnit 3, month 5 has a
+						// remainder of 2 and snaps to month 3, while month 1 has a remainder of 1
+						// and snaps back to month 12 of the previous year.
+						remainder = ((dd.Year * 12 + dd.Month) % nUnit);
+						if (remainder != 0)
+							dd = dd.AddMonths(-remainder);
+					}
+					break;
+				case TimeLineInterval.Week:
+					dd = _GetStartDayOfWeek(dd);
+					if (nUnit != 1)
+					{
+						// The week of year, under the control's WeekRule and FirstDayOfWeek,
+						// decides the bucket, and the date moves back 7 days per remainder week.
+						int nWeek = System.Globalization.DateTimeFormatInfo.CurrentInfo.Calendar.GetWeekOfYear(dd,
+							this.WeekRule, ControlHelper.ToDayOfWeek(this.FirstDayOfWeek));
+
+						remainder = nWeek % nUnit;
+						if (remainder > 0)
+						{
+							dd = dd.AddDays(-remainder * 7);
+						}
+					}
+					break;
+			}
+
+			return dd;
+		}
+
+		internal bool _CheckItemDrag(int itemX, int itemY)
+		{
+			Size dragSize = SystemInformation.DragSize;
+
+			// The rectangle spans DragSize on each side of the press point afo. For example, with
+			// DragSize 4x4 and afo at (100,50), it covers x 96 to 103 and y 46 to 53, so (104,50)
+			// starts a drag.
+			Rectangle dragRect = new Rectangle(
+				afo.X - dragSize.Width,
+				afo.Y - dragSize.Height,
+				dragSize.Width * 2,
+				dragSize.Height * 2);
+
+			if (!dragRect.Contains(itemX, itemY))
+				return true;
+
+			return false;
+		}
+
+		private void _PerformMoveItem()
+		{
+			_CalcGroupRows();
+
+			afe = this.afq;
+			afb = new ArrayList();
+			ItemDragEventArgs e;
+
+			// Each selected timeline item raises ItemDrag. A cancelled item stays in place, and an
+			// accepted one is replaced on screen by a hidden-original clone kept in afb.
+			foreach (ITimeLineObject tItem in this.SelectedItems)
+			{
+				// only TimeLine items are moved
+				if (tItem.ItemType != ItemType.TimeLineItem)
+					continue;
+
+				e = new ItemDragEventArgs(tItem.Item, afc);
+				OnItemDrag(e);
+
+				if (!e.Cancel)
+				{
+					TimeLineItem newTimeLineItem = tItem.Item.CloneForDrag();
+					afb.Add(newTimeLineItem);
+
+					if (tItem.Item == this.afq)
+						afe = newTimeLineItem;
+                    
+					tItem.Item.Visible = false;
+				}
+				else
+				{
+					// If the focused item afq was cancelled, afe is cleared so the first clone
+					// takes the lead role below.
+					if (e.Item == this.afq)
+						afe = null;
+				}
+			}
+
+			if (afb.Count == 0)
+			{
+				// Nothing was accepted, so no drag runs.
+				return;
+			}
+
+			if (afe == null)
+				afe = (TimeLineItem)afb[0];
+
+			// afd is the pointer's offset from the lead item's left edge, divided by aad. For
+			// example, afo.X 130, ItemRect.X 100 and aad 2 give 15.
+			this.afd =
+				(this.afo.X - (int)afe.ItemRect.X) / aad;
+
+			bool allowDrop = this.AllowDrop;
+			// AllowDrop is forced on for the drag and restored afterwards. aff marks an internal
+			// drag for the drag event handlers.
+			ControlHelper.SetAllowDrop(this, true);
+			aff = true;
+			// DoDragDrop blocks until the drop or cancel. Move drags allow all effects, while the
+			// resize kinds allow only Move.
+			if (afc == ItemDragType.Move)
+				DoDragDrop(afe, DragDropEffects.All);
+			else
+				DoDragDrop(afe, DragDropEffects.Move);
+
+			// afg is set by OnQueryContinueDrag only for drops inside the client area, so a drop
+			// elsewhere writes nothing back.
+			if (afg)
+			{
+				this._ProcessDrop(this.PointToClient(System.Windows.Forms.Cursor.Position));
+				afg = false;
+			}
+
+			// Originals are shown again whether or not the drop was processed.
+			foreach (TimeLineItem item in afb)
+			{
+				item.OldItem.Visible = true;
+			}
+
+			aff = false;
+			ControlHelper.SetAllowDrop(this, allowDrop);
+			afb = null;
+			afo = Point.Empty;
+			this.Invalidate();
+			this.Update();
+		}
+
+		protected override void OnGiveFeedback(GiveFeedbackEventArgs e)
+		{
+			base.OnGiveFeedback(e);
+
+			// Resize drags turn off the default drag cursors, while a Move drag keeps them.
+			if (afc != ItemDragType.Move)
+			{
+				e.UseDefaultCursors = false;
+				return;
+			}
+
+			e.UseDefaultCursors = true;
+		}
+
+		protected override void OnDragOver(DragEventArgs e)
+		{
+			if (aff)
+			{
+				// During the control's own Move drag the Move effect is forced, so the drop is
+				// accepted. Other drag kinds leave the effect as it is.
+				if (afc == ItemDragType.Move)
+				{
+					e.Effect = DragDropEffects.Move;
+				}
+			}
+
+			base.OnDragOver(e);
+		}
+
+		protected override void OnDragLeave(EventArgs e)
+		{
+			base.OnDragLeave(e);
+
+			// Leaving the control during the control's own drag resets every clone to its old
+			// values.
+			if (aff)
+			{
+				this._UndoDrag();
+				this.Invalidate();
+				this.Update();
+			}
+		}
+
+		protected override void OnQueryContinueDrag(QueryContinueDragEventArgs e)
+		{
+			if (e.EscapePressed)
+			{
+				e.Action = DragAction.Cancel;
+			}
+			else
+			{
+				// Runs on every drag tick. The pointer time comes from GetDateTimeAt, and a
+				// MinValue result, meaning no time under the pointer, resets the clones.
+				Point pt = PointToClient(Cursor.Position);
+				_MovingTo(pt);
+				DateTime newRefTime = this.GetDateTimeAt(pt);
+
+				if (newRefTime == DateTime.MinValue)
+				{
+					this._UndoDrag();
+				}
+				else
+				{
+					// When aaf is set, the time is snapped down to the start of a bottom-tier
+					// bucket.
+					if (aaf)
+						newRefTime = _CalcGroupDate(newRefTime,
+							this.BottomTier.Interval, this.BottomTier.Count);
+
+					switch (afc)
+					{
+
+						case ItemDragType.Move:
+							// check for restrictions
+							if ((this.AllowItemDrag & Janus.Windows.TimeLine.AllowItemDrag.Move) == 0)
+							{
+								// When Move is not allowed, the time is pinned to the original
+								// start and afd is cleared before _MoveItemTo runs.
+								newRefTime = afe.OldItem.StartTime;
+								afd = 0;
+							}
+
+							this._MoveItemTo(newRefTime, pt);
+							this._GetVisibleItems();
+							break;
+
+						case ItemDragType.EndTimeChange:
+							if (aaf)
+							{
+								// End-type drags add the seconds returned by
+								// _GroupIntervalInSeconds to the snapped time.
+								newRefTime = newRefTime.AddSeconds(
+									_GroupIntervalInSeconds(newRefTime, false));
+							}
+
+							// The end is clamped so it never precedes the clone's start; the start
+							// below is likewise clamped to the end.
+							if (newRefTime < afe.StartTime)
+								newRefTime = afe.StartTime;
+
+							this._EndTimeItemTo(newRefTime, pt);
+							break;
+
+						case ItemDragType.StartTimeChange:
+							if (newRefTime > afe.EndTime)
+								newRefTime = afe.EndTime;
+
+							this._StartTimeItemTo(newRefTime, pt);
+							break;
+
+						case ItemDragType.EstimatedStartTimeChange:
+							if (newRefTime > afe.EstimatedEndTime)
+							{
+								// With no estimated end yet, the end is set to the item's start
+								// and the new time is not clamped.
+								if (afe.EstimatedEndTime == DateTime.MinValue)
+								{
+									afe.EstimatedEndTime = afe.StartTime;
+								}
+								else
+									newRefTime = afe.EstimatedEndTime;
+							}
+
+							this._EstStartTimeItemTo(newRefTime, pt);
+							break;
+
+						case ItemDragType.EstimatedEndTimeChange:
+							if (aaf)
+							{
+								newRefTime = newRefTime.AddSeconds(
+									_GroupIntervalInSeconds(newRefTime, false));
+							}
+
+							// An unset estimated start defaults to the item's start before the end
+							// is clamped against it.
+							if (afe.EstimatedStartTime == DateTime.MinValue)
+								afe.EstimatedStartTime = afe.StartTime;
+
+							if (newRefTime < afe.EstimatedStartTime)
+								newRefTime = afe.EstimatedStartTime;
+
+							this._EstEndTimeItemTo(newRefTime, pt);
+							break;
+					}
+					this.Invalidate();
+				}
+			}
+
+			// Only drops with the cursor inside the client area set afg for _ProcessDrop.
+			if (e.Action == DragAction.Drop)
+			{
+				aff = false;
+
+				if (ClientRectangle.Contains(PointToClient(
+					System.Windows.Forms.Cursor.Position)))
+				{
+					afg = true;
+				}
+			}
+
+			base.OnQueryContinueDrag(e);
+		}
+
+		private void _UndoDrag()
+		{
+			foreach (TimeLineItem item in afb)
+			{
+				// SetOldValues restores each clone, and the visible list is rebuilt so hit tests
+				// see the restored rectangles.
+				item.SetOldValues();
+			}
+
+			this._GetVisibleItems();
+		}
+
+		private void _ProcessDrop(Point pt)
+		{
+			this._GetRow(afe.GroupRow);
+			TimeLineGroupRow groupRowAt;
+			bool droppable;
+			DateTime adjustedStart, adjustedEnd;
+			DateTime estAdjustedStart, estAdjustedEnd;
+			switch (afc)
+			{
+				case ItemDragType.Move:
+					// check if row is droppable
+					groupRowAt = this.GetGroupRowAt(new Point(pt.X, (int)afe.ItemRect.Y));
+					droppable = this._IsDroppable(groupRowAt);
+					if (!droppable)
+						groupRowAt = null;
+
+					this._GetVisibleItems();
+					foreach (TimeLineItem item in afb)
+					{
+						if (aaf)
+						{
+							// With snapping, the bar's left edge plus one pixel is converted to a
+							// time and then snapped down to its bottom-tier bucket.
+							adjustedStart = _TruncPixel(item.BarRect.X + 1);
+							estAdjustedStart = _TruncPixel(item.EstimatedItemRect.X + 1);
+
+							adjustedStart = _CalcGroupDate(adjustedStart,
+								this.BottomTier.Interval, this.BottomTier.Count);
+							estAdjustedStart = _CalcGroupDate(estAdjustedStart,
+								this.BottomTier.Interval, this.BottomTier.Count);
+						}
+						else
+						{
+							adjustedStart = _TruncPixel(item.BarRect.X);
+							estAdjustedStart = _TruncPixel(item.EstimatedItemRect.X);
+						}
+						// Ends are start plus the clone's duration, so a move keeps each item's
+						// length.
+						adjustedEnd = adjustedStart + item.Duration;
+						estAdjustedEnd = estAdjustedStart + item.EstimatedDuration;
+                        
+						DroppingItemEventArgs dropArgs =
+							new DroppingItemEventArgs(item.OldItem, adjustedStart, adjustedEnd, groupRowAt);
+
+						OnDroppingItem(dropArgs);
+						// Cancelling DroppingItem skips only this item; the others are still
+						// written.
+						if (dropArgs.Cancel)
+							continue;
+
+						// process grouped changes
+						if (groupRowAt != null)
+							this._HandleChangeGroup(groupRowAt, item.OldItem);
+
+						if (item.EstimatedStartTime != DateTime.MinValue)
+						{
+							// When moving later, the end is written before the start; when moving
+							// earlier, the start is written first. Either way the estimated end
+							// never falls before the estimated start in between.
+							if (estAdjustedEnd > item.OldItem.EstimatedStartTime)
+							{
+								item.OldItem.EstimatedEndTime = estAdjustedEnd;
+								item.OldItem.EstimatedStartTime = estAdjustedStart;
+							}
+							else
+							{
+								item.OldItem.EstimatedStartTime = estAdjustedStart;
+								item.OldItem.EstimatedEndTime = estAdjustedEnd;
+							}
+						}
+
+						item.OldItem.Move(adjustedStart, adjustedEnd);
+                        
+						ItemEventArgs dropEventArgs 
+							= new ItemEventArgs(item.OldItem);
+
+						OnItemDropped(dropEventArgs);
+					}
+
+					break;
+
+				case ItemDragType.EndTimeChange:
+					// Resize drags write back only the lead clone afe, never the other clones.
+					afe.OldItem.EndTime = afe.EndTime;
+					break;
+
+				case ItemDragType.StartTimeChange:
+					afe.OldItem.StartTime = afe.StartTime;
+					break;
+
+				case ItemDragType.EstimatedStartTimeChange:
+					if (afe.OldItem.EstimatedEndTime == DateTime.MinValue)
+						afe.OldItem.EstimatedEndTime = afe.EstimatedEndTime;
+
+					afe.OldItem.EstimatedStartTime = afe.EstimatedStartTime;
+					break;
+
+				case ItemDragType.EstimatedEndTimeChange:
+					if (afe.OldItem.EstimatedStartTime == DateTime.MinValue)
+						afe.OldItem.EstimatedStartTime = afe.EstimatedStartTime;
+
+					afe.OldItem.EstimatedEndTime = afe.EstimatedEndTime;
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Each grouping level's field gets its row value, from the innermost group out through
+		/// ParentRow.
+		/// </summary>
+		private void _HandleChangeGroup(TimeLineGroupRow grow, TimeLineItem item)
+		{
+			// set group value
+			item.SetValue(grow.Group.Field, grow.Value);
+
+			// take care of multiple groups
+			if (grow.ParentRow != null)
+				this._HandleChangeGroup(grow.ParentRow, item);
+		}
+
+		private void _EstEndTimeItemTo(DateTime newDate, Point pt)
+		{
+			// Raise an event and see if this drag should be canceled 
+			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
+			// DraggingItem carries the original estimated start with the new end. Cancelling it
+			// leaves the clone as it was for this tick.
+			DraggingItemEventArgs e
+				= new DraggingItemEventArgs(afe.OldItem, afc, afe.OldItem.EstimatedStartTime, newDate, groupRow);
+            
+			OnDraggingItem(e);
+			if (e.Cancel)
+				return;
+
+			// get duration
+			double ticks = _GetRefDiff(afe.EstimatedStartTime, newDate);
+			afe.EstimatedEndTime = newDate;
+			afe.EDuration = ticks;
+			afe.EEDuration = ticks * aad;
+            
+			// convert into pixel offset
+			float changeX = (float)((afe.ESPoint - aeg) * aad)
+				+ ClientRectangle.Left;
+
+			afe.SetL(changeX, ItemsDurationBarHeight);
+		}
+
+		private void _EstStartTimeItemTo(DateTime newDate, Point pt)
+		{
+			// Raise an event and see if this drag should be canceled 
+			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
+			DraggingItemEventArgs e
+				= new DraggingItemEventArgs(afe.OldItem, afc, newDate, afe.OldItem.EstimatedEndTime, groupRow);
+            
+			OnDraggingItem(e);
+			if (e.Cancel)
+				return;
+
+			afe.EstimatedStartTime = newDate;
+			// The new start is measured from adt, and that offset, minus aeg and scaled by aad,
+			// gives the bar's left pixel.
+			double ticks = _GetRefDiff(adt, newDate);
+			float changeX = (float)((ticks - aeg) * aad)
+				+ ClientRectangle.Left;
+			afe.ESPoint = ticks;
+            
+			// The duration is recomputed from the new start to the unchanged estimated end, so the
+			// bar's right edge stays put.
+			double estDuration = _GetRefDiff(newDate, afe.EstimatedEndTime);
+			afe.EDuration = estDuration;
+			afe.EEDuration = estDuration * aad;
+            
+			afe.SetL(changeX, ItemsDurationBarHeight);
+		}
+
+		private void _EndTimeItemTo(DateTime newDate, Point pt)
+		{
+			// Raise an event and see if this drag should be canceled 
+			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
+			// DraggingItem carries the original start with the new end. Cancelling it leaves the
+			// clone as it was.
+			DraggingItemEventArgs e
+				= new DraggingItemEventArgs(afe.OldItem, afc, afe.OldItem.StartTime, newDate, groupRow);
+            
+			OnDraggingItem(e);
+			if (e.Cancel)
+				return;
+
+			// get duration
+			double ticks = _GetRefDiff(afe.StartTime, newDate);
+			afe.EndTime = newDate;
+			afe.UnitDuration = ticks;
+			afe.PixelDuration = ticks * aad;
+            
+			// The left edge comes from the unchanged SPoint, so only the bar's width changes.
+			float changeX = (float)((afe.SPoint - aeg) * aad)
+				+ ClientRectangle.Left;
+            
+			afe.SetRect(changeX, ItemsDurationBarHeight);
+		}
+
+		private void _StartTimeItemTo(DateTime newDate, Point pt)
+		{
+			// Raise an event and see if this drag should be canceled 
+			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
+			DraggingItemEventArgs e
+				= new DraggingItemEventArgs(afe.OldItem, afc, newDate, afe.OldItem.EndTime, groupRow);
+            
+			OnDraggingItem(e);
+			if (e.Cancel)
+				return;
+
+			afe.StartTime = newDate;
+			// For example, a start 50 units after adt with aeg 20 and aad 2 places the left edge
+			// 60 pixels right of the client left.
+			double ticks = _GetRefDiff(adt, newDate);
+			float changeX = (float)((ticks - aeg) * aad)
+				+ ClientRectangle.Left;
+			afe.SPoint = ticks;
+            
+			// The duration is recomputed against the unchanged EndTime, so the right edge stays in
+			// place.
+			double duration = _GetRefDiff(newDate, afe.EndTime);
+			afe.UnitDuration = duration;
+			afe.PixelDuration = duration * aad;
+            
+			afe.SetRect(changeX, ItemsDurationBarHeight);
+		}
+
+		private bool _IsDroppable(TimeLineGroupRow g)
+		{
+			// A row accepts a drop only if aag includes GroupChange and no field on the path from
+			// the row up through its parent rows is read-only. A null row is never droppable.
+			if (g != null && (this.aag & Janus.Windows.TimeLine.AllowItemDrag.GroupChange) != 0)
+			{
+				while (g != null)
+				{
+					if (g.Group.Field.ReadOnly)
+						return false;
+
+					g = g.ParentRow;
+				}
+                
+				return true;
+			}
+			return false;
+		}
+	}
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Windows.Forms;
+using Janus.Windows.TimeLine.Recurrence;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.TimeLine
+{
+    using System;
+	using System.Windows.Forms;
+
+#pragma warning disable
+
+    public class WorkingHourRecurrencePattern : RecurrencePatternBase
+    {
+        internal TimeLineHourRange hourRange;
+
+        #region Public Properties
+
+		/// <summary>
+		/// Gets the hour range.
+		/// </summary>
+		/// <value>The hour range.</value>
+		public TimeLineHourRange HourRange
+		{
+			get { return this.hourRange; }
+		}
+        #endregion
+
+        #region Base
+
+        internal override void InvalidateOwner()
+        {
+            if (!this.isEditing && this.HourRange != null)
+            {
+                this.HourRange.Invalidate();
+            }
+        }
+        // To calculate the occurrence 
+        /// <summary>
+        /// Gets the occurrences.
+        /// </summary>
+        /// <param name="range">The range.</param>
+        /// <returns></returns>
+        public TimeLineHourRange[] GetOccurrences(DateRange range)
+        {
+            DayOfWeek firstDay = DayOfWeek.Sunday;
+            DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday;
+
+            if (this.hourRange != null && this.hourRange.Owner != null)
+            {
+                firstDay = this.hourRange.Owner.FirstDayOfWeek;
+                workWeek = this.hourRange.Owner.WorkWeek;
+            }
+            if (range.Start.TimeOfDay != TimeSpan.Zero)
+            {
+                range.Start = range.Start.Date;
+            }
+            if (range.End.TimeOfDay != TimeSpan.Zero)
+            {
+                range.End = range.End.Date.AddDays(1.0);
+            }
+            WorkingHourRecurrenceCalculator calculator = new WorkingHourRecurrenceCalculator(this, firstDay, workWeek);
+            return calculator.GetOccurrences(range);
+        }
+
+        /// <summary>
+        /// Gets the occurrence.
+        /// </summary>
+        /// <param name="date">The date.</param>
+        /// <returns></returns>
+        public TimeLineHourRange[] GetOccurrence(DateTime date)
+        {
+            DateRange range = new DateRange(date.Date, date.Date.AddDays(1));
+            return GetOccurrences(range);
+        }
+
+        internal string GetLayoutXml()
+        {
+            PropertyValue p = new PropertyValue("RecurrencePattern", this);
+            JanusLayoutWriter w = new JanusLayoutWriter(p, true);
+            return w.ToString();
+        }
+        #endregion
+
+    }
+#pragma warning restore
+}

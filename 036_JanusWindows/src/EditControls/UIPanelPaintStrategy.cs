@@ -1,0 +1,4 @@
+namespace Janus.Windows.EditControls
+{
+    internal delegate void EditEventHandler(object sender, EditEventArgs e);
+}

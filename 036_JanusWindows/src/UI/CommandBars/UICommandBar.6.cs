@@ -1,0 +1,1406 @@
+/*
+ * Lays out, sizes and paints a command bar. DrawMask is the layout entry point. It resets the
+ * per-pass state and takes one of several early paths. On the main path it works out the length
+ * available from L(), reserves room for the 8-pixel grip abr and the caption, and calls
+ * PushCaptionCommands. That pass walks zu and measures each command. Commands that fit go into ye
+ * and the rest go into abm. It then grows the bar's thickness, places the caption abq and resizes
+ * the control, sometimes re-entering DrawMask. OnPaint runs DrawMask first whenever yd is set, so
+ * rectangles are current. It then paints the background through yg or DrawFormat, then the
+ * commands in ye, the grip, the caption and aaf, and finally releases its per-paint objects.
+ */
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using Janus.Windows.UI.Internal;
+
+namespace Janus.Windows.UI.CommandBars
+{
+    /// <summary>
+    /// Represents a command bar based on the <see cref="UICommand"/> elements.
+    /// </summary>
+    /// <remarks>
+    /// <para>A <see langword="UICommandBar"/> can be one of the following types <see cref="CommandBarType"/>.</para>
+    /// <para>The controls that can be added in a UICommandBar element can be of type <see cref="UICommand"/> or derived from <see cref="System.Windows.Forms.Control"/>.</para>
+    /// </remarks>
+    public partial class UICommandBar : System.Windows.Forms.Control
+    {
+        #region Layout
+
+        /// <summary>
+        /// Horizontal layout pass. startOffset is the x where the first command goes, after any
+        /// grip. barLength is the space available measured from the bar's Left. captionWidth
+        /// arrives holding the grip and caption reserve and accumulates every measured command
+        /// width. startCaption is the width kept for the caption. Commands are measured in zu
+        /// order. Each one is appended to ye while the running remainder stays non-negative; after
+        /// the first overflow every later command goes to abm. The method then sets the thickness,
+        /// positions abq and assigns Size.
+        /// </summary>
+        private void PushCaptionCommands(Graphics g, JNSAW painter, UIStateStyles style,
+                                         int startOffset, int currentOffset, int barLength,
+                                         int captionWidth, int startCaption, bool includeNonDisplayableCommands)
+        {
+            // Minimum thickness; it grows to the tallest placed command, and g later receives this
+            // value plus 2.
+            int barHeight = 26;
+            // Space left for commands. For example, barLength 200 and startOffset 9 give 191, and
+            // each placed command's width is subtracted from it.
+            int remaining = barLength - startOffset;
+            int currentCaption = startOffset;
+            // rx and currentCaption are handed by reference to the measuring call b, so each
+            // measurement continues from where the previous one stopped.
+            int rx = Width - 1;
+
+            if (n())
+            {
+                rx -= startCaption;
+            }
+
+            // Sum of the widths of commands kept in ye; once overflow happens it is replaced by
+            // the whole available length, so the bar stretches to barLength.
+            int totalWidth = 0;
+            if (zu.Count > 0)
+            {
+                // Each command's own FormatStyle is merged onto a copy of the bar style. czo is
+                // called on that merged style after each command and on oldStyle after the loop.
+                UIFormatStyle oldStyle = style.FormatStyle;
+                UIFormatStyle saveStyle = null;
+                // go stays true until the first command that does not fit. hr records whether the
+                // last accepted item had ag() false.
+                bool go = true;
+                bool hr=false;
+                foreach (UICommand comm in zu)
+                {
+                    if (comm.ah())
+                    {
+                        // An item with ag() true is kept only directly after an item with ag()
+                        // false. Leading ones and runs therefore collapse. For example, A, S, S, B
+                        // (S having ag() true) becomes A, S, B.
+                        if (comm.ag())
+                        {
+                            if (!hr)
+                                continue;
+                            else
+                                hr = false;
+                        }
+                        else
+                            hr = true;
+
+                        // The enabled flag is the command's IsEnabled combined with the bar's
+                        // Enabled, unless CommandManager.avl forces it on.
+                        JNSCK comData = new JNSCK(comm, comm.o());
+                        comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
+
+                        saveStyle = oldStyle;
+                        if (!comm.ac().FormatStyle.a())
+                        {
+                            saveStyle = saveStyle.a(comm.ac().FormatStyle);
+                        }
+
+                        // captionWidth adds every measured width, including commands that end up
+                        // in the overflow list, and is later passed to f.
+                        var size = b(g, comData, ref currentCaption, ref rx, currentOffset, comData.cdo.J(), painter, saveStyle);
+                        captionWidth += size.Width;
+
+                        if (go)
+                        {
+                            // A command overflows when the remainder drops below zero. The very
+                            // first one is still kept if it fits within zq.ayc. For example,
+                            // remaining 30 and width 50 give -20; with ye empty and zq.ayc.Width
+                            // 100 the command is still placed.
+                            remaining -= size.Width;
+                            if (remaining < 0)
+                            {
+                                if (this.ye.Count > 0 ||
+                                    this.zq.ayc.Width < size.Width)
+                                {
+                                    // After overflow the bar uses its whole length. Items with
+                                    // ag() true are not put into the overflow list, and a command
+                                    // whose Y() is true has its hosted control taken off the bar.
+                                    totalWidth = barLength - startOffset;
+                                    if (!comData.cdo.ag())
+                                    {
+                                        this.abm.a((JNSCJ)comData);
+                                    }
+                                    go = false;
+                                    if (comData.cdo.Y())
+                                    {
+                                        DisplayCommand(comData.cdo);
+                                    }
+                                    continue;
+                                }
+                            }
+
+                            // Accepted command: its width counts toward the bar length and its
+                            // height may raise the thickness.
+                            totalWidth = totalWidth + size.Width;
+                            if (comData.d)
+                            {
+                                f(comData);
+                            }
+
+                            if  (size.Height > barHeight)
+                                barHeight = size.Height;
+                            comData.a(comm.IsParent);
+                            this.ye.a((JNSCJ)comData);
+                        }
+                        else
+                        {
+                            // Commands after the first overflow skip measurement checks and all go
+                            // to abm, except items with ag() true; any hosted control is removed
+                            // from the bar first.
+                            if (!comData.cdo.ag())
+                            {
+                                if (comData.cdo.Y())
+                                {
+                                    DisplayCommand(comData.cdo);
+                                }
+                                comData.a(comm.IsParent);
+                                this.abm.a((JNSCJ)comData);
+                            }
+                        }
+                        saveStyle.czo();
+                    }
+                    else
+                    {
+                        // Items with ah() false are never laid out, but a hosted control of theirs
+                        // is still removed when Y() is true.
+                        if (comm.Y())
+                        {
+                            DisplayCommand(comm);
+                        }
+                    }
+                }
+
+                // Drops a trailing item with ag() true. For example, A, S, B, S with B fitting but
+                // the last S left at the end leaves A, S, B.
+                if (ye.Count>0)
+                {
+                    JNSCK co = (JNSCK) ye.a(ye.Count - 1);
+                    if (co.cdo.ag())
+                    {
+                        ye.b(co);
+                    }
+                }
+
+                // abi is set true by DrawMask before this pass; clearing it here tells DrawMask
+                // that something overflowed.
+                if (abm != null && abm.Count > 0)
+                {
+                    this.abi = false;
+                }
+
+                Size size2 = Size;
+                // Thickness is reapplied when the bar is too thin for its tallest command, or
+                // whenever anything was placed.
+                if (size2.Height < barHeight + 2 || ye.Count>0)
+                {
+                    this.g(barHeight + 2);
+                }
+                // When u() holds, the bar spans the whole available length rather than just its
+                // commands.
+                if (!u())
+                    startOffset += totalWidth;
+                else
+                    startOffset = barLength;
+
+                // Procesam caption-ul barei.
+
+                if (n())
+                {
+                    // The caption element is created once and reused by later passes; cdm links it
+                    // back to this bar.
+                    if (this.abq == null)
+                    {
+                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq.cdm = this;
+                    }
+                    
+                    
+                    if (this.ye.Count>0)
+                    {
+                        // With commands placed, the caption may be pushed right toward
+                        // L().f(this), leaving barHeight plus a 2-pixel gap. For example,
+                        // startOffset 120, barHeight 26 and addOffset 200 give 148 < 200, so
+                        // startOffset becomes 172. It is never pulled left.
+                        if (L()!=null)
+                        {
+                            int addOffset = L().f(this);
+                        
+                            int minOffsetDist = 2;
+                            if (startOffset + barHeight + minOffsetDist < addOffset)
+                            {
+                                startOffset = addOffset - barHeight - minOffsetDist;
+                            }
+                        }
+                    }
+                    else
+                    {
+                        // With nothing placed, the caption sits at ak() minus its own width.
+                        startOffset = ak() - startCaption;
+                    }
+
+                    // When w() holds, the caption rectangle starts at the top with height am()-2;
+                    // otherwise it is inset 2 pixels with height am()-4.
+                    if (w())
+                    {
+                        this.abq.cdl = new Rectangle(startOffset,
+                                                     currentOffset,
+                                                     startCaption, am() - 2);
+                    }
+                    else
+                    {
+                        this.abq.cdl = new Rectangle(startOffset, currentOffset + 2,
+                                                     startCaption, am() - 4);
+                    }
+                    startOffset += startCaption;
+                }
+                else
+                {
+                    this.abq = null;
+                }
+
+                {
+                    // Left is saved so a move caused by the resize below can be detected. abo is
+                    // true only while Size is being assigned.
+                    int x = Left;
+                    this.f(captionWidth);
+                    this.abo = true;
+                    // When the thickness am() differs from the current height and v() is false,
+                    // the bar resizes and returns at once, skipping the move check and the final
+                    // call to a.
+                    if (am() != Size.Height && !v())
+                    {
+                        this.abo = false;
+                        this.Size = new Size(startOffset + 1, am());
+
+                        return;
+                    }
+                    else
+                    {
+                        this.Size = new Size(startOffset + 1, am());
+                    }
+                    this.abo = false;
+                        
+                    // If resizing moved the bar and the width did not end up as requested, layout
+                    // is redone through DrawMask with the same arguments.
+                    if (Left != x)
+                    {
+                        if (Size.Width != startOffset + 1)
+                        {
+                            DrawMask(g, painter, style, includeNonDisplayableCommands);
+                            return;
+                        }
+                    }
+                }
+                // yd is cleared so OnPaint does not lay out again. The placed commands are then
+                // passed to a with the thickness and A(), the value GetClipper compares against
+                // TextAlign.Underneath.
+                this.yd = false;
+                this.a(am(), ye, A());
+                oldStyle.czo();
+            }
+            else
+            {
+                // Empty command list: default thickness 26, and width becomes ak() with only the
+                // caption placed.
+                this.g(26);
+                if (n())
+                {
+                    if (this.abq == null)
+                    {
+                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq.cdm = this;
+                    }
+
+                    startOffset = ak() - startCaption;
+                    if (w())
+                    {
+                        this.abq.cdl = new Rectangle(startOffset,
+                                                     currentOffset,
+                                                     startCaption, am() - 2);
+                    }
+                    else
+                    {
+                        this.abq.cdl = new Rectangle(startOffset,
+                                                     currentOffset + 2,
+                                                     startCaption, am() - 4);
+                    }
+                }
+                else
+                {
+                    this.abq = null;
+                }
+
+                captionWidth = ak();
+                this.f(captionWidth);
+                this.Size = new Size(captionWidth, am());
+            }
+        }
+
+        /// <summary>
+        /// Vertical counterpart of PushCaptionCommands. The same rules apply with heights in place
+        /// of widths: items with ag() true are collapsed, the first command is kept if it fits
+        /// zq.ayc, later commands overflow into abm and a trailing ag() item is trimmed. barWidth
+        /// is the thickness and currentOffset the running y. The caption goes below the commands
+        /// and the bar is always resized to currentOffset+1 in height.
+        /// </summary>
+        private void PushVerticalCommands(Graphics g, JNSAW painter, UIStateStyles style, 
+                                         int startOffset, int currentOffset, int barLength,
+                                         int captionWidth, int startCaption, bool includeNonDisplayableCommands)
+        {
+            int barWidth = 26;
+            // Space left below currentOffset. For example, barLength 300 and currentOffset 0 give
+            // 300, and each placed height is subtracted.
+            int remaining = barLength - currentOffset;
+            int currentCaption = currentOffset;
+                        
+            int ry = Height - 1;
+                        
+            if (n())
+            {
+                ry -= startCaption;
+            }
+
+            int totalHeight = 0;
+
+            if (zu.Count > 0)
+            {
+                UIFormatStyle oldStyle = style.FormatStyle;
+                UIFormatStyle saveStyle = null;
+                bool go = true;
+                bool hr=false;
+                foreach (UICommand comm in zu)
+                {
+                    if (comm.ah())
+                    {
+                        if (comm.ag())
+                        {
+                            if (!hr)
+                                continue;
+                            else
+                                hr = false;
+                        }
+                        else
+                            hr = true;
+
+                        JNSCK comData = new JNSCK(comm, comm.o());
+                        comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
+
+                        saveStyle = oldStyle;
+                        if (!comm.ac().FormatStyle.a())
+                        {
+                            saveStyle = saveStyle.a(comm.ac().FormatStyle);
+                        }
+                        // Measured with a and the command's own J(); captionWidth here accumulates
+                        // heights.
+                        Size size = this.a(g, comData, ref currentCaption, ref ry, startOffset, comm.J(), painter, saveStyle);
+                        captionWidth += size.Height;
+                        if (go)
+                        {
+                            remaining -= size.Height;
+                            if (remaining < 0)
+                            {
+                                // Overflow test as in the horizontal pass, comparing heights
+                                // against zq.ayc.Height.
+                                if (this.ye.Count > 0 ||
+                                    this.zq.ayc.Height < size.Height)
+                                {
+                                    totalHeight = barLength - currentOffset;
+                                    if (!comData.cdo.ag())
+                                    {
+                                        this.abm.a((JNSCJ)comData);
+                                    }
+                                    go = false;
+                                    continue;
+                                }
+                            }
+
+                            totalHeight = totalHeight + size.Height;
+                            
+                            if (size.Width > barWidth)
+                                barWidth = size.Width;
+                            comData.a(comm.IsParent);
+                            this.ye.a((JNSCJ)comData);   
+                        }
+                        else
+                        {
+                            if (!comData.cdo.ag())
+                            {
+                                if (comData.cdo.Y())
+                                {
+                                    this.DisplayCommand(comData.cdo);
+                                }
+
+                                comData.a(comm.IsParent);
+                                this.abm.a((JNSCJ)comData);
+                            }
+                        }
+                        saveStyle.czo();
+                    }
+                }   
+
+                if (ye.Count>0)
+                {
+                    JNSCK co = (JNSCK) ye.a(ye.Count - 1);
+                    if (co.cdo.ag())
+                    {
+                        ye.b(co);
+                    }
+                }
+
+                if (abm != null && abm.Count > 0)
+                {
+                    this.abi = false;
+                }
+
+                {
+                    Size size2 = this.Size;
+                    // Thickness is the widest command plus 2, reapplied when the bar is too narrow
+                    // or anything was placed.
+                    if (size2.Width < barWidth + 2 || this.ye.Count>0)
+                    {
+                        this.g(barWidth + 2);
+                    }
+                    if (!u())
+                        currentOffset += totalHeight;
+                    else
+                        currentOffset = barLength;
+
+                    // Procesam caption-ul barei.
+
+                    if (n())
+                    {
+                        if (this.abq == null)
+                        {
+                            this.abq = new JNSCK(q(), global::a.cxq(""));
+                            this.abq.cdm = this;
+                        }
+                    
+                    
+                        if (this.ye.Count>0)
+                        {
+                            if (L()!=null)
+                            {
+                                int addOffset = L().f(this);
+
+                                int minOffsetDist = 2;
+                                // The caption is moved down toward L().f(this), keeping its own
+                                // height plus 2 pixels clear. For example, currentOffset 150,
+                                // startCaption 13 and addOffset 240 give 165 < 240, so
+                                // currentOffset becomes 225.
+                                if (currentOffset + startCaption + minOffsetDist < addOffset)
+                                {
+                                    currentOffset = addOffset - startCaption - minOffsetDist;
+                                }
+                            }
+                        }
+                        else
+                        {
+                            currentOffset = ak() - startCaption;
+                        }
+
+                        // Caption rectangle spans the thickness: full width am()-2 when w() holds,
+                        // otherwise inset 2 pixels with width am()-4.
+                        if (w())
+                        {
+                            this.abq.cdl = new Rectangle(startOffset,
+                                                         currentOffset,
+                                                         am() - 2, startCaption);
+                        }
+                        else
+                        {
+                            this.abq.cdl = new Rectangle(
+                                                         startOffset + 2,
+                                                         currentOffset,
+                                                         am() - 4, startCaption);
+                        }
+                        currentOffset += startCaption;
+                    }
+                    else
+                    {
+                        this.abq = null;
+                    }
+
+                    {
+                        // Top is saved to detect a move caused by resizing; abo brackets only the
+                        // Size assignment.
+                        int y = Top;
+                        this.f(captionWidth);
+                        this.abo = true;
+                        this.Size = new Size(am(), currentOffset + 1);
+                        this.abo = false;
+                        
+                        // If the bar moved and its height is not the requested one, the pass calls
+                        // a with the same arguments and returns.
+                        if (Top != y)
+                        {
+                            if (Size.Height != currentOffset + 1)
+                            {
+                                this.a(g, painter, style, includeNonDisplayableCommands);
+                                return;
+                            }
+                        }
+                    }
+                    // Clears yd and passes the placed commands to b with the thickness and A().
+                    this.yd = false;
+                    this.b(am(), ye, A());
+                    oldStyle.czo();
+                }
+            }
+            else
+            {
+                // Empty list: default thickness 26 and height ak() with only the caption.
+                this.g(26);
+                if (n())
+                {
+                    if (this.abq == null)
+                    {
+                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq.cdm = this;
+                    }
+
+                    currentOffset = ak() - startCaption;
+                    if (w())
+                    {
+                        this.abq.cdl = new Rectangle(startOffset,
+                                                     currentOffset,
+                                                     am() - 2, startCaption);
+                    }
+                    else
+                    {
+                        this.abq.cdl = new Rectangle(startOffset + 2,
+                                                     currentOffset,
+                                                     am() - 4, startCaption);
+                    }
+                }
+                else
+                {
+                    this.abq = null;
+                }
+
+                captionWidth = ak();
+                this.f(captionWidth);
+                this.Size = new Size(am(), captionWidth);
+            }
+        }
+        #endregion
+
+        #region Paintings
+        /// <summary>
+        /// Layout entry point, called from OnPaint when yd is set and re-entered from
+        /// PushCaptionCommands. Every pass starts with a fresh overflow list abm and cleared abh
+        /// and abn. After layout the bar is handed to x().AddControl when x() exists.
+        /// </summary>
+        private void DrawMask(Graphics g, JNSAW painter, UIStateStyles state, bool includeNonVisible)
+        {
+            this.yd=false;
+            this.abh = null;
+            this.abm=new JNSCX(this);
+            this.abn = false;
+
+            // Atasare la form
+            if (this.zm!=null && this.zr==null && J().Control != null)
+            {
+                // Bars tied to a color-picker or control-popup command skip command layout. They
+                // call at(), attach and return.
+                if (J().CommandType == CommandType.ColorPickerCommand || J().CommandType == CommandType.ControlPopup)
+                {
+                    this.at();
+                    if (x()!=null)
+                    {
+                        x().AddControl(this, true);
+                    }
+
+                    this.yd=false;
+
+                    return;
+                }
+            }
+
+            // Without a host L(), or when v() holds, layout is delegated to a(g, painter, state).
+            if (L() == null || v())
+            {
+                this.a(g, painter, state);
+
+                if (x()!=null)
+                {
+                    x().AddControl(this, true);
+                }
+
+                this.yd=false;
+                return;
+            }
+
+            // Only when I() holds does the horizontal pass below run; otherwise a(...) with
+            // includeNonVisible does the layout.
+            if (!I())
+            {
+                this.a(g, painter, state, includeNonVisible);
+
+                if (x()!=null)
+                {
+                    x().AddControl(this, true);
+                }
+
+                this.yd=false;
+                return;
+            }
+
+            // A zero or negative zq.ayc width means there is nothing to lay out against.
+            if (this.zq.ayc.Width <= 0)
+                return;
+
+            int startOffset, currentOffset;
+
+            Rectangle cr = this.ClientRectangle;
+            startOffset = cr.Left+1;
+            Rectangle das = this.ClientRectangle;
+            currentOffset = das.Top;
+
+            // Available length comes from the host width. It comes from L().e(this) when
+            // non-visible commands are included, or is pinned to the bar's current right edge when
+            // L().f() is false, so the bar cannot grow.
+            int barLength = L().ayc.Width;
+            int captionWidth = 2;
+            if (includeNonVisible)
+                barLength = L().e(this);
+            else if (!L().f())
+                barLength = this.Location.X + this.Width;
+
+            // If the bar would extend past the available length, it may be moved instead. For
+            // example, barLength 500, ak() 120 and Left 400 give 520 > 500 and margin 380; when
+            // 380 ≥ L().a(this), e(380) is called and layout stops for this pass.
+            if (this.Left + ak() > barLength)
+            {
+                int margin = barLength - ak();
+                int maxWidth = L().a(this);
+                if (margin >= maxWidth)
+                {
+                    this.e(barLength - ak());
+                    return;
+                }
+            }
+            // One pixel is kept free at the end, and ye is emptied so the pass below rebuilds it
+            // from scratch.
+            barLength--;
+            this.ye.Clear();
+
+            // The grip is a fixed 8-pixel strip at the start; both the command start and the total
+            // width move by 8.
+            if (r())
+            {
+                if (this.abr == null)
+                {
+                    this.abr = new JNSCJ(this);
+                }
+                this.abr.cdl = new Rectangle(startOffset, currentOffset, 8,
+                                             this.ClientRectangle.Height - 2);
+                startOffset += 8;
+                captionWidth += 8;
+            }
+            else
+            {
+                this.abr = null;
+            }
+
+
+            // Caption reserve: 17 when t() holds without w(), otherwise 13, or half the image
+            // width plus 5 when an image list exists. For example, 24-pixel images give 17.
+            int startCaption=0;
+            if (t() && !w())
+            {
+                startCaption = 17;
+            }
+            else
+            {
+                startCaption = 13;
+                System.Windows.Forms.ImageList il = this.a(C(), (UICommand)null);
+                if (il!=null)
+                    startCaption = il.ImageSize.Width / 2 + 5;
+            }
+            if (n())
+            {
+                barLength = barLength - startCaption;
+                captionWidth = captionWidth + startCaption;
+            }
+
+            // abi starts true and the pass clears it if anything overflowed. barLength - Left
+            // converts the host-relative limit into a length measured from the bar's own left
+            // edge.
+            this.abi = true;
+            this.PushCaptionCommands(g, painter, state,
+                                     startOffset, currentOffset,
+                                     barLength - this.Left, captionWidth, startCaption,
+                                     includeNonVisible);
+            this.yd=false;
+            if (this.abr != null)
+            {
+                // The grip height follows the final thickness, which is only known after the pass.
+                this.abr.cdl.Height = am() - 2;
+            }
+            // When L().i() is false, a bar hanging past the host's right edge is moved back by e.
+            // A bar with no overflow whose Left plus al() crosses that edge gets e(Left).
+            if (L() != null && !L().i())
+            {
+                if (this.Left + this.Width > L().ayc.Right)
+                {
+                    this.e(L().ayc.Right - this.Width);
+                }
+                else if (!this.abi && this.Left + al() > L().ayc.Right)
+                {
+                    this.e(this.Left);
+                }
+            }
+
+            if (W() != null)
+            {
+                this.e(this.ye.a(W().cdo));
+            }
+
+            // Atasare la Form
+            if (x()!=null)
+            {
+                x().AddControl(this, true);
+            }
+        }
+
+        /// <summary>
+        /// Detaches the five handlers from each child before clearing Controls, so removed controls
+        /// no longer call back into this bar. A freshly created delegate removes the earlier one
+        /// because delegates compare equal by target and method.
+        /// </summary>
+        internal void ClearControls()
+        {
+            foreach (Control control in this.Controls)
+            {
+                if (control != null)
+                {
+                    control.Resize -= new EventHandler(this.f);
+                    control.MouseEnter -= new EventHandler(this.b);
+                    control.MouseLeave -= new EventHandler(this.e);
+                    control.GotFocus -= new EventHandler(this.c);
+                    control.LostFocus -= new EventHandler(this.d);
+                }
+            }
+            this.Controls.Clear();
+        }
+
+        /// <summary>
+        /// Takes a command's hosted control off this bar after detaching the same five handlers
+        /// that ClearControls detaches. Only controls currently in Controls are touched, and any
+        /// exception from Remove is discarded.
+        /// </summary>
+        private void DisplayCommand(UICommand comm)
+        {
+            Control control = comm.Control;
+            if (this.Controls.Contains(control))
+            {
+                if (control != null)
+                {
+                    control.Resize -= new EventHandler(this.f);
+                    control.MouseEnter-=new EventHandler(this.b);
+                    control.MouseLeave-=new EventHandler(this.e);
+                    control.GotFocus-=new EventHandler(this.c);
+                    control.LostFocus-=new EventHandler(this.d);
+                    try
+                    {
+                        Controls.Remove(control);
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Runs only when abh holds more than one entry. For each entry with bgr set, the first
+        /// element's rectangle is stretched across the bar. When a grip exists, its size plus 4
+        /// pixels is taken off. states may be null, as OnPaint passes, in which case a gets a null
+        /// style.
+        /// </summary>
+        private void DrawGrips(Graphics g, UIStateStyles states)
+        {
+            UIFormatStyle oldStyle = null;
+            if (states != null)
+                oldStyle = states.FormatStyle;
+
+            if (this.abh != null && this.abh.Count>1)
+            {
+                foreach (JNSBN bar in this.abh)
+                {
+                    if (bar.bgr)
+                    {
+                        JNSCK cd = (JNSCK)bar.a()[0];
+                        // When I() holds, rectangles span the client width and keep their own top
+                        // and height; otherwise they span the client height and keep their own
+                        // left and width.
+                        if (I())
+                        {
+                            if (this.abr != null)
+                            {
+                                cd.cdl = new Rectangle(ClientRectangle.Left + abr.cdl.Width, cd.cdl.Top,
+                                                       ClientRectangle.Width - abr.cdl.Width - 4, cd.cdl.Height);
+                            }
+                            else
+                                cd.cdl = new Rectangle(ClientRectangle.Left, cd.cdl.Top,
+                                                       ClientRectangle.Width, cd.cdl.Height);
+                        }
+                        else
+                        {
+                            if (this.abr != null)
+                            {
+                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top + abr.cdl.Height,
+                                                       cd.cdl.Width, ClientRectangle.Height - abr.cdl.Height - 4);
+                            }
+                            else
+                                cd.cdl = new Rectangle(cd.cdl.Left, ClientRectangle.Top,
+                                                       cd.cdl.Width, ClientRectangle.Height);
+                        }
+
+                        // With a yg renderer and w() false, the divider is drawn as a white line
+                        // with a darker line one pixel below, or to the right in the other
+                        // orientation. The rectangle is shrunk by one pixel at both ends first.
+                        if (this.yg!=null && !w())
+                        {
+                            Pen darkPen = new Pen(Color.FromArgb(216, 210, 189));
+                            Pen lightPen = new Pen(Color.White);
+                            Rectangle r = cd.cdl;
+							if (I())
+							{
+								r.Inflate(-1, 0);
+								g.DrawLine(lightPen, r.Left, r.Top, r.Right, r.Top);
+								g.DrawLine(darkPen, r.Left, r.Top + 1, r.Right, r.Top + 1);
+							} else {
+								r.Inflate(0, -1);
+								g.DrawLine(lightPen, r.Left, r.Top, r.Left, r.Bottom);
+								g.DrawLine(darkPen, r.Left + 1, r.Top, r.Left + 1, r.Bottom);
+							}
+                            darkPen.Dispose();
+                            darkPen = null;
+                            lightPen.Dispose();
+                            lightPen = null;
+                        }
+                        else
+                            this.a(g, cd, oldStyle, I());
+                    }
+                }
+            }
+        }
+        #endregion
+
+        #region General Draw & DrawBackground
+        /// <summary>
+        /// Fills r with a two-color gradient, vertical when zj holds and horizontal otherwise. When
+        /// K() is null, the bar is drawn as an octagon with one-pixel cut corners plus a lighter
+        /// one-pixel line along the bottom, or along the right side when zj is false. Empty
+        /// rectangles are ignored.
+        /// </summary>
+        private void DrawFormatBackground(Graphics g, UIFormatStyle style, Rectangle r)
+        {
+            if (r.Width <= 0 || r.Height <= 0)
+                return;
+
+            LinearGradientMode lgm  = LinearGradientMode.Vertical;
+            if (!this.zj)
+                lgm = LinearGradientMode.Horizontal;
+            Color Start = style.a(style.d(), style.BackColor, style.b());
+            Color End = style.a(style.d(), style.BackColorGradient, style.c());
+
+            // Creem & desenam background-ul.
+            r.Inflate(1, 1);
+            using (LinearGradientBrush brs = new LinearGradientBrush(r, Start, End, lgm))
+            {
+                r.Inflate(-1, -1);
+
+                Blend blend = null;
+                if (this.zj)
+                    blend = JNSCB.a(r.Height);
+                else
+                    blend = JNSCB.a(r.Width);
+                
+                // These five factors replace the factors of the blend from JNSCB.a, so its
+                // Positions must also hold five entries; GDI+ rejects unequal lengths.
+                blend.Factors = new float[] {.0f, .3f, .35f, 1.0f, 1.0f};
+                brs.Blend = blend;
+
+                if (K() != null)
+                {
+                    g.FillRectangle(brs, r);
+                }
+                else
+                {
+                    Color backColor = style.BackColor;
+                    Color ctrl = JNSCB.a(ColorName.Control, z());
+                    Color window = JNSCB.a(ColorName.Window, z());
+                    
+                    // When JNSCB.a returns true for backColor against a 25% mix of the control and
+                    // window colors, the control color is used instead. The edge line is then
+                    // backColor mixed toward the window color by 0.84.
+                    if (JNSCB.a(backColor, JNSCB.a(ctrl, window, 0.25f)))
+                        backColor = ctrl;
+                    
+                    Pen standardRectagle = new Pen(JNSCB.a(backColor, window, 0.84f));
+
+                    GraphicsPath gp=new GraphicsPath();
+                    Point [] points=new Point[8];
+                    gp.StartFigure();
+                    // Eight points trace the rectangle with each corner cut by one pixel, going
+                    // round the outline. The starting corner and direction differ between the two
+                    // orientations.
+                    if (this.zj)
+                    {
+                        points[0] = new Point(r.Left, r.Top+1);
+                        points[1] = new Point(r.Left+1, r.Top);
+                        points[2] = new Point(r.Right-2, r.Top);
+                        points[3] = new Point(r.Right-1, r.Top+1);
+                        points[4] = new Point(r.Right-1, r.Bottom-2);
+                        points[5] = new Point(r.Right-2, r.Bottom-1);
+                        points[6] = new Point(r.Left+1, r.Bottom-1);
+                        points[7] = new Point(r.Left, r.Bottom-2);
+                    }
+                    else
+                    {
+                        points[0] = new Point(r.Left+1, r.Top);
+                        points[1] = new Point(r.Left, r.Top+1);
+                        points[2] = new Point(r.Left, r.Bottom-2);
+                        points[3] = new Point(r.Left+1, r.Bottom-1);
+                        points[4] = new Point(r.Right-2, r.Bottom-1);
+                        points[5] = new Point(r.Right-1, r.Bottom-2);
+                        points[6] = new Point(r.Right-1, r.Top+1);
+                        points[7] = new Point(r.Right-2, r.Top);
+                    }
+
+                    SmoothingMode origMode = g.SmoothingMode;
+                    gp.AddPolygon(points);
+                    gp.CloseAllFigures();
+                    Pen tp=new Pen(brs);
+                    // The outline is stroked and then filled with the same gradient under
+                    // antialiasing, so the cut corners blend; the previous smoothing mode is
+                    // restored below.
+                    g.SmoothingMode = SmoothingMode.AntiAlias;
+                    g.DrawPath(tp, gp);
+                    g.FillPath(brs, gp);
+                    gp.Dispose();
+                    gp = null;
+
+                    if (this.zj)
+                    {
+                        g.DrawLine(standardRectagle, r.X+2, r.Bottom, r.Right-4, r.Bottom);
+                    }
+                    else
+                    {
+                         g.DrawLine(standardRectagle, r.Right, r.Y+2, r.Right, r.Bottom-4);
+                    }
+                        
+                    g.SmoothingMode = origMode;
+                    tp.Dispose();
+                    tp = null;
+                    standardRectagle.Dispose();
+                    standardRectagle = null;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Builds the bar's effective style by merging, in order, a base style, the manager's
+        /// CommandBarsFormatStyle, M()'s CommandBarsFormatStyle when present, and this.FormatStyle.
+        /// ToolBar bars start from the predefined CommandBar style; other bars start from an empty
+        /// style. The result then selects a paint path by visual style and bar type.
+        /// </summary>
+        private void DrawFormat(Graphics g, System.Drawing.Rectangle cr, UIStateStyles style)
+        {
+            UIFormatStyle oldStyle;
+            if (this.CommandBarType == CommandBarType.ToolBar)
+            {
+                oldStyle = CommandManager.a(PredefinedStyle.CommandBar);
+            }
+            else
+            {
+                oldStyle = new UIFormatStyle();
+            }
+
+            oldStyle = oldStyle.a(this.CommandManager.CommandBarsFormatStyle);
+            if (M() != null)
+            {
+                oldStyle = oldStyle.a(M().CommandBarsFormatStyle);
+            }
+            oldStyle = oldStyle.a(this.FormatStyle, false);
+            // abp keeps the resolved back color; OnPaint sets it to SystemColors.Control instead
+            // when a yg renderer paints.
+            this.abp = oldStyle.BackColor;
+
+            Rectangle currentBarFrame = this.ClientRectangle;
+            // Without K(), the frame is inset one pixel on each side.
+            if (K() == null)
+                currentBarFrame.Inflate(-1, -1);
+
+            { // Desenam formatul curent.
+                if (D() == Janus.Windows.UI.VisualStyle.Standard)
+                {
+                    JNSCB.a(g, oldStyle, cr, currentBarFrame);
+                    {
+                        // The Standard style fills, then re-expands the frame by one pixel along
+                        // the short axis. It draws a RaisedLight3D border only when zn is null,
+                        // using the style's a() color or BackColor when that is empty.
+                        if (zj)
+                            currentBarFrame.Inflate(0, 1);
+                        else
+                            currentBarFrame.Inflate(1, 0);
+
+                        if (this.zn==null)
+                        {
+                            Color color = oldStyle.a();
+                            if (color.IsEmpty)
+                                color = this.BackColor;
+
+                            JNSCB.a(g, color, currentBarFrame, BorderStyle.RaisedLight3D);
+                        }
+                        DrawGrips(g, style);
+                    }
+                }
+                else if (this.yo==CommandBarType.ToolBar)
+                {
+                    if (w())
+                    {
+                        if(currentBarFrame.Height>0 && currentBarFrame.Width>0)
+                        {
+                            // With zn set and several rows in abh, each row is painted as its own
+                            // band. For example, rows of 26 and 24 pixels fill y 0–26 and 26–50 in
+                            // turn.
+                            if (zn!=null && this.abh!=null && this.abh.Count>1)
+                            {
+                                Rectangle cr2 = this.ClientRectangle;
+                                foreach (JNSBN bar in this.abh)
+                                {
+                                    cr2.Height = bar.b;
+                                    DrawFormatBackground(g, oldStyle, cr2);
+                                    cr2.Y += bar.b;
+                                }
+                            }
+                            else
+                            {
+                                DrawFormatBackground(g, oldStyle, currentBarFrame);
+                            }
+                            
+                            if (oldStyle.BackgroundImage != null)
+                            {
+                                switch (oldStyle.BackgroundImageDrawMode)
+                                {
+                                    case BackgroundImageDrawMode.Center:
+                                        JNSCB.b(g, oldStyle.BackgroundImage, currentBarFrame);
+                                        break;
+                                    // Empty is drawn the same way as Stretch.
+                                    case BackgroundImageDrawMode.Empty:
+                                    case BackgroundImageDrawMode.Stretch:
+                                        JNSCB.c(g, oldStyle.BackgroundImage, currentBarFrame);
+                                        break;
+                                    case BackgroundImageDrawMode.Tile:
+                                        JNSCB.d(g, oldStyle.BackgroundImage, currentBarFrame);
+                                        break;
+                                }
+                            }
+
+                            if (this.zn==null)
+                            {
+                                this.DrawGrips(g, style);
+                            }
+                        }
+                    }
+                    else if (D() == Janus.Windows.UI.VisualStyle.OfficeXP)
+                    {
+                        Brush hc=null;
+                        // OfficeXP fills a frame inset by one pixel along the length. When the
+                        // style supplies a brush, it then draws two lines with it across the ends
+                        // of the bar: left and right when I() holds, top and bottom otherwise.
+                        if (I())
+                        {
+                            currentBarFrame.Inflate(-1, 0);
+                            hc = oldStyle.a(currentBarFrame);
+                            JNSCB.a(g, oldStyle, cr, currentBarFrame);
+                            if (hc!=null)
+                            {
+                                Pen p=new Pen(hc);
+                                currentBarFrame.Inflate(1, -1);
+                                g.DrawLine(p, currentBarFrame.Left, currentBarFrame.Top, currentBarFrame.Left,
+                                    currentBarFrame.Bottom-1);
+                                g.DrawLine(p, currentBarFrame.Right-1, currentBarFrame.Top, currentBarFrame.Right-1,
+                                    currentBarFrame.Bottom-1);
+                                p.Dispose();
+                                p = null;
+                            }
+                        }
+                        else
+                        {
+                            currentBarFrame.Inflate(0, -1);
+                            hc = oldStyle.a(currentBarFrame);
+                            JNSCB.a(g, oldStyle, cr, currentBarFrame);
+                            if (hc!=null)
+                            {
+                                Pen p=new Pen(hc);
+                                currentBarFrame.Inflate(-1, 1);
+                                g.DrawLine(p, currentBarFrame.Left, currentBarFrame.Top, currentBarFrame.Right-1,
+                                    currentBarFrame.Top);
+                                g.DrawLine(p, currentBarFrame.Left, currentBarFrame.Bottom-1, currentBarFrame.Right-1,
+                                    currentBarFrame.Bottom-1);
+                                p.Dispose();
+                                p = null;
+                            }
+                        }
+                        DrawGrips(g, style);
+                    }
+                }
+                else
+                {
+                    JNSCB.a(g, oldStyle, cr, currentBarFrame);
+                }
+            }
+            oldStyle.czo();
+        }
+
+        #endregion
+
+        /// <summary>
+        /// Builds the text format used for every command in OnPaint. Alignment is centered on both
+        /// axes. d is switched on for bars where zj is false unless text sits Underneath. c is
+        /// switched on when there is no CommandManager or UseMnemonic is true. OnPaint calls cyt on
+        /// it when painting ends.
+        /// </summary>
+        private JNSAW GetClipper()
+        {
+            JNSAW clip = new JNSAW(!k());
+
+            clip.a(false);
+            clip.a(StringAlignment.Center);
+            if (!this.zj && A() != Janus.Windows.UI.CommandBars.TextAlign.Underneath)
+                clip.d(true);
+            clip.b(StringAlignment.Center);
+            if (this.CommandManager == null || this.CommandManager.UseMnemonic)
+                clip.c(true);
+            
+            return clip;
+        }
+
+        /// <summary>
+        /// Bars without yn paint only the base control. Otherwise the paint order is: optional
+        /// relayout, background, abs, the commands in ye, grip, caption, aaf, then a(g) when aT()
+        /// is present, and finally base.OnPaint.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            if (this.yn == null)
+            {
+                base.OnPaint(e);
+                return;
+            }
+
+            this.acc = -1;
+            this.acb=false;
+
+            JNSAW clip = GetClipper();
+
+            UIStateStyles drawStates = this.Y();
+            // b gets true for Office2007, or when s() holds and JNSAT.a(w()) agrees, and false
+            // otherwise, before anything is drawn.
+            if (D() == Janus.Windows.UI.VisualStyle.Office2007 || 
+                (s() && JNSAT.a(w())))
+            {
+                b(true);
+            }
+            else
+            {
+                b(false);
+            }
+            
+            // Layout runs inside the paint whenever yd is set, so the rectangles used below are
+            // current.
+            if (this.yd)
+            {
+                DrawMask(e.Graphics, clip, drawStates, true);
+            }
+
+            // When abn is set, no bar painting happens.
+            if (this.abn)
+            {
+                base.OnPaint(e);
+                return;
+            }
+
+            if (t())
+            {
+                // The yg renderer is created for this paint only; it is released through czs and
+                // nulled at the end, so the next paint builds a new one.
+                if (this.yg==null)
+                {
+                    this.yg=new JNSBP(global::a.cxq("ᒽᓘᓘᓕᒫᓊᓛ"), D(), E(), F());
+                }
+
+                if (w())
+                {
+                    if (this.yo == CommandBarType.ToolBar)
+                    {
+                        // hasStatusBarAppend mirrors DrawFormat's multi-row banding: zn set and
+                        // more than one row in abh.
+                        bool hasStatusBarAppend = false;
+                        if (this.zn!=null && this.abh!=null && this.abh.Count>1)
+                        {
+                            hasStatusBarAppend = true;
+                        }
+                        this.yg.a(e.Graphics, this.ClientRectangle, I(), K()==null, hasStatusBarAppend, 
+                            this.abh, D());
+
+                        if (this.zn==null)
+                        {
+                            DrawGrips(e.Graphics, null);
+                        }
+                    }
+                }
+                else
+                {
+                    DrawGrips(e.Graphics, null);
+                }
+            }
+
+            // Without a renderer the background comes from DrawFormat.
+            if (this.yg==null)
+            {
+                this.DrawFormat(e.Graphics, e.ClipRectangle, drawStates);
+            }
+            else
+            {
+                this.abp = System.Drawing.SystemColors.Control;
+            }
+
+            if (this.abs!=null)
+            {
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.cdl);
+                if (inter.Width > 0 && inter.Height > 0)
+                {
+                    this.abs.a(e.Graphics, this.yg, drawStates, D(), ForeColor);
+                }
+            }
+
+            Region clipRegion=null, opldSaveRegion=null;
+
+            // When u() holds and zn is null, commands are clipped to the client area inset by one
+            // pixel and cut off at the caption. For example, with the caption's left at 260, the
+            // clip runs from x = 1 to 261.
+            if (u() && this.zn==null)
+            {
+                Rectangle cs = this.ClientRectangle;
+                cs.Inflate(-1, -1);
+                if (this.abq != null)
+                {
+                    if (zj)
+                    {
+                        cs.Width = this.abq.cdl.Left;
+                    }
+                    else
+                    {
+                        cs.Height = this.abq.cdl.Top;
+                    }
+                }
+
+                clipRegion=new Region(cs);
+                opldSaveRegion=e.Graphics.Clip;
+                e.Graphics.Clip=clipRegion;
+            }
+
+            foreach (JNSCK rb in this.ye)
+            {
+                // Only commands whose a() is true and whose rectangle meets the invalid area are
+                // drawn. A command with a non-empty O() is clipped to its own rectangle, and the
+                // previous clip is restored afterwards.
+                if (((JNSCJ)rb).a())
+                {
+                    Rectangle inter = Rectangle.Intersect(e.ClipRectangle, rb.cdl);
+                    if (inter.Width > 0 && inter.Height > 0)
+                    {
+                        if (rb.cdo.O().IsEmpty)
+                        {
+                            this.a(e.Graphics, this.yg, rb, drawStates, clip, e.ClipRectangle);
+                        }
+                        else
+                        {
+                            Region cms = new Region(rb.cdl);
+                            Region oldcms = e.Graphics.Clip;
+                            e.Graphics.Clip = cms;
+                            this.a(e.Graphics, this.yg, rb, drawStates, clip, e.ClipRectangle);
+                            e.Graphics.Clip = oldcms;
+                            cms.Dispose();
+                            cms = null;
+                        }
+                    }
+                }
+            }
+
+            // The saved clip is restored before the grip and caption are drawn, so they are not
+            // cut off by the command area.
+            if (clipRegion!=null)
+            {
+                e.Graphics.Clip=opldSaveRegion;
+                clipRegion.Dispose();
+                clipRegion = null;
+            }
+
+            if (this.abr != null)
+            {
+                Rectangle ct = Rectangle.Intersect(e.ClipRectangle, this.abr.cdl);
+                if (ct.Width > 0 && ct.Height > 0)
+                {
+                    this.a(e.Graphics, this.abr, drawStates.FormatStyle.BackColor);
+                }
+            }
+
+            if (this.abq != null)
+            {
+                Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abq.cdl);
+                if (inter.Width > 0 && inter.Height > 0)
+                {
+                    this.a(e.Graphics, drawStates, this.abq, this.abq.cdl);
+                }
+            }
+
+            {
+                if (this.aaf != null)
+                {
+                    // aaf is drawn only when t() is false or w() holds, and never in the Standard
+                    // style. Its format comes from the paint states merged with its command's own
+                    // ac() states.
+                    if (!t() || w())
+                    {
+                        Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.aaf.cdl);
+                        if (inter.Width > 0 && inter.Height > 0)
+                        {
+                            if (D() != Janus.Windows.UI.VisualStyle.Standard)
+                            {
+                                UIStateStyles states = drawStates.a(this.aaf.cdo.ac());
+                                UIFormatStyle oldStyle = this.a(states, false, false, true, false);
+                                this.a(e.Graphics, this.aaf.cdl, oldStyle);
+                                oldStyle.czo();
+                            }
+                        }
+                    }
+                }
+
+                if (aT()!=null)
+                {
+                    this.a(e.Graphics);
+                }
+                // Releases the per-paint states, text format and renderer. base.OnPaint runs last,
+                // so Paint handlers draw over the bar.
+                drawStates.a();
+                clip.cyt();
+
+                if (this.yg!=null)
+                {
+                    this.yg.czs();
+                    this.yg = null;
+                }
+
+                base.OnPaint(e);
+            }
+        }
+    }
+}

@@ -1,0 +1,1024 @@
+/*
+ * Paints a command bar's grip, end button, command buttons, separators, highlighted menu items and
+ * the drag insertion marker. The method at 700 does most of the work for one command: it decides
+ * whether the command is hot or pushed, picks a format style, and paints through the painter
+ * argument or through JNSCB helpers. It then hands off to the method at 853 for the image and
+ * caption. Most helpers choose among three paths: a yg path, a w() path, or a path keyed on the
+ * VisualStyle from D(). Pens, brushes and paths are disposed in the method that creates them, and
+ * czo() is called on each UIFormatStyle obtained here once it has been used.
+ */
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Drawing;
+using System.Drawing.Design;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.UI.Internal;
+using Janus.Windows.UI.EditControls;
+using Janus.Windows.Common.Layouts;
+using ImagesState=Janus.Windows.UI.CommandBars.UIStateStyles;
+using System.Drawing.Drawing2D;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	/// <summary>
+	/// UICommandBar defines a command bar to which commands may be added to.
+	/// </summary>
+	public partial class UICommandBar : Control, JNSAH, JNSAI, IFormatStyleOwner, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+	{
+		#region Drawing commands
+
+		#region Some re-usable drawing functions
+
+		/// <summary>
+		/// Draws the grip as a column (vertical) or row of 2x2 dots spaced 4 pixels apart. Each dot
+		/// is a light square with a dark square one pixel up and left of it, giving an embossed
+		/// look. Example: a vertical item of height 20 shifts down 2 and shrinks by 8 to 12, and
+		/// the loop draws at heights 12, 8 and 4, giving three dots.
+		/// </summary>
+		private void a(Graphics g, JNSCJ item, bool vertical)
+		{
+			Brush darkBrush = null;
+			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, z()));
+			// The dark dot colour comes from yg.J when yg is set; otherwise it is the system
+			// ControlDark colour resolved through z().
+			if (yg != null)
+			{
+				darkBrush = new SolidBrush(yg.J);
+			}
+			else
+			{
+				darkBrush = new SolidBrush(JNSCB.a(ColorName.ControlDark, z()));
+			}
+			Rectangle bounds = item.cdl;
+			if (vertical)
+			{
+				bounds.Y += 2;
+				bounds.Inflate(0, -4);
+				while (bounds.Height > 3)
+				{
+					Rectangle dot = new Rectangle(bounds.Left + 4, bounds.Y + 1, 2, 2);
+					g.FillRectangle(lightBrush, dot);
+					dot.Offset(-1, -1);
+					g.FillRectangle(darkBrush, dot);
+					bounds.Y += 4;
+					bounds.Height -= 4;
+				}
+			}
+			else
+			{
+				bounds.X += 2;
+				bounds.Inflate(-4, 0);
+				while (bounds.Width > 3)
+				{
+					Rectangle dot = new Rectangle(bounds.Left + 1, bounds.Y + 4, 2, 2);
+					g.FillRectangle(lightBrush, dot);
+					dot.Offset(-1, -1);
+					g.FillRectangle(darkBrush, dot);
+					bounds.X += 4;
+					bounds.Width -= 4;
+				}
+			}
+			// Both brushes are created on every call, and neither branch returns early, so they
+			// are always disposed here.
+			lightBrush.Dispose();
+			lightBrush = null;
+			darkBrush.Dispose();
+			darkBrush = null;
+		}
+
+		/// <summary>
+		/// Draws the grip area, using the dotted grip from the method above when w() is true, with
+		/// zj passed as its vertical flag.
+		/// </summary>
+		private void a(Graphics g, JNSCJ item, Color backColor)
+		{
+			VisualStyle style = D();
+			if (w())
+			{
+				a(g, item, zj);
+				return;
+			}
+			Rectangle bounds = item.cdl;
+			bounds.Inflate(-1, -1);
+			// With yg set, the area is shrunk by one more pixel top and bottom and yg draws it, so
+			// the back colour argument is not used on this path.
+			if (yg != null)
+			{
+				bounds.Inflate(0, -1);
+				yg.a(g, bounds, zj);
+				return;
+			}
+			// An empty back colour falls back to the system Control colour, which only the
+			// Standard raised bar uses.
+			if (backColor.IsEmpty)
+			{
+				backColor = JNSCB.a(ColorName.Control, z());
+			}
+			// The area shrinks 2 pixels on every side, then regains one pixel along its length:
+			// width when zj is true, height otherwise.
+			bounds.Inflate(-2, -2);
+			if (zj)
+			{
+				bounds.Width += 1;
+			}
+			else
+			{
+				bounds.Height += 1;
+			}
+			if (style == VisualStyle.Standard)
+			{
+				JNSCB.a(g, backColor, bounds, BorderStyle.RaisedLight3D);
+				return;
+			}
+			// Non-Standard styles draw GrayText lines every 2 pixels across the area, so the count
+			// is half the span. Example: a span of 11 gives 5 lines.
+			int lineCount = 0;
+			if (zj)
+			{
+				bounds.Inflate(0, -1);
+				lineCount = bounds.Height / 2;
+			}
+			else
+			{
+				bounds.Inflate(-1, 0);
+				lineCount = bounds.Width / 2;
+			}
+			Color lineColor = JNSCB.a(ColorName.GrayText, z());
+			Pen pen = new Pen(lineColor);
+			for (int i = 0; i < lineCount; i++)
+			{
+				if (zj)
+				{
+					g.DrawLine(pen, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
+					bounds.Y += 2;
+				}
+				else
+				{
+					g.DrawLine(pen, bounds.X, bounds.Y, bounds.X, bounds.Bottom - 1);
+					bounds.X += 2;
+				}
+			}
+			pen.Dispose();
+			pen = null;
+		}
+
+		/// <summary>
+		/// Paints the end button of the bar and its two glyphs. The start glyph is skipped when abi
+		/// is true, and the glyph images differ between the yg.bie, plain yg, w() and default
+		/// paths. The button counts as pressed only when it is aaf, and as hot when c() is true.
+		/// </summary>
+		private void a(Graphics g, ImagesState stateStyles, JNSCK command, Rectangle bounds)
+		{
+			bool pressed = command == aaf;
+			bool hot = command.c();
+			Image endGlyph = null;
+			Image startGlyph = null;
+			if (yg != null)
+			{
+				if (yg.bie)
+				{
+					if (!abi)
+					{
+						startGlyph = JNSCB.a(JNSF.h());
+					}
+					endGlyph = JNSCB.a(JNSF.d());
+					if (command.c()  || pressed)
+					{
+						yg.c(g, bounds, ((JNSCJ)command).b(), command.c(), pressed, false);
+					}
+				}
+				else
+				{
+					if (!abi)
+					{
+						startGlyph = JNSCB.a(JNSF.c());
+					}
+					endGlyph = JNSCB.a(JNSF.b());
+                    if (yo == CommandBarType.Menu)
+					{
+						yg.a(g, bounds, command.c(), pressed, zj);
+					}
+					else
+					{
+						yg.a(g, bounds, command.c(), pressed, command.c() ? true : pressed, true, zj);
+					}
+				}
+			}
+			else
+			{
+				if (w())
+				{
+					if (!abi)
+					{
+						startGlyph = JNSCB.a(JNSF.c());
+					}
+					endGlyph = JNSCB.a(JNSF.b());
+				}
+				else
+				{
+					if (!abi)
+					{
+						startGlyph = JNSCB.a(JNSF.h());
+					}
+					endGlyph = JNSCB.a(JNSF.d());
+				}
+				// In every style other than Standard, a pressed end button is drawn with neither
+				// hot nor pressed set, so it looks idle while pressed.
+				if (D() != VisualStyle.Standard)
+				{
+					if (pressed)
+					{
+						hot = false;
+						pressed = false;
+					}
+				}
+				// Menu bars in the w() look draw the button as an eight-point polygon with clipped
+				// corners. A vertical gradient is used when zj is true and a horizontal one
+				// otherwise.
+				if (w() && yo == CommandBarType.Menu)
+				{
+					GraphicsPath path = new GraphicsPath();
+					path.StartFigure();
+					Rectangle shapeBounds = command.cdl;
+					Point[] points = new Point[8];
+					LinearGradientMode gradientMode = LinearGradientMode.Vertical;
+					if (zj)
+					{
+						shapeBounds.Y += 1;
+						points[0] = new Point(shapeBounds.X, shapeBounds.Top);
+						points[1] = new Point(shapeBounds.Right - 3, shapeBounds.Top);
+						points[2] = new Point(shapeBounds.Right - 1, shapeBounds.Top + 2);
+						points[3] = new Point(shapeBounds.Right - 1, shapeBounds.Bottom - 2);
+						points[4] = new Point(shapeBounds.Right - 3, shapeBounds.Bottom);
+						points[5] = new Point(shapeBounds.X, shapeBounds.Bottom);
+						points[6] = new Point(shapeBounds.X + 2, shapeBounds.Bottom - 1);
+						points[7] = new Point(shapeBounds.X + 2, shapeBounds.Top + 1);
+					}
+					else
+					{
+						shapeBounds.X += 1;
+						gradientMode = LinearGradientMode.Horizontal;
+						points[0] = new Point(shapeBounds.X, shapeBounds.Top);
+						points[1] = new Point(shapeBounds.X, shapeBounds.Bottom - 3);
+						points[2] = new Point(shapeBounds.X + 2, shapeBounds.Bottom - 1);
+						points[3] = new Point(shapeBounds.Right - 2, shapeBounds.Bottom - 1);
+						points[4] = new Point(shapeBounds.Right, shapeBounds.Bottom - 3);
+						points[5] = new Point(shapeBounds.Right, shapeBounds.Top);
+						points[6] = new Point(shapeBounds.Right - 1, shapeBounds.Top + 2);
+						points[7] = new Point(shapeBounds.X + 1, shapeBounds.Top + 2);
+					}
+					path.AddPolygon(points);
+					path.CloseAllFigures();
+					// Anti-aliasing is turned on only for the polygon, and the previous mode is
+					// restored at the end of this branch.
+					SmoothingMode oldSmoothing = g.SmoothingMode;
+					g.SmoothingMode = SmoothingMode.AntiAlias;
+					Color lightColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, z()), JNSCB.a(ColorName.Window, z()), 0.75f);
+					if (hot || pressed)
+					{
+						UIFormatStyle style = a(stateStyles, hot, pressed, true, false);
+						// The style brush may be null, in which case nothing is drawn. When it is
+						// not null, the same brush outlines and fills the path.
+						Brush brush = style.a(shapeBounds);
+						if (brush != null)
+						{
+							Pen pen = new Pen(brush);
+							g.DrawPath(pen, path);
+							g.FillPath(brush, path);
+							brush.Dispose();
+							brush = null;
+							pen.Dispose();
+							pen = null;
+						}
+					}
+					else if (shapeBounds.Width > 0 && shapeBounds.Height > 0)
+					{
+						LinearGradientBrush gradientBrush = new LinearGradientBrush(shapeBounds, lightColor, JNSCB.a(ColorName.ControlDark, z()), gradientMode);
+						Blend blend = new Blend(4);
+						// The repeated 0.53 position makes the blend step from 0.3 to 0.35 in the
+						// middle, giving two shaded halves.
+						blend.Positions = new float[] { 0, 0.53f, 0.53f, 1 };
+						blend.Factors = new float[] { 0, 0.3f, 0.35f, 1 };
+						gradientBrush.Blend = blend;
+						Pen gradientPen = new Pen(gradientBrush);
+						g.DrawPath(gradientPen, path);
+						g.FillPath(gradientBrush, path);
+						gradientBrush.Dispose();
+						gradientBrush = null;
+						gradientPen.Dispose();
+						gradientPen = null;
+					}
+					g.SmoothingMode = oldSmoothing;
+					path.Dispose();
+					path = null;
+				}
+				else
+				{
+					UIFormatStyle formatStyle = a(stateStyles, hot, pressed, true, false);
+					if (formatStyle.BackColor.IsEmpty)
+					{
+						// An empty back colour in the state style is filled from abp before JNSCB
+						// paints the button.
+						formatStyle.BackColor = abp;
+					}
+					JNSCB.a(g, (JNSCJ)command, null, D(), formatStyle, z(), hot, pressed);
+					formatStyle.czo();
+				}
+			}
+			if (endGlyph != null)
+			{
+				// The end glyph is placed at the far end of the bounds. When zj is false it is
+				// rotated and right-aligned. Example: bounds width 20 and glyph width 8 give an
+				// offset of 12, so the glyph area starts 12 pixels in and is 8 wide.
+				Rectangle endBounds = bounds;
+				if (!zj)
+				{
+					endGlyph.RotateFlip(RotateFlipType.Rotate90FlipX);
+					int offset = bounds.Width - endGlyph.Width;
+					endBounds.X += offset;
+					endBounds.Width -= offset;
+				}
+				else
+				{
+					int offset = bounds.Height - endGlyph.Height;
+					endBounds.Y += offset;
+					endBounds.Height -= offset;
+					endBounds.X += 1;
+				}
+				// HighlightText is used only on the plain yg path when the button is both pressed
+				// and hot. Every other case uses ControlText.
+				if (yg != null && !yg.bie && pressed != false && command.c())
+				{
+					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.HighlightText, z()));
+				}
+				else
+				{
+					JNSCB.a(g, endGlyph, endBounds, JNSCB.a(ColorName.ControlText, z()));
+				}
+			}
+			if (startGlyph != null)
+			{
+				// The start glyph takes the near end of the bounds: the glyph size plus 2 pixels,
+				// along the bar's length.
+				Rectangle startBounds = bounds;
+				if (!zj)
+				{
+					startGlyph.RotateFlip(RotateFlipType.Rotate90FlipX);
+					startBounds.Width = startGlyph.Width + 2;
+				}
+				else
+				{
+					startBounds.Height = startGlyph.Height + 2;
+				}
+				if (yg != null && !yg.bie)
+				{
+					if (pressed && command.c())
+					{
+						JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.HighlightText, z()));
+						return;
+					}
+				}
+				JNSCB.a(g, startGlyph, startBounds, JNSCB.a(ColorName.ControlText, z()));
+			}
+		}
+
+		/// <summary>
+		/// Paints a highlighted menu item: the whole item is filled with the Highlight colour.
+		/// Unless Y() is true, it then draws the image, except in Text style, and the non-empty
+		/// caption in HighlightText, except in Image style.
+		/// </summary>
+		private void a(Graphics g, JNSCK command, Font font, JNSAW format)
+		{
+			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
+			{
+				g.FillRectangle(brush, command.cdl);
+			}	
+			if (!command.cdo.Y())
+			{
+				CommandStyle commandStyle = d(command.cdo);
+				if (commandStyle != CommandStyle.Text)
+				{
+					a(g, command, JNSCB.a(ColorName.Highlight, z()));
+				}
+				if (commandStyle != CommandStyle.Image && command.cdk.Length > 0)
+				{
+					format.a(g, command.cdk, command.cdj, font, JNSCB.a(ColorName.HighlightText, z()));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Draws Standard-style 3D button borders. When neither hot nor pressed is set, nothing is
+		/// drawn.
+		/// </summary>
+		private void a(Graphics g, JNSCK command, Color backColor, bool hot, bool pressed)
+		{
+			if (backColor.IsEmpty)
+			{
+				backColor = abp;
+			}
+			// With no drop-down area (cds empty), a pressed button gets a sunken border. A checked
+			// button that is pressed but not hot is first filled with its back colour.
+			if (command.cds.IsEmpty)
+			{
+				if (pressed)
+				{
+					if (!hot && command.cdo.IsChecked)
+					{
+						Brush brush = JNSCB.a(backColor);
+						if (brush != null)
+						{
+							g.FillRectangle(brush, command.cdl);
+							brush.Dispose();
+							brush = null;
+						}
+					}
+					JNSCB.a(g, backColor, command.cdl, BorderStyle.SunkenLight3D);
+					return;
+				}
+				if (hot)
+				{
+					JNSCB.a(g, backColor, command.cdl, BorderStyle.RaisedLight3D);
+					return;
+				}
+			}
+			else
+			{
+				// With a drop-down area, the button part is cdl minus the width of cds, which lies
+				// on its right. Example: a cdl width of 40 and a cds width of 12 leave a button
+				// part 28 wide.
+				Rectangle buttonBounds = command.cdl;
+				buttonBounds.Width -= command.cds.Width;
+				if (pressed)
+				{
+					// When e is true, the split is reversed: the button part stays raised and only
+					// the arrow part is sunken.
+					if (command.e)
+					{
+						JNSCB.a(g, backColor, buttonBounds, BorderStyle.RaisedLight3D);
+						JNSCB.a(g, backColor, command.cds, BorderStyle.SunkenLight3D);
+						return;
+					}
+					if (!hot && command.cdo.IsChecked)
+					{
+						Brush brush = JNSCB.a(backColor);
+						if (brush != null)
+						{
+							g.FillRectangle(brush, buttonBounds);
+							brush.Dispose();
+							brush = null;
+						}
+					}
+					JNSCB.a(g, backColor, buttonBounds, BorderStyle.SunkenLight3D);
+					JNSCB.a(g, backColor, command.cds, BorderStyle.RaisedLight3D);
+					return;
+				}
+				if (hot)
+				{
+					JNSCB.a(g, backColor, buttonBounds, BorderStyle.RaisedLight3D);
+					JNSCB.a(g, backColor, command.cds, BorderStyle.RaisedLight3D);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Frames the item returned by aU() with a 2-pixel black pen, if there is one.
+		/// </summary>
+		private void a(Graphics g)
+		{
+			if (aU() != null)
+			{
+				Rectangle bounds = aU().cdl;
+				Pen pen = new Pen(Color.Black, 2);
+				JNSCB.a(g, pen, bounds);
+				pen.Dispose();
+				pen = null;
+			}
+		}
+
+		/// <summary>
+		/// Draws the drag insertion marker at the slot given by acc in ye. When acb is set, the
+		/// marker goes after the command at acc rather than before it. When ye is empty, the marker
+		/// goes just past abr, or at 0 with no length when abr is null. An acc past the end is
+		/// clamped to the last command.
+		/// </summary>
+		private void b(Graphics g)
+		{
+			int position = 0;
+
+			JNSCK command = null;
+			int length = 0;
+			if (ye.Count == 0)
+			{
+				if (abr != null)
+				{
+					// I() chooses layout along X; otherwise position and length are measured along
+					// Y.
+					if (I())
+					{
+						position += abr.cdl.Width;
+						length = abr.cdl.Height;
+					}
+					else
+					{
+						position += abr.cdl.Height;
+						length = abr.cdl.Width;
+					}
+				}
+			}
+			else if (acc >= ye.Count)
+			{
+				command = (JNSCK)ye.a(ye.Count - 1);
+			}
+			else
+			{
+				command = (JNSCK)ye.a(acc);
+			}
+			if (acb && command != null)
+			{
+				// When the next command is not a separator (ag()), the marker goes on that
+				// command's leading edge. Otherwise it goes on the current command's trailing
+				// edge.
+				if (acc < ye.Count - 1)
+				{
+					JNSCK nextCommand = (JNSCK)ye.a(acc + 1);
+					if (!nextCommand.cdo.ag())
+					{
+						if (I())
+						{
+							position = nextCommand.cdl.Left;
+							length = nextCommand.cdl.Height;
+						}
+						else
+						{
+							position = nextCommand.cdl.Top;
+							length = nextCommand.cdl.Width;
+						}
+					}
+					else if (I())
+					{
+						position = command.cdl.Right;
+						length = command.cdl.Height;
+					}
+					else
+					{
+						position = command.cdl.Bottom;
+						length = command.cdl.Width;
+					}
+				}
+				else if (I())
+				{
+					// After the last command, the marker is moved back 6 pixels so that its
+					// 7-pixel caps stay inside that command.
+					position = command.cdl.Right - 6;
+					length = command.cdl.Height;
+				}
+				else
+				{
+					position = command.cdl.Bottom - 6;
+					length = command.cdl.Width;
+				}
+			}
+			else if (command != null)
+			{
+				if (I())
+				{
+					position = command.cdl.Left;
+					length = command.cdl.Height;
+				}
+				else
+				{
+					position = command.cdl.Top;
+					length = command.cdl.Width;
+				}
+			}
+			Color lineColor = JNSCB.a(ColorName.Control, z());
+			
+			if (I())
+			{
+				int top = ClientRectangle.Top + 1;
+				int height = ClientRectangle.Height - 3;
+				if (command != null)
+				{
+					top = command.cdl.Y;
+					height = command.cdl.Height;
+				}
+				// The marker's extent always comes from the length found above. Its cross-axis
+				// start comes from the command when there is one, otherwise from the client area.
+				height = length;
+				// DrawReversibleLine works in screen coordinates, so the point is converted first.
+				// Reversible lines invert the pixels under them, so drawing the same marker again
+				// erases it.
+				Point screenPoint = PointToScreen(new Point(position, top));
+				position = screenPoint.X;
+				top = screenPoint.Y;
+				// The shape is an I-beam: tapered 7-pixel caps at both ends joined by a 2-pixel
+				// stem.
+				ControlPaint.DrawReversibleLine(new Point(position, top), new Point(position + 6, top), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(position + 1, top + 1), new Point(position + 5, top + 1), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(position + 2, top + 2), new Point(position + 2, top + height - 1), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(position + 3, top + 2), new Point(position + 3, top + height - 1), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(position, top + height), new Point(position + 6, top + height), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(position + 1, top + height - 1), new Point(position + 5, top + height - 1), lineColor);
+			}
+			else
+			{
+				int left = ClientRectangle.Left + 1;
+				int width = ClientRectangle.Width - 3;
+				if (command != null)
+				{
+					left = command.cdl.X;
+					width = command.cdl.Width;
+				}
+				width = length;
+				Point screenPoint = PointToScreen(new Point(left, position));
+				position = screenPoint.Y;
+				left = screenPoint.X;
+				ControlPaint.DrawReversibleLine(new Point(left, position), new Point(left, position + 6), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(left + 1, position + 1), new Point(left + 1, position + 5), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(left + 2, position + 2), new Point(left + width - 1, position + 2), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(left + 2, position + 3), new Point(left + width - 1, position + 3), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(left + width, position), new Point(left + width, position + 6), lineColor);
+				ControlPaint.DrawReversibleLine(new Point(left + width - 1, position + 1), new Point(left + width - 1, position + 5), lineColor);
+			}	
+		}
+
+		/// <summary>
+		/// Draws a separator. The horizontal argument picks the line direction, and the caller
+		/// passes !zj. With yg set and w() false, yg draws it on its own. Otherwise the line is
+		/// centred. Example: a width of 8 gives x = X + 3, so the 2-pixel pair sits in the middle.
+		/// </summary>
+		private void a(Graphics g, JNSCK command, UIFormatStyle style, bool horizontal)
+		{
+			if (yg != null && !w())
+			{
+				yg.b(g, command.cdl, !horizontal);
+				return;
+			}
+			Rectangle bounds = command.cdl;
+			if (yg == null)
+			{
+				JNSCB.a(g, style, bounds, bounds);
+			}
+			int x = 0;
+			int y = 0;
+			if (!horizontal)
+			{
+				bounds.Inflate(0, -1);
+				x = bounds.X + (bounds.Width - 2) / 2;
+				y = bounds.Y;
+			}
+			else
+			{
+				bounds.Inflate(-1, 0);
+				y = bounds.Y + (bounds.Height - 2) / 2;
+				x = bounds.X;
+			}
+			Color lineColor;
+			if (yg != null)
+			{
+				lineColor = yg.K;
+			}
+			else
+			{
+				lineColor = JNSCB.a(JNSCB.a(ColorName.ControlDark, z()), JNSCB.a(ColorName.Window, z()), 0.7f);
+			}
+			Pen lightPen = null;
+			Pen darkPen = null;
+			// Standard draws a dark and a light line from abp. OfficeXP draws one line in a
+			// ControlDark and Window blend. Other styles draw a dark line and a white line one
+			// pixel along, shortened by 7 and starting 4 pixels in.
+			if (D() == VisualStyle.Standard)
+			{
+				lineColor = abp;
+				Color darkColor = ControlPaint.Dark(lineColor, 0);
+				Color lightColor = ControlPaint.LightLight(lineColor);
+				lightPen = new Pen(lightColor);
+				darkPen = new Pen(darkColor);
+				if (!horizontal)
+				{
+					g.DrawLine(darkPen, x, y, x, y + bounds.Height - 1);
+					g.DrawLine(lightPen, x + 1, y, x + 1, y + bounds.Height - 1);
+				}
+				else
+				{
+					g.DrawLine(darkPen, x, y, x + bounds.Width - 1, y);
+					g.DrawLine(lightPen, x, y + 1, x + bounds.Width - 1, y + 1);
+				}
+			}
+			else if (D() == VisualStyle.OfficeXP)
+			{
+				lightPen = new Pen(lineColor);
+				if (!horizontal)
+				{
+					g.DrawLine(lightPen, x, y, x, y + bounds.Height - 1);
+				}
+				else
+				{
+					g.DrawLine(lightPen, x, y, x + bounds.Width - 1, y);
+				}
+			}
+			else
+			{
+				darkPen = new Pen(lineColor);
+				lightPen = new Pen(Color.White);
+				if (!horizontal)
+				{
+					y += 4;
+					bounds.Height -= 7;
+					g.DrawLine(darkPen, x, y, x, y + bounds.Height - 1);
+					y += 1;
+					g.DrawLine(lightPen, x + 1, y, x + 1, y + bounds.Height - 1);
+				}
+				else
+				{
+					x += 4;
+					bounds.Width -= 7;
+					g.DrawLine(darkPen, x, y, x + bounds.Width - 1, y);
+					x += 1;
+					g.DrawLine(lightPen, x, y + 1, x + bounds.Width - 1, y + 1);
+				}
+			}
+			if (lightPen != null)
+			{
+				lightPen.Dispose();
+				lightPen = null;
+			}
+			if (darkPen != null)
+			{
+				darkPen.Dispose();
+				darkPen = null;
+			}
+		}
+
+		/// <summary>
+		/// Maps the command's ContentAlignment onto format. b() receives the top, middle or bottom
+		/// part as Near, Center or Far, and a() receives the left, centre or right part the same
+		/// way. Any other value leaves format unchanged.
+		/// </summary>
+		private void a(ref JNSAW format, UICommand command)
+		{
+			ContentAlignment alignment = command.M();
+			switch (alignment)
+			{
+				case ContentAlignment.BottomCenter:
+				case ContentAlignment.BottomLeft:
+				case ContentAlignment.BottomRight:
+					format.b(StringAlignment.Far);
+					break;
+				case ContentAlignment.MiddleCenter:
+				case ContentAlignment.MiddleLeft:
+				case ContentAlignment.MiddleRight:
+					format.b(StringAlignment.Center);
+					break;
+				case ContentAlignment.TopCenter:
+				case ContentAlignment.TopLeft:
+				case ContentAlignment.TopRight:
+					format.b(StringAlignment.Near);
+					break;
+			}
+			switch (command.M())
+			{
+				default:
+					return;
+				case ContentAlignment.BottomCenter:
+				case ContentAlignment.MiddleCenter:
+				case ContentAlignment.TopCenter:
+					format.a(StringAlignment.Center);
+					return;
+				case ContentAlignment.BottomLeft:
+				case ContentAlignment.MiddleLeft:
+				case ContentAlignment.TopLeft:
+					format.a(StringAlignment.Near);
+					return;
+				case ContentAlignment.BottomRight:
+				case ContentAlignment.MiddleRight:
+				case ContentAlignment.TopRight:
+					format.a(StringAlignment.Far);
+					return;
+			}
+		}
+
+		/// <summary>
+		/// Paints one command. A separator is sent to the separator method and nothing else is
+		/// drawn. Otherwise the background and border are painted through the painter or JNSCB
+		/// helpers, then the drop-down arrow, and finally the image and caption. The caption comes
+		/// last so that it lies over the background.
+		/// </summary>
+		internal void a(Graphics g, JNSBP painter, JNSCK command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
+		{
+			// A command is pushed when d() or IsChecked is true, or when it is aaf.
+			bool pushed = command.d() || command.cdo.IsChecked;
+			if (!pushed && aaf == command)
+			{
+				pushed = true;
+			}
+			ImagesState commandStyles = stateStyles.a(command.cdo.ac());
+			bool hot = command.c();
+			// A parent command whose popup is currently open (P().aml) is not drawn hot.
+			if (hot && command.cdo.IsParent && P() != null && P().aml == command)
+			{
+				hot = false;
+			}
+			// The pushed look is applied only to non-parent or checked commands. b() false marks
+			// the disabled drawing used at 834 and 873.
+			UIFormatStyle style = a(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCJ)command).b(), !command.e);
+			if (command.cdo.ag())
+			{
+				a(g, command, style, !zj);
+				return;
+			}
+			a(ref format, command.cdo);
+			if (painter != null)
+			{
+                // A menu painter with bie draws a hot or pushed item as a highlighted menu item
+                // and returns early, so no arrow or normal caption is drawn.
+                if (yo == CommandBarType.Menu && painter.bie)
+				{
+					if (command.c() || pushed)
+					{
+						a(g, command, style.czp(Font), format);
+						style.czo();
+						return;
+					}
+				}
+				else if (painter.bie)
+				{
+					bool highlighted = command.c() || command.e;
+					painter.c(g, command.cdl, ((JNSCJ)command).b(), highlighted, command.d(), command.cdo.IsChecked);
+					if (!command.cds.IsEmpty)
+					{
+						painter.b(g, command.cds, ((JNSCJ)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
+					}
+				}
+				else if (((JNSCJ)command).b() && (command.c() || pushed))
+				{
+					if (command == aaf)
+					{
+						painter.b(g, command.cdl);
+					}
+					else
+					{
+						Rectangle bounds = command.cdl;
+						// Hosted-control commands, other than ControlPopup and ColorPickerCommand,
+						// have their highlight moved one pixel left.
+						if (command.cdo != null && command.cdo.Control != null && command.cdo.CommandType != CommandType.ControlPopup && command.cdo.CommandType != CommandType.ColorPickerCommand)
+						{
+							bounds.X -= 1;
+						}
+						painter.a(g, bounds, command.c(), pushed, ((JNSCJ)command).b(), true, zj);
+						if (!command.cds.IsEmpty)
+						{
+							using (Pen pen = new Pen(painter.bhw))
+							{
+								JNSCB.a(g, pen, command.cds);
+							}	
+						}
+					}
+				}
+			}
+			else
+			{
+				// In the w() look, aaf with no back colour gets a vertical gradient of Control and
+				// Window blends at 0.3 and 0.15. Fixed colours are used when z() is null.
+				if (w() && command == aaf)
+				{
+					if (style.BackColor.IsEmpty)
+					{
+						UIFormatStyle activeStyle = new UIFormatStyle();
+						if (z() != null)
+						{
+							Color controlColor = JNSCB.a(ColorName.Control, z());
+							Color windowColor = JNSCB.a(ColorName.Window, z());
+							activeStyle.BackColor = JNSCB.a(controlColor, windowColor, 0.3f);
+							activeStyle.BackColorGradient = JNSCB.a(controlColor, windowColor, 0.15f);
+						}
+						else
+						{
+							activeStyle.BackColor = Color.FromArgb(249, 247, 246);
+							activeStyle.BackColorGradient = Color.FromArgb(237, 235, 232);
+						}
+						activeStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
+						JNSCB.a(g, activeStyle, paintBounds, command.cdl);
+					}
+					else
+					{
+						JNSCB.a(g, style, paintBounds, command.cdl);
+					}
+				}
+				else
+				{
+					JNSCB.a(g, style, paintBounds, command.cdl);
+				}
+				if (((JNSCJ)command).b())
+				{
+					if (command.c() || pushed)
+					{
+
+						// Standard uses the 3D borders from 355. Other styles draw a one-pixel
+						// outline, in the colour from style.a, around the command and its arrow
+						// area.
+						if (D() == VisualStyle.Standard)
+						{
+							a(g, command, style.BackColor, command.c(), pushed);
+						}
+						else
+						{
+							Pen borderPen = new Pen(style.a(command.c(), pushed, z()));
+							JNSCB.a(g, borderPen, command.cdl);
+							if (!command.cds.IsEmpty)
+							{
+								JNSCB.a(g, borderPen, command.cds);
+							}
+							borderPen.Dispose();
+							borderPen = null;
+						}
+					}
+				}
+			}
+			if (!command.cds.Size.IsEmpty)
+			{
+				// A disabled command in Standard style draws its arrow with the back colour when
+				// t() is false. Otherwise a pen is used, taking ForeColor first, then GrayText
+				// when disabled or ControlText when enabled.
+				if (!((JNSCJ)command).b() && !t() && D() == VisualStyle.Standard)
+				{
+					Color arrowBackColor = style.BackColor;
+					if (arrowBackColor.IsEmpty)
+					{
+						arrowBackColor = abp;
+					}
+					JNSCB.b(g, JNSCD.PopUpArrow, command.cds, 1, arrowBackColor);
+				}
+				else
+				{
+					Color arrowColor = style.ForeColor;
+					if (arrowColor == Color.Empty)
+					{
+						if (!((JNSCJ)command).b())
+						{
+							arrowColor = JNSCB.a(ColorName.GrayText, z());
+						}
+						else
+						{
+							arrowColor = JNSCB.a(ColorName.ControlText, z());
+						}
+					}
+					Pen arrowPen = new Pen(arrowColor);
+					JNSCB.b(g, JNSCD.PopUpArrow, command.cds, 1, arrowPen);
+					arrowPen.Dispose();
+					arrowPen = null;
+				}
+			}
+			a(g, command, style, format);
+			style.czo();
+		}
+
+		/// <summary>
+		/// Draws a command's image and caption. Nothing is drawn when Y() is true on a zj bar,
+		/// unless ai() is also true. An empty style back colour falls back to abp, which is first
+		/// set from the system Control colour if it is empty.
+		/// </summary>
+		private void a(Graphics g, JNSCK command, UIFormatStyle style, JNSAW format)
+		{
+			CommandStyle commandStyle = d(command.cdo);
+			if (!command.cdo.Y() || !zj || command.cdo.ai())
+			{
+				Color backColor = style.BackColor;
+				if (backColor.IsEmpty)
+				{
+					if (abp.IsEmpty)
+					{
+						abp = JNSCB.a(ColorName.Control, z());
+					}
+					backColor = abp;
+				}
+				if (commandStyle != CommandStyle.Text)
+				{
+					a(g, command, backColor);
+				}
+				if (commandStyle != CommandStyle.Image && command.cdk.Length > 0)
+				{
+					// In Standard style, a disabled caption uses DrawStringDisabled with the back
+					// colour and returns. Every other caption is drawn by format in the style's
+					// font and the czq() colour.
+					if (!((JNSCJ)command).b() && D() == VisualStyle.Standard)
+					{
+						if (abp.IsEmpty)
+						{
+							abp = JNSCB.a(ColorName.Control, z());
+						}
+						ControlPaint.DrawStringDisabled(g, command.cdk, style.czp(Font), backColor, command.cdj, format.a());
+						return;
+					}
+					format.a(g, command.cdk, command.cdj, style.czp(Font), style.czq());
+				}
+			}
+		}
+
+		#endregion
+		#endregion
+	}
+}

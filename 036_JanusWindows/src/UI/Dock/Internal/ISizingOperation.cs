@@ -1,0 +1,11 @@
+namespace Janus.Windows.UI.Dock.Internal
+{
+    internal interface ISizingOperation
+    {
+        void EraseSizingBar();
+
+        void CancelSizing();
+
+        bool AllowCancelDrag { get; }
+    }
+}

@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+using System.Drawing;
+using Janus.Windows.UI;
+using Janus.Windows.UI.CommandBars;
+
+namespace Janus.Windows.UI.Internal
+{
+	internal interface IContained
+	{
+		PopupMenu ChildMenu { get; set; }
+		Janus.Windows.UI.CommandBars.UICommandCollection Commands{ get;}
+		Janus.Windows.UI.CommandBars.UICommandManager CommandManagerOwner { get; }
+		System.Drawing.Size SmallImageSize { get; }
+		System.Drawing.Size LargeImageSize{ get; }
+		bool UseSmallImages { get;}
+		System.Windows.Forms.ImageList ImageList(Janus.Windows.UI.CommandBars.UICommand cmd);
+		VisualStyle RealStyle { get; }
+		Office2007ColorScheme Office2007ColorScheme { get; }
+		Color Office2007CustomColor { get; }
+		Janus.Windows.UI.DropDownAnimation RealAnimation { get; }
+		bool CanUseThemes{ get;}
+		System.Drawing.Font Font { get;}
+		System.Drawing.Point MousePoint{ get; set;}
+		System.Windows.Forms.Form FindForm { get;}
+		Janus.Windows.UI.CommandBars.UICommand SelectedCommand{ get; set; }
+		bool ShowToolTips { get; }
+		bool ShowInfrequentItems { get;set;}
+	}
+}
