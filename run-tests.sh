@@ -1,0 +1,26 @@
+#!/usr/bin/env bash
+# Builds the solution and runs every test assembly under Mono (with Xvfb for Windows Forms),
+# then prints the sums as one line "N passed, N failed". Exits non-zero when a test fails or none ran.
+set -u
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+dotnet build Janus.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
+if [ -z "${DISPLAY:-}" ]; then
+  Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
+  xvfb=$!; export DISPLAY=:99; sleep 1
+fi
+runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+total=0; failed=0
+for dll in tests/*/bin/*/*.Tests.dll tests/*/bin/*.Tests.dll; do
+  [ -f "$dll" ] || continue
+  name=$(basename "$dll" .dll)
+  case "$dll" in */$name/bin/*) ;; *) continue ;; esac
+  out=$(mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
+  line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -1)
+  if [ -z "$line" ]; then echo "$name: the runner printed no totals"; failed=$((failed+1)); continue; fi
+  t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); f=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')
+  total=$((total+t)); failed=$((failed+e+f))
+done
+[ -n "${xvfb:-}" ] && kill $xvfb 2>/dev/null
+echo "$((total-failed)) passed, $failed failed"
+[ $failed -eq 0 ] && [ $total -gt 0 ]
