@@ -19,7 +19,7 @@ namespace Janus.Windows.Common
 		{
             if (this.vsmOwner != null)
             {
-			    this.vsmOwner.OnColorSchemeChanged(item);
+			    this.vsmOwner.RaiseColorSchemeChanged(item);
             }
 		}
 

@@ -631,8 +631,8 @@ namespace Janus.Windows.Common
         {
             // Legacy alias: it converts to and from OfficeColorScheme, so both properties share
             // one stored value.
-            get { return CommonHelperFunctions.ToOffice2007ColorScheme(OfficeColorScheme); }
-            set { OfficeColorScheme = CommonHelperFunctions.FromOffice2007ColorScheme(value); }
+            get { return CommonHelperFunctions.ConvertOffice2007ColorSchemeTo(OfficeColorScheme); }
+            set { OfficeColorScheme = CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(value); }
         }
 
         [DefaultValue(OfficeColorScheme.Default)]

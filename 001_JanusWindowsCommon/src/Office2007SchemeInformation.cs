@@ -98,7 +98,7 @@ namespace Janus.Windows.Common
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public static Color[] GetSchemeColors(Office2007ColorScheme officeColorScheme, Color customColor)
         {
-            return GetSchemeColors(CommonHelperFunctions.GetOfficeScheme(officeColorScheme), customColor);
+            return GetSchemeColors(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
         }
 
         private static Office2007ScrollBarRenderer GetDefaultOffice2007ScrollbarRenderer()
@@ -147,7 +147,7 @@ namespace Janus.Windows.Common
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public static Office2007ScrollBarRenderer GetScrollbarRenderer(Office2007ColorScheme officeColorScheme,Color customColor)
         {
-            return GetScrollbarRenderer(CommonHelperFunctions.GetOfficeScheme(officeColorScheme), customColor);
+            return GetScrollbarRenderer(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
         }
 
         private static Office2007ControlRenderer GetDefaultOffice2007ControlRenderer()
@@ -170,7 +170,7 @@ namespace Janus.Windows.Common
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
         public static Office2007ControlRenderer GetControlRenderer(Office2007ColorScheme officeColorScheme,Color customColor)
         {
-            return GetControlRenderer(CommonHelperFunctions.GetOfficeScheme(officeColorScheme), customColor);
+            return GetControlRenderer(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
         }
 
         /// <summary>

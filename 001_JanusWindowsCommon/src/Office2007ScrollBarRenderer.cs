@@ -629,112 +629,112 @@ namespace Janus.Windows.Common
     private void NormalScheme()
     {
       Color customColor = this.customColor;
-      Color normal = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
-      Color borderHot = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 25);
-      Color borderPressed = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 35);
-      Color borderDisabled = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 50);
+      Color normal = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+      Color borderHot = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 25);
+      Color borderPressed = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 35);
+      Color borderDisabled = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 50);
 
-      Color hot = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
-      Color pressed = VisualStyleControlRenderer.Adjust(customColor, Color.White, 75);
-      Color disabled = VisualStyleControlRenderer.Adjust(customColor, Color.White, 90);
+      Color hot = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+      Color pressed = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 75);
+      Color disabled = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 90);
 
       ScrollBorderColorNormal = borderHot;
-      ScrollColorNormal1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 90);
-      ScrollColorNormal2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 80);
-      ScrollColorNormal3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 65);
-      ScrollColorNormal4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 40);
+      ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 90);
+      ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 80);
+      ScrollColorNormal3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 65);
+      ScrollColorNormal4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 40);
 
       ScrollBorderColorHot = borderPressed;
-      ScrollColorHot1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 75);
-      ScrollColorHot2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 70);
-      ScrollColorHot3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
-      ScrollColorHot4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 35);
+      ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 75);
+      ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+      ScrollColorHot3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+      ScrollColorHot4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
 
       ScrollBorderColorPressed = borderDisabled;
-      ScrollColorPressed1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 70);
-      ScrollColorPressed2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 60);
-      ScrollColorPressed3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 40);
-      ScrollColorPressed4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 25);
+      ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+      ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 60);
+      ScrollColorPressed3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 40);
+      ScrollColorPressed4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 25);
 
       ArrowForeColor = borderPressed;
       ArrowForeColorGradient = borderHot;
-      ArrowDisabledForeColor = VisualStyleControlRenderer.Adjust(normal, Color.FromArgb(183, 183, 183), 80);
+      ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(normal, Color.FromArgb(183, 183, 183), 80);
 
-      BackgroundColor = VisualStyleControlRenderer.Adjust(customColor, Color.White, 98);
-      BackgroundColorGradient = VisualStyleControlRenderer.Adjust(customColor, Color.White, 93);
+      BackgroundColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 98);
+      BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 93);
     }
 
     private void BrightScheme()
     {
       Color customColor = this.customColor;
       Color normal = customColor;
-      Color borderNormal = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 20);
-      Color borderHot = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 30);
-      Color borderPressed = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 40);
+      Color borderNormal = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 20);
+      Color borderHot = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 30);
+      Color borderPressed = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 40);
 
       ScrollBorderColorNormal = borderNormal;
-      ScrollColorNormal1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 70);
-      ScrollColorNormal2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 60);
-      ScrollColorNormal3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 45);
-      ScrollColorNormal4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 20);
+      ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+      ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 60);
+      ScrollColorNormal3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 45);
+      ScrollColorNormal4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 20);
 
       ScrollBorderColorHot = borderHot;
-      ScrollColorHot1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 55);
-      ScrollColorHot2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
-      ScrollColorHot3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 30);
-      ScrollColorHot4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 15);
+      ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 55);
+      ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+      ScrollColorHot3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 30);
+      ScrollColorHot4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 15);
 
       ScrollBorderColorPressed = borderPressed;
-      ScrollColorPressed1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 40);
-      ScrollColorPressed2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 35);
-      ScrollColorPressed3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 15);
-      ScrollColorPressed4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 5);
+      ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 40);
+      ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
+      ScrollColorPressed3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 15);
+      ScrollColorPressed4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 5);
 
       ArrowForeColor = borderHot;
       ArrowForeColorGradient = borderNormal;
-      ArrowDisabledForeColor = VisualStyleControlRenderer.Adjust(normal, Color.FromArgb(183, 183, 183), 80);
+      ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(normal, Color.FromArgb(183, 183, 183), 80);
 
-      BackgroundColor = VisualStyleControlRenderer.Adjust(customColor, Color.White, 98);
-      BackgroundColorGradient = VisualStyleControlRenderer.Adjust(customColor, Color.White, 93);
+      BackgroundColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 98);
+      BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 93);
     }
 
     private void DarkScheme()
     {
       Color customColor = this.customColor;
-      Color normal = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
+      Color normal = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
       Color normalGC = normal;
-      Color borderHot = VisualStyleControlRenderer.Adjust(customColor, Color.White, 35);
-      Color borderPressed = VisualStyleControlRenderer.Adjust(customColor, Color.White, 20);
-      Color borderDisabled = VisualStyleControlRenderer.Adjust(customColor, Color.Black, 10);
+      Color borderHot = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
+      Color borderPressed = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 20);
+      Color borderDisabled = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 10);
 
-      Color hot = VisualStyleControlRenderer.Adjust(customColor, Color.White, 70);
-      Color pressed = VisualStyleControlRenderer.Adjust(normal, Color.White, 80);
-      Color disabled = VisualStyleControlRenderer.Adjust(normal, Color.White, 95);
+      Color hot = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+      Color pressed = VisualStyleControlRenderer.GetShaded(normal, Color.White, 80);
+      Color disabled = VisualStyleControlRenderer.GetShaded(normal, Color.White, 95);
 
       ScrollBorderColorNormal = normalGC;
-      ScrollColorNormal1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 98);
-      ScrollColorNormal2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 88);
-      ScrollColorNormal3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 80);
-      ScrollColorNormal4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 60);
+      ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 98);
+      ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 88);
+      ScrollColorNormal3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 80);
+      ScrollColorNormal4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 60);
 
       ScrollBorderColorHot = borderHot;
-      ScrollColorHot1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 85);
-      ScrollColorHot2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 80);
-      ScrollColorHot3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 70);
-      ScrollColorHot4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 55);
+      ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 85);
+      ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 80);
+      ScrollColorHot3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+      ScrollColorHot4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 55);
 
       ScrollBorderColorPressed = borderPressed;
-      ScrollColorPressed1 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 75);
-      ScrollColorPressed2 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 65);
-      ScrollColorPressed3 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 50);
-      ScrollColorPressed4 = VisualStyleControlRenderer.Adjust(customColor, Color.White, 35);
+      ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 75);
+      ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 65);
+      ScrollColorPressed3 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+      ScrollColorPressed4 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
 
-      ArrowForeColor = VisualStyleControlRenderer.Adjust(customColor, Color.White, 20);
-      ArrowForeColorGradient = VisualStyleControlRenderer.Adjust(customColor, Color.White, 0);
-      ArrowDisabledForeColor = VisualStyleControlRenderer.Adjust(normal, Color.FromArgb(183, 183, 183), 80);
+      ArrowForeColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 20);
+      ArrowForeColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 0);
+      ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(normal, Color.FromArgb(183, 183, 183), 80);
 
-      BackgroundColor = VisualStyleControlRenderer.Adjust(normal, Color.White, 98);
-      BackgroundColorGradient = VisualStyleControlRenderer.Adjust(normal, Color.White, 93);
+      BackgroundColor = VisualStyleControlRenderer.GetShaded(normal, Color.White, 98);
+      BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(normal, Color.White, 93);
     }
   }
 }

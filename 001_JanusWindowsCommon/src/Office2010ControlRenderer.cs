@@ -48,7 +48,7 @@ namespace Janus.Windows.Common
                     else
                     {
                         Color color = BaseColor;
-                        if (brithness >= 0.85f) color = VisualStyleControlRenderer.BlendColors(color, Color.Black, 25);
+                        if (brithness >= 0.85f) color = VisualStyleControlRenderer.GetShaded(color, Color.Black, 25);
 
                         // В этом случае итоговая схема получается слишком светлой
                         SetLightColors(color);
@@ -72,14 +72,14 @@ namespace Janus.Windows.Common
         private void SetLightColors(Color baseColor)
         {
 
-            Color borderColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.Black, 15);
+            Color borderColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.Black, 15);
 
-            ControlColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 75);
-            ScrollBarColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 65);
-            ControlTextColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.Black, 66);
-            BorderColor = VisualStyleControlRenderer.BlendColors(borderColor, Color.White, 15);
-            BorderRibbonEditColor = VisualStyleControlRenderer.BlendColors(borderColor, Color.White, 45);
-            BackgroundRibbonEditColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 85);
+            ControlColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 75);
+            ScrollBarColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 65);
+            ControlTextColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.Black, 66);
+            BorderColor = VisualStyleControlRenderer.GetShaded(borderColor, Color.White, 15);
+            BorderRibbonEditColor = VisualStyleControlRenderer.GetShaded(borderColor, Color.White, 45);
+            BackgroundRibbonEditColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 85);
 
             HotBorderColor1 = Color.FromArgb(238, 201, 88);
             HotBorderColor2 = Color.FromArgb(241, 212, 73);
@@ -88,27 +88,27 @@ namespace Janus.Windows.Common
             HotLightColor = Color.FromArgb(249, 225, 137);
             HotLightSpotColor = Color.FromArgb(255, 255, 255);
 
-            EditButtonColor1 = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 75);
-            EditButtonColor2 = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 62);
+            EditButtonColor1 = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 75);
+            EditButtonColor2 = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 62);
             EditButtonColor3 = Color.Empty;
             EditButtonColor4 = Color.Empty;
 
             GlyphColor = Color.Black;
 
-            DisabledGlyphColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 60);
-            BorderDisabledColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 60);
-            DisabledBackgroundColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 85);
-            DisabledForegroundColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.FromArgb(144, 144, 144), 75);
-            DisabledTextColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.FromArgb(144, 144, 144), 75);
+            DisabledGlyphColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 60);
+            BorderDisabledColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 60);
+            DisabledBackgroundColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 85);
+            DisabledForegroundColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.FromArgb(144, 144, 144), 75);
+            DisabledTextColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.FromArgb(144, 144, 144), 75);
 
-            BorderHotColor = VisualStyleControlRenderer.BlendColors(HotBorderColor1, HotBorderColor2, 50);
+            BorderHotColor = VisualStyleControlRenderer.GetShaded(HotBorderColor1, HotBorderColor2, 50);
 
             // Checkbox control.
             CheckBoxBackground = Color.FromArgb(244, 244, 244);
-            CheckBoxBorder = VisualStyleControlRenderer.BlendColors(baseColor, CheckBoxBackground, 50);
+            CheckBoxBorder = VisualStyleControlRenderer.GetShaded(baseColor, CheckBoxBackground, 50);
             CheckBoxInnerColor1 = Color.FromArgb(232, 233, 235);
             CheckBoxInnerColor2 = Color.FromArgb(240, 241, 242);
-            CheckBoxInnerBorder1 = VisualStyleControlRenderer.BlendColors(CheckBoxBorder, Color.FromArgb(174, 177, 181), 50);
+            CheckBoxInnerBorder1 = VisualStyleControlRenderer.GetShaded(CheckBoxBorder, Color.FromArgb(174, 177, 181), 50);
             CheckBoxInnerBorder2 = Color.White;
 
             CheckBoxHotBorder = Color.FromArgb(207, 144, 55);
@@ -132,7 +132,7 @@ namespace Janus.Windows.Common
             CheckBoxDisabledInnerColor1 = Color.FromArgb(238, 240, 242);
             CheckBoxDisabledInnerColor2 = Color.FromArgb(252, 252, 252);
 
-            CheckMarkColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 25);
+            CheckMarkColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 25);
             CheckMarkDisabled = Color.FromArgb(176, 190, 208);
 
             DisabledGlyphColor = Color.FromArgb(183, 183, 183);
@@ -141,29 +141,29 @@ namespace Janus.Windows.Common
             DisabledForegroundColor = Color.FromArgb(172, 168, 153);
             DisabledTextColor = Color.FromArgb(141, 141, 141);
 
-            SelectedBackColor = VisualStyleControlRenderer.BlendColors(baseColor, VisualStyleControlRenderer.BlendColors(Color.FromArgb(51, 153, 255), Color.White, 50), 25);
+            SelectedBackColor = VisualStyleControlRenderer.GetShaded(baseColor, VisualStyleControlRenderer.GetShaded(Color.FromArgb(51, 153, 255), Color.White, 50), 25);
             
             float brightness = SelectedBackColor.GetBrightness();
             if (brightness < 0.5f)
             {
                 // Более светлый цвет для более тёмной схемы
-                SelectedBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.White, 55);
-                SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 40);
+                SelectedBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.White, 55);
+                SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 40);
             }
             else if (brightness < 0.6f)
             {
-                SelectedBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.White, 45);
-                SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 45);
+                SelectedBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.White, 45);
+                SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 45);
             }
             else if (brightness < 0.7f)
             {
-                SelectedBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.White, 35);
-                SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 50);
+                SelectedBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.White, 35);
+                SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 50);
             }
             else
             {
                 // для светлой схемы не надо
-                SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 60);
+                SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 60);
             }
 
             SelectedForeColor = Color.Black;
@@ -176,11 +176,11 @@ namespace Janus.Windows.Common
         /// Needed for dark schemes
         private void SetDarkColors(Color baseColor)
         {
-            ScrollBarColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 25);
-            ControlTextColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 89);
-            BorderColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 10);
-            BorderRibbonEditColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 57);
-            BackgroundRibbonEditColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 78);
+            ScrollBarColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 25);
+            ControlTextColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 89);
+            BorderColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 10);
+            BorderRibbonEditColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 57);
+            BackgroundRibbonEditColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 78);
 
             HotBorderColor1 = Color.FromArgb(247, 200, 64);
             HotBorderColor2 = Color.FromArgb(248, 212, 39);
@@ -189,27 +189,27 @@ namespace Janus.Windows.Common
             HotLightColor = Color.FromArgb(255, 226, 119);
             HotLightSpotColor = Color.FromArgb(255, 255, 255);
 
-            EditButtonColor1 = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 68);
-            EditButtonColor2 = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 62);
+            EditButtonColor1 = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 68);
+            EditButtonColor2 = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 62);
             EditButtonColor3 = Color.Empty;
             EditButtonColor4 = Color.Empty;
 
             GlyphColor = Color.Black;
 
-            DisabledGlyphColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 49);
-            BorderDisabledColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 63);
-            DisabledBackgroundColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 71);
-            DisabledForegroundColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 60);
-            DisabledTextColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 49);
+            DisabledGlyphColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 49);
+            BorderDisabledColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 63);
+            DisabledBackgroundColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 71);
+            DisabledForegroundColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 60);
+            DisabledTextColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 49);
 
-            BorderHotColor = VisualStyleControlRenderer.BlendColors(HotBorderColor1, HotBorderColor2, 50);
+            BorderHotColor = VisualStyleControlRenderer.GetShaded(HotBorderColor1, HotBorderColor2, 50);
 
             // Checkbox control.
             CheckBoxBackground = Color.FromArgb(244, 244, 244);
-            CheckBoxBorder = VisualStyleControlRenderer.BlendColors(baseColor, CheckBoxBackground, 50);
+            CheckBoxBorder = VisualStyleControlRenderer.GetShaded(baseColor, CheckBoxBackground, 50);
             CheckBoxInnerColor1 = Color.FromArgb(232, 233, 235);
             CheckBoxInnerColor2 = Color.FromArgb(240, 241, 242);
-            CheckBoxInnerBorder1 = VisualStyleControlRenderer.BlendColors(CheckBoxBorder, Color.FromArgb(174, 177, 181), 50);
+            CheckBoxInnerBorder1 = VisualStyleControlRenderer.GetShaded(CheckBoxBorder, Color.FromArgb(174, 177, 181), 50);
             CheckBoxInnerBorder2 = Color.White;
 
             CheckBoxHotBorder = Color.FromArgb(207, 144, 55);
@@ -233,7 +233,7 @@ namespace Janus.Windows.Common
             CheckBoxDisabledInnerColor1 = Color.FromArgb(238, 240, 242);
             CheckBoxDisabledInnerColor2 = Color.FromArgb(252, 252, 252);
 
-            CheckMarkColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.White, 25);
+            CheckMarkColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.White, 25);
             CheckMarkDisabled = Color.FromArgb(176, 190, 208);
 
             DisabledGlyphColor = Color.FromArgb(183, 183, 183);
@@ -242,9 +242,9 @@ namespace Janus.Windows.Common
             DisabledForegroundColor = Color.FromArgb(172, 168, 153);
             DisabledTextColor = Color.FromArgb(141, 141, 141);
 
-            SelectedBackColor = VisualStyleControlRenderer.BlendColors(baseColor, Color.FromArgb(51, 153, 255), 25);
+            SelectedBackColor = VisualStyleControlRenderer.GetShaded(baseColor, Color.FromArgb(51, 153, 255), 25);
             SelectedForeColor = Color.White;
-            SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 75);
+            SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 75);
             SelectedInactiveForeColor = Color.Black;
 
             GlyphColor = Color.Black;
@@ -289,7 +289,7 @@ namespace Janus.Windows.Common
             DisabledTextColor = Color.FromArgb(124, 124, 124);
 
 
-            BorderHotColor = VisualStyleControlRenderer.BlendColors(HotBorderColor1, HotBorderColor2, 50);
+            BorderHotColor = VisualStyleControlRenderer.GetShaded(HotBorderColor1, HotBorderColor2, 50);
 
             EditButtonHot1 = Color.FromArgb(255, 252, 226);
             EditButtonHot2 = Color.FromArgb(255, 232, 150);
@@ -343,9 +343,9 @@ namespace Janus.Windows.Common
             DisabledTextColor = Color.FromArgb(141, 141, 141);
 
 
-            SelectedBackColor = VisualStyleControlRenderer.BlendColors(Color.Black, Color.FromArgb(51, 153, 255), 25);
+            SelectedBackColor = VisualStyleControlRenderer.GetShaded(Color.Black, Color.FromArgb(51, 153, 255), 25);
             SelectedForeColor = Color.White;
-            SelectedInactiveBackColor = VisualStyleControlRenderer.BlendColors(SelectedBackColor, Color.FromArgb(240, 240, 240), 75);
+            SelectedInactiveBackColor = VisualStyleControlRenderer.GetShaded(SelectedBackColor, Color.FromArgb(240, 240, 240), 75);
 
             GlyphColor = Color.Black;
             GlyphColor2 = Color.WhiteSmoke;
@@ -390,7 +390,7 @@ namespace Janus.Windows.Common
             DisabledTextColor = Color.FromArgb(94, 94, 94);
 
 
-            BorderHotColor = VisualStyleControlRenderer.BlendColors(HotBorderColor1, HotBorderColor2, 50);
+            BorderHotColor = VisualStyleControlRenderer.GetShaded(HotBorderColor1, HotBorderColor2, 50);
 
             // Checkbox control.
             CheckBoxInnerColor1 = Color.FromArgb(232, 233, 235);
@@ -473,7 +473,7 @@ namespace Janus.Windows.Common
             DisabledForegroundColor = Color.FromArgb(167, 167, 167);
             DisabledTextColor = Color.FromArgb(167, 167, 167);
 
-            BorderHotColor = VisualStyleControlRenderer.BlendColors(HotBorderColor1, HotBorderColor2, 50);
+            BorderHotColor = VisualStyleControlRenderer.GetShaded(HotBorderColor1, HotBorderColor2, 50);
 
             EditButtonHot1 = Color.FromArgb(251, 235, 169);
             EditButtonHot2 = Color.FromArgb(249, 225, 133);
@@ -491,7 +491,7 @@ namespace Janus.Windows.Common
 
             // Checkbox control.
             CheckBoxInnerColor1 = Color.FromArgb(232, 233, 235);
-            CheckBoxInnerColor2 = VisualStyleControlRenderer.BlendColors(CheckBoxInnerColor1, Color.FromArgb(244, 244, 244), 50);
+            CheckBoxInnerColor2 = VisualStyleControlRenderer.GetShaded(CheckBoxInnerColor1, Color.FromArgb(244, 244, 244), 50);
             CheckBoxInnerBorder1 = Color.FromArgb(162, 172, 185);
             CheckBoxInnerBorder2 = Color.White;
             CheckBoxBorder = Color.FromArgb(171, 193, 222);

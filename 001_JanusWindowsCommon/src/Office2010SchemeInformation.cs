@@ -98,7 +98,7 @@ public class Office2010SchemeInformation : OfficeSchemeInformationBase
     [Obsolete("Use GetControlRenderer overload that accepts OfficeColorScheme as parameter instead of Office2007ColorScheme")]
     public static Office2010ControlRenderer GetControlRenderer(Office2007ColorScheme officeColorScheme, Color customColor)
     {
-        return GetControlRenderer(officeColorScheme.ToOfficeColorScheme(), customColor);
+        return GetControlRenderer(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
     }
 
     /// <param name="officeColorScheme">Color scheme</param>
@@ -109,7 +109,7 @@ public class Office2010SchemeInformation : OfficeSchemeInformationBase
         if (customColor == Color.Empty)
             customColor = VisualStyleManager.DefaultOfficeCustomColor;
 
-        if (officeColorScheme == OfficeColorScheme.UseDefaultStyle)
+        if (officeColorScheme == OfficeColorScheme.Default)
             officeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
 
         if (officeColorScheme == VisualStyleManager.DefaultOfficeColorScheme
@@ -156,7 +156,7 @@ public class Office2010SchemeInformation : OfficeSchemeInformationBase
         if (customColor == Color.Empty)
             customColor = VisualStyleManager.DefaultOfficeCustomColor;
 
-        if (officeColorScheme == OfficeColorScheme.UseDefaultStyle)
+        if (officeColorScheme == OfficeColorScheme.Default)
             officeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
 
         return CreateSchemeColors(officeColorScheme, customColor);
@@ -182,21 +182,21 @@ public class Office2010SchemeInformation : OfficeSchemeInformationBase
     [Obsolete("Use GetSchemeColors overload that accepts OfficeColorScheme as parameter instead of Office2007ColorScheme")]
     public static Color[] GetSchemeColors(Office2007ColorScheme officeColorScheme)
     {
-        return GetSchemeColors(officeColorScheme.ToOfficeColorScheme());
+        return GetSchemeColors(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme));
     }
 
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Obsolete("Use GetSchemeColors overload that accepts OfficeColorScheme as parameter instead of Office2007ColorScheme")]
     public static Color[] GetSchemeColors(Office2007ColorScheme officeColorScheme, Color customColor)
     {
-        return GetSchemeColors(officeColorScheme.ToOfficeColorScheme(), customColor);
+        return GetSchemeColors(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
     }
 
     [Obsolete("Use GetScrollbarRenderer overload that accepts OfficeColorScheme as parameter instead of Office2007ColorScheme")]
     [EditorBrowsable(EditorBrowsableState.Never)]
     public static Office2010ScrollBarRenderer GetScrollbarRenderer(Office2007ColorScheme officeColorScheme, Color customColor)
     {
-        return GetScrollbarRenderer(officeColorScheme.ToOfficeColorScheme(), customColor);
+        return GetScrollbarRenderer(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(officeColorScheme), customColor);
     }
 
     public static Office2010ScrollBarRenderer GetScrollbarRenderer(OfficeColorScheme officeColorScheme, Color customColor)
@@ -204,7 +204,7 @@ public class Office2010SchemeInformation : OfficeSchemeInformationBase
         if (customColor == Color.Empty)
             customColor = VisualStyleManager.DefaultOfficeCustomColor;
 
-        if (officeColorScheme == OfficeColorScheme.UseDefaultStyle)
+        if (officeColorScheme == OfficeColorScheme.Default)
             officeColorScheme = VisualStyleManager.DefaultOfficeColorScheme;
 
         if (officeColorScheme == VisualStyleManager.DefaultOfficeColorScheme

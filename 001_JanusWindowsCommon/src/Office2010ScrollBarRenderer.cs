@@ -73,7 +73,7 @@ namespace Janus.Windows.Common
         
         [EditorBrowsable(EditorBrowsableState.Never), Obsolete]
         public Office2010ScrollBarRenderer(Office2007ColorScheme colorScheme, Color customColor)
-            : this(CommonHelperFunctions.Convert(colorScheme), customColor)
+            : this(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(colorScheme), customColor)
         {
         }
         public Office2010ScrollBarRenderer(OfficeColorScheme colorScheme, Color customColor)
@@ -83,13 +83,13 @@ namespace Janus.Windows.Common
 
         [EditorBrowsable(EditorBrowsableState.Never), Obsolete]
         public Office2010ScrollBarRenderer(Office2007ColorScheme colorScheme, Color customColor, bool darkDrawMode)
-            : this(CommonHelperFunctions.Convert(colorScheme), customColor, darkDrawMode)
+            : this(CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(colorScheme), customColor, darkDrawMode)
         {
         }
 
         public Office2010ScrollBarRenderer(OfficeColorScheme colorScheme, Color customColor, bool darkDrawMode)
         {
-            if (colorScheme == OfficeColorScheme.None)
+            if (colorScheme == OfficeColorScheme.Default)
                 colorScheme = VisualStyleManager.DefaultOfficeColorScheme;
             officeColorScheme = colorScheme;
 
@@ -145,63 +145,63 @@ namespace Janus.Windows.Common
         {
             Color customColor = this.customColor;
             Color darkColor = customColor;
-            Color borderColorDark = VisualStyleControlRenderer.Midline(customColor, Color.Black, 10);
-            Color borderColorDarkGradient = VisualStyleControlRenderer.Midline(customColor, Color.Black, 20);
-            Color borderColorDarkPressed = VisualStyleControlRenderer.Midline(customColor, Color.Black, 30);
+            Color borderColorDark = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 10);
+            Color borderColorDarkGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 20);
+            Color borderColorDarkPressed = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 30);
             ScrollBorderColorNormal = borderColorDark;
-            ScrollColorNormal1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 70);
-            ScrollColorNormal2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 35);
+            ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 70);
+            ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
             ScrollBorderColorHot = borderColorDarkGradient;
-            ScrollColorHot1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 75);
-            ScrollColorHot2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 85);
+            ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 75);
+            ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 85);
             ScrollBorderColorPressed = borderColorDarkPressed;
-            ScrollColorPressed1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 45);
-            ScrollColorPressed2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 35);
+            ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 45);
+            ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
             ArrowForeColor = borderColorDarkGradient;
             ArrowForeColorGradient = borderColorDark;
-            ArrowDisabledForeColor = VisualStyleControlRenderer.Midline(darkColor, Color.FromArgb(183, 183, 183), 50);
-            BackgroundColor = VisualStyleControlRenderer.Midline(customColor, Color.White, 35);
-            BackgroundColorGradient = VisualStyleControlRenderer.Midline(customColor, Color.White, 60);
-            BackgroundBorderColor = VisualStyleControlRenderer.Midline(customColor, Color.Black, 10);
+            ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(darkColor, Color.FromArgb(183, 183, 183), 50);
+            BackgroundColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
+            BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 60);
+            BackgroundBorderColor = VisualStyleControlRenderer.GetShaded(customColor, Color.Black, 10);
         }
 
         private void InitializeRendererCustomDark()
         {
             ScrollBorderColorNormal = this.customColor;
-            ScrollColorNormal1 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 70);
-            ScrollColorNormal2 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 35);
+            ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 70);
+            ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 35);
             ScrollBorderColorHot = ScrollBorderColorNormal;
-            ScrollColorHot1 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 80);
-            ScrollColorHot2 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 55);
+            ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 80);
+            ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 55);
             ScrollBorderColorPressed = ScrollBorderColorNormal;
-            ScrollColorPressed1 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 60);
-            ScrollColorPressed2 = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 45);
+            ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 60);
+            ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 45);
             ArrowForeColor = this.customColor;
-            ArrowForeColorGradient = VisualStyleControlRenderer.Midline(this.customColor, Color.Black, 50);
-            ArrowDisabledForeColor = VisualStyleControlRenderer.Midline(this.customColor, Color.FromArgb(183, 183, 183), 50);
-            BackgroundColor = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 50);
-            BackgroundColorGradient = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 65);
-            BackgroundBorderColor = VisualStyleControlRenderer.Midline(this.customColor, Color.White, 35);
+            ArrowForeColorGradient = VisualStyleControlRenderer.GetShaded(this.customColor, Color.Black, 50);
+            ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(this.customColor, Color.FromArgb(183, 183, 183), 50);
+            BackgroundColor = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 50);
+            BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 65);
+            BackgroundBorderColor = VisualStyleControlRenderer.GetShaded(this.customColor, Color.White, 35);
         }
 
         private void InitializeRendererCustomVeryDark()
         {
-            Color darkColor = VisualStyleControlRenderer.Midline(customColor, Color.White, 10);
+            Color darkColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 10);
             ScrollBorderColorNormal = darkColor;
-            ScrollColorNormal1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 50);
-            ScrollColorNormal2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 30);
+            ScrollColorNormal1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 50);
+            ScrollColorNormal2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 30);
             ScrollBorderColorHot = ScrollBorderColorNormal;
-            ScrollColorHot1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 65);
-            ScrollColorHot2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 45);
+            ScrollColorHot1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 65);
+            ScrollColorHot2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 45);
             ScrollBorderColorPressed = ScrollBorderColorNormal;
-            ScrollColorPressed1 = VisualStyleControlRenderer.Midline(customColor, Color.White, 40);
-            ScrollColorPressed2 = VisualStyleControlRenderer.Midline(customColor, Color.White, 25);
-            ArrowForeColor = VisualStyleControlRenderer.Midline(customColor, Color.White, 20);
-            ArrowForeColorGradient = VisualStyleControlRenderer.Midline(customColor, Color.White, 00);
-            ArrowDisabledForeColor = VisualStyleControlRenderer.Midline(darkColor, Color.FromArgb(183, 183, 183), 70);
-            BackgroundColor = VisualStyleControlRenderer.Midline(customColor, Color.White, 20);
-            BackgroundColorGradient = VisualStyleControlRenderer.Midline(customColor, Color.White, 35);
-            BackgroundBorderColor = VisualStyleControlRenderer.Midline(customColor, Color.White, 15);
+            ScrollColorPressed1 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 40);
+            ScrollColorPressed2 = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 25);
+            ArrowForeColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 20);
+            ArrowForeColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 00);
+            ArrowDisabledForeColor = VisualStyleControlRenderer.GetShaded(darkColor, Color.FromArgb(183, 183, 183), 70);
+            BackgroundColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 20);
+            BackgroundColorGradient = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 35);
+            BackgroundBorderColor = VisualStyleControlRenderer.GetShaded(customColor, Color.White, 15);
         }
 
         private void InitializeRendererSilverDark()

@@ -43,16 +43,16 @@ namespace Janus.Windows.Common
             BorderRibbonEditColor = Color.FromArgb(133, 145, 162);
             BackgroundRibbonEditColor = Color.FromArgb(241, 243, 248);
 
-            EditButtonColor1 = Blend(ControlColor, Color.White, 75);
+            EditButtonColor1 = GetShaded(ControlColor, Color.White, 75);
             EditButtonColor2 = EditButtonColor1;
             EditButtonColor3 = EditButtonColor2;
-            EditButtonColor4 = Blend(ControlDarkColor, Color.White, 50);
+            EditButtonColor4 = GetShaded(ControlDarkColor, Color.White, 50);
 
             BorderHotColor = Color.FromArgb(229, 195, 101);
             BorderPressedColor1 = Color.FromArgb(229, 195, 101);
             BorderPressedColor2 = Color.FromArgb(229, 195, 101);
 
-            EditButtonHot1 = Blend(brightColor, Color.White, 75);
+            EditButtonHot1 = GetShaded(brightColor, Color.White, 75);
             EditButtonHot2 = EditButtonHot1;
             EditButtonHot3 = brightColor;
             EditButtonHot4 = brightColor;
@@ -65,9 +65,9 @@ namespace Janus.Windows.Common
 
             EditButtonPressedInnerBorder = Color.FromArgb(255, 232, 166);
 
-            CheckBoxInnerColor1 = Blend(ControlColor, Color.FromArgb(224, 224, 224), 60);
+            CheckBoxInnerColor1 = GetShaded(ControlColor, Color.FromArgb(224, 224, 224), 60);
             CheckBoxInnerColor2 = Color.White; ;
-            CheckBoxInnerBorder1 = Blend(ControlColor, Color.FromArgb(192, 192, 192), 60);
+            CheckBoxInnerBorder1 = GetShaded(ControlColor, Color.FromArgb(192, 192, 192), 60);
             CheckBoxInnerBorder2 = Color.White; ;
             CheckBoxBorder = BorderColor;
             CheckBoxBackground = Color.FromArgb(244, 244, 244);
@@ -94,14 +94,14 @@ namespace Janus.Windows.Common
 
             CheckBoxDisabledBackground = Color.White;
             CheckBoxDisabledBorder = BorderDisabledColor;
-            CheckBoxDisabledInnerBorder1 = Blend(ControlColor, Color.FromArgb(236, 236, 236), 90);
-            CheckBoxDisabledInnerBorder2 = Blend(ControlColor, Color.White, 95);
-            CheckBoxDisabledInnerColor1 = Blend(ControlColor, Color.White, 90);
-            CheckBoxDisabledInnerColor2 = Blend(ControlColor, Color.White, 95);
+            CheckBoxDisabledInnerBorder1 = GetShaded(ControlColor, Color.FromArgb(236, 236, 236), 90);
+            CheckBoxDisabledInnerBorder2 = GetShaded(ControlColor, Color.White, 95);
+            CheckBoxDisabledInnerColor1 = GetShaded(ControlColor, Color.White, 90);
+            CheckBoxDisabledInnerColor2 = GetShaded(ControlColor, Color.White, 95);
 
             CheckMarkColor = ControlDarkColor;
 
-            CheckMarkDisabled = Blend(ControlColor, Color.FromArgb(160, 160, 160), 75);
+            CheckMarkDisabled = GetShaded(ControlColor, Color.FromArgb(160, 160, 160), 75);
 
             GlyphColor = ControlDarkColor;
             DisabledGlyphColor = DisabledForegroundColor;
@@ -128,7 +128,7 @@ namespace Janus.Windows.Common
         protected override void DrawEditButtonNormal(Graphics g, Rectangle r)
         {
             LinearGradientBrush bb = new LinearGradientBrush(Rectangle.Inflate(r, 0, 1), this.EditButtonColor1, this.EditButtonColor4, LinearGradientMode.Vertical);
-            Blend bl = new Blend(4);
+            Blend bl = new GetShaded(4);
             bl.Positions = new float[] { 0, 0.53f, 0.53f, 1 };
             bl.Factors = new float[] { 0.0f, 0.17f, 0.19f, 1 };
             bb.Blend = bl;
@@ -144,7 +144,7 @@ namespace Janus.Windows.Common
         protected override void DrawEditButtonHot(Graphics g, Rectangle r)
         {
             LinearGradientBrush bb = new LinearGradientBrush(Rectangle.Inflate(r, 0, 1), this.EditButtonHot1, this.EditButtonHot4, LinearGradientMode.Vertical);
-            Blend bl = new Blend(4);
+            Blend bl = new GetShaded(4);
             bl.Positions = new float[] { 0, 0.45f, 0.47f, 1 };
             bl.Factors = new float[] { 0.0f, 0.40f, 1, 1 };
             bb.Blend = bl;

@@ -271,8 +271,8 @@ namespace Janus.Windows.Common
         [EditorBrowsable(EditorBrowsableState.Never)]
         public static Office2007ColorScheme DefaultOffice2007ColorScheme
         {
-            get { return CommonHelperFunctions.a(VisualStyleManager.DefaultOfficeColorScheme); }
-            set { VisualStyleManager.DefaultOfficeColorScheme = CommonHelperFunctions.a(value); }
+            get { return CommonHelperFunctions.ConvertOffice2007ColorSchemeTo(VisualStyleManager.DefaultOfficeColorScheme); }
+            set { VisualStyleManager.DefaultOfficeColorScheme = CommonHelperFunctions.ConvertOffice2007ColorSchemeFrom(value); }
         }
 
         /// <summary>
@@ -400,8 +400,8 @@ namespace Janus.Windows.Common
 
         private static void RaiseDefaultStyleChanged(string propertyName)
         {
-            Office2007SchemeInformation.a();
-            Office2010SchemeInformation.ix();
+            Office2007SchemeInformation.Clear();
+            Office2010SchemeInformation.ResetRenderers();
             if (VisualStyleManager.officeDefaultStyleChanged != null)
             {
                 //Raise the Event

@@ -421,6 +421,11 @@ namespace Janus.Windows.Common
             get { return null; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return true; }

@@ -23,7 +23,7 @@ namespace Janus.Windows.ButtonBar
     /// <summary>
     /// Represents a Janus Windows ButtonBar.
     /// </summary>
-    public partial class ButtonBar : Control, IJanusxButtonBarControl, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Overwrites the control's settings from a layout reader. Every key read with

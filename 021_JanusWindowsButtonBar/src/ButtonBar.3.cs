@@ -294,17 +294,17 @@ namespace Janus.Windows.ButtonBar
         }
 
         /// <summary>
-        /// Clears dy, then closes dz and drops the reference. Because of the null check, Reset can
-        /// run any number of times without closing dz twice. The small-icon scroll steps call it
+        /// Clears dy, then closes dh and drops the reference. Because of the null check, Reset can
+        /// run any number of times without closing dh twice. The small-icon scroll steps call it
         /// after every shift.
         /// </summary>
         private void Reset()
         {
             dy.Clear();
-            if (dz != null)
+            if (dh != null)
             {
-                dz.Close();
-                dz = null;
+                dh.Close();
+                dh = null;
             }
         }
 

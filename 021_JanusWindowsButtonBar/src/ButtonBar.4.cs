@@ -23,7 +23,7 @@ namespace Janus.Windows.ButtonBar
 	[DefaultEvent("ItemClick")]
 	[DefaultProperty("Groups")]
 	[Designer("Janus.Windows.ButtonBar.Design.ButtonBarDesigner, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public partial class ButtonBar : Control, IButtonBarOwner, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
+	public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
 	{
 		/// <summary>
 		/// Gets or sets a value indicating whether the header of the groups are visible.

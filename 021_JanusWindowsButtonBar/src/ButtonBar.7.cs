@@ -638,7 +638,7 @@ namespace Janus.Windows.ButtonBar
             if (dz == null)
             {
                 if (ds || ShouldApplyAero(VisualStyle))
-                    dz = new Janus.Windows.ButtonBar.Internal.JNSP(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
             }
 
             // ey is reset so normal painting uses control coordinates, unlike the popup, which
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.ButtonBar
             if (ShouldApplyVisualStyle(ThemedArea.Groups))
             {
                 if (dz == null)
-                    dz = new JNSP(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
 
                 dz.DrawGroup(g, r, imageRect, rect, f, group.Text, pressed, outerFrame, icon, group.Icon, enabled, sf, format.GetTextBrush(GetForeColor()), angle, drawMustFocus, visualStyleCompare, borderFlags);
 
@@ -1361,7 +1361,7 @@ namespace Janus.Windows.ButtonBar
                 if (intersection.Width == 0 || intersection.Height == 0)
                     return;
                 if (dz == null)
-                    dz = new JNSP(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
                 VisualStyle visualStyleCompare = GetOfficeCompareVisualStyle(ThemedArea.Background);
                 float angle = 0.0f;
                 // Vertical bars use a 0 degree gradient and horizontal bars use 90 degrees.
@@ -1404,7 +1404,7 @@ namespace Janus.Windows.ButtonBar
                             DrawImageStretched(g, image, background, intersection);
                             break;
 
-                        case ImageDrawMode.Tiled:
+                        case ImageDrawMode.Tile:
                             DrawImageTiled(g, image, background, intersection);
                             break;
                     }

@@ -1086,13 +1086,13 @@ namespace Janus.Windows.ButtonBar
         [Description("Specifies the the appearance for the ButtonBar control."), Category("Appearance")]
         public VisualStyle VisualStyle
         {
-            // When ew is set, its style takes precedence over the stored er, and any value not
+            // When eu is set, its style takes precedence over the stored er, and any value not
             // listed here reads back as Standard.
             get
             {
-                if (ew != null)
+                if (eu != null)
                 {
-                    switch (ew.VisualStyle)
+                    switch (eu.VisualStyle)
                     {
                         case Janus.Windows.Common.VisualStyle.Office2003:
                             return VisualStyle.Office2003;
@@ -1139,7 +1139,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeVisualStyle()
         {
-            // Compares the stored er rather than the getter, so a style that comes from ew is
+            // Compares the stored er rather than the getter, so a style that comes from eu is
             // never serialized.
             return er != VisualStyle.Standard;
         }
@@ -1157,10 +1157,10 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                // When ew is set, its colour scheme, mapped to this enum, takes precedence over
+                // When eu is set, its colour scheme, mapped to this enum, takes precedence over
                 // es.
-                if (ew != null)
-                    return StyleHelper.MapOfficeColorScheme(ew.OfficeColorScheme);
+                if (eu != null)
+                    return StyleHelper.MapOfficeColorScheme(eu.OfficeColorScheme);
                 return es;
             }
             set

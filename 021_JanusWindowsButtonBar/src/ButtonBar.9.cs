@@ -300,7 +300,7 @@ namespace Janus.Windows.ButtonBar
 				// dz is created on the first themed draw, using the VisualStyle, OfficeColorScheme
 				// and OfficeCustomColor current at that moment, and is reused afterwards.
 				if (this.dz == null)
-					this.dz = new JNSP(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+					this.dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				// Office styles paint no background for an idle item, so it shows whatever lies
 				// beneath. Other themes always paint and pass the enabled flag through.
 				if (PRIREREL.IsOfficeStyle(visualStyle))
@@ -488,7 +488,7 @@ namespace Janus.Windows.ButtonBar
 			else
 			{
 				if (this.dz == null)
-					this.dz = new JNSP(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+					this.dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				if (PRIREREL.IsOfficeStyle(visualStyle))
 				{
 					if (hot || selected)

@@ -176,7 +176,7 @@ namespace Janus.Windows.Common.Layouts
 
 			foreach (PropertyValue propertyValue in m_properties)
 			{
-				propertyValue.Write(writer, owner);
+				propertyValue.Serialize(writer, owner);
 			}
 
 			if (m_isRootWriter) writer.WriteEndDocument();

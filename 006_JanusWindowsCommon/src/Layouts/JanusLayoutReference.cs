@@ -21,7 +21,7 @@ namespace Janus.Windows.Common.Layouts
             referenceId = (string)JanusLayoutReader.GetPropertyValue(reader, "ReferenceId", typeof(string), "");
             PropertyValue prop = reader["Instance"];
             if (prop != null)
-                instance = prop.GetInstance();
+                instance = prop.GetValueInternal();
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
@@ -31,7 +31,7 @@ namespace Janus.Windows.Common.Layouts
             if (instance != null)
             {
                 PropertyValue prop = new PropertyValue("Instance", instance);
-                prop.IncludeType = true;
+                prop.serializing = true;
                 writer.AddValue(prop);
             }
         }

@@ -2,7 +2,6 @@ using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Tags.Dictionaries.Helpers;
 
 namespace Valdaza.Kernel.Tags.Dictionaries

@@ -1,7 +1,5 @@
-using Valdera.Kernel.Compiler;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Tags.LayoutV2.Helpers;
-using Valdaza.Kernel.Core;
 using Valdaza.Kernel.Core.Server;
 
 namespace Valdaza.Kernel.Tags.LayoutV2

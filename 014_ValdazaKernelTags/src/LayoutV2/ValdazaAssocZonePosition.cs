@@ -1,9 +1,9 @@
 using System;
 using System.ComponentModel;
 using Sage.Shared.Core;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Resource;

@@ -1,26 +1,19 @@
 using System;
 using System.ComponentModel;
 
-using Ubiquis.Kernel;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Collections;
-using Ubiquis.Kernel.Client;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Utils;
 
 
 using Sage.Shared.Core;
 using Valdaza.Kernel.Tags.LayoutV2.Helpers;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Core;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Stream;
-using Valdaza.Kernel.Core.Constant;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags;
-using Valdaza.Kernel.Tags.LayoutV2.Constant;
 
 
 namespace Valdaza.Kernel.Tags.LayoutV2

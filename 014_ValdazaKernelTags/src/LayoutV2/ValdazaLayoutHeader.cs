@@ -2,16 +2,15 @@ namespace Valdaza.Kernel.Tags.LayoutV2
 {
     using System;
     using Sage.Shared.Core;
-    using Valdaza.Kernel.Core;
     using Valdaza.Kernel.Core.CoreElements;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreEnums;
     using Valdaza.Kernel.Core.Resource;
     using Valdaza.Kernel.Tags.LayoutV2.Helpers;
-    using Valdera.Kernel.Meta;
-    using Valdera.Kernel.Core;
-    using Valdera.Kernel.Expressions;
-    using Valdera.Kernel.Domains;
+    using Ubiquis.Kernel.Meta;
+    using Ubiquis.Kernel.Core;
+    using Ubiquis.Kernel.Expressions;
+    using Ubiquis.Kernel.Domains;
     using System.ComponentModel;
     using System.ComponentModel.Design;
     using System.Drawing.Design;

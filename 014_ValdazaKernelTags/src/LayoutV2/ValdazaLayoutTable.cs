@@ -7,23 +7,12 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Domains;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Xml;
-using Ubiquis.Kernel.Exceptions;
 using Sage.Shared.Core;
-using Sage.Shared.Core.Graphics;
 using Ubiquis.Desktop.Design;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Domains;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 
-using Valdaza.Kernel.Tags.CoreTags;
-using Valdaza.Kernel.Tools.GHtml;
-using Valdaza.Kernel.Tags.FrameworkV1;
-using Valdaza.Kernel.Tags.FrameworkV2;
-using Valdaza.Kernel.Tags.FrameworkDomains;
-using Valdaza.Kernel.Tags.LayoutInputs;
-using Valdaza.Kernel.Tags.FrameworkInputs;
 
 
 namespace Valdaza.Kernel.Tags.LayoutV2

@@ -1,15 +1,13 @@
 using System;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Dom;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Parser;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Resource;
-using Valdera.Desktop.Design;
+using Ubiquis.Desktop.Design;
 using System.ComponentModel;
 using Sage.Shared.Core;
 
@@ -117,13 +115,13 @@ namespace Valdaza.Kernel.Tags.LayoutV2
             String endCount = GetStringValue( _endTagCount, null );
             String zoneName = GetStringValue( _zoneName , null );
             if ( zoneName == null ) {
-                throw new Valdera.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_ZONE_NAME, base.BaseType ));
+                throw new Ubiquis.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_ZONE_NAME, base.BaseType ));
             } 
             if ( startType == null ) {
-                throw new Valdera.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_START_TAG_TYPE, base.BaseType ));
+                throw new Ubiquis.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_START_TAG_TYPE, base.BaseType ));
             }
             if ( endType == null ) {
-                throw new Valdera.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_END_TAG_TYPE, base.BaseType ));
+                throw new Ubiquis.Kernel.Core.UbiException( EngineLocalizedStrings.ERR_MISSING_ATTRIBUTE_ON(LayoutStrings.ATTR_END_TAG_TYPE, base.BaseType ));
             }
             int startIntType = 0;
             int endIntType = 0;

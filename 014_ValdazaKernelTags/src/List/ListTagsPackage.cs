@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Core.CoreElements;
 

@@ -1,16 +1,14 @@
 using System;
 using System.Collections.Generic;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Dom;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Parser;
 using Valdaza.Kernel.Tags.Render;
 
-using Valdera.Desktop.Design;
+using Ubiquis.Desktop.Design;
 using System.ComponentModel;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Resource;

@@ -6,16 +6,10 @@ namespace Valdaza.Kernel.Tags.List
     using System.Web;
     using Ubiquis.Desktop.Design;
     using Ubiquis.Kernel.Core;
-    using Ubiquis.Kernel.Design;
     using Ubiquis.Kernel.Expressions;
     using Ubiquis.Kernel.Meta;
-    using Ubiquis.Kernel.XmlHandling;
-    using Valdaza.Kernel.Core;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreElements;
-    using Valdaza.Kernel.Core.CoreInterface;
-    using Valdaza.Kernel.Core.Designer;
-    using Valdaza.Kernel.Core.Parser.Expression;
     using Valdaza.Kernel.Core.Resource;
     using Valdaza.Kernel.Tags.Render;
 

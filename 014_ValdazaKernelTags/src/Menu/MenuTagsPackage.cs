@@ -1,6 +1,6 @@
-using Valdera.Kernel.Core;
+using Ubiquis.Kernel.Core;
 using Valdaza.Kernel.Core.Server;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Menu {
 	//--------------------------------------------------------------------------------

@@ -1,10 +1,10 @@
 extern alias UbiDesktop;
 using System;
-using Valdera.Kernel.Collections;
+using Ubiquis.Kernel.Collections;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Compiler;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Menu {
 	//--------------------------------------------------------------------------

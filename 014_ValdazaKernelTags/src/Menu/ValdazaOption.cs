@@ -1,20 +1,17 @@
 extern alias UbiDesktop;
 using System;
 using System.ComponentModel;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Tools.Serialization.Xml;
-using Valdera.Kernel.Tools.Serialization.Json;
+using Ubiquis.Kernel.Collections;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Tools.Serialization.Internal;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
-using UbiDesktop::Valdera.Desktop.Design;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
+using UbiDesktop::Ubiquis.Desktop.Design;
 
 namespace Valdaza.Kernel.Tags.Menu {
 	//--------------------------------------------------------------------------

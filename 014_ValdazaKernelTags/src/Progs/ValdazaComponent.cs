@@ -1,20 +1,16 @@
 #region Using Directives
 
 using System;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.MS;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Reflection;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdaza.Kernel.Core.XmlHandlers;
-using UbiDomain=Valdera.Kernel.Meta.UbiDomain;
+using UbiDomain=Ubiquis.Kernel.Meta.UbiDomain;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Tools.Error;
 
 #endregion
 

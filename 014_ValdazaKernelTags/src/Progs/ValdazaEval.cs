@@ -1,9 +1,9 @@
 #region Using Directives
 
 using System;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Tags.Progs.Scripting;

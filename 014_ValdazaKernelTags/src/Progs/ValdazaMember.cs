@@ -3,9 +3,9 @@
 using System;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 #endregion
 

@@ -2,22 +2,14 @@ using System;
 using System.ComponentModel;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Exceptions;
-using Valdaza.Kernel.Tools.Document;
-using Valdaza.Kernel.Core.Session;
-using Valdaza.Kernel.Core.Messages;
-using Valdaza.Kernel.Core.Variable;
 using Valdaza.Kernel.Core.Server;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Domains;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.DataType;
 using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Render;
-using Ubiquis.Kernel.Core.Render;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.CommandListener;
 using Valdaza.Kernel.Core.Globalization;
 
 namespace Valdaza.Kernel.Tags.Progs

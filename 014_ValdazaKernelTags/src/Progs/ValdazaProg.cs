@@ -3,23 +3,15 @@ using System.Collections;
 using System.ComponentModel;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Exceptions;
-using Valdaza.Kernel.Tools.Document;
-using Valdaza.Kernel.Core.Session;
-using Valdaza.Kernel.Core.Messages;
-using Valdaza.Kernel.Core.Variable;
 using Valdaza.Kernel.Core.Server;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Domains;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.DataType;
 using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.CommandListener;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Tools.Error;
 using Valdaza.Kernel.Core.Globalization;
 
 namespace Valdaza.Kernel.Tags.Progs

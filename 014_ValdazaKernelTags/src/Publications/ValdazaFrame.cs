@@ -4,11 +4,8 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Connector;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Worker;
-using Valdaza.Kernel.Core.State;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Tags.Publications.Interface;
 

@@ -5,8 +5,6 @@ using Ubiquis.Kernel.Meta;
 
 using Valdaza.Kernel.Core.CoreElements;
 
-using Valdaza.Kernel.Core.State;
-using Valdaza.Kernel.Core.Connector;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Core.Compiler;
 

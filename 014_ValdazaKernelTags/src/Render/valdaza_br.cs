@@ -11,14 +11,9 @@
 using System;
 using System.Security.Cryptography;
 
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Format;
-using Valdera.Kernel.Validation;
-using Valdera.Kernel.XML;
-using Valdera.Kernel.Persistence;
-using Valdera.Kernel.Persistence.Links;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Expressions;
 
 using Sage.Shared.Core;
 

@@ -6,11 +6,8 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 
 using Sage.Shared.Core;
-using Valdaza.Kernel.Tools.Util;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Locale;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.FileManager;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 

@@ -5,13 +5,10 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 
 using Sage.Shared.Core;
-using Valdaza.Kernel.Tools.Util;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Locale;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.TemplateStore;
 
 namespace Valdaza.Kernel.Tags.Render
 {

@@ -4,17 +4,15 @@ using System.Xml.Serialization;
 
 using Sage.Shared.Core;
 
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Message;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Domains;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Validation;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Tags.Enum;
 
@@ -37,7 +35,7 @@ namespace Valdaza.Kernel.Tags.Render
 
         Nullable<ValdazaCheckRadioAppearanceEnum> _appearance = null;
         [Category("BaseParameter")]
-        [TypeConverter(typeof(Valdera.Desktop.Design.UbiNullEnumConverter))]
+        [TypeConverter(typeof(Ubiquis.Desktop.Design.UbiNullEnumConverter))]
         public Nullable<ValdazaCheckRadioAppearanceEnum> Appearance
         {
             get { return _appearance; } set { _appearance = value; }

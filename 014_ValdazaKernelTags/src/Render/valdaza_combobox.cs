@@ -6,15 +6,13 @@ using Sage.Shared.Core;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Models;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Tools;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions
 	;
-using Valdera.Kernel.Locale
+using Ubiquis.Kernel.Locale
 	;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Render
 {

@@ -4,12 +4,10 @@ using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Tools;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Locale;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Render
 {

@@ -1,18 +1,14 @@
 using System;
 using System.ComponentModel;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Desktop.Parser;
-using Valdera.Desktop.Design;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Desktop.Design;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Parser;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Tags.Render;
-using Valdaza.Kernel.Tags.Defaults;
 using Sage.Shared.Core;
 
 namespace Valdaza.Kernel.Tags.Render

@@ -2,14 +2,11 @@ using System;
 using System.ComponentModel;
 
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Binding;
-using Valdaza.Kernel.Tools.Parsing;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Tags.Render;
-using Valdaza.Kernel.Tags.Core;
 
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;

@@ -4,23 +4,18 @@ using System.Xml.Serialization;
 
 using Sage.Shared.Core;
 
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Message;
-using Valdera.Kernel.Domains;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Domains;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Validation;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Render.Server;
 
-using Valdera.Kernel.Data;
 using Valdaza.Kernel.Tags.Enum;
-using Valdaza.Kernel.Core.Binding;
 
 namespace Valdaza.Kernel.Tags.Render
 {
@@ -92,7 +87,7 @@ namespace Valdaza.Kernel.Tags.Render
         // NoBinding
         object _noBinding = null;
         [Category("BaseParameter")]
-        [TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+        [TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
         [Browsable(false)]
         public object NoBinding
         {
@@ -206,7 +201,7 @@ namespace Valdaza.Kernel.Tags.Render
         // ReadOnly
         object _readOnly;
         [Category("BaseParameter")]
-        [TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+        [TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
         public string ReadOnly
         {
             get { return Format(_readOnly); }
@@ -216,7 +211,7 @@ namespace Valdaza.Kernel.Tags.Render
         // Mandatory
         object _mandatory = null;
         [Category("BaseParameter")]
-        [TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+        [TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
         public string Mandatory
         {
             get { return Format(_mandatory); }
@@ -226,7 +221,7 @@ namespace Valdaza.Kernel.Tags.Render
         // DefaultFocus
         object _defaultFocus;
         [Category("BaseParameter")]
-        [TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+        [TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
         public string DefaultFocus
         {
             get { return Format(_defaultFocus); }

@@ -1,23 +1,14 @@
 using System;
 using Ubiquis.Kernel.Core;
-using Ubiquis.Kernel.Func;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Desktop.Core;
 using Sage.Shared.Core;
-using Valdaza.Kernel.Core;
-using Valdaza.Kernel.Core.Interface;
-using Valdaza.Kernel.Tools;
-using Valdaza.Kernel.Core.Desktop;
-using Valdaza.Kernel.Core.TagLib;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Core.RuleSet;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Render;
 using Valdaza.Kernel.Tags.Publications.Helpers;
 using Valdaza.Kernel.Tags.Publications.Interface;
 

@@ -5,22 +5,16 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Collections;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Desktop.Core;
 using Ubiquis.Desktop.Design;
 
 using Sage.Shared.Core;
 
-using Valdaza.Kernel.Core;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Core.RuleSet;
-using Valdaza.Kernel.Core.TagLib;
-using Valdaza.Kernel.Core.Util;
-using Valdaza.Kernel.Render;
 using Valdaza.Kernel.Tags.Render.Helpers;
 
 namespace Valdaza.Kernel.Tags.Render

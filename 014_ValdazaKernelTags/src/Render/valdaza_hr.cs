@@ -1,10 +1,9 @@
 using System;
 using System.Drawing.Design;
 using Sage.Shared.Core;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.Utils;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 

@@ -1,8 +1,7 @@
 using System.Drawing.Design;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.Utils;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 

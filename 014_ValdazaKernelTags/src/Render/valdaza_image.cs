@@ -2,14 +2,12 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Sage.Shared.Core;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.Utils;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.FileManager;
 using Valdaza.Kernel.Core.Render;
 
 namespace Valdaza.Kernel.Tags.Render

@@ -1,12 +1,10 @@
 using System;
 using System.Drawing.Design;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.Utils;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.FileManager;
 using Valdaza.Kernel.Core.Render;
 
 namespace Valdaza.Kernel.Tags.Render

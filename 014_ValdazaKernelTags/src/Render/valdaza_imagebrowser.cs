@@ -11,7 +11,6 @@ using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Connector;
 
 namespace Valdaza.Kernel.Tags.Render
 {

@@ -6,7 +6,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		private class popupParam {
 			public string paramName;
 
-			public Valdera.Kernel.Expressions.UbiExpression paramValue;
+			public Ubiquis.Kernel.Expressions.UbiExpression paramValue;
 		}
 
 		[Sage.Shared.Core.GlobalizedObjectAttribute("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
@@ -33,46 +33,46 @@ namespace Valdaza.Kernel.Tags.Render {
 
 			public Factory(string name, string valdazaTagName, string valdazaTagPrefix, System.Type tp) : base(name, valdazaTagName, valdazaTagPrefix, tp) {
 				this.TitleProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "title", "title", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "title", "title", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.DirectRenderProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "directRender", "directRender", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "directRender", "directRender", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.ForceNoResetProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "forceNoReset", "forceNoReset", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "forceNoReset", "forceNoReset", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.ResizableProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "resizable", "resizable", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "resizable", "resizable", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.FullScreenProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "fullScreen", "fullScreen", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "fullScreen", "fullScreen", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.ToolBarProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "toolBar", "toolBar", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "toolBar", "toolBar", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.ScrollBarProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "scrollBar", "scrollbar", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "scrollBar", "scrollbar", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.StatusBarProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "statusBar", "statusbar", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "statusBar", "statusbar", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.DirectoryBarProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "directoryBar", "directorybar", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "directoryBar", "directorybar", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.WindowModeProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "windowMode", "windowMode", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "windowMode", "windowMode", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.DisplayScriptProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "displayScript", "displayScript", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "displayScript", "displayScript", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.PopupControlSubElementProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "popupControlSubElement", "popupControlSubElement", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "popupControlSubElement", "popupControlSubElement", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.SourceControlProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "sourceControl", "sourceControl", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "sourceControl", "sourceControl", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.OutputControlProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "outputControl", "outputControl", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "outputControl", "outputControl", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.PopupControlProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "popupControl", "popupControl", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "popupControl", "popupControl", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.ParametersProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "parameters", "parameters", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "parameters", "parameters", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain);
 				this.PopupInControlProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "popupInControl", "popupInControl", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "popupInControl", "popupInControl", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain, Valdaza.Kernel.Core.CoreEnums.ValdazaExpressionModeEnum.STATIC);
 				this.EvaluationModeProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "evaluationMode", "evaluationMode", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Domains.UbiCSharpEnum.Domain.MakeDomain(typeof(Valdaza.Kernel.Tags.Enum.ValdazaPopupEvaluationModeEnum), true));
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "evaluationMode", "evaluationMode", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Domains.UbiCSharpEnum.Domain.MakeDomain(typeof(Valdaza.Kernel.Tags.Enum.ValdazaPopupEvaluationModeEnum), true));
 				this.SubDeviceProperty = 
-					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Valdera.Kernel.Meta.UbiClass) this, "subDevice", "subDevice", (Valdera.Kernel.Meta.UbiDomain) Valdera.Kernel.Core.UbiString.DefaultDomain);
+					new Valdaza.Kernel.Core.CoreElements.UbiValdazaProperty((Ubiquis.Kernel.Meta.UbiClass) this, "subDevice", "subDevice", (Ubiquis.Kernel.Meta.UbiDomain) Ubiquis.Kernel.Core.UbiString.DefaultDomain);
 			}
 
-			public override Valdera.Kernel.Meta.UbiSerializableObject CreateObject(object parent) {
+			public override Ubiquis.Kernel.Meta.UbiSerializableObject CreateObject(object parent) {
 				return new valdaza_includepopup(parent);
 			}
 
@@ -85,7 +85,7 @@ namespace Valdaza.Kernel.Tags.Render {
 			}
 		}
 
-		private Valdera.Kernel.Collections.UbiArrayList _paramInfo;
+		private Ubiquis.Kernel.Collections.UbiArrayList _paramInfo;
 
 		// title
 		private object _title;
@@ -187,7 +187,7 @@ namespace Valdaza.Kernel.Tags.Render {
 
 		[System.ComponentModel.Category("BaseParameter")]
 		[System.ComponentModel.Browsable(false)]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string DirectRender {
 			get {
@@ -207,7 +207,7 @@ namespace Valdaza.Kernel.Tags.Render {
 
 		[System.ComponentModel.Category("BaseParameter")]
 		[System.ComponentModel.Browsable(false)]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string ForceNoReset {
 			get {
@@ -226,7 +226,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string Resizable {
 			get {
@@ -245,7 +245,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string FullScreen {
 			get {
@@ -264,7 +264,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string ToolBar {
 			get {
@@ -283,7 +283,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string ScrollBar {
 			get {
@@ -302,7 +302,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string StatusBar {
 			get {
@@ -321,7 +321,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		}
 
 		[System.ComponentModel.Category("BaseParameter")]
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiBooleanConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiBooleanConverter))]
 
 		public string DirectoryBar {
 			get {
@@ -447,7 +447,7 @@ namespace Valdaza.Kernel.Tags.Render {
 			}
 		}
 
-		[System.ComponentModel.TypeConverter(typeof(Valdera.Desktop.Design.UbiNullEnumConverter))]
+		[System.ComponentModel.TypeConverter(typeof(Ubiquis.Desktop.Design.UbiNullEnumConverter))]
 		[System.ComponentModel.Browsable(false)]
 
 		public Valdaza.Kernel.Tags.Enum.ValdazaPopupEvaluationModeEnum? EvaluationMode {
@@ -490,7 +490,7 @@ namespace Valdaza.Kernel.Tags.Render {
 			this._popupInControl = Valdaza.Kernel.Core.CoreElements.ValdazaElement.Compile("valdaza_includepopup@popupInControl", this._popupInControl, compileContext);
 		}
 
-		public override bool PropagateOperationToExpression(Valdera.Kernel.Expressions.UbiOperation operation, Valdera.Kernel.Expressions.UbiOperationParameter parameter) {
+		public override bool PropagateOperationToExpression(Ubiquis.Kernel.Expressions.UbiOperation operation, Ubiquis.Kernel.Expressions.UbiOperationParameter parameter) {
 			bool returnValue = true;
 			returnValue = returnValue && base.PropagateOperationToExpression(operation, parameter);
 			returnValue = returnValue && operation.ApplyTo(Valdaza.Kernel.Core.CoreElements.ValdazaElement.GetExpression(this._title), parameter);
@@ -515,7 +515,7 @@ namespace Valdaza.Kernel.Tags.Render {
 		public Valdaza.Kernel.Core.Render.ValdazaRenderResult BeginRenderPopup(Valdaza.Kernel.Core.Render.RenderingContext ctx) {
 			Valdaza.Kernel.Tags.Render.valdaza_page page = (Valdaza.Kernel.Tags.Render.valdaza_page) this.GetResource(ctx);
 			if (page == null) {
-				throw new Valdera.Kernel.Core.UbiException(Valdera.Kernel.Core.UbiString.Format(Valdaza.Kernel.Core.Render.RenderLocalizedStringsBase.ERR_PAGE_NOT_FOUND, this.GetResourceSt(ctx.EvalContext)));
+				throw new Ubiquis.Kernel.Core.UbiException(Ubiquis.Kernel.Core.UbiString.Format(Valdaza.Kernel.Core.Render.RenderLocalizedStringsBase.ERR_PAGE_NOT_FOUND, this.GetResourceSt(ctx.EvalContext)));
 			}
 			Valdaza.Kernel.Core.Render.ValdazaRenderResult returnValue = Valdaza.Kernel.Core.Render.ValdazaRenderResult.SUCCESS;
 			ctx.RenderEngine.Render(ctx, page);
@@ -535,8 +535,8 @@ namespace Valdaza.Kernel.Tags.Render {
 				if (parameters != null) {
 					compileContext.PushScope(true);
 
-					Valdera.Kernel.Expressions.UbiScope locScope = compileContext.Scope;
-					this._paramInfo = new Valdera.Kernel.Collections.UbiArrayList();
+					Ubiquis.Kernel.Expressions.UbiScope locScope = compileContext.Scope;
+					this._paramInfo = new Ubiquis.Kernel.Collections.UbiArrayList();
 
 					lock (this._paramInfo.SyncRoot) {
 						int start = 0;
@@ -549,15 +549,15 @@ namespace Valdaza.Kernel.Tags.Render {
 								currIndex = parameters.Length;
 								done = true;
 							}
-							string inElt = Valdera.Kernel.Core.UbiString.SubString(parameters, start, currIndex).Trim();
+							string inElt = Ubiquis.Kernel.Core.UbiString.SubString(parameters, start, currIndex).Trim();
 
 							string paramName = null;
 							string paramStrValue = null;
-							Valdera.Kernel.Expressions.UbiExpression paramValue = null;
+							Ubiquis.Kernel.Expressions.UbiExpression paramValue = null;
 							int idx = inElt.IndexOf(":");
 							if (idx >= 0) {
-								paramName = Valdera.Kernel.Core.UbiString.SubString(inElt, 0, idx).Trim();
-								paramStrValue = Valdera.Kernel.Core.UbiString.SubString(inElt, idx + 1).Trim();
+								paramName = Ubiquis.Kernel.Core.UbiString.SubString(inElt, 0, idx).Trim();
+								paramStrValue = Ubiquis.Kernel.Core.UbiString.SubString(inElt, idx + 1).Trim();
 								paramValue = compileContext.Compile(paramStrValue);
 							} else {
 								paramName = inElt;
@@ -626,16 +626,16 @@ namespace Valdaza.Kernel.Tags.Render {
 			string popupName = null;
 			string popupParam = null;
 			if (index > 0) {
-				popupName = Valdera.Kernel.Core.UbiString.SubString(popupCall, 0, index);
-				popupParam = Valdera.Kernel.Core.UbiString.SubString(popupCall, index);
+				popupName = Ubiquis.Kernel.Core.UbiString.SubString(popupCall, 0, index);
+				popupParam = Ubiquis.Kernel.Core.UbiString.SubString(popupCall, index);
 			} else {
 				popupName = popupCall;
 			}
 
 			int idx = popupName.IndexOf(".");
 			if (idx > 0) {
-				string resourceName = Valdera.Kernel.Core.UbiString.SubString(popupName, 0, idx);
-				popupName = Valdera.Kernel.Core.UbiString.SubString(popupName, idx + 1);
+				string resourceName = Ubiquis.Kernel.Core.UbiString.SubString(popupName, 0, idx);
+				popupName = Ubiquis.Kernel.Core.UbiString.SubString(popupName, idx + 1);
 				rootResource = ctx.CompileContext.GetResource(Valdaza.Kernel.Core.Resource.ValdazaResourceStrings.PAGE_RESOURCE, resourceName);
 			}
 
@@ -644,7 +644,7 @@ namespace Valdaza.Kernel.Tags.Render {
 			}
 
 			if (resultElement == null) {
-				throw new Valdera.Kernel.Core.UbiException("can't find popup for : " + rootResource.GetNameOrId(evalCtx) + "." + popupName);
+				throw new Ubiquis.Kernel.Core.UbiException("can't find popup for : " + rootResource.GetNameOrId(evalCtx) + "." + popupName);
 			}
 
 			return resultElement.HandlePopupCall(ctx, popupParam);
@@ -694,10 +694,10 @@ namespace Valdaza.Kernel.Tags.Render {
 							done = true;
 						}
 
-						string toCompile = Valdera.Kernel.Core.UbiString.SubString(popupParam, idxStart, idxEnd).Trim();
+						string toCompile = Ubiquis.Kernel.Core.UbiString.SubString(popupParam, idxStart, idxEnd).Trim();
 
 						if (toCompile.Length > 0) {
-							Valdera.Kernel.Expressions.UbiExpression arg = compileCtx.Compile(toCompile);
+							Ubiquis.Kernel.Expressions.UbiExpression arg = compileCtx.Compile(toCompile);
 							popupParam pp = (popupParam) this._paramInfo[k];
 							pp.paramValue = arg;
 						}
@@ -706,14 +706,14 @@ namespace Valdaza.Kernel.Tags.Render {
 					}
 				}
 
-				Valdera.Kernel.Meta.SbfContext sbfCtx = Valdera.Kernel.Meta.SbfContext.FromExpressionContext(ctx.EvalContext);
+				Ubiquis.Kernel.Meta.SbfContext sbfCtx = Ubiquis.Kernel.Meta.SbfContext.FromExpressionContext(ctx.EvalContext);
 				using (sbfCtx) {
 					for (int i = 0; i < this._paramInfo.Count; i++) {
 						popupParam pp = (popupParam) this._paramInfo[i];
 
 						// workaround for globals scripts parameters evaluation 
 						if (this._evaluationMode == Valdaza.Kernel.Tags.Enum.ValdazaPopupEvaluationModeEnum.PARENT_RENDERING && _evaluationMode != null) {
-							pp.paramValue = new Valdera.Kernel.Expressions.UbiConstantExpression(Valdera.Kernel.Core.UbiString.DefaultDomain, pp.paramValue.GetValue(sbfCtx, ctx.EvalContext.ThisObj));
+							pp.paramValue = new Ubiquis.Kernel.Expressions.UbiConstantExpression(Ubiquis.Kernel.Core.UbiString.DefaultDomain, pp.paramValue.GetValue(sbfCtx, ctx.EvalContext.ThisObj));
 						}
 						popupContext.RegisterPopupParam(popupElementName, pp.paramName, pp.paramValue);
 					}

@@ -5,18 +5,14 @@ using Sage.Shared.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Exceptions;
 using Ubiquis.Desktop.Design;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Tools;
 using Valdaza.Kernel.Tools.Collection;
-using Valdaza.Kernel.Tools.Globbing;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Tools.Base64;
 
 using Valdaza.Kernel.Tags.Menu;
 using Valdaza.Kernel.Tags.Menu.Helpers;

@@ -4,11 +4,9 @@ using Sage.Shared.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Exceptions;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Tools.Collection;
-using Valdaza.Kernel.Core.Datasources.Merge;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.CoreElements;
 

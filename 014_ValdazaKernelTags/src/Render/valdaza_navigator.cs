@@ -5,30 +5,18 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Domains;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Kernel.Util;
-using Ubiquis.Kernel.Xml;
 
-using Ubiquis.Kernel.Controls;
-using Ubiquis.Kernel.Forms;
 
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Pool;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Resource;
 
-using Valdaza.Kernel.Core.Runtime;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Data.Model;
-using Valdaza.Kernel.Core.Data.Control;
-using Valdaza.Kernel.Core.Data.Expression;
 
-using Valdaza.Kernel.Core.Tools;
 
-using Valdaza.Kernel.Tools;
 
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Navigation;
 using Valdaza.Kernel.Tags.Render;
 using Valdaza.Kernel.Tags.Style.Helpers;
 using Sage.Shared.Core;

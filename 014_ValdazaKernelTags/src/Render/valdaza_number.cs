@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing.Design;
 
-using Ubiquis.Kernel.Controls;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
@@ -13,20 +12,11 @@ using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Resource;
 
-using Valdaza.Kernel.Core.Runtime;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Data.Model;
-using Valdaza.Kernel.Core.Data.Control;
-using Valdaza.Kernel.Core.Data.Expression;
 
 using Valdaza.Kernel.Tags.Style.Helpers;
 using Sage.Shared.Core;
-using Valdaza.Kernel.Tools;
 using Ubiquis.Kernel.Domains;
-using Valdaza.Kernel.Core.Data.Engine;
-using Valdaza.Kernel.Core.Authorization;
-using Valdaza.Kernel.Core.Munins;
-using Valdaza.Kernel.Core.Render.Texts;
 
 
 namespace Valdaza.Kernel.Tags.Render

@@ -7,7 +7,6 @@ namespace Valdaza.Kernel.Tags.Render
     using System.ComponentModel;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreElements;
-    using Valdaza.Kernel.Core.CoreExceptions;
     using Valdaza.Kernel.Core.Resource;
     using Valdaza.Kernel.Tags.Render;
     using Valdaza.Kernel.Tags.Style;

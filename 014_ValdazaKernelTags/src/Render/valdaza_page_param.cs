@@ -3,22 +3,13 @@ using System.ComponentModel;
 using Microsoft.Win32;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Kernel.Tools;
-using Ubiquis.Kernel.Drawing;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Expressions.StdExpression.UbiExpressions;
 using Sage.Shared.Core;
-using Valdaza.Kernel.Core;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Actions;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Design;
-using Valdaza.Kernel.Core.JavaScript;
-using Valdaza.Kernel.Core.Project;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Request;
 using Valdaza.Kernel.Tags.Render;
 
 namespace Valdaza.Kernel.Tags.Render

@@ -1,14 +1,11 @@
 using System;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Kernel.Tools;
 using Ubiquis.Kernel.Expressions;
 using Sage.Shared.Core;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Helpers;
-using Valdaza.Kernel.Core.Output;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Tags.Render;
 

@@ -5,7 +5,6 @@ namespace Valdaza.Kernel.Tags.Render
   using System.ComponentModel;
   using Sage.Shared.Core;
 
-  using Valdaza.Kernel.Core;
   using Valdaza.Kernel.Core.Compiler;
   using Valdaza.Kernel.Core.CoreElements;
   using Valdaza.Kernel.Core.CoreEnums;

@@ -3,7 +3,6 @@ namespace Valdaza.Kernel.Tags.Render
   using System;
   using Sage.Shared.Core;
 
-  using Valdaza.Kernel.Core;
   using Valdaza.Kernel.Core.Compiler;
   using Valdaza.Kernel.Core.Render;
 

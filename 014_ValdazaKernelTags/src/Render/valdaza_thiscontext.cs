@@ -4,7 +4,6 @@ namespace Valdaza.Kernel.Tags.Render
   using System.ComponentModel;
   using Sage.Shared.Core;
 
-  using Valdaza.Kernel.Core;
   using Valdaza.Kernel.Core.CoreElements;
   using Valdaza.Kernel.Core.CoreEnums;
   using Valdaza.Kernel.Core.Compiler;

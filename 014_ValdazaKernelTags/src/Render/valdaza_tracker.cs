@@ -8,13 +8,10 @@ namespace Valdaza.Kernel.Tags.Render
     using Ubiquis.Kernel.Core;
     using Ubiquis.Kernel.Expressions;
     using Ubiquis.Kernel.Meta;
-    using Ubiquis.Kernel.Parsing;
 
-    using Valdaza.Kernel.Core;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreElements;
     using Valdaza.Kernel.Core.CoreEnums;
-    using Valdaza.Kernel.Tools;
 
     /// <summary>
     /// valdaza_tracker tag class.

@@ -1,11 +1,11 @@
 using System;
 using System.ComponentModel;
 using Sage.Shared.Core;
-using Valdera.Desktop.Design;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Desktop.Design;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;

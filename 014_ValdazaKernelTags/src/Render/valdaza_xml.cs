@@ -1,13 +1,12 @@
 using System;
 using Sage.Shared.Core;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.SagePublik;
 using Valdaza.Kernel.Core.Server;
 
 namespace Valdaza.Kernel.Tags.Render

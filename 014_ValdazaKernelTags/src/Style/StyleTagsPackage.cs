@@ -1,11 +1,8 @@
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Tools;
-using Valdaza.Kernel.Core.Cache;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Css;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Compiler;

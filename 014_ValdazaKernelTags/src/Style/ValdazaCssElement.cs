@@ -1,20 +1,9 @@
 using System;
 
-using Valdera.Kernel.Messages;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Serialization;
-using Valdera.Kernel.Validation;
-using Valdera.Kernel.Http.Server;
-using Valdera.Kernel.Xml;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Core;
 
-using Valdaza.Kernel.Core.Authentication;
-using Valdaza.Kernel.Core.Actions;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Debugging;
-using Valdaza.Kernel.Core.Catalog;
-using Valdaza.Kernel.Core.Schema;
-using Valdaza.Kernel.Core.Connector;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Core.Compiler;
@@ -84,7 +73,7 @@ namespace Valdaza.Kernel.Tags.Style
       base.CompileExpression(compileContext);  
     }
 
-    public override bool PropagateOperationToExpression(Valdera.Kernel.Expressions.UbiOperation operation, Valdera.Kernel.Expressions.UbiOperationParameter parameter)
+    public override bool PropagateOperationToExpression(Ubiquis.Kernel.Expressions.UbiOperation operation, Ubiquis.Kernel.Expressions.UbiOperationParameter parameter)
     {
       bool result = true;
 

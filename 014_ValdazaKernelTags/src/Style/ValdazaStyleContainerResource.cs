@@ -10,15 +10,10 @@ using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Render;
 
-using Valdaza.Kernel.Core.Runtime;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Data.Model;
-using Valdaza.Kernel.Core.Data.Control;
-using Valdaza.Kernel.Core.Data.Expression;
 
 using Valdaza.Kernel.Tags.Style.Helpers;
 using Ubiquis.Kernel.Core;
-using Ubiquis.Kernel.Util;
 
 namespace Valdaza.Kernel.Tags.Style
 {

@@ -5,20 +5,11 @@ using Microsoft.Win32;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Tools;
-using Ubiquis.Kernel.Drawing;
 using Ubiquis.Desktop.Design;
-using Valdaza.Kernel.Core.ContentManager;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Actions;
-using Valdaza.Kernel.Core.Helpers;
-using Valdaza.Kernel.Core.JavaScript;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Project;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Request;
-using Valdaza.Kernel.Core.FileManager;
 using Valdaza.Kernel.Tags.Tab;
 
 namespace Valdaza.Kernel.Tags.Tab

@@ -2,14 +2,9 @@ using System;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
-using Ubiquis.Kernel.Tools;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Helpers;
 using Valdaza.Kernel.Core.CoreEnums;
-using Valdaza.Kernel.Core.Data;
-using Valdaza.Kernel.Core.DataProvider;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Project;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
 

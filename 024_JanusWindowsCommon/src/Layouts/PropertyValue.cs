@@ -65,9 +65,9 @@ namespace Janus.Windows.Common.Layouts
             {
                 JanusLayoutReader reader;
                 if (this.layout == null && targetInstance is IJanusLayout)
-                    reader = JanusLayoutReader.FromXmlNode(this.node, (IJanusLayout)targetInstance);
+                    reader = JanusLayoutReader.FromNode(this.node, (IJanusLayout)targetInstance);
                 else
-                    reader = JanusLayoutReader.FromXmlNode(this.node, this.layout);
+                    reader = JanusLayoutReader.FromNode(this.node, this.layout);
                 ((IJanusXmlLayoutsSupport)targetInstance).Deserialize(reader);
             }
         }
@@ -76,7 +76,7 @@ namespace Janus.Windows.Common.Layouts
         {
             if (this.node == null) return null;
 
-            return JanusLayoutReader.FromXmlNode(this.node, this.layout);
+            return JanusLayoutReader.FromNode(this.node, this.layout);
         }
         private object GetValueFromReferenceNode(XmlNode node)
         {
@@ -212,7 +212,7 @@ namespace Janus.Windows.Common.Layouts
                         }
                         JanusLayoutWriter layoutWriter = new JanusLayoutWriter();
                         ((IJanusXmlLayoutsSupport)this.val).Serialize(layoutWriter);
-                        layoutWriter.WriteXml(writer, layout);
+                        layoutWriter.Write(writer, layout);
                     }
                     else if (this.val.GetType() == typeof(RawXML))
                         writer.WriteRaw(((RawXML)this.val).XML);
@@ -686,8 +686,8 @@ namespace Janus.Windows.Common.Layouts
                     return (Image)GetObjectFromBase64String(node.FirstChild.Value);
                 }
 
-                XmlNode alphaMask = JanusLayoutMerger.GetNode(node, "alphaMask_base64", null);
-                XmlNode image = JanusLayoutMerger.GetNode(node, "image_base64", null);
+                XmlNode alphaMask = JanusLayoutMerger.GetChildNode(node, "alphaMask_base64", null);
+                XmlNode image = JanusLayoutMerger.GetChildNode(node, "image_base64", null);
 
                 byte[] mask = null;
                 MemoryStream resp = null;

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Xml;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Expression;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;

@@ -3,12 +3,9 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Meta;
 using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Tools.Config;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Operation;
 
 namespace Valdaza.Kernel.Tags.Dictionaries.Helpers
 {

@@ -2,7 +2,6 @@ using System;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.Compiler;
 
 namespace Valdaza.Kernel.Tags.Dictionaries.Helpers

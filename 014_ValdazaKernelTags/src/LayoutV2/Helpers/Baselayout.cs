@@ -2,26 +2,14 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.IO;
-using Valdera.Kernel.Net;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Collections;
 
-using Valdaza.Kernel.Core.Config;
-using Valdaza.Kernel.Core.Cache;
-using Valdaza.Kernel.Core.Target;
-using Valdaza.Kernel.Tools.ColorHelper;
-using Valdaza.Kernel.Tools.Parser;
-using Valdaza.Kernel.Core.MetadataStructure;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Compiler.Code;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Util;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Core.Log;
-using Valdaza.Kernel.Core;
 using Valdaza.Kernel.Tags.Render;
 
 namespace Valdaza.Kernel.Tags.LayoutV2.Helpers

@@ -1,7 +1,6 @@
 using System;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Util;
 
 
 namespace Valdaza.Kernel.Tags.LayoutV2.Helpers

@@ -1,14 +1,10 @@
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Tools.Renderer;
-using Valdaza.Kernel.Core.Log;
-using Valdaza.Kernel.Core;
-using Valdaza.Kernel.Core.Util;
 
 
 

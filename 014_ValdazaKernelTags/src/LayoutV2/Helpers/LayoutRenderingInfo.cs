@@ -1,16 +1,12 @@
 using System;
 
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.IO;
-using Valdera.Kernel.Net;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
 
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Util;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Tools.Renderer;
 
 
 namespace Valdaza.Kernel.Tags.LayoutV2.Helpers

@@ -1,10 +1,9 @@
 using System;
 
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Collections;
 
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Compiler.Engine;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Render;
 

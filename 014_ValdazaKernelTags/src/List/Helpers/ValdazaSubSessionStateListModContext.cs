@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Valdaza.Kernel.Core.Connector;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.State;
-using Valdera.Kernel.Core;
+using Ubiquis.Kernel.Core;
 
 
 namespace Valdaza.Kernel.Tags.List.Helpers 

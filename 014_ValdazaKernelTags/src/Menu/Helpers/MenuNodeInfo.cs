@@ -9,11 +9,9 @@ namespace Valdaza.Kernel.Tags.Menu.Helpers
     using Ubiquis.Desktop.Design;
     using Ubiquis.Kernel.Core;
     using Ubiquis.Kernel.Meta;
-    using Valdaza.Kernel.Core;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreElements;
     using Valdaza.Kernel.Core.CoreEnums;
-    using Valdaza.Kernel.Core.CoreInterface;
     using Valdaza.Kernel.Core.Resource;
     using Valdaza.Kernel.Tags.Render;
     using Valdaza.Kernel.Tags.Tab;

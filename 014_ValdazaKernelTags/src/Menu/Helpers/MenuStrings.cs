@@ -7,7 +7,6 @@ namespace Valdaza.Kernel.Tags.Menu.Helpers
     using Ubiquis.Desktop.Design;
     using Ubiquis.Kernel.Core;
     using Ubiquis.Kernel.Meta;
-    using Valdaza.Kernel.Core;
     using Valdaza.Kernel.Core.Compiler;
     using Valdaza.Kernel.Core.CoreElements;
 

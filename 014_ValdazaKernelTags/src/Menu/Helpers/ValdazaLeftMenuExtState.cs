@@ -1,70 +1,37 @@
 using System;
 using System.Collections;
 
-using Valdera.Desktop;
-using Valdera.Desktop.Design;
+using Ubiquis.Desktop.Design;
 
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Tools.Serialization.Xml;
-using Valdera.Kernel.Tools.Serialization.Internal;
-using Valdera.Kernel.Tools.Serialization.Json;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Diagnostics.Logging;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
 
 #pragma warning disable 1591
 
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Condition;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.CoreElements;
 
-using Valdaza.Kernel.Core.Compiler.Where;
-using Valdaza.Kernel.Core.Plan;
-using Valdaza.Kernel.Core.Performance;
 
 
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.State;
 
 using Valdaza.Kernel.Core.Globalization;
 
-using Valdaza.Kernel.Core.Source.Expression;
-using Valdaza.Kernel.Core.Source.DataSource;
-using Valdaza.Kernel.Core.Source.DataInput;
 
-using Valdaza.Kernel.Core.Renderer;
 using Valdaza.Kernel.Core.Render;
 
 
-using Valdaza.Kernel.Tools.Error;
 
 using Valdaza.Kernel.Core.Resource;
 
-using Valdaza.Kernel.Tools;
 
 
 //	Tags
-using Valdaza.Kernel.Tags.Anchor;
-using Valdaza.Kernel.Tags.Content;
-using Valdaza.Kernel.Tags.Date;
-using Valdaza.Kernel.Tags.HTML;
-using Valdaza.Kernel.Tags.Icon;
-using Valdaza.Kernel.Tags.Image;
-using Valdaza.Kernel.Tags.Link;
-using Valdaza.Kernel.Tags.Loader;
 using Valdaza.Kernel.Tags.Menu;
-using Valdaza.Kernel.Tags.Modal;
-using Valdaza.Kernel.Tags.Paginator;
-using Valdaza.Kernel.Tags.SearchForm;
 using Valdaza.Kernel.Tags.Tab;
-using Valdaza.Kernel.Tags.Tag;
-using Valdaza.Kernel.Tags.Time;
-using Valdaza.Kernel.Tags.Widget;
-using Valdaza.Kernel.Tags.Window;
-using Valdaza.Kernel.Tags.Preferences;
 
-using Valdaza.Kernel.Tags.Grid;
 
 namespace Valdaza.Kernel.Tags.Menu.Helpers {
 	//--------------------------------------------------------------------------

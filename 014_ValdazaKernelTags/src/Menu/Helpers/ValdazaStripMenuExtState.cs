@@ -1,11 +1,9 @@
 using System;
 
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.State;
-using Valdera.Kernel.Tools.Serialization.Xml;
 
 namespace Valdaza.Kernel.Tags.Menu.Helpers {
 	public sealed class ValdazaStripMenuExtState : ValdazaState {

@@ -1,6 +1,5 @@
-using Valdera.Kernel.Core;
+using Ubiquis.Kernel.Core;
 using Valdaza.Kernel.Core.Server;
-using Valdera.Kernel.Diagnostics.Logging;
 
 namespace Valdaza.Kernel.Tags.Menu.Helpers {
 	public class ValdazaSubSessionStateTabStripModContext : ValdazaSubSessionStateModContext {

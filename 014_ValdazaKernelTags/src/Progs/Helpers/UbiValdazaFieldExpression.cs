@@ -1,13 +1,11 @@
 using System;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.DesignByContract;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {

@@ -1,15 +1,12 @@
 using System;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Operation;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.DesignByContract;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {
@@ -121,7 +118,7 @@ namespace Valdaza.Kernel.Tags.Progs.Helpers
 					argExp.SetValue(context, script, vals [i], true);
 				}
                 object o = method.GetValue(context, script);
-                return _isStatement ? Valdera.Kernel.Expressions.UbiStatement.VoidValue : o;
+                return _isStatement ? Ubiquis.Kernel.Expressions.UbiStatement.VoidValue : o;
 			}
 			finally
 			{

@@ -2,13 +2,10 @@ using System;
 using System.Diagnostics;
 using Valdaza.Kernel.Tags.Progs;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.DesignByContract;
-using Valdaza.Kernel.Common;
-using Valdaza.Kernel.Static.Evaluate;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers {
     public class ValdazaHelper

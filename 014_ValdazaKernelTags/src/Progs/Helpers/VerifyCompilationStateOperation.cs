@@ -5,8 +5,6 @@ using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Expression;
-using Valdaza.Kernel.Core.Operation;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 

@@ -1,13 +1,7 @@
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Operation;
-using Valdaza.Kernel.Tags.Binders;
-using Valdera.Kernel.Events;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.DesignByContract;
-using Valdaza.Kernel.Core.Serializable;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Core;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 

@@ -1,19 +1,13 @@
 using System;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Core.Operation;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Events;
-using Valdaza.Kernel.Tags.Binders;
+using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.DesignByContract;
-using Valdaza.Kernel.Core.Kernel;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Collections;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {

@@ -5,7 +5,6 @@ using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Tools.Error;
 
 namespace Valdaza.Kernel.Tags.Progs.Scripting {
   //====================================================================

@@ -3,12 +3,10 @@ using System.Text;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Variable;
-using Valdaza.Kernel.Tools.Error;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Progs.Scripting
 {

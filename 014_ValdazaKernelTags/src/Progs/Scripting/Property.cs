@@ -1,16 +1,13 @@
 using System.Text;
-using Valdaza.Kernel.Core.Binding;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.Variable;
-using Valdaza.Kernel.Tools.Error;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Expressions;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Meta;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Expressions;
 
 namespace Valdaza.Kernel.Tags.Progs.Scripting
 {

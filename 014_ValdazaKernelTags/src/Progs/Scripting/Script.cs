@@ -10,18 +10,12 @@ using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Resource;
-using Valdaza.Kernel.Core.Variable;
-using Valdaza.Kernel.Core.XmlHandlers;
 using Valdaza.Kernel.Tags.Progs.Helpers;
-using Valdaza.Kernel.Tools.Error;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Core.MS;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
-using Valdera.Kernel.Reflection;
-using Valdera.Kernel.Util;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 
 #endregion
 
@@ -535,7 +529,7 @@ namespace Valdaza.Kernel.Tags.Progs.Scripting
 
 		#endregion
 
-		#region Valdera.Kernel.Meta.UbiPoolable Members
+		#region Ubiquis.Kernel.Meta.UbiPoolable Members
 
 		public override string Identifier
 		{

@@ -4,9 +4,7 @@ using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Expression;
 using Valdaza.Kernel.Core.Globalization;
-using Valdaza.Kernel.Tools.Error;
 
 namespace Valdaza.Kernel.Tags.Progs.Scripting {
   public abstract class ScriptExpression : UbiValdazaExpression {

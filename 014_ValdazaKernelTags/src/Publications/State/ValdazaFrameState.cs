@@ -4,12 +4,7 @@ using Ubiquis.Kernel.Core;
 
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.State;
-using Valdaza.Kernel.Core.Util;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Core.Feature;
-using Valdaza.Kernel.Core.Util.InputStream;
-using Valdaza.Kernel.Core.Util.OutputStream;
 
 
 using Valdaza.Kernel.Tags.Publications.Interface;

@@ -1,9 +1,7 @@
 using System;
 
-using Valdaza.Kernel.Core.Compiler.CodeGen.Hook;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.Operation;
 using Valdaza.Kernel.Core.Resource;
 
 using Valdaza.Kernel.Tags.Dictionaries;

@@ -1,16 +1,8 @@
 using System;
 using System.Drawing;
 
-using Valdera.Kernel.Extensions;
-using Valdera.Kernel.Diagnostics;
-using Valdera.Kernel.Xml;
-using Valdera.Kernel.Drawing;
-using Valdaza.Kernel.Tools.Image;
-using Valdaza.Kernel.Tools.Tag;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.FileManager;
-using Valdaza.Kernel.Core.Http;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {

@@ -3,15 +3,10 @@ using System.IO;
 using System.Text;
 using System.Drawing;
 
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Diagnostics;
-using Valdera.Kernel.Drawing;
-using Valdaza.Kernel.Tools.Image;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Collections;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.FileManager;
-using Valdaza.Kernel.Core.Core;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {

@@ -1,7 +1,6 @@
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {
 	using Valdaza.Kernel.Core.CoreElements;
-	using Valdaza.Kernel.Core.CoreInterface;
 	using Valdaza.Kernel.Core.Render;
     
 	/// <summary>

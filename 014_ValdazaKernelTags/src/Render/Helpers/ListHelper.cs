@@ -8,7 +8,6 @@ using Ubiquis.Kernel.Collections;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using Ubiquis.Kernel.Xml;
 using Valdaza.Kernel.Core.Compiler;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers

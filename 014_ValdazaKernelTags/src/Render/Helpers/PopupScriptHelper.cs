@@ -1,6 +1,6 @@
 using System;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.Server;
 
@@ -24,7 +24,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
                 return "popupResult";
             }
 
-            protected internal override object GetValue(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+            protected internal override object GetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
             {
                 ProgEvalContext progContext = (ProgEvalContext) context.ExpressionContext;
 
@@ -41,12 +41,12 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 
             }
 
-            public override Valdera.Kernel.Meta.UbiDomain Domain
+            public override Ubiquis.Kernel.Meta.UbiDomain Domain
             {
                 get { return UbiString.DefaultDomain; }
             }
 
-            public override Valdera.Kernel.Meta.UbiDomain ThisDomain
+            public override Ubiquis.Kernel.Meta.UbiDomain ThisDomain
             {
                 get { return null; }
             }
@@ -57,9 +57,9 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
         private sealed class GetPopupParam : UbiExpression
         {
             private string _parameterName;
-            private Valdera.Kernel.Meta.UbiDomain _domain;
+            private Ubiquis.Kernel.Meta.UbiDomain _domain;
 
-            public GetPopupParam(string parameterName, Valdera.Kernel.Meta.UbiDomain domain)
+            public GetPopupParam(string parameterName, Ubiquis.Kernel.Meta.UbiDomain domain)
             {
                 _parameterName = parameterName;
                 _domain = domain;
@@ -72,7 +72,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
                 return "popupParam";
             }
 
-            protected internal override object GetValue(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+            protected internal override object GetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
             {
                 ProgEvalContext progContext = (ProgEvalContext)context.ExpressionContext;
                 
@@ -92,12 +92,12 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 
             }
 
-            public override Valdera.Kernel.Meta.UbiDomain Domain
+            public override Ubiquis.Kernel.Meta.UbiDomain Domain
             {
                 get { return _domain; }
             }
 
-            public override Valdera.Kernel.Meta.UbiDomain ThisDomain
+            public override Ubiquis.Kernel.Meta.UbiDomain ThisDomain
             {
                 get { return null; }
             }
@@ -122,7 +122,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             }
 
             ep = pCtx.Scope.LookupLocalVariable(name);
-            Valdera.Kernel.Meta.UbiDomain domain = pCtx.ResolveType("string");
+            Ubiquis.Kernel.Meta.UbiDomain domain = pCtx.ResolveType("string");
 
             if (ep != null)
                 domain = ep.Domain;

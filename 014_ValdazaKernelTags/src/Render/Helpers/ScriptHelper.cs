@@ -1,12 +1,10 @@
 using System;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Expression;
-using Valdaza.Kernel.Core.Operation;
 using Valdaza.Kernel.Tags.Progs.Helpers;
-using Valdera.Kernel.Meta;
+using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {

@@ -1,21 +1,16 @@
 using System;
 using System.Data;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Http;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Expressions;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.Compiler;
-using Valdaza.Kernel.Core.Connector;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.Globalization;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.State;
-using Valdaza.Kernel.Core.Widget;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Progs;
 using Valdaza.Kernel.Tags.Progs.Helpers;
 using Valdaza.Kernel.Tags.Progs.Scripting;
-using Valdaza.Kernel.Tools.Error;
 using Valdaza.Kernel.Tools.StringHelpers;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
@@ -36,24 +31,24 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             return _pName;
         }
 
-        protected internal override object GetValue(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected internal override object GetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext) context.ExpressionContext;
             return pCtx.Session.GetProperties(_pName, false);
         }
 
-        protected internal override void SetValue(Valdera.Kernel.Meta.SbfContext context, object thisObj, object val)
+        protected internal override void SetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj, object val)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             pCtx.Session.SetProperties(_pName, val.ToString());
         }
 
-        public override Valdera.Kernel.Meta.UbiDomain Domain
+        public override Ubiquis.Kernel.Meta.UbiDomain Domain
         {
             get { return UbiString.DefaultDomain;}
         }
 
-        public override Valdera.Kernel.Meta.UbiDomain ThisDomain
+        public override Ubiquis.Kernel.Meta.UbiDomain ThisDomain
         {
             get { return null; }
         }
@@ -176,7 +171,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _pName = pName;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
 
@@ -204,7 +199,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             
@@ -250,7 +245,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
 
@@ -276,7 +271,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             ValdazaSession session = pCtx.Session;
@@ -298,7 +293,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             ValdazaSession session = pCtx.Session;
@@ -320,7 +315,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             return pCtx.Session;
@@ -338,7 +333,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext pCtx = (ProgEvalContext)context.ExpressionContext;
             return pCtx.Session.AsyncContext;
@@ -361,18 +356,18 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             return "formErrors";
         }
 
-        protected internal override object GetValue(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected internal override object GetValue(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext progContext = (ProgEvalContext)context.ExpressionContext;
             return progContext.Session.FormErrors;
         }
 
-        public override Valdera.Kernel.Meta.UbiDomain Domain
+        public override Ubiquis.Kernel.Meta.UbiDomain Domain
         {
-            get { return Valdera.Kernel.Meta.UbiDomain.ForType(typeof(UbiErrorContainer)); }
+            get { return Ubiquis.Kernel.Meta.UbiDomain.ForType(typeof(UbiErrorContainer)); }
         }
 
-        public override Valdera.Kernel.Meta.UbiDomain ThisDomain
+        public override Ubiquis.Kernel.Meta.UbiDomain ThisDomain
         {
             get { return null; }
         }
@@ -395,7 +390,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext progContext = (ProgEvalContext)context.ExpressionContext;
             string widgetName = (string)_widgetName.GetValue(context);
@@ -421,7 +416,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             string widgetName = (string)_widgetName.GetValue(context);
             string secondaryKey = (string)_secondaryKey.GetValue(context);
@@ -446,7 +441,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             string paramName = (string)_parameter.GetValue(context);
 
@@ -479,7 +474,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext progContext = (ProgEvalContext)context.ExpressionContext;
 
@@ -506,7 +501,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ProgEvalContext progContext = (ProgEvalContext)context.ExpressionContext;
 
@@ -531,11 +526,11 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
         public GetFilterMethod(ScriptExpression parent, ProgCompileContext context) :
             base(null, parent, 0, context, "GetFilter", "string")
         {
-            _parameter = CreateParameter(context, "container", Valdera.Kernel.Domains.UbiCSharpObject.ObjectDomain);
+            _parameter = CreateParameter(context, "container", Ubiquis.Kernel.Domains.UbiCSharpObject.ObjectDomain);
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             ValdazaProg prog = (ValdazaProg)_parameter.GetValue(context);
             return ValdazaHelper.GetFilter(prog.Script, context);
@@ -556,7 +551,7 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
             _body = null;
         }
 
-        protected override object GetValuei(Valdera.Kernel.Meta.SbfContext context, object thisObj)
+        protected override object GetValuei(Ubiquis.Kernel.Meta.SbfContext context, object thisObj)
         {
             string resource = (string)_parameter.GetValue(context);
 

@@ -1,12 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Drawing2D;
-using Ubiquis.Kernel.Tools;
-using Ubiquis.Kernel.Drawing;
 using Valdaza.Kernel.Core.Server;
-using Valdaza.Kernel.Core.ContentManager;
-using Valdaza.Kernel.Core.FileManager;
-using Valdaza.Kernel.Core.Project;
 using Valdaza.Kernel.Core.Render;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers

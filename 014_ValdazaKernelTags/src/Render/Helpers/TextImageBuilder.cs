@@ -1,12 +1,9 @@
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.FileManager;
 using Valdaza.Kernel.Core.Render;
-using Valdaza.Kernel.Tools.Image;
 using System;
 using System.Drawing;
 using System.Drawing.Text;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Drawing;
+using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {

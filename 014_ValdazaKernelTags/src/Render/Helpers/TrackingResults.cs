@@ -1,4 +1,4 @@
-using Valdera.Kernel.Core;
+using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {

@@ -1,19 +1,14 @@
 namespace Valdaza.Kernel.Tags.Render.Helpers
 {
-	using Valdera.Kernel.Core;
-	using Valdera.Kernel.Meta;
-	using Valdera.Kernel.Collections;
-	using Valdaza.Kernel.Core;
+	using Ubiquis.Kernel.Core;
+	using Ubiquis.Kernel.Meta;
+	using Ubiquis.Kernel.Collections;
 	using Valdaza.Kernel.Core.CoreElements;
 	using Valdaza.Kernel.Core.Resource;
 	using Valdaza.Kernel.Core.Render;
-	using Valdaza.Kernel.Core.State;
 	using Valdaza.Kernel.Core.Server;
-	using Valdaza.Kernel.Core.Connector;
 	using Valdaza.Kernel.Core.Globalization;
 	using Valdaza.Kernel.Core.Compiler;
-	using Valdaza.Kernel.Core.Script;
-	using Valdaza.Kernel.Tools.Error;
 	//--------------------------------------------------
 	internal sealed class RenderThisMethod : Valdaza.Kernel.Tags.Progs.Scripting.MethodDeclaration
 	{
@@ -25,8 +20,8 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 			: base(null, parent, 0, context, "RenderThis", "void")
 		{
 			_parameter = CreateParameter(context, "resource", UbiString.DefaultDomain);
-			_thisObjParameter = CreateParameter(context, "thisObj", Valdera.Kernel.Domains.UbiCSharpObject.ObjectDomain);
-			_thisTypeParameter = CreateParameter(context, "thisType", Valdera.Kernel.Domains.UbiCSharpObject.ObjectDomain);
+			_thisObjParameter = CreateParameter(context, "thisObj", Ubiquis.Kernel.Domains.UbiCSharpObject.ObjectDomain);
+			_thisTypeParameter = CreateParameter(context, "thisType", Ubiquis.Kernel.Domains.UbiCSharpObject.ObjectDomain);
 			_body = null;
 		}
 		//----------------------------------
@@ -356,14 +351,14 @@ namespace Valdaza.Kernel.Tags.Render.Helpers
 			_popupParam = new UbiHashtable();
 		}
 		//-------------------------------------
-		public void RegisterPopupParam(string popupName, string paramName, Valdera.Kernel.Expressions.UbiExpression exp)
+		public void RegisterPopupParam(string popupName, string paramName, Ubiquis.Kernel.Expressions.UbiExpression exp)
 		{
 			_popupParam[paramName] = exp;
 		}
 		//-------------------------------------
-		public Valdera.Kernel.Expressions.UbiExpression GetPopupParam(string popupName, string paramName)
+		public Ubiquis.Kernel.Expressions.UbiExpression GetPopupParam(string popupName, string paramName)
 		{
-			return (Valdera.Kernel.Expressions.UbiExpression) _popupParam[paramName];
+			return (Ubiquis.Kernel.Expressions.UbiExpression) _popupParam[paramName];
 		}
 		//-------------------------------------
 		public override void InitRequestProcessing(ValdazaSession session, ValdazaConnector req)

@@ -1,17 +1,14 @@
 using System;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdera.Kernel.Domains;
-using Valdera.Kernel.Expressions;
-using Valdera.Kernel.Meta;
-using Valdaza.Kernel.Core;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Domains;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
 using Valdaza.Kernel.Core.Compiler;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.CoreInterface;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Server;
 using Valdaza.Kernel.Tags.Render;
-using Valdaza.Kernel.Tools.Error;
 
 namespace Valdaza.Kernel.Tags.Style.Helpers
 {

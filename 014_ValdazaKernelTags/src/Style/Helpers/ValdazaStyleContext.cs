@@ -1,9 +1,7 @@
 using System;
-using Valdera.Kernel.Collections;
-using Valdera.Kernel.Core;
-using Valdaza.Kernel.Core;
+using Ubiquis.Kernel.Collections;
+using Ubiquis.Kernel.Core;
 using Valdaza.Kernel.Core.CoreElements;
-using Valdaza.Kernel.Core.CoreInterface;
 using Valdaza.Kernel.Core.Render;
 using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Core.Server;

@@ -42,7 +42,7 @@ namespace PluginViewer.CFONB
 	/// Définit si un objet doit faire partie de l'entête,
 	/// un élément d'un groupe ou du pied
 	/// </summary>
-	public enum BkECFonbGroupType { Header, Body, Footer };
+	public enum BkECFonbGroupType { Header, Body, Footer, Titre };
 
 	#endregion //BkECFonbGroupType
 

@@ -100,14 +100,14 @@ namespace PluginViewer.Signature
 
     #region EditionEbicsHelper
 
-    class EditionFichierSignatureCFonb : Sage.Eai.Services.BankEbics.PluginViewer.Edition
+    class EditionFichierSignatureCFonb : Eai.Services.BankEbics.PluginViewer.Edition
     {
         #region Constructor
 
         internal EditionFichierSignatureCFonb(string currentApplicationFolder, string banque, string service, string fileData, string typeMDP, string title, string commonName, string imageFiller, string imageLogo, System.Drawing.Color titre, System.Drawing.Color sousTitre, string copyright)
         {
             string pathToXml = Path.Combine(currentApplicationFolder, "rdlc");
-            BkECServiceType serviceType = EditionCFonbHelper.GetServiceType(pathToXml, typeMDP);
+            BkECServiceType serviceType = EditionSignatureCFonbHelper.GetServiceType(pathToXml, typeMDP);
             BkECFonbLoader loader = new BkECFonbLoader(banque, service, serviceType.Longueur);
             loader.LoadModele(serviceType.FileName);
             BkECFonbFile file = loader.LoadFile(System.IO.Path.Combine(pathToXml, fileData), title, typeMDP);
@@ -128,7 +128,7 @@ namespace PluginViewer.Signature
 
             // analyse et envoi resume
             BkESignatureRens[] rens = null;
-            ResumeSignature res = ResumeSignature.GetResumeByType(typeMDP);
+            ResumeSignature res = (ResumeSignature)ResumeSignature.GetResumeByType(typeMDP);
             res.AnalyseFileCFonb(file, sf, ref rens);
             this.Report.DataSources.Add(new Microsoft.Reporting.WinForms.ReportDataSource("PluginViewer_Signature_BkESignatureRens", rens));
 

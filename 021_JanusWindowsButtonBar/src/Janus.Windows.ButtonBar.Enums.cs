@@ -1,0 +1,243 @@
+// The enumerations and event delegates of the ButtonBar assembly, which no file of the first commit
+// holds; their members are the ones the control's files use.
+using System;
+
+namespace Janus.Windows.ButtonBar
+{
+	public enum ButtonBarStyle
+	{
+		Default,
+		VisualStudio,
+		VS2005,
+		VS2010,
+		OutlookExpress,
+		CommonDialog,
+		Office2000,
+		OfficeXP,
+		Office2003,
+		Office2007,
+		Office2010
+	}
+
+	public enum ButtonBarView
+	{
+		LargeIcons,
+		SmallIcons
+	}
+
+	public enum ButtonBarOrientation
+	{
+		Vertical,
+		Horizontal
+	}
+
+	public enum ButtonBarArea
+	{
+		ButtonBar,
+		Background,
+		GroupHeader,
+		GroupBackground,
+		Item
+	}
+
+	public enum GroupAppearance
+	{
+		Standard,
+		Flat,
+		Light3D,
+		PopUp,
+		Office
+	}
+
+	public enum ItemAppearance
+	{
+		Flat,
+		PopUp,
+		Office
+	}
+
+	public enum UnfoldEffect
+	{
+		None,
+		Slide
+	}
+
+	public enum ScrollLocation
+	{
+		GroupsLevel,
+		ItemsLevel,
+		LeftTop,
+		ScrollButtonsTogether,
+		VS2005
+	}
+
+	public enum SelectionArea
+	{
+		Item,
+		Image,
+		ImageOnly,
+		FullItem
+	}
+
+	public enum DragMode
+	{
+		Automatic,
+		AutomaticNoMove,
+		None
+	}
+
+	public enum DragStyle
+	{
+		Rtl,
+		Standard,
+		DropLine,
+		InvertedRect
+	}
+
+	public enum ItemState
+	{
+		Normal,
+		Selected,
+		Focus,
+		SelectedFocus
+	}
+
+	public enum newBorderStyle
+	{
+		None,
+		Flat,
+		Raised,
+		RaisedLight3D,
+		Sunken,
+		SunkenLight3D
+	}
+
+	[Flags]
+	public enum BorderFlags
+	{
+		None = 0,
+		Left = 1,
+		Top = 2,
+		Right = 4,
+		Bottom = 8,
+		All = Left | Top | Right | Bottom
+	}
+
+	[Flags]
+	public enum ThemedArea
+	{
+		None = 0,
+		Background = 1,
+		Border = 2,
+		Groups = 4,
+		Items = 8,
+		ScrollButton = 16,
+		All = Background | Border | Groups | Items | ScrollButton
+	}
+
+	[Flags]
+	public enum OwnerDrawnArea
+	{
+		None = 0,
+		GroupHeader = 1,
+		GroupBackground = 2,
+		Items = 4,
+		All = GroupHeader | GroupBackground | Items
+	}
+
+	public enum Alignment
+	{
+		Near,
+		Center,
+		Far
+	}
+
+	public enum ImageDrawMode
+	{
+		Tile,
+		Centered,
+		Stretched
+	}
+
+	public enum TriState
+	{
+		Empty,
+		True,
+		False
+	}
+
+	public enum AlphaMode
+	{
+		Empty,
+		None,
+		Opaque,
+		Transparent,
+		UseAlpha
+	}
+
+	public enum PredefinedStyle
+	{
+		None,
+		Groups,
+		Items,
+		GroupBackground,
+		Hot,
+		Pressed,
+		Selected,
+		Disabled
+	}
+
+	public enum HitTest
+	{
+		None,
+		ButtonBarGroup,
+		ButtonBarItem
+	}
+
+	public enum BackgroundGradientMode
+	{
+		Empty,
+		Solid,
+		Horizontal,
+		Vertical,
+		Diagonal,
+		DiagonalBackwards
+	}
+
+	public enum VisualStyle
+	{
+		Default = -1,
+		Standard = 0,
+		Office2003 = 1,
+		VS2005 = 2,
+		Office2007 = 3,
+		VS2010 = 4,
+		Office2010 = 5
+	}
+
+	public enum BorderStyle
+	{
+		None,
+		Standard,
+		Flat,
+		Light3D
+	}
+
+	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
+
+	public delegate void ItemCancelEventHandler(object sender, ItemCancelEventArgs e);
+
+	public delegate void GroupEventHandler(object sender, GroupEventArgs e);
+
+	public delegate void GroupCancelEventHandler(object sender, GroupCancelEventArgs e);
+
+	public delegate void DrawButtonBarAreaEventHandler(object sender, DrawButtonBarAreaEventArgs e);
+
+	/// <summary>
+	/// The owner of a group, an item or a format style: the ButtonBar it belongs to.
+	/// </summary>
+	public interface JNSA
+	{
+		ButtonBar ButtonBar { get; }
+	}
+}

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+	<title>Janus Web Suite samples</title>
+</head>
+<body>
+	<form id="form1" runat="server">
+		<h1>Janus Web Suite samples</h1>
+		<p>Served at <%= DateTime.Now.ToString("u") %>.</p>
+	</form>
+</body>
+</html>
