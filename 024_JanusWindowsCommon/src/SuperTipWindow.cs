@@ -107,9 +107,9 @@ namespace Janus.Windows.Common
 			autoPopDelay = superTip.AutoPopDelay;
 			initialDelay = superTip.InitialDelay;
 			showAlways = superTip.ShowAlways;
-			textFont = superTip.e();
-			headerFont = superTip.c();
-			footerFont = superTip.d();
+			textFont = superTip.GetActualToolTipFont();
+			headerFont = superTip.GetActualFont();
+			footerFont = superTip.GetActuFooterFont();
 			systemTextRendering = true;
 			headerPadding = 6;
 			shadowEnabled = true;
@@ -170,25 +170,25 @@ namespace Janus.Windows.Common
 				g.FillRectangle(brush, Rectangle.Inflate(rect, -1, -1));
 				brush.Dispose();
 				DrawTopLeftMargins(g, rect);
-				JNSA format = new JNSA(!systemTextRendering);
-				format.a(StringAlignment.Near);
-				format.b(StringAlignment.Center);
-				Image image = tipSettings.b(tip);
+				TextFormatter format = new TextFormatter(!systemTextRendering);
+				format.Alignment = (StringAlignment.Near);
+				format.LineAlignment = (StringAlignment.Center);
+				Image image = tipSettings.GetHeaderImage(tip);
 				DrawBox(g, format, image, tipSettings.HeaderText, headerFont, headerImageBounds, headerTextBounds, tip.HeaderForeColor);
-				format.a(true);
-				image = tipSettings.c(tip);
+				format.WordWrap = true;
+				image = tipSettings.GetFooterImage(tip);
 				DrawBox(g, format, image, tipSettings.FooterText, footerFont, footerImageBounds, footerTextBounds, tip.FooterForeColor);
-				if (tipSettings.WordWrap || !Settings.d())
+				if (tipSettings.WordWrap || !Settings.CanUseHeader_Footer())
 				{
-					format.b(StringAlignment.Near);
-					format.a(true);
+					format.LineAlignment = (StringAlignment.Near);
+					format.WordWrap = true;
 				}
 				else
 				{
-					format.b(StringAlignment.Center);
-					format.a(false);
+					format.LineAlignment = (StringAlignment.Center);
+					format.WordWrap = false;
 				}
-				image = tipSettings.a(tip);
+				image = tipSettings.GetImage(tip);
 				DrawBox(g, format, image, tipSettings.Text, textFont, bodyImageBounds, bodyTextBounds, tip.ForeColor);
 				if (!separatorBounds.IsEmpty)
 				{
@@ -197,7 +197,7 @@ namespace Janus.Windows.Common
 			}
 		}
 
-		private void DrawBox(Graphics g, JNSA format, Image img, string text, Font font, Rectangle imageRectangle, Rectangle textRectangle, Color textColor)
+		private void DrawBox(Graphics g, TextFormatter format, Image img, string text, Font font, Rectangle imageRectangle, Rectangle textRectangle, Color textColor)
 		{
 			if (img != null)
 			{
@@ -205,7 +205,7 @@ namespace Janus.Windows.Common
 			}
 			if (text.Length > 0)
 			{
-				format.a(g, text, textRectangle, font, textColor);
+				format.DrawText(g, text, textRectangle, font, textColor);
 			}
 		}
 
@@ -268,15 +268,15 @@ namespace Janus.Windows.Common
 
 		private Size MeasureSuperTip(bool withShadow)
 		{
-			if (tipSettings.d())
+			if (tipSettings.CanUseHeader_Footer())
 			{
 				return PlainText(withShadow);
 			}
-			nint hdc = JNSL.a(IntPtr.Zero);
+			nint hdc = JNSL.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
-			JNSA format = new JNSA(!systemTextRendering);
-			format.a(StringAlignment.Near);
-			format.b(StringAlignment.Center);
+			TextFormatter format = new TextFormatter(!systemTextRendering);
+			format.Alignment = (StringAlignment.Near);
+			format.LineAlignment = (StringAlignment.Center);
 			int bodyHeight = 0;
 			int headerHeight = 0;
 			int footerHeight = 0;
@@ -289,16 +289,16 @@ namespace Janus.Windows.Common
 				top++;
 			}
 			int headerSpacing = headerPadding;
-			Image bodyImage = tipSettings.a(tip);
-			Image headerImage = tipSettings.b(tip);
-			Image footerImage = tipSettings.c(tip);
+			Image bodyImage = tipSettings.GetImage(tip);
+			Image headerImage = tipSettings.GetHeaderImage(tip);
+			Image footerImage = tipSettings.GetFooterImage(tip);
 			if (bodyImage != null || tipSettings.Text.Length > 0)
 			{
 				headerSpacing += 2;
 			}
 			if (tipSettings.HeaderText.Length > 0 || headerImage != null)
 			{
-				SizeF headerSize = format.a(graphics, tipSettings.HeaderText, headerFont, 0, 0);
+				SizeF headerSize = format.MeasureText(graphics, tipSettings.HeaderText, headerFont, 0, 0);
 				headerHeight = (int)headerSize.Height + headerSpacing;
 				if (headerImage != null)
 				{
@@ -318,7 +318,7 @@ namespace Janus.Windows.Common
 			int footerWidth = 0;
 			if (tipSettings.FooterText.Length > 0 || footerImage != null)
 			{
-				SizeF footerSize = format.a(graphics, tipSettings.FooterText, footerFont, 0, 0);
+				SizeF footerSize = format.MeasureText(graphics, tipSettings.FooterText, footerFont, 0, 0);
 				footerWidth = (int)footerSize.Width + 8;
 				if (footerImage != null)
 				{
@@ -330,7 +330,7 @@ namespace Janus.Windows.Common
 				}
 			}
 			int bodyWidth = width * 3;
-			if (tip.BodyWidth > 0 && !tipSettings.d())
+			if (tip.BodyWidth > 0 && !tipSettings.CanUseHeader_Footer())
 			{
 				bodyWidth = tip.BodyWidth;
 			}
@@ -361,17 +361,17 @@ namespace Janus.Windows.Common
 					bodyHeight = imageSize.Height + 12;
 					textWidth -= imageSize.Width + 11;
 				}
-				format.a(true);
+				format.WordWrap = true;
 				SizeF textSize;
 				if (width <= 0)
 				{
-					textSize = format.a(graphics, tipSettings.Text, textFont, 0, 0);
+					textSize = format.MeasureText(graphics, tipSettings.Text, textFont, 0, 0);
 					textWidth = (int)textSize.Width;
 					width = textWidth + 18;
 				}
 				else
 				{
-					textSize = format.a(graphics, tipSettings.Text, textFont, textWidth, 0);
+					textSize = format.MeasureText(graphics, tipSettings.Text, textFont, textWidth, 0);
 				}
 				if (bodyHeight < (int)textSize.Height + 10)
 				{
@@ -389,7 +389,7 @@ namespace Janus.Windows.Common
 			if (tipSettings.FooterText.Length > 0 || footerImage != null)
 			{
 				separatorBounds = new Rectangle(margin, top - 2, width, 2);
-				SizeF footerSize = format.a(graphics, tipSettings.FooterText, footerFont, 0, 0);
+				SizeF footerSize = format.MeasureText(graphics, tipSettings.FooterText, footerFont, 0, 0);
 				footerHeight = (int)footerSize.Height + 15;
 				if (footerImage != null)
 				{
@@ -405,7 +405,7 @@ namespace Janus.Windows.Common
 			}
 			Size result = new Size(width, headerHeight + bodyHeight + footerHeight);
 			graphics.Dispose();
-			JNSL.mg(IntPtr.Zero, hdc);
+			JNSL.ReleaseDC(IntPtr.Zero, hdc);
 			if (withShadow)
 			{
 				result.Width += 4;
@@ -416,14 +416,14 @@ namespace Janus.Windows.Common
 
 		private Size PlainText(bool withShadow)
 		{
-			nint hdc = JNSL.a(IntPtr.Zero);
+			nint hdc = JNSL.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
-			JNSA format = new JNSA(!systemTextRendering);
-			format.a(StringAlignment.Near);
-			format.b(StringAlignment.Center);
-			format.a(tipSettings.WordWrap);
+			TextFormatter format = new TextFormatter(!systemTextRendering);
+			format.Alignment = (StringAlignment.Near);
+			format.LineAlignment = (StringAlignment.Center);
+			format.WordWrap = tipSettings.WordWrap;
 			int maxWidth = 0;
-			if (format.a())
+			if (format.WordWrap)
 			{
 				maxWidth = tip.BodyWidth;
 			}
@@ -436,10 +436,10 @@ namespace Janus.Windows.Common
 			{
 				top++;
 			}
-			Image image = tipSettings.a(tip);
+			Image image = tipSettings.GetImage(tip);
 			if (tipSettings.Text.Length > 0 || image != null)
 			{
-				SizeF textSize = format.a(graphics, tipSettings.Text, textFont, maxWidth, 0);
+				SizeF textSize = format.MeasureText(graphics, tipSettings.Text, textFont, maxWidth, 0);
 				height = (int)textSize.Height + 4;
 				if (image != null)
 				{
@@ -457,7 +457,7 @@ namespace Janus.Windows.Common
 			}
 			Size result = new Size(width, height);
 			graphics.Dispose();
-			JNSL.mg(IntPtr.Zero, hdc);
+			JNSL.ReleaseDC(IntPtr.Zero, hdc);
 			if (withShadow)
 			{
 				result.Width += 4;
@@ -480,7 +480,7 @@ namespace Janus.Windows.Common
 			{
 				control.CreateControl();
 			}
-			JNSL.b(Handle, control.Handle);
+			JNSL.SetParent(Handle, control.Handle);
 		}
 
 		private Image TopRightShadowImage
@@ -582,10 +582,10 @@ namespace Janus.Windows.Common
 				{
 					return false;
 				}
-				nint hdc = JNSL.a(IntPtr.Zero);
-				IntPtr handle = JNSL.a(hdc, 12);
+				nint hdc = JNSL.GetDC(IntPtr.Zero);
+				IntPtr handle = JNSL.GetDeviceCaps(hdc, 12);
 				int colorDepth = handle.ToInt32();
-				JNSL.mg(IntPtr.Zero, hdc);
+				JNSL.ReleaseDC(IntPtr.Zero, hdc);
 				if (colorDepth < 16)
 				{
 					return false;
@@ -655,7 +655,7 @@ namespace Janus.Windows.Common
 				createParams.ExStyle += 524288;
 			}
 			CreateHandle(createParams);
-			JNSL.mh(Handle, 4);
+			JNSL.ShowWindow(Handle, 4);
 			OnShown(EventArgs.Empty);
 			if (fadeOnShow && layered)
 			{
@@ -767,7 +767,7 @@ namespace Janus.Windows.Common
 				System.Security.CodeAccessPermission.RevertAssert();
 			}
 			CreateTooltipWindow();
-			JNSL.c(JNSL.a(IntPtr.Zero, 32512u));
+			JNSL.SetCursor(JNSL.LoadCursor(IntPtr.Zero, 32512u));
 			isOpen = true;
 		}
 
@@ -776,7 +776,7 @@ namespace Janus.Windows.Common
 			RequestedRegionOpacity = 255;
 			fadeOnShow = false;
 			bounds.Location = point;
-			JNSL.a(Handle, IntPtr.Zero, point.X, point.Y, 0, 0, 529u);
+			JNSL.SetWindowPos(Handle, IntPtr.Zero, point.X, point.Y, 0, 0, 529u);
 			if (useShadow)
 			{
 				UpdateLayeredWindowRegion();
@@ -804,7 +804,7 @@ namespace Janus.Windows.Common
 			}
 			if (isOpen)
 			{
-				JNSL.mh(Handle, 0);
+				JNSL.ShowWindow(Handle, 0);
 				DestroyHandle();
 				filterTimer = new System.Windows.Forms.Timer();
 				filterTimer.Tick += this.UnregisterMessageFilter;
@@ -839,7 +839,7 @@ namespace Janus.Windows.Common
 			autoPopStarted = false;
 			if (isOpen)
 			{
-				JNSL.mh(Handle, 0);
+				JNSL.ShowWindow(Handle, 0);
 				DestroyHandle();
 				new System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityPermissionFlag.UnmanagedCode).Assert();
 				try
@@ -934,7 +934,7 @@ namespace Janus.Windows.Common
 				Close();
 				break;
 			case 32:
-				JNSL.c(JNSL.a(IntPtr.Zero, 32512u));
+				JNSL.SetCursor(JNSL.LoadCursor(IntPtr.Zero, 32512u));
 				break;
 			case 33:
 				m.Result = (IntPtr)3;
@@ -958,40 +958,40 @@ namespace Janus.Windows.Common
 				graphics.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAlias;
 			}
 			DrawTooltip(graphics, rect);
-			nint screenDc = JNSL.a(IntPtr.Zero);
-			nint memoryDc = JNSL.b(screenDc);
+			nint screenDc = JNSL.GetDC(IntPtr.Zero);
+			nint memoryDc = JNSL.CreateCompatibleDC(screenDc);
 			nint hbitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-			nint oldBitmap = JNSL.a(memoryDc, hbitmap);
-			JNSL.u position = default(JNSL.u);
-			position.a = bounds.X;
-			position.b = bounds.Y;
-			JNSL.u source = default(JNSL.u);
-			source.a = 0;
-			source.b = 0;
-			JNSL.v size = default(JNSL.v);
-			size.a = bounds.Width;
-			size.b = bounds.Height;
-			JNSL.w blend = default(JNSL.w);
-			blend.a = 0;
-			blend.c = (byte)RequestedRegionOpacity;
-			blend.b = 0;
-			blend.d = 1;
-			JNSL.a(Handle, screenDc, ref position, ref size, memoryDc, ref source, 0, ref blend, 2);
-			JNSL.a(memoryDc, oldBitmap);
-			JNSL.mg(IntPtr.Zero, screenDc);
-			JNSL.d(hbitmap);
-			JNSL.mf(memoryDc);
+			nint oldBitmap = JNSL.SelectObject(memoryDc, hbitmap);
+			JNSL.POINTAPI position = default(JNSL.POINTAPI);
+			position.x = bounds.X;
+			position.y = bounds.Y;
+			JNSL.POINTAPI source = default(JNSL.POINTAPI);
+			source.x = 0;
+			source.y = 0;
+			JNSL.SIZEAPI size = default(JNSL.SIZEAPI);
+			size.cx = bounds.Width;
+			size.cy = bounds.Height;
+			JNSL.BLENDFUNCTION blend = default(JNSL.BLENDFUNCTION);
+			blend.BlendOp = 0;
+			blend.SourceConstantAlpha = (byte)RequestedRegionOpacity;
+			blend.BlendFlags = 0;
+			blend.AlphaFormat = 1;
+			JNSL.UpdateLayeredWindow(Handle, screenDc, ref position, ref size, memoryDc, ref source, 0, ref blend, 2);
+			JNSL.SelectObject(memoryDc, oldBitmap);
+			JNSL.ReleaseDC(IntPtr.Zero, screenDc);
+			JNSL.DeleteObject(hbitmap);
+			JNSL.DeleteDC(memoryDc);
 			graphics.Dispose();
 			bitmap.Dispose();
 		}
 
 		protected void DrawLayeredWindowRegion(Message m)
 		{
-			JNSL.x paintStruct = default(JNSL.x);
-			nint hdc = JNSL.a(m.HWnd, ref paintStruct);
-			JNSL.e windowRect = default(JNSL.e);
-			JNSL.a(m.HWnd, ref windowRect);
-			Rectangle rectangle = new Rectangle(0, 0, windowRect.c - windowRect.a, windowRect.d - windowRect.b);
+			JNSL.PAINTSTRUCT paintStruct = default(JNSL.PAINTSTRUCT);
+			nint hdc = JNSL.BeginPaint(m.HWnd, ref paintStruct);
+			JNSL.RECTx windowRect = default(JNSL.RECTx);
+			JNSL.GetWindowRect(m.HWnd, ref windowRect);
+			Rectangle rectangle = new Rectangle(0, 0, windowRect.Right - windowRect.Left, windowRect.Bottom - windowRect.Top);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			Bitmap bitmap = new Bitmap(rectangle.Width, rectangle.Height);
 			Graphics graphics2 = Graphics.FromImage(bitmap);
@@ -1004,7 +1004,7 @@ namespace Janus.Windows.Common
 			graphics2.Dispose();
 			bitmap.Dispose();
 			graphics.Dispose();
-			JNSL.mi(m.HWnd, ref paintStruct);
+			JNSL.EndPaint(m.HWnd, ref paintStruct);
 		}
 
 		private void CreateTimer()
