@@ -1,7 +1,7 @@
 /*
  * Attaches popup tips to any control by acting as a designer extender: SetSuperTip stores settings
  * per control in a table and hooks that control's mouse enter and leave events. Entering a control
- * raises ToolTipPopUp and, unless a handler cancels, opens a single ToolTipForm that reads fonts
+ * raises ToolTipPopUp and, unless a handler cancels, opens a single SuperTipWindow that reads fonts
  * and colours back from this component. Only one form exists at a time, and toolTipForm and
  * currentObject are the shared state; every show path closes the previous form first. Callers can
  * also show a tip directly, with an optional owner, position and duration. They can also register
@@ -32,7 +32,7 @@ namespace Janus.Windows.Common
         /// The one open tip form, or null. Every show path closes it before creating another, so at
         /// most one is alive.
         /// </summary>
-        private ToolTipForm toolTipForm;
+        private SuperTipWindow toolTipForm;
         /// <summary>
         /// Control whose tip is open. ShowToolTip compares against it, so a repeated entry into the
         /// same control doesn't rebuild the form. It is null for tips opened by Show or by an
@@ -256,8 +256,8 @@ namespace Janus.Windows.Common
         /// <param name="component"></param>
         /// <returns></returns>
         [DefaultValue(null)]
-        [TypeConverter( "Janus.Windows.Common.Design.SuperTipSettingsConverter, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-        [Editor( "Janus.Windows.Common.Design.SuperTipSettingsEditor, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf", typeof( System.Drawing.Design.UITypeEditor ) )]
+        [TypeConverter( "Janus.Windows.Common.Design.SuperTipSettingsConverter, Janus.Windows.Common")]
+        [Editor( "Janus.Windows.Common.Design.SuperTipSettingsEditor, Janus.Windows.Common", typeof( System.Drawing.Design.UITypeEditor ) )]
         public SuperTipSettings GetSuperTip(System.ComponentModel.Component component)
         {
             // Returns null for a component that was never given settings or was cleared by passing
@@ -376,7 +376,7 @@ namespace Janus.Windows.Common
 
                     // The form is built from the settings carried by the event args, which are the
                     // ones resolved above.
-                    this.toolTipForm = new ToolTipForm(this, ev.ToolTipSettings);
+                    this.toolTipForm = new SuperTipWindow(this, ev.ToolTipSettings);
                     toolTipForm.Show(control);
                 }
                 else
@@ -741,17 +741,17 @@ namespace Janus.Windows.Common
                 // still replaces this tip.
                 this.currentObject = null;
 
-                this.toolTipForm = new ToolTipForm(this, ev.ToolTipSettings);
-                toolTipForm.ShowHoverDelay(InitialDelay);
+                this.toolTipForm = new SuperTipWindow(this, ev.ToolTipSettings);
+                toolTipForm.InitialDelay = InitialDelay;
 
                 // Zero or negative keeps the tip up until it is closed: Show(s, p, 0) stays until
-                // HideActiveToolTip, while Show(s, p, 3000) sets VisibleTime to 3000 ms.
+                // HideActiveToolTip, while Show(s, p, 3000) sets AutoPopDelay to 3000 ms.
                 if (duration <= 0)
                     this.toolTipForm.ShowAlways = true;
                 else
                 {
                     this.toolTipForm.ShowAlways = false;
-                    this.toolTipForm.VisibleTime = duration;
+                    this.toolTipForm.AutoPopDelay = duration;
                 }
                 // Null owner; the form is placed using the position alone.
                 this.toolTipForm.Show(null, position);
@@ -799,15 +799,15 @@ namespace Janus.Windows.Common
             {
                 this.currentObject = null;
 
-                this.toolTipForm = new ToolTipForm(this, ev.ToolTipSettings);
-                toolTipForm.ShowHoverDelay(InitialDelay);
+                this.toolTipForm = new SuperTipWindow(this, ev.ToolTipSettings);
+                toolTipForm.InitialDelay = InitialDelay;
 
                 if (duration <= 0)
                     this.toolTipForm.ShowAlways = true;
                 else
                 {
                     this.toolTipForm.ShowAlways = false;
-                    this.toolTipForm.VisibleTime = duration;
+                    this.toolTipForm.AutoPopDelay = duration;
                 }
                 // Passes the owner through, so a null tooltipOwner behaves like the owner-less
                 // overload.
@@ -820,7 +820,7 @@ namespace Janus.Windows.Common
         public bool Active
         {
             // True only when a form exists and reports itself visible.
-            get { return this.toolTipForm != null && toolTipForm.Visible ? true : false; }
+            get { return this.toolTipForm != null && toolTipForm.IsOpen ? true : false; }
         }
         /// <summary>
         /// Hides any active tooltip.
@@ -872,7 +872,7 @@ namespace Janus.Windows.Common
                 {
                     this.CloseCurrentForm();
                     currentObject = null;
-                    toolTipForm = new ToolTipForm(this, toolTipAreaToolTip);
+                    toolTipForm = new SuperTipWindow(this, toolTipAreaToolTip);
                     // Uses the single-argument Show with Point(0, 0) and no owner.
                     toolTipForm.Show(new Point(0, 0));
                     this.hasMouse = true;

@@ -11,8 +11,8 @@ namespace Janus.Windows.Common
     /// <summary>
     /// Represents settings used for a superTooltip.
     /// </summary>
-    [TypeConverter("Janus.Windows.Common.Design.SuperTipSettingsConverter, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-    [Editor("Janus.Windows.Common.Design.SuperTipSettingsEditor, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf", typeof(System.Drawing.Design.UITypeEditor))]
+    [TypeConverter("Janus.Windows.Common.Design.SuperTipSettingsConverter, Janus.Windows.Common")]
+    [Editor("Janus.Windows.Common.Design.SuperTipSettingsEditor, Janus.Windows.Common", typeof(System.Drawing.Design.UITypeEditor))]
     public class SuperTipSettings : IJanusXmlLayoutsSupport
     {
         private IImageListProvider imageListProvider;

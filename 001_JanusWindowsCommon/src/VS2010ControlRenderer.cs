@@ -128,7 +128,7 @@ namespace Janus.Windows.Common
         protected override void DrawEditButtonNormal(Graphics g, Rectangle r)
         {
             LinearGradientBrush bb = new LinearGradientBrush(Rectangle.Inflate(r, 0, 1), this.EditButtonColor1, this.EditButtonColor4, LinearGradientMode.Vertical);
-            Blend bl = new GetShaded(4);
+            Blend bl = new Blend(4);
             bl.Positions = new float[] { 0, 0.53f, 0.53f, 1 };
             bl.Factors = new float[] { 0.0f, 0.17f, 0.19f, 1 };
             bb.Blend = bl;
@@ -144,7 +144,7 @@ namespace Janus.Windows.Common
         protected override void DrawEditButtonHot(Graphics g, Rectangle r)
         {
             LinearGradientBrush bb = new LinearGradientBrush(Rectangle.Inflate(r, 0, 1), this.EditButtonHot1, this.EditButtonHot4, LinearGradientMode.Vertical);
-            Blend bl = new GetShaded(4);
+            Blend bl = new Blend(4);
             bl.Positions = new float[] { 0, 0.45f, 0.47f, 1 };
             bl.Factors = new float[] { 0.0f, 0.40f, 1, 1 };
             bb.Blend = bl;

@@ -8,7 +8,7 @@ namespace Janus.Windows.Common
     /// <summary>
     /// Represents a VisualStyle manager layer for .NET components.
     /// </summary>
-    [Designer("Janus.Windows.Common.Design.VisualStyleManagerDesigner, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
+    [Designer("Janus.Windows.Common.Design.VisualStyleManagerDesigner, Janus.Windows.Common")]
     public class VisualStyleManager : Component
     {
         #region Static Constructor
@@ -118,8 +118,8 @@ namespace Janus.Windows.Common
         /// </summary>
         /// <value>It its value is null the default color scheme will depend on the control container.</value>
         [DefaultValue("")]
-        [Editor("Janus.Windows.Common.Design.ColorSchemeEditor, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf", typeof(UITypeEditor))]
-        [TypeConverter("Janus.Windows.Common.Design.ColorSchemeConverter, Janus.Windows.Common.Design, Version=4.0.51.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
+        [Editor("Janus.Windows.Common.Design.ColorSchemeEditor, Janus.Windows.Common", typeof(UITypeEditor))]
+        [TypeConverter("Janus.Windows.Common.Design.ColorSchemeConverter, Janus.Windows.Common")]
         public string DefaultColorScheme
         {
             get { return this.defaultColorScheme; }
@@ -132,6 +132,19 @@ namespace Janus.Windows.Common
                 }
 
 
+            }
+        }
+
+        /// <summary>
+        /// Gets the gray text color of the default color scheme (the system gray text color when there is no scheme).
+        /// </summary>
+        [Browsable(false)]
+        public System.Drawing.Color GrayTextColor
+        {
+            get
+            {
+                JanusColorScheme colorScheme = this.ColorSchemes[null];
+                return colorScheme != null ? colorScheme.GrayTextColor : System.Drawing.SystemColors.GrayText;
             }
         }
 

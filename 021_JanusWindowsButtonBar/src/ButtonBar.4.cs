@@ -19,9 +19,6 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.ButtonBar
 {
-	[LicenseProvider(typeof(ButtonBarLicenseProvider))]
-	[DefaultEvent("ItemClick")]
-	[DefaultProperty("Groups")]
 	[Designer("Janus.Windows.ButtonBar.Design.ButtonBarDesigner, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
 	public partial class ButtonBar : Control, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles, System.Configuration.IPersistComponentSettings, IVisualStyleManagerListener
 	{

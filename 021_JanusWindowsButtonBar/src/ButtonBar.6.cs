@@ -96,7 +96,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Shows text as a tooltip, but only while ShowToolTips (cm) is on and the owning form is
-        /// missing or holds the focus. Depending on PRIREREL.a(), it either reuses the JNSQ instance in
+        /// missing or holds the focus. Depending on JNSF.HasUmanagedCodePermission(), it either reuses the JNSQ instance in
         /// ci, re-applying colors and font each time, or replaces the standard ToolTip in ch with a
         /// new one.
         /// </summary>
@@ -119,7 +119,7 @@ namespace Janus.Windows.ButtonBar
                 }
                 if (form == null || form.ContainsFocus)
                 {
-                    if (PRIREREL.a())
+                    if (JNSF.HasUmanagedCodePermission())
                     {
                         if (this.ci == null)
                         {
@@ -333,25 +333,25 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (this.de != null)
                     {
-                        // The AllowDrop value is saved, PRIREREL.a is called with true, and the saved
+                        // The AllowDrop value is saved, JNSF.SetAllowDrop is called with true, and the saved
                         // value is passed back to it afterwards. DoDragDrop blocks until the drag
                         // ends, so x() and the reset of ct and cf run only after the drop or
                         // cancel.
                         bool allowDrop = base.AllowDrop;
-                        PRIREREL.a(this, true);
+                        JNSF.SetAllowDrop(this, true);
                         base.DoDragDrop(this.de, DragDropEffects.All);
                         this.x();
-                        PRIREREL.a(this, allowDrop);
+                        JNSF.SetAllowDrop(this, allowDrop);
                         this.ct = Point.Empty;
                         this.cf = false;
                     }
                     else if (this.dj != null && this.cs)
                     {
                         bool allowDrop2 = base.AllowDrop;
-                        PRIREREL.a(this, true);
+                        JNSF.SetAllowDrop(this, true);
                         base.DoDragDrop(this.dj, DragDropEffects.All);
                         this.x();
-                        PRIREREL.a(this, allowDrop2);
+                        JNSF.SetAllowDrop(this, allowDrop2);
                         this.ct = Point.Empty;
                         this.cf = false;
                     }
@@ -488,7 +488,7 @@ namespace Janus.Windows.ButtonBar
             this.am.SelectionStart = item.Text.Length;
             this.am.ScrollToCaret();
             base.Controls.Add(this.am);
-            PRIREREL.a(this.am);
+            JNSF.ControlFocus(this.am);
         }
 
         /// <summary>
@@ -514,7 +514,7 @@ namespace Janus.Windows.ButtonBar
             this.am.SelectionStart = group.Text.Length;
             this.am.ScrollToCaret();
             base.Controls.Add(this.am);
-            PRIREREL.a(this.am);
+            JNSF.ControlFocus(this.am);
         }
 
         /// <summary>
@@ -646,7 +646,7 @@ namespace Janus.Windows.ButtonBar
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);
-            PRIREREL.a(this);
+            JNSF.ControlFocus(this);
             this.z();
             this.ct = Control.MousePosition;
             if (e.Button == MouseButtons.Left)

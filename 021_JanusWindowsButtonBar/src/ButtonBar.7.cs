@@ -476,7 +476,7 @@ namespace Janus.Windows.ButtonBar
             {
                 if (BorderStyle == BorderStyle.None)
                     return BorderStyle;
-                if (PRIREREL.UsesOfficeRendering(GetOfficeCompareVisualStyle(ThemedArea.Border)))
+                if (JNSF.IsOfficePaintStyle(GetOfficeCompareVisualStyle(ThemedArea.Border)))
                     return BorderStyle.Flat;
                 return BorderStyle;
             }
@@ -629,7 +629,7 @@ namespace Janus.Windows.ButtonBar
 
             // Themed background drawing needs at least one themed area and support for it under
             // the current style's rendering mode.
-            if (ThemedAreas != ThemedArea.None && Janus.Windows.ButtonBar.Internal.JNSP.IsVisualStyleSupported(PRIREREL.UsesOfficeRendering(VisualStyle)))
+            if (ThemedAreas != ThemedArea.None && ButtonBarPainter.IsVisualStyleSupported(JNSF.IsOfficePaintStyle(VisualStyle)))
                 ThemedBackground = true;
             else ThemedBackground = false;
 
@@ -638,7 +638,7 @@ namespace Janus.Windows.ButtonBar
             if (dz == null)
             {
                 if (ds || ShouldApplyAero(VisualStyle))
-                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
             }
 
             // ey is reset so normal painting uses control coordinates, unlike the popup, which
@@ -705,8 +705,8 @@ namespace Janus.Windows.ButtonBar
                 Color backColor = fs.BackColor;
                 if (backColor.IsEmpty)
                     backColor = GetBackgroundColor ();
-                Brush highlightBrush = PRIREREL.GetBrush(ControlPaint.LightLight(backColor), fi, alphaMode);
-                Brush darkBrush = PRIREREL.GetBrush(ControlPaint.Dark(backColor, 0), fi, this.AlphaMode);
+                Brush highlightBrush = JNSF.GetSolidBrush(ControlPaint.LightLight(backColor), fi, alphaMode);
+                Brush darkBrush = JNSF.GetSolidBrush(ControlPaint.Dark(backColor, 0), fi, this.AlphaMode);
                 if (!flat && highlightBrush != null && darkBrush != null)
                 {
                     // The light copy is drawn at r and the dark copy one pixel up and left. For r
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.ButtonBar
             if (group.state == ItemState.Focus)
             {
                 pressed = true;
-                if (dq == GroupAppearance.Light3D && !PRIREREL.UsesOfficeRendering(visualStyleCompare))
+                if (dq == GroupAppearance.Light3D && !JNSF.IsOfficePaintStyle(visualStyleCompare))
                     groupAppareance = GroupAppearance.Standard;
             }
             else if (group.state == ItemState.Selected
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.ButtonBar
                 // A selected header gets an outer frame under non-Office rendering or under
                 // Office2007 and Office2010. Under other Office rendering it is drawn pressed
                 // instead.
-                if (!PRIREREL.UsesOfficeRendering(visualStyleCompare))
+                if (!JNSF.IsOfficePaintStyle(visualStyleCompare))
                     outerFrame = true;
                 else if(ShouldApplyAero(visualStyleCompare))
                     outerFrame = true;
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.ButtonBar
             // compute individual edges; all others draw all four borders.
             if (!pressed && groupAppareance == GroupAppearance.PopUp
                 || groupAppareance == GroupAppearance.Flat ||
-                PRIREREL.UsesOfficeRendering(visualStyleCompare))
+                JNSF.IsOfficePaintStyle(visualStyleCompare))
             {
                 if (dv == ButtonBarOrientation.Vertical)
                 {
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.ButtonBar
                     // either the border is Flat or Office rendering is used.
                     if ((r.Right != bn.Right ||
                          (BorderStyleCore != BorderStyle.Flat &&
-                          !PRIREREL.UsesOfficeRendering(visualStyleCompare))))
+                          !JNSF.IsOfficePaintStyle(visualStyleCompare))))
                         borderFlags |= BorderFlags.Right;
                 }
                 else
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.ButtonBar
                 // always asks dy for the Flat appearance, whatever GroupAppearance is set to.
                 if (!ShouldApplyVisualStyle(ThemedArea.Groups))
                 {
-                    if (PRIREREL.UsesOfficeRendering(visualStyleCompare))
+                    if (JNSF.IsOfficePaintStyle(visualStyleCompare))
                         dy.DrawGroupBackground(g, r, pressed, outerFrame, GroupAppearance.Flat, borderFlags, format);
                     else dy.DrawGroupBackground(g, r, pressed, outerFrame, groupAppareance, borderFlags, format);
                 }
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.ButtonBar
                     int icolor = GetExcludedIndexColor(group);
                     if (icolor == -1) // to draw Blend colors.
                         icolor = GetExcludedIndexColorFromBrush(group);
-                    PRIREREL.DrawImageInRectangle(g, group.Icon, icon, icolor, bj, enabled, imageRect, format.BackColor);
+                    JNSF.DrawIcon(g, group.Icon, icon, icolor, bj, enabled, imageRect, format.BackColor);
                 }
             }
 
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.ButtonBar
             if (ShouldApplyVisualStyle(ThemedArea.Groups))
             {
                 if (dz == null)
-                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
 
                 dz.DrawGroup(g, r, imageRect, rect, f, group.Text, pressed, outerFrame, icon, group.Icon, enabled, sf, format.GetTextBrush(GetForeColor()), angle, drawMustFocus, visualStyleCompare, borderFlags);
 
@@ -1361,7 +1361,7 @@ namespace Janus.Windows.ButtonBar
                 if (intersection.Width == 0 || intersection.Height == 0)
                     return;
                 if (dz == null)
-                    dz = new SchemedBorderPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
+                    dz = new ButtonBarPainter(VisualStyle, OfficeColorScheme, OfficeCustomColor);
                 VisualStyle visualStyleCompare = GetOfficeCompareVisualStyle(ThemedArea.Background);
                 float angle = 0.0f;
                 // Vertical bars use a 0 degree gradient and horizontal bars use 90 degrees.

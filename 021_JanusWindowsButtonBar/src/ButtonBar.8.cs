@@ -891,7 +891,7 @@ namespace Janus.Windows.ButtonBar
             if (ShouldPaintSchemedArea(ThemedArea.Background))
             {
                 if (dz == null)
-                    dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+                    dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
                 // The brush angle is 90 for a horizontal bar and 0 otherwise.
                 float angle = 0;
@@ -935,7 +935,7 @@ namespace Janus.Windows.ButtonBar
             if (ShouldPaintSchemedArea(ThemedArea.Border) && GetBorderStyle() != Janus.Windows.ButtonBar.BorderStyle.None)
             {
                 if (dz == null)
-                    dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+                    dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
                 clientArea.Inflate(-1, -1);
             }
             else

@@ -300,10 +300,10 @@ namespace Janus.Windows.ButtonBar
 				// dz is created on the first themed draw, using the VisualStyle, OfficeColorScheme
 				// and OfficeCustomColor current at that moment, and is reused afterwards.
 				if (this.dz == null)
-					this.dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				// Office styles paint no background for an idle item, so it shows whatever lies
 				// beneath. Other themes always paint and pass the enabled flag through.
-				if (PRIREREL.IsOfficeStyle(visualStyle))
+				if (JNSF.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
 						this.dz.DrawOfficeBackground(g, visualStyle, itemBounds, hot, selected);
@@ -322,13 +322,13 @@ namespace Janus.Windows.ButtonBar
 			// image index comes from GetImageIndex, falling back to GetImageKeyIndex when that
 			// returns -1.
 			if (hot && enabled && this.ea)
-				PRIREREL.DrawRaisedImage(g, item.Icon, image, imageBounds);
+				JNSF.DrawIconShadow(g, item.Icon, image, imageBounds);
 			else
 			{
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				PRIREREL.DrawImage(g, item.Icon, image, imageIndex, this.bl, enabled, imageBounds, style.BackColor);
+				JNSF.DrawIcon(g, item.Icon, image, imageIndex, this.bl, enabled, imageBounds, style.BackColor);
 			}
 
 			if (drawText)
@@ -365,7 +365,7 @@ namespace Janus.Windows.ButtonBar
 		private void DrawItemText(Graphics g, ButtonBarItem item, ButtonBarFormatStyle style, VisualStyle visualStyle)
 		{
 			bool flat = false;
-			if (this.ex == ItemAppearance.Flat || PRIREREL.IsOfficeStyle(visualStyle))
+			if (this.ex == ItemAppearance.Flat || JNSF.IsOfficePaintStyle(visualStyle))
 				flat = true;
 			Rectangle textBounds = item.GetTextBounds();
 			JNSR renderer = new JNSR(!this.UseCompatibleTextRendering);
@@ -488,8 +488,8 @@ namespace Janus.Windows.ButtonBar
 			else
 			{
 				if (this.dz == null)
-					this.dz = new SchemedBorderPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
-				if (PRIREREL.IsOfficeStyle(visualStyle))
+					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+				if (JNSF.IsOfficePaintStyle(visualStyle))
 				{
 					if (hot || selected)
 						this.dz.DrawOfficeBackground(g, visualStyle, bounds, hot, selected);
@@ -513,17 +513,17 @@ namespace Janus.Windows.ButtonBar
 			if (enabled && hot && this.ea)
 			{
 				imageBounds.Offset(1, 1);
-				PRIREREL.DrawRaisedImage(g, item.Icon, image, imageBounds);
+				JNSF.DrawIconShadow(g, item.Icon, image, imageBounds);
 			}
 			else if (this.ap)
 			{
 				int imageIndex = GetImageIndex(item);
 				if (imageIndex == -1)
 					imageIndex = GetImageKeyIndex(item);
-				PRIREREL.DrawImage(g, item.Icon, image, imageIndex, this.bj, enabled, imageBounds, style.BackColor);
+				JNSF.DrawIcon(g, item.Icon, image, imageIndex, this.bj, enabled, imageBounds, style.BackColor);
 			}
 			else
-				PRIREREL.DrawImage(g, item.Icon, image, -1, null, enabled, imageBounds, style.BackColor);
+				JNSF.DrawIcon(g, item.Icon, image, -1, null, enabled, imageBounds, style.BackColor);
 
 			// Near and Far map directly to string alignments, and any other value centers the
 			// text.
@@ -546,7 +546,7 @@ namespace Janus.Windows.ButtonBar
 				{
 					textBounds.Offset(1, 1);
 					bool flat = false;
-					if (this.ex == ItemAppearance.Flat || PRIREREL.IsOfficeStyle(visualStyle))
+					if (this.ex == ItemAppearance.Flat || JNSF.IsOfficePaintStyle(visualStyle))
 						flat = true;
 					DrawDisabledText(g, style, item.Text, font, renderer, textBounds, flat, style.ForeColorAlphaMode);
 				}

@@ -138,7 +138,7 @@ namespace Janus.Windows.ButtonBar
 		private bool ds;
 		private bool du;
 		private ButtonBarCustomDraw dy;
-		private SchemedBorderPainter dz;
+		private ButtonBarPainter dz;
 		private bool ea = true;
 		private static readonly object eb = new object();
 		private static readonly object ec = new object();

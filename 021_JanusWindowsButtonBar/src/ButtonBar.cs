@@ -55,7 +55,7 @@ namespace Janus.Windows.ButtonBar
         /// Result of LicenseManager.Validate in CheckLicense; GetLicenseErrorType reads it, so it
         /// must be set before that call.
         /// </summary>
-        private ButtonBarLicenseProvider.License license;
+        private ButtonBarLicenseProvider.TrialLicense license;
         private bool canStartDrag = true;
         private ButtonBarItem itemHit;
         /// <summary>
@@ -566,9 +566,9 @@ namespace Janus.Windows.ButtonBar
                     LicenseContext savedContext = LicenseManager.CurrentContext;
                     try
                     {
-                        LicenseManager.CurrentContext = new ButtonBarDesigntimeLicenseContext();
+                        LicenseManager.CurrentContext = new JNSB();
                         LicenseManager.LockContext(ax);
-                        this.license = (ButtonBarLicenseProvider.License)LicenseManager.Validate(typeof(ButtonBar), this);
+                        this.license = (ButtonBarLicenseProvider.TrialLicense)LicenseManager.Validate(typeof(ButtonBar), this);
                         // The flag is set only when a licence object comes back, so a failed
                         // validation is retried by the next instance.
                         if (this.license != null) licencedChecked = true;
@@ -582,7 +582,7 @@ namespace Janus.Windows.ButtonBar
             }
             else
             {
-                this.license = (ButtonBarLicenseProvider.License)LicenseManager.Validate(typeof(ButtonBar), this);
+                this.license = (ButtonBarLicenseProvider.TrialLicense)LicenseManager.Validate(typeof(ButtonBar), this);
             }
         }
 

@@ -11,7 +11,7 @@ namespace Janus.Windows.ButtonBar
     /// Represents a ButtonBar container control.
     /// </summary>
     [ToolboxItem(false), Designer("Janus.Windows.ButtonBar.Design.ContainerDesigner, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-    public class ButtonBarContainerControl : Panel
+    public partial class ButtonBarContainerControl : Panel
     {
         private IContainer components = null;
         #region Fields

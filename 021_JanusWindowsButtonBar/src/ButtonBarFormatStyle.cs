@@ -998,7 +998,7 @@ namespace Janus.Windows.ButtonBar
 
             if (this.foreColorBrush == null)
             {
-                this.foreColorBrush = PRIREREL.a(defaultForeColor, this.alpha, this.foreColorAlphaMode);
+                this.foreColorBrush = JNSF.GetSolidBrush(defaultForeColor, this.alpha, this.foreColorAlphaMode);
             }
             return this.foreColorBrush;
         }
@@ -1269,14 +1269,14 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            Color lightColor = PRIREREL.a(controlColor, highlightColor, 0.1f);
-                            Color darkColor = PRIREREL.a(lightColor, windowColor, 0.33f);
+                            Color lightColor = JNSF.BlendColor(controlColor, highlightColor, 0.1f);
+                            Color darkColor = JNSF.BlendColor(lightColor, windowColor, 0.33f);
                             float avgValue = (darkColor.R + darkColor.G + darkColor.B) / 3f / 0xff;
                             if (avgValue >= 0.85f)
                             {
                                 float leftOver = avgValue - 0.45f;
-                                Color temp = PRIREREL.a(lightColor, Color.Black, 1 - leftOver);
-                                this.defaultBackColor = PRIREREL.a(temp, windowColor, 0.33f);
+                                Color temp = JNSF.BlendColor(lightColor, Color.Black, 1 - leftOver);
+                                this.defaultBackColor = JNSF.BlendColor(temp, windowColor, 0.33f);
                             }
                             else
                             {
@@ -1296,11 +1296,11 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            this.defaultBackColor = PRIREREL.a(PRIREREL.a(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
+                            this.defaultBackColor = JNSF.BlendColor(JNSF.BlendColor(controlColor, highlightColor, 0.8f), windowColor, 0.53f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case ButtonBarStyle.VisualStudio:
-                            this.defaultBackColor = PRIREREL.a(controlColor, windowColor, 0.53f);
+                            this.defaultBackColor = JNSF.BlendColor(controlColor, windowColor, 0.53f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                     }
@@ -1317,7 +1317,7 @@ namespace Janus.Windows.ButtonBar
                         case ButtonBarStyle.CommonDialog:
                         case ButtonBarStyle.Office2003:
                         case ButtonBarStyle.VS2005:
-                            this.defaultBackColor = PRIREREL.a(highlightColor, windowColor, 0.5f);
+                            this.defaultBackColor = JNSF.BlendColor(highlightColor, windowColor, 0.5f);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case ButtonBarStyle.VisualStudio:
@@ -1339,5 +1339,87 @@ namespace Janus.Windows.ButtonBar
 
             this.InvalidateButtonBar();
         }
+
+        #region Names the control's other files use for the members above
+
+        internal ButtonBarFormatStyle Merge(ButtonBarFormatStyle overrides)
+        {
+            return this.Clone(overrides);
+        }
+
+        internal PredefinedStyle PredefinedStyle
+        {
+            get { return this.Style; }
+            set { this.Style = value; }
+        }
+
+        internal void Dispose()
+        {
+            this.DisposeResources();
+        }
+
+        internal void ReleaseGraphicsResources()
+        {
+            this.DisposeResources();
+        }
+
+        /// <summary>
+        /// The font GetFont built stays cached in this style until DisposeResources.
+        /// </summary>
+        internal void ReleaseFont()
+        {
+        }
+
+        internal Brush GetBrush(Rectangle rectangle)
+        {
+            return this.GetBackgroundBrush(rectangle);
+        }
+
+        internal Brush GetFillBrush(Rectangle rectangle)
+        {
+            return this.GetBackgroundBrush(rectangle);
+        }
+
+        internal Brush GetBoundsBrush(Rectangle rectangle)
+        {
+            return this.GetBackgroundBrush(rectangle);
+        }
+
+        internal Brush GetBackgroundDrawingStyle(Rectangle rectangle)
+        {
+            return this.GetBackgroundBrush(rectangle);
+        }
+
+        internal Brush GetTextBrush(Color defaultForeColor)
+        {
+            return this.GetForeColorBrush(defaultForeColor);
+        }
+
+        internal Color GetTextColor(Color defaultForeColor)
+        {
+            return this.GetForeColor(defaultForeColor);
+        }
+
+        internal void ApplyAlpha(int alphaValue, AlphaMode backAlphaMode, AlphaMode foreAlphaMode)
+        {
+            this.SetAlpha(alphaValue, backAlphaMode, foreAlphaMode);
+        }
+
+        internal void SetStyle(ButtonBarStyle buttonBarStyle, JanusColorScheme colorScheme, Office2007ControlRenderer renderer)
+        {
+            this.ApplyPredefinedStyle(buttonBarStyle, colorScheme, renderer);
+        }
+
+        internal void SetStyle(ButtonBarStyle buttonBarStyle)
+        {
+            this.ApplyPredefinedStyle(buttonBarStyle, this.ButtonBar == null ? null : this.ButtonBar.VisibleColorScheme, null);
+        }
+
+        internal void ApplyButtonBarStyle(ButtonBarStyle buttonBarStyle)
+        {
+            this.SetStyle(buttonBarStyle);
+        }
+
+        #endregion
     }
 }

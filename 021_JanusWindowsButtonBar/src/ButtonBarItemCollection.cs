@@ -8,7 +8,7 @@ namespace Janus.Windows.ButtonBar
 	/// <summary>
 	/// Represents a collection of <see cref="ButtonBarItem"/> objects.
 	/// </summary>
-	public class ButtonBarItemCollection : System.Collections.CollectionBase, IJanusXmlLayoutsSupport
+	public partial class ButtonBarItemCollection : System.Collections.CollectionBase, IJanusXmlLayoutsSupport
 	{
 		// Fields
 		private ButtonBarGroup group;

@@ -15,7 +15,7 @@ namespace Janus.Windows.ButtonBar
     /// </summary >
     [TypeConverter(typeof(ButtonBarLayoutConverter))]
     [DesignerSerializer("Janus.Windows.ButtonBar.Design.ButtonBarLayoutSerializer, Janus.Windows.ButtonBar.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf", "System.ComponentModel.Design.Serialization.CodeDomSerializer, System.Design, Version=2.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
-    public class ButtonBarLayout : ICloneable, IJanusLayout, IJanusXmlLayoutsSupport
+    public partial class ButtonBarLayout : ICloneable, IJanusLayout, IJanusXmlLayoutsSupport
     {
         #region Static
 

@@ -8,7 +8,7 @@ using Janus.Windows.ButtonBar;
 
 namespace Janus.Windows.ButtonBar
 {
-	public class ButtonBarLayoutCollection : System.Collections.CollectionBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	public partial class ButtonBarLayoutCollection : System.Collections.CollectionBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
 	{
 		#region Fields
 

@@ -173,7 +173,7 @@ namespace Janus.Windows.ButtonBar
 				bounds.Height -= 4;
 			}
 			Brush brush = new SolidBrush(Backcolor);
-			bounds = PRIREREL.a(g, SystemPens.ControlDarkDark, bounds);
+			bounds = JNSF.DrawBorders(g, SystemPens.ControlDarkDark, bounds);
 			jnsr.Alignment = StringAlignment.Near;
 			jnsr.LineAlignment = StringAlignment.Center;
 			jnsr.Multiline = multiline;
@@ -223,7 +223,7 @@ namespace Janus.Windows.ButtonBar
 			JNSR jnsr = new JNSR(!compatibleTextRendering);
 			jnsr.Multiline = true;
 			IntPtr dc = JNSS.c(IntPtr.Zero);
-			Graphics graphics = PRIREREL.a(dc);
+			Graphics graphics = JNSF.Graphics_FromHdc(dc);
 			tipSize = jnsr.MeasureText(graphics, text, Font, 10000).ToSize();
 			tipSize.Height++;
 			tipSize.Width++;
@@ -595,7 +595,7 @@ namespace Janus.Windows.ButtonBar
 			JNSS.ae ae = default(JNSS.ae);
 			JNSS.a(m.HWnd, ref ae);
 			Rectangle bounds = new Rectangle(0, 0, ae.c - ae.a, ae.d - ae.b);
-			Graphics graphics = PRIREREL.a(hdc);
+			Graphics graphics = JNSF.Graphics_FromHdc(hdc);
 			Bitmap bitmap = new Bitmap(bounds.Width, bounds.Height);
 			Graphics graphics2 = Graphics.FromImage(bitmap);
 			if (!compatibleTextRendering)

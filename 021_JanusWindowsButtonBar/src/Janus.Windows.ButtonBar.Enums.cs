@@ -223,6 +223,15 @@ namespace Janus.Windows.ButtonBar
 		Light3D
 	}
 
+	public enum Office2007ColorScheme
+	{
+		Default,
+		Blue,
+		Silver,
+		Black,
+		Custom
+	}
+
 	public delegate void ItemEventHandler(object sender, ItemEventArgs e);
 
 	public delegate void ItemCancelEventHandler(object sender, ItemCancelEventArgs e);

@@ -109,6 +109,20 @@ namespace Janus.Windows.ButtonBar
             {
               get { return this.isTrial; }
             }
+
+            internal LicenseErrorType GetErrorType()
+            {
+                if (!this.isTrial)
+                    return LicenseErrorType.None;
+                return this.trialManager.Expired ? LicenseErrorType.Expired : LicenseErrorType.Trial;
+            }
+        }
+
+        internal enum LicenseErrorType
+        {
+            None,
+            Trial,
+            Expired
         }
 
 		#endregion

@@ -391,10 +391,10 @@ namespace Janus.Windows.ButtonBar
 
 			if(borderStyle == newBorderStyle.Flat){
 				if(TreeLightLightColor != Color.Empty) {
-					return PRIREREL.Rectangle_3DRect(graphics, TreeLightPen, rect, BorderFlags.All);
+					return JNSF.DrawBorders(graphics, TreeLightPen, rect, BorderFlags.All);
 				}
 				else{
-					return PRIREREL.Rectangle_3DRect(graphics, shadows.Tree3DDarkDarkPen, rect, BorderFlags.All);
+					return JNSF.DrawBorders(graphics, shadows.Tree3DDarkDarkPen, rect, BorderFlags.All);
 				}
 			}
 
@@ -489,7 +489,7 @@ namespace Janus.Windows.ButtonBar
 			if(flagsIn){
 				if(groupAppearance == GroupAppearance.Flat)
 				{
-					rect = PRIREREL.Rectangle_3DRect(oGraphics, TreeLightPen, rect, BorderFlags.All);
+					rect = JNSF.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
 				}
 				else
 				{
@@ -500,7 +500,7 @@ namespace Janus.Windows.ButtonBar
 				if(flagsFocus){
 					if(groupAppearance == GroupAppearance.Flat)
 					{
-						rect = PRIREREL.Rectangle_3DRect(oGraphics, TreeLightPen, rect, BorderFlags.All);
+						rect = JNSF.DrawBorders(oGraphics, TreeLightPen, rect, BorderFlags.All);
 					}
 					else
 					{
@@ -576,14 +576,14 @@ namespace Janus.Windows.ButtonBar
 						rect = DrawBorders(Graf, this, rect, newBorderStyle.SunkenLight3D);
 						break;
 					case GroupAppearance.Standard:
-						rect = PRIREREL.Rectangle_3DRect(Graf, Tree3DDarkPen, rect, borderFlagShow);
+						rect = JNSF.DrawBorders(Graf, Tree3DDarkPen, rect, borderFlagShow);
 						break;
 					case GroupAppearance.Flat:
 						if(TreeLightLightColor != Color.Empty){
-							rect = PRIREREL.Rectangle_3DRect(Graf, TreeLightPen, rect, borderFlagShow);
+							rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 						}
 						else{
-							rect = PRIREREL.Rectangle_3DRect(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+							rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 						}
 						break;
 					case GroupAppearance.PopUp:
@@ -605,18 +605,18 @@ namespace Janus.Windows.ButtonBar
 						 if(flagsGroup)
 						 {
 							 if(TreeLightLightColor != Color.Empty){
-								 rect = PRIREREL.Rectangle_3DRect(Graf, TreeLightPen, rect, borderFlagShow);
+								 rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 							 }
 							 else{
-								 rect = PRIREREL.Rectangle_3DRect(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+								 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 							 }
 						 }
 						 else{
 							 if(TreeLightLightColor != Color.Empty){
-								 rect = PRIREREL.Rectangle_3DRect(Graf, TreeLightPen, rect, borderFlagShow);
+								 rect = JNSF.DrawBorders(Graf, TreeLightPen, rect, borderFlagShow);
 							 }
 							 else{
-								 rect = PRIREREL.Rectangle_3DRect(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+								 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 							 }
 						 }
 						 break;
@@ -626,7 +626,7 @@ namespace Janus.Windows.ButtonBar
 							 rect = DrawBorders(Graf, this, rect, newBorderStyle.RaisedLight3D);
 						 }
 						 else{
-							 rect = PRIREREL.Rectangle_3DRect(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
+							 rect = JNSF.DrawBorders(Graf, Tree3DDarkDarkPen, rect, borderFlagShow);
 						 }
 						 break;
 				 }

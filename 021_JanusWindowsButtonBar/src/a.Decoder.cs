@@ -7,3 +7,13 @@ internal static class a
 		return s;
 	}
 }
+
+// Stand-in for the missing string-table decoder class `m` that ButtonBarItem.cs calls with a
+// number: it returns that argument unchanged, as text, and decodes nothing.
+internal static class m
+{
+	internal static string a(int id)
+	{
+		return id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	}
+}

@@ -50,7 +50,7 @@ namespace Janus.Windows.ButtonBar
     /// <summary>
     /// Collection of ButtonBarGroup.
     /// </summary>
-    public class ButtonBarGroupCollection : System.Collections.CollectionBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+    public partial class ButtonBarGroupCollection : System.Collections.CollectionBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
     {
         ButtonBar buttonBar;
         #region IJanusXmlLayoutsSupport Members

@@ -56,6 +56,66 @@ namespace Janus.Windows.CalendarCombo
 		private Panel panel2;
 		private System.ComponentModel.Container components;
 
+		internal AboutDialog()
+		{
+			this.InitializeComponent();
+		}
+
+		// Builds the dialog: the version line, the message panel (trial notices) and the registration panel,
+		// with the button that closes it.
+		private void InitializeComponent()
+		{
+			this.components = new System.ComponentModel.Container();
+			this.versionLabel = new Label();
+			this.messagePanel = new Panel();
+			this.messageLabel = new Label();
+			this.registrationPanel = new Panel();
+			this.userNameLabel = new Label();
+			this.companyLabel = new Label();
+			this.productKeyLabel = new Label();
+			this.panel2 = new Panel();
+			this.closeButton = new Button();
+
+			this.versionLabel.Dock = DockStyle.Top;
+			this.versionLabel.Height = 24;
+			this.versionLabel.TextAlign = ContentAlignment.MiddleLeft;
+
+			this.messageLabel.Dock = DockStyle.Fill;
+			this.messagePanel.Controls.Add(this.messageLabel);
+			this.messagePanel.Dock = DockStyle.Top;
+			this.messagePanel.Height = 64;
+
+			this.userNameLabel.Dock = DockStyle.Top;
+			this.companyLabel.Dock = DockStyle.Top;
+			this.productKeyLabel.Dock = DockStyle.Top;
+			this.registrationPanel.Controls.Add(this.productKeyLabel);
+			this.registrationPanel.Controls.Add(this.companyLabel);
+			this.registrationPanel.Controls.Add(this.userNameLabel);
+			this.registrationPanel.Dock = DockStyle.Top;
+			this.registrationPanel.Height = 72;
+
+			this.closeButton.Text = "OK";
+			this.closeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+			this.closeButton.Location = new Point(272, 6);
+			this.closeButton.Click += new EventHandler(this.closeButton_Click);
+			this.panel2.Controls.Add(this.closeButton);
+			this.panel2.Dock = DockStyle.Bottom;
+			this.panel2.Height = 36;
+
+			this.AcceptButton = this.closeButton;
+			this.CancelButton = this.closeButton;
+			this.ClientSize = new Size(360, 24 + 64 + 72 + 36);
+			this.Controls.Add(this.registrationPanel);
+			this.Controls.Add(this.messagePanel);
+			this.Controls.Add(this.versionLabel);
+			this.Controls.Add(this.panel2);
+			this.FormBorderStyle = FormBorderStyle.FixedDialog;
+			this.MaximizeBox = false;
+			this.MinimizeBox = false;
+			this.ShowInTaskbar = false;
+			this.StartPosition = FormStartPosition.CenterScreen;
+		}
+
 		protected override void Dispose( bool disposing )
 		{
 			if( disposing )
@@ -93,7 +153,7 @@ namespace Janus.Windows.CalendarCombo
 			catch
 			{
 			}
-			CalendarLicenseProvider.bj	license = calendarCombo.ai();
+			CalendarLicenseProvider.TrialInfo	license = calendarCombo.ai();
 			if(license == null)
 			{
 				messagePanel.Visible = false;
@@ -103,7 +163,7 @@ namespace Janus.Windows.CalendarCombo
 			else
 			{
 				messagePanel.Visible = true;
-				messageLabel.Text = license.j();
+				messageLabel.Text = license.TrialMessage();
 				registrationPanel.Visible = false;
 				this.ClientSize = new Size(this.ClientSize.Width, this.ClientSize.Height - registrationPanel.Height);
 			}
@@ -147,14 +207,14 @@ namespace Janus.Windows.CalendarCombo
 			return false;
 		}
 	}
-	internal class DateStep
+	internal class DateIncrement
 	{
-		public int Years;
-		public int Months;
-		public int Days;
-		public int Hours;
-		public int Minutes;
-		public int Seconds;
+		public int Year = 1;
+		public int Month = 1;
+		public int Day = 1;
+		public int Hour = 1;
+		public int Minute = 5;
+		public int Second = 5;
 	}
 	internal class MonthView
 	{
@@ -316,6 +376,36 @@ namespace Janus.Windows.CalendarCombo
 				return this.dayCells[row, column];
 			}
 			return null;
+		}
+
+		// Lays the month out at location: the title, the row of day names and six weeks of day cells.
+		internal void Layout (Point location, Size cellSize, int headerHeight, DayOfWeek firstDayOfWeek)
+		{
+			this.cellSize = cellSize;
+			DateTime firstOfMonth = new DateTime(this.year, this.month, 1);
+			int offset = ((int)firstOfMonth.DayOfWeek - (int)firstDayOfWeek + 7) % 7;
+			this.firstDate = firstOfMonth.AddDays(-offset);
+			this.displayRange = new DateRange(this.firstDate, this.firstDate.AddDays(41));
+			this.headerBounds = new Rectangle(location.X, location.Y, cellSize.Width * 7, headerHeight);
+			this.headerCells = new Janusc[7];
+			for(int column = 0; column < 7; column++)
+			{
+				Rectangle cellBounds = new Rectangle(location.X + column * cellSize.Width, this.headerBounds.Bottom, cellSize.Width, cellSize.Height);
+				this.headerCells[column] = new Janusc(cellBounds, this.firstDate.AddDays(column), true);
+			}
+			this.gridBounds = new Rectangle(location.X, this.headerBounds.Bottom + cellSize.Height, cellSize.Width * 7, cellSize.Height * 6);
+			this.dayCells = new Janusc[6, 7];
+			for(int row = 0; row < 6; row++)
+			{
+				for(int column = 0; column < 7; column++)
+				{
+					DateTime date = this.firstDate.AddDays(row * 7 + column);
+					Rectangle cellBounds = new Rectangle(this.gridBounds.X + column * cellSize.Width, this.gridBounds.Y + row * cellSize.Height, cellSize.Width, cellSize.Height);
+					this.dayCells[row, column] = new Janusc(cellBounds, date, date.Month == this.month);
+				}
+			}
+			this.size = new Size(cellSize.Width * 7, headerHeight + cellSize.Height * 7);
+			this.bounds = new Rectangle(location, this.size);
 		}
 
 		internal Janusc HitTest(int x, int y, bool snapToMonth)
@@ -568,43 +658,44 @@ namespace Janus.Windows.CalendarCombo
 			}
 		}
 	}
-	internal partial class DateTimePart
+	internal partial class CustomPortion
 	{
 		public StringFormat format = null;
 		public Rectangle bounds = Rectangle.Empty;
-		private Janusv partType = Janusv.c;
+		private PortionType partType = PortionType.MonthName;
 		private DateTime currentDate;
 		private bool edited;
-		private string displayText = StringDecoder.Decode("瀶");
+		private string displayText = global::StringDecoder.Decode("瀶");
 		private string formatString;
 		private bool editing;
-		private string typedText = StringDecoder.Decode("瀳");
+		private string typedText = global::StringDecoder.Decode("瀳");
 		private int partValue;
 
-		public bool IsComplete () 
+		public bool IsComplete
 		{
+			get {
 			switch(this.partType)
 			{
-			case Janusv.b:
-			case Janusv.c:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
 				if(this.typedText.Length == this.displayText.Length)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.d:
+			case PortionType.Day:
 				if(this.typedText.Length == 2)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.e:
+			case PortionType.Year:
 				if(this.typedText.Length == 4)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.k:
+			case PortionType.Designator:
 				if(this.typedText.ToUpper() == DateTimeFormatInfo.CurrentInfo.AMDesignator.ToUpper())
 				{
 					return true;
@@ -620,39 +711,42 @@ namespace Janus.Windows.CalendarCombo
 				return true;
 			}
 			return false;
+			}
 		}
 
-		public void LayoutRightAligned (Graphics graphics, Font font, int x, int y, int height, DateTime date) 
+		public void LayoutRightToLeft(Graphics graphics, Font font, int x, int y, int height, DateTime date) 
 		{
-			this.b (graphics, font, x, y, height, date);
+			this.LayoutLeftToRight(graphics, font, x, y, height, date);
 			this.bounds.X -= this.bounds.Width;
 			return;
 		}
 
-		public Janusv GetPartType () 
+		public PortionType GetPartType () 
 		{
 			return this.partType;
 		}
 
-		public void SetPartType (Janusv value) 
+		public void SetPartType (PortionType value) 
 		{
 			this.partType = value;
 		}
 
-		public bool IsEditable () 
+		public bool IsEditable
 		{
+			get {
 			switch(this.partType)
 			{
-			case Janusv.f:
-			case Janusv.l:
-			case Janusv.m:
-			case Janusv.n:
+			case PortionType.DayName:
+			case PortionType.Literal:
+			case PortionType.DateSeparator:
+			case PortionType.TimeSeparator:
 				return false;
 			}
 			return true;
+			}
 		}
 
-		public DateTime Increment (DateTime date, DateStep step) 
+		public DateTime Increment (DateTime date, DateIncrement step) 
 		{
 			int year = date.Year;
 			int month = date.Month;
@@ -662,7 +756,7 @@ namespace Janus.Windows.CalendarCombo
 			int second = date.Second;
 			switch(this.partType)
 			{
-			case Janusv.k:
+			case PortionType.Designator:
 				if(hour < 12)
 				{
 					hour = hour + 12;
@@ -670,61 +764,61 @@ namespace Janus.Windows.CalendarCombo
 				}
 				hour = hour - 12;
 				break;
-			case Janusv.d:
-				day = day + step.Days;
+			case PortionType.Day:
+				day = day + step.Day;
 				if(day > DateTime.DaysInMonth(year, month))
 				{
 					day = day - DateTime.DaysInMonth(year, month);
 				}
 				break;
-			case Janusv.g:
+			case PortionType.Hour12:
 				if(hour < 12)
 				{
-					hour = hour + step.Hours;
+					hour = hour + step.Hour;
 					if(hour > 11)
 					{
 						hour = hour - 12;
 					}
 					break;
 				}
-				hour = hour + step.Hours;
+				hour = hour + step.Hour;
 				if(hour > 23)
 				{
 					hour = hour - 12;
 				}
 				break;
-			case Janusv.h:
-				hour = hour + step.Hours;
+			case PortionType.Hour24:
+				hour = hour + step.Hour;
 				if(hour > 23)
 				{
 					hour = hour - 24;
 				}
 				break;
-			case Janusv.i:
-				minute = minute + step.Minutes;
+			case PortionType.Minute:
+				minute = minute + step.Minute;
 				if(minute > 59)
 				{
 					minute = minute - 60;
 				}
 				break;
-			case Janusv.a:
-			case Janusv.b:
-			case Janusv.c:
-				month = month + step.Months;
+			case PortionType.Month:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
+				month = month + step.Month;
 				if(month > DateTimeFormatInfo.CurrentInfo.Calendar.GetMonthsInYear(year))
 				{
 					month = month - DateTimeFormatInfo.CurrentInfo.Calendar.GetMonthsInYear(year);
 				}
 				break;
-			case Janusv.j:
-				second = second + step.Seconds;
+			case PortionType.Second:
+				second = second + step.Second;
 				if(second > 59)
 				{
 					second = second - 60;
 				}
 				break;
-			case Janusv.e:
-				year = year + step.Years;
+			case PortionType.Year:
+				year = year + step.Year;
 				if(year > DateTime.MaxValue.Year)
 				{
 					year = DateTime.MaxValue.Year;
@@ -739,7 +833,7 @@ namespace Janus.Windows.CalendarCombo
 			return new DateTime(year, month, day, hour, minute, second);
 		}
 
-		public DateTime Decrement (DateTime date, DateStep step) 
+		public DateTime Decrement (DateTime date, DateIncrement step) 
 		{
 			int year = date.Year;
 			int month = date.Month;
@@ -749,7 +843,7 @@ namespace Janus.Windows.CalendarCombo
 			int second = date.Second;
 			switch(this.partType)
 			{
-			case Janusv.k:
+			case PortionType.Designator:
 				if(hour < 12)
 				{
 					hour = hour + 12;
@@ -757,17 +851,17 @@ namespace Janus.Windows.CalendarCombo
 				}
 				hour = hour - 12;
 				break;
-			case Janusv.d:
-				day = day - step.Days;
+			case PortionType.Day:
+				day = day - step.Day;
 				if(day < 1)
 				{
 					day = day + DateTime.DaysInMonth(year, month);
 				}
 				break;
-			case Janusv.g:
+			case PortionType.Hour12:
 				if(hour < 12)
 				{
-					hour = hour - step.Hours;
+					hour = hour - step.Hour;
 					if(hour < 0)
 					{
 						hour = hour + 12;
@@ -775,7 +869,7 @@ namespace Janus.Windows.CalendarCombo
 					break;
 				}
 				hour = hour - 12;
-				hour = hour - step.Hours;
+				hour = hour - step.Hour;
 				if(hour < 0)
 				{
 					hour = hour + 12;
@@ -785,38 +879,38 @@ namespace Janus.Windows.CalendarCombo
 					hour = hour + 12;
 				}
 				break;
-			case Janusv.h:
-				hour = hour - step.Hours;
+			case PortionType.Hour24:
+				hour = hour - step.Hour;
 				if(hour < 0)
 				{
 					hour = hour + 24;
 				}
 				break;
-			case Janusv.i:
-				minute = minute - step.Minutes;
+			case PortionType.Minute:
+				minute = minute - step.Minute;
 				if(minute < 0)
 				{
 					minute = minute + 60;
 				}
 				break;
-			case Janusv.a:
-			case Janusv.b:
-			case Janusv.c:
-				month = month - step.Months;
+			case PortionType.Month:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
+				month = month - step.Month;
 				if(month < 1)
 				{
 					month = month + 12;
 				}
 				break;
-			case Janusv.j:
-				second = second - step.Seconds;
+			case PortionType.Second:
+				second = second - step.Second;
 				if(second < 0)
 				{
 					second = second + 60;
 				}
 				break;
-			case Janusv.e:
-				year = year - step.Years;
+			case PortionType.Year:
+				year = year - step.Year;
 				if(year < DateTime.MinValue.Year)
 				{
 					year = DateTime.MinValue.Year;
@@ -861,9 +955,9 @@ namespace Janus.Windows.CalendarCombo
 			{
 				switch(this.partType)
 				{
-				case Janusv.n:
-				case Janusv.l:
-				case Janusv.m:
+				case PortionType.TimeSeparator:
+				case PortionType.Literal:
+				case PortionType.DateSeparator:
 					break;
 				default:
 					return "";
@@ -871,11 +965,11 @@ namespace Janus.Windows.CalendarCombo
 			}
 			switch(this.partType)
 			{
-			case Janusv.l:
-			case Janusv.m:
-			case Janusv.n:
+			case PortionType.Literal:
+			case PortionType.DateSeparator:
+			case PortionType.TimeSeparator:
 				return this.displayText;
-			case Janusv.e:
+			case PortionType.Year:
 				if(this.editing)
 				{
 					return this.partValue.ToString(Application.CurrentCulture);
@@ -894,7 +988,7 @@ namespace Janus.Windows.CalendarCombo
 			this.typedText = "";
 			switch(this.partType)
 			{
-			case Janusv.k:
+			case PortionType.Designator:
 				if(date.Hour < 12)
 				{
 					this.partValue = 0;
@@ -904,31 +998,31 @@ namespace Janus.Windows.CalendarCombo
 					this.partValue = 1;
 				}
 				break;
-			case Janusv.d:
+			case PortionType.Day:
 				this.partValue = date.Day;
 				break;
-			case Janusv.g:
+			case PortionType.Hour12:
 				this.partValue = date.Hour;
 				if(this.partValue > 12)
 				{
 					this.partValue = this.partValue - 12;
 				}
 				break;
-			case Janusv.h:
+			case PortionType.Hour24:
 				this.partValue = date.Hour;
 				break;
-			case Janusv.i:
+			case PortionType.Minute:
 				this.partValue = date.Minute;
 				break;
-			case Janusv.a:
-			case Janusv.b:
-			case Janusv.c:
+			case PortionType.Month:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
 				this.partValue = date.Month;
 				break;
-			case Janusv.j:
+			case PortionType.Second:
 				this.partValue = date.Second;
 				break;
-			case Janusv.e:
+			case PortionType.Year:
 				this.partValue = date.Year;
 				this.typedText = this.partValue.ToString(Application.CurrentCulture);
 				this.displayText = this.typedText;
@@ -945,7 +1039,7 @@ namespace Janus.Windows.CalendarCombo
 
 		public void SetEditing (bool value) 
 		{
-			if(!this.IsEditable())
+			if(!this.IsEditable)
 			{
 				return;
 			}
@@ -962,7 +1056,7 @@ namespace Janus.Windows.CalendarCombo
 				DateTime result = date;
 				switch(this.partType)
 				{
-				case Janusv.k:
+				case PortionType.Designator:
 					if(this.partValue == 0)
 					{
 						if(date.Hour > 11)
@@ -978,13 +1072,13 @@ namespace Janus.Windows.CalendarCombo
 						}
 					}
 					break;
-				case Janusv.d:
+				case PortionType.Day:
 					if(this.partValue > 0 && this.partValue <= DateTime.DaysInMonth(date.Year, date.Month))
 					{
 						result = new DateTime(date.Year, date.Month, this.partValue, date.Hour, date.Minute, date.Second);
 					}
 					break;
-				case Janusv.g:
+				case PortionType.Hour12:
 					if(this.partValue > 0 && this.partValue < 13)
 					{
 						if(date.Hour > 11)
@@ -1004,21 +1098,21 @@ namespace Janus.Windows.CalendarCombo
 						}
 					}
 					break;
-				case Janusv.h:
+				case PortionType.Hour24:
 					if(this.partValue >= 0 && this.partValue < 24)
 					{
 						result = new DateTime(date.Year, date.Month, date.Day, this.partValue, date.Minute, date.Second);
 					}
 					break;
-				case Janusv.i:
+				case PortionType.Minute:
 					if(this.partValue >= 0 && this.partValue < 60)
 					{
 						result = new DateTime(date.Year, date.Month, date.Day, date.Hour, this.partValue, date.Second);
 					}
 					break;
-				case Janusv.a:
-				case Janusv.b:
-				case Janusv.c:
+				case PortionType.Month:
+				case PortionType.MonthAbbreviation:
+				case PortionType.MonthName:
 					if(this.partValue > 0 && this.partValue < 13)
 					{
 						try
@@ -1031,13 +1125,13 @@ namespace Janus.Windows.CalendarCombo
 						}
 					}
 					break;
-				case Janusv.j:
+				case PortionType.Second:
 					if(this.partValue >= 0 && this.partValue < 60)
 					{
 						result = new DateTime(date.Year, date.Month, date.Day, date.Hour, date.Minute, this.partValue);
 					}
 					break;
-				case Janusv.e:
+				case PortionType.Year:
 					if(this.typedText.Length > 0)
 					{
 						try
@@ -1069,17 +1163,17 @@ namespace Janus.Windows.CalendarCombo
 			bool	accepted = false;
 			switch(this.partType)
 			{
-			case Janusv.k:
+			case PortionType.Designator:
 				accepted = this.ProcessDesignatorChar (keyChar, date);
 				break;
-			case Janusv.b:
-			case Janusv.c:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
 				accepted = this.ProcessDigit (keyChar, date);
 				if(accepted)
 				{
 					try
 					{
-						if(this.partType == Janusv.c)
+						if(this.partType == PortionType.MonthName)
 						{
 							this.displayText = DateTimeFormatInfo.CurrentInfo.MonthNames[this.partValue - 1];
 						}
@@ -1111,7 +1205,7 @@ namespace Janus.Windows.CalendarCombo
 			string	text = this.typedText + keyChar;
 			text = text.ToUpper();
 			string[] monthNames;
-			if(this.partType == Janusv.b)
+			if(this.partType == PortionType.MonthAbbreviation)
 			{
 				monthNames = DateTimeFormatInfo.CurrentInfo.AbbreviatedMonthNames;
 			}
@@ -1201,40 +1295,40 @@ namespace Janus.Windows.CalendarCombo
 		{
 			switch(this.partType)
 			{
-			case Janusv.d:
+			case PortionType.Day:
 				if(number > 0 && number <= DateTime.DaysInMonth(this.currentDate.Year, this.currentDate.Month))
 				{
 					return true;
 				}
 				return false;
-			case Janusv.g:
+			case PortionType.Hour12:
 				if(number > 0 && number < 13)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.h:
+			case PortionType.Hour24:
 				if(number >= 0 && number < 24)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.i:
-			case Janusv.j:
+			case PortionType.Minute:
+			case PortionType.Second:
 				if(number >= 0 && number <= 59)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.a:
-			case Janusv.b:
-			case Janusv.c:
+			case PortionType.Month:
+			case PortionType.MonthAbbreviation:
+			case PortionType.MonthName:
 				if(number > 0 && number < 13)
 				{
 					return true;
 				}
 				return false;
-			case Janusv.e:
+			case PortionType.Year:
 				if(number > 0 && number < 10000)
 				{
 					return true;

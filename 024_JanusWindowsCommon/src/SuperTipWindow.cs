@@ -171,8 +171,8 @@ namespace Janus.Windows.Common
 				brush.Dispose();
 				DrawTopLeftMargins(g, rect);
 				TextFormatter format = new TextFormatter(!systemTextRendering);
-				format.Alignment = (StringAlignment.Near);
-				format.LineAlignment = (StringAlignment.Center);
+				format.Alignment = StringAlignment.Near;
+				format.LineAlignment = StringAlignment.Center;
 				Image image = tipSettings.GetHeaderImage(tip);
 				DrawBox(g, format, image, tipSettings.HeaderText, headerFont, headerImageBounds, headerTextBounds, tip.HeaderForeColor);
 				format.WordWrap = true;
@@ -180,12 +180,12 @@ namespace Janus.Windows.Common
 				DrawBox(g, format, image, tipSettings.FooterText, footerFont, footerImageBounds, footerTextBounds, tip.FooterForeColor);
 				if (tipSettings.WordWrap || !Settings.CanUseHeader_Footer())
 				{
-					format.LineAlignment = (StringAlignment.Near);
+					format.LineAlignment = StringAlignment.Near;
 					format.WordWrap = true;
 				}
 				else
 				{
-					format.LineAlignment = (StringAlignment.Center);
+					format.LineAlignment = StringAlignment.Center;
 					format.WordWrap = false;
 				}
 				image = tipSettings.GetImage(tip);
@@ -275,8 +275,8 @@ namespace Janus.Windows.Common
 			nint hdc = JNSL.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			TextFormatter format = new TextFormatter(!systemTextRendering);
-			format.Alignment = (StringAlignment.Near);
-			format.LineAlignment = (StringAlignment.Center);
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
 			int bodyHeight = 0;
 			int headerHeight = 0;
 			int footerHeight = 0;
@@ -419,8 +419,8 @@ namespace Janus.Windows.Common
 			nint hdc = JNSL.GetDC(IntPtr.Zero);
 			Graphics graphics = GRAPHICS_FROM_HDC(hdc);
 			TextFormatter format = new TextFormatter(!systemTextRendering);
-			format.Alignment = (StringAlignment.Near);
-			format.LineAlignment = (StringAlignment.Center);
+			format.Alignment = StringAlignment.Near;
+			format.LineAlignment = StringAlignment.Center;
 			format.WordWrap = tipSettings.WordWrap;
 			int maxWidth = 0;
 			if (format.WordWrap)

@@ -158,7 +158,7 @@ namespace Janus.Windows.Common.Design
 		private void PopulateLayoutControl()
 		{
 			layoutControlHolder = new JNSG();
-			layoutControlHolder.LoadData(visualStyleManager1);
+			layoutControlHolder.a(visualStyleManager1);
 			layoutControlHolder.Dock = DockStyle.Fill;
 			layoutControlHolder.Parent = tabPage1;
 		}

@@ -7,7 +7,7 @@ namespace Janus.Windows.Common.Design
 {
 	internal partial class SuperTipEditorForm : Form
 	{
-		private JNSK previewTip;
+		private SuperTipWindow previewTip;
 		private ITypeDescriptorContext context;
 		private IServiceProvider serviceProvider;
 		private SuperTipSettings settings;
@@ -89,14 +89,14 @@ namespace Janus.Windows.Common.Design
 		{
 			if (previewTip != null)
 			{
-				previewTip.p();
+				previewTip.Close();
 			}
 			this.ApplyTextBoxes();
-			this.previewTip = new JNSK(superTip, editedSettings);
+			this.previewTip = new SuperTipWindow(superTip, editedSettings);
 			Point location = new Point(previewButton.Left, previewButton.Top + previewButton.Height);
 			location = previewButton.Parent.PointToScreen(location);
-			previewTip.b(0);
-			previewTip.a(null, location);
+			previewTip.InitialDelay = 0;
+			previewTip.Show(null, location);
 		}
 	}
 }

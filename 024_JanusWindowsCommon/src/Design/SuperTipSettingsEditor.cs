@@ -40,7 +40,7 @@ namespace Janus.Windows.Common.Design
 						jst.ImageList = sts.ImageListProvider.ImageList;
 				}
 				SuperTipEditorForm form = new SuperTipEditorForm();
-				if (form.Edit(context, provider, jst, sts) == DialogResult.OK) {
+				if (form.ShowEditor(context, provider, jst, sts) == DialogResult.OK) {
 					value = sts;
 					if (context.OnComponentChanging()) {
 						context.OnComponentChanged();

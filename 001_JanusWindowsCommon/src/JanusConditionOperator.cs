@@ -1,0 +1,25 @@
+namespace Janus.Windows.Common
+{
+    /// <summary>
+    /// The operator of a condition in the common data model of the Janus controls.
+    /// </summary>
+    public enum JanusConditionOperator
+    {
+        Equal,
+        NotEqual,
+        GreaterThan,
+        LessThan,
+        GreaterThanOrEqualTo,
+        LessThanOrEqualTo,
+        Contains,
+        NotContains,
+        BeginsWith,
+        EndsWith,
+        Between,
+        NotBetween,
+        IsEmpty,
+        NotIsEmpty,
+        IsNull,
+        NotIsNull
+    }
+}

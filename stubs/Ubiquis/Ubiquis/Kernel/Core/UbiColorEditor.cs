@@ -1,0 +1,12 @@
+// Stand-in for the host designer's colour editor (named only in [Editor] attributes).
+using System;
+using System.Collections;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
+
+namespace Ubiquis.Kernel.Core
+{
+	public class UbiColorEditor : System.Drawing.Design.UITypeEditor
+	{
+	}
+}

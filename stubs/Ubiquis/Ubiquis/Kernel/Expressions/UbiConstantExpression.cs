@@ -1,0 +1,29 @@
+// Stand-in for the host kernel's constant expression: evaluates to the value it holds.
+using System;
+using System.Collections;
+using System.Text;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
+
+namespace Ubiquis.Kernel.Expressions
+{
+	public class UbiConstantExpression : UbiExpression
+	{
+		private readonly object _value;
+		private readonly UbiDomain _domain;
+
+		public UbiConstantExpression(object value) : this(value, value == null ? null : UbiDomain.ForType(value.GetType())) { }
+
+		public UbiConstantExpression(object value, UbiDomain domain) { _value = value; _domain = domain; }
+
+		public override UbiDomain Domain { get { return _domain; } }
+		public override object ConstantValue { get { return _value; } }
+
+		public override string Format(bool exact)
+		{
+			return _domain != null ? _domain.FormatConstant(_value, exact) : Convert.ToString(_value);
+		}
+
+		protected internal override object GetValue(SbfContext context, object thisObj) { return _value; }
+	}
+}

@@ -1,0 +1,125 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using PluginViewer.CFONB;
+using PluginViewer.SEPA;
+using Xunit;
+
+namespace PluginViewer.Tests
+{
+	/// <summary>The rules the jobs rest on: CFONB layouts, the CRPC and DCM readers, the SEPA message types.</summary>
+	public class LoaderTests : FrenchCulture
+	{
+		private static BkECFonbFile LoadCfonb(string modele, string longueur, string file)
+		{
+			BkECFonbLoader loader = new BkECFonbLoader("B", "S", longueur);
+			loader.LoadModele(Path.Combine(AppFolder, "rdlc", modele));
+			return loader.LoadFile(file, "t", "x");
+		}
+
+		[Fact]
+		public void CfonbRecordsOnOneLineAreCutByRecordLengthAndComplementsJoinTheirMovement()
+		{
+			BkECFonbFile file = LoadCfonb("cfonb120.releve.xml", "120", Sample("releve.cfonb120"));
+
+			BkECFonbBlock block = Assert.Single(file.Blocks);
+			Assert.Equal("01/12/23", block.Header[0].Champ5);
+			Assert.Equal(2, block.Body.Count);
+			Assert.Equal(" - 15000", block.Body[0].Champ5);
+			Assert.Equal("ECHEANCE DECEMBRE", Assert.Single(block.Body[0].SubLines).Champ2.Trim());
+			Assert.Equal("REF0002", block.Body[1].Champ6.Trim());
+			Assert.Equal("110000", block.Footer[0].Champ6);
+		}
+
+		[Fact]
+		public void CfonbFileNameWithWildcardJoinsTheFiles()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "pv-wildcard");
+			Directory.CreateDirectory(dir);
+			File.Copy(Sample("virements.cfonb160"), Path.Combine(dir, "v1.cfonb160"), true);
+			File.Copy(Sample("virements.cfonb160"), Path.Combine(dir, "v2.cfonb160"), true);
+
+			BkECFonbFile file = LoadCfonb("cfonb160.vir.xml", "160", Path.Combine(dir, "v*.cfonb160"));
+
+			Assert.Equal(4, file.Blocks.Count);
+		}
+
+		[Fact]
+		public void CardRemittancesOfOneContractDateAndCurrencyAreMerged()
+		{
+			BkECFonbFile file = LoadCfonb("cfonb240.dcm.xml", "240", Sample("cartes.cfonb240"));
+
+			Assert.IsType<BkECFonbFileDCM>(file);
+			Assert.Equal(2, file.Blocks.Count);
+			BkECFonbBlock first = file.Blocks[0];
+			Assert.Equal(3, first.Body.Count);
+			Assert.Equal("D", first.Body[1].Champ7);
+			Assert.Equal(new[] { "EUR", "05/12/23", "13000,00", "195,00", "12805,00" }, Enumerable.Range(1, 5).Select(i => first.Footer[0].GetRawField(i - 1)));
+			Assert.Equal("USD", file.Blocks[1].Footer[0].Champ1);
+		}
+
+		[Fact]
+		public void PaymentReportCodesBecomeLabels()
+		{
+			BkECFonbFile file = LoadCfonb("cfonb320.crpc.xml", "320", Sample("compterendu.cfonb320"));
+
+			Assert.IsType<BkECFonbFileCRPC>(file);
+			BkECFonbLine remise = Assert.Single(file.Blocks[0].Body);
+			Assert.Equal("B20 Remise de virements domestiques", remise.Champ1);
+			Assert.Equal("00012345678901", remise.Champ4.Trim());
+			Assert.Equal("Exécutée", remise.Champ16);
+			Assert.Equal("Aucune erreur au niveau transaction", remise.Champ17);
+			Assert.Equal(2, remise.SubLines.Count);
+			Assert.Equal("Date d'exécution demandée):", remise.SubLines[0].Champ3);
+			Assert.Equal("Transaction exécutée", remise.SubLines[0].Champ10);
+			Assert.Equal("Transaction rejetée", remise.SubLines[1].Champ10);
+		}
+
+		[Fact]
+		public void CreditTransferOfFirstVersionIsRead()
+		{
+			List<BkESepaPaymentTransaction> lines = (List<BkESepaPaymentTransaction>)new BkESepaLoader("VIRSEPA", "B", "S").CreateDatasource(Sample("virements.pain.001.001.02.xml"));
+
+			Assert.Equal(new[] { "1500,00", "25,50" }, lines.Select(l => l.Amount));
+			Assert.Equal("FR7630004000120001234567890", lines[0].PaymentInfo.DebtorAccount);
+			Assert.Equal("1525,50", lines[1].PaymentInfo.TotalAmount);
+			Assert.Equal("FACTURE 0002", lines[1].Info);
+		}
+
+		[Fact]
+		public void DirectDebitOfSecondVersionGivesHeaderBodyAndFooter()
+		{
+			List<BkESepaLine> lines = (List<BkESepaLine>)new BkESepaLoader("PRESEPA", "B", "S").CreateDatasource(Sample("prelevements.pain.008.001.02.xml"));
+
+			Assert.Equal(new[] { "Header", "Body", "Body", "Footer" }, lines.Select(l => l.Type));
+			Assert.Equal("EXEMFRPPXXX", lines[0].Champ2);
+			Assert.Equal("FR7630004000120001234567890", lines[0].Champ4);
+			Assert.Equal("CLIENT DEUX\nFR7618206000020000444555666\nAGRIFRPPXXX", lines[2].Champ3);
+			Assert.Equal("MANDAT-02", lines[2].Champ7);
+			Assert.Equal("80,00", lines[3].Champ1);
+		}
+
+		[Fact]
+		public void StatusReportGivesOriginalMessageAndStatus()
+		{
+			List<BkESepaLine> lines = (List<BkESepaLine>)new BkESepaLoader("PSR", "B", "S").CreateDatasource(Sample("statut.pain.002.001.02.xml"));
+
+			BkESepaLine line = Assert.Single(lines);
+			Assert.Equal(new[] { "MSG-0001", "18/12/2023", "BANQUE EXEMPLE", "pain.001.001.02", "ACCP" }, new[] { line.Champ1, line.Champ2, line.Champ3, line.Champ4, line.Champ5 });
+		}
+
+		[Fact]
+		public void NotificationFileWithSeveralDocumentsIsSplitAndRead()
+		{
+			BkESepaLoader loader = new BkESepaLoader("REOPVI", "B", "S");
+			List<BkESepaLine> lines = (List<BkESepaLine>)loader.CreateDatasource(Sample("avis2docs.camt.054.001.02.xml"));
+
+			Assert.Equal(6, lines.Count);
+			Assert.Equal(new[] { "AVIS-0001", "AVIS-0002" }, lines.Where(l => l.Type == "Header").Select(l => l.Champ6).OrderBy(s => s));
+			// received credit transfer (PMNT/RCDT): the creditor is shown, not the debtor
+			Assert.Contains(lines, l => l.Type == "Body" && l.Champ4 == "SOCIETE EXEMPLE" && l.Champ5 == "SIREN123456789");
+			Assert.Equal("Virements SEPA - Received Credit Transfers", loader.SubTitle);
+			Assert.Empty(Directory.GetFiles(Ubiquis.Kernel.IO.UbiFile.GetTempPath("SD"), "avis2docs*"));
+		}
+	}
+}

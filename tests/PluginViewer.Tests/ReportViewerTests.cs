@@ -1,0 +1,136 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using Eai.Services.BankEbics.PluginViewer;
+using Eai.Services.BankEbics.ViewerFile;
+using Xunit;
+
+namespace PluginViewer.Tests
+{
+	/// <summary>The jobs, through the plug-in's interface as the banking module calls it.</summary>
+	public class ReportViewerTests : FrenchCulture
+	{
+		private static readonly InterfaceViewer Viewer = new ReportViewer();
+
+		private static string Load(string norme, string typeMDP, string file)
+		{
+			byte[] pdf = Viewer.LoadDocument(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample(file), typeMDP, norme + " " + typeMDP, norme,
+				"bandeau.png", "filler.png", "logo.png", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
+			return PdfText.Of(pdf);
+		}
+
+		private static string Signature(string norme, string typeMDP, string file)
+		{
+			byte[] pdf = Viewer.LoadDocumentSignature(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample(file), typeMDP, "Signature " + typeMDP, norme,
+				"Signataire Exemple", "filler.png", "logo.png", Color.Navy, Color.SteelBlue, "Copyright exemple");
+			return PdfText.Of(pdf);
+		}
+
+		[Fact]
+		public void CfonbFileBecomesBlocksOfHeaderMovementsAndFooter()
+		{
+			string text = Load("CFONB", "VIR", "virements.cfonb160");
+
+			Assert.Contains("CFONB VIR", text);
+			Assert.Contains("Header", text);
+			Assert.Contains("Footer", text);
+			Assert.Contains("FAC0002", text);
+			Assert.Contains("25,50", text);
+			Assert.Contains("1525,50", text);
+			Assert.Contains("SAL0001", text);
+		}
+
+		[Fact]
+		public void SepaFileWithSeveralDocumentsBecomesOneReport()
+		{
+			// pain.001.001.03: the pain.001.001.02 reading fails and the loader falls back to .03
+			string text = Load("SEPA", "VIRSEPA", "virements2docs.pain.001.001.03.xml");
+
+			Assert.Contains("MSG-0101-E2E", text);
+			Assert.Contains("2100,00", text);
+			Assert.Contains("MSG-0102-E2E", text);
+			Assert.Contains("320,75", text);
+		}
+
+		[Fact]
+		public void SwiftFileBecomesStatements()
+		{
+			string text = Load("SWIFT", "MT940", "releve.mt940");
+
+			Assert.Contains("STMT231218A", text);
+			Assert.Contains("STMT231219A", text);
+			Assert.Contains("REF0002//BQ0002", text);
+			Assert.Contains("2023-100", text);
+			Assert.Contains("1674,50", text);
+		}
+
+		[Fact]
+		public void OtherFileBecomesItsText()
+		{
+			string text = Load("DIVERS", "DIVERS", "notes.txt");
+
+			Assert.Contains("accents éèà", text);
+			Assert.Contains("BANQUE EXEMPLE", text);
+			Assert.Contains("#000080", text);
+		}
+
+		[Fact]
+		public void SignatureSummaryOfCfonbFileGivesTotalsPerAccount()
+		{
+			string text = Signature("CFONB", "VIR", "virements.cfonb160");
+
+			Assert.Contains("Signataire Exemple", text);
+			Assert.Contains("12345678901", text);
+			Assert.Contains("98765432109", text);
+			Assert.Contains("1525,50", text);
+			Assert.Contains("2100,00", text);
+		}
+
+		[Fact]
+		public void SignatureSummaryOfSepaFileGivesOneRowPerDocument()
+		{
+			string text = Signature("SEPA", "VIRSEPA", "virements2docs.pain.001.001.03.xml");
+
+			Assert.Contains("320,75", text);
+			Assert.Contains("2100,00", text);
+		}
+
+		[Fact]
+		public void PrintRendersPageImagesForThePrinter()
+		{
+			string page = Path.Combine(Path.GetTempPath(), "reportSD", "page1.png");
+			File.Delete(page);
+			try
+			{
+				Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("virements.cfonb160"), "VIR", "CFONB VIR", "CFONB",
+					"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
+			}
+			catch (InvalidPrinterException)
+			{
+				// no printer on this machine: PrintDocument stops here, after the pages were rendered
+			}
+			using (Image image = Image.FromFile(page))
+			{
+				Assert.True(image.Width > image.Height);
+			}
+		}
+
+		[Fact]
+		public void ReportWiderThanA4PortraitIsRenderedLandscape()
+		{
+			byte[] wide = Viewer.LoadDocument(AppFolder, "B", "S", Sample("virements.cfonb160"), "VIR", "t", "CFONB", "", "", "", Color.Black, Color.Black, Color.Black, "");
+			byte[] narrow = Viewer.LoadDocument(AppFolder, "B", "S", Sample("notes.txt"), "DIVERS", "t", "DIVERS", "", "", "", Color.Black, Color.Black, Color.Black, "");
+
+			Assert.True(PdfText.IsLandscape(wide));
+			Assert.False(PdfText.IsLandscape(narrow));
+		}
+
+		[Fact]
+		public void UnknownSepaTypeIsRefused()
+		{
+			Exception e = Assert.Throws<Exception>(() => Load("SEPA", "XXX", "virements.pain.001.001.02.xml"));
+			Assert.Equal("Type de fichier SEPA inconnu.", e.Message);
+		}
+	}
+}
