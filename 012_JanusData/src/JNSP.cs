@@ -6,7 +6,7 @@ using System.Data;
 
 namespace Janus.Data
 {
-    internal class JNSP : JNSO
+    internal class JNSP : ISelfReferencingNodeOwner
     {
         private ArrayList _indexOrder;
         private ArrayList _dataRowIndexOrder;
@@ -251,7 +251,7 @@ namespace Janus.Data
 
         private void AssignParentNode(JNSQ node, bool notify)
         {
-            JNSO pn = null;
+            ISelfReferencingNodeOwner pn = null;
 
             if (IsRoot(node))
                 pn = this;
@@ -438,7 +438,7 @@ namespace Janus.Data
                 return;
             
             LoadParent(node);
-            JNSO sv = node.ParentNode;
+            ISelfReferencingNodeOwner sv = node.ParentNode;
             AssignParentNode(node, true);
             if (node.ParentNode != null && node.ParentNode == sv)
                 node.ParentNode.ChildRows.RowChanged(node);
@@ -465,17 +465,17 @@ namespace Janus.Data
             get { return this._childRows; }
         }
 
-        void JNSO.AddNode(JNSQ node, bool notify)
+        void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
         {
             this._childRows.AddNode(node, notify);
         }
 
-        void JNSO.RemoveNode(JNSQ node)
+        void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
         {
             this._childRows.RemoveNode(node);
         }
 
-        JNSP JNSO.SelfReferencingManager
+        JNSP ISelfReferencingNodeOwner.SelfReferencingManager
         {
             get { return this; }
         }
@@ -494,7 +494,7 @@ namespace Janus.Data
             }
         }
 
-        JNSN JNSO.ChildRows
+        JNSN ISelfReferencingNodeOwner.ChildRows
         {
             get { return this._childRows; }
         }

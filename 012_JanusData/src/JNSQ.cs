@@ -4,10 +4,10 @@ using System.ComponentModel;
 
 namespace Janus.Data
 {
-    internal class JNSQ : IComparable, IEditableObject, JNSO
+    internal class JNSQ : IComparable, IEditableObject, ISelfReferencingNodeOwner
     {
         internal int IndexedRowCache;
-        private JNSO _parentNode;
+        private ISelfReferencingNodeOwner _parentNode;
         private int DataRowIndex;
         private object id;
         private object parentID;
@@ -28,7 +28,7 @@ namespace Janus.Data
             id = d.Values[0];
         }
 
-        internal JNSO ParentNode
+        internal ISelfReferencingNodeOwner ParentNode
         {
             get { return this._parentNode; }
         }
@@ -130,7 +130,7 @@ namespace Janus.Data
 
         #endregion
 
-        internal void SetParentNode(JNSO node, bool notify)
+        internal void SetParentNode(ISelfReferencingNodeOwner node, bool notify)
         {
             if (node != _parentNode)
             {
@@ -144,22 +144,22 @@ namespace Janus.Data
             }
         }
 
-        void JNSO.AddNode(JNSQ node, bool notify)
+        void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
         {
             _childRows.AddNode(node, notify);
         }
 
-        void JNSO.RemoveNode(JNSQ node)
+        void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
         {
             this._childRows.RemoveNode(node);
         }
 
-        JNSP JNSO.SelfReferencingManager
+        JNSP ISelfReferencingNodeOwner.SelfReferencingManager
         {
             get { return _selfReferencingManager; }
         }
 
-        JNSN JNSO.ChildRows
+        JNSN ISelfReferencingNodeOwner.ChildRows
         {
             get 
             { 

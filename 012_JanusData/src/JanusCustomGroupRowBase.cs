@@ -2,7 +2,6 @@ namespace Janus.Data
 {
 	using System;
 	using System.Drawing.Design;
-	using Janus.Data.Collections;
 	using Janus.Data.Internal;
 
 	public class JanusCustomGroupRowBase : Janus.Data.JanusCollectionElement, IJanusCustomGroupRow, IComparable

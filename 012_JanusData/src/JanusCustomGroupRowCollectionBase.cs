@@ -3,7 +3,6 @@ namespace Janus.Data
 	using System;
 	using System.Collections;
 	using System.Drawing.Design;
-	using Janus.Data.Collections;
 
 	public class JanusCustomGroupRowCollectionBase : JanusCollectionBase, IJanusCustomGroupRowCollection, IEnumerable
 	{

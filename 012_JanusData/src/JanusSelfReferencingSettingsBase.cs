@@ -3,45 +3,6 @@ using System;
 namespace Janus.Data
 {
   /// <summary>
-  /// Specifies a value that indicates under what condition the group chain is stopped.
-  /// </summary>
-  public enum ParentRootMode
-  {
-    /// <summary>
-    /// The chain is stopped when the <see cref="IJanusSelfReferencingSettings.ParentMember"/> of the row is bound to the current table.
-    /// </summary>
-    ParentBinding,
-    /// <summary>
-    /// The chain is stopped when the <see cref="IJanusSelfReferencingSettings.ParentMember"/> of the row is <see cref="global::System.DBNull"/>.
-    /// </summary>
-    DBNull,
-    /// <summary>
-    /// The chain is stopped when the <see cref="IJanusSelfReferencingSettings.ParentMember"/> of the row is <see langword="null"/>.
-    /// </summary>
-    NullValue,
-    /// <summary>
-    /// The chain is stopped when the <see cref="IJanusSelfReferencingSettings.ParentMember"/> of the row is value specified by <see cref="IJanusSelfReferencingSettings.ParentRootValue"/>.
-    /// </summary>
-    Value
-  }
-
-  /// <summary>
-  /// Specifies a value that indicates if aggregation applies only to the first child or to all children.
-  /// </summary>
-  public enum SelfReferencingAggregationMode
-  {
-    /// <summary>
-    /// The aggregation applies to all children.
-    /// </summary>
-    AllRows,
-    /// <summary>
-    /// The aggregation applies to the first child.
-    /// </summary>
-    FirstChildRow
-  }
-
-
-  /// <summary>
   /// Represents a SelfReferencingSettings object inside a <see cref="JanusTableBase"/> object.
   /// </summary>
   public class JanusSelfReferencingSettingsBase : IJanusSelfReferencingSettings

@@ -1,6 +1,5 @@
 using System;
 
-using Janus.Data.Collections;
 
 namespace Janus.Data
 {

@@ -464,5 +464,24 @@ namespace Janus.Windows.ButtonBar
 
 			return Color.FromArgb(red, green, blue);
 		}
+
+		/// <summary>
+		/// The styles painted with the colour scheme's flat background colours rather than the
+		/// system's three-dimensional control colours.
+		/// </summary>
+		internal static bool IsFlatStyle(VisualStyle visualStyle)
+		{
+			return visualStyle != VisualStyle.Standard && visualStyle != VisualStyle.Default;
+		}
+
+		internal static Janus.Windows.Common.OfficeColorScheme ToOfficeColorScheme(Janus.Windows.Common.OfficeColorScheme scheme)
+		{
+			return scheme;
+		}
+
+		internal static Janus.Windows.Common.OfficeColorScheme ToOfficeColorScheme(Janus.Windows.Common.Office2007ColorScheme scheme)
+		{
+			return (Janus.Windows.Common.OfficeColorScheme)Enum.Parse(typeof(Janus.Windows.Common.OfficeColorScheme), scheme.ToString());
+		}
 	}
 }

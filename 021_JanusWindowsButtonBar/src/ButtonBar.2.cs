@@ -226,10 +226,10 @@ namespace Janus.Windows.ButtonBar
             // skipped, which shifts the indices of those after it, and both panes below share this
             // list.
             this.imageList.Images.Clear();
-            Image firstImage = ResourceImageLoader.LoadImage(ScrollImageNames.First());
-            Image fourthImage = ResourceImageLoader.LoadImage(ScrollImageNames.Fourth());
-            Image secondImage = ResourceImageLoader.LoadImage(ScrollImageNames.Second());
-            Image thirdImage = ResourceImageLoader.LoadImage(ScrollImageNames.Third());
+            Image firstImage = JNSF.GetImageResource(ScrollImageNames.First());
+            Image fourthImage = JNSF.GetImageResource(ScrollImageNames.Fourth());
+            Image secondImage = JNSF.GetImageResource(ScrollImageNames.Second());
+            Image thirdImage = JNSF.GetImageResource(ScrollImageNames.Third());
             if (firstImage != null)
             {
                 this.imageList.Images.Add(firstImage);

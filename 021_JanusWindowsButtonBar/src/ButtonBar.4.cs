@@ -628,7 +628,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (bk == ScrollLocation.VS2005)
 				{
-					if  (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || UIAppearance.IsMenuTheme(visualStyle))
+					if  (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || JNSF.IsOfficePaintStyle(visualStyle))
 					{
 						// ak always gets Bottom. The Top test is nested under the None-border
 						// test, so Top needs both a borderless control and ak at bn's top. Right
@@ -686,7 +686,7 @@ namespace Janus.Windows.ButtonBar
 			{
 				if (bk == ScrollLocation.VS2005)
 				{
-					if (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || UIAppearance.IsMenuTheme(visualStyle))
+					if (dq == GroupAppearance.Flat || dq == GroupAppearance.PopUp || JNSF.IsOfficePaintStyle(visualStyle))
 					{
 						// Horizontal case: ak always gets Right and Bottom, Top unless the border
 						// is Flat, and Left only when the control is borderless and ak starts at

@@ -469,7 +469,7 @@ namespace Janus.Windows.ButtonBar
             Rectangle bounds = item.b();
             // In SmallText view the editor uses the rectangle from item.c(). When SelectionArea is
             // FullItem, the item rectangle is made 6 pixels taller.
-            if (this.dp.View == SubLevel.SmallText)
+            if (this.dp.View == ButtonBarView.SmallIcons)
             {
                 bounds = item.c();
             }

@@ -514,7 +514,7 @@ namespace Janus.Windows.ButtonBar
                     {
                         // Hidden items get empty rectangles so their stored Bounds, ImageRectangle
                         // and TextRectangle no longer describe an earlier position.
-                        item.Bounds = Rectangle.Empty;
+                        item.SetBounds(Rectangle.Empty);
                         item.ImageRectangle = Rectangle.Empty;
                         item.TextRectangle = Rectangle.Empty;
                         continue;
@@ -542,7 +542,7 @@ namespace Janus.Windows.ButtonBar
                 {
                     if (!item.Visible)
                     {
-                        item.Bounds = Rectangle.Empty;
+                        item.SetBounds(Rectangle.Empty);
                         item.ImageRectangle = Rectangle.Empty;
                         item.TextRectangle = Rectangle.Empty;
                         continue;
@@ -828,7 +828,7 @@ namespace Janus.Windows.ButtonBar
         /// </summary>
         private void RefreshBackgroundStyle(ButtonBarFormatStyle formatStyle)
         {
-            ButtonBarStyle style = formatStyle.Style;
+            ButtonBarStyle style = formatStyle.ButtonBarStyle;
             // An explicitly chosen, non-Default style is kept as is, and only its renderer is
             // refreshed below.
             if (style == ButtonBarStyle.Default)

@@ -147,7 +147,7 @@ namespace Janus.Windows.ButtonBar
 			}
 		}
 
-		[Editor(typeof(Janus.Windows.ButtonBar.Design.ColorSchemeEditor), typeof(UITypeEditor))]
+		[Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor))]
 		[Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control.")]
 		[DefaultValue(null)]
 		[Category("Appearance")]
@@ -369,7 +369,7 @@ namespace Janus.Windows.ButtonBar
 				flat = true;
 			Rectangle textBounds = item.GetTextBounds();
 			JNSR renderer = new JNSR(!this.UseCompatibleTextRendering);
-			renderer.RightToLeft = this.co;
+			renderer.RightToLeft = this.RightToLeft;
 			Font font = style.GetFont(this.Font);
 			renderer.Alignment = StringAlignment.Center;
 			renderer.Trimming = StringTrimming.EllipsisCharacter;
@@ -393,7 +393,7 @@ namespace Janus.Windows.ButtonBar
 		private void DrawItemInRectangle(Graphics g, ButtonBarItem item, Rectangle bounds, ButtonBarFormatStyle style, bool drawText)
 		{
 			JNSR renderer = new JNSR(!this.UseCompatibleTextRendering);
-			renderer.RightToLeft = this.co;
+			renderer.RightToLeft = this.RightToLeft;
 			// In horizontal orientation the rectangle is cut so it ends at bo.Right; for example
 			// X=180, Width=60 and bo.Right=200 gives Width=20.
 			if (this.dv == ButtonBarOrientation.Horizontal && bounds.Right > this.bo.Right)

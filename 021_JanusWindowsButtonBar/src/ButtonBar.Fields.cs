@@ -16,7 +16,7 @@ namespace Janus.Windows.ButtonBar
 		#region Names joined to the fields of ButtonBar.cs
 
 		private ref Timer aj => ref hoverTimer;
-		private ref ButtonBarItem aq => ref hotItem;
+		private ref ButtonBarItem aq => ref pressedItem;
 		private ref UnfoldEffect aw => ref inAndOutEffect;
 		private ref DragStyle bg => ref dragStyle;
 		private ref ImageList bj => ref smallImageList;
@@ -37,7 +37,7 @@ namespace Janus.Windows.ButtonBar
 		private ref ThemedArea useThemes => ref themedAreas;
 		internal ref ButtonBarGroupCollection da => ref groups;
 		private ref Color dd => ref flatBorderColor;
-		private ref ButtonBarItem de => ref pressedItem;
+		private ref ButtonBarItem de => ref itemHit;
 		private ref ButtonBarGroup di => ref hotGroup;
 		private ref ButtonBarGroup dj => ref dragGroup;
 		private ref ButtonBarItem dk => ref selectedItem;
@@ -137,7 +137,7 @@ namespace Janus.Windows.ButtonBar
 		private bool dn;
 		private bool ds;
 		private bool du;
-		private ButtonBarCustomDraw dy;
+		private JNSC dy = new JNSC();
 		private ButtonBarPainter dz;
 		private bool ea = true;
 		private static readonly object eb = new object();

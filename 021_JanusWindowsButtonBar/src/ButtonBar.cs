@@ -22,7 +22,6 @@ using Janus.Windows.Common.Layouts;
 using Timer=System.Windows.Forms.Timer;
 using Janus.Windows.Common;
 using System.Configuration;
-using Janus.Windows.Common.Dialogs;
 
 namespace Janus.Windows.ButtonBar
 {

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Design;
-using Janus.Windows.ButtonBar.ThemeMaps;
 
 namespace Janus.Windows.ButtonBar
 {
@@ -96,7 +95,7 @@ namespace Janus.Windows.ButtonBar
                 {
                     DrawButtonBarAreaEventArgs drawButtonBarAreaEventArgs = new DrawButtonBarAreaEventArgs
                                       (e.Graphics, buttonBar, ButtonBarArea.GroupBackground, buttonBar.theme, buttonBarGroup);
-                    this.buttonBar.OnDrawButtonBarArea(drawButtonBarAreaEventArgs);
+                    this.buttonBar.OnDrawButtonBarAreaInternal(drawButtonBarAreaEventArgs);
                     handled = drawButtonBarAreaEventArgs.Handled;
                 }
                 if(!handled)
@@ -127,7 +126,7 @@ namespace Janus.Windows.ButtonBar
                 
             }
             if (this.ContainsFocus)
-                UIElements.ResetApplicationFocus(this.buttonBar);
+                JNSF.ControlFocus(this.buttonBar);
             if (disposing)
             {
                 if (this.components != null)

@@ -1410,9 +1410,18 @@ namespace Janus.Windows.ButtonBar
             this.ApplyPredefinedStyle(buttonBarStyle, colorScheme, renderer);
         }
 
+        /// <summary>
+        /// Chooses a preset for this style and applies it at once.
+        /// </summary>
         internal void SetStyle(ButtonBarStyle buttonBarStyle)
         {
+            this.ButtonBarStyle = buttonBarStyle;
             this.ApplyPredefinedStyle(buttonBarStyle, this.ButtonBar == null ? null : this.ButtonBar.VisibleColorScheme, null);
+        }
+
+        internal void SetStyle(VisualStyle visualStyle)
+        {
+            this.VisualStyle = visualStyle;
         }
 
         internal void ApplyButtonBarStyle(ButtonBarStyle buttonBarStyle)

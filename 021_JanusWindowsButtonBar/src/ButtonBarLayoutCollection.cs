@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Windows.Forms;
 using Janus.Windows.Common.Layouts;
-using Janus.Windows.Common.Internal;
 using Janus.Windows.Common;
 using Janus.Windows.ButtonBar;
 

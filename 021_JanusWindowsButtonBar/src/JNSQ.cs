@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal class JNSQ : NativeWindow, IMessageFilter
+	internal partial class JNSQ : NativeWindow, IMessageFilter
 	{
 		internal JNSQ(Font font, bool useCompatibleTextRendering)
 		{

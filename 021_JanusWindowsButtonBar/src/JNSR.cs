@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal class JNSR
+	internal partial class JNSR
 	{
 		internal JNSR(bool useTextRenderer)
 		{

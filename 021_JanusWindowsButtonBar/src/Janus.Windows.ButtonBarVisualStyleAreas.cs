@@ -1,6 +1,5 @@
 using Janus.Windows.Common.Layouts;
 using System.ComponentModel;
-using Janus.Windows.Common.Internal;
 using System.Windows.Forms;
 
 namespace Janus.Windows.ButtonBar

@@ -5,7 +5,7 @@ using Janus.Windows.Common;
 
 namespace Janus.Windows.ButtonBar
 {
-	internal class JNSC
+	internal partial class JNSC
 	{
 		private Janus.Windows.Common.JanusColorScheme janusColorScheme1;
 		// Control DarkColor

@@ -32,6 +32,10 @@ namespace Janus.Windows.CalendarCombo
 		/// <summary>
 		/// The control has a SunkenLight3D border style.
 		/// </summary>
-		SunkenLight3D					= 4
+		SunkenLight3D					= 4,
+		/// <summary>
+		/// The control has no border.
+		/// </summary>
+		None							= 5
 	}
 }

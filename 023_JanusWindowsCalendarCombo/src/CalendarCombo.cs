@@ -12,7 +12,7 @@ using System.Resources;
 
 using Janus.Windows.Common;
 using Janus.Windows.CalendarCombo.Design;
-using Janus.Windows.Common.Layout;
+using Janus.Windows.Common.Design;
 
 namespace Janus.Windows.CalendarCombo
 {
@@ -206,7 +206,7 @@ namespace Janus.Windows.CalendarCombo
         private System.Windows.Forms.Timer moveTimer;
         internal int textBaseline;
 		private Office2007ColorScheme office2007ColorScheme;
-        private CalendarLicenseProvider.LicenseInfo helper;
+        private CalendarLicenseProvider.CalendarLicense helper;
         private bool allowUserMenu = true;
         private bool actAsRibbonEditControl;
         private Color disabledBackColor = Color.Empty;
@@ -390,6 +390,14 @@ namespace Janus.Windows.CalendarCombo
             return helper.GetLicenseKind();
         }
 
+        // The trial state shown by AboutDialog; null when the control is licensed.
+        internal CalendarLicenseProvider.TrialInfo ai()
+        {
+            if (helper == null)
+                return null;
+            return helper.GetTrialInfo();
+        }
+
         /// <summary>
         /// Returns the file version of the assembly that contains the CalendarCombo control.
         /// </summary>
@@ -412,9 +420,9 @@ namespace Janus.Windows.CalendarCombo
                     LicenseContext savedContext = LicenseManager.CurrentContext;
                     try
                     {
-                        LicenseManager.CurrentContext = new CalendarLicenseContext();
+                        LicenseManager.CurrentContext = new LicenseFileContext();
                         LicenseManager.LockContext(LicenseContextLock);
-                        helper = LicenseManager.Validate(typeof(CalendarCombo), this) as CalendarLicenseProvider.LicenseInfo;
+                        helper = LicenseManager.Validate(typeof(CalendarCombo), this) as CalendarLicenseProvider.CalendarLicense;
                         if (helper != null)
                             validLicense = true;
                     }
@@ -426,7 +434,7 @@ namespace Janus.Windows.CalendarCombo
                 }
             }
             else
-                helper = (CalendarLicenseProvider.LicenseInfo)LicenseManager.Validate(typeof(CalendarCombo), this);
+                helper = (CalendarLicenseProvider.CalendarLicense)LicenseManager.Validate(typeof(CalendarCombo), this);
         }
 
         /// <summary>
@@ -3680,7 +3688,7 @@ namespace Janus.Windows.CalendarCombo
                 {
                     if (GetColorScheme().VisualStyle == Janus.Windows.Common.VisualStyle.Standard)
                         return Janus.Windows.CalendarCombo.VisualStyle.Standard;
-                    else if (GetColorScheme().VisualStyle == Janus.Windows.Common.VisualStyle.VisualStudio2005)
+                    else if (GetColorScheme().VisualStyle == Janus.Windows.Common.VisualStyle.VS2005)
                         return Janus.Windows.CalendarCombo.VisualStyle.VS2005;
                     else if (GetColorScheme().VisualStyle == Janus.Windows.Common.VisualStyle.Office2007)
                         return Janus.Windows.CalendarCombo.VisualStyle.Office2007;

@@ -149,7 +149,20 @@ namespace Janus.Windows.CalendarCombo
             {
                 return trial;
             }
+
+            internal LicenseKind GetLicenseKind()
+            {
+                if (trial)
+                    return LicenseKind.Trial;
+                return LicenseKind.Licensed;
+            }
 		}
+
+        internal enum LicenseKind
+        {
+            Trial,
+            Licensed
+        }
 
 		internal class TrialInfo
 		{

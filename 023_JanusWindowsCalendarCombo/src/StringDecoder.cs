@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using Janus.Windows.Common;
 using Janus.Windows.CalendarCombo.Design;
-using Janus.Windows.Common.Layout;
 
 namespace Janus.Windows.CalendarCombo
 {

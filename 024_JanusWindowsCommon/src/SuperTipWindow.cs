@@ -648,7 +648,8 @@ namespace Janus.Windows.Common
 				Height = bounds.Height,
 				Width = bounds.Width,
 				Parent = IntPtr.Zero,
-				ExStyle = 136
+				ExStyle = 136,
+				Caption = string.Empty
 			};
 			if (layered)
 			{
@@ -811,6 +812,20 @@ namespace Janus.Windows.Common
 				filterTimer.Interval = 10;
 				filterTimer.Start();
 				isOpen = false;
+			}
+		}
+
+		public override void DestroyHandle()
+		{
+			// Mono only: its DestroyWindow takes every NativeWindow for a control's own and throws InvalidCastException
+			// for this one; the window is hidden by then, so its handle is released instead.
+			try
+			{
+				base.DestroyHandle();
+			}
+			catch (InvalidCastException)
+			{
+				ReleaseHandle();
 			}
 		}
 

@@ -85,13 +85,16 @@ namespace Janus.Windows.Example
         internal void AddSample(Control control)
         {
             samplesPanel.Controls.Add(control);
-            AddComponent(control.Name, control);
+            ComponentItem item = AddComponent(control.Name, control);
+            control.Enter += delegate { componentList.SelectedItem = item; };
             visualStyleManager1.AddControl(control, false);
         }
 
-        private void AddComponent(string name, object component)
+        private ComponentItem AddComponent(string name, object component)
         {
-            componentList.Items.Add(new ComponentItem(name, component));
+            ComponentItem item = new ComponentItem(name, component);
+            componentList.Items.Add(item);
+            return item;
         }
 
         private void componentList_SelectedIndexChanged(object sender, EventArgs e)

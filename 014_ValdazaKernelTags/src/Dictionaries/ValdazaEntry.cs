@@ -8,6 +8,7 @@ using Ubiquis.Kernel.Expressions;
 using Valdaza.Kernel.Core.CoreElements;
 using Valdaza.Kernel.Core.CoreEnums;
 using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.Resource;
 
 namespace Valdaza.Kernel.Tags.Dictionaries
 {

@@ -1,4 +1,3 @@
-extern alias UbiDesktop;
 using System;
 using Ubiquis.Kernel.Collections;
 using Valdaza.Kernel.Core.Resource;

@@ -1,4 +1,3 @@
-extern alias UbiDesktop;
 using System;
 using System.ComponentModel;
 using Ubiquis.Kernel.Collections;
@@ -11,7 +10,7 @@ using Valdaza.Kernel.Core.Server;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions;
 using Ubiquis.Kernel.Meta;
-using UbiDesktop::Ubiquis.Desktop.Design;
+using Ubiquis.Desktop.Design;
 
 namespace Valdaza.Kernel.Tags.Menu {
 	//--------------------------------------------------------------------------

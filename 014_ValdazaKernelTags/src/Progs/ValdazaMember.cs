@@ -11,6 +11,7 @@ using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Progs
 {
+	using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
 	#region ValdazaMember
 	/// <summary>
 	/// Summary description for ValdazaMember.

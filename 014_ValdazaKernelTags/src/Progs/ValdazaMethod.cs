@@ -14,6 +14,7 @@ using Valdaza.Kernel.Core.Globalization;
 
 namespace Valdaza.Kernel.Tags.Progs
 {
+    using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
     /// <summary>
     /// Represents a script member of type method.   
     /// </summary>	

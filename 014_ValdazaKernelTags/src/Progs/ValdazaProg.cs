@@ -16,6 +16,7 @@ using Valdaza.Kernel.Core.Globalization;
 
 namespace Valdaza.Kernel.Tags.Progs
 {
+    using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
     /// <summary>
     /// Represents script element
     /// </summary>

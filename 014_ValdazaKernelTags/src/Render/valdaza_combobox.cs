@@ -10,8 +10,6 @@ using Valdaza.Kernel.Core.Resource;
 using Ubiquis.Kernel.Core;
 using Ubiquis.Kernel.Expressions
 	;
-using Ubiquis.Kernel.Locale
-	;
 using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Render

@@ -15,6 +15,7 @@ using Sage.Shared.Core;
 
 namespace Valdaza.Kernel.Tags.Render
 {
+	using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
 	public sealed class valdaza_form : ValdazaRenderChainedElement, ValdazaBindingContainerObject
 	{
 		private UbiExpression _binding = null;

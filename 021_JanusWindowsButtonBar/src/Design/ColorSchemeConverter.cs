@@ -3,7 +3,6 @@ using System.ComponentModel;
 using Janus.Windows.Common;
 using System.Globalization;
 using System.Resources;
-using Janus.Windows.ButtonBar.Design.Properties;
 
 namespace Janus.Windows.ButtonBar.Design
 {

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Design;
 using System.Windows.Forms.Design;
-using Janus.Windows.ButtonBar.Design.Properties;
 namespace Janus.Windows.ButtonBar.Design
 {
     /// <summary>

@@ -9,6 +9,7 @@ using Ubiquis.Kernel.Meta;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {
+	using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
 	public class UbiValdazaFieldExpression : UbiValdazaExpression
 	{
         private UbiValdazaResourceExpression _target;

@@ -10,6 +10,7 @@ using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {
+	using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
 	/// <summary>
 	/// Method call expression. Allow match between (kernel Node)object argument and function definition (check number and domain)
 	/// </summary>

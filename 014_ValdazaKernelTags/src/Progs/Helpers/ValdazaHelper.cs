@@ -8,6 +8,7 @@ using Ubiquis.Kernel.Domains;
 using Ubiquis.Kernel.Core;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers {
+    using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
     public class ValdazaHelper
     {
         public static readonly string FilterTargetPropertyName = "Target";

@@ -9,6 +9,7 @@ using Valdaza.Kernel.Core.Resource;
 using Valdaza.Kernel.Tags.Progs.Scripting;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers {
+  using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
   public class VerifyCompilationStateOperation : ValdazaBaseOperation {
 
     private UbiArrayList _array;

@@ -7,6 +7,7 @@ using Valdaza.Kernel.Tags.Progs.Scripting;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {
+    using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
     public class ResetVerifyCompilationStateOperation : ValdazaBaseOperation
     {
         public ResetVerifyCompilationStateOperation(ProgCompileContext ctx): base(ctx)

@@ -11,6 +11,7 @@ using Ubiquis.Kernel.Collections;
 
 namespace Valdaza.Kernel.Tags.Progs.Helpers
 {
+    using Script = global::Valdaza.Kernel.Tags.Progs.Scripting.Script;
     public class ProgCompileContextExtender : ICompileContextExtender
     {
         public void Init(ProgCompileContext pCtx)

@@ -8,6 +8,6 @@ namespace Ubiquis.Kernel.Core
 {
 	public interface IUbiLocalProvider
 	{
-		string GetLocalizedString(string key);
+		string GetLocalizedString(string key, bool returnKeyIfMissing);
 	}
 }

@@ -26,7 +26,11 @@ namespace Ubiquis.Kernel.Core
 
 			public virtual UbiBaseObject NewInstance(UbiMainManager mainMng) { throw new UbiException("cannot alloc instance of an abstract class"); }
 
+			public UbiBaseObject NewInstance() { return NewInstance(null); }
+
 			public void MakePrimaryKey(string name, UbiProperty[] properties) { new UbiIndex(this, name, properties, true, true); }
+
+			public void MakePrimaryKey(string name, UbiProperty[] properties, string firstValue) { MakePrimaryKey(name, properties); }
 		}
 
 		public UbiBaseObject(Factory factory) { _factory = factory; }

@@ -12,6 +12,6 @@ namespace Ubiquis.Kernel.Core
 	{
 		public static readonly UbiDomain DefaultDomain = UbiDomain.ForType(typeof(UbiCollection));
 
-		public int HashCode2 { get { int h = 17; foreach (object o in this) h = h * 31 + (o == null ? 0 : o.GetHashCode()); return h; } }
+		public int HashCode2() { int h = 17; foreach (object o in this) h = h * 31 + (o == null ? 0 : o.GetHashCode()); return h; }
 	}
 }

@@ -12,9 +12,7 @@ namespace Ubiquis.Kernel.Expressions
 		private readonly object _value;
 		private readonly UbiDomain _domain;
 
-		public UbiConstantExpression(object value) : this(value, value == null ? null : UbiDomain.ForType(value.GetType())) { }
-
-		public UbiConstantExpression(object value, UbiDomain domain) { _value = value; _domain = domain; }
+		public UbiConstantExpression(UbiDomain domain, object value) { _value = value; _domain = domain; }
 
 		public override UbiDomain Domain { get { return _domain; } }
 		public override object ConstantValue { get { return _value; } }

@@ -23,12 +23,17 @@ namespace Ubiquis.Kernel.Expressions
 			set { _returnDomain = value; }
 		}
 
-		public void AddLocalVariable(string name, UbiDomain domain) { _locals[name] = domain; }
-
-		public UbiDomain LookupLocalVariable(string name)
+		public UbiVariableExpression AddLocalVariable(string name, UbiDomain domain)
 		{
-			UbiDomain d = (UbiDomain) _locals[name];
-			return d != null || _parent == null ? d : _parent.LookupLocalVariable(name);
+			UbiVariableExpression v = new UbiVariableExpression(name, domain);
+			_locals[name] = v;
+			return v;
+		}
+
+		public UbiVariableExpression LookupLocalVariable(string name)
+		{
+			UbiVariableExpression v = (UbiVariableExpression) _locals[name];
+			return v != null || _parent == null ? v : _parent.LookupLocalVariable(name);
 		}
 	}
 }

@@ -15,6 +15,8 @@ namespace Ubiquis.Kernel.Meta
 
 		public Type Type { get { return _type; } }
 
+		public string Name { get { return _type == null ? "?" : _type.Name; } }
+
 		public static UbiDomain ForType(Type type)
 		{
 			lock (s_domains)
@@ -25,8 +27,11 @@ namespace Ubiquis.Kernel.Meta
 			}
 		}
 
-		public virtual string EditFormat { get { return null; } }
+		/// <summary>The text of a value as an edit field shows it.</summary>
+		public virtual string EditFormat(object value) { return value == null ? "" : Convert.ToString(value, System.Globalization.CultureInfo.CurrentCulture); }
 		public virtual bool IsEditFormatNumeric { get { return _type == typeof(int) || _type == typeof(long) || _type == typeof(double) || _type == typeof(float); } }
+
+		public string FormatConstant(object value) { return FormatConstant(value, true); }
 
 		public virtual string FormatConstant(object value, bool exact)
 		{
@@ -34,7 +39,7 @@ namespace Ubiquis.Kernel.Meta
 			return exact && value is string ? "\"" + value + "\"" : Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
 		}
 
-		public virtual void AddPropertyConstraints(object thisObj, string bindingName, UbiValidateConstraints constraints) { }
+		public virtual void AddPropertyConstraints(UbiEvaluationContext evalContext, object thisObj, object property, string bindingName, UbiValidateConstraints constraints) { }
 
 		public virtual UbiExpression MakeAssignableExpression(UbiExpression exp) { return exp; }
 

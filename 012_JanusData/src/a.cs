@@ -1,0 +1,8 @@
+// Stand-in for the missing string decoder class `a`: it returns its argument unchanged (no string is decoded here).
+internal static class a
+{
+	internal static string yb(string s)
+	{
+		return s;
+	}
+}

@@ -1,0 +1,134 @@
+// The names under which ButtonBar's slices, the group collection and the designers reach a group's
+// collection, index, state and header bounds, joined to the group's own fields and members.
+using System.Drawing;
+
+namespace Janus.Windows.ButtonBar
+{
+	public partial class ButtonBarGroup
+	{
+		internal ref ButtonBarGroupCollection Collection => ref collection;
+		internal ref ButtonBarGroupCollection gs => ref collection;
+		internal ref int collectionIndex => ref index;
+		internal int gw => index;
+		internal int similarGroupIndex => index;
+		internal int GroupIndex => index;
+		internal ref ItemState hh => ref state;
+		internal ItemState groupState => state;
+		internal ItemState _suggestedItemState => state;
+		internal bool IsContainer => isContainer;
+
+		internal void SetBounds(Rectangle bounds)
+		{
+			this.HeaderRectangle = bounds;
+		}
+
+		internal void a(Rectangle bounds)
+		{
+			this.HeaderRectangle = bounds;
+		}
+
+		internal Rectangle GetHeaderBounds()
+		{
+			return this.headerBounds;
+		}
+
+		internal Rectangle GetBounds()
+		{
+			return this.headerBounds;
+		}
+
+		internal void SetIsSelected(bool value)
+		{
+			this.SetSelected(value);
+		}
+
+		internal ButtonBarGroup ue()
+		{
+			return this.Clone();
+		}
+
+		/// <summary>
+		/// An item's value changed: the items of the selected group are laid out again.
+		/// </summary>
+		internal void OnValueItemChanged()
+		{
+			this.RefreshIfSelected();
+		}
+
+		internal void OnValuesChanged()
+		{
+			this.RefreshItems();
+		}
+	}
+
+	public partial class ButtonBarGroupCollection
+	{
+		/// <summary>
+		/// Cleared by the drop code while it moves a group, and set again afterwards.
+		/// </summary>
+		internal bool RaiseSelectedIndexChanged = true;
+
+		internal ButtonBar a()
+		{
+			return this.getBar();
+		}
+
+		internal void a(ButtonBarGroup group)
+		{
+			this.onAddContainerGroup(group);
+		}
+
+		/// <summary>
+		/// The selected group changed: everything is laid out again.
+		/// </summary>
+		internal void uf()
+		{
+			if (this.buttonBar != null)
+				this.buttonBar.a(false);
+		}
+
+		/// <summary>
+		/// The items of the selected group are laid out again.
+		/// </summary>
+		internal void b()
+		{
+			if (this.buttonBar != null)
+				this.buttonBar.A();
+		}
+
+		/// <summary>
+		/// The group headers are laid out again.
+		/// </summary>
+		internal void c()
+		{
+			if (this.buttonBar != null)
+				this.buttonBar.a(false);
+		}
+	}
+
+	public partial class ButtonBarItemCollection
+	{
+		internal ButtonBarGroup Group => group;
+		internal ButtonBarGroup Owner => group;
+
+		internal void SetItemsLayout()
+		{
+			if (this.group != null)
+				this.group.RefreshItems();
+		}
+
+		internal void ToggleItems()
+		{
+			if (this.group != null)
+				this.group.RefreshItems();
+		}
+	}
+
+	public partial class ButtonBarContainerControl
+	{
+		internal ref ButtonBar fn => ref buttonBar;
+		internal ref ButtonBar parentBar => ref buttonBar;
+		internal ref ButtonBarGroup fo => ref buttonBarGroup;
+		internal ref ButtonBarGroup group => ref buttonBarGroup;
+	}
+}

@@ -1,0 +1,47 @@
+// The names under which ButtonBar's slices reach its text format (JNSR), joined to its own members.
+using System.Drawing;
+
+namespace Janus.Windows.ButtonBar
+{
+	internal partial class JNSR
+	{
+		internal StringTrimming Trimming
+		{
+			get { return this.StringTrimming; }
+			set { this.StringTrimming = value; }
+		}
+
+		internal bool EndEllipsis
+		{
+			get { return this.StringTrimming == StringTrimming.EllipsisCharacter; }
+			set { this.StringTrimming = value ? StringTrimming.EllipsisCharacter : StringTrimming.None; }
+		}
+
+		internal bool LineLimit
+		{
+			get { return this.Multiline; }
+			set { this.Multiline = value; }
+		}
+
+		internal bool ShowLineFocus
+		{
+			get { return this.ShowKeyboardCues; }
+			set { this.ShowKeyboardCues = value; }
+		}
+
+		internal void Restore()
+		{
+			this.ResetFormat();
+		}
+
+		internal void Dispose()
+		{
+			this.ResetFormat();
+		}
+
+		internal void DrawString(Graphics g, string s, Rectangle r, Font f, Color c)
+		{
+			this.DrawText(g, s, r, f, c);
+		}
+	}
+}

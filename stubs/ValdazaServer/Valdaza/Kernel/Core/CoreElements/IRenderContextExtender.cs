@@ -1,0 +1,24 @@
+// Stand-in for the server's base of extenders that live for one rendering context.
+using System;
+using System.Collections;
+using System.ComponentModel.Design;
+using System.Globalization;
+using System.Reflection;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreEnums;
+using Valdaza.Kernel.Core.Render;
+using Valdaza.Kernel.Core.Resource;
+using Valdaza.Kernel.Core.Server;
+
+namespace Valdaza.Kernel.Core.CoreElements
+{
+	public abstract class IRenderContextExtender : IEngineExtender
+	{
+		public virtual void BeginRender() { }
+		public virtual void EndRender() { }
+		public virtual void Reset() { }
+	}
+}

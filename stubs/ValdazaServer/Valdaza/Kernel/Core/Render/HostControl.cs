@@ -1,0 +1,26 @@
+// Stand-in for the server's host control (the device-side object an element renders into).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Globalization;
+using System.IO;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreElements;
+using Valdaza.Kernel.Core.Resource;
+using Valdaza.Kernel.Core.Server;
+
+namespace Valdaza.Kernel.Core.Render
+{
+	public class HostControl
+	{
+		public HostControl(ValdazaElement element) { Element = element; }
+
+		public ValdazaElement Element { get; private set; }
+		public bool Visible { get; set; }
+	}
+}

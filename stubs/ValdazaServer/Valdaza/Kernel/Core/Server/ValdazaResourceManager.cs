@@ -1,0 +1,23 @@
+// Stand-in for the server's resource manager of a compile context (it leads back to the server).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Xml;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Expressions;
+using Ubiquis.Kernel.Meta;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreElements;
+using Valdaza.Kernel.Core.Render;
+using Valdaza.Kernel.Core.Resource;
+
+namespace Valdaza.Kernel.Core.Server
+{
+	public class ValdazaResourceManager
+	{
+		public ValdazaResourceManager(ValdazaServer server) { Server = server; }
+
+		public ValdazaServer Server { get; private set; }
+	}
+}

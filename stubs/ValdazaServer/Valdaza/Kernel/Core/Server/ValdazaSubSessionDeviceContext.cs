@@ -1,0 +1,19 @@
+// Stand-in for the server's sub-session context of another device.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using Ubiquis.Kernel.Core;
+using Ubiquis.Kernel.Meta;
+using Valdaza.Kernel.Core.Compiler;
+using Valdaza.Kernel.Core.CoreElements;
+using Valdaza.Kernel.Core.Render;
+using Valdaza.Kernel.Core.Resource;
+
+namespace Valdaza.Kernel.Core.Server
+{
+	public class ValdazaSubSessionDeviceContext : ValdazaSubSessionContext
+	{
+		public string Device { get; set; }
+	}
+}
