@@ -763,7 +763,7 @@ namespace Janus.Windows.Common
 			}
 		}
 
-		protected virtual void DrawEditButtonDisabled(Graphics g, Rectangle r)
+		public virtual void DrawEditButtonDisabled(Graphics g, Rectangle r)
 		{
 			SolidBrush buttonBrush1 = new SolidBrush(DisabledBackgroundColor);
 			g.FillRectangle(buttonBrush1, r);

@@ -387,13 +387,13 @@ namespace Janus.Data
       // x and y are pivot cells. They are only compared by the bsearch and sort methods, which only need return -1, 0, or 1.
       PivotCell ox = (PivotCell) x;
       PivotCell oy = (PivotCell) y;
-      int g = JNSX.jnsEMInternal(this.janusDataSourceManager.CurrentCulture, ox.RowKey(), oy.RowKey(), null, true, false);
+      int g = DataUtility.Compare(this.janusDataSourceManager.CurrentCulture, ox.RowKey(), oy.RowKey(), null, true, false);
       if (this.janusRowGroup != null && this.janusRowGroup.SortOrder == SortOrder.Descending)
         g = -g;
 
       if (g == 0)
       {
-        g = JNSX.jnsEMInternal(this.janusDataSourceManager.CurrentCulture, ox.ColumnKey(), oy.ColumnKey(), null, true, false);
+        g = DataUtility.Compare(this.janusDataSourceManager.CurrentCulture, ox.ColumnKey(), oy.ColumnKey(), null, true, false);
         if (this.janusColumnGroup != null && this.janusColumnGroup.SortOrder == SortOrder.Descending)
           g = -g;
       }

@@ -41,7 +41,7 @@ namespace Janus.Data
 
     internal bool ValueEquals(CultureInfo cultureInfo, object total)
     {
-      return (JNSX.jnsEMInternal(cultureInfo, this.value, total, null, true, false) == 0);
+      return (DataUtility.Compare(cultureInfo, this.value, total, null, true, false) == 0);
     }
   }
 }

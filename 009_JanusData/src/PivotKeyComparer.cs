@@ -16,7 +16,7 @@ namespace Janus.Data
 
     int IComparer.Compare(object x, object y)
     {
-      int g = JNSX.jnsEMInternal(this.janusCulture, x, y, null, true, false);
+      int g = DataUtility.Compare(this.janusCulture, x, y, null, true, false);
       if (this.order == SortOrder.Descending)
         g = -g;
       return g;

@@ -55,7 +55,7 @@ namespace Janus.Data
 		internal void RemoveFromParent()
 		{
 			if (_parentRowManager != null)
-				_parentRowManager.c(this);
+				_parentRowManager.RemoveRow(this);
 		}
 
 		internal void Detach()

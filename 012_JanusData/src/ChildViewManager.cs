@@ -55,7 +55,7 @@ namespace Janus.Data
 			}
 			foreach (global::Janus.Data.JNST update in dataRowViewMngrList)
 			{
-				update.aaw();
+				update.Dispose();
 			}
 
 		}
@@ -64,7 +64,7 @@ namespace Janus.Data
 		{
 			if (_rowDataViewList.ContainsKey(e.Row))
 			{
-				((global::Janus.Data.JNST)_rowDataViewList[e.Row]).aaw();
+				((global::Janus.Data.JNST)_rowDataViewList[e.Row]).Dispose();
 			}
 		}
 
@@ -104,7 +104,7 @@ namespace Janus.Data
 			}
 
 			foreach (global::Janus.Data.JNST parentRow in _rowDataViewList.Values)
-			{ parentRow.aaw(); }
+			{ parentRow.Dispose(); }
 			_rowDataViewList.Clear();
 			_rowDataViewList = null;
 
@@ -168,7 +168,7 @@ namespace Janus.Data
 			global::Janus.Data.ChildRowManager dataRowViewManager = (global::Janus.Data.ChildRowManager)_dataRowViewList[deletedRowPos];
 			if (dataRowViewManager.ParentRowManager != null)
 			{
-				dataRowViewManager.ParentRowManager.b(dataRowViewManager);
+				dataRowViewManager.ParentRowManager.RemoveRow(dataRowViewManager);
 			}
 			_dataRowViewList.Remove(dataRowViewManager);
 			dataRowViewManager.Detach();
@@ -176,25 +176,25 @@ namespace Janus.Data
 
 		internal void Update(global::Janus.Data.JNST parentRowManager)
 		{
-			DataRow parentRow = parentRowManager.a().Row;
+			DataRow parentRow = parentRowManager.ParentRow.Row;
 			object[] childKeys = new object[_relation.ChildColumns.Length];
 			for (int i = 0; i < _relation.ParentColumns.Length; i++)
 			{
 				childKeys[i] = parentRow[_relation.ParentColumns[i].ColumnName];
 			}
 
-			if (!parentRowManager.a(childKeys))
+			if (!parentRowManager.Match(childKeys))
 			{
 				DataRowView[] childRows = _view.FindRows(childKeys);
-				parentRowManager.xf = childKeys;
-				parentRowManager.a(true);
+				parentRowManager.parentColumnValues = childKeys;
+				parentRowManager.Load(true);
 				foreach (DataRowView row in childRows)
 				{
 					int index = ((IList)_view).IndexOf(row);
 					global::Janus.Data.ChildRowManager dataRowViewManager = (global::Janus.Data.ChildRowManager)_dataRowViewList[index];
-					parentRowManager.a(dataRowViewManager);
+					parentRowManager.AddRow(dataRowViewManager);
 				}
-				parentRowManager.b();
+				parentRowManager.EndLoad();
 			}
 		}
 
@@ -205,7 +205,7 @@ namespace Janus.Data
 			ArrayList detachedRows = new ArrayList();
 			foreach (global::Janus.Data.JNST parentRow in _rowDataViewList.Values)
 			{
-				DataRow row = parentRow.a().Row;
+				DataRow row = parentRow.ParentRow.Row;
 				if (row.RowState == DataRowState.Detached)
 					detachedRows.Add(parentRow);
 				else
@@ -217,20 +217,20 @@ namespace Janus.Data
 					}
 
 					DataRowView[] childRows = _view.FindRows(childKeys);
-					parentRow.xf = childKeys;
-					parentRow.a(true);
+					parentRow.parentColumnValues = childKeys;
+					parentRow.Load(true);
 					foreach (DataRowView childRow in childRows)
 					{
 						int index = ((IList)_view).IndexOf(childRow);
 						global::Janus.Data.ChildRowManager dataRowViewMngr = (global::Janus.Data.ChildRowManager)_dataRowViewList[index];
-						parentRow.a(dataRowViewMngr);
+						parentRow.AddRow(dataRowViewMngr);
 					}
-					parentRow.b();
+					parentRow.EndLoad();
 				}
 			}
 			foreach (global::Janus.Data.JNST parent in detachedRows)
 			{
-				parent.aaw();
+				parent.Dispose();
 			}
 			_dataSourceManager.RowManager.ResumeIndex();
 		}
@@ -285,7 +285,7 @@ namespace Janus.Data
 			global::Janus.Data.JNST parentRowManager = GetParentRowManager(newChildRow);
 			if (parentRowManager != null)
 			{
-				parentRowManager.a(newChildRow);
+				parentRowManager.AddRow(newChildRow);
 			}
 		}
 
@@ -336,23 +336,23 @@ namespace Janus.Data
 			global::Janus.Data.ChildRowManager row = (global::Janus.Data.ChildRowManager)_dataRowViewList[index];
 			if (row.ParentRowManager != null)
 			{
-				if (row.ParentRowManager.aax(row) == 0)
+				if (row.ParentRowManager.CompareTo(row) == 0)
 				{
 					row.RemoveFromParent();
 					return;
 				}
 				//remove the row and reinsert to place it in the new position
-				row.ParentRowManager.b(row);
+				row.ParentRowManager.RemoveRow(row);
 			}
 			global::Janus.Data.JNST parentRow = GetParentRowManager(row);
 			if (parentRow != null)
-				parentRow.a(row);
+				parentRow.AddRow(row);
 		}
 
 		internal void RemoveParentRowManager(global::Janus.Data.JNST tower)
 		{
-			if (!_disposed && _rowDataViewList.Contains(tower.a()))
-				_rowDataViewList.Remove(tower.a());
+			if (!_disposed && _rowDataViewList.Contains(tower.ParentRowValue))
+				_rowDataViewList.Remove(tower.ParentRowValue);
 		}
 
 		internal global::Janus.Data.JNST GetOrCreateParentRowManager(DataRowView row)
@@ -365,16 +365,16 @@ namespace Janus.Data
 			for (int i = 0; i < _relation.ParentColumns.Length; i++)
 				childKeys[i] = row[_relation.ParentColumns[i].ColumnName];
 			DataRowView[] childRows = _view.FindRows(childKeys);
-			parentRowManager.xf = childKeys;
-			parentRowManager.a(false);
+			parentRowManager.parentColumnValues = childKeys;
+			parentRowManager.Load(false);
 			foreach (DataRowView childRow in childRows)
 			{
 				int index = ((IList)_view).IndexOf(childRow);
 				global::Janus.Data.ChildRowManager dataRowViewManager = (global::Janus.Data.ChildRowManager)_dataRowViewList[index];
-				parentRowManager.a(dataRowViewManager);
+				parentRowManager.AddRow(dataRowViewManager);
 			}
-			parentRowManager.b();
-			_rowDataViewList.Add(parentRowManager.a(), parentRowManager);
+			parentRowManager.EndLoad();
+			_rowDataViewList.Add(parentRowManager.ParentRowValue, parentRowManager);
 			return parentRowManager;
 		}
 		#endregion

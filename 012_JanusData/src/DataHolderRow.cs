@@ -23,7 +23,7 @@ namespace Janus.Data
 		internal DataHolderRow(int rowIndex) : base()
 		{
 			listIndex = rowIndex;
-			base.InitializeRow(true);
+			base.InitializeVariables();
 		}
 
 		/// <summary>
@@ -35,9 +35,9 @@ namespace Janus.Data
 			get
 			{
 				object o = GetCurrentRowOfList();
-				DataSourceListItem item = o as DataSourceListItem;
+				JNSQ item = o as JNSQ;
 				if(item != null)
-					return item.Index;
+					return item.DataIndex;
 				return listIndex;
 			}
 		}
@@ -76,10 +76,10 @@ namespace Janus.Data
 		{
 			if(GetDataRowOfList() != null)
 			{
-				GetDataRowOfList().SetValue(DataBind.GetDataTableBinder(this.DataSourceManager), field, this.DataRow, dataMember, newValue);
+				GetDataRowOfList().SetValue(DataUtility.GetCulture(this.DataSourceManager), field, this.DataRow, dataMember, newValue);
 			}
 			else
-				DataBind.SetValue(DataBind.GetDataTableBinder(this.DataSourceManager), this.DataRow, (PropertyDescriptor)null, dataMember, newValue);
+				DataUtility.SetPropertyValue(DataUtility.GetCulture(this.DataSourceManager), this.DataRow, (PropertyDescriptor)null, dataMember, newValue);
 		}
 
 		internal IList GetChildList(IJanusTable table)
@@ -87,7 +87,7 @@ namespace Janus.Data
 			if(table == null)
 				return null;
 			if(GetDataRowOfList() == null)
-				return ((JanusTableBase)table).GetRowList(this.DataRow);
+				return ((JanusTableBase)table).GetChildListInternal(this.DataRow);
 			object o = GetDataRowOfList().GetList(this.DataRow, table.DataMember);
 			if(o is DataTable)
 				return ((DataTable)o).DefaultView;
@@ -119,7 +119,7 @@ namespace Janus.Data
 				{
 					foreach(TableListHolderRow row in this.Rows)
 					{
-						if((object)row.Table.GetIJTable() == (object)field)
+						if((object)row.Table.OwnerField == (object)field)
 						{
 							object o = row.GetList();
 							if(o is BindableList)
@@ -130,7 +130,7 @@ namespace Janus.Data
 					}
 				}
 				if(this.IsCache)
-					return ((JanusRowCache)this.DataRow).GetValue(field.Index);
+					return ((JanusRowCache)this.DataRow).GetFieldValue(field.Index);
 				else if(field != null && fieldInfo.BoundMode == ColumnBoundMode.UnboundKeepValues)
 					return GetValueOfUnBoundField(field);
 				else if(this.GetDataRowOfList() != null)
@@ -222,7 +222,7 @@ namespace Janus.Data
 		{
 			if(this.GetDataRowOfList() != null)
 				return this.GetDataRowOfList().GetValue(null, this.DataRow, dataMember);
-			return DataBind.GetPropertyValue(this.DataRow, (PropertyDescriptor)null, dataMember);
+			return DataUtility.GetPropertyValue(this.DataRow, (PropertyDescriptor)null, dataMember);
 		}
 
 		/// <summary>
@@ -236,8 +236,8 @@ namespace Janus.Data
 			if(this.IsCache)
 			{
 				JanusRowCache cache = (JanusRowCache)this.DataRow;
-				if(cache.UnBoundValues != null && field.Index < cache.UnBoundValues.Length)
-					cache.SetValue(field.Index, newValue);
+				if(cache.FieldValues != null && field.Index < cache.FieldValues.Length)
+					cache.SetFieldValue(field.Index, newValue);
 				return;
 			}
 			IJanusField fieldc = field as IJanusField;
@@ -277,9 +277,9 @@ namespace Janus.Data
 			object o = ParentListRow.GetListItem(this.listIndex);
 			if(this.TableInterface.HierarchicalMode == HierarchicalMode.SelfReferencing)
 			{
-				DataSourceListItem source = o as DataSourceListItem;
+				JNSQ source = o as JNSQ;
 				if(source != null)
-					return source.GetList();
+					return source.ChildRows;
 			}
 			else if(TableInterface.HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
 			{
@@ -302,12 +302,12 @@ namespace Janus.Data
 			return null;
 		}
 
-		internal DataSourceListItem ListItem
+		internal JNSQ ListItem
 		{
 			get
 			{
 				object o = this.GetCurrentRowOfList();
-				return o as DataSourceListItem;
+				return o as JNSQ;
 			}
 		}
 		#endregion
@@ -321,9 +321,9 @@ namespace Janus.Data
 			get 
 			{
 				object o = this.GetCurrentRowOfList();
-				DataSourceListItem source = o as DataSourceListItem;
+				JNSQ source = o as JNSQ;
 				if(source != null)
-					return source.GetDataSourceRow();
+					return source.GetListObject();
 				else
 					return o;
 			}
@@ -359,18 +359,18 @@ namespace Janus.Data
 		/// </summary>
 		protected override void RetrieveChildRows()
 		{
-			if(this.Table.IsSelfReferencing)
+			if(this.Table.IsSelfReferencingTable)
 				this.Rows.Add(new TableListHolderRow(this.Table));
 			foreach(JanusFieldBase field in this.TableInterface.Fields)
 			{
-				if(field.GetTable() != null)
+				if(field._getMultipleValuesTable() != null)
 				{
-					TableListHolderRow row = new TableListHolderRow(field.GetTable());
+					TableListHolderRow row = new TableListHolderRow(field._getMultipleValuesTable());
 					this.Rows.Add(row);
 					row.LoadChildRows();
 				}
 			}
-			if(!this.Table.IsSelfReferencing)
+			if(!this.Table.IsSelfReferencingTable)
 				foreach(IJanusTable childTable in TableInterface.ChildTables)
 					Rows.Add(new TableListHolderRow(childTable));
 		}
@@ -489,7 +489,7 @@ namespace Janus.Data
 				return this;
 
 			// Try to find if we have the table looking in all parent rows
-			if(table.IsAncestorOf(this.Table))
+			if(table.IsParentTableOf(this.Table))
 				for(JanusRow row = this; row != null; row = row.ParentRow)
 					if (row.Table == table && row is DataHolderRow)
 					{
@@ -545,12 +545,12 @@ namespace Janus.Data
 		{
 			if(tableOfAncestors == this.Table)
 			{
-				if(this.Table.IsSelfReferencing)
+				if(this.Table.IsSelfReferencingTable)
 				{
 					if(!includeHierarchicalChild && TableInterface.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.AllRows)
 						askParentIfNoChildsRow = false;
 
-					if(!askParentIfNoChildsRow || TableInterface.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.ImmediateRows)
+					if(!askParentIfNoChildsRow || TableInterface.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.ParentRows)
 						return new JanusRow[] {this};
 
 					ArrayList list = new ArrayList();
@@ -561,12 +561,12 @@ namespace Janus.Data
 					return new DataHolderRow[] {this};
 			}
 
-			if(tableOfAncestors.IsAncestorOf(this.Table))
+			if(tableOfAncestors.IsParentTableOf(this.Table))
 				return new DataHolderRow[] {this};
-			if(tableOfAncestors.HasParentTable && ((JanusTableBase)(((IJanusTable)tableOfAncestors).ParentTable)).IsAncestorOf(this.Table))
+			if(tableOfAncestors.HasParentTable && ((JanusTableBase)(((IJanusTable)tableOfAncestors).ParentTable)).IsParentTableOf(this.Table))
 				return ((DataHolderRow)this.ParentListRow.ParentRow).GetAncestorRows(tableOfAncestors, askParentIfNoChildsRow, includeHierarchicalChild);
 			ArrayList result = new ArrayList();
-			if(this.Table.IsSelfReferencing && TableInterface.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.AllRows)
+			if(this.Table.IsSelfReferencingTable && TableInterface.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.AllRows)
 				if(askParentIfNoChildsRow)
 				{
 					ArrayList holders = new ArrayList();
@@ -575,14 +575,14 @@ namespace Janus.Data
 					{
 						ArrayList par = new ArrayList();
 						dh.CollectRows((IJanusTable)tableOfAncestors, par);
-						if(par.Count == 0 && this.Table.IsAncestorOf(tableOfAncestors))
+						if(par.Count == 0 && this.Table.IsParentTableOf(tableOfAncestors))
 							par.Add(dh);
 						result.AddRange(par);
 					}
 					return result;
 				}
 			this.CollectRows((IJanusTable)tableOfAncestors, result);
-			if(result.Count == 0 && this.Table.IsAncestorOf(tableOfAncestors))
+			if(result.Count == 0 && this.Table.IsParentTableOf(tableOfAncestors))
 				result.Add(this);
 			return result;
 		}
@@ -594,7 +594,7 @@ namespace Janus.Data
 				return new DataHolderRow[] {this};
 			}
 
-			if(tableOfAncestors.IsAncestorOf(this.Table))
+			if(tableOfAncestors.IsParentTableOf(this.Table))
 				return new DataHolderRow[] {this.GetAncestorHolder(tableOfAncestors)};
 			ArrayList result = new ArrayList();
 			CollectRows((IJanusTable)tableOfAncestors, result);
@@ -657,7 +657,7 @@ namespace Janus.Data
 			{
 				foreach(TableListHolderRow row in this.Rows)
 				{
-					if(row.Table.GetIJTable() != null && row.GetList() != null && !row.GetList().SupportsChangeNotification)
+					if(row.Table.OwnerField != null && row.GetList() != null && !row.GetList().SupportsChangeNotification)
 						row.FlushValues();
 				}
 			}

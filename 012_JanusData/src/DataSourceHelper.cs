@@ -21,6 +21,15 @@ namespace Janus.Data
 			_list = list;
 		}
 
+		// A field key unique in the table: the property name, numbered when the table already holds it.
+		internal string GetKey(IJanusTable table, string name)
+		{
+			string key = name;
+			for (int i = 1; table.Fields[key] != null; i++)
+				key = name + i;
+			return key;
+		}
+
 		#endregion
 
 		#region Properties
@@ -57,7 +66,7 @@ namespace Janus.Data
 
 		private DataTable GetDataTable(IList list)
 		{
-			DataTable table = _dataSourceManager.a(list);
+			DataTable table = _dataSourceManager.GetDataTable(list);
 			if (table != null)
 				return table;
 

@@ -11,7 +11,7 @@ namespace Janus.Data
 {
     public class DataSourceManager
     {
-        JNSM dataSource;
+        RootTableListHolderRow dataSource;
         JanusRootRow rootRow;
         JanusRootRow nonGroupedRootRow;
         Hashtable propertyDescriptorCacheTable;
@@ -362,7 +362,7 @@ namespace Janus.Data
                     bindableRootList = value;
                     if (this.RootList != null)
                     {
-                        jnsx = new JNSX(this.RootList, this);
+                        jnsx = new DataSourceHelper(this.RootList, this);
                     }
                     else
                         jnsx = null;
@@ -371,7 +371,7 @@ namespace Janus.Data
             }
         }
 
-        JNSX jnsx;
+        DataSourceHelper jnsx;
 
         public IList RootList
         {
@@ -389,7 +389,7 @@ namespace Janus.Data
                     bindableRootList = new BindableList(value);
                     if (this.RootList != null)
                     {
-                        jnsx = new JNSX(this.RootList, this);
+                        jnsx = new DataSourceHelper(this.RootList, this);
                     }
                     else
                         jnsx = null;
@@ -402,7 +402,7 @@ namespace Janus.Data
         {
             if (jnsx != null)
             {
-                PropertyDescriptorCollection propertyTable = jnsx.GetPropertyDescriptorTable(properties);
+                PropertyDescriptorCollection propertyTable = jnsx.GetItemProperties(properties);
                 return propertyTable.Find(name, true);
             }
             return null;
@@ -412,7 +412,7 @@ namespace Janus.Data
         {
             if (jnsx != null)
             {
-                PropertyDescriptorCollection propertyTable = jnsx.GetPropertyDescriptorTable(properties);
+                PropertyDescriptorCollection propertyTable = jnsx.GetItemProperties(properties);
                 return propertyTable;
             }
             return null;
@@ -424,7 +424,7 @@ namespace Janus.Data
             {
                 if (rootTable != null)
                 {
-                    ((JanusTableBase)rootTable).Refresh();
+                    ((JanusTableBase)rootTable).RefreshPropertyDescriptors();
                 }
                 if (dataSource != null)
                 {
@@ -436,23 +436,23 @@ namespace Janus.Data
                     if (useSampleRows)
                     {
                         ArrayList rowsList = new ArrayList();
-                        rowsList.Add(new JNSW());
-                        rowsList.Add(new JNSW());
-                        rowsList.Add(new JNSW());
-                        this.dataSource = new JNSM(this, rootTable);
-                        dataSource.SetChildrenDataSource(new BindableList(rowsList));
+                        rowsList.Add(new Internal.InternalPlaceholder());
+                        rowsList.Add(new Internal.InternalPlaceholder());
+                        rowsList.Add(new Internal.InternalPlaceholder());
+                        this.dataSource = new RootTableListHolderRow(this, rootTable);
+                        dataSource.ListSource = new BindableList(rowsList);
                     }
                     else if (bindableRootList != null)
                     {
-                        this.dataSource = new JNSM(this, rootTable);
-                        dataSource.SetChildrenDataSource(bindableRootList);
+                        this.dataSource = new RootTableListHolderRow(this, rootTable);
+                        dataSource.ListSource = bindableRootList;
                     }
                 }
                 if (propertyDescriptorCacheTable != null)
                 {
-                    foreach (JNSU item in propertyDescriptorCacheTable.Values)
+                    foreach (ChildViewManager item in propertyDescriptorCacheTable.Values)
                     {
-                        item.ClearCacheTable();
+                        item.Dispose();
                     }
                     propertyDescriptorCacheTable.Clear();
                     propertyDescriptorCacheTable = null;
@@ -497,7 +497,7 @@ namespace Janus.Data
                 this.OnRowChange(rootRow, RowChangeType.ChildRowReset);
         }
 
-        internal JNSM GetDataSource()
+        internal RootTableListHolderRow GetDataSource()
         {
             return dataSource;
         }
@@ -649,7 +649,7 @@ namespace Janus.Data
             {
                 if (this.RowManager != null)
                     this.RowManager.SuspendIndex();
-                ((JanusRow)rootRow).ExpandGroup(null);
+                ((JanusRow)rootRow).ExpandGroupRows(null);
                 if (this.RowManager != null)
                     this.RowManager.ResumeIndex();
             }
@@ -661,7 +661,7 @@ namespace Janus.Data
             {
                 if (this.RowManager != null)
                     this.RowManager.SuspendIndex();
-                ((JanusRow)rootRow).CollapseGroup(null);
+                ((JanusRow)rootRow).CollapseGroupRows(null);
                 if (this.RowManager != null)
                     this.RowManager.ResumeIndex();
             }
@@ -673,7 +673,7 @@ namespace Janus.Data
             {
                 if (rowManager != null)
                     rowManager.SuspendIndex();
-                rootRow.ExpandGroup(group);
+                rootRow.ExpandGroupRows(group);
                 if (rowManager != null)
                     rowManager.ResumeIndex();
             }
@@ -685,7 +685,7 @@ namespace Janus.Data
             {
                 if (rowManager != null)
                     this.RowManager.SuspendIndex();
-                rootRow.CollapseGroup(group);
+                rootRow.CollapseGroupRows(group);
                 if (rowManager != null)
                     this.RowManager.ResumeIndex();
             }
@@ -707,7 +707,7 @@ namespace Janus.Data
                 JanusTableBase rootTable = this.CreateTableStructure(null, jnsx, hierarchical, JanusDefaults.RootTableName, null);
                 if (rootTable != null)
                 {
-                    ((IJanusTable)rootTable).Key = jnsx.GetCaption(null);
+                    ((IJanusTable)rootTable).Key = jnsx.GetListName(null);
                     this.RootTable = rootTable;
                 }
             }
@@ -719,7 +719,7 @@ namespace Janus.Data
                 throw new InvalidOperationException(JanusDefaults.ErrorTableNotInDataSource);
             if (this.RootList != null)
             {
-                JNSX jnsx = new JNSX(this.RootList, this);
+                DataSourceHelper jnsx = new DataSourceHelper(this.RootList, this);
                 ArrayList nodes = new ArrayList();
                 IJanusTable pivot = table;
                 while (pivot != null)
@@ -730,7 +730,7 @@ namespace Janus.Data
                 PropertyDescriptorCollection pdc = null;
                 if (nodes.Count <= 1)
                 {
-                    pdc = jnsx.GetPropertyDescriptorTable(null);
+                    pdc = jnsx.GetItemProperties(null);
                 }
                 else
                 {
@@ -739,7 +739,7 @@ namespace Janus.Data
                     PropertyDescriptor[] current = null;
                     for (int i = 1; i < nodes.Count; i++)
                     {
-                        propertyDescriptorTable = jnsx.GetPropertyDescriptorTable(current);
+                        propertyDescriptorTable = jnsx.GetItemProperties(current);
                         foreach (PropertyDescriptor item in propertyDescriptorTable)
                         {
                             if (!IsCollection(item))
@@ -755,7 +755,7 @@ namespace Janus.Data
                             }
                         }
                     }
-                    pdc = jnsx.GetPropertyDescriptorTable(cache);
+                    pdc = jnsx.GetItemProperties(cache);
                 }
                 if (pdc != null)
                 {
@@ -785,7 +785,7 @@ namespace Janus.Data
             return null;
         }
 
-        internal void CreateFields(JNSX jnsx, IJanusTable table, System.Collections.IList list)
+        internal void CreateFields(DataSourceHelper jnsx, IJanusTable table, System.Collections.IList list)
         {
             List<JanusFieldBase> items = new List<JanusFieldBase>();
             foreach (PropertyDescriptor pd in list)
@@ -795,7 +795,7 @@ namespace Janus.Data
                 JanusFieldBase field = this.CreateJanusField();
                 field.Attach(pd);
                 if (jnsx != null)
-                    field.SetKey(jnsx.GetKey(table));
+                    field.SetKey(jnsx.GetKey(table, pd.Name));
                 items.Add(field);
                 table.Fields.Add(field);
             }
@@ -817,7 +817,7 @@ namespace Janus.Data
                 throw new InvalidOperationException(JanusDefaults.ErrorTableNotInDataSource);
             if (this.RootList != null)
             {
-                JNSX jnsx = new JNSX(this.RootList, this);
+                DataSourceHelper jnsx = new DataSourceHelper(this.RootList, this);
                 ArrayList nodes = new ArrayList();
                 IJanusTable pivot = parentTable;
                 while (pivot != null)
@@ -829,7 +829,7 @@ namespace Janus.Data
                 PropertyDescriptorCollection pdc = null;
                 if (nodes.Count <= 1)
                 {
-                    pdc = jnsx.GetPropertyDescriptorTable(null);
+                    pdc = jnsx.GetItemProperties(null);
                 }
                 else
                 {
@@ -837,7 +837,7 @@ namespace Janus.Data
                     PropertyDescriptor[] current = null;
                     for (int i = 1; i < nodes.Count; i++)
                     {
-                        propertyDescriptorTable = jnsx.GetPropertyDescriptorTable(current);
+                        propertyDescriptorTable = jnsx.GetItemProperties(current);
                         foreach (PropertyDescriptor item in propertyDescriptorTable)
                         {
                             if (!IsCollection(item) || item.PropertyType.IsArray)
@@ -858,7 +858,7 @@ namespace Janus.Data
                     {
                         current[i] = cache[i];
                     }
-                    pdc = jnsx.GetPropertyDescriptorTable(current);
+                    pdc = jnsx.GetItemProperties(current);
                 }
                 if (pdc != null)
                 {
@@ -876,7 +876,7 @@ namespace Janus.Data
             }
         }
 
-        private JanusTableBase CreateTableStructure(IJanusTable parentTable, JNSX jnsx, bool recursive, string name, PropertyDescriptor[] pdChain)
+        private JanusTableBase CreateTableStructure(IJanusTable parentTable, DataSourceHelper jnsx, bool recursive, string name, PropertyDescriptor[] pdChain)
         {
             IJanusTable childTable;
             PropertyDescriptorCollection pdc;
@@ -889,8 +889,8 @@ namespace Janus.Data
                 if (parentTable != null)
                     parentTable.ChildTables.Add(childTable);
                 childTable.Initialize(name);
-                childTable.TableCaption = jnsx.GetCaption(pdChain);
-                pdc = jnsx.GetPropertyDescriptorTable(pdChain);
+                childTable.TableCaption = jnsx.GetListName(pdChain);
+                pdc = jnsx.GetItemProperties(pdChain);
                 if (pdc != null)
                 {
                     this.CreateFields(jnsx, childTable, pdc);
@@ -949,11 +949,11 @@ namespace Janus.Data
                 && pd.PropertyType != typeof(byte[]);
         }
 
-        private JNSU GetChildPropertyDescriptorCache(DataRowView view, string relationName)
+        private ChildViewManager GetChildPropertyDescriptorCache(DataRowView view, string relationName)
         {
             if (propertyDescriptorCacheTable == null)
                 propertyDescriptorCacheTable = new Hashtable();
-            JNSU cache = (JNSU)propertyDescriptorCacheTable[relationName];
+            ChildViewManager cache = (ChildViewManager)propertyDescriptorCacheTable[relationName];
             if (cache == null)
             {
                 DataTable table = view.Row.Table;
@@ -961,8 +961,8 @@ namespace Janus.Data
                 {
                     if (string.Compare(relation.RelationName, relationName, true) == 0)
                     {
-                        cache = new JNSU(this, relation);
-                        cache.ManagerX = this;
+                        cache = new ChildViewManager(this, relation);
+                        cache._dataSourceManager = this;
                         propertyDescriptorCacheTable.Add(relationName, cache);
                     }
                 }
@@ -977,13 +977,13 @@ namespace Janus.Data
                 ArrayList sampleList = new ArrayList();
                 if (parentRow == null)
                 {
-                    sampleList.Add(new JNSW());
-                    sampleList.Add(new JNSW());
-                    sampleList.Add(new JNSW());
+                    sampleList.Add(new Internal.InternalPlaceholder());
+                    sampleList.Add(new Internal.InternalPlaceholder());
+                    sampleList.Add(new Internal.InternalPlaceholder());
                 }
                 else if (!childTable.IsChildTable())
                 {
-                    sampleList.Add(new JNSW());
+                    sampleList.Add(new Internal.InternalPlaceholder());
                 }
                 return new BindableList(sampleList);
             }
@@ -994,7 +994,7 @@ namespace Janus.Data
             if (boundMode == BoundMode.Unbound)
             {
                 
-                if (childTable.IsSelfReferencing())
+                if (childTable.IsSelfReferencingTable)
                 {
                     return new BindableList(childTable.TypedList.GetList(parentRow) as System.Collections.IList);
                 }
@@ -1004,7 +1004,7 @@ namespace Janus.Data
                 }
             }
             IList customList = null;
-            if (!childTable.IsSelfReferencing() && ((IJanusTable)childTable).HierarchicalMode != HierarchicalMode.SelfReferencing)
+            if (!childTable.IsSelfReferencingTable && ((IJanusTable)childTable).HierarchicalMode != HierarchicalMode.SelfReferencing)
             {
                 customList = this.GetCustomChildList(parentRow, childTable);
                 if (customList != null)
@@ -1028,18 +1028,18 @@ namespace Janus.Data
             DataRowView drv = currentRow as DataRowView;
             if (drv != null)
             {
-                JNSU cache = GetChildPropertyDescriptorCache(drv, name);
+                ChildViewManager cache = GetChildPropertyDescriptorCache(drv, name);
                 if (cache != null)
-                    customList = cache.GetValueList(drv);
+                    customList = cache.GetOrCreateParentRowManager(drv);
             }
             if (customList == null)
             {
-                if (childTable.IsSelfReferencing() && childTable.TypedList != null)
-                    customList = JNSE.GetList(childTable.TypedList.GetList(parentRow.DataRow));
+                if (childTable.IsSelfReferencingTable && childTable.TypedList != null)
+                    customList = DataUtility.GetList(childTable.TypedList.GetList(parentRow.DataRow));
                 else if (parentRow is DataHolderRow)
                     customList = ((DataHolderRow)parentRow).GetTuples(childTable);
                 else
-                    customList = childTable.GetValue(currentRow);
+                    customList = childTable.GetChildListInternal(currentRow);
             }
             if (customList != null)
             {
@@ -1447,7 +1447,7 @@ namespace Janus.Data
 
         public JanusDataRow[] GetRowsOfDataRow(object dataRow)
         {
-            return dataSource.GetDataRow(dataRow);
+            return dataSource.FindDataRows(dataRow);
         }
 
         internal void NotifySuspendRowManagerIndex()
@@ -1494,7 +1494,7 @@ namespace Janus.Data
         public List<JanusRowCache> GetDataSourceCache()
         {
             List<JanusRowCache> rows = new List<JanusRowCache>();
-            dataSource.SaveData(this, rows);
+            dataSource.CacheRow(this, rows);
             foreach (JanusRowCache item in rows)
             {
                 item.CountNode(rows);
@@ -1505,7 +1505,7 @@ namespace Janus.Data
         public List<JanusRowCache> GetRowTreeCache()
         {
             List<JanusRowCache> rows = new List<JanusRowCache>();
-            this.rootRow.SaveData(this, rows);
+            this.rootRow.CacheRow(this, rows);
             return rows;
         }
 
@@ -1514,7 +1514,7 @@ namespace Janus.Data
             JanusRowCache row = CreateRowCache();
             row.SaveFieldValuesInCacheRow = this.saveFieldValuesInCacheRow;
             if (parentRow != null)
-                row.SaveData(parentRow);
+                row.Set(parentRow);
             return row;
         }
 
@@ -1532,7 +1532,7 @@ namespace Janus.Data
             }
             JanusRowCache treeRow0 = (JanusRowCache)treeRows[0];
             LoadRowCacheStructure(treeRows, treeRow0, 1, 0);
-            rootRow.LoadData(this, treeRow0);
+            rootRow.LoadTreeCacheLight(this, treeRow0);
             rowManager = new JanusRowManager(rootRow, this, 0);
         }
 
@@ -1544,11 +1544,11 @@ namespace Janus.Data
                 LoadRowCacheStructure(dataRows, dataRow0, 1, 0);
                 JanusRowCache treeRow0 = (JanusRowCache)treeRows[0];
                 LoadRowCacheStructure(treeRows, treeRow0, 1, 0);
-                dataSource = new JNSM(this, rootTable);
+                dataSource = new RootTableListHolderRow(this, rootTable);
                 object[] dataSourceRows = new object[dataRows.Count];
                 dataSource.LoadData(dataRow0, dataSourceRows);
                 rootRow = new JanusRootRow(this, false);
-                rootRow.LoadData(this, treeRow0, dataSourceRows);
+                rootRow.LoadTreeCacheRows(this, treeRow0, dataSourceRows);
                 rowManager = new JanusRowManager(rootRow, this, 0);
             }
         }
@@ -1559,21 +1559,21 @@ namespace Janus.Data
             while (i < list.Count)
             {
                 JanusRowCache row = list[i] as JanusRowCache;
-                if (row.Depth != depth)
+                if (row.Level != depth)
                     break;
-                if (row.RowType == RowType.GroupedRow)
+                if (row.RowType == 4)
                 {
-                    if (cache.grandChildren == null)
-                        cache.grandChildren = new List<JanusRowCache>();
-                    cache.grandChildren.Add(row);
+                    if (cache.multipleCache == null)
+                        cache.multipleCache = new List<JanusRowCache>();
+                    cache.multipleCache.Add(row);
                     i++;
                 }
                 else
                 {
-                    if (cache.children == null)
-                        cache.children = new List<JanusRowCache>();
-                    cache.children.Add(row);
-                    row.children = null;
+                    if (cache.ChildRows == null)
+                        cache.ChildRows = new List<JanusRowCache>();
+                    cache.ChildRows.Add(row);
+                    row.ChildRows = null;
                     i = LoadRowCacheStructure(list, row, i + 1, row.Level);
                 }
             }
@@ -1596,7 +1596,7 @@ namespace Janus.Data
             if (this.RootRow != null && list != null)
             {
                 JanusRow[] rows = this.RootRow.GetDataRows(table, !excludeNonVisible);
-                JNSK hashTable = new JNSK(CurrentCulture);
+                SortedValueList hashTable = new SortedValueList(CurrentCulture);
                 if (((IJanusField)field).DataTypeCode == TypeCode.DateTime)
                 {
                     foreach (JanusRow row in rows)
@@ -1618,12 +1618,87 @@ namespace Janus.Data
                 {
                     if (value == null)
                         continue;
-                    list.Add(value, field.GetFormatString(value));
+                    list.Add(value, field.ConvertValueToText(value));
                 }
                 if (((IJanusField)field).CompareTarget == CompareTarget.Text)
                     list.Sort();
             }
             return list;
         }
+
+        #region Members the rows call
+        internal IJanusGroupCollection Groups
+        {
+            get { return rootTable == null ? null : rootTable.Groups; }
+        }
+
+        internal TableListHolderRow List
+        {
+            get { return dataSource; }
+        }
+
+        internal bool AreRowsFiltered
+        {
+            get { return rootTable != null && ((JanusTableBase)rootTable).RequiresFiltering(); }
+        }
+
+        internal bool TableHasData
+        {
+            get { return bindableRootList != null; }
+        }
+
+        internal void ClearCache()
+        {
+            if (propertyDescriptorCacheTable != null)
+            {
+                foreach (ChildViewManager item in propertyDescriptorCacheTable.Values)
+                {
+                    item.Dispose();
+                }
+                propertyDescriptorCacheTable.Clear();
+            }
+        }
+
+        internal void ItemAdded(DataHolderRow row)
+        {
+            this.OnAddDataRow(row);
+        }
+
+        internal void ItemRemoved(DataHolderRow row)
+        {
+            this.NotifyDataRowDelete(row);
+        }
+
+        internal void UpdateDataHolder(DataHolderRow row)
+        {
+            this.OnUpdateDataRow(row.DataRow);
+        }
+
+        internal void BeforeRowDeletion(object dataRow)
+        {
+            this.OnUpdateDataRow(dataRow);
+        }
+
+        internal void AfterRowDeletion(object dataRow)
+        {
+            if (rootRow != null)
+                this.OnRowChange(rootRow, RowChangeType.ChildRowReset);
+        }
+
+        internal void RecreateGroupRowFromDataHolder(DataHolderRow row)
+        {
+            if (rootTable != null && ((JanusTableBase)rootTable).IsGrouped)
+                this.Refresh(false);
+        }
+
+        internal void LoadFieldValueList(JanusFieldBase field, IJanusValueItemCollection valueItems)
+        {
+            IJanusValueItemCollection list = this.GetNonDuplicatedList((JanusTableBase)((IJanusField)field).Table, field);
+            foreach (IJanusValueItem item in list)
+            {
+                valueItems.Add(item.Value, item.Text);
+            }
+        }
+        #endregion
     }
 }

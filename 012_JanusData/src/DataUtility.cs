@@ -84,7 +84,7 @@ namespace Janus.Data
 
         public static object GetPropertyValue(object component, PropertyDescriptor descriptor, string propertyPath)
         {
-            if (!(component != null) || component is JNSW)
+            if (!(component != null) || component is Internal.InternalPlaceholder)
                 return null;
             if (descriptor != null)
             {

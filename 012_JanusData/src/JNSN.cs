@@ -71,6 +71,13 @@ namespace Janus.Data
 
 		#endregion
 
+		// Written from its caller (TableListHolderRow.AddNewCommit): a committed new item gets its node unless the list already raised it.
+		internal void NewRow(object dataRow)
+		{
+			if (((System.Collections.IList)this).IndexOf(dataRow) < 0)
+				_owner.AddRow(dataRow);
+		}
+
 		#region Custom Methods
 
 		private JNSR Comparer
@@ -145,7 +152,7 @@ namespace Janus.Data
 		#region IList Implementation
 		int System.Collections.IList.Add(object value)
 		{
-			_owner.AddItem(value);
+			_owner.AddRow(value);
 			return _arr.IndexOf(value);
 		}
 
@@ -158,7 +165,7 @@ namespace Janus.Data
 		{
 			foreach (JNSQ ctrl in this._arr)
 			{
-				if (ctrl.Object == value)
+				if (ctrl.GetListObject() == value)
 					return true;
 			}
 			return false;
@@ -169,7 +176,7 @@ namespace Janus.Data
 			for (int i = 0; i < this._arr.Count; i++)
 			{
 				JNSQ ctrl = (JNSQ)_arr[i];
-				if (ctrl.Object == value)
+				if (ctrl.GetListObject() == value)
 					return i;
 			}
 			return -1;
@@ -202,7 +209,7 @@ namespace Janus.Data
 			if (index >= 0 && index < this._arr.Count)
 			{
 				JNSQ ctrl = (JNSQ)_arr[index];
-				_owner.RemoveItem(ctrl.Index);
+				_owner.RemoveRow(ctrl.DataIndex);
 				return;
 			}
 			throw new ArgumentOutOfRangeException();
@@ -213,7 +220,7 @@ namespace Janus.Data
 			if (index >= 0 && index < this._arr.Count)
 			{
 				JNSQ ctrl = (JNSQ)_arr[index];
-				_owner.RemoveItem(ctrl.Index);
+				_owner.RemoveRow(ctrl.DataIndex);
 				return;
 			}
 			throw new ArgumentOutOfRangeException();

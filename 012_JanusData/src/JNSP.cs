@@ -110,8 +110,8 @@ namespace Janus.Data
         internal PropertyDescriptorCollection GetItemProperties()
         {
 
-            JNSX co = new JNSX(this._sourceList.List, this._dataSourceManager);
-            PropertyDescriptorCollection list =  co.CreateItemPropertyDescriptors(null);
+            DataSourceHelper co = new DataSourceHelper(this._sourceList.List, this._dataSourceManager);
+            PropertyDescriptorCollection list =  co.GetItemProperties(null);
 
             return list;
         }
@@ -124,15 +124,15 @@ namespace Janus.Data
                 _parentIDPropName = savedSettings.ChildMember;
                 _idPropName = savedSettings.ParentMember;
 
-                this._parentIDField = this._table.GetField(_parentIDPropName);
-                if (this._parentIDField == null && this.SourceList.BoundMode == BoundMode.Unbound)
+                this._parentIDField = this._table.GetBoundField(_parentIDPropName);
+                if (this._parentIDField == null && this._dataSourceManager.BoundMode == BoundMode.Unbound)
                     this._parentIDField = ((IJanusTable)this._table).Fields[_parentIDPropName] as JanusFieldBase;
-                this._idField = this._table.GetField(_idPropName);
-                if (this._idField == null && this.SourceList.BoundMode == BoundMode.Unbound)
+                this._idField = this._table.GetBoundField(_idPropName);
+                if (this._idField == null && this._dataSourceManager.BoundMode == BoundMode.Unbound)
                     this._idField = ((IJanusTable)this._table).Fields[_idPropName] as JanusFieldBase;
 
-                JNSX co = new JNSX(this._sourceList.List, this._dataSourceManager);
-                PropertyDescriptorCollection pdc = co.CreateItemPropertyDescriptors(null);
+                DataSourceHelper co = new DataSourceHelper(this._sourceList.List, this._dataSourceManager);
+                PropertyDescriptorCollection pdc = co.GetItemProperties(null);
                 if (pdc != null)
                 {
                     if (_parentIDPropName.Length > 0)
@@ -176,15 +176,15 @@ namespace Janus.Data
                 }
                 else
                 {
-                    node.SetParentID(JNSE.GetPropertyValue(listItem, this._parentIDProp, this._parentIDPropName));
+                    node.SetParentID(DataUtility.GetPropertyValue(listItem, this._parentIDProp, this._parentIDPropName));
                 }
 
                 if (this._idField != null)
                     id = this._idField.GetValue(listItem);
                 else
-                    id = JNSE.GetPropertyValue(listItem, this._idProp, this._idPropName);
+                    id = DataUtility.GetPropertyValue(listItem, this._idProp, this._idPropName);
 
-                if (JNSE.Compare(this._dataSourceManager.CurrentCulture, id, node.GetID(), null, true, true) != 0)
+                if (DataUtility.Compare(this._dataSourceManager.CurrentCulture, id, node.GetID(), null, true, true) != 0)
                 {
                     int pos;
 
@@ -208,7 +208,7 @@ namespace Janus.Data
 
                     foreach (JNSQ cachedRow in this._dataRowIndexOrder)
                     {
-                        if (JNSE.Compare(this._dataSourceManager.CurrentCulture, cachedRow.GetParentID(), node.GetID(), null, true, true) == 0)
+                        if (DataUtility.Compare(this._dataSourceManager.CurrentCulture, cachedRow.GetParentID(), node.GetID(), null, true, true) == 0)
                         {
                             if (cachedRow == node)
                             {
@@ -230,17 +230,17 @@ namespace Janus.Data
             switch (savedSettings.ParentRootMode)
             {
                 case ParentRootMode.NullValue:
-                    if (JNSE.IsNull(node.GetParentID()))
+                    if (DataUtility.IsNull(node.GetParentID()))
                         return true;
                     else
                         return false;
                 case ParentRootMode.SelfReferencingNode:
-                    if (JNSE.Compare(this._dataSourceManager.CurrentCulture, node.GetID(), node.GetParentID(), null, true, true) == 0)
+                    if (DataUtility.Compare(this._dataSourceManager.CurrentCulture, node.GetID(), node.GetParentID(), null, true, true) == 0)
                         return true;
                     else
                         return false;
                 case ParentRootMode.UseParentRootValue:
-                    if (JNSE.Compare(this._dataSourceManager.CurrentCulture, node.GetParentID(), savedSettings.ParentRootValue, null, true, true) == 0)
+                    if (DataUtility.Compare(this._dataSourceManager.CurrentCulture, node.GetParentID(), savedSettings.ParentRootValue, null, true, true) == 0)
                         return true;
                     else
                         return false;
@@ -282,7 +282,7 @@ namespace Janus.Data
                 this._childRows.Clear();
 
                 int i = 0;
-                foreach (object item in _sourceList)
+                foreach (object item in _sourceList.List)
                 {
                     JNSQ node = new JNSQ(this, i);
                     if (_parentIDField != null)
@@ -291,7 +291,7 @@ namespace Janus.Data
                     }
                     else
                     {
-                        node.SetParentID(JNSE.GetPropertyValue(item, this._parentIDProp, this._parentIDPropName));
+                        node.SetParentID(DataUtility.GetPropertyValue(item, this._parentIDProp, this._parentIDPropName));
                     }
 
                     if (_idField != null)
@@ -300,7 +300,7 @@ namespace Janus.Data
                     }
                     else
                     {
-                        node.SetID(JNSE.GetPropertyValue(item, this._idProp, this._idPropName));
+                        node.SetID(DataUtility.GetPropertyValue(item, this._idProp, this._idPropName));
                     }
 
                     this._indexOrder.Add(node);
@@ -314,7 +314,7 @@ namespace Janus.Data
                     AssignParentNode(v, false);
                 }
 
-                this._childRows.Rebuild();
+                this._childRows.Reset();
                 return;
             }
             this._indexOrder = null;
@@ -364,7 +364,7 @@ namespace Janus.Data
             {
                 if (this._dataSourceManager.InvokeRequired)
                 {
-                    JNSD cb = new JNSD(OnListChanged);
+                    ListChangedHandler cb = new ListChangedHandler(OnListChanged);
                     _dataSourceManager.Invoke(cb, new object[] { e });
                 }
                 else
@@ -441,7 +441,7 @@ namespace Janus.Data
             ISelfReferencingNodeOwner sv = node.ParentNode;
             AssignParentNode(node, true);
             if (node.ParentNode != null && node.ParentNode == sv)
-                node.ParentNode.ChildRows.RowChanged(node);
+                node.ParentNode.ChildRows.ChangeItem(node);
         }
 
         private void OnListItemDeleted(int index)
@@ -467,12 +467,12 @@ namespace Janus.Data
 
         void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
         {
-            this._childRows.AddNode(node, notify);
+            this._childRows.AddItem(node, notify);
         }
 
         void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
         {
-            this._childRows.RemoveNode(node);
+            this._childRows.DetachObjectControl(node);
         }
 
         JNSP ISelfReferencingNodeOwner.SelfReferencingManager
@@ -518,7 +518,7 @@ namespace Janus.Data
             cache.Managed = 5;
             cache.DataRowIndex = index;
             cache.ParentIndexOrder = dataCache.Count;
-            node.IndexedRowCache = cache.Index;
+            node.IndexedRowCache = dataCache.Count;
             dataCache.Add(cache);
         }
 

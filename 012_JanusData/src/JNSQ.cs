@@ -25,7 +25,7 @@ namespace Janus.Data
 
         internal void SetCache(JanusRowCache d)
         {
-            id = d.Values[0];
+            id = d.FieldValues[0];
         }
 
         internal ISelfReferencingNodeOwner ParentNode
@@ -88,7 +88,7 @@ namespace Janus.Data
             {
                 val = o;
             }
-            return JNSE.Compare(this._selfReferencingManager.DataSourceManager.CurrentCulture, this.id, val, null, true, true);
+            return DataUtility.Compare(this._selfReferencingManager.DataSourceManager.CurrentCulture, this.id, val, null, true, true);
         }
 
         #endregion
@@ -146,12 +146,12 @@ namespace Janus.Data
 
         void ISelfReferencingNodeOwner.AddNode(JNSQ node, bool notify)
         {
-            _childRows.AddNode(node, notify);
+            _childRows.AddItem(node, notify);
         }
 
         void ISelfReferencingNodeOwner.RemoveNode(JNSQ node)
         {
-            this._childRows.RemoveNode(node);
+            this._childRows.DetachObjectControl(node);
         }
 
         JNSP ISelfReferencingNodeOwner.SelfReferencingManager

@@ -10,14 +10,14 @@ namespace Janus.Data
     {
         private DataRowView _parentRow;
         private ArrayList _rows;
-        private JNSU _sp;
+        private ChildViewManager _sp;
         private object _parentRowValue;
         internal object[] parentColumnValues;
         private bool _isFree;
         private event ListChangedEventHandler _listChanged;
         private bool _firstLoad;
 
-        internal JNST(JNSU manager, DataRowView parentRow)
+        internal JNST(ChildViewManager manager, DataRowView parentRow)
         {
             this._parentRow = parentRow;
             this._sp = manager;
@@ -56,11 +56,11 @@ namespace Janus.Data
         {
             if (this._isFree)
                 return;
-            foreach (JNSV row in this._rows)
+            foreach (ChildRowManager row in this._rows)
             {
-                row.SetParentRecord(null);
+                row.ParentRowManager = null;
             }
-            this._sp.FreeChildList(this);
+            this._sp.RemoveParentRowManager(this);
             this._parentRow = null;
             this._rows.Clear();
             this._rows = null;
@@ -73,14 +73,14 @@ namespace Janus.Data
             get
             {
                 if (recIndex >= 0 && recIndex < this._rows.Count)
-                    return ((JNSV)this._rows[recIndex]).Record;
+                    return ((ChildRowManager)this._rows[recIndex]).RowView;
                 return null;
             }
         }
 
-        internal void AddRow(JNSV row)
+        internal void AddRow(ChildRowManager row)
         {
-            row.SetParentRecord(this);
+            row.ParentRowManager = this;
             if (!this._firstLoad)
             {
                 int newListIndex = this._rows.BinarySearch(row);
@@ -98,11 +98,11 @@ namespace Janus.Data
             }
         }
 
-        internal void RemoveRow(JNSV row)
+        internal void RemoveRow(ChildRowManager row)
         {
-            if (row.ParentRecord == this)
+            if (row.ParentRowManager == this)
             {
-                row.SetParentRecord(null);
+                row.ParentRowManager = null;
                 int oldListIndex = this._rows.IndexOf(row);
                 this._rows.RemoveAt(oldListIndex);
                 OnListChanged(new ListChangedEventArgs(ListChangedType.ItemDeleted, oldListIndex, -1));
@@ -113,10 +113,10 @@ namespace Janus.Data
         {
             if(this._sp != null)
             {
-                DataRelation rel = this._sp.DataRelation;
+                DataRelation rel = this._sp.Relation;
                 for(int i = 0; i < rel.ParentColumns.Length; i++)
                 {
-                    int cmp = JNSE.Compare(this._sp.DataSourceManager.CurrentCulture, this._parentRow[rel.ParentColumns[i].ColumnName], other[rel.ChildColumns[i].ColumnName], null, !rel.ChildTable.CaseSensitive, false);
+                    int cmp = DataUtility.Compare(this._sp._dataSourceManager.CurrentCulture, this._parentRow[rel.ParentColumns[i].ColumnName], other[rel.ChildColumns[i].ColumnName], null, !rel.ChildTable.CaseSensitive, false);
                     if (cmp != 0)
                         return cmp;
                 }
@@ -125,14 +125,14 @@ namespace Janus.Data
             return 1;
         }
 
-        internal int CompareTo(JNSV rV)
+        internal int CompareTo(ChildRowManager rV)
         {
-            return CompareTo(rV.Record);
+            return CompareTo(rV.RowView);
         }
 
         internal void CreateNewRow(object newRow)
         {
-            this._sp.CreateNewRow((DataRowView)newRow);
+            this._sp.EndRowEdit((DataRowView)newRow);
         }
 
         #region IEnumerable Members
@@ -217,7 +217,7 @@ namespace Janus.Data
 
         void System.Collections.IList.RemoveAt(int index)
         {
-            ((JNSV)this._rows[index]).RemoveFromTree();
+            ((ChildRowManager)this._rows[index]).Delete();
         }
 
         object System.Collections.IList.this[int index]
@@ -244,10 +244,10 @@ namespace Janus.Data
         {
             if(this._sp != null)
             {
-                DataRowView m = this._sp.DataRelation.ChildTable.DefaultView.AddNew();
-                for (int i = 0; i < this._sp.DataRelation.ParentColumns.Length; i++)
+                DataRowView m = this._sp.Relation.ChildTable.DefaultView.AddNew();
+                for (int i = 0; i < this._sp.Relation.ParentColumns.Length; i++)
                 {
-                    m[this._sp.DataRelation.ChildColumns[i].ColumnName] = this._parentRow[this._sp.DataRelation.ParentColumns[i].ColumnName];
+                    m[this._sp.Relation.ChildColumns[i].ColumnName] = this._parentRow[this._sp.Relation.ParentColumns[i].ColumnName];
                 }
                 return m;
             }
@@ -256,17 +256,17 @@ namespace Janus.Data
 
         bool System.ComponentModel.IBindingList.AllowEdit
         {
-            get { return this._sp == null ? false : this._sp.DataRelation.ChildTable.DefaultView.AllowEdit; }
+            get { return this._sp == null ? false : this._sp.Relation.ChildTable.DefaultView.AllowEdit; }
         }
 
         bool System.ComponentModel.IBindingList.AllowNew
         {
-            get { return this._sp == null ? false : this._sp.DataRelation.ChildTable.DefaultView.AllowNew; }
+            get { return this._sp == null ? false : this._sp.Relation.ChildTable.DefaultView.AllowNew; }
         }
 
         bool System.ComponentModel.IBindingList.AllowRemove
         {
-            get { return this._sp == null ? false : this._sp.DataRelation.ChildTable.DefaultView.AllowDelete; }
+            get { return this._sp == null ? false : this._sp.Relation.ChildTable.DefaultView.AllowDelete; }
         }
 
         void System.ComponentModel.IBindingList.ApplySort(PropertyDescriptor property, ListSortDirection direction)
@@ -340,7 +340,7 @@ namespace Janus.Data
             }
         }
 
-        internal void RowChanged(JNSV parentRow)
+        internal void RowChanged(ChildRowManager parentRow)
         {
             int oldListIndex = this._rows.IndexOf(parentRow);
             OnListChanged(new ListChangedEventArgs(ListChangedType.ItemChanged, oldListIndex, -1));
@@ -364,7 +364,7 @@ namespace Janus.Data
 
         PropertyDescriptorCollection ITypedList.GetItemProperties(PropertyDescriptor[] accessors)
         {
-            return ((ITypedList)this._sp.DataRelation.ChildTable.DefaultView).GetItemProperties(accessors);
+            return ((ITypedList)this._sp.Relation.ChildTable.DefaultView).GetItemProperties(accessors);
         }
 
         string ITypedList.GetListName(PropertyDescriptor[] accessors)

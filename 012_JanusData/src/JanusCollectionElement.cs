@@ -35,7 +35,7 @@ namespace Janus.Data
 			}
 		}
 
-		protected ICollectionOwner CollectionOwner
+		protected internal ICollectionOwner CollectionOwner
 		{
 			get
 			{

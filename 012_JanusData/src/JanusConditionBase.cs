@@ -161,7 +161,7 @@ namespace Janus.Data
 			IJanusTable fieldsTable = null;
 			if (fld != null)
 				fieldsTable = fld.Table;
-			if (fld != null && fieldsTable != table && !((JanusTableBase)table).IsParentOf((JanusTableBase)fieldsTable))
+			if (fld != null && fieldsTable != table && !((JanusTableBase)table).IsParentTableOf((JanusTableBase)fieldsTable))
 				throw new InvalidOperationException(L.G(10));
 			if (m_ValueField1 != null)
 			{
@@ -453,13 +453,13 @@ namespace Janus.Data
 					return false;
 				}
 			}
-			object value = ((JanusFieldBase)this.ConditionField)._GetValue(row);
+			object value = ((JanusFieldBase)this.ConditionField)._getValue(row);
 			object v1 = m_Value1;
 			object v2 = m_Value2;
 			if (m_ValueField1 != null)
-				v1 = m_ValueField1._GetValue(row);
+				v1 = m_ValueField1._getValue(row);
 			if (m_ValueField2 != null)
-				v2 = m_ValueField2._GetValue(row);
+				v2 = m_ValueField2._getValue(row);
 			if (v1 == null)
 				v1 = DBNull.Value;
 			if (v2 == null)
@@ -679,12 +679,12 @@ namespace Janus.Data
 				if (table != null)
 					DsManager = table.DataSourceManager;
 			}
-			return JNSE.OD(DsManager);
+			return DataUtility.GetCulture(DsManager);
 		}
 
 		private static int compare(CultureInfo culture, object a, object b, System.Collections.IComparer comparer, bool ignoreCase)
 		{
-			return JNSE.Compare(culture, a, b, comparer, ignoreCase, true);
+			return DataUtility.Compare(culture, a, b, comparer, ignoreCase, true);
 		}
 		private static bool beginsWith(object value, object text, bool ignoreCase)
 		{

@@ -96,7 +96,7 @@ namespace Janus.Data
 		///</summary>
 		protected virtual JanusCustomGroupRowCollectionBase CreateGroupRows()
 		{
-			return JanusCustomGroupRowCollectionBase._Create(this);
+			return JanusCustomGroupRowCollectionBase.Create(this);
 		}
 
 		///<summary>

@@ -18,7 +18,7 @@ namespace Janus.Data
 
 		internal JanusDataRow(DataHolderRow dataHolder) : base()
 		{
-			base.InitializeRow(true);
+			base.InitializeVariables();
 			holder = dataHolder;
 			holder.AddDataRow(this);
 		}
@@ -73,13 +73,13 @@ namespace Janus.Data
 				if(field.CompareTarget == CompareTarget.Value)
 				{
 					val = f.GetValue(this);
-					if(!DataBind.IsNullOrEmpty(val) && !valueList.Contains(val))
+					if(!DataUtility.IsNull(val) && !valueList.Contains(val))
 						valueList.Add(val, f.GetText(this));
 				}
 				else 
 				{
 					val = f.GetText(this);
-					if(!DataBind.IsNullOrEmpty(val) && !valueList.Contains(val))
+					if(!DataUtility.IsNull(val) && !valueList.Contains(val))
 						valueList.Add(val, (string)val);
 				}
 			}
@@ -158,7 +158,7 @@ namespace Janus.Data
 				this.Rows.BeginUpdate();
 				JanusTableRow r;
 				foreach(JanusRow row in holder.Rows)
-					if(row.Table != this.Table || this.Table.HasSelfReferencingChildRows)
+					if(row.Table != this.Table || this.Table.IsSelfReferencingTable)
 					{
 						r = new JanusTableRow(row.Table, false);
 						r.IsCheckedCore = IsCheckedCore;
@@ -293,7 +293,7 @@ namespace Janus.Data
 							JanusFieldBase field = (JanusFieldBase)group.Field;
 							object val1 = field.GetValue(this);
 							object val2 = field.GetValue(row);
-							c = DataBind.CompareValue((CultureInfo)null, val1, val2, (IComparer)null, true, false);
+							c = DataUtility.Compare((CultureInfo)null, val1, val2, (IComparer)null, true, false);
 							if(group.SortOrder == SortOrder.Descending)
 								c = -c;
 							if(c == 0)
@@ -305,7 +305,7 @@ namespace Janus.Data
 				}
 
 				//Compare rows inside a self reference list
-				if(this.DataHolder.Table != null && this.DataHolder.Table.IsSelfReferencing)
+				if(this.DataHolder.Table != null && this.DataHolder.Table.IsSelfReferencingTable)
 				{
 					ArrayList thisList = this.DataHolder.GetSelfReferencingPath();
 					ArrayList otherList = jdr.DataHolder.GetSelfReferencingPath();
@@ -424,7 +424,7 @@ namespace Janus.Data
 			}
 			if(isFilterRow)
 			{
-				if((!this.Table.IsSelfReferencing &&	this.CanHaveChildren()))
+				if((!this.Table.IsSelfReferencingTable &&	this.CanHaveChildren()))
 				{
 					JanusRow rsParent;
 					bool anyVisible = false;
@@ -456,7 +456,7 @@ namespace Janus.Data
 					}
 				}
 			}
-			else if(this.TableInterface.FilterCondition != null && this.Table.IsSelfReferencing && this.Rows.VisibleCount > 0)
+			else if(this.TableInterface.FilterCondition != null && this.Table.IsSelfReferencingTable && this.Rows.VisibleCount > 0)
 			{
 				this.Visible = true;
 				return;

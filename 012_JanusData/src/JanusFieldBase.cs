@@ -110,7 +110,7 @@ namespace Janus.Data
 		/// <returns>A JanusValueItemCollection for the current field.</returns>
 		protected virtual JanusValueItemCollectionBase CreateValueList()
 		{
-			return JanusValueItemCollectionBase.Create(this);
+			return JanusValueItemCollectionBase.XNewInstance(this);
 		}
 		
 		/// <summary>
@@ -800,7 +800,7 @@ namespace Janus.Data
 				manager = ( DataSourceManager )(baseTable).DataSourceManager;
 			}
 
-			return Utils.GetCultureInfo( manager );
+			return DataUtility.GetCulture( manager );
 		}
 		
 		/// <summary>
@@ -893,18 +893,18 @@ namespace Janus.Data
 					{
 						case ColumnBoundMode.UnboundKeepValues:
 
-							if( this.BaseTable.MustReturnDataRow() && this.BaseTable.GetRoot().BaseBoundMode == ColumnBoundMode.UnboundKeepValues )
+							if( this.BaseTable.HasOwnerField() && this.BaseTable.OwnerField.BaseBoundMode == ColumnBoundMode.UnboundKeepValues )
 							{
 								return row.DataRow;
 							}
 
-							return row.GetDataValue( this, this._dataMember );
+							return row.GetValueOfField( this, this._dataMember );
 							
 						case ColumnBoundMode.Bound:
 							
 							if( !this._multipleValues )
 							{
-								return row.GetDataValue( this, this._dataMember );
+								return row.GetValueOfField( this, this._dataMember );
 							}
 							else
 							{
@@ -965,7 +965,7 @@ namespace Janus.Data
 		
 		private void InternalBaseSetMultipleValuesList( JanusRow row, object value )
 		{
-			object rowValue = row.GetDataValue( this, this._dataMember );
+			object rowValue = row.GetValueOfField( this, this._dataMember );
 			
 			IList list = null;
 			
@@ -1038,7 +1038,7 @@ namespace Janus.Data
 						if( newRowValue == null && iList.GetType() == typeof( List<JanusRowCache> ) )
 						{
 							newRowValue = new JanusRowCache();
-							( ( JanusRowCache )newRowValue ).values = new object[]{list[i]};
+							( ( JanusRowCache )newRowValue ).fieldValues = new object[]{list[i]};
 						}
 
 						if( newRowValue != null )
@@ -1053,7 +1053,7 @@ namespace Janus.Data
 							{
 								newRowValue = bindingList.AddNew();
 
-								Utils.SetValues( Utils.GetCultureInfo( this._getDataSourceManager() ), newRowValue, fieldItem.BasePropertyDescriptor, fieldItem.BaseDataMember, list[i] );
+								DataUtility.SetPropertyValue( DataUtility.GetCulture( this._getDataSourceManager() ), newRowValue, fieldItem.BasePropertyDescriptor, fieldItem.BaseDataMember, list[i] );
 								
 								if( bindingList is ObjectBindingList )
 								{
@@ -1120,10 +1120,10 @@ namespace Janus.Data
 			
 			if( cache != null )
 			{
-				return cache.GetValue( this.Index );
+				return cache.GetFieldValue( this.Index );
 			}
 			
-			return Utils.GetFieldValue( rowValue, ( PropertyDescriptor )null, this._dataMember );
+			return DataUtility.GetPropertyValue( rowValue, ( PropertyDescriptor )null, this._dataMember );
 		}
 		
 		/// <summary>
@@ -1204,9 +1204,9 @@ namespace Janus.Data
 		/// <returns>The text to be displayed by the cell.</returns>
 		protected virtual string BaseGetText( JanusRow row )
 		{
-			if( this.BaseTable.MustReturnDataRow() )
+			if( this.BaseTable.HasOwnerField() )
 			{
-				return this.BaseTable.GetRoot().FormatValue( this.BaseGetValue( row ) );
+				return this.BaseTable.OwnerField.FormatValue( this.BaseGetValue( row ) );
 			}
 			else
 			{
@@ -1542,7 +1542,7 @@ namespace Janus.Data
 					{
 						if( i < yList.Count )
 						{
-							int comparisonResult = Utils.CompareObjects( currentCultureInfo, xList[i], yList[i], this.sortComparer, this.compareIgnoreCase, false );
+							int comparisonResult = DataUtility.Compare( currentCultureInfo, xList[i], yList[i], this.sortComparer, this.compareIgnoreCase, false );
 							
 							if( comparisonResult != 0 )
 							{
@@ -1629,7 +1629,7 @@ namespace Janus.Data
 						
 						manager.LoadFieldValueList( this, valueItems );
 						
-						valueItems.Sort();
+						((IJanusValueItemCollection)valueItems).Sort();
 						
 						return valueItems;
 					}
@@ -1647,7 +1647,7 @@ namespace Janus.Data
 			}
 			else
 			{
-				return Utils.CompareObjects( Utils.GetCultureInfo( this._getDataSourceManager() ), x, y, this.sortComparer, this.compareIgnoreCase, false );
+				return DataUtility.Compare( DataUtility.GetCulture( this._getDataSourceManager() ), x, y, this.sortComparer, this.compareIgnoreCase, false );
 			}
 		}
 		
@@ -1992,5 +1992,53 @@ namespace Janus.Data
 		{
 			this._PropertyDescriptor = propertyDescriptor;
 		}
+
+		#region Members the rows and the data source manager call
+		internal object GetValue( JanusRow row )
+		{
+			return this._getValue( row );
+		}
+
+		internal object GetValue( object dataRow )
+		{
+			return this.GetBaseValue( dataRow );
+		}
+
+		internal void SetValue( JanusRow row, object value )
+		{
+			this.BaseSetValue( row, value );
+		}
+
+		internal string GetText( JanusRow row )
+		{
+			return this._getText( row );
+		}
+
+		internal object GetSortValue( JanusRow row )
+		{
+			return this._getValueToCompare( row );
+		}
+
+		internal void Attach( PropertyDescriptor propertyDescriptor )
+		{
+			this.SetPropertyDescriptorFromColumn( propertyDescriptor );
+			this.SetPropertyDescriptor( propertyDescriptor );
+		}
+
+		internal void SetKey( string key )
+		{
+			this._key = key;
+		}
+
+		internal PropertyDescriptor[] GetProperties( JanusTableBase table, bool includeFields, bool includeChildLists )
+		{
+			DataSourceManager manager = this._getDataSourceManager();
+			if( manager == null )
+			{
+				return null;
+			}
+			return manager.GetSourceProperties( table, includeFields, includeChildLists );
+		}
+		#endregion
 	}
 }

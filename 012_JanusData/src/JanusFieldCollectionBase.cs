@@ -189,11 +189,11 @@ namespace Janus.Data
 		{
 			base.OnClearComplete();
 			
-			BaseTable._loading = true;
+			BaseTable.suspendCollectionEvents = true;
 			
-			BaseTable.RemoveRow( null );
+			BaseTable.NotifyFieldRemoved( null );
 			
-			BaseTable._loading = false;
+			BaseTable.suspendCollectionEvents = false;
 		}
 
 		/// <summary>
@@ -205,7 +205,7 @@ namespace Janus.Data
 		{
 			base.OnInsertComplete( index, value );
 
-			BaseTable.CreateRow( ( JanusFieldBase )value );
+			BaseTable.NotifyFieldAdded( ( JanusFieldBase )value );
 		}
 
 		/// <summary>
@@ -217,7 +217,7 @@ namespace Janus.Data
 		{
 			base.OnRemoveComplete( index, value );
 
-			BaseTable.RemoveRow( ( JanusFieldBase )value );
+			BaseTable.NotifyFieldRemoved( ( JanusFieldBase )value );
 		}
 		
 		#endregion

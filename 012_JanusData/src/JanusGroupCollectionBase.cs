@@ -185,7 +185,7 @@ namespace Janus.Data
 					}
 				}
 			}
-			if (this.BaseTable.AreValidatedFields((IJanusGroup) w) == false)
+			if (this.BaseTable.CanGroup((IJanusGroup) w) == false)
 			{
 				throw new InvalidOperationException(this.GetErrorMessage(ErrorCodeFieldNotInTable));
 			}

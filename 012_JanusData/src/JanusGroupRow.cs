@@ -88,7 +88,7 @@ namespace Janus.Data
 		
         protected override int CompareRowValue(object o)
         {
-            int result = DataRowUtil.Compare(DataSourceManager.CurrentCulture, groupValue, o, null, true, false);
+            int result = DataUtility.Compare(DataSourceManager.CurrentCulture, groupValue, o, null, true, false);
             if (((IJanusGroup) Group).SortOrder == SortOrder.Descending)
             {
                 result = -result;
@@ -142,7 +142,7 @@ namespace Janus.Data
 				}
 				JanusGroupRow otherRow = (JanusGroupRow) row;
 				IComparer comparer = group.GetSortComparer();
-				int result2 = DataRowUtil.Compare(group.GetSortCulture(), groupValue, otherRow.groupValue, comparer, true, false);
+				int result2 = DataUtility.Compare(group.GetSortCulture(), groupValue, otherRow.groupValue, comparer, true, false);
 				if (groupInfo.SortOrder == SortOrder.Descending)
 				{
 					result2 = -result2;
@@ -194,7 +194,7 @@ namespace Janus.Data
             foreach(DataHolderRow item in list)
             {
                 var dataRowGroupValue = group.GetValue(item);
-                if (DataRowUtil.Compare(group.GetSortCulture(), dataRowGroupValue, groupValue, group.GetSortComparer(), true, false) == 0)
+                if (DataUtility.Compare(group.GetSortCulture(), dataRowGroupValue, groupValue, group.GetSortComparer(), true, false) == 0)
                 {
                     return true;
                 }
@@ -361,9 +361,9 @@ namespace Janus.Data
 			if (group != null && group.CustomGroup != null && group.CustomGroup.CustomGroupType == CustomGroupType.CaseValues)
 			{
 				IJanusCustomGroupRow groupRow = null;
-				if (cacheRow.Items[0] is int)
+				if (cacheRow.FieldValues[0] is int)
 				{
-					int groupRowIndex = (int)cacheRow.Items[0];
+					int groupRowIndex = (int)cacheRow.FieldValues[0];
 					if (groupRowIndex >= 0 && groupRowIndex < group.CustomGroup.GroupRows.Count)
 					{
 						groupRow = (IJanusCustomGroupRow) group.CustomGroup.GroupRows[groupRowIndex];
@@ -386,9 +386,9 @@ namespace Janus.Data
 			}
 			else
 			{
-				groupValue = cacheRow.Items[0];
-				originalValue = cacheRow.Items[1];
-				groupText = (string)cacheRow.Items[2];
+				groupValue = cacheRow.FieldValues[0];
+				originalValue = cacheRow.FieldValues[1];
+				groupText = (string)cacheRow.FieldValues[2];
 			}
 		}
 

@@ -42,7 +42,7 @@ namespace Janus.Data
 
             NewRowPosition pos = Janus.Data.NewRowPosition.TopRow;
 
-            if (Table.Position == pos)
+            if (Table.GetNewRowPosition() == pos)
             {
                 return -1;
             }
@@ -66,11 +66,11 @@ namespace Janus.Data
                 JanusRowCache rowCache = newRow as JanusRowCache;
                 if (rowCache != null)
                 {
-                    object value = rowCache.Items[field.Index];
+                    object value = rowCache.FieldValues[field.Index];
                     if (value == null && ((IJanusField)field).MultipleValues)
                     {
                         value = new List<JanusRowCache>();
-                        rowCache.Items[field.Index] = value;
+                        rowCache.FieldValues[field.Index] = value;
                     }
                     return value;
                 }
@@ -90,9 +90,9 @@ namespace Janus.Data
                 var rowCache = newRow as JanusRowCache;
                 if (rowCache != null)
                 {
-                    if (rowCache.Buffer != null && field.Index < rowCache.Buffer.Length)
+                    if (rowCache.FieldValues != null && field.Index < rowCache.FieldValues.Length)
                     {
-                        rowCache.Items[field.Index] = newValue;
+                        rowCache.FieldValues[field.Index] = newValue;
                     }
                     return;
                 }
@@ -142,10 +142,10 @@ namespace Janus.Data
         {
             if (this.baseList != null)
             {
-                this.baseList.SetValue(DataRowUtil.GetDescriptors(this.DataSourceManager), field, DataRow, dataMember, newValue);
+                this.baseList.SetValue(DataUtility.GetCulture(this.DataSourceManager), field, DataRow, dataMember, newValue);
                 return;
             }
-            DataRowUtil.SetValue(DataRowUtil.GetDescriptors(this.DataSourceManager), DataRow, null, dataMember, newValue);
+            DataUtility.SetPropertyValue(DataUtility.GetCulture(this.DataSourceManager), DataRow, null, dataMember, newValue);
         }
         
         public override void BeginEdit()

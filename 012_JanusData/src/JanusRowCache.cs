@@ -47,20 +47,20 @@ namespace Janus.Data
 			set { saveFieldValue = value; }
 		}
 
-		internal void CheckToAdd(IJanusTable dataTable, MultipleTableItem row, int index)
+		internal void CheckToAdd(IJanusTable dataTable, JNSQ row, int index)
 		{
 			ChangeCache(5);
-			DataRow(row.GetCurrentItem());
-			Count(row.Count);
-			if (row.GetCurrentItem() == null)
+			DataRow(row.GetListObject());
+			Count(row.ChildRows.Count);
+			if (row.GetListObject() == null)
 				ItemArray(-2);
 			else
 			{
-				MultipleTableItem multi = row.GetCurrentItem() as MultipleTableItem;
+				JNSQ multi = row.GetListObject() as JNSQ;
 				if (multi == null)
 					ItemArray(-1);
 				else
-					ItemArray(multi.listIndex);
+					ItemArray(multi.DataIndex);
 			}
 			Item(index);
 		}
@@ -176,9 +176,9 @@ namespace Janus.Data
 					}
 				}
 
-				MultipleTableItem multi = dhr.DataRow as MultipleTableItem;
+				JNSQ multi = dhr.DataRow as JNSQ;
 				if (multi != null)
-					Value(multi.listIndex);
+					Value(multi.DataIndex);
 				else
 					Value(-1);
 
@@ -196,14 +196,14 @@ namespace Janus.Data
 				ChangeCache(2);
 				JanusTableRow tr = (JanusTableRow)row;
 				if (saveFieldValue && tr.ParentRow != null)
-					Value(tr.ParentRow.Guid());
+					Value(tr.ParentRow.CacheIndex);
 				else
 				{
 					if (row.Table.IsRoot)
 						Value(-32768 - row.Table.ParentTable.Index);
 					else
 					{
-						if (row.Table.HierarchicalMode != HierarchicalMode.None)
+						if (row.Table.HierarchicalMode != HierarchicalMode.UseChildTables)
 							Value(int.MinValue);
 						else
 							Value(-row.Table.Index - 1);
@@ -214,7 +214,7 @@ namespace Janus.Data
 			{
 				ChangeCache(3);
 				JanusDataRow dr = row as JanusDataRow;
-				Value(dr.DataHolder.Guid());
+				Value(dr.DataHolder.CacheIndex);
 				rowKey = dr.DataRowKeys;
 			}
 			else if (row is JanusGroupRow)
@@ -240,7 +240,7 @@ namespace Janus.Data
 			}
 
 			if (row.ParentRow != null)
-				Parent(row.ParentRow.Guid());
+				Parent(row.ParentRow.CacheIndex);
 			else
 				Parent(-1);
 
@@ -417,6 +417,41 @@ namespace Janus.Data
 		{
 			get { return rowKey; }
 			set { rowKey = value; }
+		}
+		#endregion
+
+		#region Members the data source manager and the self-referencing manager call
+		internal bool SaveFieldValuesInCacheRow
+		{
+			get { return saveFieldValue; }
+			set { saveFieldValue = value; }
+		}
+
+		// Depth of the row in the saved tree: 0 for the rows of the root.
+		internal int Level;
+
+		internal void CountNode(List<JanusRowCache> rows)
+		{
+			Level = 0;
+			if (Data != null && Parent() >= 0 && Parent() < rows.Count && rows[Parent()] != this)
+				Level = rows[Parent()].Level + 1;
+		}
+
+		// Self-referencing node: the data row it stands for, its id and parent id, and its place in the sorted order.
+		internal int Managed;
+		internal int DataRowIndex;
+		internal object IDIndex;
+		internal object ParentIDIndex;
+		internal int IndexOrder = -1;
+		internal int ParentIndexOrder = -1;
+
+		internal void SetIndexOrderPosition(JanusTableBase table, JNSQ node, int position)
+		{
+			IndexOrder = position;
+			IDIndex = node.GetID();
+			ParentIDIndex = node.GetParentID();
+			JNSQ parent = node.ParentNode as JNSQ;
+			ParentIndexOrder = parent == null ? -1 : parent.DataIndex;
 		}
 		#endregion
 	}

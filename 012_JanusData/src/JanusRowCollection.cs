@@ -82,7 +82,7 @@ namespace Janus.Data
 						bool expandRows = true;
 						if (this.ParentRow != null && this.ParentRow.Table != null)
 						{
-							if (this.ParentRow.Table.GroupMode == GroupMode.Collapsed)
+							if (this.ParentRow.Table.GetGroupMode() == GroupMode.Collapsed)
 								expandRows = false;
 						}
 						this._RowCollectionType = RowCollectionType.CustomGroupRows;
@@ -101,7 +101,7 @@ namespace Janus.Data
 						// Create the other group if necessary
 						if (!otherGroupFilter)
 						{
-							IJanusCustomGroupRow otherGroup = JanusCustomGroupRowBase.CreateOtherConditionGroup(null);
+							IJanusCustomGroupRow otherGroup = JanusCustomGroupRowBase.CreateRemainingRowsRow(null);
 							otherGroup.Visible=expandRows;
 							otherGroup.ShowRemainingRows = true;
 							otherGroup.ShowWhenEmpty = false;
@@ -127,13 +127,13 @@ namespace Janus.Data
 				else
 					hashCodes = new Hashtable();
 			}
-			hashCodes.Add(row.HashCode, row);
+			hashCodes.Add(row.RowKey, row);
 		}
 
 		internal void RemoveFromHashTable(JanusRow row)
 		{
 			if (hashCodes != null)
-				hashCodes.Remove(row.HashCode);
+				hashCodes.Remove(row.RowKey);
 		}
 
 		protected JanusRowCollection()
@@ -266,14 +266,14 @@ namespace Janus.Data
 			JanusRow parentRow = this.ParentRow;
 			if (parentRow != null)
 			{
-				parentRow.OnParentRowChanged(row, RowChangeType.BeforeDelete);
+				parentRow.RaiseRowChange(row, RowChangeType.BeforeDelete);
 			}
 
 			row.SetParentCollection(null);
 
 			if (parentRow != null)
 			{
-				parentRow.OnParentRowChanged(row, RowChangeType.Delete);
+				parentRow.RaiseRowChange(row, RowChangeType.Delete);
 			}
 		}
 
@@ -284,9 +284,9 @@ namespace Janus.Data
 		protected virtual void OnInsertComplete(int index, JanusRow row)
 		{
 			row.SetParentCollection(this);
-			row.IndexCollectionPosition(index);
+			row.SetIndexInParent(index);
 			if (!_isLoading)
-				row.OnRowChanged(row, RowChangeType.Add);
+				row.RaiseRowChange(row, RowChangeType.Add);
 		}
 
 		protected virtual void OnClear()
@@ -383,9 +383,9 @@ namespace Janus.Data
 							childRow.Rows.ReSynchronizeRows(rootData );
 							childRow.RefreshHasChildren();
 						}
-						else if (childRow.Table.IsParentTable(rootData.Table))
+						else if (childRow.Table.IsParentTableOf(rootData.Table))
 						{
-							if (childRow.Table.IsGroupTable())
+							if (childRow.Table.IsGrouped)
 							{
 								JanusDataRow parentDataRow = (JanusDataRow)this.ParentRow;
 								if (parentDataRow.DataHolder != rootData.ParentRow.ParentRow)
@@ -424,7 +424,7 @@ namespace Janus.Data
 							JanusRow g = this.InternalFindGroupRow(cache.GetHashCode(0));
 							if (g != null)
 							{
-								g.SynchronizeFromValues(manager, cache);
+								g.LoadTreeCacheLight(manager, cache);
 							}
 						}
 						break;
@@ -437,7 +437,7 @@ namespace Janus.Data
 							{
 								keys.Add(row);
 							}
-							JNSH janusDataComparer = new JNSH(ParentRow.DataSourceManager.CurrentCulture);
+							Internal.DataRowKeyComparer janusDataComparer = new Internal.DataRowKeyComparer(ParentRow.DataSourceManager.CurrentCulture);
 							keys.Sort(janusDataComparer);
 							foreach (JanusRowCache cache in records)
 							{
@@ -445,7 +445,7 @@ namespace Janus.Data
 								if (index >= 0)
 								{
 									JanusRow g = (JanusRow)keys[index];
-									g.SynchronizeFromValues(manager, cache);
+									g.LoadTreeCacheLight(manager, cache);
 								}
 							}
 						}
@@ -486,7 +486,7 @@ namespace Janus.Data
 							{
 								int index = -(hashCode - short.MinValue);
 								JanusFieldBase field = (JanusFieldBase)ParentRow.Table.Fields[index];
-								JanusTableBase tableBase = (JanusTableBase)field.ChildTable;
+								JanusTableBase tableBase = (JanusTableBase)field._getMultipleValuesTable();
 								foreach (JanusRow childRow in this)
 								{
 									if (childRow.Table == tableBase)
@@ -498,7 +498,7 @@ namespace Janus.Data
 								}
 							}
 							if (g != null)
-								g.SynchronizeFromValues(manager, cache);
+								g.LoadTreeCacheLight(manager, cache);
 						}
 						break;
 				}
@@ -538,7 +538,7 @@ namespace Janus.Data
 								{
 									int index = -(hashCode - short.MinValue);
 									JanusFieldBase field = (JanusFieldBase)ParentRow.Table.Fields[index];
-									JanusTableBase tableBase = (JanusTableBase)field.ChildTable;
+									JanusTableBase tableBase = (JanusTableBase)field._getMultipleValuesTable();
 									JanusTableRow dgRow = new JanusTableRow(tableBase, false);
 									newRow = dgRow;
 								}
@@ -555,7 +555,7 @@ namespace Janus.Data
 					{
 						this._arr.Add(newRow);
 						newRow.SetParentCollection(this);
-						newRow.SynchronizeFromValues(manager, cache, datasource);
+						newRow.LoadTreeCacheRows(manager, cache, datasource);
 						AddToHashTable(newRow);
 					}
 				}
@@ -565,15 +565,15 @@ namespace Janus.Data
 
 		internal void ReSynchronizeRows(JanusRow newRow)
 		{
-			object hashCode = newRow.HashCode;
+			object hashCode = newRow.RowKey;
 			if (hashCode != null)
 			{
 				// last Index position had the old hashcode
-				if (newRow.HasNewHashcode())
+				if (newRow.IsRowKeyChanged())
 				{
 					RemoveFromHashTable(newRow);
-					newRow.RemoveNewHashcode();
-					if (hashCodes != null && !hashCodes.ContainsKey(newRow.HashCode))
+					newRow.RefreshRowKey();
+					if (hashCodes != null && !hashCodes.ContainsKey(newRow.RowKey))
 						AddToHashTable(newRow);
 				}
 				else
@@ -587,7 +587,7 @@ namespace Janus.Data
 			{
 				{
 					// Sort here
-					int oldIndex = newRow.RowIndex;
+					int oldIndex = newRow.IndexInParent;
 					if (oldIndex >= 0 && oldIndex < _arr.Count)
 						_arr.RemoveAt(oldIndex);
 
@@ -609,7 +609,7 @@ namespace Janus.Data
 						((JanusDataRow)newRow).CreateDataRow();
 
 					if (index != oldIndex)
-						newRow.OnRowChanged(newRow, RowChangeType.Move);
+						newRow.RaiseRowChange(newRow, RowChangeType.Move);
 				}
 			}
 		}
@@ -620,14 +620,14 @@ namespace Janus.Data
 
 		private void InternalReSynchronizeRows(DataHolderRow rootData )
 		{
-			if (this.ParentRow.Table.IsGroupTable() && rootData.Table == this.ParentRow.Table)
+			if (this.ParentRow.Table.IsGrouped && rootData.Table == this.ParentRow.Table)
 			{
 				InternalReSynchronizeGroupTableRows(rootData );
 			}
 			else
 			{
 				DataHolderRow newRoot = rootData.GetParentByTable(this.ParentRow.Table);
-				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(newRoot.HashCode);
+				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(newRoot.RowKey);
 				if (oldRow == null)
 				{
 					oldRow = new JanusDataRow(newRoot);
@@ -643,7 +643,7 @@ namespace Janus.Data
 					}
 				}
 				if (oldRow.DataHolder != rootData
-					&& oldRow.DataHolder.Table.IsParentTable(rootData .Table))
+					&& oldRow.DataHolder.Table.IsParentTableOf(rootData .Table))
 				{
 					oldRow.Rows.ReSynchronizeRows(rootData );
 					if (this.ParentRow.Table.EnableSynchronizeOnDemand())
@@ -679,7 +679,7 @@ namespace Janus.Data
 			// Now find child in this parent
 			if (thisRow != null)
 			{
-				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(thisRow.HashCode);
+				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(thisRow.RowKey);
 				if (oldRow == null)
 				{
 					oldRow = new JanusDataRow(thisRow);
@@ -751,7 +751,7 @@ namespace Janus.Data
 				{
 					group = new JanusGroupRow(thisObjectValue, thisGroupValue);
 					group.IgnoreCase = ignoreCase;
-					if (_parentRow.Table.GroupMode == GroupMode.Expanded)
+					if (_parentRow.Table.GetGroupMode() == GroupMode.Expanded)
 						group.Expanded = true;
 					if (_group.GroupInterval == GroupInterval.Text)
 						group.GroupText = "" + group.GroupValue;
@@ -816,7 +816,7 @@ namespace Janus.Data
 			this.SortIndex();
 			foreach (JanusRow row in this)
 			{
-				if (row.IsExpanded())
+				if (row.Expanded)
 					row.Rows.EndLoad();
 			}
 		}

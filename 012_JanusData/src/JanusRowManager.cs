@@ -144,7 +144,7 @@ namespace Janus.Data
 			if (_indexSuspendCount == 0)
 			{
 				this.Refresh();
-				Owner.NotifyRowsChanged(this);
+				Owner.OnRowDisposed(this);
 			}
 		}
 
@@ -156,7 +156,7 @@ namespace Janus.Data
 			if (clear)
 			{
 				foreach (JanusRow row in _rows)
-					row.IndexRowPosition(-1);
+					row.SetRowManagerPosition(-1);
 			}
 			else
 			{
@@ -189,7 +189,7 @@ namespace Janus.Data
 						_rows.RemoveAt(index);
 					}
 					this.IndexChanges(false);
-					Owner.NotifyRowsChanged(this);
+					Owner.OnRowDisposed(this);
 				}
 			}
 		}
@@ -219,7 +219,7 @@ namespace Janus.Data
 				{
 					Refresh();
 				}
-				Owner.NotifyRowsChanged(this);
+				Owner.OnRowDisposed(this);
 			}
 		}
 
@@ -232,7 +232,7 @@ namespace Janus.Data
 			if (this.Owner == null)
 				return;
 			if (_indexSuspendCount == 0)
-				Owner.NotifyBeforePositionChanged();
+				Owner.NotifySuspendRowManagerIndex();
 			_indexSuspendCount++;
 		}
 
@@ -246,8 +246,8 @@ namespace Janus.Data
 			if (_indexSuspendCount == 0)
 			{
 				Refresh();
-				Owner.NotifyPositionChanged();
-				Owner.NotifyRowsChanged(this);
+				Owner.NotifyResumeRowManagerIndex();
+				Owner.OnRowDisposed(this);
 			}
 		}
 

@@ -58,7 +58,7 @@ namespace Janus.Data
     {
       if (_tableBase != null)
       {
-        _tableBase.OnSelfReferencingSettingsChanged(name);
+        _tableBase.OnSettingChanged(name);
       }
     }
 
@@ -133,7 +133,7 @@ namespace Janus.Data
           throw new global::System.ComponentModel.InvalidEnumArgumentException();
         }
 
-        if (value == HierarchicalGroupMode.ParentRows && _tableBase != null && _tableBase._IsSelfReferencing())
+        if (value == HierarchicalGroupMode.ParentRows && _tableBase != null && _tableBase.IsSelfReferencingTable)
         {
           foreach (IJanusGroup group in ((IJanusTable) _tableBase).Groups)
           {
@@ -148,7 +148,7 @@ namespace Janus.Data
         {
           _groupMode = value;
 
-          if (_tableBase != null && _tableBase._IsSelfReferencingTable())
+          if (_tableBase != null && _tableBase.IsSelfReferencingTable)
           {
             OnPropertiesChanged("HierarchicalGroupMode");
           }

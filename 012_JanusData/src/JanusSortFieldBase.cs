@@ -124,7 +124,7 @@ namespace Janus.Data
     #region Internal methods
     internal int _Compare(object x, object y)
     {
-      int comp = BaseField._Compare(x, y);
+      int comp = BaseField._compareValues(x, y);
       if (_sortOrder == SortOrder.Descending)
       {
         return -comp;

@@ -58,7 +58,7 @@ namespace Janus.Data
             else
             {
                 JanusFieldBase multiField = new JanusFieldBase();
-                multiField.isPlaceholder = true;
+                multiField.isColumnForRowCollection = true;
                 ((IJanusFieldCollection)BaseFields).Add(multiField);
             }
         }
@@ -94,12 +94,12 @@ namespace Janus.Data
             {
                 BaseFields.Clear();
 
-                JNSX rootSource = null;
+                DataSourceHelper rootSource = null;
                 if (dataSourceManager.RootList != null)
                 {
-                    rootSource = new JNSX(dataSourceManager.RootList, dataSourceManager);
+                    rootSource = new DataSourceHelper(dataSourceManager.RootList, dataSourceManager);
                 }
-                dataSourceManager.GenerateFieldsForTable(rootSource, this, BaseGetProperties(true, false));
+                dataSourceManager.CreateFields(rootSource, this, BaseGetProperties(true, false));
             }
         }
 
@@ -109,7 +109,7 @@ namespace Janus.Data
             if (dataSourceManager != null)
             {
                 BaseChildTables.Clear();
-                dataSourceManager.GenerateChildTablesForTable(this);
+                dataSourceManager.CreateTableStructure(this);
             }
         }
 
@@ -221,7 +221,7 @@ namespace Janus.Data
                     allowAddNew = value;
                     if (DataSourceManager != null)
                     {
-                        DataSourceManager.RefreshTableRows();
+                        DataSourceManager.Refresh(false);
                     }
                 }
             }
@@ -236,12 +236,12 @@ namespace Janus.Data
 
         protected virtual JanusStoredFilterCollectionBase CreateStoredFiltersCollection()
         {
-            return JanusStoredFilterCollectionBase.Create(this);
+            return JanusStoredFilterCollectionBase._Create(this);
         }
 
         protected virtual JanusSortFieldCollectionBase CreateSortFieldCollection()
         {
-            return JanusSortFieldCollectionBase.Create(this);
+            return JanusSortFieldCollectionBase._Create(this);
         }
         protected virtual JanusCustomGroupCollectionBase CreateCustomGroupCollection()
         {
@@ -255,12 +255,12 @@ namespace Janus.Data
 
         protected virtual JanusGroupTotalCollectionBase CreateGroupTotalCollection()
         {
-            return JanusGroupTotalCollectionBase.Create(this);
+            return JanusGroupTotalCollectionBase._Create(this);
         }
 
         protected virtual JanusSelfReferencingSettingsBase CreateSelfReferencingSettings()
         {
-            return JanusSelfReferencingSettingsBase.Create((JNSI)null, this);
+            return JanusSelfReferencingSettingsBase._Create((JNSI)null, this);
         }
 
         protected virtual JanusGroupCollectionBase CreateGroupsCollection()
@@ -366,7 +366,7 @@ namespace Janus.Data
 
             if (parentRow != null)
             {
-                object result = JNSE.GetPropertyValue(parentRow, null, this.dataMember);
+                object result = DataUtility.GetPropertyValue(parentRow, null, this.dataMember);
                 if (result is IListSource)
                 {
                     IListSource source = result as IListSource;
@@ -406,7 +406,7 @@ namespace Janus.Data
                     newRowPosition = value;
                     if (DataSourceManager != null)
                     {
-                        DataSourceManager.RefreshTableRows();
+                        DataSourceManager.Refresh(false);
                     }
                 }
             }
@@ -470,7 +470,7 @@ namespace Janus.Data
                     if (dsm != null)
                     {
                         filterChanging = true;
-                        dsm.ApplyFilter(this);
+                        dsm.RefreshFilter(this);
                         filterChanging = false;
                     }
                 }
@@ -516,7 +516,7 @@ namespace Janus.Data
             {
                 foreach (IJanusField field in fieldCollection)
                 {
-                    if (field.BoundMode == FieldBoundMode.Bound && string.Compare(name, field.DataMember, true, CultureInfo.InvariantCulture) == 0)
+                    if (((IJanusField)field).BoundMode == ColumnBoundMode.Bound && string.Compare(name, field.DataMember, true, CultureInfo.InvariantCulture) == 0)
                     {
                         return field as JanusFieldBase;
                     }
@@ -530,7 +530,7 @@ namespace Janus.Data
             {
                 foreach (IJanusField field in fieldCollection)
                 {
-                    if (field.BoundMode == FieldBoundMode.Bound || includeNonBound)
+                    if (((IJanusField)field).BoundMode == ColumnBoundMode.Bound || includeNonBound)
                     {
                         if (string.Compare(name, field.DataMember, true, CultureInfo.InvariantCulture) == 0)
                         {
@@ -651,7 +651,7 @@ namespace Janus.Data
         {
             if (DataSourceManager != null)
             {
-                DataSourceManager.ApplySort(this);
+                DataSourceManager.RefreshSort(this);
             }
         }
 
@@ -664,7 +664,7 @@ namespace Janus.Data
         {
             if (DataSourceManager != null)
             {
-                DataSourceManager.ApplyGroups(this);
+                DataSourceManager.RefreshGroup(this);
             }
         }
 
@@ -735,7 +735,7 @@ namespace Janus.Data
                     totalRow = value;
                     if (DataSourceManager != null)
                     {
-                        DataSourceManager.RefreshTableRows();
+                        DataSourceManager.Refresh(false);
                     }
                 }
             }
@@ -768,7 +768,7 @@ namespace Janus.Data
             {
                 if (jField.MultipleValues)
                 {
-                    if (IsSelfReferencingTable && ((IJanusSelfReferencingSettings)selfReferencingSettings).HierarchicalGroupMode == HierarchicalGroupMode.Default)
+                    if (IsSelfReferencingTable && ((IJanusSelfReferencingSettings)selfReferencingSettings).HierarchicalGroupMode == HierarchicalGroupMode.ParentRows)
                     {
                         return false;
                     }
@@ -953,7 +953,7 @@ namespace Janus.Data
                     isFilteredOnParents = value;
                     if (filterCondition != null && DataSourceManager != null)
                     {
-                        DataSourceManager.ApplyFilter(this);
+                        DataSourceManager.RefreshFilter(this);
                     }
                 }
             }
@@ -1071,7 +1071,7 @@ namespace Janus.Data
                     groupTotalRows = value;
                     if (DataSourceManager != null)
                     {
-                        DataSourceManager.RefreshTableRows();
+                        DataSourceManager.Refresh(false);
                     }
                 }
             }
@@ -1101,7 +1101,7 @@ namespace Janus.Data
             System.ComponentModel.PropertyDescriptorCollection properties = null;
             if (DataSourceManager != null)
             {
-                properties = DataSourceManager.GetItemProperties(GetPropertyDescriptorPath());
+                properties = DataSourceManager.GetPropertyDescriptorTable(GetPropertyDescriptorPath());
             }
 
             if (properties != null)
@@ -1109,7 +1109,7 @@ namespace Janus.Data
                 foreach (IJanusField field in fieldCollection)
                 {
                     JanusFieldBase fieldBase = field as JanusFieldBase;
-                    if (field.BoundMode == FieldBoundMode.Bound && field.DataMember.Length > 0)
+                    if (((IJanusField)field).BoundMode == ColumnBoundMode.Bound && field.DataMember.Length > 0)
                     {
                         fieldBase.SetPropertyDescriptor(properties.Find(field.DataMember, true));
                     }
@@ -1172,7 +1172,7 @@ namespace Janus.Data
             {
                 if (groups.Count > 0 && DataSourceManager != null)
                 {
-                    DataSourceManager.ApplyGroups(this);
+                    DataSourceManager.RefreshGroup(this);
                 }
             }
             else
@@ -1547,5 +1547,127 @@ namespace Janus.Data
                 filterConditionChangedEvent(this, e);
             }
         }
+
+        #region Members the rows and the data source manager call
+        internal IJanusFieldCollection Fields
+        {
+            get { return fieldCollection; }
+        }
+
+        internal IJanusChildTableCollection ChildTables
+        {
+            get { return childTables; }
+        }
+
+        internal JanusTableBase ParentTable
+        {
+            get { return BaseParentTable; }
+        }
+
+        internal HierarchicalMode HierarchicalMode
+        {
+            get { return BaseHierarchicalMode; }
+        }
+
+        internal string[] DataKeyMembers
+        {
+            get { return BaseDataKeyMembers; }
+        }
+
+        internal IJanusSelfReferencingSettings SelfReferencingSettings
+        {
+            get { return selfReferencingSettings; }
+        }
+
+        internal IJanusTable JanusTable
+        {
+            get { return this; }
+        }
+
+        internal bool HasChildren
+        {
+            get { return BaseHasChildTables; }
+        }
+
+        internal bool HasHierarchy
+        {
+            get { return BaseHasChildTables; }
+        }
+
+        internal bool HasParentTable
+        {
+            get { return BaseParentTable != null; }
+        }
+
+        internal bool IsRoot
+        {
+            get { return BaseParentTable == null; }
+        }
+
+        internal bool IsRootTable()
+        {
+            return BaseParentTable == null;
+        }
+
+        internal bool IsChildTable()
+        {
+            return BaseParentTable != null;
+        }
+
+        internal bool IsAuxiliaryTable
+        {
+            get { return BaseIsAuxiliaryTable; }
+        }
+
+        internal bool IsEnabled
+        {
+            get { return !BaseIsAuxiliaryTable; }
+        }
+
+        internal bool IsLeafTable()
+        {
+            return !BaseHasChildTables;
+        }
+
+        // Rows of this table can hold rows of the given table: its own rows when self-referencing, else rows of its descendant tables.
+        internal bool CanHoldTable(JanusTableBase table)
+        {
+            if (table == this)
+            {
+                return IsSelfReferencingTable;
+            }
+            return IsParentTableOf(table);
+        }
+
+        // No on-demand setting stands in the first commit: rows are rebuilt as they are synchronized.
+        internal bool EnableSynchronizeOnDemand()
+        {
+            return true;
+        }
+
+        // The child list of a row in a table whose self-referencing children sit in a list member of the row.
+        internal JanusTableBase TypedList
+        {
+            get
+            {
+                if (HierarchicalMode == HierarchicalMode.SelfReferencingChildList)
+                {
+                    return this;
+                }
+                return null;
+            }
+        }
+
+        internal IList GetList(object row)
+        {
+            JanusRow janusRow = row as JanusRow;
+            object item = janusRow != null ? janusRow.DataRow : row;
+            if (item == null)
+            {
+                return null;
+            }
+            return DataUtility.GetList(DataUtility.GetPropertyValue(item, null, ((IJanusSelfReferencingSettings)selfReferencingSettings).ChildListMember));
+        }
+        #endregion
     }
 }

@@ -22,7 +22,7 @@ namespace Janus.Data
             this.preventGroups = preventGroups;
             newRowRow = new JanusNewDataRow(this);
             this.table = table;
-            if (this.table.SubTable)
+            if (this.table.IsSelfReferencingTable)
             {
                 Expanded = false;
             }
@@ -53,7 +53,7 @@ namespace Janus.Data
         protected override JanusRowCollection CreateChildRows()
         {
             JanusRowCollection row;
-            if (Table.SubTable && ParentRow != null && ParentRow.Table == Table)
+            if (Table.IsSelfReferencingTable && ParentRow != null && ParentRow.Table == Table)
             {
                 row = new JanusRowCollection(this, RowCollectionType.DataRows);
             }
@@ -142,7 +142,7 @@ namespace Janus.Data
         {
             get
             {
-                if (Table.TotalRowVisible)
+                if (Table.GetTotalRow())
                 {
                     if (totalRow == null)
                     {
@@ -178,9 +178,9 @@ namespace Janus.Data
         {
             get
             {
-                if (Table.AllowAddNew)
+                if (Table.GetAllowAddNew())
                 {
-                    NewRowPosition newRowPosition = Table.Position;
+                    NewRowPosition newRowPosition = Table.GetNewRowPosition();
                     if (newRowPosition == Janus.Data.NewRowPosition.BottomRow)
                     {
                         return JanusNewRowPosition.Bottom;
@@ -195,7 +195,7 @@ namespace Janus.Data
         {
             if (DataSourceManager != null)
             {
-                DataSourceManager.AddNewRow(newDataRow, baseList);
+                DataSourceManager.AddNew(newDataRow, baseList);
             }
         }       
 
@@ -285,7 +285,7 @@ namespace Janus.Data
         public override void ExpandDataRows(JanusTableBase table)
         {
             base.ExpandDataRows(table);
-            if (Table != null && Table.SubTable)
+            if (Table != null && Table.IsSelfReferencingTable)
             {
                 this.rowsFound = false;
             }
@@ -299,7 +299,7 @@ namespace Janus.Data
                 switch (change)
                 {
                     case RowChangeType.ExpandedChanged:
-                        if (Table != null && Table.SubTable)
+                        if (Table != null && Table.IsSelfReferencingTable)
                         {
                             this.rowsFound = false;
                         }
@@ -393,7 +393,7 @@ namespace Janus.Data
 
         internal void UpdateRowCount(bool withInheritance)
         {
-            if (Table != null && Table.SubTable && ParentRow != null && ParentRow.Table == Table)
+            if (Table != null && Table.IsSelfReferencingTable && ParentRow != null && ParentRow.Table == Table)
             {
                 JanusRow tempRow = ParentRow;
                 while(tempRow != null)
@@ -438,7 +438,7 @@ namespace Janus.Data
 
         protected override JanusRow[] GetPreListRows()
         {
-            if (Table.SubTable && ParentRow != null)
+            if (Table.IsSelfReferencingTable && ParentRow != null)
             {
                 return null;
             }
@@ -452,7 +452,7 @@ namespace Janus.Data
 
         protected override JanusRow[] GetPostListRows()
         {
-            if (Table.SubTable && ParentRow != null && ParentRow.Table == Table)
+            if (Table.IsSelfReferencingTable && ParentRow != null && ParentRow.Table == Table)
             {
                 return null;
             }
@@ -535,7 +535,7 @@ namespace Janus.Data
 
         protected override void LoadTreeCacheRowsCore(DataSourceManager manager, JanusRowCache cacheRow, object[] dataRowReferences)
         {            
-            int newBaseListIndex = cacheRow.BaseListIndex;
+            int newBaseListIndex = cacheRow.Value();
             if (newBaseListIndex >= 0)
             {
                 baseList = (TableListHolderRow) dataRowReferences[newBaseListIndex];

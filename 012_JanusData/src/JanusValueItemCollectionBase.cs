@@ -158,7 +158,7 @@ namespace Janus.Data
 			System.Globalization.CultureInfo culture = this.XGetCulture();
 			foreach (IJanusValueItem item in this._list)
 			{
-				if (JNSE.XCompareEx(culture, item.Value, value, null, true, true) == 0)
+				if (DataUtility.Compare(culture, item.Value, value, null, true, true) == 0)
 				{
 					return (JanusValueItemBase) item;
 				}
@@ -177,7 +177,7 @@ namespace Janus.Data
 					m = t.DataSourceManager;
 				}
 			}
-			return JNSE.XGetCulture(m);
+			return DataUtility.GetCulture(m);
 		}
 
 		protected JanusValueItemBase BaseGet(string text)
@@ -185,7 +185,7 @@ namespace Janus.Data
 			System.Globalization.CultureInfo culture = this.XGetCulture();
 			foreach (IJanusValueItem item in this._list)
 			{
-				if (JNSE.XCompareEx(culture, item.Text, text, null, true, false) == 0)
+				if (DataUtility.Compare(culture, item.Text, text, null, true, false) == 0)
 				{
 					return (JanusValueItemBase) item;
 				}
@@ -208,7 +208,7 @@ namespace Janus.Data
 			for (int i = 0; i < this._list.Count; i++)
 			{
 				IJanusValueItem item = (IJanusValueItem) this._list[i];
-				if (JNSE.XCompareEx(culture, item.Value, value, null, true, true) == 0)
+				if (DataUtility.Compare(culture, item.Value, value, null, true, true) == 0)
 				{
 					return i;
 				}
@@ -285,7 +285,7 @@ namespace Janus.Data
 				if (propI != null)
 				{
 					object o = propI.GetValue(item);
-					if (!JNSE.IsNull(o))
+					if (!DataUtility.IsNull(o))
 					{
 						if (propI.PropertyType == typeof(byte[]))
 						{
@@ -457,11 +457,11 @@ namespace Janus.Data
 
 		protected void BaseSort()
 		{					
-			this._list.Sort(new JSourceListItemComparer(this.XGetCulture(), false));				
+			this._list.Sort(new ValueItemTextComparer(this.XGetCulture(), false));				
 		}
 
 		internal void XSortDescending () {
-			this._list.Sort(new JSourceListItemComparer(this.XGetCulture(), true));
+			this._list.Sort(new ValueItemTextComparer(this.XGetCulture(), true));
 		}
 		
 		IJanusValueItem IJanusValueItemCollection.this[int index]

@@ -13,7 +13,7 @@ namespace Janus.Data
 	/// </summary>
 	public class TableListHolderRow : JanusRow
 	{
-		private MultipleTableWrapper _multipleTableWrapper;
+		private JNSP _multipleTableWrapper;
 		private BindableList _listSource;
 		private IJanusTable _dataTable;
 
@@ -46,13 +46,13 @@ namespace Janus.Data
 			JanusFieldBase column, object o, string columnName, object value)
 		{
 			PropertyDescriptor pd = FindProperty(column, columnName, o);
-			ObjectHelper.SetValue(ci, o, pd, columnName, value);
+			DataUtility.SetPropertyValue(ci, o, pd, columnName, value);
 		}
 
 		internal object GetValue(JanusFieldBase column, object o, string columnName)
 		{
 			PropertyDescriptor pd = FindProperty(column, columnName, o);
-			return ObjectHelper.GetValue(o, pd, columnName);
+			return DataUtility.GetPropertyValue(o, pd, columnName);
 		}
 
 		internal object GetValue(object o, string columnName)
@@ -64,7 +64,7 @@ namespace Janus.Data
 				SetPropertyDescriptors(o);
 			if (_propertyDescriptors != null)
 				pd = _propertyDescriptors.Find(columnName, true);
-			return ObjectHelper.GetValue(o, pd, columnName);
+			return DataUtility.GetPropertyValue(o, pd, columnName);
 		}
 
 		private PropertyDescriptor FindProperty(JanusFieldBase column, string columnName, object value)
@@ -92,10 +92,10 @@ namespace Janus.Data
 
 		private void SetPropertyDescriptors(object o)
 		{
-			MultipleTableTypeDescriptor multi = new MultipleTableTypeDescriptor(_listSource.List, DataSourceManager);
+			DataSourceHelper multi = new DataSourceHelper(_listSource.List, DataSourceManager);
 			if (multi != null)
 			{
-				_propertyDescriptors = multi.GetProperties(null);
+				_propertyDescriptors = multi.GetItemProperties(null);
 				return;
 			}
 
@@ -183,8 +183,8 @@ namespace Janus.Data
 					}
 					else
 					{
-						_multipleTableWrapper = new MultipleTableWrapper(DataSourceManager, Table, value);
-						value = new BindableList(_multipleTableWrapper.GetListSource());
+						_multipleTableWrapper = new JNSP(DataSourceManager, Table, value);
+						value = new BindableList(_multipleTableWrapper.ChildRows);
 					}
 				}
 			}
@@ -361,9 +361,9 @@ namespace Janus.Data
 				object obj = ListSource[i];
 				DataHolderRow row = null;
 
-				MultipleTableItem multi = obj as MultipleTableItem;
+				JNSQ multi = obj as JNSQ;
 				if (multi != null)
-					obj = multi.GetItem();
+					obj = multi.GetListObject();
 				DataRowView drv = obj as DataRowView;
 				if (drv != null)
 					row = (DataHolderRow)hashRows[drv.Row];
@@ -403,7 +403,7 @@ namespace Janus.Data
 				if (row.LastPosition >= 0)
 				{
 					row.SetIndex(row.LastPosition);
-					MultipleTableItem obj2 = ListSource[row.LastPosition] as MultipleTableItem;
+					JNSQ obj2 = ListSource[row.LastPosition] as JNSQ;
 
 					if (obj2 != null)
 						row.UpdateMultipleValues();
@@ -452,7 +452,7 @@ namespace Janus.Data
 		{
 			if (_multipleTableWrapper != null)
 			{
-				newRow.DataRow = _multipleTableWrapper.Add();
+				newRow.DataRow = _multipleTableWrapper.NewRow();
 				newRow.AddToList = false;
 				return;
 			}
@@ -482,9 +482,9 @@ namespace Janus.Data
 				newRow.CacheFields();
 				newRow.ReleaseCacheFields();
 			}
-			if (_listSource.List is MultipleTableList)
+			if (_listSource.List is JNSN)
 			{
-				((MultipleTableList)_listSource.List).NewRow(newRow.DataRow);
+				((JNSN)_listSource.List).NewRow(newRow.DataRow);
 			}
 			else
 			{
@@ -534,7 +534,7 @@ namespace Janus.Data
 				DataHolderRow rowPd = (DataHolderRow)Rows[_newCurrentRow];
 
 				foreach(JanusFieldBase jfb in newRow.Table.Fields)
-					if (jfb.MultipleValues && jfb.BoundMode == ColumnBoundMode.Bound)
+					if (((IJanusField)jfb).MultipleValues && ((IJanusField)jfb).BoundMode == ColumnBoundMode.Bound)
 					{
 						object o = newRow.GetValue(jfb);
 						if (rowPd.DataRow is JanusRowCache)
@@ -542,7 +542,7 @@ namespace Janus.Data
 							JanusRowCollection jrc = rowPd.Rows;
 							foreach (TableListHolderRow jj in jrc)
 							{
-								if (jj.Table == jfb.LinkedTable)
+								if (jj.Table == jfb._getMultipleValuesTable())
 								{
 									jj.ListSource = new BindableList(
 										new List<JanusRowCache>());
@@ -570,7 +570,7 @@ namespace Janus.Data
 			UnHookList();
 			DataSourceManager dsm = DataSourceManager;
 			if (dsm != null)
-				_listSource = dsm.GetListSource(ParentRow, Table);
+				_listSource = dsm.GetDataSource(ParentRow, Table);
 			HookList();
 			ResetAllChildRows();
 			_appendingData = false;
@@ -618,7 +618,7 @@ namespace Janus.Data
 				{
 					try
 					{
-						JanusListEventHandler h = new JanusListEventHandler(_List_Changed);
+						ListChangedHandler h = new ListChangedHandler(_List_Changed);
 						DataSourceManager.Invoke(h,
 							new object[] { e });
 
@@ -687,7 +687,7 @@ namespace Janus.Data
 		{
 			DataSourceManager dsm = DataSourceManager;
 			if (_listSource == null && dsm != null)
-				ListSource = dsm.GetListSource(ParentRow, Table);
+				ListSource = dsm.GetDataSource(ParentRow, Table);
 		}
 
 		#region Overrides
@@ -763,7 +763,7 @@ namespace Janus.Data
 
 		internal bool RemoveItem(DataHolderRow row, int index)
 		{
-			if (_listSource.CanRemoveItem())
+			if (_listSource.XAllowRemove())
 			{
 				UnHookList();
 				try
@@ -789,11 +789,11 @@ namespace Janus.Data
 		{
 			if (rowCache.multipleCache != null)
 			{
-				_multipleTableWrapper = new MultipleTableWrapper(
+				_multipleTableWrapper = new JNSP(
 					DataSourceManager, Table, null);
-				_multipleTableWrapper.SetCache(
+				_multipleTableWrapper.Load(
 					rowCache.multipleCache, last);
-				_listSource = new BindableList(_multipleTableWrapper.GetListSource());
+				_listSource = new BindableList(_multipleTableWrapper.ChildRows);
 			}
 			else
 			{
@@ -836,7 +836,7 @@ namespace Janus.Data
 		protected override void CacheChildRowsCore(DataSourceManager manager, List<JanusRowCache> list)
 		{
 			if (_multipleTableWrapper != null)
-				_multipleTableWrapper.CacheChildRows(manager, list, this.Index);
+				_multipleTableWrapper.FillRows(manager, list, this.Index);
 
 			bool hasMultipleValues = false;
 			foreach (IJanusField jf in _dataTable.Fields)

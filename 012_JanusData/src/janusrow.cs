@@ -112,8 +112,8 @@ namespace Janus.Data
             {
                 JanusRow parent;
                 parent = ParentRow;
-                ParentCollection.b(this);
-                ParentCollection.c(this);
+                ParentCollection.RemoveFromHashTable(this);
+                ParentCollection.InternalRemove(this);
                 if (parent != null)
                 {
                     parent.NotifyChildRowDisposed(this);
@@ -181,6 +181,11 @@ namespace Janus.Data
         internal bool RetrieveChildRowsOnLoad
         {
             set { retrieveChildRows = value; }
+        }
+
+        internal IJanusTable TableInterface
+        {
+            get { return Table; }
         }
 
         public virtual JanusTableBase Table
@@ -307,7 +312,7 @@ namespace Janus.Data
             JanusRow match;
             if (ChildrenLoaded && Rows != null)
             {
-                if (childRowCollection.a() == 0 && object.ReferenceEquals(JanusTable, table))
+                if (childRowCollection.RowCollectionType == 0 && object.ReferenceEquals(JanusTable, table))
                 {
                     key = item;
                     if (item is System.Data.DataRowView)
@@ -321,13 +326,13 @@ namespace Janus.Data
                         key = ((System.Data.DataRowView)item).Row;
                     }
 
-                    match = childRowCollection.a(key);
+                    match = childRowCollection.GetRowByHashCode(key);
                     if (match != null)
                     {
                         return match;
                     }
 
-                    if (!Table.k())
+                    if (!Table.IsSelfReferencingTable)
                     {
                         return null;
                     }
@@ -429,13 +434,13 @@ namespace Janus.Data
             {
                 if (table == null || object.ReferenceEquals(table, Table))
                 {
-                    if (childRowCollection.a())
+                    if (childRowCollection.IndexAutoSort())
                     {
-                        childRowCollection.aam();
+                        childRowCollection.SortIndex();
                     }
                     else
                     {
-                        childRowCollection.a(true);
+                        childRowCollection.IndexAutoSort(true);
                     }
                 }
 
@@ -508,7 +513,7 @@ namespace Janus.Data
 
             DataSourceManager manager;
             manager = DataSourceManager;
-            return manager == null || manager.zg(this);
+            return manager == null || manager.OnToggleRow(this);
         }
 
         protected virtual void OnExpandedChanged()
@@ -522,7 +527,7 @@ namespace Janus.Data
             manager = DataSourceManager;
             if (manager != null)
             {
-                manager.b(this);
+                manager.NotifyRowExpanded(this);
             }
         }
 
@@ -1159,11 +1164,11 @@ namespace Janus.Data
                         if (row is JanusDataRow && object.ReferenceEquals(row.Table, table))
                         {
                             list.Add(row);
-                            if (row.Table.a(table))
+                            if (row.Table.IsParentTableOf(table))
                             {
                                 row.CollectDataRows(table, list, loadRows, includeHiddenRows, includeChildRows);
                             }
-                            else if (row.JanusTable.HierarchicalMode != HierarchicalMode.Default)
+                            else if (row.JanusTable.HierarchicalMode != HierarchicalMode.UseChildTables)
                             {
                                 if (includeChildRows)
                                 {
@@ -1206,7 +1211,7 @@ namespace Janus.Data
         {
             if (DataRow != null)
             {
-                return JNSE.a(DataRow, null, dataMember);
+                return DataUtility.GetPropertyValue(DataRow, null, dataMember);
             }
 
             return null;
@@ -1422,14 +1427,14 @@ namespace Janus.Data
                     {
                         JanusDataRow row;
                         row = (JanusDataRow)item;
-                        value = field.a(row);
-                        if (!JNSE.c(value))
+                        value = field._getValue(row);
+                        if (!DataUtility.IsNull(value))
                         {
                             if (max == null)
                             {
                                 max = value;
                             }
-                            else if (field.b(max, value) < 0)
+                            else if (field._compareValues(max, value) < 0)
                             {
                                 max = value;
                             }
@@ -1443,14 +1448,14 @@ namespace Janus.Data
                     {
                         JanusDataRow row;
                         row = (JanusDataRow)item;
-                        value = field.a(row);
-                        if (!JNSE.c(value))
+                        value = field._getValue(row);
+                        if (!DataUtility.IsNull(value))
                         {
                             if (min == null)
                             {
                                 min = value;
                             }
-                            else if (field.b(min, value) > 0)
+                            else if (field._compareValues(min, value) > 0)
                             {
                                 min = value;
                             }
@@ -1463,8 +1468,8 @@ namespace Janus.Data
                     {
                         JanusDataRow row;
                         row = (JanusDataRow)item;
-                        value = field.a(row);
-                        if (JNSE.b(value))
+                        value = field._getValue(row);
+                        if (DataUtility.IsNumeric(value))
                         {
                             sum = sum + Convert.ToDecimal(value);
                             count += 1;
@@ -1480,8 +1485,8 @@ namespace Janus.Data
                 case AggregateFunction.Sum:
                     foreach (JanusRow item in rows)
                     {
-                        value = field.a(item);
-                        if (JNSE.b(value))
+                        value = field._getValue(item);
+                        if (DataUtility.IsNumeric(value))
                         {
                             sum += Convert.ToDecimal(value);
                         }
@@ -1493,8 +1498,8 @@ namespace Janus.Data
                     {
                         JanusDataRow row;
                         row = (JanusDataRow)item;
-                        value = field.a(row);
-                        if (!JNSE.c(value))
+                        value = field._getValue(row);
+                        if (!DataUtility.IsNull(value))
                         {
                             count += 1;
                         }
@@ -1506,8 +1511,8 @@ namespace Janus.Data
                     total = 0;
                     foreach (JanusRow item in rows)
                     {
-                        value = field.a(item);
-                        if (JNSE.b(value))
+                        value = field._getValue(item);
+                        if (DataUtility.IsNumeric(value))
                         {
                             number = Convert.ToDouble(value);
                             total = total + number;
@@ -1529,7 +1534,7 @@ namespace Janus.Data
 
         public virtual void RefreshFilter(JanusTableBase table)
         {
-            if (object.ReferenceEquals(Table, table) && Table.k())
+            if (object.ReferenceEquals(Table, table) && Table.IsSelfReferencingTable)
             {
                 LoadChildRows();
                 if (childRowCollection != null)
@@ -1550,7 +1555,7 @@ namespace Janus.Data
                     }
                 }
             }
-            else if (!object.ReferenceEquals(Table, table) && Table.a(table))
+            else if (!object.ReferenceEquals(Table, table) && Table.IsParentTableOf(table))
             {
                 IJanusTable janusTable = table;
                 if (janusTable.FilterParentRows || childRowCollection != null)
@@ -1608,7 +1613,7 @@ namespace Janus.Data
 
         public virtual void ExpandDataRows(JanusTableBase table)
         {
-            if (Table.yu())
+            if (Table.IsLeafTable())
             {
                 return;
             }
@@ -1616,7 +1621,7 @@ namespace Janus.Data
             suppressExpandedChange = true;
             Expanded = true;
             suppressExpandedChange = false;
-            if (object.ReferenceEquals(table, Table) && !Table.k() && !(this is JanusTableRow))
+            if (object.ReferenceEquals(table, Table) && !Table.IsSelfReferencingTable && !(this is JanusTableRow))
             {
                 return;
             }
@@ -1731,11 +1736,11 @@ namespace Janus.Data
             {
                 if (ChildrenLoaded)
                 {
-                    if (Rows.a() == RowCollectionType.TableRows)
+                    if (Rows.RowCollectionType == RowCollectionType.TableRows)
                     {
                         foreach (JanusRow r in Rows)
                         {
-                            if (!r.Table.yu())
+                            if (!r.Table.IsLeafTable())
                             {
                                 if (r.HasChildren())
                                 {
@@ -1856,19 +1861,19 @@ namespace Janus.Data
 
         protected virtual void LoadTreeCacheLightCore(DataSourceManager manager, JanusRowCache cacheRow)
         {
-            expanded = cacheRow.c();
-            visible = cacheRow.a();
-            if (cacheRow.uo != null)
+            expanded = cacheRow.Expanded();
+            visible = cacheRow.Visible();
+            if (cacheRow.ChildRows != null)
             {
                 JanusRowCollection childRows;
                 childRows = Rows;
                 if (childRows != null)
                 {
-                    childRows.a(manager, cacheRow.uo);
+                    childRows.SynchronizeRowsFromValues(manager, cacheRow.ChildRows);
                 }
             }
 
-            IsChecked = cacheRow.b();
+            IsChecked = cacheRow.Checked();
         }
 
         internal void LoadTreeCacheRows(DataSourceManager manager, JanusRowCache cacheRow, object[] dataRowReferences)
@@ -1896,28 +1901,28 @@ namespace Janus.Data
         {
             if (IsTreeRow)
             {
-                expanded = cacheRow.c();
-                visible = cacheRow.a();
+                expanded = cacheRow.Expanded();
+                visible = cacheRow.Visible();
             }
 
             if (LoadIsChecked)
             {
-                isChecked = cacheRow.b();
+                isChecked = cacheRow.Checked();
             }
 
             RetrieveChildRowsOnLoad = false;
-            if (cacheRow.uo != null)
+            if (cacheRow.ChildRows != null)
             {
                 JanusRowCollection childRows;
                 childRows = Rows;
-                if (childRows != null && childRows.a() == RowCollectionType.CustomGroupRows)
+                if (childRows != null && childRows.RowCollectionType == RowCollectionType.CustomGroupRows)
                 {
                     childRows.Clear();
                 }
 
                 if (childRows != null)
                 {
-                    childRows.a(manager, cacheRow.uo, dataRowReferences);
+                    childRows.SynchronizeRowsFromValues(manager, cacheRow.ChildRows, dataRowReferences);
                 }
             }
 
@@ -1941,9 +1946,9 @@ namespace Janus.Data
         protected virtual void CacheRowCore(DataSourceManager manager, System.Collections.Generic.List<JanusRowCache> list)
         {
             JanusRowCache cache;
-            cache = manager.zh(this);
-            cache.f(list.Count);
-            cacheIndex = cache.e();
+            cache = manager.CreateRowCache(this);
+            cache.Guid(list.Count);
+            cacheIndex = cache.Guid();
             list.Add(cache);
         }
 
@@ -2042,7 +2047,7 @@ namespace Janus.Data
                     for (i = 0; i <= keyMembers.Length - 1; i++)
                     {
                         JanusFieldBase f;
-                        f = Table.b(keyMembers[i]);
+                        f = Table.GetFieldByDataMember(keyMembers[i]);
                         if (f == null)
                         {
                             dataRowKeys[i] = GetValue(keyMembers[i]);

@@ -805,7 +805,7 @@ namespace Janus.Windows.ButtonBar
             ButtonBarStateStyles bbgs = this.ItemsStateStyles.Merge(bbg.ItemsStateStyles);
             ButtonBarFormatStyle formatStyle = bbgs.FormatStyle;
             ButtonBarFormatStyle formatStyleTemp = null;
-            TextFormatter stringFormat = new TextFormatter(!this.UseCompatibleTextRendering);
+            JNSR stringFormat = new JNSR(!this.UseCompatibleTextRendering);
             stringFormat.SetAlignment(StringAlignment.Center);
             stringFormat.SetLineAlignment(StringAlignment.Center);
             stringFormat.SetHotkeyPrefix(co);
@@ -1084,7 +1084,7 @@ namespace Janus.Windows.ButtonBar
 
             if (df == null)
                 return;
-            TextFormatter stringFormat = new TextFormatter(!this.UseCompatibleTextRendering);
+            JNSR stringFormat = new JNSR(!this.UseCompatibleTextRendering);
             stringFormat.SetAlignment(StringAlignment.Center);
             stringFormat.SetWordWrap(true);
             stringFormat.SetHotkeyPrefix(co);

@@ -95,7 +95,7 @@ namespace Janus.Windows.ButtonBar
 					
 				if (group.View == ButtonBarView.SmallIcons)
 				{
-					TextFormatter format = new TextFormatter(!UseCompatibleTextRendering);
+					JNSR format = new JNSR(!UseCompatibleTextRendering);
 					format.ShowCaret = co;
 					for (int j = df.Index; j < group.Items.Count; j++)
 					{
@@ -181,7 +181,7 @@ namespace Janus.Windows.ButtonBar
 					else
 						top += 2;
 
-					TextFormatter format = new TextFormatter(!UseCompatibleTextRendering);
+					JNSR format = new JNSR(!UseCompatibleTextRendering);
 					format.Alignment = StringAlignment.Center;
 					format.WrapText = true;
 					format.ShowCaret = co;

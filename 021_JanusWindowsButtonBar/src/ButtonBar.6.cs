@@ -5,7 +5,7 @@
  * updates the hover state, cursor and tooltip. Mouse up turns a press and release on the same
  * target into a click, which can trigger an animated group switch in e(ButtonBarGroup). In-place
  * renaming uses the shared editor am, whose Tag holds the object being edited, and z() commits its
- * text. Several appearance properties fall back to the visual style manager in eu or to system
+ * text. Several appearance properties fall back to the visual style manager in ew or to system
  * defaults when left unset.
  */
 using System;
@@ -719,13 +719,13 @@ namespace Janus.Windows.ButtonBar
         [Category("Appearance")]
         public ThemedArea ThemedAreas
         {
-            // Whenever a visual style manager is attached (eu), it overrides the stored value,
+            // Whenever a visual style manager is attached (ew), it overrides the stored value,
             // giving All or None from its UseThemes. cv is returned only when no manager is set.
             get
             {
-                if (this.eu != null)
+                if (this.ew != null)
                 {
-                    if (this.eu.UseThemes)
+                    if (this.ew.UseThemes)
                     {
                         return ThemedArea.All;
                     }
@@ -1292,14 +1292,14 @@ namespace Janus.Windows.ButtonBar
         public Color FlatBorderColor
         {
             // An empty stored color means unset. It resolves to the style manager's
-            // ControlDarkColor when eu is attached, and to SystemColors.ControlDark otherwise.
+            // ControlDarkColor when ew is attached, and to SystemColors.ControlDark otherwise.
             get
             {
                 if (this.dd.IsEmpty)
                 {
-                    if (this.eu != null)
+                    if (this.ew != null)
                     {
-                        return this.eu.ControlDarkColor;
+                        return this.ew.ControlDarkColor;
                     }
                     return SystemColors.ControlDark;
                 }

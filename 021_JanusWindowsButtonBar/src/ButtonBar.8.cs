@@ -560,10 +560,9 @@ namespace Janus.Windows.ButtonBar
                         OnDrawButtonBarArea(e);
                         handled = e.Handled;
                     }
-                    // This overload takes no rectangle, while the large-icon branch passes
-                    // item.Bounds explicitly.
+                    // Small icons are drawn as list items in their bounds, as in DrawElement.
                     if (!handled)
-                        DrawItem(g, item, itemFormatStyle, true);
+                        DrawListItem(g, item, item.Bounds, itemFormatStyle, true);
                     itemFormatStyle.ReleaseGraphicsResources();
                 }
             }
@@ -644,7 +643,7 @@ namespace Janus.Windows.ButtonBar
 
         /// <summary>
         /// Shows or hides ak and an from where df and dp's first and last visible items sit
-        /// relative to bo. It uses vertical edges when dv is Horizontal and horizontal edges
+        /// relative to bo. It uses vertical edges when dv is Vertical and horizontal edges
         /// otherwise. It reads item Bounds as they stand, so those rectangles must already reflect
         /// the current layout.
         /// </summary>
@@ -652,7 +651,7 @@ namespace Janus.Windows.ButtonBar
         {
             ButtonBarItem firstItem = GetFirstVisibleItemFromGroup(dp);
             ButtonBarItem lastItem = GetLastVisibleItemFromGroup(dp);
-            if (dv == ButtonBarOrientation.Horizontal)
+            if (dv == ButtonBarOrientation.Vertical)
             {
                 // With no height available both are hidden and the remaining checks are skipped.
                 if (bo.Height <= 0)
@@ -713,7 +712,7 @@ namespace Janus.Windows.ButtonBar
                     an.SetScrollButtonVisibility(false);
                     return;
                 }
-                // Same rule as the horizontal case, comparing Left edges instead of Top edges.
+                // Same rule as the vertical case, comparing Left edges instead of Top edges.
                 if (df != null && firstItem != null &&
                    (df.Index != firstItem.Index ||
                    df.Bounds.Left < bo.Left))
@@ -1086,13 +1085,13 @@ namespace Janus.Windows.ButtonBar
         [Description("Specifies the the appearance for the ButtonBar control."), Category("Appearance")]
         public VisualStyle VisualStyle
         {
-            // When eu is set, its style takes precedence over the stored er, and any value not
+            // When ew is set, its style takes precedence over the stored er, and any value not
             // listed here reads back as Standard.
             get
             {
-                if (eu != null)
+                if (ew != null)
                 {
-                    switch (eu.VisualStyle)
+                    switch (ew.VisualStyle)
                     {
                         case Janus.Windows.Common.VisualStyle.Office2003:
                             return VisualStyle.Office2003;
@@ -1139,7 +1138,7 @@ namespace Janus.Windows.ButtonBar
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeVisualStyle()
         {
-            // Compares the stored er rather than the getter, so a style that comes from eu is
+            // Compares the stored er rather than the getter, so a style that comes from ew is
             // never serialized.
             return er != VisualStyle.Standard;
         }
@@ -1157,10 +1156,10 @@ namespace Janus.Windows.ButtonBar
         {
             get
             {
-                // When eu is set, its colour scheme, mapped to this enum, takes precedence over
+                // When ew is set, its colour scheme, mapped to this enum, takes precedence over
                 // es.
-                if (eu != null)
-                    return StyleHelper.MapOfficeColorScheme(eu.OfficeColorScheme);
+                if (ew != null)
+                    return StyleHelper.MapOfficeColorScheme(ew.OfficeColorScheme);
                 return es;
             }
             set

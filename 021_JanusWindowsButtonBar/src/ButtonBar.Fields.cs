@@ -81,6 +81,8 @@ namespace Janus.Windows.ButtonBar
 		private ref NavigationPane an => ref scrollDownPane;
 		private ref bool bp => ref showGroupHeaders;
 		private ref ButtonBarGroup hoverGroup => ref hotGroup;
+		private ref ButtonBarStateStyles itemsStateStyles => ref floatingFormatStyle;
+		private ref ButtonBarStateStyles groupsStateStyles => ref groupsBackgroundStates;
 
 		#endregion
 
@@ -89,8 +91,6 @@ namespace Janus.Windows.ButtonBar
 		private static readonly object ax = new object();
 		private NavigationPane scrollUpPane;
 		private NavigationPane scrollDownPane;
-		private ButtonBarStateStyles groupsStateStyles;
-		private ButtonBarStateStyles itemsStateStyles;
 		private ButtonBarFormatStyle groupsHotFormatStyle;
 		private AlphaMode fk;
 		private AlphaMode fl;

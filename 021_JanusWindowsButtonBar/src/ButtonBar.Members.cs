@@ -48,6 +48,11 @@ namespace Janus.Windows.ButtonBar
 		private bool scrollingForward;
 		internal Rectangle theme => scrollArea;
 		private ref VisualStyleManager colorSchemeSource => ref visualStyleManager;
+		internal NavigationPane scrollUpButton => this.ak;
+		internal NavigationPane scrollDownButton => this.an;
+		internal NavigationPane previousButton => this.ak;
+		internal NavigationPane nextButton => this.an;
+		internal ButtonBarGroup ItemsPanel => this.dp;
 
 		#endregion
 
@@ -193,9 +198,13 @@ namespace Janus.Windows.ButtonBar
 			this.MeasureGroups(g);
 		}
 
+		/// <summary>
+		/// Lays out the selected group's items, then shows the scroll panes that can scroll them.
+		/// </summary>
 		private void PaintSelectedGroupGraphicResources(Graphics g, ButtonBarGroup group)
 		{
 			this.MeasureItems(g, group);
+			this.UpdateScrollButtons();
 		}
 
 		private void d(Graphics g)
@@ -426,9 +435,12 @@ namespace Janus.Windows.ButtonBar
 			this.DrawGroupText(g, group, bounds, renderer, style);
 		}
 
+		/// <summary>
+		/// A large-icons item, drawn in its own image and text bounds.
+		/// </summary>
 		private void DrawItem(Graphics g, ButtonBarItem item, Rectangle bounds, ButtonBarFormatStyle style, bool drawText)
 		{
-			this.DrawItemInRectangle(g, item, bounds, style, drawText);
+			this.DrawItem(g, item, style, drawText);
 		}
 
 		private void DrawHotItem(object sender, EventArgs e)

@@ -772,11 +772,11 @@ namespace Janus.Windows.ButtonBar
             }
             if (this.floatingFormatStyle.ShouldSerialize())
             {
-                writer.AddValue("FloatingFormatStyle", this.floatingFormatStyle);
+                writer.AddValue("DefaultFormatStyleNormal", this.floatingFormatStyle);
             }
             if (this.groupsBackgroundStates.ShouldSerialize())
             {
-                writer.AddValue("GroupsBackgroundStates", this.groupsBackgroundStates);
+                writer.AddValue("GroupsNormalStyle", this.groupsBackgroundStates);
             }
             if (this.ShouldSerializeGroupsBackgroundFormatStyle())
             {
@@ -901,7 +901,7 @@ namespace Janus.Windows.ButtonBar
             }
             if (this.ownerDrawnArea != OwnerDrawnArea.None)
             {
-                writer.AddValue("RenameTrigger", this.ownerDrawnArea);
+                writer.AddValue("OwnerDrawnArea", this.ownerDrawnArea);
             }
             if (this.scrollLocation != ScrollLocation.ScrollButtonsTogether)
             {
@@ -921,7 +921,7 @@ namespace Janus.Windows.ButtonBar
             }
             if (this.themedAreas != ThemedArea.All)
             {
-                writer.AddValue("ThemedAreas", this.themedAreas);
+                writer.AddValue("UseThemes", this.themedAreas);
             }
             if (this.visualStyle != VisualStyle.Standard)
             {

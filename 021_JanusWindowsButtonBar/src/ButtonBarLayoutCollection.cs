@@ -94,7 +94,7 @@ namespace Janus.Windows.ButtonBar
 		{
 			get 
 		    {
-                return parentBar == null ? itemBar : parentBar.Parent;
+                return parentBar == null ? itemBar : parentBar.ButtonBarInternal;
 		    }
 		}
 

@@ -1,5 +1,5 @@
 // The names under which ButtonBar reaches its layered tooltip window (the field ci), joined to the
-// window's own members.
+// window's own members, and the handle release that Mono needs.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -35,6 +35,21 @@ namespace Janus.Windows.ButtonBar
 		internal void r()
 		{
 			this.Destroy();
+		}
+
+		public override void DestroyHandle()
+		{
+			// Mono only: its DestroyWindow takes every NativeWindow for a control's own and throws
+			// InvalidCastException for this one; the window is hidden by then, so its handle is
+			// released instead.
+			try
+			{
+				base.DestroyHandle();
+			}
+			catch (System.InvalidCastException)
+			{
+				this.ReleaseHandle();
+			}
 		}
 	}
 }

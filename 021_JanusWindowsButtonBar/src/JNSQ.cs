@@ -285,6 +285,8 @@ namespace Janus.Windows.ButtonBar
 			createParams.Height = size.Height;
 			createParams.Width = size.Width;
 			createParams.Parent = IntPtr.Zero;
+			// Mono sets the window title from the caption and takes no null one.
+			createParams.Caption = string.Empty;
 			createParams.Style = -2147483648;
 			createParams.ExStyle = 136;
 			if (layered)

@@ -29,6 +29,48 @@ namespace Janus.Windows.ButtonBar
 			set { this.ShowKeyboardCues = value; }
 		}
 
+		internal bool ShowCaret
+		{
+			get { return this.ShowKeyboardCues; }
+			set { this.ShowKeyboardCues = value; }
+		}
+
+		internal bool WrapText
+		{
+			get { return this.Multiline; }
+			set { this.Multiline = value; }
+		}
+
+		internal void SetAlignment(StringAlignment alignment)
+		{
+			this.Alignment = alignment;
+		}
+
+		internal void SetLineAlignment(StringAlignment alignment)
+		{
+			this.LineAlignment = alignment;
+		}
+
+		internal void SetHotkeyPrefix(bool show)
+		{
+			this.ShowKeyboardCues = show;
+		}
+
+		internal void SetWordWrap(bool wrap)
+		{
+			this.Multiline = wrap;
+		}
+
+		internal SizeF MeasureString(Graphics g, string s, Font f, int width)
+		{
+			return this.MeasureText(g, s, f, width);
+		}
+
+		internal void RestoreCaretIndicator()
+		{
+			this.ResetFormat();
+		}
+
 		internal void Restore()
 		{
 			this.ResetFormat();

@@ -206,13 +206,13 @@ namespace Janus.Windows.ButtonBar
 
 	public enum VisualStyle
 	{
-		Default = -1,
-		Standard = 0,
-		Office2003 = 1,
-		VS2005 = 2,
-		Office2007 = 3,
-		VS2010 = 4,
-		Office2010 = 5
+		Default,
+		Standard,
+		Office2003,
+		VS2005,
+		Office2007,
+		VS2010,
+		Office2010
 	}
 
 	public enum BorderStyle

@@ -41,9 +41,12 @@ namespace Janus.Windows.ButtonBar
 			get { return this.scrollable; }
 			set
 			{
-				this.scrollable = value;
+				if (this.scrollable != value)
+				{
+					this.scrollable = value;
+					this.Invalidate();
+				}
 				this.Visible = value;
-				this.Invalidate();
 			}
 		}
 
@@ -83,8 +86,7 @@ namespace Janus.Windows.ButtonBar
 
 		internal void SetScrollButtonVisibility(bool value)
 		{
-			if (this.scrollable != value)
-				this.IsVisible = value;
+			this.IsVisible = value;
 		}
 
 		internal void a(bool value)
@@ -93,6 +95,11 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		internal bool d()
+		{
+			return this.scrollable;
+		}
+
+		internal bool IsActive()
 		{
 			return this.scrollable;
 		}

@@ -95,7 +95,6 @@ namespace Janus.Windows.CalendarCombo
 			this.registrationPanel.Height = 72;
 
 			this.closeButton.Text = "OK";
-			this.closeButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
 			this.closeButton.Location = new Point(272, 6);
 			this.closeButton.Click += new EventHandler(this.closeButton_Click);
 			this.panel2.Controls.Add(this.closeButton);
@@ -947,7 +946,7 @@ namespace Janus.Windows.CalendarCombo
 
 		public string GetText (DateTime date, bool empty) 
 		{
-			if(this.editing && this.edited)
+			if(this.edited)
 			{
 				return this.displayText;
 			}

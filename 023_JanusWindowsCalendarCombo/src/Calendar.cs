@@ -292,8 +292,11 @@ namespace Janus.Windows.CalendarCombo
 			Invalidate();
 		}
 
+		// Takes the look of the owner's color scheme.
 		internal void ApplySchemeToChildren()
 		{
+			if (owner != null)
+				visualStyle = owner.VisualStyle;
 			InitColors();
 		}
 

@@ -90,19 +90,25 @@ namespace Janus.Windows.CalendarCombo
 			edited = value;
 		}
 
+		// A segment left with typed text stays modified: CalendarCombo reads the typed text (GetText) until it
+		// collects the date from all segments and clears the mark (SetModified).
 		public void SetActive(bool value)
 		{
-			SetEditing(value);
+			if (IsEditable)
+				editing = value;
 		}
 
 		public void SetValue(DateTime date)
 		{
 			ResetValue(date);
+			edited = false;
 		}
 
 		public DateTime GetInputValue(DateTime date)
 		{
-			return ApplyValue(date);
+			DateTime result = ApplyValue(date);
+			edited = false;
+			return result;
 		}
 
 		public DateTime GetNextValue(DateTime date, DateIncrement increment, DateTime maxDate)

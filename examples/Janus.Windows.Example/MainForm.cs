@@ -25,6 +25,8 @@ namespace Janus.Windows.Example
         {
             InitializeComponent();
             // One line per control library: AddXxxSample();
+            AddCalendarComboSample();
+            AddButtonBarSample();
         }
 
         private void InitializeComponent()

@@ -54,12 +54,62 @@ namespace ValdazaHost
 				+ " noSubState=" + go.GetNoSubState() + " imageType=" + go.GetImageType());
 
 			ValdazaXmlDatasource towns = (ValdazaXmlDatasource) server.GetResource(ValdazaResourceStrings.DATASOURCE_RESOURCE, "towns");
-			Console.Write("3. xml datasource: " + towns.Count + " elements; page 1 of 2:");
-			IEnumerator it = towns.GetPageIterator(1, 2, 1);
-			while (it.MoveNext()) Console.Write(" " + ((XmlElement) it.Current).GetAttribute("name"));
+			Console.Write("3. xml datasource: " + towns.Count + " elements; pages of 2:");
+			for (int p = 0; p * 2 < towns.Count; p++)
+			{
+				Console.Write(" [");
+				IEnumerator it = towns.GetPageIterator(p, 2, towns.Count - p * 2);
+				while (it.MoveNext()) Console.Write(" " + ((XmlElement) it.Current).GetAttribute("name"));
+				Console.Write(" ]");
+			}
 			Console.WriteLine();
 
+			ValdazaDictionary labels = (ValdazaDictionary) server.GetResource(ValdazaResourceStrings.DICTIONARY_RESOURCE, "labels");
+			ValdazaStyle style = (ValdazaStyle) server.GetResource(ValdazaResourceStrings.STYLE_RESOURCE, "main");
+			ValdazaStyleContext styles = (ValdazaStyleContext) ctx.GetExtender("StyleContext");
+			styles.AddStyleResource(style);
+			ValdazaStyleContext.StyleTab title = styles.GetStyleFor("title", null, null);
+			valdaza_page preview = new StyleHelper(null).BuildStylePreviewPage(style, ctx.CompileContext);
+			Console.WriteLine("4. dictionary: hello=" + labels.GetEntry("hello") + " bye=" + labels.GetEntry("bye") + " has 'none': " + labels.IsEntryFor("none")
+				+ "; style .title: " + (title == null ? "none" : title.GetStyleDesc("standard").StyleElement.Color + ", hover " + title.GetStyleDesc("hover").StyleElement.Color)
+				+ "; preview page '" + preview.Name + "' with " + preview.ChildrenCount + " elements");
+
+			TextImageBuilder text = new TextImageBuilder();
+			text.Name = go.Name;
+			text.ImageKey = go.GetImageKey(eval);
+			text.Prompt = go.GetPrompt(eval);
+			text.FontSize = go.GetFontSize(eval);
+			text.NoSubState = go.GetNoSubState();
+			StarImageBuilder stars = new StarImageBuilder();
+			stars.Name = "rating";
+			stars.ImageKey = "images/star";
+			stars.Mark = go.GetMark(eval);
+			stars.NoSubState = true;
+			Console.WriteLine("5. images: " + text.GetDefaultUrl(ctx) + " (" + text.Width + "x" + text.Height + "), " + stars.GetDefaultUrl(ctx) + " (" + stars.Width + "x" + stars.Height + ")");
+
+			valdaza_grid grid = (valdaza_grid) ((valdaza_navigator) page.GetChild("townsPager")).GetChild("townsGrid");
+			TextListRenderer rows = new TextListRenderer();
+			ListHelper.ListData data = ListHelper.InitListData(ctx, grid, false);
+			ListHelper.RenderList(rows, ctx, grid, false, data);
+			ValdazaMenu menu = (ValdazaMenu) server.GetResource(ValdazaResourceStrings.MENU_RESOURCE, "main");
+			Tree tree = MenuTreeBuilder.InitTree(ctx, menu, new Node("main", "main"));
+			Console.WriteLine("6. list: page " + (data.ListState.CurrentPage + 1) + " of " + data.MaxPageNumber + ":" + rows.Text + "; menu tree: " + Describe(tree.RootNode));
+
+			ctx.Log.Clear();
+			ctx.RenderEngine.Render(ctx, page);
+			Console.WriteLine("7. render hooks (page number " + ctx.PageNumber + "):");
+			foreach (string line in ctx.Log) Console.WriteLine("   " + line);
+
 			return 0;
+		}
+
+		private static string Describe(Node node)
+		{
+			string s = node.Label;
+			if (node.Children.Count == 0) return s;
+			s += " (";
+			for (int i = 0; i < node.Children.Count; i++) s += (i > 0 ? ", " : "") + Describe((Node) node.Children[i]);
+			return s + ")";
 		}
 	}
 }

@@ -163,10 +163,10 @@ namespace Janus.Windows.Common.Tests
             return settings;
         }
 
-        private static Layout Store(SuperTipSettings settings)
+        private static Layout Store(string name, object value)
         {
             JanusLayoutWriter writer = new JanusLayoutWriter();
-            writer.AddValue("SuperTip", settings);
+            writer.AddValue(name, value);
             Layout layout = new Layout();
             JanusLayoutWriter.StoreInLayout("Root", writer, layout);
             return layout;
@@ -201,8 +201,8 @@ namespace Janus.Windows.Common.Tests
         [Fact]
         public void MergedLayoutTakesTheChildValuesOverTheParentOnes()
         {
-            Layout parent = Store(Settings("Parent header", "Parent text"));
-            Layout child = Store(Settings("", "Child text"));
+            Layout parent = Store("SuperTip", Settings("Parent header", "Parent text"));
+            Layout child = Store("SuperTip", Settings("", "Child text"));
             Layout merged = new Layout();
 
             new JanusLayoutMerger().MergeLayouts(merged, parent, child);
@@ -210,6 +210,29 @@ namespace Janus.Windows.Common.Tests
 
             Assert.Equal("Parent header", read.HeaderText);
             Assert.Equal("Child text", read.Text);
+        }
+
+        [Fact]
+        public void IncrementalLayoutMergedOnItsParentGivesBackTheChildLayout()
+        {
+            JanusLayoutReferenceCollection parentItems = new JanusLayoutReferenceCollection();
+            parentItems.Add("A", null);
+            parentItems.Add("B", null);
+            JanusLayoutReferenceCollection childItems = new JanusLayoutReferenceCollection();
+            childItems.Add("B", null);
+            Layout parent = Store("Items", parentItems);
+            Layout child = Store("Items", childItems);
+            Layout incremental = new Layout();
+            Layout merged = new Layout();
+
+            new JanusLayoutMerger().CreateIncrementalLayout(incremental, parent, child);
+            new JanusLayoutMerger().MergeLayouts(merged, parent, incremental);
+            JanusLayoutReferenceCollection read = new JanusLayoutReferenceCollection();
+            JanusLayoutReader.FromLayout(merged)["Root"].GetLayoutReader().DeserializeObject("Items", read);
+
+            Assert.True(JanusLayoutMerger.IsIncrementalLayout(incremental.LayoutString));
+            Assert.Equal(1, read.Count);
+            Assert.Equal("B", read[0].ReferenceId);
         }
 
         [Fact]
@@ -280,6 +303,25 @@ namespace Janus.Windows.Common.Tests
             public bool OnComponentChanging() { return true; }
             public void OnComponentChanged() { }
             public object GetService(Type serviceType) { return null; }
+        }
+
+        private class DesignSite : ISite
+        {
+            private readonly IComponent component;
+            internal DesignSite(IComponent component) { this.component = component; }
+            public IComponent Component { get { return component; } }
+            public IContainer Container { get { return null; } }
+            public bool DesignMode { get { return true; } }
+            public string Name { get; set; }
+            public object GetService(Type serviceType) { return null; }
+        }
+
+        [Fact]
+        public void SitingInADesignerNeedsTheDesignTimeAssembly()
+        {
+            VisualStyleManager manager = new VisualStyleManager();
+
+            Assert.Throws<Exception>(() => manager.Site = new DesignSite(manager));
         }
 
         [Fact]

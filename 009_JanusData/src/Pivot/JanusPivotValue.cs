@@ -14,7 +14,7 @@ namespace Janus.Data.Pivot
         /// JnTextBase.s.
         /// </summary>
         internal JanusPivotValue(object value)
-            : this(value, JnTextBase.s("") + value)
+            : this(value, global::a.yb("") + value)
         {
         }
         internal JanusPivotValue(object value, string text)

@@ -59,7 +59,7 @@ namespace Janus.Data.Pivot
                 return comp.Compare(x.Value, y.Value);
             }
             else
-                return JNSW.DefaultCompare(null, x.Value, y.Value, null, true, false);
+                return DataUtility.Compare(null, x.Value, y.Value, null, true, false);
         }
 
         #endregion

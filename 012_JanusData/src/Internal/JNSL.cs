@@ -67,7 +67,7 @@ namespace Janus.Data.Internal
         }
         private string GetRangeName(OutlookDateRange range)
         {
-            return dataSourceManager.a(range);
+            return dataSourceManager.GetOutlookRangeName(range);
         }
         private void BuildRanges(object nullValue)
         {

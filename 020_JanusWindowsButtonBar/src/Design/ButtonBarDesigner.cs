@@ -58,8 +58,8 @@ namespace Janus.Windows.ButtonBar.Design
 
 		private void OnAbout(object sender, EventArgs e)
 		{
-			JNSN frm = new JNSN();
-			frm.ShowForm((ButtonBar)Control);
+			BarAboutBoxDialog frm = new BarAboutBoxDialog();
+			frm.BuildAbout((ButtonBar)Control);
 		}
 
 		private void OnAddGroups(object sender, EventArgs e)

@@ -43,6 +43,14 @@ namespace Janus.Windows.ButtonBar.Design
         /// Shows the bar's about box.
         /// </summary>
         /// <param name="buttonBar">The button bar.</param>
+        /// <summary>
+        /// Runs when a ButtonBar is sited in design mode: the design-time assembly must be there.
+        /// </summary>
+        internal static void Initialize()
+        {
+            AssertEnviroment();
+        }
+
         public static void ShowAboutBox(ButtonBar buttonBar)
         {
             BarAboutBoxDialog abbAboutDialog = new BarAboutBoxDialog();
@@ -100,7 +108,7 @@ namespace Janus.Windows.ButtonBar.Design
         /// <returns></returns>
         public static bool IsPointOverScrollDown(ButtonBar buttonBar, Point pt)
         {
-            if (buttonBar.scrollDownButton.IsVisible())
+            if (buttonBar.scrollDownButton.IsVisible)
             {
                 return buttonBar.scrollDownButton.Bounds.Contains(pt);
             }
@@ -115,7 +123,7 @@ namespace Janus.Windows.ButtonBar.Design
         /// <returns></returns>
         public static bool IsPointOverScrollUp(ButtonBar buttonBar, Point pt)
         {
-            if (buttonBar.scrollUpButton.IsVisible())
+            if (buttonBar.scrollUpButton.IsVisible)
             {
                 return buttonBar.scrollUpButton.Bounds.Contains(pt);
             }

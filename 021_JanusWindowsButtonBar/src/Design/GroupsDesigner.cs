@@ -59,7 +59,7 @@ namespace Janus.Windows.ButtonBar.Design {
 
 		private System.Windows.Forms.TreeNode groupsNode;
 
-		private JNSF currentEditor;
+		private IDesignerPage currentEditor;
 
 		private System.Windows.Forms.TabPage currentTab;
 
@@ -556,7 +556,7 @@ namespace Janus.Windows.ButtonBar.Design {
 			if (this.buttonBar.dp != null) {
 				selectedGroupIndex = this.buttonBar.dp.gw;
 			}
-			this.buttonBar.Groups.d();
+			this.buttonBar.Groups.refreshCollection();
 			this.buttonBar.Groups.AddRange(newGroups);
 			bool remove = true;
 			foreach (ButtonBarContainerControl container in containers) {
@@ -757,7 +757,7 @@ namespace Janus.Windows.ButtonBar.Design {
 			this.CurrentTab = this.tabs.SelectedTab;
 		}
 
-		private JNSF CurrentEditor {
+		private IDesignerPage CurrentEditor {
 			get {
 				return this.currentEditor;
 			}
@@ -844,7 +844,7 @@ namespace Janus.Windows.ButtonBar.Design {
 					currentTab = value;
 					switch (this.currentTab.Name) {
 						case "previewPane" : {
-								this.CurrentEditor = new JNSI();
+								this.CurrentEditor = new LayoutEditorPage();
 								break;
 							}
 						case "designPane" : {

@@ -116,7 +116,7 @@ namespace Janus.Windows.ButtonBar.Design
                     }
                 }
             }
-            clbCheckedListBox.BorderStyle = BorderStyle.None;
+            clbCheckedListBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
         }
 
         /// <summary>

@@ -70,8 +70,9 @@ namespace Valdaza.Kernel.Tags.Datasource.Helpers
         public bool MoveNext()
         {
             _pos++;
+            bool more = _pos < _max;
             _updateCurrent();
-            return true;
+            return more;
 
         }
 

@@ -22,7 +22,7 @@ namespace Ubiquis.Kernel.Core
 
 		public static string Format(string format, params object[] args) { return string.Format(CultureInfo.InvariantCulture, format, args); }
 
-		/// <summary>Makes a string usable as a file or identifier name: every char but letters and digits becomes _XX (its hex code).</summary>
+		/// <summary>Makes a string usable as a file or identifier name: every char but ASCII letters and digits becomes _XXXX (its hex code).</summary>
 		public static string Mangle(string s)
 		{
 			if (s == null) return null;
@@ -30,24 +30,25 @@ namespace Ubiquis.Kernel.Core
 			foreach (char c in s)
 			{
 				if (c < 128 && char.IsLetterOrDigit(c)) sb.Append(c);
-				else sb.Append('_').Append(((int) c).ToString("X2"));
+				else sb.Append('_').Append(((int) c).ToString("X4"));
 			}
 			return sb.ToString();
 		}
 
+		/// <summary>The string that Mangle made a name of.</summary>
 		public static string Demangle(string s)
 		{
 			if (s == null) return null;
 			StringBuilder sb = new StringBuilder();
 			for (int i = 0; i < s.Length; i++)
 			{
-				if (s[i] == '_' && i + 2 < s.Length + 0 && i + 2 <= s.Length - 1 + 1)
+				if (s[i] == '_' && i + 4 < s.Length)
 				{
-					int end = i + 1;
-					while (end < s.Length && end < i + 5 && Uri.IsHexDigit(s[end])) end++;
-					if (end - i - 1 >= 2) { sb.Append((char) Convert.ToInt32(s.Substring(i + 1, end - i - 1), 16)); i = end - 1; continue; }
+					sb.Append((char) Convert.ToInt32(s.Substring(i + 1, 4), 16));
+					i += 4;
 				}
-				sb.Append(s[i]);
+				else
+					sb.Append(s[i]);
 			}
 			return sb.ToString();
 		}

@@ -10,5 +10,19 @@ namespace Ubiquis.Kernel.IO
 		{
 			return Path.Combine(Path.GetTempPath(), subFolder);
 		}
+
+		public static string LoadText(string path)
+		{
+			return File.ReadAllText(path);
+		}
+
+		/// <summary>Writes the text, replacing the file; its folder is created when missing.</summary>
+		public static void SaveText(string path, string text)
+		{
+			string folder = Path.GetDirectoryName(path);
+			if (!string.IsNullOrEmpty(folder))
+				Directory.CreateDirectory(folder);
+			File.WriteAllText(path, text);
+		}
 	}
 }

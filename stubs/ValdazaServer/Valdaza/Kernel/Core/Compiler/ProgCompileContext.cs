@@ -56,7 +56,7 @@ namespace Valdaza.Kernel.Core.Compiler
 			return r;
 		}
 
-		/// <summary>Asks the registered compile-context extenders, in their order, to resolve a name.</summary>
+		/// <summary>Asks the registered compile-context extenders, in their order, to resolve a name; else a data source of that name.</summary>
 		public UbiExpression ResolveName(string name)
 		{
 			if (_server == null) return null;
@@ -65,7 +65,8 @@ namespace Valdaza.Kernel.Core.Compiler
 				UbiExpression r = ext.ResolveName(this, name);
 				if (r != null) return r;
 			}
-			return null;
+			ValdazaResource ds = _server.GetResource(ValdazaResourceStrings.DATASOURCE_RESOURCE, name);
+			return ds == null ? null : new UbiValdazaResourceExpression(name, ValdazaResourceStrings.DATASOURCE_RESOURCE, ds.GetType());
 		}
 
 		public UbiDomain ResolveType(string name)

@@ -72,8 +72,11 @@ namespace Valdaza.Kernel.Core.CoreElements
 			return GetResource(compileContext, evalCtx, GetStringValue(_resourceName, evalCtx), SubResourceType, load, this);
 		}
 
+		/// <summary>The element this one wraps: its first child element, else the resource set on it.</summary>
 		public ValdazaElement GetSubElement(ProgCompileContext compileContext, ProgEvalContext evalCtx, bool load)
 		{
+			foreach (object c in Children)
+				if (c is ValdazaElement) return (ValdazaElement) c;
 			return _resource as ValdazaElement;
 		}
 

@@ -24,7 +24,7 @@ namespace Valdaza.Kernel.Core.Render
 
 		public void RenderMainResource(RenderingContext ctx, object resource) { RenderElement(ctx, resource, false, null, new HostContainer(), false); }
 
-		/// <summary>BeginRender, then the children unless the result skips them, then EndRender.</summary>
+		/// <summary>BeginRender and BeginRefresh, then the children unless BeginRender's result skips them, then EndRefresh and EndRender.</summary>
 		public void RenderElement(RenderingContext ctx, object element, bool contextChange, DeviceElement deviceElement, HostContainer parentHostContainer, bool refresh)
 		{
 			ValdazaRenderElement e = element as ValdazaRenderElement;
@@ -34,11 +34,13 @@ namespace Valdaza.Kernel.Core.Render
 			if (parentHostContainer != null) parentHostContainer.Controls.Add(hc);
 			ctx.AddLog("begin " + e);
 			ValdazaRenderResult r = e.BeginRender(ctx, de, hc, parentHostContainer, contextChange);
+			e.BeginRefresh(ctx, de, hc, parentHostContainer, true);
 			if (r != ValdazaRenderResult.ValdazaOkSkip && r != ValdazaRenderResult.NextChild)
 			{
 				HostContainer inner = new HostContainer();
 				foreach (object c in e.Children) RenderElement(ctx, c, false, null, inner, refresh);
 			}
+			e.EndRefresh(ctx, de, hc, parentHostContainer, true);
 			e.EndRender(ctx, de, hc, parentHostContainer);
 			ctx.AddLog("end " + e);
 		}

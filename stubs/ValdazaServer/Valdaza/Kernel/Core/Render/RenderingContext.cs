@@ -122,7 +122,8 @@ namespace Valdaza.Kernel.Core.Render
 		public void PushIgnoreIndex() { _ignoreIndex++; }
 		public void PopIgnoreIndex() { _ignoreIndex--; }
 
-		public bool checkAndResetState(object savedState, bool noState) { return !noState && savedState != null; }
+		/// <summary>True when a kept widget state must start again: the widget keeps no state.</summary>
+		public bool checkAndResetState(object savedState, bool noState) { return noState; }
 
 		// site files ----------------------------------------------------------------------------------
 		private static readonly string[] s_extensions = { "", ".png", ".gif", ".jpg" };

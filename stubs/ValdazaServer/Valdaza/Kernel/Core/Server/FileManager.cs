@@ -1,4 +1,4 @@
-// Stand-in for the server's file manager: path separators, URI forms and the script/data versions of a site.
+// Stand-in for the server's file manager: path separators, URI forms and the script/data versions of a site (the stand-in loads a site once: version 0).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,7 +33,5 @@ namespace Valdaza.Kernel.Core.Server
 		public int GetScriptVersion(string siteName) { int v; _scriptVersions.TryGetValue(siteName, out v); return v; }
 		public int GetDataSourceVersion(string siteName) { int v; _dataSourceVersions.TryGetValue(siteName, out v); return v; }
 
-		/// <summary>Marks the scripts of a site as changed (dynamic images are checked again).</summary>
-		public void IncScriptVersion(string siteName) { _scriptVersions[siteName] = GetScriptVersion(siteName) + 1; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the server's connection of one request (its arguments).
+// Stand-in for the server's connection of one request: the stand-in serves no HTTP request, so every argument takes its default.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,6 @@ namespace Valdaza.Kernel.Core.Server
 
 		public string Device { get; set; }
 		public bool SubRenderMode { get; set; }
-
-		public void SetArg(string name, string value) { _args[name] = value; }
 
 		public string StringArg(string name, string defaultValue)
 		{

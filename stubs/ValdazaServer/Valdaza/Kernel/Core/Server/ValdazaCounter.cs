@@ -22,7 +22,5 @@ namespace Valdaza.Kernel.Core.Server
 		private readonly int[] _counts = new int[2];
 
 		public void DoGlobalEvent(int evt) { _counts[evt]++; }
-
-		public int GetCount(int evt) { return _counts[evt]; }
 	}
 }

@@ -153,7 +153,5 @@ namespace Valdaza.Kernel.Core.Server
 
 		public void ProcessMailRequest(string from, string to, string cc, string icc, string subject, string page) { throw new NotSupportedException("the stand-in server sends no mail"); }
 
-		/// <summary>Forgets the registrations (a new server for the next start).</summary>
-		public static void Reset() { s_server = null; }
 	}
 }

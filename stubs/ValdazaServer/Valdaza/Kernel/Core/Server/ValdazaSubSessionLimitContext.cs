@@ -1,4 +1,4 @@
-// Stand-in for the server's sub-session context that limits rendering to some resources.
+// Stand-in for the server's sub-session context that limits rendering to some resources (none without a request).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -18,7 +18,6 @@ namespace Valdaza.Kernel.Core.Server
 
 		public int ResourceCount { get { return _resources.Count; } }
 		public string GetResourceSt(int i) { return (string) _resources[i]; }
-		public void AddResource(string name) { _resources.Add(name); }
 		public override bool SupportOutputGeneration() { return true; }
 	}
 }

@@ -1,0 +1,10 @@
+/*
+ * The product's capabilities for services, registered by Main with UbiCapabilitiesManager under
+ * the base type; nothing in the repository calls a member of them, so they add none.
+ */
+namespace Eai.Products.Welvirix
+{
+    public sealed class EaiWelvirixServiceCapabilities : Eai.Shell.Model.Services.EaiServiceCapabilities
+    {
+    }
+}
