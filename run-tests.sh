@@ -11,10 +11,9 @@ if [ -z "${DISPLAY:-}" ]; then
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 total=0; failed=0
-for dll in tests/*/bin/*/*.Tests.dll tests/*/bin/*.Tests.dll; do
-  [ -f "$dll" ] || continue
-  name=$(basename "$dll" .dll)
-  case "$dll" in */$name/bin/*) ;; *) continue ;; esac
+# The test projects that the solution holds.
+for name in $(grep -o 'tests/[^/"]*/[^/"]*\.Tests\.csproj' Janus.slnx | xargs -n1 basename | sed 's/\.csproj$//'); do
+  dll=tests/$name/bin/Debug/$name.dll
   out=$(mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
   line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -1)
   if [ -z "$line" ]; then echo "$name: the runner printed no totals"; failed=$((failed+1)); continue; fi

@@ -49,7 +49,7 @@ namespace Janus.Data
 			if(this.dataRows == null)
 				return;
 			foreach(JanusDataRow cr in this.dataRows)
-				cr.Rows.UpdateDataHolder(holder);
+				cr.Rows.ReSynchronizeRows(holder);
 		}
 
 		internal void SetListIndex(int index)
@@ -121,7 +121,7 @@ namespace Janus.Data
 					{
 						if((object)row.Table.OwnerField == (object)field)
 						{
-							object o = row.GetList();
+							object o = row.ListSource;
 							if(o is BindableList)
 								return ((BindableList)o).List;
 							else
@@ -274,7 +274,7 @@ namespace Janus.Data
 		/// </summary>
 		internal System.Collections.IList GetSelfReferencingChildList()
 		{
-			object o = ParentListRow.GetListItem(this.listIndex);
+			object o = ParentListRow.GetItem(this.listIndex);
 			if(this.TableInterface.HierarchicalMode == HierarchicalMode.SelfReferencing)
 			{
 				JNSQ source = o as JNSQ;
@@ -413,7 +413,7 @@ namespace Janus.Data
 			{
 				foreach(TableListHolderRow t in this.Rows)
 				{
-					t.RefreshList();
+					t.ResetList();
 				}
 			}
 		}
@@ -618,7 +618,7 @@ namespace Janus.Data
 		object GetCurrentRowOfList()
 		{
 			if(this.ParentRow != null)
-				return this.ParentListRow.GetListItem(this.listIndex);
+				return this.ParentListRow.GetItem(this.listIndex);
 			else
 				return null;
 		}
@@ -657,7 +657,7 @@ namespace Janus.Data
 			{
 				foreach(TableListHolderRow row in this.Rows)
 				{
-					if(row.Table.OwnerField != null && row.GetList() != null && !row.GetList().SupportsChangeNotification)
+					if(row.Table.OwnerField != null && row.ListSource != null && !row.ListSource.SupportsChangeNotification)
 						row.FlushValues();
 				}
 			}
@@ -704,14 +704,14 @@ namespace Janus.Data
 		/// <returns>True if the row could be deleted, otherwise false</returns>
 		public override bool CanDelete()
 		{
-			return ParentListRow.GetListManager().CanDeleteRows();
+			return ParentListRow.ListSource.XAllowRemove();
 		}
 		/// <summary>
 		/// Delete the associated row using the underlying DataSource.
 		/// </summary>
 		public override void Delete()
 		{
-			ParentListRow.DeleteRow(this, listIndex);
+			ParentListRow.RemoveItem(this, listIndex);
 		}
 		bool isChecked;
 		/// <summary>
@@ -737,5 +737,23 @@ namespace Janus.Data
 		{
 			get {return this.DataRow is JanusRowCache;}
 		}
+
+		#region Members the list holder and the data source manager call
+		// Position of the row in the reset list (TableListHolderRow): -2 gone, -1 new.
+		internal int LastPosition;
+
+		internal BindableList ListSource
+		{
+			get { return ParentListRow == null ? null : ParentListRow.ListSource; }
+		}
+
+		internal void OnAddDataRow(DataHolderRow row)
+		{
+			if(this.dataRows == null)
+				return;
+			foreach(JanusDataRow cr in this.dataRows)
+				cr.Rows.ReSynchronizeRows(row);
+		}
+		#endregion
 	}
 }

@@ -127,12 +127,12 @@ namespace Janus.Data
                 }
                 else
                 {
-                    this.rootRow.Rows.OnAddDataRow(row);
+                    this.rootRow.Rows.ReSynchronizeRows(row);
                 }
             }
             if (nonGroupedRootRow != null)
             {
-                this.nonGroupedRootRow.Rows.OnAddDataRow(row);
+                this.nonGroupedRootRow.Rows.ReSynchronizeRows(row);
             }
         }
 
@@ -251,7 +251,7 @@ namespace Janus.Data
         {
             if (rootRow != null)
             {
-                this.rootRow.UpdateKey(field, list);
+                this.rootRow.RefreshSort((JanusTableBase)field.Table);
             }
         }
 
@@ -287,7 +287,7 @@ namespace Janus.Data
             {
                 JanusNewDataRow row = rootRow.NewRow;
                 row.BeginEdit();
-                object dataRow = row.dataRow;
+                object dataRow = row.newRow;
                 this.SetDefaultValues(row);
                 row.EndEdit(index);
                 return (JanusDataRow)this.FindDataRow(dataRow);
@@ -431,6 +431,8 @@ namespace Janus.Data
                     dataSource.Dispose();
                     dataSource = null;
                 }
+                // The rows built on the old list go first, so that the new list's items are not synchronized into them.
+                DisposeRootRows();
                 if (rootTable != null)
                 {
                     if (useSampleRows)
@@ -463,16 +465,7 @@ namespace Janus.Data
 
         private void DataBind()
         {
-            if (rootRow != null)
-            {
-                rootRow.Dispose();
-                rootRow = null;
-            }
-            if (nonGroupedRootRow != null)
-            {
-                this.nonGroupedRootRow.Dispose();
-                this.nonGroupedRootRow = null;
-            }
+            DisposeRootRows();
             if (dataSource != null && rootTable != null)
             {
                 rootRow = new JanusRootRow(this, false);
@@ -489,12 +482,26 @@ namespace Janus.Data
                 int oldSeed = 0;
                 if (rowManager != null)
                 {
-                    oldSeed = rowManager.IndexSeed;
+                    oldSeed = rowManager._indexSuspendCount;
                     rowManager = new JanusRowManager(rootRow, this, oldSeed);
                 }
             }
             if (rootRow != null)
                 this.OnRowChange(rootRow, RowChangeType.ChildRowReset);
+        }
+
+        private void DisposeRootRows()
+        {
+            if (rootRow != null)
+            {
+                rootRow.Dispose();
+                rootRow = null;
+            }
+            if (nonGroupedRootRow != null)
+            {
+                this.nonGroupedRootRow.Dispose();
+                this.nonGroupedRootRow = null;
+            }
         }
 
         internal RootTableListHolderRow GetDataSource()
@@ -526,11 +533,11 @@ namespace Janus.Data
             }
             if (dataRow == null)
             {
-                parentRow.NewRow(row);
+                parentRow.AddNew(row);
             }
             else
             {
-                row.dataRow = dataRow;
+                row.newRow = dataRow;
                 row.initNewRow = true;
             }
         }
@@ -1019,7 +1026,7 @@ namespace Janus.Data
                 DataHolderRow holderRow = parentRow as DataHolderRow;
                 if (holderRow != null)
                 {
-                    return new BindableList(holderRow.TypedListRow);
+                    return new BindableList(holderRow.GetSelfReferencingChildList());
                 }
                 else
                     return null;
@@ -1037,7 +1044,7 @@ namespace Janus.Data
                 if (childTable.IsSelfReferencingTable && childTable.TypedList != null)
                     customList = DataUtility.GetList(childTable.TypedList.GetList(parentRow.DataRow));
                 else if (parentRow is DataHolderRow)
-                    customList = ((DataHolderRow)parentRow).GetTuples(childTable);
+                    customList = ((DataHolderRow)parentRow).GetChildList(childTable);
                 else
                     customList = childTable.GetChildListInternal(currentRow);
             }
@@ -1207,13 +1214,13 @@ namespace Janus.Data
             if (rootRow == RootRow)
             {
                 if (rowManager!=null)
-                    rowManager.OnRowChange(row, change);
+                    rowManager.InternalNotifyChanges(row, change);
                 this.OnRowChange(row, change);
             }
             else if (rootRow == NonGroupedRootRow)
             {
                 if (nonGroupedRowManager != null)
-                    nonGroupedRowManager.OnRowChange(row, change);
+                    nonGroupedRowManager.InternalNotifyChanges(row, change);
                 this.OnRowChange(row, change);
             }
         }
@@ -1280,7 +1287,7 @@ namespace Janus.Data
             if (table == null || rootRow == null || dataRow == null)
                 return null;
             JanusRow parentRow = null;
-            parentRow = rootRow.FindDataRow(dataRow, table);
+            parentRow = rootRow.FindRow(dataRow, table);
             if (parentRow == null)
             {
                 foreach (JanusTableBase childTable in ((IJanusTable)table).ChildTables)
@@ -1322,13 +1329,13 @@ namespace Janus.Data
         {
             if (rootRow == null)
                 return null;
-            JanusTableBase table = condition.Table;
+            JanusTableBase table = condition._GetTable();
             bool canRead = false;
             if (table  != null && table.IsChildTable())
                 canRead = true;
             if (((IJanusTable)table).ParentTable != null)
                 canRead = true;
-            JanusRow[] rows = rootRow.GetDataRows(table, canRead, includeFilteredRows,true);
+            JanusRow[] rows = rootRow.GetDataRowsCore(table, canRead, includeFilteredRows,true);
             bool seekNext = start == null;
             if (direction == 1)
             {
@@ -1337,7 +1344,7 @@ namespace Janus.Data
                     JanusRow row = rows[i];
                     if (seekNext)
                     {
-                        if (condition.Eval(row))
+                        if (condition._Evaluate(row))
                         {
                             return row;
                         }
@@ -1354,7 +1361,7 @@ namespace Janus.Data
                     JanusRow row = rows[i];
                     if (seekNext)
                     {
-                        if (condition.Eval(row))
+                        if (condition._Evaluate(row))
                         {
                             return row;
                         }
@@ -1369,7 +1376,7 @@ namespace Janus.Data
         private JanusRow FindGenericRow(JanusConditionBase condition, JanusRow start)
         {
             JanusRow current;
-            JanusTableBase table = condition.Table;
+            JanusTableBase table = condition._GetTable();
             if (start == null)
             {
                 current = rootRow.FirstChild;
@@ -1391,7 +1398,7 @@ namespace Janus.Data
                     {
                         if (current.Table == table)
                         {
-                            if (condition.Eval(current))
+                            if (condition._Evaluate(current))
                                 return current;
                         }
 
@@ -1418,7 +1425,7 @@ namespace Janus.Data
         private JanusRow FindGenericRowBackwards(JanusConditionBase condition, JanusRow start)
         {
             JanusRow current = null;
-            JanusTableBase table = condition.Table;
+            JanusTableBase table = condition._GetTable();
             if (start == null)
             {
                 JanusRow pivot = rootRow;
@@ -1434,7 +1441,7 @@ namespace Janus.Data
             {
                 if (current is JanusDataRow)
                 {
-                    if (current.Table == table && condition.Eval(current))
+                    if (current.Table == table && condition._Evaluate(current))
                         return current;
                     current = current.PreviousRow;
                 }
@@ -1527,7 +1534,7 @@ namespace Janus.Data
         {
             if (rowManager != null)
             {
-                rowManager.DisposeRows(true);
+                rowManager.IndexChanges(true);
                 this.rowManager = null;
             }
             JanusRowCache treeRow0 = (JanusRowCache)treeRows[0];
@@ -1546,7 +1553,7 @@ namespace Janus.Data
                 LoadRowCacheStructure(treeRows, treeRow0, 1, 0);
                 dataSource = new RootTableListHolderRow(this, rootTable);
                 object[] dataSourceRows = new object[dataRows.Count];
-                dataSource.LoadData(dataRow0, dataSourceRows);
+                dataSource.CacheFieldValues(dataRow0, dataSourceRows);
                 rootRow = new JanusRootRow(this, false);
                 rootRow.LoadTreeCacheRows(this, treeRow0, dataSourceRows);
                 rowManager = new JanusRowManager(rootRow, this, 0);
@@ -1624,6 +1631,15 @@ namespace Janus.Data
                     list.Sort();
             }
             return list;
+        }
+
+        // Raised by the pivot manager (JanusPivotDataManager) when its cells, rows or columns change.
+        public event PivotManagerChangeEventHandler PivotChanged;
+
+        internal void Invoke(PivotChangeType changeType, int row, int col)
+        {
+            if (PivotChanged != null)
+                PivotChanged(this, new PivotManagerChangeEventArgs(changeType, row, col));
         }
 
         #region Members the rows call

@@ -120,9 +120,9 @@ namespace Janus.Data
 				{
 					return (JanusTableBase)m_Owner.Table;
 				}
-				else if (base.Collection != null)
+				else if (base.GetParentCollection() != null)
 				{
-					JanusConditionBase parent = (JanusConditionBase)base.Collection.Owner;
+					JanusConditionBase parent = (JanusConditionBase)base.GetParentCollection().GetOwner();
 					return parent.BaseTable;
 				}
 				return null;
@@ -444,7 +444,7 @@ namespace Janus.Data
 				}
 				if (holder != null)
 				{
-					System.Collections.IList rows = holder.GetRowsOf(table);
+					System.Collections.IList rows = holder.GetRelatedRows(table);
 					foreach (JanusRow holderRow in rows)
 					{
 						if (evaluateField(culture, holderRow))

@@ -117,6 +117,16 @@ namespace Janus.Data
 			BaseRemove((JanusCustomGroupBase)customGroup);
 		}
 
+		void IJanusCustomGroupCollection.RemoveAt(int index)
+		{
+			BaseRemoveAt(index);
+		}
+
+		void IJanusCustomGroupCollection.Insert(int index, IJanusCustomGroup customGroup)
+		{
+			List.Insert(index, customGroup);
+		}
+
 		void IJanusCustomGroupCollection.Remove(string key)
 		{
 			BaseRemove(key);

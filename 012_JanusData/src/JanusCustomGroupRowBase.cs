@@ -87,7 +87,7 @@ namespace Janus.Data
 
 		private JanusCustomGroupRowCollectionBase GetOwnerCollection()
 		{
-			return base.a() as JanusCustomGroupRowCollectionBase;
+			return base.GetParentCollection() as JanusCustomGroupRowCollectionBase;
 		}
 
 		#region IJanusCustomGroupRow Members

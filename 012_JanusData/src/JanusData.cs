@@ -427,7 +427,8 @@ namespace Janus.Data
 		/// <summary>
 		/// This config setting shows the group totals only in expanded groups.
 		/// </summary>
-        ExpandedRow
+        ExpandedRow,
+        Collapsed = 4
 	}
 
     /// <summary>
@@ -442,7 +443,8 @@ namespace Janus.Data
         /// <summary>
         /// All rows are drawn as Group Header Rows.
         /// </summary>
-        AllRows
+        AllRows,
+        BlockBreak = 2
     }
 
 	/// <summary>

@@ -106,7 +106,7 @@ namespace Janus.Data
 		/// </summary>
 		protected override bool IsRowKeyChangedCore()
 		{
-			return this.StoredRowKey != this.GetRowKey();
+			return this.RowKey != this.GetRowKey();
 		}
 
 		/// <summary>
@@ -155,7 +155,7 @@ namespace Janus.Data
 		{
 			if(holder != null)
 			{
-				this.Rows.BeginUpdate();
+				this.Rows.BeginLoad();
 				JanusTableRow r;
 				foreach(JanusRow row in holder.Rows)
 					if(row.Table != this.Table || this.Table.IsSelfReferencingTable)
@@ -163,9 +163,9 @@ namespace Janus.Data
 						r = new JanusTableRow(row.Table, false);
 						r.IsCheckedCore = IsCheckedCore;
 						this.Rows.Add(r);
-						this.Rows.RegisterRow(r);
+						this.Rows.AddToHashTable(r);
 					}
-				this.Rows.EndUpdate();
+				this.Rows.EndLoad();
 			}
 		}
 
@@ -190,16 +190,16 @@ namespace Janus.Data
 		internal void BindRows()
 		{
 			for(JanusRow row = this.ParentRow; row != null; row = row.ParentRow)
-				if(!row.IncludesRow((JanusRow)this))
+				if(!row.ShouldContain((JanusRow)this))
 				{
 					this.DeleteDataRow();
 					return;
 				}
-			this.NotifyRowChange((JanusRow)this, RowChangeType.Change);
+			this.RaiseRowChange((JanusRow)this, RowChangeType.Change);
 			if(this.ParentCollection != null)
-				this.ParentCollection.UpdateRowPosition((JanusRow)this);
+				this.ParentCollection.ReSynchronizeRows((JanusRow)this);
 			if(this.Table != null && this.Table.HasHierarchy)
-				HierarchicalNotifyVisibilityChanged();
+				EvaluateVisibility();
 		}
 		
 		
@@ -242,7 +242,7 @@ namespace Janus.Data
 				}
 
 				if(isHierarchicalSort && this.DataSourceManager != null)
-					this.DataSourceManager.ResetCachedValues(this);
+					this.DataSourceManager.FetchExternalData(this);
 				sortValues = new object[iTable.SortFields.Count];
 
 				for(int i = 0; i < iTable.SortFields.Count; i++)
@@ -253,7 +253,7 @@ namespace Janus.Data
 				}
 
 				if(isHierarchicalSort && this.DataSourceManager != null)
-					this.DataSourceManager.RestoreCachedValues(this);
+					this.DataSourceManager.ReleaseExternalData(this);
 			}
 			isGroupValuesLoaded = loadValues;
 		}
@@ -280,7 +280,7 @@ namespace Janus.Data
 					for(int i = 0; i < table.SortFields.Count; i++)
 					{
 						JanusSortFieldBase sortField = (JanusSortFieldBase)table.SortFields[i];
-						c = sortField.CompareValues(this.sortValues[i], jdr.sortValues[i]);
+						c = sortField._Compare(this.sortValues[i], jdr.sortValues[i]);
 						if(c != 0)
 							return c;
 					}
@@ -339,7 +339,7 @@ namespace Janus.Data
 		{
 			object rowKey = null;
 			if(this.holder != null)
-				rowKey = ((JanusRow)this.holder).StoredRowKey;
+				rowKey = ((JanusRow)this.holder).RowKey;
 			return rowKey;
 		}
 
@@ -420,7 +420,7 @@ namespace Janus.Data
 			if(this.TableInterface.FilterCondition != null)
 			{
 				JanusConditionBase c = (JanusConditionBase)this.TableInterface.FilterCondition.FilterCondition;
-				isFilterRow = c.IsTrue(this);
+				isFilterRow = c._Evaluate(this);
 			}
 			if(isFilterRow)
 			{
@@ -440,7 +440,7 @@ namespace Janus.Data
 								else
 								{
 									rsParent.LoadChildRows();
-									((JanusRow)rsParent).HierarchicalNotifyVisibilityChanged();
+									((JanusRow)rsParent).EvaluateVisibility();
 									if(!rsParent.Visible)
 										anyVisible = true;
 								}
@@ -471,7 +471,7 @@ namespace Janus.Data
 			//about this change
 			if(change == RowChangeType.VisibleChanged && row.ParentRow == this)
 			{
-				HierarchicalNotifyVisibilityChanged();
+				EvaluateVisibility();
 			}
 		}
 
@@ -509,7 +509,7 @@ namespace Janus.Data
 				}
 				if(jt != null)
 				{
-					jt.Synchronize(this.recordPosition == -1);
+					jt.UpdateRowCount(this.recordPosition == -1);
 					return recordPosition;
 				}
 				return -1;
@@ -559,5 +559,19 @@ namespace Janus.Data
 		}
 
 		#endregion
+
+		// Set when the row is sorted among its siblings before its holder exists.
+		internal bool _fakeKeyComparer;
+
+		internal void CreateDataRow()
+		{
+			LoadSortValues(true);
+		}
+
+		internal void BuildRow()
+		{
+			LoadSortValues(true);
+			EvaluateVisibility();
+		}
 	}
 }

@@ -50,7 +50,7 @@ namespace Janus.Data
 			
 			for(int i = 0; i < this.fieldSortKeys.Length; i++)
 			{
-				result = fieldSortKeys[i].CompareValues(drx.sortValues[i], dry.sortValues[i]);
+				result = fieldSortKeys[i]._Compare(drx.sortValues[i], dry.sortValues[i]);
 				if(result != 0)
 					return result;
 			}

@@ -23,7 +23,7 @@ namespace Janus.Data
 		private string _groupFormatString;
 		private string _groupEmptyString;
 		
-		private MaskCaptionAnalyzer _grappaptionAnalyzer;
+		private Internal.MaskFormatter _grappaptionAnalyzer;
 
 		private FormatMode _formatMode;
 		private string _formatString;
@@ -215,14 +215,14 @@ namespace Janus.Data
 			}
 		}
 		
-		private MaskCaptionAnalyzer _getCaptionAnalyzer()
+		private Internal.MaskFormatter _getCaptionAnalyzer()
 		{
 			if( this._grappaptionAnalyzer == null )
 			{
 				this._grappaptionAnalyzer = 
-					new MaskCaptionAnalyzer( this._getDataSourceManager() );
+					new Internal.MaskFormatter( this._getDataSourceManager() );
 
-				this._grappaptionAnalyzer.setMask( this._mask );
+				this._grappaptionAnalyzer.Mask = this._mask;
 			}
 			
 			return this._grappaptionAnalyzer;
@@ -846,7 +846,7 @@ namespace Janus.Data
 						
 						for( int i = 0; i < list.Count; i++ )
 						{
-							values[i] = ((JanusValueItemBase)list[i]).@value;
+							values[i] = ((IJanusValueItem)list[i]).Value;
 						}
 					}
 				}
@@ -998,7 +998,7 @@ namespace Janus.Data
 			{
 				if( row is JanusNewDataRow && !this.finishedLoading )
 				{
-					( ( JanusNewDataRow )row ).ClearRowValue( this, value );
+					( ( JanusNewDataRow )row ).SetUnboundValue( this, value );
 					return;
 				}
 				
@@ -1055,9 +1055,9 @@ namespace Janus.Data
 
 								DataUtility.SetPropertyValue( DataUtility.GetCulture( this._getDataSourceManager() ), newRowValue, fieldItem.BasePropertyDescriptor, fieldItem.BaseDataMember, list[i] );
 								
-								if( bindingList is ObjectBindingList )
+								if( bindingList is ICancelAddNew )
 								{
-									( ( ObjectBindingList )bindingList ).EndNew( newRowValue );
+									( ( ICancelAddNew )bindingList ).EndNew( bindingList.IndexOf( newRowValue ) );
 								}
 								else
 								{
@@ -1286,7 +1286,7 @@ namespace Janus.Data
 
 			if( formatMode == FormatMode.UseInputMask )
 			{
-				return this._getCaptionAnalyzer().GetCaption( value );
+				return this._getCaptionAnalyzer().FormatValue( value );
 			}
 			else if( formatMode == FormatMode.UseStringFormat )
 			{
@@ -1305,7 +1305,7 @@ namespace Janus.Data
 					{
 						try
 						{
-							return formattable.ToString( formatString, this._getCaptionAnalyzer().CurrentCulture );
+							return formattable.ToString( formatString, DataUtility.GetCulture( this._getDataSourceManager() ) );
 						}
 						catch
 						{
@@ -1475,7 +1475,7 @@ namespace Janus.Data
 			{
 				if( value != null )
 				{
-					if( value._getTable()._getInternalTable() != this.CollectionOwner )
+					if( value.CollectionOwner != this.CollectionOwner )
 					{
 						throw new InvalidOperationException( "The specified custom group must belong to the same table." );
 					}

@@ -42,7 +42,7 @@ namespace Janus.Data
 		{
 			get
 			{
-				return ( JanusTableBase )this.CollectionOwner;
+				return ( JanusTableBase )this.owner;
 			}
 		}
 		#endregion

@@ -261,6 +261,28 @@ namespace Janus.Data
 			return info.GroupComparer != null ? info.GroupComparer : info.SortComparer;
 		}
 
+		// Orders group values as the group sorts them.
+		internal IComparer CreateComparer()
+		{
+			return new GroupValueComparer(this);
+		}
+
+		private class GroupValueComparer : IComparer
+		{
+			private JanusGroupBase group;
+
+			internal GroupValueComparer(JanusGroupBase group)
+			{
+				this.group = group;
+			}
+
+			int IComparer.Compare(object x, object y)
+			{
+				int result = DataUtility.Compare(this.group.GetSortCulture(), x, y, this.group.GetSortComparer(), true, false);
+				return this.group.sortOrder == SortOrder.Descending ? -result : result;
+			}
+		}
+
 		internal IComparer GetKeyComparer()
 		{
 			if (this.field != null && this.customGroup == null && ((IJanusField)this.field).CompareIgnoreCase)
@@ -521,7 +543,7 @@ namespace Janus.Data
 		{
 			get
 			{
-				if (this.fields == null && this.customGroup != null && this.customGroup.CustomGroupType == CustomGroupType.CompositeColumns)
+				if (this.fields == null && this.customGroup != null && ((IJanusCustomGroup)this.customGroup).CustomGroupType == CustomGroupType.CompositeColumns)
 				{
 					return ((IJanusCustomGroup)this.customGroup).CompositeFields;
 				}

@@ -43,7 +43,7 @@ namespace Janus.Data
 		{
 			get
 			{
-				return (JanusTableBase) base.BaseTable;
+				return (JanusTableBase) owner;
 			}
 		}
 

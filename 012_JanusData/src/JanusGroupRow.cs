@@ -129,7 +129,7 @@ namespace Janus.Data
 
 				if (groupInfo.CustomGroup != null)
 				{
-					if (groupInfo.CustomGroup.CustomGroupType == CustomGroupType.CaseValues)
+					if (groupInfo.CustomGroup.CustomGroupType == CustomGroupType.ConditionalGroupRows)
 					{
 						IComparable otherValue = groupValue as IComparable;
 						int result = otherValue.CompareTo(((JanusGroupRow)row).groupValue);
@@ -190,7 +190,7 @@ namespace Janus.Data
                 return false;
 
             var table = group.GetPreferableTable();
-            var list = dataRow.DataHolder.GetList(table, group.Index == 0, false);
+            var list = dataRow.DataHolder.GetAncestorRows(table, group.Index == 0, false);
             foreach(DataHolderRow item in list)
             {
                 var dataRowGroupValue = group.GetValue(item);
@@ -296,7 +296,7 @@ namespace Janus.Data
 		{
 			if (totalRow != null)
 			{
-				totalRow.NotifyRowChange(totalRow, RowChangeType.Change);
+				totalRow.RaiseRowChange(totalRow, RowChangeType.Change);
 			}
 			OnRowChange(this, RowChangeType.TotalChanged);
 		}
@@ -358,7 +358,7 @@ namespace Janus.Data
 		{
 			base.LoadTreeCacheRowsCore(manager, cacheRow, dataRowReferences);
 			IJanusGroup group = Group;
-			if (group != null && group.CustomGroup != null && group.CustomGroup.CustomGroupType == CustomGroupType.CaseValues)
+			if (group != null && group.CustomGroup != null && group.CustomGroup.CustomGroupType == CustomGroupType.ConditionalGroupRows)
 			{
 				IJanusCustomGroupRow groupRow = null;
 				if (cacheRow.FieldValues[0] is int)
@@ -374,9 +374,9 @@ namespace Janus.Data
 					}
 					if (groupRowIndex == -1)
 					{
-						groupRow = new JanusCustomGroupRowBase();
-						((JanusCustomGroupRowBase) groupRow).ShowRemainingRows = true;
-						((JanusCustomGroupRowBase) groupRow).ShowWhenEmpty = false;
+						groupRow = JanusCustomGroupRowBase.CreateRemainingRowsRow(null);
+						((IJanusCustomGroupRow) groupRow).ShowRemainingRows = true;
+						((IJanusCustomGroupRow) groupRow).ShowWhenEmpty = false;
 						groupValue = groupRow;
 						originalValue = groupRow;
 						groupText = "";
@@ -406,6 +406,12 @@ namespace Janus.Data
 			{
 				return true;
 			}
+		}
+
+		internal void BuildGroupRow()
+		{
+			EvaluateVisibility();
+			NotifyTotalRowChange();
 		}
 	}
 }

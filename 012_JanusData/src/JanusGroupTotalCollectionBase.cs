@@ -32,7 +32,7 @@ namespace Janus.Data
     {
       get
       {
-        return (JanusTableBase) CollectionOwner;
+        return (JanusTableBase) owner;
       }
     }
 

@@ -7,7 +7,7 @@ namespace Janus.Data
 {
     public class JanusNewDataRow : JanusRow
     {
-        internal JanusDataValuesCollection values;
+        internal FieldValueTable values;
         private JanusTableRow parentTableRow;
         private bool inEdit = false;
         internal object newRow = null;
@@ -114,16 +114,16 @@ namespace Janus.Data
             {
                 return null;
             }
-            return values.GetValue(f);
+            return values[f];
         }
 
         internal void SetUnboundValue(JanusFieldBase f, object value)
         {
             if (values == null)
             {
-                values = new JanusDataValuesCollection();
+                values = new FieldValueTable();
             }
-            values.SetValue(f, value);
+            values[f] = value;
         }
 
         private TableListHolderRow baseList
@@ -182,10 +182,10 @@ namespace Janus.Data
                     IJanusField fieldInfo = field;
                     if (fieldInfo.MultipleValues && fieldInfo.BoundMode == ColumnBoundMode.UnboundKeepValues)
                     {
-                        values.ResetEmptyUnboundField(field);
+                        values.Remove(field);
                     }
                 }
-                if (values.Empty)
+                if (values.IsEmpty)
                 {
                     values = null;
                 }
@@ -249,5 +249,9 @@ namespace Janus.Data
                 isChecked = value;
             }
         }
+
+        // Set when the list has not taken the new item in yet, so that committing the row adds it.
+        internal bool AddToList = true;
+        internal bool initNewRow;
     }
 }

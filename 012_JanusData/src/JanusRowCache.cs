@@ -172,7 +172,7 @@ namespace Janus.Data
 					for (int i = 0; i < row.Table.Fields.Count; i++)
 					{
 						if (!dhr.Table.Fields[i].MultipleValues)
-							FieldValues[i] = dhr.GetValue(dhr.Table.Fields[i]);
+							FieldValues[i] = dhr.GetValue((JanusFieldBase)dhr.Table.Fields[i]);
 					}
 				}
 

@@ -76,7 +76,7 @@ namespace Janus.Data
 						&& _group.CustomGroup == null )
 						ignoreCase = _group.Field.CompareIgnoreCase;
 					if (_group != null && _group.CustomGroup != null
-						&& _group.CustomGroup.CustomGroupType == CustomGroupType.ManualGroups)
+						&& _group.CustomGroup.CustomGroupType == CustomGroupType.ConditionalGroupRows)
 					{
 						bool otherGroupFilter = false;
 						bool expandRows = true;
@@ -102,7 +102,6 @@ namespace Janus.Data
 						if (!otherGroupFilter)
 						{
 							IJanusCustomGroupRow otherGroup = JanusCustomGroupRowBase.CreateRemainingRowsRow(null);
-							otherGroup.Visible=expandRows;
 							otherGroup.ShowRemainingRows = true;
 							otherGroup.ShowWhenEmpty = false;
 							JanusRow row = new JanusGroupRow(otherGroup, otherGroup);
@@ -379,9 +378,9 @@ namespace Janus.Data
 						if (childRow.Table == rootData.Table)
 						{
 							// The DataHolder is the same
-							childRow.SetHoldRow(false);
+							childRow.LoadChildRows();
 							childRow.Rows.ReSynchronizeRows(rootData );
-							childRow.RefreshHasChildren();
+							childRow.EvaluateVisibility();
 						}
 						else if (childRow.Table.IsParentTableOf(rootData.Table))
 						{
@@ -390,13 +389,13 @@ namespace Janus.Data
 								JanusDataRow parentDataRow = (JanusDataRow)this.ParentRow;
 								if (parentDataRow.DataHolder != rootData.ParentRow.ParentRow)
 								{
-									childRow.SetHoldRow(false);
+									childRow.LoadChildRows();
 									childRow.Rows.ReSynchronizeRows(rootData );
 								}
 							}
 							else
 							{
-								childRow.SetHoldRow(false);
+								childRow.LoadChildRows();
 								childRow.Rows.ReSynchronizeRows(rootData );
 							}
 						}
@@ -421,7 +420,7 @@ namespace Janus.Data
 					case RowCollectionType.GroupRows:
 						foreach (JanusRowCache cache in records)
 						{
-							JanusRow g = this.InternalFindGroupRow(cache.GetHashCode(0));
+							JanusRow g = this.InternalFindGroupRow(cache.GetFieldValue(0));
 							if (g != null)
 							{
 								g.LoadTreeCacheLight(manager, cache);
@@ -626,8 +625,8 @@ namespace Janus.Data
 			}
 			else
 			{
-				DataHolderRow newRoot = rootData.GetParentByTable(this.ParentRow.Table);
-				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(newRoot.RowKey);
+				DataHolderRow newRoot = rootData.GetAncestorHolder(this.ParentRow.Table);
+				JanusDataRow oldRow = (JanusDataRow)GetRowByHashCode(newRoot.RowKey);
 				if (oldRow == null)
 				{
 					oldRow = new JanusDataRow(newRoot);
@@ -659,8 +658,8 @@ namespace Janus.Data
 			DataHolderRow thisRow = null;
 			if (this.ParentRow is JanusTableRow)
 			{
-				ArrayList pn = rootData.ParentRows;
-				i = ((JanusTableRow)this.ParentRow).Index;
+				ArrayList pn = rootData.GetSelfReferencingPath();
+				i = ((JanusTableRow)this.ParentRow).IndexInParent;
 				if (i < pn.Count)
 					thisRow = (DataHolderRow)pn[i];
 			}
@@ -668,7 +667,7 @@ namespace Janus.Data
 			{
 				if (this.ParentRow.Table.SelfReferencingSettings.HierarchicalGroupMode == HierarchicalGroupMode.BlockBreak )
 				{
-					ArrayList pn = rootData.ParentRows;
+					ArrayList pn = rootData.GetSelfReferencingPath();
 					i = 0;
 					if (i < pn.Count)
 						thisRow = (DataHolderRow)pn[i];
@@ -679,7 +678,7 @@ namespace Janus.Data
 			// Now find child in this parent
 			if (thisRow != null)
 			{
-				JanusDataRow oldRow = (JanusDataRow)InternalFindGroupRow(thisRow.RowKey);
+				JanusDataRow oldRow = (JanusDataRow)GetRowByHashCode(thisRow.RowKey);
 				if (oldRow == null)
 				{
 					oldRow = new JanusDataRow(thisRow);
@@ -695,7 +694,7 @@ namespace Janus.Data
 		private void InternalSynchronizeCustomGroupRows(DataHolderRow rootData )
 		{
 			System.Collections.IList parentPath;
-			parentPath = rootData.GetParentRowsByTable(
+			parentPath = rootData.GetAncestorRows(
 				this.ParentRow.Table, Group.Index == 0, true
 				);
 			foreach (DataHolderRow parent in parentPath)
@@ -718,10 +717,10 @@ namespace Janus.Data
 					otherGroup = grow;
 				}// Search for a group that meets the condition
 				else if (condition.Condition != null
-						&& ((JanusConditionBase)condition.Condition).IsVirtualGroupChild(rootData) )
+						&& ((JanusConditionBase)condition.Condition)._Evaluate(rootData) )
 				{
 					hasCondition = true;
-					grow.InternalExpand();
+					grow.LoadChildRows();
 					grow.Rows.ReSynchronizeRows(rootData );
 					grow.BuildGroupRow();
 				}
@@ -737,7 +736,7 @@ namespace Janus.Data
 		{
 			JanusGroupBase rg = (JanusGroupBase)_group;
 			JanusTableBase tableKeys = rg.GetRowKeysTable();
-			System.Collections.IList tabValues = rootData.GetParentRowsByTable(
+			System.Collections.IList tabValues = rootData.GetAncestorRows(
 				tableKeys, rg.Index == 0, true
 				);
 			foreach (DataHolderRow parent2 in tabValues)
@@ -750,7 +749,7 @@ namespace Janus.Data
 				if (group == null)
 				{
 					group = new JanusGroupRow(thisObjectValue, thisGroupValue);
-					group.IgnoreCase = ignoreCase;
+					group.IgnoreStringCasing = ignoreCase;
 					if (_parentRow.Table.GetGroupMode() == GroupMode.Expanded)
 						group.Expanded = true;
 					if (_group.GroupInterval == GroupInterval.Text)
@@ -886,5 +885,15 @@ namespace Janus.Data
 		}
 
 		#endregion 
+
+		internal JanusRow FindTableRow(IJanusTable table)
+		{
+			foreach (JanusRow row in this._arr)
+			{
+				if (row is JanusTableRow && (object)row.Table == (object)table)
+					return row;
+			}
+			return null;
+		}
 	}
 }

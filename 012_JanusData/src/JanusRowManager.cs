@@ -162,7 +162,7 @@ namespace Janus.Data
 			{
 				for (int i = 0; i < this._rows.Count; i++)
 				{
-					_rows[i].IndexRowPosition(i);
+					_rows[i].SetRowManagerPosition(i);
 				}
 			}
 		}

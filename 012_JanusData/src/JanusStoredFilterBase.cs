@@ -34,21 +34,21 @@ namespace Janus.Data
       {
         if (_filterBase != value)
         {
-          if (value != null && value.OwnerTable != null)
+          if (value != null && value.Owner != null)
           {
             throw new InvalidOperationException("The specified condition belongs to another object.");
           }
           
           if (_filterBase != null)
           {
-            _filterBase._SetOwnerCondition(null);
+            _filterBase.Owner = null;
           }
 
           _filterBase = value;
 
           if (_filterBase != null)
           {
-            _filterBase._SetOwnerCondition(this);
+            _filterBase.Owner = this;
           }
         }
       }

@@ -27,7 +27,7 @@ namespace Janus.Data
 		{
 			get 
 			{
-				return (JanusTableBase) _IGetTable();
+				return (JanusTableBase) owner;
 			}
 		}
 

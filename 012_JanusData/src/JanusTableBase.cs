@@ -316,20 +316,20 @@ namespace Janus.Data
 
         protected void BaseResetCollections()
         {
-            if (fieldCollection != null) ((JanusFieldCollectionBase)fieldCollection).ResetDataMemberCollection();
+            if (fieldCollection != null) ((JanusFieldCollectionBase)fieldCollection).Clear();
             fieldCollection = CreateFieldCollection();
 
-            if (sortFields != null) ((JanusSortFieldCollectionBase)sortFields).ResetDataMemberCollection();
+            if (sortFields != null) ((JanusSortFieldCollectionBase)sortFields).Clear();
             sortFields = CreateSortFieldCollection();
 
-            if (groups != null) ((JanusGroupCollectionBase)groups).ResetDataMemberCollection();
+            if (groups != null) ((JanusGroupCollectionBase)groups).Clear();
             groups = CreateGroupsCollection();
 
-            if (childTables != null) ((JanusChildTableCollectionBase)childTables).ResetDataMemberCollection();
+            if (childTables != null) ((JanusChildTableCollectionBase)childTables).Clear();
             childTables = CreateChildTableCollection();
 
-            if (storedFiltersCollection != null) ((JanusStoredFilterCollectionBase)storedFiltersCollection).ResetDataMemberCollection();
-            if (groupTotals != null) ((JanusGroupTotalCollectionBase)groupTotals).ResetDataMemberCollection();
+            if (storedFiltersCollection != null) ((JanusStoredFilterCollectionBase)storedFiltersCollection).Clear();
+            if (groupTotals != null) ((JanusGroupTotalCollectionBase)groupTotals).Clear();
             groupTotals = CreateGroupTotalCollection();
             storedFiltersCollection = CreateStoredFiltersCollection();
         }
@@ -440,7 +440,7 @@ namespace Janus.Data
                 {
                     if (value.FilterCondition != null)
                     {
-                        ((JanusConditionBase)value.FilterCondition).SetTable(this);
+                        ((JanusConditionBase)value.FilterCondition).Owner = this;
                     }
 
                     IJanusStoredFilter sv = value as IJanusStoredFilter;
@@ -454,16 +454,16 @@ namespace Janus.Data
                 {
                     if (filterCondition != null)
                     {
-                        if (filterCondition is JanusConditionBase) ((JanusConditionBase)filterCondition).SetCollectionOwner(null);
-                        else if (filterCondition is JanusStoredFilterBase) ((JanusStoredFilterBase)filterCondition).SetParent(false);
+                        if (filterCondition is JanusConditionBase) ((JanusConditionBase)filterCondition).Owner = null;
+                        else if (filterCondition is JanusStoredFilterBase) ((JanusStoredFilterBase)filterCondition).SetCurrent(false);
                     }
 
                     filterCondition = value;
 
                     if (filterCondition != null)
                     {
-                        if (filterCondition is JanusConditionBase) ((JanusConditionBase)filterCondition).SetCollectionOwner(this);
-                        else if (filterCondition is JanusStoredFilterBase) ((JanusStoredFilterBase)filterCondition).SetParent(true);
+                        if (filterCondition is JanusConditionBase) ((JanusConditionBase)filterCondition).Owner = this;
+                        else if (filterCondition is JanusStoredFilterBase) ((JanusStoredFilterBase)filterCondition).SetCurrent(true);
                     }
 
                     OnFilterConditionChanged();
@@ -1020,9 +1020,9 @@ namespace Janus.Data
                     return true;
                 }
 
-                foreach (IJanusField field in fieldCollection)
+                foreach (IJanusField @field in fieldCollection)
                 {
-                    if (field.MultipleValues)
+                    if (@field.MultipleValues)
                     {
                         return true;
                     }

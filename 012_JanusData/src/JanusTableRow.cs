@@ -14,7 +14,8 @@ namespace Janus.Data
         internal bool preventGroups = false;                        
         private TableListHolderRow baseList;
         private JanusNewDataRow extraNewRowRow;
-        internal bool IgnoreTableHasFilterWhenLoading;        
+        internal bool IgnoreTableHasFilterWhenLoading;
+        internal bool IsRoot;        
         private int recordCount;
 
         internal JanusTableRow(JanusTableBase table, bool preventGroups)
@@ -84,7 +85,7 @@ namespace Janus.Data
                 if (ParentRow is JanusDataRow)
                 {
                     JanusDataRow parentDataRow = (JanusDataRow) ParentRow;
-                    return parentDataRow.DataHolder.GetList(table);
+                    return parentDataRow.DataHolder.GetTableListRow(table);
                 }
                 return null;
             }
@@ -104,12 +105,12 @@ namespace Janus.Data
             JanusRowCollection childRows = Rows;
             if (baseList != null && childRows != null)
             {
-                childRows.BeginRetrieving();
+                childRows.BeginLoad();
                 foreach(DataHolderRow holderRow in baseList.Rows)
                 {
-                    childRows.AddRetrievedRow(holderRow);
+                    childRows.ReSynchronizeRows(holderRow);
                 }
-                childRows.EndRetrieving();
+                childRows.EndLoad();
                 rowsFound = false;
                 OnEvaluateVisibility();
             }            
@@ -215,14 +216,14 @@ namespace Janus.Data
                     DataHolderRow holderRow = parentDataRow.DataHolder;
                     if (holderRow != null)
                     {
-                        TableListHolderRow listRow = holderRow.GetList(Table);
-                        newPosition = listRow.EndEditNew(newDataRow, editingNewRecord);
+                        TableListHolderRow listRow = holderRow.GetTableListRow(Table);
+                        newPosition = listRow.AddNewCommit(newDataRow, editingNewRecord);
                     }
                 }
             }
             else
             {
-                newPosition = baseList.EndEditNew(newDataRow, editingNewRecord);
+                newPosition = baseList.AddNewCommit(newDataRow, editingNewRecord);
             }
 
             newRowRow = new JanusNewDataRow(this);
@@ -238,7 +239,7 @@ namespace Janus.Data
             object newRow = newDataRow.newRow;
             newDataRow.EndEdit(editingNewRecord);
             DataSourceManager dataSourceManager = DataSourceManager;
-            JanusRow[] rows = dataSourceManager.RootRow.GetLoadedDataRows(Table, false, true, true);
+            JanusRow[] rows = dataSourceManager.RootRow.GetDataRowsCore(Table, false, true, true);
             if (rows != null)
             {
                 foreach(JanusRow row in rows)
@@ -262,7 +263,7 @@ namespace Janus.Data
                     ((IEditableObject) dataRow).CancelEdit();
                 }
             }
-            baseList.CancelEditNew(newDataRow);
+            baseList.CancelNewRow(newDataRow);
             newRowRow = new JanusNewDataRow(this);
             extraNewRowRow = null;
             OnRowChange(this, RowChangeType.ChildRowReset);
@@ -378,7 +379,7 @@ namespace Janus.Data
         {
             if (totalRow != null)
             {
-                totalRow.NotifyRowChange(totalRow, RowChangeType.Change);
+                totalRow.RaiseRowChange(totalRow, RowChangeType.Change);
             }
         }
 
@@ -420,7 +421,7 @@ namespace Janus.Data
                 JanusRow[] rows = GetLoadedDataRows(Table);
                 for(int index = 0; index < rows.Length; index++)
                 {
-                    ((JanusDataRow)rows[index]).DataRowIndex = index;
+                    ((JanusDataRow)rows[index]).SetRecordPosition(index);
                 }
                 recordCount = rows.Length;
                 rowsFound = true;
@@ -559,6 +560,16 @@ namespace Janus.Data
             {
                 return true;
             }
+        }
+
+        // Adds a new data row at the given position of the table's list, as DataSourceManager.AddItem(int) does for the root.
+        internal JanusRow Add(int index)
+        {
+            JanusNewDataRow row = NewRow;
+            row.BeginEdit();
+            object dataRow = row.newRow;
+            row.EndEdit(index);
+            return DataSourceManager.FindDataRow(dataRow);
         }
     }
 }

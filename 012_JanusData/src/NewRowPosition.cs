@@ -4,6 +4,7 @@ namespace Janus.Data
     {
         Default,
         TopRow,
-        BottomRow
+        BottomRow,
+        None = 3
     }
 }

@@ -11,6 +11,7 @@ namespace Janus.Data
         VisibleChanged,
         ExpandedChanged,
         TotalChanged,
-        BeforeDelete
+        BeforeDelete,
+        BeforeMove = 9
     }
 }

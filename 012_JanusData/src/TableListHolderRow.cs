@@ -159,7 +159,7 @@ namespace Janus.Data
 			{
 				rowPd = new DataHolderRow(index);
 				Rows.Insert(index, rowPd);
-				rowPd.CloneCursor();
+				rowPd.UpdateRowKey();
 				DataSourceManager manager = DataSourceManager;
 				if (manager != null) manager.ItemAdded(rowPd);
 			}
@@ -205,7 +205,7 @@ namespace Janus.Data
 			if (ParentRow is DataHolderRow)
 			{
 				DataHolderRow d = (DataHolderRow)ParentRow;
-				d.SaveCache();
+				d.UpdateRowKey();
 			}
 		}
 
@@ -215,7 +215,7 @@ namespace Janus.Data
 			{
 				DataHolderRow r = (DataHolderRow)Rows[i];
 				Rows.RemoveAt(i);
-				r.Reset();
+				r.DeleteDataRows();
 				r.Dispose();
 			}
 		}
@@ -226,13 +226,13 @@ namespace Janus.Data
 				return;
 
 			DataHolderRow dhr = (DataHolderRow)Rows[index];
-			dhr.OnBeforeDispose();
+			dhr.DeleteDataRows();
 			Rows.RemoveAt(index);
 
 			for (int i = index; i < Rows.Count; i++)
-				((DataHolderRow)Rows[i]).SetIndex(i);
+				((DataHolderRow)Rows[i]).SetListIndex(i);
 
-			dhr.Reset();
+			dhr.DeleteDataRows();
 			dhr.Dispose();
 			CheckCache();
 		}
@@ -261,7 +261,7 @@ namespace Janus.Data
 			if (row != null)
 			{
 				for (int i = index + 1; i < Rows.Count; i++)
-					((DataHolderRow)Rows[i]).SetIndex(i);
+					((DataHolderRow)Rows[i]).SetListIndex(i);
 				if (DataSourceManager != null)
 					DataSourceManager.UpdateDataHolder(row);
 				CheckCache();
@@ -281,23 +281,23 @@ namespace Janus.Data
 				if (index < _listSource.Count)
 				{
 					UpdateCore(row, _listSource[index]);
-					row.SaveCache();
+					row.UpdateRowKey();
 				}
 			}
 		}
 
 		private void UpdateCore(DataHolderRow row, object o)
 		{
-			if (row.GetKey() != DataHolderRow.GetData(o))
+			if (row.RowKey != DataHolderRow.GetCurrentRow(o))
 			{
-				row.CloneCursor();
-				row.OnChangeRowPosition();
+				row.UpdateRowKey();
+				row.RebindRows();
 			}
 		}
 
 		protected virtual void ResetAllRows()
 		{
-			Rows.BeginUpdate();
+			Rows.BeginLoad();
 			Rows.Clear();
 
 			if (_listSource != null)
@@ -305,7 +305,7 @@ namespace Janus.Data
 				for (int i = 0; i < _listSource.Count; i++)
 					AddDataHolderRow(i);
 			}
-			Rows.EndUpdate();
+			Rows.EndLoad();
 
 			DataSourceManager dsm = DataSourceManager;
 			if (dsm != null)
@@ -353,7 +353,7 @@ namespace Janus.Data
 			foreach (DataHolderRow row in Rows)
 			{
 				row.LastPosition = -2;
-				hashRows.Add(row.GetKey(), row);
+				hashRows.Add(row.RowKey, row);
 			}
 			ArrayList rowsRef = new ArrayList();
 			for (int i = 0; i < ListSource.Count; i++)
@@ -390,7 +390,7 @@ namespace Janus.Data
 				if (row.LastPosition == -2)
 				{
 					jrc.RemoveAt(i);
-					row.Reset();
+					row.DeleteDataRows();
 					if (jdsm != null)
 						jdsm.ItemRemoved(row);
 					row.Dispose();
@@ -402,21 +402,21 @@ namespace Janus.Data
 				DataHolderRow row = (DataHolderRow)jrc[i];
 				if (row.LastPosition >= 0)
 				{
-					row.SetIndex(row.LastPosition);
+					row.SetListIndex(row.LastPosition);
 					JNSQ obj2 = ListSource[row.LastPosition] as JNSQ;
 
 					if (obj2 != null)
-						row.UpdateMultipleValues();
+						row.RefreshChildLists();
 				}
 			}
-			Rows.ApplyNewOrder(rowsRef);
+			Rows.InternalSetRows(rowsRef);
 
 			for (int i = 0; i < Rows.Count; i++)
 			{
 				DataHolderRow row = (DataHolderRow)Rows[i];
 				if (row.LastPosition == -1)
 				{
-					row.CloneCursor();
+					row.UpdateRowKey();
 					if (jdsm != null)
 					{
 						jdsm.ItemAdded(row);
@@ -452,7 +452,7 @@ namespace Janus.Data
 		{
 			if (_multipleTableWrapper != null)
 			{
-				newRow.DataRow = _multipleTableWrapper.NewRow();
+				newRow.newRow = _multipleTableWrapper.NewRow();
 				newRow.AddToList = false;
 				return;
 			}
@@ -461,7 +461,7 @@ namespace Janus.Data
 				_lockCancelNewRow = true;
 				_loadingDefaultValue = true;
 				_cancelEditInvoked = false;
-				newRow.DataRow = _listSource.AddNew();
+				newRow.newRow = _listSource.AddNew();
 				_loadingDefaultValue = false;
 				newRow.AddToList = false;
 				_lockCancelNewRow = false;
@@ -479,8 +479,8 @@ namespace Janus.Data
 			_newCurrentRow = -1;
 			if (!(newRow.DataRow is DataRowView) && !(newRow.DataRow is JanusRowCache))
 			{
-				newRow.CacheFields();
-				newRow.ReleaseCacheFields();
+				newRow.UpdateUnboundValues();
+				newRow.RemoveEmptyUnboundColumns();
 			}
 			if (_listSource.List is JNSN)
 			{
@@ -556,10 +556,10 @@ namespace Janus.Data
 							jfb.SetValue(rowPd, o);
 					}
 				if (clearCache && rowPd != null)
-					rowPd.ClearCache();
-				newRow.ReleaseCacheFields();
-				rowPd.SetCheckedState(newRow.Checked);
-				rowPd.CloneCursor(newRow);
+					rowPd.UpdateRowKey();
+				newRow.RemoveEmptyUnboundColumns();
+				rowPd.IsCheckedCore = newRow.IsCheckedCore;
+				rowPd.UpdateRowKey();
 			}
 			return _newCurrentRow;
 		}
@@ -600,12 +600,12 @@ namespace Janus.Data
 			if (newIndex < oldIndex)
 			{
 				for (int i = newIndex; i <= oldIndex; i++)
-					((DataHolderRow)Rows[i]).SetIndex(i);
+					((DataHolderRow)Rows[i]).SetListIndex(i);
 			}
 			else if (newIndex > oldIndex)
 			{
 				for (int i = oldIndex; i <= newIndex; i++)
-					((DataHolderRow)Rows[i]).SetIndex(i);
+					((DataHolderRow)Rows[i]).SetListIndex(i);
 			}
 			ResetAllChildRows();
 		}
@@ -836,7 +836,7 @@ namespace Janus.Data
 		protected override void CacheChildRowsCore(DataSourceManager manager, List<JanusRowCache> list)
 		{
 			if (_multipleTableWrapper != null)
-				_multipleTableWrapper.FillRows(manager, list, this.Index);
+				_multipleTableWrapper.FillRows(manager, list, this.IndexInParent);
 
 			bool hasMultipleValues = false;
 			foreach (IJanusField jf in _dataTable.Fields)
@@ -865,6 +865,33 @@ namespace Janus.Data
 		public override bool IsVirtualRow()
 		{
 			return true;
+		}
+		#endregion
+
+		#region Members the holder rows and the data source manager call
+		// Set for the child lists, cleared for the root list: an unbound root list takes a reset of its source.
+		internal bool DoesNotAcceptSourceListReset;
+
+		internal void SetFlag(bool value)
+		{
+			DoesNotAcceptSourceListReset = value;
+		}
+
+		internal void ResetList()
+		{
+			ResetAllChildRows();
+		}
+
+		internal void NotifyRowChanged()
+		{
+			RaiseRowChange(this, RowChangeType.Change);
+		}
+
+		// Writes the items of a list that raises no change notification back to the multiple-values field of the parent row.
+		internal void FlushValues()
+		{
+			if (Table.OwnerField != null && ParentRow != null && _listSource != null)
+				Table.OwnerField.BaseSetMultipleValuesList(ParentRow, _listSource.List);
 		}
 		#endregion
 	}

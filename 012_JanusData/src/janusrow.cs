@@ -80,6 +80,7 @@ namespace Janus.Data
             visible = true;
             expanded = DefaultExpandedValue;
             cachedIndex = -1;
+            retrieveChildRows = true;
         }
 
         protected virtual bool DefaultExpandedValue
@@ -182,6 +183,9 @@ namespace Janus.Data
         {
             set { retrieveChildRows = value; }
         }
+
+        // Marks the hidden row of the remaining rows that a custom group adds for itself.
+        internal bool TempRow;
 
         internal IJanusTable TableInterface
         {
@@ -1113,7 +1117,7 @@ namespace Janus.Data
             rows = new ArrayList();
             foreach (JanusRow row in r)
             {
-                if (condition.a(row))
+                if (condition._Evaluate(row))
                 {
                     rows.Add(row);
                 }

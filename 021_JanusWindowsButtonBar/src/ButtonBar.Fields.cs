@@ -100,7 +100,7 @@ namespace Janus.Windows.ButtonBar
 		private bool bd;
 		private bool be;
 		private bool bf;
-		private bool bh;
+		private bool bh = true;
 		private ButtonBarGroup bi;
 		private Rectangle bn;
 		private bool bq;
@@ -124,7 +124,7 @@ namespace Janus.Windows.ButtonBar
 		private bool co = true;
 		private int cp = -1;
 		private int cq = -1;
-		private bool cs;
+		private bool cs = true;
 		private Bitmap cw;
 		private Bitmap cx;
 		private Rectangle cy;
@@ -139,7 +139,7 @@ namespace Janus.Windows.ButtonBar
 		private bool du;
 		private JNSC dy = new JNSC();
 		private ButtonBarPainter dz;
-		private bool ea = true;
+		private bool ea;
 		private static readonly object eb = new object();
 		private static readonly object ec = new object();
 		private static readonly object ed = new object();

@@ -1,5 +1,6 @@
 // The enumerations and event delegates of the ButtonBar assembly, which no file of the first commit
-// holds; their members are the ones the control's files use.
+// holds; their members are the ones the control's files use, the default value of the control's
+// properties first.
 using System;
 
 namespace Janus.Windows.ButtonBar
@@ -42,30 +43,30 @@ namespace Janus.Windows.ButtonBar
 
 	public enum GroupAppearance
 	{
+		Light3D,
 		Standard,
 		Flat,
-		Light3D,
 		PopUp,
 		Office
 	}
 
 	public enum ItemAppearance
 	{
-		Flat,
 		PopUp,
+		Flat,
 		Office
 	}
 
 	public enum UnfoldEffect
 	{
-		None,
-		Slide
+		Slide,
+		None
 	}
 
 	public enum ScrollLocation
 	{
-		GroupsLevel,
 		ItemsLevel,
+		GroupsLevel,
 		LeftTop,
 		ScrollButtonsTogether,
 		VS2005
@@ -73,8 +74,8 @@ namespace Janus.Windows.ButtonBar
 
 	public enum SelectionArea
 	{
-		Item,
 		Image,
+		Item,
 		ImageOnly,
 		FullItem
 	}
@@ -88,9 +89,9 @@ namespace Janus.Windows.ButtonBar
 
 	public enum DragStyle
 	{
+		DropLine,
 		Rtl,
 		Standard,
-		DropLine,
 		InvertedRect
 	}
 
@@ -154,9 +155,9 @@ namespace Janus.Windows.ButtonBar
 
 	public enum ImageDrawMode
 	{
+		Stretched,
 		Tile,
-		Centered,
-		Stretched
+		Centered
 	}
 
 	public enum TriState

@@ -122,7 +122,7 @@ namespace Janus.Windows.ButtonBar.Tests
 
 				Assert.True(BarFixture.NoticeShown);
 				Assert.Same(second, bar.SelectedGroup);
-				Assert.True(second.Items[1].Bounds.Top > second.Bounds.Bottom || second.Items[1].Bounds.Top > bar.Groups[0].Bounds.Bottom);
+				Assert.True(second.Items[1].Bounds.Top >= second.Bounds.Bottom);
 				Assert.Same(second.Items[1], clicked);
 				Assert.Same(second.Items[1], bar.SelectedItem);
 			}
@@ -176,6 +176,13 @@ namespace Janus.Windows.ButtonBar.Tests
 				ButtonBarItem last = first.Items[11];
 				Assert.True(down.Visible);
 				Assert.False(up.Visible);
+
+				// A click on the down pane moves the items up by one.
+				int top = first.Items[1].Bounds.Top;
+				typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(down, new object[] { EventArgs.Empty });
+				BarFixture.Pump(bar);
+				Assert.True(first.Items[1].Bounds.Top < top);
+				Assert.True(up.Visible);
 
 				bar.EnsureVisible(last);
 				BarFixture.Pump(bar);

@@ -109,7 +109,7 @@ namespace Janus.Data.Pivot
             if (CollectionOwner != null)
             {
                 CollectionChangingAction action =
-                    CollectionOwner.OnCollectionChanging(this.Collection, CollectionChangeType.ItemChange, this);
+                    CollectionOwner.OnCollectionChanging(this.GetParentCollection(), CollectionChangeType.ItemChange, this);
                 switch (action)
                 {
                     case CollectionChangingAction.Cancel:
@@ -136,7 +136,7 @@ namespace Janus.Data.Pivot
             {
                 // Reports the change as ItemChange; the pivot manager reacts by rebuilding the
                 // root table groups.
-                CollectionOwner.OnCollectionChanged(this.Collection, CollectionChangeType.ItemChange, this);
+                CollectionOwner.OnCollectionChanged(this.GetParentCollection(), CollectionChangeType.ItemChange, this);
             }
         }
     }

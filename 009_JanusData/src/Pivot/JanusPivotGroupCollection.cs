@@ -17,7 +17,7 @@ namespace Janus.Data.Pivot
             get
             {
                 // Yields null when the owner is not a JanusPivotManager.
-                return this.Owner as JanusPivotManager;
+                return this.GetOwner() as JanusPivotManager;
             }
         }
 

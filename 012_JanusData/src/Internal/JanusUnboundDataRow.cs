@@ -2,7 +2,9 @@ namespace Janus.Data.Internal
 {
     public class JanusUnboundDataRow
     {
-        internal JNSY a;
+        internal JanusDataSourceRow a;
+        internal JanusDataSourceRow Row
+        { get { return a; } set { a = value; } }
         private object bookmark;
         public JanusUnboundDataRow(object bookmark)
         { this.bookmark = bookmark; }

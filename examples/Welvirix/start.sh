@@ -1,0 +1,11 @@
+#!/usr/bin/env bash
+# Starts Eai.Products.Welvirix here: writes into Mono's registry the App Paths key that the first-start dialog reads
+# (the program's path, whose .config it rewrites), and runs the program with MONO_IOMAP=all (its paths use '\').
+# Needs the build (dotnet build projects/Eai.Products.Welvirix/Eai.Products.Welvirix.csproj), Mono and an X display.
+# Plain desktop: examples/Welvirix/start.sh    Terminal server: SESSIONNAME=RDP-Tcp#0 examples/Welvirix/start.sh
+set -eu
+root=$(cd "$(dirname "$0")/../.." && pwd)
+exe="$root/projects/Eai.Products.Welvirix/bin/Debug/Eai.Products.Welvirix.exe"
+csharp -e "Microsoft.Win32.Registry.SetValue(@\"HKEY_LOCAL_MACHINE\\SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\App Paths\\Eai.Products.Welvirix.exe\", \"\", \"$exe\");"
+export MONO_IOMAP=all
+exec mono "$exe" "$@"
