@@ -1677,7 +1677,7 @@ namespace Janus.Data
 
         internal void ItemAdded(DataHolderRow row)
         {
-            this.OnAddDataRow(row);
+            this.NotifyDataRowRead(row);
         }
 
         internal void ItemRemoved(DataHolderRow row)
@@ -1687,7 +1687,7 @@ namespace Janus.Data
 
         internal void UpdateDataHolder(DataHolderRow row)
         {
-            this.OnUpdateDataRow(row.DataRow);
+            this.OnAddDataRow(row);
         }
 
         internal void BeforeRowDeletion(object dataRow)

@@ -36,7 +36,7 @@ namespace Janus.Data
         public static object GetPropertyValue(object component, string propertyPath)
         {
             string propertyName;
-            int separatorIndex = propertyPath.IndexOf(global::a.yb("ᒗ"));
+            int separatorIndex = propertyPath.IndexOf(global::a.yb("ᒗ"), StringComparison.Ordinal);
             if (separatorIndex == -1)
             {
                 propertyName = propertyPath;
@@ -148,7 +148,7 @@ namespace Janus.Data
         public static void SetPropertyValue(CultureInfo culture, object component, string propertyPath, object value)
         {
             string propertyName;
-            int separatorIndex = propertyPath.IndexOf(global::a.yb("ᒗ"));
+            int separatorIndex = propertyPath.IndexOf(global::a.yb("ᒗ"), StringComparison.Ordinal);
             if (separatorIndex == -1)
             {
                 propertyName = propertyPath;

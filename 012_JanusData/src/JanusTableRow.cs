@@ -70,6 +70,7 @@ namespace Janus.Data
                     row = new JanusRowCollection(this, RowCollectionType.CustomGroupRows);
                 }                                                
                 row.Group = (JanusGroupBase) DataSourceManager.Groups[0];
+                row.IndexAutoSort(true);
             }
             else
             {

@@ -205,7 +205,7 @@ namespace Janus.Data
 			if (ParentRow is DataHolderRow)
 			{
 				DataHolderRow d = (DataHolderRow)ParentRow;
-				d.UpdateRowKey();
+				d.RebindRows();
 			}
 		}
 
@@ -281,7 +281,7 @@ namespace Janus.Data
 				if (index < _listSource.Count)
 				{
 					UpdateCore(row, _listSource[index]);
-					row.UpdateRowKey();
+					row.RebindRows();
 				}
 			}
 		}

@@ -135,7 +135,7 @@ namespace Janus.Windows.ButtonBar
             this.ownerDrawnArea = (OwnerDrawnArea)reader.GetPropertyValue(@"OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
             this.ScrollLocation = (ScrollLocation)reader.GetPropertyValue(@"ScrollLocation", typeof(ScrollLocation), ScrollLocation.GroupsLevel);
             this.selectionArea = (SelectionArea)reader.GetPropertyValue(@"SelectionArea", typeof(SelectionArea), SelectionArea.FullItem);
-            this.showToolTips = (bool)reader.GetPropertyValue(@"ShowToolTips", typeof(bool), false);
+            this.showToolTips = (bool)reader.GetPropertyValue(@"ShowToolTips", typeof(bool), true);
             this.tabStop = (bool)reader.GetPropertyValue(@"TabStop", typeof(bool), true);
             this.useThemes = (ThemedArea)reader.GetPropertyValue(@"UseThemes", typeof(ThemedArea), ThemedArea.All);
             this.RefreshLayout(true);

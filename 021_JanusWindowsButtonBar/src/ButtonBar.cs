@@ -742,7 +742,7 @@ namespace Janus.Windows.ButtonBar
         #endregion
 
         /// <summary>
-        /// Writes each setting only when it differs from its default. For example, Horizontal
+        /// Writes each setting only when it differs from its default. For example, Vertical
         /// orientation writes nothing and any other orientation writes an "Orientation" entry. The
         /// output therefore lists only what was changed, and the key strings here must match those
         /// the matching reader expects.
@@ -751,7 +751,7 @@ namespace Janus.Windows.ButtonBar
         {
             if (this.VisualStyleAreas.ShouldSerialize())
             {
-                writer.AddValue("VisualStyleAreas", this.VisualStyleAreas);
+                writer.AddValue("VisualStylesAreas", this.VisualStyleAreas);
             }
             // BackColor is compared against SystemColors.Control as its default.
             if (this.BackColor != SystemColors.Control)
@@ -780,7 +780,7 @@ namespace Janus.Windows.ButtonBar
             }
             if (this.ShouldSerializeGroupsBackgroundFormatStyle())
             {
-                writer.AddValue("GroupsBackgroundFormatStyle", this.groupsBackgroundFormatStyle);
+                writer.AddValue("GroupsNormalStyleBackgroundFormatStyle", this.groupsBackgroundFormatStyle);
             }
             if (this.ShouldSerializeLargeImageSize())
             {
@@ -810,13 +810,13 @@ namespace Janus.Windows.ButtonBar
             }
             if (this.BackgroundImage != null)
             {
-                writer.AddValue("BackgroundImage", this.BackgroundImage);
+                writer.AddValue("DefaultFormatStyleNormalBackgroundImage", this.BackgroundImage);
             }
-            if (this.backgroundImageDrawMode != ImageDrawMode.Tile)
+            if (this.backgroundImageDrawMode != ImageDrawMode.Stretched)
             {
-                writer.AddValue("BackgroundImageDrawMode", this.backgroundImageDrawMode);
+                writer.AddValue("DefaultFormatStyleNormalBackgroundImageDrawMode", this.backgroundImageDrawMode);
             }
-            if (this.borderStyle != BorderStyle.None)
+            if (this.borderStyle != BorderStyle.Light3D)
             {
                 writer.AddValue("BorderStyle", this.borderStyle);
             }
@@ -860,7 +860,7 @@ namespace Janus.Windows.ButtonBar
             {
                 writer.AddValue("DragMode", this.dragMode);
             }
-            if (this.dragStyle != DragStyle.Rtl)
+            if (this.dragStyle != DragStyle.DropLine)
             {
                 writer.AddValue("DragStyle", this.dragStyle);
             }
@@ -874,7 +874,7 @@ namespace Janus.Windows.ButtonBar
             {
                 writer.AddValue("FloatingTransparencyMode", this.floatingTransparencyMode);
             }
-            if (this.groupAppearance != GroupAppearance.Office)
+            if (this.groupAppearance != GroupAppearance.Light3D)
             {
                 writer.AddValue("GroupAppearance", this.groupAppearance);
             }
@@ -887,7 +887,7 @@ namespace Janus.Windows.ButtonBar
             {
                 writer.AddValue("IsContainerScrollbar", this.isContainerScrollbar);
             }
-            if (this.itemAppearance != ItemAppearance.Office)
+            if (this.itemAppearance != ItemAppearance.PopUp)
             {
                 writer.AddValue("ItemAppearance", this.itemAppearance);
             }
@@ -895,7 +895,7 @@ namespace Janus.Windows.ButtonBar
             {
                 writer.AddValue("IsHoverTimer", this.isHoverTimer);
             }
-            if (this.orientation != ButtonBarOrientation.Horizontal)
+            if (this.orientation != ButtonBarOrientation.Vertical)
             {
                 writer.AddValue("Orientation", this.orientation);
             }
@@ -903,7 +903,7 @@ namespace Janus.Windows.ButtonBar
             {
                 writer.AddValue("OwnerDrawnArea", this.ownerDrawnArea);
             }
-            if (this.scrollLocation != ScrollLocation.ScrollButtonsTogether)
+            if (this.scrollLocation != ScrollLocation.GroupsLevel)
             {
                 writer.AddValue("ScrollLocation", this.scrollLocation);
             }

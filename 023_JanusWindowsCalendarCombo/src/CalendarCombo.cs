@@ -1785,7 +1785,7 @@ namespace Janus.Windows.CalendarCombo
                             }
                         }
                         else
-                            Office2007ControlRenderer.DrawEditButtonBackground(e.Graphics, controlUpButton.Bounds, false, false, true);
+                            Office2007ControlRenderer.DrawEditButtonDisabled(e.Graphics, controlUpButton.Bounds);
                         Office2007ControlRenderer.DrawButtonArrow(e.Graphics, controlUpButton.Bounds, -1, hot || controlUpButton.Hot, controlUpButton.Pressed, !Enabled);
                         drawn = true;
                     }
@@ -1818,7 +1818,7 @@ namespace Janus.Windows.CalendarCombo
                             }
                         }
                         else
-                            Office2007ControlRenderer.DrawEditButtonBackground(e.Graphics, controlDownButton.Bounds, false, false, true);
+                            Office2007ControlRenderer.DrawEditButtonDisabled(e.Graphics, controlDownButton.Bounds);
                         Office2007ControlRenderer.DrawButtonArrow(e.Graphics, controlDownButton.Bounds, 1, hot || controlDownButton.Hot, controlDownButton.Pressed, !Enabled);
                         drawn = true;
                     }

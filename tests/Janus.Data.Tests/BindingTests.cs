@@ -1,49 +1,87 @@
-using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
-using Janus.Data;
 using Xunit;
 
 namespace Janus.Data.Tests
 {
 	public class BindingTests
 	{
-		internal static DataTable Orders()
+		public class Item
 		{
-			DataTable table = new DataTable("Orders");
-			table.Columns.Add("Id", typeof(int));
-			table.Columns.Add("Customer", typeof(string));
-			table.Columns.Add("Amount", typeof(decimal));
-			table.Rows.Add(1, "Bob", 10m);
-			table.Rows.Add(2, "Ann", 30m);
-			table.Rows.Add(3, "Bob", 5m);
-			return table;
+			public int Id { get; set; }
+			public string Name { get; set; }
 		}
 
-		static void Dump(JanusRow r, string ind)
+		class Watched : DataSourceManager
 		{
-			Console.WriteLine(ind + r.GetType().Name + " table=" + (r.Table == null ? "null" : ((IJanusTable)r.Table).Key) + " loaded=" + r.ChildrenLoaded + " rows=" + (r.Rows == null ? -1 : r.Rows.Count));
-			if (r.Rows != null && ind.Length < 8) foreach (JanusRow c in r.Rows) Dump(c, ind + "  ");
+			public List<RowChangeType> Changes = new List<RowChangeType>();
+
+			protected override void OnRowChange(JanusRow row, RowChangeType change)
+			{
+				Changes.Add(change);
+			}
 		}
 
 		[Fact]
-		public void Probe()
+		public void DataViewGivesFieldsAndRowsInListOrder()
 		{
-			DataSourceManager dsm = new DataSourceManager();
-			dsm.RootList = Orders().DefaultView;
-			dsm.CreateTableStructure(false);
-			dsm.Refresh(true);
-			IJanusTable table = dsm.RootTable;
-			Console.WriteLine("fields " + table.Fields.Count + " idx " + "Customer".IndexOf("\u1497") + " " + DataUtility.GetPropertyValue(Orders().DefaultView[0], "Customer"));
-			JanusRow[] rows = dsm.RootRow.GetDataRows((JanusTableBase)table);
-			Console.WriteLine("rows " + rows.Length);
-			Dump(dsm.RootRow, "");
-			object ds = typeof(DataSourceManager).GetField("dataSource", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dsm);
-			Console.WriteLine("ds " + ds);
-			if (ds != null) Dump((JanusRow)ds, "");
-			object bl = typeof(JanusTableRow).GetField("baseList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(dsm.RootRow);
-			Console.WriteLine("bl " + bl);
-			foreach (JanusRow row in rows)
-				Console.WriteLine(row.DataRow + " " + ((JanusDataRow)row).DataHolder.DataRow + " " + ((JanusDataRow)row).DataHolder.ParentRow + " " + row.GetValue("Customer"));
+			DataSourceManager manager = Sources.Bind(Sources.Orders());
+
+			Assert.Equal(4, manager.RootTable.Fields.Count);
+			Assert.Equal("Bob,Ann,Bob,Ann", Sources.Column(Sources.Rows(manager), "Customer"));
+			Assert.Equal(4, manager.RowManager.Count);
+			Assert.Equal(1, manager.RowManager[1].RowManagerPosition);
+		}
+
+		[Fact]
+		public void BindingListOfObjectsIsFollowed()
+		{
+			BindingList<Item> list = new BindingList<Item>();
+			list.Add(new Item { Id = 1, Name = "a" });
+			DataSourceManager manager = Sources.Bind(list);
+
+			list.Add(new Item { Id = 2, Name = "b" });
+			list[0].Name = "z";
+			list.ResetItem(0);
+
+			Assert.Equal(2, manager.RootTable.Fields.Count);
+			Assert.Equal("z,b", Sources.Column(Sources.Rows(manager), "Name"));
+		}
+
+		[Fact]
+		public void AddEditDeleteReachTheSourceAndRaiseChanges()
+		{
+			DataTable orders = Sources.Orders();
+			Watched manager = new Watched();
+			manager.RootList = orders.DefaultView;
+			manager.CreateTableStructure(false);
+
+			manager.Changes.Clear();
+			orders.Rows.Add(5, "Cid", 7m, 2022);
+			Assert.Equal(5, Sources.Rows(manager).Length);
+			Assert.Contains(RowChangeType.Add, manager.Changes);
+
+			manager.Changes.Clear();
+			JanusRow first = Sources.Rows(manager)[0];
+			first.BeginEdit();
+			first.SetValue(Sources.Field(manager, "Customer"), "Zed");
+			first.EndEdit();
+			Assert.Equal("Zed", orders.Rows[0]["Customer"]);
+			Assert.Contains(RowChangeType.Change, manager.Changes);
+
+			manager.Changes.Clear();
+			first.Delete();
+			Assert.Equal(4, orders.Rows.Count);
+			Assert.Equal("Ann,Bob,Ann,Cid", Sources.Column(Sources.Rows(manager), "Customer"));
+			Assert.Contains(RowChangeType.Delete, manager.Changes);
+
+			JanusNewDataRow newRow = manager.RootRow.NewRow;
+			newRow.BeginEdit();
+			newRow.SetValue(Sources.Field(manager, "Customer"), "New");
+			newRow.EndEdit();
+			Assert.Equal("New", orders.Rows[4]["Customer"]);
+			Assert.Equal(5, Sources.Rows(manager).Length);
 		}
 	}
 }

@@ -420,6 +420,8 @@ namespace Janus.Windows.ButtonBar.Tests
 				bar.Groups[1].Items[0].Text = "Calendar";
 				bar.VisualStyle = VisualStyle.Office2010;
 				bar.DragMode = DragMode.None;
+				bar.Orientation = ButtonBarOrientation.Horizontal;
+				bar.BorderStyle = BorderStyle.None;
 				MemoryStream stream = new MemoryStream();
 				bar.SaveLayoutFile(stream);
 
@@ -432,6 +434,8 @@ namespace Janus.Windows.ButtonBar.Tests
 					Assert.Equal(2, copy.Groups[1].Items.Count);
 					Assert.Equal(VisualStyle.Office2010, copy.VisualStyle);
 					Assert.Equal(DragMode.None, copy.DragMode);
+					Assert.Equal(ButtonBarOrientation.Horizontal, copy.Orientation);
+					Assert.Equal(BorderStyle.None, copy.BorderStyle);
 				}
 			}
 		}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Eai.Products.Welvirix;
+
+// The program's windows are modal: the tests act as the user through a timer that, at each tick, hands the
+// window on top to a step; the settings (roaming application data) and Mono's registry go to a fresh folder.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Eai.Products.Welvirix.Tests
+{
+	public abstract class User : IDisposable
+	{
+		protected readonly string Home = Path.Combine(Path.GetTempPath(), "welvirix-tests-" + Guid.NewGuid().ToString("N"));
+
+		protected User()
+		{
+			Directory.CreateDirectory(Home);
+			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, "config"));
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
+			Environment.SetEnvironmentVariable("SESSIONNAME", null);
+		}
+
+		public void Dispose()
+		{
+			Directory.Delete(Home, true);
+		}
+
+		/// <summary>The settings store that the first-start configuration writes.</summary>
+		protected string SettingsFile
+		{
+			get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Norvane", "generic Application", "settings.xml"); }
+		}
+
+		/// <summary>Runs the program's Main while step acts on the window on top; returns when Main does.</summary>
+		protected static void RunMain(Action<Form> step)
+		{
+			Act(step, () => typeof(EaiWelvirixApplication).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] }));
+		}
+
+		protected static void Act(Action<Form> step, Action run)
+		{
+			using (Timer timer = new Timer { Interval = 150 })
+			{
+				timer.Tick += (s, e) => { Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible); if (top != null) step(top); };
+				timer.Start();
+				run();
+			}
+		}
+
+		protected static T Field<T>(object o, string name)
+		{
+			return (T) o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		/// <summary>The text of a message box on top, or null when the top window is another.</summary>
+		protected static string MessageOf(Form top)
+		{
+			if (top is EaiConfigurationCitrixDlg || top.GetType().Namespace != "System.Windows.Forms")
+				return null;
+			return string.Join("\n", top.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { top.Text }));
+		}
+
+		protected static void Press(Form box, string button)
+		{
+			box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+		}
+	}
+}
