@@ -7,7 +7,8 @@ export MONO_IOMAP=all
 dotnet build Janus.slnx -nologo -v q -clp:ErrorsOnly || { echo "0 passed, 1 failed"; exit 1; }
 if [ -z "${DISPLAY:-}" ]; then
   Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &
-  xvfb=$!; export DISPLAY=:99; sleep 1
+  xvfb=$!; export DISPLAY=:99
+  for i in $(seq 1 100); do [ -S /tmp/.X11-unix/X99 ] && break; sleep 0.1; done
 fi
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 total=0; failed=0

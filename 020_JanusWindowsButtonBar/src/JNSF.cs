@@ -473,15 +473,5 @@ namespace Janus.Windows.ButtonBar
 		{
 			return visualStyle != VisualStyle.Standard && visualStyle != VisualStyle.Default;
 		}
-
-		internal static Janus.Windows.Common.OfficeColorScheme ToOfficeColorScheme(Janus.Windows.Common.OfficeColorScheme scheme)
-		{
-			return scheme;
-		}
-
-		internal static Janus.Windows.Common.OfficeColorScheme ToOfficeColorScheme(Janus.Windows.Common.Office2007ColorScheme scheme)
-		{
-			return (Janus.Windows.Common.OfficeColorScheme)Enum.Parse(typeof(Janus.Windows.Common.OfficeColorScheme), scheme.ToString());
-		}
 	}
 }

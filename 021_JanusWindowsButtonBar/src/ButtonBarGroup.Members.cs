@@ -64,7 +64,8 @@ namespace Janus.Windows.ButtonBar
 	public partial class ButtonBarGroupCollection
 	{
 		/// <summary>
-		/// Cleared by the drop code while it moves a group, and set again afterwards.
+		/// Cleared by the drop code while it moves a group, and set again afterwards; while it is
+		/// cleared, removing the selected group leaves the selection as it is.
 		/// </summary>
 		internal bool RaiseSelectedIndexChanged = true;
 

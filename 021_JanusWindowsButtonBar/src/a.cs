@@ -236,7 +236,7 @@ namespace Janus.Windows.ButtonBar
                 if (this.addRemoveContainer)
                     group.Container = false;
                 group.Collection = null;
-                if (group.Selected)
+                if (group.Selected && this.RaiseSelectedIndexChanged)
                     if (this.Count == 0)
                         this.buttonBar.SelectedGroup = null;
                     else

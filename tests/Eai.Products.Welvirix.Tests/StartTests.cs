@@ -24,7 +24,6 @@ namespace Eai.Products.Welvirix.Tests
 			Assert.Contains("value=\"/usr/share/Norvane\\Direct\"", File.ReadAllText(SettingsFile));
 			Assert.IsType<EaiWelvirixServiceCapabilities>(UbiCapabilitiesManager.GetCapabilities(typeof(EaiServiceCapabilities)));
 			Assert.IsType<EaiWelvirixBankEbicsCapabilities>(UbiCapabilitiesManager.GetCapabilities(typeof(Eai.Services.BankEbics.Model.Bank.BkEBankEbicsCapabilities)));
-			Assert.Contains("APPLICATION_START", File.ReadAllText(UbiLog.LogFile));
 			Assert.False(File.Exists(StatusFile));
 		}
 

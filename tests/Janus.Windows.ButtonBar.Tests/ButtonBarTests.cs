@@ -230,12 +230,18 @@ namespace Janus.Windows.ButtonBar.Tests
 			{
 				TestBar bar = BarFixture.Create(form, 3, 1);
 				ButtonBarGroup moved = bar.Groups[2];
+				bar.SelectedGroup = moved;
+				int selections = 0;
+				bar.GroupSelected += (s, e) => selections++;
 				bar.AllowDragGroups = true;
 				bar.Press(BarFixture.Center(moved.Bounds));
 				bar.Drop(moved, BarFixture.Center(bar.Groups[0].Bounds));
 				BarFixture.Pump(bar);
 				Assert.Same(moved, bar.Groups[0]);
 				Assert.Equal(3, bar.Groups.Count);
+				// The moved group stays selected throughout: no other group is selected on the way.
+				Assert.Same(moved, bar.SelectedGroup);
+				Assert.Equal(0, selections);
 			}
 		}
 	}

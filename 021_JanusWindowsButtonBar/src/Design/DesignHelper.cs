@@ -40,10 +40,6 @@ namespace Janus.Windows.ButtonBar.Design
         }
 
         /// <summary>
-        /// Shows the bar's about box.
-        /// </summary>
-        /// <param name="buttonBar">The button bar.</param>
-        /// <summary>
         /// Runs when a ButtonBar is sited in design mode: the design-time assembly must be there.
         /// </summary>
         internal static void Initialize()
@@ -51,6 +47,10 @@ namespace Janus.Windows.ButtonBar.Design
             AssertEnviroment();
         }
 
+        /// <summary>
+        /// Shows the bar's about box.
+        /// </summary>
+        /// <param name="buttonBar">The button bar.</param>
         public static void ShowAboutBox(ButtonBar buttonBar)
         {
             BarAboutBoxDialog abbAboutDialog = new BarAboutBoxDialog();

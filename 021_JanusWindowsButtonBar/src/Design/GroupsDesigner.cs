@@ -797,10 +797,10 @@ namespace Janus.Windows.ButtonBar.Design {
 		private void LoadLayouts() {
 			layoutList.SelectedValueChanged -= new System.EventHandler(layoutList_SelectedValueChanged);
 			ArrayList tmpList = new ArrayList();
-			tmpList.Add (new ON(null, "(None)"));
+			tmpList.Add (new ObjectName(null, "(None)"));
 			this.AddLayouts(tmpList, this.buttonBar.Layouts, 0);
-			layoutList.ValueMember = "Value";
-			layoutList.DisplayMember = "Display";
+			layoutList.ValueMember = "Object";
+			layoutList.DisplayMember = "Name";
 			layoutList.DataSource = tmpList;
 			layoutList.SelectedValueChanged += new System.EventHandler(layoutList_SelectedValueChanged);
 			if (this.buttonBar.CurrentLayout != null) {
@@ -812,7 +812,7 @@ namespace Janus.Windows.ButtonBar.Design {
 
 		private void AddLayouts(ArrayList itemKeys, ButtonBarLayoutCollection layouts, int level) {
 			foreach (ButtonBarLayout layout in layouts) {
-				itemKeys.Add(new ON(layout, new string(' ', level*3) + this.GetLayoutText(layouts.IndexOf(layout), layout)));
+				itemKeys.Add(new ObjectName(layout, new string(' ', level*3) + this.GetLayoutText(layouts.IndexOf(layout), layout)));
 				this.AddLayouts(itemKeys, layout.ChildLayouts, level+1);
 			}
 		}

@@ -1,5 +1,5 @@
-// An entry of the image editors' drop-down lists: the value it stands for (an image index or key)
-// and the text shown for it.
+// An entry of the image editors' drop-down lists and of the groups designer's layout list: the value it
+// stands for (an image index or key, or a layout) and the text shown for it.
 namespace Janus.Windows.ButtonBar.Design
 {
 	internal class ObjectName

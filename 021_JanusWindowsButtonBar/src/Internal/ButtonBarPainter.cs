@@ -293,7 +293,7 @@ namespace Janus.Windows.ButtonBar.Internal
 		{
 			if (colorScheme == default(OfficeColorScheme))
 			{
-				colorScheme = JNSF.ToOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+				colorScheme = StyleHelper.MapOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 			}
 
 			if (customColor.IsEmpty)
@@ -404,7 +404,7 @@ namespace Janus.Windows.ButtonBar.Internal
 		{
 			if (colorScheme == default(OfficeColorScheme))
 			{
-				colorScheme = JNSF.ToOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
+				colorScheme = StyleHelper.MapOfficeColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 			}
 
 			if (customColor.IsEmpty)

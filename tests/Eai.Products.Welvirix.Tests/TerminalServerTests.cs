@@ -1,0 +1,121 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using Eai.Shell.Desktop.Main;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Eai.Products.Welvirix.Tests
+{
+	public class TerminalServerTests : User
+	{
+		private string AppData { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData); } }
+
+		[Fact]
+		public void TerminalServerStart_ImportsOlderData_AndSavesTheChoice()
+		{
+			Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
+			string exe = Path.Combine(Home, "prog", "Eai.Products.Welvirix.exe");
+			Directory.CreateDirectory(Path.GetDirectoryName(exe));
+			File.WriteAllText(exe + ".Config", "<configuration>\n<add key=\"Application.DataFolder\" value=\"x\" />\n</configuration>\n");
+			Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Eai.Products.Welvirix.exe", "", exe);
+			string old = Path.Combine(Home, "old");
+			Directory.CreateDirectory(Path.Combine(old, "Banques"));
+			File.WriteAllText(Path.Combine(old, "WelviRix.sdf"), "db");
+			File.WriteAllText(Path.Combine(old, "settings.xml"), "<settings />");
+			File.WriteAllText(Path.Combine(old, "Banques", "b.txt"), "b");
+
+			bool chosen = false, mainWindow = false;
+			RunMain(top =>
+			{
+				EaiConfigurationCitrixDlg dlg = top as EaiConfigurationCitrixDlg;
+				if (dlg != null && !chosen)
+				{
+					chosen = true;
+					Field<RadioButton>(dlg, "_rdoUserLocale").PerformClick();
+					Field<CheckBox>(dlg, "_chkRecup").Checked = true;
+					Field<TextBox>(dlg, "_txtOldData").Text = old;
+					Field<Button>(dlg, "_btnOk").PerformClick();
+				}
+				else if ((MessageOf(top) ?? "").Contains("Confirmez-vous ce choix"))
+					Press(top, "Yes");
+				else if (top is EaiMainForm)
+				{
+					mainWindow = true;
+					top.Close();
+				}
+			});
+
+			Assert.True(mainWindow);
+			string target = Path.Combine(AppData, "Norvane", "Direct");
+			Assert.True(File.Exists(Path.Combine(target, "WelviRix.sdf")));
+			Assert.True(File.Exists(Path.Combine(target, "Banques", "b.txt")));
+			Assert.False(File.Exists(Path.Combine(target, "settings.xml")));
+			string settings = File.ReadAllText(SettingsFile);
+			Assert.Contains("key=\"RDPNeverAsk\" value=\"true\"", settings);
+			Assert.Contains("key=\"RDPUseOnce\" value=\"true\"", settings);
+			Assert.Contains("key=\"Application.DataFolder\" value=\"" + AppData + "/Norvane\\Direct\"", settings);
+			Assert.DoesNotContain("Application.DataFolder", File.ReadAllText(exe + ".Config"));
+		}
+
+		[Fact]
+		public void Dialog_StaysOpen_OnOldDataWithoutDatabase_AndOnASharedFolderOffTheLocalDisks()
+		{
+			string old = Path.Combine(Home, "old");
+			Directory.CreateDirectory(old);
+			List<string> messages = new List<string>();
+			int stage = 0;
+			DialogResult result = DialogResult.None;
+			using (EaiConfigurationCitrixDlg dlg = new EaiConfigurationCitrixDlg())
+			{
+				Act(top =>
+				{
+					string message = MessageOf(top);
+					if (message != null)
+					{
+						messages.Add(message);
+						Press(top, message.Contains("Confirmez-vous ce choix") ? "Yes" : "OK");
+					}
+					else if (top == dlg && stage == 0)
+					{
+						stage = 1;
+						Field<RadioButton>(dlg, "_rdoUserLocale").PerformClick();
+						Field<CheckBox>(dlg, "_chkRecup").Checked = true;
+						Field<TextBox>(dlg, "_txtOldData").Text = old;
+						Field<Button>(dlg, "_btnOk").PerformClick();
+						Assert.False(Field<CheckBox>(dlg, "_chkRecup").Checked);
+					}
+					else if (top == dlg && stage == 1)
+					{
+						stage = 2;
+						Field<RadioButton>(dlg, "_rdoMultiUser").PerformClick();
+						Field<TextBox>(dlg, "_txtMultiUser").Text = "donnees";
+						Field<Button>(dlg, "_btnOk").PerformClick();
+					}
+					else if (top == dlg && stage == 2)
+					{
+						stage = 3;
+						Field<Button>(dlg, "button3").PerformClick();
+					}
+				}, () => result = dlg.ShowDialog());
+			}
+
+			Assert.Equal(DialogResult.Cancel, result);
+			Assert.Equal(3, messages.Count);
+			Assert.Contains("Le dossier d'origine est obligatoire.", messages[1]);
+			Assert.Contains("sur une unité de disque local", messages[2]);
+			Assert.False(File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("RDPNeverAsk"));
+		}
+
+		[Fact]
+		public void OnlyRdpAndIcaSessions_AreTerminalServerSessions()
+		{
+			Assert.False(EaiConfigurationCitrixDlg.IsCitrixTse());
+			Environment.SetEnvironmentVariable("SESSIONNAME", "Console");
+			Assert.False(EaiConfigurationCitrixDlg.IsCitrixTse());
+			Environment.SetEnvironmentVariable("SESSIONNAME", "ICA-tcp#2");
+			Assert.True(EaiConfigurationCitrixDlg.IsCitrixTse());
+		}
+	}
+}
