@@ -55,7 +55,7 @@ namespace Janus.Data
 		internal void RemoveFromParent()
 		{
 			if (_parentRowManager != null)
-				_parentRowManager.RemoveRow(this);
+				_parentRowManager.RowChanged(this);
 		}
 
 		internal void Detach()

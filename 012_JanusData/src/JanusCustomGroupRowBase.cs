@@ -140,6 +140,18 @@ namespace Janus.Data
 			}
 		}
 
+		bool IJanusCustomGroupRow.Visible
+		{
+			get
+			{
+				return this.visible;
+			}
+			set
+			{
+				this.visible = value;
+			}
+		}
+
 		#endregion
 
 		#region IComparable Members
@@ -158,6 +170,7 @@ namespace Janus.Data
 		private JanusConditionBase condition;
 		private bool showWhenEmpty;
 		internal bool showRemainingRows;
+		private bool visible = true;
 
 		#endregion
 	}

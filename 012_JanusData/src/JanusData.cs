@@ -725,6 +725,10 @@ namespace Janus.Data
         /// Gets or sets a value indicating whether to show the remaining rows.
         /// </summary>
         bool ShowRemainingRows {get;set;}
+        /// <summary>
+        /// Gets or sets a value indicating whether the custom group row is visible.
+        /// </summary>
+        bool Visible {get;set;}
     }
 
 	/// <summary>

@@ -199,8 +199,8 @@ namespace Janus.Data
 					Value(tr.ParentRow.CacheIndex);
 				else
 				{
-					if (row.Table.IsRoot)
-						Value(-32768 - row.Table.ParentTable.Index);
+					if (row.Table.IsAuxiliaryTable)
+						Value(-32768 - row.Table.OwnerField.Index);
 					else
 					{
 						if (row.Table.HierarchicalMode != HierarchicalMode.UseChildTables)

@@ -102,6 +102,7 @@ namespace Janus.Data
 						if (!otherGroupFilter)
 						{
 							IJanusCustomGroupRow otherGroup = JanusCustomGroupRowBase.CreateRemainingRowsRow(null);
+							otherGroup.Visible=expandRows;
 							otherGroup.ShowRemainingRows = true;
 							otherGroup.ShowWhenEmpty = false;
 							JanusRow row = new JanusGroupRow(otherGroup, otherGroup);

@@ -1599,11 +1599,6 @@ namespace Janus.Data
             get { return BaseParentTable != null; }
         }
 
-        internal bool IsRoot
-        {
-            get { return BaseParentTable == null; }
-        }
-
         internal bool IsRootTable()
         {
             return BaseParentTable == null;
@@ -1619,9 +1614,10 @@ namespace Janus.Data
             get { return BaseIsAuxiliaryTable; }
         }
 
+        // The table's filter applies to its parent rows (as in BaseIsFiltered).
         internal bool IsEnabled
         {
-            get { return !BaseIsAuxiliaryTable; }
+            get { return BaseIsFiltered && isFilteredOnParents; }
         }
 
         internal bool IsLeafTable()
@@ -1639,7 +1635,8 @@ namespace Janus.Data
             return IsParentTableOf(table);
         }
 
-        // No on-demand setting stands in the first commit: rows are rebuilt as they are synchronized.
+        // No on-demand setting stands in the first commit, and a synchronized row must be built at once
+        // (its sort values and its visibility under the filter), as the group rows are.
         internal bool EnableSynchronizeOnDemand()
         {
             return true;

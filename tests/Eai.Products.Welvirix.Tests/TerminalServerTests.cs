@@ -12,14 +12,21 @@ namespace Eai.Products.Welvirix.Tests
 	{
 		private string AppData { get { return Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData); } }
 
+		/// <summary>The program's path as its App Paths key gives it; the dialog rewrites its .Config.</summary>
+		private readonly string Exe;
+
+		public TerminalServerTests()
+		{
+			Exe = Path.Combine(Home, "prog", "Eai.Products.Welvirix.exe");
+			Directory.CreateDirectory(Path.GetDirectoryName(Exe));
+			File.WriteAllText(Exe + ".Config", "<configuration>\n<add key=\"Application.DataFolder\" value=\"x\" />\n</configuration>\n");
+			Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Eai.Products.Welvirix.exe", "", Exe);
+		}
+
 		[Fact]
 		public void TerminalServerStart_ImportsOlderData_AndSavesTheChoice()
 		{
 			Environment.SetEnvironmentVariable("SESSIONNAME", "RDP-Tcp#0");
-			string exe = Path.Combine(Home, "prog", "Eai.Products.Welvirix.exe");
-			Directory.CreateDirectory(Path.GetDirectoryName(exe));
-			File.WriteAllText(exe + ".Config", "<configuration>\n<add key=\"Application.DataFolder\" value=\"x\" />\n</configuration>\n");
-			Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Microsoft\Windows\CurrentVersion\App Paths\Eai.Products.Welvirix.exe", "", exe);
 			string old = Path.Combine(Home, "old");
 			Directory.CreateDirectory(Path.Combine(old, "Banques"));
 			File.WriteAllText(Path.Combine(old, "WelviRix.sdf"), "db");
@@ -56,7 +63,7 @@ namespace Eai.Products.Welvirix.Tests
 			Assert.Contains("key=\"RDPNeverAsk\" value=\"true\"", settings);
 			Assert.Contains("key=\"RDPUseOnce\" value=\"true\"", settings);
 			Assert.Contains("key=\"Application.DataFolder\" value=\"" + AppData + "/Norvane\\Direct\"", settings);
-			Assert.DoesNotContain("Application.DataFolder", File.ReadAllText(exe + ".Config"));
+			Assert.DoesNotContain("Application.DataFolder", File.ReadAllText(Exe + ".Config"));
 		}
 
 		[Fact]
@@ -102,6 +109,7 @@ namespace Eai.Products.Welvirix.Tests
 			}
 
 			Assert.Equal(DialogResult.Cancel, result);
+			Console.WriteLine("DBG " + string.Join(" / ", messages));
 			Assert.Equal(3, messages.Count);
 			Assert.Contains("Le dossier d'origine est obligatoire.", messages[1]);
 			Assert.Contains("sur une unité de disque local", messages[2]);

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Eai.Products.Welvirix;
 
 // The program's windows are modal: the tests act as the user through a timer that, at each tick, hands the
-// window on top to a step; the settings (roaming application data) and Mono's registry go to a fresh folder.
+// window on top to a step (posted: Mono fires no tick while the last one runs, and a step may open a modal window); the settings (roaming application data) and Mono's registry go to a fresh folder.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Eai.Products.Welvirix.Tests
@@ -19,7 +19,8 @@ namespace Eai.Products.Welvirix.Tests
 		{
 			Directory.CreateDirectory(Home);
 			Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(Home, "config"));
-			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Home, "registry"));
+			// Mono reads this once, at the first use of its registry: one folder for the whole run.
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "welvirix-tests-registry"));
 			Environment.SetEnvironmentVariable("SESSIONNAME", null);
 		}
 
@@ -44,7 +45,7 @@ namespace Eai.Products.Welvirix.Tests
 		{
 			using (Timer timer = new Timer { Interval = 150 })
 			{
-				timer.Tick += (s, e) => { Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible); if (top != null) step(top); };
+				timer.Tick += (s, e) => { Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible); if (top != null) top.BeginInvoke(step, top); };
 				timer.Start();
 				run();
 			}
@@ -55,17 +56,17 @@ namespace Eai.Products.Welvirix.Tests
 			return (T) o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 
-		/// <summary>The text of a message box on top, or null when the top window is another.</summary>
+		/// <summary>The title and text of a message box on top (Mono's MessageBoxForm), or null when the top window is another.</summary>
 		protected static string MessageOf(Form top)
 		{
-			if (top is EaiConfigurationCitrixDlg || top.GetType().Namespace != "System.Windows.Forms")
+			if (top.GetType().Name != "MessageBoxForm")
 				return null;
-			return string.Join("\n", top.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { top.Text }));
+			return top.Text + "\n" + Field<string>(top, "msgbox_text");
 		}
 
 		protected static void Press(Form box, string button)
 		{
-			box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+			Field<Button[]>(box, "buttons").First(b => b != null && b.Text.Replace("&", "") == button).PerformClick();
 		}
 	}
 }

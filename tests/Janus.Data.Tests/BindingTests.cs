@@ -35,6 +35,14 @@ namespace Janus.Data.Tests
 		}
 
 		[Fact]
+		public void RowTreeCacheHoldsTheRootRowAndEachDataRow()
+		{
+			DataSourceManager manager = Sources.Bind(Sources.Orders());
+
+			Assert.Equal(5, manager.GetRowTreeCache().Count);
+		}
+
+		[Fact]
 		public void BindingListOfObjectsIsFollowed()
 		{
 			BindingList<Item> list = new BindingList<Item>();

@@ -88,6 +88,19 @@ namespace Janus.Data.Tests
 		}
 
 		[Fact]
+		public void RowAddedUnderAFilterIsFilteredToo()
+		{
+			DataTable orders = Sources.Orders();
+			DataSourceManager manager = Sources.Bind(orders);
+			manager.RootTable.FilterCondition = new JanusConditionBase(Sources.Field(manager, "Customer"), ConditionOperator.Equal, "Bob");
+
+			orders.Rows.Add(5, "Cid", 7m, 2022);
+			orders.Rows.Add(6, "Bob", 7m, 2022);
+
+			Assert.Equal(3, manager.RowManager.Count);
+		}
+
+		[Fact]
 		public void OrBetweenNegationAndLockedConditionRules()
 		{
 			DataSourceManager manager = Sources.Bind(Sources.Orders());

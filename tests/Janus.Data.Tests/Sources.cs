@@ -3,7 +3,7 @@ using System.Data;
 
 namespace Janus.Data.Tests
 {
-	// The data the tests bind: orders (Id, Customer, Amount, Year) and their lines through a relation.
+	// The data the tests bind: orders (Id, Customer, Amount, Year).
 	internal static class Sources
 	{
 		internal static DataTable Orders()

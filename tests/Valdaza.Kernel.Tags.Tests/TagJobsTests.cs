@@ -151,7 +151,7 @@ namespace Valdaza.Kernel.Tags.Tests
 		{
 			RenderingContext ctx = Site.NewContext();
 			ctx.RenderEngine.Render(ctx, Index);
-			Assert.Equal(3, ctx.PageNumber);
+			Assert.Equal(4, ctx.PageNumber); // pageNumber="3", then the page break
 			List<string> log = new List<string>(ctx.Log);
 			string[] order = { "begin valdaza-render:page#index", "begin valdaza-render:form#signin", "form start valdaza-render:form#signin",
 				"begin valdaza-render:edit#login", "form end valdaza-render:form#signin", "end valdaza-render:form#signin",

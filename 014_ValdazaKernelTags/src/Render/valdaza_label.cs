@@ -53,18 +53,11 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_label(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		public string Prompt
 		{
 			get { return Format(_prompt); }
 			set { _prompt = ValdazaElement.Parse(value); }
 		}
-
-		public string GetPrompt(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_prompt, evalCtx); }
 
 		public string Destination
 		{
@@ -72,23 +65,17 @@ namespace Valdaza.Kernel.Tags.Render
 			set { _destination = ValdazaElement.Parse(value); }
 		}
 
-		public string GetDestination(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_destination, evalCtx); }
-
 		public string OnMouseOver
 		{
 			get { return Format(_onMouseOver); }
 			set { _onMouseOver = ValdazaElement.Parse(value); }
 		}
 
-		public string GetOnMouseOver(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_onMouseOver, evalCtx); }
-
 		public string OnMouseOut
 		{
 			get { return Format(_onMouseOut); }
 			set { _onMouseOut = ValdazaElement.Parse(value); }
 		}
-
-		public string GetOnMouseOut(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_onMouseOut, evalCtx); }
 
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{

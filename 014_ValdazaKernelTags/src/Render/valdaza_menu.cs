@@ -40,11 +40,6 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_menu(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		public override string SubResourceType { get { return ValdazaResourceStrings.MENU_RESOURCE; } }
 
 		protected override void CompileExpression(ProgCompileContext compileContext)

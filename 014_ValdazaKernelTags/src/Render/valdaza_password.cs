@@ -40,11 +40,6 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_password(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{
 			base.CompileExpression(compileContext);

@@ -20,12 +20,10 @@ namespace Valdaza.Kernel.Tags.Render
 		[GlobalizedObject("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
 		public class Factory : ValdazaRenderActionElement.Factory
 		{
-			public readonly UbiValdazaProperty PromptProperty;
 
 			public Factory(string name, string valdazaTagName, string valdazaTagPrefix, Type tp)
 				: base(name, valdazaTagName, valdazaTagPrefix, tp)
 			{
-				PromptProperty = new UbiValdazaProperty(this, "prompt", "prompt", UbiString.DefaultDomain, ValdazaExpressionModeEnum.EXPRESSION);
 			}
 
 			public override UbiSerializableObject CreateObject(object parent)
@@ -37,37 +35,20 @@ namespace Valdaza.Kernel.Tags.Render
 			public override bool IsAbstract { get { return false; } }
 		}
 
-		private object _prompt;
-
 		public valdaza_print(object parent)
 			: base(FACTORY, parent)
 		{
 		}
 
-		protected valdaza_print(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
-		public string Prompt
-		{
-			get { return Format(_prompt); }
-			set { _prompt = ValdazaElement.Parse(value); }
-		}
-
-		public string GetPrompt(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_prompt, evalCtx); }
-
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{
 			base.CompileExpression(compileContext);
-			_prompt = ValdazaElement.Compile("valdaza_print@prompt", _prompt, compileContext);
 		}
 
 		public override bool PropagateOperationToExpression(UbiOperation operation, UbiOperationParameter parameter)
 		{
 			bool result = true;
 			result = result && base.PropagateOperationToExpression(operation, parameter);
-			result = result && operation.ApplyTo(ValdazaElement.GetExpression(_prompt), parameter);
 			return result;
 		}
 	}

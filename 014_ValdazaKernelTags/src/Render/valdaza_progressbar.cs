@@ -20,14 +20,10 @@ namespace Valdaza.Kernel.Tags.Render
 		[GlobalizedObject("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
 		public class Factory : ValdazaRenderElement.Factory
 		{
-			public readonly UbiValdazaProperty ValueProperty;
-			public readonly UbiValdazaProperty MaxProperty;
 
 			public Factory(string name, string valdazaTagName, string valdazaTagPrefix, Type tp)
 				: base(name, valdazaTagName, valdazaTagPrefix, tp)
 			{
-				ValueProperty = new UbiValdazaProperty(this, "value", "value", UbiInteger.Int32Domain, ValdazaExpressionModeEnum.EXPRESSION);
-				MaxProperty = new UbiValdazaProperty(this, "max", "max", UbiInteger.Int32Domain, ValdazaExpressionModeEnum.EXPRESSION);
 			}
 
 			public override UbiSerializableObject CreateObject(object parent)
@@ -39,48 +35,20 @@ namespace Valdaza.Kernel.Tags.Render
 			public override bool IsAbstract { get { return false; } }
 		}
 
-		private object _value;
-		private object _max;
-
 		public valdaza_progressbar(object parent)
 			: base(FACTORY, parent)
 		{
 		}
 
-		protected valdaza_progressbar(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
-		public string Value
-		{
-			get { return Format(_value); }
-			set { _value = ValdazaElement.Parse(value); }
-		}
-
-		public int GetValue(ProgEvalContext evalCtx) { return ValdazaElement.GetIntValue(_value, evalCtx); }
-
-		public string Max
-		{
-			get { return Format(_max); }
-			set { _max = ValdazaElement.Parse(value); }
-		}
-
-		public int GetMax(ProgEvalContext evalCtx) { return ValdazaElement.GetIntValue(_max, evalCtx); }
-
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{
 			base.CompileExpression(compileContext);
-			_value = ValdazaElement.Compile("valdaza_progressbar@value", _value, compileContext);
-			_max = ValdazaElement.Compile("valdaza_progressbar@max", _max, compileContext);
 		}
 
 		public override bool PropagateOperationToExpression(UbiOperation operation, UbiOperationParameter parameter)
 		{
 			bool result = true;
 			result = result && base.PropagateOperationToExpression(operation, parameter);
-			result = result && operation.ApplyTo(ValdazaElement.GetExpression(_value), parameter);
-			result = result && operation.ApplyTo(ValdazaElement.GetExpression(_max), parameter);
 			return result;
 		}
 	}

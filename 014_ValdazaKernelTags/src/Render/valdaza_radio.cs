@@ -20,12 +20,10 @@ namespace Valdaza.Kernel.Tags.Render
 		[GlobalizedObject("Valdaza.Kernel.Tags.Render.ValdazaGenericStringsBase")]
 		public new class Factory : valdaza_formelement.Factory
 		{
-			public readonly UbiValdazaProperty GroupProperty;
 
 			public Factory(string name, string valdazaTagName, string valdazaTagPrefix, Type tp)
 				: base(name, valdazaTagName, valdazaTagPrefix, tp)
 			{
-				GroupProperty = new UbiValdazaProperty(this, "group", "group", UbiString.DefaultDomain, ValdazaExpressionModeEnum.STATIC);
 			}
 
 			public override UbiSerializableObject CreateObject(object parent)
@@ -37,37 +35,20 @@ namespace Valdaza.Kernel.Tags.Render
 			public override bool IsAbstract { get { return false; } }
 		}
 
-		private object _group;
-
 		public valdaza_radio(object parent)
 			: base(FACTORY, parent)
 		{
 		}
 
-		protected valdaza_radio(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
-		public string Group
-		{
-			get { return Format(_group); }
-			set { _group = ValdazaElement.Parse(value); }
-		}
-
-		public string GetGroup(ProgEvalContext evalCtx) { return ValdazaElement.GetStringValue(_group, evalCtx); }
-
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{
 			base.CompileExpression(compileContext);
-			_group = ValdazaElement.Compile("valdaza_radio@group", _group, compileContext);
 		}
 
 		public override bool PropagateOperationToExpression(UbiOperation operation, UbiOperationParameter parameter)
 		{
 			bool result = true;
 			result = result && base.PropagateOperationToExpression(operation, parameter);
-			result = result && operation.ApplyTo(ValdazaElement.GetExpression(_group), parameter);
 			return result;
 		}
 	}

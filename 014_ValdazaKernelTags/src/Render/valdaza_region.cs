@@ -50,11 +50,6 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_region(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		public string BgColor
 		{
 			get { return Format(_bgColor); }

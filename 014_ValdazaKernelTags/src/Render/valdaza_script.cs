@@ -40,11 +40,6 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_script(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		public override string SubResourceType { get { return ValdazaResourceStrings.SCRIPT_RESOURCE; } }
 
 		protected override void CompileExpression(ProgCompileContext compileContext)

@@ -40,11 +40,6 @@ namespace Valdaza.Kernel.Tags.Render
 		{
 		}
 
-		protected valdaza_section(Factory factory, object parent)
-			: base(factory, parent)
-		{
-		}
-
 		protected override void CompileExpression(ProgCompileContext compileContext)
 		{
 			base.CompileExpression(compileContext);

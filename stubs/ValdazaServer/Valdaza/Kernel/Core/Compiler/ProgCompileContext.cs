@@ -34,8 +34,8 @@ namespace Valdaza.Kernel.Core.Compiler
 		public object PopThisType() { return _thisTypes.Pop(); }
 
 		/// <summary>
-		/// Compiles the text of an attribute: a text that starts with '=' is a constant (a quoted string, a number, true/false, null),
-		/// or a name that a registered compile-context extender resolves; any other text is a string constant.
+		/// Compiles the text of an attribute: a text that starts with '=' is a name that a registered compile-context extender
+		/// or a data source resolves; any other text is a string constant.
 		/// </summary>
 		public UbiExpression Compile(string text) { return Compile(text, null); }
 
@@ -44,13 +44,6 @@ namespace Valdaza.Kernel.Core.Compiler
 			if (text == null) return null;
 			if (!text.StartsWith("=")) return new UbiConstantExpression(UbiString.DefaultDomain, text);
 			string e = text.Substring(1).Trim();
-			if (e.Length >= 2 && (e[0] == '\'' || e[0] == '"') && e[e.Length - 1] == e[0]) return new UbiConstantExpression(UbiString.DefaultDomain, e.Substring(1, e.Length - 2));
-			if (e == "true" || e == "false") return new UbiConstantExpression(UbiBoolean.DefaultDomain, e == "true");
-			if (e == "null") return new UbiConstantExpression(UbiString.DefaultDomain, null);
-			int i;
-			if (int.TryParse(e, NumberStyles.Integer, CultureInfo.InvariantCulture, out i)) return new UbiConstantExpression(UbiInteger.Int32Domain, i);
-			double d;
-			if (double.TryParse(e, NumberStyles.Float, CultureInfo.InvariantCulture, out d)) return new UbiConstantExpression(Ubiquis.Kernel.Core.UbiDouble.DefaultDomain, d);
 			UbiExpression r = ResolveName(e);
 			if (r == null) throw new UbiException((key != null ? key + ": " : "") + "cannot compile expression '" + e + "'");
 			return r;

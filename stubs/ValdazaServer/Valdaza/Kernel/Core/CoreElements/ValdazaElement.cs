@@ -130,7 +130,10 @@ namespace Valdaza.Kernel.Core.CoreElements
 		public string GetAttributeName(int i) { return (string) _attributeNames[i]; }
 		public string GetAttributeValue(int i) { return (string) _attributeValues[i]; }
 
-		/// <summary>Sets an XML attribute: the declared attribute's property of the tag class takes the text.</summary>
+		/// <summary>
+		/// Sets an XML attribute: the declared attribute's property of the tag class takes the text, converted to the property's type;
+		/// a property typed object takes a value of the attribute's declared domain (a boolean attribute takes a bool).
+		/// </summary>
 		public void SetAttribute(string attributeName, string value)
 		{
 			_attributeNames.Add(attributeName);
@@ -138,7 +141,8 @@ namespace Valdaza.Kernel.Core.CoreElements
 			UbiValdazaProperty p = ((Factory) GetFactory()).GetValdazaProperty(attributeName);
 			if (p == null || p.ClrProperty == null || !p.ClrProperty.CanWrite)
 				throw new UbiException("unknown attribute " + attributeName + " on " + BaseType);
-			p.ClrProperty.SetValue(this, ConvertAttribute(value, p.ClrProperty.PropertyType), null);
+			Type type = p.ClrProperty.PropertyType == typeof(object) && p.Domain != null && p.Domain.Type != null ? p.Domain.Type : p.ClrProperty.PropertyType;
+			p.ClrProperty.SetValue(this, ConvertAttribute(value, type), null);
 		}
 
 		private static object ConvertAttribute(string value, Type type)

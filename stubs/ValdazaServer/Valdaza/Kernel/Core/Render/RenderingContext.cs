@@ -26,11 +26,9 @@ namespace Valdaza.Kernel.Core.Render
 		private readonly List<UbiValidateElement> _validateElements = new List<UbiValidateElement>();
 		private readonly Stack _forms = new Stack();
 		private readonly Stack _saved = new Stack();
-		private readonly Dictionary<string, string> _metas = new Dictionary<string, string>();
 		private readonly RenderCanvas _canvas = new RenderCanvas();
 		private BaseFormContainer _baseFormContainer;
 		private int _pageNumber;
-		private int _ignoreIndex;
 
 		public RenderingContext(ValdazaServer server, ValdazaSession session)
 		{
@@ -67,12 +65,10 @@ namespace Valdaza.Kernel.Core.Render
 
 		/// <summary>What the render hooks did, in order (the stand-in renderer writes no markup).</summary>
 		public IList<string> Log { get { return _log; } }
-		public IDictionary<string, string> Metas { get { return _metas; } }
-		public IList<UbiValidateElement> ValidateElements { get { return _validateElements; } }
 
 		public void AddLog(string line) { _log.Add(line); }
 
-		public void AddMeta(string name, string value) { _metas[name] = value; _log.Add("meta " + name + "=" + value); }
+		public void AddMeta(string name, string value) { _log.Add("meta " + name + "=" + value); }
 
 		public IEngineExtender GetExtender(string name)
 		{
@@ -119,8 +115,7 @@ namespace Valdaza.Kernel.Core.Render
 			_log.RemoveRange(n, _log.Count - n);
 		}
 
-		public void PushIgnoreIndex() { _ignoreIndex++; }
-		public void PopIgnoreIndex() { _ignoreIndex--; }
+		public void PopIgnoreIndex() { _log.Add("pop ignore index"); }
 
 		/// <summary>True when a kept widget state must start again: the widget keeps no state.</summary>
 		public bool checkAndResetState(object savedState, bool noState) { return noState; }

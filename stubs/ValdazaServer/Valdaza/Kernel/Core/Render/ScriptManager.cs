@@ -21,7 +21,5 @@ namespace Valdaza.Kernel.Core.Render
 		private readonly List<string> _globalEvents = new List<string>();
 
 		public void RegisterGlobalEvent(string target, string evt, string key, string script) { _globalEvents.Add(target + "." + evt + ":" + script); }
-
-		public IList<string> GlobalEvents { get { return _globalEvents; } }
 	}
 }
