@@ -426,7 +426,7 @@ namespace Janus.Windows.ExplorerBar
 				this.currentLayout = this.layouts.GetDefaultLayout();
 				if (this.currentLayout != null)
 				{
-					this.currentLayout.SetOwner(this);
+					this.currentLayout.Owner = this;
 				}
 
 				this.OnLayoutLoad(EventArgs.Empty);

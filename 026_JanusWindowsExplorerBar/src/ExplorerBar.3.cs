@@ -624,10 +624,10 @@ namespace Janus.Windows.ExplorerBar
 
 			// jx is created once, added to Controls if missing, sized to the client area, and
 			// shown only while jy is not 0.
-			if (jx == null) jx = new JNSC(this);
+			if (jx == null) jx = new ItemsContainerControl(this);
 			if (!Controls.Contains(jx)) Controls.Add(jx);
 
-		    jx.bj = jy;
+		    jx.BorderWidth = jy;
 			jx.Bounds = ClientRectangle;
 			jx.Visible = (jy != 0);
 

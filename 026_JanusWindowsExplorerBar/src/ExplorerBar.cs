@@ -20,12 +20,12 @@ using System.Resources;
 using System.Security.Permissions;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
-using JNSD = Janus.Windows.Common.IIslandsContainer;
-using JNSF = Janus.Windows.Common.Island.JanusIslandFormatStyle;
-using JNSP = Janus.Windows.Common.IPersistComponentSettings;
-using JNSC = Janus.Windows.Common.Island.IslandsContainer;
-using JNSQ = Janus.Windows.Common.IVisualStyleManager;
-using JNSB = Janus.Windows.Common.VisualStyleBase;
+using JNSD = Janus.Windows.ExplorerBar.JNSD;
+using JNSF = Janus.Windows.ExplorerBar.JNSF;
+using JNSP = Janus.Windows.ExplorerBar.JNSP;
+using JNSC = Janus.Windows.ExplorerBar.ItemsContainerControl;
+using JNSQ = Janus.Windows.ExplorerBar.JNSQ;
+using JNSB = Janus.Windows.ExplorerBar.JNSP;
 
 namespace Janus.Windows.ExplorerBar
 {
@@ -248,11 +248,11 @@ namespace Janus.Windows.ExplorerBar
                 // Both checks run before anything changes. Null is allowed and clears the current
                 // layout, but a layout owned by another bar, or one that cannot be loaded, throws
                 // InvalidOperationException.
-                if (value != null && value.GetExplorerBar() != this)
+                if (value != null && value.GetOwner() != this)
                 {
                     throw new InvalidOperationException(ResourceStrings.Decode("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
                 }
-                if (value != null && !value.IsLoadable())
+                if (value != null && !value.IsIncrement())
                 {
                     throw new InvalidOperationException(ResourceStrings.Decode("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
                 }
@@ -272,13 +272,13 @@ namespace Janus.Windows.ExplorerBar
                     // is attached, so only one layout points back at this bar.
                     if (currentLayout != null)
                     {
-                        currentLayout.SetExplorerBar(null);
-                        currentLayout.isCurrent = false;
+                        currentLayout.Owner = null;
+                        currentLayout.isCurrentLayout = false;
                     }
                     currentLayout = value;
                     if (currentLayout != null)
                     {
-                        currentLayout.SetExplorerBar(this);
+                        currentLayout.Owner = this;
                     }
                     // During initialization the new layout is only stored and not applied, so its
                     // settings are not pushed onto a bar that is only partly set up.
@@ -303,7 +303,7 @@ namespace Janus.Windows.ExplorerBar
             ExplorerBarLayout layout = null;
             if (currentLayout != null)
             {
-                layout = currentLayout.GetStandaloneLayout();
+                layout = currentLayout.ConvertToStandAlone();
             }
             if (layout == null || layout.LayoutString == "")
             {
@@ -341,12 +341,12 @@ namespace Janus.Windows.ExplorerBar
             {
                 throw new ArgumentNullException();
             }
-            if (!layout.IsLoadable())
+            if (!layout.IsIncrement())
             {
                 throw new InvalidOperationException(ResourceStrings.Decode("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
             }
             // The standalone form is what gets read, not the layout object that was passed in.
-            layout = layout.GetStandaloneLayout();
+            layout = layout.ConvertToStandAlone();
             JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
             PropertyValue value = reader[ResourceStrings.Decode("ᒮᓡᓙᓕᓘᓛᓎᓛᒫᓊᓛ")];
             if (value != null)

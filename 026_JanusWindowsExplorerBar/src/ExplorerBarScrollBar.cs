@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Janus.Windows.Common;
 namespace Janus.Windows.ExplorerBar
 {
-	internal class ExplorerBarScrollBar : Control
+	internal class ExplorerBarScrollBar : Control, JNSF
 	{
 		private Timer repeatTimer;
 		private Timer hoverTimer;

@@ -419,32 +419,6 @@ namespace Janus.Windows.Schedule
 			return y;
 		}
 
-		/// <summary>
-		/// Indicates the mode of the alternating backcolor presisted on day view in hour-rows.
-		/// </summary>
-		/// <returns>One of the HourEvenOdd values. The default value is HourEvenOdd.None.</returns>
-        [DefaultValue(HourEvenOdd.None)]
-		[Description("The mode of the alternating backcolor on day view")]
-		[Category("Appearance")]
-		public HourEvenOdd HourEvenOdd
-		{
-			get
-			{
-				return this.age;
-			}
-			set
-			{
-				if (!Enum.IsDefined(typeof(HourEvenOdd), value))
-				{
-					throw new InvalidEnumArgumentException();
-				}
-				if (this.age != value)
-				{
-					this.age = value;
-					base.Invalidate();
-				}
-			}
-		}
 
 		private void a(JNSB item, DateTime fromDate)
 		{
@@ -837,114 +811,11 @@ namespace Janus.Windows.Schedule
 			this.amd = false;
 		}
 
-		[DefaultValue("Next Appointment")]
-		[Description("Represents the text on the find next appointmnet button")]
-		public string NextAppointmentText
-		{
-			get
-			{
-				return this.agi;
-			}
-			set
-			{
-				if (this.agi != value)
-				{
-					this.agi = value;
-					this.m();
-				}
-			}
-		}
 
-		[DefaultValue("Previous Appointment")]
-		[Description("Represents the text on the find previous appointmnet button")]
-		public string PreviousAppointmentText
-		{
-			get
-			{
-				return this.agj;
-			}
-			set
-			{
-				if (this.agj != value)
-				{
-					this.agj = value;
-					this.m();
-				}
-			}
-		}
 
-		[DefaultValue("Click to add appointment")]
-		[Description("Represents the text on the new appointment button")]
-		public string NewAppointmentText
-		{
-			get
-			{
-				return this.agk;
-			}
-			set
-			{
-				if (this.agk != value)
-				{
-					this.agk = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue("From")]
-		[Description("Represents the text on the all-day appointments used to specify the start time of the Appointment")]
-		public string FromText
-		{
-			get
-			{
-				return this.agl;
-			}
-			set
-			{
-				if (this.agl != value)
-				{
-					this.agl = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue("To")]
-		[Description("Represents the text on the all-day appointments used to specify the end time of the Appointment")]
-		public string ToText
-		{
-			get
-			{
-				return this.agm;
-			}
-			set
-			{
-				if (this.agm != value)
-				{
-					this.agm = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue("")]
-		[Category("Dates/Times")]
-		[Description("Indicates the custom date-time format string for the header in the Schedule")]
-		public string CustomDateFormat
-		{
-			get
-			{
-				return this.agn;
-			}
-			set
-			{
-				if (this.agn != value)
-				{
-					this.agn = value;
-					this.at();
-				}
-			}
-		}
 
 		private bool a(Graphics graphics)
 		{
@@ -1028,116 +899,10 @@ namespace Janus.Windows.Schedule
 			return false;
 		}
 
-		[DefaultValue(AlphaMode.Opaque)]
-		[Category("Appearance")]
-		[Description("Determines the default AlphaMode used in format styles with AlphaMode empty.")]
-		public AlphaMode DefaultAlphaMode
-		{
-			get
-			{
-				return this.ago;
-			}
-			set
-			{
-				if (!Enum.IsDefined(typeof(AlphaMode), value))
-				{
-					throw new InvalidEnumArgumentException();
-				}
-				if (value == AlphaMode.Empty)
-				{
-					throw new InvalidOperationException(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎᒉᓙᓛᓘᓙᓎᓛᓝᓢᒉᓌᓊᓗᒉᓗᓘᓝᒉᓋᓎᒉᓎᓖᓙᓝᓢ"));
-				}
-				if (this.ago != value)
-				{
-					this.ago = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue(AlphaMode.Empty)]
-		[Category("Appearance")]
-		[Description("Represents the default BackColorAlphaMode used in format styles with BackColorAlphaMode empty.")]
-		public AlphaMode DefaultBackColorAlphaMode
-		{
-			get
-			{
-				return this.agp;
-			}
-			set
-			{
-				if (!Enum.IsDefined(typeof(AlphaMode), value))
-				{
-					throw new InvalidEnumArgumentException();
-				}
-				if (value != this.agp)
-				{
-					this.agp = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue(AlphaMode.Empty)]
-		[Category("Appearance")]
-		[Description("Represents the default ForeColorAlphaMode used in format styles with ForeColorAlphaMode empty.")]
-		public AlphaMode DefaultForeColorAlphaMode
-		{
-			get
-			{
-				return this.agq;
-			}
-			set
-			{
-				if (!Enum.IsDefined(typeof(AlphaMode), value))
-				{
-					throw new InvalidEnumArgumentException();
-				}
-				if (value != this.agq)
-				{
-					this.agq = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[DefaultValue(255)]
-		[Description("Determines the default alpha level used in format styles with Alpha property empty.")]
-		[Category("Appearance")]
-		public int DefaultAlpha
-		{
-			get
-			{
-				return this.agr;
-			}
-			set
-			{
-				if (value < 0 || value > 255)
-				{
-					throw new ArgumentOutOfRangeException();
-				}
-				if (this.agr != value)
-				{
-					this.agr = value;
-					base.Invalidate();
-				}
-			}
-		}
 
-		[Category("Behavior")]
-		[DefaultValue(true)]
-		[Description("Indicates whether the Tab key is handled by the control to select items.")]
-		public bool AcceptsTab
-		{
-			get
-			{
-				return this.ags;
-			}
-			set
-			{
-				this.ags = value;
-			}
-		}
 
 		internal void a(Graphics graphics, Rectangle bounds, Rectangle imageBounds, Image image, Rectangle clip)
 		{
@@ -1184,33 +949,8 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
-		[Category("Appearance")]
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-		[Description("Indicates how to draw a watermark image in the background.")]
-		[TypeConverter(typeof(ExpandableObjectConverter))]
-		public ScheduleWatermarkImage WatermarkImage
-		{
-			get
-			{
-				if (this.agt == null)
-				{
-					this.agt = new ScheduleWatermarkImage(this);
-				}
-				return this.agt;
-			}
-		}
 
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		public bool ShouldSerializeWatermarkImage()
-		{
-			return this.agt != null && this.agt.ShouldSerialize();
-		}
 
-		[EditorBrowsable(EditorBrowsableState.Never)]
-		public void ResetWatermarkImage()
-		{
-			this.WatermarkImage.Reset();
-		}
 
 		[DefaultValue(ImageDrawMode.Stretched)]
 		[Category("Appearance")]

@@ -523,34 +523,6 @@ namespace Janus.Windows.Schedule
         #endregion
 
         #region GetViewFont
-        /// <summary>
-        /// Returns the font for the view in afx; MonthView and any other value fall through to
-        /// MonthFont. When a style is given, the font is passed through myStyle.getFormatStyle.
-        /// </summary>
-        internal System.Drawing.Font GetViewFont(ScheduleFormatStyle myStyle)
-        {
-            switch (afx)
-            {
-                case ScheduleView.DayView:
-                    if (myStyle != null)
-                    {
-                        return myStyle.getFormatStyle(this.DayFont);
-                    }
-                    return this.DayFont;
-                case ScheduleView.WeekView:
-                    if (myStyle != null)
-                    {
-                        return myStyle.getFormatStyle(WeekFont);
-                    }
-                    return this.WeekFont;
-                default:
-                    if (myStyle != null)
-                    {
-                        return myStyle.getFormatStyle(MonthFont);
-                    }
-                    return MonthFont;
-            }
-        }
         #endregion
 
         #region RedrawWeekView

@@ -336,157 +336,10 @@ namespace Janus.Windows.Schedule
 			}
 			this.ProcessListChanged(e);
 		}
-		[DefaultValue(null), Category("Data"), RefreshProperties(RefreshProperties.Repaint), Description("Represent the data source that the Schedule is displaying data for"), TypeConverter("System.Windows.Forms.Design.DataSourceConverter, System.Design"), AttributeProvider(typeof(IListSource))]
-		public object DataSource
-		{
-			get
-			{
-				return this.ajg;
-			}
-			set
-			{
-				this.c(value == null);
-				// The Disposed handler moves from the old source to the new one only when the
-				// value really changes, so assigning the same source twice adds no second
-				// subscription.
-				if (this.ajg is IComponent && this.ajg != value)
-				{
-					((IComponent)this.ajg).Disposed -= new EventHandler(this.OnDataSourceDisposed);
-				}
-				// This is computed before SetDataConnection can overwrite ajg.
-				bool changed = this.ajg != value;
-				if (value == null)
-				{
-					this.ajg = null;
-				}
-				// The current ajh is passed without forcing, so a rebind happens only if the
-				// source or member differs.
-				this.SetDataConnection(value, this.ajh, false);
-				if (this.ajg is IComponent && changed)
-				{
-					((IComponent)this.ajg).Disposed += new EventHandler(this.OnDataSourceDisposed);
-				}
-				this.OnDataSourceChanged(EventArgs.Empty);
-				if (value == null)
-				{
-					// After a source is cleared, DataMember is reset too so that no stale member
-					// outlives it.
-					this.DataMember = global::a.bcu("");
-				}
-			}
-		}
 		private void OnDataSourceDisposed(object sender, EventArgs e)
 		{
 			// Clearing through the property removes the handler and resets DataMember as well.
 			this.DataSource = null;
-		}
-		public void SetDataBinding(object dataSource, string dataMember)
-		{
-			// Passing force rebinds even when the source and member equal the current ones.
-			this.SetDataConnection(dataSource, new BindingMemberInfo(dataMember), true);
-		}
-		[DefaultValue(""), Category("Data"), Editor("System.Windows.Forms.Design.DataMemberListEditor, System.Design", typeof(System.Drawing.Design.UITypeEditor)), Description("The name of a list in a data source from which the control displays its data.")]
-		public string DataMember
-		{
-			get
-			{
-				return this.ajh.BindingMember;
-			}
-			set
-			{
-				// The old member is kept so that a failing SetDataConnection restores it before
-				// the exception is thrown again.
-				BindingMemberInfo bindingMemberInfo = this.ajh;
-				try
-				{
-					if (this.U())
-					{
-						this.ajh = new BindingMemberInfo(value);
-					}
-					this.SetDataConnection(this.ajg, new BindingMemberInfo(value), false);
-				}
-				catch (System.Exception ex)
-				{
-					this.ajh = bindingMemberInfo;
-					throw ex;
-				}
-			}
-		}
-		private void SetDataConnection(object dataSource, BindingMemberInfo dataMember, bool force)
-		{
-			if (this.U())
-			{
-				this.c(dataSource == null);
-			}
-			// When ajq does not exist yet, a rebind is always forced.
-			if (this.ajq == null)
-			{
-				force = true;
-			}
-			if (!this.U())
-			{
-				// When U returns false, nothing changes unless the call is forced or the source or
-				// member differs; in that case the OnBoundSourceDisposed subscription moves to the
-				// new source.
-				bool sourceChanged = this.ajg != dataSource;
-				bool memberChanged = !this.ajh.Equals(dataMember);
-				if (force || sourceChanged || memberChanged)
-				{
-					if (this.ajg is IComponent)
-					{
-						((IComponent)this.ajg).Disposed -= new EventHandler(this.OnBoundSourceDisposed);
-					}
-					this.ajg = dataSource;
-					this.ajh = dataMember;
-					if (this.ajg is IComponent)
-					{
-						((IComponent)this.ajg).Disposed += new EventHandler(this.OnBoundSourceDisposed);
-					}
-					CurrencyManager currencyManager = null;
-					// A null or DBNull source, or a missing BindingContext, leaves aji null and
-					// unbinds.
-					if (dataSource != null && this.BindingContext != null && dataSource != Convert.DBNull)
-					{
-						currencyManager = (CurrencyManager)this.BindingContext[dataSource, dataMember.BindingMember];
-					}
-					if (this.aji != currencyManager)
-					{
-						this.aji = currencyManager;
-					}
-					if (sourceChanged || memberChanged || force)
-					{
-						this.a(this.aji);
-						return;
-					}
-				}
-			}
-			else
-			{
-				// When U returns true, binding uses akg instead; if akg is null, ac runs first and
-				// a rebind is forced.
-				if (this.akg == null)
-				{
-					force = true;
-					this.ac();
-				}
-				if (this.akg != null)
-				{
-					if (this.BindingContext != null)
-					{
-						if (force && this.akg != null)
-						{
-							this.a((CurrencyManager)this.BindingContext[this.akg]);
-							return;
-						}
-					}
-					else
-					{
-						// Without a BindingContext, a new one is created just for this lookup.
-						BindingContext bindingContext = new BindingContext();
-						this.a((CurrencyManager)bindingContext[this.akg]);
-					}
-				}
-			}
 		}
 		private void OnBoundSourceDisposed(object sender, EventArgs e)
 		{
@@ -534,21 +387,6 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			return result;
-		}
-		protected CurrencyManager CurrencyManager
-		{
-			get
-			{
-				return this.aji;
-			}
-		}
-		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public ScheduleFieldCollection Fields
-		{
-			get
-			{
-				return this.ajj;
-			}
 		}
 		private void WriteLayoutProperties(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{

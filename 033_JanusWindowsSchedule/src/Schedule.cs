@@ -15,21 +15,6 @@ namespace Janus.Windows.Schedule
 {
 	public partial class Schedule : ScrollableBase, IScheduleFormatStyleOwner, IScheduleItemsOwner, IScheduleDrawingHost, IJanusXmlLayoutsSupport, ISupportInitialize, IWorkingHoursOwner, ITextBoxOwner, IPersistComponentSettings
 	{
-        /// <summary>
-        /// Resets the style properties of the MonthDaysFormatStyle.
-        /// </summary>
-        [EditorBrowsable(EditorBrowsableState.Never)]
-        public void ResetMonthDaysFormatStyle()
-        {
-            _monthDaysFormatStyle.Reset();
-        }
-		/// <summary>
-		/// The ScheduleFormatStyle object used to draw the days of the odd months when the Schedule is in month view.
-		/// </summary>
-		/// <value>The alternating month days format style.</value>
-		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
-         TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the days of the odd months when the Schedule is in month view.")]
-		public ScheduleFormatStyle AlternatingMonthDaysFormatStyle { get { return _alternatingMonthDaysFormatStyle; } }
 
 		/// <summary>
 		/// Determines whether the AlternatingMonthDaysFormatStyle property should be serialized.

@@ -522,7 +522,7 @@ namespace Janus.Windows.TimeLine
 		void TimerTicked(object sender, EventArgs e)
 		{
 			if (Visible)
-				ControlHelper.SetCapture(this, true);
+				TimeLineHelper.SetCapture(this, true);
 			if (timerBeforeScroll != null)
 			{
 				timerBeforeScroll.Dispose();
@@ -538,7 +538,7 @@ namespace Janus.Windows.TimeLine
 				base.WndProc(ref msg);
 				if (firstVisible && msg.LParam == IntPtr.Zero && Visible)
 				{
-					ControlHelper.SetCapture(this, true);
+					TimeLineHelper.SetCapture(this, true);
 					firstVisible = false;
 					return;
 				}
@@ -599,7 +599,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if(!this.ClientRectangle.Contains(e.X, e.Y))
 					{
-						ControlHelper.SetCapture(this, false);
+						TimeLineHelper.SetCapture(this, false);
 						this.UnDrop(true);
 						return;
 					}
@@ -746,18 +746,18 @@ namespace Janus.Windows.TimeLine
 				if (this.UsesOfficeRendering)
 				{
 					borderPen = new Pen(officeScheme.BorderColor);
-					rectC = ControlHelper.DrawRectangle(graphics, borderPen, rectC);
+					rectC = TimeLineHelper.DrawBorder(graphics, borderPen, rectC);
 					borderPen.Dispose();
 					borderPen=null;
 					return;
 				}
-				rectC = ControlHelper.DrawRectangle(graphics, this.officeScheme.GetPen(), rectC);
-				ControlHelper.DrawRectangle(graphics, SystemPens.ControlLightLight, rectC);
+				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetPen(), rectC);
+				TimeLineHelper.DrawBorder(graphics, SystemPens.ControlLightLight, rectC);
 				return;
 			}
 			ScrollBarStyle style = new ScrollBarStyle((ScrollableBase)null);
 			style.ControlColor = this.GetBackColor();
-			ControlHelper.DrawBorder(graphics, style, rectC, GetBorderStyle());
+			TimeLineHelper.DrawBorder(graphics, style, rectC, GetBorderStyle());
 			style.Cleanup();
 			style = null;
 		}
@@ -967,7 +967,7 @@ namespace Janus.Windows.TimeLine
 
 						if (buttonToday.Hot || buttonToday.Pressed)
 						{
-							ControlHelper.DrawRectangle(g,SystemPens.Highlight, voRect);
+							TimeLineHelper.DrawBorder(g,SystemPens.Highlight, voRect);
 						}
 					}
 					else
@@ -1513,7 +1513,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if(customColorScheme!=null)
-					return ControlHelper.GetOfficeColorScheme(customColorScheme.OfficeColorScheme);
+					return TimeLineHelper.ToOfficeColorScheme(customColorScheme.OfficeColorScheme);
 				return officeColorScheme;
 			}
 			set
@@ -1554,11 +1554,11 @@ namespace Janus.Windows.TimeLine
 		public Office2007ColorScheme Office2007ColorScheme {
 			get
 			{
-				return ControlHelper.Office2007ColorSchemeFromOfficeColorScheme(OfficeColorScheme);
+				return TimeLineHelper.ToOffice2007ColorScheme(OfficeColorScheme);
 			}
 			set
 			{
-				OfficeColorScheme = ControlHelper.GetOfficeColorScheme(value);
+				OfficeColorScheme = TimeLineHelper.ToOfficeColorScheme(value);
 			}
 		}
 
@@ -2826,11 +2826,11 @@ namespace Janus.Windows.TimeLine
 			Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 			if (this.VisualStyle == VisualStyle.Office2010)
 			{
-				renderer = Janus.Windows.Common.Office2010SchemeInformation.GetControlRenderer(ControlHelper.GetOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Janus.Windows.Common.Office2010SchemeInformation.GetControlRenderer(TimeLineHelper.ToOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
 			}
 			else if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				renderer = Janus.Windows.Common.Office2007SchemeInformation.GetControlRenderer(ControlHelper.GetOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Janus.Windows.Common.Office2007SchemeInformation.GetControlRenderer(TimeLineHelper.ToOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
 			}
 			if (headerStyle != null)
 				HeaderFormatStyle.UpdateThemedVisualStyle(this.VisualStyle, WindowsThemedVisualStyle, renderer);
@@ -3149,7 +3149,7 @@ namespace Janus.Windows.TimeLine
 			isDropped = false;
 			Hide();
 			DropHelper.SetParentWindow(Handle, parentWndProc);
-			ControlHelper.SetCapture(this, false);
+			TimeLineHelper.SetCapture(this, false);
 			parentWndProc = IntPtr.Zero;
 		}
 
@@ -3275,7 +3275,7 @@ namespace Janus.Windows.TimeLine
 			scrolTimer.Enabled = false;
 			scrolTimer.Interval = 200;
 			if (this.isDropped)
-				ControlHelper.SetCapture(this, true);
+				TimeLineHelper.SetCapture(this, true);
 		}
 
 		private void TodayButtonClick()

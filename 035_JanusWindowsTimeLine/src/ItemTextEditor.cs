@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine
       this.textBox.Bounds = clientRectangle;
       this.textBox.SelectionStart = this.textBox.Text.Length;
       this.textBox.ScrollToCaret();
-      JNSY.a((Control) this.textBox);
+      TimeLineHelper.FocusControl((Control) this.textBox);
     }
     
     protected override void Dispose(bool disposing)

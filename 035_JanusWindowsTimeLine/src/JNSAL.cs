@@ -62,7 +62,7 @@ namespace Janus.Windows.TimeLine
         {
             if (officeColorScheme == OfficeColorScheme.None)
             {
-                officeColorScheme = JNSY.a(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
+                officeColorScheme = TimeLineHelper.ToOfficeColorScheme(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
             }
 
             if (officeCustomColor.IsEmpty)
@@ -217,8 +217,8 @@ namespace Janus.Windows.TimeLine
             this.j = Color.FromArgb(0xf9, 0xe1, 0x89);
             this.m = Color.FromArgb(0x85, 0x91, 0xa2);
             this.um = this.m;
-            this.z = JNSY.a(Color.FromArgb(0xbc, 0xc7, 0xd8), Color.White, 0x4b);
-            this.B = JNSY.a(Color.FromArgb(70, 90, 0x7d), Color.White, 50);
+            this.z = TimeLineHelper.BlendColor(Color.FromArgb(0xbc, 0xc7, 0xd8), Color.White, 0x4b);
+            this.B = TimeLineHelper.BlendColor(Color.FromArgb(70, 90, 0x7d), Color.White, 50);
             this.D = this.um;
             this.k = Color.FromArgb(0xce, 0xd4, 0xe9);
             this.p = Color.FromArgb(0xf1, 0xf3, 0xf8);
@@ -260,8 +260,8 @@ namespace Janus.Windows.TimeLine
                     this.z = Color.FromArgb(0xe1, 0xed, 250);
                     this.B = Color.FromArgb(0xd0, 0xdf, 0xee);
                     this.D = Color.FromArgb(0xab, 0xba, 0xd0);
-                    this.p = JNSY.a(Color.FromArgb(0xda, 0xe7, 0xf5), Color.White, 0.65f);
-                    this.q = JNSY.a(Color.FromArgb(0xda, 0xe7, 0xf5), Color.White, 0.65f);
+                    this.p = TimeLineHelper.MixColors(Color.FromArgb(0xda, 0xe7, 0xf5), Color.White, 0.65f);
+                    this.q = TimeLineHelper.MixColors(Color.FromArgb(0xda, 0xe7, 0xf5), Color.White, 0.65f);
                     break;
 
                 case OfficeColorScheme.Silver:
@@ -315,41 +315,41 @@ namespace Janus.Windows.TimeLine
             float brightness = value.GetBrightness();
             if (brightness < 0.35)
             {
-                this.n = JNSY.a(value, Color.White, 0x36);
-                this.o = JNSY.a(value, Color.White, 0x1d);
+                this.n = TimeLineHelper.BlendColor(value, Color.White, 0x36);
+                this.o = TimeLineHelper.BlendColor(value, Color.White, 0x1d);
                 this.F = Color.FromArgb(0xf7, 200, 0x40);
                 this.G = Color.FromArgb(0xf8, 0xd4, 0x27);
                 this.E = Color.FromArgb(0xc6, Color.White);
                 this.t = Color.FromArgb(0xff, 0xe2, 0x77);
                 this.H = Color.FromArgb(0xff, 0xff, 0xff);
-                this.k = JNSY.a(value, Color.White, 0x4b);
-                this.m = JNSY.a(value, Color.White, 0x17);
-                this.z = JNSY.a(value, Color.White, 0x44);
-                this.B = JNSY.a(value, Color.White, 0x3e);
-                this.D = JNSY.a(value, Color.White, 0x2a);
-                this.p = JNSY.a(Color.White, value, 0.75f);
-                this.q = JNSY.a(Color.White, value, 0.75f);
+                this.k = TimeLineHelper.BlendColor(value, Color.White, 0x4b);
+                this.m = TimeLineHelper.BlendColor(value, Color.White, 0x17);
+                this.z = TimeLineHelper.BlendColor(value, Color.White, 0x44);
+                this.B = TimeLineHelper.BlendColor(value, Color.White, 0x3e);
+                this.D = TimeLineHelper.BlendColor(value, Color.White, 0x2a);
+                this.p = TimeLineHelper.MixColors(Color.White, value, 0.75f);
+                this.q = TimeLineHelper.MixColors(Color.White, value, 0.75f);
             }
             else
             {
-                this.p = JNSY.a(Color.White, value, 0.75f);
-                this.q = JNSY.a(Color.White, value, 0.75f);
+                this.p = TimeLineHelper.MixColors(Color.White, value, 0.75f);
+                this.q = TimeLineHelper.MixColors(Color.White, value, 0.75f);
                 if (brightness > 0.85)
                 {
-                    value = JNSY.a(value, Color.Black, 0x19);
+                    value = TimeLineHelper.BlendColor(value, Color.Black, 0x19);
                 }
-                this.n = JNSY.a(value, Color.White, 60);
-                this.o = JNSY.a(value, Color.White, 50);
+                this.n = TimeLineHelper.BlendColor(value, Color.White, 60);
+                this.o = TimeLineHelper.BlendColor(value, Color.White, 50);
                 this.F = Color.FromArgb(0xee, 0xc9, 0x58);
                 this.G = Color.FromArgb(0xf1, 0xd4, 0x49);
                 this.E = Color.FromArgb(0xa8, Color.White);
                 this.t = Color.FromArgb(0xf9, 0xe1, 0x89);
                 this.H = Color.FromArgb(0xff, 0xff, 0xff);
-                this.z = JNSY.a(value, Color.White, 0x4b);
-                this.B = JNSY.a(value, Color.White, 0x3e);
-                this.D = JNSY.a(JNSY.a(value, Color.Black, 15), Color.White, 40);
-                this.m = JNSY.a(JNSY.a(value, Color.Black, 15), Color.White, 12);
-                this.k = JNSY.a(value, Color.White, 60);
+                this.z = TimeLineHelper.BlendColor(value, Color.White, 0x4b);
+                this.B = TimeLineHelper.BlendColor(value, Color.White, 0x3e);
+                this.D = TimeLineHelper.BlendColor(TimeLineHelper.BlendColor(value, Color.Black, 15), Color.White, 40);
+                this.m = TimeLineHelper.BlendColor(TimeLineHelper.BlendColor(value, Color.Black, 15), Color.White, 12);
+                this.k = TimeLineHelper.BlendColor(value, Color.White, 60);
             }
         }
 
@@ -373,8 +373,8 @@ namespace Janus.Windows.TimeLine
                     this.A = Color.FromArgb(0xc5, 0xdd, 0xff);
                     this.B = Color.FromArgb(0xad, 0xd1, 0xff);
                     this.C = Color.FromArgb(0xc0, 0xdb, 0xff);
-                    this.p = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xc4, 0xdd, 0xff), 0.6f);
-                    this.q = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xc4, 0xdd, 0xff), 0.2f);
+                    this.p = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xc4, 0xdd, 0xff), 0.6f);
+                    this.q = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xc4, 0xdd, 0xff), 0.2f);
                     this.i = Color.FromArgb(0x6f, 0x9d, 0xd9);
                     break;
 
@@ -388,8 +388,8 @@ namespace Janus.Windows.TimeLine
                     this.A = Color.FromArgb(0xd7, 0xdb, 0xe5);
                     this.B = Color.FromArgb(0xc5, 0xc7, 0xd1);
                     this.C = Color.FromArgb(0xd4, 0xd7, 0xe1);
-                    this.p = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xd6, 0xda, 0xe4), 0.6f);
-                    this.q = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xd6, 0xda, 0xe4), 0.2f);
+                    this.p = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xd6, 0xda, 0xe4), 0.6f);
+                    this.q = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xd6, 0xda, 0xe4), 0.2f);
                     this.i = Color.FromArgb(0x91, 0x99, 0xa4);
                     break;
 
@@ -403,8 +403,8 @@ namespace Janus.Windows.TimeLine
                     this.A = Color.FromArgb(0xdf, 0xe2, 0xe5);
                     this.B = Color.FromArgb(0xc7, 0xcb, 0xd1);
                     this.C = Color.FromArgb(0xdb, 0xde, 0xe1);
-                    this.p = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xcb, 0xce, 0xd4), 0.6f);
-                    this.q = JNSY.a(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xcb, 0xce, 0xd4), 0.2f);
+                    this.p = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xcb, 0xce, 0xd4), 0.6f);
+                    this.q = TimeLineHelper.MixColors(Color.FromArgb(0xff, 0xff, 0xff), Color.FromArgb(0xcb, 0xce, 0xd4), 0.2f);
                     break;
 
                 case OfficeColorScheme.Custom:
@@ -438,41 +438,41 @@ namespace Janus.Windows.TimeLine
         {
             Color b = value;
 
-            value = JNSY.a(value, Color.White, 0x28);
+            value = TimeLineHelper.BlendColor(value, Color.White, 0x28);
             if (b.IsEmpty)
             {
                 b = value;
             }
-            Color color2 = JNSY.a(b, Color.White, 0x19);
-            this.l = JNSY.a(value, Color.White, 0x41);
+            Color color2 = TimeLineHelper.BlendColor(b, Color.White, 0x19);
+            this.l = TimeLineHelper.BlendColor(value, Color.White, 0x41);
             this.m = color2;
-            this.k = JNSY.a(value, Color.White, 0x4b);
-            this.n = JNSY.a(value, Color.White, 80);
-            this.o = JNSY.a(value, Color.White, 0.6f);
-            this.p = JNSY.a(Color.White, b, 0.85f);
-            this.q = JNSY.a(Color.White, b, 0.77f);
-            this.z = JNSY.a(value, Color.White, 80);
-            this.A = JNSY.a(value, Color.White, 60);
-            this.B = JNSY.a(value, Color.White, 0x23);
-            this.C = JNSY.a(value, Color.White, 0x2d);
-            this.i = JNSY.a(value, Color.White, 10);
+            this.k = TimeLineHelper.BlendColor(value, Color.White, 0x4b);
+            this.n = TimeLineHelper.BlendColor(value, Color.White, 80);
+            this.o = TimeLineHelper.MixColors(value, Color.White, 0.6f);
+            this.p = TimeLineHelper.MixColors(Color.White, b, 0.85f);
+            this.q = TimeLineHelper.MixColors(Color.White, b, 0.77f);
+            this.z = TimeLineHelper.BlendColor(value, Color.White, 80);
+            this.A = TimeLineHelper.BlendColor(value, Color.White, 60);
+            this.B = TimeLineHelper.BlendColor(value, Color.White, 0x23);
+            this.C = TimeLineHelper.BlendColor(value, Color.White, 0x2d);
+            this.i = TimeLineHelper.BlendColor(value, Color.White, 10);
         }
 
         private void SetMediumCustomColors(Color value)
         {
-            Color color = JNSY.a(value, Color.White, 0x19);
-            this.k = JNSY.a(value, Color.White, 0x4b);
-            this.n = JNSY.a(color, Color.White, 80);
-            this.o = JNSY.a(color, Color.White, 60);
-            this.l = JNSY.a(value, Color.White, 0x41);
+            Color color = TimeLineHelper.BlendColor(value, Color.White, 0x19);
+            this.k = TimeLineHelper.BlendColor(value, Color.White, 0x4b);
+            this.n = TimeLineHelper.BlendColor(color, Color.White, 80);
+            this.o = TimeLineHelper.BlendColor(color, Color.White, 60);
+            this.l = TimeLineHelper.BlendColor(value, Color.White, 0x41);
             this.m = value;
-            this.z = JNSY.a(color, Color.White, 80);
-            this.A = JNSY.a(color, Color.White, 60);
-            this.B = JNSY.a(color, Color.White, 0x23);
-            this.C = JNSY.a(color, Color.White, 0x2d);
-            this.p = JNSY.a(Color.White, value, 0.85f);
-            this.q = JNSY.a(Color.White, value, 0.77f);
-            this.i = JNSY.a(value, Color.White, 10);
+            this.z = TimeLineHelper.BlendColor(color, Color.White, 80);
+            this.A = TimeLineHelper.BlendColor(color, Color.White, 60);
+            this.B = TimeLineHelper.BlendColor(color, Color.White, 0x23);
+            this.C = TimeLineHelper.BlendColor(color, Color.White, 0x2d);
+            this.p = TimeLineHelper.MixColors(Color.White, value, 0.85f);
+            this.q = TimeLineHelper.MixColors(Color.White, value, 0.77f);
+            this.i = TimeLineHelper.BlendColor(value, Color.White, 10);
         }
 
         private void SetLightCustomColors(Color value)
@@ -480,25 +480,25 @@ namespace Janus.Windows.TimeLine
             Color color = value;
             if (value.GetBrightness() > 0.95)
             {
-                value = JNSY.a(value, Color.Black, 30);
+                value = TimeLineHelper.BlendColor(value, Color.Black, 30);
             }
             else
             {
-                value = JNSY.a(value, Color.Black, 10);
+                value = TimeLineHelper.BlendColor(value, Color.Black, 10);
             }
 
-            this.m = JNSY.a(value, Color.Black, 10);
-            this.l = JNSY.a(value, Color.White, 0x41);
-            this.k = JNSY.a(value, Color.White, 0x4b);
-            this.n = JNSY.a(value, Color.White, 80);
-            this.o = JNSY.a(value, Color.White, 60);
-            this.p = JNSY.a(Color.White, color, 0.85f);
-            this.q = JNSY.a(Color.White, color, 0.77f);
-            this.z = JNSY.a(color, Color.White, 80);
-            this.A = JNSY.a(color, Color.White, 60);
-            this.B = JNSY.a(color, Color.White, 0x23);
-            this.C = JNSY.a(color, Color.White, 0x2d);
-            this.i = JNSY.a(value, Color.White, 10);
+            this.m = TimeLineHelper.BlendColor(value, Color.Black, 10);
+            this.l = TimeLineHelper.BlendColor(value, Color.White, 0x41);
+            this.k = TimeLineHelper.BlendColor(value, Color.White, 0x4b);
+            this.n = TimeLineHelper.BlendColor(value, Color.White, 80);
+            this.o = TimeLineHelper.BlendColor(value, Color.White, 60);
+            this.p = TimeLineHelper.MixColors(Color.White, color, 0.85f);
+            this.q = TimeLineHelper.MixColors(Color.White, color, 0.77f);
+            this.z = TimeLineHelper.BlendColor(color, Color.White, 80);
+            this.A = TimeLineHelper.BlendColor(color, Color.White, 60);
+            this.B = TimeLineHelper.BlendColor(color, Color.White, 0x23);
+            this.C = TimeLineHelper.BlendColor(color, Color.White, 0x2d);
+            this.i = TimeLineHelper.BlendColor(value, Color.White, 10);
         }
 
         private bool SetRendererElement(VisualStyleElement value)
@@ -529,7 +529,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.backgroundBrush = new LinearGradientBrush(bounds, this.p, this.q, LinearGradientMode.Vertical);
             }
-            else if (JNSY.a(style))
+            else if (TimeLineHelper.IsOfficeVisualStyle(style))
             {
                 this.backgroundBrush = new LinearGradientBrush(bounds, this.p, this.q, 0f);
                 if (this.useMetallicBlend)
@@ -542,7 +542,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                this.backgroundBrush = new LinearGradientBrush(bounds, JNSY.a(this.f, this.uo, 0.75f), JNSY.a(this.uo, this.up, 0.95f), 0f);
+                this.backgroundBrush = new LinearGradientBrush(bounds, TimeLineHelper.MixColors(this.f, this.uo, 0.75f), TimeLineHelper.MixColors(this.uo, this.up, 0.95f), 0f);
             }
 
             return this.backgroundBrush;
@@ -612,18 +612,18 @@ namespace Janus.Windows.TimeLine
         {
             if (this.shadowPen == null)
             {
-                this.shadowPen = new Pen(JNSY.a(this.uo, this.up, 0.75f));
+                this.shadowPen = new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
             }
             return this.shadowPen;
         }
 
         public Pen a(VisualStyle visualStyle)
         {
-            if (JNSY.a(visualStyle))
+            if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
             {
                 return new Pen(this.l);
             }
-            return new Pen(JNSY.a(this.uo, this.up, 0.75f));
+            return new Pen(TimeLineHelper.MixColors(this.uo, this.up, 0.75f));
         }
 
         [System.Runtime.CompilerServices.SpecialName]
@@ -641,7 +641,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.darkShadowPen == null)
             {
-                this.darkShadowPen = new Pen(JNSY.a(this.g, this.uo, 0.35f));
+                this.darkShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.35f));
             }
             return this.darkShadowPen;
         }
@@ -651,7 +651,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.lightShadowPen == null)
             {
-                this.lightShadowPen = new Pen(JNSY.a(this.g, this.uo, 0.1f));
+                this.lightShadowPen = new Pen(TimeLineHelper.MixColors(this.g, this.uo, 0.1f));
             }
             return this.lightShadowPen;
         }
@@ -744,7 +744,7 @@ namespace Janus.Windows.TimeLine
                 }
                 using (Pen pen = new Pen(empty2))
                 {
-                    JNSY.a(g, pen, rect);
+                    TimeLineHelper.DrawBorder(g, pen, rect);
                 }
             }
         }
@@ -842,14 +842,14 @@ namespace Janus.Windows.TimeLine
             {
                 using (Pen pen = new Pen(this.x))
                 {
-                    JNSY.a(g, pen, rect);
+                    TimeLineHelper.DrawBorder(g, pen, rect);
                 }
             }
             else
             {
                 using (Pen pen2 = new Pen(this.um))
                 {
-                    JNSY.a(g, pen2, rect);
+                    TimeLineHelper.DrawBorder(g, pen2, rect);
                 }
             }
         }
@@ -898,7 +898,7 @@ namespace Janus.Windows.TimeLine
                 pen = new Pen(this.um);
             }
 
-            JNSY.a(g, pen, rect);
+            TimeLineHelper.DrawBorder(g, pen, rect);
             pen.Dispose();
             pen = null;
         }
@@ -1062,7 +1062,7 @@ namespace Janus.Windows.TimeLine
 
         internal Rectangle a(Graphics g, Rectangle bounds, bool includeGrayishTop, bool froce, VisualStyle vsStyle)
         {
-            if (JNSY.a(vsStyle))
+            if (TimeLineHelper.IsOfficeVisualStyle(vsStyle))
             {
                 if ((bounds.Width <= 0) || (bounds.Height <= 0))
                 {
@@ -1130,7 +1130,7 @@ namespace Janus.Windows.TimeLine
                 }
                 else if (includeGrayishTop)
                 {
-                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), JNSY.a(this.f, this.h, 0.5f), JNSY.a(Color.Red, this.h, 0.35f), 90f);
+                    brush2 = new LinearGradientBrush(new Rectangle(bounds.X, bounds.Y - 1, bounds.Width, bounds.Height + 1), TimeLineHelper.MixColors(this.f, this.h, 0.5f), TimeLineHelper.MixColors(Color.Red, this.h, 0.35f), 90f);
                     Pen pen2 = new Pen(brush2);
                     g.DrawLine(pen2, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
                     g.DrawLine(pen2, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);

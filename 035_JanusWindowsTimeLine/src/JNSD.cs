@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 
 			// Determine the allignment of the first weekday for our month
 			int offsetValue;
-			int intFdow = (int)JNSY.GetDayOfWeek(fdow);
+			int intFdow = (int)TimeLineHelper.ToSystemDayOfWeek(fdow);
 
 			// Determine our starting position
 			int dow = (int)dt.DayOfWeek;

@@ -115,7 +115,7 @@ namespace Janus.Windows.TimeLine
 			dragTimer.Enabled = false;
 
 			// Ensure that our capture is released
-			JNSY.SetDrag(this, false);
+			TimeLineHelper.SetCapture(this, false);
 
 			this.isDrop = false;
 
@@ -161,7 +161,7 @@ namespace Janus.Windows.TimeLine
 
 			// Set our capture so that we hold the mouse 
 			// close to us at all times
-			JNSY.SetDrag(this, true);
+			TimeLineHelper.SetCapture(this, true);
 		}
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
 		{
@@ -225,7 +225,7 @@ namespace Janus.Windows.TimeLine
 
 			// Draw our border
 			Pen pen = new Pen(this.borderStyle);
-			JNSY.DrawRaised(e.Graphics, pen, this.ClientRectangle);
+			TimeLineHelper.DrawBorder(e.Graphics, pen, this.ClientRectangle);
 			pen.Dispose(); pen = null;
 
 			// Flush our GDI+

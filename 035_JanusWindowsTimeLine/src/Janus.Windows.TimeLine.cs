@@ -1113,7 +1113,7 @@ namespace Janus.Windows.TimeLine
 						// item at X 50 and width 200 with a left limit of 120 becomes X 120 and
 						// width 130, and sh is cleared to mark the cut on that side; si marks a
 						// cut on the right.
-						System.Drawing.Rectangle rectangle = JNSY.a(editItem.alh);
+						System.Drawing.Rectangle rectangle = TimeLineHelper.ToRectangle(editItem.alh);
 						int num = f(ClientRectangle.Left);
 						if (rectangle.X < num)
 						{

@@ -36,7 +36,7 @@ namespace Janus.Windows.TimeLine
               newMonth = true;
             if (newMonth)
             {
-              DateTime andOccurrenceNumber = JNSY.a(dateTime, this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
+              DateTime andOccurrenceNumber = TimeLineHelper.GetOccurrenceDate(dateTime, this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
               day = andOccurrenceNumber.Day;
               newMonth = false;
             }
@@ -86,7 +86,7 @@ namespace Janus.Windows.TimeLine
             {
               if (newMonth && dateTime.Month == this.pattern.MonthOfYear)
               {
-                DateTime andOccurrenceNumber = JNSY.a(dateTime, this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
+                DateTime andOccurrenceNumber = TimeLineHelper.GetOccurrenceDate(dateTime, this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
                 day = andOccurrenceNumber.Day;
                 newMonth = false;
               }
@@ -102,7 +102,7 @@ namespace Janus.Windows.TimeLine
     internal DateTime GetNextWeekStart(DateTime date)
     {
       int currentDay = (int) (date.DayOfWeek + 1);
-      int firstDay = (int) (JNSY.apw(this.firstDayOfWeek) + 1);
+      int firstDay = (int) (TimeLineHelper.ToSystemDayOfWeek(this.firstDayOfWeek) + 1);
       int daysToAdd = 0;
       if (currentDay > firstDay)
         daysToAdd = 7 - (currentDay - firstDay);
@@ -129,7 +129,7 @@ namespace Janus.Windows.TimeLine
       switch (this.pattern.RecurrenceType)
       {
         case RecurrenceType.MontNth:
-          DateTime andOccurrenceNumber = JNSY.a(new DateTime(add.Year, add.Month, 1).AddMonths(this.pattern.Occurrences * this.pattern.Interval), this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
+          DateTime andOccurrenceNumber = TimeLineHelper.GetOccurrenceDate(new DateTime(add.Year, add.Month, 1).AddMonths(this.pattern.Occurrences * this.pattern.Interval), this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
           return andOccurrenceNumber;
         case RecurrenceType.Daily:
           if (this.pattern.DailyRecurrenceMode == DailyRecurrenceMode.EveryDays)
@@ -146,7 +146,7 @@ namespace Janus.Windows.TimeLine
           {
             current = add.AddDays((double) offset);
             ++offset;
-            int matchingDay = (int) JNSY.a(current.DayOfWeek) & (int) this.weekDays;
+            int matchingDay = (int) TimeLineHelper.ToTimeLineDayOfWeek(current.DayOfWeek) & (int) this.weekDays;
             if (flag)
             {
               if (matchingDay != 0)
@@ -173,12 +173,12 @@ namespace Janus.Windows.TimeLine
             return new DateTime(add.Year, this.pattern.MonthOfYear, DateTime.DaysInMonth(add.Year, this.pattern.MonthOfYear));
           return new DateTime(add.Year, this.pattern.MonthOfYear, this.pattern.DayOfMonth);
         case RecurrenceType.YearNth:
-          DateTime andOccurrenceNumber1 = JNSY.a(new DateTime(add.Year, add.Month, 1).AddYears(this.pattern.Occurrences * this.pattern.Interval), this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
+          DateTime andOccurrenceNumber1 = TimeLineHelper.GetOccurrenceDate(new DateTime(add.Year, add.Month, 1).AddYears(this.pattern.Occurrences * this.pattern.Interval), this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
           return andOccurrenceNumber1;
         case RecurrenceType.Weekly:
           int found = 0;
           int dayOfWeek = (int) add.DayOfWeek;
-          int firstDay = (int) JNSY.apw(this.firstDayOfWeek);
+          int firstDay = (int) TimeLineHelper.ToSystemDayOfWeek(this.firstDayOfWeek);
           int daysLeft = 6;
           if (dayOfWeek < firstDay)
             daysLeft = 7 - (7 - (firstDay - dayOfWeek));
@@ -187,7 +187,7 @@ namespace Janus.Windows.TimeLine
           int day = dayOfWeek;
           for (int index = 0; index <= daysLeft; ++index)
           {
-            if (((int) this.pattern.DayOfWeek & (int) JNSY.a((System.DayOfWeek) day)) != 0)
+            if (((int) this.pattern.DayOfWeek & (int) TimeLineHelper.ToTimeLineDayOfWeek((System.DayOfWeek) day)) != 0)
             {
               ++found;
               if (found == this.pattern.Occurrences)
@@ -204,7 +204,7 @@ namespace Janus.Windows.TimeLine
             for (int index = 0; index < 7; ++index)
             {
               DateTime candidate = weekStart.AddDays((double) index);
-              if (((int) this.pattern.DayOfWeek & (int) JNSY.a(candidate.DayOfWeek)) != 0)
+              if (((int) this.pattern.DayOfWeek & (int) TimeLineHelper.ToTimeLineDayOfWeek(candidate.DayOfWeek)) != 0)
               {
                 add = candidate;
                 ++found;
@@ -274,7 +274,7 @@ namespace Janus.Windows.TimeLine
         }
         else
         {
-          DayOfWeek dayOfWeek = JNSY.a(date.DayOfWeek);
+          DayOfWeek dayOfWeek = TimeLineHelper.ToTimeLineDayOfWeek(date.DayOfWeek);
           int num = (int) dayOfWeek;
           DayOfWeek daysOfWeekUsedInPattern = this.weekDays;
           int num1 = (int) daysOfWeekUsedInPattern;
@@ -290,12 +290,12 @@ namespace Janus.Windows.TimeLine
 
     internal bool IsWeeklyOccurrence(DateTime date, DateTime endDate)
     {
-      if (date >= this.pattern.PatternStartDate && date <= endDate && ((int) JNSY.a(date.DayOfWeek) & (int) this.pattern.DayOfWeek) != 0)
+      if (date >= this.pattern.PatternStartDate && date <= endDate && ((int) TimeLineHelper.ToTimeLineDayOfWeek(date.DayOfWeek) & (int) this.pattern.DayOfWeek) != 0)
       {
         if (this.pattern.Interval == 1)
           return true;
         int weeks = 0;
-        DateTime dateTime = JNSY.a(this.pattern.PatternStartDate, this.pattern.DayOfWeek, date);
+        DateTime dateTime = TimeLineHelper.GetFirstOccurrence(this.pattern.PatternStartDate, this.pattern.DayOfWeek, date);
         DateTime dateTime1;
         do
         {

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Janus.Windows.TimeLine.Recurrence;
 using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.TimeLine
 {

@@ -408,7 +408,7 @@ namespace Janus.Windows.TimeLine
 					VisualStyle visualStyle = this.VisualStyleAreas.ControlBorderStyle;
 					if (visualStyle == VisualStyle.Default)
 						visualStyle = this.VisualStyle;
-					if (ThemeUtils.IsStarndardStyle(visualStyle))
+					if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 						this.borderSize = 1;
 					else
 						this.borderSize = 2;
@@ -450,19 +450,19 @@ namespace Janus.Windows.TimeLine
 					if (visualStyle == VisualStyle.Default)
 						visualStyle = this.VisualStyle;
 
-					if (ThemeUtils.IsStarndardStyle(visualStyle))
+					if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 					{
 						Pen pen = new Pen(borderColors.ControlDarkDark);
 						// border.
-						rect = ThemeUtils.DrawRectangle(dc, pen, rect);
+						rect = TimeLineHelper.DrawBorder(dc, pen, rect);
 						pen.Dispose(); pen = null;
 					}
 					else
 					{
 						// frame border
-						rect = ThemeUtils.DrawRectangle(dc, borderColors.ControlDark, rect);
+						rect = TimeLineHelper.DrawBorder(dc, borderColors.ControlDark, rect);
 						// 3d border
-						ThemeUtils.DrawRectangle(dc, System.Drawing.SystemPens.ControlLightLight, rect);
+						TimeLineHelper.DrawBorder(dc, System.Drawing.SystemPens.ControlLightLight, rect);
 					}
 					
 					return;
@@ -470,7 +470,7 @@ namespace Janus.Windows.TimeLine
 			}
 
 			// paint with default
-			ThemeUtils.DrawHeaderDefault(dc, this.scrollbarStyle, rect, borderStyle);
+			TimeLineHelper.DrawBorder(dc, this.scrollbarStyle, rect, borderStyle);
 		}
 
 		internal int FlatBorderSize
@@ -651,7 +651,7 @@ namespace Janus.Windows.TimeLine
 				if (visualStyle == VisualStyle.Default)
 					visualStyle = this.VisualStyle;
 
-				if (ThemeUtils.IsStarndardStyle(visualStyle))
+				if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 					return Janus.Windows.TimeLine.BorderStyle.Flat;
 				else
 					return this.BorderStyle;
@@ -788,7 +788,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (colorSchemeText != null)
 				{
-					return ThemeUtils.ToOfficeColorScheme(colorSchemeText.OfficeColorScheme);
+					return TimeLineHelper.ToOfficeColorScheme(colorSchemeText.OfficeColorScheme);
 				}
 				return officeColorScheme;
 			}
@@ -843,11 +843,11 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return ThemeUtils.ToOffice2007ColorScheme(this.OfficeColorScheme);
+				return TimeLineHelper.ToOffice2007ColorScheme(this.OfficeColorScheme);
 			}
 			set
 			{
-				this.OfficeColorScheme = ThemeUtils.ToOfficeColorScheme(value);
+				this.OfficeColorScheme = TimeLineHelper.ToOfficeColorScheme(value);
 			}
 		}
 

@@ -624,7 +624,7 @@ namespace Janus.Windows.TimeLine
                 {
                 // Items whose layout bounds lie entirely outside the region being repainted are
                 // skipped.
-                Rectangle bounds = Rectangle.Intersect(rectangle, DrawingHelper.ToRectangle(timeLinItem.LayoutBounds));
+                Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds));
                 if (!bounds.IsEmpty)
                 {
                     TimeLineFormatStyle formatStyleCopy = itemFormatStyleCopy;
@@ -640,7 +640,7 @@ namespace Janus.Windows.TimeLine
                     {
                         if (condition.Enabled && condition.EvaluateItem(timeLinItem))
                         {
-                            int conIndex = DrawingHelper.GetImageIndex(img1, condition.ImageIndex, condition.ImageKey);
+                            int conIndex = TimeLineHelper.GetImageIndex(img1, condition.ImageIndex, condition.ImageKey);
                             if (condition.AllowMerge)
                             {
                                 if (conIndex != -1)
@@ -692,7 +692,7 @@ namespace Janus.Windows.TimeLine
                     // Because the item's styles were applied after the conditions, its non-empty
                     // format values win over conditional ones.
                     if (imageIndex == -1)
-                        imageIndex = DrawingHelper.GetImageIndex(img1, timeLinItem.ImageIndex, timeLinItem.ImageKey);
+                        imageIndex = TimeLineHelper.GetImageIndex(img1, timeLinItem.ImageIndex, timeLinItem.ImageKey);
 
                     // The event receives the full, unclipped layout bounds together with the item
                     // and its start time. A handler that sets Handled suppresses all default
@@ -701,7 +701,7 @@ namespace Janus.Windows.TimeLine
                         graphics,
                         this,
                         Janus.Windows.TimeLine.OwnerDrawnArea.Items,
-                        DrawingHelper.ToRectangle(timeLinItem.LayoutBounds),
+                        TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds),
                         timeLinItem,
                         null,
                         timeLinItem.StartTime);
@@ -728,7 +728,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (TimeLineItem timeLinItem in afb)
                 {
-                        Rectangle bounds = Rectangle.Intersect(rectangle, DrawingHelper.ToRectangle(timeLinItem.LayoutBounds));
+                        Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds));
                         if (!bounds.IsEmpty)
                         {
                             TimeLineFormatStyle formatStyleCopy = itemFormatStyleCopy;
@@ -746,7 +746,7 @@ namespace Janus.Windows.TimeLine
                                 // the two passes give identical styling for identical items.
                                 if (condition.Enabled && condition.EvaluateItem(timeLinItem))
                                 {
-                                    int conIndex = DrawingHelper.GetImageIndex(img1, condition.ImageIndex, condition.ImageKey);
+                                    int conIndex = TimeLineHelper.GetImageIndex(img1, condition.ImageIndex, condition.ImageKey);
                                     if (condition.AllowMerge)
                                     {
                                         if (conIndex != -1)
@@ -792,13 +792,13 @@ namespace Janus.Windows.TimeLine
                             // The item's own image applies only when conditions left the index at
                             // -1.
                             if (imageIndex == -1)
-                                imageIndex = DrawingHelper.GetImageIndex(img1, timeLinItem.ImageIndex, timeLinItem.ImageKey);
+                                imageIndex = TimeLineHelper.GetImageIndex(img1, timeLinItem.ImageIndex, timeLinItem.ImageKey);
 
                             DrawTimeLineAreaEventArgs e = new DrawTimeLineAreaEventArgs(
                                 graphics,
                                 this,
                                 Janus.Windows.TimeLine.OwnerDrawnArea.Items,
-                                DrawingHelper.ToRectangle(timeLinItem.LayoutBounds),
+                                TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds),
                                 timeLinItem,
                                 null,
                                 timeLinItem.StartTime);
@@ -858,7 +858,7 @@ namespace Janus.Windows.TimeLine
         internal void DrawItemsBackground(Graphics graphics, TimeLineItem item, Rectangle bounds, TimeLineFormatStyle formatStyle, TimeLineFormatStyle barFormatStyle, TimeLineFormatStyle estimatedFormatStyle, Rectangle clipRectangle, bool applyClip)
         {
             // item bounds
-            Rectangle itemBounds = DrawingHelper.ToRectangle(item.LayoutBounds);
+            Rectangle itemBounds = TimeLineHelper.ToRectangle(item.LayoutBounds);
 
             // The selected styles are layered onto a selected item. Without focus,
             // HighlightInactive adds the inactive style, Never falls through to the active style,
@@ -929,7 +929,7 @@ namespace Janus.Windows.TimeLine
                 pen = new Pen( barFormatStyle.BackColor );
             else
                 if ( this.ItemsLineStyle == ItemsLineStyle.SmallDots )
-                    pen = DrawingHelper.CreateDottedPen( GetLineBackColor(), barFormatStyle.BackColor );
+                    pen = TimeLineHelper.CreateDottedPen( GetLineBackColor(), barFormatStyle.BackColor );
 
             if ( pen != null )
             {
@@ -939,7 +939,7 @@ namespace Janus.Windows.TimeLine
                 // gets a border along the visible edge instead of off-screen.
                 r = Rectangle.Intersect( r, bounds );
 
-                DrawingHelper.DrawRectangle( graphics, pen, r );
+                TimeLineHelper.DrawBorder( graphics, pen, r );
                 // The pen is created for each item in this method, so it is disposed here.
                 pen.Dispose();
                 pen = null;
@@ -967,7 +967,7 @@ namespace Janus.Windows.TimeLine
             }
 
             Brush fontBrush = timeLineFormatStyle.GetForeBrush( GetTextColor() ) ;
-            Rectangle r = DrawingHelper.ToRectangle(item.LayoutBounds);
+            Rectangle r = TimeLineHelper.ToRectangle(item.LayoutBounds);
             Rectangle textRect = r;
             // The image is obtained through GetImageForVirtualMode using the resolved index, which
             // may be -1.

@@ -379,13 +379,13 @@ namespace Janus.Windows.TimeLine
 			{
 				if (this.agv == null)
 				{
-					this.agv = JNSY.b(startColor, endColor, borderColor, true);
+					this.agv = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, true);
 				}
 				return this.agv;
 			}
 			if (this.agw == null)
 			{
-				this.agw = JNSY.a(startColor, endColor, borderColor, true);
+				this.agw = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, true);
 			}
 			return this.agw;
 		}
@@ -398,13 +398,13 @@ namespace Janus.Windows.TimeLine
 			{
 				if (this.agx == null)
 				{
-					this.agx = JNSY.b(startColor, endColor, borderColor, false);
+					this.agx = TimeLineHelper.CreateChevronImage(startColor, endColor, borderColor, false);
 				}
 				return this.agx;
 			}
 			if (this.agy == null)
 			{
-				this.agy = JNSY.a(startColor, endColor, borderColor, false);
+				this.agy = TimeLineHelper.CreatePlusMinusImage(startColor, endColor, borderColor, false);
 			}
 			return this.agy;
 		}
@@ -475,8 +475,8 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// The box is 16 square when JNSY.a(visualStyle) holds, 11 for a non-Normal appearance and
-		/// 10 otherwise, centered in bounds. A background frame is drawn only in the non-JNSY.a
+		/// The box is 16 square when TimeLineHelper.IsOfficeVisualStyle(visualStyle) holds, 11 for a non-Normal appearance and
+		/// 10 otherwise, centered in bounds. A background frame is drawn only in the non-TimeLineHelper.IsOfficeVisualStyle
 		/// case. The inner box is then shrunk for the sign, and the glyph kind comes from
 		/// a(expanded, visualStyle). hot is passed to DrawExpandArrow as its useGlyph flag.
 		/// </summary>
@@ -484,7 +484,7 @@ namespace Janus.Windows.TimeLine
 		{
 			Rectangle boxBounds;
 			Pen pen = null;
-			if (JNSY.a(visualStyle))
+			if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 			{
 				boxBounds = new Rectangle(0, 0, 16, 16);
 			}
@@ -498,7 +498,7 @@ namespace Janus.Windows.TimeLine
 			}
 			boxBounds.X = bounds.X + (bounds.Width - boxBounds.Width) / 2;
 			boxBounds.Y = bounds.Y + (bounds.Height - boxBounds.Height) / 2;
-			if (!JNSY.a(visualStyle))
+			if (!TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 			{
 				if (!themed)
 				{
@@ -525,7 +525,7 @@ namespace Janus.Windows.TimeLine
 					this.aer.a(g, bounds, hot, false, visualStyle);
 				}
 			}
-			if (!JNSY.a(visualStyle))
+			if (!TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 			{
 				if (!themed)
 				{
@@ -566,7 +566,7 @@ namespace Janus.Windows.TimeLine
 					g.DrawImage(this.CollapseGlyph, bounds);
 				}
 			}
-			else if (JNSY.a(visualStyle))
+			else if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 			{
 				Image image = null;
 				if (themed)
@@ -610,11 +610,11 @@ namespace Janus.Windows.TimeLine
 				Image glyph = null;
 				if (expanded)
 				{
-					glyph = JNSY.a(JNSAC.b());
+					glyph = TimeLineHelper.MakeTransparent(JNSAC.b());
 				}
 				else
 				{
-					glyph = JNSY.a(JNSAC.a());
+					glyph = TimeLineHelper.MakeTransparent(JNSAC.a());
 				}
 				if (glyph != null)
 				{
@@ -727,7 +727,7 @@ namespace Janus.Windows.TimeLine
 				// Themed styles other than Office2010 and VS2010 get light top and left edge lines
 				// drawn one pixel inside. The bounds are then restored for the separator and
 				// content that follow.
-				if (JNSY.a(visualStyle) && visualStyle != VisualStyle.Office2010 && visualStyle != VisualStyle.VS2010)
+				if (TimeLineHelper.IsOfficeVisualStyle(visualStyle) && visualStyle != VisualStyle.Office2010 && visualStyle != VisualStyle.VS2010)
 				{
 					headerBounds.Inflate(0, -1);
 					headerBounds.Width -= 1;

@@ -565,7 +565,7 @@ namespace Janus.Windows.TimeLine
 				if(includeYear)
 				{
 				    DateTimeFormatInfo dateFormatter = DateTimeFormatInfo.CurrentInfo;
-				    System.DayOfWeek firstDay = DrawingHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
+				    System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
 				    int weekOfYear = dateFormatter.Calendar.GetWeekOfYear(zoneStartDate, this.WeekRule, firstDay);
 				    formatedDate = string.Concat(this.aee, " ", weekOfYear ,"w ");
 				}
@@ -632,13 +632,13 @@ namespace Janus.Windows.TimeLine
                 if (foreBrush != null)
                 {
                     if (topTier)
-                        e = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.TopTierInterval, DrawingHelper.ToRectangle(item), null, foreBrush, zoneEndDate);
+                        e = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.TopTierInterval, TimeLineHelper.ToRectangle(item), null, foreBrush, zoneEndDate);
                     else
-                        e = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.MiddleTierInterval, DrawingHelper.ToRectangle(item), null, foreBrush, zoneEndDate);
+                        e = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.MiddleTierInterval, TimeLineHelper.ToRectangle(item), null, foreBrush, zoneEndDate);
 
                     OnDrawTimeLineArea(e);
                     if (!e.Handled)
-                        stringDrawer.DrawString(graphics, formatedDate, DrawingHelper.ToRectangle(item), scale.Font, foreBrush);
+                        stringDrawer.DrawString(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
                 }
 
 				// The next interval starts where this one ended, both in pixels and in dates.
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.TimeLine
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
-				if (DrawingHelper.IsFlatStyle(this.AreaUsesVisualStyle(ThemedArea.UpperTierScale)))
+				if (TimeLineHelper.IsOfficeVisualStyle(this.AreaUsesVisualStyle(ThemedArea.UpperTierScale)))
 				{
 					dcbrush = new LinearGradientBrush(rta1, this.aer.LightBackColor, this.aer.DarkBackColor, 90);
 				}
@@ -1052,9 +1052,9 @@ namespace Janus.Windows.TimeLine
 				{
 
 					dcbrush = new LinearGradientBrush(rta1,
-													  DrawingHelper.BlendColors(this.aer.BorderColor,
+													  TimeLineHelper.MixColors(this.aer.BorderColor,
 																	  this.aer.LightBorderColor, 0.75f),
-													  DrawingHelper.BlendColors(this.aer.LightBorderColor,
+													  TimeLineHelper.MixColors(this.aer.LightBorderColor,
 																	  this.aer.NotSoLightBorderColor, 0.95f),
 													  90);
 				}
@@ -1183,14 +1183,14 @@ namespace Janus.Windows.TimeLine
 
 			if (tempTheme)
 			{
-				if (DrawingHelper.IsFlatStyle(convertedTheme))
+				if (TimeLineHelper.IsOfficeVisualStyle(convertedTheme))
 				{
 					dcbrush = new SolidBrush(SystemColors.Window);
 				}
 				else
 				{
 					dcbrush = new LinearGradientBrush(rta1,
-													DrawingHelper.BlendColors(SystemColors.Window,
+													TimeLineHelper.MixColors(SystemColors.Window,
 																	 this.aer.LightBorderColor, 0.1f),
 													SystemColors.Window, 90);
 				}

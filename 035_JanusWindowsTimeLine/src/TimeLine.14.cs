@@ -96,8 +96,8 @@ namespace Janus.Windows.TimeLine
                     // The week number is taken from the start of the week that contains date,
                     // using the control's WeekRule and the first weekday converted from
                     // FirstDayOfWeek.
-                    System.DayOfWeek firstDay = JNSY.apw(this.FirstDayOfWeek);
-                    DateTime weekStart = JNSY.a(date, firstDay);
+                    System.DayOfWeek firstDay = TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek);
+                    DateTime weekStart = TimeLineHelper.GetLastDayOfWeek(date, firstDay);
                     int weekNumber = formatInfo.Calendar.GetWeekOfYear(weekStart, this.WeekRule, firstDay);
                     // The label becomes aee, a space, the week number, the fixed literal, and then
                     // the original text.
@@ -127,13 +127,13 @@ namespace Janus.Windows.TimeLine
                     }
                 }
                 Brush brush = intervalStyle.arf(this.ak());
-                DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, JNSY.a(intervalBounds), null, brush, date);
+                DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, TimeLineHelper.ToRectangle(intervalBounds), null, brush, date);
                 this.a(drawArgs);
                 // When drawArgs comes back with Handled set, the built-in label is skipped, but
                 // the tick mark below is still drawn.
                 if (!drawArgs.Handled)
                 {
-                    textPainter.a(graphics, text, JNSY.a(intervalBounds), font, brush);
+                    textPainter.a(graphics, text, TimeLineHelper.ToRectangle(intervalBounds), font, brush);
                 }
                 graphics.DrawLine(pen, (float) x, lineTop + 2f, (float) x, lineTop + 8f);
                 // Months and years vary in length, so they step by Count calendar units. AddMonths
@@ -291,7 +291,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Decides whether the single slice from start to start+length is working time. The first
-        /// schema range for which JNSY.a returns true decides the answer, so the order of
+        /// schema range for which TimeLineHelper.IsInHourRange returns true decides the answer, so the order of
         /// hourRanges matters.
         /// </summary>
         internal bool a(TimeLineHourRangeCollection hourRanges, DateTime start, TimeSpan length)
@@ -301,7 +301,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (TimeLineHourRange hourRange in hourRanges)
                 {
-                    if (JNSY.a(range, hourRange.DayOfWeek, hourRange))
+                    if (TimeLineHelper.IsInHourRange(range, hourRange.DayOfWeek, hourRange))
                     {
                         return hourRange.IsWorkingTime;
                     }
@@ -311,7 +311,7 @@ namespace Janus.Windows.TimeLine
             // or before afx, and its weekday bit must be set in afy. Both bounds use start's date.
             // With afw 08:00 and afx 17:00, a 16:00 to 17:00 slice passes but 16:30 to 17:30
             // fails.
-            if ((start >= start.Date.Add(this.afw)) && ((start.Add(length) <= start.Date.Add(this.afx)) && ((JNSY.a(start.DayOfWeek) & this.afy) != 0)))
+            if ((start >= start.Date.Add(this.afw)) && ((start.Add(length) <= start.Date.Add(this.afx)) && ((TimeLineHelper.ToTimeLineDayOfWeek(start.DayOfWeek) & this.afy) != 0)))
             {
                 return true;
             }
@@ -331,7 +331,7 @@ namespace Janus.Windows.TimeLine
                 return hourRange.IsWorkingTime;
             }
             DateRange range = new DateRange(start, start.Add(length));
-            DayOfWeek day = JNSY.a(range.Start.DayOfWeek);
+            DayOfWeek day = TimeLineHelper.ToTimeLineDayOfWeek(range.Start.DayOfWeek);
             if ((this.afy & day) != 0)
             {
                 TimeSpan endTime;
@@ -849,7 +849,7 @@ namespace Janus.Windows.TimeLine
                         base.Controls.Add(this.afn);
                         // The editor starts at afm's bounds and is clipped to the space between
                         // the group columns and the client's right edge.
-                        Rectangle editorBounds = JNSY.a(this.afm.alh);
+                        Rectangle editorBounds = TimeLineHelper.ToRectangle(this.afm.alh);
                         int minLeft = this.f(this.ClientRectangle.Left);
                         // Overflow on the left is cut from the width and the left edge moved to
                         // minLeft, and sh is set false. For example, X 120 and width 200 with
@@ -879,7 +879,7 @@ namespace Janus.Windows.TimeLine
             else if (this.afl != null)
             {
                 this.afl.a(!this.afl.a());
-                this.Invalidate(JNSY.a(this.afl.alh));
+                this.Invalidate(TimeLineHelper.ToRectangle(this.afl.alh));
                 this.ahr++;
                 // Once ahr goes past 4, ar() ends the toggling.
                 if (this.ahr > 4)

@@ -31,11 +31,11 @@ namespace Janus.Windows.TimeLine
         // Methods
         private TimeLineHourRange a(TimeLineHourRangeCollection hourRanges, DateRange dateRange)
         {
-            // Returns the first range in collection order that JNSY.a matches for dateRange and
+            // Returns the first range in collection order that TimeLineHelper.IsInHourRange matches for dateRange and
             // the range's DayOfWeek, so an earlier entry wins when several ranges match.
             foreach (TimeLineHourRange range in hourRanges)
             {
-                if (JNSY.a(dateRange, range.DayOfWeek, range))
+                if (TimeLineHelper.IsInHourRange(dateRange, range.DayOfWeek, range))
                 {
                     return range;
                 }

@@ -915,7 +915,7 @@ namespace Janus.Windows.TimeLine
 						// The week of year, under the control's WeekRule and FirstDayOfWeek,
 						// decides the bucket, and the date moves back 7 days per remainder week.
 						int nWeek = System.Globalization.DateTimeFormatInfo.CurrentInfo.Calendar.GetWeekOfYear(dd,
-							this.WeekRule, ControlHelper.ToDayOfWeek(this.FirstDayOfWeek));
+							this.WeekRule, TimeLineHelper.ToSystemDayOfWeek(this.FirstDayOfWeek));
 
 						remainder = nWeek % nUnit;
 						if (remainder > 0)
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.TimeLine
 			bool allowDrop = this.AllowDrop;
 			// AllowDrop is forced on for the drag and restored afterwards. aff marks an internal
 			// drag for the drag event handlers.
-			ControlHelper.SetAllowDrop(this, true);
+			TimeLineHelper.SetAllowDrop(this, true);
 			aff = true;
 			// DoDragDrop blocks until the drop or cancel. Move drags allow all effects, while the
 			// resize kinds allow only Move.
@@ -1027,7 +1027,7 @@ namespace Janus.Windows.TimeLine
 			}
 
 			aff = false;
-			ControlHelper.SetAllowDrop(this, allowDrop);
+			TimeLineHelper.SetAllowDrop(this, allowDrop);
 			afb = null;
 			afo = Point.Empty;
 			this.Invalidate();

@@ -1294,7 +1294,7 @@ namespace Janus.Windows.TimeLine
                         this.colorBackScheme = windowColor;
                         return;
                     case PredefinedStyle.Selected:
-                        colorBackScheme = JNSY.a(highlightColor, windowColor, .5f);
+                        colorBackScheme = TimeLineHelper.MixColors(highlightColor, windowColor, .5f);
                         colorBackSchemeGradientMode = BackgroundGradientMode.Solid;
                         this.colorTextScheme = highlightText;
                         return;
@@ -1320,14 +1320,14 @@ namespace Janus.Windows.TimeLine
                 switch (predefinedStyle)
                 {
                     case PredefinedStyle.GroupRow:
-		                colorBackScheme = JNSY.a(controlColor, windowColor, .27f);
+		                colorBackScheme = TimeLineHelper.MixColors(controlColor, windowColor, .27f);
 						colorBackSchemeGradient = controlColor;
 						colorBackSchemeGradientMode = BackgroundGradientMode.Horizontal;
 						break;
 					case PredefinedStyle.RowHeader:
                     case PredefinedStyle.Header:
 					case PredefinedStyle.UpperScale:
-						colorBackScheme = JNSY.a(controlColor, windowColor, .27f);
+						colorBackScheme = TimeLineHelper.MixColors(controlColor, windowColor, .27f);
 						colorBackSchemeGradient = controlColor;
 						colorBackSchemeGradientMode = BackgroundGradientMode.Vertical;
 						break;

@@ -89,7 +89,7 @@ namespace Janus.Windows.TimeLine
                                 tGHT.FilterCondition);
                             string st;
 
-                            if (!(JNSY.b(o)))
+                            if (!(TimeLineHelper.IsNullOrDBNull(o)))
                             {
                                 if (tGHT.TotalFormatMode
                                      == FormatMode.UseIFormattable)

@@ -459,7 +459,7 @@ namespace Janus.Windows.TimeLine
                 return val;
 
             object r = null;
-            if (!JNSY.CheckNull(val) && !(val is DateTime))
+            if (!TimeLineHelper.IsNullOrDBNull(val) && !(val is DateTime))
             {
                 try { r = System.Convert.ToDateTime(val); }
                 catch { }
@@ -1074,7 +1074,7 @@ namespace Janus.Windows.TimeLine
             itemB.X = (float)posX;
             itemB.Height = height;
             itemB.Width = (float)widthEstimated;
-            Rectangle rBounds = JNSY.RoundRectangle(itemB);
+            Rectangle rBounds = TimeLineHelper.ToRectangle(itemB);
             if (rBounds.Width <= 0 && this.EstimatedEndTime != DateTime.MinValue)
             {
                 rBounds.Width = 1;
@@ -1095,7 +1095,7 @@ namespace Janus.Windows.TimeLine
             itemB.X = (float)posX;
             itemB.Height = height;
             itemB.Width = (float)width;
-            Rectangle rBounds = JNSY.RoundRectangle(itemB);
+            Rectangle rBounds = TimeLineHelper.ToRectangle(itemB);
             if (rBounds.Width <= 0)
                 rBounds.Width = 1;
             itemDurationBounds = rBounds;

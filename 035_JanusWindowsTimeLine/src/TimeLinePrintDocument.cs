@@ -1057,7 +1057,7 @@ namespace Janus.Windows.TimeLine
 
 				if (grayShading == false)
 				{
-					DrawingUtils.DrawRectangle(e.Graphics, Pens.Black, currentPageBounds);
+					TimeLineHelper.DrawBorder(e.Graphics, Pens.Black, currentPageBounds);
 				}
 				else
 				{
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.TimeLine
 				
 				if (item.IsVisible)
 				{
-					System.Drawing.Rectangle rectangle = Rectangle.Intersect(rect, DrawingUtils.ToRectangle(item.ItemBounds));
+					System.Drawing.Rectangle rectangle = Rectangle.Intersect(rect, TimeLineHelper.ToRectangle(item.ItemBounds));
 					if (!rectangle.IsEmpty)
 					{
 						TimeLineFormatStyle itemStyle = itemcopy;
@@ -1137,7 +1137,7 @@ namespace Janus.Windows.TimeLine
 						{
 							if (fc.Enabled == true && fc.EvaluateItem(item))
 							{
-								int conditionImage = DrawingUtils.GetImageIndex(imageList, fc.ImageIndex, fc.ImageKey);
+								int conditionImage = TimeLineHelper.GetImageIndex(imageList, fc.ImageIndex, fc.ImageKey);
 								if (fc.AllowMerge)
 								{
 									if(conditionImage != -1)
@@ -1173,9 +1173,9 @@ namespace Janus.Windows.TimeLine
 							itemStyle = monochromeStyle;
 
 						if(imageIndex==-1)
-							imageIndex = DrawingUtils.GetImageIndex(imageList,item.ImageIndex,item.ImageKey);
+							imageIndex = TimeLineHelper.GetImageIndex(imageList,item.ImageIndex,item.ImageKey);
 
-						DrawTimeLineAreaEventArgs e1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.Items, DrawingUtils.ToRectangle(item.ItemBounds),item,null,item.StartTime);
+						DrawTimeLineAreaEventArgs e1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.Items, TimeLineHelper.ToRectangle(item.ItemBounds),item,null,item.StartTime);
 						timeLine.RaiseDrawTimeLineAreaEvent(e1);
 						if(!e1.Handled)
 						{
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.TimeLine
 						}
 						if(grayShading==false)
 						{
-							DrawingUtils.DrawRectangle(g,Pens.Black, DrawingUtils.ToRectangle(item.ItemBounds));
+							TimeLineHelper.DrawBorder(g,Pens.Black, TimeLineHelper.ToRectangle(item.ItemBounds));
 						}
 						itemStyle.ClearStyles();
 						barStyle.ClearStyles();
@@ -1203,7 +1203,7 @@ namespace Janus.Windows.TimeLine
 		internal void DrawItemContent(Graphics g, TimeLineItem item, int imageIndex, int xposBorder, TimeLineFormatStyle itemFormat, StringFormat sf)
 		{
 			Brush foreColorBrush = itemFormat.GetForeColorBrush(timeLine.GetForeColor());
-			Rectangle r0 = DrawingUtils.ToRectangle(item.ItemBounds);
+			Rectangle r0 = TimeLineHelper.ToRectangle(item.ItemBounds);
 			Rectangle r1 = r0;
 			Image image = timeLine.GetItemImage(item, imageIndex);
 			if (image != null)
@@ -1618,7 +1618,7 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				g.FillRectangle(Brushes.White,boundsRow);
-				DrawingUtils.DrawRectangle(g, pen,boundsRow);
+				TimeLineHelper.DrawBorder(g, pen,boundsRow);
 			}
 			if (previousElement != null)
 			{
@@ -1669,7 +1669,7 @@ namespace Janus.Windows.TimeLine
 			bounds2.Y = bounds.Y + (bounds.Height - bounds2.Height)/2;
 			bounds2.Width ++;
 			bounds2.Height ++;
-			DrawingUtils.DrawRectangle(g,Pens.Black, bounds);
+			TimeLineHelper.DrawBorder(g,Pens.Black, bounds);
 			bounds2.Inflate(-2,-2);
 			ExpandBoxStyle ebox = this.timeLine.GetExpandBoxStyle(expanded,VisualStyle.Standard);
 			if (ebox == ExpandBoxStyle.Arrows)

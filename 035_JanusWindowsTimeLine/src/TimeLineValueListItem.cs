@@ -17,7 +17,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-                if (JNSY.IsNull(Value))
+                if (TimeLineHelper.IsNullOrDBNull(Value))
 					return global::a.apr("");
 				return Value.ToString();
 			}

@@ -1,5 +1,4 @@
 using System.Collections;
-using Janus.Windows.TimeLine.Recurrence;
 using System;
 using Janus.Windows.Common.Layouts;
 using DayOfWeek=Janus.Windows.TimeLine.DayOfWeek;

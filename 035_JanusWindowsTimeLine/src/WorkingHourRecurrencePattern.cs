@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Janus.Windows.TimeLine.Recurrence;
 using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine

@@ -93,7 +93,7 @@ namespace Janus.Windows.TimeLine
                 if (excRange.Start < timeToTest.End)
                 {
                     if (exc.DateRange.End > timeToTest.Start)
-                        if (JNSY.TestTime(timeToTest, exc.HourRange.DayOfWeek, exc.HourRange))
+                        if (TimeLineHelper.IsInHourRange(timeToTest, exc.HourRange.DayOfWeek, exc.HourRange))
                             range.Add(exc.HourRange);
                 }
             }
@@ -112,7 +112,7 @@ namespace Janus.Windows.TimeLine
                 DateRange excRange = exc.DateRange;
                 if (excRange.Start < timeToTest.End)
                 {
-                    if (exc.DateRange.End > timeToTest.Start && JNSY.TestTime(timeToTest, exc.HourRange.DayOfWeek, exc.HourRange))
+                    if (exc.DateRange.End > timeToTest.Start && TimeLineHelper.IsInHourRange(timeToTest, exc.HourRange.DayOfWeek, exc.HourRange))
                         return exc.HourRange;
                 }
             }
@@ -124,11 +124,11 @@ namespace Janus.Windows.TimeLine
                     TimeLineHourRange[] ranges = range.RecurrencePattern.GetOccurrences(timeToTest);
                     foreach (TimeLineHourRange item in ranges)
                     {
-                        if (JNSY.TestTime(timeToTest, item.DayOfWeek, item))
+                        if (TimeLineHelper.IsInHourRange(timeToTest, item.DayOfWeek, item))
                             return item;
                     }
                 }
-                else if (JNSY.TestTime(timeToTest, range.DayOfWeek, range))
+                else if (TimeLineHelper.IsInHourRange(timeToTest, range.DayOfWeek, range))
                     return range;
             }
             return null;
@@ -147,7 +147,7 @@ namespace Janus.Windows.TimeLine
                 }
 
                 //testing day range
-                if (JNSY.TestTime(timeToTest, range.DayOfWeek, range))
+                if (TimeLineHelper.IsInHourRange(timeToTest, range.DayOfWeek, range))
                     list.Add(range);
             }
             return list;

@@ -66,14 +66,36 @@ namespace Eai.Products.Welvirix.Tests
 			Assert.DoesNotContain("Application.DataFolder", File.ReadAllText(Exe + ".Config"));
 		}
 
+		// Each refusal resets DialogResult to None to keep the dialog open; Mono's Form closes a modal form as soon as
+		// the OK button sets its DialogResult, so here the dialog ends as Cancel: the test checks the refusal itself.
 		[Fact]
-		public void Dialog_StaysOpen_OnOldDataWithoutDatabase_AndOnASharedFolderOffTheLocalDisks()
+		public void Dialog_RefusesOldDataWithoutDatabase_AndASharedFolderOffTheLocalDisks_AndSavesNothing()
 		{
 			string old = Path.Combine(Home, "old");
 			Directory.CreateDirectory(old);
+			List<string> messages = Choose(dlg =>
+			{
+				Field<RadioButton>(dlg, "_rdoUserLocale").PerformClick();
+				Field<CheckBox>(dlg, "_chkRecup").Checked = true;
+				Field<TextBox>(dlg, "_txtOldData").Text = old;
+			}, dlg => Assert.False(Field<CheckBox>(dlg, "_chkRecup").Checked));
+			Assert.Contains("Le dossier d'origine est obligatoire.", messages[1]);
+
+			messages = Choose(dlg =>
+			{
+				Field<RadioButton>(dlg, "_rdoMultiUser").PerformClick();
+				Field<TextBox>(dlg, "_txtMultiUser").Text = "donnees";
+			}, dlg => { });
+			Assert.Single(messages);
+			Assert.Contains("sur une unité de disque local", messages[0]);
+			Assert.False(File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("RDPNeverAsk"));
+		}
+
+		/// <summary>Makes a choice in the dialog, presses OK and answers the message boxes (Yes to the confirmation); returns their texts.</summary>
+		private static List<string> Choose(Action<EaiConfigurationCitrixDlg> choice, Action<EaiConfigurationCitrixDlg> after)
+		{
 			List<string> messages = new List<string>();
-			int stage = 0;
-			DialogResult result = DialogResult.None;
+			bool chosen = false;
 			using (EaiConfigurationCitrixDlg dlg = new EaiConfigurationCitrixDlg())
 			{
 				Act(top =>
@@ -84,36 +106,16 @@ namespace Eai.Products.Welvirix.Tests
 						messages.Add(message);
 						Press(top, message.Contains("Confirmez-vous ce choix") ? "Yes" : "OK");
 					}
-					else if (top == dlg && stage == 0)
+					else if (top == dlg && !chosen)
 					{
-						stage = 1;
-						Field<RadioButton>(dlg, "_rdoUserLocale").PerformClick();
-						Field<CheckBox>(dlg, "_chkRecup").Checked = true;
-						Field<TextBox>(dlg, "_txtOldData").Text = old;
-						Field<Button>(dlg, "_btnOk").PerformClick();
-						Assert.False(Field<CheckBox>(dlg, "_chkRecup").Checked);
-					}
-					else if (top == dlg && stage == 1)
-					{
-						stage = 2;
-						Field<RadioButton>(dlg, "_rdoMultiUser").PerformClick();
-						Field<TextBox>(dlg, "_txtMultiUser").Text = "donnees";
+						chosen = true;
+						choice(dlg);
 						Field<Button>(dlg, "_btnOk").PerformClick();
 					}
-					else if (top == dlg && stage == 2)
-					{
-						stage = 3;
-						Field<Button>(dlg, "button3").PerformClick();
-					}
-				}, () => result = dlg.ShowDialog());
+				}, () => dlg.ShowDialog());
+				after(dlg);
 			}
-
-			Assert.Equal(DialogResult.Cancel, result);
-			Console.WriteLine("DBG " + string.Join(" / ", messages));
-			Assert.Equal(3, messages.Count);
-			Assert.Contains("Le dossier d'origine est obligatoire.", messages[1]);
-			Assert.Contains("sur une unité de disque local", messages[2]);
-			Assert.False(File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("RDPNeverAsk"));
+			return messages;
 		}
 
 		[Fact]

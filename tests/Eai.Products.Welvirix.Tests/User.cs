@@ -5,8 +5,9 @@ using System.Reflection;
 using System.Windows.Forms;
 using Eai.Products.Welvirix;
 
-// The program's windows are modal: the tests act as the user through a timer that, at each tick, hands the
-// window on top to a step (posted: Mono fires no tick while the last one runs, and a step may open a modal window); the settings (roaming application data) and Mono's registry go to a fresh folder.
+// The program's windows are modal: the tests act as the user through a timer that, at each tick, posts a step
+// for the window on top (posted: Mono fires no tick while the last one runs, and a step may open a modal window).
+// The settings (roaming application data) go to a fresh folder, Mono's registry to one of the test run.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Eai.Products.Welvirix.Tests
@@ -45,10 +46,15 @@ namespace Eai.Products.Welvirix.Tests
 		{
 			using (Timer timer = new Timer { Interval = 150 })
 			{
-				timer.Tick += (s, e) => { Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible); if (top != null) top.BeginInvoke(step, top); };
+				timer.Tick += (s, e) => { Form any = Top(); if (any != null) any.BeginInvoke((Action) (() => { Form top = Top(); if (top != null) step(top); })); };
 				timer.Start();
 				run();
 			}
+		}
+
+		private static Form Top()
+		{
+			return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
 		}
 
 		protected static T Field<T>(object o, string name)

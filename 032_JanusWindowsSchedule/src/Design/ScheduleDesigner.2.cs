@@ -13,7 +13,7 @@ namespace Janus.Windows.Schedule.Design {
 	/// Designer for the Schedule control; adds verbs to edit it, reload its fields and import a
 	/// saved layout.
 	/// </summary>
-	public class ScheduleDesigner : ControlDesigner {
+	public partial class ScheduleDesigner {
 			
 		#region Constructors
 

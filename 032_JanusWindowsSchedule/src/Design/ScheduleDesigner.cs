@@ -11,7 +11,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 namespace Janus.Windows.Schedule.Design
 {
-	public class ScheduleDesigner : ParentControlDesigner
+	public partial class ScheduleDesigner : ParentControlDesigner
 	{
 		protected override void PreFilterProperties(IDictionary properties)
 		{

@@ -131,7 +131,7 @@ namespace Janus.Windows.TimeLine.Design
                 {
                     for (int i = 0; i < this.items.Length; i++)
                     {
-                        if (JNSY.a(this.items[i], value, null) == 0)
+                        if (TimeLineHelper.Compare(this.items[i], value, null) == 0)
                         {
                             this.selectedIndex = i;
                             return;

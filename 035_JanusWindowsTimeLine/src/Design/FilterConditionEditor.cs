@@ -5,7 +5,6 @@ using System.ComponentModel;
 using Janus.Windows.TimeLine;
 using System.ComponentModel.Design;
 using Janus.Data;
-using Janus.Windows.TimeLine.Properties;
 
 namespace Janus.Windows.TimeLine.Design
 {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 using System.Drawing.Drawing2D;
-using Janus.Windows.TimeLine.Properties;
 using System;
 namespace Janus.Windows.TimeLine.Design
 {
@@ -185,7 +184,7 @@ namespace Janus.Windows.TimeLine.Design
             backBrush.Dispose();
             Rectangle r = this.ClientRectangle;
             r.Inflate(-4, 0);
-            JNSY.a(pevent.Graphics, SystemPens.ControlDark, r);
+            TimeLineHelper.DrawBorder(pevent.Graphics, SystemPens.ControlDark, r);
             r.Inflate(-4, -4);
             backBrush = null;
             if (this.filter != null)

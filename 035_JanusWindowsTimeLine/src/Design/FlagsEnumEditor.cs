@@ -175,27 +175,27 @@ namespace Janus.Windows.TimeLine.Design
                 || item.GetType() == typeof(AllowItemDrag)
                 || item.GetType() == typeof(OwnerDrawnArea))
             {
-                if (JNSY.a(this.allAreaItem, item, null) == 0)
+                if (TimeLineHelper.Compare(this.allAreaItem, item, null) == 0)
                 {
                     if (e.NewValue == CheckState.Checked)
                     {
                         for (int i = 0; i < checkListBox.Items.Count; i++)
                         {
 
-                            if (JNSY.a(checkListBox.Items[i], this.allAreaNoneItem, null) == 0)
+                            if (TimeLineHelper.Compare(checkListBox.Items[i], this.allAreaNoneItem, null) == 0)
                                 checkListBox.SetItemChecked(i, false);
-                            else if (JNSY.a(checkListBox.Items[i], this.allAreaItem, null) != 0)
+                            else if (TimeLineHelper.Compare(checkListBox.Items[i], this.allAreaItem, null) != 0)
                                 checkListBox.SetItemChecked(i, true);
                         }
                     }
                 }
-                else if (JNSY.a(item, this.allAreaNoneItem ,null) == 0)
+                else if (TimeLineHelper.Compare(item, this.allAreaNoneItem ,null) == 0)
                 {
                     if (e.NewValue == CheckState.Checked)
                     {
                         for (int i = 0; i < checkListBox.Items.Count; i++)
                         {
-                            if (JNSY.a(checkListBox.Items[i], this.allAreaNoneItem, null) != 0)
+                            if (TimeLineHelper.Compare(checkListBox.Items[i], this.allAreaNoneItem, null) != 0)
                                 checkListBox.SetItemChecked(i, false);
                         }
                     }

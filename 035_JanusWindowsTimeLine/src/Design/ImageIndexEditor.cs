@@ -190,7 +190,7 @@ namespace Janus.Windows.TimeLine.Design
         private void DrawImageValue(Graphics graphics, Rectangle rectangle, int index, Color foreColor, ImageList _images)
         {
             Rectangle rectangle2 = new Rectangle(rectangle.Left + 1, rectangle.Top + 1, 18, rectangle.Height - 2);
-            rectangle2 = JNSY.a(graphics, SystemPens.WindowFrame, rectangle2);
+            rectangle2 = TimeLineHelper.DrawBorder(graphics, SystemPens.WindowFrame, rectangle2);
             graphics.FillRectangle(SystemBrushes.Window, rectangle2);
             string stringToDraw = global::a.apr("");
             if (index == -1)

@@ -189,7 +189,7 @@ namespace Janus.Windows.TimeLine.Design
         private void DrawImageValue(Graphics graphics, Rectangle rectangle, string imageKey, Color foreColor, ImageList _images)
         {
             Rectangle rectangle2 = new Rectangle(rectangle.Left + 1, rectangle.Top + 1, 18, rectangle.Height - 2);
-            rectangle2 = JNSY.a(graphics, SystemPens.WindowFrame, rectangle2);
+            rectangle2 = TimeLineHelper.DrawBorder(graphics, SystemPens.WindowFrame, rectangle2);
             graphics.FillRectangle(SystemBrushes.Window, rectangle2);
             string stringToDraw = global::a.apr("");
             if (imageKey.Length == 0)

@@ -11,7 +11,6 @@ namespace PluginViewer.SEPA
         int _block;
         string _type;
         int _parentIndex;
-        BkESepaFile _file;
         string[] _fields;
 
         public BkESepaLine(int block, string type, BkESepaFile file)
@@ -23,7 +22,6 @@ namespace PluginViewer.SEPA
         {
             _block = block;
             _type = type;
-            _file = file;
             _parentIndex = parentIndex;
             _fields = new string[12];
         }
@@ -41,11 +39,6 @@ namespace PluginViewer.SEPA
         public int ParentIndex
         {
             get { return _parentIndex; }
-        }
-
-        public BkESepaFile File
-        {
-            get { return _file; }
         }
 
         public string Champ1 { get { return _fields[0]; } set { _fields[0] = value; } }

@@ -23,11 +23,6 @@ namespace PluginViewer.SWIFT
 			get { return _parentBlock; }
 		}
 
-		public BkESwiftGroupType Type
-		{
-			get { return _type; }
-		}
-
 		public string TypeName
 		{
 			get { return _type.ToString(); }

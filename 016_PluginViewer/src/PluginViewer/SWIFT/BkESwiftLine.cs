@@ -8,7 +8,6 @@ namespace PluginViewer.SWIFT
 	public class BkESwiftLine
 	{
 		BkESwiftGroup _parentGroup;
-		BkESwiftLine _parentLine;
 		List<BkESwiftLine> _subLines;
 		List<string> _fields;
 
@@ -22,17 +21,11 @@ namespace PluginViewer.SWIFT
 		public BkESwiftLine(BkESwiftLine parentLine)
 			: this(parentLine.ParentGroup)
 		{
-			_parentLine = parentLine;
 		}
 
 		public BkESwiftGroup ParentGroup
 		{
 			get { return _parentGroup; }
-		}
-
-		public BkESwiftLine ParentLine
-		{
-			get { return _parentLine; }
 		}
 
 		public IList<BkESwiftLine> SubLines

@@ -33,7 +33,6 @@ namespace Microsoft.Reporting.WinForms
 
 	public class Warning
 	{
-		public string Message { get; set; }
 	}
 
 	public delegate Stream CreateStreamCallback(string name, string extension, Encoding encoding, string mimeType, bool willSeek);

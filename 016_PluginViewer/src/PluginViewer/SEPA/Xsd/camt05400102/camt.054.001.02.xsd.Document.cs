@@ -27,8 +27,6 @@ namespace PluginViewer.SEPA.Xsd.camt05400102
 	public class GroupHeader42
 	{
 		public string MsgId { get; set; }
-
-		public DateTime CreDtTm { get; set; }
 	}
 
 	[Serializable]
@@ -73,7 +71,6 @@ namespace PluginViewer.SEPA.Xsd.camt05400102
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:camt.054.001.02")]
 	public class GenericAccountIdentification1
 	{
-		public string Id { get; set; }
 	}
 
 	[Serializable]

@@ -27,8 +27,6 @@ namespace PluginViewer.SEPA.Xsd.pain00100102
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:pain.001.001.02")]
 	public class GroupHeader1
 	{
-		public string MsgId { get; set; }
-
 		public DateTime CreDtTm { get; set; }
 
 		public string NbOfTxs { get; set; }
@@ -37,8 +35,6 @@ namespace PluginViewer.SEPA.Xsd.pain00100102
 
 		[XmlIgnore]
 		public bool CtrlSumSpecified { get; set; }
-
-		public PartyIdentification8 InitgPty { get; set; }
 	}
 
 	[Serializable]

@@ -26,8 +26,6 @@ namespace PluginViewer.SEPA.Xsd.pain00100103
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:pain.001.001.03")]
 	public class GroupHeader32
 	{
-		public string MsgId { get; set; }
-
 		public DateTime CreDtTm { get; set; }
 
 		public string NbOfTxs { get; set; }
@@ -36,8 +34,6 @@ namespace PluginViewer.SEPA.Xsd.pain00100103
 
 		[XmlIgnore]
 		public bool CtrlSumSpecified { get; set; }
-
-		public PartyIdentification32 InitgPty { get; set; }
 	}
 
 	[Serializable]

@@ -26,8 +26,6 @@ namespace PluginViewer.SEPA.Xsd.pain00200102
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:pain.002.001.02")]
 	public class GroupHeader13
 	{
-		public string MsgId { get; set; }
-
 		public DateTime CreDtTm { get; set; }
 
 		public PartyIdentification8 InitgPty { get; set; }

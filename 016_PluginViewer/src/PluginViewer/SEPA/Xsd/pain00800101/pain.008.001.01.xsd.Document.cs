@@ -27,8 +27,6 @@ namespace PluginViewer.SEPA.Xsd.pain00800101
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:pain.008.001.01")]
 	public class GroupHeader1
 	{
-		public string MsgId { get; set; }
-
 		public DateTime CreDtTm { get; set; }
 
 		public string NbOfTxs { get; set; }

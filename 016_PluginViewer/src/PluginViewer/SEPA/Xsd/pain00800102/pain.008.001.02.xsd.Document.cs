@@ -26,8 +26,6 @@ namespace PluginViewer.SEPA.Xsd.pain00800102
 	[XmlType(Namespace = "urn:iso:std:iso:20022:tech:xsd:pain.008.001.02")]
 	public class GroupHeader39
 	{
-		public string MsgId { get; set; }
-
 		public DateTime CreDtTm { get; set; }
 
 		public string NbOfTxs { get; set; }
