@@ -122,7 +122,7 @@ namespace Janus.Windows.TimeLine
         {
             // A style built without an owner raises no change notice at all.
             if (this.owner != null)
-                this.owner.OnVisualStyleChanged();
+                this.owner.UpdateScrollBarStyle();
         }
 
         /// <summary>

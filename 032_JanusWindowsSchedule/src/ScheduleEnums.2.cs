@@ -1,0 +1,168 @@
+// Enumerations the schedule's files use and the first commit does not hold; written from their
+// callers (members as they are called; AllowAppointmentDrag and BorderFlags are combined as flags).
+namespace Janus.Windows.Schedule
+{
+	public enum AlphaMode
+	{
+		Empty,
+		Opaque,
+		Transparent,
+		UseAlpha,
+		Inherit
+	}
+
+	public enum BackgroundGradientMode
+	{
+		Empty,
+		Solid,
+		Vertical,
+		Horizontal,
+		Diagonal,
+		DiagonalBackwards
+	}
+
+	public enum BorderStyle
+	{
+		None,
+		Flat,
+		RaisedLight3D,
+		Raised,
+		SunkenLight3D,
+		Sunken
+	}
+
+	[System.Flags]
+	public enum BorderFlags
+	{
+		None = 0,
+		Left = 1,
+		Top = 2,
+		Right = 4,
+		Bottom = 8
+	}
+
+	public enum DailyRecurrenceMode
+	{
+		UseInterval,
+		WeekDays,
+		WeekendDays,
+		EveryDay
+	}
+
+	public enum DataMemberMapping
+	{
+		StartTimeMember,
+		EndTimeMember,
+		TextMember,
+		DescriptionMember,
+		OwnerMember,
+		Custom
+	}
+
+	public enum ConditionOperator
+	{
+		Equal,
+		NotEqual,
+		GreaterThan,
+		LessThan,
+		GreaterThanOrEqualTo,
+		LessThanOrEqualTo,
+		Between,
+		NotBetween,
+		Contains,
+		NotContains,
+		BeginsWith,
+		EndsWith,
+		IsNull,
+		NotIsNull,
+		IsEmpty,
+		NotIsEmpty,
+		In,
+		NotIn
+	}
+
+	public enum HourEvenOdd
+	{
+		None,
+		Even,
+		Odd
+	}
+
+	[System.Flags]
+	public enum AllowAppointmentDrag
+	{
+		None = 0,
+		Move = 1,
+		Resize = 2,
+		All = Move | Resize
+	}
+
+	public enum HiddenAppointmentMode
+	{
+		Off,
+		Automatic,
+		Manual,
+		Day
+	}
+
+	public enum Interval
+	{
+		OneMinute,
+		TwoMinutes,
+		ThreeMinutes,
+		FourMinutes,
+		FiveMinutes,
+		SixMinutes,
+		TenMinutes,
+		FifteenMinutes,
+		TwentyMinutes,
+		ThirtyMinutes,
+		SixtyMinutes
+	}
+
+	public enum AppointmentState
+	{
+		Normal,
+		Focus
+	}
+
+	public enum DayViewPrintMode
+	{
+		PagePerDay,
+		PagePerView
+	}
+
+	public enum ImageDrawMode
+	{
+		Centered,
+		Stretched,
+		Tiled
+	}
+
+	public enum ClockStyle
+	{
+		None,
+		Standard,
+		Modern,
+		Enhanced
+	}
+
+	public enum OfficeScrollBarStyle
+	{
+		Light,
+		Dark
+	}
+
+	public enum ImageSource
+	{
+		ImageList,
+		ExternalImageList
+	}
+
+	public enum HideSelection
+	{
+		HideSelection,
+		HighlightInactive,
+		Selection
+	}
+}
