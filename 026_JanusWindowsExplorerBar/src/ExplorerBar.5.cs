@@ -985,7 +985,7 @@ namespace Janus.Windows.ExplorerBar
             else
             {
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(kl);
-                kl = stateStyles.a(item.Group.ItemsStateStyles);
+                stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
                 ExplorerBarFormatStyle itemStyle = this.a(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
                 itemStyle.th();

@@ -1428,5 +1428,29 @@ namespace Janus.Windows.ExplorerBar
 
             this.InvalidateColours();
         }
-    }
+    
+        #region Short names
+        // The painting code calls these members under short names; each forwards to the member above.
+
+        internal ExplorerBarFormatStyle a(ExplorerBarFormatStyle style)
+        {
+            return this.GetUpdatedStyle(style);
+        }
+
+        internal Brush a()
+        {
+            return this.CachedForeBrush;
+        }
+
+        internal Brush b(Rectangle bounds)
+        {
+            return this.GetCachedBackBrush(bounds);
+        }
+
+        internal void th()
+        {
+            this.Dispose();
+        }
+        #endregion
+}
 }

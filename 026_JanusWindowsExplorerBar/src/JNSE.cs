@@ -104,12 +104,12 @@ namespace Janus.Windows.ExplorerBar
             try
             {
 
-                JNSG.ad iconInfo;
-                iconInfo = new JNSG.ad();
-                JNSG.a(icon.Handle, out iconInfo);
-                Bitmap bmp = Bitmap.FromHbitmap(iconInfo.jn);
-                JNSG.a(iconInfo.jn);
-                JNSG.a(iconInfo.jm);
+                UxThemeNativeMethods.ICONINFO iconInfo;
+                iconInfo = new UxThemeNativeMethods.ICONINFO();
+                UxThemeNativeMethods.GetIconInfo(icon.Handle, out iconInfo);
+                Bitmap bmp = Bitmap.FromHbitmap(iconInfo.ColorBitmap);
+                UxThemeNativeMethods.DeleteObject(iconInfo.ColorBitmap);
+                UxThemeNativeMethods.DeleteObject(iconInfo.MaskBitmap);
 
                 // If not 32bpp, we're done:
                 if (Image.GetPixelFormatSize(bmp.PixelFormat) < 32)

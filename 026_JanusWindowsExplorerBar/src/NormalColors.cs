@@ -83,10 +83,10 @@ namespace Janus.Windows.ExplorerBar
                     {
                         return true;
                     }
-                    IntPtr hTheme = NativeMethods.OpenThemeData(IntPtr.Zero, "button");
-                    int color = NativeMethods.GetThemeSysColor(hTheme, 13);
+                    IntPtr hTheme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "button");
+                    int color = UxThemeNativeMethods.GetThemeSysColor(hTheme, 13);
                     Color buttonFace = ColorTranslator.FromOle(color);
-                    NativeMethods.CloseThemeData(ref hTheme);
+                    UxThemeNativeMethods.CloseThemeData(ref hTheme);
                     hTheme = IntPtr.Zero;
                     if (buttonFace.R == 49  && buttonFace.G == 106 && buttonFace.B == 197)
                         return true;
@@ -108,12 +108,12 @@ namespace Janus.Windows.ExplorerBar
 
         public NormalColors()
         {
-            IntPtr hTheme = NativeMethods.OpenThemeData(IntPtr.Zero, "button");
-            int color = NativeMethods.GetThemeSysColor(hTheme, 15);
+            IntPtr hTheme = UxThemeNativeMethods.OpenThemeData(IntPtr.Zero, "button");
+            int color = UxThemeNativeMethods.GetThemeSysColor(hTheme, 15);
             this.ContManag_HotShadingColor = ColorTranslator.FromOle(color);
             this.HeaderGradientLight_VS2005 = SystemColors.ControlDark;
             this.HeaderGradientDark_VS2005 = SystemColors.ControlDarkDark;
-            NativeMethods.CloseThemeData(ref hTheme);
+            UxThemeNativeMethods.CloseThemeData(ref hTheme);
 
             if (IsVisualStylesEnabled(false))
             {

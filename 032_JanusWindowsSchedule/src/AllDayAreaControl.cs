@@ -238,7 +238,7 @@ namespace Janus.Windows.Schedule
             }
             VisualStyle visualStyle = schedule.a(ScheduleArea.AllDayArea);
             Pen separatorPen = null;
-            if (JNSAT.a(visualStyle) && this.schedule.a(ThemedArea.Headers))
+            if (ScheduleUtility.IsOfficeStyle(visualStyle) && this.schedule.a(ThemedArea.Headers))
             {
                 separatorPen = new Pen(JNSY.a(schedule.VisualStyle));
             }
@@ -337,7 +337,7 @@ namespace Janus.Windows.Schedule
                         {
                             if (dayHeader.yq.Right < right && dayHeader.yq.Right > left)
                             {
-                                if (JNSAT.a(visualStyle))
+                                if (ScheduleUtility.IsOfficeStyle(visualStyle))
                                 {
                                     g.DrawLine(separatorPen,
                                         dayHeader.yq.Right - 1,
@@ -422,7 +422,7 @@ namespace Janus.Windows.Schedule
                         {
                             if (ownerHeader.yq.Right < this.displayBounds.Right && ownerHeader.yq.Right > left)
                             {
-                                if (JNSAT.a(visualStyle))
+                                if (ScheduleUtility.IsOfficeStyle(visualStyle))
                                 {
                                     g.DrawLine(separatorPen,
                                         ownerHeader.yq.Right - 1,

@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceExceptionImageIndex;
                         if (imageIndex == -2)
                         {
-                            return JNSAT.a(JNSM.e());
+                            return ScheduleUtility.MakeTransparent(JNSM.e());
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -178,7 +178,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceImageIndex;
                         if (imageIndex == -2)
                         {
-                            return JNSAT.a(JNSM.d());
+                            return ScheduleUtility.MakeTransparent(JNSM.d());
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -207,7 +207,7 @@ namespace Janus.Windows.Schedule
                     int imageIndex = schedule.ReminderImageIndex;
                     if (imageIndex == -2)
                     {
-                        return JNSAT.a(JNSM.f());
+                        return ScheduleUtility.MakeTransparent(JNSM.f());
                     }
                     if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                     {
@@ -320,11 +320,11 @@ namespace Janus.Windows.Schedule
                 Bitmap clockImage = null;
                 if (isAfternoon)
                 {
-                    clockImage = JNSAT.a(JNSM.b());
+                    clockImage = ScheduleUtility.MakeTransparent(JNSM.b());
                 }
                 else
                 {
-                    clockImage = JNSAT.a(JNSM.a());
+                    clockImage = ScheduleUtility.MakeTransparent(JNSM.a());
                 }
                 g.DrawImageUnscaled(clockImage, (int) clockRect.X, (int) clockRect.Y);
             }
@@ -786,10 +786,10 @@ namespace Janus.Windows.Schedule
             JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
             renderer.b(StringAlignment.Center);
             renderer.a(false);
-            int image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
-            int image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
-            int image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
-            int image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+            int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+            int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+            int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+            int image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
             // Image slots: -1 means none. A merging condition only replaces slots it sets. A
             // non-merging one replaces every slot, falling back to the appointment's own image
             // where the condition has none.
@@ -797,10 +797,10 @@ namespace Janus.Windows.Schedule
             {
                 if (condition.Enabled && condition.a(appointment))
                 {
-                    int conditionImage1 = JNSAT.a(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
-                    int conditionImage2 = JNSAT.a(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
-                    int conditionImage3 = JNSAT.a(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
-                    int conditionImage4 = JNSAT.a(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
+                    int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
+                    int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
+                    int conditionImage3 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
+                    int conditionImage4 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
                     if (condition.AllowMerge)
                     {
                         if (conditionImage1 != -1)
@@ -828,7 +828,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+                            image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
                         }
                         if (conditionImage2 != -1)
                         {
@@ -836,7 +836,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+                            image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
                         }
                         if (conditionImage3 != -1)
                         {
@@ -844,7 +844,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+                            image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
                         }
                         if (conditionImage4 != -1)
                         {
@@ -852,7 +852,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+                            image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
                         }
                     }
                 }
@@ -1080,18 +1080,18 @@ namespace Janus.Windows.Schedule
             JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
             renderer.b(StringAlignment.Center);
             renderer.a(false);
-            int image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
-            int image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
-            int image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
-            int image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+            int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+            int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+            int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+            int image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
                 if (condition.Enabled && condition.a(appointment))
                 {
-                    int conditionImage1 = JNSAT.a(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
-                    int conditionImage2 = JNSAT.a(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
-                    int conditionImage3 = JNSAT.a(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
-                    int conditionImage4 = JNSAT.a(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
+                    int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
+                    int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
+                    int conditionImage3 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
+                    int conditionImage4 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
                     if (condition.AllowMerge)
                     {
                         if (conditionImage1 != -1)
@@ -1119,7 +1119,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+                            image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
                         }
                         if (conditionImage2 != -1)
                         {
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+                            image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
                         }
                         if (conditionImage3 != -1)
                         {
@@ -1135,7 +1135,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+                            image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
                         }
                         if (conditionImage4 != -1)
                         {
@@ -1143,7 +1143,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+                            image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
                         }
                     }
                 }
@@ -1226,19 +1226,19 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void DrawWorkWeekContent(Graphics g)
         {
-            int image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
-            int image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
-            int image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
-            int image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+            int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+            int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+            int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+            int image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
             Color borderColor = Color.Empty;
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
                 if (condition.Enabled && condition.a(appointment))
                 {
-                    int conditionImage1 = JNSAT.a(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
-                    int conditionImage2 = JNSAT.a(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
-                    int conditionImage3 = JNSAT.a(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
-                    int conditionImage4 = JNSAT.a(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
+                    int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
+                    int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
+                    int conditionImage3 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
+                    int conditionImage4 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
                     if (condition.AllowMerge)
                     {
                         if (conditionImage1 != -1)
@@ -1266,7 +1266,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+                            image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
                         }
                         if (conditionImage2 != -1)
                         {
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+                            image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
                         }
                         if (conditionImage3 != -1)
                         {
@@ -1282,7 +1282,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+                            image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
                         }
                         if (conditionImage4 != -1)
                         {
@@ -1290,7 +1290,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+                            image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
                         }
                     }
                     // Unlike the image slots, the border colour is taken from every matching
@@ -1980,8 +1980,8 @@ namespace Janus.Windows.Schedule
             Color transparent = Color.FromArgb(0, 0, 0, 0);
             Color black = Color.Black;
             Color shadowColor = Color.FromArgb(60, black);
-            JNSAT.a(g, new Point(bounds.Right - 1, bounds.Bottom), 40, -8, Color.Black, 80);
-            JNSAT.a(g, new Point(bounds.Right - 1, bounds.Top), 20, 8, Color.Black, 80);
+            ScheduleUtility.DrawShadow(g, new Point(bounds.Right - 1, bounds.Bottom), 40, -8, Color.Black, 80);
+            ScheduleUtility.DrawShadow(g, new Point(bounds.Right - 1, bounds.Top), 20, 8, Color.Black, 80);
             Rectangle bottomShadow = new Rectangle(bounds.X + 1, bounds.Bottom - 1, bounds.Width - 2, 6);
             Rectangle rightShadow = new Rectangle(bounds.Right - 1, bounds.Y + 5, 6, bounds.Height - 5);
             if (bottomShadow.Width > 0 && bottomShadow.Height > 0)
@@ -2005,19 +2005,19 @@ namespace Janus.Windows.Schedule
 
         private void DrawWorkWeek(Graphics g, bool drawContent, Rectangle bounds)
         {
-            int image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
-            int image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
-            int image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
-            int image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+            int image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+            int image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+            int image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+            int image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
             Color borderColor = appointment.BorderColor;
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
                 if (condition.Enabled && condition.a(appointment))
                 {
-                    int conditionImage1 = JNSAT.a(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
-                    int conditionImage2 = JNSAT.a(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
-                    int conditionImage3 = JNSAT.a(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
-                    int conditionImage4 = JNSAT.a(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
+                    int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
+                    int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
+                    int conditionImage3 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex3, condition.ImageKey3);
+                    int conditionImage4 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex4, condition.ImageKey4);
                     if (condition.AllowMerge)
                     {
                         if (conditionImage1 != -1)
@@ -2045,7 +2045,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image1 = JNSAT.a(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
+                            image1 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex1, appointment.ImageKey1);
                         }
                         if (conditionImage2 != -1)
                         {
@@ -2053,7 +2053,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image2 = JNSAT.a(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
+                            image2 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex2, appointment.ImageKey2);
                         }
                         if (conditionImage3 != -1)
                         {
@@ -2061,7 +2061,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image3 = JNSAT.a(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
+                            image3 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex3, appointment.ImageKey3);
                         }
                         if (conditionImage4 != -1)
                         {
@@ -2069,7 +2069,7 @@ namespace Janus.Windows.Schedule
                         }
                         else
                         {
-                            image4 = JNSAT.a(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
+                            image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
                         }
                     }
                     if (!condition.BorderColor.IsEmpty)

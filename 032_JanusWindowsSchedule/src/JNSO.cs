@@ -137,7 +137,7 @@ namespace Janus.Windows.Schedule
             base.Visible = false;
             JNSAP.bdt(base.Handle, this.previousParent);
             this.timer.Enabled = false;
-            JNSAT.b(this, false);
+            ScheduleUtility.SetCapture(this, false);
             this.isDroppedDown = false;
             if (this.calendar != null)
             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.Schedule
             // so the popup is only raised and shown.
             JNSAP.a(base.Handle, (IntPtr) (-1), 0, 0, 0, 0, 0x43);
             base.Location = location;
-            JNSAT.b(this, true);
+            ScheduleUtility.SetCapture(this, true);
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -197,7 +197,7 @@ namespace Janus.Windows.Schedule
             brush.Dispose();
             brush = null;
             Pen pen = new Pen(this.borderColor);
-            JNSAT.a(e.Graphics, pen, this.ClientRectangle);
+            ScheduleUtility.DrawBorder(e.Graphics, pen, this.ClientRectangle);
             pen.Dispose();
             pen = null;
         }

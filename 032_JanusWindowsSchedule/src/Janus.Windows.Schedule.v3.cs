@@ -11,7 +11,7 @@ namespace Janus.Windows.Schedule
 
     public class ScheduleHourRangeCollection : CollectionBase, IJanusXmlLayoutsSupport
     {
-        private JNSI owner;
+        private ICalendarOwner owner;
 
         string IJanusXmlLayoutsSupport.Identifier
         {
@@ -111,7 +111,7 @@ namespace Janus.Windows.Schedule
         public void Remove(ScheduleHourRange hourRange)
         {
             // The owner is cleared before removal, even if the range was not in this list.
-            hourRange.Owner = (JNSI)null;
+            hourRange.Owner = (ICalendarOwner)null;
             this.List.Remove((object)hourRange);
             this.InvalidateOwner();
         }
@@ -195,20 +195,20 @@ namespace Janus.Windows.Schedule
         {
         }
 
-        internal ScheduleHourRangeCollection(JNSI owner)
+        internal ScheduleHourRangeCollection(ICalendarOwner owner)
         {
             this.owner = owner;
         }
     }
 
     [TypeConverter(typeof(HourRangeConverter))]
-    public class ScheduleHourRange : JNSF, IJanusXmlLayoutsSupport
+    public class ScheduleHourRange : IFormatStyleOwner, IJanusXmlLayoutsSupport
     {
         private object tag;
         private WorkingHourRecurrencePattern recurrencePattern;
         private ScheduleFormatStyle formatStyle;
         private ScheduleFormatStyle alternatingFormatStyle;
-        private JNSI owner;
+        private ICalendarOwner owner;
         private bool isWorkingTime = true;
         private string key = string.Empty;
         private ScheduleDayOfWeek dayOfWeek = ScheduleDayOfWeek.Monday;
@@ -235,7 +235,7 @@ namespace Janus.Windows.Schedule
             this.isWorkingTime = workingTime;
         }
 
-        int JNSF.DefaultAlpha
+        int IFormatStyleOwner.DefaultAlpha
         {
             get
             {
@@ -243,7 +243,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        AlphaMode JNSF.BackColorAlphaMode
+        AlphaMode IFormatStyleOwner.BackColorAlphaMode
         {
             get
             {
@@ -251,7 +251,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        float JNSF.DefaultBlend
+        float IFormatStyleOwner.DefaultBlend
         {
             get
             {
@@ -259,7 +259,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        Color JNSF.BlendColor
+        Color IFormatStyleOwner.BlendColor
         {
             get
             {
@@ -267,7 +267,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        AlphaMode JNSF.ForeColorAlphaMode
+        AlphaMode IFormatStyleOwner.ForeColorAlphaMode
         {
             get
             {
@@ -275,7 +275,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        Schedule JNSF.Schedule
+        Schedule IFormatStyleOwner.Schedule
         {
             get
             {
@@ -285,7 +285,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        void JNSF.InvalidateFormatStyleLayout()
+        void IFormatStyleOwner.InvalidateFormatStyleLayout()
         {
             this.InvalidateOwner();
         }
@@ -321,7 +321,7 @@ namespace Janus.Windows.Schedule
             // A loaded style is relinked to this range so its later changes reach
             // InvalidateFormatStyleLayout and redraw the owner.
             if (this.formatStyle != null)
-                this.formatStyle.azz = (JNSF)this;
+                this.formatStyle.azz = (IFormatStyleOwner)this;
             PropertyValue propertyValue = info[global::a.bck("ᒻᓎᓌᓞᓛᓛᓎᓗᓌᓎᒹᓊᓝᓝᓎᓛᓗ")];
             if (propertyValue != null)
             {
@@ -337,7 +337,7 @@ namespace Janus.Windows.Schedule
                 this.RecurrencePattern = (WorkingHourRecurrencePattern)null;
             this.alternatingFormatStyle = (ScheduleFormatStyle)JanusLayoutReader.GetPropertyValue(info, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), typeof(ScheduleFormatStyle), (object)null);
             if (this.alternatingFormatStyle != null)
-                this.alternatingFormatStyle.azz = (JNSF)this;
+                this.alternatingFormatStyle.azz = (IFormatStyleOwner)this;
             // Each default passed here matches the value Serialize omits, so a value left out on
             // save comes back unchanged on load.
             this.dayOfWeek = (ScheduleDayOfWeek)JanusLayoutReader.GetPropertyValue(info, global::a.bck("ᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), (object)ScheduleDayOfWeek.Monday);
@@ -494,14 +494,14 @@ namespace Janus.Windows.Schedule
             if (this.alternatingFormatStyle != null)
             {
                 scheduleHourRange.alternatingFormatStyle = this.alternatingFormatStyle.bfk();
-                scheduleHourRange.alternatingFormatStyle.azz = (JNSF)this;
+                scheduleHourRange.alternatingFormatStyle.azz = (IFormatStyleOwner)this;
             }
             scheduleHourRange.DayOfWeek = this.dayOfWeek;
             scheduleHourRange.EndTime = this.endTime;
             if (this.formatStyle != null)
             {
                 scheduleHourRange.formatStyle = this.formatStyle.bfk();
-                scheduleHourRange.formatStyle.azz = (JNSF)this;
+                scheduleHourRange.formatStyle.azz = (IFormatStyleOwner)this;
             }
             scheduleHourRange.Key = this.key;
             scheduleHourRange.StartTime = this.startTime;
@@ -674,7 +674,7 @@ namespace Janus.Windows.Schedule
                 // object; check the field, not the property, to learn whether one was ever set.
                 if (this.formatStyle == null)
                 {
-                    this.formatStyle = new ScheduleFormatStyle((JNSF)this, PredefinedStyle.None);
+                    this.formatStyle = new ScheduleFormatStyle((IFormatStyleOwner)this, PredefinedStyle.None);
                 }
                 return this.formatStyle;
             }
@@ -713,7 +713,7 @@ namespace Janus.Windows.Schedule
                 // Created on first read, as with FormatStyle.
                 if (this.alternatingFormatStyle == null)
                 {
-                    this.alternatingFormatStyle = new ScheduleFormatStyle((JNSF)this, PredefinedStyle.None);
+                    this.alternatingFormatStyle = new ScheduleFormatStyle((IFormatStyleOwner)this, PredefinedStyle.None);
                 }
                 return this.alternatingFormatStyle;
             }
@@ -736,7 +736,7 @@ namespace Janus.Windows.Schedule
             return true;
         }
 
-        internal JNSI Owner
+        internal ICalendarOwner Owner
         {
             get
             {

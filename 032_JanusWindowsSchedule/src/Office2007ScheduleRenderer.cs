@@ -62,7 +62,7 @@ namespace Janus.Windows.Schedule
             // normally sees a concrete scheme; the Default case there is still kept together with
             // Blue.
             if (officeColorScheme == Office2007ColorScheme.Default)
-                officeColorScheme = JNSAT.a(VisualStyleManager.DefaultOffice2007ColorScheme);
+                officeColorScheme = ScheduleUtility.ToScheduleColorScheme(VisualStyleManager.DefaultOffice2007ColorScheme);
             // An empty colour is replaced here so ApplyCustomScheme never derives shades from
             // Color.Empty.
             if (officeCustomColor.IsEmpty)
@@ -246,34 +246,34 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void PaintBlue(Color color)
         {
-            Color color2 = JNSAT.a(color, Color.White, 25);
+            Color color2 = ScheduleUtility.BlendColors(color, Color.White, 25);
             Color baseColor = color;
             findButton_Border = baseColor;
-            bodyInnerBackground = JNSAT.a(color, Color.White, 80);
-            headerSimple_HighlightBottom = JNSAT.a(color, Color.White, 40);
-            bodyInnerBorder = JNSAT.a(color, Color.White, 65);
+            bodyInnerBackground = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_HighlightBottom = ScheduleUtility.BlendColors(color, Color.White, 40);
+            bodyInnerBorder = ScheduleUtility.BlendColors(color, Color.White, 65);
             // Reuses the border shade at alpha 128 and does not mix it again, so the working-time
             // band always matches the body border at half opacity.
             bodyInnerBackgroundWorkingTime = Color.FromArgb(128, bodyInnerBorder);
-            bodyInnerGutter = JNSAT.a(color, Color.White, 65);
-            headerSimple_TopBack = JNSAT.a(color, Color.White, 85);
-            headerSimple_TopBackGradient = JNSAT.a(color, Color.White, 75);
-            headerSimple_BottomBack = JNSAT.a(color, Color.White, 66);
-            headerSimple_BottomBackGradient = JNSAT.a(color, Color.White, 80);
-            headerSimple_Border = JNSAT.a(color, Color.White, 50);
+            bodyInnerGutter = ScheduleUtility.BlendColors(color, Color.White, 65);
+            headerSimple_TopBack = ScheduleUtility.BlendColors(color, Color.White, 85);
+            headerSimple_TopBackGradient = ScheduleUtility.BlendColors(color, Color.White, 75);
+            headerSimple_BottomBack = ScheduleUtility.BlendColors(color, Color.White, 66);
+            headerSimple_BottomBackGradient = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_Border = ScheduleUtility.BlendColors(color, Color.White, 50);
             // The normal-time background starts from color2, which is already mixed 25 toward
             // white, and is then mixed 80 more. This makes it paler than bodyInnerBackground,
             // which mixes the raw colour at 80.
-            bodyInnerBackgroundNormalTime = JNSAT.a(color2, Color.White, 80);
+            bodyInnerBackgroundNormalTime = ScheduleUtility.BlendColors(color2, Color.White, 80);
             calendarColors_MaxSelectedHighlightBackground = baseColor;
-            tag_Background = JNSAT.a(color, Color.White, 90);
-            tag_BackgroundGradient = JNSAT.a(color, Color.White, 75);
+            tag_Background = ScheduleUtility.BlendColors(color, Color.White, 90);
+            tag_BackgroundGradient = ScheduleUtility.BlendColors(color, Color.White, 75);
             tag_BusyBackground = Color.FromArgb(255, 255, 255);
-            tag_BusyBackgroundGradient = JNSAT.a(color, Color.White, 40);
-            tag_Border = JNSAT.a(color, Color.White, 35);
-            tag_BorderGradient = JNSAT.a(color, Color.White, 25);
-            findButton_Back = JNSAT.a(color, Color.White, 75);
-            findButton_BackGradient = JNSAT.a(color, Color.White, 56);
+            tag_BusyBackgroundGradient = ScheduleUtility.BlendColors(color, Color.White, 40);
+            tag_Border = ScheduleUtility.BlendColors(color, Color.White, 35);
+            tag_BorderGradient = ScheduleUtility.BlendColors(color, Color.White, 25);
+            findButton_Back = ScheduleUtility.BlendColors(color, Color.White, 75);
+            findButton_BackGradient = ScheduleUtility.BlendColors(color, Color.White, 56);
         }
         
 
@@ -289,29 +289,29 @@ namespace Janus.Windows.Schedule
             Color color2 = color;
             // From here on, color is the lightened copy. Only color2 keeps the original value, so
             // the order of these two assignments matters.
-            color = JNSAT.a(color, Color.White, 40);
-            Color color3 = JNSAT.a(color2, Color.White, 25);
+            color = ScheduleUtility.BlendColors(color, Color.White, 40);
+            Color color3 = ScheduleUtility.BlendColors(color2, Color.White, 25);
             findButton_Border = color3;
             calendarColors_MaxSelectedHighlightBackground = color3;
-            bodyInnerBackground = JNSAT.a(color, Color.White, 80);
-            headerSimple_HighlightBottom = JNSAT.a(color, Color.White, 40);
-            bodyInnerBorder = JNSAT.a(color, Color.White, 65);
+            bodyInnerBackground = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_HighlightBottom = ScheduleUtility.BlendColors(color, Color.White, 40);
+            bodyInnerBorder = ScheduleUtility.BlendColors(color, Color.White, 65);
             bodyInnerBackgroundWorkingTime = Color.FromArgb(128, bodyInnerBorder);
-            bodyInnerGutter = JNSAT.a(color, Color.White, 65);
-            headerSimple_TopBack = JNSAT.a(color, Color.White, 85);
-            headerSimple_TopBackGradient = JNSAT.a(color, Color.White, 75);
-            headerSimple_BottomBack = JNSAT.a(color, Color.White, 66);
-            headerSimple_BottomBackGradient = JNSAT.a(color, Color.White, 80);
-            headerSimple_Border = JNSAT.a(color, Color.White, 50);
-            bodyInnerBackgroundNormalTime = JNSAT.a(color, Color.White, 80);
+            bodyInnerGutter = ScheduleUtility.BlendColors(color, Color.White, 65);
+            headerSimple_TopBack = ScheduleUtility.BlendColors(color, Color.White, 85);
+            headerSimple_TopBackGradient = ScheduleUtility.BlendColors(color, Color.White, 75);
+            headerSimple_BottomBack = ScheduleUtility.BlendColors(color, Color.White, 66);
+            headerSimple_BottomBackGradient = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_Border = ScheduleUtility.BlendColors(color, Color.White, 50);
+            bodyInnerBackgroundNormalTime = ScheduleUtility.BlendColors(color, Color.White, 80);
             tag_BusyBackground = Color.FromArgb(255, 255, 255);
-            tag_BusyBackgroundGradient = JNSAT.a(color2, Color.White, 60);
-            tag_Background = JNSAT.a(color2, Color.White, 90);
-            tag_BackgroundGradient = JNSAT.a(color2, Color.White, 75);
-            tag_Border = JNSAT.a(color2, Color.White, 45);
-            tag_BorderGradient = JNSAT.a(color2, Color.White, 35);
-            findButton_Back = JNSAT.a(color, Color.White, 55);
-            findButton_BackGradient = JNSAT.a(color, Color.White, 46);
+            tag_BusyBackgroundGradient = ScheduleUtility.BlendColors(color2, Color.White, 60);
+            tag_Background = ScheduleUtility.BlendColors(color2, Color.White, 90);
+            tag_BackgroundGradient = ScheduleUtility.BlendColors(color2, Color.White, 75);
+            tag_Border = ScheduleUtility.BlendColors(color2, Color.White, 45);
+            tag_BorderGradient = ScheduleUtility.BlendColors(color2, Color.White, 35);
+            findButton_Back = ScheduleUtility.BlendColors(color, Color.White, 55);
+            findButton_BackGradient = ScheduleUtility.BlendColors(color, Color.White, 46);
         }
 
         /// <summary>
@@ -323,35 +323,35 @@ namespace Janus.Windows.Schedule
         {
             Color color2 = color;
             if (color.GetBrightness() > 0.95)
-                color = JNSAT.a(color, Color.Black, 30);
+                color = ScheduleUtility.BlendColors(color, Color.Black, 30);
             else
-                color = JNSAT.a(color, Color.Black, 10);
+                color = ScheduleUtility.BlendColors(color, Color.Black, 10);
             // Border and max-selected highlight are darkened a further 10 so they stand out from
             // the fills mixed from the same base.
-            Color color3 = JNSAT.a(color, Color.Black, 10);
+            Color color3 = ScheduleUtility.BlendColors(color, Color.Black, 10);
             findButton_Border = color3;
             calendarColors_MaxSelectedHighlightBackground = color3;
-            bodyInnerBackground = JNSAT.a(color, Color.White, 80);
-            headerSimple_HighlightBottom = JNSAT.a(color, Color.White, 40);
-            bodyInnerBorder = JNSAT.a(color, Color.White, 65);
+            bodyInnerBackground = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_HighlightBottom = ScheduleUtility.BlendColors(color, Color.White, 40);
+            bodyInnerBorder = ScheduleUtility.BlendColors(color, Color.White, 65);
             bodyInnerBackgroundWorkingTime = Color.FromArgb(128, bodyInnerBorder);
-            bodyInnerGutter = JNSAT.a(color, Color.White, 65);
-            headerSimple_TopBack = JNSAT.a(color, Color.White, 85);
-            headerSimple_TopBackGradient = JNSAT.a(color, Color.White, 75);
-            headerSimple_BottomBack = JNSAT.a(color, Color.White, 66);
-            headerSimple_BottomBackGradient = JNSAT.a(color, Color.White, 80);
-            headerSimple_Border = JNSAT.a(color, Color.White, 50);
+            bodyInnerGutter = ScheduleUtility.BlendColors(color, Color.White, 65);
+            headerSimple_TopBack = ScheduleUtility.BlendColors(color, Color.White, 85);
+            headerSimple_TopBackGradient = ScheduleUtility.BlendColors(color, Color.White, 75);
+            headerSimple_BottomBack = ScheduleUtility.BlendColors(color, Color.White, 66);
+            headerSimple_BottomBackGradient = ScheduleUtility.BlendColors(color, Color.White, 80);
+            headerSimple_Border = ScheduleUtility.BlendColors(color, Color.White, 50);
             // Uses the undarkened color2, so the normal-time background stays close to the chosen
             // light colour.
-            bodyInnerBackgroundNormalTime = JNSAT.a(color2, Color.White, 80);
-            tag_Background = JNSAT.a(color, Color.White, 90);
-            tag_BackgroundGradient = JNSAT.a(color, Color.White, 75);
+            bodyInnerBackgroundNormalTime = ScheduleUtility.BlendColors(color2, Color.White, 80);
+            tag_Background = ScheduleUtility.BlendColors(color, Color.White, 90);
+            tag_BackgroundGradient = ScheduleUtility.BlendColors(color, Color.White, 75);
             tag_BusyBackground = Color.FromArgb(255, 255, 255);
-            tag_BusyBackgroundGradient = JNSAT.a(color, Color.White, 40);
-            tag_Border = JNSAT.a(color, Color.White, 35);
-            tag_BorderGradient = JNSAT.a(color, Color.White, 25);
-            findButton_Back = JNSAT.a(color, Color.White, 75);
-            findButton_BackGradient = JNSAT.a(color, Color.White, 56);
+            tag_BusyBackgroundGradient = ScheduleUtility.BlendColors(color, Color.White, 40);
+            tag_Border = ScheduleUtility.BlendColors(color, Color.White, 35);
+            tag_BorderGradient = ScheduleUtility.BlendColors(color, Color.White, 25);
+            findButton_Back = ScheduleUtility.BlendColors(color, Color.White, 75);
+            findButton_BackGradient = ScheduleUtility.BlendColors(color, Color.White, 56);
         }
         #region Simple
 
@@ -494,14 +494,14 @@ namespace Janus.Windows.Schedule
                     
                     backgroundNormalGradient = backgroundNormal;
                     borderColorGradient = ControlPaint.Dark(backgroundNormal, .3F); //Border color border
-                    borderColor = JNSAT.a(borderColorGradient, Color.White, 0.8F); //Border color Light
+                    borderColor = ScheduleUtility.MixColors(borderColorGradient, Color.White, 0.8F); //Border color Light
                     
-                    backgroundNormal = JNSAT.a(backgroundNormal, Color.White, .66f);
+                    backgroundNormal = ScheduleUtility.MixColors(backgroundNormal, Color.White, .66f);
                 }
                 else if (backgroundNormal.IsEmpty)
                 {
                     borderColorGradient = ControlPaint.Dark(backgroundNormalGradient);
-                    borderColor = JNSAT.a(borderColorGradient, Color.White, 0.8F);
+                    borderColor = ScheduleUtility.MixColors(borderColorGradient, Color.White, 0.8F);
                 }
             }
             //Finished Background color and border Color.
@@ -706,9 +706,9 @@ namespace Janus.Windows.Schedule
             else
             {
                 // Neither side is rounded, so JNSAT.a draws plain rectangle outlines.
-                JNSAT.a(g, borderPenDark, r);
+                ScheduleUtility.DrawBorder(g, borderPenDark, r);
                 r.Inflate(-1, -1);
-                JNSAT.a(g, borderPenLight, r);
+                ScheduleUtility.DrawBorder(g, borderPenLight, r);
             }
             g.SmoothingMode = smoothingMode;
 
@@ -744,8 +744,8 @@ namespace Janus.Windows.Schedule
                 g.FillRectangle(Brushes.White, topSquare);
                 g.FillRectangle(Brushes.White, bottomSquare);
 
-                JNSAT.a(g, Pens.Black, topSquare);
-                JNSAT.a(g, Pens.Black, bottomSquare);
+                ScheduleUtility.DrawBorder(g, Pens.Black, topSquare);
+                ScheduleUtility.DrawBorder(g, Pens.Black, bottomSquare);
             }
             else
             {
@@ -754,7 +754,7 @@ namespace Janus.Windows.Schedule
                     int center = r.Y + (r.Height - 5) / 2;
                     Rectangle leftSquare = new Rectangle(r.X - 1, center, 5, 5);
                     g.FillRectangle(Brushes.White, leftSquare);
-                    JNSAT.a(g, Pens.Black, leftSquare);
+                    ScheduleUtility.DrawBorder(g, Pens.Black, leftSquare);
                 }
 
                 if (rightHandle)
@@ -763,7 +763,7 @@ namespace Janus.Windows.Schedule
                     Rectangle rightSquare = new Rectangle(r.Right - 4, center, 5, 5);
 
                     g.FillRectangle(Brushes.White, rightSquare);
-                    JNSAT.a(g, Pens.Black, rightSquare);
+                    ScheduleUtility.DrawBorder(g, Pens.Black, rightSquare);
                 }
             }
         }

@@ -203,8 +203,8 @@ namespace Janus.Windows.Schedule
 		/// <returns>Date.</returns>
 		public DateTime GetFirstOccurrenceDate()
 		{
-			JNSAI calculator = new JNSAJ(this);
-			return calculator.a(base.PatternStartDate);
+			JNSAN calculator = new ScheduleRecurrenceManager(this);
+			return calculator.GetFirstOccurrence(base.PatternStartDate);
 		}
 
 		/// <summary>
@@ -226,8 +226,8 @@ namespace Janus.Windows.Schedule
 		/// <returns></returns>
 		public ScheduleAppointment[] GetOccurrences(DateRange range)
 		{
-			JNSAJ calculator = new JNSAJ(this);
-			ScheduleAppointment[] occurrences = calculator.a(range);
+			ScheduleRecurrenceManager calculator = new ScheduleRecurrenceManager(this);
+			ScheduleAppointment[] occurrences = calculator.GetOccurrences(range);
 			if (occurrences.Length > 0)
 			{
 				DateTime start = range.Start;
@@ -272,13 +272,13 @@ namespace Janus.Windows.Schedule
 		/// <returns></returns>
 		public ScheduleAppointment FindNextOccurrence(DateTime date)
 		{
-			JNSAJ calculator = new JNSAJ(this);
-			ScheduleAppointment scheduleAppointment = calculator.a(date.Date);
+			ScheduleRecurrenceManager calculator = new ScheduleRecurrenceManager(this);
+			ScheduleAppointment scheduleAppointment = calculator.GetFirstOccurrence(date.Date);
 			// If the first occurrence on that day starts before the given time, the search
 			// restarts from the next day.
 			if (scheduleAppointment != null && scheduleAppointment.StartTime < date)
 			{
-				return calculator.a(date.Date.AddDays(1.0));
+				return calculator.GetFirstOccurrence(date.Date.AddDays(1.0));
 			}
 			return scheduleAppointment;
 		}
@@ -290,13 +290,13 @@ namespace Janus.Windows.Schedule
 		/// <returns></returns>
 		public ScheduleAppointment FindPreviousOccurrence(DateTime date)
 		{
-			JNSAJ calculator = new JNSAJ(this);
-			ScheduleAppointment scheduleAppointment = calculator.b(date.Date);
+			ScheduleRecurrenceManager calculator = new ScheduleRecurrenceManager(this);
+			ScheduleAppointment scheduleAppointment = calculator.GetLastOccurrence(date.Date);
 			// Mirrors FindNextOccurrence, stepping back one day when the found occurrence starts
 			// after the given time.
 			if (scheduleAppointment != null && scheduleAppointment.StartTime > date)
 			{
-				return calculator.b(date.Date.AddDays(-1.0));
+				return calculator.GetLastOccurrence(date.Date.AddDays(-1.0));
 			}
 			return scheduleAppointment;
 		}
@@ -312,8 +312,8 @@ namespace Janus.Windows.Schedule
 				this.Exceptions.Clear();
 				if (this.Schedule != null && this.MasterAppointment != null)
 				{
-					JNSAI calculator = new JNSAJ(this);
-					DateTime dateTime = calculator.a(this.MasterAppointment.StartTime.Date);
+					JNSAN calculator = new ScheduleRecurrenceManager(this);
+					DateTime dateTime = calculator.GetFirstOccurrence(this.MasterAppointment.StartTime.Date);
 					if (this.MasterAppointment.StartTime.Date != dateTime)
 					{
 						this.MasterAppointment.Move(dateTime.Add(this.StartTime), dateTime.Add(this.EndTime));

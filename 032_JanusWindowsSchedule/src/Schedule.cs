@@ -39,7 +39,7 @@ namespace Janus.Windows.Schedule
 	[Designer(typeof(Janus.Windows.Schedule.Design.ScheduleDesigner))]
 	[ListBindable(true)]
 	[LicenseProvider(typeof(ScheduleLicenseProvider))]
-	public partial class Schedule : ScrollableBase, JNSF, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, JNSI, ITextBoxOwner, IPersistComponentSettings
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
 	{
 		#region Variables
 
@@ -264,7 +264,7 @@ namespace Janus.Windows.Schedule
 		private JNSC helper4;
 		private int value16 = -1;
 		/// <summary>
-		/// JNSI.InvalidateHour sets this to true in every view, but only Day view acts on it
+		/// ICalendarOwner.InvalidateHour sets this to true in every view, but only Day view acts on it
 		/// immediately.
 		/// </summary>
 		internal bool hourLayoutChanged = true;
@@ -711,15 +711,15 @@ namespace Janus.Windows.Schedule
         }
         #endregion JNSG Members
 
-        #region JNSI Members
-        Schedule JNSI.Schedule
+        #region ICalendarOwner Members
+        Schedule ICalendarOwner.Schedule
         {
             get
             {
                 return this;
             }
         }
-        System.DateTime JNSI.MinDate
+        System.DateTime ICalendarOwner.MinDate
         {
             get
             {
@@ -727,14 +727,14 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        ScheduleDayOfWeek JNSI.FirstDayOfWeek
+        ScheduleDayOfWeek ICalendarOwner.FirstDayOfWeek
         {
             get
             {
                 return this.FirstDayOfWeek;
             }
         }
-        ScheduleDayOfWeek JNSI.WorkWeek
+        ScheduleDayOfWeek ICalendarOwner.WorkWeek
         {
             get
             {
@@ -742,7 +742,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        void JNSI.InvalidateHour()
+        void ICalendarOwner.InvalidateHour()
         {
             // The flag is set whatever the view, but @as runs immediately only in Day view; in
             // other views the flag simply stays set.
@@ -752,7 +752,7 @@ namespace Janus.Windows.Schedule
                 this.@as();
             }
         }
-        #endregion JNSI Members
+        #endregion ICalendarOwner Members
 
         #region JNSH Members
         Schedule JNSH.Schedule
@@ -762,14 +762,14 @@ namespace Janus.Windows.Schedule
                 return this;
             }
         }
-        int JNSF.DefaultAlpha
+        int IFormatStyleOwner.DefaultAlpha
         {
             get
             {
                 return this.DefaultAlpha;
             }
         }
-        AlphaMode JNSF.BackColorAlphaMode
+        AlphaMode IFormatStyleOwner.BackColorAlphaMode
         {
             get
             {
@@ -786,21 +786,21 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        float JNSF.DefaultBlend
+        float IFormatStyleOwner.DefaultBlend
         {
             get
             {
                 return this.DefaultBlend;
             }
         }
-        System.Drawing.Color JNSF.BlendColor
+        System.Drawing.Color IFormatStyleOwner.BlendColor
         {
             get
             {
                 return this.BlendColor;
             }
         }
-        AlphaMode JNSF.ForeColorAlphaMode
+        AlphaMode IFormatStyleOwner.ForeColorAlphaMode
         {
             get
             {
@@ -818,15 +818,15 @@ namespace Janus.Windows.Schedule
         }
         #endregion JNSH Members
 
-        #region JNSF Members
-        Schedule JNSF.Schedule
+        #region IFormatStyleOwner Members
+        Schedule IFormatStyleOwner.Schedule
         {
             get
             {
                 return this;
             }
         }
-        void JNSF.InvalidateFormatStyleLayout()
+        void IFormatStyleOwner.InvalidateFormatStyleLayout()
         {
             // Passing true invalidates child controls as well, so they repaint together with the
             // schedule whenever a format style changes.

@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
     /// Represents an object that can be found in the Schedule AppointmentOwnersCollection.
     /// </summary>
     [TypeConverter(typeof(AppointmentOwnerConverter))]
-    public class ScheduleAppointmentOwner : IJanusXmlLayoutsSupport, JNSI
+    public class ScheduleAppointmentOwner : IJanusXmlLayoutsSupport, ICalendarOwner
     {
         #region IJanusXmlLayoutsSupport implementation
         string IJanusXmlLayoutsSupport.Identifier
@@ -153,11 +153,11 @@ namespace Janus.Windows.Schedule
         }
         #endregion IJanusXmlLayoutsSupport implementation
 
-        #region JNSI implementation
+        #region ICalendarOwner implementation
         /// <summary>
         /// Without an owning Schedule, the week starts on Sunday.
         /// </summary>
-        ScheduleDayOfWeek JNSI.FirstDayOfWeek
+        ScheduleDayOfWeek ICalendarOwner.FirstDayOfWeek
         {
             get
             {
@@ -170,7 +170,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Without an owning Schedule, the work week is Monday through Friday.
         /// </summary>
-        ScheduleDayOfWeek JNSI.WorkWeek
+        ScheduleDayOfWeek ICalendarOwner.WorkWeek
         {
             get
             {
@@ -184,7 +184,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Does nothing when the owner is not in a collection attached to a Schedule.
         /// </summary>
-        void JNSI.InvalidateHour()
+        void ICalendarOwner.InvalidateHour()
         {
             if (this.Schedule != null)
             {
@@ -192,7 +192,7 @@ namespace Janus.Windows.Schedule
                 this.Schedule.@as();
             }
         }
-        DateTime JNSI.MinDate
+        DateTime ICalendarOwner.MinDate
         {
             get
             {
@@ -202,14 +202,14 @@ namespace Janus.Windows.Schedule
                     return DateTime.MinValue.AddMonths(1);
             }
         }
-        Schedule JNSI.Schedule
+        Schedule ICalendarOwner.Schedule
         {
             get
             {
                 return this.Schedule;
             }
         }
-        #endregion JNSI implementation
+        #endregion ICalendarOwner implementation
         private string text = "";
         private int imageIndex = -1;
         private String imageKey = "";

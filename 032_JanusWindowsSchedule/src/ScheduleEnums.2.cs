@@ -165,4 +165,13 @@ namespace Janus.Windows.Schedule
 		HighlightInactive,
 		Selection
 	}
+
+	public enum OfficeColorScheme
+	{
+		Default,
+		Blue,
+		Silver,
+		Black,
+		Custom
+	}
 }

@@ -506,6 +506,7 @@ namespace Janus.Windows.Schedule
 	[Flags]
 	public enum ScheduleDayOfWeek
 	{
+		None=0,
 		/// <summary>
 		/// Represents the Sunday day of week.
 		/// </summary>

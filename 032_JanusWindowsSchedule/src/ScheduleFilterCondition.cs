@@ -550,41 +550,41 @@ namespace Janus.Windows.Schedule
 						return false;
 					return true;
 				case ConditionOperator.In:
-					if (JNSAT.a(value, firstValue, null, filterField.CompareIgnoreCase))
+					if (ScheduleUtility.ContainsValue(value, firstValue, null, filterField.CompareIgnoreCase))
 						return true;
 					return false;
 				case ConditionOperator.NotIn:
-					if (JNSAT.a(value, firstValue, null, filterField.CompareIgnoreCase))
+					if (ScheduleUtility.ContainsValue(value, firstValue, null, filterField.CompareIgnoreCase))
 						return false;
 					return true;
 				case ConditionOperator.Equal:
 					// Only Equal, In and NotIn honour the field's CompareIgnoreCase; NotEqual and
 					// the ordering operators use the other overload without it.
-					return JNSAT.bej(value, firstValue, null, filterField.CompareIgnoreCase) == 0;
+					return ScheduleUtility.CompareValues(value, firstValue, null, filterField.CompareIgnoreCase) == 0;
 				case ConditionOperator.NotEqual:
-					return (JNSAT.a(value, firstValue, null) != 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null) != 0);
 				case ConditionOperator.Between:
 					// Between is inclusive at both ends: with Value1 = 5 and Value2 = 10, the
 					// values 5 and 10 both match. NotBetween below is its exact complement.
-					return ((JNSAT.a(value, firstValue, null) >= 0) && (JNSAT.a(value, secondValue, null) <= 0));
+					return ((ScheduleUtility.CompareValues(value, firstValue, null) >= 0) && (ScheduleUtility.CompareValues(value, secondValue, null) <= 0));
 				case ConditionOperator.Contains:
-					return JNSAT.a(value, firstValue);
+					return ScheduleUtility.ContainsText(value, firstValue);
 				case ConditionOperator.EndsWith:
-					return JNSAT.b(value, firstValue);
+					return ScheduleUtility.EndsWithText(value, firstValue);
 				case ConditionOperator.BeginsWith:
-					return JNSAT.c(value, firstValue);
+					return ScheduleUtility.StartsWithText(value, firstValue);
 				case ConditionOperator.GreaterThan:
-					return (JNSAT.a(value, firstValue, null) > 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null) > 0);
 				case ConditionOperator.GreaterThanOrEqualTo:
-					return (JNSAT.a(value, firstValue, null) >= 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null) >= 0);
 				case ConditionOperator.LessThan:
-					return (JNSAT.a(value, firstValue, null) < 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null) < 0);
 				case ConditionOperator.LessThanOrEqualTo:
-					return (JNSAT.a(value, firstValue, null) <= 0);
+					return (ScheduleUtility.CompareValues(value, firstValue, null) <= 0);
 				case ConditionOperator.NotBetween:
-					return ((JNSAT.a(value, firstValue, null) < 0) || (JNSAT.a(value, secondValue, null) > 0));
+					return ((ScheduleUtility.CompareValues(value, firstValue, null) < 0) || (ScheduleUtility.CompareValues(value, secondValue, null) > 0));
 				case ConditionOperator.NotContains:
-					return !JNSAT.a(value, firstValue);
+					return !ScheduleUtility.ContainsText(value, firstValue);
 				default:
 					return false;
 			}

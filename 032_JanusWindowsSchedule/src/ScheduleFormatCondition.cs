@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule
 	/// Defines a condition that, if reached on a <see cref="N.ScheduleAppointment"/>, will apply the associated <see cref="ScheduleFormatStyle"/>.
 	/// </summary>
     [TypeConverter(typeof(ScheduleFormatConditionConverter))]
-	public class ScheduleFormatCondition : JNSF, ICloneable,  JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	public class ScheduleFormatCondition : IFormatStyleOwner, ICloneable,  JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
 	{
         private ScheduleField field;
         private ConditionOperator conditionOperator;
@@ -143,51 +143,51 @@ namespace Janus.Windows.Schedule
         }
         #endregion
 
-        int JNSF.DefaultAlpha
+        int IFormatStyleOwner.DefaultAlpha
         {
             get
             {
-                // These JNSF members return -1 or Empty, meaning no condition-level alpha, blend
+                // These IFormatStyleOwner members return -1 or Empty, meaning no condition-level alpha, blend
                 // or blend colour is supplied.
                 return -1;
             }
         }
-        Janus.Windows.Schedule.AlphaMode JNSF.BackColorAlphaMode
+        Janus.Windows.Schedule.AlphaMode IFormatStyleOwner.BackColorAlphaMode
         {
             get
             {
                 return AlphaMode.Empty;
             }
         }
-        float JNSF.DefaultBlend
+        float IFormatStyleOwner.DefaultBlend
         {
             get
             {
                 return -1f;
             }
         }
-        Color JNSF.BlendColor
+        Color IFormatStyleOwner.BlendColor
         {
             get
             {
                 return Color.Empty;
             }
         }
-        Janus.Windows.Schedule.AlphaMode JNSF.ForeColorAlphaMode
+        Janus.Windows.Schedule.AlphaMode IFormatStyleOwner.ForeColorAlphaMode
         {
             get
             {
                 return AlphaMode.Empty;
             }
         }
-        void JNSF.InvalidateFormatStyleLayout()
+        void IFormatStyleOwner.InvalidateFormatStyleLayout()
         {
             // Layout invalidation is forwarded to the owning schedule and is skipped while the
             // condition is unattached.
             if (this.Schedule!=null )
-                ((JNSF)this.Schedule).InvalidateFormatStyleLayout();
+                ((IFormatStyleOwner)this.Schedule).InvalidateFormatStyleLayout();
         }
-        Schedule JNSF.Schedule
+        Schedule IFormatStyleOwner.Schedule
         {
             get
             {
@@ -804,10 +804,10 @@ namespace Janus.Windows.Schedule
 	        // appointment's value, so the conversion lasts beyond this call. For example, the
 	        // string "5" from a layout becomes Int32 5 when the field yields Int32.
 	        // Convert.ChangeType throws if the text cannot be converted.
-	        if (!JNSAT.a(this.value1) && !JNSAT.a(objectOf))
+	        if (!ScheduleUtility.IsNull(this.value1) && !ScheduleUtility.IsNull(objectOf))
 		        this.value1 = Convert.ChangeType(this.value1, objectOf.GetType());
 	        // Same persistent conversion for value2, which only Between and NotBetween read.
-	        if (!JNSAT.a(this.value2) && !JNSAT.a(objectOf))
+	        if (!ScheduleUtility.IsNull(this.value2) && !ScheduleUtility.IsNull(objectOf))
 		        this.value2 = Convert.ChangeType(this.value2, objectOf.GetType());
 	        switch (this.conditionOperator)
 	        {
@@ -833,39 +833,39 @@ namespace Janus.Windows.Schedule
 			        return true;
 		        case ConditionOperator.Equal:
 			        // Equal passes the field's CompareIgnoreCase setting to the comparison.
-			        return JNSAT.bej(objectOf, this.value1, null, this.field.CompareIgnoreCase) == 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null, this.field.CompareIgnoreCase) == 0;
 		        case ConditionOperator.NotEqual:
-			        return !(JNSAT.a(objectOf, this.value1, null) == 0);
+			        return !(ScheduleUtility.CompareValues(objectOf, this.value1, null) == 0);
 		        case ConditionOperator.Between:
 			        // Between is inclusive at both ends: value1 <= x <= value2. With 10 and 20,
 			        // both 10 and 20 match, and 21 does not.
-			        return JNSAT.a(objectOf, this.value1, null) >= 0 && !(JNSAT.a(objectOf, this.value2, null) > 0);
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) >= 0 && !(ScheduleUtility.CompareValues(objectOf, this.value2, null) > 0);
 		        case ConditionOperator.Contains:
-			        return JNSAT.a(objectOf, this.value1);
+			        return ScheduleUtility.ContainsText(objectOf, this.value1);
 		        case ConditionOperator.EndsWith:
-			        return JNSAT.b(objectOf, this.value1);
+			        return ScheduleUtility.EndsWithText(objectOf, this.value1);
 		        case ConditionOperator.BeginsWith:
-			        return JNSAT.c(objectOf, this.value1);
+			        return ScheduleUtility.StartsWithText(objectOf, this.value1);
 		        case ConditionOperator.GreaterThan:
-			        return JNSAT.a(objectOf, this.value1, null) > 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) > 0;
 		        case ConditionOperator.GreaterThanOrEqualTo:
-			        return JNSAT.a(objectOf, this.value1, null) >= 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) >= 0;
 		        case ConditionOperator.LessThan:
-			        return JNSAT.a(objectOf, this.value1, null) < 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) < 0;
 		        case ConditionOperator.LessThanOrEqualTo:
-			        return JNSAT.a(objectOf, this.value1, null) <= 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) <= 0;
 		        case ConditionOperator.NotBetween:
 			        // NotBetween is the exact complement of Between. With 10 and 20, 9 and 21
 			        // match, and 10 and 20 do not.
-			        return JNSAT.a(objectOf, this.value1, null) < 0 || JNSAT.a(objectOf, this.value2, null) > 0;
+			        return ScheduleUtility.CompareValues(objectOf, this.value1, null) < 0 || ScheduleUtility.CompareValues(objectOf, this.value2, null) > 0;
 		        case ConditionOperator.NotContains:
-			        return !JNSAT.a(objectOf, this.value1);
+			        return !ScheduleUtility.ContainsText(objectOf, this.value1);
 		        case ConditionOperator.In:
-			        if (JNSAT.a(objectOf, this.value1, null, this.field.CompareIgnoreCase))
+			        if (ScheduleUtility.ContainsValue(objectOf, this.value1, null, this.field.CompareIgnoreCase))
 				        return true;
 			        return false;
 		        case ConditionOperator.NotIn:
-			        if (JNSAT.a(objectOf, this.value1, null, this.field.CompareIgnoreCase))
+			        if (ScheduleUtility.ContainsValue(objectOf, this.value1, null, this.field.CompareIgnoreCase))
 				        return false;
 			        return true;
 		        // An operator not listed here never matches.

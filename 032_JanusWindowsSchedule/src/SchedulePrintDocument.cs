@@ -579,7 +579,7 @@ namespace Janus.Windows.Schedule
             bool shortname = IsTwoLetterCulture();
             string strWeekDay;
 
-            int day = (int)JNSAT.a(schedule.FirstDayOfWeek);
+            int day = (int)ScheduleUtility.ToDayOfWeek(schedule.FirstDayOfWeek);
 
             for (int i = 0; i < 7; i++)
             {
@@ -1173,7 +1173,7 @@ namespace Janus.Windows.Schedule
             header.Trimming = StringTrimming.EllipsisCharacter;
 
             if (grayShading == false)
-                JNSAT.a(g, Pens.Black, headerRectangle);
+                ScheduleUtility.DrawBorder(g, Pens.Black, headerRectangle);
             else
             {
                 Brush dayBackBrush = format.a(headerRectangle);
@@ -1393,12 +1393,12 @@ namespace Janus.Windows.Schedule
 
                 Pen grayPen = new Pen(gray);
 
-                JNSAT.a(g, grayPen, formatCalender);
+                ScheduleUtility.DrawBorder(g, grayPen, formatCalender);
 
                 grayPen.Dispose();
             }
             else
-                JNSAT.a(g, Pens.Black, formatCalender);
+                ScheduleUtility.DrawBorder(g, Pens.Black, formatCalender);
         }
         private JNSW GetColumnHeader(JNSBC headers, DateTime value)
         {
@@ -3193,9 +3193,9 @@ namespace Janus.Windows.Schedule
                 Bitmap image = null;
 
                 if (isPM == true)
-                    image = JNSAT.a(JNSM.b());
+                    image = ScheduleUtility.MakeTransparent(JNSM.b());
                 else
-                    image = JNSAT.a(JNSM.a());
+                    image = ScheduleUtility.MakeTransparent(JNSM.a());
 
                 if (bounds.Right > clock.Right &&
                     bounds.Left <= clock.Left)
@@ -3247,20 +3247,20 @@ namespace Janus.Windows.Schedule
             appointmentFormatStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
             adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.a().FormatStyle);
 
-            int startStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-            int endStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-            int mainStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-            int imageStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+            int startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
+            int endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
+            int mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
+            int imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
 
             foreach (ScheduleFormatCondition cond in schedule.FormatConditions)
             {
                 if (cond.Enabled == false) continue;
                 if (cond.a(appointment.a()) == false) continue;
 
-                int tmpStartImageIndex = JNSAT.a(appointment.azj, cond.ImageIndex1, cond.ImageKey1);
-                int tmpEndImageIndex = JNSAT.a(appointment.azj, cond.ImageIndex2, cond.ImageKey2);
-                int tmpMainImageIndex = JNSAT.a(appointment.azj, cond.ImageIndex3, cond.ImageKey3);
-                int tmpImageImageIndex = JNSAT.a(appointment.azj, cond.ImageIndex4, cond.ImageKey4);
+                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex1, cond.ImageKey1);
+                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex2, cond.ImageKey2);
+                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex3, cond.ImageKey3);
+                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex4, cond.ImageKey4);
 
                 if (cond.AllowMerge)
                 {
@@ -3278,22 +3278,22 @@ namespace Janus.Windows.Schedule
                     if (tmpStartImageIndex != -1)
                         startStyle = tmpStartImageIndex;
                     else
-                        startStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
+                        startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
 
                     if (tmpEndImageIndex != -1)
                         endStyle = tmpEndImageIndex;
                     else
-                        endStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
+                        endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
 
                     if (tmpMainImageIndex != -1)
                         mainStyle = tmpMainImageIndex;
                     else
-                        mainStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
+                        mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
 
                     if (tmpImageImageIndex != -1)
                         imageStyle = tmpImageImageIndex;
                     else
-                        imageStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+                        imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
                 }
             }
             if (grayShading)
@@ -3668,10 +3668,10 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle saveStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
             ScheduleFormatStyle formatStyle = saveStyle.a(appointment.a().FormatStyle);
 
-            int startStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-            int endStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-            int mainStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-            int imageStyle = JNSAT.a(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+            int startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
+            int endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
+            int mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
+            int imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
             Color c = appointment.a().BorderColor;
 
             foreach (ScheduleFormatCondition fcond in schedule.FormatConditions)
@@ -3679,10 +3679,10 @@ namespace Janus.Windows.Schedule
                 if (fcond.Enabled == false) continue;
                 if (fcond.a(appointment.a()) == false) continue;
 
-                int tmpStartImageIndex = JNSAT.a(appointment.azj, fcond.ImageIndex1, fcond.ImageKey1);
-                int tmpEndImageIndex = JNSAT.a(appointment.azj, fcond.ImageIndex2, fcond.ImageKey2);
-                int tmpMainImageIndex = JNSAT.a(appointment.azj, fcond.ImageIndex3, fcond.ImageKey3);
-                int tmpImageImageIndex = JNSAT.a(appointment.azj, fcond.ImageIndex4, fcond.ImageKey4);
+                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex1, fcond.ImageKey1);
+                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex2, fcond.ImageKey2);
+                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex3, fcond.ImageKey3);
+                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex4, fcond.ImageKey4);
 
                 if (fcond.AllowMerge)
                 {
@@ -3697,10 +3697,10 @@ namespace Janus.Windows.Schedule
                 {
                     formatStyle = saveStyle.a(appointment.a().FormatStyle).a(fcond.FormatStyle);
 
-                    startStyle = tmpStartImageIndex != -1 ? tmpStartImageIndex : JNSAT.a(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-                    endStyle = tmpEndImageIndex != -1 ? tmpEndImageIndex : JNSAT.a(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-                    mainStyle = tmpMainImageIndex != -1 ? tmpMainImageIndex : JNSAT.a(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-                    imageStyle = tmpImageImageIndex != -1 ? tmpImageImageIndex : JNSAT.a(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+                    startStyle = tmpStartImageIndex != -1 ? tmpStartImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
+                    endStyle = tmpEndImageIndex != -1 ? tmpEndImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
+                    mainStyle = tmpMainImageIndex != -1 ? tmpMainImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
+                    imageStyle = tmpImageImageIndex != -1 ? tmpImageImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
                 }
 
                 if (fcond.BorderColor.IsEmpty == false)

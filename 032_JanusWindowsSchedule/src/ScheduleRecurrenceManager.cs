@@ -7,7 +7,7 @@ namespace Janus.Windows.Schedule
     /// <summary>
     /// Summary description for ScheduleRecurrenceManager.
     /// </summary>
-    internal class ScheduleRecurrenceManager : JNSAI
+    internal class ScheduleRecurrenceManager : JNSAN
     {
         /// <summary>
         /// Week start and work week come from the owning schedule only when there is one; otherwise
@@ -17,8 +17,8 @@ namespace Janus.Windows.Schedule
         {
             if (pattern.Schedule != null)
             {
-                this.firstDayOfWeek = pattern.Schedule.FirstDayOfWeek;
-                this.workWeek = pattern.Schedule.WorkWeek;
+                this.MonthViewStartDay = pattern.Schedule.FirstDayOfWeek;
+                this.WeekDays = pattern.Schedule.WorkWeek;
             }
         }
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private RecurrencePattern Pattern
         {
-            get {return this.workingPattern as RecurrencePattern;}
+            get {return this.rpBase as RecurrencePattern;}
         }
 
         /// <summary>
@@ -141,9 +141,9 @@ namespace Janus.Windows.Schedule
         {
             // The requested start is clamped to the pattern start. Null is returned when it lies
             // after the pattern end.
-            DateTime endDate = this.EndDate;
-            if (startDate < this.workingPattern.PatternStartDate)
-                startDate = this.workingPattern.PatternStartDate;
+            DateTime endDate = this.GetPatternEndDate();
+            if (startDate < this.rpBase.PatternStartDate)
+                startDate = this.rpBase.PatternStartDate;
 
             if (startDate > endDate)
                 return null;
@@ -162,7 +162,7 @@ namespace Janus.Windows.Schedule
                     for (int i = 0; i <= daysTotal; i++)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsDayOfRecurrence(testDate, endDate) == true)
+                        if (IsDailyOccurrence(testDate, endDate) == true)
                         {
                             // A date that has any exception record, moved or deleted, is not
                             // generated here. Moved instances are picked up by the exception pass
@@ -183,7 +183,7 @@ namespace Janus.Windows.Schedule
                     for (int i = 0; i <= daysTotal; i++)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsWeekdayOfRecurrence(testDate, endDate) == true)
+                        if (IsWeeklyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -201,7 +201,7 @@ namespace Janus.Windows.Schedule
                     for (int i = 0; i <= daysTotal; i++)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsMonthDayOfRecurrence(testDate, endDate) == true)
+                        if (IsMonthlyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -229,13 +229,13 @@ namespace Janus.Windows.Schedule
 
                         if (startMonth)
                         {
-                            DateTime reqDateTime = JNSAT.GetMonthOccurrenceDate(testDate,
-                                this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.firstDayOfWeek);
+                            DateTime reqDateTime = ScheduleUtility.GetOccurrenceDate(testDate,
+                                this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.MonthViewStartDay);
                             occurrenceInMonthDay = reqDateTime.Day;
                             startMonth = false;
                         }
 
-                        if (IsMonthOccurrenceDay(testDate, endDate, occurrenceInMonthDay) == true)
+                        if (IsMonthNthOccurrence(testDate, endDate, occurrenceInMonthDay) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -254,7 +254,7 @@ namespace Janus.Windows.Schedule
                     for (int i = 0; i <= daysTotal; i++)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsYearMonthDayOfRecurrence(testDate, endDate) == true)
+                        if (IsYearlyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -279,17 +279,17 @@ namespace Janus.Windows.Schedule
                         if (testDate.Day == 1)
                             startMonth = true;
 
-                        if (testDate >= this.workingPattern.PatternStartDate &&
+                        if (testDate >= this.rpBase.PatternStartDate &&
                             testDate <= endDate)
                         {
                             if (startMonth)
                             {
-                                if (testDate.Month == this.workingPattern.MonthOfYear)
+                                if (testDate.Month == this.rpBase.MonthOfYear)
                                 {
-                                    DateTime reqDateTime = JNSAT.GetMonthOccurrenceDate(testDate,
-                                        this.workingPattern.DayOfWeek,
-                                        this.workingPattern.OccurrenceInMonth,
-                                        this.firstDayOfWeek);
+                                    DateTime reqDateTime = ScheduleUtility.GetOccurrenceDate(testDate,
+                                        this.rpBase.DayOfWeek,
+                                        this.rpBase.OccurrenceInMonth,
+                                        this.MonthViewStartDay);
 
                                     occurrenceInMonthDay = reqDateTime.Day;
                                     startMonth = false;
@@ -386,7 +386,7 @@ namespace Janus.Windows.Schedule
                     for (int i = daysTotal; i >= 0; i--)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsDayOfRecurrence(testDate, endDate) == true)
+                        if (IsDailyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -404,7 +404,7 @@ namespace Janus.Windows.Schedule
                     for (int i = daysTotal; i >= 0; i--)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsWeekdayOfRecurrence(testDate, endDate) == true)
+                        if (IsWeeklyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -422,7 +422,7 @@ namespace Janus.Windows.Schedule
                     for (int i = daysTotal; i >= 0; i--)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsMonthDayOfRecurrence(testDate, endDate) == true)
+                        if (IsMonthlyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -454,16 +454,16 @@ namespace Janus.Windows.Schedule
 
                         if (startMonth)
                         {
-                            DateTime reqDateTime = JNSAT.GetMonthOccurrenceDate(testDate,
+                            DateTime reqDateTime = ScheduleUtility.GetOccurrenceDate(testDate,
                                 this.Pattern.DayOfWeek,
                                 this.Pattern.OccurrenceInMonth,
-                                this.firstDayOfWeek);
+                                this.MonthViewStartDay);
                             
                             occurrenceInMonthDay = reqDateTime.Day;
                             startMonth = false;
                         }
 
-                        if (IsMonthOccurrenceDay(testDate, endDate, occurrenceInMonthDay) == true)
+                        if (IsMonthNthOccurrence(testDate, endDate, occurrenceInMonthDay) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -481,7 +481,7 @@ namespace Janus.Windows.Schedule
                     for (int i = daysTotal; i >= 0; i--)
                     {
                         testDate = startDate.AddDays(i);
-                        if (IsYearMonthDayOfRecurrence(testDate, endDate) == true)
+                        if (IsYearlyOccurrence(testDate, endDate) == true)
                         {
                             RecurrenceException ex = this.Pattern.Exceptions[testDate];
                             if (ex == null)
@@ -503,17 +503,17 @@ namespace Janus.Windows.Schedule
                         if (testDate.Day == 1)
                             startMonth = true;
 
-                        if (testDate >= this.workingPattern.PatternStartDate &&
+                        if (testDate >= this.rpBase.PatternStartDate &&
                             testDate <= endDate)
                         {
                             if (startMonth)
                             {
-                                if (testDate.Month == this.workingPattern.MonthOfYear)
+                                if (testDate.Month == this.rpBase.MonthOfYear)
                                 {
-                                    DateTime reqDateTime = JNSAT.GetMonthOccurrenceDate(testDate,
-                                        this.workingPattern.DayOfWeek,
-                                        this.workingPattern.OccurrenceInMonth,
-                                        this.firstDayOfWeek);
+                                    DateTime reqDateTime = ScheduleUtility.GetOccurrenceDate(testDate,
+                                        this.rpBase.DayOfWeek,
+                                        this.rpBase.OccurrenceInMonth,
+                                        this.MonthViewStartDay);
 
                                     occurrenceInMonthDay = reqDateTime.Day;
                                     startMonth = false;
@@ -602,7 +602,7 @@ namespace Janus.Windows.Schedule
         /// <returns>Appointments that occur in specified date range.</returns>
         internal ScheduleAppointment[] GetOccurrences(DateRange dateRange, bool includeExceptions)
         {
-            DateTime endDate = this.EndDate;
+            DateTime endDate = this.GetPatternEndDate();
             RecurrenceExceptionCollection exceptions = null;
 
             // Exceptions in the range are only collected when includeExceptions is true. Otherwise
@@ -747,7 +747,7 @@ namespace Janus.Windows.Schedule
             for (int i = 0; i < daysTotal; i++)
             {
                 testDate = start.AddDays(i);
-                if (IsDayOfRecurrence(testDate, now) == true)
+                if (IsDailyOccurrence(testDate, now) == true)
                 {
                     // Dates carrying an exception record are skipped. The caller adds moved
                     // instances separately.
@@ -797,10 +797,10 @@ namespace Janus.Windows.Schedule
                     {
                         if (testDate.Month == this.Pattern.MonthOfYear)
                         {
-                            occurrenceInMonthDay = JNSAT.GetMonthOccurrenceDate(testDate,
+                            occurrenceInMonthDay = ScheduleUtility.GetOccurrenceDate(testDate,
                                 this.Pattern.DayOfWeek,
                                 this.Pattern.OccurrenceInMonth,
-                                this.firstDayOfWeek).Day;
+                                this.MonthViewStartDay).Day;
 
                             startMonth = false;
                         }
@@ -853,15 +853,15 @@ namespace Janus.Windows.Schedule
 
                     if (startMonth)
                     {
-                        occurrenceInMonthDay = JNSAT.GetMonthOccurrenceDate(testDate,
+                        occurrenceInMonthDay = ScheduleUtility.GetOccurrenceDate(testDate,
                             this.Pattern.DayOfWeek,
                             this.Pattern.OccurrenceInMonth,
-                            this.firstDayOfWeek).Day;
+                            this.MonthViewStartDay).Day;
 
                         startMonth = false;
                     }
 
-                    if (IsMonthOccurrenceDay(testDate, now, occurrenceInMonthDay) == true)
+                    if (IsMonthNthOccurrence(testDate, now, occurrenceInMonthDay) == true)
                     {
                         RecurrenceException ex = this.Pattern.Exceptions[testDate];
                         if (ex == null)
@@ -894,7 +894,7 @@ namespace Janus.Windows.Schedule
             for (int i = 0; i < daysTotal; i++)
             {
                 testDate = start.AddDays(i);
-                if (IsMonthDayOfRecurrence(testDate, now) == true)
+                if (IsMonthlyOccurrence(testDate, now) == true)
                 {
                     RecurrenceException ex = this.Pattern.Exceptions[testDate];
                     if (ex == null)
@@ -925,7 +925,7 @@ namespace Janus.Windows.Schedule
             for (int i = 0; i < daysTotal; i++)
             {
                 testDate = start.AddDays(i);
-                if (IsWeekdayOfRecurrence(testDate, now) == true)
+                if (IsWeeklyOccurrence(testDate, now) == true)
                 {
                     RecurrenceException ex = this.Pattern.Exceptions[testDate];
                     if (ex == null)
@@ -959,7 +959,7 @@ namespace Janus.Windows.Schedule
             for (int i = 0; i < daysTotal; i++)
             {
                 testDate = start.AddDays(i);
-                if (IsYearMonthDayOfRecurrence(testDate, now) == true)
+                if (IsYearlyOccurrence(testDate, now) == true)
                 {
                     RecurrenceException ex = this.Pattern.Exceptions[testDate];
                     if (ex == null)

@@ -52,7 +52,7 @@ namespace Janus.Windows.Schedule
 			// a specific scheme. Its Default case is only a fallback.
 			if (officeColorScheme == Office2007ColorScheme.Default)
 			{
-				officeColorScheme = JNSAT.a(VisualStyleManager.DefaultOffice2007ColorScheme);
+				officeColorScheme = ScheduleUtility.ToScheduleColorScheme(VisualStyleManager.DefaultOffice2007ColorScheme);
 			}
 			// An empty custom colour would give meaningless brightness bands in InitCustomColors,
 			// so the global default is used instead.
@@ -229,22 +229,22 @@ namespace Janus.Windows.Schedule
 		}
 		private void InitMediumCustomColors(Color baseColor)
 		{
-			this.backColor = JNSAT.a(baseColor, Color.White, 75);
+			this.backColor = ScheduleUtility.BlendColors(baseColor, Color.White, 75);
 			this.borderColor = baseColor;
-			this.lineColor = JNSAT.a(baseColor, Color.White, 10);
-			Color tabBorder = JNSAT.a(baseColor, Color.White, 25);
-			this.tabBorderColor = JNSAT.a(tabBorder, Color.Black, 15);
+			this.lineColor = ScheduleUtility.BlendColors(baseColor, Color.White, 10);
+			Color tabBorder = ScheduleUtility.BlendColors(baseColor, Color.White, 25);
+			this.tabBorderColor = ScheduleUtility.BlendColors(tabBorder, Color.Black, 15);
 		}
 		private void InitDarkCustomColors(Color baseColor)
 		{
 			Color originalColor = baseColor;
 			// The dark base is lightened first so that the derived background and lines stay
 			// visible. The border is still taken from the unlightened original.
-			baseColor = JNSAT.a(baseColor, Color.White, 40);
-			this.borderColor = JNSAT.a(originalColor, Color.White, 25);
-			this.backColor = JNSAT.a(baseColor, Color.White, 75);
-			this.lineColor = JNSAT.a(baseColor, Color.White, 10);
-			this.tabBorderColor = JNSAT.a(baseColor, Color.Black, 15);
+			baseColor = ScheduleUtility.BlendColors(baseColor, Color.White, 40);
+			this.borderColor = ScheduleUtility.BlendColors(originalColor, Color.White, 25);
+			this.backColor = ScheduleUtility.BlendColors(baseColor, Color.White, 75);
+			this.lineColor = ScheduleUtility.BlendColors(baseColor, Color.White, 10);
+			this.tabBorderColor = ScheduleUtility.BlendColors(baseColor, Color.Black, 15);
 		}
 		private void InitLightCustomColors(Color baseColor)
 		{
@@ -252,16 +252,16 @@ namespace Janus.Windows.Schedule
 			// Otherwise the borders blended from it would be indistinguishable from white.
 			if (baseColor.GetBrightness() > 0.95f)
 			{
-				baseColor = JNSAT.a(baseColor, Color.Black, 30);
+				baseColor = ScheduleUtility.BlendColors(baseColor, Color.Black, 30);
 			}
 			else
 			{
-				baseColor = JNSAT.a(baseColor, Color.Black, 10);
+				baseColor = ScheduleUtility.BlendColors(baseColor, Color.Black, 10);
 			}
-			this.tabBorderColor = JNSAT.a(baseColor, Color.Black, 15);
-			this.borderColor = JNSAT.a(baseColor, Color.Black, 10);
-			this.backColor = JNSAT.a(baseColor, Color.White, 75);
-			this.lineColor = JNSAT.a(baseColor, Color.White, 10);
+			this.tabBorderColor = ScheduleUtility.BlendColors(baseColor, Color.Black, 15);
+			this.borderColor = ScheduleUtility.BlendColors(baseColor, Color.Black, 10);
+			this.backColor = ScheduleUtility.BlendColors(baseColor, Color.White, 75);
+			this.lineColor = ScheduleUtility.BlendColors(baseColor, Color.White, 10);
 		}
 		private bool SetRenderer(VisualStyleElement element)
 		{
@@ -381,7 +381,7 @@ namespace Janus.Windows.Schedule
 			{
 				// The start colour is a 50% blend of the button face and the dark control colour.
 				// SystemColors.ControlDark is used directly as the end.
-				result = new LinearGradientBrush(rect, JNSAT.a(this.buttonFaceColor, this.controlDarkColor, 0.5f), SystemColors.ControlDark, 90f);
+				result = new LinearGradientBrush(rect, ScheduleUtility.MixColors(this.buttonFaceColor, this.controlDarkColor, 0.5f), SystemColors.ControlDark, 90f);
 			}
 			else
 			{
@@ -414,7 +414,7 @@ namespace Janus.Windows.Schedule
 					{
 						// Outside VS2005 the dark border is a 0.75 blend between the button face
 						// and the theme border colour.
-						this.darkBorderPen = new Pen(JNSAT.a(this.buttonFaceColor, this.themeBorderColor, 0.75f));
+						this.darkBorderPen = new Pen(ScheduleUtility.MixColors(this.buttonFaceColor, this.themeBorderColor, 0.75f));
 					}
 				}
 				return this.darkBorderPen;
@@ -440,7 +440,7 @@ namespace Janus.Windows.Schedule
 					// Shadow pens are blends of the dark control colour toward the button face.
 					// The soft shadow uses 0.1 instead of 0.35, so it sits much closer to the dark
 					// end.
-					this.shadowPen = new Pen(JNSAT.a(this.controlDarkColor, this.buttonFaceColor, 0.35f));
+					this.shadowPen = new Pen(ScheduleUtility.MixColors(this.controlDarkColor, this.buttonFaceColor, 0.35f));
 				}
 				return this.shadowPen;
 			}
@@ -451,7 +451,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (this.softShadowPen == null)
 				{
-					this.softShadowPen = new Pen(JNSAT.a(this.controlDarkColor, this.buttonFaceColor, 0.1f));
+					this.softShadowPen = new Pen(ScheduleUtility.MixColors(this.controlDarkColor, this.buttonFaceColor, 0.1f));
 				}
 				return this.softShadowPen;
 			}
@@ -480,7 +480,7 @@ namespace Janus.Windows.Schedule
 		}
 		internal Rectangle DrawTabBackground(Graphics graph, Rectangle rect, bool selected, bool hot, VisualStyle style, BorderFlags borderFlags, bool drawBottomBorder)
 		{
-			if (JNSAT.a(style))
+			if (ScheduleUtility.IsOfficeStyle(style))
 			{
 				// The gradient brush is built one pixel taller than the area it fills, then the
 				// height is restored before filling. The fill therefore never reaches the brush's
@@ -508,7 +508,7 @@ namespace Janus.Windows.Schedule
 				if (selected || hot)
 				{
 					Pen pen = new Pen(this.borderColor);
-					JNSAT.a(graph, pen, rect);
+					ScheduleUtility.DrawBorder(graph, pen, rect);
 					pen.Dispose();
 					pen = null;
 				}
@@ -565,7 +565,7 @@ namespace Janus.Windows.Schedule
 					// The selected frame uses a gradient pen whose brush starts one pixel above
 					// the rectangle. This keeps the top line drawn at rect.Top inside the
 					// gradient's range.
-					brush = new LinearGradientBrush(new Rectangle(rect.X, rect.Y - 1, rect.Width, rect.Height + 1), JNSAT.a(this.controlLightColor, this.themeAccentColor, 0.5f), JNSAT.a(Color.Red, this.themeAccentColor, 0.35f), 90f);
+					brush = new LinearGradientBrush(new Rectangle(rect.X, rect.Y - 1, rect.Width, rect.Height + 1), ScheduleUtility.MixColors(this.controlLightColor, this.themeAccentColor, 0.5f), ScheduleUtility.MixColors(Color.Red, this.themeAccentColor, 0.35f), 90f);
 					Pen pen3 = new Pen(brush);
 					graph.DrawLine(pen3, rect.Left, rect.Top, rect.Right - 1, rect.Top);
 					graph.DrawLine(pen3, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);

@@ -9,7 +9,7 @@ namespace Janus.Windows.Schedule
     /// Represents an exception to the working hours over a range of dates.
     /// </summary>
     [TypeConverter(typeof(ExceptionConverter))]
-    public class WorkingHourException : JNSI, IJanusXmlLayoutsSupport
+    public class WorkingHourException : ICalendarOwner, IJanusXmlLayoutsSupport
     {
         #region IJanusXmlLayoutsSupport implementation
         string IJanusXmlLayoutsSupport.Identifier
@@ -104,11 +104,11 @@ namespace Janus.Windows.Schedule
         }
         #endregion
 
-        #region JNSI implementation
+        #region ICalendarOwner implementation
         /// <summary>
         /// Falls back to Sunday when the hour range has nothing attached to read from.
         /// </summary>
-        ScheduleDayOfWeek JNSI.FirstDayOfWeek
+        ScheduleDayOfWeek ICalendarOwner.FirstDayOfWeek
         {
             get
             {
@@ -118,7 +118,7 @@ namespace Janus.Windows.Schedule
                     return ScheduleDayOfWeek.Sunday;
             }
         }
-        ScheduleDayOfWeek JNSI.WorkWeek
+        ScheduleDayOfWeek ICalendarOwner.WorkWeek
         {
             get
             {
@@ -129,14 +129,14 @@ namespace Janus.Windows.Schedule
                            ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
             }
         }
-        Schedule JNSI.Schedule
+        Schedule ICalendarOwner.Schedule
         {
             get
             {
                 return this.Schedule;
             }
         }
-        void JNSI.InvalidateHour()
+        void ICalendarOwner.InvalidateHour()
         {
             if (this.Schedule != null)
             {
@@ -144,7 +144,7 @@ namespace Janus.Windows.Schedule
                 this.Schedule.@as();
             }
         }
-        DateTime JNSI.MinDate
+        DateTime ICalendarOwner.MinDate
         {
             get
             {
@@ -154,7 +154,7 @@ namespace Janus.Windows.Schedule
                     return DateTime.MinValue.AddMonths(1);
             }
         }
-        #endregion JNSI implementation
+        #endregion ICalendarOwner implementation
         private string key = "";
         #region Member variables
         private DateRange dateRange;

@@ -8,7 +8,7 @@ namespace Janus.Windows.Schedule
   /// <summary>
   /// Represents the days hours that occur in a specified range of times on a certain day of the week.
   /// </summary>
-  internal class WorkingHourRecurrenceEvaluator : JNSAI
+  internal class WorkingHourRecurrenceEvaluator : JNSAN
   {
     #region Variable declaration
 
@@ -19,8 +19,8 @@ namespace Janus.Windows.Schedule
     internal WorkingHourRecurrenceEvaluator(WorkingHourRecurrencePattern pattern, ScheduleDayOfWeek firstDayOfWeek, ScheduleDayOfWeek workWeek)
       : base(pattern)
     {
-      this.ajl = firstDayOfWeek;
-      this.ajm = workWeek;
+      this.MonthViewStartDay = firstDayOfWeek;
+      this.WeekDays = workWeek;
     }
 
     #endregion
@@ -34,7 +34,7 @@ namespace Janus.Windows.Schedule
     {
       get
       {
-        return this.ajk as WorkingHourRecurrencePattern;
+        return this.rpBase as WorkingHourRecurrencePattern;
       }
     }
     /// <summary>
@@ -43,10 +43,10 @@ namespace Janus.Windows.Schedule
     /// </summary>
     internal ScheduleHourRange[] GetHourRanges(DateRange g)
     {
-      DateTime appointmentStartTime = base.a();
+      DateTime appointmentStartTime = base.GetPatternEndDate();
       ArrayList arrayList = null;
 
-      // No ranges when the value from base.a() falls before the range start or the range ends on
+      // No ranges when the pattern end date falls before the range start or the range ends on
       // or before the pattern start.
       if (appointmentStartTime < g.Start || g.End <= this.Pattern.PatternStartDate)
       {
@@ -117,10 +117,10 @@ namespace Janus.Windows.Schedule
       {
         nthTimeSpan = startTime.AddDays(i);
 
-        if (this.b(nthTimeSpan, appointmentStartTime))
+        if (this.IsYearlyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -153,8 +153,8 @@ namespace Janus.Windows.Schedule
           if (isFirstDate && nthTimeSpan.Month == this.Pattern.MonthOfYear)
           {
             occurrence =
-              JNSAT.a(nthTimeSpan,
-                      this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.ajl).Day;
+              ScheduleUtility.GetOccurrenceDate(nthTimeSpan,
+                      this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.MonthViewStartDay).Day;
             isFirstDate = false;
           }
 
@@ -163,7 +163,7 @@ namespace Janus.Windows.Schedule
           if (nthTimeSpan.Day == occurrence && nthTimeSpan.Month == this.Pattern.MonthOfYear)
           {
             ScheduleHourRange hourRange =
-              this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+              this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
             arrayList.Add(hourRange);
           }
         }
@@ -194,17 +194,17 @@ namespace Janus.Windows.Schedule
           if (isFirstDate)
           {
             occurrence =
-              JNSAT.a(nthTimeSpan,
-                      this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.ajl).Day;
+              ScheduleUtility.GetOccurrenceDate(nthTimeSpan,
+                      this.Pattern.DayOfWeek, this.Pattern.OccurrenceInMonth, this.MonthViewStartDay).Day;
             isFirstDate = false;
           }
 
           // The base check decides with the day number, which is -1 if no month start has been
           // reached in range.
-          if (base.a(nthTimeSpan, appointmentStartTime, occurrence))
+          if (base.IsMonthNthOccurrence(nthTimeSpan, appointmentStartTime, occurrence))
           {
             ScheduleHourRange hourRange =
-              this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+              this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
             arrayList.Add(hourRange);
           }
         }
@@ -223,10 +223,10 @@ namespace Janus.Windows.Schedule
 
         // The daily, weekly and monthly variants differ only in which test picks the day: c, d or
         // a.
-        if (this.a(nthTimeSpan, appointmentStartTime))
+        if (this.IsMonthlyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -240,10 +240,10 @@ namespace Janus.Windows.Schedule
       for (int i = 0; i < iterations; i++)
       {
         nthTimeSpan = startTime.AddDays(i);
-        if (this.d(nthTimeSpan, appointmentStartTime))
+        if (this.IsWeeklyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -257,10 +257,10 @@ namespace Janus.Windows.Schedule
       for (int i = 0; i < iterations; i++)
       {
         nthTimeSpan = startTime.AddDays(i);
-        if (this.c(nthTimeSpan, appointmentStartTime))
+        if (this.IsDailyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(JNSAT.a(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }

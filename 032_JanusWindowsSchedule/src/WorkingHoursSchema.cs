@@ -12,7 +12,7 @@ namespace Janus.Windows.Schedule
     /// </summary>
     public class WorkingHoursSchema : IJanusXmlLayoutsSupport
     {
-        private JNSI schedule;
+        private ICalendarOwner schedule;
         private ScheduleHourRangeCollection workingHoursRange;
         private WorkingHourExceptionCollection exceptions;
 
@@ -70,7 +70,7 @@ namespace Janus.Windows.Schedule
         /// Initializes a new instance of the <see cref="WorkingHoursSchema"/> class.
         /// </summary>
         /// <param name="owner">The owner element.</param>
-        internal WorkingHoursSchema(JNSI owner)
+        internal WorkingHoursSchema(ICalendarOwner owner)
         {
             this.schedule = owner;
             this.workingHoursRange = new ScheduleHourRangeCollection(this.schedule);
@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         /// <param name="owner">The owner Schedule element.</param>
         /// <param name="hourRangeCollection">The ScheduleHourRangeCollection which will serve as a data store for this store.</param>
-        internal WorkingHoursSchema(JNSI owner, ScheduleHourRangeCollection hourRangeCollection)
+        internal WorkingHoursSchema(ICalendarOwner owner, ScheduleHourRangeCollection hourRangeCollection)
         {
             this.schedule = owner;
             this.workingHoursRange = hourRangeCollection;
@@ -130,7 +130,7 @@ namespace Janus.Windows.Schedule
             {
                 DateRange er = ex.DateRange;
                 if (er.Start < period.End)
-                    if (ex.DateRange.End > period.Start && JNSAT.IsHourRangeInWorkingInterval(period, ex.HourRange.DayOfWeek, ex.HourRange))
+                    if (ex.DateRange.End > period.Start && ScheduleUtility.IsInHourRange(period, ex.HourRange.DayOfWeek, ex.HourRange))
                         coll.Add(ex.HourRange);
             }
         }
@@ -140,7 +140,7 @@ namespace Janus.Windows.Schedule
             {
                 DateRange er = ex.DateRange;
                 if (er.Start < period.End)
-                    if (ex.DateRange.End > period.Start && JNSAT.IsHourRangeInWorkingInterval(period, ex.HourRange.DayOfWeek, ex.HourRange))
+                    if (ex.DateRange.End > period.Start && ScheduleUtility.IsInHourRange(period, ex.HourRange.DayOfWeek, ex.HourRange))
                         return ex.HourRange;
             }
             ScheduleHourRange[] occurences;
@@ -153,7 +153,7 @@ namespace Janus.Windows.Schedule
                         continue;
                     return occurences[0];
                 }
-                else if (JNSAT.IsHourRangeInWorkingInterval(period, whex.DayOfWeek, whex))
+                else if (ScheduleUtility.IsInHourRange(period, whex.DayOfWeek, whex))
                     return whex;
             }
             return null;
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
             {
                 if (whex.RecurrencePattern != null)
                     rc.AddRange(whex.RecurrencePattern.GetOccurrences(period));
-                else if (JNSAT.IsHourRangeInWorkingInterval(period, whex.DayOfWeek, whex))
+                else if (ScheduleUtility.IsInHourRange(period, whex.DayOfWeek, whex))
                     rc.Add(whex);
             }
             return rc;
@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
             {
                 if (whex.RecurrencePattern != null)
                     rc.AddRange(whex.RecurrencePattern.GetOccurrences(period));
-                else if (JNSAT.IsHourRangeInWorkingInterval(period, whex.DayOfWeek, whex))
+                else if (ScheduleUtility.IsInHourRange(period, whex.DayOfWeek, whex))
                     rc.Add(whex);
             }
             foreach (ScheduleHourRange whex in workingHoursRange)
@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
                 
                 if (whex.RecurrencePattern != null)
                     rc.AddRange(whex.RecurrencePattern.GetOccurrences(period));
-                else if (JNSAT.IsHourRangeInWorkingInterval(period, whex.DayOfWeek, whex))
+                else if (ScheduleUtility.IsInHourRange(period, whex.DayOfWeek, whex))
                     rc.Add(whex);
             }
             return rc;

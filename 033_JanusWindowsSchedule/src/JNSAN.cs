@@ -71,7 +71,7 @@ namespace Janus.Windows.Schedule
                             first = true;
                         if (first)
                         {
-                            DateTime p = JNSAF.a(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            DateTime p = JNSAF.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                             number = p.Day;
                             first = false;
                         }
@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
                         {
                             if (first && d.Month == this.rpBase.MonthOfYear)
                             {
-                                number = JNSAF.a(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Day;
+                                number = JNSAF.GetSomeDayOfMonth(d, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay).Day;
                                 first = false;
                             }
                             if (d.Day == number && d.Month == this.rpBase.MonthOfYear)
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
         internal DateTime GetNextWeekStart(DateTime date)
         {
             int currentDayNumber = (int)date.DayOfWeek + 1;
-            int patternDayNumber = (int)JNSAF.a(this.MonthViewStartDay) + 1;
+            int patternDayNumber = (int)JNSAF.GetDOW(this.MonthViewStartDay) + 1;
             int addDays = 0;
 
             if (currentDayNumber > patternDayNumber)
@@ -187,7 +187,7 @@ namespace Janus.Windows.Schedule
                                 while (counter < this.rpBase.Occurrences)
                                 {
                                     currentDate = endDate.AddDays(skip++);
-                                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.a(currentDate.DayOfWeek);
+                                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.GetDOW(currentDate.DayOfWeek);
                                     bool isWeekDay = (this.WeekDays & currentDayOfWeek) != 0;
 
                                     if (isBusinessDay)
@@ -205,13 +205,13 @@ namespace Janus.Windows.Schedule
                             }
                             return endDate;
                         case RecurrenceType.MontNth:
-                            DateTime nth = JNSAF.a(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            DateTime nth = JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                             if (nth.Day >= endDate.Day)
                                 endDate = new DateTime(endDate.Year, endDate.Month, 1).AddMonths((this.rpBase.Occurrences - 1) * this.rpBase.Interval);
                             else
                                 endDate = new DateTime(endDate.Year, endDate.Month, 1).AddMonths(this.rpBase.Occurrences * this.rpBase.Interval);
 
-                            return JNSAF.a(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            return JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                         case RecurrenceType.Monthly:
                             int condition = 0;
                             if (this.rpBase.PatternStartDate.Day <= this.rpBase.DayOfMonth)
@@ -232,7 +232,7 @@ namespace Janus.Windows.Schedule
                             }
                         case RecurrenceType.YearNth:
                             endDate = new DateTime(endDate.Year, endDate.Month, 1).AddYears(this.rpBase.Occurrences * this.rpBase.Interval);
-                            return JNSAF.a(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
+                            return JNSAF.GetSomeDayOfMonth(endDate, this.rpBase.DayOfWeek, this.rpBase.OccurrenceInMonth, this.MonthViewStartDay);
                         case RecurrenceType.Yearly:
                             int condition1 = 0;
                             if (this.IsYearlyOccurrence(endDate, endDate))
@@ -255,7 +255,7 @@ namespace Janus.Windows.Schedule
                             int count = 0;
 
                             int patternDayNumber = (int)endDate.DayOfWeek;
-                            int startDayNumber = (int)JNSAF.a(this.MonthViewStartDay);
+                            int startDayNumber = (int)JNSAF.GetDOW(this.MonthViewStartDay);
 
                             int addDays = 6;
 
@@ -274,7 +274,7 @@ namespace Janus.Windows.Schedule
                             for (int i = 0; i <= addDays; i++)
                             {
 
-                                if ((this.rpBase.DayOfWeek & JNSAF.a((DayOfWeek)modifiedPatternDayNumber)) != 0)
+                                if ((this.rpBase.DayOfWeek & JNSAF.GetDOW((DayOfWeek)modifiedPatternDayNumber)) != 0)
                                 {
                                     count++;
                                     weekEnd = endDate.AddDays(i);
@@ -293,7 +293,7 @@ namespace Janus.Windows.Schedule
                             while (count < this.rpBase.Occurrences)
                             {
                                 int weekDaysForward = 7;
-                                if (fixOddity == false && weekStart.DayOfWeek == JNSAF.a(this.MonthViewStartDay))
+                                if (fixOddity == false && weekStart.DayOfWeek == JNSAF.GetDOW(this.MonthViewStartDay))
                                 {
                                     weekStart = weekStart.AddDays(1);
                                     weekDaysForward = 6;
@@ -304,7 +304,7 @@ namespace Janus.Windows.Schedule
                                 for (int i = 0; i < weekDaysForward; i++)
                                 {
                                     DateTime currentDate = weekStart.AddDays(i);
-                                    if ((this.rpBase.DayOfWeek & JNSAF.a(currentDate.DayOfWeek)) != 0)
+                                    if ((this.rpBase.DayOfWeek & JNSAF.GetDOW(currentDate.DayOfWeek)) != 0)
                                     {
                                         endDate = currentDate;
                                         count++;
@@ -397,7 +397,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.a(forDate.DayOfWeek);
+                    ScheduleDayOfWeek currentDayOfWeek = JNSAF.GetDOW(forDate.DayOfWeek);
                     bool isWeekDay = (this.WeekDays & currentDayOfWeek) != 0;
 
                     if (this.rpBase.DailyRecurrenceMode == DailyRecurrenceMode.WeekDays)
@@ -412,15 +412,15 @@ namespace Janus.Windows.Schedule
 
         internal bool IsWeeklyOccurrence(DateTime forDate, DateTime rangeEnd)
         {
-            if (forDate >= this.rpBase.PatternStartDate && forDate <= rangeEnd && (JNSAF.a(forDate.DayOfWeek) & this.rpBase.DayOfWeek) != 0)
+            if (forDate >= this.rpBase.PatternStartDate && forDate <= rangeEnd && (JNSAF.GetDOW(forDate.DayOfWeek) & this.rpBase.DayOfWeek) != 0)
             {
                 if (this.rpBase.Interval == 1)
                     return true;
 
                 DateTime weekOccured;
                 int counter = 0;
-                DateTime start = JNSAF.a(this.rpBase.PatternStartDate, this.MonthViewStartDay);
-                DateTime end = JNSAF.a(start, this.rpBase.DayOfWeek, forDate);
+                DateTime start = JNSAF.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay);
+                DateTime end = JNSAF.GetDateOfDayOfWeek(start, this.rpBase.DayOfWeek, forDate);
 
                 do
                 {
@@ -432,7 +432,7 @@ namespace Janus.Windows.Schedule
                         return false;
 
                     counter += this.rpBase.Interval;
-                    end = JNSAF.a(JNSAF.a(this.rpBase.PatternStartDate, this.MonthViewStartDay), this.rpBase.DayOfWeek, forDate);
+                    end = JNSAF.GetDateOfDayOfWeek(JNSAF.GetDateOfDayOfWeek(this.rpBase.PatternStartDate, this.MonthViewStartDay), this.rpBase.DayOfWeek, forDate);
                 } while (weekOccured < forDate);
             }
 

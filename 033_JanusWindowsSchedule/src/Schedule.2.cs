@@ -20,7 +20,7 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// The main control of Janus Schedule control suite.
 	/// </summary>
-    public partial class Schedule : ScrollableBase, JNSE, JNSAI, JNSAJ, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, JNSD, Janus.Windows.Common.ITextBoxOwner, System.Configuration.IPersistComponentSettings
+    public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, System.Configuration.IPersistComponentSettings
 	{
 		private void a(ScheduleAppointment[] slots, ScheduleAppointment appointment, DateTime day, JNSL dayColumn)
 		{
@@ -933,13 +933,13 @@ namespace Janus.Windows.Schedule
 				switch (this.agu)
 				{
 					case ImageDrawMode.Centered:
-						JNSAF.b(graphics, image, imageBounds, area);
+						JNSAF.DrawCenteredTiledImage(graphics, image, imageBounds, area);
 						break;
 					case ImageDrawMode.Stretched:
-						JNSAF.c(graphics, image, imageBounds, area);
+						JNSAF.DrawImageNoClip(graphics, image, imageBounds, area);
 						break;
 					case ImageDrawMode.Tiled:
-						JNSAF.a(graphics, image, imageBounds, area);
+						JNSAF.DrawTiledImage(graphics, image, imageBounds, area);
 						break;
 				}
 			}

@@ -156,7 +156,7 @@ namespace Janus.Windows.Schedule
             this._dates.Clear();
             while (date < enddate)
             {
-                if ((ScheduleHelper.From(date.DayOfWeek) & this.workWeek) != 0)
+                if ((JNSAF.GetDOW(date.DayOfWeek) & this.workWeek) != 0)
                 {
                     if (!this._dates.Contains(date.Date))
                         this._dates.Add(date);
@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule
             {
                 foreach (System.DateTime i in this._dates)
                 {
-                    if ((ScheduleHelper.From(i.DayOfWeek) & this.workWeek) == 0)
+                    if ((JNSAF.GetDOW(i.DayOfWeek) & this.workWeek) == 0)
                         return false;
                 }
             }
@@ -639,7 +639,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._MonthFont == null)
                 {
-                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    Control parentControl = JNSAF.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;
@@ -765,7 +765,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._WeekFont == null)
                 {
-                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    Control parentControl = JNSAF.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;
@@ -891,7 +891,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this._DayFont == null)
                 {
-                    Control parentControl = ScheduleHelper.GetParentControl(this);
+                    Control parentControl = JNSAF.GetControlParent(this);
                     if (parentControl == null)
                         return Control.DefaultFont;
                     return parentControl.Font;

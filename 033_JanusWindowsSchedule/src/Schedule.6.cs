@@ -24,7 +24,7 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// Represents a powerful appointment control.
 	/// </summary>
-	public partial class Schedule : ScrollableBase, JNSE, JNSAI, JNSAJ, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, JNSD, Janus.Windows.Common.ITextBoxOwner, IPersistComponentSettings 
+	public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, Janus.Windows.Common.ITextBoxOwner, IPersistComponentSettings 
 	{ 
 		/// <summary>
 		/// Reflect the data pointed by the index in the Appointment Object.

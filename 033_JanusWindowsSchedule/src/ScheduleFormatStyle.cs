@@ -17,7 +17,7 @@ namespace Janus.Windows.Schedule
     [TypeConverter("System.ComponentModel.ExpandableObjectConverter")]
     public class ScheduleFormatStyle : IJanusXmlLayoutsSupport
     {
-        internal JNSE owner;
+        internal IFormatStyleOwner owner;
 
         private Color backColor;
         private Color backColorGradient;
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
             this.invalidationEnabled = true;
         }
 
-        internal ScheduleFormatStyle(JNSE owner, PredefinedStyle predefinedStyle)
+        internal ScheduleFormatStyle(IFormatStyleOwner owner, PredefinedStyle predefinedStyle)
         {
             this.owner = owner;
             this.predefinedStyle = predefinedStyle;
@@ -1573,8 +1573,8 @@ namespace Janus.Windows.Schedule
                     this.defaultForeColor = Color.Black;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.push(Color.FromArgb(188, 199, 216), Color.White, 75);
-                    this.defaultBackColorGradient = JNSAF.push(Color.FromArgb(70, 90, 125), Color.White, 50);
+                    this.defaultBackColor = JNSAF.Blend(Color.FromArgb(188, 199, 216), Color.White, 75);
+                    this.defaultBackColorGradient = JNSAF.Blend(Color.FromArgb(70, 90, 125), Color.White, 50);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 case PredefinedStyle.Selected:
@@ -1734,20 +1734,20 @@ namespace Janus.Windows.Schedule
 
             if (brightness <= 0.35)
             {
-                customColor = JNSAF.push(customColor, Color.White, 10);
+                customColor = JNSAF.Blend(customColor, Color.White, 10);
 
                 switch (this.predefinedStyle)
                 {
                     case PredefinedStyle.AllDay:
-                        this.defaultBackColor = JNSAF.push(customColor, Color.White, 55);
+                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 55);
                         break;
                     case PredefinedStyle.TimeNavigator:
-                        this.defaultBackColor = JNSAF.push(customColor, Color.White, 75);
+                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 75);
                         this.defaultForeColor = officeRenderer.ControlTextColor;
                         break;
                     case PredefinedStyle.Header:
-                        this.defaultBackColor = JNSAF.push(customColor, Color.White, 65);
-                        this.defaultBackColorGradient = JNSAF.push(customColor, Color.White, 55);
+                        this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
+                        this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 55);
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                         break;
                     default:
@@ -1760,11 +1760,11 @@ namespace Janus.Windows.Schedule
                                 this.defaultBackColor = Color.FromArgb(255, 255, 255);
                                 break;
                             case PredefinedStyle.Hour:
-                                this.defaultBackColor = JNSAF.push(customColor, Color.White, 90);
+                                this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
                                 break;
                             case PredefinedStyle.Selected:
-                                customColor = JNSAF.push(customColor, Color.White, 20);
-                                this.defaultBackColor = JNSAF.push(customColor, Color.Black, 15);
+                                customColor = JNSAF.Blend(customColor, Color.White, 20);
+                                this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
                                 this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                                 break;
                             case PredefinedStyle.SelectedInactive:
@@ -1773,7 +1773,7 @@ namespace Janus.Windows.Schedule
                                 break;
                             case PredefinedStyle.AlternatingDay:
 
-                                this.defaultBackColor = JNSAF.push(customColor, Color.White, 65);
+                                this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
                                 break;
 
                         }
@@ -1785,21 +1785,21 @@ namespace Janus.Windows.Schedule
 
             if (brightness >= 0.85)
             {
-                customColor = JNSAF.push(customColor, Color.Black, 25);
+                customColor = JNSAF.Blend(customColor, Color.Black, 25);
             }
 
             switch (this.predefinedStyle)
             {
                 case PredefinedStyle.AllDay:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 26);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 26);
                     break;
                 case PredefinedStyle.TimeNavigator:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 60);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 60);
                     this.defaultForeColor = officeRenderer.ControlTextColor;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 78);
-                    this.defaultBackColorGradient = JNSAF.push(customColor, Color.White, 60);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 78);
+                    this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 60);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 default:
@@ -1812,12 +1812,12 @@ namespace Janus.Windows.Schedule
                             this.defaultBackColor = Color.FromArgb(255, 255, 255);
                             break;
                         case PredefinedStyle.Hour:
-                            this.defaultBackColor = JNSAF.push(customColor, Color.White, 90);
+                            this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
 
                             break;
                         case PredefinedStyle.Selected:
-                            customColor = JNSAF.push(customColor, Color.White, 20);
-                            this.defaultBackColor = JNSAF.push(customColor, Color.Black, 15);
+                            customColor = JNSAF.Blend(customColor, Color.White, 20);
+                            this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
                             this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                             break;
                         case PredefinedStyle.SelectedInactive:
@@ -1826,7 +1826,7 @@ namespace Janus.Windows.Schedule
                             break;
                         case PredefinedStyle.AlternatingDay:
 
-                            this.defaultBackColor = JNSAF.push(customColor, Color.White, 65);
+                            this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
                             break;
 
                     }
@@ -1840,11 +1840,11 @@ namespace Janus.Windows.Schedule
 
             if (brightness <= .25)
             {
-                customColor = JNSAF.push(customColor, Color.White, 10);
+                customColor = JNSAF.Blend(customColor, Color.White, 10);
             }
             else if (brightness >= .75)
             {
-                customColor = JNSAF.push(customColor, Color.Black, 20);
+                customColor = JNSAF.Blend(customColor, Color.Black, 20);
             }
 
             switch (this.predefinedStyle)
@@ -1862,10 +1862,10 @@ namespace Janus.Windows.Schedule
                     this.defaultBackColor = Color.FromArgb(255, 255, 255);
                     break;
                 case PredefinedStyle.Hour:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 90);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 90);
                     break;
                 case PredefinedStyle.AllDay:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 65);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
                     break;
                 case PredefinedStyle.TimeNavigator:
                     if (officeRenderer == null)
@@ -1874,17 +1874,17 @@ namespace Janus.Windows.Schedule
                             Office2007SchemeInformation.GetControlRenderer(Janus.Windows.Common.OfficeColorScheme.Custom, customColor)
                             ;
                     }
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 80);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 80);
                     this.defaultForeColor = officeRenderer.ControlTextColor;
                     break;
                 case PredefinedStyle.Header:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 85);
-                    this.defaultBackColorGradient = JNSAF.push(customColor, Color.White, 80);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 85);
+                    this.defaultBackColorGradient = JNSAF.Blend(customColor, Color.White, 80);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                     break;
                 case PredefinedStyle.Selected:
-                    customColor = JNSAF.push(customColor, Color.White, 20);
-                    this.defaultBackColor = JNSAF.push(customColor, Color.Black, 15);
+                    customColor = JNSAF.Blend(customColor, Color.White, 20);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.Black, 15);
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                     break;
                 case PredefinedStyle.SelectedInactive:
@@ -1898,7 +1898,7 @@ namespace Janus.Windows.Schedule
                     this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                     break;
                 case PredefinedStyle.AlternatingDay:
-                    this.defaultBackColor = JNSAF.push(customColor, Color.White, 65);
+                    this.defaultBackColor = JNSAF.Blend(customColor, Color.White, 65);
                     break;
 
             }
@@ -1971,17 +1971,17 @@ namespace Janus.Windows.Schedule
                         this.defaultBackColor = controlDarkColor;
                         break;
                     case PredefinedStyle.TimeNavigator:
-                        this.defaultBackColor = JNSAF.push(controlColor, windowColor, .27f);
+                        this.defaultBackColor = JNSAF.Blend(controlColor, windowColor, .27f);
                         this.defaultBackColorGradient = controlColor;
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Horizontal;
                         break;
                     case PredefinedStyle.Header:
-                        this.defaultBackColor = JNSAF.push(controlColor, windowColor, .27f);
+                        this.defaultBackColor = JNSAF.Blend(controlColor, windowColor, .27f);
                         this.defaultBackColorGradient = controlColor;
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Vertical;
                         break;
                     case PredefinedStyle.Selected:
-                        this.defaultBackColor = JNSAF.push(highlightColor, windowColor, .5f);
+                        this.defaultBackColor = JNSAF.Blend(highlightColor, windowColor, .5f);
                         this.defaultBackgroundGradientMode = BackgroundGradientMode.Solid;
                         this.defaultForeColor = hightlightTextColor;
                         break;

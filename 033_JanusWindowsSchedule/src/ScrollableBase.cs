@@ -352,7 +352,7 @@ namespace Janus.Windows.Schedule
                 if (_scheme != null)
                 {
                     // colorscheme is related to visual style manager returns the colorscheme of visual style manager
-                    return ScheduleHelper.ConvertColorSchemeTo(this._scheme.OfficeColorScheme);
+                    return JNSAF.ConvertFromOffice2003ColorScheme(this._scheme.OfficeColorScheme);
                 }
 
                 return _officeColorScheme;
@@ -401,12 +401,12 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return ScheduleHelper.ConvertColorSchemeTo(this.OfficeColorScheme);
+                return JNSAF.ConvertToOffice2007ColorScheme(this.OfficeColorScheme);
             }
 
             set
             {
-                this.OfficeColorScheme = ScheduleHelper.ConvertOffice2007ColorSchemeToColorScheme(value);
+                this.OfficeColorScheme = JNSAF.ConvertFromOffice2007ColorScheme(value);
             }
         }
 
@@ -589,7 +589,7 @@ namespace Janus.Windows.Schedule
                 style = VisualStyle;
             }
 
-            if (ScheduleHelper.IsOffice2007Style(style))
+            if (JNSAF.UseVisualStyleManagerSupport(style))
             {
                 return BorderStyle.Flat;
             }
@@ -679,7 +679,7 @@ namespace Janus.Windows.Schedule
                         controlBorderAreaStyle = VisualStyle;
                     }
 
-                    if (ScheduleHelper.IsOffice2007Style(controlBorderAreaStyle))
+                    if (JNSAF.UseVisualStyleManagerSupport(controlBorderAreaStyle))
                     {
                         borderWidth = 1;
                         return;
@@ -723,22 +723,22 @@ namespace Janus.Windows.Schedule
                     style = this.VisualStyle;
                 }
 
-                if (ScheduleHelper.IsOffice2007Style(style))
+                if (JNSAF.UseVisualStyleManagerSupport(style))
                 {
                     Pen borderFlatPen = new Pen(drawArgs.FlatBorderColor);
-                    rect = ScheduleHelper.DrawBorderForSchedule(Graph, borderFlatPen, rect);
+                    rect = JNSAF.BorderStyleRectangle(Graph, borderFlatPen, rect);
                     borderFlatPen.Dispose();
                     borderFlatPen = null;
                 }
                 else
                 {
-                    rect = ScheduleHelper.Draw3dBorderForSchedule(Graph, drawArgs.WindowsXPBorderPen(), rect);
-                    ScheduleHelper.DrawBorderForSchedule(Graph, SystemPens.ControlLightLight, rect);
+                    rect = JNSAF.BorderStyleRectangle(Graph, drawArgs.WindowsXPBorderPen(), rect);
+                    JNSAF.BorderStyleRectangle(Graph, SystemPens.ControlLightLight, rect);
                 }
             }
             else
             {
-                ScheduleHelper.DrawBorderForSchedule(Graph, scrollBarStyle, rect, GetBorderStyle());
+                JNSAF.BorderStyleRectangle(Graph, scrollBarStyle, rect, GetBorderStyle());
             }
         }
 

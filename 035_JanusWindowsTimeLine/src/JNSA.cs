@@ -255,7 +255,7 @@ namespace Janus.Windows.TimeLine
         [Description("Represents the image list index value of the image that will be displayed in the items that match the condition")]
         [DefaultValue(-1)]
 		[Editor(typeof(ImageIndexEditor), typeof(System.Drawing.Design.UITypeEditor))]				
-		[TypeConverter(typeof(ImageIndexConverter))]
+		[TypeConverter(typeof(Janus.Windows.TimeLine.Design.ImageIndexConverter))]
         public int ImageIndex
 		{
 			get 
@@ -279,7 +279,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
         [Description("Represents the image list index value of the image that will be displayed in the items that match the condition")]
 		[Editor(typeof(ImageKeyEditor), typeof(System.Drawing.Design.UITypeEditor))]
-		[TypeConverter(typeof(ImageKeyConverter))]
+		[TypeConverter(typeof(Janus.Windows.TimeLine.Design.ImageKeyConverter))]
         [DefaultValue("")]
         public string ImageKey
 		{

@@ -60,7 +60,7 @@ namespace Janus.Windows.TimeLine
 
         public JNSAL(VisualStyle vsStyle, OfficeColorScheme officeColorScheme, Color officeCustomColor)
         {
-            if (officeColorScheme == OfficeColorScheme.None)
+            if (officeColorScheme == OfficeColorScheme.Default)
             {
                 officeColorScheme = TimeLineHelper.ToOfficeColorScheme(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
             }

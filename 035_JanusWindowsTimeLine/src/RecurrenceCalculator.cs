@@ -123,7 +123,7 @@ namespace Janus.Windows.TimeLine
     {
       if (this.pattern.RecurrenceEndMode == RecurrenceEndMode.NoEndDate)
         return DateTime.MaxValue;
-      if (this.pattern.RecurrenceEndMode == RecurrenceEndMode.EndByDate)
+      if (this.pattern.RecurrenceEndMode == RecurrenceEndMode.EndDate)
         return this.pattern.PatternEndDate;
       DateTime add = this.pattern.PatternStartDate.Add(this.pattern.StartTime);
       switch (this.pattern.RecurrenceType)
@@ -132,7 +132,7 @@ namespace Janus.Windows.TimeLine
           DateTime andOccurrenceNumber = TimeLineHelper.GetOccurrenceDate(new DateTime(add.Year, add.Month, 1).AddMonths(this.pattern.Occurrences * this.pattern.Interval), this.pattern.DayOfWeek, this.pattern.OccurrenceInMonth);
           return andOccurrenceNumber;
         case RecurrenceType.Daily:
-          if (this.pattern.DailyRecurrenceMode == DailyRecurrenceMode.EveryDays)
+          if (this.pattern.DailyRecurrenceMode == DailyRecurrenceMode.UseInterval)
           {
             for (int index = 1; index < this.pattern.Occurrences; ++index)
               add = add.AddDays((double) this.pattern.Interval);
@@ -265,7 +265,7 @@ namespace Janus.Windows.TimeLine
     {
       if (date >= this.pattern.PatternStartDate && date <= endDate)
       {
-        if (this.pattern.DailyRecurrenceMode == DailyRecurrenceMode.EveryDays)
+        if (this.pattern.DailyRecurrenceMode == DailyRecurrenceMode.UseInterval)
         {
           int totalDays = (int) date.Subtract(this.pattern.PatternStartDate).TotalDays;
           int interval = this.pattern.Interval;

@@ -423,9 +423,9 @@ namespace Janus.Windows.TimeLine
 		public void SetDefaultValuesForDate(DateTime date)
 		{
 			dayOfMonth = date.Day;
-			dayOfWeek = date.DayOfWeek.ToRecurrenceDayOfWeek();
+			dayOfWeek = TimeLineHelper.ToTimeLineDayOfWeek(date.DayOfWeek);
 			monthOfYear = date.Month;
-			occurrenceInMonth = date.GetOccurenceInMonth(dayOfWeek);
+			occurrenceInMonth = TimeLineHelper.GetOccurrenceInMonth(date, dayOfWeek);
 		}
 
 		internal virtual void InvalidateOwner()

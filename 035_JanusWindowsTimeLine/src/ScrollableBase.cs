@@ -966,8 +966,8 @@ namespace Janus.Windows.TimeLine
 		/// A "regular" color scheme deals almost exclusively with color properties non having to do with Active or Pressed state.
 		/// </remarks>
 		[DefaultValue(null)]
-		[TypeConverter(typeof(ColorSchemeConverter))]
-		[Editor(typeof(ColorSchemeEditor), typeof(UITypeEditor))]
+		[TypeConverter(typeof(Janus.Windows.Common.Design.ColorSchemeConverter))]
+		[Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor))]
 		[Category("Appearance"), Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control.")]
 		public string ColorScheme
 		{

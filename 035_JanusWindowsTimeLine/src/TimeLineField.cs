@@ -493,7 +493,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (BaseTable != null)
-					return ((TimeLineLink)BaseTable).TimeLine;
+					return ((TimeLineTable)BaseTable).OwnerTimeLine;
 				return null;
 			}
 		}

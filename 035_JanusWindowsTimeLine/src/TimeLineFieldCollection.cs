@@ -10,7 +10,7 @@ namespace Janus.Windows.TimeLine
 	/// </summary>
 	public class TimeLineFieldCollection : JanusFieldCollectionBase, IJanusXmlLayoutsSupport
 	{
-		private TimeLineLink timeline;
+		private TimeLineTable timeline;
 
 		string IJanusXmlLayoutsSupport.Identifier { get { return null; } }
 
@@ -57,7 +57,7 @@ namespace Janus.Windows.TimeLine
 
 		private bool IsAddRange = true;
 
-		internal TimeLineFieldCollection(TimeLineLink table)
+		internal TimeLineFieldCollection(TimeLineTable table)
 			: base(table)
 		{
 			this.timeline = table;
@@ -71,7 +71,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (this.timeline != null)
-					return this.timeline.TimeLine;
+					return this.timeline.OwnerTimeLine;
 				return null;
 			}
 		}

@@ -293,10 +293,10 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				Data.JNSL table = base.BaseTable as Data.JNSL;
+				Data.TimeLineTable table = base.BaseTable as Data.TimeLineTable;
 				if (table != null)
 				{
-					return table.a();
+					return table.OwnerTimeLine;
 				}
 				return null;
 			}

@@ -63,14 +63,14 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// For internal use.
         /// </summary>
-		internal TimeLineGroupCollection( JNSL table ) : base ( table )
+		internal TimeLineGroupCollection( TimeLineTable table ) : base ( table )
 		{
         }
 #pragma warning restore 419
 
         internal TimeLine TimeLine
         {
-            get { return ((JNSL)BaseTable).TimeLine; }
+            get { return ((TimeLineTable)BaseTable).OwnerTimeLine; }
         }
         #endregion
 

@@ -62,21 +62,21 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// For internal use.
         /// </summary>
-		internal TimeLineGroupHeaderTotalCollection( JNSL table ) : base ( table )
+		internal TimeLineGroupHeaderTotalCollection( TimeLineTable table ) : base ( table )
 		{
         }
 #pragma warning restore 419
 
-        private JNSL GridTable
+        private TimeLineTable GridTable
         {
-            get { return BaseTable as JNSL; }
+            get { return BaseTable as TimeLineTable; }
         }
         public TimeLine TimeLine
         {
             get
             {
-                JNSL table = this.GridTable;
-                return (table != null) ? table.TimeLine : null;
+                TimeLineTable table = this.GridTable;
+                return (table != null) ? table.OwnerTimeLine : null;
             }
         }
         #endregion

@@ -13,7 +13,7 @@ namespace Janus.Windows.TimeLine
     ///     Represents a range of hours in the day.
     /// </summary>
     [System.ComponentModel.TypeConverter(typeof( HourRangeConverter))]
-    public class TimeLineHourRange :CommonAppointment, IJanusXmlLayoutsSupport
+    public class TimeLineHourRange :JNSA, IJanusXmlLayoutsSupport
     {
         #region Private Members
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.TimeLine
         private object _tag;
 
         internal int _index = -1;
-        internal TimeLineBase _container;
+        internal JNSAS _container;
 
         #endregion
 
@@ -523,9 +523,9 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        #region CommonAppointment Members
+        #region JNSA Members
 
-        TimeLine CommonAppointment.TimeLine
+        TimeLine JNSA.TimeLine
         {
             get
             {
@@ -550,7 +550,7 @@ namespace Janus.Windows.TimeLine
     public class TimeLineHourRangeCollection : System.Collections.CollectionBase
         , IJanusXmlLayoutsSupport
     {
-        private TimeLineBase _container;
+        private JNSAS _container;
 
         string IJanusXmlLayoutsSupport.Identifier
         {
@@ -621,7 +621,7 @@ namespace Janus.Windows.TimeLine
         {
         }
 
-        internal TimeLineHourRangeCollection(TimeLineBase container)
+        internal TimeLineHourRangeCollection(JNSAS container)
         {
             this._container = container;
         }

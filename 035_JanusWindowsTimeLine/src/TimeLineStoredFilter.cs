@@ -181,10 +181,10 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				JNSL dv = this.BaseTable as JNSL;
+				TimeLineTable dv = this.BaseTable as TimeLineTable;
 				if (dv != null)
 				{
-					return dv.TimeLine;
+					return dv.OwnerTimeLine;
 				}
 				return null;
 			}

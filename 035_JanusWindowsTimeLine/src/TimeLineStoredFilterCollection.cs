@@ -58,15 +58,15 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		internal TimeLineStoredFilterCollection(JNSL table) : base(table)
+		internal TimeLineStoredFilterCollection(TimeLineTable table) : base(table)
 		{
 		}
 
-		private JNSL Table
+		private TimeLineTable Table
 		{
 			get
 			{
-				return base.BaseTable as JNSL;
+				return base.BaseTable as TimeLineTable;
 			}
 		}
 		
@@ -74,10 +74,10 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				JNSL dv = this.Table;
+				TimeLineTable dv = this.Table;
 				if (dv != null)
 				{
-					return dv.TimeLine;
+					return dv.OwnerTimeLine;
 				}
 				return null;
 			}

@@ -209,7 +209,7 @@ namespace Janus.Windows.TimeLine
 		private bool CheckContraints()
 		{
 			if (timeLine == null) return true;
-			return timeLine.CheckTiersContrains(timeLine.TimescaleTiers);
+			return timeLine.a(timeLine.TimescaleTiers);
 		}
 
         #endregion

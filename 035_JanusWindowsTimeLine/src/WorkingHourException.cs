@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
 				DayOfWeek.Friday |
 				DayOfWeek.Saturday;
 			this.range = new TimeLineHourRange(workDays, TimeSpan.Zero, new TimeSpan(24, 0, 0));
-			range.collection = this;
+			range._container = this;
 		}
 
 		public WorkingHourException()
@@ -130,8 +130,8 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				if (range!= null && range.collection!= null)
-					return range.collection.FirstDayOfWeek;
+				if (TimeLine != null)
+					return TimeLine.FirstDayOfWeek;
 				return DayOfWeek.Sunday;
 			}
 		}
@@ -140,8 +140,8 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				if (range!= null && range.collection!= null)
-					return range.collection.WorkWeek;
+				if (TimeLine != null)
+					return TimeLine.WorkWeek;
 				return DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
 			}
 		}

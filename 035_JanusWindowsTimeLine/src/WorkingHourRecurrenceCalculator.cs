@@ -11,14 +11,14 @@ namespace Janus.Windows.TimeLine
 
 #pragma warning disable
 	
-	internal class WorkingHourRecurrenceCalculator : RecurrenceCalculatorBase
+	internal class WorkingHourRecurrenceCalculator : RecurrenceCalculator
 	{
 		#region Constructors
 
 		internal WorkingHourRecurrenceCalculator(WorkingHourRecurrencePattern pattern, DayOfWeek firstDayOfWeek, DayOfWeek workWeek) : base(pattern)
 		{
 			this.firstDayOfWeek = firstDayOfWeek;
-			this.workWeek = workWeek;
+			this.weekDays = workWeek;
 		}
 		#endregion
 
@@ -104,7 +104,7 @@ namespace Janus.Windows.TimeLine
 				recurrentDate = rangeStart.AddDays(i);
 				if (IsDailyOccurrence(recurrentDate, patternStart))
 				{
-					TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+					TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 					hourRanges.Add(hourRange);
 				}
 
@@ -131,12 +131,12 @@ namespace Janus.Windows.TimeLine
 
 						if (firstDayInMonth && recurrentDate.Month == this.GetPattern().MonthOfYear)
 						{
-							dayOfMonth = recurrentDate.GetDateOfOccurrence(this.GetPattern().DayOfWeek, this.GetPattern().OccurrenceInMonth).Day;
+							dayOfMonth = TimeLineHelper.GetOccurrenceDate(recurrentDate, this.GetPattern().DayOfWeek, this.GetPattern().OccurrenceInMonth).Day;
 							firstDayInMonth = false;
 						}
 						if (recurrentDate.Day == dayOfMonth && recurrentDate.Month == this.GetPattern().MonthOfYear)
 						{
-							TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+							TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 							hourRanges.Add(hourRange);
 						}
 					}
@@ -163,13 +163,13 @@ namespace Janus.Windows.TimeLine
 				{
 					if (firstDayInMonth)
 					{
-						dayOfMonth = recurrentDate.GetDateOfOccurrence(this.GetPattern().DayOfWeek, this.GetPattern().OccurrenceInMonth).Day;
+						dayOfMonth = TimeLineHelper.GetOccurrenceDate(recurrentDate, this.GetPattern().DayOfWeek, this.GetPattern().OccurrenceInMonth).Day;
 						firstDayInMonth = false;
 					}
 
 					if (base.IsMonthNthOccurrence(recurrentDate, patternStart, dayOfMonth))
 					{
-						TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+						TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 						hourRanges.Add(hourRange);
 					}
 				}
@@ -190,7 +190,7 @@ namespace Janus.Windows.TimeLine
 				recurrentDate = rangeStart.AddDays(i);
 				if (IsMonthlyOccurrence(recurrentDate, patternStart))
 				{
-					TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+					TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 					hourRanges.Add(hourRange);
 				}
 			}
@@ -210,7 +210,7 @@ namespace Janus.Windows.TimeLine
 				recurrentDate = rangeStart.AddDays(i);
 				if (IsWeeklyOccurrence(recurrentDate, patternStart))
 				{
-					TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+					TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 					hourRanges.Add(hourRange);
 				}
 			}
@@ -229,7 +229,7 @@ namespace Janus.Windows.TimeLine
 				recurrentDate = rangeStart.AddDays(i);
 				if (IsYearlyOccurrence(recurrentDate, patternStart))
 				{
-					TimeLineHourRange hourRange = this.GetPattern().HourRange.CreateOccurrence(recurrentDate.DayOfWeek.ToRecurrenceDayOfWeek(), this.GetPattern().StartTime, this.GetPattern().EndTime);
+					TimeLineHourRange hourRange = this.GetPattern().HourRange.ClonByDayOfWeek(TimeLineHelper.ToTimeLineDayOfWeek(recurrentDate.DayOfWeek), this.GetPattern().StartTime, this.GetPattern().EndTime);
 					hourRanges.Add(hourRange);
 				}
 			}

@@ -31,7 +31,7 @@ namespace Janus.Windows.TimeLine
         {
             if (!this.isEditing && this.HourRange != null)
             {
-                this.HourRange.Invalidate();
+                this.HourRange.DoTimeLineInvalidate();
             }
         }
         // To calculate the occurrence 
@@ -45,10 +45,10 @@ namespace Janus.Windows.TimeLine
             DayOfWeek firstDay = DayOfWeek.Sunday;
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday;
 
-            if (this.hourRange != null && this.hourRange.Owner != null)
+            if (this.hourRange != null && this.hourRange._container != null)
             {
-                firstDay = this.hourRange.Owner.FirstDayOfWeek;
-                workWeek = this.hourRange.Owner.WorkWeek;
+                firstDay = this.hourRange._container.FirstDayOfWeek;
+                workWeek = this.hourRange._container.WorkWeek;
             }
             if (range.Start.TimeOfDay != TimeSpan.Zero)
             {

@@ -144,6 +144,8 @@ namespace Valdaza.Kernel.Tags.Tests
 			ValdazaMenu menu = Site.Resource<ValdazaMenu>(ValdazaResourceStrings.MENU_RESOURCE, "main");
 			Tree tree = MenuTreeBuilder.InitTree(ctx, menu, new Node("main", "main"));
 			Assert.Equal("main(Home,Towns(Arles,Bruges))", Describe(tree.RootNode));
+			MenuNodeInfo arles = (MenuNodeInfo) ((Node) ((Node) tree.RootNode.Children[1]).Children[0]).ExtInfo;
+			Assert.Equal(new[] { "arles.html", "The town of Arles" }, new[] { arles.GetDestination(ctx.EvalContext), arles.GetToolTip(ctx.EvalContext) });
 		}
 
 		[Fact]

@@ -151,15 +151,15 @@ namespace Janus.Windows.Schedule.Design
 					
 					if (context.PropertyDescriptor.Name == "AppointmentFormattingImageIndex")
 					{
-						iconImage = JNSAT.ConvertFrom(JNSM.AppointmentFormattingIcon);
+						iconImage = ScheduleUtility.MakeTransparent(JNSM.AppointmentFormattingIcon);
 					}
 					else if (context.PropertyDescriptor.Name == "TaskImageIndex")
 					{
-						iconImage = JNSAT.ConvertFrom(JNSM.TaskIcon);
+						iconImage = ScheduleUtility.MakeTransparent(JNSM.TaskIcon);
 					}
 					else if (context.PropertyDescriptor.Name == "TaskFormattingImageIndex")
 					{
-						iconImage = JNSAT.ConvertFrom(JNSM.TaskFormattingIcon);
+						iconImage = ScheduleUtility.MakeTransparent(JNSM.TaskFormattingIcon);
 					}
 					InitializeListBox(schedule, (Int32) value, iconImage, listBox);
 					//--------------------
@@ -282,15 +282,15 @@ namespace Janus.Windows.Schedule.Design
 
 					if (e.Context.PropertyDescriptor.Name == "AppointmentFormattingImageIndex")
 					{
-						image = JNSAT.ConvertFrom(JNSM.AppointmentFormattingIcon);
+						image = ScheduleUtility.MakeTransparent(JNSM.AppointmentFormattingIcon);
 					}
 					else if (e.Context.PropertyDescriptor.Name == "TaskImageIndex")
 					{
-						image = JNSAT.ConvertFrom(JNSM.TaskIcon);
+						image = ScheduleUtility.MakeTransparent(JNSM.TaskIcon);
 					}
 					else if (e.Context.PropertyDescriptor.Name == "TaskFormattingImageIndex")
 					{
-						image = JNSAT.ConvertFrom(JNSM.TaskFormattingIcon);
+						image = ScheduleUtility.MakeTransparent(JNSM.TaskFormattingIcon);
 					}
 
 					if (image != null)
@@ -306,7 +306,7 @@ namespace Janus.Windows.Schedule.Design
 			// The icon cell is 18 pixels wide and inset by 1 pixel inside the row.
 			Rectangle r = new Rectangle(bounds.Left+1, bounds.Top+1, 18, bounds.Height-2);
 			// Draw graphics fill
-			r = JNSAT.DrawRect(graphics, SystemPens.WindowFrame, r);
+			r = ScheduleUtility.DrawBorder(graphics, SystemPens.WindowFrame, r);
 			graphics.FillRectangle(SystemBrushes.Window, r );
 			
 			// Draw graphics

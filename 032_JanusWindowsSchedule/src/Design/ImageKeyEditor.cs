@@ -243,7 +243,7 @@ namespace Janus.Windows.Schedule.Design
 			//--------------------
 			// Draw graphics fill
 			//--------------------
-			r = JNSAT.DrawRect(graphics, SystemPens.WindowFrame, r);
+			r = ScheduleUtility.DrawBorder(graphics, SystemPens.WindowFrame, r);
 			graphics.FillRectangle(SystemBrushes.Window, r );
 			
 			// Draw graphics

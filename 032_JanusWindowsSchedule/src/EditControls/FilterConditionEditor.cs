@@ -90,7 +90,7 @@ namespace Janus.Windows.Schedule.EditControls
                 {
                     e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Control, bounds);
                 }
-                JNSAT.a(e.Graphics, System.Drawing.SystemPens.ControlDark, bounds);
+                ScheduleUtility.DrawBorder(e.Graphics, System.Drawing.SystemPens.ControlDark, bounds);
             }
             if (txtValue2.Visible)
             {
@@ -100,7 +100,7 @@ namespace Janus.Windows.Schedule.EditControls
                 {
                     e.Graphics.FillRectangle(System.Drawing.SystemBrushes.Control, bounds);
                 }
-                JNSAT.a(e.Graphics, System.Drawing.SystemPens.ControlDark, bounds);
+                ScheduleUtility.DrawBorder(e.Graphics, System.Drawing.SystemPens.ControlDark, bounds);
             }
             // The brace is drawn for every editor, 8 px right of the Not button, and spans the
             // editor's full height.
@@ -109,7 +109,7 @@ namespace Janus.Windows.Schedule.EditControls
             {
                 System.Drawing.Rectangle selectionBounds = this.ClientRectangle;
                 selectionBounds.Size = editorSize;
-                JNSAT.a(e.Graphics, System.Drawing.SystemPens.Highlight, selectionBounds);
+                ScheduleUtility.DrawBorder(e.Graphics, System.Drawing.SystemPens.Highlight, selectionBounds);
             }
         }
 
@@ -211,7 +211,7 @@ namespace Janus.Windows.Schedule.EditControls
                     // one, they come from the named ScheduleField property.
                     if (captionProperty == null)
                     {
-                        items.Add(new ON(field, JNSAT.a(schedule, field)));
+                        items.Add(new ON(field, ScheduleUtility.GetObjectName(schedule, field)));
                     }
                     else
                     {

@@ -165,7 +165,7 @@ namespace Janus.Windows.Schedule.EditControls
                     // The first item that compares equal is selected; if none matches, the
                     // previous selection stays unchanged.
                     for (Int32 i = 0; i < _items.Length; i++) {
-                        if (JNSAT.CompareValue(_items[i], value, null) == 0) {
+                        if (ScheduleUtility.CompareValues(_items[i], value, null) == 0) {
                             _selectedIndex = i;
                             return;
                         }

@@ -1,0 +1,20 @@
+// Interfaces that Schedule implements and its helpers call, which the first commit does not hold;
+// written from their callers (Schedule.cs implements both; ScheduleFilterCondition holds a JNSH).
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// Told when a drop-down list closes, with whether it was cancelled.
+	/// </summary>
+	internal interface JNSG
+	{
+		void OnDropListHide(bool cancel);
+	}
+
+	/// <summary>
+	/// Holds conditions and gives them the Schedule they belong to.
+	/// </summary>
+	internal interface JNSH
+	{
+		Schedule Schedule { get; }
+	}
+}
