@@ -27,18 +27,18 @@ namespace Janus.Windows.Common
                     base.SetColors();
                     break;
                 case OfficeColorScheme.Black:
-                    SetBlackColors();
+                    Black();
                     break;
                 case OfficeColorScheme.Silver:
-                    SetSilverColors();
+                    Silver();
                     break;
                 default:
-                    SetBlueColors();
+                    Blue();
                     break;
             }
         }
 
-        private void SetBlackColors()
+        private void Black()
         {
             this.ControlColor = Color.FromArgb(240, 241, 242);
             this.ControlTextColor = Color.FromArgb(0, 0, 0);
@@ -100,7 +100,7 @@ namespace Janus.Windows.Common
             this.SelectedInactiveForeColor = this.ControlTextColor;
         }
 
-        private void SetSilverColors()
+        private void Silver()
         {
             this.ControlColor = Color.FromArgb(240, 241, 242);
             this.ControlTextColor = Color.FromArgb(0, 0, 0);
@@ -162,7 +162,7 @@ namespace Janus.Windows.Common
             this.SelectedInactiveForeColor = this.ControlTextColor;
         }
 
-        private void SetBlueColors()
+        private void Blue()
         {
             this.ControlColor = Color.FromArgb(227, 239, 255);
             this.ControlTextColor = Color.FromArgb(21, 74, 147);

@@ -25,7 +25,7 @@ using JNSF = Janus.Windows.ExplorerBar.JNSF;
 using JNSP = Janus.Windows.ExplorerBar.JNSP;
 using JNSC = Janus.Windows.ExplorerBar.ItemsContainerControl;
 using JNSQ = Janus.Windows.ExplorerBar.JNSQ;
-using JNSB = Janus.Windows.ExplorerBar.JNSP;
+using JNSB = Janus.Windows.Common.VisualStyleManager;
 
 namespace Janus.Windows.ExplorerBar
 {

@@ -9,7 +9,7 @@ namespace Janus.Windows.TimeLine
 	/// Represents a time interval with start and end times.
 	/// </summary>
 	[Serializable]
-	[TypeConverter(typeof(DateRangeConverter))]
+	[TypeConverter(typeof(Janus.Windows.TimeLine.Design.DateRangeConverter))]
 	public struct DateRange
 	{
         private DateTime dateTimeStart;

@@ -86,7 +86,7 @@ protected override bool ProcessDialogKey(Keys keyData)
       this.textBox = new TextBox();
       this.SuspendLayout();
       this.textBox.AutoSize = false;
-      this.textBox.BorderStyle = BorderStyle.None;
+      this.textBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
       this.textBox.Location = new Point(17, 17);
       this.textBox.Name = "textBox1";
       this.textBox.Size = new Size(0, 0);

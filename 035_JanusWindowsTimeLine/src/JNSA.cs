@@ -15,7 +15,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
 	/// Represents a conditional format.
 	/// </summary>
-	public class TimeLineFormatCondition : JanusConditionBase, IFormatStyleOwner, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
+	public class TimeLineFormatCondition : JanusConditionBase, JNSA, ICloneable, IJanusXmlLayoutsSupport, IConditionOwner
 	{
         #region Private Members
 
@@ -83,7 +83,7 @@ namespace Janus.Windows.TimeLine
             if (pv != null)
             {
                 this._filterCondition = new TimeLineFilterCondition();
-                this._filterCondition.SetOwner(this);
+                this._filterCondition.BaseOwner = this;
                 pv.DeserializeObject(this._filterCondition);
             }
             else
@@ -199,7 +199,7 @@ namespace Janus.Windows.TimeLine
         /// <param name="value1">Represents the first object value to compare</param>
         /// <param name="value2">Represents the second object value to compare</param>
         public TimeLineFormatCondition(TimeLineField field, ConditionOperator conditionOperator, object value1, object value2) : 
-            base(field, ConditionOperatorMapper.Convert(conditionOperator), value1,value2)
+            base(field, Data.PRIREREL.ConvertToConditionOperator(conditionOperator), value1,value2)
 		{
 			// Forcing to update the index when init.
 			this._index = -1;
@@ -225,10 +225,10 @@ namespace Janus.Windows.TimeLine
                 if (this._filterCondition != value)
                 {
                     if (this._filterCondition != null)
-                        this._filterCondition.SetOwner(null);
+                        this._filterCondition.BaseOwner = null;
                     this._filterCondition = value;
                     if (this._filterCondition != null)
-                        this._filterCondition.SetOwner(this);
+                        this._filterCondition.BaseOwner = this;
                 }
             }
         }
@@ -342,12 +342,12 @@ namespace Janus.Windows.TimeLine
             TimeLineFormatCondition tfc = new TimeLineFormatCondition(this.Field, this.ConditionOperator, this.Value1, Value2);
             tfc._enabled = this._enabled;
             tfc.formatStyle = this.FormatStyle.Clone();
-            tfc.formatStyle.Owner = tfc;
+            tfc.formatStyle.owner = tfc;
             tfc._index = -1;
             tfc.itemsBarFormatStyle = this.ItemsBarFormatStyle.Clone();
-            tfc.itemsBarFormatStyle.Owner = tfc;
+            tfc.itemsBarFormatStyle.owner = tfc;
             tfc.itemsEstimatedBarFormatStyle = this.ItemsEstimatedBarFormatStyle.Clone();
-            tfc.itemsEstimatedBarFormatStyle.Owner = tfc;
+            tfc.itemsEstimatedBarFormatStyle.owner = tfc;
             tfc._key = this._key;
             tfc._imageIndex = this._imageIndex;
             tfc._imageKey = this._imageKey;
@@ -378,10 +378,10 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(ConditionOperator.Equal)]
         public ConditionOperator ConditionOperator
 		{
-            get { return ConditionOperatorMapper.Convert(this.BaseConditionOperator); }
+            get { return Data.PRIREREL.ConvertToConditionOperator(this.BaseConditionOperator); }
 			set
 			{
-				this.BaseConditionOperator = ConditionOperatorMapper.Convert(value);
+				this.BaseConditionOperator = Data.PRIREREL.ConvertToConditionOperator(value);
 				this.PerformUpdate();
 			}
         }
@@ -466,13 +466,13 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsable(EditorBrowsableState.Never)]                
 		public bool ShouldSerializeFormatStyle()
 		{
-            return (this.formatStyle != null && !this.formatStyle.IsDefault());
+            return (this.formatStyle != null && this.formatStyle.ShouldSerialize());
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]                
         public bool ShouldSerializeItemsBarFormatStyle()
         {
-            return (this.itemsBarFormatStyle != null && !this.itemsBarFormatStyle.IsDefault());
+            return (this.itemsBarFormatStyle != null && this.itemsBarFormatStyle.ShouldSerialize());
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]                
@@ -536,7 +536,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsable(EditorBrowsableState.Never)]                
         public bool ShouldSerializeItemsEstimatedBarFormatStyle()
         {
-            return (this.itemsEstimatedBarFormatStyle != null && !this.itemsEstimatedBarFormatStyle.IsDefault());
+            return (this.itemsEstimatedBarFormatStyle != null && this.itemsEstimatedBarFormatStyle.ShouldSerialize());
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]                

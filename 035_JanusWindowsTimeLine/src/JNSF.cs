@@ -194,7 +194,7 @@ namespace Janus.Windows.TimeLine
 				{
 					hotBrush =
 						this.formatStyle.
-						BackgroundGradientColor(rectHeader);
+						GetBackBrush(rectHeader);
 					if (hotBrush != null)
 						e.Graphics.FillRectangle(hotBrush, rectHeader);
 
@@ -203,7 +203,7 @@ namespace Janus.Windows.TimeLine
 								rectHeader,
 								this.Font,
 								this.formatStyle.
-								FontColor(SystemColors.HighlightText));
+								GetForeBrush(SystemColors.HighlightText));
 				}
 				else
 				{
@@ -229,7 +229,7 @@ namespace Janus.Windows.TimeLine
 			pen.Dispose(); pen = null;
 
 			// Flush our GDI+
-			formatStyle.Clean();
+			formatStyle.DisposeStyleCachedData();
 		}
 		internal Object Selection
 		{

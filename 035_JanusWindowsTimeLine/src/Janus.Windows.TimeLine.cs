@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		private Janus.Windows.TimeLine.Calendar dropDownCalendar;
 		private bool needsLayout;
 		private int updateCount;
-		private TimeLineLicenseProvider.ba license;
+		private TimeLineLicenseProvider.TimeLineLicense license;
 		/// <summary>
 		/// Static, so once a runtime validation succeeds, later instances in the same application
 		/// domain skip validation entirely.
@@ -86,7 +86,7 @@ namespace Janus.Windows.TimeLine
 		private GroupMode appliedGroupMode;
 		private bool groupsChanged;
 		private TimeLineItem currentItem;
-		private stv.JNSAG hotRow;
+		private stv.LayoutRow hotRow;
 		private string filterText;
 		private string keyMember;
 		private ItemToolTip itemToolTip;
@@ -122,7 +122,7 @@ namespace Janus.Windows.TimeLine
 		private int itemsLineWidth;
 		private int fixedItemHeight;
 		private float dpiScale;
-		private stv.JNSAH layoutEngine;
+		private stv.LayoutRowCollection layoutEngine;
 		private System.DateTime minDate;
 		private System.DateTime maxDate;
 		private ArrayList groups;
@@ -149,7 +149,7 @@ namespace Janus.Windows.TimeLine
 		private int dragStartY;
 		internal JNSAL painter;
 		internal bool rowsInvalid;
-		private stv.JNSAG dropTargetRow;
+		private stv.LayoutRow dropTargetRow;
 		private JNSAN overlay;
 		private System.Windows.Forms.ToolTip toolTip;
 		private TimeLineItem toolTipItem;
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
 		private TimeLineItem editItem;
 		private JNSAD editor;
 		private System.Drawing.Point mouseDownLocation;
-		private stv.JNSAG focusedRow;
+		private stv.LayoutRow focusedRow;
 		private TimeLineItem focusedItem;
 		private bool itemsChanged;
 		private DateRange selectedRange;
@@ -204,7 +204,7 @@ namespace Janus.Windows.TimeLine
 		private int rowHeight;
 		private Appearance appearance;
 		private ItemsLineStyle itemsLineStyle;
-		private stv.JNSAG lastRow;
+		private stv.LayoutRow lastRow;
 		private Rectangle itemsArea;
 		private TimeLineFormatConditionCollection formatConditions;
 		private Image itemsBackgroundImage;
@@ -334,9 +334,9 @@ namespace Janus.Windows.TimeLine
 			// The drop-down calendar is created last and receives this control as its owner.
 			dropDownCalendar = new Janus.Windows.TimeLine.Calendar(this);
 		}
-		internal TimeLineLicenseProvider.bb GetLicenseInfo()
+		internal TimeLineLicenseProvider.TrialInfo GetLicenseInfo()
 		{
-			return license.a();
+			return license.Trial;
 		}
 		/// <summary>
 		/// LicenseManager.Validate throws a LicenseException when no valid license is found, so a
@@ -348,7 +348,7 @@ namespace Janus.Windows.TimeLine
 			{
 				return;
 			}
-			// At runtime the global LicenseManager context is swapped for a JNSAU instance, so the
+			// At runtime the global LicenseManager context is swapped for a TimeLineLicenseContext instance, so the
 			// lock on the LicenseManager type keeps other threads from seeing or changing the
 			// context mid-swap. The finally block always unlocks and restores the previous
 			// context, even if Validate throws.
@@ -359,10 +359,10 @@ namespace Janus.Windows.TimeLine
 					LicenseContext currentContext = LicenseManager.CurrentContext;
 					try
 					{
-                        JNSAU runtimeContext = new JNSAU();
+                        TimeLineLicenseContext runtimeContext = new TimeLineLicenseContext();
 						LicenseManager.CurrentContext = runtimeContext;
 						LicenseManager.LockContext(zr);
-						license = (Janus.Windows.TimeLine.TimeLineLicenseProvider.ba)LicenseManager.Validate(typeof(Janus.Windows.TimeLine.TimeLine), this);
+						license = (Janus.Windows.TimeLine.TimeLineLicenseProvider.TimeLineLicense)LicenseManager.Validate(typeof(Janus.Windows.TimeLine.TimeLine), this);
 						if (license != null)
 						{
 							licenseValidated = true;
@@ -379,7 +379,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// At design time the result is not cached in licenseValidated, so every designer
 				// instance validates again.
-				license = (Janus.Windows.TimeLine.TimeLineLicenseProvider.ba)LicenseManager.Validate(typeof(Janus.Windows.TimeLine.TimeLine), this);
+				license = (Janus.Windows.TimeLine.TimeLineLicenseProvider.TimeLineLicense)LicenseManager.Validate(typeof(Janus.Windows.TimeLine.TimeLine), this);
 			}
 		}
 		public override ISite Site
@@ -822,7 +822,7 @@ namespace Janus.Windows.TimeLine
 			{
 				return;
 			}
-			stv.JNSAG row = null;
+			stv.LayoutRow row = null;
 			switch (keyData)
 			{
 			case Keys.Return:
@@ -977,14 +977,14 @@ namespace Janus.Windows.TimeLine
 		/// Scans rows forward from the index after focusedRow.b() and returns the first group row.
 		/// It returns null at the end of the list or when nothing is focused.
 		/// </summary>
-		private stv.JNSAG GetNextGroupRow()
+		private stv.LayoutRow GetNextGroupRow()
 		{
-			stv.JNSAG row = null;
+			stv.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int i = focusedRow.b() + 1; i < rows.Count; i++)
 				{
-					row = (stv.JNSAG)rows[i];
+					row = (stv.LayoutRow)rows[i];
 					if (row.a() == RowType.Group)
 					{
 						return row;
@@ -996,14 +996,14 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Mirror of GetNextGroupRow, scanning backward toward index 0.
 		/// </summary>
-		private stv.JNSAG GetPreviousGroupRow()
+		private stv.LayoutRow GetPreviousGroupRow()
 		{
-			stv.JNSAG row = null;
+			stv.LayoutRow row = null;
 			if (focusedRow != null)
 			{
 				for (int num = focusedRow.b() - 1; num >= 0; num--)
 				{
-					row = (stv.JNSAG)rows[num];
+					row = (stv.LayoutRow)rows[num];
 					if (row.a() == RowType.Group)
 					{
 						return row;

@@ -1071,7 +1071,7 @@ namespace Janus.Windows.TimeLine
 
                 // Rows are visited in collection order, and rows with empty bounds are skipped.
                 // Each row gets a line along its top edge, drawn across the clip width.
-                foreach (RowLayoutInfo rObject in this.acl)
+                foreach (LayoutRow rObject in this.acl)
                 {
                     Rectangle r = rObject.GetBounds();
                     if (r.IsEmpty) continue;

@@ -159,7 +159,7 @@ namespace Janus.Windows.TimeLine
 			// with each row's Y.
 			int top = base.h() + this.ClientRectangle.Top + 1;
 			int headerTop = top;
-			JNSAG previousRow = null;
+			LayoutRow previousRow = null;
 			bool groupRowsThemed = this.b(ThemedArea.GroupRows);
 			bool rowHeaderThemed = this.b(ThemedArea.RowHeader);
 			// These styles are built once per paint and shared by every row, so group and
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
 			// Declared outside the loop so the indent decision below can see the header event's
 			// result.
 			bool handled = false;
-			foreach (JNSAG row in this.acl)
+			foreach (LayoutRow row in this.acl)
 			{
 				Rectangle rowBounds = row.a();
 				top = rowBounds.Y;
@@ -277,7 +277,7 @@ namespace Janus.Windows.TimeLine
 		/// the number of groups. The fill uses the style of group level-1, vertical lines mark each
 		/// agp-wide step, and a final line closes the indent edge.
 		/// </summary>
-		internal void DrawRowIndent(Graphics g, Rectangle bounds, JNSAG row, int top, int level, bool themed, TimeLineFormatStyle style, bool blackLines)
+		internal void DrawRowIndent(Graphics g, Rectangle bounds, LayoutRow row, int top, int level, bool themed, TimeLineFormatStyle style, bool blackLines)
 		{
 			Pen pen = null;
 			VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
@@ -652,7 +652,7 @@ namespace Janus.Windows.TimeLine
 		/// RowHeight 20 and index 0 place it 3 pixels in and 3 pixels down. A 16-pixel strip is
 		/// reserved before the text.
 		/// </summary>
-		internal void DrawRowHeader(Graphics g, int top, JNSAG row, TimeLineGroupRow groupRow, JNSAG previousRow, JNSAB textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
+		internal void DrawRowHeader(Graphics g, int top, LayoutRow row, TimeLineGroupRow groupRow, LayoutRow previousRow, JNSAB textRenderer, bool themed, VisualStyle visualStyle, TimeLineFormatStyle style, Rectangle clipRectangle, bool drawContent)
 		{
 			if (groupRow == null || row == null)
 			{

@@ -204,7 +204,7 @@ namespace Janus.Windows.TimeLine
             // then gets no interval shading.
             if (((this.Groups.Count > 0) && (this.acl != null)) && (this.acl.Count > 0))
             {
-                Janus.Windows.TimeLine.Internal.JNSAG lastGroup = (Janus.Windows.TimeLine.Internal.JNSAG) this.acl[this.acl.Count - 1];
+                Janus.Windows.TimeLine.Internal.LayoutRow lastGroup = (Janus.Windows.TimeLine.Internal.LayoutRow) this.acl[this.acl.Count - 1];
                 Rectangle groupBounds = lastGroup.a();
                 if (groupBounds.Bottom < bottom)
                 {
@@ -469,7 +469,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Performs the default drawing for an owner-drawn area. owner must be a JNSAG for group
+        /// Performs the default drawing for an owner-drawn area. owner must be a LayoutRow for group
         /// rows and row headers, otherwise nothing is drawn.
         /// </summary>
         internal void a(DrawTimeLineAreaEventArgs args, object owner)
@@ -540,7 +540,7 @@ namespace Janus.Windows.TimeLine
 
                 case OwnerDrawnArea.GroupRow:
                     {
-                        Janus.Windows.TimeLine.Internal.JNSAG group = owner as Janus.Windows.TimeLine.Internal.JNSAG;
+                        Janus.Windows.TimeLine.Internal.LayoutRow group = owner as Janus.Windows.TimeLine.Internal.LayoutRow;
                         if (group == null)
                         {
                             return;
@@ -556,7 +556,7 @@ namespace Janus.Windows.TimeLine
                     }
                 case OwnerDrawnArea.RowHeader:
                     {
-                        Janus.Windows.TimeLine.Internal.JNSAG group = owner as Janus.Windows.TimeLine.Internal.JNSAG;
+                        Janus.Windows.TimeLine.Internal.LayoutRow group = owner as Janus.Windows.TimeLine.Internal.LayoutRow;
                         if (group != null)
                         {
                             bool themed = this.b(ThemedArea.RowHeader);

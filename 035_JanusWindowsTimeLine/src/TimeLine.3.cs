@@ -15,11 +15,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.TimeLine
 {
-	[LicenseProvider(typeof(TimeLineLicenseProvider))]
-	[DefaultProperty("DataSource")]
 	[Designer("Janus.Windows.TimeLine.Design.TimeLineDesigner, Janus.Windows.TimeLine.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	[ListBindable(true)]
-	[ToolboxItem(true)]
 	public partial class TimeLine : ScrollableBase, JNSA, JNSAS, JNSC, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
 	{
 		/// <summary>

@@ -52,12 +52,12 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.ads == null)
                 {
-                    // The JNSAH is created on first use and then reused, so it is cleared instead
+                    // The LayoutRowCollection is created on first use and then reused, so it is cleared instead
                     // of being replaced.
-                    this.ads = new JNSAH();
+                    this.ads = new LayoutRowCollection();
                 }
                 this.ads.Clear();
-                JNSAG jnsag = new JNSAG(RowType.SourceRow, (JanusRow)this.zk.RootRow, null);
+                LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.zk.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
                 // The starting y is one pixel below base.h() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
@@ -499,7 +499,7 @@ namespace Janus.Windows.TimeLine
                 // when the position is past the end. This runs only while ags is non-null.
                 if (base.u().l() < this.acl.Count)
                 {
-                    this.ags = (JNSAG) this.acl[base.u().l()];
+                    this.ags = (LayoutRow) this.acl[base.u().l()];
                 }
                 else
                 {
@@ -515,7 +515,7 @@ namespace Janus.Windows.TimeLine
         {
         }
 
-        private void a(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -576,7 +576,7 @@ namespace Janus.Windows.TimeLine
             // Fallback when no earlier item qualifies: the group from f() is focused instead, afq
             // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
             // nothing for a row without a visible item.
-            JNSAG jnsag = this.f();
+            LayoutRow jnsag = this.f();
             if (jnsag != null)
             {
                 this.afp = jnsag;
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void a(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void a(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -637,7 +637,7 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            JNSAG jnsag = this.f();
+            LayoutRow jnsag = this.f();
             if (jnsag != null)
             {
                 this.afq = null;
@@ -647,7 +647,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
+        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow, object groupValue)
         {
             JanusRow[] rows;
             JanusRow row2;
@@ -729,7 +729,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        private void b(JNSAG fromGroup, DateTime fromDate, int itemIndex, int itemRow)
+        private void b(LayoutRow fromGroup, DateTime fromDate, int itemIndex, int itemRow)
         {
             JanusRow[] rows;
             JanusRow row2;

@@ -153,10 +153,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public GroupInterval DefaultGroupInterval
 		{
-			get { return DataEnumConverter.Convert(BaseGroupInterval); }
+			get { return Data.PRIREREL.ConvertToGroupInterval(BaseGroupInterval); }
 			set
 			{
-				BaseGroupInterval = DataEnumConverter.Convert(value);
+				BaseGroupInterval = Data.PRIREREL.ConvertToGroupInterval(value);
 			}
 		}
 
@@ -175,10 +175,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public FormatMode DefaultGroupFormatMode
 		{
-			get { return DataEnumConverter.Convert(BaseGroupFormatMode); }
+			get { return Data.PRIREREL.ConvertToFormatMode(BaseGroupFormatMode); }
 			set
 			{
-				BaseGroupFormatMode = DataEnumConverter.Convert(value);
+				BaseGroupFormatMode = Data.PRIREREL.ConvertToFormatMode(value);
 			}
 		}
 
@@ -302,10 +302,10 @@ namespace Janus.Windows.TimeLine
 		]
 		public FieldCompareTarget CompareTarget
 		{
-			get { return DataEnumConverter.Convert(BaseCompareTarget); }
+			get { return Data.PRIREREL.ConvertToFieldCompareTarget(BaseCompareTarget); }
 			set
 			{
-				BaseCompareTarget = DataEnumConverter.Convert(value);
+				BaseCompareTarget = Data.PRIREREL.ConvertToCompareTarget(value);
 			}
 		}
 

@@ -213,7 +213,7 @@ namespace Janus.Windows.TimeLine
 
 		private string key = "";
 		public TimeLineFilterCondition(TimeLineField field, ConditionOperator conditionOperator, object value1, object value2)
-			: base(field, Data.PRIREREL.a(conditionOperator), value1, value2)
+			: base(field, Data.PRIREREL.ConvertToConditionOperator(conditionOperator), value1, value2)
 		{
 		}
 		#endregion
@@ -312,8 +312,8 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(ConditionOperator.Equal)]
 		public ConditionOperator ConditionOperator
 		{
-			get { return Data.PRIREREL.a(base.BaseConditionOperator); }
-			set { base.BaseConditionOperator = Data.PRIREREL.a(value); }
+			get { return Data.PRIREREL.ConvertToConditionOperator(base.BaseConditionOperator); }
+			set { base.BaseConditionOperator = Data.PRIREREL.ConvertToConditionOperator(value); }
 		}
 
 		/// <summary>
@@ -323,8 +323,8 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(LogicalOperator.None)]
 		public LogicalOperator LogicalOperator
 		{
-			get { return Data.PRIREREL.a(base.BaseLogicalOperator); }
-			set { base.BaseLogicalOperator = Data.PRIREREL.a(value); }
+			get { return Data.PRIREREL.ConvertToLogicalOperator(base.BaseLogicalOperator); }
+			set { base.BaseLogicalOperator = Data.PRIREREL.ConvertToLogicalOperator(value); }
 		}
 
 		/// <summary>
@@ -635,7 +635,7 @@ namespace Janus.Windows.TimeLine
 
 		public void AddCondition(LogicalOperator logicalOperator, TimeLineFilterCondition condition)
 		{
-			base.BaseAddCondition(Data.PRIREREL.a(logicalOperator), (JanusConditionBase)condition);
+			base.BaseAddCondition(Data.PRIREREL.ConvertToLogicalOperator(logicalOperator), (JanusConditionBase)condition);
 		}
 
 		public void RemoveCondition(TimeLineFilterCondition condition)

@@ -14,7 +14,7 @@ namespace Janus.Windows.TimeLine
 	/// <summary>
     /// Represents a grouping that will be applied to a <see cref="TimeLine"/>.
 	/// </summary>
-    public class TimeLineGroup : JanusGroupBase, ISerializable, IJanusXmlLayoutsSupport
+    public class TimeLineGroup : JanusGroupBase, JNSA, IJanusXmlLayoutsSupport
 	{
         private string _key = "";
         private TimeLineFormatStyle _formatStyle;
@@ -116,7 +116,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         /// <param name="field">The <see cref="TimeLineField"/> to group.</param>
         /// <param name="sortOrder">The <see cref="SortOrder"/>.</param>
-        public TimeLineGroup(TimeLineField field, SortOrder sortOrder) : base(field, sortOrder.Convert())
+        public TimeLineGroup(TimeLineField field, SortOrder sortOrder) : base(field, Data.PRIREREL.ConvertToSortOrder(sortOrder))
         {
         }
         #endregion
@@ -193,8 +193,8 @@ namespace Janus.Windows.TimeLine
         [Description("Indicates the order in which groups will be sorted.")]
         public SortOrder SortOrder
         {
-            get { return BaseSortOrder.Convert(); }
-            set { BaseSortOrder = value.Convert(); }
+            get { return Data.PRIREREL.ConvertToSortOrder(BaseSortOrder); }
+            set { BaseSortOrder = Data.PRIREREL.ConvertToSortOrder(value); }
         }
         
         /// <summary>
@@ -240,7 +240,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeFormatStyle()
         {
-            return _formatStyle != null && _formatStyle.UsingStyle != PredefinedStyle.None;
+            return _formatStyle != null && _formatStyle.PredefinedStyle != PredefinedStyle.None;
         }
         
         /// <summary>
@@ -261,8 +261,8 @@ namespace Janus.Windows.TimeLine
         [Description("Determines how values will be formatted in group header rows.")]
         public FormatMode GroupFormatMode
         {
-            get { return BaseGroupFormatMode.Convert(); }
-            set { BaseGroupFormatMode = value.Convert(); }
+            get { return Data.PRIREREL.ConvertToFormatMode(BaseGroupFormatMode); }
+            set { BaseGroupFormatMode = Data.PRIREREL.ConvertToFormatMode(value); }
         }
 
         /// <summary>
@@ -272,8 +272,8 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(GroupInterval.Default)]
         public GroupInterval GroupInterval
         {
-            get { return BaseGroupInterval.Convert(); }
-            set { BaseGroupInterval = value.Convert(); }
+            get { return Data.PRIREREL.ConvertToGroupInterval(BaseGroupInterval); }
+            set { BaseGroupInterval = Data.PRIREREL.ConvertToGroupInterval(value); }
         }
         /// <exclude/>
         [EditorBrowsable(EditorBrowsableState.Never)]

@@ -52,7 +52,7 @@ namespace Janus.Windows.TimeLine
             if (pv != null)
             {
                 TimeLineFilterCondition fc = new TimeLineFilterCondition();
-                fc.SetParentCollection(this);
+                fc.BaseOwner = this;
                 pv.DeserializeObject(fc);
                 FilterCondition = fc;
             }
@@ -153,8 +153,8 @@ namespace Janus.Windows.TimeLine
         [DefaultValue(AggregateFunction.None)]
         public AggregateFunction AggregateFunction
         {
-            get { return BaseAggregateFunction.Convert(); }
-            set { BaseAggregateFunction = value.Convert(); }
+            get { return Data.PRIREREL.ConvertToAggregateFunction(BaseAggregateFunction); }
+            set { BaseAggregateFunction = Data.PRIREREL.ConvertToAggregateFunction(value); }
         }
 
 
@@ -273,7 +273,7 @@ namespace Janus.Windows.TimeLine
                     return false;
                 if (FilterCondition != null)
                 {
-                    if (!FilterCondition.CanAttach(timeLine))
+                    if (!FilterCondition.ValidateWith(timeLine))
                         return false;
                 }
             }
@@ -281,7 +281,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (FilterCondition != null)
                 {
-                    if (!FilterCondition.CanAttach(Field.TimeLine))
+                    if (!FilterCondition.ValidateWith(Field.TimeLine))
                         return false;
                 }
             }

@@ -14,7 +14,7 @@ namespace Janus.Windows.TimeLine
         JanusGroupRow groupRow;
         TimeLine timeLine;
         object tag;
-        JNSAG sectionRow;
+        LayoutRow sectionRow;
         string imageKey = "";
         int imageIndex = -1;
         string groupCaption = "";
@@ -125,7 +125,7 @@ namespace Janus.Windows.TimeLine
             TimeLineFilterCondition filterCondition)
         {
             return this.groupRow.GetTotal(field,
-                PRIREREL.a(aggregateFunction),
+                PRIREREL.ConvertToAggregateFunction(aggregateFunction),
                 filterCondition);
         }
 
@@ -169,7 +169,7 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        internal JNSAG SectionRow
+        internal LayoutRow SectionRow
         {
             get { return sectionRow; }
             set { sectionRow = value; }

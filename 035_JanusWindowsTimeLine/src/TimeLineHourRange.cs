@@ -82,7 +82,7 @@ namespace Janus.Windows.TimeLine
 
             if (_formatStyle != null)
             {
-                _formatStyle.OwnerHourRange = this;
+                _formatStyle.owner = this;
             }
 
             // RecurrancePattern
@@ -143,7 +143,7 @@ namespace Janus.Windows.TimeLine
                 info.AddValue("DayOfWeek", _dayOfWeek);
             }
 
-            if (_formatStyle != null && !_formatStyle.ShouldReset())
+            if (_formatStyle != null && _formatStyle.ShouldSerialize())
             {
                 info.AddValue("FormatStyle", _formatStyle);
             }
@@ -238,7 +238,7 @@ namespace Janus.Windows.TimeLine
             if (_formatStyle != null)
             {
                 hourRange._formatStyle = _formatStyle.Clone();
-                hourRange._formatStyle.OwnerHourRange = this;
+                hourRange._formatStyle.owner = this;
 
             }
 
@@ -400,9 +400,9 @@ namespace Janus.Windows.TimeLine
         /// Represents the recurrence attributes of the HourRange.
         /// </summary>
         [System.ComponentModel.DefaultValue(null)]
-        [System.ComponentModel.TypeConverter( typeof(RecurrencePatternConverter))]
+        [System.ComponentModel.TypeConverter( typeof(Janus.Windows.TimeLine.Design.RecurrencePatternConverter))]
         [System.ComponentModel.DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
-        [System.ComponentModel.Editor(typeof(RecurrencePatternEditor), typeof(UITypeEditor))]
+        [System.ComponentModel.Editor(typeof(Janus.Windows.TimeLine.Design.RecurrencePatternEditor), typeof(UITypeEditor))]
         [System.ComponentModel.Description("Represents the recurrence attributes of the HourRange")]
         public WorkingHourRecurrencePattern RecurrencePattern
         {
@@ -430,9 +430,9 @@ namespace Janus.Windows.TimeLine
                             }
                         }
 
-                        if (_recurrencePattern.DayOfWeek == DayOfWeek.None)
+                        if (_recurrencePattern.DayOfWeek == 0)
                         {
-                            if (_dayOfWeek != Janus.Windows.TimeLine.DayOfWeek.None)
+                            if (_dayOfWeek != 0)
                             {
                                 _recurrencePattern.DayOfWeek = _dayOfWeek;
                             }
@@ -458,7 +458,7 @@ namespace Janus.Windows.TimeLine
                         } 
                         
                         // save the owner hour range
-                        _recurrencePattern.OwnerHourRange = this;
+                        _recurrencePattern.hourRange = this;
                     }
 
                     DoTimeLineInvalidate();
@@ -505,7 +505,7 @@ namespace Janus.Windows.TimeLine
             if (_formatStyle == null)
                 return false;
 
-            if (_formatStyle.OwnerHourRange == this && _formatStyle.ShouldReset())
+            if (_formatStyle.owner == this && !_formatStyle.ShouldSerialize())
             {
                 return false;
             }
@@ -725,7 +725,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (value >= hourRange.StartTime && value < hourRange.EndTime)
                 {
-                    return style.CombineWith(hourRange.FormatStyle);
+                    return style.ApplyStyle(hourRange.FormatStyle);
                 }
             }
 

@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
 			if (cond != null)
 			{
 				this.FilterCondition = new TimeLineFilterCondition();
-				this.FilterCondition.SetParentFilter(this);
+				this.FilterCondition.BaseOwner = this;
 				cond.DeserializeObject(this.FilterCondition);
 			}
 		}

@@ -1,4 +1,4 @@
-// Port of 006_JanusWindowsCommon's Janus.Windows.Common.Layouts.JanusLayoutReference into the web namespace (the web assembly holds no copy of its own).
+// Port of 006_JanusWindowsCommon's Janus.Windows.Common.Layouts.JanusLayoutReference, with 001's constructors, into the web namespace (the web assembly holds no copy of its own).
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 namespace Janus.Web.Common.Layouts
@@ -12,6 +12,22 @@ namespace Janus.Web.Common.Layouts
     {
         private string referenceId;
         private object instance;
+
+        internal JanusLayoutReference()
+        {
+            referenceId = "";
+        }
+
+        public JanusLayoutReference(string referenceId)
+        {
+            this.referenceId = referenceId;
+        }
+
+        public JanusLayoutReference(string referenceId, object instance)
+        {
+            this.referenceId = referenceId;
+            this.instance = instance;
+        }
 
         string IJanusXmlLayoutsSupport.Identifier { get { return referenceId; } }
 

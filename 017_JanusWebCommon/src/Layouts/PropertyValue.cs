@@ -1,4 +1,5 @@
-// Port of 024_JanusWindowsCommon's Janus.Windows.Common.Layouts.PropertyValue into the web namespace (the web assembly holds no copy of its own).
+// Port of 024_JanusWindowsCommon's Janus.Windows.Common.Layouts.PropertyValue into the web namespace (the web assembly holds no copy of its own);
+// the web IJanusXmlLayoutsSupport has no CollectionElementName, so no collectionElement attribute is written.
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -204,12 +205,6 @@ namespace Janus.Web.Common.Layouts
                             writer.WriteStartAttribute("collection", null);
                             writer.WriteString("true");
                             writer.WriteEndAttribute();
-                            if (support.CollectionElementName != null)
-                            {
-                                writer.WriteStartAttribute("collectionElement", null);
-                                writer.WriteString(support.CollectionElementName);
-                                writer.WriteEndAttribute();
-                            }
                         }
                         JanusLayoutWriter layoutWriter = new JanusLayoutWriter();
                         ((IJanusXmlLayoutsSupport)this.val).Serialize(layoutWriter);

@@ -45,7 +45,6 @@ namespace Janus.Windows.TimeLine.Data
 				case Janus.Data.FormatMode.UseIFormattable:
 					return FormatMode.UseIFormattable;
 				case Janus.Data.FormatMode.UseStringFormat:
-				case Janus.Data.FormatMode.UseHeaderFormatStyle:
 					return FormatMode.UseStringFormat;
 				case Janus.Data.FormatMode.UseDefault:
 					return FormatMode.UseDefault;

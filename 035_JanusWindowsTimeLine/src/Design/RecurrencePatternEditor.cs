@@ -1,0 +1,44 @@
+// Copied from Janus.Windows.Schedule (part 032, Design/RecurrencePatternEditor.cs), which holds the class that this assembly uses and
+// does not hold; only the namespace is changed.
+using System.Drawing.Design;
+using System.Windows.Forms.Design;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Janus.Windows.TimeLine.Design
+{
+	[Browsable(false), EditorBrowsable(EditorBrowsableState.Advanced)]
+	public class RecurrencePatternEditor : UITypeEditor
+	{
+		public RecurrencePatternEditor()
+		{
+		}
+
+		public override object EditValue(ITypeDescriptorContext context, System.IServiceProvider provider, object value)
+		{
+			if (context != null && context.Instance != null && provider != null)
+			{
+				// A value that is not a WorkingHourRecurrencePattern reaches the form as null.
+				WorkingHourRecurrencePattern pattern = value as WorkingHourRecurrencePattern;
+				RecurrenceForm recurrenceForm = new RecurrenceForm();
+				recurrenceForm.RecurrencePattern = pattern;
+				// The dialog is shown directly rather than through the editor service, and the
+				// value changes only on OK.
+				if (recurrenceForm.ShowDialog() == DialogResult.OK)
+				{
+					value = recurrenceForm.RecurrencePattern;
+				}
+			}
+			return value;
+		}
+
+		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
+		{
+			if (context != null && context.Instance != null)
+			{
+				return UITypeEditorEditStyle.Modal;
+			}
+			return base.GetEditStyle(context);
+		}
+	}
+}
