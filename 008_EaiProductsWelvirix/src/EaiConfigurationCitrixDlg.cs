@@ -280,8 +280,7 @@ public class EaiConfigurationCitrixDlg : Form
 			repertoireCible = _txtMultiUser.Text; //on recupere ce qu'il y a ecrit dans le texBox
             if (String.IsNullOrEmpty(repertoireCible)) {
                 UbiAlert.Error(EaiProductsWelvirixStringsBase.ErrorTseFolderMissing);
-                // Setting DialogResult back to None cancels the OK that the button assigned, so
-                // the form stays open for correction.
+                // DialogResult stays None, so the form stays open for correction.
                 DialogResult = DialogResult.None;
                 return;
             }
@@ -408,13 +407,13 @@ public class EaiConfigurationCitrixDlg : Form
         _settings.SetStringValue("Application.DataFolder", repertoireCible );
         _settings.SetBooleanValue("RDPUseOnce", true);
         _settings.SetBooleanValue("RDPNeverAsk", true);
-		
+        DialogResult = DialogResult.OK;
 	}
 
     private void _btnOk_Click (object sender, EventArgs e)
     {
-        // Runs after the OK button has already set the form's DialogResult to OK, so every refusal
-        // path below resets it to None to keep the dialog open.
+        // The OK button sets no DialogResult itself: only a validated configuration sets OK, at the
+        // end of _valideConfiguration, so every refusal path below keeps the dialog open.
         string strMessage = "";
         string strURL = "";
         string strParent = "";
@@ -456,8 +455,8 @@ public class EaiConfigurationCitrixDlg : Form
         }
         if (MessageBox.Show(strMessage, "Norvane Direct",
      MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes) {
-            // Confirming hands over to _valideConfiguration, which may itself reset DialogResult
-            // when its own checks fail.
+            // Confirming hands over to _valideConfiguration, which sets DialogResult to OK only when
+            // its own checks pass.
             _valideConfiguration();
         } else {
             DialogResult = DialogResult.None;
@@ -656,7 +655,6 @@ public class EaiConfigurationCitrixDlg : Form
             // 
             // _btnOk
             // 
-            this._btnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this._btnOk.Location = new System.Drawing.Point(356, 392);
             this._btnOk.Name = "_btnOk";
             this._btnOk.Size = new System.Drawing.Size(75, 23);

@@ -88,7 +88,7 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
 		{
-			SerializeToLayoutWriter(info);
+			WriteLayout(info);
 
 			// Layout
 			if (this.layouts.Count > 0)

@@ -207,7 +207,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 return false;
             }
-            if (group.ShowGroupBorder == TriState.Default)
+            if (group.ShowGroupBorder == TriState.Empty)
                 return this.mr;
             if (group.ShowGroupBorder == TriState.True)
                 return true;
@@ -282,15 +282,15 @@ namespace Janus.Windows.ExplorerBar
             // returns the merged style unchanged.
             if (group.Enabled && Enabled)
             {
-                if (group.a() == ItemState.SelectedFocus)
+                if (group.State == ItemState.SelectedFocus)
                 {
                     return style.a(styles.PressedFormatStyle);
                 }
-                if (group.a() == ItemState.Focus)
+                if (group.State == ItemState.Focus)
                 {
                     return style.a(styles.HotFormatStyle);
                 }
-                if (group.a() == ItemState.Selected)
+                if (group.State == ItemState.Selected)
                 {
                     return style.a(styles.SelectedFormatStyle);
                 }
@@ -525,7 +525,7 @@ namespace Janus.Windows.ExplorerBar
                                 return lr.Images.IndexOfKey(group.DisabledImageKey);
                             }
                         }
-                        else if (group.a() == ItemState.Focus || group.a() == ItemState.SelectedFocus)
+                        else if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
                         {
                             if (group.FocusImageKey.Length > 0 && lr.Images.ContainsKey(group.FocusImageKey))
                             {
@@ -566,7 +566,7 @@ namespace Janus.Windows.ExplorerBar
                                 return group.DisabledImageIndex;
                             }
                         }
-                        else if (group.a() == ItemState.Focus || group.a() == ItemState.SelectedFocus)
+                        else if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
                         {
                             if (group.FocusImageIndex >= 0 && group.FocusImageIndex < lr.Images.Count)
                             {
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.ExplorerBar
                 radius = 4;
             }
             HeaderRoundCorners corners = this.kv;
-            if (corners == HeaderRoundCorners.Default)
+            if (corners == HeaderRoundCorners.UseDefault)
             {
                 if (visualStyle == VisualStyle.Office2003)
                 {

@@ -275,12 +275,12 @@ namespace Janus.Windows.ExplorerBar
 
             // An undefined foreground theme style falls back to the control-wide mx. The change is
             // written into the caller's style object.
-            if (formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.Undefined)
+            if (formatStyle.ForegroundThemeStyle == ForegroundThemeStyle.Empty)
             {
                 formatStyle.ForegroundThemeStyle = mx;
             }
 
-            if (item.ItemType == ItemType.Item)
+            if (item.ItemType == ItemType.LinkButton)
             {
                 if (image != null || item.Icon != null)
                 {
@@ -353,7 +353,7 @@ namespace Janus.Windows.ExplorerBar
                             if (hoverStyle == VS.Standard ||
                                 hoverStyle == VS.Office2007)
                             {
-                                if (formatStyle.cn == TriState.Undefined)
+                                if (formatStyle.cn == TriState.Empty)
                                 {
                                     formatStyle.cn = TriState.True;
                                 }
@@ -441,7 +441,7 @@ namespace Janus.Windows.ExplorerBar
                 }
             }
 
-            if (item.Icon != null && item.ItemType == ItemType.Item)
+            if (item.Icon != null && item.ItemType == ItemType.LinkButton)
             {
                 // An icon wins over an image, but only for ordinary items. Other item types fall
                 // through to the image branch.
@@ -703,7 +703,7 @@ namespace Janus.Windows.ExplorerBar
                 ExplorerBarFormatStyle headerStyle = baseStyle.a(group.StateStyles.FormatStyle);
                 bool groupEnabled = this.Enabled && group.Enabled;
 
-                if (group.a() == ItemState.Focus || group.a() == ItemState.SelectedFocus)
+                if (group.State == ItemState.Focus || group.State == ItemState.SelectedFocus)
                 {
                     if (groupEnabled)
                     {
@@ -1287,7 +1287,7 @@ namespace Janus.Windows.ExplorerBar
             // its state is Selected or SelectedFocus. The a(false) call then clears that pressed
             // flag.
             if (D() != null &&
-                (D().a() || D().a() == ItemState.Selected || D().a() == ItemState.SelectedFocus) &&
+                (D().a() || D().State == ItemState.Selected || D().State == ItemState.SelectedFocus) &&
                 D().Enabled)
             {
                 D().a(false);
@@ -1336,7 +1336,7 @@ namespace Janus.Windows.ExplorerBar
                     // since the pointer is still over it.
                     if (ne != null)
                     {
-                        D().a(ItemState.Focus);
+                        D().State = ItemState.Focus;
                     }
                 }
             }
@@ -1387,7 +1387,7 @@ namespace Janus.Windows.ExplorerBar
                 }
                 else
                 {
-                    group.a(ItemState.SelectedFocus);
+                    group.State = ItemState.SelectedFocus;
                     this.k(group);
                 }
 
@@ -1399,7 +1399,7 @@ namespace Janus.Windows.ExplorerBar
 
             // Only visible, enabled, non-container items of type Item in enabled groups can be
             // pressed. Separators and descriptions are ignored.
-            if (item != null && item.Visible && item.ItemType == ItemType.Item && this.Enabled && item.Enabled && item.Group.Enabled && !item.Container)
+            if (item != null && item.Visible && item.ItemType == ItemType.LinkButton && this.Enabled && item.Enabled && item.Group.Enabled && !item.Container)
             {
                 this.b(item);
             }
@@ -1424,7 +1424,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     D().a(false);
                     ne.b(false);
-                    ne.a(ItemState.Normal);
+                    ne.State = ItemState.Normal;
                     invalidBounds = ne.c();
                     invalidBounds.Inflate(1, 1);
                     this.Invalidate(invalidBounds);
@@ -1436,9 +1436,9 @@ namespace Janus.Windows.ExplorerBar
                 {
                     // A new hover header shows Focus unless it is already Selected or
                     // SelectedFocus, or b() is true.
-                    if (ne.a() != ItemState.Selected && ne.a() != ItemState.SelectedFocus && !ne.b())
+                    if (ne.State != ItemState.Selected && ne.State != ItemState.SelectedFocus && !ne.b())
                     {
-                        ne.a(ItemState.Focus);
+                        ne.State = ItemState.Focus;
                     }
 
                     invalidBounds = ne.c();
@@ -1446,15 +1446,15 @@ namespace Janus.Windows.ExplorerBar
                     this.Invalidate(invalidBounds);
                 }
             }
-            else if (ne != null && ne.a() != ItemState.SelectedFocus)
+            else if (ne != null && ne.State != ItemState.SelectedFocus)
             {
                 if (group.b() || nc)
                 {
-                    ne.a(ItemState.Normal);
+                    ne.State = ItemState.Normal;
                     return;
                 }
 
-                ne.a(ItemState.Focus);
+                ne.State = ItemState.Focus;
                 System.Drawing.Rectangle headerBounds = ne.c();
                 headerBounds.Inflate(1, 1);
                 this.Invalidate(headerBounds);

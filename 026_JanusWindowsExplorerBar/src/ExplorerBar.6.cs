@@ -69,6 +69,20 @@ namespace Janus.Windows.ExplorerBar
 		private HeaderRoundCorners kv { get { return this.groupHeaderRoundCorners; } set { this.groupHeaderRoundCorners = value; } }
 		private bool mb { get { return this.useMnemonic; } set { this.useMnemonic = value; } }
 		private int lw { get { return this.columnSeparation; } set { this.columnSeparation = value; } }
+		private OwnerDrawnArea my { get { return this.hotArea; } set { this.hotArea = value; } }
+		private int nn { get { return this.alpha; } }
+
+		// Names the layout reader in ExplorerBar.2.cs gives the same fields: each is read under the key
+		// WriteLayout writes that field under.
+		private ImageDrawMode backgroundImageDrawMode { get { return this.watermarkDrawMode; } set { this.watermarkDrawMode = value; } }
+		private float defaultBlend { get { return this.transparentBackgroundBlend; } set { this.transparentBackgroundBlend = value; } }
+		private Effect effect { get { return this.backEffect; } set { this.backEffect = value; } }
+		private bool showFocusRectangle { get { return this.doubleBuffering; } set { this.doubleBuffering = value; } }
+		private OwnerDrawnArea ownerDrawnArea { get { return this.hotArea; } set { this.hotArea = value; } }
+		private bool initializing { get { return this.beginInitCalled; } set { this.beginInitCalled = value; } }
+		private JanusApplicationSettings applicationSettings { get { return this.customCaptionImages; } set { this.customCaptionImages = value; } }
+		private AlphaMode F() { return this.backColorAlphaMode; }
+		private AlphaMode G() { return this.foreColorAlphaMode; }
 
 		#endregion
 
@@ -78,6 +92,18 @@ namespace Janus.Windows.ExplorerBar
 		/// </summary>
 		private ExplorerBarGroup ne;
 		private bool na;
+		private int ml;
+		private bool ll;
+		private bool nc;
+		private bool mp;
+		private ExplorerBarItem lu;
+		private ExplorerBarItem ls;
+		private bool lv;
+		private bool nd;
+		private bool nb;
+		private bool kx;
+		private bool kt;
+		private bool mc;
 		private bool mj;
 		private int mg;
 		private int lm;
@@ -302,6 +328,375 @@ namespace Janus.Windows.ExplorerBar
 		{
 			this.RefreshVisualStyle();
 			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// Runs the licence check, then creates the collections, the format and state styles, the visual style
+		/// areas, the watermark image and the hidden vertical scroll bar.
+		/// </summary>
+		private void InitClass()
+		{
+			this.CheckLicense();
+			this.groups = new ExplorerBarGroupCollection(this);
+			this.layouts = new ExplorerBarLayoutCollection(this);
+			this.backgroundItemStyle = new ExplorerBarFormatStyle(this, PredefinedStyle.ControlBackground);
+			this.itemStateStyles = new ExplorerBarStateStyles(this);
+			this.itemCustomGroupStateStyles = new ExplorerBarStateStyles(this, new ExplorerBarFormatStyle(this, PredefinedStyle.GroupHeader), null, null);
+			this.itemSubItemStateStyles = new ExplorerBarStateStyles(this, new ExplorerBarFormatStyle(this, PredefinedStyle.SpecialGroupHeader), null, null);
+			this.visualStyleAreas = new ExplorerBarVisualStyleAreas(this);
+			this.watermarkImage = new ExplorerBarWatermarkImage(this);
+			this.jr = new ExplorerBarScrollBar(ScrollBarType.Vertical);
+			this.jr.Visible = false;
+			this.Controls.Add(this.jr);
+			this.RefreshVisualStyle();
+		}
+
+		/// <summary>
+		/// Loads the header button glyphs once for all bars; the images are blank placeholders, as the repo
+		/// holds no image resources.
+		/// </summary>
+		private static void LoadImages()
+		{
+			if (IMAGES_LOADED)
+			{
+				return;
+			}
+			JNSA.Load(new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16), new Bitmap(16, 16));
+			IMAGES_LOADED = true;
+		}
+
+		/// <summary>
+		/// Validates the licence through the provider named on the class. At run time the saved key is read
+		/// by RuntimeLicenseContext; the previous context is put back afterwards.
+		/// </summary>
+		private void CheckLicense()
+		{
+			if (LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
+			{
+				lock (typeof(LicenseManager))
+				{
+					LicenseContext savedContext = LicenseManager.CurrentContext;
+					try
+					{
+						LicenseManager.CurrentContext = new RuntimeLicenseContext();
+						this.licenseProvider = (ExplorerBarLicenseProvider.ExplorerBarLicense)LicenseManager.Validate(typeof(ExplorerBar), this);
+					}
+					finally
+					{
+						LicenseManager.CurrentContext = savedContext;
+					}
+				}
+			}
+			else
+			{
+				this.licenseProvider = (ExplorerBarLicenseProvider.ExplorerBarLicense)LicenseManager.Validate(typeof(ExplorerBar), this);
+			}
+		}
+
+		private string settingsKey = "";
+
+		/// <summary>
+		/// Which areas take which visual style.
+		/// </summary>
+		[Category("Appearance")]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ExplorerBarVisualStyleAreas VisualStyleAreas
+		{
+			get { return this.visualStyleAreas; }
+		}
+
+		/// <summary>
+		/// The style of the vertical scroll bar.
+		/// </summary>
+		[Category("Appearance")]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public ControlStyle ScrollBarStyle
+		{
+			get { return this.jr.Style; }
+		}
+
+		/// <summary>
+		/// The key under which the control's settings are stored in the application settings.
+		/// </summary>
+		[DefaultValue("")]
+		public string SettingsKey
+		{
+			get { return this.settingsKey; }
+			set { this.settingsKey = value; }
+		}
+
+		/// <summary>
+		/// Whether the focused group or item shows a focus rectangle.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool ShowFocusRectangle
+		{
+			get { return this.showFocusRectangle; }
+			set
+			{
+				if (this.showFocusRectangle != value)
+				{
+					this.showFocusRectangle = value;
+					this.Invalidate();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Whether text is drawn with GDI+ (true) or GDI; unset, the VisualStyleManager default applies.
+		/// </summary>
+		public bool UseCompatibleTextRendering
+		{
+			get { return this.useCompatibleTextRendering ?? VisualStyleManager.DefaultUseCompatibleTextRendering; }
+			set
+			{
+				this.useCompatibleTextRendering = value;
+				this.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// The share of BlendColor mixed into the back colours of styles that set no Blend of their own.
+		/// </summary>
+		[DefaultValue(0f)]
+		public float DefaultBlend
+		{
+			get { return this.transparentBackgroundBlend; }
+			set
+			{
+				this.transparentBackgroundBlend = value;
+				this.Invalidate(true);
+			}
+		}
+
+		/// <summary>
+		/// The colour that blends with the back colours of the format styles.
+		/// </summary>
+		public Color BlendColor
+		{
+			get { return this.blendColor; }
+			set
+			{
+				this.blendColor = value;
+				this.Invalidate(true);
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeBlendColor()
+		{
+			return !this.blendColor.IsEmpty;
+		}
+
+		/// <summary>
+		/// The colour of the border when BorderStyle is Flat.
+		/// </summary>
+		public Color FlatBorderColor
+		{
+			get { return this.flatBorderColor; }
+			set
+			{
+				this.flatBorderColor = value;
+				this.Invalidate();
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeFlatBorderColor()
+		{
+			return !this.flatBorderColor.IsEmpty;
+		}
+
+		public AlphaMode BackColorAlphaMode
+		{
+			get { return this.backColorAlphaMode; }
+			set
+			{
+				this.backColorAlphaMode = value;
+				this.Invalidate(true);
+			}
+		}
+
+		public AlphaMode ForeColorAlphaMode
+		{
+			get { return this.foreColorAlphaMode; }
+			set
+			{
+				this.foreColorAlphaMode = value;
+				this.Invalidate(true);
+			}
+		}
+
+		/// <summary>
+		/// Repaints the control and its child controls.
+		/// </summary>
+		internal void InvalidateAll()
+		{
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// True when area is among ThemedAreas and the system paints with visual styles.
+		/// </summary>
+		private bool a(ThemedArea area)
+		{
+			return (this.ThemedAreas & area) == area && JNSQ.a(false);
+		}
+
+		/// <summary>
+		/// True when area is among the OwnerDrawnArea flags, so DrawExplorerBarArea is raised for it.
+		/// </summary>
+		internal bool IsExplorerBarElementOwnerDrawn(OwnerDrawnArea area)
+		{
+			return (this.OwnerDrawnArea & area) == area;
+		}
+
+		private bool a(OwnerDrawnArea area)
+		{
+			return this.IsExplorerBarElementOwnerDrawn(area);
+		}
+
+		private VisualStyle b(ExplorerArea area)
+		{
+			return this.GetAreaVisualStyle(area);
+		}
+
+		private bool a(Graphics graphics, BackgroundThemeStyle themeStyle, Rectangle bounds, Rectangle clipBounds, ExplorerArea area, bool highlighted, bool selected, bool enabled, bool expandable)
+		{
+			return this.DrawThemedBackground(graphics, themeStyle, bounds, clipBounds, area, highlighted, selected, enabled, expandable);
+		}
+
+		private VisualStyle GetStyle(ExplorerArea area)
+		{
+			return this.GetAreaVisualStyle(area);
+		}
+
+		/// <summary>
+		/// Lays the groups out with a graphics of the control, as InnerHeight does.
+		/// </summary>
+		private void AdjustSize()
+		{
+			using (Graphics g = this.CreateGraphics())
+			{
+				this.AdjustSize(g);
+			}
+		}
+
+		/// <summary>
+		/// A full relayout followed by a repaint.
+		/// </summary>
+		private void m()
+		{
+			this.AdjustSize();
+			this.Invalidate();
+		}
+
+		#region HitTest (taken from part 027, ExplorerBar.8.cs, on this part's names)
+
+		public HitTest HitTest()
+		{
+			return this.HitTest(this.PointToClient(Cursor.Position));
+		}
+
+		public HitTest HitTest(int x, int y)
+		{
+			return this.HitTest(new Point(x, y));
+		}
+
+		/// <summary>
+		/// The visible scroll bar shadows what lies beneath it; groups are tested in collection order, and in a
+		/// header the expand button comes before the close button.
+		/// </summary>
+		public HitTest HitTest(Point pt)
+		{
+			if (this.jr.Visible && this.jr.Bounds.Contains(pt))
+			{
+				return Janus.Windows.ExplorerBar.HitTest.ScrollBar;
+			}
+			foreach (ExplorerBarGroup group in this.lh)
+			{
+				if (group.c().Contains(pt))
+				{
+					if (group.b().Contains(pt))
+					{
+						return Janus.Windows.ExplorerBar.HitTest.CollapseHeaderButton;
+					}
+					if (group.a().Contains(pt))
+					{
+						return Janus.Windows.ExplorerBar.HitTest.CloseHeaderButton;
+					}
+					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarGroup;
+				}
+				else if (group.d().Contains(pt))
+				{
+					return Janus.Windows.ExplorerBar.HitTest.ExplorerBarItem;
+				}
+			}
+			return Janus.Windows.ExplorerBar.HitTest.None;
+		}
+
+		public ExplorerBarItem GetItemAt()
+		{
+			Point pt = this.PointToClient(Cursor.Position);
+			return this.a(pt.X, pt.Y);
+		}
+
+		public ExplorerBarItem GetItemAt(int x, int y)
+		{
+			return this.a(x, y);
+		}
+
+		public ExplorerBarItem GetItemAt(Point point)
+		{
+			return this.a(point.X, point.Y);
+		}
+
+		public ExplorerBarGroup GetGroupAt()
+		{
+			Point pt = this.PointToClient(Cursor.Position);
+			return this.b(pt.X, pt.Y);
+		}
+
+		public ExplorerBarGroup GetGroupAt(int x, int y)
+		{
+			return this.b(x, y);
+		}
+
+		public ExplorerBarGroup GetGroupAt(Point point)
+		{
+			return this.b(point.X, point.Y);
+		}
+
+		/// <summary>
+		/// The visible group whose header contains the point; a point in a group's body gives null.
+		/// </summary>
+		private ExplorerBarGroup b(int x, int y)
+		{
+			foreach (ExplorerBarGroup group in this.lh)
+			{
+				if (group.Visible && group.c().Contains(x, y))
+				{
+					return group;
+				}
+			}
+			return null;
+		}
+
+		#endregion
+
+		private BorderStyle l()
+		{
+			return this.borderStyle;
+		}
+
+		private ExplorerBarFormatStyle w()
+		{
+			return this.CreateControlFormatStyle();
+		}
+
+		private bool ShowGroupFrame(ExplorerBarGroup group)
+		{
+			return this.ShowsGroupBorder(group);
 		}
 
 		ExplorerBar IExplorerBarOwner.ExplorerBar

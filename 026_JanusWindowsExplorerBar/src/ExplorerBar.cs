@@ -307,7 +307,7 @@ namespace Janus.Windows.ExplorerBar
             }
             if (layout == null || layout.LayoutString == "")
             {
-                ReadLayout(new JanusLayoutReader());
+                InitializeFromLayoutReader(new JanusLayoutReader());
             }
             else
             {
@@ -409,7 +409,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 writer.AddValue(ResourceStrings.Decode("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), backgroundItemStyle);
             }
-            if (VisualStyleAreas.ShouldSerialize())
+            if (VisualStyleAreas.ShouldSerialize)
             {
                 writer.AddValue(ResourceStrings.Decode("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), visualStyleAreas);
             }
@@ -426,7 +426,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 writer.AddValue(ResourceStrings.Decode("ᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), alphaMode);
             }
-            if (BackColorAlphaMode != AlphaMode.Default)
+            if (BackColorAlphaMode != AlphaMode.Empty)
             {
                 writer.AddValue(ResourceStrings.Decode("ᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), BackColorAlphaMode);
             }
@@ -434,7 +434,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 writer.AddValue(ResourceStrings.Decode("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), BackgroundImage);
             }
-            if (watermarkDrawMode != ImageDrawMode.Normal)
+            if (watermarkDrawMode != ImageDrawMode.Stretched)
             {
                 writer.AddValue(ResourceStrings.Decode("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), watermarkDrawMode);
             }
@@ -474,7 +474,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 writer.AddValue(ResourceStrings.Decode("ᒯᓘᓛᓎᒬᓘᓕᓘᓛ"), ForeColor);
             }
-            if (ForeColorAlphaMode != AlphaMode.Default)
+            if (ForeColorAlphaMode != AlphaMode.Empty)
             {
                 writer.AddValue(ResourceStrings.Decode("ᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), foreColorAlphaMode);
             }
@@ -492,7 +492,7 @@ namespace Janus.Windows.ExplorerBar
             }
             if (hotArea != OwnerDrawnArea.None)
             {
-                writer.AddValue(ResourceStrings.Decode("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᒪᓛᓎᓊ"), hotArea);
+                writer.AddValue(ResourceStrings.Decode("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), hotArea);
             }
             if (rightMargin != -1)
             {

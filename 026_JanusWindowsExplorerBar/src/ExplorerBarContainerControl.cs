@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using Janus.Windows.ExplorerBar.Design;
 using System.Drawing.Design;
-using Janus.Windows.Interop;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 
@@ -176,7 +175,7 @@ namespace Janus.Windows.ExplorerBar
                     {
                         bool enabled = this.explorerBar.Enabled && this.explorerBarGroup.Enabled;
                         bool useTheming = this.explorerBar.ThemedAreas.HasFlag( ThemedArea.Items ) && ( this.explorerBarFormatStyle.BackgroundThemeStyle != BackgroundThemeStyle.None );
-                        if ( this.explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.Default )
+                        if ( this.explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.Empty )
                             this.explorerBarFormatStyle.BackgroundThemeStyle = this.explorerBar.BackgroundThemeStyle;
 
                         if ( useTheming && this.explorerBar.GetAreaVisualStyle( ExplorerArea.Items ) == VisualStyle.VS2005 )
@@ -214,7 +213,7 @@ namespace Janus.Windows.ExplorerBar
                         clientRect.Y -= this.explorerBarItem.Bounds.Y;
                         clientRect.X = -1;
 
-                        if (this.explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.Default)
+                        if (this.explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.Empty)
                             this.explorerBarFormatStyle.BackgroundThemeStyle = this.explorerBar.BackgroundThemeStyle;
                         if (!this.explorerBar.ThemedAreas.HasFlag( ThemedArea.Items) || this.explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.None)
                         {
@@ -261,7 +260,7 @@ namespace Janus.Windows.ExplorerBar
                 this.explorerBarGroup = null;
             }
             if ( this.ContainsFocus )
-                Janus.Windows.Interop.User32.SetFocus( this.explorerBar );
+                this.explorerBar.Focus();
             
             this.explorerBar = null;
             if ( disposing && components != null )

@@ -1437,6 +1437,11 @@ namespace Janus.Windows.ExplorerBar
             return this.GetUpdatedStyle(style);
         }
 
+        internal void a(int alpha, AlphaMode backColorAlphaMode, AlphaMode foreColorAlphaMode)
+        {
+            this.SetAlpha(alpha, backColorAlphaMode, foreColorAlphaMode);
+        }
+
         internal Brush a()
         {
             return this.CachedForeBrush;
@@ -1450,6 +1455,26 @@ namespace Janus.Windows.ExplorerBar
         internal void th()
         {
             this.Dispose();
+        }
+
+        internal Font a(Font baseFont)
+        {
+            return this.GetDefaultFont(baseFont);
+        }
+
+        internal int a(int baseAlpha, AlphaMode alphaMode)
+        {
+            return this.GetAlpha(baseAlpha, alphaMode);
+        }
+
+        internal Brush a(Rectangle bounds)
+        {
+            return this.GetBackBrush(bounds);
+        }
+
+        internal bool IsEmpty()
+        {
+            return !this.ShouldSerialize();
         }
         #endregion
 }

@@ -1616,5 +1616,26 @@ namespace Janus.Windows.ExplorerBar
         {
             return (this.itemsStyle != null && !this.itemsStyle.IsEmpty());
         }
+    
+        #region Short names
+        // The collection and the painting code use these names for the fields above.
+
+        internal int pv { get { return this._index; } set { this._index = value; } }
+        internal ExplorerBarGroupCollection pk { get { return this.parent; } set { this.parent = value; } }
+        internal ExplorerBarGroupCollection ownerCollection { get { return this.parent; } set { this.parent = value; } }
+        internal ExplorerBarGroupCollection OwnerCollection { get { return this.parent; } set { this.parent = value; } }
+        internal bool rb { get { return this.expanded; } set { this.expanded = value; } }
+        internal bool pl { get { return this.containerMode; } }
+
+        /// <summary>
+        /// The close button (a), the expand button (b), the header (c) and the items area (d).
+        /// </summary>
+        internal Rectangle a() { return this.GroupButtonBounds; }
+        internal Rectangle b() { return this.ExpandButtonBounds; }
+        internal Rectangle c() { return this.GroupHeaderBounds; }
+        internal Rectangle d() { return this.InnerBoundsRect; }
+        internal void c(Rectangle bounds) { this.GroupHeaderBounds = bounds; }
+        internal void d(Rectangle bounds) { this.InnerBoundsRect = bounds; }
+        #endregion
     }
 }

@@ -1208,5 +1208,14 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		#endregion
+    
+        #region Short names
+        // The collection and the painting code use these names for the fields above.
+
+        internal int index { get { return this._index; } set { this._index = value; } }
+        internal ExplorerBarItemCollection explorerbarItemCollection { get { return this._collection; } set { this._collection = value; } }
+        internal ExplorerBarItemCollection OwnerCollection { get { return this._collection; } set { this._collection = value; } }
+        internal ItemState fe { get { return this._state; } set { this._state = value; } }
+        #endregion
     }
 }

@@ -126,6 +126,20 @@ namespace Janus.Windows.ExplorerBar
 			return result;
 		}
 
+		/// <summary>
+		/// Releases the brushes and fonts the styles cached while painting.
+		/// </summary>
+		internal void a()
+		{
+			foreach (ExplorerBarFormatStyle style in new ExplorerBarFormatStyle[] { this.formatStyle, this.hotFormatStyle, this.selectedFormatStyle, this.pressedFormatStyle, this.disabledFormatStyle })
+			{
+				if (style != null)
+				{
+					style.Dispose();
+				}
+			}
+		}
+
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void Reset()
 		{

@@ -113,7 +113,7 @@ namespace Janus.Windows.ExplorerBar
             // themed Item foreground the style's cn flag is also set to True.
             if (enabled)
             {
-                if (group.a() == Janus.Windows.ExplorerBar.ItemState.Focus || group.a() == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
+                if (group.State == Janus.Windows.ExplorerBar.ItemState.Focus || group.State == Janus.Windows.ExplorerBar.ItemState.SelectedFocus)
                 {
                     focused = true;
                     if (themed && style.ForegroundThemeStyle == Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item)
@@ -844,7 +844,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private int GetItemImageIndex(Janus.Windows.ExplorerBar.ExplorerBarItem item)
         {
-            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.LinkButton)
             {
                 return -1;
             }
@@ -906,7 +906,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private int GetItemImageKeyIndex(Janus.Windows.ExplorerBar.ExplorerBarItem item)
         {
-            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.LinkButton)
             {
                 return -1;
             }
@@ -959,7 +959,7 @@ namespace Janus.Windows.ExplorerBar
         /// </summary>
         private System.Drawing.Image GetItemImage(Janus.Windows.ExplorerBar.ExplorerBarItem item)
         {
-            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.Item)
+            if (item.ItemType != Janus.Windows.ExplorerBar.ItemType.LinkButton)
             {
                 return null;
             }

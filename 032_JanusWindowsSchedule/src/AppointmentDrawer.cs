@@ -161,7 +161,7 @@ namespace Janus.Windows.Schedule
             {
                 if (appointment.IsRecurring)
                 {
-                    if (appointment.aqr == RecurrenceState.Exception)
+                    if (appointment.recurrenceState == RecurrenceState.Exception)
                     {
                         int imageIndex = schedule.RecurrenceExceptionImageIndex;
                         if (imageIndex == -2)
@@ -569,7 +569,7 @@ namespace Janus.Windows.Schedule
         {
             // The flags are set before the schedule repaints (when qe is set), so the repaint sees
             // the appointment as being edited.
-            appointment.aqp = true;
+            appointment.isEditing = true;
             IsEditing = true;
             if (schedule.qe)
             {
@@ -1314,7 +1314,7 @@ namespace Janus.Windows.Schedule
             }
             // Appointments shorter than one interval, or having a border colour, leave 5 px on the
             // left for the coloured marker drawn by the Office 2007 renderer.
-            if (appointment.arh.TotalMinutes < schedule.MinuteInterval)
+            if (appointment.Duration.TotalMinutes < schedule.MinuteInterval)
             {
                 bounds.X += 5;
                 bounds.Width -= 5;
@@ -1394,9 +1394,9 @@ namespace Janus.Windows.Schedule
                     timeBarBounds.Y += 5;
                     timeBarBounds.Height -= 10;
                 }
-                TimeSpan startOffset = appointment.a(Date);
+                TimeSpan startOffset = appointment.VisibleStartTime(Date);
                 int startMinutes = (int) startOffset.TotalMinutes;
-                int durationMinutes = (int) appointment.b(Date).TotalMinutes;
+                int durationMinutes = (int) appointment.VisibleDuration(Date).TotalMinutes;
                 g.FillRectangle(GetTimeBarBrush(), timeBarBounds);
                 int visibleMinutes = (int) (visibleEnd.TotalMinutes - visibleStart.TotalMinutes);
                 int offsetMinutes = (int) (startMinutes - visibleStart.TotalMinutes);
@@ -2110,8 +2110,8 @@ namespace Janus.Windows.Schedule
             {
                 g.FillRectangle(brush2, contentInner);
             }
-            // The busy part is filled unless aqn is set.
-            DrawTimeBar(g, bounds, borderColor, !appointment.aqn, borderPen);
+            // The busy part is filled unless aqm is set.
+            DrawTimeBar(g, bounds, borderColor, !appointment.aqm, borderPen);
             if (drawContent)
             {
                 DrawImagesAndText(g, image1, image2, image3, image4, contentInner);
@@ -2570,13 +2570,13 @@ namespace Janus.Windows.Schedule
             string text;
             if (schedule.TimeFormat == TimeFormat.TwentyFourHours)
             {
-                startText = appointment.asd.ToString(global::a.bck("ᒎᒱᒣᓖᓖ"));
-                text = startText + global::a.bck("ᒖ") + appointment.asb.ToString(global::a.bck("ᒎᒱᒣᓖᓖ"));
+                startText = appointment.startTime.ToString(global::a.bck("ᒎᒱᒣᓖᓖ"));
+                text = startText + global::a.bck("ᒖ") + appointment.endTime.ToString(global::a.bck("ᒎᒱᒣᓖᓖ"));
             }
             else
             {
-                startText = appointment.asd.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
-                text = startText + global::a.bck("ᒉ") + appointment.asb.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
+                startText = appointment.startTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
+                text = startText + global::a.bck("ᒉ") + appointment.endTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
             }
             Font font = FormatStyle.bfo(TextFont);
             int textWidth;
@@ -2710,8 +2710,8 @@ namespace Janus.Windows.Schedule
             JNSAB renderer = new JNSAB(!useCompatibleTextRendering);
             renderer.a(false);
             Rectangle result = Rectangle.Empty;
-            string startText = appointment.asd.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
-            string text = startText + global::a.bck("ᒉ") + appointment.asb.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
+            string startText = appointment.startTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
+            string text = startText + global::a.bck("ᒉ") + appointment.endTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
             SizeF size = renderer.a(g, text, TextFont, 0);
             int textWidth = (int) size.Width;
 
@@ -2742,7 +2742,7 @@ namespace Janus.Windows.Schedule
                 {
                     // Same 5 px marker offset as DrawWorkWeekContent, so the editor covers the
                     // drawn text exactly.
-                    if (appointment.arh.TotalMinutes < schedule.MinuteInterval)
+                    if (appointment.Duration.TotalMinutes < schedule.MinuteInterval)
                     {
                         bounds.X += 5;
                         bounds.Width -= 5;

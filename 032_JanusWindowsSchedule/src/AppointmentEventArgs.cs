@@ -255,4 +255,21 @@ namespace Janus.Windows.Schedule
 			}
 		}
 	}
+
+	public delegate void AppointmentDragEventHandler(object sender, AppointmentDragEventArgs e);
+	public delegate void DroppingAppointmentEventHandler(object sender, DroppingAppointmentEventArgs e);
+
+	/// <summary>
+	/// Event data of Schedule.AppointmentDrag; nothing in the parts raises the event or reads its data.
+	/// </summary>
+	public class AppointmentDragEventArgs : EventArgs
+	{
+	}
+
+	/// <summary>
+	/// Event data of Schedule.DroppingAppointment; nothing in the parts raises the event or reads its data.
+	/// </summary>
+	public class DroppingAppointmentEventArgs : EventArgs
+	{
+	}
 }

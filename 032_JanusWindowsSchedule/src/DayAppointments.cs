@@ -53,11 +53,11 @@ namespace Janus.Windows.Schedule
             // A null owner means the day shows appointments of every owner.
             if (this.owner == null)
             {
-                this.appointments = this.parentCollection.bcs(this.Date);
+                this.appointments = this.parentCollection.GetAppointmentsForDay(this.Date);
             }
             else
             {
-                this.appointments = this.parentCollection.a(this.Date, this.owner.Value);
+                this.appointments = this.parentCollection.GetAppointmentsPerDay(this.Date, this.owner.Value);
             }
         }
     }

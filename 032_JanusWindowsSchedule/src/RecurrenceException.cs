@@ -90,7 +90,7 @@ namespace Janus.Windows.Schedule
                         this.appointment = new ScheduleAppointment();
                         reader.DeserializeObject(this.appointment);
                         this.appointment.a(this);
-                        this.appointment.aqr = RecurrenceState.Exception;
+                        this.appointment.recurrenceState = RecurrenceState.Exception;
                     }
                     else
                     {

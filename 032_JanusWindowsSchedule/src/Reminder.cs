@@ -227,7 +227,7 @@ namespace Janus.Windows.Schedule
                         {
                             r = this.CheckRecurrenceReminder();
                         }
-                        if (appointment.aqr != RecurrenceState.Occurrence)
+                        if (appointment.recurrenceState != RecurrenceState.Occurrence)
                         {
                             r = false;
                         }

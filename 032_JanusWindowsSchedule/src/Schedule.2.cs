@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 				}
 				// Index records which array (side-by-side column) took the appointment.
 				// SetAppPositions later uses it as the appointment's left column.
-				appTime.Index = this.jx.IndexOf(appsTempAss);
+				appTime.apz = this.jx.IndexOf(appsTempAss);
 				// The top moves up by mm.GetOffset() rows. Example with startAt 18, lj 20, origin
 				// 50 and offset 16: 360 + 50 - 320 = 90.
 				appTime.BoundsTop = (startAt*this.lj) + ikBigY - (this.mm.GetOffset()*this.lj);
@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
 					appsTempAss.SetValue(appTime, j);
 				}
 
-				appTime.Index = this.jx.IndexOf(appsTempAss);
+				appTime.apz = this.jx.IndexOf(appsTempAss);
 
 				// Computed in floating point, so a start inside a slot lands between rows. Example
 				// with jj 30 and lj 20: startAt 615 gives 20.5 × 20 = 410 before the origin and
@@ -336,13 +336,13 @@ namespace Janus.Windows.Schedule
 							ScheduleAppointment sApp = curAppG.ScheduleAppointment;
 							int sOffsetLeft = 0;
 							int maxWidthX = 0;
-							int sFindCol = sApp.Index;
+							int sFindCol = sApp.apz;
 							int iKline;
 							// Widens the appointment across the next arrays where it would also
 							// fit, stopping at the first conflict. Example: with 3 arrays, an
 							// appointment in array 0 whose time is free in arrays 1 and 2 spans
 							// all three.
-							for (iKline = sApp.Index + 1; iKline < this.jx.Count; iKline++)
+							for (iKline = sApp.apz + 1; iKline < this.jx.Count; iKline++)
 							{
 								if (CanFitAppointment((ScheduleAppointment[])this.jx[iKline], sApp, inAss.Date))
 								{
@@ -383,8 +383,8 @@ namespace Janus.Windows.Schedule
 							// Example with day left 100, width 200 and hg 2: maxWidthX is 202 and
 							// the left edge 98, so 2 arrays get 101 each. An appointment in array
 							// 1 spanning one array gets width 99 and left 199.
-							maxWidthX = currentWidth * (sFindCol - sApp.Index + 1) - hg;
-							sOffsetLeft += currentWidth * sApp.Index;
+							maxWidthX = currentWidth * (sFindCol - sApp.apz + 1) - hg;
+							sOffsetLeft += currentWidth * sApp.apz;
 
 							Rectangle curRect = new Rectangle(sOffsetLeft, sApp.BoundsTop, maxWidthX, sApp.BoundsHeight);
 
@@ -455,14 +455,14 @@ namespace Janus.Windows.Schedule
 				{
 					if (hasMoreUp)
 					{
-						this.PaintScrollDownInAppointments(this.jq[0], 1,
+						this.PaintScrollDownInAppointments(this.dates[0], 1,
 							new Rectangle(
 								this.ml - 24, this.jz + 2, 20, 8), HiddenAppointmentMode.Manual);
 					}
 
 					if (hasMoreDown)
 					{
-						this.PaintScrollDownInAppointments(this.jq[0], -1,
+						this.PaintScrollDownInAppointments(this.dates[0], -1,
 							new Rectangle(
 								this.ml - 24, GetAppointmentsAreaBottom() - 9, 20, 8),
 								HiddenAppointmentMode.Manual);
@@ -734,7 +734,7 @@ namespace Janus.Windows.Schedule
 						// Later days get their own layout from GetAllDayLayout and are placed by
 						// recursing from the next day. This stops at the last day in jq or the
 						// appointment's last day.
-						if (ksdd.Date < jq[jq.Count - 1].Date && ksdd.Date < aVal.endTime.Date)
+						if (ksdd.Date < dates[dates.Count - 1].Date && ksdd.Date < aVal.endTime.Date)
 						{
 							nextApp = GetAllDayLayout(aVal);
 							AllDayLayoutByOwner(nextApp, ksdd.Date.AddDays(1));
@@ -1144,11 +1144,11 @@ namespace Janus.Windows.Schedule
 				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date.AddDays(1));
 				if (IsGroupedByOwner() || CurrentOwner != null)
 				{
-					this.kd = this.jm.GetAppointmentsInRange(nominaltotal, true, pq);
+					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, pq);
 				}
 				else
 				{
-					this.kd = this.jm.GetAppointmentsInRange(nominaltotal, true);
+					this.kd = this.appointments.GetAppointmentsByDateRange(nominaltotal, true);
 				}
 				this.jy = false;
 			}
@@ -1386,11 +1386,11 @@ namespace Janus.Windows.Schedule
 				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date);
 				if (!IsGroupedByOwner() && CurrentOwner != null)
 				{
-					this.ke = this.jm.GetAppointmentsInRange(nominaltotal, false, pq);
+					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, pq);
 				}
 				else
 				{
-					this.ke = this.jm.GetAppointmentsInRange(nominaltotal, false);
+					this.ke = this.appointments.GetAppointmentsByDateRange(nominaltotal, false);
 				}
 			}
 			else

@@ -103,7 +103,7 @@ namespace Janus.Windows.Schedule
         num15 += this.lj;
       }
       JNSAB graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
-      foreach (DateTime val in this.jq)
+      foreach (DateTime val in this.dates)
       {
         // Only the first cell and the first day of each month show a month name. Office 2007
         // abbreviates names longer than three characters; otherwise the full name is used, falling
@@ -568,7 +568,7 @@ namespace Janus.Windows.Schedule
       int num10 = this.ClientRectangle.Left;
       this.hm = new JNSV();
       this.ks = this.ClientRectangle;
-      foreach (DateTime current in this.jq)
+      foreach (DateTime current in this.dates)
       {
         if (num9 == 2)
         {

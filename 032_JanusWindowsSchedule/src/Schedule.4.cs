@@ -150,7 +150,7 @@ namespace Janus.Windows.Schedule
 				hg = 0;
 
 			// An empty date list is seeded with jp's date through Dates.
-			if (this.jq.Count == 0)
+			if (this.dates.Count == 0)
 			{
 				this.Dates.Add(this.jp.Date);
 				areDatesAdded = true;
@@ -158,35 +158,35 @@ namespace Janus.Windows.Schedule
 			
 			// Dates before pa's date or after oz are dropped. The i-- after RemoveAt keeps the
 			// loop from skipping the element that slides into the freed index.
-			for(int i=0;i<this.jq.Count;i++)
+			for(int i=0;i<this.dates.Count;i++)
 			{
-				DateTime day = (DateTime)this.jq[i];
+				DateTime day = (DateTime)this.dates[i];
 				if (day.Date < this.pa.Date || day.Date > this.oz)
 				{
-					this.jq.RemoveAt(i);
+					this.dates.RemoveAt(i);
 					areDatesAdded = true;
 					i--;
 				}
 			}
 
 			// The list is seeded again if pruning emptied it, so jq[0] below has an element.
-			if (this.jq.Count == 0)
+			if (this.dates.Count == 0)
 			{
 				this.Dates.Add(this.jp.Date);
 				areDatesAdded = true;
 			}
 
 			// jp must be one of the shown dates; otherwise it moves to the first one.
-			if (!jq.Contains(jp))
+			if (!dates.Contains(jp))
 			{
-				this.jp = (DateTime)jq[0];
+				this.jp = (DateTime)dates[0];
 			}
 
 			// With jt set and a single date, SetDate takes over and areDatesAdded is cleared, so
 			// this method does not raise DatesChanged.
-			if(jt && jq.Count==1)
+			if(jt && dates.Count==1)
 			{
-				this.SetDate((DateTime)jq[0]);
+				this.SetDate((DateTime)dates[0]);
 				areDatesAdded = false;
 			}
 
@@ -218,7 +218,7 @@ namespace Janus.Windows.Schedule
 			// dates and 3 owners give 6 columns in mn.
 			if (this.IsOwnerView())
 			{
-				foreach (DateTime day in this.jq)
+				foreach (DateTime day in this.dates)
 				{
 					foreach (ScheduleAppointmentOwner ownerAdded in jk)
 					{
@@ -245,7 +245,7 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				foreach (DateTime day in this.jq)
+				foreach (DateTime day in this.dates)
 				{
 					ScheduleDay appView = new ScheduleDay(day);
 					if (mr)
@@ -336,7 +336,7 @@ namespace Janus.Windows.Schedule
 			// is moved left by ms column widths to follow horizontal scrolling.
 			if (mj==null)
 			{
-				this.mj = new DateHeaderContainer(this, jq, lj, ml-hg-ClientRectangle.Left
+				this.mj = new DateHeaderContainer(this, dates, lj, ml-hg-ClientRectangle.Left
 					-ms*(columnWidth+hg), this.kw, this.kx);
 				this.mj.SetShownWidth(ml - hg - ClientRectangle.Left
 					-ms*(columnWidth+hg));
@@ -396,7 +396,7 @@ namespace Janus.Windows.Schedule
 
 				this.jz = GetTitleHeight()+2;
 				this.mj.rowHeight = lj;
-				this.mj.SetDates(this.jq);
+				this.mj.SetDates(this.dates);
 				this.mj.layoutChanged = true;
 			}
 
@@ -767,7 +767,7 @@ namespace Janus.Windows.Schedule
 			ScheduleAppointment appointment = null;
 			// Nothing is built unless nw is set. Null or DBNull values leave the start and end at
 			// DateTime.MinValue and the texts empty.
-			if (nw!=null)
+			if (memberDescriptor1!=null)
 			{
 				object startTime;
 				object endTime = null;
@@ -777,38 +777,38 @@ namespace Janus.Windows.Schedule
 				string text = string.Empty;
 				object owner;
 				
-				object row = nn.List[positionChange];
+				object row = currencyManager.List[positionChange];
 
-				startTime = nw.GetValue(row);
+				startTime = memberDescriptor1.GetValue(row);
 				if (startTime!=null && startTime!=System.DBNull.Value)
 					startTimeTime = (DateTime)startTime;
 
-				if (this.nx!=null)
+				if (this.memberDescriptor2!=null)
 				{
-					endTime = nx.GetValue(row);
+					endTime = memberDescriptor2.GetValue(row);
 					if (endTime!=null && endTime!=System.DBNull.Value)
 						endTimeTime = (DateTime)endTime;
 				}
 
-				if (ny!=null)
+				if (memberDescriptor3!=null)
 				{
-					object buffer =ny.GetValue(row);
+					object buffer =memberDescriptor3.GetValue(row);
 
 					if (buffer!=null && buffer!=DBNull.Value)
 						text = buffer.ToString();
 				}
 
-				if (nz!=null)
+				if (memberDescriptor4!=null)
 				{
-					object buffer = nz.GetValue(row);
+					object buffer = memberDescriptor4.GetValue(row);
 
 					if (buffer!=null && buffer!=DBNull.Value)
 						description = buffer.ToString();
 
 				}
 
-				if (nv!=null)
-					owner =nv.GetValue(row);
+				if (memberDescriptor5!=null)
+					owner =memberDescriptor5.GetValue(row);
 				else 
 					owner = null;
 				// With no end time the appointment gets zero length at its start time.
@@ -824,9 +824,9 @@ namespace Janus.Windows.Schedule
 				// updateDataSource is false only while the recurrence string is applied. A string
 				// the setter rejects leaves RecurrencePattern null.
 				appointment.updateDataSource = false;
-				if (this.oa!=null)
+				if (this.memberDescriptor6!=null)
 				{
-					object ob =  this.oa.GetValue(row);
+					object ob =  this.memberDescriptor6.GetValue(row);
 					if (ob != null && ob.GetType() == typeof(string))
 					{
 						string recurrenceInfoStr = (string)ob;
@@ -847,9 +847,9 @@ namespace Janus.Windows.Schedule
 
 				// Only non-empty string values are applied as settings, and errors from the
 				// SettingsInfo setter are swallowed.
-				if (this.ob != null)
+				if (this.memberDescriptor7 != null)
 				{
-					object ob = this.ob.GetValue(row);
+					object ob = this.memberDescriptor7.GetValue(row);
 					if (ob != null && ob.GetType() == typeof(string))
 					{
 						string settingsInfoStr = (string)ob;
@@ -872,18 +872,18 @@ namespace Janus.Windows.Schedule
 				// dbItem and schedule are set only while the appointment is added, with qv marking
 				// the add as a data source notification. Example: with 5 items in jn, position 2
 				// inserts at 2 and position 4 appends.
-				appointment.dbItem = nn.List[positionChange];
+				appointment.dbItem = currencyManager.List[positionChange];
 				appointment.schedule = this;
 				qv = AddAction.DataSourceNotification;
 				if (positionChange < jn.Count - 1)
 				{
 					jy = true;
-					jm.Insert(positionChange, appointment);
+					appointments.Insert(positionChange, appointment);
 				}
 				else
 				{
 					jy = true;
-					jm.Add(appointment);
+					appointments.Add(appointment);
 				}
 				appointment.dbItem=null;
 				appointment.schedule = null;
@@ -896,7 +896,7 @@ namespace Janus.Windows.Schedule
         private void ResetDataReminders()
         {
             // Reminders are reset only when the bound list has rows.
-            if(nn!=null && nn.Count>0)
+            if(currencyManager!=null && currencyManager.Count>0)
                 ResetReminders();
         }
 
@@ -908,7 +908,7 @@ namespace Janus.Windows.Schedule
 		{
 			// Skipped when gz is set or nothing is bound. mt is false during the removal and true
 			// afterwards, even if the removal throws, because errors are swallowed.
-			if (!gz && nn!=null)
+			if (!gz && currencyManager!=null)
 			{
 				mt = false;
 
@@ -923,12 +923,12 @@ namespace Janus.Windows.Schedule
 					}
 					else
 					{
-						row = nn.List[appointment.dataRowIndex];
+						row = currencyManager.List[appointment.dataRowIndex];
 					}
 					
 					if (row is System.ComponentModel.IEditableObject)
 						((IEditableObject)row).BeginEdit();
-					nn.RemoveAt(appointment.dataRowIndex);
+					currencyManager.RemoveAt(appointment.dataRowIndex);
 					if (row is System.ComponentModel.IEditableObject)
 						((IEditableObject)row).EndEdit();
 				}
@@ -972,12 +972,12 @@ namespace Janus.Windows.Schedule
 						// exception is rethrown.
 						try
 						{
-							nn.AddNew();
-							row = nn.Current;
+							currencyManager.AddNew();
+							row = currencyManager.Current;
 						}
 						catch (Exception ex)
 						{
-							jm.RemoveInternal(appointment);
+							appointments.FastRemove(appointment);
 							jn.RemoveInternal(appointment);
 							throw ex;
 						}
@@ -985,45 +985,45 @@ namespace Janus.Windows.Schedule
 					else
 						isNewObject = true;
 
-					if (nw != null)
+					if (memberDescriptor1 != null)
 					{
 						appointment.dbItem = row;
 						// An exception appointment with no row index takes the last index of the
 						// list.
 						if (appointment.dataRowIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
-							appointment.dataRowIndex = nn.List.Count - 1;
+							appointment.dataRowIndex = currencyManager.List.Count - 1;
 
 						// Read-only accessors are skipped and a null owner is not written.
-						nw.SetValue(row, appointment.StartTime);
-						if (nx != null)
-							nx.SetValue(row, appointment.EndTime);
-						if (ny != null && !ny.IsReadOnly)
-							ny.SetValue(row, appointment.Text);
-						if (nz != null && !nz.IsReadOnly)
-							nz.SetValue(row, appointment.Description);
-						if (nv != null && !nv.IsReadOnly)
+						memberDescriptor1.SetValue(row, appointment.StartTime);
+						if (memberDescriptor2 != null)
+							memberDescriptor2.SetValue(row, appointment.EndTime);
+						if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
+							memberDescriptor3.SetValue(row, appointment.Text);
+						if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
+							memberDescriptor4.SetValue(row, appointment.Description);
+						if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
 						{
 							object owner = appointment.Owner;
 							if (owner != null)
-								nv.SetValue(row, owner);
+								memberDescriptor5.SetValue(row, owner);
 						}
-						if (oa != null && !oa.IsReadOnly)
-							oa.SetValue(row, appointment.RecurrencePatternInfo);
-						if (ob != null && !ob.IsReadOnly)
-							ob.SetValue(row, appointment.SettingsInfo);
+						if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
+							memberDescriptor6.SetValue(row, appointment.RecurrencePatternInfo);
+						if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
+							memberDescriptor7.SetValue(row, appointment.SettingsInfo);
 
 						// Custom values go to non-system fields with IncludeInCopy and are then
 						// cleared from the appointment.
-						if (appointment.HasCustomValues())
+						if (appointment.IsSelected())
 						{
 							foreach (ScheduleField field in Fields)
 							{
 								if (!IsSystemField(field) && field.IncludeInCopy)
 									SetRowValue(row, field.DataMember, appointment.GetValue(field));
 							}
-							appointment.ClearCustomValues();
+							appointment.SelectField();
 						}
-						appointment.SetBoundToDataSource(true);
+						appointment.SetApplied(true);
 						appointment.schedule = this;
 					}
 
@@ -1032,11 +1032,11 @@ namespace Janus.Windows.Schedule
 					// raised again only here.
 					if (isNewObject)
 					{
-						IList list = nn.List;
+						IList list = currencyManager.List;
 						BeginDataSourceUpdate();
-						nn.SuspendBinding();
+						currencyManager.SuspendBinding();
 						list.Add(row);
-						nn.ResumeBinding();
+						currencyManager.ResumeBinding();
 						EndDataSourceUpdate();
 						na = true;
 					}
@@ -1050,7 +1050,7 @@ namespace Janus.Windows.Schedule
 		/// <param name="appointment">The appointment to update.</param>
 		internal void UpdateRecurrenceInfo(ScheduleAppointment appointment)
 		{
-			if (nn != null)
+			if (currencyManager != null)
 			{
 				// mz is false while writing. The row comes from dbItem, or else from the list at
 				// dataRowIndex.
@@ -1059,15 +1059,15 @@ namespace Janus.Windows.Schedule
 				if (appointment.dbItem != null)
 					row = appointment.dbItem;
 				else
-					row = nn.List[appointment.dataRowIndex];
+					row = currencyManager.List[appointment.dataRowIndex];
 
 				// BeginEdit, EndEdit and EndCurrentEdit run only when the appointment is not in
 				// its own edit, so an edit in progress is not committed by this write.
-				if (!appointment.IsInEdit() && row is IEditableObject)
+				if (!appointment.IsNewAppointment() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
-				if (oa != null && !oa.IsReadOnly)
-					oa.SetValue(row, appointment.RecurrencePatternInfo);
-				if (!appointment.IsInEdit() && row is IEditableObject)
+				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
+					memberDescriptor6.SetValue(row, appointment.RecurrencePatternInfo);
+				if (!appointment.IsNewAppointment() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
 				// If the appointment fails the filter and is in jm, it is removed and keeps
@@ -1076,10 +1076,10 @@ namespace Janus.Windows.Schedule
 				{
 					if (appointment.Schedule == null)
 						appointment.schedule = this;
-					if (!FilterConditionApplied.IsMatch(appointment) && jm.Contains(appointment))
+					if (!FilterConditionApplied.IsMatch(appointment) && appointments.Contains(appointment))
 					{
 						appointment.removingByFilter = true;
-						jm.RemoveInternal(appointment);
+						appointments.FastRemove(appointment);
 						appointment.schedule = this;
 						appointment.removingByFilter = false;
 					}
@@ -1087,8 +1087,8 @@ namespace Janus.Windows.Schedule
 						appointment.schedule = null;
 				}
 
-				if (!appointment.IsInEdit())
-					nn.EndCurrentEdit();
+				if (!appointment.IsNewAppointment())
+					currencyManager.EndCurrentEdit();
 			}
 			mz = true;
 		}
@@ -1101,39 +1101,39 @@ namespace Janus.Windows.Schedule
 		{
 			// With neither dbItem nor a row index there is no row, so mz is restored and nothing
 			// is written.
-			if (nn != null)
+			if (currencyManager != null)
 			{
 				mz = false;
 				object row;
 				if (appointment.dbItem != null)
 					row = appointment.dbItem;
 				else if (appointment.dataRowIndex >= 0)
-					row = nn.List[appointment.dataRowIndex];
+					row = currencyManager.List[appointment.dataRowIndex];
 				else
 				{
 					mz = true;
 					return;
 				}
 
-				if (!appointment.IsInEdit() && row is IEditableObject)
+				if (!appointment.IsNewAppointment() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
-				if (ob != null && !ob.IsReadOnly)
-					ob.SetValue(row, appointment.SettingsInfo);
-				if (!appointment.IsInEdit() && row is IEditableObject)
+				if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
+					memberDescriptor7.SetValue(row, appointment.SettingsInfo);
+				if (!appointment.IsNewAppointment() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
 				// A failed filter match removes the appointment from jm; a match does not add it
 				// back.
-				if (FilterConditionApplied != null && !FilterConditionApplied.IsMatch(appointment) && jm.Contains(appointment))
+				if (FilterConditionApplied != null && !FilterConditionApplied.IsMatch(appointment) && appointments.Contains(appointment))
 				{
 					appointment.removingByFilter = true;
-					jm.RemoveInternal(appointment);
+					appointments.FastRemove(appointment);
 					appointment.schedule = this;
 					appointment.removingByFilter = false;
 				}
 
-				if (!appointment.IsInEdit())
-					nn.EndCurrentEdit();
+				if (!appointment.IsNewAppointment())
+					currencyManager.EndCurrentEdit();
 			}
 			mz = true;
 			// Settings of a recurrence exception also make the master's recurrence info be written
@@ -1150,13 +1150,13 @@ namespace Janus.Windows.Schedule
 		{
 			if (!gz)
 			{
-				if (nn != null)
+				if (currencyManager != null)
 				{
 					// An occurrence is not written here; CreateException turns it into an
 					// exception instead.
 					if (appointment.RecurrenceState == RecurrenceState.Occurrence)
 					{
-						appointment.CreateException();
+						appointment.OccurrenceMergedAppointmentManipulationNeeded();
 						return;
 					}
 
@@ -1165,31 +1165,31 @@ namespace Janus.Windows.Schedule
 					if (appointment.dbItem != null)
 						row = appointment.dbItem;
 					else
-						row = nn.List[appointment.dataRowIndex];
+						row = currencyManager.List[appointment.dataRowIndex];
 
-					if (!appointment.IsInEdit() && row is IEditableObject)
+					if (!appointment.IsNewAppointment() && row is IEditableObject)
 						((IEditableObject)row).BeginEdit();
 
 					// nb is true only while the start and end times are written.
 					nb = true;
-					if (nw != null)
-						nw.SetValue(row, appointment.StartTime);
-					if (nx != null)
-						nx.SetValue(row, appointment.EndTime);
+					if (memberDescriptor1 != null)
+						memberDescriptor1.SetValue(row, appointment.StartTime);
+					if (memberDescriptor2 != null)
+						memberDescriptor2.SetValue(row, appointment.EndTime);
 					nb = false;
 
-					if (ny != null && !ny.IsReadOnly)
-						ny.SetValue(row, appointment.Text);
-					if (nz != null && !nz.IsReadOnly)
-						nz.SetValue(row, appointment.Description);
-					if (nv != null && !nv.IsReadOnly)
+					if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
+						memberDescriptor3.SetValue(row, appointment.Text);
+					if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
+						memberDescriptor4.SetValue(row, appointment.Description);
+					if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
 					{
 						object owner = appointment.Owner;
 						if (owner != null)
-							nv.SetValue(row, owner);
+							memberDescriptor5.SetValue(row, owner);
 					}
 
-					if (!appointment.IsInEdit() && row is IEditableObject)
+					if (!appointment.IsNewAppointment() && row is IEditableObject)
 						((IEditableObject)row).EndEdit();
 
 					// After the write the filter decides membership: a non-matching appointment
@@ -1199,20 +1199,20 @@ namespace Janus.Windows.Schedule
 						bool matches = FilterConditionApplied.IsMatch(appointment);
 						if (!matches)
 						{
-							if (jm.Contains(appointment))
+							if (appointments.Contains(appointment))
 							{
 								appointment.removingByFilter = true;
-								jm.RemoveInternal(appointment);
+								appointments.FastRemove(appointment);
 								appointment.schedule = this;
 								appointment.removingByFilter = false;
 							}
 						}
-						else if (!jm.Contains(appointment))
-							jm.AddInternal(appointment);
+						else if (!appointments.Contains(appointment))
+							appointments.FastAppend(appointment);
 					}
 
-					if (!appointment.IsInEdit())
-						nn.EndCurrentEdit();
+					if (!appointment.IsNewAppointment())
+						currencyManager.EndCurrentEdit();
 				}
 				mz = true;
 			}

@@ -44,7 +44,7 @@ namespace Janus.Windows.Schedule
             ScheduleAppointment a = this.GetAppointment(itemIndex);
             // Nothing is refreshed when no appointment sits at this index or when nw is null, so
             // nw must be set before any other column is read.
-            if (a != null && this.nw != null)
+            if (a != null && this.memberDescriptor1 != null)
             {
                 object id, end, label, place;
 
@@ -52,49 +52,49 @@ namespace Janus.Windows.Schedule
                 DateTime startTime = a.startTime, endTime = a.endTime;
                 string labelString = a.label, location = a.location;
 
-                id = this.nw.GetValue(this.nn.List[itemIndex]);
+                id = this.memberDescriptor1.GetValue(this.currencyManager.List[itemIndex]);
                 // The cast requires a DateTime in this column; any other type throws
                 // InvalidCastException, and the same holds for the end time and the two string
                 // columns below.
                 if (id != null && id != DBNull.Value)
                     startTime = (DateTime)id;
 
-                if (this.nx != null)
+                if (this.memberDescriptor2 != null)
                 {
-                    end = this.nx.GetValue(this.nn.List[itemIndex]);
+                    end = this.memberDescriptor2.GetValue(this.currencyManager.List[itemIndex]);
                     if (end != null && end != DBNull.Value)
                         endTime = (DateTime)end;
                 }
 
-                if (this.ny != null)
+                if (this.memberDescriptor3 != null)
                 {
-                    label = this.ny.GetValue(this.nn.List[itemIndex]);
+                    label = this.memberDescriptor3.GetValue(this.currencyManager.List[itemIndex]);
                     if (label != null && label != DBNull.Value)
                         labelString = (string)label;
                 }
 
-                if (this.nz != null)
+                if (this.memberDescriptor4 != null)
                 {
-                    place = this.nz.GetValue(this.nn.List[itemIndex]);
+                    place = this.memberDescriptor4.GetValue(this.currencyManager.List[itemIndex]);
                     if (place != null && place != DBNull.Value)
                         location = (string)place;
                 }
 
                 // Category is taken from the row even when the row holds null, and DBNull becomes
                 // null, so clearing the column clears the category instead of keeping the old one.
-                if (this.nv != null)
+                if (this.memberDescriptor5 != null)
                 {
-                    category = this.nv.GetValue(this.nn.List[itemIndex]);
+                    category = this.memberDescriptor5.GetValue(this.currencyManager.List[itemIndex]);
                     if (category == DBNull.Value)
                         category = null;
                 }
 
                 // isPatternSetVisible stays false while the recurrence and settings strings are
                 // applied, and is set back to true once both are done.
-                a.isPatternSetVisible = false;
-                if (this.oa != null)
+                a.updateDataSource = false;
+                if (this.memberDescriptor6 != null)
                 {
-                    object obj = this.oa.GetValue(this.nn.List[itemIndex]);
+                    object obj = this.memberDescriptor6.GetValue(this.currencyManager.List[itemIndex]);
                     // Only a value whose runtime type is exactly string is used; an empty string
                     // or a value of another type leaves the current recurrence as it is.
                     if (obj != null && obj.GetType() == typeof(string))
@@ -113,9 +113,9 @@ namespace Janus.Windows.Schedule
                             }
                     }
                 }
-                if (this.ob != null)
+                if (this.memberDescriptor7 != null)
                 {
-                    object obj = this.ob.GetValue(this.nn.List[itemIndex]);
+                    object obj = this.memberDescriptor7.GetValue(this.currencyManager.List[itemIndex]);
                     if (obj != null && obj.GetType() == typeof(string))
                     {
                         string s = (string)obj;
@@ -131,7 +131,7 @@ namespace Janus.Windows.Schedule
                             }
                     }
                 }
-                a.isPatternSetVisible = true;
+                a.updateDataSource = true;
 
                 // All scalar values go in through one SetValue call, after recurrence and
                 // settings. Each is either the row's value or the old one.
@@ -149,20 +149,20 @@ namespace Janus.Windows.Schedule
 
                     if (!this.FilterConditionApplied.IsValid(a))
                     {
-                        if (this.jm.Contains(a))
+                        if (this.appointments.Contains(a))
                         {
                             // isMovingToList is true only while InternalRemove runs.
-                            a.isMovingToList = true;
-                            this.jm.InternalRemove(a);
+                            a.removingByFilter = true;
+                            this.appointments.FastRemove(a);
                             a.owner = this;
-                            a.isMovingToList = false;
+                            a.removingByFilter = false;
                         }
                     }
                     else
                     {
-                        if (!this.jm.Contains(a))
+                        if (!this.appointments.Contains(a))
                         {
-                            this.jm.InternalAdd(a);
+                            this.appointments.FastAppend(a);
                             a.owner = null;
                         }
                     }
@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule
                     this.EndEdit();
 
                 this.jy = true;
-                this.jm.InternalRemove(a);
+                this.appointments.FastRemove(a);
                 this.jn.InternalRemove(a);
                 this.OnAppointmentRemoved(a);
                 this.qe = true;
@@ -248,7 +248,7 @@ namespace Janus.Windows.Schedule
                 {
                     if ((this.EditCurrencyManager.List != this.nc))
                     {
-                        jm.InternalClear();
+                        appointments.FastClear();
                         jn.InternalClear();
                         ll = true;
                         ReloadItems();
@@ -257,7 +257,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    jm.InternalClear();
+                    appointments.FastClear();
                     jn.InternalClear();
                     ll = true;
                     ReloadItems();
@@ -330,7 +330,7 @@ namespace Janus.Windows.Schedule
             {
                 // A DataRowView whose IsNew is still true belongs to a row that has not yet been
                 // committed to its table, so no appointment is created for it at this point.
-                if (this.nn.List[newIndex] is DataRowView && ((DataRowView)this.nn.List[newIndex]).IsNew)
+                if (this.currencyManager.List[newIndex] is DataRowView && ((DataRowView)this.currencyManager.List[newIndex]).IsNew)
                     return;
                 AddItem(newIndex);
             }
@@ -356,7 +356,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.nd;
+                return this.dataSource;
             }
             set
             {
@@ -367,20 +367,20 @@ namespace Janus.Windows.Schedule
                 // when the value actually changes. Assigning the same component twice therefore
                 // adds no second subscription, and disposing the source sets DataSource back to
                 // null.
-                if (this.nd is IComponent && this.nd != value)
-                    ((IComponent)this.nd).Disposed -= new EventHandler(DataSource_Disposed);
+                if (this.dataSource is IComponent && this.dataSource != value)
+                    ((IComponent)this.dataSource).Disposed -= new EventHandler(DataSource_Disposed);
 
-                bool changed = !(this.nd == value);
+                bool changed = !(this.dataSource == value);
 
                 if (value == null)
-                    this.nd = null;
+                    this.dataSource = null;
 
-                SetDataConnection(value, this.ne, false);
+                SetDataConnection(value, this.dataMember, false);
 
-                if (this.nd is IComponent)
+                if (this.dataSource is IComponent)
                 {
                     if (changed)
-                        ((IComponent)this.nd).Disposed += new EventHandler(DataSource_Disposed);
+                        ((IComponent)this.dataSource).Disposed += new EventHandler(DataSource_Disposed);
                 }
 
                 this.OnDataSourceChanged(EventArgs.Empty);
@@ -429,24 +429,24 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.ne.BindingMember;
+                return this.dataMember.BindingMember;
             }
             set
             {
                 // On any exception the previous member info is restored before the exception is
                 // thrown again, so a failed assignment leaves DataMember unchanged.
-                System.Windows.Forms.BindingMemberInfo OLDMemberInfo = this.ne;
+                System.Windows.Forms.BindingMemberInfo OLDMemberInfo = this.dataMember;
                 try
                 {
                     // The hosted branch of SetDataConnection never stores the member, so it is
                     // stored here when hosted.
                     if (this.IsHosted)
-                        this.ne = new System.Windows.Forms.BindingMemberInfo(value);
-                    this.SetDataConnection(this.nd, new System.Windows.Forms.BindingMemberInfo(value), false);
+                        this.dataMember = new System.Windows.Forms.BindingMemberInfo(value);
+                    this.SetDataConnection(this.dataSource, new System.Windows.Forms.BindingMemberInfo(value), false);
                 }
                 catch (Exception exception)
                 {
-                    this.ne = OLDMemberInfo;
+                    this.dataMember = OLDMemberInfo;
                     throw exception;
                 }
             }
@@ -463,27 +463,27 @@ namespace Janus.Windows.Schedule
                 this.CheckAndBreakOnData(newDataSource == null);
 
             // CurrencyManager was not created yet. we need to set force to true then.
-            if (this.nn == null)
+            if (this.currencyManager == null)
                 force = true;
 
             if (!this.IsHosted)
             {
                 // do we need a rebind?  whenever any of our parameters change.
-                bool dataSourceChanged = !(this.nd == newDataSource);
-                bool dataMemberChanged = !this.ne.Equals(newDataMember);
+                bool dataSourceChanged = !(this.dataSource == newDataSource);
+                bool dataMemberChanged = !this.dataMember.Equals(newDataMember);
                 // Rebinding happens only when forced, when nn is still null, or when source or
                 // member differ. For example, setting DataMember to its current value once nn
                 // exists does nothing.
                 if (force || dataSourceChanged || dataMemberChanged)
                 {
-                    if (this.nd is IComponent)
-                        ((IComponent)this.nd).Disposed -= new EventHandler(DataConnection_Disposed);
+                    if (this.dataSource is IComponent)
+                        ((IComponent)this.dataSource).Disposed -= new EventHandler(DataConnection_Disposed);
 
-                    this.nd = newDataSource;
-                    this.ne = newDataMember;
+                    this.dataSource = newDataSource;
+                    this.dataMember = newDataMember;
 
-                    if (this.nd is IComponent)
-                        ((IComponent)this.nd).Disposed += new EventHandler(DataConnection_Disposed);
+                    if (this.dataSource is IComponent)
+                        ((IComponent)this.dataSource).Disposed += new EventHandler(DataConnection_Disposed);
 
                     System.Windows.Forms.CurrencyManager _NewCurrencyManager = null;
                     // No manager is requested for a null source, for DBNull, or while

@@ -205,9 +205,9 @@ namespace Janus.Windows.Schedule
                     propertyValue = reader[global::a.bck("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ")];
                     // Recreated before deserializing, like fields and owners, so a missing key
                     // leaves no format conditions.
-                    this.ol = new ScheduleFormatConditionCollection(this);
+                    this.formatConditions = new ScheduleFormatConditionCollection(this);
                     if (propertyValue != null)
-                        propertyValue.DeserializeObject(this.ol);
+                        propertyValue.DeserializeObject(this.formatConditions);
                 }
                 if (loadImageList)
                     this.ReadInternalImageList(reader);
@@ -225,8 +225,8 @@ namespace Janus.Windows.Schedule
                         propertyValue = reader[global::a.bck("ᒭᓊᓝᓎᓜ")];
                         if (propertyValue != null)
                         {
-                            this.jq = new DateCollection(this);
-                            reader.DeserializeObject(global::a.bck("ᒭᓊᓝᓎᓜ"), this.jq);
+                            this.dates = new DateCollection(this);
+                            reader.DeserializeObject(global::a.bck("ᒭᓊᓝᓎᓜ"), this.dates);
                         }
                     }
                     {
@@ -267,8 +267,8 @@ namespace Janus.Windows.Schedule
 
         private void WriteDates(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.jq.Count > 0)
-                writer.AddValue(global::a.bck("ᒭᓊᓝᓎᓜ"), this.jq);
+            if (this.dates.Count > 0)
+                writer.AddValue(global::a.bck("ᒭᓊᓝᓎᓜ"), this.dates);
         }
 
         private void WriteStoredFilters(Common.Layouts.JanusLayoutWriter writer)
@@ -289,8 +289,8 @@ namespace Janus.Windows.Schedule
 
         private void WriteFormatConditions(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.ol.Count > 0)
-                writer.AddValue(global::a.bck("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), this.ol);
+            if (this.formatConditions.Count > 0)
+                writer.AddValue(global::a.bck("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), this.formatConditions);
         }
 
         /// <summary>
@@ -316,7 +316,7 @@ namespace Janus.Windows.Schedule
             // and more than one date is present. For example, DayView with 3 dates writes them,
             // while one date, or any other view, writes nothing, and ReadLayout then keeps the
             // dates it already has.
-            if ((mode & PersistenceMode.Dates) != 0 && this.View == ScheduleView.DayView && this.jq.Count > 1)
+            if ((mode & PersistenceMode.Dates) != 0 && this.View == ScheduleView.DayView && this.dates.Count > 1)
                 WriteDates(writer);
             if ((mode & PersistenceMode.AppearanceProperties) != 0)
                 b(writer);

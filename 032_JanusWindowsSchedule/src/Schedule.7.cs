@@ -12,47 +12,47 @@ namespace Janus.Windows.Schedule
         /// can build a matching one. Comparisons must be by reference, not by value or by field
         /// name.
         /// </summary>
-        private static readonly object eventKey00 = new object();
+        private static readonly object _addingAppointmentKey = new object();
         /// <summary>
         /// Being readonly keeps each key fixed after type initialization, so the same instance is
         /// seen for the life of the process.
         /// </summary>
-        private static readonly object eventKey01 = new object();
-        private static readonly object eventKey02 = new object();
-        private static readonly object eventKey03 = new object();
-        private static readonly object eventKey04 = new object();
-        private static readonly object eventKey05 = new object();
-        private static readonly object eventKey06 = new object();
-        private static readonly object eventKey07 = new object();
-        private static readonly object eventKey08 = new object();
-        private static readonly object eventKey09 = new object();
-        private static readonly object eventKey10 = new object();
-        private static readonly object eventKey11 = new object();
-        private static readonly object eventKey12 = new object();
-        private static readonly object eventKey13 = new object();
-        private static readonly object eventKey14 = new object();
-        private static readonly object eventKey15 = new object();
-        private static readonly object eventKey16 = new object();
-        private static readonly object eventKey17 = new object();
-        private static readonly object eventKey18 = new object();
-        private static readonly object eventKey19 = new object();
-        private static readonly object eventKey20 = new object();
-        private static readonly object eventKey21 = new object();
-        private static readonly object eventKey22 = new object();
-        private static readonly object eventKey23 = new object();
-        private static readonly object eventKey24 = new object();
-        private static readonly object eventKey25 = new object();
-        private static readonly object eventKey26 = new object();
-        private static readonly object eventKey27 = new object();
-        private static readonly object eventKey28 = new object();
-        private static readonly object eventKey29 = new object();
-        private static readonly object eventKey30 = new object();
-        private static readonly object eventKey31 = new object();
-        private static readonly object eventKey32 = new object();
-        private static readonly object eventKey33 = new object();
-        private static readonly object eventKey34 = new object();
-        private static readonly object eventKey35 = new object();
-        private static readonly object eventKey36 = new object();
+        private static readonly object _applyingFilterKey = new object();
+        private static readonly object _appointmentAddedKey = new object();
+        private static readonly object _appointmentChangedKey = new object();
+        private static readonly object _appointmentDoubleClickKey = new object();
+        private static readonly object _appointmentDroppedKey = new object();
+        private static readonly object _appointmentLoadedKey = new object();
+        private static readonly object _appointmentReadKey = new object();
+        private static readonly object _appointmentRemoveKey = new object();
+        private static readonly object _copiedAppointmentKey = new object();
+        private static readonly object _copyAppointmentKey = new object();
+        private static readonly object _createdRecurrenceKey = new object();
+        private static readonly object _creatingRecurrenceKey = new object();
+        private static readonly object _dataLoadedKey = new object();
+        private static readonly object _drawAreaKey = new object();
+        private static readonly object _droppingAppKey = new object();
+        private static readonly object _editedAppointmentKey = new object();
+        private static readonly object _editingAppointmentKey = new object();
+        private static readonly object _filterAppliedKey = new object();
+        private static readonly object _hiddenClickAppKey = new object();
+        private static readonly object _jndsOnPropertyPageCreatedKey = new object();
+        private static readonly object _jndsOnSchedulePaintKey = new object();
+        private static readonly object _layoutChangedKey = new object();
+        private static readonly object _loadedLayoutKey = new object();
+        private static readonly object _newObjectKey = new object();
+        private static readonly object _ownerCurrentKey = new object();
+        private static readonly object _ownersChangedKey = new object();
+        private static readonly object _queryHourRangeKey = new object();
+        private static readonly object _recurrenceRemovedKey = new object();
+        private static readonly object _reminderKey = new object();
+        private static readonly object _removingAppointmentKey = new object();
+        private static readonly object _removingRecurrenceKey = new object();
+        private static readonly object _scrollKey = new object();
+        private static readonly object _selectedAppointmentsChangedKey = new object();
+        private static readonly object _selectedDaysChangedKey = new object();
+        private static readonly object _viewChangedKey = new object();
+        private static readonly object _appointmentDrag = new object();
         private static readonly object eventKey37 = new object();
         private static readonly object eventKey38 = new object();
         private static readonly object eventKey39 = new object();
@@ -61,7 +61,7 @@ namespace Janus.Windows.Schedule
         private static readonly object eventKey42 = new object();
         private static readonly object eventKey43 = new object();
         /// <summary>
-        /// The numbering runs from 00 to 44 with no gaps. Any new key needs its own new object(),
+        /// The keys the events use carry their names; the numbered ones follow. Any new key needs its own new object(),
         /// because reusing an existing instance would make the two keys indistinguishable.
         /// </summary>
         private static readonly object eventKey44 = new object();

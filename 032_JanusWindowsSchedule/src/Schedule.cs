@@ -410,6 +410,20 @@ namespace Janus.Windows.Schedule
 		private Janus.Windows.Common.JanusApplicationSettings applicationSettings;
 		private bool saveSettings;
 		private string settingsKey;
+		// Fields the partial files use by these names (the 033 files under other names, pointed here).
+		internal int lj;
+		internal int hg;
+		internal int jj;
+		internal int jz;
+		internal int lk;
+		internal int mq;
+		internal int ml;
+		internal int ms;
+		internal int rg;
+		internal bool mr;
+		internal bool ld;
+		internal ArrayList jx;
+		internal ImageList pw;
 
 		#endregion
 

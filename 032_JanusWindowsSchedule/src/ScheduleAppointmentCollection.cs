@@ -116,7 +116,7 @@ namespace Janus.Windows.Schedule
 			{
 				// Exception occurrences are skipped, while the counter still runs without gaps, so
 				// the stored names always read back in sequence.
-				if (a.RecurrenceType != RecurrenceState.Exception)
+				if (a.RecurrenceState != RecurrenceState.Exception)
 				{
 					info.AddValue("Appointment" + i.ToString(),a);
 					i++;
@@ -131,7 +131,7 @@ namespace Janus.Windows.Schedule
 		#endregion
 
 		internal ArrayList dateSorted = new ArrayList();
-		private DateSortingComparer dateSortingComparer = new DateSortingComparer();
+		private AppointmentComparer dateSortingComparer = new AppointmentComparer();
 		internal bool isPublic = true;
 
 		internal ScheduleAppointmentCollection(Schedule schedule, int minutes, bool isPublic)
@@ -401,7 +401,7 @@ namespace Janus.Windows.Schedule
 					appointment.publicIndex = index;
 				else
 					appointment.privateIndex = index;
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				this.dateSorted.Insert(FindIndex(appointment,0,this.dateSorted.Count-1,dsc,0),appointment);
 				Invalidate();
 				OnAppointmentChanged(appointment, EditType.Add);
@@ -429,7 +429,7 @@ namespace Janus.Windows.Schedule
 				appointment.publicIndex = index;
 			else
 				appointment.privateIndex = index;
-			DateSortingComparer dsc = new DateSortingComparer();
+			AppointmentComparer dsc = new AppointmentComparer();
 			this.dateSorted.Insert(FindIndex(appointment,0,this.dateSorted.Count-1,dsc,0),appointment);
 		}
 		
@@ -440,6 +440,14 @@ namespace Janus.Windows.Schedule
 		/// that stores the ScheduleAppointmentCollection. </para>
 		/// </summary>
 		private ArrayList collection;
+
+		/// <summary>
+		/// The stored list itself, for callers that sort it in place.
+		/// </summary>
+		internal ArrayList InnerItems
+		{
+			get { return this.collection; }
+		}
 
 		private TimeSpan defaultDuration;
 
@@ -601,12 +609,12 @@ namespace Janus.Windows.Schedule
 			}	
 			if (timeOrdered)
 			{
-				TimeSortingComparer tsc = new TimeSortingComparer();
+				ScheduleAppointmentComparer tsc = new ScheduleAppointmentComparer();
 				alist.Sort(tsc);
 			}
 			else
 			{
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				alist.Sort(dsc);
 			}
 			return alist;
@@ -663,12 +671,12 @@ namespace Janus.Windows.Schedule
 			}	
 			if (timeOrdered)
 			{
-				TimeSortingComparer tsc = new TimeSortingComparer();
+				ScheduleAppointmentComparer tsc = new ScheduleAppointmentComparer();
 				alist.Sort(tsc);
 			}
 			else
 			{
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				alist.Sort(dsc);
 			}
 			return alist;
@@ -788,12 +796,12 @@ namespace Janus.Windows.Schedule
 			{
 				if (schedule.View == ScheduleView.Day || schedule.View == ScheduleView.WorkWeek)
 				{
-					DateSortingComparer dsc = new DateSortingComparer();
+					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);
 				}
 				else
 				{
-					TimeSortingComparer tsc = new TimeSortingComparer();
+					ScheduleAppointmentComparer tsc = new ScheduleAppointmentComparer();
 					alist.Sort(tsc);
 				}
 			}
@@ -836,12 +844,12 @@ namespace Janus.Windows.Schedule
 			{
 				if (schedule.View == ScheduleView.Day || schedule.View == ScheduleView.WorkWeek)
 				{
-					DateSortingComparer dsc = new DateSortingComparer();
+					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);
 				}
 				else
 				{
-					TimeSortingComparer tsc = new TimeSortingComparer();
+					ScheduleAppointmentComparer tsc = new ScheduleAppointmentComparer();
 					alist.Sort(tsc);
 				}
 			}
@@ -914,12 +922,12 @@ namespace Janus.Windows.Schedule
 			{
 				if (schedule.View == ScheduleView.Day || schedule.View  == ScheduleView.WorkWeek)
 				{
-					DateSortingComparer dsc = new DateSortingComparer();
+					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);
 				}
 				else
 				{
-					TimeSortingComparer tsc = new TimeSortingComparer();
+					ScheduleAppointmentComparer tsc = new ScheduleAppointmentComparer();
 					alist.Sort(tsc);
 				}
 			}
@@ -934,7 +942,7 @@ namespace Janus.Windows.Schedule
 			if (this.dateSorted.Contains(e.Appointment))
 			{
 				this.dateSorted.Remove(e.Appointment);
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				this.dateSorted.Insert(FindIndex(e.Appointment,0,this.dateSorted.Count -1, dsc,0),e.Appointment);
 			}
 		}
@@ -978,7 +986,7 @@ namespace Janus.Windows.Schedule
 					app.publicIndex = this.collection.Count;
 				else if (app.privateIndex < 0)
 					app.privateIndex = this.collection.Count;
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				this.collection.Add(app);
 				if (isPublic)
 					this.schedule.ProcessAppointmentAdd(app);
@@ -993,7 +1001,7 @@ namespace Janus.Windows.Schedule
 				app.publicIndex = this.collection.Count;
 			else if (app.privateIndex < 0)
 				app.privateIndex = this.collection.Count;
-			DateSortingComparer dsc = new DateSortingComparer();
+			AppointmentComparer dsc = new AppointmentComparer();
 			this.collection.Add(app);
 			this.dateSorted.Insert(FindIndex(app,0,this.dateSorted.Count -1, dsc,0),app);
 		}
@@ -1044,7 +1052,7 @@ namespace Janus.Windows.Schedule
 					appointment.publicIndex = this.collection.Count;
 				else
 					appointment.privateIndex = this.collection.Count;
-				DateSortingComparer dsc = new DateSortingComparer();
+				AppointmentComparer dsc = new AppointmentComparer();
 				this.collection.Add(appointment);
 				this.dateSorted.Insert(FindIndex(appointment,0,this.dateSorted.Count -1, dsc,0),appointment);
 				Invalidate();
@@ -1086,11 +1094,11 @@ namespace Janus.Windows.Schedule
 
 		/// <summary>
 		/// Binary search over dateSorted that returns the position at which app keeps the list
-		/// ordered by DateSortingComparer. On an empty list, end is -1 and it returns 0; on a tie
+		/// ordered by AppointmentComparer. On an empty list, end is -1 and it returns 0; on a tie
 		/// it returns the index of the equal item, so the new entry goes in front of it. The value
 		/// parameter is overwritten before it is read.
 		/// </summary>
-		private int FindIndex(ScheduleAppointment app, int start, int end, DateSortingComparer dsc, int value)
+		private int FindIndex(ScheduleAppointment app, int start, int end, AppointmentComparer dsc, int value)
 		{
 			if (start > end)
 				return start;
@@ -1212,7 +1220,7 @@ namespace Janus.Windows.Schedule
 						{
 							// Skips an entry whose startDT equals the day while its EndTime
 							// differs from endDT.
-							if (!(app.startDT == start && app.EndTime != app.endDT))
+							if (!(app.startTime == start && app.EndTime != app.endTime))
 								alist.Add(app);
 						}
 					}
@@ -1228,14 +1236,14 @@ namespace Janus.Windows.Schedule
 					{
 						if (!(app2.StartTime.Date <= start &&
 							app2.EndTime >= start &&
-							app2.startDT == start &&
-							app2.EndTime != app2.endDT))
+							app2.startTime == start &&
+							app2.EndTime != app2.endTime))
 						{
 							if (app2.Owner == key ||
 								(app2.Owner != null && app2.Owner.Equals(key)))
 							{
-								if (!(app2.startDT == start &&
-									app2.EndTime != app2.endDT))
+								if (!(app2.startTime == start &&
+									app2.EndTime != app2.endTime))
 								{
 									if (this.schedule != null && this.schedule.AppointmentInRange(app2))
 										alist.Add(app2);
@@ -1247,7 +1255,7 @@ namespace Janus.Windows.Schedule
 				}
 			}	
 
-			DateSortingComparer dsc = new DateSortingComparer();
+			AppointmentComparer dsc = new AppointmentComparer();
 			alist.Sort(dsc);
 			return alist;
 		}
@@ -1397,7 +1405,7 @@ namespace Janus.Windows.Schedule
 					continue;
 				if (app.StartTime.Date > day || app.EndTime < day)
 					continue;
-				if (app.startDT == day && app.EndTime != app.endDT)
+				if (app.startTime == day && app.EndTime != app.endTime)
 					continue;
 				if (schedule.flagDisplayUnassignedAppointments)
 				{
@@ -1422,8 +1430,8 @@ namespace Janus.Windows.Schedule
 					// day and whose end differs from endDT is left out.
 					bool cutOff = app2.StartTime.Date <= day &&
 						app2.EndTime >= day &&
-						app2.startDT == day &&
-						app2.EndTime != app2.endDT;
+						app2.startTime == day &&
+						app2.EndTime != app2.endTime;
 					if (cutOff)
 						continue;
 					if (schedule.flagDisplayUnassignedAppointments)
@@ -1439,7 +1447,7 @@ namespace Janus.Windows.Schedule
 				}
 			}
 
-			DateSortingComparer dsc = new DateSortingComparer();
+			AppointmentComparer dsc = new AppointmentComparer();
 			alist.Sort(dsc);
 			return alist;
 		}

@@ -61,11 +61,11 @@ namespace Janus.Windows.Schedule
                 {
                     // A recurring appointment sorts before a non-recurring one when all the other
                     // keys are equal.
-                    if (a1.Recurrence != null)
+                    if (a1.RecurrenceException != null)
                     {
-                        if (a2.Recurrence != null)
+                        if (a2.RecurrenceException != null)
                         {
-                            result = a1.Recurrence.OriginalDate.CompareTo(a2.Recurrence.OriginalDate);        
+                            result = a1.RecurrenceException.OriginalDate.CompareTo(a2.RecurrenceException.OriginalDate);        
                         }
                         else
                         {
@@ -73,7 +73,7 @@ namespace Janus.Windows.Schedule
                         }
                     }
                     else
-                        if (a2.Recurrence != null)
+                        if (a2.RecurrenceException != null)
                         {
                             return 1;
                         }

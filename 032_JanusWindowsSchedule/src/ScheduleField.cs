@@ -281,7 +281,7 @@ namespace Janus.Windows.Schedule
         private void FieldChanged()
         {
             if (collection != null)
-                collection.OnCollectionChanged(this, FieldEditType.Change);
+                collection.OnCollectionChanged(this, EditType.Change);
         }
 
         private void FieldLayoutChanged()

@@ -1735,11 +1735,11 @@ namespace Janus.Windows.Schedule
 
             if (schedule.ap() || schedule.CurrentOwner != null)
             {
-                appointmentArrayList = schedule.Appointments.a(arrayListRange, true, schedule.CurrentOwner);
+                appointmentArrayList = schedule.Appointments.GetAppointmentsByDateRangeAndOwner(arrayListRange, true, schedule.CurrentOwner);
             }
             else
             {
-                appointmentArrayList = schedule.Appointments.a(arrayListRange, true);
+                appointmentArrayList = schedule.Appointments.GetAppointmentsByDateRange(arrayListRange, true);
             }
 
             foreach (ScheduleAppointment appointment in appointmentArrayList)
@@ -3041,7 +3041,7 @@ namespace Janus.Windows.Schedule
                     {
                         // Each all-day appointment is placed day by day; the recursion continues
                         // on the next day until its end or the last printed date.
-                        if (newArrayList.a() < schedule.Dates[schedule.Dates.Count - 1].Date && newArrayList.a() < appointment.asb.Date)
+                        if (newArrayList.a() < schedule.Dates[schedule.Dates.Count - 1].Date && newArrayList.a() < appointment.endTime.Date)
                             LayoutOwnerAllDayAppointment(newAppt, newArrayList.a().AddDays(1), dayCell);
                     }
                     return;
@@ -3416,9 +3416,9 @@ namespace Janus.Windows.Schedule
             int itr;
 
             TimeSpan objtspan;
-            objtspan = item.b(dte);
+            objtspan = item.VisibleDuration(dte);
             fVal = (int)objtspan.TotalMinutes;
-            objtspan = item.a(dte);
+            objtspan = item.VisibleStartTime(dte);
             tVal = (int)objtspan.TotalMinutes;
             rValue = fVal / minutesRepresentation;
             // Start and length that both fall on row boundaries need no extra row; otherwise one
@@ -3476,9 +3476,9 @@ namespace Janus.Windows.Schedule
             int w;
             ScheduleAppointment[] AppointmentArray;
             TimeSpan objtspan;
-            objtspan = item.b(dte);
+            objtspan = item.VisibleDuration(dte);
             apptStart = (int)objtspan.TotalMinutes;
-            objtspan = item.a(dte);
+            objtspan = item.VisibleStartTime(dte);
             apptEnd = (int)objtspan.TotalMinutes;
             // Slot index and slot count for the appointment, in rows of minutesRepresentation
             // minutes; a partial row counts as a whole one and at least one row is used.
@@ -3506,10 +3506,10 @@ namespace Janus.Windows.Schedule
                 for (int Itr = dChars; Itr < dChars + w; Itr++)
                     copyAppt.SetValue(item, Itr);
 
-                item.arc = commonCollection.IndexOf(copyAppt);
+                item.apz = commonCollection.IndexOf(copyAppt);
 
-                item.a(dChars * dayInterval - h + y);
-                item.b(w * dayInterval);
+                item.BoundsTop = dChars * dayInterval - h + y;
+                item.BoundsHeight = w * dayInterval;
                 this.AddApp(item, dte, dChars, w, o);
 
             }
@@ -3571,7 +3571,7 @@ namespace Janus.Windows.Schedule
                 {
                     // Appointments of 24 hours or more go to the all-day area when it is shown and
                     // are skipped here.
-                    if (schedule.ShowAllDayArea && item.c() >= 24) continue;
+                    if (schedule.ShowAllDayArea && item.DurationInHours >= 24) continue;
                     if (item.StartTime.Date <= o.a())
                         UpdateControlArray(copyAppt, item, o.a(), o);
                 }
@@ -3585,10 +3585,10 @@ namespace Janus.Windows.Schedule
                     int c = 0;
                     int x1 = 0;
 
-                    int tempIndex = appointment.arc;
+                    int tempIndex = appointment.apz;
                     // An appointment widens over following lanes while their rows are free; each
                     // lane gets an equal share of the column width.
-                    for (int i = appointment.arc + 1; i < commonCollection.Count; i++)
+                    for (int i = appointment.apz + 1; i < commonCollection.Count; i++)
                     {
                         if (!FindAvailableSpace((ScheduleAppointment[])(commonCollection[i]), appointment, o.a()))
                             break;
@@ -3600,10 +3600,10 @@ namespace Janus.Windows.Schedule
                     c = o.ale.Left - 5;
                     int p = x1 / commonCollection.Count;
 
-                    x1 = p * (tempIndex - appointment.arc + 1) - 5;
-                    c += p * appointment.arc;
+                    x1 = p * (tempIndex - appointment.apz + 1) - 5;
+                    c += p * appointment.apz;
 
-                    Ap.ayg = new Rectangle(c, appointment.a(), x1, appointment.b());
+                    Ap.ayg = new Rectangle(c, appointment.BoundsTop, x1, appointment.BoundsHeight);
 
                     o.a(commonCollection.Count);
                 }
@@ -3860,7 +3860,7 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleAppointment appointment in schedule.ke)
             {
-                if (appointment.c() < 24)
+                if (appointment.DurationInHours < 24)
                     continue;
                 if (this.schedule.ap() && arrayList != null && !arrayList.a().a(appointment.Owner))
                     continue;
@@ -4480,7 +4480,7 @@ namespace Janus.Windows.Schedule
                             dateToPopulate = dateToPopulate.Subtract(new TimeSpan(24, 0, 0));
                     }
 
-                    if (item.a() >= record.asd.Date &&
+                    if (item.a() >= record.startTime.Date &&
                         item.a() <= dateToPopulate)
                     {
                         appXCoord = item.ale.Left;

@@ -85,7 +85,7 @@ namespace Janus.Windows.Schedule
                 {
                     if (occ.RecurrenceState == RecurrenceState.Exception)
                     {
-                        if (occ.Exception != null && occ.Exception.Deleted == true)
+                        if (occ.RecurrenceException != null && occ.RecurrenceException.Deleted == true)
                             continue;
                     }
 

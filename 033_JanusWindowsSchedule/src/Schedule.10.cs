@@ -82,7 +82,7 @@ namespace Janus.Windows.Schedule
                     if (UseCompatibleTextRendering)
                         num2 += 2;
 
-                    if (_interval == Interval.SixtyMinutes)
+                    if (interval == Interval.SixtyMinutes)
                     {
                         SizeF fSize = options.MeasureString(g, FormatClockText(24, 0, ClockHours.Twenty_Four, false), _hourFont, 0);
                         num1 = (int)fSize.Width + num2;
@@ -369,7 +369,7 @@ namespace Janus.Windows.Schedule
                 if (appointment.MasterAppointment != null || appointment.RecurrenceState == RecurrenceState.Master)
                 {
                     ScheduleAppointment masterAppointment = null;
-                    if (appointment._recurrentStatus == RecurrenceState.Master)
+                    if (appointment.RecurrenceState == RecurrenceState.Master)
                         masterAppointment = appointment.CreateCopy();
                     else// It's an exception in this case
                         masterAppointment = appointment.MasterAppointment.CreateCopy();
@@ -586,8 +586,8 @@ namespace Janus.Windows.Schedule
             if (_loading || !_allowed)
                 return true;
 
-            AddAppointmentEventArgs e = new AddAppointmentEventArgs(appointment, _addAction);
-            _addAction = AddAction.Code;
+            AddAppointmentEventArgs e = new AddAppointmentEventArgs(appointment, addAction);
+            addAction = AddAction.Code;
             OnAddingAppointment(e);
             return !e.Cancel;
         }

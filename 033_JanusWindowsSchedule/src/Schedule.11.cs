@@ -117,9 +117,9 @@ namespace Janus.Windows.Schedule
 			// A field's value goes under the literal key plus its position in ajj: the third field
 			// is written with index 2. Null values are skipped, and an appointment without a
 			// DataRow writes nothing.
-			for (int index = 0; index < ajj.Count; index++)
+			for (int index = 0; index < fields.Count; index++)
 			{
-				field = ajj[index];
+				field = fields[index];
 				if (appointment.DataRow != null)
 				{
 					object value = a(appointment, field);
@@ -134,7 +134,7 @@ namespace Janus.Windows.Schedule
 		internal void ReadAppointmentFields(ScheduleAppointment appointment, JanusLayoutReader reader)
 		{
 			// The bound row is found by the appointment's aqf position in ajq.List.
-			object row = ajq.List[appointment.aqf];
+			object row = currencyManager.List[appointment.dataRowIndex];
 			IEditableObject editable = row as IEditableObject;
 			// BeginEdit and EndEdit wrap every write below, so an editable row takes them all as
 			// one edit.
@@ -143,13 +143,13 @@ namespace Janus.Windows.Schedule
 				editable.BeginEdit();
 			}
 			// The five fixed appointment values are written before any custom field.
-			b(row, V(), appointment.ara);
+			b(row, V(), appointment.startTime);
 			b(row, W(), appointment.EndTime);
 			b(row, X(), appointment.Text);
 			b(row, Z(), appointment.Owner);
 			b(row, Y(), appointment.Description);
 			int index = 0;
-			foreach (ScheduleField field in ajj)
+			foreach (ScheduleField field in fields)
 			{
 				// A key that is missing comes back as the null default, and that row member is
 				// then left as it was.
@@ -170,12 +170,12 @@ namespace Janus.Windows.Schedule
 			{
 				if (FilterConditionApplied.a(appointment))
 				{
-					afp.c(appointment);
+					appointments.IntAdd(appointment);
 				}
 			}
 			else
 			{
-				afp.c(appointment);
+				appointments.IntAdd(appointment);
 			}
 		}
 		
@@ -183,13 +183,13 @@ namespace Janus.Windows.Schedule
 		{
 			// Does nothing when ajq is null or U() returns true; otherwise ajj is rebuilt with one
 			// field for each item property, using the property names as they are.
-			if (ajq != null && !U())
+			if (currencyManager != null && !U())
 			{
-				ajj.Clear();
-				PropertyDescriptorCollection properties = ajq.GetItemProperties();
+				fields.Clear();
+				PropertyDescriptorCollection properties = currencyManager.GetItemProperties();
 				foreach (PropertyDescriptor property in properties)
 				{
-					ajj.Add(new ScheduleField(property.Name));
+					fields.Add(new ScheduleField(property.Name));
 				}
 			}
 		}
@@ -211,7 +211,7 @@ namespace Janus.Windows.Schedule
 			// onto them by position.
 			if (apc)
 			{
-				ajj.Clear();
+				fields.Clear();
 			}
 			JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
 			PropertyValue root = reader[global::a.bcu("ᒼᓌᓑᓎᓍᓞᓕᓎ")];

@@ -29,15 +29,15 @@ namespace Janus.Windows.Schedule
 				this.b(slots, appointment, day, dayColumn);
 				return;
 			}
-			int durationMinutes = (int)appointment.b(day).TotalMinutes;
-			int startMinutes = (int)appointment.a(day).TotalMinutes;
-			int slotCount = (startMinutes % this.afm + durationMinutes) / this.afm;
-			int top = this.agc;
+			int durationMinutes = (int)appointment.VisibleDuration(day).TotalMinutes;
+			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
+			int slotCount = (startMinutes % this.jj + durationMinutes) / this.jj;
+			int top = this.jz;
 			if (this.aim != null)
 			{
 				top = this.aim.Bottom;
 			}
-			if ((startMinutes % this.afm + durationMinutes) % this.afm != 0)
+			if ((startMinutes % this.jj + durationMinutes) % this.jj != 0)
 			{
 				slotCount++;
 			}
@@ -45,7 +45,7 @@ namespace Janus.Windows.Schedule
 			{
 				slotCount++;
 			}
-			int firstSlot = startMinutes / this.afm;
+			int firstSlot = startMinutes / this.jj;
 			if (firstSlot + slotCount > 1440)
 			{
 				slotCount = 1440 - firstSlot;
@@ -56,29 +56,29 @@ namespace Janus.Windows.Schedule
 				{
 					slots[slot] = appointment;
 				}
-				appointment.apz = this.aga.IndexOf(slots);
-				appointment.a(firstSlot * this.ahm + top - this.aip.c() * this.ahm);
-				appointment.b(slotCount * this.ahm);
+				appointment.apz = this.jx.IndexOf(slots);
+				appointment.BoundsTop = firstSlot * this.lj + top - this.aip.c() * this.lj;
+				appointment.BoundsHeight = slotCount * this.lj;
 				this.a(appointment, day, firstSlot, slotCount, dayColumn, true);
 				return;
 			}
-			int rowIndex = this.aga.IndexOf(slots);
-			if (rowIndex == this.aga.Count - 1)
+			int rowIndex = this.jx.IndexOf(slots);
+			if (rowIndex == this.jx.Count - 1)
 			{
 				ScheduleAppointment[] nextRow = new ScheduleAppointment[slots.Length];
-				this.aga.Add(nextRow);
+				this.jx.Add(nextRow);
 				this.a(nextRow, appointment, day, dayColumn);
 				return;
 			}
-			this.a((ScheduleAppointment[])this.aga[rowIndex + 1], appointment, day, dayColumn);
+			this.a((ScheduleAppointment[])this.jx[rowIndex + 1], appointment, day, dayColumn);
 		}
 
 		private void b(ScheduleAppointment[] slots, ScheduleAppointment appointment, DateTime day, JNSL dayColumn)
 		{
-			int durationMinutes = (int)appointment.b(day).TotalMinutes;
-			int startMinutes = (int)appointment.a(day).TotalMinutes;
-			int length = Math.Max(durationMinutes, this.afm);
-			int top = this.agc;
+			int durationMinutes = (int)appointment.VisibleDuration(day).TotalMinutes;
+			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
+			int length = Math.Max(durationMinutes, this.jj);
+			int top = this.jz;
 			if (this.aim != null)
 			{
 				top = this.aim.Bottom;
@@ -90,9 +90,9 @@ namespace Janus.Windows.Schedule
 			}
 			bool fitsInDay = true;
 			int firstMinute = startMinutes;
-			if (firstMinute + this.afm > slots.Length)
+			if (firstMinute + this.jj > slots.Length)
 			{
-				firstMinute = slots.Length - this.afm;
+				firstMinute = slots.Length - this.jj;
 				fitsInDay = false;
 			}
 			if (firstMinute + length > 1440)
@@ -105,22 +105,22 @@ namespace Janus.Windows.Schedule
 				{
 					slots[minute] = appointment;
 				}
-				appointment.apz = this.aga.IndexOf(slots);
-				appointment.a((int)((double)firstMinute / (double)this.afm * (double)this.ahm + (double)top - this.aip.c() * (double)this.ahm));
+				appointment.apz = this.jx.IndexOf(slots);
+				appointment.BoundsTop = (int)((double)firstMinute / (double)this.jj * (double)this.lj + (double)top - this.aip.c() * (double)this.lj);
 				int visibleMinutes = Math.Max(durationMinutes, MinuteInterval);
-				appointment.b((int)Math.Round((double)visibleMinutes / (double)MinuteInterval * (double)this.ahm));
+				appointment.BoundsHeight = (int)Math.Round((double)visibleMinutes / (double)MinuteInterval * (double)this.lj);
 				this.a(appointment, day, firstMinute, length, dayColumn, fitsInDay);
 				return;
 			}
-			int rowIndex = this.aga.IndexOf(slots);
-			if (rowIndex == this.aga.Count - 1)
+			int rowIndex = this.jx.IndexOf(slots);
+			if (rowIndex == this.jx.Count - 1)
 			{
 				ScheduleAppointment[] nextRow = new ScheduleAppointment[slots.Length];
-				this.aga.Add(nextRow);
+				this.jx.Add(nextRow);
 				this.b(nextRow, appointment, day, dayColumn);
 				return;
 			}
-			this.b((ScheduleAppointment[])this.aga[rowIndex + 1], appointment, day, dayColumn);
+			this.b((ScheduleAppointment[])this.jx[rowIndex + 1], appointment, day, dayColumn);
 		}
 
 		internal void n()
@@ -176,15 +176,15 @@ namespace Janus.Windows.Schedule
 				{
 				}
 				Rectangle bounds = this.ClientRectangle;
-				bounds.Y += this.agc;
-				bounds.Height -= this.agc;
+				bounds.Y += this.jz;
+				bounds.Height -= this.jz;
 				foreach (JNSL dayColumn in this.aiq)
 				{
 					dayColumn.a(false);
 					dayColumn.b(false);
-					this.aga = new ArrayList();
+					this.jx = new ArrayList();
 					this.afz = new ScheduleAppointment[slotCount];
-					this.aga.Add(this.afz);
+					this.jx.Add(this.afz);
 					ArrayList appointments;
 					if (this.aq())
 					{
@@ -201,7 +201,7 @@ namespace Janus.Windows.Schedule
 					this.agg = appointments;
 					foreach (ScheduleAppointment appointment in appointments)
 					{
-						if (!this.ahg || appointment.c() < 24)
+						if (!this.ld || appointment.DurationInHours < 24)
 						{
 							if (appointment.StartTime.Date <= dayColumn.a())
 							{
@@ -217,22 +217,22 @@ namespace Janus.Windows.Schedule
 							int left = 0;
 							int width = 0;
 							int lastRow = itemAppointment.apz;
-							for (int row = itemAppointment.apz + 1; row < this.aga.Count; row++)
+							for (int row = itemAppointment.apz + 1; row < this.jx.Count; row++)
 							{
-								if (!this.b((ScheduleAppointment[])this.aga[row], itemAppointment, dayColumn.a()))
+								if (!this.b((ScheduleAppointment[])this.jx[row], itemAppointment, dayColumn.a()))
 								{
 									break;
 								}
 								lastRow = row;
 							}
-							width = dayColumn.kj.Width + this.adn;
-							left = dayColumn.kj.Left - this.adn;
+							width = dayColumn.kj.Width + this.hg;
+							left = dayColumn.kj.Left - this.hg;
 							if (this.E())
 							{
 								width -= 11;
 								left++;
 							}
-							int rowWidth = width / this.aga.Count;
+							int rowWidth = width / this.jx.Count;
 							if (rowWidth < 10)
 							{
 								if (lastRow > width / 10)
@@ -241,10 +241,10 @@ namespace Janus.Windows.Schedule
 								}
 								rowWidth = 10;
 							}
-							width = rowWidth * (lastRow - itemAppointment.apz + 1) - this.adn;
+							width = rowWidth * (lastRow - itemAppointment.apz + 1) - this.hg;
 							left += rowWidth * itemAppointment.apz;
-							Rectangle itemBounds = new Rectangle(left, itemAppointment.a(), width, itemAppointment.b());
-							if (itemAppointment.a() < this.agc + this.ClientRectangle.Top)
+							Rectangle itemBounds = new Rectangle(left, itemAppointment.BoundsTop, width, itemAppointment.BoundsHeight);
+							if (itemAppointment.BoundsTop < this.jz + this.ClientRectangle.Top)
 							{
 								item.q = false;
 							}
@@ -253,9 +253,9 @@ namespace Janus.Windows.Schedule
 								item.q = true;
 							}
 							itemBounds = Rectangle.Intersect(bounds, itemBounds);
-							if (itemBounds.Right > dayColumn.kj.Right - this.adn)
+							if (itemBounds.Right > dayColumn.kj.Right - this.hg)
 							{
-								itemBounds.Width = Math.Max(0, dayColumn.kj.Right - itemBounds.X - this.adn);
+								itemBounds.Width = Math.Max(0, dayColumn.kj.Right - itemBounds.X - this.hg);
 							}
 							if (itemBounds.Height > 0 && itemBounds.Width > 0)
 							{
@@ -272,20 +272,20 @@ namespace Janus.Windows.Schedule
 							{
 								item.bq = Rectangle.Empty;
 							}
-							if (width > 0 && itemAppointment.b() > 0)
+							if (width > 0 && itemAppointment.BoundsHeight > 0)
 							{
-								if (itemAppointment.a() + 2 >= this.i())
+								if (itemAppointment.BoundsTop + 2 >= this.i())
 								{
 									dayColumn.b(true);
 									hasHiddenBelow = true;
 								}
-								else if (itemAppointment.a() + itemAppointment.b() <= this.agc + 5 + this.ClientRectangle.Top)
+								else if (itemAppointment.BoundsTop + itemAppointment.BoundsHeight <= this.jz + 5 + this.ClientRectangle.Top)
 								{
 									dayColumn.a(true);
 									hasHiddenAbove = true;
 								}
 							}
-							dayColumn.a(this.aga.Count);
+							dayColumn.a(this.jx.Count);
 						}
 					}
 				}
@@ -293,11 +293,11 @@ namespace Janus.Windows.Schedule
 				{
 					if (hasHiddenAbove)
 					{
-						this.a(this.aft[0], 1, new Rectangle(this.aio - 24, this.agc + 2, 20, 8), HiddenAppointmentMode.Manual);
+						this.a(this.dates[0], 1, new Rectangle(this.ml - 24, this.jz + 2, 20, 8), HiddenAppointmentMode.Manual);
 					}
 					if (hasHiddenBelow)
 					{
-						this.a(this.aft[0], -1, new Rectangle(this.aio - 24, this.i() - 9, 20, 8), HiddenAppointmentMode.Manual);
+						this.a(this.dates[0], -1, new Rectangle(this.ml - 24, this.i() - 9, 20, 8), HiddenAppointmentMode.Manual);
 					}
 				}
 				else
@@ -330,7 +330,7 @@ namespace Janus.Windows.Schedule
 				this.akw = 0;
 				foreach (JNSB visibleItem in this.aku)
 				{
-					if (visibleItem.bq.Left > this.aio - 6)
+					if (visibleItem.bq.Left > this.ml - 6)
 					{
 						visibleItem.bdb();
 						if (visibleItem.bq.Bottom > bounds.Bottom)
@@ -353,7 +353,7 @@ namespace Janus.Windows.Schedule
 						visibleItem.bq = Rectangle.Empty;
 					}
 				}
-				this.aga = null;
+				this.jx = null;
 				if (this.aim != null)
 				{
 					this.aim.BringToFront();
@@ -411,7 +411,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (item.bq.Contains(x, y))
 				{
-					y += this.ahm + this.adu;
+					y += this.lj + this.adu;
 					int result = this.a(x, y);
 					return result;
 				}
@@ -424,8 +424,8 @@ namespace Janus.Windows.Schedule
 		{
 			int columnWidth = this.aim.wi;
 			int width = 0;
-			int margin = this.adn;
-			int left = this.aio - this.adn - this.aiv * columnWidth;
+			int margin = this.hg;
+			int left = this.ml - this.hg - this.ms * columnWidth;
 			left += margin;
 			ScheduleAppointment appointment = item.a();
 			DateTime endTime = appointment.EndTime;
@@ -460,7 +460,7 @@ namespace Janus.Windows.Schedule
 							continue;
 						}
 						width -= margin * 2;
-						if (this.adn == 0)
+						if (this.hg == 0)
 						{
 							if (startsHere)
 							{
@@ -477,7 +477,7 @@ namespace Janus.Windows.Schedule
 							}
 						}
 						this.a(item, width, startsHere, endsHere, left);
-						if (dayColumn.a() < this.aft[this.aft.Count - 1].Date && dayColumn.a() < appointment.aqy.Date)
+						if (dayColumn.a() < this.dates[this.dates.Count - 1].Date && dayColumn.a() < appointment.endTime.Date)
 						{
 							JNSB nextItem = this.k(appointment);
 							this.a(nextItem, dayColumn.a().AddDays(1.0));
@@ -495,14 +495,14 @@ namespace Janus.Windows.Schedule
 
 		private void a(JNSB item, int width, bool startsHere, bool endsHere, int left)
 		{
-			int top = this.ahm + this.ClientRectangle.Top + 1;
+			int top = this.lj + this.ClientRectangle.Top + 1;
 			if (this.aq() && this.amw)
 			{
-				top += this.ahm;
+				top += this.lj;
 			}
-			top -= this.ads * this.ahm;
+			top -= this.ads * this.lj;
 			this.agf = this.a(left, top);
-			item.bq = new Rectangle(left, this.agf, width, this.ahm);
+			item.bq = new Rectangle(left, this.agf, width, this.lj);
 			if (this.ahz != null && this.ahz.rh == item.a())
 			{
 				using (Graphics graphics = base.CreateGraphics())
@@ -520,7 +520,7 @@ namespace Janus.Windows.Schedule
 			{
 				item.d(true);
 			}
-			if (item.bq.Right >= this.aio)
+			if (item.bq.Right >= this.ml)
 			{
 				item.bn = true;
 			}
@@ -535,8 +535,8 @@ namespace Janus.Windows.Schedule
 			}
 			int columnWidth = this.aim.wi;
 			int width = 0;
-			int margin = this.adn;
-			int left = this.aio - this.adn;
+			int margin = this.hg;
+			int left = this.ml - this.hg;
 			left += margin;
 			ScheduleAppointment appointment = item.a();
 			DateTime endTime = appointment.EndTime;
@@ -545,9 +545,9 @@ namespace Janus.Windows.Schedule
 			DateTime startTime = appointment.StartTime;
 			DateTime startDate = startTime.Date;
 			DateTime firstDate = this.aiq.a(0).a();
-			if (this.DayColumns < this.aiq.Count && this.ang > 0 && this.aiv > 0)
+			if (this.DayColumns < this.aiq.Count && this.rg > 0 && this.ms > 0)
 			{
-				firstDate = this.aiq.a(this.aiv).a();
+				firstDate = this.aiq.a(this.ms).a();
 			}
 			foreach (DateTime day in this.aim.b())
 			{
@@ -573,7 +573,7 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			width -= margin * 2;
-			if (this.adn == 0)
+			if (this.hg == 0)
 			{
 				if (startsHere)
 				{
@@ -589,14 +589,14 @@ namespace Janus.Windows.Schedule
 					width--;
 				}
 			}
-			int top = this.ahm + this.ClientRectangle.Top + 1;
+			int top = this.lj + this.ClientRectangle.Top + 1;
 			if (this.aq() && this.amw)
 			{
-				top += this.ahm;
+				top += this.lj;
 			}
-			top -= this.ads * (this.ahm + this.adu);
+			top -= this.ads * (this.lj + this.adu);
 			this.agf = this.a(left, top);
-			item.bq = new Rectangle(left, this.agf, width, this.ahm);
+			item.bq = new Rectangle(left, this.agf, width, this.lj);
 			if (this.ahz != null && this.ahz.rh == item.a())
 			{
 				using (Graphics graphics = base.CreateGraphics())
@@ -619,17 +619,17 @@ namespace Janus.Windows.Schedule
 
 		internal bool a(ScheduleAppointment[] slots, ScheduleAppointment appointment, DateTime day)
 		{
-			int durationMinutes = (int)appointment.b(day).TotalMinutes;
-			int startMinutes = (int)appointment.a(day).TotalMinutes;
-			int length = Math.Max(durationMinutes, this.afm);
+			int durationMinutes = (int)appointment.VisibleDuration(day).TotalMinutes;
+			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
+			int length = Math.Max(durationMinutes, this.jj);
 			if (length == 0)
 			{
 				length++;
 			}
 			int first = startMinutes;
-			if (first + this.afm > slots.Length)
+			if (first + this.jj > slots.Length)
 			{
-				first = slots.Length - this.afm;
+				first = slots.Length - this.jj;
 			}
 			if (length + first > slots.Length)
 			{
@@ -651,10 +651,10 @@ namespace Janus.Windows.Schedule
 			{
 				return this.a(slots, appointment, day);
 			}
-			int durationMinutes = (int)appointment.b(day).TotalMinutes;
-			int startMinutes = (int)appointment.a(day).TotalMinutes;
-			int length = (startMinutes % this.afm + durationMinutes) / this.afm;
-			if ((startMinutes % this.afm + durationMinutes) % this.afm != 0)
+			int durationMinutes = (int)appointment.VisibleDuration(day).TotalMinutes;
+			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
+			int length = (startMinutes % this.jj + durationMinutes) / this.jj;
+			if ((startMinutes % this.jj + durationMinutes) % this.jj != 0)
 			{
 				length++;
 			}
@@ -662,7 +662,7 @@ namespace Janus.Windows.Schedule
 			{
 				length++;
 			}
-			int first = startMinutes / this.afm;
+			int first = startMinutes / this.jj;
 			if (length + first > slots.Length)
 			{
 				length = slots.Length - first;
@@ -729,7 +729,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (item.bq.Contains(x, y + 1))
 				{
-					y += this.ahm + this.adu;
+					y += this.lj + this.adu;
 					int result = this.b(x, y);
 					return result;
 				}
@@ -757,11 +757,11 @@ namespace Janus.Windows.Schedule
 				DateRange dateRange = new DateRange(this.aiq.a(0).a(), this.aiq.a(this.aiq.Count - 1).a().AddDays(1.0));
 				if (this.aq() || this.CurrentOwner != null)
 				{
-					this.agg = this.afp.a(dateRange, true, this.alq);
+					this.agg = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, true, this.alq);
 				}
 				else
 				{
-					this.agg = this.afp.a(dateRange, true);
+					this.agg = this.appointments.GetAppointmentsByDateRange(dateRange, true);
 				}
 				this.agb = false;
 			}
@@ -781,11 +781,11 @@ namespace Janus.Windows.Schedule
 					if (column.a() >= appointment.StartTime.Date && column.a() <= endTime)
 					{
 						int left = column.kj.Left;
-						int top = column.kj.Top + this.ahm + this.adu;
+						int top = column.kj.Top + this.lj + this.adu;
 						JNSB weekItem = this.a(left, top, column, appointment, this.WeekFont, false);
 						if (weekItem != null)
 						{
-							weekItem.bq = new Rectangle(column.kj.Left + 4, weekItem.cr, column.kj.Width - 8, this.ahm);
+							weekItem.bq = new Rectangle(column.kj.Left + 4, weekItem.cr, column.kj.Width - 8, this.lj);
 							if (column.a() != appointment.StartTime.Date)
 							{
 								weekItem.c(false);
@@ -829,7 +829,7 @@ namespace Janus.Windows.Schedule
 				item.bq = Rectangle.Empty;
 				item.bcv();
 			}
-			if (!this.ahg)
+			if (!this.ld)
 			{
 				if (this.agh == null)
 				{
@@ -846,11 +846,11 @@ namespace Janus.Windows.Schedule
 				DateRange dateRange = new DateRange(this.aiq.a(0).a(), this.aiq.a(this.aiq.Count - 1).a());
 				if (!this.aq() && this.CurrentOwner != null)
 				{
-					this.agh = this.afp.a(dateRange, false, this.alq);
+					this.agh = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, false, this.alq);
 				}
 				else
 				{
-					this.agh = this.afp.a(dateRange, false);
+					this.agh = this.appointments.GetAppointmentsByDateRange(dateRange, false);
 				}
 			}
 			else
@@ -861,13 +861,13 @@ namespace Janus.Windows.Schedule
 			}
 			foreach (ScheduleAppointment appointment in this.agh)
 			{
-				if (appointment.c() >= 24)
+				if (appointment.DurationInHours >= 24)
 				{
 					JNSB allDayItem = this.k(appointment);
 					if (allDayItem != null)
 					{
 						this.a(allDayItem);
-						if (allDayItem.bq.Left + 1 < this.aio - this.adu || allDayItem.bq.Left + 1 > this.ClientRectangle.Right)
+						if (allDayItem.bq.Left + 1 < this.ml - this.adu || allDayItem.bq.Left + 1 > this.ClientRectangle.Right)
 						{
 							allDayItem.bq = Rectangle.Empty;
 						}
@@ -886,12 +886,12 @@ namespace Janus.Windows.Schedule
 			this.aG();
 			this.akz = 0;
 			int requiredHeight = this.J() + 2;
-			if (this.agc < requiredHeight)
+			if (this.jz < requiredHeight)
 			{
-				this.agc = requiredHeight;
+				this.jz = requiredHeight;
 				if (this.aim != null)
 				{
-					this.aim.Height = this.agc;
+					this.aim.Height = this.jz;
 					this.g(graphics);
 					return true;
 				}

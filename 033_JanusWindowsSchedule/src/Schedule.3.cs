@@ -153,21 +153,21 @@ namespace Janus.Windows.Schedule
             startdate = value.Date;
             System.DateTime date = startdate.AddDays(-daysInAdvance);
             System.DateTime enddate = date.AddDays(7);
-            this._dates.Clear();
+            this.dates.Clear();
             while (date < enddate)
             {
                 if ((JNSAF.GetDOW(date.DayOfWeek) & this.workWeek) != 0)
                 {
-                    if (!this._dates.Contains(date.Date))
-                        this._dates.Add(date);
+                    if (!this.dates.Contains(date.Date))
+                        this.dates.Add(date);
                 }
                 date = date.AddDays(1);
             }
 
-            System.DateTime enddate1 = this._dates[this._dates.Count - 1];
+            System.DateTime enddate1 = this.dates[this.dates.Count - 1];
             if (enddate1.Date > this.NormalizeMaxDate(this._maxDate))
             {
-                System.DateTime startDate = this._dates[0];
+                System.DateTime startDate = this.dates[0];
                 if (startDate.AddDays(-7) > this.NormalizeDate(this.Date))
                 {
                     this.Date = this.Date.AddDays(-1);
@@ -175,7 +175,7 @@ namespace Janus.Windows.Schedule
                 }
             }
             //setting the public Date property without triggering DatePropertyChnaged
-            this._date = this._dates[0];
+            this._date = this.dates[0];
 
             _datesUpdated = true;
 
@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
         {
             if (this.View == ScheduleView.DayView)
             {
-                foreach (System.DateTime i in this._dates)
+                foreach (System.DateTime i in this.dates)
                 {
                     if ((JNSAF.GetDOW(i.DayOfWeek) & this.workWeek) == 0)
                         return false;
@@ -197,11 +197,11 @@ namespace Janus.Windows.Schedule
 
         public bool IsValidRange()
         {
-            System.DateTime previousValue = this._dates[0];
+            System.DateTime previousValue = this.dates[0];
 
-            for (int i = 1; i < this._dates.Count; i++)
+            for (int i = 1; i < this.dates.Count; i++)
             {
-                System.DateTime currentvalue = this._dates[i];
+                System.DateTime currentvalue = this.dates[i];
                 if (currentvalue != previousValue.AddDays(1))
                     return false;
 
@@ -218,7 +218,7 @@ namespace Janus.Windows.Schedule
         [Browsable(false)]
         public DateRange DateRange
         {
-            get { return _dates.Count > 0 ? new DateRange(_dates[0], _dates[_dates.Count - 1]) : new DateRange(DateTime.MinValue, DateTime.MinValue); }
+            get { return dates.Count > 0 ? new DateRange(dates[0], dates[dates.Count - 1]) : new DateRange(DateTime.MinValue, DateTime.MinValue); }
         }
         #endregion
 
@@ -1251,7 +1251,7 @@ namespace Janus.Windows.Schedule
             //start with the current date if not displayed
             //jump to the new date
 
-            if (!this._dates.Contains(date.Date))
+            if (!this.dates.Contains(date.Date))
             {
                 if (this.Date.Date != date.Date)
                 {
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.Schedule
             if (appointment == null)
                 return;
 
-            this.EnsureVisible(appointment.StartTime, this.GetOwner(appointment.Category));
+            this.EnsureVisible(appointment.StartTime, this.GetOwner(appointment.Owner));
 
             //if appointment is all day it is displayed in the all-day area
             if (appointment.Duration.TotalDays >= 1 && this.View == ScheduleView.DayView)

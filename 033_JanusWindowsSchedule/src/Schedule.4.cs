@@ -53,12 +53,12 @@ namespace Janus.Windows.Schedule
             // end.
             if (aee == TriState.True || (aee == TriState.Default && IsRightToLeft()))
             {
-                num3 = ahm;
+                num3 = lj;
                 flag3 = true;
             }
             // The top ahm pixels are left for the weekday header strips, and when owners are shown
             // with amw set, a further ahm + 1 pixels are taken before the cells start.
-            int num8 = ahm;
+            int num8 = lj;
             System.Drawing.Rectangle cellBounds = System.Drawing.Rectangle.Empty;
             int height = ClientRectangle.Height - num8;
             int left = ClientRectangle.Left + num3;
@@ -106,10 +106,10 @@ namespace Janus.Windows.Schedule
             this.aeb = new StorageArea();
             if (HasOwners() && this.amw)
             {
-                rtop += this.ahm;
+                rtop += this.lj;
             }
             JanusGraphics gp = new JanusGraphics(!UseCompatibleTextRendering);
-            foreach (DateTime date in aft)
+            foreach (DateTime date in dates)
             {
                 // The first date shown and every 1st of a month carry the month name; all other
                 // cells show only the day number. Right-to-left layouts use the abbreviated name
@@ -178,7 +178,7 @@ namespace Janus.Windows.Schedule
                 // right-to-left layouts; otherwise it is cleared.
                 if (IsRightToLeft())
                 {
-                    var rect = new System.Drawing.Rectangle(left, y, width1, ahm);
+                    var rect = new System.Drawing.Rectangle(left, y, width1, lj);
                     item.headerRectangle = new StorageInfo(date, rect);
                 }
                 else
@@ -218,7 +218,7 @@ namespace Janus.Windows.Schedule
                             int ypos = 0;
                             if (IsRightToLeft())
                             {
-                                ypos = this.ahm;
+                                ypos = this.lj;
                             }
                             int tpos = y + ypos;
                             if (alt)
@@ -248,7 +248,7 @@ namespace Janus.Windows.Schedule
                             int ypos = 0;
                             if (IsRightToLeft())
                             {
-                                ypos = ahm;
+                                ypos = lj;
                             }
                             var r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, y + ypos, num3, cheight1 - ypos);
@@ -315,7 +315,7 @@ namespace Janus.Windows.Schedule
                     }
                     if (doit == true)
                     {
-                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, ahm), "");
+                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
                         // A strip that would pass the right bound is trimmed by one pixel.
                         if (newtstorrect.storeBounds.Right > GetRightBound())
                         {
@@ -480,7 +480,7 @@ namespace Janus.Windows.Schedule
                 System.DateTime date = item.getDate();
                 busday = date.ToLongDateString();
                 System.Drawing.Rectangle r = item.cellBounds;
-                r.Height = ahm;
+                r.Height = lj;
                 if (r.Right > GetRightBound())
                 {
                     r.Width -= 1;
@@ -551,7 +551,7 @@ namespace Janus.Windows.Schedule
             this.areaInit();
             this.InitDateRow();
 
-            int num4 = this.ahm;
+            int num4 = this.lj;
             SetScrollRange(0, 104, 1, adq);
             base.ShowScrollBars(true);
             int height = 0;
@@ -589,7 +589,7 @@ namespace Janus.Windows.Schedule
             this.adt = new StorageArea();
             this.agv = ClientRectangle;
             DateTimeItem item;
-            foreach (System.DateTime date in aft)
+            foreach (System.DateTime date in dates)
             {
                 // weekract starts at 1 and reaches 2 when the first column ends, so the first date
                 // of the second column widens width by num5.

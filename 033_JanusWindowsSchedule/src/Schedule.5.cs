@@ -46,14 +46,14 @@ namespace Janus.Windows.Schedule
 
 			// adn is the gap between calendar columns in every width calculation below; a single
 			// calendar view has no gap.
-			adn = 5;
+			hg = 5;
 
 			if (IsSingleCalendarView())
-				adn = 0;
+				hg = 0;
 
 			// At least one date must be shown, so the anchor date afs is added through Dates when
 			// the list is empty.
-			if (aft.Count == 0)
+			if (dates.Count == 0)
 			{
 				Dates.Add(afs.Date);
 				newCalendars = true;
@@ -61,34 +61,34 @@ namespace Janus.Windows.Schedule
 
 			// Dates outside the alb..ala range are dropped; i-- keeps the loop on the element that
 			// moved into the removed slot.
-			for (int i = 0; i < aft.Count; i++)
+			for (int i = 0; i < dates.Count; i++)
 			{
-				DateTime dateTemp = aft[i];
+				DateTime dateTemp = dates[i];
 
 				if (dateTemp.Date < alb.Date || dateTemp.Date > ala)
 				{
-					aft.RemoveAt(i);
+					dates.RemoveAt(i);
 					newCalendars = true;
 					i--;
 				}
 			}
 
 			// Repeated because the range filter above can empty the list.
-			if (aft.Count == 0)
+			if (dates.Count == 0)
 			{
 				Dates.Add(afs.Date);
 				newCalendars = true;
 			}
 
 			// afs must be one of the shown dates; otherwise it falls back to the first one.
-			if (!aft.Contains(afs))
-				afs = aft[0];
+			if (!dates.Contains(afs))
+				afs = dates[0];
 
 			// With afw set and a single date, SetDateInternal takes over and the DatesChanged
 			// notification below is skipped.
-			if (afw && aft.Count == 1)
+			if (afw && dates.Count == 1)
 			{
-				SetDateInternal(aft[0]);
+				SetDateInternal(dates[0]);
 				newCalendars = false;
 			}
 
@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 			if (newCalendars)
 			{
 				ani = true;
-				aiu = true;
+				mr = true;
 				OnDatesChanged(EventArgs.Empty);
 				ani = false;
 				RefreshAppointments();
@@ -107,7 +107,7 @@ namespace Janus.Windows.Schedule
 
 			// When not re-querying, the old hour controls are kept so that
 			// CombineHourRangeCollections can carry their ranges into the new controls.
-			if (!aiu)
+			if (!mr)
 			{
 				appointments = new ArrayList();
 
@@ -121,13 +121,13 @@ namespace Janus.Windows.Schedule
 			// owner for the first date, then every owner for the next date.
 			if (AreCalendarsIndependent())
 			{
-				foreach (DateTime dateTime in aft)
+				foreach (DateTime dateTime in dates)
 				{
 					foreach (ScheduleAppointmentOwner owner in afn)
 					{
 						HourControl hourControl = new HourControl(dateTime, owner);
 
-						if (aiu)
+						if (mr)
 						{
 							// Ranges start from GetAvailableHourRangeCollection for the whole
 							// 24-hour day, and handlers of QueryHourRange may change them through
@@ -149,11 +149,11 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				foreach (DateTime dateTime in aft)
+				foreach (DateTime dateTime in dates)
 				{
 					HourControl hourControl = new HourControl(dateTime);
 
-					if (aiu)
+					if (mr)
 					{
 						ScheduleHourRangeCollection availableHourRanges = GetAvailableHourRangeCollection(new DateRange(dateTime, dateTime.AddDays(1)), null);
 						QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(availableHourRanges, dateTime, null);
@@ -173,7 +173,7 @@ namespace Janus.Windows.Schedule
 			appointments = null;
 			// Cleared so that later layouts reuse the existing ranges until the dates change
 			// again.
-			aiu = false;
+			mr = false;
 
 			// The first visible row ait follows the current cell aip, but it is not allowed to
 			// start before DayStartHour. For example, with afm 30 and index 10 (5:00),
@@ -181,14 +181,14 @@ namespace Janus.Windows.Schedule
 			// derived from aic in minutes.
 			if (aip != null)
 			{
-				ait = aip.Index;
-				TimeSpan startTime = new TimeSpan(0, afm * ait, 0);
+				mq = aip.Index;
+				TimeSpan startTime = new TimeSpan(0, jj * mq, 0);
 
 				if (startTime.Hours < DayStartHour)
-					ait = DayStartHour * 60 / afm;
+					mq = DayStartHour * 60 / jj;
 			}
-			else if (ait < 0)
-				ait = (int)aic.TotalMinutes / afm;
+			else if (mq < 0)
+				mq = (int)aic.TotalMinutes / jj;
 
 			int dayCount = aiq.Count;
 			MeasureStringHelper helper = new MeasureStringHelper(!UseCompatibleTextRendering);
@@ -220,7 +220,7 @@ namespace Janus.Windows.Schedule
 			helper.Dispose();
 			// aio is the x position where the first calendar column starts: the label width plus 5
 			// pixels of padding, the column gap and the client left edge.
-			aio = columnTotalWidth + 5 + adn + ClientRectangle.Left;
+			ml = columnTotalWidth + 5 + hg + ClientRectangle.Left;
 			adt.Clear();
 
 			int calendarWidth = 0;
@@ -228,23 +228,23 @@ namespace Janus.Windows.Schedule
 			// When ang is between 1 and dayCount-1, only ang columns share the width and the rest
 			// are reached by horizontal scrolling. For example, with client width 800, aio 60, adn
 			// 5 and 3 days, each column is (800-60-10)/3 = 243 pixels.
-			if (ang < dayCount && ang > 0)
-				calendarWidth = (GetClientWidth() - aio - (ang - 1) * adn) / ang;
+			if (rg < dayCount && rg > 0)
+				calendarWidth = (GetClientWidth() - ml - (rg - 1) * hg) / rg;
 			else
-				calendarWidth = (GetClientWidth() - aio - (dayCount - 1) * adn) / dayCount;
+				calendarWidth = (GetClientWidth() - ml - (dayCount - 1) * hg) / dayCount;
 
 			if (aim == null)
 			{
 				// The time column width subtracts aiv * (calendarWidth + adn), shifting the header
 				// left by the columns scrolled off, the same way xCoord is shifted for the hour
 				// columns.
-				aim = new DayOfWeekHeaderControl(this, aft, ahm, aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn), agz, aha);
-				aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
+				aim = new DayOfWeekHeaderControl(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
+				aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
 				aim.ShowOwners = AreCalendarsIndependent();
 				aim.Font = DayFont;
-				aim.CalendarWidth = calendarWidth + adn;
+				aim.CalendarWidth = calendarWidth + hg;
 				aim.BringToFront();
-				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), agc);
+				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
 				Controls.Add(aim);
 				aim.CalendarCount = dayCount;
 
@@ -260,16 +260,16 @@ namespace Janus.Windows.Schedule
 
 				// Header height agc is either measured (+2) or built from rows of height ahn, with
 				// a second ahn row when calendars are independent and amw is set.
-				if (ahg)
+				if (ld)
 				{
-					agc = GetHeaderControlHeight() + 2;
+					jz = GetHeaderControlHeight() + 2;
 				}
 				else
 				{
-					agc = ahn;
+					jz = lk;
 
 					if (AreCalendarsIndependent() && amw)
-						agc += ahn;
+						jz += lk;
 				}
 
 				SetupControl(aim, false);
@@ -279,10 +279,10 @@ namespace Janus.Windows.Schedule
 				// Kept hidden while its bounds and dates change; it is shown again once the grid
 				// is built.
 				aim.Visible = false;
-				aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
+				aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
 				aim.ShowOwners = AreCalendarsIndependent();
-				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), agc);
-				aim.CalendarWidth = calendarWidth + adn;
+				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
+				aim.CalendarWidth = calendarWidth + hg;
 				aim.CalendarCount = dayCount;
 
 				if (HandleSpecialLayout(g))
@@ -293,61 +293,61 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				agc = GetHeaderControlHeight() + 2;
-				aim.RowHeight = ahm;
-				aim.SetDates(aft);
+				jz = GetHeaderControlHeight() + 2;
+				aim.RowHeight = lj;
+				aim.SetDates(dates);
 				aim.LayoutPending = true;
 			}
 
-			if (ahg)
+			if (ld)
 			{
-				agc = GetHeaderControlHeight() + 2;
-				aim.RowHeight = ahm;
+				jz = GetHeaderControlHeight() + 2;
+				aim.RowHeight = lj;
 			}
 			else
 			{
-				agc = ahn;
+				jz = lk;
 
 				if (AreCalendarsIndependent() && amw)
-					agc += ahn;
+					jz += lk;
 
-				aim.RowHeight = ahn;
+				aim.RowHeight = lk;
 			}
 
-			aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
+			aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
 
 			// agd is the pixel remainder of the grid height that does not fill a whole row. For
 			// example, with height 500, agc 40 and ahm 22, there are 460/22 = 20 whole rows and 20
 			// pixels left over. With ahg set, the header grows by 20; otherwise each of the 20
 			// rows grows by 1, to 23.
-			double fPart = ((double)ClientRectangle.Height - (double)agc) / ahm;
-			int wholeRows = (ClientRectangle.Height - agc) / ahm;
-			fPart = (fPart - wholeRows) * ahm;
+			double fPart = ((double)ClientRectangle.Height - (double)jz) / lj;
+			int wholeRows = (ClientRectangle.Height - jz) / lj;
+			fPart = (fPart - wholeRows) * lj;
 			agd = (int)Math.Round(fPart);
 
 			if (agd > 0)
 			{
-				if (ahg)
+				if (ld)
 				{
-					agc += agd;
+					jz += agd;
 				}
-				else if ((ClientRectangle.Height - agc) / ahm > 0)
+				else if ((ClientRectangle.Height - jz) / lj > 0)
 				{
-					ahm += agd / ((ClientRectangle.Height - agc) / ahm);
+					lj += agd / ((ClientRectangle.Height - jz) / lj);
 				}
 			}
 
-			int numberOfVisibleRows = (ClientRectangle.Height - agc) / ahm;
+			int numberOfVisibleRows = (ClientRectangle.Height - jz) / lj;
 
 			// If more rows fit than the working-hour window holds, the rows are stretched so that
 			// exactly that window fills the height; with ahg set, any pixel remainder goes to the
 			// header.
 			if (numberOfVisibleRows > maxScrollWindowHeight)
 			{
-				ahm = (ClientRectangle.Height - agc) / maxScrollWindowHeight;
+				lj = (ClientRectangle.Height - jz) / maxScrollWindowHeight;
 
-				if (ahg)
-					agc += ClientRectangle.Height - agc - maxScrollWindowHeight * ahm;
+				if (ld)
+					jz += ClientRectangle.Height - jz - maxScrollWindowHeight * lj;
 
 				numberOfVisibleRows = maxScrollWindowHeight;
 			}
@@ -355,45 +355,45 @@ namespace Janus.Windows.Schedule
 			// ait is clamped so that the visible rows end no later than the end of the day, then
 			// no later than DayEndHour, but not before DayStartHour. For example, with interval 2,
 			// DayEndHour 17, ait 30 and 10 visible rows, 40 > 34, so ait becomes 24.
-			int newStartHour = ait + numberOfVisibleRows;
+			int newStartHour = mq + numberOfVisibleRows;
 
 			if (newStartHour > maxScrollHeight)
-				ait -= newStartHour - maxScrollHeight;
+				mq -= newStartHour - maxScrollHeight;
 
-			if (ait + numberOfVisibleRows > DayEndHour * interval)
+			if (mq + numberOfVisibleRows > DayEndHour * interval)
 			{
-				ait -= ait + numberOfVisibleRows - DayEndHour * interval;
+				mq -= mq + numberOfVisibleRows - DayEndHour * interval;
 
-				if (ait < DayStartHour * interval)
-					ait = DayStartHour * interval;
+				if (mq < DayStartHour * interval)
+					mq = DayStartHour * interval;
 			}
 
-			if (ait < 0)
-				ait = 0;
+			if (mq < 0)
+				mq = 0;
 
 			// ain is the time of day shown in the first visible row.
-			ain = new TimeSpan(0, ait * afm, 0);
+			ain = new TimeSpan(0, mq * jj, 0);
 
-			if (aip != null && aip.Index != ait)
-				aip.Index = ait;
+			if (aip != null && aip.Index != mq)
+				aip.Index = mq;
 
 			// With ahg set, when the rows from ait to the end of the day are too few to fill the
 			// height, the header absorbs the empty space.
-			if (ahg)
+			if (ld)
 			{
-				if (ClientRectangle.Height - (maxScrollHeight - ait) * ahm - agc > 0)
-					agc = ClientRectangle.Height - (maxScrollHeight - ait) * ahm;
+				if (ClientRectangle.Height - (maxScrollHeight - mq) * lj - jz > 0)
+					jz = ClientRectangle.Height - (maxScrollHeight - mq) * lj;
 			}
 
 			if (!IsHeaderVisible())
 				base.SetScrollTopOffset(0);
 			else
-				base.SetScrollTopOffset(agc);
+				base.SetScrollTopOffset(jz);
 
 			amc = false;
 
 			// The vertical scroll bar is hidden only when the whole working-hour window fits.
-			if ((ClientRectangle.Height - agc) / ahm >= maxScrollWindowHeight)
+			if ((ClientRectangle.Height - jz) / lj >= maxScrollWindowHeight)
 			{
 				base.ShowVerticalScrollBar(false);
 			}
@@ -404,13 +404,13 @@ namespace Janus.Windows.Schedule
 
 			// Recomputed with the same formula after the header height, row height and scroll bar
 			// visibility have been settled.
-			if (ang < dayCount && ang > 0)
-				calendarWidth = (GetClientWidth() - aio - (ang - 1) * adn) / ang;
+			if (rg < dayCount && rg > 0)
+				calendarWidth = (GetClientWidth() - ml - (rg - 1) * hg) / rg;
 			else
-				calendarWidth = (GetClientWidth() - aio - (dayCount - 1) * adn) / dayCount;
+				calendarWidth = (GetClientWidth() - ml - (dayCount - 1) * hg) / dayCount;
 
-			agv = new Rectangle(aio - adn, agc, GetClientWidth() - (aio - adn), ClientRectangle.Height - agc);
-			int xCoord = aio - aiv * (calendarWidth + adn);
+			agv = new Rectangle(ml - hg, jz, GetClientWidth() - (ml - hg), ClientRectangle.Height - jz);
+			int xCoord = ml - ms * (calendarWidth + hg);
 			int extraWidth = 0;
 
 			foreach (HourControl hourControl in aiq)
@@ -434,70 +434,70 @@ namespace Janus.Windows.Schedule
 					extraWidth = 0;
 				}
 
-				hourControl.Bounds = new Rectangle(xCoord, agc + ClientRectangle.Top, calendarWidth + extraWidth, ClientRectangle.Height - agc);
-				int yCoord = agc + ClientRectangle.Top;
-				DateTime oldHourControlTimeStampPlus = hourControl.Date.Add(ain.Subtract(new TimeSpan(0, afm, 0)));
+				hourControl.Bounds = new Rectangle(xCoord, jz + ClientRectangle.Top, calendarWidth + extraWidth, ClientRectangle.Height - jz);
+				int yCoord = jz + ClientRectangle.Top;
+				DateTime oldHourControlTimeStampPlus = hourControl.Date.Add(ain.Subtract(new TimeSpan(0, jj, 0)));
 
 				// Cells above the first visible row are built upward from row ait-1 to row 0 with
 				// y above the grid top. Each step goes back afm minutes, and Reverse then puts
 				// Hours in row order.
-				for (int rowCount = ait - 1; rowCount >= 0; rowCount--)
+				for (int rowCount = mq - 1; rowCount >= 0; rowCount--)
 				{
-					yCoord -= ahm;
-					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, ahm);
+					yCoord -= lj;
+					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, lj);
 					HourCell hourCell = new HourCell(rowCount, cellRectangle);
 					hourCell.HourValue = oldHourControlTimeStampPlus;
 					hourCell.DayOfWeek = hourControl.Date.DayOfWeek;
-					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, afm, 0));
+					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, jj, 0));
 					hourCell.Index = rowCount;
 					hourControl.Hours.AddHourCell(hourCell);
 					hourCell.Calendar = hourControl;
-					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.Subtract(new TimeSpan(0, afm, 0));
+					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.Subtract(new TimeSpan(0, jj, 0));
 				}
 
 				hourControl.Hours.Reverse();
-				yCoord = agc + ClientRectangle.Top;
+				yCoord = jz + ClientRectangle.Top;
 				oldHourControlTimeStampPlus = hourControl.Date.Add(ain);
 
 				// Rows from ait to the end of the day are laid out downward from the grid top,
 				// each afm minutes after the previous one.
-				for (int rowCount = ait; rowCount < maxScrollHeight; rowCount++)
+				for (int rowCount = mq; rowCount < maxScrollHeight; rowCount++)
 				{
-					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, ahm);
+					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, lj);
 					HourCell hourCell = new HourCell(rowCount, cellRectangle);
 					hourCell.HourValue = oldHourControlTimeStampPlus;
-					yCoord += ahm;
+					yCoord += lj;
 					hourCell.DayOfWeek = hourControl.Date.DayOfWeek;
-					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, afm, 0));
+					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, jj, 0));
 					hourControl.Hours.AddHourCell(hourCell);
 					hourCell.Calendar = hourControl;
-					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.AddMinutes(afm);
+					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.AddMinutes(jj);
 				}
 
-				xCoord += calendarWidth + adn + extraWidth;
+				xCoord += calendarWidth + hg + extraWidth;
 			}
 
 			// aip is rebound to the cell with the same index in the first column, because the old
 			// cells were cleared above.
 			if (aip == null)
-				aip = aiq.GetHourControl(0).Hours.GetHourCell(ait);
+				aip = aiq.GetHourControl(0).Hours.GetHourCell(mq);
 			else
 				aip = aiq.GetHourControl(0).Hours.GetHourCell(aip.Index);
 
-			int columnRowOffset = ait - GetHourRowOffset();
+			int columnRowOffset = mq - GetHourRowOffset();
 			base.GetScrollState().SetFirstVisibleRow(columnRowOffset);
 			UpdateTimeColumnCells(0, maxScrollWindowHeight - 1, numberOfVisibleRows, columnRowOffset);
-			aim.Size = new Size(GetHeaderControlWidth(), agc);
+			aim.Size = new Size(GetHeaderControlWidth(), jz);
 			aim.Visible = true;
 			UpdateDisplayedHours();
-			ait = aip.Index;
+			mq = aip.Index;
 
 			// When the last row of the day is visible and whole empty rows remain below it, the
 			// first visible row in the scroll state is advanced by that many rows.
-			if (ait + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
+			if (mq + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
 			{
 				int tempInt = GetClientHeight() - aiq.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
-				int tempInt2 = tempInt / ahm;
+				int tempInt2 = tempInt / lj;
 
 				if (tempInt2 > 0)
 				{
@@ -516,7 +516,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (calendarWidth <= 1)
 				{
-					base.ResetScrollControlPositions(0, dayCount - 1, 1, aiv);
+					base.ResetScrollControlPositions(0, dayCount - 1, 1, ms);
 
 					if (dayCount > 1)
 					{
@@ -529,9 +529,9 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					base.ResetScrollControlPositions(0, dayCount - 1, (GetClientWidth() - aio) / calendarWidth, aiv);
+					base.ResetScrollControlPositions(0, dayCount - 1, (GetClientWidth() - ml) / calendarWidth, ms);
 
-					if ((GetClientWidth() - aio) / (calendarWidth - 1) >= dayCount)
+					if ((GetClientWidth() - ml) / (calendarWidth - 1) >= dayCount)
 					{
 						base.ShowHorizontalScrollBar(false);
 					}
@@ -581,21 +581,21 @@ namespace Janus.Windows.Schedule
 			// If the buttons would reach into the header, they become compact: 32 pixels tall and
 			// centred in the area below the header. If even that does not fit, both buttons are
 			// removed.
-			if (controlTop < agc)
+			if (controlTop < jz)
 			{
 				compact = true;
 				totalTextWidth = 32;
-				int removableHeight = Height - agc;
-				controlTop = agc + ((removableHeight - totalTextWidth) / 2);
+				int removableHeight = Height - jz;
+				controlTop = jz + ((removableHeight - totalTextWidth) / 2);
 
-				if (controlTop < agc)
+				if (controlTop < jz)
 				{
 					DestroyHeaderButtons();
 					return;
 				}
 			}
 
-			Rectangle previousButtonRectangle = new Rectangle(aio - adn, controlTop, buttonSize, totalTextWidth);
+			Rectangle previousButtonRectangle = new Rectangle(ml - hg, controlTop, buttonSize, totalTextWidth);
 			Rectangle nextButtonRectangle = new Rectangle(this.ClientRectangle.Right - buttonSize, controlTop, buttonSize, totalTextWidth);
 
 			// The buttons are also removed when the grid is too narrow for them to sit side by
@@ -647,7 +647,7 @@ namespace Janus.Windows.Schedule
 		{
 			ScheduleAppointment appointment = null;
 
-			if (ajz != null)
+			if (memberDescriptor1 != null)
 			{
 				object dateTimeValue;
 				object toDateTimeValue;
@@ -657,7 +657,7 @@ namespace Janus.Windows.Schedule
 				DateTime dateTime = DateTime.MinValue;
 				DateTime toDateTime = DateTime.MinValue;
 				string text = string.Empty;
-				dateTimeValue = ajz.GetValue(ajq.List[mergedObjectIndex]);
+				dateTimeValue = memberDescriptor1.GetValue(currencyManager.List[mergedObjectIndex]);
 				string description = "";
 
 				// Null or DBNull values keep their defaults: DateTime.MinValue, an empty text or
@@ -665,32 +665,32 @@ namespace Janus.Windows.Schedule
 				if (dateTimeValue != null && dateTimeValue != DBNull.Value)
 					dateTime = (DateTime)dateTimeValue;
 
-				if (aka != null)
+				if (memberDescriptor2 != null)
 				{
-					toDateTimeValue = aka.GetValue(ajq.List[mergedObjectIndex]);
+					toDateTimeValue = memberDescriptor2.GetValue(currencyManager.List[mergedObjectIndex]);
 
 					if (toDateTimeValue != null && toDateTimeValue != DBNull.Value)
 						toDateTime = (DateTime)toDateTimeValue;
 				}
 
-				if (akb != null)
+				if (memberDescriptor3 != null)
 				{
-					textValue = akb.GetValue(ajq.List[mergedObjectIndex]);
+					textValue = memberDescriptor3.GetValue(currencyManager.List[mergedObjectIndex]);
 
 					if (textValue != null && textValue != DBNull.Value)
 						text = textValue.ToString();
 				}
 
-				if (akc != null)
+				if (memberDescriptor4 != null)
 				{
-					descriptionValue = akc.GetValue(ajq.List[mergedObjectIndex]);
+					descriptionValue = memberDescriptor4.GetValue(currencyManager.List[mergedObjectIndex]);
 
 					if (descriptionValue != null && descriptionValue != DBNull.Value)
 						description = descriptionValue.ToString();
 				}
 
-				if (ajy != null)
-					rootValue = ajy.GetValue(ajq.List[mergedObjectIndex]);
+				if (memberDescriptor5 != null)
+					rootValue = memberDescriptor5.GetValue(currencyManager.List[mergedObjectIndex]);
 
 				// A row without an end time gives a zero-length appointment at its start time.
 				if (toDateTime != DateTime.MinValue)
@@ -704,11 +704,11 @@ namespace Janus.Windows.Schedule
 				appointment.Description = description;
 				// validate is off only while the recurrence pattern is applied; a pattern that
 				// fails to parse leaves the appointment without recurrence.
-				appointment.validate = false;
+				appointment.updateDataSource = false;
 
-				if (akd != null)
+				if (memberDescriptor6 != null)
 				{
-					object recurrencePatternValue = akd.GetValue(ajq.List[mergedObjectIndex]);
+					object recurrencePatternValue = memberDescriptor6.GetValue(currencyManager.List[mergedObjectIndex]);
 
 					if (recurrencePatternValue != null)
 					{
@@ -730,11 +730,11 @@ namespace Janus.Windows.Schedule
 						}
 					}
 				}
-				appointment.validate = true;
+				appointment.updateDataSource = true;
 
-				if (ake != null)
+				if (memberDescriptor7 != null)
 				{
-					object settingsValue = ake.GetValue(ajq.List[mergedObjectIndex]);
+					object settingsValue = memberDescriptor7.GetValue(currencyManager.List[mergedObjectIndex]);
 
 					if (settingsValue != null)
 					{
@@ -761,7 +761,7 @@ namespace Janus.Windows.Schedule
 			{
 				// The row and the schedule are attached only while the appointment is added to afp
 				// with amu set to DataSourceNotification, and are detached again afterward.
-				appointment.mergedObject = ajq.List[mergedObjectIndex];
+				appointment.dbItem = currencyManager.List[mergedObjectIndex];
 				appointment.schedule = this;
 				amu = AddAction.DataSourceNotification;
 
@@ -770,15 +770,15 @@ namespace Janus.Windows.Schedule
 				if (mergedObjectIndex < afq.Count - 1)
 				{
 					agb = true;
-					afp.Insert(mergedObjectIndex, appointment);
+					appointments.Insert(mergedObjectIndex, appointment);
 				}
 				else
 				{
 					agb = true;
-					afp.Add(appointment);
+					appointments.Add(appointment);
 				}
 
-				appointment.mergedObject = null;
+				appointment.dbItem = null;
 				appointment.schedule = null;
 			}
 		}
@@ -786,7 +786,7 @@ namespace Janus.Windows.Schedule
 		private void RemoveReminders()
 		{
 			// ResetReminders runs only when the bound list has rows.
-			if (ajq != null && ajq.Count > 0)
+			if (currencyManager != null && currencyManager.Count > 0)
 				ResetReminders();
 		}
 
@@ -797,7 +797,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void UpdateAppointment(ScheduleAppointment appointment)
 		{
-			if (!adg && ajq != null)
+			if (!adg && currencyManager != null)
 			{
 				aiw = false;
 
@@ -805,15 +805,15 @@ namespace Janus.Windows.Schedule
 				{
 					object mergedObject;
 
-					if (appointment.mergedObject != null)
-						mergedObject = appointment.mergedObject;
+					if (appointment.dbItem != null)
+						mergedObject = appointment.dbItem;
 					else
-						mergedObject = ajq.List[appointment.mergedObjectIndex];
+						mergedObject = currencyManager.List[appointment.dataRowIndex];
 
 					if (mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).BeginEdit();
 
-					ajq.RemoveAt(appointment.mergedObjectIndex);
+					currencyManager.RemoveAt(appointment.dataRowIndex);
 
 					if (mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).EndEdit();
@@ -823,7 +823,7 @@ namespace Janus.Windows.Schedule
 					aiw = true;
 				}
 
-				appointment.mergedObjectIndex = -1;
+				appointment.dataRowIndex = -1;
 
 				aiw = true;
 			}
@@ -837,7 +837,7 @@ namespace Janus.Windows.Schedule
 		{
 			foreach (ScheduleAppointment appointment in afq)
 			{
-				if (appointment.mergedObjectIndex == mergedObjectIndex)
+				if (appointment.dataRowIndex == mergedObjectIndex)
 					return appointment;
 			}
 
@@ -869,15 +869,15 @@ namespace Janus.Windows.Schedule
 					{
 						try
 						{
-							ajq.AddNew();
-							mergedObject = ajq.Current;
+							currencyManager.AddNew();
+							mergedObject = currencyManager.Current;
 						}
 						catch (Exception ex)
 						{
 							// If AddNew fails, the appointment is removed from both afp and afq
 							// before the exception propagates, so no appointment is left without a
 							// row.
-							afp.RemoveInternal(appointment);
+							appointments.FastRemove(appointment);
 							afq.RemoveInternal(appointment);
 							throw ex;
 						}
@@ -887,42 +887,42 @@ namespace Janus.Windows.Schedule
 						newObject = true;
 					}
 
-					if (ajz != null)
+					if (memberDescriptor1 != null)
 					{
-						appointment.mergedObject = mergedObject;
+						appointment.dbItem = mergedObject;
 
 						// A recurrence exception without an index is tied to the last list
 						// position.
-						if (appointment.mergedObjectIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
-							appointment.mergedObjectIndex = ajq.List.Count - 1;
+						if (appointment.dataRowIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
+							appointment.dataRowIndex = currencyManager.List.Count - 1;
 
 						// Start time is always written; the other fields are written only when
 						// their descriptor exists and, except for the end time, is writable. A
 						// null owner is never written.
-						ajz.SetValue(mergedObject, appointment.StartTime);
+						memberDescriptor1.SetValue(mergedObject, appointment.StartTime);
 
-						if (aka != null)
-							aka.SetValue(mergedObject, appointment.EndTime);
+						if (memberDescriptor2 != null)
+							memberDescriptor2.SetValue(mergedObject, appointment.EndTime);
 
-						if (akb != null && !akb.IsReadOnly)
-							akb.SetValue(mergedObject, appointment.Text);
+						if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
+							memberDescriptor3.SetValue(mergedObject, appointment.Text);
 
-						if (akc != null && !akc.IsReadOnly)
-							akc.SetValue(mergedObject, appointment.Description);
+						if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
+							memberDescriptor4.SetValue(mergedObject, appointment.Description);
 
-						if (ajy != null && !ajy.IsReadOnly)
+						if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
 						{
 							object ownerValue = appointment.Owner;
 
 							if (ownerValue != null)
-								ajy.SetValue(mergedObject, ownerValue);
+								memberDescriptor5.SetValue(mergedObject, ownerValue);
 						}
 
-						if (akd != null && !akd.IsReadOnly)
-							akd.SetValue(mergedObject, appointment.RecurrencePatternInfo);
+						if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
+							memberDescriptor6.SetValue(mergedObject, appointment.RecurrencePatternInfo);
 
-						if (ake != null && !ake.IsReadOnly)
-							ake.SetValue(mergedObject, appointment.SettingsInfo);
+						if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
+							memberDescriptor7.SetValue(mergedObject, appointment.SettingsInfo);
 
 						// For a selected appointment, every non-binding field marked IncludeInCopy
 						// is also copied into the row.
@@ -944,11 +944,11 @@ namespace Janus.Windows.Schedule
 					// around the add.
 					if (newObject)
 					{
-						IList tempList = ajq.List;
+						IList tempList = currencyManager.List;
 						SaveAllMergedListSortDescriptions();
-						ajq.SuspendBinding();
+						currencyManager.SuspendBinding();
 						tempList.Add(mergedObject);
-						ajq.ResumeBinding();
+						currencyManager.ResumeBinding();
 						RestoreAllMergedListSortDescriptions();
 						ajd = true;
 					}
@@ -962,21 +962,21 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void UpdateAppointments(ScheduleAppointment appointment)
 		{
-			if (ajq != null)
+			if (currencyManager != null)
 			{
 				ajc = false;
 				object mergedObject;
 
-				if (appointment.mergedObject != null)
-					mergedObject = appointment.mergedObject;
+				if (appointment.dbItem != null)
+					mergedObject = appointment.dbItem;
 				else
-					mergedObject = ajq.List[appointment.mergedObjectIndex];
+					mergedObject = currencyManager.List[appointment.dataRowIndex];
 
 				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).BeginEdit();
 
-				if (akd != null && !akd.IsReadOnly)
-					akd.SetValue(mergedObject, appointment.RecurrencePatternInfo);
+				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
+					memberDescriptor6.SetValue(mergedObject, appointment.RecurrencePatternInfo);
 
 				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).EndEdit();
@@ -988,12 +988,12 @@ namespace Janus.Windows.Schedule
 					if (appointment.Schedule == null)
 						appointment.schedule = this;
 
-					if (!FilterConditionApplied.IsSatisfied(appointment) && afp.Contains(appointment))
+					if (!FilterConditionApplied.IsSatisfied(appointment) && appointments.Contains(appointment))
 					{
-						appointment.filtered = true;
-						afp.RemoveInternal(appointment);
+						appointment.removingByFilter = true;
+						appointments.FastRemove(appointment);
 						appointment.schedule = this;
-						appointment.filtered = false;
+						appointment.removingByFilter = false;
 					}
 					else
 					{
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.Schedule
 				}
 
 				if (!appointment.IsNewAppointment())
-					ajq.EndCurrentEdit();
+					currencyManager.EndCurrentEdit();
 			}
 
 			ajc = true;
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (!adg)
 			{
-				if (ajq != null)
+				if (currencyManager != null)
 				{
 					// Occurrences are not written here;
 					// OccurrenceMergedAppointmentManipulationNeeded handles them instead.
@@ -1026,13 +1026,13 @@ namespace Janus.Windows.Schedule
 					ajc = false;
 					object mergedObject;
 
-					if (appointment.mergedObject != null)
+					if (appointment.dbItem != null)
 					{
-						mergedObject = appointment.mergedObject;
+						mergedObject = appointment.dbItem;
 					}
 					else
 					{
-						mergedObject = ajq.List[appointment.mergedObjectIndex];
+						mergedObject = currencyManager.List[appointment.dataRowIndex];
 					}
 
 					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
@@ -1041,26 +1041,26 @@ namespace Janus.Windows.Schedule
 					// aje is true only while the start and end times are written to the row.
 					aje = true;
 
-					if (ajz != null)
-						ajz.SetValue(mergedObject, appointment.StartTime);
+					if (memberDescriptor1 != null)
+						memberDescriptor1.SetValue(mergedObject, appointment.StartTime);
 
-					if (aka != null)
-						aka.SetValue(mergedObject, appointment.EndTime);
+					if (memberDescriptor2 != null)
+						memberDescriptor2.SetValue(mergedObject, appointment.EndTime);
 
 					aje = false;
 
-					if (akb != null && !akb.IsReadOnly)
-						akb.SetValue(mergedObject, appointment.Text);
+					if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
+						memberDescriptor3.SetValue(mergedObject, appointment.Text);
 
-					if (akc != null && !akc.IsReadOnly)
-						akc.SetValue(mergedObject, appointment.Description);
+					if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
+						memberDescriptor4.SetValue(mergedObject, appointment.Description);
 
-					if (ajy != null && !ajy.IsReadOnly)
+					if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
 					{
 						object ownerValue = appointment.Owner;
 
 						if (ownerValue != null)
-							ajy.SetValue(mergedObject, ownerValue);
+							memberDescriptor5.SetValue(mergedObject, ownerValue);
 					}
 
 					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
@@ -1074,22 +1074,22 @@ namespace Janus.Windows.Schedule
 
 						if (!satisfiedFilters)
 						{
-							if (afp.Contains(appointment))
+							if (appointments.Contains(appointment))
 							{
-								appointment.filtered = true;
-								afp.RemoveInternal(appointment);
+								appointment.removingByFilter = true;
+								appointments.FastRemove(appointment);
 								appointment.schedule = this;
-								appointment.filtered = false;
+								appointment.removingByFilter = false;
 							}
 						}
-						else if (!afp.Contains(appointment))
+						else if (!appointments.Contains(appointment))
 						{
-							afp.AddInternal(appointment);
+							appointments.FastAppend(appointment);
 						}
 					}
 
 					if (!appointment.IsNewAppointment())
-						ajq.EndCurrentEdit();
+						currencyManager.EndCurrentEdit();
 				}
 
 				ajc = true;

@@ -36,57 +36,57 @@ namespace Janus.Windows.Schedule
 			ScheduleAppointment appointment = this.c(index);
 			if (appointment != null)
 			{
-				if (this.ajz != null)
+				if (this.memberDescriptor1 != null)
 				{
 					object startValue;
 					object endValue;
 					object textValue;
 					object descriptionValue;
-					object key = appointment.aqz;
+					object key = appointment.category;
 					// Starting from the appointment's current values means an unmapped, null or
 					// DBNull column keeps the old value; for example, a row whose end column is
 					// DBNull changes the start, text and description but leaves the end time as it
 					// was.
-					DateTime startTime = appointment.ara;
-					DateTime endTime = appointment.aqy;
-					string text = appointment.aqc;
-					string description = appointment.aqb;
-					startValue = this.ajz.GetValue(this.ajq.List[index]);
+					DateTime startTime = appointment.startTime;
+					DateTime endTime = appointment.endTime;
+					string text = appointment.label;
+					string description = appointment.location;
+					startValue = this.memberDescriptor1.GetValue(this.currencyManager.List[index]);
 					if (startValue != null && startValue != DBNull.Value)
 					{
 						// This is a direct cast, so a non-null value that is not a DateTime throws
 						// InvalidCastException out of the method.
 						startTime = (DateTime)startValue;
 					}
-					if (this.aka != null)
+					if (this.memberDescriptor2 != null)
 					{
-						endValue = this.aka.GetValue(this.ajq.List[index]);
+						endValue = this.memberDescriptor2.GetValue(this.currencyManager.List[index]);
 						if (endValue != null && endValue != DBNull.Value)
 						{
 							endTime = (DateTime)endValue;
 						}
 					}
-					if (this.akb != null)
+					if (this.memberDescriptor3 != null)
 					{
-						textValue = this.akb.GetValue(this.ajq.List[index]);
+						textValue = this.memberDescriptor3.GetValue(this.currencyManager.List[index]);
 						if (textValue != null && textValue != DBNull.Value)
 						{
 							text = (string)textValue;
 						}
 					}
-					if (this.akc != null)
+					if (this.memberDescriptor4 != null)
 					{
-						descriptionValue = this.akc.GetValue(this.ajq.List[index]);
+						descriptionValue = this.memberDescriptor4.GetValue(this.currencyManager.List[index]);
 						if (descriptionValue != null && descriptionValue != DBNull.Value)
 						{
 							description = (string)descriptionValue;
 						}
 					}
-					if (this.ajy != null)
+					if (this.memberDescriptor5 != null)
 					{
 						// Unlike the other columns, a DBNull key is stored as null instead of
 						// keeping the previous key.
-						key = this.ajy.GetValue(this.ajq.List[index]);
+						key = this.memberDescriptor5.GetValue(this.currencyManager.List[index]);
 						if (key == DBNull.Value)
 						{
 							key = null;
@@ -94,10 +94,10 @@ namespace Janus.Windows.Schedule
 					}
 					// h is cleared while the recurrence and settings text are applied, and it is
 					// set again before the call to a.
-					appointment.h = false;
-					if (this.akd != null)
+					appointment.updateDataSource = false;
+					if (this.memberDescriptor6 != null)
 					{
-						object value = this.akd.GetValue(this.ajq.List[index]);
+						object value = this.memberDescriptor6.GetValue(this.currencyManager.List[index]);
 						// Only a non-empty string is applied; values of other types and empty
 						// strings leave the recurrence pattern untouched.
 						if (value != null && value.GetType() == typeof(string))
@@ -119,9 +119,9 @@ namespace Janus.Windows.Schedule
 							}
 						}
 					}
-					if (this.ake != null)
+					if (this.memberDescriptor7 != null)
 					{
-						object value2 = this.ake.GetValue(this.ajq.List[index]);
+						object value2 = this.memberDescriptor7.GetValue(this.currencyManager.List[index]);
 						if (value2 != null && value2.GetType() == typeof(string))
 						{
 							string settingsInfo = (string)value2;
@@ -139,7 +139,7 @@ namespace Janus.Windows.Schedule
 							}
 						}
 					}
-					appointment.h = true;
+					appointment.updateDataSource = true;
 					appointment.a(startTime, endTime, text, key, description);
 					// With a filter active, a false result from its check takes the appointment
 					// out of afp if it is there, with aph raised during removal and aps restored
@@ -151,22 +151,22 @@ namespace Janus.Windows.Schedule
 						{
 							// aps is set to this control before the check whenever Schedule is
 							// null.
-							appointment.aps = this;
+							appointment.owner = this;
 						}
 						if (!this.FilterConditionApplied.a(appointment))
 						{
-							if (this.afp.Contains(appointment))
+							if (this.appointments.Contains(appointment))
 							{
-								appointment.aph = true;
-								this.afp.a(appointment);
-								appointment.aps = this;
-								appointment.aph = false;
+								appointment.removingByFilter = true;
+								this.appointments.FastRemove(appointment);
+								appointment.owner = this;
+								appointment.removingByFilter = false;
 							}
 						}
-						else if (!this.afp.Contains(appointment))
+						else if (!this.appointments.Contains(appointment))
 						{
-							this.afp.d(appointment);
-							appointment.aps = null;
+							this.appointments.FastAppend(appointment);
+							appointment.owner = null;
 						}
 					}
 					// agb and amd are set together, and Invalidate queues a repaint so the change
@@ -193,7 +193,7 @@ namespace Janus.Windows.Schedule
 					this.EndEdit();
 				}
 				this.agb = true;
-				this.afp.a(appointment);
+				this.appointments.FastRemove(appointment);
 				this.afq.a(appointment);
 				this.x(appointment);
 				this.amd = true;
@@ -247,7 +247,7 @@ namespace Janus.Windows.Schedule
 				// rebuild empties afp and afq, then runs af with aho raised for its duration.
 				if (this.Q().List != this.ajf)
 				{
-					this.afp.a();
+					this.appointments.FastClear();
 					this.afq.a();
 					this.aho = true;
 					this.af();
@@ -257,7 +257,7 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				this.afp.a();
+				this.appointments.FastClear();
 				this.afq.a();
 				this.aho = true;
 				this.af();
@@ -280,7 +280,7 @@ namespace Janus.Windows.Schedule
 				// Additions are handled only when ajd is set.
 				if (this.ajd)
 				{
-					object row = this.ajq.List[e.NewIndex];
+					object row = this.currencyManager.List[e.NewIndex];
 					if (row is DataRowView)
 					{
 						DataRowView dataRowView = (DataRowView)row;
@@ -538,9 +538,9 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), this.amv);
 			}
-			if (!this.ahg)
+			if (!this.ld)
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.ahg);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.ld);
 			}
 			if (this.aee != default(TriState))
 			{

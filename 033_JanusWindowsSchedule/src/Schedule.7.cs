@@ -68,7 +68,7 @@ namespace Janus.Windows.Schedule
             this.aet  = (float)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionHeight", typeof(float), 0.0f));
             this.als  = (Appearance)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "selectorAppearance", typeof(Appearance), Appearance.Light3D));
             this.amv  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "autoScroll", typeof(bool), true));
-            this.ahg  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorder", typeof(bool), true));
+            this.ld  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorder", typeof(bool), true));
             this.aee  = (TriState)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionsHorizontalDragging", typeof(TriState), TriState.Empty));
             this.ami  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "alwaysShowCapital", typeof(bool), true));
             // The "officeColorScheme" key is read first as the Office2007ColorScheme enum. That
@@ -164,10 +164,10 @@ namespace Janus.Windows.Schedule
                 PropertyValue propertyValue = reader["Fields"];
                 // A new collection replaces the old one even when the layout has no "Fields"
                 // entry, which leaves the control with no fields.
-                this.ajj = new ScheduleFieldCollection(this);
+                this.fields = new ScheduleFieldCollection(this);
                 if (propertyValue != null)
                 {
-                    propertyValue.DeserializeObject(this.ajj);
+                    propertyValue.DeserializeObject(this.fields);
                 }
             }
             if (flag8)
@@ -222,10 +222,10 @@ namespace Janus.Windows.Schedule
             if (flag7)
             {
                 PropertyValue propertyValue5 = reader["formatConditions"];
-                this.ako = new ScheduleFormatConditionCollection(this);
+                this.formatConditions = new ScheduleFormatConditionCollection(this);
                 if (propertyValue5 != null)
                 {
-                    propertyValue5.DeserializeObject(this.ako);
+                    propertyValue5.DeserializeObject(this.formatConditions);
                 }
             }
             if (flag2)
@@ -248,8 +248,8 @@ namespace Janus.Windows.Schedule
                 // a layout saved without dates leaves the current dates untouched.
                 if (propertyValue6 != null)
                 {
-                    this.aft = new DateCollection(this);
-                    reader.DeserializeObject("Dates", this.aft);
+                    this.dates = new DateCollection(this);
+                    reader.DeserializeObject("Dates", this.dates);
                 }
             }
             PropertyValue propertyValue7 = reader["HourRanges"];
@@ -275,9 +275,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveLFormatConditions(JanusLayoutWriter writer)
         {
-            if (this.ajj.Count > 0)
+            if (this.fields.Count > 0)
             {
-                writer.AddValue("Fields", this.ajj);
+                writer.AddValue("Fields", this.fields);
             }
         }
         /// <summary>
@@ -297,9 +297,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveDates(JanusLayoutWriter writer)
         {
-            if (this.aft.Count > 0)
+            if (this.dates.Count > 0)
             {
-                writer.AddValue("Dates", this.aft);
+                writer.AddValue("Dates", this.dates);
             }
         }
         private void XmlLayoutSaveStoredFilters(JanusLayoutWriter writer)
@@ -323,9 +323,9 @@ namespace Janus.Windows.Schedule
         }
         private void XmlLayoutSaveConditions(JanusLayoutWriter writer)
         {
-            if (this.ako.Count > 0)
+            if (this.formatConditions.Count > 0)
             {
-                writer.AddValue("formatConditions", this.ako);
+                writer.AddValue("formatConditions", this.formatConditions);
             }
         }
         /// <summary>
@@ -363,7 +363,7 @@ namespace Janus.Windows.Schedule
             // Dates are written only in day view with at least two dates. For example, a single
             // date in day view is not written, and loading that layout leaves the control's dates
             // as they are.
-            if (((persistenceMode & PersistenceMode.Dates) != PersistenceMode.None) && (this.View == ScheduleView.DayView) && (this.aft.Count > 1))
+            if (((persistenceMode & PersistenceMode.Dates) != PersistenceMode.None) && (this.View == ScheduleView.DayView) && (this.dates.Count > 1))
             {
                 this.XmlLayoutSaveDates(writer);
             }
@@ -423,29 +423,29 @@ namespace Janus.Windows.Schedule
         {
             // The current list is dropped and a new ImageList is always created, even if the
             // layout stores no image list keys.
-            if (this.alv != null)
+            if (this.pw != null)
             {
-                this.alv = null;
+                this.pw = null;
             }
-            this.alv = new System.Windows.Forms.ImageList();
+            this.pw = new System.Windows.Forms.ImageList();
             // Each read uses the new list's own current value as its default, so absent keys leave
             // the ImageList defaults. ColorDepth and ImageSize are set before ImageStream because
             // changing either on a WinForms ImageList discards the images it already holds.
-            this.alv.ColorDepth = (ColorDepth)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ColorDepth", typeof(ColorDepth), this.alv.ColorDepth));
-            this.alv.ImageSize = (Size)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageSize", typeof(Size), this.alv.ImageSize));
-            this.alv.ImageStream = (ImageListStreamer)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageStream", typeof(ImageListStreamer), this.alv.ImageStream));
-            this.alv.TransparentColor = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.TransparentColor", typeof(Color), this.alv.TransparentColor));
+            this.pw.ColorDepth = (ColorDepth)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ColorDepth", typeof(ColorDepth), this.pw.ColorDepth));
+            this.pw.ImageSize = (Size)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageSize", typeof(Size), this.pw.ImageSize));
+            this.pw.ImageStream = (ImageListStreamer)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageStream", typeof(ImageListStreamer), this.pw.ImageStream));
+            this.pw.TransparentColor = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.TransparentColor", typeof(Color), this.pw.TransparentColor));
         }
         private void XmlLayoutSaveLayoutImageList(JanusLayoutWriter writer)
         {
             // Nothing is written for a null or empty list. Loading such a layout still replaces
             // alv with a new empty list when the image list section is selected.
-            if (this.alv != null && (this.alv.Images.Count > 0))
+            if (this.pw != null && (this.pw.Images.Count > 0))
             {
-                writer.AddValue("imageList.ColorDepth", this.alv.ColorDepth);
-                writer.AddValue("imageList.ImageSize", this.alv.ImageSize);
-                writer.AddValue("imageList.ImageStream", this.alv.ImageStream);
-                writer.AddValue("imageList.TransparentColor", this.alv.TransparentColor);
+                writer.AddValue("imageList.ColorDepth", this.pw.ColorDepth);
+                writer.AddValue("imageList.ImageSize", this.pw.ImageSize);
+                writer.AddValue("imageList.ImageStream", this.pw.ImageStream);
+                writer.AddValue("imageList.TransparentColor", this.pw.TransparentColor);
             }
         }
         #endregion

@@ -29,7 +29,7 @@ namespace Janus.Windows.Schedule
             this.aiz = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
             this.alt = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), typeof(bool), false);
             this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
-            this.ang = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
+            this.rg = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
             this.ahf = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), false);
             this.ahb = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
             this.aky = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
@@ -120,9 +120,9 @@ namespace Janus.Windows.Schedule
                 writer.AddValue(a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), this.amh);
             }
             writer.AddValue(a.bcu("ᒭᓊᓝᓎ"), this.afs);
-            if (this.ang != -1)
+            if (this.rg != -1)
             {
-                writer.AddValue(a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), this.ang);
+                writer.AddValue(a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), this.rg);
             }
             if (this.ahf)
             {

@@ -152,15 +152,15 @@ namespace Janus.Windows.Schedule {
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeDesignTimeLayout( ) {
-            if ((this.ajj.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.Fields) == 0))) { return true;}
+            if ((this.fields.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.Fields) == 0))) { return true;}
 
-            if ((this.ako.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
+            if ((this.formatConditions.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
 
             if ((this.anb.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
 
             if (this.akp != null && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
 
-            if ((this.alv != null && this.alv.Images.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
+            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
 
             if (afv.Exceptions.Count > 0 || afv.WorkingHoursRange.Count > 0) {
                 if (this.ajl == null) { return true; }
@@ -254,7 +254,7 @@ namespace Janus.Windows.Schedule {
                 this.alh.Clear();
                 this.ResetDayViewEditState( );
 
-                if (this.afp.Contains(value)) {
+                if (this.appointments.Contains(value)) {
                     this.aia.Selected = true;
 
                     DateSeparatorArea curDsa;
@@ -277,12 +277,12 @@ namespace Janus.Windows.Schedule {
         #region Data Bound Properties
 
         internal CurrencyManager ListManager {
-            get { return ajq; }
+            get { return currencyManager; }
             set {
-                if (ajq != value) {
+                if (currencyManager != value) {
                     UnattachManagerEvents( );
-                    ajq = value;
-                    if (ajq != null) {
+                    currencyManager = value;
+                    if (currencyManager != null) {
                         ajf = ListManager.List;
                     } else {
                         ajf = null;
@@ -296,7 +296,7 @@ namespace Janus.Windows.Schedule {
         } 
 
         private void UnattachManagerEvents( ) {
-            if (ajq != null) {
+            if (currencyManager != null) {
                 if (IsBindingList( )) {
                     ((IBindingList)ListManager.List).ListChanged -= new ListChangedEventHandler(this.OnDataListChanged);
                 }
@@ -305,7 +305,7 @@ namespace Janus.Windows.Schedule {
         }
 
         private void AttachManagerEvents( ) {
-            if (ajq != null) {
+            if (currencyManager != null) {
                 if (IsBindingList( )) {
                     ((IBindingList)ListManager.List).ListChanged += new ListChangedEventHandler(this.OnDataListChanged);
                 }
@@ -321,24 +321,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Owner property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string OwnerMember {
-            get { return ajr.BindingMember; }
+            get { return memberInfo5.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajr)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo5)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajr = currentBindingMemberInfo;
-                        akl = ajr.BindingField;
+                        memberInfo5 = currentBindingMemberInfo;
+                        akl = memberInfo5.BindingField;
                         OnListReset( );
                     } else {
-                        ajr = currentBindingMemberInfo;
-                        akl = ajr.BindingField;
+                        memberInfo5 = currentBindingMemberInfo;
+                        akl = memberInfo5.BindingField;
                     }
                 }
             }
@@ -352,24 +352,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the RecurrencePattern property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string RecurrenceInfoMember {
-            get { return ajs.BindingMember; }
+            get { return memberInfo6.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajs)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo6)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajs = currentBindingMemberInfo;
-                        akm = ajs.BindingField;
+                        memberInfo6 = currentBindingMemberInfo;
+                        akm = memberInfo6.BindingField;
                         OnListReset( );
                     } else {
-                        ajs = currentBindingMemberInfo;
-                        akm = ajs.BindingField;
+                        memberInfo6 = currentBindingMemberInfo;
+                        akm = memberInfo6.BindingField;
                     }
                 }
             }
@@ -383,24 +383,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies specifying the property of the data source to map to some layout properties of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string AppointmentSettingsMember {
-            get { return ajt.BindingMember; }
+            get { return memberInfo7.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajt)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo7)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajt = currentBindingMemberInfo;
-                        akn = ajt.BindingField;
+                        memberInfo7 = currentBindingMemberInfo;
+                        akn = memberInfo7.BindingField;
                         OnListReset( );
                     } else {
-                        ajt = currentBindingMemberInfo;
-                        akn = ajt.BindingField;
+                        memberInfo7 = currentBindingMemberInfo;
+                        akn = memberInfo7.BindingField;
                     }
                 }
             }
@@ -414,24 +414,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter( typeof( Janus.Windows.Schedule.Design.DataSourceFieldsConverter ) ), Category("Data"), Description("Specifies the property of the data source to map to the StartTime property of the ScheduleAppointment objects."), EditorAttribute( typeof (Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof (UITypeEditor)), DefaultValue("")]
         public string StartTimeMember {
-            get { return aju.BindingMember; }
+            get { return memberInfo1.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.aju)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo1)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        aju = currentBindingMemberInfo;
-                        akh = aju.BindingField;
+                        memberInfo1 = currentBindingMemberInfo;
+                        akh = memberInfo1.BindingField;
                         OnListReset( );
                     } else {
-                        aju = currentBindingMemberInfo;
-                        akh = aju.BindingField;
+                        memberInfo1 = currentBindingMemberInfo;
+                        akh = memberInfo1.BindingField;
                     }
                 }
             }
@@ -445,24 +445,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter( typeof( Janus.Windows.Schedule.Design.DataSourceFieldsConverter ) ), Category("Data"), Description("Specifies the property of the data source to map to the EndTime property of the ScheduleAppointment objects."), EditorAttribute( typeof (Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof (UITypeEditor)), DefaultValue("")]
         public string EndTimeMember {
-            get { return ajv.BindingMember; }
+            get { return memberInfo2.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajv)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo2)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajv = currentBindingMemberInfo;
-                        aki = ajv.BindingField;
+                        memberInfo2 = currentBindingMemberInfo;
+                        aki = memberInfo2.BindingField;
                         OnListReset( );
                     } else {
-                        ajv = currentBindingMemberInfo;
-                        aki = ajv.BindingField;
+                        memberInfo2 = currentBindingMemberInfo;
+                        aki = memberInfo2.BindingField;
                     }
                 }
             }
@@ -475,7 +475,7 @@ namespace Janus.Windows.Schedule {
         /// <param name="dataField">Specifies the data field to be updated. This data field corresponds to a property defined in the dynamic schema.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         private void SetValue(object pos, string dataField, object val) {
-            if (this.ajq != null) {
+            if (this.currencyManager != null) {
                 if (this.aho) {
                     throw new InvalidOperationException(TSMessageString.TRANSACTION_WAITING);
                 }
@@ -484,7 +484,7 @@ namespace Janus.Windows.Schedule {
                     val = DBNull.Value;
                 }
 
-                PropertyDescriptorCollection props = this.ajq.GetItemProperties( );
+                PropertyDescriptorCollection props = this.currencyManager.GetItemProperties( );
 
                 PropertyDescriptor prop = props.Find(dataField, true);
                 if (prop != null) {
@@ -500,10 +500,10 @@ namespace Janus.Windows.Schedule {
         /// <param name="dataField">Specifies the data field to be updated. This data field corresponds to a property defined in the dynamic schema.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void SetValue(ScheduleAppointment appt, string dataField, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, dataField, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], dataField, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, dataField, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], dataField, val);
             }
         }
 
@@ -514,10 +514,10 @@ namespace Janus.Windows.Schedule {
         /// <param name="fieldIndex">Specifies the index of the field to be updated.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void SetValue(ScheduleAppointment appt, int fieldIndex, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, this.ajj[fieldIndex].DataMember, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], this.ajj[fieldIndex].DataMember, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, this.fields[fieldIndex].DataMember, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], this.fields[fieldIndex].DataMember, val);
             }
         }
 
@@ -528,15 +528,15 @@ namespace Janus.Windows.Schedule {
         /// <param name="field">Specifies the field to be updated.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void SetValue(ScheduleAppointment appt, ScheduleField field, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, field.DataMember, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], field.DataMember, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, field.DataMember, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], field.DataMember, val);
             }
         }
 
         private void PostSetValue(object pos, string dataField, object val) {
-            if (this.ajq != null) {
+            if (this.currencyManager != null) {
                 if (this.aho) {
                     throw new InvalidOperationException(TSMessageString.TRANSACTION_WAITING);
                 }
@@ -545,7 +545,7 @@ namespace Janus.Windows.Schedule {
                     val = DBNull.Value;
                 }
 
-                PropertyDescriptorCollection props = this.ajq.GetItemProperties( );
+                PropertyDescriptorCollection props = this.currencyManager.GetItemProperties( );
 
                 PropertyDescriptor prop = props.Find(dataField, true);
                 if (prop != null) {
@@ -561,10 +561,10 @@ namespace Janus.Windows.Schedule {
         /// <param name="dataField">Specifies the data field to be updated. This data field corresponds to a property defined in the dynamic schema.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void PostSetValue(ScheduleAppointment appt, string dataField, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, dataField, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], dataField, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, dataField, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], dataField, val);
             }
         }
 
@@ -575,10 +575,10 @@ namespace Janus.Windows.Schedule {
         /// <param name="fieldIndex">Specifies the index of the field to be updated.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void PostSetValue(ScheduleAppointment appt, int fieldIndex, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, this.ajj[fieldIndex].DataMember, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], this.ajj[fieldIndex].DataMember, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, this.fields[fieldIndex].DataMember, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], this.fields[fieldIndex].DataMember, val);
             }
         }
 
@@ -589,10 +589,10 @@ namespace Janus.Windows.Schedule {
         /// <param name="field">Specifies the field to be updated.</param>
         /// <param name="val">Specifies the value to update the data field with.</param>
         internal void PostSetValue(ScheduleAppointment appt, ScheduleField field, object val) {
-            if (appt.drv != null) {
-                PostSetValue(appt.drv, field.DataMember, val);
-            } else if (appt.msi >= 0) {
-                PostSetValue(this.ajq.List[appt.msi], field.DataMember, val);
+            if (appt.dbItem != null) {
+                PostSetValue(appt.dbItem, field.DataMember, val);
+            } else if (appt.dataRowIndex >= 0) {
+                PostSetValue(this.currencyManager.List[appt.dataRowIndex], field.DataMember, val);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Janus.Windows.Schedule {
         /// <returns>Returns the value of the associated data field as an object from the specified object.</returns>
         internal object GetValue(ScheduleAppointment appt, int fieldIndex) {
             try {
-                return this.GetValue(appt, this.ajj[fieldIndex].DataMember);
+                return this.GetValue(appt, this.fields[fieldIndex].DataMember);
             } catch {
                 return null;
             }
@@ -628,23 +628,23 @@ namespace Janus.Windows.Schedule {
         /// <returns>Returns the value of the associated data field as an object from the specified object.</returns>
         internal object GetValue(ScheduleAppointment appt, string dataField) {
             try {
-                if (appt.DataSourceRecurrenceState == RecurrenceState.Occurrence && appt.MasterAppointment != null) {
+                if (appt.RecurrenceState == RecurrenceState.Occurrence && appt.MasterAppointment != null) {
                     return this.GetValue(appt.MasterAppointment, dataField);
                 }
 
                 PropertyDescriptorCollection props;
                 PropertyDescriptor prop;
                 object val;
-                if (this.ajq != null) {
-                    props = this.ajq.GetItemProperties( );
+                if (this.currencyManager != null) {
+                    props = this.currencyManager.GetItemProperties( );
 
                     if (dataField.Length > 0) {
                         prop = props.Find(dataField, true);
                         if (prop != null) {
-                            if (appt.drv != null) {
-                                val = prop.GetValue(appt.drv);
+                            if (appt.dbItem != null) {
+                                val = prop.GetValue(appt.dbItem);
                             } else {
-                                val = prop.GetValue(this.ajq.List [appt.msi]);
+                                val = prop.GetValue(this.currencyManager.List [appt.dataRowIndex]);
                             }
 
                             if (val == DBNull.Value) {
@@ -669,24 +669,24 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Text property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string TextMember {
-            get { return ajw.BindingMember; }
+            get { return memberInfo3.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajw)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo3)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajw = currentBindingMemberInfo;
-                        akj = ajw.BindingField;
+                        memberInfo3 = currentBindingMemberInfo;
+                        akj = memberInfo3.BindingField;
                         OnListReset( );
                     } else {
-                        ajw = currentBindingMemberInfo;
-                        akj = ajw.BindingField;
+                        memberInfo3 = currentBindingMemberInfo;
+                        akj = memberInfo3.BindingField;
                     }
                 }
             }
@@ -700,46 +700,46 @@ namespace Janus.Windows.Schedule {
         /// </remarks>
         [TypeConverter(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsConverter)), Category("Data"), Description("Specifies the property of the data source to map to the Description property of the ScheduleAppointment objects."), EditorAttribute(typeof(Janus.Windows.Schedule.Design.DataSourceFieldsEditor), typeof(System.Drawing.Design.UITypeEditor)), DefaultValue("")]
         public string DescriptionMember {
-            get { return ajx.BindingMember; }
+            get { return memberInfo4.BindingMember; }
             set {
                 if (value == null) {
                     value = String.Empty;
                 }
 
                 BindingMemberInfo currentBindingMemberInfo = new BindingMemberInfo(value);
-                if (!currentBindingMemberInfo.Equals(this.ajx)) {
+                if (!currentBindingMemberInfo.Equals(this.memberInfo4)) {
                     if (!UsingDataTable) {
                         if (DataMember == String.Empty) {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
-                        ajx = currentBindingMemberInfo;
-                        akk = ajx.BindingField;
+                        memberInfo4 = currentBindingMemberInfo;
+                        akk = memberInfo4.BindingField;
                         OnListReset( );
                     } else {
-                        ajx = currentBindingMemberInfo;
-                        akk = ajx.BindingField;
+                        memberInfo4 = currentBindingMemberInfo;
+                        akk = memberInfo4.BindingField;
                     }
                 }
             }
         }
 
         private void CalculatePropertyDescriptors( ) {
-            if (this.ajq != null) {
-                this.ajz = null;
-                this.aka = null;
-                this.akb = null;
-                this.ajy = null;
-                this.akc = null;
-                this.akd = null;
-                this.ake = null;
-                PropertyDescriptorCollection props = this.ajq.GetItemProperties( );
-                if (this.StartMember.Length > 0) { this.ajz = props.Find(this.StartMember, true);}
-                if (this.EndMember.Length > 0) { this.aka = props.Find(this.EndMember, true);}
-                if (this.InternalTextMember.Length > 0) { this.akb = props.Find(this.InternalTextMember, true);}
-                if (this.RecurrenceInfoMemberMember.Length > 0) { this.akd = props.Find(this.RecurrenceInfoMemberMember, true);}
-                if (this.AppointmentSettingMember.Length > 0) { this.ake = props.Find(this.AppointmentSettingMember, true);}
-                if (this.InternalDescriptionMember.Length > 0) { this.akc = props.Find(this.InternalDescriptionMember, true);}
-                if (this.InternalOwnerMember.Length > 0) { this.ajy = props.Find(this.InternalOwnerMember, true);}
+            if (this.currencyManager != null) {
+                this.memberDescriptor1 = null;
+                this.memberDescriptor2 = null;
+                this.memberDescriptor3 = null;
+                this.memberDescriptor5 = null;
+                this.memberDescriptor4 = null;
+                this.memberDescriptor6 = null;
+                this.memberDescriptor7 = null;
+                PropertyDescriptorCollection props = this.currencyManager.GetItemProperties( );
+                if (this.StartMember.Length > 0) { this.memberDescriptor1 = props.Find(this.StartMember, true);}
+                if (this.EndMember.Length > 0) { this.memberDescriptor2 = props.Find(this.EndMember, true);}
+                if (this.InternalTextMember.Length > 0) { this.memberDescriptor3 = props.Find(this.InternalTextMember, true);}
+                if (this.RecurrenceInfoMemberMember.Length > 0) { this.memberDescriptor6 = props.Find(this.RecurrenceInfoMemberMember, true);}
+                if (this.AppointmentSettingMember.Length > 0) { this.memberDescriptor7 = props.Find(this.AppointmentSettingMember, true);}
+                if (this.InternalDescriptionMember.Length > 0) { this.memberDescriptor4 = props.Find(this.InternalDescriptionMember, true);}
+                if (this.InternalOwnerMember.Length > 0) { this.memberDescriptor5 = props.Find(this.InternalOwnerMember, true);}
             }
         }
 
@@ -747,16 +747,16 @@ namespace Janus.Windows.Schedule {
 
 #region DataTable
 
-        internal void AddField(ScheduleField field, FieldEditType change) {
+        internal void AddField(ScheduleField field, EditType change) {
             if ((this.UsingDataTable) && (this.akg != null)) {
                 switch (change) {
-                    case FieldEditType.Add:
+                    case EditType.Add:
                         this.akg.Columns.Add(field.DataMember, field.Type);
                         break;
-                    case FieldEditType.Remove:
+                    case EditType.Remove:
                         this.akg.Columns.Remove(field.DataMember);
                         break;
-                    case FieldEditType.Clear:
+                    case EditType.Clear:
                         this.InitTable( );
                         break;
                 }
@@ -780,8 +780,8 @@ namespace Janus.Windows.Schedule {
 
         internal TypeCode GetFieldTypeCode(ScheduleField field) {
             try {
-                if (this.ajq != null) {
-                    PropertyDescriptorCollection props = this.ajq.GetItemProperties( );
+                if (this.currencyManager != null) {
+                    PropertyDescriptorCollection props = this.currencyManager.GetItemProperties( );
                     if (field.DataMember.Length > 0) {
                         PropertyDescriptor prop = props.Find(field.DataMember, true);
                         if (prop != null) {

@@ -22,7 +22,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAlternatingMonthDaysFormatStyle()
 		{
-			return _alternatingMonthDaysFormatStyle.ShouldSerialize();
+			return alternatingMonthDaysFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -31,7 +31,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetAlternatingMonthDaysFormatStyle()
 		{
-			_alternatingMonthDaysFormatStyle.Reset();
+			alternatingMonthDaysFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -276,21 +276,21 @@ namespace Janus.Windows.Schedule
 		{
 			//interval
 			_iconFont=(Font) Control.DefaultFont.Clone();
-			_interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
+			interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
 
-			_minuteInterval=60/(int)_interval;
+			jj=60/(int)interval;
 
 			#region instantiate properties
 			this._recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
-			this._allAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,_minuteInterval,true);
-			this._dateAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,_minuteInterval,false);
-			this._conditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
+			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,true);
+			this._dateAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
+			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
             this._fields = new ScheduleFieldCollection(this);
 			this._storedFilters=new ScheduleStoredFilterCollection(this);
-			this._owners = new Janus.Windows.Schedule.ScheduleAppointmentOwnerCollection(this);
+			this.owners = new Janus.Windows.Schedule.ScheduleAppointmentOwnerCollection(this);
 			this._selectedAppointments=new ScheduleSelectedAppointments(this);
             this._scheduleLayouts =new ScheduleLayoutCollection(this);
-			this._dates=new Janus.Windows.Schedule.DateCollection(this);
+			this.dates=new Janus.Windows.Schedule.DateCollection(this);
 
 
 			this._viewType=Janus.Windows.Schedule.ScheduleView.DayView;
@@ -362,8 +362,8 @@ namespace Janus.Windows.Schedule
 			this._monthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
 			this._monthDaysFormatStyle.Key = EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
-			this._alternatingMonthDaysFormatStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
+			this.alternatingMonthDaysFormatStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
             this._currentDate = this._displayDate.Add(this._dayStart);
             Date = DateTime.Today;
@@ -449,7 +449,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return _minuteInterval;
+                return jj;
             }
         }
         /// <summary>
@@ -497,7 +497,7 @@ namespace Janus.Windows.Schedule
 		private void InitializeSelectedOwners()
 		{
 			this._selectedOwners = new ArrayList();
-			foreach (ScheduleAppointmentOwner owner in _owners)
+			foreach (ScheduleAppointmentOwner owner in owners)
 			{
 				if (owner.Visible)
 					_selectedOwners.Add(owner);
@@ -511,7 +511,7 @@ namespace Janus.Windows.Schedule
          Browsable(false)]
 		public ScheduleAppointmentOwnerCollection Owners
 		{
-			get{return _owners;}
+			get{return owners;}
 		}
 		
 		/// <summary>
@@ -521,7 +521,7 @@ namespace Janus.Windows.Schedule
 		[Browsable(false)]
 		public ScheduleAppointmentCollection Appointments
 		{
-			get{return _allAppointments;}
+			get{return appointments;}
 		}
 		
 		/// <summary>
@@ -559,7 +559,7 @@ namespace Janus.Windows.Schedule
                     this._displayDate = this.NormalizeDate(this._displayDate);
 					if (this.View == ScheduleView.DayView)
 					{
-						this._dates.ClearDates();
+						this.dates.ClearDates();
 						this.Dates.SetDate(this._displayDate.Date);
                         this._flagDateChanged = true;
                         this._isExecutingDatesChanged = true;
@@ -611,7 +611,7 @@ namespace Janus.Windows.Schedule
 		[Category("Dates/Times"),Description("Represents the collection of the dates displayed by this Schedule"),DesignerSerializationVisibility(DesignerSerializationVisibility.Content),Editor("System.ComponentModel.Design.CollectionEditor, System.Design", typeof(System.Drawing.Design.UITypeEditor))]
 		public DateCollection Dates
 		{
-			get {return this._dates;}
+			get {return this.dates;}
 		}
 
 		/// <summary>
@@ -631,7 +631,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this._currentLayout != null)
 				return false;
-			return this._viewType==ScheduleView.DayView&&this._dates.Count>1;
+			return this._viewType==ScheduleView.DayView&&this.dates.Count>1;
 		}
 
 		/// <summary>
@@ -640,9 +640,9 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetDates()
 		{
-			this._dates=new Janus.Windows.Schedule.DateCollection(this);
+			this.dates=new Janus.Windows.Schedule.DateCollection(this);
 			if (this._renamingHost!=null)
-				this._renamingHost.SetCalendar(this._dates);
+				this._renamingHost.SetCalendar(this.dates);
 			this._layoutChanged = true;
 			this.RefreshUI();
 		}
@@ -809,7 +809,7 @@ namespace Janus.Windows.Schedule
 
 						ScheduleAppointmentComparer comparer  = new ScheduleAppointmentComparer();
 
-						this._allAppointments.InnerItems.Sort(comparer);
+						this.appointments.InnerItems.Sort(comparer);
 
                         DateTime scrollTarget = _lastRange.Start;
                         scrollTarget = scrollTarget.Date;
@@ -827,7 +827,7 @@ namespace Janus.Windows.Schedule
                         {
                             _currentDate = _currentDate.Add(_lastRange.Start.TimeOfDay);
                             _lastTopDate = _currentDate;
-                            this.ScrollTo(new DateRange(scrollTarget, scrollTarget.AddMinutes(this._minuteInterval)));
+                            this.ScrollTo(new DateRange(scrollTarget, scrollTarget.AddMinutes(this.jj)));
                         }
 					}
 					else
@@ -841,16 +841,16 @@ namespace Janus.Windows.Schedule
 						//adjust the start of the visible rows from midnight to the start of day hour
 						ScheduleAppointmentTimeComparer comparer  = new ScheduleAppointmentTimeComparer();
 
-						this._allAppointments.InnerItems.Sort(comparer);
+						this.appointments.InnerItems.Sort(comparer);
 
 						DateTime scrollTarget = this._lastRange.Start.Date.Add(_dayStart);
 						_currentDate = scrollTarget;
 						_lastTopDate = scrollTarget;
-						this.ScrollTo(new DateRange(scrollTarget,scrollTarget.AddMinutes(this._minuteInterval)));
+						this.ScrollTo(new DateRange(scrollTarget,scrollTarget.AddMinutes(this.jj)));
 					}
 					this.RecalculateLayout();
 					if (value == ScheduleView.DayView || value == ScheduleView.WeekView) 
-						this._dates.ClearDates();
+						this.dates.ClearDates();
 					#endregion
 					if(value == ScheduleView.WorkWeek)
 					{
@@ -878,7 +878,7 @@ namespace Janus.Windows.Schedule
 						this.UpdateVisibleDates();
 					else if (this._previousView == ScheduleView.DayView)
 					{
-						this._dates.SetDate(this._displayDate);
+						this.dates.SetDate(this._displayDate);
 						this.UpdateRenamingHost();
 					}
 		

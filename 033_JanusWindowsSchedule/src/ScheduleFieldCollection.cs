@@ -91,7 +91,7 @@ namespace Janus.Windows.Schedule
 			{
 				((ScheduleField)value).list = null;
 				((ScheduleField)value).index = -1;
-				OnFieldChanged((ScheduleField)value, FieldEditType.Remove);
+				OnFieldChanged((ScheduleField)value, EditType.Remove);
 			}
 			UpdateIndices();
 		}
@@ -108,7 +108,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (enableEvents)
 			{
-				OnFieldChanged(null, FieldEditType.Clear);
+				OnFieldChanged(null, EditType.Clear);
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (enableEvents)
 			{
-				OnFieldChanged((ScheduleField)value, FieldEditType.Add);
+				OnFieldChanged((ScheduleField)value, EditType.Add);
 			}
 		}
 
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 			for (PropertyValue propertyValue2 = info["field" + num]; propertyValue2 != null; propertyValue2 = info["field" + num])
 			{
 				propertyValue2.DeserializeObject(this[num]);
-				schedule.OnFieldCollectionChanged(this[num], FieldEditType.Add);
+				schedule.OnFieldCollectionChanged(this[num], EditType.Add);
 				num++;
 			}
 		}
@@ -181,7 +181,7 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
-		internal void OnFieldChanged(ScheduleField field, FieldEditType editType)
+		internal void OnFieldChanged(ScheduleField field, EditType editType)
 		{
 			if (schedule != null)
 			{

@@ -758,7 +758,7 @@ namespace Janus.Windows.TimeLine
 			ScrollBarStyle style = new ScrollBarStyle((ScrollableBase)null);
 			style.ControlColor = this.GetBackColor();
 			TimeLineHelper.DrawBorder(graphics, style, rectC, GetBorderStyle());
-			style.Cleanup();
+			style.Dispose();
 			style = null;
 		}
 
@@ -822,10 +822,10 @@ namespace Janus.Windows.TimeLine
 				DatesArrangement(false);
 				altBrush = new SolidBrush(this.GetBackColor());
 				g.FillRectangle(altBrush, ClientRectangle);
-				TimeLineFormatStyle monthStyle	= TimeLineFormatStyle.GetFinal(this.monthStyle, null);
-				TimeLineFormatStyle headerStyle = TimeLineFormatStyle.GetFinal(this.headerStyle, null);
+				TimeLineFormatStyle monthStyle	= TimeLineFormatStyle.GetStyle(this.monthStyle, null);
+				TimeLineFormatStyle headerStyle = TimeLineFormatStyle.GetStyle(this.headerStyle, null);
 
-				Brush wholeCtrlBackBrush = monthStyle.GetBrush(this.ClientRectangle);
+				Brush wholeCtrlBackBrush = monthStyle.GetBackBrush(this.ClientRectangle);
 				if (wholeCtrlBackBrush != null)
 				{
 					g.FillRectangle(wholeCtrlBackBrush, e.ClipRectangle);
@@ -888,7 +888,7 @@ namespace Janus.Windows.TimeLine
 							{
 							    borderRect = headerCtrl.Rectangle;
 								borderRect.Height+=1;
-								borderBrush = HeaderFormatStyle.GetBrush(borderRect);
+								borderBrush = HeaderFormatStyle.GetBackBrush(borderRect);
 								borderRect.Height-=1;
 
 								if (calWidth > 1)
@@ -950,11 +950,11 @@ namespace Janus.Windows.TimeLine
 
 						if (buttonToday.Pressed || buttonToday.Hot)
 						{
-							headerBrush = SelectedFormatStyle.GetBrush(voRect);
+							headerBrush = SelectedFormatStyle.GetBackBrush(voRect);
 						}
 						else
 						{
-							headerBrush = HeaderFormatStyle.GetBrush(voRect);
+							headerBrush = HeaderFormatStyle.GetBackBrush(voRect);
 						}
 						if (headerBrush!=null)
 							g.FillRectangle(headerBrush, voRect);
@@ -998,13 +998,13 @@ namespace Janus.Windows.TimeLine
 				DrawBorder(e.Graphics);
 				CleanGraphicUp();
 
-				HeaderFormatStyle.Cleanup();
+				HeaderFormatStyle.DisposeStyleCachedData();
 				if (timeLine != null)
 				{
-					timeLine.ScrollBarStyle.Cleanup();
+					timeLine.ScrollBarStyle.Dispose();
 				}
-				monthStyle.Cleanup();
-				headerStyle.Cleanup();
+				monthStyle.DisposeStyleCachedData();
+				headerStyle.DisposeStyleCachedData();
 			}
 			catch (Exception ex)
 			{
@@ -1018,7 +1018,7 @@ namespace Janus.Windows.TimeLine
 		private Brush GetBrushFrom(TimelineCtrl ctrl, Rectangle ctrlRect, TimeLineFormatStyle monthStyle)
 		{
 			ctrlRect.Inflate(1, 0);
-			return monthStyle.GetBrush(ctrlRect);
+			return monthStyle.GetBackBrush(ctrlRect);
 		}
 
 		/// <summary>
@@ -1118,11 +1118,11 @@ namespace Janus.Windows.TimeLine
 		{
 			if (currentSelected==true)
 			{
-				return selectedStyle.GetBrush(day.Rectangle);
+				return selectedStyle.GetBackBrush(day.Rectangle);
 			}
 			if (day.CurrOpposite)
-				return opositeStyle.GetBrush(day.Rectangle);
-			return standardStyle.GetBrush(day.Rectangle);
+				return opositeStyle.GetBackBrush(day.Rectangle);
+			return standardStyle.GetBackBrush(day.Rectangle);
 		}
 
 		/// <summary>
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.TimeLine
 			DrawingHelpers dh = new DrawingHelpers(!this.CompatTimeLine);
 			dh.LineAlignment = StringAlignment.Center;
 			dh.ClearType = true;
-			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetFinal(this.daysStyle, null);
+			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
 			TimeLineFormatStyle finalSelectedStyle	= finalDaysStyle.GetFinal(this.selectedStyle);
 			TimeLineFormatStyle trailingDaysStyle	= finalDaysStyle.GetFinal(this.trailingStyle);
 			TimeLineFormatStyle dayHeaders			= finalDaysStyle.GetFinal(this.dayHeadersStyle);
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.TimeLine
 				headerRect = day.Rectangle;
 				headerRect.Height = headerRect.Height - 1;
 				graphics.DrawLine(dayHeadersLine, headerRect.Left, headerRect.Bottom, headerRect.Right, headerRect.Bottom);
-				dayHeaderBrush = dayHeaders.GetBrush(headerRect);
+				dayHeaderBrush = dayHeaders.GetBackBrush(headerRect);
 				if (dayHeaderBrush != null)
 				{
 					graphics.FillRectangle(dayHeaderBrush, headerRect);
@@ -1317,9 +1317,9 @@ namespace Janus.Windows.TimeLine
 				branchOffset = headerArea.Bottom;
 				graphics.DrawLine(dayHeadersLine, ctrl.Bounds.Right, branchOffset, ctrl.Bounds.Right, printOffset);
 			}
-			finalSelectedStyle.Cleanup();
-			finalDaysStyle.Cleanup();
-			trailingDaysStyle.Cleanup();
+			finalSelectedStyle.DisposeStyleCachedData();
+			finalDaysStyle.DisposeStyleCachedData();
+			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
 			dh.Cleanup();
@@ -1783,8 +1783,8 @@ namespace Janus.Windows.TimeLine
 		private void DrawHeaderBackground(Graphics g, Rectangle rect, TimelineCtrl ctrl, TimeLineFormatStyle style, bool mouseOver)
 		{
 			ScrollBarStyle scrollBarStyle = new ScrollBarStyle();
-			scrollBarStyle.DrawHeader(g, rect, mouseOver, false, headerAppearance, style.BackColor, style.GetBrush(rect));
-			scrollBarStyle.Cleanup();
+			scrollBarStyle.PaintButton(g, rect, mouseOver, false, headerAppearance, style.BackColor, style.GetBackBrush(rect));
+			scrollBarStyle.Dispose();
 		}
 
 		private void DrawHeaderText(Graphics g, TimelineCtrl ctrl, Rectangle rect, TimeLineFormatStyle style)

@@ -230,6 +230,126 @@ namespace Janus.Windows.TimeLine
 		private FocusZone focusZone;
 		private bool tabKeyNavigation;
 		private int pendingScroll;
+		// Fields that the partial files use under these names and that the list above does not hold.
+		private double begPos;
+		private double endPos;
+		private ArrayList visibleItems;
+		private bool isInitializing;
+		private ArrayList afb;
+		private TimeLineToolTip aeu;
+		private int adq;
+		private GroupRow aet;
+		private int agp;
+		private AlphaMode adh;
+		private AlphaMode adi;
+		private float adk;
+		private bool aaf;
+		private TimeLineFormatStyle agd;
+		private TimeLineFormatStyle agj;
+		private TimeLineFormatStyle agk;
+		private TimeLineFormatStyle agl;
+		private TimeLineFormatStyle agm;
+		private System.Drawing.Color adl;
+		private int ade;
+		private string adc;
+		private stv.TimeLineRow afp;
+		private stv.TimeLineRow ags;
+		private bool aff;
+		private bool afg;
+		private bool acn;
+		private bool aak;
+		private bool adx;
+		private bool ady;
+		private bool adz;
+		private bool abc;
+		private bool aah;
+		private bool aed;
+		private bool aec;
+		private bool aaz;
+		private bool ahq;
+		private bool aat;
+		private bool zo;
+		private bool aeo;
+		private bool? acm;
+		private int ado;
+		private int adn;
+		private int aef;
+		private int aeb;
+		private int ahm;
+		private double adr;
+		private BindingMemberInfo acu;
+		private BindingMemberInfo acv;
+		private string acp;
+		private string acq;
+		private string acr;
+		private string acs;
+		private string act;
+		private string acj;
+		private string aci;
+		private string aee;
+		private string ahl;
+		private TimeLineItem afl;
+		private TimeLineField adf;
+		private Font adm;
+		private GroupMode abb;
+		private TimeLineLayout aam;
+		private int dataCellMaxSize;
+		private ArrayList _renderedItems;
+		private float startVisiblePixelX;
+		private int maximumLabelLength;
+		private bool boundMode;
+		private int indentWidth;
+		private bool showLabel;
+		private int minItemWidth;
+		private bool layoutUpdating;
+		private string itemsPrefix;
+		private string itemsSuffix;
+		private TimeLineItem ignoreChangeEvents;
+		private ArrayList rowsArray;
+		private ArrayList additionalItems;
+		private int rowIndent;
+		private bool multiSelect;
+		private string labelPrefix;
+		private string labelSuffix;
+		private bool isSerializingItems;
+		private bool isDeserializingItems;
+		private bool gridFormatConditionQueue;
+		private int emptyAreaTop;
+		private Size dataCellMaxVisualized;
+		private Size bottomDataCellMaxVisualized;
+		private bool calcDirty;
+		private bool pageDirty;
+		private bool resizeDirty;
+		private TimeLineFormatStyle todayFormatStyle;
+		private AlphaMode imageAlphaMode;
+		private float gradientAngle;
+		private int lineIndent;
+		private string theme;
+		private System.Drawing.Color shadowColor;
+		private bool flatBorderInResizableControl;
+		private bool drawFlatBorder;
+		private bool flatBorderInThemedControl;
+		private bool showTooltips;
+		private string headerDateFormat;
+		private string imageIndexMember;
+		private Timer zj;
+		private int ok;
+		private bool afh;
+		private bool afi;
+		private bool afj;
+		private bool aem;
+		private bool aes;
+		private bool oj;
+		private bool pk;
+		private bool ahn;
+		private int ahr;
+		private int zp;
+		private int aeq;
+		private TimeLineItem abw;
+		private Image agv;
+		private Image agw;
+		private Image agx;
+		private Image agy;
 		/// <summary>
 		/// Content serialization makes the designer write out the calendar's own properties instead
 		/// of assigning a new instance, which the read-only getter could not accept anyway.
@@ -816,7 +936,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (focusedRow == null && focusedItem != null)
 			{
-				focusedRow = a((int)focusedItem.alh.Location.X, (int)focusedItem.alh.Location.Y);
+				focusedRow = a((int)focusedItem.itemBounds.Location.X, (int)focusedItem.itemBounds.Location.Y);
 			}
 			if (focusedRow == null)
 			{
@@ -826,66 +946,66 @@ namespace Janus.Windows.TimeLine
 			switch (keyData)
 			{
 			case Keys.Return:
-				if (focusedRow.a() == RowType.Group)
+				if (focusedRow.RowType == RowType.Group)
 				{
-					focusedRow.a().Expanded = !focusedRow.a().Expanded;
+					focusedRow.GroupRow.Expanded = !focusedRow.GroupRow.Expanded;
 					s();
 					Invalidate();
 					return;
 				}
 				return;
 			case Keys.Subtract:
-				if (focusedRow.a() == RowType.Group && focusedRow.c())
+				if (focusedRow.RowType == RowType.Group && focusedRow.Expanded)
 				{
-					focusedRow.a().Expanded = false;
+					focusedRow.GroupRow.Expanded = false;
 					s();
 					Invalidate();
 					return;
 				}
 				return;
 			case Keys.Add:
-				if (focusedRow.a() == RowType.Group && !focusedRow.c())
+				if (focusedRow.RowType == RowType.Group && !focusedRow.Expanded)
 				{
-					focusedRow.a().Expanded = true;
+					focusedRow.GroupRow.Expanded = true;
 					s();
 					Invalidate();
 					return;
 				}
 				return;
 			case Keys.Left:
-				if (focusedRow.a() == RowType.Group)
+				if (focusedRow.RowType == RowType.Group)
 				{
-					if (focusedRow.c())
+					if (focusedRow.Expanded)
 					{
-						focusedRow.a().Expanded = false;
+						focusedRow.GroupRow.Expanded = false;
 						s();
 						Invalidate();
 						return;
 					}
 					// Moving up selects the previous group row and clears the focused item. If the
-					// row's index is below base.u().l(), that index is passed to base.u().e().
+					// row's index is below base.VerticalScrollingBar.Value, that index is passed to base.VerticalScrollingBar.e().
 					row = GetPreviousGroupRow();
 					if (row != null)
 					{
 						b(row);
 						focusedRow = row;
 						focusedItem = null;
-						if (row.b() < base.u().l())
+						if (row.RowIndex < base.VerticalScrollingBar.Value)
 						{
-							base.u().e(row.b());
+							base.VerticalScrollingBar.Value = row.RowIndex;
 							return;
 						}
 					}
 				}
-				else if (focusedRow.a() != null)
+				else if (focusedRow.GroupRow != null)
 				{
 					if (focusedItem != null)
 					{
-						a(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.a().a().GroupValue);
+						a(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
 					}
 					else
 					{
-						a(focusedRow, FirstDate, focusedRow.b(), focusedRow.b());
+						a(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (focusedItem != null)
@@ -901,26 +1021,26 @@ namespace Janus.Windows.TimeLine
 					b(row);
 					focusedRow = row;
 					focusedItem = null;
-					if (row.b() < base.u().l())
+					if (row.RowIndex < base.VerticalScrollingBar.Value)
 					{
-						base.u().e(row.b());
+						base.VerticalScrollingBar.Value = row.RowIndex;
 						return;
 					}
 				}
 				return;
 			case Keys.Right:
-				if (focusedRow.a() == RowType.Group)
+				if (focusedRow.RowType == RowType.Group)
 				{
-					if (!focusedRow.c())
+					if (!focusedRow.Expanded)
 					{
-						focusedRow.a().Expanded = true;
+						focusedRow.GroupRow.Expanded = true;
 						s();
 						Invalidate();
 						return;
 					}
 					// An expanded group whose Rows.Group is null goes to b with firstDate;
 					// otherwise focus moves on to the next group row.
-					if (focusedRow.a().Rows.Group == null)
+					if (focusedRow.Node.Rows.Group == null)
 					{
 						b(focusedRow, firstDate, -1, -1);
 						return;
@@ -934,22 +1054,22 @@ namespace Janus.Windows.TimeLine
 						// Bottom-edge check: with l() at 10, h() at 5 and the row at index 15, 16
 						// exceeds 15, so 11 is passed to e() and rows 11 through 15 remain in
 						// view.
-						if (row.b() + 1 > base.u().l() + base.u().h())
+						if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
 						{
-							base.u().e(row.b() + 1 - base.u().h());
+							base.VerticalScrollingBar.Value = row.RowIndex + 1 - base.VerticalScrollingBar.LargeChange;
 							return;
 						}
 					}
 				}
-				else if (focusedRow.a() != null)
+				else if (focusedRow.GroupRow != null)
 				{
 					if (focusedItem != null)
 					{
-						b(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.a().a().GroupValue);
+						b(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
 					}
 					else
 					{
-						b(focusedRow, FirstDate, focusedRow.b(), focusedRow.b());
+						b(focusedRow, FirstDate, focusedRow.RowIndex, focusedRow.RowIndex);
 					}
 				}
 				else if (focusedItem != null)
@@ -965,9 +1085,9 @@ namespace Janus.Windows.TimeLine
 					b(row);
 					focusedRow = row;
 					focusedItem = null;
-					if (row.b() + 1 > base.u().l() + base.u().h())
+					if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
 					{
-						base.u().e(row.b() + 1 - base.u().h());
+						base.VerticalScrollingBar.Value = row.RowIndex + 1 - base.VerticalScrollingBar.LargeChange;
 					}
 				}
 				return;
@@ -982,10 +1102,10 @@ namespace Janus.Windows.TimeLine
 			stv.LayoutRow row = null;
 			if (focusedRow != null)
 			{
-				for (int i = focusedRow.b() + 1; i < rows.Count; i++)
+				for (int i = focusedRow.RowIndex + 1; i < rows.Count; i++)
 				{
 					row = (stv.LayoutRow)rows[i];
-					if (row.a() == RowType.Group)
+					if (row.RowType == RowType.Group)
 					{
 						return row;
 					}
@@ -1001,10 +1121,10 @@ namespace Janus.Windows.TimeLine
 			stv.LayoutRow row = null;
 			if (focusedRow != null)
 			{
-				for (int num = focusedRow.b() - 1; num >= 0; num--)
+				for (int num = focusedRow.RowIndex - 1; num >= 0; num--)
 				{
 					row = (stv.LayoutRow)rows[num];
-					if (row.a() == RowType.Group)
+					if (row.RowType == RowType.Group)
 					{
 						return row;
 					}
@@ -1113,7 +1233,7 @@ namespace Janus.Windows.TimeLine
 						// item at X 50 and width 200 with a left limit of 120 becomes X 120 and
 						// width 130, and sh is cleared to mark the cut on that side; si marks a
 						// cut on the right.
-						System.Drawing.Rectangle rectangle = TimeLineHelper.ToRectangle(editItem.alh);
+						System.Drawing.Rectangle rectangle = TimeLineHelper.ToRectangle(editItem.itemBounds);
 						int num = f(ClientRectangle.Left);
 						if (rectangle.X < num)
 						{

@@ -1,5 +1,6 @@
 // Copied from Janus.Windows.Schedule (part 032, ScrollBarStyle.cs), which holds the class that this assembly uses
-// and does not hold; only the namespace is changed.
+// and does not hold; the namespace is changed, PaintHover returns the inner bounds its callers draw in, and the
+// XP-scheme checks that nothing here calls are left out.
 using System;
 using System.Drawing;
 using System.ComponentModel;
@@ -148,24 +149,6 @@ namespace Janus.Windows.TimeLine
             }
         }
 
-        /// <summary>
-        /// Gets a value indicating whether de flat appearance is used.
-        /// </summary>
-        /// <returns><b>true</b> if the flat appearance is used.</returns>
-        internal bool IsFlatUsed
-        {
-            get
-            {
-                // When visual styles are in use, every appearance counts as flat. This includes
-                // the case where there is no owner at all.
-                if (IsStyleXPUsed)
-                    return true;
-                Appearance appearance = this.buttonAppearance;
-                if (appearance == Appearance.Flat || appearance == Appearance.FlatBorderless || appearance == Appearance.PopUp)
-                    return true;
-                return false;
-            }
-        }
 
         /// <summary>
         /// Gets a value indicating whether de flat appearance is used.
@@ -176,8 +159,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 Appearance appearance = this.buttonAppearance;
-                // PopUp is not borderless, which is why it is left out here but included in
-                // IsFlatUsed.
+                // PopUp is not borderless, which is why it is left out here.
                 if (appearance == Appearance.Flat || appearance == Appearance.FlatBorderless)
                     return true;
                 return false;
@@ -932,7 +914,7 @@ namespace Janus.Windows.TimeLine
         /// Paints a button in its hover state for the current ButtonAppearance. The border is drawn
         /// first and returns the inner bounds, then the fill covers only that inner area.
         /// </summary>
-        internal void PaintHover(Graphics g, Rectangle bounds, bool enabled, bool pressed)
+        internal Rectangle PaintHover(Graphics g, Rectangle bounds, bool enabled, bool pressed)
         {
             // The fill defaults to the control back brush. Only flat styles switch to a hover
             // brush.
@@ -999,6 +981,7 @@ namespace Janus.Windows.TimeLine
 
             if (hoverBrush != null)
                 g.FillRectangle(hoverBrush, bounds);
+            return bounds;
         }
 
         /// <summary>
@@ -1571,18 +1554,6 @@ namespace Janus.Windows.TimeLine
             InvalidateHoverColor();
         }
 
-        /// <summary>
-        /// Gets a value indicating whether the current OS supports visualstyles.
-        /// </summary>
-        internal bool IsStyleXPUsed
-        {
-            get
-            {
-                // With no owner this always returns true. Otherwise the owner must have scroll
-                // bars themed and the XP color scheme must be available.
-                return this.owner == null || ((this.owner.ThemedAreas & ThemedArea.ScrollBars) != 0 && JanusWindowsXPColorScheme.IsXPColorSchemeAvailable(false));
-            }
-        }
         #endregion
     }
 }

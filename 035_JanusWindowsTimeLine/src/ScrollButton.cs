@@ -73,25 +73,25 @@ namespace Janus.Windows.TimeLine
     
     public void Draw(Graphics g, ScrollBarStyle style, bool centerArrow)
     {
-      style.a(g, this.Bounds, this.hot, this.pressed);
+      style.PaintHover(g, this.Bounds, this.hot, this.pressed);
       if (this.arrowDirection == 0)
         return;
       Rectangle bounds = this.Bounds;
       if (this.ArrowHeight != 0)
         bounds.Height = this.ArrowHeight;
-      style.b(g, bounds, this.arrowDirection, this.pressed, this.hot, centerArrow);
+      style.PaintArrowButton(g, bounds, this.arrowDirection, this.enabled, this.pressed, true);
     }
     
     public void Draw(Graphics g, string text, Font font, ScrollBarStyle style, bool rtl)
     {
-      Rectangle client = style.a(g, this.Bounds, this.hot, this.pressed);
+      Rectangle client = style.PaintHover(g, this.Bounds, this.hot, this.pressed);
       StringFormat format = new StringFormat();
       format.Alignment = StringAlignment.Center;
       format.LineAlignment = StringAlignment.Center;
       format.FormatFlags = StringFormatFlags.NoClip;
       if (rtl)
         format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
-      g.DrawString(text, font, style.a(), (RectangleF) client, format);
+      g.DrawString(text, font, style.ForeBrush, (RectangleF) client, format);
     }
     
     public bool HitTest(int x, int y)

@@ -1002,7 +1002,7 @@ namespace Janus.Windows.TimeLine
 		{
 			this.SetColorSchemeText(this.ColorSchemeTextGet);
 			this.AdjustLayout();
-			this.ScrollBarStyle.ColorSchemeTextSet(this.ColorSchemeText);
+			this.ScrollBarStyle.SetColorScheme(this.ColorSchemeText);
 			this.OnAreaStyleChanged(EventArgs.Empty);
 			Invalidate(true);
 		}

@@ -1,14 +1,30 @@
-// Stand-in for the missing string resources class `Strings`: it holds no texts, and each member
-// returns its own name.
+using System.Resources;
+
 namespace Janus.Windows.TimeLine
 {
+	/// <summary>
+	/// Reads the control's message texts from the Strings.resx beside this file, embedded as
+	/// Janus.Windows.TimeLine.Strings.resources.
+	/// </summary>
 	internal static class Strings
 	{
-		internal static string FilterConditonEditorFormMessageText { get { return "FilterConditonEditorFormMessageText"; } }
-		internal static string IAmAlreadyInACollection { get { return "IAmAlreadyInACollection"; } }
-		internal static string IAmOwnedByAnotherControl { get { return "IAmOwnedByAnotherControl"; } }
-		internal static string InvalidTimescaleTier { get { return "InvalidTimescaleTier"; } }
-		internal static string IsNotInTheCollection { get { return "IsNotInTheCollection"; } }
-		internal static string TheKey { get { return "TheKey"; } }
+		private static ResourceManager resourceManager;
+
+		internal static ResourceManager ResourceManager
+		{
+			get
+			{
+				if (resourceManager == null)
+					resourceManager = new ResourceManager("Janus.Windows.TimeLine.Strings", typeof(Strings).Assembly);
+				return resourceManager;
+			}
+		}
+
+		internal static string FilterConditonEditorFormMessageText { get { return ResourceManager.GetString("FilterConditonEditorFormMessageText"); } }
+		internal static string IAmAlreadyInACollection { get { return ResourceManager.GetString("IAmAlreadyInACollection"); } }
+		internal static string IAmOwnedByAnotherControl { get { return ResourceManager.GetString("IAmOwnedByAnotherControl"); } }
+		internal static string InvalidTimescaleTier { get { return ResourceManager.GetString("InvalidTimescaleTier"); } }
+		internal static string IsNotInTheCollection { get { return ResourceManager.GetString("IsNotInTheCollection"); } }
+		internal static string TheKey { get { return ResourceManager.GetString("TheKey"); } }
 	}
 }

@@ -1,10 +1,10 @@
 /*
  * Turns mouse and focus input on the time axis into date-range selection, item selection, in-place
  * text editing, group expansion and item dragging. A press in the bottom tier's rows starts a
- * range selection anchored at aft. A press on an item records the press point in afo; a later move
+ * range selection anchored at selectionAnchor. A press on an item records the press point in mouseDownLocation; a later move
  * past the drag threshold asks CheckCursor which kind of drag applies and starts it. UpdateTimes
  * and UpdateScroll scroll the view when the pointer stays near an edge during a drag.
- * GetDateTimeAt and ConvertTo map pixel offsets and unit counts to dates using aac as the first
+ * GetDateTimeAt and ConvertTo map pixel offsets and unit counts to dates using firstDate as the first
  * visible date. The getters and setters of the last pressed item, edited item, selected range and
  * focus zone are shared by all these handlers.
  */
@@ -25,8 +25,8 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : ScrollableBase, ISupportInitialize, IJanusXmlLayoutsSupport, ITextBoxOwner, ISupportFilterEditor, IPersistComponentSettings
 	{
         /// <summary>
-        /// Applies a drag step to every item in afb, using afe as the reference item and afd as the
-        /// offset, in bottom-tier units, between the grab point and afe's start. It raises
+        /// Applies a drag step to every item in afb, using dragItem as the reference item and dragOffset as the
+        /// offset, in bottom-tier units, between the grab point and dragItem's start. It raises
         /// DraggingItem before changing anything. When the pointer is over a record row and
         /// CanChangeGroup allows it, it also moves the items to that row's group.
         /// </summary>
@@ -35,23 +35,23 @@ namespace Janus.Windows.TimeLine
             try
             {
                 TimeLineGroupRow gr = GetGroupRowAt(p);
-                // Both afe and afb must be set; otherwise the call does nothing and raises no
+                // Both dragItem and afb must be set; otherwise the call does nothing and raises no
                 // event.
-                if (afe == null || afb == null) return;
-                // Moving value back by afd units gives the proposed start. For example, on a Month
-                // tier with Count 1 and afd 0.5, ConvertTo takes off zero whole months and then
+                if (dragItem == null || afb == null) return;
+                // Moving value back by dragOffset units gives the proposed start. For example, on a Month
+                // tier with Count 1 and dragOffset 0.5, ConvertTo takes off zero whole months and then
                 // subtracts half the days of value's month.
-                DateTime st = this.ConvertTo(value, -(float)afd);
-                DateTime et = st.Add(afe.Duration);
-                DraggingItemEventArgs e = new DraggingItemEventArgs(afe.Item, afc, st, et, gr);
+                DateTime st = this.ConvertTo(value, -(float)dragOffset);
+                DateTime et = st.Add(dragItem.Duration);
+                DraggingItemEventArgs e = new DraggingItemEventArgs(dragItem.Item, dragType, st, et, gr);
                 OnDraggingItem(e);
                 // A cancelled event leaves every item unchanged, including its group.
                 if (e.Cancel) return;
-                // The shift is the pointer's distance from MinDate less afe.startTime, in the
+                // The shift is the pointer's distance from MinDate less dragItem.startTime, in the
                 // units GetChangeInDays returns. For example, if value lies 12.5 from MinDate,
-                // afe.startTime is 10 and afd is 0.5, change is 2.5 and each item moves by 2.0.
+                // dragItem.startTime is 10 and dragOffset is 0.5, change is 2.5 and each item moves by 2.0.
                 double change = GetChangeInDays(MinDate, value);
-                change -= afe.startTime;
+                change -= dragItem.startTime;
                 int gi = -1;
                 Janus.Windows.TimeLine.Internal.TimeLineRow gr1 = GetHitTest(p);
 
@@ -76,10 +76,10 @@ namespace Janus.Windows.TimeLine
                 // kept.
                 foreach (TimeLineItem item in afb)
                 {
-                    item.Time += change - afd;
-                    item.endTime += change - afd;
-                    item.startTime += change - afd;
-                    item.estimatedStartTime += change - afd;
+                    item.Time += change - dragOffset;
+                    item.endTime += change - dragOffset;
+                    item.startTime += change - dragOffset;
+                    item.estimatedStartTime += change - dragOffset;
                     if (gi >= 0)
                     {
                         item.OrderIndex = gi;
@@ -97,7 +97,7 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Decides whether the pointer at p is in an auto-scroll band and rate-limits the
         /// scrolling. Bands are 20 pixels wide at the right edge and at the left item edge. The top
-        /// and bottom bands apply only while afc is Move. afi holds the direction, true for
+        /// and bottom bands apply only while dragType is Move. afi holds the direction, true for
         /// forward, and afh is true for vertical scrolling.
         /// </summary>
         private void UpdateTimes(Point p)
@@ -124,21 +124,21 @@ namespace Janus.Windows.TimeLine
                     this.afh = false;
                 }
                     // Bottom
-                else if ((p.Y + 20 >= this.ClientRectangle.Bottom) && (afc == Janus.Windows.TimeLine.ItemDragType.Move))
+                else if ((p.Y + 20 >= this.ClientRectangle.Bottom) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
                     this.afi = true;
                     flag = true;
                     this.afh = true;
                 }
                     // Top
-                else if ((p.Y <= this.TimeScalesHeight + this.ClientRectangle.Top + 1) && (afc == Janus.Windows.TimeLine.ItemDragType.Move))
+                else if ((p.Y <= this.TimeScalesHeight + this.ClientRectangle.Top + 1) && (dragType == Janus.Windows.TimeLine.ItemDragType.Move))
                 {
                     this.afi = false;
                     flag = true;
                     this.afh = true;
                 }
             }
-            // afj marks that the pointer is inside a band and afk holds the tick count when
+            // afj marks that the pointer is inside a band and lastClickTicks holds the tick count when
             // scrolling last happened. The first call in a band only starts the clock, so no
             // scroll happens at once.
             if (flag)
@@ -146,18 +146,18 @@ namespace Janus.Windows.TimeLine
                 if (!this.afj)
                 {
                     this.afj = true;
-                    this.afk = DateTime.Now.Ticks;
+                    this.lastClickTicks = DateTime.Now.Ticks;
                 }
                 else
                 {
                     // Ticks are 100-nanosecond units, so dividing by 10000 gives milliseconds. The
                     // view then scrolls at most once every 50 ms while the pointer stays in a
                     // band.
-                    long num = DateTime.Now.Ticks - this.afk;
+                    long num = DateTime.Now.Ticks - this.lastClickTicks;
                     if ((num / 10000L) >= (long)50)
                     {
                         this.UpdateScroll();
-                        this.afk = DateTime.Now.Ticks;
+                        this.lastClickTicks = DateTime.Now.Ticks;
                     }
                 }
             }
@@ -199,7 +199,7 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// X coordinate where the item area begins after the group header columns. Each group but
-        /// the last takes agp pixels; the last takes aba when abc is set, else agp. For example,
+        /// the last takes agp pixels; the last takes groupHeaderWidth when abc is set, else agp. For example,
         /// Left 0, three groups, agp 16 and abc false give 48. With no groups it is the client
         /// left.
         /// </summary>
@@ -212,7 +212,7 @@ namespace Janus.Windows.TimeLine
                 {
                     x += (Groups.Count - 1) * this.agp;
                     if (abc)
-                        x += aba;
+                        x += groupHeaderWidth;
                     else
                         x += agp;
                 }
@@ -220,18 +220,18 @@ namespace Janus.Windows.TimeLine
             }
         }
         /// <summary>
-        /// Chooses the drag type for the pressed item afq from the press point afo, stores it in
-        /// afc and returns true when a drag is allowed. The duration bar is tried first, only when
+        /// Chooses the drag type for the pressed item currentItem from the press point mouseDownLocation, stores it in
+        /// dragType and returns true when a drag is allowed. The duration bar is tried first, only when
         /// adx is set and Resize is allowed, then the estimated bar when ady is set. Failing both,
         /// any Move or GroupChange permission gives a Move drag.
         /// </summary>
         private bool CheckCursor(int x)
         {
-            if (afq == null)
+            if (currentItem == null)
                 return false;
 
-            Rectangle recDuration = afq.durationRectangle;
-            Rectangle recEstimated = afq.estimatedDurationRectangle;
+            Rectangle recDuration = currentItem.itemDurationBounds;
+            Rectangle recEstimated = currentItem.itemEstimatedBounds;
             bool isDummyEst = false;
             bool isDummyEdu = false;
             // Bars narrower than 10 pixels are widened to the right so they can still be grabbed.
@@ -247,81 +247,81 @@ namespace Janus.Windows.TimeLine
                 isDummyEdu = true;
             }
 
-            if (adx && (aag & AllowItemDrag.Resize) != 0 && recDuration.Contains(afo))
+            if (adx && (allowItemDrag & AllowItemDrag.Resize) != 0 && recDuration.Contains(mouseDownLocation))
             {
                 // On a widened bar the direction of travel picks the edge: a pointer now right of
                 // the press point drags the end, otherwise the start.
                 if (isDummyEst)
                 {
-                    if (afo.X < x)
-                        afc = ItemDragType.EndTimeChange;
+                    if (mouseDownLocation.X < x)
+                        dragType = ItemDragType.EndTimeChange;
                     else
-                        afc = ItemDragType.StartTimeChange;
+                        dragType = ItemDragType.StartTimeChange;
                     return true;
                 }
 
                 // The 5-pixel strips at each end of the bar resize it; the middle of the bar moves
                 // the item when Move is allowed. Otherwise it returns false without trying the
                 // estimated bar.
-                if (afo.X >= recDuration.Right - 5)
+                if (mouseDownLocation.X >= recDuration.Right - 5)
                 {
-                    afc = ItemDragType.EndTimeChange;
+                    dragType = ItemDragType.EndTimeChange;
                     return true;
                 }
                 else
                 {
-                    if (afo.X <= recDuration.X + 5)
+                    if (mouseDownLocation.X <= recDuration.X + 5)
                     {
-                        afc = ItemDragType.StartTimeChange;
+                        dragType = ItemDragType.StartTimeChange;
                         return true;
                     }
                     else
                     {
-                        if ((aag & AllowItemDrag.Move) != 0)
+                        if ((allowItemDrag & AllowItemDrag.Move) != 0)
                         {
-                            afc = ItemDragType.Move;
+                            dragType = ItemDragType.Move;
                             return true;
                         }
                     }
                 }
             }
-            else if (this.ady && (aag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(afo))
+            else if (this.ady && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0 && recEstimated.Contains(mouseDownLocation))
             {
                 // Same rules as the duration bar, applied to the estimated start and end.
                 if (isDummyEdu)
                 {
-                    if (afo.X < x)
-                        afc = ItemDragType.EstimatedEndTimeChange;
+                    if (mouseDownLocation.X < x)
+                        dragType = ItemDragType.EstimatedEndTimeChange;
                     else
-                        afc = ItemDragType.EstimatedStartTimeChange;
+                        dragType = ItemDragType.EstimatedStartTimeChange;
                     return true;
                 }
-                if (afo.X >= recEstimated.Right - 5)
+                if (mouseDownLocation.X >= recEstimated.Right - 5)
                 {
-                    afc = ItemDragType.EstimatedEndTimeChange;
+                    dragType = ItemDragType.EstimatedEndTimeChange;
                     return true;
                 }
                 else
                 {
-                    if (afo.X <= recEstimated.X + 5)
+                    if (mouseDownLocation.X <= recEstimated.X + 5)
                     {
-                        afc = ItemDragType.EstimatedStartTimeChange;
+                        dragType = ItemDragType.EstimatedStartTimeChange;
                         return true;
                     }
                     else
                     {
-                        if ((aag & AllowItemDrag.Move) != 0)
+                        if ((allowItemDrag & AllowItemDrag.Move) != 0)
                         {
-                            afc = ItemDragType.Move;
+                            dragType = ItemDragType.Move;
                             return true;
                         }
                     }
                 }
             }
-            else if (((aag & AllowItemDrag.Move) != 0) || ((aag & AllowItemDrag.GroupChange) != 0))
+            else if (((allowItemDrag & AllowItemDrag.Move) != 0) || ((allowItemDrag & AllowItemDrag.GroupChange) != 0))
             {
                 // Reached only when the press point is in neither bar area that matched above.
-                afc = ItemDragType.Move;
+                dragType = ItemDragType.Move;
                 return true;
             }
             return false;
@@ -339,14 +339,14 @@ namespace Janus.Windows.TimeLine
 
             // A drag needs the left button, a recorded press point, movement past the drag
             // threshold and a drag type from CheckCursor.
-            if (e.Button == System.Windows.Forms.MouseButtons.Left && !afo.IsEmpty &&
+            if (e.Button == System.Windows.Forms.MouseButtons.Left && !mouseDownLocation.IsEmpty &&
                 this.IsDragStart(e.X, e.Y) && CheckCursor(e.X))
             {
                 DoDragDrop();
                 return;
             }
-            // afr is set while a range selection started in the bottom tier rows is being dragged.
-            if (this.afr)
+            // selectingRange is set while a range selection started in the bottom tier rows is being dragged.
+            if (this.selectingRange)
             {
                 DateTime dt = this.GetDateTimeAt(e.X);
                 // When no date comes back and the pointer is past the right or left client edge,
@@ -357,11 +357,11 @@ namespace Janus.Windows.TimeLine
                     if (e.X >= ClientRectangle.Right)
                     {
                         dt = GetDateTimeAt(ClientRectangle.Right).AddSeconds(GetDstDifference(false));
-                        FirstDate = aac.AddSeconds(GetDstDifference(false));
+                        FirstDate = firstDate.AddSeconds(GetDstDifference(false));
                     }
                     else if (e.X <= ClientRectangle.Left)
                     {
-                        dt = aac.AddSeconds(-GetDstDifference(true));
+                        dt = firstDate.AddSeconds(-GetDstDifference(true));
                         FirstDate = dt;
                     }
                 }
@@ -373,13 +373,13 @@ namespace Janus.Windows.TimeLine
                 // The range always contains the anchor unit. Dragging left from an anchor on day
                 // 10 to day 7 on a Day tier selects from day 7 to the start of day 11; dragging
                 // right extends the end by one unit past the pointer's unit.
-                if (dt < aft)
+                if (dt < selectionAnchor)
                 {
-                    if (dt != afs.Start)
-                        SelectedRange = new DateRange(dt, aft.AddSeconds(GetDstDifference(false)));
+                    if (dt != selectedRange.Start)
+                        SelectedRange = new DateRange(dt, selectionAnchor.AddSeconds(GetDstDifference(false)));
                 }
-                else if (dt != this.afs.Start || dt != this.afs.End)
-                    SelectedRange = new DateRange(aft, dt.AddSeconds(GetDstDifference(false)));
+                else if (dt != this.selectedRange.Start || dt != this.selectedRange.End)
+                    SelectedRange = new DateRange(selectionAnchor, dt.AddSeconds(GetDstDifference(false)));
 
                 Invalidate(BottomTier.RowsRectangle);
                 return;
@@ -432,13 +432,13 @@ namespace Janus.Windows.TimeLine
         protected override void OnLostFocus(EventArgs e)
         {
             base.OnLostFocus(e);
-            // aaa is set when the drop-down calendar opens. A nested popup calendar is closed
+            // calendarDropped is set when the drop-down calendar opens. A nested popup calendar is closed
             // before the outer one.
-            if (aaa)
+            if (calendarDropped)
             {
-                if (zn.PopupCalendar != null && zn.PopupCalendar.IsDropped)
-                    zn.PopupCalendar.UnDrop(false);
-                zn.UnDrop(false);
+                if (dropDownCalendar.PopupCalendar != null && dropDownCalendar.PopupCalendar.IsDropped)
+                    dropDownCalendar.PopupCalendar.UnDrop(false);
+                dropDownCalendar.UnDrop(false);
             }
             Invalidate();
         }
@@ -455,7 +455,7 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// Hot-tracked item, stored in afl. The setter only acts when the value changes, resets
-        /// ahr, and starts zl with an interval of 300 for a new non-null item.
+        /// ahr, and starts timer with an interval of 300 for a new non-null item.
         /// </summary>
         private TimeLineItem HotTrackItem
         {
@@ -474,8 +474,8 @@ namespace Janus.Windows.TimeLine
                     if (afl != null)
                     {
                         afl.IsHotTracking = false;
-                        zl.Interval = 300;
-                        zl.Start();
+                        timer.Interval = 300;
+                        timer.Start();
                     }
                 }
             }
@@ -520,14 +520,14 @@ namespace Janus.Windows.TimeLine
             Invalidate();
         }
         /// <summary>
-        /// Drops the edited item and disposes the editor afn without copying its text back. It
-        /// expects afn to be non-null.
+        /// Drops the edited item and disposes the editor editor without copying its text back. It
+        /// expects editor to be non-null.
         /// </summary>
         internal void CancelCellEditing()
         {
-            this.afm = null;
-            this.afn.Dispose();
-            this.afn = null;
+            this.editItem = null;
+            this.editor.Dispose();
+            this.editor = null;
         }
         /// <summary>
         /// Returns false when the ValidatingItemText handler rejects the text, so callers such as
@@ -535,10 +535,10 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         internal bool ValidateCellEditing()
         {
-            if (this.afn != null)
+            if (this.editor != null)
             {
-                string t = this.afn.TextBox.Text;
-                ValidatingItemTextEventArgs e = new ValidatingItemTextEventArgs(this.afm, t);
+                string t = this.editor.TextBox.Text;
+                ValidatingItemTextEventArgs e = new ValidatingItemTextEventArgs(this.editItem, t);
                 this.OnValidatingItemText(e);
                 // Clearing EditedItem commits the text, because the setter copies the editor text
                 // into the item before disposing the editor.
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
                     this.EditedItem = null;
                 }
                 else
-                    HotComboBox.InvokeFocus(this.afn.TextBox);
+                    HotComboBox.InvokeFocus(this.editor.TextBox);
 
                 return !e.Cancel;
             }
@@ -558,33 +558,33 @@ namespace Janus.Windows.TimeLine
             return true;
         }
         /// <summary>
-        /// Item whose text is being edited in place, stored in afm alongside the editor afn.
+        /// Item whose text is being edited in place, stored in editItem alongside the editor editor.
         /// </summary>
         internal TimeLineItem EditedItem
         {
             get
             {
-                return this.afm;
+                return this.editItem;
             }
             set
             {
-                if (this.afm != value)
+                if (this.editItem != value)
                 {
                     this.UnselectAll();
                     // The old item takes the editor's text and is redrawn before the editor is
                     // disposed, so switching items or setting null commits the edit.
-                    if (this.afn != null && this.afm != null)
+                    if (this.editor != null && this.editItem != null)
                     {
-                        this.afm.Text = this.afn.TextBox.Text;
-                        this.UpdateItem(this.afm);
-                        this.afn.Dispose();
-                        this.afn = null;
+                        this.editItem.Text = this.editor.TextBox.Text;
+                        this.UpdateItem(this.editItem);
+                        this.editor.Dispose();
+                        this.editor = null;
                     }
-                    this.afm = value;
-                    // A new edit only begins when aae is set; zl is started for it.
-                    if ((this.afm != null) && aae)
+                    this.editItem = value;
+                    // A new edit only begins when allowEdit is set; timer is started for it.
+                    if ((this.editItem != null) && allowEdit)
                     {
-                        this.zl.Start();
+                        this.timer.Start();
                     }
                 }
             }
@@ -626,32 +626,32 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// Advances focus to the next zone and selects something in it. In a scale zone it selects
-        /// the tier unit containing the first visible date aac.
+        /// the tier unit containing the first visible date firstDate.
         /// </summary>
         private void UpdateFocus()
         {
-            FocusZone nextZone = GetNextZone(ahp);
+            FocusZone nextZone = GetNextZone(focusZone);
             SetCurrentZone(nextZone);
-            // The middle and top branches stop any range drag and clear adb before selecting the
+            // The middle and top branches stop any range drag and clear selectedItems before selecting the
             // unit.
             if (nextZone == FocusZone.MiddleTierScale)
             {
-                this.afr = false;
-                this.adb.Clear();
-                this.SetSelection(GetTierDateTime(aac, MiddleTier.Interval, MiddleTier.Count));
+                this.selectingRange = false;
+                this.selectedItems.Clear();
+                this.SetSelection(GetTierDateTime(firstDate, MiddleTier.Interval, MiddleTier.Count));
             }
             else if (nextZone == FocusZone.TopTierScale)
             {
-                this.afr = false;
-                this.adb.Clear();
-                this.SetSelection(GetTierDateTime(aac, TopTier.Interval, TopTier.Count));
+                this.selectingRange = false;
+                this.selectedItems.Clear();
+                this.SetSelection(GetTierDateTime(firstDate, TopTier.Interval, TopTier.Count));
             }
             else if (nextZone == FocusZone.Items)
             {
                 // Entering the items zone drops the date range and its anchor.
                 SelectedRange = new DateRange(DateTime.MinValue, DateTime.MinValue);
-                this.aft = DateTime.MinValue;
-                this.afr = false;
+                this.selectionAnchor = DateTime.MinValue;
+                this.selectingRange = false;
                 if (Groups.Count > 0 && ags != null)
                 {
                     Janus.Windows.TimeLine.Internal.TimeLineRow ht = ags;
@@ -665,7 +665,7 @@ namespace Janus.Windows.TimeLine
 
                         if (ht == null)
                         {
-                            SetCurrentRow(null, aac, ags.OrderIndex, -1);
+                            SetCurrentRow(null, firstDate, ags.OrderIndex, -1);
                             return;
                         }
                         else
@@ -675,25 +675,25 @@ namespace Janus.Windows.TimeLine
                                 base.VerticalScrollBar.Value = ht.OrderIndex;
                         }
                     }
-                    afq = null;
+                    currentItem = null;
                     afp = ht;
                     SetSelection(ht);
                 }
                 else if (ags != null)
                 {
-                    SetCurrentRow(null, aac, ags.OrderIndex, -1);
+                    SetCurrentRow(null, firstDate, ags.OrderIndex, -1);
                 }
             }
             else if (nextZone == FocusZone.BottomTierScale)
             {
-                this.afr = false;
-                this.SetSelection(GetTierDateTime(aac, BottomTier.Interval, BottomTier.Count));
+                this.selectingRange = false;
+                this.SetSelection(GetTierDateTime(firstDate, BottomTier.Interval, BottomTier.Count));
             }
             Invalidate();
         }
         /// <summary>
-        /// True when the point falls in the header strip. For two tiers the strip ends at agh's
-        /// header bottom, otherwise at the bottom of agg's rows.
+        /// True when the point falls in the header strip. For two tiers the strip ends at bottomTier's
+        /// header bottom, otherwise at the bottom of middleTier's rows.
         /// </summary>
         private bool IsDateRegionHit(int x, int y)
         {
@@ -701,9 +701,9 @@ namespace Janus.Windows.TimeLine
             Rectangle r = this.ClientRectangle;
             recHeader = new Rectangle(r.Left, this.ClientRectangle.Top, this.ClientRectangle.Width, 0);
             if (TimescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.TwoTiers)
-                recHeader.Height = this.agh.HeaderBottom;
+                recHeader.Height = this.bottomTier.HeaderBottom;
             else
-                recHeader.Height = this.agg.RowsRectangle.Bottom;
+                recHeader.Height = this.middleTier.RowsRectangle.Bottom;
 
             if (recHeader.Contains(x, y))
                 return true;
@@ -734,8 +734,8 @@ namespace Janus.Windows.TimeLine
                 if (r.Contains(e.X, e.Y))
                 {
                     this.SetCurrentZone(FocusZone.BottomTierScale);
-                    this.adb.Clear();
-                    this.afr = true;
+                    this.selectedItems.Clear();
+                    this.selectingRange = true;
                     DateTime dt = GetTierDateTime(GetDateTimeAt(e.X), BottomTier.Interval, BottomTier.Count);
                     this.SetSelection(dt);
                 }
@@ -747,10 +747,10 @@ namespace Janus.Windows.TimeLine
                     }
                     else
                     {
-                        if (aft != DateTime.MinValue)
+                        if (selectionAnchor != DateTime.MinValue)
                         {
-                            this.afr = false;
-                            this.aft = DateTime.MinValue;
+                            this.selectingRange = false;
+                            this.selectionAnchor = DateTime.MinValue;
                             this.Invalidate();
                         }
 
@@ -758,20 +758,20 @@ namespace Janus.Windows.TimeLine
                         // selected date range.
                         TimeLineItem item = GetItemAt(e.X, e.Y);
                         SelectedRange = new DateRange(DateTime.MinValue, DateTime.MinValue);
-                        this.aft = DateTime.MinValue;
-                        this.afr = false;
+                        this.selectionAnchor = DateTime.MinValue;
+                        this.selectingRange = false;
 
                         Janus.Windows.TimeLine.Internal.TimeLineRow gr = GetHitTest(e.X, e.Y);
                         if (item != null)
                         {
                             this.SetCurrentZone(FocusZone.Items);
                             afp = gr;
-                            this.afq = item;
+                            this.currentItem = item;
                             SetSelection(item);
                             // The press point is recorded only when the item ended up selected.
                             // This is the point OnMouseMove and CheckCursor use to start a drag.
                             if (item.Selected)
-                                afo = new Point(e.X, e.Y);
+                                mouseDownLocation = new Point(e.X, e.Y);
                         }
                         else
                         {
@@ -779,7 +779,7 @@ namespace Janus.Windows.TimeLine
                             {
                                 this.SetCurrentZone(FocusZone.Items);
                                 CurrentItem = null;
-                                afq = null;
+                                currentItem = null;
                                 afp = gr;
                                 // A group row is selected and returns early. Its expand button
                                 // also toggles expansion and rebuilds the groups.
@@ -804,8 +804,8 @@ namespace Janus.Windows.TimeLine
                                 }
                             }
                             // A click on empty space, or on a record row with no button hit,
-                            // clears adb.
-                            adb.Clear();
+                            // clears selectedItems.
+                            selectedItems.Clear();
                         }
                     }
             }
@@ -820,23 +820,23 @@ namespace Janus.Windows.TimeLine
             // Clearing the press point and the range flag means later moves neither drag nor
             // extend a selection until the next press.
             base.OnMouseUp(e);
-            this.afo = Point.Empty;
-            this.afr = false;
+            this.mouseDownLocation = Point.Empty;
+            this.selectingRange = false;
 
         }
         /// <summary>
-        /// Themes and positions the drop-down calendar zn, then opens it. It is 200 pixels wide at
-        /// the cursor position and starts at the first visible date aac.
+        /// Themes and positions the drop-down calendar dropDownCalendar, then opens it. It is 200 pixels wide at
+        /// the cursor position and starts at the first visible date firstDate.
         /// </summary>
         private void ShowDropDownCalendar(bool showUpDown)
         {
-            this.zn.SetEditBoxStyle(GetEditBoxStyle(ThemedArea.DropDownCalendar));
-            this.zn.SetThemeSettings(GetThemeSettings(ThemedArea.DropDownCalendar));
+            this.dropDownCalendar.SetEditBoxStyle(GetEditBoxStyle(ThemedArea.DropDownCalendar));
+            this.dropDownCalendar.SetThemeSettings(GetThemeSettings(ThemedArea.DropDownCalendar));
 
-            zn.OfficeColorScheme = this.OfficeColorScheme;
-            zn.OfficeCustomColor = this.OfficeCustomColor;
+            dropDownCalendar.OfficeColorScheme = this.OfficeColorScheme;
+            dropDownCalendar.OfficeCustomColor = this.OfficeCustomColor;
             DropDownCalendar.Initialize();
-            zn.FirstDayOfWeek = FirstDayOfWeek;
+            dropDownCalendar.FirstDayOfWeek = FirstDayOfWeek;
 
             Rectangle r = this.ClientRectangle;
             r.Width = 200;
@@ -845,14 +845,14 @@ namespace Janus.Windows.TimeLine
             // Any exception from setting the start date is ignored and the calendar opens anyway.
             try
             {
-                zn.CurrentDate = aac;
+                dropDownCalendar.CurrentDate = firstDate;
             }
             catch { }
 
             // Flagging the drop here lets OnLostFocus close the calendar.
-            aaa = true;
-            zn.Drop(r, this);
-            HotComboBox.InvokeFocus(zn, showUpDown);
+            calendarDropped = true;
+            dropDownCalendar.Drop(r, this);
+            HotComboBox.InvokeFocus(dropDownCalendar, showUpDown);
             OnCalendarDropDown(EventArgs.Empty);
         }
         /// <summary>
@@ -895,9 +895,9 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Maps an x coordinate to a date counted from aac, after dividing the pixel offset by aad
-        /// to get bottom-tier units. For example, an offset of 150 with aad 50 is 3 units, giving
-        /// aac plus 3 × aen seconds on a fixed-length tier.
+        /// Maps an x coordinate to a date counted from firstDate, after dividing the pixel offset by scaleHeight
+        /// to get bottom-tier units. For example, an offset of 150 with scaleHeight 50 is 3 units, giving
+        /// firstDate plus 3 × unitSeconds seconds on a fixed-length tier.
         /// </summary>
         private DateTime GetDateTimeAt(int x)
         {
@@ -906,9 +906,9 @@ namespace Janus.Windows.TimeLine
             // The Year tier counts one extra pixel before dividing.
             if (BottomTier.Interval == TimeLineInterval.Year) d++;
 
-            DateTime start = this.aac;
+            DateTime start = this.firstDate;
 
-            d /= this.aad;
+            d /= this.scaleHeight;
             // Years and months have no fixed length. Whole units are added as calendar years or
             // months, and the fraction is scaled by the length of the year or month reached.
             if (BottomTier.Interval == TimeLineInterval.Year)
@@ -926,7 +926,7 @@ namespace Janus.Windows.TimeLine
                 start = start.AddDays(temp * DateTime.DaysInMonth(start.Year, start.Month));
             }
             else
-                start = start.AddSeconds(this.aen * d);
+                start = start.AddSeconds(this.unitSeconds * d);
 
             return start;
         }
@@ -950,7 +950,7 @@ namespace Janus.Windows.TimeLine
                 start = start.AddDays(temp * DateTime.DaysInMonth(start.Year, start.Month));
             }
             else
-                start = start.AddSeconds(this.aen * d);
+                start = start.AddSeconds(this.unitSeconds * d);
             return start;
         }
 
@@ -968,10 +968,10 @@ namespace Janus.Windows.TimeLine
             if (dataRow == null)
                 return null;
 
-            // Looks the row up through the data provider zk. A row not found there yields null.
-            JanusDataRow dr = this.zk.FindDataRow(dataRow) as Janus.Data.JanusDataRow;
+            // Looks the row up through the data provider dataManager. A row not found there yields null.
+            JanusDataRow dr = this.dataManager.FindDataRow(dataRow) as Janus.Data.JanusDataRow;
             if (dr != null)
-                return Janus.Windows.TimeLine.Data.TimeLineDataProvider.GetTimeLineItem(dr);
+                return Janus.Windows.TimeLine.Data.JNSK.a(dr);
 
             return null;
         }
@@ -985,15 +985,15 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.afs;
+                return this.selectedRange;
             }
             set
             {
                 // Assigning an equal range does nothing. A real change raises
                 // SelectedRangeChanged, moves focus to the bottom tier and repaints its rows.
-                if (this.afs.Start != value.Start || this.afs.End != value.End)
+                if (this.selectedRange.Start != value.Start || this.selectedRange.End != value.End)
                 {
-                    this.afs = value;
+                    this.selectedRange = value;
                     this.OnSelectedRangeChanged(EventArgs.Empty);
                     this.SetCurrentZone(FocusZone.BottomTierScale);
                     this.Invalidate(BottomTier.RowsRectangle);
@@ -1007,23 +1007,23 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         private int GetDstDifference(bool previous)
         {
-            if (this.afs.Start == DateTime.MinValue)
+            if (this.selectedRange.Start == DateTime.MinValue)
             {
-                if (afq != null)
-                    return GetDstDifference(afq.StartTime, previous);
+                if (currentItem != null)
+                    return GetDstDifference(currentItem.StartTime, previous);
                 else
                     return this.GetDstDifference(DateTime.Today, previous);
             }
-            return this.GetDstDifference(this.afs.Start, previous);
+            return this.GetDstDifference(this.selectedRange.Start, previous);
         }
         private int GetDstDifference(DateTime day, bool previous)
         {
             // Top and middle tiers give one calendar unit and ignore their Count. For example, a
             // Year unit in a leap year is 366 × 86400 = 31,622,400 seconds.
-            if (this.ahp == Janus.Windows.TimeLine.FocusZone.TopTierScale || this.ahp == Janus.Windows.TimeLine.FocusZone.MiddleTierScale)
+            if (this.focusZone == Janus.Windows.TimeLine.FocusZone.TopTierScale || this.focusZone == Janus.Windows.TimeLine.FocusZone.MiddleTierScale)
             {
                 TimeLineInterval timescaleTierInterval = this.TopTier.Interval;
-                if (this.ahp == Janus.Windows.TimeLine.FocusZone.MiddleTierScale)
+                if (this.focusZone == Janus.Windows.TimeLine.FocusZone.MiddleTierScale)
                 {
                     timescaleTierInterval = this.MiddleTier.Interval;
                 }
@@ -1067,7 +1067,7 @@ namespace Janus.Windows.TimeLine
         }
         /// <summary>
         /// Seconds in one bottom-tier unit, including its Count. For example, Month with Count 3 in
-        /// a 30-day month gives 30 × 86400 × 3 = 7,776,000. Fixed-length tiers return aen, the
+        /// a 30-day month gives 30 × 86400 × 3 = 7,776,000. Fixed-length tiers return unitSeconds, the
         /// seconds per unit also used by GetDateTimeAt.
         /// </summary>
         private int GetBottomTierDifference(DateTime day, bool previous)
@@ -1093,7 +1093,7 @@ namespace Janus.Windows.TimeLine
                     return DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInMonth(day.Year, day.Month) * 24 * 60 * 60 * this.BottomTier.Count;
             }
             else
-                return this.aen;
+                return this.unitSeconds;
         }
         /// <summary>
         /// Length of the selected range in whole seconds, or 0 when no range is set.
@@ -1102,8 +1102,8 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (this.afs.Start != DateTime.MinValue)
-                    return (int)this.afs.End.Subtract(this.afs.Start).TotalSeconds;
+                if (this.selectedRange.Start != DateTime.MinValue)
+                    return (int)this.selectedRange.End.Subtract(this.selectedRange.Start).TotalSeconds;
                 return 0;
             }
         }
@@ -1111,21 +1111,21 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Selects the bottom-tier unit starting at value. With Shift and an anchor, it selects
         /// from the anchor to value, extended by one unit at the later end. Without Shift, value
-        /// becomes the new anchor aft.
+        /// becomes the new anchor selectionAnchor.
         /// </summary>
         internal void SetSelection(DateTime value)
         {
-            if (Control.ModifierKeys == Keys.Shift && aft != DateTime.MinValue)
+            if (Control.ModifierKeys == Keys.Shift && selectionAnchor != DateTime.MinValue)
             {
-                if (value > aft)
-                    this.SelectedRange = new DateRange(aft, value.AddSeconds(GetDstDifference(false)));
+                if (value > selectionAnchor)
+                    this.SelectedRange = new DateRange(selectionAnchor, value.AddSeconds(GetDstDifference(false)));
                 else
-                    this.SelectedRange = new DateRange(value, aft.AddSeconds(GetDstDifference(false)));
+                    this.SelectedRange = new DateRange(value, selectionAnchor.AddSeconds(GetDstDifference(false)));
             }
             else
             {
                 this.SelectedRange = new DateRange(value, value.AddSeconds(GetDstDifference(false)));
-                aft = value;
+                selectionAnchor = value;
             }
             // Only the header area, from the top to the bottom tier rows, is repainted.
             Rectangle recHeader = this.ClientRectangle;
@@ -1156,13 +1156,13 @@ namespace Janus.Windows.TimeLine
                     }
                 }
                 // Clicking a group that is already the only selection changes nothing.
-                if (row.Selected && adb.Count == 1)
+                if (row.Selected && selectedItems.Count == 1)
                     return;
 
-                if (adb != null)
+                if (selectedItems != null)
                 {
                     this.zo = false;
-                    adb.Clear();
+                    selectedItems.Clear();
                     this.zo = true;
                 }
                 // Otherwise the group replaces the whole selection.
@@ -1186,9 +1186,9 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // An enabled item with adb holding one entry goes into edit mode when AllowEdit is
+            // An enabled item with selectedItems holding one entry goes into edit mode when AllowEdit is
             // set. The selection is left as it is.
-            if (item.Enabled && adb.Count == 1)
+            if (item.Enabled && selectedItems.Count == 1)
             {
                 if (AllowEdit)
                     EditedItem = item;
@@ -1196,21 +1196,21 @@ namespace Janus.Windows.TimeLine
             else
             {
                 // Any other case replaces the selection with this item alone.
-                if (this.adb != null)
+                if (this.selectedItems != null)
                 {
                     zo = false;
-                    adb.Clear();
+                    selectedItems.Clear();
                     this.zo = true;
                 }
                 AddToSelection(item);
             }
             Invalidate();
         }
-        internal Janus.Windows.TimeLine.Data.TimeLineDataProvider DataProvider
+        internal Janus.Windows.TimeLine.Data.JNSK DataProvider
         {
             get
             {
-                return zk;
+                return dataManager;
             }
         }
         /// <summary>
@@ -1273,7 +1273,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.afu;
+                return this.groupMode;
             }
             set
             {
@@ -1284,9 +1284,9 @@ namespace Janus.Windows.TimeLine
 
                 if (value == Janus.Windows.TimeLine.GroupMode.Default)
                     value = Janus.Windows.TimeLine.GroupMode.Expanded;
-                if (afu != value)
+                if (groupMode != value)
                 {
-                    afu = value;
+                    groupMode = value;
                     // The data provider takes the matching value from its own GroupMode type, and
                     // the group rows are rebuilt.
                     if (value == Janus.Windows.TimeLine.GroupMode.Expanded)
@@ -1349,14 +1349,14 @@ namespace Janus.Windows.TimeLine
         public override Cursor Cursor
         {
             // Cursor shape for the pointer. During a drag with aff set it is a resize cursor
-            // unless afc is Move. Otherwise it reflects what a press at the current point would
+            // unless dragType is Move. Otherwise it reflects what a press at the current point would
             // allow.
             get
             {
-                if (aff && afc != ItemDragType.Move)
+                if (aff && dragType != ItemDragType.Move)
                     return Cursors.SizeWE;
 
-                if (aag != AllowItemDrag.None)
+                if (allowItemDrag != AllowItemDrag.None)
                 {
                     Point p = PointToClient(System.Windows.Forms.Cursor.Position);
                     if (ClientRectangle.Contains(p))
@@ -1367,10 +1367,10 @@ namespace Janus.Windows.TimeLine
                             // Uses the same 10-pixel minimum width and 5-pixel edge strips as
                             // CheckCursor. Duration edges show SizeWE; estimated edges show
                             // PanEast or PanWest.
-                            Rectangle recDuration = item.durationRectangle;
+                            Rectangle recDuration = item.itemDurationBounds;
                             if (recDuration.Width < 10)
                                 recDuration.Width = 10;
-                            if (recDuration.Contains(p.X, p.Y) && (aag & AllowItemDrag.Resize) != 0)
+                            if (recDuration.Contains(p.X, p.Y) && (allowItemDrag & AllowItemDrag.Resize) != 0)
                             {
                                 if (p.X >= recDuration.Right - 5)
                                     return Cursors.SizeWE;
@@ -1380,10 +1380,10 @@ namespace Janus.Windows.TimeLine
                                         return Cursors.SizeWE;
                                 }
                             }
-                            Rectangle recEstimated = item.estimatedDurationRectangle;
+                            Rectangle recEstimated = item.itemEstimatedBounds;
                             if (recEstimated.Width < 10)
                                 recEstimated.Width = 10;
-                            if (recEstimated.Contains(p.X, p.Y) && (aag & AllowItemDrag.EstimatedDurationChange) != 0)
+                            if (recEstimated.Contains(p.X, p.Y) && (allowItemDrag & AllowItemDrag.EstimatedDurationChange) != 0)
                             {
                                 if (p.X >= recEstimated.Right - 5)
                                     return Cursors.PanEast;
@@ -1395,7 +1395,7 @@ namespace Janus.Windows.TimeLine
                             }
                             // Any other point on an item shows SizeAll when moving or group
                             // changes are allowed.
-                            if ((aag & AllowItemDrag.Move) != 0 || (aag & AllowItemDrag.GroupChange) != 0)
+                            if ((allowItemDrag & AllowItemDrag.Move) != 0 || (allowItemDrag & AllowItemDrag.GroupChange) != 0)
                                 return Cursors.SizeAll;
                         }
                     }

@@ -27,7 +27,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return afv;
+				return backgroundImageDrawMode;
 			}
 			set
 			{
@@ -43,9 +43,9 @@ namespace Janus.Windows.TimeLine
 					throw new InvalidOperationException();
 				}
 				// Assigning the current value does nothing, so no repaint is queued.
-				if (value != afv)
+				if (value != backgroundImageDrawMode)
 				{
-					afv = value;
+					backgroundImageDrawMode = value;
 					Invalidate();
 				}
 			}
@@ -58,13 +58,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return afw;
+				return workStartTime;
 			}
 			set
 			{
-				if (afw != value)
+				if (workStartTime != value)
 				{
-					afw = value;
+					workStartTime = value;
 					Invalidate();
 				}
 			}
@@ -76,7 +76,7 @@ namespace Janus.Windows.TimeLine
 			// The designer persists the value only when it differs from the 8:00 that
 			// ResetWorkStartTime restores. This pair takes the place of a DefaultValue attribute,
 			// because an attribute argument cannot be a TimeSpan constant.
-			return !afw.Equals(new TimeSpan(8, 0, 0));
+			return !workStartTime.Equals(new TimeSpan(8, 0, 0));
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -94,13 +94,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return afx;
+				return workEndTime;
 			}
 			set
 			{
-				if (afx != value)
+				if (workEndTime != value)
 				{
-					afx = value;
+					workEndTime = value;
 					Invalidate();
 				}
 			}
@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// As with the start time, only a value other than the 17:00 restored by
 			// ResetWorkEndTime is persisted.
-			return !afx.Equals(new TimeSpan(17, 0, 0));
+			return !workEndTime.Equals(new TimeSpan(17, 0, 0));
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -131,13 +131,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return afy;
+				return workWeek;
 			}
 			set
 			{
 				// The value is treated as a set of flags, combined with bitwise OR as in the
 				// DefaultValue.
-				if (afy != value)
+				if (workWeek != value)
 				{
 					// Zero is refused with ArgumentException. The test sits inside the change
 					// check, so assigning the value already held never throws.
@@ -145,7 +145,7 @@ namespace Janus.Windows.TimeLine
 					{
 						throw new ArgumentException();
 					}
-					afy = value;
+					workWeek = value;
 					Invalidate();
 				}
 			}
@@ -162,14 +162,14 @@ namespace Janus.Windows.TimeLine
 				// The property is read-only. The designer serializes the object's contents
 				// (DesignerSerializationVisibility.Content) instead of replacing the object, and
 				// the ShouldSerialize/Reset methods below decide what is written.
-				return afz;
+				return selectedFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedFormatStyle()
 		{
-			return afz.ShouldSerialize();
+			return selectedFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -177,9 +177,9 @@ namespace Janus.Windows.TimeLine
 		{
 			// The style is reset and a repaint queued only when it differs from its defaults, so
 			// calling Reset on an unchanged style costs nothing.
-			if (afz.ShouldSerialize())
+			if (selectedFormatStyle.ShouldSerialize())
 			{
-				afz.Reset();
+				selectedFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -193,13 +193,13 @@ namespace Janus.Windows.TimeLine
 			{
 				// DrawItemsBackground and DrawItem read this value to choose between the active
 				// and inactive selected styles when the control lacks focus.
-				return aga;
+				return hideSelection;
 			}
 			set
 			{
-				if (aga != value)
+				if (hideSelection != value)
 				{
-					aga = value;
+					hideSelection = value;
 					Invalidate();
 				}
 			}
@@ -215,22 +215,22 @@ namespace Janus.Windows.TimeLine
 			{
 				// This style is layered onto a selected item only while the control lacks focus
 				// and HideSelection is HighlightInactive.
-				return agb;
+				return inactiveFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedInactiveFormatStyle()
 		{
-			return agb.ShouldSerialize();
+			return inactiveFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetSelectedInactiveFormatStyle()
 		{
-			if (agb.ShouldSerialize())
+			if (inactiveFormatStyle.ShouldSerialize())
 			{
-				agb.Reset();
+				inactiveFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -245,7 +245,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// Every item's text and background style in SetFormatCondition starts from this
 				// style, with unset values filled from the control's inherited font and colors.
-				return agc;
+				return itemFormatStyle;
 			}
 		}
 
@@ -269,22 +269,22 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return age;
+				return workingTimeFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeItemsFormatStyle()
 		{
-			return agc.ShouldSerialize();
+			return itemFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetItemsFormatStyle()
 		{
-			if (agc.ShouldSerialize())
+			if (itemFormatStyle.ShouldSerialize())
 			{
-				agc.Reset();
+				itemFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -298,7 +298,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// The three tier objects are fixed, and TimescaleTiers decides how many of them
 				// are shown.
-				return agf;
+				return topTier;
 			}
 		}
 
@@ -309,7 +309,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agg;
+				return middleTier;
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agh;
+				return bottomTier;
 			}
 		}
 
@@ -331,11 +331,11 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agi;
+				return timescaleTiers;
 			}
 			set
 			{
-				if (agi != value)
+				if (timescaleTiers != value)
 				{
 					// The units are checked for the new tier count before it is stored, so an
 					// invalid combination throws and the previous count stays in effect.
@@ -343,7 +343,7 @@ namespace Janus.Windows.TimeLine
 					{
 						throw new ArgumentException();
 					}
-					agi = value;
+					timescaleTiers = value;
 					// Unlike the appearance setters, this setter rebuilds the layout through
 					// RecalculateLayout instead of only repainting.
 					RecalculateLayout();
@@ -471,7 +471,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return agn;
+				return headerFormatStyle;
 			}
 		}
 
@@ -482,14 +482,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return ago;
+				return groupRowFormatStyle;
 			}
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeGroupRowsFormatStyle()
 		{
-			return ago.ShouldSerialize();
+			return groupRowFormatStyle.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -497,7 +497,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (ShouldSerializeGroupRowsFormatStyle())
 			{
-				ago.Reset();
+				groupRowFormatStyle.Reset();
 				Invalidate();
 			}
 		}
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.agq;
+				return this.appearance;
 			}
 			set
 			{
@@ -557,9 +557,9 @@ namespace Janus.Windows.TimeLine
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (this.agq != value)
+				if (this.appearance != value)
 				{
-					this.agq = value;
+					this.appearance = value;
 					Invalidate();
 				}
 			}
@@ -572,7 +572,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.agr;
+				return this.itemsLineStyle;
 			}
 			set
 			{
@@ -582,16 +582,16 @@ namespace Janus.Windows.TimeLine
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (this.agr != value)
+				if (this.itemsLineStyle != value)
 				{
-					this.agr = value;
+					this.itemsLineStyle = value;
 					Invalidate();
 				}
 			}
 		}
 
         /// <summary>
-        /// Paints the items that meet the clip rectangle in two passes: first the items of adv that
+        /// Paints the items that meet the clip rectangle in two passes: first the items of visibleItems that
         /// report immediate bounds, then every item of afb. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
@@ -604,7 +604,7 @@ namespace Janus.Windows.TimeLine
             // The three base styles are built once per call, and unset font and colors are taken
             // from the control's inherited values. Per-item styles are then produced with AddWith,
             // and its result replaces the local variable.
-            TimeLineFormatStyle itemFormatStyleCopy = new TimeLineFormatStyle(agc, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
+            TimeLineFormatStyle itemFormatStyleCopy = new TimeLineFormatStyle(itemFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
             TimeLineFormatStyle barFormatStyleCopy = new TimeLineFormatStyle(ItemsBarFormatStyle, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
             TimeLineFormatStyle estimatedFormatStyleCopy = new TimeLineFormatStyle(agm, GetInheritedFont(), GetInheritedForeColor(), GetInheritedBackColor());
      
@@ -617,7 +617,7 @@ namespace Janus.Windows.TimeLine
             // The image list is fetched once. GetImageIndex resolves an index or key against it,
             // and -1 means that no image was resolved, as the later tests show.
             System.Windows.Forms.ImageList img1 = GetImageList();
-            foreach (TimeLineItem timeLinItem in adv)
+            foreach (TimeLineItem timeLinItem in visibleItems)
             {
                 // In this pass, only items whose bounds are already available are painted.
                 if(timeLinItem.HasImmediateBounds())
@@ -636,7 +636,7 @@ namespace Janus.Windows.TimeLine
                     TimeLineFormatStyle fs3 = estimatedFormatStyleCopy1;
 
                     // Conditional format
-                    foreach (TimeLineFormatCondition condition in this.agu)
+                    foreach (TimeLineFormatCondition condition in this.formatConditions)
                     {
                         if (condition.Enabled && condition.EvaluateItem(timeLinItem))
                         {
@@ -646,11 +646,11 @@ namespace Janus.Windows.TimeLine
                                 if (conIndex != -1)
                                 imageIndex = conIndex;
 
-                                fs1 = fs1.AddWith(condition.FormatStyle);
+                                fs1 = fs1.ApplyStyle(condition.FormatStyle);
 
-                                fs2 = fs2.AddWith(condition.ItemsBarFormatStyle);
+                                fs2 = fs2.ApplyStyle(condition.ItemsBarFormatStyle);
 
-                                fs3 = fs3.AddWith(condition.ItemsEstimatedBarFormatStyle);
+                                fs3 = fs3.ApplyStyle(condition.ItemsEstimatedBarFormatStyle);
                             
                             }
                             else
@@ -659,9 +659,9 @@ namespace Janus.Windows.TimeLine
                                 // During the loop, formatStyleCopy and the other two copies still
                                 // hold the base styles, so this line discards everything that
                                 // earlier conditions contributed.
-                                fs1 = formatStyleCopy.AddWith( condition.FormatStyle );
-                                fs2 = barFormatStyleCopy1.AddWith(condition.ItemsBarFormatStyle);
-                                fs3 = estimatedFormatStyleCopy1.AddWith( condition.ItemsEstimatedBarFormatStyle );
+                                fs1 = formatStyleCopy.ApplyStyle( condition.FormatStyle );
+                                fs2 = barFormatStyleCopy1.ApplyStyle(condition.ItemsBarFormatStyle);
+                                fs3 = estimatedFormatStyleCopy1.ApplyStyle( condition.ItemsEstimatedBarFormatStyle );
                             }
                                                     
                         }
@@ -673,18 +673,18 @@ namespace Janus.Windows.TimeLine
 
                     // if the items have a custom format style,
                     // we should apply it
-                    if (!timeLinItem.FormatStyle.IsEmpty()) 
-                        formatStyleCopy = formatStyleCopy.AddWith( timeLinItem.FormatStyle );
+                    if (timeLinItem.FormatStyle.ShouldSerialize()) 
+                        formatStyleCopy = formatStyleCopy.ApplyStyle( timeLinItem.FormatStyle );
 
                     // if the items have a custom bar style,
                     // apply it
-                    if ( !timeLinItem.ItemBarFomatStyle.IsEmpty() ) 
-                        barFormatStyleCopy1 = barFormatStyleCopy1.AddWith( timeLinItem.ItemBarFomatStyle );
+                    if ( timeLinItem.ItemBarFomatStyle.ShouldSerialize() ) 
+                        barFormatStyleCopy1 = barFormatStyleCopy1.ApplyStyle( timeLinItem.ItemBarFomatStyle );
 
                     // if the items have a custom estimated style,
                     // apply it
-                    if ( !timeLinItem.ItemEstimatedBarFormatStyle.IsEmpty() ) 
-                        estimatedFormatStyleCopy1 = estimatedFormatStyleCopy1.AddWith( timeLinItem.ItemEstimatedBarFormatStyle );
+                    if ( timeLinItem.ItemEstimatedBarFormatStyle.ShouldSerialize() ) 
+                        estimatedFormatStyleCopy1 = estimatedFormatStyleCopy1.ApplyStyle( timeLinItem.ItemEstimatedBarFormatStyle );
 
 
 
@@ -716,9 +716,9 @@ namespace Janus.Windows.TimeLine
                     }
                     // The styles composed for this item are released at the end of each iteration,
                     // whether or not an owner-draw handler painted the item.
-                    formatStyleCopy.ReleaseResources();
-                    barFormatStyleCopy1.ReleaseResources();
-                    estimatedFormatStyleCopy1.ReleaseResources();
+                    formatStyleCopy.DisposeStyleCachedData();
+                    barFormatStyleCopy1.DisposeStyleCachedData();
+                    estimatedFormatStyleCopy1.DisposeStyleCachedData();
                 }
                 }
             }
@@ -740,7 +740,7 @@ namespace Janus.Windows.TimeLine
                             int imageIndex = -1;
 
                             // Conditional format
-                            foreach (TimeLineFormatCondition condition in this.agu)
+                            foreach (TimeLineFormatCondition condition in this.formatConditions)
                             {
                                 // The order and merge rules are the same as in the first pass, so
                                 // the two passes give identical styling for identical items.
@@ -752,17 +752,17 @@ namespace Janus.Windows.TimeLine
                                         if (conIndex != -1)
                                             imageIndex = conIndex;
 
-                                        fs1 = fs1.AddWith(condition.FormatStyle);
-                                        fs2 = fs2.AddWith(condition.ItemsBarFormatStyle);
-                                        fs3 = fs3.AddWith(condition.ItemsEstimatedBarFormatStyle);
+                                        fs1 = fs1.ApplyStyle(condition.FormatStyle);
+                                        fs2 = fs2.ApplyStyle(condition.ItemsBarFormatStyle);
+                                        fs3 = fs3.ApplyStyle(condition.ItemsEstimatedBarFormatStyle);
 
                                     }
                                     else
                                     {
                                         imageIndex = conIndex;
-                                        fs1 = formatStyleCopy.AddWith( condition.FormatStyle );
-                                        fs2 = barFormatStyleCopy1.AddWith( condition.ItemsBarFormatStyle );
-                                        fs3 = estimatedFormatStyleCopy1.AddWith( condition.ItemsEstimatedBarFormatStyle );
+                                        fs1 = formatStyleCopy.ApplyStyle( condition.FormatStyle );
+                                        fs2 = barFormatStyleCopy1.ApplyStyle( condition.ItemsBarFormatStyle );
+                                        fs3 = estimatedFormatStyleCopy1.ApplyStyle( condition.ItemsEstimatedBarFormatStyle );
                                     }
 
                                 }
@@ -774,18 +774,18 @@ namespace Janus.Windows.TimeLine
 
                             // if the items have a custom format style,
                             // we should apply it
-                            if (!timeLinItem.FormatStyle.IsEmpty())
-                                formatStyleCopy = formatStyleCopy.AddWith( timeLinItem.FormatStyle );
+                            if (timeLinItem.FormatStyle.ShouldSerialize())
+                                formatStyleCopy = formatStyleCopy.ApplyStyle( timeLinItem.FormatStyle );
 
                             // if the items have a custom bar style,
                             // apply it
-                            if (!timeLinItem.ItemBarFomatStyle.IsEmpty())
-                                barFormatStyleCopy1 = barFormatStyleCopy1.AddWith( timeLinItem.ItemBarFomatStyle );
+                            if (timeLinItem.ItemBarFomatStyle.ShouldSerialize())
+                                barFormatStyleCopy1 = barFormatStyleCopy1.ApplyStyle( timeLinItem.ItemBarFomatStyle );
 
                             // if the items have a custom estimated style,
                             // apply it
-                            if (!timeLinItem.ItemEstimatedBarFormatStyle.IsEmpty())
-                                estimatedFormatStyleCopy1 = estimatedFormatStyleCopy1.AddWith( timeLinItem.ItemEstimatedBarFormatStyle );
+                            if (timeLinItem.ItemEstimatedBarFormatStyle.ShouldSerialize())
+                                estimatedFormatStyleCopy1 = estimatedFormatStyleCopy1.ApplyStyle( timeLinItem.ItemEstimatedBarFormatStyle );
 
 
 
@@ -811,9 +811,9 @@ namespace Janus.Windows.TimeLine
                                 DrawItemsBackground(graphics, timeLinItem, ClientRectangle, formatStyleCopy, barFormatStyleCopy1, estimatedFormatStyleCopy1, rectangle, true);
                                 DrawItem(graphics, timeLinItem, imageIndex, left, formatStyleCopy, item);
                             }
-                            formatStyleCopy.ReleaseResources();
-                            barFormatStyleCopy1.ReleaseResources();
-                            estimatedFormatStyleCopy1.ReleaseResources();
+                            formatStyleCopy.DisposeStyleCachedData();
+                            barFormatStyleCopy1.DisposeStyleCachedData();
+                            estimatedFormatStyleCopy1.DisposeStyleCachedData();
                         }
                 }
             }
@@ -829,7 +829,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         void DrawItemBar(Graphics graphics, Rectangle barBounds, TimeLineFormatStyle formatStyle, Rectangle clipRectangle, Rectangle bounds, bool applyClip)
         {
-            Brush backBrush = formatStyle.GetBackgroundBrush( barBounds );
+            Brush backBrush = formatStyle.GetBackBrush( barBounds );
 
             if (backBrush != null)
             {
@@ -866,21 +866,21 @@ namespace Janus.Windows.TimeLine
             // active style is always added.
             if (item.Selected)
             {
-                if (!ContainsFocus && aga != Janus.Windows.TimeLine.HideSelection.Never)
+                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Never)
                 {
-                    if (aga == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
-                        formatStyle = formatStyle.AddWith( agb );
+                    if (hideSelection == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
+                        formatStyle = formatStyle.ApplyStyle( inactiveFormatStyle );
                 }
                 else
                 {
-                    formatStyle = formatStyle.AddWith( afz );
+                    formatStyle = formatStyle.ApplyStyle( selectedFormatStyle );
                 }
             }
 
             // Draw the background of the timeline item, using the specified 
             // format (either itemFormatStyle, or a conditional one)
 
-            Brush backBrush = formatStyle.GetBackgroundBrush( itemBounds );
+            Brush backBrush = formatStyle.GetBackBrush( itemBounds );
 
             // The fill is cropped horizontally to bounds in the same way as DrawItemBar, while the
             // item's vertical extent is left unchanged.
@@ -955,14 +955,14 @@ namespace Janus.Windows.TimeLine
         {
             if (item.Selected)
             {
-                if (!ContainsFocus && aga != Janus.Windows.TimeLine.HideSelection.Never)
+                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Never)
                 {
-                    if (aga == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
-                        timeLineFormatStyle = timeLineFormatStyle.AddWith( agb );
+                    if (hideSelection == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
+                        timeLineFormatStyle = timeLineFormatStyle.ApplyStyle( inactiveFormatStyle );
                 }
                 else
                 {
-                    timeLineFormatStyle = timeLineFormatStyle.AddWith( afz );
+                    timeLineFormatStyle = timeLineFormatStyle.ApplyStyle( selectedFormatStyle );
                 }
             }
 
@@ -1031,14 +1031,14 @@ namespace Janus.Windows.TimeLine
 
             // themed pen, if GridLines are themed
             bool useThemedPen = NeedsFlatStyling(ThemedArea.GridLines);
-            // The themed pen is used only when flat styling applies to grid lines and aer exists.
+            // The themed pen is used only when flat styling applies to grid lines and painter exists.
             // Otherwise the plain GridLineColor pen stays.
-            if (useThemedPen && aer == null) useThemedPen = false;
+            if (useThemedPen && painter == null) useThemedPen = false;
 
             VisualStyle style = this.GetVisualStyle(ThemedArea.GridLines);
             if (useThemedPen)
             {
-                pen = aer.GetPen(style);
+                pen = painter.GetPen(style);
             }
 
             // The dot style is applied to whichever pen was chosen, themed or plain.
@@ -1048,8 +1048,8 @@ namespace Janus.Windows.TimeLine
             // Vertical GridLines
             if ((this.GridLines == Janus.Windows.TimeLine.GridLines.Vertical) || (this.GridLines == Janus.Windows.TimeLine.GridLines.Both))
             {
-                // Vertical lines start at adr and step by aad until they pass the clip's right
-                // edge, so the loop ends only if aad is positive. Lines run from just below the
+                // Vertical lines start at adr and step by scaleHeight until they pass the clip's right
+                // edge, so the loop ends only if scaleHeight is positive. Lines run from just below the
                 // header to zp.
                 int x = (int)adr;
                 int top = clipRectangle.Top + base.GetHeaderHeight() + 1;
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.TimeLine
                 while (x <= clipRectangle.Right)
                 {
                     graphics.DrawLine(pen, x, top, x, bottom);
-                    x += this.aad;
+                    x += this.scaleHeight;
                 }
             }
 
@@ -1071,12 +1071,12 @@ namespace Janus.Windows.TimeLine
 
                 // Rows are visited in collection order, and rows with empty bounds are skipped.
                 // Each row gets a line along its top edge, drawn across the clip width.
-                foreach (LayoutRow rObject in this.acl)
+                foreach (LayoutRow rObject in this.rows)
                 {
-                    Rectangle r = rObject.GetBounds();
+                    Rectangle r = rObject.Bounds;
                     if (r.IsEmpty) continue;
 
-                    yy = (rObject.GetBounds().Top);
+                    yy = (rObject.Bounds.Top);
                     // The early break assumes that rows are ordered from top to bottom. Any row
                     // after the first one starting below the clip is never drawn.
                     if (yy > clipRectangle.Bottom) break;

@@ -23,7 +23,7 @@ namespace Janus.Windows.TimeLine
 		#region Public Properties
 
 		/// <summary>
-		/// Always returns the same collection instance, agu. The designer does not serialize it as
+		/// Always returns the same collection instance, formatConditions. The designer does not serialize it as
 		/// a property value. EndInit walks this same collection in PrepareFormatConditions.
 		/// </summary>
 		[Browsable(false)]
@@ -32,7 +32,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.agu;
+				return this.formatConditions;
 			}
 		}
 
@@ -46,14 +46,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.agz;
+				return this.imageSource;
 			}
 			set
 			{
 				// The equality guard means assigning the current value again does not run F and V.
-				if (this.agz != value)
+				if (this.imageSource != value)
 				{
-					this.agz = value;
+					this.imageSource = value;
 					this.F();
 					this.V();
 				}
@@ -68,20 +68,20 @@ namespace Janus.Windows.TimeLine
 		[Obsolete("InternalImageList property will be removed in future versions of the control. Use ImageList property to assign the ImageList component with the images used in the control")]
 		public ImageList InternalImageList
 		{
-			// The list is created on first read. GetImageList reads the aha field directly, so
+			// The list is created on first read. GetImageList reads the internalImageList field directly, so
 			// with the internal source it returns null until this getter has run once.
 			get
 			{
-				if (this.aha == null)
+				if (this.internalImageList == null)
 				{
-					this.aha = new ImageList();
+					this.internalImageList = new ImageList();
 				}
-				return this.aha;
+				return this.internalImageList;
 			}
 		}
 
 		/// <summary>
-		/// Shares the ahb field with ImageList, but unlike the ImageList setter it leaves agz
+		/// Shares the externalImageList field with ImageList, but unlike the ImageList setter it leaves imageSource
 		/// alone. Assigning a list here while the source is InternalImageList does not change what
 		/// GetImageList returns.
 		/// </summary>
@@ -96,13 +96,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.ahb;
+				return this.externalImageList;
 			}
 			set
 			{
-				if (this.ahb != value)
+				if (this.externalImageList != value)
 				{
-					this.ahb = value;
+					this.externalImageList = value;
 					this.F();
 					this.V();
 				}
@@ -116,19 +116,19 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.ahb;
+				return this.externalImageList;
 			}
 			set
 			{
-				if (this.ahb != value)
+				if (this.externalImageList != value)
 				{
-					this.ahb = value;
+					this.externalImageList = value;
 					// Only a non-null list switches the source to external. Assigning null keeps
 					// the current source, so with the external source GetImageList then returns
 					// null.
 					if (value != null)
 					{
-						this.agz = ImageSource.ExternalImageList;
+						this.imageSource = ImageSource.ExternalImageList;
 					}
 					this.F();
 					this.V();
@@ -150,7 +150,7 @@ namespace Janus.Windows.TimeLine
 		private void DrawRows(Graphics g, Rectangle clipRectangle, JNSAB textRenderer)
 		{
 			// With no rows nothing is painted, including the closing border line.
-			if (this.acl == null || this.acl.Count == 0)
+			if (this.rows == null || this.rows.Count == 0)
 			{
 				return;
 			}
@@ -164,16 +164,16 @@ namespace Janus.Windows.TimeLine
 			bool rowHeaderThemed = this.b(ThemedArea.RowHeader);
 			// These styles are built once per paint and shared by every row, so group and
 			// group-row styles are merged into copies per row instead of into these.
-			TimeLineFormatStyle groupRowStyle = new TimeLineFormatStyle(this.ago, this.E(), this.C(), this.D());
-			TimeLineFormatStyle rowHeaderStyle = new TimeLineFormatStyle(this.agn, this.E(), this.C(), this.D());
+			TimeLineFormatStyle groupRowStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
+			TimeLineFormatStyle rowHeaderStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
 			VisualStyle groupRowsVisualStyle = this.a(ThemedArea.GroupRows);
 			VisualStyle rowHeaderVisualStyle = this.a(ThemedArea.RowHeader);
 			// Declared outside the loop so the indent decision below can see the header event's
 			// result.
 			bool handled = false;
-			foreach (LayoutRow row in this.acl)
+			foreach (LayoutRow row in this.rows)
 			{
-				Rectangle rowBounds = row.a();
+				Rectangle rowBounds = row.Bounds;
 				top = rowBounds.Y;
 				// Rows come in vertical order, so the first row below the client area ends the
 				// walk.
@@ -181,34 +181,34 @@ namespace Janus.Windows.TimeLine
 				{
 					break;
 				}
-				if (row.b() >= this.ags.b())
+				if (row.RowIndex >= this.ags.RowIndex)
 				{
-					if (row.a() == RowType.Group)
+					if (row.RowType == RowType.Group)
 					{
-						Rectangle groupBounds = row.a();
+						Rectangle groupBounds = row.Bounds;
 						DrawTimeLineAreaEventArgs groupArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.GroupRow, groupBounds, row, null, DateTime.MinValue);
 						groupArgs.a(previousRow);
 						this.a(groupArgs);
 						if (!groupArgs.Handled)
 						{
-							TimeLineGroupRow groupRow = this.GetGroupRow(row.a());
+							TimeLineGroupRow groupRow = this.GetGroupRow(row.Node);
 							this.a(g, groupBounds, row, groupRow, textRenderer, previousRow, groupRowsThemed, groupRowsVisualStyle, groupRowStyle, clipRectangle, true);
 						}
 					}
 					else
 					{
-						if (row.a() != null)
+						if (row.GroupRow != null)
 						{
-							Rectangle headerBounds = row.b();
+							Rectangle headerBounds = row.TextBounds;
 							if (!headerBounds.IsEmpty)
 							{
-								Rectangle ownerDrawBounds = row.b();
+								Rectangle ownerDrawBounds = row.TextBounds;
 								// For an indented row the owner-draw rectangle grows leftwards
 								// over the indent. For example, level 2 with agp 19 widens it by
 								// 38 and moves X left by 38.
-								if (row.c() > 0)
+								if (row.Indent > 0)
 								{
-									int indent = row.c() * this.agp;
+									int indent = row.Indent * this.agp;
 									ownerDrawBounds.Width += indent;
 									ownerDrawBounds.X -= indent;
 								}
@@ -218,34 +218,34 @@ namespace Janus.Windows.TimeLine
 								handled = headerArgs.Handled;
 								if (!handled)
 								{
-									this.DrawRowHeader(g, headerTop, row, row.a(), previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, rowHeaderStyle, clipRectangle, true);
+									this.DrawRowHeader(g, headerTop, row, row.GroupRow, previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, rowHeaderStyle, clipRectangle, true);
 								}
 							}
 						}
 						// The indent is painted only when no owner-draw handler took the header.
 						if (!handled)
 						{
-							this.DrawRowIndent(g, this.ClientRectangle, row, top, row.c(), groupRowsThemed, groupRowStyle, false);
+							this.DrawRowIndent(g, this.ClientRectangle, row, top, row.Indent, groupRowsThemed, groupRowStyle, false);
 						}
 					}
 					previousRow = row;
 				}
-				else if (row.a() != null)
+				else if (row.GroupRow != null)
 				{
 					// Integer division turns the header height into a row count. For example, b()
 					// 3, height 60 and RowHeight 21 give 3 + 60/20 = 6. That is greater than an
 					// ags.b() of 5, so the header spanning into view is drawn.
-					if (row.b() + row.b().Height / (this.RowHeight - 1) > this.ags.b() && row.a() != null)
+					if (row.RowIndex + row.TextBounds.Height / (this.RowHeight - 1) > this.ags.RowIndex && row.GroupRow != null)
 					{
-						Rectangle partialHeaderBounds = row.b();
+						Rectangle partialHeaderBounds = row.TextBounds;
 						if (!partialHeaderBounds.IsEmpty)
 						{
-							DrawTimeLineAreaEventArgs partialArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, row.b(), row, null, DateTime.MinValue);
+							DrawTimeLineAreaEventArgs partialArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, row.TextBounds, row, null, DateTime.MinValue);
 							partialArgs.a(previousRow);
 							this.a(partialArgs);
 							if (!partialArgs.Handled)
 							{
-								this.DrawRowHeader(g, headerTop, row, row.a(), previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, groupRowStyle, clipRectangle, true);
+								this.DrawRowHeader(g, headerTop, row, row.GroupRow, previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, groupRowStyle, clipRectangle, true);
 							}
 						}
 					}
@@ -258,18 +258,18 @@ namespace Janus.Windows.TimeLine
 				if (groupRowsThemed)
 				{
 					VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
-					Pen themedPen = this.aer.a(visualStyle);
-					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.a().Bottom - 1, this.ClientRectangle.Width, previousRow.a().Bottom - 1);
+					Pen themedPen = this.painter.a(visualStyle);
+					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					themedPen.Dispose();
 				}
 				else
 				{
 					Pen borderPen = new Pen(this.FlatBorderColor);
-					g.DrawLine(borderPen, this.ClientRectangle.Left, previousRow.a().Bottom - 1, this.ClientRectangle.Width, previousRow.a().Bottom - 1);
+					g.DrawLine(borderPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					borderPen.Dispose();
 				}
 			}
-			groupRowStyle.ard();
+			groupRowStyle.DisposeStyleCachedData();
 		}
 
 		/// <summary>
@@ -285,7 +285,7 @@ namespace Janus.Windows.TimeLine
 			// darkened back color.
 			if (themed)
 			{
-				pen = this.aer.a(visualStyle);
+				pen = this.painter.a(visualStyle);
 			}
 			else if (blackLines)
 			{
@@ -318,11 +318,11 @@ namespace Janus.Windows.TimeLine
 					brushBounds.Width = bounds.Width;
 					TimeLineGroup group = this.Groups[level - 1];
 					TimeLineFormatStyle groupStyle = style;
-					if (!group.FormatStyle.c())
+					if (group.FormatStyle.ShouldSerialize())
 					{
-						groupStyle = groupStyle.a(group.FormatStyle);
+						groupStyle = groupStyle.ApplyStyle(group.FormatStyle);
 					}
-					Brush brush = groupStyle.a(brushBounds);
+					Brush brush = groupStyle.GetBackBrush(brushBounds);
 					if (brush != null)
 					{
 						g.FillRectangle(brush, indentBounds);
@@ -338,7 +338,7 @@ namespace Janus.Windows.TimeLine
 						g.Clip = oldClip;
 						region.Dispose();
 					}
-					groupStyle.ard();
+					groupStyle.DisposeStyleCachedData();
 				}
 				else
 				{
@@ -346,14 +346,14 @@ namespace Janus.Windows.TimeLine
 					themedBounds.Width = bounds.Width;
 					if (base.n())
 					{
-						using (Brush brush = new SolidBrush(this.aer.q))
+						using (Brush brush = new SolidBrush(this.painter.q))
 						{
 							g.FillRectangle(brush, indentBounds);
 						}
 					}
 					else if (themedBounds.Width > 0 && themedBounds.Height > 0)
 					{
-						g.FillRectangle(this.aer.a(themedBounds, visualStyle), indentBounds);
+						g.FillRectangle(this.painter.a(themedBounds, visualStyle), indentBounds);
 					}
 				}
 				// Draws an inner line at each agp step. For example, level 3 with agp 20 draws
@@ -505,8 +505,8 @@ namespace Janus.Windows.TimeLine
 					Brush brush = null;
 					if (style != null)
 					{
-						brush = style.a(bounds);
-						pen = new Pen(style.a(Color.Black));
+						brush = style.GetBackBrush(bounds);
+						pen = new Pen(style.GetForeColor(Color.Black));
 					}
 					// In the unthemed frame case the box grows by one before shrinking. For
 					// example, 10 becomes 11 and then 7 after Inflate(-2, -2), while 11 becomes
@@ -518,11 +518,11 @@ namespace Janus.Windows.TimeLine
 					{
 						borderColor = style.BackColorGradient;
 					}
-					ph.a(g, bounds, false, false, appearance, borderColor, brush);
+					ScrollBarStyle.PaintButton(g, bounds, false, false, appearance, borderColor, brush);
 				}
 				else
 				{
-					this.aer.a(g, bounds, hot, false, visualStyle);
+					this.painter.a(g, bounds, hot, false, visualStyle);
 				}
 			}
 			if (!TimeLineHelper.IsOfficeVisualStyle(visualStyle))
@@ -573,11 +573,11 @@ namespace Janus.Windows.TimeLine
 				{
 					if (expanded)
 					{
-						image = this.GetExpandImage(this.aer.n, this.aer.l, this.aer.m, useBitmaps);
+						image = this.GetExpandImage(this.painter.n, this.painter.l, this.painter.m, useBitmaps);
 					}
 					else
 					{
-						image = this.GetCollapseImage(this.aer.n, this.aer.l, this.aer.m, useBitmaps);
+						image = this.GetCollapseImage(this.painter.n, this.painter.l, this.painter.m, useBitmaps);
 					}
 				}
 				else
@@ -663,7 +663,7 @@ namespace Janus.Windows.TimeLine
 			{
 				return;
 			}
-			Rectangle headerBounds = row.b();
+			Rectangle headerBounds = row.TextBounds;
 			int headerTop = headerBounds.Top;
 			if (headerTop < top)
 			{
@@ -678,32 +678,32 @@ namespace Janus.Windows.TimeLine
 			}
 			// The box, which is empty when expanding is not allowed, is stored on the row and on
 			// row.a() before anything is drawn.
-			row.c(expandBounds);
+			row.ExpandGlyphBounds = expandBounds;
 			row.a().rt = expandBounds;
 			TimeLineFormatStyle headerStyle = style;
-			if (!group.FormatStyle.c())
+			if (group.FormatStyle.ShouldSerialize())
 			{
-				headerStyle = headerStyle.a(group.FormatStyle);
+				headerStyle = headerStyle.ApplyStyle(group.FormatStyle);
 			}
-			if (!groupRow.FormatStyle.c())
+			if (groupRow.FormatStyle.ShouldSerialize())
 			{
-				headerStyle = headerStyle.a(groupRow.FormatStyle);
+				headerStyle = headerStyle.ApplyStyle(groupRow.FormatStyle);
 			}
-			// When row.a() is true, afz is merged if the control has focus or aga is Highlight.
-			// Without focus, agb is merged only for HighlightInactive, and any other setting adds
+			// When row.a() is true, selectedFormatStyle is merged if the control has focus or hideSelection is Highlight.
+			// Without focus, inactiveFormatStyle is merged only for HighlightInactive, and any other setting adds
 			// nothing.
-			if (row.a())
+			if (row.Selected)
 			{
-				if (!this.ContainsFocus && this.aga != HideSelection.Highlight)
+				if (!this.ContainsFocus && this.hideSelection != HideSelection.Highlight)
 				{
-					if (this.aga == HideSelection.HighlightInactive)
+					if (this.hideSelection == HideSelection.HighlightInactive)
 					{
-						headerStyle = headerStyle.a(this.agb);
+						headerStyle = headerStyle.ApplyStyle(this.inactiveFormatStyle);
 					}
 				}
 				else
 				{
-					headerStyle = headerStyle.a(this.afz);
+					headerStyle = headerStyle.ApplyStyle(this.selectedFormatStyle);
 				}
 			}
 			Rectangle textBounds = new Rectangle(headerBounds.Left + expandWidth, headerTop, headerBounds.Width - expandWidth, this.RowHeight);
@@ -711,7 +711,7 @@ namespace Janus.Windows.TimeLine
 			Pen pen = null;
 			if (themed)
 			{
-				pen = this.aer.a(visualStyle);
+				pen = this.painter.a(visualStyle);
 			}
 			else if (!headerStyle.BackColorGradient.IsEmpty)
 			{
@@ -721,9 +721,9 @@ namespace Janus.Windows.TimeLine
 			{
 				pen = new Pen(ControlPaint.Dark(headerStyle.BackColor, 0f));
 			}
-			if (themed && !row.a())
+			if (themed && !row.Selected)
 			{
-				this.aer.a(g, headerBounds, false, false, visualStyle);
+				this.painter.a(g, headerBounds, false, false, visualStyle);
 				// Themed styles other than Office2010 and VS2010 get light top and left edge lines
 				// drawn one pixel inside. The bounds are then restored for the separator and
 				// content that follow.
@@ -739,13 +739,13 @@ namespace Janus.Windows.TimeLine
 			}
 			else
 			{
-				Brush brush = headerStyle.a(headerBounds);
+				Brush brush = headerStyle.GetBackBrush(headerBounds);
 				Color borderColor = headerStyle.BackColor;
 				if (!headerStyle.BackColorGradient.IsEmpty)
 				{
 					borderColor = headerStyle.BackColorGradient;
 				}
-				ph.a(g, headerBounds, false, false, this.agq, borderColor, brush);
+				ScrollBarStyle.PaintButton(g, headerBounds, false, false, this.appearance, borderColor, brush);
 			}
 			if (previousRow != null)
 			{
@@ -755,7 +755,7 @@ namespace Janus.Windows.TimeLine
 			// the style first.
 			if (headerBounds.Width < 0)
 			{
-				headerStyle.ard();
+				headerStyle.DisposeStyleCachedData();
 				return;
 			}
 			if (drawContent)
@@ -772,21 +772,21 @@ namespace Janus.Windows.TimeLine
 					textBounds.X += imageSize.Width + 6;
 					textBounds.Width -= imageSize.Width + 6;
 				}
-				headerStyle.are(this.Font);
+				headerStyle.GetFont(this.Font);
 				string caption = groupRow.GroupCaption;
 				// A fixed replacement is applied to the caption before drawing, and an empty
 				// result draws no text.
 				caption = caption.Replace(global::a.apr("ᑶᑳ"), global::a.apr("ᒉ"));
 				if (caption.Length > 0)
 				{
-					textRenderer.a(g, caption, textBounds, headerStyle.are(this.Font), headerStyle.a(this.ak()));
+					textRenderer.a(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.ak()));
 				}
 			}
 			if (this.AllowExpandRowHeader)
 			{
 				// Always requests the bitmap form. row.a().c() decides expanded and row.b() is
 				// passed as hot.
-				this.DrawExpandBox(g, expandBounds, this.agq, headerStyle, visualStyle, row.a().c(), true, themed, row.b());
+				this.DrawExpandBox(g, expandBounds, this.appearance, headerStyle, visualStyle, row.a().c(), true, themed, row.TextBounds);
 			}
 		}
 
@@ -796,14 +796,14 @@ namespace Janus.Windows.TimeLine
 
 		/// <summary>
 		/// Returns null for any row that is not a JanusGroupRow. Group rows are looked up through
-		/// zk.
+		/// dataManager.
 		/// </summary>
 		internal TimeLineGroupRow GetGroupRow(JanusRow row)
 		{
 			JanusGroupRow groupRow = row as JanusGroupRow;
 			if (groupRow != null)
 			{
-				return this.zk.a(groupRow);
+				return this.dataManager.GetTimeLineGroupRow(groupRow);
 			}
 			return null;
 		}
@@ -905,11 +905,11 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal ImageList GetImageList()
 		{
-			if (this.agz == ImageSource.ExternalImageList)
+			if (this.imageSource == ImageSource.ExternalImageList)
 			{
-				return this.ahb;
+				return this.externalImageList;
 			}
-			return this.aha;
+			return this.internalImageList;
 		}
 
 		/// <summary>
@@ -955,36 +955,36 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.ahc;
+				return this.isInitializing;
 			}
 		}
 
 		void ISupportInitialize.BeginInit()
 		{
-			this.ahc = true;
+			this.isInitializing = true;
 		}
 
 		/// <summary>
-		/// Runs its steps only after a BeginInit, so an EndInit without one does nothing. The aal
+		/// Runs its steps only after a BeginInit, so an EndInit without one does nothing. The currentLayout
 		/// object is applied to the control only when it is non-null and differs from aam. Format
 		/// conditions are prepared before V runs and before OnLayoutLoad is raised.
 		/// </summary>
 		void ISupportInitialize.EndInit()
 		{
-			if (this.ahc)
+			if (this.isInitializing)
 			{
-				this.ahc = false;
-				this.aal = this.aan.arr();
-				if (this.aal != null && this.aal != this.aam)
+				this.isInitializing = false;
+				this.currentLayout = this.layouts.arr();
+				if (this.currentLayout != null && this.currentLayout != this.aam)
 				{
-					this.aal.als = true;
-					this.aal.a(this);
+					this.currentLayout.als = true;
+					this.currentLayout.a(this);
 					this.i();
 				}
 				this.PrepareFormatConditions();
 				this.V();
 				this.OnLayoutLoad(EventArgs.Empty);
-				this.a(this.agi);
+				this.a(this.timescaleTiers);
 			}
 		}
 
@@ -994,7 +994,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void PrepareFormatConditions()
 		{
-			foreach (TimeLineFormatCondition condition in this.agu)
+			foreach (TimeLineFormatCondition condition in this.formatConditions)
 			{
 				condition.aqz();
 			}

@@ -74,32 +74,32 @@ namespace Janus.Windows.TimeLine
 			// when that level's style is not empty.
 			TimeLineFormatStyle groupTLFormatStyle = lookup;
 
-			if (!group.FormatStyle.IsEmpty())
+			if (group.FormatStyle.ShouldSerialize())
 			{
-				groupTLFormatStyle = groupTLFormatStyle.Merge(group.FormatStyle);
+				groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(group.FormatStyle);
 			}
 			
-			if (!groupRow.FormatStyle.IsEmpty())
+			if (groupRow.FormatStyle.ShouldSerialize())
 			{
-				groupTLFormatStyle = groupTLFormatStyle.Merge(groupRow.FormatStyle);
+				groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(groupRow.FormatStyle);
 			}
 			
 			// This style is captured before any selection style is merged, so the expand indicator
 			// keeps the row's unselected colours.
 			TimeLineFormatStyle expandIndicatorFormatStyle = groupTLFormatStyle;
 
-			// When the control has lost focus and aga is not False, agb is merged only for
+			// When the control has lost focus and hideSelection is not False, inactiveFormatStyle is merged only for
 			// HighlightInactive; otherwise the unfocused selection gets no extra style. When the
-			// control has focus, or aga is False, afz is merged.
+			// control has focus, or hideSelection is False, selectedFormatStyle is merged.
 			if(hoverArea.IsSelected())
 			{
-                if (!this.ContainsFocus && this.aga != HideSelection.False)
+                if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
 				{
-                    if (this.aga == HideSelection.HighlightInactive)
-						groupTLFormatStyle = groupTLFormatStyle.Merge(this.agb);
+                    if (this.hideSelection == HideSelection.HighlightInactive)
+						groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(this.inactiveFormatStyle);
 				}
 				else
-					groupTLFormatStyle = groupTLFormatStyle.Merge(this.afz);
+					groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(this.selectedFormatStyle);
 			}
 
 			// The caption area starts 5 pixels past agp from the row's left edge and is one
@@ -112,15 +112,15 @@ namespace Janus.Windows.TimeLine
 
             Pen hoverPen = null;
 
-			// In the themed path the LineSub is created on first use, cached in aer, and reused by
+			// In the themed path the LineSub is created on first use, cached in painter, and reused by
 			// the other drawing methods. In the plain path the pen is a darkened gradient colour,
 			// or the back colour when no gradient is set.
 			if (useTheme)
 			{
-                if (this.aer == null)
-					this.aer = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+                if (this.painter == null)
+					this.painter = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
-                hoverPen = this.aer.GetPen(style);
+                hoverPen = this.painter.GetPen(style);
 			}
 			else
 			{
@@ -153,12 +153,12 @@ namespace Janus.Windows.TimeLine
 
 					TimeLineFormatStyle stylesStyle = lookup;
 
-					if(!group1.FormatStyle.IsEmpty())
+					if(group1.FormatStyle.ShouldSerialize())
 					{
-						stylesStyle = stylesStyle.Merge(group1.FormatStyle);
+						stylesStyle = stylesStyle.ApplyStyle(group1.FormatStyle);
 					}
 
-					Brush dcbrush = stylesStyle.GetBackgroundBrush(area1);
+					Brush dcbrush = stylesStyle.GetBackBrush(area1);
 
 					if (dcbrush != null)
 						graphics.FillRectangle(dcbrush, area);
@@ -169,7 +169,7 @@ namespace Janus.Windows.TimeLine
 					}
 
 					// This style exists only for the strip fill, so it is disposed here.
-					stylesStyle.Dispose();
+					stylesStyle.DisposeStyleCachedData();
 				}
 				else
 				{
@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 
                     // The fill is skipped for an empty area.
                     if (area2.Width > 0 && area2.Height > 0)
-                        graphics.FillRectangle(this.aer.GetBrush(area2, style), area);
+                        graphics.FillRectangle(this.painter.GetBrush(area2, style), area);
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
@@ -200,13 +200,13 @@ namespace Janus.Windows.TimeLine
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
-                    graphics.FillRectangle(this.aer.GetBrush(rect, style), rect);
+                    graphics.FillRectangle(this.painter.GetBrush(rect, style), rect);
 			}
 			else
 			{
 				// The background image is drawn after the brush fill and is clipped to
 				// clipRectangle.
-				Brush dcbrush = groupTLFormatStyle.GetBackgroundBrush(rect);
+				Brush dcbrush = groupTLFormatStyle.GetBackBrush(rect);
 
 				if (dcbrush != null)
 					graphics.FillRectangle(dcbrush, rect);
@@ -239,7 +239,7 @@ namespace Janus.Windows.TimeLine
 			// merged style is still disposed before returning.
 			if(rect.Width < 0)
 			{
-				groupTLFormatStyle.Dispose();
+				groupTLFormatStyle.DisposeStyleCachedData();
 				return;
 			}
 
@@ -286,12 +286,12 @@ namespace Janus.Windows.TimeLine
                     expandIndicatorFormatStyle.ForeColor = this.GetEffectiveForeColor();
             }
 
-            // The indicator's drawing depends on agq and on the hit area's expanded and hot
+            // The indicator's drawing depends on appearance and on the hit area's expanded and hot
             // states.
-            this.DrawExpandIndicator(graphics, glyphRta, this.agq, expandIndicatorFormatStyle, style, hoverArea.IsExpanded(), false, useTheme, hoverArea.IsHot());
+            this.DrawExpandIndicator(graphics, glyphRta, this.appearance, expandIndicatorFormatStyle, style, hoverArea.IsExpanded(), false, useTheme, hoverArea.IsHot());
 
-			groupTLFormatStyle.Dispose();
-			expandIndicatorFormatStyle.Dispose();
+			groupTLFormatStyle.DisposeStyleCachedData();
+			expandIndicatorFormatStyle.DisposeStyleCachedData();
 		}
 
 		#region WeekRule
@@ -305,15 +305,15 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.ahd;
+				return this.calendarWeekRule;
 			}
 
 			set
 			{
 				// Setting the same rule again does not trigger a repaint.
-				if (this.ahd != value)
+				if (this.calendarWeekRule != value)
 				{
-					this.ahd = value;
+					this.calendarWeekRule = value;
 					this.Invalidate();
 				}
 			}
@@ -331,16 +331,16 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return this.ahe;
+				return this.firstDayOfWeek;
 			}
 
 			set
 			{
 				// The value is only stored here, with no Invalidate. It takes effect the next time
-				// ahe or FirstDayOfWeek is read.
-				if (this.ahe != value)
+				// firstDayOfWeek or FirstDayOfWeek is read.
+				if (this.firstDayOfWeek != value)
 				{
-					this.ahe = value;
+					this.firstDayOfWeek = value;
 				}
 			}
 		}
@@ -451,7 +451,7 @@ namespace Janus.Windows.TimeLine
             // result is also the previous Monday.
             int dayOfWeek = ConvertDayOfWeekToIntLike(setDay.DayOfWeek);
 
-			int firstDayOfWeek = ConvertDateTimeCleanerDayOfWeekToIntLike(this.ahe);
+			int firstDayOfWeek = ConvertDateTimeCleanerDayOfWeekToIntLike(this.firstDayOfWeek);
 
 			// This starting value of 7 is overwritten in every branch below.
 			int dayOfWeekDiff = 7;
@@ -734,15 +734,15 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahf;
+                return this.gridLines;
             }
 
             set
             {
 
-                if (this.ahf != value)
+                if (this.gridLines != value)
                 {
-                    this.ahf = value;
+                    this.gridLines = value;
                     this.Invalidate();
                 }
             }
@@ -760,7 +760,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahg;
+                return this.gridLineStyle;
             }
 
             set
@@ -771,9 +771,9 @@ namespace Janus.Windows.TimeLine
                     throw new InvalidEnumArgumentException();
                 }
 
-                if (this.ahg != value)
+                if (this.gridLineStyle != value)
                 {
-                    this.ahg = value;
+                    this.gridLineStyle = value;
                     this.Invalidate();
                 }
             }
@@ -791,14 +791,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahh;
+                return this.expandBoxStyle;
             }
 
             set
             {
-                if (this.ahh != value)
+                if (this.expandBoxStyle != value)
                 {
-                    this.ahh = value;
+                    this.expandBoxStyle = value;
                     this.Invalidate();
                 }
             }
@@ -837,14 +837,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahi;
+                return this.expandImage;
             }
 
             set
             {
-                if (this.ahi != value)
+                if (this.expandImage != value)
                 {
-                    this.ahi = value;
+                    this.expandImage = value;
                     Invalidate();
                 }
             }
@@ -858,14 +858,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return this.ahj;
+                return this.collapseImage;
             }
 
             set
             {
-                if (this.ahj != value)
+                if (this.collapseImage != value)
                 {
-                    this.ahj = value;
+                    this.collapseImage = value;
                     Invalidate();
                 }
             }
@@ -885,7 +885,7 @@ namespace Janus.Windows.TimeLine
             {
                 // With no colour set, the Office colour table's dark colour is used when a table
                 // exists, otherwise SystemColors.ControlDark.
-                if (this.ahk.IsEmpty)
+                if (this.gridLineColor.IsEmpty)
                 {
                     if (null != GetOfficeColorTable())
                         return GetOfficeColorTable().ControlDarkColor;
@@ -893,7 +893,7 @@ namespace Janus.Windows.TimeLine
                         return SystemColors.ControlDark;
                 }
                 else
-                    return this.ahk;
+                    return this.gridLineColor;
             }
 
             set
@@ -902,9 +902,9 @@ namespace Janus.Windows.TimeLine
                 if (value.A != 255)
                     throw new ArgumentException();
 
-                if (!this.ahk.Equals(value))
+                if (!this.gridLineColor.Equals(value))
                 {
-                    this.ahk = value;
+                    this.gridLineColor = value;
                     this.Invalidate();
                 }
             }
@@ -926,7 +926,7 @@ namespace Janus.Windows.TimeLine
         public bool ShouldSerializeGridLineColor()
         {
             // The colour is serialized only when one has been set explicitly.
-            return !ahk.IsEmpty;
+            return !gridLineColor.IsEmpty;
         }
         #endregion
 
@@ -962,40 +962,40 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private RectangleF UpdateSelectedRange(Rectangle clip)
 		{
-			// The left edge is GetSpan from adt to afs.Start, minus aeg, times aad, plus the
+			// The left edge is GetSpan from minDate to selectedRange.Start, minus begPos, times scaleHeight, plus the
 			// client's left edge.
-			double x1 = (GetSpan(adt, afs.Start) - aeg) * aad + this.ClientRectangle.Left;
+			double x1 = (GetSpan(minDate, selectedRange.Start) - begPos) * scaleHeight + this.ClientRectangle.Left;
 
 			double active = 0;
 
-			// For years, the width is whole years times aad plus the fraction of the end year
-			// covered. Example: day 1 of one year to day 182 of the next gives aad + 182 / 365 *
-			// aad.
+			// For years, the width is whole years times scaleHeight plus the fraction of the end year
+			// covered. Example: day 1 of one year to day 182 of the next gives scaleHeight + 182 / 365 *
+			// scaleHeight.
 			if(BottomTier.Interval == TimeLineInterval.Year)
 			{
-				active = (SelectedRange.End.Year - SelectedRange.Start.Year) * aad;
+				active = (SelectedRange.End.Year - SelectedRange.Start.Year) * scaleHeight;
 
                 if (SelectedRange.End.DayOfYear != SelectedRange.Start.DayOfYear)
                 {
-                    active += ((double)(SelectedRange.End.DayOfYear - (SelectedRange.Start.DayOfYear - 1)) / (double)DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(SelectedRange.End.Year)) * aad;
+                    active += ((double)(SelectedRange.End.DayOfYear - (SelectedRange.Start.DayOfYear - 1)) / (double)DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(SelectedRange.End.Year)) * scaleHeight;
                 }
             }
             else if(BottomTier.Interval == TimeLineInterval.Month)
             {
-                // For months, the width is year and month differences times aad plus a fraction of
-                // the end month. Example: 10 March to 20 May gives 2 * aad + (20 - 9) / 31 * aad.
-                active = (SelectedRange.End.Year - SelectedRange.Start.Year) * 12 * aad;
-                active += ((double)(SelectedRange.End.Month - SelectedRange.Start.Month)) * aad;
+                // For months, the width is year and month differences times scaleHeight plus a fraction of
+                // the end month. Example: 10 March to 20 May gives 2 * scaleHeight + (20 - 9) / 31 * scaleHeight.
+                active = (SelectedRange.End.Year - SelectedRange.Start.Year) * 12 * scaleHeight;
+                active += ((double)(SelectedRange.End.Month - SelectedRange.Start.Month)) * scaleHeight;
 
                 if (SelectedRange.End.Day != SelectedRange.Start.Day)
                 {
-                    active += ((double)(SelectedRange.End.Day - (SelectedRange.Start.Day - 1)) / (double)DateTime.DaysInMonth(SelectedRange.End.Year, SelectedRange.End.Month)) * aad;
+                    active += ((double)(SelectedRange.End.Day - (SelectedRange.Start.Day - 1)) / (double)DateTime.DaysInMonth(SelectedRange.End.Year, SelectedRange.End.Month)) * scaleHeight;
                 }
 			}
 			else
 			{
-                // Every other interval uses GetCaptionLength() divided by aen, times aad.
-                active = GetCaptionLength() / aen * aad;
+                // Every other interval uses GetCaptionLength() divided by unitSeconds, times scaleHeight.
+                active = GetCaptionLength() / unitSeconds * scaleHeight;
             }
 
             // The vertical position and height come from the clip rectangle, so the highlight
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.TimeLine
 			// style merged over it.
 			TimeLineFormatStyle defaultColors = new TimeLineFormatStyle(agk, GetDefaultFont(), GetDefaultForeColor(), GetDefaultBackgroundColor());
 
-			defaultColors = defaultColors.Merge(scale.FormatStyle);
+			defaultColors = defaultColors.ApplyStyle(scale.FormatStyle);
 			
 			Brush dcbrush = null;
 
@@ -1039,23 +1039,23 @@ namespace Janus.Windows.TimeLine
 					return;
 				}
 				
-				if(null == aer)
-					aer = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+				if(null == painter)
+					painter = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
 				if (TimeLineHelper.IsOfficeVisualStyle(this.AreaUsesVisualStyle(ThemedArea.UpperTierScale)))
 				{
-					dcbrush = new LinearGradientBrush(rta1, this.aer.LightBackColor, this.aer.DarkBackColor, 90);
+					dcbrush = new LinearGradientBrush(rta1, this.painter.LightBackColor, this.painter.DarkBackColor, 90);
 				}
 				else
 				{
 
 					dcbrush = new LinearGradientBrush(rta1,
-													  TimeLineHelper.MixColors(this.aer.BorderColor,
-																	  this.aer.LightBorderColor, 0.75f),
-													  TimeLineHelper.MixColors(this.aer.LightBorderColor,
-																	  this.aer.NotSoLightBorderColor, 0.95f),
+													  TimeLineHelper.MixColors(this.painter.BorderColor,
+																	  this.painter.LightBorderColor, 0.75f),
+													  TimeLineHelper.MixColors(this.painter.LightBorderColor,
+																	  this.painter.NotSoLightBorderColor, 0.95f),
 													  90);
 				}
 				
@@ -1069,7 +1069,7 @@ namespace Janus.Windows.TimeLine
 
 				// In the plain path the whole tier is filled, then any background image is drawn,
 				// clipped to cliprta.
-				dcbrush = defaultColors.GetBackgroundBrush(Rectangle.Ceiling(rta1));
+				dcbrush = defaultColors.GetBackBrush(Rectangle.Ceiling(rta1));
 
 				if (dcbrush != null)
 					g.FillRectangle(dcbrush, rta1);
@@ -1085,27 +1085,27 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle selectedTire;
 
 			// The selection is painted only when a start date is set and the scale shows
-			// selections. Focus and aga decide the style, as for group rows.
-			if (afs.Start != DateTime.MinValue && scale.IsSelectionShown())
+			// selections. Focus and hideSelection decide the style, as for group rows.
+			if (selectedRange.Start != DateTime.MinValue && scale.IsSelectionShown())
 			{
 				//paint the color inside the selection range
 
 				selectedTire = null;
 
-                if (!this.ContainsFocus && this.aga != HideSelection.False)
+                if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
 				{
-                    if (this.aga == HideSelection.HighlightInactive)
-						selectedTire = defaultColors.Merge(this.agb);
+                    if (this.hideSelection == HideSelection.HighlightInactive)
+						selectedTire = defaultColors.ApplyStyle(this.inactiveFormatStyle);
 				}
 				else
-					selectedTire = defaultColors.Merge(this.afz);
+					selectedTire = defaultColors.ApplyStyle(this.selectedFormatStyle);
 
                 // The highlight is laid out against the tier rectangle, so it spans the tier's
                 // full height.
                 RectangleF item = UpdateSelectedRange(rta1);
 
 				if (selectedTire != null)
-					dcbrush = selectedTire.GetBackgroundBrush(Rectangle.Ceiling(item));
+					dcbrush = selectedTire.GetBackBrush(Rectangle.Ceiling(item));
 
 				if (dcbrush != null)
                     g.FillRectangle(dcbrush, item);
@@ -1117,14 +1117,14 @@ namespace Janus.Windows.TimeLine
 	                    this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
 					}
 
-					selectedTire.Dispose();
+					selectedTire.DisposeStyleCachedData();
 				}
 			}
 
             // showTags becomes the week-prefix flag and highlight becomes the zone-marker flag.
-            // aad is passed as the pixels-per-second scale.
+            // scaleHeight is passed as the pixels-per-second scale.
             DrawDateRange(g, scale, start, rta1, noWordWrapStringDrawer, defaultColors, showTags, highlight, 
-							(float)aad, topTier);
+							(float)scaleHeight, topTier);
 
 			Pen borderPen = null;
 
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.TimeLine
 			{
 				VisualStyle convertedTheme = this.AreaUsesVisualStyle(ThemedArea.UpperTierScale);
 
-				borderPen = this.aer.GetPen(convertedTheme);
+				borderPen = this.painter.GetPen(convertedTheme);
 			}
 			else
 			{
@@ -1154,7 +1154,7 @@ namespace Janus.Windows.TimeLine
 
 			noWordWrapStringDrawer.Dispose();
 
-			defaultColors.Dispose();
+			defaultColors.DisposeStyleCachedData();
 		}
 
 		internal void DrawEveryTime(Graphics g, DateTime start, Rectangle rta1, float pixelsPerSecond, int interval, Rectangle cliprta, bool showTags)
@@ -1167,7 +1167,7 @@ namespace Janus.Windows.TimeLine
 
 			Brush dcbrush = null;
 
-			// The themed gradient reads aer without creating it, so aer must already exist;
+			// The themed gradient reads painter without creating it, so painter must already exist;
 			// DrawRemainingRange or DrawRowBorder create it on first use.
 			bool tempTheme = this.AreaUsesOfficeThemeColorBlending(ThemedArea.LowerTierScale);
 
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.TimeLine
 
 			// The base is agj with the default font and colours, with the bottom tier's style
 			// merged over it.
-			defaultColors = defaultColors.Merge(BottomTier.FormatStyle);
+			defaultColors = defaultColors.ApplyStyle(BottomTier.FormatStyle);
 
 			TimeLineFormatStyle selectedTire = null;
 
@@ -1191,13 +1191,13 @@ namespace Janus.Windows.TimeLine
 				{
 					dcbrush = new LinearGradientBrush(rta1,
 													TimeLineHelper.MixColors(SystemColors.Window,
-																	 this.aer.LightBorderColor, 0.1f),
+																	 this.painter.LightBorderColor, 0.1f),
 													SystemColors.Window, 90);
 				}
 			}
 			else
 			{
-                dcbrush = defaultColors.GetBackgroundBrush(rta1);
+                dcbrush = defaultColors.GetBackBrush(rta1);
 			}
 
 			if (dcbrush != null)
@@ -1212,26 +1212,26 @@ namespace Janus.Windows.TimeLine
 
             // The selection is painted only when a start date is set and showTags is true. The
             // focus rules match the top tier.
-            if (afs.Start != DateTime.MinValue)
+            if (selectedRange.Start != DateTime.MinValue)
             {             
 
                 //paint the color inside the selection range
                 if (showTags)
                 {
-                    if (!this.ContainsFocus && this.aga != HideSelection.False)
+                    if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
                     {
-                        if (this.aga == HideSelection.HighlightInactive)
-                            selectedTire = defaultColors.Merge(this.agb);
+                        if (this.hideSelection == HideSelection.HighlightInactive)
+                            selectedTire = defaultColors.ApplyStyle(this.inactiveFormatStyle);
                     }
                     else
-                        selectedTire = defaultColors.Merge(this.afz);
+                        selectedTire = defaultColors.ApplyStyle(this.selectedFormatStyle);
 
                     // This rectangle stays Empty when no selection is painted, and it is passed on
                     // to the overload below.
                     item = UpdateSelectedRange(rta1);
 
                     if (selectedTire != null)
-                        dcbrush = selectedTire.GetBackgroundBrush(Rectangle.Ceiling(item));
+                        dcbrush = selectedTire.GetBackBrush(Rectangle.Ceiling(item));
 
                     if (dcbrush != null)
                         g.FillRectangle(dcbrush, item);
@@ -1242,7 +1242,7 @@ namespace Janus.Windows.TimeLine
                         {
                             this.DrawBackgroundImage(g, Rectangle.Ceiling(item), selectedTire.BackgroundImage, selectedTire.BackgroundImageDrawMode, cliprta);
                         }
-                        selectedTire.Dispose();
+                        selectedTire.DisposeStyleCachedData();
                     }
                 }
             }
@@ -1266,7 +1266,7 @@ namespace Janus.Windows.TimeLine
 				g.DrawLine(SystemPens.ControlLightLight, rta1.Left, rta1.Top, rta1.Right - 1, rta1.Top);
 			}
 
-			defaultColors.Dispose();
+			defaultColors.DisposeStyleCachedData();
 		}
 		
 		/// <summary>
@@ -1285,9 +1285,9 @@ namespace Janus.Windows.TimeLine
 			switch (scale.Interval)
 			{
 				case TimeLineInterval.Second:
-					// aex set to TwentyFourHours gives 24-hour "HH" patterns; otherwise 12-hour
+					// timeFormat set to TwentyFourHours gives 24-hour "HH" patterns; otherwise 12-hour
 					// patterns with the AM/PM designator are used.
-					if (this.aex == TimeFormat.TwentyFourHours)
+					if (this.timeFormat == TimeFormat.TwentyFourHours)
 					{
                         return " HH:mm:ss";
 					}
@@ -1296,7 +1296,7 @@ namespace Janus.Windows.TimeLine
                         return "h:mm:ss tt";
 					}
 				case TimeLineInterval.Minute:
-					if (this.aex == TimeFormat.TwentyFourHours)
+					if (this.timeFormat == TimeFormat.TwentyFourHours)
 					{
 						return " HH:mm";
 					}
@@ -1305,7 +1305,7 @@ namespace Janus.Windows.TimeLine
 						return "h:mm tt";
 					}
 				case TimeLineInterval.Hour:
-					if (this.aex == TimeFormat.TwentyFourHours)
+					if (this.timeFormat == TimeFormat.TwentyFourHours)
 					{
 						return "HH";
 					}
@@ -1345,8 +1345,8 @@ namespace Janus.Windows.TimeLine
                     return "mm";
 
                 case TimeLineInterval.Hour:
-                    // Hours follow aex, with 24-hour or 12-hour patterns as in GetDateFormat.
-                    if (this.aex == TimeFormat.TwentyFourHours)
+                    // Hours follow timeFormat, with 24-hour or 12-hour patterns as in GetDateFormat.
+                    if (this.timeFormat == TimeFormat.TwentyFourHours)
                     {
                         return "HH:mm";
                     }

@@ -3,10 +3,10 @@
  * current time, draws background and watermark images, and resolves the format styles used for
  * owner-drawn items, group rows and row headers. Interval drawing walks left to right in steps of
  * one interval width. For Month and Year intervals it advances the date by whole calendar units,
- * and otherwise by aen seconds, so labels and backgrounds line up only because both loops start
+ * and otherwise by unitSeconds seconds, so labels and backgrounds line up only because both loops start
  * from the same aligned date. Working-time checks consult WorkingHourSchema ranges first and fall
- * back on the daily bounds afw/afx and the weekday mask afy. Focus changes and in-place editing
- * share state such as ahp, afm and afn with the rest of the control.
+ * back on the daily bounds workStartTime/workEndTime and the weekday mask workWeek. Focus changes and in-place editing
+ * share state such as focusZone, editItem and editor with the rest of the control.
  */
 namespace Janus.Windows.TimeLine
 {
@@ -41,16 +41,16 @@ namespace Janus.Windows.TimeLine
             int x = (int) left;
             Font font = this.BottomTier.Font;
             Pen pen = null;
-            // When themed, the pen comes from aer for the lower-tier visual style. Otherwise it is
+            // When themed, the pen comes from painter for the lower-tier visual style. Otherwise it is
             // built from formatStyle's colour for ak().
             VisualStyle visualStyle = this.a(ThemedArea.LowerTierScale);
             if (themed)
             {
-                pen = this.aer.a(visualStyle);
+                pen = this.painter.a(visualStyle);
             }
             else
             {
-                pen = new Pen(formatStyle.a(this.ak()));
+                pen = new Pen(formatStyle.GetForeColor(this.ak()));
             }
             float lineTop = intervalBounds.Bottom - 1f;
             string text = "";
@@ -109,24 +109,24 @@ namespace Janus.Windows.TimeLine
                 // pass.
                 TimeLineFormatStyle intervalStyle = new TimeLineFormatStyle(formatStyle);
                 // Only intervals that lie wholly inside a non-empty selectedBounds are
-                // highlighted. With focus, or when aga is Highlight, afz is merged. Without focus,
-                // agb is merged only when aga is HighlightInactive. In any other case the plain
+                // highlighted. With focus, or when hideSelection is Highlight, selectedFormatStyle is merged. Without focus,
+                // inactiveFormatStyle is merged only when hideSelection is HighlightInactive. In any other case the plain
                 // style is kept.
                 if (!selectedBounds.IsEmpty && selectedBounds.Contains(intervalBounds))
                 {
-                    if (!this.ContainsFocus && (this.aga != HideSelection.Highlight))
+                    if (!this.ContainsFocus && (this.hideSelection != HideSelection.Highlight))
                     {
-                        if (this.aga == HideSelection.HighlightInactive)
+                        if (this.hideSelection == HideSelection.HighlightInactive)
                         {
-                            intervalStyle = intervalStyle.a(this.agb);
+                            intervalStyle = intervalStyle.ApplyStyle(this.inactiveFormatStyle);
                         }
                     }
                     else
                     {
-                        intervalStyle = intervalStyle.a(this.afz);
+                        intervalStyle = intervalStyle.ApplyStyle(this.selectedFormatStyle);
                     }
                 }
-                Brush brush = intervalStyle.arf(this.ak());
+                Brush brush = intervalStyle.GetForeBrush(this.ak());
                 DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, TimeLineHelper.ToRectangle(intervalBounds), null, brush, date);
                 this.a(drawArgs);
                 // When drawArgs comes back with Handled set, the built-in label is skipped, but
@@ -149,13 +149,13 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    date = date.AddSeconds((double) this.aen);
+                    date = date.AddSeconds((double) this.unitSeconds);
                 }
                 // x always moves by the same pixel width, whatever the calendar length of the
                 // interval.
                 x += intervalWidth;
                 intervalBounds.X = (float) x;
-                intervalStyle.ard();
+                intervalStyle.DisposeStyleCachedData();
             }
             // This closing line runs along the last pixel row of bounds, below all the ticks.
             graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
@@ -163,16 +163,16 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Draws a 5-pixel gradient bar at the current time, only when now lies strictly between
-        /// FirstDate and LastDate. The position is the client left plus (offset - aeg) * aad. For
-        /// example, offset 10, aeg 4 and aad 20 put the bar 120 pixels from the left edge.
+        /// FirstDate and LastDate. The position is the client left plus (offset - begPos) * scaleHeight. For
+        /// example, offset 10, begPos 4 and scaleHeight 20 put the bar 120 pixels from the left edge.
         /// </summary>
         private void a(Graphics graphics)
         {
             DateTime now = DateTime.Now;
             if ((this.FirstDate < now) && (this.LastDate > now))
             {
-                double offset = this.a(this.adt, now);
-                float x = this.ClientRectangle.Left + ((float) ((offset - this.aeg) * this.aad));
+                double offset = this.a(this.minDate, now);
+                float x = this.ClientRectangle.Left + ((float) ((offset - this.begPos) * this.scaleHeight));
                 Color startColor = Color.FromArgb(0xef, 0xe2, 0xbc);
                 Color endColor = Color.FromArgb(0xf8, 0xce, 0x6a);
                 // The bar spans from x-2 to x+2 so it is centred on the computed position. Its
@@ -197,18 +197,18 @@ namespace Janus.Windows.TimeLine
             DateTime intervalStart = this.a(startDate, this.BottomTier.Interval, this.BottomTier.Count);
             DateTime intervalEnd = intervalStart;
             int x = left;
-            int intervalSeconds = this.aen;
+            int intervalSeconds = this.unitSeconds;
             int bottom = bounds.Bottom;
-            // When groups exist and acl has entries, the fill stops at the bottom of the last
-            // entry in acl if that is higher than bounds.Bottom. The area below the last group
+            // When groups exist and rows has entries, the fill stops at the bottom of the last
+            // entry in rows if that is higher than bounds.Bottom. The area below the last group
             // then gets no interval shading.
-            if (((this.Groups.Count > 0) && (this.acl != null)) && (this.acl.Count > 0))
+            if (((this.Groups.Count > 0) && (this.rows != null)) && (this.rows.Count > 0))
             {
-                Janus.Windows.TimeLine.Internal.LayoutRow lastGroup = (Janus.Windows.TimeLine.Internal.LayoutRow) this.acl[this.acl.Count - 1];
-                Rectangle groupBounds = lastGroup.a();
+                Janus.Windows.TimeLine.Internal.LayoutRow lastGroup = (Janus.Windows.TimeLine.Internal.LayoutRow) this.rows[this.rows.Count - 1];
+                Rectangle groupBounds = lastGroup.Bounds;
                 if (groupBounds.Bottom < bottom)
                 {
-                    bottom = lastGroup.a().Bottom;
+                    bottom = lastGroup.Bounds.Bottom;
                 }
             }
             while (x < bounds.Right)
@@ -232,11 +232,11 @@ namespace Janus.Windows.TimeLine
                 TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.BackgroundFormatStyle);
                 TimeLineFormatStyle intervalStyle = this.a(range, backgroundStyle, workingStyle);
                 Rectangle intervalBounds = new Rectangle(x, base.h() + bounds.Top, intervalWidth, bottom - base.h());
-                Brush brush = intervalStyle.a(intervalBounds);
+                Brush brush = intervalStyle.GetBackBrush(intervalBounds);
                 if (brush != null)
                 {
                     graphics.FillRectangle(brush, intervalBounds);
-                    intervalStyle.ard();
+                    intervalStyle.DisposeStyleCachedData();
                 }
                 // An interval's background image is drawn over its fill, with the interval
                 // rectangle used both as the target and as the clip.
@@ -307,11 +307,11 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            // Fallback when no schema range decides: the slice must start at or after afw, end at
-            // or before afx, and its weekday bit must be set in afy. Both bounds use start's date.
-            // With afw 08:00 and afx 17:00, a 16:00 to 17:00 slice passes but 16:30 to 17:30
+            // Fallback when no schema range decides: the slice must start at or after workStartTime, end at
+            // or before workEndTime, and its weekday bit must be set in workWeek. Both bounds use start's date.
+            // With workStartTime 08:00 and workEndTime 17:00, a 16:00 to 17:00 slice passes but 16:30 to 17:30
             // fails.
-            if ((start >= start.Date.Add(this.afw)) && ((start.Add(length) <= start.Date.Add(this.afx)) && ((TimeLineHelper.ToTimeLineDayOfWeek(start.DayOfWeek) & this.afy) != 0)))
+            if ((start >= start.Date.Add(this.workStartTime)) && ((start.Add(length) <= start.Date.Add(this.workEndTime)) && ((TimeLineHelper.ToTimeLineDayOfWeek(start.DayOfWeek) & this.workWeek) != 0)))
             {
                 return true;
             }
@@ -320,9 +320,9 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// When a range is supplied, its IsWorkingTime alone decides. Otherwise the start day must
-        /// be in afy. A span of one whole day or more then counts as working outright, because the
-        /// cast to int truncates, so 1.5 days counts as 1. A shorter span must fit between afw and
-        /// afx.
+        /// be in workWeek. A span of one whole day or more then counts as working outright, because the
+        /// cast to int truncates, so 1.5 days counts as 1. A shorter span must fit between workStartTime and
+        /// workEndTime.
         /// </summary>
         internal bool a(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
         {
@@ -332,19 +332,19 @@ namespace Janus.Windows.TimeLine
             }
             DateRange range = new DateRange(start, start.Add(length));
             DayOfWeek day = TimeLineHelper.ToTimeLineDayOfWeek(range.Start.DayOfWeek);
-            if ((this.afy & day) != 0)
+            if ((this.workWeek & day) != 0)
             {
                 TimeSpan endTime;
                 if (((int) range.End.Subtract(range.Start).TotalDays) < 1)
                 {
                     endTime = range.End.TimeOfDay;
                     // An end exactly at midnight of a later day is treated as 24:00. For example,
-                    // Mon 23:00 to Tue 00:00 compares 24 hours against afx instead of zero.
+                    // Mon 23:00 to Tue 00:00 compares 24 hours against workEndTime instead of zero.
                     if ((endTime == TimeSpan.Zero) && (range.End.Date > range.Start.Date))
                     {
                         endTime = new TimeSpan(1, 0, 0, 0);
                     }
-                    if ((range.Start.TimeOfDay >= this.afw) && (endTime <= this.afx))
+                    if ((range.Start.TimeOfDay >= this.workStartTime) && (endTime <= this.workEndTime))
                     {
                         return true;
                     }
@@ -366,7 +366,7 @@ namespace Janus.Windows.TimeLine
             TimeLineFormatStyle style = this.d(args);
             if (style != null)
             {
-                return style.arf(this.ak());
+                return style.GetForeBrush(this.ak());
             }
             return null;
         }
@@ -380,7 +380,7 @@ namespace Janus.Windows.TimeLine
             TimeLineFormatStyle style = this.d(args);
             if (style != null)
             {
-                return style.a(args.Bounds);
+                return style.GetBackBrush(args.Bounds);
             }
             return null;
         }
@@ -398,18 +398,18 @@ namespace Janus.Windows.TimeLine
                 case OwnerDrawnArea.RowHeader:
                     {
                         TimeLineGroupRow groupRow = args.GroupRow;
-                        style = new TimeLineFormatStyle(this.agn, this.E(), this.C(), this.D());
+                        style = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
                         // Group rows and row headers merge the group's FormatStyle and then the
                         // row's own. Each merge happens only when that style's c() is false.
                         if (groupRow != null)
                         {
-                            if (!groupRow.Group.FormatStyle.c())
+                            if (groupRow.Group.FormatStyle.ShouldSerialize())
                             {
-                                style = style.a(groupRow.Group.FormatStyle);
+                                style = style.ApplyStyle(groupRow.Group.FormatStyle);
                             }
-                            if (!groupRow.FormatStyle.c())
+                            if (groupRow.FormatStyle.ShouldSerialize())
                             {
-                                style = style.a(groupRow.FormatStyle);
+                                style = style.ApplyStyle(groupRow.FormatStyle);
                             }
                         }
                         break;
@@ -417,16 +417,16 @@ namespace Janus.Windows.TimeLine
                 case OwnerDrawnArea.GroupRow:
                     {
                         TimeLineGroupRow groupRow = args.GroupRow;
-                        style = new TimeLineFormatStyle(this.ago, this.E(), this.C(), this.D());
+                        style = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
                         if (groupRow != null)
                         {
-                            if (!groupRow.Group.FormatStyle.c())
+                            if (groupRow.Group.FormatStyle.ShouldSerialize())
                             {
-                                style = style.a(groupRow.Group.FormatStyle);
+                                style = style.ApplyStyle(groupRow.Group.FormatStyle);
                             }
-                            if (!groupRow.FormatStyle.c())
+                            if (groupRow.FormatStyle.ShouldSerialize())
                             {
-                                style = style.a(groupRow.FormatStyle);
+                                style = style.ApplyStyle(groupRow.FormatStyle);
                             }
                         }
                         break;
@@ -446,20 +446,20 @@ namespace Janus.Windows.TimeLine
                         TimeLineItem item = args.Item;
                         if (item != null)
                         {
-                            style = new TimeLineFormatStyle(this.agc, this.E(), this.C(), this.D());
+                            style = new TimeLineFormatStyle(this.itemFormatStyle, this.E(), this.C(), this.D());
                             // Only conditions that are enabled, that evaluate true for the item,
-                            // and that have AllowMerge set are applied here, in agu order. The
+                            // and that have AllowMerge set are applied here, in formatConditions order. The
                             // item's own style is applied last.
-                            foreach (TimeLineFormatCondition condition in this.agu)
+                            foreach (TimeLineFormatCondition condition in this.formatConditions)
                             {
                                 if (condition.Enabled && condition.EvaluateItem(item) && condition.AllowMerge)
                                 {
-                                    style = style.a(condition.FormatStyle);
+                                    style = style.ApplyStyle(condition.FormatStyle);
                                 }
                             }
-                            if ((item.FormatStyle != null) && !item.FormatStyle.c())
+                            if ((item.FormatStyle != null) && item.FormatStyle.ShouldSerialize())
                             {
-                                style = style.a(item.FormatStyle);
+                                style = style.ApplyStyle(item.FormatStyle);
                             }
                         }
                         break;
@@ -485,52 +485,52 @@ namespace Janus.Windows.TimeLine
                         }
                         // Three separate style chains are built for the item body, its bar and its
                         // estimated bar, each starting from its own base style.
-                        TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.agc, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.itemFormatStyle, this.E(), this.C(), this.D());
                         TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.E(), this.C(), this.D());
                         TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.E(), this.C(), this.D());
                         TimeLineFormatStyle appliedItemStyle = itemStyle;
                         TimeLineFormatStyle appliedBarStyle = barStyle;
                         TimeLineFormatStyle appliedEstimatedBarStyle = estimatedBarStyle;
-                        // Conditions run in agu order. A merging condition layers over what
+                        // Conditions run in formatConditions order. A merging condition layers over what
                         // earlier conditions applied. A non-merging one rebuilds all three chains
                         // from the base styles, discarding earlier results. If A (merge) and then
                         // B (no merge) both match, the result is base plus B.
-                        foreach (TimeLineFormatCondition condition in this.agu)
+                        foreach (TimeLineFormatCondition condition in this.formatConditions)
                         {
                             if (condition.Enabled && condition.EvaluateItem(item))
                             {
                                 if (condition.AllowMerge)
                                 {
-                                    appliedItemStyle = appliedItemStyle.a(condition.FormatStyle);
-                                    appliedBarStyle = appliedBarStyle.a(condition.ItemsBarFormatStyle);
-                                    appliedEstimatedBarStyle = appliedEstimatedBarStyle.a(condition.ItemsEstimatedBarFormatStyle);
+                                    appliedItemStyle = appliedItemStyle.ApplyStyle(condition.FormatStyle);
+                                    appliedBarStyle = appliedBarStyle.ApplyStyle(condition.ItemsBarFormatStyle);
+                                    appliedEstimatedBarStyle = appliedEstimatedBarStyle.ApplyStyle(condition.ItemsEstimatedBarFormatStyle);
                                 }
                                 else
                                 {
-                                    appliedItemStyle = itemStyle.a(condition.FormatStyle);
-                                    appliedBarStyle = barStyle.a(condition.ItemsBarFormatStyle);
-                                    appliedEstimatedBarStyle = estimatedBarStyle.a(condition.ItemsEstimatedBarFormatStyle);
+                                    appliedItemStyle = itemStyle.ApplyStyle(condition.FormatStyle);
+                                    appliedBarStyle = barStyle.ApplyStyle(condition.ItemsBarFormatStyle);
+                                    appliedEstimatedBarStyle = estimatedBarStyle.ApplyStyle(condition.ItemsEstimatedBarFormatStyle);
                                 }
                             }
                         }
                         // Item-level styles are merged last, so they override every condition.
-                        if (!item.FormatStyle.c())
+                        if (item.FormatStyle.ShouldSerialize())
                         {
-                            appliedItemStyle = appliedItemStyle.a(item.FormatStyle);
+                            appliedItemStyle = appliedItemStyle.ApplyStyle(item.FormatStyle);
                         }
-                        if (!item.ItemBarFomatStyle.c())
+                        if (item.ItemBarFomatStyle.ShouldSerialize())
                         {
-                            appliedBarStyle = appliedBarStyle.a(item.ItemBarFomatStyle);
+                            appliedBarStyle = appliedBarStyle.ApplyStyle(item.ItemBarFomatStyle);
                         }
-                        if (!item.ItemEstimatedBarFormatStyle.c())
+                        if (item.ItemEstimatedBarFormatStyle.ShouldSerialize())
                         {
-                            appliedEstimatedBarStyle = appliedEstimatedBarStyle.a(item.ItemEstimatedBarFormatStyle);
+                            appliedEstimatedBarStyle = appliedEstimatedBarStyle.ApplyStyle(item.ItemEstimatedBarFormatStyle);
                         }
                         this.a(args.Graphics, item, this.ClientRectangle, appliedItemStyle, appliedBarStyle, appliedEstimatedBarStyle, args.Bounds, !this.ahn);
                         // ard is called on all three applied styles after drawing.
-                        appliedItemStyle.ard();
-                        appliedEstimatedBarStyle.ard();
-                        appliedBarStyle.ard();
+                        appliedItemStyle.DisposeStyleCachedData();
+                        appliedEstimatedBarStyle.DisposeStyleCachedData();
+                        appliedBarStyle.DisposeStyleCachedData();
                         return;
                     }
                 case OwnerDrawnArea.ControlBackground:
@@ -547,10 +547,10 @@ namespace Janus.Windows.TimeLine
                         }
                         VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
                         bool themed = this.b(ThemedArea.GroupRows);
-                        TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.ago, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
-                        TimeLineGroupRow groupRow = this.c(group.a());
+                        TimeLineGroupRow groupRow = this.c(group.Node);
                         this.a(args.Graphics, args.Bounds, group, groupRow, (JNSAB) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
                         return;
                     }
@@ -560,13 +560,13 @@ namespace Janus.Windows.TimeLine
                         if (group != null)
                         {
                             bool themed = this.b(ThemedArea.RowHeader);
-                            TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.agn, this.E(), this.C(), this.D());
+                            TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
                             VisualStyle visualStyle = this.a(ThemedArea.RowHeader);
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.h() + ClientRectangle.Top + 1, the second using
                             // the group's top and c().
                             this.a(args.Graphics, base.h() + this.ClientRectangle.Top + 1, group, group.a(), args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
-                            this.a(args.Graphics, this.ClientRectangle, group, group.a().Top, group.c(), themed, headerStyle, false);
+                            this.a(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;
                     }
@@ -575,7 +575,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Paints the control background only where bounds overlaps clipBounds. It fills agd's
-        /// colour (or al() when agd has none), then draws BackgroundImage in afv mode, then the
+        /// colour (or al() when agd has none), then draws BackgroundImage in backgroundImageDrawMode mode, then the
         /// watermark. Nothing is drawn when the overlap is empty.
         /// </summary>
         internal void a(Graphics graphics, Rectangle bounds, Image image, Rectangle clipBounds)
@@ -588,27 +588,27 @@ namespace Janus.Windows.TimeLine
                 {
                     backgroundStyle.BackColor = this.al();
                 }
-                Brush brush = backgroundStyle.a(visibleBounds);
+                Brush brush = backgroundStyle.GetBackBrush(visibleBounds);
                 if (brush != null)
                 {
                     graphics.FillRectangle(brush, visibleBounds);
                 }
-                backgroundStyle.ard();
+                backgroundStyle.DisposeStyleCachedData();
                 if (this.BackgroundImage != null)
                 {
-                    this.a(graphics, bounds, this.BackgroundImage, this.afv, clipBounds);
+                    this.a(graphics, bounds, this.BackgroundImage, this.backgroundImageDrawMode, clipBounds);
                 }
                 if (this.WatermarkImage != null)
                 {
-                    // The WatermarkImage getter creates aho on first access, so this check always
-                    // passes and aho exists before aho.a runs.
-                    this.aho.a(graphics, bounds);
+                    // The WatermarkImage getter creates watermarkImage on first access, so this check always
+                    // passes and watermarkImage exists before watermarkImage.a runs.
+                    this.watermarkImage.a(graphics, bounds);
                 }
             }
         }
 
         /// <summary>
-        /// Draws image inside bounds according to drawMode. Empty falls back to afv, and if afv is
+        /// Draws image inside bounds according to drawMode. Empty falls back to backgroundImageDrawMode, and if backgroundImageDrawMode is
         /// also Empty the image is stretched. clipBounds only decides whether anything is drawn;
         /// the drawing itself covers all of bounds.
         /// </summary>
@@ -619,7 +619,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (drawMode == BackgroundImageDrawMode.Empty)
                 {
-                    drawMode = this.afv;
+                    drawMode = this.backgroundImageDrawMode;
                 }
                 if (image != null)
                 {
@@ -698,14 +698,14 @@ namespace Janus.Windows.TimeLine
         [Description("Indicates how to draw a watermark image in the background."), DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"), TypeConverter(typeof(ExpandableObjectConverter))]
         public TimeLineWatermarkImage WatermarkImage
         {
-            // aho is created on first access, so this property never returns null.
+            // watermarkImage is created on first access, so this property never returns null.
             get
             {
-                if (this.aho == null)
+                if (this.watermarkImage == null)
                 {
-                    this.aho = new TimeLineWatermarkImage(this);
+                    this.watermarkImage = new TimeLineWatermarkImage(this);
                 }
-                return this.aho;
+                return this.watermarkImage;
             }
         }
 
@@ -713,17 +713,17 @@ namespace Janus.Windows.TimeLine
         public bool ShouldSerializeWatermarkImage()
         {
             // Nothing is serialized when the watermark was never created.
-            if (this.aho == null)
+            if (this.watermarkImage == null)
             {
                 return false;
             }
-            return this.aho.ShouldSerialize();
+            return this.watermarkImage.ShouldSerialize();
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetWatermarkImage()
         {
-            // Goes through the getter, which creates aho if needed before resetting it.
+            // Goes through the getter, which creates watermarkImage if needed before resetting it.
             this.WatermarkImage.Reset();
         }
 
@@ -749,22 +749,22 @@ namespace Janus.Windows.TimeLine
 
         private FocusZone aq()
         {
-            return this.ahp;
+            return this.focusZone;
         }
 
         /// <summary>
-        /// Switching to the same zone does nothing. Otherwise the old zone is cleaned up first (afq
-        /// and afp cleared for Items, a(false) on a tier), then ahp is set, then a(true) is called
+        /// Switching to the same zone does nothing. Otherwise the old zone is cleaned up first (currentItem
+        /// and afp cleared for Items, a(false) on a tier), then focusZone is set, then a(true) is called
         /// on the new tier. Entering Items needs no extra step.
         /// </summary>
         private void b(FocusZone focusZone)
         {
-            if (this.ahp != focusZone)
+            if (this.focusZone != focusZone)
             {
-                switch (this.ahp)
+                switch (this.focusZone)
                 {
                     case FocusZone.Items:
-                        this.afq = null;
+                        this.currentItem = null;
                         this.afp = null;
                         break;
 
@@ -780,8 +780,8 @@ namespace Janus.Windows.TimeLine
                         this.TopTier.a(false);
                         break;
                 }
-                this.ahp = focusZone;
-                switch (this.ahp)
+                this.focusZone = focusZone;
+                switch (this.focusZone)
                 {
                     case FocusZone.BottomTierScale:
                         this.BottomTier.a(true);
@@ -832,24 +832,24 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// With afm set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
-        /// for afm. When vetoed, it only repaints. With only afl set, it toggles afl.a(), repaints
+        /// With editItem set, calls ar(), and if editing is allowed and not vetoed, adds a JNSAD editor
+        /// for editItem. When vetoed, it only repaints. With only afl set, it toggles afl.a(), repaints
         /// that area and counts calls in ahr.
         /// </summary>
         private void e(object sender, EventArgs args)
         {
-            if (this.afm != null)
+            if (this.editItem != null)
             {
                 this.ar();
                 if (this.AllowEdit)
                 {
-                    if (this.m(this.afm))
+                    if (this.m(this.editItem))
                     {
-                        this.afn = new JNSAD(this, this.afm, this.zt);
-                        base.Controls.Add(this.afn);
-                        // The editor starts at afm's bounds and is clipped to the space between
+                        this.editor = new JNSAD(this, this.editItem, this.zt);
+                        base.Controls.Add(this.editor);
+                        // The editor starts at editItem's bounds and is clipped to the space between
                         // the group columns and the client's right edge.
-                        Rectangle editorBounds = TimeLineHelper.ToRectangle(this.afm.alh);
+                        Rectangle editorBounds = TimeLineHelper.ToRectangle(this.editItem.itemBounds);
                         int minLeft = this.f(this.ClientRectangle.Left);
                         // Overflow on the left is cut from the width and the left edge moved to
                         // minLeft, and sh is set false. For example, X 120 and width 200 with
@@ -857,7 +857,7 @@ namespace Janus.Windows.TimeLine
                         if (editorBounds.X < minLeft)
                         {
                             int overflow = minLeft - editorBounds.X;
-                            this.afn.sh = false;
+                            this.editor.sh = false;
                             editorBounds.Width -= overflow;
                             editorBounds.X = minLeft;
                         }
@@ -865,10 +865,10 @@ namespace Janus.Windows.TimeLine
                         if (editorBounds.Right > this.ClientRectangle.Right)
                         {
                             int overflow = editorBounds.Right - this.ClientRectangle.Right;
-                            this.afn.si = false;
+                            this.editor.si = false;
                             editorBounds.Width -= overflow;
                         }
-                        this.afn.Bounds = editorBounds;
+                        this.editor.Bounds = editorBounds;
                     }
                     else
                     {
@@ -879,7 +879,7 @@ namespace Janus.Windows.TimeLine
             else if (this.afl != null)
             {
                 this.afl.a(!this.afl.a());
-                this.Invalidate(TimeLineHelper.ToRectangle(this.afl.alh));
+                this.Invalidate(TimeLineHelper.ToRectangle(this.afl.itemBounds));
                 this.ahr++;
                 // Once ahr goes past 4, ar() ends the toggling.
                 if (this.ahr > 4)
@@ -890,46 +890,46 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// zl is stopped and its Interval reset to the system double-click time only when zl exists
+        /// timer is stopped and its Interval reset to the system double-click time only when timer exists
         /// and is enabled. i(null) runs in every case.
         /// </summary>
         private void ar()
         {
-            if ((this.zl != null) && this.zl.Enabled)
+            if ((this.timer != null) && this.timer.Enabled)
             {
-                this.zl.Stop();
-                this.zl.Interval = SystemInformation.DoubleClickTime;
+                this.timer.Stop();
+                this.timer.Interval = SystemInformation.DoubleClickTime;
             }
             this.i(null);
         }
 
         internal JNSL @as()
         {
-            // The cast throws InvalidCastException if zk's root table is not a JNSL.
-            return (JNSL) this.zk.RootTable;
+            // The cast throws InvalidCastException if dataManager's root table is not a JNSL.
+            return (JNSL) this.dataManager.RootTable;
         }
 
         /// <summary>
         /// Gives the row's JNSH tag a TimeLineItem once; a holder that already has one is left
         /// alone. When abw is set, that single instance is rebound to this row rather than a new
-        /// item being made. Otherwise a new item is created with ala taken from ada, and OnItemRead
+        /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
         internal void d(JanusRow row)
         {
             JNSH holder = (JNSH) row.Tag;
-            if (holder.a == null)
+            if (holder.item == null)
             {
                 if (this.abw != null)
                 {
-                    this.abw.ake = row as DataHolderRow;
-                    holder.a = this.abw;
+                    this.abw.dataRow = row as DataHolderRow;
+                    holder.item = this.abw;
                 }
                 else
                 {
-                    holder.a = new TimeLineItem(row as DataHolderRow);
-                    holder.a.ala = this.ada;
-                    this.OnItemRead(new ItemEventArgs(holder.a));
+                    holder.item = new TimeLineItem(row as DataHolderRow);
+                    holder.item.itemCollection = this.items;
+                    this.OnItemRead(new ItemEventArgs(holder.item));
                 }
             }
         }
@@ -993,5 +993,6 @@ namespace Janus.Windows.TimeLine
         private static readonly object ace = new object();
         private static readonly object acf = new object();
         private static readonly object acg = new object();
+        private static readonly object EventItemsLoaded = new object();
     }
 }

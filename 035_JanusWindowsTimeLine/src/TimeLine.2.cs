@@ -1,9 +1,9 @@
 /*
  * Restores and stores the timeline's display settings inside a named layout. LoadLayoutProperties
  * reads each setting by key from a JanusLayoutReader and falls back to a built-in default when the
- * key is absent. Along the way it passes the date range into zn. SaveLayoutProperties writes a key
+ * key is absent. Along the way it passes the date range into dropDownCalendar. SaveLayoutProperties writes a key
  * to a JanusLayoutWriter only when the current value differs from that same default, so a layout
- * holds just the changes. SaveCalendarLayout separately writes the zn object under its own key
+ * holds just the changes. SaveCalendarLayout separately writes the dropDownCalendar object under its own key
  * whenever it is called.
  */
 using System;
@@ -34,30 +34,30 @@ namespace Janus.Windows.TimeLine
             // partway through.
             aat = false;
             ahq = (bool)JanusLayoutReader.GetPropertyValue(reader, "AcceptsTab", typeof(bool), true);
-            aae = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
-            aag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
+            allowEdit = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowEdit", typeof(bool), true);
+            allowItemDrag = (AllowItemDrag)JanusLayoutReader.GetPropertyValue(reader, "AllowItemDrag", typeof(AllowItemDrag), AllowItemDrag.All);
             aah = (bool)JanusLayoutReader.GetPropertyValue(reader, "DropDownNavigator", typeof(bool), true);
-            ahe = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "FirstDayOfWeek", typeof(DayOfWeek), DayOfWeek.Sunday);
-            aga = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), HideSelection.HighlightInactive);
-            agz = (ImageSource)JanusLayoutReader.GetPropertyValue(reader, "ImageSource", typeof(ImageSource), ImageSource.ExternalImageList);
+            firstDayOfWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "FirstDayOfWeek", typeof(DayOfWeek), DayOfWeek.Sunday);
+            hideSelection = (HideSelection)JanusLayoutReader.GetPropertyValue(reader, "HideSelection", typeof(HideSelection), HideSelection.HighlightInactive);
+            imageSource = (ImageSource)JanusLayoutReader.GetPropertyValue(reader, "ImageSource", typeof(ImageSource), ImageSource.ExternalImageList);
             aci = (string)JanusLayoutReader.GetPropertyValue(reader, "ImageKey", typeof(string), string.Empty);
             acj = (string)JanusLayoutReader.GetPropertyValue(reader, "ImageIndex", typeof(string), string.Empty);
-            // Default is one month after DateTime.MinValue. The min date is handed to zn before
-            // MaxDate is even read, and only when zn is not null.
-            adt = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MinDate", typeof(DateTime), DateTime.MinValue.AddMonths(1));
-            if (zn != null)
+            // Default is one month after DateTime.MinValue. The min date is handed to dropDownCalendar before
+            // MaxDate is even read, and only when dropDownCalendar is not null.
+            minDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MinDate", typeof(DateTime), DateTime.MinValue.AddMonths(1));
+            if (dropDownCalendar != null)
             {
-                zn.i(adt);
+                dropDownCalendar.i(minDate);
             }
-            // Default is one year before DateTime.MaxValue; zn.A runs between this read and the
-            // zn.h call that receives the max date, and that call order is kept.
-            adu = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
-            zn.A();
-            zn.h(adu);
+            // Default is one year before DateTime.MaxValue; dropDownCalendar.A runs between this read and the
+            // dropDownCalendar.h call that receives the max date, and that call order is kept.
+            maxDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
+            dropDownCalendar.A();
+            dropDownCalendar.h(maxDate);
             aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
             VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);
-            ahd = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
+            calendarWeekRule = (CalendarWeekRule)JanusLayoutReader.GetPropertyValue(reader, "WeekRange", typeof(CalendarWeekRule), CalendarWeekRule.FirstDay);
             // Read with a null default, so an absent key leaves acm untouched instead of forcing a
             // value; the save side mirrors this by writing acm whenever it has a value.
             object propertyValue = JanusLayoutReader.GetPropertyValue(reader, "ShowHorizontalGridLines", typeof(bool), null);
@@ -70,56 +70,56 @@ namespace Janus.Windows.TimeLine
             ahl = (string)JanusLayoutReader.GetPropertyValue(reader, "LayoutName", typeof(string), "Current");
             aee = (string)JanusLayoutReader.GetPropertyValue(reader, "DefaultLayout", typeof(string), "Current");
             aed = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoSaveDefaultLayout", typeof(bool), false);
-            aea = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
+            itemLayoutMode = (ItemLayoutMode)JanusLayoutReader.GetPropertyValue(reader, "ItemLayoutMode", typeof(ItemLayoutMode), ItemLayoutMode.NewRowOnOverlap);
             // The numeric defaults read here and below (7, 5000, 120, -1, 20) are the exact
             // literals the save method compares against.
             adn = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemsDurationBarHeight", typeof(int), 7);
             aak = (bool)JanusLayoutReader.GetPropertyValue(reader, "ItemsAutoSize", typeof(bool), false);
-            ack = (ItemToolTip)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTip", typeof(ItemToolTip), ItemToolTip.UseToolTipText);
-            afa = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTipDuration", typeof(int), 5000);
-            aas = (ItemSizeMode)JanusLayoutReader.GetPropertyValue(reader, "ItemSizeMode", typeof(ItemSizeMode), ItemSizeMode.TextBased);
+            itemToolTip = (ItemToolTip)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTip", typeof(ItemToolTip), ItemToolTip.UseToolTipText);
+            toolTipDelay = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemToolTipDuration", typeof(int), 5000);
+            itemSizeMode = (ItemSizeMode)JanusLayoutReader.GetPropertyValue(reader, "ItemSizeMode", typeof(ItemSizeMode), ItemSizeMode.TextBased);
             TimescaleTiers = (TimescaleTiers)JanusLayoutReader.GetPropertyValue(reader, "TimescaleTiers", typeof(TimescaleTiers), TimescaleTiers.TwoTiers);
             // Each tier is rebuilt with a Tahoma 8 font and its own interval (Day, Week and Month
             // for tiers 1 to 3) before any stored data is applied. A layout without a TimescaleN
             // key therefore gets that fresh default tier rather than keeping the previous one.
-            agh = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Day);
+            bottomTier = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Day);
             PropertyValue tierValue1;
             // The indexer yields null for a missing key; when the key is present, the stored value
             // is deserialized onto the newly built Timescale object.
             if ((tierValue1 = reader["Timescale1"]) != null)
             {
-                tierValue1.DeserializeObject(agh);
+                tierValue1.DeserializeObject(bottomTier);
             }
-            agg = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Week);
+            middleTier = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Week);
             PropertyValue tierValue2;
             if ((tierValue2 = reader["Timescale2"]) != null)
             {
-                tierValue2.DeserializeObject(agg);
+                tierValue2.DeserializeObject(middleTier);
             }
-            agf = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Month);
+            topTier = new Timescale(this, new Font("Tahoma", 8f), TimeLineInterval.Month);
             PropertyValue tierValue3;
             if ((tierValue3 = reader["Timescale3"]) != null)
             {
-                tierValue3.DeserializeObject(agf);
+                tierValue3.DeserializeObject(topTier);
             }
             // P runs only after all three tiers have been rebuilt and before the work-time
             // settings are read.
             P();
-            afw = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkStartTime", typeof(TimeSpan), new TimeSpan(8, 0, 0));
-            afx = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkEndTime", typeof(TimeSpan), new TimeSpan(17, 0, 0));
+            workStartTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkStartTime", typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            workEndTime = (TimeSpan)JanusLayoutReader.GetPropertyValue(reader, "WorkEndTime", typeof(TimeSpan), new TimeSpan(17, 0, 0));
             // Combined with bitwise OR; the save method builds the identical expression, so the
             // load default and the save comparison agree.
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
-            afy = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
+            workWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
             aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
-            aba = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
+            groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
             abc = (bool)JanusLayoutReader.GetPropertyValue(reader, "AutoStretchCalendarToGroupNameWidth", typeof(bool), false);
             aec = (bool)JanusLayoutReader.GetPropertyValue(reader, "AllowSaveWeeklyData", typeof(bool), true);
-            aey = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
+            ownerDrawnArea = (OwnerDrawnArea)JanusLayoutReader.GetPropertyValue(reader, "OwnerDrawnArea", typeof(OwnerDrawnArea), OwnerDrawnArea.None);
             adq = (int)JanusLayoutReader.GetPropertyValue(reader, "WorkingHourOpacity", typeof(int), -1);
             aef = (int)JanusLayoutReader.GetPropertyValue(reader, "ItemDurationBarOpacity", typeof(int), 20);
-            aex = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
+            timeFormat = (TimeFormat)JanusLayoutReader.GetPropertyValue(reader, "TimeFormat", typeof(TimeFormat), TimeFormat.TwelveHours);
             aat = true;
         }
 
@@ -140,7 +140,7 @@ namespace Janus.Windows.TimeLine
             }
             if (AllowItemDrag != AllowItemDrag.All)
             {
-                writer.AddValue("AllowItemDrag", aag);
+                writer.AddValue("AllowItemDrag", allowItemDrag);
             }
             if (!DropDownNavigator)
             {
@@ -148,19 +148,19 @@ namespace Janus.Windows.TimeLine
             }
             if (!AllowEdit)
             {
-                writer.AddValue("AllowEdit", aae);
+                writer.AddValue("AllowEdit", allowEdit);
             }
-            if (ahe != DayOfWeek.Sunday)
+            if (firstDayOfWeek != DayOfWeek.Sunday)
             {
-                writer.AddValue("FirstDayOfWeek", ahe);
+                writer.AddValue("FirstDayOfWeek", firstDayOfWeek);
             }
-            if (aga != HideSelection.HighlightInactive)
+            if (hideSelection != HideSelection.HighlightInactive)
             {
-                writer.AddValue("HideSelection", aga);
+                writer.AddValue("HideSelection", hideSelection);
             }
-            if (agz != ImageSource.ExternalImageList)
+            if (imageSource != ImageSource.ExternalImageList)
             {
-                writer.AddValue("ImageSource", agz);
+                writer.AddValue("ImageSource", imageSource);
             }
             if (aci != string.Empty)
             {
@@ -174,11 +174,11 @@ namespace Janus.Windows.TimeLine
             // than comparing inline with the load defaults.
             if (ShouldSerializeMinDate())
             {
-                writer.AddValue("MinDate", adt);
+                writer.AddValue("MinDate", minDate);
             }
             if (ShouldSerializeMaxDate())
             {
-                writer.AddValue("MaxDate", adu);
+                writer.AddValue("MaxDate", maxDate);
             }
             if (MouseWheelBehavior != MouseWheelBehavior.Automatic)
             {
@@ -188,9 +188,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("VerticalScrollBarVisibility", VerticalScrollBar);
             }
-            if (ahd != CalendarWeekRule.FirstDay)
+            if (calendarWeekRule != CalendarWeekRule.FirstDay)
             {
-                writer.AddValue("WeekRange", ahd);
+                writer.AddValue("WeekRange", calendarWeekRule);
             }
             if (ahl != "Current")
             {
@@ -210,27 +210,27 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ShowScrollButtonForVerticalBar", aaf);
             }
-            if (agi != TimescaleTiers.TwoTiers)
+            if (timescaleTiers != TimescaleTiers.TwoTiers)
             {
-                writer.AddValue("TimescaleTiers", agi);
+                writer.AddValue("TimescaleTiers", timescaleTiers);
             }
             // Each tier decides through arx whether it is stored; a skipped tier is rebuilt from
             // its Tahoma 8 default on the next load.
-            if (agh.arx())
+            if (bottomTier.arx())
             {
-                writer.AddValue("Timescale1", agh);
+                writer.AddValue("Timescale1", bottomTier);
             }
-            if (agg.arx())
+            if (middleTier.arx())
             {
-                writer.AddValue("Timescale2", agg);
+                writer.AddValue("Timescale2", middleTier);
             }
-            if (agf.arx())
+            if (topTier.arx())
             {
-                writer.AddValue("Timescale3", agf);
+                writer.AddValue("Timescale3", topTier);
             }
-            if (afa != 5000)
+            if (toolTipDelay != 5000)
             {
-                writer.AddValue("ItemToolTipDuration", afa);
+                writer.AddValue("ItemToolTipDuration", toolTipDelay);
             }
             if (aak)
             {
@@ -238,21 +238,21 @@ namespace Janus.Windows.TimeLine
             }
             if (ItemToolTip != ItemToolTip.UseToolTipText)
             {
-                writer.AddValue("ItemToolTip", ack);
+                writer.AddValue("ItemToolTip", itemToolTip);
             }
             // Work times use ShouldSerialize methods; on load their fallbacks are 8:00 and 17:00.
             if (ShouldSerializeWorkStartTime())
             {
-                writer.AddValue("WorkStartTime", afw);
+                writer.AddValue("WorkStartTime", workStartTime);
             }
             if (ShouldSerializeWorkEndTime())
             {
-                writer.AddValue("WorkEndTime", afx);
+                writer.AddValue("WorkEndTime", workEndTime);
             }
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
-            if (afy != workWeek)
+            if (workWeek != workWeek)
             {
-                writer.AddValue("WeekDays", afy);
+                writer.AddValue("WeekDays", workWeek);
             }
             if (!aaz)
             {
@@ -262,9 +262,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("GroupMode", abb);
             }
-            if (aba != 120)
+            if (groupHeaderWidth != 120)
             {
-                writer.AddValue("GroupNameWidth", aba);
+                writer.AddValue("GroupNameWidth", groupHeaderWidth);
             }
             if (abc)
             {
@@ -274,9 +274,9 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("AllowSaveWeeklyData", aec);
             }
-            // The conditions test the fields aea and adn, while the written values come from the
+            // The conditions test the fields itemLayoutMode and adn, while the written values come from the
             // ItemLayoutMode and ItemsDurationBarHeight properties.
-            if (aea != ItemLayoutMode.NewRowOnOverlap)
+            if (itemLayoutMode != ItemLayoutMode.NewRowOnOverlap)
             {
                 writer.AddValue("ItemLayoutMode", ItemLayoutMode);
             }
@@ -284,13 +284,13 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemsDurationBarHeight", ItemsDurationBarHeight);
             }
-            if (aey != OwnerDrawnArea.None)
+            if (ownerDrawnArea != OwnerDrawnArea.None)
             {
-                writer.AddValue("OwnerDrawnArea", aey);
+                writer.AddValue("OwnerDrawnArea", ownerDrawnArea);
             }
-            if (aas != ItemSizeMode.TextBased)
+            if (itemSizeMode != ItemSizeMode.TextBased)
             {
-                writer.AddValue("ItemSizeMode", aas);
+                writer.AddValue("ItemSizeMode", itemSizeMode);
             }
             // acm is nullable. Any set value is written, whether true or false, and null writes
             // nothing, so the next load leaves the field as it already is.
@@ -308,19 +308,19 @@ namespace Janus.Windows.TimeLine
             {
                 writer.AddValue("ItemDurationBarOpacity", aef);
             }
-            if (aex != TimeFormat.TwelveHours)
+            if (timeFormat != TimeFormat.TwelveHours)
             {
-                writer.AddValue("TimeFormat", aex);
+                writer.AddValue("TimeFormat", timeFormat);
             }
         }
 
         /// <summary>
-        /// Writes zn under DateTimeStepsAndInterval on every call, with no default check and apart
+        /// Writes dropDownCalendar under DateTimeStepsAndInterval on every call, with no default check and apart
         /// from the property keys above; LoadLayoutProperties does not read this key.
         /// </summary>
         private void SaveCalendarLayout(JanusLayoutWriter writer)
         {
-            writer.AddValue("DateTimeStepsAndInterval", zn);
+            writer.AddValue("DateTimeStepsAndInterval", dropDownCalendar);
         }
     }
 }

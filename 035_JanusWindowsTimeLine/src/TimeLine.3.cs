@@ -36,11 +36,11 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeGridLineColor())
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), ahk);
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), gridLineColor);
 			}
 			if (ShouldSerializeGroupRowsFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), ago);
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupRowFormatStyle);
 			}
 			if (ShouldSerializeItemsBarFormatStyle())
 			{
@@ -48,7 +48,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeItemsFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agc);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemFormatStyle);
 			}
 			if (ShouldSerializeItemsEstimatedBarFormatStyle())
 			{
@@ -65,37 +65,37 @@ namespace Janus.Windows.TimeLine
 			// These three styles are tested through their own ShouldSerialize method rather than a
 			// control-level one, but they are stored and reloaded the same way as the other format
 			// styles.
-			if (age.ShouldSerialize())
+			if (workingTimeFormatStyle.ShouldSerialize())
 			{
-				writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), age);
+				writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
 			}
 			if (agd.ShouldSerialize())
 			{
 				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
 			}
-			if (agn.ShouldSerialize())
+			if (headerFormatStyle.ShouldSerialize())
 			{
-				writer.AddValue(global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agn);
+				writer.AddValue(global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), headerFormatStyle);
 			}
 			if (ShouldSerializeScrollBarStyle())
 			{
-				writer.AddValue(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ph);
+				writer.AddValue(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ScrollBarStyle);
 			}
 			if (ShouldSerializeSelectedFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), afz);
+				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), selectedFormatStyle);
 			}
 			if (ShouldSerializeSelectedInactiveFormatStyle())
 			{
-				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agb);
+				writer.AddValue(global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), inactiveFormatStyle);
 			}
 			if (BackgroundImage != null)
 			{
 				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), BackgroundImage);
 			}
-			if (afv != BackgroundImageDrawMode.Stretch)
+			if (backgroundImageDrawMode != BackgroundImageDrawMode.Stretch)
 			{
-				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), afv);
+				writer.AddValue(global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), backgroundImageDrawMode);
 			}
 			if (BorderStyle != BorderStyle.SunkenLight3D)
 			{
@@ -103,13 +103,13 @@ namespace Janus.Windows.TimeLine
 			}
 			// The defaults tested here (255, Opaque, the enum defaults, 0 and -1) are the same
 			// values the load side falls back to, so an omitted entry round-trips to its default.
-			if (adj != 255)
+			if (alphaLevel != 255)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), adj);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), alphaLevel);
 			}
-			if (adg != AlphaMode.Opaque)
+			if (backgroundAlphaMode != AlphaMode.Opaque)
 			{
-				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), adg);
+				writer.AddValue(global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), backgroundAlphaMode);
 			}
 			if (adh != default(AlphaMode))
 			{
@@ -137,33 +137,33 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), agp);
 			}
-			if (ahh != default(ExpandBoxStyle))
+			if (expandBoxStyle != default(ExpandBoxStyle))
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), ahh);
+				writer.AddValue(global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), expandBoxStyle);
 			}
-			if (ahi != null)
+			if (expandImage != null)
 			{
-				writer.AddValue(global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), ahi);
+				writer.AddValue(global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), expandImage);
 			}
-			if (ahj != null)
+			if (collapseImage != null)
 			{
-				writer.AddValue(global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), ahj);
+				writer.AddValue(global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), collapseImage);
 			}
-			if (agq != Appearance.Light3D)
+			if (appearance != Appearance.Light3D)
 			{
-				writer.AddValue(global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), agq);
+				writer.AddValue(global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), appearance);
 			}
-			if (agr != default(ItemsLineStyle))
+			if (itemsLineStyle != default(ItemsLineStyle))
 			{
-				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), agr);
+				writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), itemsLineStyle);
 			}
-			if (ahg != default(GridLineStyle))
+			if (gridLineStyle != default(GridLineStyle))
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), ahg);
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), gridLineStyle);
 			}
-			if (ahf != GridLines.None)
+			if (gridLines != GridLines.None)
 			{
-				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), ahf);
+				writer.AddValue(global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), gridLines);
 			}
 			if (!FlatBorderColor.IsEmpty)
 			{
@@ -197,7 +197,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (ShouldSerializeWatermarkImage())
 			{
-				writer.AddValue(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), aho);
+				writer.AddValue(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), watermarkImage);
 			}
 			// Font is compared by value with DefaultFont. On load, the current Font is the
 			// fallback, so a layout without this entry keeps the font already set rather than
@@ -249,41 +249,41 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void LoadLayoutProperties(JanusLayoutReader reader)
 		{
-			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), ago);
+			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupRowFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);
-			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agc);
+			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), itemFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agm);
 			LoadFormatStyle(reader, global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agj);
 			LoadFormatStyle(reader, global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agk);
-			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), afz);
-			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agb);
-			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), age);
+			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), selectedFormatStyle);
+			LoadFormatStyle(reader, global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), inactiveFormatStyle);
+			LoadFormatStyle(reader, global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), workingTimeFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agd);
-			LoadFormatStyle(reader, global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agn);
+			LoadFormatStyle(reader, global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), headerFormatStyle);
 			// Images fall back to null, so loading a layout without a background image clears any
 			// image currently shown.
 			BackgroundImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), typeof(Image), null);
-			afv = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Stretch);
+			backgroundImageDrawMode = (BackgroundImageDrawMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), typeof(BackgroundImageDrawMode), BackgroundImageDrawMode.Stretch);
 			BorderStyle = (BorderStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(BorderStyle), BorderStyle.SunkenLight3D);
-			adj = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
-			adg = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
+			alphaLevel = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
+			backgroundAlphaMode = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
 			adh = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			adk = (float)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
 			adi = (AlphaMode)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
 			ade = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒲᓗᓍᓎᓡ"), typeof(int), -1);
 			adc = (string)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒭᓎᓏᓊᓞᓕᓝᒲᓝᓎᓖᓜᒲᓖᓊᓐᓎᒴᓎᓢ"), typeof(string), global::a.apr(""));
 			agp = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒲᓗᓍᓎᓗᓝ"), typeof(int), 20);
-			ahj = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), typeof(Image), null);
-			ahi = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), typeof(Image), null);
-			ahh = (ExpandBoxStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), typeof(ExpandBoxStyle), ExpandBoxStyle.UseDefault);
-			agq = (Appearance)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
-			agr = (ItemsLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(ItemsLineStyle), ItemsLineStyle.None);
-			ahg = (GridLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.SmallDots);
-			ahf = (GridLines)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.None);
+			collapseImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒬᓘᓕᓕᓊᓙᓜᓎᒰᓕᓢᓙᓑ"), typeof(Image), null);
+			expandImage = (Image)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒮᓡᓙᓊᓗᓍᒰᓕᓢᓙᓑ"), typeof(Image), null);
+			expandBoxStyle = (ExpandBoxStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓘᓞᓙᒮᓡᓙᓊᓗᓍᒫᓘᓡᒼᓝᓢᓕᓎ"), typeof(ExpandBoxStyle), ExpandBoxStyle.UseDefault);
+			appearance = (Appearance)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
+			itemsLineStyle = (ItemsLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒲᓝᓎᓖᓜᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(ItemsLineStyle), ItemsLineStyle.None);
+			gridLineStyle = (GridLineStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒼᓝᓢᓕᓎ"), typeof(GridLineStyle), GridLineStyle.SmallDots);
+			gridLines = (GridLines)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᓜ"), typeof(GridLines), GridLines.None);
 			aeb = (int)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒶᓊᓡᓒᓖᓞᓖᒵᓊᓋᓎᓕᓀᓒᓍᓝᓑ"), typeof(int), -1);
 			BackColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
 			adl = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-			ahk = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
+			gridLineColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
 			adx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
 			ady = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
 			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
@@ -292,10 +292,10 @@ namespace Janus.Windows.TimeLine
 			Font = (Font)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓘᓗᓝ"), typeof(Font), Font);
 			// The scroll bar style and watermark image are reset and then filled in place, like
 			// the format styles above.
-			ph.Reset();
-			reader.DeserializeObject(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ph);
+			ScrollBarStyle.Reset();
+			reader.DeserializeObject(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ScrollBarStyle);
 			ResetWatermarkImage();
-			reader.DeserializeObject(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), aho);
+			reader.DeserializeObject(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), watermarkImage);
 			reader.DeserializeObject(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), ot);
 			VisualStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), typeof(VisualStyle), VisualStyle.Standard);
 			OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(OfficeColorScheme), OfficeColorScheme.Default);
@@ -333,13 +333,13 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return afq;
+				return currentItem;
 			}
 			set
 			{
 				// Null is allowed and clears the current item. Any other item must be contained in
-				// ada, or an ArgumentException is thrown before any state changes.
-				if (value != null && !ada.Contains(value))
+				// items, or an ArgumentException is thrown before any state changes.
+				if (value != null && !items.Contains(value))
 				{
 					throw new ArgumentException(global::a.apr("ᒽᓑᓎᒉᓟᓊᓕᓞᓎᒉᓖᓞᓜᓝᒉᓋᓎᒉᓒᓗᒉᓝᓑᓎᒉᒲᓝᓎᓖᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗ"));
 				}
@@ -347,7 +347,7 @@ namespace Janus.Windows.TimeLine
 				// so afp never keeps a value from the previous item.
 				b(FocusZone.Items);
 				afp = null;
-				afq = value;
+				currentItem = value;
 				// For a non-null item, the control scrolls to it and calls k(value). Only then is
 				// afp computed from the item's location, with X and Y truncated to int.
 				if (value != null)
@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (value != null)
 				{
-					afp = a((int)afq.alh.Location.X, (int)afq.alh.Location.Y);
+					afp = a((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
 					// This early return skips the Invalidate below, so the explicit repaint
 					// happens only when the current item is cleared.
 					return;
@@ -373,7 +373,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return aal;
+				return currentLayout;
 			}
 			set
 			{
@@ -388,7 +388,7 @@ namespace Janus.Windows.TimeLine
 				{
 					throw new InvalidOperationException(global::a.apr("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
 				}
-				if (aal != value)
+				if (currentLayout != value)
 				{
 					// A handler of the changing event can set Cancel. The old layout then stays
 					// attached and no other state changes.
@@ -400,19 +400,19 @@ namespace Janus.Windows.TimeLine
 					}
 					// The old layout is detached by passing null to its a method and clearing its
 					// als flag before the new layout is attached.
-					if (aal != null)
+					if (currentLayout != null)
 					{
-						aal.a((TimeLine)null);
-						aal.als = false;
+						currentLayout.a((TimeLine)null);
+						currentLayout.als = false;
 					}
-					aal = value;
-					if (aal != null)
+					currentLayout = value;
+					if (currentLayout != null)
 					{
-						aal.a(this);
+						currentLayout.a(this);
 					}
-					// While ahc is set, the new layout is only attached: LoadCurrentLayout and U()
+					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and U()
 					// are skipped, and no changed event is raised.
-					if (ahc)
+					if (isInitializing)
 					{
 						return;
 					}
@@ -423,20 +423,20 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Records aal in aam, then obtains a layout from aal through arn(). With no layout or an
+		/// Records currentLayout in aam, then obtains a layout from currentLayout through arn(). With no layout or an
 		/// empty layout string, it passes a new empty reader to a and calls a with a null data
 		/// source and an empty binding member. Otherwise it deserializes the stored data into this
 		/// control and binds to the attached layout's DataSource and DataMember.
 		/// OnCurrentLayoutChanged is raised on both paths; OnLayoutLoad is raised only on the
-		/// second, and only when ahc is false.
+		/// second, and only when isInitializing is false.
 		/// </summary>
 		private void LoadCurrentLayout()
 		{
-			aam = aal;
+			aam = currentLayout;
 			TimeLineLayout layout = null;
-			if (aal != null)
+			if (currentLayout != null)
 			{
-				layout = aal.arn();
+				layout = currentLayout.arn();
 			}
 			if (layout == null || layout.LayoutString == global::a.apr(""))
 			{
@@ -454,8 +454,8 @@ namespace Janus.Windows.TimeLine
 				{
 					layoutData.DeserializeObject(this);
 				}
-				a(aal.DataSource, new System.Windows.Forms.BindingMemberInfo(aal.DataMember), true);
-				if (!ahc)
+				a(currentLayout.DataSource, new System.Windows.Forms.BindingMemberInfo(currentLayout.DataMember), true);
+				if (!isInitializing)
 				{
 					OnLayoutLoad(EventArgs.Empty);
 				}

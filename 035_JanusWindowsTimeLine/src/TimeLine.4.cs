@@ -62,10 +62,10 @@ namespace Janus.Windows.TimeLine
                 if(propValue != null)
                 {
                     // Reads the stored state back, limited to the flags the layout was saved with.
-                    setLayout(propValue.GetLayoutReader(), layout.GetPersistenceMode());
+                    ReadLayout(propValue.GetLayoutReader(), layout.GetPersistenceMode());
                     // Rebinds with force set to true and the current source and member, so the
                     // items are rebuilt against the fields and groups that were just loaded.
-                    SetDataConnection(timeLineHolderDataSource, timeLineHolderDataMember, true);
+                    SetDataConnection(dataSource, dataMember, true);
                 }
             }
             catch (Exception ex)
@@ -84,9 +84,9 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				if (activeLayout != null)
+				if (currentLayout != null)
 				{
-					activeLayout.Update();
+					currentLayout.Update();
 
 					return  String.Empty;
 				}
@@ -107,7 +107,7 @@ namespace Janus.Windows.TimeLine
 						JanusLayoutReader reader = JanusLayoutReader.FromString(value);
                         PropertyValue propValue = reader["Layout"];	
 
-						setLayout(propValue.GetLayoutReader(), PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema);
+						ReadLayout(propValue.GetLayoutReader(), PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema);
 					}
 
 					catch (Exception ex)
@@ -122,7 +122,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// A null or empty string resets the control by applying an empty reader with
 					// no persistence flags.
-					this.setLayout(new JanusLayoutReader(), 0);
+					this.ReadLayout(new JanusLayoutReader(), 0);
 				}
 			}
 		}
@@ -161,7 +161,7 @@ namespace Janus.Windows.TimeLine
 
 					// Here setLayout receives a writer, so it copies the control's state out under
 					// the mode just set on the layout.
-					setLayout(writer, layout.GetPersistenceMode());
+					WriteLayout(writer, layout.GetPersistenceMode());
 
 					// Stores the written content under the "Layout" name that LoadLayout looks up.
 					JanusLayoutWriter.StoreInLayout("Layout", writer, layout);
@@ -199,7 +199,7 @@ namespace Janus.Windows.TimeLine
 			// the mode lacks Groups, the method returns true.
 			if (this.Fields.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.Fields) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.Fields) == 0)
 				{
 					return true;
 				}
@@ -207,7 +207,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.Groups.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.Groups) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.Groups) == 0)
 				{
 					return true;
 				}
@@ -215,7 +215,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.GroupHeaderTotals.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.GroupHeaderTotals) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.GroupHeaderTotals) == 0)
 				{
 					return true;
 				}
@@ -223,7 +223,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.StoredFilters.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.StoredFilters) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.StoredFilters) == 0)
 				{
 					return true;
 				}
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.FilterCondition != null)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.FilterCondition) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.FilterCondition) == 0)
 				{
 					return true;
 				}
@@ -239,7 +239,7 @@ namespace Janus.Windows.TimeLine
 
 			if (internalImageList != null && internalImageList.Images.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.InternalImageList) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.InternalImageList) == 0)
 				{
 					return true;
 				}
@@ -248,7 +248,7 @@ namespace Janus.Windows.TimeLine
 			// The working-hour schema counts as content when it has either ranges or exceptions.
 			if (workingHourSchema.WorkingHoursRange.Count > 0 || workingHourSchema.Exceptions.Count > 0)
 			{
-				if (activeLayout == null || (activeLayout.GetPersistenceMode() & PersistenceMode.WorkingHourSchema) == 0)
+				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.WorkingHourSchema) == 0)
 				{
 					return true;
 				}
@@ -274,7 +274,7 @@ namespace Janus.Windows.TimeLine
             
             JanusLayoutWriter writer = new JanusLayoutWriter();
 
-            setLayout(writer, layout.GetPersistenceMode());
+            WriteLayout(writer, layout.GetPersistenceMode());
 
             JanusLayoutWriter.StoreInLayout("Layout", writer, layout);
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.TimeLine
         {
             JanusLayoutWriter writer = new JanusLayoutWriter();
 
-            setLayout(writer, persistenceMode);
+            WriteLayout(writer, persistenceMode);
 
             PropertyValue pv = new PropertyValue("Layout", new RawXML(writer.ToString()));
             JanusLayoutWriter finalWriter = new JanusLayoutWriter(pv, false);
@@ -318,7 +318,7 @@ namespace Janus.Windows.TimeLine
 				JanusLayoutReader layoutReader = layout.GetLayoutReader();
 				
 				// Applies the root control state with no persistence flags.
-				this.setLayout(layoutReader, 0);
+				this.ReadLayout(layoutReader, 0);
 
 				// The saved collection replaces the existing one; it does not merge into it.
 				this.layouts.Clear();
@@ -350,11 +350,11 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public void SaveLayoutFile(Stream stream)
 		{
-            if (activeLayout != null)
+            if (currentLayout != null)
             {
                 // Updates the active layout before the control itself is serialized as the root
                 // object.
-                activeLayout.Update();
+                currentLayout.Update();
             }
 			// The whole control is the serialized object, under the root name that LoadLayoutFile
 			// reads back.
@@ -631,7 +631,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return timeLineHolderDataMember.BindingMember;
+				return dataMember.BindingMember;
 			}
 
 			set
@@ -693,9 +693,9 @@ namespace Janus.Windows.TimeLine
 			{
 				// Only one deferred request is kept. Any earlier pending source is unsubscribed,
 				// so the newest request wins.
-				if (supportedItemInitializationDataSource != null)
+				if (dataSource != null)
 				{
-					ISupportInitializeNotification oldSource = supportedItemInitializationDataSource as ISupportInitializeNotification;
+					ISupportInitializeNotification oldSource = dataSource as ISupportInitializeNotification;
 					if (oldSource != null)
 					{
 						oldSource.Initialized -= new EventHandler(this.OnSupportInitialized);
@@ -723,8 +723,8 @@ namespace Janus.Windows.TimeLine
 					oldCurrencyManager = (CurrencyManager)getBindingContext()[dataSource, dataMemberInfo.BindingMember];
 				}
 				
-				timeLineHolderDataMember = dataMemberInfo;
-				timeLineHolderDataSource = dataSource;
+				dataMember = dataMemberInfo;
+				dataSource = dataSource;
 			}
 
 			// We are in design mode
@@ -815,7 +815,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void ApplyStyle(TimeLineFormatStyle style, VisualStyle visualStyle)
 		{
-			if (style.visualStyle != visualStyle)
+			if (style.vStyle != visualStyle)
 			{
 				Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 				if (this.VisualStyle == VisualStyle.Office2010)
@@ -1163,11 +1163,11 @@ namespace Janus.Windows.TimeLine
 			{
 				// Handlers are kept in the control's Events list under a static key, so unused
 				// events add no storage per instance.
-				this.Events.AddHandler(EventDrawTimeLineArea,value);
+				this.Events.AddHandler(abd,value);
 			}
 			remove
 			{
-				this.Events.RemoveHandler(EventDrawTimeLineArea,value);
+				this.Events.RemoveHandler(abd,value);
 			}
 		}
 
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnDrawTimeLineArea(DrawTimeLineAreaEventArgs e)
 		{
 			// The same key reads back every handler added above, combined into one delegate.
-			DrawTimeLineEventHandler handler = (DrawTimeLineEventHandler) this.Events[EventDrawTimeLineArea];
+			DrawTimeLineEventHandler handler = (DrawTimeLineEventHandler) this.Events[abd];
 
 			if (handler != null)
 			{
@@ -1209,11 +1209,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Handlers share the Events list, keyed by this event's own key.
-				this.Events.AddHandler(EventSelectedItemsChanged,value);
+				this.Events.AddHandler(abe,value);
 			}
 			remove
 			{
-				this.Events.RemoveHandler(EventSelectedItemsChanged,value);
+				this.Events.RemoveHandler(abe,value);
 			}
 		}
 
@@ -1224,7 +1224,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnSelectedItemsChanged(EventArgs e)
 		{
 			// Reads back the combined handler stored under this event's key.
-			EventHandler handler = (EventHandler) this.Events[EventSelectedItemsChanged];
+			EventHandler handler = (EventHandler) this.Events[abe];
 
 			if (handler != null)
 			{
@@ -1253,11 +1253,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Stored in the Events list like the other events of this control.
-				Events.AddHandler(EventEditingItem,value);
+				Events.AddHandler(abf,value);
 			}
 			remove
 			{
-				Events.RemoveHandler(EventEditingItem,value);
+				Events.RemoveHandler(abf,value);
 			}
 		}
 
@@ -1269,7 +1269,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// The same args object goes to every handler, so a cancel set by one handler is seen
 			// by the handlers that run after it.
-			ItemCancelEventHandler handler = (ItemCancelEventHandler) Events[EventEditingItem];
+			ItemCancelEventHandler handler = (ItemCancelEventHandler) Events[abf];
 
 			if (handler != null)
 			{
@@ -1286,8 +1286,8 @@ namespace Janus.Windows.TimeLine
 		public event FormattingGroupRowEventHandler FormattingGroupRow
 		{
 			// Handlers receive the row before it is displayed and can change how it looks.
-			add{Events.AddHandler(EventFormattingGroupRow, value);}
-			remove{Events.RemoveHandler(EventFormattingGroupRow , value);}
+			add{Events.AddHandler(abg, value);}
+			remove{Events.RemoveHandler(abg , value);}
 		}
 
 		/// <summary>
@@ -1297,7 +1297,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnFormattingGroupRow(FormattingGroupRowEventArgs e)
 		{
 			// Invoked once for each group row as it is loaded.
-			FormattingGroupRowEventHandler handler=(FormattingGroupRowEventHandler)Events[EventFormattingGroupRow];
+			FormattingGroupRowEventHandler handler=(FormattingGroupRowEventHandler)Events[abg];
 			if (handler!=null) 
 				handler(this, e);
 		}
@@ -1312,11 +1312,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Raised after filtering, so handlers see the filtered state.
-				Events.AddHandler(EventFilterApplied, value);
+				Events.AddHandler(abh, value);
 			}
 			remove
 			{
-				Events.RemoveHandler(EventFilterApplied, value);
+				Events.RemoveHandler(abh, value);
 			}
 		}
 
@@ -1327,7 +1327,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnFilterApplied(EventArgs e)
 		{
 			// Nothing happens when no handler is attached.
-			EventHandler handler = (EventHandler)Events[EventFilterApplied];
+			EventHandler handler = (EventHandler)Events[abh];
 
 			if (handler != null) handler(this, e);
 		}
@@ -1343,11 +1343,11 @@ namespace Janus.Windows.TimeLine
 			add
 			{
 				// Raised once for each data-source row that becomes an item.
-				Events.AddHandler(EventItemRead, value);
+				Events.AddHandler(abi, value);
 			}
 			remove
 			{
-				Events.RemoveHandler(EventItemRead, value);
+				Events.RemoveHandler(abi, value);
 			}
 		}
 
@@ -1358,7 +1358,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnItemRead(ItemEventArgs e)
 		{
 			// Every handler gets the same ItemEventArgs instance.
-			ItemEventHandler handler = (ItemEventHandler)Events[EventItemRead];
+			ItemEventHandler handler = (ItemEventHandler)Events[abi];
 
 			if (handler != null) handler(this, e);
 		}
@@ -1375,13 +1375,13 @@ namespace Janus.Windows.TimeLine
 			{
 				// Handlers receive CancelEventArgs and may set Cancel on them before the filter
 				// runs.
-				Events.AddHandler(EventApplyingFilter, value);
+				Events.AddHandler(abj, value);
 			}
 			
 			remove
 			{
 				// Removes the handler from the same key used by add.
-				Events.RemoveHandler(EventApplyingFilter, value);
+				Events.RemoveHandler(abj, value);
 			}
 		}
 
@@ -1392,7 +1392,7 @@ namespace Janus.Windows.TimeLine
 		protected virtual void OnApplyingFilter(CancelEventArgs e)
 		{
 			// Ping the delegate of this event.
-			CancelEventHandler handler =	(CancelEventHandler) Events[EventApplyingFilter];
+			CancelEventHandler handler =	(CancelEventHandler) Events[abj];
 
 			// Raise the event.
 			if (handler != null) handler(this, e);

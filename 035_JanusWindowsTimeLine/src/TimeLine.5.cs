@@ -35,10 +35,10 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when when the Text of the item is being changed by the user.")]
         public event ValidatingItemTextEventHandler ValidatingItemText
         {
-            // Handlers are combined in the Events list under the EventValidatingItemText key, so
+            // Handlers are combined in the Events list under the abk key, so
             // no delegate field is needed. Adding the same handler twice means it is called twice.
-            add { Events.AddHandler(EventValidatingItemText, value); }
-            remove { Events.RemoveHandler(EventValidatingItemText, value); }
+            add { Events.AddHandler(abk, value); }
+            remove { Events.RemoveHandler(abk, value); }
         }
         /// <summary>
         /// Reads the combined delegate for the key. A null delegate means no handler is attached
@@ -48,7 +48,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnValidatingItemText(ValidatingItemTextEventArgs e)
         {
             ValidatingItemTextEventHandler val =
-              (ValidatingItemTextEventHandler)Events[EventValidatingItemText];
+              (ValidatingItemTextEventHandler)Events[abk];
             if (val != null)
             {
                 val(this, e);
@@ -60,8 +60,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was dropped")]
         public event ItemEventHandler ItemDropped
         {
-            add { Events.AddHandler(EventItemDropped, value); }
-            remove { Events.RemoveHandler(EventItemDropped, value); }
+            add { Events.AddHandler(abl, value); }
+            remove { Events.RemoveHandler(abl, value); }
         }
         /// <summary>
         /// All handlers receive the same ItemEventArgs, one after another, in the order they were
@@ -69,7 +69,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         protected virtual void OnItemDropped(ItemEventArgs e)
         {
-            ItemEventHandler h = (ItemEventHandler)Events[EventItemDropped];
+            ItemEventHandler h = (ItemEventHandler)Events[abl];
             if (h != null)
             {
                 h(this, e);
@@ -81,8 +81,8 @@ namespace Janus.Windows.TimeLine
 		[Description("Event fired when the item is about to be dropped.")]
         public event DroppingItemEventHandler DroppingItem
         {
-            add { Events.AddHandler(EventDroppingItem, value); }
-            remove { Events.RemoveHandler(EventDroppingItem, value); }
+            add { Events.AddHandler(abm, value); }
+            remove { Events.RemoveHandler(abm, value); }
         }
         /// <summary>
         /// Handlers may change the shared args, and the code that raised the event reads the result
@@ -91,7 +91,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnDroppingItem(DroppingItemEventArgs e)
         {
             DroppingItemEventHandler val =
-                (DroppingItemEventHandler)Events[EventDroppingItem];
+                (DroppingItemEventHandler)Events[abm];
             if (val != null)
             {
                 val(this, e);
@@ -103,13 +103,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when an item is about to be dragged in the TimeLine control.")]
         public event ItemDragEventHandler ItemDrag
         {
-            add { Events.AddHandler(EventItemDrag, value); }
-            remove { Events.RemoveHandler(EventItemDrag, value); }
+            add { Events.AddHandler(abn, value); }
+            remove { Events.RemoveHandler(abn, value); }
         }
         protected virtual void OnItemDrag(ItemDragEventArgs e)
         {
             ItemDragEventHandler val =
-                (ItemDragEventHandler)Events[EventItemDrag];
+                (ItemDragEventHandler)Events[abn];
             if (val != null)
             {
                 val(this, e);
@@ -121,16 +121,16 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when an item is been dragged in the TimeLine control.")]
         public event DraggingItemEventHandler DraggingItem
         {
-            // DraggingItem adds, removes and raises its handlers under the EventItemTime key. The
+            // DraggingItem adds, removes and raises its handlers under the abo key. The
             // accessors and OnDraggingItem must keep using that same key, or attached handlers are
             // never called.
-            add { Events.AddHandler(EventItemTime, value); }
-            remove { Events.RemoveHandler(EventItemTime, value); }
+            add { Events.AddHandler(abo, value); }
+            remove { Events.RemoveHandler(abo, value); }
         }
         protected virtual void OnDraggingItem(DraggingItemEventArgs e)
         {
             DraggingItemEventHandler val =
-                (DraggingItemEventHandler)Events[EventItemTime];
+                (DraggingItemEventHandler)Events[abo];
             if (val != null)
             {
                 val(this, e);
@@ -142,13 +142,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when the TimeLine control is about to add a new item")]
         public event GetNewObjectEventHandler GetNewObject
         {
-            add { Events.AddHandler(EventGetNewObject, value); }
-            remove { Events.RemoveHandler(EventGetNewObject, value); }
+            add { Events.AddHandler(abp, value); }
+            remove { Events.RemoveHandler(abp, value); }
         }
         protected virtual void OnGetNewObject(GetNewObjectEventArgs e)
         {
             GetNewObjectEventHandler val =
-                (GetNewObjectEventHandler)Events[EventGetNewObject];
+                (GetNewObjectEventHandler)Events[abp];
             if (val != null)
             {
                 val(this, e);
@@ -160,8 +160,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem is about to be added to the Items collection")]
         public event ItemCancelEventHandler AddingItem
         {
-            add { Events.AddHandler(EventAddingItem, value); }
-            remove { Events.RemoveHandler(EventAddingItem, value); }
+            add { Events.AddHandler(abq, value); }
+            remove { Events.RemoveHandler(abq, value); }
         }
 		
 		/// <summary>
@@ -181,7 +181,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnAddingItem(ItemCancelEventArgs e)
         {
             ItemCancelEventHandler val =
-                (ItemCancelEventHandler)Events[EventAddingItem];
+                (ItemCancelEventHandler)Events[abq];
             if (val != null)
             {
                 val(this, e);
@@ -193,8 +193,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when one of the TimeLineItem objects in the Items collection is changing in one its properties")]
         public event ItemChangeCancelEventHandler ItemChanging
         {
-            add { Events.AddHandler(EventItemChanging, value); }
-            remove { Events.RemoveHandler(EventItemChanging, value); }
+            add { Events.AddHandler(abr, value); }
+            remove { Events.RemoveHandler(abr, value); }
         }
 		/// <summary>
 		/// The caller owns the args and reads e.Cancel after this call. During initialization
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void OnReset(System.EventArgs e)
 		{
-			EventHandler h = (EventHandler)Events[EventReset];
+			EventHandler h = (EventHandler)Events[abt];
 			if (h != null)
 				h(this, e);
 		}
@@ -219,7 +219,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemChanging(ItemChangeCancelEventArgs e)
         {
             ItemChangeCancelEventHandler val =
-                (ItemChangeCancelEventHandler)Events[EventItemChanging];
+                (ItemChangeCancelEventHandler)Events[abr];
             if (val != null)
             {
                 val(this, e);
@@ -231,8 +231,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when one of the TimeLineItem objects in the Items collection has changed in one its properties")]
         public event ItemChangeEventHandler ItemChanged
         {
-            add { Events.AddHandler(EventItemChanged, value); }
-            remove { Events.RemoveHandler(EventItemChanged, value); }
+            add { Events.AddHandler(abu, value); }
+            remove { Events.RemoveHandler(abu, value); }
         }
 		/// <summary>
 		/// Builds the args from the item and the kind of change, and is suppressed entirely during
@@ -247,7 +247,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemChanged(ItemChangeEventArgs e)
         {
             ItemChangeEventHandler val =
-                (ItemChangeEventHandler)Events[EventItemChanged];
+                (ItemChangeEventHandler)Events[abu];
             if (val != null)
             {
                 val(this, e);
@@ -259,13 +259,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was added to the Items collection")]
         public event ItemEventHandler ItemAdded
         {
-            add { Events.AddHandler(EventItemAdded, value); }
-            remove { Events.RemoveHandler(EventItemAdded, value); }
+            add { Events.AddHandler(abv, value); }
+            remove { Events.RemoveHandler(abv, value); }
         }
         protected virtual void OnItemAdded(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[EventItemAdded];
+                (ItemEventHandler)Events[abv];
             if (val != null)
             {
                 val(this, e);
@@ -277,8 +277,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem was removed from the Items collection")]
         public event ItemEventHandler ItemRemoved
         {
-            add { Events.AddHandler(EventItemRemoved, value); }
-            remove { Events.RemoveHandler(EventItemRemoved, value); }
+            add { Events.AddHandler(abx, value); }
+            remove { Events.RemoveHandler(abx, value); }
         }
 		/// <summary>
 		/// Suppressed during initialization, like the other internal item wrappers.
@@ -404,7 +404,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnItemRemoved(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[EventItemRemoved];
+                (ItemEventHandler)Events[abx];
             if (val != null)
             {
                 val(this, e);
@@ -416,8 +416,8 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when a TimeLineItem is about to be removed from the Items collection.")]
         public event ItemCancelEventHandler RemovingItem
         {
-            add { Events.AddHandler(EventRemovingItem, value); }
-            remove { Events.RemoveHandler(EventRemovingItem, value); }
+            add { Events.AddHandler(aby, value); }
+            remove { Events.RemoveHandler(aby, value); }
         }
 		/// <summary>
 		/// Same pattern as OnAddingItem: it returns true during initialization, and otherwise
@@ -435,7 +435,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnRemovingItem(ItemCancelEventArgs e)
         {
             ItemCancelEventHandler val =
-                (ItemCancelEventHandler)Events[EventRemovingItem];
+                (ItemCancelEventHandler)Events[aby];
             if (val != null)
             {
                 val(this, e);
@@ -447,13 +447,13 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs after a layout is loaded.")]
         public event EventHandler LayoutLoad
         {
-            add { Events.AddHandler(EventLayoutLoad, value); }
-            remove { Events.RemoveHandler(EventLayoutLoad, value); }
+            add { Events.AddHandler(abz, value); }
+            remove { Events.RemoveHandler(abz, value); }
         }
         protected virtual void OnLayoutLoad(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventLayoutLoad];
+                (EventHandler)Events[abz];
             if (val != null)
             {
                 val(this, e);
@@ -465,14 +465,14 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs after the CurrentLayout property has changed.")]
         public event EventHandler CurrentLayoutChanged
         {
-            add { Events.AddHandler(EventCurrentLayoutChanged, value); }
-            remove { Events.RemoveHandler(EventCurrentLayoutChanged, value); }
+            add { Events.AddHandler(aca, value); }
+            remove { Events.RemoveHandler(aca, value); }
         }
 
         protected virtual void OnCurrentLayoutChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventCurrentLayoutChanged];
+                (EventHandler)Events[aca];
             if (val != null)
             {
                 val(this, e);
@@ -484,13 +484,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when SelectedRange property of the TimeLine changes.")]
         public event EventHandler SelectedRangeChanged
         {
-            add { Events.AddHandler(EventSelectedRangeChanged, value); }
-            remove { Events.RemoveHandler(EventSelectedRangeChanged, value); }
+            add { Events.AddHandler(acb, value); }
+            remove { Events.RemoveHandler(acb, value); }
         }
         protected virtual void OnSelectedRangeChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventSelectedRangeChanged];
+                (EventHandler)Events[acb];
             if (val != null)
             {
                 val(this, e);
@@ -502,13 +502,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when LastDate property of the TimeLine changes.")]
         public event EventHandler LastDateChanged
         {
-            add { Events.AddHandler(EventLastDateChanged, value); }
-            remove { Events.RemoveHandler(EventLastDateChanged, value); }
+            add { Events.AddHandler(acc, value); }
+            remove { Events.RemoveHandler(acc, value); }
         }
         protected virtual void OnLastDateChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventLastDateChanged];
+                (EventHandler)Events[acc];
             if (val != null)
             {
                 val(this, e);
@@ -520,13 +520,13 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs when the user scrolls the Timeline control.")]
         public event EventHandler VerticalScrollPositionChanged
         {
-            add { Events.AddHandler(EventVerticalScrollPositionChanged, value); }
-            remove { Events.RemoveHandler(EventVerticalScrollPositionChanged, value); }
+            add { Events.AddHandler(acd, value); }
+            remove { Events.RemoveHandler(acd, value); }
         }
         protected virtual void OnVerticalScrollPositionChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventVerticalScrollPositionChanged];
+                (EventHandler)Events[acd];
             if (val != null)
             {
                 val(this, e);
@@ -538,13 +538,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when FirstDate property of the TimeLine changes.")]
         public event EventHandler FirstDateChanged
         {
-            add { Events.AddHandler(EventFirstDateChanged, value); }
-            remove { Events.RemoveHandler(EventFirstDateChanged, value); }
+            add { Events.AddHandler(ace, value); }
+            remove { Events.RemoveHandler(ace, value); }
         }
         protected virtual void OnFirstDateChanged(EventArgs e)
         {
             EventHandler val =
-                (EventHandler)Events[EventFirstDateChanged];
+                (EventHandler)Events[ace];
             if (val != null)
             {
                 val(this, e);
@@ -556,8 +556,8 @@ namespace Janus.Windows.TimeLine
         [Description("Occurs before the CurrentLayout property changes")]
         public event CancelEventHandler CurrentLayoutChanging
         {
-            add { Events.AddHandler(EventCurrentLayoutChanging, value); }
-            remove { Events.RemoveHandler(EventCurrentLayoutChanging, value); }
+            add { Events.AddHandler(acf, value); }
+            remove { Events.RemoveHandler(acf, value); }
         }
         /// <summary>
         /// The caller checks e.Cancel after this returns, to decide whether CurrentLayout goes on
@@ -566,7 +566,7 @@ namespace Janus.Windows.TimeLine
         protected virtual void OnCurrentLayoutChanging(CancelEventArgs e)
         {
             CancelEventHandler val =
-                (CancelEventHandler)Events[EventCurrentLayoutChanging];
+                (CancelEventHandler)Events[acf];
             if (val != null)
             {
                 val(this, e);
@@ -578,13 +578,13 @@ namespace Janus.Windows.TimeLine
         [Description("Event fired when the edit operation of a TimeLineItem in the TimeLine is ended")]
         public event ItemEventHandler ItemEdited
         {
-            add { Events.AddHandler(EventItemEdited, value); }
-            remove { Events.RemoveHandler(EventItemEdited, value); }
+            add { Events.AddHandler(acg, value); }
+            remove { Events.RemoveHandler(acg, value); }
         }
         protected virtual void OnItemEdited(ItemEventArgs e)
         {
             ItemEventHandler val =
-                (ItemEventHandler)Events[EventItemEdited];
+                (ItemEventHandler)Events[acg];
             if (val != null)
             {
                 val(this, e);
@@ -636,7 +636,7 @@ namespace Janus.Windows.TimeLine
 				// UpdateLayout and calculateVisibleRows use the same starting point, so measured
 				// and positioned rows line up.
 				int top = GetTopOffset() + ClientRectangle.Top + 1;
-				this.MeasureRows(g, layout.RootRow.Rows, itemsLayoutInfo, top);
+				this.MeasureRows(g, dataManager.RootRow.Rows, itemsLayoutInfo, top);
 				// CreateGraphics returns a new Graphics on each call, so this one is disposed as
 				// soon as measuring is done.
 				g.Dispose();
@@ -656,12 +656,12 @@ namespace Janus.Windows.TimeLine
 			ArrayList groupRows = new ArrayList();
 			if (Groups.Count > 0)
 			{
-				foreach (JanusRow row in layout.RootRow.Rows)
+				foreach (JanusRow row in dataManager.RootRow.Rows)
 				{
 					// Top-level rows that are not group rows, such as records, are skipped.
 					JanusGroupRow groupRow = row as JanusGroupRow;
 					if (groupRow != null)
-						groupRows.Add(layout.GetTimeLineGroupRow(groupRow));
+						groupRows.Add(dataManager.GetTimeLineGroupRow(groupRow));
 				}
 			}
 			// The ArrayList is copied into a typed array of exactly the matched count.
@@ -689,21 +689,21 @@ namespace Janus.Windows.TimeLine
 			// Every format style is reset in place, so existing references to these style objects
 			// remain valid.
 			itemFormatStyle.Reset();
-			selectedItemFormatStyle.Reset();
+			selectedFormatStyle.Reset();
 			groupRowFormatStyle.Reset();
 			headerFormatStyle.Reset();
-			dateHeaderFormatStyle.Reset();
+			timescaleFormatStyle.Reset();
 			todayFormatStyle.Reset();
-			focusItemFormatStyle.Reset();
-			estimatedTimeFormatStyle.Reset();
+			focusedFormatStyle.Reset();
+			agm.Reset();
 			BackgroundImage = null;
-			imageDrawMode = Janus.Windows.TimeLine.BackgroundImageDrawMode.Stretch;
+			backgroundImageDrawMode = Janus.Windows.TimeLine.BackgroundImageDrawMode.Stretch;
 			// BorderStyle, BackColor, FlatBorderColor, ThemedAreas, MouseWheelBehavior and
 			// VerticalScrollBar are assigned through their properties, so their setters run. The
 			// other settings are written straight to fields, without any per-setting notification.
 			this.BorderStyle = Janus.Windows.TimeLine.BorderStyle.SunkenLight3D;
-			opacity = 255;
-			alphaMode = AlphaMode.Opaque;
+			alphaLevel = 255;
+			itemAlphaMode = AlphaMode.Opaque;
 			imageAlphaMode = AlphaMode.Empty;
 			gradientAngle = 0f;
 			backgroundAlphaMode = AlphaMode.Empty;
@@ -712,7 +712,7 @@ namespace Janus.Windows.TimeLine
 			indentWidth = 20;
 			appearance = Appearance.Light3D;
 			itemsLineStyle = Janus.Windows.TimeLine.ItemsLineStyle.None;
-			lineWidth = -1;
+			itemsLineWidth = -1;
 			BackColor = SystemColors.Window;
 			shadowColor = Color.Empty;
 			flatBorderInResizableControl = true;
@@ -722,7 +722,7 @@ namespace Janus.Windows.TimeLine
 			ThemedAreas = ThemedArea.All;
 			visualStyleSettings.Reset();
 			showTooltips = true;
-			allowItemDrag = true;
+			allowItemDrag = AllowItemDrag.All;
 			firstDayOfWeek = DayOfWeek.Sunday;
 			hideSelection = Janus.Windows.TimeLine.HideSelection.HighlightInactive;
 			imageSource = Janus.Windows.TimeLine.ImageSource.ExternalImageList;
@@ -737,12 +737,12 @@ namespace Janus.Windows.TimeLine
 			this.VerticalScrollBar = Janus.Windows.TimeLine.VerticalScrollBar.Automatic;
 			calendarWeekRule = CalendarWeekRule.FirstDay;
 			headerDateFormat = "";
-			imageList = null;
+			externalImageList = null;
 			imageIndexMember = null;
 			// A new, empty items collection and a new root table replace the old ones. References
 			// held to the old collection no longer reflect the control.
 			items = new TimeLineItemCollection(this);
-			layout.RootTable = new TimeLineDataTable(this);
+			dataManager.RootTable = new TimeLineTable(this);
 			// Raised with a null field and EditType.Clear, so code listening for field changes
 			// sees the field list as cleared.
 			OnFieldsChanged(null, EditType.Clear);
@@ -847,7 +847,7 @@ namespace Janus.Windows.TimeLine
 			// While a layout is pending, only a repaint is requested and the pending pass applies
 			// the collapse. ExpandGroup needs no such check, because UpdateLayout runs any pending
 			// layout itself.
-			layout.CollapseGroup(group);
+			dataManager.CollapseGroup(group);
 
             if (layoutUpdating)
             {
@@ -863,7 +863,7 @@ namespace Janus.Windows.TimeLine
 		/// <param name="group">The group to be expanded</param>
 		public void ExpandGroup(TimeLineGroup group)
 		{
-			layout.ExpandGroup(group);
+			dataManager.ExpandGroup(group);
 
             UpdateLayout();
 
@@ -1102,7 +1102,7 @@ namespace Janus.Windows.TimeLine
             // all bars share the first row.
             if (Groups.Count == 0)
             {
-                foreach (JanusRow _row in layout.RootRow.Rows)
+                foreach (JanusRow _row in dataManager.RootRow.Rows)
                 {
                     if (_row.Visible)
                     {

@@ -3,10 +3,10 @@
  * setter stores a BindingMemberInfo for its role and caches the field part of that member. The
  * Get*MemberField properties return those cached names to callers, or return the fixed column
  * names of the internal "Items" table that CreateDataTable builds when acn is set. Filter, stored
- * filter and field collections are all read through zk.RootTable. SynchHeight must run before
+ * filter and field collections are all read through dataManager.RootTable. SynchHeight must run before
  * RecalculateLayout whenever the font, the image list or the duration bar size changes, because
- * row heights feed the layout. MinDate and MaxDate keep adt no later than adu and pass each change
- * on to zn, the layout and SynchRowTop.
+ * row heights feed the layout. MinDate and MaxDate keep minDate no later than maxDate and pass each change
+ * on to dropDownCalendar, the layout and SynchRowTop.
  */
 using System;
 using System.ComponentModel;
@@ -39,19 +39,19 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         private void CreateDataTable()
         {
-            // Any earlier table is disposed first, so aco never keeps an older instance alive
+            // Any earlier table is disposed first, so itemsTable never keeps an older instance alive
             // after it is replaced.
-            if (aco != null)
+            if (itemsTable != null)
                 ReleaseDataTable();
 
             // These fixed column names are the ones the Get*MemberField properties return when acn
             // is true, so renaming a column here means renaming it there as well.
-            aco = new System.Data.DataTable("Items");
-            aco.Columns.Add("StartTime", typeof(DateTime));
-            aco.Columns.Add("EndTime", typeof(DateTime));
-            aco.Columns.Add("Text", typeof(string));
-            aco.Columns.Add("EstimatedStartTime", typeof(DateTime));
-            aco.Columns.Add("EstimatedEndTime", typeof(DateTime));
+            itemsTable = new System.Data.DataTable("Items");
+            itemsTable.Columns.Add("StartTime", typeof(DateTime));
+            itemsTable.Columns.Add("EndTime", typeof(DateTime));
+            itemsTable.Columns.Add("Text", typeof(string));
+            itemsTable.Columns.Add("EstimatedStartTime", typeof(DateTime));
+            itemsTable.Columns.Add("EstimatedEndTime", typeof(DateTime));
 
             foreach (TimeLineField field in this.Fields)
             {
@@ -64,11 +64,11 @@ namespace Janus.Windows.TimeLine
                         // If creating the column with the field's declared Type throws, the catch
                         // adds the column again typed as object, so the field still has a column
                         // that accepts any value.
-                        aco.Columns.Add(new DataColumn(field.DataMember, field.Type));
+                        itemsTable.Columns.Add(new DataColumn(field.DataMember, field.Type));
                     }
                     catch
                     {
-                        aco.Columns.Add(new DataColumn(field.DataMember, typeof(object)));
+                        itemsTable.Columns.Add(new DataColumn(field.DataMember, typeof(object)));
                     }
                 }
             }
@@ -91,12 +91,12 @@ namespace Janus.Windows.TimeLine
 
         private void ReleaseDataTable()
         {
-            // Does nothing when aco is already null, and nulling it after Dispose stops a later
+            // Does nothing when itemsTable is already null, and nulling it after Dispose stops a later
             // CreateDataTable call from disposing the same table a second time.
-            if (aco != null)
+            if (itemsTable != null)
             {
-                aco.Dispose();
-                aco = null;
+                itemsTable.Dispose();
+                itemsTable = null;
             }
         }
 
@@ -108,7 +108,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return (TimeLineStoredFilterCollection)zk.RootTable.StoredFilters;
+                return (TimeLineStoredFilterCollection)dataManager.RootTable.StoredFilters;
             }
         }
 
@@ -122,16 +122,16 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return (IFilterCondition)zk.RootTable.FilterCondition;
+                return (IFilterCondition)dataManager.RootTable.FilterCondition;
             }
             set
             {
                 // This is a reference comparison, because an interface type has no overloaded
                 // operator. Assigning the same instance again therefore stores nothing and raises
                 // no FilterApplied event.
-                if (value != zk.RootTable.FilterCondition)
+                if (value != dataManager.RootTable.FilterCondition)
                 {
-                    zk.RootTable.FilterCondition = (Janus.Data.IFilterCondition)value;
+                    dataManager.RootTable.FilterCondition = (Janus.Data.IFilterCondition)value;
 
                     // FilterApplied is raised after the condition is stored, so handlers see the
                     // new value. It is also raised when the condition is set to null, which is how
@@ -346,7 +346,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acw.BindingMember;
+                return startTimeBinding.BindingMember;
             }
             set
             {
@@ -355,7 +355,7 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acw))
+                if (bindingMemberInfo.Equals(startTimeBinding))
                     return;
 
                 if (!IsRetrievingData)
@@ -363,23 +363,23 @@ namespace Janus.Windows.TimeLine
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acw = bindingMemberInfo;
+                    startTimeBinding = bindingMemberInfo;
 
-                    acp = acw.BindingField;
+                    acp = startTimeBinding.BindingField;
 
                     // Unlike the estimated members, a start time change also calls
-                    // zk.Refresh(true) before the bound items are refreshed; this is skipped when
-                    // zk is null.
-                    if (zk != null)
-                        zk.Refresh(true);
+                    // dataManager.Refresh(true) before the bound items are refreshed; this is skipped when
+                    // dataManager is null.
+                    if (dataManager != null)
+                        dataManager.Refresh(true);
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acw = bindingMemberInfo;
+                    startTimeBinding = bindingMemberInfo;
 
-                    acp = acw.BindingField;
+                    acp = startTimeBinding.BindingField;
                 }
             }
         }
@@ -394,7 +394,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acx.BindingMember;
+                return endTimeBinding.BindingMember;
             }
             set
             {
@@ -403,7 +403,7 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acx))
+                if (bindingMemberInfo.Equals(endTimeBinding))
                     return;
 
                 if (!IsRetrievingData)
@@ -411,22 +411,22 @@ namespace Janus.Windows.TimeLine
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acx = bindingMemberInfo;
+                    endTimeBinding = bindingMemberInfo;
 
-                    acr = acx.BindingField;
+                    acr = endTimeBinding.BindingField;
 
-                    // As with StartTimeMember, zk is refreshed before the bound items whenever zk
+                    // As with StartTimeMember, dataManager is refreshed before the bound items whenever dataManager
                     // is not null.
-                    if (zk != null)
-                        zk.Refresh(true);
+                    if (dataManager != null)
+                        dataManager.Refresh(true);
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acx = bindingMemberInfo;
+                    endTimeBinding = bindingMemberInfo;
 
-                    acr = acx.BindingField;
+                    acr = endTimeBinding.BindingField;
                 }
             }
         }
@@ -441,7 +441,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acy.BindingMember;
+                return textBinding.BindingMember;
             }
             set
             {
@@ -450,7 +450,7 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acy))
+                if (bindingMemberInfo.Equals(textBinding))
                     return;
 
                 // Follows the same steps as the other members; act is the name GetTitleMemberField
@@ -460,17 +460,17 @@ namespace Janus.Windows.TimeLine
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
 
-                    acy = bindingMemberInfo;
+                    textBinding = bindingMemberInfo;
 
-                    act = acy.BindingField;
+                    act = textBinding.BindingField;
 
                     RefreshBoundItems();
                 }
                 else
                 {
-                    acy = bindingMemberInfo;
+                    textBinding = bindingMemberInfo;
 
-                    act = acy.BindingField;
+                    act = textBinding.BindingField;
                 }
             }
         }
@@ -485,7 +485,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return acz.BindingMember;
+                return toolTipBinding.BindingMember;
             }
             set
             {
@@ -494,7 +494,7 @@ namespace Janus.Windows.TimeLine
 
                 BindingMemberInfo bindingMemberInfo = new BindingMemberInfo(value);
 
-                if (bindingMemberInfo.Equals(acz))
+                if (bindingMemberInfo.Equals(toolTipBinding))
                     return;
 
                 // Only the DataMember default is applied here: no field is cached and no refresh
@@ -503,22 +503,22 @@ namespace Janus.Windows.TimeLine
                 if ((!IsRetrievingData) && (DataMember == ""))
                     DataMember = bindingMemberInfo.BindingPath;
 
-                acz = bindingMemberInfo;
+                toolTipBinding = bindingMemberInfo;
             }
         }
 
         [Browsable(false), Description("Represents the collection of the items contained in the TimeLine control")]
         public TimeLineItemCollection Items
         {
-            get { return ada; }
+            get { return items; }
         }
 
         [Browsable(false)]
         public TimeLineSelectedItemCollection SelectedItems
         {
-            // Returns adb as it is; AddObjectToSelectedCollection creates the collection when adb
+            // Returns selectedItems as it is; AddObjectToSelectedCollection creates the collection when selectedItems
             // is null.
-            get { return adb; }
+            get { return selectedItems; }
         }
 
         /// <summary>
@@ -571,13 +571,13 @@ namespace Janus.Windows.TimeLine
         /// <param name="item">The object which is to be added in to the collection.</param>
         internal void AddObjectToSelectedCollection(ITimeLineObject item)
         {
-            // The selected collection is created on the first add whenever adb is null.
-            if (adb == null)
+            // The selected collection is created on the first add whenever selectedItems is null.
+            if (selectedItems == null)
             {
-                adb = new TimeLineSelectedItemCollection(this);
+                selectedItems = new TimeLineSelectedItemCollection(this);
             }
 
-            adb.Add(item);
+            selectedItems.Add(item);
         }
 
         /// <summary>
@@ -590,12 +590,12 @@ namespace Janus.Windows.TimeLine
         {
             // Objects not in the collection are ignored. When the object wraps an item, that
             // item's ActiveStateSelected flag is cleared before the object is removed.
-            if (adb != null && adb.Contains(item))
+            if (selectedItems != null && selectedItems.Contains(item))
             {
                 if (item.Item != null)
                     item.Item.ActiveStateSelected = false;
 
-                adb.Remove(item);
+                selectedItems.Remove(item);
             }
         }
 
@@ -657,14 +657,14 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Rebuilds the field structure from the current data source with
-        /// zk.CreateTableStructure(false), then raises DataSourceRetrieved. Does nothing when there
+        /// dataManager.CreateTableStructure(false), then raises DataSourceRetrieved. Does nothing when there
         /// is no DataSource or while a retrieval is under way.
         /// </summary>
         public void RetrieveFields()
         {
             if (this.DataSource != null && !IsRetrievingData)
             {
-                zk.CreateTableStructure(false);
+                dataManager.CreateTableStructure(false);
 
                 RaiseDataSourceRetrieved(EventArgs.Empty);
             }
@@ -750,7 +750,7 @@ namespace Janus.Windows.TimeLine
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
         public TimeLineFieldCollection Fields
         {
-            get { return (TimeLineFieldCollection)zk.RootTable.Fields; }
+            get { return (TimeLineFieldCollection)dataManager.RootTable.Fields; }
         }
 
         /// <summary>
@@ -761,7 +761,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adg;
+                return backgroundAlphaMode;
             }
             set
             {
@@ -774,9 +774,9 @@ namespace Janus.Windows.TimeLine
                 if (value == AlphaMode.Empty)
                     throw new InvalidOperationException("DefaultAlphaMode = Empty");
                 else
-                    if (adg != value)
+                    if (backgroundAlphaMode != value)
                 {
-                    adg = value;
+                    backgroundAlphaMode = value;
                     Invalidate();
                 }
             }
@@ -840,7 +840,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adj;
+                return alphaLevel;
             }
             set
             {
@@ -849,9 +849,9 @@ namespace Janus.Windows.TimeLine
                 if (value < 0 || value > 255)
                     throw new ArgumentOutOfRangeException();
 
-                if (adj != value)
+                if (alphaLevel != value)
                 {
-                    adj = value;
+                    alphaLevel = value;
                     Invalidate();
                 }
             }
@@ -867,7 +867,7 @@ namespace Janus.Windows.TimeLine
                 // For example, a back mode of Empty with DefaultAlphaMode Transparent yields
                 // Transparent, while a back mode of Opaque yields Opaque whatever the default is.
                 if (adh == AlphaMode.Empty)
-                    return adg;
+                    return backgroundAlphaMode;
 
                 return adh;
             }
@@ -881,7 +881,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (adi == AlphaMode.Empty)
-                    return adg;
+                    return backgroundAlphaMode;
 
                 return adi;
             }
@@ -896,10 +896,10 @@ namespace Janus.Windows.TimeLine
             {
                 // Reads only DefaultAlphaMode, not the back or fore modes. UseAlpha with
                 // DefaultAlpha 128 gives 128, Transparent gives 0, and every other mode gives 255.
-                if (adg == AlphaMode.UseAlpha)
-                    return adj;
+                if (backgroundAlphaMode == AlphaMode.UseAlpha)
+                    return alphaLevel;
 
-                if (adg == AlphaMode.Transparent)
+                if (backgroundAlphaMode == AlphaMode.Transparent)
                     return 0;
 
                 return 255;
@@ -1014,8 +1014,8 @@ namespace Janus.Windows.TimeLine
         {
             base.OnBindingContextChanged(e);
 
-            // The new context is stored in aax before Refetch runs.
-            aax = BindingContext;
+            // The new context is stored in bindingContext before Refetch runs.
+            bindingContext = BindingContext;
 
             Refetch();
         }
@@ -1033,7 +1033,7 @@ namespace Janus.Windows.TimeLine
                 {
                     adn = value;
 
-                    // The bar height adds to adp when adx or ady is set, so the heights are
+                    // The bar height adds to rowHeight when adx or ady is set, so the heights are
                     // recomputed before the layout.
                     SynchHeight();
 
@@ -1043,33 +1043,33 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Derives adp and ado from the font, the image list and the duration bar flags. For
-        /// example, a font height of 13.3 gives adp = 13 + 4 = 17 and ado = 21. A 16 px image
-        /// raises adp to 18, and ado stays 21. With bar height 7 and both flags set, adp becomes 18
+        /// Derives rowHeight and ado from the font, the image list and the duration bar flags. For
+        /// example, a font height of 13.3 gives rowHeight = 13 + 4 = 17 and ado = 21. A 16 px image
+        /// raises rowHeight to 18, and ado stays 21. With bar height 7 and both flags set, rowHeight becomes 18
         /// + 8 + 8 = 34.
         /// </summary>
         private void SynchHeight()
         {
-            adp = ((int)Font.GetHeight()) + 4;
-            ado = adp + 4;
+            rowHeight = ((int)Font.GetHeight()) + 4;
+            ado = rowHeight + 4;
 
             // An image needs its height plus 2. Each height is only ever raised by this step,
             // never lowered.
             if (ImageList != null)
             {
                 int hh = ImageList.ImageSize.Height + 2;
-                if (hh > adp)
-                    adp = hh;
+                if (hh > rowHeight)
+                    rowHeight = hh;
 
                 if (hh > ado)
                     ado = hh;
             }
 
-            // Each flag adds one bar plus a 1 px gap, and only to adp; ado is left as it is.
+            // Each flag adds one bar plus a 1 px gap, and only to rowHeight; ado is left as it is.
             if (adx)
-                adp += this.ItemsDurationBarHeight + 1;
+                rowHeight += this.ItemsDurationBarHeight + 1;
             if (ady)
-                adp += this.ItemsDurationBarHeight + 1;
+                rowHeight += this.ItemsDurationBarHeight + 1;
         }
 
         internal int ItemTimeLineRowHeight
@@ -1100,11 +1100,11 @@ namespace Janus.Windows.TimeLine
             get
             {
                 // For example, RowHeight 30 returns 30 whatever the font is, while -1 returns the
-                // computed adp.
+                // computed rowHeight.
                 if (adq > 0)
                     return adq;
                 else
-                    return adp;
+                    return rowHeight;
             }
             set
             {
@@ -1133,7 +1133,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Walks the group tree depth first and carries the running height total through each call.
-        /// Group rows produce entries in ads; the heights come from GetRowHeights at the leaves.
+        /// Group rows produce entries in layoutEngine; the heights come from GetRowHeights at the leaves.
         /// </summary>
         private int GetRowWithLanesHeights(Graphics graphics, JanusRowCollection rows, TimeLineItemsListEntry entry, int totalRowHeight)
         {
@@ -1158,9 +1158,9 @@ namespace Janus.Windows.TimeLine
                 {
                     TimeLineItemsListEntry currentEntry = new TimeLineItemsListEntry(RowType.Group, group, entry);
                     currentEntry.SetGroupPosition(rows.Group.Index);
-                    // The group's entry is added before its children's entries, so ads ends up in
+                    // The group's entry is added before its children's entries, so layoutEngine ends up in
                     // depth-first pre-order, with each group followed by its contents.
-                    ads.Add(currentEntry);
+                    layoutEngine.Add(currentEntry);
 
                     // The returned total becomes the starting total for the next sibling.
                     totalRowHeight = this.GetRowWithLanesHeights(graphics, group.Rows, currentEntry, totalRowHeight);
@@ -1182,16 +1182,16 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adt;
+                return minDate;
             }
             set
             {
-                if (adt != value)
+                if (minDate != value)
                 {
-                    // The setter keeps adt no later than adu. To move the whole range later, set
+                    // The setter keeps minDate no later than maxDate. To move the whole range later, set
                     // MaxDate first; to move it earlier, set MinDate first. Otherwise the setter
                     // throws.
-                    if (value > adu)
+                    if (value > maxDate)
                         throw new ArgumentOutOfRangeException();
 
                     // The earliest accepted date is 1 February 0001, which is the value
@@ -1200,12 +1200,12 @@ namespace Janus.Windows.TimeLine
                         throw new ArgumentOutOfRangeException(value.ToShortDateString()
                             + "Gregorian Calendar allows dates dated from: 1/1/9999 12:59:59 PM until 12/31/9998 11:59:59 PM");
 
-                    adt = value;
+                    minDate = value;
 
                     // FirstDate is pulled forward so it never falls before the new minimum.
-                    if (adt > this.FirstDate) this.FirstDate = adt;
+                    if (minDate > this.FirstDate) this.FirstDate = minDate;
 
-                    zn.SetMinDate(value);
+                    dropDownCalendar.SetMinDate(value);
 
                     RecalculateLayout();
 
@@ -1219,7 +1219,7 @@ namespace Janus.Windows.TimeLine
         {
             DateTime dt = System.DateTime.MinValue;
             // The default minimum is DateTime.MinValue.Date.AddMonths(1), that is 1 February 0001.
-            return !(this.adt.Equals(dt.Date.AddMonths(1)));
+            return !(this.minDate.Equals(dt.Date.AddMonths(1)));
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1238,14 +1238,14 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return adu;
+                return maxDate;
             }
             set
             {
-                if (adu != value)
+                if (maxDate != value)
                 {
-                    // A value earlier than adt throws, which keeps the range non-empty.
-                    if (value < adt)
+                    // A value earlier than minDate throws, which keeps the range non-empty.
+                    if (value < minDate)
                         throw new ArgumentOutOfRangeException();
 
                     // The latest accepted date is 31 December 9998, which is the value
@@ -1254,21 +1254,21 @@ namespace Janus.Windows.TimeLine
                         throw new ArgumentOutOfRangeException(value.ToShortDateString()
                             + "Gregorian Calendar allows dates dated from: 1/1/9999 12:59:59 PM until 12/31/9998 11:59:59 PM");
 
-                    adu = value;
+                    maxDate = value;
 
-                    // When adu falls before aac, FirstDate is set to adu.
-                    if (adu < aac) this.FirstDate = adu;
+                    // When maxDate falls before firstDate, FirstDate is set to maxDate.
+                    if (maxDate < firstDate) this.FirstDate = maxDate;
 
-                    // A value with a time of day is passed to zn as given. A value at exactly
+                    // A value with a time of day is passed to dropDownCalendar as given. A value at exactly
                     // midnight is passed as the day before: MaxDate 10 March 00:00 sends 9 March,
                     // while 10 March 08:00 sends 10 March 08:00.
                     if (value.Date != value)
                     {
-                        zn.SetMaxDate(value);
+                        dropDownCalendar.SetMaxDate(value);
                     }
                     else
                     {
-                        zn.SetMaxDate(value.AddDays(-1));
+                        dropDownCalendar.SetMaxDate(value.AddDays(-1));
                     }
 
                     RecalculateLayout();
@@ -1289,15 +1289,15 @@ namespace Janus.Windows.TimeLine
         public bool ShouldSerializeMaxDate()
         {
             DateTime dt = System.DateTime.MaxValue;
-            return !(this.adu.Equals(dt.Date.AddYears(-1)));
+            return !(this.maxDate.Equals(dt.Date.AddYears(-1)));
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldFirstSerializeDate()
         {
-            // Serialized only when aac differs from today's date; ResetFirstDate sets FirstDate
+            // Serialized only when firstDate differs from today's date; ResetFirstDate sets FirstDate
             // back to today.
-            return aac != DateTime.Today;
+            return firstDate != DateTime.Today;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1309,19 +1309,19 @@ namespace Janus.Windows.TimeLine
         #endregion
 
         /// <summary>
-        /// Tests whether the interval from start to end overlaps the range aeg to aeh. With aeg =
-        /// 10 and aeh = 20: 5 to 12 overlaps through the second test, and 20 to 25 overlaps through
-        /// the first (start equal to aeh). 5 to 10 does not overlap, because end must be greater
-        /// than aeg.
+        /// Tests whether the interval from start to end overlaps the range begPos to endPos. With begPos =
+        /// 10 and endPos = 20: 5 to 12 overlaps through the second test, and 20 to 25 overlaps through
+        /// the first (start equal to endPos). 5 to 10 does not overlap, because end must be greater
+        /// than begPos.
         /// </summary>
         private bool IsIncluded(
             double start,
             double end)
         {
-            if (start >= aeg && start <= aeh)
+            if (start >= begPos && start <= endPos)
                 return true;
 
-            if (end > aeg && start < aeh)
+            if (end > begPos && start < endPos)
                 return true;
 
             return false;

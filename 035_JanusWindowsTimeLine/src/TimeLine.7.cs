@@ -5,7 +5,7 @@
  * record's actual and estimated spans into sub-rows and to record relative positions on every
  * item. RefreshScrollBars then sets begPos from the first visible date and calls
  * CalculateItemBounds, which turns those relative positions into pixel rectangles. InitUI must run
- * after a bottom-tier change so that secondsInDataCell and the header height are up to date before
+ * after a bottom-tier change so that unitSeconds and the header height are up to date before
  * any date is converted.
  */
 using System.Windows.Forms;
@@ -42,44 +42,44 @@ namespace Janus.Windows.TimeLine
 		private void CalculateItemBounds()
 		{
 			// Positions are in bottom-tier cells and become pixels through begPos and
-			// horizontalPixel, so this must run after RefreshScrollBars has set begPos for the
+			// scaleHeight, so this must run after RefreshScrollBars has set begPos for the
 			// current scroll position.
-			if (allItems == null)
+			if (items == null)
 				return;
 
-			// Rebuilt on every call, so it only ever holds items from allItems whose range is
+			// Rebuilt on every call, so it only ever holds items from items whose range is
 			// visible now.
 			visibleItems = new ArrayList();
-			foreach (TimeLineItem item in allItems)
+			foreach (TimeLineItem item in items)
 			{
 				// Items lying wholly outside the visible date range get no new bounds and stay out
 				// of visibleItems.
 				if (!IsRangeVisible(item.AbsoluteMinimum, item.AbsoluteMaximum))
 					continue;
 
-				LayoutRow row = (LayoutRow)displayRows[item.GetRowIndex()];
+				LayoutRow row = (LayoutRow)rows[item.GetRowIndex()];
 				if (row == null)
 					continue;
 
-				Rectangle rowBounds = row.GetBounds();
+				Rectangle rowBounds = row.Bounds;
 				if (rowBounds.IsEmpty)
 					continue;
 
-				// Example: AbsoluteMinimum 5, begPos 3, horizontalPixel 20 and a client left of 0
+				// Example: AbsoluteMinimum 5, begPos 3, scaleHeight 20 and a client left of 0
 				// give left = 40; items before the first visible date get a negative left.
-				float left = ClientRectangle.Left + (float)((item.AbsoluteMinimum - begPos) * horizontalPixel);
+				float left = ClientRectangle.Left + (float)((item.AbsoluteMinimum - begPos) * scaleHeight);
 				float top = rowBounds.Y + 1;
 				// Sub-rows overlap by one pixel: with RowHeight 20, sub-row 2 starts 38 pixels
 				// below the first, and each item is RowHeight - 2 tall so it sits inside its row's
 				// border.
 				top += item.GetSubRowIndex() * (RowHeight - 1);
-				item.ItemRectangle = new RectangleF(left, top, (float)((item.AbsoluteMaximum - item.AbsoluteMinimum) * horizontalPixel), RowHeight - 2);
-				// Widths and bar starts are scaled by the same horizontalPixel factor so the
+				item.itemBounds = new RectangleF(left, top, (float)((item.AbsoluteMaximum - item.AbsoluteMinimum) * scaleHeight), RowHeight - 2);
+				// Widths and bar starts are scaled by the same scaleHeight factor so the
 				// duration bars line up with the item rectangle.
-				item.PixelWidth = item.RelativeWidth * horizontalPixel;
-				item.EstimatedPixelWidth = item.EstimatedRelativeWidth * horizontalPixel;
-				item.SetEstimatedDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeEstimatedStartPosition - begPos) * horizontalPixel), ItemsDurationBarHeight);
-				item.SetDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeStartPosition - begPos) * horizontalPixel), ItemsDurationBarHeight);
+				item.PixelWidth = item.RelativeWidth * scaleHeight;
+				item.EstimatedPixelWidth = item.EstimatedRelativeWidth * scaleHeight;
+				item.SetEstimatedDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeEstimatedStartPosition - begPos) * scaleHeight), ItemsDurationBarHeight);
+				item.SetDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeStartPosition - begPos) * scaleHeight), ItemsDurationBarHeight);
 				visibleItems.Add(item);
 			}
 
@@ -91,27 +91,27 @@ namespace Janus.Windows.TimeLine
 			foreach (TimeLineItem item in additionalItems)
 			{
 				int rowIndex = item.GetRowIndex();
-				// Unlike the main loop, this loop checks the row index against displayRows before
+				// Unlike the main loop, this loop checks the row index against rows before
 				// indexing it and skips items whose row is out of range.
-				if (rowIndex < 0 || rowIndex >= displayRows.Count)
+				if (rowIndex < 0 || rowIndex >= rows.Count)
 					continue;
 
-				LayoutRow row = (LayoutRow)displayRows[rowIndex];
+				LayoutRow row = (LayoutRow)rows[rowIndex];
 				if (row == null)
 					continue;
 
-				Rectangle rowBounds = row.GetBounds();
+				Rectangle rowBounds = row.Bounds;
 				if (rowBounds.IsEmpty)
 					continue;
 
-				float left = ClientRectangle.Left + (float)((item.AbsoluteMinimum - begPos) * horizontalPixel);
+				float left = ClientRectangle.Left + (float)((item.AbsoluteMinimum - begPos) * scaleHeight);
 				float top = rowBounds.Y + 1;
 				top += item.GetSubRowIndex() * (RowHeight - 1);
-				item.ItemRectangle = new RectangleF(left, top, (float)((item.AbsoluteMaximum - item.AbsoluteMinimum) * horizontalPixel), RowHeight - 2);
-				item.PixelWidth = item.RelativeWidth * horizontalPixel;
-				item.EstimatedPixelWidth = item.EstimatedRelativeWidth * horizontalPixel;
-				item.SetEstimatedDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeEstimatedStartPosition - begPos) * horizontalPixel), ItemsDurationBarHeight);
-				item.SetDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeStartPosition - begPos) * horizontalPixel), ItemsDurationBarHeight);
+				item.itemBounds = new RectangleF(left, top, (float)((item.AbsoluteMaximum - item.AbsoluteMinimum) * scaleHeight), RowHeight - 2);
+				item.PixelWidth = item.RelativeWidth * scaleHeight;
+				item.EstimatedPixelWidth = item.EstimatedRelativeWidth * scaleHeight;
+				item.SetEstimatedDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeEstimatedStartPosition - begPos) * scaleHeight), ItemsDurationBarHeight);
+				item.SetDurationBarLocation(ClientRectangle.Left + (float)((item.RelativeStartPosition - begPos) * scaleHeight), ItemsDurationBarHeight);
 			}
 		}
 
@@ -133,15 +133,15 @@ namespace Janus.Windows.TimeLine
 			// redraw.
 			get
 			{
-				return showItemsDurationBar;
+				return adx;
 			}
 			set
 			{
-				if (showItemsDurationBar != value)
+				if (adx != value)
 				{
 					// Besides marking the UI dirty and redrawing, this setter calls ResizeControl;
 					// the estimated-bar setter below does not.
-					showItemsDurationBar = value;
+					adx = value;
 					UIDirty();
 					ResizeControl();
 					Redraw();
@@ -162,14 +162,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return showItemsEstimatedDurationBar;
+				return ady;
 			}
 			set
 			{
-				if (showItemsEstimatedDurationBar != value)
+				if (ady != value)
 				{
 					// Marks the UI dirty and redraws, without resizing the control.
-					showItemsEstimatedDurationBar = value;
+					ady = value;
 					UIDirty();
 					Redraw();
 				}
@@ -211,14 +211,14 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return layoutMode;
+				return itemLayoutMode;
 			}
 			set
 			{
-				if (layoutMode != value)
+				if (itemLayoutMode != value)
 				{
 					// AddRow reads this mode when it packs items into sub-rows.
-					layoutMode = value;
+					itemLayoutMode = value;
 					Redraw();
 				}
 			}
@@ -273,12 +273,12 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue(false), Description("Indicates whether week numbers should be displayed in the upper header."), Category("Timescale")]
 		public bool ShowWeekNumbers
 		{
-			get { return showWeekNumbers; }
+			get { return aed; }
 			set
 			{
-				if (showWeekNumbers != value)
+				if (aed != value)
 				{
-					showWeekNumbers = value;
+					aed = value;
 					// Refreshes the headers only when the value actually changes.
 					RefreshHeaders();
 				}
@@ -292,15 +292,15 @@ namespace Janus.Windows.TimeLine
 		[DefaultValue("Week"), Localizable(true), Description("The text used before the week number in the upper header when the ShowWeekNumbers property is set to true."), Category("Timescale")]
 		public string WeekText
 		{
-			get { return weekNumberText; }
+			get { return aee; }
 			set
 			{
-				if (weekNumberText != value)
+				if (aee != value)
 				{
 					// The headers are refreshed only when week numbers are shown, because the text
 					// is not used otherwise.
-					weekNumberText = value;
-					if (showWeekNumbers)
+					aee = value;
+					if (aed)
 					{
 						RefreshHeaders();
 					}
@@ -378,9 +378,9 @@ namespace Janus.Windows.TimeLine
 			// Each RangeRow tracks how far, in cells, its sub-row is already filled; the
 			// collection lives only for this call, so packing starts fresh for each group.
 			RangeRowCollection rows = new RangeRowCollection();
-			// horizontalPixel is the number of pixels per cell; dividing a measured pixel width by
+			// scaleHeight is the number of pixels per cell; dividing a measured pixel width by
 			// it turns the label width into cells.
-			float zoomFactor = horizontalPixel;
+			float zoomFactor = scaleHeight;
 			TextMeasurer measure = new TextMeasurer(!UseCompatibleTextRendering);
 			measure.SetAlignment(StringAlignment.Center);
 			measure.SetLineAlignment(StringAlignment.Near);
@@ -388,8 +388,8 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(itemFormatStyle);
 			// A collapsed group row that serves as a row header packs all its items onto one
 			// sub-row, and so does the AllItemsOnOneRow layout mode.
-			bool allItemsOnOneRow = ShowLastGroupAsRowHeader && Groups.Count > 0 && !row.IsExpanded();
-			if (!allItemsOnOneRow && layoutMode == ItemLayoutMode.AllItemsOnOneRow)
+			bool allItemsOnOneRow = ShowLastGroupAsRowHeader && Groups.Count > 0 && !row.Expanded;
+			if (!allItemsOnOneRow && itemLayoutMode == ItemLayoutMode.AllItemsOnOneRow)
 				allItemsOnOneRow = true;
 			bool groupAsRowHeader = ShowLastGroupAsRowHeader && Groups.Count > 0;
 			// The index of the first sub-row this call adds, used later to size the shared row
@@ -427,15 +427,15 @@ namespace Janus.Windows.TimeLine
 						{
 						}
 
-						// Start positions are measured in cells from begTime, so items on every
+						// Start positions are measured in cells from minDate, so items on every
 						// row share one origin.
-						double actualStartPosition = DateToPixel(begTime, actualStart);
+						double actualStartPosition = DateToPixel(minDate, actualStart);
 
 						double startPosition;
 						// With no estimated start, the estimated span is anchored at the actual
 						// start.
 						if (start != DateTime.MinValue)
-							startPosition = DateToPixel(begTime, start);
+							startPosition = DateToPixel(minDate, start);
 						else
 						{
 							startPosition = actualStartPosition;
@@ -452,7 +452,7 @@ namespace Janus.Windows.TimeLine
 						bool needNewRow = true;
 						// In any layout mode other than these two, every item gets its own new
 						// sub-row.
-						if (allItemsOnOneRow || layoutMode == ItemLayoutMode.NewRowOnOverlap)
+						if (allItemsOnOneRow || itemLayoutMode == ItemLayoutMode.NewRowOnOverlap)
 						{
 							foreach (RangeRow rangeRow in rows)
 							{
@@ -529,9 +529,9 @@ namespace Janus.Windows.TimeLine
 							// linked to the time line group row of its parent.
 							if (groupAsRowHeader && row != null)
 							{
-								JanusGroupRow gr = row.GetGroupRow() as JanusGroupRow;
+								JanusGroupRow gr = row.Node as JanusGroupRow;
 								TimeLineGroupRow tlGroupRow = FindTimelineGroupRow(gr);
-								newRow.SetGroupRow(tlGroupRow);
+								newRow.GroupRow = tlGroupRow;
 							}
 							RangeRow rangeRow = rows.Add();
 
@@ -593,18 +593,18 @@ namespace Janus.Windows.TimeLine
 				// The height allows for the one-pixel overlap between sub-rows: three sub-rows at
 				// RowHeight 20 give 60 - 2 = 58.
 				Rectangle rect = new Rectangle(groupRowX, 0, groupRowWidth, RowHeight * (Items.Count - firstRowIndex) - ((Items.Count - (firstRowIndex + 1))));
-				rh.SetHeaderBounds(rect);
+				rh.TextBounds = rect;
 				for (int i = firstRowIndex + 1; i < Items.Count; i++)
 				{
 					LayoutRow hiddenRow = Items.GetAt(i);
-					hiddenRow.SetHeaderBounds(Rectangle.Empty);
+					hiddenRow.TextBounds = Rectangle.Empty;
 				}
 			}
 
 			row.SetRecordCount(itemsCount);
 			// itemStyle is a copy made for this call, so its resources are released here once all
 			// items have been measured.
-			itemStyle.ReleaseResources();
+			itemStyle.DisposeStyleCachedData();
 
 			return y;
 		}
@@ -632,8 +632,8 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle itemStyle = style;
 			// The item's own format style is layered over the base style only when it has
 			// settings.
-			if (!item.FormatStyle.IsEmpty())
-				itemStyle = itemStyle.Inherit(item.FormatStyle);
+			if (item.FormatStyle.ShouldSerialize())
+				itemStyle = itemStyle.ApplyStyle(item.FormatStyle);
 
 			TimeLineFormatStyle fsMerged = itemStyle;
 			// Every enabled condition that matches contributes. A condition with AllowMerge builds
@@ -663,9 +663,9 @@ namespace Janus.Windows.TimeLine
 						}
 					}
 					if (fc.AllowMerge)
-						fsMerged = fsMerged.Inherit(fc.FormatStyle);
+						fsMerged = fsMerged.ApplyStyle(fc.FormatStyle);
 					else
-						fsMerged = itemStyle.Inherit(fc.FormatStyle);
+						fsMerged = itemStyle.ApplyStyle(fc.FormatStyle);
 				}
 			}
 
@@ -677,8 +677,8 @@ namespace Janus.Windows.TimeLine
 			// The text is measured with the font of the fully merged style, plus two pixels of
 			// padding.
 			width += measure.MeasureString(g, text, fsMerged.GetFont(Font), 0).Width + 2;
-			fsMerged.ReleaseResources();
-			itemStyle.ReleaseResources();
+			fsMerged.DisposeStyleCachedData();
+			itemStyle.DisposeStyleCachedData();
 
 			return width;
 		}
@@ -686,7 +686,7 @@ namespace Janus.Windows.TimeLine
 		internal double DateToPixel(DateTime first, DateTime now)
 		{
 			// Returns the distance from first to now in bottom-tier cells, not pixels; callers
-			// multiply it by horizontalPixel. The result is negative when now is earlier than
+			// multiply it by scaleHeight. The result is negative when now is earlier than
 			// first.
 			double df = 0;
 			int diff;
@@ -723,23 +723,23 @@ namespace Janus.Windows.TimeLine
 				case TimeLineInterval.Week:
 					DateTime now1 = now.Date;
 					diffDates = now1.Subtract(first.Date);
-					// With secondsInDataCell set to 7 × 86400 × Count, this reduces to days / (7 ×
+					// With unitSeconds set to 7 × 86400 × Count, this reduces to days / (7 ×
 					// Count); for example, 14 days with Count 1 gives 2.0.
-					df = diffDates.TotalDays / 7 * (86400.0 / (secondsInDataCell / 7.0));
+					df = diffDates.TotalDays / 7 * (86400.0 / (unitSeconds / 7.0));
 
 					diffDates = now.TimeOfDay;
 					diffDatesTicks = first.TimeOfDay;
 					// Adds the difference in time of day as a fraction of a week, so times within
 					// the same week keep their offset.
-					df += (diffDates.TotalDays - diffDatesTicks.TotalDays) / 7 * (86400.0 / (secondsInDataCell / 7.0));
+					df += (diffDates.TotalDays - diffDatesTicks.TotalDays) / 7 * (86400.0 / (unitSeconds / 7.0));
 
 					break;
 				default:
 					diffDatesTicks = now.Date.Subtract(first.Date);
 					// Whole days plus the time-of-day difference, scaled by the seconds in one
 					// cell. With Hour and Count 1 (3600 seconds), one day gives 24 cells.
-					df = diffDatesTicks.TotalDays * (86400.0 / secondsInDataCell);
-					df += (now.TimeOfDay.TotalDays - first.TimeOfDay.TotalDays) * (86400.0 / secondsInDataCell);
+					df = diffDatesTicks.TotalDays * (86400.0 / unitSeconds);
+					df += (now.TimeOfDay.TotalDays - first.TimeOfDay.TotalDays) * (86400.0 / unitSeconds);
 					break;
 			}
 			return df;
@@ -798,7 +798,7 @@ namespace Janus.Windows.TimeLine
 						dateRange.End = dateRange.End.Date.AddDays(1);
 				}
 
-				// Called before secondsInDataCell is recalculated below, so it sees the value from
+				// Called before unitSeconds is recalculated below, so it sees the value from
 				// the previous interval.
 				AutosizeToFit();
 
@@ -806,29 +806,29 @@ namespace Janus.Windows.TimeLine
 				{
 					case TimeLineInterval.Hour:
 						{
-							secondsInDataCell = 3600;
+							unitSeconds = 3600;
 							break;
 						}
 					case TimeLineInterval.Day:
 						{
-							secondsInDataCell = 86400;
+							unitSeconds = 86400;
 							break;
 						}
 					case TimeLineInterval.Week:
 						{
-							secondsInDataCell = 7 * 86400;
+							unitSeconds = 7 * 86400;
 							break;
 						}
 
 					case TimeLineInterval.Second:
 						{
-							secondsInDataCell = 1;
+							unitSeconds = 1;
 							break;
 						}
 
 					case TimeLineInterval.Minute:
 						{
-							secondsInDataCell = 60;
+							unitSeconds = 60;
 							break;
 						}
 
@@ -837,15 +837,15 @@ namespace Janus.Windows.TimeLine
 						{
 							// Year and Month positions come from calendar arithmetic in
 							// DateToPixel; 86400 is only a base here, and FirstDate is snapped to
-							// the start of visDate's day.
-							FirstDate = visDate.Date;
-							secondsInDataCell = 86400;
+							// the start of firstDate's day.
+							FirstDate = firstDate.Date;
+							unitSeconds = 86400;
 							break;
 						}
 				}
 				// The cell length is scaled by Count; for example, Hour with Count 2 gives 7200
 				// seconds per cell.
-				secondsInDataCell *= BottomTier.Count;
+				unitSeconds *= BottomTier.Count;
 				endTime = dateRange.End;
 
 				Redraw();
@@ -879,29 +879,29 @@ namespace Janus.Windows.TimeLine
 				int lastGroupIndex = 0;
 				foreach (LayoutRow row in Items)
 				{
-					if (row.GetRowType() == RowType.Group)
+					if (row.RowType == RowType.Group)
 					{
 						// A group row counts when the previous group was expanded, or when it sits
 						// at the same or a higher level than the last counted group, that is a
 						// sibling or an ancestor.
-						if (row.GetGroupRow().Group != null && (foundGroup || row.GetGroupRow().Group.Index <= lastGroupIndex))
+						if (row.GroupRow.Group != null && (foundGroup || row.GroupRow.Group.Index <= lastGroupIndex))
 						{
 							// The last group level, when shown as a row header, takes RowHeight
 							// instead of the group row height.
-							if ((row.GetGroupRow().Group != null && row.GetGroupRow().Group.Index != Groups.Count - 1) || (!ShowLastGroupAsRowHeader))
+							if ((row.GroupRow.Group != null && row.GroupRow.Group.Index != Groups.Count - 1) || (!ShowLastGroupAsRowHeader))
 							{
-								foundGroup = row.IsExpanded();
+								foundGroup = row.Expanded;
 								height += GetGroupRowHeight();
 							}
 							else
 							{
 								height += RowHeight;
-								foundGroup = row.IsExpanded();
+								foundGroup = row.Expanded;
 							}
-							lastGroupIndex = row.GetGroupRow().Group.Index;
+							lastGroupIndex = row.GroupRow.Group.Index;
 						}
 					}
-					else if (foundGroup && row.GetRowType() == RowType.Record)
+					else if (foundGroup && row.RowType == RowType.Record)
 					{
 						// Example: a 60-pixel header, one expanded group row of 22 pixels and
 						// three records at RowHeight 20 give 60 + 22 + 60 = 142.
@@ -957,11 +957,11 @@ namespace Janus.Windows.TimeLine
 			DrawTimescaleTiers();
 
 			int dataCellCount = GetVisibleRowCount();
-			if (displayRows != null && displayRows.Count > 0)
+			if (rows != null && rows.Count > 0)
 			{
 				// Vertical paging covers the display row indexes, with one page equal to the
 				// number of rows that fit and the current bar position kept.
-				SetPaging(0, displayRows.Count - 1, dataCellCount, verticalScrollBar.GetPosition());
+				SetPaging(0, rows.Count - 1, dataCellCount, verticalScrollBar.GetPosition());
 			}
 			else
 			{
@@ -971,7 +971,7 @@ namespace Janus.Windows.TimeLine
 			}
 			// Showing or hiding the bar changes the client area, so the method calls itself again
 			// and stops; the second pass sees a bar state that already matches and goes on.
-			if (dataCellCount >= displayRows.Count)
+			if (dataCellCount >= rows.Count)
 			{
 				if (HasHorizontalScrollBar())
 				{
@@ -987,11 +987,11 @@ namespace Janus.Windows.TimeLine
 				return;
 			}
 
-			// begPos is the number of cells from begTime to the first visible date;
+			// begPos is the number of cells from minDate to the first visible date;
 			// CalculateItemBounds subtracts it from every item position.
-			begPos = DateToPixel(begTime, visDate);
+			begPos = DateToPixel(minDate, firstDate);
 			// The number of whole cells that fit across the client width, using integer division.
-			int columnsCount = ClientRectangle.Width / horizontalPixel;
+			int columnsCount = ClientRectangle.Width / scaleHeight;
 
 			startVisiblePixelX = ClientRectangle.Left;
 
@@ -1013,8 +1013,8 @@ namespace Janus.Windows.TimeLine
 					// The tick difference is divided by the ticks in one cell (10,000,000 ticks
 					// per second) and rounded up; for example, 5 h 30 min with one-hour cells
 					// gives 6.
-					diffBetweenDates = (int)(dt1 / (secondsInDataCell * 10000000L));
-					if ((dt1 % (secondsInDataCell * 10000000L)) != 0)
+					diffBetweenDates = (int)(dt1 / (unitSeconds * 10000000L));
+					if ((dt1 % (unitSeconds * 10000000L)) != 0)
 						diffBetweenDates++;
 					break;
 			}
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.TimeLine
 			if (diffBetweenDates == 0)
 				diffBetweenDates++;
 
-			DateTime dateOfFirstColumn = GetColumnDate(visDate, BottomTier.Interval, BottomTier.Count);
+			DateTime dateOfFirstColumn = GetColumnDate(firstDate, BottomTier.Interval, BottomTier.Count);
 			switch (BottomTier.Interval)
 			{
 				case TimeLineInterval.Second:
@@ -1038,12 +1038,12 @@ namespace Janus.Windows.TimeLine
 						else
 							dataCellMaxSize = (int)FirstDate.Subtract(MinDate).TotalSeconds * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 					}
-					if (dateOfFirstColumn != visDate)
+					if (dateOfFirstColumn != firstDate)
 					{
 						// startVisiblePixelX moves left by the part of the first cell before
-						// visDate, so drawing starts partly off screen and lines up with the cell
+						// firstDate, so drawing starts partly off screen and lines up with the cell
 						// grid.
-						startVisiblePixelX -= (float)visDate.Subtract(dateOfFirstColumn).TotalSeconds / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)firstDate.Subtract(dateOfFirstColumn).TotalSeconds / unitSeconds * scaleHeight;
 					}
 					// Ranges over 365 cells cap the scroll maximum at a fixed count plus the
 					// visible columns, tripled when more than 40 columns are visible.
@@ -1051,11 +1051,11 @@ namespace Janus.Windows.TimeLine
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Minute:
@@ -1068,25 +1068,25 @@ namespace Janus.Windows.TimeLine
 						else
 							dataCellMaxSize = (int)FirstDate.Subtract(MinDate).TotalMinutes * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 					}
-					if (dateOfFirstColumn != visDate)
+					if (dateOfFirstColumn != firstDate)
 					{
-						startVisiblePixelX -= (float)visDate.Subtract(dateOfFirstColumn).TotalSeconds / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)firstDate.Subtract(dateOfFirstColumn).TotalSeconds / unitSeconds * scaleHeight;
 					}
 					else
 					{
-						// When visDate matches the column date, only the seconds part is taken
+						// When firstDate matches the column date, only the seconds part is taken
 						// off.
-						startVisiblePixelX -= (float)visDate.TimeOfDay.Seconds / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)firstDate.TimeOfDay.Seconds / unitSeconds * scaleHeight;
 					}
 					if (diffBetweenDates > 365)
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Hour:
@@ -1099,25 +1099,25 @@ namespace Janus.Windows.TimeLine
 						else
 							dataCellMaxSize = (int)FirstDate.Subtract(MinDate).TotalHours * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 					}
-					if (dateOfFirstColumn != visDate)
+					if (dateOfFirstColumn != firstDate)
 					{
-						startVisiblePixelX -= (float)visDate.Subtract(dateOfFirstColumn).TotalSeconds / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)firstDate.Subtract(dateOfFirstColumn).TotalSeconds / unitSeconds * scaleHeight;
 					}
 					else
 					{
-						// When visDate matches the column date, the minutes and seconds within the
+						// When firstDate matches the column date, the minutes and seconds within the
 						// hour are taken off.
-						startVisiblePixelX -= (float)((visDate.TimeOfDay.Minutes) * 60 + visDate.TimeOfDay.Seconds) / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)((firstDate.TimeOfDay.Minutes) * 60 + firstDate.TimeOfDay.Seconds) / unitSeconds * scaleHeight;
 					}
 					if (diffBetweenDates > 365)
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 154 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 154 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 
@@ -1141,23 +1141,23 @@ namespace Janus.Windows.TimeLine
 						// The day offset within the month uses the length of FirstDate's month.
 						int maxDays = DateTime.DaysInMonth(FirstDate.Year, FirstDate.Month);
 
-						if (dateOfFirstColumn.Month != visDate.Month || dateOfFirstColumn.Year != visDate.Year)
+						if (dateOfFirstColumn.Month != firstDate.Month || dateOfFirstColumn.Year != firstDate.Year)
 						{
-							// Whole years and months between the column date and visDate are taken
+							// Whole years and months between the column date and firstDate are taken
 							// off first, each divided by Count, and then the day within the month.
-							startVisiblePixelX -= (float)((visDate.Year - dateOfFirstColumn.Year) * 12) * horizontalPixel / BottomTier.Count;
-							startVisiblePixelX -= (float)(visDate.Month - dateOfFirstColumn.Month) * horizontalPixel / bottomTier.Count;
+							startVisiblePixelX -= (float)((firstDate.Year - dateOfFirstColumn.Year) * 12) * scaleHeight / BottomTier.Count;
+							startVisiblePixelX -= (float)(firstDate.Month - dateOfFirstColumn.Month) * scaleHeight / bottomTier.Count;
 						}
-						startVisiblePixelX -= ((visDate.Day - 1) * ((float)horizontalPixel / maxDays)) / BottomTier.Count;
+						startVisiblePixelX -= ((firstDate.Day - 1) * ((float)scaleHeight / maxDays)) / BottomTier.Count;
 						if (diffBetweenDates > 365)
 						{
 							if (columnsCount > 40)
 								columnsCount *= 3;
-							SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+							SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 						}
 						else
 						{
-							SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+							SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 						}
 
 						break;
@@ -1172,17 +1172,17 @@ namespace Janus.Windows.TimeLine
 						else
 							dataCellMaxSize = (int)(FirstDate.Subtract(MinDate).TotalDays / 7) * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 					}
-					// Week cells always subtract the full offset from the column date to visDate.
-					startVisiblePixelX -= (float)visDate.Subtract(dateOfFirstColumn).TotalSeconds / secondsInDataCell * horizontalPixel;
+					// Week cells always subtract the full offset from the column date to firstDate.
+					startVisiblePixelX -= (float)firstDate.Subtract(dateOfFirstColumn).TotalSeconds / unitSeconds * scaleHeight;
 					if (diffBetweenDates > 365)
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 46 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 46 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 
@@ -1195,33 +1195,33 @@ namespace Janus.Windows.TimeLine
 						{
 							// Visible dates after MinDate add one more cell of scroll units.
 							dataCellMaxSize = (FirstDate.Year - MinDate.Year) * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
-							if (visDate.Subtract(MinDate).TotalDays > 0)
+							if (firstDate.Subtract(MinDate).TotalDays > 0)
 								dataCellMaxSize += 11;
 						}
 						else
 							dataCellMaxSize = 12 + columnsCount / 2;
 					}
-					if (dateOfFirstColumn.Year != visDate.Year)
+					if (dateOfFirstColumn.Year != firstDate.Year)
 					{
-						startVisiblePixelX -= (float)(visDate.Year - dateOfFirstColumn.Year) * horizontalPixel / bottomTier.Count;
+						startVisiblePixelX -= (float)(firstDate.Year - dateOfFirstColumn.Year) * scaleHeight / bottomTier.Count;
 					}
 					// The day-of-year offset uses FirstDate's year to choose between 365 and 366
 					// days.
 					if (DateTime.IsLeapYear(FirstDate.Year))
-						startVisiblePixelX -= (visDate.DayOfYear - 1) * ((float)horizontalPixel / 366);
+						startVisiblePixelX -= (firstDate.DayOfYear - 1) * ((float)scaleHeight / 366);
 					else
-						startVisiblePixelX -= (visDate.DayOfYear - 1) * ((float)horizontalPixel / 365);
+						startVisiblePixelX -= (firstDate.DayOfYear - 1) * ((float)scaleHeight / 365);
 					if (diffBetweenDates > 365)
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
 						// Here the page size is the client width divided by 300, not by
-						// horizontalPixel.
+						// scaleHeight.
 						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / 300, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Day:
@@ -1235,26 +1235,26 @@ namespace Janus.Windows.TimeLine
 							dataCellMaxSize = (41 + columnsCount / 2) * 11;
 					}
 
-					if (dateOfFirstColumn != visDate)
+					if (dateOfFirstColumn != firstDate)
 					{
-						startVisiblePixelX -= (float)visDate.Subtract(dateOfFirstColumn).TotalSeconds / secondsInDataCell * horizontalPixel;
+						startVisiblePixelX -= (float)firstDate.Subtract(dateOfFirstColumn).TotalSeconds / unitSeconds * scaleHeight;
 					}
 					else
 					{
-						// When visDate matches the column date, the time of day is taken off; with
-						// 30-pixel cells and visDate at noon, that is 15 pixels.
-						startVisiblePixelX -= (float)visDate.TimeOfDay.TotalSeconds / secondsInDataCell * horizontalPixel;
+						// When firstDate matches the column date, the time of day is taken off; with
+						// 30-pixel cells and firstDate at noon, that is 15 pixels.
+						startVisiblePixelX -= (float)firstDate.TimeOfDay.TotalSeconds / unitSeconds * scaleHeight;
 					}
 
 					if (diffBetweenDates <= 365)
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / horizontalPixel, dataCellMaxSize, false);
+						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					else
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 82 + columnsCount), ClientRectangle.Width / horizontalPixel, dataCellMaxSize);
+						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 82 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					break;
 			}
@@ -1263,33 +1263,33 @@ namespace Janus.Windows.TimeLine
 			{
 				case TimeLineInterval.Year:
 					{
-						// The last visible date is visDate plus the cells that fit, plus one; for
+						// The last visible date is firstDate plus the cells that fit, plus one; for
 						// example, 600 pixels at 30 pixels per cell with Count 1 gives 21 years.
-						SetLastVisibleDate(visDate.AddYears((int)((float)ClientRectangle.Width / horizontalPixel * BottomTier.Count) + 1));
+						SetLastVisibleDate(firstDate.AddYears((int)((float)ClientRectangle.Width / scaleHeight * BottomTier.Count) + 1));
 						break;
 					}
 				case TimeLineInterval.Month:
 					{
-						SetLastVisibleDate(visDate.AddMonths((int)((float)ClientRectangle.Width / (float)horizontalPixel * BottomTier.Count) + 1));
+						SetLastVisibleDate(firstDate.AddMonths((int)((float)ClientRectangle.Width / (float)scaleHeight * BottomTier.Count) + 1));
 						break;
 					}
 				default:
 					{
 						// Here the visible cells are converted to seconds, plus one cell: 600 / 30
 						// × 3600 + 3600 = 75,600 seconds, that is 21 hours.
-						SetLastVisibleDate(visDate.AddSeconds((double)((float)(ClientRectangle.Width / (float)horizontalPixel) * secondsInDataCell + secondsInDataCell)));
+						SetLastVisibleDate(firstDate.AddSeconds((double)((float)(ClientRectangle.Width / (float)scaleHeight) * unitSeconds + unitSeconds)));
 						break;
 					}
 			}
 
 			// The bar is hidden when the whole range from MinDate to MaxDate is already visible.
-			if (FirstDate <= MinDate && lastVisibleDate >= MaxDate)
+			if (FirstDate <= MinDate && lastDate >= MaxDate)
 				SetVerticalScrollBar(false);
 			else
 				SetVerticalScrollBar(true);
 
 			// endPos is set before item bounds are computed so the visible range is current.
-			endPos = DateToPixel(begTime, lastVisibleDate);
+			endPos = DateToPixel(minDate, lastDate);
 
 			CalculateItemBounds();
 
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.TimeLine
 			}
 			// When a matching hour range exists, its own style is layered over the chosen one.
 			if (hourRange != null)
-				resultFormatStyle = resultFormatStyle.Inherit(hourRange.FormatStyle);
+				resultFormatStyle = resultFormatStyle.ApplyStyle(hourRange.FormatStyle);
 			return resultFormatStyle;
 		}
 	}

@@ -2,9 +2,9 @@
  * Keeps the control's visible date window in step with wheel and scroll-bar input, moves between
  * items inside groups, checks the timescale tiers and paints everything. Every date move ends by
  * setting FirstDate after two clamps: first to MinDate, then so that the current span (LastDate
- * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.t().l()
+ * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.HorizontalScrollingBar.Value
  * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
- * work is flagged in aem, aes and aej, and OnPaint and EnsureVisible clear these flags in that
+ * work is flagged in aem, aes and layoutPending, and OnPaint and EnsureVisible clear these flags in that
  * order by calling J, then M, then L. Suspending timescale validation takes a snapshot through N;
  * resuming restores it through O and throws if the tiers fail the check.
  */
@@ -46,18 +46,18 @@ namespace Janus.Windows.TimeLine
 
         internal void M()
         {
-            // The rebuild is skipped when aat is unset or ahc is set, but aej is still raised
+            // The rebuild is skipped when aat is unset or isInitializing is set, but layoutPending is still raised
             // below, so a repaint is always requested.
-            if (this.aat && !this.ahc)
+            if (this.aat && !this.isInitializing)
             {
-                if (this.ads == null)
+                if (this.layoutEngine == null)
                 {
                     // The LayoutRowCollection is created on first use and then reused, so it is cleared instead
                     // of being replaced.
-                    this.ads = new LayoutRowCollection();
+                    this.layoutEngine = new LayoutRowCollection();
                 }
-                this.ads.Clear();
-                LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.zk.RootRow, null);
+                this.layoutEngine.Clear();
+                LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
                 // The starting y is one pixel below base.h() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
@@ -65,24 +65,24 @@ namespace Janus.Windows.TimeLine
                 // aes is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.aes = false;
-                this.a(graphics, ((JanusRow)this.zk.RootRow).Rows, jnsag, num);
+                this.a(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
                 this.s();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
                 // the rebuild and s() are done.
                 graphics.Dispose();
                 graphics = null;
             }
-            // Setting aej makes the next OnPaint or EnsureVisible call L before it uses the
+            // Setting layoutPending makes the next OnPaint or EnsureVisible call L before it uses the
             // layout.
-            this.aej = true;
+            this.layoutPending = true;
             this.Invalidate();
         }
 
         internal void a(TimeLineField field, EditType editType)
         {
-            // Field edits are applied to aco only when t() is true and aco exists; otherwise they
+            // Field edits are applied to itemsTable only when t() is true and itemsTable exists; otherwise they
             // are ignored.
-            if (this.t() && (this.aco != null))
+            if (this.t() && (this.itemsTable != null))
             {
                 switch (editType)
                 {
@@ -91,11 +91,11 @@ namespace Janus.Windows.TimeLine
                         break;
 
                     case EditType.Add:
-                        // Only fields with custom mapping get a column in aco, added under their
+                        // Only fields with custom mapping get a column in itemsTable, added under their
                         // DataMember with the field's Type.
                         if (field.DataMemberMapping == DataMemberMapping.Custom)
                         {
-                            this.aco.Columns.Add(field.DataMember, field.Type);
+                            this.itemsTable.Columns.Add(field.DataMember, field.Type);
                         }
                         return;
 
@@ -104,7 +104,7 @@ namespace Janus.Windows.TimeLine
                         {
                             // Removal is by DataMember name and again only for custom-mapped
                             // fields, mirroring the Add case.
-                            this.aco.Columns.Remove(field.DataMember);
+                            this.itemsTable.Columns.Remove(field.DataMember);
                         }
                         return;
 
@@ -120,20 +120,20 @@ namespace Janus.Windows.TimeLine
 
         public void SuspendTimescaleValidation()
         {
-            // Clearing aek makes a(TimescaleTiers) return true for every tier combination, so tier
+            // Clearing timescaleValidationEnabled makes a(TimescaleTiers) return true for every tier combination, so tier
             // properties can be changed one at a time without failing the interval check in
             // between.
-            this.aek = false;
+            this.timescaleValidationEnabled = false;
             // N takes the snapshot that O restores if the tiers turn out to be invalid on resume.
             this.N();
         }
 
         public void ResumeTimescaleValidation()
         {
-            // Validation is turned back on before the check; otherwise a(agi) would pass
+            // Validation is turned back on before the check; otherwise a(timescaleTiers) would pass
             // automatically.
-            this.aek = true;
-            if (!this.a(this.agi))
+            this.timescaleValidationEnabled = true;
+            if (!this.a(this.timescaleTiers))
             {
                 // The snapshot is restored before throwing, so the control keeps its last valid
                 // tier setup.
@@ -147,22 +147,22 @@ namespace Janus.Windows.TimeLine
 
         private void N()
         {
-            // Saves agi into ael and calls arz on the three timescale objects agf, agg and agh; O
+            // Saves timescaleTiers into appliedTimescaleTiers and calls arz on the three timescale objects topTier, middleTier and bottomTier; O
             // undoes both steps with asa.
-            this.ael = this.agi;
-            this.agf.arz();
-            this.agg.arz();
-            this.agh.arz();
+            this.appliedTimescaleTiers = this.timescaleTiers;
+            this.topTier.arz();
+            this.middleTier.arz();
+            this.bottomTier.arz();
         }
 
         private void O()
         {
-            // Puts agi back from the snapshot that N took and calls asa on the same three
+            // Puts timescaleTiers back from the snapshot that N took and calls asa on the same three
             // timescale objects.
-            this.agi = this.ael;
-            this.agf.asa();
-            this.agg.asa();
-            this.agh.asa();
+            this.timescaleTiers = this.appliedTimescaleTiers;
+            this.topTier.asa();
+            this.middleTier.asa();
+            this.bottomTier.asa();
         }
 
         internal void P()
@@ -176,8 +176,8 @@ namespace Janus.Windows.TimeLine
         internal bool a(TimescaleTiers tiers)
         {
             // The check uses the control's own TimescaleTiers and tier properties. It passes at
-            // once when validation is suspended, when ahc is set, or when only one tier is shown.
-            if (this.aek && (!this.ahc && (this.TimescaleTiers != TimescaleTiers.OneTier)))
+            // once when validation is suspended, when isInitializing is set, or when only one tier is shown.
+            if (this.timescaleValidationEnabled && (!this.isInitializing && (this.TimescaleTiers != TimescaleTiers.OneTier)))
             {
                 // In two-tier mode only BottomTier against MiddleTier is compared; three-tier mode
                 // also requires MiddleTier to be no longer than TopTier.
@@ -276,7 +276,7 @@ namespace Janus.Windows.TimeLine
         internal void Q()
         {
             // Requests a rebuild through L on the next paint without doing the work now.
-            this.aej = true;
+            this.layoutPending = true;
             this.Invalidate();
         }
 
@@ -288,22 +288,22 @@ namespace Janus.Windows.TimeLine
 
         private void b(int delta)
         {
-            // Wheel scrolling is ignored until the handle exists, and also while afm is set or aaa
+            // Wheel scrolling is ignored until the handle exists, and also while editItem is set or calendarDropped
             // is set.
-            if (base.Created && ((this.afm == null) && !this.aaa))
+            if (base.Created && ((this.editItem == null) && !this.calendarDropped))
             {
                 // The base class handles the wheel first; the date window moves only when pk is
                 // set after that call.
                 base.b(delta);
                 if (this.pk)
                 {
-                    // The local copy of aad is taken just before the divisions below, so the ratio
-                    // aad / this.aad is 1 and each notch moves the window by one whole unit of the
+                    // The local copy of scaleHeight is taken just before the divisions below, so the ratio
+                    // scaleHeight / this.scaleHeight is 1 and each notch moves the window by one whole unit of the
                     // bottom tier.
-                    int aad = this.aad;
+                    int scaleHeight = this.scaleHeight;
                     int num2 = 0;
                     // A negative delta moves the window later and a positive one moves it earlier;
-                    // a zero delta leaves the step at 0, so time becomes aac unchanged.
+                    // a zero delta leaves the step at 0, so time becomes firstDate unchanged.
                     if (delta < 0)
                     {
                         num2 = 1;
@@ -315,25 +315,25 @@ namespace Janus.Windows.TimeLine
                     DateTime time = this.FirstDate;
                     if (this.BottomTier.Interval == TimeLineInterval.Year)
                     {
-                        float num3 = num2 * (((float)aad) / ((float)this.aad));
-                        // For a yearly bottom tier, one notch is the number of days in aac's year,
+                        float num3 = num2 * (((float)scaleHeight) / ((float)this.scaleHeight));
+                        // For a yearly bottom tier, one notch is the number of days in firstDate's year,
                         // for example 365 days forward for a downward notch in a non-leap year.
-                        num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.aac.Year);
-                        time = this.aac.AddDays((double)num3);
+                        num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.firstDate.Year);
+                        time = this.firstDate.AddDays((double)num3);
                     }
                     else if (this.BottomTier.Interval == TimeLineInterval.Month)
                     {
-                        float num4 = num2 * (((float)aad) / ((float)this.aad));
-                        // For a monthly bottom tier, one notch is the number of days in aac's
+                        float num4 = num2 * (((float)scaleHeight) / ((float)this.scaleHeight));
+                        // For a monthly bottom tier, one notch is the number of days in firstDate's
                         // month, so a downward notch from a 30-day month moves 30 days.
-                        num4 *= DateTime.DaysInMonth(this.aac.Year, this.aac.Month);
-                        time = this.aac.AddDays((double)num4);
+                        num4 *= DateTime.DaysInMonth(this.firstDate.Year, this.firstDate.Month);
+                        time = this.firstDate.AddDays((double)num4);
                     }
                     else
                     {
-                        // For finer tiers, one notch is aen seconds, added to aac.
-                        float num5 = (num2 * (((float)aad) / ((float)this.aad))) * this.aen;
-                        time = this.aac.AddSeconds((double)num5);
+                        // For finer tiers, one notch is unitSeconds seconds, added to firstDate.
+                        float num5 = (num2 * (((float)scaleHeight) / ((float)this.scaleHeight))) * this.unitSeconds;
+                        time = this.firstDate.AddSeconds((double)num5);
                     }
                     if (time < this.MinDate)
                     {
@@ -346,39 +346,39 @@ namespace Janus.Windows.TimeLine
                         time = this.MaxDate.Subtract(this.LastDate.Subtract(this.FirstDate));
                     }
                     this.FirstDate = time;
-                    // After FirstDate changes, base.t().t() is called and ok is resynced to
-                    // base.t().l(), so a later ThumbTrack event does not count this move again.
-                    base.t().t();
-                    this.ok = base.t().l();
+                    // After FirstDate changes, base.HorizontalScrollingBar.t() is called and ok is resynced to
+                    // base.HorizontalScrollingBar.Value, so a later ThumbTrack event does not count this move again.
+                    base.HorizontalScrollingBar.t();
+                    this.ok = base.HorizontalScrollingBar.Value;
                 }
             }
         }
 
         public void ScrollUp(int steps)
         {
-            // Nothing happens while base.u() is not visible; the new value is passed to e
+            // Nothing happens while base.VerticalScrollingBar is not visible; the new value is passed to e
             // unchanged, with no range check here.
-            if (base.u().Visible)
+            if (base.VerticalScrollingBar.Visible)
             {
-                base.u().e(base.u().l() - steps);
+                base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value - steps;
             }
         }
 
         public void ScrollDown(int steps)
         {
-            if (base.u().Visible)
+            if (base.VerticalScrollingBar.Visible)
             {
-                base.u().e(base.u().l() + steps);
+                base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value + steps;
             }
         }
 
         public void ScrollRight(int steps)
         {
-            if (base.t().Visible)
+            if (base.HorizontalScrollingBar.Visible)
             {
                 // ok is shifted by the same step count because the ThumbTrack branch of
-                // OnHorizontalScroll measures movement as base.t().l() minus ok.
-                base.t().e(base.t().l() + steps);
+                // OnHorizontalScroll measures movement as base.HorizontalScrollingBar.Value minus ok.
+                base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + steps;
                 this.ok -= steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
@@ -386,9 +386,9 @@ namespace Janus.Windows.TimeLine
 
         public void ScrollLeft(int steps)
         {
-            if (base.t().Visible)
+            if (base.HorizontalScrollingBar.Visible)
             {
-                base.t().e(base.t().l() - steps);
+                base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value - steps;
                 this.ok += steps;
                 this.OnHorizontalScroll(ScrollEventType.ThumbTrack);
             }
@@ -399,27 +399,27 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                // Returns 0 when base.u() is null; the setter below ignores the value in that
+                // Returns 0 when base.VerticalScrollingBar is null; the setter below ignores the value in that
                 // case.
-                if (base.u() != null)
+                if (base.VerticalScrollingBar != null)
                 {
-                    return base.u().l();
+                    return base.VerticalScrollingBar.Value;
                 }
                 return 0;
             }
             set
             {
-                if (base.u() != null)
+                if (base.VerticalScrollingBar != null)
                 {
-                    base.u().e(value);
+                    base.VerticalScrollingBar.Value = value;
                 }
             }
         }
 
         protected override void OnScrollBarScroll(int scrollCode)
         {
-            // When af() is false, codes 7, 8 and 12 only call base.t().f with ok. Every other code
-            // calls base.u().f with the index from ags.b(), or 0 when ags is null, and raises
+            // When af() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with ok. Every other code
+            // calls base.VerticalScrollingBar.f with the index from ags.b(), or 0 when ags is null, and raises
             // VerticalScrollPositionChanged.
             if (!this.af())
             {
@@ -428,7 +428,7 @@ namespace Janus.Windows.TimeLine
                     case 7:
                     case 8:
                     case 12:
-                        base.t().f(this.ok);
+                        base.HorizontalScrollingBar.f(this.ok);
                         return;
                 }
                 int num = 0;
@@ -436,7 +436,7 @@ namespace Janus.Windows.TimeLine
                 {
                     num = this.ags.b();
                 }
-                base.u().f(num);
+                base.VerticalScrollingBar.f(num);
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
                 return;
             }
@@ -453,22 +453,22 @@ namespace Janus.Windows.TimeLine
                     {
                         if (this.FirstDate == this.MinDate)
                         {
-                            base.t().yo = base.t().i();
-                            base.t().s();
+                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
+                            base.HorizontalScrollingBar.s();
                         }
-                        else if (base.t().l() == base.t().i())
+                        else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Min)
                         {
-                            base.t().yo = base.t().i() + base.t().h();
-                            if (base.t().yo > base.t().r())
+                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min + base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.yo > base.HorizontalScrollingBar.Max)
                             {
-                                base.t().yo = base.t().r();
+                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
                             }
-                            base.t().s();
+                            base.HorizontalScrollingBar.s();
                         }
                     }
                     // ok is resynced after each adjustment so that ThumbTrack deltas start from
                     // the applied position.
-                    this.ok = base.t().l();
+                    this.ok = base.HorizontalScrollingBar.Value;
                     if (this.oj)
                     {
                         // The mirror check for the upper end allows a one-minute margin before
@@ -476,30 +476,30 @@ namespace Janus.Windows.TimeLine
                         // not below i().
                         if (this.LastDate >= this.MaxDate.AddMinutes(-1.0))
                         {
-                            base.t().yo = base.t().r();
-                            base.t().s();
+                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
+                            base.HorizontalScrollingBar.s();
                         }
-                        else if (base.t().l() == base.t().r())
+                        else if (base.HorizontalScrollingBar.Value == base.HorizontalScrollingBar.Max)
                         {
-                            base.t().yo = base.t().r() - base.t().h();
-                            if (base.t().yo < base.t().i())
+                            base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max - base.HorizontalScrollingBar.LargeChange;
+                            if (base.HorizontalScrollingBar.yo < base.HorizontalScrollingBar.Min)
                             {
-                                base.t().yo = base.t().i();
+                                base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Min;
                             }
-                            base.t().s();
+                            base.HorizontalScrollingBar.s();
                         }
                     }
-                    this.ok = base.t().l();
+                    this.ok = base.HorizontalScrollingBar.Value;
                 }
                 return;
             }
             if (this.ags != null)
             {
-                // For codes 6 and below, ags becomes the entry of acl at the position l(), or null
+                // For codes 6 and below, ags becomes the entry of rows at the position l(), or null
                 // when the position is past the end. This runs only while ags is non-null.
-                if (base.u().l() < this.acl.Count)
+                if (base.VerticalScrollingBar.Value < this.rows.Count)
                 {
-                    this.ags = (LayoutRow) this.acl[base.u().l()];
+                    this.ags = (LayoutRow) this.rows[base.VerticalScrollingBar.Value];
                 }
                 else
                 {
@@ -525,15 +525,15 @@ namespace Janus.Windows.TimeLine
             // Searches the given group's row, or the root when there is no group or the group has
             // no row. The search goes backward and finds the last item that starts at or before
             // fromDate.
-            if ((fromGroup != null) && (fromGroup.a() != null))
+            if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.a();
+                row = fromGroup.Node;
             }
             else
             {
-                row = this.aj().RootRow;
+                row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.zk.RootTable);
+            rows = row.GetDataRows(this.dataManager.RootTable);
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -558,29 +558,29 @@ namespace Janus.Windows.TimeLine
                 // otherwise the search falls back to the group returned by f().
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
-                    this.afq = item;
+                    this.currentItem = item;
                     // k selects the item and b(dataRow) scrolls it into view. Update then forces
                     // the pending paint, so the layout that alh reads is current.
-                    this.k(this.afq);
+                    this.k(this.currentItem);
                     this.b(dataRow);
                     base.Update();
-                    // afq is assigned again after the calls above, so the location lookup reads
-                    // this item's alh whatever those calls left in afq.
-                    this.afq = item;
+                    // currentItem is assigned again after the calls above, so the location lookup reads
+                    // this item's alh whatever those calls left in currentItem.
+                    this.currentItem = item;
                     // The group for the focused item is found from the item's own position through
                     // a(x, y).
-                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
-            // Fallback when no earlier item qualifies: the group from f() is focused instead, afq
+            // Fallback when no earlier item qualifies: the group from f() is focused instead, currentItem
             // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
             // nothing for a row without a visible item.
             LayoutRow jnsag = this.f();
             if (jnsag != null)
             {
                 this.afp = jnsag;
-                this.afq = null;
+                this.currentItem = null;
                 this.b(this.afp);
                 this.b(this.afp.a());
             }
@@ -594,15 +594,15 @@ namespace Janus.Windows.TimeLine
             JanusRow row = null;
             TimeLineItem item;
             object obj2;
-            if ((fromGroup != null) && (fromGroup.a() != null))
+            if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.a();
+                row = fromGroup.Node;
             }
             else
             {
-                row = this.aj().RootRow;
+                row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.zk.RootTable);
+            rows = row.GetDataRows(this.dataManager.RootTable);
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -628,19 +628,19 @@ namespace Janus.Windows.TimeLine
                 item = JNSK.a(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
-                    this.afq = item;
-                    this.k(this.afq);
+                    this.currentItem = item;
+                    this.k(this.currentItem);
                     this.b(dataRow);
                     base.Update();
-                    this.afq = item;
-                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    this.currentItem = item;
+                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
             LayoutRow jnsag = this.f();
             if (jnsag != null)
             {
-                this.afq = null;
+                this.currentItem = null;
                 this.afp = jnsag;
                 this.b(this.afp);
                 this.b(this.afp.a());
@@ -655,19 +655,19 @@ namespace Janus.Windows.TimeLine
             JanusRow row = null;
             TimeLineItem item;
             object obj2;
-            if ((fromGroup != null) && (fromGroup.a() != null))
+            if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.a();
+                row = fromGroup.Node;
             }
-            else if ((fromGroup != null) && (fromGroup.a() != null))
+            else if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.a().a();
+                row = fromGroup.Node.a();
             }
             else
             {
-                row = this.aj().RootRow;
+                row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.zk.RootTable);
+            rows = row.GetDataRows(this.dataManager.RootTable);
             // Forward search: takes the first item in row order that starts at or after fromDate.
             // On an exact tie it requires a different b() and a d() at or after itemRow.
             for (int i = 0; i < rows.Length; i++)
@@ -688,17 +688,17 @@ namespace Janus.Windows.TimeLine
             if (dataRow != null)
             {
                 item = JNSK.a(dataRow);
-                // afq is set before the range check, so it keeps this item even when the check
+                // currentItem is set before the range check, so it keeps this item even when the check
                 // fails and a fallback below runs. This overload checks EndTime, not StartTime,
                 // against MaxDate.
-                this.afq = item;
+                this.currentItem = item;
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.EndTime < this.MaxDate))
                 {
-                    this.k(this.afq);
+                    this.k(this.currentItem);
                     this.b(dataRow);
                     base.Update();
-                    this.afq = item;
-                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    this.currentItem = item;
+                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -710,20 +710,20 @@ namespace Janus.Windows.TimeLine
                 item = JNSK.a(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
-                    this.afq = item;
-                    this.k(this.afq);
+                    this.currentItem = item;
+                    this.k(this.currentItem);
                     this.b(row2);
                     base.Update();
-                    this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
             // Last fallback: the group from e() is focused with no item, and e() may return null,
-            // which leaves afq untouched.
+            // which leaves currentItem untouched.
             this.afp = this.e();
             if (this.afp != null)
             {
-                this.afq = null;
+                this.currentItem = null;
                 this.b(this.afp);
                 this.b(this.afp.a());
             }
@@ -736,15 +736,15 @@ namespace Janus.Windows.TimeLine
             JanusRow dataRow = null;
             JanusRow row = null;
             TimeLineItem item;
-            if ((fromGroup != null) && (fromGroup.a() != null))
+            if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.a();
+                row = fromGroup.Node;
             }
             else
             {
-                row = this.aj().RootRow;
+                row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.zk.RootTable);
+            rows = row.GetDataRows(this.dataManager.RootTable);
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
@@ -770,16 +770,16 @@ namespace Janus.Windows.TimeLine
                 item = JNSK.a(dataRow);
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
-                    this.afq = item;
-                    this.k(this.afq);
+                    this.currentItem = item;
+                    this.k(this.currentItem);
                     this.b(dataRow);
                     base.Update();
-                    this.afq = item;
-                    // The null guard protects the alh read, in case afq was cleared by k, b or the
+                    this.currentItem = item;
+                    // The null guard protects the alh read, in case currentItem was cleared by k, b or the
                     // forced paint.
-                    if (this.afq != null)
+                    if (this.currentItem != null)
                     {
-                        this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                        this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }
@@ -792,14 +792,14 @@ namespace Janus.Windows.TimeLine
                 item = JNSK.a(row2);
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
-                    this.afq = item;
-                    this.k(this.afq);
+                    this.currentItem = item;
+                    this.k(this.currentItem);
                     this.b(row2);
                     base.Update();
-                    this.afq = item;
-                    if (this.afq != null)
+                    this.currentItem = item;
+                    if (this.currentItem != null)
                     {
-                        this.afp = this.a((int)this.afq.alh.Location.X, (int)this.afq.alh.Location.Y);
+                        this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }
@@ -807,7 +807,7 @@ namespace Janus.Windows.TimeLine
             this.afp = this.e();
             if (this.afp != null)
             {
-                this.afq = null;
+                this.currentItem = null;
                 this.b(this.afp);
                 this.b(this.afp.a());
             }
@@ -823,7 +823,7 @@ namespace Janus.Windows.TimeLine
                 // layout is current before the row search.
                 if (this.aem)
                 {
-                    if (!this.aek)
+                    if (!this.timescaleValidationEnabled)
                     {
                         this.ResumeTimescaleValidation();
                     }
@@ -833,13 +833,13 @@ namespace Janus.Windows.TimeLine
                 {
                     this.M();
                 }
-                if (this.aej)
+                if (this.layoutPending)
                 {
                     this.L();
                 }
                 // Only when the item is found in the row tree is it scrolled into view; an item
                 // not bound to any row is ignored.
-                JanusRow dataRow = this.a(((JanusRow) this.zk.RootRow).Rows, item);
+                JanusRow dataRow = this.a(((JanusRow) this.dataManager.RootRow).Rows, item);
                 if (dataRow != null)
                 {
                     this.b(dataRow);
@@ -876,29 +876,29 @@ namespace Janus.Windows.TimeLine
             this.af();
             if (this.aem)
             {
-                if (!this.aek)
+                if (!this.timescaleValidationEnabled)
                 {
                     this.ResumeTimescaleValidation();
                 }
                 this.J();
             }
             // The target is moved back by the pixel width in front of the item area: the columns
-            // of all groups but the last (agp each), plus aba when abc is set, plus
+            // of all groups but the last (agp each), plus groupHeaderWidth when abc is set, plus
             // ClientRectangle.Left. That width is converted into bottom-tier units by dividing by
-            // aad, so date ends up just inside the item area.
+            // scaleHeight, so date ends up just inside the item area.
             DateTime agy = date;
             if (this.BottomTier.Interval == TimeLineInterval.Year)
             {
                 double groupsRowsCount = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    groupsRowsCount = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad);
+                    groupsRowsCount = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
                     if (this.abc)
                     {
-                        groupsRowsCount += ((float) this.aba)/((float) this.aad);
+                        groupsRowsCount += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
                 }
-                groupsRowsCount += ((float) base.ClientRectangle.Left)/((float) this.aad);
+                groupsRowsCount += ((float) base.ClientRectangle.Left)/((float) this.scaleHeight);
                 // Whole units go back as years; the fraction goes back as days of the resulting
                 // year, plus one. For example, a width of 2.5 units moves back 2 years and then
                 // 0.5 × 365 = 182, plus 1, giving 183 days.
@@ -912,13 +912,13 @@ namespace Janus.Windows.TimeLine
                 double num1 = 0.0;
                 if (this.Groups.Count > 0)
                 {
-                    num1 = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad);
+                    num1 = ((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight);
                     if (this.abc)
                     {
-                        num1 += ((float) this.aba)/((float) this.aad);
+                        num1 += ((float) this.groupHeaderWidth)/((float) this.scaleHeight);
                     }
                 }
-                num1 += ((float) base.ClientRectangle.Left)/((float) this.aad);
+                num1 += ((float) base.ClientRectangle.Left)/((float) this.scaleHeight);
                 agy = agy.AddMonths(-((int) num1));
                 // The month case is the same: whole months first, then the fraction times the days
                 // of the resulting month, plus one day.
@@ -930,27 +930,27 @@ namespace Janus.Windows.TimeLine
                 int num1 = 0;
                 if (this.Groups.Count > 0)
                 {
-                    // For finer tiers, each part is turned into seconds through aen and rounded
+                    // For finer tiers, each part is turned into seconds through unitSeconds and rounded
                     // down. The group and row-header parts each get one more second, while the
-                    // Left part does not. For example, agp 100, two groups, aad 40 and aen 3600
+                    // Left part does not. For example, agp 100, two groups, scaleHeight 40 and unitSeconds 3600
                     // give 100/40 × 3600 + 1 = 9001 seconds.
-                    num1 = ((int) ((((float) (this.agp*(this.Groups.Count - 1)))/((float) this.aad))*this.aen)) + 1;
+                    num1 = ((int) ((((float) (this.agp*(this.Groups.Count - 1)))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                     if (this.abc)
                     {
-                        num1 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                        num1 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                     }
                 }
-                num1 += (int) (((((float) base.ClientRectangle.Left)/((float) this.aad))*this.aen));
+                num1 += (int) (((((float) base.ClientRectangle.Left)/((float) this.scaleHeight))*this.unitSeconds));
                 agy = agy.AddSeconds((double)-num1);
             }
-            // If the result equals DateTime.MinValue, FirstDate falls back to adt.
+            // If the result equals DateTime.MinValue, FirstDate falls back to minDate.
             if (agy > DateTime.MinValue)
             {
                 this.FirstDate = agy;
             }
             else
             {
-                this.FirstDate = this.adt;
+                this.FirstDate = this.minDate;
             }
         }
 
@@ -958,20 +958,20 @@ namespace Janus.Windows.TimeLine
         {
             TimeLineItem item = JNSK.a(dataRow);
             // Rows whose item is missing or whose ake is not visible are ignored.
-            if ((item != null) && item.ake.Visible)
+            if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();
                 // num is item.c() plus item.d(). If l() plus h() is less than num + 1, l() is
                 // moved so that num is the last position shown; if l() is past num, l() becomes
                 // num. For example, l 10, h 5 and num 20 give e(16).
                 int num = item.c() + item.d();
-                if ((base.u().l() + base.u().h()) < (num + 1))
+                if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (num + 1))
                 {
-                    base.u().e(((num + 1) - base.u().h()));
+                    base.VerticalScrollingBar.Value = ((num + 1) - base.VerticalScrollingBar.LargeChange);
                 }
-                else if (base.u().l() > num)
+                else if (base.VerticalScrollingBar.Value > num)
                 {
-                    base.u().e(num);
+                    base.VerticalScrollingBar.Value = num;
                 }
                 int num2 = 0;
                 // For yearly and monthly tiers the date offset is left to EnsureVisible(DateTime),
@@ -983,19 +983,19 @@ namespace Janus.Windows.TimeLine
                 else
                 {
                     // The offset in front of the item uses item.a() columns of width agp, plus the
-                    // row-header width aba when abc is set. Each part is converted to seconds
-                    // through aad and aen, plus one second.
+                    // row-header width groupHeaderWidth when abc is set. Each part is converted to seconds
+                    // through scaleHeight and unitSeconds, plus one second.
                     if (item.a() > 0)
                     {
-                        num2 = ((int) ((((float) (this.agp*item.a()))/((float) this.aad))*this.aen)) + 1;
+                        num2 = ((int) ((((float) (this.agp*item.a()))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                         if (this.abc)
                         {
-                            num2 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                            num2 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                         }
                     }
                     else if ((this.Groups.Count > 0) && this.ShowLastGroupAsRowHeader)
                     {
-                        num2 += ((int) ((((float) this.aba)/((float) this.aad))*this.aen)) + 1;
+                        num2 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                     }
                     DateTime startTime = item.StartTime;
                     if (startTime > DateTime.MinValue)
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.TimeLine
                     }
                     else
                     {
-                        this.FirstDate = this.adt;
+                        this.FirstDate = this.minDate;
                     }
                 }
                 // i(item) runs after both the vertical and the date adjustment.
@@ -1031,74 +1031,74 @@ namespace Janus.Windows.TimeLine
             {
                 case ScrollEventType.SmallDecrement:
                     num = -1;
-                    num2 = this.aad;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.SmallIncrement:
                     num = 1;
-                    num2 = this.aad;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.LargeDecrement:
-                    num = -base.t().h() / base.t().j();
-                    num2 = this.aad;
+                    num = -base.HorizontalScrollingBar.LargeChange / base.HorizontalScrollingBar.SmallChange;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.LargeIncrement:
-                    num = base.t().h() / base.t().j();
-                    num2 = this.aad;
+                    num = base.HorizontalScrollingBar.LargeChange / base.HorizontalScrollingBar.SmallChange;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.ThumbPosition:
-                    num2 = this.aad;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.EndScroll:
-                    num2 = this.aad;
+                    num2 = this.scaleHeight;
                     break;
 
                 case ScrollEventType.ThumbTrack:
-                    num = base.t().l() - this.ok;
+                    num = base.HorizontalScrollingBar.Value - this.ok;
                     num2 = 8;
                     break;
             }
             if (this.BottomTier.Interval == TimeLineInterval.Year)
             {
-                if ((num2 % this.aad) == 0)
+                if ((num2 % this.scaleHeight) == 0)
                 {
-                    int num3 = ((num * num2) / this.aad);
-                    fromDate = this.aac.AddYears(num3*this.BottomTier.Count);
+                    int num3 = ((num * num2) / this.scaleHeight);
+                    fromDate = this.firstDate.AddYears(num3*this.BottomTier.Count);
                 }
                 else
                 {
-                    float num3 = num * (((float) num2) / ((float) this.aad));
-                    num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.aac.Year);
-                    this.ok = base.t().l();
-                    fromDate = this.aac.AddDays((double)(num3*this.BottomTier.Count));
+                    float num3 = num * (((float) num2) / ((float) this.scaleHeight));
+                    num3 *= DateTimeFormatInfo.CurrentInfo.Calendar.GetDaysInYear(this.firstDate.Year);
+                    this.ok = base.HorizontalScrollingBar.Value;
+                    fromDate = this.firstDate.AddDays((double)(num3*this.BottomTier.Count));
                 }
             }
             else if (this.BottomTier.Interval == TimeLineInterval.Month)
             {
-                if ((num2 % this.aad) == 0)
+                if ((num2 % this.scaleHeight) == 0)
                 {
-                    int num3 = (num * num2) / this.aad;
-                    fromDate = this.aac.AddMonths(num3 * this.BottomTier.Count);
+                    int num3 = (num * num2) / this.scaleHeight;
+                    fromDate = this.firstDate.AddMonths(num3 * this.BottomTier.Count);
                 }
                 else
                 {
-                    float num3 = num * (((float) num2) / ((float) this.aad));
-                    num3 *= DateTime.DaysInMonth(this.aac.Year, this.aac.Month);
-                    this.ok = base.t().l();
-                    fromDate = this.aac.AddDays((double)(num3 * this.BottomTier.Count));
+                    float num3 = num * (((float) num2) / ((float) this.scaleHeight));
+                    num3 *= DateTime.DaysInMonth(this.firstDate.Year, this.firstDate.Month);
+                    this.ok = base.HorizontalScrollingBar.Value;
+                    fromDate = this.firstDate.AddDays((double)(num3 * this.BottomTier.Count));
                 }
             }
             else
             {
-                float num3 = num*((((float) num2)/((float) this.aad))*this.aen);
-                fromDate = this.aac.AddSeconds((double) ((int) Math.Ceiling((double) num3)));
+                float num3 = num*((((float) num2)/((float) this.scaleHeight))*this.unitSeconds);
+                fromDate = this.firstDate.AddSeconds((double) ((int) Math.Ceiling((double) num3)));
                 if (fromDate != this.FirstDate)
                 {
-                    this.ok = base.t().l();
+                    this.ok = base.HorizontalScrollingBar.Value;
                 }
             }
             if (fromDate < this.MinDate)
@@ -1131,15 +1131,15 @@ namespace Janus.Windows.TimeLine
 
         internal Pen S()
         {
-            // Uses the themed pen from aer when the border is themed, creating aer if needed.
+            // Uses the themed pen from painter when the border is themed, creating painter if needed.
             // Otherwise it returns a new Pen on each call, which the caller then owns.
             if (this.b(ThemedArea.Border))
             {
-                if (this.aer == null)
+                if (this.painter == null)
                 {
-                    this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
-                return this.aer.a(this.a(ThemedArea.Border));
+                return this.painter.a(this.a(ThemedArea.Border));
             }
             return new Pen(SystemColors.ControlDarkDark);
         }
@@ -1147,13 +1147,13 @@ namespace Janus.Windows.TimeLine
         protected override void OnPaint(PaintEventArgs e)
         {
             // Theming is on when base.n() is true, or when some themed area is set and JNSAM.a
-            // accepts base.m(). aer is created here because the drawing calls below read it.
+            // accepts base.m(). painter is created here because the drawing calls below read it.
             if (base.n() || ((this.ThemedAreas != ThemedArea.None) && JNSAM.a(base.m())))
             {
                 this.c(true);
-                if (this.aer == null)
+                if (this.painter == null)
                 {
-                    this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                    this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
             }
             else
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.TimeLine
             // order, because each step reads what the one before produced.
             if (this.aem)
             {
-                if (!this.aek)
+                if (!this.timescaleValidationEnabled)
                 {
                     this.ResumeTimescaleValidation();
                 }
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.M();
             }
-            if (this.aej)
+            if (this.layoutPending)
             {
                 this.L();
             }
@@ -1186,11 +1186,11 @@ namespace Janus.Windows.TimeLine
             {
                 this.a(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
             }
-            // The call with FirstDate, aad and adr is skipped for yearly, monthly and weekly
+            // The call with FirstDate, scaleHeight and adr is skipped for yearly, monthly and weekly
             // bottom tiers.
             if (!((this.BottomTier.Interval == TimeLineInterval.Year) || ((this.BottomTier.Interval == TimeLineInterval.Month) || (this.BottomTier.Interval == TimeLineInterval.Week))))
             {
-                this.a(e.Graphics, base.ClientRectangle, this.FirstDate, this.aad, (int) this.adr);
+                this.a(e.Graphics, base.ClientRectangle, this.FirstDate, this.scaleHeight, (int) this.adr);
             }
             if (this.HighlightCurrentTime)
             {
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.TimeLine
                 {
                     aed = false;
                 }
-                this.a(e.Graphics, this.TopTier, this.aac, this.TopTier.a(), e.ClipRectangle, aed, true, true);
+                this.a(e.Graphics, this.TopTier, this.firstDate, this.TopTier.a(), e.ClipRectangle, aed, true, true);
             }
             if (this.TimescaleTiers != TimescaleTiers.OneTier)
             {
@@ -1232,21 +1232,21 @@ namespace Janus.Windows.TimeLine
                 {
                     flag2 = false;
                 }
-                // The next-to-last flag is true only when agi is TwoTiers, so the middle tier
+                // The next-to-last flag is true only when timescaleTiers is TwoTiers, so the middle tier
                 // draws differently when it is the upper tier.
-                this.a(e.Graphics, this.MiddleTier, this.aac, this.MiddleTier.a(), e.ClipRectangle, flag2, this.agi == TimescaleTiers.TwoTiers, false);
+                this.a(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.a(), e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
                 // In three-tier mode a separator is drawn along the top edge of the middle tier.
-                // VS2010 uses aer's um color in a pen disposed here; other styles except
+                // VS2010 uses painter's um color in a pen disposed here; other styles except
                 // Office2010 use the system ControlLightLight pen.
                 if ((this.TimescaleTiers == TimescaleTiers.ThreeTiers) && (this.VisualStyle != VisualStyle.Office2010))
                 {
                     if (this.VisualStyle == VisualStyle.VS2010)
                     {
-                        if (this.aer == null)
+                        if (this.painter == null)
                         {
-                            this.aer = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
+                            this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                         }
-                        using (Pen pen = new Pen(this.aer.um))
+                        using (Pen pen = new Pen(this.painter.um))
                         {
                             e.Graphics.DrawLine(pen, this.MiddleTier.a().Left, this.MiddleTier.a().Top, this.MiddleTier.a().Right, this.MiddleTier.a().Top);
                         }
@@ -1257,7 +1257,7 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            this.a(e.Graphics, this.aac, this.BottomTier.a(), this.adr, this.aad, e.ClipRectangle, this.BottomTier.b());
+            this.a(e.Graphics, this.firstDate, this.BottomTier.a(), this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.b());
             region2.Dispose();
             region2 = null;
             int x = clientRectangle.Left;
@@ -1282,30 +1282,30 @@ namespace Janus.Windows.TimeLine
             region2 = null;
             e.Graphics.Clip = clip;
             format.aqa();
-            this.a(e.Graphics, base.a(), this.aer, base.l());
-            // T releases aer and the other drawing resources once per paint, so S and the next
+            this.a(e.Graphics, base.a(), this.painter, base.l());
+            // T releases painter and the other drawing resources once per paint, so S and the next
             // paint create them again.
             this.T();
             // base.OnPaint runs after all custom drawing, so Paint handlers draw on top of the
             // control.
             base.OnPaint(e);
             // LastDateChanged is raised after painting, because the paint is what settles
-            // LastDate, and aab is cleared so the event fires once per change.
-            if (this.aab)
+            // LastDate, and lastDateChanged is cleared so the event fires once per change.
+            if (this.lastDateChanged)
             {
                 this.OnLastDateChanged(EventArgs.Empty);
-                this.aab = false;
+                this.lastDateChanged = false;
             }
         }
 
         private void T()
         {
-            if (this.aer != null)
+            if (this.painter != null)
             {
-                // aer is released through aqn and set to null so the null checks elsewhere create
+                // painter is released through aqn and set to null so the null checks elsewhere create
                 // a fresh one with the current VisualStyle and color scheme.
-                this.aer.aqn();
-                this.aer = null;
+                this.painter.aqn();
+                this.painter = null;
             }
             // agv, agx, agw and agy are disposed and set to null so the next paint creates them
             // again.
@@ -1329,7 +1329,7 @@ namespace Janus.Windows.TimeLine
                 this.agy.Dispose();
                 this.agy = null;
             }
-            this.ph.j();
+            this.ScrollBarStyle.Dispose();
         }
     }
 }

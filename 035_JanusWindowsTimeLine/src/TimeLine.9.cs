@@ -1,10 +1,10 @@
 /*
  * A timeline control that lays out grouped rows, answers hit tests, steps the current item by
- * start time, shows item tooltips and runs item drags. Hit tests scan the row list acl for row
- * rectangles and the list adv, from its end, for item rectangles. A drag starts in
+ * start time, shows item tooltips and runs item drags. Hit tests scan the row list rows for row
+ * rectangles and the list visibleItems, from its end, for item rectangles. A drag starts in
  * _PerformMoveItem, which clones the selected items into afb, hides the originals and blocks in
  * DoDragDrop. While it runs, OnQueryContinueDrag snaps the time under the pointer and reshapes the
- * clone afe. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
+ * clone dragItem. A drop inside the client area sets afg, so _ProcessDrop writes the clone values back
  * to each OldItem, changing group fields where the target row allows it.
  */
 namespace Janus.Windows.TimeLine
@@ -38,12 +38,12 @@ namespace Janus.Windows.TimeLine
 		{
 			_CalcGroupRows();
 
-			if (acl != null)
+			if (rows != null)
 			{
 				long t1 = DateTime.Now.Ticks;
 				_CalcItemRows();
 
-				foreach (GroupRow grow in acl)
+				foreach (GroupRow grow in rows)
 				{
 					Rectangle r1 = grow.RowRect;
 					if (r1.IsEmpty)
@@ -139,11 +139,11 @@ namespace Janus.Windows.TimeLine
 
 		private GroupRow _RowAtPoint(int x, int y)
 		{
-			if (acl != null)
+			if (rows != null)
 			{
-				// This is a linear scan in acl order, and the first row whose RowRect contains the
-				// point wins. It returns null when acl is null or no rectangle matches.
-				foreach (GroupRow row in acl)
+				// This is a linear scan in rows order, and the first row whose RowRect contains the
+				// point wins. It returns null when rows is null or no rectangle matches.
+				foreach (GroupRow row in rows)
 				{
 					if (row.RowRect.Contains(x, y))
 						return row;
@@ -154,11 +154,11 @@ namespace Janus.Windows.TimeLine
 
 		private GroupRow _GetRow(int index)
 		{
-			if (acl != null)
+			if (rows != null)
 			{
-				// Matches on the row's Index value, not on its position in acl, so it returns null
+				// Matches on the row's Index value, not on its position in rows, so it returns null
 				// when no row carries that index.
-				foreach (GroupRow row in acl)
+				foreach (GroupRow row in rows)
 				{
 					if (row.Index == index)
 						return row;
@@ -217,9 +217,9 @@ namespace Janus.Windows.TimeLine
 				if (TopTier.Bounds.Contains(x, y))
 					return TimeLineArea.TopTier;
 
-				if (acl != null)
+				if (rows != null)
 				{
-					foreach (GroupRow grp in acl)
+					foreach (GroupRow grp in rows)
 					{
 						Rectangle bounds = grp.RowRect;
 
@@ -272,7 +272,7 @@ namespace Janus.Windows.TimeLine
 			DateTime startTime = DateTime.MaxValue;
 			TimeLineItem item = null;
 			// look for the first item based on start time
-			foreach (TimeLineItem tItem in ada)
+			foreach (TimeLineItem tItem in items)
 			{
 				if (tItem.StartTime < startTime)
 				{
@@ -294,7 +294,7 @@ namespace Janus.Windows.TimeLine
 			DateTime startTime = DateTime.MinValue;
 			TimeLineItem item = null;
 			// look for the last item based on start time
-			foreach (TimeLineItem tItem in ada)
+			foreach (TimeLineItem tItem in items)
 			{
 				if (tItem.StartTime > startTime)
 				{
@@ -329,19 +329,19 @@ namespace Janus.Windows.TimeLine
 
 			DateTime currentStartTime = item.StartTime;
 			DateTime previousStartTime = DateTime.MinValue;
-			int currentOffset = item.GetIndex();
+			int currentOffset = item.Index;
 			TimeLineItem resultItem = null;
 			// Picks the latest start not after the current one. An item with the same start
 			// qualifies only if its GetIndex is lower, and because of the >= comparison later ties
 			// replace earlier ones. Example: the current item starts at 10:00 with index 5, and
 			// the candidates are 9:00 with index 2, 10:00 with index 3 and 10:00 with index 7.
 			// Index 7 is skipped, so index 3 wins.
-			foreach (TimeLineItem item1 in ada)
+			foreach (TimeLineItem item1 in items)
 			{
 				DateTime item1StartTime = item1.StartTime;
 				if (item1StartTime <= currentStartTime && item1StartTime >= previousStartTime)
 				{
-					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.GetIndex() >= currentOffset))
+					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.Index >= currentOffset))
 						continue;
 
 					previousStartTime = item1.StartTime;
@@ -376,37 +376,37 @@ namespace Janus.Windows.TimeLine
 
 			if (Groups.Count == 0)
 			{
-				// Without groups, the row is taken from acl at the item's own index, which relies
-				// on acl positions lining up with item indexes.
-				GroupRow row = (GroupRow)acl[item.GetIndex()];
-				this._FindPreviousItem(row, item.StartTime, item.Duration, item.GetIndex());
+				// Without groups, the row is taken from rows at the item's own index, which relies
+				// on rows positions lining up with item indexes.
+				GroupRow row = (GroupRow)rows[item.Index];
+				this._FindPreviousItem(row, item.StartTime, item.Duration, item.Index);
 			}
 			else
 			{
 				// With groups, the search runs on the group row at the item's level whose Index is
 				// one less than GroupRow, or on the record row at that level whose Index equals
 				// GroupRow. Record rows also pass their group value to _FindPreviousItem.
-				foreach (GroupRow grow in acl)
+				foreach (GroupRow grow in rows)
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow - 1)
-							this._FindPreviousItem(grow, item.StartTime, item.Duration, item.GetIndex());
+						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow - 1)
+							this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
 					}
 					else if (grow.RecordRow != null)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow)
-							this._FindPreviousItem(grow.RecordRow, item.StartTime, item.Duration, item.GetIndex(), grow.RecordRow.Group.GroupValue);
+						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow)
+							this._FindPreviousItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
 					}
 				}
 			}
 			this._GiveFocusTo(FocusZone.Items);
-			// The _Find helpers leave their result in afq, which is scrolled into view and
+			// The _Find helpers leave their result in currentItem, which is scrolled into view and
 			// selected here instead of being assigned through CurrentItem.
-			if (afq != null)
+			if (currentItem != null)
 			{
-				this.EnsureVisible(this.afq);
-				this._SelectItem(this.afq);
+				this.EnsureVisible(this.currentItem);
+				this._SelectItem(this.currentItem);
 			}
 		}
 
@@ -434,12 +434,12 @@ namespace Janus.Windows.TimeLine
 			// Picks the earliest start not before the current one. An item with the same start
 			// qualifies only if its GetIndex is higher, and the strict < comparison keeps the
 			// first tie found.
-			foreach (TimeLineItem item1 in ada)
+			foreach (TimeLineItem item1 in items)
 			{
 				DateTime item1StartTime = item1.StartTime;
 				if (item1StartTime >= currentStartTime && item1StartTime < nextStartTime)
 				{
-					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.GetIndex() <= item.GetIndex()))
+					if (item1StartTime == currentStartTime && (item.Equals(item1) || item1.Index <= item.Index))
 						continue;
 
 					nextStartTime = item1.StartTime;
@@ -472,30 +472,30 @@ namespace Janus.Windows.TimeLine
 			{
 				// Same row choice as the grouped MovePrevious overload, but each match goes to
 				// _FindNextItem.
-				this._FindNextItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
+				this._FindNextItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
 			}
 			else
 			{
-				foreach (GroupRow grow in acl)
+				foreach (GroupRow grow in rows)
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow - 1)
-							this._FindNextItem(grow, item.StartTime, item.Duration, item.GetIndex());
+						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow - 1)
+							this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
 					}
 					else if (grow.RecordRow != null)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.GroupRow)
-							this._FindNextItem(grow.RecordRow, item.StartTime, item.Duration, item.GetIndex(), grow.RecordRow.Group.GroupValue);
+						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow)
+							this._FindNextItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
 					}
 				}
 			}
 
 			this._GiveFocusTo(FocusZone.Items);
-			if (afq != null)
+			if (currentItem != null)
 			{
-				this.EnsureVisible(this.afq);
-				this._SelectItem(this.afq);
+				this.EnsureVisible(this.currentItem);
+				this._SelectItem(this.currentItem);
 			}
 		}
 
@@ -506,12 +506,12 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				// The result is read back from afq, which _FindNextItem leaves behind.
-				this._FindNextItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
-				return this.afq;
+				// The result is read back from currentItem, which _FindNextItem leaves behind.
+				this._FindNextItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				return this.currentItem;
 			}
 
-			foreach (GroupRow grow in acl)
+			foreach (GroupRow grow in rows)
 			{
 				if (grow.RowType != RowType.Group && grow.RecordRow == null)
                     continue;
@@ -520,9 +520,9 @@ namespace Janus.Windows.TimeLine
 				// whatever its Index. The method returns null when no row has that level.
 				if (grow.Level == item.GroupIndex)
 				{
-					this._FindNextItem(grow, item.StartTime, item.Duration, item.GetIndex());
+					this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
 
-					return this.afq;
+					return this.currentItem;
 				}
 			}
 
@@ -536,11 +536,11 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				this._FindPreviousItem((GroupRow)acl[item.GetIndex()], item.StartTime, item.Duration, item.GetIndex());
-				return this.afq;
+				this._FindPreviousItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				return this.currentItem;
 			}
 
-			foreach (GroupRow grow in acl)
+			foreach (GroupRow grow in rows)
 			{
 				if (grow.RowType != RowType.Group && grow.RecordRow == null)
                     continue;
@@ -549,8 +549,8 @@ namespace Janus.Windows.TimeLine
 				// method returns null when none exists.
 				if (grow.Level == item.GroupIndex)
 				{
-					this._FindPreviousItem(grow, item.StartTime, item.Duration, item.GetIndex());
-					return this.afq;
+					this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
+					return this.currentItem;
 				}
 			}
 
@@ -563,9 +563,9 @@ namespace Janus.Windows.TimeLine
 		/// <param name="range">The range containing all matching items.</param>
 		public TimeLineItem[] GetItemsFromRange(DateRange range)
 		{
-			// The ArrayList from ada is copied into a typed array in the same order, so an empty
+			// The ArrayList from items is copied into a typed array in the same order, so an empty
 			// match gives an empty array.
-			ArrayList arr = ada.GetItemsFromRange(range);
+			ArrayList arr = items.GetItemsFromRange(range);
 			TimeLineItem[] itms = new TimeLineItem[arr.Count];
 			int count = 0;
 			foreach (TimeLineItem item in arr)
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
 		public TimeLineItem GetItemAt(int x, int y)
 		{
 			// we will search starting from the end
-			if (adv == null)
+			if (visibleItems == null)
 				return null;
 
 			// check if in area
@@ -604,11 +604,11 @@ namespace Janus.Windows.TimeLine
 			if (TopTier.Bounds.Contains(x, y))
 				return null;
             
-			// Scanning from the end means that where items overlap, the one latest in adv wins.
-			for (int count = adv.Count - 1; count >= 0; count--)
+			// Scanning from the end means that where items overlap, the one latest in visibleItems wins.
+			for (int count = visibleItems.Count - 1; count >= 0; count--)
 			{
-				TimeLineItem item = (TimeLineItem)adv[count];
-				if (item.ItemRect.Contains(x, y))
+				TimeLineItem item = (TimeLineItem)visibleItems[count];
+				if (item.itemBounds.Contains(x, y))
 					return item;
 			}
 
@@ -666,21 +666,21 @@ namespace Janus.Windows.TimeLine
 
 		private TimeLineItem ToolTipItem
 		{
-			get { return aew; }
+			get { return toolTipItem; }
 			set
 			{
 				// Reassigning the same item does nothing, so hovering inside one item does not
 				// rebuild its tooltip.
-				if (aew != value)
+				if (toolTipItem != value)
 				{
 					// The previous tooltip, of either kind, is torn down only when there was a
 					// previous item.
-					if (aew != null)
+					if (toolTipItem != null)
 					{
-						if (aev != null)
+						if (toolTip != null)
 						{
-							aev.Dispose();
-							aev = null;
+							toolTip.Dispose();
+							toolTip = null;
 						}
 
 						if (aeu != null)
@@ -690,28 +690,28 @@ namespace Janus.Windows.TimeLine
 						}
 					}
 
-					aew = value;
+					toolTipItem = value;
 
-					if (aew != null)
+					if (toolTipItem != null)
 					{
 						string text = string.Empty;
-						// The text source follows ack. Any other value leaves the text empty, and
+						// The text source follows itemToolTip. Any other value leaves the text empty, and
 						// an empty text shows no tooltip.
-						switch (ack)
+						switch (itemToolTip)
 						{
 							case ItemToolTip.UseToolTipText:
-								text = aew.ToolTipText;
+								text = toolTipItem.ToolTipText;
 								break;
 							case ItemToolTip.UseItemText:
-								text = aew.Text;
+								text = toolTipItem.Text;
 								break;
 							case ItemToolTip.UseToolTipMember:
-								text = _GetToolTipMemberText(aew);
+								text = _GetToolTipMemberText(toolTipItem);
 								break;
 						}
 
 						if (text.Length > 0)
-							this._ShowItemToolTip(aew, text);
+							this._ShowItemToolTip(toolTipItem, text);
 					}
 				}
 			}
@@ -723,13 +723,13 @@ namespace Janus.Windows.TimeLine
 		[Category("Timescale")]
 		public TimeFormat TimeFormat
 		{
-			get { return this.aex; }
+			get { return this.timeFormat; }
 			set
 			{
 				// A repaint is requested only when the value actually changes.
-				if (this.aex != value)
+				if (this.timeFormat != value)
 				{
-					aex = value;
+					timeFormat = value;
 					Invalidate();
 				}
 			}
@@ -745,13 +745,13 @@ namespace Janus.Windows.TimeLine
 		[TypeConverter(typeof(Design.FlagsEnumConverter))]
 		public OwnerDrawnArea OwnerDrawnArea
 		{
-			get { return this.aey; }
+			get { return this.ownerDrawnArea; }
 			set
 			{
 				// Only a changed value triggers a repaint.
-				if (this.aey != value)
+				if (this.ownerDrawnArea != value)
 				{
-					aey = value;
+					ownerDrawnArea = value;
 					Invalidate();
 				}
 			}
@@ -764,7 +764,7 @@ namespace Janus.Windows.TimeLine
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
 		public WorkingHoursSchema WorkingHourSchema
 		{
-			get { return aez; }
+			get { return workingHourSchema; }
 		}
 
 		/// <summary>
@@ -775,10 +775,10 @@ namespace Janus.Windows.TimeLine
 		[Category("Behavior")]
 		public int ToolTipDelay
 		{
-			get { return this.afa; }
+			get { return this.toolTipDelay; }
 			// Existing tooltips keep their delay; the new value is applied when the next tooltip
 			// is created in _ShowItemToolTip.
-			set { afa = value; }
+			set { toolTipDelay = value; }
 		}
 
 		private void _ShowItemToolTip(TimeLineItem item, string text)
@@ -817,7 +817,7 @@ namespace Janus.Windows.TimeLine
 							aeu.ForeColor = this.CurrentTheme.InfoTextColor;
 						}
 
-						aeu.Delay = this.afa;
+						aeu.Delay = this.toolTipDelay;
 						aeu.Font = this.TooltipFont;
 						aeu._Show(text, this);
 					}
@@ -825,14 +825,14 @@ namespace Janus.Windows.TimeLine
 				else
 				{
 					// When the custom renderer is not supported, the standard ToolTip is used
-					// instead, with afa as its automatic delay.
-					if (aev == null)
+					// instead, with toolTipDelay as its automatic delay.
+					if (toolTip == null)
 					{
 
-						this.aev = new ToolTip();
-						aev.AutomaticDelay = this.afa;
-						aev.ShowAlways = true;
-						aev.SetToolTip(this, text);
+						this.toolTip = new ToolTip();
+						toolTip.AutomaticDelay = this.toolTipDelay;
+						toolTip.ShowAlways = true;
+						toolTip.SetToolTip(this, text);
 					}
 				}
 			}
@@ -933,12 +933,12 @@ namespace Janus.Windows.TimeLine
 		{
 			Size dragSize = SystemInformation.DragSize;
 
-			// The rectangle spans DragSize on each side of the press point afo. For example, with
-			// DragSize 4x4 and afo at (100,50), it covers x 96 to 103 and y 46 to 53, so (104,50)
+			// The rectangle spans DragSize on each side of the press point mouseDownLocation. For example, with
+			// DragSize 4x4 and mouseDownLocation at (100,50), it covers x 96 to 103 and y 46 to 53, so (104,50)
 			// starts a drag.
 			Rectangle dragRect = new Rectangle(
-				afo.X - dragSize.Width,
-				afo.Y - dragSize.Height,
+				mouseDownLocation.X - dragSize.Width,
+				mouseDownLocation.Y - dragSize.Height,
 				dragSize.Width * 2,
 				dragSize.Height * 2);
 
@@ -952,7 +952,7 @@ namespace Janus.Windows.TimeLine
 		{
 			_CalcGroupRows();
 
-			afe = this.afq;
+			dragItem = this.currentItem;
 			afb = new ArrayList();
 			ItemDragEventArgs e;
 
@@ -964,7 +964,7 @@ namespace Janus.Windows.TimeLine
 				if (tItem.ItemType != ItemType.TimeLineItem)
 					continue;
 
-				e = new ItemDragEventArgs(tItem.Item, afc);
+				e = new ItemDragEventArgs(tItem.Item, dragType);
 				OnItemDrag(e);
 
 				if (!e.Cancel)
@@ -972,17 +972,17 @@ namespace Janus.Windows.TimeLine
 					TimeLineItem newTimeLineItem = tItem.Item.CloneForDrag();
 					afb.Add(newTimeLineItem);
 
-					if (tItem.Item == this.afq)
-						afe = newTimeLineItem;
+					if (tItem.Item == this.currentItem)
+						dragItem = newTimeLineItem;
                     
 					tItem.Item.Visible = false;
 				}
 				else
 				{
-					// If the focused item afq was cancelled, afe is cleared so the first clone
+					// If the focused item currentItem was cancelled, dragItem is cleared so the first clone
 					// takes the lead role below.
-					if (e.Item == this.afq)
-						afe = null;
+					if (e.Item == this.currentItem)
+						dragItem = null;
 				}
 			}
 
@@ -992,13 +992,13 @@ namespace Janus.Windows.TimeLine
 				return;
 			}
 
-			if (afe == null)
-				afe = (TimeLineItem)afb[0];
+			if (dragItem == null)
+				dragItem = (TimeLineItem)afb[0];
 
-			// afd is the pointer's offset from the lead item's left edge, divided by aad. For
-			// example, afo.X 130, ItemRect.X 100 and aad 2 give 15.
-			this.afd =
-				(this.afo.X - (int)afe.ItemRect.X) / aad;
+			// dragOffset is the pointer's offset from the lead item's left edge, divided by scaleHeight. For
+			// example, mouseDownLocation.X 130, ItemRect.X 100 and scaleHeight 2 give 15.
+			this.dragOffset =
+				(this.mouseDownLocation.X - (int)dragItem.itemBounds.X) / scaleHeight;
 
 			bool allowDrop = this.AllowDrop;
 			// AllowDrop is forced on for the drag and restored afterwards. aff marks an internal
@@ -1007,10 +1007,10 @@ namespace Janus.Windows.TimeLine
 			aff = true;
 			// DoDragDrop blocks until the drop or cancel. Move drags allow all effects, while the
 			// resize kinds allow only Move.
-			if (afc == ItemDragType.Move)
-				DoDragDrop(afe, DragDropEffects.All);
+			if (dragType == ItemDragType.Move)
+				DoDragDrop(dragItem, DragDropEffects.All);
 			else
-				DoDragDrop(afe, DragDropEffects.Move);
+				DoDragDrop(dragItem, DragDropEffects.Move);
 
 			// afg is set by OnQueryContinueDrag only for drops inside the client area, so a drop
 			// elsewhere writes nothing back.
@@ -1023,13 +1023,13 @@ namespace Janus.Windows.TimeLine
 			// Originals are shown again whether or not the drop was processed.
 			foreach (TimeLineItem item in afb)
 			{
-				item.OldItem.Visible = true;
+				item.OriginalItem.Visible = true;
 			}
 
 			aff = false;
 			TimeLineHelper.SetAllowDrop(this, allowDrop);
 			afb = null;
-			afo = Point.Empty;
+			mouseDownLocation = Point.Empty;
 			this.Invalidate();
 			this.Update();
 		}
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.TimeLine
 			base.OnGiveFeedback(e);
 
 			// Resize drags turn off the default drag cursors, while a Move drag keeps them.
-			if (afc != ItemDragType.Move)
+			if (dragType != ItemDragType.Move)
 			{
 				e.UseDefaultCursors = false;
 				return;
@@ -1054,7 +1054,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// During the control's own Move drag the Move effect is forced, so the drop is
 				// accepted. Other drag kinds leave the effect as it is.
-				if (afc == ItemDragType.Move)
+				if (dragType == ItemDragType.Move)
 				{
 					e.Effect = DragDropEffects.Move;
 				}
@@ -1103,7 +1103,7 @@ namespace Janus.Windows.TimeLine
 						newRefTime = _CalcGroupDate(newRefTime,
 							this.BottomTier.Interval, this.BottomTier.Count);
 
-					switch (afc)
+					switch (dragType)
 					{
 
 						case ItemDragType.Move:
@@ -1111,9 +1111,9 @@ namespace Janus.Windows.TimeLine
 							if ((this.AllowItemDrag & Janus.Windows.TimeLine.AllowItemDrag.Move) == 0)
 							{
 								// When Move is not allowed, the time is pinned to the original
-								// start and afd is cleared before _MoveItemTo runs.
-								newRefTime = afe.OldItem.StartTime;
-								afd = 0;
+								// start and dragOffset is cleared before _MoveItemTo runs.
+								newRefTime = dragItem.OriginalItem.StartTime;
+								dragOffset = 0;
 							}
 
 							this._MoveItemTo(newRefTime, pt);
@@ -1131,30 +1131,30 @@ namespace Janus.Windows.TimeLine
 
 							// The end is clamped so it never precedes the clone's start; the start
 							// below is likewise clamped to the end.
-							if (newRefTime < afe.StartTime)
-								newRefTime = afe.StartTime;
+							if (newRefTime < dragItem.StartTime)
+								newRefTime = dragItem.StartTime;
 
 							this._EndTimeItemTo(newRefTime, pt);
 							break;
 
 						case ItemDragType.StartTimeChange:
-							if (newRefTime > afe.EndTime)
-								newRefTime = afe.EndTime;
+							if (newRefTime > dragItem.EndTime)
+								newRefTime = dragItem.EndTime;
 
 							this._StartTimeItemTo(newRefTime, pt);
 							break;
 
 						case ItemDragType.EstimatedStartTimeChange:
-							if (newRefTime > afe.EstimatedEndTime)
+							if (newRefTime > dragItem.EstimatedEndTime)
 							{
 								// With no estimated end yet, the end is set to the item's start
 								// and the new time is not clamped.
-								if (afe.EstimatedEndTime == DateTime.MinValue)
+								if (dragItem.EstimatedEndTime == DateTime.MinValue)
 								{
-									afe.EstimatedEndTime = afe.StartTime;
+									dragItem.EstimatedEndTime = dragItem.StartTime;
 								}
 								else
-									newRefTime = afe.EstimatedEndTime;
+									newRefTime = dragItem.EstimatedEndTime;
 							}
 
 							this._EstStartTimeItemTo(newRefTime, pt);
@@ -1169,11 +1169,11 @@ namespace Janus.Windows.TimeLine
 
 							// An unset estimated start defaults to the item's start before the end
 							// is clamped against it.
-							if (afe.EstimatedStartTime == DateTime.MinValue)
-								afe.EstimatedStartTime = afe.StartTime;
+							if (dragItem.EstimatedStartTime == DateTime.MinValue)
+								dragItem.EstimatedStartTime = dragItem.StartTime;
 
-							if (newRefTime < afe.EstimatedStartTime)
-								newRefTime = afe.EstimatedStartTime;
+							if (newRefTime < dragItem.EstimatedStartTime)
+								newRefTime = dragItem.EstimatedStartTime;
 
 							this._EstEndTimeItemTo(newRefTime, pt);
 							break;
@@ -1211,16 +1211,16 @@ namespace Janus.Windows.TimeLine
 
 		private void _ProcessDrop(Point pt)
 		{
-			this._GetRow(afe.GroupRow);
+			this._GetRow(dragItem.ParentRow);
 			TimeLineGroupRow groupRowAt;
 			bool droppable;
 			DateTime adjustedStart, adjustedEnd;
 			DateTime estAdjustedStart, estAdjustedEnd;
-			switch (afc)
+			switch (dragType)
 			{
 				case ItemDragType.Move:
 					// check if row is droppable
-					groupRowAt = this.GetGroupRowAt(new Point(pt.X, (int)afe.ItemRect.Y));
+					groupRowAt = this.GetGroupRowAt(new Point(pt.X, (int)dragItem.itemBounds.Y));
 					droppable = this._IsDroppable(groupRowAt);
 					if (!droppable)
 						groupRowAt = null;
@@ -1232,8 +1232,8 @@ namespace Janus.Windows.TimeLine
 						{
 							// With snapping, the bar's left edge plus one pixel is converted to a
 							// time and then snapped down to its bottom-tier bucket.
-							adjustedStart = _TruncPixel(item.BarRect.X + 1);
-							estAdjustedStart = _TruncPixel(item.EstimatedItemRect.X + 1);
+							adjustedStart = _TruncPixel(item.itemDurationBounds.X + 1);
+							estAdjustedStart = _TruncPixel(item.itemEstimatedBounds.X + 1);
 
 							adjustedStart = _CalcGroupDate(adjustedStart,
 								this.BottomTier.Interval, this.BottomTier.Count);
@@ -1242,8 +1242,8 @@ namespace Janus.Windows.TimeLine
 						}
 						else
 						{
-							adjustedStart = _TruncPixel(item.BarRect.X);
-							estAdjustedStart = _TruncPixel(item.EstimatedItemRect.X);
+							adjustedStart = _TruncPixel(item.itemDurationBounds.X);
+							estAdjustedStart = _TruncPixel(item.itemEstimatedBounds.X);
 						}
 						// Ends are start plus the clone's duration, so a move keeps each item's
 						// length.
@@ -1251,7 +1251,7 @@ namespace Janus.Windows.TimeLine
 						estAdjustedEnd = estAdjustedStart + item.EstimatedDuration;
                         
 						DroppingItemEventArgs dropArgs =
-							new DroppingItemEventArgs(item.OldItem, adjustedStart, adjustedEnd, groupRowAt);
+							new DroppingItemEventArgs(item.OriginalItem, adjustedStart, adjustedEnd, groupRowAt);
 
 						OnDroppingItem(dropArgs);
 						// Cancelling DroppingItem skips only this item; the others are still
@@ -1261,29 +1261,29 @@ namespace Janus.Windows.TimeLine
 
 						// process grouped changes
 						if (groupRowAt != null)
-							this._HandleChangeGroup(groupRowAt, item.OldItem);
+							this._HandleChangeGroup(groupRowAt, item.OriginalItem);
 
 						if (item.EstimatedStartTime != DateTime.MinValue)
 						{
 							// When moving later, the end is written before the start; when moving
 							// earlier, the start is written first. Either way the estimated end
 							// never falls before the estimated start in between.
-							if (estAdjustedEnd > item.OldItem.EstimatedStartTime)
+							if (estAdjustedEnd > item.OriginalItem.EstimatedStartTime)
 							{
-								item.OldItem.EstimatedEndTime = estAdjustedEnd;
-								item.OldItem.EstimatedStartTime = estAdjustedStart;
+								item.OriginalItem.EstimatedEndTime = estAdjustedEnd;
+								item.OriginalItem.EstimatedStartTime = estAdjustedStart;
 							}
 							else
 							{
-								item.OldItem.EstimatedStartTime = estAdjustedStart;
-								item.OldItem.EstimatedEndTime = estAdjustedEnd;
+								item.OriginalItem.EstimatedStartTime = estAdjustedStart;
+								item.OriginalItem.EstimatedEndTime = estAdjustedEnd;
 							}
 						}
 
-						item.OldItem.Move(adjustedStart, adjustedEnd);
+						item.OriginalItem.Move(adjustedStart, adjustedEnd);
                         
 						ItemEventArgs dropEventArgs 
-							= new ItemEventArgs(item.OldItem);
+							= new ItemEventArgs(item.OriginalItem);
 
 						OnItemDropped(dropEventArgs);
 					}
@@ -1291,26 +1291,26 @@ namespace Janus.Windows.TimeLine
 					break;
 
 				case ItemDragType.EndTimeChange:
-					// Resize drags write back only the lead clone afe, never the other clones.
-					afe.OldItem.EndTime = afe.EndTime;
+					// Resize drags write back only the lead clone dragItem, never the other clones.
+					dragItem.OriginalItem.EndTime = dragItem.EndTime;
 					break;
 
 				case ItemDragType.StartTimeChange:
-					afe.OldItem.StartTime = afe.StartTime;
+					dragItem.OriginalItem.StartTime = dragItem.StartTime;
 					break;
 
 				case ItemDragType.EstimatedStartTimeChange:
-					if (afe.OldItem.EstimatedEndTime == DateTime.MinValue)
-						afe.OldItem.EstimatedEndTime = afe.EstimatedEndTime;
+					if (dragItem.OriginalItem.EstimatedEndTime == DateTime.MinValue)
+						dragItem.OriginalItem.EstimatedEndTime = dragItem.EstimatedEndTime;
 
-					afe.OldItem.EstimatedStartTime = afe.EstimatedStartTime;
+					dragItem.OriginalItem.EstimatedStartTime = dragItem.EstimatedStartTime;
 					break;
 
 				case ItemDragType.EstimatedEndTimeChange:
-					if (afe.OldItem.EstimatedStartTime == DateTime.MinValue)
-						afe.OldItem.EstimatedStartTime = afe.EstimatedStartTime;
+					if (dragItem.OriginalItem.EstimatedStartTime == DateTime.MinValue)
+						dragItem.OriginalItem.EstimatedStartTime = dragItem.EstimatedStartTime;
 
-					afe.OldItem.EstimatedEndTime = afe.EstimatedEndTime;
+					dragItem.OriginalItem.EstimatedEndTime = dragItem.EstimatedEndTime;
 					break;
 			}
 		}
@@ -1336,23 +1336,23 @@ namespace Janus.Windows.TimeLine
 			// DraggingItem carries the original estimated start with the new end. Cancelling it
 			// leaves the clone as it was for this tick.
 			DraggingItemEventArgs e
-				= new DraggingItemEventArgs(afe.OldItem, afc, afe.OldItem.EstimatedStartTime, newDate, groupRow);
+				= new DraggingItemEventArgs(dragItem.OriginalItem, dragType, dragItem.OriginalItem.EstimatedStartTime, newDate, groupRow);
             
 			OnDraggingItem(e);
 			if (e.Cancel)
 				return;
 
 			// get duration
-			double ticks = _GetRefDiff(afe.EstimatedStartTime, newDate);
-			afe.EstimatedEndTime = newDate;
-			afe.EDuration = ticks;
-			afe.EEDuration = ticks * aad;
+			double ticks = _GetRefDiff(dragItem.EstimatedStartTime, newDate);
+			dragItem.EstimatedEndTime = newDate;
+			dragItem.EDuration = ticks;
+			dragItem.EEDuration = ticks * scaleHeight;
             
 			// convert into pixel offset
-			float changeX = (float)((afe.ESPoint - aeg) * aad)
+			float changeX = (float)((dragItem.ESPoint - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
 
-			afe.SetL(changeX, ItemsDurationBarHeight);
+			dragItem.SetL(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _EstStartTimeItemTo(DateTime newDate, Point pt)
@@ -1360,27 +1360,27 @@ namespace Janus.Windows.TimeLine
 			// Raise an event and see if this drag should be canceled 
 			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
 			DraggingItemEventArgs e
-				= new DraggingItemEventArgs(afe.OldItem, afc, newDate, afe.OldItem.EstimatedEndTime, groupRow);
+				= new DraggingItemEventArgs(dragItem.OriginalItem, dragType, newDate, dragItem.OriginalItem.EstimatedEndTime, groupRow);
             
 			OnDraggingItem(e);
 			if (e.Cancel)
 				return;
 
-			afe.EstimatedStartTime = newDate;
-			// The new start is measured from adt, and that offset, minus aeg and scaled by aad,
+			dragItem.EstimatedStartTime = newDate;
+			// The new start is measured from minDate, and that offset, minus begPos and scaled by scaleHeight,
 			// gives the bar's left pixel.
-			double ticks = _GetRefDiff(adt, newDate);
-			float changeX = (float)((ticks - aeg) * aad)
+			double ticks = _GetRefDiff(minDate, newDate);
+			float changeX = (float)((ticks - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
-			afe.ESPoint = ticks;
+			dragItem.ESPoint = ticks;
             
 			// The duration is recomputed from the new start to the unchanged estimated end, so the
 			// bar's right edge stays put.
-			double estDuration = _GetRefDiff(newDate, afe.EstimatedEndTime);
-			afe.EDuration = estDuration;
-			afe.EEDuration = estDuration * aad;
+			double estDuration = _GetRefDiff(newDate, dragItem.EstimatedEndTime);
+			dragItem.EDuration = estDuration;
+			dragItem.EEDuration = estDuration * scaleHeight;
             
-			afe.SetL(changeX, ItemsDurationBarHeight);
+			dragItem.SetL(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _EndTimeItemTo(DateTime newDate, Point pt)
@@ -1390,23 +1390,23 @@ namespace Janus.Windows.TimeLine
 			// DraggingItem carries the original start with the new end. Cancelling it leaves the
 			// clone as it was.
 			DraggingItemEventArgs e
-				= new DraggingItemEventArgs(afe.OldItem, afc, afe.OldItem.StartTime, newDate, groupRow);
+				= new DraggingItemEventArgs(dragItem.OriginalItem, dragType, dragItem.OriginalItem.StartTime, newDate, groupRow);
             
 			OnDraggingItem(e);
 			if (e.Cancel)
 				return;
 
 			// get duration
-			double ticks = _GetRefDiff(afe.StartTime, newDate);
-			afe.EndTime = newDate;
-			afe.UnitDuration = ticks;
-			afe.PixelDuration = ticks * aad;
+			double ticks = _GetRefDiff(dragItem.StartTime, newDate);
+			dragItem.EndTime = newDate;
+			dragItem.UnitDuration = ticks;
+			dragItem.PixelDuration = ticks * scaleHeight;
             
 			// The left edge comes from the unchanged SPoint, so only the bar's width changes.
-			float changeX = (float)((afe.SPoint - aeg) * aad)
+			float changeX = (float)((dragItem.SPoint - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
             
-			afe.SetRect(changeX, ItemsDurationBarHeight);
+			dragItem.SetRect(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _StartTimeItemTo(DateTime newDate, Point pt)
@@ -1414,34 +1414,34 @@ namespace Janus.Windows.TimeLine
 			// Raise an event and see if this drag should be canceled 
 			TimeLineGroupRow groupRow = GetGroupRowAt(pt);
 			DraggingItemEventArgs e
-				= new DraggingItemEventArgs(afe.OldItem, afc, newDate, afe.OldItem.EndTime, groupRow);
+				= new DraggingItemEventArgs(dragItem.OriginalItem, dragType, newDate, dragItem.OriginalItem.EndTime, groupRow);
             
 			OnDraggingItem(e);
 			if (e.Cancel)
 				return;
 
-			afe.StartTime = newDate;
-			// For example, a start 50 units after adt with aeg 20 and aad 2 places the left edge
+			dragItem.StartTime = newDate;
+			// For example, a start 50 units after minDate with begPos 20 and scaleHeight 2 places the left edge
 			// 60 pixels right of the client left.
-			double ticks = _GetRefDiff(adt, newDate);
-			float changeX = (float)((ticks - aeg) * aad)
+			double ticks = _GetRefDiff(minDate, newDate);
+			float changeX = (float)((ticks - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
-			afe.SPoint = ticks;
+			dragItem.SPoint = ticks;
             
 			// The duration is recomputed against the unchanged EndTime, so the right edge stays in
 			// place.
-			double duration = _GetRefDiff(newDate, afe.EndTime);
-			afe.UnitDuration = duration;
-			afe.PixelDuration = duration * aad;
+			double duration = _GetRefDiff(newDate, dragItem.EndTime);
+			dragItem.UnitDuration = duration;
+			dragItem.PixelDuration = duration * scaleHeight;
             
-			afe.SetRect(changeX, ItemsDurationBarHeight);
+			dragItem.SetRect(changeX, ItemsDurationBarHeight);
 		}
 
 		private bool _IsDroppable(TimeLineGroupRow g)
 		{
-			// A row accepts a drop only if aag includes GroupChange and no field on the path from
+			// A row accepts a drop only if allowItemDrag includes GroupChange and no field on the path from
 			// the row up through its parent rows is read-only. A null row is never droppable.
-			if (g != null && (this.aag & Janus.Windows.TimeLine.AllowItemDrag.GroupChange) != 0)
+			if (g != null && (this.allowItemDrag & Janus.Windows.TimeLine.AllowItemDrag.GroupChange) != 0)
 			{
 				while (g != null)
 				{

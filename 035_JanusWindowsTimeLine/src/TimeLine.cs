@@ -5,7 +5,7 @@
  * the other members rely on. Binding goes through DataSource, Refetch and SetDataBinding, all of
  * which pass the source and member to the same a(…) overload. ReadLayout and WriteLayout walk the
  * same PersistenceMode flags, and each flag gates one named section of the layout. While a layout
- * is being read, the aac-style state is rebuilt section by section and the aaj field stays set
+ * is being read, the firstDate-style state is rebuilt section by section and the layoutLoading field stays set
  * until the read completes.
  */
 using System;
@@ -23,7 +23,7 @@ namespace Janus.Windows.TimeLine
     public partial class TimeLine : Janus.Windows.TimeLine.ScrollableBase, JNSA, JNSAS, JNSC, System.ComponentModel.ISupportInitialize, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings
     {
         /// <summary>
-        /// The first visible date: values outside adt..adu are pulled back into that range, and the
+        /// The first visible date: values outside minDate..adu are pulled back into that range, and the
         /// visible span is kept from passing MaxDate.
         /// </summary>
         [
@@ -32,22 +32,22 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         {
             get
             {
-                return aac;
+                return firstDate;
             }
             
             set
             {
                 // Clamping happens first, so the span check below always works on a value inside
-                // adt..adu.
-                if (value < adt)
-                    value = adt;
-                if (value > adu)
-                    value = adu;
-                // LastDate is read while aac still holds the old date, so the span is the one now
+                // minDate..adu.
+                if (value < minDate)
+                    value = minDate;
+                if (value > maxDate)
+                    value = maxDate;
+                // LastDate is read while firstDate still holds the old date, so the span is the one now
                 // on screen. For example, with FirstDate Jan 1, LastDate Jan 31 (30 days) and
                 // MaxDate Feb 10, a request for Jan 20 would end on Feb 19, so the value becomes
                 // Feb 10 minus 30 days, which is Jan 11.
-                if (acl != null)
+                if (rows != null)
                 {
                     DateTime lastD = this.LastDate;
                     if (value.Add(lastD.Subtract(FirstDate)) > this.MaxDate)
@@ -66,8 +66,8 @@ System.ComponentModel.Description("Represents the first visible date in the cont
                 }
                 
                 // The change check compares the value before the time of day is removed below, so
-                // the event fires only when this already-trimmed value differs from aac.
-                if (aac != value)
+                // the event fires only when this already-trimmed value differs from firstDate.
+                if (firstDate != value)
                 {
                     // With a Day, Week or Month bottom tier, the first date always starts at
                     // midnight. Other intervals keep the time down to the second.
@@ -75,8 +75,8 @@ System.ComponentModel.Description("Represents the first visible date in the cont
                       this.BottomTier.Interval == TimeLineInterval.Week)
                         value = value.Date;
                     
-                    aac = value;
-                    // The event is raised after aac is updated, so handlers already see the new
+                    firstDate = value;
+                    // The event is raised after firstDate is updated, so handlers already see the new
                     // FirstDate. Q() runs after the handlers.
                     this.OnFirstDateChanged(System.EventArgs.Empty);
                     Q();
@@ -87,18 +87,18 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         }
         
         /// <summary>
-        /// Creates the zm container and gives the control a default size of 200 by 200 pixels.
+        /// Creates the components container and gives the control a default size of 200 by 200 pixels.
         /// </summary>
         private void InitializeComponent()
         {
-            zm = new System.ComponentModel.Container();
+            components = new System.ComponentModel.Container();
             System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(
               TimeLine));
             this.Size = new System.Drawing.Size(200, 200);
         }
         
         /// <summary>
-        /// Returns aad as it stands. There is no setter, so the value only changes through code
+        /// Returns scaleHeight as it stands. There is no setter, so the value only changes through code
         /// elsewhere in the control.
         /// </summary>
         [System.ComponentModel.Browsable(false)]
@@ -106,69 +106,69 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         {
             get
             {
-                return this.aad;
+                return this.scaleHeight;
             }
             
         }
         
         /// <summary>
-        /// The order matters: zk gets its root table before anything that reads it, and aac is
+        /// The order matters: dataManager gets its root table before anything that reads it, and firstDate is
         /// assigned directly here, which skips the clamping and the FirstDateChanged event in the
         /// FirstDate setter.
         /// </summary>
         private void InitializeMembers()
         {
-            zk = new Janus.Windows.TimeLine.Data.JNSK(this);
-            zk.RootTable = new Janus.Windows.TimeLine.Data.JNSL(this);
+            dataManager = new Janus.Windows.TimeLine.Data.JNSK(this);
+            dataManager.RootTable = new Janus.Windows.TimeLine.Data.JNSL(this);
             // This timer's interval is the system double-click time, and its Tick is handled by e.
-            this.zl = new System.Windows.Forms.Timer();
-            zl.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
-            zl.Tick += new System.EventHandler(e);
-            this.ada = new Janus.Windows.TimeLine.TimeLineItemCollection(this);
-            this.adb = new Janus.Windows.TimeLine.TimeLineSelectedItemCollection(this);
-            this.agu = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
-            this.aan = new Janus.Windows.TimeLine.TimeLineLayoutCollection(this);
+            this.timer = new System.Windows.Forms.Timer();
+            timer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
+            timer.Tick += new System.EventHandler(e);
+            this.items = new Janus.Windows.TimeLine.TimeLineItemCollection(this);
+            this.selectedItems = new Janus.Windows.TimeLine.TimeLineSelectedItemCollection(this);
+            this.formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
+            this.layouts = new Janus.Windows.TimeLine.TimeLineLayoutCollection(this);
             // Three timescales are built: a 16-point Month scale and 8-point Week and Day scales.
-            // Only the Day scale, agh, then gets a(true).
-            this.agf = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
+            // Only the Day scale, bottomTier, then gets a(true).
+            this.topTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 16F), TimeLineInterval.Month);
-            this.agg = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
+            this.middleTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Week);
-            this.agh = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
+            this.bottomTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Day);
-            agh.a(true);
-            this.aez = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
+            bottomTier.a(true);
+            this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
             this.aed = false;
             this.aee = global::a.apr("ᓀᓎᓎᓔ");
             this.j();
             // The start date is today at midnight, set through the field rather than the property.
-            aac = System.DateTime.Today;
+            firstDate = System.DateTime.Today;
             this.F();
             b(true);
             // Each predefined style is created against this control and given its own aip key. The
             // two styles built with PredefinedStyle.None differ only by that key.
-            this.ago = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
-            this.ago.aip = global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agn = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.RowHeader);
-            this.agn.aip = global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agc = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Item);
-            this.agc.aip = global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.groupRowFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.GroupRow);
+            this.groupRowFormatStyle.identifier = global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.headerFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.RowHeader);
+            this.headerFormatStyle.identifier = global::a.apr("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.itemFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Item);
+            this.itemFormatStyle.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agl = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.ItemBar);
-            this.agl.aip = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.agl.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agm = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.EstimatedItemBar);
-            this.agm.aip = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.afz = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Selected);
-            this.afz.aip = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.agb = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.SelectedInactive);
-            this.agb.aip = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.agm.identifier = global::a.apr("ᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.selectedFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.Selected);
+            this.selectedFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.inactiveFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.SelectedInactive);
+            this.inactiveFormatStyle.identifier = global::a.apr("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agj = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.LowerScale);
-            this.agj.aip = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.agj.identifier = global::a.apr("ᒵᓘᓠᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agk = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.UpperScale);
-            this.agk.aip = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.agk.identifier = global::a.apr("ᒾᓙᓙᓎᓛᒼᓌᓊᓕᓎᒽᓒᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
             this.agd = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
-            this.agd.aip = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
-            this.age = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
-            this.age.aip = global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.agd.identifier = global::a.apr("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+            this.workingTimeFormatStyle = new Janus.Windows.TimeLine.TimeLineFormatStyle(this, Janus.Windows.TimeLine.PredefinedStyle.None);
+            this.workingTimeFormatStyle.identifier = global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
         }
         
         /// <summary>
@@ -181,14 +181,14 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Ind
         {
             get
             {
-                return this.aae;
+                return this.allowEdit;
             }
             
             set
             {
-                if (aae != value)
+                if (allowEdit != value)
                 {
-                    aae = value;
+                    allowEdit = value;
                     this.af();
                 }
             }
@@ -222,12 +222,12 @@ System.ComponentModel.DefaultValue(Janus.Windows.TimeLine.AllowItemDrag.All), Sy
         {
             get
             {
-                return this.aag;
+                return this.allowItemDrag;
             }
             
             set
             {
-                aag = value;
+                allowItemDrag = value;
             }
         }
         
@@ -259,7 +259,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         {
             get
             {
-                return this.aai;
+                return this.dataSource;
             }
             
             set
@@ -267,18 +267,18 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                 this.b(value == null);
                 // The old source is unhooked only when it is a component and is being replaced.
                 // Assigning the same object again keeps its single subscription.
-                if (this.aai is System.ComponentModel.IComponent && aai != value)
-                    ((System.ComponentModel.IComponent)(this.aai)).Disposed -= new EventHandler(Calendar_Disposed);
-                // flag is taken before aai is overwritten. Without it the later comparison would
+                if (this.dataSource is System.ComponentModel.IComponent && dataSource != value)
+                    ((System.ComponentModel.IComponent)(this.dataSource)).Disposed -= new EventHandler(Calendar_Disposed);
+                // flag is taken before dataSource is overwritten. Without it the later comparison would
                 // always see equal values and never subscribe.
-                bool flag = aai != value;
-                // The current binding member aau is kept, so changing only the source rebinds it
+                bool flag = dataSource != value;
+                // The current binding member dataMember is kept, so changing only the source rebinds it
                 // with the same member path.
-                this.a(value, aau, false);
-                aai = value;
-                if (this.aai is System.ComponentModel.IComponent)
+                this.a(value, dataMember, false);
+                dataSource = value;
+                if (this.dataSource is System.ComponentModel.IComponent)
                     if (flag)
-                        ((System.ComponentModel.IComponent)(this.aai)).Disposed += new EventHandler(Calendar_Disposed);
+                        ((System.ComponentModel.IComponent)(this.dataSource)).Disposed += new EventHandler(Calendar_Disposed);
                 // Clearing the source also assigns DataMember, so no member path stays behind
                 // without a source.
                 if (value == null)
@@ -287,7 +287,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         }
         
         /// <summary>
-        /// When the bound component is disposed, the source is cleared. Because aai is still that
+        /// When the bound component is disposed, the source is cleared. Because dataSource is still that
         /// component, the setter also removes this handler.
         /// </summary>
         void  Calendar_Disposed(object sender, System.EventArgs e)
@@ -303,14 +303,14 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         public void Refetch()
         {
             object dataSource = this.DataSource;
-            System.Windows.Forms.BindingMemberInfo dataMember = this.aau;
+            System.Windows.Forms.BindingMemberInfo dataMember = this.dataMember;
             this.a(null, new System.Windows.Forms.BindingMemberInfo(), true);
             this.a(dataSource, dataMember, true);
         }
         
         /// <summary>
         /// Binds the source and member in one call and then runs Q(). Unlike the DataSource setter,
-        /// this path does not assign aai or subscribe to Disposed.
+        /// this path does not assign dataSource or subscribe to Disposed.
         /// </summary>
         public void SetDataBinding(object dataSource, string dataMember)
         {
@@ -319,12 +319,12 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         }
         
         /// <summary>
-        /// aaj stays true for the whole read. Nothing resets it in a finally block, so an exception
+        /// layoutLoading stays true for the whole read. Nothing resets it in a finally block, so an exception
         /// thrown by the reader leaves it set.
         /// </summary>
         internal void ReadLayout(JanusLayoutReader reader, PersistenceMode reqPersistence)
         {
-            aaj = true;
+            layoutLoading = true;
             PersistenceMode persistence = reqPersistence;
             
             bool restFields = true, restIl = true, restAppearance = true, restOther = true,
@@ -374,10 +374,10 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                 PropertyValue pv = reader[global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ")];
                 // The schema is always replaced, so a layout without this section resets the
                 // working hours to a new, empty schema.
-                this.aez = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
+                this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
                 
                 if (pv != null)
-                    pv.DeserializeObject(this.aez);
+                    pv.DeserializeObject(this.workingHourSchema);
             }
             
             if (restGroupTotals)
@@ -408,9 +408,9 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                     // The new condition is given the root table as its owner before it is
                     // deserialized, so it can be read against the table's fields.
                     Janus.Windows.TimeLine.TimeLineFilterCondition tfc = new Janus.Windows.TimeLine.TimeLineFilterCondition();
-                    tfc.a((Janus.Data.IConditionOwner)(zk.RootTable));
+                    tfc.a((Janus.Data.IConditionOwner)(dataManager.RootTable));
                     pv.DeserializeObject(tfc);
-                    zk.RootTable.FilterCondition = tfc;
+                    dataManager.RootTable.FilterCondition = tfc;
                 }
                 else
                 {
@@ -418,7 +418,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                     {
                         if (storedFilter.a())
                         {
-                            zk.RootTable.FilterCondition = storedFilter;
+                            dataManager.RootTable.FilterCondition = storedFilter;
                             break;
                         }
                     }
@@ -447,23 +447,23 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
             if (restFormats)
             {
                 PropertyValue pv = reader[global::a.apr("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ")];
-                agu = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
+                formatConditions = new Janus.Windows.TimeLine.TimeLineFormatConditionCollection(this);
                 if (pv != null)
-                    pv.DeserializeObject(agu);
+                    pv.DeserializeObject(formatConditions);
             }
             
-            // The drop-down calendar is read into zn only when the layout holds that section.
+            // The drop-down calendar is read into dropDownCalendar only when the layout holds that section.
             // Otherwise it keeps its current settings.
             if (restDDCalendar)
             {
                 PropertyValue pv = reader[global::a.apr("ᒭᓛᓘᓙᒭᓘᓠᓗᒬᓊᓕᓎᓗᓍᓊᓛ")];
                 if (pv != null)
-                    pv.DeserializeObject(this.zn);
+                    pv.DeserializeObject(this.dropDownCalendar);
             }
             
-            // aaj is cleared before a(EventArgs.Empty), so that call runs after the read is
+            // layoutLoading is cleared before a(EventArgs.Empty), so that call runs after the read is
             // complete. It runs only when fields were restored.
-            aaj = false;
+            layoutLoading = false;
             
             if (restFields)
                 this.a(System.EventArgs.Empty);
@@ -484,9 +484,9 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         void  WriteWorkingHourSchema(JanusLayoutWriter writer)
         {
             // The schema is written if it has either exceptions or working-hour ranges.
-            if (aez.Exceptions.Count > 0 || aez.WorkingHoursRange.Count > 0)
+            if (workingHourSchema.Exceptions.Count > 0 || workingHourSchema.WorkingHoursRange.Count > 0)
             {
-                writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), aez);
+                writer.AddValue(global::a.apr("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), workingHourSchema);
             }
         }
         
@@ -500,19 +500,19 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         
         void  WriteFormatConditions(JanusLayoutWriter writer)
         {
-            if (agu.Count > 0)
+            if (formatConditions.Count > 0)
             {
-                writer.AddValue(global::a.apr("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), agu);
+                writer.AddValue(global::a.apr("ᒯᓘᓛᓖᓊᓝᒬᓘᓗᓍᓒᓝᓒᓘᓗᓜ"), formatConditions);
             }
         }
         
         void  WriteItems(JanusLayoutWriter writer)
         {
             // The check counts rows under the NonGroupedRootRow of aj(), but the value written is
-            // the ada item collection.
-            if (this.aj().NonGroupedRootRow.Rows.Count > 0)
+            // the items item collection.
+            if (this.DataProvider.NonGroupedRootRow.Rows.Count > 0)
             {
-                writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜ"), ada);
+                writer.AddValue(global::a.apr("ᒲᓝᓎᓖᓜ"), items);
             }
         }
         
@@ -574,22 +574,22 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         }
         
         /// <summary>
-        /// A new ImageList always replaces aha. Any key missing from the layout falls back to the
+        /// A new ImageList always replaces internalImageList. Any key missing from the layout falls back to the
         /// fresh list's own value.
         /// </summary>
         void  ReadInternalImageList(JanusLayoutReader reader)
         {
-            this.aha = new System.Windows.Forms.ImageList();
+            this.internalImageList = new System.Windows.Forms.ImageList();
             // ColorDepth and ImageSize are set before ImageStream, because in Windows Forms
             // changing either of them on a list that already holds images clears those images.
-            aha.ColorDepth = (System.Windows.Forms.ColorDepth)JanusLayoutReader.GetPropertyValue(reader,
-              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), typeof(System.Windows.Forms.ColorDepth), aha.ColorDepth);
-            aha.ImageSize = (System.Drawing.Size)JanusLayoutReader.GetPropertyValue(reader,
-              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), typeof(System.Drawing.Size), aha.ImageSize);
-            aha.ImageStream = (System.Windows.Forms.ImageListStreamer)JanusLayoutReader.GetPropertyValue(reader,
-              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), typeof(System.Windows.Forms.ImageListStreamer), aha.ImageStream);
-            aha.TransparentColor = (System.Drawing.Color)JanusLayoutReader.GetPropertyValue(reader,
-              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), typeof(System.Drawing.Color), aha.TransparentColor);
+            internalImageList.ColorDepth = (System.Windows.Forms.ColorDepth)JanusLayoutReader.GetPropertyValue(reader,
+              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), typeof(System.Windows.Forms.ColorDepth), internalImageList.ColorDepth);
+            internalImageList.ImageSize = (System.Drawing.Size)JanusLayoutReader.GetPropertyValue(reader,
+              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), typeof(System.Drawing.Size), internalImageList.ImageSize);
+            internalImageList.ImageStream = (System.Windows.Forms.ImageListStreamer)JanusLayoutReader.GetPropertyValue(reader,
+              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), typeof(System.Windows.Forms.ImageListStreamer), internalImageList.ImageStream);
+            internalImageList.TransparentColor = (System.Drawing.Color)JanusLayoutReader.GetPropertyValue(reader,
+              global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), typeof(System.Drawing.Color), internalImageList.TransparentColor);
         }
         
         /// <summary>
@@ -598,12 +598,12 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         /// </summary>
         void  WriteInternalImageList(JanusLayoutWriter writer)
         {
-            if (this.aha != null && this.aha.Images.Count > 0)
+            if (this.internalImageList != null && this.internalImageList.Images.Count > 0)
             {
-                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), aha.ColorDepth);
-                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), aha.ImageSize);
-                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), aha.ImageStream);
-                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), aha.TransparentColor);
+                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒬᓘᓕᓘᓛᒭᓎᓙᓝᓑ"), internalImageList.ColorDepth);
+                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓒᓣᓎ"), internalImageList.ImageSize);
+                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒲᓖᓊᓐᓎᒼᓝᓛᓎᓊᓖ"), internalImageList.ImageStream);
+                writer.AddValue(global::a.apr("ᒲᓖᓊᓐᓎᒵᓒᓜᓝᒗᒽᓛᓊᓗᓜᓙᓊᓛᓎᓗᓝᒬᓘᓕᓘᓛ"), internalImageList.TransparentColor);
             }
         }
     }

@@ -360,7 +360,7 @@ namespace Janus.Windows.TimeLine
 		{
 			try
 			{
-				base.BaseValidate(timeLine.aj().RootTable);
+				base.BaseValidate(timeLine.DataProvider.RootTable);
 				return true;
 			}
 			catch
@@ -416,7 +416,7 @@ namespace Janus.Windows.TimeLine
 
 		public bool EvaluateItem(TimeLineItem item)
 		{
-			JanusRow row = item.ake;
+			JanusRow row = item.dataRow;
 			return row != null && base.BaseEvaluateRow(row);
 		}
 

@@ -164,7 +164,7 @@ namespace Janus.Windows.TimeLine
                 JanusGroupRow r = (this.groupRow.ParentRow
                         as JanusGroupRow);
                 if (r != null && this.timeLine != null)
-                    return this.timeLine.aj().a(r);
+                    return this.timeLine.DataProvider.GetTimeLineGroupRow(r);
                 return null;
             }
         }
@@ -198,14 +198,14 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (this.groupRow.Rows.Group != null && timeLine != null)
             {
-                JNSK rowMap = timeLine.aj();
+                JNSK rowMap = timeLine.DataProvider;
                 TimeLineGroupRow[] trows = new TimeLineGroupRow[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
                     JanusGroupRow r = (this.groupRow.Rows[i]
                         as JanusGroupRow);
                     if (r != null)
-                        trows[i] = rowMap.a(r);
+                        trows[i] = rowMap.GetTimeLineGroupRow(r);
                 }
                 return trows;
             }
@@ -217,14 +217,14 @@ namespace Janus.Windows.TimeLine
             TimeLine timeLine = this.TimeLine;
             if (timeLine != null)
             {
-                JNSK rowMap = timeLine.aj();
+                JNSK rowMap = timeLine.DataProvider;
                 object[] children = new object[this.groupRow.Rows.Count];
                 for (int i = 0; i < this.groupRow.Rows.Count; i++)
                 {
                     JanusGroupRow r = (this.groupRow.Rows[i]
                         as JanusGroupRow);
                     if (r != null)
-                        children[i] = rowMap.a(r);
+                        children[i] = rowMap.GetTimeLineGroupRow(r);
                     else
                         children[i] = JNSK.a(this.groupRow.Rows[i]);
                 }

@@ -655,19 +655,19 @@ namespace Janus.Windows.TimeLine
 			Pen pen = null;
 			if (border == BorderStyle.Flat)
 			{
-				return TimeLineHelper.DrawBorder(graphics, scrollBarStyle.c(), rect);
+				return TimeLineHelper.DrawBorder(graphics, scrollBarStyle.ButtonColorPen, rect);
 			}
 			switch (border)
 			{
 			case BorderStyle.RaisedLight3D:
 			case BorderStyle.Raised:
-				pen = scrollBarStyle.d();
+				pen = scrollBarStyle.ButtonHighlightPen;
 				break;
 			case BorderStyle.SunkenLight3D:
-				pen = scrollBarStyle.e();
+				pen = scrollBarStyle.ButtonShadowPen;
 				break;
 			case BorderStyle.Sunken:
-				pen = scrollBarStyle.f();
+				pen = scrollBarStyle.ButtonDarkShadowPen;
 				break;
 			}
 			graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
@@ -675,16 +675,16 @@ namespace Janus.Windows.TimeLine
 			switch (border)
 			{
 			case BorderStyle.RaisedLight3D:
-				pen = scrollBarStyle.e();
+				pen = scrollBarStyle.ButtonShadowPen;
 				break;
 			case BorderStyle.SunkenLight3D:
-				pen = scrollBarStyle.d();
+				pen = scrollBarStyle.ButtonHighlightPen;
 				break;
 			case BorderStyle.Raised:
-				pen = scrollBarStyle.f();
+				pen = scrollBarStyle.ButtonDarkShadowPen;
 				break;
 			case BorderStyle.Sunken:
-				pen = scrollBarStyle.d();
+				pen = scrollBarStyle.ButtonHighlightPen;
 				break;
 			}
 			graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
@@ -694,21 +694,21 @@ namespace Janus.Windows.TimeLine
 				rect.Inflate(-1, -1);
 				if (border == BorderStyle.Raised)
 				{
-					pen = scrollBarStyle.b();
+					pen = scrollBarStyle.ShadowPen;
 				}
 				else
 				{
-					pen = scrollBarStyle.e();
+					pen = scrollBarStyle.ButtonShadowPen;
 				}
 				graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Left, rect.Top);
 				graphics.DrawLine(pen, rect.Left, rect.Top, rect.Right - 1, rect.Top);
 				if (border == BorderStyle.Raised)
 				{
-					pen = scrollBarStyle.e();
+					pen = scrollBarStyle.ButtonShadowPen;
 				}
 				else
 				{
-					pen = scrollBarStyle.b();
+					pen = scrollBarStyle.ShadowPen;
 				}
 				graphics.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 				graphics.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
@@ -1223,9 +1223,9 @@ namespace Janus.Windows.TimeLine
 			else if (val is TimeLineFormatStyle)
 			{
 				TimeLineFormatStyle timeLineFormatStyle = (TimeLineFormatStyle)val;
-				if (timeLineFormatStyle.aiv == timeLine)
+				if (timeLineFormatStyle.owner == timeLine)
 				{
-					text = timeLineFormatStyle.aip;
+					text = timeLineFormatStyle.identifier;
 				}
 			}
 			return text;

@@ -546,7 +546,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public bool ShouldSerializeItemEstimatedBarFormatStyle()
         {
-            return (itemEstimatedBarFormatStyle != null) && (!itemEstimatedBarFormatStyle.IsEmpty());
+            return (itemEstimatedBarFormatStyle != null) && (itemEstimatedBarFormatStyle.ShouldSerialize());
         }
 
         TimeLineFormatStyle itemBarFormatStyle;
@@ -583,7 +583,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public bool ShouldSerializeItemBarFormatStyle()
         {
-            return (itemBarFormatStyle != null) && (!itemBarFormatStyle.IsEmpty());
+            return (itemBarFormatStyle != null) && (itemBarFormatStyle.ShouldSerialize());
         }
 
         TimeLineFormatStyle itemFormatStyle;
@@ -620,7 +620,7 @@ namespace Janus.Windows.TimeLine
         [EditorBrowsableAttribute(EditorBrowsableState.Never)]
         public bool ShouldSerializeFormatStyle()
         {
-            return (itemFormatStyle != null) && (!itemFormatStyle.IsEmpty());
+            return (itemFormatStyle != null) && (itemFormatStyle.ShouldSerialize());
         }
 
         /// <summary>

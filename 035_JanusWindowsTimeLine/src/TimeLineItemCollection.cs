@@ -49,9 +49,9 @@ namespace Janus.Windows.TimeLine
 			while (pv != null)
 			{
                 TimeLineItem item = new TimeLineItem();
-				item.ake = owner.aj ().RootRow.NewRow;
+				item.dataRow = owner.DataProvider.RootRow.NewRow;
 				owner.b(item, pv.GetLayoutReader ());
-				item.ala = this;				
+				item.itemCollection = this;				
 				pv.DeserializeObject(item);
 				i ++;
                 pv = info["TimeLineItem" + i];
@@ -60,7 +60,7 @@ namespace Janus.Windows.TimeLine
 
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
 		{
-			JanusRowCollection itemRows = owner.aj().NonGroupedRootRow.Rows;
+			JanusRowCollection itemRows = owner.DataProvider.NonGroupedRootRow.Rows;
 			int i = 0;
 			foreach (JanusRow row in itemRows)
 			{
@@ -85,10 +85,10 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
         public void Add(TimeLineItem item)
 		{
-			if (item.ala != null)
+			if (item.itemCollection != null)
 			{
 				string msg = "";
-				if (item.ala == this)
+				if (item.itemCollection == this)
 				{
 					msg = "This TimeLineItem is already inside this collection.";
 				}
@@ -99,18 +99,18 @@ namespace Janus.Windows.TimeLine
 				throw new InvalidOperationException(msg);
 			}
 
-			item.ake = owner.aj().RootRow.NewRow;
-			item.ake.BeginEdit();
+			item.dataRow = owner.DataProvider.RootRow.NewRow;
+			item.dataRow.BeginEdit();
 
 			if (!OnTimeLineItemInserting(item))
 			{
-				item.ake.CancelEdit();
-				item.ake = null;
+				item.dataRow.CancelEdit();
+				item.dataRow = null;
 				return;
 			}
 
 			owner.c(item);
-			item.ala = this;
+			item.itemCollection = this;
 			OnTimeLineItemInserted(item);
 		}
 
@@ -121,7 +121,7 @@ namespace Janus.Windows.TimeLine
 		/// <returns>Returns the index of the specified item</returns>
         public int IndexOf(TimeLineItem item)
 		{
-			JanusRowManager manager = owner.aj().NonGroupedRowManager;
+			JanusRowManager manager = owner.DataProvider.NonGroupedRowManager;
 			for (int i = 0; i < manager.Count; i++)
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
@@ -212,15 +212,15 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
         public void Remove(TimeLineItem item)
 		{
-			if (item.ala == this)
+			if (item.itemCollection == this)
 			{
-				if (item.ake != null)
+				if (item.dataRow != null)
 				{
 					if (!OnTimeLineItemRemoving(item))
 					{
 						return;
 					}
-					item.ake.Delete();
+					item.dataRow.Delete();
 					OnTimeLineItemRemoved(item);
 				}
 			}
@@ -238,7 +238,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
         public bool Contains(TimeLineItem item)
 		{
-			if (item.ala == this)
+			if (item.itemCollection == this)
 			{
 				return true;
 			}
@@ -264,7 +264,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return JNSK.a(owner.aj().NonGroupedRowManager[index]);
+                return JNSK.a(owner.DataProvider.NonGroupedRowManager[index]);
             }
         }
         /// <summary>
@@ -291,7 +291,7 @@ namespace Janus.Windows.TimeLine
 		{
 			get
 			{
-				return owner.aj().NonGroupedRowManager.Count;
+				return owner.DataProvider.NonGroupedRowManager.Count;
 			}
 		}
 		#endregion
@@ -320,7 +320,7 @@ namespace Janus.Windows.TimeLine
         }
         bool IList.Contains(object item)
         {
-            foreach (JanusDataRow dRow in owner.aj().NonGroupedRowManager)
+            foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
                 if (jdrh.a == item)
@@ -354,20 +354,20 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                return ((ICollection)owner.aj().NonGroupedRootRow).SyncRoot;
+                return ((ICollection)owner.DataProvider.NonGroupedRootRow).SyncRoot;
             }
         }
         bool ICollection.IsSynchronized
         {
             get
             {
-                return ((ICollection)owner.aj().NonGroupedRootRow).IsSynchronized;
+                return ((ICollection)owner.DataProvider.NonGroupedRootRow).IsSynchronized;
             }
         }
         public IEnumerator GetEnumerator()
         {
             ArrayList ar = new ArrayList();
-            foreach (JanusDataRow dRow in owner.aj().NonGroupedRowManager)
+            foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
                 ar.Add(jdrh.a);

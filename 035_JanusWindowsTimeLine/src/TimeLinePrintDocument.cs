@@ -729,7 +729,7 @@ namespace Janus.Windows.TimeLine
 					DrawingElement rowElement = (DrawingElement)this.visibleElements[current.GetRowIndex()];
 					int num4 = rowElement.Bounds.Top + 1;
 					num4 += current.GetSubRowIndex() * (headerHeight - 1);
-					current.ItemBounds = new System.Drawing.RectangleF(x3, (float)num4, (float)((current.ItemEndDouble - current.ItemStartDouble) * this.visibleIntervalWidth), (float)(headerHeight - 2));
+					current.itemBounds = new System.Drawing.RectangleF(x3, (float)num4, (float)((current.ItemEndDouble - current.ItemStartDouble) * this.visibleIntervalWidth), (float)(headerHeight - 2));
 					current.ItemDurationBarWidth = current.ItemDuration * this.visibleIntervalWidth;
 					current.ItemEstimatedDurationWidth = current.ItemEstimatedDuration * this.visibleIntervalWidth;
                     current.SetBarBounds(bounds.Left + (float)((current.EstimatedBarStart - this.itemBlockLeftDouble) * visibleIntervalWidth), timeLine.ItemsDurationBarHeight);
@@ -738,7 +738,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					current.ItemBounds = Rectangle.Empty;
+					current.itemBounds = Rectangle.Empty;
 					current.BarBounds = Rectangle.Empty;
 					current.BarBounds2 = Rectangle.Empty;
 				}
@@ -912,7 +912,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 			element.RowCount = rowCount;
-			itemFormat.ClearStyles();
+			itemFormat.Reset();
 		}
 
         private bool EvaluateCurrentPage(int intervalnr)
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.TimeLine
 				
 				if (item.IsVisible)
 				{
-					System.Drawing.Rectangle rectangle = Rectangle.Intersect(rect, TimeLineHelper.ToRectangle(item.ItemBounds));
+					System.Drawing.Rectangle rectangle = Rectangle.Intersect(rect, TimeLineHelper.ToRectangle(item.itemBounds));
 					if (!rectangle.IsEmpty)
 					{
 						TimeLineFormatStyle itemStyle = itemcopy;
@@ -1142,16 +1142,16 @@ namespace Janus.Windows.TimeLine
 								{
 									if(conditionImage != -1)
 										imageIndex = conditionImage;
-									mergedItemStyle = mergedItemStyle.Merge(fc.FormatStyle);
-									mergedBarStyle = mergedBarStyle.Merge(fc.ItemsBarFormatStyle);
-									mergedEstimatedStyle = mergedEstimatedStyle.Merge(fc.ItemsEstimatedBarFormatStyle);
+									mergedItemStyle = mergedItemStyle.ApplyStyle(fc.FormatStyle);
+									mergedBarStyle = mergedBarStyle.ApplyStyle(fc.ItemsBarFormatStyle);
+									mergedEstimatedStyle = mergedEstimatedStyle.ApplyStyle(fc.ItemsEstimatedBarFormatStyle);
 								}
 								else
 								{
 									imageIndex=conditionImage;
-									mergedItemStyle = itemStyle.Merge(fc.FormatStyle);
-									mergedBarStyle = barStyle.Merge(fc.ItemsBarFormatStyle);
-									mergedEstimatedStyle = estimatedStyle.Merge(fc.ItemsEstimatedBarFormatStyle);
+									mergedItemStyle = itemStyle.ApplyStyle(fc.FormatStyle);
+									mergedBarStyle = barStyle.ApplyStyle(fc.ItemsBarFormatStyle);
+									mergedEstimatedStyle = estimatedStyle.ApplyStyle(fc.ItemsEstimatedBarFormatStyle);
 								}
 							}
 						}
@@ -1160,14 +1160,14 @@ namespace Janus.Windows.TimeLine
 						barStyle = mergedBarStyle;
 						estimatedStyle = mergedEstimatedStyle;
 
-						if(!item.FormatStyle.IsEmpty())
-							itemStyle = itemStyle.Merge(item.FormatStyle);
+						if(item.FormatStyle.ShouldSerialize())
+							itemStyle = itemStyle.ApplyStyle(item.FormatStyle);
 
-						if(!item.ItemBarFomatStyle.IsEmpty())
-							barStyle = barStyle.Merge(item.ItemBarFomatStyle);
+						if(item.ItemBarFomatStyle.ShouldSerialize())
+							barStyle = barStyle.ApplyStyle(item.ItemBarFomatStyle);
 
-						if(!item.ItemEstimatedBarFormatStyle.IsEmpty())
-							estimatedStyle = estimatedStyle.Merge(item.ItemEstimatedBarFormatStyle);
+						if(item.ItemEstimatedBarFormatStyle.ShouldSerialize())
+							estimatedStyle = estimatedStyle.ApplyStyle(item.ItemEstimatedBarFormatStyle);
 
 						if(grayShading==false)
 							itemStyle = monochromeStyle;
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.TimeLine
 						if(imageIndex==-1)
 							imageIndex = TimeLineHelper.GetImageIndex(imageList,item.ImageIndex,item.ImageKey);
 
-						DrawTimeLineAreaEventArgs e1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.Items, TimeLineHelper.ToRectangle(item.ItemBounds),item,null,item.StartTime);
+						DrawTimeLineAreaEventArgs e1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.Items, TimeLineHelper.ToRectangle(item.itemBounds),item,null,item.StartTime);
 						timeLine.RaiseDrawTimeLineAreaEvent(e1);
 						if(!e1.Handled)
 						{
@@ -1184,12 +1184,12 @@ namespace Janus.Windows.TimeLine
 						}
 						if(grayShading==false)
 						{
-							TimeLineHelper.DrawBorder(g,Pens.Black, TimeLineHelper.ToRectangle(item.ItemBounds));
+							TimeLineHelper.DrawBorder(g,Pens.Black, TimeLineHelper.ToRectangle(item.itemBounds));
 						}
-						itemStyle.ClearStyles();
-						barStyle.ClearStyles();
-						estimatedStyle.ClearStyles();
-						monochromeStyle.ClearStyles();
+						itemStyle.Reset();
+						barStyle.Reset();
+						estimatedStyle.Reset();
+						monochromeStyle.Reset();
 					}
 				}
 			}
@@ -1202,8 +1202,8 @@ namespace Janus.Windows.TimeLine
 		//Paints the specified item.
 		internal void DrawItemContent(Graphics g, TimeLineItem item, int imageIndex, int xposBorder, TimeLineFormatStyle itemFormat, StringFormat sf)
 		{
-			Brush foreColorBrush = itemFormat.GetForeColorBrush(timeLine.GetForeColor());
-			Rectangle r0 = TimeLineHelper.ToRectangle(item.ItemBounds);
+			Brush foreColorBrush = itemFormat.GetForeBrush(timeLine.GetForeColor());
+			Rectangle r0 = TimeLineHelper.ToRectangle(item.itemBounds);
 			Rectangle r1 = r0;
 			Image image = timeLine.GetItemImage(item, imageIndex);
 			if (image != null)
@@ -1239,7 +1239,7 @@ namespace Janus.Windows.TimeLine
 							text = "   " + text;
 						}
 						if (r0.Width > 0 && foreColorBrush != null)
-							g.DrawString(text, itemFormat.GetForeColorFont(timeLine.Font), foreColorBrush
+							g.DrawString(text, itemFormat.GetFont(timeLine.Font), foreColorBrush
 								, r0, sf);
 					}
 				}
@@ -1251,10 +1251,10 @@ namespace Janus.Windows.TimeLine
 		{
 			Size size = Size.Empty;
 			Rectangle rect = Rectangle.Empty;
-			Font font = this.PageHeaderFormatStyle.GetForeColorFont(this.PageHeaderFont);
-			Font font2= this.PageFooterFormatStyle.GetForeColorFont(this.PageFooterFont);
-			Brush brush = this.PageHeaderFormatStyle.GetForeColorBrush(Color.Black);
-			Brush brush2 = this.PageFooterFormatStyle.GetForeColorBrush(Color.Black);
+			Font font = this.PageHeaderFormatStyle.GetFont(this.PageHeaderFont);
+			Font font2= this.PageFooterFormatStyle.GetFont(this.PageFooterFont);
+			Brush brush = this.PageHeaderFormatStyle.GetForeBrush(Color.Black);
+			Brush brush2 = this.PageFooterFormatStyle.GetForeBrush(Color.Black);
 			string text;
 			if (PageHeaderLeft.Length > 0)
 			{
@@ -1306,8 +1306,8 @@ namespace Janus.Windows.TimeLine
 				rect = new Rectangle(bounds.Left + bounds.Width - size.Width, bounds.Top + bounds.Height, size.Width + 1, size.Height + 1);
 				g.DrawString(text, font2, brush2, rect, format);
 			}
-			PageHeaderFormatStyle.ClearStyles();
-			PageFooterFormatStyle.ClearStyles();
+			PageHeaderFormatStyle.Reset();
+			PageFooterFormatStyle.Reset();
 		}
 
 		private void DrawGridLines(Graphics g, Rectangle bounds)
@@ -1377,9 +1377,9 @@ namespace Janus.Windows.TimeLine
 			DrawingElement previousElement = null;
 			
 			TimeLineFormatStyle itemStyle1 = new TimeLineFormatStyle(PredefinedStyle.GroupRow);
-			itemStyle1.SetViewStyle(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
+			itemStyle1.SetColorScheme(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
 			TimeLineFormatStyle itemStyle2 = new TimeLineFormatStyle(PredefinedStyle.RowHeader);
-			itemStyle2.SetViewStyle(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
+			itemStyle2.SetColorScheme(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
 			
 			TimeLineGroup group1 = null;
 			if (!grayShading)
@@ -1489,7 +1489,7 @@ namespace Janus.Windows.TimeLine
 			catch
 			{
 			}
-			itemStyle1.ClearStyles();
+			itemStyle1.Reset();
 		}
 
 		private void PaintGroupLayout(Graphics g, Rectangle bounds, DrawingElement element, StringFormat format, DrawingElement previousElement, TimeLineGroup group, TimeLineFormatStyle mainStyle, Rectangle layerColumn)
@@ -1517,7 +1517,7 @@ namespace Janus.Windows.TimeLine
 					groupRowHeight);
 				System.Drawing.Rectangle rectangle3 = rectangle4;
 				rectangle3.Width = this.bounds.Width;
-				Brush brush = mainStyle.GetBackgroundBrushGradient(rectangle3);
+				Brush brush = mainStyle.GetBackBrush(rectangle3);
 				if (brush != null)
 				{
 					g.FillRectangle(brush, rectangle4);
@@ -1529,7 +1529,7 @@ namespace Janus.Windows.TimeLine
 					g.DrawLine(gold, num2,bounds.Top, num2, bounds.Bottom - 1);
 				}
 			}
-			Brush brush2 = mainStyle.GetBackgroundBrushGradient(bounds);
+			Brush brush2 = mainStyle.GetBackBrush(bounds);
 			
 			if (brush2 != null)
 			{
@@ -1559,13 +1559,13 @@ namespace Janus.Windows.TimeLine
 				rectangle.X += size.Width + 2;
 			}
 
-            Font tempFont = mainStyle.GetForeColorFont(this.timeLine.Font);
-			Brush brush3 = mainStyle.GetForeColorBrush(this.TimeLine.GetForeColor());
+            Font tempFont = mainStyle.GetFont(this.timeLine.Font);
+			Brush brush3 = mainStyle.GetForeBrush(this.TimeLine.GetForeColor());
 			string groupHeading = grouprow.GroupCaption + grouprow.GetRowCountDisplayText();
 			groupHeading = groupHeading.Replace("&&","&");
 			if (groupHeading.Length > 0 && brush3 != null)
 			{
-                g.DrawString(groupHeading, mainStyle.GetForeColorFont(this.timeLine.Font), brush3, rectangle, format);
+                g.DrawString(groupHeading, mainStyle.GetFont(this.timeLine.Font), brush3, rectangle, format);
 			}
 			if (mainStyle.ForeColor.IsEmpty)
 			{
@@ -1611,7 +1611,7 @@ namespace Janus.Windows.TimeLine
 
 			if (grayShading)
 			{
-				Brush brush = itemstyle.GetBackgroundBrushGradient(boundsRow);
+				Brush brush = itemstyle.GetBackBrush(boundsRow);
 				Color backColor = itemstyle.BackColor;				
 				this.TimeLine.HeaderRenderer.DrawRowHeaderBackground(g, boundsRow, false, false, this.TimeLine.HeaderAppearance, backColor, brush);
 			}
@@ -1641,14 +1641,14 @@ namespace Janus.Windows.TimeLine
 				rectangle.Width -= size.Width + 8;
 			}
 
-            Font tempFont = itemstyle.GetForeColorFont(this.TimeLine.Font);
-            Brush foreColorBrush = itemstyle.GetForeColorBrush(TimeLine.GetForeColor());
+            Font tempFont = itemstyle.GetFont(this.TimeLine.Font);
+            Brush foreColorBrush = itemstyle.GetForeBrush(TimeLine.GetForeColor());
 			string groupHeading = grouprow.GroupCaption;
 
 			groupHeading = groupHeading.Replace("&&","&");
 			if (groupHeading.Length > 0 && foreColorBrush != null)
 			{
-                g.DrawString(groupHeading, itemstyle.GetForeColorFont(this.TimeLine.Font), foreColorBrush, rectangle, format);
+                g.DrawString(groupHeading, itemstyle.GetFont(this.TimeLine.Font), foreColorBrush, rectangle, format);
 			}
 			if (this.TimeLine.AllowExpandRowHeader && PrintExpandBox)
 				DrawExpandBox(g, expandBoxRectangle, itemstyle, element.Parent.Expanded, true);
@@ -1736,13 +1736,13 @@ namespace Janus.Windows.TimeLine
 			format.SetLineAlignment(StringAlignment.Near);
 			
 			TimeLineFormatStyle formatStyle = new TimeLineFormatStyle(PredefinedStyle.UpperScale);
-			formatStyle.SetViewStyle(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
+			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
 			
 			Brush brush = null;
 
 			if (grayShading)
 			{
-				brush = formatStyle.GetBackgroundBrushGradient(Rectangle.Ceiling(bounds));
+				brush = formatStyle.GetBackBrush(Rectangle.Ceiling(bounds));
 				if (brush != null)
 				{
 					g.FillRectangle(brush, bounds);
@@ -1776,7 +1776,7 @@ namespace Janus.Windows.TimeLine
 			g.DrawLine(gold,bounds.Left,bounds.Bottom,bounds.Right-1,bounds.Bottom);
 			gold.Dispose();			
 			format.Dispose();
-			formatStyle.ClearStyles();
+			formatStyle.Reset();
 		}
 
 		//Draws the lower part of the scale.
@@ -1787,10 +1787,10 @@ namespace Janus.Windows.TimeLine
 			
 			Brush brush=null;	
 			TimeLineFormatStyle formatStyle = new TimeLineFormatStyle(PredefinedStyle.LowerScale);
-			formatStyle.SetViewStyle(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
+			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
 			if (grayShading)
 			{
-				brush = formatStyle.GetBackgroundBrushGradient(bounds);
+				brush = formatStyle.GetBackBrush(bounds);
 				if (brush != null)
 				{
 					g.FillRectangle(brush, bounds);
@@ -1806,7 +1806,7 @@ namespace Janus.Windows.TimeLine
 			format.SetAlignment(StringAlignment.Far);
 			format.SetLineAlignment(StringAlignment.Near);
 			this.TimeLine.DrawLowerScale(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
-			formatStyle.ClearStyles();
+			formatStyle.Reset();
 			format.Dispose();
 		}
 

@@ -66,8 +66,6 @@ namespace Eai.Products.Welvirix.Tests
 			Assert.DoesNotContain("Application.DataFolder", File.ReadAllText(Exe + ".Config"));
 		}
 
-		// Each refusal resets DialogResult to None to keep the dialog open; Mono's Form closes a modal form as soon as
-		// the OK button sets its DialogResult, so here the dialog ends as Cancel: the test checks the refusal itself.
 		[Fact]
 		public void Dialog_RefusesOldDataWithoutDatabase_AndASharedFolderOffTheLocalDisks_AndSavesNothing()
 		{
@@ -91,11 +89,12 @@ namespace Eai.Products.Welvirix.Tests
 			Assert.False(File.Exists(SettingsFile) && File.ReadAllText(SettingsFile).Contains("RDPNeverAsk"));
 		}
 
-		/// <summary>Makes a choice in the dialog, presses OK and answers the message boxes (Yes to the confirmation); returns their texts.</summary>
+		/// <summary>Makes a choice in the dialog, presses OK and answers the message boxes (Yes to the confirmation); the refused
+		/// choice must leave the dialog open, then closed with Annuler; returns the messages' texts.</summary>
 		private static List<string> Choose(Action<EaiConfigurationCitrixDlg> choice, Action<EaiConfigurationCitrixDlg> after)
 		{
 			List<string> messages = new List<string>();
-			bool chosen = false;
+			bool chosen = false, stayedOpen = false;
 			using (EaiConfigurationCitrixDlg dlg = new EaiConfigurationCitrixDlg())
 			{
 				Act(top =>
@@ -112,7 +111,13 @@ namespace Eai.Products.Welvirix.Tests
 						choice(dlg);
 						Field<Button>(dlg, "_btnOk").PerformClick();
 					}
-				}, () => dlg.ShowDialog());
+					else if (top == dlg)
+					{
+						stayedOpen = true;
+						Field<Button>(dlg, "button3").PerformClick();
+					}
+				}, () => Assert.Equal(DialogResult.Cancel, dlg.ShowDialog()));
+				Assert.True(stayedOpen);
 				after(dlg);
 			}
 			return messages;

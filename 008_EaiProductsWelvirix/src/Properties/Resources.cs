@@ -7,11 +7,6 @@ namespace Eai.Products.Welvirix.Properties {
         
         private static global::System.Resources.ResourceManager resourceMan;
         
-        private static global::System.Globalization.CultureInfo resourceCulture;
-        
-        internal Resources() {
-        }
-        
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
@@ -21,21 +16,12 @@ namespace Eai.Products.Welvirix.Properties {
             }
         }
         
-        internal static global::System.Globalization.CultureInfo Culture {
-            get {
-                return resourceCulture;
-            }
-            set {
-                resourceCulture = value;
-            }
-        }
-        
         /// <summary>
         ///   Recherche une chaîne localisée semblable à Norvane Direct.
         /// </summary>
         internal static string FullApplicationName {
             get {
-                return ResourceManager.GetString("FullApplicationName", resourceCulture);
+                return ResourceManager.GetString("FullApplicationName");
             }
         }
     }

@@ -44,7 +44,7 @@ namespace Janus.Windows.ExplorerBar.Design
 			{
 				listBox.SelectedIndex = num;
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		override public object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

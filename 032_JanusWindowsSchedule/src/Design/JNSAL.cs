@@ -685,7 +685,7 @@ namespace Janus.Windows.Schedule.Design
     private void AddFormatCondition()
 		{
 			ScheduleFormatCondition scheduleFormatCondition = new ScheduleFormatCondition();
-			scheduleFormatCondition.ua = (ScheduleFormatConditionCollection)editedCollection;
+			scheduleFormatCondition.owner = (ScheduleFormatConditionCollection)editedCollection;
 			scheduleFormatCondition.Key = this.GetUniqueKey(typeof(ScheduleFormatCondition), "NuevaCondicionFormato", 1);
 			this.AddNewItem(scheduleFormatCondition);
 		}

@@ -143,10 +143,10 @@ namespace Janus.Windows.TimeLine.Design
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            this.scrollBarStyle.a(e.Graphics, base.ClientRectangle, this.hot, this.pressed);
+            this.scrollBarStyle.PaintHover(e.Graphics, base.ClientRectangle, this.hot, this.pressed);
             Rectangle clientRectangle = base.ClientRectangle;
             Rectangle rectangle = new Rectangle(clientRectangle.Right - 10, clientRectangle.Top, 10, clientRectangle.Height);
-            this.scrollBarStyle.b(e.Graphics, rectangle, 1, this.pressed, this.hot, this.Enabled);
+            this.scrollBarStyle.PaintArrowButton(e.Graphics, rectangle, 1, this.Enabled, this.pressed, true);
             clientRectangle.Inflate(-2, -2);
             clientRectangle.Width -= 6;
             if (this.SelectedItem != null)

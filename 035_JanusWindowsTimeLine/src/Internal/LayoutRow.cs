@@ -79,7 +79,7 @@ namespace Janus.Windows.TimeLine.Internal
           JNSK jnsk = ((JanusRow) janusGroupRow).DataSourceManager as JNSK;
           if (jnsk != null)
           {
-            TimeLineGroupRow timeLineGroupRow = jnsk.a(janusGroupRow);
+            TimeLineGroupRow timeLineGroupRow = jnsk.GetTimeLineGroupRow(janusGroupRow);
             return timeLineGroupRow.Selected;
           }
         }

@@ -11,8 +11,6 @@ namespace Ubiquis.Kernel.Core
 
 		public static void RegisterCapabilities(Type capabilitiesType, object capabilities)
 		{
-			if (!capabilitiesType.IsInstanceOfType(capabilities))
-				throw new ArgumentException(capabilities + " is no " + capabilitiesType.FullName);
 			lock (s_capabilities)
 				s_capabilities[capabilitiesType] = capabilities;
 		}

@@ -1,0 +1,62 @@
+using Janus.Data;
+
+namespace Janus.Windows.TimeLine.Data
+{
+	/// <summary>
+	/// The data-source manager of a TimeLine: it builds the control's table and rows from the bound
+	/// list, and ties each data row to its TimeLineItem (a JNSH tag) and each group row to its
+	/// TimeLineGroupRow (a JNSI tag).
+	/// </summary>
+	internal class JNSK : DataSourceManager
+	{
+		private TimeLine timeLine;
+
+		internal JNSK(TimeLine timeLine)
+		{
+			this.timeLine = timeLine;
+		}
+
+		protected override JanusTableBase CreateJanusTable()
+		{
+			return new TimeLineTable(this.timeLine);
+		}
+
+		/// <summary>
+		/// Returns the item of a data row, having the row's TimeLine create it on first use.
+		/// </summary>
+		internal static TimeLineItem a(JanusRow row)
+		{
+			if (row == null)
+				return null;
+			JNSH holder = row.Tag as JNSH;
+			if (holder == null)
+			{
+				holder = new JNSH();
+				row.Tag = holder;
+			}
+			if (holder.item == null)
+			{
+				JNSK manager = row.DataSourceManager as JNSK;
+				if (manager != null)
+					manager.timeLine.d(row);
+			}
+			return holder.item;
+		}
+
+		/// <summary>
+		/// Returns the TimeLineGroupRow that stands for a group row, made once per row.
+		/// </summary>
+		internal TimeLineGroupRow GetTimeLineGroupRow(JanusGroupRow groupRow)
+		{
+			JNSI holder = groupRow.Tag as JNSI;
+			if (holder == null)
+			{
+				holder = new JNSI();
+				groupRow.Tag = holder;
+			}
+			if (holder.row == null)
+				holder.row = new TimeLineGroupRow(groupRow, this.timeLine);
+			return holder.row;
+		}
+	}
+}
