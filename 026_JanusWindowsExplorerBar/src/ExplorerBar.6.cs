@@ -3,6 +3,9 @@
  * each with the one meaning all its uses give it, and the owner interface's member.
  */
 using System.ComponentModel;
+using System.IO;
+using System.Security;
+using System.Security.Permissions;
 using System.Drawing;
 using System.Drawing.Design;
 using System.Windows.Forms;
@@ -585,7 +588,7 @@ namespace Janus.Windows.ExplorerBar
 		/// <summary>
 		/// A full relayout followed by a repaint.
 		/// </summary>
-		private void m()
+		internal void m()
 		{
 			this.AdjustSize();
 			this.Invalidate();
@@ -680,6 +683,159 @@ namespace Janus.Windows.ExplorerBar
 				}
 			}
 			return null;
+		}
+
+		#endregion
+
+		#region Component settings and shortcuts (taken from part 027, ExplorerBar.2.cs and .3.cs)
+
+		private bool saveSettings;
+
+		/// <summary>
+		/// Whether the control saves its layout into the application settings when it is disposed.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool SaveSettings
+		{
+			get { return this.saveSettings; }
+			set { this.saveSettings = value; }
+		}
+
+		/// <summary>
+		/// Loads the layout saved in the application settings under SettingsKey, if there is one.
+		/// </summary>
+		public void LoadComponentSettings()
+		{
+			if (this.DesignMode)
+			{
+				return;
+			}
+			byte[] settingsBytes = this.ApplicationSettings.LayoutSettings;
+			if (settingsBytes != null && settingsBytes.Length > 0)
+			{
+				using (MemoryStream settingStream = new MemoryStream(settingsBytes))
+				{
+					this.LoadLayoutFile(settingStream);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Saves the layout of the control into the application settings under SettingsKey.
+		/// </summary>
+		public void SaveComponentSettings()
+		{
+			using (MemoryStream settingsStream = new MemoryStream())
+			{
+				this.SaveLayoutFile(settingsStream);
+				this.ApplicationSettings.LayoutSettings = settingsStream.ToArray();
+			}
+			this.ApplicationSettings.Save();
+		}
+
+		public void ResetComponentSettings()
+		{
+			if (this.DesignMode)
+			{
+				return;
+			}
+			this.ApplicationSettings.Reset();
+			this.LoadComponentSettings();
+		}
+
+		/// <summary>
+		/// Key presses in the parent form (or its active MDI child) fire the first enabled item whose Shortcut
+		/// they match.
+		/// </summary>
+		bool IMessageFilter.PreFilterMessage(ref Message msg)
+		{
+			if (this.mf == null || !this.mf.Enabled || !this.Enabled)
+			{
+				return false;
+			}
+			UIPermission uIPermission = new UIPermission(UIPermissionWindow.AllWindows);
+			uIPermission.Assert();
+			try
+			{
+				if (!object.ReferenceEquals(this.mf, Form.ActiveForm))
+				{
+					if (Form.ActiveForm == null || Form.ActiveForm.ActiveMdiChild == null || !object.ReferenceEquals(Form.ActiveForm.ActiveMdiChild, this.mf))
+					{
+						return false;
+					}
+				}
+			}
+			catch
+			{
+				return false;
+			}
+			finally
+			{
+				CodeAccessPermission.RevertAssert();
+			}
+			Shortcut shortcut;
+			if (msg.Msg == 256)
+			{
+				shortcut = (Shortcut)this.GetShortcut(msg.WParam);
+			}
+			else if (msg.Msg == 260)
+			{
+				if (msg.WParam.ToInt32() == 121)
+				{
+					shortcut = (Shortcut)this.GetShortcut(msg.WParam);
+				}
+				else
+				{
+					shortcut = (Shortcut)(262144 + msg.WParam.ToInt32());
+				}
+			}
+			else
+			{
+				return false;
+			}
+			return Enum.IsDefined(typeof(Shortcut), shortcut) && this.ProcessShortcut(shortcut);
+		}
+
+		/// <summary>
+		/// The key code in wParam with the Shift and Control flags held now; with Alt held, the key code alone.
+		/// </summary>
+		private int GetShortcut(IntPtr wParam)
+		{
+			int num = wParam.ToInt32();
+			if ((Control.ModifierKeys & Keys.Alt) != Keys.Alt)
+			{
+				if ((Control.ModifierKeys & Keys.Shift) == Keys.Shift)
+				{
+					num += 65536;
+				}
+				if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
+				{
+					num += 131072;
+				}
+			}
+			return num;
+		}
+
+		/// <summary>
+		/// Clicks the first enabled link item of an enabled group whose Shortcut matches.
+		/// </summary>
+		private bool ProcessShortcut(Shortcut shortcut)
+		{
+			foreach (ExplorerBarGroup group in this.lh)
+			{
+				if (group.Enabled)
+				{
+					foreach (ExplorerBarItem item in group.Items)
+					{
+						if (item.Enabled && item.ItemType == ItemType.LinkButton && item.Shortcut == shortcut)
+						{
+							item.InvokeOnClick();
+							return true;
+						}
+					}
+				}
+			}
+			return false;
 		}
 
 		#endregion

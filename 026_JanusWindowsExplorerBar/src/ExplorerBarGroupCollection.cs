@@ -304,5 +304,48 @@ namespace Janus.Windows.ExplorerBar
 
         #endregion
 
-    }
+    
+		#region Names the groups and the bar call
+		internal void Invalidate()
+		{
+			this.InvalidateExplorerBar();
+		}
+
+		internal void Reindex()
+		{
+			this.ResetWidgetIndex();
+		}
+
+		internal void ClearWithoutDispose()
+		{
+			this.ClearKeepingContainers();
+		}
+
+		/// <summary>
+		/// Expands or collapses the group through the bar, which raises the expanding/collapsing events first.
+		/// </summary>
+		internal void SetGroupState(ExplorerBarGroup group)
+		{
+			if (this.exb != null)
+			{
+				this.exb.j(group);
+			}
+			else
+			{
+				group.UpdateExpanded(!group.Expanded);
+			}
+		}
+
+		/// <summary>
+		/// A change that alters the groups' sizes: the bar lays them out again.
+		/// </summary>
+		internal void OnRenderingChanged()
+		{
+			if (this.exb != null)
+			{
+				this.exb.m();
+			}
+		}
+		#endregion
+	}
 }

@@ -1216,6 +1216,7 @@ namespace Janus.Windows.ExplorerBar
         internal ExplorerBarItemCollection explorerbarItemCollection { get { return this._collection; } set { this._collection = value; } }
         internal ExplorerBarItemCollection OwnerCollection { get { return this._collection; } set { this._collection = value; } }
         internal ItemState fe { get { return this._state; } set { this._state = value; } }
+        internal ItemState State { get { return this._state; } set { this._state = value; } }
         #endregion
     }
 }

@@ -229,5 +229,29 @@ namespace Janus.Windows.ExplorerBar
 				item.State = ItemState.Normal;
 		}
 
+	
+		#region Names the items call
+		/// <summary>
+		/// Repaints the group of the items.
+		/// </summary>
+		internal void Invalidate()
+		{
+			if (this.group != null)
+			{
+				this.group.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// A change of an item's size: the bar lays the groups out again.
+		/// </summary>
+		internal void InvalidateSz()
+		{
+			if (this.group != null && this.group.ExplorerBar != null)
+			{
+				this.group.ExplorerBar.m();
+			}
+		}
+		#endregion
 	}
 }

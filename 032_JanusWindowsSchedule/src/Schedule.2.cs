@@ -1638,7 +1638,7 @@ namespace Janus.Windows.Schedule
 			{
 				// The watermark is drawn over the whole imageBounds, after the background image.
 				// Reading WatermarkImage creates kq, so kq is set by this point.
-				kq.Draw(g, imageBounds);
+				watermarkImage.Draw(g, imageBounds);
 			}
 		}
 
@@ -1654,11 +1654,11 @@ namespace Janus.Windows.Schedule
 			get
 			{
 				// Created on first read, so the getter never returns null.
-				if (kq == null)
+				if (watermarkImage == null)
 				{
-					kq = new ScheduleWatermarkImage(this);
+					watermarkImage = new ScheduleWatermarkImage(this);
 				}
-				return kq;
+				return watermarkImage;
 			}
 		}
 
@@ -1669,11 +1669,11 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeWatermarkImage()
 		{
-			if (kq == null)
+			if (watermarkImage == null)
 			{
 				return false;
 			}
-			return kq.ShouldSerialize();
+			return watermarkImage.ShouldSerialize();
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]

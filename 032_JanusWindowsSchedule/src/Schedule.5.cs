@@ -719,7 +719,7 @@ namespace Janus.Windows.Schedule
 			if (this.View != ScheduleView.Day)
 				layoutWriter.AddValue ("View", this.View);
 			if (this.ShouldSerializeWatermarkImage())
-				layoutWriter.AddValue("WatermarkImage", this.kq);
+				layoutWriter.AddValue("WatermarkImage", this.watermarkImage);
 			// Font is written whenever it differs from Control.DefaultFont, which includes a font
 			// taken from the parent.
 			if (!this.Font.Equals(Control.DefaultFont))

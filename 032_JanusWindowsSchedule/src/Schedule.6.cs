@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
                 Font = (Font)obj;
             VisualStyle = (VisualStyle)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), typeof(VisualStyle), VisualStyle.Standard);
             ResetWatermarkImage();
-            reader.DeserializeObject(global::a.bck("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), this.kq);
+            reader.DeserializeObject(global::a.bck("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), this.watermarkImage);
             // Raised once, after the whole block has been read, and not once per property.
             OnAreaStyleChanged(EventArgs.Empty);
         }

@@ -220,8 +220,8 @@ namespace Janus.Windows.Schedule
 				root.DeserializeObject(this);
 			}
 			// Flags are set and the control repainted before AppointmentsLoaded fires.
-			amd = true;
-			agb = true;
+			qe = true;
+			jy = true;
 			Invalidate();
 			OnAppointmentsLoaded(System.EventArgs.Empty);
 			ajn = true;

@@ -33,9 +33,9 @@ namespace Janus.Windows.Schedule
 			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
 			int slotCount = (startMinutes % this.jj + durationMinutes) / this.jj;
 			int top = this.jz;
-			if (this.aim != null)
+			if (this.mj != null)
 			{
-				top = this.aim.Bottom;
+				top = this.mj.Bottom;
 			}
 			if ((startMinutes % this.jj + durationMinutes) % this.jj != 0)
 			{
@@ -79,9 +79,9 @@ namespace Janus.Windows.Schedule
 			int startMinutes = (int)appointment.VisibleStartTime(day).TotalMinutes;
 			int length = Math.Max(durationMinutes, this.jj);
 			int top = this.jz;
-			if (this.aim != null)
+			if (this.mj != null)
 			{
-				top = this.aim.Bottom;
+				top = this.mj.Bottom;
 			}
 			top--;
 			if (length == 0)
@@ -125,9 +125,9 @@ namespace Janus.Windows.Schedule
 
 		internal void n()
 		{
-			if (this.afx != ScheduleView.DayView)
+			if (this.ju != ScheduleView.DayView)
 			{
-				ArrayList appointments = this.agg;
+				ArrayList appointments = this.kd;
 				IComparer comparer = new JNSC();
 				appointments.Sort(comparer);
 				return;
@@ -155,10 +155,10 @@ namespace Janus.Windows.Schedule
 				}
 				bool hasHiddenBelow = false;
 				bool hasHiddenAbove = false;
-				if (this.agb)
+				if (this.jy)
 				{
 					this.ah();
-					this.agb = false;
+					this.jy = false;
 				}
 				else
 				{
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 				}
 				try
 				{
-					foreach (JNSB resetItem in this.aku)
+					foreach (JNSB resetItem in this.ot)
 					{
 						resetItem.bq = Rectangle.Empty;
 						resetItem.bcv();
@@ -178,13 +178,13 @@ namespace Janus.Windows.Schedule
 				Rectangle bounds = this.ClientRectangle;
 				bounds.Y += this.jz;
 				bounds.Height -= this.jz;
-				foreach (JNSL dayColumn in this.aiq)
+				foreach (JNSL dayColumn in this.mn)
 				{
 					dayColumn.a(false);
 					dayColumn.b(false);
 					this.jx = new ArrayList();
-					this.afz = new ScheduleAppointment[slotCount];
-					this.jx.Add(this.afz);
+					this.jw = new ScheduleAppointment[slotCount];
+					this.jx.Add(this.jw);
 					ArrayList appointments;
 					if (this.aq())
 					{
@@ -198,18 +198,18 @@ namespace Janus.Windows.Schedule
 					{
 						appointments = this.akr.a(dayColumn.a(), this.CurrentOwner).a();
 					}
-					this.agg = appointments;
+					this.kd = appointments;
 					foreach (ScheduleAppointment appointment in appointments)
 					{
 						if (!this.ld || appointment.DurationInHours < 24)
 						{
 							if (appointment.StartTime.Date <= dayColumn.a())
 							{
-								this.a(this.afz, appointment, dayColumn.a(), dayColumn);
+								this.a(this.jw, appointment, dayColumn.a(), dayColumn);
 							}
 						}
 					}
-					foreach (JNSB item in this.aku)
+					foreach (JNSB item in this.ot)
 					{
 						if (!(item.bz != dayColumn.a()) && item.a() == dayColumn.a())
 						{
@@ -260,11 +260,11 @@ namespace Janus.Windows.Schedule
 							if (itemBounds.Height > 0 && itemBounds.Width > 0)
 							{
 								item.bq = itemBounds;
-								if (this.ahz != null && this.ahz.rh == item.a())
+								if (this.lw != null && this.lw.rh == item.a())
 								{
 									using (Graphics graphics = base.CreateGraphics())
 									{
-										item.a(graphics, this.ahz);
+										item.a(graphics, this.lw);
 									}
 								}
 							}
@@ -302,7 +302,7 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					foreach (JNSL column in this.aiq)
+					foreach (JNSL column in this.mn)
 					{
 						if (column.a())
 						{
@@ -327,8 +327,8 @@ namespace Janus.Windows.Schedule
 				this.aI();
 				this.f(0);
 				this.aH();
-				this.akw = 0;
-				foreach (JNSB visibleItem in this.aku)
+				this.ov = 0;
+				foreach (JNSB visibleItem in this.ot)
 				{
 					if (visibleItem.bq.Left > this.ml - 6)
 					{
@@ -354,14 +354,14 @@ namespace Janus.Windows.Schedule
 					}
 				}
 				this.jx = null;
-				if (this.aim != null)
+				if (this.mj != null)
 				{
-					this.aim.BringToFront();
+					this.mj.BringToFront();
 				}
-				this.amd = false;
-				if (this.afx == ScheduleView.DayView)
+				this.qe = false;
+				if (this.ju == ScheduleView.DayView)
 				{
-					if (this.aku.Count == 0 && this.akv.Count == 0 && this.E() && this.ShowFindAppointmentButtons)
+					if (this.ot.Count == 0 && this.ou.Count == 0 && this.E() && this.ShowFindAppointmentButtons)
 					{
 						using (Graphics findGraphics = base.CreateGraphics())
 						{
@@ -379,7 +379,7 @@ namespace Janus.Windows.Schedule
 
 		private void p()
 		{
-			foreach (JNSL dayColumn in this.aiq)
+			foreach (JNSL dayColumn in this.mn)
 			{
 				if (dayColumn.e())
 				{
@@ -402,16 +402,16 @@ namespace Janus.Windows.Schedule
 				}
 			}
 			this.aH();
-			this.akw = 0;
+			this.ov = 0;
 		}
 
 		private int a(int x, int y)
 		{
-			foreach (JNSB item in this.akv)
+			foreach (JNSB item in this.ou)
 			{
 				if (item.bq.Contains(x, y))
 				{
-					y += this.lj + this.adu;
+					y += this.lj + this.hn;
 					int result = this.a(x, y);
 					return result;
 				}
@@ -422,7 +422,7 @@ namespace Janus.Windows.Schedule
 
 		private void a(JNSB item, DateTime fromDate)
 		{
-			int columnWidth = this.aim.wi;
+			int columnWidth = this.mj.wi;
 			int width = 0;
 			int margin = this.hg;
 			int left = this.ml - this.hg - this.ms * columnWidth;
@@ -431,7 +431,7 @@ namespace Janus.Windows.Schedule
 			DateTime endTime = appointment.EndTime;
 			bool startsHere = false;
 			bool endsHere = false;
-			foreach (JNSL dayColumn in this.aiq)
+			foreach (JNSL dayColumn in this.mn)
 			{
 				if (dayColumn.a().a(appointment.Owner))
 				{
@@ -500,14 +500,14 @@ namespace Janus.Windows.Schedule
 			{
 				top += this.lj;
 			}
-			top -= this.ads * this.lj;
-			this.agf = this.a(left, top);
-			item.bq = new Rectangle(left, this.agf, width, this.lj);
-			if (this.ahz != null && this.ahz.rh == item.a())
+			top -= this.hl * this.lj;
+			this.kc = this.a(left, top);
+			item.bq = new Rectangle(left, this.kc, width, this.lj);
+			if (this.lw != null && this.lw.rh == item.a())
 			{
 				using (Graphics graphics = base.CreateGraphics())
 				{
-					item.a(graphics, this.ahz);
+					item.a(graphics, this.lw);
 				}
 			}
 			item.c(startsHere);
@@ -533,7 +533,7 @@ namespace Janus.Windows.Schedule
 				this.a(item, item.a().ara.Date);
 				return;
 			}
-			int columnWidth = this.aim.wi;
+			int columnWidth = this.mj.wi;
 			int width = 0;
 			int margin = this.hg;
 			int left = this.ml - this.hg;
@@ -544,12 +544,12 @@ namespace Janus.Windows.Schedule
 			bool endsHere = false;
 			DateTime startTime = appointment.StartTime;
 			DateTime startDate = startTime.Date;
-			DateTime firstDate = this.aiq.a(0).a();
-			if (this.DayColumns < this.aiq.Count && this.rg > 0 && this.ms > 0)
+			DateTime firstDate = this.mn.a(0).a();
+			if (this.DayColumns < this.mn.Count && this.rg > 0 && this.ms > 0)
 			{
-				firstDate = this.aiq.a(this.ms).a();
+				firstDate = this.mn.a(this.ms).a();
 			}
-			foreach (DateTime day in this.aim.b())
+			foreach (DateTime day in this.mj.b())
 			{
 				if (day >= firstDate)
 				{
@@ -594,14 +594,14 @@ namespace Janus.Windows.Schedule
 			{
 				top += this.lj;
 			}
-			top -= this.ads * (this.lj + this.adu);
-			this.agf = this.a(left, top);
-			item.bq = new Rectangle(left, this.agf, width, this.lj);
-			if (this.ahz != null && this.ahz.rh == item.a())
+			top -= this.hl * (this.lj + this.hn);
+			this.kc = this.a(left, top);
+			item.bq = new Rectangle(left, this.kc, width, this.lj);
+			if (this.lw != null && this.lw.rh == item.a())
 			{
 				using (Graphics graphics = base.CreateGraphics())
 				{
-					item.a(graphics, this.ahz);
+					item.a(graphics, this.lw);
 				}
 			}
 			item.c(startsHere);
@@ -725,11 +725,11 @@ namespace Janus.Windows.Schedule
 
 		private int b(int x, int y)
 		{
-			foreach (JNSB item in this.aku)
+			foreach (JNSB item in this.ot)
 			{
 				if (item.bq.Contains(x, y + 1))
 				{
-					y += this.lj + this.adu;
+					y += this.lj + this.hn;
 					int result = this.b(x, y);
 					return result;
 				}
@@ -743,35 +743,35 @@ namespace Janus.Windows.Schedule
 			{
 				return;
 			}
-			foreach (JNSL dayColumn in this.aiq)
+			foreach (JNSL dayColumn in this.mn)
 			{
 				dayColumn.e(false);
 			}
-			foreach (JNSB item in this.aku)
+			foreach (JNSB item in this.ot)
 			{
 				item.bq = Rectangle.Empty;
 				item.bcv();
 			}
-			if (this.agb)
+			if (this.jy)
 			{
-				DateRange dateRange = new DateRange(this.aiq.a(0).a(), this.aiq.a(this.aiq.Count - 1).a().AddDays(1.0));
+				DateRange dateRange = new DateRange(this.mn.a(0).a(), this.mn.a(this.mn.Count - 1).a().AddDays(1.0));
 				if (this.aq() || this.CurrentOwner != null)
 				{
-					this.agg = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, true, this.alq);
+					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, true, this.alq);
 				}
 				else
 				{
-					this.agg = this.appointments.GetAppointmentsByDateRange(dateRange, true);
+					this.kd = this.appointments.GetAppointmentsByDateRange(dateRange, true);
 				}
-				this.agb = false;
+				this.jy = false;
 			}
 			else
 			{
 				this.n();
 			}
-			foreach (ScheduleAppointment appointment in this.agg)
+			foreach (ScheduleAppointment appointment in this.kd)
 			{
-				foreach (JNSL column in this.aiq)
+				foreach (JNSL column in this.mn)
 				{
 					DateTime endTime = appointment.EndTime;
 					if (endTime > appointment.StartTime && endTime.TimeOfDay.TotalHours == 0.0)
@@ -781,7 +781,7 @@ namespace Janus.Windows.Schedule
 					if (column.a() >= appointment.StartTime.Date && column.a() <= endTime)
 					{
 						int left = column.kj.Left;
-						int top = column.kj.Top + this.lj + this.adu;
+						int top = column.kj.Top + this.lj + this.hn;
 						JNSB weekItem = this.a(left, top, column, appointment, this.WeekFont, false);
 						if (weekItem != null)
 						{
@@ -794,11 +794,11 @@ namespace Janus.Windows.Schedule
 							{
 								weekItem.f(false);
 							}
-							if (this.ahz != null && this.ahz.rh == weekItem.a())
+							if (this.lw != null && this.lw.rh == weekItem.a())
 							{
 								using (Graphics graphics = base.CreateGraphics())
 								{
-									weekItem.a(graphics, this.ahz);
+									weekItem.a(graphics, this.lw);
 								}
 							}
 						}
@@ -808,7 +808,7 @@ namespace Janus.Windows.Schedule
 			this.aI();
 			this.p();
 			this.f(0);
-			this.amd = false;
+			this.qe = false;
 		}
 
 
@@ -819,11 +819,11 @@ namespace Janus.Windows.Schedule
 
 		private bool a(Graphics graphics)
 		{
-			if (this.aim != null)
+			if (this.mj != null)
 			{
-				this.aim.vz = false;
+				this.mj.vz = false;
 			}
-			foreach (JNSB item in this.akv)
+			foreach (JNSB item in this.ou)
 			{
 				item.bn = false;
 				item.bq = Rectangle.Empty;
@@ -831,35 +831,35 @@ namespace Janus.Windows.Schedule
 			}
 			if (!this.ld)
 			{
-				if (this.agh == null)
+				if (this.ke == null)
 				{
-					this.agh = new ArrayList();
+					this.ke = new ArrayList();
 				}
 				else
 				{
-					this.agh.Clear();
+					this.ke.Clear();
 				}
 				return false;
 			}
-			if (this.agb)
+			if (this.jy)
 			{
-				DateRange dateRange = new DateRange(this.aiq.a(0).a(), this.aiq.a(this.aiq.Count - 1).a());
+				DateRange dateRange = new DateRange(this.mn.a(0).a(), this.mn.a(this.mn.Count - 1).a());
 				if (!this.aq() && this.CurrentOwner != null)
 				{
-					this.agh = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, false, this.alq);
+					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(dateRange, false, this.alq);
 				}
 				else
 				{
-					this.agh = this.appointments.GetAppointmentsByDateRange(dateRange, false);
+					this.ke = this.appointments.GetAppointmentsByDateRange(dateRange, false);
 				}
 			}
 			else
 			{
-				ArrayList allDayAppointments = this.agh;
+				ArrayList allDayAppointments = this.ke;
 				IComparer comparer = new JNSA();
 				allDayAppointments.Sort(comparer);
 			}
-			foreach (ScheduleAppointment appointment in this.agh)
+			foreach (ScheduleAppointment appointment in this.ke)
 			{
 				if (appointment.DurationInHours >= 24)
 				{
@@ -867,21 +867,21 @@ namespace Janus.Windows.Schedule
 					if (allDayItem != null)
 					{
 						this.a(allDayItem);
-						if (allDayItem.bq.Left + 1 < this.ml - this.adu || allDayItem.bq.Left + 1 > this.ClientRectangle.Right)
+						if (allDayItem.bq.Left + 1 < this.ml - this.hn || allDayItem.bq.Left + 1 > this.ClientRectangle.Right)
 						{
 							allDayItem.bq = Rectangle.Empty;
 						}
-						if (this.aim != null)
+						if (this.mj != null)
 						{
-							this.aim.Invalidate();
+							this.mj.Invalidate();
 						}
 					}
 				}
 			}
-			if (this.aim != null && this.d())
+			if (this.mj != null && this.d())
 			{
-				this.aim.vy = true;
-				this.aim.Invalidate();
+				this.mj.vy = true;
+				this.mj.Invalidate();
 			}
 			this.aG();
 			this.akz = 0;
@@ -889,9 +889,9 @@ namespace Janus.Windows.Schedule
 			if (this.jz < requiredHeight)
 			{
 				this.jz = requiredHeight;
-				if (this.aim != null)
+				if (this.mj != null)
 				{
-					this.aim.Height = this.jz;
+					this.mj.Height = this.jz;
 					this.g(graphics);
 					return true;
 				}
@@ -912,7 +912,7 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 			Brush brush = null;
-			if (this.afx == ScheduleView.MonthView && this.E())
+			if (this.ju == ScheduleView.MonthView && this.E())
 			{
 				brush = new SolidBrush(this.aN().u);
 			}

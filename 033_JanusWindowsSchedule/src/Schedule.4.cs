@@ -86,7 +86,7 @@ namespace Janus.Windows.Schedule
             num2a++;
             int height1 = height / air;
             int width1 = (ClientRectangle.Width - num3) / columns;
-            aiq.Clear();
+            mn.Clear();
             // Halves used for the stacked weekend cells: an odd height1 gives Sunday the spare
             // pixel, e.g. 101 splits into Saturday 50 and Sunday 51.
             int valaddday1 = (height1) / 2;
@@ -103,7 +103,7 @@ namespace Janus.Windows.Schedule
             this.adt = new StorageArea();
             this.agv = new System.Drawing.Rectangle(ClientRectangle.Left + num3, y, ClientRectangle.Width - num3, height);
             int rtop = ClientRectangle.Top;
-            this.aeb = new StorageArea();
+            this.hu = new StorageArea();
             if (HasOwners() && this.amw)
             {
                 rtop += this.lj;
@@ -229,7 +229,7 @@ namespace Janus.Windows.Schedule
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, tpos, num3, height1 - ypos);
                             StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
                             newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
-                            aeb.addItem(newWeekstorrect);
+                            hu.addItem(newWeekstorrect);
                         }
                         // Sunday's height plus the Saturday half above it brings y to the top of
                         // the next row.
@@ -254,7 +254,7 @@ namespace Janus.Windows.Schedule
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, y + ypos, num3, cheight1 - ypos);
                             StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
                             newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
-                            aeb.addItem(newWeekstorrect);
+                            hu.addItem(newWeekstorrect);
                         }
                         System.Drawing.Rectangle r1 = ClientRectangle;
                         left = r1.Left + num3;
@@ -335,7 +335,7 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                aiq.addItem(item);
+                mn.addItem(item);
             }
             // After every cell is placed, the week labels get their text and the weekday strips
             // get their names; amc is cleared once layout completes.
@@ -414,9 +414,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void drawShadows(Graphics graphics, JanusGraphics gp, System.Drawing.Font startFont, bool smallDates)
         {
-            if (this.aeb != null)
+            if (this.hu != null)
             {
-                foreach (StorageInfo storeinfo in this.aeb)
+                foreach (StorageInfo storeinfo in this.hu)
                 {
                     System.DateTime rangeStart = storeinfo.headerRange.Start;
                     System.DateTime rangeEnd = storeinfo.headerRange.End;
@@ -475,7 +475,7 @@ namespace Janus.Windows.Schedule
             string busday;
             ScheduleFormatStyle wstyle = new ScheduleFormatStyle(afe);
 
-            foreach (DateTimeItem item in this.aiq)
+            foreach (DateTimeItem item in this.mn)
             {
                 System.DateTime date = item.getDate();
                 busday = date.ToLongDateString();
@@ -542,7 +542,7 @@ namespace Janus.Windows.Schedule
                 return;
             }
             base.SetBackbuffer(0);
-            this.aeb = null;
+            this.hu = null;
             if (redrawgraphic == null)
             {
                 redrawgraphic = CreateGraphics();
@@ -578,7 +578,7 @@ namespace Janus.Windows.Schedule
             int num6 = (ClientRectangle.Height) % 3;
             num5++;
             num6++;
-            aiq.Clear();
+            mn.Clear();
             System.Drawing.Rectangle cellRect = System.Drawing.Rectangle.Empty;
             // The weekend halves split height; an odd height gives Sunday the extra pixel from
             // num2e.
@@ -670,7 +670,7 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                aiq.addItem(item);
+                mn.addItem(item);
             }
             // Headers are built only after every cell has its final bounds, because each header
             // copies its cell's rectangle.
@@ -748,11 +748,11 @@ namespace Janus.Windows.Schedule
                 privategraphics = CreateGraphics();
                 forcenew = true;
             }
-            if (afx == ScheduleView.DayView)
+            if (ju == ScheduleView.DayView)
             {
                 this.RedrawDayView(privategraphics);
             }
-            else if (this.afx == ScheduleView.MonthView)
+            else if (this.ju == ScheduleView.MonthView)
             {
                 RedrawMonthView(privategraphics);
             }

@@ -33,7 +33,7 @@ namespace Janus.Windows.Schedule
 				disposeGraphics = true;
 			}
 
-			aeb = null;
+			hu = null;
 			// interval is the number of rows per hour, since maxScrollHeight = interval * 24 rows
 			// covers a whole day. For example, with interval 2, a day has 48 rows, and
 			// DayStartHour 8 to DayEndHour 17 gives an 18-row working window.
@@ -111,11 +111,11 @@ namespace Janus.Windows.Schedule
 			{
 				appointments = new ArrayList();
 
-				foreach (HourControl previousHourControl in aiq)
+				foreach (HourControl previousHourControl in mn)
 					appointments.Add(previousHourControl);
 			}
 
-			aiq = new HourControlCollection();
+			mn = new HourControlCollection();
 
 			// Independent calendars get one column per date and owner, in date-major order: every
 			// owner for the first date, then every owner for the next date.
@@ -143,7 +143,7 @@ namespace Janus.Windows.Schedule
 							hourControl.AddHourRangeCollection(availableHourRanges);
 						}
 
-						aiq.Add(hourControl);
+						mn.Add(hourControl);
 					}
 				}
 			}
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 						hourControl.AddHourRangeCollection(availableHourRanges);
 					}
 
-					aiq.Add(hourControl);
+					mn.Add(hourControl);
 				}
 			}
 
@@ -190,7 +190,7 @@ namespace Janus.Windows.Schedule
 			else if (mq < 0)
 				mq = (int)aic.TotalMinutes / jj;
 
-			int dayCount = aiq.Count;
+			int dayCount = mn.Count;
 			MeasureStringHelper helper = new MeasureStringHelper(!UseCompatibleTextRendering);
 			int amWidth = 0;
 			int columnTotalWidth = 0;
@@ -233,24 +233,24 @@ namespace Janus.Windows.Schedule
 			else
 				calendarWidth = (GetClientWidth() - ml - (dayCount - 1) * hg) / dayCount;
 
-			if (aim == null)
+			if (mj == null)
 			{
 				// The time column width subtracts aiv * (calendarWidth + adn), shifting the header
 				// left by the columns scrolled off, the same way xCoord is shifted for the hour
 				// columns.
-				aim = new DayOfWeekHeaderControl(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
-				aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
-				aim.ShowOwners = AreCalendarsIndependent();
-				aim.Font = DayFont;
-				aim.CalendarWidth = calendarWidth + hg;
-				aim.BringToFront();
-				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
-				Controls.Add(aim);
-				aim.CalendarCount = dayCount;
+				mj = new DayOfWeekHeaderControl(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
+				mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
+				mj.ShowOwners = AreCalendarsIndependent();
+				mj.Font = DayFont;
+				mj.CalendarWidth = calendarWidth + hg;
+				mj.BringToFront();
+				mj.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
+				Controls.Add(mj);
+				mj.CalendarCount = dayCount;
 
 				if (HandleSpecialLayout(g))
 				{
-					SetupControl(aim, false);
+					SetupControl(mj, false);
 
 					if (disposeGraphics)
 						g.Dispose();
@@ -272,18 +272,18 @@ namespace Janus.Windows.Schedule
 						jz += lk;
 				}
 
-				SetupControl(aim, false);
+				SetupControl(mj, false);
 			}
 			else
 			{
 				// Kept hidden while its bounds and dates change; it is shown again once the grid
 				// is built.
-				aim.Visible = false;
-				aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
-				aim.ShowOwners = AreCalendarsIndependent();
-				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
-				aim.CalendarWidth = calendarWidth + hg;
-				aim.CalendarCount = dayCount;
+				mj.Visible = false;
+				mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
+				mj.ShowOwners = AreCalendarsIndependent();
+				mj.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
+				mj.CalendarWidth = calendarWidth + hg;
+				mj.CalendarCount = dayCount;
 
 				if (HandleSpecialLayout(g))
 				{
@@ -294,15 +294,15 @@ namespace Janus.Windows.Schedule
 				}
 
 				jz = GetHeaderControlHeight() + 2;
-				aim.RowHeight = lj;
-				aim.SetDates(dates);
-				aim.LayoutPending = true;
+				mj.RowHeight = lj;
+				mj.SetDates(dates);
+				mj.LayoutPending = true;
 			}
 
 			if (ld)
 			{
 				jz = GetHeaderControlHeight() + 2;
-				aim.RowHeight = lj;
+				mj.RowHeight = lj;
 			}
 			else
 			{
@@ -311,10 +311,10 @@ namespace Janus.Windows.Schedule
 				if (AreCalendarsIndependent() && amw)
 					jz += lk;
 
-				aim.RowHeight = lk;
+				mj.RowHeight = lk;
 			}
 
-			aim.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
+			mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
 
 			// agd is the pixel remainder of the grid height that does not fill a whole row. For
 			// example, with height 500, agc 40 and ahm 22, there are 460/22 = 20 whole rows and 20
@@ -413,7 +413,7 @@ namespace Janus.Windows.Schedule
 			int xCoord = ml - ms * (calendarWidth + hg);
 			int extraWidth = 0;
 
-			foreach (HourControl hourControl in aiq)
+			foreach (HourControl hourControl in mn)
 			{
 				hourControl.Hours.Clear();
 				// A leftover strip narrower than dayCount pixels is given to the column so that no
@@ -424,7 +424,7 @@ namespace Janus.Windows.Schedule
 
 				if (remainingWidth < dayCount && remainingWidth > 0)
 				{
-					if (dayCount > calendarWidth && hourControl.Index < aiq.Count - 1)
+					if (dayCount > calendarWidth && hourControl.Index < mn.Count - 1)
 						extraWidth = 0;
 					else
 						extraWidth = remainingWidth;
@@ -480,15 +480,15 @@ namespace Janus.Windows.Schedule
 			// aip is rebound to the cell with the same index in the first column, because the old
 			// cells were cleared above.
 			if (aip == null)
-				aip = aiq.GetHourControl(0).Hours.GetHourCell(mq);
+				aip = mn.GetHourControl(0).Hours.GetHourCell(mq);
 			else
-				aip = aiq.GetHourControl(0).Hours.GetHourCell(aip.Index);
+				aip = mn.GetHourControl(0).Hours.GetHourCell(aip.Index);
 
 			int columnRowOffset = mq - GetHourRowOffset();
 			base.GetScrollState().SetFirstVisibleRow(columnRowOffset);
 			UpdateTimeColumnCells(0, maxScrollWindowHeight - 1, numberOfVisibleRows, columnRowOffset);
-			aim.Size = new Size(GetHeaderControlWidth(), jz);
-			aim.Visible = true;
+			mj.Size = new Size(GetHeaderControlWidth(), jz);
+			mj.Visible = true;
 			UpdateDisplayedHours();
 			mq = aip.Index;
 
@@ -496,7 +496,7 @@ namespace Janus.Windows.Schedule
 			// first visible row in the scroll state is advanced by that many rows.
 			if (mq + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
 			{
-				int tempInt = GetClientHeight() - aiq.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
+				int tempInt = GetClientHeight() - mn.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
 				int tempInt2 = tempInt / lj;
 
 				if (tempInt2 > 0)
@@ -556,11 +556,11 @@ namespace Janus.Windows.Schedule
 			if (buttonSize < 24)
 				buttonSize = 24;
 
-			if (aeg == null)
-				aeg = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
+			if (hz == null)
+				hz = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
 
-			if (aeh == null)
-				aeh = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
+			if (ia == null)
+				ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
 			MeasureStringHelper helper = new MeasureStringHelper(false);
 			helper.UseCompatibleTextRendering = true;
@@ -606,18 +606,18 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			aeg.Bounds = previousButtonRectangle;
-			aeh.Bounds = nextButtonRectangle;
-			aeg.Compact = compact;
-			aeh.Compact = compact;
-			aeg.Enabled = EnableNextPreviousButton(false);
-			aeh.Enabled = EnablePreviousNextButton(false);
-			aeg.MeasureTextHeight(g, false);
-			aeh.MeasureTextHeight(g, false);
-			Controls.Add(aeg);
-			Controls.Add(aeh);
-			aeg.BringToFront();
-			aeh.BringToFront();
+			hz.Bounds = previousButtonRectangle;
+			ia.Bounds = nextButtonRectangle;
+			hz.Compact = compact;
+			ia.Compact = compact;
+			hz.Enabled = EnableNextPreviousButton(false);
+			ia.Enabled = EnablePreviousNextButton(false);
+			hz.MeasureTextHeight(g, false);
+			ia.MeasureTextHeight(g, false);
+			Controls.Add(hz);
+			Controls.Add(ia);
+			hz.BringToFront();
+			ia.BringToFront();
 		}
 
 		/// <summary>
@@ -625,16 +625,16 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void DestroyHeaderButtons()
 		{
-			if (aeg != null)
+			if (hz != null)
 			{
-				aeg.Dispose();
-				aeg = null;
+				hz.Dispose();
+				hz = null;
 			}
 
-			if (aeh != null)
+			if (ia != null)
 			{
-				aeh.Dispose();
-				aeh = null;
+				ia.Dispose();
+				ia = null;
 			}
 		}
 
@@ -767,14 +767,14 @@ namespace Janus.Windows.Schedule
 
 				// The appointment is inserted at the row's index, except for the last position,
 				// where it is appended.
-				if (mergedObjectIndex < afq.Count - 1)
+				if (mergedObjectIndex < jn.Count - 1)
 				{
-					agb = true;
+					jy = true;
 					appointments.Insert(mergedObjectIndex, appointment);
 				}
 				else
 				{
-					agb = true;
+					jy = true;
 					appointments.Add(appointment);
 				}
 
@@ -797,9 +797,9 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void UpdateAppointment(ScheduleAppointment appointment)
 		{
-			if (!adg && currencyManager != null)
+			if (!gz && currencyManager != null)
 			{
-				aiw = false;
+				mt = false;
 
 				try
 				{
@@ -820,12 +820,12 @@ namespace Janus.Windows.Schedule
 				}
 				catch
 				{
-					aiw = true;
+					mt = true;
 				}
 
 				appointment.dataRowIndex = -1;
 
-				aiw = true;
+				mt = true;
 			}
 		}
 
@@ -835,7 +835,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private ScheduleAppointment GetAppointmentAssociatedWithMergedObjectIndex(int mergedObjectIndex)
 		{
-			foreach (ScheduleAppointment appointment in afq)
+			foreach (ScheduleAppointment appointment in jn)
 			{
 				if (appointment.dataRowIndex == mergedObjectIndex)
 					return appointment;
@@ -848,11 +848,11 @@ namespace Janus.Windows.Schedule
 		{
 			// Runs unless adg is set and ade already holds an appointment that is not a recurrence
 			// exception.
-			if (!adg || appointment.recurrenceState == RecurrenceState.Exception || ade == null || !ade.Contains(appointment))
+			if (!gz || appointment.recurrenceState == RecurrenceState.Exception || gx == null || !gx.Contains(appointment))
 			{
 				if (GetDataSource() != null && appointment.DataRow == null)
 				{
-					ajd = false;
+					na = false;
 					object mergedObject = null;
 					bool newObject = false;
 
@@ -878,7 +878,7 @@ namespace Janus.Windows.Schedule
 							// before the exception propagates, so no appointment is left without a
 							// row.
 							appointments.FastRemove(appointment);
-							afq.RemoveInternal(appointment);
+							jn.RemoveInternal(appointment);
 							throw ex;
 						}
 					}
@@ -950,7 +950,7 @@ namespace Janus.Windows.Schedule
 						tempList.Add(mergedObject);
 						currencyManager.ResumeBinding();
 						RestoreAllMergedListSortDescriptions();
-						ajd = true;
+						na = true;
 					}
 				}
 			}
@@ -964,7 +964,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (currencyManager != null)
 			{
-				ajc = false;
+				mz = false;
 				object mergedObject;
 
 				if (appointment.dbItem != null)
@@ -1005,13 +1005,13 @@ namespace Janus.Windows.Schedule
 					currencyManager.EndCurrentEdit();
 			}
 
-			ajc = true;
+			mz = true;
 		}
 
 
 		private void UpdateMergedAppointment(ScheduleAppointment appointment)
 		{
-			if (!adg)
+			if (!gz)
 			{
 				if (currencyManager != null)
 				{
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.Schedule
 						return;
 					}
 
-					ajc = false;
+					mz = false;
 					object mergedObject;
 
 					if (appointment.dbItem != null)
@@ -1039,7 +1039,7 @@ namespace Janus.Windows.Schedule
 						((IEditableObject)mergedObject).BeginEdit();
 
 					// aje is true only while the start and end times are written to the row.
-					aje = true;
+					nb = true;
 
 					if (memberDescriptor1 != null)
 						memberDescriptor1.SetValue(mergedObject, appointment.StartTime);
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.Schedule
 					if (memberDescriptor2 != null)
 						memberDescriptor2.SetValue(mergedObject, appointment.EndTime);
 
-					aje = false;
+					nb = false;
 
 					if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
 						memberDescriptor3.SetValue(mergedObject, appointment.Text);
@@ -1092,7 +1092,7 @@ namespace Janus.Windows.Schedule
 						currencyManager.EndCurrentEdit();
 				}
 
-				ajc = true;
+				mz = true;
 			}
 		}
 

@@ -171,8 +171,8 @@ namespace Janus.Windows.Schedule
 					}
 					// agb and amd are set together, and Invalidate queues a repaint so the change
 					// shows.
-					this.agb = true;
-					this.amd = true;
+					this.jy = true;
+					this.qe = true;
 					base.Invalidate();
 				}
 			}
@@ -192,11 +192,11 @@ namespace Janus.Windows.Schedule
 				{
 					this.EndEdit();
 				}
-				this.agb = true;
+				this.jy = true;
 				this.appointments.FastRemove(appointment);
-				this.afq.a(appointment);
+				this.jn.a(appointment);
 				this.x(appointment);
-				this.amd = true;
+				this.qe = true;
 				base.Invalidate();
 			}
 		}
@@ -234,7 +234,7 @@ namespace Janus.Windows.Schedule
 			// and ajc is set; otherwise nothing happens here.
 			if (e.Index != -1)
 			{
-				if (!this.ListSupportsChangeNotification() && this.ajc)
+				if (!this.ListSupportsChangeNotification() && this.mz)
 				{
 					this.UpdateAppointmentFromRow(e.Index);
 					return;
@@ -248,7 +248,7 @@ namespace Janus.Windows.Schedule
 				if (this.Q().List != this.ajf)
 				{
 					this.appointments.FastClear();
-					this.afq.a();
+					this.jn.a();
 					this.aho = true;
 					this.af();
 					this.aho = false;
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule
 			else
 			{
 				this.appointments.FastClear();
-				this.afq.a();
+				this.jn.a();
 				this.aho = true;
 				this.af();
 				this.aho = false;
@@ -274,11 +274,11 @@ namespace Janus.Windows.Schedule
 				// with OldIndex below zero falls through and is handled like an addition.
 				if (e.ListChangedType == ListChangedType.ItemMoved && e.OldIndex >= 0)
 				{
-					this.afq.a(e.OldIndex, e.NewIndex);
+					this.jn.a(e.OldIndex, e.NewIndex);
 					return;
 				}
 				// Additions are handled only when ajd is set.
-				if (this.ajd)
+				if (this.na)
 				{
 					object row = this.currencyManager.List[e.NewIndex];
 					if (row is DataRowView)
@@ -298,14 +298,14 @@ namespace Janus.Windows.Schedule
 			case ListChangedType.ItemDeleted:
 				// Deletions are handled only when aiw is set; NewIndex gives the position of the
 				// removed row.
-				if (this.aiw)
+				if (this.mt)
 				{
 					this.RemoveAppointmentAt(e.NewIndex);
 					return;
 				}
 				break;
 			case ListChangedType.ItemChanged:
-				if (this.ajc)
+				if (this.mz)
 				{
 					this.UpdateAppointmentFromRow(e.NewIndex);
 					return;
@@ -348,11 +348,11 @@ namespace Janus.Windows.Schedule
 		}
 		private bool IsListMember(BindingMemberInfo member)
 		{
-			if (this.aji == null)
+			if (this.nf == null)
 			{
 				return false;
 			}
-			PropertyDescriptorCollection itemProperties = this.aji.GetItemProperties();
+			PropertyDescriptorCollection itemProperties = this.nf.GetItemProperties();
 			int count = itemProperties.Count;
 			bool result = false;
 			for (int i = 0; i < count; i++)
@@ -368,11 +368,11 @@ namespace Janus.Windows.Schedule
 		}
 		private bool IsFieldMember(BindingMemberInfo member)
 		{
-			if (this.aji == null)
+			if (this.nf == null)
 			{
 				return false;
 			}
-			PropertyDescriptorCollection itemProperties = this.aji.GetItemProperties();
+			PropertyDescriptorCollection itemProperties = this.nf.GetItemProperties();
 			int count = itemProperties.Count;
 			bool result = false;
 			for (int i = 0; i < count; i++)

@@ -173,10 +173,10 @@ namespace Janus.Windows.Schedule
             if (flag8)
             {
                 PropertyValue propertyValue2 = reader["Owners"];
-                this.afo = new ScheduleAppointmentOwnerCollection(this);
+                this.jl = new ScheduleAppointmentOwnerCollection(this);
                 if (propertyValue2 != null)
                 {
-                    propertyValue2.DeserializeObject(this.afo);
+                    propertyValue2.DeserializeObject(this.jl);
                 }
                 // This runs after the owner collection has been replaced, so the current owner is
                 // chosen from the freshly loaded owners.
@@ -187,10 +187,10 @@ namespace Janus.Windows.Schedule
                 PropertyValue propertyValue3 = reader["StoredFilters"];
                 // Stored filters are loaded before the filter condition, so the fallback search
                 // below sees the filters from this layout.
-                this.anb = new ScheduleStoredFilterCollection(this);
+                this.rc = new ScheduleStoredFilterCollection(this);
                 if (propertyValue3 != null)
                 {
-                    reader.DeserializeObject("StoredFilters", this.anb);
+                    reader.DeserializeObject("StoredFilters", this.rc);
                 }
             }
             if (flag9)
@@ -200,20 +200,20 @@ namespace Janus.Windows.Schedule
                 {
                     // The new condition's FilterCondition is tied to this schedule before
                     // deserialization fills it in.
-                    this.akp = new ScheduleFilterCondition();
-                    this.akp.FilterCondition.Schedule = this;
-                    propertyValue4.DeserializeObject(this.akp  as ScheduleFilterCondition);
+                    this.om = new ScheduleFilterCondition();
+                    this.om.FilterCondition.Schedule = this;
+                    propertyValue4.DeserializeObject(this.om  as ScheduleFilterCondition);
                 }
                 else
                 {
                     // With no stored filterCondition, the first stored filter that reports
                     // IsCurrentFilter becomes akp. If none does, akp keeps its previous value.
                     // When flag5 is false, this search runs over the stored filters already held.
-                    foreach (ScheduleStoredFilter filter in this.anb)
+                    foreach (ScheduleStoredFilter filter in this.rc)
                     {
                         if (filter.IsCurrentFilter())
                         {
-                            this.akp = filter;
+                            this.om = filter;
                             break;
                         }
                     }
@@ -256,16 +256,16 @@ namespace Janus.Windows.Schedule
             // The hour ranges are rebuilt first because the working hours schema is constructed
             // over this same collection. The schema's own stored values are then deserialized into
             // it.
-            this.afu = new ScheduleHourRangeCollection(this);
+            this.jr = new ScheduleHourRangeCollection(this);
             if (propertyValue7 != null)
             {
-                propertyValue7.DeserializeObject(this.afu);
+                propertyValue7.DeserializeObject(this.jr);
             }
-            this.afv = new WorkingHoursSchema(this, this.afu);
+            this.js = new WorkingHoursSchema(this, this.jr);
             PropertyValue propertyValue8 = reader["WorkingHoursSchema"];
             if (propertyValue8 != null)
             {
-                propertyValue8.DeserializeObject(this.afv);
+                propertyValue8.DeserializeObject(this.js);
             }
             this.ajk = false;
         }
@@ -286,9 +286,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveOwners(JanusLayoutWriter writer)
         {
-            if (this.afo.Count > 0)
+            if (this.jl.Count > 0)
             {
-                writer.AddValue("Owners", this.afo);
+                writer.AddValue("Owners", this.jl);
             }
         }
         /// <summary>
@@ -304,9 +304,9 @@ namespace Janus.Windows.Schedule
         }
         private void XmlLayoutSaveStoredFilters(JanusLayoutWriter writer)
         {
-            if (this.anb.Count > 0)
+            if (this.rc.Count > 0)
             {
-                writer.AddValue("StoredFilters", this.anb);
+                writer.AddValue("StoredFilters", this.rc);
             }
         }
         /// <summary>
@@ -316,9 +316,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveFilterCondition(JanusLayoutWriter writer)
         {
-            if (this.akp != null && this.akp is ScheduleFilterCondition)
+            if (this.om != null && this.om is ScheduleFilterCondition)
             {
-                writer.AddValue("filterCondition", this.akp );
+                writer.AddValue("filterCondition", this.om );
             }
         }
         private void XmlLayoutSaveConditions(JanusLayoutWriter writer)
@@ -414,9 +414,9 @@ namespace Janus.Windows.Schedule
             // The working hours schema is written only when ShouldSerialize reports something
             // worth storing. If it is absent, the loader leaves the newly built schema as
             // constructed.
-            if (this.afv.ShouldSerialize())
+            if (this.js.ShouldSerialize())
             {
-                writer.AddValue("WorkingHoursSchema", this.afv);
+                writer.AddValue("WorkingHoursSchema", this.js);
             }
         }
         private void XmlLayoutLoadLayoutImageList(JanusLayoutReader reader)

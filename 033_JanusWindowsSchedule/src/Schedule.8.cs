@@ -278,9 +278,9 @@ namespace Janus.Windows.Schedule
                 }
                 if (this.ajl != value)
                 {
-                    this.agb = true;
+                    this.jy = true;
                     this.amc = true;
-                    this.amd = true;
+                    this.qe = true;
                     CancelEventArgs args = new CancelEventArgs(false);
                     this.OnCurrentLayoutChanging(args);
                     if (!args.Cancel)

@@ -571,47 +571,47 @@ namespace Janus.Windows.TimeLine
 			if (currentLayout != null)
 			{
 				currentLayout.Update();
-				if ((currentLayout.a() & PersistenceMode.Fields) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.Fields) == 0)
 				{
 					d(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.Groups) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.Groups) == 0)
 				{
 					b(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.WorkingHourSchema) != 0)
+				if ((currentLayout.Persistence & PersistenceMode.WorkingHourSchema) != 0)
 				{
 					c(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.GroupHeaderTotals) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.GroupHeaderTotals) == 0)
 				{
 					g(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.StoredFilters) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.StoredFilters) == 0)
 				{
 					h(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.FilterCondition) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.FilterCondition) == 0)
 				{
 					i(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.InternalImageList) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.InternalImageList) == 0)
 				{
 					j(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.AppearanceProperties) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.AppearanceProperties) == 0)
 				{
 					m(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.OtherProperties) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.OtherProperties) == 0)
 				{
 					k(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.FormatConditions) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.FormatConditions) == 0)
 				{
 					e(writer);
 				}
-				if ((currentLayout.a() & PersistenceMode.DropDownCalendar) == 0)
+				if ((currentLayout.Persistence & PersistenceMode.DropDownCalendar) == 0)
 				{
 					l(writer);
 					return;
@@ -983,7 +983,7 @@ namespace Janus.Windows.TimeLine
 						return;
 					}
 					// Moving up selects the previous group row and clears the focused item. If the
-					// row's index is below base.VerticalScrollingBar.Value, that index is passed to base.VerticalScrollingBar.e().
+					// row's index is below base.VerticalScrollingBar.Value, that index is assigned to base.VerticalScrollingBar.Value.
 					row = GetPreviousGroupRow();
 					if (row != null)
 					{
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.TimeLine
 						b(row);
 						focusedRow = row;
 						focusedItem = null;
-						// Bottom-edge check: with l() at 10, h() at 5 and the row at index 15, 16
+						// Bottom-edge check: with Value at 10, LargeChange at 5 and the row at index 15, 16
 						// exceeds 15, so 11 is passed to e() and rows 11 through 15 remain in
 						// view.
 						if (row.RowIndex + 1 > base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange)
@@ -1312,7 +1312,7 @@ namespace Janus.Windows.TimeLine
 					FirstDate = firstDate.AddSeconds((double)e(false));
 				}
 				SelectedRange = new DateRange(start, end);
-				Invalidate(BottomTier.a());
+				Invalidate(BottomTier.Bounds);
 				return true;
 			}
 			return base.ProcessDialogKey(keyData);

@@ -23,6 +23,7 @@ namespace Janus.Windows.TimeLine
 		private ScrollingBar verticalScrollingBar;
 		internal System.Windows.Forms.Panel panel;
 		private ScrollingBar horizontalScrollingBar;
+		private int headerHeight;
 		private Rectangle area;
 		private bool horizontalScrollbarVisible;
 		private bool verticalScrollbarVisible;
@@ -1151,6 +1152,20 @@ namespace Janus.Windows.TimeLine
 
 		internal ScrollingBar VerticalScrollingBar {
 			get { return this.verticalScrollingBar; }
+		}
+
+		///<summary>
+		///Height of the header band at the top of the client area, which the derived control sets
+		///from its own header layout.
+		///</summary>
+		internal int GetHeaderHeight()
+		{
+			return this.headerHeight;
+		}
+
+		internal void SetHeaderHeight(int value)
+		{
+			this.headerHeight = value;
 		}
 
 		#endregion

@@ -381,7 +381,7 @@ namespace Janus.Windows.TimeLine
                 else if (dt != this.selectedRange.Start || dt != this.selectedRange.End)
                     SelectedRange = new DateRange(selectionAnchor, dt.AddSeconds(GetDstDifference(false)));
 
-                Invalidate(BottomTier.RowsRectangle);
+                Invalidate(BottomTier.Bounds);
                 return;
             }
             // Only when no item is under the pointer is a group expand button considered for hot
@@ -701,9 +701,9 @@ namespace Janus.Windows.TimeLine
             Rectangle r = this.ClientRectangle;
             recHeader = new Rectangle(r.Left, this.ClientRectangle.Top, this.ClientRectangle.Width, 0);
             if (TimescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.TwoTiers)
-                recHeader.Height = this.bottomTier.HeaderBottom;
+                recHeader.Height = this.bottomTier.Bounds.Bottom;
             else
-                recHeader.Height = this.middleTier.RowsRectangle.Bottom;
+                recHeader.Height = this.middleTier.Bounds.Bottom;
 
             if (recHeader.Contains(x, y))
                 return true;
@@ -728,7 +728,7 @@ namespace Janus.Windows.TimeLine
 
             if (e.Button == MouseButtons.Left)
             {
-                Rectangle r = this.BottomTier.RowsRectangle;
+                Rectangle r = this.BottomTier.Bounds;
                 // A press in the bottom tier rows starts a range selection. SetSelection also
                 // makes the pressed unit the new anchor unless Shift is held.
                 if (r.Contains(e.X, e.Y))
@@ -996,7 +996,7 @@ namespace Janus.Windows.TimeLine
                     this.selectedRange = value;
                     this.OnSelectedRangeChanged(EventArgs.Empty);
                     this.SetCurrentZone(FocusZone.BottomTierScale);
-                    this.Invalidate(BottomTier.RowsRectangle);
+                    this.Invalidate(BottomTier.Bounds);
                 }
             }
         }
@@ -1129,7 +1129,7 @@ namespace Janus.Windows.TimeLine
             }
             // Only the header area, from the top to the bottom tier rows, is repainted.
             Rectangle recHeader = this.ClientRectangle;
-            recHeader.Height = this.BottomTier.RowsRectangle.Bottom;
+            recHeader.Height = this.BottomTier.Bounds.Bottom;
             Invalidate(recHeader);
         }
         /// <summary>

@@ -157,15 +157,15 @@ namespace Janus.Windows.TimeLine
 			// headerTop stays fixed for the whole paint. DrawRowHeader uses it as the lowest
 			// allowed header top, which clamps rows scrolled partly above it. top is overwritten
 			// with each row's Y.
-			int top = base.h() + this.ClientRectangle.Top + 1;
+			int top = base.GetHeaderHeight() + this.ClientRectangle.Top + 1;
 			int headerTop = top;
 			LayoutRow previousRow = null;
 			bool groupRowsThemed = this.b(ThemedArea.GroupRows);
 			bool rowHeaderThemed = this.b(ThemedArea.RowHeader);
 			// These styles are built once per paint and shared by every row, so group and
 			// group-row styles are merged into copies per row instead of into these.
-			TimeLineFormatStyle groupRowStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
-			TimeLineFormatStyle rowHeaderStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
+			TimeLineFormatStyle groupRowStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+			TimeLineFormatStyle rowHeaderStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
 			VisualStyle groupRowsVisualStyle = this.a(ThemedArea.GroupRows);
 			VisualStyle rowHeaderVisualStyle = this.a(ThemedArea.RowHeader);
 			// Declared outside the loop so the indent decision below can see the header event's
@@ -977,8 +977,8 @@ namespace Janus.Windows.TimeLine
 				this.currentLayout = this.layouts.arr();
 				if (this.currentLayout != null && this.currentLayout != this.aam)
 				{
-					this.currentLayout.als = true;
-					this.currentLayout.a(this);
+					this.currentLayout.isCurrent = true;
+					this.currentLayout.ParentTimeLine = this;
 					this.i();
 				}
 				this.PrepareFormatConditions();

@@ -1086,7 +1086,7 @@ namespace Janus.Windows.TimeLine
 
 			// The selection is painted only when a start date is set and the scale shows
 			// selections. Focus and hideSelection decide the style, as for group rows.
-			if (selectedRange.Start != DateTime.MinValue && scale.IsSelectionShown())
+			if (selectedRange.Start != DateTime.MinValue && scale.HasFocus)
 			{
 				//paint the color inside the selection range
 

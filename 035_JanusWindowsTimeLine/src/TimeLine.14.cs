@@ -187,7 +187,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Fills each bottom-tier interval column, below the header height base.h(), with the style
+        /// Fills each bottom-tier interval column, below the header height base.GetHeaderHeight(), with the style
         /// picked for that interval's date range. The picker receives fresh copies of the
         /// working-time and background styles for every interval, so changes it makes do not carry
         /// over to the next one.
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
                 TimeLineFormatStyle workingStyle = new TimeLineFormatStyle(this.WorkingTimeFormatStyle);
                 TimeLineFormatStyle backgroundStyle = new TimeLineFormatStyle(this.BackgroundFormatStyle);
                 TimeLineFormatStyle intervalStyle = this.a(range, backgroundStyle, workingStyle);
-                Rectangle intervalBounds = new Rectangle(x, base.h() + bounds.Top, intervalWidth, bottom - base.h());
+                Rectangle intervalBounds = new Rectangle(x, base.GetHeaderHeight() + bounds.Top, intervalWidth, bottom - base.GetHeaderHeight());
                 Brush brush = intervalStyle.GetBackBrush(intervalBounds);
                 if (brush != null)
                 {
@@ -398,7 +398,7 @@ namespace Janus.Windows.TimeLine
                 case OwnerDrawnArea.RowHeader:
                     {
                         TimeLineGroupRow groupRow = args.GroupRow;
-                        style = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
+                        style = new TimeLineFormatStyle(this.headerFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         // Group rows and row headers merge the group's FormatStyle and then the
                         // row's own. Each merge happens only when that style's c() is false.
                         if (groupRow != null)
@@ -417,7 +417,7 @@ namespace Janus.Windows.TimeLine
                 case OwnerDrawnArea.GroupRow:
                     {
                         TimeLineGroupRow groupRow = args.GroupRow;
-                        style = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
+                        style = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         if (groupRow != null)
                         {
                             if (groupRow.Group.FormatStyle.ShouldSerialize())
@@ -446,7 +446,7 @@ namespace Janus.Windows.TimeLine
                         TimeLineItem item = args.Item;
                         if (item != null)
                         {
-                            style = new TimeLineFormatStyle(this.itemFormatStyle, this.E(), this.C(), this.D());
+                            style = new TimeLineFormatStyle(this.itemFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                             // Only conditions that are enabled, that evaluate true for the item,
                             // and that have AllowMerge set are applied here, in formatConditions order. The
                             // item's own style is applied last.
@@ -485,9 +485,9 @@ namespace Janus.Windows.TimeLine
                         }
                         // Three separate style chains are built for the item body, its bar and its
                         // estimated bar, each starting from its own base style.
-                        TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.itemFormatStyle, this.E(), this.C(), this.D());
-                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.E(), this.C(), this.D());
-                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(this.itemFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle barStyle = new TimeLineFormatStyle(this.agl, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
+                        TimeLineFormatStyle estimatedBarStyle = new TimeLineFormatStyle(this.agm, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         TimeLineFormatStyle appliedItemStyle = itemStyle;
                         TimeLineFormatStyle appliedBarStyle = barStyle;
                         TimeLineFormatStyle appliedEstimatedBarStyle = estimatedBarStyle;
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
                         }
                         VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
                         bool themed = this.b(ThemedArea.GroupRows);
-                        TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.E(), this.C(), this.D());
+                        TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
                         TimeLineGroupRow groupRow = this.c(group.Node);
@@ -560,12 +560,12 @@ namespace Janus.Windows.TimeLine
                         if (group != null)
                         {
                             bool themed = this.b(ThemedArea.RowHeader);
-                            TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.E(), this.C(), this.D());
+                            TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                             VisualStyle visualStyle = this.a(ThemedArea.RowHeader);
                             // The row header is drawn in two calls, the first placed just below
-                            // the header at base.h() + ClientRectangle.Top + 1, the second using
+                            // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
                             // the group's top and c().
-                            this.a(args.Graphics, base.h() + this.ClientRectangle.Top + 1, group, group.a(), args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.a(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.a(), args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
                             this.a(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;
@@ -769,30 +769,30 @@ namespace Janus.Windows.TimeLine
                         break;
 
                     case FocusZone.BottomTierScale:
-                        this.BottomTier.a(false);
+                        this.BottomTier.HasFocus = false;
                         break;
 
                     case FocusZone.MiddleTierScale:
-                        this.MiddleTier.a(false);
+                        this.MiddleTier.HasFocus = false;
                         break;
 
                     case FocusZone.TopTierScale:
-                        this.TopTier.a(false);
+                        this.TopTier.HasFocus = false;
                         break;
                 }
                 this.focusZone = focusZone;
                 switch (this.focusZone)
                 {
                     case FocusZone.BottomTierScale:
-                        this.BottomTier.a(true);
+                        this.BottomTier.HasFocus = true;
                         break;
 
                     case FocusZone.MiddleTierScale:
-                        this.MiddleTier.a(true);
+                        this.MiddleTier.HasFocus = true;
                         break;
 
                     case FocusZone.TopTierScale:
-                        this.TopTier.a(true);
+                        this.TopTier.HasFocus = true;
                         break;
                 }
             }

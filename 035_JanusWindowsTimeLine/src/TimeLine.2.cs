@@ -216,15 +216,15 @@ namespace Janus.Windows.TimeLine
             }
             // Each tier decides through arx whether it is stored; a skipped tier is rebuilt from
             // its Tahoma 8 default on the next load.
-            if (bottomTier.arx())
+            if (bottomTier.ShouldSerialize())
             {
                 writer.AddValue("Timescale1", bottomTier);
             }
-            if (middleTier.arx())
+            if (middleTier.ShouldSerialize())
             {
                 writer.AddValue("Timescale2", middleTier);
             }
-            if (topTier.arx())
+            if (topTier.ShouldSerialize())
             {
                 writer.AddValue("Timescale3", topTier);
             }

@@ -380,11 +380,11 @@ namespace Janus.Windows.TimeLine
 				// A layout must pass two checks before anything changes: arm() must return this
 				// control, and a() must be true. Otherwise an InvalidOperationException is thrown.
 				// Null skips both checks and detaches the current layout.
-				if (value != null && value.arm() != this)
+				if (value != null && value.GetTimeLine() != this)
 				{
 					throw new InvalidOperationException(global::a.apr("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
 				}
-				if (value != null && !value.a())
+				if (value != null && !value.IsResolvable)
 				{
 					throw new InvalidOperationException(global::a.apr("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
 				}
@@ -402,13 +402,13 @@ namespace Janus.Windows.TimeLine
 					// als flag before the new layout is attached.
 					if (currentLayout != null)
 					{
-						currentLayout.a((TimeLine)null);
-						currentLayout.als = false;
+						currentLayout.ParentTimeLine = null;
+						currentLayout.isCurrent = false;
 					}
 					currentLayout = value;
 					if (currentLayout != null)
 					{
-						currentLayout.a(this);
+						currentLayout.ParentTimeLine = this;
 					}
 					// While isInitializing is set, the new layout is only attached: LoadCurrentLayout and U()
 					// are skipped, and no changed event is raised.
@@ -436,7 +436,7 @@ namespace Janus.Windows.TimeLine
 			TimeLineLayout layout = null;
 			if (currentLayout != null)
 			{
-				layout = currentLayout.arn();
+				layout = currentLayout.GetMergedLayout();
 			}
 			if (layout == null || layout.LayoutString == global::a.apr(""))
 			{

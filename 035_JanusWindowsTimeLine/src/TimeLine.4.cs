@@ -62,7 +62,7 @@ namespace Janus.Windows.TimeLine
                 if(propValue != null)
                 {
                     // Reads the stored state back, limited to the flags the layout was saved with.
-                    ReadLayout(propValue.GetLayoutReader(), layout.GetPersistenceMode());
+                    ReadLayout(propValue.GetLayoutReader(), layout.Persistence);
                     // Rebinds with force set to true and the current source and member, so the
                     // items are rebuilt against the fields and groups that were just loaded.
                     SetDataConnection(dataSource, dataMember, true);
@@ -154,14 +154,14 @@ namespace Janus.Windows.TimeLine
 					TimeLineLayout layout = new TimeLineLayout();
 
 					// The owner is set before the mode and the writing steps that follow.
-					layout.owner = this;
-					layout.SetPersistenceMode(PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema);
+					layout.ParentTimeLine = this;
+					layout.Persistence = PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema;
 
 					JanusLayoutWriter writer = new JanusLayoutWriter();
 
 					// Here setLayout receives a writer, so it copies the control's state out under
 					// the mode just set on the layout.
-					WriteLayout(writer, layout.GetPersistenceMode());
+					WriteLayout(writer, layout.Persistence);
 
 					// Stores the written content under the "Layout" name that LoadLayout looks up.
 					JanusLayoutWriter.StoreInLayout("Layout", writer, layout);
@@ -181,7 +181,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Forces the full designer flag set before loading, so the restore covers the
 					// same categories the getter wrote.
-					value.SetPersistenceMode(PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema);
+					value.Persistence = PersistenceMode.Fields | PersistenceMode.StoredFilters | PersistenceMode.FilterCondition | PersistenceMode.GroupHeaderTotals | PersistenceMode.InternalImageList | PersistenceMode.FormatConditions | PersistenceMode.Groups | PersistenceMode.WorkingHourSchema;
 				}
 
 				this.LoadLayout(value);
@@ -199,7 +199,7 @@ namespace Janus.Windows.TimeLine
 			// the mode lacks Groups, the method returns true.
 			if (this.Fields.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.Fields) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.Fields) == 0)
 				{
 					return true;
 				}
@@ -207,7 +207,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.Groups.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.Groups) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.Groups) == 0)
 				{
 					return true;
 				}
@@ -215,7 +215,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.GroupHeaderTotals.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.GroupHeaderTotals) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.GroupHeaderTotals) == 0)
 				{
 					return true;
 				}
@@ -223,7 +223,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.StoredFilters.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.StoredFilters) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.StoredFilters) == 0)
 				{
 					return true;
 				}
@@ -231,7 +231,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.FilterCondition != null)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.FilterCondition) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.FilterCondition) == 0)
 				{
 					return true;
 				}
@@ -239,7 +239,7 @@ namespace Janus.Windows.TimeLine
 
 			if (internalImageList != null && internalImageList.Images.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.InternalImageList) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.InternalImageList) == 0)
 				{
 					return true;
 				}
@@ -248,7 +248,7 @@ namespace Janus.Windows.TimeLine
 			// The working-hour schema counts as content when it has either ranges or exceptions.
 			if (workingHourSchema.WorkingHoursRange.Count > 0 || workingHourSchema.Exceptions.Count > 0)
 			{
-				if (currentLayout == null || (currentLayout.GetPersistenceMode() & PersistenceMode.WorkingHourSchema) == 0)
+				if (currentLayout == null || (currentLayout.Persistence & PersistenceMode.WorkingHourSchema) == 0)
 				{
 					return true;
 				}
@@ -274,7 +274,7 @@ namespace Janus.Windows.TimeLine
             
             JanusLayoutWriter writer = new JanusLayoutWriter();
 
-            WriteLayout(writer, layout.GetPersistenceMode());
+            WriteLayout(writer, layout.Persistence);
 
             JanusLayoutWriter.StoreInLayout("Layout", writer, layout);
 
@@ -693,9 +693,9 @@ namespace Janus.Windows.TimeLine
 			{
 				// Only one deferred request is kept. Any earlier pending source is unsubscribed,
 				// so the newest request wins.
-				if (dataSource != null)
+				if (pendingDataSource != null)
 				{
-					ISupportInitializeNotification oldSource = dataSource as ISupportInitializeNotification;
+					ISupportInitializeNotification oldSource = pendingDataSource as ISupportInitializeNotification;
 					if (oldSource != null)
 					{
 						oldSource.Initialized -= new EventHandler(this.OnSupportInitialized);
@@ -724,7 +724,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				dataMember = dataMemberInfo;
-				dataSource = dataSource;
+				this.dataSource = dataSource;
 			}
 
 			// We are in design mode

@@ -754,38 +754,38 @@ namespace Janus.Windows.TimeLine
 			// height 0.
 			if (timescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.ThreeTiers)
 			{
-				TopTier.SetHeight(((int)topTier.Font.GetHeight()) + 14);
+				TopTier.Height = ((int)topTier.Font.Height) + 14;
 				// The width of "000" is measured in the font of the topmost shown tier; with one
 				// tier only, this value is not set here.
 				dataCellMaxVisualized = TextRenderer.MeasureText("000", topTier.Font, Size.Empty).Width;
 			}
 			else
 			{
-				TopTier.SetHeight(0);
+				TopTier.Height = 0;
 			}
 
 			if (timescaleTiers != Janus.Windows.TimeLine.TimescaleTiers.OneTier)
 			{
-				MiddleTier.SetHeight(((int)middleTier.Font.GetHeight()) + 14);
+				MiddleTier.Height = ((int)middleTier.Font.Height) + 14;
 				if (this.TimescaleTiers==Janus.Windows.TimeLine.TimescaleTiers.TwoTiers)
 					dataCellMaxVisualized = TextRenderer.MeasureText("000", MiddleTier.Font, Size.Empty).Width;
 			}
 			else
 			{
-				MiddleTier.SetHeight(0);
+				MiddleTier.Height = 0;
 			}
 
-			BottomTier.SetHeight((int)bottomTier.Font.GetHeight() + 14);
+			BottomTier.Height = (int)bottomTier.Font.Height + 14;
 
 			bottomDataCellMaxVisualized = TextRenderer.MeasureText("000", BottomTier.Font, Size.Empty).Width;
 
 			// The header height is the sum of the tier heights, and hidden tiers add nothing.
-			SetHeaderHeight(TopTier.GetHeight() + MiddleTier.GetHeight() + BottomTier.GetHeight());
+			SetHeaderHeight(TopTier.Height + MiddleTier.Height + BottomTier.Height);
 
 			pageDirty = false;
 			// The unit recalculation runs only after the bottom tier has been marked dirty, and
 			// the flag is cleared at the end so it runs once per change.
-			if (BottomTier.IsDirty())
+			if (BottomTier.IsValid)
 			{
 				//Make this strange adjustments for days.
 				if (BottomTier.Interval == TimeLineInterval.Day)
@@ -850,7 +850,7 @@ namespace Janus.Windows.TimeLine
 
 				Redraw();
 				ResizeControl();
-				BottomTier.SetDirty(false);
+				BottomTier.IsValid = false;
 			}
 		}
 
@@ -929,25 +929,25 @@ namespace Janus.Windows.TimeLine
 			// hidden tiers get empty bounds.
 			if (timescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.ThreeTiers)
 			{
-				TopTier.SetBounds(new Rectangle(tRight, tTop, ClientRectangle.Width, TopTier.GetHeight()));
-				tTop += TopTier.GetHeight() + 1;
+				TopTier.Bounds = new Rectangle(tRight, tTop, ClientRectangle.Width, TopTier.Height);
+				tTop += TopTier.Height + 1;
 			}
 			else
 			{
-				TopTier.SetBounds(Rectangle.Empty);
+				TopTier.Bounds = Rectangle.Empty;
 			}
 
 			if (timescaleTiers != Janus.Windows.TimeLine.TimescaleTiers.OneTier)
 			{
-				MiddleTier.SetBounds(new Rectangle(tRight, tTop, ClientRectangle.Width, MiddleTier.GetHeight()));
-				tTop += middleTier.GetHeight() + 1;
+				MiddleTier.Bounds = new Rectangle(tRight, tTop, ClientRectangle.Width, MiddleTier.Height);
+				tTop += middleTier.Height + 1;
 			}
 			else
 			{
-				MiddleTier.SetBounds(Rectangle.Empty);
+				MiddleTier.Bounds = Rectangle.Empty;
 			}
 
-			BottomTier.SetBounds(new Rectangle(tRight, tTop, ClientRectangle.Width, BottomTier.GetHeight()));
+			BottomTier.Bounds = new Rectangle(tRight, tTop, ClientRectangle.Width, BottomTier.Height);
 		}
 
 		void RefreshScrollBars()

@@ -59,9 +59,9 @@ namespace Janus.Windows.TimeLine
                 this.layoutEngine.Clear();
                 LayoutRow jnsag = new LayoutRow(RowType.SourceRow, (JanusRow)this.dataManager.RootRow, null);
                 Graphics graphics = base.CreateGraphics();
-                // The starting y is one pixel below base.h() measured from the client top, which
+                // The starting y is one pixel below base.GetHeaderHeight() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
-                int num = (base.h() + base.ClientRectangle.Top) + 1;
+                int num = (base.GetHeaderHeight() + base.ClientRectangle.Top) + 1;
                 // aes is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.aes = false;
@@ -147,12 +147,12 @@ namespace Janus.Windows.TimeLine
 
         private void N()
         {
-            // Saves timescaleTiers into appliedTimescaleTiers and calls arz on the three timescale objects topTier, middleTier and bottomTier; O
-            // undoes both steps with asa.
+            // Saves timescaleTiers into appliedTimescaleTiers and calls ResetDisplay on the three timescale objects topTier, middleTier and bottomTier; O
+            // undoes both steps with ApplyDisplay.
             this.appliedTimescaleTiers = this.timescaleTiers;
-            this.topTier.arz();
-            this.middleTier.arz();
-            this.bottomTier.arz();
+            this.topTier.ResetDisplay();
+            this.middleTier.ResetDisplay();
+            this.bottomTier.ResetDisplay();
         }
 
         private void O()
@@ -160,9 +160,9 @@ namespace Janus.Windows.TimeLine
             // Puts timescaleTiers back from the snapshot that N took and calls asa on the same three
             // timescale objects.
             this.timescaleTiers = this.appliedTimescaleTiers;
-            this.topTier.asa();
-            this.middleTier.asa();
-            this.bottomTier.asa();
+            this.topTier.ApplyDisplay();
+            this.middleTier.ApplyDisplay();
+            this.bottomTier.ApplyDisplay();
         }
 
         internal void P()
@@ -445,8 +445,8 @@ namespace Janus.Windows.TimeLine
             {
                 if (scrollCode == 7)
                 {
-                    // Code 7 with oj set: at MinDate, yo is set to i(). Otherwise, if l() sits at
-                    // i(), yo is set to i() plus h(), capped at r(). Either way s() then applies
+                    // Code 7 with oj set: at MinDate, yo is set to Min. Otherwise, if Value sits at
+                    // Min, yo is set to Min plus LargeChange, capped at Max. Either way s() then applies
                     // yo, so the thumb rests at its lower end only while the window truly starts
                     // at MinDate.
                     if (this.oj)
@@ -472,8 +472,8 @@ namespace Janus.Windows.TimeLine
                     if (this.oj)
                     {
                         // The mirror check for the upper end allows a one-minute margin before
-                        // MaxDate. Away from that end, a thumb at r() is pulled back by h(), but
-                        // not below i().
+                        // MaxDate. Away from that end, a thumb at Max is pulled back by LargeChange, but
+                        // not below Min.
                         if (this.LastDate >= this.MaxDate.AddMinutes(-1.0))
                         {
                             base.HorizontalScrollingBar.yo = base.HorizontalScrollingBar.Max;
@@ -495,7 +495,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.ags != null)
             {
-                // For codes 6 and below, ags becomes the entry of rows at the position l(), or null
+                // For codes 6 and below, ags becomes the entry of rows at the position Value, or null
                 // when the position is past the end. This runs only while ags is non-null.
                 if (base.VerticalScrollingBar.Value < this.rows.Count)
                 {
@@ -961,8 +961,8 @@ namespace Janus.Windows.TimeLine
             if ((item != null) && item.dataRow.Visible)
             {
                 dataRow.EnsureVisible();
-                // num is item.c() plus item.d(). If l() plus h() is less than num + 1, l() is
-                // moved so that num is the last position shown; if l() is past num, l() becomes
+                // num is item.c() plus item.d(). If Value plus LargeChange is less than num + 1, Value is
+                // moved so that num is the last position shown; if Value is past num, Value becomes
                 // num. For example, l 10, h 5 and num 20 give e(16).
                 int num = item.c() + item.d();
                 if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (num + 1))
@@ -1201,9 +1201,9 @@ namespace Janus.Windows.TimeLine
             format.b(StringAlignment.Center);
             format.a(StringTrimming.EllipsisCharacter);
             Rectangle clientRectangle = base.ClientRectangle;
-            // The header height is base.h() + 1; the clip set below adds one more pixel so that
+            // The header height is base.GetHeaderHeight() + 1; the clip set below adds one more pixel so that
             // the bottom edge of the tiers is drawn too.
-            clientRectangle.Height = base.h() + 1;
+            clientRectangle.Height = base.GetHeaderHeight() + 1;
             if (this.GridLines != GridLines.None)
             {
                 this.a(e.Graphics, base.ClientRectangle);
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.TimeLine
                 {
                     aed = false;
                 }
-                this.a(e.Graphics, this.TopTier, this.firstDate, this.TopTier.a(), e.ClipRectangle, aed, true, true);
+                this.a(e.Graphics, this.TopTier, this.firstDate, this.TopTier.Bounds, e.ClipRectangle, aed, true, true);
             }
             if (this.TimescaleTiers != TimescaleTiers.OneTier)
             {
@@ -1234,7 +1234,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // The next-to-last flag is true only when timescaleTiers is TwoTiers, so the middle tier
                 // draws differently when it is the upper tier.
-                this.a(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.a(), e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
+                this.a(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.Bounds, e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
                 // In three-tier mode a separator is drawn along the top edge of the middle tier.
                 // VS2010 uses painter's um color in a pen disposed here; other styles except
                 // Office2010 use the system ControlLightLight pen.
@@ -1248,16 +1248,16 @@ namespace Janus.Windows.TimeLine
                         }
                         using (Pen pen = new Pen(this.painter.um))
                         {
-                            e.Graphics.DrawLine(pen, this.MiddleTier.a().Left, this.MiddleTier.a().Top, this.MiddleTier.a().Right, this.MiddleTier.a().Top);
+                            e.Graphics.DrawLine(pen, this.MiddleTier.Bounds.Left, this.MiddleTier.Bounds.Top, this.MiddleTier.Bounds.Right, this.MiddleTier.Bounds.Top);
                         }
                     }
                     else
                     {
-                        e.Graphics.DrawLine(SystemPens.ControlLightLight, this.MiddleTier.a().Left, this.MiddleTier.a().Top, this.MiddleTier.a().Right, this.MiddleTier.a().Top);
+                        e.Graphics.DrawLine(SystemPens.ControlLightLight, this.MiddleTier.Bounds.Left, this.MiddleTier.Bounds.Top, this.MiddleTier.Bounds.Right, this.MiddleTier.Bounds.Top);
                     }
                 }
             }
-            this.a(e.Graphics, this.firstDate, this.BottomTier.a(), this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.b());
+            this.a(e.Graphics, this.firstDate, this.BottomTier.Bounds, this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.b());
             region2.Dispose();
             region2 = null;
             int x = clientRectangle.Left;
@@ -1275,7 +1275,7 @@ namespace Janus.Windows.TimeLine
             }
             // The item clip starts one pixel below the header and extends to the right and bottom
             // edges of the client area.
-            region2 = new Region(new Rectangle(x, (base.h() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.h()));
+            region2 = new Region(new Rectangle(x, (base.GetHeaderHeight() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.GetHeaderHeight()));
             e.Graphics.Clip = region2;
             this.a(e.Graphics, format, e.ClipRectangle);
             region2.Dispose();

@@ -136,7 +136,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Week);
             this.bottomTier = new Janus.Windows.TimeLine.Timescale(this, new System.Drawing.Font(global::a.apr
               ("ᒽᓊᓑᓘᓖᓊ"), 8F), TimeLineInterval.Day);
-            bottomTier.a(true);
+            bottomTier.HasFocus = true;
             this.workingHourSchema = new Janus.Windows.TimeLine.WorkingHoursSchema(this);
             this.aed = false;
             this.aee = global::a.apr("ᓀᓎᓎᓔ");

@@ -40,7 +40,7 @@ namespace Janus.Windows.TimeLine
 
             foreach (TimeLineLayout obj in this)
             {
-                if (obj.als)
+                if (obj.isCurrent)
                 {
                     OwnerTimeLine.CurrentLayout = obj;
                 }
@@ -91,7 +91,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                return parentLayout.arm();
+                return parentLayout.GetTimeLine();
             }
 		}
 
@@ -103,7 +103,7 @@ namespace Janus.Windows.TimeLine
                     return timeLine;
 
                 if (parentLayout != null)
-                    return parentLayout.arm();
+                    return parentLayout.GetTimeLine();
 
                 return null;
             }
@@ -149,7 +149,7 @@ namespace Janus.Windows.TimeLine
 
 			TimeLineLayout layout = (TimeLineLayout)value;
 
-			if (layout.a() != null)
+			if (layout.ParentCollection != null)
 			{
 				throw new InvalidOperationException();
 			}
@@ -167,8 +167,8 @@ namespace Janus.Windows.TimeLine
 		/// <param name="value">The inserted layout.</param>
 		protected override void OnInsertComplete(int index, object value)
 		{
-			((TimeLineLayout)value).a(this);
-			((TimeLineLayout)value).aro();
+			((TimeLineLayout)value).ParentCollection = this;
+			((TimeLineLayout)value).EnsureIncrementalLayout();
 		}
 
 		/// <summary>
@@ -194,14 +194,14 @@ namespace Janus.Windows.TimeLine
                 grid.CurrentLayout = null;
             }
 
-            ((TimeLineLayout)value).a((TimeLineLayoutCollection)null);
+            ((TimeLineLayout)value).ParentCollection = null;
 		}
 
 		internal TimeLineLayout FindLayout()
 		{
 			foreach(TimeLineLayout lay in this)
 			{
-				TimeLineLayout el = lay.arp();
+				TimeLineLayout el = lay.FindCurrentLayout();
 				if (el != null)
 				{
 					return el;
@@ -218,7 +218,7 @@ namespace Janus.Windows.TimeLine
 		{
 			foreach(TimeLineLayout lay in this)
 			{
-				lay.a((TimeLineLayoutCollection)null);
+				lay.ParentCollection = null;
 			}
 		}
 

@@ -1824,7 +1824,7 @@ namespace Janus.Windows.TimeLine
             bool show;
             if (timeLine.TimescaleTiers == TimescaleTiers.ThreeTiers)
             {
-                Rectangle tierBounds = this.TimeLine.TopTier.GetBounds();
+                Rectangle tierBounds = this.TimeLine.TopTier.Bounds;
                 refBounds.Height = tierBounds.Height;
                 show = this.TimeLine.ShowWeekNumbers;
                 if (show && 
@@ -1840,7 +1840,7 @@ namespace Janus.Windows.TimeLine
             }
             if (this.TimeLine.TimescaleTiers != TimescaleTiers.OneTier)
             {
-                refBounds.Height = this.TimeLine.MiddleTier.GetHeight();
+                refBounds.Height = this.TimeLine.MiddleTier.Height;
                 show = this.TimeLine.ShowWeekNumbers;
                 if (show && this.TimeLine.BottomTier.Interval == TimeLineInterval.Week)
 				{
@@ -1854,7 +1854,7 @@ namespace Janus.Windows.TimeLine
                 }
                 refBounds.Y += refBounds.Height;
             }
-            refBounds.Height = this.TimeLine.BottomTier.GetBounds().Height;
+            refBounds.Height = this.TimeLine.BottomTier.Bounds.Height;
 			this.DrawLowerScale(g, this.itemBlockStart, refBounds, this.xOrigin, this.visibleIntervalWidth, clipRect, false);
 			clippingRegion.Dispose();
 			clippingRegion = null;

@@ -33,6 +33,9 @@ namespace Janus.Windows.TimeLine
 		private TimeLineInterval savedInterval;
 		#endregion
 		private TimeLine timeLine;
+		private Rectangle bounds = Rectangle.Empty;
+		private int height;
+		private bool hasFocus;
         #endregion
 
 		internal Timescale(TimeLine timeLine, Font defaultFont, TimeLineInterval defaultInterval)
@@ -198,7 +201,34 @@ namespace Janus.Windows.TimeLine
 		internal bool IsValid
 		{
 			get { return invalidate; }
-			set { invalidate = true; }
+			set { invalidate = value; }
+		}
+
+		/// <summary>
+		/// Bounds of the tier's band in the control's header, set by the control's layout pass.
+		/// </summary>
+		internal Rectangle Bounds
+		{
+			get { return bounds; }
+			set { bounds = value; }
+		}
+
+		/// <summary>
+		/// Height of the tier's band; zero for a tier that is not shown.
+		/// </summary>
+		internal int Height
+		{
+			get { return height; }
+			set { height = value; }
+		}
+
+		/// <summary>
+		/// True while the tier is the focused zone of the control; the selected range is drawn on it.
+		/// </summary>
+		internal bool HasFocus
+		{
+			get { return hasFocus; }
+			set { hasFocus = value; }
 		}
 
 		private void InvalidateTier()

@@ -41,14 +41,16 @@ namespace Janus.Web.Common.Tests
 		}
 	}
 
-	public class SiteFixture : IDisposable
+	public class SiteFixture
 	{
 		public readonly PageHost Host;
-		string site;
 
 		public SiteFixture()
 		{
-			site = Path.Combine(Path.GetTempPath(), "janus-web-common-site-" + Guid.NewGuid().ToString("N"));
+			// Beside the test assembly, written afresh on each run (deleting it at the end would restart the site while it unloads).
+			string site = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site");
+			if (Directory.Exists(site))
+				Directory.Delete(site, true);
 			string bin = Path.Combine(site, "bin");
 			Directory.CreateDirectory(bin);
 			foreach (string dll in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll"))
@@ -99,13 +101,7 @@ void Page_Load(object sender, EventArgs e)
 	</Janus.Web.Framework>
 </configuration>");
 			Host = (PageHost)ApplicationHost.CreateApplicationHost(typeof(PageHost), "/", site);
-		}
-
-		public void Dispose()
-		{
-			Directory.Delete(site, true);
-		}
-	}
+		}	}
 
 	public class PageTests : IClassFixture<SiteFixture>
 	{
