@@ -1,7 +1,9 @@
 /*
  * The fields the partial files .2 to .5 and v3 use under their short names, declared nowhere in the parts,
- * each with the one meaning all its uses give it, and the owner interface's member.
+ * each with the one meaning all its uses give it, and the members the slices call and no part declares:
+ * written from their callers, or taken from part 027 where it holds them (said at each).
  */
+using System;
 using System.ComponentModel;
 using System.IO;
 using System.Security;

@@ -294,8 +294,8 @@ namespace Janus.Windows.Schedule
 					// The arrays are rebuilt for every day, so array indexes, and with them Index,
 					// only compare within one day.
 					this.jx = new ArrayList();
-					this.jw = new ScheduleAppointment[columns];
-					this.jx.Add(this.jw);
+					this.appointmentArray = new ScheduleAppointment[columns];
+					this.jx.Add(this.appointmentArray);
 					ArrayList applicableApps;
 					// The appointments come from op for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
@@ -325,7 +325,7 @@ namespace Janus.Windows.Schedule
 						if (ld && scheduleAppointment.DurationInHours >= 24) continue;
 						if (scheduleAppointment.StartTime.Date > inAss.Date) continue;
 
-						PlaceNextAppointment(this.jw, scheduleAppointment, inAss.Date, inAss);
+						PlaceNextAppointment(this.appointmentArray, scheduleAppointment, inAss.Date, inAss);
 					}
 					// The second pass runs only over the ot entries that belong to this day and
 					// owner, and turns their array positions into rectangles.

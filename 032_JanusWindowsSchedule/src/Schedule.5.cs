@@ -498,11 +498,11 @@ namespace Janus.Windows.Schedule
                         _NewCurrencyManager = (System.Windows.Forms.CurrencyManager)this.BindingContext[newDataSource, newDataMember.BindingMember];
                     }
 
-                    if (this.nf != _NewCurrencyManager)
-                        this.nf = _NewCurrencyManager;
+                    if (this.currencyManager2 != _NewCurrencyManager)
+                        this.currencyManager2 = _NewCurrencyManager;
 
                     if (dataSourceChanged || dataMemberChanged || force)
-                        this.WireCurrencyManager(this.nf);
+                        this.WireCurrencyManager(this.currencyManager2);
                 }
             }
             else
@@ -548,9 +548,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private bool DataMemberListIsList(System.Windows.Forms.BindingMemberInfo newDataMember)
         {
-            if (this.nf == null)
+            if (this.currencyManager2 == null)
                 return false;
-            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.nf.GetItemProperties();
+            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.currencyManager2.GetItemProperties();
             int nProps = propertyDescriptorCollection.Count;
             bool found = false;
             for (int i = 0; i < nProps; i++)
@@ -570,9 +570,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private bool DataMemberListIsField(System.Windows.Forms.BindingMemberInfo newDataMember)
         {
-            if (this.nf == null)
+            if (this.currencyManager2 == null)
                 return false;
-            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.nf.GetItemProperties();
+            System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection = this.currencyManager2.GetItemProperties();
             int nProps = propertyDescriptorCollection.Count;
             bool found = false;
             for (int i = 0; i < nProps; i++)
@@ -597,7 +597,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.nf;
+                return this.currencyManager2;
             }
         }
 

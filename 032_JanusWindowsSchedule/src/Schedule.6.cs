@@ -156,9 +156,9 @@ namespace Janus.Windows.Schedule
                 // Owners are recreated and deserialized in the same way as fields before h(true)
                 // is called.
                 Common.Layouts.PropertyValue propertyValue = reader[global::a.bck("ᒸᓠᓗᓎᓛᓜ")];
-                this.jl = new ScheduleAppointmentOwnerCollection(this);
+                this.owners = new ScheduleAppointmentOwnerCollection(this);
                 if (propertyValue != null)
-                    propertyValue.DeserializeObject(this.jl);
+                    propertyValue.DeserializeObject(this.owners);
                 this.h(true);
             }
             if (loadStoredFilters)
@@ -166,10 +166,10 @@ namespace Janus.Windows.Schedule
                 Common.Layouts.PropertyValue propertyValue = reader[global::a.bck("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ")];
                 // Must run before the filter condition step below, whose fallback searches this
                 // freshly restored rc.
-                this.rc = new ScheduleStoredFilterCollection(this);
+                this.storedFilters = new ScheduleStoredFilterCollection(this);
                 if (propertyValue != null)
                 {
-                    reader.DeserializeObject(global::a.bck("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), this.rc);
+                    reader.DeserializeObject(global::a.bck("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), this.storedFilters);
                 }
             }
             if (loadFilterCondition)
@@ -182,17 +182,17 @@ namespace Janus.Windows.Schedule
                 Common.Layouts.PropertyValue propertyValue = reader[global::a.bck("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ")];
                 if (propertyValue != null)
                 {
-                    this.om = new ScheduleFilterCondition();
-                    this.om.FilterCondition.ais = this;
-                    propertyValue.DeserializeObject((ScheduleFilterCondition)this.om);
+                    this.filterCondition = new ScheduleFilterCondition();
+                    this.filterCondition.FilterCondition.ais = this;
+                    propertyValue.DeserializeObject((ScheduleFilterCondition)this.filterCondition);
                 }
                 else
                 {
-                    foreach (ScheduleStoredFilter sf in this.rc)
+                    foreach (ScheduleStoredFilter sf in this.storedFilters)
                     {
                         if (sf.a())
                         {
-                            this.om = sf;
+                            this.filterCondition = sf;
                             break;
                         }
                     }
@@ -234,14 +234,14 @@ namespace Janus.Windows.Schedule
                         // mode. jr is rebuilt first and js is then constructed over it, so the
                         // schema works with the ranges just read, not the old collection.
                         Common.Layouts.PropertyValue propertyValue2 = reader[global::a.bck("ᒭᓊᓢᒿᓒᓎᓠᒱᓘᓞᓛᒻᓊᓗᓐᓎᓜ")];
-                        this.jr = new ScheduleHourRangeCollection(this);
+                        this.hourRanges = new ScheduleHourRangeCollection(this);
                         if (propertyValue2 != null)
-                            propertyValue2.DeserializeObject(this.jr);
-                        this.js = new WorkingHoursSchema(this, this.jr);
+                            propertyValue2.DeserializeObject(this.hourRanges);
+                        this.workingHoursSchema = new WorkingHoursSchema(this, this.hourRanges);
                         {
                             propertyValue = reader[global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ")];
                             if (propertyValue != null)
-                                propertyValue.DeserializeObject(this.js);
+                                propertyValue.DeserializeObject(this.workingHoursSchema);
                             nh = false;
                         }
                     }
@@ -261,8 +261,8 @@ namespace Janus.Windows.Schedule
 
         private void WriteOwners(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.jl.Count > 0)
-                writer.AddValue(global::a.bck("ᒸᓠᓗᓎᓛᓜ"), this.jl);
+            if (this.owners.Count > 0)
+                writer.AddValue(global::a.bck("ᒸᓠᓗᓎᓛᓜ"), this.owners);
         }
 
         private void WriteDates(Common.Layouts.JanusLayoutWriter writer)
@@ -273,8 +273,8 @@ namespace Janus.Windows.Schedule
 
         private void WriteStoredFilters(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.rc.Count > 0)
-                writer.AddValue(global::a.bck("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), this.rc);
+            if (this.storedFilters.Count > 0)
+                writer.AddValue(global::a.bck("ᒼᓝᓘᓛᓎᓍᒯᓒᓕᓝᓎᓛᓜ"), this.storedFilters);
         }
 
         /// <summary>
@@ -283,8 +283,8 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void WriteFilterCondition(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.om != null && this.om is ScheduleFilterCondition)
-                writer.AddValue(global::a.bck("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), this.om);
+            if (this.filterCondition != null && this.filterCondition is ScheduleFilterCondition)
+                writer.AddValue(global::a.bck("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), this.filterCondition);
         }
 
         private void WriteFormatConditions(Common.Layouts.JanusLayoutWriter writer)
@@ -343,8 +343,8 @@ namespace Janus.Windows.Schedule
             if (this.rd)
                 writer.AddValue(global::a.bck("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), this.rd);
             // The working hours schema is added only when js.bfj() returns true.
-            if (this.js.bfj())
-                writer.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.js);
+            if (this.workingHoursSchema.bfj())
+                writer.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.workingHoursSchema);
         }
 
         /// <summary>

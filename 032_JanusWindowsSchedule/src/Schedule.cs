@@ -424,6 +424,19 @@ namespace Janus.Windows.Schedule
 		internal bool ld;
 		internal ArrayList jx;
 		internal ImageList pw;
+		internal ScheduleAppointmentCollection jn;
+		internal ArrayList kd;
+		internal ArrayList ke;
+		internal ArrayList gx;
+		internal int kc;
+		internal int ov;
+		internal bool jy;
+		internal bool mz;
+		internal bool mt;
+		internal bool qe;
+		internal bool na;
+		internal bool nb;
+		internal bool gz;
 
 		#endregion
 

@@ -183,8 +183,8 @@ namespace Janus.Windows.Schedule
 					dayColumn.a(false);
 					dayColumn.b(false);
 					this.jx = new ArrayList();
-					this.jw = new ScheduleAppointment[slotCount];
-					this.jx.Add(this.jw);
+					this.appointmentArray = new ScheduleAppointment[slotCount];
+					this.jx.Add(this.appointmentArray);
 					ArrayList appointments;
 					if (this.aq())
 					{
@@ -205,7 +205,7 @@ namespace Janus.Windows.Schedule
 						{
 							if (appointment.StartTime.Date <= dayColumn.a())
 							{
-								this.a(this.jw, appointment, dayColumn.a(), dayColumn);
+								this.a(this.appointmentArray, appointment, dayColumn.a(), dayColumn);
 							}
 						}
 					}

@@ -348,11 +348,11 @@ namespace Janus.Windows.Schedule
 		}
 		private bool IsListMember(BindingMemberInfo member)
 		{
-			if (this.nf == null)
+			if (this.currencyManager2 == null)
 			{
 				return false;
 			}
-			PropertyDescriptorCollection itemProperties = this.nf.GetItemProperties();
+			PropertyDescriptorCollection itemProperties = this.currencyManager2.GetItemProperties();
 			int count = itemProperties.Count;
 			bool result = false;
 			for (int i = 0; i < count; i++)
@@ -368,11 +368,11 @@ namespace Janus.Windows.Schedule
 		}
 		private bool IsFieldMember(BindingMemberInfo member)
 		{
-			if (this.nf == null)
+			if (this.currencyManager2 == null)
 			{
 				return false;
 			}
-			PropertyDescriptorCollection itemProperties = this.nf.GetItemProperties();
+			PropertyDescriptorCollection itemProperties = this.currencyManager2.GetItemProperties();
 			int count = itemProperties.Count;
 			bool result = false;
 			for (int i = 0; i < count; i++)

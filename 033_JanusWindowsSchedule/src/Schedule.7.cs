@@ -173,10 +173,10 @@ namespace Janus.Windows.Schedule
             if (flag8)
             {
                 PropertyValue propertyValue2 = reader["Owners"];
-                this.jl = new ScheduleAppointmentOwnerCollection(this);
+                this.owners = new ScheduleAppointmentOwnerCollection(this);
                 if (propertyValue2 != null)
                 {
-                    propertyValue2.DeserializeObject(this.jl);
+                    propertyValue2.DeserializeObject(this.owners);
                 }
                 // This runs after the owner collection has been replaced, so the current owner is
                 // chosen from the freshly loaded owners.
@@ -187,10 +187,10 @@ namespace Janus.Windows.Schedule
                 PropertyValue propertyValue3 = reader["StoredFilters"];
                 // Stored filters are loaded before the filter condition, so the fallback search
                 // below sees the filters from this layout.
-                this.rc = new ScheduleStoredFilterCollection(this);
+                this.storedFilters = new ScheduleStoredFilterCollection(this);
                 if (propertyValue3 != null)
                 {
-                    reader.DeserializeObject("StoredFilters", this.rc);
+                    reader.DeserializeObject("StoredFilters", this.storedFilters);
                 }
             }
             if (flag9)
@@ -200,20 +200,20 @@ namespace Janus.Windows.Schedule
                 {
                     // The new condition's FilterCondition is tied to this schedule before
                     // deserialization fills it in.
-                    this.om = new ScheduleFilterCondition();
-                    this.om.FilterCondition.Schedule = this;
-                    propertyValue4.DeserializeObject(this.om  as ScheduleFilterCondition);
+                    this.filterCondition = new ScheduleFilterCondition();
+                    this.filterCondition.FilterCondition.Schedule = this;
+                    propertyValue4.DeserializeObject(this.filterCondition  as ScheduleFilterCondition);
                 }
                 else
                 {
                     // With no stored filterCondition, the first stored filter that reports
                     // IsCurrentFilter becomes akp. If none does, akp keeps its previous value.
                     // When flag5 is false, this search runs over the stored filters already held.
-                    foreach (ScheduleStoredFilter filter in this.rc)
+                    foreach (ScheduleStoredFilter filter in this.storedFilters)
                     {
                         if (filter.IsCurrentFilter())
                         {
-                            this.om = filter;
+                            this.filterCondition = filter;
                             break;
                         }
                     }
@@ -256,16 +256,16 @@ namespace Janus.Windows.Schedule
             // The hour ranges are rebuilt first because the working hours schema is constructed
             // over this same collection. The schema's own stored values are then deserialized into
             // it.
-            this.jr = new ScheduleHourRangeCollection(this);
+            this.hourRanges = new ScheduleHourRangeCollection(this);
             if (propertyValue7 != null)
             {
-                propertyValue7.DeserializeObject(this.jr);
+                propertyValue7.DeserializeObject(this.hourRanges);
             }
-            this.js = new WorkingHoursSchema(this, this.jr);
+            this.workingHoursSchema = new WorkingHoursSchema(this, this.hourRanges);
             PropertyValue propertyValue8 = reader["WorkingHoursSchema"];
             if (propertyValue8 != null)
             {
-                propertyValue8.DeserializeObject(this.js);
+                propertyValue8.DeserializeObject(this.workingHoursSchema);
             }
             this.ajk = false;
         }
@@ -286,9 +286,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveOwners(JanusLayoutWriter writer)
         {
-            if (this.jl.Count > 0)
+            if (this.owners.Count > 0)
             {
-                writer.AddValue("Owners", this.jl);
+                writer.AddValue("Owners", this.owners);
             }
         }
         /// <summary>
@@ -304,9 +304,9 @@ namespace Janus.Windows.Schedule
         }
         private void XmlLayoutSaveStoredFilters(JanusLayoutWriter writer)
         {
-            if (this.rc.Count > 0)
+            if (this.storedFilters.Count > 0)
             {
-                writer.AddValue("StoredFilters", this.rc);
+                writer.AddValue("StoredFilters", this.storedFilters);
             }
         }
         /// <summary>
@@ -316,9 +316,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveFilterCondition(JanusLayoutWriter writer)
         {
-            if (this.om != null && this.om is ScheduleFilterCondition)
+            if (this.filterCondition != null && this.filterCondition is ScheduleFilterCondition)
             {
-                writer.AddValue("filterCondition", this.om );
+                writer.AddValue("filterCondition", this.filterCondition );
             }
         }
         private void XmlLayoutSaveConditions(JanusLayoutWriter writer)
@@ -414,9 +414,9 @@ namespace Janus.Windows.Schedule
             // The working hours schema is written only when ShouldSerialize reports something
             // worth storing. If it is absent, the loader leaves the newly built schema as
             // constructed.
-            if (this.js.ShouldSerialize())
+            if (this.workingHoursSchema.ShouldSerialize())
             {
-                writer.AddValue("WorkingHoursSchema", this.js);
+                writer.AddValue("WorkingHoursSchema", this.workingHoursSchema);
             }
         }
         private void XmlLayoutLoadLayoutImageList(JanusLayoutReader reader)

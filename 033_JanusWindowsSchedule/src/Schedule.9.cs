@@ -156,13 +156,13 @@ namespace Janus.Windows.Schedule {
 
             if ((this.formatConditions.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
 
-            if ((this.rc.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
+            if ((this.storedFilters.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
 
-            if (this.om != null && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
+            if (this.filterCondition != null && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
 
             if ((this.pw != null && this.pw.Images.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
 
-            if (js.Exceptions.Count > 0 || js.WorkingHoursRange.Count > 0) {
+            if (workingHoursSchema.Exceptions.Count > 0 || workingHoursSchema.WorkingHoursRange.Count > 0) {
                 if (this.ajl == null) { return true; }
             }
 

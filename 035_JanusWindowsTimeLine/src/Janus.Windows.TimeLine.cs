@@ -350,6 +350,12 @@ namespace Janus.Windows.TimeLine
 		private Image agw;
 		private Image agx;
 		private Image agy;
+		private bool useCompatibleTextRendering;
+		private bool showLastGroupAsRowHeader;
+		private int rowHeaderWidth;
+		private bool allowExpandLastGroup;
+		private bool allRowsCollapsed;
+		private int defaultTextBasedItemWidth;
 		/// <summary>
 		/// Content serialization makes the designer write out the calendar's own properties instead
 		/// of assigning a new instance, which the read-only getter could not accept anyway.

@@ -110,7 +110,7 @@ namespace Janus.Windows.TimeLine
             // Combined with bitwise OR; the save method builds the identical expression, so the
             // load default and the save comparison agree.
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
-            workWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
+            this.workWeek = (DayOfWeek)JanusLayoutReader.GetPropertyValue(reader, "WeekDays", typeof(DayOfWeek), workWeek);
             aaz = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowNonWorkingHours", typeof(bool), true);
             abb = (GroupMode)JanusLayoutReader.GetPropertyValue(reader, "GroupMode", typeof(GroupMode), GroupMode.Default);
             groupHeaderWidth = (int)JanusLayoutReader.GetPropertyValue(reader, "GroupNameWidth", typeof(int), 120);
@@ -250,9 +250,9 @@ namespace Janus.Windows.TimeLine
                 writer.AddValue("WorkEndTime", workEndTime);
             }
             DayOfWeek workWeek = DayOfWeek.Monday | DayOfWeek.Tuesday | DayOfWeek.Wednesday | DayOfWeek.Thursday | DayOfWeek.Friday;
-            if (workWeek != workWeek)
+            if (this.workWeek != workWeek)
             {
-                writer.AddValue("WeekDays", workWeek);
+                writer.AddValue("WeekDays", this.workWeek);
             }
             if (!aaz)
             {

@@ -636,7 +636,7 @@ namespace Janus.Windows.TimeLine
 
 			set
 			{
-				BindingMemberInfo oldBindingInfo = this.timeLineHolderDataMember;
+				BindingMemberInfo oldBindingInfo = this.dataMember;
 
 				try
 				{
@@ -644,16 +644,16 @@ namespace Janus.Windows.TimeLine
 					// mode it does not, so the member is assigned here first.
 					if (this.IsDesignMode)
 					{
-						this.timeLineHolderDataMember = new BindingMemberInfo(value);
+						this.dataMember = new BindingMemberInfo(value);
 					}
 					
-					this.SetDataConnection(this.timeLineHolderDataSource, new BindingMemberInfo(value), false);
+					this.SetDataConnection(this.dataSource, new BindingMemberInfo(value), false);
 				}
 				catch (Exception)
 				{
 					// On any failure the previous member is restored, and the caller gets an
 					// InvalidOperationException.
-					this.timeLineHolderDataMember = oldBindingInfo;
+					this.dataMember = oldBindingInfo;
 					throw new InvalidOperationException();
 				}
 			}
@@ -667,17 +667,17 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void OnSupportInitialized(object sender, EventArgs e)
 		{
-			this.SetDataConnection(this.supportedItemInitializationDataSource, new BindingMemberInfo(this.supportedItemInitializationBindingMember), true);
+			this.SetDataConnection(this.pendingDataSource, new BindingMemberInfo(this.pendingDataMember), true);
 
-			ISupportInitializeNotification suppInit = this.supportedItemInitializationDataSource as ISupportInitializeNotification;
+			ISupportInitializeNotification suppInit = this.pendingDataSource as ISupportInitializeNotification;
 
 			if (suppInit != null)
 			{
 				suppInit.Initialized -= new EventHandler(this.OnSupportInitialized);
 			}
 
-			this.supportedItemInitializationDataSource = null;
-			this.supportedItemInitializationBindingMember = null;
+			this.pendingDataSource = null;
+			this.pendingDataMember = null;
 		}
 
 
@@ -702,8 +702,8 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 
-				this.supportedItemInitializationDataSource = dataSource;
-				this.supportedItemInitializationBindingMember = dataMemberInfo.BindingMember;
+				this.pendingDataSource = dataSource;
+				this.pendingDataMember = dataMemberInfo.BindingMember;
 
 				suppInit.Initialized += new EventHandler(this.OnSupportInitialized);
 
@@ -917,9 +917,9 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private bool CheckDataMember(BindingMemberInfo dataMember)
 		{
-			if (this.currencyManagerTimeLineHolder != null)
+			if (this.currencyManager != null)
 			{
-				PropertyDescriptorCollection pdc = this.currencyManagerTimeLineHolder.GetItemProperties();
+				PropertyDescriptorCollection pdc = this.currencyManager.GetItemProperties();
 				int count = pdc.Count;
 
 				bool found = false;
@@ -944,7 +944,7 @@ namespace Janus.Windows.TimeLine
 		[SpecialName]
 		internal CurrencyManager GetDataCurrencyManager()
 		{
-			return this.currencyManagerTimeLineHolder;
+			return this.currencyManager;
 		}
 
 		/// <summary>
@@ -954,21 +954,21 @@ namespace Janus.Windows.TimeLine
 		[SpecialName]		
 		internal void SetDataCurrencyManagerStateHandler(CurrencyManager currencyManager)
 		{
-			if (this.currencyManagerTimeLineHolder != currencyManager)
+			if (this.currencyManager != currencyManager)
 			{
-				if (this.currencyManagerTimeLineHolder != null)
+				if (this.currencyManager != null)
 				{
-					this.currencyManagerTimeLineHolder.ItemChanged -= new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged -= new ItemChangedEventHandler(this.ItemChanged);
 				}
 
-				this.currencyManagerTimeLineHolder = currencyManager;
+				this.currencyManager = currencyManager;
 				
-				if (this.currencyManagerTimeLineHolder != null)
+				if (this.currencyManager != null)
 				{
-					this.currencyManagerTimeLineHolder.ItemChanged +=new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.ItemChanged);
 					// The new manager is wrapped as the root list the internal time line reads its
 					// items from.
-					this.timeLine.BindableRootList = new TimeLineCurrencyManager(this.currencyManagerTimeLineHolder);
+					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
 				}
 
 				// These steps also run when the new manager is null, leaving an empty, repainted
@@ -989,10 +989,10 @@ namespace Janus.Windows.TimeLine
 		{
 			if (e.Index == -1)
 			{
-				TimeLineCurrencyManager ccm2 = this.timeLine.BindableRootList as TimeLineCurrencyManager;
-				if (ccm2 != null && ccm2.List != this.currencyManagerTimeLineHolder.List)
+				TimeLineCurrencyManager ccm2 = this.dataManager.BindableRootList as TimeLineCurrencyManager;
+				if (ccm2 != null && ccm2.List != this.currencyManager.List)
 				{
-					this.timeLine.BindableRootList = new TimeLineCurrencyManager(this.currencyManagerTimeLineHolder);
+					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
 				}
 			}
 		}
@@ -1010,7 +1010,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// The collection belongs to the internal time line's root table; this property
 				// only exposes it with its concrete type.
-				return (TimeLineGroupCollection)this.timeLine.RootTable.Groups;
+				return (TimeLineGroupCollection)this.dataManager.RootTable.Groups;
 			}
 		}
 		/// <summary>
