@@ -596,6 +596,36 @@ namespace Janus.Windows.ExplorerBar
 			this.Invalidate();
 		}
 
+		private ExplorerBarItem selectedItem;
+
+		/// <summary>
+		/// The item that appears selected (taken from part 027, ExplorerBar.3.cs): the old item's Selected is
+		/// cleared before the new one's is set, then the control is repainted.
+		/// </summary>
+		[DefaultValue(null)]
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public ExplorerBarItem SelectedItem
+		{
+			get { return this.selectedItem; }
+			set
+			{
+				if (this.selectedItem != value)
+				{
+					if (this.selectedItem != null)
+					{
+						this.selectedItem.Selected = false;
+					}
+					this.selectedItem = value;
+					if (this.selectedItem != null)
+					{
+						this.selectedItem.Selected = true;
+					}
+					this.Invalidate();
+				}
+			}
+		}
+
 		#region HitTest (taken from part 027, ExplorerBar.8.cs, on this part's names)
 
 		public HitTest HitTest()

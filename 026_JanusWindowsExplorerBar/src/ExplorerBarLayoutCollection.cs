@@ -124,6 +124,14 @@ namespace Janus.Windows.ExplorerBar
 			return this.List.Contains(layout);
 		}
 
+		/// <summary>
+		/// Whether a layout with this key (compared without case) is in the collection.
+		/// </summary>
+		public bool Contains(string key)
+		{
+			return this[key] != null;
+		}
+
 		public int IndexOf(ExplorerBarLayout layout)
 		{
 			return this.List.IndexOf(layout);

@@ -1291,5 +1291,16 @@ namespace Janus.Windows.ExplorerBar
 			Thumb = 2,
 			Page = 3,
 		}
+	
+		#region Short names
+		// The bar sets the scroll bar's values and looks through these names.
+		internal void b(int minimum) { this.MinimumAssignedValue = minimum; }
+		internal void c(int maximum) { this.MaximumAssignedValue = maximum; }
+		internal void a(int largeChange) { this.ScrollRange = largeChange; }
+		internal void d(int value) { this.WindowValue = value; }
+		internal void a(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
+		internal void a(Office2007ColorScheme colorScheme) { this.ColorScheme = colorScheme; }
+		internal void a(Color customColor) { this.TabGroupColor = customColor; }
+		#endregion
 	}
 }

@@ -32,7 +32,7 @@ namespace Janus.Windows.ExplorerBar
 					listBox.SetItemChecked(i, true);
 
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 		
 		public override object EditValue(ITypeDescriptorContext context, System.IServiceProvider provider, object value)

@@ -636,7 +636,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kb;
+				return hourEvenOdd;
 			}
 			set
 			{
@@ -646,9 +646,9 @@ namespace Janus.Windows.Schedule
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (kb != value)
+				if (hourEvenOdd != value)
 				{
-					kb = value;
+					hourEvenOdd = value;
 					Invalidate();
 				}
 			}
@@ -1456,7 +1456,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kl;
+				return alphaMode;
 			}
 			set
 			{
@@ -1469,9 +1469,9 @@ namespace Janus.Windows.Schedule
 				{
 					throw new InvalidOperationException();
 				}
-				if (kl != value)
+				if (alphaMode != value)
 				{
-					kl = value;
+					alphaMode = value;
 					Invalidate();
 				}
 			}
@@ -1487,7 +1487,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return km;
+				return backColorAlphaMode;
 			}
 			set
 			{
@@ -1495,9 +1495,9 @@ namespace Janus.Windows.Schedule
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (value != km)
+				if (value != backColorAlphaMode)
 				{
-					km = value;
+					backColorAlphaMode = value;
 					Invalidate();
 				}
 			}
@@ -1513,7 +1513,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return kn;
+				return foreColorAlphaMode;
 			}
 			set
 			{
@@ -1521,9 +1521,9 @@ namespace Janus.Windows.Schedule
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (value != kn)
+				if (value != foreColorAlphaMode)
 				{
-					kn = value;
+					foreColorAlphaMode = value;
 					Invalidate();
 				}
 			}
@@ -1620,7 +1620,7 @@ namespace Janus.Windows.Schedule
 			if (image != null)
 			{
 				// Any ImageDrawMode other than these three draws no image.
-				switch (kr)
+				switch (imageDrawMode)
 				{
 					case ImageDrawMode.Centered:
 						ImageHelper.DrawCentered(g, image, imageBounds, paintRect);

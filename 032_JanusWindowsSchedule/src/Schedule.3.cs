@@ -312,7 +312,7 @@ namespace Janus.Windows.Schedule
       }
       // Once every cell is placed, the week labels are measured, the measurer and style are
       // released, and the day-name text is chosen last.
-      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.jb);
+      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
       Font font = formatStyle.bfo(MonthFont);
       LabelMeasure(graphics, graphicsUtilsMeasure, font, false);
       graphicsUtilsMeasure.bdi();
@@ -435,7 +435,7 @@ namespace Janus.Windows.Schedule
     {
       bool fits = true;
       string text;
-      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.jb);
+      ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
       Rectangle bounds;
       JNSW header;
       JNSAB graphicsUtilsMeasure;

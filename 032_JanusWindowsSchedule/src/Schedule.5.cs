@@ -607,7 +607,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.ng;
+                return this.fields;
             }
         }
         #endregion
@@ -621,18 +621,18 @@ namespace Janus.Windows.Schedule
 		private void SerializeControlLayout( JanusLayoutWriter layoutWriter )
 		{
 			if (this.ShouldSerializeAllDayAreaBackgroundStyle())
-				layoutWriter.AddValue ("AllDayAreaBackgroundStyle", this.jc);
+				layoutWriter.AddValue ("AllDayAreaBackgroundStyle", this.allDayAreaBackgroundStyle);
 			if (this.ShouldSerializeAlternatingHourBackgroundStyle())
-				layoutWriter.AddValue ("AlternatingHourBackgroundStyle", this.ix);
+				layoutWriter.AddValue ("AlternatingHourBackgroundStyle", this.alternatingHourBackgroundStyle);
 			if (this.ShouldSerializeAlternatingMonthDaysFormatStyle())
-				layoutWriter.AddValue ("AlternatingMonthDaysFormatStyle", this.iw);
+				layoutWriter.AddValue ("AlternatingMonthDaysFormatStyle", this.alternatingMonthDaysFormatStyle);
 			if (this.ShouldSerializeAlternatingWorkingHourBackgroundStyle())
-				layoutWriter.AddValue ("AlternatingWorkingHourBackgroundStyle", this.jf);
+				layoutWriter.AddValue ("AlternatingWorkingHourBackgroundStyle", this.alternatingWorkingHourBackgroundStyle);
 			//
 			if (this.ShouldSerializeAppointmentOutLineColor())
 				layoutWriter.AddValue("AppointmentOutLineColor", this.pf);
 			if (this.ShouldSerializeAppointmentsFormatStyle())
-				layoutWriter.AddValue("AppointmentsFormatStyle", this.jd);
+				layoutWriter.AddValue("AppointmentsFormatStyle", this.appointmentsFormatStyle);
 			if (this.ShouldSerializeBackColor())
 				layoutWriter.AddValue("BackColor", this.BackColor);
 			if (this.ShouldSerializeBlendColor())
@@ -649,29 +649,29 @@ namespace Janus.Windows.Schedule
                 layoutWriter.AddValue("GridLineColorLight", this.ln);
 			//
 			if (this.ShouldSerializeHeadersFormatStyle())
-				layoutWriter.AddValue("HeadersFormatStyle", this.jb);
+				layoutWriter.AddValue("HeadersFormatStyle", this.headersFormatStyle);
 			if (this.ShouldSerializeHourBackgroundStyle())
-				layoutWriter.AddValue("HourBackgroundStyle", this.it);
+				layoutWriter.AddValue("HourBackgroundStyle", this.hourBackgroundStyle);
 			if (this.ShouldSerializeMonthDaysFormatStyle())
-				layoutWriter.AddValue("MonthDaysFormatStyle", this.iv);
+				layoutWriter.AddValue("MonthDaysFormatStyle", this.monthDaysFormatStyle);
 			if (this.ShouldSerializeMonthFont())
                 layoutWriter.AddValue("MonthFont", this.kv);
 			//
 			if (this.ShouldSerializeScrollBarStyle())
 				layoutWriter.AddValue("ScrollBarStyle", this.ScrollBarStyle);
 			if (this.ShouldSerializeSelectedFormatStyle())
-				layoutWriter.AddValue("SelectedFormatStyle", this.iy);
+				layoutWriter.AddValue("SelectedFormatStyle", this.selectedFormatStyle);
 			if (this.ShouldSerializeSelectedInactiveFormatStyle())
-				layoutWriter.AddValue("SelectedInactiveFormatStyle", this.iz);
+				layoutWriter.AddValue("SelectedInactiveFormatStyle", this.selectedInactiveFormatStyle);
 			if (this.ShouldSerializeTimeNavigatorFormatStyle())
-				layoutWriter.AddValue("TimeNavigatorFormatStyle", this.ja);
+				layoutWriter.AddValue("TimeNavigatorFormatStyle", this.timeNavigatorFormatStyle);
 			//
 			if (this.ShouldSerializeWeekDaysBackgroundStyle())
-				layoutWriter.AddValue("WeekDaysBackgroundStyle", this.iu);
+				layoutWriter.AddValue("WeekDaysBackgroundStyle", this.weekDaysBackgroundStyle);
 			if (this.ShouldSerializeWeekFont())
                 layoutWriter.AddValue("WeekFont", this.kz);
 			if (this.ShouldSerializeWorkingHourBackgroundStyle())
-				layoutWriter.AddValue("WorkingHourBackgroundStyle", this.je);
+				layoutWriter.AddValue("WorkingHourBackgroundStyle", this.workingHourBackgroundStyle);
 			//
 			if (this.VisualStyle != VisualStyle.Standard)
 				layoutWriter.AddValue("VisualStyle", this.VisualStyle);
@@ -680,26 +680,26 @@ namespace Janus.Windows.Schedule
 			//
 			if (this.ko != 255)
                 layoutWriter.AddValue("BackgroundTransparency", this.ko);
-			if (this.kl != AlphaMode.Opaque)
-                layoutWriter.AddValue("BackgroundImageAlphaMode", this.kl);
-			if (this.km != 0)
-                layoutWriter.AddValue("ThemedImageAlphaMode", this.km);
-            if (this.kn != 0)
-                layoutWriter.AddValue("WatermarkImageAlphaMode", this.kn);
+			if (this.alphaMode != AlphaMode.Opaque)
+                layoutWriter.AddValue("BackgroundImageAlphaMode", this.alphaMode);
+			if (this.backColorAlphaMode != 0)
+                layoutWriter.AddValue("ThemedImageAlphaMode", this.backColorAlphaMode);
+            if (this.foreColorAlphaMode != 0)
+                layoutWriter.AddValue("WatermarkImageAlphaMode", this.foreColorAlphaMode);
 			if (this.BackgroundImage != null)
                 layoutWriter.AddValue("BackgroundImage", this.BackgroundImage);
-			if (this.kr != 0)
-                layoutWriter.AddValue("BackgroundImageDrawMode", this.kr);
+			if (this.imageDrawMode != 0)
+                layoutWriter.AddValue("BackgroundImageDrawMode", this.imageDrawMode);
 			// BorderStyle is compared with SunkenLight3D and View with Day; only other values are
 			// written.
 			if (this.BorderStyle != BorderStyle.SunkenLight3D)
 				layoutWriter.AddValue("BorderStyle", this.BorderStyle);
-			if (this.pr != ClockStyle.Enhanced)
-				layoutWriter.AddValue("ClockStyle", this.pr);
-			if (this.ip != 0f)
-                layoutWriter.AddValue("AlphaBlendTransparency", this.ip);
-			if (this.ps != Appearance.Light3D)
-				layoutWriter.AddValue("Appearance", this.ps);
+			if (this.clockStyle != ClockStyle.Enhanced)
+				layoutWriter.AddValue("ClockStyle", this.clockStyle);
+			if (this.defaultBlend != 0f)
+                layoutWriter.AddValue("AlphaBlendTransparency", this.defaultBlend);
+			if (this.appearance != Appearance.Light3D)
+				layoutWriter.AddValue("Appearance", this.appearance);
 			// The boolean settings below are written only when they are false, so true is treated
 			// as their default.
 			if (!this.qw)

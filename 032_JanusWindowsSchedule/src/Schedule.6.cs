@@ -28,44 +28,44 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void ReadAppearanceProperties(Common.Layouts.JanusLayoutReader reader)
         {
-            this.a(reader, global::a.bck("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.jc);
-            this.a(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.ix);
-            this.a(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.iw);
-            this.a(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.jf);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.allDayAreaBackgroundStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.alternatingHourBackgroundStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.alternatingMonthDaysFormatStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.alternatingWorkingHourBackgroundStyle);
             // VisualStyleAreas is filled in place through DeserializeObject; the property keeps
             // its existing object.
             reader.DeserializeObject(global::a.bck("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), VisualStyleAreas);
             this.pf = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Black);
-            this.a(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.jd);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.appointmentsFormatStyle);
             BackColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓊᓌᓔᒬᓘᓕᓘᓛ"), typeof(Color), SystemColors.Window);
             this.iq = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
             this.lb = (Font)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓊᓢᒯᓘᓗᓝ"), typeof(Font), null);
             this.FlatBorderColor = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
             this.ln = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), typeof(Color), Color.Empty);
             this.lm = (Color)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-            this.a(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.jb);
-            this.a(reader, global::a.bck("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.it);
-            this.a(reader, global::a.bck("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.iv);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.headersFormatStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.hourBackgroundStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.monthDaysFormatStyle);
             this.kv = (Font)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒶᓘᓗᓝᓑᒯᓘᓗᓝ"), typeof(Font), null);
             reader.DeserializeObject(global::a.bck("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), this.gf);
-            this.a(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.iy);
-            this.a(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.iz);
-            this.a(reader, global::a.bck("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.ja);
-            this.a(reader, global::a.bck("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.iu);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedFormatStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedInactiveFormatStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.timeNavigatorFormatStyle);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.weekDaysBackgroundStyle);
             this.kz = (Font)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᓀᓎᓎᓔᒯᓘᓗᓝ"), typeof(Font), null);
-            this.a(reader, global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.je);
+            this.XmlLayoutLoadObject(reader, global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.workingHourBackgroundStyle);
             // An integer with a default of 255 when the layout has no entry, followed by three
             // AlphaMode values whose defaults are Opaque, Empty and Empty.
             this.ko = (int)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), typeof(int), 255);
-            this.kl = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
-            this.km = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
-            this.kn = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+            this.alphaMode = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Opaque);
+            this.backColorAlphaMode = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
+            this.foreColorAlphaMode = (AlphaMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), typeof(AlphaMode), AlphaMode.Empty);
             BackgroundImage = (Image)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), typeof(Image), null);
-            this.kr = (ImageDrawMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), typeof(ImageDrawMode), ImageDrawMode.Stretched);
+            this.imageDrawMode = (ImageDrawMode)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), typeof(ImageDrawMode), ImageDrawMode.Stretched);
             BorderStyle = (BorderStyle)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(BorderStyle), BorderStyle.SunkenLight3D);
-            this.pr = (ClockStyle)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒬᓕᓘᓌᓔᒼᓝᓢᓕᓎ"), typeof(ClockStyle), ClockStyle.Enhanced);
-            this.ip = (float)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
-            this.ps = (Appearance)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
+            this.clockStyle = (ClockStyle)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒬᓕᓘᓌᓔᒼᓝᓢᓕᓎ"), typeof(ClockStyle), ClockStyle.Enhanced);
+            this.defaultBlend = (float)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), typeof(float), 0f);
+            this.appearance = (Appearance)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), typeof(Appearance), Appearance.Light3D);
             this.qw = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), typeof(bool), true);
             this.ld = (bool)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), typeof(bool), true);
             this.hx = (TriState)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), typeof(TriState), TriState.Empty);
@@ -147,9 +147,9 @@ namespace Janus.Windows.Schedule
                 // then empty and holds none of the previous fields, which matches WriteFields
                 // leaving out an empty collection.
                 Common.Layouts.PropertyValue propertyValue = reader[global::a.bck("ᒯᓒᓎᓕᓍᓜ")];
-                this.ng = new ScheduleFieldCollection(this);
+                this.fields = new ScheduleFieldCollection(this);
                 if (propertyValue != null)
-                    propertyValue.DeserializeObject(this.ng);
+                    propertyValue.DeserializeObject(this.fields);
             }
             if (loadOwners)
             {
@@ -255,8 +255,8 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void WriteFields(Common.Layouts.JanusLayoutWriter writer)
         {
-            if (this.ng.Count > 0)
-                writer.AddValue(global::a.bck("ᒯᓒᓎᓕᓍᓜ"), this.ng);
+            if (this.fields.Count > 0)
+                writer.AddValue(global::a.bck("ᒯᓒᓎᓕᓍᓜ"), this.fields);
         }
 
         private void WriteOwners(Common.Layouts.JanusLayoutWriter writer)
@@ -340,8 +340,8 @@ namespace Janus.Windows.Schedule
                 writer.AddValue(global::a.bck("ᒻᓎᓌᓞᓛᓛᓎᓗᓌᓎᒲᓗᓏᓘᒶᓎᓖᓋᓎᓛ"), this.RecurrenceInfoMember);
             // Written under the key that ReadLayout reads into MultiOwner, and only when rd is
             // true, since false is the read default.
-            if (this.rd)
-                writer.AddValue(global::a.bck("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), this.rd);
+            if (this.ownerSetting)
+                writer.AddValue(global::a.bck("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), this.ownerSetting);
             // The working hours schema is added only when js.bfj() returns true.
             if (this.workingHoursSchema.bfj())
                 writer.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.workingHoursSchema);

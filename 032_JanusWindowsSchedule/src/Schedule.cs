@@ -138,15 +138,15 @@ namespace Janus.Windows.Schedule
 		private ScheduleFormatStyle weekDaysBackgroundStyle;
 		private ScheduleFormatStyle monthDaysFormatStyle;
 		private ScheduleFormatStyle alternatingMonthDaysFormatStyle;
-		private ScheduleFormatStyle formatStyle5;
-		private ScheduleFormatStyle formatStyle6;
-		private ScheduleFormatStyle formatStyle7;
-		private ScheduleFormatStyle formatStyle8;
-		private ScheduleFormatStyle formatStyle9;
-		private ScheduleFormatStyle formatStyle10;
-		private ScheduleFormatStyle formatStyle11;
-		private ScheduleFormatStyle formatStyle12;
-		private ScheduleFormatStyle formatStyle13;
+		private ScheduleFormatStyle alternatingHourBackgroundStyle;
+		private ScheduleFormatStyle selectedFormatStyle;
+		private ScheduleFormatStyle selectedInactiveFormatStyle;
+		private ScheduleFormatStyle timeNavigatorFormatStyle;
+		private ScheduleFormatStyle headersFormatStyle;
+		private ScheduleFormatStyle allDayAreaBackgroundStyle;
+		private ScheduleFormatStyle appointmentsFormatStyle;
+		private ScheduleFormatStyle workingHourBackgroundStyle;
+		private ScheduleFormatStyle alternatingWorkingHourBackgroundStyle;
 
 		// Misc Fields
 		private Timer timer2;
@@ -437,6 +437,24 @@ namespace Janus.Windows.Schedule
 		internal bool na;
 		internal bool nb;
 		internal bool gz;
+		internal bool mw = true;
+		internal bool qw;
+		internal bool qj;
+		internal int ko;
+		internal TriState hx;
+		internal System.Drawing.Color pf;
+		internal System.Drawing.Color iq;
+		internal System.Drawing.Color lm;
+		internal System.Drawing.Color ln;
+		internal System.Drawing.Font lb;
+		internal System.Drawing.Font kv;
+		internal System.Drawing.Font kz;
+		internal string kf;
+		internal string kg;
+		internal string kh;
+		internal string ki;
+		internal string kj;
+		internal string kk;
 
 		#endregion
 

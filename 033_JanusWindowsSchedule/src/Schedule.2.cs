@@ -148,7 +148,7 @@ namespace Janus.Windows.Schedule
 				{
 					return;
 				}
-				int slotCount = (int)this.amf * 24;
+				int slotCount = (int)this.interval * 24;
 				if (this.E())
 				{
 					slotCount = 1440;
@@ -930,7 +930,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (image != null)
 			{
-				switch (this.agu)
+				switch (this.imageDrawMode)
 				{
 					case ImageDrawMode.Centered:
 						JNSAF.DrawCenteredTiledImage(graphics, image, imageBounds, area);
@@ -959,7 +959,7 @@ namespace Janus.Windows.Schedule
 		{
 			get
 			{
-				return this.agu;
+				return this.imageDrawMode;
 			}
 			set
 			{
@@ -967,9 +967,9 @@ namespace Janus.Windows.Schedule
 				{
 					throw new InvalidEnumArgumentException();
 				}
-				if (value != this.agu)
+				if (value != this.imageDrawMode)
 				{
-					this.agu = value;
+					this.imageDrawMode = value;
 					this.Invalidate(this.agv);
 				}
 			}

@@ -144,7 +144,7 @@ namespace Janus.Windows.Schedule
 
             System.DateTime startdate = value.Date;
 
-            if (startdate.AddDays(-daysInAdvance) < this.NormalizeDate(this._minDate))
+            if (startdate.AddDays(-daysInAdvance) < this.NormalizeDate(this.minDate))
             {
                 this.Date = value.AddDays(1);
                 return;
@@ -165,7 +165,7 @@ namespace Janus.Windows.Schedule
             }
 
             System.DateTime enddate1 = this.dates[this.dates.Count - 1];
-            if (enddate1.Date > this.NormalizeMaxDate(this._maxDate))
+            if (enddate1.Date > this.NormalizeMaxDate(this.maxDate))
             {
                 System.DateTime startDate = this.dates[0];
                 if (startDate.AddDays(-7) > this.NormalizeDate(this.Date))

@@ -51,7 +51,7 @@ namespace Janus.Windows.Schedule
             // num3 is the width of a left strip (ahm pixels) that is kept free of day cells; flag3
             // records that the strip exists, so week-range labels are built for it at each row
             // end.
-            if (aee == TriState.True || (aee == TriState.Default && IsRightToLeft()))
+            if (hx == TriState.True || (hx == TriState.Default && IsRightToLeft()))
             {
                 num3 = lj;
                 flag3 = true;
@@ -100,10 +100,10 @@ namespace Janus.Windows.Schedule
             // on each new row. weeknumber limits header-strip creation to the first seven dates.
             int daycount = 1;
             int weeknumber = 0;
-            this.adt = new StorageArea();
+            this.adt = new JNSV();
             this.agv = new System.Drawing.Rectangle(ClientRectangle.Left + num3, y, ClientRectangle.Width - num3, height);
             int rtop = ClientRectangle.Top;
-            this.hu = new StorageArea();
+            this.hu = new JNSV();
             if (HasOwners() && this.amw)
             {
                 rtop += this.lj;
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
                 if (IsRightToLeft())
                 {
                     var rect = new System.Drawing.Rectangle(left, y, width1, lj);
-                    item.headerRectangle = new StorageInfo(date, rect);
+                    item.headerRectangle = new JNSW(date, rect);
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
                     item.cellBounds.Width += num9;
                     if (item.headerRectangle != null)
                     {
-                        item.headerRectangle.storeBounds.Width +=
+                        item.headerRectangle.yq.Width +=
                             num9;
                     }
                     // Row ending on the stacked Sunday. The week label covers the six days before
@@ -227,8 +227,8 @@ namespace Janus.Windows.Schedule
                             }
                             System.Drawing.Rectangle r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, tpos, num3, height1 - ypos);
-                            StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
-                            newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
+                            JNSW newWeekstorrect = new JNSW(newWrect, "");
+                            newWeekstorrect.yh = new DateRange(date.AddDays(-6), date);
                             hu.addItem(newWeekstorrect);
                         }
                         // Sunday's height plus the Saturday half above it brings y to the top of
@@ -252,8 +252,8 @@ namespace Janus.Windows.Schedule
                             }
                             var r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, y + ypos, num3, cheight1 - ypos);
-                            StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
-                            newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
+                            JNSW newWeekstorrect = new JNSW(newWrect, "");
+                            newWeekstorrect.yh = new DateRange(date.AddDays(-6), date);
                             hu.addItem(newWeekstorrect);
                         }
                         System.Drawing.Rectangle r1 = ClientRectangle;
@@ -315,15 +315,15 @@ namespace Janus.Windows.Schedule
                     }
                     if (doit == true)
                     {
-                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
+                        JNSW newtstorrect = new JNSW(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
                         // A strip that would pass the right bound is trimmed by one pixel.
-                        if (newtstorrect.storeBounds.Right > GetRightBound())
+                        if (newtstorrect.yq.Right > GetRightBound())
                         {
-                            newtstorrect.storeBounds.Width -= 1;
+                            newtstorrect.yq.Width -= 1;
                         }
                         newtstorrect.setHeaderBackgroundColumn(wstart);
                         newtstorrect.setupDrawing(item.getStyle());
-                        adt.addItem(newtstorrect);
+                        adt.a(newtstorrect);
                     }
                     weeknumber++;
                 }
@@ -339,7 +339,7 @@ namespace Janus.Windows.Schedule
             }
             // After every cell is placed, the week labels get their text and the weekday strips
             // get their names; amc is cleared once layout completes.
-            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(afe);
+            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
             this.drawShadows(P_0, gp, wstyle.getFormatStyle(MonthFont), false);
             gp.ReleaseHeightFont();
             wstyle.resetFormat();
@@ -360,7 +360,7 @@ namespace Janus.Windows.Schedule
         {
             System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             bool notEnough = true;
-            foreach (StorageInfo dayStore in adt)
+            foreach (JNSW dayStore in adt)
             {
                 string wday;
                 if (alt == true &&
@@ -378,7 +378,7 @@ namespace Janus.Windows.Schedule
                 int wdw = (int)gp.CalcStringMetrics(graphics, wday,
                                                     this.MonthFont, 0).Width;
                 gp.ReleaseHeightFont();
-                if (wdw >= dayStore.storeBounds.Width)
+                if (wdw >= dayStore.yq.Width)
                 {
                     notEnough = false;
                     break;
@@ -387,7 +387,7 @@ namespace Janus.Windows.Schedule
             }
             if (notEnough == false)
             {
-                foreach (StorageInfo dayStore in adt)
+                foreach (JNSW dayStore in adt)
                 {
                     string wday;
                     if (alt == true &&
@@ -416,10 +416,10 @@ namespace Janus.Windows.Schedule
         {
             if (this.hu != null)
             {
-                foreach (StorageInfo storeinfo in this.hu)
+                foreach (JNSW storeinfo in this.hu)
                 {
-                    System.DateTime rangeStart = storeinfo.headerRange.Start;
-                    System.DateTime rangeEnd = storeinfo.headerRange.End;
+                    System.DateTime rangeStart = storeinfo.yh.Start;
+                    System.DateTime rangeEnd = storeinfo.yh.End;
                     if (smallDates == false)
                     {
                         string startstring = rangeStart.ToString("d MMM");
@@ -435,7 +435,7 @@ namespace Janus.Windows.Schedule
                         string dtxt = startstring + " - " + endstring;
                         int strlen = (int)gp.CalcStringMetrics(graphics, dtxt,
                                                                MonthFont, 0).Width + 1;
-                        if (strlen > storeinfo.storeBounds.Height)
+                        if (strlen > storeinfo.yq.Height)
                         {
                             this.drawShadows(graphics, gp, startFont, true);
                             return;
@@ -473,7 +473,7 @@ namespace Janus.Windows.Schedule
         {
             bool notEnough = true;
             string busday;
-            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(afe);
+            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
 
             foreach (DateTimeItem item in this.mn)
             {
@@ -485,23 +485,23 @@ namespace Janus.Windows.Schedule
                 {
                     r.Width -= 1;
                 }
-                StorageInfo dayStore = new StorageInfo(r, busday);
-                dayStore.setDate(item.getDate());
+                JNSW dayStore = new JNSW(r, busday);
+                dayStore.a(item.getDate());
                 JanusGraphics gp = new JanusGraphics(!UseCompatibleTextRendering);
                 int cLength = (int)gp.CalcStringMetrics(graphics, busday, this.GetViewFont(wstyle), 0).Width;
                 gp.ReleaseHeightFont();
-                if (cLength >= dayStore.storeBounds.Width)
+                if (cLength >= dayStore.yq.Width)
                 {
                     notEnough = false;
                 }
                 dayStore.setupDrawing(item.getStyle());
-                adt.addItem(dayStore);
+                adt.a(dayStore);
             }
             if (agn != "")
             {
-                foreach (StorageInfo dayStore in adt)
+                foreach (JNSW dayStore in adt)
                 {
-                    System.DateTime item = dayStore.getDate();
+                    System.DateTime item = dayStore.a();
                     System.DateTime date = item.Date;
                     // The agn format is applied with the application's current culture, not the
                     // thread culture.
@@ -511,9 +511,9 @@ namespace Janus.Windows.Schedule
             }
             else if (notEnough == false)
             {
-                foreach (StorageInfo dayStore in adt)
+                foreach (JNSW dayStore in adt)
                 {
-                    System.DateTime date = dayStore.getDate();
+                    System.DateTime date = dayStore.a();
                     busday = date.Date.ToShortDateString();
                     dayStore.setHeaderBackgroundText(busday);
                 }
@@ -586,7 +586,7 @@ namespace Janus.Windows.Schedule
             int num2e = (height) % 2;
             int weekract = 1;
             int previewttop = ClientRectangle.Left;
-            this.adt = new StorageArea();
+            this.adt = new JNSV();
             this.agv = ClientRectangle;
             DateTimeItem item;
             foreach (System.DateTime date in dates)

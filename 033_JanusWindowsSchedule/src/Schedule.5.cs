@@ -37,7 +37,7 @@ namespace Janus.Windows.Schedule
 			// interval is the number of rows per hour, since maxScrollHeight = interval * 24 rows
 			// covers a whole day. For example, with interval 2, a day has 48 rows, and
 			// DayStartHour 8 to DayEndHour 17 gives an 18-row working window.
-			int interval = (int)amf;
+			int interval = (int)this.interval;
 			int maxScrollHeight = interval * 24;
 			int maxScrollWindowHeight = interval * (DayEndHour - DayStartHour);
 			UpdateControlVisible();
@@ -208,7 +208,7 @@ namespace Janus.Windows.Schedule
 
 			// Hourly intervals label every row with ":00 PM", so they need wider text than the
 			// ":00" used by finer intervals.
-			if (amf == Interval.SixtyMinutes)
+			if (this.interval == Interval.SixtyMinutes)
 			{
 				columnTotalWidth = (int)helper.GetCharLengths(g, ":00 PM", agx, 0).Width + amWidth;
 			}

@@ -395,27 +395,27 @@ namespace Janus.Windows.Schedule
 			// under keys taken from bcu.
 			if (this.ShouldSerializeAllDayAreaBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.aff);
+				writer.AddValue(global::a.bcu("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.allDayAreaBackgroundStyle);
 			}
 			if (this.ShouldSerializeAlternatingHourBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.afa);
+				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.alternatingHourBackgroundStyle);
 			}
 			if (this.ShouldSerializeAlternatingMonthDaysFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.aez);
+				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.alternatingMonthDaysFormatStyle);
 			}
 			if (this.ShouldSerializeAlternatingWorkingHourBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.afi);
+				writer.AddValue(global::a.bcu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.alternatingWorkingHourBackgroundStyle);
 			}
 			if (this.ShouldSerializeAppointmentOutLineColor())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.alf);
+				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒸᓞᓝᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.pf);
 			}
 			if (this.ShouldSerializeAppointmentsFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.afg);
+				writer.AddValue(global::a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.appointmentsFormatStyle);
 			}
 			if (this.ShouldSerializeBackColor())
 			{
@@ -423,11 +423,11 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeBlendColor())
 			{
-				writer.AddValue(global::a.bcu("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), this.aeu);
+				writer.AddValue(global::a.bcu("ᒫᓕᓎᓗᓍᒬᓘᓕᓘᓛ"), this.iq);
 			}
 			if (this.ShouldSerializeDayFont())
 			{
-				writer.AddValue(global::a.bcu("ᒭᓊᓢᒯᓘᓗᓝ"), this.ahe);
+				writer.AddValue(global::a.bcu("ᒭᓊᓢᒯᓘᓗᓝ"), this.lb);
 			}
 			if (this.ShouldSerializeFlatBorderColor())
 			{
@@ -435,27 +435,27 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeGridLineColor())
 			{
-				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.ahp);
+				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛ"), this.lm);
 			}
 			if (this.ShouldSerializeGridLineColorLight())
 			{
-				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), this.ahq);
+				writer.AddValue(global::a.bcu("ᒰᓛᓒᓍᒵᓒᓗᓎᒬᓘᓕᓘᓛᒵᓒᓐᓑᓝ"), this.ln);
 			}
 			if (this.ShouldSerializeHeadersFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.afe);
+				writer.AddValue(global::a.bcu("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.headersFormatStyle);
 			}
 			if (this.ShouldSerializeHourBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.aew);
+				writer.AddValue(global::a.bcu("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.hourBackgroundStyle);
 			}
 			if (this.ShouldSerializeMonthDaysFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.aey);
+				writer.AddValue(global::a.bcu("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.monthDaysFormatStyle);
 			}
 			if (this.ShouldSerializeMonthFont())
 			{
-				writer.AddValue(global::a.bcu("ᒶᓘᓗᓝᓑᒯᓘᓗᓝ"), this.agy);
+				writer.AddValue(global::a.bcu("ᒶᓘᓗᓝᓑᒯᓘᓗᓝ"), this.kv);
 			}
 			if (this.ShouldSerializeScrollBarStyle())
 			{
@@ -463,27 +463,27 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeSelectedFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.afb);
+				writer.AddValue(global::a.bcu("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedFormatStyle);
 			}
 			if (this.ShouldSerializeSelectedInactiveFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.afc);
+				writer.AddValue(global::a.bcu("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedInactiveFormatStyle);
 			}
 			if (this.ShouldSerializeTimeNavigatorFormatStyle())
 			{
-				writer.AddValue(global::a.bcu("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.afd);
+				writer.AddValue(global::a.bcu("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.timeNavigatorFormatStyle);
 			}
 			if (this.ShouldSerializeWeekDaysBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.aex);
+				writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.weekDaysBackgroundStyle);
 			}
 			if (this.ShouldSerializeWeekFont())
 			{
-				writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᒯᓘᓗᓝ"), this.ahc);
+				writer.AddValue(global::a.bcu("ᓀᓎᓎᓔᒯᓘᓗᓝ"), this.kz);
 			}
 			if (this.ShouldSerializeWorkingHourBackgroundStyle())
 			{
-				writer.AddValue(global::a.bcu("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.afh);
+				writer.AddValue(global::a.bcu("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.workingHourBackgroundStyle);
 			}
 			if (this.VisualStyle != VisualStyle.Standard)
 			{
@@ -494,61 +494,61 @@ namespace Janus.Windows.Schedule
 				writer.AddValue(global::a.bcu("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), this.VisualStyleAreas);
 			}
 			// 255 is treated as the default for agr, so only other values are written.
-			if (this.agr != 255)
+			if (this.ko != 255)
 			{
-				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), this.agr);
+				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊ"), this.ko);
 			}
-			if (this.ago != AlphaMode.Opaque)
+			if (this.alphaMode != AlphaMode.Opaque)
 			{
-				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.ago);
+				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.alphaMode);
 			}
-			if (this.agp != default(AlphaMode))
+			if (this.backColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.agp);
+				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒫᓊᓌᓔᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.backColorAlphaMode);
 			}
-			if (this.agq != default(AlphaMode))
+			if (this.foreColorAlphaMode != default(AlphaMode))
 			{
-				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.agq);
+				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒯᓘᓛᓎᒬᓘᓕᓘᓛᒪᓕᓙᓑᓊᒶᓘᓍᓎ"), this.foreColorAlphaMode);
 			}
 			if (this.BackgroundImage != null)
 			{
 				writer.AddValue(global::a.bcu("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒲᓖᓊᓐᓎ"), this.BackgroundImage);
 			}
-			if (this.agu != default(ImageDrawMode))
+			if (this.imageDrawMode != default(ImageDrawMode))
 			{
-				writer.AddValue(global::a.bcu("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), this.agu);
+				writer.AddValue(global::a.bcu("ᒫᓊᓌᓔᓐᓛᓘᓞᓗᓗᓍᒲᓖᓊᓐᓎᒭᓛᓊᓠᒶᓘᓍᓎ"), this.imageDrawMode);
 			}
 			if (this.BorderStyle != Janus.Windows.Schedule.BorderStyle.SunkenLight3D)
 			{
 				writer.AddValue(global::a.bcu("ᒫᓘᓛᓍᓎᓛᒼᓝᓢᓕᓎ"), this.BorderStyle);
 			}
-			if (this.alr != Janus.Windows.Schedule.ClockStyle.Enhanced)
+			if (this.clockStyle != Janus.Windows.Schedule.ClockStyle.Enhanced)
 			{
-				writer.AddValue(global::a.bcu("ᒬᓕᓘᓌᓔᒼᓝᓢᓕᓎ"), this.alr);
+				writer.AddValue(global::a.bcu("ᒬᓕᓘᓌᓔᒼᓝᓢᓕᓎ"), this.clockStyle);
 			}
-			if (this.aet != 0f)
+			if (this.defaultBlend != 0f)
 			{
-				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), this.aet);
+				writer.AddValue(global::a.bcu("ᒭᓎᓏᓊᓞᓕᓝᒫᓕᓎᓗᓍ"), this.defaultBlend);
 			}
-			if (this.als != Janus.Windows.Schedule.Appearance.Light3D)
+			if (this.appearance != Janus.Windows.Schedule.Appearance.Light3D)
 			{
-				writer.AddValue(global::a.bcu("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), this.als);
+				writer.AddValue(global::a.bcu("ᒱᓎᓊᓍᓎᓛᒪᓙᓙᓎᓊᓛᓊᓗᓌᓎ"), this.appearance);
 			}
-			if (!this.amv)
+			if (!this.qw)
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), this.amv);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒪᓜᒬᓕᓘᓌᓔᓜ"), this.qw);
 			}
 			if (!this.ld)
 			{
 				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊ"), this.ld);
 			}
-			if (this.aee != default(TriState))
+			if (this.hx != default(TriState))
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), this.aee);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᓀᓎᓎᓔᒱᓎᓊᓍᓎᓛᓜ"), this.hx);
 			}
-			if (!this.ami)
+			if (!this.qj)
 			{
-				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓘᓘᓕᓝᓒᓙᓜ"), this.ami);
+				writer.AddValue(global::a.bcu("ᒼᓑᓘᓠᒽᓘᓘᓕᓝᓒᓙᓜ"), this.qj);
 			}
 			if (this.ThemedAreas != ThemedArea.All)
 			{

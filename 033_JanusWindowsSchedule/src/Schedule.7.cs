@@ -22,55 +22,65 @@ namespace Janus.Windows.Schedule
     {
         #region Public Methods
         /// <summary>
-        /// Copies appearance values from the reader onto the control. Style objects such as aff and
-        /// afa are passed by key to XmlLayoutLoadObject. Scalar values come from GetPropertyValue
+        /// Reads the object stored under the key into obj; an absent key leaves obj as it is.
+        /// </summary>
+        internal void XmlLayoutLoadObject(JanusLayoutReader reader, string key, object obj)
+        {
+            PropertyValue propertyValue = reader[key];
+            if (propertyValue != null)
+                propertyValue.DeserializeObject(obj);
+        }
+
+        /// <summary>
+        /// Copies appearance values from the reader onto the control. Style objects such as
+        /// allDayAreaBackgroundStyle and alternatingHourBackgroundStyle are passed by key to XmlLayoutLoadObject. Scalar values come from GetPropertyValue
         /// with a typed default. The order matters because OfficeColorScheme must be read before
         /// VisualStyle, and the change notification comes last.
         /// </summary>
         private void XmlLayoutLoadLayout(JanusLayoutReader reader)
         {
-            this.XmlLayoutLoadObject(reader , "actionHeaderStyle" , this.aff);
-            this.XmlLayoutLoadObject(reader , "actionColStyle" , this.afa);
-            this.XmlLayoutLoadObject(reader , "actionRowStyle" , this.aez);
-            this.XmlLayoutLoadObject(reader , "actionRowHeaderAltStyle" , this.afi);
+            this.XmlLayoutLoadObject(reader , "actionHeaderStyle" , this.allDayAreaBackgroundStyle);
+            this.XmlLayoutLoadObject(reader , "actionColStyle" , this.alternatingHourBackgroundStyle);
+            this.XmlLayoutLoadObject(reader , "actionRowStyle" , this.alternatingMonthDaysFormatStyle);
+            this.XmlLayoutLoadObject(reader , "actionRowHeaderAltStyle" , this.alternatingWorkingHourBackgroundStyle);
             // Unlike the scalar reads, this deserializes into the existing VisualStyleAreas
             // object, not a new value.
             reader.DeserializeObject("arrowColor",  this.VisualStyleAreas);
-            this.alf  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "arrowBackColor", typeof(Color), Color.Black));
-            this.XmlLayoutLoadObject(reader , "arrowStyle" , this.afg);
+            this.pf  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "arrowBackColor", typeof(Color), Color.Black));
+            this.XmlLayoutLoadObject(reader , "arrowStyle" , this.appointmentsFormatStyle);
             this.BackColor  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColor", typeof(Color), System.Drawing.SystemColors.Window));
-            this.aeu  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColorAlt", typeof(Color), Color.Empty));
+            this.iq  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColorAlt", typeof(Color), Color.Empty));
             // The same "font" key is read again further down, where Font itself is assigned only
             // when a value was stored.
-            this.ahe  = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "font", typeof(Font), null));
+            this.lb  = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "font", typeof(Font), null));
             this.FlatBorderColor  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderColor", typeof(Color), Color.Empty));
-            this.ahq  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderLightColor", typeof(Color), Color.Empty));
-            this.ahp  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderDarkColor", typeof(Color), Color.Empty));
-            this.XmlLayoutLoadObject(reader , "headerStyle" , this.afe);
-            this.XmlLayoutLoadObject(reader , "colStyle" , this.aew);
-            this.XmlLayoutLoadObject(reader , "rowColStyle" , this.aey);
-            this.agy = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionRowsFont", typeof(Font), null));
+            this.ln  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderLightColor", typeof(Color), Color.Empty));
+            this.lm  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderDarkColor", typeof(Color), Color.Empty));
+            this.XmlLayoutLoadObject(reader , "headerStyle" , this.headersFormatStyle);
+            this.XmlLayoutLoadObject(reader , "colStyle" , this.hourBackgroundStyle);
+            this.XmlLayoutLoadObject(reader , "rowColStyle" , this.monthDaysFormatStyle);
+            this.kv = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionRowsFont", typeof(Font), null));
             reader.DeserializeObject("actionColor",  this._actionColor);
-            this.XmlLayoutLoadObject(reader , "rowStyle" , this.afb);
-            this.XmlLayoutLoadObject(reader , "rowAltStyle" , this.afc);
-            this.XmlLayoutLoadObject(reader , "rowHeaderStyle" , this.afd);
-            this.XmlLayoutLoadObject(reader , "rowHeaderAltStyle" , this.aex);
-            this.ahc = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "fontBodyHeader", typeof(Font), null));
-            this.XmlLayoutLoadObject(reader , "bodyHeaderStyle" , this.afh);
-            this.agr = (int)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackgroundAlpha", typeof(int), 255));
-            this.ago = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackAlphaMode", typeof(AlphaMode), AlphaMode.Opaque));
-            this.agp = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
-            this.agq = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAltAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
+            this.XmlLayoutLoadObject(reader , "rowStyle" , this.selectedFormatStyle);
+            this.XmlLayoutLoadObject(reader , "rowAltStyle" , this.selectedInactiveFormatStyle);
+            this.XmlLayoutLoadObject(reader , "rowHeaderStyle" , this.timeNavigatorFormatStyle);
+            this.XmlLayoutLoadObject(reader , "rowHeaderAltStyle" , this.weekDaysBackgroundStyle);
+            this.kz = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "fontBodyHeader", typeof(Font), null));
+            this.XmlLayoutLoadObject(reader , "bodyHeaderStyle" , this.workingHourBackgroundStyle);
+            this.ko = (int)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackgroundAlpha", typeof(int), 255));
+            this.alphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackAlphaMode", typeof(AlphaMode), AlphaMode.Opaque));
+            this.backColorAlphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
+            this.foreColorAlphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAltAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
             this.BackgroundImage  = (Image)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImage", typeof(Image), null));
-            this.agu  = (ImageDrawMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImageDrawMode", typeof(ImageDrawMode), ImageDrawMode.Stretched));
+            this.imageDrawMode  = (ImageDrawMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImageDrawMode", typeof(ImageDrawMode), ImageDrawMode.Stretched));
             this.BorderStyle  = (BorderStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "borderStyle", typeof(BorderStyle), Janus.Windows.Schedule.BorderStyle.SunkenLight3D));
-            this.alr  = (ClockStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "clockStyle", typeof(ClockStyle), Janus.Windows.Schedule.ClockStyle.Enhanced));
-            this.aet  = (float)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionHeight", typeof(float), 0.0f));
-            this.als  = (Appearance)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "selectorAppearance", typeof(Appearance), Appearance.Light3D));
-            this.amv  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "autoScroll", typeof(bool), true));
+            this.clockStyle  = (ClockStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "clockStyle", typeof(ClockStyle), Janus.Windows.Schedule.ClockStyle.Enhanced));
+            this.defaultBlend  = (float)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionHeight", typeof(float), 0.0f));
+            this.appearance  = (Appearance)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "selectorAppearance", typeof(Appearance), Appearance.Light3D));
+            this.qw  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "autoScroll", typeof(bool), true));
             this.ld  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorder", typeof(bool), true));
-            this.aee  = (TriState)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionsHorizontalDragging", typeof(TriState), TriState.Empty));
-            this.ami  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "alwaysShowCapital", typeof(bool), true));
+            this.hx  = (TriState)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionsHorizontalDragging", typeof(TriState), TriState.Empty));
+            this.qj  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "alwaysShowCapital", typeof(bool), true));
             // The "officeColorScheme" key is read first as the Office2007ColorScheme enum. That
             // value is converted with FromOffice2007 and passed as the default when the same key
             // is read again as OfficeColorScheme.

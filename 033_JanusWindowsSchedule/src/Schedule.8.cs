@@ -21,12 +21,12 @@ namespace Janus.Windows.Schedule
         {
             this.aen = (System.Drawing.StringAlignment) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), typeof(System.Drawing.StringAlignment), System.Drawing.StringAlignment.Center);
             this.ags = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), typeof(bool), true);
-            this.amk = (AddNewMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), typeof(AddNewMode), Janus.Windows.Schedule.AddNewMode.Automatic);
+            this.addNewMode = (AddNewMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), typeof(AddNewMode), Janus.Windows.Schedule.AddNewMode.Automatic);
             this.ajb = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓊᓢᒻᓎᓜᓒᓣᓎ"), typeof(bool), true);
             this.aix = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), typeof(bool), true);
             this.ahx = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(bool), true);
             this.aiy = (AllowAppointmentDrag) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), typeof(AllowAppointmentDrag), Janus.Windows.Schedule.AllowAppointmentDrag.All);
-            this.aiz = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
+            this.mw = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
             this.alt = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), typeof(bool), false);
             this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
             this.rg = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
@@ -34,7 +34,7 @@ namespace Janus.Windows.Schedule
             this.ahb = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
             this.aky = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
             this.amg = (HideSelection) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), typeof(HideSelection), Janus.Windows.Schedule.HideSelection.HideSelection);
-            this.age = (HourEvenOdd) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), typeof(HourEvenOdd), Janus.Windows.Schedule.HourEvenOdd.None);
+            this.hourEvenOdd = (HourEvenOdd) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), typeof(HourEvenOdd), Janus.Windows.Schedule.HourEvenOdd.None);
             this.alu = (ImageSource) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), typeof(ImageSource), Janus.Windows.Schedule.ImageSource.ExternalImageList);
             this.Interval = (Interval) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), typeof(Interval), Janus.Windows.Schedule.Interval.ThirtyMinutes);
             this.ala = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MaxValue.Date.AddYears(-1));
@@ -79,7 +79,7 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), this.ags);
             }
-            if (this.amk != AddNewMode.Off)
+            if (this.addNewMode != AddNewMode.Off)
             {
                 writer.AddValue(a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), this.AddNewMode);
             }
@@ -103,9 +103,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), this.aiy);
             }
-            if (!this.aiz)
+            if (!this.mw)
             {
-                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), this.aiz);
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), this.mw);
             }
             if (this.aev != a.bcu(""))
             {
@@ -140,17 +140,17 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), this.amg);
             }
-            if (this.age != Janus.Windows.Schedule.HourEvenOdd.None)
+            if (this.hourEvenOdd != Janus.Windows.Schedule.HourEvenOdd.None)
             {
-                writer.AddValue(a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), this.age);
+                writer.AddValue(a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), this.hourEvenOdd);
             }
             if (this.alu != Janus.Windows.Schedule.ImageSource.ExternalImageList)
             {
                 writer.AddValue(a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), this.alu);
             }
-            if (this.amf != Janus.Windows.Schedule.Interval.ThirtyMinutes)
+            if (this.interval != Janus.Windows.Schedule.Interval.ThirtyMinutes)
             {
-                writer.AddValue(a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), this.amf);
+                writer.AddValue(a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), this.interval);
             }
             if (this.ShouldSerializeMaxDate())
             {
@@ -196,9 +196,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.adp);
             }
-            if (this.aem != TriState.Empty)
+            if (this.highlightCurrentTime != TriState.Empty)
             {
-                writer.AddValue(a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), this.aem);
+                writer.AddValue(a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), this.highlightCurrentTime);
             }
             ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
             if (this.agz != week)

@@ -264,7 +264,7 @@ namespace Janus.Windows.Schedule {
                     }
                     Refresh(null);
 
-                    if (aiz && this.aia != null) {
+                    if (mw && this.aia != null) {
                         curDsa = GetDateSeparatorArea(this.aia);
                         if (curDsa != null) {
                             BeginEdit(curDsa, this.aia.Text);

@@ -40,7 +40,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The alternating hour background style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of alternating rows in day or work week views.")]
-		public ScheduleFormatStyle AlternatingHourBackgroundStyle { get { return _alternatingHourBackgroundStyle; } }
+		public ScheduleFormatStyle AlternatingHourBackgroundStyle { get { return alternatingHourBackgroundStyle; } }
 
 		/// <summary>
 		/// Determines whether the AlternatingHourBackgroundStyle property should be serialized.
@@ -48,7 +48,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAlternatingHourBackgroundStyle()
 		{
-			return _alternatingHourBackgroundStyle.ShouldSerialize();
+			return alternatingHourBackgroundStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -57,7 +57,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetAlternatingHourBackgroundStyle()
 		{
-			_alternatingHourBackgroundStyle.Reset();
+			alternatingHourBackgroundStyle.Reset();
 		}
 
 		/// <summary>
@@ -66,7 +66,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The selected format style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the selected items in the Schedule.")]
-		public ScheduleFormatStyle SelectedFormatStyle { get { return _selectedFormatStyle; } }
+		public ScheduleFormatStyle SelectedFormatStyle { get { return selectedFormatStyle; } }
 
 		/// <summary>
 		/// Determines whether the SelectedFormatStyle property should be serialized.
@@ -74,7 +74,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedFormatStyle()
 		{
-			return _selectedFormatStyle.ShouldSerialize();
+			return selectedFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -83,7 +83,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetSelectedFormatStyle()
 		{
-			_selectedFormatStyle.Reset();
+			selectedFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -92,7 +92,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The selected inactive format style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the selected items in the Schedule when the control does not have the focus.")]
-		public ScheduleFormatStyle SelectedInactiveFormatStyle { get { return _selectedInactiveFormatStyle; } }
+		public ScheduleFormatStyle SelectedInactiveFormatStyle { get { return selectedInactiveFormatStyle; } }
 
 		/// <summary>
 		/// Determines whether the SelectedInactiveFormatStyle property should be serialized.
@@ -100,7 +100,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedInactiveFormatStyle()
 		{
-			return _selectedInactiveFormatStyle.ShouldSerialize();
+			return selectedInactiveFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -109,7 +109,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetSelectedInactiveFormatStyle()
 		{
-			_selectedInactiveFormatStyle.Reset();
+			selectedInactiveFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -118,7 +118,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The time navigator format style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("Returns the ScheduleFormatStyle object used to draw the time navigator of the Schedule.")]
-		public ScheduleFormatStyle TimeNavigatorFormatStyle { get { return _timeNavigatorFormatStyle; } }
+		public ScheduleFormatStyle TimeNavigatorFormatStyle { get { return timeNavigatorFormatStyle; } }
 
 		/// <summary>
 		/// Determines whether the TimeNavigatorFormatStyle property should be serialized.
@@ -126,7 +126,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeTimeNavigatorFormatStyle()
 		{
-			return _timeNavigatorFormatStyle.ShouldSerialize();
+			return timeNavigatorFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -135,7 +135,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetTimeNavigatorFormatStyle()
 		{
-			_timeNavigatorFormatStyle.Reset();
+			timeNavigatorFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -145,7 +145,7 @@ namespace Janus.Windows.Schedule
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle used to draw the headers in the Schedule control.")]
 		public ScheduleFormatStyle HeadersFormatStyle
-		{get{return _headersFormatStyle;}}
+		{get{return headersFormatStyle;}}
 
 		/// <summary>
 		/// Determines whether the HeadersFormatStyle property should be serialized.
@@ -153,7 +153,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeHeadersFormatStyle()
 		{
-			return _headersFormatStyle.ShouldSerialize();
+			return headersFormatStyle.ShouldSerialize();
 		}
 
 		/// <summary>
@@ -162,7 +162,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetHeaderFormatStyle()
 		{
-			_headersFormatStyle.Reset();
+			headersFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -171,7 +171,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The all day area background style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle to apply to the all-day area on day and work-week view.")]
-		public ScheduleFormatStyle AllDayAreaBackgroundStyle { get { return _allDayAreaBackgroundStyle; } }
+		public ScheduleFormatStyle AllDayAreaBackgroundStyle { get { return allDayAreaBackgroundStyle; } }
 		
 		/// <summary>
 		/// Determines whether the AllDayAreaBackgroundStyle property should be serialized.
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAllDayAreaBackgroundStyle()
 		{
-			return _allDayAreaBackgroundStyle.ShouldSerialize();
+			return allDayAreaBackgroundStyle.ShouldSerialize();
 		}
 		
 		/// <summary>
@@ -188,7 +188,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetAllDayAreaBackgroundStyle()
 		{
-			_allDayAreaBackgroundStyle.Reset();
+			allDayAreaBackgroundStyle.Reset();
 		}
 
 		/// <summary>
@@ -197,7 +197,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The appointments format style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appointments"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the ScheduleAppointment objects in the Schedule control.")]
-		public ScheduleFormatStyle AppointmentsFormatStyle { get { return _appointmentsFormatStyle; } }
+		public ScheduleFormatStyle AppointmentsFormatStyle { get { return appointmentsFormatStyle; } }
 		
 		/// <summary>
 		/// Determines whether the AppointmentsFormatStyle property should be serialized.
@@ -205,7 +205,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAppointmentsFormatStyle()
 		{
-			return _appointmentsFormatStyle.ShouldSerialize();
+			return appointmentsFormatStyle.ShouldSerialize();
 		}
 		
 		/// <summary>
@@ -214,7 +214,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetAppointmentFormatStyle()
 		{
-			_appointmentsFormatStyle.Reset();
+			appointmentsFormatStyle.Reset();
 		}
 
 		/// <summary>
@@ -223,7 +223,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The working hour background style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of the rows, in the working hour range,  when the Schedule is in day or work week views.")]
-		public ScheduleFormatStyle WorkingHourBackgroundStyle { get { return _workingHourBackgroundStyle; } }
+		public ScheduleFormatStyle WorkingHourBackgroundStyle { get { return workingHourBackgroundStyle; } }
 		
 		/// <summary>
 		/// Determines whether the WorkingHourBackgroundStyle property should be serialized.
@@ -231,7 +231,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeWorkingHourBackgroundStyle()
 		{
-			return _workingHourBackgroundStyle.ShouldSerialize();
+			return workingHourBackgroundStyle.ShouldSerialize();
 		}
 		
 		/// <summary>
@@ -240,7 +240,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetWorkingHourBackgroundStyle()
 		{
-			_workingHourBackgroundStyle.Reset();
+			workingHourBackgroundStyle.Reset();
 		}
 
 		/// <summary>
@@ -249,7 +249,7 @@ namespace Janus.Windows.Schedule
 		/// <value>The alternating working hour background style.</value>
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content), Category("Appearance"),
          TypeConverter(typeof(ExpandableObjectConverter)),Description("The ScheduleFormatStyle object used to draw the background of alternating rows, in the working hour range, when the Schedule is in day or work week views.")]
-		public ScheduleFormatStyle AlternatingWorkingHourBackgroundStyle { get { return _alternatingWorkingHourBackgroundStyle; } }
+		public ScheduleFormatStyle AlternatingWorkingHourBackgroundStyle { get { return alternatingWorkingHourBackgroundStyle; } }
 		
 		/// <summary>
 		/// Determines whether the AlternatingWorkingHourBackgroundStyle property should be serialized.
@@ -257,7 +257,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeAlternatingWorkingHourBackgroundStyle()
 		{
-			return _alternatingWorkingHourBackgroundStyle.ShouldSerialize();
+			return alternatingWorkingHourBackgroundStyle.ShouldSerialize();
 		}
 		
 		/// <summary>
@@ -266,7 +266,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetAlternatingWorkingHourBackgroundStyle()
 		{
-			_alternatingWorkingHourBackgroundStyle.Reset();
+			alternatingWorkingHourBackgroundStyle.Reset();
 		}
     
         /// <summary>
@@ -281,20 +281,20 @@ namespace Janus.Windows.Schedule
 			jj=60/(int)interval;
 
 			#region instantiate properties
-			this._recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
+			this.recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
 			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,true);
 			this._dateAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
 			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
-            this._fields = new ScheduleFieldCollection(this);
-			this._storedFilters=new ScheduleStoredFilterCollection(this);
+            this.fields = new ScheduleFieldCollection(this);
+			this.storedFilters=new ScheduleStoredFilterCollection(this);
 			this.owners = new Janus.Windows.Schedule.ScheduleAppointmentOwnerCollection(this);
-			this._selectedAppointments=new ScheduleSelectedAppointments(this);
+			this.selectedAppointments=new ScheduleSelectedAppointments(this);
             this._scheduleLayouts =new ScheduleLayoutCollection(this);
 			this.dates=new Janus.Windows.Schedule.DateCollection(this);
 
 
 			this._viewType=Janus.Windows.Schedule.ScheduleView.DayView;
-			this._previousView=Janus.Windows.Schedule.ScheduleView.DayView;
+			this.previousView=Janus.Windows.Schedule.ScheduleView.DayView;
 			#endregion
 
 
@@ -323,44 +323,44 @@ namespace Janus.Windows.Schedule
 			this._toolTipTimer = new Timer();
 			this._toolTipTimer.Tick+=new EventHandler(OnToolTipTimerTick);
 
-			this._settingsKey = EncodedStrings.Decode("");
+			this.settingsKey = EncodedStrings.Decode("");
 			this._appointmentMargin = 4;
 
-			this._hourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.Hour);
-			this._hourBackgroundStyle.Key = EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.hourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.Hour);
+			this.hourBackgroundStyle.Key = EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 			
-			this._alternatingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
-			this._alternatingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.alternatingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
+			this.alternatingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 
-			this._alternatingWorkingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
-			this._alternatingWorkingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.alternatingWorkingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
+			this.alternatingWorkingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 
-			this._workingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.WorkHour);
-			this._workingHourBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.workingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.WorkHour);
+			this.workingHourBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 
-			this._selectedFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.Selected);
-			this._selectedFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.selectedFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.Selected);
+			this.selectedFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._selectedInactiveFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.SelectedInactive);
-			this._selectedInactiveFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.selectedInactiveFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.SelectedInactive);
+			this.selectedInactiveFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._allDayAreaBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.AllDay);
-			this._allDayAreaBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.allDayAreaBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.AllDay);
+			this.allDayAreaBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 
-			this._appointmentsFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Appointment);
-			this._appointmentsFormatStyle.Key = EncodedStrings.Decode("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.appointmentsFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Appointment);
+			this.appointmentsFormatStyle.Key = EncodedStrings.Decode("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._timeNavigatorFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.TimeNavigator);
-			this._timeNavigatorFormatStyle.Key = EncodedStrings.Decode("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.timeNavigatorFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.TimeNavigator);
+			this.timeNavigatorFormatStyle.Key = EncodedStrings.Decode("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._headersFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.Header);
+			this.headersFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.Header);
 			HeadersFormatStyle.Key = EncodedStrings.Decode("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
-			this._dayViewFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
-			this._dayViewFormatStyle.Key = EncodedStrings.Decode("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.weekDaysBackgroundStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
+			this.weekDaysBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
 
-			this._monthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
-			this._monthDaysFormatStyle.Key = EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.monthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
+			this.monthDaysFormatStyle.Key = EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
 
 			this.alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
 			this.alternatingMonthDaysFormatStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
@@ -458,7 +458,7 @@ namespace Janus.Windows.Schedule
         /// <param name="disposing">true to release both managed and unmanaged resources; false to release only unmanaged resources.</param>
         protected override void Dispose(bool disposing)
         {
-            if (this._saveSettings && !this.DesignMode)
+            if (this.saveSettings && !this.DesignMode)
             {
                 this.SaveComponentSettings();
             }
@@ -531,7 +531,7 @@ namespace Janus.Windows.Schedule
 		[Browsable(false)]
 		public RecurrenceAppointmentCollection RecurrenceAppointments
 		{
-			get{return this._recurrenceAppointments;}
+			get{return this.recurrenceAppointments;}
 		}
 
 		/// <summary>
@@ -629,7 +629,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeDates()
 		{
-			if (this._currentLayout != null)
+			if (this.currentLayout != null)
 				return false;
 			return this._viewType==ScheduleView.DayView&&this.dates.Count>1;
 		}
@@ -653,7 +653,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeDayViewHourRange()
 		{
-			if (this._currentLayout != null)
+			if (this.currentLayout != null)
 				return false;
 			return this._dayViewHourRanges.Count > 0;
 		}
@@ -774,13 +774,13 @@ namespace Janus.Windows.Schedule
 		[Category("Appearance"),Description("Specifies the style used to display dates in a Schedule control."),DefaultValue(Janus.Windows.Schedule.ScheduleView.DayView)]
 		public ScheduleView View
 		{
-			get{return this._previousView;}
+			get{return this.previousView;}
 			set
 			{
 				if (!Enum.IsDefined(typeof(ScheduleView),value))
 					throw new InvalidEnumArgumentException();
 
-				if (this._previousView != value)
+				if (this.previousView != value)
 				{
 					this._isExecutingDatesChanged = true;
 					if (!this.OnDatesChanging())
@@ -856,7 +856,7 @@ namespace Janus.Windows.Schedule
 					{
 						_isWorkWeek = true;
 						value = ScheduleView.DayView;
-						this._previousView = ScheduleView.WorkWeek;
+						this.previousView = ScheduleView.WorkWeek;
 						_layoutChanged = true;
 						this._refreshVisibleDays = true;
                         this._viewType = value;
@@ -865,7 +865,7 @@ namespace Janus.Windows.Schedule
 					else
 					{
 						_isWorkWeek = false;
-						this._previousView = value;
+						this.previousView = value;
 					}
 
 					this._viewType=value;
@@ -876,7 +876,7 @@ namespace Janus.Windows.Schedule
 					this.RefreshUI();
 					if (this._viewType != ScheduleView.DayView)
 						this.UpdateVisibleDates();
-					else if (this._previousView == ScheduleView.DayView)
+					else if (this.previousView == ScheduleView.DayView)
 					{
 						this.dates.SetDate(this._displayDate);
 						this.UpdateRenamingHost();

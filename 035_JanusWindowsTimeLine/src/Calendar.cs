@@ -16,7 +16,7 @@ using Janus.Windows.TimeLine.Internal;
 namespace Janus.Windows.TimeLine
 {
 	[ToolboxItem(false)]
-	public class Calendar : Control, IFormatStyleOwner, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
+	public class Calendar : Control, JNSA, IJanusXmlLayoutsSupport, ISupportVisualStyles, IVisualStyleManagerListener
 	{
 		private const int WS_EX_TOOLWINDOW = 0x80;
 		private const int WM_CAPTURECHANGED = 0x215;
@@ -290,7 +290,7 @@ namespace Janus.Windows.TimeLine
 			base.Dispose(disposing);
 		}
 
-		TimeLine IFormatStyleOwner.TimeLine
+		TimeLine JNSA.TimeLine
 		{
 			get
 			{

@@ -87,16 +87,16 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                IntPtr appWorkspace = Janus.Windows.TimeLine.JNSAO.a(IntPtr.Zero, "MsctlsProgress32");
-                int oleColor = Janus.Windows.TimeLine.JNSAO.a(appWorkspace, 15);
+                IntPtr appWorkspace = NativeMethods.OpenThemeData(IntPtr.Zero, "MsctlsProgress32");
+                int oleColor = NativeMethods.GetThemeSysColor(appWorkspace, 15);
                 this.uo = ColorTranslator.FromOle(oleColor);
-                JNSAO.a(appWorkspace, 1, 1, 3823, ref oleColor);
+                NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3823, ref oleColor);
                 this.h = ColorTranslator.FromOle(oleColor);
                 this.f = SystemColors.ControlLightLight;
                 this.g = SystemColors.ControlDark;
-                JNSAO.a(appWorkspace, 1, 1, 3822, ref oleColor);
+                NativeMethods.GetThemeColor(appWorkspace, 1, 1, 3822, ref oleColor);
                 this.up = ColorTranslator.FromOle(oleColor);
-                JNSAO.a(ref appWorkspace);
+                NativeMethods.CloseThemeData(ref appWorkspace);
 
                 VisualStyleElement ve = VisualStyleElement.ExplorerBar.HeaderBackground.Normal;
                 if (this.SetRendererElement(ve))

@@ -372,7 +372,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 		/// <summary>
-		/// Defaults are assigned before ValidateLicense and the g and h calls run, so those calls
+		/// Defaults are assigned before ValidateLicense, InitializeComponent and InitializeMembers run, so those calls
 		/// already see the default field values.
 		/// </summary>
 		public TimeLine()
@@ -447,8 +447,8 @@ namespace Janus.Windows.TimeLine
 			focusZone = FocusZone.BottomTierScale;
 			tabKeyNavigation = true;
 			ValidateLicense();
-			g();
-			h();
+			InitializeComponent();
+			InitializeMembers();
 			// UserPaint, AllPaintingInWmPaint and OptimizedDoubleBuffer let the control paint
 			// everything itself into a back buffer. ResizeRedraw repaints the whole control on
 			// every resize, and Selectable lets it take keyboard focus.
@@ -579,63 +579,63 @@ namespace Janus.Windows.TimeLine
 				currentLayout.Update();
 				if ((currentLayout.Persistence & PersistenceMode.Fields) == 0)
 				{
-					d(writer);
+					WriteFields(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.Groups) == 0)
 				{
-					b(writer);
+					WriteGroups(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.WorkingHourSchema) != 0)
 				{
-					c(writer);
+					WriteWorkingHourSchema(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.GroupHeaderTotals) == 0)
 				{
-					g(writer);
+					WriteGroupHeaderTotals(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.StoredFilters) == 0)
 				{
-					h(writer);
+					WriteStoredFilters(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.FilterCondition) == 0)
 				{
-					i(writer);
+					WriteFilterCondition(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.InternalImageList) == 0)
 				{
-					j(writer);
+					WriteInternalImageList(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.AppearanceProperties) == 0)
 				{
-					m(writer);
+					SaveAppearanceProperties(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.OtherProperties) == 0)
 				{
-					k(writer);
+					SaveLayoutProperties(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.FormatConditions) == 0)
 				{
-					e(writer);
+					WriteFormatConditions(writer);
 				}
 				if ((currentLayout.Persistence & PersistenceMode.DropDownCalendar) == 0)
 				{
-					l(writer);
+					SaveCalendarLayout(writer);
 					return;
 				}
 			}
 			else
 			{
-				d(writer);
-				b(writer);
-				c(writer);
-				g(writer);
-				h(writer);
-				i(writer);
-				j(writer);
-				m(writer);
-				k(writer);
-				e(writer);
-				l(writer);
+				WriteFields(writer);
+				WriteGroups(writer);
+				WriteWorkingHourSchema(writer);
+				WriteGroupHeaderTotals(writer);
+				WriteStoredFilters(writer);
+				WriteFilterCondition(writer);
+				WriteInternalImageList(writer);
+				SaveAppearanceProperties(writer);
+				SaveLayoutProperties(writer);
+				WriteFormatConditions(writer);
+				SaveCalendarLayout(writer);
 			}
 		}
 		/// <summary>

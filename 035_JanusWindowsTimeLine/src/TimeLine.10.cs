@@ -179,21 +179,21 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.afi)
                 {
-                    base.VerticalScrollBar.Value = base.VerticalScrollBar.Value + 1;
+                    base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value + 1;
                 }
                 else
                 {
-                    base.VerticalScrollBar.Value = base.VerticalScrollBar.Value - 1;
+                    base.VerticalScrollingBar.Value = base.VerticalScrollingBar.Value - 1;
                 }
             }
             else if (this.afi)
             {
-                base.HorizontalScrollBar.Value = base.HorizontalScrollBar.Value + 1;
+                base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value + 1;
                 this.OnHorizontalScroll(ScrollEventType.SmallIncrement);
             }
             else
             {
-                base.HorizontalScrollBar.Value = base.HorizontalScrollBar.Value - 1;
+                base.HorizontalScrollingBar.Value = base.HorizontalScrollingBar.Value - 1;
                 this.OnHorizontalScroll(ScrollEventType.SmallDecrement);
             }
         }
@@ -671,8 +671,8 @@ namespace Janus.Windows.TimeLine
                         else
                         {
                             // Scrolls up only when the group row is above the first visible row.
-                            if (ht.OrderIndex < base.VerticalScrollBar.Value)
-                                base.VerticalScrollBar.Value = ht.OrderIndex;
+                            if (ht.OrderIndex < base.VerticalScrollingBar.Value)
+                                base.VerticalScrollingBar.Value = ht.OrderIndex;
                         }
                     }
                     currentItem = null;

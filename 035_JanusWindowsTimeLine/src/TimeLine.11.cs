@@ -624,7 +624,7 @@ namespace Janus.Windows.TimeLine
                 {
                 // Items whose layout bounds lie entirely outside the region being repainted are
                 // skipped.
-                Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds));
+                Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.itemBounds));
                 if (!bounds.IsEmpty)
                 {
                     TimeLineFormatStyle formatStyleCopy = itemFormatStyleCopy;
@@ -701,7 +701,7 @@ namespace Janus.Windows.TimeLine
                         graphics,
                         this,
                         Janus.Windows.TimeLine.OwnerDrawnArea.Items,
-                        TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds),
+                        TimeLineHelper.ToRectangle(timeLinItem.itemBounds),
                         timeLinItem,
                         null,
                         timeLinItem.StartTime);
@@ -728,7 +728,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (TimeLineItem timeLinItem in afb)
                 {
-                        Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds));
+                        Rectangle bounds = Rectangle.Intersect(rectangle, TimeLineHelper.ToRectangle(timeLinItem.itemBounds));
                         if (!bounds.IsEmpty)
                         {
                             TimeLineFormatStyle formatStyleCopy = itemFormatStyleCopy;
@@ -798,7 +798,7 @@ namespace Janus.Windows.TimeLine
                                 graphics,
                                 this,
                                 Janus.Windows.TimeLine.OwnerDrawnArea.Items,
-                                TimeLineHelper.ToRectangle(timeLinItem.LayoutBounds),
+                                TimeLineHelper.ToRectangle(timeLinItem.itemBounds),
                                 timeLinItem,
                                 null,
                                 timeLinItem.StartTime);
@@ -858,7 +858,7 @@ namespace Janus.Windows.TimeLine
         internal void DrawItemsBackground(Graphics graphics, TimeLineItem item, Rectangle bounds, TimeLineFormatStyle formatStyle, TimeLineFormatStyle barFormatStyle, TimeLineFormatStyle estimatedFormatStyle, Rectangle clipRectangle, bool applyClip)
         {
             // item bounds
-            Rectangle itemBounds = TimeLineHelper.ToRectangle(item.LayoutBounds);
+            Rectangle itemBounds = TimeLineHelper.ToRectangle(item.itemBounds);
 
             // The selected styles are layered onto a selected item. Without focus,
             // HighlightInactive adds the inactive style, Never falls through to the active style,
@@ -967,7 +967,7 @@ namespace Janus.Windows.TimeLine
             }
 
             Brush fontBrush = timeLineFormatStyle.GetForeBrush( GetTextColor() ) ;
-            Rectangle r = TimeLineHelper.ToRectangle(item.LayoutBounds);
+            Rectangle r = TimeLineHelper.ToRectangle(item.itemBounds);
             Rectangle textRect = r;
             // The image is obtained through GetImageForVirtualMode using the resolved index, which
             // may be -1.

@@ -160,14 +160,14 @@ namespace Janus.Windows.TimeLine
 			int top = base.GetHeaderHeight() + this.ClientRectangle.Top + 1;
 			int headerTop = top;
 			LayoutRow previousRow = null;
-			bool groupRowsThemed = this.b(ThemedArea.GroupRows);
-			bool rowHeaderThemed = this.b(ThemedArea.RowHeader);
+			bool groupRowsThemed = this.NeedsFlatStyling(ThemedArea.GroupRows);
+			bool rowHeaderThemed = this.NeedsFlatStyling(ThemedArea.RowHeader);
 			// These styles are built once per paint and shared by every row, so group and
 			// group-row styles are merged into copies per row instead of into these.
 			TimeLineFormatStyle groupRowStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
 			TimeLineFormatStyle rowHeaderStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-			VisualStyle groupRowsVisualStyle = this.a(ThemedArea.GroupRows);
-			VisualStyle rowHeaderVisualStyle = this.a(ThemedArea.RowHeader);
+			VisualStyle groupRowsVisualStyle = this.GetStyle(ThemedArea.GroupRows);
+			VisualStyle rowHeaderVisualStyle = this.GetStyle(ThemedArea.RowHeader);
 			// Declared outside the loop so the indent decision below can see the header event's
 			// result.
 			bool handled = false;
@@ -257,7 +257,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (groupRowsThemed)
 				{
-					VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
+					VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
 					Pen themedPen = this.painter.a(visualStyle);
 					g.DrawLine(themedPen, this.ClientRectangle.Left, previousRow.Bounds.Bottom - 1, this.ClientRectangle.Width, previousRow.Bounds.Bottom - 1);
 					themedPen.Dispose();
@@ -280,7 +280,7 @@ namespace Janus.Windows.TimeLine
 		internal void DrawRowIndent(Graphics g, Rectangle bounds, LayoutRow row, int top, int level, bool themed, TimeLineFormatStyle style, bool blackLines)
 		{
 			Pen pen = null;
-			VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
+			VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
 			// Pen priority: themed, then black lines, then the darkened gradient color, then the
 			// darkened back color.
 			if (themed)

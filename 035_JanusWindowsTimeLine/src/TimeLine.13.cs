@@ -3,7 +3,7 @@
  * properties that control them. DrawRemainingRange fills a tier's background and selection
  * highlight, then hands each interval to DrawDateRange, which turns seconds into pixels and places
  * one caption per interval. DrawEveryTime does the same for the bottom tier through an overload
- * that takes a prepared TextDrawer. UpdateSelectedRange turns the selected dates into a pixel
+ * that takes a prepared JNSAB. UpdateSelectedRange turns the selected dates into a pixel
  * rectangle, and both tiers use it. Format styles are layered with Merge, starting from a base
  * style and adding group, row and selection styles, and each resulting style is disposed after
  * drawing. Most property setters store the new value and call Invalidate only when it changed.
@@ -36,14 +36,14 @@ namespace Janus.Windows.TimeLine
 		/// <param name="rect">The bounding rectangle of the group row.</param>
 		/// <param name="hoverArea">The <see cref="GroupRowHitArea"/> of the row being drawn.</param>
 		/// <param name="groupRow">The <see cref="TimeLineGroupRow"/> to draw.</param>
-		/// <param name="stringDrawer">The <see cref="TextDrawer"/> that does the actual drawing.</param>
+		/// <param name="stringDrawer">The <see cref="JNSAB"/> that does the actual drawing.</param>
 		/// <param name="hover">When set, a top border is drawn.</param>
 		/// <param name="useTheme"><lang cref="bool"/> indicating whether the themed colors are used.</param>
 		/// <param name="style">The <see cref="VisualStyle"/> to apply when creating the background image.</param>
 		/// <param name="lookup">The base <see cref="TimeLineFormatStyle"/>.</param>
 		/// <param name="clipRectangle">The clipping rectangle.</param>
 		/// <param name="drawText">Indictes whether text should be drawn</param>
-        private void DrawRowBorder(Graphics graphics, Rectangle rect, GroupRowHitArea hoverArea, TimeLineGroupRow groupRow, TextDrawer stringDrawer,
+        private void DrawRowBorder(Graphics graphics, Rectangle rect, GroupRowHitArea hoverArea, TimeLineGroupRow groupRow, JNSAB stringDrawer,
 																	GroupRowHitArea hover, bool useTheme, VisualStyle style, TimeLineFormatStyle lookup, 
 																	Rectangle clipRectangle, bool drawText)
 		{									
@@ -271,7 +271,7 @@ namespace Janus.Windows.TimeLine
                 // An empty caption is not drawn.
                 if (displayText.Length > 0)
                 {
-                    stringDrawer.DrawString(graphics, displayText,
+                    stringDrawer.a(graphics, displayText,
 
                             rectRta1,
 
@@ -477,7 +477,7 @@ namespace Janus.Windows.TimeLine
 		/// Draws the range of dates in the given tier.
 		/// </summary>
 		internal void DrawDateRange(Graphics graphics, Timescale scale, DateTime aderStartDate, Rectangle drawingArea, 
-										TextDrawer stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
+										JNSAB stringDrawer, TimeLineFormatStyle captionStyle, bool includeYear, bool showZones,
 										float pixelsPerSecond, bool topTier)
 		{
             RectangleF item;
@@ -586,7 +586,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				// The measured width plus one pixel is the space this caption needs.
-				float spot1 = stringDrawer.MeasureString(graphics, formatedDate,
+				float spot1 = stringDrawer.a(graphics, formatedDate,
 
                     scale.Font,
 
@@ -638,7 +638,7 @@ namespace Janus.Windows.TimeLine
 
                     OnDrawTimeLineArea(e);
                     if (!e.Handled)
-                        stringDrawer.DrawString(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
+                        stringDrawer.a(graphics, formatedDate, TimeLineHelper.ToRectangle(item), scale.Font, foreBrush);
                 }
 
 				// The next interval starts where this one ended, both in pixels and in dates.
@@ -1011,11 +1011,11 @@ namespace Janus.Windows.TimeLine
 		{
 			// Captions are drawn on one line, centred vertically and left-aligned. This drawer is
 			// disposed at the end of the method.
-			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
+			JNSAB noWordWrapStringDrawer = new JNSAB(!UseCompatibleTextRendering);
 
-			noWordWrapStringDrawer.SetWordWrap(false);
-			noWordWrapStringDrawer.SetLineAlignment(StringAlignment.Center);
-			noWordWrapStringDrawer.SetAlignment(StringAlignment.Near);
+			noWordWrapStringDrawer.WordWrap = false;
+			noWordWrapStringDrawer.LineAlignment = StringAlignment.Center;
+			noWordWrapStringDrawer.Alignment = StringAlignment.Near;
 
 			bool usesVisualStylesThemedtoLookLikeOfficeTiers = this.AreaUsesOfficeThemeColorBlending(ThemedArea.UpperTierScale);
 
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.TimeLine
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
-				if (TimeLineHelper.IsOfficeVisualStyle(this.AreaUsesVisualStyle(ThemedArea.UpperTierScale)))
+				if (TimeLineHelper.IsOfficeVisualStyle(this.GetStyle(ThemedArea.UpperTierScale)))
 				{
 					dcbrush = new LinearGradientBrush(rta1, this.painter.LightBackColor, this.painter.DarkBackColor, 90);
 				}
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.TimeLine
 			// dark colour is used, or ControlDark when there is no colour table.
 			if(usesVisualStylesThemedtoLookLikeOfficeTiers)
 			{
-				VisualStyle convertedTheme = this.AreaUsesVisualStyle(ThemedArea.UpperTierScale);
+				VisualStyle convertedTheme = this.GetStyle(ThemedArea.UpperTierScale);
 
 				borderPen = this.painter.GetPen(convertedTheme);
 			}
@@ -1152,7 +1152,7 @@ namespace Janus.Windows.TimeLine
 
 			borderPen = null;
 
-			noWordWrapStringDrawer.Dispose();
+			noWordWrapStringDrawer.ResetFormat();
 
 			defaultColors.DisposeStyleCachedData();
 		}
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.TimeLine
 
 			TimeLineFormatStyle selectedTire = null;
 
-			VisualStyle convertedTheme = this.AreaUsesVisualStyle(ThemedArea.LowerTierScale);
+			VisualStyle convertedTheme = this.GetStyle(ThemedArea.LowerTierScale);
 
 			if (tempTheme)
 			{
@@ -1248,15 +1248,15 @@ namespace Janus.Windows.TimeLine
             }
 
 			// Bottom-tier captions are aligned to the bottom edge and the left side.
-			TextDrawer noWordWrapStringDrawer = new TextDrawer(!UseCompatibleTextRendering);
+			JNSAB noWordWrapStringDrawer = new JNSAB(!UseCompatibleTextRendering);
 
-			noWordWrapStringDrawer.SetLineAlignment(StringAlignment.Far);
+			noWordWrapStringDrawer.LineAlignment = StringAlignment.Far;
 
-			noWordWrapStringDrawer.SetAlignment(StringAlignment.Near);
+			noWordWrapStringDrawer.Alignment = StringAlignment.Near;
             this.DrawEveryTime(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
 
 
-			noWordWrapStringDrawer.Dispose();
+			noWordWrapStringDrawer.ResetFormat();
 
 			//the small line at the top of each caption item line
 			if(tempTheme)

@@ -43,7 +43,7 @@ namespace Janus.Windows.TimeLine
             Pen pen = null;
             // When themed, the pen comes from painter for the lower-tier visual style. Otherwise it is
             // built from formatStyle's colour for ak().
-            VisualStyle visualStyle = this.a(ThemedArea.LowerTierScale);
+            VisualStyle visualStyle = this.GetStyle(ThemedArea.LowerTierScale);
             if (themed)
             {
                 pen = this.painter.a(visualStyle);
@@ -545,8 +545,8 @@ namespace Janus.Windows.TimeLine
                         {
                             return;
                         }
-                        VisualStyle visualStyle = this.a(ThemedArea.GroupRows);
-                        bool themed = this.b(ThemedArea.GroupRows);
+                        VisualStyle visualStyle = this.GetStyle(ThemedArea.GroupRows);
+                        bool themed = this.NeedsFlatStyling(ThemedArea.GroupRows);
                         TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
@@ -559,9 +559,9 @@ namespace Janus.Windows.TimeLine
                         Janus.Windows.TimeLine.Internal.LayoutRow group = owner as Janus.Windows.TimeLine.Internal.LayoutRow;
                         if (group != null)
                         {
-                            bool themed = this.b(ThemedArea.RowHeader);
+                            bool themed = this.NeedsFlatStyling(ThemedArea.RowHeader);
                             TimeLineFormatStyle headerStyle = new TimeLineFormatStyle(this.headerFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
-                            VisualStyle visualStyle = this.a(ThemedArea.RowHeader);
+                            VisualStyle visualStyle = this.GetStyle(ThemedArea.RowHeader);
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
                             // the group's top and c().
@@ -878,7 +878,7 @@ namespace Janus.Windows.TimeLine
             }
             else if (this.afl != null)
             {
-                this.afl.a(!this.afl.a());
+                this.afl.IsHotTracking = !this.afl.IsHotTracking;
                 this.Invalidate(TimeLineHelper.ToRectangle(this.afl.itemBounds));
                 this.ahr++;
                 // Once ahr goes past 4, ar() ends the toggling.
@@ -903,10 +903,10 @@ namespace Janus.Windows.TimeLine
             this.i(null);
         }
 
-        internal JNSL @as()
+        internal TimeLineTable @as()
         {
-            // The cast throws InvalidCastException if dataManager's root table is not a JNSL.
-            return (JNSL) this.dataManager.RootTable;
+            // The cast throws InvalidCastException if dataManager's root table is not a TimeLineTable.
+            return (TimeLineTable) this.dataManager.RootTable;
         }
 
         /// <summary>

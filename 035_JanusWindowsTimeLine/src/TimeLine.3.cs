@@ -1,6 +1,6 @@
 /*
- * Saves the control's appearance into a layout and restores it. SaveLayoutProperties writes each
- * setting only when it differs from its default. LoadLayoutProperties reads every key back and
+ * Saves the control's appearance into a layout and restores it. SaveAppearanceProperties writes each
+ * setting only when it differs from its default. LoadAppearanceProperties reads every key back and
  * uses that same default when the key is absent, so the two methods must agree on keys and
  * defaults. CurrentLayout swaps the attached TimeLineLayout and calls LoadCurrentLayout, which
  * either clears the control or deserializes the stored layout data and rebinds to the layout's
@@ -24,7 +24,7 @@ namespace Janus.Windows.TimeLine
 		/// 20 or a border style of SunkenLight3D writes nothing and reads back as that same value.
 		/// A new setting needs a key here and a read with the same key and default there.
 		/// </summary>
-		private void SaveLayoutProperties(JanusLayoutWriter writer)
+		private void SaveAppearanceProperties(JanusLayoutWriter writer)
 		{
 			if (ShouldSerializeBackColor())
 			{
@@ -247,7 +247,7 @@ namespace Janus.Windows.TimeLine
 		/// BackColor, FlatBorderColor, ThemedAreas, Font, VisualStyle and the Office settings go
 		/// through their property setters. k() is called last, after every value has been assigned.
 		/// </summary>
-		private void LoadLayoutProperties(JanusLayoutReader reader)
+		private void LoadAppearanceProperties(JanusLayoutReader reader)
 		{
 			LoadFormatStyle(reader, global::a.apr("ᒰᓛᓘᓞᓙᒻᓘᓠᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), groupRowFormatStyle);
 			LoadFormatStyle(reader, global::a.apr("ᒲᓝᓎᓖᓜᒫᓊᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), agl);

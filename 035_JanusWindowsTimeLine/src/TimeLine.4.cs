@@ -844,7 +844,7 @@ namespace Janus.Windows.TimeLine
 			}
 
 			// Each area may carry its own visual style, which can differ from the control's.
-			VisualStyle visualStyle = this.GetAreaVisualStyle(invalidArea);
+			VisualStyle visualStyle = this.GetStyle(invalidArea);
 
 			switch (invalidArea)
 			{

@@ -343,14 +343,14 @@ namespace Janus.Windows.TimeLine
 				ignoreChangeEvents = item;
 				// The row is kept in a local because item.Row is cleared before the values are
 				// written. All the writes go through this local.
-				JanusRow row = item.Row;
-				item.Row = null;
+				JanusRow row = item.dataRow;
+				item.dataRow = null;
 				
-				row.SetValue(EstimatedEndTimeField, item.EstimatedEndTime);
-				row.SetValue(EstimatedStartTimeField, item.EstimatedStartTime);
-				row.SetValue(StartTimeField, item.StartTime);
-				row.SetValue(EndTimeField, item.EndTime);
-				row.SetValue(TextField, item.Text);
+				row.SetValue(GetEndDateMemberField, item.EstimatedEndTime);
+				row.SetValue(GetStartDateMemberField, item.EstimatedStartTime);
+				row.SetValue(GetStartTimeMemberField, item.StartTime);
+				row.SetValue(GetEndTimeMemberField, item.EndTime);
+				row.SetValue(GetTitleMemberField, item.Text);
 				row.EndEdit();
 
 				ignoreChangeEvents = null;
@@ -366,13 +366,13 @@ namespace Janus.Windows.TimeLine
 			if (BoundList != null)
 			{
 				ignoreChangeEvents = item;
-				JanusRow row = item.Row;
+				JanusRow row = item.dataRow;
 				row.BeginEdit();
-				row.SetValue(StartTimeField, item.StartTime);
-                row.SetValue(EndTimeField, item.EndTime);
-                row.SetValue(TextField, item.Text);
-				row.SetValue(EstimatedStartTimeField, item.EstimatedStartTime);
-				row.SetValue(EstimatedEndTimeField, item.EstimatedEndTime);
+				row.SetValue(GetStartTimeMemberField, item.StartTime);
+                row.SetValue(GetEndTimeMemberField, item.EndTime);
+                row.SetValue(GetTitleMemberField, item.Text);
+				row.SetValue(GetStartDateMemberField, item.EstimatedStartTime);
+				row.SetValue(GetEndDateMemberField, item.EstimatedEndTime);
 				// Each field is read from the layout property "Field" plus its position in Fields.
 				// With three fields, the properties read are Field0, Field1 and Field2, in that
 				// order.
@@ -620,7 +620,7 @@ namespace Janus.Windows.TimeLine
 			// ends its pending edit.
 			if (item == null)
 				return;
-			item.Row.EndEdit();
+			item.dataRow.EndEdit();
 		}
 
 		/// <summary>
@@ -1127,9 +1127,9 @@ namespace Janus.Windows.TimeLine
             // it.
             SetVerticalParameters(0, _renderedItems.Count - 1, visibleRows, firstRow.Index);
             if (visibleRows >= _renderedItems.Count)
-                SetVScrollBar(false);
+                AllowVerticalScroll = false;
             else
-                SetVScrollBar(true);
+                AllowVerticalScroll = true;
         }
 
 		/// <summary>

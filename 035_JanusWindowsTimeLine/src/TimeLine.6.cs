@@ -608,8 +608,8 @@ namespace Janus.Windows.TimeLine
             // Returns an empty string when no ToolTipMember is set or the item has no Row.
             if (ToolTipMember.Length > 0)
             {
-                if (item.Row != null)
-                    return item.Row.GetValue(ToolTipMember) + "";
+                if (item.dataRow != null)
+                    return item.dataRow.GetValue(ToolTipMember) + "";
             }
 
             return "";

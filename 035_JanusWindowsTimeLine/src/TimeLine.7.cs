@@ -381,9 +381,9 @@ namespace Janus.Windows.TimeLine
 			// scaleHeight is the number of pixels per cell; dividing a measured pixel width by
 			// it turns the label width into cells.
 			float zoomFactor = scaleHeight;
-			TextMeasurer measure = new TextMeasurer(!UseCompatibleTextRendering);
-			measure.SetAlignment(StringAlignment.Center);
-			measure.SetLineAlignment(StringAlignment.Near);
+			JNSAB measure = new JNSAB(!UseCompatibleTextRendering);
+			measure.Alignment = StringAlignment.Center;
+			measure.LineAlignment = StringAlignment.Near;
 
 			TimeLineFormatStyle itemStyle = new TimeLineFormatStyle(itemFormatStyle);
 			// A collapsed group row that serves as a row header packs all its items onto one
@@ -618,7 +618,7 @@ namespace Janus.Windows.TimeLine
 		/// <param name="measure">The measurer used for the text.</param>
 		/// <param name="style">The base format style of the item.</param>
 		/// <returns>The computed width.</returns>
-		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, TextMeasurer measure, TimeLineFormatStyle style)
+		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, JNSAB measure, TimeLineFormatStyle style)
 		{
 			// In fixed-width mode, text and images are ignored and every item gets minItemWidth
 			// pixels.
@@ -676,7 +676,7 @@ namespace Janus.Windows.TimeLine
 
 			// The text is measured with the font of the fully merged style, plus two pixels of
 			// padding.
-			width += measure.MeasureString(g, text, fsMerged.GetFont(Font), 0).Width + 2;
+			width += measure.a(g, text, fsMerged.GetFont(Font), 0).Width + 2;
 			fsMerged.DisposeStyleCachedData();
 			itemStyle.DisposeStyleCachedData();
 
@@ -961,28 +961,28 @@ namespace Janus.Windows.TimeLine
 			{
 				// Vertical paging covers the display row indexes, with one page equal to the
 				// number of rows that fit and the current bar position kept.
-				SetPaging(0, rows.Count - 1, dataCellCount, verticalScrollBar.GetPosition());
+				InitVerticalScroll(0, rows.Count - 1, dataCellCount, VerticalScrollingBar.Value);
 			}
 			else
 			{
 				// With no rows, the page size is the number of rows (RowHeight - 1 apart) that fit
 				// below the header.
-				SetPaging(0, 0, (ClientRectangle.Height - GetHeaderHeight()) / (RowHeight - 1), 0);
+				InitVerticalScroll(0, 0, (ClientRectangle.Height - GetHeaderHeight()) / (RowHeight - 1), 0);
 			}
 			// Showing or hiding the bar changes the client area, so the method calls itself again
 			// and stops; the second pass sees a bar state that already matches and goes on.
 			if (dataCellCount >= rows.Count)
 			{
-				if (HasHorizontalScrollBar())
+				if (AllowHorizontalScroll)
 				{
-					SetHorizontalScrollBar(false);
+					AllowHorizontalScroll = false;
 					RefreshScrollBars();
 					return;
 				}
 			}
-			else if (!HasHorizontalScrollBar())
+			else if (!AllowHorizontalScroll)
 			{
-				SetHorizontalScrollBar(true);
+				AllowHorizontalScroll = true;
 				RefreshScrollBars();
 				return;
 			}
@@ -1031,8 +1031,8 @@ namespace Janus.Windows.TimeLine
 					// once until it is reset to -1.
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates > 365)
 							dataCellMaxSize = (120 + columnsCount / 2) * 11;
 						else
@@ -1051,18 +1051,18 @@ namespace Janus.Windows.TimeLine
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Minute:
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates > 365)
 							dataCellMaxSize = (77 + columnsCount / 2) * 11;
 						else
@@ -1082,18 +1082,18 @@ namespace Janus.Windows.TimeLine
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 180 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Hour:
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates > 365)
 							dataCellMaxSize = (77 + columnsCount / 2) * 11;
 						else
@@ -1113,11 +1113,11 @@ namespace Janus.Windows.TimeLine
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 154 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 154 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 
@@ -1134,8 +1134,8 @@ namespace Janus.Windows.TimeLine
 								int diffMonths = (FirstDate.Year - MinDate.Year) * 12 + (FirstDate.Month - MinDate.Month);
 								dataCellMaxSize = diffMonths * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 							}
-							GetHorizontalScrollBar().SetSmallChange(11);
-							GetHorizontalScrollBar().SetLargeChange(11);
+							HorizontalScrollingBar.SmallChange = 11;
+							HorizontalScrollingBar.LargeChange = 11;
 						}
 
 						// The day offset within the month uses the length of FirstDate's month.
@@ -1153,11 +1153,11 @@ namespace Janus.Windows.TimeLine
 						{
 							if (columnsCount > 40)
 								columnsCount *= 3;
-							SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+							InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 						}
 						else
 						{
-							SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+							InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 						}
 
 						break;
@@ -1165,8 +1165,8 @@ namespace Janus.Windows.TimeLine
 				case TimeLineInterval.Week:
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates > 365)
 							dataCellMaxSize = (23 + columnsCount / 2) * 11;
 						else
@@ -1178,19 +1178,19 @@ namespace Janus.Windows.TimeLine
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 46 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 46 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 
 				case TimeLineInterval.Year:
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates <= 365)
 						{
 							// Visible dates after MinDate add one more cell of scroll units.
@@ -1217,18 +1217,18 @@ namespace Janus.Windows.TimeLine
 							columnsCount *= 3;
 						// Here the page size is the client width divided by 300, not by
 						// scaleHeight.
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / 300, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 24 + columnsCount), ClientRectangle.Width / 300, dataCellMaxSize);
 					}
 					else
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					break;
 				case TimeLineInterval.Day:
 					if (dataCellMaxSize == -1)
 					{
-						GetHorizontalScrollBar().SetSmallChange(11);
-						GetHorizontalScrollBar().SetLargeChange(11);
+						HorizontalScrollingBar.SmallChange = 11;
+						HorizontalScrollingBar.LargeChange = 11;
 						if (diffBetweenDates <= 365)
 							dataCellMaxSize = (int)FirstDate.Subtract(MinDate).TotalDays * 100 / diffBetweenDates * diffBetweenDates / 100 * 11;
 						else
@@ -1248,13 +1248,13 @@ namespace Janus.Windows.TimeLine
 
 					if (diffBetweenDates <= 365)
 					{
-						SetHorizontalScrollBar(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
+						InitHorizontalScroll(0, diffBetweenDates - 1, ClientRectangle.Width / scaleHeight, dataCellMaxSize, false);
 					}
 					else
 					{
 						if (columnsCount > 40)
 							columnsCount *= 3;
-						SetHorizontalScrollBar(0, Math.Min(diffBetweenDates - 1, 82 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
+						InitHorizontalScroll(0, Math.Min(diffBetweenDates - 1, 82 + columnsCount), ClientRectangle.Width / scaleHeight, dataCellMaxSize);
 					}
 					break;
 			}
@@ -1284,9 +1284,9 @@ namespace Janus.Windows.TimeLine
 
 			// The bar is hidden when the whole range from MinDate to MaxDate is already visible.
 			if (FirstDate <= MinDate && lastDate >= MaxDate)
-				SetVerticalScrollBar(false);
+				AllowVerticalScroll = false;
 			else
-				SetVerticalScrollBar(true);
+				AllowVerticalScroll = true;
 
 			// endPos is set before item bounds are computed so the visible range is current.
 			endPos = DateToPixel(minDate, lastDate);

@@ -1133,13 +1133,13 @@ namespace Janus.Windows.TimeLine
         {
             // Uses the themed pen from painter when the border is themed, creating painter if needed.
             // Otherwise it returns a new Pen on each call, which the caller then owns.
-            if (this.b(ThemedArea.Border))
+            if (this.NeedsFlatStyling(ThemedArea.Border))
             {
                 if (this.painter == null)
                 {
                     this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
                 }
-                return this.painter.a(this.a(ThemedArea.Border));
+                return this.painter.a(this.GetStyle(ThemedArea.Border));
             }
             return new Pen(SystemColors.ControlDarkDark);
         }
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.TimeLine
             {
                 this.a(e.Graphics);
             }
-            Janus.Windows.TimeLine.Internal.JNSAB format = new Janus.Windows.TimeLine.Internal.JNSAB(!this.UseCompatibleTextRendering);
+            Janus.Windows.TimeLine.JNSAB format = new Janus.Windows.TimeLine.JNSAB(!this.UseCompatibleTextRendering);
             format.a(StringAlignment.Near);
             format.b(StringAlignment.Center);
             format.a(StringTrimming.EllipsisCharacter);

@@ -119,7 +119,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         private void InitializeMembers()
         {
             dataManager = new Janus.Windows.TimeLine.Data.JNSK(this);
-            dataManager.RootTable = new Janus.Windows.TimeLine.Data.JNSL(this);
+            dataManager.RootTable = new Janus.Windows.TimeLine.Data.TimeLineTable(this);
             // This timer's interval is the system double-click time, and its Tick is handled by e.
             this.timer = new System.Windows.Forms.Timer();
             timer.Interval = System.Windows.Forms.SystemInformation.DoubleClickTime;
@@ -434,12 +434,12 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
             
             if (restAppearance)
             {
-                this.c(reader);
+                this.LoadAppearanceProperties(reader);
             }
             
             if (restOther)
             {
-                this.b(reader);
+                this.LoadLayoutProperties(reader);
             }
             
             // The format-condition collection is always replaced with a new one, so a layout
@@ -568,9 +568,9 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
             if ((persistence & Janus.Windows.TimeLine.PersistenceMode.InternalImageList) != 0)
                 this.WriteInternalImageList(writer);
             if ((persistence & Janus.Windows.TimeLine.PersistenceMode.AppearanceProperties) != 0)
-                this.m(writer);
+                this.SaveAppearanceProperties(writer);
             if ((persistence & Janus.Windows.TimeLine.PersistenceMode.OtherProperties) != 0)
-                this.k(writer);
+                this.SaveLayoutProperties(writer);
         }
         
         /// <summary>

@@ -715,7 +715,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (TimeLine != null)
-                    return GetDataRowValue(TimeLine.StartTimeField, startTime);
+                    return GetDataRowValue(TimeLine.GetStartTimeMemberField, startTime);
                 return startTime;
             }
             set
@@ -731,7 +731,7 @@ namespace Janus.Windows.TimeLine
                     if (value > EndTime && EndTime == DateTime.MinValue)
                         EndTime = value;
                     if (this.TimeLine != null)
-                        SetDataRowValue(TimeLine.StartTimeField, value, true);
+                        SetDataRowValue(TimeLine.GetStartTimeMemberField, value, true);
                     OnItemChanged(ItemChange.StartTime);
                 }
             }
@@ -745,7 +745,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (this.TimeLine != null)
-                    return GetDataRowValue(this.TimeLine.EstimatedStartTimeField, estimatedStartTime);
+                    return GetDataRowValue(this.TimeLine.GetStartDateMemberField, estimatedStartTime);
                 return estimatedStartTime;
             }
             set
@@ -761,7 +761,7 @@ namespace Janus.Windows.TimeLine
                     if (value > estimatedEndTime && estimatedEndTime == DateTime.MinValue)
                         EstimatedEndTime = value;
                     if (this.TimeLine != null)
-                        SetDataRowValue(TimeLine.EstimatedStartTimeField, value, true);
+                        SetDataRowValue(TimeLine.GetStartDateMemberField, value, true);
                     OnItemChanged(ItemChange.EstimatedStartTime);
                 }
             }
@@ -778,7 +778,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (this.TimeLine != null)
-                    return GetDataRowValue(this.TimeLine.EndTimeField, endTime);
+                    return GetDataRowValue(this.TimeLine.GetEndTimeMemberField, endTime);
                 return endTime;
             }
             set
@@ -794,7 +794,7 @@ namespace Janus.Windows.TimeLine
                     if (value < StartTime)
                         StartTime = value;
                     if (this.TimeLine != null)
-                        SetDataRowValue(TimeLine.EndTimeField, value, true);
+                        SetDataRowValue(TimeLine.GetEndTimeMemberField, value, true);
                     OnItemChanged(ItemChange.EndTime);
                 }
             }
@@ -808,7 +808,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (this.TimeLine != null)
-                    return GetDataRowValue(TimeLine.EstimatedEndTimeField, estimatedEndTime);
+                    return GetDataRowValue(TimeLine.GetEndDateMemberField, estimatedEndTime);
                 return estimatedEndTime;
             }
             set
@@ -824,7 +824,7 @@ namespace Janus.Windows.TimeLine
                     if (value < estimatedStartTime)
                         EstimatedStartTime = value;
                     if (this.TimeLine != null)
-                        SetDataRowValue(TimeLine.EstimatedEndTimeField, value, true);
+                        SetDataRowValue(TimeLine.GetEndDateMemberField, value, true);
                     OnItemChanged(ItemChange.EstimatedEndTime);
                 }
             }
@@ -837,7 +837,7 @@ namespace Janus.Windows.TimeLine
             get
             {
                 if (this.TimeLine != null)
-                    return "" + GetDataRowValue(TimeLine.TextField, text);
+                    return "" + GetDataRowValue(TimeLine.GetTitleMemberField, text);
                 return text;
             }
             set
@@ -852,7 +852,7 @@ namespace Janus.Windows.TimeLine
                         text = value;
 
                         if (this.TimeLine != null)
-                            SetDataRowValue(TimeLine.TextField, value, true);
+                            SetDataRowValue(TimeLine.GetTitleMemberField, value, true);
                         OnItemChanged(ItemChange.Text);
                     }
                 }
@@ -999,19 +999,19 @@ namespace Janus.Windows.TimeLine
                 dataRow.BeginEdit();
                 if (startTime < this.EndTime)
                 {
-                    if (!string.IsNullOrEmpty(TimeLine.StartTimeField))
-                        dataRow.SetValue(TimeLine.StartTimeField, startTime);
+                    if (!string.IsNullOrEmpty(TimeLine.GetStartTimeMemberField))
+                        dataRow.SetValue(TimeLine.GetStartTimeMemberField, startTime);
 
-                    if (!string.IsNullOrEmpty(TimeLine.EndTimeField))
-                        dataRow.SetValue(TimeLine.EndTimeField, endTime);
+                    if (!string.IsNullOrEmpty(TimeLine.GetEndTimeMemberField))
+                        dataRow.SetValue(TimeLine.GetEndTimeMemberField, endTime);
                 }
                 else
                 {
-                    if (!string.IsNullOrEmpty(TimeLine.EndTimeField))
-                        dataRow.SetValue(TimeLine.EndTimeField, endTime);
+                    if (!string.IsNullOrEmpty(TimeLine.GetEndTimeMemberField))
+                        dataRow.SetValue(TimeLine.GetEndTimeMemberField, endTime);
 
-                    if (!string.IsNullOrEmpty(TimeLine.StartTimeField))
-                        dataRow.SetValue(TimeLine.StartTimeField, startTime);
+                    if (!string.IsNullOrEmpty(TimeLine.GetStartTimeMemberField))
+                        dataRow.SetValue(TimeLine.GetStartTimeMemberField, startTime);
                 }
                 dataRow.EndEdit();
             }
@@ -1099,6 +1099,17 @@ namespace Janus.Windows.TimeLine
             if (rBounds.Width <= 0)
                 rBounds.Width = 1;
             itemDurationBounds = rBounds;
+        }
+
+        bool isHotTracking;
+        /// <summary>
+        /// True while the control shows this item as hot-tracked; the control's timer flips it to
+        /// make the item blink.
+        /// </summary>
+        internal bool IsHotTracking
+        {
+            get { return isHotTracking; }
+            set { isHotTracking = value; }
         }
 
         int currItemLayoutIndex;

@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine.Design
                 this.conditionOwner = value;
                 if (this.conditionOwner != null)
                 {
-                    this.conditionControl1.Source = ((Janus.Windows.TimeLine.Data.JNSL)this.conditionOwner.Table).Source;
+                    this.conditionControl1.Source = ((Janus.Windows.TimeLine.Data.TimeLineTable)this.conditionOwner.Table).Source;
                 }
                 else
                     this.conditionControl1.Source = null;
