@@ -1087,6 +1087,12 @@ namespace Janus.Windows.ExplorerBar
                 DrawLeftRightArrow(graphics, bounds.Height, bounds, direction, ControlTextPen);
         }
 
+        // The scroll bar's button painter reads the border pen under this short name.
+        internal Pen a()
+        {
+            return ControlDarkPen;
+        }
+
         internal bool IsFlat
         {
             get

@@ -191,7 +191,7 @@ namespace Janus.Windows.ExplorerBar
 			if (e.Control.GetType() == typeof(ExplorerBarContainerControl))
 			{
 				ExplorerBarContainerControl container = (ExplorerBarContainerControl)e.Control;
-				container.ExplorerBar = this;
+				container.explorerBar = this;
 				container.Enter += ContainerControl_Enter;
 				container.Leave += ContainerControl_Leave;
 			}
@@ -372,8 +372,8 @@ namespace Janus.Windows.ExplorerBar
 
 	                        ExplorerBarContainerControl cont = group.ContainerControl;
 	                        if (cont.ExplorerBar == null) {
-	                            cont.ExplorerBar = this;
-	                            cont.GroupContainer = group;
+	                            cont.explorerBar = this;
+	                            cont.explorerBarGroup = group;
 	                        }
 	                        if (group.Expanded) {
 	                            int contHeight = group.ContainerHeight;
@@ -431,8 +431,8 @@ namespace Janus.Windows.ExplorerBar
 	                                    if (item.ContainerControl == null) UpdateItemControl(item);
 	                                    ExplorerBarContainerControl cont = item.ContainerControl;
 	                                    if (cont.ExplorerBar == null) {
-	                                        cont.ExplorerBar = this;
-	                                        cont.ItemContainer = item;
+	                                        cont.explorerBar = this;
+	                                        cont.explorerBarItem = item;
 	                                    }
 	                                    int contHeight = item.ContainerHeight;
 	                                    cont.Visible = true;
@@ -708,8 +708,8 @@ namespace Janus.Windows.ExplorerBar
 						ExplorerBarContainerControl cont = group.ContainerControl;
 						if (cont.ExplorerBar == null)
 						{
-							cont.ExplorerBar = this;
-							cont.GroupContainer = group;
+							cont.explorerBar = this;
+							cont.explorerBarGroup = group;
 						}
 						if (group.Expanded)
 						{
@@ -775,8 +775,8 @@ namespace Janus.Windows.ExplorerBar
 									ExplorerBarContainerControl cont = item.ContainerControl;
 									if (cont.ExplorerBar == null)
 									{
-										cont.ExplorerBar = this;
-										cont.ItemContainer = item;
+										cont.explorerBar = this;
+										cont.explorerBarItem = item;
 									}
 									int contHeight = item.ContainerHeight;
 									cont.Visible = true;

@@ -187,7 +187,7 @@ namespace Janus.Windows.ExplorerBar
             {
                 style = style.a(item.StateStyles.FormatStyle);
             }
-            container.a(style);
+            container.ExplorerBarFormatStyle = style;
             // When item areas are themed and the merged style asks for a theme background, mn is
             // created if missing, so later themed drawing finds an instance.
             if (themedItems && (style.BackgroundThemeStyle != BackgroundThemeStyle.None) && (mn == null))
@@ -459,7 +459,7 @@ namespace Janus.Windows.ExplorerBar
                 if (themedItems || (itemsStyle == VisualStyle.Office2003 || itemsStyle == VisualStyle.Office2007))
                 {
                     if (itemsStyle == VisualStyle.Office2007)
-                        borderColor = this.h().j;
+                        borderColor = this.jw.j;
                     else
                         borderColor = Color.White;
                 }
@@ -656,7 +656,7 @@ namespace Janus.Windows.ExplorerBar
         {
             // hot needs both the group and the control enabled, and then group.b().
             bool enabled = group.Enabled && this.Enabled;
-            bool hot = (enabled == true) && group.b();
+            bool hot = (enabled == true) && group.ExpandButtonDown;
             // Nothing is drawn unless ShowCloseButton is set and group.a() is not empty.
             if (group.ShowCloseButton && group.a() != Rectangle.Empty)
             {
@@ -671,7 +671,7 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().a(graphics, group.a(), hot, enabled);
+                        this.h().DrawItemBackground(graphics, group.a(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)
@@ -885,7 +885,7 @@ namespace Janus.Windows.ExplorerBar
                 switch (currentStyle)
                 {
                     case VisualStyle.Office2007:
-                        this.h().a(graphics, group.b(), hot, enabled);
+                        this.h().DrawItemBackground(graphics, group.b(), hot, enabled);
                         break;
                     case VisualStyle.Office2003:
                         if (themed)

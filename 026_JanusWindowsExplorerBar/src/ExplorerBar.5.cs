@@ -78,11 +78,11 @@ namespace Janus.Windows.ExplorerBar
                     // We need to initialize the scrolling process, so we show the ScrollBar.
                     if ((ThemedAreas & ThemedArea.ScrollBar) != ThemedArea.None)
                     {
-                        ScrollBarStyle.a(true);
+                        ScrollBarStyle.UseVisualStyles = true;
                     }
                     else
                     {
-                        ScrollBarStyle.a(false);
+                        ScrollBarStyle.UseVisualStyles = false;
                     }
 
                     // Passing true also invalidates child controls, so themed parts drawn by
@@ -645,7 +645,7 @@ namespace Janus.Windows.ExplorerBar
                         // gives the separator a shadow.
                         if (itemsStyle == VS.Office2007)
                         {
-                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(h().i);
+                            System.Drawing.Pen shadowPen = new System.Drawing.Pen(jw.i);
 
                             try
                             {
@@ -1151,7 +1151,7 @@ namespace Janus.Windows.ExplorerBar
             // rectangle that call returns.
             if (borderStyle == VS.Office2007)
             {
-                lf = h().a(graphics, this.ClientRectangle);
+                lf = h().DrawGroupContainerBorder(graphics, this.ClientRectangle);
             }
             else if (borderStyle == VS.Office2003)
             {
@@ -1287,10 +1287,10 @@ namespace Janus.Windows.ExplorerBar
             // its state is Selected or SelectedFocus. The a(false) call then clears that pressed
             // flag.
             if (D() != null &&
-                (D().a() || D().State == ItemState.Selected || D().State == ItemState.SelectedFocus) &&
+                (D().CloseButtonDown || D().State == ItemState.Selected || D().State == ItemState.SelectedFocus) &&
                 D().Enabled)
             {
-                D().a(false);
+                D().CloseButtonDown = false;
 
                 // nc records that the press started on the close button. The group is hidden only
                 // when the release is still inside that button, and the Closing handler can cancel
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.ExplorerBar
 
                 if (nc)
                 {
-                    group.a(true);
+                    group.CloseButtonDown = true;
                 }
                 else
                 {
@@ -1422,8 +1422,8 @@ namespace Janus.Windows.ExplorerBar
 
                 if (ne != null)
                 {
-                    D().a(false);
-                    ne.b(false);
+                    D().CloseButtonDown = false;
+                    ne.ExpandButtonDown = false;
                     ne.State = ItemState.Normal;
                     invalidBounds = ne.c();
                     invalidBounds.Inflate(1, 1);
@@ -1436,7 +1436,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     // A new hover header shows Focus unless it is already Selected or
                     // SelectedFocus, or b() is true.
-                    if (ne.State != ItemState.Selected && ne.State != ItemState.SelectedFocus && !ne.b())
+                    if (ne.State != ItemState.Selected && ne.State != ItemState.SelectedFocus && !ne.ExpandButtonDown)
                     {
                         ne.State = ItemState.Focus;
                     }
@@ -1448,7 +1448,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else if (ne != null && ne.State != ItemState.SelectedFocus)
             {
-                if (group.b() || nc)
+                if (group.ExpandButtonDown || nc)
                 {
                     ne.State = ItemState.Normal;
                     return;

@@ -103,6 +103,48 @@ namespace Janus.Windows.ExplorerBar
 		private bool mp;
 		private ExplorerBarItem lu;
 		private ExplorerBarItem ls;
+
+		/// <summary>
+		/// The header pressed by OnMouseDown (p, set by b) and the pressed item (o, set by b), held in ls, which
+		/// the item painter shows as pressed while it has the focus state; OnMouseUp acts on them and clears both.
+		/// </summary>
+		private ExplorerBarGroup pressedGroup;
+
+		/// <summary>
+		/// The Office 2007 painter (ColorScheme) for the control's Office 2007 colour scheme and custom colour,
+		/// built again when either changes.
+		/// </summary>
+		private global::Janus.Windows.ExplorerBar.ColorScheme office2007Painter;
+		private Office2007ColorScheme office2007PainterScheme;
+		private Color office2007PainterColor;
+		internal global::Janus.Windows.ExplorerBar.ColorScheme h()
+		{
+			if (this.office2007Painter == null || this.office2007PainterScheme != this.Office2007ColorScheme || this.office2007PainterColor != this.Office2007CustomColor)
+			{
+				this.office2007PainterScheme = this.Office2007ColorScheme;
+				this.office2007PainterColor = this.Office2007CustomColor;
+				this.office2007Painter = new global::Janus.Windows.ExplorerBar.ColorScheme(this.office2007PainterScheme, this.office2007PainterColor);
+			}
+			return this.office2007Painter;
+		}
+		private ExplorerBarGroup p() { return this.pressedGroup; }
+		private ExplorerBarItem o() { return this.ls; }
+		private void b(ExplorerBarGroup group)
+		{
+			if (this.pressedGroup != group)
+			{
+				this.pressedGroup = group;
+				this.Invalidate();
+			}
+		}
+		private void b(ExplorerBarItem item)
+		{
+			if (this.ls != item)
+			{
+				this.ls = item;
+				this.Invalidate();
+			}
+		}
 		private bool lv;
 		private bool nd;
 		private bool nb;

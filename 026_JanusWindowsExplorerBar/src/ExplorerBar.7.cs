@@ -4,6 +4,7 @@
  */
 using System;
 using System.ComponentModel;
+using System.Drawing;
 using Janus.Windows.Common;
 
 namespace Janus.Windows.ExplorerBar
@@ -259,5 +260,102 @@ namespace Janus.Windows.ExplorerBar
 			if (handler != null) handler(this, e);
 		}
 		#endregion
+
+		#region Group backgrounds and watermark serialization (taken from part 027's ExplorerBar.3.cs)
+		/// <summary>
+		/// Fills the part of a group's bounds that lies inside the clip, then draws the group's own
+		/// BackgroundImage using its BackgroundImageDrawMode.
+		/// </summary>
+		internal void DrawGroupBackground(Graphics e, ExplorerBarGroup group, System.Drawing.Rectangle bounds, System.Drawing.Brush backBrush, System.Drawing.Rectangle clipRectangle)
+		{
+			Rectangle intersectRect = System.Drawing.Rectangle.Intersect(clipRectangle, bounds);
+			if (intersectRect.Width <= 0 || intersectRect.Height <= 0)
+				return;
+
+			// The caller supplies backBrush and keeps ownership of it. This method never disposes
+			// it, and a null brush skips the fill.
+			if (backBrush != null)
+				e.FillRectangle(backBrush, intersectRect);
+
+			if (group.BackgroundImage != null)
+			{
+				switch (group.BackgroundImageDrawMode)
+				{
+					case ImageDrawMode.Centered:
+						this.DrawCenteredBackground(e, group.BackgroundImage, bounds, intersectRect);
+						break;
+					case ImageDrawMode.Stretched:
+						this.DrawStretchedBackground(e, group.BackgroundImage, bounds, intersectRect);
+						break;
+					case ImageDrawMode.Tiled:
+						DrawTiledBackground(e, group.BackgroundImage, bounds, intersectRect);
+						break;
+				}
+			}
+		}
+		/// <summary>
+		/// Tiles the image row by row from the top-left of bounds. The last column and row can run
+		/// past the right and bottom edges. For example, bounds 100×50 with a 40×30 image draws
+		/// columns at x offsets 0, 40 and 80 and rows at 0 and 30, which is six draws.
+		/// </summary>
+		private void DrawTiledBackground(Graphics e, System.Drawing.Image image, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipRectangle)
+		{
+			int x = bounds.X;
+			int y = bounds.Y;
+			while (y < bounds.Bottom)
+			{
+				while (x < bounds.Right)
+				{
+					Rectangle rc = new Rectangle(x, y, image.Width, image.Height);
+					e.DrawImage(image, rc, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+					x += image.Width;
+				}
+				// x goes back to the left edge before each new row, so every row starts aligned
+				// with bounds.X.
+				x = bounds.X;
+				y += image.Height;
+			}
+		}
+		/// <summary>
+		/// Centers the image at its natural size, with no scaling. For example, bounds
+		/// (0,0,200,100) and a 50×40 image give x = 75 and y = 30. An image larger than bounds gets
+		/// a negative offset and extends past the edges.
+		/// </summary>
+		private void DrawCenteredBackground(Graphics e, System.Drawing.Image image, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipRectangle)
+		{
+			int x = bounds.X + (bounds.Width - image.Width) / 2;
+			int y = bounds.Y + (bounds.Height - image.Height) / 2;
+			e.DrawImage(image, new Rectangle(x, y, image.Width, image.Height), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+		}
+		/// <summary>
+		/// Scales the whole image to fill bounds, whatever its aspect ratio.
+		/// </summary>
+		private void DrawStretchedBackground(Graphics e, System.Drawing.Image image, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipRectangle)
+		{
+			e.DrawImage(image, bounds, 0, 0, image.Width, image.Height, GraphicsUnit.Pixel);
+		}
+		/// <summary>
+		/// The slices fill a group's items area as a(graphics, group, bounds, brush, clip): DrawGroupBackground.
+		/// </summary>
+		internal void a(Graphics graphics, ExplorerBarGroup group, Rectangle bounds, Brush backBrush, Rectangle clipRectangle)
+		{
+			this.DrawGroupBackground(graphics, group, bounds, backBrush, clipRectangle);
+		}
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeWatermarkImage()
+		{
+			if (this.watermarkImage == null)
+				return false;
+
+			return this.watermarkImage.ShouldSerialize();
+		}
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetWatermarkImage()
+		{
+			if (this.watermarkImage != null)
+				this.watermarkImage.Reset();
+		}
+		#endregion
+
 	}
 }

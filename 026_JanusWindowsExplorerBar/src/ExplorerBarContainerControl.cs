@@ -167,7 +167,7 @@ namespace Janus.Windows.ExplorerBar
                             e.Graphics, 
                             this.explorerBar, 
                             ExplorerBarArea.Items,
-                            this.explorerBarGroup.GroupBounds, this.explorerBarGroup );
+                            this.explorerBarGroup.InnerBoundsRect, this.explorerBarGroup );
                         this.explorerBar.OnDrawExplorerBarArea( args );
                         customizedPaint = args.Handled;
                     }
@@ -180,7 +180,7 @@ namespace Janus.Windows.ExplorerBar
 
                         if ( useTheming && this.explorerBar.GetAreaVisualStyle( ExplorerArea.Items ) == VisualStyle.VS2005 )
                         {
-                            this.explorerBar.PaintXPThemedBackground( e.Graphics, BackgroundThemeStyle.ControlBackground, this.ClientRectangle, this.ClientRectangle, ExplorerArea.Items, false, false, false, false );                            
+                            this.explorerBar.DrawThemedBackground( e.Graphics, BackgroundThemeStyle.ControlBackground, this.ClientRectangle, this.ClientRectangle, ExplorerArea.Items, false, false, false, false );                            
                         }
                         else if (!useTheming)
                         {
@@ -189,11 +189,11 @@ namespace Janus.Windows.ExplorerBar
                             if (backColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.PaintItemsBackground( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.GetBackgroundRectangle( this.ClientRectangle ), e.ClipRectangle);
+                            this.explorerBar.a( e.Graphics, this.explorerBarGroup, this.ClientRectangle, this.explorerBarFormatStyle.b( this.ClientRectangle ), e.ClipRectangle);
                         }                         
                         else
                         {
-                            this.explorerBar.PaintXPThemedBackground(e.Graphics, this.explorerBarFormatStyle.BackgroundThemeStyle, this.ClientRectangle, this.ClientRectangle, ExplorerArea.Items, false, false, enabled, false); 
+                            this.explorerBar.DrawThemedBackground(e.Graphics, this.explorerBarFormatStyle.BackgroundThemeStyle, this.ClientRectangle, this.ClientRectangle, ExplorerArea.Items, false, false, enabled, false); 
                         }
                         this.explorerBarGroup.WatermarkImage.PaintImage( e.Graphics, this.ClientRectangle );
                     }
@@ -209,7 +209,7 @@ namespace Janus.Windows.ExplorerBar
                     if ( !customizedPaint )
                     {
                         bool enabled = this.explorerBar.Enabled && this.explorerBarItem.Enabled && this.Group.Enabled;
-                        Rectangle clientRect = this.Group.GroupBounds;
+                        Rectangle clientRect = this.Group.InnerBoundsRect;
                         clientRect.Y -= this.explorerBarItem.Bounds.Y;
                         clientRect.X = -1;
 
@@ -221,13 +221,13 @@ namespace Janus.Windows.ExplorerBar
                             if (this.explorerBarFormatStyle.BackColor.IsEmpty)
                                 this.explorerBarFormatStyle.BackColor = this.ItemsBackColor();
 
-                            this.explorerBar.PaintItemsBackground( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.GetBackgroundRectangle( clientRect ), e.ClipRectangle);
+                            this.explorerBar.a( e.Graphics, this.Group, clientRect, this.explorerBarFormatStyle.b( clientRect ), e.ClipRectangle);
                         }
                         else
                         {
                             if (explorerBarFormatStyle.BackgroundThemeStyle == BackgroundThemeStyle.Items && this.explorerBar.GetAreaVisualStyle( ExplorerArea.Items ) == VisualStyle.VS2005)
                                 explorerBarFormatStyle.BackgroundThemeStyle = BackgroundThemeStyle.ControlBackground;
-                            this.explorerBar.PaintXPThemedBackground(e.Graphics, this.explorerBarFormatStyle.BackgroundThemeStyle, clientRect, this.ClientRectangle, ExplorerArea.Items, false, false, enabled, false); 
+                            this.explorerBar.DrawThemedBackground(e.Graphics, this.explorerBarFormatStyle.BackgroundThemeStyle, clientRect, this.ClientRectangle, ExplorerArea.Items, false, false, enabled, false); 
                         }
                         this.Group.WatermarkImage.PaintImage( e.Graphics, clientRect );
                     }

@@ -425,11 +425,11 @@ namespace Janus.Windows.ExplorerBar
                     if (parent != null && containerControl != null)
                     {
                         //Set the parent as required
-                        containerControl.OwnerExplorerBar = parent.ExplorerBar;
-                        containerControl.OwnerGroup = this;
+                        containerControl.explorerBar = parent.ExplorerBar;
+                        containerControl.explorerBarGroup = this;
                     }
                     if (containerControl != null)
-                        containerControl.OwnerGroup = this;
+                        containerControl.explorerBarGroup = this;
                     this.Invalidate();
                 }
             }

@@ -813,9 +813,9 @@ namespace Janus.Windows.ExplorerBar
                     }
                     _containerControl = value;
                     if (_collection != null && _containerControl != null)
-                        _containerControl.parentExplorerBar = ExplorerBar;
+                        _containerControl.explorerBar = ExplorerBar;
                     if (_containerControl != null)
-                        _containerControl.Parent_item = this;
+                        _containerControl.explorerBarItem = this;
                     InvalidateParentCollectionSz();
                 }
             }

@@ -402,7 +402,7 @@ namespace Janus.Windows.ExplorerBar
 				{
 					region.Hot=true;
 				}
-				else if ( this.style.d())
+				else if ( this.style.IsFlat)
 				{
 					region.Pressed=true;
 				}
@@ -526,7 +526,7 @@ namespace Janus.Windows.ExplorerBar
 				{
 					region.Hot=true;
 				}
-				else if ( this.style.d())
+				else if ( this.style.IsFlat)
 				{
 					region.Pressed=true;
 				}
@@ -675,7 +675,7 @@ namespace Janus.Windows.ExplorerBar
 				}
 				else
 				{
-					g.FillRectangle(this.style.c(),region.Bounds);
+					g.FillRectangle(this.style.ScrollBarBrush,region.Bounds);
 				}
 			}
 		}
@@ -686,7 +686,7 @@ namespace Janus.Windows.ExplorerBar
 				this.DrawOffice2007( g );
 				return;
 			}
-			if ( this.style.c() && JNSQ.a( false ))
+			if ( this.style.UseVisualStyles && JNSQ.a( false ))
 			{
 				this.DrawThemed(g);
 				return;
@@ -858,27 +858,27 @@ namespace Janus.Windows.ExplorerBar
 			{
 				pressed=false;
 			}
-			this.style.a(g,region.Bounds,region.Hot,pressed );
+			this.style.DrawVerticalButton(g,region.Bounds,region.Hot,pressed );
 			switch (index )
 			{
 				case 0:
 					if (this.scrollBarType == ScrollBarType.Vertical)
 					{
-						this.style.a( g,region.Bounds,-1,region.Pressed,region.Hot,this.Enabled);
+						this.style.DrawVerticalArrow( g,region.Bounds,-1,region.Pressed,region.Hot,this.Enabled);
 					}
 					else
 					{
-						this.style.b( g,region.Bounds,-1,region.Pressed,region.Hot,this.Enabled);
+						this.style.DrawHorizontalArrow( g,region.Bounds,-1,region.Pressed,region.Hot,this.Enabled);
 					}
 					break;
 				case 4:
 					if ( this.scrollBarType==ScrollBarType.Vertical )
 					{
-						this.style.a( g,region.Bounds,1,region.Pressed,region.Hot,this.Enabled);
+						this.style.DrawVerticalArrow( g,region.Bounds,1,region.Pressed,region.Hot,this.Enabled);
 					}
 					else
 					{
-						this.style.b( g,region.Bounds,1,region.Pressed,region.Hot,this.Enabled);
+						this.style.DrawHorizontalArrow( g,region.Bounds,1,region.Pressed,region.Hot,this.Enabled);
 					}
 					break;
 			}
@@ -1077,7 +1077,7 @@ namespace Janus.Windows.ExplorerBar
 		private void UpdateHot( bool reset,int x,int y )
 		{
 			int area;
-			if ( !this.style.d() )
+			if ( !this.style.IsFlatOrThemed )
 			{
 				return ;
 			}
@@ -1133,7 +1133,7 @@ namespace Janus.Windows.ExplorerBar
 				return ;
 			}
 			this.areas[index].Hot=hot;
-			if ( style != null && this.style.d())
+			if ( style != null && this.style.IsFlatOrThemed)
 			{
 				this.Invalidate( region.Bounds );
 				this.Update();

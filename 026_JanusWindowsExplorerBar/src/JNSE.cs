@@ -449,18 +449,18 @@ namespace Janus.Windows.ExplorerBar
 
             if (borderStyle == BorderStyle.Flat)
             {
-                rect = JNSE.a(g, controlStyle.b(), rect);
+                rect = JNSE.a(g, controlStyle.WindowFramePen, rect);
                 return rect;
             }		
             switch (borderStyle)
 			{
 				case  BorderStyle.RaisedLight3D :
 				case BorderStyle.Raised :
-					p = controlStyle.d();
+					p = controlStyle.ControlLightPen;
 					break;
 				case  BorderStyle.Sunken :
 				case  BorderStyle.SunkenLight3D :
-					p = controlStyle.e();
+					p = controlStyle.ControlDarkPen;
 					break;
 			}
 			g.DrawLine(p, rect.Left, rect.Bottom-1, rect.Left, rect.Top);
@@ -469,15 +469,15 @@ namespace Janus.Windows.ExplorerBar
 			switch (borderStyle)
 			{
 				case BorderStyle.Raised	:
-					p = controlStyle.f();
+					p = controlStyle.ControlDarkDarkPen;
 					break;
 
 				case  BorderStyle.RaisedLight3D :				
-					p = controlStyle.e();
+					p = controlStyle.ControlDarkPen;
 					break;
 				case  BorderStyle.Sunken :
 				case  BorderStyle.SunkenLight3D :
-					p =  controlStyle.d();
+					p =  controlStyle.ControlLightPen;
 					break;
 			}
 			g.DrawLine(p, rect.Left, rect.Bottom-1, rect.Right-1, rect.Bottom-1);
@@ -492,22 +492,22 @@ namespace Janus.Windows.ExplorerBar
 				rect.Inflate(-1, -1);
 				if (borderStyle == BorderStyle.Raised)
 				{
-					p = controlStyle.c();
+					p = controlStyle.ControlLightLightPen;
 				}
 				else
 				{
-					p = controlStyle.f();
+					p = controlStyle.ControlDarkDarkPen;
 				}
 				g.DrawLine(p, rect.Left, rect.Bottom-1, rect.Left, rect.Top);
 				g.DrawLine(p, rect.Left, rect.Top, rect.Right-1, rect.Top);
 
 				if (borderStyle == BorderStyle.Raised)
 				{
-					p = controlStyle.e();
+					p = controlStyle.ControlDarkPen;
 				}
 				else
 				{
-					p = controlStyle.c();
+					p = controlStyle.ControlLightLightPen;
 				}
 				g.DrawLine(p, rect.Left, rect.Bottom-1, rect.Right-1, rect.Bottom-1);
 				g.DrawLine(p, rect.Right-1, rect.Top, rect.Right-1, rect.Bottom-1);

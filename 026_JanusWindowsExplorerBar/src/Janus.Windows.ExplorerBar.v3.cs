@@ -1135,7 +1135,7 @@ namespace Janus.Windows.ExplorerBar
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.ControlBackground:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().a(graphics, bounds, clipBounds);
+                        h().DrawContentBackground(graphics, bounds, clipBounds);
                         return true;
                     }
                     if (mn != null)
@@ -1147,7 +1147,7 @@ namespace Janus.Windows.ExplorerBar
                 case Janus.Windows.ExplorerBar.BackgroundThemeStyle.Items:
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().a(graphics, bounds, clipBounds, highlighted, selected);
+                        h().DrawGroupContainerBackground(graphics, bounds, clipBounds, highlighted, selected);
                         return true;
                     }
                     if (mn != null)
@@ -1178,7 +1178,7 @@ namespace Janus.Windows.ExplorerBar
                     }
                     if (areaStyle == Janus.Windows.ExplorerBar.VisualStyle.Office2007)
                     {
-                        h().a(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
+                        h().DrawGroupBackground(graphics, bounds, themeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.SpecialGroupHeader, corners);
                         return true;
                     }
                     if (mn != null)

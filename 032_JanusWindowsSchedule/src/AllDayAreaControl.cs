@@ -28,8 +28,8 @@ namespace Janus.Windows.Schedule
 		internal int columnWidth;
 		internal int columnCount;
 		private ScrollBarStyle scrollBarStyle;
-		internal JNSV dayHeaders;
-		internal JNSV ownerHeaders;
+		internal StorageArea dayHeaders;
+		internal StorageArea ownerHeaders;
 		private bool useLongDates = true;
 		private JNSZ moreAppointmentsIndicator;
 		private Rectangle allDayAreaBounds = Rectangle.Empty;
@@ -40,7 +40,7 @@ namespace Janus.Windows.Schedule
 		private bool previousButtonPushed;
 		private bool nextButtonPushed;
 		private bool nextButtonHighlighted;
-		private JNSW hotHeader;
+		private StorageInfo hotHeader;
 		private bool previousButtonHighlighted;
 		private System.Drawing.Brush buttonBackgroundBrush = null;
 		private System.Drawing.Brush headerBackgroundBrush = null;
@@ -83,7 +83,7 @@ namespace Janus.Windows.Schedule
 			// in PopUp or FlatBorderless style.
 			if ((!schedule.a(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Normal) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
 			{
-				JNSW dayHeader = GetDayHeader(point);
+				StorageInfo dayHeader = GetDayHeader(point);
 				this.SetHotHeader(dayHeader);
 			}
 			if (e.Button == MouseButtons.Left)
@@ -100,11 +100,11 @@ namespace Janus.Windows.Schedule
 						// Each column's up and down arrows either hand the column to the schedule
 						// in Manual hidden-appointment mode, or page the all-day scroll bar by one
 						// step. The event is consumed in both cases.
-						foreach (JNSAM column in columns)
+						foreach (ScheduleDay column in columns)
 						{
 							if (column.akl != null)
 							{
-								if (column.akl.yq.Contains(e.X, e.Y))
+								if (column.akl.storeBounds.Contains(e.X, e.Y))
 								{
 									if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
@@ -120,7 +120,7 @@ namespace Janus.Windows.Schedule
 
 							if (column.akm != null)
 							{
-								if (column.akm.yq.Contains(e.X, e.Y))
+								if (column.akm.storeBounds.Contains(e.X, e.Y))
 								{
                                     if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
@@ -251,16 +251,16 @@ namespace Janus.Windows.Schedule
             bool multiDaySelection = ((this.schedule.SelectedDays.End.Subtract(this.schedule.SelectedDays.Start)).TotalDays >= 1);
             for (int j = 0; j < this.dayHeaders.Count; j++)
             {
-                JNSW dayHeader = this.dayHeaders.a(j);
+                StorageInfo dayHeader = this.dayHeaders.a(j);
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
                     this.schedule, 
                     OwnerDrawnArea.DateHeader, 
-                    dayHeader.yq, 
+                    dayHeader.storeBounds, 
                     dayHeader);
-                this.schedule.a(drawArgs);
+                this.schedule.RaiseDrawScheduleArea(drawArgs);
                 if (!drawArgs.Handled)
                 {
-                    this.PaintHeader(g, dayHeader, dayHeader.a(), true);
+                    this.PaintHeader(g, dayHeader, dayHeader.getHot(), true);
                     // Per-date selection and separators are drawn only when owner headers are
                     // absent. Otherwise the owner header loop below draws them per owner.
                     if ((!this.showOwners || !this.schedule.ShowOwnersHeader))
@@ -268,24 +268,24 @@ namespace Janus.Windows.Schedule
                         if (multiDaySelection)
                         {
 							DateRange selectionStart = this.schedule.SelectedDays;
-							if (selectionStart.Start.Date <= dayHeader.a())
+							if (selectionStart.Start.Date <= dayHeader.getDate())
 							{
 								DateRange selectionEnd = this.schedule.SelectedDays;
 								// End is exclusive. A selection ending at midnight of a date does
 								// not shade that date.
-								if (selectionEnd.End > dayHeader.a())
+								if (selectionEnd.End > dayHeader.getDate())
 								{
-                                    Rectangle r = new Rectangle(dayHeader.yq.X + 1,
-										dayHeader.yq.Bottom,
-										dayHeader.yq.Width - 2,
-										this.Bounds.Bottom - dayHeader.yq.Bottom);
+                                    Rectangle r = new Rectangle(dayHeader.storeBounds.X + 1,
+										dayHeader.storeBounds.Bottom,
+										dayHeader.storeBounds.Width - 2,
+										this.Bounds.Bottom - dayHeader.storeBounds.Bottom);
                                     DrawSelection(g, r);
                                 }
                             }
                         }
                         if (visualStyle == VisualStyle.Office2007)
                         {
-                            Rectangle bounds1 = dayHeader.yq;
+                            Rectangle bounds1 = dayHeader.storeBounds;
                             // The first and last headers are widened to cover the page buttons, so
                             // the Office 2007 border meets the control edges.
                             if (pageButtonsVisible)
@@ -304,7 +304,7 @@ namespace Janus.Windows.Schedule
 
                             // Today's column gets a doubled line on both sides in the current-time
                             // color. Other days get single lines.
-                            if (dayHeader.a().Date == DateTime.Today &&
+                            if (dayHeader.getDate().Date == DateTime.Today &&
                                 this.schedule.HighlightCurrentTime != TriState.False)
                             {
                                 using (Pen pen = new Pen(this.schedule.aM().p))
@@ -335,27 +335,27 @@ namespace Janus.Windows.Schedule
                         if (this.schedule.HeaderAppearance != Appearance.Normal ||
                                 this.schedule.ao())
                         {
-                            if (dayHeader.yq.Right < right && dayHeader.yq.Right > left)
+                            if (dayHeader.storeBounds.Right < right && dayHeader.storeBounds.Right > left)
                             {
                                 if (ScheduleUtility.IsOfficeStyle(visualStyle))
                                 {
                                     g.DrawLine(separatorPen,
-                                        dayHeader.yq.Right - 1,
-                                        dayHeader.yq.Bottom + 3,
-                                        dayHeader.yq.Right - 1,
+                                        dayHeader.storeBounds.Right - 1,
+                                        dayHeader.storeBounds.Bottom + 3,
+                                        dayHeader.storeBounds.Right - 1,
                                         this.Bounds.Bottom - 7);
                                     g.DrawLine(SystemPens.ControlLightLight,
-                                        dayHeader.yq.Right,
-                                        dayHeader.yq.Bottom + 4,
-                                        dayHeader.yq.Right,
+                                        dayHeader.storeBounds.Right,
+                                        dayHeader.storeBounds.Bottom + 4,
+                                        dayHeader.storeBounds.Right,
                                         this.Bounds.Bottom - 6);
                                 }
                                 else
                                 {
                                     g.DrawLine(separatorPen,
-                                        dayHeader.yq.Right,
-                                        dayHeader.yq.Bottom + 1,
-                                        dayHeader.yq.Right,
+                                        dayHeader.storeBounds.Right,
+                                        dayHeader.storeBounds.Bottom + 1,
+                                        dayHeader.storeBounds.Right,
                                         this.Bounds.Bottom - 2);
                                 }
                             }
@@ -369,27 +369,27 @@ namespace Janus.Windows.Schedule
                 int ownerHeaderBottom = headerTop + this.rowHeight;
                 left = this.schedule.ml - this.schedule.hg - this.displayBounds.Left;
 
-                foreach (JNSW ownerHeader in this.ownerHeaders)
+                foreach (StorageInfo ownerHeader in this.ownerHeaders)
                 {
-                    DrawScheduleAreaEventArgs ownerDrawArgs = new DrawScheduleAreaEventArgs(g, this.schedule, OwnerDrawnArea.OwnerHeader, ownerHeader.yq, ownerHeader);
-                    this.schedule.a(ownerDrawArgs);
+                    DrawScheduleAreaEventArgs ownerDrawArgs = new DrawScheduleAreaEventArgs(g, this.schedule, OwnerDrawnArea.OwnerHeader, ownerHeader.storeBounds, ownerHeader);
+                    this.schedule.RaiseDrawScheduleArea(ownerDrawArgs);
                     if (!ownerDrawArgs.Handled)
                     {
                         this.PaintHeader(g, ownerHeader, false, false);
                         if (multiDaySelection)
                         {
                             DateRange selectionStart = this.schedule.SelectedDays;
-                            if (selectionStart.Start.Date <= ownerHeader.a())
+                            if (selectionStart.Start.Date <= ownerHeader.getDate())
                             {
                                 DateRange selectionEnd = this.schedule.SelectedDays;
                                 // With owners shown, only the current owner's column in the
                                 // selected date range is shaded.
-                                if (selectionEnd.End > ownerHeader.a() && (object)this.schedule.CurrentOwner == (object)ownerHeader.a())
+                                if (selectionEnd.End > ownerHeader.getDate() && (object)this.schedule.CurrentOwner == (object)ownerHeader.getOwner())
                                 {
-                                    Rectangle r = new Rectangle(ownerHeader.yq.X + 1,
-										ownerHeader.yq.Bottom,
-										ownerHeader.yq.Width - 2,
-										this.Bounds.Bottom - ownerHeader.yq.Bottom);
+                                    Rectangle r = new Rectangle(ownerHeader.storeBounds.X + 1,
+										ownerHeader.storeBounds.Bottom,
+										ownerHeader.storeBounds.Width - 2,
+										this.Bounds.Bottom - ownerHeader.storeBounds.Bottom);
                                     DrawSelection(g, r);
                                 }
                             }
@@ -399,48 +399,48 @@ namespace Janus.Windows.Schedule
                             using (Pen pen = new Pen(this.schedule.aM().j))
                             {
                                 g.DrawLine(pen,
-                                    ownerHeader.yq.Right - 1, 
-                                    ownerHeader.yq.Bottom,
-                                    ownerHeader.yq.Right - 1,
+                                    ownerHeader.storeBounds.Right - 1, 
+                                    ownerHeader.storeBounds.Bottom,
+                                    ownerHeader.storeBounds.Right - 1,
                                     this.Bounds.Bottom - 1);
 
                                 g.DrawLine(pen,
-                                    ownerHeader.yq.X, 
-                                    ownerHeader.yq.Bottom - 1,
-                                    ownerHeader.yq.X,
+                                    ownerHeader.storeBounds.X, 
+                                    ownerHeader.storeBounds.Bottom - 1,
+                                    ownerHeader.storeBounds.X,
                                     this.Bounds.Bottom - 1);
 
                                 g.DrawLine(pen,
-                                    ownerHeader.yq.X,
+                                    ownerHeader.storeBounds.X,
                                     this.Bounds.Bottom - 1,
-                                    ownerHeader.yq.Right - 1,
+                                    ownerHeader.storeBounds.Right - 1,
                                     this.Bounds.Bottom - 1);
                             }
                         }
                         else if (((this.schedule.HeaderAppearance != Appearance.Normal ||
                                 this.schedule.ao())))
                         {
-                            if (ownerHeader.yq.Right < this.displayBounds.Right && ownerHeader.yq.Right > left)
+                            if (ownerHeader.storeBounds.Right < this.displayBounds.Right && ownerHeader.storeBounds.Right > left)
                             {
                                 if (ScheduleUtility.IsOfficeStyle(visualStyle))
                                 {
                                     g.DrawLine(separatorPen,
-                                        ownerHeader.yq.Right - 1,
+                                        ownerHeader.storeBounds.Right - 1,
                                         ownerHeaderBottom + 3,
-                                        ownerHeader.yq.Right - 1,
+                                        ownerHeader.storeBounds.Right - 1,
                                         this.Bounds.Bottom - 7);
                                     g.DrawLine(SystemPens.ControlLightLight,
-                                        ownerHeader.yq.Right,
+                                        ownerHeader.storeBounds.Right,
                                         ownerHeaderBottom + 4,
-                                        ownerHeader.yq.Right,
+                                        ownerHeader.storeBounds.Right,
                                         this.Bounds.Bottom - 6);
                                 }
                                 else
                                 {
                                     g.DrawLine(separatorPen,
-                                        ownerHeader.yq.Right,
+                                        ownerHeader.storeBounds.Right,
                                         ownerHeaderBottom + 1,
-                                        ownerHeader.yq.Right,
+                                        ownerHeader.storeBounds.Right,
                                         this.Bounds.Bottom - 2);
                                 }
                             }
@@ -454,9 +454,9 @@ namespace Janus.Windows.Schedule
                     // Index i mirrors j in the date loop above. It is needed to widen the first
                     // and last headers for the page buttons.
                     int i = 0;
-                    foreach (JNSW dayHeader in this.dayHeaders)
+                    foreach (StorageInfo dayHeader in this.dayHeaders)
                     {
-                        Rectangle bounds1 = dayHeader.yq;
+                        Rectangle bounds1 = dayHeader.storeBounds;
                         if (pageButtonsVisible)
                         {
                             if (i == 0)
@@ -471,7 +471,7 @@ namespace Janus.Windows.Schedule
                             }
                         }
 
-                        if (dayHeader.a().Date == DateTime.Today)
+                        if (dayHeader.getDate().Date == DateTime.Today)
                         {
                             using (Pen pen = new Pen(this.schedule.aM().p))
                             {
@@ -649,7 +649,7 @@ namespace Janus.Windows.Schedule
 
             int columnTop = this.headerHeight + this.displayBounds.Top;
             this.ownerHeaders = null; 
-            this.dayHeaders = new JNSV();
+            this.dayHeaders = new StorageArea();
             int columnLeft = this.GetLeftDayPanelWidth();
             int columnHeight = this.displayBounds.Height - this.headerHeight;
             int contentLeft = (this.schedule.ml -
@@ -683,7 +683,7 @@ namespace Janus.Windows.Schedule
                         dayExtraWidth = 0;
                     }
 
-                    JNSAM column = new JNSAM(date1);
+                    ScheduleDay column = new ScheduleDay(date1);
                     column.ale = new Rectangle(columnLeft,
                         columnTop,
                         currentWidth * ownerCount + dayExtraWidth,
@@ -697,9 +697,9 @@ namespace Janus.Windows.Schedule
                     this.columns.a(column);
                     columnLeft += currentWidth * ownerCount + dayExtraWidth;
 
-                    JNSW header = new JNSW(headerBounds, String.Empty);
-                    header.a(date1); 
-                    this.dayHeaders.a(header);
+                    StorageInfo header = new StorageInfo(headerBounds, String.Empty);
+                    header.setDate(date1); 
+                    this.dayHeaders.addItem(header);
                     column.akk = header;
                 }
             }
@@ -719,7 +719,7 @@ namespace Janus.Windows.Schedule
                         extraWidth = 0;
                     }
 
-                    JNSAM column = new JNSAM(date1);
+                    ScheduleDay column = new ScheduleDay(date1);
                     column.ale = new Rectangle(columnLeft, 
                         columnTop,
                         currentWidth + extraWidth, 
@@ -732,9 +732,9 @@ namespace Janus.Windows.Schedule
                     this.columns.a(column);
                     columnLeft += currentWidth + extraWidth;
 
-                    JNSW header = new JNSW(headerBounds, String.Empty);
-                    header.a(date1);
-                    this.dayHeaders.a(header);
+                    StorageInfo header = new StorageInfo(headerBounds, String.Empty);
+                    header.setDate(date1);
+                    this.dayHeaders.addItem(header);
                     column.akk = header;
                 }
             }
@@ -744,11 +744,11 @@ namespace Janus.Windows.Schedule
                 // The page buttons are cut out of the first and last visible headers. Headers at
                 // both edges must exist, or no button bounds are set and hit tests keep their old
                 // values.
-                JNSW header = this.GetDayHeader(new Point(contentLeft + 2, headerTop + 2));
-                JNSW header2 = this.GetDayHeader(new Point((this.displayBounds.Left + availableWidth) - 2, headerTop + 2));
+                StorageInfo header = this.GetDayHeader(new Point(contentLeft + 2, headerTop + 2));
+                StorageInfo header2 = this.GetDayHeader(new Point((this.displayBounds.Left + availableWidth) - 2, headerTop + 2));
                 if ((header != null) && (header2 != null))
                 {
-                    Rectangle bounds1 = header.yq;
+                    Rectangle bounds1 = header.storeBounds;
                     Rectangle bounds2 = new Rectangle(
                         ((this.displayBounds.Left + availableWidth) - this.rowHeight), headerTop,
                         this.rowHeight, this.rowHeight);
@@ -765,12 +765,12 @@ namespace Janus.Windows.Schedule
                     bounds1.Width -= bounds1.Height;
                     bounds1.X += bounds1.Height;
 
-                    // Header bounds are shrunk in place. yq must be a mutable field for these
+                    // Header bounds are shrunk in place. storeBounds must be a mutable field for these
                     // edits to stick.
-                    header.yq.X += bounds1.Height;
-                    header.yq.Width -= bounds1.Height;
+                    header.storeBounds.X += bounds1.Height;
+                    header.storeBounds.Width -= bounds1.Height;
 
-                    header2.yq.Width -= bounds2.Height;
+                    header2.storeBounds.Width -= bounds2.Height;
                 }
             }
             else
@@ -781,7 +781,7 @@ namespace Janus.Windows.Schedule
 
             if (showOwners)
             {
-                ownerHeaders = new JNSV();
+                ownerHeaders = new StorageArea();
                 ArrayList owners = schedule.jk;
                 // columnIndex counts owner columns across all dates, starting at 1. Only the final
                 // column, with index columnCount, may take the leftover width.
@@ -818,11 +818,11 @@ namespace Janus.Windows.Schedule
 
                         columnLeft += currentWidth + extraWidth;
 
-                        JNSW ownerHeader = new JNSW(headerBounds, owner1.Text);
-                        ownerHeader.a(owner1.ImageIndex);
-                        ownerHeader.a(date1);
-                        ownerHeader.a(owner1);
-                        this.ownerHeaders.a(ownerHeader);
+                        StorageInfo ownerHeader = new StorageInfo(headerBounds, owner1.Text);
+                        ownerHeader.setImageIndex(owner1.ImageIndex);
+                        ownerHeader.setDate(date1);
+                        ownerHeader.setOwner(owner1);
+                        this.ownerHeaders.addItem(ownerHeader);
                         columnIndex++;
                     }
                 }
@@ -873,7 +873,7 @@ namespace Janus.Windows.Schedule
             {
                 this.RemoveScrollBar();
             }
-            foreach (JNSW header in this.dayHeaders)
+            foreach (StorageInfo header in this.dayHeaders)
             {
                 if (useCustomFormat)
                 {
@@ -881,43 +881,43 @@ namespace Janus.Windows.Schedule
                     // message instead of breaking the paint.
                     try
                     {
-                        header.a(header.a().Date.ToString(this.schedule.CustomDateFormat,
+                        header.setHeaderBackgroundText(header.getDate().Date.ToString(this.schedule.CustomDateFormat,
                             System.Windows.Forms.Application.CurrentCulture));
                     }
                     catch
                     {
-                        header.a("Change `CustomDateFormat` please");
+                        header.setHeaderBackgroundText("Change `CustomDateFormat` please");
                     }
                 }
                 else if (this.useLongDates)
                 {
-                    header.a(header.a().Date.ToLongDateString());
+                    header.setHeaderBackgroundText(header.getDate().Date.ToLongDateString());
                 }
                 else
                 {
-                    header.a(header.a().Date.ToShortDateString());
+                    header.setHeaderBackgroundText(header.getDate().Date.ToShortDateString());
                 }
             }
 
             // Each column with hidden appointments gets 13x13 arrow boxes at its top-right and
             // bottom-right corners. OnMouseDown and OnPaint use these for hit testing and drawing.
-            foreach (JNSAM hiddenRange in this.schedule.mn)
+            foreach (ScheduleDay hiddenRange in this.schedule.mn)
             {
-                JNSAM range = this.columns.a(hiddenRange.a(), hiddenRange.a());
+                ScheduleDay range = this.columns.a(hiddenRange.a(), hiddenRange.a());
                 if (range != null)
                 {
                     if (hiddenRange.c())
                     {
                         Rectangle r1 = new Rectangle(range.ale.Right - 16, 
                             range.ale.Top + 2, 13, 13);
-                        range.akm = new JNSW(hiddenRange.a(), r1);
+                        range.akm = new StorageInfo(hiddenRange.a(), r1);
                     }
 
                     if (hiddenRange.d())
                     {
                         Rectangle r2 = new Rectangle(range.ale.Right - 16, 
                             range.ale.Bottom - 15, 13, 13);
-                        range.akl = new JNSW(hiddenRange.a(), r2);
+                        range.akl = new StorageInfo(hiddenRange.a(), r2);
                     }
                 }
             }
@@ -995,9 +995,9 @@ namespace Janus.Windows.Schedule
             string text;
             int contentLeft = (this.schedule.ml - this.schedule.hg) - this.schedule.ClientRectangle.Left;
             int availableWidth = 0;
-            foreach (JNSW header in this.dayHeaders)
+            foreach (StorageInfo header in this.dayHeaders)
             {
-                text = header.a().Date.ToLongDateString();
+                text = header.getDate().Date.ToLongDateString();
                 JNSAB textMetrics = new JNSAB(!schedule.UseCompatibleTextRendering);
                 int textWidth = (int)textMetrics.a(g,
                     text,
@@ -1005,18 +1005,18 @@ namespace Janus.Windows.Schedule
                     0).Width;
 
                 textMetrics.bdi();
-                availableWidth = header.yq.Width;
-                if (header.yq.X < contentLeft)
+                availableWidth = header.storeBounds.Width;
+                if (header.storeBounds.X < contentLeft)
                 {
-                    availableWidth = header.yq.Right - contentLeft;
+                    availableWidth = header.storeBounds.Right - contentLeft;
                     if (this.pageButtonsVisible)
                     {
                         availableWidth -= this.rowHeight;
                     }
                 }
-                if (header.yq.Right > this.displayBounds.Right)
+                if (header.storeBounds.Right > this.displayBounds.Right)
                 {
-                    availableWidth = this.displayBounds.Right - header.yq.X;
+                    availableWidth = this.displayBounds.Right - header.storeBounds.X;
                     if (this.pageButtonsVisible)
                     {
                         availableWidth -= this.rowHeight;
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.Schedule
                 this.displayBounds,
                 null);
 
-            this.schedule.a(drawArgs);
+            this.schedule.RaiseDrawScheduleArea(drawArgs);
 
             if (!drawArgs.Handled)
             {
@@ -1144,22 +1144,22 @@ namespace Janus.Windows.Schedule
             // is hidden.
             if (this.schedule.VisualStyle == VisualStyle.Office2007)
             {
-                foreach (JNSAM column in this.columns)
+                foreach (ScheduleDay column in this.columns)
                 {
-                    JNSAM column2 = this.columns.a(column.a(), column.a());
+                    ScheduleDay column2 = this.columns.a(column.a(), column.a());
                     if (column2 != null)
                     {
                         if (column.akm != null)
                         {
                             this.schedule.aM().a(e.Graphics,
-                                column.akm.yq,
+                                column.akm.storeBounds,
                                 -1,
                                 column.akm.a());
                         }
                         if (column.akl != null)
                         {
                             this.schedule.aM().a(e.Graphics,
-                                column.akl.yq,
+                                column.akl.storeBounds,
                                 1,
                                 column.akl.a());
                         }
@@ -1221,7 +1221,7 @@ namespace Janus.Windows.Schedule
                             app.ayg, 
                             app.a());
 
-                        this.schedule.a(drawArgs);
+                        this.schedule.RaiseDrawScheduleArea(drawArgs);
                         if (!drawArgs.Handled)
                         {
                             app.b(g);
@@ -1328,28 +1328,28 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        public void SetHotHeader(JNSW value)
+        public void SetHotHeader(StorageInfo value)
         {
             if ((object)value != (object)this.hotHeader)
             {
                 if (this.hotHeader != null)
                 {
-                    this.hotHeader.a(false);
+                    this.hotHeader.setHot(false);
                 }
                 this.hotHeader = value;
                 if (value != null)
                 {
-                    this.hotHeader.a(true);
+                    this.hotHeader.setHot(true);
                 }
                 this.Invalidate();
             }
         }
 
         private void PaintHeader(Graphics g, 
-            JNSW header, bool highlight, 
+            StorageInfo header, bool highlight, 
             bool isDateHeader)
         {
-            Rectangle r1 = header.yq;
+            Rectangle r1 = header.storeBounds;
             // The page button rectangles keep their full bounds. Other headers are clipped to the
             // content area and kept clear of the page buttons.
             if (!header.Equals(this.previousButtonBounds) &&
@@ -1405,13 +1405,13 @@ namespace Janus.Windows.Schedule
         /// Date headers are searched before owner headers. Returns null when the point hits
         /// neither, and after the first layout only.
         /// </summary>
-        internal JNSW GetDayHeader(Point pt)
+        internal StorageInfo GetDayHeader(Point pt)
         {
             if (this.dayHeaders != null)
             {
-                foreach (JNSW dayHeader in this.dayHeaders)
+                foreach (StorageInfo dayHeader in this.dayHeaders)
                 {
-                    if (dayHeader.yq.Contains(pt))
+                    if (dayHeader.storeBounds.Contains(pt))
                     {
                         return dayHeader;
                     }
@@ -1419,9 +1419,9 @@ namespace Janus.Windows.Schedule
             }
             if (this.ownerHeaders != null)
             {
-                foreach (JNSW ownerHeader in this.ownerHeaders)
+                foreach (StorageInfo ownerHeader in this.ownerHeaders)
                 {
-                    if (ownerHeader.yq.Contains(pt))
+                    if (ownerHeader.storeBounds.Contains(pt))
                     {
                         return ownerHeader;
                     }
@@ -1545,7 +1545,7 @@ namespace Janus.Windows.Schedule
                 rectangle,
                 null);
 
-            this.schedule.a(drawArgs);
+            this.schedule.RaiseDrawScheduleArea(drawArgs);
             if (drawArgs.Handled)
             {
                 return;

@@ -94,10 +94,10 @@ namespace Janus.Windows.Schedule
       bool flag3 = false;
       int width = 1;
       int num14 = 0;
-      this.hm = new JNSV();
+      this.hm = new StorageArea();
       this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
       int num15 = base.ClientRectangle.Top;
-      this.hu = new JNSV();
+      this.hu = new StorageArea();
       if (this.ap() && this.qx)
       {
         num15 += this.lj;
@@ -151,10 +151,10 @@ namespace Janus.Windows.Schedule
         empty = new Rectangle(num4, num5, num10, num16);
         // The cell for this date is searched across the whole index range of mp; when found, it is
         // reused with new bounds and text instead of being created.
-        JNSAM cell = this.a(val, 0, this.mp.Count - 1);
+        ScheduleDay cell = this.a(val, 0, this.mp.Count - 1);
         if (cell == null)
         {
-          cell = new JNSAM(val, empty, text);
+          cell = new ScheduleDay(val, empty, text);
         }
         else
         {
@@ -164,7 +164,7 @@ namespace Janus.Windows.Schedule
         if (this.VisualStyle == VisualStyle.Office2007)
         {
           Rectangle rectangle = new Rectangle(num4, num5, num10, this.lj);
-          cell.akk = new JNSW(val, rectangle);
+          cell.akk = new StorageInfo(val, rectangle);
         }
         // Dates before pa or after oz are flagged false through f, and dates inside that range are
         // flagged true.
@@ -187,7 +187,7 @@ namespace Janus.Windows.Schedule
           cell.ale.Width += num7;
           if (cell.akk != null)
           {
-            cell.akk.yq.Width += num7;
+            cell.akk.storeBounds.Width += num7;
           }
           if (flag3)
           {
@@ -209,9 +209,9 @@ namespace Janus.Windows.Schedule
               }
               rectangle2 = base.ClientRectangle;
               Rectangle cellSize = new Rectangle(rectangle2.Left, num18, num, num9 - num17);
-              JNSW rectangle3 = new JNSW(cellSize, string.Empty);
-              rectangle3.yh = new DateRange(val.AddDays(-6.0), val);
-              this.hu.a(rectangle3);
+              StorageInfo rectangle3 = new StorageInfo(cellSize, string.Empty);
+              rectangle3.headerRange = new DateRange(val.AddDays(-6.0), val);
+              this.hu.addItem(rectangle3);
             }
             num5 += num16;
             rectangle2 = base.ClientRectangle;
@@ -230,9 +230,9 @@ namespace Janus.Windows.Schedule
               }
               Rectangle rectangle2 = base.ClientRectangle;
               Rectangle cellSize2 = new Rectangle(rectangle2.Left, num5 + num19, num, num16 - num19);
-              JNSW rectangle4 = new JNSW(cellSize2, string.Empty);
-              rectangle4.yh = new DateRange(val.AddDays(-6.0), val);
-              this.hu.a(rectangle4);
+              StorageInfo rectangle4 = new StorageInfo(cellSize2, string.Empty);
+              rectangle4.headerRange = new DateRange(val.AddDays(-6.0), val);
+              this.hu.addItem(rectangle4);
             }
             num4 = base.ClientRectangle.Left + num;
             num5 += num16;
@@ -289,14 +289,14 @@ namespace Janus.Windows.Schedule
           }
           if (flag4)
           {
-            JNSW headerColumn = new JNSW(new Rectangle(cell.ale.Left, num15, cell.ale.Width, this.lj), string.Empty);
-            if (headerColumn.yq.Right > this.h())
+            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.ale.Left, num15, cell.ale.Width, this.lj), string.Empty);
+            if (headerColumn.storeBounds.Right > this.h())
             {
-              headerColumn.yq.Width -= 1;
+              headerColumn.storeBounds.Width -= 1;
             }
-            headerColumn.a(val3);
-            headerColumn.a(cell.a());
-            this.hm.a(headerColumn);
+            headerColumn.setHeaderBackgroundColumn(val3);
+            headerColumn.setDate(cell.a());
+            this.hm.addItem(headerColumn);
           }
           num14++;
         }
@@ -333,43 +333,43 @@ namespace Janus.Windows.Schedule
       DateTimeFormatInfo currentInfo = DateTimeFormatInfo.CurrentInfo;
       bool flag = true;
       JNSAB graphicsUtilsMeasure;
-      foreach (JNSW item in this.hm)
+      foreach (StorageInfo item in this.hm)
       {
         string text;
-        if (this.pu && item.a() == DayOfWeek.Saturday)
+        if (this.pu && item.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
         {
-          text = currentInfo.GetDayName(item.a()) + " " + currentInfo.GetDayName(DayOfWeek.Sunday);
+          text = currentInfo.GetDayName(item.getHeaderBackgroundColumn()) + " " + currentInfo.GetDayName(DayOfWeek.Sunday);
         }
         else
         {
-          text = currentInfo.GetDayName(item.a());
+          text = currentInfo.GetDayName(item.getHeaderBackgroundColumn());
         }
         graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
         int width = (int)graphicsUtilsMeasure.a(graphics, text, MonthFont, 0).Width;
         graphicsUtilsMeasure.bdi();
-        if (width >= item.yq.Width)
+        if (width >= item.storeBounds.Width)
         {
           flag = false;
           break;
         }
-        item.a(text);
+        item.setHeaderBackgroundText(text);
       }
       if (flag)
       {
         return;
       }
-      foreach (JNSW current in this.hm)
+      foreach (StorageInfo current in this.hm)
       {
         string text2;
-        if (this.pu && current.a() == DayOfWeek.Saturday)
+        if (this.pu && current.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
         {
-          text2 = currentInfo.GetAbbreviatedDayName(current.a()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
+          text2 = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn()) + " " + currentInfo.GetAbbreviatedDayName(DayOfWeek.Sunday);
         }
         else
         {
-          text2 = currentInfo.GetAbbreviatedDayName(current.a());
+          text2 = currentInfo.GetAbbreviatedDayName(current.getHeaderBackgroundColumn());
         }
-        current.a(text2);
+        current.setHeaderBackgroundText(text2);
       }
     }
 
@@ -383,10 +383,10 @@ namespace Janus.Windows.Schedule
     {
       if (this.hu != null)
       {
-        foreach (JNSW current in this.hu)
+        foreach (StorageInfo current in this.hu)
         {
-          DateTime start = current.yh.Start;
-          DateTime end = current.yh.End;
+          DateTime start = current.headerRange.Start;
+          DateTime end = current.headerRange.End;
           if (!forceDrawing)
           {
             string text = start.ToString("MMM dd");
@@ -401,12 +401,12 @@ namespace Janus.Windows.Schedule
             }
             string text3 = text + " - " + text2;
             int num = (int)graphicsUtilsMeasure.a(graphics, text3, MonthFont, 0).Width + 1;
-            if (num > current.yq.Height)
+            if (num > current.storeBounds.Height)
             {
               LabelMeasure(graphics, graphicsUtilsMeasure, style, true);
               return;
             }
-            current.a(text3);
+            current.setHeaderBackgroundText(text3);
           }
           else
           {
@@ -420,7 +420,7 @@ namespace Janus.Windows.Schedule
             {
               text4 = end.ToString("MMM dd");
             }
-            current.a(str + " - " + text4);
+            current.setHeaderBackgroundText(str + " - " + text4);
           }
         }
       }
@@ -437,10 +437,10 @@ namespace Janus.Windows.Schedule
       string text;
       ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
       Rectangle bounds;
-      JNSW header;
+      StorageInfo header;
       JNSAB graphicsUtilsMeasure;
       int textWidth;
-      foreach (JNSAM cell in this.mn)
+      foreach (ScheduleDay cell in this.mn)
       {
         DateTime cellDate = cell.a();
         text = cellDate.ToLongDateString();
@@ -450,34 +450,34 @@ namespace Janus.Windows.Schedule
         {
           bounds.Width -= 1;
         }
-        header = new JNSW(bounds, text);
-        header.a(cell.a());
+        header = new StorageInfo(bounds, text);
+        header.setDate(cell.a());
         graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
         textWidth = (int)graphicsUtilsMeasure.a(graphics, text, this.GetViewFont(formatStyle), 0).Width;
         graphicsUtilsMeasure.bdi();
-        if (textWidth >= header.yq.Width)
+        if (textWidth >= header.storeBounds.Width)
         {
           fits = false;
         }
-        header.a(cell.a());
-        this.hm.a(header);
+        header.setDate(cell.a());
+        this.hm.addItem(header);
       }
       if (this.kk != string.Empty)
       {
-        foreach (JNSW item in this.hm)
+        foreach (StorageInfo item in this.hm)
         {
-          DateTime headerDate = item.a();
+          DateTime headerDate = item.getDate();
           text = headerDate.Date.ToString(this.kk, Application.CurrentCulture);
-          item.a(text);
+          item.setHeaderBackgroundText(text);
         }
       }
       else if (!fits)
       {
-        foreach (JNSW item in this.hm)
+        foreach (StorageInfo item in this.hm)
         {
-          DateTime headerDate = item.a();
+          DateTime headerDate = item.getDate();
           text = headerDate.Date.ToShortDateString();
-          item.a(text);
+          item.setHeaderBackgroundText(text);
         }
       }
       formatStyle.bfp();
@@ -566,7 +566,7 @@ namespace Janus.Windows.Schedule
       int num8 = num2 % 2;
       int num9 = 1;
       int num10 = this.ClientRectangle.Left;
-      this.hm = new JNSV();
+      this.hm = new StorageArea();
       this.ks = this.ClientRectangle;
       foreach (DateTime current in this.dates)
       {
@@ -576,14 +576,14 @@ namespace Janus.Windows.Schedule
           num9 = 0;
         }
         int num11 = num2;
-        JNSAM cell;
+        ScheduleDay cell;
         if (current.DayOfWeek == DayOfWeek.Saturday)
         {
           empty = new Rectangle(num10, num3, num4, num7);
           cell = this.a(current, 0, this.mp.Count - 1);
           if (cell == null)
           {
-            cell = new JNSAM(current, empty);
+            cell = new ScheduleDay(current, empty);
           }
           else
           {
@@ -597,7 +597,7 @@ namespace Janus.Windows.Schedule
           cell = this.a(current, 0, this.mp.Count - 1);
           if (cell == null)
           {
-            cell = new JNSAM(current, empty);
+            cell = new ScheduleDay(current, empty);
           }
           else
           {
@@ -611,7 +611,7 @@ namespace Janus.Windows.Schedule
           cell = this.a(current, 0, this.mp.Count - 1);
           if (cell == null)
           {
-            cell = new JNSAM(current, empty);
+            cell = new ScheduleDay(current, empty);
           }
           else
           {
@@ -682,7 +682,7 @@ namespace Janus.Windows.Schedule
     /// </summary>
     private ScheduleHourRangeCollection FindDisplayAndWorkingHours(ArrayList appointmentsLayout, DateTime itemDate, ScheduleAppointmentOwner owner)
     {
-      foreach (JNSAM appointmentsLayout2 in appointmentsLayout)
+      foreach (ScheduleDay appointmentsLayout2 in appointmentsLayout)
       {
         DateTime cellDate = appointmentsLayout2.a();
         ScheduleAppointmentOwner cellOwner = appointmentsLayout2.a();

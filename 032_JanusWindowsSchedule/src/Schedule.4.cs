@@ -978,7 +978,7 @@ namespace Janus.Windows.Schedule
 						catch (Exception ex)
 						{
 							appointments.FastRemove(appointment);
-							jn.RemoveInternal(appointment);
+							jn.FastRemove(appointment);
 							throw ex;
 						}
 					}
@@ -1014,16 +1014,16 @@ namespace Janus.Windows.Schedule
 
 						// Custom values go to non-system fields with IncludeInCopy and are then
 						// cleared from the appointment.
-						if (appointment.IsSelected())
+						if (appointment.HasCustomValues())
 						{
 							foreach (ScheduleField field in Fields)
 							{
 								if (!IsSystemField(field) && field.IncludeInCopy)
 									SetRowValue(row, field.DataMember, appointment.GetValue(field));
 							}
-							appointment.SelectField();
+							appointment.ClearCustomValues();
 						}
-						appointment.SetApplied(true);
+						appointment.SetBoundToDataSource(true);
 						appointment.schedule = this;
 					}
 
@@ -1063,11 +1063,11 @@ namespace Janus.Windows.Schedule
 
 				// BeginEdit, EndEdit and EndCurrentEdit run only when the appointment is not in
 				// its own edit, so an edit in progress is not committed by this write.
-				if (!appointment.IsNewAppointment() && row is IEditableObject)
+				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
 				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
 					memberDescriptor6.SetValue(row, appointment.RecurrencePatternInfo);
-				if (!appointment.IsNewAppointment() && row is IEditableObject)
+				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
 				// If the appointment fails the filter and is in jm, it is removed and keeps
@@ -1087,7 +1087,7 @@ namespace Janus.Windows.Schedule
 						appointment.schedule = null;
 				}
 
-				if (!appointment.IsNewAppointment())
+				if (!appointment.IsInEdit())
 					currencyManager.EndCurrentEdit();
 			}
 			mz = true;
@@ -1115,11 +1115,11 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				if (!appointment.IsNewAppointment() && row is IEditableObject)
+				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).BeginEdit();
 				if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
 					memberDescriptor7.SetValue(row, appointment.SettingsInfo);
-				if (!appointment.IsNewAppointment() && row is IEditableObject)
+				if (!appointment.IsInEdit() && row is IEditableObject)
 					((IEditableObject)row).EndEdit();
 
 				// A failed filter match removes the appointment from jm; a match does not add it
@@ -1132,7 +1132,7 @@ namespace Janus.Windows.Schedule
 					appointment.removingByFilter = false;
 				}
 
-				if (!appointment.IsNewAppointment())
+				if (!appointment.IsInEdit())
 					currencyManager.EndCurrentEdit();
 			}
 			mz = true;
@@ -1156,7 +1156,7 @@ namespace Janus.Windows.Schedule
 					// exception instead.
 					if (appointment.RecurrenceState == RecurrenceState.Occurrence)
 					{
-						appointment.OccurrenceMergedAppointmentManipulationNeeded();
+						appointment.CreateException();
 						return;
 					}
 
@@ -1167,7 +1167,7 @@ namespace Janus.Windows.Schedule
 					else
 						row = currencyManager.List[appointment.dataRowIndex];
 
-					if (!appointment.IsNewAppointment() && row is IEditableObject)
+					if (!appointment.IsInEdit() && row is IEditableObject)
 						((IEditableObject)row).BeginEdit();
 
 					// nb is true only while the start and end times are written.
@@ -1189,7 +1189,7 @@ namespace Janus.Windows.Schedule
 							memberDescriptor5.SetValue(row, owner);
 					}
 
-					if (!appointment.IsNewAppointment() && row is IEditableObject)
+					if (!appointment.IsInEdit() && row is IEditableObject)
 						((IEditableObject)row).EndEdit();
 
 					// After the write the filter decides membership: a non-matching appointment
@@ -1211,7 +1211,7 @@ namespace Janus.Windows.Schedule
 							appointments.FastAppend(appointment);
 					}
 
-					if (!appointment.IsNewAppointment())
+					if (!appointment.IsInEdit())
 						currencyManager.EndCurrentEdit();
 				}
 				mz = true;

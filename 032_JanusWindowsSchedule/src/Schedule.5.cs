@@ -89,7 +89,7 @@ namespace Janus.Windows.Schedule
                         category = null;
                 }
 
-                // isPatternSetVisible stays false while the recurrence and settings strings are
+                // updateDataSource stays false while the recurrence and settings strings are
                 // applied, and is set back to true once both are done.
                 a.updateDataSource = false;
                 if (this.memberDescriptor6 != null)
@@ -151,7 +151,7 @@ namespace Janus.Windows.Schedule
                     {
                         if (this.appointments.Contains(a))
                         {
-                            // isMovingToList is true only while InternalRemove runs.
+                            // removingByFilter is true only while FastRemove runs.
                             a.removingByFilter = true;
                             this.appointments.FastRemove(a);
                             a.owner = this;
@@ -189,7 +189,7 @@ namespace Janus.Windows.Schedule
 
                 this.jy = true;
                 this.appointments.FastRemove(a);
-                this.jn.InternalRemove(a);
+                this.jn.FastRemove(a);
                 this.OnAppointmentRemoved(a);
                 this.qe = true;
                 this.Invalidate();
@@ -249,7 +249,7 @@ namespace Janus.Windows.Schedule
                     if ((this.EditCurrencyManager.List != this.nc))
                     {
                         appointments.FastClear();
-                        jn.InternalClear();
+                        jn.FastClear();
                         ll = true;
                         ReloadItems();
                         ll = false;
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule
                 else
                 {
                     appointments.FastClear();
-                    jn.InternalClear();
+                    jn.FastClear();
                     ll = true;
                     ReloadItems();
                     ll = false;
@@ -308,7 +308,7 @@ namespace Janus.Windows.Schedule
                     if (e.OldIndex < 0)
                         this.HandleItemAdded(e.NewIndex);
                     else
-                        this.jn.InternalMove(e.OldIndex, e.NewIndex);
+                        this.jn.ChangeIndex(e.OldIndex, e.NewIndex);
                     break;
 
                 // Unlike the -1 case in HandleListItemChanged, a Reset reloads without clearing jm

@@ -70,17 +70,17 @@ namespace Janus.Windows.Schedule
 		private int value2 = 52;
 		internal int value3;
 		internal int value4;
-		private JNSV viewInfo1 = new JNSV();
+		private StorageArea viewInfo1 = new StorageArea();
 		internal int value5;
-		private JNSW renderer1;
+		private StorageInfo renderer1;
 		internal JNSY tracker1;
 		private JNSL layoutHelper;
 		private ScheduleAppointment appointment1;
 		private Timer timer1;
 		private JNSAZ dragInfo1;
-		private JNSV viewInfo2;
-		private JNSW renderer2;
-		private JNSW renderer3;
+		private StorageArea viewInfo2;
+		private StorageInfo renderer2;
+		private StorageInfo renderer3;
 		private TriState triState1;
 		private TriState triState2;
 		private JNSP partInfo1;
@@ -255,10 +255,10 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Point point2 = System.Drawing.Point.Empty;
 		private bool flag19;
 		private bool flag20 = true;
-		internal JNSBC helper2;
+		internal DateHeaderContainer mj;
 		internal TimeSpan span6;
 		internal int value14;
-		private JNSW renderer4;
+		private StorageInfo renderer4;
 		internal JNSC helper3;
 		private int value15 = 5;
 		private JNSC helper4;
@@ -353,7 +353,7 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Brush brush1;
 		private System.Drawing.Brush brush2;
 		private bool flag30;
-		private JNSW renderer5;
+		private StorageInfo renderer5;
 		private ScheduleAppointmentOwner owner2;
 		private ClockStyle clockStyle = ClockStyle.Enhanced;
 		private Appearance appearance = Appearance.Light3D;
@@ -455,6 +455,11 @@ namespace Janus.Windows.Schedule
 		internal string ki;
 		internal string kj;
 		internal string kk;
+		// the header cells and the week-range labels
+		internal StorageArea hm;
+		internal StorageArea hu;
+		// the day columns
+		internal ScheduleDayCollection mn;
 
 		#endregion
 
@@ -466,9 +471,9 @@ namespace Janus.Windows.Schedule
 		public Schedule()
 		{
 			// The licence check runs before any other setup, so if LicenseManager.Validate throws
-			// a LicenseException the instance never reaches g, aO or the style settings.
+			// a LicenseException the instance never reaches InitializeControl, aO or the style settings.
 			this.ValidateLicense();
-			this.g();
+			this.InitializeControl();
 			this.aO();
 			// Sets the style for the control to improve drawing performance.
 			this.SetStyle(ControlStyles.UserPaint, true);
@@ -1357,6 +1362,18 @@ namespace Janus.Windows.Schedule
                 // The style used for alternating months in month view; it is exposed without a
                 // setter, like the other format styles.
                 return this.alternatingMonthDaysFormatStyle;
+            }
+        }
+
+        /// <summary>
+        /// Gets the format conditions applied to the appointments.
+        /// </summary>
+        [Category("Appearance"), DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+        public ScheduleFormatConditionCollection FormatConditions
+        {
+            get
+            {
+                return this.formatConditions;
             }
         }
         #endregion

@@ -466,12 +466,12 @@ namespace Janus.Windows.Schedule
 			this.customValues[field] = value;
 		}
 
-		internal bool IsSelected()
+		internal bool HasCustomValues()
 		{
 			return this.customValues != null && this.customValues.Count > 0;
 		}
 
-		internal void SelectField()
+		internal void ClearCustomValues()
 		{
 			this.customValues = null;
 		}
@@ -484,12 +484,12 @@ namespace Janus.Windows.Schedule
 			return !this.boundToDataSource;
 		}
 
-		internal void SetApplied(bool value)
+		internal void SetBoundToDataSource(bool value)
 		{
 			this.boundToDataSource = value;
 		}
 
-		internal bool IsNewAppointment()
+		internal bool IsInEdit()
 		{
 			return this.editList != null;
 		}
@@ -508,7 +508,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Turns this occurrence into an exception of its pattern.
 		/// </summary>
-		internal void OccurrenceMergedAppointmentManipulationNeeded()
+		internal void CreateException()
 		{
 			RecurrencePattern pattern = this.RecurrencePattern;
 			if (pattern == null || this.recurrenceException != null)

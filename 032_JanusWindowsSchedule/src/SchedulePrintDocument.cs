@@ -48,7 +48,7 @@ namespace Janus.Windows.Schedule
 
         private int dayInterval;
         private JNSC dayViewRowCollection;
-        private JNSV columnHeaderCollection;
+        private StorageArea columnHeaderCollection;
 
         private Interval timeInterval;
 
@@ -817,9 +817,9 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Copies the settings of the schedule's cell for the given date into a cell.
         /// </summary>
-        private void GetCalendarObject(JNSAM arrayList, DateTime arraylistDate)
+        private void GetCalendarObject(ScheduleDay arrayList, DateTime arraylistDate)
         {
-            JNSAM newArrayList = schedule.c(arraylistDate);
+            ScheduleDay newArrayList = schedule.c(arraylistDate);
             if (newArrayList != null)
                 arrayList.a(newArrayList.a());
         }
@@ -855,10 +855,10 @@ namespace Janus.Windows.Schedule
             dayArea = printArea;
 
             dayViewRowCollection = new JNSC();
-            columnHeaderCollection = new JNSV();
+            columnHeaderCollection = new StorageArea();
 
             int columnNumber = 1;
-            foreach (JNSAM arrayList in schedule.mn)
+            foreach (ScheduleDay arrayList in schedule.mn)
             {
                 if (counter == 2)
                 {
@@ -868,7 +868,7 @@ namespace Janus.Windows.Schedule
                     counter = 0;
                 }
 
-                JNSAM dr = new JNSAM(arrayList.a());
+                ScheduleDay dr = new ScheduleDay(arrayList.a());
                 dr.b(columnNumber);
                 this.GetCalendarObject(dr, arrayList.a());
                 int shiftHeight = eachDayHeight;
@@ -930,7 +930,7 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
             format.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
-            foreach (JNSAM dayCell in dayViewRowCollection)
+            foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
                 DateTime cellDate = dayCell.a();
                 date = cellDate.ToLongDateString();
@@ -939,26 +939,26 @@ namespace Janus.Windows.Schedule
                 if (dayCell.b() == 2)
                     bounds.Width -= 1;
 
-                JNSW hrow = new JNSW(bounds, date);
+                StorageInfo hrow = new StorageInfo(bounds, date);
                 hrow.b(dayCell.b());
-                hrow.a(dayCell.a());
+                hrow.setDate(dayCell.a());
 
                 int requiredwidth = (int)g.MeasureString(date, GetFormatFont(format), 0).Width;
-                if (requiredwidth >= hrow.yq.Width)
+                if (requiredwidth >= hrow.storeBounds.Width)
                     validity = false;
 
-                columnHeaderCollection.a(hrow);
+                columnHeaderCollection.addItem(hrow);
             }
 
             // A custom date format replaces every header; a bad format leaves it empty. Otherwise
             // headers too wide for their cell switch to short dates.
             if (schedule.CustomDateFormat != "")
             {
-                foreach (JNSW item in columnHeaderCollection)
+                foreach (StorageInfo item in columnHeaderCollection)
                 {
                     try
                     {
-                        DateTime itemDate = item.a();
+                        DateTime itemDate = item.getDate();
                         date = itemDate.Date.ToString(schedule.CustomDateFormat, Application.CurrentCulture);
                     }
                     catch
@@ -966,16 +966,16 @@ namespace Janus.Windows.Schedule
                         date = "";
                     }
 
-                    item.a(date);
+                    item.setDate(date);
                 }
             }
             else if (!validity)
             {
-                foreach (JNSW item in columnHeaderCollection)
+                foreach (StorageInfo item in columnHeaderCollection)
                 {
-                    DateTime cellDate = item.a();
+                    DateTime cellDate = item.getDate();
                     date = cellDate.Date.ToShortDateString();
-                    item.a(date);
+                    item.setDate(date);
                 }
             }
             format.bfp();
@@ -999,7 +999,7 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle dayStyle = null;
             schedule.a(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
-            foreach (JNSAM dayCell in dayViewRowCollection)
+            foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
                 Rectangle bounds = dayCell.ale;
                 if (dayCell.b() <= lastColumn && dayCell.b() >= firstColumn)
@@ -1008,7 +1008,7 @@ namespace Janus.Windows.Schedule
                         bounds.X -= pageWidth;
 
                     DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.MonthViewDay, bounds, dayCell);
-                    schedule.a(drawArgs);
+                    schedule.RaiseDrawScheduleArea(drawArgs);
                     if (!drawArgs.Handled)
                     {
                         dayStyle = new ScheduleFormatStyle(schedule.MonthDaysFormatStyle);
@@ -1060,11 +1060,11 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle dayStyle = null;
             schedule.a(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
-            foreach (JNSAM dayCell in dayViewRowCollection)
+            foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
                 Rectangle bounds = dayCell.ale;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.WeekViewDay, bounds, dayCell);
-                schedule.a(drawArgs);
+                schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled)
                     continue;
 
@@ -1105,7 +1105,7 @@ namespace Janus.Windows.Schedule
 
             g.DrawRectangle(linePen, dayArea.Left, dayArea.Top, pageWidth, dayArea.Height);
 
-            foreach (JNSAM dayCell in dayViewRowCollection)
+            foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
                 if (dayCell.b() != currentPage)
                     continue;
@@ -1135,24 +1135,24 @@ namespace Janus.Windows.Schedule
                     ownerBounds.Width /= 2;
 
                 DrawScheduleAreaEventArgs ownerArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.OwnerHeader, ownerBounds, null);
-                schedule.a(ownerArgs);
+                schedule.RaiseDrawScheduleArea(ownerArgs);
                 if (!ownerArgs.Handled)
                     PrintString(g, ownerBounds, schedule.CurrentOwner.Text);
             }
 
-            foreach (JNSW header in columnHeaderCollection)
+            foreach (StorageInfo header in columnHeaderCollection)
             {
                 if (header.b() <= lastColumn && header.b() >= firstColumn)
                 {
-                    Rectangle bounds = header.yq;
+                    Rectangle bounds = header.storeBounds;
                     if (currentPage > 1)
                         bounds.X -= pageWidth;
-                    header.yq = bounds;
+                    header.storeBounds = bounds;
 
-                    DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DateHeader, header.yq, header);
-                    schedule.a(drawArgs);
+                    DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DateHeader, header.storeBounds, header);
+                    schedule.RaiseDrawScheduleArea(drawArgs);
                     if (!drawArgs.Handled)
-                        PrintString(g, header.yq, header.a());
+                        PrintString(g, header.storeBounds, header.getHeaderBackgroundText());
                 }
             }
         }
@@ -1350,7 +1350,7 @@ namespace Janus.Windows.Schedule
             DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.AllDayArea,
                 formatCalender, null);
 
-            schedule.a(drawArgs);
+            schedule.RaiseDrawScheduleArea(drawArgs);
             if (drawArgs.Handled == true)
                 return;
 
@@ -1400,21 +1400,21 @@ namespace Janus.Windows.Schedule
             else
                 ScheduleUtility.DrawBorder(g, Pens.Black, formatCalender);
         }
-        private JNSW GetColumnHeader(JNSBC headers, DateTime value)
+        private StorageInfo GetColumnHeader(DateHeaderContainer headers, DateTime value)
         {
-            foreach (JNSW m in headers.bbq)
+            foreach (StorageInfo m in headers.bbq)
             {
-                if (m.a().Date == value)
+                if (m.getDate().Date == value)
                     return m;
             }
             return null;
         }
-        private JNSW GetOwnerHeader(JNSBC headers, DateTime value)
+        private StorageInfo GetOwnerHeader(DateHeaderContainer headers, DateTime value)
         {
             int position = 0;
-            foreach (JNSW m in headers.bbr)
+            foreach (StorageInfo m in headers.bbr)
             {
-                if (m.a().Date == value && position == pageNumber)
+                if (m.getDate().Date == value && position == pageNumber)
                     return m;
                 position++;
             }
@@ -1432,13 +1432,13 @@ namespace Janus.Windows.Schedule
             int temp = dayAreaLeft - 5;
             int colCount = 1;
 
-            JNSBC headers = schedule.mj;
-            foreach (JNSW ar in headers.bbq)
+            DateHeaderContainer headers = schedule.mj;
+            foreach (StorageInfo ar in headers.bbq)
             {
                 if (colCount == totalColumns)
                     widthofEachColumn += extraSpace;
                 Rectangle rec = new Rectangle(temp, yCoordBelowHeader, widthofEachColumn, dayInterval);
-                PrintString(g, rec, ar.a());
+                PrintString(g, rec, ar.getHeaderBackgroundText());
 
                 temp += widthofEachColumn;
 
@@ -1459,13 +1459,13 @@ namespace Janus.Windows.Schedule
                 temp = dayAreaLeft - 5;
                 yCoordBelowHeader += dayInterval;
 
-                foreach (JNSW ar in headers.bbr)
+                foreach (StorageInfo ar in headers.bbr)
                 {
 
                     if (colCount == totalColumns)
                         widthofEachColumn += extraSpace;
                     Rectangle rec = new Rectangle(temp, yCoordBelowHeader, widthofEachColumn, dayInterval);
-                    PrintString(g, rec, ar.a());
+                    PrintString(g, rec, ar.getHeaderBackgroundText());
 
                     temp += widthofEachColumn;
 
@@ -1489,17 +1489,17 @@ namespace Janus.Windows.Schedule
         {
             int formatCalWidth = printArea.Right - dayAreaLeft + 5;
             int xCoord = dayAreaLeft - 5;
-            JNSBC headers = schedule.mj;
+            DateHeaderContainer headers = schedule.mj;
 
-            JNSW columnHeader = GetColumnHeader(headers, currentDate.Date);
+            StorageInfo columnHeader = GetColumnHeader(headers, currentDate.Date);
             Rectangle headerRectangle = new Rectangle(xCoord, yCoordHeader, formatCalWidth, dayInterval);
 
             DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DateHeader,
                 headerRectangle, columnHeader);
 
-            schedule.a(drawArgs);
+            schedule.RaiseDrawScheduleArea(drawArgs);
             if (drawArgs.Handled == false)
-                PrintString(g, headerRectangle, columnHeader.a().Date.ToLongDateString());
+                PrintString(g, headerRectangle, columnHeader.getDate().Date.ToLongDateString());
 
             if (schedule.ap() && schedule.ShowOwnersHeader)
             {
@@ -1514,9 +1514,9 @@ namespace Janus.Windows.Schedule
                 drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.OwnerHeader,
                     headerRectangle, columnHeader);
 
-                schedule.a(drawArgs);
+                schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled == false)
-                    PrintString(g, headerRectangle, columnHeader.a());
+                    PrintString(g, headerRectangle, columnHeader.getHeaderBackgroundText());
             }
 
             if (!grayShading)
@@ -1744,7 +1744,7 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleAppointment appointment in appointmentArrayList)
             {
-                JNSAM xArrayList = dayViewRowCollection.a(appointment.StartTime.Date);
+                ScheduleDay xArrayList = dayViewRowCollection.a(appointment.StartTime.Date);
                 if (xArrayList == null || appointment.StartTime.Date < dayViewRowCollection.a(0).a())
                     xArrayList = dayViewRowCollection.a(0);
 
@@ -1768,7 +1768,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Extends an appointment over the following days when weekends are compressed
         /// </summary>
-        private void ExtendAppointmentCompressed(JNSAZ appt, JNSAM dayArrayList)
+        private void ExtendAppointmentCompressed(JNSAZ appt, ScheduleDay dayArrayList)
         {
             int index = dayArrayList.c();
             int eachColWidth = dayArrayList.ale.Width;
@@ -1789,7 +1789,7 @@ namespace Janus.Windows.Schedule
                     {
                         appt.f(false);
                         if (index >= dayViewRowCollection.Count) break;
-                        JNSAM nD = dayViewRowCollection.a(index);
+                        ScheduleDay nD = dayViewRowCollection.a(index);
                         int xPos = nD.ale.Left;
                         int yPos = nD.ale.Top + dayInterval + 4;
 
@@ -1808,7 +1808,7 @@ namespace Janus.Windows.Schedule
                     // own piece under Saturday and Monday starts a new one.
                     if ((builtDate.DayOfWeek == System.DayOfWeek.Saturday || builtDate.DayOfWeek == System.DayOfWeek.Sunday) && firstTemp == false)
                     {
-                        JNSAM nD = dayViewRowCollection.a(index);
+                        ScheduleDay nD = dayViewRowCollection.a(index);
                         if (builtDate.DayOfWeek == System.DayOfWeek.Saturday)
                         {
                             if ((appt.azg + dayInterval) <= nD.ale.Bottom)
@@ -1847,7 +1847,7 @@ namespace Janus.Windows.Schedule
                     }
                     else if (builtDate.DayOfWeek == System.DayOfWeek.Monday && firstTemp == false)
                     {
-                        JNSAM nD = dayViewRowCollection.a(index);
+                        ScheduleDay nD = dayViewRowCollection.a(index);
                         int xPos = nD.ale.Left;
                         int yPos = nD.ale.Top + dayInterval + 4;
 
@@ -1882,7 +1882,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Extends an appointment over the following days
         /// </summary>
-        private void ExtendAppointment(JNSAZ appt, JNSAM dayArrayList)
+        private void ExtendAppointment(JNSAZ appt, ScheduleDay dayArrayList)
         {
             if (schedule.View == Janus.Windows.Schedule.ScheduleView.MonthView && compressWeekEndsInUse)
             {
@@ -1907,7 +1907,7 @@ namespace Janus.Windows.Schedule
                     {
                         if (index >= dayViewRowCollection.Count) break;
                         appt.f(false);
-                        JNSAM nD = dayViewRowCollection.a(index);
+                        ScheduleDay nD = dayViewRowCollection.a(index);
                         int xPos = nD.ale.Left;
                         int yPos = nD.ale.Top + dayInterval + 4;
 
@@ -1939,7 +1939,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Creates an appointment in a day cell of the week or month view
         /// </summary>
-        private JNSAZ CreateAppointment(int x, int howMuch, JNSAM tmparrayList, ScheduleAppointment record, System.Drawing.Font objFont, bool formatSaturday)
+        private JNSAZ CreateAppointment(int x, int howMuch, ScheduleDay tmparrayList, ScheduleAppointment record, System.Drawing.Font objFont, bool formatSaturday)
         {
             howMuch = this.GetNewPosition(x + 5, howMuch);
             JNSAZ appt = null;
@@ -1952,7 +1952,7 @@ namespace Janus.Windows.Schedule
                 {
                     if (formatSaturday == false)
                     {
-                        JNSAM currentDay = tmparrayList;
+                        ScheduleDay currentDay = tmparrayList;
                         currentDay.e(true);
                         int cDayIndex = currentDay.c();
                         dateToUse = tmparrayList.a().AddDays(1);
@@ -2106,7 +2106,7 @@ namespace Janus.Windows.Schedule
             int halfRemainingHeight = heightOfRow / 2;
             int secondHalfRemainingHeight = heightOfRow % 2;
 
-            JNSAM arrayList;
+            ScheduleDay arrayList;
             int counter = 1;
             string dantm = string.Empty;
             DateTimeFormatInfo info = DateTimeFormatInfo.CurrentInfo;
@@ -2115,7 +2115,7 @@ namespace Janus.Windows.Schedule
             int ownerCount = 1;
             int cellCount = 0;
 
-            columnHeaderCollection = new JNSV();
+            columnHeaderCollection = new StorageArea();
 
             dayArea = new Rectangle(printArea.Left, printArea.Top + dayInterval, printArea.Width, printArea.Height - dayInterval);
 
@@ -2130,7 +2130,7 @@ namespace Janus.Windows.Schedule
 
             foreach (DateTime cellDate in collection)
             {
-                arrayList = new JNSAM(cellDate);
+                arrayList = new ScheduleDay(cellDate);
                 this.GetCalendarObject(arrayList, cellDate);
                 if (dantm == string.Empty || cellDate.Day == 1)
                 {
@@ -2239,14 +2239,14 @@ namespace Janus.Windows.Schedule
                             yPos += dayInterval;
                         }
 
-                        JNSW columnHead = new JNSW(new Rectangle(arrayList.ale.Left, yPos, arrayList.ale.Width, dayInterval), "");
-                        columnHead.a(day);
+                        StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.ale.Left, yPos, arrayList.ale.Width, dayInterval), "");
+                        columnHead.setDate(day);
                         columnHead.b(arrayList.b());
                         if (cellCount == 6)
                         {
-                            columnHead.yq.Width -= 1;
+                            columnHead.storeBounds.Width -= 1;
                         }
-                        columnHeaderCollection.a(columnHead);
+                        columnHeaderCollection.addItem(columnHead);
 
                     }
 
@@ -2269,32 +2269,32 @@ namespace Janus.Windows.Schedule
             bool validity = true;
             int requiredWidth;
             string dayName;
-            foreach (JNSW s in columnHeaderCollection)
+            foreach (StorageInfo s in columnHeaderCollection)
             {
-                if (compressWeekEndsInUse && s.a() == DayOfWeek.Saturday)
-                    dayName = info.GetDayName(s.a()) + " - " +
+                if (compressWeekEndsInUse && s.getHeaderBackgroundColumn() == DayOfWeek.Saturday)
+                    dayName = info.GetDayName(s.getHeaderBackgroundColumn()) + " - " +
                         info.GetDayName(DayOfWeek.Sunday);
                 else
-                    dayName = info.GetDayName(s.a());
+                    dayName = info.GetDayName(s.getHeaderBackgroundColumn());
                 requiredWidth = (int)g.MeasureString(dayName, GetAppropriateFont(), 0).Width;
                 // If any weekday name does not fit its column, all switch to abbreviated names.
-                if (requiredWidth >= s.yq.Width)
+                if (requiredWidth >= s.storeBounds.Width)
                 {
                     validity = false;
                     break;
                 }
-                s.a(dayName);
+                s.setHeaderBackgroundText(dayName);
             }
             if (validity == false)
             {
-                foreach (JNSW s in columnHeaderCollection)
+                foreach (StorageInfo s in columnHeaderCollection)
                 {
-                    if (compressWeekEndsInUse && s.a() == System.DayOfWeek.Saturday)
-                        dayName = info.GetAbbreviatedDayName(s.a()) + " - " +
+                    if (compressWeekEndsInUse && s.getHeaderBackgroundColumn() == System.DayOfWeek.Saturday)
+                        dayName = info.GetAbbreviatedDayName(s.getHeaderBackgroundColumn()) + " - " +
                             info.GetAbbreviatedDayName(System.DayOfWeek.Sunday);
                     else
-                        dayName = info.GetAbbreviatedDayName(s.a());
-                    s.a(dayName);
+                        dayName = info.GetAbbreviatedDayName(s.getHeaderBackgroundColumn());
+                    s.setHeaderBackgroundText(dayName);
                 }
             }
         }
@@ -2305,7 +2305,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Lays out the rows of a single day column of the day view
         /// </summary>
-        private void LayoutDayViewColumn(Graphics g, JNSAM arrayList)
+        private void LayoutDayViewColumn(Graphics g, ScheduleDay arrayList)
         {
             if (arrayList == null)
             {
@@ -2380,7 +2380,7 @@ namespace Janus.Windows.Schedule
 
             int minutesInterval = 60 / (int)timeInterval;
 
-            JNSAM array = new JNSAM(arrayList.a(), arrayList.a());
+            ScheduleDay array = new ScheduleDay(arrayList.a(), arrayList.a());
 
             array.a(arrayList.a());
             array.a(arrayList.a());
@@ -2393,15 +2393,15 @@ namespace Janus.Windows.Schedule
                 for (int i = 0; i < TotalDayItems; i++)
                 {
                     Rectangle timeSpanRowRectangle = new Rectangle(xShift, topOfDayArea, currentWidth, dayInterval);
-                    JNSW timeSpanRow = new JNSW(i, timeSpanRowRectangle);
-                    timeSpanRow.a(timeToDisplay);
+                    StorageInfo timeSpanRow = new StorageInfo(i, timeSpanRowRectangle);
+                    timeSpanRow.setDate(timeToDisplay);
                     topOfDayArea += dayInterval;
 
-                    timeSpanRow.a(array.a().DayOfWeek);
+                    timeSpanRow.setHeaderBackgroundColumn(array.a().DayOfWeek);
                     timeSpanRow.c(schedule.a(array.a(), timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     timeSpanRow.c(i);
                     array.a().a(timeSpanRow);
-                    timeSpanRow.a(array);
+                    timeSpanRow.setDayColumn(array);
                     timeToDisplay = timeToDisplay.AddMinutes(minutesInterval);
                 }
 
@@ -2558,7 +2558,7 @@ namespace Janus.Windows.Schedule
             DateTime tempTimeVar = currentDay.Date.Add(StartTime);
             DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.TimeNavigator, rowHeader, null);
 
-            schedule.a(drawArgs);
+            schedule.RaiseDrawScheduleArea(drawArgs);
             if (drawArgs.Handled == true)
                 return;
 
@@ -2690,9 +2690,9 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        internal JNSAM FindCalendarObject(DateTime rowDateTime, ScheduleAppointmentOwner owner)
+        internal ScheduleDay FindCalendarObject(DateTime rowDateTime, ScheduleAppointmentOwner owner)
         {
-            foreach (JNSAM arrayList in dayViewRowCollection)
+            foreach (ScheduleDay arrayList in dayViewRowCollection)
             {
                 if (arrayList.a() == rowDateTime.Date &&
                     arrayList.a() != null &&
@@ -2705,7 +2705,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws the busy bar on the left of a day column when the owners header is shown
         /// </summary>
-        private void PrintOwnerTimeBar(Graphics g, JNSAM arrayList)
+        private void PrintOwnerTimeBar(Graphics g, ScheduleDay arrayList)
         {
             ArrayList dayList;
             float last;
@@ -2833,7 +2833,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws the busy bar on the left of a day column
         /// </summary>
-        private void PrintTimeBar(Graphics g, JNSAM arrayList)
+        private void PrintTimeBar(Graphics g, ScheduleDay arrayList)
         {
             if (schedule.ap() && schedule.ShowOwnersHeader)
             {
@@ -2997,7 +2997,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Lays out an all day appointment when the schedule shows several owners
         /// </summary>
-        private void LayoutOwnerAllDayAppointment(JNSAZ appt, DateTime rowDateTime, JNSAM dayCell)
+        private void LayoutOwnerAllDayAppointment(JNSAZ appt, DateTime rowDateTime, ScheduleDay dayCell)
         {
             int columnWidth = dayWidth;
             int toPrint = 0;
@@ -3008,7 +3008,7 @@ namespace Janus.Windows.Schedule
             bool isStart = false;
             bool isEnd = false;
 
-            foreach (JNSAM newArrayList in schedule.mn)
+            foreach (ScheduleDay newArrayList in schedule.mn)
             {
                 if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && dayCell != null && newArrayList != dayCell)
                     continue;
@@ -3054,7 +3054,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Lays out an all day appointment of the day view
         /// </summary>
-        private void LayoutAllDayAppointment(JNSAZ p, JNSAM q)
+        private void LayoutAllDayAppointment(JNSAZ p, ScheduleDay q)
         {
             if (schedule.ap())
             {
@@ -3446,7 +3446,7 @@ namespace Janus.Windows.Schedule
 
             return true;
         }
-        internal void AddApp(ScheduleAppointment openItem, DateTime dte, int a, int b, JNSAM o)
+        internal void AddApp(ScheduleAppointment openItem, DateTime dte, int a, int b, ScheduleDay o)
         {
             if (o != null)
             {
@@ -3467,7 +3467,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Places an appointment in the first appointment lane with free rows
         /// </summary>
-        private void UpdateControlArray(ScheduleAppointment[] copyAppt, ScheduleAppointment item, DateTime dte, JNSAM o)
+        private void UpdateControlArray(ScheduleAppointment[] copyAppt, ScheduleAppointment item, DateTime dte, ScheduleDay o)
         {
             int apptStart;
             int apptEnd;
@@ -3548,7 +3548,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Creates and positions the timed appointments of a day column
         /// </summary>
-        private void PopulateDayViewAppointmentCollection(JNSAM o)
+        private void PopulateDayViewAppointmentCollection(ScheduleDay o)
         {
             try
             {
@@ -3772,7 +3772,7 @@ namespace Janus.Windows.Schedule
                     drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
                         textBounds.ayg, textBounds.a());
 
-                    schedule.a(drawArgs);
+                    schedule.RaiseDrawScheduleArea(drawArgs);
                     if (drawArgs.Handled == false)
                     {
                         Rectangle textEclipse = textBounds.ayg;
@@ -3795,7 +3795,7 @@ namespace Janus.Windows.Schedule
                     drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
                         textBounds.ayg, textBounds.a());
 
-                    schedule.a(drawArgs);
+                    schedule.RaiseDrawScheduleArea(drawArgs);
                     if (drawArgs.Handled == false)
                     {
                         PrintTimedAppointment(g, textBounds, textBounds.ayg, tList);
@@ -3810,7 +3810,7 @@ namespace Janus.Windows.Schedule
             foreach (JNSAZ textBounds in dayViewAppointmentArrayList)
             {
                 Rectangle textEclipse = textBounds.ayg;
-                JNSAM arrayList = dayViewRowCollection.a(textBounds.ayo);
+                ScheduleDay arrayList = dayViewRowCollection.a(textBounds.ayo);
                 if (this.layoutPages == Janus.Windows.Schedule.LayoutPages.TwoPages)
                 {
                     if (currentPage == 1)
@@ -3831,7 +3831,7 @@ namespace Janus.Windows.Schedule
                 drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
                     textEclipse, textBounds.a());
 
-                schedule.a(drawArgs);
+                schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled == false)
                 {
                     PrintAllDayAppointment(g, textBounds, textEclipse);
@@ -3842,7 +3842,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Creates the all day appointments of the day view; returns true when the layout had to be redone
         /// </summary>
-        private bool PrepareAllDayAppointments(Graphics g, JNSAM arrayList)
+        private bool PrepareAllDayAppointments(Graphics g, ScheduleDay arrayList)
         {
             allDayRowsAdded = 0;
             if (allDayAppointmentArrayList != null && allDayAppointmentArrayList.Count > 0)
@@ -3923,16 +3923,16 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Fills the background of a day view row
         /// </summary>
-        private void PrintDayViewRowBackground(Graphics g, JNSW h,
+        private void PrintDayViewRowBackground(Graphics g, StorageInfo h,
             ScheduleFormatStyle style0,
             ScheduleFormatStyle style1,
             ScheduleFormatStyle style2,
-            ScheduleFormatStyle style3, JNSAM i)
+            ScheduleFormatStyle style3, ScheduleDay i)
         {
             ScheduleFormatStyle gStyle = schedule.a(h, style0, style1, style2, style3);
-            Brush gBrush = gStyle.a(h.yq);
+            Brush gBrush = gStyle.a(h.storeBounds);
             if (gBrush != null)
-                g.FillRectangle(gBrush, h.yq);
+                g.FillRectangle(gBrush, h.storeBounds);
 
             gStyle.bfp();
         }
@@ -4015,9 +4015,9 @@ namespace Janus.Windows.Schedule
 
             dayViewRowCollection = new JNSC();
 
-            foreach (JNSAM arrayList in schedule.mn)
+            foreach (ScheduleDay arrayList in schedule.mn)
             {
-                JNSAM array = new JNSAM(arrayList.a(), arrayList.a());
+                ScheduleDay array = new ScheduleDay(arrayList.a(), arrayList.a());
                 array.a(arrayList.a());
                 array.a(arrayList.a());
 
@@ -4033,14 +4033,14 @@ namespace Janus.Windows.Schedule
                 for (int i = 0; i < workingTimeSpan; i++)
                 {
                     Rectangle applyRow = new Rectangle(mXCoordinate, topOfDayArea, timeItemWidth, dayInterval);
-                    JNSW dayRow = new JNSW(i, applyRow);
-                    dayRow.a(firstTime);
+                    StorageInfo dayRow = new StorageInfo(i, applyRow);
+                    dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
                     dayRow.c(schedule.a(array.a(), firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     dayRow.c(i);
                     array.a().a(dayRow);
-                    dayRow.a(array);
+                    dayRow.setDayColumn(array);
                     firstTime = firstTime.AddMinutes(minutesInterval);
 
                 }
@@ -4055,7 +4055,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws the rows of a day column
         /// </summary>
-        private void PrintDayViewRow(Graphics g, JNSAM arrayList)
+        private void PrintDayViewRow(Graphics g, ScheduleDay arrayList)
         {
             Pen outLinePen;
             if (!grayShading)
@@ -4070,12 +4070,12 @@ namespace Janus.Windows.Schedule
 
             for (int x = 0; x < arrayList.a().Count; x++)
             {
-                JNSW hrow = arrayList.a().a(x);
-                Rectangle f = hrow.yq;
+                StorageInfo hrow = arrayList.a().a(x);
+                Rectangle f = hrow.storeBounds;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DayViewRow,
-                    hrow.yq, hrow);
+                    hrow.storeBounds, hrow);
 
-                schedule.a(drawArgs);
+                schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled == false)
                 {
                     if (grayShading)
@@ -4304,7 +4304,7 @@ namespace Janus.Windows.Schedule
                         if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay)
                         {
                             ResetAppointments();
-                            JNSAM dayColumn = schedule.mn.a(pageNumber);
+                            ScheduleDay dayColumn = schedule.mn.a(pageNumber);
                             LayoutDayViewColumn(e.Graphics, dayColumn);
                             // The layout rebuilds dayViewRowCollection for one column, so the cell
                             // is fetched again from the new collection at the same index.
@@ -4312,7 +4312,7 @@ namespace Janus.Windows.Schedule
                             PopulateDayViewAppointmentCollection(dayColumn);
 
                             DrawScheduleAreaEventArgs backgroundArgs = new DrawScheduleAreaEventArgs(e.Graphics, schedule, OwnerDrawnArea.ControlBackground, printArea, null);
-                            schedule.a(backgroundArgs);
+                            schedule.RaiseDrawScheduleArea(backgroundArgs);
                             if (!backgroundArgs.Handled)
                                 schedule.a(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
@@ -4338,12 +4338,12 @@ namespace Janus.Windows.Schedule
                             }
 
                             DrawScheduleAreaEventArgs backgroundArgs = new DrawScheduleAreaEventArgs(e.Graphics, schedule, OwnerDrawnArea.ControlBackground, printArea, null);
-                            schedule.a(backgroundArgs);
+                            schedule.RaiseDrawScheduleArea(backgroundArgs);
                             if (!backgroundArgs.Handled)
                                 schedule.a(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
                             PrintTimeNavigator(e.Graphics);
-                            foreach (JNSAM dayColumn in dayViewRowCollection)
+                            foreach (ScheduleDay dayColumn in dayViewRowCollection)
                             {
                                 ResetAppointments();
                                 PopulateDayViewAppointmentCollection(dayColumn);
@@ -4458,7 +4458,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void PopulateWeekViewAppointments()
         {
-            foreach (JNSAM item in dayViewRowCollection)
+            foreach (ScheduleDay item in dayViewRowCollection)
             {
                 item.e(false);
             }
@@ -4471,7 +4471,7 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleAppointment record in schedule.kd)
             {
-                foreach (JNSAM item in dayViewRowCollection)
+                foreach (ScheduleDay item in dayViewRowCollection)
                 {
                     dateToPopulate = record.EndTime;
                     if (dateToPopulate > record.StartTime)

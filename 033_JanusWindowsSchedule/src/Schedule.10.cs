@@ -246,7 +246,7 @@ namespace Janus.Windows.Schedule
 
         internal void RaiseDrawScheduleArea(DrawScheduleAreaEventArgs e)
         {
-            if ((_drawableArea & e.OwnerDrawnArea) != 0)
+            if ((ownerDrawnArea & e.OwnerDrawnArea) != 0)
             {
                 OnDrawScheduleArea(e);
             }

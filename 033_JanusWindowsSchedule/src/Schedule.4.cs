@@ -1,6 +1,6 @@
 /*
  * Lays out the schedule control's month and week views. Each redraw divides the client area into
- * day cells and, for every date in aft, reuses or creates a DateTimeItem. The item gets its bounds
+ * day cells and, for every date in aft, reuses or creates a ScheduleDay. The item gets its bounds
  * and text, is marked unused when outside alb..ala, and is collected in aiq. Month view also
  * builds weekday header strips in adt and, when a left strip is reserved, week-range labels in
  * aeb; DrawArea and drawShadows then pick full or shortened text that fits. Week view lays days
@@ -100,10 +100,10 @@ namespace Janus.Windows.Schedule
             // on each new row. weeknumber limits header-strip creation to the first seven dates.
             int daycount = 1;
             int weeknumber = 0;
-            this.adt = new JNSV();
+            this.hm = new StorageArea();
             this.agv = new System.Drawing.Rectangle(ClientRectangle.Left + num3, y, ClientRectangle.Width - num3, height);
             int rtop = ClientRectangle.Top;
-            this.hu = new JNSV();
+            this.hu = new StorageArea();
             if (HasOwners() && this.amw)
             {
                 rtop += this.lj;
@@ -164,10 +164,10 @@ namespace Janus.Windows.Schedule
                 cellBounds = new System.Drawing.Rectangle(left, y, width1, cheight1);
                 // Items already in ais are reused, so only their bounds and text are replaced. A
                 // new item is created only when FindItem finds none in the range 0..Count-1.
-                DateTimeItem item = this.FindItem(date, 0, ais.Count - 1);
+                ScheduleDay item = this.FindItem(date, 0, ais.Count - 1);
                 if (item == null)
                 {
-                    item = new DateTimeItem(date, cellBounds, dayString);
+                    item = new ScheduleDay(date, cellBounds, dayString);
                 }
                 else
                 {
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
                 if (IsRightToLeft())
                 {
                     var rect = new System.Drawing.Rectangle(left, y, width1, lj);
-                    item.headerRectangle = new JNSW(date, rect);
+                    item.headerRectangle = new StorageInfo(date, rect);
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
                     item.cellBounds.Width += num9;
                     if (item.headerRectangle != null)
                     {
-                        item.headerRectangle.yq.Width +=
+                        item.headerRectangle.storeBounds.Width +=
                             num9;
                     }
                     // Row ending on the stacked Sunday. The week label covers the six days before
@@ -227,8 +227,8 @@ namespace Janus.Windows.Schedule
                             }
                             System.Drawing.Rectangle r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, tpos, num3, height1 - ypos);
-                            JNSW newWeekstorrect = new JNSW(newWrect, "");
-                            newWeekstorrect.yh = new DateRange(date.AddDays(-6), date);
+                            StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
+                            newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
                             hu.addItem(newWeekstorrect);
                         }
                         // Sunday's height plus the Saturday half above it brings y to the top of
@@ -252,8 +252,8 @@ namespace Janus.Windows.Schedule
                             }
                             var r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, y + ypos, num3, cheight1 - ypos);
-                            JNSW newWeekstorrect = new JNSW(newWrect, "");
-                            newWeekstorrect.yh = new DateRange(date.AddDays(-6), date);
+                            StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
+                            newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
                             hu.addItem(newWeekstorrect);
                         }
                         System.Drawing.Rectangle r1 = ClientRectangle;
@@ -315,15 +315,15 @@ namespace Janus.Windows.Schedule
                     }
                     if (doit == true)
                     {
-                        JNSW newtstorrect = new JNSW(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
+                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
                         // A strip that would pass the right bound is trimmed by one pixel.
-                        if (newtstorrect.yq.Right > GetRightBound())
+                        if (newtstorrect.storeBounds.Right > GetRightBound())
                         {
-                            newtstorrect.yq.Width -= 1;
+                            newtstorrect.storeBounds.Width -= 1;
                         }
                         newtstorrect.setHeaderBackgroundColumn(wstart);
                         newtstorrect.setupDrawing(item.getStyle());
-                        adt.a(newtstorrect);
+                        hm.addItem(newtstorrect);
                     }
                     weeknumber++;
                 }
@@ -360,7 +360,7 @@ namespace Janus.Windows.Schedule
         {
             System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             bool notEnough = true;
-            foreach (JNSW dayStore in adt)
+            foreach (StorageInfo dayStore in hm)
             {
                 string wday;
                 if (alt == true &&
@@ -378,7 +378,7 @@ namespace Janus.Windows.Schedule
                 int wdw = (int)gp.CalcStringMetrics(graphics, wday,
                                                     this.MonthFont, 0).Width;
                 gp.ReleaseHeightFont();
-                if (wdw >= dayStore.yq.Width)
+                if (wdw >= dayStore.storeBounds.Width)
                 {
                     notEnough = false;
                     break;
@@ -387,7 +387,7 @@ namespace Janus.Windows.Schedule
             }
             if (notEnough == false)
             {
-                foreach (JNSW dayStore in adt)
+                foreach (StorageInfo dayStore in hm)
                 {
                     string wday;
                     if (alt == true &&
@@ -416,10 +416,10 @@ namespace Janus.Windows.Schedule
         {
             if (this.hu != null)
             {
-                foreach (JNSW storeinfo in this.hu)
+                foreach (StorageInfo storeinfo in this.hu)
                 {
-                    System.DateTime rangeStart = storeinfo.yh.Start;
-                    System.DateTime rangeEnd = storeinfo.yh.End;
+                    System.DateTime rangeStart = storeinfo.headerRange.Start;
+                    System.DateTime rangeEnd = storeinfo.headerRange.End;
                     if (smallDates == false)
                     {
                         string startstring = rangeStart.ToString("d MMM");
@@ -435,7 +435,7 @@ namespace Janus.Windows.Schedule
                         string dtxt = startstring + " - " + endstring;
                         int strlen = (int)gp.CalcStringMetrics(graphics, dtxt,
                                                                MonthFont, 0).Width + 1;
-                        if (strlen > storeinfo.yq.Height)
+                        if (strlen > storeinfo.storeBounds.Height)
                         {
                             this.drawShadows(graphics, gp, startFont, true);
                             return;
@@ -475,7 +475,7 @@ namespace Janus.Windows.Schedule
             string busday;
             ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
 
-            foreach (DateTimeItem item in this.mn)
+            foreach (ScheduleDay item in this.mn)
             {
                 System.DateTime date = item.getDate();
                 busday = date.ToLongDateString();
@@ -485,23 +485,23 @@ namespace Janus.Windows.Schedule
                 {
                     r.Width -= 1;
                 }
-                JNSW dayStore = new JNSW(r, busday);
-                dayStore.a(item.getDate());
+                StorageInfo dayStore = new StorageInfo(r, busday);
+                dayStore.setDate(item.getDate());
                 JanusGraphics gp = new JanusGraphics(!UseCompatibleTextRendering);
                 int cLength = (int)gp.CalcStringMetrics(graphics, busday, this.GetViewFont(wstyle), 0).Width;
                 gp.ReleaseHeightFont();
-                if (cLength >= dayStore.yq.Width)
+                if (cLength >= dayStore.storeBounds.Width)
                 {
                     notEnough = false;
                 }
                 dayStore.setupDrawing(item.getStyle());
-                adt.a(dayStore);
+                hm.addItem(dayStore);
             }
             if (agn != "")
             {
-                foreach (JNSW dayStore in adt)
+                foreach (StorageInfo dayStore in hm)
                 {
-                    System.DateTime item = dayStore.a();
+                    System.DateTime item = dayStore.getDate();
                     System.DateTime date = item.Date;
                     // The agn format is applied with the application's current culture, not the
                     // thread culture.
@@ -511,9 +511,9 @@ namespace Janus.Windows.Schedule
             }
             else if (notEnough == false)
             {
-                foreach (JNSW dayStore in adt)
+                foreach (StorageInfo dayStore in hm)
                 {
-                    System.DateTime date = dayStore.a();
+                    System.DateTime date = dayStore.getDate();
                     busday = date.Date.ToShortDateString();
                     dayStore.setHeaderBackgroundText(busday);
                 }
@@ -586,9 +586,9 @@ namespace Janus.Windows.Schedule
             int num2e = (height) % 2;
             int weekract = 1;
             int previewttop = ClientRectangle.Left;
-            this.adt = new JNSV();
+            this.hm = new StorageArea();
             this.agv = ClientRectangle;
-            DateTimeItem item;
+            ScheduleDay item;
             foreach (System.DateTime date in dates)
             {
                 // weekract starts at 1 and reaches 2 when the first column ends, so the first date
@@ -605,7 +605,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new DateTimeItem(date, cellRect);
+                        item = new ScheduleDay(date, cellRect);
                     }
                     else
                     {
@@ -619,7 +619,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new DateTimeItem(date, cellRect);
+                        item = new ScheduleDay(date, cellRect);
                     }
                     else
                     {
@@ -633,7 +633,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new DateTimeItem(date, cellRect);
+                        item = new ScheduleDay(date, cellRect);
                     }
                     else
                     {
@@ -716,7 +716,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private ScheduleHourRangeCollection FindHours(System.Collections.ArrayList sourceArray, System.DateTime sDate, ScheduleAppointmentOwner sOwner)
         {
-            foreach (DateTimeItem mDTitem in sourceArray)
+            foreach (ScheduleDay mDTitem in sourceArray)
             {
                 if (mDTitem.getDate() == sDate &&
                     (object)mDTitem.getOwner() == (object)sOwner)

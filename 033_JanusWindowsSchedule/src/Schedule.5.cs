@@ -111,11 +111,11 @@ namespace Janus.Windows.Schedule
 			{
 				appointments = new ArrayList();
 
-				foreach (HourControl previousHourControl in mn)
+				foreach (ScheduleDay previousHourControl in mn)
 					appointments.Add(previousHourControl);
 			}
 
-			mn = new HourControlCollection();
+			mn = new ScheduleDayCollection();
 
 			// Independent calendars get one column per date and owner, in date-major order: every
 			// owner for the first date, then every owner for the next date.
@@ -125,7 +125,7 @@ namespace Janus.Windows.Schedule
 				{
 					foreach (ScheduleAppointmentOwner owner in afn)
 					{
-						HourControl hourControl = new HourControl(dateTime, owner);
+						ScheduleDay hourControl = new ScheduleDay(dateTime, owner);
 
 						if (mr)
 						{
@@ -151,7 +151,7 @@ namespace Janus.Windows.Schedule
 			{
 				foreach (DateTime dateTime in dates)
 				{
-					HourControl hourControl = new HourControl(dateTime);
+					ScheduleDay hourControl = new ScheduleDay(dateTime);
 
 					if (mr)
 					{
@@ -221,7 +221,7 @@ namespace Janus.Windows.Schedule
 			// aio is the x position where the first calendar column starts: the label width plus 5
 			// pixels of padding, the column gap and the client left edge.
 			ml = columnTotalWidth + 5 + hg + ClientRectangle.Left;
-			adt.Clear();
+			hm.Clear();
 
 			int calendarWidth = 0;
 
@@ -238,7 +238,7 @@ namespace Janus.Windows.Schedule
 				// The time column width subtracts aiv * (calendarWidth + adn), shifting the header
 				// left by the columns scrolled off, the same way xCoord is shifted for the hour
 				// columns.
-				mj = new DayOfWeekHeaderControl(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
+				mj = new DateHeaderContainer(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
 				mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
 				mj.ShowOwners = AreCalendarsIndependent();
 				mj.Font = DayFont;
@@ -413,7 +413,7 @@ namespace Janus.Windows.Schedule
 			int xCoord = ml - ms * (calendarWidth + hg);
 			int extraWidth = 0;
 
-			foreach (HourControl hourControl in mn)
+			foreach (ScheduleDay hourControl in mn)
 			{
 				hourControl.Hours.Clear();
 				// A leftover strip narrower than dayCount pixels is given to the column so that no
@@ -878,7 +878,7 @@ namespace Janus.Windows.Schedule
 							// before the exception propagates, so no appointment is left without a
 							// row.
 							appointments.FastRemove(appointment);
-							jn.RemoveInternal(appointment);
+							jn.FastRemove(appointment);
 							throw ex;
 						}
 					}
@@ -926,16 +926,16 @@ namespace Janus.Windows.Schedule
 
 						// For a selected appointment, every non-binding field marked IncludeInCopy
 						// is also copied into the row.
-						if (appointment.IsSelected())
+						if (appointment.HasCustomValues())
 						{
 							foreach (ScheduleField appointmentField in Fields)
 								if (!IsDataBindingField(appointmentField) && appointmentField.IncludeInCopy)
 									SetValueForProperty(mergedObject, appointmentField.DataMember, appointment.GetValue(appointmentField));
 
-							appointment.SelectField();
+							appointment.ClearCustomValues();
 						}
 
-						appointment.SetApplied(true);
+						appointment.SetBoundToDataSource(true);
 						appointment.schedule = this;
 					}
 
@@ -972,13 +972,13 @@ namespace Janus.Windows.Schedule
 				else
 					mergedObject = currencyManager.List[appointment.dataRowIndex];
 
-				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+				if (!appointment.IsInEdit() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).BeginEdit();
 
 				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
 					memberDescriptor6.SetValue(mergedObject, appointment.RecurrencePatternInfo);
 
-				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+				if (!appointment.IsInEdit() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).EndEdit();
 
 				// The schedule is attached before IsSatisfied is evaluated. An appointment that
@@ -1001,7 +1001,7 @@ namespace Janus.Windows.Schedule
 					}
 				}
 
-				if (!appointment.IsNewAppointment())
+				if (!appointment.IsInEdit())
 					currencyManager.EndCurrentEdit();
 			}
 
@@ -1016,10 +1016,10 @@ namespace Janus.Windows.Schedule
 				if (currencyManager != null)
 				{
 					// Occurrences are not written here;
-					// OccurrenceMergedAppointmentManipulationNeeded handles them instead.
+					// CreateException handles them instead.
 					if (appointment.RecurrenceState == RecurrenceState.Occurrence)
 					{
-						appointment.OccurrenceMergedAppointmentManipulationNeeded();
+						appointment.CreateException();
 						return;
 					}
 
@@ -1035,7 +1035,7 @@ namespace Janus.Windows.Schedule
 						mergedObject = currencyManager.List[appointment.dataRowIndex];
 					}
 
-					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+					if (!appointment.IsInEdit() && mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).BeginEdit();
 
 					// aje is true only while the start and end times are written to the row.
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.Schedule
 							memberDescriptor5.SetValue(mergedObject, ownerValue);
 					}
 
-					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+					if (!appointment.IsInEdit() && mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).EndEdit();
 
 					// Filter membership is kept in step both ways: an appointment that fails is
@@ -1088,7 +1088,7 @@ namespace Janus.Windows.Schedule
 						}
 					}
 
-					if (!appointment.IsNewAppointment())
+					if (!appointment.IsInEdit())
 						currencyManager.EndCurrentEdit();
 				}
 

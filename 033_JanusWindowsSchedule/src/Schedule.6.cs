@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
 				}
 				this.jy = true;
 				this.appointments.FastRemove(appointment);
-				this.jn.a(appointment);
+				this.jn.FastRemove(appointment);
 				this.x(appointment);
 				this.qe = true;
 				base.Invalidate();
@@ -248,7 +248,7 @@ namespace Janus.Windows.Schedule
 				if (this.Q().List != this.ajf)
 				{
 					this.appointments.FastClear();
-					this.jn.a();
+					this.jn.FastClear();
 					this.aho = true;
 					this.af();
 					this.aho = false;
@@ -258,7 +258,7 @@ namespace Janus.Windows.Schedule
 			else
 			{
 				this.appointments.FastClear();
-				this.jn.a();
+				this.jn.FastClear();
 				this.aho = true;
 				this.af();
 				this.aho = false;
@@ -274,7 +274,7 @@ namespace Janus.Windows.Schedule
 				// with OldIndex below zero falls through and is handled like an addition.
 				if (e.ListChangedType == ListChangedType.ItemMoved && e.OldIndex >= 0)
 				{
-					this.jn.a(e.OldIndex, e.NewIndex);
+					this.jn.ChangeIndex(e.OldIndex, e.NewIndex);
 					return;
 				}
 				// Additions are handled only when ajd is set.

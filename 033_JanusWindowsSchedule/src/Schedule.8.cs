@@ -69,7 +69,7 @@ namespace Janus.Windows.Schedule
             this.agj = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒹᓛᓎᓟᓒᓘᓞᓜᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
             this.agm = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒽᓘ"), typeof(string), a.bcu("ᒽᓘ"));
             this.agl = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓛᓘᓖ"), typeof(string), a.bcu("ᒯᓛᓘᓖ"));
-            this.ama = (OwnerDrawnArea) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), typeof(OwnerDrawnArea), Janus.Windows.Schedule.OwnerDrawnArea.None);
+            this.ownerDrawnArea = (OwnerDrawnArea) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), typeof(OwnerDrawnArea), Janus.Windows.Schedule.OwnerDrawnArea.None);
             this.RowHeight = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), typeof(int), -1);
         }
 
@@ -225,9 +225,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.amj);
             }
-            if (this.ama != Janus.Windows.Schedule.OwnerDrawnArea.None)
+            if (this.ownerDrawnArea != Janus.Windows.Schedule.OwnerDrawnArea.None)
             {
-                writer.AddValue(a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), this.ama);
+                writer.AddValue(a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), this.ownerDrawnArea);
             }
             if (this.ahd.HasValue)
             {

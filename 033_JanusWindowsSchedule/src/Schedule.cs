@@ -283,7 +283,7 @@ namespace Janus.Windows.Schedule
 			#region instantiate properties
 			this.recurrenceAppointments=new Janus.Windows.Schedule.RecurrenceAppointmentCollection(this);
 			this.appointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,true);
-			this._dateAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
+			this.layoutAppointments=new Janus.Windows.Schedule.ScheduleAppointmentCollection(this,jj,false);
 			this.formatConditions = new Janus.Windows.Schedule.ScheduleFormatConditionCollection(this);
             this.fields = new ScheduleFieldCollection(this);
 			this.storedFilters=new ScheduleStoredFilterCollection(this);

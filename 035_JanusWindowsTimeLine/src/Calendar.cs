@@ -811,7 +811,7 @@ namespace Janus.Windows.TimeLine
 				int row, column, startLeft;
 				TimelineCtrl headerCtrl;
 				Graphics g = e.Graphics;
-				if (this.IsNewOfficeStyle() || this.UseThemes && ThemeHelper.CanUseThemes(this.UsesOfficeRendering))
+				if (this.IsNewOfficeStyle() || this.UseThemes && VisualStyleHelper.IsThemeActive(this.UsesOfficeRendering))
 				{
 					IsFlat = true;
 				}
@@ -927,7 +927,7 @@ namespace Janus.Windows.TimeLine
 				ScrollBarStyle style;
 				if (buttonToday.Bounds.IsEmpty == false)
 				{
-					if (this.IsNewOfficeStyle() || this.UseThemes && ThemeHelper.CanUseThemes(this.UsesOfficeRendering))
+					if (this.IsNewOfficeStyle() || this.UseThemes && VisualStyleHelper.IsThemeActive(this.UsesOfficeRendering))
 					{
 						if (this.UsesOfficeRendering)
 						{
@@ -982,7 +982,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (buttonNone.Bounds.IsEmpty == false)
 				{
-					if (this.VisualStyle == VisualStyle.Office2007 || this.UseThemes && ThemeHelper.CanUseThemes(this.UsesOfficeRendering))
+					if (this.VisualStyle == VisualStyle.Office2007 || this.UseThemes && VisualStyleHelper.IsThemeActive(this.UsesOfficeRendering))
 					{
 						if (!ThemeHelper.DrawThemedButton(g, buttonNone.Bounds, HeaderFont, noneText, buttonNone.Hot, buttonNone.Pressed))
 						{
@@ -2005,7 +2005,7 @@ namespace Janus.Windows.TimeLine
 		private void UpdateBorderSizes()
 		{
 			borderSize = Size.Empty;
-			if (this.IsNewOfficeStyle() || this.UseThemes && ThemeHelper.CanUseThemes(this.UsesOfficeRendering) && this.GetBorderStyle() != Janus.Windows.TimeLine.BorderStyle.None)
+			if (this.IsNewOfficeStyle() || this.UseThemes && VisualStyleHelper.IsThemeActive(this.UsesOfficeRendering) && this.GetBorderStyle() != Janus.Windows.TimeLine.BorderStyle.None)
 				borderSize=new Size(2,2);
 			else if (this.GetBorderStyle() == Janus.Windows.TimeLine.BorderStyle.Sunken || this.GetBorderStyle() == Janus.Windows.TimeLine.BorderStyle.Raised)
 				borderSize=new Size(4,4);

@@ -70,12 +70,12 @@ protected override bool ProcessDialogKey(Keys keyData)
     {
       if (keyData == Keys.Return)
       {
-        this.timeLine.af();
+        this.timeLine.ValidateCellEditing();
         return true;
       }
       if (keyData == Keys.Escape)
       {
-        this.timeLine.ae();
+        this.timeLine.CancelCellEditing();
         return true;
       }
       return base.ProcessDialogKey(keyData);

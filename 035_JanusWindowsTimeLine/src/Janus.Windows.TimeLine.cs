@@ -238,7 +238,7 @@ namespace Janus.Windows.TimeLine
 		private ArrayList afb;
 		private TimeLineToolTip aeu;
 		private int adq;
-		private GroupRow aet;
+		private stv.LayoutRow aet;
 		private int agp;
 		private AlphaMode adh;
 		private AlphaMode adi;
@@ -252,8 +252,8 @@ namespace Janus.Windows.TimeLine
 		private System.Drawing.Color adl;
 		private int ade;
 		private string adc;
-		private stv.TimeLineRow afp;
-		private stv.TimeLineRow ags;
+		private stv.LayoutRow afp;
+		private stv.LayoutRow ags;
 		private bool aff;
 		private bool afg;
 		private bool acn;
@@ -337,8 +337,6 @@ namespace Janus.Windows.TimeLine
 		private bool afh;
 		private bool afi;
 		private bool afj;
-		private bool aem;
-		private bool aes;
 		private bool oj;
 		private bool pk;
 		private bool ahn;
@@ -935,14 +933,14 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// When only an item has focus, its row is found from the item's location first; with
 		/// neither set, the key is ignored. Enter toggles a group row, minus only collapses it and
-		/// plus only expands it, depending on focusedRow.c(). Each of these calls s() and then
+		/// plus only expands it, depending on focusedRow.Expanded. Each of these calls s() and then
 		/// repaints.
 		/// </summary>
 		private void NavigateRows(Keys keyData)
 		{
 			if (focusedRow == null && focusedItem != null)
 			{
-				focusedRow = a((int)focusedItem.itemBounds.Location.X, (int)focusedItem.itemBounds.Location.Y);
+				focusedRow = _RowAtPoint((int)focusedItem.itemBounds.Location.X, (int)focusedItem.itemBounds.Location.Y);
 			}
 			if (focusedRow == null)
 			{
@@ -1159,13 +1157,13 @@ namespace Janus.Windows.TimeLine
 					{
 					case Keys.Left:
 					case Keys.Down:
-						// Left and Down step back by e(true) seconds; Up and Right step forward by
-						// e(false).
-						zero = new System.TimeSpan(0, 0, -this.e(true));
+						// Left and Down step back by GetDstDifference(true) seconds; Up and Right step forward by
+						// GetDstDifference(false).
+						zero = new System.TimeSpan(0, 0, -this.GetDstDifference(true));
 						break;
 					case Keys.Up:
 					case Keys.Right:
-						zero = new System.TimeSpan(0, 0, this.e(false));
+						zero = new System.TimeSpan(0, 0, this.GetDstDifference(false));
 						break;
 					}
 					if (zero != System.TimeSpan.Zero)
@@ -1182,7 +1180,7 @@ namespace Janus.Windows.TimeLine
 						}
 						else if (dateTime2 >= lastDate)
 						{
-							FirstDate = firstDate.AddSeconds((double)this.e(false));
+							FirstDate = firstDate.AddSeconds((double)this.GetDstDifference(false));
 						}
 						SelectedRange = new DateRange(dateTime, dateTime2);
 						Invalidate();
@@ -1270,11 +1268,11 @@ namespace Janus.Windows.TimeLine
 			{
 			case Keys.Shift | Keys.Left:
 			case Keys.Shift | Keys.Down:
-				timeSpan = new System.TimeSpan(0, 0, -e(true));
+				timeSpan = new System.TimeSpan(0, 0, -GetDstDifference(true));
 				break;
 			case Keys.Shift | Keys.Up:
 			case Keys.Shift | Keys.Right:
-				timeSpan = new System.TimeSpan(0, 0, e(false));
+				timeSpan = new System.TimeSpan(0, 0, GetDstDifference(false));
 				break;
 			}
 			// Shift+arrows resize the range around the anchor. With the anchor at 10:00, the range
@@ -1315,7 +1313,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else if (end >= lastDate)
 				{
-					FirstDate = firstDate.AddSeconds((double)e(false));
+					FirstDate = firstDate.AddSeconds((double)GetDstDifference(false));
 				}
 				SelectedRange = new DateRange(start, end);
 				Invalidate(BottomTier.Bounds);
@@ -1360,7 +1358,7 @@ namespace Janus.Windows.TimeLine
 					timer.Enabled = false;
 					// The Tick handler is unhooked before disposal, and any exception from
 					// stopping or disposing the timer is swallowed so disposal continues.
-					timer.Tick -= this.d;
+					timer.Tick -= this.e;
 					timer.Dispose();
 					timer = null;
 				}
@@ -1399,7 +1397,7 @@ namespace Janus.Windows.TimeLine
 							{
 								ResumeTimescaleValidation();
 							}
-							J();
+							InitUI();
 						}
 						if (rowsInvalid)
 						{
@@ -1407,7 +1405,7 @@ namespace Janus.Windows.TimeLine
 						}
 						if (layoutPending)
 						{
-							L();
+							RefreshScrollBars();
 						}
 					}
 				}
@@ -1417,7 +1415,7 @@ namespace Janus.Windows.TimeLine
 					// the client area's right edge is still returned through e.
 					System.Windows.Forms.MessageBox.Show(ex.ToString());
 				}
-				return e(ClientRectangle.Right);
+				return GetDateTimeAt(ClientRectangle.Right);
 			}
 		}
 		/// <summary>

@@ -53,24 +53,24 @@ namespace Janus.Windows.TimeLine
                 double change = GetChangeInDays(MinDate, value);
                 change -= dragItem.startTime;
                 int gi = -1;
-                Janus.Windows.TimeLine.Internal.TimeLineRow gr1 = GetHitTest(p);
+                Janus.Windows.TimeLine.Internal.LayoutRow gr1 = GetHitTest(p);
 
                 // gi stays -1 unless the hit row is a record row and the group may change, so the
                 // loop below only reassigns groups in that case.
                 bool canChgGroup = CanChangeGroup(gr);
-                if (canChgGroup && gr1 != null && gr1.Type == RowType.Record)
+                if (canChgGroup && gr1 != null && gr1.RowType == RowType.Record)
                 {
-                    if (gr1.ParentGroup != null)
+                    if (gr1.ParentRow != null)
                     {
                         // A parent that is itself a record row, or a row with a sub group, keeps
                         // the parent's index. Otherwise the index after the parent is used. For
                         // example, a parent at 4 and a hit row at 7 give gi 5 and GroupIndex 2.
-                        if (gr1.ParentGroup.Type == RowType.Record || gr1.SubGroup != null)
-                            gi = gr1.ParentGroup.OrderIndex;
-                        else gi = gr1.ParentGroup.OrderIndex + 1;
+                        if (gr1.ParentRow.Type == RowType.Record || gr1.SubGroup != null)
+                            gi = gr1.ParentRow.OrderIndex;
+                        else gi = gr1.ParentRow.OrderIndex + 1;
                     }
                     else
-                        gi = gr1.OrderIndex;
+                        gi = gr1.RowIndex;
                 }
                 // Every item gets the same shift, so the spacing between the dragged items is
                 // kept.
@@ -83,7 +83,7 @@ namespace Janus.Windows.TimeLine
                     if (gi >= 0)
                     {
                         item.OrderIndex = gi;
-                        item.GroupIndex = (gr1.OrderIndex - gi);
+                        item.GroupIndex = (gr1.RowIndex - gi);
                     }
                 }
             }
@@ -369,7 +369,7 @@ namespace Janus.Windows.TimeLine
 
                 // Snaps the date to the start of its bottom-tier unit, so the range always covers
                 // whole units.
-                dt = GetTierDateTime(dt, BottomTier.Interval, BottomTier.Count);
+                dt = _CalcGroupDate(dt, BottomTier.Interval, BottomTier.Count);
                 // The range always contains the anchor unit. Dragging left from an anchor on day
                 // 10 to day 7 on a Day tier selects from day 7 to the start of day 11; dragging
                 // right extends the end by one unit past the pointer's unit.
@@ -392,20 +392,20 @@ namespace Janus.Windows.TimeLine
             // else, group hot tracking is cleared.
             if (ti == null)
             {
-                Janus.Windows.TimeLine.Internal.TimeLineRow gr = GetHitTest(e.X, e.Y);
+                Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(e.X, e.Y);
                 if (gr != null)
                 {
-                    if (gr.Type == RowType.Group)
+                    if (gr.RowType == RowType.Group)
                     {
-                        if (gr.ExpandButtonRect.Contains(e.X, e.Y))
+                        if (gr.ExpandGlyphBounds.Contains(e.X, e.Y))
                         {
                             SetGroupRowHotTracking(gr);
                             return;
                         }
                     }
-                    else if (gr.ParentGroup != null)
+                    else if (gr.ParentRow != null)
                     {
-                        if (gr.ParentGroup.ExpandButtonRect.Contains(e.X, e.Y))
+                        if (gr.ParentRow.ExpandButtonRect.Contains(e.X, e.Y))
                         {
                             SetGroupRowHotTracking(gr);
                             return;
@@ -631,20 +631,20 @@ namespace Janus.Windows.TimeLine
         private void UpdateFocus()
         {
             FocusZone nextZone = GetNextZone(focusZone);
-            SetCurrentZone(nextZone);
+            b(nextZone);
             // The middle and top branches stop any range drag and clear selectedItems before selecting the
             // unit.
             if (nextZone == FocusZone.MiddleTierScale)
             {
                 this.selectingRange = false;
                 this.selectedItems.Clear();
-                this.SetSelection(GetTierDateTime(firstDate, MiddleTier.Interval, MiddleTier.Count));
+                this.SetSelection(_CalcGroupDate(firstDate, MiddleTier.Interval, MiddleTier.Count));
             }
             else if (nextZone == FocusZone.TopTierScale)
             {
                 this.selectingRange = false;
                 this.selectedItems.Clear();
-                this.SetSelection(GetTierDateTime(firstDate, TopTier.Interval, TopTier.Count));
+                this.SetSelection(_CalcGroupDate(firstDate, TopTier.Interval, TopTier.Count));
             }
             else if (nextZone == FocusZone.Items)
             {
@@ -654,25 +654,25 @@ namespace Janus.Windows.TimeLine
                 this.selectingRange = false;
                 if (Groups.Count > 0 && ags != null)
                 {
-                    Janus.Windows.TimeLine.Internal.TimeLineRow ht = ags;
+                    Janus.Windows.TimeLine.Internal.LayoutRow ht = ags;
                     // When the current row ags is not a group row, it is kept in afp and the next
                     // group row is looked for. With none found, the current row is set from ags's
                     // index.
-                    if (ht.Type != RowType.Group)
+                    if (ht.RowType != RowType.Group)
                     {
                         afp = ht;
                         ht = GetNextGroupRow();
 
                         if (ht == null)
                         {
-                            SetCurrentRow(null, firstDate, ags.OrderIndex, -1);
+                            SetCurrentRow(null, firstDate, ags.RowIndex, -1);
                             return;
                         }
                         else
                         {
                             // Scrolls up only when the group row is above the first visible row.
-                            if (ht.OrderIndex < base.VerticalScrollingBar.Value)
-                                base.VerticalScrollingBar.Value = ht.OrderIndex;
+                            if (ht.RowIndex < base.VerticalScrollingBar.Value)
+                                base.VerticalScrollingBar.Value = ht.RowIndex;
                         }
                     }
                     currentItem = null;
@@ -681,13 +681,13 @@ namespace Janus.Windows.TimeLine
                 }
                 else if (ags != null)
                 {
-                    SetCurrentRow(null, firstDate, ags.OrderIndex, -1);
+                    SetCurrentRow(null, firstDate, ags.RowIndex, -1);
                 }
             }
             else if (nextZone == FocusZone.BottomTierScale)
             {
                 this.selectingRange = false;
-                this.SetSelection(GetTierDateTime(firstDate, BottomTier.Interval, BottomTier.Count));
+                this.SetSelection(_CalcGroupDate(firstDate, BottomTier.Interval, BottomTier.Count));
             }
             Invalidate();
         }
@@ -733,10 +733,10 @@ namespace Janus.Windows.TimeLine
                 // makes the pressed unit the new anchor unless Shift is held.
                 if (r.Contains(e.X, e.Y))
                 {
-                    this.SetCurrentZone(FocusZone.BottomTierScale);
+                    this.b(FocusZone.BottomTierScale);
                     this.selectedItems.Clear();
                     this.selectingRange = true;
-                    DateTime dt = GetTierDateTime(GetDateTimeAt(e.X), BottomTier.Interval, BottomTier.Count);
+                    DateTime dt = _CalcGroupDate(GetDateTimeAt(e.X), BottomTier.Interval, BottomTier.Count);
                     this.SetSelection(dt);
                 }
                 else
@@ -761,10 +761,10 @@ namespace Janus.Windows.TimeLine
                         this.selectionAnchor = DateTime.MinValue;
                         this.selectingRange = false;
 
-                        Janus.Windows.TimeLine.Internal.TimeLineRow gr = GetHitTest(e.X, e.Y);
+                        Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(e.X, e.Y);
                         if (item != null)
                         {
-                            this.SetCurrentZone(FocusZone.Items);
+                            this.b(FocusZone.Items);
                             afp = gr;
                             this.currentItem = item;
                             SetSelection(item);
@@ -777,16 +777,16 @@ namespace Janus.Windows.TimeLine
                         {
                             if (gr != null)
                             {
-                                this.SetCurrentZone(FocusZone.Items);
+                                this.b(FocusZone.Items);
                                 CurrentItem = null;
                                 currentItem = null;
                                 afp = gr;
                                 // A group row is selected and returns early. Its expand button
                                 // also toggles expansion and rebuilds the groups.
-                                if (gr.Type == RowType.Group)
+                                if (gr.RowType == RowType.Group)
                                 {
                                     this.SetSelection(gr);
-                                    if (gr.ExpandButtonRect.Contains(e.X, e.Y))
+                                    if (gr.ExpandGlyphBounds.Contains(e.X, e.Y))
                                     {
                                         gr.GroupRow.Expanded = !gr.Expanded;
                                         this.UpdateGroup();
@@ -796,9 +796,9 @@ namespace Janus.Windows.TimeLine
                                 }
                                 // Clicking a parent group's button from one of its record rows
                                 // toggles that parent and refreshes through UpdateFilterRow.
-                                if (gr.ParentGroup != null && gr.ParentGroup.ExpandButtonRect.Contains(e.X, e.Y))
+                                if (gr.ParentRow != null && gr.ParentRow.ExpandButtonRect.Contains(e.X, e.Y))
                                 {
-                                    gr.ParentGroup.GroupRow.Expanded = !gr.ParentGroup.GroupRow.Expanded;
+                                    gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;
                                     this.UpdateFilterRow();
                                     return;
                                 }
@@ -995,7 +995,7 @@ namespace Janus.Windows.TimeLine
                 {
                     this.selectedRange = value;
                     this.OnSelectedRangeChanged(EventArgs.Empty);
-                    this.SetCurrentZone(FocusZone.BottomTierScale);
+                    this.b(FocusZone.BottomTierScale);
                     this.Invalidate(BottomTier.Bounds);
                 }
             }
@@ -1135,9 +1135,9 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Selects a group row. Other row types are ignored.
         /// </summary>
-        internal void SetSelection(Janus.Windows.TimeLine.Internal.TimeLineRow row)
+        internal void SetSelection(Janus.Windows.TimeLine.Internal.LayoutRow row)
         {
-            if (row.Type == RowType.Group)
+            if (row.RowType == RowType.Group)
             {
                 TimeLineGroupRow gr = GetGroupRow(row.DataRow);
 
@@ -1222,20 +1222,20 @@ namespace Janus.Windows.TimeLine
             if (EditedItem != null)
                 EditedItem = null;
             Point p = PointToClient(System.Windows.Forms.Cursor.Position);
-            Janus.Windows.TimeLine.Internal.TimeLineRow gr = GetHitTest(p.X, p.Y);
+            Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(p.X, p.Y);
             if (gr != null)
             {
-                if (gr.Type == RowType.Group || gr.ParentGroup != null)
+                if (gr.RowType == RowType.Group || gr.ParentRow != null)
                 {
-                    Rectangle recExpand = gr.ExpandButtonRect;
+                    Rectangle recExpand = gr.ExpandGlyphBounds;
                     // A record row has no button of its own, so its parent group's button is used
                     // for the check.
-                    if (recExpand.IsEmpty && gr.ParentGroup != null)
-                        recExpand = gr.ParentGroup.ExpandButtonRect;
+                    if (recExpand.IsEmpty && gr.ParentRow != null)
+                        recExpand = gr.ParentRow.ExpandButtonRect;
 
                     if (!recExpand.Contains(p.X, p.Y))
                     {
-                        if (gr.ParentGroup != null)
+                        if (gr.ParentRow != null)
                         {
                             if (this.AllowExpandRowHeader)
                             {
@@ -1246,7 +1246,7 @@ namespace Janus.Windows.TimeLine
                                 int x = ClientRectangle.Left + this.agp * gr.ParentGroupsCount;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
-                                    gr.ParentGroup.GroupRow.Expanded = !gr.ParentGroup.GroupRow.Expanded;
+                                    gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;
                                     this.UpdateFilterRow();
                                 }
                             }
@@ -1322,8 +1322,8 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (ForeColor == SystemColors.ControlText && base.ColorTable != null)
-                    return base.ColorTable.ControlTextColor;
+                if (ForeColor == SystemColors.ControlText && base.ColorSchemeText != null)
+                    return base.ColorSchemeText.ControlTextColor;
 
                 return base.ForeColor;
             }
@@ -1336,7 +1336,7 @@ namespace Janus.Windows.TimeLine
         {
             get
             {
-                if (!ShouldSerializeBackColor() && base.ColorTable != null)
+                if (!ShouldSerializeBackColor() && base.ColorSchemeText != null)
                     return base.ColorTable.WindowColor;
 
                 return BackColor;

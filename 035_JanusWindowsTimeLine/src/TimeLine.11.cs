@@ -1038,7 +1038,7 @@ namespace Janus.Windows.TimeLine
             VisualStyle style = this.GetVisualStyle(ThemedArea.GridLines);
             if (useThemedPen)
             {
-                pen = painter.GetPen(style);
+                pen = painter.a(style);
             }
 
             // The dot style is applied to whichever pen was chosen, themed or plain.

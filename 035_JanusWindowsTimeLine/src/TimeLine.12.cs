@@ -779,7 +779,7 @@ namespace Janus.Windows.TimeLine
 				caption = caption.Replace(global::a.apr("ᑶᑳ"), global::a.apr("ᒉ"));
 				if (caption.Length > 0)
 				{
-					textRenderer.a(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.ak()));
+					textRenderer.a(g, caption, textBounds, headerStyle.GetFont(this.Font), headerStyle.GetForeColor(this.EffectiveForeColor));
 				}
 			}
 			if (this.AllowExpandRowHeader)

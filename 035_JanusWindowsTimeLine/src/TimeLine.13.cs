@@ -112,15 +112,15 @@ namespace Janus.Windows.TimeLine
 
             Pen hoverPen = null;
 
-			// In the themed path the LineSub is created on first use, cached in painter, and reused by
+			// In the themed path the JNSAL painter is created on first use, cached in painter, and reused by
 			// the other drawing methods. In the plain path the pen is a darkened gradient colour,
 			// or the back colour when no gradient is set.
 			if (useTheme)
 			{
                 if (this.painter == null)
-					this.painter = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					this.painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
-                hoverPen = this.painter.GetPen(style);
+                hoverPen = this.painter.a(style);
 			}
 			else
 			{
@@ -179,7 +179,7 @@ namespace Janus.Windows.TimeLine
 
                     // The fill is skipped for an empty area.
                     if (area2.Width > 0 && area2.Height > 0)
-                        graphics.FillRectangle(this.painter.GetBrush(area2, style), area);
+                        graphics.FillRectangle(this.painter.a(area2, style), area);
 				}
 
 				// Vertical lines are drawn for j from Index - 1 down to 1, each at client left + j
@@ -200,7 +200,7 @@ namespace Janus.Windows.TimeLine
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
-                    graphics.FillRectangle(this.painter.GetBrush(rect, style), rect);
+                    graphics.FillRectangle(this.painter.a(rect, style), rect);
 			}
 			else
 			{
@@ -277,13 +277,13 @@ namespace Janus.Windows.TimeLine
 
                             groupTLFormatStyle.GetFont(Font),
 
-                            groupTLFormatStyle.GetForeColor(this.GetEffectiveForeColor()));
+                            groupTLFormatStyle.GetForeColor(this.EffectiveForeColor));
                 }
 
                 // An empty fore colour on the indicator style falls back to the control's
                 // effective fore colour. This happens only when drawText is true.
                 if (expandIndicatorFormatStyle.ForeColor.IsEmpty)
-                    expandIndicatorFormatStyle.ForeColor = this.GetEffectiveForeColor();
+                    expandIndicatorFormatStyle.ForeColor = this.EffectiveForeColor;
             }
 
             // The indicator's drawing depends on appearance and on the hit area's expanded and hot
@@ -498,7 +498,7 @@ namespace Janus.Windows.TimeLine
 
 			string dateFormat = GetDateFormat(scale);
             
-            Brush foreBrush = captionStyle.GetForeBrush(this.GetEffectiveForeColor());
+            Brush foreBrush = captionStyle.GetForeBrush(this.EffectiveForeColor);
 
             // Spans in seconds are divided by length and multiplied by pixelsPerSecond to get
             // pixels.
@@ -660,7 +660,7 @@ namespace Janus.Windows.TimeLine
                         }
                         else
                         {
-                            Color resetButtonBaseColor = captionStyle.GetForeColor(this.GetEffectiveForeColor());
+                            Color resetButtonBaseColor = captionStyle.GetForeColor(this.EffectiveForeColor);
 
                             TextTooltip.PaintTextTooltipResetButton(graphics, zoneBar, resetButtonBaseColor);
                         }
@@ -964,7 +964,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// The left edge is GetSpan from minDate to selectedRange.Start, minus begPos, times scaleHeight, plus the
 			// client's left edge.
-			double x1 = (GetSpan(minDate, selectedRange.Start) - begPos) * scaleHeight + this.ClientRectangle.Left;
+			double x1 = (DateToPixel(minDate, selectedRange.Start) - begPos) * scaleHeight + this.ClientRectangle.Left;
 
 			double active = 0;
 
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.TimeLine
 				}
 				
 				if(null == painter)
-					painter = new LineSub(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+					painter = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
 
 				// Flat styles get a light-to-dark gradient; other styles get a gradient blended
 				// from the theme's border colours.
@@ -1134,7 +1134,7 @@ namespace Janus.Windows.TimeLine
 			{
 				VisualStyle convertedTheme = this.GetStyle(ThemedArea.UpperTierScale);
 
-				borderPen = this.painter.GetPen(convertedTheme);
+				borderPen = this.painter.a(convertedTheme);
 			}
 			else
 			{

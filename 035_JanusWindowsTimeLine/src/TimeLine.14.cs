@@ -42,7 +42,7 @@ namespace Janus.Windows.TimeLine
             Font font = this.BottomTier.Font;
             Pen pen = null;
             // When themed, the pen comes from painter for the lower-tier visual style. Otherwise it is
-            // built from formatStyle's colour for ak().
+            // built from formatStyle's colour for EffectiveForeColor.
             VisualStyle visualStyle = this.GetStyle(ThemedArea.LowerTierScale);
             if (themed)
             {
@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine
             }
             else
             {
-                pen = new Pen(formatStyle.GetForeColor(this.ak()));
+                pen = new Pen(formatStyle.GetForeColor(this.EffectiveForeColor));
             }
             float lineTop = intervalBounds.Bottom - 1f;
             string text = "";
@@ -126,7 +126,7 @@ namespace Janus.Windows.TimeLine
                         intervalStyle = intervalStyle.ApplyStyle(this.selectedFormatStyle);
                     }
                 }
-                Brush brush = intervalStyle.GetForeBrush(this.ak());
+                Brush brush = intervalStyle.GetForeBrush(this.EffectiveForeColor);
                 DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, TimeLineHelper.ToRectangle(intervalBounds), null, brush, date);
                 this.a(drawArgs);
                 // When drawArgs comes back with Handled set, the built-in label is skipped, but
@@ -358,7 +358,7 @@ namespace Janus.Windows.TimeLine
         }
 
         /// <summary>
-        /// Returns the brush from the resolved style for ak(), or null when d gives no style for
+        /// Returns the brush from the resolved style for EffectiveForeColor, or null when d gives no style for
         /// the area.
         /// </summary>
         internal Brush b(DrawTimeLineAreaEventArgs args)
@@ -366,7 +366,7 @@ namespace Janus.Windows.TimeLine
             TimeLineFormatStyle style = this.d(args);
             if (style != null)
             {
-                return style.GetForeBrush(this.ak());
+                return style.GetForeBrush(this.EffectiveForeColor);
             }
             return null;
         }

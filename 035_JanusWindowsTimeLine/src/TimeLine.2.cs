@@ -47,13 +47,13 @@ namespace Janus.Windows.TimeLine
             minDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MinDate", typeof(DateTime), DateTime.MinValue.AddMonths(1));
             if (dropDownCalendar != null)
             {
-                dropDownCalendar.i(minDate);
+                dropDownCalendar.MinDate = minDate;
             }
             // Default is one year before DateTime.MaxValue; dropDownCalendar.A runs between this read and the
             // dropDownCalendar.h call that receives the max date, and that call order is kept.
             maxDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
             dropDownCalendar.A();
-            dropDownCalendar.h(maxDate);
+            dropDownCalendar.MaxDate = maxDate;
             aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);
             VerticalScrollBar = (VerticalScrollBar)JanusLayoutReader.GetPropertyValue(reader, "VerticalScrollBarVisibility", typeof(VerticalScrollBar), VerticalScrollBar.Automatic);

@@ -348,12 +348,12 @@ namespace Janus.Windows.TimeLine
 				b(FocusZone.Items);
 				afp = null;
 				currentItem = value;
-				// For a non-null item, the control scrolls to it and calls k(value). Only then is
+				// For a non-null item, the control scrolls to it and calls SetSelection(value). Only then is
 				// afp computed from the item's location, with X and Y truncated to int.
 				if (value != null)
 				{
 					EnsureVisible(value);
-					k(value);
+					SetSelection(value);
 				}
 				if (value != null)
 				{

@@ -600,9 +600,9 @@ namespace Janus.Windows.TimeLine
 			
 			// Week numbers appear only on a weekly bottom tier, and then the sample text gets the
 			// same prefix so the width covers it.
-			if (this.showWeekNumbers && this.BottomTier.Interval == TimeLineInterval.Week)
+			if (this.aed && this.BottomTier.Interval == TimeLineInterval.Week)
 			{
-				testCase2 = this.weekNumberText.ToString() + " - " + testCase2;
+				testCase2 = this.aee.ToString() + " - " + testCase2;
 			}
 
 			Size tsize1 = TextRenderer.MeasureText(testCase2, this.BottomTier.Font, System.Drawing.Size.Empty);
@@ -642,7 +642,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Outside design mode, SetDataConnection stores the member itself. In design
 					// mode it does not, so the member is assigned here first.
-					if (this.IsDesignMode)
+					if (this.DesignMode)
 					{
 						this.dataMember = new BindingMemberInfo(value);
 					}
@@ -715,7 +715,7 @@ namespace Janus.Windows.TimeLine
 
 			CurrencyManager oldCurrencyManager = null;
 
-			if (!IsDesignMode)
+			if (!DesignMode)
 			{
 				if (dataSource != null)
 				{
@@ -1175,7 +1175,7 @@ namespace Janus.Windows.TimeLine
 		/// Raises the <see cref="DrawTimeLineArea"/> event.
 		/// </summary>
 		/// <param name="e"></param>
-		protected virtual void OnDrawTimeLineArea(DrawTimeLineAreaEventArgs e)
+		protected internal virtual void OnDrawTimeLineArea(DrawTimeLineAreaEventArgs e)
 		{
 			// The same key reads back every handler added above, combined into one delegate.
 			DrawTimeLineEventHandler handler = (DrawTimeLineEventHandler) this.Events[abd];
@@ -1193,7 +1193,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// Raised only when the area's flags overlap the ownerDrawArea mask. For example, a
 			// mask that holds only the lower scale never raises the event for group rows.
-			if ((this.ownerDrawArea & e.OwnerDrawnArea) != 0)
+			if ((this.ownerDrawnArea & e.OwnerDrawnArea) != 0)
 				OnDrawTimeLineArea(e);
 		}
 		#endregion

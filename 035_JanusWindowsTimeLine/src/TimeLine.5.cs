@@ -635,7 +635,7 @@ namespace Janus.Windows.TimeLine
 				// Measurement starts one pixel below the top offset inside the client area.
 				// UpdateLayout and calculateVisibleRows use the same starting point, so measured
 				// and positioned rows line up.
-				int top = GetTopOffset() + ClientRectangle.Top + 1;
+				int top = GetHeaderHeight() + ClientRectangle.Top + 1;
 				this.MeasureRows(g, dataManager.RootRow.Rows, itemsLayoutInfo, top);
 				// CreateGraphics returns a new Graphics on each call, so this one is disposed as
 				// soon as measuring is done.
@@ -882,7 +882,7 @@ namespace Janus.Windows.TimeLine
 			if (firstRow != null)
 				startRow = firstRow.Index;
 						
-			int currentY = GetTopOffset() + ClientRectangle.Top + 1;
+			int currentY = GetHeaderHeight() + ClientRectangle.Top + 1;
 			int count = 0;
             // Before the first UpdateLayout there is no rendered list, and the count is 0.
             if (_renderedItems != null)
@@ -892,9 +892,9 @@ namespace Janus.Windows.TimeLine
                     RenderedItem item = (RenderedItem)_renderedItems[i];
                     if (item.Type == RowType.Group)
                     {
-                        if (currentY + GroupRowHeight - 1 > ClientRectangle.Bottom)
+                        if (currentY + groupHeaderHeight - 1 > ClientRectangle.Bottom)
                             break;
-                        currentY += GroupRowHeight - 1;
+                        currentY += groupHeaderHeight - 1;
                     }
                     else
                     {
@@ -1004,7 +1004,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 			}
-			int top = GetTopOffset() + ClientRectangle.Top + 1;
+			int top = GetHeaderHeight() + ClientRectangle.Top + 1;
 			int visibleRows = calculateVisibleRows();
 			// If not even one row fits from the current first row, scrolling returns to the top
 			// and the count is taken again.
@@ -1014,7 +1014,7 @@ namespace Janus.Windows.TimeLine
 				firstRow = layoutRows.GetRow(firstVisibleIndex);
 				visibleRows = calculateVisibleRows();		
 			}
-			top = GetTopOffset() + ClientRectangle.Top + 1;
+			top = GetHeaderHeight() + ClientRectangle.Top + 1;
 			// A first index past the last full page is pulled back to the final page, then kept
 			// within 0 and layoutRows.Count - 1.
 			if (firstVisibleIndex > 0 && firstVisibleIndex > layoutRows.Count - visibleRows)
@@ -1046,8 +1046,8 @@ namespace Janus.Windows.TimeLine
                 if (layoutEl.Type == RowType.Group)
                 {
                     int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
-                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, GroupRowHeight);
-                    top += GroupRowHeight - 1;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, groupHeaderHeight);
+                    top += groupHeaderHeight - 1;
                 }
                 else
                 {
@@ -1070,7 +1070,7 @@ namespace Janus.Windows.TimeLine
             // emptyAreaTop is where the rows stop, and the unused area of the control begins
             // there.
             emptyAreaTop = top;
-            top = GetTopOffset() + ClientRectangle.Top + 1;
+            top = GetHeaderHeight() + ClientRectangle.Top + 1;
             // The backward pass stacks the rows before the first visible one upward from the top
             // offset, so they get bounds above the client area.
             for (int i = firstVisibleIndex - 1; i >= 0; i--)
@@ -1079,8 +1079,8 @@ namespace Janus.Windows.TimeLine
                 if (layoutEl.Type == RowType.Group)
                 {
                     int left = ClientRectangle.Left + indentWidth * layoutEl.Level;
-                    top -= GroupRowHeight - 1;
-                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, GroupRowHeight);
+                    top -= groupHeaderHeight - 1;
+                    layoutEl.Bounds = new Rectangle(left, top, ClientRectangle.Right - left, groupHeaderHeight);
                 }
                 else
                 {

@@ -268,7 +268,7 @@ namespace Janus.Windows.TimeLine
                 // Outside a data retrieval, the setter may also fill DataMember and then refreshes
                 // the bound items. During a retrieval it only stores the member and its cached
                 // field, so no refresh starts while data is being retrieved.
-                if (!IsRetrievingData)
+                if (!isBinding)
                 {
                     // An empty DataMember is taken from the member's path, so setting
                     // "Orders.ShipDate" first makes DataMember "Orders".
@@ -316,7 +316,7 @@ namespace Janus.Windows.TimeLine
 
                 // Follows the same steps as EstimatedStartTimeMember; the cached field goes to acs
                 // for GetEndDateMemberField.
-                if (!IsRetrievingData)
+                if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
@@ -358,7 +358,7 @@ namespace Janus.Windows.TimeLine
                 if (bindingMemberInfo.Equals(startTimeBinding))
                     return;
 
-                if (!IsRetrievingData)
+                if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
@@ -406,7 +406,7 @@ namespace Janus.Windows.TimeLine
                 if (bindingMemberInfo.Equals(endTimeBinding))
                     return;
 
-                if (!IsRetrievingData)
+                if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
@@ -455,7 +455,7 @@ namespace Janus.Windows.TimeLine
 
                 // Follows the same steps as the other members; act is the name GetTitleMemberField
                 // returns.
-                if (!IsRetrievingData)
+                if (!isBinding)
                 {
                     if (DataMember == "")
                         DataMember = bindingMemberInfo.BindingPath;
@@ -500,7 +500,7 @@ namespace Janus.Windows.TimeLine
                 // Only the DataMember default is applied here: no field is cached and no refresh
                 // runs. GetToolTipMemberValue reads the member each time it is called, so a change
                 // shows up on the next tooltip.
-                if ((!IsRetrievingData) && (DataMember == ""))
+                if ((!isBinding) && (DataMember == ""))
                     DataMember = bindingMemberInfo.BindingPath;
 
                 toolTipBinding = bindingMemberInfo;
@@ -662,7 +662,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         public void RetrieveFields()
         {
-            if (this.DataSource != null && !IsRetrievingData)
+            if (this.DataSource != null && !isBinding)
             {
                 dataManager.CreateTableStructure(false);
 
@@ -1205,7 +1205,7 @@ namespace Janus.Windows.TimeLine
                     // FirstDate is pulled forward so it never falls before the new minimum.
                     if (minDate > this.FirstDate) this.FirstDate = minDate;
 
-                    dropDownCalendar.SetMinDate(value);
+                    dropDownCalendar.MinDate = value;
 
                     RecalculateLayout();
 
@@ -1264,11 +1264,11 @@ namespace Janus.Windows.TimeLine
                     // while 10 March 08:00 sends 10 March 08:00.
                     if (value.Date != value)
                     {
-                        dropDownCalendar.SetMaxDate(value);
+                        dropDownCalendar.MaxDate = value;
                     }
                     else
                     {
-                        dropDownCalendar.SetMaxDate(value.AddDays(-1));
+                        dropDownCalendar.MaxDate = value.AddDays(-1);
                     }
 
                     RecalculateLayout();

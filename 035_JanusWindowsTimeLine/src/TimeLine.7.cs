@@ -144,7 +144,7 @@ namespace Janus.Windows.TimeLine
 					adx = value;
 					UIDirty();
 					ResizeControl();
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
 					// Marks the UI dirty and redraws, without resizing the control.
 					ady = value;
 					UIDirty();
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
 					// Only a redraw follows. The label text also feeds GetItemWidth in AddRow, so
 					// packing changes only when rows are next built.
 					showLabel = value;
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -219,7 +219,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// AddRow reads this mode when it packs items into sub-rows.
 					itemLayoutMode = value;
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -241,7 +241,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Takes effect through GetItemString on the next redraw.
 					maximumLabelLength = value;
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -329,7 +329,7 @@ namespace Janus.Windows.TimeLine
 						value = 2;
 					}
 					minItemWidth = value;
-					Redraw();
+					Invalidate();
 				}
 			}
 		}
@@ -848,7 +848,7 @@ namespace Janus.Windows.TimeLine
 				unitSeconds *= BottomTier.Count;
 				endTime = dateRange.End;
 
-				Redraw();
+				Invalidate();
 				ResizeControl();
 				BottomTier.IsValid = false;
 			}
@@ -891,7 +891,7 @@ namespace Janus.Windows.TimeLine
 							if ((row.GroupRow.Group != null && row.GroupRow.Group.Index != Groups.Count - 1) || (!ShowLastGroupAsRowHeader))
 							{
 								foundGroup = row.Expanded;
-								height += GetGroupRowHeight();
+								height += groupHeaderHeight;
 							}
 							else
 							{
@@ -1265,19 +1265,19 @@ namespace Janus.Windows.TimeLine
 					{
 						// The last visible date is firstDate plus the cells that fit, plus one; for
 						// example, 600 pixels at 30 pixels per cell with Count 1 gives 21 years.
-						SetLastVisibleDate(firstDate.AddYears((int)((float)ClientRectangle.Width / scaleHeight * BottomTier.Count) + 1));
+						SetLastDate(firstDate.AddYears((int)((float)ClientRectangle.Width / scaleHeight * BottomTier.Count) + 1));
 						break;
 					}
 				case TimeLineInterval.Month:
 					{
-						SetLastVisibleDate(firstDate.AddMonths((int)((float)ClientRectangle.Width / (float)scaleHeight * BottomTier.Count) + 1));
+						SetLastDate(firstDate.AddMonths((int)((float)ClientRectangle.Width / (float)scaleHeight * BottomTier.Count) + 1));
 						break;
 					}
 				default:
 					{
 						// Here the visible cells are converted to seconds, plus one cell: 600 / 30
 						// × 3600 + 3600 = 75,600 seconds, that is 21 hours.
-						SetLastVisibleDate(firstDate.AddSeconds((double)((float)(ClientRectangle.Width / (float)scaleHeight) * unitSeconds + unitSeconds)));
+						SetLastDate(firstDate.AddSeconds((double)((float)(ClientRectangle.Width / (float)scaleHeight) * unitSeconds + unitSeconds)));
 						break;
 					}
 			}

@@ -4,8 +4,8 @@
  * setting FirstDate after two clamps: first to MinDate, then so that the current span (LastDate
  * minus FirstDate) ends no later than MaxDate. The ok field holds the last synced base.HorizontalScrollingBar.Value
  * value, and the ThumbTrack path turns the difference between the two into a date offset. Pending
- * work is flagged in aem, aes and layoutPending, and OnPaint and EnsureVisible clear these flags in that
- * order by calling J, then M, then L. Suspending timescale validation takes a snapshot through N;
+ * work is flagged in timescaleInvalid, rowsInvalid and layoutPending, and OnPaint and EnsureVisible clear these flags in that
+ * order by calling InitUI, then M, then RefreshScrollBars. Suspending timescale validation takes a snapshot through N;
  * resuming restores it through O and throws if the tiers fail the check.
  */
 using System;
@@ -62,9 +62,9 @@ namespace Janus.Windows.TimeLine
                 // The starting y is one pixel below base.GetHeaderHeight() measured from the client top, which
                 // is the same offset OnPaint uses for the top of the item clip.
                 int num = (base.GetHeaderHeight() + base.ClientRectangle.Top) + 1;
-                // aes is cleared before the rebuild so that OnPaint and EnsureVisible do not call
+                // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
-                this.aes = false;
+                this.rowsInvalid = false;
                 this.a(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
                 this.s();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
@@ -72,7 +72,7 @@ namespace Janus.Windows.TimeLine
                 graphics.Dispose();
                 graphics = null;
             }
-            // Setting layoutPending makes the next OnPaint or EnsureVisible call L before it uses the
+            // Setting layoutPending makes the next OnPaint or EnsureVisible call RefreshScrollBars before it uses the
             // layout.
             this.layoutPending = true;
             this.Invalidate();
@@ -140,7 +140,7 @@ namespace Janus.Windows.TimeLine
                 this.O();
                 throw new ArgumentException(global::a.apr("ᒪᓗᒉᓞᓙᓙᓎᓛᒉᓝᓒᓎᓛᒉᓑᓊᓜᒉᓕᓎᓜᓜᒉᓝᓒᓖᓎᒉᓙᓎᓛᒉᓝᓒᓌᓔᒉᓝᓑᓊᓗᒉᓘᓗᓎᒉᓘᓏᒉᓝᓑᓎᒉᓝᓒᓎᓛᓜᒉᓋᓎᓕᓘᓠᒉᓒᓝᒗ"));
             }
-            // Reached only when the tiers pass the check; P flags aem so the next paint or
+            // Reached only when the tiers pass the check; P flags timescaleInvalid so the next paint or
             // EnsureVisible calls J.
             this.P();
         }
@@ -167,9 +167,9 @@ namespace Janus.Windows.TimeLine
 
         internal void P()
         {
-            // aem stays set until a paint or EnsureVisible sees it; those callers first resume
-            // validation if it is off, then call J.
-            this.aem = true;
+            // timescaleInvalid stays set until a paint or EnsureVisible sees it; those callers first resume
+            // validation if it is off, then call InitUI.
+            this.timescaleInvalid = true;
             this.U();
         }
 
@@ -275,7 +275,7 @@ namespace Janus.Windows.TimeLine
 
         internal void Q()
         {
-            // Requests a rebuild through L on the next paint without doing the work now.
+            // Requests a rebuild through RefreshScrollBars on the next paint without doing the work now.
             this.layoutPending = true;
             this.Invalidate();
         }
@@ -418,10 +418,10 @@ namespace Janus.Windows.TimeLine
 
         protected override void OnScrollBarScroll(int scrollCode)
         {
-            // When af() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with ok. Every other code
+            // When ValidateCellEditing() is false, codes 7, 8 and 12 only call base.HorizontalScrollingBar.f with ok. Every other code
             // calls base.VerticalScrollingBar.f with the index from ags.b(), or 0 when ags is null, and raises
             // VerticalScrollPositionChanged.
-            if (!this.af())
+            if (!this.ValidateCellEditing())
             {
                 switch (scrollCode)
                 {
@@ -440,7 +440,7 @@ namespace Janus.Windows.TimeLine
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
                 return;
             }
-            // When af() is true, codes above 6 other than 7 do nothing.
+            // When ValidateCellEditing() is true, codes above 6 other than 7 do nothing.
             if (scrollCode > 6)
             {
                 if (scrollCode == 7)
@@ -533,7 +533,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.dataManager.RootTable);
+            rows = row.GetDataRows(this.@as());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -559,9 +559,9 @@ namespace Janus.Windows.TimeLine
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
-                    // k selects the item and b(dataRow) scrolls it into view. Update then forces
+                    // SetSelection selects the item and b(dataRow) scrolls it into view. Update then forces
                     // the pending paint, so the layout that alh reads is current.
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(dataRow);
                     base.Update();
                     // currentItem is assigned again after the calls above, so the location lookup reads
@@ -602,7 +602,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.dataManager.RootTable);
+            rows = row.GetDataRows(this.@as());
             for (int i = rows.Length - 1; i >= 0; i--)
             {
                 row2 = rows[i];
@@ -629,7 +629,7 @@ namespace Janus.Windows.TimeLine
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
@@ -667,7 +667,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.dataManager.RootTable);
+            rows = row.GetDataRows(this.@as());
             // Forward search: takes the first item in row order that starts at or after fromDate.
             // On an exact tie it requires a different b() and a d() at or after itemRow.
             for (int i = 0; i < rows.Length; i++)
@@ -694,7 +694,7 @@ namespace Janus.Windows.TimeLine
                 this.currentItem = item;
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.EndTime < this.MaxDate))
                 {
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
@@ -711,7 +711,7 @@ namespace Janus.Windows.TimeLine
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(row2);
                     base.Update();
                     this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
@@ -744,7 +744,7 @@ namespace Janus.Windows.TimeLine
             {
                 row = this.DataProvider.RootRow;
             }
-            rows = row.GetDataRows(this.dataManager.RootTable);
+            rows = row.GetDataRows(this.@as());
             for (int i = 0; i < rows.Length; i++)
             {
                 row2 = rows[i];
@@ -771,7 +771,7 @@ namespace Janus.Windows.TimeLine
                 if (((item != null) && (item.StartTime > this.MinDate)) && (item.StartTime < this.MaxDate))
                 {
                     this.currentItem = item;
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
@@ -793,7 +793,7 @@ namespace Janus.Windows.TimeLine
                 if ((item != null) && (item.StartTime > this.MinDate))
                 {
                     this.currentItem = item;
-                    this.k(this.currentItem);
+                    this.SetSelection(this.currentItem);
                     this.b(row2);
                     base.Update();
                     this.currentItem = item;
@@ -815,27 +815,27 @@ namespace Janus.Windows.TimeLine
 
         public void EnsureVisible(TimeLineItem item)
         {
-            // The result of af() is not used here.
-            this.af();
+            // The result of ValidateCellEditing() is not used here.
+            this.ValidateCellEditing();
             if (item != null)
             {
                 // Pending work is cleared in the same order as OnPaint (J, then M, then L), so row
                 // layout is current before the row search.
-                if (this.aem)
+                if (this.timescaleInvalid)
                 {
                     if (!this.timescaleValidationEnabled)
                     {
                         this.ResumeTimescaleValidation();
                     }
-                    this.J();
+                    this.InitUI();
                 }
-                if (this.aes)
+                if (this.rowsInvalid)
                 {
                     this.M();
                 }
                 if (this.layoutPending)
                 {
-                    this.L();
+                    this.RefreshScrollBars();
                 }
                 // Only when the item is found in the row tree is it scrolled into view; an item
                 // not bound to any row is ignored.
@@ -872,15 +872,15 @@ namespace Janus.Windows.TimeLine
 
         public void EnsureVisible(DateTime date)
         {
-            // The result of af() is not used here.
-            this.af();
-            if (this.aem)
+            // The result of ValidateCellEditing() is not used here.
+            this.ValidateCellEditing();
+            if (this.timescaleInvalid)
             {
                 if (!this.timescaleValidationEnabled)
                 {
                     this.ResumeTimescaleValidation();
                 }
-                this.J();
+                this.InitUI();
             }
             // The target is moved back by the pixel width in front of the item area: the columns
             // of all groups but the last (agp each), plus groupHeaderWidth when abc is set, plus
@@ -1162,21 +1162,21 @@ namespace Janus.Windows.TimeLine
             }
             // Pending tier changes (J), rebuilds (M) and layout (L) are applied first, in this
             // order, because each step reads what the one before produced.
-            if (this.aem)
+            if (this.timescaleInvalid)
             {
                 if (!this.timescaleValidationEnabled)
                 {
                     this.ResumeTimescaleValidation();
                 }
-                this.J();
+                this.InitUI();
             }
-            if (this.aes)
+            if (this.rowsInvalid)
             {
                 this.M();
             }
             if (this.layoutPending)
             {
-                this.L();
+                this.RefreshScrollBars();
             }
             // The background is offered to owner drawing first; the default background is drawn
             // only when the handler leaves Handled false.

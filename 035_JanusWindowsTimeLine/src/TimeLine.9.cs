@@ -43,13 +43,13 @@ namespace Janus.Windows.TimeLine
 				long t1 = DateTime.Now.Ticks;
 				_CalcItemRows();
 
-				foreach (GroupRow grow in rows)
+				foreach (LayoutRow grow in rows)
 				{
-					Rectangle r1 = grow.RowRect;
+					Rectangle r1 = grow.Bounds;
 					if (r1.IsEmpty)
 						continue;
 					r1.Width = this.ClientRectangle.Right - r1.X;
-					grow.RowRect = r1;
+					grow.Bounds = r1;
 				}
 				t1 = (DateTime.Now.Ticks - t1);
 			}
@@ -69,9 +69,9 @@ namespace Janus.Windows.TimeLine
 
 		internal void _RecalculateLayout()
 		{
-			// The layout itself is not rebuilt here: only aes is set and the control invalidated,
-			// leaving the work to the code that reads aes.
-			this.aes = true;
+			// The layout itself is not rebuilt here: only rowsInvalid is set and the control invalidated,
+			// leaving the work to the code that reads rowsInvalid.
+			this.rowsInvalid = true;
 			this.Invalidate();
 		}
 
@@ -112,14 +112,14 @@ namespace Janus.Windows.TimeLine
 				{
 					if (g1.RowType == RowType.Group)
 					{
-						var grow = g1.Row as JanusGroupRow;
+						var grow = g1.Node as JanusGroupRow;
 						return _GroupRowFromJanusGroupRow(grow);
 					}
 					g1 = g1.ParentRow;
 					while (g1 != null)
 					{
 						if (g1.RowType == RowType.Group)
-							return _GroupRowFromJanusGroupRow(g1.Row);
+							return _GroupRowFromJanusGroupRow(g1.Node);
 						g1 = g1.ParentRow;
 					}
 				}
@@ -132,35 +132,35 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		private GroupRow _RowAtPoint(Point p1)
+		private LayoutRow _RowAtPoint(Point p1)
 		{
 			return this._RowAtPoint(p1.X, p1.Y);
 		}
 
-		private GroupRow _RowAtPoint(int x, int y)
+		private LayoutRow _RowAtPoint(int x, int y)
 		{
 			if (rows != null)
 			{
 				// This is a linear scan in rows order, and the first row whose RowRect contains the
 				// point wins. It returns null when rows is null or no rectangle matches.
-				foreach (GroupRow row in rows)
+				foreach (LayoutRow row in rows)
 				{
-					if (row.RowRect.Contains(x, y))
+					if (row.Bounds.Contains(x, y))
 						return row;
 				}
 			}
 			return null;
 		}
 
-		private GroupRow _GetRow(int index)
+		private LayoutRow _GetRow(int index)
 		{
 			if (rows != null)
 			{
 				// Matches on the row's Index value, not on its position in rows, so it returns null
 				// when no row carries that index.
-				foreach (GroupRow row in rows)
+				foreach (LayoutRow row in rows)
 				{
-					if (row.Index == index)
+					if (row.RowIndex == index)
 						return row;
 				}
 			}
@@ -219,9 +219,9 @@ namespace Janus.Windows.TimeLine
 
 				if (rows != null)
 				{
-					foreach (GroupRow grp in rows)
+					foreach (LayoutRow grp in rows)
 					{
-						Rectangle bounds = grp.RowRect;
+						Rectangle bounds = grp.Bounds;
 
 						if (bounds.Contains(x, y))
 						{
@@ -229,7 +229,7 @@ namespace Janus.Windows.TimeLine
 							// the rest of the row is GroupRow.
 							if (grp.RowType == RowType.Group)
 							{
-								Rectangle rowOffset = grp.RowHeaderRect;
+								Rectangle rowOffset = grp.TextBounds;
 								if (rowOffset.Contains(x, y))
 									return TimeLineArea.ExpandBox; 
 								else
@@ -244,7 +244,7 @@ namespace Janus.Windows.TimeLine
 								// The row header band starts after agp pixels per nesting level.
 								// For example, with agp 16, Level 2 and a client left of 0, x must
 								// be strictly between 32 and 32 + RowHeaderWidth.
-								int offset = ClientRectangle.Left + agp * grp.Level;
+								int offset = ClientRectangle.Left + agp * grp.Indent;
 
 								if (x > offset && x < offset + this.RowHeaderWidth)
 								{
@@ -281,7 +281,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -303,7 +303,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 			if (item != null)
 				this.CurrentItem = item;
 		}
@@ -349,7 +349,7 @@ namespace Janus.Windows.TimeLine
 				}
             }
 
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
@@ -378,7 +378,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// Without groups, the row is taken from rows at the item's own index, which relies
 				// on rows positions lining up with item indexes.
-				GroupRow row = (GroupRow)rows[item.Index];
+				LayoutRow row = (LayoutRow)rows[item.Index];
 				this._FindPreviousItem(row, item.StartTime, item.Duration, item.Index);
 			}
 			else
@@ -386,21 +386,21 @@ namespace Janus.Windows.TimeLine
 				// With groups, the search runs on the group row at the item's level whose Index is
 				// one less than GroupRow, or on the record row at that level whose Index equals
 				// GroupRow. Record rows also pass their group value to _FindPreviousItem.
-				foreach (GroupRow grow in rows)
+				foreach (LayoutRow grow in rows)
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow - 1)
+						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow - 1)
 							this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
 					}
 					else if (grow.RecordRow != null)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow)
+						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow)
 							this._FindPreviousItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
 					}
 				}
 			}
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 			// The _Find helpers leave their result in currentItem, which is scrolled into view and
 			// selected here instead of being assigned through CurrentItem.
 			if (currentItem != null)
@@ -446,7 +446,7 @@ namespace Janus.Windows.TimeLine
 					resultItem = item1;
 				}
 			}
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 			if (resultItem != null)
 				this.CurrentItem = resultItem;
 		}
@@ -472,26 +472,26 @@ namespace Janus.Windows.TimeLine
 			{
 				// Same row choice as the grouped MovePrevious overload, but each match goes to
 				// _FindNextItem.
-				this._FindNextItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				this._FindNextItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
 			}
 			else
 			{
-				foreach (GroupRow grow in rows)
+				foreach (LayoutRow grow in rows)
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow - 1)
+						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow - 1)
 							this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
 					}
 					else if (grow.RecordRow != null)
 					{
-						if (grow.Level == item.GroupIndex && grow.Index == item.ParentRow)
+						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow)
 							this._FindNextItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
 					}
 				}
 			}
 
-			this._GiveFocusTo(FocusZone.Items);
+			this.b(FocusZone.Items);
 			if (currentItem != null)
 			{
 				this.EnsureVisible(this.currentItem);
@@ -507,18 +507,18 @@ namespace Janus.Windows.TimeLine
 			if (Groups.Count == 0)
 			{
 				// The result is read back from currentItem, which _FindNextItem leaves behind.
-				this._FindNextItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				this._FindNextItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
 				return this.currentItem;
 			}
 
-			foreach (GroupRow grow in rows)
+			foreach (LayoutRow grow in rows)
 			{
 				if (grow.RowType != RowType.Group && grow.RecordRow == null)
                     continue;
                     
 				// Unlike MoveNext, the first group or record row at the item's level is used,
 				// whatever its Index. The method returns null when no row has that level.
-				if (grow.Level == item.GroupIndex)
+				if (grow.Indent == item.GroupIndex)
 				{
 					this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
 
@@ -536,18 +536,18 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				this._FindPreviousItem((GroupRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				this._FindPreviousItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
 				return this.currentItem;
 			}
 
-			foreach (GroupRow grow in rows)
+			foreach (LayoutRow grow in rows)
 			{
 				if (grow.RowType != RowType.Group && grow.RecordRow == null)
                     continue;
                 
 				// Same rule as GetNextItem: the first row at the item's level is searched, and the
 				// method returns null when none exists.
-				if (grow.Level == item.GroupIndex)
+				if (grow.Indent == item.GroupIndex)
 				{
 					this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
 					return this.currentItem;
@@ -635,7 +635,7 @@ namespace Janus.Windows.TimeLine
 			return this.GetItemAt(pt.X, pt.Y);
 		}
 
-		private GroupRow CurrentGroupRow
+		private LayoutRow CurrentGroupRow
 		{
 			get { return aet; }
 			set
@@ -647,18 +647,18 @@ namespace Janus.Windows.TimeLine
 				{
 					if (aet != null)
 					{
-						aet.IsHot = false;
-						if (_IsThemed(ThemedArea.GroupRows))
-							Invalidate(aet.RowHeaderRect);
+						aet.Highlighted = false;
+						if (NeedsFlatStyling(ThemedArea.GroupRows))
+							Invalidate(aet.TextBounds);
 					}
 
 					aet = value;
 
 					if (aet != null)
 					{
-						aet.IsHot = true;
-						if (_IsThemed(ThemedArea.GroupRows))
-							Invalidate(aet.RowHeaderRect);
+						aet.Highlighted = true;
+						if (NeedsFlatStyling(ThemedArea.GroupRows))
+							Invalidate(aet.TextBounds);
 					}
 				}
 			}

@@ -172,7 +172,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
         }
         
         /// <summary>
-        /// Turning editing on or off calls af() only when the value actually changes, so setting
+        /// Turning editing on or off calls ValidateCellEditing() only when the value actually changes, so setting
         /// the same value twice does nothing extra.
         /// </summary>
         [
@@ -189,7 +189,7 @@ System.ComponentModel.DefaultValue(true), System.ComponentModel.Description("Ind
                 if (allowEdit != value)
                 {
                     allowEdit = value;
-                    this.af();
+                    this.ValidateCellEditing();
                 }
             }
         }

@@ -602,7 +602,7 @@ namespace Janus.Windows.TimeLine
 							}
 							else
 							{
-								ImageList valueImage = TimeLine.IconsImageList;
+								ImageList valueImage = TimeLine.ImageList;
 								if (valueImage != null)
 								{
 									if (valueListItem.ImageKey.Length > 0
@@ -619,7 +619,7 @@ namespace Janus.Windows.TimeLine
 						}
 					}
 
-					ImageList image = TimeLine.IconsImageList;
+					ImageList image = TimeLine.ImageList;
 					if (image != null)
 					{
 						if (this.imageKey.Length > 0 && image.Images.ContainsKey(this.imageKey))
@@ -659,7 +659,7 @@ namespace Janus.Windows.TimeLine
 							}
 							else
 							{
-								ImageList valueImage = TimeLine.IconsImageList;
+								ImageList valueImage = TimeLine.ImageList;
 								if (valueImage != null)
 								{
 									if (valueListItem.ImageKey.Length > 0
@@ -676,7 +676,7 @@ namespace Janus.Windows.TimeLine
 						}
 					}
 
-					ImageList image = TimeLine.IconsImageList;
+					ImageList image = TimeLine.ImageList;
 					if (image != null)
 					{
 						if (this.imageKey.Length > 0 && image.Images.ContainsKey(this.imageKey))

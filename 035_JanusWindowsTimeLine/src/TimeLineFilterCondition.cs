@@ -360,7 +360,7 @@ namespace Janus.Windows.TimeLine
 		{
 			try
 			{
-				base.BaseValidate(timeLine.DataProvider.RootTable);
+				base.BaseValidate(timeLine.@as());
 				return true;
 			}
 			catch

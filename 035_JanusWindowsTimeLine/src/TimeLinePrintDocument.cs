@@ -311,7 +311,7 @@ namespace Janus.Windows.TimeLine
 			}
 			else
 			{
-				estimatedEndDate = dt.AddSeconds(timeLine.ViewInterval * spin);
+				estimatedEndDate = dt.AddSeconds(timeLine.unitSeconds * spin);
 			}
 		}
 
@@ -361,8 +361,8 @@ namespace Janus.Windows.TimeLine
 			else
 			{
 				ticks2 = estimatedEndDate.Subtract(StartDate).Ticks;
-				intervals	= (int)(ticks / (timeLine.ViewInterval * 10000000L));
-				if ((intervals == 0) || ((ticks % (timeLine.ViewInterval * 10000000L)) != 0))
+				intervals	= (int)(ticks / (timeLine.unitSeconds * 10000000L));
+				if ((intervals == 0) || ((ticks % (timeLine.unitSeconds * 10000000L)) != 0))
 					intervals++;
 				availableIntervals = (int)(ticks / ticks2);
 				if (ticks %ticks2 != 0 || (availableIntervals==0))
@@ -400,10 +400,10 @@ namespace Janus.Windows.TimeLine
 				pixels = 0;
 				if (timeLine.Groups.Count > 0)
 				{
-					pixels = (int)((timeLine.GroupIndent * (timeLine.Groups.Count - 1)) / (float)visibleIntervalWidth * timeLine.ViewInterval) + 1;
+					pixels = (int)((timeLine.GroupIndent * (timeLine.Groups.Count - 1)) / (float)visibleIntervalWidth * timeLine.unitSeconds) + 1;
 					if (timeLine.ShowLastGroupAsRowHeader)
 					{
-						pixels += (int)(timeLine.RowHeaderWidth / (float)visibleIntervalWidth * timeLine.ViewInterval) + 1;
+						pixels += (int)(timeLine.RowHeaderWidth / (float)visibleIntervalWidth * timeLine.unitSeconds) + 1;
 					}
 				}
 				itemBlockStart = itemBlockStart.AddSeconds(-pixels);
@@ -431,7 +431,7 @@ namespace Janus.Windows.TimeLine
 
 				totalPages = 1;
 
-                int heightUpperArea = timeLine.GetBarsScrollDistance();
+                int heightUpperArea = timeLine.GetHeaderHeight();
                 int verticalPages = this.totalHeightInPixels / (bounds.Height-heightUpperArea+1);
 				if (this.totalHeightInPixels % (bounds.Height-heightUpperArea+1)!=0)
 						verticalPages++;
@@ -577,12 +577,12 @@ namespace Janus.Windows.TimeLine
 
 		private void CalculateItemDrawingRectangles(Graphics g)
 		{	        
-			itemBlockLeftDouble = timeLine.CalculateTimeOffset(timeLine.MinDate, itemBlockStart);						
+			itemBlockLeftDouble = timeLine.DateToPixel(timeLine.MinDate, itemBlockStart);						
             int availableIntervals = bounds.Width / visibleIntervalWidth;
 			xOrigin = bounds.Left;
 
 			DateTime dt = timeLine.NormalizeToInterval(itemBlockStart, timeLine.BottomTier.Interval, timeLine.BottomTier.Count);
-			int viewInterval = timeLine.ViewInterval;
+			int viewInterval = timeLine.unitSeconds;
 			switch(this.TimeLine.BottomTier.Interval)
 			{
 				case TimeLineInterval.Second:
@@ -651,7 +651,7 @@ namespace Janus.Windows.TimeLine
 					break;
 			}
 
-			itemBlockRightDouble = timeLine.CalculateTimeOffset(timeLine.MinDate, estimatedEndDate);
+			itemBlockRightDouble = timeLine.DateToPixel(timeLine.MinDate, estimatedEndDate);
 			CalculatePositionForVisibleIntervals();
 		}
 
@@ -660,7 +660,7 @@ namespace Janus.Windows.TimeLine
 			if (visibleItems2 == null)
 				return ;
 			this.visibleItems = new ArrayList();
-			timeLine.GetBarsScrollDistance();
+			timeLine.GetHeaderHeight();
 			foreach (TimeLineItem item in visibleItems2)
 			{
 				if (this.Overlaps(item.ItemStartDouble, item.ItemEndDouble))
@@ -673,7 +673,7 @@ namespace Janus.Windows.TimeLine
 		private void LayoutVisibleRows(int visibleCount)
 		{
 			int num = startRow + visibleCount;
-			int num2 = timeLine.GetBarsScrollDistance() + bounds.Top + 1;
+			int num2 = timeLine.GetHeaderHeight() + bounds.Top + 1;
 			for (int i = startRow; i < visibleElements.Count; i++)
 			{
 				DrawingElement element = (DrawingElement)visibleElements[i];
@@ -697,7 +697,7 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 
-			num2 = timeLine.GetBarsScrollDistance() + bounds.Top + 1;
+			num2 = timeLine.GetHeaderHeight() + bounds.Top + 1;
 			for (int i = startRow - 1; i >= 0; i--)
 			{
 				DrawingElement element;
@@ -785,10 +785,10 @@ namespace Janus.Windows.TimeLine
 							itemTime = (DateTime)val;
 						}
 						catch{}
-						startOffset = timeLine.CalculateTimeOffset(timeLine.MinDate, itemTime);
+						startOffset = timeLine.DateToPixel(timeLine.MinDate, itemTime);
 						if (estimatedStartTime != DateTime.MinValue)
 						{
-							estimatedStartOffset = timeLine.CalculateTimeOffset(timeLine.MinDate, estimatedStartTime);
+							estimatedStartOffset = timeLine.DateToPixel(timeLine.MinDate, estimatedStartTime);
 						}
 						else
 						{
@@ -809,10 +809,10 @@ namespace Janus.Windows.TimeLine
 								if (allOnOneRow || (record.ItemStart <= startOffset && record.ItemStart <= estimatedStartOffset))
 								{
 									createNewRecord = false;
-									duration = timeLine.CalculateTimeOffset(itemTime, endTime);
+									duration = timeLine.DateToPixel(itemTime, endTime);
 									if (estimatedEndTime != DateTime.MinValue)
 									{
-										estimatedDuration = timeLine.CalculateTimeOffset(estimatedStartTime, estimatedEndTime);										
+										estimatedDuration = timeLine.DateToPixel(estimatedStartTime, estimatedEndTime);										
 									}
 									else
 									{
@@ -855,10 +855,10 @@ namespace Janus.Windows.TimeLine
 								child.DrawElement = grouprow;
 							}
 							RowRecord temp = list.AddRecord();
-							duration = timeLine.CalculateTimeOffset(itemTime, endTime);
+							duration = timeLine.DateToPixel(itemTime, endTime);
 							if (estimatedEndTime != DateTime.MinValue)
 							{
-								estimatedDuration = timeLine.CalculateTimeOffset(estimatedStartTime, estimatedEndTime);
+								estimatedDuration = timeLine.DateToPixel(estimatedStartTime, estimatedEndTime);
 							}
 							else
 							{
@@ -928,7 +928,7 @@ namespace Janus.Windows.TimeLine
 
 		private int CalculateVisibleArea(ref int visibleCount)
 		{
-            int calculatedHeight = this.timeLine.GetBarsScrollDistance()+1;
+            int calculatedHeight = this.timeLine.GetHeaderHeight()+1;
 			for (int i = startRow; i < this.visibleElements.Count; i++)
 			{
 				DrawingElement any = (DrawingElement)this.visibleElements[i];
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.TimeLine
 				if (grayShading)
 				{
 					DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(e.Graphics, this.TimeLine, OwnerDrawnArea.ControlBackground, bounds,null,null,DateTime.MinValue);
-					timeLine.RaiseDrawTimeLineAreaEvent(ev1);
+					timeLine.OnDrawTimeLineArea(ev1);
 					if(!ev1.Handled)
 						timeLine.DrawBackground(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
 				
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.TimeLine
 				region = null;
 
 				int xposBorder = timeLine.CalculateBorderSize(bounds.Left);
-				region = new Region(new Rectangle(xposBorder, timeLine.GetBarsScrollDistance() + currentPageBounds.Top + 1, bounds.Right - xposBorder, currentPageBounds.Height - timeLine.GetBarsScrollDistance()));
+				region = new Region(new Rectangle(xposBorder, timeLine.GetHeaderHeight() + currentPageBounds.Top + 1, bounds.Right - xposBorder, currentPageBounds.Height - timeLine.GetHeaderHeight()));
 				e.Graphics.Clip = region;
 				this.DrawItems(e.Graphics, format, bounds);
 				region.Dispose();
@@ -1176,7 +1176,7 @@ namespace Janus.Windows.TimeLine
 							imageIndex = TimeLineHelper.GetImageIndex(imageList,item.ImageIndex,item.ImageKey);
 
 						DrawTimeLineAreaEventArgs e1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.Items, TimeLineHelper.ToRectangle(item.itemBounds),item,null,item.StartTime);
-						timeLine.RaiseDrawTimeLineAreaEvent(e1);
+						timeLine.OnDrawTimeLineArea(e1);
 						if(!e1.Handled)
 						{
                             timeLine.DrawTimelineItem(g, item, rect, itemStyle, barStyle, estimatedStyle, rect, false);
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.TimeLine
 		//Paints the specified item.
 		internal void DrawItemContent(Graphics g, TimeLineItem item, int imageIndex, int xposBorder, TimeLineFormatStyle itemFormat, StringFormat sf)
 		{
-			Brush foreColorBrush = itemFormat.GetForeBrush(timeLine.GetForeColor());
+			Brush foreColorBrush = itemFormat.GetForeBrush(timeLine.EffectiveForeColor);
 			Rectangle r0 = TimeLineHelper.ToRectangle(item.itemBounds);
 			Rectangle r1 = r0;
 			Image image = timeLine.GetItemImage(item, imageIndex);
@@ -1371,15 +1371,15 @@ namespace Janus.Windows.TimeLine
 				return ;
 			}
 
-			int y = bounds.Top + (this.timeLine.GetBarsScrollDistance()) + 1 ;
+			int y = bounds.Top + (this.timeLine.GetHeaderHeight()) + 1 ;
 			int num = y;
 
 			DrawingElement previousElement = null;
 			
 			TimeLineFormatStyle itemStyle1 = new TimeLineFormatStyle(PredefinedStyle.GroupRow);
-			itemStyle1.SetColorScheme(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
+			itemStyle1.SetColorScheme(VisualStyle.Standard, this.timeLine.ColorSchemeText,null);
 			TimeLineFormatStyle itemStyle2 = new TimeLineFormatStyle(PredefinedStyle.RowHeader);
-			itemStyle2.SetColorScheme(VisualStyle.Standard, this.timeLine.GetColorTable(),null);
+			itemStyle2.SetColorScheme(VisualStyle.Standard, this.timeLine.ColorSchemeText,null);
 			
 			TimeLineGroup group1 = null;
 			if (!grayShading)
@@ -1412,7 +1412,7 @@ namespace Janus.Windows.TimeLine
 
 							DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.GroupRow, element.Bounds, element,null,DateTime.MinValue);
 							ev1.SetPreviousDrawingElement(previousElement);
-							this.TimeLine.RaiseDrawTimeLineAreaEvent(ev1);
+							this.TimeLine.OnDrawTimeLineArea(ev1);
 							if(!ev1.Handled)
 							{
 								this.PaintGroupLayout(g, element.Bounds, element, sf, previousElement, group1, itemStyle1, clip);
@@ -1427,7 +1427,7 @@ namespace Janus.Windows.TimeLine
 								{
 									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.BoundsRow, element,null,DateTime.MinValue);
 									ev1.SetPreviousDrawingElement(previousElement);
-									this.TimeLine.RaiseDrawTimeLineAreaEvent(ev1);
+									this.TimeLine.OnDrawTimeLineArea(ev1);
 									if(!ev1.Handled)
 									{
 										this.PaintRowHeaderLayout(g, num, element, element.DrawElement, previousElement, sf,itemStyle2,clip);
@@ -1447,7 +1447,7 @@ namespace Janus.Windows.TimeLine
 							{
 								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.BoundsRow, element,null,DateTime.MinValue);
 								ev1.SetPreviousDrawingElement(previousElement);
-								this.TimeLine.RaiseDrawTimeLineAreaEvent(ev1);
+								this.TimeLine.OnDrawTimeLineArea(ev1);
 								if(!ev1.Handled)
 								{
 									this.PaintRowHeaderLayout(g, num, element, element.DrawElement, previousElement, sf,itemStyle1,clip);
@@ -1560,7 +1560,7 @@ namespace Janus.Windows.TimeLine
 			}
 
             Font tempFont = mainStyle.GetFont(this.timeLine.Font);
-			Brush brush3 = mainStyle.GetForeBrush(this.TimeLine.GetForeColor());
+			Brush brush3 = mainStyle.GetForeBrush(this.TimeLine.EffectiveForeColor);
 			string groupHeading = grouprow.GroupCaption + grouprow.GetRowCountDisplayText();
 			groupHeading = groupHeading.Replace("&&","&");
 			if (groupHeading.Length > 0 && brush3 != null)
@@ -1569,7 +1569,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (mainStyle.ForeColor.IsEmpty)
 			{
-				mainStyle.ForeColor = this.TimeLine.GetForeColor();
+				mainStyle.ForeColor = this.TimeLine.EffectiveForeColor;
 			}
 			if (PrintExpandBox)
 				DrawExpandBox(g, boundsRow, mainStyle, element.Expanded, false);
@@ -1642,7 +1642,7 @@ namespace Janus.Windows.TimeLine
 			}
 
             Font tempFont = itemstyle.GetFont(this.TimeLine.Font);
-            Brush foreColorBrush = itemstyle.GetForeBrush(TimeLine.GetForeColor());
+            Brush foreColorBrush = itemstyle.GetForeBrush(TimeLine.EffectiveForeColor);
 			string groupHeading = grouprow.GroupCaption;
 
 			groupHeading = groupHeading.Replace("&&","&");
@@ -1736,7 +1736,7 @@ namespace Janus.Windows.TimeLine
 			format.SetLineAlignment(StringAlignment.Near);
 			
 			TimeLineFormatStyle formatStyle = new TimeLineFormatStyle(PredefinedStyle.UpperScale);
-			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
+			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.ColorSchemeText,null);
 			
 			Brush brush = null;
 
@@ -1755,9 +1755,9 @@ namespace Janus.Windows.TimeLine
 			Pen gold;
 			if (grayShading)
 			{
-				if (this.timeLine.GetColorTable() != null)
+				if (this.timeLine.ColorSchemeText != null)
 				{
-					gold = new Pen(timeLine.GetColorTable().ControlDarkColor);
+					gold = new Pen(timeLine.ColorSchemeText.ControlDarkColor);
 				}
 				else
 				{
@@ -1787,7 +1787,7 @@ namespace Janus.Windows.TimeLine
 			
 			Brush brush=null;	
 			TimeLineFormatStyle formatStyle = new TimeLineFormatStyle(PredefinedStyle.LowerScale);
-			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.GetColorTable(),null);
+			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.ColorSchemeText,null);
 			if (grayShading)
 			{
 				brush = formatStyle.GetBackBrush(bounds);
@@ -1814,7 +1814,7 @@ namespace Janus.Windows.TimeLine
 		private void DrawScale(Graphics g, Rectangle clipRect)
 		{
 			Rectangle rectangle = clipRect;
-			rectangle.Height = timeLine.GetBarsScrollDistance() + 1;
+			rectangle.Height = timeLine.GetHeaderHeight() + 1;
             Region oldClipRegion = g.Clip;
             Region clippingRegion = new Region(new Rectangle(rectangle.Left, rectangle.Top, rectangle.Width, rectangle.Height + 1));
             g.Clip = clippingRegion;
@@ -1875,7 +1875,7 @@ namespace Janus.Windows.TimeLine
 			timeLine.Update();
 			if (StartDate == EndDate)
 			{
-				EndDate = StartDate.AddSeconds(timeLine.ViewInterval);
+				EndDate = StartDate.AddSeconds(timeLine.unitSeconds);
 			}
 			page = 0;
 			firstPage = true;

@@ -597,7 +597,7 @@ namespace Janus.Windows.ExplorerBar.Design
 				{
 					if (group.ContainerControl != null && group.ContainerControl.Equals(gr))
 					{
-						group.ContainerControl.ParentGroup = group;
+						group.ContainerControl.explorerBarGroup = group;
 						wasFound = false;
 						break;
 					}

@@ -216,7 +216,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		
 		private bool GroupsHaveUniqueKeys()
 		{
-			TimeLine tag = ((TimeLineGroupCollection)collection).GetTimeLine();
+			TimeLine tag = ((TimeLineGroupCollection)collection).TimeLine;
 			
 			for(int i = 0; i < items.Count; i++)
 			{
@@ -284,7 +284,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			TimeLineGroupCollection groups = (TimeLineGroupCollection)collection;
 			
-			((System.ComponentModel.ISupportInitialize)(groups.GetTimeLine())).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(groups.TimeLine)).BeginInit();
 			
 			groups.Clear();
 			
@@ -297,7 +297,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			groups.AddRange(GetPersistableObjects);
 			
-			((System.ComponentModel.ISupportInitialize)(groups.GetTimeLine())).EndInit();
+			((System.ComponentModel.ISupportInitialize)(groups.TimeLine)).EndInit();
 			
 			return true;
 		}
@@ -329,7 +329,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		
 		private bool StoreFiltersHaveUniqueKeys()
 		{
-			TimeLine timeLine =  ((TimeLineStoredFilterCollection)collection).GetTimeLine();
+			TimeLine timeLine =  ((TimeLineStoredFilterCollection)collection).TimeLine;
 			
 			for(int i = 0; i < items.Count; i++)
 			{
@@ -361,10 +361,10 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			TimeLineStoredFilter storedFilter = null;
 			
-			if(ghts.GetTimeLine().FilterCondition is TimeLineStoredFilter)
-				storedFilter = (TimeLineStoredFilter)ghts.GetTimeLine().FilterCondition;
+			if(ghts.TimeLine.FilterCondition is TimeLineStoredFilter)
+				storedFilter = (TimeLineStoredFilter)ghts.TimeLine.FilterCondition;
 			
-			((System.ComponentModel.ISupportInitialize)(ghts.GetTimeLine())).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(ghts.TimeLine)).BeginInit();
 			
 			ghts.Clear();
 			
@@ -377,10 +377,10 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			ghts.AddRange(GetPersistableObjects);
 			
-			if(storedFilter != null && ghts.GetTimeLine().FilterCondition == null && storedFilter.GetBindableObject() == ghts)
-				ghts.GetTimeLine().FilterCondition = storedFilter;	
+			if(storedFilter != null && ghts.TimeLine.FilterCondition == null && storedFilter.GetBindableObject() == ghts)
+				ghts.TimeLine.FilterCondition = storedFilter;	
 			
-			((System.ComponentModel.ISupportInitialize)(ghts.GetTimeLine())).EndInit();
+			((System.ComponentModel.ISupportInitialize)(ghts.TimeLine)).EndInit();
 			
 			return true;
 		}
