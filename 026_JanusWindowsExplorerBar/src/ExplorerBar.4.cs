@@ -745,7 +745,7 @@ namespace Janus.Windows.ExplorerBar
                     default:
                         if (themed)
                         {
-                            this.mn.a(graphics, group.a(), group.a(), hot, enabled);
+                            this.mn.a(graphics, group.a(), group.CloseButtonDown, hot, enabled);
                             return;
                         }
                         else

@@ -111,6 +111,14 @@ namespace Janus.Windows.ExplorerBar
 		private ExplorerBarGroup pressedGroup;
 
 		/// <summary>
+		/// RefreshVisualStyle hands each format style the colours of the current visual style (jw).
+		/// </summary>
+		private void a(ExplorerBarFormatStyle style)
+		{
+			style.SetThemeColors(this.jw);
+		}
+
+		/// <summary>
 		/// The Office 2007 painter (ColorScheme) for the control's Office 2007 colour scheme and custom colour,
 		/// built again when either changes.
 		/// </summary>

@@ -1373,7 +1373,7 @@ namespace Janus.Windows.ExplorerBar
         }
         #endregion
 
-        internal void SetThemeColors(VisualStyleColors vsColors)
+        internal void SetThemeColors(JNSP vsColors)
         {
             this.defaultBackColor = Color.Empty;
             this.defaultBackColorGradient = Color.Empty;

@@ -31,6 +31,30 @@ namespace Janus.Windows.ExplorerBar
 		public BackgroundGradientMode sl;
 		public BackgroundGradientMode sm;
 		
+		// ExplorerBarFormatStyle.SetThemeColors reads these colours under the names below; the pairs follow the
+		// assignments of a(JanusColorScheme): e/f control, h/i/j group header, k/l/g items, c/d/b special header,
+		// m/n/o the hot, checked and pressed buttons, p disabled text.
+		internal Color ControlBackColor { get { return this.e; } }
+		internal Color ControlBackColorGradient { get { return this.f; } }
+		internal Color BarBackColor { get { return this.h; } }
+		internal Color BarBackColorGradient { get { return this.i; } }
+		internal Color BarForeColor { get { return this.j; } }
+		internal Color GroupBackColor { get { return this.k; } }
+		internal Color GroupBackColorGradient { get { return this.l; } }
+		internal Color GroupForeColor { get { return this.g; } }
+		internal Color SpecialGroupBackColor { get { return this.c; } }
+		internal Color SpecialGroupBackColorGradient { get { return this.d; } }
+		internal Color SpecialGroupForeColor { get { return this.b; } }
+		internal Color BarButtonHotColor { get { return this.m; } }
+		internal Color BarButtonCheckedColor { get { return this.n; } }
+		internal Color BarPressedBorderColor { get { return this.o; } }
+		internal Color BarDisabledColor { get { return this.p; } }
+		internal BackgroundGradientMode ControlBackColorGradientMode { get { return this.si; } }
+		internal BackgroundGradientMode BarBackgroundGradientMode { get { return this.sj; } }
+		internal BackgroundGradientMode GroupBackgroundGradientMode { get { return this.sk; } }
+		internal BackgroundGradientMode SpecialGroupBackgroundGradientMode { get { return this.sl; } }
+		internal BackgroundGradientMode ButtonGradientMode { get { return this.sm; } }
+
 		internal JNSP(VisualStyle visualStyle) : this(visualStyle, Office2007ColorScheme.Default, Color.Empty)
 		{
 		}

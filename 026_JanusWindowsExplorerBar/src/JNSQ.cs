@@ -43,6 +43,48 @@ namespace Janus.Windows.ExplorerBar
 			this.DrawGroupText(graphics, font, text, style, isNormalGroup, boundsText, txtRenderer, enabled, specialBack);
 		}
 
+		// The colours the painting code reads: the VS2005 header gradient (m light, n dark: the line under a
+		// themed VS2005 header blends them, n also frames the control), the Office 2003 frame (g) and the
+		// Office 2003 item text (x).
+		internal Color m { get { return this.HeaderGradientLight_VS2005; } }
+		internal Color n { get { return this.HeaderGradientDark_VS2005; } }
+		internal Color g { get { return this.HeaderBorderColor; } }
+		internal Color x { get { return this.GroupHeaderNormalFill; } }
+
+		// Item text brush for the other themed styles.
+		internal Brush c(bool special)
+		{
+			return this.GetBrushGroupTextNormal(special);
+		}
+
+		// The inverted group header: the header image drawn flipped.
+		internal void a(Graphics graphics, Rectangle bounds, bool rtl)
+		{
+			this.DrawImageFlipped(graphics, bounds, rtl);
+		}
+
+		// The themed close button of the default styles.
+		internal bool a(Graphics graphics, Rectangle bounds, bool pushed, bool highlight, bool closeButton)
+		{
+			return this.DrawItemCaption(graphics, bounds, pushed, highlight, closeButton);
+		}
+
+		// The themed Office 2003 header button (close or expand): only its hot state is drawn, a highlight
+		// fill framed in the item border colour.
+		internal void a(Graphics graphics, Rectangle bounds, bool hot, bool enabled)
+		{
+			if (!hot || !enabled || bounds.Width <= 0 || bounds.Height <= 0)
+				return;
+			using (Brush brush = new SolidBrush(this.NormalHighlight))
+			{
+				graphics.FillRectangle(brush, bounds);
+			}
+			using (Pen pen = new Pen(this.ItemBorderColor))
+			{
+				graphics.DrawRectangle(pen, bounds.X, bounds.Y, bounds.Width - 1, bounds.Height - 1);
+			}
+		}
+
 		internal bool a(Graphics graphics, Rectangle bounds, bool special, bool collapsed, bool hot, bool large)
 		{
 			return this.DrawItemExpandCollapse(graphics, bounds, special, collapsed, hot, large);

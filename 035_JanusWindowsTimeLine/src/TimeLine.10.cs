@@ -53,7 +53,7 @@ namespace Janus.Windows.TimeLine
                 double change = GetChangeInDays(MinDate, value);
                 change -= dragItem.startTime;
                 int gi = -1;
-                Janus.Windows.TimeLine.Internal.LayoutRow gr1 = GetHitTest(p);
+                Janus.Windows.TimeLine.Internal.LayoutRow gr1 = _RowAtPoint(p);
 
                 // gi stays -1 unless the hit row is a record row and the group may change, so the
                 // loop below only reassigns groups in that case.
@@ -65,9 +65,9 @@ namespace Janus.Windows.TimeLine
                         // A parent that is itself a record row, or a row with a sub group, keeps
                         // the parent's index. Otherwise the index after the parent is used. For
                         // example, a parent at 4 and a hit row at 7 give gi 5 and GroupIndex 2.
-                        if (gr1.ParentRow.Type == RowType.Record || gr1.SubGroup != null)
-                            gi = gr1.ParentRow.OrderIndex;
-                        else gi = gr1.ParentRow.OrderIndex + 1;
+                        if (gr1.ParentRow.RowType == RowType.Record || gr1.SubGroup != null)
+                            gi = gr1.ParentRow.RowIndex;
+                        else gi = gr1.ParentRow.RowIndex + 1;
                     }
                     else
                         gi = gr1.RowIndex;
@@ -392,7 +392,7 @@ namespace Janus.Windows.TimeLine
             // else, group hot tracking is cleared.
             if (ti == null)
             {
-                Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(e.X, e.Y);
+                Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(e.X, e.Y);
                 if (gr != null)
                 {
                     if (gr.RowType == RowType.Group)
@@ -405,7 +405,7 @@ namespace Janus.Windows.TimeLine
                     }
                     else if (gr.ParentRow != null)
                     {
-                        if (gr.ParentRow.ExpandButtonRect.Contains(e.X, e.Y))
+                        if (gr.ParentRow.ExpandGlyphBounds.Contains(e.X, e.Y))
                         {
                             SetGroupRowHotTracking(gr);
                             return;
@@ -554,7 +554,7 @@ namespace Janus.Windows.TimeLine
             // With no open editor, this only clears the edited item and the selection and always
             // succeeds.
             this.EditedItem = null;
-            this.UnselectAll();
+            this.ClearSelection();
             return true;
         }
         /// <summary>
@@ -570,7 +570,7 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.editItem != value)
                 {
-                    this.UnselectAll();
+                    this.ClearSelection();
                     // The old item takes the editor's text and is redrawn before the editor is
                     // disposed, so switching items or setting null commits the edit.
                     if (this.editor != null && this.editItem != null)
@@ -723,7 +723,7 @@ namespace Janus.Windows.TimeLine
             if (!ValidateCellEditing())
                 return;
 
-            this.UnselectAll();
+            this.ClearSelection();
             HotComboBox.InvokeFocus(this);
 
             if (e.Button == MouseButtons.Left)
@@ -761,7 +761,7 @@ namespace Janus.Windows.TimeLine
                         this.selectionAnchor = DateTime.MinValue;
                         this.selectingRange = false;
 
-                        Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(e.X, e.Y);
+                        Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(e.X, e.Y);
                         if (item != null)
                         {
                             this.b(FocusZone.Items);
@@ -796,7 +796,7 @@ namespace Janus.Windows.TimeLine
                                 }
                                 // Clicking a parent group's button from one of its record rows
                                 // toggles that parent and refreshes through UpdateFilterRow.
-                                if (gr.ParentRow != null && gr.ParentRow.ExpandButtonRect.Contains(e.X, e.Y))
+                                if (gr.ParentRow != null && gr.ParentRow.ExpandGlyphBounds.Contains(e.X, e.Y))
                                 {
                                     gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;
                                     this.UpdateFilterRow();
@@ -1139,7 +1139,7 @@ namespace Janus.Windows.TimeLine
         {
             if (row.RowType == RowType.Group)
             {
-                TimeLineGroupRow gr = GetGroupRow(row.DataRow);
+                TimeLineGroupRow gr = GetGroupRow(row.Node);
 
                 // When aec is set, Ctrl or Shift toggles the group in the selection and leaves the
                 // rest untouched.
@@ -1202,7 +1202,7 @@ namespace Janus.Windows.TimeLine
                     selectedItems.Clear();
                     this.zo = true;
                 }
-                AddToSelection(item);
+                selectedItems.Add(item);
             }
             Invalidate();
         }
@@ -1222,7 +1222,7 @@ namespace Janus.Windows.TimeLine
             if (EditedItem != null)
                 EditedItem = null;
             Point p = PointToClient(System.Windows.Forms.Cursor.Position);
-            Janus.Windows.TimeLine.Internal.LayoutRow gr = GetHitTest(p.X, p.Y);
+            Janus.Windows.TimeLine.Internal.LayoutRow gr = _RowAtPoint(p.X, p.Y);
             if (gr != null)
             {
                 if (gr.RowType == RowType.Group || gr.ParentRow != null)
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.TimeLine
                     // A record row has no button of its own, so its parent group's button is used
                     // for the check.
                     if (recExpand.IsEmpty && gr.ParentRow != null)
-                        recExpand = gr.ParentRow.ExpandButtonRect;
+                        recExpand = gr.ParentRow.ExpandGlyphBounds;
 
                     if (!recExpand.Contains(p.X, p.Y))
                     {
