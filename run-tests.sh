@@ -15,7 +15,7 @@ total=0; failed=0
 # The test projects that the solution holds.
 for name in $(grep -o 'tests/[^/"]*/[^/"]*\.Tests\.csproj' Janus.slnx | xargs -n1 basename | sed 's/\.csproj$//'); do
   dll=tests/$name/bin/Debug/$name.dll
-  out=$(mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
+  out=$(timeout 600 mono "$runner" "$dll" -noshadow 2>&1); echo "$out" | grep -v '^\s*$' | tail -40
   line=$(echo "$out" | grep -E 'Total: [0-9]+' | tail -1)
   if [ -z "$line" ]; then echo "$name: the runner printed no totals"; failed=$((failed+1)); continue; fi
   t=$(echo "$line" | sed -E 's/.*Total: ([0-9]+).*/\1/'); e=$(echo "$line" | sed -E 's/.*Errors: ([0-9]+).*/\1/'); f=$(echo "$line" | sed -E 's/.*Failed: ([0-9]+).*/\1/')

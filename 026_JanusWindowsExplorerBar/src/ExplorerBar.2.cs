@@ -418,7 +418,7 @@ namespace Janus.Windows.ExplorerBar
 				{
 					// The watermark image completes its own deferred initialisation once the
 					// control's properties are all set.
-					this.watermarkImage.EndInitialize();
+					this.watermarkImage.Initialize();
 				}
 
 				// The default layout is stored in the field directly and given this control as

@@ -368,7 +368,7 @@ namespace Janus.Windows.ExplorerBar
 	                        me = true;
 	                        added = true;
 	                        if (group.ContainerControl == null)
-	                            UpdateGroupControl(group);
+	                            c(group);
 
 	                        ExplorerBarContainerControl cont = group.ContainerControl;
 	                        if (cont.ExplorerBar == null) {
@@ -428,7 +428,7 @@ namespace Janus.Windows.ExplorerBar
 	                                added = true;
 	                                if (item.Container) {
 	                                    me = true;
-	                                    if (item.ContainerControl == null) UpdateItemControl(item);
+	                                    if (item.ContainerControl == null) c(item);
 	                                    ExplorerBarContainerControl cont = item.ContainerControl;
 	                                    if (cont.ExplorerBar == null) {
 	                                        cont.explorerBar = this;
@@ -703,7 +703,7 @@ namespace Janus.Windows.ExplorerBar
 						me = true;
                         added = true;
                         if (group.ContainerControl == null)
-                            UpdateGroupControl(group);
+                            c(group);
 
 						ExplorerBarContainerControl cont = group.ContainerControl;
 						if (cont.ExplorerBar == null)
@@ -771,7 +771,7 @@ namespace Janus.Windows.ExplorerBar
 								{
 									me = true;
 									if (item.ContainerControl == null)
-										UpdateItemControl(item);
+										c(item);
 									ExplorerBarContainerControl cont = item.ContainerControl;
 									if (cont.ExplorerBar == null)
 									{

@@ -168,7 +168,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (!ll)
             {
-                a(graphics);
+                AdjustSize(graphics);
             }
             PaintGroups(graphics, clipRectangle);
         }
@@ -348,7 +348,7 @@ namespace Janus.Windows.ExplorerBar
                         {
                             // The built-in header is painted with the state style chosen above;
                             // the final true is passed on to a.
-                            a(graphics, @group, @group.c(), headerStyle, true);
+                            DrawGroupHeader(graphics, @group, @group.c(), headerStyle, true);
                         }
                         // Only the control-wide VS2005 style draws a line one pixel below the
                         // header. Themed headers take a colour from JNSE.a on mn.m and mn.n with
@@ -426,7 +426,7 @@ namespace Janus.Windows.ExplorerBar
                             // Items are drawn after the background, then the watermark is drawn
                             // over d(), and itemsStyles.a() is called last.
                             a(graphics, @group, clipRectangle, itemsStyles, borderColor);
-                            @group.WatermarkImage.a(graphics, @group.d());
+                            @group.WatermarkImage.PaintImage(graphics, @group.d());
                             itemsStyles.a();
                         }
                     }
@@ -750,7 +750,7 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            JNSE.a(graphics, group.a(), hot, style, group.a());
+                            JNSE.a(graphics, group.a(), hot, style, group.CloseButtonDown);
                             break;
                         }
                 }

@@ -262,7 +262,7 @@ namespace Janus.Windows.ExplorerBar
                 useThemes = true;
             }
 
-            System.Drawing.Image image = g(item);
+            System.Drawing.Image image = GetItemImage(item);
             // An item counts as enabled only when the item, the control and its group are all
             // enabled. Disabled items get no hover or highlight and a greyed image.
             bool enabled = item.Enabled && this.Enabled && item.Group.Enabled;
@@ -270,8 +270,8 @@ namespace Janus.Windows.ExplorerBar
             // rectangle later uses them.
             int contentRight = 0;
             int contentLeft = bounds.X;
-            Alignment textAlignment = this.a(item.TextAlignment);
-            Alignment imageAlignment = this.a(item.ImageAlignment);
+            Alignment textAlignment = this.AdjustAlignmentForRightToLeft(item.TextAlignment);
+            Alignment imageAlignment = this.AdjustAlignmentForRightToLeft(item.ImageAlignment);
 
             // An undefined foreground theme style falls back to the control-wide mx. The change is
             // written into the caller's style object.
@@ -353,9 +353,9 @@ namespace Janus.Windows.ExplorerBar
                             if (hoverStyle == VS.Standard ||
                                 hoverStyle == VS.Office2007)
                             {
-                                if (formatStyle.cn == TriState.Empty)
+                                if (formatStyle.FontUnderline == TriState.Empty)
                                 {
-                                    formatStyle.cn = TriState.True;
+                                    formatStyle.FontUnderline = TriState.True;
                                 }
                             }
                         }
@@ -457,11 +457,11 @@ namespace Janus.Windows.ExplorerBar
                         // used only when the index is in range and its ImageSize equals the target
                         // size exactly. Otherwise the image is scaled into imageBounds with
                         // DrawImage.
-                        int imageIndex = f(item);
+                        int imageIndex = GetItemImageKeyIndex(item);
 
                         if (imageIndex == -1)
                         {
-                            imageIndex = e(item);
+                            imageIndex = GetItemImageIndex(item);
                         }
 
                         if (imageIndex >= 0 && this.lr != null && imageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
@@ -516,7 +516,7 @@ namespace Janus.Windows.ExplorerBar
                 // Text that does not fit is trimmed with an ellipsis rather than wrapped past the
                 // row.
                 textFormat.a(System.Drawing.StringTrimming.EllipsisCharacter);
-                textFormat.a(item.a());
+                textFormat.a(item.WordWrap);
 
                 // Separators never draw text. They only get the background and, for some styles,
                 // the lines below.
@@ -547,7 +547,7 @@ namespace Janus.Windows.ExplorerBar
                                     formatStyle.ForegroundThemeStyle = ForegroundThemeStyle.GroupHeader;
                                 }
 
-                                this.a(graphics, item.Text, font, formatStyle, textBounds, ExplorerArea.Items, textFormat, isHot, true);
+                                this.DrawThemedText(graphics, item.Text, font, formatStyle, textBounds, ExplorerArea.Items, textFormat, isHot, true);
                             }
 
                             // A dotted focus box is drawn only around the active item, only while
@@ -621,7 +621,7 @@ namespace Janus.Windows.ExplorerBar
                             }
                             else
                             {
-                                this.a(graphics, item.Text, font, formatStyle, textBounds, ExplorerArea.Items, textFormat, isHot, false);
+                                this.DrawThemedText(graphics, item.Text, font, formatStyle, textBounds, ExplorerArea.Items, textFormat, isHot, false);
                             }
                         }
                     }
@@ -819,7 +819,7 @@ namespace Janus.Windows.ExplorerBar
             // style resolved by a(area, target).
             if (area == ExplorerArea.Background)
             {
-                return A();
+                return GetEffectiveBackColor();
             }
             else
             {
@@ -866,7 +866,7 @@ namespace Janus.Windows.ExplorerBar
                 ExplorerBarGroup group = (ExplorerBarGroup)target;
                 ExplorerBarFormatStyle formatStyle = this.a(area, target);
 
-                return formatStyle.te(z());
+                return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
             else
             {
@@ -879,7 +879,7 @@ namespace Janus.Windows.ExplorerBar
 
                 ExplorerBarFormatStyle formatStyle = this.a(area, target);
 
-                return formatStyle.te(z());
+                return formatStyle.GetForeBrush(GetEffectiveForeColor());
             }
         }
 
@@ -949,8 +949,8 @@ namespace Janus.Windows.ExplorerBar
                     baseStyle = new ExplorerBarFormatStyle(ke);
                 }
 
-                headerStyle = e(group);
-                this.a(graphics, group, group.c(), headerStyle, false);
+                headerStyle = GetGroupHeaderFormatStyle(group);
+                this.DrawGroupHeader(graphics, group, group.c(), headerStyle, false);
 
                 headerStyle.th();
 
@@ -980,13 +980,13 @@ namespace Janus.Windows.ExplorerBar
                     this.a(graphics, group, group.d(), mn.a(), group.d());
                 }
 
-                group.WatermarkImage.a(graphics, group.d());
+                group.WatermarkImage.PaintImage(graphics, group.d());
             }
             else
             {
                 ExplorerBarStateStyles stateStyles = new ExplorerBarStateStyles(kl);
                 stateStyles = stateStyles.a(item.Group.ItemsStateStyles);
-                ExplorerBarFormatStyle itemStyle = this.a(item, stateStyles);
+                ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
                 this.a(graphics, item, item.Bounds, itemStyle, false);
                 itemStyle.th();
             }
@@ -1026,7 +1026,7 @@ namespace Janus.Windows.ExplorerBar
 
                     if (itemVisibleBounds.IsEmpty == false)
                     {
-                        ExplorerBarFormatStyle itemStyle = this.a(item, stateStyles);
+                        ExplorerBarFormatStyle itemStyle = this.GetItemFormatStyle(item, stateStyles);
 
                         if (ownerDrawItems)
                         {
@@ -1091,7 +1091,7 @@ namespace Janus.Windows.ExplorerBar
 
             System.Drawing.Region contentClip = new System.Drawing.Region(lf);
             e.Graphics.Clip = contentClip;
-            this.b(e.Graphics, e.ClipRectangle);
+            this.PaintControl(e.Graphics, e.ClipRectangle);
             contentClip.Dispose();
             contentClip = null;
             e.Graphics.Clip = previousClip;
@@ -1169,7 +1169,7 @@ namespace Janus.Windows.ExplorerBar
             }
             else
             {
-                lf = JNSE.a(graphics, mn.a(), this.ClientRectangle);
+                lf = JNSE.a(graphics, mn.ComboBorderBrush, this.ClientRectangle);
                 lf = JNSE.a(graphics, System.Drawing.SystemPens.ControlLightLight, lf);
             }
         }
@@ -1206,7 +1206,7 @@ namespace Janus.Windows.ExplorerBar
             }
 
             GroupEventArgs args = new GroupEventArgs(group);
-            group.c(expand);
+            group.rb = expand;
 
             // The effect path runs only at run time, with an effect chosen and me and mo both
             // false. mc is set only around i(group), and groups with no items get neither the
@@ -1216,7 +1216,8 @@ namespace Janus.Windows.ExplorerBar
                 if (group.Items.Count > 0)
                 {
                     mc = true;
-                    this.i(group);
+                    this.mq = this.animationSpeed;
+                    this.AnimateGroup(group);
                     mc = false;
                 }
             }

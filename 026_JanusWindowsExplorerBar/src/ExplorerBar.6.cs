@@ -120,20 +120,16 @@ namespace Janus.Windows.ExplorerBar
 
 		/// <summary>
 		/// The Office 2007 painter (ColorScheme) for the control's Office 2007 colour scheme and custom colour,
-		/// built again when either changes.
+		/// kept in lb; RefreshVisualStyle clears lb, so a new scheme or colour gets a new painter.
 		/// </summary>
-		private global::Janus.Windows.ExplorerBar.ColorScheme office2007Painter;
-		private Office2007ColorScheme office2007PainterScheme;
-		private Color office2007PainterColor;
+		private global::Janus.Windows.ExplorerBar.ColorScheme lb;
 		internal global::Janus.Windows.ExplorerBar.ColorScheme h()
 		{
-			if (this.office2007Painter == null || this.office2007PainterScheme != this.Office2007ColorScheme || this.office2007PainterColor != this.Office2007CustomColor)
+			if (this.lb == null)
 			{
-				this.office2007PainterScheme = this.Office2007ColorScheme;
-				this.office2007PainterColor = this.Office2007CustomColor;
-				this.office2007Painter = new global::Janus.Windows.ExplorerBar.ColorScheme(this.office2007PainterScheme, this.office2007PainterColor);
+				this.lb = new global::Janus.Windows.ExplorerBar.ColorScheme(this.Office2007ColorScheme, this.Office2007CustomColor);
 			}
-			return this.office2007Painter;
+			return this.lb;
 		}
 		private ExplorerBarGroup p() { return this.pressedGroup; }
 		private ExplorerBarItem o() { return this.ls; }
@@ -402,6 +398,7 @@ namespace Janus.Windows.ExplorerBar
 			this.watermarkImage = new ExplorerBarWatermarkImage(this);
 			this.jr = new ExplorerBarScrollBar(ScrollBarType.Vertical);
 			this.jr.Visible = false;
+			this.jr.ValueChanged += new EventHandler(this.ScrollBar_ValueChanged);
 			this.Controls.Add(this.jr);
 			this.RefreshVisualStyle();
 		}

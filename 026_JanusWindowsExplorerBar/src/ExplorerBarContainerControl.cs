@@ -66,7 +66,7 @@ namespace Janus.Windows.ExplorerBar
         internal Color ItemsBackColor()
         {
             if ( this.ExplorerBar != null && this.BackColor == this.ExplorerBar.BackColor )
-                return this.ExplorerBar.ItemsBackColor();
+                return this.ExplorerBar.c( ExplorerArea.Items, this.Group );
             return this.BackColor;
         }
 
@@ -111,13 +111,13 @@ namespace Janus.Windows.ExplorerBar
                     else
                         this.explorerBarGroup.ContainerHeight = this.Height + 1;
 
-                    this.explorerBar.AdjustGroupsHeight();
+                    this.explorerBar.m();
                 }
                 else if ( this.explorerBarItem != null && this.explorerBarItem.Visible
                     && this.explorerBarItem.Group != null && this.explorerBarItem.Group.expanded )
                 {
                     this.explorerBarItem.ContainerHeight = this.Height;
-                    this.explorerBar.AdjustGroupsHeight();
+                    this.explorerBar.m();
                 }
             }
             this.Invalidate( true );
@@ -155,9 +155,9 @@ namespace Janus.Windows.ExplorerBar
                 if ( !this.explorerBar.isOutlookBarInitialized )
                 {
                     this.explorerBar.isOutlookBarInitialized = true;
-                    this.explorerBar.DevicePrepareGraphics( e.Graphics );
+                    this.explorerBar.AdjustSize( e.Graphics );
                 }
-                this.explorerBar.OnBeforeExplorerBarContainerPaint( this, this.Group, this.Item );
+                this.explorerBar.ApplyContainerFormatStyle( this, this.Group, this.Item );
 
                 if ( this.explorerBarGroup != null )
                 {
@@ -202,7 +202,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     if ( this.explorerBar.IsExplorerBarElementOwnerDrawn( OwnerDrawnArea.Item ) )
                     {
-                        DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs( e.Graphics, this.explorerBar, ExplorerBarArea.Items, Item.RenderBounds, Group  );
+                        DrawExplorerBarAreaEventArgs args = new DrawExplorerBarAreaEventArgs( e.Graphics, this.explorerBar, ExplorerBarArea.Items, Item.Bounds, Group  );
                         this.explorerBar.OnDrawExplorerBarArea( args );
                         customizedPaint = args.Handled;
                     }
@@ -236,10 +236,10 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.explorerBarFormatStyle.Dispose();
                 }
-                if ( this.explorerBar.contextTheme != null )
+                if ( this.explorerBar.mn != null )
                 {
-                    this.explorerBar.contextTheme.Dispose();
-                    this.explorerBar.contextTheme = null;
+                    this.explorerBar.mn.un();
+                    this.explorerBar.mn = null;
                 }
             }
             
@@ -253,9 +253,9 @@ namespace Janus.Windows.ExplorerBar
         {
             if ( this.explorerBarGroup != null && this.explorerBarGroup.Container == true )
             {
-                this.explorerBarGroup.innerControl = null;
+                this.explorerBarGroup.ContainerControl = null;
                 this.explorerBarGroup.Container = false;
-                this.explorerBar.RemoveInnerControls( this.explorerBarGroup );
+                this.explorerBar.c( this.explorerBarGroup );
                 this.explorerBar.Update();
                 this.explorerBarGroup = null;
             }

@@ -940,7 +940,7 @@ namespace Janus.Windows.ExplorerBar
         {
             if (this.ExplorerBar != null)
                 if (this.canRaiseEvents)
-                    this.ExplorerBar.FormatStyleChanged();
+                    this.ExplorerBar.m();
         }
 
         private void InvalidateColours()
@@ -1470,6 +1470,11 @@ namespace Janus.Windows.ExplorerBar
         internal Brush a(Rectangle bounds)
         {
             return this.GetBackBrush(bounds);
+        }
+
+        internal Color dd
+        {
+            get { return this.GetDefaultForeColor(); }
         }
 
         internal bool IsEmpty()

@@ -364,7 +364,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     containerMode = value;
                     if (parent != null)
-                        parent.OnContainerChanged(this);
+                        parent.AddContainerGroup(this);
                 }
             }
         }
@@ -1487,7 +1487,7 @@ namespace Janus.Windows.ExplorerBar
         {
             // Detach property changed event.
             if (style != null)
-                style.ParentPropertyChanged = null;
+                style.owner = null;
 
             // Set to null to signify it should be reset.
             style = null;
@@ -1602,7 +1602,7 @@ namespace Janus.Windows.ExplorerBar
         {
             // Detach property changed event.
             if (itemsStyle != null)
-                itemsStyle.ParentPropertyChanged = null;
+                itemsStyle.owner = null;
 
             // Set to null to signify it should be reset.
             itemsStyle = null;
@@ -1635,6 +1635,11 @@ namespace Janus.Windows.ExplorerBar
         internal Rectangle c() { return this.GroupHeaderBounds; }
         internal Rectangle d() { return this.InnerBoundsRect; }
         internal void c(Rectangle bounds) { this.GroupHeaderBounds = bounds; }
+
+        /// <summary>
+        /// The column, from 1, the layout put the group in.
+        /// </summary>
+        internal int ColumnIndex { get; set; }
         internal void d(Rectangle bounds) { this.InnerBoundsRect = bounds; }
         #endregion
     }

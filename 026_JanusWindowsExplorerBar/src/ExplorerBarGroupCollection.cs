@@ -126,6 +126,20 @@ namespace Janus.Windows.ExplorerBar
             Sort();
         }
 
+		/// <summary>
+		/// LoadLayout builds the new collection with this: a group read from the layout joins it with its
+		/// order kept; a group it takes over from the old collection is re-pointed afterwards.
+		/// </summary>
+		internal void AddGroup(ExplorerBarGroup group)
+		{
+			if (group.pk == null)
+			{
+				group.pk = this;
+			}
+			group.pv = this.Count;
+			this.InnerList.Add(group);
+		}
+
 		internal void InnerAdd(ExplorerBarGroup group)
 		{
 			this.InnerList.Add(group);

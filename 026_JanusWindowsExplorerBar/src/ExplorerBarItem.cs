@@ -727,7 +727,7 @@ namespace Janus.Windows.ExplorerBar
                     if (_containerControl != null)
                     {
                         Rectangle rectContainerBounds = value;
-                        if (ExplorerBar != null && ExplorerBar.IsRouterGroupVisibleInItem(Group))
+                        if (ExplorerBar != null && ExplorerBar.ShowsGroupBorder(Group))
                         {
                             rectContainerBounds.X += 1;
                             rectContainerBounds.Width -= 2;
@@ -1170,7 +1170,7 @@ namespace Janus.Windows.ExplorerBar
 		public void ResetFormatStyle()
 		{
             if (_formatStyle != null)
-                _formatStyle.parent = null;
+                _formatStyle.owner = null;
 			_formatStyle = new ExplorerBarFormatStyle(this);
 		}
 
@@ -1218,5 +1218,9 @@ namespace Janus.Windows.ExplorerBar
         internal ItemState fe { get { return this._state; } set { this._state = value; } }
         internal ItemState State { get { return this._state; } set { this._state = value; } }
         #endregion
-    }
+    
+        // The layout sets an item's bounds as c(rectangle), and the painters read them as c().
+        internal Rectangle c() { return this.ActualBounds; }
+        internal void c(Rectangle bounds) { this.ActualBounds = bounds; }
+}
 }

@@ -214,13 +214,13 @@ namespace Janus.Windows.ExplorerBar
 		internal void TriggerSortItemsEvent()
 		{
 			if (this.group != null)
-				this.group.TriggerSortItemsEvent();
+				this.group.InvalidateRendering();
 		}
 
 		internal void NotifyGroup()
 		{
 			if (this.group != null)				
-				this.group.ue();
+				this.group.Invalidate();
 		}
 
 		internal void ResetItemStates()

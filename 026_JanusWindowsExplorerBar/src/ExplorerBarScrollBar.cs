@@ -1301,6 +1301,8 @@ namespace Janus.Windows.ExplorerBar
 		internal void a(VisualStyle visualStyle) { this.VisualStyle = visualStyle; }
 		internal void a(Office2007ColorScheme colorScheme) { this.ColorScheme = colorScheme; }
 		internal void a(Color customColor) { this.TabGroupColor = customColor; }
+		// The bar's designer hands a mouse release at a point of the bar: the hot area follows that point.
+		internal void a(Point point) { this.UpdateHot(false, point.X - this.Left, point.Y - this.Top); }
 		#endregion
 	}
 }

@@ -477,8 +477,8 @@ namespace Janus.Windows.ExplorerBar
                         }
                         else
                         {
-                            if ( explorerBar.RenderInfo != null )
-                                washColor = explorerBar.RenderInfo.ControlDarkColor;
+                            if ( explorerBar.i() != null )
+                                washColor = explorerBar.i().ControlDarkColor;
                             else
                                 washColor = SystemColors.ControlDark;
                         }

@@ -600,7 +600,7 @@ namespace Janus.Windows.ExplorerBar
                 }
             }
             
-            if (brush1 != null && formatStyle.b())
+            if (brush1 != null && !formatStyle.BackColor.IsEmpty)
                 g.FillRectangle(brush1, rectangle);
          
         }

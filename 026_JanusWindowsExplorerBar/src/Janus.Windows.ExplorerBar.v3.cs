@@ -63,10 +63,10 @@ namespace Janus.Windows.ExplorerBar
                 System.Drawing.Rectangle expandButtonBounds = group.c();
                 if (expandButtonBounds.Height > 0 && group.b() != System.Drawing.Rectangle.Empty)
                 {
-                    captionBounds.Width -= group.a();
-                    if (group.b() == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
+                    captionBounds.Width -= group.b().Width;
+                    if (group.ExpandButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                     {
-                        captionBounds.X += group.a();
+                        captionBounds.X += group.b().Width;
                     }
                 }
             }
@@ -76,7 +76,7 @@ namespace Janus.Windows.ExplorerBar
             if (group.ShowCloseButton && group.a() != System.Drawing.Rectangle.Empty)
             {
                 captionBounds.Width = captionBounds.Width - group.a().Width;
-                if (group.a() == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
+                if (group.CloseButtonAlign == Janus.Windows.ExplorerBar.ButtonAlignment.Left)
                 {
                     captionBounds.X = captionBounds.X + group.a().Width;
                 }
@@ -118,7 +118,7 @@ namespace Janus.Windows.ExplorerBar
                     focused = true;
                     if (themed && style.ForegroundThemeStyle == Janus.Windows.ExplorerBar.ForegroundThemeStyle.Item)
                     {
-                        style.cn = Janus.Windows.ExplorerBar.TriState.True;
+                        style.FontUnderline = Janus.Windows.ExplorerBar.TriState.True;
                     }
                 }
             }
@@ -126,19 +126,19 @@ namespace Janus.Windows.ExplorerBar
             // buttons are painted here, before image and text, so those land on top.
             if (!themed || style.BackgroundThemeStyle == Janus.Windows.ExplorerBar.BackgroundThemeStyle.None)
             {
-                this.a(graphics, bounds, style);
+                this.PaintHeaderBackground(graphics, bounds, style);
                 if (group.Expandable)
                 {
-                    this.a(graphics, group, focused, style, group.Expanded);
+                    this.PaintExpandButton(graphics, group, focused, style, group.Expanded);
                 }
                 if (group.ShowCloseButton)
                 {
-                    b(graphics, group, style);
+                    PaintCloseButton(graphics, group, style);
                 }
             }
             // The image is laid out when the group has an image or an icon; otherwise imageBounds
             // stays Empty and both image steps below draw nothing.
-            groupImage = h(group);
+            groupImage = GetGroupImage(group);
             imageBounds = System.Drawing.Rectangle.Empty;
             if (groupImage != null || group.Icon != null)
             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.ExplorerBar
                 // Only used for centered alignment: half of the caption width left over after the
                 // image, e.g. (100 - 16) / 2 = 42.
                 centeredLeft = (captionBounds.Width - imageWidth) / 2;
-                imageAlignment = this.a(group.ImageAlignment);
+                imageAlignment = this.AdjustAlignmentForRightToLeft(group.ImageAlignment);
                 // Near puts the image 5 pixels inside the caption's left edge and starts the text
                 // 6 pixels past it; Far puts it 5 pixels inside the right edge and trims the text
                 // width by the image width plus 9; anything else centers the image and leaves the
@@ -209,10 +209,10 @@ namespace Janus.Windows.ExplorerBar
                         // directly only when the index is inside its Images and its ImageSize
                         // equals the layout size; in every other case the image from h is drawn
                         // scaled into imageBounds.
-                        imageIndex = f(group);
+                        imageIndex = GetGroupImageIndexFromKey(group);
                         if (imageIndex == -1)
                         {
-                            imageIndex = g(group);
+                            imageIndex = GetGroupImageIndex(group);
                         }
                         if (imageIndex >= 0 && this.lr != null && imageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
                         {
@@ -236,7 +236,7 @@ namespace Janus.Windows.ExplorerBar
             // vertical alignment is always centered and overlong captions end in an ellipsis.
             textRenderer = new Janus.Windows.ExplorerBar.JNSN(!UseCompatibleTextRendering);
             textRenderer.c(this.mb);
-            textAlignment = this.a(group.TextAlignment);
+            textAlignment = this.AdjustAlignmentForRightToLeft(group.TextAlignment);
             if (textAlignment == Janus.Windows.ExplorerBar.Alignment.Near)
             {
                 textRenderer.a(System.Drawing.StringAlignment.Near);
@@ -284,10 +284,10 @@ namespace Janus.Windows.ExplorerBar
                         textRenderer.a(graphics, group.Text, textBounds, font, style.a());
                     }
                 }
-                this.a(graphics, group, focused, style, group.Expanded);
+                this.PaintExpandButton(graphics, group, focused, style, group.Expanded);
                 if (group.ShowCloseButton)
                 {
-                    b(graphics, group, style);
+                    PaintCloseButton(graphics, group, style);
                 }
                 // Same icon-before-image choice and same lr size check as the unthemed path, now
                 // drawn over the themed background.
@@ -309,10 +309,10 @@ namespace Janus.Windows.ExplorerBar
                 {
                     if (enabled)
                     {
-                        themedImageIndex = f(group);
+                        themedImageIndex = GetGroupImageIndexFromKey(group);
                         if (themedImageIndex == -1)
                         {
-                            themedImageIndex = g(group);
+                            themedImageIndex = GetGroupImageIndex(group);
                         }
                         if (themedImageIndex >= 0 && this.lr != null && themedImageIndex < this.lr.Images.Count && this.lr.ImageSize == imageBounds.Size)
                         {
@@ -434,10 +434,10 @@ namespace Janus.Windows.ExplorerBar
             if (!group.Expanded)
             {
                 group.rb = true;
-                this.a(screenGraphics, group, true, headerStyle, true);
+                this.PaintExpandButton(screenGraphics, group, true, headerStyle, true);
                 if (group.ShowCloseButton)
                 {
-                    b(screenGraphics, group, headerStyle);
+                    PaintCloseButton(screenGraphics, group, headerStyle);
                 }
                 // Returns without animating only when the client area has neither width nor
                 // height, clearing rb first.
@@ -474,8 +474,8 @@ namespace Janus.Windows.ExplorerBar
                 collapseBounds = new System.Drawing.Rectangle(0, 0, this.lf.Width, this.lf.Bottom + group.d().Height);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, collapseBounds);
                 this.a(contentGraphics, collapseBounds);
-                this.b(contentGraphics, collapseBounds);
-                this.b(frameGraphics, collapseBounds);
+                this.PaintControl(contentGraphics, collapseBounds);
+                this.PaintControl(frameGraphics, collapseBounds);
                 contentBuffer.Render();
                 frameBuffer.Render();
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);
@@ -534,7 +534,7 @@ namespace Janus.Windows.ExplorerBar
                     this.lf.Height -= group.d().Height;
                     group.rb = false;
                     this.mp = false;
-                    this.a(screenGraphics);
+                    this.AdjustSize(screenGraphics);
                     Invalidate(true);
                     Update();
                 }
@@ -545,7 +545,7 @@ namespace Janus.Windows.ExplorerBar
                 // hidden for the duration of the animation, ll is set and a relayout is requested;
                 // its visibility is restored after the last frame.
                 wasVisible = this.jr.Visible;
-                this.a(screenGraphics);
+                this.AdjustSize(screenGraphics);
                 isVisible = this.jr.Visible;
                 if (isVisible != wasVisible)
                 {
@@ -556,10 +556,10 @@ namespace Janus.Windows.ExplorerBar
                         relayout = true;
                     }
                 }
-                this.a(screenGraphics, group, true, headerStyle, false);
+                this.PaintExpandButton(screenGraphics, group, true, headerStyle, false);
                 if (group.ShowCloseButton)
                 {
-                    b(screenGraphics, group, headerStyle);
+                    PaintCloseButton(screenGraphics, group, headerStyle);
                 }
                 if (this.lf.Width <= 0 && this.lf.Height <= 0)
                 {
@@ -585,8 +585,8 @@ namespace Janus.Windows.ExplorerBar
                 expandBounds = new System.Drawing.Rectangle(0, 0, ClientRectangle.Width, this.lf.Height + group.d().Bottom);
                 contentGraphics.FillRectangle(System.Drawing.Brushes.Magenta, expandBounds);
                 this.a(contentGraphics, expandBounds);
-                this.b(contentGraphics, expandBounds);
-                this.b(frameGraphics, expandBounds);
+                this.PaintControl(contentGraphics, expandBounds);
+                this.PaintControl(frameGraphics, expandBounds);
                 contentBuffer.Render();
                 frameBuffer.Render();
                 contentBitmap.MakeTransparent(System.Drawing.Color.Magenta);

@@ -100,14 +100,14 @@ namespace Janus.Windows.ExplorerBar.Design
                     cursor = bar.PointToClient(cursor);
                     bar.jr.a(cursor);
                     Rectangle rect = bar.jr.Bounds;
-                    if (rect.Contains(cursor) && bar.jr.hi != -1)
+                    if (rect.Contains(cursor) && bar.jr.pressedArea != -1)
                     {
                         DefWndProc(ref msg);
                         return;
                     }
-                    if (!bar.jr.Bounds.Contains(cursor) && bar.jr.hi != -1)
+                    if (!bar.jr.Bounds.Contains(cursor) && bar.jr.pressedArea != -1)
                     {
-                        bar.jr.hi = -1;
+                        bar.jr.pressedArea = -1;
                     }
                     group = bar.GetGroupAt(cursor);
                     if (group != null && group.Expandable)

@@ -370,10 +370,10 @@ namespace Janus.Windows.ExplorerBar.Design
 
 			foreach(ExplorerBarGroup group in this.explorerBar.Groups)
 			{
-				ExplorerBarGroup gr = group.CloneThis();
+				ExplorerBarGroup gr = group.Clone();
 				foreach (ExplorerBarItem it in group.Items)
 				{
-					ExplorerBarItem item = it.CloneThis();
+					ExplorerBarItem item = it.CloneShortcut();
 					gr.Items.Add(item);
 				}
 				groups.Add(gr);

@@ -1,0 +1,15 @@
+// The identity box the designer's "Mostrar barra de identidad" verb opens (new JNSK().a(bar)), missing from the
+// parts; written from that caller: it names the control, its type and the assembly version.
+using System.Windows.Forms;
+
+namespace Janus.Windows.ExplorerBar.Design
+{
+	internal class JNSK
+	{
+		internal void a(ExplorerBar explorerBar)
+		{
+			System.Reflection.AssemblyName assembly = typeof(ExplorerBar).Assembly.GetName();
+			MessageBox.Show(explorerBar.Name + " (" + typeof(ExplorerBar).FullName + ")\n" + assembly.Name + " " + assembly.Version, assembly.Name);
+		}
+	}
+}

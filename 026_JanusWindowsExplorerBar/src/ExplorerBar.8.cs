@@ -1,0 +1,388 @@
+/*
+ * Layout, container and scroll members the slices .2 to .5 and ExplorerBarContainerControl call and no part
+ * declares. The margins and the group separation are taken from part 027 (ComputedLeftMargin and its
+ * siblings, ComputedGroupSeparation); the rest is written from the callers.
+ */
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Windows.ExplorerBar
+{
+	public partial class ExplorerBar
+	{
+		#region Margins and separation (part 027)
+
+		/// <summary>
+		/// Left margin: leftMargin when zero or more, else 2 for VS2005 and 6 for other styles.
+		/// </summary>
+		private int r()
+		{
+			if (this.leftMargin >= 0)
+			{
+				return this.leftMargin;
+			}
+			if (this.VisualStyle == VisualStyle.VS2005)
+				return 2;
+			return 6;
+		}
+
+		/// <summary>
+		/// Right margin, by the same rule as r().
+		/// </summary>
+		private int s()
+		{
+			if (this.rightMargin >= 0)
+			{
+				return this.rightMargin;
+			}
+			if (this.VisualStyle == VisualStyle.VS2005)
+				return 2;
+			return 6;
+		}
+
+		/// <summary>
+		/// Top margin, by the same rule as r().
+		/// </summary>
+		private int t()
+		{
+			if (this.topMargin >= 0)
+			{
+				return this.topMargin;
+			}
+			if (this.VisualStyle == VisualStyle.VS2005)
+				return 2;
+			return 6;
+		}
+
+		/// <summary>
+		/// The vertical space between groups: groupSeparation unless it is -1, else 3 for VS2005 and 10 for
+		/// other styles.
+		/// </summary>
+		private int Spacing
+		{
+			get
+			{
+				if (this.groupSeparation != -1)
+				{
+					return this.groupSeparation;
+				}
+				if (this.VisualStyle == VisualStyle.VS2005)
+					return 3;
+				return 10;
+			}
+		}
+		#endregion
+
+		#region Measured heights
+
+		/// <summary>
+		/// The size an image or icon is drawn at: ImageSize when set, else the image list's, else the image's or
+		/// the icon's own size.
+		/// </summary>
+		private Size ImageSizeFor(Image image, Icon icon)
+		{
+			if (this.imageSize != Size.Empty)
+				return this.imageSize;
+			if (this.images != null)
+				return this.images.ImageSize;
+			if (image != null)
+				return image.Size;
+			if (icon != null)
+				return icon.Size;
+			return Size.Empty;
+		}
+
+		/// <summary>
+		/// The painters lay an item's or a group's image out at this size.
+		/// </summary>
+		private Size a(ExplorerBarItem item)
+		{
+			return this.ImageSizeFor(this.GetItemImage(item), item.Icon);
+		}
+
+		private Size a(ExplorerBarGroup group)
+		{
+			return this.ImageSizeFor(this.GetGroupImage(group), group.Icon);
+		}
+
+		/// <summary>
+		/// The height of a group header whose HeaderHeight is negative: the caption in the header's font, or the
+		/// image when taller, with 5 pixels above and below.
+		/// </summary>
+		private int DesignTimeHeight(Graphics g, ExplorerBarGroup group, ExplorerBarFormatStyle style)
+		{
+			Font font = style.a(this.Font);
+			int textHeight = (int)Math.Ceiling(g.MeasureString(string.IsNullOrEmpty(group.Text) ? " " : group.Text, font).Height);
+			return Math.Max(textHeight, this.a(group).Height) + 10;
+		}
+
+		/// <summary>
+		/// The height of an item whose Height is negative: its text wrapped to the width left beside its image
+		/// and indent (framed groups take 2 pixels more), or the image when taller, with 2 pixels above and below.
+		/// </summary>
+		private int DesignTimeHeight(Graphics g, ExplorerBarItem item, ExplorerBarFormatStyle style, int width, bool frame)
+		{
+			Font font = style.a(this.Font);
+			Size image = this.a(item);
+			int textWidth = width - image.Width - item.Indent - 6;
+			if (frame)
+			{
+				textWidth -= 2;
+			}
+			if (textWidth < 1)
+			{
+				textWidth = 1;
+			}
+			int textHeight = (int)Math.Ceiling(g.MeasureString(string.IsNullOrEmpty(item.Text) ? " " : item.Text, font, textWidth).Height);
+			return Math.Max(textHeight, image.Height) + 4;
+		}
+		#endregion
+
+		#region Container controls
+
+		/// <summary>
+		/// Puts a group's container control in step with its Container flag: a container group in this bar
+		/// gets a control (created when it has none) among the bar's children; otherwise its control leaves
+		/// them. The layout is redone.
+		/// </summary>
+		internal void c(ExplorerBarGroup group)
+		{
+			bool attached = group.Container && this.groups != null && this.groups.Contains(group);
+			if (attached)
+			{
+				if (group.ContainerControl == null)
+				{
+					group.ContainerControl = new ExplorerBarContainerControl(this, group);
+				}
+				if (!this.Controls.Contains(group.ContainerControl))
+				{
+					this.Controls.Add(group.ContainerControl);
+				}
+			}
+			else if (group.ContainerControl != null && this.Controls.Contains(group.ContainerControl))
+			{
+				this.Controls.Remove(group.ContainerControl);
+			}
+			this.m();
+		}
+
+		/// <summary>
+		/// The same for an item: a container item still in its group gets a control among the bar's children;
+		/// an item that stops being a container, or leaves its group, takes its control away.
+		/// </summary>
+		internal void c(ExplorerBarItem item)
+		{
+			bool attached = item.Container && item.explorerbarItemCollection != null && item.explorerbarItemCollection.Contains(item);
+			if (attached)
+			{
+				if (item.ContainerControl == null)
+				{
+					item.ContainerControl = new ExplorerBarContainerControl(this, item);
+				}
+				if (!this.Controls.Contains(item.ContainerControl))
+				{
+					this.Controls.Add(item.ContainerControl);
+				}
+			}
+			else if (item.ContainerControl != null && this.Controls.Contains(item.ContainerControl))
+			{
+				this.Controls.Remove(item.ContainerControl);
+			}
+			this.m();
+		}
+
+		/// <summary>
+		/// ExplorerBarItem.Container calls this when the flag changes.
+		/// </summary>
+		internal void SwitchItemMode(ExplorerBarItem item)
+		{
+			this.c(item);
+		}
+
+		/// <summary>
+		/// A control inside a group's container takes the focus: that group becomes the active group.
+		/// </summary>
+		private void ContainerControl_Enter(object sender, EventArgs e)
+		{
+			ExplorerBarContainerControl container = (ExplorerBarContainerControl)sender;
+			if (container.Group != null)
+			{
+				this.ActiveGroup = container.Group;
+			}
+		}
+
+		/// <summary>
+		/// The focus leaves a container: its group's header is repainted without the focus.
+		/// </summary>
+		private void ContainerControl_Leave(object sender, EventArgs e)
+		{
+			ExplorerBarContainerControl container = (ExplorerBarContainerControl)sender;
+			if (container.Group != null)
+			{
+				this.Invalidate(container.Group.c());
+			}
+		}
+
+		/// <summary>
+		/// True when no visible group follows this one, so its container reaches the bottom of the layout.
+		/// </summary>
+		internal bool IsLastVisibleGroup(ExplorerBarGroup group)
+		{
+			for (int i = this.groups.Count - 1; i >= 0; i--)
+			{
+				if (this.groups[i].Visible)
+				{
+					return this.groups[i] == group;
+				}
+			}
+			return false;
+		}
+		#endregion
+
+		#region Scrolling
+
+		/// <summary>
+		/// Hands the layout's line counts to the scroll bar: minimum, maximum, the lines in view and the
+		/// current first line.
+		/// </summary>
+		private void UpdateScrolBars(int minimum, int maximum, int largeChange, int value)
+		{
+			this.jr.b(minimum);
+			this.jr.c(maximum);
+			this.jr.a(largeChange);
+			this.jr.d(value);
+		}
+
+		/// <summary>
+		/// The layout starts from the scroll bar's first visible line (ml, in 8-pixel lines).
+		/// </summary>
+		private void SetVerticalOffSets()
+		{
+			this.ml = this.jr.WindowValue;
+		}
+
+		/// <summary>
+		/// The scroll bar moved: the groups are laid out again from the new first line.
+		/// </summary>
+		private void ScrollBar_ValueChanged(object sender, EventArgs e)
+		{
+			if (this.ml != this.jr.WindowValue)
+			{
+				this.m();
+			}
+		}
+		#endregion
+
+		#region Background
+
+		/// <summary>
+		/// Paints the control's background over the part of bounds inside clipRectangle: the themed background
+		/// when the background area is themed (the style's brush when the theme draws nothing), else the
+		/// background style's brush; then BackgroundImage laid out over bounds, then the watermark.
+		/// </summary>
+		internal void a(Graphics graphics, Rectangle bounds, Rectangle clipRectangle)
+		{
+			Rectangle intersectRect = Rectangle.Intersect(bounds, clipRectangle);
+			if (intersectRect.Width == 0 || intersectRect.Height == 0)
+				return;
+			bool painted = false;
+			if (this.a(ThemedArea.Background) && this.BackgroundThemeStyle != BackgroundThemeStyle.None)
+			{
+				painted = this.DrawThemedBackground(graphics, this.BackgroundThemeStyle, bounds, intersectRect, ExplorerArea.Background, false, false, this.Enabled, false);
+			}
+			if (!painted)
+			{
+				Brush backgroundBrush = this.b(ExplorerArea.Background, null);
+				if (backgroundBrush != null)
+				{
+					graphics.FillRectangle(backgroundBrush, intersectRect);
+				}
+			}
+			if (this.BackgroundImage != null)
+			{
+				switch (this.backgroundImageDrawMode)
+				{
+					case ImageDrawMode.Centered:
+						this.DrawCenteredBackground(graphics, this.BackgroundImage, bounds, intersectRect);
+						break;
+					case ImageDrawMode.Stretched:
+						this.DrawStretchedBackground(graphics, this.BackgroundImage, bounds, intersectRect);
+						break;
+					case ImageDrawMode.Tiled:
+						this.DrawTiledBackground(graphics, this.BackgroundImage, bounds, intersectRect);
+						break;
+				}
+			}
+			this.watermarkImage.PaintImage(graphics, bounds);
+		}
+
+		/// <summary>
+		/// The animation repaints the background of a whole area.
+		/// </summary>
+		private void a(Graphics graphics, Rectangle bounds)
+		{
+			this.a(graphics, bounds, bounds);
+		}
+
+		/// <summary>
+		/// The fade effect lays the background colour over an area with the given opacity (0 to 255), as part
+		/// 027's DrawBackgroundArea does for its unthemed path.
+		/// </summary>
+		private void a(Graphics graphics, Rectangle bounds, int opacity)
+		{
+			if (bounds.Width <= 0 || bounds.Height <= 0)
+				return;
+			Color backColor = this.c(ExplorerArea.Background, null);
+			if (backColor.IsEmpty)
+				return;
+			using (Brush brush = new SolidBrush(Color.FromArgb(opacity, backColor)))
+			{
+				graphics.FillRectangle(brush, bounds);
+			}
+		}
+
+		/// <summary>
+		/// The wait between animation frames, in milliseconds: AnimateGroup starts it from animationSpeed and
+		/// IsFrameDue shortens it by 5 after each frame.
+		/// </summary>
+		private int mq;
+
+		/// <summary>
+		/// Set by the first container control that paints, which lays the groups out with its graphics first.
+		/// </summary>
+		internal bool isOutlookBarInitialized;
+		#endregion
+
+		/// <summary>
+		/// DesignMode for the watermark image, which checks it before building its bitmap.
+		/// </summary>
+		internal bool IsDesignMode
+		{
+			get { return this.DesignMode; }
+		}
+
+		/// <summary>
+		/// An area of VisualStyleAreas changed its style: the format styles take the colours again and the
+		/// groups are laid out and repainted.
+		/// </summary>
+		internal void OnAreaStyleChanged(ExplorerArea area)
+		{
+			this.RefreshVisualStyle();
+			this.m();
+		}
+
+		/// <summary>
+		/// Reads a format style stored under name, when the layout holds it.
+		/// </summary>
+		private void DeserializeFormatStyle(JanusLayoutReader info, string name, ExplorerBarFormatStyle style)
+		{
+			PropertyValue pv = info[name];
+			if (pv != null)
+			{
+				pv.DeserializeObject(style);
+			}
+		}
+	}
+}
