@@ -621,6 +621,9 @@ namespace Janus.Windows.ExplorerBar
 			mo = false;
 			this.me = false;
 			this.SetVerticalOffSets();
+			// The groups are laid out in the area OnPaint paints them in (lf = ClientRectangle), which
+			// the border step of the last paint may have left narrower or stale after a resize.
+			this.lf = this.ClientRectangle;
 
 			// jx is created once, added to Controls if missing, sized to the client area, and
 			// shown only while jy is not 0.

@@ -635,11 +635,16 @@ namespace Janus.Windows.ExplorerBar
 		}
 
 		/// <summary>
-		/// A full relayout followed by a repaint.
+		/// A full relayout followed by a repaint. The layout measures with a Graphics of the control, so before
+		/// its window exists (the collections call this while the constructor runs) it is left to the first
+		/// paint, which lays out while ll is false.
 		/// </summary>
 		internal void m()
 		{
-			this.AdjustSize();
+			if (this.IsHandleCreated)
+				this.AdjustSize();
+			else
+				this.ll = false;
 			this.Invalidate();
 		}
 

@@ -356,6 +356,136 @@ namespace Janus.Windows.ExplorerBar
 		#endregion
 
 		/// <summary>
+		/// Keeps the hot header and the hot item under the pointer, as part 027's OnMouseMove does: headers are
+		/// tested before items; over a header ExpandButtonDown tells whether the pointer is on its close button,
+		/// and while a close-button press is held CloseButtonDown follows whether the pointer is still on it;
+		/// only link items become hot.
+		/// </summary>
+		protected override void OnMouseMove(MouseEventArgs e)
+		{
+			base.OnMouseMove(e);
+			ExplorerBarGroup group = this.b(e.X, e.Y);
+			if (group != null)
+			{
+				if (e.Button == MouseButtons.Left && this.nc)
+				{
+					group.CloseButtonDown = group.a().Contains(e.X, e.Y);
+				}
+				this.h((ExplorerBarItem)null);
+				group.ExpandButtonDown = group.a().Contains(e.X, e.Y);
+				this.k(group);
+			}
+			else
+			{
+				this.k((ExplorerBarGroup)null);
+				ExplorerBarItem item = this.a(e.X, e.Y);
+				if (item != null && item.ItemType == ItemType.LinkButton)
+				{
+					this.h(item);
+				}
+				else
+				{
+					this.h((ExplorerBarItem)null);
+				}
+			}
+		}
+
+		#region Keyboard and EnsureVisible (part 027)
+
+		/// <summary>
+		/// PageUp and PageDown move the scroll bar by one page while it is shown; Enter and Space click the
+		/// active item and toggle the active group when it can expand, is enabled and shows its caption.
+		/// Handlers of KeyDown run first and can mark the key handled.
+		/// </summary>
+		protected override void OnKeyDown(KeyEventArgs e)
+		{
+			base.OnKeyDown(e);
+			if (e.Handled)
+			{
+				return;
+			}
+			switch (e.KeyData)
+			{
+				case Keys.PageUp:
+					if (this.jr == null || !this.jr.Visible)
+					{
+						break;
+					}
+					this.jr.WindowValue = this.jr.WindowValue - this.jr.ScrollRange;
+					return;
+				case Keys.PageDown:
+					if (this.jr == null || !this.jr.Visible)
+					{
+						break;
+					}
+					this.jr.WindowValue = this.jr.WindowValue + this.jr.ScrollRange;
+					return;
+				case Keys.Return:
+				case Keys.Space:
+					if (this.ActiveItem != null)
+					{
+						this.ActiveItem.InvokeOnClick();
+					}
+					if (this.ActiveGroup != null && this.ActiveGroup.Expandable && this.ActiveGroup.Enabled && this.ActiveGroup.ShowGroupCaption)
+					{
+						this.ActiveGroup.Expanded = !this.ActiveGroup.Expanded;
+					}
+					break;
+			}
+		}
+
+		/// <summary>
+		/// Scrolls, in the layout's 8-pixel lines, until the group's header is below the top of the bar, or
+		/// until its bottom (the items area, or the header when that is empty) is above the bar's bottom.
+		/// </summary>
+		public void EnsureVisible(ExplorerBarGroup group)
+		{
+			Rectangle bottom = group.d();
+			if (bottom.IsEmpty)
+			{
+				bottom = group.c();
+			}
+			this.ScrollInto(group.c().Top, bottom.Bottom);
+		}
+
+		/// <summary>
+		/// Expands the item's group when it is collapsed, then scrolls the item into view the same way.
+		/// </summary>
+		public void EnsureVisible(ExplorerBarItem item)
+		{
+			if (item.Group != null && !item.Group.Expanded)
+			{
+				item.Group.Expanded = true;
+			}
+			this.ScrollInto(item.Bounds.Top, item.Bounds.Bottom);
+		}
+
+		private void ScrollInto(int top, int bottom)
+		{
+			int value = this.jr.WindowValue;
+			if (top < this.lf.Top && value > 0)
+			{
+				while (top < this.lf.Top)
+				{
+					top += 8;
+					value--;
+				}
+				this.jr.WindowValue = value;
+				return;
+			}
+			if (bottom > this.lf.Bottom)
+			{
+				while (bottom > this.lf.Bottom)
+				{
+					bottom -= 8;
+					value++;
+				}
+				this.jr.WindowValue = value;
+			}
+		}
+		#endregion
+
+		/// <summary>
 		/// DesignMode for the watermark image, which checks it before building its bitmap.
 		/// </summary>
 		internal bool IsDesignMode

@@ -877,7 +877,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     this.expandable = value;
                     this.headerBounds = Rectangle.Empty;
-                    this.Invalidate();
+                    this.InvalidateRendering();
                 }
             }
         }
@@ -998,7 +998,7 @@ namespace Janus.Windows.ExplorerBar
                 {
                     showCloseButton = value;
                     headerBounds = Rectangle.Empty;
-                    Invalidate();
+                    InvalidateRendering();
                 }
             }
         }

@@ -27,6 +27,7 @@ namespace Janus.Windows.Example
             // One line per control library: AddXxxSample();
             AddCalendarComboSample();
             AddButtonBarSample();
+            AddExplorerBarSample();
         }
 
         private void InitializeComponent()

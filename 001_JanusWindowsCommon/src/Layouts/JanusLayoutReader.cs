@@ -231,7 +231,7 @@ namespace Janus.Windows.Common.Layouts
 			{
 				foreach (PropertyValue propertyValue in m_properties)
 				{
-					if (string.Compare(propertyValue.Name, propertyName, true, CultureInfo.InvariantCulture) == 0)
+					if (string.Compare(propertyValue.Name, propertyName, StringComparison.OrdinalIgnoreCase) == 0)
 						return propertyValue;
 				}
 				return null;

@@ -45,14 +45,14 @@ namespace Janus.Windows.EditControls
 			Color color;
 			Color baseColor;
 			JanusColorScheme scheme = colorScheme;
-			Color btnFace = UI.JNSL.a(UI.ColorName.Control, scheme);
-			Color window = UI.JNSL.a(UI.ColorName.Window, scheme);
-			Color highlight = UI.JNSL.a(UI.ColorName.Highlight, scheme);
-			TextColor = UI.JNSL.a(UI.ColorName.ControlText, scheme);
+			Color btnFace = UI.JNSCB.a(UI.ColorName.Control, scheme);
+			Color window = UI.JNSCB.a(UI.ColorName.Window, scheme);
+			Color highlight = UI.JNSCB.a(UI.ColorName.Highlight, scheme);
+			TextColor = UI.JNSCB.a(UI.ColorName.ControlText, scheme);
 			switch (visualStyle)
 			{
 				case UI.VisualStyle.OfficeXP:
-					BackColor = UI.JNSL.a(btnFace, window, 0.85f);
+					BackColor = UI.JNSCB.a(btnFace, window, 0.85f);
 					break;
 				case UI.VisualStyle.VS2005:
 				case UI.VisualStyle.VS2010:
@@ -60,9 +60,9 @@ namespace Janus.Windows.EditControls
 				case UI.VisualStyle.Office2007:
 				case UI.VisualStyle.Office2010:
 
-					BackColor = UI.JNSL.a(btnFace, window, 0.25f);
+					BackColor = UI.JNSCB.a(btnFace, window, 0.25f);
 					ControlColor = btnFace;
-					DisabledColor = UI.JNSL.a(UI.ColorName.DisabledColor, scheme);
+					DisabledColor = UI.JNSCB.a(UI.ColorName.DisabledColor, scheme);
 
 					break;
 				case UI.VisualStyle.Standard:
@@ -70,11 +70,11 @@ namespace Janus.Windows.EditControls
 					break;
 				
 			}
-			GrayTextColor = UI.JNSL.a(UI.ColorName.GrayText, scheme);
+			GrayTextColor = UI.JNSCB.a(UI.ColorName.GrayText, scheme);
 			if (visualStyle != UI.VisualStyle.Standard)
 			{
-				color = UI.JNSL.a(btnFace, highlight, 0.1f);
-				baseColor = UI.JNSL.a(color, window, 0.33f);
+				color = UI.JNSCB.a(btnFace, highlight, 0.1f);
+				baseColor = UI.JNSCB.a(color, window, 0.33f);
 				// Average brightness from 0 to 1. For example, RGB (240, 240, 240) gives
 				// 720/3/255, about 0.94.
 				float num = (Convert.ToSingle((int)((baseColor.R + baseColor.G) + baseColor.B)) / 3f) / 255f;
@@ -84,14 +84,14 @@ namespace Janus.Windows.EditControls
 				if (num >= 0.85f)
 				{
 					float num2 = Convert.ToSingle((float)(num - 0.45f));
-					HotColor = UI.JNSL.a(UI.JNSL.a(color, Color.Black, 1f - num2), window, 0.33f);
+					HotColor = UI.JNSCB.a(UI.JNSCB.a(color, Color.Black, 1f - num2), window, 0.33f);
 				}
 				else
 				{
 					HotColor = baseColor;
 				}
-				PressedColor = UI.JNSL.a(UI.JNSL.a(btnFace, highlight, 0.8f), window, 0.53f);
-				HighlightColor = UI.JNSL.a(highlight, window, 0.5f);
+				PressedColor = UI.JNSCB.a(UI.JNSCB.a(btnFace, highlight, 0.8f), window, 0.53f);
+				HighlightColor = UI.JNSCB.a(highlight, window, 0.5f);
 			}
 		}
   }

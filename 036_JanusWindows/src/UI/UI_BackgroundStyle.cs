@@ -269,5 +269,13 @@ namespace Janus.Windows.UI
         /// Office2007.
         /// </summary>
         Office2007,
+        /// <summary>
+        /// VS2010.
+        /// </summary>
+        VS2010,
+        /// <summary>
+        /// Office2010.
+        /// </summary>
+        Office2010,
     }
 }

@@ -32,7 +32,7 @@ namespace Janus.Windows.UI.CommandBars
     {
       this.ShowInTaskbar = false;
       this.Size = commandBar.FloatingSize;
-      this.ownerForm = JNSL.a(commandBar.CommandManager.ContainerControl);
+      this.ownerForm = JNSCB.a(commandBar.CommandManager.ContainerControl);
       if (this.ownerForm != null) this.Font = this.ownerForm.Font;
       this.a(commandBar);
       this.Location = commandBar.FloatingLocation;
@@ -499,8 +499,8 @@ namespace Janus.Windows.UI.CommandBars
       if (this.dropDownButton != null)
       {
         int width = this.dropDownButton.azp.Width - 2;
-        this.DrawDropDownArrow(graphics, width, JNSL.a(ColorName.HighlightText, this.GetColorScheme()));
-        Pen pen = new Pen(JNSL.a(ColorName.HighlightText, this.GetColorScheme()));
+        this.DrawDropDownArrow(graphics, width, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
+        Pen pen = new Pen(JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
         if (((Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton).d())
         {
           Rectangle pressedBounds = this.dropDownButton.azp;
@@ -515,7 +515,7 @@ namespace Janus.Windows.UI.CommandBars
         {
           Rectangle hotBounds = this.dropDownButton.azp;
           hotBounds.Inflate(-2, -2);
-          JNSL.a(graphics, pen, hotBounds);
+          JNSCB.a(graphics, pen, hotBounds);
         }
         pen.Dispose();
       }
@@ -528,7 +528,7 @@ namespace Janus.Windows.UI.CommandBars
         textBounds.Width = this.dropDownButton.azp.Left;
       else if (this.closeButton != null)
         textBounds.Width = this.closeButton.azp.Left;
-      textPainter.a(graphics, this.d().Text, textBounds, this.d().Font, JNSL.a(ColorName.HighlightText, this.GetColorScheme()));
+      textPainter.a(graphics, this.d().Text, textBounds, this.d().Font, JNSCB.a(ColorName.HighlightText, this.GetColorScheme()));
       Rectangle bodyBounds = this.ClientRectangle;
       bodyBounds.Y += this.ns.azp.Height;
       bodyBounds.Height -= this.ns.azp.Height;
@@ -567,8 +567,8 @@ namespace Janus.Windows.UI.CommandBars
         Rectangle bounds = this.closeButton.azp;
         highlighted = true;
         format = new UIFormatStyle(styles.FormatStyle);
-        format.BackColor = JNSL.a(ColorName.Control, this.GetColorScheme());
-        format.ForeColor = JNSL.a(ColorName.ControlText, GetColorScheme());
+        format.BackColor = JNSCB.a(ColorName.Control, this.GetColorScheme());
+        format.ForeColor = JNSCB.a(ColorName.ControlText, GetColorScheme());
         Brush brush = format.a(bounds);
         if (brush != null)
           graphics.FillRectangle(brush, bounds);
@@ -580,10 +580,10 @@ namespace Janus.Windows.UI.CommandBars
         if (highlighted || pressed)
           this.renderer.b(graphics, this.closeButton.azp, Color.Empty, highlighted, pressed, true, true);
         format = new UIFormatStyle(styles.FormatStyle);
-        image = JNSL.a(JNSBX.i());
+        image = JNSCB.a(JNSBX.i());
         if (image != null)
         {
-          JNSL.a(graphics, image, closeButton.azp, format.ForeColor);
+          JNSCB.a(graphics, image, closeButton.azp, format.ForeColor);
         }
         return;
       }
@@ -614,14 +614,14 @@ namespace Janus.Windows.UI.CommandBars
           format.ForeColor = SystemColors.ControlText;
           borderColor = this.renderer.J;
         }
-        image = JNSL.a(JNSBX.i());
-        JNSL.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+        image = JNSCB.a(JNSBX.i());
+        JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
         format.dgz();
         if (!borderColor.IsEmpty)
         {
           using (Pen pen = new Pen(borderColor))
           {
-            JNSL.a(graphics, pen, this.closeButton.azp);
+            JNSCB.a(graphics, pen, this.closeButton.azp);
           }
         }
         return;
@@ -630,8 +630,8 @@ namespace Janus.Windows.UI.CommandBars
       {
         format = this.commandBar.a(styles, highlighted, pressed, true, false);
       }
-      image = JNSL.a(JNSBX.i());
-      JNSL.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
+      image = JNSCB.a(JNSBX.i());
+      JNSCB.a(graphics, this.closeButton, image, this.d().D(), format, this.GetColorScheme(), highlighted, this.closeButton.d());
       format.dgz();
     }
     private void PaintDropDownButton(Graphics graphics, UIStateStyles styles)
@@ -652,7 +652,7 @@ namespace Janus.Windows.UI.CommandBars
         Rectangle arrowBounds = Rectangle.Inflate(this.dropDownButton.azp, 0, -1);
         arrowBounds.Y += 1;
         UIFormatStyle format = new UIFormatStyle(styles.FormatStyle);
-        JNSL.b(graphics, arrowBounds, false, format.ForeColor, 1);
+        JNSCB.b(graphics, arrowBounds, false, format.ForeColor, 1);
 
         return;
       }
@@ -663,7 +663,7 @@ namespace Janus.Windows.UI.CommandBars
           this.renderer = new Janus.Windows.UI.Internal.JNSCM("ButtonPannel", VisualStyle.Office2007, this.commandBar.E(), this.commandBar.F());
         if (pressed)
         {
-          format.ForeColor = JNSL.a(ColorName.ControlText, GetColorScheme());
+          format.ForeColor = JNSCB.a(ColorName.ControlText, GetColorScheme());
           using (Brush
             brush = new SolidBrush(this.renderer.brt))
           {
@@ -689,7 +689,7 @@ namespace Janus.Windows.UI.CommandBars
             format.ForeColor = SystemColors.ControlText;
             borderColor = this.renderer.J;
           }
-          JNSL.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+          JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
           this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
           format.dgz();
@@ -697,7 +697,7 @@ namespace Janus.Windows.UI.CommandBars
           {
             using (Pen pen = new Pen(borderColor))
             {
-              JNSL.a(graphics, pen, this.dropDownButton.azp);
+              JNSCB.a(graphics, pen, this.dropDownButton.azp);
             }
           }
         }
@@ -709,13 +709,13 @@ namespace Janus.Windows.UI.CommandBars
           format = this.commandBar.a(styles, hot, pressed, true, false);
         if ((pressed) && this.d().D() != VisualStyle.Standard)
         {
-          format.ForeColor = JNSL.a(ColorName.ControlText, this.GetColorScheme());
-          using (Brush brush = new SolidBrush(JNSL.a(ColorName.Control, this.GetColorScheme())))
+          format.ForeColor = JNSCB.a(ColorName.ControlText, this.GetColorScheme());
+          using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Control, this.GetColorScheme())))
           {
             graphics.FillRectangle(brush, this.dropDownButton.azp);
           }
         }
-        JNSL.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
+        JNSCB.a(graphics, (Janus.Windows.UI.Internal.JNSBZ)this.dropDownButton, (Image)null, this.d().D(), format, this.GetColorScheme(), hot, pressed);
         this.DrawDropDownArrow(graphics, this.dropDownButton.azp.Width, format.ForeColor);
 
         format.dgz();
@@ -853,9 +853,9 @@ namespace Janus.Windows.UI.CommandBars
       UIStateStyles
         styles = this.commandBar.Y();
       Color
-        controlColor = JNSL.a(ColorName.Control, this.GetColorScheme());
+        controlColor = JNSCB.a(ColorName.Control, this.GetColorScheme());
       Color
-        darkColor = JNSL.a(ColorName.ControlDark, this.GetColorScheme());
+        darkColor = JNSCB.a(ColorName.ControlDark, this.GetColorScheme());
       Color
         borderColor = darkColor;
       Color
@@ -892,7 +892,7 @@ namespace Janus.Windows.UI.CommandBars
         {
           Color
           darkDarkColor = ControlPaint.DarkDark(controlColor);
-          borderColor = JNSL.a(darkColor, darkDarkColor, 0.85f);
+          borderColor = JNSCB.a(darkColor, darkDarkColor, 0.85f);
         }
       }
       else if (this.commandBar.t())
@@ -908,8 +908,8 @@ namespace Janus.Windows.UI.CommandBars
         Rectangle
         bounds = this.ClientRectangle;
         // Two nested passes draw a 2-pixel frame; the corner lines below round its corners.
-        bounds = JNSL.a(e.Graphics, borderPen, bounds);
-        bounds = JNSL.a(e.Graphics, borderPen, bounds);
+        bounds = JNSCB.a(e.Graphics, borderPen, bounds);
+        bounds = JNSCB.a(e.Graphics, borderPen, bounds);
         if (this.d().D() != VisualStyle.Standard)
         {
           e.Graphics.DrawLine(borderPen, bounds.Left, bounds.Top, bounds.Left + 1, bounds.Top + 1);
@@ -920,9 +920,9 @@ namespace Janus.Windows.UI.CommandBars
       }
       else
       {
-        captionColor = JNSL.a(ColorName.Highlight, this.GetColorScheme());
-        styles.FormatStyle.ForeColor = JNSL.a(ColorName.HighlightText, this.GetColorScheme());
-        JNSL.a(e.Graphics, controlColor, this.ClientRectangle, BorderStyle.Raised);
+        captionColor = JNSCB.a(ColorName.Highlight, this.GetColorScheme());
+        styles.FormatStyle.ForeColor = JNSCB.a(ColorName.HighlightText, this.GetColorScheme());
+        JNSCB.a(e.Graphics, controlColor, this.ClientRectangle, BorderStyle.Raised);
       }
       this.PaintCaption(e.Graphics, styles.FormatStyle, captionColor);
       if (this.closeButton != null)
@@ -956,7 +956,7 @@ namespace Janus.Windows.UI.CommandBars
       {
         Color
           backColor = format.BackColor;
-        if (backColor.IsEmpty) backColor = JNSL.a(ColorName.Control, GetColorScheme());
+        if (backColor.IsEmpty) backColor = JNSCB.a(ColorName.Control, GetColorScheme());
         Pen
           pen = new Pen(ControlPaint.Dark(backColor, 0.4f));
         // vj and vx choose which side stays open so the button border joins the popup edge.

@@ -85,7 +85,7 @@ namespace Janus.Windows.UI.Dock
             rectShadow.Width -= 1;
             rectShadow.Height -= 1;
 
-            JNSL.DrawRectangle(g, PanelStyles.GetDefaultColor(PanelColors.FloatingWindowBorder), rectShadow, BorderStyle.Raised);
+            JNSCB.DrawRectangle(g, PanelStyles.GetDefaultColor(PanelColors.FloatingWindowBorder), rectShadow, BorderStyle.Raised);
         }
 
         public virtual int GetCaptionSize(UIPanelBase panel, Font font, UIFormatStyle captionStyle)
@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.Dock
                 buttonBounds.Y += 1;
                 // The triangle is drawn filled unless the state is exactly Disabled. A state
                 // combining Disabled with other flags still draws filled.
-                JNSL.FillEqualTraingle(g, buttonBounds.Height, buttonBounds, -1, pen, !(state == ButtonState.Disabled));
+                JNSCB.FillEqualTraingle(g, buttonBounds.Height, buttonBounds, -1, pen, !(state == ButtonState.Disabled));
                 buttonBounds.Y -= 1;
                 pen.Dispose();
 
@@ -164,7 +164,7 @@ namespace Janus.Windows.UI.Dock
             {
                 Pen pen = new Pen(captionFormatStyle.ForeColor);
                 buttonBounds.Y += 1;
-                JNSL.FillEqualTraingle(g, buttonBounds.Height, buttonBounds, 1, pen, !(state == ButtonState.Disabled));
+                JNSCB.FillEqualTraingle(g, buttonBounds.Height, buttonBounds, 1, pen, !(state == ButtonState.Disabled));
                 buttonBounds.Y -= 1;
                 pen.Dispose();
 
@@ -177,7 +177,7 @@ namespace Janus.Windows.UI.Dock
                 // high. A 40x16 button puts the image at its last 16 pixels.
                 drawImageBounds.X = drawImageBounds.Right - drawImageBounds.Height;
                 drawImageBounds.Width = drawImageBounds.Height;
-                JNSL.DrawImage(g, buttonImage, drawImageBounds, captionFormatStyle.ForeColor);
+                JNSCB.DrawImage(g, buttonImage, drawImageBounds, captionFormatStyle.ForeColor);
             }
 
             // A caption button carries the panel caption text. Info text styling is passed only
@@ -202,7 +202,7 @@ namespace Janus.Windows.UI.Dock
 
                 default:
                     Pen p = new Pen(_panelManager.GetDefaultColor(PanelColors.HotElementBorder));
-                    JNSL.DrawRectangle(g, p, buttonBounds);
+                    JNSCB.DrawRectangle(g, p, buttonBounds);
                     p.Dispose();
 
                     break;
@@ -212,7 +212,7 @@ namespace Janus.Windows.UI.Dock
 
         public virtual void DrawTabStrip(Graphics g, Control sender, Rectangle bounds, UIFormatStyle formatStyle, Color borderColor, PanelDockStyle dockStyle)
         {
-            JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+            JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
             Pen p = new Pen(borderColor);
 
@@ -249,7 +249,7 @@ namespace Janus.Windows.UI.Dock
                 // to its content.
                 bounds.Inflate(1, 0);
                 bounds.Height += 1;
-                JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+                JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
                 // Left.
                 g.DrawLine(SystemPens.ControlLightLight, new Point(bounds.X, bounds.Top), new Point(bounds.X, bounds.Bottom - 1));
@@ -264,7 +264,7 @@ namespace Janus.Windows.UI.Dock
             }
             else
             {
-                JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+                JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
                 Pen p = new Pen(borderColor);
                 // Unselected tabs get only a short separator at the right edge, inset 3 pixels
@@ -294,7 +294,7 @@ namespace Janus.Windows.UI.Dock
                     // The image is skipped when it would cross the clip's right edge. X still
                     // advances, so the text position does not depend on clipping.
                     if (drawRectangle.Right <= clipRect.Right)
-                        JNSL.DrawImage(g, imageHolder.Image, drawRectangle, true, JNSL.GetColor(ColorName.Control, ColorScheme));
+                        JNSCB.DrawImage(g, imageHolder.Image, drawRectangle, true, JNSCB.GetColor(ColorName.Control, ColorScheme));
 
                     X += size.Width + 2;
 
@@ -328,7 +328,7 @@ namespace Janus.Windows.UI.Dock
 
         public virtual void DrawMdiBackground(Graphics g, Control sender, Rectangle bounds, UIFormatStyle style)
         {
-            JNSL.DrawFormattedRectangle(g, style, bounds, bounds);
+            JNSCB.DrawFormattedRectangle(g, style, bounds, bounds);
         }
 
         public virtual void DrawTabHorizontalBackground(Graphics g, UIPanelBase panel, TabAlignment alignment, UIFormatStyle formatStyle, ButtonState state, Rectangle bounds)
@@ -339,7 +339,7 @@ namespace Janus.Windows.UI.Dock
                 // The selected tab widens by one pixel on each side, so it covers the separators
                 // of the tabs next to it.
                 bounds.Inflate(1, 0);
-                JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+                JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
                 Pen p = new Pen(borderColor);
                 g.DrawLine(p, new Point(bounds.X, bounds.Bottom), new Point(bounds.Right, bounds.Bottom));
@@ -360,7 +360,7 @@ namespace Janus.Windows.UI.Dock
                     bounds.Y += 1;
                 else
                     bounds.Y -= 1;
-                JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+                JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
                 DrawSeparator(g, borderColor, bounds);
             }
@@ -427,7 +427,7 @@ namespace Janus.Windows.UI.Dock
 
         internal static void DrawContainerCaptionBackground(Graphics g, Rectangle captionBounds, UIFormatStyle captionFormatStyle)
         {
-            JNSL.DrawFormattedRectangle(g, captionFormatStyle, captionBounds, captionBounds);
+            JNSCB.DrawFormattedRectangle(g, captionFormatStyle, captionBounds, captionBounds);
         }
 
         public virtual void DrawPanelCaptionForeground(Graphics g, PanelCaptionStyle titleStyle, UIPanelBase panel, Rectangle textBounds, 
@@ -590,7 +590,7 @@ namespace Janus.Windows.UI.Dock
         {
             if (imageHolder.Image != null)
             {
-                JNSL.DrawImage(g, imageHolder.Image, new Rectangle(x, y, size.Width, size.Height), enabled, SystemColors.Control);
+                JNSCB.DrawImage(g, imageHolder.Image, new Rectangle(x, y, size.Width, size.Height), enabled, SystemColors.Control);
             }
             else
             {
@@ -605,7 +605,7 @@ namespace Janus.Windows.UI.Dock
             if (!borderColor.IsEmpty && borderColor.A > 0)
             {
                 Pen p = new Pen(borderColor);
-                JNSL.DrawRectangle(g, p, borderRectangle);
+                JNSCB.DrawRectangle(g, p, borderRectangle);
                 p.Dispose();
             }
         }
@@ -637,7 +637,7 @@ namespace Janus.Windows.UI.Dock
         internal static void DrawInnerBorder(Graphics g, Rectangle borderRectangle, Color borderColor)
         {
             Pen p = new Pen(borderColor);
-            JNSL.DrawRectangle(g, p, borderRectangle);
+            JNSCB.DrawRectangle(g, p, borderRectangle);
             p.Dispose();
         }
 
@@ -738,9 +738,9 @@ namespace Janus.Windows.UI.Dock
 
             // The dot colour is a 75 percent mix of the control dark colour and the window colour,
             // taken from the scheme.
-            Color clrDot = JNSL.GetColor(JNSL.GetColor(ColorName.ControlDark, ColorScheme), JNSL.GetColor(ColorName.Window, ColorScheme), 0.75f);
+            Color clrDot = JNSCB.GetColor(JNSCB.GetColor(ColorName.ControlDark, ColorScheme), JNSCB.GetColor(ColorName.Window, ColorScheme), 0.75f);
             brsD = new SolidBrush(clrDot);
-            brsL = new SolidBrush(JNSL.GetColor(ColorName.Window, ColorScheme));
+            brsL = new SolidBrush(JNSCB.GetColor(ColorName.Window, ColorScheme));
 
             Rectangle r = bounds;
             // A 4-pixel-wide column is centred horizontally, with 5 pixels kept clear at the top
@@ -836,7 +836,7 @@ namespace Janus.Windows.UI.Dock
                 panelColor = panel.BorderPanelColor;
             }
             Pen p = new Pen(panelColor);
-            JNSL.DrawRectangle(g, p, bounds);
+            JNSCB.DrawRectangle(g, p, bounds);
             p.Dispose();
         }
 
@@ -862,13 +862,13 @@ namespace Janus.Windows.UI.Dock
                 rectDown.Offset(0, 3);
                 rect.Offset(0, 2);
 
-                JNSL.FillEqualTraingle(g, rectDown.Width, rectDown, 1, p);
-                JNSL.FillEqualTraingle(g, rect.Width, rect, 1, p2);
+                JNSCB.FillEqualTraingle(g, rectDown.Width, rectDown, 1, p);
+                JNSCB.FillEqualTraingle(g, rect.Width, rect, 1, p2);
 
                 return;
             }
 
-            Image image = JNSL.GetImage(JNSBX.GetImageArrow());
+            Image image = JNSCB.GetImage(JNSBX.GetImageArrow());
 
             Rectangle chevronBounds = new Rectangle(bounds.X + (bounds.Width - image.Width) / 2, bounds.Top + (bounds.Height - image.Height) / 2, image.Width, image.Height);
             g.DrawImage(image, chevronBounds);
@@ -915,7 +915,7 @@ namespace Janus.Windows.UI.Dock
             }
 
             Pen p = new Pen(borderColor);
-            JNSL.DrawRectangle(g, p, bounds);
+            JNSCB.DrawRectangle(g, p, bounds);
 
             // On top of the full border, a separator is drawn one pixel inside the right edge,
             // inset 3 pixels top and bottom.
@@ -973,10 +973,10 @@ namespace Janus.Windows.UI.Dock
             bool isLeftStrip)
         {
             Color borderColor = _panelManager.DefaultPanelSettings.BorderPanelColor;
-            JNSL.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
+            JNSCB.DrawFormattedRectangle(g, formatStyle, bounds, bounds);
 
             Pen p = new Pen(borderColor);
-            JNSL.DrawRectangle(g, p, bounds);
+            JNSCB.DrawRectangle(g, p, bounds);
 
             g.DrawLine(p, new Point(bounds.Right - 1, bounds.Y + 3), new Point(bounds.Right - 1, bounds.Bottom - 3));
 

@@ -28,9 +28,9 @@ namespace Janus.Windows.UI.Dock
             // two-pixel border.
             DrawBackground(g, null, borderRect);
             Pen pen = new Pen(yh.a(PanelColors.FloatingWindowBorder));
-            JNSL.a(g, pen, borderRect);
+            JNSCB.a(g, pen, borderRect);
             borderRect.Inflate(-1, -1);
-            JNSL.a(g, pen, borderRect);
+            JNSCB.a(g, pen, borderRect);
             pen.Dispose();
         }
 
@@ -45,12 +45,12 @@ namespace Janus.Windows.UI.Dock
             Color color1 = style.BackColorGradient;
             if (style.c() != 0f)
             {
-                color1 = JNSL.a(color1, Color.White, style.c());
+                color1 = JNSCB.a(color1, Color.White, style.c());
             }
             Color color2 = style.BackColor;
             if (style.b() != 0f)
             {
-                color2 = JNSL.a(color2, Color.White, style.b());
+                color2 = JNSCB.a(color2, Color.White, style.b());
             }
             // The brush rectangle is one pixel larger on each side than the filled area. GDI+
             // wraps a gradient at its rectangle's edges, so filling only the inner area keeps the
@@ -66,7 +66,7 @@ namespace Janus.Windows.UI.Dock
             {
                 if (captionFormatStyle.BackgroundGradientMode != 0)
                 {
-                    JNSL.a(g, captionFormatStyle, captionBounds, captionBounds);
+                    JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
                     return;
                 }
                 switch (captionStyle)
@@ -94,7 +94,7 @@ namespace Janus.Windows.UI.Dock
             // The blend is sized from the bounds height. Each Factors array assigned below has
             // five entries, and GDI+ requires Factors to have as many entries as the blend's
             // Positions.
-            blend = JNSL.a(bounds.Height);
+            blend = JNSCB.a(bounds.Height);
             // The two factor sets differ only in where the colour jump sits. The first holds near
             // color1 (0.17 to 0.19) before running to color2. The second climbs halfway at once,
             // which gives a sharper glossy band.
@@ -198,12 +198,12 @@ namespace Janus.Windows.UI.Dock
                 Color color1 = formatStyle.BackColor;
                 if (formatStyle.b() != 0f)
                 {
-                    color1 = JNSL.a(color1, Color.White, formatStyle.Blend);
+                    color1 = JNSCB.a(color1, Color.White, formatStyle.Blend);
                 }
                 Color color2 = formatStyle.BackColorGradient;
                 if (formatStyle.c() != 0f)
                 {
-                    color2 = JNSL.a(color2, Color.White, formatStyle.c());
+                    color2 = JNSCB.a(color2, Color.White, formatStyle.c());
                 }
                 // A selected tab is one pixel taller, so it covers the strip border beneath it and
                 // looks joined to the content.
@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.Dock
                     Blend blend = null;
                     // This uses the same five-factor gloss as CreateGlossyBrush. Here the gloss is
                     // laid across the height because the tab is horizontal.
-                    blend = JNSL.a(bounds.Height);
+                    blend = JNSCB.a(bounds.Height);
                     if (!yh.b())
                     {
                         blend.Factors = new float[]
@@ -307,7 +307,7 @@ namespace Janus.Windows.UI.Dock
                     linearGradientBrush = null;
                     Color borderColor = a().a(PanelColors.Border);
                     Pen pen = new Pen(borderColor);
-                    JNSL.a(g, pen, bounds);
+                    JNSCB.a(g, pen, bounds);
                     pen.Dispose();
                     return;
                 }
@@ -327,7 +327,7 @@ namespace Janus.Windows.UI.Dock
                 linearGradientBrush2 = null;
                 Color borderColor2 = a().a(PanelColors.HotElementBorder);
                 Pen pen2 = new Pen(borderColor2);
-                JNSL.a(g, pen2, bounds);
+                JNSCB.a(g, pen2, bounds);
                 pen2.Dispose();
             }
         }
@@ -351,7 +351,7 @@ namespace Janus.Windows.UI.Dock
                     }
                     Blend blend = null;
                     // For vertical tabs the gloss follows the width, not the height.
-                    blend = JNSL.a(bounds.Width);
+                    blend = JNSCB.a(bounds.Width);
                     if (!yh.b())
                     {
                         blend.Factors = new float[]
@@ -380,7 +380,7 @@ namespace Janus.Windows.UI.Dock
                     lgb = null;
                     Color borderColor = a().a(PanelColors.Border);
                     Pen pen = new Pen(borderColor);
-                    JNSL.a(g, pen, bounds);
+                    JNSCB.a(g, pen, bounds);
                     // An extra border line is drawn one pixel inside the right edge, from 3 pixels
                     // below the top to 3 pixels above the bottom.
                     g.DrawLine(pen, new Point(bounds.Right - 1, bounds.Y + 3), new Point(bounds.Right - 1, bounds.Bottom - 3));
@@ -401,7 +401,7 @@ namespace Janus.Windows.UI.Dock
                 linearGradientBrush = null;
                 Color borderColor2 = a().a(PanelColors.HotElementBorder);
                 Pen pen2 = new Pen(borderColor2);
-                JNSL.a(g, pen2, bounds);
+                JNSCB.a(g, pen2, bounds);
                 pen2.Dispose();
             }
         }
@@ -662,7 +662,7 @@ namespace Janus.Windows.UI.Dock
                 }
                 FillVerticalGradient(g, buttonBounds, color2, color3);
                 Pen pen = new Pen(yh.a(PanelColors.HotElementBorder));
-                JNSL.a(g, pen, buttonBounds);
+                JNSCB.a(g, pen, buttonBounds);
                 pen.Dispose();
                 color = captionFormatStyle.ForeColor;
             }
@@ -695,7 +695,7 @@ namespace Janus.Windows.UI.Dock
                     Rectangle bounds = buttonBounds;
                     bounds.X = bounds.Right - buttonImage.Width;
                     bounds.Width = buttonImage.Width;
-                    JNSL.a(g, buttonImage, bounds, color);
+                    JNSCB.a(g, buttonImage, bounds, color);
                     buttonBounds.Width -= buttonImage.Width + 2;
                 }
                 // The caption text is indented 2 pixels from the left.
@@ -716,7 +716,7 @@ namespace Janus.Windows.UI.Dock
                 // Scroll arrows are drawn in a rectangle one pixel shorter. The -1 and 1 arguments
                 // select left and right.
                 buttonBounds.Height--;
-                JNSL.a(g, buttonBounds.Height, buttonBounds, -1, pen2);
+                JNSCB.a(g, buttonBounds.Height, buttonBounds, -1, pen2);
                 pen2.Dispose();
                 return;
             }
@@ -724,13 +724,13 @@ namespace Janus.Windows.UI.Dock
             {
                 Pen pen3 = new Pen(captionFormatStyle.ForeColor);
                 buttonBounds.Height--;
-                JNSL.a(g, buttonBounds.Height, buttonBounds, 1, pen3);
+                JNSCB.a(g, buttonBounds.Height, buttonBounds, 1, pen3);
                 pen3.Dispose();
                 return;
             }
             if (buttonImage != null)
             {
-                JNSL.a(g, buttonImage, buttonBounds, color);
+                JNSCB.a(g, buttonImage, buttonBounds, color);
             }
         }
 
@@ -779,7 +779,7 @@ namespace Janus.Windows.UI.Dock
         {
             Color borderColor = a().DefaultPanelSettings.BorderPanelColor;
             Pen pen = new Pen(borderColor);
-            JNSL.a(g, pen, bounds);
+            JNSCB.a(g, pen, bounds);
             pen.Dispose();
         }
 

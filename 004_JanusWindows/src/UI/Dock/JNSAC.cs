@@ -198,7 +198,7 @@ namespace Janus.Windows.UI.Dock
 		public override void DrawResizeBarBackground(Graphics g, UIPanelBase panel, Rectangle bounds)
 		{
 			using (Pen p = new Pen(a().a(PanelColors.Border)))
-				bounds = JNSL.a(g, p, bounds);
+				bounds = JNSCB.a(g, p, bounds);
 
 			using (Pen p = new Pen(Color.White))
 				g.DrawLine(p, bounds.X, bounds.Y, bounds.Right - 1, bounds.Y);
@@ -262,7 +262,7 @@ namespace Janus.Windows.UI.Dock
 					borderColor = this.yh.a(PanelColors.HotElementBorder);
 
 				Pen pen = new Pen(borderColor);
-				JNSL.a(g, pen, buttonBounds);
+				JNSCB.a(g, pen, buttonBounds);
 				pen.Dispose();
 
 				textColor = captionFormatStyle.ForeColor;
@@ -298,7 +298,7 @@ namespace Janus.Windows.UI.Dock
 					Rectangle rect = buttonBounds;
 					rect.X = rect.Right - buttonImage.Width;
 					rect.Width = buttonImage.Width;
-					JNSL.a(g, buttonImage, rect, textColor);
+					JNSCB.a(g, buttonImage, rect, textColor);
 					buttonBounds.Width -= buttonImage.Width + 2;
 				}
 
@@ -315,20 +315,20 @@ namespace Janus.Windows.UI.Dock
 			{
 				Pen pen = new Pen(captionFormatStyle.ForeColor);
 				buttonBounds.Height -= 1;
-				JNSL.a(g, buttonBounds.Height, buttonBounds, -1, pen);
+				JNSCB.a(g, buttonBounds.Height, buttonBounds, -1, pen);
 				pen.Dispose();
 			}
 			else if (buttonType == PanelButtonType.ScrollRight)
 			{
 				Pen pen = new Pen(captionFormatStyle.ForeColor);
 				buttonBounds.Height -= 1;
-				JNSL.a(g, buttonBounds.Height, buttonBounds, 1, pen);
+				JNSCB.a(g, buttonBounds.Height, buttonBounds, 1, pen);
 				pen.Dispose();
 			}
 			else
 			{
 				if (buttonImage != null)
-					JNSL.a(g, buttonImage, buttonBounds, textColor);
+					JNSCB.a(g, buttonImage, buttonBounds, textColor);
 			}
 		}
 
@@ -355,10 +355,10 @@ namespace Janus.Windows.UI.Dock
 			}
 
 			formatStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
-			JNSL.a(g, formatStyle, bounds, bounds);
+			JNSCB.a(g, formatStyle, bounds, bounds);
 
 			using (Pen p = new Pen(borderColor))
-				JNSL.a(g, p, bounds);
+				JNSCB.a(g, p, bounds);
 
 			using (Pen p = new Pen(Color.White))
 			{
@@ -399,10 +399,10 @@ namespace Janus.Windows.UI.Dock
 			}
 
 			formatStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
-			JNSL.a(g, formatStyle, bounds, bounds);
+			JNSCB.a(g, formatStyle, bounds, bounds);
 
 			using (Pen p = new Pen(borderColor))
-				JNSL.a(g, p, bounds);
+				JNSCB.a(g, p, bounds);
 
 			using (Pen p = new Pen(Color.White))
 			{

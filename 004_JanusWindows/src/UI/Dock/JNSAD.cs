@@ -50,7 +50,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				officeColorScheme = Janus.Windows.UI.Dock.JNSL.a(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
+				officeColorScheme = Janus.Windows.UI.JNSCB.a(Janus.Windows.Common.VisualStyleManager.DefaultOfficeColorScheme);
 
 			}
 
@@ -327,7 +327,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						Janus.Windows.UI.Dock.JNSL.a(g, pen, rectangle);
+						Janus.Windows.UI.JNSCB.a(g, pen, rectangle);
 
 					}
 
@@ -377,7 +377,7 @@ namespace Janus.Windows.UI.Dock
 
 						{
 
-							Janus.Windows.UI.Dock.JNSL.a(g, pen2, rectangle);
+							Janus.Windows.UI.JNSCB.a(g, pen2, rectangle);
 
 						}
 
@@ -395,7 +395,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen3, rectangle);
+					Janus.Windows.UI.JNSCB.a(g, pen3, rectangle);
 
 				}
 
@@ -435,7 +435,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen5, rectangle);
+					Janus.Windows.UI.JNSCB.a(g, pen5, rectangle);
 
 				}
 
@@ -968,7 +968,7 @@ namespace Janus.Windows.UI.Dock
 
 					rect.Width = buttonImage.Width;
 
-					Janus.Windows.UI.Dock.JNSL.a(g, buttonImage, rect, color);
+					Janus.Windows.UI.JNSCB.a(g, buttonImage, rect, color);
 
 					buttonBounds.Width -= buttonImage.Width + 2;
 
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.UI.Dock
 				// comes from the sign of the third argument (-1 is left, 1 is right).
 				buttonBounds.Height--;
 
-				Janus.Windows.UI.Dock.JNSL.a(g, buttonBounds.Height, buttonBounds, -1, pen);
+				Janus.Windows.UI.JNSCB.a(g, buttonBounds.Height, buttonBounds, -1, pen);
 
 				pen.Dispose();
 
@@ -1018,7 +1018,7 @@ namespace Janus.Windows.UI.Dock
 
 				buttonBounds.Height--;
 
-				Janus.Windows.UI.Dock.JNSL.a(g, buttonBounds.Height, buttonBounds, 1, pen2);
+				Janus.Windows.UI.JNSCB.a(g, buttonBounds.Height, buttonBounds, 1, pen2);
 
 				pen2.Dispose();
 
@@ -1030,7 +1030,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				Janus.Windows.UI.Dock.JNSL.a(g, buttonImage, buttonBounds, color);
+				Janus.Windows.UI.JNSCB.a(g, buttonImage, buttonBounds, color);
 
 			}
 
@@ -1130,7 +1130,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						Janus.Windows.UI.Dock.JNSL.a(g, pen, rectangle);
+						Janus.Windows.UI.JNSCB.a(g, pen, rectangle);
 
 					}
 
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.UI.Dock
 
 						{
 
-							Janus.Windows.UI.Dock.JNSL.a(g, pen2, rectangle);
+							Janus.Windows.UI.JNSCB.a(g, pen2, rectangle);
 
 						}
 
@@ -1199,7 +1199,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen3, rectangle);
+					Janus.Windows.UI.JNSCB.a(g, pen3, rectangle);
 
 				}
 
@@ -1239,7 +1239,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen5, rectangle);
+					Janus.Windows.UI.JNSCB.a(g, pen5, rectangle);
 
 				}
 
@@ -1452,7 +1452,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				Janus.Windows.UI.Dock.JNSL.a(g, pen, rectangle);
+				Janus.Windows.UI.JNSCB.a(g, pen, rectangle);
 
 			}
 
@@ -1668,7 +1668,7 @@ namespace Janus.Windows.UI.Dock
 
 						{
 
-							Janus.Windows.UI.Dock.JNSL.a(g, pen, bounds);
+							Janus.Windows.UI.JNSCB.a(g, pen, bounds);
 
 						}
 
@@ -1716,7 +1716,7 @@ namespace Janus.Windows.UI.Dock
 
 							{
 
-								Janus.Windows.UI.Dock.JNSL.a(g, pen2, bounds);
+								Janus.Windows.UI.JNSCB.a(g, pen2, bounds);
 
 							}
 
@@ -1732,7 +1732,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen3, bounds);
+					Janus.Windows.UI.JNSCB.a(g, pen3, bounds);
 
 				}
 
@@ -1772,13 +1772,13 @@ namespace Janus.Windows.UI.Dock
 
 				formatStyle.BackgroundGradientMode = BackgroundGradientMode.Vertical;
 
-				Janus.Windows.UI.Dock.JNSL.a(g, formatStyle, bounds, bounds);
+				Janus.Windows.UI.JNSCB.a(g, formatStyle, bounds, bounds);
 
 				using (Pen pen5 = new Pen(color))
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen5, bounds);
+					Janus.Windows.UI.JNSCB.a(g, pen5, bounds);
 
 				}
 
@@ -1850,7 +1850,7 @@ namespace Janus.Windows.UI.Dock
 
 						{
 
-							Janus.Windows.UI.Dock.JNSL.a(g, pen, bounds);
+							Janus.Windows.UI.JNSCB.a(g, pen, bounds);
 
 						}
 
@@ -1898,7 +1898,7 @@ namespace Janus.Windows.UI.Dock
 
 							{
 
-								Janus.Windows.UI.Dock.JNSL.a(g, pen2, bounds);
+								Janus.Windows.UI.JNSCB.a(g, pen2, bounds);
 
 							}
 
@@ -1914,7 +1914,7 @@ namespace Janus.Windows.UI.Dock
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen3, bounds);
+					Janus.Windows.UI.JNSCB.a(g, pen3, bounds);
 
 				}
 
@@ -1956,13 +1956,13 @@ namespace Janus.Windows.UI.Dock
 				// tab.
 				formatStyle.BackgroundGradientMode = BackgroundGradientMode.Horizontal;
 
-				Janus.Windows.UI.Dock.JNSL.a(g, formatStyle, bounds, bounds);
+				Janus.Windows.UI.JNSCB.a(g, formatStyle, bounds, bounds);
 
 				using (Pen pen5 = new Pen(color))
 
 				{
 
-					Janus.Windows.UI.Dock.JNSL.a(g, pen5, bounds);
+					Janus.Windows.UI.JNSCB.a(g, pen5, bounds);
 
 				}
 
@@ -1984,7 +1984,7 @@ namespace Janus.Windows.UI.Dock
 
 			Pen pen = new Pen(this.yh.a(PanelColors.FloatingWindowBorder));
 
-			Janus.Windows.UI.Dock.JNSL.a(g, pen, borderRect);
+			Janus.Windows.UI.JNSCB.a(g, pen, borderRect);
 
 			pen.Dispose();
 

@@ -98,7 +98,7 @@ namespace Janus.Windows.UI.Dock
 					if (captionFormatStyle.BackgroundGradientMode == BackgroundGradientMode.None)
 						JNSAA.a(g, captionBounds, captionFormatStyle);
 					else
-						JNSL.a(g, captionFormatStyle, captionBounds, captionBounds);
+						JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);
 				}
 			}
 		}
@@ -167,7 +167,7 @@ namespace Janus.Windows.UI.Dock
 				// All three active states share the same border color.
 				using (Pen p = new Pen(yh.a(PanelColors.HotElementBorder)))
 				{
-					JNSL.a(g, p, bounds);
+					JNSCB.a(g, p, bounds);
 				}
 			}
 		}
@@ -225,7 +225,7 @@ namespace Janus.Windows.UI.Dock
 
 				using (Pen p = new Pen(yh.a(PanelColors.HotElementBorder)))
 				{
-					JNSL.a(g, p, buttonBounds);
+					JNSCB.a(g, p, buttonBounds);
 				}
 
 				// Active and h() panels keep the caption fore color. Other panels get a
@@ -249,7 +249,7 @@ namespace Janus.Windows.UI.Dock
 					Rectangle rect = buttonBounds;
 					rect.X = rect.Right - buttonImage.Width;
 					rect.Width = buttonImage.Width;
-					JNSL.a(g, buttonImage, rect, foreColor);
+					JNSCB.a(g, buttonImage, rect, foreColor);
 					// The image is right-aligned, and the text area shrinks by its width plus a 2
 					// px gap.
 					buttonBounds.Width -= buttonImage.Width + 2;
@@ -273,7 +273,7 @@ namespace Janus.Windows.UI.Dock
 				// sets the direction: -1 for left, 1 for right.
 				buttonBounds.Height -= 1;
 
-				JNSL.a(g, buttonBounds.Height, buttonBounds, -1, pen);
+				JNSCB.a(g, buttonBounds.Height, buttonBounds, -1, pen);
 
 				pen.Dispose();
 			}
@@ -283,13 +283,13 @@ namespace Janus.Windows.UI.Dock
 
 				buttonBounds.Height -= 1;
 
-				JNSL.a(g, buttonBounds.Height, buttonBounds, 1, pen);
+				JNSCB.a(g, buttonBounds.Height, buttonBounds, 1, pen);
 
 				pen.Dispose();
 			}
 			else if (buttonImage != null)
 			{
-				JNSL.a(g, buttonImage, buttonBounds, foreColor);
+				JNSCB.a(g, buttonImage, buttonBounds, foreColor);
 			}
 		}
 
@@ -430,9 +430,9 @@ namespace Janus.Windows.UI.Dock
 			fb.Dispose();
 			fb = null;
 
-			// The hatch color is color1 blended toward white. The 0.85 factor is passed to JNSL.a
+			// The hatch color is color1 blended toward white. The 0.85 factor is passed to JNSCB.a
 			// unchanged.
-			Color fcolor = JNSL.a(color1, Color.White, 0.85f);
+			Color fcolor = JNSCB.a(color1, Color.White, 0.85f);
 
 			using (HatchBrush h = new HatchBrush(HatchStyle.Percent20, fcolor, Color.Transparent))
 			{
@@ -475,7 +475,7 @@ namespace Janus.Windows.UI.Dock
 
 				b.Dispose();
 
-				using (Pen borderPen = new Pen(JNSL.a(formatStyle.BackColor, Color.Black, 0.85f)))
+				using (Pen borderPen = new Pen(JNSCB.a(formatStyle.BackColor, Color.Black, 0.85f)))
 				{
 					g.DrawPath(borderPen, gp);
 				}
@@ -510,7 +510,7 @@ namespace Janus.Windows.UI.Dock
 
 				b.Dispose();
 
-				using (Pen borderPen = new Pen(JNSL.a(formatStyle.BackColor, Color.Black, 0.85f)))
+				using (Pen borderPen = new Pen(JNSCB.a(formatStyle.BackColor, Color.Black, 0.85f)))
 				{
 					g.DrawPath(borderPen, gp);
 				}
@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.Dock
 			}
 			else
 			{
-				JNSL.a(g, formatStyle, bounds, bounds);
+				JNSCB.a(g, formatStyle, bounds, bounds);
 			}
 
 			if (!borderColor.IsEmpty)
@@ -725,7 +725,7 @@ namespace Janus.Windows.UI.Dock
 						bounds.Y += 1;
 					}
 
-					JNSL.a(g, formatStyle, bounds, bounds);
+					JNSCB.a(g, formatStyle, bounds, bounds);
 
 					DrawSeparator(g, a().a(PanelColors.TabSeparator), bounds);
 				}

@@ -717,7 +717,7 @@ namespace Janus.Windows.UI.Dock
                 {
                     UICommand cmd = new UICommand("more", texts);
                     cmd.TagString = "more";
-                    cmd.Image = JNSL.a(JNSBX.J());
+                    cmd.Image = JNSCB.a(JNSBX.J());
                     // VisibleButtonCount is never -1, because the property clamps it. So this
                     // disables "more" only when all buttons are already shown.
                     if (VisibleButtonCount == -1 || VisibleButtonCount == bhh.Count)
@@ -730,7 +730,7 @@ namespace Janus.Windows.UI.Dock
                 {
                     UICommand cmd = new UICommand("less", texts);
                     cmd.TagString = "less";
-                    cmd.Image = JNSL.a(JNSBX.I());
+                    cmd.Image = JNSCB.a(JNSBX.I());
                     if (VisibleButtonCount == 0)
                         cmd.Enabled = InheritableBoolean.False;
                     menu.Commands.Add(cmd);

@@ -165,13 +165,13 @@ namespace Janus.Windows.UI.Dock
             {
                 if (this.active)
                 {
-                    JNSL.DrawBorder(e.Graphics, JNSL.GetColor(ColorName.Control, janusColorScheme), ClientRectangle, BorderStyle.SunkenLight3D);
+                    JNSCB.DrawBorder(e.Graphics, JNSCB.GetColor(ColorName.Control, janusColorScheme), ClientRectangle, BorderStyle.SunkenLight3D);
                 }
                 else
                 {
-                    using (Pen p = new Pen(JNSL.GetColor(ColorName.ControlDark, janusColorScheme)))
+                    using (Pen p = new Pen(JNSCB.GetColor(ColorName.ControlDark, janusColorScheme)))
                     {
-                        JNSL.DrawRectangle(e.Graphics, p, ClientRectangle);
+                        JNSCB.DrawRectangle(e.Graphics, p, ClientRectangle);
                     }
                 }
             }
@@ -213,14 +213,14 @@ namespace Janus.Windows.UI.Dock
                 }
                 else
                 {
-                    Color baseControlColor = JNSL.GetColor(ColorName.Control, janusColorScheme);
-                    Color baseHighlightColor = JNSL.GetColor(ColorName.Highlight, janusColorScheme);
+                    Color baseControlColor = JNSCB.GetColor(ColorName.Control, janusColorScheme);
+                    Color baseHighlightColor = JNSCB.GetColor(ColorName.Highlight, janusColorScheme);
                     if (this.active)
                     {
                         borderColor = baseHighlightColor;
-                        Color window = JNSL.GetColor(ColorName.Window, janusColorScheme);
-                        Color baseColor = JNSL.GetColor(baseControlColor, baseHighlightColor, 0.1f);
-                        controlColor = JNSL.GetColor(baseColor, window, 0.33f);
+                        Color window = JNSCB.GetColor(ColorName.Window, janusColorScheme);
+                        Color baseColor = JNSCB.GetColor(baseControlColor, baseHighlightColor, 0.1f);
+                        controlColor = JNSCB.GetColor(baseColor, window, 0.33f);
                         // Average brightness from 0 to 1. For example, R=G=B=230 gives 0.9.
                         float intensity = (float)(controlColor.R + controlColor.G + controlColor.B) / 3 / 255;
                         // A very pale hot colour would hardly stand out from the window, so it is
@@ -229,8 +229,8 @@ namespace Janus.Windows.UI.Dock
                         if (intensity >= 0.85f)
                         {
                             float intensityCorrctionFactor = intensity - 0.45f;
-                            Color adjustedBaseColor = JNSL.GetColor(
-                                JNSL.GetColor(
+                            Color adjustedBaseColor = JNSCB.GetColor(
+                                JNSCB.GetColor(
                                     baseColor,
                                     Color.Black,
                                     1 - intensityCorrctionFactor
@@ -244,7 +244,7 @@ namespace Janus.Windows.UI.Dock
                     }
                     else
                     {
-                        borderColor = JNSL.GetColor(ColorName.ControlDark, janusColorScheme);
+                        borderColor = JNSCB.GetColor(ColorName.ControlDark, janusColorScheme);
                         controlColor = baseControlColor;
                     }
                 }
@@ -269,7 +269,7 @@ namespace Janus.Windows.UI.Dock
 
                 e.Graphics.FillRectangle(brush, ClientRectangle);
 
-                JNSL.DrawRectangle(e.Graphics, bColor, ClientRectangle);
+                JNSCB.DrawRectangle(e.Graphics, bColor, ClientRectangle);
                 
                 bColor.Dispose();
                 bColor = null;
@@ -280,15 +280,15 @@ namespace Janus.Windows.UI.Dock
             #endregion
             Image img = null;
             if (this.speed < 0)
-                img = JNSL.GetImage(JNSBX.ResizeTop);
+                img = JNSCB.GetImage(JNSBX.ResizeTop);
             else
-                img = JNSL.GetImage(JNSBX.ResizeButton);
+                img = JNSCB.GetImage(JNSBX.ResizeButton);
 
             // RotateFlip changes the image object returned by GetImage.
             if (!this.ResizeBarOrientationHorizontal)
                 img.RotateFlip(RotateFlipType.Rotate90FlipX);
 
-            JNSL.DrawImageOnCenter(e.Graphics, img, this.ClientRectangle);
+            JNSCB.DrawImageOnCenter(e.Graphics, img, this.ClientRectangle);
 
             base.OnPaint(e);
         }

@@ -354,10 +354,10 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonMinimizeBox, themeRender, stateStyles, style);
-                    image = JNSL.a(JNSBX.H());
+                    image = JNSCB.a(JNSBX.H());
                     if (image != null)
                     {
-                        JNSL.a(g, image, m_buttonMinimizeBox.m_bounds, borderColor);
+                        JNSCB.a(g, image, m_buttonMinimizeBox.m_bounds, borderColor);
                     }
                 }
             }
@@ -370,10 +370,10 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonRestore, themeRender, stateStyles, style);
-                    image = JNSL.a(JNSBX.L());
+                    image = JNSCB.a(JNSBX.L());
                     if (image != null)
                     {
-                        JNSL.a(g, image, m_buttonRestore.m_bounds, borderColor);
+                        JNSCB.a(g, image, m_buttonRestore.m_bounds, borderColor);
                     }
                 }
             }
@@ -387,10 +387,10 @@ namespace Janus.Windows.UI.Internal
                 else
                 {
                     this.DrawButton(g, m_buttonClose, themeRender, stateStyles, style);
-                    image = JNSL.a(JNSBX.i());
+                    image = JNSCB.a(JNSBX.i());
                     if (image != null)
                     {
-                        JNSL.a(g, image, m_buttonClose.m_bounds, borderColor);
+                        JNSCB.a(g, image, m_buttonClose.m_bounds, borderColor);
                     }
                     return;
                 }
@@ -433,9 +433,9 @@ namespace Janus.Windows.UI.Internal
 
         private void DrawButton(Graphics g, ButtonItem button, JNSCM themeRender, UIStateStyles stateStyles, VisualStyle style)
         {
-            // Theme path: when JNSL.a(style) is false the renderer draws every state. When it is
+            // Theme path: when JNSCB.a(style) is false the renderer draws every state. When it is
             // true, only hot or pressed buttons get a background.
-            if (themeRender != null && !JNSL.a(style))
+            if (themeRender != null && !JNSCB.a(style))
             {
                 themeRender.b(g, button.m_bounds, button.IsEnabled, button.Hot, button.Pressed, false);
             }
@@ -458,7 +458,7 @@ namespace Janus.Windows.UI.Internal
             {
                 UIFormatStyle formatStyle = GetFormatStyle(stateStyles, button.Hot, button.Pressed, button.IsEnabled);
                 // The item's own bounds are passed along with the button's.
-                JNSL.a(g, formatStyle, m_bounds, button.m_bounds);
+                JNSCB.a(g, formatStyle, m_bounds, button.m_bounds);
                 if (style == VisualStyle.Standard)
                 {
                     Color borderColor = formatStyle.BackColor;
@@ -470,17 +470,17 @@ namespace Janus.Windows.UI.Internal
                     }
                     if (!button.Pressed)
                     {
-                        JNSL.a(g, borderColor, button.m_bounds, BorderStyle.Raised);
+                        JNSCB.a(g, borderColor, button.m_bounds, BorderStyle.Raised);
                     }
                     else
                     {
-                        JNSL.a(g, borderColor, button.m_bounds, BorderStyle.Sunken);
+                        JNSCB.a(g, borderColor, button.m_bounds, BorderStyle.Sunken);
                     }
                 }
                 else if (button.Hot || button.Pressed)
                 {
                     Pen pen = new Pen(formatStyle.a(button.Hot, button.Pressed, this.m_commandBar.z()));
-                    JNSL.a(g, pen, button.m_bounds);
+                    JNSCB.a(g, pen, button.m_bounds);
                     pen.Dispose();
                     pen = null;
                 }

@@ -117,7 +117,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -155,7 +155,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -196,7 +196,7 @@ namespace Janus.Windows.UI.Internal
             activeColorScheme = colorScheme;
             if (activeColorScheme == OfficeColorScheme.Default)
             {
-                activeColorScheme = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                activeColorScheme = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (activeCustomColor.IsEmpty)
             {
@@ -540,7 +540,7 @@ namespace Janus.Windows.UI.Internal
             bsf = false;
             if (at == OfficeColorScheme.Default)
             {
-                at = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                at = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (au.IsEmpty)
             {
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.Internal
             bsf = false;
             if (at == OfficeColorScheme.Default)
             {
-                at = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                at = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (au.IsEmpty)
             {
@@ -1353,7 +1353,7 @@ namespace Janus.Windows.UI.Internal
             {
                 // Only the scheme is resolved; an empty av stays empty here, and a Custom scheme
                 // then mixes an empty colour, which has zero RGB.
-                au = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                au = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (at == VisualStyle.Office2010)
             {
@@ -1454,7 +1454,7 @@ namespace Janus.Windows.UI.Internal
                     JNSCQ.a(this.menuTheme, hdc, aw, ax, @struct, @struct);
                     // The HDC must be released before GDI+ draws on the same Graphics again;
                     // GetPixel and DrawLine below depend on it being released.
-                    JNSL.a(graphics, hdc);
+                    JNSCB.a(graphics, hdc);
                     // The sample pixel at row 5 needs a bitmap at least 6 pixels high; GetPixel
                     // throws for a shorter part.
                     using (Pen pen = new Pen(bitmap.GetPixel(au.Width - 1, 5)))
@@ -1476,7 +1476,7 @@ namespace Janus.Windows.UI.Internal
                 IntPtr hdc2 = at.GetHdc();
                 JNSCQ.j struct2 = JNSCQ.j.a(au);
                 JNSCQ.a(this.menuTheme, hdc2, aw, ax, struct2, struct2);
-                JNSL.a(at, hdc2);
+                JNSCB.a(at, hdc2);
             }
         }
         /// <summary>
@@ -1592,12 +1592,12 @@ namespace Janus.Windows.UI.Internal
                         // safe; the shared pen from a() on the next path must not be disposed.
                         using (Pen pen = this.a(aw, ax))
                         {
-                            JNSL.a(at, pen, au);
+                            JNSCB.a(at, pen, au);
                             return;
                         }
                     }
                 }
-                JNSL.a(at, this.a(), au);
+                JNSCB.a(at, this.a(), au);
             }
         }
         /// <summary>
@@ -1932,7 +1932,7 @@ namespace Janus.Windows.UI.Internal
                             }
                             else
                             {
-                                JNSL.a(at, pen, au);
+                                JNSCB.a(at, pen, au);
                             }
                         }
                         return;
@@ -1943,7 +1943,7 @@ namespace Janus.Windows.UI.Internal
                     JNSCM.a(at, au, this.a(), BorderFlags.All);
                     return;
                 }
-                JNSL.a(at, this.a(), au);
+                JNSCB.a(at, this.a(), au);
             }
         }
         /// <summary>
@@ -2026,7 +2026,7 @@ namespace Janus.Windows.UI.Internal
                             }
                             else
                             {
-                                JNSL.a(at, pen, au);
+                                JNSCB.a(at, pen, au);
                             }
                         }
                     }
@@ -2073,8 +2073,8 @@ namespace Janus.Windows.UI.Internal
                 if (av != Color.Empty)
                 {
                     Color savedColor = Color.FromArgb(207, 221, 238);
-                    color = JNSL.a(av, Color.White, 0.7f);
-                    color2 = JNSL.a(av, savedColor, 0.6f);
+                    color = JNSCB.a(av, Color.White, 0.7f);
+                    color2 = JNSCB.a(av, savedColor, 0.6f);
                 }
                 if (av != Color.Transparent)
                 {
@@ -2107,9 +2107,9 @@ namespace Janus.Windows.UI.Internal
                         }
                         else
                         {
-                            Color color3 = JNSL.a(av, Color.FromArgb(207, 221, 238), 0.75f);
-                            Color color4 = JNSL.a(color3, Color.Black, 0.9f);
-                            Color color5 = JNSL.a(color3, Color.Black, 0.66f);
+                            Color color3 = JNSCB.a(av, Color.FromArgb(207, 221, 238), 0.75f);
+                            Color color4 = JNSCB.a(color3, Color.Black, 0.9f);
+                            Color color5 = JNSCB.a(color3, Color.Black, 0.66f);
                             // The pen takes the gradient when it is created, so disposing the
                             // brush right away is valid.
                             using (Brush brush = new Drawing.LinearGradientBrush(au, color4, color5, Drawing.LinearGradientMode.Vertical))
@@ -2237,12 +2237,12 @@ namespace Janus.Windows.UI.Internal
                     {
                         using (Pen pen = this.a(aw, ax))
                         {
-                            JNSL.a(at, pen, au);
+                            JNSCB.a(at, pen, au);
                         }
                         return;
                     }
                 }
-                JNSL.a(at, this.a(), au);
+                JNSCB.a(at, this.a(), au);
             }
         }
         /// <summary>
@@ -2294,7 +2294,7 @@ namespace Janus.Windows.UI.Internal
                 {
                     using (Pen pen = new Pen(color))
                     {
-                        JNSL.a(at, pen, au);
+                        JNSCB.a(at, pen, au);
                     }
                 }
             }
@@ -2456,7 +2456,7 @@ namespace Janus.Windows.UI.Internal
                 JNSCQ.a(intPtr2, 5, 1, 3802, ref colorref2);
                 JNSCQ.a(ref intPtr2);
                 value = ColorTranslator.FromOle(colorref2);
-                brush = new SolidBrush(JNSL.a(SystemColors.Window, value, 0.05f));
+                brush = new SolidBrush(JNSCB.a(SystemColors.Window, value, 0.05f));
             }
             if (brush != null)
             {
@@ -2523,7 +2523,7 @@ namespace Janus.Windows.UI.Internal
         {
             if (av == OfficeColorScheme.Default)
             {
-                av = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                av = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (aw.IsEmpty)
             {
@@ -2574,7 +2574,7 @@ namespace Janus.Windows.UI.Internal
             Color value = Color.Empty;
             if (av == OfficeColorScheme.Default)
             {
-                av = JNSL.a(VisualStyleManager.DefaultOfficeColorScheme);
+                av = JNSCB.a(VisualStyleManager.DefaultOfficeColorScheme);
             }
             if (aw.IsEmpty)
             {
@@ -2637,8 +2637,8 @@ namespace Janus.Windows.UI.Internal
                     Color color = ColorTranslator.FromOle(num);
                     Color controlDark = SystemColors.ControlDark;
                     JNSCQ.a(ref intPtr);
-                    value = JNSL.a(color, Color.White, 0.6f);
-                    value2 = JNSL.a(color, controlDark, 0.9f);
+                    value = JNSCB.a(color, Color.White, 0.6f);
+                    value2 = JNSCB.a(color, controlDark, 0.9f);
                     using (Brush brush = new Drawing.LinearGradientBrush(au, value, value2, 0f))
                     {
                         at.FillRectangle(brush, au);
@@ -2938,9 +2938,9 @@ namespace Janus.Windows.UI.Internal
             }
             else
             {
-                pen = new Pen(JNSL.a(SystemColors.ControlDark, SystemColors.Window, 0.9f));
+                pen = new Pen(JNSCB.a(SystemColors.ControlDark, SystemColors.Window, 0.9f));
             }
-            JNSL.a(at, pen, au);
+            JNSCB.a(at, pen, au);
             pen.Dispose();
             pen = null;
         }
@@ -3021,7 +3021,7 @@ namespace Janus.Windows.UI.Internal
             {
                 using (Pen pen = this.a(au.c(), au.d()))
                 {
-                    azp = JNSL.a(at, pen, azp);
+                    azp = JNSCB.a(at, pen, azp);
                 }
             }
             int num = azp.Left + (azp.Width - azp.Width / 2) / 2;
@@ -3090,13 +3090,13 @@ namespace Janus.Windows.UI.Internal
                 Drawing.Blend blend2 = null;
                 if (av)
                 {
-                    // The blend from JNSL is sized by the band's thickness. Its Factors are
+                    // The blend from JNSCB is sized by the band's thickness. Its Factors are
                     // replaced below, so it must have five positions to match these five factors.
-                    blend2 = JNSL.a(au.Height);
+                    blend2 = JNSCB.a(au.Height);
                 }
                 else
                 {
-                    blend2 = JNSL.a(au.Width);
+                    blend2 = JNSCB.a(au.Width);
                 }
                 if (VisualStyleInformation.ColorScheme != "HomeStead")
                 {
@@ -4090,12 +4090,12 @@ namespace Janus.Windows.UI.Internal
             }
             if (av == VisualStyle.Office2003)
             {
-                JNSL.a(at, SystemPens.Highlight, au);
+                JNSCB.a(at, SystemPens.Highlight, au);
                 return;
             }
             if (av == VisualStyle.VS2005)
             {
-                JNSL.a(at, SystemPens.ControlDark, au);
+                JNSCB.a(at, SystemPens.ControlDark, au);
                 return;
             }
             if (av == VisualStyle.VS2010)
@@ -4150,7 +4150,7 @@ namespace Janus.Windows.UI.Internal
             if (aw != null)
             {
                 Rectangle azp = aw.azp;
-                JNSL.a(true, aw.c(), aw.d());
+                JNSCB.a(true, aw.c(), aw.d());
                 azp.Inflate(-2, -2);
                 this.e(at, azp, aw.c(), aw.c() && aw.d(), true);
             }

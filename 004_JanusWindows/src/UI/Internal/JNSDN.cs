@@ -40,7 +40,7 @@ namespace Janus.Windows.UI.Internal
             if (this.colorScheme != null)
             {
                 if (!this.useThemes)
-                    this.popupGripperColor = JNSL.GetColor(ColorName.Control, this.colorScheme);
+                    this.popupGripperColor = JNSCB.GetColor(ColorName.Control, this.colorScheme);
             }
         }
         /// <summary>
@@ -147,7 +147,7 @@ namespace Janus.Windows.UI.Internal
                         this.settings = this.commandManager.GetPopupSettings(this.visualStyle);
                         // The fore colour is written into the settings object returned by the
                         // command manager.
-                        this.settings.StateStyles.FormatStyle.ForeColor = JNSL.GetColor(ColorName.ControlText, this.colorScheme);
+                        this.settings.StateStyles.FormatStyle.ForeColor = JNSCB.GetColor(ColorName.ControlText, this.colorScheme);
                         if (this.useThemes)
                         {
                             if (vsv9)
@@ -175,7 +175,7 @@ namespace Janus.Windows.UI.Internal
                                 // on this path.
                                 this.backgroundStyle = new UIFormatStyle();
                                 this.backgroundStyle.BackColor = SystemColors.Menu;
-                                this.backgroundStyle.ForeColor = JNSL.GetColor(ColorName.ControlText, this.colorScheme);
+                                this.backgroundStyle.ForeColor = JNSCB.GetColor(ColorName.ControlText, this.colorScheme);
                             }
                         }
                         else
@@ -183,7 +183,7 @@ namespace Janus.Windows.UI.Internal
                             if (vsv9)
                                 this.settings.ImageAreaFormatStyle.BackgroundGradientMode = BackgroundGradientMode.Horizontal;
                             this.backgroundStyle = new UIFormatStyle(this.settings.StateStyles.FormatStyle);
-                            this.borderPen = new Pen(JNSL.GetColor(ColorName.Highlight, this.colorScheme));
+                            this.borderPen = new Pen(JNSCB.GetColor(ColorName.Highlight, this.colorScheme));
                         }
                     }
                 }
@@ -206,10 +206,10 @@ namespace Janus.Windows.UI.Internal
                 // no gradient.
                 if (this.useThemes && this.visualStyle != VisualStyle.Office2003)
                 {
-                    fs.BackColor = JNSL.GetColor(ColorName.Highlight, this.colorScheme);
+                    fs.BackColor = JNSCB.GetColor(ColorName.Highlight, this.colorScheme);
                     fs.Blend = 0;
                     fs.BackgroundGradientMode = BackgroundGradientMode.Solid;
-                    fs.ForeColor = JNSL.GetColor(ColorName.HighlightText, this.colorScheme);
+                    fs.ForeColor = JNSCB.GetColor(ColorName.HighlightText, this.colorScheme);
                 }
                 else
                     fs = fs.SetFormatStyle(this.settings.StateStyles.HotFormatStyle);
@@ -261,8 +261,8 @@ namespace Janus.Windows.UI.Internal
             {
                 if (this.visualStyle == VisualStyle.Standard)
                 {
-                    Pen darkPen = new Pen(JNSL.GetColor(ColorName.ControlDark, this.colorScheme));
-                    Pen pe = new Pen(ControlPaint.LightLight(JNSL.GetColor(ColorName.Control, this.colorScheme)));
+                    Pen darkPen = new Pen(JNSCB.GetColor(ColorName.ControlDark, this.colorScheme));
+                    Pen pe = new Pen(ControlPaint.LightLight(JNSCB.GetColor(ColorName.Control, this.colorScheme)));
                     g.DrawLine(darkPen, ca.Bounds.X + 13, ca.Bounds.Y + 5, ca.Bounds.Right - 13, ca.Bounds.Y + 5);
                     g.DrawLine(pe, ca.Bounds.X + 13, ca.Bounds.Y + 6, ca.Bounds.Right - 13, ca.Bounds.Y + 6);
                     darkPen.Dispose();
@@ -274,7 +274,7 @@ namespace Janus.Windows.UI.Internal
                     if (this.useThemes)
                         linePen = new Pen(JNSCM.MenuWindowColor);
                     else
-                        linePen = new Pen(JNSL.GetColor(JNSL.GetColor(ColorName.ControlDark, this.colorScheme), JNSL.GetColor(ColorName.Window, this.colorScheme), 0.7f));
+                        linePen = new Pen(JNSCB.GetColor(JNSCB.GetColor(ColorName.ControlDark, this.colorScheme), JNSCB.GetColor(ColorName.Window, this.colorScheme), 0.7f));
 
                     g.DrawLine(
                         linePen, ca.Bounds.X + ca.ImageBounds.Width + 8, ca.Bounds.Y + 1,
@@ -285,7 +285,7 @@ namespace Janus.Windows.UI.Internal
             }
             else
             {
-                Pen linePen = new Pen(JNSL.GetColor(JNSL.GetColor(ColorName.ControlDark, this.colorScheme), JNSL.GetColor(ColorName.Window, this.colorScheme), 0.7f));
+                Pen linePen = new Pen(JNSCB.GetColor(JNSCB.GetColor(ColorName.ControlDark, this.colorScheme), JNSCB.GetColor(ColorName.Window, this.colorScheme), 0.7f));
                 g.DrawLine(linePen, ca.Bounds.X + 1, ca.Bounds.Y + 3, ca.Bounds.Right - 2, ca.Bounds.Y + 3);
                 linePen.Dispose();
                 linePen = null;
@@ -351,7 +351,7 @@ namespace Janus.Windows.UI.Internal
 
                 if (this.useThemes && this.visualStyle != VisualStyle.Standard)
                 {
-                    Image img = JNSL.GetCheckedImage(this.commandManager.GetImageList(View.SmallIcons, ca.Item), ca, View.SmallIcons);
+                    Image img = JNSCB.GetCheckedImage(this.commandManager.GetImageList(View.SmallIcons, ca.Item), ca, View.SmallIcons);
                     if (img != null)
                     {
                         r.X += ca.ImageBounds.Width;
@@ -392,7 +392,7 @@ namespace Janus.Windows.UI.Internal
             else if (!ca.IsHot())
             {
                 Pen p = new Pen(this.popupGripperColor);
-                JNSL.DrawRectangle(g, p, ca.EditBounds);
+                JNSCB.DrawRectangle(g, p, ca.EditBounds);
                 p.Dispose();
                 p = null;
             }
@@ -400,10 +400,10 @@ namespace Janus.Windows.UI.Internal
             {
                 Rectangle r = ca.EditBounds;
                 r.Inflate(0, 1);
-                JNSL.DrawBorder(g, this.popupGripperColor, r, BorderStyle.SunkenLight3D);
+                JNSCB.DrawBorder(g, this.popupGripperColor, r, BorderStyle.SunkenLight3D);
             }
             else
-                JNSL.DrawRectangle(g, this.borderPen, ca.EditBounds);
+                JNSCB.DrawRectangle(g, this.borderPen, ca.EditBounds);
 
             if (ca.Item.CommandType == CommandType.ComboBoxCommand || ca.Item.CommandType == CommandType.FontPickerCommand)
             {
@@ -431,15 +431,15 @@ namespace Janus.Windows.UI.Internal
                 if (ca.IsHot() && !this.useThemes && this.borderPen != null)
                 {
                     if (this.visualStyle == VisualStyle.Standard)
-                        JNSL.DrawBorder(g, this.popupGripperColor, cbRect, BorderStyle.RaisedLight3D);
+                        JNSCB.DrawBorder(g, this.popupGripperColor, cbRect, BorderStyle.RaisedLight3D);
                     else
-                        JNSL.DrawRectangle(g, this.borderPen, cbRect);
+                        JNSCB.DrawRectangle(g, this.borderPen, cbRect);
                 }
                 cbBrush.Dispose();
                 cbBrush = null;
-                using (Pen cbPen = new Pen(JNSL.GetColor(ColorName.ControlText, this.colorScheme)))
+                using (Pen cbPen = new Pen(JNSCB.GetColor(ColorName.ControlText, this.colorScheme)))
                 {
-                    JNSL.DrawDropDownArrow(g, 11, cbRect, 1, cbPen);
+                    JNSCB.DrawDropDownArrow(g, 11, cbRect, 1, cbPen);
                 }
             }
         }
@@ -455,9 +455,9 @@ namespace Janus.Windows.UI.Internal
             bool selected = ca.Item.IsChecked;
 
             if (bkMark.IsEmpty)
-                bkMark = JNSL.GetColor(ColorName.Control, this.colorScheme);
+                bkMark = JNSCB.GetColor(ColorName.Control, this.colorScheme);
             if (fntMark.IsEmpty)
-                fntMark = JNSL.GetColor(ColorName.ControlText, this.colorScheme);
+                fntMark = JNSCB.GetColor(ColorName.ControlText, this.colorScheme);
 
             if (ca.Item.ImageMirroringIcons != null)
             {
@@ -474,10 +474,10 @@ namespace Janus.Windows.UI.Internal
                 if (ca.IsHot() && this.visualStyle == VisualStyle.Standard && !this.useThemes)
                 {
                     item.Inflate(2, 2);
-                    JNSL.DrawBorder(g, this.backgroundStyle.BackColor, item, BorderStyle.RaisedLight3D);
+                    JNSCB.DrawBorder(g, this.backgroundStyle.BackColor, item, BorderStyle.RaisedLight3D);
                     item.Inflate(-2, -2);
                 }
-                JNSL.Draw(
+                JNSCB.Draw(
                     g,
                     ca.Item.ImageMirroringIcons,
                     null,
@@ -496,8 +496,8 @@ namespace Janus.Windows.UI.Internal
             else
             {
                 ImageList ls = this.commandManager.GetImageList(View.SmallIcons, ca.Item);
-                Image img = JNSL.GetCheckedImage(ls, ca, View.SmallIcons);
-                int ImageMirroringIndex = JNSL.GetImageIndex(ls, ca, View.SmallIcons);
+                Image img = JNSCB.GetCheckedImage(ls, ca, View.SmallIcons);
+                int ImageMirroringIndex = JNSCB.GetImageIndex(ls, ca, View.SmallIcons);
                 if (img != null)
                 {
                     if (this.commandManager.SmallImageSize.IsEmpty)
@@ -510,10 +510,10 @@ namespace Janus.Windows.UI.Internal
                     if (ca.IsHot() && this.visualStyle == VisualStyle.Standard && !this.useThemes)
                     {
                         item.Inflate(2, 2);
-                        JNSL.DrawBorder(g, this.backgroundStyle.BackColor, item, BorderStyle.RaisedLight3D);
+                        JNSCB.DrawBorder(g, this.backgroundStyle.BackColor, item, BorderStyle.RaisedLight3D);
                         item.Inflate(-2, -2);
                     }
-                    JNSL.Draw(
+                    JNSCB.Draw(
                         g,
                         null,
                         img,
@@ -546,7 +546,7 @@ namespace Janus.Windows.UI.Internal
                 // The submenu arrow fills a 17 px box that ends 2 px before the right edge.
                 Rectangle marka = new Rectangle(ca.Bounds.Right - 19, ca.Bounds.Y, 17, ca.Bounds.Height);
                 Pen pen4t = new Pen(fntMark);
-                JNSL.DrawLines(g, 17, marka, 1, pen4t);
+                JNSCB.DrawLines(g, 17, marka, 1, pen4t);
                 pen4t.Dispose();
                 pen4t = null;
             }

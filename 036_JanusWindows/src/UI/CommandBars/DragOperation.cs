@@ -335,7 +335,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (targetBar != null)
                     {
                         targetBar.h(-1);
-                        targetBar.a((JNSAU)null);
+                        targetBar.a((JNSCT)null);
                     }
                     else
                     {
@@ -344,7 +344,7 @@ namespace Janus.Windows.UI.CommandBars
                         {
                             if (b != bar)
                             {
-                                b.a((JNSAU)null);
+                                b.a((JNSCT)null);
                             }
                         }
                     }
@@ -413,7 +413,7 @@ namespace Janus.Windows.UI.CommandBars
                                 commandManager.a((JNSAI)null);
                             }
                             targetBar.h(-1);
-                            targetBar.a((JNSAU)null);
+                            targetBar.a((JNSCT)null);
                         }
                     }
                     else if (collection != null && !ctrlCopy)//Delete command only if we are MOVING (not copying)
@@ -439,7 +439,7 @@ namespace Janus.Windows.UI.CommandBars
                 foreach (UICommandBar bar in commandManager.CommandBars)
                 {
                     bar.h(-1);
-                    bar.a((JNSAU)null);
+                    bar.a((JNSCT)null);
                 }
             }
         }

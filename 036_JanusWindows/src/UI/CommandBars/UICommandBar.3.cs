@@ -910,7 +910,7 @@ namespace Janus.Windows.UI.CommandBars
             return true;
         }
 
-        internal Janus.Windows.UI.Internal.JNSAU PopupMenu
+        internal Janus.Windows.UI.Internal.JNSCT PopupMenu
         {
             get { return aaa; }
             set
@@ -1363,7 +1363,7 @@ namespace Janus.Windows.UI.CommandBars
             if (ClosePopup(CommandCloseReason.CommandFocused))
             {
                 UIPopupSettings popupSettings = c(element.cdo);
-                Janus.Windows.UI.Internal.JNSAU popupMenu = new Janus.Windows.UI.Internal.JNSAU(element.cdo.Commands, element, this, popupSettings, true);
+                Janus.Windows.UI.Internal.JNSCT popupMenu = new Janus.Windows.UI.Internal.JNSCT(element.cdo.Commands, element, this, popupSettings, true);
                 popupMenu.amm = zj;
                 popupMenu.amh = yi;
                 yi = animateState;

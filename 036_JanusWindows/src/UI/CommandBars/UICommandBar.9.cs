@@ -6,7 +6,7 @@
  * the JNSAI members: g starts a drag from a cell, a follows the pointer and moves the drop index
  * acc through h(int), and b removes the command from its old collection and inserts it into
  * Commands. The selected command is held in acd and set through h(UICommand), which may open a
- * JNSAU for a parent command. When P().a(screen) yields a JNSAU, the JNSAI members hand the call
+ * JNSCT for a parent command. When P().a(screen) yields a JNSCT, the JNSAI members hand the call
  * to it before the bar itself reacts.
  */
 using System;
@@ -699,7 +699,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Updates the drop target while command is dragged to a screen point. It recomputes the
-        /// index from visible positions, moves the drop index through h, and opens a JNSAU for a
+        /// index from visible positions, moves the drop index through h, and opens a JNSCT for a
         /// parent cell under the pointer.
         /// </summary>
         void JNSAI.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.P() != null)
                 {
-                    JNSAU tb = this.P().a(screen);
+                    JNSCT tb = this.P().a(screen);
                     if (tb != null)
                     {
                         tb.b(command, screen, newParent, duplicate);
@@ -763,7 +763,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (cell.cdo.AllowCustomizeCommands != InheritableBoolean.False && (this.P() == null || cell != this.P().aml)) // show popup
                     {
                         UIPopupSettings settings = this.c(cell.cdo);
-                        JNSAU toolbar = new JNSAU(cell.cdo.Commands, cell, this, settings, false);
+                        JNSCT toolbar = new JNSCT(cell.cdo.Commands, cell, this, settings, false);
                         this.a(toolbar);
                         toolbar.b(this.PointToScreen(cell.cdl.Location));
 
@@ -771,7 +771,7 @@ namespace Janus.Windows.UI.CommandBars
                     }                    
                 }
                 else if (this.P() != null)
-                    this.a((JNSAU)null);
+                    this.a((JNSCT)null);
             }
             catch (Exception ex)
             {
@@ -779,7 +779,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
         /// <summary>
-        /// Drops command at a screen point. A JNSAU under the point takes the drop. Otherwise the
+        /// Drops command at a screen point. A JNSCT under the point takes the drop. Otherwise the
         /// bar finds the index, takes the command out of newParent, inserts it into Commands, and
         /// finally clears the drop index and any popup.
         /// </summary>
@@ -787,7 +787,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (this.P() != null)
             {
-                JNSAU tb = this.P().a(screen);
+                JNSCT tb = this.P().a(screen);
                 if (tb != null)
                 {
                     tb.a(command, screen, newParent, duplicate);
@@ -829,7 +829,7 @@ namespace Janus.Windows.UI.CommandBars
                     if (elm.cdg == index || (elm.cdg - 1 == index && inverted) || (elm.cdg + 1 == index && !inverted))
                     {
                         this.h(-1);
-                        this.a((JNSAU)null);
+                        this.a((JNSCT)null);
                         return;
                     }
                     // The old position is kept so the index can be shifted once the command has
@@ -921,12 +921,12 @@ namespace Janus.Windows.UI.CommandBars
 
             // The drop index and popup are cleared on every path that gets this far.
             this.h(-1);
-            this.a((JNSAU)null);
+            this.a((JNSCT)null);
            
         }
 
         /// <summary>
-        /// A JNSAU found at the point takes the call. Otherwise any popup is closed, and a cell
+        /// A JNSCT found at the point takes the call. Otherwise any popup is closed, and a cell
         /// whose cdo.ag() is false is selected with elm.a(false) in force. h opens a popup only
         /// when elm.a() is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
@@ -934,13 +934,13 @@ namespace Janus.Windows.UI.CommandBars
         {
             if (this.P() != null)
             {
-                JNSAU tb = this.P().a(screen);
+                JNSCT tb = this.P().a(screen);
                 if (tb != null)
                 {
                     tb.c(screen);
                     return;
                 }
-                this.a((JNSAU)null);
+                this.a((JNSCT)null);
             }
 
             Point pt = this.PointToClient(screen);
@@ -961,7 +961,7 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Starts a drag at a screen point. A point inside abr creates a JNSCA from the client
-        /// point. A JNSAU under the point handles the call and may return a cell. Otherwise a cell
+        /// point. A JNSCT under the point handles the call and may return a cell. Otherwise a cell
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
@@ -975,7 +975,7 @@ namespace Janus.Windows.UI.CommandBars
             }
             if (this.P() != null)
             {
-                JNSAU tb = this.P().a(screen);
+                JNSCT tb = this.P().a(screen);
                 if (tb != null)
                     return tb.d(screen);
             }
@@ -1002,7 +1002,7 @@ namespace Janus.Windows.UI.CommandBars
         }
         /// <summary>
         /// Stores acd. With a command and no P(), a cell whose a() is true and whose
-        /// AllowCustomizeCommands is not False gets a JNSAU over its subcommands, shown at the
+        /// AllowCustomizeCommands is not False gets a JNSCT over its subcommands, shown at the
         /// cell's screen location. In every other case the popup is closed, except when the
         /// selection is cleared while CommandManager.m() is P().
         /// </summary>
@@ -1023,20 +1023,20 @@ namespace Janus.Windows.UI.CommandBars
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
                             {
                                 UIPopupSettings settings = this.c(this.acd);
-                                JNSAU toolbar = new JNSAU(this.acd.Commands, elm, this, settings, false);
+                                JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
                                 this.CommandManager.a((JNSAI)toolbar);
                                 toolbar.b(this.PointToScreen(elm.cdl.Location));
                             }                            
                         }
                         else
-                            this.a((JNSAU)null);
+                            this.a((JNSCT)null);
                     }
                     else
-                        this.a((JNSAU)null);
+                        this.a((JNSCT)null);
                 }
                 else if (this.CommandManager.m() != this.P())
-                    this.a((JNSAU)null);
+                    this.a((JNSCT)null);
 
                 // CommandManager.b receives the new value only after the popup has been handled.
                 this.CommandManager.b(value);

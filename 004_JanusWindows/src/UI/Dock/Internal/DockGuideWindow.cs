@@ -52,38 +52,38 @@ namespace Janus.Windows.UI.Dock.Internal
 					// styles stay fully opaque.
 					if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 					{							
-						guideImage = JNSL.a(ImageResources.DockPanelWindowLeftBlueOver);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowLeftBlueOver);
 						Opacity = 0.85;
 					}
 					else
-						guideImage = JNSL.a(ImageResources.DockPanelWindowLeftBlue);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowLeftBlue);
 					break;
 				case DropTargetType.Left:
 					if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 					{
-						guideImage = JNSL.a(ImageResources.DockPanelWindowRightBlueOver);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowRightBlueOver);
 						Opacity = 0.85;
 					}
 					else
-						guideImage = JNSL.a(ImageResources.DockPanelWindowRightBlue);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowRightBlue);
 					break;
 				case DropTargetType.Right:
 					if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 					{
-						guideImage = JNSL.a(ImageResources.DockPanelWindowTopBlueOver);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowTopBlueOver);
 						Opacity = 0.85;
 					}
 					else
-						guideImage = JNSL.a(ImageResources.DockPanelWindowTopBlue);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowTopBlue);
 					break;
 				case DropTargetType.Top:
 					if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 					{						
-						guideImage = JNSL.a(ImageResources.DockPanelWindowLeftBlueOver);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowLeftBlueOver);
 						Opacity = 0.85;
 					}
 					else
-						guideImage = JNSL.a(ImageResources.DockPanelWindowLeftBlue);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowLeftBlue);
 					
 					break;
 				case DropTargetType.All:
@@ -91,21 +91,21 @@ namespace Janus.Windows.UI.Dock.Internal
 					{
 						if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 						{
-							guideImage = JNSL.a(ImageResources.DockPanelWindowDockedOver);
+							guideImage = JNSCB.a(ImageResources.DockPanelWindowDockedOver);
 							Opacity = 0.85;
 						}
 						else
-							guideImage = JNSL.a(ImageResources.DockPanelWindowDocked);
+							guideImage = JNSCB.a(ImageResources.DockPanelWindowDocked);
 					}
 					else
 					{
 						if (panelManager.VisualStyle == PanelVisualStyle.VS2010 || panelManager.VisualStyle == PanelVisualStyle.Office2010)
 						{					
-							guideImage = JNSL.a(ImageResources.DockPanelWindowBottomBlueOver);
+							guideImage = JNSCB.a(ImageResources.DockPanelWindowBottomBlueOver);
 							Opacity = 0.85;
 						}
 						else
-							guideImage = JNSL.a(ImageResources.DockPanelWindowBottomBlue);
+							guideImage = JNSCB.a(ImageResources.DockPanelWindowBottomBlue);
 					}
 					break;
 				// Preview has no guide image; it is drawn as a 0.39-opacity highlight and is not
@@ -140,11 +140,11 @@ namespace Janus.Windows.UI.Dock.Internal
 					tabAllowed = value;
 					if (tabAllowed)
 					{
-						guideImage = JNSL.a(ImageResources.DockPanelWindowDocked);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowDocked);
 					}
 					else
 					{
-						guideImage = JNSL.a(ImageResources.DockPanelWindowBottomBlue);
+						guideImage = JNSCB.a(ImageResources.DockPanelWindowBottomBlue);
 					}
 					Invalidate();
 				}

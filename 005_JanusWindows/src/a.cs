@@ -1,0 +1,14 @@
+// Stand-in for the missing string decoder class `a`: returns its argument unchanged (the hidden strings
+// stay hidden; nothing here decodes them).
+internal static class a
+{
+    internal static string cxq(string s)
+    {
+        return s;
+    }
+
+    internal static string dbp(string s)
+    {
+        return s;
+    }
+}

@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using Janus.Windows.ExplorerBar;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Janus.Windows.ExplorerBar.Tests
+{
+	/// <summary>
+	/// An ExplorerBar whose mouse handlers the tests call as the window would.
+	/// </summary>
+	public class TestBar : ExplorerBar
+	{
+		public void Key(Keys key)
+		{
+			this.OnKeyDown(new KeyEventArgs(key));
+		}
+
+		public void Click(Point p)
+		{
+			this.OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
+			this.OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+			this.OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+		}
+
+		/// <summary>
+		/// The bar as its paint handler draws it.
+		/// </summary>
+		public Bitmap Snapshot()
+		{
+			Bitmap picture = new Bitmap(this.Width, this.Height);
+			using (Graphics g = Graphics.FromImage(picture))
+				this.OnPaint(new PaintEventArgs(g, this.ClientRectangle));
+			return picture;
+		}
+	}
+
+	public static class BarFixture
+	{
+		/// <summary>
+		/// Set when the licence notice was shown; it is closed with its OK button, as a user closes it.
+		/// </summary>
+		public static bool NoticeShown;
+		private static Timer closer;
+
+		public static TestBar Create(Form form, int groups, int itemsPerGroup, int height = 300)
+		{
+			if (closer == null)
+			{
+				closer = new Timer { Interval = 200 };
+				closer.Tick += (s, e) =>
+				{
+					List<Form> open = new List<Form>();
+					foreach (Form f in Application.OpenForms)
+						open.Add(f);
+					foreach (Form f in open)
+						if (f.GetType().FullName == "Janus.Windows.ExplorerBar.Design.NoLicense")
+						{
+							NoticeShown = true;
+							((Button)f.AcceptButton).PerformClick();
+						}
+				};
+				closer.Start();
+			}
+			TestBar bar = new TestBar { Dock = DockStyle.Fill };
+			for (int g = 0; g < groups; g++)
+			{
+				ExplorerBarGroup group = new ExplorerBarGroup("Group " + g);
+				group.Key = "g" + g;
+				for (int i = 0; i < itemsPerGroup; i++)
+					group.Items.Add(new ExplorerBarItem("Item " + g + "." + i));
+				bar.Groups.Add(group);
+			}
+			form.ClientSize = new Size(200, height);
+			form.Controls.Add(bar);
+			form.Show();
+			Application.DoEvents();
+			return bar;
+		}
+
+		public static Point Center(Rectangle r)
+		{
+			return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+		}
+	}
+
+	public class ExplorerBarTests
+	{
+		[Fact]
+		public void LicenceNoticeIsShownOnceBeforeTheBarWorks()
+		{
+			using (Form form = new Form())
+			{
+				BarFixture.Create(form, 1, 1);
+				Assert.True(BarFixture.NoticeShown);
+			}
+		}
+
+		// Job 1: groups with items are laid out; a header click collapses the group with its events; an
+		// item click raises ItemClick and selects the item.
+		[Fact]
+		public void HeaderClickCollapsesAndItemClickSelects()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				ExplorerBarGroup first = bar.Groups[0];
+				Assert.True(first.HeaderBounds.Height > 0);
+				Assert.True(first.Items[1].Bounds.Top >= first.Items[0].Bounds.Bottom);
+				Assert.True(bar.Groups[1].HeaderBounds.Top > first.Items[1].Bounds.Bottom);
+
+				List<string> events = new List<string>();
+				bar.GroupCollapsing += (s, e) => events.Add("collapsing " + e.Group.Text);
+				bar.GroupCollapsed += (s, e) => events.Add("collapsed " + e.Group.Text);
+				ExplorerBarItem clicked = null;
+				bar.ItemClick += (s, e) => clicked = e.Item;
+
+				bar.Click(BarFixture.Center(first.Items[1].Bounds));
+				Assert.Same(first.Items[1], clicked);
+				Assert.Same(first.Items[1], bar.SelectedItem);
+
+				bar.Click(BarFixture.Center(first.HeaderBounds));
+				Assert.False(first.Expanded);
+				Assert.Equal(new[] { "collapsing Group 0", "collapsed Group 0" }, events);
+				Assert.True(bar.Groups[1].HeaderBounds.Top < first.HeaderBounds.Bottom + 20);
+			}
+		}
+
+		[Fact]
+		public void CancelledCollapseLeavesTheGroupOpen()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 1, 2);
+				bool collapsed = false;
+				bar.GroupCollapsing += (s, e) => e.Cancel = true;
+				bar.GroupCollapsed += (s, e) => collapsed = true;
+				bar.Click(BarFixture.Center(bar.Groups[0].HeaderBounds));
+				Assert.True(bar.Groups[0].Expanded);
+				Assert.False(collapsed);
+			}
+		}
+
+		// Job 2: the close button hides the group after GroupClosing and GroupClosed; a container group
+		// hosts its control below the header.
+		[Fact]
+		public void CloseButtonHidesTheGroupAndContainerHostsItsControl()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				ExplorerBarGroup group = bar.Groups[0];
+				group.ShowCloseButton = true;
+				bar.Refresh();
+				Application.DoEvents();
+				List<string> events = new List<string>();
+				bar.GroupClosing += (s, e) => events.Add("closing");
+				bar.GroupClosed += (s, e) => events.Add("closed");
+				Rectangle header = group.HeaderBounds;
+				Point onButton = new Point(header.Right - 10, header.Top + header.Height / 2);
+				Assert.Equal(Janus.Windows.ExplorerBar.HitTest.CloseHeaderButton, bar.HitTest(onButton));
+				bar.Click(onButton);
+				Assert.False(group.Visible);
+				Assert.Equal(new[] { "closing", "closed" }, events);
+
+				ExplorerBarGroup host = bar.Groups[1];
+				host.Container = true;
+				host.ContainerHeight = 50;
+				TextBox box = new TextBox();
+				host.ContainerControl.Controls.Add(box);
+				bar.Refresh();
+				Application.DoEvents();
+				Assert.True(bar.Controls.Contains(host.ContainerControl));
+				Assert.Equal(host.HeaderBounds.Bottom, host.ContainerControl.Top);
+				Assert.InRange(host.ContainerControl.Height, 49, 50);
+				Assert.Same(host.ContainerControl, box.Parent);
+			}
+		}
+
+		// Job 3: groups taller than the bar show the scroll bar, and moving it moves the groups; hit tests
+		// name what lies under a point.
+		[Fact]
+		public void TallGroupsScrollAndHitTestsFindGroupsAndItems()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 4, 6, 150);
+				Assert.True(bar.InnerHeight > bar.Height);
+				Control scrollBar = null;
+				foreach (Control c in bar.Controls)
+					if (c.GetType().Name == "ExplorerBarScrollBar") scrollBar = c;
+				Assert.True(scrollBar.Visible);
+
+				ExplorerBarGroup first = bar.Groups[0];
+				Point item = BarFixture.Center(first.Items[0].Bounds);
+				Assert.Same(first, bar.GetGroupAt(BarFixture.Center(first.HeaderBounds)));
+				Assert.Same(first.Items[0], bar.GetItemAt(item));
+				Assert.Equal(Janus.Windows.ExplorerBar.HitTest.ExplorerBarItem, bar.HitTest(item));
+				Assert.Null(bar.GetGroupAt(item));
+
+				int top = first.HeaderBounds.Top;
+				scrollBar.GetType().GetProperty("WindowValue").SetValue(scrollBar, 3);
+				Assert.Equal(top - 3 * 8, first.HeaderBounds.Top);
+
+				ExplorerBarItem last = bar.Groups[3].Items[5];
+				bar.EnsureVisible(last);
+				Assert.InRange(last.Bounds.Bottom, 0, bar.ClientSize.Height);
+				bar.EnsureVisible(first);
+				Assert.InRange(first.HeaderBounds.Top, 0, bar.ClientSize.Height);
+			}
+		}
+
+		[Fact]
+		public void PageKeysScrollOnlyWhileTheScrollBarShows()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 4, 6, 150);
+				ExplorerBarGroup first = bar.Groups[0];
+				int top = first.HeaderBounds.Top;
+				bar.Key(Keys.PageDown);
+				Assert.True(first.HeaderBounds.Top < top);
+				bar.Key(Keys.PageUp);
+				Assert.Equal(top, first.HeaderBounds.Top);
+
+				form.ClientSize = new Size(200, 1000);
+				Application.DoEvents();
+				top = first.HeaderBounds.Top;
+				bar.Key(Keys.PageDown);
+				Assert.Equal(top, first.HeaderBounds.Top);
+			}
+		}
+
+		// Job 4: each visual style paints the bar, and an owner-drawn area is left to DrawExplorerBarArea.
+		[Fact]
+		public void VisualStylesPaintAndOwnerDrawnHeadersAreLeftToTheHandler()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				Point header = BarFixture.Center(bar.Groups[0].HeaderBounds);
+				Color standard = bar.Snapshot().GetPixel(header.X - 40, header.Y);
+				bar.VisualStyle = VisualStyle.Office2007;
+				Color office = bar.Snapshot().GetPixel(header.X - 40, header.Y);
+				Assert.NotEqual(standard.ToArgb(), office.ToArgb());
+
+				List<ExplorerBarArea> drawn = new List<ExplorerBarArea>();
+				bar.OwnerDrawnArea = OwnerDrawnArea.GroupHeader;
+				bar.DrawExplorerBarArea += (s, e) =>
+				{
+					drawn.Add(e.Area);
+					e.Graphics.FillRectangle(Brushes.Lime, e.Bounds);
+					e.Handled = true;
+				};
+				Color owned = bar.Snapshot().GetPixel(header.X - 40, header.Y);
+				Assert.Contains(ExplorerBarArea.GroupHeader, drawn);
+				Assert.Equal(Color.Lime.ToArgb(), owned.ToArgb());
+			}
+		}
+
+		// Job 5: the layout saved to a stream brings back the groups' state when it is loaded.
+		[Fact]
+		public void SavedLayoutLoadsBack()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				bar.VisualStyle = VisualStyle.Office2003;
+				bar.Groups[1].Expanded = false;
+				MemoryStream stream = new MemoryStream();
+				bar.SaveLayoutFile(stream);
+
+				bar.VisualStyle = VisualStyle.Standard;
+				bar.Groups[1].Expanded = true;
+				stream.Position = 0;
+				bar.LoadLayoutFile(stream);
+				Assert.Equal(VisualStyle.Office2003, bar.VisualStyle);
+				Assert.False(bar.Groups[1].Expanded);
+				Assert.Equal(2, bar.Groups.Count);
+			}
+		}
+	}
+}
