@@ -390,6 +390,10 @@ namespace Janus.Windows.ExplorerBar
 			this.CheckLicense();
 			this.groups = new ExplorerBarGroupCollection(this);
 			this.layouts = new ExplorerBarLayoutCollection(this);
+			// kx is the bar's selectable flag, on by default as in part 027's Initialize: it lets ActiveItem
+			// and ActiveGroup take values and a click take the focus.
+			this.kx = true;
+			this.SetStyle(ControlStyles.Selectable, true);
 			this.backgroundItemStyle = new ExplorerBarFormatStyle(this, PredefinedStyle.ControlBackground);
 			this.itemStateStyles = new ExplorerBarStateStyles(this);
 			this.itemCustomGroupStateStyles = new ExplorerBarStateStyles(this, new ExplorerBarFormatStyle(this, PredefinedStyle.GroupHeader), null, null);

@@ -5,6 +5,7 @@
  */
 using System;
 using System.Drawing;
+using System.Security.Permissions;
 using System.Windows.Forms;
 using Janus.Windows.Common.Layouts;
 
@@ -394,7 +395,8 @@ namespace Janus.Windows.ExplorerBar
 
 		/// <summary>
 		/// PageUp and PageDown move the scroll bar by one page while it is shown; Enter and Space click the
-		/// active item and toggle the active group when it can expand, is enabled and shows its caption.
+		/// active item and toggle the explicitly active group (ng, not the item's group) when it can expand,
+		/// is enabled and shows its caption.
 		/// Handlers of KeyDown run first and can mark the key handled.
 		/// </summary>
 		protected override void OnKeyDown(KeyEventArgs e)
@@ -426,12 +428,275 @@ namespace Janus.Windows.ExplorerBar
 					{
 						this.ActiveItem.InvokeOnClick();
 					}
-					if (this.ActiveGroup != null && this.ActiveGroup.Expandable && this.ActiveGroup.Enabled && this.ActiveGroup.ShowGroupCaption)
+					if (this.ng != null && this.ng.Expandable && this.ng.Enabled && this.ng.ShowGroupCaption)
 					{
-						this.ActiveGroup.Expanded = !this.ActiveGroup.Expanded;
+						this.ng.Expanded = !this.ng.Expanded;
 					}
 					break;
 			}
+		}
+
+		/// <summary>
+		/// While a group is active the arrow keys are not input keys, so they reach ProcessDialogKey.
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			if (this.ActiveGroup != null)
+			{
+				switch (keyData)
+				{
+					case Keys.Left:
+					case Keys.Up:
+					case Keys.Right:
+					case Keys.Down:
+						return false;
+				}
+			}
+			return base.IsInputKey(keyData);
+		}
+
+		/// <summary>
+		/// While the bar holds the focus: Tab and Down move it forward (Down wraps), Shift+Tab and Up move it
+		/// back (Up wraps), and Enter or Space on a focused header with no active item raise GroupClick and
+		/// toggle the group; as part 027's ProcessDialogKey does.
+		/// </summary>
+		[UIPermission(SecurityAction.LinkDemand, Window = UIPermissionWindow.AllWindows)]
+		protected override bool ProcessDialogKey(Keys keyData)
+		{
+			if (this.ContainsFocus)
+			{
+				switch (keyData)
+				{
+					case Keys.Tab:
+						if (this.MoveFocusForward(false))
+						{
+							return true;
+						}
+						break;
+					case Keys.Return:
+					case Keys.Space:
+						if (this.ng == null || this.nf != null || !this.Focused || !this.ng.Enabled || !this.ng.Expandable)
+						{
+							break;
+						}
+						this.OnGroupClick(new GroupEventArgs(this.ng));
+						this.ng.Expanded = !this.ng.Expanded;
+						return true;
+					case Keys.Shift | Keys.Tab:
+						if (this.ProcessKeyNavigateBackward(false))
+						{
+							return true;
+						}
+						break;
+					case Keys.Down:
+						if (this.MoveFocusForward(true))
+						{
+							return true;
+						}
+						break;
+					case Keys.Up:
+						if (this.ProcessKeyNavigateBackward(true))
+						{
+							return true;
+						}
+						break;
+				}
+			}
+			return base.ProcessDialogKey(keyData);
+		}
+
+		/// <summary>
+		/// Moves the focus one step forward, as part 027's MoveFocusForward: first within the active item's or
+		/// group's hosted container, then to the next enabled, visible link or container item of the expanded
+		/// group, then to the next visible, enabled group; with wrap, to the first such group before the
+		/// current one. False when nothing is active or nothing qualifies.
+		/// </summary>
+		private bool MoveFocusForward(bool wrap)
+		{
+			int startIndex = 0;
+			ExplorerBarGroup group = null;
+			this.kt = true;
+			if (this.nf != null)
+			{
+				if (this.nf.ContainerControl != null && this.FormListening != null)
+				{
+					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
+					if (this.nf.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
+					{
+						return true;
+					}
+				}
+				group = this.nf.Group;
+				startIndex = this.nf.Index + 1;
+			}
+			else if (this.ng != null)
+			{
+				group = this.ng;
+				if (this.ng.ContainerControl != null && this.FormListening != null)
+				{
+					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
+					if (this.ng.ContainerControl.SelectNextControl(activeControl, true, true, true, false))
+					{
+						return true;
+					}
+				}
+			}
+			else
+			{
+				return false;
+			}
+			if (group.Expanded)
+			{
+				for (int i = startIndex; i < group.Items.Count; i++)
+				{
+					ExplorerBarItem item = group.Items[i];
+					if ((item.Container || item.ItemType == ItemType.LinkButton) && item.Enabled && item.Visible)
+					{
+						this.ActiveItem = item;
+						return true;
+					}
+				}
+			}
+			for (int i = group.Index + 1; i < this.Groups.Count; i++)
+			{
+				if (this.Groups[i].Visible && this.Groups[i].Enabled)
+				{
+					this.ActiveGroup = this.Groups[i];
+					this.Focus();
+					return true;
+				}
+			}
+			if (wrap)
+			{
+				for (int i = 0; i < group.Index; i++)
+				{
+					if (this.Groups[i].Visible && this.Groups[i].Enabled)
+					{
+						this.ActiveGroup = this.Groups[i];
+						this.Focus();
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Moves the focus one step back, as part 027's ProcessKeyNavigateBackward: first within the hosted
+		/// container, then to an earlier item of the same expanded group, then to that group's header, then to
+		/// the last item (or the header) of the nearest earlier visible, enabled group; with wrap, from the last
+		/// group down to the current one.
+		/// </summary>
+		private bool ProcessKeyNavigateBackward(bool wrap)
+		{
+			this.kt = true;
+			int index = -1;
+			ExplorerBarGroup group = null;
+			if (this.nf != null)
+			{
+				if (this.nf.ContainerControl != null && this.FormListening != null)
+				{
+					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
+					if (this.nf.ContainerControl.Controls.Contains(activeControl) && this.nf.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
+					{
+						return true;
+					}
+				}
+				group = this.nf.Group;
+				index = this.nf.Index - 1;
+			}
+			else
+			{
+				if (this.ng == null)
+				{
+					return false;
+				}
+				group = this.ng;
+				if (this.ng.ContainerControl != null && this.FormListening != null)
+				{
+					Control activeControl = this.GetInnermostActiveControl(this.FormListening.ActiveControl);
+					if (this.ng.ContainerControl.Controls.Contains(activeControl) && this.ng.ContainerControl.SelectNextControl(activeControl, false, true, true, false))
+					{
+						return true;
+					}
+				}
+			}
+			if (group.Expanded)
+			{
+				for (int i = index; i >= 0; i--)
+				{
+					ExplorerBarItem item = group.Items[i];
+					if ((item.ItemType == ItemType.LinkButton || item.Container) && item.Enabled && item.Visible)
+					{
+						this.ActiveItem = item;
+						return true;
+					}
+				}
+				if (this.ng == null)
+				{
+					this.ActiveGroup = group;
+					this.Focus();
+					return true;
+				}
+			}
+			for (int i = group.Index - 1; i >= 0; i--)
+			{
+				if (this.FocusLastOf(this.Groups[i]))
+				{
+					return true;
+				}
+			}
+			if (wrap)
+			{
+				for (int i = this.Groups.Count - 1; i >= group.Index; i--)
+				{
+					if (this.FocusLastOf(this.Groups[i]))
+					{
+						return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// For a visible, enabled group: makes its last enabled, visible link or container item active when
+		/// the group is expanded, else the group itself.
+		/// </summary>
+		private bool FocusLastOf(ExplorerBarGroup group)
+		{
+			if (!group.Visible || !group.Enabled)
+			{
+				return false;
+			}
+			if (group.Expanded)
+			{
+				for (int i = group.Items.Count - 1; i >= 0; i--)
+				{
+					ExplorerBarItem item = group.Items[i];
+					if ((item.Container || item.ItemType == ItemType.LinkButton) && item.Enabled && item.Visible)
+					{
+						this.ActiveItem = item;
+						return true;
+					}
+				}
+			}
+			this.ActiveGroup = group;
+			this.Focus();
+			return true;
+		}
+
+		/// <summary>
+		/// Follows the ActiveControl links of nested containers down to the control that holds the focus.
+		/// </summary>
+		private Control GetInnermostActiveControl(Control control)
+		{
+			Control current = control;
+			while (current is IContainerControl && ((IContainerControl)current).ActiveControl != null)
+			{
+				current = ((IContainerControl)current).ActiveControl;
+			}
+			return current;
 		}
 
 		/// <summary>

@@ -20,6 +20,11 @@ namespace Janus.Windows.ExplorerBar.Tests
 			this.OnKeyDown(new KeyEventArgs(key));
 		}
 
+		public bool Dialog(Keys key)
+		{
+			return this.ProcessDialogKey(key);
+		}
+
 		public void Click(Point p)
 		{
 			this.OnMouseMove(new MouseEventArgs(MouseButtons.None, 0, p.X, p.Y, 0));
@@ -232,6 +237,46 @@ namespace Janus.Windows.ExplorerBar.Tests
 				top = first.HeaderBounds.Top;
 				bar.Key(Keys.PageDown);
 				Assert.Equal(top, first.HeaderBounds.Top);
+			}
+		}
+
+		[Fact]
+		public void EnterClicksTheActiveItemAndTogglesTheActiveGroup()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 1, 2);
+				ExplorerBarItem item = bar.Groups[0].Items[0];
+				int clicks = 0;
+				bar.ItemClick += (s, e) => clicks++;
+				bar.Click(BarFixture.Center(item.Bounds));
+				Assert.Same(item, bar.ActiveItem);
+				bar.Key(Keys.Enter);
+				Assert.Equal(2, clicks);
+
+				bar.ActiveGroup = bar.Groups[0];
+				bar.Key(Keys.Space);
+				Assert.False(bar.Groups[0].Expanded);
+			}
+		}
+
+		[Fact]
+		public void ArrowKeysMoveTheFocusThroughItemsAndHeaders()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				ExplorerBarGroup first = bar.Groups[0];
+				bar.Click(BarFixture.Center(first.Items[0].Bounds));
+				Application.DoEvents();
+				Assert.True(bar.ContainsFocus);
+				Assert.True(bar.Dialog(Keys.Down));
+				Assert.Same(first.Items[1], bar.ActiveItem);
+				Assert.True(bar.Dialog(Keys.Tab));
+				Assert.Same(bar.Groups[1], bar.ActiveGroup);
+				Assert.Null(bar.ActiveItem);
+				Assert.True(bar.Dialog(Keys.Up));
+				Assert.Same(first.Items[1], bar.ActiveItem);
 			}
 		}
 

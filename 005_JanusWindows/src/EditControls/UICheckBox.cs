@@ -319,13 +319,13 @@ namespace Janus.Windows.EditControls
             // state is always Checked.
             if (CheckedValue != null)
             {
-                if (UIHelper.CompareValues(bindableValue, this.CheckedValue, null, true) == 0)
+                if (DrawingUtilities.CompareValues(bindableValue, this.CheckedValue, null, true) == 0)
                 {
                     CheckState = CheckState.Checked;
                     return;
                 }
             }
-            else if (UIHelper.CompareValues(bindableValue, true, null, true) == 0)
+            else if (DrawingUtilities.CompareValues(bindableValue, true, null, true) == 0)
             {
                 CheckState = CheckState.Checked;
                 return;
@@ -333,13 +333,13 @@ namespace Janus.Windows.EditControls
 
             if (UncheckedValue != null)
             {
-                if (UIHelper.CompareValues(bindableValue, this.UncheckedValue, null, true) == 0)
+                if (DrawingUtilities.CompareValues(bindableValue, this.UncheckedValue, null, true) == 0)
                 {
                     CheckState = CheckState.Unchecked;
                     return;
                 }
             }
-            else if (UIHelper.CompareValues(bindableValue, false, null, true) == 0)
+            else if (DrawingUtilities.CompareValues(bindableValue, false, null, true) == 0)
             {
                 CheckState = CheckState.Unchecked;
                 return;
@@ -539,7 +539,7 @@ namespace Janus.Windows.EditControls
             if (!Enabled)
             {
                 brush = new SolidBrush(SystemColors.Window);
-                color = Janus.Windows.UI.UIHelper.BlendColors(Color.Black, SystemColors.Control, 0.14f);
+                color = Janus.Windows.UI.DrawingUtilities.BlendColors(Color.Black, SystemColors.Control, 0.14f);
                 pen = new Pen(color);
             }
             else
@@ -623,7 +623,7 @@ namespace Janus.Windows.EditControls
                 // black at 0.75 to darken the mark.
                 if (color.GetBrightness() > .4)
                 {
-                    color = Janus.Windows.UI.UIHelper.BlendColors(color, Color.Black, 0.75f);
+                    color = Janus.Windows.UI.DrawingUtilities.BlendColors(color, Color.Black, 0.75f);
                 }
             }
 
@@ -645,7 +645,7 @@ namespace Janus.Windows.EditControls
                 // at 0.5. Then a solid square inset 3 pixels per side is filled, 7x7 for a 13x13
                 // box.
                 if (Enabled)
-                    color = Janus.Windows.UI.UIHelper.BlendColors(color, Color.White, 0.5f);
+                    color = Janus.Windows.UI.DrawingUtilities.BlendColors(color, Color.White, 0.5f);
 
                 Rectangle innerRect = rectangle;
                 innerRect.Inflate(-3, -3);
@@ -667,7 +667,7 @@ namespace Janus.Windows.EditControls
         {
             if (VisualStyle == Janus.Windows.UI.VisualStyle.Office2003)
             {
-                Janus.Windows.UI.UIHelper.DrawBackground(g, style, rect, ClientRectangle);
+                Janus.Windows.UI.DrawingUtilities.DrawBackground(g, style, rect, ClientRectangle);
                 DrawCheckBox(g);
             }
             else
@@ -679,7 +679,7 @@ namespace Janus.Windows.EditControls
                     return;
                 }
 
-                Janus.Windows.UI.UIHelper.DrawBackground(g, style, rect, ClientRectangle);
+                Janus.Windows.UI.DrawingUtilities.DrawBackground(g, style, rect, ClientRectangle);
 
                 Brush brush = null;
                 Pen pen = null;
@@ -741,7 +741,7 @@ namespace Janus.Windows.EditControls
                 }
                 else
                 {
-                    Janus.Windows.UI.UIHelper.DrawBorder(g, SystemColors.Window, Color.Empty, rectangle,
+                    Janus.Windows.UI.DrawingUtilities.DrawBorder(g, SystemColors.Window, Color.Empty, rectangle,
                         Janus.Windows.UI.BorderStyle.SunkenLight3D);
                 }
 

@@ -11,6 +11,7 @@ using Janus.Windows.Common;
 using Janus.Windows.UI;
 using Janus.Windows.UI.Internal;
 using BorderStyle = Janus.Windows.UI.BorderStyle;
+using VisualStyle = Janus.Windows.UI.VisualStyle;
 
 namespace Janus.Windows.EditControls
 {

@@ -6,6 +6,7 @@ using Janus.Windows.UI;
 using System.Drawing;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.UI.Dock;
+using ButtonState = System.Windows.Forms.ButtonState;
 using System.Drawing.Drawing2D;
 using System.Reflection;
 using Janus.Windows.UI.TaskDialog;

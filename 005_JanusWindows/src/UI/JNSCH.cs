@@ -15,7 +15,7 @@ using Janus.Windows.EditControls;
 
 namespace Janus.Windows.UI
 {
-	internal class JNSCH
+	internal partial class JNSCH
 	{
 		#region GetOwnerWindow(UIPanelManager)
 		

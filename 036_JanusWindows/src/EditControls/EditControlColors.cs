@@ -3,6 +3,7 @@ using System.Resources;
 using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI;
+using VisualStyle = Janus.Windows.UI.VisualStyle;
 
 
 namespace Janus.Windows.EditControls

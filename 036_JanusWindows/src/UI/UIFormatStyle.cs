@@ -14,7 +14,7 @@ namespace Janus.Windows.UI
 	/// Represents a format that can be applied to UI controls.
 	/// </summary>
 	[TypeConverter("System.ComponentModel.ExpandableObjectConverter")]
-    public class UIFormatStyle : IJanusXmlLayoutsSupport
+    public partial class UIFormatStyle : IJanusXmlLayoutsSupport
     {
         #region ISupportXmlLayouts Members
 

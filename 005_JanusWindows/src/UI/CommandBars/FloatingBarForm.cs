@@ -138,19 +138,19 @@ namespace Janus.Windows.UI.CommandBars
 
 		internal void ShowAt(System.Drawing.Point location)
 		{
-			Janus.Windows.UI.Janusd.SetWindowPos(base.Handle, new System.IntPtr(0), location.X, location.Y, 0, 0, 17u);
+			Janus.Windows.UI.BRARORA.SetWindowPos(base.Handle, new System.IntPtr(0), location.X, location.Y, 0, 0, 17u);
 			UICommandManager commandManager = this.CommandBar.CommandManager;
-			Janus.Windows.UI.Janusd.ShowWindow(base.Handle, 4);
+			Janus.Windows.UI.BRARORA.ShowWindow(base.Handle, 4);
 			foreach (UICommandBar uICommandBar in commandManager.CommandBars)
 			{
 				if (uICommandBar.ChildMenu != null)
 				{
 					Janus.Windows.UI.Internal.Janusb childMenu = uICommandBar.ChildMenu;
-					Janus.Windows.UI.Janusd.SetWindowPos(childMenu.Handle, new System.IntPtr(0), 0, 0, 0, 0, 19u);
+					Janus.Windows.UI.BRARORA.SetWindowPos(childMenu.Handle, new System.IntPtr(0), 0, 0, 0, 0, 19u);
 					while (childMenu.ChildMenu != null)
 					{
 						childMenu = childMenu.ChildMenu;
-						Janus.Windows.UI.Janusd.SetWindowPos(childMenu.Handle, new System.IntPtr(0), 0, 0, 0, 0, 19u);
+						Janus.Windows.UI.BRARORA.SetWindowPos(childMenu.Handle, new System.IntPtr(0), 0, 0, 0, 0, 19u);
 					}
 					break;
 				}
@@ -197,7 +197,7 @@ namespace Janus.Windows.UI.CommandBars
 						}
 						if (base.Visible)
 						{
-							Janus.Windows.UI.Janusd.BringWindowToTop(base.Handle);
+							Janus.Windows.UI.BRARORA.BringWindowToTop(base.Handle);
 							this.ShowAt(base.Location);
 						}
 						base.WndProc(ref m);
@@ -273,7 +273,7 @@ namespace Janus.Windows.UI.CommandBars
 			base.OnMouseDown(e);
 			if (e.Button == System.Windows.Forms.MouseButtons.Left)
 			{
-				Janus.Windows.UI.Janusd.SetWindowPos(base.Handle, new System.IntPtr(0), base.Location.X, base.Location.Y, 0, 0, 17u);
+				Janus.Windows.UI.BRARORA.SetWindowPos(base.Handle, new System.IntPtr(0), base.Location.X, base.Location.Y, 0, 0, 17u);
 				Janus.Windows.UI.Internal.Januso button = null;
 				if (!this.IsCustomizing)
 				{

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
-using NativeMethods = Janus.Windows.UI.Janusd;
+using NativeMethods = Janus.Windows.UI.BRARORA;
 
 namespace Janus.Windows.UI.CommandBars
 {

@@ -14,6 +14,7 @@ using Janus.Windows.UI.Design;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI;
+using ImageIndexConverter = Janus.Windows.UI.Design.ImageIndexConverter;
 
 namespace Janus.Windows.UI.CommandBars
 {

@@ -492,7 +492,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				else
 				{
-					UIHelper.DrawBackground(e.Graphics, fs, e.ClipRectangle, base.ClientRectangle);
+					DrawingUtilities.DrawBackground(e.Graphics, fs, e.ClipRectangle, base.ClientRectangle);
 					fs.ReleaseResources();
 				}
 			}

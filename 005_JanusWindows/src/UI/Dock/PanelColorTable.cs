@@ -146,8 +146,8 @@ namespace Janus.Windows.UI.Dock
 
         private bool LoadThemeColors()
         {
-            IntPtr theme = Janus.Windows.UI.Janusd.OpenThemeData(IntPtr.Zero, "ExplorerBar");
-            Color highlight = ColorTranslator.FromOle(Janus.Windows.UI.Janusd.GetThemeSysColor(theme, 13));
+            IntPtr theme = Janus.Windows.UI.BRARORA.OpenThemeData(IntPtr.Zero, "ExplorerBar");
+            Color highlight = ColorTranslator.FromOle(Janus.Windows.UI.BRARORA.GetThemeSysColor(theme, 13));
 
             if (highlight.R == 147 && highlight.G == 160 && highlight.B == 112)
             {
@@ -242,7 +242,7 @@ namespace Janus.Windows.UI.Dock
             }
             else
             {
-                Janus.Windows.UI.Janusd.CloseThemeData(ref theme);
+                Janus.Windows.UI.BRARORA.CloseThemeData(ref theme);
                 return false;
             }
 
@@ -262,7 +262,7 @@ namespace Janus.Windows.UI.Dock
             colors[15] = Color.FromArgb(251, 230, 148);
             colors[16] = Color.FromArgb(238, 149, 21);
             colors[17] = Color.Black;
-            Janus.Windows.UI.Janusd.CloseThemeData(ref theme);
+            Janus.Windows.UI.BRARORA.CloseThemeData(ref theme);
             return true;
         }
     }

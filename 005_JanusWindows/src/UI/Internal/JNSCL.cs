@@ -149,6 +149,13 @@ namespace Janus.Windows.UI.Internal
 
         public Rectangle Bounds = Rectangle.Empty;
 
+        // The popup menu (JNSCT) reads and writes these fields under the names below.
+        internal ref Rectangle bol { get { return ref this.Bounds; } }
+        internal ref Rectangle boi { get { return ref this.ImageBounds; } }
+        internal ref Rectangle boj { get { return ref this.TextBounds; } }
+        internal ref string bok { get { return ref this.Text; } }
+        internal ref int bog { get { return ref this.CollectionIndex; } }
+
         public Rectangle TextBounds = Rectangle.Empty;
 
         public System.Windows.Forms.Control ParentControl = null;
@@ -206,6 +213,9 @@ namespace Janus.Windows.UI.Internal
         }
 
         public Janus.Windows.UI.CommandBars.UICommand Command = null;
+
+        // The popup menu (JNSCT) reads Command under this name.
+        internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
 
         public bool PaintFasterFood = false;
 

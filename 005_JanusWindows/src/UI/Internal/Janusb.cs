@@ -848,7 +848,7 @@ namespace Janus.Windows.UI.Internal
 		/// <summary>
 		/// Checks whether the specified point lies on this menu or on one of its parent menus.
 		/// </summary>
-		private bool IsInside(Janus.Windows.UI.Janusd.d point)
+		private bool IsInside(Janus.Windows.UI.BRARORA.d point)
 		{
 			Rectangle bounds = Bounds;
 			// Before any press on the menu, and while it animates, the hit area extends 13 pixels
@@ -888,8 +888,8 @@ namespace Janus.Windows.UI.Internal
 		private bool ProcessLeftKey()
 		{
 			// Remove VK_LEFT message.
-			Janus.Windows.UI.Janusd.b m = default(Janus.Windows.UI.Janusd.b);
-			Janus.Windows.UI.Janusd.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
+			Janus.Windows.UI.BRARORA.b m = default(Janus.Windows.UI.BRARORA.b);
+			Janus.Windows.UI.BRARORA.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
 
 			// With a hidden-command grid, Left moves backwards through the items. Under a command
 			// bar it closes this menu and calls the bar's a(ahe, false, DockHorizontal). Under a
@@ -924,8 +924,8 @@ namespace Janus.Windows.UI.Internal
 			// first item focused instead of moving the highlight.
 			if (an && highlightedItem != null && highlightedItem.b.IsParent && highlightedItem.n())
 			{
-				Janus.Windows.UI.Janusd.b m = default(Janus.Windows.UI.Janusd.b);
-				Janus.Windows.UI.Janusd.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
+				Janus.Windows.UI.BRARORA.b m = default(Janus.Windows.UI.BRARORA.b);
+				Janus.Windows.UI.BRARORA.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
 
 				// Auto-expand the current parent command.
 				a(highlightedItem, true);
@@ -1079,8 +1079,8 @@ namespace Janus.Windows.UI.Internal
 			// submenu with focus on its first item.
 			if (an && highlightedItem != null && highlightedItem.b.IsParent && highlightedItem.n())
 			{
-				Janus.Windows.UI.Janusd.b m = default(Janus.Windows.UI.Janusd.b);
-				Janus.Windows.UI.Janusd.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
+				Janus.Windows.UI.BRARORA.b m = default(Janus.Windows.UI.BRARORA.b);
+				Janus.Windows.UI.BRARORA.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
 
 				a(highlightedItem, true);
 				return true;
@@ -1099,8 +1099,8 @@ namespace Janus.Windows.UI.Internal
 			if (ChildMenu == null)
 			{
 				// Remove VK_RIGHT message.
-				Janus.Windows.UI.Janusd.b m = default(Janus.Windows.UI.Janusd.b);
-				Janus.Windows.UI.Janusd.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
+				Janus.Windows.UI.BRARORA.b m = default(Janus.Windows.UI.BRARORA.b);
+				Janus.Windows.UI.BRARORA.GetMessage(ref m, IntPtr.Zero, 0u, 0u);
 
 				// Order of precedence: step through the hidden-command grid, then open the
 				// highlighted enabled parent's submenu, then let a horizontally docked bar close
@@ -1153,7 +1153,7 @@ namespace Janus.Windows.UI.Internal
 					if (command.Control == control)
 						return command;
 
-					if (Janus.Windows.UI.Janusd.IsChild(command.Control.Handle, control.Handle))
+					if (Janus.Windows.UI.BRARORA.IsChild(command.Control.Handle, control.Handle))
 						return command;
 
 					if (command.Control is Janus.Windows.EditControls.Janusb)
@@ -1165,7 +1165,7 @@ namespace Janus.Windows.UI.Internal
 							return command;
 						}
 
-						if (Janus.Windows.UI.Janusd.IsChild(edit.a(), control.Handle))
+						if (Janus.Windows.UI.BRARORA.IsChild(edit.a(), control.Handle))
 							return command;
 					}
 				}

@@ -95,13 +95,13 @@ namespace Janus.Windows.UI.Internal
         private Size MeasureText()
         {
             Size size;
-            IntPtr hdc = Janus.Windows.UI.Janusd.GetDC(IntPtr.Zero);
+            IntPtr hdc = Janus.Windows.UI.BRARORA.GetDC(IntPtr.Zero);
             Graphics graphics = Graphics.FromHdc(hdc);
             size = graphics.MeasureString(aje, m(), 0).ToSize();
             size.Height++;
             size.Width++;
             graphics.Dispose();
-            Janus.Windows.UI.Janusd.ReleaseDC(IntPtr.Zero, hdc);
+            Janus.Windows.UI.BRARORA.ReleaseDC(IntPtr.Zero, hdc);
             size.Width += 6;
             size.Height += 3 + 5;
             return size;
@@ -249,7 +249,7 @@ namespace Janus.Windows.UI.Internal
                 cp.ExStyle += 0x80000;
             }
             this.CreateHandle(cp);
-            Janus.Windows.UI.Janusd.ShowWindow(this.Handle, 4);
+            Janus.Windows.UI.BRARORA.ShowWindow(this.Handle, 4);
             if ((this.layered && this.fadeEnabled) && (this.fadeTimer != null))
             {
                 this.fadeTimer.Start();

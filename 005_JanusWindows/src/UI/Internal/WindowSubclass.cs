@@ -14,7 +14,7 @@ namespace Janus.Windows.UI.Internal
 		/// Held in a field so the collector cannot reclaim the delegate while native code still
 		/// calls through its pointer.
 		/// </summary>
-		private Janus.Windows.UI.Janusd.j windowProc;
+		private Janus.Windows.UI.BRARORA.j windowProc;
 		private IntPtr previousWindowProc;
 		internal IntPtr Handle
 		{
@@ -26,14 +26,14 @@ namespace Janus.Windows.UI.Internal
 		internal void AssignHandle(IntPtr hwnd)
 		{
 			this.handle = hwnd;
-			this.windowProc = new Janus.Windows.UI.Janusd.j(this.Callback);
-			this.previousWindowProc = Janus.Windows.UI.Janusd.SetWindowLong(this.handle, -4, this.windowProc);
+			this.windowProc = new Janus.Windows.UI.BRARORA.j(this.Callback);
+			this.previousWindowProc = Janus.Windows.UI.BRARORA.SetWindowLong(this.handle, -4, this.windowProc);
 		}
 		internal void ReleaseHandle()
 		{
 			if (this.handle != IntPtr.Zero)
 			{
-				Janus.Windows.UI.Janusd.SetWindowLong(this.handle, -4, this.previousWindowProc);
+				Janus.Windows.UI.BRARORA.SetWindowLong(this.handle, -4, this.previousWindowProc);
 				this.handle = IntPtr.Zero;
 				this.previousWindowProc = IntPtr.Zero;
 				this.windowProc = null;
@@ -45,7 +45,7 @@ namespace Janus.Windows.UI.Internal
 		}
 		protected virtual IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wParam, IntPtr lParam)
 		{
-			return Janus.Windows.UI.Janusd.CallWindowProc(this.previousWindowProc, hwnd, msg, wParam, lParam);
+			return Janus.Windows.UI.BRARORA.CallWindowProc(this.previousWindowProc, hwnd, msg, wParam, lParam);
 		}
 	}
 }

@@ -3520,33 +3520,33 @@ namespace Janus.Windows.UI.Tab
                     {
                         borderRect.Height -= 1;
                         borderRect.Width -= 1;
-                        UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.ControlDark, borderRect, BorderStyle.SunkenLight3D);
+                        DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.ControlDark, borderRect, BorderStyle.SunkenLight3D);
                     }
                     else if (hot)
                     {
                         borderRect.Height -= 1;
                         borderRect.Width -= 1;
-                        UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.ControlDark, borderRect, BorderStyle.RaisedLight3D);
+                        DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.ControlDark, borderRect, BorderStyle.RaisedLight3D);
                     }
                 }
                 // The Standard glyphs use a fixed blend of black and the control color, whatever
                 // the hot or pressed state.
-                Pen arrowPen = new Pen(UIHelper.BlendColors(Color.Black, SystemColors.Control, 0.46f));
+                Pen arrowPen = new Pen(DrawingUtilities.BlendColors(Color.Black, SystemColors.Control, 0.46f));
                 if (isCloseButton)
                 {
                     Image closeImage = UIHelper.GetResourceImage("down");
                     if (closeImage != null)
                     {
-                        UIHelper.DrawMaskImage(g, closeImage, rect, UIHelper.BlendColors(Color.Black, SystemColors.Control, 0.46f));
+                        UIHelper.DrawMaskImage(g, closeImage, rect, DrawingUtilities.BlendColors(Color.Black, SystemColors.Control, 0.46f));
                     }
                 }
                 else if (horizontal)
                 {
-                    UIHelper.DrawVerticalArrow(g, rect.Height, rect, direction, arrowPen, enabled);
+                    DrawingUtilities.DrawVerticalArrow(g, rect.Height, rect, direction, arrowPen, enabled);
                 }
                 else
                 {
-                    UIHelper.DrawHorizontalArrow(g, rect.Width, rect, direction, arrowPen, enabled);
+                    DrawingUtilities.DrawHorizontalArrow(g, rect.Width, rect, direction, arrowPen, enabled);
                 }
                 arrowPen.Dispose();
                 arrowPen = null;
@@ -3615,22 +3615,22 @@ namespace Janus.Windows.UI.Tab
                 {
                     if (this.tabVisualStyle == TabVisualStyle.Normal)
                     {
-                        rect = UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.Sunken);
+                        rect = DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.Sunken);
                     }
                     else
                     {
-                        rect = UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.SunkenLight3D);
+                        rect = DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.SunkenLight3D);
                     }
                 }
                 else
                 {
                     if (this.tabVisualStyle == TabVisualStyle.Normal)
                     {
-                        rect = UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.Raised);
+                        rect = DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.Raised);
                     }
                     else
                     {
-                        rect = UIHelper.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.RaisedLight3D);
+                        rect = DrawingUtilities.DrawBorder(g, SystemColors.Control, SystemColors.Control, rect, BorderStyle.RaisedLight3D);
                     }
                 }
             }
@@ -3660,11 +3660,11 @@ namespace Janus.Windows.UI.Tab
                 pen = new Pen(color);
                 if (horizontal)
                 {
-                    UIHelper.DrawHorizontalArrow(g, val, rect, direction, pen);
+                    DrawingUtilities.DrawHorizontalArrow(g, val, rect, direction, pen);
                 }
                 else
                 {
-                    UIHelper.DrawVerticalArrow(g, tmp, rect, direction, pen);
+                    DrawingUtilities.DrawVerticalArrow(g, tmp, rect, direction, pen);
                 }
                 pen.Dispose();
             }
@@ -3706,9 +3706,9 @@ namespace Janus.Windows.UI.Tab
             UIStateStyles states = new UIStateStyles();
             if (VisualStyle == TabVisualStyle.Office2003)
             {
-                states.DisabledFormatStyle.ForeColor = UIHelper.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.9f);
-                Color back = UIHelper.BlendColors(SystemColors.Control, SystemColors.Highlight, 0.1f);
-                Color test = UIHelper.BlendColors(back, SystemColors.Window, 0.33f);
+                states.DisabledFormatStyle.ForeColor = DrawingUtilities.BlendColors(SystemColors.ControlDark, SystemColors.Window, 0.9f);
+                Color back = DrawingUtilities.BlendColors(SystemColors.Control, SystemColors.Highlight, 0.1f);
+                Color test = DrawingUtilities.BlendColors(back, SystemColors.Window, 0.33f);
                 // The hot color depends on brightness: value is the mean of the R, G and B
                 // channels scaled to 0 to 1. At 0.85 or above, the color is first blended with
                 // black at weight 1 - (value - 0.45) and then with the window color; for example,
@@ -3717,7 +3717,7 @@ namespace Janus.Windows.UI.Tab
                 if (value >= 0.85f)
                 {
                     float num = (value - 0.45f);
-                    back = UIHelper.BlendColors(UIHelper.BlendColors(back, Color.Black, 1f - num), SystemColors.Window, 0.33f);
+                    back = DrawingUtilities.BlendColors(DrawingUtilities.BlendColors(back, Color.Black, 1f - num), SystemColors.Window, 0.33f);
                 }
                 else
                 {
@@ -3726,9 +3726,9 @@ namespace Janus.Windows.UI.Tab
                 states.HotFormatStyle.BackColor = back;
                 if (forButtons)
                 {
-                    states.SelectedFormatStyle.BackColor = UIHelper.BlendColors(UIHelper.BlendColors(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
-                    states.PressedFormatStyle.BackColor = UIHelper.BlendColors(SystemColors.Highlight, SystemColors.Window, 0.5f);
-                    states.SelectedFormatStyle.BackColor = UIHelper.BlendColors(SystemColors.Highlight, SystemColors.Window, 0.5f);
+                    states.SelectedFormatStyle.BackColor = DrawingUtilities.BlendColors(DrawingUtilities.BlendColors(SystemColors.Control, SystemColors.Highlight, 0.8f), SystemColors.Window, 0.53f);
+                    states.PressedFormatStyle.BackColor = DrawingUtilities.BlendColors(SystemColors.Highlight, SystemColors.Window, 0.5f);
+                    states.SelectedFormatStyle.BackColor = DrawingUtilities.BlendColors(SystemColors.Highlight, SystemColors.Window, 0.5f);
                 }
             }
             states.FormatStyle.ForeColor = this.ForeColor;
@@ -4158,7 +4158,7 @@ namespace Janus.Windows.UI.Tab
                     }
                 }
             }
-            UIHelper.DrawBorder(g, backColor, this.flatBorderColor, tabContentArea, borderStyle);
+            DrawingUtilities.DrawBorder(g, backColor, this.flatBorderColor, tabContentArea, borderStyle);
         }
 		#endregion
 		

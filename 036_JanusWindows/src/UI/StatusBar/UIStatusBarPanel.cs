@@ -7,6 +7,8 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Janus.Windows.UI.Design;
 using Janus.Windows.UI.Internal;
+using ImageIndexConverter = Janus.Windows.UI.Design.ImageIndexConverter;
+using ImageKeyConverter = Janus.Windows.UI.Design.ImageKeyConverter;
 
 namespace Janus.Windows.UI.StatusBar {
     /// <summary>

@@ -1,0 +1,14 @@
+// The buttons a docking panel draws and answers clicks on: no part defines it. Written from its callers.
+namespace Janus.Windows.UI.Dock
+{
+	internal enum PanelButtonType
+	{
+		CaptionButton,
+		CloseButton,
+		AutoHideButton,
+		ExpandButton,
+		ScrollLeft,
+		ScrollRight,
+		DragHandle
+	}
+}

@@ -1,0 +1,14 @@
+// The look of the docking panels (and UIGroupBox's panel look): no part defines it. Written from its callers.
+namespace Janus.Windows.UI.Dock
+{
+	public enum PanelVisualStyle
+	{
+		Default,
+		Standard,
+		Office2003,
+		VS2005,
+		Office2007,
+		VS2010,
+		Office2010
+	}
+}

@@ -1,0 +1,25 @@
+// Callers in all three parts use UIFormatStyle's helpers under the short name `a`; each overload here hands
+// on to the method of the same signature and job, so no job is written twice.
+using System.Drawing;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.UI
+{
+    public partial class UIFormatStyle
+    {
+        internal Brush a(Rectangle backgroundrectangle)
+        {
+            return this.GetBackgroundBrush(backgroundrectangle);
+        }
+
+        internal UIFormatStyle a(UIFormatStyle targetFormatStyle)
+        {
+            return this.ApplyTo(targetFormatStyle);
+        }
+
+        internal Color a(bool selected, bool hasFocus, JanusColorScheme colorScheme)
+        {
+            return this.GetHighlightColor(selected, hasFocus, colorScheme);
+        }
+    }
+}
