@@ -328,5 +328,29 @@ namespace Janus.Windows.ExplorerBar.Tests
 				Assert.Equal(2, bar.Groups.Count);
 			}
 		}
+
+		// Job 5: the component settings keep the layout under the bar's settings key.
+		[Fact]
+		public void ComponentSettingsComeBackUnderTheSameKey()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				// Mono's settings base class reads the settings service from the component's site.
+				new System.ComponentModel.Container().Add(bar);
+				bar.SettingsKey = "ExplorerBarTests" + Guid.NewGuid().ToString("N");
+				bar.Groups[1].Expanded = false;
+				bar.SaveComponentSettings();
+
+				using (Form other = new Form())
+				{
+					TestBar copy = BarFixture.Create(other, 2, 1);
+					new System.ComponentModel.Container().Add(copy);
+					copy.SettingsKey = bar.SettingsKey;
+					copy.LoadComponentSettings();
+					Assert.False(copy.Groups[1].Expanded);
+				}
+			}
+		}
 	}
 }
