@@ -1,6 +1,6 @@
 /*
- * Keeps the control's appointments in step with a bound list and writes its appearance and
- * behaviour settings into a layout. Setting DataSource or DataMember, or calling SetDataBinding,
+ * Keeps the control's appointments in step with a bound list and reads format styles back from
+ * a layout. Setting DataSource or DataMember, or calling SetDataBinding,
  * goes through SetDataConnection, which gets a CurrencyManager from a BindingContext and hands it
  * to WireCurrencyManager. When the control is hosted, SetDataConnection binds to a table built by
  * CreateDataSourceAsTable instead. List and item change events arrive through the two
@@ -613,119 +613,6 @@ namespace Janus.Windows.Schedule
         #endregion
 
 		#region Layouts serialization / deserialization
-		/// <summary>
-		/// Writes each setting only when it differs from its default, as decided by its
-		/// ShouldSerialize method or by a literal comparison. A setting left at its default
-		/// produces no entry in the layout.
-		/// </summary>
-		private void SerializeControlLayout( JanusLayoutWriter layoutWriter )
-		{
-			if (this.ShouldSerializeAllDayAreaBackgroundStyle())
-				layoutWriter.AddValue ("AllDayAreaBackgroundStyle", this.allDayAreaBackgroundStyle);
-			if (this.ShouldSerializeAlternatingHourBackgroundStyle())
-				layoutWriter.AddValue ("AlternatingHourBackgroundStyle", this.alternatingHourBackgroundStyle);
-			if (this.ShouldSerializeAlternatingMonthDaysFormatStyle())
-				layoutWriter.AddValue ("AlternatingMonthDaysFormatStyle", this.alternatingMonthDaysFormatStyle);
-			if (this.ShouldSerializeAlternatingWorkingHourBackgroundStyle())
-				layoutWriter.AddValue ("AlternatingWorkingHourBackgroundStyle", this.alternatingWorkingHourBackgroundStyle);
-			//
-			if (this.ShouldSerializeAppointmentOutLineColor())
-				layoutWriter.AddValue("AppointmentOutLineColor", this.pf);
-			if (this.ShouldSerializeAppointmentsFormatStyle())
-				layoutWriter.AddValue("AppointmentsFormatStyle", this.appointmentsFormatStyle);
-			if (this.ShouldSerializeBackColor())
-				layoutWriter.AddValue("BackColor", this.BackColor);
-			if (this.ShouldSerializeBlendColor())
-				layoutWriter.AddValue("BlendColor", this.iq);
-			//
-			if (this.ShouldSerializeDayFont())
-                layoutWriter.AddValue("DayFont", this.lb);
-            if (this.ShouldSerializeFlatBorderColor())
-                layoutWriter.AddValue("FlatBorderColor", this.FlatBorderColor);
-			//
-			if (this.ShouldSerializeGridLineColor())
-                layoutWriter.AddValue("GridLineColor", this.lm);
-			if (this.ShouldSerializeGridLineColorLight())
-                layoutWriter.AddValue("GridLineColorLight", this.ln);
-			//
-			if (this.ShouldSerializeHeadersFormatStyle())
-				layoutWriter.AddValue("HeadersFormatStyle", this.headersFormatStyle);
-			if (this.ShouldSerializeHourBackgroundStyle())
-				layoutWriter.AddValue("HourBackgroundStyle", this.hourBackgroundStyle);
-			if (this.ShouldSerializeMonthDaysFormatStyle())
-				layoutWriter.AddValue("MonthDaysFormatStyle", this.monthDaysFormatStyle);
-			if (this.ShouldSerializeMonthFont())
-                layoutWriter.AddValue("MonthFont", this.kv);
-			//
-			if (this.ShouldSerializeScrollBarStyle())
-				layoutWriter.AddValue("ScrollBarStyle", this.ScrollBarStyle);
-			if (this.ShouldSerializeSelectedFormatStyle())
-				layoutWriter.AddValue("SelectedFormatStyle", this.selectedFormatStyle);
-			if (this.ShouldSerializeSelectedInactiveFormatStyle())
-				layoutWriter.AddValue("SelectedInactiveFormatStyle", this.selectedInactiveFormatStyle);
-			if (this.ShouldSerializeTimeNavigatorFormatStyle())
-				layoutWriter.AddValue("TimeNavigatorFormatStyle", this.timeNavigatorFormatStyle);
-			//
-			if (this.ShouldSerializeWeekDaysBackgroundStyle())
-				layoutWriter.AddValue("WeekDaysBackgroundStyle", this.weekDaysBackgroundStyle);
-			if (this.ShouldSerializeWeekFont())
-                layoutWriter.AddValue("WeekFont", this.kz);
-			if (this.ShouldSerializeWorkingHourBackgroundStyle())
-				layoutWriter.AddValue("WorkingHourBackgroundStyle", this.workingHourBackgroundStyle);
-			//
-			if (this.VisualStyle != VisualStyle.Standard)
-				layoutWriter.AddValue("VisualStyle", this.VisualStyle);
-			if (VisualStyleAreas.ShouldSerialize() )
-				layoutWriter.AddValue("VisualStyleAreas", this.VisualStyleAreas ); 
-			//
-			if (this.ko != 255)
-                layoutWriter.AddValue("BackgroundTransparency", this.ko);
-			if (this.alphaMode != AlphaMode.Opaque)
-                layoutWriter.AddValue("BackgroundImageAlphaMode", this.alphaMode);
-			if (this.backColorAlphaMode != 0)
-                layoutWriter.AddValue("ThemedImageAlphaMode", this.backColorAlphaMode);
-            if (this.foreColorAlphaMode != 0)
-                layoutWriter.AddValue("WatermarkImageAlphaMode", this.foreColorAlphaMode);
-			if (this.BackgroundImage != null)
-                layoutWriter.AddValue("BackgroundImage", this.BackgroundImage);
-			if (this.imageDrawMode != 0)
-                layoutWriter.AddValue("BackgroundImageDrawMode", this.imageDrawMode);
-			// BorderStyle is compared with SunkenLight3D and View with Day; only other values are
-			// written.
-			if (this.BorderStyle != BorderStyle.SunkenLight3D)
-				layoutWriter.AddValue("BorderStyle", this.BorderStyle);
-			if (this.clockStyle != ClockStyle.Enhanced)
-				layoutWriter.AddValue("ClockStyle", this.clockStyle);
-			if (this.defaultBlend != 0f)
-                layoutWriter.AddValue("AlphaBlendTransparency", this.defaultBlend);
-			if (this.appearance != Appearance.Light3D)
-				layoutWriter.AddValue("Appearance", this.appearance);
-			// The boolean settings below are written only when they are false, so true is treated
-			// as their default.
-			if (!this.qw)
-                layoutWriter.AddValue("AllowUserReorderTime", this.qw );
-			if (!this.ld)
-                layoutWriter.AddValue("AutoNotifyChanges", this.ld);
-			if (this.hx != 0)
-				layoutWriter.AddValue ("AllowEdit", this.hx);
-			if (!this.qj)
-				layoutWriter.AddValue("AutoAdjustTimeWindow", this.qj);
-			if (this.ThemedAreas != ThemedArea.All)
-				layoutWriter.AddValue("ThemedAreas", this.ThemedAreas);
-			if (this.Office2007ColorScheme != 0)
-                layoutWriter.AddValue("Office2007ColorScheme", this.Office2007ColorScheme);
-			if (!this.Office2007CustomColor.IsEmpty)
-                layoutWriter.AddValue("Office2007CustomColor", this.Office2007CustomColor);
-			if (this.View != ScheduleView.Day)
-				layoutWriter.AddValue ("View", this.View);
-			if (this.ShouldSerializeWatermarkImage())
-				layoutWriter.AddValue("WatermarkImage", this.watermarkImage);
-			// Font is written whenever it differs from Control.DefaultFont, which includes a font
-			// taken from the parent.
-			if (!this.Font.Equals(Control.DefaultFont))
-				layoutWriter.AddValue("Font", this.Font );
-		}
-
         /// <summary>
         /// Resets the style before reading it back. Properties missing from the layout, which were
         /// left out because they held defaults, then return to their defaults instead of keeping

@@ -20,6 +20,16 @@ namespace Janus.Windows.Schedule
     public partial class Schedule : ScrollableBase
     {
         /// <summary>
+        /// Reads the object stored under the key into obj; an absent key leaves obj as it is.
+        /// </summary>
+        internal void XmlLayoutLoadObject(Common.Layouts.JanusLayoutReader reader, string key, object obj)
+        {
+            Common.Layouts.PropertyValue propertyValue = reader[key];
+            if (propertyValue != null)
+                propertyValue.DeserializeObject(obj);
+        }
+
+        /// <summary>
         /// Restores the appearance block. Each GetPropertyValue call gives a default (Color.Black,
         /// SystemColors.Window, 255, AlphaMode.Opaque, ScheduleView.DayView and so on) that is used
         /// when the key is absent, so a layout holding only some entries still sets every property.
@@ -214,7 +224,7 @@ namespace Janus.Windows.Schedule
                 if (loadAppearance)
                     this.ReadAppearanceProperties(reader);
                 if (loadOther)
-                    this.c(reader);
+                    this.ReadLayoutProperties(reader);
                 {
                     if (loadDates)
                     {
@@ -319,9 +329,9 @@ namespace Janus.Windows.Schedule
             if ((mode & PersistenceMode.Dates) != 0 && this.View == ScheduleView.DayView && this.dates.Count > 1)
                 WriteDates(writer);
             if ((mode & PersistenceMode.AppearanceProperties) != 0)
-                b(writer);
+                WriteAppearanceProperties(writer);
             if ((mode & PersistenceMode.OtherProperties) != 0)
-                j(writer);
+                WriteLayoutProperties(writer);
             // Each member name is written only when it differs from the default, which is the same
             // value ReadLayout falls back to when the key is absent.
             if (this.StartTimeMember != global::a.bck(""))

@@ -582,7 +582,7 @@ namespace Janus.Windows.Schedule
         internal bool OnAddingAppointment(ScheduleAppointment appointment)
         {
             if (!Appointments.Contains(appointment)) // By Code.
-                AddAppointment(appointment);
+                AddAppointmentToDataSource(appointment);
             if (_loading || !_allowed)
                 return true;
 

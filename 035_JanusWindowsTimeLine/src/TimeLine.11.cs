@@ -861,12 +861,12 @@ namespace Janus.Windows.TimeLine
             Rectangle itemBounds = TimeLineHelper.ToRectangle(item.itemBounds);
 
             // The selected styles are layered onto a selected item. Without focus,
-            // HighlightInactive adds the inactive style, Never falls through to the active style,
+            // HighlightInactive adds the inactive style, Highlight falls through to the active style,
             // and any other value adds nothing, so the item looks unselected. With focus, the
             // active style is always added.
             if (item.Selected)
             {
-                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Never)
+                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Highlight)
                 {
                     if (hideSelection == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
                         formatStyle = formatStyle.ApplyStyle( inactiveFormatStyle );
@@ -955,7 +955,7 @@ namespace Janus.Windows.TimeLine
         {
             if (item.Selected)
             {
-                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Never)
+                if (!ContainsFocus && hideSelection != Janus.Windows.TimeLine.HideSelection.Highlight)
                 {
                     if (hideSelection == Janus.Windows.TimeLine.HideSelection.HighlightInactive)
                         timeLineFormatStyle = timeLineFormatStyle.ApplyStyle( inactiveFormatStyle );

@@ -93,7 +93,7 @@ namespace Janus.Windows.TimeLine
 			// control has focus, or hideSelection is False, selectedFormatStyle is merged.
 			if(hoverArea.IsSelected())
 			{
-                if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
+                if (!this.ContainsFocus && this.hideSelection != HideSelection.Highlight)
 				{
                     if (this.hideSelection == HideSelection.HighlightInactive)
 						groupTLFormatStyle = groupTLFormatStyle.ApplyStyle(this.inactiveFormatStyle);
@@ -1092,7 +1092,7 @@ namespace Janus.Windows.TimeLine
 
 				selectedTire = null;
 
-                if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
+                if (!this.ContainsFocus && this.hideSelection != HideSelection.Highlight)
 				{
                     if (this.hideSelection == HideSelection.HighlightInactive)
 						selectedTire = defaultColors.ApplyStyle(this.inactiveFormatStyle);
@@ -1218,7 +1218,7 @@ namespace Janus.Windows.TimeLine
                 //paint the color inside the selection range
                 if (showTags)
                 {
-                    if (!this.ContainsFocus && this.hideSelection != HideSelection.False)
+                    if (!this.ContainsFocus && this.hideSelection != HideSelection.Highlight)
                     {
                         if (this.hideSelection == HideSelection.HighlightInactive)
                             selectedTire = defaultColors.ApplyStyle(this.inactiveFormatStyle);

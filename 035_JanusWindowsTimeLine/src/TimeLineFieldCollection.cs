@@ -39,7 +39,7 @@ namespace Janus.Windows.TimeLine
 			{
 				serializedField.DeserializeObject(this[columnIndex]);
 
-				this.TimeLine.OnListChange(this[columnIndex], EditType.Add);
+				this.TimeLine.a(this[columnIndex], EditType.Add);
 				columnIndex++;
 				serializedField = info["Field" + columnIndex];
 			}
@@ -213,7 +213,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (this.IsAddRange && this.TimeLine != null)
 			{
-				this.TimeLine.OnListChange(field, editType);
+				this.TimeLine.a(field, editType);
 			}
 		}
 

@@ -76,7 +76,7 @@ namespace Janus.Windows.TimeLine
             {
                 foreach (TimeLineGroupHeaderTotal tGHT in timeLine.GroupHeaderTotals)
                 {
-                    if (tGHT.a(this.timeLine))
+                    if (tGHT.CanAttach(this.timeLine))
                     {
                         TimeLineField field = tGHT.Field;
                         if (field == null && timeLine.Fields.Count > 0)

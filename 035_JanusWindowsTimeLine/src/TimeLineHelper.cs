@@ -1174,7 +1174,7 @@ namespace Janus.Windows.TimeLine
 			else if (val is TimeLineGroupHeaderTotal)
 			{
 				TimeLineGroupHeaderTotal timeLineGroupHeaderTotal = (TimeLineGroupHeaderTotal)val;
-				text = global::a.apr("ᓄ") + timeLineGroupHeaderTotal.a().IndexOf(timeLineGroupHeaderTotal) + global::a.apr("ᓆ");
+				text = global::a.apr("ᓄ") + timeLineGroupHeaderTotal.ParentCollection.IndexOf(timeLineGroupHeaderTotal) + global::a.apr("ᓆ");
 				if (timeLineGroupHeaderTotal.Key.Length > 0)
 				{
 					text = text + global::a.apr("ᒉᒖᒉᒐ") + timeLineGroupHeaderTotal.Key + global::a.apr("ᒐ");

@@ -397,7 +397,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                TimeLineField field = (TimeLineField)dataRow.Table.Fields[fieldKey];
+                TimeLineField field = (TimeLineField)((IJanusTable)dataRow.Table).Fields[fieldKey];
                 SetValue(field, value);
             }
         }
@@ -448,7 +448,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                TimeLineField field = (TimeLineField)dataRow.Table.Fields[fieldIndex];
+                TimeLineField field = (TimeLineField)((IJanusTable)dataRow.Table).Fields[fieldIndex];
                 SetValue(field, value);
             }
         }
@@ -490,7 +490,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                IJanusField field = dataRow.Table.Fields[fieldKey];
+                IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldKey];
                 if (field != null)
                     return this.dataRow.GetValue(field);
             }
@@ -506,7 +506,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                IJanusField field = dataRow.Table.Fields[fieldIndex];
+                IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldIndex];
                 return dataRow.GetValue(field);
             }
             return null;
@@ -902,14 +902,14 @@ namespace Janus.Windows.TimeLine
             item.duration = this.Duration;
             item.endTime = this.EndTime;
             item.itemFormatStyle = new TimeLineFormatStyle(this.FormatStyle);
-            item.itemFormatStyle._item = item;
+            item.itemFormatStyle.owner = item;
             item.image = this.Image;
             item.imageIndex = this.ImageIndex;
             item.imageKey = this.ImageKey;
             item.itemBarFormatStyle = new TimeLineFormatStyle(this.ItemBarFomatStyle);
             item.itemEstimatedBarFormatStyle = new TimeLineFormatStyle(this.ItemEstimatedBarFormatStyle);
-            item.itemBarFormatStyle._item = item;
-            item.itemEstimatedBarFormatStyle._item = item;
+            item.itemBarFormatStyle.owner = item;
+            item.itemEstimatedBarFormatStyle.owner = item;
             item.key = this.Key;
             item.selected = this.Selected;
             item.startTime = this.StartTime;

@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine
 			{
                 TimeLineItem item = new TimeLineItem();
 				item.dataRow = owner.DataProvider.RootRow.NewRow;
-				owner.b(item, pv.GetLayoutReader ());
+				owner.ReadLayout(item, pv.GetLayoutReader ());
 				item.itemCollection = this;				
 				pv.DeserializeObject(item);
 				i ++;
@@ -109,7 +109,7 @@ namespace Janus.Windows.TimeLine
 				return;
 			}
 
-			owner.c(item);
+			owner.RefreshItem(item);
 			item.itemCollection = this;
 			OnTimeLineItemInserted(item);
 		}
@@ -126,7 +126,7 @@ namespace Janus.Windows.TimeLine
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
 				JNSH jdrh = (JNSH) dRow.DataHolder.Tag;
-				if (jdrh.a == item) 
+				if (jdrh.item == item) 
 				{
 					return i;
 				}
@@ -160,26 +160,26 @@ namespace Janus.Windows.TimeLine
 		{
 			if (owner == null)
 				return true;
-            return owner.a(item);
+            return owner.OnAddingItem(item);
 		}
 
         private bool OnTimeLineItemRemoving(TimeLineItem item)
 		{
 			if (owner == null)
 				return true;
-            return owner.e(item);
+            return owner.OnRemovingItem(item);
 		}
 
         private void OnTimeLineItemInserted(TimeLineItem item)
 		{
 			if (owner != null)
-                owner.d(item);
+                owner.OnItemAdding(item);
 		}
 
         private void OnTimeLineItemRemoved(TimeLineItem item)
 		{
 			if (owner != null)
-                owner.b(item);
+                owner.OnItemRemoved(item);
 		}
         internal ArrayList GetItemsInRange(DateRange range)
         {
@@ -323,7 +323,7 @@ namespace Janus.Windows.TimeLine
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
-                if (jdrh.a == item)
+                if (jdrh.item == item)
                     return true;
             }
             return false;
@@ -370,7 +370,7 @@ namespace Janus.Windows.TimeLine
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
-                ar.Add(jdrh.a);
+                ar.Add(jdrh.item);
             }
             return ar.GetEnumerator();
         }

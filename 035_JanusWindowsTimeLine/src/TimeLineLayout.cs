@@ -100,7 +100,7 @@ namespace Janus.Windows.TimeLine
         internal TimeLine GetTimeLine()
         {
             if (parentCollection != null)
-                return parentCollection.arq();
+                return parentCollection.GetTimeLine();
             return null;
         }
 
@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine
         [Browsable(false)]
         public TimeLineLayout ParentLayout
         {
-            get { return parentCollection != null ? parentCollection.a() : null; }
+            get { return parentCollection != null ? parentCollection.ParentLayout : null; }
         }
 
         private TimeLine timeLine;
@@ -506,7 +506,7 @@ namespace Janus.Windows.TimeLine
                 {
                     if (ParentCollection == null)
                         return designOwner;
-                    return ParentCollection.b();
+                    return ParentCollection.GetTimeLine();
                 }
                 return ParentLayout;
             }

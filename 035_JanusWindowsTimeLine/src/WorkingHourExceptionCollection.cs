@@ -123,7 +123,7 @@ namespace Janus.Windows.TimeLine
 		internal void InvalidateTimeLine()
 		{
 			if(this.timeLine != null)
-				this.TimeLine.OnWorkingTimeChanged();
+				((JNSAS)this.TimeLine).InvalidateWorkingTime();
 		}
 
         #region Serialization

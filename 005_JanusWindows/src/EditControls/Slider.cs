@@ -80,7 +80,7 @@ namespace Janus.Windows.EditControls
         private Rectangle slotrc;						// dims of the Channel through which the thumb moves
         private Rectangle thumbrc;						// the bounding box for thumb used in hit testing
 
-        private UIBarsLicenseProvider.bm license;
+        private UIBarsLicenseProvider.BarsLicense license;
 
         #endregion
         #region Constructor / Destructor
@@ -155,7 +155,7 @@ namespace Janus.Windows.EditControls
                         // matching UnlockContext call made with the same key object.
                         LicenseManager.LockContext(contextLock);
                         license =
-                            (UIBarsLicenseProvider.bm)LicenseManager.Validate(typeof(Slider), this);
+                            (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(Slider), this);
                     }
                     finally
                     {
@@ -167,7 +167,7 @@ namespace Janus.Windows.EditControls
             else
             {
                 // At design time the ambient context is used unchanged.
-                license = (UIBarsLicenseProvider.bm)LicenseManager.Validate(typeof(Slider), this);
+                license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(Slider), this);
             }
         }
         /// <summary>

@@ -60,7 +60,7 @@ namespace Janus.Windows.EditControls
         internal ThemedButtonRenderer renderer;
         /// <exclude/>
         internal ButtonColorTable colorTable;
-        private Janus.Windows.UI.UIBarsLicenseProvider.ControlLicense license;
+        private Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense license;
         private static readonly object licenseLock = new object();
         private System.Windows.Forms.Appearance appearance = System.Windows.Forms.Appearance.Normal;
         private bool autoCheck = true;
@@ -107,12 +107,12 @@ namespace Janus.Windows.EditControls
                         // The suite's own licence context is installed and locked only for the
                         // duration of this one Validate call; the finally block always unlocks it
                         // before restoring the caller's context.
-                        LicenseManager.CurrentContext = new UILicenseContext();
+                        LicenseManager.CurrentContext = new JNSDD();
                         LicenseManager.LockContext(licenseLock);
                         // The cast means the provider must return a ControlLicense; any other
                         // license type throws InvalidCastException here, and Validate itself
                         // throws when no valid licence is granted.
-                        this.license = (Janus.Windows.UI.UIBarsLicenseProvider.ControlLicense) LicenseManager.Validate(typeof(UICheckBox), this);
+                        this.license = (Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense) LicenseManager.Validate(typeof(UICheckBox), this);
                     }
                     finally
                     {
@@ -131,7 +131,7 @@ namespace Janus.Windows.EditControls
             {
                 // At design time the current context is used unchanged, so no swap and no type
                 // lock are needed.
-                this.license = (Janus.Windows.UI.UIBarsLicenseProvider.ControlLicense) LicenseManager.Validate(typeof(UICheckBox), this);
+                this.license = (Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense) LicenseManager.Validate(typeof(UICheckBox), this);
             }
         }
 

@@ -32,7 +32,7 @@ namespace Janus.Windows.EditControls
 		internal TextBox textBox;
 		internal JComboTree dropTreeListControl;
 		ContextMenu _contextMenu;
-		private UIBarsLicenseProvider.ValidationKey _runtimeLicenser;
+		private UIBarsLicenseProvider.BarsLicense _runtimeLicenser;
 		private Pen _oneFlatBorderPen;
 		private ComboButtonState _buttonState;
 		private StringFormat _stringFormat;
@@ -192,11 +192,11 @@ namespace Janus.Windows.EditControls
 					LicenseContext currentContext = LicenseManager.CurrentContext;
 					try
 					{
-						LicenseManager.CurrentContext = new UILicenseContext();
+						LicenseManager.CurrentContext = new JNSDD();
 						// Locking the context with uiLockContext stops other code from replacing
 						// it while Validate runs. The same key must be passed to UnlockContext.
 						LicenseManager.LockContext(uiLockContext);
-						_runtimeLicenser = (UIBarsLicenseProvider.ValidationKey)LicenseManager.Validate(typeof(UIComboBase), this);
+						_runtimeLicenser = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UIComboBase), this);
 					}
 					finally
 					{
@@ -206,7 +206,7 @@ namespace Janus.Windows.EditControls
 				}
 			}
 			else
-				_runtimeLicenser = (UIBarsLicenseProvider.ValidationKey)LicenseManager.Validate(typeof(UIComboBase), this);
+				_runtimeLicenser = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UIComboBase), this);
 
 		}
 

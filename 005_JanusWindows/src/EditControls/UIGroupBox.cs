@@ -36,7 +36,7 @@ namespace Janus.Windows.EditControls
         
         private Rectangle textGapBounds;
         
-        private UIBarsLicenseProvider.UIBarsLicense license;
+        private UIBarsLicenseProvider.BarsLicense license;
 
         private bool initialized;
         private bool useThemes = true;
@@ -156,9 +156,9 @@ namespace Janus.Windows.EditControls
                     LicenseContext oldContext = LicenseManager.CurrentContext;
                     try
                     {
-						LicenseManager.CurrentContext = new UIDesignTimeLicenseContext();
+						LicenseManager.CurrentContext = new JNSDD();
                         LicenseManager.LockContext(licensingLockObject);
-                        this.license = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UIGroupBox), this);
+                        this.license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UIGroupBox), this);
                     }
                     finally
                     {
@@ -168,7 +168,7 @@ namespace Janus.Windows.EditControls
                 }
             }
             else
-                this.license = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UIGroupBox), this);
+                this.license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UIGroupBox), this);
         }
 
         #endregion

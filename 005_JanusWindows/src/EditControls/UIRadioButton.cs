@@ -9,8 +9,6 @@ using Janus.Windows.UI.Dock;
 using ButtonState = System.Windows.Forms.ButtonState;
 using System.Drawing.Drawing2D;
 using System.Reflection;
-using Janus.Windows.UI.TaskDialog;
-using Janus.Windows.UI.Internal.Design;
 using Janus.Windows.UI.StatusBar;
 using System.ComponentModel.Design;
 namespace Janus.Windows.EditControls

@@ -1618,36 +1618,36 @@ namespace Janus.Windows.UI
 
 				for ( int i = 1; i < rectangles.Length; i++ )
 				{
-					Janusd.i emptyRect = Janusd.FromRectangle( Rectangle.Empty );
+					Janusd.i emptyRect = BRARORA.FromRectangle( Rectangle.Empty );
 
 					IntPtr frame = CreateFrameRegion( rectangles[ i ], sizeBorder );
-					IntPtr combined = Janusd.CreateRectRgnIndirect( ref emptyRect );
+					IntPtr combined = BRARORA.CreateRectRgnIndirect( ref emptyRect );
 
-					Janusd.CombineRgn( combined, region, frame, RGN_XOR );
+					BRARORA.CombineRgn( combined, region, frame, RGN_XOR );
 
-					Janusd.DeleteObject( region );
-					Janusd.DeleteObject( frame );
+					BRARORA.DeleteObject( region );
+					BRARORA.DeleteObject( frame );
 
 					region = combined;
 				}
 
-				IntPtr hDC = Janusd.GetDC( IntPtr.Zero );
-				Janusd.SelectClipRgn( hDC, region );
+				IntPtr hDC = BRARORA.GetDC( IntPtr.Zero );
+				BRARORA.SelectClipRgn( hDC, region );
 
 				Janusd.i clip = new Janusd.i( );
-				Janusd.GetClipBox( hDC, ref clip );
+				BRARORA.GetClipBox( hDC, ref clip );
 
 				IntPtr brush = CreateHalftoneBrush( );
-				IntPtr oldBrush = Janusd.SelectObject( hDC, brush );
+				IntPtr oldBrush = BRARORA.SelectObject( hDC, brush );
 
-				Janusd.PatBlt( hDC, clip.a, clip.b, clip.c - clip.a, clip.d - clip.b, PATINVERT );
+				BRARORA.PatBlt( hDC, clip.a, clip.b, clip.c - clip.a, clip.d - clip.b, PATINVERT );
 
-				Janusd.SelectObject( hDC, oldBrush );
-				Janusd.SelectClipRgn( hDC, IntPtr.Zero );
+				BRARORA.SelectObject( hDC, oldBrush );
+				BRARORA.SelectClipRgn( hDC, IntPtr.Zero );
 
-				Janusd.DeleteObject( region );
-				Janusd.DeleteObject( brush );
-				Janusd.ReleaseDC( IntPtr.Zero, hDC );
+				BRARORA.DeleteObject( region );
+				BRARORA.DeleteObject( brush );
+				BRARORA.ReleaseDC( IntPtr.Zero, hDC );
 			}
 		}
 
@@ -1669,33 +1669,33 @@ namespace Janus.Windows.UI
 				logBrush.a = BS_PATTERN;
 				logBrush.c = hBitmap;
 
-				IntPtr brush = Janusd.CreateBrushIndirect( ref logBrush );
-				Janusd.DeleteObject( hBitmap );
+				IntPtr brush = BRARORA.CreateBrushIndirect( ref logBrush );
+				BRARORA.DeleteObject( hBitmap );
 				return brush;
 			}
 		}
 
 		internal static IntPtr CreateFrameRegion( Rectangle bounds,  int borderSize)
 		{
-			Janusd.i rect = Janusd.FromRectangle( bounds );
+			Janusd.i rect = BRARORA.FromRectangle( bounds );
 
-			IntPtr outer = Janusd.CreateRectRgnIndirect( ref rect );
+			IntPtr outer = BRARORA.CreateRectRgnIndirect( ref rect );
 
 			if ( bounds.Width > borderSize && borderSize > 0 && bounds.Height > borderSize )
 			{
 				bounds.Inflate( -borderSize, -borderSize );
 
-				rect = Janusd.FromRectangle( bounds );
+				rect = BRARORA.FromRectangle( bounds );
 
-				IntPtr inner = Janusd.CreateRectRgnIndirect( ref rect );
+				IntPtr inner = BRARORA.CreateRectRgnIndirect( ref rect );
 
 				Janusd.i emptyRect = new Janusd.i( );
-				IntPtr frame = Janusd.CreateRectRgnIndirect( ref emptyRect );
+				IntPtr frame = BRARORA.CreateRectRgnIndirect( ref emptyRect );
 
-				Janusd.CombineRgn( frame, outer, inner, RGN_XOR );
+				BRARORA.CombineRgn( frame, outer, inner, RGN_XOR );
 
-				Janusd.DeleteObject( outer );
-				Janusd.DeleteObject( inner );
+				BRARORA.DeleteObject( outer );
+				BRARORA.DeleteObject( inner );
 
 				outer = frame;
 			}

@@ -66,7 +66,7 @@ namespace Janus.Windows.TimeLine.Design
             {
                 lb.SelectedIndex = currentSelectedIndex;
             }
-            lb.BorderStyle = BorderStyle.None;
+            lb.BorderStyle = System.Windows.Forms.BorderStyle.None;
         }
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

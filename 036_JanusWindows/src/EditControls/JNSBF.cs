@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Janus.Windows.UI;
 using System.ComponentModel.Design;
-using Janus.Design;
 
 namespace Janus.Windows.EditControls
 {

@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using Janus.Windows.UI;
-using Janus.Windows.CategoryUI;
 using System.ComponentModel.Design;
-using Janus.Design;
 
 namespace Janus.Windows.EditControls
 {

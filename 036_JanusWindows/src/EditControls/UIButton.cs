@@ -27,7 +27,7 @@ namespace Janus.Windows.EditControls
 
         private Container components;
         internal JNSBU buttonColors;
-        private UIBarsLicenseProvider.bp license;
+        private UIBarsLicenseProvider.BarsLicense license;
 
         private DialogResult dialogResult;
         private bool isDefault;
@@ -168,9 +168,9 @@ namespace Janus.Windows.EditControls
 	                    try
 	                    {
 	                        LicenseManager.CurrentContext =
-		                        new Janus.Windows.UI.JNSDI();
+		                        new Janus.Windows.UI.JNSDD();
 	                        LicenseManager.LockContext(licenseContextLock);
-	                        license = (UIBarsLicenseProvider.bp)LicenseManager.Validate(
+	                        license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(
 		                        typeof(UIButton), this);
 	                        if (license != null)  // Only if we get a successfull result!
 		                        licensed = true;
@@ -185,7 +185,7 @@ namespace Janus.Windows.EditControls
 	              }
 	            else
 	            {
-	                license = (UIBarsLicenseProvider.bp)LicenseManager.Validate(
+	                license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(
 	                    typeof(UIButton), this);
 	            }
         }

@@ -905,7 +905,7 @@ namespace Janus.Windows.EditControls
 		#endregion
 
 		private static bool licenseByPassed;
-		private UIBarsLicenseProvider.UIBarsLicense license;
+		private UIBarsLicenseProvider.BarsLicense license;
 		private UIColorPickerInteriorRenderer Renderer;
 		private UIColorEntryCollection colorEntries;
 		private UIStateStyles stateStyles;
@@ -951,7 +951,7 @@ namespace Janus.Windows.EditControls
 							new UIBarsLicenseContext();
 						LicenseManager.LockContext(contextKey);
 						license =
-							(UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(
+							(UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(
 							typeof(UIColorPicker),
 							this);
 						if (license != null)
@@ -963,7 +963,7 @@ namespace Janus.Windows.EditControls
 				}
 			} else {
 				license =
-					(UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(
+					(UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(
 					typeof(UIColorPicker),
 					this);
 			}

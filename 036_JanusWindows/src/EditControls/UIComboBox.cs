@@ -51,7 +51,7 @@ namespace Janus.Windows.EditControls
 		/// Stays null until CheckLicense validates, so instances built from inside this assembly
 		/// report no licence info.
 		/// </summary>
-		private UIBarsLicenseProvider.UILicense license = null;
+		private UIBarsLicenseProvider.BarsLicense license = null;
         /// <summary>
         /// The one collection both the control and its drop list work on, since each constructor
         /// hands it to the drop list through SetItems.
@@ -167,9 +167,9 @@ namespace Janus.Windows.EditControls
 					LicenseContext savedContext = LicenseManager.CurrentContext;
 					try
 					{
-                        LicenseManager.CurrentContext = new JNSDI();
+                        LicenseManager.CurrentContext = new JNSDD();
                         LicenseManager.LockContext(UILicenseProx);
-                        this.license = (UIBarsLicenseProvider.UILicense)LicenseManager.Validate(typeof (UIComboBox), this);
+                        this.license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof (UIComboBox), this);
 						if (this.license != null)
                             panelConRendering = true;
 					}
@@ -181,7 +181,7 @@ namespace Janus.Windows.EditControls
 				}
 			}
 			else
-				this.license = (UIBarsLicenseProvider.UILicense)LicenseManager.Validate(typeof (UIComboBox), this);
+				this.license = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof (UIComboBox), this);
 		}
 		#region ComboBox Control Implementation
         /// <summary>

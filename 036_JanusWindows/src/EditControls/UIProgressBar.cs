@@ -141,9 +141,9 @@ namespace Janus.Windows.EditControls
                         // Validation runs under a new JNSDI context. LockContext with the private
                         // key object stops other code from replacing that context until the
                         // finally block unlocks it with the same key.
-                        System.ComponentModel.LicenseManager.CurrentContext = new JNSDI();                        
+                        System.ComponentModel.LicenseManager.CurrentContext = new JNSDD();                        
                         System.ComponentModel.LicenseManager.LockContext(LockCreateLicense);
-                        this.licenseInfo = (UIBarsLicenseProvider.License) System.ComponentModel.LicenseManager.Validate(typeof(UIProgressBar), this);
+                        this.licenseInfo = (UIBarsLicenseProvider.BarsLicense) System.ComponentModel.LicenseManager.Validate(typeof(UIProgressBar), this);
                         // Avoid next validations.
                         if (this.licenseInfo != null)
                         {
@@ -164,7 +164,7 @@ namespace Janus.Windows.EditControls
             {
                 // The design-time path never sets the static flag, so each new instance validates
                 // again.
-                this.licenseInfo = (UIBarsLicenseProvider.License) System.ComponentModel.LicenseManager.Validate(typeof(UIProgressBar), this);
+                this.licenseInfo = (UIBarsLicenseProvider.BarsLicense) System.ComponentModel.LicenseManager.Validate(typeof(UIProgressBar), this);
             }
         }
 
@@ -1097,7 +1097,7 @@ namespace Janus.Windows.EditControls
         private static readonly object LockCreateLicense = new object();
         private static readonly object valueChangedEvent = new object();
 
-        private Janus.Windows.UI.UIBarsLicenseProvider.License licenseInfo;
+        private Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense licenseInfo;
         /// <summary>
         /// Static, so one successful runtime validation covers every instance in the process.
         /// </summary>

@@ -2,7 +2,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Design;
 using System.Windows.Forms;
-using Janus.Windows.UI.Internal.Editors;
 using Janus.Windows.UI.Tab;
 using Janus.Windows.UI.Internal;
 

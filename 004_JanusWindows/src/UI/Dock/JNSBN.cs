@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using Janus.Windows.UI.Internal;
-using Janus.Windows.UI.Internal.Drawing;
-using Janus.Windows.UI.Internal.XPTable.Themes;
 using Janus.Windows.UI.Tab;
 using System.Drawing;
 using System.Drawing.Drawing2D;

@@ -1,8 +1,5 @@
 using System.Windows.Forms;
-using Janus.Windows.UI.CommandBars.UIDesigner;
 using Janus.Windows.UI.Internal;
-using Janus.Windows.UI.Internal.Drawing;
-using Janus.Windows.UI.Internal.Editors;
 using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.UI.Dock

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.Common;
-using Janus.Windows.UI.Dock.UIControls;
 
 namespace Janus.Windows.UI.Dock
 {

@@ -3,7 +3,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Janus.Windows.UI.Docking;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.UI.Tab;
 

@@ -4,9 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
-using Janus.Windows.UI.Internal.Editors;
 using Janus.Windows.UI.Tab;
-using Janus.Windows.UI.Docking;
 using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI.Dock

@@ -162,6 +162,19 @@ namespace Janus.Windows.UI.CommandBars
 
         #region Internal Methods
 
+        // Set by the collections that merge an MDI child's commands into its parent's; read as IsMergedCommand.
+        private bool _isMergedCommand = false;
+
+        internal bool IsMergedCommand
+        {
+            get { return _isMergedCommand; }
+        }
+
+        internal void SetMerged(bool value)
+        {
+            _isMergedCommand = value;
+        }
+
         /// <summary>
         /// Moves this command's event subscriptions from the current base command to the new one.
         /// Passing the same command does nothing, so subscriptions are never doubled.

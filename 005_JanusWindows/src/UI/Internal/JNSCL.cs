@@ -155,6 +155,10 @@ namespace Janus.Windows.UI.Internal
         internal ref Rectangle boj { get { return ref this.TextBounds; } }
         internal ref string bok { get { return ref this.Text; } }
         internal ref int bog { get { return ref this.CollectionIndex; } }
+        // UICommandBar (036) reads and writes the item, image and text rectangles under these names.
+        internal ref Rectangle cdl { get { return ref this.Bounds; } }
+        internal ref Rectangle cdi { get { return ref this.ImageBounds; } }
+        internal ref Rectangle cdj { get { return ref this.TextBounds; } }
 
         public Rectangle TextBounds = Rectangle.Empty;
 

@@ -323,7 +323,7 @@ namespace Janus.Windows.UI.Internal
         {
             Application.AddMessageFilter(this);
             this.CreateToolTipWindow();
-            Janusd.SetCursor(Janusd.LoadCursor(IntPtr.Zero, 32512));
+            BRARORA.SetCursor(BRARORA.LoadCursor(IntPtr.Zero, 32512));
             this.visible = true;
         }
 
@@ -359,7 +359,7 @@ namespace Janus.Windows.UI.Internal
                 return;
             }
             bounds.Location = location;
-            Janusd.SetWindowPos(Handle, IntPtr.Zero, location.X, location.Y, 0, 0, 529);
+            BRARORA.SetWindowPos(Handle, IntPtr.Zero, location.X, location.Y, 0, 0, 529);
             if (layered)
             {
                 RenderLayered();
@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.Internal
             }
             if (visible)
             {
-                Janusd.ShowWindow(Handle, 0);
+                BRARORA.ShowWindow(Handle, 0);
                 this.DestroyHandle();
 
                 filterTimer = new System.Windows.Forms.Timer();
@@ -423,7 +423,7 @@ namespace Janus.Windows.UI.Internal
             hidePending = false;
             if (visible)
             {
-                Janusd.ShowWindow(Handle, 0);
+                BRARORA.ShowWindow(Handle, 0);
                 this.DestroyHandle();
 
                 Application.RemoveMessageFilter(this);
@@ -517,7 +517,7 @@ namespace Janus.Windows.UI.Internal
                     }
                 case 0x20:
                     {
-                        Janusd.SetCursor(Janusd.LoadCursor(IntPtr.Zero, 32512));
+                        BRARORA.SetCursor(BRARORA.LoadCursor(IntPtr.Zero, 32512));
                         return;
                     }
             }
@@ -530,10 +530,10 @@ namespace Janus.Windows.UI.Internal
             Graphics graphics = Graphics.FromImage(bitmap);
             Rectangle drect = new Rectangle(0, 0, this.bounds.Width, this.bounds.Height);
             this.DrawToolTip(graphics, drect);
-            IntPtr screenDC = Janusd.GetDC(IntPtr.Zero);
-            IntPtr memDC = Janusd.CreateCompatibleDC(screenDC);
+            IntPtr screenDC = BRARORA.GetDC(IntPtr.Zero);
+            IntPtr memDC = BRARORA.CreateCompatibleDC(screenDC);
             IntPtr hBitmap = bitmap.GetHbitmap(Color.FromArgb(0));
-            IntPtr oldBitmap = Janusd.SelectObject(memDC, hBitmap);
+            IntPtr oldBitmap = BRARORA.SelectObject(memDC, hBitmap);
             Janusd.d lpPoint;
             lpPoint.a = this.bounds.X;
             lpPoint.b = this.bounds.Y;
@@ -548,11 +548,11 @@ namespace Janus.Windows.UI.Internal
             pblend.c = (byte)opacity;
             pblend.b = 0;
             pblend.d = 1;
-            Janusd.UpdateLayeredWindow(this.Handle, screenDC, ref lpPoint, ref psize, memDC, ref lpPoint2, 0, ref pblend, 2);
-            Janusd.SelectObject(memDC, oldBitmap);
-            Janusd.ReleaseDC(IntPtr.Zero, screenDC);
-            Janusd.DeleteObject(hBitmap);
-            Janusd.DeleteDC(memDC);
+            BRARORA.UpdateLayeredWindow(this.Handle, screenDC, ref lpPoint, ref psize, memDC, ref lpPoint2, 0, ref pblend, 2);
+            BRARORA.SelectObject(memDC, oldBitmap);
+            BRARORA.ReleaseDC(IntPtr.Zero, screenDC);
+            BRARORA.DeleteObject(hBitmap);
+            BRARORA.DeleteDC(memDC);
             graphics.Dispose();
             bitmap.Dispose();
         }
@@ -561,10 +561,10 @@ namespace Janus.Windows.UI.Internal
         {
             Janusd.a paintStruct;
             paintStruct = new Janusd.a();
-            IntPtr hdc = Janusd.BeginPaint(msg.HWnd, ref paintStruct);
+            IntPtr hdc = BRARORA.BeginPaint(msg.HWnd, ref paintStruct);
             Janusd.i windowRECT;
             windowRECT = new Janusd.i();
-            Janusd.GetWindowRect(msg.HWnd, ref windowRECT);
+            BRARORA.GetWindowRect(msg.HWnd, ref windowRECT);
             Rectangle drect = new Rectangle(0, 0, windowRECT.c - windowRECT.a, windowRECT.d - windowRECT.b);
             Graphics graphics = Graphics.FromHdc(hdc);
             Bitmap bitmap = new Bitmap(drect.Width, drect.Height);
@@ -574,7 +574,7 @@ namespace Janus.Windows.UI.Internal
             graphics2.Dispose();
             bitmap.Dispose();
             graphics.Dispose();
-            Janusd.EndPaint(msg.HWnd, ref paintStruct);
+            BRARORA.EndPaint(msg.HWnd, ref paintStruct);
         }
 
         private void InitializeTimers()

@@ -128,8 +128,8 @@ namespace Janus.Windows.UI.Internal
         {
             get
             {
-                IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-                int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+                IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+                int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
                 Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
                 Color cvsReturnColor = Color.Empty;
 
@@ -145,7 +145,7 @@ namespace Janus.Windows.UI.Internal
                 {
                     cvsReturnColor = Color.FromArgb(218, 218, 231);
                 }
-                Janusd.CloseThemeData(ref hbtnpTheme);
+                BRARORA.CloseThemeData(ref hbtnpTheme);
                 hbtnpTheme = IntPtr.Zero;
                 return cvsReturnColor;
             }
@@ -155,8 +155,8 @@ namespace Janus.Windows.UI.Internal
         {
             get
             {
-                IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-                int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+                IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+                int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
                 Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
                 Color cvsReturnColor = Color.Empty;
 
@@ -173,7 +173,7 @@ namespace Janus.Windows.UI.Internal
                     cvsReturnColor = Color.FromArgb(106, 109, 143);
                 }
 
-                Janusd.CloseThemeData(ref hbtnpTheme);
+                BRARORA.CloseThemeData(ref hbtnpTheme);
                 hbtnpTheme = IntPtr.Zero;
                 return cvsReturnColor;
             }
@@ -181,8 +181,8 @@ namespace Janus.Windows.UI.Internal
 
         public static Brush DefaultMenuHighlightBrush()
         {
-            IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-            int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+            IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+            int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
             Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
             Color cvsReturnColor = Color.Empty;
 
@@ -199,7 +199,7 @@ namespace Janus.Windows.UI.Internal
                 cvsReturnColor = Color.FromArgb(219, 218, 228);
             }
 
-            Janusd.CloseThemeData(ref hbtnpTheme);
+            BRARORA.CloseThemeData(ref hbtnpTheme);
             hbtnpTheme = IntPtr.Zero;
             SolidBrush res = new SolidBrush(cvsReturnColor);
 
@@ -208,8 +208,8 @@ namespace Janus.Windows.UI.Internal
 
         public static Color DefaultMenuHighlightBorderColor()
         {
-            IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-            int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+            IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+            int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
             Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
             Color cvsReturnColor = Color.Empty;
 
@@ -226,7 +226,7 @@ namespace Janus.Windows.UI.Internal
                 cvsReturnColor = Color.FromArgb(122, 121, 153);
             }
 
-            Janusd.CloseThemeData(ref hbtnpTheme);
+            BRARORA.CloseThemeData(ref hbtnpTheme);
             hbtnpTheme = IntPtr.Zero;
             return cvsReturnColor;
         }
@@ -235,13 +235,13 @@ namespace Janus.Windows.UI.Internal
 		{
 			#region Draw Tab Control
 			if (hTabTheme == IntPtr.Zero)
-				hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Tab");
+				hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Tab");
 			else if (string.Compare(LastTheme, "Tab", true) != 0)
 			{
-				Janusd.CloseThemeData(ref hTabTheme);
+				BRARORA.CloseThemeData(ref hTabTheme);
                 hTabTheme = IntPtr.Zero;
 
-				hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Tab");
+				hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Tab");
 			}
 			
 			if (offscreen)
@@ -257,7 +257,7 @@ namespace Janus.Windows.UI.Internal
                     Rectangle boundaryRect = new Rectangle(0, 0, rectangle.Width, rectangle.Height);
                     Janusd.c boundRect = Janusd.c.a(boundaryRect);
 					
-                    Janusd.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
+                    BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
                     bitG.ReleaseHdc(hdc);
 
 
@@ -279,7 +279,7 @@ namespace Janus.Windows.UI.Internal
 				IntPtr hdc = g.GetHdc();
 				Janusd.c boundRect = Janusd.c.a(rectangle);
 
-				Janusd.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
+				BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
                 
 				g.ReleaseHdc(hdc);
 			}
@@ -346,7 +346,7 @@ namespace Janus.Windows.UI.Internal
 			#region Draw Tab Control
             IntPtr hRebarTheme;
 
-            hRebarTheme = Janusd.OpenThemeData(IntPtr.Zero, "Rebar");
+            hRebarTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Rebar");
 			
             if (hRebarTheme == IntPtr.Zero)
 				return;
@@ -354,12 +354,12 @@ namespace Janus.Windows.UI.Internal
             IntPtr hdc = g.GetHdc();
             Janusd.c boundRect = Janusd.c.a(r);
 			if (IsExpanded)
-                Janusd.DrawThemeBackground(hRebarTheme, hdc, 1, 1, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hRebarTheme, hdc, 1, 1, boundRect, boundRect);
 			else
-                Janusd.DrawThemeBackground(hRebarTheme, hdc, 2, 1, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hRebarTheme, hdc, 2, 1, boundRect, boundRect);
             g.ReleaseHdc(hdc);
 
-			Janusd.CloseThemeData(ref hRebarTheme);
+			BRARORA.CloseThemeData(ref hRebarTheme);
             hRebarTheme = IntPtr.Zero;
 			#endregion		
 		}
@@ -372,9 +372,9 @@ namespace Janus.Windows.UI.Internal
             IntPtr hdc = g.GetHdc();
             Janusd.c boundRect = Janusd.c.a(r);
             if (IsExpanded)
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 5, 1, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 5, 1, boundRect, boundRect);
             else
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 6, 1, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 6, 1, boundRect, boundRect);
             
             g.ReleaseHdc(hdc);
         }
@@ -390,15 +390,15 @@ namespace Janus.Windows.UI.Internal
 			Janusd.c boundRect = Janusd.c.a(CellBounds);
 
 			if (ExpandStyle == 3 && expanded != false)
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 1, 2, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 2, boundRect, boundRect);
 			else
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 1, ExpandStyle, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, ExpandStyle, boundRect, boundRect);
 
 			if (!ExpandedButtonRect.IsEmpty)
 			{
 				boundRect = Janusd.c.a(ExpandedButtonRect);
 				
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 1, ExpandStyle, boundRect, boundRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, ExpandStyle, boundRect, boundRect);
 
 				g.ReleaseHdc(hdc);
 				return;
@@ -412,8 +412,8 @@ namespace Janus.Windows.UI.Internal
         public static void FillParentBackground(Graphics g, Rectangle r, IntPtr hWnd)
 		{
 			IntPtr hdc = g.GetHdc();
-            Janusd.i boundRect = Janusd.FromRectangle(r);
-            Janusd.DrawThemeParentBackground(hWnd, hdc, ref boundRect);
+            Janusd.i boundRect = BRARORA.FromRectangle(r);
+            BRARORA.DrawThemeParentBackground(hWnd, hdc, ref boundRect);
 			
 			g.ReleaseHdc(hdc);
         }
@@ -434,7 +434,7 @@ namespace Janus.Windows.UI.Internal
 					Rectangle lr = new Rectangle(r.X, r.Y, textRect.X, 1);
                     Janusd.c lineRect = Janusd.c.a(lr);
 
-                    Janusd.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
+                    BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				}
 				
 				if (textAlignment != TextAlignment.Far)
@@ -442,7 +442,7 @@ namespace Janus.Windows.UI.Internal
 					Rectangle rr = new Rectangle(textRect.Right, r.Y, r.Right - 1, 1);
                     Janusd.c lineRect = Janusd.c.a(rr);
 
-                    Janusd.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
+                    BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				}
 			}
 			else
@@ -450,18 +450,18 @@ namespace Janus.Windows.UI.Internal
 				Rectangle lr = new Rectangle(r.X, r.Y, textRect.X, r.Height);
                 Janusd.c lineRect = Janusd.c.a(lr);
 
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				
 
 				lr = new Rectangle(textRect.Right, r.Y, r.Width, r.Height);
                 lineRect = Janusd.c.a(lr);
 
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 
 				lr = new Rectangle(r.X, textRect.Bottom, r.Width, r.Height);
                 lineRect = Janusd.c.a(lr);
 
-                Janusd.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
+                BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 			}
 
 			g.ReleaseHdc(hdc);
@@ -476,8 +476,8 @@ namespace Janus.Windows.UI.Internal
 
             if (IsSpecial)
             {
-                IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-                int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+                IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+                int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
                 Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
                 
                 if (cvsColor.R == 49 && cvsColor.G == 106 && cvsColor.B == 197)
@@ -496,7 +496,7 @@ namespace Janus.Windows.UI.Internal
                     EndColor = Color.FromArgb(212, 213, 229);
                 }
 
-                Janusd.CloseThemeData(ref hbtnpTheme);
+                BRARORA.CloseThemeData(ref hbtnpTheme);
 
                 vItem = new LinearGradientBrush(r, StartColor, EndColor, 90);
             }
@@ -504,10 +504,10 @@ namespace Janus.Windows.UI.Internal
             {
                 int color = 0;
                        
-                IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "EXPLORERBAR");
-                Janusd.GetThemeColor(hTabTheme, 5, 1, 3802, ref color);
+                IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "EXPLORERBAR");
+                BRARORA.GetThemeColor(hTabTheme, 5, 1, 3802, ref color);
                 StartColor = System.Drawing.ColorTranslator.FromOle(color);
-                Janusd.CloseThemeData(ref hTabTheme);
+                BRARORA.CloseThemeData(ref hTabTheme);
                             
                 vItem = new SolidBrush(Janusf.a(SystemColors.Window, StartColor, 0.05f));
             }
@@ -529,8 +529,8 @@ namespace Janus.Windows.UI.Internal
 
             if (isSpecial)
             {
-                IntPtr hbtnpTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-                int nRawColor = Janusd.GetThemeSysColor(hbtnpTheme, 13);
+                IntPtr hbtnpTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+                int nRawColor = BRARORA.GetThemeSysColor(hbtnpTheme, 13);
                 Color cvsColor = System.Drawing.ColorTranslator.FromOle(nRawColor);
                 
                 if (cvsColor.R == 49 && cvsColor.G == 106 && cvsColor.B == 197)
@@ -549,18 +549,18 @@ namespace Janus.Windows.UI.Internal
                     EndColor = Color.FromArgb(162, 162, 181);
                 }
 
-                Janusd.CloseThemeData(ref hbtnpTheme);
+                BRARORA.CloseThemeData(ref hbtnpTheme);
             }
             else
             {
-                IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "EXPLORERBAR");
-                Janusd.GetThemeColor(hTabTheme, 1, 1, 3810, ref color);
+                IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "EXPLORERBAR");
+                BRARORA.GetThemeColor(hTabTheme, 1, 1, 3810, ref color);
                 StartColor = ColorTranslator.FromOle(color);
 
-                Janusd.GetThemeColor(hTabTheme, 1, 1, 3811, ref color);
+                BRARORA.GetThemeColor(hTabTheme, 1, 1, 3811, ref color);
                 EndColor = ColorTranslator.FromOle(color);
 
-                Janusd.CloseThemeData(ref hTabTheme);
+                BRARORA.CloseThemeData(ref hTabTheme);
             }
 
             Brush vItem = new LinearGradientBrush(r, StartColor, EndColor, 90);
@@ -576,7 +576,7 @@ namespace Janus.Windows.UI.Internal
 
             if (selected)
             {
-                Janusd.GetThemeColor(hTabTheme, 4, 1, 3803, ref color);
+                BRARORA.GetThemeColor(hTabTheme, 4, 1, 3803, ref color);
                 return new System.Drawing.SolidBrush(System.Drawing.ColorTranslator.FromOle(color));
             }
             return new System.Drawing.SolidBrush(System.Drawing.SystemColors.GrayText);
@@ -590,9 +590,9 @@ namespace Janus.Windows.UI.Internal
             int color = 0;
 
 			if (selected)
-				Janusd.GetThemeColor(hTabTheme, 4, 1, 3822, ref color);
+				BRARORA.GetThemeColor(hTabTheme, 4, 1, 3822, ref color);
             else
-				Janusd.GetThemeColor(hTabTheme, 4, 2, 3822, ref color);
+				BRARORA.GetThemeColor(hTabTheme, 4, 2, 3822, ref color);
             return System.Drawing.ColorTranslator.FromOle(color);
         }
 
@@ -923,7 +923,7 @@ namespace Janus.Windows.UI.Internal
 		public static void DrawToolbar(Graphics g, Rectangle rectangle, int toolBarState)
 		{
 			#region Draw Tab Control
-			IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "ToolBar");
+			IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "ToolBar");
 			
 			if (hTabTheme == IntPtr.Zero)
 				return;
@@ -931,11 +931,11 @@ namespace Janus.Windows.UI.Internal
 			IntPtr hdc = g.GetHdc();
 			Janusd.c boundRect = Janusd.c.a(rectangle);
 
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 1, toolBarState, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, toolBarState, boundRect, boundRect);
 
 			g.ReleaseHdc(hdc);
 
-			Janusd.CloseThemeData(ref hTabTheme);
+			BRARORA.CloseThemeData(ref hTabTheme);
 			hTabTheme = IntPtr.Zero;
 			#endregion
 		}
@@ -946,7 +946,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 
 			#region Draw Tab Control
-			IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Progress");
+			IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Progress");
 			
 			if (hTabTheme == IntPtr.Zero)
 				return;
@@ -961,14 +961,14 @@ namespace Janus.Windows.UI.Internal
 			IntPtr hdc = g.GetHdc();
 			Janusd.c boundRect = Janusd.c.a(rectangle);
 
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
 
 			boundRect = Janusd.c.a(r);
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-			Janusd.CloseThemeData(ref hTabTheme);
+			BRARORA.CloseThemeData(ref hTabTheme);
 			hTabTheme = IntPtr.Zero;
 			#endregion
 		}
@@ -1040,7 +1040,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Status");
+			IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Status");
 			
 			if (hTabTheme == IntPtr.Zero)
 				return;
@@ -1050,11 +1050,11 @@ namespace Janus.Windows.UI.Internal
 			r.Width += 2;
 			Janusd.c boundRect = Janusd.c.a(r);
 			
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-			Janusd.CloseThemeData(ref hTabTheme);
+			BRARORA.CloseThemeData(ref hTabTheme);
 			hTabTheme = IntPtr.Zero;
 		}
 
@@ -1072,7 +1072,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 			}
 			
-			IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Status");
+			IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Status");
 			
 			if (hTabTheme == IntPtr.Zero)
 				return;
@@ -1081,17 +1081,17 @@ namespace Janus.Windows.UI.Internal
 
 			Janusd.c boundRect = Janusd.c.a(r);
 			
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-			Janusd.CloseThemeData(ref hTabTheme);
+			BRARORA.CloseThemeData(ref hTabTheme);
 			hTabTheme = IntPtr.Zero;
 		}
 
         public static void DrawCaption(Graphics g, Rectangle borderRectangle, Rectangle outerRect, Januso Item)
         {
-            IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Window");
+            IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Window");
 			
             if (hTabTheme == IntPtr.Zero)
                 return;
@@ -1100,7 +1100,7 @@ namespace Janus.Windows.UI.Internal
 
             Janusd.c boundRect = Janusd.c.a(outerRect);
 			
-            Janusd.DrawThemeBackground(hTabTheme, hdc, 2, 1, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 2, 1, boundRect, boundRect);
 
 			Rectangle r = borderRectangle;		// Left
 			r.Y += outerRect.Height;
@@ -1109,7 +1109,7 @@ namespace Janus.Windows.UI.Internal
             
            boundRect = Janusd.c.a(r);
 			
-            Janusd.DrawThemeBackground(hTabTheme, hdc, 10, 1, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 10, 1, boundRect, boundRect);
 			
 			r = borderRectangle;			// Right
 			r.Y += outerRect.Height;
@@ -1119,7 +1119,7 @@ namespace Janus.Windows.UI.Internal
 
             boundRect = Janusd.c.a(r);
 			
-            Janusd.DrawThemeBackground(hTabTheme, hdc, 11, 1, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 11, 1, boundRect, boundRect);
 
 			r = borderRectangle;			// Bottom
 			r.Y = borderRectangle.Bottom - 3;
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.UI.Internal
 
             boundRect = Janusd.c.a(r);
 			
-            Janusd.DrawThemeBackground(hTabTheme, hdc, 12, 1, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 12, 1, boundRect, boundRect);
 
 			if (Item != null)
 			{
@@ -1139,12 +1139,12 @@ namespace Janus.Windows.UI.Internal
 
                 boundRect = Janusd.c.a(imgRect);
 
-				Janusd.DrawThemeBackground(hTabTheme, hdc, 19, state, boundRect, boundRect);
+				BRARORA.DrawThemeBackground(hTabTheme, hdc, 19, state, boundRect, boundRect);
 			}
 			
             g.ReleaseHdc(hdc);
 			
-			hTabTheme = Janusd.CloseThemeData(ref hTabTheme);
+			hTabTheme = BRARORA.CloseThemeData(ref hTabTheme);
 		}
 
 		#region
@@ -1211,7 +1211,7 @@ namespace Janus.Windows.UI.Internal
 
         public static void DrawTabPart(Graphics g, Rectangle rectangle, int partId)
         {
-            IntPtr hTabTheme = Janusd.OpenThemeData(IntPtr.Zero, "Tab");
+            IntPtr hTabTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Tab");
 			
             if (hTabTheme == IntPtr.Zero)
                 return;
@@ -1223,16 +1223,16 @@ namespace Janus.Windows.UI.Internal
             Janusd.c boundRect = Janusd.c.a(rectangle);
 
             
-            Janusd.DrawThemeBackground(hTabTheme, hdc, partId, 1, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, 1, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
-            Janusd.CloseThemeData(ref hTabTheme);
+            BRARORA.CloseThemeData(ref hTabTheme);
             hTabTheme = IntPtr.Zero;
         }
 
         public void DrawButtonTheme(Graphics g, Rectangle r, bool IsMouseOver, bool IsMouseDown, bool IsEnabled, bool IsDefault)
         {
-            IntPtr hButtonTheme = Janusd.OpenThemeData(IntPtr.Zero, "Button");
+            IntPtr hButtonTheme = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
             if (hButtonTheme == IntPtr.Zero)
                 return;
 
@@ -1255,17 +1255,17 @@ namespace Janus.Windows.UI.Internal
 			else if (IsDefault)
 				state = 5;
 				
-			Janusd.DrawThemeBackground(hButtonTheme, hdc, 1, state, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hButtonTheme, hdc, 1, state, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-            Janusd.CloseThemeData(ref hButtonTheme);
+            BRARORA.CloseThemeData(ref hButtonTheme);
             hButtonTheme = IntPtr.Zero;
         }
 
         public static bool DrawComboBoxTheme(Graphics g, Rectangle r, bool IsMouseOver, bool IsMouseDown, bool IsEnabled)
         {
-            IntPtr hButtonTheme = Janusd.OpenThemeData(IntPtr.Zero, COMBOBOX_CLASSNAME);
+            IntPtr hButtonTheme = BRARORA.OpenThemeData(IntPtr.Zero, COMBOBOX_CLASSNAME);
             if (hButtonTheme == IntPtr.Zero)
                 return false;
 
@@ -1282,11 +1282,11 @@ namespace Janus.Windows.UI.Internal
 			else if (IsMouseOver)
 				state = 2;
 				
-			Janusd.DrawThemeBackground(hButtonTheme, hdc, 1, state, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hButtonTheme, hdc, 1, state, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-            Janusd.CloseThemeData(ref hButtonTheme);
+            BRARORA.CloseThemeData(ref hButtonTheme);
             hButtonTheme = IntPtr.Zero;
             return true;
         }
@@ -1338,7 +1338,7 @@ namespace Janus.Windows.UI.Internal
 
         public static bool DrawScrollBarPart(Graphics g, Rectangle r, int partId, int stateId)
         {
-            IntPtr hScrollBarTheme = Janusd.OpenThemeData(IntPtr.Zero, SCROLLBAR_CLASSNAME);
+            IntPtr hScrollBarTheme = BRARORA.OpenThemeData(IntPtr.Zero, SCROLLBAR_CLASSNAME);
             if (hScrollBarTheme == IntPtr.Zero)
                 return false;
 
@@ -1346,11 +1346,11 @@ namespace Janus.Windows.UI.Internal
 
             Janusd.c boundRect = Janusd.c.a(r);
 
-            Janusd.DrawThemeBackground(hScrollBarTheme, hdc, partId, stateId, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hScrollBarTheme, hdc, partId, stateId, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
 
-            Janusd.CloseThemeData(ref hScrollBarTheme);
+            BRARORA.CloseThemeData(ref hScrollBarTheme);
             hScrollBarTheme = IntPtr.Zero;
             return true;
         }
@@ -1484,7 +1484,7 @@ namespace Janus.Windows.UI.Internal
 			else
 				state = 1;
 
-			Janusd.DrawThemeBackground(hTabTheme, hdc, 2, state, boundRect, boundRect);
+			BRARORA.DrawThemeBackground(hTabTheme, hdc, 2, state, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
         }
@@ -1528,7 +1528,7 @@ namespace Janus.Windows.UI.Internal
 			else
 				state = 9;
 			
-            Janusd.DrawThemeBackground(hTabTheme, hdc, 3, state, boundRect, boundRect);
+            BRARORA.DrawThemeBackground(hTabTheme, hdc, 3, state, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
         }
@@ -1543,7 +1543,7 @@ namespace Janus.Windows.UI.Internal
 
             if (hTabTheme != IntPtr.Zero)
             {
-                Janusd.CloseThemeData(ref hTabTheme);
+                BRARORA.CloseThemeData(ref hTabTheme);
                 hTabTheme = IntPtr.Zero;
             }
         }

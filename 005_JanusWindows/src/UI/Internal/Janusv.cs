@@ -35,7 +35,7 @@ createParams.Style = -2147483648;
 createParams.ExStyle = 136;
 createParams.ExStyle += 524288;
 base.CreateHandle(createParams);
-Janusd.ShowWindow(base.Handle, 4);
+BRARORA.ShowWindow(base.Handle, 4);
 this.UpdateLayer();
 }
 
@@ -58,10 +58,10 @@ if (this.c)
 {
 this.DrawRightShadow(graphics1, rectangle1);
 }
-IntPtr ptr1 = Janusd.GetDC(IntPtr.Zero);
-IntPtr ptr2 = Janusd.CreateCompatibleDC(ptr1);
+IntPtr ptr1 = BRARORA.GetDC(IntPtr.Zero);
+IntPtr ptr2 = BRARORA.CreateCompatibleDC(ptr1);
 IntPtr ptr3 = bitmap1.GetHbitmap(Color.FromArgb(0));
-IntPtr ptr4 = Janusd.SelectObject(ptr2, ptr3);
+IntPtr ptr4 = BRARORA.SelectObject(ptr2, ptr3);
 Janusd.f f1 = new Janusd.f();
 f1.a = this.i.Width;
 f1.b = this.i.Height;
@@ -76,11 +76,11 @@ e1.a = 0;
 e1.c = 255;
 e1.b = 0;
 e1.d = 1;
-Janusd.UpdateLayeredWindow(base.Handle, ptr1, ref d1, ref f1, ptr2, ref d2, 0, ref e1, 2);
-Janusd.SelectObject(ptr2, ptr4);
-Janusd.ReleaseDC(IntPtr.Zero, ptr1);
-Janusd.DeleteObject(ptr3);
-Janusd.DeleteDC(ptr2);
+BRARORA.UpdateLayeredWindow(base.Handle, ptr1, ref d1, ref f1, ptr2, ref d2, 0, ref e1, 2);
+BRARORA.SelectObject(ptr2, ptr4);
+BRARORA.ReleaseDC(IntPtr.Zero, ptr1);
+BRARORA.DeleteObject(ptr3);
+BRARORA.DeleteDC(ptr2);
 graphics1.Dispose();
 graphics1 = null;
 ((Image) bitmap1).Dispose();
@@ -90,9 +90,9 @@ bitmap1 = null;
 protected void WmPaint(ref Message A_0)
 {
 Janusd.a paintStruct = new Janusd.a();
-IntPtr ptr1 = Janusd.BeginPaint(A_0.HWnd, ref paintStruct);
+IntPtr ptr1 = BRARORA.BeginPaint(A_0.HWnd, ref paintStruct);
 Janusd.i i1=new Janusd.i();
-Janusd.GetWindowRect(A_0.HWnd, ref i1);
+BRARORA.GetWindowRect(A_0.HWnd, ref i1);
 Rectangle rectangle1 = new Rectangle(0, 0, i1.c - i1.a, i1.d - i1.b);
 
 using (Graphics graphics1 = Graphics.FromHdc(ptr1))
@@ -113,7 +113,7 @@ graphics1.DrawImageUnscaled(bitmap1, 0, 0);
 ((Image) bitmap1).Dispose();
 bitmap1 = null;
 }
-Janusd.EndPaint(A_0.HWnd, ref paintStruct);
+BRARORA.EndPaint(A_0.HWnd, ref paintStruct);
 }
 
 private void DrawRightShadow(Graphics A_0, Rectangle A_1)

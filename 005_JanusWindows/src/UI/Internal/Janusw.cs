@@ -24,10 +24,10 @@ SecurityPermission permission1 = new SecurityPermission(SecurityPermissionFlag.U
 permission1.Demand();
 if (Janusw.AreThemesActive())
 {
-IntPtr ptr1 = Janusd.OpenThemeData(IntPtr.Zero, "Button");
-int num1 = Janusd.GetThemeSysColor(ptr1, 13);
+IntPtr ptr1 = BRARORA.OpenThemeData(IntPtr.Zero, "Button");
+int num1 = BRARORA.GetThemeSysColor(ptr1, 13);
 Color color1 = ColorTranslator.FromOle(num1);
-Janusd.CloseThemeData(ref ptr1);
+BRARORA.CloseThemeData(ref ptr1);
 ptr1 = IntPtr.Zero;
 if (((color1.R == 0x31) && (color1.G == 0x6a)) && (color1.B == 0xc5))
 {
@@ -61,10 +61,10 @@ if (!OSFeature.Feature.IsPresent(OSFeature.LayeredWindows))
 {
 return false;
 }
-IntPtr ptr1 = Janusd.GetDC(IntPtr.Zero);
-IntPtr ptr2 = Janusd.GetDeviceCaps(ptr1, 12);
+IntPtr ptr1 = BRARORA.GetDC(IntPtr.Zero);
+IntPtr ptr2 = BRARORA.GetDeviceCaps(ptr1, 12);
 int num1 = ptr2.ToInt32();
-Janusd.ReleaseDC(IntPtr.Zero, ptr1);
+BRARORA.ReleaseDC(IntPtr.Zero, ptr1);
 if (num1 < 0x10)
 {
 return false;
@@ -95,14 +95,14 @@ return false;
 
 private static bool AreThemesActive()
 {
-int num1 = Janusd.GetThemeAppProperties();
+int num1 = BRARORA.GetThemeAppProperties();
 bool flag1 = ((num1 & 1) != 0);
-return (flag1 && Janusd.IsAppThemed());
+return (flag1 && BRARORA.IsAppThemed());
 }
 
 public static bool a(Graphics A_0, Rectangle A_1, bool A_2, bool A_3)
 {
-IntPtr ptr1 = Janusd.OpenThemeData(IntPtr.Zero, "ComboBox");
+IntPtr ptr1 = BRARORA.OpenThemeData(IntPtr.Zero, "ComboBox");
 if (!(ptr1 != IntPtr.Zero))
 {
 return false;
@@ -113,12 +113,12 @@ Color color1 = Color.Empty;
 if (A_2)
 {
 
-Janusd.GetThemeColor(ptr1, 1, 1, 0xed9, ref  num1);
+BRARORA.GetThemeColor(ptr1, 1, 1, 0xed9, ref  num1);
 color1 = ColorTranslator.FromOle(num1);
 }
 else
 {
-Janusd.GetThemeColor(ptr1, 1, 4, 0xed9, ref  num1);
+BRARORA.GetThemeColor(ptr1, 1, 4, 0xed9, ref  num1);
 color1 = ColorTranslator.FromOle(num1);
 }
 Pen pen1 = new Pen(color1);
@@ -132,7 +132,7 @@ Janusf.a(A_0, pen1, A_1);
 pen1.Dispose();
 pen1 = null;
 }
-Janusd.CloseThemeData(ref ptr1);
+BRARORA.CloseThemeData(ref ptr1);
 return true;
 }
 

@@ -215,7 +215,7 @@ namespace Janus.Windows.UI.Tab
         /// </summary>
         private Timer scrollButtonsTimer;
         private Container components;
-        private UIBarsLicenseProvider.UIBarsLicense licenseProviderValidationValue;
+        private UIBarsLicenseProvider.BarsLicense licenseProviderValidationValue;
         /// <summary>
         /// The layout currently attached to this control; it is given this control as owner when
         /// assigned and is released from it when replaced.
@@ -432,11 +432,11 @@ namespace Janus.Windows.UI.Tab
                     try
                     {
                         // Inject our custom license context.
-                        LicenseManager.CurrentContext = new RuntimeLicenseContext();
+                        LicenseManager.CurrentContext = new JNSDD();
                         // LockContext with the private static key stops other code from replacing
                         // the context until the matching UnlockContext in the finally block.
                         LicenseManager.LockContext(licenseLockKey);
-                        licenseProviderValidationValue = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UITab), this);
+                        licenseProviderValidationValue = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UITab), this);
                     }
                     finally
                     {
@@ -452,7 +452,7 @@ namespace Janus.Windows.UI.Tab
                 }
             }
             else
-            { licenseProviderValidationValue = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UITab), this); }
+            { licenseProviderValidationValue = (UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(typeof(UITab), this); }
 		}
 
         /// <summary>

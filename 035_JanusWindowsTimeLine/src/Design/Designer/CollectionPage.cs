@@ -172,7 +172,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			{
 				TimeLineFormatCondition first = (TimeLineFormatCondition)items[i];
 				
-				if(!first.IsUnqiue(((TimeLineFormatConditionCollection)collection).TimeLine))
+				if(!first.IsUnqiue(((TimeLineFormatConditionCollection)collection).timeLine))
 				{
 					lstItems.SelectedIndex = i;	
 					MessageBox.Show(@"Key property must be unique." + "\n\n" + 
@@ -196,7 +196,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			TimeLineFormatConditionCollection formatConditions = (TimeLineFormatConditionCollection)collection;
 			
-			((System.ComponentModel.ISupportInitialize)(formatConditions.TimeLine)).BeginInit();
+			((System.ComponentModel.ISupportInitialize)(formatConditions.timeLine)).BeginInit();
 			
 			formatConditions.Clear();
 			
@@ -209,7 +209,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			formatConditions.AddRange(GetPersistableObjects);
 			
-			((System.ComponentModel.ISupportInitialize)(formatConditions.TimeLine)).EndInit();
+			((System.ComponentModel.ISupportInitialize)(formatConditions.timeLine)).EndInit();
 			
 			return true;
 		}
@@ -373,7 +373,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 			
 			foreach(TimeLineStoredFilter stored in GetPersistableObjects)
-				stored.StoredFilterCollection = null;
+				stored.ParentCollection = null;
 			
 			ghts.AddRange(GetPersistableObjects);
 			
@@ -415,7 +415,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 
 			foreach (WorkingHourException exception in GetPersistableObjects)
-				exception.WorkingHoursExceptionCollection = null;
+				exception.collection = null;
 
 			exceptionCollection.AddRange(GetPersistableObjects);
 
@@ -653,7 +653,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		private void CreateNewWorkingDaysException()
 		{
 			WorkingHourException workingDayException = new WorkingHourException();
-			workingDayException.WorkingHoursExceptionCollection = 
+			workingDayException.collection = 
 				(WorkingHourExceptionCollection)collection;
 
 			workingDayException.Key = 
@@ -700,7 +700,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			storedFilter.Key = GetUniqueKey(typeof(TimeLineStoredFilter), "StoredFilter", 1);
 		
-			storedFilter.StoredFilterCollection = 
+			storedFilter.ParentCollection = 
 				(TimeLineStoredFilterCollection)collection;
 			
 			AddItem(storedFilter);

@@ -76,7 +76,7 @@ namespace Janus.Windows.UI.CommandBars
                 else if (cmd.CommandType == CommandType.Separator)
                 {
                     if (CommandManager != null)
-                        cmd.SetBaseCommand(CommandManager.GetSeparatorCommand());
+                        cmd.BindTo(CommandManager.GetSeparatorCommand());
                 }
                 else
                 {
@@ -86,7 +86,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         UICommand foundCmd = CommandManager.Commands.FindByKey(cmd.Key);
                         if (foundCmd != null)
-                            cmd.SetBaseCommand(foundCmd);
+                            cmd.BindTo(foundCmd);
                     }
                 }
             }
@@ -200,11 +200,11 @@ namespace Janus.Windows.UI.CommandBars
                             UICommand nc = newManager.Commands.FindByKey(commandSource.Key);
                             if (nc != null)
                             {
-                                bc.SetBaseCommand(nc);
+                                bc.BindTo(nc);
                             }
                             else
                             {
-                                bc.SetBaseCommand(commandSource.BaseCommand);
+                                bc.BindTo(commandSource.BaseCommand);
                             }
 
                             _commands.Replace(commandSource, bc);

@@ -15,7 +15,6 @@ using System.Drawing.Design;
 using System.Windows.Forms;
 using Janus.Windows.Common;
 using Janus.Windows.UI.Internal;
-using Janus.Windows.UI.EditControls;
 using Janus.Windows.Common.Layouts;
 using ImagesState=Janus.Windows.UI.CommandBars.UIStateStyles;
 using System.Drawing.Drawing2D;

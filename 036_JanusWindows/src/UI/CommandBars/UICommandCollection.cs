@@ -219,7 +219,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				UICommand matchingCmd = cm.Commands.GetByKey(cmd.Key);
 				if (matchingCmd != null)
-					cmd.SetBaseCommand(matchingCmd);
+					cmd.BindTo(matchingCmd);
 			}
 		}
 
@@ -237,7 +237,7 @@ namespace Janus.Windows.UI.CommandBars
 					UICommand matchedCmd = cm.Commands.GetByKey(cmd.Key);
 					if (matchedCmd != null && !cmd.IsSeparator())
 					{
-						cmd.SetBaseCommand(matchedCmd);
+						cmd.BindTo(matchedCmd);
 						cmd.SetMergeState(_owner.GetCommandManager().Id, true);
 						mergedNewCommands.InnerList.Add(cmd);
 					}
@@ -657,7 +657,7 @@ namespace Janus.Windows.UI.CommandBars
 								UICommand cmd = _owner.GetCommandManager().Commands.GetByKey(command.Key);
 								if (cmd != null && command != cmd)
 								{
-									command.SetBaseCommand(cmd);
+									command.BindTo(cmd);
 								}
 								else
 								{
@@ -747,7 +747,7 @@ namespace Janus.Windows.UI.CommandBars
 								UICommand cmd = _owner.GetCommandManager().Commands.GetByKey(command.Key);
 								if (cmd != null && command != cmd)
 								{
-									command.SetBaseCommand(cmd);
+									command.BindTo(cmd);
 									return;
 								}
 								else
@@ -911,7 +911,7 @@ namespace Janus.Windows.UI.CommandBars
 								UICommand cmd = _owner.GetCommandManager().Commands.GetByKey(command.Key);
 								if (cmd != null && command != cmd)
 								{
-									command.SetBaseCommand(cmd);
+									command.BindTo(cmd);
 								}
 								else
 								{

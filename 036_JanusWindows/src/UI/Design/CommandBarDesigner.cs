@@ -7,7 +7,6 @@ using System.Security.Permissions;
 using Janus.Windows.UI.CommandBars;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design.Behavior ;
-using Janus.Windows.UI.CommandBars.Design;
 
 namespace Janus.Windows.UI.Design
 {

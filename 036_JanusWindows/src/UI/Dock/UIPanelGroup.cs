@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Janus.Windows.UI.Dock.Internal;
 using System.Drawing.Drawing2D;
 using Janus.Windows.UI.Tab;
-using Janus.Windows.UI.Tab.VisualStyles;
 using Janus.Windows.UI.CommandBars;
 using Janus.Windows.UI.Internal;
 

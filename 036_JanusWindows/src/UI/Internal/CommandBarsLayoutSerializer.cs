@@ -1,6 +1,5 @@
 using Janus.Windows.UI.CommandBars;
 using System.Collections;
-using Janus.Windows.UI.CommandBars.Design;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.Common;
 

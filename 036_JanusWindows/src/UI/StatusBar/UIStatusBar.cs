@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private JNSCJ grip;
 		
-		private UIBarsLicenseProvider.bp _bp;
+		private UIBarsLicenseProvider.BarsLicense _bp;
 		private static bool validated;
 		private static readonly object licenseLock = new object();
 		
@@ -208,11 +208,11 @@ namespace Janus.Windows.UI.StatusBar
 					savedContext = System.ComponentModel.LicenseManager.CurrentContext;
 					try
 					{
-						System.ComponentModel.LicenseManager.CurrentContext = new JNSDI();
+						System.ComponentModel.LicenseManager.CurrentContext = new JNSDD();
 						System.ComponentModel.LicenseManager.LockContext(licenseLock);
 						
 						// Validate the license and check whether we have a valid, non-expired license.
-						this._bp = (UIBarsLicenseProvider.bp) System.ComponentModel.LicenseManager.Validate(typeof(UIStatusBar), this);
+						this._bp = (UIBarsLicenseProvider.BarsLicense) System.ComponentModel.LicenseManager.Validate(typeof(UIStatusBar), this);
 						
 						if (this._bp != null)
 							validated = true;
@@ -231,7 +231,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 			
 			// Validate the license and check whether we have a valid, non-expired license.
-			this._bp = (UIBarsLicenseProvider.bp) System.ComponentModel.LicenseManager.Validate(typeof(UIStatusBar), this);
+			this._bp = (UIBarsLicenseProvider.BarsLicense) System.ComponentModel.LicenseManager.Validate(typeof(UIStatusBar), this);
 		}
 		
 		/// <summary>

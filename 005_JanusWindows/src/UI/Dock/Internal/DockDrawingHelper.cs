@@ -1,7 +1,5 @@
 using System;
 using System.Drawing.Drawing2D;
-using Janus.Windows.Common.Layout;
-using Janus.Windows.UI.TabbedMdi;
 using System.Drawing;
 using Janus.Windows.Common;
 

@@ -8,7 +8,6 @@ namespace Janus.Windows.UI.Dock.Internal
 	using Janus.Windows.UI;
 	using Janus.Windows.UI.Dock;
 	using Janus.Windows.UI.Internal;
-	using Janus.Windows.UI.StateManagement;
 	using System.Windows.Forms;
 	
 	/// <exclude/>

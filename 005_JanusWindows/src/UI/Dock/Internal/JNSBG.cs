@@ -7,7 +7,6 @@ namespace Janus.Windows.UI.Dock.Internal
 	using System.Windows.Forms;
 	using Janus.Windows.UI;
 	using Janus.Windows.UI.Dock;
-	using Janus.Windows.UI.StateManagement;
 	using Janus.Windows.UI.CommandBars;
 	using Janus.Windows.UI.Internal;
 
