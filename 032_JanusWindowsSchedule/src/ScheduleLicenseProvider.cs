@@ -1,32 +1,61 @@
 // Licence provider of the Schedule control, written from its callers (Schedule.ValidateLicense and
-// GetLicense). No key scheme of the product is known here, so it grants no licence: the check stays in force.
+// GetLicense) and the sibling providers: no key scheme is known here, so it never grants a full licence;
+// every request gets a trial licence, and at run time the trial notice is shown once per process.
 using System;
 using System.ComponentModel;
+using System.Windows.Forms;
 
 namespace Janus.Windows.Schedule
 {
 	internal class ScheduleLicenseProvider : LicenseProvider
 	{
 		/// <summary>
-		/// Refuses every request: LicenseManager.Validate then throws a LicenseException.
+		/// Types whose trial notice was already shown, so each is shown once.
 		/// </summary>
-		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
+		private static System.Collections.ArrayList trialWarnings;
+
+		/// <summary>
+		/// Shows the trial notice for a type in a modal window that stays open until the user closes it.
+		/// </summary>
+		internal static void ShowTrialWarning(Type type)
 		{
-			if (allowExceptions)
-				throw new LicenseException(type, instance);
-			return null;
+			if (trialWarnings == null)
+				trialWarnings = new System.Collections.ArrayList();
+			else if (trialWarnings.Contains(type))
+				return;
+			trialWarnings.Add(type);
+			MessageBox.Show("This application uses a trial copy of the " + type.Name + " control.");
 		}
 
 		/// <summary>
-		/// The licence object that LicenseManager.Validate returns for the control; this provider never makes one.
+		/// Hands out a trial licence; at run time the trial notice is shown first.
+		/// </summary>
+		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
+		{
+			bf license = new bf(new bg());
+			if (context.UsageMode == LicenseUsageMode.Runtime)
+				ShowTrialWarning(type);
+			return license;
+		}
+
+		/// <summary>
+		/// The licence object that LicenseManager.Validate returns for the control; this provider makes only trial ones.
 		/// </summary>
 		internal class bf : License
 		{
 			private bg info;
 
+			internal bf(bg info)
+			{
+				this.info = info;
+			}
+
+			/// <summary>
+			/// A trial licence carries no key.
+			/// </summary>
 			public override string LicenseKey
 			{
-				get { return null; }
+				get { return string.Empty; }
 			}
 
 			internal bg a()

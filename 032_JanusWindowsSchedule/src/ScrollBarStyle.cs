@@ -864,7 +864,7 @@ namespace Janus.Windows.Schedule
             get
             {
                 if (this.hoverSelectedSolidBrush == null)
-                    this.hoverSelectedSolidBrush = new SolidBrush(UIRenderer.GetBlendedColor(this.HoverBlendColor, this.HoverBaseColor, (float)this.hoverSelectedBlend));
+                    this.hoverSelectedSolidBrush = new SolidBrush(this.GetHoverColor(this.HoverBlendColor, this.HoverBaseColor, (float)this.hoverSelectedBlend));
                 return this.hoverSelectedSolidBrush;
             }
         }

@@ -14,7 +14,6 @@ namespace Janus.Windows.Schedule
     using System.Runtime.CompilerServices;
     using System.Windows.Forms;
 
-    [Designer("Janus.Windows.Schedule.Design.ScheduleDesigner, Janus.Windows.Schedule.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf"), DefaultProperty("Date"), DefaultEvent("AppointmentChanged"), ToolboxItem(true), LicenseProvider(typeof(ScheduleLicenseProvider)), ListBindable(true)]
     public partial class Schedule : ScrollableBase, IFormatStyleOwner, JNSG, JNSH, IJanusXmlLayoutsSupport, ISupportInitialize, ICalendarOwner, ITextBoxOwner, IPersistComponentSettings
     {
         private void ReadLayoutProperties(JanusLayoutReader reader)

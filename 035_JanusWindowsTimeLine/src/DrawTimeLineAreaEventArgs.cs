@@ -21,6 +21,7 @@ namespace Janus.Windows.TimeLine
 		private OwnerDrawnArea area;
 		private bool handled;
 		private Janus.Windows.TimeLine.Internal.SharedIntKey _auxInt;
+		private Janus.Windows.TimeLine.Internal.LayoutRow previousRow;
 
 		internal DrawTimeLineAreaEventArgs(
 			System.Drawing.Graphics g, TimeLine timeline, OwnerDrawnArea area, Rectangle rect, object itemDraw, Brush foreBrush, System.DateTime dt)
@@ -84,6 +85,20 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
+		/// The row drawn just before this one; the default group row and row header drawing read it
+		/// back to join their borders.
+		/// </summary>
+		internal void a(Janus.Windows.TimeLine.Internal.LayoutRow previousRow)
+		{
+			this.previousRow = previousRow;
+		}
+
+		internal Janus.Windows.TimeLine.Internal.LayoutRow a()
+		{
+			return previousRow;
+		}
+
+		/// <summary>
 		/// Gets the TimeLineRow object.
 		/// </summary>
 		public TimeLineGroupRow GroupRow
@@ -127,7 +142,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		public void PaintBackground()
 		{
-			timeline.PaintBackground(this, itemDraw);
+			timeline.a(this, itemDraw);
 		}
 
 		/// <summary>
@@ -138,7 +153,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (backBrush == null)
-					backBrush = timeline.GetBackgroundBrush(this);
+					backBrush = timeline.c(this);
 				return backBrush;
 			}
 		}
@@ -151,7 +166,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (foreBrush == null)
-					foreBrush = timeline.GetForeBrush(this);
+					foreBrush = timeline.b(this);
 				return foreBrush;
 			}
 		}
@@ -164,7 +179,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if (formatStyle == null)
-					formatStyle = timeline.GetFormatStyle(this);
+					formatStyle = timeline.d(this);
 				return formatStyle;
 			}
 		}

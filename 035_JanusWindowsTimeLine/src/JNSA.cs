@@ -569,7 +569,7 @@ namespace Janus.Windows.TimeLine
         /// <returns>True it the item maches the condition, False otherwise</returns>
         public bool EvaluateItem(TimeLineItem item) 
         {
-            JanusRow row = item.row;
+            JanusRow row = item.dataRow;
             if (row != null)
             {
                 if (this._filterCondition != null)
@@ -631,7 +631,7 @@ namespace Janus.Windows.TimeLine
             get 
             {
                 if (this.TimeLine != null)
-                    return this.TimeLine.TableTL().RootTable;
+                    return this.TimeLine.DataProvider.RootTable;
                  return null;
             }
         }

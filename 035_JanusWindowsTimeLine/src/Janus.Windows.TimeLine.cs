@@ -315,8 +315,8 @@ namespace Janus.Windows.TimeLine
 		private bool isDeserializingItems;
 		private bool gridFormatConditionQueue;
 		private int emptyAreaTop;
-		private Size dataCellMaxVisualized;
-		private Size bottomDataCellMaxVisualized;
+		private int dataCellMaxVisualized;
+		private int bottomDataCellMaxVisualized;
 		private bool calcDirty;
 		private bool pageDirty;
 		private bool resizeDirty;
@@ -352,7 +352,7 @@ namespace Janus.Windows.TimeLine
 		private bool showLastGroupAsRowHeader;
 		private int rowHeaderWidth;
 		private bool allowExpandLastGroup;
-		private bool allRowsCollapsed;
+		private GroupMode allRowsCollapsed;
 		private int defaultTextBasedItemWidth;
 		/// <summary>
 		/// Content serialization makes the designer write out the calendar's own properties instead
@@ -517,7 +517,7 @@ namespace Janus.Windows.TimeLine
 				base.Site = value;
 				if (DesignMode)
 				{
-					Design.DesignHelper.a();
+					Design.DesignHelper.VerifyComponentAssemblyLoaded();
 				}
 			}
 		}
@@ -645,7 +645,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (loadLayouts)
 			{
-				a(info, default(PersistenceMode));
+				ReadLayout(info, default(PersistenceMode));
 			}
 			else
 			{
@@ -659,7 +659,7 @@ namespace Janus.Windows.TimeLine
 					info.DeserializeObject("ᒯᓒᓎᓕᓍᓜ", Fields);
 				}
 				v();
-				a(null, new BindingMemberInfo(""), false);
+				SetDataConnection(null, new BindingMemberInfo(""), false);
 				PropertyValue itemsValue = info["ᒲᓝᓎᓖᓜ"];
 				itemsValue.DeserializeObject(items);
 			}
@@ -1169,10 +1169,10 @@ namespace Janus.Windows.TimeLine
 					if (zero != System.TimeSpan.Zero)
 					{
 						System.DateTime dateTime = selectionAnchor.Add(zero);
-						// The new range starts at the moved anchor and spans a(dateTime, false)
+						// The new range starts at the moved anchor and spans GetDstDifference(dateTime, false)
 						// seconds. FirstDate is moved when the range starts before the visible
 						// start or ends at or past lastDate.
-						System.DateTime dateTime2 = dateTime.AddSeconds((double)a(dateTime, false));
+						System.DateTime dateTime2 = dateTime.AddSeconds((double)GetDstDifference(dateTime, false));
 						selectionAnchor = dateTime;
 						if (dateTime < firstDate)
 						{

@@ -1148,9 +1148,9 @@ namespace Janus.Windows.TimeLine
                     if (Control.ModifierKeys == Keys.Control || Control.ModifierKeys == Keys.Shift)
                     {
                         if (SelectedItems.Contains(gr))
-                            RemoveFromSelection(gr);
+                            SelectedItems.Remove(gr);
                         else
-                            AddToSelection(gr);
+                            SelectedItems.Add(gr);
                         Invalidate();
                         return;
                     }
@@ -1166,7 +1166,7 @@ namespace Janus.Windows.TimeLine
                     this.zo = true;
                 }
                 // Otherwise the group replaces the whole selection.
-                AddToSelection(gr);
+                selectedItems.Add(gr);
 
                 Invalidate();
             }

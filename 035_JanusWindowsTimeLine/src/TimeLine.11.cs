@@ -1002,7 +1002,7 @@ namespace Janus.Windows.TimeLine
             // after the image.
             if ( this.adz && item.HasContent() && r.Width > 0 )
             {
-                string text = GetItemText( item );
+                string text = GetItemString( item );
 
                 if ( fontBrush != null ) 
                 {
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.TimeLine
             }
 
             // The dot style is applied to whichever pen was chosen, themed or plain.
-            if (this.GridLineStyle == GridLineStyle.Dot)
+            if (this.GridLineStyle == GridLineStyle.SmallDots)
                 pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 
             // Vertical GridLines

@@ -188,7 +188,7 @@ namespace Janus.Windows.TimeLine
 						Rectangle groupBounds = row.Bounds;
 						DrawTimeLineAreaEventArgs groupArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.GroupRow, groupBounds, row, null, DateTime.MinValue);
 						groupArgs.a(previousRow);
-						this.a(groupArgs);
+						this.RaiseDrawTimeLineArea(groupArgs);
 						if (!groupArgs.Handled)
 						{
 							TimeLineGroupRow groupRow = this.GetGroupRow(row.Node);
@@ -214,7 +214,7 @@ namespace Janus.Windows.TimeLine
 								}
 								DrawTimeLineAreaEventArgs headerArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, ownerDrawBounds, row, null, DateTime.MinValue);
 								headerArgs.a(previousRow);
-								this.a(headerArgs);
+								this.RaiseDrawTimeLineArea(headerArgs);
 								handled = headerArgs.Handled;
 								if (!handled)
 								{
@@ -242,7 +242,7 @@ namespace Janus.Windows.TimeLine
 						{
 							DrawTimeLineAreaEventArgs partialArgs = new DrawTimeLineAreaEventArgs(g, this, OwnerDrawnArea.RowHeader, row.TextBounds, row, null, DateTime.MinValue);
 							partialArgs.a(previousRow);
-							this.a(partialArgs);
+							this.RaiseDrawTimeLineArea(partialArgs);
 							if (!partialArgs.Handled)
 							{
 								this.DrawRowHeader(g, headerTop, row, row.GroupRow, previousRow, textRenderer, rowHeaderThemed, rowHeaderVisualStyle, groupRowStyle, clipRectangle, true);
@@ -425,10 +425,10 @@ namespace Janus.Windows.TimeLine
 			{
 				if (expanded)
 				{
-					JNSZ.b(g, arrowBounds);
+					JNSZ.DrawExpandedGlyph(g, arrowBounds);
 					return;
 				}
-				JNSZ.a(g, arrowBounds);
+				JNSZ.DrawCollapsedGlyph(g, arrowBounds);
 				return;
 			}
 			GraphicsPath path = new GraphicsPath();
@@ -488,7 +488,7 @@ namespace Janus.Windows.TimeLine
 			{
 				boxBounds = new Rectangle(0, 0, 16, 16);
 			}
-			else if (appearance != Appearance.Normal)
+			else if (appearance != Appearance.Regular)
 			{
 				boxBounds = new Rectangle(0, 0, 11, 11);
 			}
@@ -529,7 +529,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (!themed)
 				{
-					if (appearance != Appearance.Normal)
+					if (appearance != Appearance.Regular)
 					{
 						boxBounds.Inflate(-3, -3);
 						boxBounds.Width -= 1;
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
 					boxBounds.Inflate(-3, -3);
 				}
 			}
-			ExpandBoxStyle boxStyle = this.a(expanded, visualStyle);
+			ExpandBoxStyle boxStyle = this.NormalizeExpandBoxStyle(expanded, visualStyle);
 			if (boxStyle == ExpandBoxStyle.Arrows)
 			{
 				this.DrawExpandArrow(g, bounds, expanded, hot);
@@ -974,7 +974,7 @@ namespace Janus.Windows.TimeLine
 			if (this.isInitializing)
 			{
 				this.isInitializing = false;
-				this.currentLayout = this.layouts.arr();
+				this.currentLayout = this.layouts.FindLayout();
 				if (this.currentLayout != null && this.currentLayout != this.aam)
 				{
 					this.currentLayout.isCurrent = true;
@@ -989,14 +989,14 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Calls aqz on every condition in the collection that FormatConditions exposes. It runs
+		/// Calls InitializeInternals on every condition in the collection that FormatConditions exposes. It runs
 		/// from EndInit, after the initialization flag has been cleared.
 		/// </summary>
 		private void PrepareFormatConditions()
 		{
 			foreach (TimeLineFormatCondition condition in this.formatConditions)
 			{
-				condition.aqz();
+				condition.InitializeInternals();
 			}
 		}
 

@@ -128,7 +128,7 @@ namespace Janus.Windows.TimeLine
                 }
                 Brush brush = intervalStyle.GetForeBrush(this.EffectiveForeColor);
                 DrawTimeLineAreaEventArgs drawArgs = new DrawTimeLineAreaEventArgs(graphics, this, OwnerDrawnArea.BottomTierInterval, TimeLineHelper.ToRectangle(intervalBounds), null, brush, date);
-                this.a(drawArgs);
+                this.RaiseDrawTimeLineArea(drawArgs);
                 // When drawArgs comes back with Handled set, the built-in label is skipped, but
                 // the tick mark below is still drawn.
                 if (!drawArgs.Handled)
@@ -171,7 +171,7 @@ namespace Janus.Windows.TimeLine
             DateTime now = DateTime.Now;
             if ((this.FirstDate < now) && (this.LastDate > now))
             {
-                double offset = this.a(this.minDate, now);
+                double offset = this.DateToPixel(this.minDate, now);
                 float x = this.ClientRectangle.Left + ((float) ((offset - this.begPos) * this.scaleHeight));
                 Color startColor = Color.FromArgb(0xef, 0xe2, 0xbc);
                 Color endColor = Color.FromArgb(0xf8, 0xce, 0x6a);
@@ -265,14 +265,14 @@ namespace Janus.Windows.TimeLine
             // 09:00 to Wed 00:00 and Mon 09:00 to Tue 17:00 request Mon through Wed.
             if (endTime.Date == endTime)
             {
-                hourRanges = this.WorkingHourSchema.asb(new DateRange(startTime.Date, endTime.Date));
+                hourRanges = this.WorkingHourSchema.GetWorkingHoursRanges(new DateRange(startTime.Date, endTime.Date));
             }
             else
             {
-                hourRanges = this.WorkingHourSchema.asb(new DateRange(startTime.Date, endTime.Date.AddDays(1.0)));
+                hourRanges = this.WorkingHourSchema.GetWorkingHoursRanges(new DateRange(startTime.Date, endTime.Date.AddDays(1.0)));
             }
-            // The step length in seconds comes from b(startTime, false).
-            TimeSpan step = new TimeSpan(0, 0, this.b(startTime, false));
+            // The step length in seconds comes from GetBottomTierDifference(startTime, false).
+            TimeSpan step = new TimeSpan(0, 0, this.GetBottomTierDifference(startTime, false));
             DateTime current = startTime;
             // The last slice may extend past endTime. For example, a 90-minute span with a
             // 60-minute step checks two full hours.

@@ -210,9 +210,9 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), VisualStyle);
 			}
-			// Whether VisualStyleAreas is written depends on its own a() check. On load, the same
-			// key is deserialized into ot rather than assigned through the property.
-			if (VisualStyleAreas.a())
+			// Whether VisualStyleAreas is written depends on its own ShouldSerialize() check. On load, the same
+			// key is deserialized into themedAreasStyle rather than assigned through the property.
+			if (VisualStyleAreas.ShouldSerialize())
 			{
 				writer.AddValue(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), VisualStyleAreas);
 			}
@@ -296,7 +296,7 @@ namespace Janus.Windows.TimeLine
 			reader.DeserializeObject(global::a.apr("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), ScrollBarStyle);
 			ResetWatermarkImage();
 			reader.DeserializeObject(global::a.apr("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), watermarkImage);
-			reader.DeserializeObject(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), ot);
+			reader.DeserializeObject(global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), themedAreasStyle);
 			VisualStyle = (VisualStyle)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), typeof(VisualStyle), VisualStyle.Standard);
 			OfficeColorScheme = (OfficeColorScheme)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), typeof(OfficeColorScheme), OfficeColorScheme.Default);
 			OfficeCustomColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
@@ -357,7 +357,7 @@ namespace Janus.Windows.TimeLine
 				}
 				if (value != null)
 				{
-					afp = a((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
+					afp = _RowAtPoint((int)currentItem.itemBounds.Location.X, (int)currentItem.itemBounds.Location.Y);
 					// This early return skips the Invalidate below, so the explicit repaint
 					// happens only when the current item is cleared.
 					return;
@@ -440,8 +440,8 @@ namespace Janus.Windows.TimeLine
 			}
 			if (layout == null || layout.LayoutString == global::a.apr(""))
 			{
-				a(new JanusLayoutReader(), default(PersistenceMode));
-				a((object)null, new System.Windows.Forms.BindingMemberInfo(global::a.apr("")), true);
+				ReadLayout(new JanusLayoutReader(), default(PersistenceMode));
+				SetDataConnection((object)null, new System.Windows.Forms.BindingMemberInfo(global::a.apr("")), true);
 			}
 			else
 			{
@@ -454,7 +454,7 @@ namespace Janus.Windows.TimeLine
 				{
 					layoutData.DeserializeObject(this);
 				}
-				a(currentLayout.DataSource, new System.Windows.Forms.BindingMemberInfo(currentLayout.DataMember), true);
+				SetDataConnection(currentLayout.DataSource, new System.Windows.Forms.BindingMemberInfo(currentLayout.DataMember), true);
 				if (!isInitializing)
 				{
 					OnLayoutLoad(EventArgs.Empty);

@@ -331,7 +331,7 @@ namespace Janus.Windows.TimeLine
 
 				// Restores whichever stored layout is marked as current. Only the branch with no
 				// current layout raises LayoutLoad here.
-				TimeLineLayout currentLayout = layouts.FindCurrent();
+				TimeLineLayout currentLayout = layouts.FindLayout();
 
 				if (currentLayout != null)
 				{
@@ -453,7 +453,7 @@ namespace Janus.Windows.TimeLine
 				{					
 					this.itemSizeMode = value;
 					
-					ArrangeControlContents();
+					_RecalculateLayout();
 					Render();
 				}
 			}
@@ -564,7 +564,7 @@ namespace Janus.Windows.TimeLine
 			// that day name.
 			if (format2 == "???")
 			{
-				testCase2 = info.GetAbbreviatedDayName((DayOfWeek)start);
+				testCase2 = info.GetAbbreviatedDayName((System.DayOfWeek)start);
 			}
 
 			else
@@ -579,7 +579,7 @@ namespace Janus.Windows.TimeLine
 
 						if (format2.IndexOf("???", 0) >= 0)
 						{
-							string helper = info.GetAbbreviatedDayName((DayOfWeek)start);
+							string helper = info.GetAbbreviatedDayName((System.DayOfWeek)start);
 							testCase2 = testCase2.Replace("???", helper);
 						}
 					}
@@ -806,7 +806,7 @@ namespace Janus.Windows.TimeLine
 				this.Scroller.ChangeVisualStyle(this.OfficeCustomColor);
 			}
 
-			this.ArrangeControlContents();
+			this._RecalculateLayout();
 		}
 		
 		/// <summary>
@@ -838,7 +838,7 @@ namespace Janus.Windows.TimeLine
 			if (invalidArea == ThemedArea.Border)
 			{
 				base.InvalidateAreasStyle(invalidArea);
-				this.ArrangeControlContents();
+				this._RecalculateLayout();
 				
 				return;
 			}
@@ -974,7 +974,7 @@ namespace Janus.Windows.TimeLine
 				// These steps also run when the new manager is null, leaving an empty, repainted
 				// control.
 				this.ClearTimeLineItem();
-				this.ArrangeControlContents();
+				this._RecalculateLayout();
 				this.Render();
 			}
 		}
@@ -1032,7 +1032,7 @@ namespace Janus.Windows.TimeLine
 				if (this.allowExpandLastGroup != value)
 				{			
 					this.allowExpandLastGroup = value;
-					this.ArrangeControlContents();
+					this._RecalculateLayout();
 				}
 			}
 		}
@@ -1055,7 +1055,7 @@ namespace Janus.Windows.TimeLine
 				if (this.rowHeaderWidth != value)
 				{			
 					this.rowHeaderWidth = value;
-					this.ArrangeControlContents();
+					this._RecalculateLayout();
 				}
 			}
 		}
@@ -1115,7 +1115,7 @@ namespace Janus.Windows.TimeLine
 				if (this.showLastGroupAsRowHeader != value)
 				{			
 					this.showLastGroupAsRowHeader = value;
-					this.ArrangeControlContents();
+					this._RecalculateLayout();
 				}
 			}
 		}

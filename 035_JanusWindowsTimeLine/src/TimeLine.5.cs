@@ -309,7 +309,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void OnRowRemoved(JanusRow row)
 		{
-			TimeLineItem item = ItemRowHelper.GetItem(row);
+			TimeLineItem item = Janus.Windows.TimeLine.Data.JNSK.a(row);
 			if (item != null)
 			{
 				// Contains is checked first, so Remove runs only for an item that is actually
@@ -1106,7 +1106,7 @@ namespace Janus.Windows.TimeLine
                 {
                     if (_row.Visible)
                     {
-                        TimeLineItem item = ItemRowHelper.GetItem(_row);
+                        TimeLineItem item = Janus.Windows.TimeLine.Data.JNSK.a(_row);
                         if (item != null)
                         {
                             item.RowIndex = 0;

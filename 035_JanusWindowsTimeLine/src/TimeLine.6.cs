@@ -75,7 +75,7 @@ namespace Janus.Windows.TimeLine
 
             // The binding is reset with a null source and an empty member only after the table
             // structure is complete.
-            SetDataBinding(null, new BindingMemberInfo(""), true);
+            this.SetDataConnection(null, new BindingMemberInfo(""), true);
         }
 
         [Browsable(false)]

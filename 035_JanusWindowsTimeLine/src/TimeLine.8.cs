@@ -569,7 +569,7 @@ namespace Janus.Windows.TimeLine
                     this.currentItem = item;
                     // The group for the focused item is found from the item's own position through
                     // a(x, y).
-                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -633,7 +633,7 @@ namespace Janus.Windows.TimeLine
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -698,7 +698,7 @@ namespace Janus.Windows.TimeLine
                     this.b(dataRow);
                     base.Update();
                     this.currentItem = item;
-                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -714,7 +714,7 @@ namespace Janus.Windows.TimeLine
                     this.SetSelection(this.currentItem);
                     this.b(row2);
                     base.Update();
-                    this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                    this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     return;
                 }
             }
@@ -779,7 +779,7 @@ namespace Janus.Windows.TimeLine
                     // forced paint.
                     if (this.currentItem != null)
                     {
-                        this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                        this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }
@@ -799,7 +799,7 @@ namespace Janus.Windows.TimeLine
                     this.currentItem = item;
                     if (this.currentItem != null)
                     {
-                        this.afp = this.a((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
+                        this.afp = this._RowAtPoint((int)this.currentItem.itemBounds.Location.X, (int)this.currentItem.itemBounds.Location.Y);
                     }
                     return;
                 }

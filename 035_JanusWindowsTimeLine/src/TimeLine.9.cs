@@ -113,13 +113,13 @@ namespace Janus.Windows.TimeLine
 					if (g1.RowType == RowType.Group)
 					{
 						var grow = g1.Node as JanusGroupRow;
-						return _GroupRowFromJanusGroupRow(grow);
+						return GetGroupRow(grow);
 					}
 					g1 = g1.ParentRow;
 					while (g1 != null)
 					{
 						if (g1.RowType == RowType.Group)
-							return _GroupRowFromJanusGroupRow(g1.Node);
+							return GetGroupRow(g1.Node);
 						g1 = g1.ParentRow;
 					}
 				}
@@ -565,7 +565,7 @@ namespace Janus.Windows.TimeLine
 		{
 			// The ArrayList from items is copied into a typed array in the same order, so an empty
 			// match gives an empty array.
-			ArrayList arr = items.GetItemsFromRange(range);
+			ArrayList arr = items.GetItemsInRange(range);
 			TimeLineItem[] itms = new TimeLineItem[arr.Count];
 			int count = 0;
 			foreach (TimeLineItem item in arr)
@@ -706,7 +706,7 @@ namespace Janus.Windows.TimeLine
 								text = toolTipItem.Text;
 								break;
 							case ItemToolTip.UseToolTipMember:
-								text = _GetToolTipMemberText(toolTipItem);
+								text = GetToolTipMemberValue(toolTipItem);
 								break;
 						}
 
@@ -975,7 +975,7 @@ namespace Janus.Windows.TimeLine
 					if (tItem.Item == this.currentItem)
 						dragItem = newTimeLineItem;
                     
-					tItem.Item.Visible = false;
+					tItem.Item.IsVisible = false;
 				}
 				else
 				{
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.TimeLine
 			// Originals are shown again whether or not the drop was processed.
 			foreach (TimeLineItem item in afb)
 			{
-				item.OriginalItem.Visible = true;
+				item.OriginalItem.IsVisible = true;
 			}
 
 			aff = false;

@@ -671,6 +671,7 @@ namespace Janus.Windows.TimeLine
     [Flags]
     internal enum PersistenceMode
     {
+        None                 = 0,
         Fields               = 1,
         StoredFilters        = 2,
         FilterCondition      = 4,

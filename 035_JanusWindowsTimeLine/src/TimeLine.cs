@@ -274,7 +274,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                 bool flag = dataSource != value;
                 // The current binding member dataMember is kept, so changing only the source rebinds it
                 // with the same member path.
-                this.a(value, dataMember, false);
+                this.SetDataConnection(value, dataMember, false);
                 dataSource = value;
                 if (this.dataSource is System.ComponentModel.IComponent)
                     if (flag)
@@ -304,8 +304,8 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         {
             object dataSource = this.DataSource;
             System.Windows.Forms.BindingMemberInfo dataMember = this.dataMember;
-            this.a(null, new System.Windows.Forms.BindingMemberInfo(), true);
-            this.a(dataSource, dataMember, true);
+            this.SetDataConnection(null, new System.Windows.Forms.BindingMemberInfo(), true);
+            this.SetDataConnection(dataSource, dataMember, true);
         }
         
         /// <summary>
@@ -314,7 +314,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
         /// </summary>
         public void SetDataBinding(object dataSource, string dataMember)
         {
-            this.a(dataSource, new System.Windows.Forms.BindingMemberInfo(dataMember), true);
+            this.SetDataConnection(dataSource, new System.Windows.Forms.BindingMemberInfo(dataMember), true);
             Q();
         }
         
@@ -408,7 +408,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                     // The new condition is given the root table as its owner before it is
                     // deserialized, so it can be read against the table's fields.
                     Janus.Windows.TimeLine.TimeLineFilterCondition tfc = new Janus.Windows.TimeLine.TimeLineFilterCondition();
-                    tfc.a((Janus.Data.IConditionOwner)(dataManager.RootTable));
+                    tfc.BaseOwner = (Janus.Data.IConditionOwner)(dataManager.RootTable);
                     pv.DeserializeObject(tfc);
                     dataManager.RootTable.FilterCondition = tfc;
                 }

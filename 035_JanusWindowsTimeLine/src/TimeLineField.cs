@@ -366,7 +366,7 @@ namespace Janus.Windows.TimeLine
 						BaseDataMember = this.TimeLine.StartTimeMember;
 						return;
 					case DataMemberMapping.DescriptionMember:
-						BaseDataMember = this.TimeLine.DescriptionMember;
+						BaseDataMember = this.TimeLine.TextMember;
 						return;
 					case DataMemberMapping.EstimatedStartTimeMember:
 						BaseDataMember = this.TimeLine.EstimatedStartTimeMember;
@@ -391,7 +391,7 @@ namespace Janus.Windows.TimeLine
 			get { return this.type; }
 			set
 			{
-				if (this.TimeLine != null && !this.TimeLine.BaseIsUnbound)
+				if (this.TimeLine != null && this.TimeLine.UpdateListMode)
 				{
 					throw new InvalidOperationException("Changing 'TypeCode' is only possible in the unbound mode.");
 				}
@@ -410,7 +410,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				TypeCode tc = this.type;
-				if (TimeLine != null && !TimeLine.BaseIsUnbound && BasePropertyDescriptor != null)
+				if (TimeLine != null && TimeLine.UpdateListMode && BasePropertyDescriptor != null)
 				{
 					return BasePropertyDescriptor.PropertyType;
 				}

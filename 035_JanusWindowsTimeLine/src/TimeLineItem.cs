@@ -24,8 +24,8 @@ namespace Janus.Windows.TimeLine
         bool visibleItem = true;
         internal int flags = -1;
         internal TimeSpan duration = TimeSpan.Zero;
-        DateTime startTime = DateTime.MinValue;
-        DateTime endTime = DateTime.MinValue;
+        internal DateTime startTime = DateTime.MinValue;
+        internal DateTime endTime = DateTime.MinValue;
         internal DateTime estimatedEndTime = DateTime.MinValue;
         string text = "";
         string toolTip = "";
@@ -162,7 +162,7 @@ namespace Janus.Windows.TimeLine
                     try
                     {
                         Type t = Type.GetType(valueType);
-                        tag = PropertyValue.ConvertValue(tagval, t);
+                        tag = PropertyValue.ConvertValue((string)tagval, t);
                     }
                     catch { tag = tagval; }
                 }
@@ -208,7 +208,7 @@ namespace Janus.Windows.TimeLine
                 }
             }
         }
-        DateTime estimatedStartTime = DateTime.MinValue;
+        internal DateTime estimatedStartTime = DateTime.MinValue;
         /// <summary>
         /// TimeLineItem Class
         /// </summary>
@@ -490,7 +490,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldKey];
+                Janus.Data.IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldKey];
                 if (field != null)
                     return this.dataRow.GetValue(field);
             }
@@ -506,7 +506,7 @@ namespace Janus.Windows.TimeLine
         {
             if (dataRow != null)
             {
-                IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldIndex];
+                Janus.Data.IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldIndex];
                 return dataRow.GetValue(field);
             }
             return null;
@@ -768,7 +768,7 @@ namespace Janus.Windows.TimeLine
         }
 
         internal void OnItemChanged(ItemChange change) { if (this.TimeLine != null) this.TimeLine.OnItemChanged(this, change); }
-        internal void OnItemChanging(ItemChangeCancelEventArgs arg) { if (this.TimeLine != null) this.TimeLine.OnItemChanging(arg); }
+        internal void OnItemChanging(ItemChangeCancelEventArgs arg) { if (this.TimeLine != null) this.TimeLine.RaiseItemChanging(arg); }
         // end time
         /// <summary>
         /// Gets or sets the end time. 
@@ -1156,9 +1156,9 @@ namespace Janus.Windows.TimeLine
             {
                 if (this.TimeLine != null)
                 {
-                    JanusRow row = TimeLine.timeLineSource.FindDataRow(this.DataRow);
+                    JanusRow row = TimeLine.DataProvider.FindDataRow(this.DataRow);
                     if (row != null)
-                        return TimeLine.GetTimeLineGroupRow(row.ParentRow);
+                        return TimeLine.GetGroupRow(row.ParentRow);
                 }
 
                 return null;

@@ -286,7 +286,7 @@ namespace Janus.Windows.TimeLine
 		private string Replace(string str)
 		{
 			string txt = str;
-			if (timeLine.TimeFormat == TimeFormat.Regular)
+			if (timeLine.TimeFormat == TimeFormat.TwentyFourHours)
 				txt = txt.Replace("<time>", DateTime.Now.ToShortTimeString());
 			else
 				txt = txt.Replace("<time>", DateTime.Now.ToString("hh:mm tt"));
@@ -452,10 +452,10 @@ namespace Janus.Windows.TimeLine
 		{
 			//Populate the cache
 			drawingManager = new DrawingElementCollection();
-			if (timeLine.AdapterController.RootRow != null)
+			if (timeLine.DataProvider.RootRow != null)
 			{
-				DrawingElement element = new DrawingElement(RowType.SourceRow, (JanusRow)timeLine.AdapterController.RootRow, null);
-				PopulateHierarchyList(g, ((JanusRow)timeLine.AdapterController.RootRow).Rows, element);
+				DrawingElement element = new DrawingElement(RowType.SourceRow, (JanusRow)timeLine.DataProvider.RootRow, null);
+				PopulateHierarchyList(g, ((JanusRow)timeLine.DataProvider.RootRow).Rows, element);
 				BeTruePagePositions();
 			}
 		}
@@ -522,7 +522,7 @@ namespace Janus.Windows.TimeLine
 			}
 			if (timeLine.Groups.Count == 0)
 			{
-				foreach(JanusRow row in ((JanusRow)timeLine.AdapterController.RootRow).Rows)
+				foreach(JanusRow row in ((JanusRow)timeLine.DataProvider.RootRow).Rows)
 				{
 					if (row.Visible)
 					{
@@ -1323,7 +1323,7 @@ namespace Janus.Windows.TimeLine
 			{
 				pen = new Pen(Color.Black);
 			}
-			if (this.TimeLine.GridLineStyle == GridLineStyle.Dotted)
+			if (this.TimeLine.GridLineStyle == GridLineStyle.SmallDots)
 			{
 				pen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
 			}

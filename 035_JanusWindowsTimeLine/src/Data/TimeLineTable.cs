@@ -55,13 +55,13 @@ namespace Janus.Windows.TimeLine.Data
 
 		protected override int CompareDataRows(JanusDataRow drx, JanusDataRow dry)
 		{
-			if ((object)drx.RootRow == (object)this.OwnerTimeLine.Table.NonGroupedRootRow)
+			if ((object)drx.RootRow == (object)this.OwnerTimeLine.DataProvider.NonGroupedRootRow)
 			{
 				return base.CompareDataRows(drx, dry);
 			}
 			
-			TimeLineItem itemx = TimeLineDataHelper.GetItem(drx);
-			TimeLineItem itemy = TimeLineDataHelper.GetItem(dry);
+			TimeLineItem itemx = JNSK.a(drx);
+			TimeLineItem itemy = JNSK.a(dry);
 
 			if (itemx == null || itemy == null)
 				return base.CompareDataRows(drx, dry);
@@ -111,7 +111,7 @@ namespace Janus.Windows.TimeLine.Data
 				if (this.OwnerTimeLine.GroupMode == GroupMode.Collapsed)
 				{
 					if (this.OwnerTimeLine.RowHeaderGroupMode == GroupMode.Expanded)
-						this.ExpandGroupRows(this.OwnerTimeLine.Table.RootRow, lastGroup);
+						this.ExpandGroupRows(this.OwnerTimeLine.DataProvider.RootRow, lastGroup);
 				}
 				else
 				{

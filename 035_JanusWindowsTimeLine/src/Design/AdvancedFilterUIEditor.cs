@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine.Design
             this.panel1.Controls.Add(this.groupBox);
             this.Controls.Add(this.panel1);
             this.ThemedAreas = ThemedArea.None;
-            this.scrollBarSettings.ButtonAppearance = Appearance.Light3D;
+            this.scrollBarSettings.ButtonAppearance = Janus.Windows.TimeLine.Appearance.Light3D;
         }
 
         private void OnGroupBoxFocusChanged(object sender, EventArgs e)

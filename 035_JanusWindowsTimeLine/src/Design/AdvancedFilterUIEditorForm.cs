@@ -154,7 +154,7 @@ namespace Janus.Windows.TimeLine.Design
             this.groupBoxHeader1.FilterCondition = this.FilterCondition;
             if (this.FilterCondition != null)
             {
-                this.button1.Enabled = !this.FilterCondition.IsEmpty() || this.FilterCondition.IsComposite;
+                this.button1.Enabled = !this.FilterCondition.IsEmptyCondition || this.FilterCondition.IsComposite;
             }
             else
             {
@@ -238,7 +238,7 @@ namespace Janus.Windows.TimeLine.Design
                 }
                 else
                 {
-                    condition1.GetParentCondition().RemoveCondition(condition1);
+                    condition1.ParentCondition.RemoveCondition(condition1);
                     this.editor.FilterCondition = this.editor.FilterCondition;
                 }
             }

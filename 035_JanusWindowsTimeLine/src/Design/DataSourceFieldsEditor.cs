@@ -27,7 +27,7 @@ namespace Janus.Windows.TimeLine.Design
 				return value;
 			}
 			ListBox listBox = new ListBox();
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			listBox.MouseUp += new MouseEventHandler(OnListBoxMouseUp);
 			int selectedIndex = -1;
 			if (timeLine.DataSource != null)

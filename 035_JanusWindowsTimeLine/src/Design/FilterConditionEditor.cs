@@ -37,13 +37,13 @@ namespace Janus.Windows.TimeLine.Design
                 FilterConditionEditorForm dialog = new FilterConditionEditorForm();               
                 dialog.Filter = condition;
                 if (context.Instance is TimeLineStoredFilter)
-                    dialog.ConditionOwner = ((TimeLineStoredFilter)context.Instance).TimeLine.Source;
+                    dialog.ConditionOwner = (Janus.Data.IConditionOwner)((TimeLineStoredFilter)context.Instance).TimeLine.DataProvider.RootTable;
                 else if (context.Instance is TimeLineGroupHeaderTotal)
-                    dialog.ConditionOwner = ((TimeLineGroupHeaderTotal)context.Instance).TimeLine.Source;
+                    dialog.ConditionOwner = (Janus.Data.IConditionOwner)((TimeLineGroupHeaderTotal)context.Instance).TimeLine.DataProvider.RootTable;
                 else if (context.Instance is TimeLineFormatCondition)
-                    dialog.ConditionOwner = ((TimeLineFormatCondition)context.Instance).TimeLine.Source;
+                    dialog.ConditionOwner = (Janus.Data.IConditionOwner)((TimeLineFormatCondition)context.Instance).TimeLine.DataProvider.RootTable;
                 else
-                    dialog.ConditionOwner = ((TimeLine)context.Instance).Source;
+                    dialog.ConditionOwner = (Janus.Data.IConditionOwner)((TimeLine)context.Instance).DataProvider.RootTable;
                 dialog.Text = context.PropertyDescriptor.Name;
                 dialog.ShowDialog();
                 if (dialog.DialogResult == DialogResult.OK)

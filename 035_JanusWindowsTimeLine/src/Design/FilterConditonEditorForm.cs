@@ -208,7 +208,7 @@ namespace Janus.Windows.TimeLine.Design
                 if (this.enteredCondition != this.filter)
                 {
                     bool isLast = false;
-                    string text1 = this.filter.a(this.enteredCondition, ref isLast);
+                    string text1 = this.filter.GetQuery(this.enteredCondition, ref isLast);
                     string text2 = this.enteredCondition.ToString();
                     format1.SetMeasurableCharacterRanges(new CharacterRange[]{
                                                                                  new System.Drawing.CharacterRange(text1.Length, text2.Length)});
