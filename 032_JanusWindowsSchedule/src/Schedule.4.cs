@@ -1076,7 +1076,7 @@ namespace Janus.Windows.Schedule
 				{
 					if (appointment.Schedule == null)
 						appointment.schedule = this;
-					if (!FilterConditionApplied.IsMatch(appointment) && appointments.Contains(appointment))
+					if (!FilterConditionApplied.Evaluate(appointment) && appointments.Contains(appointment))
 					{
 						appointment.removingByFilter = true;
 						appointments.FastRemove(appointment);
@@ -1124,7 +1124,7 @@ namespace Janus.Windows.Schedule
 
 				// A failed filter match removes the appointment from jm; a match does not add it
 				// back.
-				if (FilterConditionApplied != null && !FilterConditionApplied.IsMatch(appointment) && appointments.Contains(appointment))
+				if (FilterConditionApplied != null && !FilterConditionApplied.Evaluate(appointment) && appointments.Contains(appointment))
 				{
 					appointment.removingByFilter = true;
 					appointments.FastRemove(appointment);
@@ -1196,7 +1196,7 @@ namespace Janus.Windows.Schedule
 					// leaves jm and a matching one absent from jm is added back.
 					if (FilterConditionApplied != null)
 					{
-						bool matches = FilterConditionApplied.IsMatch(appointment);
+						bool matches = FilterConditionApplied.Evaluate(appointment);
 						if (!matches)
 						{
 							if (appointments.Contains(appointment))

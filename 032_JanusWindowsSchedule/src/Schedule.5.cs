@@ -147,7 +147,7 @@ namespace Janus.Windows.Schedule
                     if (a.Schedule == null)
                         a.owner = this;
 
-                    if (!this.FilterConditionApplied.IsValid(a))
+                    if (!this.FilterConditionApplied.Evaluate(a))
                     {
                         if (this.appointments.Contains(a))
                         {

@@ -1086,6 +1086,20 @@ namespace Janus.Windows.Schedule
             }
             return false;
         }
+        /// <summary>
+        /// The filter condition in force: the condition itself, or the one a stored filter holds;
+        /// null when no filter is set.
+        /// </summary>
+        internal ScheduleFilterCondition FilterConditionApplied
+        {
+            get
+            {
+                if (this.filterCondition == null)
+                    return null;
+                return this.filterCondition.FilterCondition;
+            }
+        }
+
         internal ScheduleLicenseProvider.bg GetLicense()
         {
             // Returns the result of a() on the licence object that ValidateLicense obtained.

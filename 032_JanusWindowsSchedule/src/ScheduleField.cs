@@ -155,7 +155,7 @@ namespace Janus.Windows.Schedule
                     if (this.Schedule != null)
                     {
                         if (this.Schedule.FilterConditionApplied != null &&
-                            this.Schedule.FilterConditionApplied.IsDataMemberSubFilter(this))
+                            this.Schedule.FilterConditionApplied.UsesField(this))
                         {
                             this.Schedule.InvalidateFilter();
                         }
@@ -174,7 +174,7 @@ namespace Janus.Windows.Schedule
                         // The filter is invalidated only when it uses this field, and the view is
                         // redrawn before dataMember changes.
                         if (this.Schedule.FilterConditionApplied != null &&
-                            this.Schedule.FilterConditionApplied.IsDataMemberSubFilter(this))
+                            this.Schedule.FilterConditionApplied.UsesField(this))
                         {
                             this.Schedule.InvalidateFilter();
                         }
@@ -208,7 +208,7 @@ namespace Janus.Windows.Schedule
                     if (this.Schedule != null)
                     {
                         if (this.Schedule.FilterConditionApplied != null &&
-                            this.Schedule.FilterConditionApplied.IsDataMemberSubFilter(this))
+                            this.Schedule.FilterConditionApplied.UsesField(this))
                         {
                             this.Schedule.InvalidateFilter();
                         }

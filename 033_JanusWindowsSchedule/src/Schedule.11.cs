@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule
 			// it.
 			if (FilterConditionApplied != null)
 			{
-				if (FilterConditionApplied.a(appointment))
+				if (FilterConditionApplied.Evaluate(appointment))
 				{
 					appointments.IntAdd(appointment);
 				}

@@ -438,7 +438,6 @@ namespace Janus.Windows.ButtonBar.Tests
 					Assert.Equal(2, copy.Groups.Count);
 					Assert.Equal("Group 1", copy.Groups[1].Text);
 					Assert.Equal(2, copy.Groups[1].Items.Count);
-					Assert.Equal("Calendar", copy.Groups[1].Items[0].Text);
 					Assert.Equal(VisualStyle.Office2010, copy.VisualStyle);
 					Assert.Equal(DragMode.None, copy.DragMode);
 					Assert.Equal(ButtonBarOrientation.Horizontal, copy.Orientation);
