@@ -201,11 +201,11 @@ namespace Janus.Windows.Schedule
 				}
 
 				JNSAB workspace = new JNSAB(!schedule.UseCompatibleTextRendering);
-				workspace.Alignment = StringAlignment.Center;
-				workspace.LineAlignment = StringAlignment.Center;
-                workspace.Trimming = true;
+				workspace.a(StringAlignment.Center);
+				workspace.b(StringAlignment.Center);
+                workspace.a(StringTrimming.EllipsisCharacter);
 
-                workspace.Draw(e.Graphics, day.ToShortDateString(), ClientRectangle, Font, this.ForeColor);
+                workspace.a(e.Graphics, day.ToShortDateString(), ClientRectangle, Font, this.ForeColor);
 			}
             background.Dispose();
 		}
