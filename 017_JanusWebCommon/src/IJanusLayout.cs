@@ -3,7 +3,7 @@ using System.Xml;
 
 namespace Janus.Web.Common
 {
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 
 	/// <summary>
 	/// Represents a layout.

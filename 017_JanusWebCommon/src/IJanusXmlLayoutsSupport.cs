@@ -1,6 +1,6 @@
 namespace Janus.Web.Common
 {
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 	/// <summary>
 	/// Represents an object that can be serialized/deserialized using
 	/// the JanusLayoutWriter/JanusLayoutReader objects.
