@@ -25,7 +25,7 @@ namespace Janus.Web.UI {
         /// </summary>
         /// <param name="objectType"></param>
         internal static void ShowTrialMessage(Type objectType) {
-            new JNSI().a(GetTrialMessage(objectType));
+            new LicenseNotice().ShowUIDlg(GetTrialMessage(objectType));
         }
         /// <summary>抛出许可异常信息
         /// </summary>
@@ -83,8 +83,7 @@ namespace Janus.Web.UI {
                 Assembly assm = Assembly.GetEntryAssembly();
                 if (assm != null) {
                     try {
-                        Library lib = new Library();
-                        licenseKey = lib.a(type, assm);
+                        licenseKey = new WebLicenseContext().GetAssemblyLicenseKey(type, assm);
                     } catch {
                         licenseKey = string.Empty;
                     }
@@ -95,8 +94,7 @@ namespace Janus.Web.UI {
                     Assembly[] aAssm = AppDomain.CurrentDomain.GetAssemblies();
                     foreach (Assembly asm in aAssm) {
                         try {
-                            Library lib = new Library();
-                            licenseKey = lib.a(type, asm);
+                            licenseKey = new WebLicenseContext().GetAssemblyLicenseKey(type, asm);
                         } catch {
                             licenseKey = string.Empty;
                         }

@@ -18,15 +18,11 @@ using System.Web.UI.WebControls;
 using System.Drawing;
 using System.Text;
 using System.Drawing.Imaging;
-using Janus.Web.UI.ListBar;
-using Janus.Web.UI.ContextMenu;
 using Janus.Web.UI.Dock;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI.CommandBars;
-using Janus.Design;
 using Janus.Web.UI.Design;
-using Janus.Collections;
 using Janus.Web.UI.Internal;
 
 namespace Janus.Web.UI
@@ -74,7 +70,7 @@ namespace Janus.Web.UI
         /// null for styles made with the parameterless or copy constructors, because CopyFrom does
         /// not carry it over.
         /// </summary>
-        internal JNSB mOwner;
+        internal IWebControlOwner mOwner;
         /// <summary>
         /// Receives whatever is written to NamingProperty; nothing in this class reads it back.
         /// </summary>
@@ -90,7 +86,7 @@ namespace Janus.Web.UI
         /// Keeps the owner. When the owner is a UICommandManager, CreateStyle seeds the command-bar
         /// defaults.
         /// </summary>
-        internal UIFormatStyle(JNSB owner) : this()
+        internal UIFormatStyle(IWebControlOwner owner) : this()
         {
             mOwner = owner;
 
@@ -121,7 +117,7 @@ namespace Janus.Web.UI
         /// mOwner has to be assigned before SetPanelVisualStyle runs, because that method looks
         /// through it for the panel manager that supplies the caption images.
         /// </summary>
-        internal UIFormatStyle(PanelVisualStyle panelVisualStyle, JNSB owner)
+        internal UIFormatStyle(PanelVisualStyle panelVisualStyle, IWebControlOwner owner)
         {
             mOwner = owner;
             this.panelVisualStyle = panelVisualStyle;
@@ -2361,7 +2357,7 @@ namespace Janus.Web.UI
 
         internal void SaveItemsState()
         {
-            PRIREREL.SaveEventForChildItems(this.ViewState);
+            Utility.MarkDirty(this.ViewState);
         }
 
         #region IJanusXmlLayoutsSupport Members
@@ -2375,6 +2371,9 @@ namespace Janus.Web.UI
             get { return null; }
         }
 
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }
@@ -2385,7 +2384,7 @@ namespace Janus.Web.UI
         /// reads back. The added string properties are compared with their exact default text, for
         /// example BackgroundPosition "top left" and Cursor "default".
         /// </summary>
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             Color color1 = this.BackColor;
             if (!color1.IsEmpty)
@@ -2518,7 +2517,7 @@ namespace Janus.Web.UI
         /// loading also resets values that were set before. The defaults pass through the setters
         /// and so remove their view state entries.
         /// </summary>
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
         {
             BackColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "BackColor", typeof(Color), Color.Empty);
             BorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, "BorderColor", typeof(Color), Color.Empty);

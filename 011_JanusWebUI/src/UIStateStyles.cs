@@ -6,19 +6,19 @@ namespace Janus.Web.UI {
 	using System.Drawing;
 	using Janus.Web.UI.CommandBars;
 	using Janus.Web.UI.Internal;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 	using Janus.Web.Common;
 
 	/// <summary>
 	/// Represents the UI styles used to render the command manager items in their different states.
 	/// </summary>
-	public class UIStateStyles : IStateManager, JNSB, IJanusXmlLayoutsSupport {
+	public class UIStateStyles : IStateManager, IWebControlOwner, IJanusXmlLayoutsSupport {
 		#region --- Constructors ---
 
 		public UIStateStyles() {
 		}
 
-		internal UIStateStyles(JNSB owner) : this() {
+		internal UIStateStyles(IWebControlOwner owner) : this() {
 			this.owner = owner;
 			if (this.owner is UICommandManager) {
 				this.InitializeStyles((UICommandManager)this.owner);
@@ -32,7 +32,7 @@ namespace Janus.Web.UI {
 
 		private bool isTrackingViewState;
 		private int stateViewCount = 5;
-		private JNSB owner;
+		private IWebControlOwner owner;
 		private UIFormatStyle disabledStyle;
 		private UIFormatStyle formatStyle;
 		private UIFormatStyle hotStyle;
@@ -51,7 +51,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle DisabledFormatStyle {
 			get {
 				if (this.disabledStyle == null) {
-					this.disabledStyle = new UIFormatStyle((JNSB)this);
+					this.disabledStyle = new UIFormatStyle((IWebControlOwner)this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.disabledStyle).TrackViewState();
 					}
@@ -67,7 +67,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle FormatStyle {
 			get {
 				if (this.formatStyle == null) {
-					this.formatStyle = new UIFormatStyle((JNSB)this);
+					this.formatStyle = new UIFormatStyle((IWebControlOwner)this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.formatStyle).TrackViewState();
 					}
@@ -83,7 +83,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle HotFormatStyle {
 			get {
 				if (this.hotStyle == null) {
-					this.hotStyle = new UIFormatStyle((JNSB)this);
+					this.hotStyle = new UIFormatStyle((IWebControlOwner)this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.hotStyle).TrackViewState();
 					}
@@ -99,7 +99,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle PressedFormatStyle {
 			get {
 				if (this.pressedStyle == null) {
-					this.pressedStyle = new UIFormatStyle((JNSB)this);
+					this.pressedStyle = new UIFormatStyle((IWebControlOwner)this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.pressedStyle).TrackViewState();
 					}
@@ -115,7 +115,7 @@ namespace Janus.Web.UI {
 		public UIFormatStyle SelectedFormatStyle {
 			get {
 				if (this.selectedStyle == null) {
-					this.selectedStyle = new UIFormatStyle((JNSB)this);
+					this.selectedStyle = new UIFormatStyle((IWebControlOwner)this);
 					if (this.isTrackingViewState) {
 						((IStateManager)this.selectedStyle).TrackViewState();
 					}
@@ -318,8 +318,8 @@ namespace Janus.Web.UI {
 
 		#region --- Join interfaces ---
 
-		// JNSB
-		WebControl JNSB.Control {
+		// IWebControlOwner
+		WebControl IWebControlOwner.Control {
 			get {
 				if (this.owner != null) {
 					return this.owner.Control;
@@ -334,6 +334,9 @@ namespace Janus.Web.UI {
 				return null;
 			}
 		}
+
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		bool IJanusXmlLayoutsSupport.IsCollection {
 			get {

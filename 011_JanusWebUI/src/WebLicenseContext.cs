@@ -75,7 +75,7 @@ namespace Janus.Web.UI {
       return null;
     }
 
-    private string GetAssemblyLicenseKey(Type type, Assembly resourceAssembly) {
+    internal string GetAssemblyLicenseKey(Type type, Assembly resourceAssembly) {
 
       FileIOPermission FP = new FileIOPermission(PermissionState.Unrestricted);
 

@@ -8,31 +8,20 @@ namespace Janus.Web.Common
 	/// <summary>
 	/// Represents a layout.
 	/// </summary>
-	public interface IJanusLayout : IJanusXmlLayoutsSupport
+	public interface IJanusLayout : Janus.Windows.Common.IJanusLayout
 	{
 		/// <summary>
 		/// Gets the control that owns this layout.
 		/// </summary>
-		IJanusControl Owner { get; }
+		new IJanusControl Owner { get; }
 
 		string Key { get; set; }
-
-		/// <summary>
-		/// Gets or sets the string representation of the xml
-		/// layout data.
-		/// </summary>
-		string LayoutString { get; set; }
 
 		/// <summary>
 		/// Gets or sets if the layout is the currently applied layout
 		/// to the control.
 		/// </summary>
 		bool IsCurrentLayout { get; set; }
-
-		/// <summary>
-		/// Update the LayoutString property with the values persisted within the layout.
-		/// </summary>
-		void Update();
 
 		/// <summary>
 		/// Saves the layout to the specified Stream.
@@ -86,7 +75,5 @@ namespace Janus.Web.Common
 		/// </summary>
 		void SetDataBinding(object dataSource, string dataMember);
 		#endregion
-
-		JanusLayoutReferenceCollection LayoutReferences { get; }
 	}
 }

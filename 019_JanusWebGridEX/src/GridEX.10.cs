@@ -13,7 +13,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -21,6 +22,7 @@ namespace Janus.Web.GridEX
 
 	public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		#region viewstate support
 		protected override void LoadViewState(object savedState)
 		{

@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX
 	using System.Web.UI.WebControls;
 	
 	using Janus.Web.Common;
-	using Janus.Web.Data;
+	using Janus.Data;
 	using Janus.Web.GridEX.Data;
 	using Janus.Web.GridEX.Design;
 	

@@ -13,8 +13,9 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {

@@ -7,7 +7,8 @@ using System.Web.UI.HtmlControls;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.GridEX.Design;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -413,7 +414,7 @@ namespace Janus.Web.GridEX
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Selected";
 			this.GetDesignTimeGridEXClass().AddStyle(style);
-			this.adh = new JNSO(StyleType.SelectedRowDefault, style);
+			this.adh = new JNSI(StyleType.SelectedRowDefault, style);
 			this.adh.ClassName = JNSAW.GetClassName(styleKey);
 			
 			if (this.FilterMode != Janus.Web.GridEX.FilterMode.None)
@@ -444,7 +445,7 @@ namespace Janus.Web.GridEX
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Selected";
 			this.GetDesignTimeGridEXClass().AddStyle(style);
-			this.adh = new JNSO(StyleType.SelectedRowDefault, style);
+			this.adh = new JNSI(StyleType.SelectedRowDefault, style);
 			style = new GridEXFormatStyle(this.FilterRowFormatStyle);
 			style.InheritFrom(this.ControlStyle);
 			style.Key = "Filter";

@@ -12,9 +12,8 @@ using System.Web.UI.WebControls;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.Common;
-using Janus.Web.Common.Design;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -758,7 +757,7 @@ namespace Janus.Web.GridEX
 		/// <param name="info">Layout information.</param>
 		void	IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)
 		{
-			 Deserialize(info, default(PersistenceMode));
+			 Deserialize(info, default(LayoutPersistenceMode));
 		}
 		#endregion
 
@@ -781,19 +780,19 @@ namespace Janus.Web.GridEX
             if (currentLayout != null)
             {
 				currentLayout.Update();
-				if ((currentLayout.GetPersistenceMode() & PersistenceMode.TableStructure) == 0)
+				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.TableStructure) == 0)
                     WriteTable(writer);
 
-				if ((currentLayout.GetPersistenceMode() & PersistenceMode.FormatStyles) == 0)
+				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.FormatStyles) == 0)
                     WriteFormatStyles(writer);
 
-				if ((currentLayout.GetPersistenceMode() & PersistenceMode.DropDowns) == 0)
+				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.DropDowns) == 0)
                     WriteDropDowns(writer);
 
-				if ((currentLayout.GetPersistenceMode() & PersistenceMode.AppearanceProperties) == 0)
+				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.AppearanceProperties) == 0)
                     WriteAppearance(writer);
 
-				if ((currentLayout.GetPersistenceMode() & PersistenceMode.OtherProperties) == 0)
+				if ((currentLayout.GetPersistenceMode() & LayoutPersistenceMode.OtherProperties) == 0)
 				{
                     WritePropertyValues(writer);
                     WriteSelectedItems(writer);

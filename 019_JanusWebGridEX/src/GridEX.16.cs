@@ -1,8 +1,8 @@
 namespace Janus.Web.GridEX
 {
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
-    using Janus.Web.Data;
+    using Janus.Windows.Common.Layouts;
+    using Janus.Data;
     using System.Data;
     using System.Web;
     using System.Web.UI;

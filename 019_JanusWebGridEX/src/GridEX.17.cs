@@ -11,8 +11,8 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Xml.Schema;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX

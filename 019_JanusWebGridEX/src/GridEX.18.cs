@@ -9,7 +9,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.EditControls;
 #endregion
@@ -142,11 +143,11 @@ namespace Janus.Web.GridEX {
                         this.SelectedItems.ave(row, infoRow[4] == "1");
                         if (infoRow[5] == "1") {
                             this.c(row);
-                            if (this.RowStateMode == RowStateMode.Lite && this.adj != null && this.adj.RowType == RowType.NewRecord) {
-                                this.ail = this.adj;
+                            if (this.RowStateMode == RowStateMode.Lite && this._currentRow != null && this._currentRow.RowType == RowType.NewRecord) {
+                                this.ail = this._currentRow;
                             }
                         }
-                        else if (infoRow[5] == "-1" && this.adj == row) {
+                        else if (infoRow[5] == "-1" && this._currentRow == row) {
                             this.c((GridEXRow)null);
                         }
                     }
@@ -320,8 +321,8 @@ namespace Janus.Web.GridEX {
                 else if (eventArgument.IndexOf(global::a.asl("ᒬᓑᓎᓌᓔᒣ"), 0) == 0) {
                     this.HandleReservedCommandB(eventArgument);
                 }
-                if (this.aeu != null) {
-                    this.aeu.Update();
+                if (this._layout != null) {
+                    this._layout.Update();
                 }
             }
         }

@@ -3,8 +3,9 @@ using System.ComponentModel;
 using System.Web.UI.WebControls;
 using System.Web.UI;
 using Janus.Web.GridEX.Data;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 using System.Web.UI.Design;
 
 namespace Janus.Web.GridEX {
@@ -573,23 +574,23 @@ namespace Janus.Web.GridEX {
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false), DefaultValue(null)]
 		[Description("Gets or sets the current GridEXLayout holding tables and columns structure")]
 		public GridEXLayout CurrentLayout {
-			get { return aeu; }
+			get { return this._layout; }
 			set {
-				if (!ReferenceEquals(this.aeu, value)) {
+				if (!ReferenceEquals(this._layout, value)) {
 					if (!this.agw && this.bdc()) {
 						return;
 					}
-					if (this.aeu != null) {
-						this.aeu.a((GridEX)null);
-						this.aeu.qd = false;
+					if (this._layout != null) {
+						this._layout.a((GridEX)null);
+						this._layout.qd = false;
 					}
 					this.aet = true;
-					aeu = value;
-					if (this.aeu != null) {
-						aeu.a(this);
+					this._layout = value;
+					if (this._layout != null) {
+						this._layout.a(this);
 					}
 					this.bai();
-					this.CurrentLayoutKey = this.aeu != null ? this.aeu.a() : null;
+					this.CurrentLayoutKey = this._layout != null ? this._layout.a() : null;
 					this.aet = false;
 					this.azq();
 				}

@@ -16,7 +16,8 @@ using System.Security.Cryptography;
 using System.Web.Configuration;
 
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 

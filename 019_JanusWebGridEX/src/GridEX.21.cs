@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Data;
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -841,7 +841,7 @@ namespace Janus.Web.GridEX
 
         }
 
-        internal void OnCollapsed(Janus.Web.Data.JanusRow r)
+        internal void OnCollapsed(Janus.Data.JanusRow r)
         {
             if (!(r is JanusRootRow))
             {
@@ -876,7 +876,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        internal void OnExpanded(Janus.Web.Data.JanusRow r)
+        internal void OnExpanded(Janus.Data.JanusRow r)
         {
             if (!(r is JanusRootRow))
             {

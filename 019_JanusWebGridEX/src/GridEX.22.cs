@@ -18,7 +18,7 @@ using System.Text.RegularExpressions;
 using System.Web.Util;
 using Janus.Web;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Internal;
 
@@ -291,8 +291,8 @@ namespace Janus.Web.GridEX
             if (row == null)
                 throw new InvalidOperationException("Link error");
 
-            if (this.adj != row)
-                this.adj = row;
+            if (this._currentRow != row)
+                this._currentRow = row;
 
             this.OnLinkClicked(new ColumnActionEventArgs(row.Table.Columns[int.Parse(sa[3])]));
         }
@@ -345,7 +345,7 @@ namespace Janus.Web.GridEX
         internal void c(GridEXRow row, bool makeCurrent)
         {
             bool changeSelection = this.SelectionMode != SelectionMode.NoSelection;
-            if (this.adg != null && this.adg.Count == 1 && this.adg[0].GetRow() == row && !row.aqy)
+            if (this._selectedItems != null && this._selectedItems.Count == 1 && this._selectedItems[0].GetRow() == row && !row.aqy)
             {
                 changeSelection = false;
             }
@@ -356,7 +356,7 @@ namespace Janus.Web.GridEX
 
             if (makeCurrent)
             {
-                if (!(this.adj == row))
+                if (!(this._currentRow == row))
                 {
                     this.c(row);
                 }

@@ -12,8 +12,9 @@ using System.Web;
 using System.Web.SessionState;
 using System.Security.Cryptography;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 namespace Janus.Web.GridEX
 {
     public partial class GridEX : DataBoundControl, JNSA, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler

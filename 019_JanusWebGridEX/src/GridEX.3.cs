@@ -1,7 +1,8 @@
 namespace Janus.Web.GridEX
 {
     using Janus.Web.Common;
-    using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+    using Janus.Data;
     using Janus.Web.GridEX.Design;
     using System;
     using System.Collections;
@@ -459,10 +460,10 @@ namespace Janus.Web.GridEX
                 {
                     this.ViewState["ᒭᓊᓝᓊᒶᓎᓖᓋᓎᓛ"] = null;
                 }
-                if (this.aeu != null)
+                if (this._layout != null)
                 {
-                    this.aeu.DataSource = this.adt;
-                    this.aeu.DataMember = this.DataMember;
+                    this._layout.DataSource = this.adt;
+                    this._layout.DataMember = this.DataMember;
                 }
             }
         }
@@ -638,13 +639,13 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return ((this.adj != null) && ((this.adj.RowType != RowType.FilterRow) && this.adj.c()));
+                return ((this._currentRow != null) && ((this._currentRow.RowType != RowType.FilterRow) && this._currentRow.c()));
             }
             set
             {
-                if ((this.adj != null) && (value != this.adj.c()))
+                if ((this._currentRow != null) && (value != this._currentRow.c()))
                 {
-                    this.adj.b(value);
+                    this._currentRow.b(value);
                 }
             }
         }
@@ -678,10 +679,10 @@ namespace Janus.Web.GridEX
                 try
                 {
                     this.a(this.DataSource, value, false);
-                    if (this.aeu != null)
+                    if (this._layout != null)
                     {
-                        this.aeu.DataMember = value;
-                        this.aeu.DataSource = this.DataSource;
+                        this._layout.DataMember = value;
+                        this._layout.DataSource = this.DataSource;
                     }
                 }
                 catch

@@ -9,6 +9,7 @@ using System.Resources;
 using System.Globalization;
 using System.Reflection;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.GridEX.Design;
 using CA = System.ComponentModel.DesignerSerializationVisibility;
 
@@ -259,27 +260,27 @@ namespace Janus.Web.GridEX
                 {
                     return new GridEXTableCollection();
                 }
-                if (adk == null)
+                if (this._tables == null)
                 {
                     _CreateTableCollection();
                 }
 
-                return adk;
+                return this._tables;
             }
         }
         internal void _CreateTableCollection()
         {
             if (this.RootTable != null)
             {
-                if (adk == null)
+                if (this._tables == null)
                 {
-                    adk = new GridEXTableCollection();
+                    this._tables = new GridEXTableCollection();
                 }
                 else
                 {
-                    adk.Clear();
+                    this._tables.Clear();
                 }
-                adk.a(this.RootTable);
+                this._tables.a(this.RootTable);
             }
             else
             {
@@ -289,11 +290,11 @@ namespace Janus.Web.GridEX
 
         internal void _ClearTables()
         {
-            if (adk != null)
+            if (this._tables != null)
             {
-                adk.Clear();
+                this._tables.Clear();
             }
-            adk = null;
+            this._tables = null;
         }
         /// <summary>
         /// Gets the GridEXFormatStyle used to render table headers.

@@ -6,7 +6,7 @@ namespace Janus.Web.GridEX
   using System.Web.UI;
   using System.Web.UI.Design;
   using System.Web.UI.WebControls;
-  using Janus.Web.Data;
+  using Janus.Data;
   using Janus.Web.GridEX.Data;
   using Janus.Web.GridEX.Internal;
 

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX {
             if(this.BoundMode == Janus.Web.GridEX.BoundMode.Bound) {
                 throw new InvalidOperationException("You can call AddItem(index) within an unbound context only when BoundMode is Unbound.");
             }
-            return this.b((Janus.Web.Data.JanusRow)this.aeq.AddItem(index));
+            return this.b((Janus.Data.JanusRow)this.aeq.AddItem(index));
         }
         /// <summary>
         /// Creates a new row (record) at the specified position for the GridEX control.
@@ -61,8 +61,8 @@ namespace Janus.Web.GridEX {
                 }
             }
             //Find the corresponding row.
-            Janus.Web.Data.JanusTableRow parentTableRow = null;
-            foreach(Janus.Web.Data.JanusTableRow currentParentTableRow in parent.a().Rows) {
+            Janus.Data.JanusTableRow parentTableRow = null;
+            foreach(Janus.Data.JanusTableRow currentParentTableRow in parent.a().Rows) {
                 if(currentParentTableRow.Table == table) {
                     parentTableRow = currentParentTableRow;
                     break;
@@ -73,7 +73,7 @@ namespace Janus.Web.GridEX {
                 throw new System.ComponentModel.InvalidEnumArgumentException("table");
             }
 
-            Janus.Web.Data.JanusDataRow dataRow = this.aeq.AddItem((Janus.Web.Data.JanusDataRow)(object)parent.a(), table);
+            Janus.Data.JanusDataRow dataRow = this.aeq.AddItem((Janus.Data.JanusDataRow)(object)parent.a(), table);
 
             return this.b(dataRow);
         }
@@ -88,8 +88,8 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException("You can call ClearItems() within an unbound context only when BoundMode is Unbound.");
             }
             this.aeq.ClearItems();
-            if(adg != null) {
-                adg.Clear();
+            if(this._selectedItems != null) {
+                this._selectedItems.Clear();
             }
             this.c((GridEXRow)null);
         }
@@ -163,10 +163,10 @@ namespace Janus.Web.GridEX {
                 return null;
             }
 
-            Janus.Web.Data.JanusRow[] rows = ((Janus.Web.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Web.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Web.Data.JanusDataRow) {
-                    Janus.Web.Data.JanusDataRow dataRow = currentRow as Janus.Web.Data.JanusDataRow;
+            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            foreach(Janus.Data.JanusRow currentRow in rows) {
+                if(currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
                     if(dataRow.DataRowKeys != null && Janus.Web.GridEX.Internal.JNSBQ.a(dataRow.DataRowKeys[0], value, null, true) == 0) {
                         return this.b(currentRow);
                     }
@@ -191,10 +191,10 @@ namespace Janus.Web.GridEX {
                 throw new InvalidOperationException();
             }
 
-            Janus.Web.Data.JanusRow[] rows = ((Janus.Web.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
-            foreach(Janus.Web.Data.JanusRow currentRow in rows) {
-                if(currentRow is Janus.Web.Data.JanusDataRow) {
-                    Janus.Web.Data.JanusDataRow dataRow = currentRow as Janus.Web.Data.JanusDataRow;
+            Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.aeq.RootRow).GetDataRows(table);
+            foreach(Janus.Data.JanusRow currentRow in rows) {
+                if(currentRow is Janus.Data.JanusDataRow) {
+                    Janus.Data.JanusDataRow dataRow = currentRow as Janus.Data.JanusDataRow;
                     object[] dataRowValues = dataRow.DataRowKeys;
                     bool match = true;
                     for(int j = 0; j < dataRowValues.Length && match != false; j++) {
@@ -222,17 +222,17 @@ namespace Janus.Web.GridEX {
         /// </remarks>
         public void CheckAllRecords() {
             if((object)this.aeq.RootRow != null) {
-                Janus.Web.Data.CheckedBehavior cb = this.aeq.CheckedBehavior;
-                this.aeq.CheckedBehavior = Janus.Web.Data.CheckedBehavior.DoNotApplyCheckedBehavior;
-                ((Janus.Web.Data.JanusRow)this.aeq.RootRow).IsChecked = true;
+                Janus.Data.CheckedBehavior cb = this.aeq.CheckedBehavior;
+                this.aeq.CheckedBehavior = Janus.Data.CheckedBehavior.DoNotApplyCheckedBehavior;
+                ((Janus.Data.JanusRow)this.aeq.RootRow).IsChecked = true;
                 this.aeq.CheckedBehavior = cb;
             }
         }
         #endregion CheckAllRecords
 
         #region SetCheckState
-        internal void a(bool check, Janus.Web.Data.JanusRow[] rows, GridEXTable table) {
-            foreach(Janus.Web.Data.JanusRow row in rows) {
+        internal void a(bool check, Janus.Data.JanusRow[] rows, GridEXTable table) {
+            foreach(Janus.Data.JanusRow row in rows) {
                 if(!row.IsVirtualRow() && row.Table is GridEXTable && row != null)
                     if(row.Table == table || table == null) {
                         if(row.IsChecked != check)
@@ -242,7 +242,7 @@ namespace Janus.Web.GridEX {
         }
         private void b(bool check) {
             if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
-                Janus.Web.Data.JanusRow[] rows = null;
+                Janus.Data.JanusRow[] rows = null;
                 if(this.y()) {
                     rows = this.azp();
                 } else {
@@ -250,20 +250,20 @@ namespace Janus.Web.GridEX {
                 }
                 a(check, rows, this.RootTable);
             } else {
-                ((Janus.Web.Data.JanusRow)aeq.RootRow).IsChecked = check;
+                ((Janus.Data.JanusRow)aeq.RootRow).IsChecked = check;
             }
         }
 
         private void a(bool check, GridEXTable table, string checkedMember) {
-            Janus.Web.Data.JanusRow checkedRow = this.ahf.a(checkedMember);
+            Janus.Data.JanusRow checkedRow = this.ahf.a(checkedMember);
             if(checkedRow != null) {
-                Janus.Web.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.JNSCH.a(checkedRow, table);
+                Janus.Data.JanusTableRow tableRow = Janus.Web.GridEX.Data.JNSCH.a(checkedRow, table);
                 if(tableRow != null) {
                     if(this.HeaderSelectorMode == HeaderSelectorMode.SelectPage && this.AllowPaging != AllowPaging.Never) {
                         if(tableRow.ChildrenLoaded) {
-                            Janus.Web.Data.JanusRow[] visibleRows = this.azp();
-                            Janus.Web.Data.JanusRow[] children = tableRow.GetChildRows();
-                            foreach(Janus.Web.Data.JanusRow row in children) {
+                            Janus.Data.JanusRow[] visibleRows = this.azp();
+                            Janus.Data.JanusRow[] children = tableRow.GetChildRows();
+                            foreach(Janus.Data.JanusRow row in children) {
                                 if(Array.IndexOf(visibleRows, row) != -1 &&
                                     row.IsChecked != check) {
                                     row.IsChecked = check;
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX {
         /// </remarks>
         public void UnCheckAllRecords() {
             if((object)this.aeq.RootRow != null) {
-                ((Janus.Web.Data.JanusRow)this.aeq.RootRow).IsChecked = false;
+                ((Janus.Data.JanusRow)this.aeq.RootRow).IsChecked = false;
             }
         }
         #endregion UnCheckAllRecords
@@ -334,10 +334,10 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>An array of GridEXRow objects that represent the records marked as checked in the GridEX.</returns>
         public GridEXRow[] GetCheckedRows() {
-            ArrayList checkedRows = this.aeq.beh();
+            ArrayList checkedRows = this.aeq.GetCheckedRows();
             GridEXRow[] checkedExRows = new GridEXRow[checkedRows.Count];
             for(int i = 0; i < checkedRows.Count; i++) {
-                checkedExRows[i] = this.b((Janus.Web.Data.JanusRow)checkedRows[i]);
+                checkedExRows[i] = this.b((Janus.Data.JanusRow)checkedRows[i]);
             }
             return checkedExRows;
         }
@@ -349,10 +349,10 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>An array of GridEXRow objects that represent the unchecked records in the GridEX hierarchy .</returns>
         public GridEXRow[] GetUncheckedRows() {
-            ArrayList uncheckedRows = this.aeq.b();
+            ArrayList uncheckedRows = this.aeq.GetUncheckedRows();
             GridEXRow[] uncheckedExRows = new GridEXRow[uncheckedRows.Count];
             for(int i = 0; i < uncheckedRows.Count; i++) {
-                uncheckedExRows[i] = this.b((Janus.Web.Data.JanusRow)uncheckedRows[i]);
+                uncheckedExRows[i] = this.b((Janus.Data.JanusRow)uncheckedRows[i]);
             }
             return uncheckedExRows;
         }
@@ -432,12 +432,12 @@ namespace Janus.Web.GridEX {
         /// <param name="rowDelimeter">The delimiter used to separate row elements.</param>        
         /// <returns>A string containing all the currently selected records and split in rows and columns delimited by the specified delimiters.</returns>
         public string GetClipString(bool includeParentRows, bool includeHeaders, char columnDelimeter, char rowDelimeter) {
-            if(this.adg == null || this.adg.Count == 0) {
+            if(this._selectedItems == null || this._selectedItems.Count == 0) {
                 return "";
             }
 
             ArrayList rows = new ArrayList();
-            foreach(GridEXSelectedItem item in this.adg) {
+            foreach(GridEXSelectedItem item in this._selectedItems) {
                 GridEXRow row = item.GetRow();
                 if(row.RowType == RowType.NewRecord || row.RowType == RowType.FilterRow) {
                     continue;
@@ -484,18 +484,18 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>A GridEXRow that represents the current row.</returns>
         public GridEXRow GetRow() {
-            return adj;
+            return this._currentRow;
         }
         /// <summary>
         /// Returns a row object given a row index for the view.
         /// </summary>
         /// <param name="rowPosition">The row index to retrieve.</param>
         /// <returns>The row indexed by rowPosition. Or null if the row is not found.</returns>
-        internal Janus.Web.Data.JanusRow baq(int rowPosition) {
-            Janus.Web.Data.JanusRow exRow = null;
+        internal Janus.Data.JanusRow baq(int rowPosition) {
+            Janus.Data.JanusRow exRow = null;
             if(this.agg != null) {
                 for(int i = 0; i < agg.Length && exRow == null; i++) {
-                    Janus.Web.Data.JanusRow currentExRow = agg[i];
+                    Janus.Data.JanusRow currentExRow = agg[i];
                     if(currentExRow.Tag != null && (currentExRow.Tag as Janus.Web.GridEX.Data.JNSBV).b == rowPosition) {
                         exRow = currentExRow;
                     }
@@ -515,7 +515,7 @@ namespace Janus.Web.GridEX {
         /// <param name="rowPosition">The position of the row that is required.</param>
         /// <returns>The row currently occupying the given row position. Or null if the row is not found.</returns>
         public GridEXRow GetRow(int rowPosition) {
-            Janus.Web.Data.JanusRow dataRow = this.baq(rowPosition);
+            Janus.Data.JanusRow dataRow = this.baq(rowPosition);
             if(dataRow != null) {
                 return this.b(dataRow);
             }
@@ -527,7 +527,7 @@ namespace Janus.Web.GridEX {
         /// <param name="dataRow">A record object whose associated GridEXRow is to be returned.</param>
         /// <returns>The GridEXRow that matches the specified record. Or null if the row is not found.</returns>
         public GridEXRow GetRow(object dataRow) {
-            Janus.Web.Data.JanusRow exRow = this.aeq.FindDataRow(dataRow);
+            Janus.Data.JanusRow exRow = this.aeq.FindDataRow(dataRow);
             if(exRow == null) {
                 return null;
             }
@@ -542,11 +542,11 @@ namespace Janus.Web.GridEX {
         }
         internal GridEXRow[] bbq(bool includeHidden) {
             if(aeq != null && aeq.RootRow != null) {
-                Janus.Web.Data.JanusRowCollection row = aeq.RootRow.Rows;
+                Janus.Data.JanusRowCollection row = aeq.RootRow.Rows;
                 GridEXRow[] res = new GridEXRow[row.Count];
                 int j = 0;
                 for(int i = 0; i < row.Count; i++) {
-                    Janus.Web.Data.JanusRow tableRow = row[i];
+                    Janus.Data.JanusRow tableRow = row[i];
                     if(includeHidden || (!includeHidden && tableRow.Visible)) {
                         res[j] = this.b(tableRow);
                         j++;
@@ -561,11 +561,11 @@ namespace Janus.Web.GridEX {
             }
             return new GridEXRow[0];
         }
-        private Janus.Web.Data.JanusRow azk() {
-            Janus.Web.Data.JanusTableRow rootTableRow = this.a().RootRow;
+        private Janus.Data.JanusRow azk() {
+            Janus.Data.JanusTableRow rootTableRow = this.a().RootRow;
             if(rootTableRow != null) {
                 // Try find and return the render total row
-                Janus.Web.Data.JanusRow jrow = rootTableRow.TotalRow;
+                Janus.Data.JanusRow jrow = rootTableRow.TotalRow;
                 if(jrow != null) {
                     return jrow;
                 }
@@ -602,7 +602,7 @@ namespace Janus.Web.GridEX {
         /// </summary>
         /// <returns>A GridEXRow object that represents the total row in the GridEX control.</returns>
         public GridEXRow GetTotalRow() {
-            Janus.Web.Data.JanusRow exRow = azk();
+            Janus.Data.JanusRow exRow = azk();
             if(exRow != null) {
                 return this.b(exRow);
             }
@@ -669,33 +669,33 @@ namespace Janus.Web.GridEX {
         /// <param name="column">The column to set its value.</param>
         /// <param name="value">The value to be set.</param>
         public void SetValue(GridEXColumn column, object value) {
-            if(adj != null) {
-                if(adj.RowType == RowType.Record || adj.RowType == RowType.NewRecord || adj.RowType == RowType.FilterRow) {
+            if(this._currentRow != null) {
+                if(this._currentRow.RowType == RowType.Record || this._currentRow.RowType == RowType.NewRecord || this._currentRow.RowType == RowType.FilterRow) {
                     if(value is string && column.Type != typeof(string) && column.BoundMode != Janus.Web.GridEX.ColumnBoundMode.UnboundFetch) {
                         try {
-                            value = Janus.Web.Common.Layouts.PropertyValue.ConvertValue((string)value, column.Type);
+                            value = Janus.Windows.Common.Layouts.PropertyValue.ConvertValue((string)value, column.Type);
                         } catch { }
                     }
-                    bool b = adj.aqv;
+                    bool b = this._currentRow.aqv;
                     bool c = this.DataChanged;
                     if(!b)
-                        adj.BeginEdit();
-                    adj.Cells[column].a(value, true);
+                        this._currentRow.BeginEdit();
+                    this._currentRow.Cells[column].a(value, true);
                     if(!b)
-                        adj.EndEdit();
+                        this._currentRow.EndEdit();
                 }
             }
         }
         #endregion
 
         #region hasAddedRows
-        private int AddRows(int rowPosition, ArrayList res, Janus.Web.Data.JanusRow[] row) {
-            foreach(Janus.Web.Data.JanusRow childRow in row) {
+        private int AddRows(int rowPosition, ArrayList res, Janus.Data.JanusRow[] row) {
+            foreach(Janus.Data.JanusRow childRow in row) {
                 rowPosition = AddRows(rowPosition, res, childRow);
             }
             return rowPosition;
         }
-        private int AddRows(int rowPosition, ArrayList res, Janus.Web.Data.JanusRow row) {
+        private int AddRows(int rowPosition, ArrayList res, Janus.Data.JanusRow row) {
             if(row.IsVirtualRow()) {
                 rowPosition = AddRows(rowPosition, res, row.GetChildRows());
             } else {
@@ -715,32 +715,32 @@ namespace Janus.Web.GridEX {
             }
             return rowPosition;
         }
-        internal Janus.Web.Data.JanusRow[] azl() {
+        internal Janus.Data.JanusRow[] azl() {
             if(this.agg == null) {
                 if(ahg) {
                     baw();
                 }
-                agg = new Janus.Web.Data.JanusRow[0];
+                agg = new Janus.Data.JanusRow[0];
                 ArrayList res = new ArrayList();
                 int rowPosition = 0;
                 for(int i = 0; i < aeq.RowManager.Count; i++) {
-                    Janus.Web.Data.JanusRow row = aeq.RowManager[i];
+                    Janus.Data.JanusRow row = aeq.RowManager[i];
                     rowPosition = AddRows(rowPosition, res, row);
                 }
                 if(this.RootTable != null && (this.RootTable.n() && this.TotalRowPosition == Janus.Web.GridEX.TotalRowPosition.BottomFixed)) {
-                    Janus.Web.Data.JanusRow totalRow = azk();
+                    Janus.Data.JanusRow totalRow = azk();
                     if(totalRow != null) {
                         (totalRow.Tag as Janus.Web.GridEX.Data.JNSBV).b = rowPosition;
                     }
                 }
-                this.agg = (Janus.Web.Data.JanusRow[])res.ToArray(typeof(Janus.Web.Data.JanusRow));
+                this.agg = (Janus.Data.JanusRow[])res.ToArray(typeof(Janus.Data.JanusRow));
             }
             return this.agg;
         }
         internal GridEXRow[] azm() {
             if(agh == null) {
                 ArrayList res = new ArrayList();
-                Janus.Web.Data.JanusRow[] visibleRows = azl();
+                Janus.Data.JanusRow[] visibleRows = azl();
                 for(int i = 0; i < visibleRows.Length; i++) {
                     res.Add(this.b(visibleRows[i]));
                 }
@@ -814,8 +814,8 @@ namespace Janus.Web.GridEX {
         /// Clears the structure and data, as if the control was reloaded for the first time.
         /// </summary>
         public void Reset() {
-            Janus.Web.Common.Layouts.JanusLayoutReader lr = new Janus.Web.Common.Layouts.JanusLayoutReader();
-            this.a(lr, PersistenceMode.XmlFile);
+            Janus.Windows.Common.Layouts.JanusLayoutReader lr = new Janus.Windows.Common.Layouts.JanusLayoutReader();
+            this.a(lr, LayoutPersistenceMode.XmlFile);
             this.a((object)null, "", true);
         }
         #endregion Reset

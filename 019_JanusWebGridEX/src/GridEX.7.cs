@@ -4,13 +4,13 @@ using System.ComponentModel;
 using System.Web.UI.WebControls;
 using System.Data;
 using System.Web.UI;
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
 	#region GridEX
 	public partial class GridEX : DataBoundControl, JNSA, 
-		Janus.Web.Common.IJanusXmlLayoutsSupport, Janus.Web.Common.IJanusControl,
+		Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Web.Common.IJanusControl,
 		INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
 	{
 		#region Public methods
@@ -284,7 +284,7 @@ namespace Janus.Web.GridEX
 		{
 			if (!KeepSelectionOnSort)
 				return;
-			if (adj == null)
+			if (this._currentRow == null)
 			{
 				if (SelectedItems.a() != null)
 				{
@@ -298,10 +298,10 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (adj.a() is JanusDataRow)
-					agj = adj.a().DataRow;
+				if (this._currentRow.a() is JanusDataRow)
+					agj = this._currentRow.a().DataRow;
 				else
-					aid = adj;
+					aid = this._currentRow;
 			}
 		}
 
@@ -311,12 +311,12 @@ namespace Janus.Web.GridEX
 				return;
 			if (KeepSelectionOnSort && y())
 			{
-				if (this.adj == null)
+				if (this._currentRow == null)
 					c(this.SelectedItems.a());
 
-				if (this.adj != null && this.adj.IsVisible)
+				if (this._currentRow != null && this._currentRow.IsVisible)
 				{
-					int pageIndex = this.bbc(this.adj);
+					int pageIndex = this.bbc(this._currentRow);
 					if (this.b() != pageIndex && !agk && pageIndex > 0 && pageIndex <= g())
 					{
 						agl = true;
@@ -345,11 +345,11 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (this.adj == null)
+				if (this._currentRow == null)
 					c(this.SelectedItems.a());
-				if (this.adj != null)
+				if (this._currentRow != null)
 				{
-					if ((this.RowStateMode != RowStateMode.Lite && !this.adj.IsVisible) || !this.adj.p())
+					if ((this.RowStateMode != RowStateMode.Lite && !this._currentRow.IsVisible) || !this._currentRow.p())
 					{
 						c((GridEXRow)null);
 						this.SelectedItems.Clear();
@@ -390,7 +390,7 @@ namespace Janus.Web.GridEX
 							c(candidate);
 							if (SelectionMode == SelectionMode.SingleSelection)
 								SelectedItems.Clear();
-							SelectedItems.a(adj, false);
+							SelectedItems.a(this._currentRow, false);
 							OnSelectionChanged(EventArgs.Empty);
 							return;
 						}

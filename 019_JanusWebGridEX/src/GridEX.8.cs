@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
 	IPostBackDataHandler,
 	JNSA,
 	INamingContainer,
-	Janus.Web.Common.IJanusXmlLayoutsSupport,
+	Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport,
     Janus.Web.Common.IJanusControl, IPostBackEventHandler, ICallbackEventHandler
 	{		
 		internal string bbf(string key)
@@ -53,7 +53,7 @@ namespace Janus.Web.GridEX
 
 			if (AllowPaging ==  AllowPaging.Custom)
 			{
-				Janus.Web.Data.JanusRow[] rows = azl();
+				Janus.Data.JanusRow[] rows = azl();
 				agp = new GridEXRow[rows.Length];
 				for (int i = 0; i < rows.Length; i++)
 				{
@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX
 				agp = new GridEXRow[list.Count];
 				for (int i = 0; i < list.Count; i++)
 				{
-					agp[i] = b(list[i] as Janus.Web.Data.JanusRow);
+					agp[i] = b(list[i] as Janus.Data.JanusRow);
 				}
 				return agp;
 			}
@@ -80,7 +80,7 @@ namespace Janus.Web.GridEX
 		/// Gets the data rows in the current page of the grid.
 		/// </summary>
 		/// <returns>The JanusRow elements.</returns>
-		internal Janus.Web.Data.JanusRow[] azp()
+		internal Janus.Data.JanusRow[] azp()
 		{
 			if (agq != null)
 				return agq;
@@ -89,7 +89,7 @@ namespace Janus.Web.GridEX
 			int to = f();
 			if (to < from) from = to;
 			ArrayList attaux = a(b(), from, to);
-			agq = new Janus.Web.Data.JanusRow[attaux.Count];
+			agq = new Janus.Data.JanusRow[attaux.Count];
 			attaux.CopyTo(agq, 0);
 			return agq;
 		}
@@ -106,7 +106,7 @@ namespace Janus.Web.GridEX
 			GridEXRow[] rows = new GridEXRow[list.Count];
 			for (int i = 0; i < list.Count; i++)
 			{
-				rows[i] = b(list[i] as Janus.Web.Data.JanusRow);
+				rows[i] = b(list[i] as Janus.Data.JanusRow);
 			}
 			return a(rows);
 		}
@@ -118,7 +118,7 @@ namespace Janus.Web.GridEX
 				return agr;
 						
 			int beforePage = -1;
-			Janus.Web.Data.JanusRow[] rows = new Janus.Web.Data.JanusRow[]{};
+			Janus.Data.JanusRow[] rows = new Janus.Data.JanusRow[]{};
 			if (g() > 1)
 				rows = azl();
 			agr = new ArrayList();
@@ -133,7 +133,7 @@ namespace Janus.Web.GridEX
 					int localTo = a(localFrom, index);
 					if (localTo < localFrom) localFrom = localTo;
 					ArrayList attaux = a(rows, ref beforePage, index, localFrom, localTo);
-					agr.Add(attaux.ToArray(typeof(Janus.Web.Data.JanusRow)) as Janus.Web.Data.JanusRow[]);
+					agr.Add(attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[]);
 				}
 			}
 			return agr;
@@ -142,14 +142,14 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// Get the rows in a complete group
 		/// </summary>
-		internal Janus.Web.Data.JanusRow[] bbv(GridEXGroup group)
+		internal Janus.Data.JanusRow[] bbv(GridEXGroup group)
 		{
 			if (ags != null)
 			{
 				foreach (Pair cached in ags)
 				{
 					if (cached.First as GridEXGroup == group)
-						return cached.Second as Janus.Web.Data.JanusRow[];
+						return cached.Second as Janus.Data.JanusRow[];
 				}
 			}
 			if (ags == null)
@@ -157,21 +157,21 @@ namespace Janus.Web.GridEX
 			if (y())
 			{
 				ArrayList attaux = new ArrayList();
-				foreach (Janus.Web.Data.JanusRow r in azp())
+				foreach (Janus.Data.JanusRow r in azp())
 				{					
-					if (r is Janus.Web.Data.JanusGroupRow && r.Group == group)
+					if (r is Janus.Data.JanusGroupRow && r.Group == group)
 					{
 						attaux.Add(r);
 					}
 				}
 				Pair p = new Pair();
 				p.First = group;
-				p.Second = attaux.ToArray(typeof(Janus.Web.Data.JanusRow)) as Janus.Web.Data.JanusRow[];
-				return p.Second as Janus.Web.Data.JanusRow[];
+				p.Second = attaux.ToArray(typeof(Janus.Data.JanusRow)) as Janus.Data.JanusRow[];
+				return p.Second as Janus.Data.JanusRow[];
 			}
 			else
 			{
-				Janus.Web.Data.JanusRow[] array = group.Table.a(group);
+				Janus.Data.JanusRow[] array = group.Table.a(group);
 				Pair p = new Pair();
 				p.First = group;
 				p.Second = array;
@@ -319,7 +319,7 @@ namespace Janus.Web.GridEX
 
 		private void bcb(GridEXTable table)
 		{
-			if (adg != null)
+			if (this._selectedItems != null)
 			{
 				GridEXRow row = null;
 				foreach (GridEXSelectedItem item in SelectedItems)
@@ -344,7 +344,7 @@ namespace Janus.Web.GridEX
 			int pages = (int) Math.Ceiling((double)records/(double)h());			
 			if (AllowPaging == Janus.Web.GridEX.AllowPaging.Custom)
 			{
-				Janus.Web.Data.JanusRow[] rows = azl();
+				Janus.Data.JanusRow[] rows = azl();
 				f(0);
 				c(rows == null || rows.Length == 0 ? 0 : (rows[ rows.Length - 1 ].Tag as Data.JNSBV).b);				
 			}
@@ -357,28 +357,28 @@ namespace Janus.Web.GridEX
 			PageNavigatorSettings.a(global::a.asl("ᒬᓞᓛᓛᓎᓗᓝᒹᓊᓐᓎᒫᓕᓘᓌᓔ"), pages);
 		}
 		
-		internal bool a(Janus.Web.Data.JanusGroupRow parent)
+		internal bool a(Janus.Data.JanusGroupRow parent)
 		{
 			int e = 0;
-			Janus.Web.Data.JanusRow p = parent;
-			while ((p != null) && (!(p is Janus.Web.Data.JanusRootRow)) && e < agt.Count)
+			Janus.Data.JanusRow p = parent;
+			while ((p != null) && (!(p is Janus.Data.JanusRootRow)) && e < agt.Count)
 			{
-				if (p is Janus.Web.Data.JanusGroupRow)
+				if (p is Janus.Data.JanusGroupRow)
 				{
 					if (agt[e] is Pair)
 					{
-						Janus.Web.Data.JanusGroupRow current = p as Janus.Web.Data.JanusGroupRow;                        						
+						Janus.Data.JanusGroupRow current = p as Janus.Data.JanusGroupRow;                        						
 						if ((agt[e] as Pair).First == current.Group && (agt[e] as Pair).Second == current.GroupValue)
 							e++;
 						else return false;
 					}
 					else return false;
 				}
-				else if (p is Janus.Web.Data.JanusDataRow)
+				else if (p is Janus.Data.JanusDataRow)
 				{
 					if (agt[e] is int)
 					{
-						Janus.Web.Data.JanusDataRow current = p as Janus.Web.Data.JanusDataRow;
+						Janus.Data.JanusDataRow current = p as Janus.Data.JanusDataRow;
 						if (current.DataRowIndex == (int)agt[e])
 							e++;
 						else return false;
@@ -388,25 +388,25 @@ namespace Janus.Web.GridEX
 				p = p.ParentRow;
 			}
 			if (e == agt.Count)
-				if (p == null || p is Janus.Web.Data.JanusRootRow)
+				if (p == null || p is Janus.Data.JanusRootRow)
 					return true;
 			return false;
 		}
 
-		internal ArrayList bci(Janus.Web.Data.JanusGroupRow parent)
+		internal ArrayList bci(Janus.Data.JanusGroupRow parent)
 		{
             ArrayList sacA = new ArrayList();
-			Janus.Web.Data.JanusRow p = parent;
-			while ((p != null) && (!(p is Janus.Web.Data.JanusRootRow)))
+			Janus.Data.JanusRow p = parent;
+			while ((p != null) && (!(p is Janus.Data.JanusRootRow)))
 			{
-				if (p is Janus.Web.Data.JanusGroupRow)
+				if (p is Janus.Data.JanusGroupRow)
 				{
-					Janus.Web.Data.JanusGroupRow current = p as Janus.Web.Data.JanusGroupRow;
+					Janus.Data.JanusGroupRow current = p as Janus.Data.JanusGroupRow;
 					sacA.Add(new Pair(current.Group, current.GroupValue));
 				}
-				else if (p is Janus.Web.Data.JanusDataRow)
+				else if (p is Janus.Data.JanusDataRow)
 				{
-					Janus.Web.Data.JanusDataRow current = p as Janus.Web.Data.JanusDataRow;
+					Janus.Data.JanusDataRow current = p as Janus.Data.JanusDataRow;
 					sacA.Add(current.DataRowIndex);
 				}				
 				p = p.ParentRow;
@@ -421,14 +421,14 @@ namespace Janus.Web.GridEX
 
 		internal void a(GridEXRow row, bool selectItem)
 		{
-			adj = row;
-			if (adj != null && adj.a() != null)
+			this._currentRow = row;
+			if (this._currentRow != null && this._currentRow.a() != null)
 			{
-				if (adj.a() is Janus.Web.Data.JanusDataRow)
+				if (this._currentRow.a() is Janus.Data.JanusDataRow)
 				{
 					try
 					{
-						ahe = (adj.a() as Janus.Web.Data.JanusDataRow).DataRowIndex;
+						ahe = (this._currentRow.a() as Janus.Data.JanusDataRow).DataRowIndex;
 						agt = null;
 					}
 					catch
@@ -436,11 +436,11 @@ namespace Janus.Web.GridEX
 						ahe = -1;
 					}
 				}
-				else if (adj.a() is Janus.Web.Data.JanusGroupRow)
+				else if (this._currentRow.a() is Janus.Data.JanusGroupRow)
 				{
 					try
 					{
-						agt = bci(adj.a() as Janus.Web.Data.JanusGroupRow);					
+						agt = bci(this._currentRow.a() as Janus.Data.JanusGroupRow);					
 						ahe = -1;
 					}
 					catch
@@ -451,10 +451,10 @@ namespace Janus.Web.GridEX
 			}
 			if (selectItem == true && SelectionMode == SelectionMode.SingleSelection)
 			{
-				if (adj.Selected == false)
+				if (this._currentRow.Selected == false)
 				{
 					SelectedItems.Clear();
-					SelectedItems.Add(adj);
+					SelectedItems.Add(this._currentRow);
 				}
 			}
 		}
@@ -759,12 +759,12 @@ namespace Janus.Web.GridEX
 			return a(azl(), ref v, globalPageIndex, fromPageIndex, toPageIndex);			
 		}
 
-        internal ArrayList a(Janus.Web.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)
+        internal ArrayList a(Janus.Data.JanusRow[] rows, ref int idx, int globalPageIndex, int fromPageIndex, int toPageIndex)
 		{
 			try
 			{				
                 ArrayList Ret = new ArrayList();
-                Janus.Web.Data.JanusRow row = null;
+                Janus.Data.JanusRow row = null;
 				bool found = false;
 				int i = 0;
 				bool isValidOperation = true;
@@ -779,7 +779,7 @@ namespace Janus.Web.GridEX
 				}
 				if (isValidOperation == true)
 				{
-                    Janus.Web.Data.JanusRow parent;
+                    Janus.Data.JanusRow parent;
 					if (PagingMode == Janus.Web.GridEX.PagingMode.AllRows)
 					{
 						#region AllRows Paging
@@ -793,10 +793,10 @@ namespace Janus.Web.GridEX
 						}		
 						if (i == rows.Length && idx == -1)
 							return Ret;					
-						Janus.Web.Data.JanusRow current = rows[idx];
+						Janus.Data.JanusRow current = rows[idx];
 						if (RepeatBrokenHierarchy == true && globalPageIndex > 1)
 						{
-                            while (current.ParentRow != null && !(current.ParentRow is Janus.Web.Data.JanusRootRow))
+                            while (current.ParentRow != null && !(current.ParentRow is Janus.Data.JanusRootRow))
 							{
 								if (!current.ParentRow.IsVirtualRow() && !Ret.Contains(current.ParentRow))
 								{
@@ -847,11 +847,11 @@ namespace Janus.Web.GridEX
 								{
 									if (RepeatBrokenHierarchy == true)
 									{
-										if (row.ParentRow != null && !(row.ParentRow is Janus.Web.Data.JanusRootRow))
+										if (row.ParentRow != null && !(row.ParentRow is Janus.Data.JanusRootRow))
 										{
 											ArrayList sacaux = new ArrayList();
 											parent = row.ParentRow;
-											while (parent != null && !(parent is Janus.Web.Data.JanusRootRow))
+											while (parent != null && !(parent is Janus.Data.JanusRootRow))
 											{
 												if (!parent.IsVirtualRow() && !Ret.Contains(parent))
 												{

@@ -10,10 +10,8 @@ namespace Janus.Web.GridEX
 	using System.Web.UI.WebControls;
 	using Common = Janus.Web.Common;
 	using Localization = Janus.Web.Localization;
-	using Data = Janus.Web.Data;
+	using Data = Janus.Data;
 	using Design = Janus.Web.GridEX.Design;
-	using Interop = Janus.Web.Common.Interop;
-	using Janus.Web._GridEX;
     using System.Security;
 	using System.Resources;
 
@@ -668,14 +666,14 @@ namespace Janus.Web.GridEX
 			this.CreateDropDowns(false);
 		}
 
-		internal void LoadFromStream(Common.Layouts.JanusLayoutReader reader, PersistenceMode persistenceMode)
+		internal void LoadFromStream(Janus.Windows.Common.Layouts.JanusLayoutReader reader, LayoutPersistenceMode persistenceMode)
 		{
 			this.lastLoadedLayoutString = null;
 			this.lastLoadedQualifiedLayoutString = null;
-			PersistenceMode layoutPersistenceMode = persistenceMode;
-			if (persistenceMode == PersistenceMode.None)
+			LayoutPersistenceMode layoutPersistenceMode = persistenceMode;
+			if (persistenceMode == LayoutPersistenceMode.None)
 			{
-				layoutPersistenceMode = PersistenceMode.All;
+				layoutPersistenceMode = LayoutPersistenceMode.All;
 			}
 
 			bool readTableStructuresFlag = true;
@@ -683,17 +681,17 @@ namespace Janus.Web.GridEX
 			bool readDropDownsFlag = true;
 			bool readAppearancePropertiesFlag = true;
 			bool readOtherPropertiesFlag = true;
-			if (layoutPersistenceMode != PersistenceMode.None)
+			if (layoutPersistenceMode != LayoutPersistenceMode.None)
 			{
-				readTableStructuresFlag = ((layoutPersistenceMode & PersistenceMode.TableStructure) != PersistenceMode.None);
-				readFormatStylesFlag = ((layoutPersistenceMode & PersistenceMode.FormatStyles) != PersistenceMode.None);
-				readDropDownsFlag = ((layoutPersistenceMode & PersistenceMode.DropDowns) != PersistenceMode.None);
-				readAppearancePropertiesFlag = ((layoutPersistenceMode & PersistenceMode.AppearanceProperties) != PersistenceMode.None);
-				readOtherPropertiesFlag = ((layoutPersistenceMode & PersistenceMode.OtherProperties) != PersistenceMode.None);
+				readTableStructuresFlag = ((layoutPersistenceMode & LayoutPersistenceMode.TableStructure) != LayoutPersistenceMode.None);
+				readFormatStylesFlag = ((layoutPersistenceMode & LayoutPersistenceMode.FormatStyles) != LayoutPersistenceMode.None);
+				readDropDownsFlag = ((layoutPersistenceMode & LayoutPersistenceMode.DropDowns) != LayoutPersistenceMode.None);
+				readAppearancePropertiesFlag = ((layoutPersistenceMode & LayoutPersistenceMode.AppearanceProperties) != LayoutPersistenceMode.None);
+				readOtherPropertiesFlag = ((layoutPersistenceMode & LayoutPersistenceMode.OtherProperties) != LayoutPersistenceMode.None);
 			}
 			if (readFormatStylesFlag)
 			{
-				Common.Layouts.PropertyValue formatStylesProperty = reader[Localization.Translate("tuzmfTuzmfttUuzqfT")];
+				Janus.Windows.Common.Layouts.PropertyValue formatStylesProperty = reader[Localization.Translate("tuzmfTuzmfttUuzqfT")];
 				if (formatStylesProperty != null)
 				{
                     if (formatStylesColl != null)
@@ -705,7 +703,7 @@ namespace Janus.Web.GridEX
 			}
 			if (readDropDownsFlag)
 			{
-				Common.Layouts.PropertyValue dropDownsProperty = reader[Localization.Translate("ESptEpxot")];
+				Janus.Windows.Common.Layouts.PropertyValue dropDownsProperty = reader[Localization.Translate("ESptEpxot")];
 				if (dropDownsProperty != null)
 				{
 					if (this.isExpandDropDownsCollectionNeeded)
@@ -723,7 +721,7 @@ namespace Janus.Web.GridEX
 			{
 				if (isSelectableFields)
 				{
-					Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
+					Janus.Windows.Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
 					if (rootTableProperty != null && RootTable != null)
 					{
 						rootTableProperty.DeserializeObject(RootTable);
@@ -731,7 +729,7 @@ namespace Janus.Web.GridEX
 				}
 				else
 				{
-					Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
+					Janus.Windows.Common.Layouts.PropertyValue rootTableProperty = reader[Localization.Translate("sppuUbcmf")];
 					if (rootTableProperty != null)
 					{
 						GridEXTable gridEXTable = new GridEXTable();
@@ -765,9 +763,9 @@ namespace Janus.Web.GridEX
 		public GridEXLayout GetLayout()
 		{
 			GridEXLayout layout = new GridEXLayout();
-			Common.Layouts.JanusLayoutWriter gridStateWriter = new Common.Layouts.JanusLayoutWriter();
+			Janus.Windows.Common.Layouts.JanusLayoutWriter gridStateWriter = new Janus.Windows.Common.Layouts.JanusLayoutWriter();
 			SaveToLayout(gridStateWriter, layout.Resources);
-			Common.Layouts.JanusLayoutWriter.StoreInLayout(Localization.Translate("tuzmf"), gridStateWriter, layout);
+			Janus.Windows.Common.Layouts.JanusLayoutWriter.StoreInLayout(Localization.Translate("tuzmf"), gridStateWriter, layout);
 			layout.DataMember = this.DataMember;
 			layout.DataSource = this.DataSource;
 			return layout;
@@ -813,13 +811,13 @@ namespace Janus.Web.GridEX
                 {
                     this.SetDataSourceFromLayout(layout.DataSource, layout.DataMember, true);
                 }
-                LoadFromStream(new Common.Layouts.JanusLayoutReader(), PersistenceMode.All);
+                LoadFromStream(new Janus.Windows.Common.Layouts.JanusLayoutReader(), LayoutPersistenceMode.All);
             }
             else
             {
                 this.SetDataSourceFromLayout(this.currentGridEXLayout.DataSource, this.currentGridEXLayout.DataMember, true);
-                Common.Layouts.JanusLayoutReader gridConfiguration = Common.Layouts.JanusLayoutReader.FromLayout(layout);
-                Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
+                Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
+                Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
                 if (gridStateProperty != null)
                 {
                     gridStateProperty.DeserializeObject(this);
@@ -889,11 +887,11 @@ namespace Janus.Web.GridEX
 				throw new System.InvalidOperationException(Localization.Translate("Uif!mbzpvu!dmbtt!gspn!xijdi!uijt!mbzpvu!xbt!sfuvsofe!nvtu!cf!tbwfe!jo!upy!gpsnbu!upp!cfgpsf!mpbejoh/"));
 			}
 			layout = layout.Clone() as GridEXLayout;
-			Common.Layouts.JanusLayoutReader gridConfiguration = Common.Layouts.JanusLayoutReader.FromLayout(layout);
-			Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
+			Janus.Windows.Common.Layouts.JanusLayoutReader gridConfiguration = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
+			Janus.Windows.Common.Layouts.PropertyValue gridStateProperty = gridConfiguration[Localization.Translate("tuzmf")];
 			if (gridStateProperty != null)
 			{
-				LoadFromStream(gridStateProperty.GetLayoutReader(), layout.PersistenceMode);
+				LoadFromStream(gridStateProperty.GetLayoutReader(), layout.LayoutPersistenceMode);
 			}
 		}
 	}

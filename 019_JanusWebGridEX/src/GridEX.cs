@@ -11,11 +11,12 @@ using Janus.Web.GridEX.Design;
 using System.Web;
 using System.Collections.Generic;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.GridEX.Internal;
-using System.Web.Design;
+using System.Web.UI.Design;
 using System.Security.Permissions;
 using System.ComponentModel.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using System.Timers;
 using System.Text;
 namespace Janus.Web.GridEX
@@ -439,7 +440,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The selected rows
 		/// </summary>
-		private Janus.Web.Data.JanusRow[] selectedRows = null;
+		private Janus.Data.JanusRow[] selectedRows = null;
 		/// <summary>
 		/// The sel rows
 		/// </summary>
@@ -479,7 +480,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The last logical rows janus
 		/// </summary>
-		private Janus.Web.Data.JanusRow[] lastLogicalRowsJanus;
+		private Janus.Data.JanusRow[] lastLogicalRowsJanus;
 		/// <summary>
 		/// The _last group by columns
 		/// </summary>
@@ -535,7 +536,7 @@ namespace Janus.Web.GridEX
 		/// <summary>
 		/// The selected row to scroll
 		/// </summary>
-		private Janus.Web.Data.JanusRow selectedRowToScroll;
+		private Janus.Data.JanusRow selectedRowToScroll;
 		/// <summary>
 		/// The last updated time
 		/// </summary>
@@ -704,6 +705,7 @@ namespace Janus.Web.GridEX
 		/// Initializes a new instance of the <see cref="GridEX"/> class.
 		/// </summary>
 		public GridEX() {
+			this.InitializeLicense();
 			if (!this.IsDropDown) {
 				this.InitializeDefaults();
 			}

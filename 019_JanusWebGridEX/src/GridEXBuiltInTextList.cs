@@ -3,10 +3,11 @@ namespace Janus.Web.GridEX {
     using Janus.Web.GridEX;
     using System.Web.UI;
     using System.ComponentModel;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
     using Janus.Web.Common;
 
     public class GridEXBuiltInTextList : IJanusXmlLayoutsSupport, IDesignerBuiltInTextList, IStateManager {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private int builTextListCount = Enum.GetNames(typeof(GridEXBuiltInText)).GetLength(0);
         private string[] defaultTexts;
         private GridEX gridOwner;
@@ -179,7 +180,7 @@ namespace Janus.Web.GridEX {
             }
         }
 
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader reader) {
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader) {
             int length = builTextListCount;
             for (int i = 0; i < length; i++) {
                 GridEXBuiltInText id = (GridEXBuiltInText)i;
@@ -187,7 +188,7 @@ namespace Janus.Web.GridEX {
             }
         }
 
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter info) {
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter info) {
             int length = builTextListCount;
             for (int i = 0; i < length; i++) {
                 if (this.texts[i] != null) {

@@ -7,7 +7,6 @@ namespace Janus.Web.GridEX
 	using System.ComponentModel;
 	using System.Web.UI.Design;
 	using Janus.Web.GridEX.Design;
-	using Janus.Web.GridEX.Design.UITypeEditors;
 
 	/// <summary>
 	/// Holds the client-side templates shown during callbacks.

@@ -7,13 +7,13 @@ using System.ComponentModel;
 using System.Text;
 using System.Xml.Serialization;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
     #region GridEXCell
-    public class GridEXCell: GridEXSS
+    public class GridEXCell: JNSS
     {
         #region Private Fields
 
@@ -22,7 +22,7 @@ namespace Janus.Web.GridEX
         private GridEXFormatStyle _formatStyle;
         private GridEXFormatStyle _imageStyle;
 
-        private Internal.JNSO _styleClass;
+        private Internal.JNSI _styleClass;
         private StateBag _attributes;
         private bool _isDirty;
         private bool _isEvaluated;
@@ -1799,7 +1799,7 @@ namespace Janus.Web.GridEX
         {
             if (this.TheGridEX.IsColumnHeaderSelected(this.Row) && this.TheGridEX.Columns.LastSelectedHead == Column.Position)
             {
-                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((GridEXSS)this).StyleClass.ChildClassName));
+                this.TheGridEX.SetSpecialCellColumn(this.Column.EditControlID, string.Concat("_", ((JNSS)this).StyleClass.ChildClassName));
             }
         }
 
@@ -2127,23 +2127,23 @@ namespace Janus.Web.GridEX
 
         #endregion
 
-        #region GridEXSS Members
+        #region JNSS Members
 
-        Janus.Web.GridEX.Internal.JNSO GridEXSS.StyleClass
+        Janus.Web.GridEX.Internal.JNSI JNSS.StyleClass
         {
             get { return _styleClass; }
         }
-        Janus.Web.GridEX.Internal.JNSO GridEXSS.SelectedStyleClass
+        Janus.Web.GridEX.Internal.JNSI JNSS.SelectedStyleClass
         {
             get { return null; }
         }
 
-        void GridEXSS.ApplyDesignStyleSheet()
+        void JNSS.ApplyDesignStyleSheet()
         {
             if (!_styleClass.StyleAttributes.IsDynamic)
             {
                 if (_styleClass.StyleAttributes.Appearance == Appearance.Empty)
-                    _styleClass.StyleAttributes.Appearance = ((GridEXSS)Row).StyleClass.StyleAttributes.Appearance;
+                    _styleClass.StyleAttributes.Appearance = ((JNSS)Row).StyleClass.StyleAttributes.Appearance;
                 this.AddCustomAppearanceAttribute(_styleClass.StyleAttributes);
             }
 
@@ -2159,12 +2159,12 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void GridEXSS.AddDesignStyleAttributes(HtmlTextWriter output)
+        void JNSS.AddDesignStyleAttributes(HtmlTextWriter output)
         {
             this._styleClass.StyleAttributes.AddAttributesToRender(output);
         }
 
-        void GridEXSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
+        void JNSS.AddDesignChildStyleAttributes(HtmlTextWriter output)
         {
             output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 
@@ -2252,35 +2252,35 @@ namespace Janus.Web.GridEX
         }
 
         private bool _IsProccessing;
-        bool GridEXSS.ConditionalFormatting
+        bool JNSS.ConditionalFormatting
         {
             get { return _IsProccessing; }
         }
 
         private Boolean _IsCloned;
-        bool GridEXSS.IsRegistered
+        bool JNSS.IsRegistered
         {
             get { return _IsCloned; }
         }
 
-        void GridEXSS.BeginFormatCondition()
+        void JNSS.BeginFormatCondition()
         {
             _IsProccessing = true;
             _styleclassFormatStyle = null;
         }
 
-        void GridEXSS.EndFormatCondition()
+        void JNSS.EndFormatCondition()
         {
             if (_styleclassFormatStyle != null)
             {
-                Janus.Web.GridEX.Internal.JNSO row_sc = ((GridEXSS)Row).StyleClass;
+                Janus.Web.GridEX.Internal.JNSI row_sc = ((JNSS)Row).StyleClass;
                 if (row_sc.RegisterMode != StyleType.Row && row_sc.RegisterMode != StyleType.RowCondition)
                 {
                     this._styleClass = this.Table.GridEX.ConditionalStyles.CheckContiditionalCellClass(StyleType.CustomCell, _styleclassFormatStyle);
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSO(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -2296,7 +2296,7 @@ namespace Janus.Web.GridEX
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSO(this, tmpfs, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.JNSI(this, tmpfs, StyleType.CustomCell, row_sc);
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         this._styleClass.ClassName = clsname;
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -2312,7 +2312,7 @@ namespace Janus.Web.GridEX
                     if (this._styleClass == null)
                     {
                         string clsname = string.Format("gridEXConditionalCell_{0}_{1}_{2}", Row.Table.TableStylesIndex.ToString(), Row.conditionals[((JanusCollectionElement)Column).Index], ((JanusCollectionElement)Column).Index);
-                        this._styleClass = new Internal.JNSO(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
+                        this._styleClass = new Internal.JNSI(this, _styleclassFormatStyle, StyleType.CustomCell, row_sc);
                         this._styleClass.ClassName = clsname;
                         this.Table.GridEX.ConditionalStyles.AddStyleClass(this._styleClass);
                         if (this.TheGridEX.WantsStandardAppearance())
@@ -2325,7 +2325,7 @@ namespace Janus.Web.GridEX
             _styleclassFormatStyle = null;
         }
 
-        void GridEXSS.ApplyFormatCondition(GridEXFormatStyle style, bool allowMerge)
+        void JNSS.ApplyFormatCondition(GridEXFormatStyle style, bool allowMerge)
         {
             if (!style.IsEmpty)
             {
@@ -2346,9 +2346,9 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void GridEXSS.RegenerateStyleClass()
+        void JNSS.RegenerateStyleClass()
         {   
-            Janus.Web.GridEX.Internal.JNSO row_sc = ((GridEXSS)Row).StyleClass;
+            Janus.Web.GridEX.Internal.JNSI row_sc = ((JNSS)Row).StyleClass;
             if (!row_sc.StyleAttributes.ForeColor.IsEmpty)
             {
                 switch (this.Column.ColumnType)
@@ -2363,10 +2363,10 @@ namespace Janus.Web.GridEX
                         {
                             GridEXFormatStyle fs = new GridEXFormatStyle(_styleClass.StyleAttributes);
                             fs.ForeColor = row_sc.StyleAttributes.ForeColor;
-                            Janus.Web.GridEX.Internal.JNSO newSc = Table.GridEX.ConditionalStyles.GetStyleClass(StyleType.SelectedLinkCell, fs, row_sc);
+                            Janus.Web.GridEX.Internal.JNSI newSc = Table.GridEX.ConditionalStyles.GetStyleClass(StyleType.SelectedLinkCell, fs, row_sc);
                             if (newSc == null)
                             {
-                                newSc = new Internal.JNSO(this, fs, StyleType.SelectedLinkCell, row_sc);
+                                newSc = new Internal.JNSI(this, fs, StyleType.SelectedLinkCell, row_sc);
                                 newSc.ClassName = _styleClass.ClassName;
                                 newSc.ChildClassName = _styleClass.ChildClassName;
                                 Table.GridEX.ConditionalStyles.AddStyleClass(newSc);
@@ -2377,11 +2377,11 @@ namespace Janus.Web.GridEX
             }            
         }
 
-        void GridEXSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
+        void JNSS.RegisterSelectedStyleSheetDefinition(StringBuilder styledefinition)
         {
             try
             {
-                Janus.Web.GridEX.Internal.JNSO sc = ((GridEXSS)Row).SelectedStyleClass;
+                Janus.Web.GridEX.Internal.JNSI sc = ((JNSS)Row).SelectedStyleClass;
                 Janus.Web.GridEX.Internal.JNSAX.OutputDefinitionForGridRow(sc.RegisterMode, sc.StyleAttributes, this._styleClass.ClassName, this, styledefinition);
                 GridEXFormatStyle ccfs = new GridEXFormatStyle(_styleClass.StyleAttributes);                
                 if (!(ccfs.isRegisteredStyleClass() || sc.StyleAttributes.isRegisteredStyleClass()))
@@ -2419,7 +2419,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void GridEXSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
+        void JNSS.RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
             string Registerprop = string.Empty;
             if (!this._styleClass.IsCustomClass)
@@ -2429,7 +2429,7 @@ namespace Janus.Web.GridEX
                 if (!this._styleClass.StyleAttributes.IsDynamic)
                 {
                     if (this._styleClass.StyleAttributes.Appearance == Appearance.Empty)
-                        this._styleClass.StyleAttributes.Appearance = ((GridEXSS)Row).StyleClass.StyleAttributes.Appearance;
+                        this._styleClass.StyleAttributes.Appearance = ((JNSS)Row).StyleClass.StyleAttributes.Appearance;
                     this.AddCustomAppearanceAttribute(this._styleClass.StyleAttributes);
                 }
 
@@ -2497,17 +2497,17 @@ namespace Janus.Web.GridEX
             CheckAndSetSelectedStyleClass();
         }
 
-        void GridEXSS.SetSelectedStyleClass(Janus.Web.GridEX.Internal.JNSO styleclass)
+        void JNSS.SetSelectedStyleClass(Janus.Web.GridEX.Internal.JNSI styleclass)
         {
 
         }
 
-        void GridEXSS.SetStyleClass(Janus.Web.GridEX.Internal.JNSO styleclass)
+        void JNSS.SetStyleClass(Janus.Web.GridEX.Internal.JNSI styleclass)
         {
 
         }
 
-        void GridEXSS.SetStyleClass()
+        void JNSS.SetStyleClass()
         {
             try
             {
@@ -2517,7 +2517,7 @@ namespace Janus.Web.GridEX
                     _styleClass = TheGridEX.ConditionalStyles.GetStyleClass(StyleType.CustomCell, this.FormatStyle);
                     if (_styleClass == null)
                     {
-                        this._styleClass = new Janus.Web.GridEX.Internal.JNSO(this, FormatStyle, StyleType.CustomCell, ((GridEXSS)Row).StyleClass);
+                        this._styleClass = new Janus.Web.GridEX.Internal.JNSI(this, FormatStyle, StyleType.CustomCell, ((JNSS)Row).StyleClass);
                         this._styleClass.ClassName = this._styleClass.StyleAttributes.CssClass;
                         this._styleClass.ChildClassName = string.Format("gridEXCommonRow_{0}_0", this._styleClass.ClassName);
                         TheGridEX.ConditionalStyles.AddStyleClass(this._styleClass);
@@ -2534,7 +2534,7 @@ namespace Janus.Web.GridEX
                     if (_styleClass == null)
                     {
                         int RegCounter = TheGridEX.ConditionalStyles.GetStyleTableCounter();
-                        _styleClass = new Janus.Web.GridEX.Internal.JNSO(this, newFsFromCC, StyleType.CustomCell, ((GridEXSS)Row).StyleClass);
+                        _styleClass = new Janus.Web.GridEX.Internal.JNSI(this, newFsFromCC, StyleType.CustomCell, ((JNSS)Row).StyleClass);
                         _styleClass.ClassName = string.Format("gridEXCellStyle{0}_{1}", RegCounter.ToString(), Column.EditControlID);
                         if (!TheGridEX.WantsStandardAppearance())
                             _styleClass.ClassName = JNSAW.EscapeClientName(_styleClass.ClassName);

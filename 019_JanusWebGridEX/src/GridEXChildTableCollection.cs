@@ -6,8 +6,8 @@ using System.Security.Permissions;
 using System.Web.UI;
 
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {	
@@ -16,6 +16,7 @@ namespace Janus.Web.GridEX
 	///</summary>
 	public class GridEXChildTableCollection : JanusChildTableCollectionBase , IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		 bool _tracking;
 		 bool _saveAllState;
 		 bool _clearedState;

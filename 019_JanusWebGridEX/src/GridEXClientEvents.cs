@@ -3,7 +3,7 @@ using System.Web.UI;
 using System.ComponentModel;
 
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
@@ -11,6 +11,7 @@ namespace Janus.Web.GridEX
 	[PersistChildren(false)]
 	public class GridEXClientEvents : IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		private StateBag m_ViewState;
 		private bool m_IsTrackingViewState;
 

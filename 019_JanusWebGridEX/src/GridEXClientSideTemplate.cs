@@ -5,7 +5,7 @@ namespace Janus.Web.GridEX {
 	using System.Web.UI.WebControls;
 	using Janus.Web.GridEX.Design;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 
 	/// <summary>
 	/// This class is used internally to apply a client side template to the JavaScript client objects.

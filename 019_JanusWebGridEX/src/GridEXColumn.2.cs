@@ -9,8 +9,9 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX
 {
-    public partial class GridEXColumn: Janus.Web.Data.JanusFieldBase, Janus.Web.Common.IJanusXmlLayoutsSupport, Design.IGridEXColumnDesigner
+    public partial class GridEXColumn: Janus.Data.JanusFieldBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Design.IGridEXColumnDesigner
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
         /// Gets or sets a value containing the image height in pixels.
         /// </summary>
@@ -42,7 +43,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object res = this.GetStateBag()["LimitToList"];
+                object res = this.ViewState["LimitToList"];
                 return (res == null || (bool)res == true);
             }
             set
@@ -50,9 +51,9 @@ namespace Janus.Web.GridEX
                 if (value != this.LimitToList)
                 {
                     if (value == true)
-                        this.GetStateBag()["LimitToList"] = null;
+                        this.ViewState["LimitToList"] = null;
                     else
-                        this.GetStateBag()["LimitToList"] = value;
+                        this.ViewState["LimitToList"] = value;
                 }
             }
         }
@@ -67,7 +68,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["Link"];
+                string result = (string)this.ViewState["Link"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -80,9 +81,9 @@ namespace Janus.Web.GridEX
             {
                 if (value != this.Link)
                     if (string.IsNullOrEmpty(value))
-                        this.GetStateBag()["Link"] = null;
+                        this.ViewState["Link"] = null;
                     else
-                        this.GetStateBag()["Link"] = value;
+                        this.ViewState["Link"] = value;
             }
         }
 
@@ -97,7 +98,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["LinkFormatString"];
+                string result = (string)this.ViewState["LinkFormatString"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -110,9 +111,9 @@ namespace Janus.Web.GridEX
             {
                 if (value != this.LinkFormatString)
                     if (string.IsNullOrEmpty(value))
-                        this.GetStateBag()["LinkFormatString"] = null;
+                        this.ViewState["LinkFormatString"] = null;
                     else
-                        this.GetStateBag()["LinkFormatString"] = value;
+                        this.ViewState["LinkFormatString"] = value;
             }
         }
 
@@ -126,7 +127,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["LinkDataMember"];
+                string result = (string)this.ViewState["LinkDataMember"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -139,9 +140,9 @@ namespace Janus.Web.GridEX
             {
                 if (value != this.LinkDataMember)
                     if (string.IsNullOrEmpty(value))
-                        this.GetStateBag()["LinkDataMember"] = null;
+                        this.ViewState["LinkDataMember"] = null;
                     else
-                        this.GetStateBag()["LinkDataMember"] = value;
+                        this.ViewState["LinkDataMember"] = value;
             }
         }
 
@@ -155,7 +156,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["LinkTarget"];
+                string result = (string)this.ViewState["LinkTarget"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -168,9 +169,9 @@ namespace Janus.Web.GridEX
             {
                 if (value != this.LinkTarget)
                     if (string.IsNullOrEmpty(value))
-                        this.GetStateBag()["LinkTarget"] = null;
+                        this.ViewState["LinkTarget"] = null;
                     else
-                        this.GetStateBag()["LinkTarget"] = value;
+                        this.ViewState["LinkTarget"] = value;
             }
         }
 
@@ -191,12 +192,12 @@ namespace Janus.Web.GridEX
                 this.BaseDataMember= value;
                 if (DataMember != string.Empty)
                 {
-                    this.GetStateBag()["DataMember"] = DataMember;
+                    this.ViewState["DataMember"] = DataMember;
                     
                 }
                 else
                 {
-                    this.GetStateBag()["DataMember"] = null;
+                    this.ViewState["DataMember"] = null;
                     
                 }
                 
@@ -213,7 +214,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.GetStateBag()["DefaultGroupFormatMode"];
+                object result = (object)this.ViewState["DefaultGroupFormatMode"];
                 if (result != null)
                 {
                     return (FormatMode)result;
@@ -232,9 +233,9 @@ namespace Janus.Web.GridEX
 
                 if (value != this.DefaultGroupFormatMode)
                     if (value == FormatMode.UseDefault || value == FormatMode.UseIFormattable)
-                        this.GetStateBag()["DefaultGroupFormatMode"] = null;
+                        this.ViewState["DefaultGroupFormatMode"] = null;
                     else
-                        this.GetStateBag()["DefaultGroupFormatMode"] = value;
+                        this.ViewState["DefaultGroupFormatMode"] = value;
             }
         }
         
@@ -248,7 +249,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["DefaultGroupFormatString"];
+                string result = (string)this.ViewState["DefaultGroupFormatString"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -260,7 +261,7 @@ namespace Janus.Web.GridEX
             set
             {
                 if (value != this.DefaultGroupFormatString)
-                    this.GetStateBag()["DefaultGroupFormatString"] = value;
+                    this.ViewState["DefaultGroupFormatString"] = value;
             }
         }
 
@@ -281,9 +282,9 @@ namespace Janus.Web.GridEX
                 this.BaseGroupInterval = Data.GroupIntervalHelper.Convert(value);
 
                 if (this.DefaultGroupInterval != GroupInterval.Value)
-                    this.GetStateBag()["DefaultGroupInterval"] = this.DefaultGroupInterval;
+                    this.ViewState["DefaultGroupInterval"] = this.DefaultGroupInterval;
                 else
-                    this.GetStateBag()["DefaultGroupInterval"] = null;
+                    this.ViewState["DefaultGroupInterval"] = null;
             }
         }
         
@@ -297,7 +298,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                string result = (string)this.GetStateBag()["DefaultGroupPrefix"];
+                string result = (string)this.ViewState["DefaultGroupPrefix"];
                 if (!string.IsNullOrEmpty(result))
                 {
                     return result;
@@ -309,9 +310,9 @@ namespace Janus.Web.GridEX
                 if (value != this.DefaultGroupPrefix)
                 {
                     if (string.Compare(value, string.Format("{0}: ", Caption)) == 0)
-                        this.GetStateBag()["DefaultGroupPrefix"] = null;
+                        this.ViewState["DefaultGroupPrefix"] = null;
                     else
-                        this.GetStateBag()["DefaultGroupPrefix"] = value;
+                        this.ViewState["DefaultGroupPrefix"] = value;
                 }
             }
         }
@@ -328,7 +329,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-			    object result = (object)this.GetStateBag()["DefaultValue"];
+			    object result = (object)this.ViewState["DefaultValue"];
 			    if (result != null)
 			    {
                     return result;
@@ -339,9 +340,9 @@ namespace Janus.Web.GridEX
 		    set
 		    {
                 if (value == null)
-                    this.GetStateBag()["DefaultValue"] = null;
+                    this.ViewState["DefaultValue"] = null;
                 else
-                    this.GetStateBag()["DefaultValue"] = value;
+                    this.ViewState["DefaultValue"] = value;
 		    }
 	    }
 
@@ -355,7 +356,7 @@ namespace Janus.Web.GridEX
                 if (Internal.ValueHelper.IsNullOrDBNull(this.DefaultValue))
 				    return null;
 			    
-                return Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.DefaultValue);
+                return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.DefaultValue);
 		    }
 		    set
 		    {
@@ -373,7 +374,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result= (object) this.GetStateBag()["EmptyStringValue"];
+                object result= (object) this.ViewState["EmptyStringValue"];
                 if (result != null)
                 {
                     if (result is string && (string)result == "(null)")
@@ -389,15 +390,15 @@ namespace Janus.Web.GridEX
             {
                 if (value == DBNull.Value)
                 {
-                    this.GetStateBag()["EmptyStringValue"]= null;
+                    this.ViewState["EmptyStringValue"]= null;
                 }
                 else if (value == null)
                 {
-                    this.GetStateBag()["EmptyStringValue"]= "(null)";
+                    this.ViewState["EmptyStringValue"]= "(null)";
                 }
                 else
                 {
-                    this.GetStateBag()["EmptyStringValue"]= value;
+                    this.ViewState["EmptyStringValue"]= value;
                 }
             }
         }
@@ -415,7 +416,7 @@ namespace Janus.Web.GridEX
                 if (this.EmptyStringValue == DBNull.Value)
                     return null;
 
-                return Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.EmptyStringValue);
+                return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.EmptyStringValue);
             }
             set
             {
@@ -455,7 +456,7 @@ namespace Janus.Web.GridEX
                 if (trueValue is bool && (bool)trueValue)
                     return null;
 
-                return Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.CheckBoxTrueValue);
+                return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.CheckBoxTrueValue);
             }
             set
             {
@@ -474,7 +475,7 @@ namespace Janus.Web.GridEX
                 if (falseValue is bool && !(bool)falseValue)
                     return null;
 
-                return Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.CheckBoxFalseValue);
+                return Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.CheckBoxFalseValue);
             }
             set
             {
@@ -562,9 +563,9 @@ namespace Janus.Web.GridEX
             {
                 base.BaseMultipleValues = value;
                 if (value)
-                    this.GetStateBag()["MultipleValues"] = value;
+                    this.ViewState["MultipleValues"] = value;
                 else
-                    this.GetStateBag()["MultipleValues"] = null;
+                    this.ViewState["MultipleValues"] = null;
             }
         }
 
@@ -582,7 +583,7 @@ namespace Janus.Web.GridEX
                 {
                     return ColumnType.CheckBox;
                 }
-                object result = (object)this.GetStateBag()["ColumnType"];
+                object result = (object)this.ViewState["ColumnType"];
                 if (result != null)
                 {
                     return (ColumnType)result;
@@ -600,15 +601,15 @@ namespace Janus.Web.GridEX
                 if (this.ActAsSelector)
                 {
 
-                    this.GetStateBag()["ColumnType"]= ColumnType.CheckBox;
+                    this.ViewState["ColumnType"]= ColumnType.CheckBox;
                     
                 }
                 else
                 {
                     if (value == ColumnType.Text)
-                        this.GetStateBag()["ColumnType"]= null;
+                        this.ViewState["ColumnType"]= null;
                     else
-                        this.GetStateBag()["ColumnType"]= value;
+                        this.ViewState["ColumnType"]= value;
 
                     
                 }
@@ -640,7 +641,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.GetStateBag()["EditTarget"];
+                object result = (object)this.ViewState["EditTarget"];
                 if (result != null)
                 {
                     return (EditTarget)result;
@@ -657,9 +658,9 @@ namespace Janus.Web.GridEX
 
                 if (value != this.EditTarget)
                     if (value == EditTarget.Text)
-                        this.GetStateBag()["EditTarget"]= null;
+                        this.ViewState["EditTarget"]= null;
                     else
-                        this.GetStateBag()["EditTarget"]= value;
+                        this.ViewState["EditTarget"]= value;
 
                 
             }
@@ -683,7 +684,7 @@ namespace Janus.Web.GridEX
                 {
                     return EditType.NoEdit;
                 }
-                object result = (object)this.GetStateBag()["EditType"];
+                object result = (object)this.ViewState["EditType"];
                 if (result != null)
                 {
                     return (EditType)result;
@@ -699,14 +700,14 @@ namespace Janus.Web.GridEX
 
                 if (ActAsSelector)
                 {
-                    this.GetStateBag()["EditType"] = EditType.CheckBox;
+                    this.ViewState["EditType"] = EditType.CheckBox;
                     return;
                 }
 
                 if (value == EditType.TextBox)
-                    this.GetStateBag()["EditType"]= null;
+                    this.ViewState["EditType"]= null;
                 else
-                    this.GetStateBag()["EditType"]= value;
+                    this.ViewState["EditType"]= value;
 		    
             }
         }
@@ -723,7 +724,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object result = (object)this.GetStateBag()["DefaultFilterRowComparison"];
+                object result = (object)this.ViewState["DefaultFilterRowComparison"];
                 if (result != null)
                 {
                     return (FilterConditionOperator)result;
@@ -737,9 +738,9 @@ namespace Janus.Web.GridEX
 
                 if (value != this.DefaultFilterRowComparison)
                     if (value == FilterConditionOperator.Default)
-                        this.GetStateBag()["DefaultFilterRowComparison"] = null;
+                        this.ViewState["DefaultFilterRowComparison"] = null;
                     else
-                        this.GetStateBag()["DefaultFilterRowComparison"] = value;
+                        this.ViewState["DefaultFilterRowComparison"] = value;
             }
         }
         internal ConditionOperator GetFilterRowComparison()
@@ -792,7 +793,7 @@ namespace Janus.Web.GridEX
 	    {
             get
 			{
-                object result = (object)this.GetStateBag()["FilterRowComparison"];
+                object result = (object)this.ViewState["FilterRowComparison"];
                 if (result != null)
                 {
                     return (ConditionOperator)result;
@@ -817,7 +818,7 @@ namespace Janus.Web.GridEX
                 }
 
                 if (this.FilterRowComparison != value)
-                    this.GetStateBag()["FilterRowComparison"] = value;
+                    this.ViewState["FilterRowComparison"] = value;
                 
             }
 	    }
@@ -825,7 +826,7 @@ namespace Janus.Web.GridEX
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetFilterRowComparison()
         {
-            this.GetStateBag()["FilterRowComparison"] = null;
+            this.ViewState["FilterRowComparison"] = null;
             
         }
 
@@ -838,7 +839,7 @@ namespace Janus.Web.GridEX
 	    {
 		    get
 		    {
-                object result = (object)this.GetStateBag()["FilterRowButtonStyle"];
+                object result = (object)this.ViewState["FilterRowButtonStyle"];
                 if (result != null)
                 {
                     return (FilterRowButtonStyle)result;
@@ -856,9 +857,9 @@ namespace Janus.Web.GridEX
 			    if (value != FilterRowButtonStyle)
 			    {
                     if (value == FilterRowButtonStyle.Default)
-                        this.GetStateBag()["FilterRowButtonStyle"]= null;
+                        this.ViewState["FilterRowButtonStyle"]= null;
                     else
-				        this.GetStateBag()["FilterRowButtonStyle"]= value;
+				        this.ViewState["FilterRowButtonStyle"]= value;
                     
 			    }
 		    }
@@ -888,7 +889,7 @@ namespace Janus.Web.GridEX
                 {
                     return FilterEditType.NoEdit;
                 }
-                object result = (object)this.GetStateBag()["FilterEditType"];
+                object result = (object)this.ViewState["FilterEditType"];
                 if (result != null)
                 {
                     return (FilterEditType)result;
@@ -906,9 +907,9 @@ namespace Janus.Web.GridEX
 				if (value != FilterEditType)
 				{
                     if (value == FilterEditType.SameAsEditType)
-                        this.GetStateBag()["FilterEditType"]= null;
+                        this.ViewState["FilterEditType"]= null;
                     else
-				        this.GetStateBag()["FilterEditType"]= value;
+				        this.ViewState["FilterEditType"]= value;
 				}
 		    
 		    }

@@ -8,7 +8,8 @@ using System.Web.UI;
 using System.Reflection;
 
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 

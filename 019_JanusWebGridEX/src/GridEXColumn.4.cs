@@ -17,8 +17,8 @@ using Janus.Web.GridEX;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.GridEX.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -678,7 +678,7 @@ namespace Janus.Web.GridEX
 		}
 
 
-        protected override string FormatValue(object value, Janus.Web.Data.FormatMode formatMode,
+        protected override string FormatValue(object value, Janus.Data.FormatMode formatMode,
             string formatString, string nullText)
         {
             // When jx is present and replaces values, its display text is returned as it is and
@@ -711,9 +711,10 @@ namespace Janus.Web.GridEX
         /// </summary>
         internal void Reset()
 		{
-            // Clears jw and sets the span and column-set position values to -1 through the
-            // designer interface.
+            // Clears jw and the header layout cache (so LayoutProperties rebuilds on next access) and
+            // sets the span and column-set position values to -1 through the designer interface.
             jw = null;
+            this._headerLayoutCache = null;
 			((IGridEXColumnDesigner)this).SetColSpan(-1);
 			((IGridEXColumnDesigner)this).SetRowSpan(-1);
             ((IGridEXColumnDesigner)this).SetColumnSetColumn(-1);

@@ -10,9 +10,9 @@ namespace Janus.Web.GridEX {
     using Janus.Web.GridEX.Design;
     using System.Globalization;
     using System.Drawing.Drawing2D;
-    using Janus.Web.Data;
+    using Janus.Data;
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
 
     /// <summary>
     /// Provides columns declaration for a GridEX table.
@@ -310,9 +310,10 @@ namespace Janus.Web.GridEX {
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer) {
             b(writer);
             this.Serialize(writer);
+            this.SerializeHeaderStyles(writer);
         }
 
-        private void Serialize(JanusLayoutWriter layoutWriter) 
+        private void SerializeHeaderStyles(JanusLayoutWriter layoutWriter) 
         {
             if (this.kc != null && 
                 !this.kc.IsEmpty)

@@ -10,10 +10,10 @@ namespace Janus.Web.GridEX
 
 	using System.ComponentModel;
 	using System.ComponentModel.Design;
-	using Janus.Web.Data;
+	using Janus.Data;
 	using Janus.Web.Common;
 	using System.ComponentModel.Design.Serialization;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 
 	public partial class GridEXColumn : JanusFieldBase, IJanusXmlLayoutsSupport, IGridEXColumnDesigner
 	{

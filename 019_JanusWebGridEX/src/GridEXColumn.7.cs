@@ -6,8 +6,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web;
 using Janus.Web.Common;
-using Janus.Web.Data;
-using Janus.Web.Common.Layouts;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
@@ -18,7 +18,7 @@ namespace Janus.Web.GridEX
 	{
 		#region Methods
 
-		private void LoadLayout( Janus.Web.Common.Layouts.JanusLayoutReader reader )
+		private void LoadLayout( Janus.Windows.Common.Layouts.JanusLayoutReader reader )
 		{
 			ActAsSelector = (bool)JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.ActAsSelector, typeof(bool), false );
 			
@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX
 			{
 				try
 				{
-					CheckBoxFalseValue = Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.CheckBoxFalseValue, this.Type, false );
+					CheckBoxFalseValue = Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.CheckBoxFalseValue, this.Type, false );
 				}
 				catch
 				{
@@ -197,7 +197,7 @@ namespace Janus.Web.GridEX
 			{
 				try
 				{
-					CheckBoxTrueValue = Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.CheckBoxTrueValue, this.Type, true );
+					CheckBoxTrueValue = Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue( reader, LayoutsHelper.CheckBoxTrueValue, this.Type, true );
 				}
 				catch
 				{
@@ -235,7 +235,7 @@ namespace Janus.Web.GridEX
 
             if (this.GridEX != null)
             {
-                int dropDownIndex = (int)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.DropDownIndex, typeof(int), -1);
+                int dropDownIndex = (int)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, LayoutsHelper.DropDownIndex, typeof(int), -1);
                 if (dropDownIndex >= 0 && dropDownIndex < this.GridEX.DropDowns.Count)
                     jx = this.GridEX.DropDowns[dropDownIndex];
             }

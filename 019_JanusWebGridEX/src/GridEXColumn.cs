@@ -18,8 +18,9 @@ using System.Drawing;
 using System.Collections;
 
 using Janus.Web;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 namespace Janus.Web.GridEX
 {
 	#region GridEXColumn
@@ -35,11 +36,6 @@ namespace Janus.Web.GridEX
 		#region Fields
 
 		bool _activeAsSelector = false;
-		/// <summary>
-		/// Validate saves this bag through JNSAW.SaveCollectionToDictionary, but only when it has
-		/// been created.
-		/// </summary>
-		private StateBag ViewState;
 		
 		#region Layout
 
@@ -508,7 +504,8 @@ namespace Janus.Web.GridEX
 				this._headerStyle.Validate();
 			if (this.ValueList != null)
 				this.ValueList.Validate();
-            if (ViewState != null) JNSAW.SaveCollectionToDictionary(ViewState);
+            // The bag (GridEXColumn.4.cs) is saved only when it has been created.
+            if (jt != null) JNSAW.SaveCollectionToDictionary(ViewState);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -670,14 +667,6 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		/// <summary>
-		/// Forces LayoutProperties to rebuild on next access, for example after the table or header
-		/// style has changed.
-		/// </summary>
-		internal void Reset()
-		{
-			this._headerLayoutCache = null;
-		}
 
 
 		#endregion

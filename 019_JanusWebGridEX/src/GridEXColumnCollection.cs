@@ -3,8 +3,8 @@ using System.Collections;
 using System.Web.UI;
 using System.ComponentModel;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
@@ -14,6 +14,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	public class GridEXColumnCollection : JanusFieldCollectionBase, IJanusXmlLayoutsSupport, IStateManager
 	{		
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		#region Private members
 
 		private bool tracking;		

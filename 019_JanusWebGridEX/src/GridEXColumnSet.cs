@@ -21,13 +21,14 @@ namespace Janus.Web.GridEX
   using System.Globalization;
 	
   using Janus.Web.Common;
-  using Janus.Web.Common.Layouts;
+  using Janus.Windows.Common.Layouts;
   using Janus.Web.GridEX.Design;
   using Janus.Web.GridEX.Internal;
-  using Janus.Web.Data;
+  using Janus.Data;
 
   public class GridEXColumnSet : IJanusXmlLayoutsSupport, IGridEXColumnSetDesigner, IStateManager
   {
+  	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
     private GridEXTable gridEXTable;
     /// <summary>
     /// Token list built on the first read of `ColumnsOrder` and reused after that; only `Clear`

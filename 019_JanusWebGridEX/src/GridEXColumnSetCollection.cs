@@ -1,7 +1,7 @@
 namespace Janus.Web.GridEX
 {
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
     using Janus.Web.GridEX.Design;
     using System;
     using System.Collections;
@@ -11,6 +11,7 @@ namespace Janus.Web.GridEX
 
     public class GridEXColumnSetCollection : System.Collections.CollectionBase, IGridEXColumnSetCollectionDesigner, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         // Fields
         private bool tracking;
         private bool dirty;
@@ -437,7 +438,7 @@ namespace Janus.Web.GridEX
         }
 
         // Methods
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             int num = 0;
             foreach (GridEXColumnSet set in this)
@@ -447,10 +448,10 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader info)
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader info)
         {
             int num2;
-            Janus.Web.Common.Layouts.PropertyValue ownerValue;
+            Janus.Windows.Common.Layouts.PropertyValue ownerValue;
             if ((this.GRIDEXPROTECTED() != null) && this.GRIDEXPROTECTED().preserveColumnSets)
             {
                 for (num2 = 0; num2 < Count; num2++)

@@ -4,15 +4,16 @@ namespace Janus.Web.GridEX
 	using System.ComponentModel;
 	using System.Web.UI;
 	using Janus.Web.GridEX.Design;
-	using Janus.Web.Data;
+	using Janus.Data;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 
 	[
 	ControlBuilder(typeof(CustomGroupControlBuilder))
 	]
 	public class GridEXCustomGroup
 		: JanusCustomGroupBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager {
+			string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		private bool usingCompositeColumns = false;
 		internal string uses_CompositeColumns;

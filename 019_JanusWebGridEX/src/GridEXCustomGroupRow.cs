@@ -15,14 +15,15 @@ using System.Web;
 using System.Web.UI.Design;
 using System.Web.UI;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
     [ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSX))]
     public class GridEXCustomGroupRow : JanusCustomGroupRowBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         internal GridEXTable gh;
         /// <summary>
         /// Created lazily by the ViewState property and null until first use, which lets

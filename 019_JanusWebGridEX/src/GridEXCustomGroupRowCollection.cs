@@ -1,7 +1,8 @@
 namespace Janus.Web.GridEX
 {
     using Janus.Web.Common;
-    using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+    using Janus.Data;
     using Janus.Web.GridEX.Design;
     using System.ComponentModel;
     using System.Web.UI;
@@ -9,6 +10,7 @@ namespace Janus.Web.GridEX
     [Editor(typeof(CustomGroupRowsEditor), typeof(System.Drawing.Design.UITypeEditor))]
     public class GridEXCustomGroupRowCollection : JanusCustomGroupRowCollectionBase, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         // Fields
         private bool tracking;
         private bool dirty;
@@ -110,10 +112,10 @@ namespace Janus.Web.GridEX
         }
 
         // Methods
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
         {
             int num = 0;
-            Janus.Web.Common.Layouts.PropertyValue ownerValue;
+            Janus.Windows.Common.Layouts.PropertyValue ownerValue;
             while ((ownerValue = reader["CustomGroupRow" + num]) != null)
             {
                 GridEXCustomGroupRow value = new GridEXCustomGroupRow();
@@ -123,7 +125,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             for (int i = 0; i < Count; i++)
             {

@@ -9,8 +9,9 @@ namespace Janus.Web.GridEX
     /// <summary>
     /// Represents a collection of <see cref="GridEXDataKeyMember"/> objects.
     /// </summary>
-    public class GridEXDataKeyMemberCollection : CollectionBase, Janus.Web.Common.IJanusXmlLayoutsSupport, IStateManager
+    public class GridEXDataKeyMemberCollection : CollectionBase, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         GridEXTable table;
         bool isTracking;
         bool isModified;
@@ -219,7 +220,7 @@ namespace Janus.Web.GridEX
 
         #region IJanusXmlLayoutsSupport Members
 
-        bool Janus.Web.Common.IJanusXmlLayoutsSupport.IsCollection
+        bool Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.IsCollection
         {
             get
             {
@@ -227,7 +228,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        string Janus.Web.Common.IJanusXmlLayoutsSupport.Identifier
+        string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Identifier
         {
             get
             {
@@ -235,7 +236,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void Janus.Web.Common.IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             for(int i=0;i<this.Count;i++)
             {
@@ -243,10 +244,10 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void Janus.Web.Common.IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader info)
+        void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader info)
         {
             int i=0;
-            Janus.Web.Common.Layouts.PropertyValue pKey=null;
+            Janus.Windows.Common.Layouts.PropertyValue pKey=null;
             do
             {
                 pKey=info["Key"+i.ToString()];

@@ -8,7 +8,7 @@ namespace Janus.Web.GridEX
 	using System.Data;
 	using System.Text;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 	using Janus.Web.GridEX.Internal;
 	/// <summary>
 	/// Represents a ComboBox control that drops down a GridEX control (<see cref="Janus.Web.GridEX.GridEX"/>) to select a value.
@@ -1204,22 +1204,22 @@ public bool ReplaceValues
 
 public object FindItem(object value)
 {
-Janus.Web.Data.JanusRow row = this.FindItemInternal(value);
+Janus.Data.JanusRow row = this.FindItemInternal(value);
 if (row != null)
     return row.DataRow;
 return null;
 }
 
-internal Janus.Web.Data.JanusRow FindItemInternal(object value)
+internal Janus.Data.JanusRow FindItemInternal(object value)
 {
 if (this.DataManager.RootRow != null)
 {
      GridEXColumn col = this.Columns.FindColumn(this.ValueMember);
      if (col != null)
      {
-         Janus.Web.Data.JanusRow[] rows = null;
-         rows = ((Janus.Web.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
-         foreach (Janus.Web.Data.JanusRow row in rows)
+         Janus.Data.JanusRow[] rows = null;
+         rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
+         foreach (Janus.Data.JanusRow row in rows)
          {
              object itemValue = row.GetValue(col);
              if (ValueComparer.CompareResults(itemValue, value, null, true) == 0)
@@ -1237,10 +1237,10 @@ if (values == null || values.Length == 0)
 if (this.DataManager.RootRow != null)
 {
      GridEXColumn col = this.Columns.FindColumn(this.ValueMember);
-     Janus.Web.Data.JanusRow[] rows = null;
-     rows = ((Janus.Web.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
+     Janus.Data.JanusRow[] rows = null;
+     rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetDataRows(this.RootTable);
 
-     foreach (Janus.Web.Data.JanusRow row in rows)
+     foreach (Janus.Data.JanusRow row in rows)
      {
          object itemValue = row.GetValue(col);
          foreach (object currVal in values)
@@ -1276,8 +1276,8 @@ internal string getDisplayText(object value)
 {
 	if (this.DataManager.RootRow != null)
 	{
-	    Janus.Web.Data.JanusRow[] rows = ((Janus.Web.Data.JanusRow)this.DataManager.RootRow).GetLoadedDataRows(this.RootTable);
-	    foreach (Janus.Web.Data.JanusRow row in rows)
+	    Janus.Data.JanusRow[] rows = ((Janus.Data.JanusRow)this.DataManager.RootRow).GetLoadedDataRows(this.RootTable);
+	    foreach (Janus.Data.JanusRow row in rows)
 	    {
 	        object rowValue = row.GetValue(this.ValueColumn());
 	        if (ValueComparer.CompareResults(rowValue, value, null, true) == 0)
@@ -1330,7 +1330,7 @@ return null;
 
 internal object getValueByMember(object val)
 {
-Janus.Web.Data.JanusRow row = this.FindItemInternal(val);
+Janus.Data.JanusRow row = this.FindItemInternal(val);
 if (row != null)
 {
     GridEXColumn col = this.Columns.FindColumn(this.DisplayMember);
@@ -1342,7 +1342,7 @@ return null;
 
 internal string getImageByMember(object val)
 {
-Janus.Web.Data.JanusRow row = this.FindItemInternal(val);
+Janus.Data.JanusRow row = this.FindItemInternal(val);
 if (row != null)
 {
     GridEXColumn col = this.Columns.FindColumn(this.ImageMember);
@@ -1666,7 +1666,7 @@ return string.Empty;
 
 		void IJanusXmlLayoutsSupport.Serialize ( JanusLayoutWriter writer )
 		{
-			base.performSerialize(writer, PersistenceMode.All );
+			base.performSerialize(writer, LayoutPersistenceMode.All );
 			this.performSerialize(writer);
 		}
 
@@ -1684,7 +1684,7 @@ return string.Empty;
 		private void performDeserialize ( JanusLayoutReader info, bool raiseEvents )
 		{
 			if (!raiseEvents)
-				base.performDeserialize( info, PersistenceMode.All );
+				base.performDeserialize( info, LayoutPersistenceMode.All );
             this.Key= (string)JanusLayoutReader.GetPropertyValue(info, "Key", typeof(System.String), string.Empty);
             this.DisplayMember = (string)JanusLayoutReader.GetPropertyValue(info, "DisplayMember", typeof(System.String), string.Empty);
             this.ValueMember = (string)JanusLayoutReader.GetPropertyValue(info, "ValueMember", typeof(System.String), string.Empty);

@@ -3,8 +3,8 @@ using System.Collections;
 using System.ComponentModel;
 using System.Web.UI;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Internal;
@@ -14,6 +14,7 @@ namespace Janus.Web.GridEX {
 	[ControlBuilder(typeof(Janus.Web.GridEX.Design.JNSBP))]
 	[PersistChildren(false)]
 	public class GridEXFilterCondition : JanusConditionBase, ICloneable, IFilterCondition, IGridEXFilterConditionDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager {
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		internal static string ErrorMessage = global::a.asl("ᒯᓒᓕᓝᓎᓛᒉᓌᓘᓗᓍᓒᓝᓒᓘᓗᒉᓙᓛᓘᓙᓎᓛᓝᓒᓎᓜᒉᓌᓊᓗᒉᓗᓘᓝᒉᓋᓎᒉᓌᓑᓊᓗᓐᓎᓍᒉᓘᓗᓌᓎᒉᓒᓝᒉᓒᓜᒉᓊᓙᓙᓕᓒᓎᓍᒉᓝᓘᒉᓊᓗᒉᓘᓋᓓᓎᓌᓝᒗ");
 
 		private StateBag viewState;

@@ -5,14 +5,15 @@ namespace Janus.Web.GridEX
     using System.ComponentModel;
     using System.Collections;
 	using Janus.Web.Common;
-    using Janus.Web.Data;
-    using Janus.Web.Common.Layouts;
+    using Janus.Data;
+    using Janus.Windows.Common.Layouts;
 
     /// <summary>
     /// Represents a collection of <see cref="GridEXFilterCondition"/> objects.
     /// </summary>
     public class GridEXFilterConditionCollection : JanusConditionCollectionBase, IEnumerable, IStateManager, IJanusXmlLayoutsSupport
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private bool isTrackingViewState;
         internal bool hasUndefinedObjects;
 		internal GridEXTable undefinedAssignedTable;

@@ -18,8 +18,8 @@ using System.Web.UI.WebControls;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Data;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -28,6 +28,7 @@ namespace Janus.Web.GridEX
     /// </summary>
     public class GridEXFormatCondition : JanusConditionBase, JNSA, IJanusValidate, IConditionOwner, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
         /// Set once TrackViewState runs; a state bag or format style created later checks this flag
         /// and starts tracking at creation, so its changes are saved too.

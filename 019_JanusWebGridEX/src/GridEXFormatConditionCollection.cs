@@ -11,13 +11,13 @@ using System.Web.UI;
 using System.ComponentModel;
 using System.Collections;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Common.Globalization;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
 	public class GridEXFormatConditionCollection : CollectionBase, IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		#region State Management Fields
 		internal GridEXTable	_table;
 		/// <summary>

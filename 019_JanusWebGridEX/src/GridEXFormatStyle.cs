@@ -28,7 +28,7 @@ namespace Janus.Web.GridEX
     using Janus.Web.Common;
     using Janus.Web.GridEX.Internal;
     using System.Xml.Serialization;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
 
     /// <summary>
     /// Allows determining the way a Grid EX component is going to automatically format cells in the user interface.
@@ -48,6 +48,7 @@ namespace Janus.Web.GridEX
 	[ParseChildren(false),PersistChildren(false)]
 	public class GridEXFormatStyle : System.Web.UI.WebControls.Style, IGridEXFormatStyleDesigner, IJanusXmlLayoutsSupport, IStateManager
     {
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         #region Campos privados
 
         /// <summary>

@@ -10,7 +10,7 @@
 using System;
 using System.Collections;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Web.UI;
 
 namespace Janus.Web.GridEX
@@ -21,6 +21,7 @@ namespace Janus.Web.GridEX
     /// </summary>
 	public class GridEXFormatStyleCollection : System.Collections.CollectionBase, IJanusGridSupport, IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
         /// Owning grid, passed to the internal constructor and exposed through IJanusGridSupport;
         /// it stays null when the public parameterless constructor is used.
@@ -204,7 +205,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             for (int i = 0; i < this.Count; i++)
             {
@@ -215,7 +216,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
         {
             // Clear runs OnClear, so the current styles lose their owner before new ones are
             // loaded.

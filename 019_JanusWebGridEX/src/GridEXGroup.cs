@@ -13,11 +13,11 @@ using System.Data;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.ComponentModel.Design;
 using Janus.Web.GridEX.Design;
 using System.Drawing.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Internal;
 
@@ -32,6 +32,7 @@ namespace Janus.Web.GridEX
     /// </remarks>
     public class GridEXGroup : JanusGroupBase, IJanusXmlLayoutsSupport, IStateManager
     {    
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         /// <summary>
         /// Pending indices set through the Use* properties, which hold only these indices. bindlist
         /// later resolves them to objects and resets each to -1.

@@ -14,9 +14,8 @@ using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using System.ComponentModel.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Common.Design;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -26,6 +25,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	public class GridEXGroupCollection : JanusGroupCollectionBase, IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		#region Private and Protected Members
 
 		/// <summary>

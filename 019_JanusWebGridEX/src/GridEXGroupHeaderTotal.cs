@@ -2,17 +2,18 @@ using System;
 using System.Web.UI;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using System.ComponentModel;
 using System.Drawing.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
     [ControlBuilder(typeof(GroupHeaderTotalBuilder))]
     public class GridEXGroupHeaderTotal : JanusGroupTotalBase, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private bool tracking;
         private StateBag viewState;
         private GridEXFilterCondition filterCondition;

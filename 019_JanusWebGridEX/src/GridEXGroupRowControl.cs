@@ -10,18 +10,18 @@ using System.Web.UI.Design;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Export;
 using Janus.Web.GridEX.Internal;
-using Janus.Web.Data;
+using Janus.Data;
 
 
 namespace Janus.Web.GridEX
 {
-    internal partial class GridEXGroupRowControl : WebControl, INamingContainer, IPostBackEventHandler
+    internal partial class JNSAK : WebControl, INamingContainer, IPostBackEventHandler
 	{
         internal void RenderIndent(HtmlTextWriter writer)
         {
             if (this.vb.ParentRow != null)
             {
-                this.vb.ParentRow.Control.RenderIndent(writer);
+                this.vb.ParentRow.RowControl.RenderIndent(writer);
             }
                     
            if ((this.vb.RowType == RowType.Record) && (this.vb.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
@@ -53,7 +53,7 @@ namespace Janus.Web.GridEX
         {
             if (this.vb.ParentRow != null)
             {
-                this.vb.ParentRow.Control.RenderIndent(writer);
+                this.vb.ParentRow.RowControl.RenderIndent(writer);
             }
 
             if ((this.vb.RowType == RowType.Record) && (this.Row.Table.Hierarchical) && (this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
@@ -74,7 +74,7 @@ namespace Janus.Web.GridEX
 		private void RenderGroupValue(HtmlTextWriter writer,bool hierarchical)
 		{
             if(this.vb.ParentRow != null)
-                this.vb.ParentRow.Control.RenderGroupCells(writer,hierarchical);
+                this.vb.ParentRow.RowControl.RenderGroupCells(writer,hierarchical);
             
             if(this.vb.RowType == RowType.Record)
 			{
@@ -90,36 +90,36 @@ namespace Janus.Web.GridEX
                 {
                     if (j + 1 <= this.Row.Table.Groups.Count - 1)
                     {
-                        this.vb.ParentRow.Control.vf = true;
+                        this.vb.ParentRow.RowControl.vf = true;
                         if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.Control.vd = this.Row;
+                            this.vb.ParentRow.RowControl.vd = this.Row;
                     }
                     
                     if (j + 1 >= this.Row.Table.Groups.Count - 1)
                     {
                         if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.Control.ve = true;
+                            this.vb.ParentRow.RowControl.ve = true;
                     }
 
                     if (this.vb.RowType == RowType.GroupFooter)
-                        this.vb.ParentRow.Control.vf = true;
+                        this.vb.ParentRow.RowControl.vf = true;
 
-                    this.vb.ParentRow.Control.RenderRow(writer, false);
+                    this.vb.ParentRow.RowControl.RenderRow(writer, false);
                     
                     if (this.vb.RowType == RowType.GroupFooter)
-                        this.vb.ParentRow.Control.vf = false;                    
+                        this.vb.ParentRow.RowControl.vf = false;                    
 
                     if (j + 1 <= this.Row.Table.Groups.Count - 1)
                     {
-                        this.vb.ParentRow.Control.vf = false;                    
+                        this.vb.ParentRow.RowControl.vf = false;                    
                         if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.Control.vd = null;
+                            this.vb.ParentRow.RowControl.vd = null;
                     }
                     
                     if (j + 1 >= this.Row.Table.Groups.Count - 1)
                     {
                         if (this.vb.RowType == RowType.GroupFooter && this.Row.Table.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                            this.vb.ParentRow.Control.ve = false;
+                            this.vb.ParentRow.RowControl.ve = false;
                     }
                 }
             }

@@ -6,7 +6,7 @@ namespace Janus.Web.GridEX
     using System.Web.UI;
 	using Janus.Web.GridEX.Design;
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
     using System.Xml;
 
 	/// <summary>
@@ -15,6 +15,7 @@ namespace Janus.Web.GridEX
     [PersistChildren(false), ControlBuilderAttribute(typeof(JNSAH)), ParseChildren(false)]
     public class GridEXLayout : ICloneable, IDataBindingsAccessor, IJanusLayout, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private GridEXLayoutCollection layouts;
         private object dataSource;
 		private string dataMember = string.Empty;
@@ -27,7 +28,7 @@ namespace Janus.Web.GridEX
         private bool dirtyLayout;
 
         private StateBag myViewState;
-        private PersistenceMode persistenceMode = PersistenceMode.All;
+        private LayoutPersistenceMode persistenceMode = LayoutPersistenceMode.All;
         private GridEXLayoutCollection parentCollection;
         private JanusLayoutReferenceCollection layoutReferences;
         private DataBindingCollection dataBindings;
@@ -150,7 +151,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <value>The layouts.</value>
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content),
-        Browsable(false), PersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
+        Browsable(false), LayoutPersistenceMode(System.Web.UI.PersistenceMode.InnerProperty)]			
         public GridEXLayoutCollection ChildLayouts
         {
             get
@@ -503,7 +504,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-        internal PersistenceMode PersistenceModeInternal
+        internal LayoutPersistenceMode PersistenceModeInternal
         {
             get
             {

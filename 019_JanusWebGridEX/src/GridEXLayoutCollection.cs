@@ -11,7 +11,7 @@ namespace Janus.Web.GridEX
     using System.Collections;
     using System.Web.UI;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 
     [
     ParseChildren(false),
@@ -19,6 +19,7 @@ namespace Janus.Web.GridEX
     ]
     public class GridEXLayoutCollection : CollectionBase, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private GridEX m_gridex = null;
         private GridEXLayout m_parentLayout = null;
     

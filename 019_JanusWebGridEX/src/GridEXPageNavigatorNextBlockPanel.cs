@@ -7,8 +7,8 @@ using System.Security.Permissions;
 using System.Drawing.Design;
 
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX

@@ -188,7 +188,7 @@ namespace Janus.Web.GridEX
 				output.RenderEndTag();
 			}
 		}
-		protected override void SerializePanel(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+		protected override void SerializePanel(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{
 			base.SerializePanel(writer);
 
@@ -207,15 +207,15 @@ namespace Janus.Web.GridEX
 			if(string.Compare(NextPageToolTip, Const.NextPagePanelDefaultToolTip, true) != 0)
 				writer.AddValue("_sNextPageToolTip", NextPageToolTip);
 		}
-		protected override void DeserializePanel(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+		protected override void DeserializePanel(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
 		{
 			base.DeserializePanel(reader);
 
-			NextPageHotImage = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageHotImage", typeof(string), Const.NextPagePanelHotImageUrl);
-			NextPageImage = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageImage", typeof(string), Const.NextPagePanelDefaultImageUrl);
-			NextPagePressedImage = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPagePressedImage", typeof(string), Const.NextPagePanelPressedImageUrl);
-			NextPageText = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageText", typeof(string), Const.NextPagePanelDefaultText);
-			NextPageToolTip = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageToolTip", typeof(string), Const.NextPagePanelDefaultToolTip);
+			NextPageHotImage = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageHotImage", typeof(string), Const.NextPagePanelHotImageUrl);
+			NextPageImage = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageImage", typeof(string), Const.NextPagePanelDefaultImageUrl);
+			NextPagePressedImage = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPagePressedImage", typeof(string), Const.NextPagePanelPressedImageUrl);
+			NextPageText = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageText", typeof(string), Const.NextPagePanelDefaultText);
+			NextPageToolTip = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "_sNextPageToolTip", typeof(string), Const.NextPagePanelDefaultToolTip);
 		}
 	}
 }

@@ -5,7 +5,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {

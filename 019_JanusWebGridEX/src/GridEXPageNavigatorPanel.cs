@@ -1,5 +1,5 @@
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System;
 using System.ComponentModel;
 using System.Web;
@@ -17,6 +17,7 @@ namespace Janus.Web.GridEX
     /// </summary>
 	public class GridEXPageNavigatorPanel: IStateManager, IJanusXmlLayoutsSupport
     {
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         protected const string defaultAlign = "left";
         protected internal StateBag state;
         protected internal bool isTrackingState;

@@ -15,7 +15,7 @@ using System.ComponentModel.Design;
 using System.ComponentModel.Design.Serialization;
 using System.Web;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
@@ -24,6 +24,7 @@ namespace Janus.Web.GridEX
     /// </summary>
     public class GridEXPageNavigatorPanelCollection : System.Collections.CollectionBase, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
     #region Private and Protected Members
 
         /// <summary>

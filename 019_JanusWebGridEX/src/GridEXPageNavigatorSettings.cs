@@ -11,8 +11,7 @@ namespace Janus.Web.GridEX
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Design;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 	using Janus.Web.GridEX.Design;
 	using Janus.Web.GridEX.Internal;
 
@@ -24,6 +23,7 @@ namespace Janus.Web.GridEX
     [ControlBuilder(typeof(PageNavigatorSettingsControlBuilder))]
     public class GridEXPageNavigatorSettings:IJanusXmlLayoutsSupport,IParserAccessor,IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         #region GridEX.Private Data Members 
 
         private bool _tracking;
@@ -729,7 +729,7 @@ namespace Janus.Web.GridEX
             }
         }
 
-        void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter layoutWriter)
+        void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter layoutWriter)
         {
             if (this.PageBlockSize != 10)
                 layoutWriter.AddValue("PageBlockSize", this.PageBlockSize);
@@ -768,7 +768,7 @@ namespace Janus.Web.GridEX
 
         }
 
-        void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader layoutReader)
+        void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader layoutReader)
         {
             this.PageBlockSize = (int)JanusLayoutReader.GetPropertyValue(layoutReader, "PageBlockSize", typeof(int), 10);
             this.PageNavigatorPosition = (PageNavigatorPosition)JanusLayoutReader.GetPropertyValue(layoutReader, "PageNavigatorPosition", typeof(Janus.Web.GridEX.PageNavigatorPosition), Janus.Web.GridEX.PageNavigatorPosition.Bottom);

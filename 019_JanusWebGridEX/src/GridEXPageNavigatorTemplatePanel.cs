@@ -698,7 +698,7 @@ namespace Janus.Web.GridEX
         /// Serializes this panel using the specified writer.
         /// </summary>
         /// <param name="writer">Writer used to serialize this panel.</param>
-        protected override void SerializePanel(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        protected override void SerializePanel(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             base.SerializePanel(writer);
             try
@@ -716,12 +716,12 @@ namespace Janus.Web.GridEX
         /// Deserializes a GridEXPageNavigatorPanel object which has been serialized using the specified reader.
         /// </summary>
         /// <param name="reader">Reader used to deserialize this panel.</param>		
-        protected override void DeserializePanel(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+        protected override void DeserializePanel(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
         {
             base.DeserializePanel(reader);
             try
             {
-                string atemplate = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelTemplate, typeof(string), string.Empty);
+                string atemplate = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelTemplate, typeof(string), string.Empty);
                 if (atemplate.Length > 0)
                     this.template = base.GridEXPageNavigator.CreateTemplateInstance(atemplate, TemplateType.PageNavigatorPanel);
                 else
@@ -845,7 +845,7 @@ namespace Janus.Web.GridEX
         /// Serializes this panel using the specified writer.
         /// </summary>
         /// <param name="writer">Writer used to serialize this panel.</param>
-        protected override void SerializePanel(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        protected override void SerializePanel(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             base.SerializePanel(writer);
             if (string.Compare(this.ItemsText, StringResources.ItemCountGridEXPageNavigatorPanelItemsText, true) != 0)
@@ -856,10 +856,10 @@ namespace Janus.Web.GridEX
         /// Deserializes a GridEXPageNavigatorPanel object which has been serialized using the specified reader.
         /// </summary>
         /// <param name="reader">Reader used to deserialize this panel.</param>	
-        protected override void DeserializePanel(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+        protected override void DeserializePanel(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
         {
             base.DeserializePanel(reader);
-            this.ItemsText = (string)Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelItemsText, typeof(string), StringResources.ItemCountGridEXPageNavigatorPanelItemsText);
+            this.ItemsText = (string)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, StringResources.GridEXPageNavigatorPanelItemsText, typeof(string), StringResources.ItemCountGridEXPageNavigatorPanelItemsText);
         }
     }
 }

@@ -20,7 +20,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.GridEX.Data;
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -62,14 +62,14 @@ namespace Janus.Web.GridEX
 		/// again. ApplyFormatCondition copies its style as the base of a condition pass, so it has
 		/// to be set before that pass.
 		/// </summary>
-		private JNSO styleClass;
+		private JNSI styleClass;
 
 		/// <summary>
 		/// Class used while the row is selected. It is either a shared class from the style manager
 		/// or the normal style merged with the grid's selected style, and it is rebuilt whenever
 		/// styleClass is replaced by a condition class.
 		/// </summary>
-		private JNSO selectedStyleClass;
+		private JNSI selectedStyleClass;
 
 		/// <summary>
 		/// Built on first read of Cells. Members that must not create cells (CommitCellValues,
@@ -3417,7 +3417,7 @@ namespace Janus.Web.GridEX
 				else
 				{
 					// See if this combination already exists
-					JNSO oldStyleClass = this.styleClass;
+					JNSI oldStyleClass = this.styleClass;
 					int index = -1;
 
 					// Otherwise a registered RowCondition class with an equal style is looked up,
@@ -3432,7 +3432,7 @@ namespace Janus.Web.GridEX
 							this.StyleManager.a().beo(oldStyleClass);
 						}
 						formatStyle = new GridEXFormatStyle(this.conditionStyle);
-						this.styleClass = new JNSO(this, formatStyle, StyleType.RowCondition, null);
+						this.styleClass = new JNSI(this, formatStyle, StyleType.RowCondition, null);
 						this.StyleManager.a().b(this.styleClass);
 
 						// Generated names use the table prefix from e() plus either a new index
@@ -3482,7 +3482,7 @@ namespace Janus.Web.GridEX
 						{
 							formatStyle = new GridEXFormatStyle(this.conditionStyle);
 							formatStyle.a(this.selectedStyleClass.a(), false);
-							this.selectedStyleClass = new JNSO(this, formatStyle, StyleType.SelectedRow, null);
+							this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
 							this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
 							if (!this.GridEX.b())
 							{
@@ -3507,9 +3507,9 @@ namespace Janus.Web.GridEX
 							// whose name contains this class name is reused, so the selected
 							// variant stays tied to this condition class. A new one is registered
 							// when none matches.
-							JNSO[] stFormatStyles = this.StyleManager.a().beq(StyleType.SelectedRow, formatStyle);
+							JNSI[] stFormatStyles = this.StyleManager.a().beq(StyleType.SelectedRow, formatStyle);
 							this.selectedStyleClass = null;
-							foreach (JNSO sc in stFormatStyles)
+							foreach (JNSI sc in stFormatStyles)
 							{
 								if (sc.ClassName.IndexOf(this.styleClass.ClassName) >= 0)
 								{
@@ -3519,7 +3519,7 @@ namespace Janus.Web.GridEX
 							}
 							if (this.selectedStyleClass == null)
 							{
-								this.selectedStyleClass = new JNSO(this, formatStyle, StyleType.SelectedRow, null);
+								this.selectedStyleClass = new JNSI(this, formatStyle, StyleType.SelectedRow, null);
 								this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓜᓎᓕᓎᓌᓝᓎᓍ"), this.styleClass.a());
 								if (!this.GridEX.b())
 								{
@@ -3580,7 +3580,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		JNSO JNSS.SelectedStyleClass
+		JNSI JNSS.SelectedStyleClass
 		{
 			get
 			{
@@ -3588,7 +3588,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		JNSO JNSS.StyleClass
+		JNSI JNSS.StyleClass
 		{
 			get
 			{
@@ -3596,12 +3596,12 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		void JNSS.SetSelectedStyleClass(JNSO selectedstyleclass)
+		void JNSS.SetSelectedStyleClass(JNSI selectedstyleclass)
 		{
 			this.selectedStyleClass = selectedstyleclass;
 		}
 
-		void JNSS.SetStyleClass(JNSO styleclass)
+		void JNSS.SetStyleClass(JNSI styleclass)
 		{
 			this.styleClass = styleclass;
 		}
@@ -3613,7 +3613,7 @@ namespace Janus.Web.GridEX
 			// row type; an empty RowStyle takes the shared classes of the style manager.
 			if (this.HasCustomStyle)
 			{
-				JNSO oldStyleClass = this.styleClass;
+				JNSI oldStyleClass = this.styleClass;
 				// A registered Row class with an equal style is reused. In both outcomes the
 				// previous class is passed to beo before it is replaced.
 				this.styleClass = this.StyleManager.a().a(StyleType.Row, this.RowStyle);
@@ -3623,7 +3623,7 @@ namespace Janus.Web.GridEX
 					{
 						this.StyleManager.a().beo(oldStyleClass);
 					}
-					this.styleClass = new JNSO(this, this.RowStyle, StyleType.Row, null);
+					this.styleClass = new JNSI(this, this.RowStyle, StyleType.Row, null);
 					this.styleClass.ClassName = this.RowStyle.CssClass;
 					this.StyleManager.a().b(this.styleClass);
 				}
@@ -3715,7 +3715,7 @@ namespace Janus.Web.GridEX
 				this.styleClass = this.StyleManager.a().a(StyleType.Row, defaultstyle, this.RowType);
 				if (this.styleClass == null)
 				{
-					this.styleClass = new JNSO(this, defaultstyle, StyleType.Row, null);
+					this.styleClass = new JNSI(this, defaultstyle, StyleType.Row, null);
 					this.styleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸ"), this.ClientObjectName);
 					if (!this.GridEX.b())
 					{
@@ -3736,7 +3736,7 @@ namespace Janus.Web.GridEX
 
 					// Applies the selected style
 					defaultstyle.MergeWith(this.GridEX.a()[global::a.asl("ᓜᓎᓕᓎᓌᓝᓎᓍ")]);
-					this.selectedStyleClass = new JNSO(this, defaultstyle, StyleType.SelectedRow, null);
+					this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
 					this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 					if (!this.GridEX.b())
 					{
@@ -3780,7 +3780,7 @@ namespace Janus.Web.GridEX
 					this.selectedStyleClass = this.StyleManager.a().a(StyleType.SelectedRow, defaultstyle, this.RowType);
 					if (this.selectedStyleClass == null)
 					{
-						this.selectedStyleClass = new JNSO(this, defaultstyle, StyleType.SelectedRow, null);
+						this.selectedStyleClass = new JNSI(this, defaultstyle, StyleType.SelectedRow, null);
 						this.selectedStyleClass.ClassName = string.Format(global::a.asl("ᓤᒙᓦᒻᒸᒼ"), this.ClientObjectName);
 						if (!this.GridEX.b())
 						{
@@ -4091,7 +4091,7 @@ namespace Janus.Web.GridEX
 						{
 							// Prepares a new style to define the style of the child object
 							formatstyle = new GridEXFormatStyle(this.styleClass.a());
-							JNSO.a(formatstyle, this.GridEX.A(), this.styleClass.a().apf);
+							JNSI.a(formatstyle, this.GridEX.A(), this.styleClass.a().apf);
 
 							if (!this.GridEX.A())
 							{
@@ -4102,7 +4102,7 @@ namespace Janus.Web.GridEX
 								formatstyle.SetStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), global::a.asl("ᒙᓙᓡᒉᓗᓘᓗᓎ"));
 							}
 
-							JNSO sk = this.selectedStyleClass;
+							JNSI sk = this.selectedStyleClass;
 
 							// For each of three border sides that this style has and the selected
 							// style lacks, a border is added using the selected style's width and

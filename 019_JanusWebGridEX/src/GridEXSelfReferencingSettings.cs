@@ -1,8 +1,7 @@
 using System;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
-using Janus.Web.GridEX.Localization;
 using System.ComponentModel;
 using System.Web.UI;
 using Janus.Web.Common;
@@ -23,6 +22,7 @@ namespace Janus.Web.GridEX
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class GridEXSelfReferencingSettings : JanusSelfReferencingSettingsBase, IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		internal int _useExpandColumn=-1;
 		private GridEXColumn _expandColumn;
 		private bool _isTrackingViewState;

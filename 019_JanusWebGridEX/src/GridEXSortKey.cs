@@ -5,15 +5,15 @@ using System.Web.UI.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Design;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 
 namespace Janus.Web.GridEX
 {
 	public class GridEXSortKey : JanusSortFieldBase, IJanusXmlLayoutsSupport, IJanusValidate, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		private bool _fIsTrackingViewState;
 		private StateBag _objViewState;
 		internal int _oColumnIndex;

@@ -2,13 +2,14 @@ using System;
 using System.Web.UI;
 using System.ComponentModel;
 using Janus.Web.Common;
-using Janus.Web.Data;
-using Janus.Web.Common.Layouts;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
     public class GridEXStoredFilterCollection : JanusStoredFilterCollectionBase, IJanusXmlLayoutsSupport, IStateManager
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private bool _collectionChanged;
         private bool _isTrackingViewState;
 

@@ -5,8 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Drawing.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Globalization;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {

@@ -7,7 +7,8 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 using JNSU = Janus.Web.GridEX.Design.JNSU;
@@ -20,6 +21,7 @@ namespace Janus.Web.GridEX
     public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner,
                                        IJanusXmlLayoutsSupport
     {
+                                       	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         #region Properties
 
         /// <summary>
@@ -32,9 +34,9 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                InheritableBoolean result = (GetLayoutObject()["AllowEdit"] == null)
+                InheritableBoolean result = (GetStateBag()["AllowEdit"] == null)
                                                 ? InheritableBoolean.Default
-                                                : (InheritableBoolean) GetLayoutObject()["AllowEdit"];
+                                                : (InheritableBoolean) GetStateBag()["AllowEdit"];
 
                 return result;
             }
@@ -46,9 +48,9 @@ namespace Janus.Web.GridEX
                 if (value != AllowEdit)
                 {
                     if (value == InheritableBoolean.Default)
-                        GetLayoutObject()["AllowEdit"] = null;
+                        GetStateBag()["AllowEdit"] = null;
                     else
-                        GetLayoutObject()["AllowEdit"] = value;
+                        GetStateBag()["AllowEdit"] = value;
 
                     if (GridEX != null)
                         GridEX.EditorsNotLoaded = true;
@@ -66,7 +68,7 @@ namespace Janus.Web.GridEX
             get
             {
                 object value =
-                    GetLayoutObject()["ExpandablePreviewRows"];
+                    GetStateBag()["ExpandablePreviewRows"];
                 return value != null && (bool)value;
             }
             set
@@ -74,9 +76,9 @@ namespace Janus.Web.GridEX
                 if (value != ExpandablePreviewRows)
                 {
                     if (!value)
-                        GetLayoutObject()["ExpandablePreviewRows"] = null;
+                        GetStateBag()["ExpandablePreviewRows"] = null;
                     else
-                        GetLayoutObject()["ExpandablePreviewRows"] = value;
+                        GetStateBag()["ExpandablePreviewRows"] = value;
                 }
             }
         }
@@ -91,7 +93,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["PreviewRowExpandableToolTip"] as string;
+                    GetStateBag()["PreviewRowExpandableToolTip"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -100,9 +102,9 @@ namespace Janus.Web.GridEX
             set
             {
                 if (string.IsNullOrEmpty(value))
-                    GetLayoutObject()["PreviewRowExpandableToolTip"] = null;
+                    GetStateBag()["PreviewRowExpandableToolTip"] = null;
                 else
-                    GetLayoutObject()["PreviewRowExpandableToolTip"] =
+                    GetStateBag()["PreviewRowExpandableToolTip"] =
                         value;
             }
         }
@@ -117,7 +119,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object value = GetLayoutObject()["BrokenGroupInfo"];
+                object value = GetStateBag()["BrokenGroupInfo"];
                 if (value == null)
                     return GroupInfo.Range;
                 return (GroupInfo) value;
@@ -131,9 +133,9 @@ namespace Janus.Web.GridEX
                 if (value != BrokenGroupInfo)
                 {
                     if (value == GroupInfo.Range)
-                        GetLayoutObject()["BrokenGroupInfo"] = null;
+                        GetStateBag()["BrokenGroupInfo"] = null;
                     else
-                        GetLayoutObject()["BrokenGroupInfo"] = value;
+                        GetStateBag()["BrokenGroupInfo"] = value;
                 }
             }
         }
@@ -152,9 +154,9 @@ namespace Janus.Web.GridEX
             {
                 BaseTableCaption = value;
                 if (Caption != string.Empty)
-                    GetLayoutObject()["Caption"] = Caption;
+                    GetStateBag()["Caption"] = Caption;
                 else
-                    GetLayoutObject()["Caption"] = null;
+                    GetStateBag()["Caption"] = null;
             }
         }
 
@@ -168,7 +170,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object value = GetLayoutObject()["CellLayoutMode"];
+                object value = GetStateBag()["CellLayoutMode"];
                 if (value != null)
                     return (CellLayoutMode) value;
                 return CellLayoutMode.UseColumns;
@@ -181,9 +183,9 @@ namespace Janus.Web.GridEX
                 if (value != CellLayoutMode)
                 {
                     if (value == CellLayoutMode.UseColumns)
-                        GetLayoutObject()["CellLayoutMode"] = null;
+                        GetStateBag()["CellLayoutMode"] = null;
                     else
-                        GetLayoutObject()["CellLayoutMode"] = value;
+                        GetStateBag()["CellLayoutMode"] = value;
 
                     if ((this.GridEX != null &&
                         this.GridEX.MinimumAutoResizeColumnSet != -1) && this.GridEX.ColumnAutoResize)
@@ -204,10 +206,10 @@ namespace Janus.Web.GridEX
             get
             {
                 CellToolTip result =
-                    (GetLayoutObject()["CellToolTip"] == null)
+                    (GetStateBag()["CellToolTip"] == null)
                         ? CellToolTip.Default
                         : (CellToolTip)
-                          GetLayoutObject()["CellToolTip"];
+                          GetStateBag()["CellToolTip"];
 
                 return result;
             }
@@ -219,9 +221,9 @@ namespace Janus.Web.GridEX
                 if (value != CellToolTip)
                 {
                     if (value == CellToolTip.Default)
-                        GetLayoutObject()["CellToolTip"] = null;
+                        GetStateBag()["CellToolTip"] = null;
                     else
-                        GetLayoutObject()["CellToolTip"] = value;
+                        GetStateBag()["CellToolTip"] = value;
                 }
             }
         }
@@ -236,7 +238,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object value = GetLayoutObject()["CompleteGroupInfo"];
+                object value = GetStateBag()["CompleteGroupInfo"];
                 if (value == null)
                     return GroupInfo.None;
                 return (GroupInfo) value;
@@ -250,9 +252,9 @@ namespace Janus.Web.GridEX
                 if (value != CompleteGroupInfo)
                 {
                     if (value == GroupInfo.None)
-                        GetLayoutObject()["CompleteGroupInfo"] = null;
+                        GetStateBag()["CompleteGroupInfo"] = null;
                     else
-                        GetLayoutObject()["CompleteGroupInfo"] = value;
+                        GetStateBag()["CompleteGroupInfo"] = value;
                 }
             }
         }
@@ -292,7 +294,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["CellToolTipText"] as string;
+                    GetStateBag()["CellToolTipText"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -303,9 +305,9 @@ namespace Janus.Web.GridEX
                 if (value != CellToolTipText)
                 {
                     if (string.IsNullOrEmpty(value))
-                        GetLayoutObject()["CellToolTipText"] = null;
+                        GetStateBag()["CellToolTipText"] = null;
                     else
-                        GetLayoutObject()["CellToolTipText"] =
+                        GetStateBag()["CellToolTipText"] =
                             value;
                 }
             }
@@ -321,7 +323,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["PreviewRowExpandImage"] as string;
+                    GetStateBag()["PreviewRowExpandImage"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -332,9 +334,9 @@ namespace Janus.Web.GridEX
                 if (value != PreviewRowExpandImage)
                 {
                     if (string.IsNullOrEmpty(value))
-                        GetLayoutObject()["PreviewRowExpandImage"] = null;
+                        GetStateBag()["PreviewRowExpandImage"] = null;
                     else
-                        GetLayoutObject()["PreviewRowExpandImage"] =
+                        GetStateBag()["PreviewRowExpandImage"] =
                             value;
                 }
             }
@@ -370,9 +372,9 @@ namespace Janus.Web.GridEX
             get
             {
                 InheritableBoolean result =
-                    (GetLayoutObject()["ColumnHeaders"] == null)
+                    (GetStateBag()["ColumnHeaders"] == null)
                         ? InheritableBoolean.Default
-                        : (InheritableBoolean)(GetLayoutObject()["ColumnHeaders"]);
+                        : (InheritableBoolean)(GetStateBag()["ColumnHeaders"]);
 
                 return result;
             }
@@ -384,10 +386,10 @@ namespace Janus.Web.GridEX
                 if (value != ColumnHeaders)
                 {
                     if (value == InheritableBoolean.Default)
-                        GetLayoutObject()["ColumnHeaders"] =
+                        GetStateBag()["ColumnHeaders"] =
                             null;
                     else
-                        GetLayoutObject()["ColumnHeaders"] =
+                        GetStateBag()["ColumnHeaders"] =
                             value;
                 }
             }
@@ -415,10 +417,10 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                InheritableBoolean result = (GetLayoutObject()["ColumnSetHeaders"] == null)
+                InheritableBoolean result = (GetStateBag()["ColumnSetHeaders"] == null)
                                                 ? InheritableBoolean.Default
                                                 : (InheritableBoolean)
-                                                  (GetLayoutObject()["ColumnSetHeaders"]);
+                                                  (GetStateBag()["ColumnSetHeaders"]);
 
                 return result;
             }
@@ -430,10 +432,10 @@ namespace Janus.Web.GridEX
                 if (value != ColumnSetHeaders)
                 {
                     if (value == InheritableBoolean.Default)
-                        GetLayoutObject()["ColumnSetHeaders"] =
+                        GetStateBag()["ColumnSetHeaders"] =
                             null;
                     else
-                        GetLayoutObject()["ColumnSetHeaders"] =
+                        GetStateBag()["ColumnSetHeaders"] =
                             value;
                 }
             }
@@ -449,7 +451,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object value = GetLayoutObject()["ColumnSetRowCount"];
+                object value = GetStateBag()["ColumnSetRowCount"];
                 if (value != null)
                     return (int)value;
 
@@ -463,15 +465,15 @@ namespace Janus.Web.GridEX
                 if (value != ColumnSetRowCount)
                 {
                     if (value == 2)
-                        GetLayoutObject()["ColumnSetRowCount"] =
+                        GetStateBag()["ColumnSetRowCount"] =
                             null;
                     else
-                        GetLayoutObject()["ColumnSetRowCount"] =
+                        GetStateBag()["ColumnSetRowCount"] =
                             value;
 
-                    if (bb != null)
+                    if (this.columnSets != null)
                     {
-                        foreach (GridEXColumnSet columnSet in bb)
+                        foreach (GridEXColumnSet columnSet in this.columnSets)
                         {
                             columnSet.RowSetsUpdated();
                         }
@@ -487,7 +489,7 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                object value = GetLayoutObject()["ColumnSetRowHeight"];
+                object value = GetStateBag()["ColumnSetRowHeight"];
                 if (value != null)
                     return (Unit)value;
 
@@ -497,12 +499,12 @@ namespace Janus.Web.GridEX
             {
                 if (value.IsEmpty)
                 {
-                    GetLayoutObject()["ColumnSetRowHeight"] =
+                    GetStateBag()["ColumnSetRowHeight"] =
                         null;
                 }
                 else
                 {
-                    GetLayoutObject()["ColumnSetRowHeight"] =
+                    GetStateBag()["ColumnSetRowHeight"] =
                         value;
                 }
             }
@@ -512,10 +514,10 @@ namespace Janus.Web.GridEX
         void IGridEXTableDesigner.SetColumnSetRowCount(int columnSetRowCount)
         {
             if (columnSetRowCount == 2)
-                GetLayoutObject()["ColumnSetRowCount"] =
+                GetStateBag()["ColumnSetRowCount"] =
                     null;
             else
-                GetLayoutObject()["ColumnSetRowCount"] =
+                GetStateBag()["ColumnSetRowCount"] =
                     columnSetRowCount;
         }
 
@@ -528,15 +530,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (bb == null)
+                if (this.columnSets == null)
                 {
-                    bb = new GridEXColumnSetCollection(this);
-                    if (aw)
+                    this.columnSets = new GridEXColumnSetCollection(this);
+                    if (this._IsTrackingViewStateTable)
                     {
-                        ((IStateManager) bb).TrackViewState();
+                        ((IStateManager) this.columnSets).TrackViewState();
                     }
                 }
-                return bb;
+                return this.columnSets;
             }
         }
 
@@ -550,9 +552,9 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                GridLines result = (GetLayoutObject()["GridLines"] == null)
+                GridLines result = (GetStateBag()["GridLines"] == null)
                                        ? GridLines.Default
-                                       : (GridLines) GetLayoutObject()["GridLines"];
+                                       : (GridLines) GetStateBag()["GridLines"];
                 return result;
             }
             set
@@ -563,9 +565,9 @@ namespace Janus.Web.GridEX
                 if (value != GridLines)
                 {
                     if (value == GridLines.Default)
-                        GetLayoutObject()["GridLines"] = null;
+                        GetStateBag()["GridLines"] = null;
                     else
-                        GetLayoutObject()["GridLines"] = value;
+                        GetStateBag()["GridLines"] = value;
                 }
             }
         }
@@ -596,28 +598,28 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (bf == null)
+                if (this.formatStyle4 == null)
                 {
-                    bf = new GridEXFormatStyle(this);
-                    if (aw)
+                    this.formatStyle4 = new GridEXFormatStyle(this);
+                    if (this._IsTrackingViewStateTable)
                     {
-                        ((IStateManager) bf).TrackViewState();
+                        ((IStateManager) this.formatStyle4).TrackViewState();
                     }
                 }
-                return bf;
+                return this.formatStyle4;
             }
 
             set
             {
                 if (value == null)
                 {
-                    if (bf != null && bf.ParentObject == this)
+                    if (this.formatStyle4 != null && this.formatStyle4.ParentObject == this)
                     {
-                        bf.ParentObject = null;
+                        this.formatStyle4.ParentObject = null;
                     }
-                    bf = null;
+                    this.formatStyle4 = null;
                 }
-                else if (!ReferenceEquals(bf, value))
+                else if (!ReferenceEquals(this.formatStyle4, value))
                 {
                     if (value.HasBeenAssigned())
                     {
@@ -634,12 +636,12 @@ namespace Janus.Web.GridEX
                         }
                         value.ParentObject = this;
                     }
-                    if (bf != null && bf.ParentObject == this)
+                    if (this.formatStyle4 != null && this.formatStyle4.ParentObject == this)
                     {
-                        bf.ParentObject = null;
+                        this.formatStyle4.ParentObject = null;
                     }
-                    bf = value;
-                    SubscribeFormatStyle(bf);
+                    this.formatStyle4 = value;
+                    SubscribeFormatStyle(this.formatStyle4);
                 }
             }
         }
@@ -654,13 +656,13 @@ namespace Janus.Web.GridEX
         public int GroupByBoxInfoFormatStyleIndex
         {
             get {
-                if (bf != null && bf.ParentObject != this)
+                if (this.formatStyle4 != null && this.formatStyle4.ParentObject != this)
                 {
-                    return GridEX.FormatStyles.IndexOf(bf);
+                    return GridEX.FormatStyles.IndexOf(this.formatStyle4);
                 }
                 return -1;
             }
-            set { this.ca = value; }
+            set { this.index1 = value; }
         }
 
         /// <summary>
@@ -675,15 +677,15 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (av == null)
+                if (this.groupCondition == null)
                 {
-                    av = new GridEXFormatCondition(this);
-                    if (aw)
+                    this.groupCondition = new GridEXFormatCondition(this);
+                    if (this._IsTrackingViewStateTable)
                     {
-                        ((IStateManager) av).TrackViewState();
+                        ((IStateManager) this.groupCondition).TrackViewState();
                     }
                 }
-                return av;
+                return this.groupCondition;
             }
         }
 
@@ -698,7 +700,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["GroupConditionCountTitle"] as string;
+                    GetStateBag()["GroupConditionCountTitle"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -707,7 +709,7 @@ namespace Janus.Web.GridEX
             set
             {
                 if (value != GroupConditionCountTitle)
-                    GetLayoutObject()["GroupConditionCountTitle"] =
+                    GetStateBag()["GroupConditionCountTitle"] =
                         value;
             }
         }
@@ -723,7 +725,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["GroupCountInfoText"] as string;
+                    GetStateBag()["GroupCountInfoText"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -734,10 +736,10 @@ namespace Janus.Web.GridEX
                 if (value != GroupCountInfoText)
                 {
                     if (string.Compare(value, "(|Items)", true) == 0)
-                        GetLayoutObject()["GroupCountInfoText"] =
+                        GetStateBag()["GroupCountInfoText"] =
                             null;
                     else
-                        GetLayoutObject()["GroupCountInfoText"] =
+                        GetStateBag()["GroupCountInfoText"] =
                             value;
                 }
             }
@@ -754,7 +756,7 @@ namespace Janus.Web.GridEX
             get
             {
                 string result =
-                    GetLayoutObject()["GroupRangeInfoText"] as string;
+                    GetStateBag()["GroupRangeInfoText"] as string;
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
@@ -765,10 +767,10 @@ namespace Janus.Web.GridEX
                 if (value != GroupRangeInfoText)
                 {
                     if (string.Compare(value, "(Items:|to|of|)", true) == 0)
-                        GetLayoutObject()["GroupRangeInfoText"] =
+                        GetStateBag()["GroupRangeInfoText"] =
                             null;
                     else
-                        GetLayoutObject()["GroupRangeInfoText"] =
+                        GetStateBag()["GroupRangeInfoText"] =
                             value;
                 }
             }
@@ -793,7 +795,7 @@ namespace Janus.Web.GridEX
         {
             GridEXGroupHeaderTotalCollection result = new GridEXGroupHeaderTotalCollection(this);
             
-            if (aw)
+            if (this._IsTrackingViewStateTable)
             {
                 ((IStateManager) result).TrackViewState();
             }
@@ -813,9 +815,9 @@ namespace Janus.Web.GridEX
             {
                 BaseGroupMode = JNSV.ConvertGroupMode(value);
                 if (GroupMode != GroupMode.Default)
-                    GetLayoutObject()["GroupMode"] = GroupMode;
+                    GetStateBag()["GroupMode"] = GroupMode;
                 else
-                    GetLayoutObject()["GroupMode"] = null;
+                    GetStateBag()["GroupMode"] = null;
             }
         }
 
@@ -846,28 +848,28 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (bg == null)
+                if (this.formatStyle5 == null)
                 {
-                    bg = new GridEXFormatStyle(this);
-                    if (aw)
+                    this.formatStyle5 = new GridEXFormatStyle(this);
+                    if (this._IsTrackingViewStateTable)
                     {
-                        ((IStateManager) bg).TrackViewState();
+                        ((IStateManager) this.formatStyle5).TrackViewState();
                     }
                 }
-                return bg;
+                return this.formatStyle5;
             }
 
             set
             {
                 if (value == null)
                 {
-                    if (bg != null && bg.ParentObject== this)
+                    if (this.formatStyle5 != null && this.formatStyle5.ParentObject== this)
                     {
-                        bg.ParentObject = null;
+                        this.formatStyle5.ParentObject = null;
                     }
-                    bg = null;
+                    this.formatStyle5 = null;
                 }
-                else if (!ReferenceEquals(bg, value))
+                else if (!ReferenceEquals(this.formatStyle5, value))
                 {
                     if (value.HasBeenAssigned())
                     {
@@ -884,12 +886,12 @@ namespace Janus.Web.GridEX
                         }
                         value.ParentObject = this;
                     }
-                    if (bg != null &&bg.ParentObject == this)
+                    if (this.formatStyle5 != null &&this.formatStyle5.ParentObject == this)
                     {
-                        bg.ParentObject = null;
+                        this.formatStyle5.ParentObject = null;
                     }
-                    bg = value;
-                    SubscribeFormatStyle(bg);
+                    this.formatStyle5 = value;
+                    SubscribeFormatStyle(this.formatStyle5);
                 }
             }
         }
@@ -908,28 +910,28 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                if (bh == null)
+                if (this.formatStyle6 == null)
                 {
-                    bh = new GridEXFormatStyle(this);
-                    if (aw)
+                    this.formatStyle6 = new GridEXFormatStyle(this);
+                    if (this._IsTrackingViewStateTable)
                     {
-                        ((IStateManager) bh).TrackViewState();
+                        ((IStateManager) this.formatStyle6).TrackViewState();
                     }
                 }
-                return bh;
+                return this.formatStyle6;
             }
 
             set
             {
                 if (value == null)
                 {
-                    if (bh != null && bh.ParentObject == this)
+                    if (this.formatStyle6 != null && this.formatStyle6.ParentObject == this)
                     {
-                        bh.ParentObject = null;
+                        this.formatStyle6.ParentObject = null;
                     }
-                    bh = null;
+                    this.formatStyle6 = null;
                 }
-                else if (!ReferenceEquals(bh, value))
+                else if (!ReferenceEquals(this.formatStyle6, value))
                 {
                     if (value.HasBeenAssigned())
                     {
@@ -946,12 +948,12 @@ namespace Janus.Web.GridEX
                         }
                         value.ParentObject = this;
                     }
-                    if (bh != null && bh.ParentObject == this)
+                    if (this.formatStyle6 != null && this.formatStyle6.ParentObject == this)
                     {
-                        bh.ParentObject = null;
+                        this.formatStyle6.ParentObject = null;
                     }
-                    bh = value;
-                    SubscribeFormatStyle(bh);
+                    this.formatStyle6 = value;
+                    SubscribeFormatStyle(this.formatStyle6);
                 }
             }
         }
@@ -964,14 +966,14 @@ namespace Janus.Web.GridEX
         public int GroupIndentFormatStyleIndex
         {
             get {
-                if (bh != null &&
-                    bh.ParentObject != this)
+                if (this.formatStyle6 != null &&
+                    this.formatStyle6.ParentObject != this)
                 {
-                    return GridEX.FormatStyles.IndexOf(bh);
+                    return GridEX.FormatStyles.IndexOf(this.formatStyle6);
                 }
                 return -1;
             }
-            set { this.cb = value; }
+            set { this.index2 = value; }
         }
         #endregion
     }

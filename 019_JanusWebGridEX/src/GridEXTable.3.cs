@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 	/// <summary>
 	/// Defines a group of records that shares the same columns.
 	/// </summary>
-    public partial class GridEXTable : Janus.Web.Data.JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, Janus.Web.Common.IJanusXmlLayoutsSupport, System.Web.UI.IParserAccessor, System.Web.UI.IStateManager
+    public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, System.Web.UI.IParserAccessor, System.Web.UI.IStateManager
 	{
         #region properties
 
@@ -28,26 +28,26 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bi == null)
+				if (this.formatStyle7 == null)
 				{
-					bi = new GridEXFormatStyle ( (GridEXTable) this);
-					if (aw) 
+					this.formatStyle7 = new GridEXFormatStyle ( (GridEXTable) this);
+					if (this._IsTrackingViewStateTable) 
                     {
-						((IStateManager) bi).TrackViewState();
+						((IStateManager) this.formatStyle7).TrackViewState();
 					}
 				}
-				return bi;
+				return this.formatStyle7;
 			}
 			set 
 			{
 				if (value == null) 
                 {
-					if (bi != null && bi.apj == this)
-						bi.apj = null;
+					if (this.formatStyle7 != null && this.formatStyle7.apj == this)
+						this.formatStyle7.apj = null;
 
-					bi = null;
+					this.formatStyle7 = null;
 				} 
-                else if (bi != value) 
+                else if (this.formatStyle7 != value) 
                 {
 					if (value.y() == true) 
                     {
@@ -59,10 +59,10 @@ namespace Janus.Web.GridEX
 					else
 						value.apj = this; 
 
-					if (bi != null && bi.apj == this)
-						bi.apj = null;
+					if (this.formatStyle7 != null && this.formatStyle7.apj == this)
+						this.formatStyle7.apj = null;
 		
-					bi = value;						
+					this.formatStyle7 = value;						
 				}
 			}
 		}
@@ -76,17 +76,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bi == null)
+				if (this.formatStyle7 == null)
 					return -1;
 
-				if (bi .apj != this)
-					return GridEX.FormatStyles.IndexOf(bi );
+				if (this.formatStyle7 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle7 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.cc = value;
+				this.index3 = value;
 			}
 		}
 
@@ -99,17 +99,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bg == null)
+				if (this.formatStyle5 == null)
 					return -1;
 
-				if (bg .apj != this)
-					return GridEX.FormatStyles.IndexOf(bg );
+				if (this.formatStyle5 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle5 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.cd = value;
+				this.index4 = value;
 			}
 		}
 
@@ -123,26 +123,26 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bj == null)
+				if (this.formatStyle8 == null)
 				{
-					bj = new GridEXFormatStyle ( (GridEXTable) this);
-					if (aw) 
+					this.formatStyle8 = new GridEXFormatStyle ( (GridEXTable) this);
+					if (this._IsTrackingViewStateTable) 
                     {
-						((IStateManager) bj).TrackViewState();
+						((IStateManager) this.formatStyle8).TrackViewState();
 					}
 				}
-				return bj;
+				return this.formatStyle8;
 			}
 			set 
 			{
 				if (value == null) 
                 {
-					if (bj != null && bj.apj == this)
-						bj.apj = null;
+					if (this.formatStyle8 != null && this.formatStyle8.apj == this)
+						this.formatStyle8.apj = null;
 
-					bj = null;
+					this.formatStyle8 = null;
 				} 
-                else if (bj != value) 
+                else if (this.formatStyle8 != value) 
                 {
 					if (value.y() == true) 
                     {
@@ -154,12 +154,12 @@ namespace Janus.Web.GridEX
 					else
 						value.apj = this; 
 
-					if (bj != null && bj.apj == this)
-						bj.apj = null;
+					if (this.formatStyle8 != null && this.formatStyle8.apj == this)
+						this.formatStyle8.apj = null;
 		
-					bj = value;						
+					this.formatStyle8 = value;						
 
-					this.a(bj);
+					this.a(this.formatStyle8);
 				}
 			}
 		}
@@ -173,17 +173,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bj == null)
+				if (this.formatStyle8 == null)
 					return -1;
 
-				if (bj .apj != this)
-					return GridEX.FormatStyles.IndexOf(bj );
+				if (this.formatStyle8 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle8 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.ce = value;
+				this.index5 = value;
 			}
 		}
 
@@ -424,26 +424,26 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (be == null)
+				if (this.formatStyle3 == null)
 				{
-					be = new GridEXFormatStyle ( (GridEXTable) this);
-					if (aw) 
+					this.formatStyle3 = new GridEXFormatStyle ( (GridEXTable) this);
+					if (this._IsTrackingViewStateTable) 
                     {
-						((IStateManager) be).TrackViewState();
+						((IStateManager) this.formatStyle3).TrackViewState();
 					}
 				}
-				return be ;
+				return this.formatStyle3 ;
 			}
 			set 
 			{
 				if (value == null) 
                 {
-					if (be != null && be.apj == this)
-						be.apj = null;
+					if (this.formatStyle3 != null && this.formatStyle3.apj == this)
+						this.formatStyle3.apj = null;
 
-					be = null;
+					this.formatStyle3 = null;
 				} 
-                else if (be != value) 
+                else if (this.formatStyle3 != value) 
                 {
 					if (value.y() == true) 
                     {
@@ -455,10 +455,10 @@ namespace Janus.Web.GridEX
 					else
 						value.apj = this; 
 
-					if (be != null && be.apj == this)
-						be.apj = null;
+					if (this.formatStyle3 != null && this.formatStyle3.apj == this)
+						this.formatStyle3.apj = null;
 		
-					be = value;						
+					this.formatStyle3 = value;						
 				}
 			}
 		}
@@ -472,17 +472,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (be == null)
+				if (this.formatStyle3 == null)
 					return -1;
 
-				if (be .apj != this)
-					return GridEX.FormatStyles.IndexOf(be );
+				if (this.formatStyle3 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle3 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.cf = value;
+				this.index6 = value;
 			}
 		}
 
@@ -652,26 +652,26 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bk == null)
+				if (this.formatStyle9 == null)
 				{
-					bk = new GridEXFormatStyle ( (GridEXTable) this);
-					if (aw) 
+					this.formatStyle9 = new GridEXFormatStyle ( (GridEXTable) this);
+					if (this._IsTrackingViewStateTable) 
                     {
-						((IStateManager) bk).TrackViewState();
+						((IStateManager) this.formatStyle9).TrackViewState();
 					}
 				}
-				return bk;
+				return this.formatStyle9;
 			}
 			set 
 			{
 				if (value == null) 
                 {
-					if (bk != null && bk.apj == this)
-						bk.apj = null;
+					if (this.formatStyle9 != null && this.formatStyle9.apj == this)
+						this.formatStyle9.apj = null;
 
-					bk = null;
+					this.formatStyle9 = null;
 				} 
-                else if (bk != value) 
+                else if (this.formatStyle9 != value) 
                 {
 					if (value.y() == true) 
                     {
@@ -683,12 +683,12 @@ namespace Janus.Web.GridEX
 					else
 						value.apj = this; 
 
-					if (bk != null && bk.apj == this)
-						bk.apj = null;
+					if (this.formatStyle9 != null && this.formatStyle9.apj == this)
+						this.formatStyle9.apj = null;
 		
-					bk = value;						
+					this.formatStyle9 = value;						
 
-					this.a(bk);
+					this.a(this.formatStyle9);
 				}
 			}
 		}
@@ -701,17 +701,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bk == null)
+				if (this.formatStyle9 == null)
 					return -1;
 
-				if (bk .apj != this)
-					return GridEX.FormatStyles.IndexOf(bk );
+				if (this.formatStyle9 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle9 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.cg = value;
+				this.index7 = value;
 			}
 		}
 
@@ -909,26 +909,26 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bl == null)
+				if (this.formatStyle10 == null)
 				{
-					bl = new GridEXFormatStyle ( (GridEXTable) this);
-					if (aw) 
+					this.formatStyle10 = new GridEXFormatStyle ( (GridEXTable) this);
+					if (this._IsTrackingViewStateTable) 
                     {
-						((IStateManager) bl).TrackViewState();
+						((IStateManager) this.formatStyle10).TrackViewState();
 					}
 				}
-				return bl;
+				return this.formatStyle10;
 			}
 			set 
 			{
 				if (value == null) 
                 {
-					if (bl != null && bl.apj == this)
-						bl.apj = null;
+					if (this.formatStyle10 != null && this.formatStyle10.apj == this)
+						this.formatStyle10.apj = null;
 
-					bl = null;
+					this.formatStyle10 = null;
 				} 
-                else if (bl != value) 
+                else if (this.formatStyle10 != value) 
                 {
 					if (value.y() == true) 
                     {
@@ -940,12 +940,12 @@ namespace Janus.Web.GridEX
 					else
 						value.apj = this; 
 
-					if (bl != null && bl.apj == this)
-						bl.apj = null;
+					if (this.formatStyle10 != null && this.formatStyle10.apj == this)
+						this.formatStyle10.apj = null;
 		
-					bl = value;						
+					this.formatStyle10 = value;						
 
-					this.a(bl);
+					this.a(this.formatStyle10);
 				}
 			}
 		}
@@ -958,17 +958,17 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				if (bl == null)
+				if (this.formatStyle10 == null)
 					return -1;
 
-				if (bl .apj != this)
-					return GridEX.FormatStyles.IndexOf(bl );
+				if (this.formatStyle10 .apj != this)
+					return GridEX.FormatStyles.IndexOf(this.formatStyle10 );
 				else
 					return -1;
 			}
 			set
 			{
-				this.ch = value;
+				this.index8 = value;
 			}
 		}
 

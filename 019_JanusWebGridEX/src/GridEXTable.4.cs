@@ -6,10 +6,11 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Security;
 using System.Runtime.CompilerServices;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
@@ -54,7 +55,7 @@ namespace Janus.Web.GridEX
 		}
 		private void TrackFormatStyle(GridEXFormatStyle style)
 		{
-			if (style != null && aw)
+			if (style != null && this._IsTrackingViewStateTable)
 			{
 				((IStateManager) style).TrackViewState();
 				style.r();
@@ -72,29 +73,29 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bd == null)
+				if (this.formatStyle2 == null)
 				{
-					bd = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle2 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) bd).TrackViewState();
+						((IStateManager) this.formatStyle2).TrackViewState();
 					}
 				}
 
-				return bd;
+				return this.formatStyle2;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (bd != null && bd.apj == this)
+					if (this.formatStyle2 != null && this.formatStyle2.apj == this)
 					{
-						bd.apj = null;
+						this.formatStyle2.apj = null;
 					}
-					bd = null;
+					this.formatStyle2 = null;
 				}
-				else if (bd != value)
+				else if (this.formatStyle2 != value)
 				{
 					if (value.y())
 					{
@@ -112,12 +113,12 @@ namespace Janus.Web.GridEX
 						value.apj = this;
 					}
 
-					if (bd != null && bd.apj == this)
+					if (this.formatStyle2 != null && this.formatStyle2.apj == this)
 					{
-						bd.apj = null;
+						this.formatStyle2.apj = null;
 					}
-					bd = value;
-					TrackFormatStyle(bd);
+					this.formatStyle2 = value;
+					TrackFormatStyle(this.formatStyle2);
 				}
 			}
 		}
@@ -133,17 +134,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bd == null)
+				if (this.formatStyle2 == null)
 				{
 					return -1;
 				}
-				if (bd.apj != this)
+				if (this.formatStyle2.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(bd);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle2);
 				}
 				return -1;
 			}
-			set => cj = value;
+			set => this.index9 = value;
 		}
 		/// <summary>
 		/// Gets the GridEXFormatStyle used to render cells in a hot row.
@@ -157,30 +158,30 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (ck == null)
+				if (this.formatStyle13 == null)
 				{
-					ck = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle13 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) ck).TrackViewState();
+						((IStateManager) this.formatStyle13).TrackViewState();
 					}
 				}
 
-				return ck;
+				return this.formatStyle13;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (ck != null && ck.apj == this)
+					if (this.formatStyle13 != null && this.formatStyle13.apj == this)
 					{
-						ck.apj = null;
+						this.formatStyle13.apj = null;
 					}
 
-					ck = null;
+					this.formatStyle13 = null;
 				}
-				else if (ck != value)
+				else if (this.formatStyle13 != value)
 				{
 					if (value.y())
 					{
@@ -199,13 +200,13 @@ namespace Janus.Web.GridEX
 						value.apj = this;
 					}
 
-					if (ck != null && ck.apj == this)
+					if (this.formatStyle13 != null && this.formatStyle13.apj == this)
 					{
-						ck.apj = null;
+						this.formatStyle13.apj = null;
 					}
 
-					ck = value;
-					TrackFormatStyle(ck);
+					this.formatStyle13 = value;
+					TrackFormatStyle(this.formatStyle13);
 				}
 			}
 		}
@@ -221,17 +222,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (ck == null)
+				if (this.formatStyle13 == null)
 				{
 					return -1;
 				}
-				if (ck.apj != this)
+				if (this.formatStyle13.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(ck);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle13);
 				}
 				return -1;
 			}
-			set => cl = value;
+			set => this.index10 = value;
 		}
 		/// <summary>
 		/// Gets the GridEXFormatStyle used to render cells in a pressed row.
@@ -245,29 +246,29 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (cm == null)
+				if (this.formatStyle14 == null)
 				{
-					cm = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle14 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) cm).TrackViewState();
+						((IStateManager) this.formatStyle14).TrackViewState();
 					}
 				}
 
-				return cm;
+				return this.formatStyle14;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (cm != null && cm.apj == this)
+					if (this.formatStyle14 != null && this.formatStyle14.apj == this)
 					{
-						cm.apj = null;
+						this.formatStyle14.apj = null;
 					}
-					cm = null;
+					this.formatStyle14 = null;
 				}
-				else if (cm != value)
+				else if (this.formatStyle14 != value)
 				{
 					if (value.y())
 					{
@@ -285,12 +286,12 @@ namespace Janus.Web.GridEX
 						value.apj = this;
 					}
 
-					if (cm != null && cm.apj == this)
+					if (this.formatStyle14 != null && this.formatStyle14.apj == this)
 					{
-						cm.apj = null;
+						this.formatStyle14.apj = null;
 					}
-					cm = value;
-					TrackFormatStyle(cm);
+					this.formatStyle14 = value;
+					TrackFormatStyle(this.formatStyle14);
 				}
 			}
 		}
@@ -317,17 +318,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (cm == null)
+				if (this.formatStyle14 == null)
 				{
 					return -1;
 				}
-				if (cm.apj != this)
+				if (this.formatStyle14.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(cm);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle14);
 				}
 				return -1;
 			}
-			set => cn = value;
+			set => this.index11 = value;
 		}
 		/// <summary>
 		/// Gets the GridEXFormatStyle used to draw alternating rows in the table.
@@ -340,28 +341,28 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bc == null)
+				if (this.formatStyle1 == null)
 				{
-					bc = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle1 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) bc).TrackViewState();
+						((IStateManager) this.formatStyle1).TrackViewState();
 					}
 				}
-				return bc;
+				return this.formatStyle1;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (bc != null && bc.apj == this)
+					if (this.formatStyle1 != null && this.formatStyle1.apj == this)
 					{
-						bc.apj = null;
+						this.formatStyle1.apj = null;
 					}
-					bc = null;
+					this.formatStyle1 = null;
 				}
-				else if (bc != value)
+				else if (this.formatStyle1 != value)
 				{
 					if (value.y())
 					{
@@ -380,13 +381,13 @@ namespace Janus.Web.GridEX
 						value.apj = this;
 					}
 
-					if (bc != null && bc.apj == this)
+					if (this.formatStyle1 != null && this.formatStyle1.apj == this)
 					{
-						bc.apj = null;
+						this.formatStyle1.apj = null;
 					}
 
-					bc = value;
-					TrackFormatStyle(bc);
+					this.formatStyle1 = value;
+					TrackFormatStyle(this.formatStyle1);
 				}
 			}
 		}
@@ -402,17 +403,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bc == null)
+				if (this.formatStyle1 == null)
 				{
 					return -1;
 				}
-				if (bc.apj != this)
+				if (this.formatStyle1.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(bc);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle1);
 				}
 				return -1;
 			}
-			set => co = value;
+			set => this.index12 = value;
 		}
 		internal InheritableBoolean ResolveRowHeaders()
 		{
@@ -584,7 +585,7 @@ namespace Janus.Web.GridEX
 		protected override JanusSortFieldCollectionBase CreateSortFieldCollection()
 		{
 			GridEXSortKeyCollection jpl = new GridEXSortKeyCollection(this);
-			if (aw)
+			if (this._IsTrackingViewStateTable)
 			{
 				((IStateManager) jpl).TrackViewState();
 			}
@@ -607,7 +608,7 @@ namespace Janus.Web.GridEX
 		protected override JanusStoredFilterCollectionBase CreateStoredFiltersCollection()
 		{
 			GridEXStoredFilterCollection jpz = new GridEXStoredFilterCollection(this);
-			if (aw)
+			if (this._IsTrackingViewStateTable)
 			{
 				((IStateManager) jpz).TrackViewState();
 			}
@@ -674,28 +675,28 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bm == null)
+				if (this.formatStyle11 == null)
 				{
-					bm = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle11 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) bm).TrackViewState();
+						((IStateManager) this.formatStyle11).TrackViewState();
 					}
 				}
-				return bm;
+				return this.formatStyle11;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (bm != null && bm.apj == this)
+					if (this.formatStyle11 != null && this.formatStyle11.apj == this)
 					{
-						bm.apj = null;
+						this.formatStyle11.apj = null;
 					}
-					bm = null;
+					this.formatStyle11 = null;
 				}
-				else if (bm != value)
+				else if (this.formatStyle11 != value)
 				{
 					if (value.y())
 					{
@@ -714,13 +715,13 @@ namespace Janus.Web.GridEX
 						value.apj = this;
 					}
 
-					if (bm != null && bm.apj == this)
+					if (this.formatStyle11 != null && this.formatStyle11.apj == this)
 					{
-						bm.apj = null;
+						this.formatStyle11.apj = null;
 					}
 
-					bm = value;
-					TrackFormatStyle(bm);
+					this.formatStyle11 = value;
+					TrackFormatStyle(this.formatStyle11);
 				}
 			}
 		}
@@ -736,17 +737,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bm == null)
+				if (this.formatStyle11 == null)
 				{
 					return -1;
 				}
-				if (bm.apj != this)
+				if (this.formatStyle11.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(bm);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle11);
 				}
 				return -1;
 			}
-			set => cp = value;
+			set => this.index13 = value;
 		}
 		/// <summary>
 		/// Gets the GridEXFormatStyle used to draw cells in the total row for the table.
@@ -761,29 +762,29 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bn == null)
+				if (this.formatStyle12 == null)
 				{
-					bn = new GridEXFormatStyle(this);
-					if (aw)
+					this.formatStyle12 = new GridEXFormatStyle(this);
+					if (this._IsTrackingViewStateTable)
 					{
-						((IStateManager) bn).TrackViewState();
+						((IStateManager) this.formatStyle12).TrackViewState();
 					}
 				}
 
-				return bn;
+				return this.formatStyle12;
 			}
 
             set
 			{
 				if (value == null)
 				{
-					if (bn != null && bn.apj == this)
+					if (this.formatStyle12 != null && this.formatStyle12.apj == this)
 					{
-						bn.apj = null;
+						this.formatStyle12.apj = null;
 					}
-					bn = null;
+					this.formatStyle12 = null;
 				}
-				else if (bn != value)
+				else if (this.formatStyle12 != value)
 				{
 					if (value.y())
 					{
@@ -801,13 +802,13 @@ namespace Janus.Web.GridEX
 
 						value.apj = this;
 					}
-					if (bn != null && bn.apj == this)
+					if (this.formatStyle12 != null && this.formatStyle12.apj == this)
 					{
-						bn.apj = null;
+						this.formatStyle12.apj = null;
 					}
 
-					bn = value;
-					TrackFormatStyle(bn);
+					this.formatStyle12 = value;
+					TrackFormatStyle(this.formatStyle12);
 				}
 			}
 		}
@@ -823,17 +824,17 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (bn == null)
+				if (this.formatStyle12 == null)
 				{
 					return -1;
 				}
-				if (bn.apj != this)
+				if (this.formatStyle12.apj != this)
 				{
-					return GridEX.FormatStyles.IndexOf(bn);
+					return GridEX.FormatStyles.IndexOf(this.formatStyle12);
 				}
 				return -1;
 			}
-			set => cq = value;
+			set => this.index14 = value;
 		}
 		/// <summary>
 		/// Gets or sets a value indicating the URL of the image to display in a total row.
@@ -972,15 +973,15 @@ namespace Janus.Web.GridEX
 		}
 		private StateBag GetStateBag()
 		{
-			if (ay == null)
+			if (this.viewState == null)
 			{
-				ay = new StateBag(false);
-				if (aw)
+				this.viewState = new StateBag(false);
+				if (this._IsTrackingViewStateTable)
 				{
-					((IStateManager) ay).TrackViewState();
+					((IStateManager) this.viewState).TrackViewState();
 				}
 			}
-			return ay;
+			return this.viewState;
 		}
 		internal GridEXFormatStyle ResolveTableHeaderFormatStyle()
 		{

@@ -12,7 +12,8 @@ using System.ComponentModel;
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {

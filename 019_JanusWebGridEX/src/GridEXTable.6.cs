@@ -12,8 +12,9 @@ using System.Security.Permissions;
 using System.Globalization;
 using System.Text;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 using System.Web.Configuration;
 using System.ComponentModel.Design;
 
@@ -105,76 +106,76 @@ namespace Janus.Web.GridEX
             switch (style.apg)
             {
                 case "ParentItemStyle":
-                    if (bc == null)
+                    if (this.formatStyle1 == null)
                     {
-                        bc = new GridEXFormatStyle(GridEX);
+                        this.formatStyle1 = new GridEXFormatStyle(GridEX);
                     }
-                    bc.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bc).TrackViewState();
+                    this.formatStyle1.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle1).TrackViewState();
                     break;
                 case "ParentItemAlternatingStyle":
-                    if (bf == null)
+                    if (this.formatStyle4 == null)
                     {
-                        bf = new GridEXFormatStyle(GridEX);
+                        this.formatStyle4 = new GridEXFormatStyle(GridEX);
                     }
-                    bf.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bf).TrackViewState();
+                    this.formatStyle4.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle4).TrackViewState();
                     break;
                 case "GroupStyle":
-                    if (bg == null)
+                    if (this.formatStyle5 == null)
                     {
-                        bg = new GridEXFormatStyle(GridEX);
+                        this.formatStyle5 = new GridEXFormatStyle(GridEX);
                     }
-                    bg.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bg).TrackViewState();
+                    this.formatStyle5.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle5).TrackViewState();
                     break;
                 case "TotalsRowStyle":
-                    if (be == null)
+                    if (this.formatStyle3 == null)
                     {
-                        be = new GridEXFormatStyle(GridEX);
+                        this.formatStyle3 = new GridEXFormatStyle(GridEX);
                     }
-                    be.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)be).TrackViewState();
+                    this.formatStyle3.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle3).TrackViewState();
                     break;
                 case "PreviewRowStyle":
-                    if (bk == null)
+                    if (this.formatStyle9 == null)
                     {
-                        bk = new GridEXFormatStyle(GridEX);
+                        this.formatStyle9 = new GridEXFormatStyle(GridEX);
                     }
-                    bk.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bk).TrackViewState();
+                    this.formatStyle9.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle9).TrackViewState();
                     break;
                 case "PreviewRowSelectorStyle":
-                    if (bl == null)
+                    if (this.formatStyle10 == null)
                     {
-                        bl = new GridEXFormatStyle(GridEX);
+                        this.formatStyle10 = new GridEXFormatStyle(GridEX);
                     }
-                    bl.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bl).TrackViewState();
+                    this.formatStyle10.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle10).TrackViewState();
                     break;
                 case "PreviewRowAlternatingStyle":
-                    if (bm == null)
+                    if (this.formatStyle11 == null)
                     {
-                        bm = new GridEXFormatStyle(GridEX);
+                        this.formatStyle11 = new GridEXFormatStyle(GridEX);
                     }
-                    bm.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bm).TrackViewState();
+                    this.formatStyle11.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle11).TrackViewState();
                     break;
                 case "my":
-                    if (bn == null)
+                    if (this.formatStyle12 == null)
                     {
-                        bn = new GridEXFormatStyle(GridEX);
+                        this.formatStyle12 = new GridEXFormatStyle(GridEX);
                     }
-                    bn.MergeWith(style);
-                    if (aw)
-                        ((IStateManager)bn).TrackViewState();
+                    this.formatStyle12.MergeWith(style);
+                    if (this._IsTrackingViewStateTable)
+                        ((IStateManager)this.formatStyle12).TrackViewState();
                     break;
             }
         }
@@ -186,7 +187,7 @@ namespace Janus.Web.GridEX
                 return;
             }
             GridEXFilterCondition condition = new GridEXFilterCondition();
-            if (aw)
+            if (this._IsTrackingViewStateTable)
                 ((IStateManager)condition).TrackViewState();
             condition.wb = this;
             ((IStateManager)condition).LoadViewState(savedState);

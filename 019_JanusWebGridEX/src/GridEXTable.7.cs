@@ -10,8 +10,8 @@ using System.Web.UI.Design;
 using System.Web.UI.Design.WebControls;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 
 namespace Janus.Web.GridEX
@@ -21,22 +21,22 @@ namespace Janus.Web.GridEX
 		object IStateManager.SaveViewState()
 		{
 			object[] array = new object[bs];
-			if (ay != null)
+			if (this.viewState != null)
 			{
-				JNSAW.a(ay);
+				JNSAW.a(this.viewState);
 			}
-			object stateBag = ay != null ? ((IStateManager)ay).SaveViewState() : null;
+			object stateBag = this.viewState != null ? ((IStateManager)this.viewState).SaveViewState() : null;
 			object columns = (object)Columns != null ? ((IStateManager)Columns).SaveViewState() : null;
 			object customGroups = (object)CustomGroups != null ? ((IStateManager)CustomGroups).SaveViewState() : null;
 			object groups = (object)Groups != null ? ((IStateManager)Groups).SaveViewState() : null;
 			object sortKeys = (object)SortKeys != null ? ((IStateManager)SortKeys).SaveViewState() : null;
 			object selfReferencing = (object)SelfReferencingSettings != null ? ((IStateManager)SelfReferencingSettings).SaveViewState() : null;
 			object childTables = (object)ChildTables != null ? ((IStateManager)ChildTables).SaveViewState() : null;
-			object formatConditions = at != null ? ((IStateManager)at).SaveViewState() : null;
-			object groupCondition = (object)av != null ? ((IStateManager)av).SaveViewState() : null;
+			object formatConditions = this.formatConditions != null ? ((IStateManager)this.formatConditions).SaveViewState() : null;
+			object groupCondition = (object)this.groupCondition != null ? ((IStateManager)this.groupCondition).SaveViewState() : null;
 			object storedFilters = (object)StoredFilters != null ? ((IStateManager)StoredFilters).SaveViewState() : null;
-			object compositeDataKeyMembers = au != null ? ((IStateManager)au).SaveViewState() : null;
-			object columnSets = bb != null ? ((IStateManager)bb).SaveViewState() : null;
+			object compositeDataKeyMembers = this.compositeDataKeyMembers != null ? ((IStateManager)this.compositeDataKeyMembers).SaveViewState() : null;
+			object columnSets = this.columnSets != null ? ((IStateManager)this.columnSets).SaveViewState() : null;
 			object groupHeaderTotals = (object)GroupHeaderTotals != null ? ((IStateManager)GroupHeaderTotals).SaveViewState() : null;
 			object filterApplied = (object)FilterApplied != null ? ((IStateManager)FilterApplied).SaveViewState() : null;
 			array[0] = stateBag;
@@ -51,16 +51,16 @@ namespace Janus.Web.GridEX
 			array[9] = storedFilters;
 			array[10] = columnSets;
 			array[11] = filterApplied;
-			array[12] = bc != null && !bc.IsEmpty ? ((IStateManager)bc).SaveViewState() : null;
-			array[13] = bd != null && !bd.IsEmpty ? ((IStateManager)bd).SaveViewState() : null;
-			array[14] = bg != null && !bg.IsEmpty ? ((IStateManager)bg).SaveViewState() : null;
-			array[15] = bh != null && !bh.IsEmpty ? ((IStateManager)bh).SaveViewState() : null;
-			array[16] = bi != null && !bi.IsEmpty ? ((IStateManager)bi).SaveViewState() : null;
-			array[17] = bj != null && !bj.IsEmpty ? ((IStateManager)bj).SaveViewState() : null;
-			array[18] = be != null && !be.IsEmpty ? ((IStateManager)be).SaveViewState() : null;
-			array[19] = bl != null && !bl.IsEmpty ? ((IStateManager)bl).SaveViewState() : null;
-			array[20] = bm != null && !bm.IsEmpty ? ((IStateManager)bm).SaveViewState() : null;
-			array[21] = bn != null && !bn.IsEmpty ? ((IStateManager)bn).SaveViewState() : null;
+			array[12] = this.formatStyle1 != null && !this.formatStyle1.IsEmpty ? ((IStateManager)this.formatStyle1).SaveViewState() : null;
+			array[13] = this.formatStyle2 != null && !this.formatStyle2.IsEmpty ? ((IStateManager)this.formatStyle2).SaveViewState() : null;
+			array[14] = this.formatStyle5 != null && !this.formatStyle5.IsEmpty ? ((IStateManager)this.formatStyle5).SaveViewState() : null;
+			array[15] = this.formatStyle6 != null && !this.formatStyle6.IsEmpty ? ((IStateManager)this.formatStyle6).SaveViewState() : null;
+			array[16] = this.formatStyle7 != null && !this.formatStyle7.IsEmpty ? ((IStateManager)this.formatStyle7).SaveViewState() : null;
+			array[17] = this.formatStyle8 != null && !this.formatStyle8.IsEmpty ? ((IStateManager)this.formatStyle8).SaveViewState() : null;
+			array[18] = this.formatStyle3 != null && !this.formatStyle3.IsEmpty ? ((IStateManager)this.formatStyle3).SaveViewState() : null;
+			array[19] = this.formatStyle10 != null && !this.formatStyle10.IsEmpty ? ((IStateManager)this.formatStyle10).SaveViewState() : null;
+			array[20] = this.formatStyle11 != null && !this.formatStyle11.IsEmpty ? ((IStateManager)this.formatStyle11).SaveViewState() : null;
+			array[21] = this.formatStyle12 != null && !this.formatStyle12.IsEmpty ? ((IStateManager)this.formatStyle12).SaveViewState() : null;
 			array[22] = groupCondition;
 			array[23] = groupHeaderTotals;
 			for (int i = 0; i < bs; i++)
@@ -261,15 +261,15 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		bool IStateManager.IsTrackingViewState => aw;
+		bool IStateManager.IsTrackingViewState => this._IsTrackingViewStateTable;
 
 		#region Internal methods
 
 		internal void ResetViewState()
 		{
-			if (ay != null)
+			if (this.viewState != null)
 			{
-				JNSAW.a(ay);
+				JNSAW.a(this.viewState);
 			}
 			if ((object)Columns != null)
 			{
@@ -287,21 +287,21 @@ namespace Janus.Web.GridEX
 			{
 				GroupHeaderTotals.a();
 			}
-			if (au != null)
+			if (this.compositeDataKeyMembers != null)
 			{
-				au.a();
+				this.compositeDataKeyMembers.a();
 			}
 			if ((object)SelfReferencingSettings != null)
 			{
 				SelfReferencingSettings.b();
 			}
-			if (at != null)
+			if (this.formatConditions != null)
 			{
-				at.avh();
+				this.formatConditions.avh();
 			}
-			if (bb != null)
+			if (this.columnSets != null)
 			{
-				bb.e();
+				this.columnSets.e();
 			}
 			if ((object)SortKeys != null)
 			{
@@ -322,49 +322,49 @@ namespace Janus.Web.GridEX
 					ChildTables[i].ResetViewState();
 				}
 			}
-			if (bc != null)
+			if (this.formatStyle1 != null)
 			{
-				bc.r();
+				this.formatStyle1.r();
 			}
-			if (bd != null)
+			if (this.formatStyle2 != null)
 			{
-				bd.r();
+				this.formatStyle2.r();
 			}
-			if (bg != null)
+			if (this.formatStyle5 != null)
 			{
-				bg.r();
+				this.formatStyle5.r();
 			}
-			if (bh != null)
+			if (this.formatStyle6 != null)
 			{
-				bh.r();
+				this.formatStyle6.r();
 			}
-			if (bi != null)
+			if (this.formatStyle7 != null)
 			{
-				bi.r();
+				this.formatStyle7.r();
 			}
-			if (bj != null)
+			if (this.formatStyle8 != null)
 			{
-				bj.r();
+				this.formatStyle8.r();
 			}
-			if (be != null)
+			if (this.formatStyle3 != null)
 			{
-				be.r();
+				this.formatStyle3.r();
 			}
-			if (bl != null)
+			if (this.formatStyle10 != null)
 			{
-				bl.r();
+				this.formatStyle10.r();
 			}
-			if (bm != null)
+			if (this.formatStyle11 != null)
 			{
-				bm.r();
+				this.formatStyle11.r();
 			}
-			if (bn != null)
+			if (this.formatStyle12 != null)
 			{
-				bn.r();
+				this.formatStyle12.r();
 			}
-			if ((object)av != null)
+			if ((object)this.groupCondition != null)
 			{
-				av.d();
+				this.groupCondition.d();
 			}
 		}
 
@@ -374,10 +374,10 @@ namespace Janus.Web.GridEX
 
 		void IStateManager.TrackViewState()
 		{
-			aw = true;
-			if (ay != null)
+			this._IsTrackingViewStateTable = true;
+			if (this.viewState != null)
 			{
-				((IStateManager)ay).TrackViewState();
+				((IStateManager)this.viewState).TrackViewState();
 			}
 			if ((object)Columns != null)
 			{
@@ -391,21 +391,21 @@ namespace Janus.Web.GridEX
 			{
 				((IStateManager)Groups).TrackViewState();
 			}
-			if (au != null)
+			if (this.compositeDataKeyMembers != null)
 			{
-				((IStateManager)au).TrackViewState();
+				((IStateManager)this.compositeDataKeyMembers).TrackViewState();
 			}
 			if ((object)SelfReferencingSettings != null)
 			{
 				((IStateManager)SelfReferencingSettings).TrackViewState();
 			}
-			if (at != null)
+			if (this.formatConditions != null)
 			{
-				((IStateManager)at).TrackViewState();
+				((IStateManager)this.formatConditions).TrackViewState();
 			}
-			if (bb != null)
+			if (this.columnSets != null)
 			{
-				((IStateManager)bb).TrackViewState();
+				((IStateManager)this.columnSets).TrackViewState();
 			}
 			if ((object)GroupHeaderTotals != null)
 			{
@@ -427,49 +427,49 @@ namespace Janus.Web.GridEX
 			{
 				((IStateManager)ChildTables).TrackViewState();
 			}
-			if (bc != null)
+			if (this.formatStyle1 != null)
 			{
-				((IStateManager)bc).TrackViewState();
+				((IStateManager)this.formatStyle1).TrackViewState();
 			}
-			if (bd != null)
+			if (this.formatStyle2 != null)
 			{
-				((IStateManager)bd).TrackViewState();
+				((IStateManager)this.formatStyle2).TrackViewState();
 			}
-			if (bg != null)
+			if (this.formatStyle5 != null)
 			{
-				((IStateManager)bg).TrackViewState();
+				((IStateManager)this.formatStyle5).TrackViewState();
 			}
-			if (bh != null)
+			if (this.formatStyle6 != null)
 			{
-				((IStateManager)bh).TrackViewState();
+				((IStateManager)this.formatStyle6).TrackViewState();
 			}
-			if (bi != null)
+			if (this.formatStyle7 != null)
 			{
-				((IStateManager)bi).TrackViewState();
+				((IStateManager)this.formatStyle7).TrackViewState();
 			}
-			if (bj != null)
+			if (this.formatStyle8 != null)
 			{
-				((IStateManager)bj).TrackViewState();
+				((IStateManager)this.formatStyle8).TrackViewState();
 			}
-			if (be != null)
+			if (this.formatStyle3 != null)
 			{
-				((IStateManager)be).TrackViewState();
+				((IStateManager)this.formatStyle3).TrackViewState();
 			}
-			if (bl != null)
+			if (this.formatStyle10 != null)
 			{
-				((IStateManager)bl).TrackViewState();
+				((IStateManager)this.formatStyle10).TrackViewState();
 			}
-			if (bm != null)
+			if (this.formatStyle11 != null)
 			{
-				((IStateManager)bm).TrackViewState();
+				((IStateManager)this.formatStyle11).TrackViewState();
 			}
-			if (bn != null)
+			if (this.formatStyle12 != null)
 			{
-				((IStateManager)bn).TrackViewState();
+				((IStateManager)this.formatStyle12).TrackViewState();
 			}
-			if ((object)av != null)
+			if ((object)this.groupCondition != null)
 			{
-				((IStateManager)av).TrackViewState();
+				((IStateManager)this.groupCondition).TrackViewState();
 			}
 		}
 
@@ -559,18 +559,18 @@ namespace Janus.Web.GridEX
 				writer.AddValue("RowHeaderWidth", RowHeaderWidth);
 			}
 			int index;
-			if (bc != null)
+			if (this.formatStyle1 != null)
 			{
-				if (bc.apj == this)
+				if (this.formatStyle1.apj == this)
 				{
-					if (!bc.IsEmpty)
+					if (!this.formatStyle1.IsEmpty)
 					{
-						writer.AddValue("AlternatingRowFormatStyle", bc);
+						writer.AddValue("AlternatingRowFormatStyle", this.formatStyle1);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index = GridEX.FormatStyles.IndexOf(bc);
+					index = GridEX.FormatStyles.IndexOf(this.formatStyle1);
 					if (index != -1)
 					{
 						writer.AddValue("AlternatingRowFormatStyle:Index", index);
@@ -578,18 +578,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index2;
-			if (bf != null)
+			if (this.formatStyle4 != null)
 			{
-				if (bf.apj == this)
+				if (this.formatStyle4.apj == this)
 				{
-					if (!bf.IsEmpty)
+					if (!this.formatStyle4.IsEmpty)
 					{
-						writer.AddValue("AuxiliaryFormatStyle1", bf);
+						writer.AddValue("AuxiliaryFormatStyle1", this.formatStyle4);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index2 = GridEX.FormatStyles.IndexOf(bf);
+					index2 = GridEX.FormatStyles.IndexOf(this.formatStyle4);
 					if (index2 != -1)
 					{
 						writer.AddValue("AuxiliaryFormatStyle1:Index", index2);
@@ -597,18 +597,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index3;
-			if (bg != null)
+			if (this.formatStyle5 != null)
 			{
-				if (bg.apj == this)
+				if (this.formatStyle5.apj == this)
 				{
-					if (!bg.IsEmpty)
+					if (!this.formatStyle5.IsEmpty)
 					{
-						writer.AddValue("GroupRowFormatStyle", bg);
+						writer.AddValue("GroupRowFormatStyle", this.formatStyle5);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index3 = GridEX.FormatStyles.IndexOf(bg);
+					index3 = GridEX.FormatStyles.IndexOf(this.formatStyle5);
 					if (index3 != -1)
 					{
 						writer.AddValue("GroupRowFormatStyle:Index", index3);
@@ -616,18 +616,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index4;
-			if (bh != null)
+			if (this.formatStyle6 != null)
 			{
-				if (bh.apj == this)
+				if (this.formatStyle6.apj == this)
 				{
-					if (!bh.IsEmpty)
+					if (!this.formatStyle6.IsEmpty)
 					{
-						writer.AddValue("GroupIndentFormatStyle", bh);
+						writer.AddValue("GroupIndentFormatStyle", this.formatStyle6);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index4 = GridEX.FormatStyles.IndexOf(bh);
+					index4 = GridEX.FormatStyles.IndexOf(this.formatStyle6);
 					if (index4 != -1)
 					{
 						writer.AddValue("GroupIndentFormatStyle:Index", index4);
@@ -635,18 +635,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index5;
-			if (bi != null)
+			if (this.formatStyle7 != null)
 			{
-				if (bi.apj == this)
+				if (this.formatStyle7.apj == this)
 				{
-					if (!bi.IsEmpty)
+					if (!this.formatStyle7.IsEmpty)
 					{
-						writer.AddValue("GroupRowIndentJunctionFormatStyle", bi);
+						writer.AddValue("GroupRowIndentJunctionFormatStyle", this.formatStyle7);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index5 = GridEX.FormatStyles.IndexOf(bi);
+					index5 = GridEX.FormatStyles.IndexOf(this.formatStyle7);
 					if (index5 != -1)
 					{
 						writer.AddValue("GroupRowIndentJunctionFormatStyle:Index", index5);
@@ -654,18 +654,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index6;
-			if (bj != null)
+			if (this.formatStyle8 != null)
 			{
-				if (bj.apj == this)
+				if (this.formatStyle8.apj == this)
 				{
-					if (!bj.IsEmpty)
+					if (!this.formatStyle8.IsEmpty)
 					{
-						writer.AddValue("GroupTotalRowFormatStyle", bj);
+						writer.AddValue("GroupTotalRowFormatStyle", this.formatStyle8);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index6 = GridEX.FormatStyles.IndexOf(bj);
+					index6 = GridEX.FormatStyles.IndexOf(this.formatStyle8);
 					if (index6 != -1)
 					{
 						writer.AddValue("GroupTotalRowFormatStyle:Index", index6);
@@ -673,18 +673,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index7;
-			if (be != null)
+			if (this.formatStyle3 != null)
 			{
-				if (be.apj == this)
+				if (this.formatStyle3.apj == this)
 				{
-					if (!be.IsEmpty)
+					if (!this.formatStyle3.IsEmpty)
 					{
-						writer.AddValue("HeaderFormatStyle", be);
+						writer.AddValue("HeaderFormatStyle", this.formatStyle3);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index7 = GridEX.FormatStyles.IndexOf(be);
+					index7 = GridEX.FormatStyles.IndexOf(this.formatStyle3);
 					if (index7 != -1)
 					{
 						writer.AddValue("HeaderFormatStyle:Index", index7);
@@ -692,18 +692,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index8;
-			if (bk != null)
+			if (this.formatStyle9 != null)
 			{
-				if (bk.apj == this)
+				if (this.formatStyle9.apj == this)
 				{
-					if (!bk.IsEmpty)
+					if (!this.formatStyle9.IsEmpty)
 					{
-						writer.AddValue("AuxiliaryFormatStyle2", bk);
+						writer.AddValue("AuxiliaryFormatStyle2", this.formatStyle9);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index8 = GridEX.FormatStyles.IndexOf(bk);
+					index8 = GridEX.FormatStyles.IndexOf(this.formatStyle9);
 					if (index8 != -1)
 					{
 						writer.AddValue("AuxiliaryFormatStyle2:Index", index8);
@@ -711,18 +711,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index9;
-			if (bl != null)
+			if (this.formatStyle10 != null)
 			{
-				if (bl.apj == this)
+				if (this.formatStyle10.apj == this)
 				{
-					if (!bl.IsEmpty)
+					if (!this.formatStyle10.IsEmpty)
 					{
-						writer.AddValue("PreviewRowFormatStyle", bl);
+						writer.AddValue("PreviewRowFormatStyle", this.formatStyle10);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index9 = GridEX.FormatStyles.IndexOf(bl);
+					index9 = GridEX.FormatStyles.IndexOf(this.formatStyle10);
 					if (index9 != -1)
 					{
 						writer.AddValue("PreviewRowFormatStyle:Index", index9);
@@ -730,18 +730,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index10;
-			if (bd != null)
+			if (this.formatStyle2 != null)
 			{
-				if (bd.apj == this)
+				if (this.formatStyle2.apj == this)
 				{
-					if (!bd.IsEmpty)
+					if (!this.formatStyle2.IsEmpty)
 					{
-						writer.AddValue("RowFormatStyle", bd);
+						writer.AddValue("RowFormatStyle", this.formatStyle2);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index10 = GridEX.FormatStyles.IndexOf(bd);
+					index10 = GridEX.FormatStyles.IndexOf(this.formatStyle2);
 					if (index10 != -1)
 					{
 						writer.AddValue("RowFormatStyle:Index", index10);
@@ -749,18 +749,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index11;
-			if (bm != null)
+			if (this.formatStyle11 != null)
 			{
-				if (bm.apj == this)
+				if (this.formatStyle11.apj == this)
 				{
-					if (!bm.IsEmpty)
+					if (!this.formatStyle11.IsEmpty)
 					{
-						writer.AddValue("TableHeaderFormatStyle", bm);
+						writer.AddValue("TableHeaderFormatStyle", this.formatStyle11);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index11 = GridEX.FormatStyles.IndexOf(bm);
+					index11 = GridEX.FormatStyles.IndexOf(this.formatStyle11);
 					if (index11 != -1)
 					{
 						writer.AddValue("TableHeaderFormatStyle:Index", index11);
@@ -768,18 +768,18 @@ namespace Janus.Web.GridEX
 				}
 			}
 			int index12;
-			if (bn != null)
+			if (this.formatStyle12 != null)
 			{
-				if (bn.apj == this)
+				if (this.formatStyle12.apj == this)
 				{
-					if (!bn.IsEmpty)
+					if (!this.formatStyle12.IsEmpty)
 					{
-						writer.AddValue("TotalRowFormatStyle", bn);
+						writer.AddValue("TotalRowFormatStyle", this.formatStyle12);
 					}
 				}
 				else if (GridEX != null)
 				{
-					index12 = GridEX.FormatStyles.IndexOf(bn);
+					index12 = GridEX.FormatStyles.IndexOf(this.formatStyle12);
 					if (index12 != -1)
 					{
 						writer.AddValue("TotalRowFormatStyle:Index", index12);

@@ -9,10 +9,10 @@ namespace Janus.Web.GridEX
     using System.Web.UI;
     using System.Web.UI.Design;
     using System.Web.UI.WebControls;
-    using Janus.Web.Data;
+    using Janus.Data;
     using Janus.Web.GridEX.Design;
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
 
     public partial class GridEXTable : JanusTableBase, IFilterConditionOwner, JNSA, IGridEXTableDesigner, IJanusXmlLayoutsSupport
     {
@@ -50,25 +50,25 @@ namespace Janus.Web.GridEX
             base.BaseResetCollections();
             BaseResetMembers();
 
-            if (this.bb != null)
+            if (this.columnSets != null)
             {
-                bb.Clear();
-                if (bb.dv != null)
-                    bb.dv = null;
+                this.columnSets.Clear();
+                if (this.columnSets.dv != null)
+                    this.columnSets.dv = null;
             }
-            bb = null;
-            if (at != null)
+            this.columnSets = null;
+            if (this.formatConditions != null)
             {
-                at.Clear();
-                if (at.mc != null)
-                    at.mc = null;
+                this.formatConditions.Clear();
+                if (this.formatConditions.mc != null)
+                    this.formatConditions.mc = null;
             }
-            at = null;
-            if (av != null)
+            this.formatConditions = null;
+            if (this.groupCondition != null)
             {
-                av.art = null;
+                this.groupCondition.art = null;
             }
-            av = null;
+            this.groupCondition = null;
 
             if (FilterApplied != null && FilterCondition is GridEXStoredFilter)
                 ((GridEXStoredFilter)FilterCondition).a(false);
@@ -76,88 +76,88 @@ namespace Janus.Web.GridEX
             FilterCondition = null;
 
             bu = null;
-            bc = null;
-            bf = null;
+            this.formatStyle1 = null;
+            this.formatStyle4 = null;
         }
 
         internal void ResolveFormatStyles(bool includeChildTables)
         {
             if (this.GridEX != null)
             {
-                if (co != -1)
+                if (this.index12 != -1)
                 {
-                    AlternatingRowFormatStyle = atn(co);
-                    if (bc != null)
-                        co = -1;
+                    AlternatingRowFormatStyle = atn(this.index12);
+                    if (this.formatStyle1 != null)
+                        this.index12 = -1;
                 }
-                if (ca != -1)
+                if (this.index1 != -1)
                 {
-                    GroupByBoxInfoFormatStyle = atn(ca);
-                    if (bf != null)
-                        ca = -1;
+                    GroupByBoxInfoFormatStyle = atn(this.index1);
+                    if (this.formatStyle4 != null)
+                        this.index1 = -1;
                 }
-                if (cd != -1)
+                if (this.index4 != -1)
                 {
-                    GroupRowFormatStyle = atn(cd);
-                    if (bg != null)
-                        cd = -1;
+                    GroupRowFormatStyle = atn(this.index4);
+                    if (this.formatStyle5 != null)
+                        this.index4 = -1;
                 }
-                if (cb != -1)
+                if (this.index2 != -1)
                 {
-                    GroupIndentFormatStyle = atn(cb);
-                    if (bh != null)
-                        cb = -1;
+                    GroupIndentFormatStyle = atn(this.index2);
+                    if (this.formatStyle6 != null)
+                        this.index2 = -1;
                 }
-                if (cc != -1)
+                if (this.index3 != -1)
                 {
-                    GroupRowIndentJunctionFormatStyle = atn(cc);
-                    if (bi != null)
-                        cc = -1;
+                    GroupRowIndentJunctionFormatStyle = atn(this.index3);
+                    if (this.formatStyle7 != null)
+                        this.index3 = -1;
                 }
-                if (ce != -1)
+                if (this.index5 != -1)
                 {
-                    GroupTotalRowFormatStyle = atn(ce);
-                    if (bj != null)
-                        ce = -1;
+                    GroupTotalRowFormatStyle = atn(this.index5);
+                    if (this.formatStyle8 != null)
+                        this.index5 = -1;
                 }
-                if (cf != -1)
+                if (this.index6 != -1)
                 {
-                    HeaderFormatStyle = atn(cf);
-                    if (be != null)
-                        cf = -1;
+                    HeaderFormatStyle = atn(this.index6);
+                    if (this.formatStyle3 != null)
+                        this.index6 = -1;
                 }
-                if (cg != -1)
+                if (this.index7 != -1)
                 {
-                    NewRowFormatStyle = atn(cg);
-                    if (bk != null)
-                        cg = -1;
+                    NewRowFormatStyle = atn(this.index7);
+                    if (this.formatStyle9 != null)
+                        this.index7 = -1;
                 }
-                if (ch != -1)
+                if (this.index8 != -1)
                 {
-                    PreviewRowFormatStyle = atn(ch);
-                    if (bl != null)
-                        ch = -1;
+                    PreviewRowFormatStyle = atn(this.index8);
+                    if (this.formatStyle10 != null)
+                        this.index8 = -1;
                 }
-                if (cj != -1)
+                if (this.index9 != -1)
                 {
-                    RowFormatStyle = atn(cj);
-                    if (bd != null)
-                        cj = -1;
+                    RowFormatStyle = atn(this.index9);
+                    if (this.formatStyle2 != null)
+                        this.index9 = -1;
                 }
-                if (cp != -1)
+                if (this.index13 != -1)
                 {
-                    TableHeaderFormatStyle = atn(cp);
-                    if (bm != null)
+                    TableHeaderFormatStyle = atn(this.index13);
+                    if (this.formatStyle11 != null)
                     {
-                        cp = -1;
+                        this.index13 = -1;
                     }
                 }
-                if (cq != -1)
+                if (this.index14 != -1)
                 {
-                    TotalRowFormatStyle = atn(cq);
-                    if (bn != null)
+                    TotalRowFormatStyle = atn(this.index14);
+                    if (this.formatStyle12 != null)
                     {
-                        cq = -1;
+                        this.index14 = -1;
                     }
                 }
             }
@@ -177,18 +177,18 @@ namespace Janus.Web.GridEX
 
         void ClearFormatStyles()
         {
-            bc = null;
-            bf = null;
-            bg = null;
-            bh = null;
-            bi = null;
-            bj = null;
-            be = null;
-            bk = null;
-            bl = null;
-            bd = null;
-            bm = null;
-            bn = null;
+            this.formatStyle1 = null;
+            this.formatStyle4 = null;
+            this.formatStyle5 = null;
+            this.formatStyle6 = null;
+            this.formatStyle7 = null;
+            this.formatStyle8 = null;
+            this.formatStyle3 = null;
+            this.formatStyle9 = null;
+            this.formatStyle10 = null;
+            this.formatStyle2 = null;
+            this.formatStyle11 = null;
+            this.formatStyle12 = null;
         }
 
         void DeserializeProperties(JanusLayoutReader info)
@@ -390,7 +390,7 @@ namespace Janus.Web.GridEX
             if (ColumnSetRowCount != 2)
                 info.AddValue("ColumnSetRowCount", ColumnSetRowCount);
 
-            if (this.bb != null && this.bb.Count > 0)
+            if (this.columnSets != null && this.columnSets.Count > 0)
                 info.AddValue("ColumnSets", ColumnSets);
 
             if (DataKeyMember != "")
@@ -398,8 +398,8 @@ namespace Janus.Web.GridEX
                 info.AddValue("DataKeyMember", DataKeyMember);
             }
             else
-                if (au != null && au.Count > 0)
-                info.AddValue("DataKeyMemberCollection", au);
+                if (this.compositeDataKeyMembers != null && this.compositeDataKeyMembers.Count > 0)
+                info.AddValue("DataKeyMemberCollection", this.compositeDataKeyMembers);
 
 
             if (DataMember != "")
@@ -428,14 +428,14 @@ namespace Janus.Web.GridEX
             if (!FilterParentRows)
                 info.AddValue("FilterParentRows", FilterParentRows);
 
-            if (at != null && at.Count > 0)
+            if (this.formatConditions != null && this.formatConditions.Count > 0)
             {
-                info.AddValue("FormatConditions", at);
+                info.AddValue("FormatConditions", this.formatConditions);
             }
 
-            if (av != null)
+            if (this.groupCondition != null)
             {
-                info.AddValue("FilterCondition", av);
+                info.AddValue("FilterCondition", this.groupCondition);
             }
 
             if (GroupConditionCountTitle != "")
@@ -504,10 +504,10 @@ namespace Janus.Web.GridEX
             {
                 if (typeof(TemplateBuilder).IsAssignableFrom(PreviewRowTemplate.GetType()))
                 {
-                    ci = HttpUtility.UrlEncode(((TemplateBuilder)PreviewRowTemplate).Text);
+                    this.text1 = HttpUtility.UrlEncode(((TemplateBuilder)PreviewRowTemplate).Text);
                 }
-                if (ci != "")
-                    info.AddValue("PreviewRowTemplateSource", ci);
+                if (this.text1 != "")
+                    info.AddValue("PreviewRowTemplateSource", this.text1);
             }
             if (RepeatHeaders != InheritableBoolean.Default)
 

@@ -5,14 +5,14 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Web.UI.Design.WebControls;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Web;
 namespace Janus.Web.GridEX
 {	
-	public partial class GridEXTable : Janus.Web.Data.JanusTableBase, IFilterConditionOwner, ISpecialProperty, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+	public partial class GridEXTable : Janus.Data.JanusTableBase, IFilterConditionOwner, ISpecialProperty, IGridEXTableDesigner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{
 		#region Xml properties
 		private void XmlProperties( JanusLayoutReader jrdr )
@@ -176,15 +176,15 @@ namespace Janus.Web.GridEX
 			{
 				try
 				{
-					ci = HttpUtility.UrlDecode( ( string ) pvPreviewRowTemplate.GetValue( typeof( System.String ) ) );
-					bu = GridEX.CreateTemplate( ci, TemplateType.PreviewRow );
+					this.text1 = HttpUtility.UrlDecode( ( string ) pvPreviewRowTemplate.GetValue( typeof( System.String ) ) );
+					bu = GridEX.CreateTemplate( this.text1, TemplateType.PreviewRow );
 				}
 				catch ( Exception )
 				{
 				}
 			}
 			else
-				ci = string.Empty;
+				this.text1 = string.Empty;
 			#endregion
 			#region RepeatHeaders
 			this.RepeatHeaders = (	Janus.Web.GridEX.InheritableBoolean ) JanusLayoutReader.GetPropertyValue( jrdr, "RepeatHeaders", typeof( Janus.Web.GridEX.InheritableBoolean ), Janus.Web.GridEX.InheritableBoolean.Default );

@@ -19,9 +19,10 @@ using System.Web;
 using Janus.Web.GridEX.Design;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 using Janus.Web.Common;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {
@@ -323,7 +324,7 @@ namespace Janus.Web.GridEX
      {
        // A missing or empty entry reads as an empty string, so callers never get null. The setter
        // mirrors this: assigning null or an empty string removes the entry.
-       string z=(string)GetViewState()[ChildColumnKey];
+       string z=(string)GetStateBag()[ChildColumnKey];
        if (!string.IsNullOrEmpty(z))
          return z;
        else
@@ -332,9 +333,9 @@ namespace Janus.Web.GridEX
      set
      {
       if (string.IsNullOrEmpty(value))
-         GetViewState()[ChildColumnKey]=null;
+         GetStateBag()[ChildColumnKey]=null;
       else
-         GetViewState()[ChildColumnKey]=value;
+         GetStateBag()[ChildColumnKey]=value;
      }
   }
   
@@ -404,7 +405,7 @@ namespace Janus.Web.GridEX
          {
            // A missing entry reads as Default, which is what the setter leaves behind when Default
            // is assigned.
-           InheritableBoolean expandableGroups=(this.GetViewState()[ExpandableGroupsKey]==null?InheritableBoolean.Default:(InheritableBoolean)this.GetViewState()[ExpandableGroupsKey]);
+           InheritableBoolean expandableGroups=(this.GetStateBag()[ExpandableGroupsKey]==null?InheritableBoolean.Default:(InheritableBoolean)this.GetStateBag()[ExpandableGroupsKey]);
            return expandableGroups;
          }
          set
@@ -417,9 +418,9 @@ namespace Janus.Web.GridEX
           if (value!=this.ExpandableGroups)
           {
             if (value==InheritableBoolean.Default)
-              GetViewState()[ExpandableGroupsKey]=null;
+              GetStateBag()[ExpandableGroupsKey]=null;
             else    
-              GetViewState()[ExpandableGroupsKey]=value;
+              GetStateBag()[ExpandableGroupsKey]=value;
           }
         }
         }
@@ -432,7 +433,7 @@ namespace Janus.Web.GridEX
            {
               // When nothing is stored, the getter falls back to the built-in default name.
               // Assigning null or an empty string resets the property to that default.
-              string z=(string)GetViewState()[PreviewRowCollapseImageKey];
+              string z=(string)GetStateBag()[PreviewRowCollapseImageKey];
               if (!string.IsNullOrEmpty(z))
                return z;
               else
@@ -441,9 +442,9 @@ namespace Janus.Web.GridEX
            set
            {
             if (string.IsNullOrEmpty(value))
-              GetViewState()[PreviewRowCollapseImageKey]=null;
+              GetStateBag()[PreviewRowCollapseImageKey]=null;
             else
-              GetViewState()[PreviewRowCollapseImageKey]=value;
+              GetStateBag()[PreviewRowCollapseImageKey]=value;
            }
         }
  
@@ -500,7 +501,7 @@ namespace Janus.Web.GridEX
               // this table tracks and the value has an inner condition: vv is set, aya is called,
               // and the inner condition starts tracking, so changes made to it afterwards are
               // saved.
-              BaseFilterCondition = (Janus.Web.Data.IFilterCondition)value;
+              BaseFilterCondition = (Janus.Data.IFilterCondition)value;
               if (this._IsTrackingViewStateTable && value != null && value.FilterCondition != null)
               {
                   if (!(value.FilterCondition as IStateManager).IsTrackingViewState || this._IsTrackingViewStateTable)
@@ -582,9 +583,9 @@ namespace Janus.Web.GridEX
      {
        base.BaseFilterParentRows=value;
        if (!FilterParentRows)
-          GetViewState()[FilterParentRowsKey]=FilterParentRows;
+          GetStateBag()[FilterParentRowsKey]=FilterParentRows;
        else 
-          GetViewState()[FilterParentRowsKey]=null;
+          GetStateBag()[FilterParentRowsKey]=null;
      }
   }
 
@@ -780,9 +781,9 @@ namespace Janus.Web.GridEX
        base.BaseDataKeyMembers=s;
             
        if (DataKeyMember!=string.Empty)
-          GetViewState()[DataKeyMemberKey]=DataKeyMember;
+          GetStateBag()[DataKeyMemberKey]=DataKeyMember;
        else 
-          GetViewState()[DataKeyMemberKey]=null;
+          GetStateBag()[DataKeyMemberKey]=null;
      }
   }
   
@@ -823,9 +824,9 @@ namespace Janus.Web.GridEX
      {
        base.BaseDataMember=value;
        if (DataMember!=string.Empty)
-          GetViewState()[DataMemberKey]=DataMember;
+          GetStateBag()[DataMemberKey]=DataMember;
        else 
-          GetViewState()[DataMemberKey]=null;
+          GetStateBag()[DataMemberKey]=null;
      }
   }
  
@@ -878,9 +879,9 @@ namespace Janus.Web.GridEX
        // something other than an empty string, and removed when it reads as empty.
        base.BaseKey=value;
        if (Key!=String.Empty)
-          GetViewState()[KeyKey]=Key;
+          GetStateBag()[KeyKey]=Key;
        else 
-          GetViewState()[KeyKey]=null;
+          GetStateBag()[KeyKey]=null;
     }
   }
 
@@ -920,7 +921,7 @@ namespace Janus.Web.GridEX
           {
               // A missing entry reads as false. Only true is stored, and assigning the current
               // value writes nothing.
-              object _o = this.GetViewState()[ShowGroupConditionCountKey];
+              object _o = this.GetStateBag()[ShowGroupConditionCountKey];
               return _o != null && (bool)_o;
           }
 
@@ -929,9 +930,9 @@ namespace Janus.Web.GridEX
               if (value != ShowGroupConditionCount)
               {
                   if (!value)
-                      GetViewState()[ShowGroupConditionCountKey] = null;
+                      GetStateBag()[ShowGroupConditionCountKey] = null;
                   else
-                      GetViewState()[ShowGroupConditionCountKey] = value;
+                      GetStateBag()[ShowGroupConditionCountKey] = value;
               }
           }
       }
@@ -947,15 +948,15 @@ namespace Janus.Web.GridEX
           {
               // Same storage rule as ShowGroupConditionCount: only true is stored. Unlike it, the
               // setter writes even when the value does not change.
-              object _o = this.GetViewState()[UseGroupConditionKey];
+              object _o = this.GetStateBag()[UseGroupConditionKey];
               return _o != null && (bool)_o;
           }
           set
           {
               if (!value)
-                  this.GetViewState()[UseGroupConditionKey] = null;
+                  this.GetStateBag()[UseGroupConditionKey] = null;
               else
-                  this.GetViewState()[UseGroupConditionKey] = value;
+                  this.GetStateBag()[UseGroupConditionKey] = value;
           }
       }
 
@@ -987,7 +988,7 @@ namespace Janus.Web.GridEX
      {
         // A missing entry reads as Default. The setter rejects undefined enum values and removes
         // the entry when Default is assigned.
-        object _o=this.GetViewState()[UseGroupRowSelectorKey];
+        object _o=this.GetStateBag()[UseGroupRowSelectorKey];
         if (_o!=null)
           return (InheritableBoolean)_o;
         return InheritableBoolean.Default;
@@ -997,9 +998,9 @@ namespace Janus.Web.GridEX
         if (!Enum.IsDefined(typeof(InheritableBoolean),value))
           throw new InvalidEnumArgumentException();
         if (value==InheritableBoolean.Default)
-          GetViewState()[UseGroupRowSelectorKey]=null;
+          GetStateBag()[UseGroupRowSelectorKey]=null;
         else
-          GetViewState()[UseGroupRowSelectorKey]=value;
+          GetStateBag()[UseGroupRowSelectorKey]=value;
      }
   }
 
@@ -1070,9 +1071,9 @@ namespace Janus.Web.GridEX
           {
               base.BaseAllowAddNew = JNSV.a(value);
               if (AllowAddNew != InheritableBoolean.Default)
-                  this.GetViewState()[AllowAddNewKey] = this.AllowAddNew;
+                  this.GetStateBag()[AllowAddNewKey] = this.AllowAddNew;
               else
-                  this.GetViewState()[AllowAddNewKey] = null;
+                  this.GetStateBag()[AllowAddNewKey] = null;
           }
       }
 
@@ -1109,9 +1110,9 @@ namespace Janus.Web.GridEX
           {
               base.BaseAllowChildTableGroups = JNSV.a(value);
               if (AllowChildTableGroups != InheritableBoolean.Default)
-                  this.GetViewState()[AllowChildTableGroupsKey] = this.AllowChildTableGroups;
+                  this.GetStateBag()[AllowChildTableGroupsKey] = this.AllowChildTableGroups;
               else
-                  this.GetViewState()[AllowChildTableGroupsKey] = null;
+                  this.GetStateBag()[AllowChildTableGroupsKey] = null;
           }
       }
 
@@ -1140,7 +1141,7 @@ namespace Janus.Web.GridEX
           get
           {
               // A missing entry reads as Default.
-              object _o = GetViewState()[AllowDeleteKey];
+              object _o = GetStateBag()[AllowDeleteKey];
               if (_o != null)
                   return (InheritableBoolean)_o;
               return InheritableBoolean.Default;
@@ -1154,9 +1155,9 @@ namespace Janus.Web.GridEX
               if (value != AllowDelete)
               {
                   if (value == InheritableBoolean.Default)
-                      this.GetViewState()[AllowDeleteKey] = null;
+                      this.GetStateBag()[AllowDeleteKey] = null;
                   else
-                      this.GetViewState()[AllowDeleteKey] = value;
+                      this.GetStateBag()[AllowDeleteKey] = value;
 
                   if (this.GridEX != null)
                       this.GridEX.aeg = null;

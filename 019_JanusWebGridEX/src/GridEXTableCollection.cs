@@ -6,7 +6,7 @@
 namespace Janus.Web.GridEX
 {
 	using System;
-	using Janus.Web.Data;
+	using Janus.Data;
 	using Janus.Web.Common;
 	using System.Collections;
 

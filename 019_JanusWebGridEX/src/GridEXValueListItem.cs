@@ -2,9 +2,8 @@ using System.ComponentModel;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Common.Design;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Internal;
 
@@ -15,6 +14,7 @@ namespace Janus.Web.GridEX
     /// </summary>
     public class GridEXValueListItem : JanusValueItemBase, System.Web.UI.IStateManager, IJanusXmlLayoutsSupport
     {
+    	string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private StateBag viewState;
         private bool isTrackingViewState;
 

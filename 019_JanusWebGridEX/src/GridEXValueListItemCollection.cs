@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Web.UI;
 
 namespace Janus.Web.GridEX
@@ -16,6 +16,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	public class GridEXValueListItemCollection : JanusValueItemCollectionBase, IJanusXmlLayoutsSupport, ITypedList, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
         private StateBag savedState = null;
         private bool isTrackingState = false;
 

@@ -18,7 +18,8 @@ using System.Security;
 using System.Timers;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -84,9 +85,9 @@ namespace Janus.Web.GridEX
 			if (val)
 			{
 				SetCurrentRow(null);
-				if (adg != null)
-					adg.Clear();
-				adg = null;
+				if (this._selectedItems != null)
+					this._selectedItems.Clear();
+				this._selectedItems = null;
 				if (ahx != null)
 					ahx.Clear();
 				ahx = null;
@@ -135,7 +136,7 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				return (adj != null) ? adj.Position : emptyCurrentRow;
+				return (this._currentRow != null) ? this._currentRow.Position : emptyCurrentRow;
 			}
 			set
 			{
@@ -163,8 +164,8 @@ namespace Janus.Web.GridEX
 		private void SelectCurrentRow(bool newCurrentRow)
 		{
 			SelectedItems.Clear();
-			if (adj != null)
-				SelectedItems.Add(adj, (newCurrentRow == false));
+			if (this._currentRow != null)
+				SelectedItems.Add(this._currentRow, (newCurrentRow == false));
 		}
 		#endregion
 
@@ -338,14 +339,14 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				if (adg == null)
+				if (this._selectedItems == null)
 				{
-					adg = new GridEXSelectedItemCollection(this);
+					this._selectedItems = new GridEXSelectedItemCollection(this);
 					if (IsTrackingViewState)
-						((IStateManager) adg).TrackViewState();
+						((IStateManager) this._selectedItems).TrackViewState();
 				}
 
-				return adg;
+				return this._selectedItems;
 			}
 		}
 
@@ -618,14 +619,14 @@ namespace Janus.Web.GridEX
 
 		#region Private Methods
 
-		internal JNSO TabOp()
+		internal JNSI TabOp()
 		{
 			return adh;
 		}
 
 		private void Timer_Elapsed(object sender, ElapsedEventArgs e)
 		{
-			new JNSCF().a(aeh.a().b());
+			new JNSCF().a(aeh.LicData.DesignTime);
 			age.Enabled = false;
 			age.Dispose();
 			age = null;
@@ -667,7 +668,7 @@ namespace Janus.Web.GridEX
 					aeh = LicenseManager.Validate(typeof(GridEX), this) as JNSAU;
 				}
 
-				if (aeh != null && aeh.k() && aeh.a() != null && aeh.a().b())
+				if (aeh != null && aeh.Trial && aeh.LicData != null && aeh.LicData.DesignTime)
 				{
 					age = new Timer();
 					age.AutoReset = false;

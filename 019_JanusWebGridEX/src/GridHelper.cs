@@ -9,7 +9,7 @@ namespace Janus.Web.GridEX {
     using System.Web.UI.HtmlControls;
     using System.Web.UI.WebControls;
     using System.Drawing.Drawing2D;
-    using Janus.Web.Data;
+    using Janus.Data;
     using Janus.Web.GridEX;
     using Janus.Web.GridEX.Internal;
 

@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private JNSO StyleClass
+		private JNSI StyleClass
 		{
 			get
 			{
@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX
 			}
 		}
 
-		private JNSO SelectedStyleClass
+		private JNSI SelectedStyleClass
 		{
 			get
 			{

@@ -8,8 +8,7 @@ using System.Web.UI.WebControls ;
 using Janus.Web.GridEX.Design ;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.GridEX.EditControls;
-using Janus.Web.GridEX.ConditionalFormatting;
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -272,7 +271,7 @@ namespace Janus.Web.GridEX
             writer.WriteLine();
             this.RenderDropDownBody(writer, column_, string.Format("jnsDDBFltr_{0}", column_.GetClientID()));
 
-            JNSO style_ = this.ChildTable.GetFilterEditorStyle();
+            JNSI style_ = this.ChildTable.GetFilterEditorStyle();
 
             writer.AddAttribute(HtmlTextWriterAttribute.Id, column_.GetClientID());
 			writer.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window));			
@@ -394,7 +393,7 @@ namespace Janus.Web.GridEX
 
         internal void RenderValueListItems(GridEXColumn column_, HtmlTextWriter writer_)
         {
-            JNSO styleInternal_ = this.ChildTable.GetFilterEditorStyle();
+            JNSI styleInternal_ = this.ChildTable.GetFilterEditorStyle();
             writer_.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
             writer_.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
             if (!this.ChildTable.RightFreeze)
@@ -541,7 +540,7 @@ namespace Janus.Web.GridEX
 
         internal void RenderValueListItems(GridEXValueListItemCollection valueListItems_, HtmlTextWriter writer_)
         {
-            JNSO styleInternal_ = null;
+            JNSI styleInternal_ = null;
             if (this.ChildTable != null)
             {
                 styleInternal_ = this.ChildTable.GetFilterEditorStyle();

@@ -5,7 +5,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Internal;
 
 namespace Janus.Web.GridEX

@@ -2,7 +2,7 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.GridEX.Internal;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.Common;
 
 
@@ -588,7 +588,7 @@ namespace Janus.Web.GridEX
 						else
 						{
 							groupHeaderChildStyle = this.a().a();
-							Janus.Web.GridEX.Internal.JNSO.a(groupHeaderChildStyle, this.a().A());
+							Janus.Web.GridEX.Internal.JNSI.a(groupHeaderChildStyle, this.a().A());
 							if (this.a().A() == false)
 							{
 								groupHeaderChildStyle.SetStyleAttribute("TEXT-ALIGN", "center");

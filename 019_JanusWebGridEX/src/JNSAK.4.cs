@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Internal;
 namespace Janus.Web.GridEX
 {

@@ -2,7 +2,7 @@ using System;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {
@@ -370,7 +370,7 @@ namespace Janus.Web.GridEX
 				string[] keyValues = new string[(this.a().CompositeDataKeyValues.Length)];
 				for(int i = 0; i < this.a().CompositeDataKeyValues.Length; i++)
 				{
-					keyValues[i] = Janus.Web.Common.Layouts.PropertyValue.ConvertObjectToString(this.a().CompositeDataKeyValues[i]);
+					keyValues[i] = Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.a().CompositeDataKeyValues[i]);
 				}
 				writer.AddAttribute(global::a.asl("ᓔᓎᓢᓜ"), String.Join(global::a.asl("ᒍ"), keyValues), true);
 			}

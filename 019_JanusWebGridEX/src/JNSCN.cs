@@ -1,6 +1,6 @@
 using System;
 using System.Collections;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 
 namespace Janus.Web.GridEX

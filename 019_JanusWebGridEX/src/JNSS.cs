@@ -6,12 +6,12 @@ namespace Janus.Web.GridEX
 {
 	internal interface JNSS
 	{
-		JNSO StyleClass
+		JNSI StyleClass
 		{
 			get;
 		}
 
-		JNSO SelectedStyleClass
+		JNSI SelectedStyleClass
 		{
 			get;
 		}
@@ -44,10 +44,10 @@ namespace Janus.Web.GridEX
 
 		void RegisterStyleSheetDefinition(StringBuilder styledefinition);
 
-		void SetSelectedStyleClass(JNSO selectedstyleclass);
+		void SetSelectedStyleClass(JNSI selectedstyleclass);
 
 		void SetStyleClass();
 
-		void SetStyleClass(JNSO styleclass);
+		void SetStyleClass(JNSI styleclass);
 	}
 }

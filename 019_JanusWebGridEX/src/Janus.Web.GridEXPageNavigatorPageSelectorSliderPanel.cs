@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 using System.Windows.Forms.Design;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX
 {

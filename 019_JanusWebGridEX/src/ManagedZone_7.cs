@@ -6,14 +6,15 @@ using System.Drawing;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
-using Janus.Web.Data;
+using Janus.Windows.Common.Layouts;
+using Janus.Data;
 using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX
 {
 	public class GridEXSortKeyCollection: JanusSortFieldCollectionBase, IJanusXmlLayoutsSupport, IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		bool tracking = false;
 		bool clearChanges = false;
 		bool parsing = false;
@@ -315,6 +316,7 @@ namespace Janus.Web.GridEX
 	/// </summary>
 	public class GridEXScrollBarFormatStyle: IJanusXmlLayoutsSupport,IStateManager
 	{
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 		StateBag vs;
 		bool tracking = false;
 

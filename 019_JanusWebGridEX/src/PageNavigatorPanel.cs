@@ -5,7 +5,7 @@ using System.Drawing.Design;
 using System.ComponentModel;
 using Janus.Web.GridEX.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.GridEX {
     /// <summary>

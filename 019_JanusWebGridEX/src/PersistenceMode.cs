@@ -3,8 +3,9 @@ using System;
 namespace Janus.Web.GridEX
 {
 	[Flags]
-	internal enum PersistenceMode
+	internal enum LayoutPersistenceMode
 	{
+		None = 0x00000000,
 		TableStructure = 0x00000001,
 		DropDowns = 0x00000002,
 		FormatStyles = 0x00000004,

@@ -5,11 +5,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 
 using Janus.Web.GridEX.Internal;
-using Janus.Web.GridEX.Serializer;
-using Janus.Web.GridEX.Configuration;
-using Janus.Web.GridEX.Documentation;
 #if ENTERPRISE
-using Janus.Web.GridEX.Admin;
 #endif
 
 namespace Janus.Web.GridEX

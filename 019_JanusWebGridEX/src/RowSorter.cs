@@ -1,6 +1,6 @@
 using System;
 
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX
 {

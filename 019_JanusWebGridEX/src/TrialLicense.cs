@@ -3,7 +3,7 @@ namespace Janus.Web.GridEX {
     using Janus.Web.GridEX;
     using Microsoft.Win32;
 
-    internal class TrialLicense {
+    internal class JNSAV {
         private bool designTime;
         private bool validated;
         private bool corrupt;
@@ -15,7 +15,7 @@ namespace Janus.Web.GridEX {
         private bool checkLastDate = true;
         internal bool registryError;
 
-        internal TrialLicense(bool designTime) {
+        internal JNSAV(bool designTime) {
             this.designTime = designTime;
             this.validated = false;
             this.corrupt = false;

@@ -13,8 +13,8 @@ namespace Janus.Web.GridEX
 	using System.Xml;
 	using Janus.Web;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
-	using Janus.Web.Data;
+	using Janus.Windows.Common.Layouts;
+	using Janus.Data;
 	using Janus.Web.GridEX.Internal;
 
     public partial class GridEX : DataBoundControl, IGridEXOwner, IJanusXmlLayoutsSupport, IJanusControl, INamingContainer, IPostBackDataHandler, IPostBackEventHandler, ICallbackEventHandler
@@ -586,7 +586,7 @@ namespace Janus.Web.GridEX
 
             if (aig)
             {
-                RowActionCancelEventArgs e = new RowActionCancelEventArgs(adj);
+                RowActionCancelEventArgs e = new RowActionCancelEventArgs(this._currentRow);
                 OnAddingRecord(e);
 
                 if (!e.Cancel)
@@ -605,10 +605,10 @@ namespace Janus.Web.GridEX
 
                     GridEXRow nRow = GetRow(k);
                     if (nRow == null)
-                        nRow = adj;
+                        nRow = this._currentRow;
 
                     SetCurrentRow(nRow);
-                    ResetNewRow(adj);
+                    ResetNewRow(this._currentRow);
                 }
                 else
                     R.CancelEdit();

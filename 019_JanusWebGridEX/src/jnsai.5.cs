@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Text;
 using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.Internal;
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.StyleLayout;
 
 namespace Janus.Web.GridEX
@@ -174,7 +174,7 @@ namespace Janus.Web.GridEX
 				!a().aft)
 			{
 				GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
-				JNSO kx = new JNSO(StyleType.FocusRow, formatStyle);
+				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
 				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), a().ClientID));
 				a().b(kx);
 				a().afq = kx.ClassName;
@@ -187,7 +187,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
-				JNSO kx = new JNSO(StyleType.FilterDefault, formatStyle);
+				JNSI kx = new JNSI(StyleType.FilterDefault, formatStyle);
 				a().b(kx);
 
 
@@ -202,7 +202,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle style = a().a();
 				style.Key = a().e() + global::a.asl("ᓗᓎᓠᓛᓎᓌᓘᓛᓍ");
 				a().a().a(style);
-				a().b(new JNSO(StyleType.NewRecordDefault, style));
+				a().b(new JNSI(StyleType.NewRecordDefault, style));
 				if (tc == null) {tc = new SortedList(); this.a(tc);}
 			}
 #endregion
@@ -219,7 +219,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 				a().a().a(style);
-				a().b(new JNSO(StyleType.TotalRowDefault, style));
+				a().b(new JNSI(StyleType.TotalRowDefault, style));
 				if (tc == null) {tc = new SortedList(); this.a(tc);}
 			}
 #endregion
@@ -231,7 +231,7 @@ namespace Janus.Web.GridEX
 				&& a().ParentTable != null))
 			{
 				GridEXFormatStyle style;
-				JNSO js;
+				JNSI js;
 				
 #region RowDefault style
 
@@ -249,7 +249,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty)
 				{
-					js = new JNSO(StyleType.RowDefault, style);
+					js = new JNSI(StyleType.RowDefault, style);
 					a().b(js);
 				}
 #endregion
@@ -271,7 +271,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
-					js = new JNSO(StyleType.RowHot, style);
+					js = new JNSI(StyleType.RowHot, style);
 					a().b(js);
 				}
 #endregion
@@ -292,7 +292,7 @@ namespace Janus.Web.GridEX
 
 				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
-					js = new JNSO(StyleType.RowPressed, style);
+					js = new JNSI(StyleType.RowPressed, style);
 					a().b(js);
 				}
 
@@ -308,7 +308,7 @@ namespace Janus.Web.GridEX
 							GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
-								JNSO kx = new JNSO(StyleType.FocusCell, formatStyle);
+								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
 								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), a().ClientID));
 								a().b(kx);
 								a().afr = kx.ClassName;
@@ -349,7 +349,7 @@ namespace Janus.Web.GridEX
 					style.Height = Unit.Percentage(100);
 				}
 
-				JNSO jt = new JNSO(StyleType.SelectedRowDefault, style);
+				JNSI jt = new JNSI(StyleType.SelectedRowDefault, style);
 				a().b(jt);	
 	
 #endregion
@@ -368,7 +368,7 @@ namespace Janus.Web.GridEX
 
 					if (!style.IsEmpty)
 					{
-						a().b(new JNSO(StyleType.AlternateRowDefault, style));
+						a().b(new JNSI(StyleType.AlternateRowDefault, style));
 					}
 
 					style = new GridEXFormatStyle(style);
@@ -378,7 +378,7 @@ namespace Janus.Web.GridEX
 						style.BorderStyle = BorderStyle.None;
 						style.Height = Unit.Percentage(100);
 					}
-					a().b(new JNSO(StyleType.SelectedAlternateRowDefault, style));
+					a().b(new JNSI(StyleType.SelectedAlternateRowDefault, style));
 
 				}
 #endregion
@@ -397,7 +397,7 @@ namespace Janus.Web.GridEX
 
 					if (!style.IsEmpty)
 					{
-						JNSO laa = new JNSO(StyleType.PreviewRowDefault, style);
+						JNSI laa = new JNSI(StyleType.PreviewRowDefault, style);
 						a().b(laa);
 					}
 
@@ -408,7 +408,7 @@ namespace Janus.Web.GridEX
 						style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓊᓕᓝ")]);
 						style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
 
-						JNSO nz = new JNSO(StyleType.AlternatePreviewRowDefault, style);
+						JNSI nz = new JNSI(StyleType.AlternatePreviewRowDefault, style);
 						a().b(nz);
 					}
 				}
@@ -422,7 +422,7 @@ namespace Janus.Web.GridEX
 					{
 						style.Height = previewRowMinHeight;
 					}
-					a().b(new JNSO(StyleType.SelectedPreviewRowDefault, style));
+					a().b(new JNSI(StyleType.SelectedPreviewRowDefault, style));
 	
 
 				}
@@ -436,7 +436,7 @@ namespace Janus.Web.GridEX
 					style = a().f();
 					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					a().a().a(style);
-					a().b(new JNSO(StyleType.GroupRowDefault, style));
+					a().b(new JNSI(StyleType.GroupRowDefault, style));
 
 					a().b(new JNSCC(a().GroupIndent, style, a().h(), a().g()));
 					style = new GridEXFormatStyle(a().f());
@@ -449,7 +449,7 @@ namespace Janus.Web.GridEX
 					{
 						style.Height = a().f().Height;
 					}
-					a().b(new JNSO(StyleType.SelectedGroupRowDefault, style));
+					a().b(new JNSI(StyleType.SelectedGroupRowDefault, style));
 
 					if (a().a() != GroupTotals.Never)
 					{ 
@@ -461,7 +461,7 @@ namespace Janus.Web.GridEX
 							style.Height = Unit.Percentage(100);
 						}
 						a().a().a(style);
-						a().b(new JNSO(StyleType.GroupFooterRowDefault, style));
+						a().b(new JNSI(StyleType.GroupFooterRowDefault, style));
 
 						td = new SortedList();
 						this.a(td);
@@ -481,7 +481,7 @@ namespace Janus.Web.GridEX
 						style.Height = Unit.Percentage(100);
 					}
 					a().a().a(style);
-					a().b(new JNSO(StyleType.TotalRowDefault, style));
+					a().b(new JNSI(StyleType.TotalRowDefault, style));
 				}
 #endregion
 

@@ -25,7 +25,6 @@ using Janus.Data;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.GridEX.Export;
 using Janus.Windows.GridEX.Design;
-using Janus.Windows.GridEX.Internal.Printing;
 using Janus.Windows.GridEX.Data;
 using System.Runtime.ConstrainedExecution;
 namespace Janus.Windows.GridEX

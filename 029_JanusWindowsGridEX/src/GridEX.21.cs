@@ -17,6 +17,7 @@ using Janus.Windows.GridEX.Internal;
 using Janus.Windows.Common.Layouts;
 using Janus.Windows.GridEX.Data;
 using Janus.Windows.Common;
+using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {

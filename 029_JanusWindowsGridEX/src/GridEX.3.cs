@@ -307,14 +307,6 @@ namespace Janus.Windows.GridEX
 			this.Size = new Size(400, 376);
 		}
 
-		/// <summary>
-		/// Thin internal wrapper that returns whatever GetListImage gives for the index.
-		/// </summary>
-		internal Image GetImage(Int32 index)
-		{
-			return this.GetListImage(index);
-		}
-
 		#endregion
 
 		#region Data Manager support code

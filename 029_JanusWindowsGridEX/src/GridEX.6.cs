@@ -24,7 +24,6 @@ using System.Xml.Serialization;
 using System.Security.Permissions;
 using Janus.Windows.GridEX.Internal;
 using Janus.Windows.GridEX.Design;
-using Janus.Windows.GridEX.Editors;
 using Janus.Data;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
@@ -33,8 +32,6 @@ using DataRelation = System.Data.DataRelation;
 using DataRow = System.Data.DataRow;
 using DataTable = System.Data.DataTable;
 using DataView = System.Data.DataView;
-using DataSource = Janus.Data.DataSource;
-using Win32Exception = Janus.Windows.Common.Win32Exception;
 
 namespace Janus.Windows.GridEX
 {

@@ -4,7 +4,6 @@ using System.Drawing.Design;
 using System.Text;
 using System.Windows.Forms;
 using Janus.Data;
-using Janus.Windows.GridEX.Data.ValueConverters;
 using Janus.Windows.GridEX.Internal;
 using Janus.Windows.Common.Layouts;
 

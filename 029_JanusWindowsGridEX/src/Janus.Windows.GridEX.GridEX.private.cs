@@ -17,6 +17,7 @@ using System.Drawing.Design;
 using System.Text;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
+using Janus.Data;
 
 
 namespace Janus.Windows.GridEX

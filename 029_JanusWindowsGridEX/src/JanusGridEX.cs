@@ -683,14 +683,6 @@ namespace Janus.Windows.GridEX.Design.Designer
         void SetSite(System.ComponentModel.ISite site);
     }
 
-    internal interface IDesignerPage
-    {
-        GridEX GridEX { get; set; }
-        bool CommitChanges();
-        event EventHandler SelectTab;
-        event EventHandler DataChanged;
-        void Unload();
-    }
     [Flags]
     internal enum ToolbarOptions
     {

@@ -1,5 +1,5 @@
 /*
- * Holds the gallery items of a JNSA parent held in alj, keeps each item's index in step with its
+ * Holds the gallery items of a ICommandContainer parent held in alj, keeps each item's index in step with its
  * position, and tells the parent about public adds and removals. Public Add, Insert and Remove go
  * through CollectionBase and its completion hooks, while the internal a and b overloads work on
  * InnerList and skip those hooks and the parent notifications. Layout support writes items under
@@ -27,11 +27,11 @@ namespace Janus.Windows.Ribbon
         /// Shared with every item added, and used for container lookup and CommandAdded and
         /// CommandRemoved notifications.
         /// </summary>
-        internal JNSA alj;
+        internal ICommandContainer alj;
         #endregion
         
         #region Constructors and Destructors
-        internal GalleryItemCollection(JNSA parent)
+        internal GalleryItemCollection(ICommandContainer parent)
         {
             alj = parent;            
         }
@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
                 index += 1;
                 propertyValue = reader["Items" + index];
             }
-            JNSA parent = alj;
+            ICommandContainer parent = alj;
             // b() also nulls alj, so the parent is saved and restored around the clear.
             this.b();
             alj = parent;
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
                 // Removes through InnerList, so OnRemoveComplete does not run and the parent gets
                 // no CommandRemoved call.
                 InnerList.Remove(item);
-                ((CommandBase)item).a((JNSA)null);
+                ((CommandBase)item).a((ICommandContainer)null);
                 UpdateIndices();
             }
         }
@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
             UpdateIndices();
             GalleryItem x = (GalleryItem)value;
             if (!x.i())
-                ((CommandBase)x).a((JNSA)null);
+                ((CommandBase)x).a((ICommandContainer)null);
             alj.CommandRemoved(x);
         }
 
@@ -400,7 +400,7 @@ namespace Janus.Windows.Ribbon
         /// Builds a new collection owned by item from clones of every member; Add runs the insert
         /// hook, so the new parent gets CommandAdded for each clone.
         /// </summary>
-        internal GalleryItemCollection a(JNSA item)
+        internal GalleryItemCollection a(ICommandContainer item)
         {
             GalleryItemCollection copy = new GalleryItemCollection(item);
             foreach (GalleryItem command in List)

@@ -11,7 +11,7 @@ namespace Janus.Windows.Ribbon
 {
 	public class RibbonTabCollection : CollectionBase, IJanusXmlLayoutsSupport
 	{
-		private JNSB owner;
+		private ITabContainer owner;
 
 		internal IList<RibbonTab> bel;
 
@@ -21,7 +21,7 @@ namespace Janus.Windows.Ribbon
 
 		string IJanusXmlLayoutsSupport.CollectionElementName => global::a.bjq("ᒽᓊᓋ");
 
-		internal RibbonTabCollection(JNSB owner)
+		internal RibbonTabCollection(ITabContainer owner)
 		{
 			this.owner = owner;
 		}
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 			if (Contains(tab))
 			{
 				InnerList.Remove(tab);
-				tab.a((JNSB)null);
+				tab.a((ITabContainer)null);
 				UpdateIndexes();
 			}
 		}
@@ -253,7 +253,7 @@ namespace Janus.Windows.Ribbon
 			RibbonTab ribbonTab = (RibbonTab)value;
 			if (!ribbonTab.c())
 			{
-				ribbonTab.a((JNSB)null);
+				ribbonTab.a((ITabContainer)null);
 			}
 			owner.TabRemoved(ribbonTab);
 		}

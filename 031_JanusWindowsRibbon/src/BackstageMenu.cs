@@ -7,7 +7,6 @@ using System.ComponentModel.Design;
 using Janus.Windows.Common.Layouts;
 using System.Windows.Forms;
 using System.Drawing.Design;
-using Janus.Windows.Ribbon.Internal;
 
 namespace Janus.Windows.Ribbon
 {
@@ -18,7 +17,7 @@ namespace Janus.Windows.Ribbon
     [Designer("Janus.Windows.Ribbon.Design.BackstageMenuDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
     [ToolboxItem(false)]
     [DesignTimeVisible(false)]
-    public class BackstageMenu : RibbonTab, ICommandHolder, IRibbonElement
+    public class BackstageMenu : RibbonTab, ICommandContainer, IRibbonElement
     {
         #region Static
 
@@ -378,108 +377,108 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        #region ICommandHolder Members
+        #region ICommandContainer Members
 
-        bool ICommandHolder.CanBeParentTo(CommandType commandType)
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
         {
             if (commandType == CommandType.SmallButton || commandType == CommandType.LargeButton || commandType == CommandType.BackstageTab)return true;
             return false;
         }
 
-        void ICommandHolder.CommandClicked(CommandEventArgs e)
+        void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandClicked(e);
+                ((ICommandContainer)ribbon).CommandClicked(e);
         }
 
-        void ICommandHolder.CommandAdded(CommandBase command)
+        void ICommandContainer.CommandAdded(CommandBase command)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandAdded(command);
+                ((ICommandContainer)ribbon).CommandAdded(command);
         }
 
-        void ICommandHolder.CommandRemoved(CommandBase command)
+        void ICommandContainer.CommandRemoved(CommandBase command)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandRemoved(command);
+                ((ICommandContainer)ribbon).CommandRemoved(command);
         }
 
-        bool ICommandHolder.CommandDropDownClosing(DropDownClosingEventArgs e)
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandDropDownClosing(e);
+                ((ICommandContainer)ribbon).CommandDropDownClosing(e);
             return false;
         }
 
-        void ICommandHolder.CommandDropDownClosed(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandDropDownClosed(e);
+                ((ICommandContainer)ribbon).CommandDropDownClosed(e);
         }
 
-        bool ICommandHolder.CommandDropDownOpening(CommandCancelEventArgs e)
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandDropDownOpening(e);
+                ((ICommandContainer)ribbon).CommandDropDownOpening(e);
             return false;
         }
 
-        void ICommandHolder.CommandDropDownOpened(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandDropDownOpened(e);
+                ((ICommandContainer)ribbon).CommandDropDownOpened(e);
         }
 
-        void ICommandHolder.CommandDisposed(CommandEventArgs e)
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandDisposed(e);
+                ((ICommandContainer)ribbon).CommandDisposed(e);
         }
 
-        void ICommandHolder.CommandCheckedChanged(CommandEventArgs e)
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
         {
             if (ribbon != null)
-                ((ICommandHolder)ribbon).CommandCheckedChanged(e);
+                ((ICommandContainer)ribbon).CommandCheckedChanged(e);
         }
 
-        void ICommandHolder.RemoveCore(CommandBase command)
+        void ICommandContainer.RemoveCore(CommandBase command)
         {
             this.Commands.Remove(command, false);
         }
 
-        void ICommandHolder.InsertCommand(int index, CommandBase command)
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
         {
             this.Commands.Insert(index, command);
         }
 
-        CommandCollection ICommandHolder.Commands
+        CommandCollection ICommandContainer.Commands
         {
             get { return this.Commands; }
         }
 
 
 
-        Ribbon ICommandHolder.Ribbon
+        Ribbon ICommandContainer.Ribbon
         {
             get { return this.ribbon; }
         }
 
-        RibbonContextMenu ICommandHolder.RibbonContextMenu
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
         {
             get { return null; }
         }
 
-        CommandType ICommandHolder.CommandType
+        CommandType ICommandContainer.CommandType
         {
             get { return CommandType.BackstageMenu; }
         }
 
-        CommandSizeStyle ICommandHolder.DefaultSizeStyle
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
         {
             get { return CommandSizeStyle.Small; }
         }
 
-        bool ICommandHolder.IsEnabled
+        bool ICommandContainer.IsEnabled
         {
             get
             {
@@ -487,11 +486,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        BoxStyle ICommandHolder.LayoutDirection
+        BoxStyle ICommandContainer.LayoutDirection
         {
             get { return BoxStyle.Vertical; }
         }
-        AccessibleObject ICommandHolder.AccessibilityObject
+        AccessibleObject ICommandContainer.AccessibilityObject
         {
             get { return AccessibilityObject; }
         }

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Design;
-using Janus.Utils;
-using Janus.Windows.CommandBars.UI.Internal;
 using Janus.Windows.UI;
 
 namespace Janus.Windows.Ribbon
@@ -553,9 +551,9 @@ namespace Janus.Windows.Ribbon
 				ribbon.a((object)OwnerMenu);
 				foreach (JNSW item in itemsPanel.nj)
 				{
-					if (item.a() is JNSC)
+					if (item.a() is IKeyTipProvider)
 					{
-						JNSC command = (JNSC)(object)item.a();
+						IKeyTipProvider command = (IKeyTipProvider)(object)item.a();
 						if (!command.HasKeyTip)
 						{
 							continue;

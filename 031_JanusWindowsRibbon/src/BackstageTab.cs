@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 	/// Represents an individual page tab in the Backstage View.
 	/// </summary>
     [DefaultProperty("Text")]
-    public class BackstageTab : CommandBase, IImageSupport, IKeyTipValue, IMouseEvents
+    public class BackstageTab : CommandBase, IImageSupport, IKeyTipProvider, IMouseEventTarget
     {
         private String _text = String.Empty;
         private String _keyTip = String.Empty;
@@ -510,9 +510,9 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        #region IKeyTipValue Members
+        #region IKeyTipProvider Members
 
-        bool Janus.Windows.Ribbon.IKeyTipValue.HasKeyTip
+        bool Janus.Windows.Ribbon.IKeyTipProvider.HasKeyTip
         {
             get
             {
@@ -525,15 +525,15 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        string Janus.Windows.Ribbon.IKeyTipValue.KeyTip
+        string Janus.Windows.Ribbon.IKeyTipProvider.KeyTip
         {
             get { return this.KeyTip; }
         }
 
         #endregion
-        #region IMouseEvents Members
+        #region IMouseEventTarget Members
 
-        void IMouseEvents.InvokeMouseEnter()
+        void IMouseEventTarget.InvokeMouseEnter()
         {
             if (IsEnabled)
             {
@@ -541,7 +541,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IMouseEvents.InvokeMouseLeave()
+        void IMouseEventTarget.InvokeMouseLeave()
         {
             if (IsEnabled)
             {
@@ -549,7 +549,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IMouseEvents.InvokeMouseMove(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseMove(MouseEventArgs e)
         {
             if (IsEnabled)
             {
@@ -557,7 +557,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IMouseEvents.InvokeMouseDown(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseDown(MouseEventArgs e)
         {
             if (IsEnabled)
             {
@@ -565,7 +565,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IMouseEvents.InvokeMouseUp(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseUp(MouseEventArgs e)
         {
             if (IsEnabled)
             {

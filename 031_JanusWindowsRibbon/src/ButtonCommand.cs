@@ -12,7 +12,7 @@ using System.Windows.Forms.ComponentModel;
 
 namespace Janus.Windows.Ribbon
 {
-    public class ButtonCommand : CommandBase, IKeyTipCommand, IButtonCommand, IRibbonItem
+    public class ButtonCommand : CommandBase, IKeyTipProvider, IButtonCommand, IRibbonItem
     {
 
         private string _Text;
@@ -984,9 +984,9 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        #region IKeyTipCommand Members
+        #region IKeyTipProvider Members
 
-        bool IKeyTipCommand.HasKeyTip
+        bool IKeyTipProvider.HasKeyTip
         {
             get
             {
@@ -997,7 +997,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        string IKeyTipCommand.KeyTip
+        string IKeyTipProvider.KeyTip
         {
             get
             {

@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 	/// Represents a group of buttons that will be shown in a Popup or Control mode.
 	/// </summary>
 	[Designer("Janus.Windows.Ribbon.Design.ButtonGroupDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public class ButtonGroup : CommandBase, IButtonContainer, IKeyTipValue
+	public class ButtonGroup : CommandBase, ICommandContainer, IKeyTipProvider
 	{
 		private CommandCollection _commands;
 		
@@ -27,19 +27,19 @@ namespace Janus.Windows.Ribbon
 		/// <param name="key">The unique key of the command.</param>
 		public ButtonGroup(string key) : base(key) { }
 
-		#region IButtonContainer Members
+		#region ICommandContainer Members
 
-		void IButtonContainer.InsertCommand(int index, CommandBase command)
+		void ICommandContainer.InsertCommand(int index, CommandBase command)
 		{
 			this.Commands.Insert(index, command);
 		}
 
-		void IButtonContainer.RemoveCore(CommandBase command)
+		void ICommandContainer.RemoveCore(CommandBase command)
 		{
             this.Commands.RemoveCore(command);
 		}
 
-		void IButtonContainer.CommandAdded(CommandBase command)
+		void ICommandContainer.CommandAdded(CommandBase command)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -47,7 +47,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		void IButtonContainer.CommandRemoved(CommandBase command)
+		void ICommandContainer.CommandRemoved(CommandBase command)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		void IButtonContainer.CommandClicked(CommandEventArgs e)
+		void ICommandContainer.CommandClicked(CommandEventArgs e)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		bool IButtonContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
+		bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -73,7 +73,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		void IButtonContainer.CommandDropDownClosed(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		void IButtonContainer.CommandDropDownOpened(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -89,7 +89,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		bool IButtonContainer.CommandDropDownOpening(CommandCancelEventArgs e)
+		bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
 		{
 			if (this.ParentCommand != null)
 			{
@@ -99,7 +99,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		Ribbon IButtonContainer.Ribbon
+		Ribbon ICommandContainer.Ribbon
 		{
 			get
 			{
@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
 		}
 
 
-		RibbonContextMenu IButtonContainer.RibbonContextMenu
+		RibbonContextMenu ICommandContainer.RibbonContextMenu
 		{
 			get
 			{
@@ -126,27 +126,27 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		CommandType IButtonContainer.CommandType
+		CommandType ICommandContainer.CommandType
 		{
 			get { return CommandType.ButtonGroup; }
 		}
 
-		CommandSizeStyle IButtonContainer.DefaultSizeStyle
+		CommandSizeStyle ICommandContainer.DefaultSizeStyle
 		{
 			get { return CommandSizeStyle.Small; }
 		}
 
-		bool IButtonContainer.IsEnabled
+		bool ICommandContainer.IsEnabled
 		{
 			get { return IsEnabled; }
 		}
 
-		BoxStyle IButtonContainer.LayoutDirection
+		BoxStyle ICommandContainer.LayoutDirection
 		{
 			get { return BoxStyle.Horizontal; }
 		}
 
-		void IButtonContainer.CommandDisposed(CommandEventArgs e)
+		void ICommandContainer.CommandDisposed(CommandEventArgs e)
 		{
 			if (this.Commands.Contains(e.Command))
 			{
@@ -154,7 +154,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		bool IButtonContainer.CanBeParentTo(CommandType commandType)
+		bool ICommandContainer.CanBeParentTo(CommandType commandType)
 		{
 			switch (commandType)
 			{
@@ -169,7 +169,7 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-		void IButtonContainer.CommandCheckedChanged(CommandEventArgs e)
+		void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
 		{
 			ButtonCommand command = e.Command as ButtonCommand;
 			if (command != null)
@@ -189,21 +189,21 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		AccessibleObject IButtonContainer.AccessibilityObject
+		AccessibleObject ICommandContainer.AccessibilityObject
 		{
 			get { return AccessibilityObject; }
 		}
 
 		#endregion
 
-		#region IKeyTipValue Members
+		#region IKeyTipProvider Members
 
-		bool IKeyTipValue.HasKeyTip
+		bool IKeyTipProvider.HasKeyTip
 		{
 			get { return false; }
 		}
 
-		string IKeyTipValue.KeyTip
+		string IKeyTipProvider.KeyTip
 		{
 			get { return ""; }
 		}

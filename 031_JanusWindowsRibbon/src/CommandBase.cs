@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
         string accessibleDescription;
         AccessibleRole accessibleRole = AccessibleRole.Default;
         object tag;
-        private ICommandParent parentCommand;
+        private ICommandContainer parentCommand;
         CommandMergeType mergeType = CommandMergeType.Replace;
         int mergeOrder = -1;
         private bool visibleOnRibbon;
@@ -692,12 +692,12 @@ namespace Janus.Windows.Ribbon
             y = value;
         }
 
-        internal ICommandParent ParentCommand
+        internal ICommandContainer ParentCommand
         {
             get { return this.parentCommand; }
         }
 
-        internal void SetParentCommand(ICommandParent parentCommand)
+        internal void SetParentCommand(ICommandContainer parentCommand)
         {
             this.parentCommand = parentCommand;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
 using System.ComponentModel;
-using Janus.Windows.Common.Layouts.Serialization;
 using Janus.Windows.Ribbon.Design;
 using System.ComponentModel.Design;
 
@@ -13,7 +12,7 @@ namespace Janus.Windows.Ribbon
     /// Represents a command container.
     /// </summary>
     [Designer("Janus.Windows.Ribbon.Design.RibbonGroupDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-    public class CommandBox : CommandBase, ICommandContainerOwner, IKeyTipsOwner
+    public class CommandBox : CommandBase, ICommandContainer, IKeyTipProvider
     {
         #region Private Members
         private CommandCollection items;
@@ -39,53 +38,53 @@ namespace Janus.Windows.Ribbon
         {
             this.boxStyle = boxStyle;
         }
-        void ICommandContainerOwner.InsertCommand(int index, CommandBase command)
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
         {
             Commands.Insert(index, command);
         }
         #endregion
         #region Internal methods
-        void ICommandContainerOwner.RemoveCore(CommandBase command)
+        void ICommandContainer.RemoveCore(CommandBase command)
         {
             Commands.RemoveCore(command);
         }
-        void ICommandContainerOwner.CommandAdded(CommandBase command)
+        void ICommandContainer.CommandAdded(CommandBase command)
         {
             if (CommandsOwner != null)
                 CommandsOwner.CommandAdded(command);
         }
-        void ICommandContainerOwner.CommandRemoved(CommandBase command)
+        void ICommandContainer.CommandRemoved(CommandBase command)
         {
             if (CommandsOwner != null)
                 CommandsOwner.CommandRemoved(command);
         }
-        void ICommandContainerOwner.CommandClicked(CommandEventArgs e){
+        void ICommandContainer.CommandClicked(CommandEventArgs e){
             if (CommandsOwner != null)
                 CommandsOwner.CommandClicked(e);
         }
-        bool ICommandContainerOwner.CommandDropDownClosing(DropDownClosingEventArgs e)
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
             if (CommandsOwner != null)
                 return CommandsOwner.CommandDropDownClosing(e);
             return false;
         }
-        void ICommandContainerOwner.CommandDropDownClosed(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
             if (CommandsOwner != null)
                 CommandsOwner.CommandDropDownClosed(e);
         }
-        void ICommandContainerOwner.CommandDropDownOpened(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
             if (CommandsOwner != null)
                 CommandsOwner.CommandDropDownOpened(e);
         }
-        bool ICommandContainerOwner.CommandDropDownOpening(CommandCancelEventArgs e)
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
             if (CommandsOwner != null)
                 return CommandsOwner.CommandDropDownOpening(e);
             return false;
         }
-        Ribbon ICommandContainerOwner.Ribbon
+        Ribbon ICommandContainer.Ribbon
         {
             get 
             {
@@ -95,7 +94,7 @@ namespace Janus.Windows.Ribbon
             }
         
         }
-        RibbonContextMenu ICommandContainerOwner.RibbonContextMenu
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
         {
             get
             {
@@ -104,28 +103,28 @@ namespace Janus.Windows.Ribbon
                 return null;
             }
         }
-        CommandType ICommandContainerOwner.CommandType
+        CommandType ICommandContainer.CommandType
         {
             get { return CommandType.Box; }
         }
-        CommandSizeStyle ICommandContainerOwner.DefaultSizeStyle
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
         {
             get { return CommandSizeStyle.Large; }
         }
-        bool ICommandContainerOwner.IsEnabled
+        bool ICommandContainer.IsEnabled
         {
             get { return IsEnabled; }
         }
-        BoxStyle ICommandContainerOwner.LayoutDirection
+        BoxStyle ICommandContainer.LayoutDirection
         {
             get { return this.BoxStyle; }
         }
-        void ICommandContainerOwner.CommandDisposed(CommandEventArgs e)
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
         {
             if (this.Commands.Contains(e.Command))
                 this.Commands.Remove(e.Command);
         }
-        bool ICommandContainerOwner.CanBeParentTo(CommandType commandType)
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
         {
             switch (commandType)
             {
@@ -143,7 +142,7 @@ namespace Janus.Windows.Ribbon
             }
 
         }
-        void ICommandContainerOwner.CommandCheckedChanged(CommandEventArgs e)
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
         {
             ButtonCommand cmd = e.Command as ButtonCommand;
             if (cmd != null && cmd.Checked && cmd.ActAsOptionButton)
@@ -158,15 +157,15 @@ namespace Janus.Windows.Ribbon
             }   
 
         }
-        System.Windows.Forms.AccessibleObject ICommandContainerOwner.AccessibilityObject
+        System.Windows.Forms.AccessibleObject ICommandContainer.AccessibilityObject
         {
             get { return this.AccessibilityObject; }
         }
-        bool IKeyTipsOwner.HasKeyTip
+        bool IKeyTipProvider.HasKeyTip
         {
             get { return false; }
         }
-        string IKeyTipsOwner.KeyTip
+        string IKeyTipProvider.KeyTip
         {
             get { return ""; }
         }

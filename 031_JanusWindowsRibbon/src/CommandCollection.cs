@@ -9,11 +9,11 @@ namespace Janus.Windows.Ribbon
 {
     public class CommandCollection : CollectionBase, IJanusXmlLayoutsSupport
     {
-        internal JNSA parent;
+        internal ICommandContainer parent;
 
         private bool quickAccessCollection;
 
-        internal CommandCollection(JNSA parent, bool isQuickAccessCollection)
+        internal CommandCollection(ICommandContainer parent, bool isQuickAccessCollection)
         {
             this.parent = parent;
 
@@ -242,9 +242,9 @@ namespace Janus.Windows.Ribbon
                 {
                     return cmd;
                 }
-                if (cmd is JNSA)
+                if (cmd is ICommandContainer)
                 {
-                    bmdResult = ((JNSA)cmd).Commands.CommandByNameForRemoveCleanup(key);
+                    bmdResult = ((ICommandContainer)cmd).Commands.CommandByNameForRemoveCleanup(key);
                     if (bmdResult != null)
                     {
                         return bmdResult;
@@ -521,7 +521,7 @@ namespace Janus.Windows.Ribbon
             }
             return true;
         }
-        internal CommandCollection Clone(JNSA jnsa)
+        internal CommandCollection Clone(ICommandContainer jnsa)
         {
             CommandCollection collection = new CommandCollection(jnsa, quickAccessCollection);
             CommandBase newCommand;

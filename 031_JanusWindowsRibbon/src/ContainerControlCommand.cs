@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
-using Janus.Windows.Common.Layouts.Serialization;
 using Janus.Windows.Ribbon.Design;
 
 namespace Janus.Windows.Ribbon

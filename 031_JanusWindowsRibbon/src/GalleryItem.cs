@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
     using Janus.Windows.Common.Layouts;
     using Janus.Windows.Ribbon.Design;
 
-    public class GalleryItem : CommandBase, ISupportKeyTips, ISupportMouseEvents, IInvalidatable
+    public class GalleryItem : CommandBase, IKeyTipProvider, IMouseEventTarget, IInvalidatable
     {
         private string text;
         private string description;
@@ -478,7 +478,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Indicates wether the gallery item will be drawn displaying a key tip or not.
         /// </summary>
-        bool ISupportKeyTips.HasKeyTip
+        bool IKeyTipProvider.HasKeyTip
         {
             get { return false; }
         }
@@ -487,7 +487,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// This property is not relevant for this class.
         /// </summary>
-        string ISupportKeyTips.KeyTip
+        string IKeyTipProvider.KeyTip
         {
             get { return ""; }
         }
@@ -609,14 +609,14 @@ namespace Janus.Windows.Ribbon
             base.InvokeOnClick();
         }
         // InvokeMouseEnter ------------------------------------------------------
-        void ISupportMouseEvents.InvokeMouseEnter()
+        void IMouseEventTarget.InvokeMouseEnter()
         {
             if (IsEnabled) OnMouseEnter(EventArgs.Empty);
         }
 
 
         // InvokeMouseLeave ------------------------------------------------------
-        void ISupportMouseEvents.InvokeMouseLeave()
+        void IMouseEventTarget.InvokeMouseLeave()
         {
             if (IsEnabled)
             {
@@ -625,7 +625,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // InvokeMouseMove -------------------------------------------------------
-        void ISupportMouseEvents.InvokeMouseMove(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseMove(MouseEventArgs e)
         {
             if (IsEnabled)
             {
@@ -634,7 +634,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // InvokeMouseDown -------------------------------------------------------
-        void ISupportMouseEvents.InvokeMouseDown(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseDown(MouseEventArgs e)
         {
             if (IsEnabled)
             {
@@ -643,7 +643,7 @@ namespace Janus.Windows.Ribbon
         }
 
         // InvokeMouseUp ---------------------------------------------------------
-        void ISupportMouseEvents.InvokeMouseUp(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseUp(MouseEventArgs e)
         {
             if (IsEnabled)
             {

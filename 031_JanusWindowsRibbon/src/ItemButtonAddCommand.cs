@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.Common;
-using Janus.Windows.Common.Layout;
 
 namespace Janus.Windows.Ribbon
 {

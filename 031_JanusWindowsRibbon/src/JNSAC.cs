@@ -360,7 +360,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
         {
-            if (base.p is Janus.Windows.Ribbon.JNSD && base.p.IsEnabled)
+            if (base.p is Janus.Windows.Ribbon.IMouseEventTarget && base.p.IsEnabled)
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
@@ -374,7 +374,7 @@ namespace Janus.Windows.Ribbon
                 {
                     base.p.ShowQuickCustomizeMenu(base.p);
                 }
-                ((Janus.Windows.Ribbon.JNSD)base.p).InvokeMouseUp(e);
+                ((Janus.Windows.Ribbon.IMouseEventTarget)base.p).InvokeMouseUp(e);
                 return;
             }
             if (e.Button == System.Windows.Forms.MouseButtons.Right && base.p != null && base.p.MouseDownItem == this)

@@ -901,9 +901,9 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW current in allItems)
 				{
-					if (current.a() is JNSC)
+					if (current.a() is IKeyTipProvider)
 					{
-						JNSC jNSC = (JNSC)current.a();
+						IKeyTipProvider jNSC = (IKeyTipProvider)current.a();
 						if (jNSC.HasKeyTip)
 						{
 							System.Drawing.Point keyTipLocation = current.GetKeyTipLocation(g, textRenderer, Font, jNSC.KeyTip);

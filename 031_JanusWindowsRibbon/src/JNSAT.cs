@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Design;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Janus.Windows.Ribbon.Collections;
 
 
 namespace Janus.Windows.Ribbon
@@ -2198,9 +2197,9 @@ namespace Janus.Windows.Ribbon
                 {
                     ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, vertical ? false : showToolTip);
                 }
-                else if (item.Command is JNSC)
+                else if (item.Command is IKeyTipProvider)
                 {
-                    JNSC currentCommand = (JNSC)item.Command;
+                    IKeyTipProvider currentCommand = (IKeyTipProvider)item.Command;
                     if (currentCommand.HasKeyTip)
                     {
                         JNSDD keyTipToolTip = new JNSDD(font, useCompatibleTextRendering,
@@ -2228,7 +2227,7 @@ namespace Janus.Windows.Ribbon
 
             if (vertical)
             {
-                JNSC subCommand = Group;
+                IKeyTipProvider subCommand = Group;
 
                 if (subCommand.HasKeyTip)
                 {

@@ -1,9 +1,6 @@
 using System.Drawing;
 using System.Windows.Forms;
-using Janus.Windows.Ribbon.Docking;
 using System.Drawing.Drawing2D;
-using Janus.Windows.Ribbon.Internal;
-using Crownwood.Magic.Docking;
 namespace Janus.Windows.Ribbon
 {
     internal class JNSBA : JNSW

@@ -1,9 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Janus.Windows.Ribbon.Docking;
 using System.Drawing.Drawing2D;
-using Janus.Windows.Ribbon.Internal;
 namespace Janus.Windows.Ribbon
 {
     internal class JNSBB : JNSW, JNSAM

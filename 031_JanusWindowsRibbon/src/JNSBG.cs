@@ -68,7 +68,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseUp(MouseEventArgs e)
 		{
-			if (this.Owner is JNSD && this.Owner.Enabled)
+			if (this.Owner is IMouseEventTarget && this.Owner.Enabled)
 			{
 				if (e.Button == MouseButtons.Left)
 				{
@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
 					this.Owner.ShowQuickCustomizeMenu(base.Command);
 				}
 
-				(this.Owner as JNSD).InvokeMouseUp(e);
+				(this.Owner as IMouseEventTarget).InvokeMouseUp(e);
 			}
 		}
 

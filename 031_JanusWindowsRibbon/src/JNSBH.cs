@@ -48,17 +48,17 @@ namespace Janus.Windows.Ribbon
                         }
 
                         this.focusItem.Hot = false;
-                        if (this.focusItem.Owner is JNSD)
+                        if (this.focusItem.Owner is IMouseEventTarget)
                         {
-                            ((JNSD)this.focusItem.Owner).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.focusItem.Owner).InvokeMouseLeave();
                         }
                     }
 
                     if (value != null)
                     {
-                        if (value.Owner is JNSD)
+                        if (value.Owner is IMouseEventTarget)
                         {
-                            ((JNSD)value.Owner).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.Owner).InvokeMouseEnter();
                         }
                         if (!value.Focusable)
                         {

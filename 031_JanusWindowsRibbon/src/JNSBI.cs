@@ -97,14 +97,14 @@ namespace Janus.Windows.Ribbon
                 {
                     this.hotItem.CleanClickTime();
                     this.hotItem.Hot = false;
-                    if (this.hotItem.Owner is JNSD)
+                    if (this.hotItem.Owner is IMouseEventTarget)
                     {
-                        ((JNSD)this.hotItem.Owner).InvokeMouseLeave();
+                        ((IMouseEventTarget)this.hotItem.Owner).InvokeMouseLeave();
                     }
                 }
-                if (value != null && value.Owner is JNSD)
+                if (value != null && value.Owner is IMouseEventTarget)
                 {
-                    ((JNSD)value.Owner).InvokeMouseEnter();
+                    ((IMouseEventTarget)value.Owner).InvokeMouseEnter();
                 }
 
                 this.hotItem = value;

@@ -1,7 +1,6 @@
 using Janus.Windows.Common;
 using System.Drawing;
 using System.Windows.Forms;
-using Janus.Windows.Ribbon.Internal;
 using System.Drawing.Drawing2D;
 using Janus.Windows.UI.Dock;
 

@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void OnMouseDown(MouseEventArgs e)
 		{
-			((JNSD)((JNSW)this).a()).InvokeMouseDown(e);
+			((IMouseEventTarget)((JNSW)this).a()).InvokeMouseDown(e);
 			if (e.Button == MouseButtons.Left && this.Command().Enabled)
 			{
 				if (this.Command().DropDownStyle == DropDownButtonStyle.None)
@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon
 				{
 					((JNSW)this).a().ShowQuickCustomizeMenu(((JNSW)this).a());
 				}
-				((JNSD)((JNSW)this).a()).InvokeMouseUp(e);
+				((IMouseEventTarget)((JNSW)this).a()).InvokeMouseUp(e);
 			}
 		}
 

@@ -342,9 +342,9 @@ namespace Janus.Windows.Ribbon
 				{
 					((JNSAS)layoutItem).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
 				}
-				else if (layoutItem.CommandBase is JNSC)
+				else if (layoutItem.CommandBase is IKeyTipProvider)
 				{
-					JNSC command = (JNSC)layoutItem.CommandBase;
+					IKeyTipProvider command = (IKeyTipProvider)layoutItem.CommandBase;
 					
 					if (command.HasKeyTip)
 					{

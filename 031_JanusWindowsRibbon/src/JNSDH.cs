@@ -589,9 +589,9 @@ namespace Janus.Windows.Ribbon
                 {
                     ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
                 }
-                else if (item.GetInternalCommand() is JNSC)
+                else if (item.GetInternalCommand() is IKeyTipProvider)
                 {
-                    JNSC cmd = (JNSC)item.GetInternalCommand();
+                    IKeyTipProvider cmd = (IKeyTipProvider)item.GetInternalCommand();
                     if (cmd.HasKeyTip)
                     {
                         JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon, this.Ribbon.Office2007KeyTipBorderColor);

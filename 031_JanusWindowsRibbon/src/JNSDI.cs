@@ -317,16 +317,16 @@ namespace Janus.Windows.Ribbon
                     if (this.hoverItem != null)
                     {
                         this.hoverItem.Hot = false;
-                        if (this.hoverItem.a() is JNSD)
+                        if (this.hoverItem.a() is IMouseEventTarget)
                         {
-                            ((JNSD)this.hoverItem.a()).InvokeMouseLeave();
+                            ((IMouseEventTarget)this.hoverItem.a()).InvokeMouseLeave();
                         }
                     }
                     if (value != null)
                     {
-                        if (value.a() is JNSD)
+                        if (value.a() is IMouseEventTarget)
                         {
-                            ((JNSD)value.a()).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.a()).InvokeMouseEnter();
                         }
                         if (value.a().Ribbon != null)
                         {

@@ -57,7 +57,7 @@ namespace Janus.Windows.Ribbon
         LeftPanel,
         RightPanel
     }
-    internal interface ICommandHost {
+    internal interface IRibbonContainer {
         System.Windows.Forms.Control Control { get; }
         System.Drawing.Point PointToClient(System.Drawing.Point screenPoint);
         CommandBase GetCommandAt(System.Drawing.Point pt);

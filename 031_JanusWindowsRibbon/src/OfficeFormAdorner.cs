@@ -63,7 +63,7 @@ namespace Janus.Windows.Ribbon
 		/// object.
 		/// </summary>
 		private static readonly object licenseInstanceKey = new object();
-		private RibbonLicenseProvider.OfficeFormAdornerLicense license;
+		private RibbonLicenseProvider.LicenseImpl license;
         private VisualStyle visualStyle;
 		/// <summary>
 		/// Static, so once any instance validates at runtime, later instances skip the check
@@ -123,10 +123,10 @@ namespace Janus.Windows.Ribbon
 			VisualStyleManager.AddListener(this);
 		}
 
-		internal RibbonLicenseProvider.LicenseInfo CheckLicense()
+		internal RibbonLicenseProvider.Info CheckLicense()
 		{
-            // Delegates to the licence object that LicenseInternalCheck stored.
-            return license.CheckLicense();
+            // Returns the trial record of the licence object that LicenseInternalCheck stored.
+            return license.Info;
 		}
 		#endregion
 
@@ -162,7 +162,7 @@ namespace Janus.Windows.Ribbon
 							// While locked, other code cannot replace CurrentContext until
 							// UnlockContext is called with the same key.
 							LicenseManager.LockContext(OfficeFormAdorner.licenseInstanceKey);
-							license = (RibbonLicenseProvider.OfficeFormAdornerLicense) LicenseManager.Validate(typeof(Ribbon), this); 
+							license = (RibbonLicenseProvider.LicenseImpl) LicenseManager.Validate(typeof(Ribbon), this); 
                     
 							// Only a non-null licence sets the static flag;
 							// LicenseManager.Validate throws LicenseException when validation
@@ -183,7 +183,7 @@ namespace Janus.Windows.Ribbon
 				else {
 					// The design-time path never sets licenseValidated, so every design-time
 					// instance validates again.
-					license = (RibbonLicenseProvider.OfficeFormAdornerLicense) LicenseManager.Validate(typeof(Ribbon), this); 
+					license = (RibbonLicenseProvider.LicenseImpl) LicenseManager.Validate(typeof(Ribbon), this); 
 				}
         
 		}

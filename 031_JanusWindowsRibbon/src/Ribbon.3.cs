@@ -444,12 +444,12 @@ namespace Janus.Windows.Ribbon
 		#endregion
 
 
-        #region IRibbonHost Members
+        #region ICommandContainer Members
 
         /// <summary>
-        /// Exposes the control's own AccessibilityObject through the IRibbonHost interface.
+        /// Exposes the control's own AccessibilityObject through the ICommandContainer interface.
         /// </summary>
-        AccessibleObject IRibbonHost.AccessibilityObject
+        AccessibleObject ICommandContainer.AccessibilityObject
         {
             get { return AccessibilityObject; }
         }

@@ -20,7 +20,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Ribbon
 {
-    public partial class Ribbon : Control, IRibbonParent, IRibbonStateContainer, IMessageFilter, IMergeableRibbonStateContainer, ISmartComponent, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
+    public partial class Ribbon : Control, ICommandContainer, ITabContainer, IMessageFilter, IMouseEventTarget, IKeyTipProvider, IJanusXmlLayoutsSupport, ISupportInitialize, IPersistComponentSettings, IVisualStyleManagerListener
     {
         /// <summary>
         /// Designer reset hook for the old scheme property; setting Default makes
@@ -290,17 +290,17 @@ namespace Janus.Windows.Ribbon
                         _ribbonItemHot.UnHot();
                         _ribbonItemHot.Hot = false;
 
-                        if (_ribbonItemHot.Item is IMouseAwareCommand)
+                        if (_ribbonItemHot.Item is IMouseEventTarget)
                         {
-                            ((IMouseAwareCommand)_ribbonItemHot.Item).InvokeMouseLeave();
+                            ((IMouseEventTarget)_ribbonItemHot.Item).InvokeMouseLeave();
                         }
                     }
 
                     if (value != null)
                     {
-                        if (value.Item is IMouseAwareCommand)
+                        if (value.Item is IMouseEventTarget)
                         {
-                            ((IMouseAwareCommand)value.Item).InvokeMouseEnter();
+                            ((IMouseEventTarget)value.Item).InvokeMouseEnter();
                         }
 
                         // Non-focusable items are never kept as the hot item.
@@ -1676,7 +1676,7 @@ namespace Janus.Windows.Ribbon
             }
 
             RibbonTab tab = null;
-            IRibbonParent parent = command.GetParent();
+            ICommandContainer parent = command.GetParent();
             while (parent != null)
             {
                 if (parent is RibbonTab)

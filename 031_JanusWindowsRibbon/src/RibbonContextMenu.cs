@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 	ProvideProperty("ContextMenu", typeof(Component))
 	]
 	#endregion
-	public class RibbonContextMenu : Component, ICommandsOwner, IMenuHost, IExtenderProvider, IMessageFilter, IVisualStyleManagerListener
+	public class RibbonContextMenu : Component, ICommandContainer, ICommandHost, IExtenderProvider, IMessageFilter, IVisualStyleManagerListener
 	{
 		#region Events
 
@@ -264,7 +264,7 @@ namespace Janus.Windows.Ribbon
 
 		internal int visualStyleRevision;
 
- 		private RibbonLicenseProvider.RibbonLicense licenseInfo;
+ 		private RibbonLicenseProvider.LicenseImpl licenseInfo;
 		private string name;
 		private object tag;
 		internal object designer;
@@ -308,19 +308,19 @@ namespace Janus.Windows.Ribbon
 		}
 		#endregion
 
-		#region ICommandsOwner Members
+		#region ICommandContainer Members
 
-		void ICommandsOwner.InsertCommand(int index, CommandBase command)
+		void ICommandContainer.InsertCommand(int index, CommandBase command)
 		{
 			this.Commands.Insert(index, command);
 		}
 
-		void ICommandsOwner.RemoveCore(CommandBase command)
+		void ICommandContainer.RemoveCore(CommandBase command)
 		{
 			this.Commands.RemoveInternal(command);
 		}
 
-		void ICommandsOwner.CommandAdded(CommandBase command)
+		void ICommandContainer.CommandAdded(CommandBase command)
 		{
 			if (Container != null && command.Container == null)
 			{
@@ -330,14 +330,14 @@ namespace Janus.Windows.Ribbon
 			UpdateMenuItems();
 		}
 
-		void ICommandsOwner.CommandRemoved(CommandBase command)
+		void ICommandContainer.CommandRemoved(CommandBase command)
 		{
 			if (Container != null && command.Container != null)
 				command.Container.Remove(command);
 			UpdateMenuItems();
 		}
 
-		void ICommandsOwner.CommandClicked(CommandEventArgs e)
+		void ICommandContainer.CommandClicked(CommandEventArgs e)
 		{
 			if (this.childMenu != null)
 
@@ -346,65 +346,65 @@ namespace Janus.Windows.Ribbon
 			this.OnCommandClick(e);
 		}
 
-		bool ICommandsOwner.CommandDropDownClosing(DropDownClosingEventArgs e)
+		bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
 		{
 			this.OnCommandDropDownClosing(e);
 			return e.Cancel;
 		}
 
-		void ICommandsOwner.CommandDropDownClosed(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
 		{
 			this.OnCommandDropDownClosed(e);
 		}
 
-		void ICommandsOwner.CommandDropDownOpened(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
 		{
 			this.OnCommandDropDownOpened(e);
 		}
 
-		bool ICommandsOwner.CommandDropDownOpening(CommandCancelEventArgs e)
+		bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
 		{
 			this.OnCommandDropDownOpening(e);
 			return e.Cancel;
 		}
 
-		Ribbon ICommandsOwner.Ribbon
+		Ribbon ICommandContainer.Ribbon
 		{
 			get { return null; }
 		}
 
-		RibbonContextMenu ICommandsOwner.RibbonContextMenu
+		RibbonContextMenu ICommandContainer.RibbonContextMenu
 		{
 			get { return this; }
 		}
 
-		CommandType ICommandsOwner.CommandType
+		CommandType ICommandContainer.CommandType
 		{
 			get {return CommandType.ContextMenu;}
 		}
 
-		CommandSizeStyle ICommandsOwner.DefaultSizeStyle
+		CommandSizeStyle ICommandContainer.DefaultSizeStyle
 		{
 			get { return CommandSizeStyle.Small; }
 		}
 
-		bool ICommandsOwner.IsEnabled
+		bool ICommandContainer.IsEnabled
 		{
 			get { return true; }
 		}
 
-		BoxStyle ICommandsOwner.LayoutDirection
+		BoxStyle ICommandContainer.LayoutDirection
 		{
 			get { return BoxStyle.Vertical;}
 		}
 
-		void ICommandsOwner.CommandDisposed(CommandEventArgs e)
+		void ICommandContainer.CommandDisposed(CommandEventArgs e)
 		{
 			if (Commands.Contains(e.Command))
 				Commands.Remove(e.Command);
 		}
 
-		bool ICommandsOwner.CanBeParentTo(CommandType commandType)
+		bool ICommandContainer.CanBeParentTo(CommandType commandType)
 		{
 			switch (commandType)
 			{
@@ -416,12 +416,12 @@ namespace Janus.Windows.Ribbon
 			return true;
 		}
 
-		CommandCollection ICommandsOwner.Commands
+		CommandCollection ICommandContainer.Commands
 		{
 			get { return this.commands; }
 		}
 		
-		void ICommandsOwner.CommandCheckedChanged(CommandEventArgs e)
+		void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
 		{
 			ButtonCommand button = e.Command as ButtonCommand;
 			if (button != null && button.Checked && button.ActAsOptionButton)
@@ -437,7 +437,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		AccessibleObject ICommandsOwner.AccessibilityObject
+		AccessibleObject ICommandContainer.AccessibilityObject
 		{
 			get { return null; }
 		}
@@ -446,9 +446,9 @@ namespace Janus.Windows.Ribbon
 
 		#region License Management
 
-		internal RibbonLicenseProvider.LicenseInfo GetLicenseInfo()
+		internal RibbonLicenseProvider.Info GetLicenseInfo()
         {
-			return this.licenseInfo.GetInfo();
+			return this.licenseInfo.Info;
         }
 
 		private void InitLicense()
@@ -465,7 +465,7 @@ namespace Janus.Windows.Ribbon
 					{
 						LicenseManager.CurrentContext = new RibbonLicenseContext();
 						LicenseManager.LockContext(LicenseContextLock);
-						this.licenseInfo = (RibbonLicenseProvider.RibbonLicense)LicenseManager.Validate(typeof(Ribbon), this);
+						this.licenseInfo = (RibbonLicenseProvider.LicenseImpl)LicenseManager.Validate(typeof(Ribbon), this);
 						if (this.licenseInfo != null)
 							licenseValidated = true;
 					}
@@ -478,7 +478,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				this.licenseInfo = (RibbonLicenseProvider.RibbonLicense)LicenseManager.Validate(typeof(Ribbon), this);
+				this.licenseInfo = (RibbonLicenseProvider.LicenseImpl)LicenseManager.Validate(typeof(Ribbon), this);
 			}
 		}
 
@@ -1384,7 +1384,7 @@ namespace Janus.Windows.Ribbon
 		internal void DropDownCommand(DropDownCommand cmd)
 		{
 			if (!cmd.Enabled || !cmd.Visible) return;
-			ICommandsOwner owner = cmd.GetParentOwner();
+			ICommandContainer owner = cmd.GetParentOwner();
 
 			// This command belong to a popup menu, show it immediately.
 			if (cmd.GetParentOwner() is DropDownCommand)
@@ -1394,7 +1394,7 @@ namespace Janus.Windows.Ribbon
 				else
 					DropDownCommand(cmd.GetParentOwner() as DropDownCommand);
 			}
-			else if (owner == (ICommandsOwner) this)
+			else if (owner == (ICommandContainer) this)
 			{
 				bool commandFound = this.Commands.Contains(cmd);
 
@@ -1496,14 +1496,14 @@ namespace Janus.Windows.Ribbon
 
 		#endregion
 
-		#region IMenuHost Members
+		#region ICommandHost Members
 
-		AccessibleObject IMenuHost.AccessibilityObject
+		AccessibleObject ICommandHost.AccessibilityObject
 		{
 			get { return this.AccessibilityObject; }
 		}
 
-		Control IMenuHost.ParentControl
+		Control ICommandHost.ParentControl
 		{
 			get
 			{
@@ -1517,12 +1517,12 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		int IMenuHost.SmallItemHeight
+		int ICommandHost.SmallItemHeight
 		{
 			get
 			{
 				int height = SmallImageSize.Height;
-				Font font = ((IMenuHost)this).Font;
+				Font font = ((ICommandHost)this).Font;
 				if (font.Height + 3 > height)
 					height = font.Height + 3;
 				height += 6;
@@ -1530,7 +1530,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		Size IMenuHost.SmallImageSize
+		Size ICommandHost.SmallImageSize
 		{
 			get
 			{
@@ -1544,7 +1544,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		Size IMenuHost.LargeImageSize
+		Size ICommandHost.LargeImageSize
 		{
 			get
 			{
@@ -1558,7 +1558,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		Font IMenuHost.Font
+		Font ICommandHost.Font
 		{
 			get
 			{
@@ -1573,55 +1573,55 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		RibbonColorScheme IMenuHost.ColorScheme
+		RibbonColorScheme ICommandHost.ColorScheme
 		{
 			get { return this.colorScheme; }
 		}
 
-		VisualStyle IMenuHost.VisualStyle
+		VisualStyle ICommandHost.VisualStyle
 		{
 			get { return this.VisualStyle; }
 		}
 
-		CommandItem IMenuHost.FocusItem
+		CommandItem ICommandHost.FocusItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		CommandItem IMenuHost.MouseDownItem
+		CommandItem ICommandHost.MouseDownItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		ImageList IMenuHost.GetImageList(CommandBase command)
+		ImageList ICommandHost.GetImageList(CommandBase command)
 		{
 			return ImageList;
 		}
 
-		ImageList IMenuHost.GetLargeImageList(CommandBase command)
+		ImageList ICommandHost.GetLargeImageList(CommandBase command)
 		{
 			return LargeImageList;
 		}
 
-		int IMenuHost.MaxItemRows
+		int ICommandHost.MaxItemRows
 		{
 			get { return 3; }
 		}
 
-		CommandItem IMenuHost.ActiveInputItem
+		CommandItem ICommandHost.ActiveInputItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		ISite IMenuHost.Site
+		ISite ICommandHost.Site
 		{
 			get { return Site; }
 		}
 
-		Point IMenuHost.PointToScreen(Point clientPoint)
+		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
 			PopupMenuWindow menu = this.childMenu;
 			if (menu != null)
@@ -1633,33 +1633,33 @@ namespace Janus.Windows.Ribbon
 			return clientPoint;
 		}
 
-		bool IMenuHost.UseCompatibleTextRendering
+		bool ICommandHost.UseCompatibleTextRendering
 		{
 			get { return UseCompatibleTextRendering; }
 		}
 
-		RightToLeft IMenuHost.RightToLeft
+		RightToLeft ICommandHost.RightToLeft
 		{
 			get { return RightToLeft.No; }
 		}
 
-		bool IMenuHost.IsInDesignMode
+		bool ICommandHost.IsInDesignMode
 		{
 			get { return DesignMode; }
 		}
 
-		PopupMenuWindow IMenuHost.ChildMenu
+		PopupMenuWindow ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }
 		}
 
-		CommandCollection IMenuHost.Commands
+		CommandCollection ICommandHost.Commands
 		{
 			get { return this.commands; }
 		}
 
-		Form IMenuHost.ParentForm
+		Form ICommandHost.ParentForm
 		{
 			get
 			{
@@ -1669,22 +1669,22 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		CommandItem IMenuHost.SelectedItem
+		CommandItem ICommandHost.SelectedItem
 		{
 			get { return null; }
 			set { }
 		}
 
-		bool IMenuHost.ShowToolTips
+		bool ICommandHost.ShowToolTips
 		{
 			get { return ShowToolTips; }
 		}
 
-		void IMenuHost.ShowQuickCustomizeMenu(CommandBase command)
+		void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
 		{
 		}
 
-		Ribbon IMenuHost.Ribbon
+		Ribbon ICommandHost.Ribbon
 		{
 			get { return null; }
 		}

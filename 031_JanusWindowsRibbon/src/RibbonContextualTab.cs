@@ -22,7 +22,7 @@ namespace Janus.Windows.Ribbon
 	/// </summary>
 	[ToolboxItem(false)]
 	[DesignTimeVisible(false)]
-	public class RibbonContextualTab : Component, ICommandSource, IRibbonTabOwner, IJanusXmlLayoutsSupport, IInvalidatable
+	public class RibbonContextualTab : Component, ICommandContainer, ITabContainer, IJanusXmlLayoutsSupport, IInvalidatable
 	{
 		#region Fields
 
@@ -94,105 +94,105 @@ namespace Janus.Windows.Ribbon
 
 		#region Command source
 
-		void ICommandSource.InsertCommand(int index, CommandBase command)
+		void ICommandContainer.InsertCommand(int index, CommandBase command)
 		{
 		}
 
-		void ICommandSource.RemoveCore(CommandBase command)
+		void ICommandContainer.RemoveCore(CommandBase command)
 		{
 		}
 
-		void ICommandSource.CommandAdded(CommandBase command)
+		void ICommandContainer.CommandAdded(CommandBase command)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandAdded(command);
+				((ICommandContainer)this.ribbon).CommandAdded(command);
 		}
 
-		void ICommandSource.CommandRemoved(CommandBase command)
+		void ICommandContainer.CommandRemoved(CommandBase command)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandRemoved(command);
+				((ICommandContainer)this.ribbon).CommandRemoved(command);
 		}
 
-		void ICommandSource.CommandClicked(CommandEventArgs e)
+		void ICommandContainer.CommandClicked(CommandEventArgs e)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandClicked(e);
+				((ICommandContainer)this.ribbon).CommandClicked(e);
 		}
 
-		bool ICommandSource.CommandDropDownClosing(DropDownClosingEventArgs e)
+		bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandDropDownClosing(e);
+				((ICommandContainer)this.ribbon).CommandDropDownClosing(e);
 			return false;
 		}
 
-		void ICommandSource.CommandDropDownClosed(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandDropDownClosed(e);
+				((ICommandContainer)this.ribbon).CommandDropDownClosed(e);
 		}
 
-		void ICommandSource.CommandDropDownOpened(CommandEventArgs e)
+		void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
 		{
 			if (this.ribbon != null)
-				((ICommandSource)this.ribbon).CommandDropDownOpened(e);
+				((ICommandContainer)this.ribbon).CommandDropDownOpened(e);
 		}
 
-		bool ICommandSource.CommandDropDownOpening(CommandCancelEventArgs e)
+		bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
 		{
-			return this.ribbon != null && ((ICommandSource)this.ribbon).CommandDropDownOpening(e);
+			return this.ribbon != null && ((ICommandContainer)this.ribbon).CommandDropDownOpening(e);
 		}
 
-		Ribbon ICommandSource.Ribbon
+		Ribbon ICommandContainer.Ribbon
 		{
 			get { return this.ribbon; }
 		}
 
-		RibbonContextMenu ICommandSource.RibbonContextMenu
+		RibbonContextMenu ICommandContainer.RibbonContextMenu
 		{
 			get { return null; }
 		}
 
-		CommandType ICommandSource.CommandType
+		CommandType ICommandContainer.CommandType
 		{
 			get { return CommandType.RibbonTab; }
 		}
 
-		CommandSizeStyle ICommandSource.DefaultSizeStyle
+		CommandSizeStyle ICommandContainer.DefaultSizeStyle
 		{
 			get { return CommandSizeStyle.Small; }
 		}
 
-		bool ICommandSource.IsEnabled
+		bool ICommandContainer.IsEnabled
 		{
 			get { return this.IsRibbonVisible(); }
 		}
 
-		BoxStyle ICommandSource.LayoutDirection
+		BoxStyle ICommandContainer.LayoutDirection
 		{
 			get { return BoxStyle.Horizontal; }
 		}
 
-		void ICommandSource.CommandDisposed(CommandEventArgs e)
+		void ICommandContainer.CommandDisposed(CommandEventArgs e)
 		{
 		}
 
-		bool ICommandSource.CanBeParentTo(CommandType commandType)
+		bool ICommandContainer.CanBeParentTo(CommandType commandType)
 		{
 			return false;
 		}
 
-		CommandCollection ICommandSource.Commands
+		CommandCollection ICommandContainer.Commands
 		{
 			get { return null; }
 		}
 
-		void ICommandSource.CommandCheckedChanged(CommandEventArgs e)
+		void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
 		{
 		}
 
-		AccessibleObject ICommandSource.AccessibilityObject
+		AccessibleObject ICommandContainer.AccessibilityObject
 		{
 			get { return null; }
 		}
@@ -201,35 +201,35 @@ namespace Janus.Windows.Ribbon
 
 		#region Tab owner
 
-		void IRibbonTabOwner.TabAdded(RibbonTab tab)
+		void ITabContainer.TabAdded(RibbonTab tab)
 		{
 			if (this.Ribbon != null)
-				((IRibbonTabOwner)this.Ribbon).TabAdded(tab);
+				((ITabContainer)this.Ribbon).TabAdded(tab);
 		}
 
-		void IRibbonTabOwner.TabRemoved(RibbonTab tab)
+		void ITabContainer.TabRemoved(RibbonTab tab)
 		{
 			if (this.Ribbon != null)
-				((IRibbonTabOwner)this.Ribbon).TabRemoved(tab);
+				((ITabContainer)this.Ribbon).TabRemoved(tab);
 		}
 
-		void IRibbonTabOwner.TabDisposed(RibbonTab tab)
+		void ITabContainer.TabDisposed(RibbonTab tab)
 		{
 			if (this.Tabs.Contains(tab))
 				this.Tabs.Remove(tab);
 		}
 
-		void IRibbonTabOwner.RemoveCore(RibbonTab tab)
+		void ITabContainer.RemoveCore(RibbonTab tab)
 		{
 			this.Tabs.RemoveCore(tab);
 		}
 
-		Ribbon IRibbonTabOwner.Ribbon
+		Ribbon ITabContainer.Ribbon
 		{
 			get { return this.Ribbon; }
 		}
 
-		bool IRibbonTabOwner.IsEnabled
+		bool ITabContainer.IsEnabled
 		{
 			get { return this.IsRibbonVisible(); }
 		}

@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon
 	/// RibbonGroup objects are contained by Ribbon.RibbonTab objects, and can contain CommandBase objects.
 	/// </summary>
 	[Designer("Janus.Windows.Ribbon.Design.RibbonGroupDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
-	public class RibbonGroup : CommandBase, IRibbonCommand, IKeyTipCommand, IForegroundStyleOwner
+	public class RibbonGroup : CommandBase, ICommandContainer, IKeyTipProvider, IInvalidatable
 	{
 		#region Private members
         private Image _image;
@@ -73,19 +73,19 @@ namespace Janus.Windows.Ribbon
 		#endregion
 
         #region Interface implementation
-        #region IRibbonCommand Members
+        #region ICommandContainer Members
 
-        void IRibbonCommand.InsertCommand(int index, CommandBase command)
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
         {
             this.Commands.Insert(index, command);
         }
 
-        void IRibbonCommand.RemoveCore(CommandBase command)
+        void ICommandContainer.RemoveCore(CommandBase command)
         {
             this.Commands.RemoveCore(command);
         }
 
-        void IRibbonCommand.CommandAdded(CommandBase command)
+        void ICommandContainer.CommandAdded(CommandBase command)
         {
             if (this.Parent != null)
             {
@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IRibbonCommand.CommandRemoved(CommandBase command)
+        void ICommandContainer.CommandRemoved(CommandBase command)
         {
             if (this.Parent != null)
             {
@@ -101,7 +101,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IRibbonCommand.CommandClicked(CommandEventArgs e)
+        void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
             if (this.Parent != null)
             {
@@ -109,12 +109,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        bool IRibbonCommand.CommandDropDownClosing(DropDownClosingEventArgs e)
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
             return this.Parent != null && this.Parent.CommandDropDownClosing(e);
         }
 
-        void IRibbonCommand.CommandDropDownClosed(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
             if (this.Parent != null)
             {
@@ -122,7 +122,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IRibbonCommand.CommandDropDownOpened(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
             if (this.Parent != null)
             {
@@ -130,12 +130,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        bool IRibbonCommand.CommandDropDownOpening(CommandCancelEventArgs e)
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
             return this.Parent != null && this.Parent.CommandDropDownOpening(e);
         }
 
-        Ribbon IRibbonCommand.Ribbon
+        Ribbon ICommandContainer.Ribbon
         {
             get
             {
@@ -147,7 +147,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        RibbonContextMenu IRibbonCommand.RibbonContextMenu
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
         {
             get
             {
@@ -159,22 +159,22 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        CommandType IRibbonCommand.CommandType
+        CommandType ICommandContainer.CommandType
         {
             get { return CommandType.RibbonGroup; }
         }
 
-        CommandSizeStyle IRibbonCommand.DefaultSizeStyle
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
         {
             get { return CommandSizeStyle.Large; }
         }
 
-        bool IRibbonCommand.IsEnabled
+        bool ICommandContainer.IsEnabled
         {
             get { return this.IsEnabled; }
         }
 
-        void IRibbonCommand.CommandDisposed(CommandEventArgs e)
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
         {
             if (this.Commands.Contains(e.Command))
             {
@@ -182,12 +182,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        BoxStyle IRibbonCommand.LayoutDirection
+        BoxStyle ICommandContainer.LayoutDirection
         {
             get { return BoxStyle.Vertical; }
         }
 
-        bool IRibbonCommand.CanBeParentTo(CommandType commandType)
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
         {
             switch (commandType)
             {
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IRibbonCommand.CommandCheckedChanged(CommandEventArgs e)
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
         {
             ButtonCommand bcmd = e.Command as ButtonCommand;
             if (bcmd != null && bcmd.Checked && bcmd.ActAsOptionButton)
@@ -222,16 +222,16 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        AccessibleObject IRibbonCommand.AccessibilityObject
+        AccessibleObject ICommandContainer.AccessibilityObject
         {
             get { return this.AccessibilityObject; }
         }
 
         #endregion
 
-        #region IKeyTipCommand Members
+        #region IKeyTipProvider Members
 
-        bool IKeyTipCommand.HasKeyTip
+        bool IKeyTipProvider.HasKeyTip
         {
             get
             {
@@ -242,15 +242,15 @@ namespace Janus.Windows.Ribbon
                 return false;
             }
         }
-        string IKeyTipCommand.KeyTip
+        string IKeyTipProvider.KeyTip
         {
             get { return _keyTip; }
         }
         #endregion
 
-        #region IForegroundStyleOwner Members
+        #region IInvalidatable Members
 
-        void IForegroundStyleOwner.Invalidate()
+        void IInvalidatable.Invalidate()
         {
             this.InvalidateLayout();
         }

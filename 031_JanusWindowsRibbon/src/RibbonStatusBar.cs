@@ -23,15 +23,15 @@ namespace Janus.Windows.Ribbon
     [ToolboxItem(true)]
     [Designer("Janus.Windows.Ribbon.Design.StatusBarDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
     [DefaultEvent("CommandClick")]
-    public class RibbonStatusBar : Control, ICommandOwner, IRenderContext, IRibbonContainer, IVisualStyleManagerListener
+    public class RibbonStatusBar : Control, ICommandContainer, ICommandHost, IRibbonContainer, IVisualStyleManagerListener
     {
-        #region ICommandOwner Members
+        #region ICommandContainer Members
 
-        void ICommandOwner.InsertCommand(int index, CommandBase command)
+        void ICommandContainer.InsertCommand(int index, CommandBase command)
         {
         }
 
-        void ICommandOwner.RemoveCore(CommandBase command)
+        void ICommandContainer.RemoveCore(CommandBase command)
         {
             if (LeftPanelCommands.Contains(command))
                 LeftPanelCommands.RemoveInternal(command);
@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
                 RightPanelCommands.RemoveInternal(command);
         }
 
-        void ICommandOwner.CommandAdded(CommandBase command)
+        void ICommandContainer.CommandAdded(CommandBase command)
         {
             if (Container != null && command.Container == null)
             {
@@ -52,7 +52,7 @@ namespace Janus.Windows.Ribbon
             UpdateLayout();
         }
 
-        void ICommandOwner.CommandRemoved(CommandBase command)
+        void ICommandContainer.CommandRemoved(CommandBase command)
         {
             if (Container != null && command.Container != null)
                 command.Container.Remove(command);
@@ -67,66 +67,66 @@ namespace Janus.Windows.Ribbon
             UpdateLayout();
         }
 
-        void ICommandOwner.CommandClicked(CommandEventArgs e)
+        void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
             if (PopupMenu != null)
                 PopupMenu.ClosePopup(CommandCloseReason.CommandClicked);
             OnCommandClick(e);
         }
 
-        bool ICommandOwner.CommandDropDownClosing(DropDownClosingEventArgs e)
+        bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
             OnCommandDropDownClosing(e);
             return e.Cancel;
         }
 
-        void ICommandOwner.CommandDropDownClosed(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
             OnCommandDropDownClosed(e);
         }
 
-        void ICommandOwner.CommandDropDownOpened(CommandEventArgs e)
+        void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
             OnCommandDropDownOpened(e);
         }
 
-        bool ICommandOwner.CommandDropDownOpening(CommandCancelEventArgs e)
+        bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
             OnCommandDropDownOpening(e);
             return e.Cancel;
         }
 
-        Ribbon ICommandOwner.Ribbon
+        Ribbon ICommandContainer.Ribbon
         {
             get { return null; }
         }
 
-        RibbonContextMenu ICommandOwner.RibbonContextMenu
+        RibbonContextMenu ICommandContainer.RibbonContextMenu
         {
             get { return null; }
         }
 
-        CommandType ICommandOwner.CommandType
+        CommandType ICommandContainer.CommandType
         {
             get { return CommandType.StatusBar; }
         }
 
-        CommandSizeStyle ICommandOwner.DefaultSizeStyle
+        CommandSizeStyle ICommandContainer.DefaultSizeStyle
         {
             get { return CommandSizeStyle.Default; }
         }
 
-        bool ICommandOwner.IsEnabled
+        bool ICommandContainer.IsEnabled
         {
             get { return Enabled; }
         }
 
-        BoxStyle ICommandOwner.LayoutDirection
+        BoxStyle ICommandContainer.LayoutDirection
         {
             get { return BoxStyle.Horizontal; }
         }
 
-        void ICommandOwner.CommandDisposed(CommandEventArgs e)
+        void ICommandContainer.CommandDisposed(CommandEventArgs e)
         {
             if (LeftPanelCommands.Contains(e.Command))
                 LeftPanelCommands.Remove(e.Command);
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
                 RightPanelCommands.Remove(e.Command);
         }
 
-        bool ICommandOwner.CanBeParentTo(CommandType commandType)
+        bool ICommandContainer.CanBeParentTo(CommandType commandType)
         {
             switch (commandType)
             {
@@ -147,12 +147,12 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        CommandCollection ICommandOwner.Commands
+        CommandCollection ICommandContainer.Commands
         {
             get { return this.leftPanelCommands; }
         }
 
-        void ICommandOwner.CommandCheckedChanged(CommandEventArgs e)
+        void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
         {
             if (this.leftPanelCommands.Contains(e.Command))
             {
@@ -182,21 +182,21 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        AccessibleObject ICommandOwner.AccessibilityObject
+        AccessibleObject ICommandContainer.AccessibilityObject
         {
             get { return this.AccessibilityObject; }
         }
 
         #endregion
 
-        #region IRenderContext Members
+        #region ICommandHost Members
 
-        AccessibleObject IRenderContext.AccessibilityObject
+        AccessibleObject ICommandHost.AccessibilityObject
         {
             get { return this.AccessibilityObject; }
         }
 
-        int IRenderContext.SmallItemHeight
+        int ICommandHost.SmallItemHeight
         {
             get
             {
@@ -207,59 +207,59 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        Size IRenderContext.SmallImageSize
+        Size ICommandHost.SmallImageSize
         {
             get { return ImageSize; }
         }
 
-        Size IRenderContext.LargeImageSize
+        Size ICommandHost.LargeImageSize
         {
             get { return ImageSize; }
         }
 
-        Font IRenderContext.Font
+        Font ICommandHost.Font
         {
             get { return Font; }
         }
 
-        Janus.Windows.Ribbon.ColorScheme IRenderContext.ColorScheme
+        Janus.Windows.Ribbon.ColorScheme ICommandHost.ColorScheme
         {
             get { return colorScheme; }
         }
 
-        VisualStyle IRenderContext.VisualStyle
+        VisualStyle ICommandHost.VisualStyle
         {
             get { return VisualStyle; }
         }
 
-        UIElement IRenderContext.FocusItem
+        UIElement ICommandHost.FocusItem
         {
             get { return FocusedItem;}
             set { FocusedItem = value; }
         }
 
-        UIElement IRenderContext.MouseDownItem
+        UIElement ICommandHost.MouseDownItem
         {
             get { return PushCommand; }
             set { PushCommand = value; }
         }
 
-        ImageList IRenderContext.GetImageList(CommandBase command)
+        ImageList ICommandHost.GetImageList(CommandBase command)
         {
             return ImageList;
         }
 
-        ImageList IRenderContext.GetLargeImageList(CommandBase command)
+        ImageList ICommandHost.GetLargeImageList(CommandBase command)
         {
             return null;
         }
 
-        int IRenderContext.MaxItemRows
+        int ICommandHost.MaxItemRows
         {
             get { return 1; }
         }
 
-        UIElement IRenderContext.ActiveInputItem
+        UIElement ICommandHost.ActiveInputItem
         {
             get { return null; }
             set
@@ -268,48 +268,48 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        ISite IRenderContext.Site
+        ISite ICommandHost.Site
         {
             get { return Site; }
         }
 
-        Point IRenderContext.PointToScreen(Point clientPoint)
+        Point ICommandHost.PointToScreen(Point clientPoint)
         {
             return PointToScreen(clientPoint);
         }
 
-        bool IRenderContext.UseCompatibleTextRendering
+        bool ICommandHost.UseCompatibleTextRendering
         {
             get { return UseCompatibleTextRendering; }
         }
 
-        bool IRenderContext.IsInDesignMode
+        bool ICommandHost.IsInDesignMode
         {
             get { return DesignMode; }
         }
 
-        Control IRenderContext.ParentControl
+        Control ICommandHost.ParentControl
         {
             get { return this; }
         }
 
-        IPopupMenu IRenderContext.ChildMenu
+        IPopupMenu ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
         }
 
-        CommandCollection IRenderContext.Commands
+        CommandCollection ICommandHost.Commands
         {
             get { return leftPanelCommands; }
         }
 
-        Form IRenderContext.ParentForm
+        Form ICommandHost.ParentForm
         {
             get { return RibbonHelper.GetParentForm(this); }
         }
 
-        UIElement IRenderContext.SelectedItem
+        UIElement ICommandHost.SelectedItem
         {
             get { return null; }
             set
@@ -318,17 +318,17 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        bool IRenderContext.ShowToolTips
+        bool ICommandHost.ShowToolTips
         {
             get { return ShowToolTips; }
         }
 
-        void IRenderContext.ShowQuickCustomizeMenu(CommandBase command)
+        void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
         {
            
         }
 
-        Ribbon IRenderContext.Ribbon
+        Ribbon ICommandHost.Ribbon
         {
             get { return null; }
         }
@@ -388,9 +388,9 @@ namespace Janus.Windows.Ribbon
 
         #region Public Fields
 
-        internal RibbonLicenseProvider.LicenseState GetValidation()
+        internal RibbonLicenseProvider.Info GetValidation()
         {
-            return this.licenseMessage.Validate();
+            return this.licenseMessage.Info;
         }
 
         /// <summary>
@@ -416,9 +416,9 @@ namespace Janus.Windows.Ribbon
                     LicenseContext oldContext = LicenseManager.CurrentContext;
                     try
                     {
-                        LicenseManager.CurrentContext = new AssemblyDesigntimeLicenseContext();
+                        LicenseManager.CurrentContext = new RibbonLicenseContext();
                         LicenseManager.LockContext(LicensingCookie);
-                        licenseMessage = (RibbonLicenseProvider.ValidationResult)LicenseManager.Validate(typeof(Ribbon), this);
+                        licenseMessage = (RibbonLicenseProvider.LicenseImpl)LicenseManager.Validate(typeof(Ribbon), this);
                         if (licenseMessage != null)
                             checkedLicense = true;
                     }
@@ -430,7 +430,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             else
-                licenseMessage = (RibbonLicenseProvider.ValidationResult)LicenseManager.Validate(typeof(Ribbon), this);
+                licenseMessage = (RibbonLicenseProvider.LicenseImpl)LicenseManager.Validate(typeof(Ribbon), this);
         }
         #endregion
 
@@ -459,7 +459,7 @@ namespace Janus.Windows.Ribbon
         private Point lastResizePoint;
         private Size lastResizeSize;
         internal Rectangle sizeGripRectangle;
-        private RibbonLicenseProvider.ValidationResult licenseMessage;
+        private RibbonLicenseProvider.LicenseImpl licenseMessage;
         private bool isInDesignMode;
         internal object designer;
         internal bool suspendResizeRectangle = false;
@@ -1109,11 +1109,11 @@ namespace Janus.Windows.Ribbon
                     {
                         this.hotCommand.UnselectLinks();
                         this.hotCommand.Hot = false;
-                        if (hotCommand.Command is IMouseTrackingCommand)
-                            ((IMouseTrackingCommand)hotCommand.Command).InvokeMouseLeave();
+                        if (hotCommand.Command is IMouseEventTarget)
+                            ((IMouseEventTarget)hotCommand.Command).InvokeMouseLeave();
                     }
-                    if (value != null && value.Command is IMouseTrackingCommand)
-                        ((IMouseTrackingCommand)value.Command).InvokeMouseEnter();
+                    if (value != null && value.Command is IMouseEventTarget)
+                        ((IMouseEventTarget)value.Command).InvokeMouseEnter();
                     this.hotCommand = value;
                     if (this.hotCommand != null)
                         this.hotCommand.Hot = true;

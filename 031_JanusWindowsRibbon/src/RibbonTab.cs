@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
   [Designer("Janus.Windows.Ribbon.Design.RibbonTabDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
   [ToolboxItem(false)]
   [DesignTimeVisible(false)]
-  public class RibbonTab : Component, ICommand, ICommandSerialize, IJanusXmlLayoutsSupport
+  public class RibbonTab : Component, ICommandContainer, IInvalidatable, IJanusXmlLayoutsSupport
   {
     #region Private Members
 
@@ -94,7 +94,7 @@ namespace Janus.Windows.Ribbon
       this.components = new System.ComponentModel.Container();
     }
 
-    #region ICommand Members
+    #region ICommandContainer Members
 
     string IJanusXmlLayoutsSupport.Identifier
     {
@@ -122,7 +122,7 @@ namespace Janus.Windows.Ribbon
       this.Serialize(writer);
     }
 
-    void ICommand.InsertCommand(int index, CommandBase command)
+    void ICommandContainer.InsertCommand(int index, CommandBase command)
     {
       if (command is RibbonGroup)
       {
@@ -131,101 +131,101 @@ namespace Janus.Windows.Ribbon
       }
     }
 
-    void ICommand.RemoveCore(CommandBase command)
+    void ICommandContainer.RemoveCore(CommandBase command)
     {
       this.groupCollection.RemoveGroup(command);
     }
 
-    void ICommand.CommandAdded(CommandBase command)
+    void ICommandContainer.CommandAdded(CommandBase command)
     {
-      if (this.Ribbon != null) ((ICommand)this.Ribbon).CommandAdded(command);
+      if (this.Ribbon != null) ((ICommandContainer)this.Ribbon).CommandAdded(command);
     }
 
-    void ICommand.CommandRemoved(CommandBase command)
+    void ICommandContainer.CommandRemoved(CommandBase command)
     {
-      if (this.Ribbon != null) ((ICommand)this.Ribbon).CommandRemoved(command);
+      if (this.Ribbon != null) ((ICommandContainer)this.Ribbon).CommandRemoved(command);
     }
 
-    void ICommand.CommandClicked(CommandEventArgs e)
+    void ICommandContainer.CommandClicked(CommandEventArgs e)
     {
-      if (this.Ribbon != null) ((ICommand)this.Ribbon).CommandClicked(e);
+      if (this.Ribbon != null) ((ICommandContainer)this.Ribbon).CommandClicked(e);
     }
 
-    bool ICommand.CommandDropDownClosing(DropDownClosingEventArgs e)
+    bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
     {
-      if (this.Ribbon != null) return ((ICommand)this.Ribbon).CommandDropDownClosing(e);
+      if (this.Ribbon != null) return ((ICommandContainer)this.Ribbon).CommandDropDownClosing(e);
       return false;
     }
 
-    void ICommand.CommandDropDownClosed(CommandEventArgs e)
+    void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
     {
-      if (this.Ribbon != null) ((ICommand)this.Ribbon).CommandDropDownClosed(e);
+      if (this.Ribbon != null) ((ICommandContainer)this.Ribbon).CommandDropDownClosed(e);
     }
 
-    void ICommand.CommandDropDownOpened(CommandEventArgs e)
+    void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
     {
-      if (this.Ribbon != null) ((ICommand)this.Ribbon).CommandDropDownOpened(e);
+      if (this.Ribbon != null) ((ICommandContainer)this.Ribbon).CommandDropDownOpened(e);
     }
 
-    bool ICommand.CommandDropDownOpening(CommandCancelEventArgs e)
+    bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
     {
-      if (this.Ribbon != null) return ((ICommand)this.Ribbon).CommandDropDownOpening(e);
+      if (this.Ribbon != null) return ((ICommandContainer)this.Ribbon).CommandDropDownOpening(e);
       return false;
     }
 
-    Ribbon ICommand.Ribbon
+    Ribbon ICommandContainer.Ribbon
     {
       get { return this.Ribbon; }
     }
 
-    RibbonContextMenu ICommand.RibbonContextMenu
+    RibbonContextMenu ICommandContainer.RibbonContextMenu
     {
       get { return null; }
     }
 
-    CommandType ICommand.CommandType
+    CommandType ICommandContainer.CommandType
     {
       get { return CommandType.RibbonTab; }
     }
 
-    CommandSizeStyle ICommand.DefaultSizeStyle
+    CommandSizeStyle ICommandContainer.DefaultSizeStyle
     {
       get { return CommandSizeStyle.Small; }
     }
 
-    bool ICommand.IsEnabled
+    bool ICommandContainer.IsEnabled
     {
       get { return this.CommandEnabled; }
     }
 
-    BoxStyle ICommand.LayoutDirection
+    BoxStyle ICommandContainer.LayoutDirection
     {
       get { return BoxStyle.Horizontal; }
     }
 
-    void ICommand.CommandDisposed(CommandEventArgs e)
+    void ICommandContainer.CommandDisposed(CommandEventArgs e)
     {
       if (this.Groups.Contains(e.Command as RibbonGroup))
         this.Groups.Remove(e.Command as RibbonGroup);
     }
 
-    bool ICommand.CanBeParentTo(CommandType commandType)
+    bool ICommandContainer.CanBeParentTo(CommandType commandType)
     {
       if (commandType == CommandType.RibbonGroup)
         return true;
       return false;
     }
 
-    CommandCollection ICommand.Commands
+    CommandCollection ICommandContainer.Commands
     {
       get { return null;  }
     }
 
-    void ICommand.CommandCheckedChanged(CommandEventArgs e)
+    void ICommandContainer.CommandCheckedChanged(CommandEventArgs e)
     {
     }
 
-    AccessibleObject ICommand.AccessibilityObject
+    AccessibleObject ICommandContainer.AccessibilityObject
     {
       get { return null; }
     }
@@ -630,7 +630,7 @@ namespace Janus.Windows.Ribbon
     #endregion
     #region OnChanged Members
 
-    void ICommandSerialize.Invalidate()
+    void IInvalidatable.Invalidate()
     {
       Invalidate();
     }

@@ -83,7 +83,7 @@ namespace Janus.Windows.Ribbon
             // argument and false as the flag.
             beb = new CommandCollection(bhy, false);
             bia = new ButtonCommand(global::a.bpk("ᒱᓎᓕᓙᒫᓞᓝᓝᓘᓗ"), global::a.bpk(""));
-            bia.a((JNSA)this);
+            bia.a((ICommandContainer)this);
             bdz = new RibbonTabCollection(this);
             bea = new RibbonContextualTabCollection(this);
             bgi = new RibbonLayoutCollection(this);
@@ -929,7 +929,7 @@ namespace Janus.Windows.Ribbon
                             case Keys.Space:
                                 // Enter and Space are consumed whenever m() is true, even when l()
                                 // is null or its command is disabled; in those cases nothing runs.
-                                // A JNSAM drops down, and a command that is a JNSD gets
+                                // A JNSAM drops down, and a command that is a IMouseEventTarget gets
                                 // InvokeOnClick. Other commands are ignored.
                                 if (m())
                                 {
@@ -939,7 +939,7 @@ namespace Janus.Windows.Ribbon
                                         {
                                             ((JNSAM)l()).DropDown(true);
                                         }
-                                        else if (l().a() is JNSD)
+                                        else if (l().a() is IMouseEventTarget)
                                         {
                                             l().a().InvokeOnClick();
                                         }
@@ -1471,7 +1471,7 @@ namespace Janus.Windows.Ribbon
                 // and the method recurses on it. A null owner does nothing.
                 if (bfp is DropDownCommand)
                 {
-                    JNSA owner = ((CommandBase)bfp).l();
+                    ICommandContainer owner = ((CommandBase)bfp).l();
                     if (owner != null)
                     {
                         if (owner is DropDownCommand)

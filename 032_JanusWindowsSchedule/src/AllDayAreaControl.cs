@@ -17,7 +17,7 @@ namespace Janus.Windows.Schedule
 		private Rectangle previousButtonBounds = Rectangle.Empty;
 		private Rectangle nextButtonBounds = Rectangle.Empty;
 		private Schedule schedule;
-		internal JNSC columns = new JNSC();
+		internal ScheduleDayCollection columns = new ScheduleDayCollection();
 		private System.Windows.Forms.Timer scrollTimer;
 		internal int rowHeight;
 		private DateCollection dates;
@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
             Point point = new Point(e.X, e.Y);
 			// The hot header is tracked only when headers are drawn unthemed in Normal style, or
 			// in PopUp or FlatBorderless style.
-			if ((!schedule.a(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Normal) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
+			if ((!schedule.a(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Regular) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
 			{
 				StorageInfo dayHeader = GetDayHeader(point);
 				this.SetHotHeader(dayHeader);
@@ -102,13 +102,13 @@ namespace Janus.Windows.Schedule
 						// step. The event is consumed in both cases.
 						foreach (ScheduleDay column in columns)
 						{
-							if (column.akl != null)
+							if (column.DatesHeaderScrollDown != null)
 							{
-								if (column.akl.storeBounds.Contains(e.X, e.Y))
+								if (column.DatesHeaderScrollDown.storeBounds.Contains(e.X, e.Y))
 								{
 									if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
-                                        schedule.i(column.a());
+                                        schedule.i(column.Date);
                                     }
                                     else
                                     {
@@ -118,13 +118,13 @@ namespace Janus.Windows.Schedule
 								}
 							}
 
-							if (column.akm != null)
+							if (column.DatesHeaderScrollUp != null)
 							{
-								if (column.akm.storeBounds.Contains(e.X, e.Y))
+								if (column.DatesHeaderScrollUp.storeBounds.Contains(e.X, e.Y))
 								{
                                     if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
-										schedule.i(column.a());
+										schedule.i(column.Date);
                                     }
                                     else
                                     {
@@ -332,7 +332,7 @@ namespace Janus.Windows.Schedule
                             continue;
                         }
 
-                        if (this.schedule.HeaderAppearance != Appearance.Normal ||
+                        if (this.schedule.HeaderAppearance != Appearance.Regular ||
                                 this.schedule.ao())
                         {
                             if (dayHeader.storeBounds.Right < right && dayHeader.storeBounds.Right > left)
@@ -417,7 +417,7 @@ namespace Janus.Windows.Schedule
                                     this.Bounds.Bottom - 1);
                             }
                         }
-                        else if (((this.schedule.HeaderAppearance != Appearance.Normal ||
+                        else if (((this.schedule.HeaderAppearance != Appearance.Regular ||
                                 this.schedule.ao())))
                         {
                             if (ownerHeader.storeBounds.Right < this.displayBounds.Right && ownerHeader.storeBounds.Right > left)
@@ -664,7 +664,7 @@ namespace Janus.Windows.Schedule
 
             int currentWidth = this.columnWidth;
 
-            this.columns.bcl();
+            this.columns.Clear();
             int ownerCount = this.schedule.jk.Count;
             int dayExtraWidth = 0;
 
@@ -684,7 +684,7 @@ namespace Janus.Windows.Schedule
                     }
 
                     ScheduleDay column = new ScheduleDay(date1);
-                    column.ale = new Rectangle(columnLeft,
+                    column.Bounds = new Rectangle(columnLeft,
                         columnTop,
                         currentWidth * ownerCount + dayExtraWidth,
                         columnHeight);
@@ -694,13 +694,13 @@ namespace Janus.Windows.Schedule
                         currentWidth * ownerCount + dayExtraWidth,
                         this.rowHeight);
 
-                    this.columns.a(column);
+                    this.columns.Add(column);
                     columnLeft += currentWidth * ownerCount + dayExtraWidth;
 
                     StorageInfo header = new StorageInfo(headerBounds, String.Empty);
                     header.setDate(date1); 
                     this.dayHeaders.addItem(header);
-                    column.akk = header;
+                    column.Header = header;
                 }
             }
             else
@@ -720,7 +720,7 @@ namespace Janus.Windows.Schedule
                     }
 
                     ScheduleDay column = new ScheduleDay(date1);
-                    column.ale = new Rectangle(columnLeft, 
+                    column.Bounds = new Rectangle(columnLeft, 
                         columnTop,
                         currentWidth + extraWidth, 
                         columnHeight);
@@ -729,13 +729,13 @@ namespace Janus.Windows.Schedule
                         headerTop,
                         currentWidth + extraWidth, 
                         this.rowHeight);
-                    this.columns.a(column);
+                    this.columns.Add(column);
                     columnLeft += currentWidth + extraWidth;
 
                     StorageInfo header = new StorageInfo(headerBounds, String.Empty);
                     header.setDate(date1);
                     this.dayHeaders.addItem(header);
-                    column.akk = header;
+                    column.Header = header;
                 }
             }
 
@@ -901,23 +901,23 @@ namespace Janus.Windows.Schedule
 
             // Each column with hidden appointments gets 13x13 arrow boxes at its top-right and
             // bottom-right corners. OnMouseDown and OnPaint use these for hit testing and drawing.
-            foreach (ScheduleDay hiddenRange in this.schedule.mn)
+            foreach (ScheduleDay hiddenRange in this.schedule.helper3)
             {
-                ScheduleDay range = this.columns.a(hiddenRange.a(), hiddenRange.a());
+                ScheduleDay range = this.columns.GetDay(hiddenRange.Date, hiddenRange.Owner);
                 if (range != null)
                 {
-                    if (hiddenRange.c())
+                    if (hiddenRange.ProceedExceededCell)
                     {
-                        Rectangle r1 = new Rectangle(range.ale.Right - 16, 
-                            range.ale.Top + 2, 13, 13);
-                        range.akm = new StorageInfo(hiddenRange.a(), r1);
+                        Rectangle r1 = new Rectangle(range.Bounds.Right - 16, 
+                            range.Bounds.Top + 2, 13, 13);
+                        range.DatesHeaderScrollUp = new StorageInfo(hiddenRange.Date, r1);
                     }
 
-                    if (hiddenRange.d())
+                    if (hiddenRange.ProceedExceededCellDown)
                     {
-                        Rectangle r2 = new Rectangle(range.ale.Right - 16, 
-                            range.ale.Bottom - 15, 13, 13);
-                        range.akl = new StorageInfo(hiddenRange.a(), r2);
+                        Rectangle r2 = new Rectangle(range.Bounds.Right - 16, 
+                            range.Bounds.Bottom - 15, 13, 13);
+                        range.DatesHeaderScrollDown = new StorageInfo(hiddenRange.Date, r2);
                     }
                 }
             }
@@ -930,12 +930,12 @@ namespace Janus.Windows.Schedule
             // Paging happens only when a row limit is set and a scroll bar exists. If the
             // appointment is not listed, index ends up equal to the list count.
             if (this.schedule.MaxAllDayRows > 0 && this.verticalScrollBar != null &&
-                this.schedule != null && this.schedule.ou != null)
+                this.schedule != null && this.schedule.list7 != null)
             {
                 int index = 0;
-                foreach (JNSAZ item in this.schedule.ou)
+                foreach (AppointmentDrawer item in this.schedule.list7)
                 {
-                    if ((object)item.a() == (object)appointment)
+                    if ((object)item.Appointment == (object)appointment)
                     {
                         break;
                     }
@@ -1146,22 +1146,22 @@ namespace Janus.Windows.Schedule
             {
                 foreach (ScheduleDay column in this.columns)
                 {
-                    ScheduleDay column2 = this.columns.a(column.a(), column.a());
+                    ScheduleDay column2 = this.columns.GetDay(column.Date, column.Owner);
                     if (column2 != null)
                     {
-                        if (column.akm != null)
+                        if (column.DatesHeaderScrollUp != null)
                         {
                             this.schedule.aM().a(e.Graphics,
-                                column.akm.storeBounds,
+                                column.DatesHeaderScrollUp.storeBounds,
                                 -1,
-                                column.akm.a());
+                                column.DatesHeaderScrollUp.a());
                         }
-                        if (column.akl != null)
+                        if (column.DatesHeaderScrollDown != null)
                         {
                             this.schedule.aM().a(e.Graphics,
-                                column.akl.storeBounds,
+                                column.DatesHeaderScrollDown.storeBounds,
                                 1,
-                                column.akl.a());
+                                column.DatesHeaderScrollDown.a());
                         }
                     }
                 }
@@ -1190,41 +1190,41 @@ namespace Janus.Windows.Schedule
 
         private void OnPaintAppointments(Graphics g, System.Drawing.Rectangle clip)
         {
-            foreach (JNSAZ app in this.schedule.ou)
+            foreach (AppointmentDrawer app in this.schedule.list7)
             {
                 // Appointments that are not visible, or whose bounds fall below the control or up
                 // into the header rows, are treated as hidden. Their bounds are cleared so hit
                 // testing cannot find them, and the hidden flag drives the more-appointments
                 // indicator after this method returns.
-                if (!app.ayd || app.ayg.Bottom > this.displayBounds.Bottom ||
-                    app.ayg.Top < this.displayBounds.Top + this.headerHeight)
+                if (!app.Visible || app.Bounds.Bottom > this.displayBounds.Bottom ||
+                    app.Bounds.Top < this.displayBounds.Top + this.headerHeight)
                 {
-                    if (app.ayd)
+                    if (app.Visible)
                     {
-                        app.ayd = false;
+                        app.Visible = false;
                     }
 
                     this.hasHiddenAppointments = true;
-                    app.ayg = Rectangle.Empty;
+                    app.Bounds = Rectangle.Empty;
                 }
                 else
                 {
-                    Rectangle bounds = System.Drawing.Rectangle.Intersect(clip, app.ayg);
+                    Rectangle bounds = System.Drawing.Rectangle.Intersect(clip, app.Bounds);
                     // Only appointments that overlap the repaint rectangle and start at or right
                     // of the all-day area are drawn. This keeps appointments from painting over
                     // the left day panel.
-                    if(bounds.IsEmpty == false && app.ayg.Left >= allDayAreaBounds.Left)
+                    if(bounds.IsEmpty == false && app.Bounds.Left >= allDayAreaBounds.Left)
                     {
                         DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, 
                             this.schedule, 
                             OwnerDrawnArea.Appointments,
-                            app.ayg, 
-                            app.a());
+                            app.Bounds, 
+                            app.Appointment);
 
                         this.schedule.RaiseDrawScheduleArea(drawArgs);
                         if (!drawArgs.Handled)
                         {
-                            app.b(g);
+                            app.Draw(g);
                         }
                     }
                 }
@@ -1572,7 +1572,7 @@ namespace Janus.Windows.Schedule
                 }
                 // In Normal style the button grows by one pixel to overlap the header borders. It
                 // is then pulled back at the control edges so it stays inside.
-                if (this.schedule.HeaderAppearance == Appearance.Normal)
+                if (this.schedule.HeaderAppearance == Appearance.Regular)
                 {
                     rectangle.Inflate(1, 1);
                     if (rectangle.Left <= this.GetLeftDayPanelWidth())

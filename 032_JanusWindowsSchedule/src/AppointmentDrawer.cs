@@ -84,6 +84,12 @@ namespace Janus.Windows.Schedule
         public bool SpansMultipleDays;
 
         public bool OmitTimeText = true;
+        // the top of the appointment's row in a week or month cell
+        internal int RowTop;
+        // the start and end times are drawn as clocks rather than as text
+        internal bool ShowClocks;
+        // the appointment is to be drawn again at the next paint
+        internal bool NeedsRedraw;
 
         private Rectangle clockBounds = Rectangle.Empty;
 
@@ -579,11 +585,11 @@ namespace Janus.Windows.Schedule
             // the schedule can tell the two edit areas apart.
             if ((schedule.View == ScheduleView.WorkWeek) && allDay)
             {
-                schedule.ou.Add(this);
+                schedule.list7.Add(this);
             }
             else
             {
-                schedule.ot.Add(this);
+                schedule.list6.Add(this);
             }
             schedule.a(this, "");
             IsNewAppointment = false;
@@ -602,6 +608,18 @@ namespace Janus.Windows.Schedule
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// Forgets what the last layout pass found about the parts of the appointment outside the
+        /// visible days: it starts and ends in view again until the next pass says otherwise.
+        /// </summary>
+        internal void ResetOffScreenState()
+        {
+            ShowStart = true;
+            ShowEnd = true;
+            ContinuesBefore = false;
+            ContinuesAfter = false;
         }
 
         /// <summary>

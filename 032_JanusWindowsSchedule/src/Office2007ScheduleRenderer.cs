@@ -454,7 +454,7 @@ namespace Janus.Windows.Schedule
 		/// whose width or height is not positive is not painted.
 		/// </summary>
 		public void PaintTag(
-			Graphics g, JNSAZ tag, Rectangle r,
+			Graphics g, AppointmentDrawer tag, Rectangle r,
 			ScheduleFormatStyle Format, Color tagColor, bool selected,
 			bool paintBackground, TimeSpan duration, int scrollInterval)
 		{
@@ -466,7 +466,7 @@ namespace Janus.Windows.Schedule
 
             // Busy tags ignore the format colours and use the busy colours at alpha 95, so the
             // background shows through.
-            if (tag.ayc)
+            if (tag.AllDay)
             {
                 backgroundNormal = Color.FromArgb(95, tag_BusyBackground);
                 backgroundNormalGradient = Color.FromArgb(95, tag_BusyBackgroundGradient);
@@ -478,7 +478,7 @@ namespace Janus.Windows.Schedule
                 // alpha 186, making it slightly translucent.
                 if (backgroundNormal.IsEmpty && backgroundNormalGradient.IsEmpty)
                 {
-                    if (tag.a() == ScheduleView.MonthView || tag.ayc)
+                    if (tag.View == ScheduleView.MonthView || tag.AllDay)
                     {
                         backgroundNormal = Color.FromArgb(186, tag_Background);
                         backgroundNormalGradient = Color.FromArgb(186, tag_BackgroundGradient);
@@ -507,7 +507,7 @@ namespace Janus.Windows.Schedule
             //Finished Background color and border Color.
 
 		    
-			GraphicsPath path = GetTagPath(r, (int) duration.TotalMinutes, scrollInterval, tag.a(), tag.ayl);
+			GraphicsPath path = GetTagPath(r, (int) duration.TotalMinutes, scrollInterval, tag.View, tag.SpansMultipleDays);
 			Brush brush = null;
 
 		    // LinearGradientBrush throws on an empty rectangle, so the method returns before any
@@ -526,7 +526,7 @@ namespace Janus.Windows.Schedule
 			bool paintedFlag = false;
 			// A tag colour of Color.Blue counts as no flag; the flag is painted only in day/week
 			// view.
-			if (!tagColor.IsEmpty && tagColor!= Color.Blue && tag.a() == ScheduleView.DayAndWeekView)
+			if (!tagColor.IsEmpty && tagColor!= Color.Blue && tag.View == ScheduleView.DayAndWeekView)
 			{
 				// Tags shorter than one scroll interval get a flag sized to their share of the
 				// row, with at least 5 px. For example, a 10-minute tag with a 30-minute interval
@@ -554,7 +554,7 @@ namespace Janus.Windows.Schedule
 				paintedFlag = true;
 			}
 
-            PaintTagBorder(g, r, borderColor, borderColorGradient, paintedFlag, selected, tag.d(), tag.g(), isBusyTag, tag.a() == ScheduleView.DayAndWeekView && !tag.a(), (int)duration.TotalMinutes, scrollInterval, tag.ayl);
+            PaintTagBorder(g, r, borderColor, borderColorGradient, paintedFlag, selected, tag.ShowStart, tag.ShowEnd, isBusyTag, tag.View == ScheduleView.DayAndWeekView && !tag.AllDay, (int)duration.TotalMinutes, scrollInterval, tag.SpansMultipleDays);
 
             path.Dispose();
             brush.Dispose();

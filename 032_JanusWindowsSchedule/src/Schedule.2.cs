@@ -40,7 +40,7 @@ namespace Janus.Windows.Schedule
 		/// All params are for internal use.
 		/// </remarks>
 		private void PlaceNextAppointment(ScheduleAppointment[] appsTempAss, ScheduleAppointment appTime, DateTime dateInstance,
-			DateToPaint dayNows)
+			ScheduleDay dayNows)
 		{
 			// The Office 2007 style indexes slots one per minute, so it has its own placement and
 			// returns before the slot arithmetic below runs.
@@ -136,7 +136,7 @@ namespace Janus.Windows.Schedule
 		/// All params are for internal use.
 		/// </remarks>
 		private void PlaceNextAppointmentOffice2007(ScheduleAppointment[] appsTempAss, ScheduleAppointment appTime, DateTime dateInstance,
-												  DateToPaint dayNows)
+												  ScheduleDay dayNows)
 		{
 			int lengthInMinutes, startTimeInMinutes, columnsNumber, ikBigY,
 				startAt, j, prefferedCol;
@@ -276,8 +276,8 @@ namespace Janus.Windows.Schedule
 				try {
 					// Every rectangle is cleared first, so an appointment that is not laid out in
 					// this pass keeps an empty rectangle and is not painted.
-					foreach (ApplayoutAppointment appInCache in ot) {
-						appInCache.PaintingRect = Rectangle.Empty;
+					foreach (AppointmentDrawer appInCache in list6) {
+						appInCache.Bounds = Rectangle.Empty;
 						appInCache.ResetOffScreenState();
 					}
 				} catch { }
@@ -287,7 +287,7 @@ namespace Janus.Windows.Schedule
 				Rectangle clRect = this.ClientRectangle;
 				clRect.Y += jz;
 				clRect.Height -= jz;
-				foreach (DateToPaint inAss in this.mn)
+				foreach (ScheduleDay inAss in this.helper3)
 				{
 					inAss.ProceedExceededCell = false;
 					inAss.ProceedExceededCellDown = false;
@@ -300,7 +300,7 @@ namespace Janus.Windows.Schedule
 					// The appointments come from op for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
 					// also stored in kd.
-					if (IsGroupedByOwner())
+					if (IsOwnerView())
 					{
 						applicableApps = op.OverlappingAppts(inAss.Date, inAss.Owner).SortingCache;
 					}
@@ -327,13 +327,13 @@ namespace Janus.Windows.Schedule
 
 						PlaceNextAppointment(this.appointmentArray, scheduleAppointment, inAss.Date, inAss);
 					}
-					// The second pass runs only over the ot entries that belong to this day and
+					// The second pass runs only over the list6 entries that belong to this day and
 					// owner, and turns their array positions into rectangles.
-					foreach (ApplayoutAppointment curAppG in this.ot)
+					foreach (AppointmentDrawer curAppG in this.list6)
 					{
 						if (curAppG.Date == inAss.Date && curAppG.Owner == inAss.Owner)
 						{
-							ScheduleAppointment sApp = curAppG.ScheduleAppointment;
+							ScheduleAppointment sApp = curAppG.Appointment;
 							int sOffsetLeft = 0;
 							int maxWidthX = 0;
 							int sFindCol = sApp.apz;
@@ -357,8 +357,8 @@ namespace Janus.Windows.Schedule
 							// The width starts at the day's width plus hg and the left edge at the
 							// day's left minus hg. Office 2007 then trims 11 pixels and shifts the
 							// left edge by 1.
-							maxWidthX = inAss.DisplayRectangle.Width + hg;
-							sOffsetLeft = inAss.DisplayRectangle.Left - hg;
+							maxWidthX = inAss.Bounds.Width + hg;
+							sOffsetLeft = inAss.Bounds.Left - hg;
 
 							if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 							{
@@ -392,11 +392,11 @@ namespace Janus.Windows.Schedule
 							// when the start is scrolled above the area.
 							if (sApp.BoundsTop < (jz + this.ClientRectangle.Top))
 							{
-								curAppG.StartVisible = false;
+								curAppG.ShowStart = false;
 							}
 							else
 							{
-								curAppG.StartVisible = true;
+								curAppG.ShowStart = true;
 							}
 
 							// Clips the rectangle to the area below jz, then caps the right edge
@@ -404,18 +404,18 @@ namespace Janus.Windows.Schedule
 							curRect = Rectangle.Intersect(clRect, curRect);
 
 							// adjust width to not get over the border of the hour column.
-							if (curRect.Right > (inAss.DisplayRectangle.Right - hg))
+							if (curRect.Right > (inAss.Bounds.Right - hg))
 							{
-								curRect.Width = (Math.Max(0, inAss.DisplayRectangle.Right - curRect.X - hg));
+								curRect.Width = (Math.Max(0, inAss.Bounds.Right - curRect.X - hg));
 							}
 
 							if (curRect.Height > 0 && curRect.Width > 0)
 							{
-								curAppG.PaintingRect = curRect;
+								curAppG.Bounds = curRect;
 
 								// When lw refers to this appointment, its inverted outline is
 								// drawn at once with a new Graphics.
-								if (this.lw != null && this.lw.Object == curAppG.ScheduleAppointment)
+								if (this.lw != null && this.lw.Object == curAppG.Appointment)
 								{
 									using (Graphics workingGraphics = this.CreateGraphics())
 									{
@@ -425,7 +425,7 @@ namespace Janus.Windows.Schedule
 							}
 							else
 							{
-								curAppG.PaintingRect = Rectangle.Empty;
+								curAppG.Bounds = Rectangle.Empty;
 							}
 
 							// Uses the unclipped bounds. A top within 2 pixels of the area's
@@ -471,12 +471,12 @@ namespace Janus.Windows.Schedule
 				else
 				{
 					// paint office 2007 style scrolling
-					foreach (DateToPaint onDTPaint in this.mn)
+					foreach (ScheduleDay onDTPaint in this.helper3)
 					{
 						if (onDTPaint.ProceedExceededCell)
 						{
-							Rectangle offStateUP = new Rectangle(onDTPaint.DisplayRectangle.Right - 16, onDTPaint.DisplayRectangle.Top + 2, 13, 13);
-							onDTPaint.DatesHeaderScrollUp = new ThumbDescriptionQuery(onDTPaint.Date, offStateUP);
+							Rectangle offStateUP = new Rectangle(onDTPaint.Bounds.Right - 16, onDTPaint.Bounds.Top + 2, 13, 13);
+							onDTPaint.DatesHeaderScrollUp = new StorageInfo(onDTPaint.Date, offStateUP);
 						}
 						else
 						{
@@ -485,8 +485,8 @@ namespace Janus.Windows.Schedule
 
 						if (onDTPaint.ProceedExceededCellDown)
 						{
-							Rectangle offStateDN = new Rectangle(onDTPaint.DisplayRectangle.Right - 16, onDTPaint.DisplayRectangle.Bottom - 15, 13, 13);
-							onDTPaint.DatesHeaderScrollDown = new ThumbDescriptionQuery(onDTPaint.Date, offStateDN);
+							Rectangle offStateDN = new Rectangle(onDTPaint.Bounds.Right - 16, onDTPaint.Bounds.Bottom - 15, 13, 13);
+							onDTPaint.DatesHeaderScrollDown = new StorageInfo(onDTPaint.Date, offStateDN);
 						}
 						else
 						{
@@ -501,34 +501,34 @@ namespace Janus.Windows.Schedule
 				this.AdjustAppSizes(0);
 				this.RefreshScrollState();
 				this.ov = 0;
-				foreach (ApplayoutAppointment visibleApp in this.ot)
+				foreach (AppointmentDrawer visibleApp in this.list6)
 				{
 					// Rectangles starting left of ml - 6 are dropped. The others get their inner
 					// layout and are cut at the bottom of clRect, with EndVisible recording
 					// whether the end still shows.
-					if (visibleApp.PaintingRect.Left > this.ml - 6)
+					if (visibleApp.Bounds.Left > this.ml - 6)
 					{
-						visibleApp.CalculateLayout();
-						if (visibleApp.PaintingRect.Bottom > clRect.Bottom)
+						visibleApp.UpdateLayout();
+						if (visibleApp.Bounds.Bottom > clRect.Bottom)
 						{
-							visibleApp.PaintingRect.Height = clRect.Bottom - visibleApp.PaintingRect.Top;
-							visibleApp.EndVisible = false;
+							visibleApp.Bounds.Height = clRect.Bottom - visibleApp.Bounds.Top;
+							visibleApp.ShowEnd = false;
 						}
 						else
 						{
-							visibleApp.EndVisible = true;
+							visibleApp.ShowEnd = true;
 						}
 						visibleApp.NeedsRedraw = true;
 					}
 					else
 					{
-						visibleApp.PaintingRect = Rectangle.Empty;
+						visibleApp.Bounds = Rectangle.Empty;
 					}
 
 					// Any rectangle reaching past the client area's right edge is dropped as well.
-					if (visibleApp.PaintingRect.Right > this.ClientRectangle.Right)
+					if (visibleApp.Bounds.Right > this.ClientRectangle.Right)
 					{
-						visibleApp.PaintingRect = Rectangle.Empty;
+						visibleApp.Bounds = Rectangle.Empty;
 					}
 				}
 
@@ -546,7 +546,7 @@ namespace Janus.Windows.Schedule
 					// In Office 2007 DayView with no appointments at all, the find-appointment
 					// buttons are painted if ShowFindAppointmentButtons is set. Otherwise the
 					// all-day area is repainted.
-					if (ot.Count == 0 && ou.Count == 0 && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 && ShowFindAppointmentButtons)
+					if (list6.Count == 0 && list7.Count == 0 && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 && ShowFindAppointmentButtons)
 					{
 						using (Graphics workingGraphics = this.CreateGraphics())
 						{
@@ -574,19 +574,19 @@ namespace Janus.Windows.Schedule
 			// Office 2007 stores a thumb for each day with hidden appointments, while the classic
 			// style paints its button at once using the mode in ox. Days without hidden
 			// appointments have their flag and thumb cleared.
-			foreach (DateToPaint inAss in this.mn)
+			foreach (ScheduleDay inAss in this.helper3)
 			{
 				if (inAss.HasHiddenAppointments)
 				{
 					if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 					{
-						offStateDN = new Rectangle(inAss.DisplayRectangle.Right - 16, inAss.DisplayRectangle.Bottom - 15, 13, 13);
+						offStateDN = new Rectangle(inAss.Bounds.Right - 16, inAss.Bounds.Bottom - 15, 13, 13);
 						inAss.ProceedExceededCellDown = true;
-						inAss.DatesHeaderScrollDown = new ThumbDescriptionQuery(inAss.Date, offStateDN);
+						inAss.DatesHeaderScrollDown = new StorageInfo(inAss.Date, offStateDN);
 					}
 					else
 					{
-						offStateDN = new Rectangle(inAss.DisplayRectangle.Right - 21, inAss.DisplayRectangle.Bottom - 9, 20, 8);
+						offStateDN = new Rectangle(inAss.Bounds.Right - 21, inAss.Bounds.Bottom - 9, 20, 8);
 						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, ox);
 					}
 				}
@@ -611,12 +611,12 @@ namespace Janus.Windows.Schedule
 		/// </returns>
 		private int GetFreeTop(int x, int y)
 		{
-			// Tests a single point at the left edge against every ou rectangle. On a hit it moves
+			// Tests a single point at the left edge against every list7 rectangle. On a hit it moves
 			// down one row of lj + hn and tries again, so the result is the first free row.
 			// Example with lj 20 and hn 2: an occupied y of 21 becomes 43.
-			foreach (ApplayoutAppointment KspsPoint in this.ou)
+			foreach (AppointmentDrawer KspsPoint in this.list7)
 			{
-				if (KspsPoint.PaintingRect.Contains(x, y))
+				if (KspsPoint.Bounds.Contains(x, y))
 				{
 					y += lj + hn;
 					return GetFreeTop(x, y);
@@ -659,7 +659,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		/// <param name="aApp"></param>
 		/// <param name="fromDate">The first day the appointment is laid out from.</param>
-		private void AllDayLayoutByOwner(ApplayoutAppointment aApp, DateTime fromDate)
+		private void AllDayLayoutByOwner(AppointmentDrawer aApp, DateTime fromDate)
 		{
 			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
 			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
@@ -669,15 +669,15 @@ namespace Janus.Windows.Schedule
 			int hSkip = this.hg;
 			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
 			pxAllCol = pxAllCol + hSkip;
-			ScheduleAppointment aVal = aApp.ScheduleAppointment;
+			ScheduleAppointment aVal = aApp.Appointment;
 			DateTime tossIn = aVal.EndTime;
 			bool bDoSched = false;
 			bool eDoSched = false;
 			DateTime dayDate;
-			ApplayoutAppointment nextApp;
-			foreach (DateToPaint ksdd in this.mn)
+			AppointmentDrawer nextApp;
+			foreach (ScheduleDay ksdd in this.helper3)
 			{
-				if (ksdd.Owner.Matches(aVal.Owner))
+				if (ksdd.Owner.a(aVal.Owner))
 				{
 					dayDate = ksdd.Date;
 					// bDoSched marks the appointment's first day. eDoSched marks a day in which
@@ -759,21 +759,21 @@ namespace Janus.Windows.Schedule
 		/// <param name="startsHere">True if the appointment starts on the laid out day.</param>
 		/// <param name="endsHere">True if the appointment ends on the laid out day.</param>
 		/// <param name="left"></param>
-		private void PlaceAllDayLayout(ApplayoutAppointment aApp, int width, bool startsHere, bool endsHere, int left)
+		private void PlaceAllDayLayout(AppointmentDrawer aApp, int width, bool startsHere, bool endsHere, int left)
 		{
 			// The row search starts one row below the client top, one row lower when grouped and
 			// qx is set, and moves up hl rows.
 			int sY = this.lj + ClientRectangle.Top + 1;
-			if (IsGroupedByOwner() && qx)
+			if (IsOwnerView() && qx)
 			{
 				sY += lj;
 			}
 
 			sY -= this.hl * this.lj;
 			this.kc = this.GetFreeTop(left, sY);
-			aApp.PaintingRect = new Rectangle(left, this.kc, width, this.lj);
+			aApp.Bounds = new Rectangle(left, this.kc, width, this.lj);
 
-			if (this.lw != null && this.lw.Object == aApp.ScheduleAppointment)
+			if (this.lw != null && this.lw.Object == aApp.Appointment)
 			{
 				using (Graphics workingGraphics = this.CreateGraphics())
 				{
@@ -781,22 +781,22 @@ namespace Janus.Windows.Schedule
 				}
 			}
 
-			aApp.StartsHere = startsHere;
-			aApp.EndsHere = endsHere;
+			aApp.ShowStart = startsHere;
+			aApp.ShowEnd = endsHere;
 			// ContinuedFromPrevious and ContinuesToNext are only ever set to true here, never
 			// cleared.
 			if (!startsHere)
 			{
-				aApp.ContinuedFromPrevious = true;
+				aApp.ContinuesBefore = true;
 			}
 
 			if (!endsHere)
 			{
-				aApp.ContinuesToNext = true;
+				aApp.ContinuesAfter = true;
 			}
 
 			// Segments ending left of ml are not marked for redraw.
-			if (aApp.PaintingRect.Right >= this.ml)
+			if (aApp.Bounds.Right >= this.ml)
 			{
 				aApp.NeedsRedraw = true;
 			}
@@ -806,13 +806,13 @@ namespace Janus.Windows.Schedule
 		/// Applies the layout of an all-day appointment.
 		/// </summary>
 		/// <param name="appTime"></param>
-		private void AllDayLayout(ApplayoutAppointment appTime)
+		private void AllDayLayout(AppointmentDrawer appTime)
 		{
 			// Grouped views lay out one segment per day. The code below builds a single rectangle
 			// across all visible days.
-			if (IsGroupedByOwner())
+			if (IsOwnerView())
 			{
-				this.AllDayLayoutByOwner(appTime, appTime.ScheduleAppointment.startTime.Date);
+				this.AllDayLayoutByOwner(appTime, appTime.Appointment.startTime.Date);
 				return;
 			}
 
@@ -823,19 +823,19 @@ namespace Janus.Windows.Schedule
 			int cacheHsep = this.ml - this.hg;
 			cacheHsep += pwSkip;
 
-			ScheduleAppointment app = appTime.ScheduleAppointment;
+			ScheduleAppointment app = appTime.Appointment;
 			System.DateTime ending = app.EndTime;
 			bool mid = false;
 			bool end = false;
 			System.DateTime curY, actDay;
 			System.DateTime startDT = app.StartTime;
 			curY = startDT.Date;
-			actDay = this.mn.GetDay(0).Date;
+			actDay = this.helper3.GetDay(0).Date;
 			// The walk starts at the first day, or at day ms when not all days are shown as
 			// columns and rg and ms are positive.
-			if (DayColumns < this.mn.Count && rg > 0 && this.ms > 0)
+			if (DayColumns < this.helper3.Count && rg > 0 && this.ms > 0)
 			{
-				actDay = this.mn.GetDay(ms).Date;
+				actDay = this.helper3.GetDay(ms).Date;
 			}
 
 			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
@@ -887,7 +887,7 @@ namespace Janus.Windows.Schedule
 			}
 
 			int sY = this.lj + ClientRectangle.Top + 1;
-			if (IsGroupedByOwner() && qx)
+			if (IsOwnerView() && qx)
 			{
 				sY += lj;
 			}
@@ -895,9 +895,9 @@ namespace Janus.Windows.Schedule
 			// Unlike PlaceAllDayLayout, the upward move uses the full row pitch of lj + hn.
 			sY -= this.hl * (this.lj + this.hn);
 			this.kc = this.GetFreeTop(cacheHsep, sY);
-			appTime.PaintingRect = new Rectangle(cacheHsep, this.kc, otherColumn, this.lj);
+			appTime.Bounds = new Rectangle(cacheHsep, this.kc, otherColumn, this.lj);
 			{
-				if (this.lw != null && this.lw.Object == appTime.ScheduleAppointment)
+				if (this.lw != null && this.lw.Object == appTime.Appointment)
 				{
 					using (Graphics workingGraphics = this.CreateGraphics())
 					{
@@ -905,16 +905,16 @@ namespace Janus.Windows.Schedule
 					}
 				}
 
-				appTime.StartsHere = mid;
-				appTime.EndsHere = end;
+				appTime.ShowStart = mid;
+				appTime.ShowEnd = end;
 				if (!mid)
 				{
-					appTime.ContinuedFromPrevious = true;
+					appTime.ContinuesBefore = true;
 				}
 
 				if (!end)
 				{
-					appTime.ContinuesToNext = true;
+					appTime.ContinuesAfter = true;
 				}
 
 				appTime.NeedsRedraw = true;
@@ -1096,10 +1096,10 @@ namespace Janus.Windows.Schedule
 		/// </returns>
 		private int GetFreeTopBelow(int x, int y)
 		{
-			// Like GetFreeTop, but it checks the ot rectangles one pixel below y.
-			foreach (ApplayoutAppointment KspsPoint in this.ot)
+			// Like GetFreeTop, but it checks the list6 rectangles one pixel below y.
+			foreach (AppointmentDrawer KspsPoint in this.list6)
 			{
-				if (KspsPoint.PaintingRect.Contains(x, y + 1))
+				if (KspsPoint.Bounds.Contains(x, y + 1))
 				{
 					y += lj + hn;
 					return GetFreeTopBelow(x, y);
@@ -1121,28 +1121,28 @@ namespace Janus.Windows.Schedule
 
 			// Hidden-appointment flags and rectangles are cleared before layout, so
 			// SetScrollUpDownApps only sees this pass's state.
-			foreach (DateToPaint dayToReset in this.mn)
+			foreach (ScheduleDay dayToReset in this.helper3)
 			{
 				dayToReset.HasHiddenAppointments = false;
 			}
 
-			foreach (ApplayoutAppointment appToReset in this.ot)
+			foreach (AppointmentDrawer appToReset in this.list6)
 			{
-				appToReset.PaintingRect = Rectangle.Empty;
+				appToReset.Bounds = Rectangle.Empty;
 				appToReset.ResetOffScreenState();
 			}
 
 			DateTime outCall;
 			int left, top;
-			ApplayoutAppointment twoByFour;
+			AppointmentDrawer twoByFour;
 			DateRange nominaltotal;
 			if (this.jy)
 			{
 				// The range ends the day after the last shown day, so appointments on that day are
 				// fetched. pq filters them when grouped or when CurrentOwner is set, and jy is
 				// cleared after the fetch.
-				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date.AddDays(1));
-				if (IsGroupedByOwner() || CurrentOwner != null)
+				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date.AddDays(1));
+				if (IsOwnerView() || CurrentOwner != null)
 				{
 					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, pq);
 				}
@@ -1159,7 +1159,7 @@ namespace Janus.Windows.Schedule
 
 			foreach (ScheduleAppointment wsTe in this.kd)
 			{
-				foreach (DateToPaint dtanow in this.mn)
+				foreach (ScheduleDay dtanow in this.helper3)
 				{
 					// An end at exactly midnight after the start is moved back a day, so the
 					// appointment does not show on that next day. Example: 9:00 on D1 to 00:00 on
@@ -1175,25 +1175,25 @@ namespace Janus.Windows.Schedule
 
 					if (dtanow.Date >= wsTe.StartTime.Date && dtanow.Date <= outCall)
 					{
-						left = dtanow.DisplayRectangle.Left;
-						top = dtanow.DisplayRectangle.Top + lj + hn;
+						left = dtanow.Bounds.Left;
+						top = dtanow.Bounds.Top + lj + hn;
 						twoByFour = this.CreateMonthLayout(left, top, dtanow, wsTe, WeekFont, false);
 						// CreateMonthLayout may return null, and then the day is skipped.
 						// Otherwise the entry gets a row inset 4 pixels on each side.
 						if (twoByFour != null)
 						{
-							twoByFour.PaintingRect = new Rectangle(dtanow.DisplayRectangle.Left + 4, twoByFour.RowTop, dtanow.DisplayRectangle.Width - 8, lj);
+							twoByFour.Bounds = new Rectangle(dtanow.Bounds.Left + 4, twoByFour.RowTop, dtanow.Bounds.Width - 8, lj);
 							if (dtanow.Date != wsTe.StartTime.Date)
 							{
-								twoByFour.StartsHere = false;
+								twoByFour.ShowStart = false;
 							}
 
 							if (dtanow.Date != outCall.Date)
 							{
-								twoByFour.EndsHere = false;
+								twoByFour.ShowEnd = false;
 							}
 
-							if (this.lw != null && this.lw.Object == twoByFour.ScheduleAppointment)
+							if (this.lw != null && this.lw.Object == twoByFour.Appointment)
 							{
 								using (Graphics workingGraphics = this.CreateGraphics())
 								{
@@ -1355,10 +1355,10 @@ namespace Janus.Windows.Schedule
 				this.mj.HasResizeHandle = false;
 			}
 
-			foreach (ApplayoutAppointment inAssNow in this.ou)
+			foreach (AppointmentDrawer inAssNow in this.list7)
 			{
 				inAssNow.NeedsRedraw = false;
-				inAssNow.PaintingRect = Rectangle.Empty;
+				inAssNow.Bounds = Rectangle.Empty;
 				inAssNow.ResetOffScreenState();
 			}
 
@@ -1377,14 +1377,14 @@ namespace Janus.Windows.Schedule
 				return false;
 			}
 
-			ApplayoutAppointment allDayApp;
+			AppointmentDrawer allDayApp;
 			DateRange nominaltotal;
 			if (this.jy)
 			{
 				// Unlike month view, this range ends at the last day. pq is applied only when not
 				// grouped and CurrentOwner is set. jy is not cleared here.
-				nominaltotal = new DateRange(this.mn.GetDay(0).Date, this.mn.GetDay(this.mn.Count - 1).Date);
-				if (!IsGroupedByOwner() && CurrentOwner != null)
+				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date);
+				if (!IsOwnerView() && CurrentOwner != null)
 				{
 					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, pq);
 				}
@@ -1408,9 +1408,9 @@ namespace Janus.Windows.Schedule
 					if (allDayApp != null)
 					{
 						this.AllDayLayout(allDayApp);
-						if (allDayApp.PaintingRect.Left + 1 < this.ml - this.hn || allDayApp.PaintingRect.Left + 1 > this.ClientRectangle.Right)
+						if (allDayApp.Bounds.Left + 1 < this.ml - this.hn || allDayApp.Bounds.Left + 1 > this.ClientRectangle.Right)
 						{
-							allDayApp.PaintingRect = Rectangle.Empty;
+							allDayApp.Bounds = Rectangle.Empty;
 						}
 
 						if (this.mj != null)

@@ -3,7 +3,7 @@
  * fills the text of the headers and labels drawn around them. UpdateUI dispatches to the day
  * drawer, the month layout or the week layout, creating a Graphics when none is passed and
  * disposing only the one it created. Both layouts walk the dates in jq, reuse a matching cell from
- * mp or create one, and collect the cells in mn. Headers go into hm and week-range labels into hu;
+ * helper4 or create one, and collect the cells in helper3. Headers go into hm and week-range labels into hu;
  * these are rebuilt on every pass. Working-hour lookups combine the control's schema with an
  * owner's schema, or find hours already stored on a cell.
  */
@@ -58,7 +58,7 @@ namespace Janus.Windows.Schedule
       int num5 = headerHeight + base.ClientRectangle.Top;
       // When both ap() and qx hold, an extra band of lj+1 pixels is reserved above the cells and
       // removed from their height.
-      if (this.ap() && this.qx)
+      if (this.IsOwnerView() && this.qx)
       {
         num5 += headerHeight + 1;
         num3 -= headerHeight + 1;
@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
       num8++;
       int num9 = num3 / this.mo;
       int num10 = (base.ClientRectangle.Width - num) / num6;
-      this.mn.bcl();
+      this.helper3.Clear();
       Rectangle empty = Rectangle.Empty;
       // In shared-weekend mode, Saturday takes the top half num11 and Sunday takes num11 plus the
       // odd pixel num12, so a row height of 81 splits into 40 and 41.
@@ -98,7 +98,7 @@ namespace Janus.Windows.Schedule
       this.ks = new Rectangle(ClientRectangle.Left + num, num5, ClientRectangle.Width - num, num3);
       int num15 = base.ClientRectangle.Top;
       this.hu = new StorageArea();
-      if (this.ap() && this.qx)
+      if (this.IsOwnerView() && this.qx)
       {
         num15 += this.lj;
       }
@@ -149,45 +149,45 @@ namespace Janus.Windows.Schedule
           num16 += num8;
         }
         empty = new Rectangle(num4, num5, num10, num16);
-        // The cell for this date is searched across the whole index range of mp; when found, it is
+        // The cell for this date is searched across the whole index range of helper4; when found, it is
         // reused with new bounds and text instead of being created.
-        ScheduleDay cell = this.a(val, 0, this.mp.Count - 1);
+        ScheduleDay cell = this.a(val, 0, this.helper4.Count - 1);
         if (cell == null)
         {
           cell = new ScheduleDay(val, empty, text);
         }
         else
         {
-          cell.ale = empty;
-          cell.a(text);
+          cell.Bounds = empty;
+          cell.Text = text;
         }
         if (this.VisualStyle == VisualStyle.Office2007)
         {
           Rectangle rectangle = new Rectangle(num4, num5, num10, this.lj);
-          cell.akk = new StorageInfo(val, rectangle);
+          cell.Header = new StorageInfo(val, rectangle);
         }
         // Dates before pa or after oz are flagged false through f, and dates inside that range are
         // flagged true.
         if (val < this.pa || val > this.oz)
         {
-          cell.f(false);
+          cell.InRange = false;
         }
         else
         {
-          cell.f(true);
+          cell.InRange = true;
         }
         // Despite its name, width holds the cell's 1-based column within its row and is reset to 1
         // on every wrap.
-        cell.b(width);
+        cell.Column = width;
         // There are three row-end cases here. A shared Sunday ends the row. Any other day ends it
         // unless it is Saturday. A Saturday in the last column only moves down so that Sunday
         // lands below it.
         if (empty.Right + num10 > this.h())
         {
-          cell.ale.Width += num7;
-          if (cell.akk != null)
+          cell.Bounds.Width += num7;
+          if (cell.Header != null)
           {
-            cell.akk.storeBounds.Width += num7;
+            cell.Header.storeBounds.Width += num7;
           }
           if (flag3)
           {
@@ -289,13 +289,13 @@ namespace Janus.Windows.Schedule
           }
           if (flag4)
           {
-            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.ale.Left, num15, cell.ale.Width, this.lj), string.Empty);
+            StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, num15, cell.Bounds.Width, this.lj), string.Empty);
             if (headerColumn.storeBounds.Right > this.h())
             {
               headerColumn.storeBounds.Width -= 1;
             }
             headerColumn.setHeaderBackgroundColumn(val3);
-            headerColumn.setDate(cell.a());
+            headerColumn.setDate(cell.Date);
             this.hm.addItem(headerColumn);
           }
           num14++;
@@ -304,11 +304,11 @@ namespace Janus.Windows.Schedule
         // one.
         flag2 = false;
         flag3 = false;
-        if (this.ap())
+        if (this.IsOwnerView())
         {
-          cell.a(CurrentOwner);
+          cell.Owner = CurrentOwner;
         }
-        this.mn.a(cell);
+        this.helper3.Add(cell);
       }
       // Once every cell is placed, the week labels are measured, the measurer and style are
       // released, and the day-name text is chosen last.
@@ -427,7 +427,7 @@ namespace Janus.Windows.Schedule
     }
 
     /// <summary>
-    /// Adds one header for each cell in mn, lj tall at the top of the cell, holding its long date
+    /// Adds one header for each cell in helper3, lj tall at the top of the cell, holding its long date
     /// and measured with the current view's font. If any long date does not fit, every header
     /// switches to the short date. A non-empty kk format overrides both choices.
     /// </summary>
@@ -440,18 +440,18 @@ namespace Janus.Windows.Schedule
       StorageInfo header;
       JNSAB graphicsUtilsMeasure;
       int textWidth;
-      foreach (ScheduleDay cell in this.mn)
+      foreach (ScheduleDay cell in this.helper3)
       {
-        DateTime cellDate = cell.a();
+        DateTime cellDate = cell.Date;
         text = cellDate.ToLongDateString();
-        bounds = cell.ale;
+        bounds = cell.Bounds;
         bounds.Height = this.lj;
         if (bounds.Right > this.h())
         {
           bounds.Width -= 1;
         }
         header = new StorageInfo(bounds, text);
-        header.setDate(cell.a());
+        header.setDate(cell.Date);
         graphicsUtilsMeasure = new JNSAB(!UseCompatibleTextRendering);
         textWidth = (int)graphicsUtilsMeasure.a(graphics, text, this.GetViewFont(formatStyle), 0).Width;
         graphicsUtilsMeasure.bdi();
@@ -459,7 +459,7 @@ namespace Janus.Windows.Schedule
         {
           fits = false;
         }
-        header.setDate(cell.a());
+        header.setDate(cell.Date);
         this.hm.addItem(header);
       }
       if (this.kk != string.Empty)
@@ -544,7 +544,7 @@ namespace Janus.Windows.Schedule
       int num2;
       // Row height is a third of the client height, less the header band when both ap() and qx
       // hold.
-      if (!this.ap() || !this.qx)
+      if (!this.IsOwnerView() || !this.qx)
       {
         num2 = this.ClientRectangle.Height / 3;
       }
@@ -560,7 +560,7 @@ namespace Janus.Windows.Schedule
       int num6 = this.ClientRectangle.Height % 3;
       num5++;
       num6++;
-      this.mn.bcl();
+      this.helper3.Clear();
       Rectangle empty = Rectangle.Empty;
       int num7 = num2 / 2;
       int num8 = num2 % 2;
@@ -580,49 +580,49 @@ namespace Janus.Windows.Schedule
         if (current.DayOfWeek == DayOfWeek.Saturday)
         {
           empty = new Rectangle(num10, num3, num4, num7);
-          cell = this.a(current, 0, this.mp.Count - 1);
+          cell = this.a(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
           }
           else
           {
-            cell.ale = empty;
+            cell.Bounds = empty;
           }
           num11 = num7;
         }
         else if (current.DayOfWeek == DayOfWeek.Sunday)
         {
           empty = new Rectangle(num10, num3, num4, num7 + num8);
-          cell = this.a(current, 0, this.mp.Count - 1);
+          cell = this.a(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
           }
           else
           {
-            cell.ale = empty;
+            cell.Bounds = empty;
           }
           num11 = num7 + num8;
         }
         else
         {
           empty = new Rectangle(num10, num3, num4, num2);
-          cell = this.a(current, 0, this.mp.Count - 1);
+          cell = this.a(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
           }
           else
           {
-            cell.ale = empty;
+            cell.Bounds = empty;
           }
         }
         // For a day that ends its column, the cell is lengthened. Any day other than Saturday then
         // moves the position to the top of the next column.
         if (empty.Bottom + num11 > this.i())
         {
-          cell.ale.Height += num6;
+          cell.Bounds.Height += num6;
           if (current.DayOfWeek != DayOfWeek.Saturday)
           {
             num10 += num4;
@@ -636,17 +636,17 @@ namespace Janus.Windows.Schedule
         }
         if (current < this.pa || current > this.oz)
         {
-          cell.f(false);
+          cell.InRange = false;
         }
         else
         {
-          cell.f(true);
+          cell.InRange = true;
         }
-        if (this.ap())
+        if (this.IsOwnerView())
         {
-          cell.a(CurrentOwner);
+          cell.Owner = CurrentOwner;
         }
-        this.mn.a(cell);
+        this.helper3.Add(cell);
       }
       this.BuildDayHeaders(graphics);
       this.q();
@@ -684,11 +684,11 @@ namespace Janus.Windows.Schedule
     {
       foreach (ScheduleDay appointmentsLayout2 in appointmentsLayout)
       {
-        DateTime cellDate = appointmentsLayout2.a();
-        ScheduleAppointmentOwner cellOwner = appointmentsLayout2.a();
+        DateTime cellDate = appointmentsLayout2.Date;
+        ScheduleAppointmentOwner cellOwner = appointmentsLayout2.Owner;
         if (cellDate == itemDate && cellOwner == owner)
         {
-          ScheduleHourRangeCollection workingHours = appointmentsLayout2.a();
+          ScheduleHourRangeCollection workingHours = appointmentsLayout2.HourRanges;
           return workingHours;
         }
       }

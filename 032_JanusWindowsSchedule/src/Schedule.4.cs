@@ -60,20 +60,20 @@ namespace Janus.Windows.Schedule
 		[Editor(typeof(FlagsEnumEditor),typeof(System.Drawing.Design.UITypeEditor))]
 		public AllowAppointmentDrag AllowAppointmentDrag
 		{
-			get{ return this.mv; }
+			get{ return this.allowAppointmentDrag; }
 			set
 			{
-				// Only a real change walks the appointments. In work week view the collection ou
+				// Only a real change walks the appointments. In work week view the collection list7
 				// gets the same flags, so both stay consistent.
-				if(mv != value)
+				if(allowAppointmentDrag != value)
 				{
-					mv = value;
+					allowAppointmentDrag = value;
 					// go through the appointments to update them
-					foreach (IAppointment appointment in ot)
-						appointment.SetAllowDrag(value);
+					foreach (AppointmentDrawer appointment in list6)
+						appointment.AllowDrag = value;
 					if (ju==ScheduleView.WorkWeek)
-						foreach (IAppointment appointment in ou)
-							appointment.SetAllowDrag(value);
+						foreach (AppointmentDrawer appointment in list7)
+							appointment.AllowDrag = value;
 				}
 			}
 		}
@@ -89,18 +89,18 @@ namespace Janus.Windows.Schedule
 			get{ return this.mw; }
 			set
 			{
-				// As with AllowAppointmentDrag, the appointments in ot are updated, and those in
-				// ou too when in work week view.
+				// As with AllowAppointmentDrag, the appointments in list6 are updated, and those in
+				// list7 too when in work week view.
 				if(mw != value)
 				{
 					mw = value;
 					// go through the appointments to update them
-					foreach (IAppointment appointment in ot)
-						appointment.SetAllowEdit(value);
+					foreach (AppointmentDrawer appointment in list6)
+						appointment.AllowEdit = value;
 					
 					if (ju==ScheduleView.WorkWeek)
-						foreach (IAppointment appointment in ou)
-							appointment.SetAllowEdit(value);
+						foreach (AppointmentDrawer appointment in list7)
+							appointment.AllowEdit = value;
 				}
 			}
 		}
@@ -208,14 +208,14 @@ namespace Janus.Windows.Schedule
 			if (!mr)
 			{
 				oldList = new ArrayList();
-				foreach (ScheduleDay d in mn)
+				foreach (ScheduleDay d in helper3)
 					oldList.Add(d);
 			}
 
 			//set up our visual DayViews
-			mn = new Janus.Windows.Schedule.ScheduleDayCollection();
+			helper3 = new Janus.Windows.Schedule.ScheduleDayCollection();
 			// In owner view a ScheduleDay is made for each date and owner pair, grouped by date: 2
-			// dates and 3 owners give 6 columns in mn.
+			// dates and 3 owners give 6 columns in helper3.
 			if (this.IsOwnerView())
 			{
 				foreach (DateTime day in this.dates)
@@ -239,7 +239,7 @@ namespace Janus.Windows.Schedule
 							ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, ownerAdded);
 							appView.SetHourRanges(hourRangeCollection);
 						}
-						mn.Add(appView);
+						helper3.Add(appView);
 					}
 				}
 			}
@@ -261,7 +261,7 @@ namespace Janus.Windows.Schedule
 						ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, null);
 						appView.SetHourRanges(hourRangeCollection);
 					}
-					mn.Add(appView);
+					helper3.Add(appView);
 				}
 			}
 
@@ -283,7 +283,7 @@ namespace Janus.Windows.Schedule
 				mq = (int)lz.TotalMinutes / jj;
 
 			// used for rowHourCalculation
-			int rowcount = mn.Count;
+			int rowcount = helper3.Count;
 
 			// Everything from here to ml works out the width of the time ruler.
 			SizeF addsize;
@@ -518,16 +518,16 @@ namespace Janus.Windows.Schedule
 			int left = ml-ms*(hg+columnWidth);
 			int extraPix = 0;
 
-			foreach (ScheduleDay appView in mn)
+			foreach (ScheduleDay appView in helper3)
 			{
-				appView.applyView.Clear();
+				appView.Slots.Clear();
 				// If the space left after this column is positive but fewer pixels than there are
 				// columns, the remainder widens the column to the edge. For example, 3 spare
 				// pixels with 5 columns add 3.
 				if (GetAvailableWidth()-left-columnWidth< rowcount 
 					&& GetAvailableWidth()-left-columnWidth>0)
 				{
-					if (rowcount > columnWidth && appView.GetIndex() < mn.Count - 1)
+					if (rowcount > columnWidth && appView.Index < helper3.Count - 1)
 						extraPix = 0;
 					else
 						extraPix = GetAvailableWidth() - left - columnWidth;
@@ -535,13 +535,13 @@ namespace Janus.Windows.Schedule
 				else 
 					extraPix = 0;
 
-				appView.ApplyBounds = new System.Drawing.Rectangle(left, this.jz + ClientRectangle.Top
+				appView.Bounds = new System.Drawing.Rectangle(left, this.jz + ClientRectangle.Top
 					, columnWidth + extraPix, this.ClientRectangle.Height - this.jz);
 				buttonTop = this.jz + ClientRectangle.Top;
 				// Slots before mq are built upward from the header line, above the visible area.
 				// They run backward from one slot before mk, each keeping its own index and start
 				// time.
-				System.DateTime hourLabel = appView.applyBounds.Add(mk.Subtract(new System.TimeSpan(0,jj,0)));
+				System.DateTime hourLabel = appView.Date.Add(mk.Subtract(new System.TimeSpan(0,jj,0)));
 				
 				for (int i=mq-1;i>=0;i--)
 				{
@@ -550,22 +550,22 @@ namespace Janus.Windows.Schedule
 						columnWidth+extraPix, lj);
 					AppointmentView slot = new AppointmentView(i,r);
 					slot.SetIntervalStartTime(hourLabel);
-					slot.SetDayOfTheWeek(appView.applyBounds.DayOfWeek);
+					slot.SetDayOfTheWeek(appView.Date.DayOfWeek);
 					// Working time is judged per slot from the day, the slot start and the slot
 					// length.
-					slot.SetIsWorkingTime(  this.IsWorkingTime(appView.applyBounds, hourLabel,
+					slot.SetIsWorkingTime(  this.IsWorkingTime(appView.Date, hourLabel,
 						new System.TimeSpan(0,jj,0)));
 					slot.SetViewMinute(i);
-					appView.applyView.AddSubView(slot);
+					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
 					hourLabel = hourLabel.Subtract(new System.TimeSpan(0,jj,0));
 				}
 
 				// MinuteRectsApplied is called after the earlier slots are added and before the
 				// visible ones; keep that order.
-				appView.applyView.MinuteRectsApplied();
+				appView.Slots.MinuteRectsApplied();
 				buttonTop = this.jz + ClientRectangle.Top;
-				hourLabel = appView.applyBounds.Add(mk);
+				hourLabel = appView.Date.Add(mk);
 
 				// Slots from mq to the end of the day are built downward from jz, one row of
 				// height lj each, with the start time moving forward jj minutes per slot.
@@ -577,10 +577,10 @@ namespace Janus.Windows.Schedule
 					AppointmentView slot = new AppointmentView(i,r);
 					slot.SetIntervalStartTime(hourLabel);
 					buttonTop+=lj;
-					slot.SetDayOfTheWeek(appView.applyBounds.DayOfWeek);
-					slot.SetIsWorkingTime(this.IsWorkingTime(appView.applyBounds,hourLabel,
+					slot.SetDayOfTheWeek(appView.Date.DayOfWeek);
+					slot.SetIsWorkingTime(this.IsWorkingTime(appView.Date,hourLabel,
 						new System.TimeSpan(0,jj,0)));
-					appView.applyView.AddSubView(slot);
+					appView.Slots.AddSubView(slot);
 					slot.SetDay(appView);
 					hourLabel = hourLabel.AddMinutes(jj);
 				}
@@ -593,9 +593,9 @@ namespace Janus.Windows.Schedule
 			//NOTE: This must be called in the second run for appointmentViews to map correctly to their corresponding
 			// AppointmentView object in  the day views.
 			if (this.mm == null)
-				this.mm = mn.GetMinuteView(0).applyView.GetRelative(mq);
+				this.mm = helper3.GetDay(0).Slots.GetRelative(mq);
 			else
-				this.mm = mn.GetMinuteView(0).applyView.GetRelative(this.mm.GetViewMinute());
+				this.mm = helper3.GetDay(0).Slots.GetRelative(this.mm.GetViewMinute());
 		
 			//need to reset our up and down scroll
 			int offset = mq - GetPageScrollMinimumAmt();
@@ -615,7 +615,7 @@ namespace Janus.Windows.Schedule
 			// empty space. Example: 45 spare pixels with lj 20 add 2.
 			if (mq + VerticalDisplayScrollBar.Maximum >= hourva)
 			{
-				int scrollMaxAmount = this.GetAvailableHeight() - mn.GetMinuteView(0).applyView.GetRelative(hourva-1).rect.Bottom;
+				int scrollMaxAmount = this.GetAvailableHeight() - helper3.GetDay(0).Slots.GetRelative(hourva-1).rect.Bottom;
 				int amount = scrollMaxAmount/this.lj;
 				if (amount>0)
 				{

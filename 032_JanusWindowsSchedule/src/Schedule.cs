@@ -77,7 +77,7 @@ namespace Janus.Windows.Schedule
 		private JNSL layoutHelper;
 		private ScheduleAppointment appointment1;
 		private Timer timer1;
-		private JNSAZ dragInfo1;
+		private AppointmentDrawer dragInfo1;
 		private StorageArea viewInfo2;
 		private StorageInfo renderer2;
 		private StorageInfo renderer3;
@@ -249,7 +249,7 @@ namespace Janus.Windows.Schedule
 		private System.Windows.Forms.Cursor cursor;
 		private System.DateTime date7 = DateTime.MinValue;
 		private ScheduleAppointment appointment4;
-		internal JNSAZ dragInfo2;
+		internal AppointmentDrawer dragInfo2;
 		private System.DateTime date8 = DateTime.MinValue;
 		private System.Drawing.Point point1 = System.Drawing.Point.Empty;
 		private System.Drawing.Point point2 = System.Drawing.Point.Empty;
@@ -259,9 +259,9 @@ namespace Janus.Windows.Schedule
 		internal TimeSpan span6;
 		internal int value14;
 		private StorageInfo renderer4;
-		internal JNSC helper3;
+		internal ScheduleDayCollection helper3;
 		private int value15 = 5;
-		private JNSC helper4;
+		private ScheduleDayCollection helper4;
 		private int value16 = -1;
 		/// <summary>
 		/// ICalendarOwner.InvalidateHour sets this to true in every view, but only Day view acts on it
@@ -458,8 +458,6 @@ namespace Janus.Windows.Schedule
 		// the header cells and the week-range labels
 		internal StorageArea hm;
 		internal StorageArea hu;
-		// the day columns
-		internal ScheduleDayCollection mn;
 
 		#endregion
 

@@ -513,6 +513,14 @@ namespace Janus.Windows.Schedule
 
         private object value;
         private object tag;
+
+        /// <summary>
+        /// True when the given value is this owner's value (the value an appointment's Owner holds).
+        /// </summary>
+        internal bool a(object value)
+        {
+            return object.Equals(this.value, value);
+        }
         #endregion Miscellaneous
         internal ScheduleAppointmentOwnerCollection collection;
     }

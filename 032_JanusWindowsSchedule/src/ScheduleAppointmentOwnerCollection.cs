@@ -59,8 +59,8 @@ namespace Janus.Windows.Schedule
 				// InnerList is used so that per-item insert hooks, which would invalidate the
 				// schedule, do not fire during loading.
 				this.InnerList.Add(item);
-				item.wt = this;
-				item.wx = index;
+				item.collection = this;
+				item.index = index;
 				index++;
 				propertyValue = info["ScheduleAppointmentOwner" + index];
 			}
@@ -131,10 +131,10 @@ namespace Janus.Windows.Schedule
 		/// <param name="owner">The owner.</param>
 		public void Add(ScheduleAppointmentOwner owner)
 		{
-			if (owner.wt != null)
+			if (owner.collection != null)
 			{
 				string message = "";
-				if (owner.wt == this)
+				if (owner.collection == this)
 				{
 					message = "This object is already in this collection.";
 				}
@@ -145,10 +145,10 @@ namespace Janus.Windows.Schedule
 				throw new InvalidOperationException(message);
 			}
 			this.EnsureUniqueValue(owner.Value);
-			owner.wt = this;
+			owner.collection = this;
 			// wx stores the owner's position; it is taken before the add, so it equals the new
 			// index.
-			owner.wx = this.List.Count;
+			owner.index = this.List.Count;
 			// InnerList skips the CollectionBase hooks, so the schedule is invalidated explicitly
 			// on the next line.
 			this.InnerList.Add(owner);
@@ -166,10 +166,10 @@ namespace Janus.Windows.Schedule
 			{
 				index = this.List.Count;
 			}
-			if (owner.wt != null)
+			if (owner.collection != null)
 			{
 				string message = "";
-				if (owner.wt == this)
+				if (owner.collection == this)
 				{
 					message = "This object is already in this collection.";
 				}
@@ -180,8 +180,8 @@ namespace Janus.Windows.Schedule
 				throw new InvalidOperationException(message);
 			}
 			this.EnsureUniqueValue(owner.Value);
-			owner.wt = this;
-			owner.wx = index;
+			owner.collection = this;
+			owner.index = index;
 			// Going through List fires OnInsertComplete, which invalidates the schedule; positions
 			// of later items are not renumbered here.
 			this.List.Insert(index, owner);
@@ -195,10 +195,10 @@ namespace Janus.Windows.Schedule
 			for (int i = 0; i < owners.Length; i++)
 			{
 				ScheduleAppointmentOwner scheduleAppointmentOwner = owners[i];
-				if (scheduleAppointmentOwner.wt != null)
+				if (scheduleAppointmentOwner.collection != null)
 				{
 					string message = "";
-					if (scheduleAppointmentOwner.wt == this)
+					if (scheduleAppointmentOwner.collection == this)
 					{
 						message = "This object is already in this collection.";
 					}
@@ -209,8 +209,8 @@ namespace Janus.Windows.Schedule
 					throw new InvalidOperationException(message);
 				}
 				this.EnsureUniqueValue(scheduleAppointmentOwner.Value);
-				scheduleAppointmentOwner.wt = this;
-				scheduleAppointmentOwner.wx = this.List.Count;
+				scheduleAppointmentOwner.collection = this;
+				scheduleAppointmentOwner.index = this.List.Count;
 				this.InnerList.Add(scheduleAppointmentOwner);
 			}
 			this.InvalidateSchedule();
@@ -341,8 +341,8 @@ namespace Janus.Windows.Schedule
 		protected override void OnRemoveComplete(int index, object value)
 		{
 			ScheduleAppointmentOwner scheduleAppointmentOwner = (ScheduleAppointmentOwner)value;
-			scheduleAppointmentOwner.wt = null;
-			scheduleAppointmentOwner.wx = -1;
+			scheduleAppointmentOwner.collection = null;
+			scheduleAppointmentOwner.index = -1;
 			this.InvalidateSchedule();
 			// Positions are renumbered after each removal so that every wx again matches the
 			// owner's list position.
@@ -363,8 +363,8 @@ namespace Janus.Windows.Schedule
 			// Runs before the list is emptied, so every owner can still be reached and detached.
 			foreach (ScheduleAppointmentOwner scheduleAppointmentOwner in this.List)
 			{
-				scheduleAppointmentOwner.wt = null;
-				scheduleAppointmentOwner.wx = -1;
+				scheduleAppointmentOwner.collection = null;
+				scheduleAppointmentOwner.index = -1;
 			}
 			base.OnClear();
 		}
@@ -375,15 +375,15 @@ namespace Janus.Windows.Schedule
 		{
 			// Detaches the owner even if it is not in this collection; in that case List.Remove
 			// does nothing.
-			owner.wt = null;
-			owner.wx = -1;
+			owner.collection = null;
+			owner.index = -1;
 			this.List.Remove(owner);
 		}
 		private void UpdateIndexes()
 		{
 			for (int i = 0; i < this.Count; i++)
 			{
-				this[i].wx = i;
+				this[i].index = i;
 			}
 		}
 		/// <summary>

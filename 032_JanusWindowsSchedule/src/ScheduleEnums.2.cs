@@ -174,4 +174,25 @@ namespace Janus.Windows.Schedule
 		Black,
 		Custom
 	}
+
+	/// <summary>
+	/// How a header or button is drawn.
+	/// </summary>
+	public enum Appearance
+	{
+		Flat,
+		FlatBorderless,
+		Regular,
+		PopUp,
+		Light3D
+	}
+
+	/// <summary>
+	/// Whether the user adds appointments by typing in an empty slot.
+	/// </summary>
+	public enum AddNewMode
+	{
+		None,
+		Automatic
+	}
 }

@@ -47,7 +47,7 @@ namespace Janus.Windows.Schedule
         private Rectangle dayArea = Rectangle.Empty;
 
         private int dayInterval;
-        private JNSC dayViewRowCollection;
+        private ScheduleDayCollection dayViewRowCollection;
         private StorageArea columnHeaderCollection;
 
         private Interval timeInterval;
@@ -425,7 +425,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    pageNumber = schedule.mn.Count;
+                    pageNumber = schedule.helper3.Count;
                 }
 
                 totalCount = this.pageNumber + 1;
@@ -821,7 +821,7 @@ namespace Janus.Windows.Schedule
         {
             ScheduleDay newArrayList = schedule.c(arraylistDate);
             if (newArrayList != null)
-                arrayList.a(newArrayList.a());
+                arrayList.FormatStyle = newArrayList.FormatStyle;
         }
 
         /// <summary>
@@ -833,7 +833,7 @@ namespace Janus.Windows.Schedule
 
             int yCoord = printArea.Top;
             int formatCalHeight = printArea.Height;
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 yCoord += dayInterval;
                 formatCalHeight -= dayInterval;
@@ -854,11 +854,11 @@ namespace Janus.Windows.Schedule
             int xCoord = printArea.Left;
             dayArea = printArea;
 
-            dayViewRowCollection = new JNSC();
+            dayViewRowCollection = new ScheduleDayCollection();
             columnHeaderCollection = new StorageArea();
 
             int columnNumber = 1;
-            foreach (ScheduleDay arrayList in schedule.mn)
+            foreach (ScheduleDay arrayList in schedule.helper3)
             {
                 if (counter == 2)
                 {
@@ -868,42 +868,42 @@ namespace Janus.Windows.Schedule
                     counter = 0;
                 }
 
-                ScheduleDay dr = new ScheduleDay(arrayList.a());
-                dr.b(columnNumber);
-                this.GetCalendarObject(dr, arrayList.a());
+                ScheduleDay dr = new ScheduleDay(arrayList.Date);
+                dr.Column = columnNumber;
+                this.GetCalendarObject(dr, arrayList.Date);
                 int shiftHeight = eachDayHeight;
 
-                DateTime cellDate = dr.a();
+                DateTime cellDate = dr.Date;
 
                 if (cellDate.DayOfWeek == DayOfWeek.Saturday)
                 {
                     headerRectangle = new Rectangle(xCoord, yCoord, eachDayWidth, halfDayHeight);
-                    dr.ale = headerRectangle;
+                    dr.Bounds = headerRectangle;
                     shiftHeight = halfDayHeight;
                 }
                 else if (cellDate.DayOfWeek == DayOfWeek.Sunday)
                 {
                     headerRectangle = new Rectangle(xCoord, yCoord, eachDayWidth, halfDayHeight + halfDayRemainder);
-                    dr.ale = headerRectangle;
+                    dr.Bounds = headerRectangle;
                     shiftHeight = halfDayHeight + halfDayRemainder;
                 }
                 else
                 {
                     headerRectangle = new Rectangle(xCoord, yCoord, eachDayWidth, eachDayHeight);
-                    dr.ale = headerRectangle;
+                    dr.Bounds = headerRectangle;
                 }
 
                 // When the next cell would pass the bottom, the cell takes the rounding height and
                 // the layout goes to the next column; Saturday stays put as Sunday goes under it.
                 if (headerRectangle.Bottom + shiftHeight > printArea.Bottom)
                 {
-                    dr.ale.Height += remainingHeight;
-                    if (dr.a().DayOfWeek != System.DayOfWeek.Saturday)
+                    dr.Bounds.Height += remainingHeight;
+                    if (dr.Date.DayOfWeek != System.DayOfWeek.Saturday)
                     {
                         xCoord += eachDayWidth;
                         yCoord = printArea.Top;
 
-                        if (schedule.ap() && schedule.ShowOwnersHeader)
+                        if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                             yCoord += dayInterval;
 
                         counter += 1;
@@ -914,7 +914,7 @@ namespace Janus.Windows.Schedule
                 else
                     yCoord += shiftHeight;
 
-                dayViewRowCollection.a(dr);
+                dayViewRowCollection.Add(dr);
             }
             BuildWeekViewHeaders(g);
             PopulateWeekViewAppointments();
@@ -932,16 +932,16 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
-                DateTime cellDate = dayCell.a();
+                DateTime cellDate = dayCell.Date;
                 date = cellDate.ToLongDateString();
-                Rectangle bounds = dayCell.ale;
+                Rectangle bounds = dayCell.Bounds;
                 bounds.Height = dayInterval;
-                if (dayCell.b() == 2)
+                if (dayCell.Column == 2)
                     bounds.Width -= 1;
 
                 StorageInfo hrow = new StorageInfo(bounds, date);
-                hrow.b(dayCell.b());
-                hrow.setDate(dayCell.a());
+                hrow.b(dayCell.Column);
+                hrow.setDate(dayCell.Date);
 
                 int requiredwidth = (int)g.MeasureString(date, GetFormatFont(format), 0).Width;
                 if (requiredwidth >= hrow.storeBounds.Width)
@@ -1001,8 +1001,8 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
-                Rectangle bounds = dayCell.ale;
-                if (dayCell.b() <= lastColumn && dayCell.b() >= firstColumn)
+                Rectangle bounds = dayCell.Bounds;
+                if (dayCell.Column <= lastColumn && dayCell.Column >= firstColumn)
                 {
                     if (currentPage > 1)
                         bounds.X -= pageWidth;
@@ -1012,10 +1012,10 @@ namespace Janus.Windows.Schedule
                     if (!drawArgs.Handled)
                     {
                         dayStyle = new ScheduleFormatStyle(schedule.MonthDaysFormatStyle);
-                        if (dayCell.a().Month % 2 == 0)
+                        if (dayCell.Date.Month % 2 == 0)
                             dayStyle = dayStyle.a(schedule.AlternatingMonthDaysFormatStyle);
-                        if (dayCell.a() != null)
-                            dayStyle = dayStyle.a(dayCell.a());
+                        if (dayCell.FormatStyle != null)
+                            dayStyle = dayStyle.a(dayCell.FormatStyle);
 
                         if (grayShading)
                         {
@@ -1033,10 +1033,10 @@ namespace Janus.Windows.Schedule
                         {
                             Brush textBrush = dayStyle.bfq(schedule.r());
                             if (textBrush != null)
-                                g.DrawString(dayCell.a(), dayStyle.bfo(MonthFont), textBrush, bounds, textFormat);
+                                g.DrawString(dayCell.Text, dayStyle.bfo(MonthFont), textBrush, bounds, textFormat);
                         }
                         else
-                            g.DrawString(dayCell.a(), dayStyle.bfo(MonthFont), appFontBrush, bounds, textFormat);
+                            g.DrawString(dayCell.Text, dayStyle.bfo(MonthFont), appFontBrush, bounds, textFormat);
 
                         dayStyle.bfp();
                     }
@@ -1062,7 +1062,7 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
-                Rectangle bounds = dayCell.ale;
+                Rectangle bounds = dayCell.Bounds;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.WeekViewDay, bounds, dayCell);
                 schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled)
@@ -1070,7 +1070,7 @@ namespace Janus.Windows.Schedule
 
                 // In two-page mode only cells in the current page's column are filled; cells past
                 // the page's right edge shift left on page two.
-                if (dayCell.b() == currentPage || layoutPages != Janus.Windows.Schedule.LayoutPages.TwoPages)
+                if (dayCell.Column == currentPage || layoutPages != Janus.Windows.Schedule.LayoutPages.TwoPages)
                 {
                     if (bounds.Left >= pageRight)
                     {
@@ -1081,8 +1081,8 @@ namespace Janus.Windows.Schedule
                     bounds.Y += dayInterval;
                     bounds.Height -= dayInterval;
                     dayStyle = new ScheduleFormatStyle(schedule.WeekDaysBackgroundStyle);
-                    if (dayCell.a() != null)
-                        dayStyle = dayStyle.a(dayCell.a());
+                    if (dayCell.FormatStyle != null)
+                        dayStyle = dayStyle.a(dayCell.FormatStyle);
                     if (grayShading)
                     {
                         Brush backBrush = dayStyle.a(bounds);
@@ -1107,10 +1107,10 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
-                if (dayCell.b() != currentPage)
+                if (dayCell.Column != currentPage)
                     continue;
 
-                Rectangle bounds = dayCell.ale;
+                Rectangle bounds = dayCell.Bounds;
                 if (bounds.Left >= pageRight)
                 {
                     if (currentPage <= 1)
@@ -1128,7 +1128,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void PrintColumnHeaders(Graphics g, int firstColumn, int lastColumn)
         {
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 Rectangle ownerBounds = new Rectangle(printArea.Left, printArea.Top, printArea.Width, dayInterval);
                 if (layoutPages == Janus.Windows.Schedule.LayoutPages.TwoPages && schedule.View != ScheduleView.DayView && schedule.View != ScheduleView.WorkWeek)
@@ -1369,7 +1369,7 @@ namespace Janus.Windows.Schedule
                     g.FillRectangle(bkBrush, bounds1);
                 format.bfp();
                 Rectangle bounds2 = new Rectangle(dayAreaLeft - 5, printArea.Top + dayInterval, printArea.Right - dayAreaLeft + 5, formatCalender.Height - dayInterval);
-                if (schedule.ap() && schedule.ShowOwnersHeader)
+                if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                 {
                     bounds2.Y += dayInterval;
                     bounds2.Height -= dayInterval;
@@ -1442,7 +1442,7 @@ namespace Janus.Windows.Schedule
 
                 temp += widthofEachColumn;
 
-                if (schedule.ap() == false && schedule.HeaderAppearance != ScheduleHeaderAppearance.None)
+                if (schedule.IsOwnerView() == false && schedule.HeaderAppearance != ScheduleHeaderAppearance.None)
                     if (colCount != totalColumns)
                         g.DrawLine(Pens.Black, rec.Right, rec.Bottom + 1, rec.Right, topOfAppointment - 2);
 
@@ -1450,7 +1450,7 @@ namespace Janus.Windows.Schedule
 
             }
 
-            if (schedule.ap())
+            if (schedule.IsOwnerView())
             {
                 colCount = 1;
                 totalColumns = dayViewRowCollection.Count;
@@ -1501,7 +1501,7 @@ namespace Janus.Windows.Schedule
             if (drawArgs.Handled == false)
                 PrintString(g, headerRectangle, columnHeader.getDate().Date.ToLongDateString());
 
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 formatCalWidth = printArea.Right - dayAreaLeft + 5;
                 xCoord = dayAreaLeft - 5;
@@ -1715,7 +1715,7 @@ namespace Janus.Windows.Schedule
                 this.EndTime = this.EndTime.Add(new TimeSpan(0, dateTimePickerSecond, 0));
             }
 
-            dayViewRowCollection = new JNSC();
+            dayViewRowCollection = new ScheduleDayCollection();
 
         }
         #endregion
@@ -1730,10 +1730,10 @@ namespace Janus.Windows.Schedule
             int rowHeight = dayInterval;
             dayViewAppointmentArrayList = new ArrayList();
             System.Collections.ArrayList appointmentArrayList = null;
-            DateRange arrayListRange = new DateRange(dayViewRowCollection.a(0).a(),
-                dayViewRowCollection.a(dayViewRowCollection.Count - 1).a());
+            DateRange arrayListRange = new DateRange(dayViewRowCollection.GetDay(0).Date,
+                dayViewRowCollection.GetDay(dayViewRowCollection.Count - 1).Date);
 
-            if (schedule.ap() || schedule.CurrentOwner != null)
+            if (schedule.IsOwnerView() || schedule.CurrentOwner != null)
             {
                 appointmentArrayList = schedule.Appointments.GetAppointmentsByDateRangeAndOwner(arrayListRange, true, schedule.CurrentOwner);
             }
@@ -1744,21 +1744,21 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleAppointment appointment in appointmentArrayList)
             {
-                ScheduleDay xArrayList = dayViewRowCollection.a(appointment.StartTime.Date);
-                if (xArrayList == null || appointment.StartTime.Date < dayViewRowCollection.a(0).a())
-                    xArrayList = dayViewRowCollection.a(0);
+                ScheduleDay xArrayList = dayViewRowCollection.GetDay(appointment.StartTime.Date);
+                if (xArrayList == null || appointment.StartTime.Date < dayViewRowCollection.GetDay(0).Date)
+                    xArrayList = dayViewRowCollection.GetDay(0);
 
-                int xPos = xArrayList.ale.Left;
-                int yPos = xArrayList.ale.Top + rowHeight + 4;
+                int xPos = xArrayList.Bounds.Left;
+                int yPos = xArrayList.Bounds.Top + rowHeight + 4;
 
-                JNSAZ apptInDate = this.CreateAppointment(xPos, yPos, xArrayList, appointment, GetAppropriateFont(), false);
+                AppointmentDrawer apptInDate = this.CreateAppointment(xPos, yPos, xArrayList, appointment, GetAppropriateFont(), false);
                 if (apptInDate != null)
                 {
-                    apptInDate.ayg = new Rectangle(xArrayList.ale.Left + 4, apptInDate.azg, 0, rowHeight);
-                    if (apptInDate.ayo == appointment.StartTime.Date)
-                        apptInDate.c(true);
+                    apptInDate.Bounds = new Rectangle(xArrayList.Bounds.Left + 4, apptInDate.RowTop, 0, rowHeight);
+                    if (apptInDate.Date == appointment.StartTime.Date)
+                        apptInDate.ShowStart = true;
                     else
-                        apptInDate.e(true);
+                        apptInDate.ContinuesBefore = true;
 
                     this.ExtendAppointment(apptInDate, xArrayList);
                 }
@@ -1768,11 +1768,11 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Extends an appointment over the following days when weekends are compressed
         /// </summary>
-        private void ExtendAppointmentCompressed(JNSAZ appt, ScheduleDay dayArrayList)
+        private void ExtendAppointmentCompressed(AppointmentDrawer appt, ScheduleDay dayArrayList)
         {
-            int index = dayArrayList.c();
-            int eachColWidth = dayArrayList.ale.Width;
-            DateTime builtDate = dayArrayList.a();
+            int index = dayArrayList.Index;
+            int eachColWidth = dayArrayList.Bounds.Width;
+            DateTime builtDate = dayArrayList.Date;
             // With compressed weekends a week has six cells, seven when the week starts on Monday;
             // passing that count wraps the appointment to the next row.
             int linkCount = 6;
@@ -1780,26 +1780,26 @@ namespace Janus.Windows.Schedule
                 linkCount += 1;
             bool firstTemp = true;
             int count;
-            if (appt.a().StartTime.Date != appt.a().EndTime.Date)
+            if (appt.Appointment.StartTime.Date != appt.Appointment.EndTime.Date)
             {
-                count = dayArrayList.b();
+                count = dayArrayList.Column;
                 do
                 {
                     if (count > linkCount)
                     {
-                        appt.f(false);
+                        appt.ShowEnd = false;
                         if (index >= dayViewRowCollection.Count) break;
-                        ScheduleDay nD = dayViewRowCollection.a(index);
-                        int xPos = nD.ale.Left;
-                        int yPos = nD.ale.Top + dayInterval + 4;
+                        ScheduleDay nD = dayViewRowCollection.GetDay(index);
+                        int xPos = nD.Bounds.Left;
+                        int yPos = nD.Bounds.Top + dayInterval + 4;
 
-                        JNSAZ apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.a(), GetAppropriateFont(), false);
+                        AppointmentDrawer apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.Appointment, GetAppropriateFont(), false);
 
                         if (apptInDate == null) break;
-                        Rectangle bounds = dayViewRowCollection.a(index).ale;
-                        apptInDate.ayg = new Rectangle(bounds.Left + 4, apptInDate.azg, 0, dayInterval);
-                        apptInDate.c(false);
-                        this.ExtendAppointmentCompressed(apptInDate, dayViewRowCollection.a(index));
+                        Rectangle bounds = dayViewRowCollection.GetDay(index).Bounds;
+                        apptInDate.Bounds = new Rectangle(bounds.Left + 4, apptInDate.RowTop, 0, dayInterval);
+                        apptInDate.ShowStart = false;
+                        this.ExtendAppointmentCompressed(apptInDate, dayViewRowCollection.GetDay(index));
                         break;
                     }
 
@@ -1808,81 +1808,81 @@ namespace Janus.Windows.Schedule
                     // own piece under Saturday and Monday starts a new one.
                     if ((builtDate.DayOfWeek == System.DayOfWeek.Saturday || builtDate.DayOfWeek == System.DayOfWeek.Sunday) && firstTemp == false)
                     {
-                        ScheduleDay nD = dayViewRowCollection.a(index);
+                        ScheduleDay nD = dayViewRowCollection.GetDay(index);
                         if (builtDate.DayOfWeek == System.DayOfWeek.Saturday)
                         {
-                            if ((appt.azg + dayInterval) <= nD.ale.Bottom)
-                                appt.ayg.Width += eachColWidth;
+                            if ((appt.RowTop + dayInterval) <= nD.Bounds.Bottom)
+                                appt.Bounds.Width += eachColWidth;
                             else
                             {
-                                nD.e(true);
-                                appt.f(false);
-                                appt.d(true);
+                                nD.HasHiddenAppointments = true;
+                                appt.ShowEnd = false;
+                                appt.ContinuesAfter = true;
                             }
                         }
                         else
                         {
-                            int xPos = nD.ale.Left;
-                            int yPos = nD.ale.Top + dayInterval + 4;
+                            int xPos = nD.Bounds.Left;
+                            int yPos = nD.Bounds.Top + dayInterval + 4;
 
-                            JNSAZ apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.a(), MonthFont, true);
+                            AppointmentDrawer apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.Appointment, MonthFont, true);
                             if (apptInDate != null)
                             {
-                                apptInDate.ayg = new Rectangle(nD.ale.Left + 4, apptInDate.azg, eachColWidth - 8, dayInterval);
-                                apptInDate.c(false);
-                                appt.f(false);
-                                DateTime weekEndDate = nD.a();
-                                if (weekEndDate.AddDays(1) < appt.a().EndTime.Date)
-                                    apptInDate.f(false);
+                                apptInDate.Bounds = new Rectangle(nD.Bounds.Left + 4, apptInDate.RowTop, eachColWidth - 8, dayInterval);
+                                apptInDate.ShowStart = false;
+                                appt.ShowEnd = false;
+                                DateTime weekEndDate = nD.Date;
+                                if (weekEndDate.AddDays(1) < appt.Appointment.EndTime.Date)
+                                    apptInDate.ShowEnd = false;
 
-                                if (nD.a() == appt.a().StartTime.Date)
-                                    apptInDate.c(true);
+                                if (nD.Date == appt.Appointment.StartTime.Date)
+                                    apptInDate.ShowStart = true;
                             }
                             else
                             {
-                                appt.f(false);
-                                appt.d(true);
+                                appt.ShowEnd = false;
+                                appt.ContinuesAfter = true;
                             }
                         }
                     }
                     else if (builtDate.DayOfWeek == System.DayOfWeek.Monday && firstTemp == false)
                     {
-                        ScheduleDay nD = dayViewRowCollection.a(index);
-                        int xPos = nD.ale.Left;
-                        int yPos = nD.ale.Top + dayInterval + 4;
+                        ScheduleDay nD = dayViewRowCollection.GetDay(index);
+                        int xPos = nD.Bounds.Left;
+                        int yPos = nD.Bounds.Top + dayInterval + 4;
 
-                        JNSAZ apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.a(), GetAppropriateFont(), true);
+                        AppointmentDrawer apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.Appointment, GetAppropriateFont(), true);
                         if (apptInDate != null)
                         {
-                            apptInDate.ayg = new Rectangle(nD.ale.Left + 4, appt.azg, 0, dayInterval);
-                            apptInDate.c(false);
-                            appt.f(false);
-                            appt.d(false);
+                            apptInDate.Bounds = new Rectangle(nD.Bounds.Left + 4, appt.RowTop, 0, dayInterval);
+                            apptInDate.ShowStart = false;
+                            appt.ShowEnd = false;
+                            appt.ContinuesAfter = false;
                             this.ExtendAppointmentCompressed(apptInDate, nD);
                             break;
                         }
-                        appt.f(false);
-                        appt.d(true);
+                        appt.ShowEnd = false;
+                        appt.ContinuesAfter = true;
                     }
                     else
-                        appt.ayg.Width += eachColWidth;
+                        appt.Bounds.Width += eachColWidth;
 
                     firstTemp = false;
                     count += 1;
                     index += 1;
                     builtDate = builtDate.AddDays(1);
                 }
-                while (builtDate < appt.a().EndTime);
+                while (builtDate < appt.Appointment.EndTime);
             }
             else
-                appt.ayg.Width += eachColWidth;
-            appt.ayg.Width -= 8;
+                appt.Bounds.Width += eachColWidth;
+            appt.Bounds.Width -= 8;
         }
 
         /// <summary>
         /// Extends an appointment over the following days
         /// </summary>
-        private void ExtendAppointment(JNSAZ appt, ScheduleDay dayArrayList)
+        private void ExtendAppointment(AppointmentDrawer appt, ScheduleDay dayArrayList)
         {
             if (schedule.View == Janus.Windows.Schedule.ScheduleView.MonthView && compressWeekEndsInUse)
             {
@@ -1890,97 +1890,97 @@ namespace Janus.Windows.Schedule
                 return;
             }
 
-            int index = dayArrayList.c();
-            int eachColWidth = dayArrayList.ale.Width;
-            DateTime builtDate = dayArrayList.a();
+            int index = dayArrayList.Index;
+            int eachColWidth = dayArrayList.Bounds.Width;
+            DateTime builtDate = dayArrayList.Date;
             int linkCount = 7;
 
             int count;
             // Multi-day appointments grow one column per day and are split into a new piece where
             // a row of seven cells ends.
-            if (appt.a().StartTime.Date != appt.a().EndTime.Date)
+            if (appt.Appointment.StartTime.Date != appt.Appointment.EndTime.Date)
             {
-                count = dayArrayList.b();
+                count = dayArrayList.Column;
                 do
                 {
                     if (count > linkCount)
                     {
                         if (index >= dayViewRowCollection.Count) break;
-                        appt.f(false);
-                        ScheduleDay nD = dayViewRowCollection.a(index);
-                        int xPos = nD.ale.Left;
-                        int yPos = nD.ale.Top + dayInterval + 4;
+                        appt.ShowEnd = false;
+                        ScheduleDay nD = dayViewRowCollection.GetDay(index);
+                        int xPos = nD.Bounds.Left;
+                        int yPos = nD.Bounds.Top + dayInterval + 4;
 
-                        JNSAZ apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.a(), GetAppropriateFont(), false);
+                        AppointmentDrawer apptInDate = this.CreateAppointment(xPos, yPos, nD, appt.Appointment, GetAppropriateFont(), false);
 
                         if (apptInDate == null) break;
-                        Rectangle bounds = dayViewRowCollection.a(index).ale;
-                        apptInDate.ayg = new Rectangle(bounds.Left + 4, apptInDate.azg, 0, dayInterval);
-                        apptInDate.c(false);
-                        this.ExtendAppointment(apptInDate, dayViewRowCollection.a(index));
+                        Rectangle bounds = dayViewRowCollection.GetDay(index).Bounds;
+                        apptInDate.Bounds = new Rectangle(bounds.Left + 4, apptInDate.RowTop, 0, dayInterval);
+                        apptInDate.ShowStart = false;
+                        this.ExtendAppointment(apptInDate, dayViewRowCollection.GetDay(index));
                         break;
                     }
 
                     count = count + 1;
                     index += 1;
                     builtDate = builtDate.AddDays(1);
-                    Rectangle apptBounds = appt.ayg;
+                    Rectangle apptBounds = appt.Bounds;
                     apptBounds.Width += eachColWidth;
-                    appt.ayg = apptBounds;
+                    appt.Bounds = apptBounds;
                 }
-                while (builtDate < appt.a().EndTime);
+                while (builtDate < appt.Appointment.EndTime);
             }
             else
-                appt.ayg.Width = eachColWidth;
+                appt.Bounds.Width = eachColWidth;
             // 8 pixels are taken off so the bar keeps a 4-pixel gap on each side.
-            appt.ayg.Width -= 8;
+            appt.Bounds.Width -= 8;
         }
 
         /// <summary>
         /// Creates an appointment in a day cell of the week or month view
         /// </summary>
-        private JNSAZ CreateAppointment(int x, int howMuch, ScheduleDay tmparrayList, ScheduleAppointment record, System.Drawing.Font objFont, bool formatSaturday)
+        private AppointmentDrawer CreateAppointment(int x, int howMuch, ScheduleDay tmparrayList, ScheduleAppointment record, System.Drawing.Font objFont, bool formatSaturday)
         {
             howMuch = this.GetNewPosition(x + 5, howMuch);
-            JNSAZ appt = null;
-            DateTime dateToUse = tmparrayList.a();
+            AppointmentDrawer appt = null;
+            DateTime dateToUse = tmparrayList.Date;
             // When a cell has no room left, the cell and the following cells the appointment
             // covers are flagged and no appointment is created.
-            if (howMuch + dayInterval > tmparrayList.ale.Bottom - 1)
+            if (howMuch + dayInterval > tmparrayList.Bounds.Bottom - 1)
             {
                 try
                 {
                     if (formatSaturday == false)
                     {
                         ScheduleDay currentDay = tmparrayList;
-                        currentDay.e(true);
-                        int cDayIndex = currentDay.c();
-                        dateToUse = tmparrayList.a().AddDays(1);
+                        currentDay.HasHiddenAppointments = true;
+                        int cDayIndex = currentDay.Index;
+                        dateToUse = tmparrayList.Date.AddDays(1);
                         while (dateToUse < record.EndTime)
                         {
                             if (cDayIndex >= dayViewRowCollection.Count - 1) break;
                             cDayIndex += 1;
                             dateToUse = dateToUse.AddDays(1);
-                            dayViewRowCollection.a(cDayIndex).e(true);
+                            dayViewRowCollection.GetDay(cDayIndex).HasHiddenAppointments = true;
                         }
                     }
                     else
-                        tmparrayList.e(true);
+                        tmparrayList.HasHiddenAppointments = true;
                 }
                 catch { return null; }
                 return appt;
             }
 
-            appt = new JNSAZ(record, dayInterval, (int)timeInterval, false, schedule.View, tmparrayList.a(), schedule, true);
-            appt.ayq = objFont;
+            appt = new AppointmentDrawer(record, dayInterval, (int)timeInterval, false, schedule.View, tmparrayList.Date, schedule, true);
+            appt.TextFont = objFont;
 
-            appt.azg = howMuch;
-            appt.n = schedule.ShowTimeAsClocks;
+            appt.RowTop = howMuch;
+            appt.ShowClocks = schedule.ShowTimeAsClocks;
 
             if ((int)record.Duration.TotalDays >= 1)
-                appt.m = true;
+                appt.SpansMultipleDays = true;
             else
-                appt.m = false;
+                appt.SpansMultipleDays = false;
 
             dayViewAppointmentArrayList.Add(appt);
 
@@ -1994,9 +1994,9 @@ namespace Janus.Windows.Schedule
         {
             // Moves down one appointment row plus 4 pixels each time the point falls inside an
             // existing appointment.
-            foreach (JNSAZ appt in dayViewAppointmentArrayList)
+            foreach (AppointmentDrawer appt in dayViewAppointmentArrayList)
             {
-                if (appt.ayg.Contains(pos, y + 1))
+                if (appt.Bounds.Contains(pos, y + 1))
                 {
                     y += dayInterval + 4;
                     return GetNewPosition(pos, y);
@@ -2081,7 +2081,7 @@ namespace Janus.Windows.Schedule
             int remainingHeightOfCalendar = printArea.Height - headerHeight;
             int xCoord = printArea.Left;
             int yCoord = printArea.Top + headerHeight;
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 yCoord += dayInterval;
                 remainingHeightOfCalendar -= dayInterval;
@@ -2119,7 +2119,7 @@ namespace Janus.Windows.Schedule
 
             dayArea = new Rectangle(printArea.Left, printArea.Top + dayInterval, printArea.Width, printArea.Height - dayInterval);
 
-            dayViewRowCollection = new JNSC();
+            dayViewRowCollection = new ScheduleDayCollection();
 
             DateCollection collection;
 
@@ -2161,14 +2161,14 @@ namespace Janus.Windows.Schedule
                 if (counter == schedule.Weeks && decoratedFormatSaturday == false)
                     eachDayHeight += remainingHeight;
                 headerRectangle = new Rectangle(xCoord, yCoord, cellWidth, eachDayHeight);
-                arrayList.ale = headerRectangle;
-                arrayList.a(dantm);
-                arrayList.b(ownerCount);
+                arrayList.Bounds = headerRectangle;
+                arrayList.Text = dantm;
+                arrayList.Column = ownerCount;
                 // The last cell of a row takes the spare width and the next cell starts a new row;
                 // Saturday stacks above Sunday in the same column.
                 if (headerRectangle.Right + cellWidth > printArea.Right)
                 {
-                    arrayList.ale.Width += freeSpaceForRow;
+                    arrayList.Bounds.Width += freeSpaceForRow;
                     if (decoratedFormatSunday == true)
                     {
                         yCoord += eachDayHeight;
@@ -2211,7 +2211,7 @@ namespace Janus.Windows.Schedule
 
                 if (decoratedColumns > 1 && ownerCount == 4)
                 {
-                    arrayList.ale.Width += freeSpaceForRow;
+                    arrayList.Bounds.Width += freeSpaceForRow;
                     xCoord += freeSpaceForRow;
                 }
 
@@ -2234,14 +2234,14 @@ namespace Janus.Windows.Schedule
                     if (dayView)
                     {
                         int yPos = printArea.Top;
-                        if (schedule.ap() && schedule.ShowOwnersHeader)
+                        if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                         {
                             yPos += dayInterval;
                         }
 
-                        StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.ale.Left, yPos, arrayList.ale.Width, dayInterval), "");
+                        StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.Bounds.Left, yPos, arrayList.Bounds.Width, dayInterval), "");
                         columnHead.setDate(day);
-                        columnHead.b(arrayList.b());
+                        columnHead.b(arrayList.Column);
                         if (cellCount == 6)
                         {
                             columnHead.storeBounds.Width -= 1;
@@ -2254,7 +2254,7 @@ namespace Janus.Windows.Schedule
                 }
                 decoratedFormatSaturday = false;
                 decoratedFormatSunday = false;
-                dayViewRowCollection.a(arrayList);
+                dayViewRowCollection.Add(arrayList);
             }
             SetWeekDayHeaderTexts(g);
             PopulateMonthViewAppointments();
@@ -2332,14 +2332,14 @@ namespace Janus.Windows.Schedule
             if (topOfAppointment == 0)
             {
                 topOfAppointment = printArea.Top + dayInterval;
-                if (schedule.ap() && schedule.ShowOwnersHeader)
+                if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                 {
                     topOfAppointment += dayInterval;
                 }
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.ou.Count > 0)
+                    if (schedule.list7.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -2371,7 +2371,7 @@ namespace Janus.Windows.Schedule
             else
             {
                 topOfAppointment = printArea.Top + dayInterval;
-                if (schedule.ap() && schedule.ShowOwnersHeader)
+                if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                     topOfAppointment += (dayInterval);
             }
             topOfDayArea = topOfAppointment;
@@ -2380,14 +2380,14 @@ namespace Janus.Windows.Schedule
 
             int minutesInterval = 60 / (int)timeInterval;
 
-            ScheduleDay array = new ScheduleDay(arrayList.a(), arrayList.a());
+            ScheduleDay array = new ScheduleDay(arrayList.Date, arrayList.Owner);
 
-            array.a(arrayList.a());
-            array.a(arrayList.a());
+            array.SetHourRanges(arrayList.HourRanges);
+            array.FormatStyle = arrayList.FormatStyle;
 
             topOfDayArea = topOfAppointment;
             {
-                DateTime recordDateTime = array.a();
+                DateTime recordDateTime = array.Date;
                 DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
                 for (int i = 0; i < TotalDayItems; i++)
@@ -2397,19 +2397,19 @@ namespace Janus.Windows.Schedule
                     timeSpanRow.setDate(timeToDisplay);
                     topOfDayArea += dayInterval;
 
-                    timeSpanRow.setHeaderBackgroundColumn(array.a().DayOfWeek);
-                    timeSpanRow.c(schedule.a(array.a(), timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    timeSpanRow.setHeaderBackgroundColumn(array.Date.DayOfWeek);
+                    timeSpanRow.c(schedule.a(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     timeSpanRow.c(i);
-                    array.a().a(timeSpanRow);
+                    array.Rows.addItem(timeSpanRow);
                     timeSpanRow.setDayColumn(array);
                     timeToDisplay = timeToDisplay.AddMinutes(minutesInterval);
                 }
 
                 yCoordBelowLast = topOfDayArea;
                 dayArea = new Rectangle(dayAreaLeft - 5, topOfAppointment, printArea.Right - (dayAreaLeft - 5), yCoordBelowLast - topOfAppointment);
-                array.ale = new Rectangle(xShift, topOfAppointment, currentWidth, yCoordBelowLast - topOfAppointment);
+                array.Bounds = new Rectangle(xShift, topOfAppointment, currentWidth, yCoordBelowLast - topOfAppointment);
 
-                dayViewRowCollection.a(array);
+                dayViewRowCollection.Add(array);
             }
         }
 
@@ -2694,9 +2694,9 @@ namespace Janus.Windows.Schedule
         {
             foreach (ScheduleDay arrayList in dayViewRowCollection)
             {
-                if (arrayList.a() == rowDateTime.Date &&
-                    arrayList.a() != null &&
-                    arrayList.a().Equals(owner))
+                if (arrayList.Date == rowDateTime.Date &&
+                    arrayList.Owner != null &&
+                    arrayList.Owner.Equals(owner))
                     return arrayList;
             }
             return null;
@@ -2724,8 +2724,8 @@ namespace Janus.Windows.Schedule
             if (arrayList != null)
             {
                 Brush appointmentBrush;
-                Rectangle newRect = new Rectangle(arrayList.ale.Left - 5, arrayList.ale.Top, 5, arrayList.ale.Height);
-                last = arrayList.ale.Top;
+                Rectangle newRect = new Rectangle(arrayList.Bounds.Left - 5, arrayList.Bounds.Top, 5, arrayList.Bounds.Height);
+                last = arrayList.Bounds.Top;
                 if (grayShading)
                 {
                     if (alternateBrush != null)
@@ -2734,15 +2734,15 @@ namespace Janus.Windows.Schedule
                 else
                     g.FillRectangle(appBrush, newRect);
 
-                DateTime recordDateTime = arrayList.a();
+                DateTime recordDateTime = arrayList.Date;
                 DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
                 foreach (ScheduleAppointment item in schedule.ke)
                 {
                     // Appointments are taken in order and the loop stops at the first one of
                     // another owner or after this day.
-                    if (arrayList.a().a(item.Owner) == false) break;
-                    if (item.StartTime.Date > arrayList.a() || timeToDisplay.Date > arrayList.a()) break;
+                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
                         float rowCounter = (float)item.Duration.TotalMinutes / interval;
@@ -2772,7 +2772,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                JNSAC timeSpan = schedule.op.a(arrayList.a(), arrayList.a());
+                JNSAC timeSpan = schedule.op.a(arrayList.Date, arrayList.Owner);
                 if (timeSpan != null)
                     dayList = timeSpan.a();
                 else
@@ -2780,8 +2780,8 @@ namespace Janus.Windows.Schedule
 
                 foreach (ScheduleAppointment item in dayList)
                 {
-                    if (arrayList.a().a(item.Owner) == false) break;
-                    if (item.StartTime.Date > arrayList.a() || timeToDisplay.Date > arrayList.a()) break;
+                    if (arrayList.Owner.a(item.Owner) == false) break;
+                    if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                     if (item.EndTime > timeToDisplay)
                     {
                         float rowCounter = (float)item.Duration.TotalMinutes / interval;
@@ -2835,7 +2835,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void PrintTimeBar(Graphics g, ScheduleDay arrayList)
         {
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 PrintOwnerTimeBar(g, arrayList);
                 return;
@@ -2855,8 +2855,8 @@ namespace Janus.Windows.Schedule
             Brush alternateBrush = schedule.an();
             Brush appointmentBrush;
 
-            Rectangle newRect = new Rectangle(arrayList.ale.Left - 5, arrayList.ale.Top, 5, arrayList.ale.Height);
-            last = arrayList.ale.Top;
+            Rectangle newRect = new Rectangle(arrayList.Bounds.Left - 5, arrayList.Bounds.Top, 5, arrayList.Bounds.Height);
+            last = arrayList.Bounds.Top;
             if (grayShading)
             {
                 if (alternateBrush != null)
@@ -2865,12 +2865,12 @@ namespace Janus.Windows.Schedule
             else
                 g.FillRectangle(appBrush, newRect);
 
-            DateTime recordDateTime = arrayList.a();
+            DateTime recordDateTime = arrayList.Date;
             DateTime timeToDisplay = recordDateTime.Add(StartTime);
 
             foreach (ScheduleAppointment item in schedule.ke)
             {
-                if (item.StartTime.Date > arrayList.a() || timeToDisplay.Date > arrayList.a()) break;
+                if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
                 {
                     // Bar height in rows is the duration, less any part before the last end shown.
@@ -2904,7 +2904,7 @@ namespace Janus.Windows.Schedule
 
             foreach (ScheduleAppointment item in schedule.kd)
             {
-                if (item.StartTime.Date > arrayList.a() || timeToDisplay.Date > arrayList.a()) break;
+                if (item.StartTime.Date > arrayList.Date || timeToDisplay.Date > arrayList.Date) break;
                 if (item.EndTime > timeToDisplay)
                 {
                     float rowCounter = (float)item.Duration.TotalMinutes / interval;
@@ -2953,9 +2953,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private int GetAllDayYCoordinate(int xCoordinate, int yCoordinate)
         {
-            foreach (JNSAZ ar in allDayAppointmentArrayList)
+            foreach (AppointmentDrawer ar in allDayAppointmentArrayList)
             {
-                if (ar.ayg.Contains(xCoordinate, yCoordinate))
+                if (ar.Bounds.Contains(xCoordinate, yCoordinate))
                 {
                     yCoordinate += dayInterval;
                     return GetAllDayYCoordinate(xCoordinate, yCoordinate);
@@ -2968,22 +2968,22 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Sets the bounds of an all day appointment and grows the all day area when needed
         /// </summary>
-        private void SetAllDayAppointmentBounds(JNSAZ appt, int width, bool isStart, bool isEnd, int shiftX)
+        private void SetAllDayAppointmentBounds(AppointmentDrawer appt, int width, bool isStart, bool isEnd, int shiftX)
         {
             width -= 10;
             int yCoord = dayInterval + printArea.Top + 5;
-            if (schedule.ap() && schedule.ShowOwnersHeader)
+            if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
             {
                 yCoord += dayInterval;
             }
             allDayTop = this.GetAllDayYCoordinate(shiftX, yCoord);
-            appt.ayg = new Rectangle(shiftX, allDayTop, width, dayInterval);
-            appt.c(isStart);
-            appt.f(isEnd);
+            appt.Bounds = new Rectangle(shiftX, allDayTop, width, dayInterval);
+            appt.ShowStart = isStart;
+            appt.ShowEnd = isEnd;
             if (isStart == false)
-                appt.e(true);
+                appt.ContinuesBefore = true;
             if (isEnd == false)
-                appt.d(true);
+                appt.ContinuesAfter = true;
 
             // An all-day appointment below the current area grows it by one row; the column is
             // then laid out again.
@@ -2997,29 +2997,29 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Lays out an all day appointment when the schedule shows several owners
         /// </summary>
-        private void LayoutOwnerAllDayAppointment(JNSAZ appt, DateTime rowDateTime, ScheduleDay dayCell)
+        private void LayoutOwnerAllDayAppointment(AppointmentDrawer appt, DateTime rowDateTime, ScheduleDay dayCell)
         {
             int columnWidth = dayWidth;
             int toPrint = 0;
             int shiftX = dayAreaLeft + 5;
-            ScheduleAppointment appointment = appt.a();
+            ScheduleAppointment appointment = appt.Appointment;
             DateTime rowEndFake = appointment.EndTime;
 
             bool isStart = false;
             bool isEnd = false;
 
-            foreach (ScheduleDay newArrayList in schedule.mn)
+            foreach (ScheduleDay newArrayList in schedule.helper3)
             {
                 if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && dayCell != null && newArrayList != dayCell)
                     continue;
 
-                if (newArrayList.a().a(appointment.Owner) == false)
+                if (newArrayList.Owner.a(appointment.Owner) == false)
                 {
                     shiftX += columnWidth + 5;
                     continue;
                 }
 
-                DateTime tempDateTimeVar = newArrayList.a();
+                DateTime tempDateTimeVar = newArrayList.Date;
                 if (tempDateTimeVar == appointment.StartTime.Date)
                     isStart = true;
                 else
@@ -3036,13 +3036,13 @@ namespace Janus.Windows.Schedule
                     toPrint += columnWidth;
                     if (toPrint <= 0) continue;
                     SetAllDayAppointmentBounds(appt, toPrint, isStart, isEnd, shiftX);
-                    JNSAZ newAppt = CreateAllDayAppointment(appointment);
+                    AppointmentDrawer newAppt = CreateAllDayAppointment(appointment);
                     if (newAppt != null)
                     {
                         // Each all-day appointment is placed day by day; the recursion continues
                         // on the next day until its end or the last printed date.
-                        if (newArrayList.a() < schedule.Dates[schedule.Dates.Count - 1].Date && newArrayList.a() < appointment.endTime.Date)
-                            LayoutOwnerAllDayAppointment(newAppt, newArrayList.a().AddDays(1), dayCell);
+                        if (newArrayList.Date < schedule.Dates[schedule.Dates.Count - 1].Date && newArrayList.Date < appointment.endTime.Date)
+                            LayoutOwnerAllDayAppointment(newAppt, newArrayList.Date.AddDays(1), dayCell);
                     }
                     return;
                 }
@@ -3054,17 +3054,17 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Lays out an all day appointment of the day view
         /// </summary>
-        private void LayoutAllDayAppointment(JNSAZ p, ScheduleDay q)
+        private void LayoutAllDayAppointment(AppointmentDrawer p, ScheduleDay q)
         {
-            if (schedule.ap())
+            if (schedule.IsOwnerView())
             {
-                LayoutOwnerAllDayAppointment(p, p.a().asd.Date, q);
+                LayoutOwnerAllDayAppointment(p, p.Appointment.asd.Date, q);
                 return;
             }
             int dayViewAppointmentWidth = dayWidth;
             int totalHeight = 0;
             int xCoord = dayAreaLeft + 5;
-            ScheduleAppointment app = p.a();
+            ScheduleAppointment app = p.Appointment;
 
             if (dayViewPrintMode == DayViewPrintMode.PagePerView)
             {
@@ -3086,7 +3086,7 @@ namespace Janus.Windows.Schedule
             int yPos = dayInterval + printArea.Top + 5;
 
             allDayTop = this.GetAllDayYCoordinate(xCoord, yPos);
-            p.ayg = new Rectangle(xCoord, allDayTop, totalHeight, dayInterval - 2);
+            p.Bounds = new Rectangle(xCoord, allDayTop, totalHeight, dayInterval - 2);
             if (allDayTop > topOfAppointment - dayInterval)
             {
                 topOfAppointment = allDayTop + dayInterval;
@@ -3227,12 +3227,12 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws an all day appointment or an appointment of the week and month views
         /// </summary>
-        private void PrintAllDayAppointment(Graphics g, JNSAZ appointment, Rectangle bounds)
+        private void PrintAllDayAppointment(Graphics g, AppointmentDrawer appointment, Rectangle bounds)
         {
             Rectangle dayViewArea = bounds;
 
-            if (appointment.m)
-                dayViewArea = DrawAppointmentEdges(g, appointment.d(), appointment.g(), bounds);
+            if (appointment.SpansMultipleDays)
+                dayViewArea = DrawAppointmentEdges(g, appointment.ShowStart, appointment.ShowEnd, bounds);
 
             Region RowRegion = null;
 
@@ -3245,22 +3245,22 @@ namespace Janus.Windows.Schedule
             textFormat.Trimming = StringTrimming.EllipsisCharacter;
 
             appointmentFormatStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
-            adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.a().FormatStyle);
+            adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.Appointment.FormatStyle);
 
-            int startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-            int endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-            int mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-            int imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+            int startStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
+            int endStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
+            int mainStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex3, appointment.Appointment.ImageKey3);
+            int imageStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex4, appointment.Appointment.ImageKey4);
 
             foreach (ScheduleFormatCondition cond in schedule.FormatConditions)
             {
                 if (cond.Enabled == false) continue;
-                if (cond.a(appointment.a()) == false) continue;
+                if (cond.a(appointment.Appointment) == false) continue;
 
-                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex1, cond.ImageKey1);
-                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex2, cond.ImageKey2);
-                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex3, cond.ImageKey3);
-                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, cond.ImageIndex4, cond.ImageKey4);
+                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex1, cond.ImageKey1);
+                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex2, cond.ImageKey2);
+                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex3, cond.ImageKey3);
+                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex4, cond.ImageKey4);
 
                 if (cond.AllowMerge)
                 {
@@ -3273,27 +3273,27 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.a().FormatStyle).a(cond.FormatStyle);
+                    adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.Appointment.FormatStyle).a(cond.FormatStyle);
 
                     if (tmpStartImageIndex != -1)
                         startStyle = tmpStartImageIndex;
                     else
-                        startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
+                        startStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
 
                     if (tmpEndImageIndex != -1)
                         endStyle = tmpEndImageIndex;
                     else
-                        endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
+                        endStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
 
                     if (tmpMainImageIndex != -1)
                         mainStyle = tmpMainImageIndex;
                     else
-                        mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
+                        mainStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex3, appointment.Appointment.ImageKey3);
 
                     if (tmpImageImageIndex != -1)
                         imageStyle = tmpImageImageIndex;
                     else
-                        imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+                        imageStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex4, appointment.Appointment.ImageKey4);
                 }
             }
             if (grayShading)
@@ -3305,28 +3305,28 @@ namespace Janus.Windows.Schedule
             else
                 g.FillRectangle(appBrush, dayViewArea);
 
-            if (appointment.m)
+            if (appointment.SpansMultipleDays)
             {
                 if (schedule.ClockStyle != ClockStyle.None)
                 {
-                    if (appointment.d())
+                    if (appointment.ShowStart)
                     {
-                        this.PrintClockImage(g, false, appointment.a(), bounds);
+                        this.PrintClockImage(g, false, appointment.Appointment, bounds);
                         dayViewArea.X += 15;
                         dayViewArea.Width -= 15;
                     }
-                    if (appointment.g())
+                    if (appointment.ShowEnd)
                     {
-                        this.PrintClockImage(g, true, appointment.a(), bounds);
+                        this.PrintClockImage(g, true, appointment.Appointment, bounds);
                         dayViewArea.Width -= 15;
                     }
                 }
             }
-            else if (appointment.n)
+            else if (appointment.ShowClocks)
             {
                 if (schedule.ClockStyle != ClockStyle.None)
                 {
-                    Rectangle tempRect = this.PrintClocks(g, appointment.a(), bounds);
+                    Rectangle tempRect = this.PrintClocks(g, appointment.Appointment, bounds);
                     dayViewArea.X = tempRect.Right + 2;
                     dayViewArea.Width -= tempRect.Width + 5;
                     textFormat.Alignment = StringAlignment.Near;
@@ -3334,18 +3334,18 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                dayViewArea = appointment.bfe(g, dayViewArea);
+                dayViewArea = appointment.DrawTimeText(g, dayViewArea);
                 textFormat.Alignment = StringAlignment.Near;
             }
 
             Region oldRegion = g.Clip;
-            if (appointment.a(startStyle, endStyle, mainStyle, imageStyle))
+            if (appointment.HasImages(startStyle, endStyle, mainStyle, imageStyle))
             {
                 int temp = dayViewArea.Left;
                 RowRegion = new Region(dayViewArea);
                 g.Clip = RowRegion;
-                appointment.a(g, dayViewArea.Width, dayViewArea.Left, dayViewArea.Top, dayViewArea.Height, appointment.a(), startStyle, endStyle, mainStyle, imageStyle, false);
-                dayViewArea.X = appointment.azn;
+                appointment.DrawImages(g, dayViewArea.Width, dayViewArea.Left, dayViewArea.Top, dayViewArea.Height, appointment.Appointment, startStyle, endStyle, mainStyle, imageStyle, false);
+                dayViewArea.X = appointment.TextLeft;
                 dayViewArea.Width -= (dayViewArea.X - temp);
                 textFormat.Alignment = StringAlignment.Near;
                 if (RowRegion != null)
@@ -3356,12 +3356,12 @@ namespace Janus.Windows.Schedule
                 }
             }
             string str = "";
-            if (appointment.a().Prefix != "") str = appointment.a().Prefix + " " + appointment.a().Text;
-            else if (schedule.AppointmentsPrefix != "") str = schedule.AppointmentsPrefix + " " + appointment.a().Text;
-            else str = appointment.a().Text;
+            if (appointment.Appointment.Prefix != "") str = appointment.Appointment.Prefix + " " + appointment.Appointment.Text;
+            else if (schedule.AppointmentsPrefix != "") str = schedule.AppointmentsPrefix + " " + appointment.Appointment.Text;
+            else str = appointment.Appointment.Text;
             if (str.Length > 0)
             {
-                if (appointment.a().Duration.TotalDays >= 1)
+                if (appointment.Appointment.Duration.TotalDays >= 1)
                     textFormat.Alignment = schedule.AllDayEventsAlignment;
                 if (grayShading)
                 {
@@ -3450,16 +3450,16 @@ namespace Janus.Windows.Schedule
         {
             if (o != null)
             {
-                JNSAZ sameDayAppointment = new JNSAZ(openItem, dayInterval, (int)timeInterval, false, ScheduleView.DayView, dte, schedule, true);
-                sameDayAppointment.ayq = DayFont;
-                sameDayAppointment.a(new TimeSpan(0, a * minutesRepresentation, 0));
-                sameDayAppointment.b(new TimeSpan(0, (a + b) * minutesRepresentation, 0));
-                if (schedule.ap())
+                AppointmentDrawer sameDayAppointment = new AppointmentDrawer(openItem, dayInterval, (int)timeInterval, false, ScheduleView.DayView, dte, schedule, true);
+                sameDayAppointment.TextFont = DayFont;
+                sameDayAppointment.VisibleStart = new TimeSpan(0, a * minutesRepresentation, 0);
+                sameDayAppointment.VisibleEnd = new TimeSpan(0, (a + b) * minutesRepresentation, 0);
+                if (schedule.IsOwnerView())
                 {
-                    sameDayAppointment.a(o.a());
+                    sameDayAppointment.Owner = o.Owner;
                 }
                 else
-                    sameDayAppointment.a((ScheduleAppointmentOwner)null);
+                    sameDayAppointment.Owner = (ScheduleAppointmentOwner)null;
                 dayViewAppointmentArrayList.Add(sameDayAppointment);
             }
         }
@@ -3536,9 +3536,9 @@ namespace Janus.Windows.Schedule
         {
             if (dayViewAppointmentArrayList != null)
             {
-                foreach (JNSAZ dayAppt in dayViewAppointmentArrayList)
+                foreach (AppointmentDrawer dayAppt in dayViewAppointmentArrayList)
                 {
-                    dayAppt.bew();
+                    dayAppt.UpdateLayout();
                 }
 
                 dayViewAppointmentArrayList.Clear();
@@ -3560,28 +3560,28 @@ namespace Janus.Windows.Schedule
                 copyAppt = new ScheduleAppointment[ItemCount];
                 commonCollection.Add(copyAppt);
                 System.Collections.ArrayList aptList;
-                if (schedule.ap())
-                    aptList = schedule.op.a(o.a(), o.a()).a();
+                if (schedule.IsOwnerView())
+                    aptList = schedule.op.a(o.Date, o.Owner).a();
                 else if (schedule.CurrentOwner == null)
-                    aptList = schedule.op.a(o.a()).a();
+                    aptList = schedule.op.a(o.Date).a();
                 else
-                    aptList = schedule.op.a(o.a(), schedule.CurrentOwner).a();
+                    aptList = schedule.op.a(o.Date, schedule.CurrentOwner).a();
 
                 foreach (ScheduleAppointment item in aptList)
                 {
                     // Appointments of 24 hours or more go to the all-day area when it is shown and
                     // are skipped here.
                     if (schedule.ShowAllDayArea && item.DurationInHours >= 24) continue;
-                    if (item.StartTime.Date <= o.a())
-                        UpdateControlArray(copyAppt, item, o.a(), o);
+                    if (item.StartTime.Date <= o.Date)
+                        UpdateControlArray(copyAppt, item, o.Date, o);
                 }
 
-                foreach (JNSAZ Ap in dayViewAppointmentArrayList)
+                foreach (AppointmentDrawer Ap in dayViewAppointmentArrayList)
                 {
-                    if (Ap.ayo != o.a() || !object.ReferenceEquals(Ap.a(), o.a()))
+                    if (Ap.Date != o.Date || !object.ReferenceEquals(Ap.Owner, o.Owner))
                         continue;
 
-                    ScheduleAppointment appointment = Ap.a();
+                    ScheduleAppointment appointment = Ap.Appointment;
                     int c = 0;
                     int x1 = 0;
 
@@ -3590,22 +3590,22 @@ namespace Janus.Windows.Schedule
                     // lane gets an equal share of the column width.
                     for (int i = appointment.apz + 1; i < commonCollection.Count; i++)
                     {
-                        if (!FindAvailableSpace((ScheduleAppointment[])(commonCollection[i]), appointment, o.a()))
+                        if (!FindAvailableSpace((ScheduleAppointment[])(commonCollection[i]), appointment, o.Date))
                             break;
 
                         tempIndex = i;
                     }
 
-                    x1 = o.ale.Width + 5;
-                    c = o.ale.Left - 5;
+                    x1 = o.Bounds.Width + 5;
+                    c = o.Bounds.Left - 5;
                     int p = x1 / commonCollection.Count;
 
                     x1 = p * (tempIndex - appointment.apz + 1) - 5;
                     c += p * appointment.apz;
 
-                    Ap.ayg = new Rectangle(c, appointment.BoundsTop, x1, appointment.BoundsHeight);
+                    Ap.Bounds = new Rectangle(c, appointment.BoundsTop, x1, appointment.BoundsHeight);
 
-                    o.a(commonCollection.Count);
+                    o.ColumnCount = commonCollection.Count;
                 }
             }
             catch { }
@@ -3636,7 +3636,7 @@ namespace Janus.Windows.Schedule
             r.Height -= 2;
             return r;
         }
-        private bool IsTimeHintPrintRequired(JNSAZ appt)
+        private bool IsTimeHintPrintRequired(AppointmentDrawer appt)
         {
             if (schedule.ShowTimeHintOnAppointments == Janus.Windows.Schedule.TimeHintOnAppointments.Never)
                 return false;
@@ -3644,9 +3644,9 @@ namespace Janus.Windows.Schedule
                 return true;
             else
             {
-                if (appt.a() != appt.a().StartTime.TimeOfDay)
+                if (appt.VisibleStart != appt.Appointment.StartTime.TimeOfDay)
                     return true;
-                else if (appt.b() > EndTime)
+                else if (appt.VisibleEnd > EndTime)
                     return true;
             }
             return false;
@@ -3655,7 +3655,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws a timed appointment of the day view
         /// </summary>
-        private void PrintTimedAppointment(Graphics g, JNSAZ appointment, Rectangle r, Rectangle bounds)
+        private void PrintTimedAppointment(Graphics g, AppointmentDrawer appointment, Rectangle r, Rectangle bounds)
         {
             Rectangle innerBounds;
             Region RowRegion = null;
@@ -3666,23 +3666,23 @@ namespace Janus.Windows.Schedule
             innerBounds.Inflate(-1, -1);
 
             ScheduleFormatStyle saveStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
-            ScheduleFormatStyle formatStyle = saveStyle.a(appointment.a().FormatStyle);
+            ScheduleFormatStyle formatStyle = saveStyle.a(appointment.Appointment.FormatStyle);
 
-            int startStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-            int endStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-            int mainStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-            int imageStyle = ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
-            Color c = appointment.a().BorderColor;
+            int startStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
+            int endStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
+            int mainStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex3, appointment.Appointment.ImageKey3);
+            int imageStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex4, appointment.Appointment.ImageKey4);
+            Color c = appointment.Appointment.BorderColor;
 
             foreach (ScheduleFormatCondition fcond in schedule.FormatConditions)
             {
                 if (fcond.Enabled == false) continue;
-                if (fcond.a(appointment.a()) == false) continue;
+                if (fcond.a(appointment.Appointment) == false) continue;
 
-                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex1, fcond.ImageKey1);
-                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex2, fcond.ImageKey2);
-                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex3, fcond.ImageKey3);
-                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.azj, fcond.ImageIndex4, fcond.ImageKey4);
+                int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex1, fcond.ImageKey1);
+                int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex2, fcond.ImageKey2);
+                int tmpMainImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex3, fcond.ImageKey3);
+                int tmpImageImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex4, fcond.ImageKey4);
 
                 if (fcond.AllowMerge)
                 {
@@ -3695,18 +3695,18 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    formatStyle = saveStyle.a(appointment.a().FormatStyle).a(fcond.FormatStyle);
+                    formatStyle = saveStyle.a(appointment.Appointment.FormatStyle).a(fcond.FormatStyle);
 
-                    startStyle = tmpStartImageIndex != -1 ? tmpStartImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex1, appointment.a().ImageKey1);
-                    endStyle = tmpEndImageIndex != -1 ? tmpEndImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex2, appointment.a().ImageKey2);
-                    mainStyle = tmpMainImageIndex != -1 ? tmpMainImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex3, appointment.a().ImageKey3);
-                    imageStyle = tmpImageImageIndex != -1 ? tmpImageImageIndex : ScheduleUtility.GetImageIndex(appointment.azj, appointment.a().ImageIndex4, appointment.a().ImageKey4);
+                    startStyle = tmpStartImageIndex != -1 ? tmpStartImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
+                    endStyle = tmpEndImageIndex != -1 ? tmpEndImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
+                    mainStyle = tmpMainImageIndex != -1 ? tmpMainImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex3, appointment.Appointment.ImageKey3);
+                    imageStyle = tmpImageImageIndex != -1 ? tmpImageImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex4, appointment.Appointment.ImageKey4);
                 }
 
                 if (fcond.BorderColor.IsEmpty == false)
                     c = fcond.BorderColor;
             }
-            appointment.a(g, appointment.ayg, c, grayShading, GetOutlinePen());
+            appointment.DrawTimeBar(g, appointment.Bounds, c, grayShading, GetOutlinePen());
 
             if (grayShading)
             {
@@ -3719,10 +3719,10 @@ namespace Janus.Windows.Schedule
             bounds.Intersect(innerBounds);
             RowRegion = new Region(bounds);
             g.Clip = RowRegion;
-            if (appointment.a(startStyle, endStyle, mainStyle, imageStyle))
+            if (appointment.HasImages(startStyle, endStyle, mainStyle, imageStyle))
             {
-                appointment.a(g, innerBounds.Width, innerBounds.Left, innerBounds.Top, innerBounds.Height, appointment.a(), startStyle, endStyle, mainStyle, imageStyle, false);
-                apptBeginX = appointment.azn;
+                appointment.DrawImages(g, innerBounds.Width, innerBounds.Left, innerBounds.Top, innerBounds.Height, appointment.Appointment, startStyle, endStyle, mainStyle, imageStyle, false);
+                apptBeginX = appointment.TextLeft;
             }
             else
                 apptBeginX = innerBounds.Left;
@@ -3733,18 +3733,18 @@ namespace Janus.Windows.Schedule
                 int tmpHt = topOfAppointment - innerBounds.Top;
                 r1.Y += tmpHt;
                 r1.Height -= tmpHt;
-                appointment.a(StartTime);
+                appointment.VisibleStart = StartTime;
             }
 
             string StrToPrint = "";
-            if (appointment.a().Prefix != "") StrToPrint = appointment.a().Prefix + " " + appointment.a().Text;
-            else if (schedule.AppointmentsPrefix != "") StrToPrint = schedule.AppointmentsPrefix + " " + appointment.a().Text;
-            else StrToPrint = appointment.a().Text;
+            if (appointment.Appointment.Prefix != "") StrToPrint = appointment.Appointment.Prefix + " " + appointment.Appointment.Text;
+            else if (schedule.AppointmentsPrefix != "") StrToPrint = schedule.AppointmentsPrefix + " " + appointment.Appointment.Text;
+            else StrToPrint = appointment.Appointment.Text;
 
             if (grayShading)
-                appointment.a(g, StrToPrint, r1, GetFormatFont(formatStyle), formatStyle.a(schedule.r()), IsTimeHintPrintRequired(appointment));
+                appointment.DrawText(g, StrToPrint, r1, GetFormatFont(formatStyle), formatStyle.a(schedule.r()), IsTimeHintPrintRequired(appointment));
             else
-                appointment.a(g, StrToPrint, r1, GetFormatFont(formatStyle), Color.Black, IsTimeHintPrintRequired(appointment));
+                appointment.DrawText(g, StrToPrint, r1, GetFormatFont(formatStyle), Color.Black, IsTimeHintPrintRequired(appointment));
 
             if (formatStyle != null)
                 formatStyle.bfp();
@@ -3767,15 +3767,15 @@ namespace Janus.Windows.Schedule
             DrawScheduleAreaEventArgs drawArgs;
             if (schedule.View == ScheduleView.DayView || schedule.View == Janus.Windows.Schedule.ScheduleView.WorkWeek)
             {
-                foreach (JNSAZ textBounds in allDayAppointmentArrayList)
+                foreach (AppointmentDrawer textBounds in allDayAppointmentArrayList)
                 {
                     drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
-                        textBounds.ayg, textBounds.a());
+                        textBounds.Bounds, textBounds.Appointment);
 
                     schedule.RaiseDrawScheduleArea(drawArgs);
                     if (drawArgs.Handled == false)
                     {
-                        Rectangle textEclipse = textBounds.ayg;
+                        Rectangle textEclipse = textBounds.Bounds;
 
                         if (maxWidth > 0 && textEclipse.Width > maxWidth)
                             textEclipse.Width = maxWidth - 10;
@@ -3790,15 +3790,15 @@ namespace Janus.Windows.Schedule
                 Region RowRegion = new Region(tList);
                 g.Clip = RowRegion;
 
-                foreach (JNSAZ textBounds in dayViewAppointmentArrayList)
+                foreach (AppointmentDrawer textBounds in dayViewAppointmentArrayList)
                 {
                     drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
-                        textBounds.ayg, textBounds.a());
+                        textBounds.Bounds, textBounds.Appointment);
 
                     schedule.RaiseDrawScheduleArea(drawArgs);
                     if (drawArgs.Handled == false)
                     {
-                        PrintTimedAppointment(g, textBounds, textBounds.ayg, tList);
+                        PrintTimedAppointment(g, textBounds, textBounds.Bounds, tList);
                     }
                 }
                 RowRegion.Dispose();
@@ -3807,29 +3807,29 @@ namespace Janus.Windows.Schedule
                 return;
             }
 
-            foreach (JNSAZ textBounds in dayViewAppointmentArrayList)
+            foreach (AppointmentDrawer textBounds in dayViewAppointmentArrayList)
             {
-                Rectangle textEclipse = textBounds.ayg;
-                ScheduleDay arrayList = dayViewRowCollection.a(textBounds.ayo);
+                Rectangle textEclipse = textBounds.Bounds;
+                ScheduleDay arrayList = dayViewRowCollection.GetDay(textBounds.Date);
                 if (this.layoutPages == Janus.Windows.Schedule.LayoutPages.TwoPages)
                 {
                     if (currentPage == 1)
                     {
-                        if (arrayList.b() > lastColumn)
+                        if (arrayList.Column > lastColumn)
                             continue;
                     }
                     else if (schedule.View == ScheduleView.MonthView)
                         textEclipse.X -= pageWidth;
                     else if (currentPage == 2)
                     {
-                        if (arrayList.b() < firstColumn)
+                        if (arrayList.Column < firstColumn)
                             continue;
                         textEclipse.X -= pageWidth;
                     }
                 }
 
                 drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.Appointments,
-                    textEclipse, textBounds.a());
+                    textEclipse, textBounds.Appointment);
 
                 schedule.RaiseDrawScheduleArea(drawArgs);
                 if (drawArgs.Handled == false)
@@ -3850,9 +3850,9 @@ namespace Janus.Windows.Schedule
                 // i-- and i++ cancel, so index 0 is removed each time until the list is empty.
                 for (int i = 0; i < allDayAppointmentArrayList.Count; i--, i++)
                 {
-                    JNSAZ tmpAppt = (JNSAZ)allDayAppointmentArrayList[i];
+                    AppointmentDrawer tmpAppt = (AppointmentDrawer)allDayAppointmentArrayList[i];
                     allDayAppointmentArrayList.Remove(tmpAppt);
-                    tmpAppt.bew();
+                    tmpAppt.UpdateLayout();
                     tmpAppt = null;
                 }
             }
@@ -3862,13 +3862,13 @@ namespace Janus.Windows.Schedule
             {
                 if (appointment.DurationInHours < 24)
                     continue;
-                if (this.schedule.ap() && arrayList != null && !arrayList.a().a(appointment.Owner))
+                if (this.schedule.IsOwnerView() && arrayList != null && !arrayList.Owner.a(appointment.Owner))
                     continue;
                 if (arrayList != null)
-                    if (!(appointment.StartTime.Date <= arrayList.a()) || !(appointment.EndTime > arrayList.a()))
+                    if (!(appointment.StartTime.Date <= arrayList.Date) || !(appointment.EndTime > arrayList.Date))
                         continue;
 
-                JNSAZ bme = this.CreateAllDayAppointment(appointment);
+                AppointmentDrawer bme = this.CreateAllDayAppointment(appointment);
                 if (bme != null)
                     LayoutAllDayAppointment(bme, arrayList);
             }
@@ -3884,21 +3884,21 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Creates an all day appointment
         /// </summary>
-        internal JNSAZ CreateAllDayAppointment(ScheduleAppointment a)
+        internal AppointmentDrawer CreateAllDayAppointment(ScheduleAppointment a)
         {
-            JNSAZ appt = null;
-            appt = new JNSAZ(a, dayInterval, (int)timeInterval, true, ScheduleView.MonthView, a.StartTime, schedule, true);
-            appt.ayq = DayFont;
+            AppointmentDrawer appt = null;
+            appt = new AppointmentDrawer(a, dayInterval, (int)timeInterval, true, ScheduleView.MonthView, a.StartTime, schedule, true);
+            appt.TextFont = DayFont;
 
             if (a.Selected)
-                appt.a(AppointmentState.Focus);
+                appt.State = AppointmentState.Focus;
             else
-                appt.a(AppointmentState.Normal);
+                appt.State = AppointmentState.Normal;
 
-            appt.ayd = false;
-            appt.ayg = Rectangle.Empty;
-            appt.m = true;
-            appt.n = true;
+            appt.Visible = false;
+            appt.Bounds = Rectangle.Empty;
+            appt.SpansMultipleDays = true;
+            appt.ShowClocks = true;
             allDayAppointmentArrayList.Add(appt);
             return appt;
         }
@@ -3908,8 +3908,8 @@ namespace Janus.Windows.Schedule
         private int GetVerticalPositionOfAlldayArea()
         {
             int ySecondLine = printArea.Top + dayInterval + 5;
-            System.Collections.ArrayList apptContainerList = schedule.ou;
-            foreach (JNSAZ apptContainer in apptContainerList)
+            System.Collections.ArrayList apptContainerList = schedule.list7;
+            foreach (AppointmentDrawer apptContainer in apptContainerList)
             {
                 Rectangle tt = apptContainer.a().a();
                 if (tt.Bottom > ySecondLine)
@@ -3959,14 +3959,14 @@ namespace Janus.Windows.Schedule
             if (topOfAppointment == 0)
             {
                 topOfAppointment = printArea.Top + dayInterval;
-                if (schedule.ap() && schedule.ShowOwnersHeader)
+                if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                 {
                     topOfAppointment += dayInterval;
                 }
                 if (schedule.ShowAllDayArea)
                 {
                     topOfAppointment += 5;
-                    if (schedule.ou.Count > 0)
+                    if (schedule.list7.Count > 0)
                         topOfAppointment += dayInterval;
                 }
             }
@@ -3978,7 +3978,7 @@ namespace Janus.Windows.Schedule
             workingTimeSpan = (int)(dTimeBet * (int)timeInterval);
 
             int DayScheduleCells = schedule.Dates.Count;
-            if (schedule.ap())
+            if (schedule.IsOwnerView())
                 DayScheduleCells *= schedule.jk.Count;
             // Columns share the width left after the time navigator, with 5 pixels between
             // columns; the last column gets the rounding remainder.
@@ -3998,7 +3998,7 @@ namespace Janus.Windows.Schedule
             else
             {
                 topOfAppointment = printArea.Top + dayInterval;
-                if (schedule.ap() && schedule.ShowOwnersHeader)
+                if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                     topOfAppointment += (dayInterval);
             }
 
@@ -4013,22 +4013,22 @@ namespace Janus.Windows.Schedule
 
             int minutesInterval = 60 / (int)timeInterval;
 
-            dayViewRowCollection = new JNSC();
+            dayViewRowCollection = new ScheduleDayCollection();
 
-            foreach (ScheduleDay arrayList in schedule.mn)
+            foreach (ScheduleDay arrayList in schedule.helper3)
             {
-                ScheduleDay array = new ScheduleDay(arrayList.a(), arrayList.a());
-                array.a(arrayList.a());
-                array.a(arrayList.a());
+                ScheduleDay array = new ScheduleDay(arrayList.Date, arrayList.Owner);
+                array.SetHourRanges(arrayList.HourRanges);
+                array.FormatStyle = arrayList.FormatStyle;
 
-                int tempCounter = arrayList.c();
+                int tempCounter = arrayList.Index;
 
-                if (tempCounter == schedule.mn.Count - 1)
+                if (tempCounter == schedule.helper3.Count - 1)
                     timeItemWidth = timeItemWidth + additionalWidth;
 
                 topOfDayArea = topOfAppointment;
 
-                DateTime firstTime = array.a().Add(StartTime);
+                DateTime firstTime = array.Date.Add(StartTime);
 
                 for (int i = 0; i < workingTimeSpan; i++)
                 {
@@ -4037,17 +4037,17 @@ namespace Janus.Windows.Schedule
                     dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
-                    dayRow.c(schedule.a(array.a(), firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    dayRow.c(schedule.a(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     dayRow.c(i);
-                    array.a().a(dayRow);
+                    array.Rows.addItem(dayRow);
                     dayRow.setDayColumn(array);
                     firstTime = firstTime.AddMinutes(minutesInterval);
 
                 }
                 yCoordBelowLast = topOfDayArea;
-                array.ale = new Rectangle(mXCoordinate, topOfAppointment, timeItemWidth, yCoordBelowLast - topOfAppointment);
+                array.Bounds = new Rectangle(mXCoordinate, topOfAppointment, timeItemWidth, yCoordBelowLast - topOfAppointment);
                 mXCoordinate += (timeItemWidth + 5);
-                dayViewRowCollection.a(array);
+                dayViewRowCollection.Add(array);
             }
             dayArea = new Rectangle(dayAreaLeft - 5, topOfAppointment, printArea.Right - (dayAreaLeft - 5), yCoordBelowLast - topOfAppointment);
         }
@@ -4068,9 +4068,9 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle temporarayRowStyle = rowStyle.a(schedule.WorkingHourBackgroundStyle);
             ScheduleFormatStyle repeatedRowStyle = temporarayRowStyle.a(schedule.AlternatingWorkingHourBackgroundStyle);
 
-            for (int x = 0; x < arrayList.a().Count; x++)
+            for (int x = 0; x < arrayList.Rows.Count; x++)
             {
-                StorageInfo hrow = arrayList.a().a(x);
+                StorageInfo hrow = arrayList.Rows.a(x);
                 Rectangle f = hrow.storeBounds;
                 DrawScheduleAreaEventArgs drawArgs = new DrawScheduleAreaEventArgs(g, schedule, OwnerDrawnArea.DayViewRow,
                     hrow.storeBounds, hrow);
@@ -4085,8 +4085,8 @@ namespace Janus.Windows.Schedule
                 }
             }
 
-            g.DrawLine(outLinePen, arrayList.ale.Left, arrayList.ale.Top, arrayList.ale.Left, arrayList.ale.Bottom);
-            g.DrawLine(outLinePen, arrayList.ale.Right, arrayList.ale.Top, arrayList.ale.Right, arrayList.ale.Bottom);
+            g.DrawLine(outLinePen, arrayList.Bounds.Left, arrayList.Bounds.Top, arrayList.Bounds.Left, arrayList.Bounds.Bottom);
+            g.DrawLine(outLinePen, arrayList.Bounds.Right, arrayList.Bounds.Top, arrayList.Bounds.Right, arrayList.Bounds.Bottom);
             repeatedRowStyle.bfp();
             temporarayRowStyle.bfp();
             alternateRowStyle.bfp();
@@ -4290,25 +4290,25 @@ namespace Janus.Windows.Schedule
                         if (pageNumber < 0)
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.mn.a(0).a());
+                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(0).Date);
                             PrepareDayView(e.Graphics);
                             pageNumber = 0;
                         }
                         else
                         {
                             if (showDateHeader)
-                                PrintTextDayHeader(e.Graphics, schedule.mn.a(pageNumber).a());
+                                PrintTextDayHeader(e.Graphics, schedule.helper3.GetDay(pageNumber).Date);
                             allDayRowsAdded = 0;
                         }
 
                         if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay)
                         {
                             ResetAppointments();
-                            ScheduleDay dayColumn = schedule.mn.a(pageNumber);
+                            ScheduleDay dayColumn = schedule.helper3.GetDay(pageNumber);
                             LayoutDayViewColumn(e.Graphics, dayColumn);
                             // The layout rebuilds dayViewRowCollection for one column, so the cell
                             // is fetched again from the new collection at the same index.
-                            dayColumn = dayViewRowCollection.a(pageNumber);
+                            dayColumn = dayViewRowCollection.GetDay(pageNumber);
                             PopulateDayViewAppointmentCollection(dayColumn);
 
                             DrawScheduleAreaEventArgs backgroundArgs = new DrawScheduleAreaEventArgs(e.Graphics, schedule, OwnerDrawnArea.ControlBackground, printArea, null);
@@ -4319,9 +4319,9 @@ namespace Janus.Windows.Schedule
                             PrintDayViewRow(e.Graphics, dayColumn);
                             PrintTimeNavigator(e.Graphics);
                             PrintAllDayArea(e.Graphics);
-                            PrintDayHeader(e.Graphics, printArea.Top + 1, dayColumn.a());
+                            PrintDayHeader(e.Graphics, printArea.Top + 1, dayColumn.Date);
                             PrintTimeBar(e.Graphics, dayColumn);
-                            PrintAppointments(e.Graphics, 0, 0, dayColumn.ale.Width);
+                            PrintAppointments(e.Graphics, 0, 0, dayColumn.Bounds.Width);
                         }
                         else
                         {
@@ -4416,7 +4416,7 @@ namespace Janus.Windows.Schedule
                         currentPage = 1;
                     }
                 }
-                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.mn.Count - 1 > pageNumber)
+                else if (this.DayViewPrintMode == Janus.Windows.Schedule.DayViewPrintMode.PagePerDay && schedule.helper3.Count - 1 > pageNumber)
                 {
                     pageNumber++;
                     e.HasMorePages = true;
@@ -4460,14 +4460,14 @@ namespace Janus.Windows.Schedule
         {
             foreach (ScheduleDay item in dayViewRowCollection)
             {
-                item.e(false);
+                item.HasHiddenAppointments = false;
             }
 
             dayViewAppointmentArrayList = new ArrayList();
             DateTime dateToPopulate;
             int appXCoord;
             int appYCoord;
-            JNSAZ appRow;
+            AppointmentDrawer appRow;
 
             foreach (ScheduleAppointment record in schedule.kd)
             {
@@ -4480,20 +4480,20 @@ namespace Janus.Windows.Schedule
                             dateToPopulate = dateToPopulate.Subtract(new TimeSpan(24, 0, 0));
                     }
 
-                    if (item.a() >= record.startTime.Date &&
-                        item.a() <= dateToPopulate)
+                    if (item.Date >= record.startTime.Date &&
+                        item.Date <= dateToPopulate)
                     {
-                        appXCoord = item.ale.Left;
-                        appYCoord = item.ale.Top + dayInterval + 4;
+                        appXCoord = item.Bounds.Left;
+                        appYCoord = item.Bounds.Top + dayInterval + 4;
 
                         appRow = this.CreateAppointment(appXCoord, appYCoord, item, record, GetAppropriateFont(), false);
                         if (appRow != null)
                         {
-                            appRow.ayg = new Rectangle(item.ale.Left + 4, appRow.azg, item.ale.Width - 8, dayInterval);
-                            if (item.a() != record.StartTime.Date)
-                                appRow.c(false);
-                            if (item.a() != dateToPopulate.Date)
-                                appRow.f(false);
+                            appRow.Bounds = new Rectangle(item.Bounds.Left + 4, appRow.RowTop, item.Bounds.Width - 8, dayInterval);
+                            if (item.Date != record.StartTime.Date)
+                                appRow.ShowStart = false;
+                            if (item.Date != dateToPopulate.Date)
+                                appRow.ShowEnd = false;
                         }
                     }
                 }

@@ -25,15 +25,15 @@ namespace Janus.Windows.Schedule
             if (_appointmentOwners.Count > 0)
             {
                 _listOwnerVisible = true;
-                if (CurrentOwner != null && _ownerCurrent._collection != _appointmentOwners)
+                if (CurrentOwner != null && owner2._collection != _appointmentOwners)
                 {
-                    _ownerCurrent = null;
+                    owner2 = null;
                 }
             }
             else
             {
                 _listOwnerVisible = false;
-                _ownerCurrent = null;
+                owner2 = null;
             }
 
             if (MultiOwner)
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
                     else
                     {
                         int top = ClientRectangle.Top + _timeRowHeight;
-                        if (_showOwnerHeader && _ownerCurrent != null)
+                        if (_showOwnerHeader && owner2 != null)
                             top += _timeRowHeight;
                         return new Rectangle(ClientRectangle.Left, top, ClientRectangle.Width, ClientRectangle.Height - top);
                     }

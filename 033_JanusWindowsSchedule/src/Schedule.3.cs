@@ -131,16 +131,16 @@ namespace Janus.Windows.Schedule
 
         private void UpdateDates(System.DateTime value)
         {
-            int firstDayOfWeek = this.From(this.FirstDayOfWeek);
-            firstDayOfWeek--;
+            int dayOfWeek1 = this.From(this.FirstDayOfWeek);
+            dayOfWeek1--;
             int dayofweek = (int)value.DayOfWeek;
             int daysInAdvance = 6;
-            if (dayofweek > firstDayOfWeek)
-                daysInAdvance = dayofweek - firstDayOfWeek;
-            else if (dayofweek == firstDayOfWeek)
+            if (dayofweek > dayOfWeek1)
+                daysInAdvance = dayofweek - dayOfWeek1;
+            else if (dayofweek == dayOfWeek1)
                 daysInAdvance = 0;
             else
-                daysInAdvance = 7 - (firstDayOfWeek - dayofweek);
+                daysInAdvance = 7 - (dayOfWeek1 - dayofweek);
 
             System.DateTime startdate = value.Date;
 
@@ -229,23 +229,23 @@ namespace Janus.Windows.Schedule
 
             int appHeight = _appHeight;
 
-            foreach (ScheduleDay day in this._days)
+            foreach (ScheduleDay day in this.helper3)
             {
                 day.NeedsVerticalScroll = false;
             }
 
             //reset all AppointmentVisuals
-            foreach (AppointmentVisual appVisual in this._visuals)
+            foreach (AppointmentDrawer appVisual in this._visuals)
             {
                 appVisual.Bounds = Rectangle.Empty;
-                appVisual.NeedsUpdate();
+                appVisual.ResetOffScreenState();
             }
 
             //when the dates changed, ask the appointment collection
             //for the appointments between the first and the last day
             if (this._allocationDates)
             {
-                DateRange dr = new DateRange(this._days[0].Date, this._days[this._days.Count - 1].Date);
+                DateRange dr = new DateRange(this.helper3[0].Date, this.helper3[this.helper3.Count - 1].Date);
                 if (this.HasEvents || this.CurrentOwner != null)
                 {
                     this._appCollection = this._col.BetweenDates(dr, true, this._filterFlags);
@@ -264,23 +264,23 @@ namespace Janus.Windows.Schedule
             foreach (ScheduleAppointment app in this._appCollection)
             {
 
-                ScheduleDay day = this._days[app.StartTime.Date];
+                ScheduleDay day = this.helper3[app.StartTime.Date];
 
-                if (day == null || app.StartTime.Date < this._days[0].Date)
-                    day = this._days[0];
+                if (day == null || app.StartTime.Date < this.helper3[0].Date)
+                    day = this.helper3[0];
 
                 int x = day.Bounds.Left;
                 int y = day.Bounds.Top + appHeight + 4;
 
-                AppointmentVisual vis = this.AllocateAppointment(x, y, day, app, this.MonthFont, false);
+                AppointmentDrawer vis = this.CreateMonthLayout(x, y, day, app, this.MonthFont, false);
                 if (vis == null)
                     continue;
-                vis.Bounds = new Rectangle(day.Bounds.Left + 4, vis.Top, 0, appHeight);
+                vis.Bounds = new Rectangle(day.Bounds.Left + 4, vis.RowTop, 0, appHeight);
 
                 if (vis.Date == app.StartTime.Date)
-                    vis.IsShowDate = true;
+                    vis.ShowStart = true;
                 else
-                    vis.IsContinued = true;
+                    vis.ContinuesBefore = true;
 
                 this.ReallocateAppointmentsMonth(vis, day);
 
@@ -311,7 +311,7 @@ namespace Janus.Windows.Schedule
 
         }
 
-        private void ReallocateAppointments(AppointmentVisual visual, ScheduleDay day)
+        private void ReallocateAppointments(AppointmentDrawer visual, ScheduleDay day)
         {
             int daynr = day.Index;
             int dayWidth = day.Bounds.Width;
@@ -331,23 +331,23 @@ namespace Janus.Windows.Schedule
                     if (index > lastDayIndex)
                     {
                         //the appointment continues on the next row
-                        visual.IsShowEndDate = false;
+                        visual.ShowEnd = false;
 
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                             visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
-                        if (daynr >= this._days.Count)
+                        if (daynr >= this.helper3.Count)
                             break;
-                        ScheduleDay tmpday = this._days[daynr];
+                        ScheduleDay tmpday = this.helper3[daynr];
                         int x = tmpday.Bounds.Left;
                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        AppointmentDrawer tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, false);
                         if (tmp == null)
                             break;
-                        Rectangle bounds = this._days[daynr].Bounds;
-                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
-                        tmp.IsShowDate = false;
-                        this.ReallocateAppointments(tmp, this._days[daynr]);
+                        Rectangle bounds = this.helper3[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.RowTop, 0, _appHeight);
+                        tmp.ShowStart = false;
+                        this.ReallocateAppointments(tmp, this.helper3[daynr]);
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                         {
                             tmp.Bounds.X = tmp.Bounds.X - 4;
@@ -359,15 +359,15 @@ namespace Janus.Windows.Schedule
                     else
                     {
                         //appointment continues
-                        if (daynr < this._days.Count)
+                        if (daynr < this.helper3.Count)
                         {
                             if (cur.DayOfWeek == DayOfWeek.Sunday || cur.DayOfWeek == DayOfWeek.Saturday)
                             {
-                                ScheduleDay tmpday = this._days[daynr];
+                                ScheduleDay tmpday = this.helper3[daynr];
 
                                 if (cur.DayOfWeek == DayOfWeek.Saturday)
                                 {
-                                    if ((visual.Top + _appHeight) <= tmpday.Bounds.Bottom)
+                                    if ((visual.RowTop + _appHeight) <= tmpday.Bounds.Bottom)
                                     {
                                         // this saturday has enough space to allocate the appointment
                                         visual.Bounds.Width += dayWidth;
@@ -377,26 +377,26 @@ namespace Janus.Windows.Schedule
                                         int x = tmpday.Bounds.Left;
                                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                                        AppointmentVisual tmp;
+                                        AppointmentDrawer tmp;
                                         if (firstTime == true)
                                             tmp = visual;
                                         else
-                                            tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, true);
+                                            tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, true);
 
                                         if (tmp != null)
                                         {
-                                            tmp.Bounds = new Rectangle(tmpday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
+                                            tmp.Bounds = new Rectangle(tmpday.Bounds.Left + 4, tmp.RowTop, dayWidth - 8, _appHeight);
 
-                                            tmp.IsShowDate = false;
-                                            visual.IsShowEndDate = false;
+                                            tmp.ShowStart = false;
+                                            visual.ShowEnd = false;
                                             if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
                                             {
-                                                tmp.IsShowEndDate = false;
+                                                tmp.ShowEnd = false;
                                             }
 
                                             if (visual.Appointment.StartTime.Date == tmpday.Date)
                                             {
-                                                tmp.IsShowDate = true;
+                                                tmp.ShowStart = true;
                                             }
 
                                             if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
@@ -414,42 +414,42 @@ namespace Janus.Windows.Schedule
                                         }
                                         else
                                         {
-                                            visual.IsShowEndDate = false;
-                                            visual.IsTruncated = true;
+                                            visual.ShowEnd = false;
+                                            visual.ContinuesAfter = true;
                                         }
                                     }
                                 }
                                 else
                                 {
                                     //may have several visuals if vertical appointments
-                                    ScheduleDay nextday = this._days[daynr];
+                                    ScheduleDay nextday = this.helper3[daynr];
                                     int x = nextday.Bounds.Left;
                                     int y = nextday.Bounds.Top + _appHeight + 4;
 
-                                    AppointmentVisual tmp;
+                                    AppointmentDrawer tmp;
                                     if (firstTime == true)
                                     {
                                         tmp = visual;
                                     }
                                     else
                                     {
-                                        tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                        tmp = this.CreateMonthLayout(x, y, nextday, visual.Appointment, this.MonthFont, true);
                                     }
                                     if (tmp != null)
                                     {
-                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.RowTop, dayWidth - 8, _appHeight);
 
-                                        tmp.IsShowDate = false;
-                                        visual.IsShowEndDate = false;
+                                        tmp.ShowStart = false;
+                                        visual.ShowEnd = false;
 
                                         if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
                                         {
-                                            tmp.IsShowEndDate = false;
+                                            tmp.ShowEnd = false;
                                         }
 
                                         if (visual.Appointment.StartTime.Date == tmpday.Date)
                                         {
-                                            tmp.IsShowDate = true;
+                                            tmp.ShowStart = true;
                                         }
 
                                         if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
@@ -467,8 +467,8 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        visual.IsShowEndDate = false;
-                                        visual.IsTruncated = true;
+                                        visual.ShowEnd = false;
+                                        visual.ContinuesAfter = true;
                                     }
                                 }
                             }
@@ -476,28 +476,28 @@ namespace Janus.Windows.Schedule
                             {
                                 if (cur.DayOfWeek == DayOfWeek.Monday && firstTime == false)
                                 {
-                                    ScheduleDay nextday = this._days[daynr];
+                                    ScheduleDay nextday = this.helper3[daynr];
                                     int x = nextday.Bounds.Left;
                                     int y = nextday.Bounds.Top + _appHeight + 4;
 
-                                    AppointmentVisual tmp;
+                                    AppointmentDrawer tmp;
 
-                                    tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                    tmp = this.CreateMonthLayout(x, y, nextday, visual.Appointment, this.MonthFont, true);
                                     if (tmp != null)
                                     {
-                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, 0, _appHeight);
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.RowTop, 0, _appHeight);
 
-                                        tmp.IsShowDate = false;
-                                        visual.IsShowEndDate = false;
-                                        visual.IsTruncated = false;
+                                        tmp.ShowStart = false;
+                                        visual.ShowEnd = false;
+                                        visual.ContinuesAfter = false;
 
                                         this.ReallocateAppointments(tmp, nextday);
                                         break;
 
                                     }
 
-                                    visual.IsShowEndDate = false;
-                                    visual.IsTruncated = true;
+                                    visual.ShowEnd = false;
+                                    visual.ContinuesAfter = true;
                                 }
                                 else
                                 {
@@ -526,7 +526,7 @@ namespace Janus.Windows.Schedule
             visual.Bounds.Width -= 8;
         }
 
-        private void ReallocateAppointmentsMonth(AppointmentVisual visual, ScheduleDay day)
+        private void ReallocateAppointmentsMonth(AppointmentDrawer visual, ScheduleDay day)
         {
             if (this.View == ScheduleView.MonthView && this.AllowVerticalAppointments)
             {
@@ -540,7 +540,7 @@ namespace Janus.Windows.Schedule
 
             if (visual.Appointment.StartTime.Date < this.DateRange.Start)
             {
-                visual.IsShowDate = false;
+                visual.ShowStart = false;
             }
 
             if (visual.Appointment.StartTime.Date == visual.Appointment.EndTime.Date)
@@ -558,24 +558,24 @@ namespace Janus.Windows.Schedule
                     if (index > max)
                     {
                         //the appointment continues on the next row
-                        visual.IsShowEndDate = false;
+                        visual.ShowEnd = false;
 
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                             visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
 
-                        if (daynr >= this._days.Count)
+                        if (daynr >= this.helper3.Count)
                             break;
-                        ScheduleDay tmpday = this._days[daynr];
+                        ScheduleDay tmpday = this.helper3[daynr];
                         int x = tmpday.Bounds.Left;
                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        AppointmentDrawer tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, false);
                         if (tmp == null)
                             break;
-                        Rectangle bounds = this._days[daynr].Bounds;
-                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
-                        tmp.IsShowDate = false;
-                        this.ReallocateAppointmentsMonth(tmp, this._days[daynr]);
+                        Rectangle bounds = this.helper3[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.RowTop, 0, _appHeight);
+                        tmp.ShowStart = false;
+                        this.ReallocateAppointmentsMonth(tmp, this.helper3[daynr]);
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                         {
                             tmp.Bounds.X = tmp.Bounds.X - 4;
@@ -611,7 +611,7 @@ namespace Janus.Windows.Schedule
 
             if (visual.Appointment.EndTime.Date > this.DateRange.End.Date.AddDays(1))
             {
-                visual.IsShowEndDate = false;
+                visual.ShowEnd = false;
             }
         }
         #region MonthFont/WeekFont/DayFont Colors
@@ -735,12 +735,12 @@ namespace Janus.Windows.Schedule
         DefaultValue(ScheduleDayOfWeek.Sunday)]
         public ScheduleDayOfWeek FirstDayOfWeek
         {
-            get { return this.firstDayOfWeek; }
+            get { return this.dayOfWeek1; }
             set
             {
-                if (this.firstDayOfWeek != value)
+                if (this.dayOfWeek1 != value)
                 {
-                    this.firstDayOfWeek = value;
+                    this.dayOfWeek1 = value;
                     this._workingFirstDay = value;
                     this.RedrawControls();
                 }
@@ -1010,7 +1010,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.dayStartHour;
+                return this.value9;
             }
             set
             {
@@ -1022,9 +1022,9 @@ namespace Janus.Windows.Schedule
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Range"));
                 }
-                else if (this.dayStartHour != value)
+                else if (this.value9 != value)
                 {
-                    this.dayStartHour = value;
+                    this.value9 = value;
                     this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
                     if (this.View == ScheduleView.DayView)
                         this.RedrawControls();
@@ -1042,11 +1042,11 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.dayEndHour;
+                return this.value10;
             }
             set
             {
-                if (value <= this.dayStartHour)
+                if (value <= this.value9)
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayStartHour.Error"));
                 }
@@ -1054,9 +1054,9 @@ namespace Janus.Windows.Schedule
                 {
                     throw new ArgumentException(Janus.Windows.Common.SR.GetString("Schedule.DayEndHour.Range"));
                 }
-                else if (this.dayEndHour != value)
+                else if (this.value10 != value)
                 {
-                    this.dayEndHour = value;
+                    this.value10 = value;
                     this.FirstVisibleTime = this.ConvertDayEndHour(this.FirstVisibleTime);
                     if (this.View == ScheduleView.DayView)
                         this.RedrawControls();
@@ -1074,16 +1074,16 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.workStartTime;
+                return this.span5;
             }
 
             set
             {
-                if (this.workStartTime != value)
+                if (this.span5 != value)
                 {
-                    this.workStartTime = value;
-                    if (this._selection.Start.TimeOfDay == this.workStartTime && this._selection.End.TimeOfDay == this.workStartTime.Add(new TimeSpan(0, this._minute, 0)))
-                        this.SetSelection(this._selection.Start.Date.Add(this.workStartTime), this._selection.Start.AddMinutes(this._minute));
+                    this.span5 = value;
+                    if (this._selection.Start.TimeOfDay == this.span5 && this._selection.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this._minute, 0)))
+                        this.SetSelection(this._selection.Start.Date.Add(this.span5), this._selection.Start.AddMinutes(this._minute));
 
                     this.RedrawControls();
                 }
@@ -1093,7 +1093,7 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeWorkStartTime()
         {
-            return !this.workStartTime.Equals(new TimeSpan(8, 0, 0));
+            return !this.span5.Equals(new TimeSpan(8, 0, 0));
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1208,7 +1208,7 @@ namespace Janus.Windows.Schedule
 
             if (this.View == ScheduleView.DayView)
             {
-                int hours = (int)this._timeScale * (this.dayEndHour - this.dayStartHour);
+                int hours = (int)this._timeScale * (this.value10 - this.value9);
 
                 if (this.yheadheight == 0)
                 {
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.Schedule
 
             if (this.View == ScheduleView.DayView)
             {
-                int value = ((int)date.TimeOfDay.TotalMinutes - (this.dayStartHour * 60)) / this._minute;
+                int value = ((int)date.TimeOfDay.TotalMinutes - (this.value9 * 60)) / this._minute;
                 int pageSize = (this.ClientRectangle.Height - this.yheadheight) / _appHeight;
                 if (this._verticalScroll != null)
                 {

@@ -78,7 +78,7 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), this.ags);
             }
-            if (this.addNewMode != AddNewMode.Off)
+            if (this.addNewMode != AddNewMode.None)
             {
                 writer.AddValue(a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), this.AddNewMode);
             }
@@ -263,7 +263,7 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.ajl;
+                return this.currentLayout;
             }
             set
             {
@@ -275,7 +275,7 @@ namespace Janus.Windows.Schedule
                 {
                     throw new InvalidOperationException(a.bcu("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
                 }
-                if (this.ajl != value)
+                if (this.currentLayout != value)
                 {
                     this.jy = true;
                     this.amc = true;
@@ -284,15 +284,15 @@ namespace Janus.Windows.Schedule
                     this.OnCurrentLayoutChanging(args);
                     if (!args.Cancel)
                     {
-                        if (this.ajl != null)
+                        if (this.currentLayout != null)
                         {
-                            this.ajl.a(null);
-                            this.ajl.auq = false;
+                            this.currentLayout.a(null);
+                            this.currentLayout.auq = false;
                         }
-                        this.ajl = value;
-                        if (this.ajl != null)
+                        this.currentLayout = value;
+                        if (this.currentLayout != null)
                         {
-                            this.ajl.a(this);
+                            this.currentLayout.a(this);
                         }
                         if (!this.ael)
                         {
@@ -305,11 +305,11 @@ namespace Janus.Windows.Schedule
 
         private void ApplyCurrentLayout()
         {
-            this.ajm = this.ajl;
+            this.ajm = this.currentLayout;
             ScheduleLayout anotherLayout = null;
-            if (this.ajl != null)
+            if (this.currentLayout != null)
             {
-                anotherLayout = this.ajl.bfk();
+                anotherLayout = this.currentLayout.bfk();
             }
             if ((anotherLayout == null) || (anotherLayout.LayoutString == a.bcu("")))
             {
@@ -324,7 +324,7 @@ namespace Janus.Windows.Schedule
                 {
                     layoutData.DeserializeObject(this);
                 }
-                this.a(this.ajl.DataSource, new BindingMemberInfo(this.ajl.DataMember), true);
+                this.a(this.currentLayout.DataSource, new BindingMemberInfo(this.currentLayout.DataMember), true);
                 if (!this.ael)
                 {
                     this.OnLayoutLoad(EventArgs.Empty);

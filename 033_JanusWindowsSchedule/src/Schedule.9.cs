@@ -45,12 +45,12 @@ namespace Janus.Windows.Schedule {
         [Browsable(false), Localizable(true), DesignerSerializationVisibility(DesignerSerializationVisibility. Hidden)]
         public string LayoutData {
             get {
-                if (ajl == null) {
+                if (currentLayout == null) {
                     return GetPartialLayoutData(
                         PersistenceMode.Fields | PersistenceMode.FormatConditions | PersistenceMode.StoredFilters |
                         PersistenceMode.FilterCondition | PersistenceMode.InternalImageList | PersistenceMode.Dates);
                 }
-                ajl.Update( );
+                currentLayout.Update( );
 
                 return String.Empty;
             }
@@ -144,7 +144,7 @@ namespace Janus.Windows.Schedule {
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
         [Browsable(false)]
         public ScheduleLayoutCollection Layouts {
-            get { return this.ajo; }
+            get { return this.layouts; }
         }
 
         /// <summary>
@@ -152,18 +152,18 @@ namespace Janus.Windows.Schedule {
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeDesignTimeLayout( ) {
-            if ((this.fields.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.Fields) == 0))) { return true;}
+            if ((this.fields.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.Fields) == 0))) { return true;}
 
-            if ((this.formatConditions.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
+            if ((this.formatConditions.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
 
-            if ((this.storedFilters.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
+            if ((this.storedFilters.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
 
-            if (this.filterCondition != null && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
+            if (this.filterCondition != null && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
 
-            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.ajl == null) || ((this.ajl.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
+            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
 
             if (workingHoursSchema.Exceptions.Count > 0 || workingHoursSchema.WorkingHoursRange.Count > 0) {
-                if (this.ajl == null) { return true; }
+                if (this.currentLayout == null) { return true; }
             }
 
             return false;
@@ -211,13 +211,13 @@ namespace Janus.Windows.Schedule {
                 JanusLayoutReader layoutValue = scheduleValues.GetLayoutReader( );
                 LoadProperties(layoutValue, 0);
 
-                ajo.Clear( );
+                layouts.Clear( );
                 scheduleValues = layoutValue[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUTS];
                 if (scheduleValues != null) {
-                    scheduleValues.DeserializeObject(ajo);
+                    scheduleValues.DeserializeObject(layouts);
                 }
 
-                ScheduleLayout layout = ajo.FirstEnabledLayout;
+                ScheduleLayout layout = layouts.FirstEnabledLayout;
                 if (layout != null) {
                     this.CurrentLayout = layout;
                 } else {
@@ -231,8 +231,8 @@ namespace Janus.Windows.Schedule {
         /// Saves the schedule settings and layouts to the specified stream.
         /// </summary>
         public void SaveLayoutFile(Stream stream) {
-            if (this.ajl != null) {
-                this.ajl.Update( );
+            if (this.currentLayout != null) {
+                this.currentLayout.Update( );
             }
 
             PropertyValue val = new PropertyValue(ScheduleLayoutConstants.SCHEDULE_XML_FILE_LAYOUT_INFORMATIONS, this);
@@ -248,26 +248,26 @@ namespace Janus.Windows.Schedule {
         /// </summary>
         [Browsable(false), DefaultValue(null)]
         public ScheduleAppointment CurrentAppointment {
-            get { return this.aia; }
+            get { return this.appointment5; }
             set {
-                this.aia = value;
+                this.appointment5 = value;
                 this.alh.Clear();
                 this.ResetDayViewEditState( );
 
                 if (this.appointments.Contains(value)) {
-                    this.aia.Selected = true;
+                    this.appointment5.Selected = true;
 
                     DateSeparatorArea curDsa;
 
-                    if (this.aia.EndTime.TimeOfDay < FirstVisibleTime || this.aia.StartTime.TimeOfDay > LastVisibleTime) {
-                        this.EnsureVisible(this.aia);
+                    if (this.appointment5.EndTime.TimeOfDay < FirstVisibleTime || this.appointment5.StartTime.TimeOfDay > LastVisibleTime) {
+                        this.EnsureVisible(this.appointment5);
                     }
                     Refresh(null);
 
-                    if (mw && this.aia != null) {
-                        curDsa = GetDateSeparatorArea(this.aia);
+                    if (mw && this.appointment5 != null) {
+                        curDsa = GetDateSeparatorArea(this.appointment5);
                         if (curDsa != null) {
-                            BeginEdit(curDsa, this.aia.Text);
+                            BeginEdit(curDsa, this.appointment5.Text);
                         }
                     }
                 }

@@ -369,8 +369,8 @@ namespace Janus.Windows.Schedule
             Date = DateTime.Today;
             Dates.SetDate(this._displayDate.Date);
 			
-			this._dayViewHourRanges=new ScheduleHourRangeCollection(this);
-			this._workingHourSchema=new WorkingHoursSchema(this,_dayViewHourRanges);
+			this.hourRanges=new ScheduleHourRangeCollection(this);
+			this.workingHoursSchema=new WorkingHoursSchema(this,hourRanges);
 			this._accessibilityRectangle = Janus.Windows.Schedule.OwnerDrawnArea.None;
 		} 
 		
@@ -620,7 +620,7 @@ namespace Janus.Windows.Schedule
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden),Browsable(false)]
 		public WorkingHoursSchema WorkingHourSchema
 		{
-			get{return this._workingHourSchema;}
+			get{return this.workingHoursSchema;}
 		}
 
 		/// <summary>
@@ -655,7 +655,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.currentLayout != null)
 				return false;
-			return this._dayViewHourRanges.Count > 0;
+			return this.hourRanges.Count > 0;
 		}
 
 		/// <summary>
@@ -664,7 +664,7 @@ namespace Janus.Windows.Schedule
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public void ResetDayViewHourRange()
 		{
-			this._dayViewHourRanges.Clear();
+			this.hourRanges.Clear();
 			this.Invalidate();
 		}
 
@@ -676,7 +676,7 @@ namespace Janus.Windows.Schedule
         , Obsolete("This property is obsolete. Use WorkingHourSchema.WorkingHoursRange property instead.")]
         public ScheduleHourRangeCollection DayViewHourRanges
         {
-            get { return this._dayViewHourRanges; }
+            get { return this.hourRanges; }
         }
 
 		private void Schedule_MouseDoubleClick(object sender, MouseEventArgs e)

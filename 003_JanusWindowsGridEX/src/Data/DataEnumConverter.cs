@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using Janus.Data;
 
 namespace Janus.Windows.GridEX.Data
 {
@@ -338,7 +339,7 @@ namespace Janus.Windows.GridEX.Data
 				result = GroupTotals.Always;
 				return result;
 			}
-			case Janus.Data.GroupTotals.ExpandedGroup:
+			case Janus.Data.GroupTotals.ExpandedRow:
 			{
 				result = GroupTotals.ExpandedGroup;
 				return result;
@@ -367,7 +368,7 @@ namespace Janus.Windows.GridEX.Data
 			}
 			case GroupTotals.ExpandedGroup:
 			{
-				result = Janus.Data.GroupTotals.ExpandedGroup;
+				result = Janus.Data.GroupTotals.ExpandedRow;
 				return result;
 			}
 			}

@@ -7,6 +7,7 @@ using System.Drawing.Design;
 using System.Drawing.Imaging;
 using System.Text.RegularExpressions;
 using System.Resources;
+using Janus.Data;
 
 namespace Janus.Windows.GridEX.Design
 {

@@ -10,6 +10,8 @@ using Janus.Windows.GridEX.Design.Designer;
 using MemberInfo = System.Reflection.MemberInfo;
 using PropertyInfo = System.Reflection.PropertyInfo;
 using System.ComponentModel.Design;
+using Janus.Data;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Design
 {

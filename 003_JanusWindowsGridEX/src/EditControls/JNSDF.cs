@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using System.Drawing.Design;
 using Janus.Windows.GridEX.EditControls.Calendar;
 using Janus.Windows.GridEX.Internal;
+using Janus.Data;
 
 namespace Janus.Windows.GridEX.EditControls
 {

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Janus.Windows.GridEX.Internal;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.EditControls
 {

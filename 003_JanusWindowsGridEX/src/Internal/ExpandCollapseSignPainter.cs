@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Janus.Windows.GridEX.Data;
 using Janus.Windows.GridEX;
+using Janus.Windows.Common;
 
 
 namespace Janus.Windows.GridEX.Internal

@@ -4,6 +4,7 @@ namespace Janus.Windows.GridEX.Internal
     using System.Windows.Forms;
     using System.Drawing.Drawing2D;
     using Janus.Windows.Common;
+    using Janus.Data;
 
     internal class JNSAA : JNSO
     {

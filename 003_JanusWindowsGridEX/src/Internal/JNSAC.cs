@@ -2,6 +2,7 @@ namespace Janus.Windows.GridEX.Internal
 {
     using System.Drawing;
     using System.Drawing.Drawing2D;
+    using Janus.Windows.Common;
 
     internal class JNSAC : JNSO
     {

@@ -3,6 +3,7 @@ using Janus.Windows.GridEX.Design;
 using Janus.Windows.GridEX.EditControls;
 using Janus.Windows.GridEX.Export;
 using Janus.Windows.GridEX.Data;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {

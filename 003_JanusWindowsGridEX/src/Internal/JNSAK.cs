@@ -5,6 +5,7 @@ using Janus.Windows.GridEX.Export;
 using Janus.Windows.GridEX.Data;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {

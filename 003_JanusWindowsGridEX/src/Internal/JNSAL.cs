@@ -83,7 +83,7 @@ namespace Janus.Windows.GridEX.Internal
 			if (item.a() != null && this.owner.IsPrinting())
 			{
 				bool flag3 = false;
-				if (item.blt == LayoutItemType.ItemCell || item.blt == LayoutItemType.EmptyCell)
+				if (item.blt == LayoutItemType.Cell || item.blt == LayoutItemType.EmptyCell)
 				{
 					flag3 = true;
 				}

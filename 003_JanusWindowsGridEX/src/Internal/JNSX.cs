@@ -1,6 +1,7 @@
 namespace Janus.Windows.GridEX.Internal
 {
     using System.Drawing;
+    using Janus.Windows.Common;
 
     internal class JNSX : JNSW
     {

@@ -8,6 +8,7 @@ namespace Janus.Windows.GridEX.Internal
     using Janus.Data;
     using Janus.Windows.GridEX;
     using Janus.Windows.GridEX.EditControls;
+    using Janus.Windows.Common;
 
     internal class ListCellPainter : CellPainter {
 	internal ListCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {

@@ -418,7 +418,7 @@ namespace Janus.Windows.EditControls
 				{
 					if (this.AutoCheck)
 					{
-						if (this.IsMouseDown)
+						if (this.IsPushed)
 						{
 							this.ToggleValue();
 						}
@@ -428,7 +428,7 @@ namespace Janus.Windows.EditControls
 
 			// Called on every release, whatever the button or position, so the button state is
 			// reset even when no toggle happens.
-			SetButtonState(false);
+			IsPushed = false;
 		}
 
 		protected override void OnKeyDown(System.Windows.Forms.KeyEventArgs e)
@@ -439,7 +439,7 @@ namespace Janus.Windows.EditControls
 			// button state; the toggle waits for key up.
 			if (!e.Handled && this.AutoCheck && e.KeyData == Keys.Space)
 			{
-				this.SetButtonState(true);
+				this.IsPushed = true;
 			}
 		}
 
@@ -461,7 +461,7 @@ namespace Janus.Windows.EditControls
 			if (!e.Handled && this.AutoCheck && e.KeyData == Keys.Space)
 			{
 				this.ToggleValue();
-				this.SetButtonState(false);
+				this.IsPushed = false;
 			}
 		}
 
@@ -473,13 +473,13 @@ namespace Janus.Windows.EditControls
 		{
 			// The string format and style are created fresh for every paint and disposed at its
 			// end; the style is this control's colors with FormatStyle combined on top.
-			StringFormat sf = GetStringFormat();
+			StringFormat sf = CreateStringFormat();
 			UIFormatStyle style = GetStyle();
 			style = style.CombineWith(this.FormatStyle);
 
 			// Layout is only recalculated while recalculateLayout is set, using the same style and
 			// format the text is drawn with.
-			if (recalculateLayout)
+			if (needsLayout)
 				CalculateLayout(e.Graphics, style, sf);
 
 			#region Draw Background
@@ -549,20 +549,20 @@ namespace Janus.Windows.EditControls
                 if (__themedRenderer != null)
                 {
                     color = SystemColors.Highlight;
-                    if (MouseIsOver)
+                    if (IsHot)
                     {
-                        if (IsMouseDown == true)
+                        if (IsPushed == true)
                         {
-                            brush = new LinearGradientBrush(rectangle, __themedRenderer.PressedBorder, __themedRenderer.PressedInnerBorder, LinearGradientMode.Vertical);
+                            brush = new LinearGradientBrush(checkRectangle, __themedRenderer.PressedBorder, __themedRenderer.PressedInnerBorder, LinearGradientMode.Vertical);
                         }
                         else
                         {
-                            brush = new LinearGradientBrush(rectangle, __themedRenderer.GradientDarkColor, __themedRenderer.GradientLightColor, LinearGradientMode.Vertical);
+                            brush = new LinearGradientBrush(checkRectangle, __themedRenderer.GradientDarkColor, __themedRenderer.GradientLightColor, LinearGradientMode.Vertical);
                         }
                     }
                     else
                     {
-                        brush = new LinearGradientBrush(rectangle, __themedRenderer.Empty, Color.White, LinearGradientMode.Horizontal);
+                        brush = new LinearGradientBrush(checkRectangle, __themedRenderer.Empty, Color.White, LinearGradientMode.Horizontal);
                         // Three-stop blend: the left edge is already 0.4 of the way to white, 0.6
                         // at 30 percent of the width, and fully white at the right.
                         Blend blend = new Blend(3);
@@ -572,9 +572,9 @@ namespace Janus.Windows.EditControls
                     }
                     pen = new Pen(__themedRenderer.OtherEmpty);
                 }
-                else if (MouseIsOver)
+                else if (IsHot)
                 {
-                    if (IsMouseDown)
+                    if (IsPushed)
                     {
                         brush = new SolidBrush(Office2003Colors.SelectedButton);
                     }
@@ -591,7 +591,7 @@ namespace Janus.Windows.EditControls
                     // and 0.8 instead of 0.4 and 0.6; ControlDark is also the border and mark
                     // color.
                     color = SystemColors.ControlDark;
-                    brush = new LinearGradientBrush(rectangle, SystemColors.ControlDark, Color.White, LinearGradientMode.Horizontal);
+                    brush = new LinearGradientBrush(checkRectangle, SystemColors.ControlDark, Color.White, LinearGradientMode.Horizontal);
                     Blend blend = new Blend(3);
                     blend.Positions = new float[] { 0.0f, 0.3f, 1 };
                     blend.Factors = new float[] { 0.6f, 0.8f, 1f };
@@ -601,7 +601,7 @@ namespace Janus.Windows.EditControls
                 }
             }
 
-            g.FillRectangle(brush, rectangle);
+            g.FillRectangle(brush, checkRectangle);
             brush.Dispose();
             brush = null;
 
@@ -609,7 +609,7 @@ namespace Janus.Windows.EditControls
 
             #region Draw Border
 
-            Janus.Windows.UI.UIHelper.DrawRectangle(g, pen, rectangle);
+            Janus.Windows.UI.UIHelper.DrawRectangle(g, pen, checkRectangle);
             pen.Dispose();
 
             #endregion
@@ -631,7 +631,7 @@ namespace Janus.Windows.EditControls
             // shrinks by one more. For example, a 13x13 box gives a 9x9 area.
             if (checkState == CheckState.Checked)
             {
-                Rectangle innerRect = rectangle;
+                Rectangle innerRect = checkRectangle;
                 innerRect.Inflate(-2, -2);
 
                 pen = new Pen(color);
@@ -647,7 +647,7 @@ namespace Janus.Windows.EditControls
                 if (Enabled)
                     color = Janus.Windows.UI.DrawingUtilities.BlendColors(color, Color.White, 0.5f);
 
-                Rectangle innerRect = rectangle;
+                Rectangle innerRect = checkRectangle;
                 innerRect.Inflate(-3, -3);
 
                 Brush innerBrush = new SolidBrush(color);
@@ -675,7 +675,7 @@ namespace Janus.Windows.EditControls
                 if (__themedRenderer != null)
                 {
                     // The themed path returns early, so DrawBackground is not called on it.
-                    __themedRenderer.Draw(g, rectangle, MouseIsOver, MouseIsOver && IsMouseDown, checkState, Enabled);
+                    __themedRenderer.Draw(g, checkRectangle, IsHot, IsHot && IsPushed, checkState, Enabled);
                     return;
                 }
 
@@ -709,9 +709,9 @@ namespace Janus.Windows.EditControls
                 }
                 else
                 {
-                    if (MouseIsOver)
+                    if (IsHot)
                     {
-                        if (IsMouseDown)
+                        if (IsPushed)
                         {
                             brush = new SolidBrush(Office2003Colors.SelectedButton);
                         }
@@ -731,17 +731,17 @@ namespace Janus.Windows.EditControls
                     }
                 }
 
-                g.FillRectangle(brush, rectangle);
+                g.FillRectangle(brush, checkRectangle);
 
                 // OfficeXP gets a one-pixel line border; every other style on this path gets a
                 // sunken 3D border.
                 if (VisualStyle == Janus.Windows.UI.VisualStyle.OfficeXP)
                 {
-                    Janus.Windows.UI.UIHelper.DrawRectangle(g, pen, rectangle);
+                    Janus.Windows.UI.UIHelper.DrawRectangle(g, pen, checkRectangle);
                 }
                 else
                 {
-                    Janus.Windows.UI.DrawingUtilities.DrawBorder(g, SystemColors.Window, Color.Empty, rectangle,
+                    Janus.Windows.UI.DrawingUtilities.DrawBorder(g, SystemColors.Window, Color.Empty, checkRectangle,
                         Janus.Windows.UI.BorderStyle.SunkenLight3D);
                 }
 
@@ -756,7 +756,7 @@ namespace Janus.Windows.EditControls
                     {
                         color = Color.Black;
                     }
-                    Rectangle innerRect = rectangle;
+                    Rectangle innerRect = checkRectangle;
                     innerRect.Inflate(-2, -2);
 
                     Pen innerPen = new Pen(color);
@@ -765,7 +765,7 @@ namespace Janus.Windows.EditControls
                 }
                 else if (checkState == CheckState.Indeterminate)
                 {
-                    Rectangle innerRect = rectangle;
+                    Rectangle innerRect = checkRectangle;
 
                     innerRect.Inflate(-3, -3);
 

@@ -12,6 +12,8 @@ namespace Janus.Windows.EditControls
 		internal Rectangle ItemBounds;
 		internal bool IsVisible;
         internal bool IsHighlighted;
+		internal bool IsSelected;
+		internal bool IsNonColorItem;
 
 		private System.Drawing.Color _color = System.Drawing.Color.Empty;
 		private string _colorName = null;
@@ -78,7 +80,7 @@ namespace Janus.Windows.EditControls
 			// refreshed.
 			if (_parent != null)
 			{
-                _parent.RefreshItems();
+                _parent.InvalidatePicker();
 			}
 		}
 	}

@@ -38,13 +38,13 @@ namespace Janus.Windows.EditControls
 		{
 			// A non-null back-reference means the entry is already owned, so adding it again or to
 			// a second picker throws.
-			if (colorEntry.ColorEntries != null)
+			if (colorEntry._parent != null)
 			{
 				throw new InvalidOperationException("The UIColorEntry object is already used by another UIColorPicker.ColorEntries collection");
 			}
 			// The back-reference is set before the entry is listed, so ownership is claimed even
 			// while the picker reacts to the change.
-			colorEntry.ColorEntries = this;
+			colorEntry._parent = this;
 			List.Add(colorEntry);
 			OnCollectionChanged();
 		}
@@ -66,7 +66,7 @@ namespace Janus.Windows.EditControls
 			// CollectionBase.Clear does not call OnRemoveComplete per item, so each entry is
 			// released here before the list empties.
 			foreach (UIColorEntry colorEntry in this.List)
-				colorEntry.ColorEntries = null;
+				colorEntry._parent = null;
 
 			base.Clear();
 			OnCollectionChanged();
@@ -78,7 +78,7 @@ namespace Janus.Windows.EditControls
 		/// <param name="value">The removed ColorEntry object.</param>
 		protected override void OnRemoveComplete(int index, object value)
 		{
-			((UIColorEntry)value).ColorEntries = null;
+			((UIColorEntry)value)._parent = null;
 			// Remove and RemoveAt both come through here, which frees the entry for reuse and
 			// notifies the picker once per removal.
 			OnCollectionChanged();
@@ -122,11 +122,11 @@ namespace Janus.Windows.EditControls
 		{
 			get
 			{
-				// Returns the first entry whose color matches by ColorHelper.ColorsEqual, or null
+				// Returns the first entry whose color matches by JNSCB.CompareColors, or null
 				// when none does.
 				foreach (UIColorEntry colorEntry in this.List)
 				{
-					if (ColorHelper.ColorsEqual(colorEntry.Color, color))
+					if (JNSCB.CompareColors(colorEntry.Color, color))
 						return colorEntry;
 				}
 				return null;

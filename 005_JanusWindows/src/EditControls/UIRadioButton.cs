@@ -149,7 +149,7 @@ namespace Janus.Windows.EditControls
                 // The value is stored and propagated only when it differs by CompareValues. This
                 // guard ends the mutual recursion between Checked, Update and UpdateRadioButtons.
                 // Without it, every sibling assignment would recurse again.
-                if (JNSCH.CompareValues(value, bindableValue, null, true) != 0)
+                if (DrawingUtilities.CompareValues(value, bindableValue, null, true) != 0)
                 {
                     bindableValue = value;
                     bool check = Checked;
@@ -172,14 +172,14 @@ namespace Janus.Windows.EditControls
             // checks it and false clears it.
             if (customCheckedValue != null)
             {
-                if (JNSCH.CompareValues(bindableValue, customCheckedValue, null, true) == 0)
+                if (DrawingUtilities.CompareValues(bindableValue, customCheckedValue, null, true) == 0)
                 {
                     Checked = true;
                     return;
                 }
             }
             else
-                if (JNSCH.CompareValues(bindableValue, true, null, true) == 0)
+                if (DrawingUtilities.CompareValues(bindableValue, true, null, true) == 0)
                 {
                     Checked = true;
                     return;
@@ -262,14 +262,14 @@ namespace Janus.Windows.EditControls
                 // The click checks the button only if the press started on this control (Pushed)
                 // and the mouse was released inside its client area. Dragging out and releasing
                 // cancels the click.
-                if (ClientRectangle.Contains(e.X, e.Y) && AutoCheck && this.Pushed)
+                if (ClientRectangle.Contains(e.X, e.Y) && AutoCheck && this.IsPushed)
                 {
                     Checked = true;
                 }
             }
             // Pushed is reset after every mouse-up, for any button, so the pressed look never
             // sticks.
-            Pushed = false;
+            IsPushed = false;
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            StringFormat stringFormat = getStringFormat();
+            StringFormat stringFormat = CreateStringFormat();
             UIFormatStyle formatStyle = getFormatStyle();
             // The control's own FormatStyle is layered over the defaults built from BackColor,
             // ForeColor and BackgroundImage. RestorState below undoes that before the method
@@ -394,7 +394,7 @@ namespace Janus.Windows.EditControls
 
             if (xpTheme != null)
             {
-                xpTheme.DrawBackground(graphics, xpRect, this.Hot, this.Pushed && this.Hot, this.Checked, this.Enabled);
+                xpTheme.DrawBackground(graphics, xpRect, this.IsHot, this.IsPushed && this.IsHot, this.Checked, this.Enabled);
                 return;
             }
 
@@ -405,7 +405,7 @@ namespace Janus.Windows.EditControls
             {
                 ButtonState state = 0;
                 if (this.Checked) state |= ButtonState.Checked;
-                if (this.Pushed) state |= ButtonState.Pushed;
+                if (this.IsPushed) state |= ButtonState.Pushed;
                 if (!Enabled) state |= ButtonState.Inactive;
                 ControlPaint.DrawRadioButton(graphics, xpRect, state);
                 return;
@@ -421,9 +421,9 @@ namespace Janus.Windows.EditControls
                 myColor = SystemColors.GrayText;
                 pen = SystemPens.GrayText;
             }
-            else if (this.Hot)
+            else if (this.IsHot)
             {
-                if (this.Pushed)
+                if (this.IsPushed)
                     backBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.CheckedInnerBorderColor);
                 else
                     backBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.HotInnerBorderColor);
@@ -470,7 +470,7 @@ namespace Janus.Windows.EditControls
                 buttonBrush = new SolidBrush(SystemColors.Window);
                 // A disabled button gets an outline 14 percent of the way between black and the
                 // control colour, and a window-coloured fill.
-                sysHighlight = JNSCH.BlendColors(Color.Black, SystemColors.Control, 0.14f);
+                sysHighlight = DrawingUtilities.BlendColors(Color.Black, SystemColors.Control, 0.14f);
                 pen = new Pen(sysHighlight);
             }
             else
@@ -478,9 +478,9 @@ namespace Janus.Windows.EditControls
                 if (xpTheme != null)
                 {
                     sysHighlight = SystemColors.Highlight;
-                    if (this.Hot)
+                    if (this.IsHot)
                     {
-                        if (this.Pushed)
+                        if (this.IsPushed)
                             buttonBrush = new LinearGradientBrush(xpRect, xpTheme.CheckedBackColor1, xpTheme.CheckedBackColor2, LinearGradientMode.Vertical);
                         else
                             buttonBrush = new LinearGradientBrush(xpRect, xpTheme.HotBackColor1, xpTheme.HotBackColor2, LinearGradientMode.Vertical);
@@ -498,9 +498,9 @@ namespace Janus.Windows.EditControls
                     }
                     pen = new Pen(xpTheme.UiHighlight);
                 }
-                else if (this.Hot)
+                else if (this.IsHot)
                 {
-                    if (this.Pushed)
+                    if (this.IsPushed)
                         buttonBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.CheckedInnerBorderColor);
                     else
                         buttonBrush = new SolidBrush(uiTheme.Office2007ColorTable.PushButtonColors.HotInnerBorderColor);
@@ -540,7 +540,7 @@ namespace Janus.Windows.EditControls
             // brightness exceeds 0.4.
             if (this.Enabled && sysHighlight.GetBrightness() > 0.4)
             {
-                sysHighlight = JNSCH.BlendColors(sysHighlight, Color.Black, 0.75f);
+                sysHighlight = DrawingUtilities.BlendColors(sysHighlight, Color.Black, 0.75f);
             }
             if (this.Checked)
             {

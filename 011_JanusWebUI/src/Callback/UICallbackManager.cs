@@ -40,7 +40,7 @@ namespace Janus.Web.UI.Callback
     {
         #region Private Fields
 
-			private UIBarsLicenseProvider.r _License = null;
+			private UIBarsLicenseProvider.UIBarsLicense _License = null;
 			private UICallbackClientEvents _ClientEvents = null;
 			private UICallbackInstanceCollection _CallbackInstances = null;
             private Control _ParentForm = null;
@@ -55,9 +55,9 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
 			private string _Result = string.Empty;
         #endregion
 
-            internal UIBarsLicenseProvider.s GetLicenseDetails()
+            internal UIBarsLicenseProvider.TrialInfo GetLicenseDetails()
             {
-                return (_License.a());
+                return (_License.TrialLicense);
             }
 
         #region Properties

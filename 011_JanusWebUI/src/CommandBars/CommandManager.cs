@@ -19,7 +19,7 @@ using Janus.Web.UI.Dock;
 using Janus.Web.UI.CommandBars;
 using Janus.Web.UI.Internal;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.UI.CommandBars
 {	

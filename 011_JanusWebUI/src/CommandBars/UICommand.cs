@@ -19,7 +19,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI.Design;
 using Janus.Web.UI.Internal;
 
@@ -31,7 +31,7 @@ namespace Janus.Web.UI.CommandBars
     [ParseChildren(false)]
     [ControlBuilder(typeof(UICommandControlBuilder))]
     [PersistChildren(true)]
-    public class UICommand : IStateManager, IParserAccessor, ICommandManagerOwner, IJanusXmlLayoutsSupport, IUIControl
+    public class UICommand : IStateManager, IParserAccessor, ICommandManagerProvider, IJanusXmlLayoutsSupport, IWebControlOwner
     {
 
         #region Memebers
@@ -2726,7 +2726,7 @@ namespace Janus.Web.UI.CommandBars
         /// Explicit interface member. It finds the manager by walking up parents, so it works for
         /// nested commands too.
         /// </summary>
-        UICommandManager ICommandManagerOwner.GetCommandManager()
+        UICommandManager ICommandManagerProvider.GetCommandManager()
         {
             return this.GetCommandManagerFromCommand();
         }
@@ -2734,10 +2734,13 @@ namespace Janus.Web.UI.CommandBars
         /// <summary>
         /// Reports the command manager as this item's control, through mCommandCollection.
         /// </summary>
-        WebControl IUIControl.Control
+        WebControl IWebControlOwner.Control
         {
             get { return this.GetCommandManager(); }
         }
+
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
         bool IJanusXmlLayoutsSupport.IsCollection
         {

@@ -12,7 +12,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Web.UI.WebControls;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.Common;
 
 namespace Janus.Web.UI.CommandBars
@@ -140,6 +140,9 @@ namespace Janus.Web.UI.CommandBars
                 return null;
             }
         }
+
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
         bool IJanusXmlLayoutsSupport.IsCollection
         {

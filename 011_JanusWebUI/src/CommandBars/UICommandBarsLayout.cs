@@ -17,7 +17,7 @@ using System.Web;
 using System.Web.UI;
 using System.Xml;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI.Internal;
 
 namespace Janus.Web.UI.CommandBars {
@@ -461,9 +461,20 @@ namespace Janus.Web.UI.CommandBars {
         IJanusControl IJanusLayout.Owner {
             get { return GetCurrentCommandManager(); }
         }
+
+        object Janus.Windows.Common.IJanusLayout.Owner {
+            get { return GetCurrentCommandManager(); }
+        }
+
+        string Janus.Windows.Common.IJanusLayout.DesignTimeName {
+            get { return Key; }
+        }
         #endregion
 
         #region IJanusXmlLayoutsSupport Members
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
         bool IJanusXmlLayoutsSupport.IsCollection {
             get { return true; }
         }
@@ -515,7 +526,7 @@ namespace Janus.Web.UI.CommandBars {
         internal void ClearViewState() {
             // Does nothing when the bag was never created.
             if (this._stateBag != null) {
-                PRIREREL.a(this._stateBag);
+                Utility.MarkDirty(this._stateBag);
             }
         }
     }

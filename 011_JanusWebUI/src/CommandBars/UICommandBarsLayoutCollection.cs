@@ -19,7 +19,7 @@ using Janus.Web.UI.CommandBars;
 using Janus.Web.UI.Dock;
 using Janus.Web.UI.Internal;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.UI.CommandBars
 {
@@ -177,6 +177,9 @@ namespace Janus.Web.UI.CommandBars
 		#endregion
 
 		#region IJanusXmlLayoutsSupport Members
+
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		/// <summary>
 		/// Tells the layout reader and writer this object is a list; it has no identifier of its

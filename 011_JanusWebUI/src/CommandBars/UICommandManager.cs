@@ -22,7 +22,7 @@ using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 using Janus.Web;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI;
 using Janus.Web.UI.Design;
 using Janus.Web.UI.Internal;
@@ -47,7 +47,7 @@ namespace Janus.Web.UI.CommandBars
 		Designer(typeof(Janus.Web.UI.Design.UICommandManagerDesigner)),
 		PersistChildren(false),
 	]
-    public partial class UICommandManager : System.Web.UI.WebControls.WebControl, JNSP, JNSN, Janus.Web.Common.IJanusControl, Janus.Web.Common.IJanusXmlLayoutsSupport, JNSB, IPostBackDataHandler, IPostBackEventHandler
+    public partial class UICommandManager : System.Web.UI.WebControls.WebControl, ICommandManagerOwnerProvider, ICommandManagerProvider, Janus.Web.Common.IJanusControl, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, IWebControlOwner, IPostBackDataHandler, IPostBackEventHandler
 	{
 	
 		#region Private fields
@@ -59,9 +59,9 @@ namespace Janus.Web.UI.CommandBars
 		/// <summary>
 		/// Filled by CreateLicenseProviderInfo during construction; later read by
 		/// GetLicenseProvider, the timer tick and OnPreRender, which passes it to
-		/// JNSS.GetManagerName.
+		/// JNSA.a, whose notice text CreateUIStyleSheetManager registers.
 		/// </summary>
-		private UIBarsLicenseProvider.r m_LicenseProviderInfo;
+		private UIBarsLicenseProvider.UIBarsLicense m_LicenseProviderInfo;
 		/// <summary>
 		/// Private key passed to LicenseManager.LockContext and UnlockContext, so that only this
 		/// class can unlock the license context it swapped in.
@@ -154,7 +154,7 @@ namespace Janus.Web.UI.CommandBars
 
 		private void CreateLicenseProviderInfo()
 		{
-			// At runtime a JNSQ context is swapped in temporarily for validation. If validation
+			// At runtime a WebLicenseContext is swapped in temporarily for validation. If validation
 			// throws, a license is made from the provider, or as a last resort built directly, so
 			// this path always leaves the field non-null.
 			if(LicenseManager.CurrentContext.UsageMode == LicenseUsageMode.Runtime)
@@ -166,20 +166,20 @@ namespace Janus.Web.UI.CommandBars
 					LicenseContext savedContext = LicenseManager.CurrentContext;	
 					try
 					{
-						LicenseManager.CurrentContext = new JNSQ();
+						LicenseManager.CurrentContext = new WebLicenseContext();
 						// While locked with this key, LicenseManager refuses context changes from
 						// other code until UnlockContext is called with the same key.
 						LicenseManager.LockContext(mInitializingKey);
-						this.m_LicenseProviderInfo = (UIBarsLicenseProvider.r)LicenseManager.Validate(typeof(UICommandManager), this);
+						this.m_LicenseProviderInfo = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UICommandManager), this);
 					}
 					catch
 					{
-						// A CreateLicense result that is not of type r becomes null through the
+						// A FindLicense result that is not a UIBarsLicense becomes null through the
 						// 'as' cast, which leads to the constructor fallback below.
-						this.m_LicenseProviderInfo = (new UIBarsLicenseProvider().CreateLicense(typeof(UICommandManager)) as UIBarsLicenseProvider.r);
+						this.m_LicenseProviderInfo = (new UIBarsLicenseProvider().FindLicense(typeof(UICommandManager)) as UIBarsLicenseProvider.UIBarsLicense);
 						if(this.m_LicenseProviderInfo == null)
 						{
-							this.m_LicenseProviderInfo = new UIBarsLicenseProvider.r(new UIBarsLicenseProvider(), typeof(UICommandManager), true, false);
+							this.m_LicenseProviderInfo = new UIBarsLicenseProvider.UIBarsLicense(new UIBarsLicenseProvider(), typeof(UICommandManager), true, false);
 						}
 					}
 					finally
@@ -197,11 +197,11 @@ namespace Janus.Web.UI.CommandBars
 				// Outside runtime usage the license is validated directly. An evaluation license
 				// schedules the timer, which fires once about 2000 ms later because AutoReset is
 				// false.
-				this.m_LicenseProviderInfo = (UIBarsLicenseProvider.r)LicenseManager.Validate(typeof(UICommandManager), this);
+				this.m_LicenseProviderInfo = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UICommandManager), this);
 				if((this.m_LicenseProviderInfo != null) && 
-					this.m_LicenseProviderInfo.IsValid() &&
-					(this.m_LicenseProviderInfo.GetLicenseInfo() != null) && 
-					( this.m_LicenseProviderInfo.GetLicenseInfo().IsEvaluation()))
+					this.m_LicenseProviderInfo.IsTrial &&
+					(this.m_LicenseProviderInfo.TrialLicense != null) && 
+					( this.m_LicenseProviderInfo.TrialLicense.DesignTime))
 				{
 					this.mTimer = new System.Timers.Timer();
 					this.mTimer.AutoReset = false;
@@ -212,9 +212,9 @@ namespace Janus.Web.UI.CommandBars
 			}
 		}
 
-		internal UIBarsLicenseProvider.s GetLicenseProvider()
+		internal UIBarsLicenseProvider.TrialInfo GetLicenseProvider()
 		{
-			return this.m_LicenseProviderInfo.GetLicenseInfo();
+			return this.m_LicenseProviderInfo.TrialLicense;
 		}
 
 		/// <summary>
@@ -224,8 +224,8 @@ namespace Janus.Web.UI.CommandBars
 		/// </summary>
 		private void __Timer__Tick(object sender, System.Timers.ElapsedEventArgs e)
 		{
-			JNSA ui = new JNSA();
-			ui.ShowUIDlg(this.m_LicenseProviderInfo.GetLicenseInfo().IsEvaluation());
+			LicenseNotice ui = new LicenseNotice();
+			ui.ShowUIDlg(this.m_LicenseProviderInfo.TrialLicense.Message);
 
 			this.mTimer.Enabled = false;
 			this.mTimer.Dispose();
@@ -1451,9 +1451,9 @@ namespace Janus.Web.UI.CommandBars
 
 		private void CreateUIStyleSheetManager(string name)
 		{
-			// Creation is handed to the UIPanelManager static helper under the name computed in
-			// OnPreRender.
-			Janus.Web.UI.Dock.UIPanelManager.CreateUIStyleSheetManager(name,this);
+			// The notice text computed in OnPreRender goes into the page through the UIPanelManager
+			// static helper that registers its own notice.
+			Janus.Web.UI.Dock.UIPanelManager.RegisterGlobalStartupScript(name,this);
 		}
 
 		/// <summary>
@@ -1465,7 +1465,7 @@ namespace Janus.Web.UI.CommandBars
 
 			this.FillCommandClasses();
 			//Register the css styles
-			this.m_dynamicStyleSheetManagerName = Janus.Web.UI.Internal.JNSS.GetManagerName(this, "UICommandManager", this.m_LicenseProviderInfo);
+			this.m_dynamicStyleSheetManagerName = Janus.Web.UI.Internal.JNSA.a(this, "UICommandManager", this.m_LicenseProviderInfo);
 			// FillCommandClasses must already have run here, because RegisterClientCSSDefinition
 			// reads the table it builds.
 			if(JanusClient.SupportsCss(this))
@@ -2048,15 +2048,15 @@ namespace Janus.Web.UI.CommandBars
 		#endregion
 		#region IUICommandBarmanager Members
 
-		UICommandManager JNSN.GetCommandManager()
+		UICommandManager ICommandManagerProvider.GetCommandManager()
 		{
 			return this;
 		}
 		#endregion
 
-		#region IUIControl Members
+		#region IWebControlOwner Members
 
-		UICommandManager JNSP.GetCommandManagerOwner()
+		UICommandManager ICommandManagerOwnerProvider.GetCommandManagerOwner()
 		{
 			return this;
 		}
@@ -2069,7 +2069,7 @@ namespace Janus.Web.UI.CommandBars
 		/// Gets the System.Web.UI.WebControls.WebControl that implements the IJanusControl
 		/// </summary>
 		/// <value></value>
-		System.Web.UI.WebControls.WebControl JNSB.Control
+		System.Web.UI.WebControls.WebControl IWebControlOwner.Control
 		{
 			get 
 			{
@@ -2081,6 +2081,9 @@ namespace Janus.Web.UI.CommandBars
 		{
 			get { return null; }
 		}
+
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		/// <summary>
 		/// Returns false

@@ -8,7 +8,7 @@
 namespace Janus.Web.UI.CommandBars
 {
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
     using Janus.Web.UI;
     using Janus.Web.UI.Internal;
     using System.ComponentModel;
@@ -16,14 +16,14 @@ namespace Janus.Web.UI.CommandBars
     using System.Web.UI;
     using System.Web.UI.WebControls;
 
-    public class UIPopupSettings : JNSN, IJanusXmlLayoutsSupport, JNSB, IStateManager
+    public class UIPopupSettings : ICommandManagerProvider, IJanusXmlLayoutsSupport, IWebControlOwner, IStateManager
     {
         /// <summary>
         /// Owner set by the internal constructor and null after the public one. Only a
         /// UICommandManager or UICommand owner resolves to a manager; any other owner, or none,
         /// makes both resolvers return null.
         /// </summary>
-        internal JNSN kk;
+        internal ICommandManagerProvider kk;
         private UIFormatStyle imageAreaFormatStyle;
         private UIFormatStyle popupFormatStyle;
         private UIStateStyles stateStyles;
@@ -37,7 +37,7 @@ namespace Janus.Web.UI.CommandBars
         {
         }
 
-        internal UIPopupSettings(JNSN owner)
+        internal UIPopupSettings(ICommandManagerProvider owner)
         {
             this.kk = owner;
         }
@@ -250,6 +250,9 @@ namespace Janus.Web.UI.CommandBars
             }
         }
 
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get
@@ -356,7 +359,7 @@ namespace Janus.Web.UI.CommandBars
             return null;
         }
 
-        UICommandManager JNSN.GetCommandManager()
+        UICommandManager ICommandManagerProvider.GetCommandManager()
         {
             return this.ResolveCommandManager();
         }
@@ -365,7 +368,7 @@ namespace Janus.Web.UI.CommandBars
         /// Returns the resolved manager as the control, which is null when the owner does not
         /// resolve.
         /// </summary>
-        WebControl JNSB.Control
+        WebControl IWebControlOwner.Control
         {
             get
             {

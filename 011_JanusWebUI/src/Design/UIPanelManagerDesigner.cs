@@ -258,7 +258,7 @@ namespace Janus.Web.UI.Design
                         // The editor type is looked up by name in an assembly loaded at run time.
                         // If the type is missing, t is null and CreateInstance throws
                         // ArgumentNullException, which ends in the message box.
-                        Assembly a = AppDomain.CurrentDomain.Load(PRIREREL.a(wapench));
+                        Assembly a = AppDomain.CurrentDomain.Load(Utility.ReadFile(wapench));
                         Type t = a.GetType(@"Janus.Web.UI.Dock.UIPanelManagerEditorDialog");
                         // The editor is built with the control's assembly and the assembly that
                         // defines IJanusControl. ShowWizard receives the control and this
@@ -360,7 +360,7 @@ namespace Janus.Web.UI.Design
                     string wapench = GetWapench();
                     if (wapench != string.Empty)
                     {
-                        Assembly a = AppDomain.CurrentDomain.Load(PRIREREL.a(wapench));
+                        Assembly a = AppDomain.CurrentDomain.Load(Utility.ReadFile(wapench));
                         Type t = a.GetType(@"Janus.Web.UI.Dock.UIPanelManagerQuickPanelEditor");
                         object edTmp = Activator.CreateInstance(t, new object[] { });
                         UIPanelBase res = (UIPanelBase) edTmp.GetType().GetMethod(@"ShowPanelWizard").Invoke(edTmp, new object[] { Manager });

@@ -17,13 +17,13 @@ using System.ComponentModel;
 using Janus.Web.UI.Internal;
 using Janus.Web.UI.Design;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.UI.Dock
 {
 	[ParseChildren(false)]
 	[ControlBuilder(typeof(DefaultPaneSettingsBuilder))]
-	public class DefaultPanelSettings : JNSB, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
+	public class DefaultPanelSettings : IWebControlOwner, IJanusXmlLayoutsSupport, IParserAccessor, IStateManager
 	{	
 		/// <summary>
 		/// Number of slots in the saved view-state array: one for the state bag and one each for
@@ -803,9 +803,9 @@ namespace Janus.Web.UI.Dock
 		}
 
 		/// <summary>
-		/// Reports the panel manager as the control for the JNSB base.
+		/// Reports the panel manager as the control for the IWebControlOwner base.
 		/// </summary>
-		WebControl JNSB.Control
+		WebControl IWebControlOwner.Control
 		{
 			get
 			{
@@ -824,6 +824,9 @@ namespace Janus.Web.UI.Dock
 				return null;
 			}
 		}
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get

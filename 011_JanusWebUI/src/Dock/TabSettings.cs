@@ -20,9 +20,8 @@ using System.Web.UI;
 using System.Web.UI.Design;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using Janus.Web.UI.Specialized;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.UI.Dock
 {
@@ -68,6 +67,9 @@ namespace Janus.Web.UI.Dock
 				return null;
 			}
 		}
+
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		bool IJanusXmlLayoutsSupport.IsCollection {
 			get  {

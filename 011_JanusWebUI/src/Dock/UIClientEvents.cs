@@ -13,7 +13,7 @@ namespace Janus.Web.UI.Dock
     using System.ComponentModel;
     using System.Web.UI;
     using Janus.Web.Common;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
 
     /// <summary>
     /// Implements three contracts over one store: each public string property is one handler keyed
@@ -136,6 +136,9 @@ namespace Janus.Web.UI.Dock
                 return null;
             }
         }
+
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
         /// <summary>
         /// Reports that this is a single object, not a collection of items.

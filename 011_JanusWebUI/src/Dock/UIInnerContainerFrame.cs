@@ -10,7 +10,7 @@ namespace Janus.Web.UI.Dock
 	using System.ComponentModel;
 	using System.Web.UI;
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
+	using Janus.Windows.Common.Layouts;
 	using Janus.Web.UI.Internal;
 
 	/// <summary>
@@ -180,6 +180,9 @@ namespace Janus.Web.UI.Dock
 				return null;
 			}
 		}
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get
@@ -227,7 +230,7 @@ namespace Janus.Web.UI.Dock
 		/// </summary>
 		internal string GetCollectionString()
 		{
-			return string.Format("{0}{1}",((JNSE)this.Panel).ObjectID,_Collection.IndexOf(this));
+			return string.Format("{0}{1}",((IScriptObject)this.Panel).ObjectID,_Collection.IndexOf(this));
 		}
 		
 		/// <summary>

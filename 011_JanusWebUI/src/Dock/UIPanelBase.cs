@@ -17,7 +17,7 @@ namespace Janus.Web.UI.Dock
     /// <summary>
     /// Base class for UIPanel objects
     /// </summary>
-    public class UIPanelBase : IParserAccessor, IStateManager, IPanelWizardConfigurable, Janus.Web.UI.Internal.JNSB, Janus.Web.UI.Internal.JNSL, Janus.Web.UI.Internal.JNSM, Janus.Web.UI.Internal.JNSN, Janus.Web.Common.IJanusXmlLayoutsSupport
+    public class UIPanelBase : IParserAccessor, IStateManager, IPanelWizardConfigurable, Janus.Web.UI.Internal.IWebControlOwner, Janus.Web.UI.Internal.ICssDefinitionProvider, Janus.Web.UI.Internal.IDesignerStyleProvider, Janus.Web.UI.Internal.IScriptObject, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
     {
         #region " FIELDS "
 
@@ -1473,7 +1473,7 @@ namespace Janus.Web.UI.Dock
             return String.Empty;
         }
 
-        string Janus.Web.UI.Internal.JNSL.GetCssDefinition()
+        string Janus.Web.UI.Internal.ICssDefinitionProvider.GetCssDefinition()
         {
             return GetCssDefinition();
         }
@@ -1486,13 +1486,13 @@ namespace Janus.Web.UI.Dock
         {
         }
 
-        void Janus.Web.UI.Internal.JNSM.GetDesignerStyle()
+        void Janus.Web.UI.Internal.IDesignerStyleProvider.GetDesignerStyle()
         {
             GetDesignerStyle();
             getStyleFromDesigner = true;
         }
 
-        WebControl JNSB.Control
+        WebControl IWebControlOwner.Control
         {
             get
             {
@@ -1503,38 +1503,38 @@ namespace Janus.Web.UI.Dock
 
         #region  XmlSerializable
 
-        protected internal virtual void DeserializeLayout(global::Janus.Web.Common.Layouts.JanusLayoutReader info)
+        protected internal virtual void DeserializeLayout(global::Janus.Windows.Common.Layouts.JanusLayoutReader info)
         {
-            Janus.Web.Common.Layouts.PropertyValue pkv = info["PanelFormatStyleActiveCaption"];
+            Janus.Windows.Common.Layouts.PropertyValue pkv = info["PanelFormatStyleActiveCaption"];
             if (pkv != null)
                 pkv.DeserializeObject(this.ActiveCaptionFormatStyle);
 
-            AllowClose = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "AllowClose", typeof(InheritableBoolean), InheritableBoolean.Default);
+            AllowClose = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "AllowClose", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            AllowResize = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "AllowResize", typeof(InheritableBoolean), InheritableBoolean.Default);
+            AllowResize = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "AllowResize", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            BorderCaption = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderCaption", typeof(InheritableBoolean), InheritableBoolean.Default);
+            BorderCaption = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderCaption", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            BorderCaptionColor = (System.Drawing.Color)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderCaptionColor", typeof(System.Drawing.Color), System.Drawing.Color.Empty);
+            BorderCaptionColor = (System.Drawing.Color)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderCaptionColor", typeof(System.Drawing.Color), System.Drawing.Color.Empty);
 
-            BorderPanel = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderPanel", typeof(InheritableBoolean), InheritableBoolean.Default);
+            BorderPanel = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderPanel", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            BorderPanelColor = (System.Drawing.Color)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderPanelColor", typeof(System.Drawing.Color), System.Drawing.Color.Empty);
+            BorderPanelColor = (System.Drawing.Color)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "BorderPanelColor", typeof(System.Drawing.Color), System.Drawing.Color.Empty);
 
-            CaptionDisplayMode = (PanelCaptionDisplayMode)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionDisplay", typeof(PanelCaptionDisplayMode), PanelCaptionDisplayMode.UseDefault);
+            CaptionDisplayMode = (PanelCaptionDisplayMode)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionDisplay", typeof(PanelCaptionDisplayMode), PanelCaptionDisplayMode.UseDefault);
 
             pkv = info["PanelFormatStyleStandardCaption"];
             if (pkv != null)
                 pkv.DeserializeObject(this.CaptionFormatStyle);
 
-            CaptionHeight = (Unit)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionHeight", typeof(Unit), Unit.Empty);
+            CaptionHeight = (Unit)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionHeight", typeof(Unit), Unit.Empty);
 
             pkv = info["PanelCaptionTemplate"];
             if (pkv != null)
             {
                 try
                 {
-                    this.captionHtml = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "PanelCaptionTemplate", typeof(string), string.Empty);
+                    this.captionHtml = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "PanelCaptionTemplate", typeof(string), string.Empty);
                     this.captionHtml = HttpUtility.HtmlDecode(this.captionHtml);
                     this.panelCaptionTemplate = PanelManager.ParseTemplate(this.captionHtml);
                 }
@@ -1545,66 +1545,66 @@ namespace Janus.Web.UI.Dock
             else
                 this.captionHtml = string.Empty;
 
-            CaptionStyle = (PanelCaptionStyle)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionStyle", typeof(PanelCaptionStyle), PanelCaptionStyle.UseDefault);
+            CaptionStyle = (PanelCaptionStyle)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionStyle", typeof(PanelCaptionStyle), PanelCaptionStyle.UseDefault);
 
-            CaptionVisible = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionVisible", typeof(InheritableBoolean), InheritableBoolean.Default);
+            CaptionVisible = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "CaptionVisible", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            SetExpanded((bool)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Expanded", typeof(bool), false));
+            SetExpanded((bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Expanded", typeof(bool), false));
 
-            Enabled = (bool)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Enabled", typeof(bool), true);
+            Enabled = (bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Enabled", typeof(bool), true);
 
-            Unit panelLayoutHeight = (Unit)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Height", typeof(Unit), Unit.Empty);
+            Unit panelLayoutHeight = (Unit)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Height", typeof(Unit), Unit.Empty);
             this.SetHeight(panelLayoutHeight);
 
-            ID = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ID", typeof(string), string.Empty);
+            ID = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ID", typeof(string), string.Empty);
 
-            Image = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Image", typeof(string), string.Empty);
+            Image = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Image", typeof(string), string.Empty);
 
-            ImageAlignment = (PanelImageAlignment)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ImageAlign", typeof(PanelImageAlignment), PanelImageAlignment.UseDefault);
+            ImageAlignment = (PanelImageAlignment)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ImageAlign", typeof(PanelImageAlignment), PanelImageAlignment.UseDefault);
 
-            InfoText = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "InfoText", typeof(string), string.Empty);
+            InfoText = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "InfoText", typeof(string), string.Empty);
 
-            InfoTextAlignment = (PanelTextAlignment)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "InfoTextAlign", typeof(PanelTextAlignment), PanelTextAlignment.UseDefault);
+            InfoTextAlignment = (PanelTextAlignment)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "InfoTextAlign", typeof(PanelTextAlignment), PanelTextAlignment.UseDefault);
 
             pkv = info["PanelFormatStyleInfoText"];
             if (pkv != null)
                 pkv.DeserializeObject(this.InfoTextFormatStyle);
 
-            Key = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Key", typeof(string), string.Empty);
+            Key = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Key", typeof(string), string.Empty);
 
-            LargeImage = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "LargeImage", typeof(string), string.Empty);
+            LargeImage = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "LargeImage", typeof(string), string.Empty);
 
-            NextRow = (bool)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "NextRow", typeof(bool), false);
+            NextRow = (bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "NextRow", typeof(bool), false);
 
             pkv = info["TS"];
             if (pkv != null)
                 pkv.DeserializeObject(this.TabStateStyles);
 
-            NavigateUrl = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "NavigateUrl", typeof(string), string.Empty);
+            NavigateUrl = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "NavigateUrl", typeof(string), string.Empty);
 
-            Target = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Target", typeof(string), string.Empty);
+            Target = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Target", typeof(string), string.Empty);
 
-            Text = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Text", typeof(string), string.Empty);
+            Text = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Text", typeof(string), string.Empty);
 
-            TextAlignment = (PanelTextAlignment)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "TextAlignment", typeof(PanelTextAlignment), PanelTextAlignment.UseDefault);
+            TextAlignment = (PanelTextAlignment)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "TextAlignment", typeof(PanelTextAlignment), PanelTextAlignment.UseDefault);
 
-            ToolTipText = (string)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ToolTipText", typeof(string), string.Empty);
+            ToolTipText = (string)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ToolTipText", typeof(string), string.Empty);
 
-            UseActiveCaptionStyle = (InheritableBoolean)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "UseActiveCaptionStyle", typeof(InheritableBoolean), InheritableBoolean.Default);
+            UseActiveCaptionStyle = (InheritableBoolean)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "UseActiveCaptionStyle", typeof(InheritableBoolean), InheritableBoolean.Default);
 
-            Unit panelLayoutWidth = (Unit)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Width", typeof(Unit), Unit.Empty);
+            Unit panelLayoutWidth = (Unit)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Width", typeof(Unit), Unit.Empty);
             this.SetWidth(panelLayoutWidth);
 
-            panelType = (UIPanelType)global::Janus.Web.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "PANT", typeof(UIPanelType), UIPanelType.Panel);
+            panelType = (UIPanelType)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "PANT", typeof(UIPanelType), UIPanelType.Panel);
         }
 
-        void Janus.Web.Common.IJanusXmlLayoutsSupport.Deserialize(global::Janus.Web.Common.Layouts.JanusLayoutReader info)
+        void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Deserialize(global::Janus.Windows.Common.Layouts.JanusLayoutReader info)
         {
             DeserializeLayout(info);
         }
 
 
-        protected internal virtual void SerializeLayout(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        protected internal virtual void SerializeLayout(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
 
             if (activeCaptionFormatStyle != null && !activeCaptionFormatStyle.IsEmpty())
@@ -1818,7 +1818,7 @@ namespace Janus.Web.UI.Dock
 
         }
 
-        void Janus.Web.Common.IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+        void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
             SerializeLayout(writer);
         }
@@ -1833,7 +1833,7 @@ namespace Janus.Web.UI.Dock
         }
 
 
-        string Janus.Web.Common.IJanusXmlLayoutsSupport.Identifier
+        string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Identifier
         {
             get
             {
@@ -1851,7 +1851,10 @@ namespace Janus.Web.UI.Dock
         }
 
 
-        bool Janus.Web.Common.IJanusXmlLayoutsSupport.IsCollection
+        // Written through the Windows layout classes: no element name is set for collections.
+        string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
+        bool Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.IsCollection
         {
             get
             {
@@ -1881,7 +1884,7 @@ namespace Janus.Web.UI.Dock
             return String.Empty;
         }
 
-        string Janus.Web.UI.Internal.JNSN.GetScriptDefinition()
+        string Janus.Web.UI.Internal.IScriptObject.GetScriptDefinition()
         {
             return GetScriptDefinition();
         }
@@ -1890,7 +1893,7 @@ namespace Janus.Web.UI.Dock
         /// Gets the serverside id of the control (not the rendered id).
         /// </summary>
         /// <value>A string representing the serverside id of the control (not the rendered id)</value>
-        string JNSN.ObjectID
+        string IScriptObject.ObjectID
         {
             get
             {
@@ -1899,8 +1902,8 @@ namespace Janus.Web.UI.Dock
                     if (!(panelMgr == null))
                         objectID = string.Format("MC_p{0}", panelMgr.ClientID);
                     else
-                        objectID = string.Format("{0}{1}", ((JNSN)parentPanelGroup).ObjectID, Index);
-                    Janus.Web.UI.Internal.JNSO.MakeUniqueIDCSharp(ref objectID);
+                        objectID = string.Format("{0}{1}", ((IScriptObject)parentPanelGroup).ObjectID, Index);
+                    Janus.Web.UI.Internal.Utility.ReplaceDashes(ref objectID);
                 }
 
                 return objectID;
@@ -2008,7 +2011,7 @@ namespace Janus.Web.UI.Dock
         protected internal virtual void SetDirtyViewStateCore()
         {
             if (myState != null)
-                Janus.Web.UI.Internal.JNSO.ClearStateBag(myState);
+                Janus.Web.UI.Internal.Utility.MarkDirty(myState);
             if (activeCaptionFormatStyle != null)
                 activeCaptionFormatStyle.SetDirtyViewStateCore();
             if (captionFormatStyle != null)
@@ -2261,7 +2264,7 @@ namespace Janus.Web.UI.Dock
                 }
                 if (PanelManager.IsEnabled)
                 {
-                    string groupId = string.Format("'{0}'", ((JNSN)this.parentPanelGroup).ObjectID);
+                    string groupId = string.Format("'{0}'", ((IScriptObject)this.parentPanelGroup).ObjectID);
                     wrt.AddAttribute("onMouseOver", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'M'" }));
                     wrt.AddAttribute("onMouseOut", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'F'" }));
                     if (string.IsNullOrEmpty(this.NavigateUrlInternal))
@@ -2269,7 +2272,7 @@ namespace Janus.Web.UI.Dock
                 }
                 else
                 {
-                    wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((JNSN)this.ParentGroup).ObjectID, ((JNSN)this).ObjectID }));
+                    wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((IScriptObject)this.ParentGroup).ObjectID, ((IScriptObject)this).ObjectID }));
                 }
                 if (!alloweShowSmallImage)
                 {
@@ -2384,7 +2387,7 @@ namespace Janus.Web.UI.Dock
             #region MouseEvents
             if (PanelManager.IsEnabled)
             {
-                string groupId = ((JNSN)ParentGroup).ObjectID;
+                string groupId = ((IScriptObject)ParentGroup).ObjectID;
                 string url = GetUrlFromJavaScript();
                 if (!string.IsNullOrEmpty(url))
                     wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetClientEvent("SelectTabPanel", new string[] { "'C'", Index.ToString(), string.Format("'{0}'", groupId), url }));
@@ -2401,7 +2404,7 @@ namespace Janus.Web.UI.Dock
             }
             else
             {
-                wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((JNSN)ParentGroup).ObjectID, ((JNSN)this).ObjectID }));
+                wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((IScriptObject)ParentGroup).ObjectID, ((IScriptObject)this).ObjectID }));
             }
             #endregion
 
@@ -2750,14 +2753,14 @@ namespace Janus.Web.UI.Dock
 
             if (PanelManager.IsEnabled)
             {
-                string groupId = string.Format("'{0}'", ((JNSN)this.parentPanelGroup).ObjectID);
+                string groupId = string.Format("'{0}'", ((IScriptObject)this.parentPanelGroup).ObjectID);
                 wrt.AddAttribute("onMouseOver", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'M'" }));
                 wrt.AddAttribute("onMouseOut", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'F'" }));
                 if (string.IsNullOrEmpty(this.NavigateUrlInternal))
                     wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'C'" }));
             }
             else
-                wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((JNSN)this.ParentGroup).ObjectID, ((JNSN)this).ObjectID }));
+                wrt.AddAttribute(HtmlTextWriterAttribute.Onclick, GetServerEvent("SelectTabPanel", new string[] { ((IScriptObject)this.ParentGroup).ObjectID, ((IScriptObject)this).ObjectID }));
 
             wrt.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}MT{1}", this.PanelManager.ClientID, Index));
             wrt.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -3176,9 +3179,9 @@ namespace Janus.Web.UI.Dock
             if (PanelManager.IsEnabled)
             {
                 if (PanelManager.ClientEvents.MouseOutCaption.Length > 0)
-                    output.AddAttribute("onMouseOut", GetClientEvent("SelectTabCaption", new string[] { "'F'", string.Format("'{0}'", ((JNSN)this).ObjectID) }));
+                    output.AddAttribute("onMouseOut", GetClientEvent("SelectTabCaption", new string[] { "'F'", string.Format("'{0}'", ((IScriptObject)this).ObjectID) }));
                 if (PanelManager.ClientEvents.MouseOverCaption.Length > 0)
-                    output.AddAttribute("onMouseOver", GetClientEvent("SelectTabCaption", new string[] { "'M'", string.Format("'{0}'", ((JNSN)this).ObjectID) }));
+                    output.AddAttribute("onMouseOver", GetClientEvent("SelectTabCaption", new string[] { "'M'", string.Format("'{0}'", ((IScriptObject)this).ObjectID) }));
             }
             output.RenderBeginTag(HtmlTextWriterTag.Table);
             caption.ApplyRows(output);
@@ -3277,11 +3280,11 @@ namespace Janus.Web.UI.Dock
             {
                 if (parentPanelGroup != null)
                 {
-                    Key = Janus.Web.UI.Internal.JNSO.MakeUniqueID(parentPanelGroup.ID, parentPanelGroup.Panels.IndexOf(this));
+                    Key = Janus.Web.UI.Internal.Utility.IndexedName(parentPanelGroup.ID, parentPanelGroup.Panels.IndexOf(this));
                 }
                 else
                 {
-                    Key = Janus.Web.UI.Internal.JNSO.MakeUniqueID(panelMgr.ID, 0);
+                    Key = Janus.Web.UI.Internal.Utility.IndexedName(panelMgr.ID, 0);
                 }
             }
         }

@@ -13,7 +13,7 @@ using System.ComponentModel;
 using System.Security.Permissions;
 using System.Web.UI;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.UI.Dock {
     /// <summary>
@@ -360,6 +360,9 @@ namespace Janus.Web.UI.Dock {
         string IJanusXmlLayoutsSupport.Identifier {
             get { return null; }
         }
+
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
         bool IJanusXmlLayoutsSupport.IsCollection {
             get { return true; }

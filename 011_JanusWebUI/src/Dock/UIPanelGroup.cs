@@ -16,7 +16,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Janus.Web.UI.Dock;
 using Janus.Web.UI.Design;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Drawing;
 using Janus.Web.UI.Internal;
 using Janus.Web.Common;
@@ -1017,7 +1017,7 @@ namespace Janus.Web.UI.Dock
 			// this group's tab or button rules.
 			foreach(UIPanelBase panel in this.Panels)
 			{
-				String _styles = ((JNSC)panel).GetCssDefinition();
+				String _styles = ((ICssDefinitionProvider)panel).GetCssDefinition();
 				if (_styles.Length > 0)
 					styles.Append(_styles);
 			}
@@ -1074,7 +1074,7 @@ namespace Janus.Web.UI.Dock
 						}
 						else
 						{
-							s = String.Format("BKUIPG_{0}", ((JNSE)panel).ObjectID);
+							s = String.Format("BKUIPG_{0}", ((IScriptObject)panel).ObjectID);
 							styles.AppendFormat(".{0} {{ {1} }}", s, style.DefineCssStyle());										
 							styles.Append(newLine);
 						}
@@ -1111,7 +1111,7 @@ namespace Janus.Web.UI.Dock
 						}
 						else
 						{
-							s = String.Format("BKUIPG_{0}", ((JNSE)panel).ObjectID);
+							s = String.Format("BKUIPG_{0}", ((IScriptObject)panel).ObjectID);
 							styles.AppendFormat(".{0} {{ {1} }}", s, style.DefineCssStyle());										
 							styles.Append(newLine);
 						}
@@ -1148,7 +1148,7 @@ namespace Janus.Web.UI.Dock
 						}
 						else
 						{
-							s = String.Format("BKUIPG_{0}", ((JNSE)panel).ObjectID);
+							s = String.Format("BKUIPG_{0}", ((IScriptObject)panel).ObjectID);
 							styles.AppendFormat(".{0} {{ {1} }}", s, style.DefineCssStyle());										
 							styles.Append(newLine);
 						}
@@ -1183,7 +1183,7 @@ namespace Janus.Web.UI.Dock
 						}
 						else
 						{
-							s = String.Format("BKUIPG_{0}", ((JNSE)panel).ObjectID);
+							s = String.Format("BKUIPG_{0}", ((IScriptObject)panel).ObjectID);
 							styles.AppendFormat(".{0} {{ {1} }}", s, style.DefineCssStyle());										
 							styles.Append(newLine);
 						}
@@ -1369,7 +1369,7 @@ namespace Janus.Web.UI.Dock
 		{
 			// Children prepare their styles first, then this group's tab states are rebuilt.
 			foreach(UIPanelBase panel in this.Panels)
-				((JNSD)panel).GetDesignerStyle();
+				((IDesignerStyleProvider)panel).GetDesignerStyle();
 
 			#region Tabs Classes
 			// Clearing here is what lets GetCssDefinition add the same keys again on the next
@@ -1487,7 +1487,7 @@ namespace Janus.Web.UI.Dock
 
 				for(Int32 index = 0; index < this.Panels.Count; index++)
 				{
-					sb.Append(((JNSE)this.Panels[index]).GetScriptDefinition());
+					sb.Append(((IScriptObject)this.Panels[index]).GetScriptDefinition());
 					sb.Append(";");
 				}
 
@@ -1508,7 +1508,7 @@ namespace Janus.Web.UI.Dock
 					if (sb.Length > 0)
 						sb.Append(",");
 
-					sb.AppendFormat("\"{0}\":\"{1}\"", panel.Key, ((JNSE)panel).ObjectID);
+					sb.AppendFormat("\"{0}\":\"{1}\"", panel.Key, ((IScriptObject)panel).ObjectID);
 				}
 				
 				return sb.ToString();
@@ -1629,7 +1629,7 @@ namespace Janus.Web.UI.Dock
 					"{14},"	+
 					"{15});",			
 					new Object[]{
-									((JNSE)this).ObjectID,
+									((IScriptObject)this).ObjectID,
 									this.PanelManager.ClientID,								
 									this.GetSelectedTabCssClasses(),
 									this.GetTabCssClasses(),
@@ -1671,7 +1671,7 @@ namespace Janus.Web.UI.Dock
 					"{8}," +
 					"{9});",
 					new Object[]{
-									((JNSE)this).ObjectID,
+									((IScriptObject)this).ObjectID,
 									this.PanelManager.ClientID,																	
 									this.Panels.Count.ToString(),
 									this.Key,
@@ -1705,7 +1705,7 @@ namespace Janus.Web.UI.Dock
 					"{8}," +
 					"{9});",
 					new Object[]{
-									((JNSE)this).ObjectID,
+									((IScriptObject)this).ObjectID,
 									this.PanelManager.ClientID,								
 									this.Panels.Count,
 									this.Key,
@@ -1742,7 +1742,7 @@ namespace Janus.Web.UI.Dock
 					if (sbScriptUniquenessPanelGroup.Length > 0)
 						sbScriptUniquenessPanelGroup.Append(",");
 					
-					sbScriptUniquenessPanelGroup.AppendFormat("\"panel{0}Button\":[\"{1}\",[{2}]]", index, ((JNSE)this.Panels[index]).ObjectID, String.Join(",", idUniqueGroupCssStyles));
+					sbScriptUniquenessPanelGroup.AppendFormat("\"panel{0}Button\":[\"{1}\",[{2}]]", index, ((IScriptObject)this.Panels[index]).ObjectID, String.Join(",", idUniqueGroupCssStyles));
 				}
 
 				// Also passes Panels.VisibleCount, the configure menu classes and the close-status
@@ -1760,7 +1760,7 @@ namespace Janus.Web.UI.Dock
 					"{9}," +
 					"{10});",
 					new Object[]{
-									((JNSE)this).ObjectID,
+									((IScriptObject)this).ObjectID,
 									this.PanelManager.ClientID,																	
 									String.Format("{{{0}}}", sbScriptUniquenessPanelGroup.ToString()),
 									this.SelectedPanelIndex,
@@ -1933,7 +1933,7 @@ namespace Janus.Web.UI.Dock
 			output.AddStyleAttribute("border-right-style", "none");				
 			output.AddStyleAttribute("border-left-style", "none");
 			
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((JNSE)this).ObjectID, position));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((IScriptObject)this).ObjectID, position));
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 			output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
@@ -1971,11 +1971,11 @@ namespace Janus.Web.UI.Dock
 				output.AddAttribute("unselectable", "4");
 			}
 			
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("V{0}", ((JNSE)this).ObjectID, position));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("V{0}", ((IScriptObject)this).ObjectID, position));
 			output.RenderBeginTag(HtmlTextWriterTag.Td);
 			// The div's id joins ObjectID and the position, so the splitter after the first panel
 			// gets V, then ObjectID, then 0.
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("V{0}{1}", ((JNSE)this).ObjectID, position));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("V{0}{1}", ((IScriptObject)this).ObjectID, position));
 			output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.PanelGroupSplitterSize).ToString());
 			output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 			output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "None");
@@ -2093,7 +2093,7 @@ namespace Janus.Web.UI.Dock
 			// BorderCollapse is always added; the IsReallyFirefox test above adds the same
 			// property by name when that check is false.
 			output.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
-			output.AddAttribute(HtmlTextWriterAttribute.Id, ((JNSE)this).ObjectID);
+			output.AddAttribute(HtmlTextWriterAttribute.Id, ((IScriptObject)this).ObjectID);
 
 			if (this.Closed)
 				output.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
@@ -2259,7 +2259,7 @@ namespace Janus.Web.UI.Dock
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
 			output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-			output.AddAttribute(HtmlTextWriterAttribute.Id, ((JNSE)this).ObjectID);
+			output.AddAttribute(HtmlTextWriterAttribute.Id, ((IScriptObject)this).ObjectID);
 			output.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 
 			if (this.Closed)
@@ -2465,7 +2465,7 @@ namespace Janus.Web.UI.Dock
 			output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 			output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("CC{0}", ((JNSE)this).ObjectID));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("CC{0}", ((IScriptObject)this).ObjectID));
 			output.AddStyleAttribute(HtmlTextWriterStyle.Position, "relative");
 			output.AddStyleAttribute(HtmlTextWriterStyle.Left, "0px");
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
@@ -2638,7 +2638,7 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 
 			output.AddStyleAttribute("border-collapse", "collapse");
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("C{0}", ((JNSE)this).ObjectID));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("C{0}", ((IScriptObject)this).ObjectID));
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
 
 			// Rows are ordered so the selected row sits next to the content: TabsLayout renders
@@ -2699,7 +2699,7 @@ namespace Janus.Web.UI.Dock
 
 				output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
 				output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((JNSE)this).ObjectID));
+				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((IScriptObject)this).ObjectID));
 
 				// For Top the strip comes before the content rows and for Bottom after them;
 				// content rows are left out when ShowContent is false.
@@ -2746,7 +2746,7 @@ namespace Janus.Web.UI.Dock
 				// quoted ObjectID to the key handler.
 				if (this.PanelManager.MutuableClient)
 				{
-					String objectId = String.Format("\"{0}\"", ((JNSE)this).ObjectID);
+					String objectId = String.Format("\"{0}\"", ((IScriptObject)this).ObjectID);
 
 					output.AddAttribute("onkeydown", GetClientEvent("KeyHandlerCCB", objectId, "event"));
 					output.AddAttribute("onkeyup", GetClientEvent("KeyUp", "event"));
@@ -2754,7 +2754,7 @@ namespace Janus.Web.UI.Dock
 				}
 
 				output.AddStyleAttribute("border-collapse", "collapse");
-				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((JNSE)this).ObjectID));
+				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("H{0}", ((IScriptObject)this).ObjectID));
 
 				if (this.Closed)
 					output.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
@@ -2866,7 +2866,7 @@ namespace Janus.Web.UI.Dock
 					_goodPanels.Add(panel);
 			}
 
-			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("A{0}", ((JNSE)this).ObjectID));
+			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("A{0}", ((IScriptObject)this).ObjectID));
 			output.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 			output.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "Hidden");
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px");
@@ -3124,7 +3124,7 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "Bottom");
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(16).ToString());
 				output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 1px 0px 1px");
-				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("B{0}", ((JNSE)this).ObjectID));
+				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("B{0}", ((IScriptObject)this).ObjectID));
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.AddAttribute(HtmlTextWriterAttribute.Src, this.PanelManager.GetClientScriptResourceUrl("solutionbar.gif"));
 				output.AddAttribute(HtmlTextWriterAttribute.Align, "Bottom");
@@ -3179,7 +3179,7 @@ namespace Janus.Web.UI.Dock
 				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorSplit));					
 			}
 
-			String id = ((JNSE)this).ObjectID;
+			String id = ((IScriptObject)this).ObjectID;
 
 			if (this.PanelManager.IsReallyFirefox)
 				output.AddStyleAttribute("user-select", "none");

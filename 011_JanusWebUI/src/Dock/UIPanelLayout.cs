@@ -17,7 +17,7 @@ using System.Web.UI;
 using System.Xml;
 
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI.Design;
 using Janus.Web.UI.Internal;
 
@@ -637,6 +637,22 @@ namespace Janus.Web.UI.Dock
 			}
 		}
 
+		object Janus.Windows.Common.IJanusLayout.Owner
+		{
+			get
+			{
+				return GetManager( ) ;
+			}
+		}
+
+		string Janus.Windows.Common.IJanusLayout.DesignTimeName
+		{
+			get
+			{
+				return Key ;
+			}
+		}
+
 		#endregion
 		#region IJanusXmlLayoutsSupport Members
 
@@ -647,6 +663,9 @@ namespace Janus.Web.UI.Dock
 				return Key ;
 			}
 		}
+
+		// Written through the Windows layout classes: no element name is set for collections.
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
@@ -718,7 +737,7 @@ namespace Janus.Web.UI.Dock
 		{
 			// Nothing to mark when the StateBag was never created.
 			if ( viewStateField != null )
-				PRIREREL.SetDirty( viewStateField ) ;
+				Utility.MarkDirty( viewStateField ) ;
 		}
 
 		protected StateBag ViewState

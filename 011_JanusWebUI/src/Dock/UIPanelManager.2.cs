@@ -13,7 +13,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Xml;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using Janus.Web.UI.Callback;
 using Janus.Web.UI.Design;
 using Janus.Web.UI.Internal;
@@ -1374,17 +1374,17 @@ namespace Janus.Web.UI.Dock
 			}
 		}
 
-		void IJanusXmlLayoutsSupport.Deserialize(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+		void IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
 		{
 			ReadLayout(reader);
 		}
 
-		private void ReadLayout(Janus.Web.Common.Layouts.JanusLayoutReader reader)
+		private void ReadLayout(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
 		{
 			BackColorSplitter = (Color) (JanusLayoutReader.GetPropertyValue(reader, global::a.lh("ᒫᓊᓌᓔᒬᓘᓕᓘᓛᒼᓙᓕᓒᓝᓝᓎᓛ"), typeof(Color), Color.FromArgb(196, 218, 250)));
 			CallBackLoadingImage = (string) JanusLayoutReader.GetPropertyValue(reader, global::a.lh("ᒬᓊᓕᓕᒫᓊᓌᓔᒵᓘᓊᓍᓒᓗᓐᒲᓖᓊᓐᓎ"), typeof(string), global::a.lh("ᓓᓜᓕᓘᓊᓍᓒᓗᓐᒗᓐᓒᓏ"));
 			CallBackLoadingPanelText = (string) JanusLayoutReader.GetPropertyValue(reader, global::a.lh("ᒬᓊᓕᓕᒫᓊᓌᓔᒵᓘᓊᓍᓒᓗᓐᒹᓊᓗᓎᓕᒽᓎᓡᓝ"), typeof(string), global::a.lh("ᒵᓘᓊᓍᓒᓗᓐᒗᒗᒗ"));
-			Janus.Web.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒬᓕᓒᓎᓗᓝᒮᓟᓎᓗᓝᓜ")];
+			Janus.Windows.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒬᓕᓒᓎᓗᓝᒮᓟᓎᓗᓝᓜ")];
 			if(property != null)
 			{
 				property.DeserializeObject(ClientEvents);
@@ -1462,7 +1462,7 @@ namespace Janus.Web.UI.Dock
 			VisualStyle = (PanelVisualStyle) (JanusLayoutReader.GetPropertyValue(reader, global::a.lh("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), typeof(PanelVisualStyle), PanelVisualStyle.Office2003Blue));
 		}
 
-		void IJanusXmlLayoutsSupport.Serialize(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+		void IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{
 			WriteProperties(writer);
 			if (layouts != null && layouts.Count > 0)
@@ -1471,12 +1471,12 @@ namespace Janus.Web.UI.Dock
 			}		
 		}
 
-		private void WriteLayout(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+		private void WriteLayout(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{
 			WriteProperties(writer);
 		}
 
-		private void WriteProperties(Janus.Web.Common.Layouts.JanusLayoutWriter writer)
+		private void WriteProperties(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
 		{
 			if(BackColorSplitter != Color.FromArgb(196, 218, 250))
 			{
@@ -1693,9 +1693,9 @@ namespace Janus.Web.UI.Dock
 		public UIPanelLayout GetLayout()
 		{
 			UIPanelLayout layout = new UIPanelLayout();
-			Janus.Web.Common.Layouts.JanusLayoutWriter writer = new Janus.Web.Common.Layouts.JanusLayoutWriter();
+			Janus.Windows.Common.Layouts.JanusLayoutWriter writer = new Janus.Windows.Common.Layouts.JanusLayoutWriter();
 			WriteLayout(writer);
-			Janus.Web.Common.Layouts.JanusLayoutWriter.StoreInLayout(global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ"), writer, layout);
+			Janus.Windows.Common.Layouts.JanusLayoutWriter.StoreInLayout(global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ"), writer, layout);
 			return layout;
 		}
 
@@ -1727,8 +1727,8 @@ namespace Janus.Web.UI.Dock
 				throw new InvalidOperationException(global::a.lh("ᒲᓗᓌᓛᓎᓖᓎᓗᓝᓊᓕᒉᓕᓊᓢᓘᓞᓝᓜᒉᓌᓊᓗᒉᓋᓎᒉᓕᓘᓊᓍᓎᓍᒉᓘᓗᓕᓢᒉᓠᓑᓎᓗᒉᓝᓑᓎᓢᒉᓊᓛᓎᒉᓌᓘᓗᓝᓊᓒᓗᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓊᒉᓜᓝᓊᓗᓍᓊᓕᓘᓗᓎᒉᓕᓊᓢᓘᓞᓝᒗ"));
 			}
 			layout = layout.GetResolvedLayout();
-			Janus.Web.Common.Layouts.JanusLayoutReader reader = Janus.Web.Common.Layouts.JanusLayoutReader.FromLayout(layout);
-			Janus.Web.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+			Janus.Windows.Common.Layouts.JanusLayoutReader reader = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
+			Janus.Windows.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
 			if(property != null)
 			{
 				ReadLayout(property.GetLayoutReader());
@@ -1737,11 +1737,11 @@ namespace Janus.Web.UI.Dock
 
 		public void LoadLayoutFile(System.IO.Stream stream)
 		{
-			Janus.Web.Common.Layouts.JanusLayoutReader reader = Janus.Web.Common.Layouts.JanusLayoutReader.FromStream(stream);
-			Janus.Web.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒯᓒᓕᓎ")];
+			Janus.Windows.Common.Layouts.JanusLayoutReader reader = Janus.Windows.Common.Layouts.JanusLayoutReader.FromStream(stream);
+			Janus.Windows.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒯᓒᓕᓎ")];
 			if(property != null)
 			{
-				Janus.Web.Common.Layouts.JanusLayoutReader managerReader = (Janus.Web.Common.Layouts.JanusLayoutReader) property.GetLayoutReader();
+				Janus.Windows.Common.Layouts.JanusLayoutReader managerReader = (Janus.Windows.Common.Layouts.JanusLayoutReader) property.GetLayoutReader();
 				ReadLayout(managerReader);
 				Layouts.Clear();
 				property = managerReader[global::a.lh("ᒵᓊᓢᓘᓞᓝᓜ")];
@@ -1767,9 +1767,9 @@ namespace Janus.Web.UI.Dock
 			{
 				currentLayout.Update();
 			}
-			Janus.Web.Common.Layouts.PropertyValue property = new Janus.Web.Common.Layouts.PropertyValue(global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒯᓒᓕᓎ"), this);
+			Janus.Windows.Common.Layouts.PropertyValue property = new Janus.Windows.Common.Layouts.PropertyValue(global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒯᓒᓕᓎ"), this);
 			property.LayoutType = global::a.lh("ᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒾᒲᒗᒭᓘᓌᓔᒗᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛ");
-			Janus.Web.Common.Layouts.JanusLayoutWriter writer = new Janus.Web.Common.Layouts.JanusLayoutWriter(property, true);
+			Janus.Windows.Common.Layouts.JanusLayoutWriter writer = new Janus.Windows.Common.Layouts.JanusLayoutWriter(property, true);
 			writer.FillStream(stream);
 		}
 		
@@ -1912,12 +1912,12 @@ namespace Janus.Web.UI.Dock
 				}
 				if(layout == null || layout.LayoutString == global::a.lh(""))
 				{
-					ReadLayout(new Janus.Web.Common.Layouts.JanusLayoutReader());
+					ReadLayout(new Janus.Windows.Common.Layouts.JanusLayoutReader());
 				}
 				else
 				{
-					Janus.Web.Common.Layouts.JanusLayoutReader reader = Janus.Web.Common.Layouts.JanusLayoutReader.FromLayout(layout);
-					Janus.Web.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
+					Janus.Windows.Common.Layouts.JanusLayoutReader reader = Janus.Windows.Common.Layouts.JanusLayoutReader.FromLayout(layout);
+					Janus.Windows.Common.Layouts.PropertyValue property = reader[global::a.lh("ᒾᒲᒹᓊᓗᓎᓕᒶᓊᓗᓊᓐᓎᓛᒵᓊᓢᓘᓞᓝᒭᓊᓝᓊ")];
 					if(property != null)
 					{
 						property.DeserializeObject(this);

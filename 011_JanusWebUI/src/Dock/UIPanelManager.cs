@@ -31,7 +31,7 @@ using System.Web.UI.WebControls;
 using System.Xml;
 
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 using Janus.Web.UI.Callback;
 using Janus.Web.UI.Design;
@@ -55,7 +55,7 @@ namespace Janus.Web.UI.Dock
     [LicenseProvider(typeof(UIBarsLicenseProvider))]
     [ControlBuilder(typeof(JNSM))]
     public class UIPanelManager : WebControl,
-                                  JNSB,
+                                  IWebControlOwner,
                                   JNSO,
                                   IJanusControl,
                                   IJanusXmlLayoutsSupport,
@@ -300,16 +300,16 @@ namespace Janus.Web.UI.Dock
             if (layout == null || layout.LayoutString == String.Empty)
                 throw new ArgumentNullException();
 
-            // layout.a() must return true; otherwise the exception says that a layout has to be
+            // layout.StandAlone must be true; otherwise the exception says that a layout has to be
             // retrieved and loaded separately for each control.
-            if (!layout.a())
+            if (!layout.StandAlone)
                 throw new InvalidOperationException(
                                 "A layout object cannot be used between controls windowing " +
                                 "control. It must be retrived and loaded independently for " +
                                 "every controls windowing control.");
 
-            // The reader is built from the layout returned by mr, not from the argument itself.
-            layout = layout.mr();
+            // The reader is built from the layout returned by GetMergedLayout, not from the argument itself.
+            layout = layout.GetMergedLayout();
             JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
             PropertyValue prop = reader["UIPanelManager"];
 
@@ -323,7 +323,7 @@ namespace Janus.Web.UI.Dock
         /// <summary>
         /// Reads a file written by SaveLayoutFile. Properties come from the
         /// "UIPanelManager.LoadXmlLayoutsControl" entry, then Layouts is rebuilt from its "Layouts"
-        /// sub-entry and CurrentLayout is set from layouts.b(), or to null. A stream without that
+        /// sub-entry and CurrentLayout is set from layouts.FindCurrentLayout(), or to null. A stream without that
         /// top entry changes nothing.
         /// </summary>
         public void LoadLayoutFile(Stream stream)
@@ -345,7 +345,7 @@ namespace Janus.Web.UI.Dock
                 // Assigning CurrentLayout raises CurrentLayoutChanging, unless a restore is under
                 // way, and a handler may cancel it. Otherwise the panel tree is rebuilt from the
                 // chosen layout and its key is saved.
-                UIPanelLayout layout = layouts != null ? layouts.b() : null;
+                UIPanelLayout layout = layouts != null ? layouts.FindCurrentLayout() : null;
                 if (layout != null)
                 {
                     CurrentLayout = layout;
@@ -383,7 +383,7 @@ namespace Janus.Web.UI.Dock
         {
             foreach (UIPanelBase p in collection)
             {
-                if (((JNSE)p).ObjectID == objectId)
+                if (((IScriptObject)p).ObjectID == objectId)
                     return p;
                 else if (p is UIPanelGroup) {
                     UIPanelBase result = FindPanel(objectId, (p as UIPanelGroup).Panels);
@@ -403,7 +403,7 @@ namespace Janus.Web.UI.Dock
         {
             if (rootPanel != null)
             {
-                if (((JNSE)rootPanel).ObjectID == objectId)
+                if (((IScriptObject)rootPanel).ObjectID == objectId)
                     return rootPanel;
                 else if (rootPanel is UIPanelGroup) {
                     return FindPanel(objectId, (rootPanel as UIPanelGroup).Panels);
@@ -542,12 +542,12 @@ namespace Janus.Web.UI.Dock
         #region Load Current Layout
 
         /// <summary>
-        /// Passes the key saved in view state to layouts.a and applies the returned layout with
+        /// Passes the key saved in view state to layouts.FindLayout and applies the returned layout with
         /// loadingLayout set. This skips the Changing and Changed events and the child reset in
-        /// ApplyCurrentLayout. Nothing happens when layouts.a returns null.
+        /// ApplyCurrentLayout. Nothing happens when layouts.FindLayout returns null.
         /// </summary>
         private void RestoreCurrentLayout() {
-            UIPanelLayout layout = layouts.a(GetCurrentLayoutKey());
+            UIPanelLayout layout = layouts.FindLayout(GetCurrentLayoutKey());
             if (layout != null) {
                 loadingLayout = true;
                 CurrentLayout = layout;
@@ -573,7 +573,7 @@ namespace Janus.Web.UI.Dock
 
                 UIPanelLayout layout = null;
                 if (currentLayout != null)
-                    layout = currentLayout.mr();
+                    layout = currentLayout.GetMergedLayout();
 
                 // A null layout or an empty layout string resets every property to its default.
                 // ReadProperties with an empty reader falls back to defaults, sets the sub-object
@@ -786,7 +786,7 @@ namespace Janus.Web.UI.Dock
         /// The setter's steps run in a fixed order. CurrentLayoutChanging may cancel, except during
         /// a restore. The old layout gets a(null) and its dc flag cleared, and the new one gets
         /// a(this). The Panels cache is dropped, the layout's properties are applied, and
-        /// currentLayout.a() is stored as the key. Assigning the same instance does nothing.
+        /// currentLayout.FullKeyPath is stored as the key. Assigning the same instance does nothing.
         /// Assigning null resets all properties to defaults and clears the stored key.
         /// </summary>
         [Browsable(false)]
@@ -804,12 +804,12 @@ namespace Janus.Web.UI.Dock
                         return;
 
                     if (currentLayout != null) {
-                        currentLayout.a((UIPanelManager)null);
-                        currentLayout.dc = false;
+                        currentLayout.PanelManager = null;
+                        currentLayout.isCurrentLayoutField = false;
                     }
                     currentLayout = value;
                     if (currentLayout != null) {
-                        currentLayout.a(this);
+                        currentLayout.PanelManager = this;
                     }
                     // The flattened list must be dropped before ApplyCurrentLayout replaces the
                     // root; otherwise Panels would still list the previous tree.
@@ -817,7 +817,7 @@ namespace Janus.Web.UI.Dock
                     ApplyCurrentLayout();
                     // The key is saved last, after the properties have been applied, so an
                     // exception while applying leaves the previous key in view state.
-                    SetCurrentLayoutKey(currentLayout != null ? currentLayout.a() : null); 
+                    SetCurrentLayoutKey(currentLayout != null ? currentLayout.FullKeyPath : null); 
                 }
             } 
         }
@@ -1124,7 +1124,7 @@ namespace Janus.Web.UI.Dock
                     result.Append(",");
                 // The separator is added before every pair except the first, so the list never
                 // starts or ends with a comma.
-                result.Append(string.Format(" {{'{0}','{1}'}}", ((JNSE)p).ObjectID, p.Key));
+                result.Append(string.Format(" {{'{0}','{1}'}}", ((IScriptObject)p).ObjectID, p.Key));
             }
             if (result.Length > 0)
                 return string.Format(" new Array({0}) ", result.ToString());
@@ -1343,10 +1343,10 @@ namespace Janus.Web.UI.Dock
 
             if (rootPanel != null) {
                 rootPanel.bm = this;
-                // A root without a Key gets one from PRIREREL.a(UniqueID, 0), so the key is tied to
+                // A root without a Key gets one from Utility.IndexedName(UniqueID, 0), so the key is tied to
                 // this control's UniqueID.
                 if (rootPanel.Key.Length == 0)
-                    rootPanel.Key = PRIREREL.a(UniqueID, 0);
+                    rootPanel.Key = Utility.IndexedName(UniqueID, 0);
 
                 // An empty Height or Width defaults to 100%, so an unsized root fills the
                 // manager's div; sizes that are already set are kept.
@@ -1531,7 +1531,7 @@ namespace Janus.Web.UI.Dock
             {
                 if (tabStripFormatStyle == null)
                 {
-                    tabStripFormatStyle = new UIFormatStyle((JNSB)this);
+                    tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
                     if (IsTrackingViewState)
                         ((IStateManager)tabStripFormatStyle).TrackViewState();
                 }
@@ -1545,7 +1545,7 @@ namespace Janus.Web.UI.Dock
         /// TabStripFormatStyle here creates it if it did not exist yet.
         /// </summary>
         internal UIFormatStyle GetTabStripFormatStyle() {
-            UIFormatStyle f = new UIFormatStyle(VisualStyle, (JNSB)this);
+            UIFormatStyle f = new UIFormatStyle(VisualStyle, (IWebControlOwner)this);
             f.l();
             f.MergeWith((Style)TabStripFormatStyle);
             return f;
@@ -1648,10 +1648,10 @@ namespace Janus.Web.UI.Dock
             }
 
             // Otherwise it is a change only when a current layout exists, the key is non-empty and
-            // currentLayout.a() differs from the key, ignoring case; key "Main" against "main" is
+            // currentLayout.FullKeyPath differs from the key, ignoring case; key "Main" against "main" is
             // not a change. A null current layout never counts as a change here.
             if (currentLayout != null &&
-                GetCurrentLayoutKey().Length > 0 && String.Compare(currentLayout.a(), GetCurrentLayoutKey(), true) != 0) {
+                GetCurrentLayoutKey().Length > 0 && String.Compare(currentLayout.FullKeyPath, GetCurrentLayoutKey(), true) != 0) {
                 return true;
             }
             return false;
@@ -1673,7 +1673,7 @@ namespace Janus.Web.UI.Dock
             if (GetCurrentLayoutKey().Length == 0)
                 return true;
             // This comparison is case-sensitive, unlike the one in IsCurrentLayoutChanged.
-            if (currentLayout != null && currentLayout.a() != GetCurrentLayoutKey())
+            if (currentLayout != null && currentLayout.FullKeyPath != GetCurrentLayoutKey())
                 return false;
 
             return true;
@@ -1787,7 +1787,7 @@ namespace Janus.Web.UI.Dock
 
         #region IPostBackDataHandler Members
 
-        WebControl JNSB.Control
+        WebControl IWebControlOwner.Control
         {
             get { return this; }
         }
@@ -1928,7 +1928,7 @@ namespace Janus.Web.UI.Dock
 
                     XmlNode nodeObjectID = doc.CreateNode(XmlNodeType.Element, "ObjectID", String.Empty);
                     XmlNode nodeObjectIDText = doc.CreateNode(XmlNodeType.Text, String.Empty, String.Empty);
-                    nodeObjectIDText.Value = ((JNSE)p).ObjectID;
+                    nodeObjectIDText.Value = ((IScriptObject)p).ObjectID;
                     nodeObjectID.AppendChild(nodeObjectIDText);
                     nodePanel.AppendChild(nodeObjectID);
 
@@ -2246,6 +2246,9 @@ namespace Janus.Web.UI.Dock
             get { return null; }
         }
 
+        // Written through the Windows layout classes: no element name is set for collections.
+        string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }
@@ -2468,31 +2471,31 @@ namespace Janus.Web.UI.Dock
             }
             else if (obj is UIPanelLayout)
             {
-                // Layouts from markup are collected in parse order, and ms() is called on each one
+                // Layouts from markup are collected in parse order, and FixupAfterDeserialization is called on each one
                 // after it has been added.
                 if (layouts == null)
                 {
                     layouts = new UIPanelLayoutCollection(this);
                 }
 
-                // A layout with db set becomes current directly, bypassing the CurrentLayout
+                // A layout with CurrentLayout set in markup becomes current directly, bypassing the CurrentLayout
                 // setter. No events fire and no properties are applied here; the saved key and the
                 // panel tree come from later steps.
                 UIPanelLayout layout = (UIPanelLayout)obj;
                 layouts.Add(layout);
-                layout.ms();
+                layout.FixupAfterDeserialization();
 
-                // If several parsed layouts have db set, the last one parsed is kept as current.
-                if (layout.db) {
+                // If several parsed layouts have it set, the last one parsed is kept as current.
+                if (layout.isCurrentLayoutField) {
                     currentLayout = layout;
-                    currentLayout.de = this;
+                    currentLayout.PanelManager = this;
                 }
             }
             else if (obj is UIFormatStyle)
             {
                 // The parsed style is merged into a new UIFormatStyle owned by this control
                 // instead of being stored, so any earlier tab strip style is replaced.
-                tabStripFormatStyle = new UIFormatStyle((JNSB)this);
+                tabStripFormatStyle = new UIFormatStyle((IWebControlOwner)this);
                 if (IsTrackingViewState)
                     ((IStateManager)tabStripFormatStyle).TrackViewState();
                 
@@ -2742,7 +2745,7 @@ namespace Janus.Web.UI.Dock
                     ClientID, UniqueID, PostBackOnSelection==true ? 1 : 0,
                     (int)OperationMode, GetFormClientID(),
                     OperationMode == OperationMode.CallBack ? GetCallBackLoadingHtml() : String.Empty, 
-                    GetPanelsDefinition(), ((IJanusClient)ClientEvents).ClientDefinition, ((JNSE)RootPanel).ObjectID,
+                    GetPanelsDefinition(), ((IJanusClient)ClientEvents).ClientDefinition, ((IScriptObject)RootPanel).ObjectID,
                     !(Width.IsEmpty || Width.Type != UnitType.Percentage)
                     || !(Height.IsEmpty || Height.Type != UnitType.Percentage) ?
                     1 : 0
@@ -2844,7 +2847,7 @@ namespace Janus.Web.UI.Dock
             string ss = GetClientDefinition();
 
             StringBuilder sbStartupScript = new StringBuilder();
-            sbStartupScript.Append((rootPanel as JNSE).GetScriptDefinition());
+            sbStartupScript.Append((rootPanel as IScriptObject).GetScriptDefinition());
             // A partial AJAX request registers the root script before the client definition, as a
             // block keyed by ClientID; a full request registers the client definition first.
             if (IsAjaxCallback()) {
@@ -2928,7 +2931,7 @@ namespace Janus.Web.UI.Dock
                 return;
 
             StringBuilder defs = new StringBuilder();
-            defs.Append((rootPanel as JNSC).GetCssDefinition());
+            defs.Append((rootPanel as ICssDefinitionProvider).GetCssDefinition());
             if (defs.Length > 0) {
                 if (IsAjaxCallback()) {
                     cssDefinition = defs.ToString();
@@ -3007,10 +3010,10 @@ namespace Janus.Web.UI.Dock
                 }
             }
             
-            (rootPanel as JNSD).GetDesignerStyle();
+            (rootPanel as IDesignerStyleProvider).GetDesignerStyle();
             // The startup script is built from this control and its license, and is registered
             // below through RegisterGlobalStartupScript.
-            globalStartupScript = JNSS.a(this, "UBPBO", license);
+            globalStartupScript = JNSA.a(this, "UBPBO", license);
 
             // The color scheme is registered only for styles that use one, while the CSS
             // definition is registered whenever styles are supported.
@@ -3126,7 +3129,7 @@ namespace Janus.Web.UI.Dock
                         foreach (UIPanelGroup p in tabPanels) {
                             // Groups whose h() is true get no strip.
                             if (!p.h()) {
-                                string strID = String.Format("TWR_{0}", ((JNSE)p).ObjectID);
+                                string strID = String.Format("TWR_{0}", ((IScriptObject)p).ObjectID);
                                 output.AddAttribute(HtmlTextWriterAttribute.Id, strID);
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Cursor, "default");
                                 output.AddStyleAttribute(HtmlTextWriterStyle.Position, "absolute");
@@ -3451,15 +3454,15 @@ namespace Janus.Web.UI.Dock
         /// </summary>
         internal void ApplyDesignerStyle() {
             if (rootPanel != null) {
-                (rootPanel as JNSD).GetDesignerStyle();
+                (rootPanel as IDesignerStyleProvider).GetDesignerStyle();
             }
         }
 
         /// <summary>
         /// Reads from the license set in the constructor.
         /// </summary>
-        internal UIBarsLicenseProvider.s GetLicenseInfo() {
-            return license.a();
+        internal UIBarsLicenseProvider.TrialInfo GetLicenseInfo() {
+            return license.TrialLicense;
         }
 
         #endregion
@@ -3467,13 +3470,13 @@ namespace Janus.Web.UI.Dock
         #region Licensing
 
         /// <summary>
-        /// Fires once: license.a().b() is passed to a new JNSA's a method, then the timer is
+        /// Fires once: the trial message is shown in a LicenseNotice, then the timer is
         /// disabled, disposed and cleared. It runs on a thread-pool thread, not on the request
         /// thread.
         /// </summary>
         private void OnLicenseTimerElapsed(object sender, ElapsedEventArgs args)
         {
-            new JNSA().a(license.a().b());
+            new LicenseNotice().ShowUIDlg(license.TrialLicense.Message);
 
             licenseTimer.Enabled = false;
             licenseTimer.Dispose();
@@ -3481,7 +3484,7 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// At run time, Validate runs with LicenseManager's context temporarily replaced by a JNSQ
+        /// At run time, Validate runs with LicenseManager's context temporarily replaced by a WebLicenseContext
         /// and locked with licenseContextKey. All of this happens inside a lock on
         /// typeof(LicenseManager), so concurrent constructions never see each other's context. In
         /// the designer, Validate is called directly and may start a timer.
@@ -3497,20 +3500,20 @@ namespace Janus.Web.UI.Dock
                     {
                         try
                         {
-                            LicenseManager.CurrentContext = new JNSQ();
+                            LicenseManager.CurrentContext = new WebLicenseContext();
                             LicenseManager.LockContext(licenseContextKey);
                             // Validate uses the LicenseProvider attribute on this class together
                             // with the replaced context.
-                            license = (UIBarsLicenseProvider.r)LicenseManager.Validate(typeof(UIPanelManager), this);
+                            license = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UIPanelManager), this);
                         }
                         catch
                         {
-                            // A failed Validate falls back to the license from od; when that is
-                            // not an r either, a new r is built with fixed flags, so license is
+                            // A failed Validate falls back to the license from FindLicense; when that
+                            // is not a UIBarsLicense either, a trial one is built with fixed flags, so license is
                             // never left null on this path.
-                            license = new UIBarsLicenseProvider().od(typeof(UIPanelManager)) as UIBarsLicenseProvider.r;
+                            license = new UIBarsLicenseProvider().FindLicense(typeof(UIPanelManager)) as UIBarsLicenseProvider.UIBarsLicense;
                             if (license == null)
-                                license = new UIBarsLicenseProvider.r(new UIBarsLicenseProvider(), typeof(UIPanelManager), true, false);
+                                license = new UIBarsLicenseProvider.UIBarsLicense(new UIBarsLicenseProvider(), typeof(UIPanelManager), true, false);
                         }
                     }
                     finally
@@ -3528,14 +3531,14 @@ namespace Janus.Web.UI.Dock
             {
                 // Outside run time no fallback applies, so an exception from Validate propagates
                 // out of the constructor.
-                license = (UIBarsLicenseProvider.r)LicenseManager.Validate(typeof(UIPanelManager), this);
+                license = (UIBarsLicenseProvider.UIBarsLicense)LicenseManager.Validate(typeof(UIPanelManager), this);
 
-                if (license != null && license.b())
+                if (license != null && license.IsTrial)
                 {
-                    if (license.a() != null && license.a().b())
+                    if (license.TrialLicense != null && license.TrialLicense.DesignTime)
                     {
-                        // The timer starts only when license.b() is true and license.a() exists
-                        // and its b() is true.
+                        // The timer starts only for a trial licence whose trial data was made
+                        // for design time.
                         licenseTimer = new System.Timers.Timer();
                         licenseTimer.AutoReset = false;
                         licenseTimer.Elapsed += new ElapsedEventHandler(OnLicenseTimerElapsed);
@@ -3614,7 +3617,7 @@ namespace Janus.Web.UI.Dock
         /// </summary>
         internal bool requiresChildControls;
         private System.Timers.Timer licenseTimer;
-        private UIBarsLicenseProvider.r license;
+        private UIBarsLicenseProvider.UIBarsLicense license;
 
         /// <summary>
         /// Slot count of the array from SaveViewState; LoadViewState rejects any other length.

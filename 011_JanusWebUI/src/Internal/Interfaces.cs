@@ -50,3 +50,12 @@ namespace Janus.Web.UI.Internal
 		string GetScriptDefinition();
 	}
 }
+
+namespace Janus.Web.UI.Internal
+{
+	// Missing in the first commit: UIPanelManager lists it among its interfaces, and nothing calls a
+	// member through it, so it declares none.
+	internal interface JNSO
+	{
+	}
+}

@@ -28,11 +28,11 @@ namespace Janus.Web.UI.Internal
 			string message=string.Empty; message=string.Format(global::a.lh("ᒥᓍᓒᓟᒉᓜᓝᓢᓕᓎᒦᒋᓋᓘᓛᓍᓎᓛᒣᒙᓙᓡᒉᓗᓘᓗᓎᒤᓌᓘᓕᓘᓛᒣᓛᓎᓍᒤᓏᓘᓗᓝᒖᓜᓒᓣᓎᒣᒡᓙᓝᒤᓏᓘᓗᓝᒖᓏᓊᓖᓒᓕᓢᒣᓝᓊᓑᓘᓖᓊᒤᓏᓘᓗᓝᒖᓠᓎᓒᓐᓑᓝᒣᓋᓘᓕᓍᒤᓙᓊᓍᓍᓒᓗᓐᒣᒜᓙᓡᒉᒜᓙᓡᒤᓠᓒᓍᓝᓑᒣᒚᒙᒙᒎᒤᒋᒧᓤᒙᓦᒥᒘᓍᓒᓟᒧ"),(object)  licensee); return message;
 		}
 
-		public static string a(System.Web.UI.WebControls.WebControl control, string key, UIBarsLicenseProvider.r license)
+		public static string a(System.Web.UI.WebControls.WebControl control, string key, UIBarsLicenseProvider.UIBarsLicense license)
 		{
-			string message=string.Empty; if (license != null) { if (license.c || license.b()) { if (control.Site == null || !control.Site.DesignMode) { if (license.b()) { if (license.a().c() && !license.a().f && license.a().e()) { message = a(control, key, license.a().b()); }
-						else { if ((System.DateTime.Now.Second % 15) == 0) { message = a(control, key, license.a().b()); } } }
-					else { message = a(control, key, license.hp); } } } }
+			string message=string.Empty; if (license != null) { if (license.IsExpired || license.IsTrial) { if (control.Site == null || !control.Site.DesignMode) { if (license.IsTrial) { if (license.TrialLicense.Loaded && !license.TrialLicense.LoadFailed && license.TrialLicense.IsTimeOutOfLimit) { message = a(control, key, license.TrialLicense.Message); }
+						else { if ((System.DateTime.Now.Second % 15) == 0) { message = a(control, key, license.TrialLicense.Message); } } }
+					else { message = a(control, key, license.LicenseMessage); } } } }
 			return message;
 		}
 	}

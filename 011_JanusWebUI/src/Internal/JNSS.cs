@@ -3,7 +3,7 @@
  * notice text for a control, which depends on a licence object and on design mode.
  */
 using System;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Collections;
 using System.Drawing.Design;
 using System.Globalization;

@@ -1,5 +1,5 @@
 using Janus.Web.Common;
-using Janus.Web.Data;
+using Janus.Data;
 using System.Collections;
 using System.Web.UI.Design;
 using System.ComponentModel;
@@ -7,7 +7,7 @@ using System.Web.UI.WebControls;
 
 namespace Janus.Web.GridEX.Data
 {
-	internal class DataSourceManager: Janus.Web.Data.DataSourceManager
+	internal class DataSourceManager: Janus.Data.DataSourceManager
 	{
 		private GridEX grid;
 		private CheckedRowsCollection checkedRows;
@@ -33,7 +33,7 @@ namespace Janus.Web.GridEX.Data
 				return checkedRows;
 			}
 		}
-		internal Janus.Web.Data.JanusNewDataRow JanusNewDataRow
+		internal Janus.Data.JanusNewDataRow JanusNewDataRow
 		{
 			get
 			{
@@ -43,11 +43,11 @@ namespace Janus.Web.GridEX.Data
 				}
 				else
 				{
-					return ((Janus.Web.Data.JanusTableRow)this.RootRow).NewRow;
+					return ((Janus.Data.JanusTableRow)this.RootRow).NewRow;
 				}
 			}
 		}
-		internal Janus.Web.Data.JanusTotalRow JanusTotalRow
+		internal Janus.Data.JanusTotalRow JanusTotalRow
 		{
 			get
 			{
@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX.Data
 				}
 				else
 				{
-					return ((Janus.Web.Data.JanusTableRow)this.RootRow).TotalRow;
+					return ((Janus.Data.JanusTableRow)this.RootRow).TotalRow;
 				}
 			}
 		}
@@ -73,10 +73,10 @@ namespace Janus.Web.GridEX.Data
 			{
 				if (this.RootRow == null)
 					return 0;
-				return ((Janus.Web.Data.JanusTableRow)RootRow).RecordCount;
+				return ((Janus.Data.JanusTableRow)RootRow).RecordCount;
 			}
 		}
-		protected override Janus.Web.Data.JanusTableBase CreateJanusTable()
+		protected override Janus.Data.JanusTableBase CreateJanusTable()
 		{
 			GridEXTable table = new GridEXTable();
 			
@@ -87,7 +87,7 @@ namespace Janus.Web.GridEX.Data
 			
 			return table;
 		}
-		protected override Janus.Web.Data.JanusFieldBase CreateJanusField()
+		protected override Janus.Data.JanusFieldBase CreateJanusField()
 		{
 			GridEXColumn column = new GridEXColumn();
 
@@ -98,7 +98,7 @@ namespace Janus.Web.GridEX.Data
 
 			return column;
 		}
-		public override Janus.Web.Data.IJanusCondition CreateJanusCondition()
+		public override Janus.Data.IJanusCondition CreateJanusCondition()
 		{
 			GridEXFilterCondition condition = new GridEXFilterCondition();
 
@@ -109,7 +109,7 @@ namespace Janus.Web.GridEX.Data
 
 			return condition;
 		}
-		protected override Janus.Web.Data.JanusValueItemCollectionBase CreateValueList()
+		protected override Janus.Data.JanusValueItemCollectionBase CreateValueList()
 		{
 			return new GridEXValueListItemCollection();
 		}

@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Web;
 using System.Web.UI;
-using Janus.Web.Data;
+using Janus.Data;
 
 using Janus.Web.GridEX.Data;
 using Janus.Web.GridEX.Internal;
@@ -11,7 +11,6 @@ using Janus.Web.GridEX.Design;
 using Janus.Web.GridEX.StyleLayout;
 
 #if EMBEDDER
-using Janus.Web.GridEX.Embedder;
 #endif
 
 namespace Janus.Web.GridEX.Data

@@ -1,4 +1,4 @@
-using Janus.Web.Data;
+using Janus.Data;
 using Janus.Web.GridEX.Data;
 
 namespace Janus.Web.GridEX.Data

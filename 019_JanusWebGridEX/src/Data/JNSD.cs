@@ -5,7 +5,7 @@
 namespace Janus.Web.GridEX.Data
 {
 	using Janus.Web.GridEX;
-	using Janus.Web.Data;
+	using Janus.Data;
 
     internal class JNSD : JanusRow
     {

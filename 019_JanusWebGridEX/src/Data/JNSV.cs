@@ -31,26 +31,26 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		// AggregateFunction
-		internal static Janus.Web.Data.AggregateFunction ConvertIn(AggregateFunction val)
+		internal static Janus.Data.AggregateFunction ConvertIn(AggregateFunction val)
 		{
 			switch (val)
 			{
 				case AggregateFunction.Average:
-					return Janus.Web.Data.AggregateFunction.Average;
+					return Janus.Data.AggregateFunction.Average;
 				case AggregateFunction.Count:
-					return Janus.Web.Data.AggregateFunction.Count;
+					return Janus.Data.AggregateFunction.Count;
 				case AggregateFunction.Max:
-					return Janus.Web.Data.AggregateFunction.Max;
+					return Janus.Data.AggregateFunction.Max;
 				case AggregateFunction.Min:
-					return Janus.Web.Data.AggregateFunction.Min;
+					return Janus.Data.AggregateFunction.Min;
 				case AggregateFunction.None:
-					return Janus.Web.Data.AggregateFunction.None;
+					return Janus.Data.AggregateFunction.None;
 				case AggregateFunction.StdDeviation:
-					return Janus.Web.Data.AggregateFunction.StdDeviation;
+					return Janus.Data.AggregateFunction.StdDeviation;
 				case AggregateFunction.Sum:
-					return Janus.Web.Data.AggregateFunction.Sum;
+					return Janus.Data.AggregateFunction.Sum;
 				case AggregateFunction.ValueCount:
-					return Janus.Web.Data.AggregateFunction.ValueCount;
+					return Janus.Data.AggregateFunction.ValueCount;
 				default:
 					throw new InvalidEnumArgumentException();
 
@@ -58,25 +58,25 @@ namespace Janus.Web.GridEX.Data
 
 		}
 
-		internal static AggregateFunction ConvertOut(Janus.Web.Data.AggregateFunction val)
+		internal static AggregateFunction ConvertOut(Janus.Data.AggregateFunction val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.AggregateFunction.Average:
+				case Janus.Data.AggregateFunction.Average:
 					return AggregateFunction.Average;
-				case Janus.Web.Data.AggregateFunction.Count:
+				case Janus.Data.AggregateFunction.Count:
 					return AggregateFunction.Count;
-				case Janus.Web.Data.AggregateFunction.Max:
+				case Janus.Data.AggregateFunction.Max:
 					return AggregateFunction.Max;
-				case Janus.Web.Data.AggregateFunction.Min:
+				case Janus.Data.AggregateFunction.Min:
 					return AggregateFunction.Min;
-				case Janus.Web.Data.AggregateFunction.None:
+				case Janus.Data.AggregateFunction.None:
 					return AggregateFunction.None;
-				case Janus.Web.Data.AggregateFunction.StdDeviation:
+				case Janus.Data.AggregateFunction.StdDeviation:
 					return AggregateFunction.StdDeviation;
-				case Janus.Web.Data.AggregateFunction.Sum:
+				case Janus.Data.AggregateFunction.Sum:
 					return AggregateFunction.Sum;
-				case Janus.Web.Data.AggregateFunction.ValueCount:
+				case Janus.Data.AggregateFunction.ValueCount:
 					return AggregateFunction.ValueCount;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -84,27 +84,27 @@ namespace Janus.Web.GridEX.Data
 		}
 
                 // BoundMode
-		internal static Janus.Web.Data.BoundMode ConvertIn( BoundMode val)
+		internal static Janus.Data.BoundMode ConvertIn( BoundMode val)
 		{
                         switch (val)
 			{
 				case BoundMode.Bound:
-					return Janus.Web.Data.BoundMode.Bound;
+					return Janus.Data.BoundMode.Bound;
 				case BoundMode.Unbound:
-					return Janus.Web.Data.BoundMode.Unbound;
+					return Janus.Data.BoundMode.Unbound;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
 
-		internal static BoundMode ConvertOut(Janus.Web.Data.BoundMode val)
+		internal static BoundMode ConvertOut(Janus.Data.BoundMode val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.BoundMode.Bound:
+				case Janus.Data.BoundMode.Bound:
 					return BoundMode.Bound;
-				case Janus.Web.Data.BoundMode.Unbound:
+				case Janus.Data.BoundMode.Unbound:
 					return BoundMode.Unbound;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -112,46 +112,46 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		// CheckState
-		internal static RowCheckState ConvertOut(Janus.Web.Data.CheckedState val)
+		internal static RowCheckState ConvertOut(Janus.Data.CheckedState val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.CheckedState.Checked:
+				case Janus.Data.CheckedState.Checked:
 					return RowCheckState.Checked;
-				case Janus.Web.Data.CheckedState.Indeterminate:
+				case Janus.Data.CheckedState.Indeterminate:
 					return RowCheckState.Mixed;
-				case Janus.Web.Data.CheckedState.Unchecked:
+				case Janus.Data.CheckedState.Unchecked:
 					return RowCheckState.Unchecked;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.CheckedState ConvertIn(RowCheckState val)
+		internal static Janus.Data.CheckedState ConvertIn(RowCheckState val)
 		{
 			switch (val)
 			{
 				case RowCheckState.Unchecked:
-					return Janus.Web.Data.CheckedState.Unchecked;
+					return Janus.Data.CheckedState.Unchecked;
 				case RowCheckState.Mixed:
-					return Janus.Web.Data.CheckedState.Indeterminate;
+					return Janus.Data.CheckedState.Indeterminate;
 				case RowCheckState.Checked:
-					return Janus.Web.Data.CheckedState.Checked;
+					return Janus.Data.CheckedState.Checked;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
                  // ColumnBoundMode
-		internal static ColumnBoundMode ConvertOut(Janus.Web.Data.ColumnBoundMode val)
+		internal static ColumnBoundMode ConvertOut(Janus.Data.ColumnBoundMode val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.ColumnBoundMode.Bound:
+				case Janus.Data.ColumnBoundMode.Bound:
 					return ColumnBoundMode.Bound;
-				case Janus.Web.Data.ColumnBoundMode.Unbound:
+				case Janus.Data.ColumnBoundMode.Unbound:
 					return ColumnBoundMode.Unbound;
-				case Janus.Web.Data.ColumnBoundMode.UnboundFetch:
+				case Janus.Data.ColumnBoundMode.UnboundFetch:
 					return ColumnBoundMode.UnboundFetch;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -159,16 +159,16 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		
-		internal static Janus.Web.Data.ColumnBoundMode ConvertIn(ColumnBoundMode val)
+		internal static Janus.Data.ColumnBoundMode ConvertIn(ColumnBoundMode val)
 		{
 			switch (val)
 			{
 				case ColumnBoundMode.Bound:
-					return Janus.Web.Data.ColumnBoundMode.Bound;
+					return Janus.Data.ColumnBoundMode.Bound;
 				case ColumnBoundMode.Unbound:
-					return Janus.Web.Data.ColumnBoundMode.Unbound;
+					return Janus.Data.ColumnBoundMode.Unbound;
 				case ColumnBoundMode.UnboundFetch:
-					return Janus.Web.Data.ColumnBoundMode.UnboundFetch;
+					return Janus.Data.ColumnBoundMode.UnboundFetch;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
@@ -177,46 +177,46 @@ namespace Janus.Web.GridEX.Data
 		
 		
 		// ConditionOperator
-		internal static ConditionOperator ConvertOut(Janus.Web.Data.ConditionOperator val)
+		internal static ConditionOperator ConvertOut(Janus.Data.ConditionOperator val)
 		{
 			
 			switch (val)
 			{
-				case Janus.Web.Data.ConditionOperator.BeginsWith:
+				case Janus.Data.ConditionOperator.BeginsWith:
 					return ConditionOperator.BeginsWith;
-				case Janus.Web.Data.ConditionOperator.Between:
+				case Janus.Data.ConditionOperator.Between:
 					return ConditionOperator.Between;
-				case Janus.Web.Data.ConditionOperator.Contains:
+				case Janus.Data.ConditionOperator.Contains:
 					return ConditionOperator.Contains;
-				case Janus.Web.Data.ConditionOperator.EndsWith:
+				case Janus.Data.ConditionOperator.EndsWith:
 					return ConditionOperator.EndsWith;
-				case Janus.Web.Data.ConditionOperator.Equal:
+				case Janus.Data.ConditionOperator.Equal:
 					return ConditionOperator.Equal;
-				case Janus.Web.Data.ConditionOperator.GreaterThan:
+				case Janus.Data.ConditionOperator.GreaterThan:
 					return ConditionOperator.GreaterThan;
-				case Janus.Web.Data.ConditionOperator.GreaterThanOrEqualTo:
+				case Janus.Data.ConditionOperator.GreaterThanOrEqualTo:
 					return ConditionOperator.GreaterThanOrEqualTo;
-				case Janus.Web.Data.ConditionOperator.In:
+				case Janus.Data.ConditionOperator.In:
 					return ConditionOperator.In;
-				case Janus.Web.Data.ConditionOperator.IsEmpty:
+				case Janus.Data.ConditionOperator.IsEmpty:
 					return ConditionOperator.IsEmpty;
-				case Janus.Web.Data.ConditionOperator.IsNull:
+				case Janus.Data.ConditionOperator.IsNull:
 					return ConditionOperator.IsNull;
-				case Janus.Web.Data.ConditionOperator.LessThan:
+				case Janus.Data.ConditionOperator.LessThan:
 					return ConditionOperator.LessThan;
-				case Janus.Web.Data.ConditionOperator.LessThanOrEqualTo:
+				case Janus.Data.ConditionOperator.LessThanOrEqualTo:
 					return ConditionOperator.LessThanOrEqualTo;
-				case Janus.Web.Data.ConditionOperator.NotBetween:
+				case Janus.Data.ConditionOperator.NotBetween:
 					return ConditionOperator.NotBetween;
-				case Janus.Web.Data.ConditionOperator.NotContains:
+				case Janus.Data.ConditionOperator.NotContains:
 					return ConditionOperator.NotContains;
-				case Janus.Web.Data.ConditionOperator.NotEqual:
+				case Janus.Data.ConditionOperator.NotEqual:
 					return ConditionOperator.NotEqual;
-				case Janus.Web.Data.ConditionOperator.NotIn:
+				case Janus.Data.ConditionOperator.NotIn:
 					return ConditionOperator.NotIn;
-				case Janus.Web.Data.ConditionOperator.NotIsEmpty:
+				case Janus.Data.ConditionOperator.NotIsEmpty:
 					return ConditionOperator.NotIsEmpty;
-				case Janus.Web.Data.ConditionOperator.NotIsNull:
+				case Janus.Data.ConditionOperator.NotIsNull:
 					return ConditionOperator.NotIsNull;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -224,47 +224,47 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		
-		internal static Janus.Web.Data.ConditionOperator ConvertIn(ConditionOperator val)
+		internal static Janus.Data.ConditionOperator ConvertIn(ConditionOperator val)
 		{
 			
 			switch (val)
 			{
 				case ConditionOperator.BeginsWith:
-					return Janus.Web.Data.ConditionOperator.BeginsWith;
+					return Janus.Data.ConditionOperator.BeginsWith;
 				case ConditionOperator.Between:
-					return Janus.Web.Data.ConditionOperator.Between;
+					return Janus.Data.ConditionOperator.Between;
 				case ConditionOperator.Contains:
-					return Janus.Web.Data.ConditionOperator.Contains;
+					return Janus.Data.ConditionOperator.Contains;
 				case ConditionOperator.EndsWith:
-					return Janus.Web.Data.ConditionOperator.EndsWith;
+					return Janus.Data.ConditionOperator.EndsWith;
 				case ConditionOperator.Equal:
-					return Janus.Web.Data.ConditionOperator.Equal;
+					return Janus.Data.ConditionOperator.Equal;
 				case ConditionOperator.GreaterThan:
-					return Janus.Web.Data.ConditionOperator.GreaterThan;
+					return Janus.Data.ConditionOperator.GreaterThan;
 				case ConditionOperator.GreaterThanOrEqualTo:
-					return Janus.Web.Data.ConditionOperator.GreaterThanOrEqualTo;
+					return Janus.Data.ConditionOperator.GreaterThanOrEqualTo;
 				case ConditionOperator.In:
-					return Janus.Web.Data.ConditionOperator.In;
+					return Janus.Data.ConditionOperator.In;
 				case ConditionOperator.IsEmpty:
-					return Janus.Web.Data.ConditionOperator.IsEmpty;
+					return Janus.Data.ConditionOperator.IsEmpty;
 				case ConditionOperator.IsNull:
-					return Janus.Web.Data.ConditionOperator.IsNull;
+					return Janus.Data.ConditionOperator.IsNull;
 				case ConditionOperator.LessThan:
-					return Janus.Web.Data.ConditionOperator.LessThan;
+					return Janus.Data.ConditionOperator.LessThan;
 				case ConditionOperator.LessThanOrEqualTo:
-					return Janus.Web.Data.ConditionOperator.LessThanOrEqualTo;
+					return Janus.Data.ConditionOperator.LessThanOrEqualTo;
 				case ConditionOperator.NotBetween:
-					return Janus.Web.Data.ConditionOperator.NotBetween;
+					return Janus.Data.ConditionOperator.NotBetween;
 				case ConditionOperator.NotContains:
-					return Janus.Web.Data.ConditionOperator.NotContains;
+					return Janus.Data.ConditionOperator.NotContains;
 				case ConditionOperator.NotEqual:
-					return Janus.Web.Data.ConditionOperator.NotEqual;
+					return Janus.Data.ConditionOperator.NotEqual;
 				case ConditionOperator.NotIn:
-					return Janus.Web.Data.ConditionOperator.NotIn;
+					return Janus.Data.ConditionOperator.NotIn;
 				case ConditionOperator.NotIsEmpty:
-					return Janus.Web.Data.ConditionOperator.NotIsEmpty;
+					return Janus.Data.ConditionOperator.NotIsEmpty;
 				case ConditionOperator.NotIsNull:
-					return Janus.Web.Data.ConditionOperator.NotIsNull;
+					return Janus.Data.ConditionOperator.NotIsNull;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
@@ -272,27 +272,27 @@ namespace Janus.Web.GridEX.Data
 
 		
 		// CustomGroupType
-		internal static CustomGroupType ConvertOut(Janus.Web.Data.CustomGroupType val)
+		internal static CustomGroupType ConvertOut(Janus.Data.CustomGroupType val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.CustomGroupType.CompositeColumns:
+				case Janus.Data.CustomGroupType.CompositeColumns:
 					return CustomGroupType.CompositeColumns;
-				case Janus.Web.Data.CustomGroupType.ConditionalGroupRows:
+				case Janus.Data.CustomGroupType.ConditionalGroupRows:
 					return CustomGroupType.ConditionalGroupRows;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.CustomGroupType ConvertIn(CustomGroupType val)
+		internal static Janus.Data.CustomGroupType ConvertIn(CustomGroupType val)
 		{
 			switch (val)
 			{
 				case CustomGroupType.ConditionalGroupRows:
-					return Janus.Web.Data.CustomGroupType.ConditionalGroupRows;
+					return Janus.Data.CustomGroupType.ConditionalGroupRows;
 				case CustomGroupType.CompositeColumns:
-					return Janus.Web.Data.CustomGroupType.CompositeColumns;
+					return Janus.Data.CustomGroupType.CompositeColumns;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
@@ -301,59 +301,59 @@ namespace Janus.Web.GridEX.Data
 		
 		
 		// RowCheckStateBehavior
-		internal static RowCheckStateBehavior ConvertOut(Janus.Web.Data.CheckedBehavior val)
+		internal static RowCheckStateBehavior ConvertOut(Janus.Data.CheckedBehavior val)
 		{
 			
 			switch (val)
 			{
-				case Janus.Web.Data.CheckedBehavior.CheckStateDependsOnChild:
+				case Janus.Data.CheckedBehavior.CheckStateDependsOnChild:
 					return RowCheckStateBehavior.CheckStateDependsOnChild;
-				case Janus.Web.Data.CheckedBehavior.CheckIndividualRows:
+				case Janus.Data.CheckedBehavior.CheckIndividualRows:
 					return RowCheckStateBehavior.CheckIndividualRows;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.CheckedBehavior ConvertIn(RowCheckStateBehavior val)
+		internal static Janus.Data.CheckedBehavior ConvertIn(RowCheckStateBehavior val)
 		{
 			
 			switch (val)
 			{
 				case RowCheckStateBehavior.CheckIndividualRows:
-					return Janus.Web.Data.CheckedBehavior.CheckIndividualRows;
+					return Janus.Data.CheckedBehavior.CheckIndividualRows;
 				case RowCheckStateBehavior.CheckStateDependsOnChild:
-					return Janus.Web.Data.CheckedBehavior.CheckStateDependsOnChild;
+					return Janus.Data.CheckedBehavior.CheckStateDependsOnChild;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.FormatMode ConvertIn(FormatMode val)
+		internal static Janus.Data.FormatMode ConvertIn(FormatMode val)
 		{
 			switch (val)
 			{
 				case FormatMode.UseDefault:
-					return Janus.Web.Data.FormatMode.UseDefault;
+					return Janus.Data.FormatMode.UseDefault;
 				case FormatMode.UseIFormattable:
-					return Janus.Web.Data.FormatMode.UseIFormattable;
+					return Janus.Data.FormatMode.UseIFormattable;
 				case FormatMode.UseStringFormat:
-					return Janus.Web.Data.FormatMode.UseStringFormat;
+					return Janus.Data.FormatMode.UseStringFormat;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static FormatMode ConvertOut(Janus.Web.Data.FormatMode val)
+		internal static FormatMode ConvertOut(Janus.Data.FormatMode val)
 		{
 
 			switch (val)
 			{
-				case Janus.Web.Data.FormatMode.UseDefault:
+				case Janus.Data.FormatMode.UseDefault:
 					return FormatMode.UseDefault;
-				case Janus.Web.Data.FormatMode.UseIFormattable:
+				case Janus.Data.FormatMode.UseIFormattable:
 					return FormatMode.UseIFormattable;
-				case Janus.Web.Data.FormatMode.UseStringFormat:
+				case Janus.Data.FormatMode.UseStringFormat:
 					return FormatMode.UseStringFormat;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -361,155 +361,155 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		// LogicalOperator
-		internal static LogicalOperator ConvertOut(Janus.Web.Data.LogicalOperator val)
+		internal static LogicalOperator ConvertOut(Janus.Data.LogicalOperator val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.LogicalOperator.And:
+				case Janus.Data.LogicalOperator.And:
 					return LogicalOperator.And;
-				case Janus.Web.Data.LogicalOperator.None:
+				case Janus.Data.LogicalOperator.None:
 					return LogicalOperator.None;
-				case Janus.Web.Data.LogicalOperator.Or:
+				case Janus.Data.LogicalOperator.Or:
 					return LogicalOperator.Or;
-				case Janus.Web.Data.LogicalOperator.Xor:
+				case Janus.Data.LogicalOperator.Xor:
 					return LogicalOperator.Xor;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.LogicalOperator ConvertIn(LogicalOperator val)
+		internal static Janus.Data.LogicalOperator ConvertIn(LogicalOperator val)
 		{
 			switch (val)
 			{
 				case LogicalOperator.And:
-					return Janus.Web.Data.LogicalOperator.And;
+					return Janus.Data.LogicalOperator.And;
 				case LogicalOperator.None:
-					return Janus.Web.Data.LogicalOperator.None;
+					return Janus.Data.LogicalOperator.None;
 				case LogicalOperator.Or:
-					return Janus.Web.Data.LogicalOperator.Or;
+					return Janus.Data.LogicalOperator.Or;
 				case LogicalOperator.Xor:
-					return Janus.Web.Data.LogicalOperator.Xor;
+					return Janus.Data.LogicalOperator.Xor;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
 		// CompareTarget
-		internal static ColumnCompareTarget ConvertOut(Janus.Web.Data.CompareTarget val)
+		internal static ColumnCompareTarget ConvertOut(Janus.Data.CompareTarget val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.CompareTarget.Text:
+				case Janus.Data.CompareTarget.Text:
 					return ColumnCompareTarget.Text;
-				case Janus.Web.Data.CompareTarget.Value:
+				case Janus.Data.CompareTarget.Value:
 					return ColumnCompareTarget.Value;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.CompareTarget ConvertIn(ColumnCompareTarget val)
+		internal static Janus.Data.CompareTarget ConvertIn(ColumnCompareTarget val)
 		{
 			switch (val)
 			{
 				case ColumnCompareTarget.Text:
-					return Janus.Web.Data.CompareTarget.Text;
+					return Janus.Data.CompareTarget.Text;
 				case ColumnCompareTarget.Value:
-					return Janus.Web.Data.CompareTarget.Value;
+					return Janus.Data.CompareTarget.Value;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
 		// InheritableBoolean
-		internal static InheritableBoolean ConvertOut(Janus.Web.Data.InheritableBoolean val)
+		internal static InheritableBoolean ConvertOut(Janus.Data.InheritableBoolean val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.InheritableBoolean.False:
+				case Janus.Data.InheritableBoolean.False:
 					return InheritableBoolean.False;
-				case Janus.Web.Data.InheritableBoolean.True:
+				case Janus.Data.InheritableBoolean.True:
 					return InheritableBoolean.True;
 				default:
 					return InheritableBoolean.Default;
 			}
 		}
 
-		internal static Janus.Web.Data.InheritableBoolean ConvertIn(InheritableBoolean val)
+		internal static Janus.Data.InheritableBoolean ConvertIn(InheritableBoolean val)
 		{
 			switch (val)
 			{
 				case InheritableBoolean.False:
-					return Janus.Web.Data.InheritableBoolean.False;
+					return Janus.Data.InheritableBoolean.False;
 				case InheritableBoolean.True:
-					return Janus.Web.Data.InheritableBoolean.True;
+					return Janus.Data.InheritableBoolean.True;
 				default:
-					return Janus.Web.Data.InheritableBoolean.Default;
+					return Janus.Data.InheritableBoolean.Default;
 			}
 		}
 
 		// GroupInterval
-		internal static Janus.Web.Data.GroupInterval ConvertIn(GroupInterval val)
+		internal static Janus.Data.GroupInterval ConvertIn(GroupInterval val)
 		{
 			switch (val)
 			{
 				case GroupInterval.Alphabetical:
-					return Janus.Web.Data.GroupInterval.Alphabetical;
+					return Janus.Data.GroupInterval.Alphabetical;
 				case GroupInterval.Date:
-					return Janus.Web.Data.GroupInterval.Date;
+					return Janus.Data.GroupInterval.Date;
 				case GroupInterval.Default:
-					return Janus.Web.Data.GroupInterval.Default;
+					return Janus.Data.GroupInterval.Default;
 				case GroupInterval.Hour:
-					return Janus.Web.Data.GroupInterval.Hour;
+					return Janus.Data.GroupInterval.Hour;
 				case GroupInterval.Minute:
-					return Janus.Web.Data.GroupInterval.Minute;
+					return Janus.Data.GroupInterval.Minute;
 				case GroupInterval.Month:
-					return Janus.Web.Data.GroupInterval.Month;
+					return Janus.Data.GroupInterval.Month;
 				case GroupInterval.OutlookDates:
-					return Janus.Web.Data.GroupInterval.OutlookDates;
+					return Janus.Data.GroupInterval.OutlookDates;
 				case GroupInterval.Quarter:
-					return Janus.Web.Data.GroupInterval.Quarter;
+					return Janus.Data.GroupInterval.Quarter;
 				case GroupInterval.Second:
-					return Janus.Web.Data.GroupInterval.Second;
+					return Janus.Data.GroupInterval.Second;
 				case GroupInterval.Text:
-					return Janus.Web.Data.GroupInterval.Text;
+					return Janus.Data.GroupInterval.Text;
 				case GroupInterval.Value:
-					return Janus.Web.Data.GroupInterval.Value;
+					return Janus.Data.GroupInterval.Value;
 				case GroupInterval.Year:
-					return Janus.Web.Data.GroupInterval.Year;
+					return Janus.Data.GroupInterval.Year;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static GroupInterval ConvertOut(Janus.Web.Data.GroupInterval val)
+		internal static GroupInterval ConvertOut(Janus.Data.GroupInterval val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.GroupInterval.Alphabetical:
+				case Janus.Data.GroupInterval.Alphabetical:
 					return GroupInterval.Alphabetical;
-				case Janus.Web.Data.GroupInterval.Date:
+				case Janus.Data.GroupInterval.Date:
 					return GroupInterval.Date;
-				case Janus.Web.Data.GroupInterval.Default:
+				case Janus.Data.GroupInterval.Default:
 					return GroupInterval.Default;
-				case Janus.Web.Data.GroupInterval.Hour:
+				case Janus.Data.GroupInterval.Hour:
 					return GroupInterval.Hour;
-				case Janus.Web.Data.GroupInterval.Minute:
+				case Janus.Data.GroupInterval.Minute:
 					return GroupInterval.Minute;
-				case Janus.Web.Data.GroupInterval.Month:
+				case Janus.Data.GroupInterval.Month:
 					return GroupInterval.Month;
-				case Janus.Web.Data.GroupInterval.OutlookDates:
+				case Janus.Data.GroupInterval.OutlookDates:
 					return GroupInterval.OutlookDates;
-				case Janus.Web.Data.GroupInterval.Quarter:
+				case Janus.Data.GroupInterval.Quarter:
 					return GroupInterval.Quarter;
-				case Janus.Web.Data.GroupInterval.Second:
+				case Janus.Data.GroupInterval.Second:
 					return GroupInterval.Second;
-				case Janus.Web.Data.GroupInterval.Text:
+				case Janus.Data.GroupInterval.Text:
 					return GroupInterval.Text;
-				case Janus.Web.Data.GroupInterval.Value:
+				case Janus.Data.GroupInterval.Value:
 					return GroupInterval.Value;
-				case Janus.Web.Data.GroupInterval.Year:
+				case Janus.Data.GroupInterval.Year:
 					return GroupInterval.Year;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -517,32 +517,32 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		// GroupMode
-        internal static Janus.Web.Data.GroupMode ConvertIn(GroupMode val)
+        internal static Janus.Data.GroupMode ConvertIn(GroupMode val)
         {
             switch (val)
             {
                 case GroupMode.Collapsed:
-                    return Janus.Web.Data.GroupMode.Collapsed;
+                    return Janus.Data.GroupMode.Collapsed;
                 case GroupMode.Expanded:
-                    return Janus.Web.Data.GroupMode.Expanded;
+                    return Janus.Data.GroupMode.Expanded;
                 case GroupMode.Default:
-                    return Janus.Web.Data.GroupMode.Default;
+                    return Janus.Data.GroupMode.Default;
                 default:
                     throw new InvalidEnumArgumentException();
             }
         }
 
         
-        internal static GroupMode ConvertOut(Janus.Web.Data.GroupMode val)
+        internal static GroupMode ConvertOut(Janus.Data.GroupMode val)
         {
             
             switch (val)
             {
-                case Janus.Web.Data.GroupMode.Collapsed:
+                case Janus.Data.GroupMode.Collapsed:
                     return GroupMode.Collapsed;
-                case Janus.Web.Data.GroupMode.Expanded:
+                case Janus.Data.GroupMode.Expanded:
                     return GroupMode.Expanded;
-                case Janus.Web.Data.GroupMode.Default:
+                case Janus.Data.GroupMode.Default:
                     return GroupMode.Default;
                 default:
                     throw new InvalidEnumArgumentException();
@@ -550,62 +550,62 @@ namespace Janus.Web.GridEX.Data
         }
 
 		// GroupTotals
-		internal static GroupTotals ConvertOut(Janus.Web.Data.GroupTotals val)
+		internal static GroupTotals ConvertOut(Janus.Data.GroupTotals val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.GroupTotals.Always:
+				case Janus.Data.GroupTotals.Always:
 					return GroupTotals.Always;
-				case Janus.Web.Data.GroupTotals.ExpandedGroup:
+				case Janus.Data.GroupTotals.ExpandedGroup:
 					return GroupTotals.ExpandedGroup;
-				case Janus.Web.Data.GroupTotals.Never:
+				case Janus.Data.GroupTotals.Never:
 					return GroupTotals.Never;
 				default:
 					return GroupTotals.Default;
 			}
 		}
-		internal static Janus.Web.Data.GroupTotals ConvertIn(GroupTotals val)
+		internal static Janus.Data.GroupTotals ConvertIn(GroupTotals val)
 		{
 			switch (val)
 			{
 				case GroupTotals.Always:
-					return Janus.Web.Data.GroupTotals.Always;
+					return Janus.Data.GroupTotals.Always;
 				case GroupTotals.ExpandedGroup:
-					return Janus.Web.Data.GroupTotals.ExpandedGroup;
+					return Janus.Data.GroupTotals.ExpandedGroup;
 				case GroupTotals.Never:
-					return Janus.Web.Data.GroupTotals.Never;
+					return Janus.Data.GroupTotals.Never;
 				default:
-					return Janus.Web.Data.GroupTotals.Default;
+					return Janus.Data.GroupTotals.Default;
 			}
 		}
 
     		// HierarchicalMode
-		internal static Janus.Web.Data.HierarchicalMode ConvertIn(HierarchicalMode val)
+		internal static Janus.Data.HierarchicalMode ConvertIn(HierarchicalMode val)
 		{
 			switch(val)
 			{
 				case HierarchicalMode.SelfReferencing:
 				case HierarchicalMode.SelfTable:
-					return Janus.Web.Data.HierarchicalMode.SelfReferencing;
+					return Janus.Data.HierarchicalMode.SelfReferencing;
 				case HierarchicalMode.SelfReferencingChildList:
-					return Janus.Web.Data.HierarchicalMode.SelfReferencingChildList;
+					return Janus.Data.HierarchicalMode.SelfReferencingChildList;
 				case HierarchicalMode.UseChildTables:
 				case HierarchicalMode.ParentChildTable:
-					return Janus.Web.Data.HierarchicalMode.UseChildTables;
+					return Janus.Data.HierarchicalMode.UseChildTables;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static HierarchicalMode ConvertOut(Janus.Web.Data.HierarchicalMode val)
+		internal static HierarchicalMode ConvertOut(Janus.Data.HierarchicalMode val)
 		{
 		    switch(val)
 			{
-				case Janus.Web.Data.HierarchicalMode.SelfReferencing:
+				case Janus.Data.HierarchicalMode.SelfReferencing:
 					return HierarchicalMode.SelfReferencing;
-				case Janus.Web.Data.HierarchicalMode.SelfReferencingChildList:
+				case Janus.Data.HierarchicalMode.SelfReferencingChildList:
 					return HierarchicalMode.SelfReferencingChildList;
-				case Janus.Web.Data.HierarchicalMode.UseChildTables:
+				case Janus.Data.HierarchicalMode.UseChildTables:
 					return HierarchicalMode.UseChildTables;
 				default:
 					throw new InvalidEnumArgumentException();
@@ -613,114 +613,114 @@ namespace Janus.Web.GridEX.Data
 		}
 
 		// HierarchicalGroupMode
-		internal static HierarchicalGroupMode ConvertOut(Janus.Web.Data.HierarchicalGroupMode val)
+		internal static HierarchicalGroupMode ConvertOut(Janus.Data.HierarchicalGroupMode val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.HierarchicalGroupMode.AllRows:
+				case Janus.Data.HierarchicalGroupMode.AllRows:
 					return HierarchicalGroupMode.AllRows;
-				case Janus.Web.Data.HierarchicalGroupMode.ParentRows:
+				case Janus.Data.HierarchicalGroupMode.ParentRows:
 					return HierarchicalGroupMode.ParentRows;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.HierarchicalGroupMode ConvertIn(HierarchicalGroupMode val)
+		internal static Janus.Data.HierarchicalGroupMode ConvertIn(HierarchicalGroupMode val)
 		{
 			switch (val)
 			{
 				case HierarchicalGroupMode.AllRows:
-					return Janus.Web.Data.HierarchicalGroupMode.AllRows;
+					return Janus.Data.HierarchicalGroupMode.AllRows;
 				case HierarchicalGroupMode.ParentRows:
-					return Janus.Web.Data.HierarchicalGroupMode.ParentRows;
+					return Janus.Data.HierarchicalGroupMode.ParentRows;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
 		// NewRowPosition
-		internal static NewRowPosition ConvertOut(Janus.Web.Data.NewRowPosition val)
+		internal static NewRowPosition ConvertOut(Janus.Data.NewRowPosition val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.NewRowPosition.BottomRow:
+				case Janus.Data.NewRowPosition.BottomRow:
 					return NewRowPosition.BottomRow;
-				case Janus.Web.Data.NewRowPosition.TopRow:
+				case Janus.Data.NewRowPosition.TopRow:
 					return NewRowPosition.TopRow;
 				default:
 					return NewRowPosition.Default;
 			}
 		}
 
-		internal static Janus.Web.Data.NewRowPosition ConvertIn(NewRowPosition val)
+		internal static Janus.Data.NewRowPosition ConvertIn(NewRowPosition val)
 		{
 			switch (val)
 			{
 				case NewRowPosition.BottomRow:
-					return Janus.Web.Data.NewRowPosition.BottomRow;
+					return Janus.Data.NewRowPosition.BottomRow;
 				case NewRowPosition.TopRow:
-					return Janus.Web.Data.NewRowPosition.TopRow;
+					return Janus.Data.NewRowPosition.TopRow;
 				default:
-					return Janus.Web.Data.NewRowPosition.Default;
+					return Janus.Data.NewRowPosition.Default;
 			}
 		}
 
 		// ParentRootMode
-		internal static ParentRootMode ConvertOut(Janus.Web.Data.ParentRootMode val)
+		internal static ParentRootMode ConvertOut(Janus.Data.ParentRootMode val)
 		{
 			switch (val)
 			{
-				case Janus.Web.Data.ParentRootMode.NullValue:
+				case Janus.Data.ParentRootMode.NullValue:
 					return ParentRootMode.NullValue;
-				case Janus.Web.Data.ParentRootMode.SelfReferencingNode:
+				case Janus.Data.ParentRootMode.SelfReferencingNode:
 					return ParentRootMode.SelfReferencingNode;
-				case Janus.Web.Data.ParentRootMode.UseParentRootValue:
+				case Janus.Data.ParentRootMode.UseParentRootValue:
 					return ParentRootMode.UseParentRootValue;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.ParentRootMode ConvertIn(ParentRootMode val)
+		internal static Janus.Data.ParentRootMode ConvertIn(ParentRootMode val)
 		{
 			switch (val)
 			{
 				case ParentRootMode.NullValue:
-					return Janus.Web.Data.ParentRootMode.NullValue;
+					return Janus.Data.ParentRootMode.NullValue;
 				case ParentRootMode.SelfReferencingNode:
-					return Janus.Web.Data.ParentRootMode.SelfReferencingNode;
+					return Janus.Data.ParentRootMode.SelfReferencingNode;
 				case ParentRootMode.UseParentRootValue:
-					return Janus.Web.Data.ParentRootMode.UseParentRootValue;
+					return Janus.Data.ParentRootMode.UseParentRootValue;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
 				// SortOrder
-		internal static SortOrder ConvertOut(Janus.Web.Data.SortOrder val)
+		internal static SortOrder ConvertOut(Janus.Data.SortOrder val)
 		{
 			
 			switch (val)
 			{
-				case Janus.Web.Data.SortOrder.Ascending:
+				case Janus.Data.SortOrder.Ascending:
 					return SortOrder.Ascending;
-				case Janus.Web.Data.SortOrder.Descending:
+				case Janus.Data.SortOrder.Descending:
 					return SortOrder.Descending;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
 		}
 
-		internal static Janus.Web.Data.SortOrder ConvertIn(SortOrder val)
+		internal static Janus.Data.SortOrder ConvertIn(SortOrder val)
 		{
 			
 			switch (val)
 			{
 				case SortOrder.Ascending:
-					return Janus.Web.Data.SortOrder.Ascending;
+					return Janus.Data.SortOrder.Ascending;
 				case SortOrder.Descending:
-					return Janus.Web.Data.SortOrder.Descending;
+					return Janus.Data.SortOrder.Descending;
 				default:
 					throw new InvalidOperationException(global::a.asl("ᒬᓊᓗᓗᓘᓝᒉᓞᓜᓎᒉᒼᓘᓛᓝᒸᓛᓍᓎᓛᒗᒾᓗᓜᓘᓛᓝᓎᓍᒉᓒᓗᒉᓝᓑᓎᒉᒼᓘᓛᓝᒸᓛᓍᓎᓛᒉᓙᓛᓘᓙᓎᓛᓝᓢᒉᓘᓏᒉᓊᒉᒰᓛᓒᓍᒮᓁᒼᓘᓛᓝᒴᓎᓢᒉᓘᓛᒉᒰᓛᓒᓍᒮᓁᒰᓛᓘᓞᓙᒉᓒᓗᓜᓝᓊᓗᓌᓎᒗ"));
 			}

@@ -1,7 +1,7 @@
 namespace Janus.Web.GridEX.Design {
 	using System;
 	using System.ComponentModel;
-    using Janus.Web.Data;
+    using Janus.Data;
     using System.Security.Permissions;
     using Janus.Web.GridEX;
 

@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX.Design {
     using System.Web.UI.Design.WebControls;
     using System.Web.UI.Design;
     using Janus.Web.Common;
-    using Janus.Web.Data;
+    using Janus.Data;
     using Microsoft.Win32;
 
     public class GridEXDesigner : DataBoundControlDesigner {

@@ -13,13 +13,12 @@ using System.Windows.Forms;
 using System.Design;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Data;
+using Janus.Data;
 using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using Design = Janus.Web.GridEX.Design;
 using System.Reflection;
 using Janus.Web.Common;
-using Janus.Web.Design;
 
 namespace Janus.Web.GridEX.Design
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Web.UI.Design.WebControls;
-using Janus.Web.Common.Design;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
 using System.Web.UI.Design;

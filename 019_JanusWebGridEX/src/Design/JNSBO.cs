@@ -1,5 +1,3 @@
-using System.Style;
-using System.Style.Design;
 using System.Web.UI;
 using System.Web.UI.Design;
 

@@ -4,7 +4,7 @@ namespace Janus.Web.GridEX.Design {
     using System.Globalization;
     using System.Security.Permissions;
     using Janus.Web.GridEX;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
 
 	public class ValueConverter: TypeConverter {
 

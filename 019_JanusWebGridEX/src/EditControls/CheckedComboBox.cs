@@ -22,14 +22,13 @@ namespace Janus.Web.GridEX.EditControls
     using System.Collections.Specialized;
 	using Janus.Web.GridEX.EditControls.Design;
 	using System.Windows.Forms;
-	using Janus.Web.GridEX.Serialization;
 	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using Janus.Web.GridEX.Design;
 	using Janus.Web.GridEX.Internal;
 	using Janus.Web.GridEX;
     using Janus.Web.GridEX.Data;
-    using Janus.Web.Data;
+    using Janus.Data;
     using System.Xml;
     using Janus.Web.Common;
 
@@ -40,7 +39,7 @@ namespace Janus.Web.GridEX.EditControls
     /// </summary>
     [ToolboxData("<{0}:CheckedComboBox runat=server></{0}:CheckedComboBox>")]
     [ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp")]
-    [LicenseProvider(typeof(GridEXLicenseProvider))]
+    [LicenseProvider(typeof(JNSBR))]
     [Designer(typeof(CheckedComboBoxDesigner))]
     public class CheckedComboBox : ComboBase
     {

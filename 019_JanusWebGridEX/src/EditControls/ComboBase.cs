@@ -11,7 +11,7 @@ using System.Web.UI.Design;
 using Janus.Web.GridEX.EditControls.Internal;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.Common;
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 using System.Xml;
 
 namespace Janus.Web.GridEX.EditControls

@@ -19,14 +19,12 @@ namespace Janus.Web.GridEX.EditControls
 	using System.Reflection;
 
 	using Janus.Web.Common;
-	using Janus.Web.Common.Layouts;
-	using Janus.Web.Common.string_3;
+	using Janus.Windows.Common.Layouts;
 	using Janus.Web.GridEX;
 	using Janus.Web.GridEX.EditControls;
 	using Janus.Web.GridEX.EditControls.Design;
 	using Janus.Web.GridEX.EditControls.Internal;
 	using Janus.Web.GridEX.Internal;
-	using Janus.Web.GridEX.Internal.DesignControls;
 
 	// ========================================================================
 	/// <summary>
@@ -35,7 +33,7 @@ namespace Janus.Web.GridEX.EditControls
 	[
 	ToolboxBitmap(typeof(Bitmap), "ComboBox.bmp"),
 	ValidationProperty("SelectedValue"),
-	LicenseProvider(typeof(JNSBR)),
+	LicenseProvider(typeof(Janus.Web.GridEX.JNSBR)),
 	Designer(typeof(ComboBoxDesigner)),
 	ControlBuilder(typeof(JNSAF)),
 	ParseChildren(false),

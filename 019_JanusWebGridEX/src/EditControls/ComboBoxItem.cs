@@ -3,7 +3,7 @@ namespace Janus.Web.GridEX.EditControls
     using System;
     using System.ComponentModel;
     using System.Drawing.Design;
-    using Janus.Web.Common.Layouts;
+    using Janus.Windows.Common.Layouts;
     using Janus.Web.GridEX;
     using Janus.Web.GridEX.Internal;
     using Janus.Web.GridEX.Design;

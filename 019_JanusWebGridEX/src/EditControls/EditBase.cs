@@ -398,12 +398,12 @@ namespace Janus.Web.GridEX.EditControls
 		#region - Private & internal members -
 		private JNSAV GetLicenseInfo()
 		{
-			return _license.a();
+			return _license.LicData;
 		}
 
 		private void OnLicenseTimerElapsed(object p, System.Timers.ElapsedEventArgs e)
 		{
-            new JNSCF().a(_license.a().b());
+            new JNSCF().a(_license.LicData.DesignTime);
 			this.timer.Enabled = false;
 			this.timer.Dispose();
 			this.timer = null;
@@ -451,7 +451,7 @@ namespace Janus.Web.GridEX.EditControls
 			else
 			{
 				this._license = (JNSAU)(LicenseManager.Validate(editType, this));
-				if (this._license != null && this._license.a() && this._license.a() != null && this._license.a().b())
+				if (this._license != null && this._license.Trial && this._license.LicData != null && this._license.LicData.DesignTime)
 				{
 					this.timer = new System.Timers.Timer();
 					this.timer.AutoReset = false;

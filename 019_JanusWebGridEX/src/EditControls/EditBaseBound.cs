@@ -301,12 +301,12 @@ namespace Janus.Web.GridEX.EditControls
 
         private JNSAV GetLicenseDetails()
         {
-            return license.a();
+            return license.LicData;
         }
 
         private void OnLicenseTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            new JNSCF().a(license.a().b());
+            new JNSCF().a(license.LicData.DesignTime);
             licenseTimer.Enabled = false;
             licenseTimer.Dispose();
             licenseTimer = null;

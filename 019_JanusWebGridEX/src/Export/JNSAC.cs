@@ -247,7 +247,7 @@ namespace Janus.Web.GridEX.Export
 					{
 						if (row.Table.a() == GroupTotals.Always)
 						{
-							totalRow = exporter.GridEX.b(((Janus.Web.Data.JanusGroupRow) (row.a())).TotalRow);
+							totalRow = exporter.GridEX.b(((Janus.Data.JanusGroupRow) (row.a())).TotalRow);
                             StoreRow(model, exporter, totalRow);
                             return;
 	                    }

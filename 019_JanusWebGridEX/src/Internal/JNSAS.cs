@@ -5,7 +5,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSAS : JNSO
+	internal class JNSAS : JNSI
 	{
 		private JNSAI table;
 
@@ -14,8 +14,8 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		public JNSAS(GridEXFormatStyle formatStyle, JNSAI table)
 		{
-			this.fw = formatStyle;
-			this.fs = StyleType.RowHeader;
+			this.formatStyle = formatStyle;
+			this.styletype = StyleType.RowHeader;
 			this.table = table;
 		}
 
@@ -25,53 +25,53 @@ namespace Janus.Web.GridEX.Internal
 		/// </summary>
 		public override void AddDesignStyleAttributes(HtmlTextWriter output)
 		{
-			if (!fw.BackColor.IsEmpty)
-				output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛ"), System.Drawing.ColorTranslator.ToHtml(fw.BackColor));
-			if (fw.BackgroundImageDrawMode != BackgroundImageDrawMode.None && fw.BackgroundImage.Length > 0)
+			if (!formatStyle.BackColor.IsEmpty)
+				output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛ"), System.Drawing.ColorTranslator.ToHtml(formatStyle.BackColor));
+			if (formatStyle.BackgroundImageDrawMode != BackgroundImageDrawMode.None && formatStyle.BackgroundImage.Length > 0)
 			{
-				output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"), string.Format(global::a.asl("ᓞᓛᓕᒑᓤᒙᓦᒒ"), fw.BackgroundImage));
-				switch (fw.BackgroundImageDrawMode)
+				output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"), string.Format(global::a.asl("ᓞᓛᓕᒑᓤᒙᓦᒒ"), formatStyle.BackgroundImage));
+				switch (formatStyle.BackgroundImageDrawMode)
 				{
 					case BackgroundImageDrawMode.UseBackgroundPosition:
-						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), fw.BackgroundPosition);
+						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), formatStyle.BackgroundPosition);
 						break;
 					case BackgroundImageDrawMode.UseBackgroundRepeat:
-						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), fw.BackgroundRepeat);
+						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), formatStyle.BackgroundRepeat);
 						break;
 					default:
-						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), fw.BackgroundPosition);
-						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), fw.BackgroundRepeat);
+						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗ"), formatStyle.BackgroundPosition);
+						output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝ"), formatStyle.BackgroundRepeat);
 						break;
 				}
 			}
-			else if (fw.BackgroundImage.Length > 0)
+			else if (formatStyle.BackgroundImage.Length > 0)
 				output.AddStyleAttribute(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎ"), global::a.asl("ᓗᓘᓗᓎ"));
 			output.AddStyleAttribute(global::a.asl("ᓌᓞᓛᓜᓘᓛ"), global::a.asl("ᓍᓎᓏᓊᓞᓕᓝ"));
-			switch (fw.Appearance)
+			switch (formatStyle.Appearance)
 			{
 				case Appearance.Sunken:
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.i());
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.l());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.i());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.l());
 					output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 					break;
 				case Appearance.SunkenLight:
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.i());
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.l());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.i());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.l());
 					output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 					break;
 				case Appearance.RaisedLight:
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.i());
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.l());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.i());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.l());
 					output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡ"));
 					break;
 				case Appearance.Raised:
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.i());
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.l());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.i());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.l());
 					output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 					break;
 				case Appearance.Empty:
 				case Appearance.Flat:
-					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.l());
+					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.l());
 					output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 					break;
 			}
@@ -84,7 +84,7 @@ namespace Janus.Web.GridEX.Internal
 		{
 			output.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			output.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-			switch (fw.Appearance)
+			switch (formatStyle.Appearance)
 			{
 				case Appearance.Sunken:
 					output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDarkDark)));
@@ -103,53 +103,53 @@ namespace Janus.Web.GridEX.Internal
 				return;
 			StringBuilder attribute = new StringBuilder();
 			attribute.Append(global::a.asl("ᓤ"));
-			if (!fw.BackColor.IsEmpty && fw.a())
-				attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣᓤᒙᓦᒤ"), System.Drawing.ColorTranslator.ToHtml(fw.BackColor));
-			if (this.fw.BackgroundImageDrawMode != BackgroundImageDrawMode.None && this.fw.BackgroundImage.Length > 0)
+			if (!formatStyle.BackColor.IsEmpty && formatStyle.a())
+				attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓌᓘᓕᓘᓛᒣᓤᒙᓦᒤ"), System.Drawing.ColorTranslator.ToHtml(formatStyle.BackColor));
+			if (this.formatStyle.BackgroundImageDrawMode != BackgroundImageDrawMode.None && this.formatStyle.BackgroundImage.Length > 0)
 			{
-				attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎᒣᓞᓛᓕᒑᓤᒙᓦᒒᒤ"), fw.BackgroundImage);
-				switch (fw.BackgroundImageDrawMode)
+				attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎᒣᓞᓛᓕᒑᓤᒙᓦᒒᒤ"), formatStyle.BackgroundImage);
+				switch (formatStyle.BackgroundImageDrawMode)
 				{
 					case BackgroundImageDrawMode.UseBackgroundPosition:
-						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗᒣᓤᒙᓦᒤ"), fw.BackgroundPosition);
+						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗᒣᓤᒙᓦᒤ"), formatStyle.BackgroundPosition);
 						break;
 					case BackgroundImageDrawMode.UseBackgroundRepeat:
-						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝᒣᓤᒙᓦᒤ"), fw.BackgroundRepeat);
+						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝᒣᓤᒙᓦᒤ"), formatStyle.BackgroundRepeat);
 						break;
 					default:
-						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗᒣᓤᒙᓦᒤ"), fw.BackgroundPosition);
-						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝᒣᓤᒙᓦᒤ"), fw.BackgroundRepeat);
+						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓙᓘᓜᓒᓝᓒᓘᓗᒣᓤᒙᓦᒤ"), formatStyle.BackgroundPosition);
+						attribute.AppendFormat(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓛᓎᓙᓎᓊᓝᒣᓤᒙᓦᒤ"), formatStyle.BackgroundRepeat);
 						break;
 				}
 			}
-			else if (this.fw.BackgroundImage.Length > 0)
+			else if (this.formatStyle.BackgroundImage.Length > 0)
 				attribute.Append(global::a.asl("ᓋᓊᓌᓔᓐᓛᓘᓞᓗᓍᒖᓒᓖᓊᓐᓎᒣᓗᓘᓗᓎᒤ"));
 			attribute.Append(global::a.asl("ᓌᓞᓛᓜᓘᓛᒣᓍᓎᓏᓊᓞᓕᓝᒤ"));
-			switch (fw.Appearance)
+			switch (formatStyle.Appearance)
 			{
 				case Appearance.Sunken:
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.i());
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.l());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.i());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.l());
 					attribute.Append(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
 					break;
 				case Appearance.SunkenLight:
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.i());
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.l());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.i());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.l());
 					attribute.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
 					break;
 				case Appearance.RaisedLight:
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.i());
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.l());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.i());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.l());
 					attribute.Append(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡᒤ"));
 					break;
 				case Appearance.Raised:
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.i());
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.l());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.i());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.l());
 					attribute.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
 					break;
 				case Appearance.Empty:
 				case Appearance.Flat:
-					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.l());
+					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.l());
 					attribute.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
 					break;
 			}
@@ -157,8 +157,8 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ClassName = string.Format(global::a.asl("ᓤᒙᓦᓃ"), a().e());
 			if (!a().b())
-				ClassName = JNSAW.b(fp);
-			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fp, attribute.ToString());
+				ClassName = JNSAW.b(styleClassName);
+			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, attribute.ToString());
 			attribute.Remove(0, attribute.Length);
 			attribute.Append(global::a.asl("ᓤ"));
 			attribute.Append(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢᒣᓋᓕᓘᓌᓔᒤ"));
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗᒣᓛᓎᓕᓊᓝᓒᓟᓎᒤ"));
 			attribute.Append(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
 			attribute.Append(global::a.asl("ᓟᓎᓛᓝᓒᓌᓊᓕᒖᓊᓕᓒᓐᓗᒣᓖᓒᓍᓍᓕᓎᒤ"));
-			switch (fw.Appearance)
+			switch (formatStyle.Appearance)
 			{
 				case Appearance.Sunken:
 					attribute.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), System.Drawing.ColorTranslator.ToHtml(SystemColors.ControlDarkDark));
@@ -176,8 +176,8 @@ namespace Janus.Web.GridEX.Internal
 			attribute.Append(global::a.asl("ᓦ"));
 			this.ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓃᓌ"), a().e());
 			if (!a().b())
-				ChildClassName = JNSAW.b(fq);
-			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fq, attribute.ToString());
+				ChildClassName = JNSAW.b(childclassName);
+			styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, attribute.ToString());
 		}
 	}
 }

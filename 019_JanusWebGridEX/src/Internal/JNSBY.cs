@@ -12,7 +12,7 @@ namespace Janus.Web.GridEX.Internal
 	/// <summary>
 	/// Summary description for JNSBY.
 	/// </summary>
-	internal class JNSBY : JNSO
+	internal class JNSBY : JNSI
 	{
 		#region Private members
 
@@ -25,8 +25,8 @@ namespace Janus.Web.GridEX.Internal
 		public JNSBY(GridEXColumn column, GridEXFormatStyle formatStyle)
 		{
 			this._column         = column;
-			this.m_formatStyle    = formatStyle;
-			this.m_styleType = StyleType.ColumnHeader;
+			this.formatStyle    = formatStyle;
+			this.styletype = StyleType.ColumnHeader;
 		}
 
 		#endregion
@@ -42,8 +42,8 @@ namespace Janus.Web.GridEX.Internal
 		{
 			get
 			{
-				if (m_formatStyle.IsEmpty)
-					return m_formatStyle.CssClass;
+				if (formatStyle.IsEmpty)
+					return formatStyle.CssClass;
 
 				return base.ClassName;
 			}
@@ -254,7 +254,7 @@ namespace Janus.Web.GridEX.Internal
 		public override void AddDesignStyleAttributes(System.Web.UI.HtmlTextWriter output)
 		{
              
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
 
 			if(!this.Column.HasExtraSettings)
 			{
@@ -270,7 +270,7 @@ namespace Janus.Web.GridEX.Internal
 
 		public override void AddDesignExtraStyleAttributes(System.Web.UI.HtmlTextWriter output)
 		{
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
              
            
 			GetColumnHeaderStyleAttributes(theColStyle, this.Column, true, (Column.VisualStyle == VisualStyle.Standard ? false : true));
@@ -282,8 +282,8 @@ namespace Janus.Web.GridEX.Internal
 
 		public override void AddDesignChildStyleAttributes(System.Web.UI.HtmlTextWriter output)
 		{
-			GridEXFormatStyle theColStyle = new GridEXFormatStyle(m_formatStyle);
-			theColStyle.Appearance = m_formatStyle.Appearance;
+			GridEXFormatStyle theColStyle = new GridEXFormatStyle(formatStyle);
+			theColStyle.Appearance = formatStyle.Appearance;
 			GetColumnHeaderStyleAttributes(theColStyle, this.Column, false, (Column.VisualStyle == VisualStyle.Standard ? false : true));
 			theColStyle.AddChildAttributesToRender(output);
 		}
@@ -305,9 +305,9 @@ namespace Janus.Web.GridEX.Internal
 		public override void RegisterStyleSheetDefinition(StringBuilder styledefinition)
 		{
 			bool _useSchemes = this.Column.GridEX.HasSchemings;
-			GridEXFormatStyle _style = new GridEXFormatStyle(m_formatStyle);
+			GridEXFormatStyle _style = new GridEXFormatStyle(formatStyle);
 
-			if(!m_formatStyle.IsEmpty)
+			if(!formatStyle.IsEmpty)
 			{
 				if (!_useSchemes)
 				{
@@ -337,7 +337,7 @@ namespace Janus.Web.GridEX.Internal
 				}
 				if (!Column.IsAJAXEnabled)
 				{
-					ClassName = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ClassName);
+					ClassName = JNSAW.CorrectClassName(this.ClassName);
 				}
 				
 				if (_useSchemes)
@@ -352,8 +352,8 @@ namespace Janus.Web.GridEX.Internal
 			}
 
 			_style = new GridEXFormatStyle();
-			_style.Cursor		= m_formatStyle.Cursor;
-			_style.VerticalAlign = m_formatStyle.VerticalAlign;
+			_style.Cursor		= formatStyle.Cursor;
+			_style.VerticalAlign = formatStyle.VerticalAlign;
 
 			if (_useSchemes)
 			{
@@ -361,7 +361,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			else
 			{
-				_style.Appearance   = m_formatStyle.Appearance;
+				_style.Appearance   = formatStyle.Appearance;
 			}
 
 			if (Column.IsAJAXEnabled)
@@ -377,7 +377,7 @@ namespace Janus.Web.GridEX.Internal
 				this.ClassNameExtraSettings = string.Format("{0}{1}",GetColumnColumnHeadersExtraSettingsStyleName(),this.Column.Index);
 				if (!Column.IsAJAXEnabled)
 				{
-					ClassNameExtraSettings = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ClassNameExtraSettings);
+					ClassNameExtraSettings = JNSAW.CorrectClassName(this.ClassNameExtraSettings);
 				}
 					
 				styledefinition.AppendFormat(" {0}{1}", this.ClassNameExtraSettings,GetCssColumnHeaderStyleAttributes(_style));
@@ -385,11 +385,11 @@ namespace Janus.Web.GridEX.Internal
 			this.ChildClassName = string.Format("{0}{1}",GetColumnColumnHeaderChildStyleName(),this.Column.Index);
 			if (!Column.IsAJAXEnabled)
 			{
-				this.ChildClassName = Janus.Web.GridEX.Internal.JNSAW.CorrectClassName(this.ChildClassName);
+				this.ChildClassName = JNSAW.CorrectClassName(this.ChildClassName);
 			}
 			styledefinition.AppendFormat(" {0}{1}", this.ChildClassName, _style.GetCssStyleAttributesAsString());
 
-			if (!m_formatStyle.IsEmpty)
+			if (!formatStyle.IsEmpty)
 			{
 				if (this.Column.ColumnType == ColumnType.Image || this.Column.ColumnType == ColumnType.ImageAndText)
 				{

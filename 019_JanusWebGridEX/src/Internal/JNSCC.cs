@@ -7,7 +7,7 @@ using Janus.Web.GridEX;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSCC:JNSO
+	internal class JNSCC:JNSI
 	{
 		private System.Drawing.Color bufbackColor = System.Drawing.Color.Empty;
 
@@ -283,7 +283,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 			if(style.useGroupFilterColorStyle)
 			{
-				JNSO parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
+				JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
 				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)
 				{
 					style.SetStyleAttribute("border-top-color",string.Format("{0},{1},{2}",parent.paintingManager.GroupFilterColor.ToString(),parent.paintingManager.BorderStyle,ColorTranslator.ToHtml(this.mstyle.BackColor)));
@@ -389,7 +389,7 @@ namespace Janus.Web.GridEX.Internal
 			if (this.controlStyle.BorderTop.Length==0 && this.mstyle.BorderTop.Length > 0)
 				controlStyle.SetStyleAttribute("border-top",mstyle.BorderTop);
 			
-			JNSO parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
+			JNSI parent = this.paintingManager.Section.StyleList.ColumnScrollingCaption;
 			if(this.controlStyle.useGroupFilterColorStyle) 
 			{
 				if(parent != null && !parent.paintingManager.useGroupFilterColorStyle)

@@ -5,23 +5,23 @@ using System.Text;
 using System.Web;
 using Janus.Web.GridEX;
 using Janus.Web.GridEX.Design;
-using Janus.Web.Data;
+using Janus.Data;
 
 namespace Janus.Web.GridEX.Internal
 {
     /// <summary>
     /// This is an internal System class. Do not work with this API.
     /// </summary>
-    internal class JNSCJ : JNSO
+    internal class JNSCJ : JNSI
     {
         public JNSCJ (GridEXCell cell, GridEXFormatStyle formatStyle)
         {
-            ft = (JNSS) cell;
-            fs = StyleType.GroupFooterCell;
-            fw = new GridEXFormatStyle (formatStyle);
+            owner = (JNSS) cell;
+            styletype = StyleType.GroupFooterCell;
+            formatStyle = new GridEXFormatStyle (formatStyle);
         }
 
-        public GridEXCell This { get { return (GridEXCell) ft; } }
+        public GridEXCell This { get { return (GridEXCell) owner; } }
 
         public GridEXColumn Column
         {
@@ -31,7 +31,7 @@ namespace Janus.Web.GridEX.Internal
         private GridEXRow Row { get { return This.Row; } }
 
         public override void ClearStyleClass() { This.ClearStyleClass(); }
-        protected void BeginStyles (StringBuilder sb) { This.BeginStyles(sb, fw); }
+        protected void BeginStyles (StringBuilder sb) { This.BeginStyles(sb, formatStyle); }
 
         private Color GetBackColor (GridEXFormatStyle style)
         {
@@ -45,7 +45,7 @@ namespace Janus.Web.GridEX.Internal
                 }
             }
 
-            JNSO rowstyle = f.Row.GroupByBox;
+            JNSI rowstyle = f.Row.GroupByBox;
             if (rowstyle != null) {
                 return rowstyle.Style.BackColor;
             }
@@ -105,7 +105,7 @@ namespace Janus.Web.GridEX.Internal
                                 }
 
                                 if (Column.ColumnSetRow == 0) {
-                                    JNSO columnsetstyle = Column.Table.TableHeader.Style;
+                                    JNSI columnsetstyle = Column.Table.TableHeader.Style;
                                     if (columnsetstyle != null && !columnsetstyle.Style.ff () && columnsetstyle.Style.BorderTop.Length > 0) {
                                         style.SetStyleAttribute("borderTop", string.Format ("{0}px {1} {2}", columnsetstyle.Style.a ().ToString (), columnsetstyle.Style.BorderStyle, ColorTranslator.ToHtml (GetBackColor (style))));
                                     }
@@ -130,7 +130,7 @@ namespace Janus.Web.GridEX.Internal
             style.FinalizeSelfStyle (true);
         }
 
-        public override void RegisterSelectedStyleSheetDefinition (JNSO selectedclass, StringBuilder styledefinition)
+        public override void RegisterSelectedStyleSheetDefinition (JNSI selectedclass, StringBuilder styledefinition)
         {
             GridEXFormatStyle selectedstyle = selectedclass.Style;
             if (! f.Style.HasForeColor() && ! selectedclass.Style.HasForeColor()) {
@@ -145,21 +145,21 @@ namespace Janus.Web.GridEX.Internal
 
         public override void AddDesignStyleAttributes (HtmlTextWriter output)
         {
-            fw.AddAttributesToRender (output);
+            formatStyle.AddAttributesToRender (output);
         }
 
         public override void AddDesignChildStyleAttributes (HtmlTextWriter output)
         {
-            This.AddDesignChildStyleAttributes (output, fw);
+            This.AddDesignChildStyleAttributes (output, formatStyle);
         }
 
         public override void ApplyDesignStyleSheet()
         {
-            if (! fw.fc()) {
-                if (fw.Appearance == Appearance.Empty) {
-                    fw.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+            if (! formatStyle.fc()) {
+                if (formatStyle.Appearance == Appearance.Empty) {
+                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
                 }
-                ApplyAppearance (fw);
+                ApplyAppearance (formatStyle);
             }
         }
 
@@ -186,7 +186,7 @@ namespace Janus.Web.GridEX.Internal
         {
             ClassName = This.UniqueID + "_DGR";
             if (! f.Design) {
-                ClassName = JNSAW.b(fp);
+                ClassName = JNSAW.b(styleClassName);
             }
 
             if (f.@as ())
@@ -201,26 +201,26 @@ namespace Janus.Web.GridEX.Internal
             ChildClassName = This.UniqueID + "_DGRC";
 
             if (! f.Design) {
-                ChildClassName = JNSAW.b(fq);
+                ChildClassName = JNSAW.b(childclassName);
             }
 
-            if (! fw.fc()) 
+            if (! formatStyle.fc()) 
             {
-                if (fw.Appearance == Appearance.Empty) 
+                if (formatStyle.Appearance == Appearance.Empty) 
                 {
-                    fw.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
+                    formatStyle.Appearance = ((JNSS) This).StyleClass.Style.Appearance;
                 }
 
-                fw.CopyUnsetPropertiesFrom(((JNSS) This).StyleClass.Style);
+                formatStyle.CopyUnsetPropertiesFrom(((JNSS) This).StyleClass.Style);
 
-                ApplyAppearance(fw);
+                ApplyAppearance(formatStyle);
             }
 
             if (f.Design && This.AllowSize) {
-                fw.Width = Unit.Empty;
+                formatStyle.Width = Unit.Empty;
             }
 
-            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fp, fw.AY ()});
+            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, styleClassName, formatStyle.AY ()});
 
             if (f.@as ())
             {
@@ -230,7 +230,7 @@ namespace Janus.Web.GridEX.Internal
             StringBuilder ss = new StringBuilder ();
             BeginStyles(ss);
 
-            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, fq, ss.ToString () });
+            styledefinition.AppendFormat("{0}.{1} {2}", new object[] {GridEXStyleSheet.grs, childclassName, ss.ToString () });
 
             This.ClearLayoutStylesForeColorAlignment ();
         }

@@ -17,7 +17,7 @@ namespace Janus.Web.GridEX.Internal
 		protected string childclassName = string.Empty;
 		protected string _csssetstring = string.Empty;
 		protected StyleType styletype;
-		protected JNSB owner;
+		protected JNSS owner;
 		protected JNSAY gridclass;
 		protected JNSI parent;
 		protected GridEXFormatStyle formatStyle;
@@ -48,12 +48,12 @@ namespace Janus.Web.GridEX.Internal
 			this.parent = parent;
 		}
 
-		public JNSI(JNSB owner, StyleType styletype, JNSI parent): this(styletype, parent)
+		public JNSI(JNSS owner, StyleType styletype, JNSI parent): this(styletype, parent)
 		{
 			this.owner = owner;
 		}
 
-		public JNSI(JNSB owner, GridEXFormatStyle formatStyle, StyleType styletype, JNSI parent): this(owner, styletype, parent)
+		public JNSI(JNSS owner, GridEXFormatStyle formatStyle, StyleType styletype, JNSI parent): this(owner, styletype, parent)
 		{
 			this.formatStyle = formatStyle;
 		}
@@ -419,7 +419,7 @@ namespace Janus.Web.GridEX.Internal
 			}
 		}
 
-		public JNSB Owner
+		public JNSS Owner
 		{
 			get
 			{

@@ -13,7 +13,7 @@ using Janus.Web.Common;
 
 namespace Janus.Web.GridEX.Internal
 {
-	internal class JNSAM : JNSO
+	internal class JNSAM : JNSI
 	{
 		private string m_normalID = String.Empty;
 

@@ -5,39 +5,39 @@ using System.Drawing;
 
 namespace Janus.Web.GridEX.Internal
 {
-    internal class PreviewRowStyle : JNSO
+    internal class PreviewRowStyle : JNSI
     {
         public PreviewRowStyle(GridEXFormatStyle formatStyle)
         {
-            fw = formatStyle;
-            fs = StyleType.PreviewRowContent;
+            formatStyle = formatStyle;
+            styletype = StyleType.PreviewRowContent;
         }
 
         public override void AddDesignStyleAttributes(HtmlTextWriter output)
         {
             output.AddStyleAttribute(HtmlTextWriterStyle.Width, global::a.asl("ᒚᒙᒙᒎ"));
             output.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
-            switch (fw.Appearance)
+            switch (formatStyle.Appearance)
             {
                 case Appearance.Sunken:
                 case Appearance.Raised:
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), fw.BorderTop);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), formatStyle.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), formatStyle.BorderTop);
                     output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
                     break;
                 case Appearance.RaisedLight:
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), fw.BorderTop);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙ"), formatStyle.BorderTop);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), formatStyle.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.BorderRight);
                     output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡ"));
                     break;
                 case Appearance.SunkenLight:
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), fw.BorderBottom);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), fw.BorderLeft);
-                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), fw.BorderRight);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), formatStyle.BorderBottom);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝ"), formatStyle.BorderLeft);
+                    output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝ"), formatStyle.BorderRight);
                     output.AddStyleAttribute(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐ"), global::a.asl("ᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡ"));
                     break;
                 default:
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX.Internal
             output.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
             output.AddStyleAttribute(HtmlTextWriterStyle.Width, global::a.asl("ᒚᒙᒙᒎ"));
             output.AddStyleAttribute(global::a.asl("ᓙᓘᓜᓒᓝᓒᓘᓗ"), global::a.asl("ᓛᓎᓕᓊᓝᓒᓟᓎ"));
-            switch (fw.Appearance)
+            switch (formatStyle.Appearance)
             {
                 case Appearance.Raised:
                     output.AddStyleAttribute(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖ"), string.Format(global::a.asl("ᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦ"), ColorTranslator.ToHtml(SystemColors.GrayText)));
@@ -109,34 +109,34 @@ namespace Janus.Web.GridEX.Internal
 
             if (a().o())
             {
-                if (fw.Appearance != Appearance.Custom || string.IsNullOrEmpty(fw.CssClass))
+                if (formatStyle.Appearance != Appearance.Custom || string.IsNullOrEmpty(formatStyle.CssClass))
                 {
-                    fw.Appearance = Appearance.Empty;
+                    formatStyle.Appearance = Appearance.Empty;
                 }
             }
 
             props.Append(global::a.asl("ᓑᓎᓒᓐᓑᓝᒣᒚᒙᒙᒎᒤ"));
-            switch (fw.Appearance)
+            switch (formatStyle.Appearance)
             {
                 case Appearance.Sunken:
                 case Appearance.Raised:
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), fw.BorderTop);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), formatStyle.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), formatStyle.BorderTop);
                     props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒤ"));
                     break;
                 case Appearance.RaisedLight:
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), fw.BorderTop);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓝᓘᓙᒣᓤᒙᓦᒤ"), formatStyle.BorderTop);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), formatStyle.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderRight);
                     props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒛᓙᓡᒉᒙᓙᓡᒤ"));
                     break;
                 case Appearance.SunkenLight:
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), fw.BorderBottom);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), fw.BorderLeft);
-                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), fw.BorderRight);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᓤᒙᓦᒤ"), formatStyle.BorderBottom);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓕᓎᓏᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderLeft);
+                    props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓛᓒᓐᓑᓝᒣᓤᒙᓦᒤ"), formatStyle.BorderRight);
                     props.AppendFormat(global::a.asl("ᓙᓊᓍᓍᓒᓗᓐᒣᒙᓙᓡᒉᒙᓙᓡᒉᒝᓙᓡᒉᒙᓙᓡᒤ"));
                     break;
                 default:
@@ -156,7 +156,7 @@ namespace Janus.Web.GridEX.Internal
             props.Append(global::a.asl("ᓦ"));
 
             ClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌ"), a().e());
-            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fp, props.ToString());
+            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), styleClassName, props.ToString());
             props.Remove(0, props.Length);
 
             props.Append(global::a.asl("ᓤ"));
@@ -167,7 +167,7 @@ namespace Janus.Web.GridEX.Internal
             }
             props.Append(global::a.asl("ᓠᓘᓛᓍᒖᓠᓛᓊᓙᒣᓋᓛᓎᓊᓔᒖᓠᓘᓛᓍᒤ"));
 
-            switch (fw.Appearance)
+            switch (formatStyle.Appearance)
             {
                 case Appearance.Raised:
                     props.AppendFormat(global::a.asl("ᓋᓘᓛᓍᓎᓛᒖᓋᓘᓝᓝᓘᓖᒣᒚᓙᓡᒉᓜᓘᓕᓒᓍᒉᓤᒙᓦᒤ"), ColorTranslator.ToHtml(SystemColors.GrayText));
@@ -195,7 +195,7 @@ namespace Janus.Web.GridEX.Internal
 
             props.Append(global::a.asl("ᓦ"));
             ChildClassName = string.Format(global::a.asl("ᓤᒙᓦᓈᓙᓛᓌᓌ"), a().e());
-            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), fq, props.ToString());
+            styledefinition.AppendFormat(global::a.asl("ᑶᑳᒗᓤᒙᓦᒉᓤᒚᓦ"), childclassName, props.ToString());
         }
     }
 }

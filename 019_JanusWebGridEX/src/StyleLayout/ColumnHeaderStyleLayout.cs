@@ -5,7 +5,6 @@ using System.Web.UI;
 using Janus.Web.GridEX.Internal;
 using Janus.Web.GridEX.StyleLayout;
 #if EMBEDDER
-using Janus.Web.GridEX.Embedder;
 #endif
 
 

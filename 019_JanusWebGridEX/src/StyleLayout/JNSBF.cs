@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 
 using Janus.Web.GridEX.StyleLayout;
 #if EMBEDDER
-using Janus.Web.GridEX.Embedder;
 #else
 #endif
 

@@ -1,4 +1,3 @@
-using System.Style;
 using System.Web.UI.WebControls;
 using Janus.Web.GridEX.Util;
 

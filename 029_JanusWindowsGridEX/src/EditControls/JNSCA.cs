@@ -8,6 +8,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 	using Janus.Windows.GridEX;
 	using Janus.Windows.GridEX.Internal;
+	using Janus.Data;
 
 	[ToolboxItem(false)]
 	internal class JNSCA : ContainerControl, IJanusContainer

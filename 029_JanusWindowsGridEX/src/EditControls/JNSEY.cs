@@ -5,6 +5,7 @@ using Janus.Windows.GridEX.Internal;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Security.Permissions;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.EditControls
 {

@@ -10,6 +10,7 @@ using System.Security.Permissions;
 using Janus.Windows.GridEX;
 using Janus.Windows.GridEX.Internal;
 using System.Drawing.Drawing2D;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.EditControls
 {

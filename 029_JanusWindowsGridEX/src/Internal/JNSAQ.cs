@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Janus.Windows.GridEX;
+using Janus.Windows.Common;
 using c = System.Collections.Generic;
 using d = System.Windows.Forms.ScrollBarRenderer;
 

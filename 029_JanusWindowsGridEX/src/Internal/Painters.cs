@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Janus.Windows.GridEX.EditControls;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Internal
 {

@@ -1,5 +1,6 @@
 using System.Drawing;
 using Janus.Windows.GridEX.Design;
+using Janus.Data;
 
 namespace Janus.Windows.GridEX.Internal
 {

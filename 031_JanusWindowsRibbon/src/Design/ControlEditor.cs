@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
-using Janus.Windows.Ribbon.Internal;
 
 namespace Janus.Windows.Ribbon.Design
 {

@@ -1,5 +1,4 @@
 using System.Drawing.Design;
-using Janus.Windows.ToolbarBuilder;
 using System;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -7,9 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using Janus.Windows.Common;
-using Janus.Windows.Ribbon.Fluent;
-using Janus.Windows.Ribbon.Internal;
-using Janus.Windows.Ribbon.RibbonItems;
 
 namespace Janus.Windows.Ribbon.Design
 {
@@ -259,7 +255,7 @@ namespace Janus.Windows.Ribbon.Design
 
         public static CommandType GetCommandType(System.ComponentModel.Component component)
         {
-            ICommandsCollectionOwner owner = component as ICommandsCollectionOwner;
+            ICommandContainer owner = component as ICommandContainer;
             if (owner != null)
                 return owner.CommandType;
 
@@ -268,12 +264,12 @@ namespace Janus.Windows.Ribbon.Design
 
         public static bool IsCommandOwner(CommandBase command)
         {
-            return command as ICommandsCollectionOwner != null;
+            return command as ICommandContainer != null;
         }
 
         public static bool IsHorizontalLayout(System.ComponentModel.Component component)
         {
-            ICommandsCollectionOwner owner = component as ICommandsCollectionOwner;
+            ICommandContainer owner = component as ICommandContainer;
             return (owner != null && owner.LayoutDirection == BoxStyle.Horizontal);
         }
         public static void SetChildMenuVisibility(RibbonStatusBar statusBar, bool visible)
@@ -315,7 +311,7 @@ namespace Janus.Windows.Ribbon.Design
 
         public static bool OwnerCanParentCommandType(object owner, CommandType commandType)
         {
-            ICommandsCollectionOwner cco = owner as ICommandsCollectionOwner;
+            ICommandContainer cco = owner as ICommandContainer;
             return (cco != null && cco.CanBeParentTo(commandType));
         }
 
@@ -383,7 +379,7 @@ namespace Janus.Windows.Ribbon.Design
 
         public static void InsertCommand(CommandBase owner, int index, CommandBase command)
         {
-            ICommandsCollectionOwner cco = owner as ICommandsCollectionOwner;
+            ICommandContainer cco = owner as ICommandContainer;
             if (cco != null)
                 cco.InsertCommand(index, command);
         }

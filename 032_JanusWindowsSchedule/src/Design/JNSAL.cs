@@ -376,7 +376,7 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array2.Length; i++)
 			{
 				ScheduleAppointmentOwner scheduleAppointmentOwner = array2[i];
-				scheduleAppointmentOwner.wt = null;
+				scheduleAppointmentOwner.collection = null;
 			}
 			scheduleAppointmentOwnerCollection.AddRange(array);
 			return true;
@@ -624,7 +624,7 @@ namespace Janus.Windows.Schedule.Design
     private void AddAppointmentOwner()
 		{
 			ScheduleAppointmentOwner scheduleAppointmentOwner = new ScheduleAppointmentOwner();
-			scheduleAppointmentOwner.wt = (ScheduleAppointmentOwnerCollection)editedCollection;
+			scheduleAppointmentOwner.collection = (ScheduleAppointmentOwnerCollection)editedCollection;
 			scheduleAppointmentOwner.Key = this.GetUniqueKey(typeof(ScheduleAppointmentOwner), "Nueva propietario", 1);
 			this.AddNewItem(scheduleAppointmentOwner);
 		}

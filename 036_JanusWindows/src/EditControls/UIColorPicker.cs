@@ -121,6 +121,14 @@ namespace Janus.Windows.EditControls
 			this.Invalidate();
 		}
 
+		/// <summary>
+		/// Called by the ColorEntries collection when entries are added or removed.
+		/// </summary>
+		internal void OnCollectionChanged()
+		{
+			UpdateLayoutNeeded();
+		}
+
 		#endregion
 
 		#region	Public Properties
@@ -316,7 +324,7 @@ namespace Janus.Windows.EditControls
 			//Compute the Size of the Automatic Button.
 			if (showAutomaticButton) {
 				if (automaticButton == null) {
-					automaticButton = new UIColorButton(automaticButtonText, this);
+					automaticButton = new Janus.Windows.UI.Internal.UIColorButton(automaticButtonText, this);
 				} else {
 					automaticButton.Text = automaticButtonText;
 				}
@@ -344,7 +352,7 @@ namespace Janus.Windows.EditControls
 					c1 = 1;
 					rows++;
 				}
-				color.Bounds = new Rectangle(x, y, cellWidth, cellHeight);
+				color.ItemBounds = new Rectangle(x, y, cellWidth, cellHeight);
 				x += cellWidth;
 				c1++;
 			}
@@ -355,8 +363,9 @@ namespace Janus.Windows.EditControls
 				totalRows -= colorEntries.Count;
 				for (int i = 0; i < totalRows; i++) {
 					UIColorEntry textColor = new UIColorEntry(Color.White);
+					textColor.IsNonColorItem = true;
 					colorEntries.Add(textColor);
-					textColor.Bounds = new Rectangle(x, y, cellWidth, cellHeight);
+					textColor.ItemBounds = new Rectangle(x, y, cellWidth, cellHeight);
 					x += cellWidth;
 				}
 			}
@@ -378,7 +387,7 @@ namespace Janus.Windows.EditControls
 			//Compute the Size of the MoreColors Button.
 			if (showMoreColorsButton) {
 				if (moreColorsButton == null) {
-					moreColorsButton = new UIColorButton(moreColorsButtonText, this);
+					moreColorsButton = new Janus.Windows.UI.Internal.UIColorButton(moreColorsButtonText, this);
 				} else {
 					moreColorsButton.Text = moreColorsButtonText;
 				}
@@ -484,7 +493,7 @@ namespace Janus.Windows.EditControls
 			}
 			set
 			{
-				if (!JanusColors.Equals(selectedColor ,value)) {
+				if (!JNSCB.CompareColors(selectedColor ,value)) {
 					selectedColor = value;
 					if (value == automaticColor && showAutomaticButton) {
 						automaticSelected = true;
@@ -504,7 +513,7 @@ namespace Janus.Windows.EditControls
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public bool ShouldSerializeSelectedColor()
 		{
-			return !JanusColors.Equals(selectedColor ,automaticColor);
+			return !JNSCB.CompareColors(selectedColor ,automaticColor);
 		}
 
 		/// <summary>
@@ -574,12 +583,12 @@ namespace Janus.Windows.EditControls
 		{
 			if (highlightedItem != e) {
 				if (highlightedItem != null) {
-					highlightedItem.IsHighLighted = false;
+					highlightedItem.IsHighlighted = false;
 					highlightedItem.IsSelected = false;
 				}
 				highlightedItem = e;
 				if (highlightedItem != null) {
-					highlightedItem.IsHighLighted = true;
+					highlightedItem.IsHighlighted = true;
 					if (mouseButtons == MouseButtons.Left) {
 						highlightedItem.IsSelected = true;
 					}
@@ -608,7 +617,7 @@ namespace Janus.Windows.EditControls
 			get
 			{
 				if (flatBorderColor.IsEmpty) {
-					return JanusColors.GetColor(ColorName.ControlDark, GetColorScheme());
+					return JNSCB.GetColor(ColorName.ControlDark, GetColorScheme());
 				} else {
 					return flatBorderColor;
 				}
@@ -666,12 +675,12 @@ namespace Janus.Windows.EditControls
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public new bool ShouldSerializeBackColor()
 		{
-			Color controlBackColor = JanusColors.GetColor(ColorName.Control, GetColorScheme());
+			Color controlBackColor = JNSCB.GetColor(ColorName.Control, GetColorScheme());
 			if (VisualStyle == VisualStyle.Standard) {
 				return !BackColor.Equals(controlBackColor);
 			}
-			return !this.BackColor.Equals(JanusColors.Blend(controlBackColor,
-				JanusColors.GetColor(ColorName.Window, GetColorScheme()), 0.15f));
+			return !this.BackColor.Equals(JNSCB.Blend(controlBackColor,
+				JNSCB.GetColor(ColorName.Window, GetColorScheme()), 0.15f));
 		}
 
 		/// <summary>
@@ -679,13 +688,13 @@ namespace Janus.Windows.EditControls
 		/// </summary>
 		public new void ResetBackColor()
 		{
-			Color controlBackColor = JanusColors.GetColor(ColorName.Control, GetColorScheme());
+			Color controlBackColor = JNSCB.GetColor(ColorName.Control, GetColorScheme());
 			if (VisualStyle == VisualStyle.Standard) {
 				BackColor = controlBackColor;
 				return;
 			}
-			BackColor = JanusColors.Blend(controlBackColor,
-				JanusColors.GetColor(ColorName.Window, GetColorScheme()), 0.15f);
+			BackColor = JNSCB.Blend(controlBackColor,
+				JNSCB.GetColor(ColorName.Window, GetColorScheme()), 0.15f);
 		}
 
 		internal bool UsingISOListBox()
@@ -928,7 +937,7 @@ namespace Janus.Windows.EditControls
 		/// Gets the licenseitem of this control.
 		/// </summary>
 		/// <returns>Returns a UIBarsLicenseItem.</returns>
-		internal UIBarsLicenseProvider.UIBarsLicenseItem LicenseItem {
+		internal UIBarsLicenseProvider.BarsLicense LicenseItem {
 			get
 			{
 				if (license != null) {
@@ -948,7 +957,7 @@ namespace Janus.Windows.EditControls
 						LicenseManager.CurrentContext;
 					try {
 						LicenseManager.CurrentContext =
-							new UIBarsLicenseContext();
+							new JNSDD();
 						LicenseManager.LockContext(contextKey);
 						license =
 							(UIBarsLicenseProvider.BarsLicense)LicenseManager.Validate(
@@ -1230,7 +1239,7 @@ namespace Janus.Windows.EditControls
 		public UIColorEntry GetColorEntryAt(int x, int y)
 		{
 			foreach (UIColorEntry color in colorEntries) {
-				if (color.Bounds.Contains(x, y)) {
+				if (color.ItemBounds.Contains(x, y)) {
 					return color;
 				}
 			}
@@ -1589,42 +1598,42 @@ namespace Janus.Windows.EditControls
 				SolidBrush sb = new SolidBrush(color.Color);
 				if (visualStyleHolder != null) {
 					if (!this.UsingISOListBox()) {
-						visualStyleHolder.DrawFlatButton(e.Graphics, color.Bounds, true,
-							color.IsHighLighted, color.IsSelected,
+						visualStyleHolder.DrawFlatButton(e.Graphics, color.ItemBounds, true,
+							color.IsHighlighted, color.IsSelected,
 							color == selectedInternal);
 					} else {
 						Brush brush = visualStyleHolder.SelectedItemBackgroundBrush
 							(true, color.IsSelected
-							|| color == selectedInternal, color.IsHighLighted);
+							|| color == selectedInternal, color.IsHighlighted);
 						if (brush != null) {
-							e.Graphics.FillRectangle(brush, color.Bounds);
+							e.Graphics.FillRectangle(brush, color.ItemBounds);
 							using (Pen pen = new Pen(
 								visualStyleHolder.SelectedItemBorderColor
-								(color.IsHighLighted,
+								(color.IsHighlighted,
 								color.IsSelected || color == selectedInternal)))
-								e.Graphics.DrawRectangle(pen, color.Bounds);
+								e.Graphics.DrawRectangle(pen, color.ItemBounds);
 						}
 					}
 				} else {
 					bool selected = color.IsSelected || color == selectedInternal;
 					UIFormatStyle formatStyle = new UIFormatStyle(stateStyles.FormatStyle);
-					if (color.IsHighLighted && selected != false) {
+					if (color.IsHighlighted && selected != false) {
 						formatStyle = formatStyle.Merge(stateStyles.PressedFormatStyle);
-					} else if (color.IsHighLighted) {
+					} else if (color.IsHighlighted) {
 						formatStyle = formatStyle.Merge(stateStyles.HotFormatStyle);
 					} else if (selected) {
 						formatStyle = formatStyle.Merge(stateStyles.SelectedFormatStyle);
 					}
-					JanusColors.DrawFormatStyle(e.Graphics, formatStyle, e.ClipRectangle, color.Bounds);
-					DrawButton(e.Graphics, color.Bounds, formatStyle, color.IsHighLighted, selected);
+					JNSCB.DrawFormatStyle(e.Graphics, formatStyle, e.ClipRectangle, color.ItemBounds);
+					DrawButton(e.Graphics, color.ItemBounds, formatStyle, color.IsHighlighted, selected);
 				}
 
 				if (sb != null) {
-					Rectangle r = color.Bounds;
+					Rectangle r = color.ItemBounds;
 					r.Inflate(-3, -3);
 					e.Graphics.FillRectangle(sb, r);
 					Pen blackPen = new Pen(Color.Gray);
-					JanusColors.DrawRectangle(e.Graphics, blackPen, r);
+					JNSCB.DrawRectangle(e.Graphics, blackPen, r);
 					blackPen.Dispose();
 					blackPen = null;
 				}
@@ -1644,10 +1653,10 @@ namespace Janus.Windows.EditControls
 					c = visualStyleHolder.BorderColor;
 				}
 				Pen myPen = new Pen(c);
-				JanusColors.DrawRectangle(e.Graphics, myPen, ClientRectangle);
+				JNSCB.DrawRectangle(e.Graphics, myPen, ClientRectangle);
 				myPen.Dispose();
 			} else {
-				JanusColors.DrawButton(e.Graphics, BackColor, ClientRectangle, BorderStyle);
+				JNSCB.DrawButton(e.Graphics, BackColor, ClientRectangle, BorderStyle);
 			}
 
 			if (visualStyleHolder != null) {
@@ -1700,7 +1709,7 @@ namespace Janus.Windows.EditControls
 						backColor = BackColor;
 					}
 					if (pressed && !hot) {
-						Brush b = JanusColors.CreateFlatBrush(backColor);
+						Brush b = JNSCB.CreateFlatBrush(backColor);
 						if (b != null) {
 							gr.FillRectangle(b, r);
 							b.Dispose();
@@ -1708,9 +1717,9 @@ namespace Janus.Windows.EditControls
 						}
 					}
 					if (pressed) {
-						JanusColors.DrawButton(gr, backColor, r, BorderStyle.SunkenLight3D);
+						JNSCB.DrawButton(gr, backColor, r, BorderStyle.SunkenLight3D);
 					} else {
-						JanusColors.DrawButton(gr, backColor, r, BorderStyle.RaisedLight3D);
+						JNSCB.DrawButton(gr, backColor, r, BorderStyle.RaisedLight3D);
 					}
 					return;
 				}
@@ -1718,7 +1727,7 @@ namespace Janus.Windows.EditControls
 			Brush brush = formatStyle.GetBackgroundBrush(r);
 			if (brush != null) {
 				Pen borderPen = new Pen(formatStyle.GetBorderColor(hot, pressed, GetColorScheme()));
-				JanusColors.DrawRectangle(gr, borderPen, r);
+				JNSCB.DrawRectangle(gr, borderPen, r);
 				borderPen.Dispose();
 				borderPen = null;
 			}
@@ -1765,7 +1774,7 @@ namespace Janus.Windows.EditControls
 					}
 				}
 			} else {
-				JanusColors.DrawFormatStyle(gr, formatStyle, clipRectangle, uicb.Bounds);
+				JNSCB.DrawFormatStyle(gr, formatStyle, clipRectangle, uicb.Bounds);
 				DrawButton(gr, uicb.Bounds,
 					formatStyle, uicb.MouseHover, selected);
 			}
@@ -1776,7 +1785,7 @@ namespace Janus.Windows.EditControls
 			if (automaticBrush != null && !uicb.ColorRect.IsEmpty) {
 				gr.FillRectangle(automaticBrush, uicb.ColorRect);
 				Pen pBlack = new Pen(Color.Gray);
-				JanusColors.DrawRectangle(gr, pBlack, uicb.ColorRect);
+				JNSCB.DrawRectangle(gr, pBlack, uicb.ColorRect);
 				pBlack.Dispose();
 				pBlack = null;
 				automaticBrush.Dispose();
@@ -1825,7 +1834,7 @@ namespace Janus.Windows.EditControls
 					}
 				}
 			} else {
-				JanusColors.DrawFormatStyle(gr, formatStyle, clipRectangle, moreColorsButton.Bounds);
+				JNSCB.DrawFormatStyle(gr, formatStyle, clipRectangle, moreColorsButton.Bounds);
 				DrawButton(gr, moreColorsButton.Bounds,
 					formatStyle, moreColorsButton.MouseHover, moreColorsButton.MouseDown);
 			}

@@ -4,6 +4,7 @@ namespace Janus.Windows.GridEX.Design.Designer
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
+    using Janus.Windows.Common;
 
     internal class GridEXBuiltInTextListEditor : UserControl, JNSCE
     {

@@ -5,7 +5,7 @@ namespace Janus.Windows.UI.Dock
 {
     internal class PanelColorTable
     {
-        private const int ColorCount = 43;
+        private const int ColorCount = 44;
 
         private PanelVisualStyle visualStyle;
         private bool useThemes;

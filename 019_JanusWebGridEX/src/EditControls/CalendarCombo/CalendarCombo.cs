@@ -27,7 +27,7 @@ namespace Janus.Web.GridEX.EditControls.CalendarCombo
 	[ParseChildren(false)]
 	[ControlBuilder(typeof(Design.CalendarComboControlBuilder))]
 	[PersistChildren(false)]
-	[LicenseProvider(typeof(CalendarComboLicenseProvider))]
+	[LicenseProvider(typeof(JNSBR))]
 	public class CalendarCombo : EditBase, ICallbackEventHandler
 	{
 		private static readonly object EventDayPreRender=new object();

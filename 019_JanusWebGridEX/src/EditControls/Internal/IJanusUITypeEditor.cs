@@ -2,6 +2,6 @@ namespace Janus.Web.GridEX.EditControls.Internal
 {
 	internal interface IJanusUITypeEditor
 	{
-		TrialLicense GetTrialLicense();
+		JNSAV GetTrialLicense();
 	}
 }

@@ -7,7 +7,6 @@
 using System;
 using System.Web.UI;
 using System.Drawing;
-using Janus.Windows.Common;
 
 namespace Janus.Web.GridEX.EditControls.Internal
 {

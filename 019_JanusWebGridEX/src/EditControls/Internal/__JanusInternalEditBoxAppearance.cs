@@ -8,7 +8,6 @@ using System;
 using System.Web.UI;
 using System.Drawing;
 
-using Janus.Windows.Common;
 
 namespace Janus.Web.GridEX.EditControls.Internal
 {

@@ -8,7 +8,7 @@ using Janus.Windows.GridEX.Design;
 namespace Janus.Windows.GridEX.Design.Designer
 {
     [ToolboxItem(false)]
-    internal class JNSBM : UserControl, JNSBL
+    internal class JNSBM : UserControl, IDesignerPage
     {
         private static object selectedObjectChangedKey = new object();
         private static object refreshTreeKey = new object();
@@ -118,9 +118,9 @@ namespace Janus.Windows.GridEX.Design.Designer
             PerformLayout();
         }
 
-        #region JNSBL Members
+        #region IDesignerPage Members
 
-        object JNSBL.SelectedObject
+        object IDesignerPage.SelectedObject
         {
             get
             {
@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
         }
 
-        void JNSBL.SetSite(ISite site)
+        void IDesignerPage.SetSite(ISite site)
         {
         }
 
@@ -220,12 +220,12 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
         }
 
-        bool JNSBL.CommitChanges()
+        bool IDesignerPage.CommitChanges()
         {
             return true;
         }
 
-        Image JNSBL.ItemImage
+        Image IDesignerPage.ItemImage
         {
             get
             {
@@ -234,7 +234,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             set { }
         }
 
-        bool JNSBL.Support(ToolbarOptions option)
+        bool IDesignerPage.Support(ToolbarOptions option)
         {
             return ((this.toolbarOptions & option) != 0);
         }
@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             this.OnRefreshTree(EventArgs.Empty);
         }
 
-        event EventHandler JNSBL.SelectedObjectChanged
+        event EventHandler IDesignerPage.SelectedObjectChanged
         {
             add
             {
@@ -409,7 +409,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
         }
 
-        event EventHandler JNSBL.RefreshTree
+        event EventHandler IDesignerPage.RefreshTree
         {
             add
             {

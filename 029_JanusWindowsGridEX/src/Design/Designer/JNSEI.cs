@@ -3,11 +3,12 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using Janus.Data;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Design.Designer
 {
     [ToolboxItem(false)]
-    internal class JNSEI : UserControl, JNSEH
+    internal class JNSEI : UserControl, JNSCC
     {
         private IContainer components;
         private Label label1;
@@ -20,7 +21,7 @@ namespace Janus.Windows.GridEX.Design.Designer
         private TreeView tvLayouts;
         private GridEX gridEX;
         private object _selectedObject;
-        private JNSBL propertyPanel;
+        private IDesignerPage propertyPanel;
         public event EventHandler DataChanged;
         protected virtual void OnDataChanged(EventArgs e)
         {
@@ -43,7 +44,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             base.Dispose(disposing);
         }
         private static readonly object SelectTabEvent = new object();
-        GridEX JNSEH.GridEX
+        GridEX JNSCC.GridEX
         {
             get
             {
@@ -59,11 +60,11 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
         }
 
-        void JNSEH.Unload()
+        void JNSCC.Unload()
         {
         }
 
-        bool JNSEH.CommitChanges()
+        bool JNSCC.CommitChanges()
         {
             return this.propertyPanel == null || this.propertyPanel.CommitChanges();
         }
@@ -586,7 +587,7 @@ namespace Janus.Windows.GridEX.Design.Designer
                 this.tvLayouts.SelectedNode = this.FindTreeNode(this.tvLayouts.Nodes, item);
             }
         }
-        private JNSBL PropertyPanel
+        private IDesignerPage PropertyPanel
         {
             get { return this.propertyPanel; }
             set
@@ -712,7 +713,7 @@ namespace Janus.Windows.GridEX.Design.Designer
             }
         }
 
-        event EventHandler JNSEH.SelectTab
+        event EventHandler JNSCC.SelectTab
         {
             add { this.Events.AddHandler(SelectTabEvent, value); }
             remove { this.Events.RemoveHandler(SelectTabEvent, value); }

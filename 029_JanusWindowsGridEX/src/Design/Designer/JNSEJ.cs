@@ -4,10 +4,11 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using Janus.Windows.GridEX;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.Design.Designer
 {
-	internal class JNSEJ : UserControl, JNSBL
+	internal class JNSEJ : UserControl, IDesignerPage
 	{
 		private System.ComponentModel.Container components=null;
 		private GridEXBuiltInTextList builtInTextList ;
@@ -151,9 +152,9 @@ namespace Janus.Windows.GridEX.Design.Designer
 		}
 		#endregion
 
-		#region JNSBL members
+		#region IDesignerPage members
 
-		object JNSBL.SelectedObject
+		object IDesignerPage.SelectedObject
 		{
 			get
 			{
@@ -173,7 +174,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				DataChanged(this, e);
 		}
 
-		bool JNSBL.CommitChanges()
+		bool IDesignerPage.CommitChanges()
 		{
 			gridEX1.UpdateData() ;
 			GridEXBuiltInText type ;
@@ -190,11 +191,11 @@ namespace Janus.Windows.GridEX.Design.Designer
 			return true ;
 		}
 
-		void JNSBL.SetSite(ISite site)
+		void IDesignerPage.SetSite(ISite site)
 		{
 		}
 
-		System.Drawing.Image JNSBL.ItemImage
+		System.Drawing.Image IDesignerPage.ItemImage
 		{
 			get
 			{
@@ -207,7 +208,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		private static object selectedObjectChangedEvent = new object() ;
 
-		event EventHandler JNSBL.SelectedObjectChanged
+		event EventHandler IDesignerPage.SelectedObjectChanged
 		{
 			add
 			{
@@ -221,7 +222,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
         private static object refreshTreeEvent = new object();
 
-		event EventHandler JNSBL.RefreshTree
+		event EventHandler IDesignerPage.RefreshTree
 		{
 			add
 			{
@@ -241,7 +242,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 				DisableCancel(this, e) ;
 		}
 
-		bool JNSBL.Support(ToolbarOptions option)
+		bool IDesignerPage.Support(ToolbarOptions option)
 		{
 			return false ;
 		}

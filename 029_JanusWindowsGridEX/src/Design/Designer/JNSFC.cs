@@ -13,7 +13,7 @@ using Microsoft.Win32;
 namespace Janus.Windows.GridEX.Design.Designer
 {
 	[ToolboxItem(false)]
-	internal class JNSFC : UserControl, JNSBL
+	internal class JNSFC : UserControl, IDesignerPage
 	{
 		public event EventHandler DataChanged;
 		protected virtual void OnDataChanged(EventArgs e)
@@ -81,9 +81,9 @@ namespace Janus.Windows.GridEX.Design.Designer
 			base.Dispose(disposing);
 		}
 
-		#region JNSBL Implementation
+		#region IDesignerPage Implementation
 
-		object JNSBL.SelectedObject
+		object IDesignerPage.SelectedObject
 		{
 			get { return this.collection; }
 			set
@@ -286,9 +286,9 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		#endregion
 
-		#region JNSBL members
+		#region IDesignerPage members
 
-		bool JNSBL.CommitChanges()
+		bool IDesignerPage.CommitChanges()
 		{
 			switch (this.collectionType)
 			{
@@ -320,10 +320,10 @@ namespace Janus.Windows.GridEX.Design.Designer
 					return true;
 			}
 		}
-		void JNSBL.SetSite(ISite site)
+		void IDesignerPage.SetSite(ISite site)
 		{
 		}
-		Image JNSBL.ItemImage
+		Image IDesignerPage.ItemImage
 		{
 			get
 			{
@@ -747,7 +747,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		#region ToolBar Implementation
 
-		bool JNSBL.Support(ToolbarOptions option)
+		bool IDesignerPage.Support(ToolbarOptions option)
 		{
 			bool supports = ((option & toolbarOptions) != 0);
 			if (supports)
@@ -911,12 +911,12 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 		#region Public methods and events
 
-		event EventHandler JNSBL.SelectedObjectChanged
+		event EventHandler IDesignerPage.SelectedObjectChanged
 		{
 			add {this.Events.AddHandler(EventSelectedObjectChanged, value);}
 			remove {this.Events.RemoveHandler(EventSelectedObjectChanged, value);}
 		}
-		event EventHandler JNSBL.RefreshTree
+		event EventHandler IDesignerPage.RefreshTree
 		{
 			add {this.Events.AddHandler(EventRefreshTree, value);}
 			remove {this.Events.RemoveHandler(EventRefreshTree, value);}

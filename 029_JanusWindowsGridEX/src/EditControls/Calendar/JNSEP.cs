@@ -14,6 +14,7 @@ using System.Drawing;
 using Janus.Windows.GridEX.Internal;
 using System.Security.Permissions;
 using System.Windows.Forms;
+using Janus.Windows.Common;
 
 namespace Janus.Windows.GridEX.EditControls.Calendar
 {

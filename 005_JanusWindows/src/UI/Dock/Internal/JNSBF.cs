@@ -68,32 +68,32 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// Hover on a selected button reads as Pressed; otherwise hover beats an actual press,
 		/// which beats selection.
 		/// </summary>
-		internal Janus.Windows.UI.StateManagement.ButtonState State
+		internal Janus.Windows.UI.Dock.ButtonState State
 		{
 			get
 			{
-				Janus.Windows.UI.StateManagement.ButtonState state = Janus.Windows.UI.StateManagement.ButtonState.Normal;
+				Janus.Windows.UI.Dock.ButtonState state = Janus.Windows.UI.Dock.ButtonState.Normal;
 				if ((this.highlight && this.selected))
 				{
-					state = Janus.Windows.UI.StateManagement.ButtonState.Pressed;
+					state = Janus.Windows.UI.Dock.ButtonState.Pressed;
 				}
 				else
 				{
 					if (this.highlight)
 					{
-						state = Janus.Windows.UI.StateManagement.ButtonState.Hot;
+						state = Janus.Windows.UI.Dock.ButtonState.Hot;
 					}
 					else
 					{
 						if (this.pressed)
 						{
-							state = Janus.Windows.UI.StateManagement.ButtonState.Pressed;
+							state = Janus.Windows.UI.Dock.ButtonState.Pressed;
 						}
 						else
 						{
 							if (this.selected)
 							{
-								state = Janus.Windows.UI.StateManagement.ButtonState.Selected;
+								state = Janus.Windows.UI.Dock.ButtonState.Selected;
 							}
 						}
 					}

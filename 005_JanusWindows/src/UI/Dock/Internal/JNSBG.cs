@@ -147,32 +147,32 @@ namespace Janus.Windows.UI.Dock.Internal
 			return null;
 		}
 		
-		private void DrawButton(System.Drawing.Graphics graphics, Janus.Windows.UI.StateManagement.UIFormatStyle captionFormat, System.Drawing.Font font, JNSBG.PanelButton button, System.Drawing.Image image)
+		private void DrawButton(System.Drawing.Graphics graphics, Janus.Windows.UI.UIFormatStyle captionFormat, System.Drawing.Font font, JNSBG.PanelButton button, System.Drawing.Image image)
 		{
 			if ((this.panel.PanelManager != null))
 			{
 				// A disabled panel draws every button as Disabled, whatever its hot or pressed
 				// state.
-				Janus.Windows.UI.StateManagement.ButtonState state = Janus.Windows.UI.StateManagement.ButtonState.Normal;
+				Janus.Windows.UI.Dock.ButtonState state = Janus.Windows.UI.Dock.ButtonState.Normal;
 				if (!this.panel.Enabled)
 				{
-					state = Janus.Windows.UI.StateManagement.ButtonState.Disabled;
+					state = Janus.Windows.UI.Dock.ButtonState.Disabled;
 				}
 				else if (button.Pressed)
 				{
-					state = Janus.Windows.UI.StateManagement.ButtonState.Pressed;
+					state = Janus.Windows.UI.Dock.ButtonState.Pressed;
 				}
 				else
 				{
 					if (button.Hot)
 					{
-						state = Janus.Windows.UI.StateManagement.ButtonState.Hot;
+						state = Janus.Windows.UI.Dock.ButtonState.Hot;
 					}
 				}
-				Janus.Windows.UI.StateManagement.UIFormatStyle buttonFormat;
+				Janus.Windows.UI.UIFormatStyle buttonFormat;
 				// Only non-normal states use a separate standard-style format; normal buttons keep
 				// the caption's own format.
-				if (state != Janus.Windows.UI.StateManagement.ButtonState.Normal)
+				if (state != Janus.Windows.UI.Dock.ButtonState.Normal)
 				{
 					buttonFormat = this.panel.PanelManager.cqt(Janus.Windows.UI.Dock.PanelCaptionStyle.Standard, false);
 					buttonFormat = this.panel.cpR(buttonFormat, state);
@@ -282,7 +282,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			// The caption style is refreshed on each paint because DrawButton reads it for every
 			// button.
 			this.captionStyle = this.panel.Style;
-			Janus.Windows.UI.StateManagement.UIFormatStyle captionFormat = this.panel.cpP(this.panel.ContainsFocus, this.panel.axA, this.panel.Enabled);
+			Janus.Windows.UI.UIFormatStyle captionFormat = this.panel.cpP(this.panel.ContainsFocus, this.panel.axA, this.panel.Enabled);
 			Font font = this.panel.cpQ(captionFormat);
 			JNSBY renderer = this.panel.PanelManager.GetPanelRenderer();
 			if ((this.captionButton == null))
@@ -300,7 +300,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				}
 				Rectangle textBounds = System.Drawing.Rectangle.FromLTRB(this.captionBounds.X + 4, this.captionBounds.Y, right, this.captionBounds.Bottom);
 				renderer.DrawPanelCaptionBackground(graphics, this.captionStyle, this.panel, this.captionBounds, captionFormat);
-				Janus.Windows.UI.StateManagement.UIFormatStyle infoTextFormat = null;
+				Janus.Windows.UI.UIFormatStyle infoTextFormat = null;
 				// A separate format is built only when the panel has info text to show.
 				if ((this.panel.InfoText.Length > 0))
 				{

@@ -1,4 +1,4 @@
-using Janus.Web.Common.Layouts;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Web.Common
 {

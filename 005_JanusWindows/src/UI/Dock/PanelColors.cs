@@ -1,0 +1,52 @@
+// The colours of a docking panel's palette (PanelColorTable and the panel painters): no part defines it.
+// Written from its callers; the order follows the slots PanelColorTable.Refresh fills.
+namespace Janus.Windows.UI.Dock
+{
+	internal enum PanelColors
+	{
+		Caption,
+		CaptionGradient,
+		CaptionText,
+		DarkCaption,
+		DarkCaptionGradient,
+		DarkCaptionText,
+		LightCaption,
+		LightCaptionGradient,
+		LightCaptionText,
+		InnerWorkspace,
+		InnerContainer,
+		InnerWindow,
+		PressedElement,
+		PressedElementGradient,
+		PressedElementText,
+		SelectedElement,
+		SelectedElementGradient,
+		SelectedElementBorder,
+		HotElement,
+		HotElementGradient,
+		HotElementText,
+		TabStrip,
+		TabStripGradient,
+		AutoHideStrip,
+		AutoHideStripGradient,
+		PressedElementBorder,
+		Border,
+		FloatingWindowBorder,
+		Splitter,
+		SelectedTab,
+		TabSeparator,
+		AutoHideTab,
+		AutoHideTabGradient,
+		ActiveCaption,
+		ActiveCaptionGradient,
+		OutlookButton,
+		HotElementBorder,
+		OutlookButtonGradient,
+		OutlookButtonLightGradient,
+		OutlookButtonDarkGradient,
+		SplitterGradient,
+		OutlookResizeBar,
+		DisabledText,
+		OutlookResizeBarGradient
+	}
+}

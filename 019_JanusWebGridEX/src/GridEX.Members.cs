@@ -1,0 +1,53 @@
+// Members of GridEX that its parts use and none declares (missing from the first commit), written from their
+// callers: the licence fields that InitializeLicense (GridEXclass1.cs) fills, fields the parts set and read, and
+// the grid's data source manager.
+namespace Janus.Web.GridEX
+{
+	public partial class GridEX
+	{
+		/// <summary>
+		/// The licence validated when the grid is created.
+		/// </summary>
+		private JNSAU aeh;
+
+		/// <summary>
+		/// The design-time timer that shows the trial notice.
+		/// </summary>
+		private System.Timers.Timer age;
+
+		/// <summary>
+		/// The key that locks the licence context while the grid validates its licence.
+		/// </summary>
+		private static readonly object agf = new object();
+
+		// Fields that the parts set and read under these names and that no part declares.
+		private System.Collections.ArrayList agn;
+		private System.Collections.ArrayList ago;
+		private System.Collections.ArrayList agt;
+		private System.Collections.ArrayList ajs;
+		private string adw;
+		private string adx;
+		private bool adu;
+		private bool ajn;
+		private Janus.Data.JanusRow[] agq;
+		private Janus.Data.JanusRow[] agg;
+		private GridEXRow[] agp;
+
+		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
+
+		/// <summary>
+		/// The manager of the grid's bound rows, created on first use.
+		/// </summary>
+		internal Janus.Web.GridEX.Data.DataSourceManager aeq
+		{
+			get
+			{
+				if (this.dataSourceManager == null)
+				{
+					this.dataSourceManager = new Janus.Web.GridEX.Data.DataSourceManager(this);
+				}
+				return this.dataSourceManager;
+			}
+		}
+	}
+}

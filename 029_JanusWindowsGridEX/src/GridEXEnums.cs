@@ -1,0 +1,170 @@
+// Enums that the grid's files use and no part holds (JanusGridEX.cs packs the others); each lists the
+// values its callers name.
+using System;
+
+namespace Janus.Windows.GridEX
+{
+    public enum AlphaMode
+    {
+        Empty,
+        Opaque,
+        Transparent,
+        UseAlpha,
+        Inherit
+    }
+
+    [Flags]
+    internal enum BorderFlags
+    {
+        None = 0,
+        Left = 1,
+        Top = 2,
+        Right = 4,
+        Bottom = 8,
+        All = Left | Top | Right | Bottom,
+        ConnectorLeft = 16,
+        ConnectorTop = 32,
+        ConnectorRight = 64,
+        ConnectorBottom = 128
+    }
+
+    public enum ButtonAppearance
+    {
+        Regular,
+        Flat,
+        FlatBorderless,
+        PopUp
+    }
+
+    public enum ButtonStyle
+    {
+        NoButton,
+        DownArrow,
+        Ellipsis,
+        TextButton,
+        Image,
+        ButtonCell
+    }
+
+    public enum CellButtonDisplayMode
+    {
+        Always,
+        CurrentRow,
+        CurrentCell,
+        EditingCell
+    }
+
+    public enum CellLayoutMode
+    {
+        UseColumns,
+        UseColumnSets
+    }
+
+    internal enum CellSelectionStatus
+    {
+        NoCellIsSelected,
+        SomeCellsAreSelected,
+        AllCellsAreSelected
+    }
+
+    public enum CheckBoxAlignment
+    {
+        Default,
+        TopLeft,
+        TopCenter,
+        TopRight,
+        MiddleLeft,
+        MiddleCenter,
+        MiddleRight,
+        BottomLeft,
+        BottomCenter,
+        BottomRight
+    }
+
+    internal enum CheckStateChangeType
+    {
+        RowChange,
+        GroupRowChange,
+        ColumnHeaderChange
+    }
+
+    public enum ColumnCompareTarget
+    {
+        Value,
+        Text
+    }
+
+    [Flags]
+    public enum ColumnOwnerDrawnMode
+    {
+        None = 0,
+        Cells = 1,
+        ColumnHeader = 2,
+        CardHeader = 4,
+        CardCell = 8,
+        TotalRowCell = 16,
+        GroupTotalCell = 32,
+        FilterRowCell = 64
+    }
+
+    public enum ColumnType
+    {
+        Text,
+        Image,
+        ImageAndText,
+        CheckBox,
+        Link,
+        BoundImage
+    }
+
+    [Flags]
+    public enum ControlThemedAreas
+    {
+        None = 0,
+        All = -1
+    }
+
+    public enum EditType
+    {
+        NoEdit,
+        TextBox,
+        Combo,
+        DropDownList,
+        CalendarCombo,
+        CalendarDropDown,
+        CheckBox,
+        MultiColumnCombo,
+        MultiColumnDropDown,
+        IntegerUpDown,
+        IntegerUpDownCombo,
+        ValueListUpDown,
+        ValueListUpDownCombo,
+        Custom
+    }
+
+    public enum ExpandBoxStyle
+    {
+        UseInheritValue,
+        Classic,
+        Arrows,
+        UseCustomGlyph,
+        UseVisualStyle
+    }
+
+    [Flags]
+    public enum GridEXOwnerDrawnArea
+    {
+        None = 0,
+        Background = 1,
+        GroupByBoxBackground = 2,
+        GroupByBoxInfoText = 4,
+        GroupByBoxTableInfo = 8,
+        TableHeaders = 16,
+        ColumnSetHeaders = 32,
+        RowHeaders = 64,
+        GroupRow = 128,
+        PreviewRows = 256,
+        NewAndTotalRowSeparators = 512,
+        CardCaption = 1024
+    }
+}

@@ -1,0 +1,14 @@
+// Trial notice that RibbonLicenseProvider prints for a trial, expired or first-used licence; written
+// from its callers (the class was missing): it prints the notice text to the console.
+using System;
+
+namespace Janus.Windows.Ribbon.Design
+{
+	internal class JNSBU
+	{
+		internal void PrintLicenseInfo(string text)
+		{
+			Console.WriteLine(text);
+		}
+	}
+}
