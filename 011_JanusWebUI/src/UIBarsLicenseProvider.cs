@@ -144,10 +144,10 @@ namespace Janus.Web.UI {
                 bool bDisableTrial = false;
                 try {
                     RegistryKey keyUI = Registry.LocalMachine.OpenSubKey(
-                        String.Format(global::a.lh("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒪᒼᒹᒗᒷᒮᒽᒉᒼᓎᓛᓟᓎᓛᒉᒬᓘᓗᓝᓛᓘᓕᓜᓅᒾᒲᒉᓀᓎᓋᒉᓟᓤᒙᓦ"), Janus.Web.UI.Dock.UIPanelManager.py()));
+                        String.Format(global::a.lh("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒪᒼᒹᒗᒷᒮᒽᒉᒼᓎᓛᓟᓎᓛᒉᒬᓘᓗᓝᓛᓘᓕᓜᓅᒾᒲᒉᓀᓎᓋᒉᓟᓤᒙᓦ"), Janus.Web.UI.Dock.UIPanelManager.GetMajorVersion()));
                     if (keyUI == null) {
                         keyUI = Registry.LocalMachine.OpenSubKey(
-                            String.Format(global::a.lh("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᓀᓘᓠᒟᒝᒜᒛᒷᓘᓍᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒪᒼᒹᒗᒷᒮᒽᒉᒼᓎᓛᓟᓎᓛᒉᒬᓘᓗᓝᓛᓘᓕᓜᓅᒾᒲᒉᓀᓎᓋᒉᓟᓤᒙᓦ"), Janus.Web.UI.Dock.UIPanelManager.py()));
+                            String.Format(global::a.lh("ᒼᒸᒯᒽᓀᒪᒻᒮᓅᓀᓘᓠᒟᒝᒜᒛᒷᓘᓍᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᒪᒼᒹᒗᒷᒮᒽᒉᒼᓎᓛᓟᓎᓛᒉᒬᓘᓗᓝᓛᓘᓕᓜᓅᒾᒲᒉᓀᓎᓋᒉᓟᓤᒙᓦ"), Janus.Web.UI.Dock.UIPanelManager.GetMajorVersion()));
                     }
                     if (keyUI != null) {
                         string sProductKey = (string)keyUI.GetValue(global::a.lh("ᒹᓛᓘᓍᓞᓌᓝᒴᓎᓢ"));

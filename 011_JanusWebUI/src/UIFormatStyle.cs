@@ -2273,6 +2273,75 @@ namespace Janus.Web.UI
             }
         }
 
+        #region Css helpers
+
+        // Named by the panels and the command bars (missing in the first commit), written from
+        // their calls: a style with a class of its own keeps that class; otherwise its settings
+        // are written as CSS text, either into a generated rule or inline.
+
+        internal bool HasCssClass()
+        {
+            return CssClass.Length > 0;
+        }
+
+        internal bool IsDefined()
+        {
+            return HasCssClass();
+        }
+
+        internal bool IsDynamic()
+        {
+            return HasCssClass();
+        }
+
+        internal bool HasStyle()
+        {
+            return !IsEmpty;
+        }
+
+        /// <summary>
+        /// The style's CSS declarations, for example "color:Red;font-weight:bold;".
+        /// </summary>
+        internal string DefineCssStyle()
+        {
+            System.Web.UI.IUrlResolutionService resolver = mOwner == null ? null : mOwner.Control;
+            CssStyleCollection attributes = GetStyleAttributes(resolver);
+            StringBuilder sb = new StringBuilder();
+            foreach (string key in attributes.Keys)
+                sb.AppendFormat("{0}:{1};", key, attributes[key]);
+            return sb.ToString();
+        }
+
+        internal string ToStyleString()
+        {
+            return DefineCssStyle();
+        }
+
+        internal void AddCssStyleAttributesToRender(HtmlTextWriter writer)
+        {
+            System.Web.UI.IUrlResolutionService resolver = mOwner == null ? null : mOwner.Control;
+            CssStyleCollection attributes = GetStyleAttributes(resolver);
+            foreach (string key in attributes.Keys)
+                writer.AddStyleAttribute(key, attributes[key]);
+        }
+
+        internal void AddStyleToAttributeCollection(HtmlTextWriter writer)
+        {
+            AddAttributesToRender(writer);
+        }
+
+        /// <summary>
+        /// Seeds the command-bar defaults again when the owner is a UICommandManager, as the
+        /// constructor does.
+        /// </summary>
+        internal void ReloadOwner()
+        {
+            if (mOwner is UICommandManager)
+                CreateStyle((UICommandManager)mOwner);
+        }
+
+        #endregion
+
         #region StyleAttribute methods
 
         /// <summary>

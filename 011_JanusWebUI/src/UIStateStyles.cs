@@ -296,19 +296,19 @@ namespace Janus.Web.UI {
 		}
 
 		internal void Merge(UIStateStyles styles) {
-			if (styles.disabledStyle != null && !styles.disabledStyle.IsEmpty()) {
+			if (styles.disabledStyle != null && styles.disabledStyle.HasStyle()) {
 				this.DisabledFormatStyle.MergeWith(styles.DisabledFormatStyle);
 			}
-			if (styles.formatStyle != null && !styles.formatStyle.IsEmpty()) {
+			if (styles.formatStyle != null && styles.formatStyle.HasStyle()) {
 				this.FormatStyle.MergeWith(styles.formatStyle);
 			}
-			if (styles.hotStyle != null && !styles.hotStyle.IsEmpty()) {
+			if (styles.hotStyle != null && styles.hotStyle.HasStyle()) {
 				this.HotFormatStyle.MergeWith(styles.hotStyle);
 			}
-			if (styles.pressedStyle != null && !styles.pressedStyle.IsEmpty()) {
+			if (styles.pressedStyle != null && styles.pressedStyle.HasStyle()) {
 				this.PressedFormatStyle.MergeWith(styles.pressedStyle);
 			}
-			if (styles.selectedStyle != null && !styles.selectedStyle.IsEmpty()) {
+			if (styles.selectedStyle != null && styles.selectedStyle.HasStyle()) {
 				this.SelectedFormatStyle.MergeWith(styles.selectedStyle);
 			}
 		}
@@ -369,19 +369,19 @@ namespace Janus.Web.UI {
 		}
 
 		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer) {
-			if (this.formatStyle != null && !this.formatStyle.IsEmpty()) {
+			if (this.formatStyle != null && this.formatStyle.HasStyle()) {
 				writer.AddValue("FormatStyle", this.formatStyle);
 			}
-			if (this.hotStyle != null && !this.hotStyle.IsEmpty()) {
+			if (this.hotStyle != null && this.hotStyle.HasStyle()) {
 				writer.AddValue("HotFormatStyle", this.hotStyle);
 			}
-			if (this.pressedStyle != null && !this.pressedStyle.IsEmpty()) {
+			if (this.pressedStyle != null && this.pressedStyle.HasStyle()) {
 				writer.AddValue("PressedFormatStyle", this.pressedStyle);
 			}
-			if (this.selectedStyle != null && !this.selectedStyle.IsEmpty()) {
+			if (this.selectedStyle != null && this.selectedStyle.HasStyle()) {
 				writer.AddValue("SelectedFormatStyle", this.selectedStyle);
 			}
-			if (this.disabledStyle != null && !this.disabledStyle.IsEmpty()) {
+			if (this.disabledStyle != null && this.disabledStyle.HasStyle()) {
 				writer.AddValue("DisabledFormatStyle", this.disabledStyle);
 			}
 		}

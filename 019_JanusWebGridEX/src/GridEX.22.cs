@@ -490,9 +490,9 @@ namespace Janus.Web.GridEX
             this.ahr = new StringBuilder();
 
             #region Children GridEXDropDown Rendering
-            if (this.adf != null)
+            if (this._dropDownList != null)
             {
-                foreach (GridEXDropDown dropDown in this.adf)
+                foreach (GridEXDropDown dropDown in this._dropDownList)
                 {
                     if (dropDown.T)
                     {
@@ -623,8 +623,8 @@ namespace Janus.Web.GridEX
         #endregion
         private void a(XmlDocument document)
         {
-            JanusCallBack.UpdateControls(this.afc, document);
-            if ((this.afc != null && this.afc.Count > 0 || (this.ahh != null && this.ahh.Count > 0 && this.ahm)))
+            JanusCallBack.UpdateControls(this._controlsToUpdate, document);
+            if ((this._controlsToUpdate != null && this._controlsToUpdate.Count > 0 || (this.ahh != null && this.ahh.Count > 0 && this.ahm)))
                 GridEX.a(document, this);
         }
         #region Callback methods

@@ -434,11 +434,11 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.afc == null)
+                if (this._controlsToUpdate == null)
                 {
-                    this.afc = new ControlsToUpdate();
+                    this._controlsToUpdate = new ControlsToUpdate();
                 }
-                return this.afc;
+                return this._controlsToUpdate;
             }
         }
 
@@ -697,15 +697,15 @@ using Janus.Windows.Common.Layouts;
         {
             get
             {
-                if (this.adf == null)
+                if (this._dropDownList == null)
                 {
-                    this.adf = new GridEXDropDownCollection(this);
+                    this._dropDownList = new GridEXDropDownCollection(this);
                     if (this.IsTrackingViewState)
                     {
-                        this.adf.b();
+                        this._dropDownList.b();
                     }
                 }
-                return this.adf;
+                return this._dropDownList;
             }
         }
 

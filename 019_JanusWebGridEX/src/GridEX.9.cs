@@ -316,7 +316,7 @@ namespace Janus.Web.GridEX
                 ((GridEXTable)obj).SetOwner();
                 RootTable.parentTable = null;
 
-                if (dropDownCollection != null)
+                if (this._dropDownList != null)
 				{
 					ProcessDropDowns();
 				}
@@ -335,11 +335,11 @@ namespace Janus.Web.GridEX
 			}
             else if (obj is GridEXDropDown)
 			{
-				if (dropDownCollection == null)
+				if (this._dropDownList == null)
 				{
-					dropDownCollection = new GridEXDropDownCollection(this);
+					this._dropDownList = new GridEXDropDownCollection(this);
 				}
-				dropDownCollection.Add((GridEXDropDown)obj, false);
+				this._dropDownList.Add((GridEXDropDown)obj, false);
 				if (RootTable != null)
 				{
 					ProcessDropDowns();
@@ -610,7 +610,7 @@ namespace Janus.Web.GridEX
 					this.DropDowns.Add(dropDown, true);
 				}
 			}
-			if (this.dropDownCollection != null)
+			if (this._dropDownList != null)
 			{
 				foreach (GridEXDropDown dDown in this.DropDowns)
 				{
@@ -710,11 +710,11 @@ namespace Janus.Web.GridEX
 					{
 						this.isLayoutLoading = true;
 					}
-					if (this.dropDownCollection == null)
+					if (this._dropDownList == null)
 					{
-						this.dropDownCollection = new GridEXDropDownCollection(this);
+						this._dropDownList = new GridEXDropDownCollection(this);
 					}
-					dropDownsProperty.DeserializeObject(this.dropDownCollection);
+					dropDownsProperty.DeserializeObject(this._dropDownList);
 				}
 			}
 			if (readTableStructuresFlag)

@@ -98,7 +98,7 @@ namespace Janus.Web.GridEX
 		internal string groupImageUrl;
 		internal string idField;
 		internal string xmlSortComparerClassName;
-		internal Janus.Web.GridEX.StyleLayout.JNSBH styleLayout;
+		internal Janus.Web.GridEX.StyleLayout.ColumnHeaderStyleLayout styleLayout;
         #endregion
         #region Header
 

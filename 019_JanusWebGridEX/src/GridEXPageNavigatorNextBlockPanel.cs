@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
 					return GridEX.Style.GetAssemblyResource("jsNextPageBlockBlue.gif");
 				if (string.Compare(NextBlockImage, "jsNextPageBlockBlue.gif", true) == 0)
-					return GridEX.GetWebResourceUrl(NextBlockImage);
+					return GridEX.bbf(NextBlockImage);
 				return GridEX.GetSkinFileUrl(NextBlockImage);
 			}
 		}
@@ -111,7 +111,7 @@ namespace Janus.Web.GridEX
 				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
 					return GridEX.Style.GetAssemblyResource("jsNextPageBlockHot.gif");
 				if (string.Compare("jsNextPageBlockHot.gif", NextBlockHotImage, true) == 0)
-					return GridEX.GetWebResourceUrl(NextBlockHotImage);
+					return GridEX.bbf(NextBlockHotImage);
 				return GridEX.GetSkinFileUrl(NextBlockHotImage);
 			}
 		}
@@ -143,7 +143,7 @@ namespace Janus.Web.GridEX
 				if (GridEX.WebAssemblyFile && !GridEX.NonPublicResourcesPath)
 					return GridEX.Style.GetAssemblyResource("jsNextPageBlockPressed.gif");
 				if (string.Compare("jsNextPageBlockPressed.gif", NextBlockPressedImage, true) == 0)
-					return GridEX.GetWebResourceUrl(NextBlockPressedImage);
+					return GridEX.bbf(NextBlockPressedImage);
 				return GridEX.GetSkinFileUrl(NextBlockPressedImage);
 			}
 		}

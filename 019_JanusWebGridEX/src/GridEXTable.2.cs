@@ -345,7 +345,7 @@ namespace Janus.Web.GridEX
         internal string GetPreviewRowExpandImage()
         {
             if (string.Compare(PreviewRowExpandImage, "jsprevright.gif", true) == 0)
-                return GridEX.GetWebResourceUrl(PreviewRowExpandImage);
+                return GridEX.bbf(PreviewRowExpandImage);
 
             return PreviewRowExpandImage;
         }
@@ -613,9 +613,9 @@ namespace Janus.Web.GridEX
             {
                 if (value == null)
                 {
-                    if (this.formatStyle4 != null && this.formatStyle4.ParentObject == this)
+                    if (this.formatStyle4 != null && this.formatStyle4._owner == this)
                     {
-                        this.formatStyle4.ParentObject = null;
+                        this.formatStyle4._owner = null;
                     }
                     this.formatStyle4 = null;
                 }
@@ -630,15 +630,15 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if (value.ParentObject != null)
+                        if (value._owner != null)
                         {
                             throw new InvalidOperationException();
                         }
-                        value.ParentObject = this;
+                        value._owner = this;
                     }
-                    if (this.formatStyle4 != null && this.formatStyle4.ParentObject == this)
+                    if (this.formatStyle4 != null && this.formatStyle4._owner == this)
                     {
-                        this.formatStyle4.ParentObject = null;
+                        this.formatStyle4._owner = null;
                     }
                     this.formatStyle4 = value;
                     SubscribeFormatStyle(this.formatStyle4);
@@ -656,7 +656,7 @@ namespace Janus.Web.GridEX
         public int GroupByBoxInfoFormatStyleIndex
         {
             get {
-                if (this.formatStyle4 != null && this.formatStyle4.ParentObject != this)
+                if (this.formatStyle4 != null && this.formatStyle4._owner != this)
                 {
                     return GridEX.FormatStyles.IndexOf(this.formatStyle4);
                 }
@@ -863,9 +863,9 @@ namespace Janus.Web.GridEX
             {
                 if (value == null)
                 {
-                    if (this.formatStyle5 != null && this.formatStyle5.ParentObject== this)
+                    if (this.formatStyle5 != null && this.formatStyle5._owner== this)
                     {
-                        this.formatStyle5.ParentObject = null;
+                        this.formatStyle5._owner = null;
                     }
                     this.formatStyle5 = null;
                 }
@@ -880,15 +880,15 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if (value.ParentObject != null)
+                        if (value._owner != null)
                         {
                             throw new InvalidOperationException();
                         }
-                        value.ParentObject = this;
+                        value._owner = this;
                     }
-                    if (this.formatStyle5 != null &&this.formatStyle5.ParentObject == this)
+                    if (this.formatStyle5 != null &&this.formatStyle5._owner == this)
                     {
-                        this.formatStyle5.ParentObject = null;
+                        this.formatStyle5._owner = null;
                     }
                     this.formatStyle5 = value;
                     SubscribeFormatStyle(this.formatStyle5);
@@ -925,9 +925,9 @@ namespace Janus.Web.GridEX
             {
                 if (value == null)
                 {
-                    if (this.formatStyle6 != null && this.formatStyle6.ParentObject == this)
+                    if (this.formatStyle6 != null && this.formatStyle6._owner == this)
                     {
-                        this.formatStyle6.ParentObject = null;
+                        this.formatStyle6._owner = null;
                     }
                     this.formatStyle6 = null;
                 }
@@ -942,15 +942,15 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if (value.ParentObject != null)
+                        if (value._owner != null)
                         {
                             throw new InvalidOperationException();
                         }
-                        value.ParentObject = this;
+                        value._owner = this;
                     }
-                    if (this.formatStyle6 != null && this.formatStyle6.ParentObject == this)
+                    if (this.formatStyle6 != null && this.formatStyle6._owner == this)
                     {
-                        this.formatStyle6.ParentObject = null;
+                        this.formatStyle6._owner = null;
                     }
                     this.formatStyle6 = value;
                     SubscribeFormatStyle(this.formatStyle6);
@@ -967,7 +967,7 @@ namespace Janus.Web.GridEX
         {
             get {
                 if (this.formatStyle6 != null &&
-                    this.formatStyle6.ParentObject != this)
+                    this.formatStyle6._owner != this)
                 {
                     return GridEX.FormatStyles.IndexOf(this.formatStyle6);
                 }

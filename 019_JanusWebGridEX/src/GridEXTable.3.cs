@@ -42,8 +42,8 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null) 
                 {
-					if (this.formatStyle7 != null && this.formatStyle7.apj == this)
-						this.formatStyle7.apj = null;
+					if (this.formatStyle7 != null && this.formatStyle7._owner == this)
+						this.formatStyle7._owner = null;
 
 					this.formatStyle7 = null;
 				} 
@@ -54,13 +54,13 @@ namespace Janus.Web.GridEX
 						if (GridEX == null || GridEX != value.R())
 							throw new System.InvalidOperationException();
 					} 
-                    else if (value.apj != null)
+                    else if (value._owner != null)
 						throw new System.InvalidOperationException();
 					else
-						value.apj = this; 
+						value._owner = this; 
 
-					if (this.formatStyle7 != null && this.formatStyle7.apj == this)
-						this.formatStyle7.apj = null;
+					if (this.formatStyle7 != null && this.formatStyle7._owner == this)
+						this.formatStyle7._owner = null;
 		
 					this.formatStyle7 = value;						
 				}
@@ -79,7 +79,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle7 == null)
 					return -1;
 
-				if (this.formatStyle7 .apj != this)
+				if (this.formatStyle7 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle7 );
 				else
 					return -1;
@@ -102,7 +102,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle5 == null)
 					return -1;
 
-				if (this.formatStyle5 .apj != this)
+				if (this.formatStyle5 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle5 );
 				else
 					return -1;
@@ -137,8 +137,8 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null) 
                 {
-					if (this.formatStyle8 != null && this.formatStyle8.apj == this)
-						this.formatStyle8.apj = null;
+					if (this.formatStyle8 != null && this.formatStyle8._owner == this)
+						this.formatStyle8._owner = null;
 
 					this.formatStyle8 = null;
 				} 
@@ -149,13 +149,13 @@ namespace Janus.Web.GridEX
 						if (GridEX == null || GridEX != value.R())
 							throw new System.InvalidOperationException();
 					} 
-                    else if (value.apj != null)
+                    else if (value._owner != null)
 						throw new System.InvalidOperationException();
 					else
-						value.apj = this; 
+						value._owner = this; 
 
-					if (this.formatStyle8 != null && this.formatStyle8.apj == this)
-						this.formatStyle8.apj = null;
+					if (this.formatStyle8 != null && this.formatStyle8._owner == this)
+						this.formatStyle8._owner = null;
 		
 					this.formatStyle8 = value;						
 
@@ -176,7 +176,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle8 == null)
 					return -1;
 
-				if (this.formatStyle8 .apj != this)
+				if (this.formatStyle8 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle8 );
 				else
 					return -1;
@@ -438,8 +438,8 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null) 
                 {
-					if (this.formatStyle3 != null && this.formatStyle3.apj == this)
-						this.formatStyle3.apj = null;
+					if (this.formatStyle3 != null && this.formatStyle3._owner == this)
+						this.formatStyle3._owner = null;
 
 					this.formatStyle3 = null;
 				} 
@@ -450,13 +450,13 @@ namespace Janus.Web.GridEX
 						if (GridEX == null || GridEX != value.R())
 							throw new System.InvalidOperationException();
 					} 
-                    else if (value.apj != null)
+                    else if (value._owner != null)
 						throw new System.InvalidOperationException();
 					else
-						value.apj = this; 
+						value._owner = this; 
 
-					if (this.formatStyle3 != null && this.formatStyle3.apj == this)
-						this.formatStyle3.apj = null;
+					if (this.formatStyle3 != null && this.formatStyle3._owner == this)
+						this.formatStyle3._owner = null;
 		
 					this.formatStyle3 = value;						
 				}
@@ -475,7 +475,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle3 == null)
 					return -1;
 
-				if (this.formatStyle3 .apj != this)
+				if (this.formatStyle3 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle3 );
 				else
 					return -1;
@@ -666,8 +666,8 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null) 
                 {
-					if (this.formatStyle9 != null && this.formatStyle9.apj == this)
-						this.formatStyle9.apj = null;
+					if (this.formatStyle9 != null && this.formatStyle9._owner == this)
+						this.formatStyle9._owner = null;
 
 					this.formatStyle9 = null;
 				} 
@@ -678,13 +678,13 @@ namespace Janus.Web.GridEX
 						if (GridEX == null || GridEX != value.R())
 							throw new System.InvalidOperationException();
 					} 
-                    else if (value.apj != null)
+                    else if (value._owner != null)
 						throw new System.InvalidOperationException();
 					else
-						value.apj = this; 
+						value._owner = this; 
 
-					if (this.formatStyle9 != null && this.formatStyle9.apj == this)
-						this.formatStyle9.apj = null;
+					if (this.formatStyle9 != null && this.formatStyle9._owner == this)
+						this.formatStyle9._owner = null;
 		
 					this.formatStyle9 = value;						
 
@@ -704,7 +704,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle9 == null)
 					return -1;
 
-				if (this.formatStyle9 .apj != this)
+				if (this.formatStyle9 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle9 );
 				else
 					return -1;
@@ -923,8 +923,8 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null) 
                 {
-					if (this.formatStyle10 != null && this.formatStyle10.apj == this)
-						this.formatStyle10.apj = null;
+					if (this.formatStyle10 != null && this.formatStyle10._owner == this)
+						this.formatStyle10._owner = null;
 
 					this.formatStyle10 = null;
 				} 
@@ -935,13 +935,13 @@ namespace Janus.Web.GridEX
 						if (GridEX == null || GridEX != value.R())
 							throw new System.InvalidOperationException();
 					} 
-                    else if (value.apj != null)
+                    else if (value._owner != null)
 						throw new System.InvalidOperationException();
 					else
-						value.apj = this; 
+						value._owner = this; 
 
-					if (this.formatStyle10 != null && this.formatStyle10.apj == this)
-						this.formatStyle10.apj = null;
+					if (this.formatStyle10 != null && this.formatStyle10._owner == this)
+						this.formatStyle10._owner = null;
 		
 					this.formatStyle10 = value;						
 
@@ -961,7 +961,7 @@ namespace Janus.Web.GridEX
 				if (this.formatStyle10 == null)
 					return -1;
 
-				if (this.formatStyle10 .apj != this)
+				if (this.formatStyle10 ._owner != this)
 					return GridEX.FormatStyles.IndexOf(this.formatStyle10 );
 				else
 					return -1;

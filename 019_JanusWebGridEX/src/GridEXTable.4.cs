@@ -89,9 +89,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle2 != null && this.formatStyle2.apj == this)
+					if (this.formatStyle2 != null && this.formatStyle2._owner == this)
 					{
-						this.formatStyle2.apj = null;
+						this.formatStyle2._owner = null;
 					}
 					this.formatStyle2 = null;
 				}
@@ -106,16 +106,16 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
-						value.apj = this;
+						value._owner = this;
 					}
 
-					if (this.formatStyle2 != null && this.formatStyle2.apj == this)
+					if (this.formatStyle2 != null && this.formatStyle2._owner == this)
 					{
-						this.formatStyle2.apj = null;
+						this.formatStyle2._owner = null;
 					}
 					this.formatStyle2 = value;
 					TrackFormatStyle(this.formatStyle2);
@@ -138,7 +138,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle2.apj != this)
+				if (this.formatStyle2._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle2);
 				}
@@ -174,9 +174,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle13 != null && this.formatStyle13.apj == this)
+					if (this.formatStyle13 != null && this.formatStyle13._owner == this)
 					{
-						this.formatStyle13.apj = null;
+						this.formatStyle13._owner = null;
 					}
 
 					this.formatStyle13 = null;
@@ -192,17 +192,17 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
 
-						value.apj = this;
+						value._owner = this;
 					}
 
-					if (this.formatStyle13 != null && this.formatStyle13.apj == this)
+					if (this.formatStyle13 != null && this.formatStyle13._owner == this)
 					{
-						this.formatStyle13.apj = null;
+						this.formatStyle13._owner = null;
 					}
 
 					this.formatStyle13 = value;
@@ -226,7 +226,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle13.apj != this)
+				if (this.formatStyle13._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle13);
 				}
@@ -262,9 +262,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle14 != null && this.formatStyle14.apj == this)
+					if (this.formatStyle14 != null && this.formatStyle14._owner == this)
 					{
-						this.formatStyle14.apj = null;
+						this.formatStyle14._owner = null;
 					}
 					this.formatStyle14 = null;
 				}
@@ -279,16 +279,16 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
-						value.apj = this;
+						value._owner = this;
 					}
 
-					if (this.formatStyle14 != null && this.formatStyle14.apj == this)
+					if (this.formatStyle14 != null && this.formatStyle14._owner == this)
 					{
-						this.formatStyle14.apj = null;
+						this.formatStyle14._owner = null;
 					}
 					this.formatStyle14 = value;
 					TrackFormatStyle(this.formatStyle14);
@@ -322,7 +322,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle14.apj != this)
+				if (this.formatStyle14._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle14);
 				}
@@ -356,9 +356,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle1 != null && this.formatStyle1.apj == this)
+					if (this.formatStyle1 != null && this.formatStyle1._owner == this)
 					{
-						this.formatStyle1.apj = null;
+						this.formatStyle1._owner = null;
 					}
 					this.formatStyle1 = null;
 				}
@@ -373,17 +373,17 @@ namespace Janus.Web.GridEX
 					}
 					else 
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
 
-						value.apj = this;
+						value._owner = this;
 					}
 
-					if (this.formatStyle1 != null && this.formatStyle1.apj == this)
+					if (this.formatStyle1 != null && this.formatStyle1._owner == this)
 					{
-						this.formatStyle1.apj = null;
+						this.formatStyle1._owner = null;
 					}
 
 					this.formatStyle1 = value;
@@ -407,7 +407,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle1.apj != this)
+				if (this.formatStyle1._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle1);
 				}
@@ -690,9 +690,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle11 != null && this.formatStyle11.apj == this)
+					if (this.formatStyle11 != null && this.formatStyle11._owner == this)
 					{
-						this.formatStyle11.apj = null;
+						this.formatStyle11._owner = null;
 					}
 					this.formatStyle11 = null;
 				}
@@ -707,17 +707,17 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
 
-						value.apj = this;
+						value._owner = this;
 					}
 
-					if (this.formatStyle11 != null && this.formatStyle11.apj == this)
+					if (this.formatStyle11 != null && this.formatStyle11._owner == this)
 					{
-						this.formatStyle11.apj = null;
+						this.formatStyle11._owner = null;
 					}
 
 					this.formatStyle11 = value;
@@ -741,7 +741,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle11.apj != this)
+				if (this.formatStyle11._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle11);
 				}
@@ -778,9 +778,9 @@ namespace Janus.Web.GridEX
 			{
 				if (value == null)
 				{
-					if (this.formatStyle12 != null && this.formatStyle12.apj == this)
+					if (this.formatStyle12 != null && this.formatStyle12._owner == this)
 					{
-						this.formatStyle12.apj = null;
+						this.formatStyle12._owner = null;
 					}
 					this.formatStyle12 = null;
 				}
@@ -795,16 +795,16 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (value.apj != null)
+						if (value._owner != null)
 						{
 							throw new InvalidOperationException();
 						}
 
-						value.apj = this;
+						value._owner = this;
 					}
-					if (this.formatStyle12 != null && this.formatStyle12.apj == this)
+					if (this.formatStyle12 != null && this.formatStyle12._owner == this)
 					{
-						this.formatStyle12.apj = null;
+						this.formatStyle12._owner = null;
 					}
 
 					this.formatStyle12 = value;
@@ -828,7 +828,7 @@ namespace Janus.Web.GridEX
 				{
 					return -1;
 				}
-				if (this.formatStyle12.apj != this)
+				if (this.formatStyle12._owner != this)
 				{
 					return GridEX.FormatStyles.IndexOf(this.formatStyle12);
 				}

@@ -561,7 +561,7 @@ namespace Janus.Web.GridEX
 			int index;
 			if (this.formatStyle1 != null)
 			{
-				if (this.formatStyle1.apj == this)
+				if (this.formatStyle1._owner == this)
 				{
 					if (!this.formatStyle1.IsEmpty)
 					{
@@ -580,7 +580,7 @@ namespace Janus.Web.GridEX
 			int index2;
 			if (this.formatStyle4 != null)
 			{
-				if (this.formatStyle4.apj == this)
+				if (this.formatStyle4._owner == this)
 				{
 					if (!this.formatStyle4.IsEmpty)
 					{
@@ -599,7 +599,7 @@ namespace Janus.Web.GridEX
 			int index3;
 			if (this.formatStyle5 != null)
 			{
-				if (this.formatStyle5.apj == this)
+				if (this.formatStyle5._owner == this)
 				{
 					if (!this.formatStyle5.IsEmpty)
 					{
@@ -618,7 +618,7 @@ namespace Janus.Web.GridEX
 			int index4;
 			if (this.formatStyle6 != null)
 			{
-				if (this.formatStyle6.apj == this)
+				if (this.formatStyle6._owner == this)
 				{
 					if (!this.formatStyle6.IsEmpty)
 					{
@@ -637,7 +637,7 @@ namespace Janus.Web.GridEX
 			int index5;
 			if (this.formatStyle7 != null)
 			{
-				if (this.formatStyle7.apj == this)
+				if (this.formatStyle7._owner == this)
 				{
 					if (!this.formatStyle7.IsEmpty)
 					{
@@ -656,7 +656,7 @@ namespace Janus.Web.GridEX
 			int index6;
 			if (this.formatStyle8 != null)
 			{
-				if (this.formatStyle8.apj == this)
+				if (this.formatStyle8._owner == this)
 				{
 					if (!this.formatStyle8.IsEmpty)
 					{
@@ -675,7 +675,7 @@ namespace Janus.Web.GridEX
 			int index7;
 			if (this.formatStyle3 != null)
 			{
-				if (this.formatStyle3.apj == this)
+				if (this.formatStyle3._owner == this)
 				{
 					if (!this.formatStyle3.IsEmpty)
 					{
@@ -694,7 +694,7 @@ namespace Janus.Web.GridEX
 			int index8;
 			if (this.formatStyle9 != null)
 			{
-				if (this.formatStyle9.apj == this)
+				if (this.formatStyle9._owner == this)
 				{
 					if (!this.formatStyle9.IsEmpty)
 					{
@@ -713,7 +713,7 @@ namespace Janus.Web.GridEX
 			int index9;
 			if (this.formatStyle10 != null)
 			{
-				if (this.formatStyle10.apj == this)
+				if (this.formatStyle10._owner == this)
 				{
 					if (!this.formatStyle10.IsEmpty)
 					{
@@ -732,7 +732,7 @@ namespace Janus.Web.GridEX
 			int index10;
 			if (this.formatStyle2 != null)
 			{
-				if (this.formatStyle2.apj == this)
+				if (this.formatStyle2._owner == this)
 				{
 					if (!this.formatStyle2.IsEmpty)
 					{
@@ -751,7 +751,7 @@ namespace Janus.Web.GridEX
 			int index11;
 			if (this.formatStyle11 != null)
 			{
-				if (this.formatStyle11.apj == this)
+				if (this.formatStyle11._owner == this)
 				{
 					if (!this.formatStyle11.IsEmpty)
 					{
@@ -770,7 +770,7 @@ namespace Janus.Web.GridEX
 			int index12;
 			if (this.formatStyle12 != null)
 			{
-				if (this.formatStyle12.apj == this)
+				if (this.formatStyle12._owner == this)
 				{
 					if (!this.formatStyle12.IsEmpty)
 					{

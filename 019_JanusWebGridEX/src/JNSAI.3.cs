@@ -162,7 +162,7 @@ namespace Janus.Web.GridEX
             {
                 useUrl = this.sr.ResolveImageUrl(this.sr.DropDownButtonImage);
                 if (string.IsNullOrEmpty(useUrl))
-                    useUrl = this.sr.GetImageUrl(GridEX.DropDownButtonImageResource);
+                    useUrl = this.sr.bbf(GridEX.DropDownButtonImageResource);
 
                 renderWriter.AddAttribute(HtmlTextWriterAttribute.Src, useUrl);
             }
@@ -290,24 +290,24 @@ namespace Janus.Web.GridEX
         {
             GridEXValueListItemCollection conditions = new GridEXValueListItemCollection();
 
-            conditions.Add((int)FilterCondition.None, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionClear], this.sr.GetImageUrl("FilterConditionClear"));
-            conditions.Add((int)FilterCondition.Equal, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionEqual], this.sr.GetImageUrl("FilterConditionEqual"));
-            conditions.Add((int)FilterCondition.NotEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionNotEqual], this.sr.GetImageUrl("FilterConditionNotEqual"));
+            conditions.Add((int)FilterCondition.None, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionClear], this.sr.bbf("FilterConditionClear"));
+            conditions.Add((int)FilterCondition.Equal, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionEqual], this.sr.bbf("FilterConditionEqual"));
+            conditions.Add((int)FilterCondition.NotEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionNotEqual], this.sr.bbf("FilterConditionNotEqual"));
 
             if (column.ColumnType != ColumnType.CheckBox && column.DataTypeCode != TypeCode.Boolean)
             {
                 if (column.CompareTarget == ColumnCompareTarget.Text || column.DataTypeCode == System.TypeCode.String)
                 {
-                    conditions.Add((int)FilterCondition.BeginsWith, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionBeginsWith], this.sr.GetImageUrl("FilterConditionBeginsWith"));
-                    conditions.Add((int)FilterCondition.EndsWith, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionEndsWith], this.sr.GetImageUrl("FilterConditionEndsWith"));
-                    conditions.Add((int)FilterCondition.Contains, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionContains], this.sr.GetImageUrl("FilterConditionContains"));
+                    conditions.Add((int)FilterCondition.BeginsWith, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionBeginsWith], this.sr.bbf("FilterConditionBeginsWith"));
+                    conditions.Add((int)FilterCondition.EndsWith, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionEndsWith], this.sr.bbf("FilterConditionEndsWith"));
+                    conditions.Add((int)FilterCondition.Contains, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionContains], this.sr.bbf("FilterConditionContains"));
                 }
                 else
                 {
-                    conditions.Add((int)FilterCondition.GreaterThan, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionGreaterThan], this.sr.GetImageUrl("FilterConditionGreaterThan"));
-                    conditions.Add((int)FilterCondition.GreaterThanOrEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual], this.sr.GetImageUrl("FilterConditionGreaterThanOrEqual"));
-                    conditions.Add((int)FilterCondition.LessThan, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionLessThan], this.sr.GetImageUrl("FilterConditionLessThan"));
-                    conditions.Add((int)FilterCondition.LessThanOrEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionLessThanOrEqual], this.sr.GetImageUrl("FilterConditionLessThanOrEqual"));
+                    conditions.Add((int)FilterCondition.GreaterThan, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionGreaterThan], this.sr.bbf("FilterConditionGreaterThan"));
+                    conditions.Add((int)FilterCondition.GreaterThanOrEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionGreaterThanOrEqual], this.sr.bbf("FilterConditionGreaterThanOrEqual"));
+                    conditions.Add((int)FilterCondition.LessThan, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionLessThan], this.sr.bbf("FilterConditionLessThan"));
+                    conditions.Add((int)FilterCondition.LessThanOrEqual, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionLessThanOrEqual], this.sr.bbf("FilterConditionLessThanOrEqual"));
                 }
             }
             conditions.Add((int)FilterCondition.IsEmpty, this.sr.BuiltInTexts[GridEXBuiltInText.FilterRowConditionIsEmpty], String.Empty);

@@ -16,9 +16,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, "0");
 				
-					if (this.a().ParentTable != null)
+					if (this.ChildTable.ParentTable != null)
 					{
-						writer.AddAttribute("tableID", this.a().ParentTable.e());
+						writer.AddAttribute("tableID", this.ChildTable.ParentTable.e());
 					}
                     writer.AddAttribute("columnSetID", this.a().e());
 					if (row != null && row.ParentRow != null)
@@ -69,7 +69,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute("align", "right");
 			}
-			Array columnSets = this.a().ColumnSets.a();
+			Array columnSets = this.ChildTable.ColumnSets.a();
 			bool isFirst = true;
 			int totalWidth;
 			if (!this.a().e() || this.a().f())
@@ -199,7 +199,7 @@ namespace Janus.Web.GridEX
 				{
 					this.a().ct = row;
 					GridEXFormatStyle headerStyle = this.a().a()[this.a().e() + "/HEADER"];
-					if (this.a().c() == InheritableBoolean.True && this.a().CellLayoutMode == CellLayoutMode.UseColumnSets)
+					if (this.a().c() == InheritableBoolean.True && this.ChildTable.CellLayoutMode == CellLayoutMode.UseColumnSets)
 					{
 						b(writer, headerStyle, nested, row);
 					}
@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
 		{
 			this.a(writer, row, nested);
 			b(writer, row, nested);
-			if (this.a().ParentTable == null)
+			if (this.ChildTable.ParentTable == null)
 			{
 				this.tf = true;
 			}
@@ -231,21 +231,21 @@ namespace Janus.Web.GridEX
 
 		internal void h(HtmlTextWriter writer)
 		{
-			if (this.a().TotalRowPosition == TotalRowPosition.BottomFixed && this.a().n())
+			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.a().n())
 			{
-				this.a(writer, this.a().GetTotalRow(), InternalGridEXObjectType.TotalRow);
+				this.a(writer, this.Grid.GetTotalRow(), InternalGridEXObjectType.TotalRow);
 			}
 		}
 
 		internal void i(HtmlTextWriter writer)
 		{
-			if (this.a().FilterMode != FilterMode.None && this.a().ParentTable == null || (this.a().ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow))
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null || (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow))
 			{
-				if (this.a().FilterMode != FilterMode.None && this.a().ParentTable == null)
+				if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 				{
-					b(writer, this.a().FilterRow, InternalGridEXObjectType.FilterRow);
+					b(writer, this.Grid.FilterRow, InternalGridEXObjectType.FilterRow);
 				}
-				if (this.a().ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow)
+				if (this.ChildTable.ParentTable == null && this.a().g() && this.a().a() == NewRowPosition.TopRow)
 				{
 					b(writer, this.a().b(), InternalGridEXObjectType.NewRecord);
 				}
@@ -291,7 +291,7 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Left, Unit.Pixel(0).ToString());
 			}
-			if (!this.a().Hierarchical && this.a().ParentTable == null && this.a().Groups.Count == 0 && this.a().b())
+			if (!this.Grid.Hierarchical && this.ChildTable.ParentTable == null && this.ChildTable.Groups.Count == 0 && this.a().b())
 			{
 				writer.AddStyleAttribute("border-collapse", "collapse");
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}tc", new object[]
@@ -323,7 +323,7 @@ namespace Janus.Web.GridEX
 				separatorStyle.Appearance = Appearance.RaisedLight;
 				if (this.a().n())
 				{
-					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.TopRowSeparator]);
+					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 				}
 				else if (this.a().o())
 				{
@@ -376,11 +376,11 @@ namespace Janus.Web.GridEX
 
 		internal void k(HtmlTextWriter writer)
 		{
-			if (this.a().ParentTable == null && this.a().ChildTables.Count == 0 || (this.a().ParentTable == null && !this.a().Hierarchical))
+			if (this.ChildTable.ParentTable == null && this.ChildTable.ChildTables.Count == 0 || (this.ChildTable.ParentTable == null && !this.Grid.Hierarchical))
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-				int indent = this.a().HierarchyLevel * 18 + 4;
+				int indent = this.ChildTable.HierarchyLevel * 18 + 4;
 				writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
 				writer.AddStyleAttribute("border-color", "Black;");
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -389,7 +389,7 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 				writer.RenderBeginTag(HtmlTextWriterTag.Table);
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-				for (int groupCount = this.a().Groups.Count, index = 0; index < groupCount; index++)
+				for (int groupCount = this.ChildTable.Groups.Count, index = 0; index < groupCount; index++)
 				{
 					if (index > 0)
 					{
@@ -406,7 +406,7 @@ namespace Janus.Web.GridEX
 						writer.RenderEndTag();
 						writer.RenderEndTag();
 					}
-					GridEXGroup group = this.a().Groups[index];
+					GridEXGroup group = this.ChildTable.Groups[index];
 					group.a(writer);
 				}
 				writer.RenderEndTag();
@@ -416,11 +416,11 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				if (this.a().Groups.Count > 0 || (this.a().Hierarchical && this.a().y()))
+				if (this.ChildTable.Groups.Count > 0 || (this.Grid.Hierarchical && this.a().y()))
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Id, this.a().e());
 					writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-					int indent = this.a().HierarchyLevel * 18 + 4;
+					int indent = this.ChildTable.HierarchyLevel * 18 + 4;
 					writer.AddStyleAttribute("border-style", string.Format("none solid none solid;padding-{0}px", indent));
 					writer.AddStyleAttribute("border-color", "Black;");
 					writer.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -437,7 +437,7 @@ namespace Janus.Web.GridEX
 						headerStyle.Appearance = Appearance.Custom;
 						if (this.a().n())
 						{
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.Grid.SchemeItems[GridEXSchemeItem.GroupHeaderTable]);
 						}
 						else if (this.a().p())
 						{
@@ -477,18 +477,18 @@ namespace Janus.Web.GridEX
 						writer.RenderEndTag();
 						writer.Write("&nbsp;");
 					}
-					if (useScheme && this.a().Caption.Length == 0)
+					if (useScheme && this.ChildTable.Caption.Length == 0)
 					{
 						writer.Write("&nbsp;");
 					}
 					else
 					{
-						writer.Write(this.a().Caption);
+						writer.Write(this.ChildTable.Caption);
 					}
 					writer.RenderEndTag();
 					writer.RenderEndTag();
 					writer.WriteLine();
-					foreach (GridEXGroup group in this.a().Groups)
+					foreach (GridEXGroup group in this.ChildTable.Groups)
 					{
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 						writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "top");
@@ -510,9 +510,9 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 					writer.RenderEndTag();
 				}
-				if (this.a().Hierarchical)
+				if (this.Grid.Hierarchical)
 				{
-					foreach (GridEXTable childTable in this.a().ChildTables)
+					foreach (GridEXTable childTable in this.ChildTable.ChildTables)
 					{
 						childTable.a().k(writer);
 					}
@@ -582,9 +582,9 @@ namespace Janus.Web.GridEX
 			{
 				writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().g());
 			}
-			if (!string.IsNullOrEmpty(this.a().PreviewRowExpandableToolTip))
+			if (!string.IsNullOrEmpty(this.ChildTable.PreviewRowExpandableToolTip))
 			{
-				writer.AddAttribute(HtmlTextWriterAttribute.Title, this.a().PreviewRowExpandableToolTip);
+				writer.AddAttribute(HtmlTextWriterAttribute.Title, this.ChildTable.PreviewRowExpandableToolTip);
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Img);
 			writer.RenderEndTag();
@@ -608,7 +608,7 @@ namespace Janus.Web.GridEX
 			{
 				headerStyle = new GridEXFormatStyle(this.a().d());
 			}
-			this.a(writer, headerStyle, this.a().ParentTable != null, headerType, row);
+			this.a(writer, headerStyle, this.ChildTable.ParentTable != null, headerType, row);
 		}
 	}
 }

@@ -48,7 +48,7 @@ namespace Janus.Web.GridEX
 
             if (this.a().b())
             {
-                if ((this.a().Group.Index > 0) || ((this.a().ParentTable != null)))
+                if ((this.Row.Group.Index > 0) || ((this.Row.Table.ParentTable != null)))
                 {
                     writer.AddStyleAttribute("MARGIN-LEFT", "-1px");
                 }
@@ -58,13 +58,13 @@ namespace Janus.Web.GridEX
 
 			indent = this.a().d();
 
-			if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-				innerRowsMarginLef = (((JanusCollectionBase) this.a().Groups).Count - 1) * JNSAW.ayr(this.a().GroupIndent);
+			if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+				innerRowsMarginLef = (((JanusCollectionBase) this.Row.Table.Groups).Count - 1) * JNSAW.ayr(this.GridEX.GroupIndent);
 			else
-				innerRowsMarginLef = ((JanusCollectionBase) this.a().Groups).Count * JNSAW.ayr(this.a().GroupIndent);
+				innerRowsMarginLef = ((JanusCollectionBase) this.Row.Table.Groups).Count * JNSAW.ayr(this.GridEX.GroupIndent);
 
-			if (this.a().Group.Index != 0)
-				innerRowsMarginLef -= this.a().Group.Index * JNSAW.ayr(this.a().GroupIndent);
+			if (this.Row.Group.Index != 0)
+				innerRowsMarginLef -= this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
 
 			if (!this.a().e() || this.a().f())
 			{
@@ -86,7 +86,7 @@ namespace Janus.Web.GridEX
 
 					if ((vb.ParentRow != null) && (vb.ParentRow.RowType == RowType.Record))
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.a().Indent.ToString());
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
@@ -158,7 +158,7 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 
-			if (this.a().Selected)
+			if (this.Row.Selected)
 				writer.AddAttribute(HtmlTextWriterAttribute.Class, b().ClassName);
 			else if ((this.a().v()) || ((!this.a().b()) && (!this.a().d())))
 				this.a().AddDesignStyleAttributes(writer);
@@ -186,18 +186,18 @@ namespace Janus.Web.GridEX
 
 			writer.RenderBeginTag(HtmlTextWriterTag.Table);
 			writer.RenderBeginTag(HtmlTextWriterTag.Colgroup);
-			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(this.a().GroupIndent)).ToString());
+			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(JNSAW.ayr(this.GridEX.GroupIndent)).ToString());
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
 			writer.RenderEndTag();
 
-			width = (innerRowsMarginLef + indent) - JNSAW.ayr(this.a().GroupIndent) + (this.a().RenderGroupRowsInStrictMode ? this.a().atm(this.a().Group.Index) : 0);
+			width = (innerRowsMarginLef + indent) - JNSAW.ayr(this.GridEX.GroupIndent) + (this.GridEX.RenderGroupRowsInStrictMode ? this.a().atm(this.Row.Group.Index) : 0);
 			writer.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(width).ToString());
 
-			if (this.a().Group.Index != 0)
+			if (this.Row.Group.Index != 0)
 			{
-				groupOffset = this.a().Group.Index * JNSAW.ayr(this.a().GroupIndent);
+				groupOffset = this.Row.Group.Index * JNSAW.ayr(this.GridEX.GroupIndent);
 				if (this.a().e())
-					groupOffset += this.a().RenderGroupRowsInStrictMode ? this.a().b(this.a().Group.Index) : 0;
+					groupOffset += this.GridEX.RenderGroupRowsInStrictMode ? this.a().b(this.Row.Group.Index) : 0;
 				writer.AddAttribute("MARGIN-LEFT", groupOffset.ToString());
 			}
 			writer.RenderBeginTag(HtmlTextWriterTag.Col);
@@ -215,19 +215,19 @@ namespace Janus.Web.GridEX
 				}
 				writer.RenderBeginTag(HtmlTextWriterTag.Tr);
 
-				if (this.a().ChildLoadingMode == ChildLoadingMode.OnPageLoad)
+				if (this.GridEX.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
 					writer.AddAttribute(HtmlTextWriterAttribute.Name, "GR");
 
 
 				if (blockedChildren)
 				{
 					srcImage = string.Empty;
-					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, this.a().GroupIndent.ToString());
+					writer.AddStyleAttribute(HtmlTextWriterStyle.Width, this.GridEX.GroupIndent.ToString());
 
 					if (this.a().p())
 					{
 						groupHeaderActionStyle = new GridEXFormatStyle();
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
 							a().a().a(groupHeaderActionStyle, GridEXSchemeElement.GroupHeaderAction);
@@ -235,23 +235,23 @@ namespace Janus.Web.GridEX
 					}
 					else if (this.a().n())
 					{
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-							srcImage = this.a().SchemeItems[GridEXSchemeItem.GroupHeaderActionOutlook2003];
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							srcImage = this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionOutlook2003];
 						else
-							srcImage = this.a().SchemeItems[GridEXSchemeItem.GroupHeaderAction];
+							srcImage = this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderAction];
 					}
 					else
 					{
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderActionOutlook2003);
 						else
 							srcImage = this.a().a().a(GridEXSchemeElement.GroupHeaderAction);
 					}
 
-					if ((this.a().Expanded == false) && (this.a().GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
+					if ((this.Row.Expanded == false) && (this.GridEX.GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003))
 					{
 						if (this.a().n())
-							srcImage += " " + this.a().SchemeItems[GridEXSchemeItem.GroupHeaderActionJunction];
+							srcImage += " " + this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderActionJunction];
 						else
 						{
 							groupHeaderActionJunctionStyle = new GridEXFormatStyle();
@@ -269,7 +269,7 @@ namespace Janus.Web.GridEX
 					groupStyles.a(writer);
 				else
 				{
-					if (this.a().Expanded)
+					if (this.Row.Expanded)
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Class, groupStyles.c());
 						if (groupStyles.anx.Z())
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX
 
 				if ((this.a().ExpandableGroups == InheritableBoolean.True) && (this.a().b()))
 				{
-					if (this.a().Expanded)
+					if (this.Row.Expanded)
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
 					else
 						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
@@ -299,9 +299,9 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
 
 				writer.RenderBeginTag(HtmlTextWriterTag.Td);
-				if ((this.a().ChildLoadingMode == ChildLoadingMode.OnDemand) || (!this.a().b()))
+				if ((this.GridEX.ChildLoadingMode == ChildLoadingMode.OnDemand) || (!this.a().b()))
 				{
-					switch (this.a().GroupRowVisualStyle)
+					switch (this.GridEX.GroupRowVisualStyle)
 					{
 						default:
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
@@ -310,7 +310,7 @@ namespace Janus.Web.GridEX
 					}
 
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 0px 0px 0px");
-					if ((!((this.a().o()) || (this.a().p()))) && (this.a().Expanded == true))
+					if ((!((this.a().o()) || (this.a().p()))) && (this.Row.Expanded == true))
 					{
 						if (!groupStyles.anx.Z())
 						{
@@ -323,16 +323,16 @@ namespace Janus.Web.GridEX
 					{
 						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 
-						if (this.a().GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003)
+						if (this.GridEX.GroupRowVisualStyle != GroupRowVisualStyle.Outlook2003)
 							writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
 
-						if (this.a().Expanded)
+						if (this.Row.Expanded)
 						{
-							if ((this.a().GroupCollapseImage.Length == 0) && (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
+							if ((this.GridEX.GroupCollapseImage.Length == 0) && (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
 							else
 							{
-								srcImgClientFilter = this.a().GroupCollapseImage;
+								srcImgClientFilter = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -351,11 +351,11 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if ((this.a().GroupExpandImage.Length == 0) && (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
+							if ((this.GridEX.GroupExpandImage.Length == 0) && (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
 							else
 							{
-								srcImgClientFilter2 = this.a().GroupExpandImage;
+								srcImgClientFilter2 = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -380,7 +380,7 @@ namespace Janus.Web.GridEX
 					{
 						if (!this.a().b())
 						{
-							if (this.a().Expanded)
+							if (this.Row.Expanded)
 								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("COLLAPSE"));
 							else
 								writer.AddAttribute(HtmlTextWriterAttribute.Onclick, this.a("EXPAND"));
@@ -392,28 +392,28 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "middle");
 
-						if (this.a().Expanded)
+						if (this.Row.Expanded)
 						{
-							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
 							else
 							{
-								if (this.a().GroupCollapseImage.Length == 0)
+								if (this.GridEX.GroupCollapseImage.Length == 0)
 									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().h());
 								else
-									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().GroupCollapseImage);
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.GroupCollapseImage);
 							}
 						}
 						else
 						{
-							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
 							else
 							{
-								if (this.a().GroupExpandImage.Length == 0)
+								if (this.GridEX.GroupExpandImage.Length == 0)
 									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().j());
 								else
-									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().GroupExpandImage);
+									writer.AddAttribute(HtmlTextWriterAttribute.Src, this.GridEX.GroupExpandImage);
 							}
 						}
 
@@ -433,13 +433,13 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
 
-						if ((this.a().ChildLoadingMode == ChildLoadingMode.OnPageLoad) && (this.a().Expanded))
+						if ((this.GridEX.ChildLoadingMode == ChildLoadingMode.OnPageLoad) && (this.Row.Expanded))
 						{
-							if ((this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.a().GroupCollapseImage.Length == 0))
+							if ((this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.GridEX.GroupCollapseImage.Length == 0))
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
 							else
 							{
-								srcImage = this.a().GroupCollapseImage;
+								srcImage = this.GridEX.GroupCollapseImage;
 								if (srcImage.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -458,11 +458,11 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if ((this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.a().GroupExpandImage.Length == 0))
+							if ((this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003) && (this.GridEX.GroupExpandImage.Length == 0))
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
 							else
 							{
-								srcImgClientFilter = this.a().GroupExpandImage;
+								srcImgClientFilter = this.GridEX.GroupExpandImage;
 								if (srcImgClientFilter.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -493,13 +493,13 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 						writer.AddAttribute(HtmlTextWriterAttribute.Align, "bottom");
 
-						if (this.a().Expanded)
+						if (this.Row.Expanded)
 						{
-							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().i());
 							else
 							{
-								srcImgClientFilter2 = this.a().GroupCollapseImage;
+								srcImgClientFilter2 = this.GridEX.GroupCollapseImage;
 								if (srcImgClientFilter2.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -518,11 +518,11 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+							if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								writer.AddAttribute(HtmlTextWriterAttribute.Src, this.a().k());
 							else
 							{
-								srcImageAndDesigner = this.a().GroupExpandImage;
+								srcImageAndDesigner = this.GridEX.GroupExpandImage;
 								if (srcImageAndDesigner.Length == 0)
 								{
 									if ((this.a().o()) || (this.a().p()))
@@ -556,7 +556,7 @@ namespace Janus.Web.GridEX
 					if (this.a().p())
 					{
 						groupHeaderActionStyle2 = new GridEXFormatStyle();
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
 							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChild);
 						else
 							a().a().a(groupHeaderActionStyle2, GridEXSchemeElement.GroupHeaderChildOutlook2003);
@@ -564,14 +564,14 @@ namespace Janus.Web.GridEX
 					}
 					else if (this.a().n())
 					{
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderChild]);
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderChild]);
 						else
-							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().SchemeItems[GridEXSchemeItem.GroupHeaderChildOutlook2003]);
+							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.GridEX.SchemeItems[GridEXSchemeItem.GroupHeaderChildOutlook2003]);
 					}
 					else
 					{
-						if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Standard)
+						if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Standard)
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChild));
 						else
 							writer.AddAttribute(HtmlTextWriterAttribute.Class, this.a().a().a(GridEXSchemeElement.GroupHeaderChildOutlook2003));
@@ -616,21 +616,21 @@ namespace Janus.Web.GridEX
 					writer.AddAttribute(HtmlTextWriterAttribute.Align, "center");
 
 					writer.AddAttribute(HtmlTextWriterAttribute.Type, "checkbox");
-					if (this.a().IsChecked)
+					if (this.Row.IsChecked)
 						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 
 					if (JanusClient.SupportsUpLevelScripts(this.a()))
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.a().ClientID, this.a().GetRecordCount()));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.a().ClientID, this.Row.GetRecordCount()));
 
 					writer.RenderBeginTag(HtmlTextWriterTag.Input);
 					writer.RenderEndTag();
 				}
 
-				strAlign = this.a(this.a().GroupIndent);
+				strAlign = this.a(this.GridEX.GroupIndent);
 				if (strAlign.Length > 0)
 					writer.Write(strAlign);
 
-				writer.Write(this.a().Group.GroupPrefix);
+				writer.Write(this.Row.Group.GroupPrefix);
 				writer.Write("&nbsp;");
 
 				strBorder = this.a().a();
@@ -646,26 +646,26 @@ namespace Janus.Web.GridEX
 					writer.Write("&nbsp;");
 				}
 
-				writer.Write(this.a().GroupCaption);
+				writer.Write(this.Row.GroupCaption);
 				writer.Write("&nbsp;");
 
-				if (this.a().ShowGroupConditionCount)
+				if (this.Row.Table.ShowGroupConditionCount)
 				{
-					count = this.a().GroupConditionCount;
+					count = this.Row.GroupConditionCount;
 					if (count > 0)
 					{
-						writer.Write(String.Format("{0}{1}", count, this.a().GroupConditionCountTitle));
+						writer.Write(String.Format("{0}{1}", count, this.Row.Table.GroupConditionCountTitle));
 						writer.Write("&nbsp;");
 					}
 				}
 
-				if (this.a().CompleteGroupInfo != GroupInfo.None || this.a().BrokenGroupInfo != GroupInfo.None)
+				if (this.Row.Table.CompleteGroupInfo != GroupInfo.None || this.Row.Table.BrokenGroupInfo != GroupInfo.None)
 				{
-					if ((this.a().CompleteGroupInfo != GroupInfo.None) && (this.a().f()))
+					if ((this.Row.Table.CompleteGroupInfo != GroupInfo.None) && (this.a().f()))
 					{
-						if (this.a().CompleteGroupInfo == GroupInfo.Count)
+						if (this.Row.Table.CompleteGroupInfo == GroupInfo.Count)
 						{
-							infoProperties = this.a().GroupCountInfoText.Split('|');
+							infoProperties = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoProperties.Length == 2)
 							{
 								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.a().a(this.a(), this.a().w()), infoProperties[1]));
@@ -673,18 +673,18 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							infoRangeProperties = this.a().GroupRangeInfoText.Split('|');
+							infoRangeProperties = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangeProperties.Length == 4)
 							{
 								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.a().a(this.a(), this.a().w()), infoRangeProperties[2], infoRangeProperties[3]));
 							}
 						}
 					}
-					else if ((this.a().BrokenGroupInfo != GroupInfo.None) && (this.a().e()))
+					else if ((this.Row.Table.BrokenGroupInfo != GroupInfo.None) && (this.a().e()))
 					{
-						if (this.a().BrokenGroupInfo == GroupInfo.Count)
+						if (this.Row.Table.BrokenGroupInfo == GroupInfo.Count)
 						{
-							infoPropertiesImags = this.a().GroupCountInfoText.Split('|');
+							infoPropertiesImags = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoPropertiesImags.Length == 2)
 							{
 								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.a().a(this.a(), this.a().w()), infoPropertiesImags[1]));
@@ -692,10 +692,10 @@ namespace Janus.Web.GridEX
 						}
 						else
 						{
-							infoRangePropertiesImgs = this.a().GroupRangeInfoText.Split('|');
+							infoRangePropertiesImgs = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangePropertiesImgs.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.a().bga(), infoRangePropertiesImgs[1], this.a().bgc(), infoRangePropertiesImgs[2], this.a().GetRecordCount(this.a()), infoRangePropertiesImgs[3]));
+								writer.Write(String.Format("{0}{1}{2}{3}{4}{5}{6}", infoRangePropertiesImgs[0], this.a().bga(), infoRangePropertiesImgs[1], this.a().bgc(), infoRangePropertiesImgs[2], this.Row.GetRecordCount(this.a()), infoRangePropertiesImgs[3]));
 							}
 						}
 					}

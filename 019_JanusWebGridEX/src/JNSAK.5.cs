@@ -19,12 +19,12 @@ namespace Janus.Web.GridEX
 				return;
 			}
 			GridEXFormatStyle formatStyle = this.a().a();
-			if (this.a().PreviewRow)
+			if (this.Row.Table.PreviewRow)
 			{
-				bool flag = this.a().Selected;
+				bool flag = this.Row.Selected;
 				this.AddAttributesToRender(z);
 				z.RenderBeginTag(HtmlTextWriterTag.Tr);
-				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX
 					if (this.a().AllowColWidthResize)
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
-						if (!this.a().e() && (!this.a().Hierarchical || this.a().HierarchicalMode == HierarchicalMode.UseChildTables))
+						if (!this.a().e() && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
 							z.AddStyleAttribute(HtmlTextWriterStyle.Width, this.d().ToString());
 						}
@@ -88,7 +88,7 @@ namespace Janus.Web.GridEX
 							}
 						}
 					}
-					if (this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+					if (this.Row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
@@ -99,7 +99,7 @@ namespace Janus.Web.GridEX
 						if (this.a().f() == InheritableBoolean.True)
 						{
 							int num = -1;
-							if (this.a().PreviewRow)
+							if (this.Row.Table.PreviewRow)
 							{
 								num = this.a().b(RowHeaderType.RowWithPreview, null);
 							}
@@ -114,7 +114,7 @@ namespace Janus.Web.GridEX
 							z.RenderBeginTag(HtmlTextWriterTag.Col);
 							z.RenderEndTag();
 						}
-						if (this.a().ExpandablePreviewRows)
+						if (this.Row.Table.ExpandablePreviewRows)
 						{
 							z.AddAttribute(HtmlTextWriterAttribute.Type, "NUMBER");
 							z.AddAttribute(HtmlTextWriterAttribute.Width, Unit.Pixel(18).ToString());
@@ -152,7 +152,7 @@ namespace Janus.Web.GridEX
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Height, "2px");
 					}
-					if (this.a().PreviewRow)
+					if (this.Row.Table.PreviewRow)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Type, 4.ToString());
 					}
@@ -192,7 +192,7 @@ namespace Janus.Web.GridEX
 					{
 						this.b(z);
 					}
-					if (this.a().PreviewRow)
+					if (this.Row.Table.PreviewRow)
 					{
 						z.AddAttribute(HtmlTextWriterAttribute.Type, 4.ToString());
 					}
@@ -201,7 +201,7 @@ namespace Janus.Web.GridEX
 				}
 				if (this.a().f() == InheritableBoolean.True)
 				{
-					if (this.a().PreviewRow)
+					if (this.Row.Table.PreviewRow)
 					{
 						this.a().drawHeaderElement(z, RowHeaderType.RowWithPreview, this.a());
 					}
@@ -210,11 +210,11 @@ namespace Janus.Web.GridEX
 						this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
 					}
 				}
-				if (this.a().ExpandablePreviewRows)
+				if (this.Row.Table.ExpandablePreviewRows)
 				{
-					if (this.a().PreviewRow)
+					if (this.Row.Table.PreviewRow)
 					{
-						this.a().c(z, this.a().PreviewRowVisible);
+						this.a().c(z, this.Row.PreviewRowVisible);
 					}
 					else
 					{
@@ -223,7 +223,7 @@ namespace Janus.Web.GridEX
 				}
 				if (this.a().o())
 				{
-					GridEXColumnSetCollection columnSets = this.a().ColumnSets;
+					GridEXColumnSetCollection columnSets = this.Row.Table.ColumnSets;
 					IEnumerator enumerator = columnSets.a().GetEnumerator();
 					try
 					{
@@ -240,10 +240,10 @@ namespace Janus.Web.GridEX
 								{
 									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current.Width.ToString());
 								}
-								width = this.a().ColumnSetRowHeight;
+								width = this.Row.Table.ColumnSetRowHeight;
 								if (!width.IsEmpty)
 								{
-									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 								}
 								z.RenderBeginTag(HtmlTextWriterTag.Td);
 								this.a(current, z, formatStyle);
@@ -275,7 +275,7 @@ namespace Janus.Web.GridEX
 					this.j(z, formatStyle);
 				}
 				z.RenderEndTag();
-				if (this.a().PreviewRow)
+				if (this.Row.Table.PreviewRow)
 				{
 					z.AddAttribute(HtmlTextWriterAttribute.Type, 6.ToString());
 					if (flag)
@@ -306,7 +306,7 @@ namespace Janus.Web.GridEX
 						z.AddAttribute(HtmlTextWriterAttribute.Alt, "0");
 					}
 					this.d(z);
-					if (!this.a().PreviewRowVisible)
+					if (!this.Row.PreviewRowVisible)
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 					}
@@ -328,16 +328,16 @@ namespace Janus.Web.GridEX
 						{
 							z.RenderBeginTag(HtmlTextWriterTag.Colgroup);
 							z.AddAttribute(HtmlTextWriterAttribute.Width, this.a().c().ToString());
-							if (this.a().ParentRow != null && this.a().ParentRow.RowType == RowType.GroupHeader)
+							if (this.Row.ParentRow != null && this.Row.ParentRow.RowType == RowType.GroupHeader)
 							{
 								int num2 = 0;
-								if (this.a().GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
+								if (this.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
 								{
-									num2 = (this.a().Groups.Count - 1) * JNSAW.ayr(this.a().GroupIndent);
+									num2 = (this.Row.Table.Groups.Count - 1) * JNSAW.ayr(this.GridEX.GroupIndent);
 								}
 								else
 								{
-									num2 = this.a().Groups.Count * JNSAW.ayr(this.a().GroupIndent);
+									num2 = this.Row.Table.Groups.Count * JNSAW.ayr(this.GridEX.GroupIndent);
 								}
 								if (num2 != 0)
 								{
@@ -359,7 +359,7 @@ namespace Janus.Web.GridEX
 					if (!this.a().o())
 					{
 						int num3 = (int)this.a().a().a()["ColumnCount"];
-						if (this.a().ExpandablePreviewRows)
+						if (this.Row.Table.ExpandablePreviewRows)
 						{
 							num3++;
 						}
@@ -384,13 +384,13 @@ namespace Janus.Web.GridEX
 					}
 					z.AddStyleAttribute(HtmlTextWriterStyle.Display, "block");
 					z.RenderBeginTag(HtmlTextWriterTag.Span);
-					if (this.a().PreviewRowTemplate != null)
+					if (this.Row.PreviewRowTemplate != null)
 					{
-						this.a().PreviewRowTemplate.RenderControl(z);
+						this.Row.PreviewRowTemplate.RenderControl(z);
 					}
 					else
 					{
-						z.Write(this.a().PreviewRowText);
+						z.Write(this.Row.PreviewRowText);
 					}
 					z.RenderEndTag();
 					z.RenderEndTag();
@@ -402,7 +402,7 @@ namespace Janus.Web.GridEX
 					}
 					z.RenderEndTag();
 				}
-				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.RenderEndTag();
 					z.RenderEndTag();
@@ -415,10 +415,10 @@ namespace Janus.Web.GridEX
 			}
 			else
 			{
-				bool flag2 = this.a().Selected;
+				bool flag2 = this.Row.Selected;
 				this.AddAttributesToRender(z);
 				z.RenderBeginTag(HtmlTextWriterTag.Tr);
-				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0");
 					z.RenderBeginTag(HtmlTextWriterTag.Td);
@@ -428,7 +428,7 @@ namespace Janus.Web.GridEX
 					if (this.a().AllowColWidthResize)
 					{
 						z.AddStyleAttribute("table-layout", "fixed");
-						if ((!this.a().e() || this.a().f()) && (!this.a().Hierarchical || this.a().HierarchicalMode == HierarchicalMode.UseChildTables))
+						if ((!this.a().e() || this.a().f()) && (!this.GridEX.Hierarchical || this.Row.Table.HierarchicalMode == HierarchicalMode.UseChildTables))
 						{
 							z.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
 						}
@@ -479,7 +479,7 @@ namespace Janus.Web.GridEX
 							}
 						}
 					}
-					if (this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+					if (this.Row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 					{
 						z.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 					}
@@ -490,7 +490,7 @@ namespace Janus.Web.GridEX
 						if (this.a().f() == InheritableBoolean.True)
 						{
 							int num4 = -1;
-							if (this.a().PreviewRow)
+							if (this.Row.Table.PreviewRow)
 							{
 								num4 = this.a().b(RowHeaderType.RowWithPreview, null);
 							}
@@ -575,13 +575,13 @@ namespace Janus.Web.GridEX
 				{
 					this.a().drawHeaderElement(z, RowHeaderType.Row, this.a());
 				}
-				if (this.a().PreviewRow && this.a().ExpandablePreviewRows && this.a().PreviewRow)
+				if (this.Row.Table.PreviewRow && this.Row.Table.ExpandablePreviewRows && this.Row.Table.PreviewRow)
 				{
 					this.a().c(z, false);
 				}
 				if (this.a().o())
 				{
-					GridEXColumnSetCollection columnSets2 = this.a().ColumnSets;
+					GridEXColumnSetCollection columnSets2 = this.Row.Table.ColumnSets;
 					IEnumerator enumerator2 = columnSets2.a().GetEnumerator();
 					try
 					{
@@ -597,10 +597,10 @@ namespace Janus.Web.GridEX
 								{
 									z.AddStyleAttribute(HtmlTextWriterStyle.Width, current2.Width.ToString());
 								}
-								width2 = this.a().ColumnSetRowHeight;
+								width2 = this.Row.Table.ColumnSetRowHeight;
 								if (!width2.IsEmpty)
 								{
-									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+									z.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 								}
 								z.RenderBeginTag(HtmlTextWriterTag.Td);
 								this.a(current2, z, formatStyle);
@@ -631,7 +631,7 @@ namespace Janus.Web.GridEX
 				{
 					this.j(z, formatStyle);
 				}
-				if (this.vb.ParentRow != null || this.a().Hierarchical)
+				if (this.vb.ParentRow != null || this.GridEX.Hierarchical)
 				{
 					z.RenderEndTag();
 					z.RenderEndTag();

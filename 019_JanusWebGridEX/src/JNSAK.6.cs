@@ -15,11 +15,11 @@ namespace Janus.Web.GridEX
 				return;
 			}
 			GridEXFormatStyle formatStyle = this.a().a();
-			bool selected = this.a().Selected;
+			bool selected = this.Row.Selected;
 			this.AddAttributesToRender(writer);
 			writer.RenderBeginTag(HtmlTextWriterTag.Tr);
-			bool nested = (vb.ParentRow != null || this.a().Hierarchical || (this.a().ParentTable == null && this.a().Groups.Count > 0)) && (this.a().ParentTable != null || !this.a().n() || this.a().TotalRowPosition != TotalRowPosition.BottomFixed);
-			bool fixedBottomTotal = this.a().ParentTable == null && this.a().Groups.Count > 0 && this.a().n() && this.a().TotalRowPosition == TotalRowPosition.BottomFixed;
+			bool nested = (vb.ParentRow != null || this.GridEX.Hierarchical || (this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0)) && (this.Row.Table.ParentTable != null || !this.a().n() || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed);
+			bool fixedBottomTotal = this.Row.Table.ParentTable == null && this.Row.Table.Groups.Count > 0 && this.a().n() && this.GridEX.TotalRowPosition == TotalRowPosition.BottomFixed;
 			if(nested || fixedBottomTotal)
 			{
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
@@ -43,9 +43,9 @@ namespace Janus.Web.GridEX
 					if(!this.a().e())
 					{
 						int width = this.d();
-						if(this.a().ParentRow != null)
+						if(this.Row.ParentRow != null)
 						{
-							width += JNSAW.ayr(this.a().Indent);
+							width += JNSAW.ayr(this.GridEX.Indent);
 						}
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.d()).ToString());
 					}
@@ -57,7 +57,7 @@ namespace Janus.Web.GridEX
 					this.j(writer);
 					if(vb.ParentRow != null)
 					{
-						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.a().Indent.ToString());
+						writer.AddAttribute(HtmlTextWriterAttribute.Width, this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
@@ -107,7 +107,7 @@ namespace Janus.Web.GridEX
 						writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(this.a().c()).ToString());
 					}
 				}
-				if(this.a().CellLayoutMode == CellLayoutMode.UseColumns)
+				if(this.Row.Table.CellLayoutMode == CellLayoutMode.UseColumns)
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, global::a.asl("ᓌᓘᓕᓕᓊᓙᓜᓎ"));
 				}
@@ -181,13 +181,13 @@ namespace Janus.Web.GridEX
 			{
 				this.a().a(writer, RowHeaderType.TotalRow);
 			}
-			if(this.a().ExpandablePreviewRows && this.a().Groups != null && this.a().Groups.Count == 0)
+			if(this.Row.Table.ExpandablePreviewRows && this.Row.Table.Groups != null && this.Row.Table.Groups.Count == 0)
 			{
 				this.a().l(writer);
 			}
 			if(this.a().o())
 			{
-				Array columnSets = this.a().ColumnSets.a();
+				Array columnSets = this.Row.Table.ColumnSets.a();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -199,9 +199,9 @@ namespace Janus.Web.GridEX
 						{
 							writer.AddStyleAttribute(HtmlTextWriterStyle.Width, columnSet.Width.ToString());
 						}
-						if(!this.a().ColumnSetRowHeight.IsEmpty)
+						if(!this.Row.Table.ColumnSetRowHeight.IsEmpty)
 						{
-							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, this.a().ColumnSetRowHeight.ToString());
+							writer.AddStyleAttribute(HtmlTextWriterStyle.Height, this.Row.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.RenderBeginTag(HtmlTextWriterTag.Td);
 						this.a(columnSet, writer, formatStyle);
@@ -234,9 +234,9 @@ namespace Janus.Web.GridEX
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.TotalRow)).ToString());
 			this.a(writer, formatStyle);
-			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
-				if(this.a().Selected)
+				if(this.Row.Selected)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
@@ -265,7 +265,7 @@ namespace Janus.Web.GridEX
 				writer.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 			}
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.GroupHeader)).ToString());
-			if(this.a().Expanded)
+			if(this.Row.Expanded)
 			{
 				writer.AddAttribute(global::a.asl("ᓜᓝᓊᓝᓞᓜ"), global::a.asl("ᒚ"));
 			}
@@ -275,9 +275,9 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.FilterRow)).ToString());
-			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
-				if(this.a().Selected)
+				if(this.Row.Selected)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
@@ -293,9 +293,9 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			writer.AddAttribute(HtmlTextWriterAttribute.Type, ((int) (RowType.NewRecord)).ToString());
-			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null && this.a().Groups.Count == 0)
+			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null && this.Row.Table.Groups.Count == 0)
 			{
-				if(this.a().Selected)
+				if(this.Row.Selected)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
@@ -315,9 +315,9 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Height, global::a.asl("ᒚᒙᒙᒎ"));
 			}
 			this.a(writer);
-			if(!this.a().Hierarchical && vb.ParentRow == null)
+			if(!this.GridEX.Hierarchical && vb.ParentRow == null)
 			{
-				if(this.a().n() || this.a().PreviewRow)
+				if(this.a().n() || this.Row.Table.PreviewRow)
 				{
 					if(this.a().i())
 					{
@@ -330,16 +330,16 @@ namespace Janus.Web.GridEX
 					this.a(writer, formatStyle, true);
 				}
 			}
-			else if(this.a().Hierarchical || vb.ParentRow != null)
+			else if(this.GridEX.Hierarchical || vb.ParentRow != null)
 			{
 				if(!this.a().n())
 				{
 					this.a(writer, formatStyle, false);
 				}
 			}
-			if(!this.a().o() && !this.a().Hierarchical && vb.ParentRow == null)
+			if(!this.a().o() && !this.GridEX.Hierarchical && vb.ParentRow == null)
 			{
-				if(this.a().Selected)
+				if(this.Row.Selected)
 				{
 					writer.AddAttribute(HtmlTextWriterAttribute.Class, this.b().ClassName);
 				}
@@ -361,16 +361,16 @@ namespace Janus.Web.GridEX
 				}
 				this.c(writer);
 			}
-			if(this.a().Expanded)
+			if(this.Row.Expanded)
 			{
 				writer.AddAttribute(global::a.asl("ᓜᓝᓊᓝᓞᓜ"), global::a.asl("ᒚ"));
 			}
-			if(this.a().SendDataKeyValuesToClient && this.a().CompositeDataKeyValues != null)
+			if(this.GridEX.SendDataKeyValuesToClient && this.Row.CompositeDataKeyValues != null)
 			{
-				string[] keyValues = new string[(this.a().CompositeDataKeyValues.Length)];
-				for(int i = 0; i < this.a().CompositeDataKeyValues.Length; i++)
+				string[] keyValues = new string[(this.Row.CompositeDataKeyValues.Length)];
+				for(int i = 0; i < this.Row.CompositeDataKeyValues.Length; i++)
 				{
-					keyValues[i] = Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.a().CompositeDataKeyValues[i]);
+					keyValues[i] = Janus.Windows.Common.Layouts.PropertyValue.ConvertObjectToString(this.Row.CompositeDataKeyValues[i]);
 				}
 				writer.AddAttribute(global::a.asl("ᓔᓎᓢᓜ"), String.Join(global::a.asl("ᒍ"), keyValues), true);
 			}
@@ -378,7 +378,7 @@ namespace Janus.Web.GridEX
 
 		protected override void AddAttributesToRender(HtmlTextWriter writer)
 		{
-			switch(this.a().RowType)
+			switch(this.Row.RowType)
 			{
 			case RowType.NewRecord:
 				this.AddNewRecordAttributes(writer);
@@ -405,19 +405,19 @@ namespace Janus.Web.GridEX
 				writer.AddAttribute(HtmlTextWriterAttribute.Name, this.UniqueID);
 			}
 			writer.AddAttribute(global::a.asl("ᓝ"), this.a().e().ToString());
-			if(this.a().ParentTable != null)
+			if(this.Row.Table.ParentTable != null)
 			{
-				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.a().ParentTable.e().ToString());
+				writer.AddAttribute(global::a.asl("ᓙᓝ"), this.Row.Table.ParentTable.e().ToString());
 			}
-			if(this.a().ParentRow != null)
+			if(this.Row.ParentRow != null)
 			{
-				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.a().ParentRow.b());
+				writer.AddAttribute(global::a.asl("ᓙᓛ"), this.Row.ParentRow.b());
 			}
-			if(this.a().IsChecked)
+			if(this.Row.IsChecked)
 			{
 				writer.AddAttribute(global::a.asl("ᓌᓑᓎᓌᓔᓎᓍ"), global::a.asl("ᓝᓛᓞᓎ"));
 			}
-			if(!this.a().IsVisible)
+			if(!this.Row.IsVisible)
 			{
 				writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"), global::a.asl("ᓗᓘᓗᓎ"));
 			}
@@ -440,9 +440,9 @@ namespace Janus.Web.GridEX
 
 		protected override void RenderContents(HtmlTextWriter writer)
 		{
-			if(this.a().Position == -1 && !(this.a().a() is JanusNewDataRow))
+			if(this.Row.Position == -1 && !(this.a().a() is JanusNewDataRow))
 			{
-				if(!(this.a().a() is JanusTotalRow) || this.a().Table.ParentTable != null || this.a().TotalRowPosition != TotalRowPosition.BottomFixed)
+				if(!(this.a().a() is JanusTotalRow) || this.Row.Table.ParentTable != null || this.GridEX.TotalRowPosition != TotalRowPosition.BottomFixed)
 				{
 					return;
 				}
@@ -451,24 +451,24 @@ namespace Janus.Web.GridEX
 			{
 				return;
 			}
-			if(!(this.a().TableSpacing.IsEmpty))
+			if(!(this.GridEX.TableSpacing.IsEmpty))
 			{
-				if(((this.a().v() != null && this.a().v() != this.a().Table.e()) || (this.a().v() == null && this.a().Table.ParentTable != null)))
+				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null)))
 				{
 					this.a().a(writer, this.a());
 				}
 			}
-			if(this.a().e() == InheritableBoolean.True || (this.a().ParentTable == null && !this.a().a().tf) || (this.a().ParentTable != null && !this.a().bfq().bgo(this.a())))
+			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))
 			{
-				if(((this.a().v() != null && this.a().v() != this.a().Table.e()) || (this.a().v() == null && this.a().Table.ParentTable != null || this.a().adr)))
+				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null || this.a().adr)))
 				{
-					if(this.a().RowType != RowType.GroupFooter)
+					if(this.Row.RowType != RowType.GroupFooter)
 					{
 						this.a().c(writer, this.a(), false);
 						this.a().adr = false;
-						if(this.a().e() == InheritableBoolean.False && this.a().ParentTable != null)
+						if(this.a().e() == InheritableBoolean.False && this.Row.Table.ParentTable != null)
 						{
-							this.a().bfq().bgn(this.a().Table);
+							this.a().bfq().bgn(this.Row.Table);
 						}
 					}
 					else
@@ -477,35 +477,35 @@ namespace Janus.Web.GridEX
 					}
 				}
 			}
-			if(this.a().IsVisible)
+			if(this.Row.IsVisible)
 			{
 				this.a().a(this.a());
 			}
-			switch(this.a().RowType)
+			switch(this.Row.RowType)
 			{
 			case RowType.NewRecord:
 				this.q(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			case RowType.FilterRow:
 				this.p(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			case RowType.Record:
 				this.r(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			case RowType.GroupHeader:
 				this.o(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			case RowType.GroupFooter:
 				this.n(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			case RowType.TotalRow:
 				this.RenderTotalRow(writer);
-				this.a().b(this.a().Table.e());
+				this.a().b(this.Row.Table.e());
 				break;
 			}
 		}

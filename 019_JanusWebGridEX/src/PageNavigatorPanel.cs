@@ -285,23 +285,23 @@ namespace Janus.Web.GridEX {
 
 namespace Janus.Web.GridEX.Design {
 
-    internal class JNSAB : JNSL {
+    internal class JNSAB : FilteredPropertiesBuilder {
         public JNSAB() {
         }
         
         protected override void FillFilteredProperties() {
             if (InDesigner) {
-                fk.Add("PreviousBlockTextTemplate", typeof(JNSN));
+                filteredProperties.Add("PreviousBlockTextTemplate", typeof(JNSN));
             }
             else {
-                fk.Add("PreviousBlockTextTemplate", typeof(GridEXClientSideTemplate));
+                filteredProperties.Add("PreviousBlockTextTemplate", typeof(GridEXClientSideTemplate));
             }
 
             if (InDesigner) {
-                fk.Add("PreviousBlockToolTipTemplate", typeof(JNSN));
+                filteredProperties.Add("PreviousBlockToolTipTemplate", typeof(JNSN));
             }
             else {
-                fk.Add("PreviousBlockToolTipTemplate", typeof(GridEXClientSideTemplate));
+                filteredProperties.Add("PreviousBlockToolTipTemplate", typeof(GridEXClientSideTemplate));
             }
         }
     }

@@ -29,7 +29,7 @@ namespace Janus.Web.GridEX
 				GridEXFormatStyle headerStyle;
 
 
-				foreach (GridEXColumn column in a().Columns)
+				foreach (GridEXColumn column in this.ChildTable.Columns)
 				{
 					if (column.Visible || 
 						column.ColumnSet != null && !column.Visible)
@@ -55,14 +55,14 @@ namespace Janus.Web.GridEX
 
 						StyleOwner lastStyleOwner = null;
 						int lastStyleOwnerCssClassIndex = 0;
-						JNSBG[] stylesStack = JNSCM.a(te, typeof(JNSBH));
+						IStyleLayout[] stylesStack = JNSCM.a(te, typeof(ColumnHeaderStyleLayout));
 
 
 						if (stylesStack != null)
 						{
 							for (int i = 0; i < stylesStack.Length; i++)
 							{
-								JNSBG styleUser = stylesStack[i];
+								IStyleLayout styleUser = stylesStack[i];
 
 								if  (styleUser.StyleOwner.FormatStyle.d(headerStyle))
 								{
@@ -74,16 +74,16 @@ namespace Janus.Web.GridEX
 						}
 
 
-						JNSBH inversionState;
+						ColumnHeaderStyleLayout inversionState;
 						if (lastStyleOwner != null)
 						{
-							inversionState = new JNSBH(column, (JNSBF) lastStyleOwner);
+							inversionState = new ColumnHeaderStyleLayout(column, (ColumnHeaderStyleOwner) lastStyleOwner);
 						}
 						else
 						{
 							bool includeSchemeCss = a().o() || a().v() && a().n();
 
-							JNSBF styleOwner = new JNSBF(headerStyle);
+							ColumnHeaderStyleOwner styleOwner = new ColumnHeaderStyleOwner(headerStyle);
 
 							if (!headerStyle.Z())
 							{
@@ -106,7 +106,7 @@ namespace Janus.Web.GridEX
 									}
 									else
 									{
-										s = a().SchemeItems[GridEXSchemeItem.ColumnHeader];
+										s = this.Grid.SchemeItems[GridEXSchemeItem.ColumnHeader];
 										if (!headerStyle.IsEmpty)
 											s = s + global::a.asl("ᒉ") + coreCssName;
 									}
@@ -126,7 +126,7 @@ namespace Janus.Web.GridEX
 									}
 									else
 									{
-										s = a().SchemeItems[GridEXSchemeItem.ColumnHeader];
+										s = this.Grid.SchemeItems[GridEXSchemeItem.ColumnHeader];
 									}
 									if (!string.IsNullOrEmpty(headerStyle.CssClass)) 
 									{
@@ -138,11 +138,11 @@ namespace Janus.Web.GridEX
 
 							}
 
-							inversionState = new JNSBH(column, styleOwner);
+							inversionState = new ColumnHeaderStyleLayout(column, styleOwner);
 						}	
 	
 						column.ks = inversionState;
-						JNSCM.a(te, typeof(JNSBH), inversionState);
+						JNSCM.a(te, typeof(ColumnHeaderStyleLayout), inversionState);
 					}
 				}
 			}
@@ -170,10 +170,10 @@ namespace Janus.Web.GridEX
 
 #region SelectedItem
 
-			if (a().SelectionMode == SelectionMode.MultipleSelection && 
+			if (this.Grid.SelectionMode == SelectionMode.MultipleSelection && 
 				!a().aft)
 			{
-				GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
+				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
 				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), a().ClientID));
 				a().b(kx);
@@ -183,7 +183,7 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region Filter styles
-			if (a().FilterMode != FilterMode.None && a().ParentTable == null)
+			if (this.Grid.FilterMode != FilterMode.None && this.ChildTable.ParentTable == null)
 			{
 				GridEXFormatStyle formatStyle = a().a()[global::a.asl("ᓏᓒᓕᓝᓎᓛ")];
                 
@@ -208,7 +208,7 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region TotalRow styles
-			if (a().TotalRowPosition == TotalRowPosition.BottomFixed && a().ParentTable == null || 
+			if (this.Grid.TotalRowPosition == TotalRowPosition.BottomFixed && this.ChildTable.ParentTable == null || 
 				a().n())
 			{
 				GridEXFormatStyle style = a().m();
@@ -227,8 +227,8 @@ namespace Janus.Web.GridEX
 #region Rows styles
 
 			if ((a().t()
-				|| a().v() && a().ChildLoadingMode == ChildLoadingMode.OnPageLoad
-				&& a().ParentTable != null))
+				|| a().v() && this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad
+				&& this.ChildTable.ParentTable != null))
 			{
 				GridEXFormatStyle style;
 				JNSI js;
@@ -269,7 +269,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowHot]))
+				if (!style.IsEmpty || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowHot]))
 				{					
 					js = new JNSI(StyleType.RowHot, style);
 					a().b(js);
@@ -290,7 +290,7 @@ namespace Janus.Web.GridEX
 				}
 				a().a().a(style);
 
-				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(a().SchemeItems[GridEXSchemeItem.RowPressed]))
+				if (!style.IsEmpty  || a().n() && !string.IsNullOrEmpty(this.Grid.SchemeItems[GridEXSchemeItem.RowPressed]))
 				{					
 					js = new JNSI(StyleType.RowPressed, style);
 					a().b(js);
@@ -299,13 +299,13 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region FocusCell style
-				if (a().h() || a().FilterMode != FilterMode.None)
+				if (a().h() || this.Grid.FilterMode != FilterMode.None)
 				{
 					if (!a().afs)
 					{
 						if (!a().o())
 						{
-							GridEXFormatStyle formatStyle = a().FocusCellFormatStyle;
+							GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
 								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
@@ -355,7 +355,7 @@ namespace Janus.Web.GridEX
 #endregion
 
 #region AlternateRow styles
-				if (a().AlternatingColors)
+				if (this.Grid.AlternatingColors)
 				{
 					style = a().n();
 					style.Key = a().e() + global::a.asl("ᓊᓕᓝ");
@@ -386,7 +386,7 @@ namespace Janus.Web.GridEX
 
 #region PreviewRow styles
 
-				if (a().PreviewRow)
+				if (this.ChildTable.PreviewRow)
 				{
 						style = a().j();
 						style.Key = a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ");
@@ -403,7 +403,7 @@ namespace Janus.Web.GridEX
 
 					a().b(new JNSP(style));
 
-					if (a().AlternatingColors)
+					if (this.Grid.AlternatingColors)
 					{
 						style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓊᓕᓝ")]);
 						style.MergeWith(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
@@ -413,7 +413,7 @@ namespace Janus.Web.GridEX
 					}
 				}
 
-				if (a().PreviewRow)
+				if (this.ChildTable.PreviewRow)
 				{
 					Unit previewRowMinHeight = a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")].Height;
 					style = new GridEXFormatStyle(a().a()[a().e() + global::a.asl("ᓙᓛᓎᓟᓒᓎᓠ")]);
@@ -431,14 +431,14 @@ namespace Janus.Web.GridEX
 
 
 #region Group styles
-				if (a().Groups != null && a().Groups.Count > 0)
+				if (this.ChildTable.Groups != null && this.ChildTable.Groups.Count > 0)
 				{
 					style = a().f();
 					style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 					a().a().a(style);
 					a().b(new JNSI(StyleType.GroupRowDefault, style));
 
-					a().b(new JNSCC(a().GroupIndent, style, a().h(), a().g()));
+					a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g()));
 					style = new GridEXFormatStyle(a().f());
 					style.a(a().a(), false);
 					if (!a().a().a().BorderWidth.IsEmpty)
@@ -471,7 +471,7 @@ namespace Janus.Web.GridEX
 
 #region InnerTotalRow style
 
-				if (a().n() && a().ParentTable != null)
+				if (a().n() && this.ChildTable.ParentTable != null)
 				{
 					style = a().m();
 					style.Key = a().e() + global::a.asl("ᓝᓘᓝᓊᓕ");
@@ -487,62 +487,62 @@ namespace Janus.Web.GridEX
 
 #region Misc styles
 
-				if (a().Hierarchical || a().Groups.Count > 0)
+				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
 					if (a().b() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new JNSBX(ih.BackColor, a().Hierarchical, a().Indent));
+						a().b(new JNSBX(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, a().Hierarchical, a().Indent));
+						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 				}
 #endregion
 
-				if (a().Hierarchical && 
-					(a().HierarchicalMode == HierarchicalMode.SelfReferencing ||
-					a().HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
+				if (this.Grid.Hierarchical && 
+					(this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencing ||
+					this.ChildTable.HierarchicalMode == HierarchicalMode.SelfReferencingChildList))
 				{
 					a().b(new JNSAM());
 				}
 
 			}
 				else if (!a().t() && a().r() && 
-					!a().RepeatBrokenHierarchy &&
-					a().Hierarchical &&
-					a().ChildTables.Count > 0)
+					!this.Grid.RepeatBrokenHierarchy &&
+					this.Grid.Hierarchical &&
+					this.ChildTable.ChildTables.Count > 0)
 			{
 				GridEXFormatStyle style;
 
 #region Misc styles
 
-				if (a().Hierarchical || a().Groups.Count > 0)
+				if (this.Grid.Hierarchical || this.ChildTable.Groups.Count > 0)
 				{
 					if (a().b() == InheritableBoolean.True)
 					{
 						string kr = a().e() + global::a.asl("ᓌᓘᓕᓑᓎᓊᓍᓎᓛᓜ");
 						GridEXFormatStyle ih = a().a()[kr];
-						a().b(new JNSBX(ih.BackColor, a().Hierarchical, a().Indent));
+						a().b(new JNSBX(ih.BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 					else
 					{
-						a().b(new JNSBX(a().d().BackColor, a().Hierarchical, a().Indent));
+						a().b(new JNSBX(a().d().BackColor, this.Grid.Hierarchical, this.Grid.Indent));
 
 					}
 
-					if (a().Groups.Count > 0)
+					if (this.ChildTable.Groups.Count > 0)
 					{
 						style = a().f();
 						style.Key = a().e() + global::a.asl("ᓐᓛᓘᓞᓙᓛᓘᓠ");
 						a().a().a(style);
 
-						a().b(new JNSCC(a().GroupIndent, style, a().h(), a().g(), true));
+						a().b(new JNSCC(this.Grid.GroupIndent, style, a().h(), a().g(), true));
 
 					}
 				}
@@ -557,12 +557,12 @@ namespace Janus.Web.GridEX
 
 		private void b(StringBuilder sb)
 		{
-			JNSBG[] stylesStack = JNSCM.a(te, typeof(JNSBH));
+			IStyleLayout[] stylesStack = JNSCM.a(te, typeof(ColumnHeaderStyleLayout));
 			if (stylesStack != null)
 			{
 				for (int i = 0; i < stylesStack.Length; i++)
 				{
-					JNSBG styleUser = stylesStack[i];
+					IStyleLayout styleUser = stylesStack[i];
 					styleUser.AppendStyleDefinition(sb);
 				}
 			}
@@ -584,9 +584,9 @@ namespace Janus.Web.GridEX
 				{
 					writer.AddStyleAttribute(HtmlTextWriterStyle.Height, global::a.asl("ᒚᒙᒙᒎ"));
 				}
-				if (a().ParentTable != null)
+				if (this.ChildTable.ParentTable != null)
 				{
-					writer.AddAttribute(global::a.asl("ᓙᓝ"), a().ParentTable.e());
+					writer.AddAttribute(global::a.asl("ᓙᓝ"), this.ChildTable.ParentTable.e());
 				}
 				writer.AddAttribute(global::a.asl("ᓝ"), a().e());
 				if (row != null && row.ParentRow != null)
@@ -594,7 +594,7 @@ namespace Janus.Web.GridEX
 					writer.AddAttribute(global::a.asl("ᓙᓛ"), row.ParentRow.b());
 				}
 				writer.AddAttribute(HtmlTextWriterAttribute.Type, 1.ToString());
-				if (a().ChildLoadingMode == ChildLoadingMode.OnPageLoad)
+				if (this.Grid.ChildLoadingMode == ChildLoadingMode.OnPageLoad)
 				{
 					if (a().a().Table != row.Table && !row.IsVisible ||
 						a().a().Table == row.Table && row.IsVisible ||
@@ -745,14 +745,14 @@ namespace Janus.Web.GridEX
 					writer.RenderEndTag();
 				}
 
-				foreach (GridEXColumn column in a().Columns.a())
+				foreach (GridEXColumn column in this.ChildTable.Columns.a())
 				{
 					if (column.Visible)
 					{
 						if (isFirstColumn && axl(row))
 						{
 							fixedWidthColumnsCount = a().ast();
-							actualColumnWidth = column.a(fixedWidthColumnsCount, a().PreviewRow && a().ExpandablePreviewRows);
+							actualColumnWidth = column.a(fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 						}
 						else
 						{
@@ -786,20 +786,20 @@ namespace Janus.Web.GridEX
 
 			
 			isFirstColumn = true;
-			foreach (GridEXColumn column in a().Columns.a())
+			foreach (GridEXColumn column in this.ChildTable.Columns.a())
 			{
 				if (column.Visible)
 				{
 					if (isFirstColumn && axl(row))
 					{
 						fixedWidthColumnsCount = a().ast();
-						column.a(writer, formatStyle, -1, fixedWidthColumnsCount, a().PreviewRow && a().ExpandablePreviewRows);
+						column.a(writer, formatStyle, -1, fixedWidthColumnsCount, this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					else
 					{
 						if (isFirstColumn && row.RowType == RowType.Record)
 							column.kv = true;
-						column.a(writer, formatStyle, -1, -1,  isFirstColumn && a().PreviewRow && a().ExpandablePreviewRows);
+						column.a(writer, formatStyle, -1, -1,  isFirstColumn && this.ChildTable.PreviewRow && this.ChildTable.ExpandablePreviewRows);
 					}
 					isFirstColumn = false;
 				}

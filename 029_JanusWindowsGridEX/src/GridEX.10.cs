@@ -29,7 +29,7 @@ using Janus.Windows.GridEX.Data;
 using System.Runtime.ConstrainedExecution;
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		#region scrolling
 
@@ -44,27 +44,27 @@ namespace Janus.Windows.GridEX
 			// This Graphics is used only to build the header layout row and is disposed before the
 			// result is returned.
 			Graphics g = this.CreateGraphics();
-			Janus.Windows.GridEX.Internal.JNSCY previous = null;
-			Janus.Windows.GridEX.Internal.JNSCY next = null;
+			Janus.Windows.GridEX.Internal.LayoutItem previous = null;
+			Janus.Windows.GridEX.Internal.LayoutItem next = null;
 
 			if (this.RootTable != null)
 			{
 				GridEXFormatStyle style1 = b(this.RootTable);
-				Janus.Windows.GridEX.Internal.JNSCX rl = this.RootTable.a(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
+				Janus.Windows.GridEX.Internal.LayoutRowInfo rl = this.RootTable.a(g, (JanusRow)null, (JanusRow)null, style1, bw(), true);
 				int offset = b(rl);
 				Rectangle bounds;
 
 				// Only column and empty headers whose baq flag is set take part. next records any
 				// header whose right edge passes vg, and previous keeps the header starting
 				// furthest right among those that begin before vg + offset.
-				foreach (Janus.Windows.GridEX.Internal.JNSCY co in rl.azw)
+				foreach (Janus.Windows.GridEX.Internal.LayoutItem co in rl.items)
 				{
-					if (co.bbe == Internal.LayoutItemType.ColumnHeader ||
-						co.bbe == Internal.LayoutItemType.EmptyHeader)
+					if (co.ItemType == Internal.LayoutItemType.ColumnHeader ||
+						co.ItemType == Internal.LayoutItemType.EmptyHeader)
 					{
 						if (co.baq)
 						{
-							bounds = co.cnc();
+							bounds = co.GetBounds();
 							if (bounds.Right > vg)
 								next = co;
 
@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX
 							// and 250, the header at 250 wins and 250 is returned.
 							if (bounds.X < vg + offset)
 							{
-								if (previous != null && previous.cnc().X >= bounds.X)
+								if (previous != null && previous.GetBounds().X >= bounds.X)
 									continue;
 
 								previous = co;
@@ -139,10 +139,10 @@ namespace Janus.Windows.GridEX
 
 			if (vl != null)
 			{
-				foreach (Janus.Windows.GridEX.Internal.JNSCX layoutRow in vl)
+				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in vl)
 				{
-					if (layoutRow.bab == Internal.LayoutRowType.GroupHeaderRow ||
-						layoutRow.bab == Internal.LayoutRowType.GroupTotalRow)
+					if (layoutRow.rowType == Internal.LayoutRowType.GroupHeaderRow ||
+						layoutRow.rowType == Internal.LayoutRowType.GroupTotalRow)
 						return false;
 				}
 			}
@@ -163,11 +163,11 @@ namespace Janus.Windows.GridEX
 			if (vm != null)
 			{
 				int bottom;
-				foreach (Janus.Windows.GridEX.Internal.JNSCX layoutRow in vm)
+				foreach (Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow in vm)
 				{
-					if (layoutRow.bab == Internal.LayoutRowType.ColumnHeader)
+					if (layoutRow.rowType == Internal.LayoutRowType.ColumnHeader)
 					{
-						bottom = layoutRow.a().Y + layoutRow.azz;
+						bottom = layoutRow.Location.Y + layoutRow.Height;
 						if (bottom > area.Y)
 						{
 							area.Height = area.Bottom - bottom;
@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX
 					return false;
 
 				GridEXRow row = GetRow(newFirstRow);
-				Janus.Windows.GridEX.Internal.JNSCX layoutRow = null;
+				Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow = null;
 				// Any row type not listed leaves layoutRow null, and the fast path is given up.
 				switch (row.RowType)
 				{
@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX
 				if (layoutRow == null)
 					return false;
 
-				int oldTop = layoutRow.a().Y;
+				int oldTop = layoutRow.Location.Y;
 
 				vu = vl.cmv();
 				this.e(newFirstRow);
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX
 					vu = null;
 				}
 
-				int newTop = layoutRow.a().Y;
+				int newTop = layoutRow.Location.Y;
 				// shift is how far the row moved up. For example, oldTop 180 and newTop 60 give
 				// 120. A shift of zero or less returns false.
 				int shift = oldTop - newTop;
@@ -328,7 +328,7 @@ namespace Janus.Windows.GridEX
 				PaintInvalidatedArea();
 
 				GridEXRow row = GetRow(oldFirstRow);
-				Janus.Windows.GridEX.Internal.JNSCX layoutRow = null;
+				Janus.Windows.GridEX.Internal.LayoutRowInfo layoutRow = null;
 				switch (row.RowType)
 				{
 					case RowType.GroupFooter:
@@ -351,7 +351,7 @@ namespace Janus.Windows.GridEX
 				if (layoutRow == null)
 					return false;
 
-				int oldTop = layoutRow.a().Y;
+				int oldTop = layoutRow.Location.Y;
 
 				vu = vl.cmv();
 				this.e(newFirstRow);
@@ -363,7 +363,7 @@ namespace Janus.Windows.GridEX
 					vu = null;
 				}
 
-				int newTop = layoutRow.a().Y;
+				int newTop = layoutRow.Location.Y;
 				int shift = newTop - oldTop;
 				int scrollTop = oldTop;
 
@@ -694,13 +694,13 @@ namespace Janus.Windows.GridEX
 						xz.d();
 				}
 
-				Janus.Windows.GridEX.Internal.JNSCY pressed = K();
-				b((Janus.Windows.GridEX.Internal.JNSCY)null);
+				Janus.Windows.GridEX.Internal.LayoutItem pressed = K();
+				b((Janus.Windows.GridEX.Internal.LayoutItem)null);
 				Janus.Windows.GridEX.Internal.JNSCK.a((Control)this, false);
 				h(pressed);
 			}
 
-			b((Janus.Windows.GridEX.Internal.JNSCY)null);
+			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
 		}
 
 		/// <summary>
@@ -819,10 +819,10 @@ namespace Janus.Windows.GridEX
 
 			if (ws != null)
 			{
-				Janus.Windows.GridEX.Internal.JNSCY item = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
 				// The deferred action runs only if the release hits the same item type, row and
 				// column as the press.
-				if (ws.bbe == item.bbe && ws.bat.GridEXRow == item.bat.GridEXRow && ws.bau == item.bau)
+				if (ws.ItemType == item.ItemType && ws.LayoutRow.GridEXRow == item.LayoutRow.GridEXRow && ws.Column == item.Column)
 					this.a(item, MouseButtons.Left, true);
 				ws = null;
 			}
@@ -855,8 +855,8 @@ namespace Janus.Windows.GridEX
 					Rectangle bounds = this.a(wo.cnc(), wo.baq);
 					if (bounds.Contains(e.X, e.Y))
 					{
-						Janus.Windows.GridEX.Internal.JNSCX headerRow = wo.bat as Janus.Windows.GridEX.Internal.JNSCX;
-						if (headerRow != null && headerRow.bab == Internal.LayoutRowType.ColumnHeader)
+						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.bat as Janus.Windows.GridEX.Internal.LayoutRowInfo;
+						if (headerRow != null && headerRow.rowType == Internal.LayoutRowType.ColumnHeader)
 						{
 							ToggleHeaderCheckState(wo.a());
 						}
@@ -890,9 +890,9 @@ namespace Janus.Windows.GridEX
 			{
 				// The link event fires only when the link under the cursor on release is the one
 				// recorded on press.
-				Janus.Windows.GridEX.Internal.JNSCY link = this.g(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem link = this.g(e.X, e.Y);
 				if (link == wi)
-					OnLinkClicked(new ColumnActionEventArgs(link.bau));
+					OnLinkClicked(new ColumnActionEventArgs(link.Column));
 				wi = null;
 			}
 		}
@@ -1031,7 +1031,7 @@ namespace Janus.Windows.GridEX
 
 			if (e.Clicks == 2)
 			{
-				Janus.Windows.GridEX.Internal.JNSCY clicked = this.e(e.X, e.Y);
+				Janus.Windows.GridEX.Internal.LayoutItem clicked = this.e(e.X, e.Y);
 				if (clicked.d())
 					b(clicked);
 				base.OnMouseDown(e);
@@ -1075,7 +1075,7 @@ namespace Janus.Windows.GridEX
 							wl = -1;
 					}
 
-					Janus.Windows.GridEX.Internal.JNSCY item = this.e(e.X, e.Y);
+					Janus.Windows.GridEX.Internal.LayoutItem item = this.e(e.X, e.Y);
 					if (item.a(this))
 					{
 						ws = null;
@@ -1098,11 +1098,11 @@ namespace Janus.Windows.GridEX
 
 					// Selectors are shown pressed and kept in wo, so OnMouseUp can toggle their
 					// check state on release.
-					if (item.bbe == Internal.LayoutItemType.CardSelector || item.bbe == Internal.LayoutItemType.RowSelector)
+					if (item.ItemType == Internal.LayoutItemType.CardSelector || item.ItemType == Internal.LayoutItemType.RowSelector)
 					{
 						item.ban = true;
 						wo = item;
-						this.Invalidate(this.a(item.cnc(), item.baq));
+						this.Invalidate(this.a(item.GetBounds(), item.baq));
 					}
 
 					if (item.d())
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.GridEX
 						if (item.d())
 							b(item);
 						else
-							b((Janus.Windows.GridEX.Internal.JNSCY)null);
+							b((Janus.Windows.GridEX.Internal.LayoutItem)null);
 					}
 
 					if (e.Button == MouseButtons.Left)
@@ -1135,8 +1135,8 @@ namespace Janus.Windows.GridEX
 										this.Row = expandPosition;
 								}
 
-								if (item.bbe == Internal.LayoutItemType.SelfReferencingExpandBox && item.bau != null && item.bau.Table.SelfReferencingSettings.AutoSizeColumnOnExpand)
-									this.a(item.bau, true);
+								if (item.ItemType == Internal.LayoutItemType.SelfReferencingExpandBox && item.Column != null && item.Column.Table.SelfReferencingSettings.AutoSizeColumnOnExpand)
+									this.a(item.Column, true);
 							}
 							else
 							{
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.GridEX
 		{
 			HandleMouseDown(e);
 			// c(null) runs after every press, whichever path HandleMouseDown took.
-			this.c((Janus.Windows.GridEX.Internal.JNSCY)null);
+			this.c((Janus.Windows.GridEX.Internal.LayoutItem)null);
 		}
 
 		private bool HandleSpecialMouseDown(MouseEventArgs e)

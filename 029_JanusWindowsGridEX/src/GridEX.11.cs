@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX
     /// GridEX
     /// </summary>
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport,
-        Janus.Windows.Common.ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+        Janus.Windows.Common.ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Handles one drag step: checks the field choosers, then the header row or group-by box
@@ -53,12 +53,12 @@ namespace Janus.Windows.GridEX
             }
             // Later code reads the row through both row and wt.ajp, so the two must stay the same
             // object for the rest of the call.
-            JNSCX row = this.a(pt);
+            LayoutRowInfo row = this.a(pt);
             wt.ajp = row;
             if (row != null)
             {
                 int frozenX;
-                switch (row.bab)
+                switch (row.rowType)
                 {
                     case LayoutRowType.ColumnHeader:
                         // A group-by box header can be dropped back onto the header row only when
@@ -167,15 +167,15 @@ namespace Janus.Windows.GridEX
                         // The target is reset before the scan, so it stays -1 if no header under
                         // the pointer fits the dragged item's kind.
                         wt.ajo = -1;
-                        foreach (JNSCY column in row.azw)
+                        foreach (LayoutItem column in row.items)
                         {
                             // Each cell's client rectangle is computed before the type test, so
                             // after the loop marker holds the last cell visited even when nothing
                             // matched.
-                            marker = this.a(column.cnc(), column.baq);
+                            marker = this.a(column.GetBounds(), column.baq);
                             if (wt.ajq.bbe == LayoutItemType.ColumnHeader || wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
                             {
-                                if (column.bbe == LayoutItemType.ColumnHeader &&
+                                if (column.ItemType == LayoutItemType.ColumnHeader &&
                                     marker.Contains(pt))
                                 {
                                     // Hovering over the dragged header itself ends the scan with
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                                             // dropping onto a column header is refused.
                                             if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.bau.bcs + 1;
+                                                wt.ajo = column.Column.bcs + 1;
                                                 // A target index below this.bw() is refused, so a
                                                 // column cannot be dropped in front of that
                                                 // boundary.
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.bau.bcs;
+                                                wt.ajo = column.Column.bcs;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.X, marker.Top, 0, marker.Height);
                                             if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.bau.bcs + 1;
+                                                wt.ajo = column.Column.bcs + 1;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
                                             if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.bau.bcs;
+                                                wt.ajo = column.Column.bcs;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;
@@ -320,7 +320,7 @@ namespace Janus.Windows.GridEX
                                 // Column set headers are compared only with other column set
                                 // headers, and their targets use the set's Position. These targets
                                 // get no layout-mode or this.bw() checks.
-                                if (column.bbe == LayoutItemType.ColumnSetHeader &&
+                                if (column.ItemType == LayoutItemType.ColumnSetHeader &&
                                     marker.Contains(pt))
                                 {
                                     if (column != wt.ajq)
@@ -485,20 +485,20 @@ namespace Janus.Windows.GridEX
                             marker = Rectangle.Empty;
 
                             wt.ajo = -1;
-                            foreach (JNSCY column in row.azw)
+                            foreach (LayoutItem column in row.items)
                             {
                                 // In left-to-right layout the first group header whose right edge
                                 // is past the pointer is used. Its left half gives the group's
                                 // Index and its right half gives Index + 1.
                                 if (this.RightToLeft != RightToLeft.Yes)
                                 {
-                                    marker = this.a(column.cnc(), column.baq);
-                                    if (marker.Right > pt.X && column.bbe == LayoutItemType.GroupByBoxHeader)
+                                    marker = this.a(column.GetBounds(), column.baq);
+                                    if (marker.Right > pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
                                         {
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                            if (column.bbe == LayoutItemType.GroupByBoxHeader)
+                                            if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
                                                 wt.ajo = column.bap.Index;
                                             }
@@ -517,13 +517,13 @@ namespace Janus.Windows.GridEX
                                     // edge is before the pointer is used, and the index mapping is
                                     // mirrored. The half nearer the header's left edge gives Index
                                     // + 1, the other half gives Index.
-                                    marker = this.a(column.cnc(), column.baq);
-                                    if (marker.X < pt.X && column.bbe == LayoutItemType.GroupByBoxHeader)
+                                    marker = this.a(column.GetBounds(), column.baq);
+                                    if (marker.X < pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
                                         {
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                            if (column.bbe == LayoutItemType.GroupByBoxHeader)
+                                            if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
                                                 wt.ajo = column.bap.Index + 1;
                                             }
@@ -563,11 +563,11 @@ namespace Janus.Windows.GridEX
                                 // The loop keeps the last matching cell. That is the last group's
                                 // header, or the info item when lastGroup is null because only the
                                 // info item has a null group, and its edge becomes the marker.
-                                foreach (JNSCY cell in wt.ajp.azw)
+                                foreach (LayoutItem cell in wt.ajp.azw)
                                 {
-                                    if (cell.bbe == itemType && cell.bap == lastGroup)
+                                    if (cell.ItemType == itemType && cell.bap == lastGroup)
                                     {
-                                        marker = this.a(cell.cnc(), cell.baq);
+                                        marker = this.a(cell.GetBounds(), cell.baq);
                                         if (lastGroup == null)
                                         {
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
@@ -671,8 +671,8 @@ namespace Janus.Windows.GridEX
         {
             // Only item types tied to a single column return that column through bau. Row headers,
             // group rows, expand boxes and every other type give null.
-            JNSCY item = this.e(x, y);
-            switch (item.bbe)
+            LayoutItem item = this.e(x, y);
+            switch (item.ItemType)
             {
                 case LayoutItemType.Cell:
                 case LayoutItemType.ColumnHeader:
@@ -685,7 +685,7 @@ namespace Janus.Windows.GridEX
                 case LayoutItemType.CellDropDownButton:
                 case LayoutItemType.CellUpButton:
                 case LayoutItemType.CellDownButton:
-                    return item.bau;
+                    return item.Column;
                 default:
                     return null;
             }
@@ -715,7 +715,7 @@ namespace Janus.Windows.GridEX
             {
                 zj.Visible = this.Visible;
             }
-            this.c((JNSCY)null);
+            this.c((LayoutItem)null);
             this.Invalidate();
             CurrentCellDroppedDown = false;
         }
@@ -738,9 +738,9 @@ namespace Janus.Windows.GridEX
         /// <returns>The column set, or null if there is no column set header at that point.</returns>
         public GridEXColumnSet ColumnSetFromPoint(int x, int y)
         {
-            JNSCY item = this.e(x, y);
+            LayoutItem item = this.e(x, y);
             // Only a column set header counts; a column header inside a set still returns null.
-            if (item.bbe == LayoutItemType.ColumnSetHeader)
+            if (item.ItemType == LayoutItemType.ColumnSetHeader)
             {
                 return item.bbh;
             }
@@ -755,8 +755,8 @@ namespace Janus.Windows.GridEX
         /// <returns>The group, or null if there is no group header at that point.</returns>
         public GridEXGroup GroupByBoxHeaderFromPoint(int x, int y)
         {
-            JNSCY item = this.e(x, y);
-            if (item.bbe == LayoutItemType.GroupByBoxHeader)
+            LayoutItem item = this.e(x, y);
+            if (item.ItemType == LayoutItemType.GroupByBoxHeader)
             {
                 return item.bap;
             }
@@ -785,10 +785,10 @@ namespace Janus.Windows.GridEX
             // rows return their position row.e. Other rows, or no row at all, give -3.
             if (vf == View.TableView)
             {
-                JNSCX row = this.a(new Point(x, y));
+                LayoutRowInfo row = this.a(new Point(x, y));
                 if (row == null)
                     return -3;
-                switch (row.bab)
+                switch (row.rowType)
                 {
                     case LayoutRowType.DataRow:
                     case LayoutRowType.NewRow:
@@ -839,10 +839,10 @@ namespace Janus.Windows.GridEX
                 this.t();
             }
 
-            JNSCY item = this.e(x, y);
+            LayoutItem item = this.e(x, y);
             // An empty spot is reported as the group-by box when it falls inside the rectangle
             // from H(), and as background otherwise.
-            if (item == null || item.bbe == LayoutItemType.EmptyItem)
+            if (item == null || item.ItemType == LayoutItemType.EmptyItem)
             {
                 if (this.H().Contains(x, y))
                     return GridArea.GroupByBox;
@@ -851,7 +851,7 @@ namespace Janus.Windows.GridEX
 
             if (vf == View.TableView)
             {
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.Cell:
                     case LayoutItemType.EmptyCell:
@@ -863,7 +863,7 @@ namespace Janus.Windows.GridEX
                         // new-row cell.
                         try
                         {
-                            if (item.bat.GridEXRow.RowType == RowType.NewRecord)
+                            if (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord)
                                 return GridArea.NewRowCell;
                         }
                         catch
@@ -910,13 +910,13 @@ namespace Janus.Windows.GridEX
                         // A row selector reports a group-row checkbox when its row is a group
                         // header row, and a cell otherwise. This reads the item's bat as a layout
                         // row.
-                        if (((JNSCX)item.bat).bab == LayoutRowType.GroupHeaderRow)
+                        if (((LayoutRowInfo)item.LayoutRow).bab == LayoutRowType.GroupHeaderRow)
                             return GridArea.GroupRowCheckBox;
                         return GridArea.Cell;
                     default:
                         // Item types not listed still report the group-by box when they sit on the
                         // group-by box row, and background otherwise.
-                        if (((JNSCX)item.bat).bab == LayoutRowType.GroupByBox)
+                        if (((LayoutRowInfo)item.LayoutRow).bab == LayoutRowType.GroupByBox)
                             return GridArea.GroupByBox;
                         return GridArea.BackGround;
                 }
@@ -924,7 +924,7 @@ namespace Janus.Windows.GridEX
 
             // Card view knows fewer areas: caption, column header, cell, expand box and cell
             // button. Every other item is background.
-            switch (item.bbe)
+            switch (item.ItemType)
             {
                 case LayoutItemType.CardCaption:
                     return GridArea.CardCaption;
@@ -938,7 +938,7 @@ namespace Janus.Windows.GridEX
                     // back to a plain cell.
                     try
                     {
-                        if (item.bat.GridEXRow.RowType == RowType.NewRecord)
+                        if (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord)
                             return GridArea.NewRowCell;
                     }
                     catch

@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEX : 
 		ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, 
 		ITextBoxOwner,
-		JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+		JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
         /// <summary>
         /// Gets the cell located at the ( clientX, clientY ) coordinates, in parent's client coordinates
@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
         /// <param name="clientX"></param>
         /// <param name="clientY"></param>
         /// <returns></returns>
-        private JNSCY GetItemAt(JNSCW jncw, int clientX, int clientY)
+        private LayoutItem GetItemAt(JNSCW jncw, int clientX, int clientY)
         {
             // A row is tested on its vertical span first, from a().Y to a().Y + azz with both ends
             // included, so only the items of a row that can hold the point are tested. For
@@ -53,26 +53,26 @@ namespace Janus.Windows.GridEX
             int i;
             if (jncw != null)
             {
-                foreach (JNSCX jnsr in jncw)
+                foreach (LayoutRowInfo jnsr in jncw)
                 {
-                    if (clientY >= jnsr.a().Y)
+                    if (clientY >= jnsr.Location.Y)
                     {
-                        if (clientY <= jnsr.a().Y + jnsr.azz)
+                        if (clientY <= jnsr.Location.Y + jnsr.Height)
                         {
-                            for (i = 0; i < jnsr.azw.Count; i++)
+                            for (i = 0; i < jnsr.items.Count; i++)
                             {
-                                JNSCY jnsc = (JNSCY)jnsr.azw[i];
+                                LayoutItem jnsc = (LayoutItem)jnsr.items[i];
                                 // Only items whose bba flag is set are hit-tested; any other item
                                 // is skipped even when its rectangle contains the point.
                                 if (jnsc.bba)
                                 {
-                                    Rectangle rect = a(jnsc.cnc(), jnsc.baq);
+                                    Rectangle rect = a(jnsc.GetBounds(), jnsc.baq);
                                     // A preview row's rectangle is moved so that it starts at
                                     // ClientRectangle.X. In left-to-right mode this happens when
                                     // it starts left of the client area; in right-to-left mode it
                                     // happens when it starts right of it. Setting X keeps the
                                     // width, so the rectangle is shifted, not resized.
-                                    if (jnsc.bbe == LayoutItemType.PreviewRow)
+                                    if (jnsc.ItemType == LayoutItemType.PreviewRow)
                                     {
                                         if (RightToLeft == RightToLeft.Yes)
                                         {
@@ -93,11 +93,11 @@ namespace Janus.Windows.GridEX
                                         // returned.
                                         if (jnsc.bah != null)
                                         {
-                                            foreach (JNSCY jdsn in jnsc.bah)
+                                            foreach (LayoutItem jdsn in jnsc.bah)
                                             {
                                                 if (jdsn.bba)
                                                 {
-                                                    rect = this.a(jdsn.cnc(), jdsn.baq);
+                                                    rect = this.a(jdsn.GetBounds(), jdsn.baq);
                                                     if (rect.Contains(clientX, clientY))
                                                         return jdsn;
                                                 }
@@ -122,9 +122,9 @@ namespace Janus.Windows.GridEX
 		/// <param name="clientX">The client x.</param>
 		/// <param name="clientY">The client y.</param>
 		/// <returns></returns>
-		private JNSCY GetItemAt(int clientX, int clientY)
+		private LayoutItem GetItemAt(int clientX, int clientY)
 		{
-			JNSCY jnsc;
+			LayoutItem jnsc;
 			// The lists are searched in the order top, bottom, body, and the first non-null hit is
 			// returned, so where rows overlap, top and bottom rows take precedence over body rows.
 			if (this.layoutMode == LayoutMode.Normal)
@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX
 			{
 				int i;                
 				Rectangle rect;
-				JNSCY jnsc2;
+				LayoutItem jnsc2;
 				foreach (JNSCJ jcnc in cards)
 				{
 					// Card bounds from cly() are converted with RectangleToParentClient before the
@@ -155,19 +155,19 @@ namespace Janus.Windows.GridEX
 						// overlap, the one later in avy wins.
 						for (i = jcnc.avy.Count - 1; i >= 0; i--)
 						{
-							jnsc2 = (JNSCY)jcnc.avy[i];
+							jnsc2 = (LayoutItem)jcnc.avy[i];
 							if (jnsc2.bba)
 							{
-								rect = this.a(jnsc2.cnc(), jnsc2.baq);
+								rect = this.a(jnsc2.GetBounds(), jnsc2.baq);
 								if (rect.Contains(clientX, clientY))
 								{
 									if (jnsc2.bah != null)
 									{
-										foreach (JNSCY jcnd in jnsc2.bah)
+										foreach (LayoutItem jcnd in jnsc2.bah)
 										{
 											if (jcnd.bba)
 											{
-												rect = this.a(jcnd.cnc(), jcnd.baq);
+												rect = this.a(jcnd.GetBounds(), jcnd.baq);
 												if (rect.Contains(clientX, clientY))
 													return jcnd;
 											}
@@ -180,9 +180,9 @@ namespace Janus.Windows.GridEX
 					}
 				}
 			}
-			// When nothing matches in either layout, the result is JNSCY.b() rather than the null
+			// When nothing matches in either layout, the result is LayoutItem.b() rather than the null
 			// returned by the list overload.
-			return JNSCY.b();
+			return LayoutItem.b();
 		}
 	
 		/// <summary>
@@ -191,7 +191,7 @@ namespace Janus.Windows.GridEX
 		/// pixel belongs to the lower row. Points outside ClientRectangle give null, and bottomRows
 		/// is not searched.
 		/// </summary>
-		private JNSCX GetRowAt(Point point)
+		private LayoutRowInfo GetRowAt(Point point)
 		{
 			if (!ClientRectangle.Contains(point))
 				return null;
@@ -199,22 +199,22 @@ namespace Janus.Windows.GridEX
 			// Search in all rows.
 			if (topRows != null)
 			{                
-				foreach (JNSCX jsnr in topRows)
+				foreach (LayoutRowInfo jsnr in topRows)
 				{
-					if (point.Y >= jsnr.a().Y)
+					if (point.Y >= jsnr.Location.Y)
 					{
-						if (point.Y < jsnr.a().Y + jsnr.azz)
+						if (point.Y < jsnr.Location.Y + jsnr.Height)
 							return jsnr;
 					}
 				}
 			}
 			if (bodyRows != null)
 			{
-				foreach (JNSCX jsnr in bodyRows)
+				foreach (LayoutRowInfo jsnr in bodyRows)
 				{
-					if (point.Y >= jsnr.a().Y)
+					if (point.Y >= jsnr.Location.Y)
 					{
-						if (point.Y < jsnr.a().Y + jsnr.azz)
+						if (point.Y < jsnr.Location.Y + jsnr.Height)
 							return jsnr;
 					}
 				}
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
 		/// Nothing is rebuilt when the item is unchanged, so repeated mouse moves over one item
 		/// leave its tooltip alone.
 		/// </summary>
-		private void SetToolTipItem(JNSCY jnsr)
+		private void SetToolTipItem(LayoutItem jnsr)
 		{
 			if (this.toolTipItem != jnsr)
 			{
@@ -422,7 +422,7 @@ namespace Janus.Windows.GridEX
 		/// only when jnsc.a(controlManager.a()) is true, so a tooltip can show for an item that is
 		/// not hot.
 		/// </summary>
-		private void SetHotItem(JNSCY jnsc)
+		private void SetHotItem(LayoutItem jnsc)
 		{
 			// Any exception while switching items is swallowed, so mouse movement carries on even
 			// if a repaint or tooltip step fails part way through.
@@ -505,7 +505,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-                this.b((JNSCY)null);
+                this.b((LayoutItem)null);
 			}
 			// Pressed group-by-box, header and add-new states are checked in that order. The first
 			// one set is handled and ends processing with true, so no hot tracking happens.
@@ -542,7 +542,7 @@ namespace Janus.Windows.GridEX
             // Hit testing and hot tracking happen only when no mouse button is down.
             if (e.Button == MouseButtons.None)
             {
-                JNSCY jnsc = GetItemAt(e.X, e.Y);
+                LayoutItem jnsc = GetItemAt(e.X, e.Y);
                 SetHotItem(jnsc);
             }
             // Returning false tells the caller that the MouseMove event was raised normally.
@@ -601,15 +601,15 @@ namespace Janus.Windows.GridEX
         {
             // Row headers, group indents and connectors always count as row-select areas; a Cell
             // counts only under the condition below, and every other item type does not.
-            JNSCY jnsc = GetItemAt(clientX, clientY);
-            switch (jnsc.bbe)
+            LayoutItem jnsc = GetItemAt(clientX, clientY);
+            switch (jnsc.ItemType)
             {
                 case LayoutItemType.RowHeader:
                 case LayoutItemType.GroupIndent:
                 case LayoutItemType.Connector:
                     return true;
                 case LayoutItemType.Cell:
-                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.bat.GridEXRow != null)
+                    if (!drawOddEmptyRows && 7 - (clientX + emptyRowsAlwaysVisibleCount) > 0 && jnsc.LayoutRow.GridEXRow != null)
                         return true;
                     return false;
                 default:
@@ -634,16 +634,16 @@ namespace Janus.Windows.GridEX
 		/// <param name="clientX">The client x.</param>
 		/// <param name="clientY">The client y.</param>
 		/// <returns></returns>
-		private JNSCY GetLinkItemAt(int clientX, int clientY)
+		private LayoutItem GetLinkItemAt(int clientX, int clientY)
 		{
 			// Returns the hit item only when it is a Cell or CardCell whose column has
 			// ColumnType.Link; otherwise null.
-			JNSCY jsnr = GetItemAt(clientX, clientY);
+			LayoutItem jsnr = GetItemAt(clientX, clientY);
 			if (jsnr != null)
 			{
-				if (jsnr.bbe == LayoutItemType.Cell || jsnr.bbe == LayoutItemType.CardCell)
+				if (jsnr.ItemType == LayoutItemType.Cell || jsnr.ItemType == LayoutItemType.CardCell)
 				{
-					if (jsnr.bau != null && jsnr.bau.ColumnType == ColumnType.Link)
+					if (jsnr.Column != null && jsnr.Column.ColumnType == ColumnType.Link)
 						return jsnr;
 				}
 			}
@@ -656,20 +656,20 @@ namespace Janus.Windows.GridEX
 		/// <param name="clientX">The client x.</param>
 		/// <param name="clientY">The client y.</param>
 		/// <returns></returns>
-		private JNSCY GetColumnEdgeAt(int clientX, int clientY)
+		private LayoutItem GetColumnEdgeAt(int clientX, int clientY)
 		{
 			// Only a column-header row is searched. Each column or column-set header has a 5-pixel
 			// grab zone starting 3 pixels before its right edge, or before its left edge in
 			// right-to-left mode. With Right = 200 the zone covers X 197 to 201.
 			Point point = new Point(clientX, clientY);
-			JNSCX jsnr = GetRowAt(point);
-			if (jsnr != null && jsnr.bab == LayoutRowType.ColumnHeader)
+			LayoutRowInfo jsnr = GetRowAt(point);
+			if (jsnr != null && jsnr.rowType == LayoutRowType.ColumnHeader)
 			{
 				bool flag;
-				foreach (JNSCY jdsn in jsnr.azw)
+				foreach (LayoutItem jdsn in jsnr.items)
 				{
-					Rectangle rect = a(jdsn.cnc(), jdsn.baq);
-					if (jdsn.bbe == LayoutItemType.ColumnHeader || jdsn.bbe == LayoutItemType.ColumnSetHeader)
+					Rectangle rect = a(jdsn.GetBounds(), jdsn.baq);
+					if (jdsn.ItemType == LayoutItemType.ColumnHeader || jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 					{
 						Rectangle rectangle2;
 						if (RightToLeft == RightToLeft.No)
@@ -681,15 +681,15 @@ namespace Janus.Windows.GridEX
 							// The first header whose zone holds the point decides the result: it
 							// is returned if AllowSize is set, otherwise null is returned without
 							// checking later headers.
-							if (jdsn.bbe == LayoutItemType.ColumnHeader)
+							if (jdsn.ItemType == LayoutItemType.ColumnHeader)
 							{
-								flag = jdsn.bau.AllowSize;
+								flag = jdsn.Column.AllowSize;
 								if (flag)
 									return jdsn;
 								else
 									return null;
 							}
-							if (jdsn.bbe == LayoutItemType.ColumnSetHeader)
+							if (jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 							{
 								flag = jdsn.bbh.AllowSize;
 								if (flag)
@@ -737,9 +737,9 @@ namespace Janus.Windows.GridEX
 			// GridEXRow.
 			if (bodyRows == null)
 				return -1;
-			JNSCY node = GetItemAt(clientX, clientY);
-			if (node.bbe == LayoutItemType.ExpandBox || node.bbe == LayoutItemType.GroupExpandBox || node.bbe == LayoutItemType.SelfReferencingExpandBox)
-				return  node.bat.GridEXRow.Position;
+			LayoutItem node = GetItemAt(clientX, clientY);
+			if (node.ItemType == LayoutItemType.ExpandBox || node.ItemType == LayoutItemType.GroupExpandBox || node.ItemType == LayoutItemType.SelfReferencingExpandBox)
+				return  node.LayoutRow.GridEXRow.Position;
 			return -1;
 		}
 
@@ -757,11 +757,11 @@ namespace Janus.Windows.GridEX
 				return -1;
 		    foreach (JNSCJ record in this.cards)
 		    {
-                foreach (JNSCY node in record.avy)
+                foreach (LayoutItem node in record.avy)
                 {
-                    if (node.bbe == LayoutItemType.CardExpandBox)
+                    if (node.ItemType == LayoutItemType.CardExpandBox)
                     {
-                        Rectangle rect = a(node.cnc(), node.baq);
+                        Rectangle rect = a(node.GetBounds(), node.baq);
                         if (rect.Contains(clientX, clientY))
                         {
                             return record.a();

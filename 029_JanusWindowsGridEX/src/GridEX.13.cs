@@ -26,7 +26,7 @@ namespace Janus.Windows.GridEX
     /// A powerful grid that allows constructing hierarchical tables of data using complex layouts before presenting them.
     /// </summary>
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner,
-        IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, JNSB
+        IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor,IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Builds a fresh GridEXRow on every call without looking in xo, and returns null for a
@@ -1362,15 +1362,15 @@ namespace Janus.Windows.GridEX
         /// Returns the largest Right edge among the rectangles b produces for items that i accepts,
         /// skipping group header rows. It returns 0 when bw() is 0 or no item qualifies.
         /// </summary>
-        private int GetMaxGroupTopPosition(JNSCX rowLayout)
+        private int GetMaxGroupTopPosition(LayoutRowInfo rowLayout)
         {
             int top = 0;
             if (bw() != 0)
-                foreach (JNSCY rowCell in rowLayout.azw)
+                foreach (LayoutItem rowCell in rowLayout.items)
                 {
-                    if (i(rowCell) && rowCell.bbe != LayoutItemType.GroupHeaderRow)
+                    if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
                     {
-                        Rectangle r = b(rowCell.cnc(), rowCell.baq);
+                        Rectangle r = b(rowCell.GetBounds(), rowCell.baq);
                         if (r.Right > top)
                             top = r.Right;
                     }
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
 
                 GridEXFormatStyle style = b(column.Table);
                 System.Drawing.Graphics g = this.CreateGraphics();
-                JNSCX rowLayout = column.Table.a(g, null, null, style, bw(), true);
+                LayoutRowInfo rowLayout = column.Table.a(g, null, null, style, bw(), true);
                 int offset = rowLayout.a(bw()) - ClientRectangle.Left + ge;
 
                 g.Dispose();
@@ -1421,7 +1421,7 @@ namespace Janus.Windows.GridEX
                 // column.Table.b(true) before any item is measured.
                 if (!column.Table.a())
                 {
-                    Point p = rowLayout.a();
+                    Point p = rowLayout.Location;
                     p.X = column.Table.b(true);
                     rowLayout.a(p);
                 }
@@ -1431,24 +1431,24 @@ namespace Janus.Windows.GridEX
                 // and capped so the left edge stays at offset. For example, a cell at 500 to 640
                 // in a 600-wide client with offset 20 gives 40, and a cell at 50 to 700 gives 100,
                 // which is capped to 30.
-                foreach (JNSCY item in rowLayout.azw)
-                    if (item.bau == column)
+                foreach (LayoutItem item in rowLayout.items)
+                    if (item.Column == column)
                         if (!i(item))
                         {
-                            Rectangle r = b(item.cnc(), item.baq);
+                            Rectangle r = b(item.GetBounds(), item.baq);
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)
                                     d(0);
                                 else
                                 {
-                                    r = item.cnc();
+                                    r = item.GetBounds();
                                     d(r.Left - offset);
                                 }
                             }
                             else if (r.Right > ClientRectangle.Right - ClientRectangle.Left)
                             {
-                                r = item.cnc();
+                                r = item.GetBounds();
                                 int newW = r.Right - ClientRectangle.Width;
                                 if (newW <= 0)
                                     newW = 0;
@@ -1507,15 +1507,15 @@ namespace Janus.Windows.GridEX
                         Janus.Windows.GridEX.Internal.JNSCJ card = vk.a(k);
                         if (card.a() == row)
                         {
-                            foreach (JNSCY cell in card.avy)
-                                if (cell.bbe == LayoutItemType.CardCell && cell.bau == column)
+                            foreach (LayoutItem cell in card.avy)
+                                if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
-                                    Rectangle bounds = this.a(cell.cnc(), cell.baq);
+                                    Rectangle bounds = this.a(cell.GetBounds(), cell.baq);
 
                                     if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
                                         break;
 
-                                    bounds = cell.cnc();
+                                    bounds = cell.GetBounds();
 
                                     if (bounds.Top - u() < 0)
                                     {

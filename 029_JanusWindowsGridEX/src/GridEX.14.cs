@@ -50,12 +50,12 @@ namespace Janus.Windows.GridEX
 
 			// The item for the current row xq and column xs is tested with g(item). When it is
 			// rejected, the else branch tries filter-row editing through b(xq, xs) instead.
-			Janus.Windows.GridEX.Internal.JNSCY item = this.a(xq, xs);
+			Janus.Windows.GridEX.Internal.LayoutItem item = this.a(xq, xs);
 			if (g(item))
 			{
 				// Records in yn whether the cell already had changes before editing began, read
 				// before PrepareCellUpdate runs.
-				yn = item.bat.GridEXRow.Cells[item.bau].DataChanged;
+				yn = item.LayoutRow.GridEXRow.Cells[item.Column].DataChanged;
 				PrepareCellUpdate();
 
 				bool cancel = false;
@@ -65,13 +65,13 @@ namespace Janus.Windows.GridEX
 				if (xs.MultipleValues && xs.IsGrouped && !xq.Cells[xs].DataChanged)
 					value = xs.b(xq.a());
 
-				bool editsText = item.bau.EditTarget == EditTarget.Text;
-				bool replacesByValueList = item.bau.HasValueList && item.bau.ValueList.ReplaceValues;
-				bool replacesByDropDown = item.bau.DropDown != null && item.bau.DropDown.ReplaceValues;
+				bool editsText = item.Column.EditTarget == EditTarget.Text;
+				bool replacesByValueList = item.Column.HasValueList && item.Column.ValueList.ReplaceValues;
+				bool replacesByDropDown = item.Column.DropDown != null && item.Column.DropDown.ReplaceValues;
 				// Text-targeted columns start from the display text item.b(). A replacing value
 				// list, a replacing drop-down or a check-box editor keeps the value chosen above
 				// instead.
-				if (editsText && !replacesByValueList && !replacesByDropDown && item.bau.EditType != EditType.CheckBox)
+				if (editsText && !replacesByValueList && !replacesByDropDown && item.Column.EditType != EditType.CheckBox)
 					value = item.b();
 
 				if (xs != null)
@@ -105,7 +105,7 @@ namespace Janus.Windows.GridEX
 					// From here xz is the editor used by the rest of the call. Its control style
 					// comes from EditorsControlStyle when aag is set, otherwise from gk.
 					xz = yb;
-					xz.RightToLeft = item.bau.RightToLeft;
+					xz.RightToLeft = item.Column.RightToLeft;
 					if (aag)
 						xz.a(EditorsControlStyle);
 					else
@@ -115,7 +115,7 @@ namespace Janus.Windows.GridEX
 					if (!this.Controls.Contains(xz))
 						this.Controls.Add(xz);
 
-					if (item.bau.EditType == EditType.Custom)
+					if (item.Column.EditType == EditType.Custom)
 					{
 						// InitCustomEditor may set xz back to null. The null checks after this
 						// branch rely on that, so no focus or EditModeChanged follows a refused
@@ -134,12 +134,12 @@ namespace Janus.Windows.GridEX
 						if (image == null)
 							image = this.i(item.cne());
 
-						xz.a(this, item.bau, style, value, image, fromKey, (Control)null);
+						xz.a(this, item.Column, style, value, image, fromKey, (Control)null);
 						if (EditTextBox != null)
 							EditTextBox.SelectAll();
 						// The editor width comes from the item bounds, computed with the grid's
 						// right-to-left setting.
-						xz.b(item.b(item.bav, this.RightToLeft == RightToLeft.Yes).Width);
+						xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 
 					aF();
@@ -168,7 +168,7 @@ namespace Janus.Windows.GridEX
 				// For the filter row, columns whose FilterEditType is NoEdit are never edited.
 				// When item.bah is set, k and e run on the item before the editor opens.
 				item = b(xq, xs);
-				if (item != null && item.bau.FilterEditType != FilterEditType.NoEdit)
+				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
 					if (item.bah != null)
 					{
@@ -179,12 +179,12 @@ namespace Janus.Windows.GridEX
 					// With SameAsEditType the filter cell follows the column's EditType, so a
 					// NoEdit column gets no filter editor. Any other FilterEditType always opens
 					// one.
-					if (item.bau.FilterEditType != FilterEditType.SameAsEditType || item.bau.EditType != EditType.NoEdit)
+					if (item.Column.FilterEditType != FilterEditType.SameAsEditType || item.Column.EditType != EditType.NoEdit)
 					{
 						yb.A();
 						StartFilterCellEdit(item, keyChar, fromKey, deferActivation);
 						if (xz != null)
-							xz.b(item.b(item.bav, this.RightToLeft == RightToLeft.Yes).Width);
+							xz.b(item.b(item.Bounds, this.RightToLeft == RightToLeft.Yes).Width);
 					}
 				}
 			}
@@ -222,7 +222,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		private void InitCustomEditor(Janus.Windows.GridEX.Internal.JNSCY item, object value, char keyChar)
+		private void InitCustomEditor(Janus.Windows.GridEX.Internal.LayoutItem item, object value, char keyChar)
 		{
 			// A missing Font is filled from the grid Font through cjo and cloned, so the style
 			// holds its own Font instance.
@@ -230,7 +230,7 @@ namespace Janus.Windows.GridEX
 			if (style.Font == null)
 				style.Font = (Font)style.cjo(this.Font).Clone();
 
-			InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.bau, style, value, keyChar);
+			InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
 			OnInitCustomEdit(args);
 			// A handler that leaves EditControl null refuses the custom editor. xz is cleared, so
 			// StartCellEdit neither focuses an editor nor raises EditModeChanged.
@@ -240,15 +240,15 @@ namespace Janus.Windows.GridEX
 				return;
 			}
 
-			xz.a(this, item.bau, style, value, item.b(ai()), false, args.EditControl);
+			xz.a(this, item.Column, style, value, item.b(ai()), false, args.EditControl);
 		}
 
 		/// <summary>
 		/// Selector columns (ActAsSelector) never get a filter editor.
 		/// </summary>
-		private void StartFilterCellEdit(Janus.Windows.GridEX.Internal.JNSCY item, char keyChar, bool fromKey, bool deferActivation)
+		private void StartFilterCellEdit(Janus.Windows.GridEX.Internal.LayoutItem item, char keyChar, bool fromKey, bool deferActivation)
 		{
-			if (item.bau.ActAsSelector)
+			if (item.Column.ActAsSelector)
 				return;
 
 			xz = yb;
@@ -261,27 +261,27 @@ namespace Janus.Windows.GridEX
 			// Non-custom filter editors use the base style from this.a(null) merged with the
 			// column's CellStyle, not the per-item style f(item).
 			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
-			GridEXFormatStyle cellStyle = baseStyle.a(item.bau.CellStyle);
+			GridEXFormatStyle cellStyle = baseStyle.a(item.Column.CellStyle);
 			object value = item.a();
 
-			bool customBySameEditType = item.bau.FilterEditType == FilterEditType.SameAsEditType && item.bau.EditType == EditType.Custom;
+			bool customBySameEditType = item.Column.FilterEditType == FilterEditType.SameAsEditType && item.Column.EditType == EditType.Custom;
 			// The custom path is taken when FilterEditType is Custom, and also when it is
 			// SameAsEditType on a column whose EditType is Custom.
-			if (customBySameEditType || item.bau.FilterEditType == FilterEditType.Custom)
+			if (customBySameEditType || item.Column.FilterEditType == FilterEditType.Custom)
 			{
 				GridEXFormatStyle style = f(item);
 				if (style.Font == null)
 					style.Font = (Font)style.cjo(this.Font).Clone();
 
-				InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.bau, style, value, keyChar);
+				InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
 				OnInitCustomEdit(args);
 				// Filter editors always receive zi as their image. On the custom path, fromKey is
 				// passed as false.
-				xz.a(this, item.bau, style, value, zi, false, args.EditControl);
+				xz.a(this, item.Column, style, value, zi, false, args.EditControl);
 			}
 			else
 			{
-				xz.a(this, item.bau, cellStyle, value, zi, fromKey, (Control)null);
+				xz.a(this, item.Column, cellStyle, value, zi, fromKey, (Control)null);
 			}
 
 			aF();
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
 			if (sender != xz)
 				return;
 
-			b((Janus.Windows.GridEX.Internal.JNSCY)null);
+			b((Janus.Windows.GridEX.Internal.LayoutItem)null);
 			OnDropDownHide(new DropDownHideEventArgs(xz.c(), e.a()));
 			if (xq.RowType != RowType.FilterRow)
 				return;
@@ -383,20 +383,20 @@ namespace Janus.Windows.GridEX
 		/// condition list, preselects the entry for the column's current FilterRowComparison, and
 		/// shows it at the item's bounds converted to screen coordinates.
 		/// </summary>
-		private void HandleLayoutButtonClick(Janus.Windows.GridEX.Internal.JNSCY item)
+		private void HandleLayoutButtonClick(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
-			if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
+			if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
 			{
-				if (item.bat.GridEXRow != null)
-					OnColumnButtonClick(new ColumnActionEventArgs(item.bau));
+				if (item.LayoutRow.GridEXRow != null)
+					OnColumnButtonClick(new ColumnActionEventArgs(item.Column));
 			}
-			else if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterClearButton)
+			else if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterClearButton)
 			{
-				ClearFilterCell(item.bau, item.bat.GridEXRow);
+				ClearFilterCell(item.Column, item.LayoutRow.GridEXRow);
 			}
-			else if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
+			else if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
 			{
-				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.bau);
+				GridEXValueListItemCollection conditions = CreateFilterConditionList(item.Column);
 				yd = new Janus.Windows.GridEX.EditControls.JNSG();
 				yd.a(conditions);
 				yd.hd = conditions.Count;
@@ -406,13 +406,13 @@ namespace Janus.Windows.GridEX
 				ImageList images = new ImageList();
 				images.ImageSize = new Size(16, 16);
 				yd.a(images);
-				yd.a(conditions[(object)item.bau.FilterRowComparison]);
+				yd.a(conditions[(object)item.Column.FilterRowComparison]);
 
-				Rectangle bounds = this.a(item.cnc(), item.baq);
+				Rectangle bounds = this.a(item.GetBounds(), item.baq);
 				bounds.Location = this.PointToScreen(bounds.Location);
-				// The grid passes itself as the JNSB container. Its OnDropListHide below handles
+				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.
-				yd.a(bounds, (JNSB)this);
+				yd.a(bounds, (IDropListOwner)this);
 				Janus.Windows.GridEX.Internal.JNSCK.a((Control)yd, true);
 			}
 		}
@@ -491,7 +491,7 @@ namespace Janus.Windows.GridEX
 			foreach (GridEXValueListItem condition in (IEnumerable)conditions)
 			{
 				if (condition.Value != (object)DBNull.Value)
-					condition.Image = Janus.Windows.GridEX.Internal.JNSCY.a((ConditionOperator)condition.Value);
+					condition.Image = Janus.Windows.GridEX.Internal.LayoutItem.a((ConditionOperator)condition.Value);
 			}
 			return conditions;
 		}
@@ -580,7 +580,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// No work is needed for this notification.
 		/// </summary>
-		void JNSB.OnComputeRows()
+		void IDropListOwner.OnComputeRows()
 		{
 		}
 
@@ -589,7 +589,7 @@ namespace Janus.Windows.GridEX
 		/// filter cell. Any other entry sets the operator, marks the cell changed and reapplies the
 		/// filter. yd is disposed and cleared whether or not the list was cancelled.
 		/// </summary>
-		void JNSB.OnDropListHide(bool cancel)
+		void IDropListOwner.OnDropListHide(bool cancel)
 		{
 			if (yd != null)
 			{
@@ -1229,18 +1229,18 @@ namespace Janus.Windows.GridEX
 		/// headers are checked by row only. Other items use the row position and column, passing
 		/// touchingCheckBox through.
 		/// </summary>
-		private bool IsItemSelectable(Janus.Windows.GridEX.Internal.JNSCY LI_3, bool touchingCheckBox)
+		private bool IsItemSelectable(Janus.Windows.GridEX.Internal.LayoutItem LI_3, bool touchingCheckBox)
 		{
-			if (LI_3 != null && LI_3.bat.GridEXRow != null && LI_3.bat.GridEXRow.a() != null)
+			if (LI_3 != null && LI_3.LayoutRow.GridEXRow != null && LI_3.LayoutRow.GridEXRow.a() != null)
 			{
 
-				if (LI_3.bat.GridEXRow.RowType == RowType.FilterRow)
-					return this.a(-2, LI_3.bau, touchingCheckBox);
-				else if (LI_3.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.SelfReferencingExpandBox)
-					return this.IsSelectable(LI_3.bat.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
-				else if (LI_3.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
-					return this.IsSelectable(LI_3.bat.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
-				else return this.a(LI_3.bat.GridEXRow.Position, LI_3.bau, touchingCheckBox);
+				if (LI_3.LayoutRow.GridEXRow.RowType == RowType.FilterRow)
+					return this.a(-2, LI_3.Column, touchingCheckBox);
+				else if (LI_3.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.SelfReferencingExpandBox)
+					return this.IsSelectable(LI_3.LayoutRow.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
+				else if (LI_3.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+					return this.IsSelectable(LI_3.LayoutRow.GridEXRow.Position, (Janus.Windows.GridEX.GridEXColumn)null);
+				else return this.a(LI_3.LayoutRow.GridEXRow.Position, LI_3.Column, touchingCheckBox);
 			}
 
 			return true;

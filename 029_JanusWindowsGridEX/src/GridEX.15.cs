@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX
 	using Janus.Data;
 	using Janus.Windows.GridEX.EditControls;
 
-	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, System.ComponentModel.ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Windows.GridEX.Internal.JNSAD, Janus.Windows.GridEX.Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, System.ComponentModel.ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Janus.Windows.GridEX.Internal.JNSAD, Janus.Windows.GridEX.Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
     {
         #region Private methods
         /// <summary>
@@ -104,10 +104,10 @@ namespace Janus.Windows.GridEX
             if (!tryEndEdit())
                 return false;
 
-            // When yd is set, the drop list is closed through the JNSB interface before the row is
+            // When yd is set, the drop list is closed through the IDropListOwner interface before the row is
             // touched again.
             if (yd != null)
-                ((JNSB) this).OnDropListHide(true);
+                ((IDropListOwner) this).OnDropListHide(true);
 
             // "row" could have been modified by EndEdit (case when sorted by the edited column).
             row = this.j(rowIndex);
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.GridEX
 				return;
 			if (xz != null && xq != null && xs != null)
 			{
-				Janus.Windows.GridEX.Internal.JNSCY cellStyle;
+				Janus.Windows.GridEX.Internal.LayoutItem cellStyle;
 				if (xq.RowType == Janus.Windows.GridEX.RowType.FilterRow)
 				{
 					cellStyle = this.b(xq, xs);
@@ -1149,7 +1149,7 @@ namespace Janus.Windows.GridEX
 					}
 					// The cell rectangle is computed and then mirrored by the style when
 					// RightToLeft is Yes.
-					Rectangle cellRectangle = this.a(cellStyle.cnc(), cellStyle.baq);
+					Rectangle cellRectangle = this.a(cellStyle.GetBounds(), cellStyle.baq);
 					cellRectangle = cellStyle.a(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 
 	                Rectangle clientRectangle = ClientRectangle;
@@ -1161,7 +1161,7 @@ namespace Janus.Windows.GridEX
 		            if (bw() != 0 && cellStyle.baq)
 					{
 						int th = 0;
-						th = this.a((Janus.Windows.GridEX.Internal.JNSCX)cellStyle.bat);
+						th = this.a((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);
 						if (th != 0)
 						{
 							clientRectangle = new Rectangle(clientRectangle.Left + th - 1, clientRectangle.Top, clientRectangle.Width - th, clientRectangle.Height);
@@ -1183,7 +1183,7 @@ namespace Janus.Windows.GridEX
 
                     xz.a(cellRectangle, clientRectangle);
 				 
-	                Size size = cellStyle.b(cellStyle.bav, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
+	                Size size = cellStyle.b(cellStyle.Bounds, RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 					xz.b(size.Width);
 					// On first showing, focus goes to the control or to its inner control p(), and
 					// only while the grid holds focus; errors while focusing are ignored.

@@ -31,7 +31,7 @@ using System.Runtime.InteropServices;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Returns false when aE() fails, when the filter row declines to filter, when i(tmp)

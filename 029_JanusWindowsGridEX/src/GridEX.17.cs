@@ -35,7 +35,7 @@ namespace Janus.Windows.GridEX
 {
     public partial class GridEX
         : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner,
-        JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, JNSB
+        JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         #region  Properties
 
@@ -728,7 +728,7 @@ namespace Janus.Windows.GridEX
 					// table and has a GridEXRow.
 					while (!vj)
 						CalculateLayout(graph);
-					foreach (JNSCX item in vl)
+					foreach (LayoutRowInfo item in vl)
 					{
 						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.GetJanusRow() != null)
 						{
@@ -1142,7 +1142,7 @@ namespace Janus.Windows.GridEX
             {
                 System.Drawing.Point point = this.PointToClient(System.Windows.Forms.Control.MousePosition);
 
-                JNSCY element = GetElementFromPoint(point.X, point.Y);
+                LayoutItem element = GetElementFromPoint(point.X, point.Y);
 
                 if (element != null && element.Row != null)
                 {

@@ -39,7 +39,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Provides a customizable Windows grid control for displaying and manipulating tabular data.
 	/// </summary>
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Occurs when the changes in a cell are about to be canceled by the user.

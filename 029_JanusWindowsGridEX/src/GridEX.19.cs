@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX
 	/// Represents a Windows GridEX control.
 	/// </summary>
     public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD,
-        IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+        IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         #region Public Events
 

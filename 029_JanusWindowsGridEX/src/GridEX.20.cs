@@ -27,7 +27,7 @@ using Janus.Windows.GridEX.Data;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB         {
+    public partial class GridEX : ScrollableBase, ISupportInitialize, Janus.Windows.GridEX.Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner         {
         /// <summary>
         /// Builds a layout snapshot of the control's current state and attaches the data binding to
         /// it.
@@ -834,9 +834,9 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// True for layout items that are not baq and are neither preview rows nor table headers.
         /// </summary>
-        private static bool i(JNSCY item)
+        private static bool i(LayoutItem item)
         {
-            if (!item.baq && item.bbe != LayoutItemType.PreviewRow && item.bbe != LayoutItemType.TableHeader)
+            if (!item.baq && item.ItemType != LayoutItemType.PreviewRow && item.ItemType != LayoutItemType.TableHeader)
             {
                 return true;
             }
@@ -846,7 +846,7 @@ namespace Janus.Windows.GridEX
         /// Width of the frozen area for a row: the largest Right among its items that are not baq.
         /// For example, items ending at 80 and 140 give 140.
         /// </summary>
-        private int b(JNSCX row)
+        private int b(LayoutRowInfo row)
         {
             if (this.vf == 0 && this.bw() != 0)
             {
@@ -858,11 +858,11 @@ namespace Janus.Windows.GridEX
                 }
                 int right = 0;
                 Rectangle bounds;
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     if (!item.baq)
                     {
-                        bounds = item.cnc();
+                        bounds = item.GetBounds();
                         if (bounds.Right > right)
                         {
                             right = bounds.Right;
@@ -923,14 +923,14 @@ namespace Janus.Windows.GridEX
                 {
                     cursor = JNSCK.cmg();
                 }
-                JNSCY splitter = this.h(p.X, p.Y);
+                LayoutItem splitter = this.h(p.X, p.Y);
                 if (splitter != null)
                 {
                     cursor = Cursors.VSplit;
                 }
                 else
                 {
-                    JNSCY item = this.g(p.X, p.Y);
+                    LayoutItem item = this.g(p.X, p.Y);
                     if (item != null && (item.b().Length > 0 || item.a(this.ai()) != null))
                     {
                         cursor = Cursors.Hand;
@@ -948,7 +948,7 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    JNSCY item = this.g(p.X, p.Y);
+                    LayoutItem item = this.g(p.X, p.Y);
                     if (item != null)
                     {
                         if (item.b().Length > 0 || item.b(this.ai()) != null)
@@ -1153,34 +1153,34 @@ namespace Janus.Windows.GridEX
         /// Reports whether a layout item belongs to a selected row. Items with no bat or no row are
         /// never selected.
         /// </summary>
-        private static bool j(JNSCY item)
+        private static bool j(LayoutItem item)
         {
-            switch (item.bbe)
+            switch (item.ItemType)
             {
                 case LayoutItemType.Cell:
                 case LayoutItemType.GroupHeaderRow:
                 case LayoutItemType.GroupExpandBox:
                 case LayoutItemType.GroupTotalCell:
                     {
-                        if (item.bat == null || item.bat.GridEXRow == null)
+                        if (item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
                         {
                             return false;
                         }
-                        return item.bat.GridEXRow.Selected;
+                        return item.LayoutRow.GridEXRow.Selected;
                     }
                 case LayoutItemType.CardCaption:
                 case LayoutItemType.CardExpandBox:
                     {
-                        if (item.bat == null || item.bat.GridEXRow == null)
+                        if (item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
                         {
                             return false;
                         }
-                        return item.bat.GridEXRow.Selected;
+                        return item.LayoutRow.GridEXRow.Selected;
                     }
                 // An empty cell counts as selected only when its row is a selected GroupFooter.
                 case LayoutItemType.EmptyCell:
                     {
-                        return item.bat != null && item.bat.GridEXRow != null && item.bat.GridEXRow.RowType == RowType.GroupFooter && item.bat.GridEXRow.Selected;
+                        return item.LayoutRow != null && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.RowType == RowType.GroupFooter && item.LayoutRow.GridEXRow.Selected;
                     }
                 default:
                     return false;

@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// GridEX is a table-based user interface for presenting and editing structured information.&nbsp;
 	/// </summary>
-	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, JNSB
+	public partial class GridEX : Janus.Windows.GridEX.ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, Janus.Data.ISupportFilterEditor, global::System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Sets bba on each child of item so the paint pass knows which buttons to draw. When item
@@ -34,23 +34,23 @@ namespace Janus.Windows.GridEX
 		/// in the current cell. Column buttons follow ButtonDisplayMode, and children whose d() is
 		/// true follow EditButtonDisplayMode.
 		/// </summary>
-		void UpdateButtonsVisibility(Janus.Windows.GridEX.Internal.JNSCY item)
+		void UpdateButtonsVisibility(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
 			if (item.bah != null)
 			{
 				bool visible;
 				Janus.Windows.GridEX.GridEXCell cell;
-				foreach (Janus.Windows.GridEX.Internal.JNSCY child in item.bah)
+				foreach (Janus.Windows.GridEX.Internal.LayoutItem child in item.bah)
 				{
-					if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.RowSelector)
+					if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.RowSelector)
 					{
 						continue;
 					}
-					else if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowCell)
+					else if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowCell)
 					{
-						if (child.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
+						if (child.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.FilterRowDropDown)
 						{
-							if (item.bat != null && item.bat.GridEXRow != null)
+							if (item.LayoutRow != null && item.LayoutRow.GridEXRow != null)
 							{
 								visible = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
 								if (!visible)
@@ -58,7 +58,7 @@ namespace Janus.Windows.GridEX
 									// A null Value with no emptiness comparison leaves the
 									// drop-down hidden; a filter cell using IsEmpty shows it even
 									// though its Value is null.
-									cell = item.bat.GridEXRow.Cells[item.bau];
+									cell = item.LayoutRow.GridEXRow.Cells[item.Column];
 									if (cell.Value != null)
 									{
 										visible = true;
@@ -82,13 +82,13 @@ namespace Janus.Windows.GridEX
 							child.bba = IsButtonVisible(child, CellButtonDisplayMode.CurrentCell);
 						}
 					}
-					else if (child.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
+					else if (child.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.CellColumnButton)
 					{
-						child.bba = IsButtonVisible(child, child.bau.ButtonDisplayMode);
+						child.bba = IsButtonVisible(child, child.Column.ButtonDisplayMode);
 					}
 					else if (child.d() == true)
 					{
-						child.bba = IsButtonVisible(child, child.bau.EditButtonDisplayMode);
+						child.bba = IsButtonVisible(child, child.Column.EditButtonDisplayMode);
 					}
 				}
 			}
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Decides visibility for one button by comparing its row and column with xq and xs.
 		/// </summary>
-		bool IsButtonVisible(Janus.Windows.GridEX.Internal.JNSCY item, Janus.Windows.GridEX.CellButtonDisplayMode displayMode)
+		bool IsButtonVisible(Janus.Windows.GridEX.Internal.LayoutItem item, Janus.Windows.GridEX.CellButtonDisplayMode displayMode)
 		{
 			Janus.Windows.GridEX.CellButtonDisplayMode mode = displayMode;
 			switch (mode)
@@ -105,15 +105,15 @@ namespace Janus.Windows.GridEX
 				case CellButtonDisplayMode.CurrentRow:
 					// Compares the a() results rather than the row objects, so two GridEXRow
 					// instances whose a() match count as the same row.
-					return xq != null && item.bat.GridEXRow.a() == xq.a();
+					return xq != null && item.LayoutRow.GridEXRow.a() == xq.a();
 				case CellButtonDisplayMode.Always:
 					// Always still hides buttons on new-record and filter rows unless that row is
 					// xq. It also hides them on any row whose a() is a JNSO.
-					if (item.bat.GridEXRow.RowType == RowType.NewRecord)
-						return item.bat.GridEXRow == xq;
-					else if (item.bat.GridEXRow.RowType == RowType.FilterRow)
-						return item.bat.GridEXRow == xq;
-					else if (item.bat.GridEXRow.a() is JNSO)
+					if (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord)
+						return item.LayoutRow.GridEXRow == xq;
+					else if (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow)
+						return item.LayoutRow.GridEXRow == xq;
+					else if (item.LayoutRow.GridEXRow.a() is JNSO)
 						return false;
 					else
 						return true;
@@ -121,13 +121,13 @@ namespace Janus.Windows.GridEX
 					// When xz is set and ya is null, the button shows in the cell matching xq and
 					// xs. Otherwise it shows there only when xs has EditType NoEdit.
 					if (xz != null && ya == null)
-						return xq != null && item.bat.GridEXRow.a() == xq.a() && item.bau == xs;
+						return xq != null && item.LayoutRow.GridEXRow.a() == xq.a() && item.Column == xs;
 					else
-						return xs != null && xs.EditType == EditType.NoEdit && (item.bat.GridEXRow == xq && item.bau == xs);
+						return xs != null && xs.EditType == EditType.NoEdit && (item.LayoutRow.GridEXRow == xq && item.Column == xs);
 				// Any other mode, CurrentCell included, shows the button only where the row is xq
 				// and the column is xs.
 				default:
-					return item.bat.GridEXRow == xq && item.bau == xs;
+					return item.LayoutRow.GridEXRow == xq && item.Column == xs;
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace Janus.Windows.GridEX
 		/// when e() is true. The height or width grows by the same pixel, so the bottom and right
 		/// edges stay put. Example: {10,20,50,18} with both true becomes {9,19,51,19}.
 		/// </summary>
-		Rectangle InflateForGridlines(Janus.Windows.GridEX.Internal.JNSCY item, Rectangle bounds)
+		Rectangle InflateForGridlines(Janus.Windows.GridEX.Internal.LayoutItem item, Rectangle bounds)
 		{
 			if (item.f())
 			{
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX
 		/// Calls a(bounds) first, then paints with bounds serving as both the item area and the
 		/// clip area.
 		/// </summary>
-		internal void b(Graphics graphics, Janus.Windows.GridEX.Internal.JNSCY item, GridEXFormatStyle style, Rectangle bounds)
+		internal void b(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds)
 		{
 			this.a(bounds);
 			a(graphics, item, style, bounds, bounds);
@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
 		/// when style.cjr() is true, when the item is a group header, or when the renderer's aiz is
 		/// set. Otherwise drawing runs unclipped.
 		/// </summary>
-		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.JNSCY item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
+		internal bool a(Graphics graphics, Janus.Windows.GridEX.Internal.LayoutItem item, GridEXFormatStyle style, Rectangle bounds, Rectangle clipBounds)
 		{
 			if (!item.bba)
 			{
@@ -185,7 +185,7 @@ namespace Janus.Windows.GridEX
 			// A preview row ignores the caller's horizontal clip and uses the full client width.
 			// In left-to-right layout its left edge is raised to the client left. In right-to-left
 			// layout an edge lying right of the client X is moved back to it.
-			if (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.PreviewRow)
+			if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.PreviewRow)
 			{
 				if (this.RightToLeft == RightToLeft.Yes)
 				{
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
 
 			if (!useClip)
 			{
-				if (style.cjr() || item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+				if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 				{
 					useClip = true;
 				}
@@ -243,7 +243,7 @@ namespace Janus.Windows.GridEX
 					// group headers it is further limited to o(). An empty result returns before
 					// graphics.Clip is touched, and the children are not painted either.
 					Rectangle clipRect = Rectangle.Intersect(clipBounds, this.InflateForGridlines(item, bounds));
-					if (style.cjr() || item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
+					if (style.cjr() || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderCell || item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupHeaderRow)
 					{
 						clipRect = Rectangle.Intersect(clipRect, this.o());
 					}
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
 				// derived from the item; connectors keep the style they were given.
 				bool highlighted = j(item);
 				bool active = aey;
-				switch (item.bbe)
+				switch (item.ItemType)
 				{
 					case LayoutItemType.RowHeader:
 						style = d(item.a());
@@ -313,9 +313,9 @@ namespace Janus.Windows.GridEX
 				Rectangle foregroundBounds = renderer.GetForegroundRect(bounds, item, style);
 				// New-record cells on a row other than xq get no foreground, so their values are
 				// not drawn until that row becomes current.
-				if (item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.CardCell)
+				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell)
 				{
-					if (item.bat.GridEXRow != null && item.bat.GridEXRow.RowType == RowType.NewRecord && item.bat.GridEXRow != xq)
+					if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.RowType == RowType.NewRecord && item.LayoutRow.GridEXRow != xq)
 					{
 						handled = true;
 					}
@@ -334,7 +334,7 @@ namespace Janus.Windows.GridEX
 				// TruncatedText mode, and other item types store an empty size.
 				if (item.a() == false)
 				{
-					switch (item.bbe)
+					switch (item.ItemType)
 					{
 						case LayoutItemType.PreviewRow:
 							{
@@ -355,11 +355,11 @@ namespace Janus.Windows.GridEX
 								// are measured. The image is looked up in order: item.b(null),
 								// then a(item.cnd()), then i(item.cne()). The measurement includes
 								// whichever image is found first.
-								if (item.bau.a() == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
-									(item.bau.ColumnType == ColumnType.Text || item.bau.ColumnType == ColumnType.ImageAndText ||
-										item.bau.ColumnType == ColumnType.Link))
+								if (item.Column.a() == Janus.Windows.GridEX.CellToolTip.TruncatedText &&
+									(item.Column.ColumnType == ColumnType.Text || item.Column.ColumnType == ColumnType.ImageAndText ||
+										item.Column.ColumnType == ColumnType.Link))
 								{
-									if (item.bbe == LayoutItemType.GroupTotalCell || item.bbe == LayoutItemType.TotalRowCell)
+									if (item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 									{
 										textRenderer.b(false);
 									}
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
 									{
 										image = this.i(item.cne());
 									}
-									Size textSize = JNSCK.a(graphics, item.bau, item.b(), image, foregroundBounds, style.ImageHorizontalAlignment,
+									Size textSize = JNSCK.a(graphics, item.Column, item.b(), image, foregroundBounds, style.ImageHorizontalAlignment,
 													style.ImageVerticalAlignment, textRenderer, style.cjo(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1
@@ -419,7 +419,7 @@ namespace Janus.Windows.GridEX
 		/// through a(item.bap.clt()). Then a(row.RowStyle) and a(row.a()) are applied when there is
 		/// a row. A highlighted, selected GroupExpandBox finally gets a(A()).
 		/// </summary>
-		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.JNSCY item, bool highlighted)
+		GridEXFormatStyle GetGroupIndentStyle(Janus.Windows.GridEX.Internal.LayoutItem item, bool highlighted)
 		{
 			if (afb != GroupRowVisualStyle.UseRowStyle && gk.a().c().bmo == true)
 			{
@@ -452,7 +452,7 @@ namespace Janus.Windows.GridEX
 			}
 
 			GridEXFormatStyle result;
-			if (highlighted && (item.bbe == Janus.Windows.GridEX.Internal.LayoutItemType.GroupExpandBox) && item.bat.GridEXRow.Selected == true)
+			if (highlighted && (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupExpandBox) && item.LayoutRow.GridEXRow.Selected == true)
 			{
 				result = formattedStyle.a(this.A());
 			}
@@ -882,7 +882,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		void JNSAD.StartDrag(Internal.JNSCY item, int offsetX, int offsetY)
+		void JNSAD.StartDrag(Internal.LayoutItem item, int offsetX, int offsetY)
 		{
 			a(item, offsetX, offsetY);
 		}

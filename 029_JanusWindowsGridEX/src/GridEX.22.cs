@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX
 	/// <summary>
 	/// Represents a control that displays data in a flexible grid.
 	/// </summary>
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Returns true when the key is used up here and false to let default processing go on.

@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX
    /// The GridEX control presents tabular data in a grid, and allows users to change the column layout,
    /// sort and group the records.
    /// </summary>
-   public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, IGridEXHost, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropDownOwner
+   public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
    {
       /// <summary>
       /// Takes one of two paths. If the table's root list is no longer the list manager's list, it
@@ -136,7 +136,7 @@ namespace Janus.Windows.GridEX
 
          if (dropDown != null)
          {
-            ((IDropDownOwner) this).OnDropListHide(true);
+            ((IDropListOwner) this).OnDropListHide(true);
          }
 
          FieldChooserRestoke(true);

@@ -25,7 +25,7 @@ using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, JNSB
+	public partial class GridEX : ScrollableBase, ISupportInitialize, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport, Janus.Windows.Common.ITextBoxOwner, Internal.JNSAD, Internal.IJanusContainer, Janus.Data.ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
 	{
         /// <summary>
         /// Calls a on every item of every drawing in the list, passing the right-to-left flag and
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX
                     Internal.JNSCI drawing = cardDrawings[i] as Internal.JNSCI;
                     for (int j = 0; j < drawing.Items.Count; ++j)
                     {
-                        Internal.JNSCY bf = (Internal.JNSCY)drawing.Items[j];
+                        Internal.LayoutItem bf = (Internal.LayoutItem)drawing.Items[j];
                         bf.a(gk.a().d(), RightToLeft == RightToLeft.Yes, g, Font, !UseCompatibleTextRendering);
                     }
                 }
@@ -451,8 +451,8 @@ namespace Janus.Windows.GridEX
 
                 renderer.awb = caption_0001;
 
-                Janus.Windows.GridEX.Internal.JNSCY item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardCaption, renderer, null, new Rectangle(0, 0, cardWidth + 1, caption_0001));
-                Janus.Windows.GridEX.Internal.JNSCY captionItem = item;
+                Janus.Windows.GridEX.Internal.LayoutItem item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCaption, renderer, null, new Rectangle(0, 0, cardWidth + 1, caption_0001));
+                Janus.Windows.GridEX.Internal.LayoutItem captionItem = item;
                 item.baw = 2;
 
                 if (RootTable.Columns.bbq != null)
@@ -467,7 +467,7 @@ namespace Janus.Windows.GridEX
                 {
                     // The expand box is a square as tall as the caption and sits at the right end.
                     // captionItem.bay is set to that size plus 4.
-                    item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardExpandBox, renderer, null, new Rectangle(cardWidth - caption_0001 - 2, 0, caption_0001, caption_0001));
+                    item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardExpandBox, renderer, null, new Rectangle(cardWidth - caption_0001 - 2, 0, caption_0001, caption_0001));
                     captionItem.bay = caption_0001 + 4;
                     renderer.avy.Add(item);
                 }
@@ -491,12 +491,12 @@ namespace Janus.Windows.GridEX
                 {
                     // The selector is a square, as tall as the caption, at X = 2. The caption's
                     // baw grows from 2 to that height plus 4.
-                    captionItem.baw = captionItem.bav.Height + 4;
-                    Rectangle r = captionItem.bav;
+                    captionItem.baw = captionItem.Bounds.Height + 4;
+                    Rectangle r = captionItem.Bounds;
                     r.Width = r.Height;
                     r.X = 2;
 
-                    item = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardSelector, renderer, selectorColumn, r);
+                    item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardSelector, renderer, selectorColumn, r);
                     renderer.avy.Add(item);
                     renderer.awa = item;
                 }
@@ -651,34 +651,34 @@ namespace Janus.Windows.GridEX
 							{
 								captionWidth = maxCaptionWidth;
 
-								Janus.Windows.GridEX.Internal.JNSCY item2 = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardHeader, renderer, column);
-								item2.bav = new Rectangle(columnStart, dist, captionWidth, columnHeight);
+								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardHeader, renderer, column);
+								item2.Bounds = new Rectangle(columnStart, dist, captionWidth, columnHeight);
 
 								// With FieldsOnly gridlines and a non-zero yr, the header starts 1
 								// pixel higher and is 1 pixel taller.
 								if (yr > 0 && yt == CardViewGridlines.FieldsOnly)
-									item2.bav = new Rectangle(columnStart, dist - 1, captionWidth, columnHeight + 1);
+									item2.Bounds = new Rectangle(columnStart, dist - 1, captionWidth, columnHeight + 1);
 
 								switch (yt)
 								{
 									case CardViewGridlines.FieldsOnly:
 										if (yr == 0)
-											item2.bar = BorderFlags.Right;
+											item2.Borders = BorderFlags.Right;
 										break;
 									case CardViewGridlines.Horizontal:
-										item2.bar = BorderFlags.Bottom;
+										item2.Borders = BorderFlags.Bottom;
 										if (yr > 0)
-											item2.bar |= BorderFlags.Top;
+											item2.Borders |= BorderFlags.Top;
 										break;
 									case CardViewGridlines.Vertical:
-										item2.bar = BorderFlags.Right;
+										item2.Borders = BorderFlags.Right;
 										if (yr > 0)
-											item2.bar |= BorderFlags.Left;
+											item2.Borders |= BorderFlags.Left;
 										break;
 									case CardViewGridlines.Both:
-										item2.bar = BorderFlags.Right | BorderFlags.Bottom;
+										item2.Borders = BorderFlags.Right | BorderFlags.Bottom;
 										if (yr > 0)
-											item2.bar |= BorderFlags.Left | BorderFlags.Top;
+											item2.Borders |= BorderFlags.Left | BorderFlags.Top;
 										break;
 								}
 
@@ -689,27 +689,27 @@ namespace Janus.Windows.GridEX
 
 							if (cardWidth > captionWidth)
 							{
-								Janus.Windows.GridEX.Internal.JNSCY item2 = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
+								Janus.Windows.GridEX.Internal.LayoutItem item2 = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCell, renderer, column);
 								item2.a(column);
 
 								switch (yt)
 								{
 									case CardViewGridlines.Both:
 									case CardViewGridlines.FieldsOnly:
-										item2.bar = BorderFlags.Bottom;
+										item2.Borders = BorderFlags.Bottom;
 										if (yr > 0)
 										{
-                                            item2.bar |= BorderFlags.Left | BorderFlags.Top | BorderFlags.Right;
+                                            item2.Borders |= BorderFlags.Left | BorderFlags.Top | BorderFlags.Right;
 										}
 										break;
 									case CardViewGridlines.Horizontal:
-										item2.bar = BorderFlags.Bottom;
+										item2.Borders = BorderFlags.Bottom;
 										if (yr > 0)
-											item2.bar |= BorderFlags.Top;
+											item2.Borders |= BorderFlags.Top;
 										break;
 									case CardViewGridlines.Vertical:
 										if (yq > 0)
-											item2.bar = BorderFlags.Left | BorderFlags.Right;
+											item2.Borders = BorderFlags.Left | BorderFlags.Right;
 										break;
 									default:
 										break;
@@ -719,9 +719,9 @@ namespace Janus.Windows.GridEX
 								// there is a label. Example: cardWidth 200, caption 60 and yr 4
 								// give X 68 and width 128, ending at 196.
 								if (captionWidth > 0)
-									item2.bav = new Rectangle(columnStart, dist, cardWidth - captionWidth - yr * 3, columnHeight);
+									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - captionWidth - yr * 3, columnHeight);
 								else
-									item2.bav = new Rectangle(columnStart, dist, cardWidth - yr * 2, columnHeight);
+									item2.Bounds = new Rectangle(columnStart, dist, cardWidth - yr * 2, columnHeight);
 
 								renderer.avy.Add(item2);
 							}

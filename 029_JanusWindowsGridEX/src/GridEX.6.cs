@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
         IJanusContainer, 
         ISupportFilterEditor, 
         System.Configuration.IPersistComponentSettings, 
-        JNSB
+        IDropListOwner
     {
         #region Layout methods
 

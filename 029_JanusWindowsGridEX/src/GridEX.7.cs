@@ -34,7 +34,7 @@ using Janus.Windows.GridEX.Design;
 using Janus.Windows.GridEX.EditControls;
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         internal void v()
         {
@@ -209,10 +209,10 @@ namespace Janus.Windows.GridEX
                 // only to rows that follow a spacer.
                 if (RootTable.f()) {
                     GridEXFormatStyle formatStyle = this.b(RootTable);
-                    Internal.JNSCX layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
+                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.cjq();
                     layoutRow.a(new Point(ClientRectangle.Left, top));
-                    top += layoutRow.azz;
+                    top += layoutRow.Height;
                     vs = top;
                     if (xd)
                     {
@@ -226,11 +226,11 @@ namespace Janus.Windows.GridEX
                 // from al() instead of from a grid row.
                 if (zi != FilterMode.None) {
                     GridEXFormatStyle formatStyle = this.a(RootTable);
-                    Internal.JNSCX layoutRow = RootTable.a(graphics, formatStyle, bw());
-                    layoutRow.bad = this.al();
+                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
+                    layoutRow.gridEXRow = this.al();
                     formatStyle.cjq();
                     layoutRow.a(new Point(ClientRectangle.Left, top));
-                    top += layoutRow.azz;
+                    top += layoutRow.Height;
                     vs = top;
                     vm.cmx(layoutRow);
                 }
@@ -257,11 +257,11 @@ namespace Janus.Windows.GridEX
                     row.apm = false;
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.i(RootTable);
-                    Internal.JNSCX layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
+                    Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
                     formatStyle.cjq();
-                    layoutRow.bad = row;
+                    layoutRow.gridEXRow = row;
                     layoutRow.a(new Point(ClientRectangle.Left, top));
-                    top += layoutRow.azz;
+                    top += layoutRow.Height;
                     vm.cmx(layoutRow);
                     vs = top;
                 }
@@ -278,10 +278,10 @@ namespace Janus.Windows.GridEX
                         row.apm = false;
                         this.a(row, false);
                         GridEXFormatStyle formatStyle = this.f(RootTable);
-                        Internal.JNSCX layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
+                        Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
                         formatStyle.cjq();
-                        layoutRow.bad = row;
-                        vt -= layoutRow.azz;
+                        layoutRow.gridEXRow = row;
+                        vt -= layoutRow.Height;
                         layoutRow.a(new Point(ClientRectangle.Left, vt));
                         vn.cmx(layoutRow);
                     }
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                     // measureAll is set, the next top reaches vt.
                     while (currentRow != null && (top < vt || measureAll) )
                     {
-                        Internal.JNSCX layoutRow;
+                        Internal.LayoutRowInfo layoutRow;
                         table = (GridEXTable)currentRow.Table;
                         // A change of table between rows can add a spacer of height zd, followed
                         // by that table's column header.
@@ -336,7 +336,7 @@ namespace Janus.Windows.GridEX
                                     }
                                     layoutRow.a(new Point(ClientRectangle.Left, top));
                                     vl.cmx(layoutRow);
-                                    top += layoutRow.azz;
+                                    top += layoutRow.Height;
                                 }
                                 // On the first row, previousRow is cleared again after the spacer,
                                 // so the header test below always passes for it.
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
                                     }
 
                                     vl.cmx(layoutRow);
-                                    top += layoutRow.azz;
+                                    top += layoutRow.Height;
                                 }
 
                             }
@@ -404,7 +404,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = this.g(table);
-                                    Internal.JNSCX headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.cjq();
                                     layoutRow = headerRow;
                                 }
@@ -423,15 +423,15 @@ namespace Janus.Windows.GridEX
                                     if(table.a()== NewRowPosition.TopRow)
                                     {
                                         formatStyle = this.i(table);
-                                        Internal.JNSCX newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
+                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, bw() );
                                         layoutRow = newRow;
                                     }
                                     else
                                     {
                                         rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                         formatStyle = this.a(table, rowPosition);
-                                        Internal.JNSCX newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
-                                        newRow.bab = Internal.LayoutRowType.NewRow;
+                                        Internal.LayoutRowInfo newRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                        newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
                                     formatStyle.cjq();
@@ -446,7 +446,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = h(table);
-                                    Internal.JNSCX footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
+                                    Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
                                     formatStyle.cjq();
                                     layoutRow = footerRow;
                                 }
@@ -459,7 +459,7 @@ namespace Janus.Windows.GridEX
                                 if( layoutRow == null )
                                 {
                                     GridEXFormatStyle formatStyle = f(table);
-                                    Internal.JNSCX totalRow;
+                                    Internal.LayoutRowInfo totalRow;
                                     // When table.a() is true, the total row is built without the
                                     // previous row; otherwise the previous row is passed just as
                                     // for data rows.
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX
                                     // children, not its index in the row manager.
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = a(table, rowPosition);
-                                    Internal.JNSCX dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
+                                    Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
                                     formatStyle.cjq();
                                     layoutRow = dataRow;
                                 }
@@ -500,7 +500,7 @@ namespace Janus.Windows.GridEX
                         {
                             rowPosition = row.a();
                         }
-                        layoutRow.bad = row;
+                        layoutRow.gridEXRow = row;
                         // e holds the row-manager index, which links the painted row back to its
                         // place in the list.
                         layoutRow.e = rowIndex;
@@ -512,7 +512,7 @@ namespace Janus.Windows.GridEX
                         }
                         layoutRow.azv = currentRow;
                         vl.cmx(layoutRow);
-                        top += layoutRow.azz;
+                        top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
                         previousRow = currentRow;
 
@@ -538,15 +538,15 @@ namespace Janus.Windows.GridEX
                         {
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
-                            Internal.JNSCX emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
+                            Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
                             formatStyle.cjq();
-                            emptyRow.bab = Internal.LayoutRowType.EmptyRow;
+                            emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = uh.a();
-                            emptyRow.bad = row;
+                            emptyRow.gridEXRow = row;
                             emptyRow.e = rowPosition;
                             emptyRow.a(new Point(ClientRectangle.Left, top));
                             vl.cmx(emptyRow);
-                            top += emptyRow.azz;
+                            top += emptyRow.Height;
                         }
                     }
                     // The data area given to vl runs from rowsTop to vt. For example, rowsTop 60

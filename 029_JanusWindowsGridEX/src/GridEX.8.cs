@@ -22,7 +22,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
 {
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         /// <summary>
         /// Paints every item of the row with one new default GridEXFormatStyle, so no table, row,
@@ -30,13 +30,13 @@ namespace Janus.Windows.GridEX
         /// row.a().Y down row.azz pixels across the full client width, does not meet o(). The
         /// clipBounds argument goes to each item unchanged.
         /// </summary>
-        private void DrawRowItems(Graphics graphics, JNSCX row, JNSCX otherRow, Rectangle clipBounds)
+        private void DrawRowItems(Graphics graphics, LayoutRowInfo row, LayoutRowInfo otherRow, Rectangle clipBounds)
         {
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle emptyStyle = new GridEXFormatStyle();
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     a(graphics, item, emptyStyle, clipBounds);
                 }
@@ -59,18 +59,18 @@ namespace Janus.Windows.GridEX
         /// then the column's CellStyle when it has one, then the cell's FormatStyle, and finally
         /// the selection style when the row is selected.
         /// </summary>
-        private void DrawTotalRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = f(row.Table);
-                GridEXFormatStyle rowStyle = tableStyle.a(row.bad.RowStyle);
+                GridEXFormatStyle rowStyle = tableStyle.a(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
                 // it is set only if xw.Count exceeds 1 or xs is null, so with xw.Count of 1 and xs
                 // set no selection style is taken.
-                if (row.bad.Selected)
+                if (row.gridEXRow.Selected)
                 {
                     if (xh == CellSelectionMode.EntireRow)
                     {
@@ -97,12 +97,12 @@ namespace Janus.Windows.GridEX
                 frozenBounds = a(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     // The separator is clipped only to o(), while other items get the frozen or
                     // scrollable part chosen by i(item). The bounds parameter is reassigned on
                     // every pass, so its original value is not used again after the split.
-                    if (item.bbe == LayoutItemType.TotalRowSeparator)
+                    if (item.ItemType == LayoutItemType.TotalRowSeparator)
                     {
                         bounds = o();
                     }
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
                     }
                     // Here each item is tested against the part chosen above rather than against
                     // o(), so an item lying outside its own frozen or scrollable part is skipped.
-                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
                     if (!Rectangle.Intersect(bounds, itemBounds).IsEmpty)
                     {
                         GridEXFormatStyle columnStyle = rowStyle;
@@ -124,13 +124,13 @@ namespace Janus.Windows.GridEX
                         // Items with no column (item.bau null) take the row style as is. Otherwise
                         // the column CellStyle is layered only when it is set, and the cell's own
                         // FormatStyle always follows.
-                        if (item.bau != null)
+                        if (item.Column != null)
                         {
-                            if (item.bau.CellStyle != null)
+                            if (item.Column.CellStyle != null)
                             {
-                                columnStyle = rowStyle.a(item.bau.CellStyle);
+                                columnStyle = rowStyle.a(item.Column.CellStyle);
                             }
-                            cellStyle = columnStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                            cellStyle = columnStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                         }
                         else
                         {
@@ -141,13 +141,13 @@ namespace Janus.Windows.GridEX
                         // selection layer. In the row that is xq, the cell whose column is xs
                         // keeps its plain cell style, while every such cell in other selected rows
                         // is highlighted.
-                        if (row.bad.Selected)
+                        if (row.gridEXRow.Selected)
                         {
-                            if (item.bbe == LayoutItemType.EmptyCell || item.bbe == LayoutItemType.TotalRowCell)
+                            if (item.ItemType == LayoutItemType.EmptyCell || item.ItemType == LayoutItemType.TotalRowCell)
                             {
-                                if (row.bad == xq)
+                                if (row.gridEXRow == xq)
                                 {
-                                    if ((xs == null || item.bau != xs))
+                                    if ((xs == null || item.Column != xs))
                                     {
                                         finalStyle = cellStyle.a(selectedStyle);
                                     }
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
                         // different instance from the style it was built on. This runs only for
                         // items with a column that are not preview rows, so rowStyle and
                         // tableStyle are never given cjq in this method.
-                        if (item.bau != null && item.bbe != LayoutItemType.PreviewRow)
+                        if (item.Column != null && item.ItemType != LayoutItemType.PreviewRow)
                         {
                             if (finalStyle != cellStyle)
                             {
@@ -199,7 +199,7 @@ namespace Janus.Windows.GridEX
         /// The group style is chosen by afb, then RowStyle and row.bad.a() are layered on it, and
         /// the selection style is added for selected rows.
         /// </summary>
-        private void DrawGroupHeaderRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawGroupHeaderRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             if (row.GridEXRow == null)
             {
@@ -211,7 +211,7 @@ namespace Janus.Windows.GridEX
             // remaining branches build the same chain.
             if (afb == GroupRowVisualStyle.UseRowStyle)
             {
-                groupStyle = a(row.azx, row.a());
+                groupStyle = a(row.azx, row.Location);
             }
             else
             {
@@ -226,13 +226,13 @@ namespace Janus.Windows.GridEX
                     groupStyle = tableGroupStyle.a(row.GridEXRow.Group.clt());
                 }
             }
-            GridEXFormatStyle rowStyle = groupStyle.a(row.bad.RowStyle);
-            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.bad.a());
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            GridEXFormatStyle rowStyle = groupStyle.a(row.gridEXRow.RowStyle);
+            GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle finalRowStyle;
-                if (row.bad.Selected)
+                if (row.gridEXRow.Selected)
                 {
                     GridEXFormatStyle selectedStyle = GetSelectedFormatStyle();
                     finalRowStyle = rowFormatStyle.a(selectedStyle);
@@ -250,13 +250,13 @@ namespace Janus.Windows.GridEX
                 // Group header cells are painted only when item.b() has text, and are clipped to
                 // the frozen or scrollable part. Every other item is painted with the whole-row
                 // style and the method's bounds, without the split.
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
-                    if (item.bbe == LayoutItemType.GroupHeaderCell)
+                    if (item.ItemType == LayoutItemType.GroupHeaderCell)
                     {
                         if ((item.b()).Length > 0)
                         {
-                            Rectangle itemBounds = a(item.cnc(), item.baq);
+                            Rectangle itemBounds = a(item.GetBounds(), item.baq);
                             if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
@@ -267,12 +267,12 @@ namespace Janus.Windows.GridEX
                                 // otherwise the cell style sits directly on the row style. In both
                                 // cases a selected row adds GetSelectedFormatStyle on top, with no
                                 // exception for the current cell.
-                                GridEXGroupHeaderTotal headerTotal = row.bad.Cells[item.bau.Index].bvt as GridEXGroupHeaderTotal;
+                                GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].bvt as GridEXGroupHeaderTotal;
                                 if (headerTotal != null)
                                 {
                                     totalStyle = rowFormatStyle.a(headerTotal.FormatStyle);
-                                    cellStyle = totalStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
-                                    if (row.bad.Selected)
+                                    cellStyle = totalStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                                    if (row.gridEXRow.Selected)
                                     {
                                         finalStyle = cellStyle.a(GetSelectedFormatStyle());
                                     }
@@ -283,8 +283,8 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    cellStyle = rowFormatStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
-                                    if (row.bad.Selected)
+                                    cellStyle = rowFormatStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                                    if (row.gridEXRow.Selected)
                                     {
                                         finalStyle = cellStyle.a(GetSelectedFormatStyle());
                                     }
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        Rectangle itemBounds = a(item.cnc(), item.baq);
+                        Rectangle itemBounds = a(item.GetBounds(), item.baq);
                         if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                         {
                             a(graphics, item, finalRowStyle, bounds);
@@ -473,10 +473,10 @@ namespace Janus.Windows.GridEX
         /// row.bad.a() are layered on it. Each visible item then adds link, column, cell, error and
         /// selection layers. A preview item is held back and painted last with a chain of its own.
         /// </summary>
-        private void DrawDataRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawDataRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
-            JNSCY previewItem = null;
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            LayoutItem previewItem = null;
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle baseStyle = null;
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX
                 // from the same a(row.Table, row.a()) style as data rows, adds abh, then adds the
                 // table's NewRowFormatStyle when one is set. Empty rows and data rows share the
                 // plain a(row.Table, row.a()) base.
-                if (row.bab == LayoutRowType.NewRow)
+                if (row.rowType == LayoutRowType.NewRow)
                 {
                     if (row.Table.a() == NewRowPosition.TopRow)
                     {
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        baseStyle = a(row.Table, row.a());
+                        baseStyle = a(row.Table, row.Location);
                         newRowStyle = baseStyle.a(abh);
                         baseStyle = newRowStyle;
                         if (row.Table != null && row.Table.NewRowFormatStyle != null)
@@ -505,17 +505,17 @@ namespace Janus.Windows.GridEX
                         }
                     }
                 }
-                else if (row.bab == LayoutRowType.EmptyRow)
+                else if (row.rowType == LayoutRowType.EmptyRow)
                 {
-                    baseStyle = a(row.Table, row.a());
+                    baseStyle = a(row.Table, row.Location);
                 }
                 else
                 {
-                    baseStyle = a(row.Table, row.a());
+                    baseStyle = a(row.Table, row.Location);
                 }
                 // Same selection rule as the other row painters: when xh is not EntireRow,
                 // selectedStyle is set only when xw.Count exceeds 1 or xs is null.
-                if (row.bad.Selected)
+                if (row.gridEXRow.Selected)
                 {
                     if (xh == CellSelectionMode.EntireRow)
                     {
@@ -529,8 +529,8 @@ namespace Janus.Windows.GridEX
                         }
                     }
                 }
-                GridEXFormatStyle rowStyle = baseStyle.a(row.bad.RowStyle);
-                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.bad.a());
+                GridEXFormatStyle rowStyle = baseStyle.a(row.gridEXRow.RowStyle);
+                GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
                 GridEXFormatStyle columnCellStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle cellFormatStyle = null;
@@ -543,16 +543,16 @@ namespace Janus.Windows.GridEX
                 frozenBounds = a(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     // The preview item is only remembered here; the item != previewItem check
                     // below keeps it out of the per-cell painting. previewItem is assigned only
                     // inside the visible-row branch, so a row off screen paints no preview either.
-                    if (item.bbe == LayoutItemType.PreviewRow)
+                    if (item.ItemType == LayoutItemType.PreviewRow)
                     {
                         previewItem = item;
                     }
-                    if (item.bbe == LayoutItemType.NewRowSeparator)
+                    if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
                         bounds = o();
                     }
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item != previewItem)
                     {
-                        Rectangle itemBounds = a(item.cnc(), item.baq);
+                        Rectangle itemBounds = a(item.GetBounds(), item.baq);
                         // An item is painted when its overlap with o() has positive height.
                         if (Rectangle.Intersect(o(), itemBounds).Height > 0)
                         {
@@ -574,9 +574,9 @@ namespace Janus.Windows.GridEX
                             // CellStyle, the cell's a() and the cell's FormatStyle then follow in
                             // that order. Items without a column, and preview items, use the row
                             // style directly.
-                            if (item.bau != null && item.bbe != LayoutItemType.PreviewRow)
+                            if (item.Column != null && item.ItemType != LayoutItemType.PreviewRow)
                             {
-                                if (item.bau.ColumnType == ColumnType.Link)
+                                if (item.Column.ColumnType == ColumnType.Link)
                                 {
                                     linkStyle = rowFormatStyle.a(aav);
                                 }
@@ -584,9 +584,9 @@ namespace Janus.Windows.GridEX
                                 {
                                     linkStyle = rowFormatStyle;
                                 }
-                                columnCellStyle = linkStyle.a(item.bau.CellStyle);
-                                cellStyle = columnCellStyle.a(row.bad.Cells[item.bau.Index].a());
-                                cellFormatStyle = cellStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                                columnCellStyle = linkStyle.a(item.Column.CellStyle);
+                                cellStyle = columnCellStyle.a(row.gridEXRow.Cells[item.Column.Index].a());
+                                cellFormatStyle = cellStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                             }
                             else
                             {
@@ -596,9 +596,9 @@ namespace Janus.Windows.GridEX
                             // Only rows of type DataRow are checked with HasRowError, and aau is
                             // layered over the cell style when it reports an error, so new and
                             // empty rows never get the error layer.
-                            if (row.bab == LayoutRowType.DataRow)
+                            if (row.rowType == LayoutRowType.DataRow)
                             {
-                                if (HasRowError(row.bad))
+                                if (HasRowError(row.gridEXRow))
                                 {
                                     errorStyle = cellFormatStyle.a(aau);
                                 }
@@ -617,13 +617,13 @@ namespace Janus.Windows.GridEX
                             // the cell in column xs gets aaw when FocusCellDisplayMode is
                             // UseFocusCellFormatStyle and abj otherwise. When focus is elsewhere,
                             // that cell is highlighted like its neighbours.
-                            if (row.bad.Selected)
+                            if (row.gridEXRow.Selected)
                             {
-                                if (item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.EmptyCell)
+                                if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
                                 {
-                                    if (IsSameRow(row.bad, xq))
+                                    if (IsSameRow(row.gridEXRow, xq))
                                     {
-                                        if (xs == null || item.bau != xs || !ContainsFocus)
+                                        if (xs == null || item.Column != xs || !ContainsFocus)
                                         {
                                             finalStyle = errorStyle.a(selectedStyle);
                                         }
@@ -707,7 +707,7 @@ namespace Janus.Windows.GridEX
                     baseStyle.cjq();
                 }
                 // For a new row, a(graphics, row) is called only after its cells are painted.
-                if (row.bab == LayoutRowType.NewRow)
+                if (row.rowType == LayoutRowType.NewRow)
                 {
                     a(graphics, row);
                 }
@@ -718,14 +718,14 @@ namespace Janus.Windows.GridEX
             if (previewItem != null)
             {
                 GridEXFormatStyle customPreviewStyle = null;
-                GridEXFormatStyle previewBaseStyle = a(row.Table, row.a());
+                GridEXFormatStyle previewBaseStyle = a(row.Table, row.Location);
                 GridEXFormatStyle previewStyle = previewBaseStyle.a(abi);
                 if (previewItem.a() != null && previewItem.a().PreviewRowFormatStyle != null)
                 {
                     customPreviewStyle = previewStyle.a(previewItem.a().PreviewRowFormatStyle);
                     previewStyle = customPreviewStyle;
                 }
-                GridEXFormatStyle previewCellStyle = previewStyle.a(row.bad.b());
+                GridEXFormatStyle previewCellStyle = previewStyle.a(row.gridEXRow.b());
                 GridEXFormatStyle previewFinalStyle;
                 if (row.GridEXRow.Selected)
                 {
@@ -777,22 +777,22 @@ namespace Janus.Windows.GridEX
                     // or above 300. Layout rows with a null bad are skipped in both modes.
                     for (int index = vl.a() - 1; index >= 0; index--)
                     {
-                        JNSCX layoutRow = vl.a(index);
+                        LayoutRowInfo layoutRow = vl.a(index);
                         Rectangle rowBounds = a(layoutRow.cmz(), true);
                         if (includePartialRows)
                         {
-                            if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.bad == null)
+                            if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.gridEXRow == null)
                             {
                                 continue;
                             }
-                            result = layoutRow.bad.Position;
+                            result = layoutRow.gridEXRow.Position;
                             break;
                         }
                         else
                         {
-                            if (rowBounds.Bottom <= ClientRectangle.Bottom && layoutRow.bad != null)
+                            if (rowBounds.Bottom <= ClientRectangle.Bottom && layoutRow.gridEXRow != null)
                             {
-                                result = layoutRow.bad.Position;
+                                result = layoutRow.gridEXRow.Position;
                                 break;
                             }
                         }
@@ -834,10 +834,10 @@ namespace Janus.Windows.GridEX
         /// selected row, FilterRowCell and EmptyCell items are highlighted, except the xs column's
         /// cell when xq is this row. After all items, b(graphics, row) is called.
         /// </summary>
-        private void DrawFilterRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawFilterRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             GridEXFormatStyle tableStyle = a(row.Table);
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (Rectangle.Intersect(o(), rowBounds).IsEmpty == false)
             {
                 GridEXFormatStyle selectedStyle = null;
@@ -860,9 +860,9 @@ namespace Janus.Windows.GridEX
                 frozenBounds = a(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
-                    if (item.bbe == LayoutItemType.NewRowSeparator)
+                    if (item.ItemType == LayoutItemType.NewRowSeparator)
                     {
                         bounds = o();
                     }
@@ -874,24 +874,24 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
-                        if (item.bau != null)
+                        if (item.Column != null)
                         {
-                            cellStyle = tableStyle.a(item.bau.CellStyle);
+                            cellStyle = tableStyle.a(item.Column.CellStyle);
                         }
                         else
                         {
                             cellStyle = tableStyle;
                         }
-                        if (row.bad.Selected)
+                        if (row.gridEXRow.Selected)
                         {
-                            if (item.bbe == LayoutItemType.FilterRowCell || item.bbe == LayoutItemType.EmptyCell)
+                            if (item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.EmptyCell)
                             {
                                 if (xq == row.GridEXRow)
                                 {
-                                    if (xs == null || item.bau != xs)
+                                    if (xs == null || item.Column != xs)
                                     {
                                         finalStyle = cellStyle.a(selectedStyle);
                                     }
@@ -953,18 +953,18 @@ namespace Janus.Windows.GridEX
         /// GroupTotalCell items, with no exception for xq or the xs column. Every item is clipped
         /// to the frozen or scrollable part chosen by i(item).
         /// </summary>
-        private void DrawGroupTotalRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawGroupTotalRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
-            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.a().Y, ClientRectangle.Width, row.azz);
+            Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = h(row.Table);
-                GridEXFormatStyle groupStyle = tableStyle.a(row.bad.Group.clt());
-                GridEXFormatStyle rowStyle = groupStyle.a(row.bad.RowStyle);
+                GridEXFormatStyle groupStyle = tableStyle.a(row.gridEXRow.Group.clt());
+                GridEXFormatStyle rowStyle = groupStyle.a(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle finalStyle = null;
-                if (row.bad.Selected)
+                if (row.gridEXRow.Selected)
                 {
                     if (xh == CellSelectionMode.EntireRow)
                     {
@@ -988,7 +988,7 @@ namespace Janus.Windows.GridEX
                 frozenBounds = a(frozenBounds, false);
                 scrollableBounds = Rectangle.Intersect(scrollableBounds, o());
                 frozenBounds = Rectangle.Intersect(frozenBounds, o());
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     if (!i(item))
                     {
@@ -998,20 +998,20 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
-                        if (item.bau != null)
+                        if (item.Column != null)
                         {
-                            cellStyle = rowStyle.a(row.bad.Cells[item.bau.Index].FormatStyle);
+                            cellStyle = rowStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                         }
                         else
                         {
                             cellStyle = rowStyle;
                         }
-                        if (row.bad.Selected)
+                        if (row.gridEXRow.Selected)
                         {
-                            if (item.bbe == LayoutItemType.EmptyCell || item.bbe == LayoutItemType.GroupTotalCell)
+                            if (item.ItemType == LayoutItemType.EmptyCell || item.ItemType == LayoutItemType.GroupTotalCell)
                             {
                                 finalStyle = cellStyle.a(selectedStyle);
                             }
@@ -1034,10 +1034,10 @@ namespace Janus.Windows.GridEX
         /// rather than ClientRectangle.X. The frozen and scrollable parts pass through a(rect,
         /// false) but are not intersected with o().
         /// </summary>
-        private void DrawHeaderRow(Graphics graphics, JNSCX row, Rectangle bounds)
+        private void DrawHeaderRow(Graphics graphics, LayoutRowInfo row, Rectangle bounds)
         {
             Rectangle originalBounds = bounds;
-            Rectangle rowBounds = new Rectangle(row.a().X, row.a().Y, ClientRectangle.Width, row.azz);
+            Rectangle rowBounds = new Rectangle(row.Location.X, row.Location.Y, ClientRectangle.Width, row.Height);
             rowBounds = Rectangle.Intersect(o(), rowBounds);
             if (!rowBounds.IsEmpty)
             {
@@ -1047,12 +1047,12 @@ namespace Janus.Windows.GridEX
                 Rectangle frozenBounds = Rectangle.FromLTRB(bounds.Left, bounds.Top, scrollableBounds.Left, bounds.Bottom);
                 scrollableBounds = a(scrollableBounds, false);
                 frozenBounds = a(frozenBounds, false);
-                foreach (JNSCY item in row.azw)
+                foreach (LayoutItem item in row.items)
                 {
                     // A TableHeader item is clipped to the bounds the method received and styled
                     // by c(item.a()) alone. Column headers layer the column's HeaderStyle, items
                     // with bbh layer that HeaderStyle, and other items use the header style as is.
-                    if (item.bbe == LayoutItemType.TableHeader)
+                    if (item.ItemType == LayoutItemType.TableHeader)
                     {
                         bounds = originalBounds;
                     }
@@ -1064,16 +1064,16 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.cnc(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
-                        if (item.bbe == LayoutItemType.TableHeader)
+                        if (item.ItemType == LayoutItemType.TableHeader)
                         {
                             itemStyle = c(item.a());
                         }
-                        else if (item.bau != null)
+                        else if (item.Column != null)
                         {
-                            itemStyle = headerStyle.a(item.bau.HeaderStyle);
+                            itemStyle = headerStyle.a(item.Column.HeaderStyle);
                         }
                         else if (item.bbh != null)
                         {

@@ -77,12 +77,12 @@ namespace Janus.Windows.GridEX
             // Each item's rectangle is intersected with o(). Headers and cells with an empty
             // intersection are skipped. Selector, caption, expand box and other items are drawn
             // regardless and rely on the clipping area passed to DrawRow.
-            foreach (JNSCY item in rowElement.avy)
+            foreach (LayoutItem item in rowElement.avy)
             {
-                Rectangle rect3 = this.a(item.cnc(), item.baq);
+                Rectangle rect3 = this.a(item.GetBounds(), item.baq);
                 rect3 = Rectangle.Intersect(rect3, o());
 
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.CardHeader:
                         {
@@ -91,7 +91,7 @@ namespace Janus.Windows.GridEX
                                 // The column's HeaderStyle is layered on the hot header style.
                                 // When the layering returns the same object, nothing is passed to
                                 // cjq.
-                                GridEXFormatStyle headerStyle = hotHeaderFormatStyle.a(item.bau.HeaderStyle);
+                                GridEXFormatStyle headerStyle = hotHeaderFormatStyle.a(item.Column.HeaderStyle);
                                 DrawRow(g, item, headerStyle, o());
                                 if (headerStyle != hotHeaderFormatStyle)
                                     headerStyle.cjq();
@@ -103,23 +103,23 @@ namespace Janus.Windows.GridEX
                     case LayoutItemType.CardCell:
                         if (!rect3.IsEmpty)
                         {
-                            if (item.bau != null)
+                            if (item.Column != null)
                             {
                                 GridEXFormatStyle baseStyle;
                                 // Link columns add aav below the column's CellStyle, so column,
                                 // row-cell and cell settings are layered after it.
-                                if (item.bau.ColumnType == ColumnType.Link)
+                                if (item.Column.ColumnType == ColumnType.Link)
                                     baseStyle = formatStyle2.a(aav);
                                 else
                                     baseStyle = formatStyle2;
 
-                                GridEXFormatStyle columnStyle = baseStyle.a(item.bau.CellStyle);
+                                GridEXFormatStyle columnStyle = baseStyle.a(item.Column.CellStyle);
                                 // Each layer is derived from the previous one in this order: base,
                                 // column CellStyle, the row cell's a() style, then the cell's
                                 // FormatStyle. The cell is looked up by the column's collection
                                 // Index.
-                                GridEXFormatStyle rowCellStyle = columnStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.bau).Index].a());
-                                GridEXFormatStyle formatting = rowCellStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.bau).Index].FormatStyle);
+                                GridEXFormatStyle rowCellStyle = columnStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].a());
+                                GridEXFormatStyle formatting = rowCellStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
                                 GridEXFormatStyle hotFormatStyle;
 
                                 // aau is layered on top only when a(rowElement.awg) returns true.
@@ -385,7 +385,7 @@ namespace Janus.Windows.GridEX
 
                 ax();
 
-                this.c((JNSCY)null);
+                this.c((LayoutItem)null);
             }
         }
 
@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX
             if (!Rectangle.Intersect(o(), boxRect).IsEmpty)
             {
                 GridEXFormatStyle boxStyle = w();
-                this.a(g, new JNSCY(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, o());
+                this.a(g, new LayoutItem(LayoutItemType.GroupByBoxBackground, (JNSCI)null, (GridEXColumn)null), boxStyle, boxRect, o());
             }
 
         }
@@ -482,18 +482,18 @@ namespace Janus.Windows.GridEX
         /// o(), no items are drawn. Info, header, connector and table-header items are handled, and
         /// any other item type in azw is skipped.
         /// </summary>
-        private void DrawGroupByBoxControls(Graphics g, JNSCX layout)
+        private void DrawGroupByBoxControls(Graphics g, LayoutRowInfo layout)
         {
             GridEXFormatStyle itemStyle;
             Rectangle rect = this.ClientRectangle;
-            rect.Height = layout.azz;
-            rect.Y = layout.a().Y;
+            rect.Height = layout.Height;
+            rect.Y = layout.Location.Y;
 
             if (!Rectangle.Intersect(o(), rect).IsEmpty)
             {
-                foreach (JNSCY item in layout.azw)
+                foreach (LayoutItem item in layout.items)
                 {
-                    if (item.bbe == LayoutItemType.GroupByBoxInfo)
+                    if (item.ItemType == LayoutItemType.GroupByBoxInfo)
                     {
                         itemStyle = this.j(item.a());
 
@@ -501,7 +501,7 @@ namespace Janus.Windows.GridEX
 
                         itemStyle.cjq();
                     }
-                    else if (item.bbe == LayoutItemType.GroupByBoxHeader)
+                    else if (item.ItemType == LayoutItemType.GroupByBoxHeader)
                     {
                         // Headers tied to a column layer the column's HeaderStyle. Otherwise a
                         // copy of the item style is made, so hotItemStyle is a new object in that
@@ -517,17 +517,17 @@ namespace Janus.Windows.GridEX
                         hotItemStyle.cjq();
                         itemStyle.cjq();
                     }
-                    else if (item.bbe == LayoutItemType.GroupByBoxConnector)
+                    else if (item.ItemType == LayoutItemType.GroupByBoxConnector)
                     {
                         // Connectors get no icon rectangle, so DrawConnector centres its lines on
                         // the item.
-                        Rectangle itemRect = this.a(item.cnc(), item.baq);
+                        Rectangle itemRect = this.a(item.GetBounds(), item.baq);
                         DrawConnector(g, item, itemRect, Rectangle.Empty);
                     }
-                    else if (item.bbe == LayoutItemType.GroupByBoxTableHeader)
+                    else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
                         itemStyle = this.j(item.a());
-                        Rectangle itemRect = this.a(item.cnc(), item.baq);
+                        Rectangle itemRect = this.a(item.GetBounds(), item.baq);
                         DrawRow(g, item, itemStyle, o());
                         itemStyle.cjq();
                     }
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX
         /// Draws the connector segments named by the item's bar flags. The pen uses the group-by
         /// box header-text color when that area has a style, and WindowFrame otherwise.
         /// </summary>
-        private void DrawConnector(Graphics g, JNSCY layoutColumn, Rectangle itemRect, Rectangle iconRect)
+        private void DrawConnector(Graphics g, LayoutItem layoutColumn, Rectangle itemRect, Rectangle iconRect)
         {
             Pen connectorPen;
             if (gk.a(GridStyleArea.GroupByBox).a() != null)
@@ -564,7 +564,7 @@ namespace Janus.Windows.GridEX
             // The left segment runs from the item's left edge to one pixel before the centre, at
             // the centre's height; in right-to-left layout the same flag draws on the right side.
             // For the example above, x 10 to 19 at y 28.
-            if ((layoutColumn.bar & BorderFlags.ConnectorLeft) != 0)
+            if ((layoutColumn.Borders & BorderFlags.ConnectorLeft) != 0)
             {
                 if (RightToLeft == RightToLeft.No)
                     g.DrawLine(connectorPen, itemRect.Left, iconRect.Top + (iconRect.Height / 2),
@@ -576,7 +576,7 @@ namespace Janus.Windows.GridEX
 
             // The top segment starts bax pixels below the item's top and ends one pixel above the
             // centre.
-            if ((layoutColumn.bar & BorderFlags.ConnectorTop) != 0)
+            if ((layoutColumn.Borders & BorderFlags.ConnectorTop) != 0)
             {
                 g.DrawLine(connectorPen,
                     iconRect.Left + (iconRect.Width / 2), itemRect.Top + layoutColumn.bax,
@@ -585,7 +585,7 @@ namespace Janus.Windows.GridEX
 
             // The right segment mirrors the left one, running from the centre to the item's right
             // edge, and is swapped to the left side in right-to-left layout.
-            if ((layoutColumn.bar & BorderFlags.ConnectorRight) != 0)
+            if ((layoutColumn.Borders & BorderFlags.ConnectorRight) != 0)
             {
                 if (RightToLeft == RightToLeft.No)
                     g.DrawLine(connectorPen, iconRect.Right, iconRect.Top + (iconRect.Height / 2),
@@ -596,7 +596,7 @@ namespace Janus.Windows.GridEX
             }
 
             // The bottom segment runs from the centre down to the item's bottom edge.
-            if ((layoutColumn.bar & BorderFlags.ConnectorBottom) != 0)
+            if ((layoutColumn.Borders & BorderFlags.ConnectorBottom) != 0)
             {
                 g.DrawLine(connectorPen,
                     iconRect.Left + (iconRect.Width / 2), iconRect.Bottom,
@@ -627,9 +627,9 @@ namespace Janus.Windows.GridEX
         /// Converts the item's layout rectangle using its baq flag and passes it, with the style
         /// and clipping area, to the shared a overload.
         /// </summary>
-        private void DrawRow(Graphics g, JNSCY layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
+        private void DrawRow(Graphics g, LayoutItem layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
         {
-            Rectangle rect = this.a(layoutColumn.cnc(), layoutColumn.baq);
+            Rectangle rect = this.a(layoutColumn.GetBounds(), layoutColumn.baq);
             this.a(g, layoutColumn, formatStyle, rect, clippingArea);
         }
 
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX
         /// printed when no table is found. Painting runs in order: background, foreground,
         /// adornments, gridlines.
         /// </summary>
-        internal void DrawPrinterRow(Graphics g, GridEXPrintDocument doc, JNSCY layoutItem, GridEXFormatStyle formatStyle, Rectangle rowRect)
+        internal void DrawPrinterRow(Graphics g, GridEXPrintDocument doc, LayoutItem layoutItem, GridEXFormatStyle formatStyle, Rectangle rowRect)
         {
             rowRect = this.GetPrintAdjustedRowRect(doc, g, rowRect);
 
@@ -674,7 +674,7 @@ namespace Janus.Windows.GridEX
             if (table != null)
             {
 
-                switch (layoutItem.bbe)
+                switch (layoutItem.ItemType)
                 {
                     case LayoutItemType.RowHeader:
                     case LayoutItemType.NewRowSeparator:
@@ -757,9 +757,9 @@ namespace Janus.Windows.GridEX
         /// column's OwnerDrawnMode. Column-bound types are never owner drawn when bau is null, and
         /// unlisted types return false.
         /// </summary>
-        private bool IsOwnerDrawn(JNSCY layoutColumn)
+        private bool IsOwnerDrawn(LayoutItem layoutColumn)
         {
-            switch (layoutColumn.bbe)
+            switch (layoutColumn.ItemType)
             {
                 case LayoutItemType.CardCaption:
                     return (aap & GridEXOwnerDrawnArea.CardCaption) != 0;
@@ -770,34 +770,34 @@ namespace Janus.Windows.GridEX
                 case LayoutItemType.CardCell:
                     // CardCell and Cells require every bit of their flag to be set, while the
                     // other column checks accept any bit.
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.CardCell) == ColumnOwnerDrawnMode.CardCell)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.CardCell) == ColumnOwnerDrawnMode.CardCell)
                         return true;
                     break;
                 case LayoutItemType.Cell:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.Cells) == ColumnOwnerDrawnMode.Cells)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.Cells) == ColumnOwnerDrawnMode.Cells)
                         return true;
                     break;
                 case LayoutItemType.CardHeader:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.CardHeader) != 0)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.CardHeader) != 0)
                         return true;
                     break;
                 // Group-by box headers share the ColumnHeader flag, so owner drawing of column
                 // headers also covers their copies in the group-by band.
                 case LayoutItemType.GroupByBoxHeader:
                 case LayoutItemType.ColumnHeader:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.ColumnHeader) != 0)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.ColumnHeader) != 0)
                         return true;
                     break;
                 case LayoutItemType.GroupTotalCell:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.GroupTotalCell) != 0)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.GroupTotalCell) != 0)
                         return true;
                     break;
                 case LayoutItemType.TotalRowCell:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.TotalRowCell) != 0)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.TotalRowCell) != 0)
                         return true;
                     break;
                 case LayoutItemType.FilterRowCell:
-                    if (layoutColumn.bau != null && (layoutColumn.bau.OwnerDrawnMode & ColumnOwnerDrawnMode.FilterRowCell) != 0)
+                    if (layoutColumn.Column != null && (layoutColumn.Column.OwnerDrawnMode & ColumnOwnerDrawnMode.FilterRowCell) != 0)
                         return true;
                     break;
                 case LayoutItemType.RowHeader:
@@ -840,7 +840,7 @@ namespace Janus.Windows.GridEX
         /// on each. Assigning the current item again does nothing, so the button actions below fire
         /// once per entry.
         /// </summary>
-        private JNSCY HotItem
+        private LayoutItem HotItem
         {
             get { return wd; }
             set
@@ -957,7 +957,7 @@ namespace Janus.Windows.GridEX
         /// created for the control and disposed at the end, unless the control is disposed or
         /// disposing, in which case nothing is drawn.
         /// </summary>
-        private void DrawFocusCell(Graphics g, JNSCX layout)
+        private void DrawFocusCell(Graphics g, LayoutRowInfo layout)
         {
             if (xq == null || !z())
                 return;
@@ -979,7 +979,7 @@ namespace Janus.Windows.GridEX
             if (xh == CellSelectionMode.EntireRow ||
                    xs == null ||
                    xw.Count > 1 ||
-                   layout.bab == LayoutRowType.GroupHeaderRow)
+                   layout.rowType == LayoutRowType.GroupHeaderRow)
             {
                 cellRect = this.a(layout.cmz(), bw() == 0);
                 if (cellRect.Width > 0 && cellRect.Height > 0)
@@ -1014,10 +1014,10 @@ namespace Janus.Windows.GridEX
                 // xs. h() and g() each trim one pixel, from the width and the height respectively.
                 if (xh == CellSelectionMode.SingleCell)
                 {
-                    JNSCY layoutColumn = layout.b(xs);
+                    LayoutItem layoutColumn = layout.b(xs);
                     if (layoutColumn != null)
                     {
-                        cellRect = this.a(layoutColumn.cnc(), layoutColumn.baq);
+                        cellRect = this.a(layoutColumn.GetBounds(), layoutColumn.baq);
                         if (layoutColumn.h())
                             cellRect.Width -= 1;
 
@@ -1075,7 +1075,7 @@ namespace Janus.Windows.GridEX
         /// Card-view counterpart of DrawFocusCell: frames the whole card while the control or a
         /// child has focus, with the same Graphics handling and horizontal clamping.
         /// </summary>
-        private void DrawFocusRow(Graphics g, JNSCY layout)
+        private void DrawFocusRow(Graphics g, LayoutItem layout)
         {
             if (!ContainsFocus)
                 return;
@@ -1090,7 +1090,7 @@ namespace Janus.Windows.GridEX
                 g = this.CreateGraphics();
             }
 
-            Rectangle rowRect = this.a(layout.cnc(), true);
+            Rectangle rowRect = this.a(layout.GetBounds(), true);
             if (rowRect.Left < this.ClientRectangle.Left)
             {
                 rowRect.Width = rowRect.Right - this.ClientRectangle.Left;
@@ -1189,19 +1189,19 @@ namespace Janus.Windows.GridEX
         {
             int nextVisibleColumnPosition = -1;
             Graphics g = this.CreateGraphics();
-            JNSCY lc = null;
+            LayoutItem lc = null;
             if (this.RootTable != null)
             {
                 GridEXFormatStyle headerFormatStyle = b(RootTable);
-                JNSCX layout = RootTable.a(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
+                LayoutRowInfo layout = RootTable.a(g, (JanusRow)null, (JanusRow)null, headerFormatStyle, bw(), true);
                 int workOffsetValue = b(layout);
-                foreach (JNSCY item in layout.azw)
+                foreach (LayoutItem item in layout.items)
                 {
-                    if (item.bbe == LayoutItemType.ColumnHeader || item.bbe == LayoutItemType.EmptyHeader)
+                    if (item.ItemType == LayoutItemType.ColumnHeader || item.ItemType == LayoutItemType.EmptyHeader)
                     {
                         if (item.baq)
                         {
-                            Rectangle rect = item.cnc();
+                            Rectangle rect = item.GetBounds();
                             // Item X values include the offset from b(layout), so vg is shifted by
                             // that offset before comparing, and the offset is removed from the
                             // result.
@@ -1209,7 +1209,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // Keeps the leftmost candidate: a later header replaces it only
                                 // when it lies strictly to its left.
-                                if (lc != null && lc.cnc().X <= rect.X)
+                                if (lc != null && lc.GetBounds().X <= rect.X)
                                     continue;
 
                                 lc = item;

@@ -20,7 +20,7 @@ using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
 {
-	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, JNSB
+	public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, System.Configuration.IPersistComponentSettings, IDropListOwner
 	{
 		/// <summary>
 		/// Returns true when the press is consumed: either a left-button resize start on the item h
@@ -28,25 +28,25 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private bool HandleHeaderMouseDown(MouseEventArgs e)
 		{
-			JNSCY item = h(e.X, e.Y);
+			LayoutItem item = h(e.X, e.Y);
 			if (item != null && e.Button == MouseButtons.Left)
 			{
-				Rectangle bounds = this.a(item.cnc(), item.baq);
+				Rectangle bounds = this.a(item.GetBounds(), item.baq);
 				wq = item;
 				// wh.d at -1 means no resize line has been placed yet, so the first
 				// TrackColumnResize call skips clearing an old one.
 				wh.d = -1;
 				wr = true;
-				if (item.bbe == LayoutItemType.ColumnHeader)
+				if (item.ItemType == LayoutItemType.ColumnHeader)
 				{
 					// wh.b sits 8 pixels inside the header's far edge. Example left-to-right:
 					// bounds.Right 300 and Width 120 give wh.b = 188; the cursor is clamped to at
 					// least 188, so EndColumnResize yields 120 + (188 - 300 + 1) = 9 as the
 					// smallest width.
 					if (RightToLeft == RightToLeft.No)
-						wh.b = bounds.Right - item.bau.Width + 8;
+						wh.b = bounds.Right - item.Column.Width + 8;
 					else
-						wh.b = bounds.Left + item.bau.Width - 8;
+						wh.b = bounds.Left + item.Column.Width - 8;
 				}
 				else if (RightToLeft == RightToLeft.No)
 				{
@@ -71,17 +71,17 @@ namespace Janus.Windows.GridEX
 		/// A right press on a row that is already selected returns at once, so the existing
 		/// selection is kept.
 		/// </summary>
-		private void SelectLayoutItem(JNSCY item, MouseButtons button, bool forceSelection)
+		private void SelectLayoutItem(LayoutItem item, MouseButtons button, bool forceSelection)
 		{
-			if (item.bat.GridEXRow != null && item.bat.GridEXRow.Selected && button == MouseButtons.Right)
+			if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected && button == MouseButtons.Right)
 				return;
 			bool ensureVisible = false;
 			// Cell-type items for which c(row, column) is false, and items where d() is true, set
 			// ensureVisible; xt then stays true until selection is done and is cleared before
 			// EnsureVisible(Row).
-			if (item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.CardCell || item.bbe == LayoutItemType.FilterRowCell || item.bbe == LayoutItemType.GroupTotalCell || item.bbe == LayoutItemType.TotalRowCell)
+			if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.CardCell || item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 			{
-				if (!c(item.bat.GridEXRow, item.bau))
+				if (!c(item.LayoutRow.GridEXRow, item.Column))
 					ensureVisible = true;
 			}
 			if (item.d())
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX
 					// A press on an already selected row, unless d() is true or selection is
 					// forced, leaves the selection as it is, remembers the item in ws and clears
 					// xt before returning.
-					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -106,10 +106,10 @@ namespace Janus.Windows.GridEX
 						// Editing is started only when the item's bau equals xs and the left
 						// button was used; card headers and items where c() is true pass false for
 						// beginEdit.
-						if (item.bau == xs && button == MouseButtons.Left)
+						if (item.Column == xs && button == MouseButtons.Left)
 						{
 							bool beginEdit = true;
-							if (item.bbe == LayoutItemType.CardHeader)
+							if (item.ItemType == LayoutItemType.CardHeader)
 								beginEdit = false;
 							else if (item.c())
 								beginEdit = false;
@@ -118,7 +118,7 @@ namespace Janus.Windows.GridEX
 					}
 					break;
 				case SelectionMode.MultipleSelectionSameTable:
-					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
@@ -152,10 +152,10 @@ namespace Janus.Windows.GridEX
 						}
 						// Control toggles the row: v(Row) is called when it was already selected,
 						// u(Row) otherwise, and the row becomes the new anchor.
-						if (item.bat.GridEXRow != null && this.a(item, true))
+						if (item.LayoutRow.GridEXRow != null && this.a(item, true))
 						{
 							wf = Row;
-							if (item.bat.GridEXRow.Selected)
+							if (item.LayoutRow.GridEXRow.Selected)
 								v(Row);
 							else
 								u(Row);
@@ -165,7 +165,7 @@ namespace Janus.Windows.GridEX
 					{
 						wf = Row;
 						az();
-						if (item.bau == xs && button == MouseButtons.Left)
+						if (item.Column == xs && button == MouseButtons.Left)
 							this.a(true, '\0', aek && !item.c());
 					}
 					break;
@@ -173,13 +173,13 @@ namespace Janus.Windows.GridEX
 				// Shift passes false as the last argument and uses wf as it stands, even when
 				// negative.
 				case SelectionMode.MultipleSelection:
-					if (!item.d() && !forceSelection && item.bat.GridEXRow != null && item.bat.GridEXRow.Selected)
+					if (!item.d() && !forceSelection && item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.Selected)
 					{
 						ws = item;
 						xt = false;
 						return;
 					}
-					if (item.bat.GridEXRow != null && this.a(item, true))
+					if (item.LayoutRow.GridEXRow != null && this.a(item, true))
 					{
 						if (Control.ModifierKeys == Keys.Shift)
 						{
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX
 						else if (Control.ModifierKeys == Keys.Control)
 						{
 							wf = Row;
-							if (item.bat.GridEXRow.Selected)
+							if (item.LayoutRow.GridEXRow.Selected)
 								v(Row);
 							else
 								u(Row);
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
 						{
 							wf = Row;
 							az();
-							if (item.bau == xs && button == MouseButtons.Left)
+							if (item.Column == xs && button == MouseButtons.Left)
 								this.a(true, '\0', aek && !item.c());
 						}
 					}
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
 		/// Works only for the left button; if a drag image already exists (wx), the press ends that
 		/// drag as cancelled instead of starting another.
 		/// </summary>
-		private void BeginHeaderDrag(MouseEventArgs e, JNSCY item)
+		private void BeginHeaderDrag(MouseEventArgs e, LayoutItem item)
 		{
 			if (e.Button != MouseButtons.Left)
 				return;
@@ -230,17 +230,17 @@ namespace Janus.Windows.GridEX
 			// Column headers need zz and the column's AllowDrag; column sets read AllowDrag even
 			// when zz is false but raise DraggingColumnSet only when zz is true; group-by-box
 			// headers need AllowRemove and are cancelled otherwise.
-			if (zz && item.bbe == LayoutItemType.ColumnHeader)
+			if (zz && item.ItemType == LayoutItemType.ColumnHeader)
 			{
-				allowDrag = item.bau.AllowDrag;
+				allowDrag = item.Column.AllowDrag;
 				if (allowDrag)
 				{
-					ColumnActionCancelEventArgs columnArgs = new ColumnActionCancelEventArgs(item.bau, false);
+					ColumnActionCancelEventArgs columnArgs = new ColumnActionCancelEventArgs(item.Column, false);
 					OnDraggingColumn(columnArgs);
 					cancel = columnArgs.Cancel;
 				}
 			}
-			else if (item.bbe == LayoutItemType.ColumnSetHeader)
+			else if (item.ItemType == LayoutItemType.ColumnSetHeader)
 			{
 				allowDrag = item.bbh.AllowDrag;
 				if (zz && allowDrag)
@@ -250,7 +250,7 @@ namespace Janus.Windows.GridEX
 					cancel = columnSetArgs.Cancel;
 				}
 			}
-			else if (item.bbe == LayoutItemType.GroupByBoxHeader)
+			else if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
 				if (!item.bap.AllowRemove)
 				{
@@ -282,23 +282,23 @@ namespace Janus.Windows.GridEX
 
 		private void StartHeaderDragImage()
 		{
-			JNSCY item = wu;
-			Rectangle bounds = this.a(item.cnc(), item.baq);
+			LayoutItem item = wu;
+			Rectangle bounds = this.a(item.GetBounds(), item.baq);
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
 			// are released with cjq() at the end.
 			GridEXFormatStyle tableStyle = b(item.a());
 			GridEXFormatStyle headerStyle;
-			if (item.bbe == LayoutItemType.GroupByBoxHeader)
+			if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
 				if (item.bap.Column == null)
 					headerStyle = tableStyle.a((GridEXFormatStyle)null);
 				else
 					headerStyle = tableStyle.a(item.bap.Column.HeaderStyle);
 			}
-			else if (item.bbe == LayoutItemType.ColumnHeader)
+			else if (item.ItemType == LayoutItemType.ColumnHeader)
 			{
-				headerStyle = tableStyle.a(item.bau.HeaderStyle);
+				headerStyle = tableStyle.a(item.Column.HeaderStyle);
 			}
 			else
 			{
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 		/// The UnmanagedCode assertion covers only the JNSDE constructor; RevertAssert runs in
 		/// finally, so it is removed even if construction throws.
 		/// </summary>
-		private static JNSBH CreateDragHeader(Graphics graphics, JNSCY item, int width, int height)
+		private static JNSBH CreateDragHeader(Graphics graphics, LayoutItem item, int width, int height)
 		{
 			SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
 			permission.Assert();
@@ -357,9 +357,9 @@ namespace Janus.Windows.GridEX
 		/// table style is used as is, the bounds come from cnc() without conversion through a(...),
 		/// and JNSCK.a(this, true) runs last.
 		/// </summary>
-		internal void BeginDragItem(JNSCY item, int offsetX, int offsetY)
+		internal void BeginDragItem(LayoutItem item, int offsetX, int offsetY)
 		{
-			Rectangle bounds = item.cnc();
+			Rectangle bounds = item.GetBounds();
 			GridEXFormatStyle style = b(item.a());
 			wx = true;
 			Graphics graphics = this.CreateGraphics();
@@ -419,9 +419,9 @@ namespace Janus.Windows.GridEX
 					row = this.g((JanusRow)uh.a());
 				else
 					row = GetRow(0);
-				JNSCX rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
+				LayoutRowInfo rowLayout = RootTable.a(graphics, row, (JanusRow)null, style, ClientRectangle.Width, bw());
 				// azz is read before cna() and cjq() release the layout and the style.
-				int height = rowLayout.azz;
+				int height = rowLayout.Height;
 				rowLayout.cna();
 				style.cjq();
 				return height;

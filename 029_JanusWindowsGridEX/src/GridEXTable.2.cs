@@ -382,17 +382,17 @@ namespace Janus.Windows.GridEX
         }
 
         #region Internal Methods (Draw)
-        internal void AddIndentItems(Janus.Windows.GridEX.Internal.JNSCX ROW, JanusRow row)
+        internal void AddIndentItems(Janus.Windows.GridEX.Internal.LayoutRowInfo ROW, JanusRow row)
         {
             this.AddIndentItems(ROW, row, true, true);
         }
 
-        internal int AddIndentItems(Janus.Windows.GridEX.Internal.JNSCX ROW, JanusRow row, bool addRowHeader, bool addSubRowHeaders)
+        internal int AddIndentItems(Janus.Windows.GridEX.Internal.LayoutRowInfo ROW, JanusRow row, bool addRowHeader, bool addSubRowHeaders)
         {
             if (row == null) return -1;
 
             ArrayList sources = JNSDN.GetRowsFromFirstParent(row);
-            Janus.Windows.GridEX.Internal.JNSCY i;
+            Janus.Windows.GridEX.Internal.LayoutItem i;
             Rectangle r;
 
             JanusRow nextRow = JNSDN.GetNextRow(row);
@@ -413,47 +413,47 @@ namespace Janus.Windows.GridEX
                     if (obj.Group.Index == 0 && !objTable.HasParent)
                     {
                         r = new Rectangle(ROW.X, ROW.Y, this.GetGroupIndentWidth(), ROW.Height);
-                        i = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.Connector, ROW, null, r);
+                        i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.Connector, ROW, null, r);
                         if (objTable.GridLines == GridLines.Both || objTable.GridLines == GridLines.Vertical)
-                            i.Flags = BorderFlags.Right;
+                            i.Borders = BorderFlags.Right;
 
-                        if (ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader && (object) obj == (object) row)
+                        if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader && (object) obj == (object) row)
                         {
-                            if (ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
+                            if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
                             {
                                 // Connector.
-                                i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
+                                i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorRight);
                                 if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.GetNextRow(obj) != null ||
-                                    ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
-                                    i.Flags |= BorderFlags.ConnectorBottom;
+                                    ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
+                                    i.Borders |= BorderFlags.ConnectorBottom;
                                 else if (JNSDN.GetFirstChildRow(obj) != null)
-                                    i.Flags |= BorderFlags.ConnectorBottom;
+                                    i.Borders |= BorderFlags.ConnectorBottom;
                                 // End Connector;
                             }
                             else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.GetNextRow(obj) != null ||
-                                     ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
+                                     ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
                             {
-                                i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
+                                i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                             else if (JNSDN.GetFirstChildRow(obj) != null)
                             {
-                                i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
+                                i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                             }
                         }
                         else if (!JNSDN.GetIsGroupExpanded(obj) && JNSDN.GetNextRow(obj) != null && JNSDN.GetRowType(JNSDN.GetNextRow(obj)) != RowType.GroupFooter ||
-                                 ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
+                                 ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow // The row header IS the fill gap that's why we need to check its type.
                             )
                         {
-                            i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
+                            i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
-                        else if (ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
+                        else if (ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
                                  obj == row)
                         {
-                            i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
+                            i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
                         else if (JNSDN.GetFirstChildRow(obj) != null)
                         {
-                            i.Flags |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
+                            i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
 
                         ROW.X += r.Width;
@@ -463,13 +463,13 @@ namespace Janus.Windows.GridEX
 
                     r = new Rectangle(ROW.X, ROW.Y, this.GetGroupIndentWidthLevel(), ROW.Height);
 
-                    if (obj == row && ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.GroupHeaderRow)
+                    if (obj == row && ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.GroupHeaderRow)
                     {
                         if (this.ShouldDisplayRowHeaders)
                         {
                             r.Width -= 1; // Necessary to align Expandable boxes with connectors.
 
-                            i = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.GroupExpandBox, ROW, null, r);
+                            i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.GroupExpandBox, ROW, null, r);
                             i.Group = (GridEXGroup) obj.Group;
                             i.Row = obj;
 
@@ -477,11 +477,11 @@ namespace Janus.Windows.GridEX
                             {
                                 if (JNSDN.GetNextRow(obj) == null)
                                 {
-                                    i.Flags |= BorderFlags.Bottom;
+                                    i.Borders |= BorderFlags.Bottom;
                                 }
                                 else if (objT != RowType.GroupFooter)
                                 {
-                                    i.Flags |= BorderFlags.Bottom;
+                                    i.Borders |= BorderFlags.Bottom;
                                 }
                             }
                         }
@@ -491,31 +491,31 @@ namespace Janus.Windows.GridEX
                             continue;
                         }
                     }
-                    else if (!(ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader && obj == row) &&
+                    else if (!(ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader && obj == row) &&
                              obj.Group != null && this.ShowGroupIndent((GridEXGroup) obj.Group))
                     {
-                        i = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.GroupIndent, ROW, null, r);
+                        i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.GroupIndent, ROW, null, r);
                         i.Group = (GridEXGroup) obj.Group;
                         i.Row = obj;
-                        i.Flags = BorderFlags.Right;
+                        i.Borders = BorderFlags.Right;
 
-                        switch (ROW.RowType)
+                        switch (ROW.rowType)
                         {
                             case Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader:
                                 break;
 
                             case Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow:
                                 if ((object) row == (object) obj)
-                                    i.Flags |= BorderFlags.Bottom;
+                                    i.Borders |= BorderFlags.Bottom;
                                 break;
 
                             default:
                                 if (nextRow == null)
-                                    i.Flags |= BorderFlags.Bottom;
+                                    i.Borders |= BorderFlags.Bottom;
                                 else if (!nextRow.IsDescendentOf(obj))
                                 {
                                     if (nextRow.Table == row.Table || this.GridEX.TableSpacing <= 0)
-                                        i.Flags |= BorderFlags.Bottom;
+                                        i.Borders |= BorderFlags.Bottom;
                                 }
                                 break;
                         }
@@ -532,26 +532,26 @@ namespace Janus.Windows.GridEX
                     i = null;
 
                     if (obj == row && !objTable.IsLeafTable && JNSDN.IsLastObject(row) &&
-                        ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
-                        ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
+                        ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader &&
+                        ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow)
                     {
                         // Display expand boxes since the row has children.
                         if (rowT != RowType.NewRecord || row.CanHaveChildren() && this.GridEX.Hierarchical && ((GridEXTable) row.Table).NewRowPosition == NewRowPosition.BottomRow)
                         {
-                            if (ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.TotalRow)
+                            if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.TotalRow)
                             // Do NOT display the expand box since the row is a TotalRow.
                             {
                                 if (JNSDN.HasChildRows(row))
                                 {
                                     if (!addSubRowHeaders)
                                         continue;
-                                    i = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.ExpandBox, ROW, null, r);
+                                    i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ExpandBox, ROW, null, r);
 
                                     RowType nextT;
                                     if (nextRow != null &&
                                         nextRow.Table == row.Table &&
                                         ((nextT = JNSDN.GetRowType(nextRow)) == RowType.GroupHeader || nextT == RowType.GroupFooter))
-                                        i.Flags = BorderFlags.Bottom;
+                                        i.Borders = BorderFlags.Bottom;
                                 }
                             }
                         }
@@ -560,47 +560,47 @@ namespace Janus.Windows.GridEX
                     {
                         if (!addSubRowHeaders)
                             continue;
-                        i = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.Connector, ROW, null, r);
+                        i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.Connector, ROW, null, r);
                     }
 
                     if (obj == row && rowT != RowType.TotalRow)
                     {
-                        if (ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader
-                            && ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow
+                        if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader
+                            && ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow
                             )
                         {
-                            i.Flags |= BorderFlags.ConnectorTop | BorderFlags.ConnectorRight;
-                            if (!JNSDN.GetIsGroupExpanded(obj) || ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
-                                i.Flags |= BorderFlags.ConnectorBottom;
+                            i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorRight;
+                            if (!JNSDN.GetIsGroupExpanded(obj) || ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.EmptyRow)
+                                i.Borders |= BorderFlags.ConnectorBottom;
                             else if (JNSDN.GetFirstChildRow(obj) != null)
-                                i.Flags |= BorderFlags.ConnectorBottom;
+                                i.Borders |= BorderFlags.ConnectorBottom;
                         }
                         else
-                            i.Flags |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                            i.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                     }
                     else if (!JNSDN.GetIsGroupExpanded(obj))
-                        i.Flags = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                        i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                     else if (JNSDN.GetFirstChildRow(obj) != null)
-                        i.Flags = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                        i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
 
                     ROW.X += r.Width;
                     if (obj == row)
                     {
                         if (objTable.GridLines == GridLines.Both || objTable.GridLines == GridLines.Vertical)
                             if (!this.ShouldDisplayRowHeaders)
-                                i.Flags |= BorderFlags.Right;
+                                i.Borders |= BorderFlags.Right;
                     }
                     ROW.Items.Add(i);
                 }
             }
 
-            if (ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow &&
-                ROW.RowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupHeaderRow &&
+            if (ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupTotalRow &&
+                ROW.rowType != Janus.Windows.GridEX.Internal.LayoutRowType.GroupHeaderRow &&
                 this.ShouldDisplayRowHeaders)
             {
                 if (addRowHeader)
                 {
-                    i = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.RowHeader, ROW, null,
+                    i = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.RowHeader, ROW, null,
                                                   new Rectangle(ROW.X, ROW.Y, this.RowHeaderWidth, ROW.Height));
                     i.Borders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
                     ROW.X += i.Width;
@@ -614,7 +614,7 @@ namespace Janus.Windows.GridEX
             if (row != null)
             {
                 GridEXTable table = (GridEXTable)row.Table;
-                if (ROW.RowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader)
+                if (ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader)
                 {
                     if (rowT == RowType.GroupHeader)
                     {
@@ -673,7 +673,7 @@ namespace Janus.Windows.GridEX
 
             for (j = ROW.Items.Count - 1; j >= 0; j--)
             {
-                i = (Janus.Windows.GridEX.Internal.JNSCY)ROW.Items[j];
+                i = (Janus.Windows.GridEX.Internal.LayoutItem)ROW.Items[j];
 
                 if (i.Type == LayoutItemType.ExpandBox)
                 {
@@ -717,10 +717,10 @@ namespace Janus.Windows.GridEX
             }
         }
 
-        internal Janus.Windows.GridEX.Internal.JNSCX BuildLayout(System.Drawing.Graphics g, JanusRow parentRow, JanusRow row, GridEXFormatStyle initialStyle, int rowIndex, bool fillFreeSpace)
+        internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, JanusRow parentRow, JanusRow row, GridEXFormatStyle initialStyle, int rowIndex, bool fillFreeSpace)
         {
             // Build design layout.
-            Janus.Windows.GridEX.Internal.JNSCX ROW = null;
+            Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = null;
             
             if (this.ajz == CellLayoutMode.UseColumnSets)
             {
@@ -734,8 +734,8 @@ namespace Janus.Windows.GridEX
                 int extraWidth = 0; // Store extra width in case is necessary.
                 int starX = 0;
                 // DESIGN Layout.
-                ROW = new Janus.Windows.GridEX.Internal.JNSCX(Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader, this);
-                Janus.Windows.GridEX.Internal.JNSCY barBase;
+                ROW = new Janus.Windows.GridEX.Internal.LayoutRowInfo(Janus.Windows.GridEX.Internal.LayoutRowType.ColumnHeader, this);
+                Janus.Windows.GridEX.Internal.LayoutItem barBase;
                 int rowHeaderWidth;
                 int colHeaderHeight;
                 rowHeaderWidth = GetTableWidth(g,initialStyle,false);
@@ -756,7 +756,7 @@ namespace Janus.Windows.GridEX
                     {
                         extraWidth += this.RowHeaderWidth;
 
-                        barBase = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.RowHeader, ROW, null,
+                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
                                                         new Rectangle(ROW.X, ROW.Y, extraWidth, ROW.Height)
                                                         );
                         if (HasPreview)
@@ -778,7 +778,7 @@ namespace Janus.Windows.GridEX
                     // DESIGN LAYOUT: Parent Level.
                     ROW.Height += colHeaderHeight;
                     extraWidth = this.AddIndentItems(ROW, parentRow, false, true);
-                    foreach (Janus.Windows.GridEX.Internal.JNSCY i in ROW.Items)
+                    foreach (Janus.Windows.GridEX.Internal.LayoutItem i in ROW.Items)
                     {
                         i.Far = rowIndex == 0;
                     }
@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
                     {
                         extraWidth += this.RowHeaderWidth;
 
-                        barBase = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.RowHeader, ROW, null,
+                        barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
                                                         new Rectangle(ROW.X, ROW.Y, extraWidth, ROW.Height)
                                                         );
                         barBase.Far = (rowIndex == 0);
@@ -807,14 +807,14 @@ namespace Janus.Windows.GridEX
                     }
                 }
 
-                Janus.Windows.GridEX.Internal.JNSCY[] columnArray = new Janus.Windows.GridEX.Internal.JNSCY[Columns.Count];
+                Janus.Windows.GridEX.Internal.LayoutItem[] columnArray = new Janus.Windows.GridEX.Internal.LayoutItem[Columns.Count];
                 {
                     // Store columns by position to avoid sorting.
                     for (int j = 0; j < this.Columns.Count; j++)
                     {
                         GridEXColumn column = Columns[j];
                         int position = column.Position;
-                        columnArray[position] = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.ColumnHeader, ROW, column);
+                        columnArray[position] = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, column);
                     }
                 }
 
@@ -844,7 +844,7 @@ namespace Janus.Windows.GridEX
                         {
                             int currentWidth = columnArray[k].Column.Width + extraWidth;
                             Rectangle headerRect = new Rectangle(ROW.X, ROW.Y, currentWidth, ROW.Height);
-                            barBase = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.ColumnHeader, ROW, columnArray[k].Column, headerRect);
+                            barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, columnArray[k].Column, headerRect);
 
                             if (k != firstVisibleIndex || this.ShouldDisplayRowHeaders)
                                 barBase.Borders |= BorderFlags.ConnectorLeft;
@@ -897,7 +897,7 @@ namespace Janus.Windows.GridEX
                     if (HasParent)
                         dataWidth -= starX;
                     Rectangle headerRect = new Rectangle(starX, 0, dataWidth, colHeaderHeight);
-                    barBase = new Janus.Windows.GridEX.Internal.JNSCY(LayoutItemType.TableHeader, ROW, null, headerRect);
+                    barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.TableHeader, ROW, null, headerRect);
                     barBase.Far = (rowIndex == 0);
                     barBase.Borders = (BorderFlags.Right | BorderFlags.Bottom);
                     ROW.Items.Add(barBase);
@@ -917,11 +917,11 @@ namespace Janus.Windows.GridEX
             return ROW;
         }
 
-        internal Janus.Windows.GridEX.Internal.JNSCX BuildLayout(System.Drawing.Graphics g, GridEXFormatStyle initialStyle)
+        internal Janus.Windows.GridEX.Internal.LayoutRowInfo BuildLayout(System.Drawing.Graphics g, GridEXFormatStyle initialStyle)
         {
             InheritableBoolean oldTableHeader = this.aka;
             this.aka = InheritableBoolean.True;
-            Janus.Windows.GridEX.Internal.JNSCX ROW = BuildColumnSetLayout(g, null, null, initialStyle, 0, false);
+            Janus.Windows.GridEX.Internal.LayoutRowInfo ROW = BuildColumnSetLayout(g, null, null, initialStyle, 0, false);
             this.aka = oldTableHeader;
             return ROW;
         }

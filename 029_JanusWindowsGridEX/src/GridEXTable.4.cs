@@ -24,7 +24,7 @@ namespace Janus.Windows.GridEX
 	public partial class GridEXTable : JanusTableBase, Internal.IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
         #region Layout Algorithm
-        internal Internal.JNSCX d(Graphics graphics, GridEXRow row, JanusRow parent,
+        internal Internal.LayoutRowInfo d(Graphics graphics, GridEXRow row, JanusRow parent,
                GridEXFormatStyle formatStyle, int leftCellIndex)
         {
             if (ajz == CellLayoutMode.UseColumnSets)
@@ -37,15 +37,15 @@ namespace Janus.Windows.GridEX
             dataRowMinHeight += 2;
             int rowHeaderWidth = 0;
             int left = 0;
-            JNSCY cItem;
-            JNSCX rItem = new JNSCX(LayoutRowType.TotalRow, this);
+            LayoutItem cItem;
+            LayoutRowInfo rItem = new LayoutRowInfo(LayoutRowType.TotalRow, this);
             int totalRowHeight;
             if (this.aku == -1)
             {
                 GridEXFormatStyle headerRowStyle = formatStyle.a(row.RowStyle);
                 Font headerRowFont = headerRowStyle.cjo(font);
                 int headerRowHeight = JNSCK.a(headerRowFont.GetHeight(graphics)) + 2;
-                rItem.azz = dataRowMinHeight;
+                rItem.Height = dataRowMinHeight;
                 foreach (GridEXColumn column in Columns)
                 {
                     if (column.Visible)
@@ -64,97 +64,97 @@ namespace Janus.Windows.GridEX
                         totalRowHeight += column.TopMargin + column.BottomMargin;
                         if (cellFormatStyle != headerRowStyle)
                             cellFormatStyle.cjq();
-                        if (rItem.azz < totalRowHeight)
-                            rItem.azz = totalRowHeight;
+                        if (rItem.Height < totalRowHeight)
+                            rItem.Height = totalRowHeight;
                     }
                 }
-                if (rItem.azz < dataRowMinHeight + 2)
-                    rItem.azz = dataRowMinHeight + 2;
-                rItem.azz += 2;
+                if (rItem.Height < dataRowMinHeight + 2)
+                    rItem.Height = dataRowMinHeight + 2;
+                rItem.Height += 2;
                 if (headerRowStyle != formatStyle)
                     headerRowStyle.cjq();
             }
             else
-                rItem.azz = this.aku;
-            rItem.azz += 4;
+                rItem.Height = this.aku;
+            rItem.Height += 4;
             rowHeaderWidth = this.a(rItem, row.a(), false, true);
             if (leftCellIndex != 0)
-                foreach (JNSCY cellLayout in rItem.azw)
+                foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.baq = false;
 
             left = rItem.baa;
-            rItem.azz -= 4;
+            rItem.Height -= 4;
             rItem.c += 4;
 
             if (e())
             {
                 rowHeaderWidth += RowHeaderWidth;
-                cItem = new JNSCY(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, rowHeaderWidth, rItem.azz));
+                cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, rowHeaderWidth, rItem.Height));
                 cItem.bas |= BorderFlags.ConnectorTop;
                 cItem.baq = leftCellIndex == 0;
-                rItem.azw.Add(cItem);
+                rItem.items.Add(cItem);
                 rItem.baa += rowHeaderWidth;
                 rowHeaderWidth = 0;
             }
 
-            JNSCY[] cellarr = new JNSCY[Columns.Count];
+            LayoutItem[] cellarr = new LayoutItem[Columns.Count];
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
                 int index = col.bcs;
-                cellarr[index] = new JNSCY(LayoutItemType.TotalRowCell, rItem, col);
+                cellarr[index] = new LayoutItem(LayoutItemType.TotalRowCell, rItem, col);
             }
 
             for (int c = 0; c < cellarr.Length; c++)
             {
-                if (cellarr[c].bau.Visible)
+                if (cellarr[c].Column.Visible)
                 {
-                    int width = cellarr[c].bau.Width + rowHeaderWidth;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.azz);
-                    cItem = new JNSCY(LayoutItemType.TotalRowCell, rItem, cellarr[c].bau, rect);
+                    int width = cellarr[c].Column.Width + rowHeaderWidth;
+                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    cItem = new LayoutItem(LayoutItemType.TotalRowCell, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
                        a() == GridLines.Vertical)
-                        cItem.bar = BorderFlags.Right;
+                        cItem.Borders = BorderFlags.Right;
 
                     if (a() == GridLines.Both ||
                         a() == GridLines.Horizontal)
-                        cItem.bar = cItem.bar | BorderFlags.Bottom;
+                        cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.bau.bcs < leftCellIndex)
+                    if (cItem.Column.bcs < leftCellIndex)
                         cItem.baq = false;
 
-                    cItem.a(cellarr[c].bau);
+                    cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.bav.Width;
+                    rItem.baa += cItem.Bounds.Width;
 
                     if (rowHeaderWidth != 0)
                     {
                         cItem.baw += rowHeaderWidth;
                         rowHeaderWidth = 0;
                     }
-                    rItem.azw.Add(cItem);
+                    rItem.items.Add(cItem);
                 }
             }
 
-            rItem.c += rItem.azz;
+            rItem.c += rItem.Height;
 
             int contentWidth = rItem.baa - left;
-            rItem.c -= rItem.azz + 4;
+            rItem.c -= rItem.Height + 4;
             rItem.baa = left;
 
             Rectangle separatorRect = new Rectangle(rItem.baa, rItem.c, contentWidth, 4);
-            cItem = new JNSCY(LayoutItemType.TotalRowSeparator, rItem, null, separatorRect);
-            rItem.baa += cItem.bav.Width;
-            rItem.azw.Add(cItem);
-            rItem.azz += 4;
+            cItem = new LayoutItem(LayoutItemType.TotalRowSeparator, rItem, null, separatorRect);
+            rItem.baa += cItem.Bounds.Width;
+            rItem.items.Add(cItem);
+            rItem.Height += 4;
 
             rItem.a(new Point(0, 0));
 
             return rItem;
         }
 
-        internal Internal.JNSCX a(Graphics graphics, GridEXRow row, JanusRow parent, GridEXFormatStyle formatStyle,
+        internal Internal.LayoutRowInfo a(Graphics graphics, GridEXRow row, JanusRow parent, GridEXFormatStyle formatStyle,
                                   int specifiedWidth, int leftCellIndex)
         {
             if (ajz == CellLayoutMode.UseColumnSets)
@@ -166,10 +166,10 @@ namespace Janus.Windows.GridEX
             int dataRowMinHeight = headerRowMinSize.Height;
             int left = 0, columnCount = 0;
             LayoutItemType type = LayoutItemType.Cell;
-            JNSCX rItem = new JNSCX(LayoutRowType.DataRow, this);
+            LayoutRowInfo rItem = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
             if (row.a() != null && row.a() is JNSO)
-                rItem.bab = LayoutRowType.EmptyRow;
+                rItem.rowType = LayoutRowType.EmptyRow;
 
             if (this.aku == -1)
             {
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
                 Font groupFont = groupStyle.cjo(font);
                 int groupRowHeight = JNSCK.a(groupFont.GetHeight(graphics)) + 3;
 
-                rItem.azz = 0;
+                rItem.Height = 0;
                 foreach (GridEXColumn column in Columns)
                 {
                     if (column.Visible)
@@ -276,13 +276,13 @@ namespace Janus.Windows.GridEX
 
                         }// end switch
 
-                        if (rItem.azz < cellHeight)
-                            rItem.azz = cellHeight;
+                        if (rItem.Height < cellHeight)
+                            rItem.Height = cellHeight;
                     }// end if column.visible
                 }
 
-                if (rItem.azz < dataRowMinHeight + 3)
-                    rItem.azz = dataRowMinHeight + 3;
+                if (rItem.Height < dataRowMinHeight + 3)
+                    rItem.Height = dataRowMinHeight + 3;
 
                 if (groupStyle != rowStlye)
                     groupStyle.cjq();
@@ -291,20 +291,20 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                rItem.azz = this.aku;
+                rItem.Height = this.aku;
             }
             int specialWidth = 0;            
 
-            if (rItem.bab == LayoutRowType.EmptyRow)
+            if (rItem.rowType == LayoutRowType.EmptyRow)
             {
                 specialWidth = b(true);
                 if (e())
                 {
                     specialWidth += RowHeaderWidth;
-                    JNSCY cItem = new JNSCY(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, specialWidth, rItem.azz));
+                    LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, specialWidth, rItem.Height));
                     cItem.bas = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
                     cItem.baq = leftCellIndex == 0;
-                    rItem.azw.Add(cItem);
+                    rItem.items.Add(cItem);
                     rItem.baa += specialWidth;
                     specialWidth = 0;
                 }
@@ -315,45 +315,45 @@ namespace Janus.Windows.GridEX
             }
 
             if (leftCellIndex != 0)
-                foreach (JNSCY cellLayout in rItem.azw)
+                foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.baq = false;
 
-            columnCount = rItem.azw.Count;
+            columnCount = rItem.items.Count;
             left = rItem.baa;
 
-            JNSCY[] cellarr = new JNSCY[Columns.Count];
+            LayoutItem[] cellarr = new LayoutItem[Columns.Count];
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
                 int index = col.bcs;
-                cellarr[index] = new JNSCY(LayoutItemType.ColumnHeader, rItem, col);
+                cellarr[index] = new LayoutItem(LayoutItemType.ColumnHeader, rItem, col);
             }
 
             for (int c = 0; c < cellarr.Length; c++)
             {
-                if (cellarr[c].bau.Visible)
+                if (cellarr[c].Column.Visible)
                 {
-                    int width = cellarr[c].bau.Width + specialWidth;
+                    int width = cellarr[c].Column.Width + specialWidth;
                     specialWidth = 0;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.azz);
-                    JNSCY cItem = new JNSCY(type, rItem, cellarr[c].bau, rect);
+                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    LayoutItem cItem = new LayoutItem(type, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
                        a() == GridLines.Vertical)
-                        cItem.bar = BorderFlags.Right;
+                        cItem.Borders = BorderFlags.Right;
 
                     if (a() == GridLines.Both ||
                         a() == GridLines.Horizontal)
-                        cItem.bar = cItem.bar | BorderFlags.Bottom;
+                        cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.bau.bcs < leftCellIndex)
+                    if (cItem.Column.bcs < leftCellIndex)
                         cItem.baq = false;
 
-                    cItem.a(cellarr[c].bau);
+                    cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.bav.Width;
+                    rItem.baa += cItem.Bounds.Width;
 
-                    rItem.azw.Add(cItem);
+                    rItem.items.Add(cItem);
                 }
             }
 
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
                         cellFormatStyle = tmpCFS;
                     }
 
-                    rItem.c += rItem.azz;
+                    rItem.c += rItem.Height;
                     int wdt = cjv();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
@@ -390,7 +390,7 @@ namespace Janus.Windows.GridEX
                         indent++;
                     wdt -= indent;
                     SizeF minSize = new SizeF(0,0);
-                    JNSCY cItem = new JNSCY(LayoutItemType.PreviewRow, rItem, null);
+                    LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
                     JNSBO strAl = cItem.a(formatStyle, !GridEX.UseCompatibleTextRendering);
                     strAl.b(true);
                     minSize = strAl.a(graphics, text, cellFormatStyle.cjo(font), wdt);
@@ -399,48 +399,48 @@ namespace Janus.Windows.GridEX
                     String testString = "L";
                     for (int i = 1; i < akg; i++)
                         testString += "\r\nL"; //test string to measure akg lines of text.
-                    rItem.azz = (int)minSize.Height;
+                    rItem.Height = (int)minSize.Height;
                     int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.cjo(font), wdt).Height;
-                    if (rItem.azz > testHeight)
-                        rItem.azz = testHeight;
-                    rItem.azz += 6;
+                    if (rItem.Height > testHeight)
+                        rItem.Height = testHeight;
+                    rItem.Height += 6;
 
-                    Rectangle rect = new Rectangle(left, rItem.c, wdt, rItem.azz);
+                    Rectangle rect = new Rectangle(left, rItem.c, wdt, rItem.Height);
                     if (this.a() == GridLines.Horizontal)
                     {
-                        foreach (JNSCY ci in rItem.azw)
+                        foreach (LayoutItem ci in rItem.items)
                         {
-                            if (ci.bbe == LayoutItemType.Cell)
+                            if (ci.ItemType == LayoutItemType.Cell)
                                 ci.k = false;
                         }
                     }
-                    cItem = new JNSCY(LayoutItemType.PreviewRow, rItem, null, rect);
+                    cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null, rect);
                     if (this.a() == GridLines.Both ||
                         this.a() == GridLines.Vertical)
-                        cItem.bar = BorderFlags.Right;
+                        cItem.Borders = BorderFlags.Right;
 
                     if (this.a() == GridLines.Both ||
                         this.a() == GridLines.Horizontal)
-                        cItem.bar = cItem.bar | BorderFlags.Bottom;
+                        cItem.Borders = cItem.Borders | BorderFlags.Bottom;
                     
                     cItem.baq = leftCellIndex == 0;
 
-                    rItem.baa += cItem.bav.Width;
+                    rItem.baa += cItem.Bounds.Width;
 
                     cItem.baw = akc;
                     cItem.bax = 2;
                     cItem.bay = 2;
                     cItem.baz = 2;
-                    rItem.azw.Add(cItem);
+                    rItem.items.Add(cItem);
                     for (int collsTableIndex = 0; collsTableIndex < columnCount; collsTableIndex++)
-                        ((JNSCY)rItem.azw[collsTableIndex]).bav.Height += rItem.azz;
+                        ((LayoutItem)rItem.items[collsTableIndex]).bav.Height += rItem.Height;
 
-                    foreach (JNSCY cellLayout in rItem.azw)
+                    foreach (LayoutItem cellLayout in rItem.items)
                     {
-                        if (cellLayout.bbe == LayoutItemType.Cell && cellLayout.bav.Bottom == rItem.c && 
+                        if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.c && 
                             ajz == CellLayoutMode.UseColumnWidths &&
-                            (cellLayout.bar & BorderFlags.Bottom) == BorderFlags.Bottom)
-                                cellLayout.bar = cellLayout.bar ^ BorderFlags.Bottom;
+                            (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
+                                cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
                     }
 
                     if (cellFormatStyle != groupStyle)
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            rItem.azz = rItem.c + rItem.azz;
+            rItem.Height = rItem.c + rItem.Height;
             rItem.baa = left - 1;
             rItem.c = -1;
 
@@ -463,13 +463,13 @@ namespace Janus.Windows.GridEX
             return rItem;
         }
 
-        internal JNSCX a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
+        internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
-            JNSCX separator = new JNSCX(LayoutRowType.Space, this);
+            LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
             separator.azx = this;
-            separator.azz = height;
+            separator.Height = height;
 
-            JNSCY item;
+            LayoutItem item;
             Rectangle rect;
             ArrayList parents;
 
@@ -484,31 +484,31 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.azz);
-                            item = new JNSCY(LayoutItemType.Connector, separator, null, rect);
+                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.a() == GridLines.Both || t.a() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
-                                    item.bar = BorderFlags.Right;
+                                    item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
-                                item.bar |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                                item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.baa += rect.Width;
-                            separator.azw.Add(item);
+                            separator.items.Add(item);
                         }
                         if (r.Table != row1.Table)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.azz);
+                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
-                                item = new JNSCY(LayoutItemType.GroupIndent, separator, null, rect);
+                                item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.bap = (GridEXGroup)r.Group;
                                 item.a(r);
-                                item.bar = BorderFlags.Right;
+                                item.Borders = BorderFlags.Right;
 
                                 if (r.Expanded == false && filterResult == false)
-                                    item.bar |= BorderFlags.Bottom;
+                                    item.Borders |= BorderFlags.Bottom;
 
                                 separator.baa += rect.Width;
-                                separator.azw.Add(item);
+                                separator.items.Add(item);
                             }
                         }
                     }
@@ -516,12 +516,12 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.azz);
-                            item = new JNSCY(LayoutItemType.Connector, separator, null, rect);
+                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
-                                item.bar = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                                item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.baa += rect.Width;
-                            separator.azw.Add(item);
+                            separator.items.Add(item);
                         }
                     }
                 }
@@ -537,28 +537,28 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.azz);
-                            item = new JNSCY(LayoutItemType.Connector, separator, null, rect);
+                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
-                                item.bar = BorderFlags.Right;
+                                item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
-                                item.bar |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                                item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.baa += rect.Width;
-                            separator.azw.Add(item);
+                            separator.items.Add(item);
                         }
                         if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.azz);
+                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
-                                item = new JNSCY(LayoutItemType.GroupIndent, separator, null, rect);
+                                item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
                                 item.bap = (GridEXGroup)r.Group;
                                 item.a(r);
-                                item.bar = BorderFlags.Right;
+                                item.Borders = BorderFlags.Right;
                                 if (r.Expanded == false && filterResult == false)
-                                    item.bar |= BorderFlags.Bottom;
+                                    item.Borders |= BorderFlags.Bottom;
                                 separator.baa += rect.Width;
-                                separator.azw.Add(item);
+                                separator.items.Add(item);
                             }
                         }
                     }
@@ -566,12 +566,12 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.azz);
-                            item = new JNSCY(LayoutItemType.Connector, separator, null, rect);
+                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
-                                item.bar = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
+                                item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
                             separator.baa += rect.Width;
-                            separator.azw.Add(item);
+                            separator.items.Add(item);
                         }
                     }
                 }

@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX
 	/// </summary>
 	public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
-        internal JNSCX BuildGroupTotalPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int columnsHOffset) {
+        internal LayoutRowInfo BuildGroupTotalPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int columnsHOffset) {
             int width = 0;
 
             int[] aCLayoutHeights = new int[akb];
@@ -29,8 +29,8 @@ namespace Janus.Windows.GridEX
 
             int indentWidth = 0;
 
-            JNSCX objCX = new JNSCX(LayoutRowType.GroupTotalRow, this);
-            JNSCY rect;
+            LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.GroupTotalRow, this);
+            LayoutItem rect;
 
             GridEXFormatStyle ctgStyle, rowStyle;
             Font tempFont;
@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
                 AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
-                    foreach (JNSCY cxRekt in objCX.rectCels)
+                    foreach (LayoutItem cxRekt in objCX.rectCels)
                     {
                         cxRekt.UseHOffset = false;
                     }
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                                         }
 
                                         Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
-                                        rect = new JNSCY(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
+                                        rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
                                         if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
@@ -248,7 +248,7 @@ namespace Janus.Windows.GridEX
                                         int columnHeight = objCX.layoutHeight;
                                         Rectangle rect3 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, columnWidth, columnHeight);
 
-                                        rect = new JNSCY(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
+                                        rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
                                             rect.Edges = BorderFlags.Right;
                                         if (i == akb - 1)
@@ -293,7 +293,7 @@ namespace Janus.Windows.GridEX
             }
         }
 
-        internal JNSCX BuildPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int left, int columnsHOffset)
+        internal LayoutRowInfo BuildPartialRow(Graphics g, GridEXRow ctRow, JanusRow dr, GridEXFormatStyle ctDefStyle, int left, int columnsHOffset)
         {
             int width = 0;
             int layoutCount = 0;
@@ -306,15 +306,15 @@ namespace Janus.Windows.GridEX
             int textWidth, tempLayoutHeightSize;
             int ctCHeight = 0;
             int cellHeight;
-            JNSCY rect;
+            LayoutItem rect;
             ctCHeight = this.GridEX.CalcCellHeight().Height;
 
 
-            JNSCX objCX = new JNSCX(LayoutRowType.DataRow, this);
+            LayoutRowInfo objCX = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
             if (ctRow != null && ctRow.GetRowNode() != null && ctRow.GetRowNode() is JNSO)
             {
-                objCX.RowType = LayoutRowType.EmptyRow;
+                objCX.rowType = LayoutRowType.EmptyRow;
             }
 
             #region Calculate Layout
@@ -474,14 +474,14 @@ namespace Janus.Windows.GridEX
             #region Row Headers
             {
                 int rowHeaderWidth = 0;
-                if (objCX.RowType == LayoutRowType.EmptyRow)
+                if (objCX.rowType == LayoutRowType.EmptyRow)
                 {
                     rowHeaderWidth = GetRowHeadersWidth(true);
 
                     if (AreRowHeadersVisible())
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
-                        rect = new JNSCY(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
+                        rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
                         rect.HeaderEdges = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
                         rect.UseHOffset = columnsHOffset == 0;
                         objCX.rectCels.Add(rect);
@@ -495,7 +495,7 @@ namespace Janus.Windows.GridEX
                     AddChildRecordBorders(objCX, ctRow.GetRowNode());
                     if (columnsHOffset != 0)
                     {
-                        foreach (JNSCY cxRekt in objCX.rectCels)
+                        foreach (LayoutItem cxRekt in objCX.rectCels)
                         {
                             cxRekt.UseHOffset = false;
                         }
@@ -558,7 +558,7 @@ namespace Janus.Windows.GridEX
                                             }
 
                                             Rectangle rectLayout = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
-                                            rect = new JNSCY(LayoutItemType.Cell, objCX, ctCol, rectLayout);
+                                            rect = new LayoutItem(LayoutItemType.Cell, objCX, ctCol, rectLayout);
 
                                             rect.ConfigureWith(ctCol);
 
@@ -585,7 +585,7 @@ namespace Janus.Windows.GridEX
                                             int layoutHeight = objCX.layoutHeight;
                                             Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
 
-                                            rect = new JNSCY(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
+                                            rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical || GetActualGridLines() == GridLines.RowOutline)
                                                 rect.Edges = BorderFlags.Right;
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
                             textWidth -= rowTableWidth;
 
                             SizeF size = new SizeF(0, 0);
-                            rect = new JNSCY(LayoutItemType.PreviewRow, objCX, null);
+                            rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null);
                             JNSBO sf = rect.getStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
                             sf.SetWordWrap(true);
 
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX
 
                             Rectangle bounds = new Rectangle(width, objCX.layoutTop, textWidth, objCX.layoutHeight);
 
-                            rect = new JNSCY(LayoutItemType.PreviewRow, objCX, null, bounds);
+                            rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null, bounds);
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
                                 rect.Edges = BorderFlags.Right;
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
@@ -692,10 +692,10 @@ namespace Janus.Windows.GridEX
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((JNSCY)objCX.rectCels[index]).BoundsClient.Height += objCX.layoutHeight;
+                                ((LayoutItem)objCX.rectCels[index]).BoundsClient.Height += objCX.layoutHeight;
                             }
 
-                            foreach (JNSCY cxRekt in objCX.rectCels)
+                            foreach (LayoutItem cxRekt in objCX.rectCels)
                             {
                                 if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Edges & BorderFlags.Bottom) != 0))
                                 {

@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX
 	{
         #region Layout calculation methods
 
-        internal JNSCX GetGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
+        internal LayoutRowInfo GetGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
         {
             if (this.ajz == CellLayoutMode.UseColumnSets)
             {
@@ -31,8 +31,8 @@ namespace Janus.Windows.GridEX
 
                 LayoutItemType cellItemType = LayoutItemType.GroupTotalCell;
 
-                JNSCX row = new JNSCX(LayoutRowType.GroupTotalRow, this);
-                JNSCY cell;
+                LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.GroupTotalRow, this);
+                LayoutItem cell;
 
                 GridEXFormatStyle groupTotalRowStyle;
                 Font groupTotalRowFont;
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 
                 if ((freezeLevel != 0))
                 {
-                    foreach (JNSCY c in row.Cells)
+                    foreach (LayoutItem c in row.Cells)
                     {
                         c.Scrollable = false;
                     }
@@ -129,12 +129,12 @@ namespace Janus.Windows.GridEX
                 offset = row.Left;
 
                 // Create the columns cells.
-                JNSCY[] cells = new JNSCY[this.Columns.Count];
+                LayoutItem[] cells = new LayoutItem[this.Columns.Count];
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
                     int layoutOrder = (int) this.Columns[i].LayoutOrder;
-                    cells[layoutOrder] = new JNSCY(LayoutItemType.ColumnHeader, row, c);
+                    cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
                 for (int i = 0; i < cells.Length; i++)
@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX
                     {
                         int width = cells[i].GridEXColumn.Width + x;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new JNSCY(cellItemType, row, cells[i].GridEXColumn, rect);
+                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
                         if (cell.GridEXColumn.LayoutOrder < freezeLevel)
                         {
                             cell.Scrollable = false;
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX
             }
         }
 
-		internal void LayoutGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel, JNSCX row, JNSCY gridEXGroup)
+		internal void LayoutGroupTotalHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel, LayoutRowInfo row, LayoutItem gridEXGroup)
 		{
             if (this.ajz == CellLayoutMode.UseColumnSets)
 			{
@@ -192,7 +192,7 @@ namespace Janus.Windows.GridEX
 
                 LayoutItemType cellItemType = LayoutItemType.GroupHeaderCell;
 
-                JNSCY cell;
+                LayoutItem cell;
 
                 if (aku == -1)
                 {
@@ -274,13 +274,13 @@ namespace Janus.Windows.GridEX
                 }
                 if (gridEXGroup.Rectangle.Height < row.Height)
                 {
-                    foreach (JNSCY item in row.Cells)
+                    foreach (LayoutItem item in row.Cells)
                     {
                         item.Rectangle.Height = row.Height;
                     }
                     if (gridEXGroup.Cells != null)
                     {
-                        foreach (JNSCY parentColumn in gridEXGroup.Cells)
+                        foreach (LayoutItem parentColumn in gridEXGroup.Cells)
                         {
                             parentColumn.Rectangle.Height = row.Height;
                         }
@@ -288,12 +288,12 @@ namespace Janus.Windows.GridEX
                 }
 
                 // Create the columns cells.
-                JNSCY[] cells = new JNSCY[this.Columns.Count];
+                LayoutItem[] cells = new LayoutItem[this.Columns.Count];
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
                     int layoutOrder = (int) this.Columns[i].LayoutOrder;
-                    cells[layoutOrder] = new JNSCY(LayoutItemType.ColumnHeader, row, c);
+                    cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
                 row.Left = GetCurrentRowWidth(true);
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
                     {
                         int width = cells[i].GridEXColumn.Width;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new JNSCY(cellItemType, row, cells[i].GridEXColumn, rect);
+                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
                         if (cell.GridEXColumn.LayoutOrder < freezeLevel)
                         {
                             cell.Scrollable = false;
@@ -339,7 +339,7 @@ namespace Janus.Windows.GridEX
         /// <param name="gBand">The band row node of the band collection the group belongs to.</param>
         /// <param name="groupStyle">The formatting style for the group header row.</param>
         /// <returns>The calculated layout row.</returns>
-        internal JNSCX GetGroupHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
+        internal LayoutRowInfo GetGroupHeaderLayoutRow(Graphics graphics, GridEXRow group, JanusRow gBand, GridEXFormatStyle groupStyle, int freezeLevel)
         {
             int finalWidth = 0;
             bool hasCaptions = false;
@@ -354,8 +354,8 @@ namespace Janus.Windows.GridEX
 
             // Create the row.
             int offset = 0;
-            JNSCX row = new JNSCX(LayoutRowType.GroupHeaderRow, this);
-            JNSCY cell;
+            LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.GroupHeaderRow, this);
+            LayoutItem cell;
 
             // Calculate the row height.
             if (aku == -1)
@@ -407,7 +407,7 @@ namespace Janus.Windows.GridEX
 			
             SetLayoutRowBaseProperties(row, group.Parent);
 
-            foreach (JNSCY c in row.Cells)
+            foreach (LayoutItem c in row.Cells)
             {
                 c.Scrollable = (freezeLevel == 0);
             }
@@ -420,15 +420,15 @@ namespace Janus.Windows.GridEX
             finalWidth -= row.Left;
 
             Rectangle rect = new Rectangle(row.Left, row.Top, finalWidth, row.Height);
-            cell = new JNSCY(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);
+            cell = new LayoutItem(LayoutItemType.GroupHeaderRow, row, group.Group.Column, rect);
             cell.Scrollable = (freezeLevel == 0);
 
             // Add Row selector
             if (this.RowSelectorStyle != RowSelectorStyle.None)
             {
-                JNSCY rowIndicatorCell = new JNSCY(LayoutItemType.RowSelector, row, null);
+                LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
                 rowIndicatorCell.Rectangle = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
-                cell.Cells = new JNSCY[] {rowIndicatorCell};
+                cell.Cells = new LayoutItem[] {rowIndicatorCell};
                 cell.Left += 18;
                 rowIndicatorCell.Scrollable = (freezeLevel == 0);
             }
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                offset = ((JNSCY) row.Cells[row.Cells.Count - 1]).Rectangle.Left - 1;
+                offset = ((LayoutItem) row.Cells[row.Cells.Count - 1]).Rectangle.Left - 1;
             }
             row.Left = row.Left + GetCurrentRowWidth(true);
             row.Cells.Add(cell);
@@ -1108,7 +1108,7 @@ namespace Janus.Windows.GridEX
 				{
 					return 0;
 				}
-				JNSCX headerRow = this.GetHeaderLayoutRowForColumnSets(graphics, null, null, groupStyle, 0, false);
+				LayoutRowInfo headerRow = this.GetHeaderLayoutRowForColumnSets(graphics, null, null, groupStyle, 0, false);
 				return headerRow.Height;
 			}
 		}

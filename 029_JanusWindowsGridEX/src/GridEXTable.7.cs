@@ -536,7 +536,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		internal JNSCX CreatePrintHeaderLayout(Graphics graphics, GridEXPrintDocument pd, JanusRow row, JanusRow nextRow, GridEXFormatStyle pageHeaderStyle)
+		internal LayoutRowInfo CreatePrintHeaderLayout(Graphics graphics, GridEXPrintDocument pd, JanusRow row, JanusRow nextRow, GridEXFormatStyle pageHeaderStyle)
 		{
 			int layoutLeft = 0;
 			int headerLeft = 0;
@@ -558,7 +558,7 @@ namespace Janus.Windows.GridEX
 			Font font = this.GridEX.Font;
 			int defaultRowHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
 			int tableHeaderHeight = 0;
-			JNSCX layout = new JNSCX(LayoutRowType.ColumnHeader, this);
+			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.q())
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
@@ -569,7 +569,7 @@ namespace Janus.Windows.GridEX
 					tableHeaderHeight = this.GridEX.aj().Height + 2;
 				}
 				tableHeaderHeight += 2;
-				layout.azz += tableHeaderHeight;
+				layout.Height += tableHeaderHeight;
 			}
 			int[] rowHeights = new int[headerRowCount];
 			for (int i = 0; i < headerRowCount; i++)
@@ -614,7 +614,7 @@ namespace Janus.Windows.GridEX
 						}
 					}
 				}
-				layout.azz += rowHeights[i];
+				layout.Height += rowHeights[i];
 			}
 			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
@@ -636,7 +636,7 @@ namespace Janus.Windows.GridEX
 					}
 				}
 				columnSetHeaderHeight += 4;
-				layout.azz += columnSetHeaderHeight;
+				layout.Height += columnSetHeaderHeight;
 			}
 			if (row == null || nextRow == null)
 			{
@@ -646,10 +646,10 @@ namespace Janus.Windows.GridEX
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.azz - tableHeaderHeight);
-					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.Height - tableHeaderHeight);
+					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
-					layout.azw.Add(rowHeaderItem);
+					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
 				}
@@ -662,10 +662,10 @@ namespace Janus.Windows.GridEX
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.azz - tableHeaderHeight);
-					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
-					layout.azw.Add(rowHeaderItem);
+					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
 				}
@@ -678,16 +678,16 @@ namespace Janus.Windows.GridEX
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.azz - tableHeaderHeight);
-					JNSCY rowHeaderItem = new JNSCY(LayoutItemType.RowHeader, layout, null, bounds);
+					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
-					layout.azw.Add(rowHeaderItem);
+					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
 				}
 			}
 			layout.c = tableHeaderHeight;
-			foreach (JNSCY existingItem in layout.azw)
+			foreach (LayoutItem existingItem in layout.items)
 			{
 				existingItem.bao = 0;
 			}
@@ -700,7 +700,7 @@ namespace Janus.Windows.GridEX
 				JNSS page = this.ala.oq[pageIndex];
 				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
-					layout.azz = columnSetHeaderHeight;
+					layout.Height = columnSetHeaderHeight;
 					layout.baa = pageLeft;
 					GridEXColumnSet previousColumnSet = null;
 					for (int m = 0; m < page.a(); m++)
@@ -710,8 +710,8 @@ namespace Janus.Windows.GridEX
 						{
 							previousColumnSet = columnSet;
 							int columnSetWidth = page.a(columnSet) + pendingIndent;
-							Rectangle columnSetBounds = new Rectangle(layout.baa, layout.c, columnSetWidth, layout.azz);
-							JNSCY columnSetItem = new JNSCY(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
+							Rectangle columnSetBounds = new Rectangle(layout.baa, layout.c, columnSetWidth, layout.Height);
+							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
 							columnSetItem.bao = pageIndex;
 							layout.baa += columnSetWidth;
 							if (pendingIndent != 0)
@@ -720,14 +720,14 @@ namespace Janus.Windows.GridEX
 								pendingIndent = 0;
 							}
 							columnSetItem.bbh = columnSet;
-							layout.azw.Add(columnSetItem);
+							layout.items.Add(columnSetItem);
 						}
 					}
-					layout.c += layout.azz;
+					layout.c += layout.Height;
 				}
 				for (int rowIndex = 0; rowIndex < headerRowCount; rowIndex++)
 				{
-					layout.azz = rowHeights[rowIndex];
+					layout.Height = rowHeights[rowIndex];
 					if (pageIndex == 0)
 					{
 						pendingIndent = indent;
@@ -753,33 +753,33 @@ namespace Janus.Windows.GridEX
 							}
 							else
 							{
-								cellHeight = layout.azz;
+								cellHeight = layout.Height;
 							}
 							Rectangle bounds = new Rectangle(layout.baa, layout.c, cellWidth, cellHeight);
-							JNSCY headerItem = new JNSCY(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
+							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
 							headerItem.bao = pageIndex;
-							layout.baa += headerItem.bav.Width;
+							layout.baa += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
 								headerItem.baw = pendingIndent;
 								pendingIndent = 0;
 							}
-							layout.azw.Add(headerItem);
+							layout.items.Add(headerItem);
 						}
 						else if (cell == null)
 						{
 							int emptyWidth = page.cjd(columnIndex, columnIndex) + pendingIndent;
-							int emptyHeight = layout.azz;
+							int emptyHeight = layout.Height;
 							Rectangle emptyBounds = new Rectangle(layout.baa, layout.c, emptyWidth, emptyHeight);
-							JNSCY emptyItem = new JNSCY(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
+							LayoutItem emptyItem = new LayoutItem(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
 							emptyItem.bao = pageIndex;
-							layout.baa += emptyItem.bav.Width;
+							layout.baa += emptyItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
 								emptyItem.baw = pendingIndent;
 								pendingIndent = 0;
 							}
-							layout.azw.Add(emptyItem);
+							layout.items.Add(emptyItem);
 						}
 						else
 						{
@@ -790,7 +790,7 @@ namespace Janus.Windows.GridEX
 							pendingIndent = 0;
 						}
 					}
-					layout.c += layout.azz;
+					layout.c += layout.Height;
 				}
 				if (this.q())
 				{
@@ -800,15 +800,15 @@ namespace Janus.Windows.GridEX
 						tableHeaderLeft = headerLeft;
 					}
 					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.baa - tableHeaderLeft, tableHeaderHeight);
-					JNSCY tableHeaderItem = new JNSCY(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
+					LayoutItem tableHeaderItem = new LayoutItem(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
 					tableHeaderItem.bao = pageIndex;
-					layout.azw.Add(tableHeaderItem);
+					layout.items.Add(tableHeaderItem);
 				}
 				pageLeft = 0;
 			}
 			layout.d = 0;
 			layout.baa = layoutLeft;
-			layout.azz = layout.c;
+			layout.Height = layout.c;
 			layout.a(new Point(0, 0));
 			return layout;
 		}

@@ -13,7 +13,7 @@ namespace Janus.Windows.GridEX
     public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport
 	{
 		#region Internal Methods
-		internal JNSCX GenerateRowLayout(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
+		internal LayoutRowInfo GenerateRowLayout(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
 			JanusRow jdrw, GridEXFormatStyle formatStyle)
 		{
 			int startX = 0;
@@ -32,8 +32,8 @@ namespace Janus.Windows.GridEX
 
 			int[] maxHS = new int[colSets];
 
-			JNSCY litem;
-			JNSCX layi = new JNSCX(LayoutRowType.DataRow, this);
+			LayoutItem litem;
+			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
             if (aku == -1)
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
 
                     maxHS[i] += 2;
 
-                    layi.azz += maxHS[i];
+                    layi.Height += maxHS[i];
                 }
 
                 if (rsn != rs)
@@ -159,15 +159,15 @@ namespace Janus.Windows.GridEX
                     maxHS[i] = aku;
                 }
 
-                layi.azz = colSets * aku;
+                layi.Height = colSets * aku;
             }
 
             this.a(layi, row.a(), true, printDocument.PrintHierarchical);
 
-            foreach (JNSCY ll in layi.azw)
+            foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
 
-            int count = layi.azw.Count;
+            int count = layi.items.Count;
             int rowStartX = layi.baa;
             int rowStartY = layi.c;
             int previewHeight = 0;
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX
 
                 for (int i = 0; i < colSets; i++)
                 {
-                    layi.azz = maxHS[i];
+                    layi.Height = maxHS[i];
                     layi.baa = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
@@ -198,47 +198,47 @@ namespace Janus.Windows.GridEX
                                 cellHeight = maxHS[i];
 
                             Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
-                            litem = new JNSCY(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                             {
-                                litem.bar = BorderFlags.Right;
+                                litem.Borders = BorderFlags.Right;
 
                                 if (layi.baa == 0)
-                                    litem.bar |= BorderFlags.Left;
+                                    litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                                litem.bar |= BorderFlags.Bottom;
+                                litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.bav.Width;
+                            layi.baa += litem.Bounds.Width;
 
-                            layi.azw.Add(litem);
+                            layi.items.Add(litem);
                         }
                         else if (info == null)
                         {
                             int emptyWidth = fInf.cjd(k, k);
-                            int emptyHeight = layi.azz;
+                            int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
-                            litem = new JNSCY(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
+                            litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                             {
-                                litem.bar = BorderFlags.Right;
+                                litem.Borders = BorderFlags.Right;
 
                                 if (layi.baa == 0)
-                                    litem.bar |= BorderFlags.Left;
+                                    litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                                litem.bar |= BorderFlags.Bottom;
+                                litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.bav.Width;
+                            layi.baa += litem.Bounds.Width;
 
-                            layi.azw.Add(litem);
+                            layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    layi.c += layi.azz;
+                    layi.c += layi.Height;
                 }
 
                 layi.d = layi.baa - 1;
@@ -276,7 +276,7 @@ namespace Janus.Windows.GridEX
 
                         prevs -= previewSize;
 
-                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
+                        litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
@@ -290,55 +290,55 @@ namespace Janus.Windows.GridEX
                             for (int line = 1; line < akg; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
-                            layi.azz = (int)pTextSize.Height;
+                            layi.Height = (int)pTextSize.Height;
 
                             int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
 
-                            if (layi.azz > hR)
-                                layi.azz = hR;
+                            if (layi.Height > hR)
+                                layi.Height = hR;
 
-                            layi.azz += 6;
+                            layi.Height += 6;
 
-                            previewHeight = layi.azz;
+                            previewHeight = layi.Height;
                         }
                         else
-                            layi.azz = previewHeight;
+                            layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.azz);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
 
-                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
+                        litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
                         if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                         {
-                            litem.bar = BorderFlags.Right;
+                            litem.Borders = BorderFlags.Right;
 
                             if (count == 0 || setIndex != 0)
-                                litem.bar |= BorderFlags.Left;
+                                litem.Borders |= BorderFlags.Left;
                         }
 
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                            litem.bar |= BorderFlags.Bottom;
+                            litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.bav.Width;
+                        layi.baa += litem.Bounds.Width;
 
                         litem.baw = akc;
                         litem.bax = 2;
                         litem.bay = 2;
                         litem.baz = 2;
 
-                        layi.azw.Add(litem);
+                        layi.items.Add(litem);
 
                         if (setIndex == 0)
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((JNSCY)layi.azw[lx]).bav.Height += layi.azz;
+                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
                             }
                         }
 
-                        foreach (JNSCY v in layi.azw)
+                        foreach (LayoutItem v in layi.items)
                         {
-                            if (v.bbe == LayoutItemType.Cell && v.bav.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
@@ -349,7 +349,7 @@ namespace Janus.Windows.GridEX
                         if (rowStyles != formatStyle)
                             rowStyles.cjq();
 
-                        layi.c += layi.azz;
+                        layi.c += layi.Height;
                     }
                 }
 
@@ -358,14 +358,14 @@ namespace Janus.Windows.GridEX
 
             layi.d = 0;
             layi.baa = startX;
-            layi.azz = layi.c;
+            layi.Height = layi.c;
 
 			layi.a(new Point(0, 0));
 
 			return layi;
 		}
 
-		internal JNSCX GenerateRowLayoutFromCellStyles(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
+		internal LayoutRowInfo GenerateRowLayoutFromCellStyles(Graphics grx, GridEXPrintDocument printDocument, GridEXRow row, 
 			JanusRow jdrw, GridEXFormatStyle formatStyle)
 		{
 			int startX = 0;
@@ -384,8 +384,8 @@ namespace Janus.Windows.GridEX
 
 			int[] maxHS = new int[colSets];
 
-			JNSCY litem;
-			JNSCX layi = new JNSCX(LayoutRowType.DataRow, this);
+			LayoutItem litem;
+			LayoutRowInfo layi = new LayoutRowInfo(LayoutRowType.DataRow, this);
 
 			// Estimate max sizes.
             if (aku == -1)
@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
 
                     maxHS[i] += 2;
 
-                    layi.azz += maxHS[i];
+                    layi.Height += maxHS[i];
                 }
             }
             else
@@ -486,15 +486,15 @@ namespace Janus.Windows.GridEX
                     maxHS[i] = aku;
                 }
 
-                layi.azz = colSets * aku;
+                layi.Height = colSets * aku;
             }
 
             this.a(layi, row.a(), true, printDocument.PrintHierarchical);
 
-            foreach (JNSCY ll in layi.azw)
+            foreach (LayoutItem ll in layi.items)
                 ll.bao = 0;
 
-            int count = layi.azw.Count;
+            int count = layi.items.Count;
             int rowStartX = layi.baa;
             int rowStartY = layi.c;
             int previewHeight = 0;
@@ -506,7 +506,7 @@ namespace Janus.Windows.GridEX
 
                 for (int i = 0; i < colSets; i++)
                 {
-                    layi.azz = maxHS[i];
+                    layi.Height = maxHS[i];
                     layi.baa = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
@@ -525,47 +525,47 @@ namespace Janus.Windows.GridEX
                                 cellHeight = maxHS[i];
 
                             Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
-                            litem = new JNSCY(LayoutItemType.Cell, layi, info.oj, cellBounds);
+                            litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                             {
-                                litem.bar = BorderFlags.Right;
+                                litem.Borders = BorderFlags.Right;
 
                                 if (layi.baa == 0)
-                                    litem.bar |= BorderFlags.Left;
+                                    litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                                litem.bar |= BorderFlags.Bottom;
+                                litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.bav.Width;
+                            layi.baa += litem.Bounds.Width;
 
-                            layi.azw.Add(litem);
+                            layi.items.Add(litem);
                         }
                         else if (info == null)
                         {
                             int emptyWidth = fInf.cjd(k, k);
-                            int emptyHeight = layi.azz;
+                            int emptyHeight = layi.Height;
                             Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
-                            litem = new JNSCY(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
+                            litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                             {
-                                litem.bar = BorderFlags.Right;
+                                litem.Borders = BorderFlags.Right;
 
                                 if (layi.baa == 0)
-                                    litem.bar |= BorderFlags.Left;
+                                    litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                                litem.bar |= BorderFlags.Bottom;
+                                litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.bav.Width;
+                            layi.baa += litem.Bounds.Width;
 
-                            layi.azw.Add(litem);
+                            layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
@@ -573,7 +573,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    layi.c += layi.azz;
+                    layi.c += layi.Height;
                 }
 
                 layi.d = layi.baa - 1;
@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
 
                         prevs -= previewSize;
 
-                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
+                        litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
@@ -617,55 +617,55 @@ namespace Janus.Windows.GridEX
                             for (int line = 1; line < akg; line++)
                                 pStr += global::a.ciu("ᑳᑶᓁ");
 
-                            layi.azz = (int)pTextSize.Height;
+                            layi.Height = (int)pTextSize.Height;
 
                             int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
 
-                            if (layi.azz > hR)
-                                layi.azz = hR;
+                            if (layi.Height > hR)
+                                layi.Height = hR;
 
-                            layi.azz += 6;
+                            layi.Height += 6;
 
-                            previewHeight = layi.azz;
+                            previewHeight = layi.Height;
                         }
                         else
-                            layi.azz = previewHeight;
+                            layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.azz);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
 
-                        litem = new JNSCY(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
+                        litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
                         if (this.a() == GridLines.Both || this.a() == GridLines.Vertical)
                         {
-                            litem.bar = BorderFlags.Right;
+                            litem.Borders = BorderFlags.Right;
 
                             if (count == 0 || setIndex != 0)
-                                litem.bar |= BorderFlags.Left;
+                                litem.Borders |= BorderFlags.Left;
                         }
 
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
-                            litem.bar |= BorderFlags.Bottom;
+                            litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.bav.Width;
+                        layi.baa += litem.Bounds.Width;
 
                         litem.baw = akc;
                         litem.bax = 2;
                         litem.bay = 2;
                         litem.baz = 2;
 
-                        layi.azw.Add(litem);
+                        layi.items.Add(litem);
 
                         if (setIndex == 0)
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((JNSCY)layi.azw[lx]).bav.Height += layi.azz;
+                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
                             }
                         }
 
-                        foreach (JNSCY v in layi.azw)
+                        foreach (LayoutItem v in layi.items)
                         {
-                            if (v.bbe == LayoutItemType.Cell && v.bav.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX
                         if (rowStyles != formatStyle)
                             rowStyles.cjq();
 
-                        layi.c += layi.azz;
+                        layi.c += layi.Height;
                     }
                 }
 
@@ -685,7 +685,7 @@ namespace Janus.Windows.GridEX
 
             layi.d = 0;
             layi.baa = startX;
-            layi.azz = layi.c;
+            layi.Height = layi.c;
 
 			layi.a(new Point(0, 0));
 

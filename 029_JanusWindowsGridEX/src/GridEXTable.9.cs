@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX
 
 		#region Layout - Calculo del alto.
 
-		internal Internal.JNSCX GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		internal Internal.LayoutRowInfo GetLayoutTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
 			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
 			Font gridFont = GridEX.Font;
@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX
 
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
-			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.TotalRow, this);
+			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.TotalRow, this);
 			if (this.aku == -1)
 			{
 				GridEXFormatStyle headerFormatStyle = defaultStyle.GetFormatStyle(gridRow.RowStyle);
@@ -288,9 +288,9 @@ namespace Janus.Windows.GridEX
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					JNSCY item = new JNSCY(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
 					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
-					total.LayoutItems.Add(item);
+					total.items.Add(item);
 					total.BodyStartX += extraright;
 					extraright = 0;
 				}
@@ -307,15 +307,15 @@ namespace Janus.Windows.GridEX
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					JNSCY item = new JNSCY(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
 					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
-					total.LayoutItems.Add(item);
+					total.items.Add(item);
 					total.BodyStartX += extraright;
 					extraright = 0;
 				}
 			}
 
-			foreach (JNSCY item in total.LayoutItems)
+			foreach (LayoutItem item in total.items)
 				item.RowIndex = 0;
 
 			// Cuerpo de la tabla.
@@ -334,10 +334,10 @@ namespace Janus.Windows.GridEX
 					Rectangle bounds = new Rectangle(start, total.Y - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
 					start = 0;
 
-					JNSCY layout = new JNSCY(LayoutItemType.TotalRowSeparator, total, null, bounds);
+					LayoutItem layout = new LayoutItem(LayoutItemType.TotalRowSeparator, total, null, bounds);
 					layout.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					layout.RowIndex = col;
-					total.LayoutItems.Add(layout);
+					total.items.Add(layout);
 
 					for (int index = 0; index < rowCount; index++)
 					{
@@ -368,7 +368,7 @@ namespace Janus.Windows.GridEX
 									bh = rowHeights[index];
 
 								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
-								layout = new JNSCY(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
+								layout = new LayoutItem(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
 								layout.RowIndex = col;
 								layout.LoadColorBorderThikness(jnsr.Column);
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
 									layout.ExtraAtLeft = extraright;
 									extraright = 0;
 								}
-								total.LayoutItems.Add(layout);
+								total.items.Add(layout);
 							}
 							else if (jnsr == null)
 							{
@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX
 								int bh = total.DetailAreaHeight;
 
 								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
-								layout = new JNSCY(LayoutItemType.EmptyCell, total, null, bounds);
+								layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 								layout.RowIndex = col;
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
 									layout.ExtraAtLeft = extraright;
 									extraright = 0;
 								}
-								total.LayoutItems.Add(layout);
+								total.items.Add(layout);
 							}
 							else
 							{
@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
-		internal JNSCX GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		internal LayoutRowInfo GetLayoutGroupTotalRow(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
 			int rowCount = (this.ajz == CellLayoutMode.UseColumns) ? 1 : this.akb;
 			Font gridFont = GridEX.Font;
@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
 
 			// Calcula los altos de las filas cuando el alto es -1 y guarda lo que corresponde.
 			int[] rowHeights = new int[rowCount];
-			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.GroupTotalRow, this);
+			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
 			if (this.aku == -1)
 			{
 				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
 			// Borde de la izquierda de la tabla.
 			int bottomWidth = 0;
 			CalcTableBodyWidth(total, gridRow.Totals, false, printDocument.PrintHierarchical);
-			foreach (JNSCY item in total.LayoutItems)
+			foreach (LayoutItem item in total.items)
 				item.RowIndex = 0;
 
 			// Calcula el ancho de todos los grupos.
@@ -591,7 +591,7 @@ namespace Janus.Windows.GridEX
 								bh = rowHeights[index];
 
 							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
-							JNSCY layout = new JNSCY(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
+							LayoutItem layout = new LayoutItem(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
 							layout.RowIndex = col;
 
 							layout.LoadColorBorderThikness(jnsr.Column);
@@ -616,7 +616,7 @@ namespace Janus.Windows.GridEX
 							}
 
 							total.BodyStartX += layout.Bounds.Width;
-							total.LayoutItems.Add(layout);
+							total.items.Add(layout);
 						}
 						else if (jnsr == null)
 						{
@@ -624,7 +624,7 @@ namespace Janus.Windows.GridEX
 							int bh = total.DetailAreaHeight;
 
 							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
-							JNSCY layout = new JNSCY(LayoutItemType.EmptyCell, total, null, bounds);
+							LayoutItem layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 							layout.RowIndex = col;
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
@@ -647,7 +647,7 @@ namespace Janus.Windows.GridEX
 							}
 
 							total.BodyStartX += layout.Bounds.Width;
-							total.LayoutItems.Add(layout);
+							total.items.Add(layout);
 						}
 						else
 						{
@@ -674,7 +674,7 @@ namespace Janus.Windows.GridEX
 
 		#endregion
 
-		internal Internal.JNSCX GetLayoutGroupHeader(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
+		internal Internal.LayoutRowInfo GetLayoutGroupHeader(Graphics graphics, GridEXPrintDocument printDocument, GridEXRow gridRow, JanusRow dataRow, GridEXFormatStyle defaultStyle)
 		{
 			bool hasCaption = false;
 			foreach (GridEXCell gridCell in gridRow.Cells)
@@ -694,7 +694,7 @@ namespace Janus.Windows.GridEX
             int minLines = this.GridEX.GetDefaultFontSize().Height;
 
 			// Borde de la izquierda de la tabla en 'x'.
-			Internal.JNSCX total = new Internal.JNSCX(Internal.LayoutRowType.GroupHeaderRow, this);
+			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupHeaderRow, this);
 
 			{
 				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
@@ -716,25 +716,25 @@ namespace Janus.Windows.GridEX
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
 				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);
-				foreach (JNSCY item in total.LayoutItems)
+				foreach (LayoutItem item in total.items)
 					item.RowIndex = 0;
 
 				// Crea el primer link.
 				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.BodyStartX;
 				Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
-				Internal.JNSCY layout = new Internal.JNSCY(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 				layout.RowIndex = 0;
 				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 					layout.Borders = BorderFlags.Right;
 				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 					layout.Borders = layout.Borders | BorderFlags.Bottom;
-				if (total.LayoutItems.Count > 0)
-					leftPosition = ((JNSCY)(total.LayoutItems[total.LayoutItems.Count - 1])).Bounds.Left - 1;
+				if (total.items.Count > 0)
+					leftPosition = ((LayoutItem)(total.items[total.items.Count - 1])).Bounds.Left - 1;
 				else
 					leftPosition = 0;
 
 				total.BodyStartX += layout.Bounds.Width;
-				total.LayoutItems.Add(layout);
+				total.items.Add(layout);
 
 				// Calcula la posición de cada link.
 				for (int i = 1; i < this.ala.LevelCount; i++)
@@ -742,13 +742,13 @@ namespace Janus.Windows.GridEX
 					total.BodyStartX = 0;
 					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
 					bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
-					layout = new Internal.JNSCY(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
+					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 					layout.RowIndex = i;
 					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 						layout.Borders = BorderFlags.Left | BorderFlags.Right;
 					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 						layout.Borders = layout.Borders | BorderFlags.Bottom;
-					total.LayoutItems.Add(layout);
+					total.items.Add(layout);
 				}
 
 				// Esta seccion calculará el ancho de cada uno de los niveles.
@@ -756,13 +756,13 @@ namespace Janus.Windows.GridEX
 				if (hasCaption)
 				{
 					int extra = 0;
-					Janus.Windows.GridEX.Internal.JNSCX caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
+					Janus.Windows.GridEX.Internal.LayoutRowInfo caption = GetLayoutCaption(graphics, printDocument, gridRow, dataRow, defaultStyle);
 					int minWidth = this.CalcMinCaptionWidth(true);
 					if (IsRowHeaderVisible)
 						minWidth += this.RowHeaderWidth;
 
 					int captionWidth = int.MaxValue;
-					foreach (JNSCY info in caption.LayoutItems)
+					foreach (LayoutItem info in caption.items)
 					{
 						if (info.RowIndex == 0 && info.LayoutItemType == LayoutItemType.GroupHeaderCell)
 							if (info.Bounds.Left < captionWidth)
@@ -771,7 +771,7 @@ namespace Janus.Windows.GridEX
 					minWidth -= captionWidth;
 
 					// Asigna el ancho a cada link para colocar el caption.
-					foreach (JNSCY captionElement in caption.LayoutItems)
+					foreach (LayoutItem captionElement in caption.items)
 					{
 						if (captionElement.LayoutItemType == LayoutItemType.GroupHeaderCell)
 						{
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 									captionElement.Bounds.X += minWidth;
 
 								captionElement.Row = total;
-								total.LayoutItems.Add(captionElement);
+								total.items.Add(captionElement);
 							}
 							else
 								extra++;
@@ -791,7 +791,7 @@ namespace Janus.Windows.GridEX
 
 					if(total.DetailAreaHeight != caption.DetailAreaHeight)
 					{
-						foreach (JNSCY captionElement in total.LayoutItems)
+						foreach (LayoutItem captionElement in total.items)
 						{
 							captionElement.Bounds.Height = caption.DetailAreaHeight;
 						}

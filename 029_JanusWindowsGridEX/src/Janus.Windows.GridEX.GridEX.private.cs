@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX
 		Internal.IJanusContainer,
 		Janus.Data.ISupportFilterEditor,
 		System.Configuration.IPersistComponentSettings,
-		JNSB
+		IDropListOwner
 	{
         /// <summary>
         /// Uses the header row's table when a header row is given, otherwise CurrentTable. It scans
@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX
 			}
 			int firstRow = rowIndex;
 			int result = rowIndex;
-			Internal.JNSCX rowLayout;
+			Internal.LayoutRowInfo rowLayout;
 			while (true)
 			{
 				GridEXTable currentTable = RootTable;
@@ -400,8 +400,8 @@ namespace Janus.Windows.GridEX
 								}
 						}
 						// The height is read and cached before cna() is called on the layout.
-						rowLayout.bad = row;
-						rowHeight = rowLayout.azz;
+						rowLayout.gridEXRow = row;
+						rowHeight = rowLayout.Height;
 						heights[position] = rowHeight;
 						rowLayout.cna();
 					}
@@ -756,12 +756,12 @@ namespace Janus.Windows.GridEX
 			}
 			if (vf == View.TableView)
 			{
-				Internal.JNSCX rowLayout = null;
+				Internal.LayoutRowInfo rowLayout = null;
 				if (this.vl != null)
 				{
-					foreach (Internal.JNSCX item in this.vl)
+					foreach (Internal.LayoutRowInfo item in this.vl)
 					{
-						if (item.bad != null && item.bad.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
 							rowLayout = item;
 							break;
@@ -770,9 +770,9 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout == null && this.vm != null)
 				{
-					foreach (Internal.JNSCX item in this.vm)
+					foreach (Internal.LayoutRowInfo item in this.vm)
 					{
-						if (item.bad != null && item.bad.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
 							rowLayout = item;
 							break;
@@ -781,9 +781,9 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout == null && this.vn != null)
 				{
-					foreach (Internal.JNSCX item in this.vn)
+					foreach (Internal.LayoutRowInfo item in this.vn)
 					{
-						if (item.bad != null && item.bad.a() == row)
+						if (item.gridEXRow != null && item.gridEXRow.a() == row)
 						{
 							rowLayout = item;
 							break;
@@ -792,7 +792,7 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout != null)
 				{
-					Rectangle rc = new System.Drawing.Rectangle(this.ClientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+					Rectangle rc = new System.Drawing.Rectangle(this.ClientRectangle.Left, rowLayout.Location.Y, this.ClientRectangle.Width, rowLayout.Height);
 					rc.Inflate(1, 1);
 					this.Invalidate(rc);
 				}
@@ -806,13 +806,13 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Repaints just one layout item's rectangle, with one pixel of margin on every side.
 		/// </summary>
-		private void e(Internal.JNSCY item)
+		private void e(Internal.LayoutItem item)
 		{
 			if (item == null)
 			{
 				return;
 			}				
-			Rectangle rc = this.a(item.cnc(), item.baq);
+			Rectangle rc = this.a(item.GetBounds(), item.baq);
 			rc.Inflate(1, 1);
 			this.Invalidate(rc);
 		}
@@ -829,12 +829,12 @@ namespace Janus.Windows.GridEX
 			}
 			if (vf == View.TableView)
 			{
-				Internal.JNSCX rowLayout = null;
+				Internal.LayoutRowInfo rowLayout = null;
 				if (this.vl != null)
 				{
-					foreach (Internal.JNSCX item in this.vl)
+					foreach (Internal.LayoutRowInfo item in this.vl)
 					{
-						if (a(item.bad, gridExRow))
+						if (a(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -843,9 +843,9 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout == null && this.vm != null)
 				{
-					foreach (Internal.JNSCX item in this.vm)
+					foreach (Internal.LayoutRowInfo item in this.vm)
 					{
-						if (a(item.bad, gridExRow))
+						if (a(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -854,9 +854,9 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout == null && this.vn != null)
 				{
-					foreach (Internal.JNSCX item in this.vn)
+					foreach (Internal.LayoutRowInfo item in this.vn)
 					{
-						if (a(item.bad, gridExRow))
+						if (a(item.gridEXRow, gridExRow))
 						{
 							rowLayout = item;
 							break;
@@ -865,7 +865,7 @@ namespace Janus.Windows.GridEX
 				}
 				if (rowLayout != null)
 				{
-					Rectangle rc = new Rectangle(ClientRectangle.Left, rowLayout.a().Y, ClientRectangle.Width, rowLayout.azz);
+					Rectangle rc = new Rectangle(ClientRectangle.Left, rowLayout.Location.Y, ClientRectangle.Width, rowLayout.Height);
 					rc.Inflate(1, 1);
 					this.Invalidate(rc);
 				}
@@ -889,22 +889,22 @@ namespace Janus.Windows.GridEX
 			if (this.View == View.TableView)
 			{
 				if (vl != null)
-					foreach (Internal.JNSCX rowLayout in this.vl)
+					foreach (Internal.LayoutRowInfo rowLayout in this.vl)
 					{
-						if (rowLayout.bad != null && rowLayout.bad.Selected)
+						if (rowLayout.gridEXRow != null && rowLayout.gridEXRow.Selected)
 						{
 							System.Drawing.Rectangle clientRectangle = this.ClientRectangle;
-							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.Location.Y, this.ClientRectangle.Width, rowLayout.Height);
 							this.Invalidate(rc);
 						}
 					}
 				if (this.vm != null)
-					foreach (Internal.JNSCX rowLayout in this.vm)
+					foreach (Internal.LayoutRowInfo rowLayout in this.vm)
 					{
-						if (rowLayout.bad != null && rowLayout.bad.Selected)
+						if (rowLayout.gridEXRow != null && rowLayout.gridEXRow.Selected)
 						{
 							System.Drawing.Rectangle clientRectangle = this.ClientRectangle;
-							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.a().Y, this.ClientRectangle.Width, rowLayout.azz);
+							System.Drawing.Rectangle rc = new System.Drawing.Rectangle(clientRectangle.Left, rowLayout.Location.Y, this.ClientRectangle.Width, rowLayout.Height);
 							this.Invalidate(rc);
 						}
 					}
@@ -1045,7 +1045,7 @@ namespace Janus.Windows.GridEX
 		/// through a(). Card view matches the card whose awg is the row and looks for a CardCell
 		/// item. It returns null when no item is found.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.JNSCY a(GridEXRow row, GridEXColumn column)
+		private Janus.Windows.GridEX.Internal.LayoutItem a(GridEXRow row, GridEXColumn column)
 		{
 			if (row == null || column == null)
 			{
@@ -1056,13 +1056,13 @@ namespace Janus.Windows.GridEX
 				Janus.Windows.GridEX.Internal.LayoutItemType itemType = Internal.LayoutItemType.Cell;
 				if (this.vm != null)
 				{
-					foreach (Internal.JNSCX rowLayout in this.vm)
+					foreach (Internal.LayoutRowInfo rowLayout in this.vm)
 					{
 						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
 						{
-							foreach (Internal.JNSCY item in rowLayout.azw)
+							foreach (Internal.LayoutItem item in rowLayout.items)
 							{
-								if (item.bau == column && item.bbe == itemType)
+								if (item.Column == column && item.ItemType == itemType)
 								{
 									return item;
 								}
@@ -1072,13 +1072,13 @@ namespace Janus.Windows.GridEX
 				}
 				if (this.vl != null)
 				{
-					foreach (Internal.JNSCX rowLayout in this.vl)
+					foreach (Internal.LayoutRowInfo rowLayout in this.vl)
 					{
 						if (rowLayout.GridEXRow != null && rowLayout.GridEXRow.a() == row.a())
 						{
-							foreach (Internal.JNSCY item in rowLayout.azw)
+							foreach (Internal.LayoutItem item in rowLayout.items)
 							{
-								if (item.bau == column && item.bbe == Internal.LayoutItemType.Cell)
+								if (item.Column == column && item.ItemType == Internal.LayoutItemType.Cell)
 								{
 									return item;
 								}
@@ -1093,9 +1093,9 @@ namespace Janus.Windows.GridEX
 				{
 					if (card.awg == row)
 					{
-						foreach (Internal.JNSCY item in card.avy)
+						foreach (Internal.LayoutItem item in card.avy)
 						{
-							if (item.bau == column && item.bbe == Internal.LayoutItemType.CardCell)
+							if (item.Column == column && item.ItemType == Internal.LayoutItemType.CardCell)
 							{
 								return item;
 							}
@@ -1109,7 +1109,7 @@ namespace Janus.Windows.GridEX
 		/// <summary>
 		/// Finds the FilterRowCell item, searching only vm and matching the row by reference.
 		/// </summary>
-		private Janus.Windows.GridEX.Internal.JNSCY b(GridEXRow row, GridEXColumn column)
+		private Janus.Windows.GridEX.Internal.LayoutItem b(GridEXRow row, GridEXColumn column)
 		{
 			if (row == null || column == null)
 			{
@@ -1117,13 +1117,13 @@ namespace Janus.Windows.GridEX
 			}
 			if (vf == View.TableView && this.vm != null)
 			{
-				foreach (Internal.JNSCX rowLayout in this.vm)
+				foreach (Internal.LayoutRowInfo rowLayout in this.vm)
 				{
-					if (rowLayout.bad == row)
+					if (rowLayout.gridEXRow == row)
 					{
-						foreach (Internal.JNSCY item in rowLayout.azw)
+						foreach (Internal.LayoutItem item in rowLayout.items)
 						{
-							if (item.bau == column && item.bbe == Internal.LayoutItemType.FilterRowCell)
+							if (item.Column == column && item.ItemType == Internal.LayoutItemType.FilterRowCell)
 							{
 								return item;
 							}
@@ -1141,9 +1141,9 @@ namespace Janus.Windows.GridEX
 		/// control has focus or wc is set. Each intermediate that differs from the next layer is
 		/// released with cjq(), and only the final style goes to the caller.
 		/// </summary>
-		private GridEXFormatStyle f(Internal.JNSCY item)
+		private GridEXFormatStyle f(Internal.LayoutItem item)
 		{
-			GridEXRow row = item.bat.GridEXRow;
+			GridEXRow row = item.LayoutRow.GridEXRow;
             GridEXFormatStyle bn;
 
             if (item.a().a() == NewRowPosition.TopRow
@@ -1158,11 +1158,11 @@ namespace Janus.Windows.GridEX
 			
 			GridEXFormatStyle bn2 = bn.a(row.RowStyle);
 			GridEXFormatStyle bn3 = bn2.a(row.a());
-			GridEXFormatStyle bn4 = bn3.a(item.bau.CellStyle);
-			GridEXFormatStyle bn5 = bn4.a(row.Cells[item.bau.Index].a());
-			GridEXFormatStyle bn6 = bn5.a(row.Cells[item.bau.Index].FormatStyle);
+			GridEXFormatStyle bn4 = bn3.a(item.Column.CellStyle);
+			GridEXFormatStyle bn5 = bn4.a(row.Cells[item.Column.Index].a());
+			GridEXFormatStyle bn6 = bn5.a(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
-			if (this.a(item.bat.GridEXRow))
+			if (this.a(item.LayoutRow.GridEXRow))
 			{
 				bn7 = bn6.a(this.aau);
 			}
@@ -1250,41 +1250,41 @@ namespace Janus.Windows.GridEX
 		/// always can. New-record cells need an EditType other than NoEdit and item.a().i(), and
 		/// other cells need an EditType other than NoEdit and item.a().j().
 		/// </summary>
-		private static bool g(Janus.Windows.GridEX.Internal.JNSCY item)
+		private static bool g(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
 			if (item == null)
 			{
 				return false;
 			}
-			if (item.bat == null || item.bat.GridEXRow == null)
+			if (item.LayoutRow == null || item.LayoutRow.GridEXRow == null)
 			{
 				return false;
 			}
-			if (item.bau.ColumnType == Janus.Windows.GridEX.ColumnType.Link || item.bau.ButtonStyle == Janus.Windows.GridEX.ButtonStyle.ButtonCell)
+			if (item.Column.ColumnType == Janus.Windows.GridEX.ColumnType.Link || item.Column.ButtonStyle == Janus.Windows.GridEX.ButtonStyle.ButtonCell)
 			{
 				return false;
 			}
-			if (item.bat.GridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow)
+			if (item.LayoutRow.GridEXRow.RowType == Janus.Windows.GridEX.RowType.FilterRow)
 			{
-				if (item.bau.EditType == Janus.Windows.GridEX.EditType.NoEdit && item.bau.FilterEditType == Janus.Windows.GridEX.FilterEditType.SameAsEditType)
+				if (item.Column.EditType == Janus.Windows.GridEX.EditType.NoEdit && item.Column.FilterEditType == Janus.Windows.GridEX.FilterEditType.SameAsEditType)
 				{
 					return false;
 				}
-				if (item.bau.FilterEditType == Janus.Windows.GridEX.FilterEditType.NoEdit)
+				if (item.Column.FilterEditType == Janus.Windows.GridEX.FilterEditType.NoEdit)
 				{
 					return false;
 				}
 				return true;
 			}
-			if (item.bau.ActAsSelector)
+			if (item.Column.ActAsSelector)
 			{
 				return true;
 			}
-			if (item.bat.GridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
+			if (item.LayoutRow.GridEXRow.RowType == Janus.Windows.GridEX.RowType.NewRecord)
 			{
-				return item.bau.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().i();
+				return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().i();
 			}
-			return item.bau.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().j();
+			return item.Column.EditType != Janus.Windows.GridEX.EditType.NoEdit && item.a().j();
 		}
 	}
 }

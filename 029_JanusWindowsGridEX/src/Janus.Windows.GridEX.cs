@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX
     using System.Configuration;
     using System.Drawing;
 
-    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, JNSB
+    public partial class GridEX : ScrollableBase, ISupportInitialize, IFormatStyleOwner, IJanusXmlLayoutsSupport, ITextBoxOwner, JNSAD, IJanusContainer, ISupportFilterEditor, IPersistComponentSettings, IDropListOwner
     {
         // Properties
         [Browsable(false)]
@@ -1393,7 +1393,7 @@ namespace Janus.Windows.GridEX
 
             GridEXRow tableRow = this.GetRow(rowPosition);
 
-            JNSCY layoutItem = null;
+            LayoutItem layoutItem = null;
             if (tableRow != null)
             {
                 // Filter rows take their layout item from b(...), every other row from a(...).
@@ -1408,9 +1408,9 @@ namespace Janus.Windows.GridEX
             }
 
             // A missing row, a missing layout item or an EmptyItem placeholder all give false.
-            if (layoutItem != null && layoutItem.bbe != LayoutItemType.EmptyItem)
+            if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
-                Rectangle rectRow = layoutItem.cnc();
+                Rectangle rectRow = layoutItem.GetBounds();
                 rectRow = this.a(rectRow, layoutItem.baq);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // With a client area spanning 0 to 500, a cell from 480 to 560 overlaps and is
@@ -1456,14 +1456,14 @@ namespace Janus.Windows.GridEX
             GridEXRow tableRow = this.GetRow(rowPosition);
             if (column == null)
             {
-                JNSCX recordManager = null;
+                LayoutRowInfo recordManager = null;
                 if (this.vl != null)
                 {
-                    foreach (JNSCX manager in this.vl)
+                    foreach (LayoutRowInfo manager in this.vl)
                     {
                         // Compared as object references, so any Equals override on the row is not
                         // consulted.
-                        if ((object)manager.bad == (object)tableRow)
+                        if ((object)manager.gridEXRow == (object)tableRow)
                         {
                             recordManager = manager;
                             break;
@@ -1480,11 +1480,11 @@ namespace Janus.Windows.GridEX
             }
 
             // Unlike IsCellVisible, filter rows also go through a(...) here.
-            JNSCY layoutItem = this.a(tableRow, column);
+            LayoutItem layoutItem = this.a(tableRow, column);
 
-            if (layoutItem != null && layoutItem.bbe != LayoutItemType.EmptyItem)
+            if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
-                Rectangle rectRow = layoutItem.cnc();
+                Rectangle rectRow = layoutItem.GetBounds();
                 rectRow = this.a(rectRow, layoutItem.baq);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // A rectangle that overlaps the client area only partly is returned whole, not
@@ -1526,17 +1526,17 @@ namespace Janus.Windows.GridEX
             // The Graphics object is needed only to build the layout and is disposed right after
             // that call, before the loop reads the items.
             Graphics g = this.CreateGraphics();
-            JNSCX areaManager = column.Table.a(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.bw(), true);
+            LayoutRowInfo areaManager = column.Table.a(g, (JanusRow)null, (JanusRow)null, DefaultStyleArg, this.bw(), true);
             g.Dispose();
             g = null;
             // The first layout item whose bau is this column decides: if its rectangle is
             // contained, the loop ends and true follows; if not, false is returned at once. When
             // no item matches, the loop runs out and true is returned.
-            foreach (JNSCY layoutItem in areaManager.azw)
+            foreach (LayoutItem layoutItem in areaManager.items)
             {
-                if ((object)layoutItem.bau == (object)column)
+                if ((object)layoutItem.Column == (object)column)
                 {
-                    Rectangle rect = this.a(layoutItem.cnc(), layoutItem.baq);
+                    Rectangle rect = this.a(layoutItem.GetBounds(), layoutItem.baq);
                     if (this.ClientRectangle.Contains(rect))
                     {
                         break;

@@ -788,7 +788,7 @@ namespace Janus.Windows.GridEX.Internal
     {
         void AddListener(IRefreshListener listener);
         void RemoveListener(IRefreshListener listener);
-        void StartDrag(JNSCY item, int offsetX, int offsetY);
+        void StartDrag(LayoutItem item, int offsetX, int offsetY);
     }
     internal interface IRenderContext
     {

@@ -91,8 +91,8 @@ namespace Janus.Windows.Ribbon
 			this._itemsAlignment = ContentAlignment.MiddleLeft;
 			this._itemsImageAlignment = ContentAlignment.MiddleLeft;
 			this._itemsTextImageRelation = TextImageRelation.ImageBeforeText;
-			this.toolTipSettings = new SuperTipSettings();
-			this.toolTipSettings.ImageListProvider = this;
+			this._superTipSettings = new SuperTipSettings();
+			this._superTipSettings.ImageListProvider = this;
 			this._maxGalleryColumns = -1;
 			this._maxGalleryRows = -1;
 			this._itemsHeight = -1;
@@ -182,7 +182,7 @@ namespace Janus.Windows.Ribbon
 				if (this._imageList != value)
 				{
 					this._imageList = value;
-					this.ResetRootParents("ImageList");
+					this.RefreshParent("ImageList");
 				}
 			}
 		}
@@ -206,7 +206,7 @@ namespace Janus.Windows.Ribbon
 				{
 					this._imageSize = value;
 
-					this.ResetRootParents("ImageSize");
+					this.RefreshParent("ImageSize");
 				}
 			}
 		}
@@ -254,7 +254,7 @@ namespace Janus.Windows.Ribbon
 				{
 					_itemsStyle = value;
 
-					this.ResetRootParents("ItemsStyle");
+					this.RefreshParent("ItemsStyle");
 				}
 			}
 		}
@@ -317,7 +317,7 @@ namespace Janus.Windows.Ribbon
 				if (this.allowResizeColumns != value)
 				{
 					this.allowResizeColumns = value;
-					this.ResetRootParents("AllowResizeColumns");
+					this.RefreshParent("AllowResizeColumns");
 				}
 			}
 		}
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 				if (this._minGalleryColumns != value)
 				{
 					this._minGalleryColumns = value;
-					this.ResetRootParents("MinGalleryColumns");
+					this.RefreshParent("MinGalleryColumns");
 				}
 			}
 		}
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
 				if (this._maxGalleryRows != value)
 				{
 					this._maxGalleryRows = value;
-					this.ResetRootParents("MaxGalleryRows");
+					this.RefreshParent("MaxGalleryRows");
 				}
 			}
 		}
@@ -383,7 +383,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsWidth != value)
 				{
 					this._itemsWidth = value;
-					this.ResetRootParents("ItemsWidth");
+					this.RefreshParent("ItemsWidth");
 				}
 			}
 		}
@@ -402,7 +402,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsHeight != value)
 				{
 					this._itemsHeight = value;
-					this.ResetRootParents("ItemsHeight");
+					this.RefreshParent("ItemsHeight");
 				}
 			}
 		}
@@ -427,7 +427,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsTextImageRelation != value)
 				{
 					this._itemsTextImageRelation = value;
-					this.ResetRootParents("ItemsTextImageRelation");
+					this.RefreshParent("ItemsTextImageRelation");
 				}
 			}
 		}
@@ -454,7 +454,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsAlignment != value)
 				{
 					this._itemsAlignment = value;
-					this.ResetRootParents("ItemsTextAlignment");
+					this.RefreshParent("ItemsTextAlignment");
 				}
 			}
 		}
@@ -481,7 +481,7 @@ namespace Janus.Windows.Ribbon
 				if (this._itemsImageAlignment != value)
 				{
 					this._itemsImageAlignment = value;
-					this.ResetRootParents("ItemsImageAlignment");
+					this.RefreshParent("ItemsImageAlignment");
 				}
 			}
 		}
@@ -505,7 +505,7 @@ namespace Janus.Windows.Ribbon
 				if (this._maxGalleryColumns != value)
 				{
 					this._maxGalleryColumns = value;
-					this.ResetRootParents("MaxGalleryColumns");
+					this.RefreshParent("MaxGalleryColumns");
 				}
 			}
 		}
@@ -529,7 +529,7 @@ namespace Janus.Windows.Ribbon
 				if (this._minGalleryRows != value)
 				{
 					this._minGalleryRows = value;
-					this.ResetRootParents("MinGalleryRows");
+					this.RefreshParent("MinGalleryRows");
 				}
 			}
 		}
@@ -569,10 +569,10 @@ namespace Janus.Windows.Ribbon
 			c.SizeStyle = this.SizeStyle;
 			c.Style = this.Style;
 			c.AllowAddToQuickAccessBar = AllowAddToQuickAccessBar;
-			if (this.toolTipSettings != null)
+			if (this._superTipSettings != null)
 			{
-				c.toolTipSettings = this.toolTipSettings.Clone();
-				c.toolTipSettings.ImageListProvider = c;
+				c._superTipSettings = this._superTipSettings.Clone();
+				c._superTipSettings.ImageListProvider = c;
 			}
 			c.Tag = Tag;
 			c.Text = this.Text;

@@ -12,10 +12,10 @@ namespace Janus.Windows.Ribbon
     /// <summary>
     /// Specifies a layout item that is a Separator
     /// </summary>
-    internal class SeparatorLayoutItem : LayoutItem
+    internal class SeparatorLayoutItem : JNSW
     {
         /// <exclude/>
-        public SeparatorLayoutItem(CommandBase command, SubCommand owner, LayoutItem layoutItemOwner)
+        public SeparatorLayoutItem(CommandBase command, SubCommand owner, JNSW layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
         }
@@ -29,21 +29,21 @@ namespace Janus.Windows.Ribbon
         }
 
         /// <exclude/>
-        public override void CalculateFullItemWidth(Graphics g, ItemTextRenderer textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             FullItemWidth = 8;
             ItemWidth = 8;
         }
 
         /// <exclude/>
-        public override void ComputeLayout(Graphics g, ItemTextRenderer textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             // The given width is kept as is, not clamped to the fixed width.
             Bounds = new Rectangle(left, top, width, itemHeight);
         }
 
         /// <exclude/>
-        public override void Paint(Graphics g, ItemTextRenderer textRenderer, ColorScheme colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Centres the two-pixel pair, e.g. X=10, Width=8 gives x=13, so the lines fall at 13
             // and 14.

@@ -6,13 +6,13 @@ using Janus.Windows.UI;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class BackstagePopup : ScrollableBase, JNSAD
+	internal class BackstagePopup : ScrollableBase, ICommandHost
 	{
 		private BackstageMenu backstageMenu;
 		private Ribbon ribbon;
 		private nint ownerHandle = IntPtr.Zero;
 		internal JNSAB itemsPanel;
-		private JNSAD parentHost;
+		private ICommandHost parentHost;
 		private BackstageTab selectedTab;
 		private JNSW selectedItem;
 		internal Rectangle tabBounds;
@@ -579,35 +579,35 @@ namespace Janus.Windows.Ribbon
 			return list;
 		}
 
-		System.Windows.Forms.AccessibleObject JNSAD.AccessibilityObject => AccessibilityObject;
+		System.Windows.Forms.AccessibleObject ICommandHost.AccessibilityObject => AccessibilityObject;
 
-		System.Windows.Forms.Control JNSAD.ParentControl => this;
+		System.Windows.Forms.Control ICommandHost.ParentControl => this;
 
-		int JNSAD.SmallItemHeight => parentHost.SmallItemHeight;
+		int ICommandHost.SmallItemHeight => parentHost.SmallItemHeight;
 
-		Size JNSAD.SmallImageSize => parentHost.SmallImageSize;
+		Size ICommandHost.SmallImageSize => parentHost.SmallImageSize;
 
-		Size JNSAD.LargeImageSize => parentHost.LargeImageSize;
+		Size ICommandHost.LargeImageSize => parentHost.LargeImageSize;
 
-		Font JNSAD.Font => parentHost.Font;
+		Font ICommandHost.Font => parentHost.Font;
 
-		JNSDF JNSAD.ColorScheme => parentHost.ColorScheme;
+		JNSDF ICommandHost.ColorScheme => parentHost.ColorScheme;
 
-		System.Windows.Forms.ImageList JNSAD.GetImageList(CommandBase command)
+		System.Windows.Forms.ImageList ICommandHost.GetImageList(CommandBase command)
 		{
 			return parentHost.GetImageList(command);
 		}
 
-		System.Windows.Forms.ImageList JNSAD.GetLargeImageList(CommandBase command)
+		System.Windows.Forms.ImageList ICommandHost.GetLargeImageList(CommandBase command)
 		{
 			return parentHost.GetLargeImageList(command);
 		}
 
-		int JNSAD.MaxItemRows => parentHost.MaxItemRows;
+		int ICommandHost.MaxItemRows => parentHost.MaxItemRows;
 
-		VisualStyle JNSAD.VisualStyle => VisualStyle;
+		VisualStyle ICommandHost.VisualStyle => VisualStyle;
 
-		JNSW JNSAD.FocusItem
+		JNSW ICommandHost.FocusItem
 		{
 			get
 			{
@@ -619,7 +619,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW JNSAD.MouseDownItem
+		JNSW ICommandHost.MouseDownItem
 		{
 			get
 			{
@@ -635,7 +635,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		JNSW JNSAD.ActiveInputItem
+		JNSW ICommandHost.ActiveInputItem
 		{
 			get
 			{
@@ -647,17 +647,17 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		System.ComponentModel.ISite JNSAD.Site => parentHost.Site;
+		System.ComponentModel.ISite ICommandHost.Site => parentHost.Site;
 
-		Point JNSAD.PointToScreen(Point clientPoint) => PointToScreen(clientPoint);
+		Point ICommandHost.PointToScreen(Point clientPoint) => PointToScreen(clientPoint);
 
-		bool JNSAD.UseCompatibleTextRendering => parentHost.UseCompatibleTextRendering;
+		bool ICommandHost.UseCompatibleTextRendering => parentHost.UseCompatibleTextRendering;
 
-		System.Windows.Forms.RightToLeft JNSAD.RightToLeft => parentHost.RightToLeft;
+		System.Windows.Forms.RightToLeft ICommandHost.RightToLeft => parentHost.RightToLeft;
 
-		bool JNSAD.IsInDesignMode => parentHost.IsInDesignMode;
+		bool ICommandHost.IsInDesignMode => parentHost.IsInDesignMode;
 
-		JNSAI JNSAD.ChildMenu
+		JNSAI ICommandHost.ChildMenu
 		{
 			get
 			{
@@ -669,11 +669,11 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		CommandCollection JNSAD.Commands => backstageMenu.Commands;
+		CommandCollection ICommandHost.Commands => backstageMenu.Commands;
 
-		System.Windows.Forms.Form JNSAD.ParentForm => parentHost.ParentForm;
+		System.Windows.Forms.Form ICommandHost.ParentForm => parentHost.ParentForm;
 
-		JNSW JNSAD.SelectedItem
+		JNSW ICommandHost.SelectedItem
 		{
 			get
 			{
@@ -685,13 +685,13 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		bool JNSAD.ShowToolTips => parentHost.ShowToolTips;
+		bool ICommandHost.ShowToolTips => parentHost.ShowToolTips;
 
-		void JNSAD.ShowQuickCustomizeMenu(CommandBase command)
+		void ICommandHost.ShowQuickCustomizeMenu(CommandBase command)
 		{
 			ribbon.a(command, ribbon.bha);
 		}
 
-		Janus.Windows.Ribbon.Ribbon JNSAD.Ribbon => ribbon;
+		Janus.Windows.Ribbon.Ribbon ICommandHost.Ribbon => ribbon;
 	}
 }

@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 	/// Represents an individual page tab in the Backstage View.
 	/// </summary>
     [DefaultProperty("Text")]
-    public class BackstageTab : CommandBase, IImageSupport, IKeyTipProvider, IMouseEventTarget
+    public class BackstageTab : CommandBase, IInvalidatable, IKeyTipProvider, IMouseEventTarget
     {
         private String _text = String.Empty;
         private String _keyTip = String.Empty;
@@ -501,9 +501,9 @@ namespace Janus.Windows.Ribbon
 		}
         #endregion
 
-        #region IImageSupport Members
+        #region IInvalidatable Members
 
-        void IImageSupport.Invalidate()
+        void IInvalidatable.Invalidate()
         {
             Invalidate();
         }

@@ -12,7 +12,7 @@ using System.Windows.Forms.ComponentModel;
 
 namespace Janus.Windows.Ribbon
 {
-    public class ButtonCommand : CommandBase, IKeyTipProvider, IButtonCommand, IRibbonItem
+    public class ButtonCommand : CommandBase, IKeyTipProvider, IMouseEventTarget, IInvalidatable
     {
 
         private string _Text;
@@ -814,32 +814,32 @@ namespace Janus.Windows.Ribbon
 
         #endregion
 
-        #region IButtonCommand Members
+        #region IMouseEventTarget Members
 
-        void IButtonCommand.InvokeMouseEnter()
+        void IMouseEventTarget.InvokeMouseEnter()
         {
             if (IsEnabled)
                 OnMouseEnter(EventArgs.Empty);
         }
 
-        void IButtonCommand.InvokeMouseLeave()
+        void IMouseEventTarget.InvokeMouseLeave()
         {
             if (IsEnabled)
                 OnMouseLeave(EventArgs.Empty);
         }
 
-        void IButtonCommand.InvokeMouseMove(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseMove(MouseEventArgs e)
         {
             if (IsEnabled)
                 OnMouseMove(e);
         }
 
-        void IButtonCommand.InvokeMouseDown(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseDown(MouseEventArgs e)
         {
             if (IsEnabled)
                 OnMouseDown(e);
         }
-        void IButtonCommand.InvokeMouseUp(MouseEventArgs e)
+        void IMouseEventTarget.InvokeMouseUp(MouseEventArgs e)
         {
             if (IsEnabled)
                 OnMouseUp(e);
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void IRibbonItem.Invalidate()
+        void IInvalidatable.Invalidate()
         {
             OnCheckedAsOptionChanged();
         }

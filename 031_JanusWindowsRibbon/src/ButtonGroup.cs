@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 
 		void ICommandContainer.RemoveCore(CommandBase command)
 		{
-            this.Commands.RemoveCore(command);
+            this.Commands.RemoveAndCleanupInternal(command);
 		}
 
 		void ICommandContainer.CommandAdded(CommandBase command)

@@ -46,7 +46,7 @@ namespace Janus.Windows.Ribbon
         #region Internal methods
         void ICommandContainer.RemoveCore(CommandBase command)
         {
-            Commands.RemoveCore(command);
+            Commands.RemoveAndCleanupInternal(command);
         }
         void ICommandContainer.CommandAdded(CommandBase command)
         {
@@ -179,7 +179,7 @@ namespace Janus.Windows.Ribbon
                     for (int i = 0; i < items.Count; i++)
                     {
                         CommandBase cmd = items[i];
-                        cmd.SetOwner(null);
+                        cmd.SetParentCommand(null);
                         cmd.CommandsOwner = null;
                         cmd.Dispose();
                     }

@@ -93,7 +93,7 @@ namespace Janus.Windows.Ribbon
                     if ((!quickAccessCollection) ||
                         command.Ribbon == null)
                     {
-                        command.SetParent(parent);
+                        command.SetParentCommand(parent);
                     }
                 }
 
@@ -296,7 +296,7 @@ namespace Janus.Windows.Ribbon
                     (command.CommandsOwner != null) &&
                     (command.CommandsOwner.quickAccessCollection)))))
                 {
-                    command.SetParent(parent);
+                    command.SetParentCommand(parent);
                     command.CommandsOwner = this;
                 }
             }
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
                 InnerList.Remove(command);
                 if (parent != null)
                 {
-                    command.SetParent(null);
+                    command.SetParentCommand(null);
                     command.CommandsOwner = null;
                     UpdateCommandIndices();
                 }
@@ -472,7 +472,7 @@ namespace Janus.Windows.Ribbon
                      (command.CommandsOwner != null) &&
                      (command.CommandsOwner.quickAccessCollection)))))
                 {
-                    command.SetParent(parent);
+                    command.SetParentCommand(parent);
                     command.CommandsOwner = this;
                 }
                 UpdateCommandIndices();
@@ -498,7 +498,7 @@ namespace Janus.Windows.Ribbon
                 if ((!command.Migrated) &&
                     (command.CommandsOwner == this))
                 {
-                    command.SetParent(null);
+                    command.SetParentCommand(null);
                     command.CommandsOwner = null;
                 }
 

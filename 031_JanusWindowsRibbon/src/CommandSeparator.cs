@@ -9,9 +9,9 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    class CommandSeparator : RibbonItemLayoutBase
+    class CommandSeparator : JNSW
     {
-        public CommandSeparator(CommandBase command, RibbonLayoutItem owner, RibbonItemLayoutBase layoutItemOwner) : base(command, owner, layoutItemOwner)
+        public CommandSeparator(CommandBase command, RibbonLayoutItem owner, JNSW layoutItemOwner) : base(command, owner, layoutItemOwner)
         {
         }
 
@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
         {
             get { return CommandType.Separator; }
         }
-        public override void CalculateFullItemWidth(Graphics g, TextRendererBase textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             // Padding.Vertical is Top plus Bottom. If it is 2, the newer style gets 2*2+5 = 9 and
             // the other style gets 8. The extra pixel makes room for three lines instead of two.
@@ -43,14 +43,14 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        public override void ComputeLayout(Graphics g, TextRendererBase textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             // The width passed in is used as given, not the Width computed earlier, so the divider
             // is centred in whatever slot the parent assigns.
             rectangle = new Rectangle(left, top, width, itemHeight);
         }
 
-        public override void Paint(Graphics g, TextRendererBase textRenderer, ColorScheme colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {

@@ -36,15 +36,15 @@ namespace Janus.Windows.Ribbon
         Size SmallImageSize { get; }
         Size LargeImageSize { get; }
         Font Font { get; }
-        StatusBarColorScheme ColorScheme { get; }
+        JNSDF ColorScheme { get; }
         VisualStyle VisualStyle { get; }
-        LayoutItem FocusItem { get; set; }
-        LayoutItem MouseDownItem { get; set; }
+        JNSW FocusItem { get; set; }
+        JNSW MouseDownItem { get; set; }
         AccessibleObject AccessibilityObject { get; }
         ImageList GetImageList(CommandBase command);
         ImageList GetLargeImageList(CommandBase command);
         int MaxItemRows { get; }
-        LayoutItem ActiveInputItem { get; set; }
+        JNSW ActiveInputItem { get; set; }
         ISite Site { get; }
         Point PointToScreen(Point clientPoint);
         bool UseCompatibleTextRendering { get; }
@@ -53,7 +53,7 @@ namespace Janus.Windows.Ribbon
         DropDownMenuWindow ChildMenu { get; set; }
         CommandCollection Commands { get; }
         Form ParentForm { get; }
-        LayoutItem SelectedItem { get; set; }
+        JNSW SelectedItem { get; set; }
         bool ShowToolTips { get; }
         void ShowQuickCustomizeMenu(CommandBase command);
         Ribbon Ribbon { get; }
@@ -72,18 +72,18 @@ namespace Janus.Windows.Ribbon
 
     internal interface ILayoutNavigator
     {
-        bool MoveRight(LayoutItem selectedItem);
-        bool MoveLeft(LayoutItem selectedItem);
-        bool MoveDown(LayoutItem selectedItem);
-        bool MoveUp(LayoutItem selectedItem);
-        bool MoveNext(LayoutItem selectedItem);
-        bool MovePrevious(LayoutItem selectedItem);
+        bool MoveRight(JNSW selectedItem);
+        bool MoveLeft(JNSW selectedItem);
+        bool MoveDown(JNSW selectedItem);
+        bool MoveUp(JNSW selectedItem);
+        bool MoveNext(JNSW selectedItem);
+        bool MovePrevious(JNSW selectedItem);
         void RemoveControls();
         CommandBase GetCommandAt(int x, int y);
-        LayoutItem GetCommandLayoutItem(CommandBase command);
+        JNSW GetCommandLayoutItem(CommandBase command);
         bool SelectFirstItem();
         bool SelectLastItem();
-        void AddKeyTips(Graphics g, ToolbarTextRenderer textRenderer, Font font, IList<KeyTipItem> keyTips, bool showToolTip);
+        void AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip);
     }
 
     internal interface IInvalidatable
@@ -114,5 +114,16 @@ namespace Janus.Windows.Ribbon
         void InvokeMouseMove(MouseEventArgs e);
         void InvokeMouseDown(MouseEventArgs e);
         void InvokeMouseUp(MouseEventArgs e);
+    }
+
+    // A layout area that the designer drops new commands into (written from its implementers
+    // StatusBarPanelLayoutItem, JNSBD and JNSDI; the definition was missing).
+    internal interface ICommandLayout
+    {
+        bool CanAddCommand(CommandType commandType);
+        void AddNewCommand(CommandBase command, bool editItem);
+        Point PointToScreen(Point clientPoint);
+        Control Control { get; }
+        ImageList DesingerImageList { get; }
     }
 }

@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
         private global::Janus.Windows.Ribbon.BackstageMenu backstageMenu;
         internal bool nm;
 
-        public JNSAB(BackstageMenu backStageMenu, JNSAD owner) : base(null, owner, null)
+        public JNSAB(BackstageMenu backStageMenu, ICommandHost owner) : base(null, owner, null)
         {
             this.backstageMenu = backStageMenu;
             this.nf = backStageMenu.Ribbon;

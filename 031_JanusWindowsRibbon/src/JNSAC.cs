@@ -6,7 +6,7 @@ namespace Janus.Windows.Ribbon
 
         private BackstageMenu backstageMenu;
 
-        public JNSAC(BackstageTab backStageTab, JNSAD owner, JNSW layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
+        public JNSAC(BackstageTab backStageTab, ICommandHost owner, JNSW layoutItemOwner) : base(backStageTab, owner, layoutItemOwner)
         {
             this.backstageTab = backStageTab;
             JNSAE backstageOwner = owner as JNSAE;

@@ -867,7 +867,7 @@ namespace Janus.Windows.Ribbon
 					{
 						if (this.ribbon != null)
 						{
-                            this.SetActive(((JNSAD)this.ribbon).IsInDesignMode || (this.form == Form.ActiveForm));
+                            this.SetActive(((ICommandHost)this.ribbon).IsInDesignMode || (this.form == Form.ActiveForm));
 						}
 						else if ((this.adorner != null) && this.adorner.f())
 						{
@@ -1097,7 +1097,7 @@ namespace Janus.Windows.Ribbon
 					if (this.ribbon != null)
 					{
 
-						this.active = ((JNSAD)this.ribbon).IsInDesignMode || (this.form == Form.ActiveForm);
+						this.active = ((ICommandHost)this.ribbon).IsInDesignMode || (this.form == Form.ActiveForm);
 					}
 					else
 					{

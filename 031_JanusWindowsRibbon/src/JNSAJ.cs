@@ -944,7 +944,7 @@ namespace Janus.Windows.Ribbon
 						{
 							if (flag)
 							{
-								if (current2.a() == commandBase.l())
+								if (current2.a() == commandBase.ParentCommand)
 								{
 									d(null);
 									return true;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Janus.Windows.UI;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAN : JNSAL, JNSAM
+	internal class JNSAN : JNSAL, IDropDownCommand
 	{
 		private BackstageMenu backstageMenu;
 		public JNSAN(BackstageMenu backStageMenu) : base((RibbonTab)backStageMenu, backStageMenu.Ribbon)
@@ -332,7 +332,7 @@ namespace Janus.Windows.Ribbon
 				textRenderer.a(g, backstageMenu.Text, mm, backstageMenu.ForegroundStyle, font, Color.White, colorScheme.en, true);
 			}
 		}
-		void JNSAM.DropDown(bool selectFirstItem)
+		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
 			if (nf != null)
 			{

@@ -4,7 +4,7 @@ using Janus.Windows.UI;
 using Janus.Windows.UI.Dock;
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSAO : JNSW, JNSAM
+	internal class JNSAO : JNSW, IDropDownCommand
 	{
 		private bool showPressed;
 		public JNSAO(Ribbon ribbon) : base((Control)ribbon)
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 			int y = bga.Y + bga.Height / 2 - 8;
 			return new Point(x, y);
 		}
-		void JNSAM.DropDown(bool selectFirstItem)
+		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
 			nf.ax();
 		}

@@ -7,11 +7,11 @@ namespace Janus.Windows.Ribbon
 	internal class JNSAP : JNSW
 	{
 		private RibbonContextMenu contextMenu;
-		private JNSZ owner;
+		private ICommandLayout owner;
 		private Rectangle arrowBounds;
 		private Rectangle dropDownBounds;
 		private int arrowWidth = 12;
-		internal JNSAP(Ribbon ribbon, JNSZ owner)
+		internal JNSAP(Ribbon ribbon, ICommandLayout owner)
 			: base((Control)ribbon)
 		{
 			nf = ribbon;

@@ -16,7 +16,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Constructors ·
 
-        public JNSAQ(GalleryItem item, JNSAD owner, JNSW layoutItemOwner, bool displayDescription)
+        public JNSAQ(GalleryItem item, ICommandHost owner, JNSW layoutItemOwner, bool displayDescription)
             : base(item, owner, layoutItemOwner)
         {
             this._galleryItem = item;
@@ -30,7 +30,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Computing layout ·
 
-        public override void ComputeLayout(Graphics g, DrawTextRenderer textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             this._rectangle = new Rectangle(left, top, width, itemHeight);
 
@@ -320,7 +320,7 @@ namespace Janus.Windows.Ribbon
 
         #region · Paint ·
 
-        public override void Paint(Graphics g, DrawTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
         {
             // Drawing background.
             bool isHot = this.Hot || this.Active;

@@ -23,20 +23,20 @@ namespace Janus.Windows.Ribbon
 
         #region · Computing layout ·
 
-        public override void CalculateFullItemWidth(Graphics g, DrawTextRenderer textRenderer, Font font)
+        public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             this._rectanglePrefWidth = (int)textRenderer.MeasureString(g, "__more_options__", font, 0, 0).Width + 4;
             base.a(this._rectanglePrefWidth);
         }
 
-        public override void ComputeLayout(Graphics g, DrawTextRenderer textRenderer, int left, int top, int width, int itemHeight)
+        public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             this._rectangle = new Rectangle(left, top, width, itemHeight);
         }
 
         #endregion
 
-        public override void Paint(Graphics g, DrawTextRenderer textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
+        public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
             JNSBY.e(g, this._rectangle, colorScheme, true);

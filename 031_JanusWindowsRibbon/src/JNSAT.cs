@@ -8,7 +8,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal partial class JNSAT : JNSAA, JNSAS, JNSAM, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
+    internal partial class JNSAT : JNSAA, ILayoutNavigator, IDropDownCommand, Janus.Windows.Ribbon.Design.ISupportsDesignerMouse
     {
         
         #region Private members
@@ -37,7 +37,7 @@ namespace Janus.Windows.Ribbon
 
         #region Constructors
 
-        internal JNSAT(RibbonGroup group, Ribbon ribbon, JNSAD owner)
+        internal JNSAT(RibbonGroup group, Ribbon ribbon, ICommandHost owner)
             : base(group, owner, null)
         {
             if (group != null)
@@ -349,20 +349,20 @@ namespace Janus.Windows.Ribbon
                         return MoveIntoDirection(groupIndex - 1, groupItemRow, forward);
                 }
 
-                if (item.Owner is JNSAS && item.Owner != this)
+                if (item.Owner is ILayoutNavigator && item.Owner != this)
                 {
                     if (forward)
-                        return ((JNSAS)item.Owner).MoveRight(null);
+                        return ((ILayoutNavigator)item.Owner).MoveRight(null);
                     else
-                        return ((JNSAS)item.Owner).MoveLeft(null);
+                        return ((ILayoutNavigator)item.Owner).MoveLeft(null);
                 }
 
-                if (item is JNSAS)
+                if (item is ILayoutNavigator)
                 {
                     if (forward)
-                        return ((JNSAS)item).SelectFirstItem();
+                        return ((ILayoutNavigator)item).SelectFirstItem();
                     else
-                        return ((JNSAS)item).SelectLastItem();
+                        return ((ILayoutNavigator)item).SelectLastItem();
                 }
 
                 Parent.ActiveInputItem = item;
@@ -1882,15 +1882,15 @@ namespace Janus.Windows.Ribbon
 
         #region SelectHandlingMethods
 
-        bool JNSAS.SelectLastItem()
+        bool ILayoutNavigator.SelectLastItem()
         {
             for (int i = Layouts.Count - 1; i >= 0; i--)
             {
                 JNSW item = Layouts[i];
                 if (!(item.Command is SeparatorCommand))
                 {
-                    if (item is JNSAS)
-                        if (((JNSAS)item).SelectLastItem())
+                    if (item is ILayoutNavigator)
+                        if (((ILayoutNavigator)item).SelectLastItem())
                             return true;
 
                     Parent.ActiveInputItem = item;
@@ -1900,14 +1900,14 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.SelectFirstItem()
+        bool ILayoutNavigator.SelectFirstItem()
         {
             foreach (JNSW item in Layouts)
             {
                 if (!(item.Command is SeparatorCommand))
                 {
-                    if (item is JNSAS)
-                        if (((JNSAS)item).SelectFirstItem())
+                    if (item is ILayoutNavigator)
+                        if (((ILayoutNavigator)item).SelectFirstItem())
                             return true;
                     Parent.ActiveInputItem = item;
                     return true;
@@ -1916,11 +1916,11 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                if (((JNSAS)this).SelectFirstItem())
+                if (((ILayoutNavigator)this).SelectFirstItem())
                     return true;
 
                 if (dialogBox != null)
@@ -1942,11 +1942,11 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(nextGroupIndex, rowNumber, true);
         }
 
-        bool JNSAS.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                if (((JNSAS)this).SelectLastItem())
+                if (((ILayoutNavigator)this).SelectLastItem())
                     return true;
 
                 if (dialogBox != null)
@@ -1968,10 +1968,10 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(subIndex, row, false);
         }
 
-        bool JNSAS.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
         {
             if (selectedItem == null)
-                return ((JNSAS)this).SelectFirstItem();
+                return ((ILayoutNavigator)this).SelectFirstItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
             if (group.HoverRight(selectedItem))
@@ -1986,10 +1986,10 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(groupIndex, row, true);
         }
 
-        bool JNSAS.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
         {
             if (selectedItem == null)
-                return ((JNSAS)this).SelectLastItem();
+                return ((ILayoutNavigator)this).SelectLastItem();
 
             JNSDK group = groupLayout[selectedItem.groupIndex];
             if (group.HoverLeft(selectedItem))
@@ -2004,7 +2004,7 @@ namespace Janus.Windows.Ribbon
             return MoveIntoDirection(groupIndex, row, false);
         }
 
-        bool JNSAS.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
             int groupIndex = -1;
 
@@ -2021,9 +2021,9 @@ namespace Janus.Windows.Ribbon
 
                 if (selectedItem.Owner != this)
                 {
-                    if (selectedItem.Owner is JNSAS)
+                    if (selectedItem.Owner is ILayoutNavigator)
                     {
-                        return ((JNSAS)selectedItem.Owner).MoveDown(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.Owner).MoveDown(selectedItem);
                     }
                     else
                     {
@@ -2072,7 +2072,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
         {
             int groupIndex = -1;
 
@@ -2089,9 +2089,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (selectedItem.Owner != this)
                 {
-                    if (selectedItem.Owner is JNSAS)
+                    if (selectedItem.Owner is ILayoutNavigator)
                     {
-                        return ((JNSAS)selectedItem.Owner).MoveUp(selectedItem);
+                        return ((ILayoutNavigator)selectedItem.Owner).MoveUp(selectedItem);
                     }
                     else
                     {
@@ -2128,7 +2128,7 @@ namespace Janus.Windows.Ribbon
             return group != null && group.HoverUp(selectedItem);
         }
 
-        CommandBase JNSAS.GetCommandAt(int x, int y)
+        CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
             if (Rectangle.Contains(x, y))
             {
@@ -2136,9 +2136,9 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.Rectangle.Contains(x, y))
                     {
-                        if (item is JNSAS)
+                        if (item is ILayoutNavigator)
                         {
-                            return ((JNSAS)item).GetCommandAt(x, y);
+                            return ((ILayoutNavigator)item).GetCommandAt(x, y);
                         }
 
                         return item.Command;
@@ -2151,16 +2151,16 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
             foreach (JNSW item in Layouts)
             {
                 if (item.Command == command)
                     return item;
 
-                if (item is JNSAS)
+                if (item is ILayoutNavigator)
                 {
-                    JNSW cmd = ((JNSAS)item).GetCommandLayoutItem(command);
+                    JNSW cmd = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
                     if (cmd != null)
                         return cmd;
                 }
@@ -2169,7 +2169,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useCompatibleTextRendering = Parent.UseCompatibleTextRendering;
             if (dialogBox != null && Group.DialogButtonKeyTip.Length > 0)
@@ -2193,9 +2193,9 @@ namespace Janus.Windows.Ribbon
 
             foreach (JNSW item in Layouts)
             {
-                if (item is JNSAS)
+                if (item is ILayoutNavigator)
                 {
-                    ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, vertical ? false : showToolTip);
+                    ((ILayoutNavigator)item).AddKeyTips(g, textRenderer, font, keyTips, vertical ? false : showToolTip);
                 }
                 else if (item.Command is IKeyTipProvider)
                 {
@@ -2250,12 +2250,12 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        void JNSAS.RemoveControls()
+        void ILayoutNavigator.RemoveControls()
         {
             RemoveContainersControlFromParent();
         }
 
-        void JNSAM.DropDown(bool selectFirstItem)
+        void IDropDownCommand.DropDown(bool selectFirstItem)
         {
             ShowPopup();
         }

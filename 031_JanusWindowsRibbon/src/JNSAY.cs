@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>   
         /// <param name="owner">The owner.</param>
         /// <param name="layoutItemOwner"></param>
-        public JNSAY(JNSAD owner, JNSW layoutItemOwner)
+        public JNSAY(ICommandHost owner, JNSW layoutItemOwner)
             : base(null, owner, layoutItemOwner)
         {
         }

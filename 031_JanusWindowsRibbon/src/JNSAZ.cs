@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 	internal class JNSAZ : JNSX
 	{
 
-		public JNSAZ(LabelCommand command, JNSAD owner, JNSW layoutItemOwner)
+		public JNSAZ(LabelCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}

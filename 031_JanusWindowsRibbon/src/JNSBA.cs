@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
         ButtonCommand buttonCommand;
         Size smallImageSize;
 
-        public JNSBA(ButtonCommand command, JNSAD owner, Size smallImageSize)
+        public JNSBA(ButtonCommand command, ICommandHost owner, Size smallImageSize)
             : base(command, owner, null)
         {
             buttonCommand = command;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBB : JNSW, JNSAM
+    internal class JNSBB : JNSW, IDropDownCommand
     {
         internal bool CliLeftPart;
         bool Left;
@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
         internal Rectangle DropDownBounds;
         protected bool DontUsePaintHelper;
 
-        public JNSBB(ButtonCommand command, JNSAD owner)
+        public JNSBB(ButtonCommand command, ICommandHost owner)
             : base(command, owner, null)
         {
             DontUsePaintHelper = true;
@@ -424,7 +424,7 @@ namespace Janus.Windows.Ribbon
                 return true;
             }
         }
-        void JNSAM.DropDown(bool selectFirstItem)
+        void IDropDownCommand.DropDown(bool selectFirstItem)
         {
             if (DDCommand != null)
             {

@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSBC : JNSBB
 	{
-		public JNSBC(ButtonCommand command, JNSAD owner)
+		public JNSBC(ButtonCommand command, ICommandHost owner)
 			: base(command, owner)
 		{
 		}

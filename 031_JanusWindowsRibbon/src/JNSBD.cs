@@ -10,7 +10,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBD.
 	/// </summary>
-	internal class JNSBD : JNSW, JNSZ
+	internal class JNSBD : JNSW, ICommandLayout
 	{
 		#region Private Members
 
@@ -27,7 +27,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBD(CommandCollection commands, JNSAD owner, JNSAI menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
+		public JNSBD(CommandCollection commands, ICommandHost owner, JNSAI menuOwner, int smallItemHeight, ControlBoxPanelType panelType)
 			: base(null, owner, null)
 		{
 			m_commands = commands;
@@ -54,9 +54,9 @@ namespace Janus.Windows.Ribbon
 
 		#endregion
 
-		#region JNSZ Members
+		#region ICommandLayout Members
 
-		bool JNSZ.CanAddCommand(CommandType commandType)
+		bool ICommandLayout.CanAddCommand(CommandType commandType)
 		{
 			if (panelType == ControlBoxPanelType.Bottom && commandType != CommandType.SmallButton)
 			{
@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
 			return true;
 		}
 
-		void JNSZ.AddNewCommand(CommandBase command, bool editItem)
+		void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
 		{
 			if (menuOwner != null)
 			{
@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		Point JNSZ.PointToScreen(Point clientPoint)
+		Point ICommandLayout.PointToScreen(Point clientPoint)
 		{
 			if (menuOwner != null)
 			{
@@ -83,12 +83,12 @@ namespace Janus.Windows.Ribbon
 			return clientPoint;
 		}
 
-		Control JNSZ.Control
+		Control ICommandLayout.Control
 		{
 			get { return menuOwner; }
 		}
 
-		ImageList JNSZ.DesingerImageList
+		ImageList ICommandLayout.DesingerImageList
 		{
 			get
 			{

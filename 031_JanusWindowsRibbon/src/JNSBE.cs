@@ -7,7 +7,7 @@ namespace Janus.Windows.Ribbon
     /// <summary>
     /// Summary description for JNSBE.
     /// </summary>
-    internal class JNSBE : JNSW, JNSAM
+    internal class JNSBE : JNSW, IDropDownCommand
     {
         #region Private Members
 
@@ -146,7 +146,7 @@ namespace Janus.Windows.Ribbon
             return qaBarOwner.PointToScreen(this, new Point(xCenter, ybase));
         }
 
-        void JNSAM.DropDown(bool selectFirstItem)
+        void IDropDownCommand.DropDown(bool selectFirstItem)
         {
             this.DropDown();
         }

@@ -8,7 +8,7 @@ namespace Janus.Windows.Ribbon
 	/// <summary>
 	/// Summary description for JNSBF.
 	/// </summary>
-	internal class JNSBF : JNSW, JNSAM
+	internal class JNSBF : JNSW, IDropDownCommand
 	{
 		#region Private Members
 		
@@ -26,7 +26,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="group">The group.</param>
         /// <param name="owner">The owner.</param>
         /// <param name="qaBarOwner">The qa bar owner.</param>
-		public JNSBF(RibbonGroup group, JNSAD owner, JNSBI qaBarOwner)
+		public JNSBF(RibbonGroup group, ICommandHost owner, JNSBI qaBarOwner)
 			: base(group, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;
@@ -358,7 +358,7 @@ namespace Janus.Windows.Ribbon
         /// Drops down.
         /// </summary>
         /// <param name="selectFirstItem">if set to <c>true</c> [select first item].</param>
-		void JNSAM.DropDown(bool selectFirstItem)
+		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
 			this.PerformClick();
 		}

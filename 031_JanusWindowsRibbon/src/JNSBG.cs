@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 
 		#region Constructor
 
-		public JNSBG(ButtonCommand command, JNSAD owner, JNSW layoutItemOwner)
+		public JNSBG(ButtonCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			textCenterAligned = command.CommandStyle != CommandStyle.Image;

@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
 
         #region Constructor.
 
-        public JNSBH(Ribbon ribbon, JNSAD owner, ArrayList layoutItems, JNSW item)
+        public JNSBH(Ribbon ribbon, ICommandHost owner, ArrayList layoutItems, JNSW item)
             : base(owner, null, item, null)
         {
             this.ribbon = ribbon;

@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSBI : JNSAS
+    internal class JNSBI : ILayoutNavigator
     {
         public Rectangle bounds;
         protected Ribbon ribbon;
@@ -681,9 +681,9 @@ namespace Janus.Windows.Ribbon
             {
                 if (x < this.bounds.X)
                 {
-                    return ((JNSAS)this).SelectFirstItem();
+                    return ((ILayoutNavigator)this).SelectFirstItem();
                 }
-                return ((JNSAS)this).SelectLastItem();
+                return ((ILayoutNavigator)this).SelectLastItem();
             }
         }
 
@@ -704,11 +704,11 @@ namespace Janus.Windows.Ribbon
         /// Gets the first item in the layout that is visible.  This method is used
         /// by the IAccessible and IKeyboardSupport interfaces.
         /// </summary>
-        bool JNSAS.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSAS)this).SelectFirstItem();
+                return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
             int index = -1;
@@ -768,20 +768,20 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
         {
-            return ((JNSAS)this).MoveLeft(selectedItem);
+            return ((ILayoutNavigator)this).MoveLeft(selectedItem);
         }
 
         /// <summary>
         /// Gets the first item in the layout that is visible and selectable.  This method is used
         /// by the IAccessible and IKeyboardSupport interfaces.
         /// </summary>
-        bool JNSAS.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSAS)this).SelectFirstItem();
+                return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
             int index = -1;
@@ -835,12 +835,12 @@ namespace Janus.Windows.Ribbon
             return false;
         }
         /// <param name="selectedItem">Could be null</param>
-        bool JNSAS.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
                 // Last item.
-                return ((JNSAS)this).SelectLastItem();
+                return ((ILayoutNavigator)this).SelectLastItem();
             }
             int index = -1;
             if (selectedItem == this.customizeItem || selectedItem == this.popupItem)
@@ -883,7 +883,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon)
             {
@@ -904,7 +904,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.BelowRibbon)
             {
@@ -931,7 +931,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.SelectLastItem()
+        bool ILayoutNavigator.SelectLastItem()
         {
             if (this.customizeItem != null && this.customizeItem.IsVisible)
             {
@@ -953,7 +953,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.SelectFirstItem()
+        bool ILayoutNavigator.SelectFirstItem()
         {
             if (this.items.Count > 0)
             {
@@ -967,7 +967,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Used internally for the KeyTips.
         /// </summary>
-        void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             int number = 1;
             string totalKeyTipSequence = "";
@@ -1036,7 +1036,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <returns>The CommandBase object at the given location, if one is found.  otherwise, null
         /// is returned.</returns>
-        CommandBase JNSAS.GetCommandAt(int x, int y)
+        CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
             if (this.bounds.Contains(x, y))
             {
@@ -1054,7 +1054,7 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// Returns the layout item that belongs to the given command, or null.
         /// </summary>
-        JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
             foreach (JNSW layout in this.items)
             {
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        void JNSAS.RemoveControls()
+        void ILayoutNavigator.RemoveControls()
         {
         }
 

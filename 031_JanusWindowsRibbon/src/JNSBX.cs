@@ -6,7 +6,7 @@ using Janus.Windows.UI.Dock;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBX : JNSW, JNSAM
+	internal class JNSBX : JNSW, IDropDownCommand
 	{
 		private JNSBI qaBarOwner;
 
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
 		#endregion
 		#region Explicit Interface Implmentations
 
-		void JNSAM.DropDown(bool selectFirstItem)
+		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
 			this.ShowQuickAccessMenu();
 		}

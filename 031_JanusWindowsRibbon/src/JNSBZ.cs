@@ -5,7 +5,7 @@ using System;
 
 namespace Janus.Windows.Ribbon
 {
-	internal class JNSBZ : JNSX, JNSAM
+	internal class JNSBZ : JNSX, IDropDownCommand
 	{
 		private Rectangle arrowGlyphBounds;
 		private Rectangle arrowBounds;
@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		private bool arrowPressed;
 		protected bool canDropDown;
 
-		public JNSBZ(DropDownCommand command, JNSAD owner, JNSW layoutItemOwner)
+		public JNSBZ(DropDownCommand command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 			this.canDropDown = true;
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
 			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
 			if (dropDown.c())
 			{
-				JNSAD owner = ((JNSW)this).a().ParentControl as JNSAD;
+				ICommandHost owner = ((JNSW)this).a().ParentControl as ICommandHost;
 				if (owner == null && ((JNSW)this).a() is Ribbon)
 				{
 					owner = (Ribbon)((JNSW)this).a();
@@ -520,7 +520,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		void JNSAM.DropDown(bool selectFirstItem)
+		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
             this.DropDown(selectFirstItem);
 		}

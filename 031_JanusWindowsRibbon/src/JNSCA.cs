@@ -6,7 +6,7 @@ namespace Janus.Windows.Ribbon
 	{
 		private JNSBI qaBarOwner;
 
-		public JNSCA(DropDownCommand command, JNSAD owner, JNSBI qaBarOwner)
+		public JNSCA(DropDownCommand command, ICommandHost owner, JNSBI qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;
@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
 			if (dropDown.c())
 			{
-				JNSAD owner = ((JNSW)this).a().ParentControl as JNSAD;
+				ICommandHost owner = ((JNSW)this).a().ParentControl as ICommandHost;
 				if (owner == null && ((JNSW)this).a() is Ribbon)
 				{
 					owner = (Ribbon)((JNSW)this).a();

@@ -6,7 +6,7 @@ namespace Janus.Windows.Ribbon
 	{
 		private JNSBI qaBarOwner;
 
-		public JNSCB(ButtonCommand command, JNSAD owner, JNSBI qaBarOwner)
+		public JNSCB(ButtonCommand command, ICommandHost owner, JNSBI qaBarOwner)
 			: base(command, owner, null)
 		{
 			this.qaBarOwner = qaBarOwner;

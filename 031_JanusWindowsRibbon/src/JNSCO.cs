@@ -55,7 +55,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSW LayoutItem
+        public JNSW JNSW
         {
             get
             {

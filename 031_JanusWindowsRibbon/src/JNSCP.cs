@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         /// <param name="tab">Comando referenciado.</param>
         /// <param name="owner">Propietario del <see cref="JNSCP"/>.</param>
-        public JNSCP(RibbonContextualTab tab,JNSAD owner)
+        public JNSCP(RibbonContextualTab tab,ICommandHost owner)
             : base(null, owner,null)
         {
             this.contextualTab = tab;

@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        public JNSW LayoutItem
+        public JNSW JNSW
         {
             get
             {

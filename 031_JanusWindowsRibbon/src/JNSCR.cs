@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="command">Comando referenciado por el <see cref="JNSW"/>.</param>
         /// <param name="owner">Propietario del <see cref="JNSCR"/>.</param>
         /// <param name="sizeStyle">Estilo del tamaño.</param>
-        public JNSCR(CommandBase command, JNSAD owner, CommandSizeStyle sizeStyle)
+        public JNSCR(CommandBase command, ICommandHost owner, CommandSizeStyle sizeStyle)
             : base(command, owner, null)
         {
             this.SizeStyle = sizeStyle;

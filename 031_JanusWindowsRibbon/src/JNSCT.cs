@@ -29,7 +29,7 @@ namespace Janus.Windows.Ribbon
         /// <param name="command"></param>
         /// <param name="owner"></param>
         /// <param name="drawImageMenuBackground"></param>
-        public JNSCT(ContainerControlCommand command, JNSAD owner,
+        public JNSCT(ContainerControlCommand command, ICommandHost owner,
             bool drawImageMenuBackground): base(command, owner, null)
         {
             this.drawImageMenuBackground = drawImageMenuBackground;

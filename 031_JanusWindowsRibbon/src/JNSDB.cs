@@ -36,7 +36,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = _tabPanels.Count - 1; i >= 0; i--)
             {
-                Item item = _tabPanels[i];
+                JNSW item = _tabPanels[i];
                 if(item.Visible)
                 {
                     item.Visible = false;
@@ -48,7 +48,7 @@ namespace Janus.Windows.Ribbon
 
             JNSDL textRenderer = new JNSDL(!Ribbon.UseCompatibleTextRendering);
 
-            foreach (Item item in _tabPanels)
+            foreach (JNSW item in _tabPanels)
             {
                 if (item.Visible)
                 {
@@ -149,7 +149,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal override Item GetItemAt(Point pt)
+        internal override JNSW GetItemAt(Point pt)
         {
             if (_contextCaption != null && _contextCaption.Visible && _contextCaption.ItemRect.Contains(pt))
                 return _contextCaption;
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
                 backPath.AddLine(rec.Right - 1, rec.Y, firstPt.X, rec.Y);
                 return backPath;
         }
-        public override void OnPaint(Graphics g, RibbonColorScheme  colorScheme, Rectangle clipRectangle)
+        public override void OnPaint(Graphics g, JNSDF  colorScheme, Rectangle clipRectangle)
         {//Draw all items that are visible in the current state of ribbon. The items should already have been positioned.
 
             if (_contentRect.Width <= 0 || _contentRect.Height <= 0)
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void PaintSeparator(Graphics g, RibbonColorScheme  colorScheme, int x)
+        private void PaintSeparator(Graphics g, JNSDF  colorScheme, int x)
         {
             SmoothingMode mode = g.SmoothingMode;
 
@@ -281,7 +281,7 @@ namespace Janus.Windows.Ribbon
             blackBr.Dispose();
         }
 
-        private void PaintTabHeaderBackground(Graphics g, RibbonColorScheme  colorScheme)
+        private void PaintTabHeaderBackground(Graphics g, JNSDF  colorScheme)
         {
             bool active = Ribbon.IsRibbonActive;
             if (_tabsBackRect.Width > 0 && _tabsBackRect.Height > 0)
@@ -352,7 +352,7 @@ namespace Janus.Windows.Ribbon
             if (_headerLayoutHandler != null && !Ribbon._layoutSuspended)
                 _headerLayoutHandler.Invalidate(update);
         }
-        internal override System.Drawing.Point PointToScreen(Item item, System.Drawing.Point clientPt)
+        internal override System.Drawing.Point PointToScreen(JNSW item, System.Drawing.Point clientPt)
         {
             if (item.ParentItem is JNSAI)
                 return item.ParentItem.PointToScreen(clientPt);

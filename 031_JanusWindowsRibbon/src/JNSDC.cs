@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
         private JNSAT _tabContent;
         private System.ComponentModel.IContainer components = null;
 
-        public JNSDC(JNSAD owner, CommandCollection commands, Item item, RibbonGroup group)
+        public JNSDC(ICommandHost owner, CommandCollection commands, Item item, RibbonGroup group)
             : base(owner, commands, item, null)
         {
             _group = group;
@@ -153,7 +153,7 @@ namespace Janus.Windows.Ribbon
                 _tabContent.OnMouseMove(e);
         }
 
-        private void PaintGlowBorder(Graphics g, Rectangle recPopup, RibbonColorScheme  colorScheme)
+        private void PaintGlowBorder(Graphics g, Rectangle recPopup, JNSDF  colorScheme)
         {
             Rectangle rec = recPopup;
             rec.Inflate(-1, -1);
@@ -217,7 +217,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private static void PaintRibbonBorder(Graphics g, Rectangle rec, RibbonColorScheme  colorScheme)
+        private static void PaintRibbonBorder(Graphics g, Rectangle rec, JNSDF  colorScheme)
         {
 
             Rectangle recInner = rec;
@@ -265,7 +265,7 @@ namespace Janus.Windows.Ribbon
             g.SmoothingMode = mode;
         }
 
-        private static void PaintPopupBackground(Graphics g, Rectangle rec, RibbonColorScheme  colorScheme)
+        private static void PaintPopupBackground(Graphics g, Rectangle rec, JNSDF  colorScheme)
         {
                 if (rec.Width <= 0 || rec.Height <= 0)
                     return;

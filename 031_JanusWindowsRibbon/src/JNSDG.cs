@@ -9,11 +9,11 @@ namespace Janus.Windows.Ribbon
 {
 	#region Internal classes for command layout engine
 	
-	#region Command group LayoutItem command
+	#region Command group JNSW command
 
-	internal class JNSDG : JNSAA, JNSAS
+	internal class JNSDG : JNSAA, ILayoutNavigator
 	{
-		public JNSDG(CommandBase command, JNSAD owner, JNSW layoutItemOwner)
+		public JNSDG(CommandBase command, ICommandHost owner, JNSW layoutItemOwner)
 			: base(command, owner, layoutItemOwner)
 		{
 		}
@@ -160,11 +160,11 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-	    bool JNSAS.MoveNext(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveNext(JNSW selectedItem)
 		{
 			if (selectedItem == null)
 			{
-				return ((JNSAS)this).SelectFirstItem();
+				return ((ILayoutNavigator)this).SelectFirstItem();
 			}
 
 			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) + 1;
@@ -180,19 +180,19 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MoveNext(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MoveNext(this);
 			}
 
 			return false;
 		}       	
         
-	    bool JNSAS.MovePrevious(JNSW selectedItem)
+	    bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
 		{
 			if (selectedItem == null)
 			{
-				return ((JNSAS)this).SelectLastItem();
+				return ((ILayoutNavigator)this).SelectLastItem();
 			}
 
 			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) - 1;
@@ -208,19 +208,19 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MovePrevious(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MovePrevious(this);
 			}
 
 			return false;
 		}
 
-	    bool JNSAS.MoveRight(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveRight(JNSW selectedItem)
 		{
 			if (selectedItem == null)
 			{
-				return ((JNSAS)this).SelectFirstItem();
+				return ((ILayoutNavigator)this).SelectFirstItem();
 			}
 
 			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) + 1;
@@ -236,19 +236,19 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MoveRight(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MoveRight(this);
 			}
 
 			return false;
 		}
 
-	    bool JNSAS.MoveLeft(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
 		{
 			if (selectedItem == null)
 			{
-				return ((JNSAS)this).SelectLastItem();
+				return ((ILayoutNavigator)this).SelectLastItem();
 			}
 
 			int selectedIndex = CommandLayoutItems.IndexOf(selectedItem) - 1;
@@ -264,35 +264,35 @@ namespace Janus.Windows.Ribbon
 				}
 			}
 
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MoveLeft(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MoveLeft(this);
 			}
 
 			return false;
 		}
 
-	    bool JNSAS.MoveDown(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveDown(JNSW selectedItem)
 		{
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MoveDown(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MoveDown(this);
 			}
 
 			return false;
 		}
 
-	    bool JNSAS.MoveUp(JNSW selectedItem)
+	    bool ILayoutNavigator.MoveUp(JNSW selectedItem)
 		{
-			if (LayoutItemOwner is JNSAS)
+			if (LayoutItemOwner is ILayoutNavigator)
 			{
-				return ((JNSAS)LayoutItemOwner).MoveUp(this);
+				return ((ILayoutNavigator)LayoutItemOwner).MoveUp(this);
 			}
 
 			return false;
 		}
 
-	    bool JNSAS.SelectLastItem()
+	    bool ILayoutNavigator.SelectLastItem()
 		{
 			for (int i = CommandLayoutItems.Count - 1; i >= 0; i--)
 			{
@@ -300,7 +300,7 @@ namespace Janus.Windows.Ribbon
 
 				if (!(layoutItem.CommandBase is SeparatorCommand))
 				{
-					if (layoutItem is JNSAS && (((JNSAS)layoutItem).SelectLastItem()))
+					if (layoutItem is ILayoutNavigator && (((ILayoutNavigator)layoutItem).SelectLastItem()))
 					{
 						return true;
 					}
@@ -313,13 +313,13 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 	
-		bool JNSAS.SelectFirstItem()
+		bool ILayoutNavigator.SelectFirstItem()
 		{
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
 				if (!(layoutItem.CommandBase is SeparatorCommand))
 				{
-					if (layoutItem is JNSAS && (((JNSAS)layoutItem).SelectFirstItem()))
+					if (layoutItem is ILayoutNavigator && (((ILayoutNavigator)layoutItem).SelectFirstItem()))
 					{
 						return true;
 					}
@@ -332,15 +332,15 @@ namespace Janus.Windows.Ribbon
 			return false;
 		}
 
-	    void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+	    void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
 		{
 			bool useCompatibleTextRendering = CommandBase.UseCompatibleTextRendering;
 			
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
-				if (layoutItem is JNSAS)
+				if (layoutItem is ILayoutNavigator)
 				{
-					((JNSAS)layoutItem).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
+					((ILayoutNavigator)layoutItem).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
 				}
 				else if (layoutItem.CommandBase is IKeyTipProvider)
 				{
@@ -366,7 +366,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-	    CommandBase JNSAS.GetCommandAt(int x, int y)
+	    CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
 		{
 			if (Region.Contains(x, y))
 			{
@@ -374,9 +374,9 @@ namespace Janus.Windows.Ribbon
 				{
 					if (layoutItem.Region.Contains(x, y))
 					{
-						if (layoutItem is JNSAS)
+						if (layoutItem is ILayoutNavigator)
 						{
-							return ((JNSAS)layoutItem).GetCommandAt(x, y);
+							return ((ILayoutNavigator)layoutItem).GetCommandAt(x, y);
 						}
 						
 						return layoutItem.CommandBase;
@@ -389,7 +389,7 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-	    JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+	    JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
 		{
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
@@ -398,9 +398,9 @@ namespace Janus.Windows.Ribbon
 					return layoutItem;
 				}
 
-				if (layoutItem is JNSAS)
+				if (layoutItem is ILayoutNavigator)
 				{
-					JNSW layout = ((JNSAS)layoutItem).GetCommandLayoutItem(command);
+					JNSW layout = ((ILayoutNavigator)layoutItem).GetCommandLayoutItem(command);
 
 					if (layout != null)
 					{
@@ -412,7 +412,7 @@ namespace Janus.Windows.Ribbon
 			return null;
 		}
 
-		void JNSAS.RemoveControls()
+		void ILayoutNavigator.RemoveControls()
 		{
 			if (CommandBase!=null && CommandBase.ParentControl != null)
 			{
@@ -427,9 +427,9 @@ namespace Janus.Windows.Ribbon
 							CommandBase.ParentControl.Controls.Remove(control);
 						}
 					}
-					else if (layoutItem is JNSAS)
+					else if (layoutItem is ILayoutNavigator)
 					{
-						((JNSAS)layoutItem).RemoveControls();
+						((ILayoutNavigator)layoutItem).RemoveControls();
 					}
 				}
 			}

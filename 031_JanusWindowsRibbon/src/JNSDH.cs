@@ -11,13 +11,13 @@ using System.Drawing.Drawing2D;
 namespace Janus.Windows.Ribbon
 {
     /// <exclude/>
-    internal class JNSDH : JNSAA, JNSAS
+    internal class JNSDH : JNSAA, ILayoutNavigator
     {
         private IList<JNSDK> mColumns;
 
 		#region Constructors
 
-        public JNSDH(CommandBox command, Janus.Windows.Ribbon.JNSAD owner, JNSW layoutItemOwner)
+        public JNSDH(CommandBox command, Janus.Windows.Ribbon.ICommandHost owner, JNSW layoutItemOwner)
             : base(command, owner, layoutItemOwner)
         {
             
@@ -366,14 +366,14 @@ namespace Janus.Windows.Ribbon
                 {
                     return goDown ? SelectItem(column + 1, row, goDown) : SelectItem(column - 1, row, goDown);
                 }
-                if (itemToGo.GetContainerItem() is JNSAS && itemToGo.GetContainerItem() != this)
+                if (itemToGo.GetContainerItem() is ILayoutNavigator && itemToGo.GetContainerItem() != this)
                 {
-                    return goDown ? ((JNSAS)itemToGo.GetContainerItem()).MoveRight(null) : ((JNSAS)itemToGo.GetContainerItem()).MoveLeft(null);
+                    return goDown ? ((ILayoutNavigator)itemToGo.GetContainerItem()).MoveRight(null) : ((ILayoutNavigator)itemToGo.GetContainerItem()).MoveLeft(null);
                 }
 
-                if (itemToGo is JNSAS)
+                if (itemToGo is ILayoutNavigator)
                 {
-                    return goDown ? ((JNSAS)itemToGo).SelectFirstItem() : ((JNSAS)itemToGo).SelectLastItem();
+                    return goDown ? ((ILayoutNavigator)itemToGo).SelectFirstItem() : ((ILayoutNavigator)itemToGo).SelectLastItem();
                 }
                 else
                 {
@@ -384,11 +384,11 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveNext(JNSW selectedItem)
+        bool ILayoutNavigator.MoveNext(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                if (((JNSAS)this).SelectFirstItem())
+                if (((ILayoutNavigator)this).SelectFirstItem())
                     return true;
                 return false;
             }
@@ -401,11 +401,11 @@ namespace Janus.Windows.Ribbon
             return SelectItem(column, row, true);
         }
 
-        bool JNSAS.MovePrevious(JNSW selectedItem)
+        bool ILayoutNavigator.MovePrevious(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                if (((JNSAS)this).SelectLastItem())
+                if (((ILayoutNavigator)this).SelectLastItem())
                     return true;
                 return false;
             }
@@ -419,11 +419,11 @@ namespace Janus.Windows.Ribbon
             return SelectItem(column, row, false);
         }
 
-        bool JNSAS.MoveRight(JNSW selectedItem)
+        bool ILayoutNavigator.MoveRight(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSAS)this).SelectFirstItem();
+                return ((ILayoutNavigator)this).SelectFirstItem();
             }
 
             JNSDK colDone = mColumns[selectedItem.mIndexColumn];
@@ -438,14 +438,14 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, true))
                 return true;
-            return GetContainerOverItem() is JNSAS && ((JNSAS)GetContainerOverItem()).MoveRight(this);
+            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveRight(this);
         }
 
-        bool JNSAS.MoveLeft(JNSW selectedItem)
+        bool ILayoutNavigator.MoveLeft(JNSW selectedItem)
         {
             if (selectedItem == null)
             {
-                return ((JNSAS)this).SelectLastItem();
+                return ((ILayoutNavigator)this).SelectLastItem();
             }
 
             JNSDK colDone = mColumns[selectedItem.mIndexColumn];
@@ -460,10 +460,10 @@ namespace Janus.Windows.Ribbon
 
             if (SelectItem(column, row, false))
                 return true;
-            return GetContainerOverItem() is JNSAS && ((JNSAS)GetContainerOverItem()).MoveLeft(this);
+            return GetContainerOverItem() is ILayoutNavigator && ((ILayoutNavigator)GetContainerOverItem()).MoveLeft(this);
         }
 
-        bool JNSAS.MoveDown(JNSW selectedItem)
+        bool ILayoutNavigator.MoveDown(JNSW selectedItem)
         {
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
@@ -476,8 +476,8 @@ namespace Janus.Windows.Ribbon
                 {
                     if (selectedItem.GetContainerItem() != this)
                     {
-                        if (selectedItem.GetContainerItem() is JNSAS)
-                            return ((JNSAS)selectedItem.GetContainerItem()).MoveDown(selectedItem);
+                        if (selectedItem.GetContainerItem() is ILayoutNavigator)
+                            return ((ILayoutNavigator)selectedItem.GetContainerItem()).MoveDown(selectedItem);
                         selectedItem = selectedItem.GetContainerItem();
                         while (selectedItem != null)
                         {
@@ -501,7 +501,7 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.MoveUp(JNSW selectedItem)
+        bool ILayoutNavigator.MoveUp(JNSW selectedItem)
         {
             if (Command.BoxStyle == BoxStyle.Vertical)
             {
@@ -514,8 +514,8 @@ namespace Janus.Windows.Ribbon
                 {
                     if (selectedItem.GetContainerItem() != this)
                     {
-                        if (selectedItem.GetContainerItem() is JNSAS)
-                            return ((JNSAS)selectedItem.GetContainerItem()).MoveUp(selectedItem);
+                        if (selectedItem.GetContainerItem() is ILayoutNavigator)
+                            return ((ILayoutNavigator)selectedItem.GetContainerItem()).MoveUp(selectedItem);
                         selectedItem = selectedItem.GetContainerItem();
                         while (selectedItem != null)
                         {
@@ -537,16 +537,16 @@ namespace Janus.Windows.Ribbon
             return false;
         }
         
-        bool JNSAS.SelectLastItem()
+        bool ILayoutNavigator.SelectLastItem()
         {
             for (int i = mItems.Count - 1; i >= 0; i--)
             {
                 JNSW item = mItems[i];
                 if (!(item.GetInternalCommand() is SeparatorCommand))
                 {
-                    if (item is JNSAS)
+                    if (item is ILayoutNavigator)
                     {
-                        if (((JNSAS)item).SelectLastItem())
+                        if (((ILayoutNavigator)item).SelectLastItem())
                             return true;
                     }
                     else
@@ -559,15 +559,15 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        bool JNSAS.SelectFirstItem()
+        bool ILayoutNavigator.SelectFirstItem()
         {
             foreach (JNSW item in mItems)
             {
                 if (!(item.GetInternalCommand() is SeparatorCommand))
                 {
-                    if (item is JNSAS)
+                    if (item is ILayoutNavigator)
                     {
-                        if (((JNSAS)item).SelectFirstItem())
+                        if (((ILayoutNavigator)item).SelectFirstItem())
                             return true;
                     }
                     else
@@ -580,14 +580,14 @@ namespace Janus.Windows.Ribbon
             return false;
         }
 
-        void JNSAS.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
+        void ILayoutNavigator.AddKeyTips(Graphics g, JNSDL textRenderer, Font font, IList<JNSCO> keyTips, bool showToolTip)
         {
             bool useGDI = Ribbon.UseCompatibleTextRendering;
             foreach (JNSW item in mItems)
             {
-                if (item is JNSAS)
+                if (item is ILayoutNavigator)
                 {
-                    ((JNSAS)item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
+                    ((ILayoutNavigator)item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
                 }
                 else if (item.GetInternalCommand() is IKeyTipProvider)
                 {
@@ -609,7 +609,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        CommandBase JNSAS.GetCommandAt(int x, int y)
+        CommandBase ILayoutNavigator.GetCommandAt(int x, int y)
         {
             if (ML.Contains(x, y))
             {
@@ -617,8 +617,8 @@ namespace Janus.Windows.Ribbon
                 {
                     if (item.ML.Contains(x, y))
                     {
-                        if (item is JNSAS)
-                            return ((JNSAS)item).GetCommandAt(x, y);
+                        if (item is ILayoutNavigator)
+                            return ((ILayoutNavigator)item).GetCommandAt(x, y);
                         else
                             return item.GetInternalCommand();
                     }
@@ -627,15 +627,15 @@ namespace Janus.Windows.Ribbon
             }
             return null;
         }
-        JNSW JNSAS.GetCommandLayoutItem(CommandBase command)
+        JNSW ILayoutNavigator.GetCommandLayoutItem(CommandBase command)
         {
             foreach (JNSW item in mItems)
             {
                 if (item.GetInternalCommand() == command)
                     return item;
-                if (item is JNSAS)
+                if (item is ILayoutNavigator)
                 {
-                    JNSW foundItem = ((JNSAS)item).GetCommandLayoutItem(command);
+                    JNSW foundItem = ((ILayoutNavigator)item).GetCommandLayoutItem(command);
                     if (foundItem != null)
                         return foundItem;
                 }
@@ -643,7 +643,7 @@ namespace Janus.Windows.Ribbon
             return null;
         }
         
-        void JNSAS.RemoveControls()
+        void ILayoutNavigator.RemoveControls()
         {
             if (Command != null && Command.ParentControl != null)
             {
@@ -655,9 +655,9 @@ namespace Janus.Windows.Ribbon
                         if (Command.ParentControl.Controls.Contains(ctrl))
                             Command.ParentControl.Controls.Remove(ctrl);
                     }
-                    else if (item is JNSAS)
+                    else if (item is ILayoutNavigator)
                     {
-                        ((JNSAS)item).RemoveControls();
+                        ((ILayoutNavigator)item).RemoveControls();
                     }
                 }
             }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.Ribbon
 {
-    internal class JNSDI : JNSW, JNSZ
+    internal class JNSDI : JNSW, ICommandLayout
     {
         #region | Fields |
 
@@ -59,12 +59,12 @@ namespace Janus.Windows.Ribbon
 
         #region | Constructor, Dispose |
 
-        public JNSDI(Gallery gallery, JNSAD owner, int proposedColumns, JNSAI menuOwner)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSAI menuOwner)
             : this(gallery, owner, proposedColumns, menuOwner, true)
         {
         }
 
-        public JNSDI(Gallery gallery, JNSAD owner, int proposedColumns, JNSAI menuOwner, bool displayDescription)
+        public JNSDI(Gallery gallery, ICommandHost owner, int proposedColumns, JNSAI menuOwner, bool displayDescription)
             : base(gallery, owner, null)
         {
             this.gallery = gallery;
@@ -85,12 +85,12 @@ namespace Janus.Windows.Ribbon
             this.displayDescription = displayDescription;
         }
 
-        bool JNSZ.CanAddCommand(CommandType commandType)
+        bool ICommandLayout.CanAddCommand(CommandType commandType)
         {
             return true;
         }
 
-        void JNSZ.AddNewCommand(CommandBase command, bool editItem)
+        void ICommandLayout.AddNewCommand(CommandBase command, bool editItem)
         {
             if (this.menuOwner != null)
             {
@@ -98,7 +98,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        Point JNSZ.PointToScreen(Point clientPoint)
+        Point ICommandLayout.PointToScreen(Point clientPoint)
         {
             if (this.menuOwner != null)
             {
@@ -107,7 +107,7 @@ namespace Janus.Windows.Ribbon
             return clientPoint;
         }
 
-        Control JNSZ.Control
+        Control ICommandLayout.Control
         {
             get
             {
@@ -115,7 +115,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        ImageList JNSZ.DesingerImageList
+        ImageList ICommandLayout.DesingerImageList
         {
             get
             {

@@ -3,7 +3,7 @@
  * and moving keyboard focus within it. To shrink, a caller asks ResizeToNextSize whether another
  * step is possible and then calls PerformNextResize, which changes the items and sets
  * VisibilityIsUndefined. Once that flag reads true, ResizeToNextSize offers no further steps. The
- * Select methods walk the items list from a given item, skip separators, hand off to nested JNSAS
+ * Select methods walk the items list from a given item, skip separators, hand off to nested ILayoutNavigator
  * items, and otherwise set owner.ActiveInputItem. ComputeLayout then spreads the trailing items
  * that don't fill a whole MaxItemRows set down the available height.
  */
@@ -19,12 +19,12 @@ namespace Janus.Windows.Ribbon
 	{
 		public IList<JNSW> items;
 		private int groupTitleRealWidth;
-		private JNSAD owner;
+		private ICommandHost owner;
 		public CommandType commandsType;
 		private bool visibilityIsUndefined;
 		private int groupTitleAlpha;
 
-		public JNSDK(JNSAD owner, CommandType commandsType)
+		public JNSDK(ICommandHost owner, CommandType commandsType)
 		{
 			items = new List<JNSW>();
 			this.owner = owner;
@@ -262,7 +262,7 @@ namespace Janus.Windows.Ribbon
 
 		/// <summary>
 		/// All four directional methods follow one pattern: start next to current, or at index 0
-		/// when current is null, and skip separators. A chosen JNSAS picks its own inner item from
+		/// when current is null, and skip separators. A chosen ILayoutNavigator picks its own inner item from
 		/// a null start; any other chosen item becomes active. False means nothing was chosen and
 		/// the active item is unchanged.
 		/// </summary>
@@ -286,9 +286,9 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 
-				if (current == null && candidate is JNSAS)
+				if (current == null && candidate is ILayoutNavigator)
 				{
-					return ((JNSAS)candidate).MovePrevious(current);
+					return ((ILayoutNavigator)candidate).MovePrevious(current);
 				}
 
 				target = candidate;
@@ -297,9 +297,9 @@ namespace Janus.Windows.Ribbon
 
 			if (target != null)
 			{
-				if (target is JNSAS)
+				if (target is ILayoutNavigator)
 				{
-					return ((JNSAS)target).MovePrevious(null);
+					return ((ILayoutNavigator)target).MovePrevious(null);
 				}
 
 				owner.ActiveInputItem = target;
@@ -328,9 +328,9 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 
-				if (current == null && candidate is JNSAS)
+				if (current == null && candidate is ILayoutNavigator)
 				{
-					return ((JNSAS)candidate).MoveNext(current);
+					return ((ILayoutNavigator)candidate).MoveNext(current);
 				}
 
 				target = candidate;
@@ -339,9 +339,9 @@ namespace Janus.Windows.Ribbon
 
 			if (target != null)
 			{
-				if (target is JNSAS)
+				if (target is ILayoutNavigator)
 				{
-					return ((JNSAS)target).MoveNext(null);
+					return ((ILayoutNavigator)target).MoveNext(null);
 				}
 
 				owner.ActiveInputItem = target;
@@ -372,9 +372,9 @@ namespace Janus.Windows.Ribbon
 
 				if (current == null)
 				{
-					if (candidate is JNSAS)
+					if (candidate is ILayoutNavigator)
 					{
-						return ((JNSAS)candidate).MoveRight(current);
+						return ((ILayoutNavigator)candidate).MoveRight(current);
 					}
 
 					target = candidate;
@@ -408,9 +408,9 @@ namespace Janus.Windows.Ribbon
 
 			if (target != null)
 			{
-				if (target is JNSAS)
+				if (target is ILayoutNavigator)
 				{
-					return ((JNSAS)target).MoveRight(null);
+					return ((ILayoutNavigator)target).MoveRight(null);
 				}
 
 				owner.ActiveInputItem = target;
@@ -441,9 +441,9 @@ namespace Janus.Windows.Ribbon
 
 				if (current == null)
 				{
-					if (candidate is JNSAS)
+					if (candidate is ILayoutNavigator)
 					{
-						return ((JNSAS)candidate).MoveLeft(current);
+						return ((ILayoutNavigator)candidate).MoveLeft(current);
 					}
 
 					target = candidate;
@@ -470,9 +470,9 @@ namespace Janus.Windows.Ribbon
 
 			if (target != null)
 			{
-				if (target is JNSAS)
+				if (target is ILayoutNavigator)
 				{
-					return ((JNSAS)target).MoveLeft(null);
+					return ((ILayoutNavigator)target).MoveLeft(null);
 				}
 
 				owner.ActiveInputItem = target;
@@ -483,7 +483,7 @@ namespace Janus.Windows.Ribbon
 
 		/// <summary>
 		/// Moves forward only while items have a larger nc than current, and activates the first
-		/// non-separator. A JNSAS is asked to select its first item and becomes active itself if it
+		/// non-separator. A ILayoutNavigator is asked to select its first item and becomes active itself if it
 		/// declines.
 		/// </summary>
 		internal bool SelectFirstUp(JNSW current)
@@ -509,7 +509,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 
-				if (item is JNSAS && ((JNSAS)item).SelectFirstItem())
+				if (item is ILayoutNavigator && ((ILayoutNavigator)item).SelectFirstItem())
 				{
 					return true;
 				}
@@ -540,7 +540,7 @@ namespace Janus.Windows.Ribbon
 					continue;
 				}
 
-				if (item is JNSAS && ((JNSAS)item).SelectLastItem())
+				if (item is ILayoutNavigator && ((ILayoutNavigator)item).SelectLastItem())
 				{
 					return true;
 				}

@@ -17,7 +17,7 @@ namespace Janus.Windows.Ribbon
 		private RibbonForegroundStyle foregroundStyle;
 		internal bool simpleStyle;
 
-		public JNSDN(CommandBase command, JNSAD owner) : base(command, owner, null)
+		public JNSDN(CommandBase command, ICommandHost owner) : base(command, owner, null)
 		{
 			if (command is GalleryItem)
 			{

@@ -1676,7 +1676,7 @@ namespace Janus.Windows.Ribbon
             }
 
             RibbonTab tab = null;
-            ICommandContainer parent = command.GetParent();
+            ICommandContainer parent = command.ParentCommand;
             while (parent != null)
             {
                 if (parent is RibbonTab)
@@ -1725,16 +1725,16 @@ namespace Janus.Windows.Ribbon
                         }
                         if (groupLayout != null)
                         {
-                            parent = groupLayout.Group.GetParent();
+                            parent = groupLayout.Group.ParentCommand;
                         }
                         else
                         {
-                            parent = ((CommandBase)parent).GetParent();
+                            parent = ((CommandBase)parent).ParentCommand;
                         }
                     }
                     else
                     {
-                        parent = ((CommandBase)parent).GetParent();
+                        parent = ((CommandBase)parent).ParentCommand;
                     }
                 }
                 else
@@ -1745,13 +1745,13 @@ namespace Janus.Windows.Ribbon
                     {
                         break;
                     }
-                    parent = ((CommandBase)parent).GetParent();
+                    parent = ((CommandBase)parent).ParentCommand;
                 }
             }
 
-            if (command.GetParent() is DropDownCommand)
+            if (command.ParentCommand is DropDownCommand)
             {
-                if (GetActivePopup() != null && GetActivePopup().GetDroppedCommand() == command.GetParent())
+                if (GetActivePopup() != null && GetActivePopup().GetDroppedCommand() == command.ParentCommand)
                 {
                     GetActivePopup().DropCommand(command);
                     return;
@@ -1762,7 +1762,7 @@ namespace Janus.Windows.Ribbon
                 {
                     _droppingCommand = command;
                 }
-                ShowDropDown(command.GetParent() as DropDownCommand);
+                ShowDropDown(command.ParentCommand as DropDownCommand);
                 _droppingCommand = null;
                 return;
             }

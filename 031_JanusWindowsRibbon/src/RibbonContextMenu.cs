@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 		#region Private Members
 
 		private CommandCollection commands;
-		private PopupMenuWindow childMenu;
+		private DropDownMenuWindow childMenu;
   		private string key;
 		private ImageList largeImageList;
 		private ImageList imageList;
@@ -256,7 +256,7 @@ namespace Janus.Windows.Ribbon
         private OfficeColorScheme officeColorScheme = OfficeColorScheme.Default;
 		private Color customOfficeColor = Color.Empty;
 		private VisualStyle visualStyle;
-		internal RibbonColorScheme colorScheme;
+		internal JNSDF colorScheme;
 		private ContextMenu menuItem;
 		private ArrayList extendedComponents;
 		private bool filterInstalled;
@@ -627,7 +627,7 @@ namespace Janus.Windows.Ribbon
 			get { return null; }
 		}
 
-		internal PopupMenuWindow ChildMenu
+		internal DropDownMenuWindow ChildMenu
 		{
 			get { return this.childMenu; }
 			set
@@ -1060,11 +1060,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new RibbonColorScheme(Office2010SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new RibbonColorScheme(Office2007SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1305,7 +1305,7 @@ namespace Janus.Windows.Ribbon
 					if (childMenu.GetOwnerCommand() is DropDownCommand)
 					{
 						DropDownCommand cmd = childMenu.GetOwnerCommand() as DropDownCommand;
-						if (cmd.RaiseBeforeClose(reason))
+						if (cmd.ClosePopup(reason))
 						{
 							ChildMenu = null;
 							return true;
@@ -1384,15 +1384,15 @@ namespace Janus.Windows.Ribbon
 		internal void DropDownCommand(DropDownCommand cmd)
 		{
 			if (!cmd.Enabled || !cmd.Visible) return;
-			ICommandContainer owner = cmd.GetParentOwner();
+			ICommandContainer owner = cmd.ParentCommand;
 
 			// This command belong to a popup menu, show it immediately.
-			if (cmd.GetParentOwner() is DropDownCommand)
+			if (cmd.ParentCommand is DropDownCommand)
 			{
-				if (this.childMenu != null && childMenu.GetOwnerCommand() == cmd.GetParentOwner())
+				if (this.childMenu != null && childMenu.GetOwnerCommand() == cmd.ParentCommand)
 					this.childMenu.DropCommand(cmd);
 				else
-					DropDownCommand(cmd.GetParentOwner() as DropDownCommand);
+					DropDownCommand(cmd.ParentCommand as DropDownCommand);
 			}
 			else if (owner == (ICommandContainer) this)
 			{
@@ -1428,10 +1428,10 @@ namespace Janus.Windows.Ribbon
 			if (this.commands.Count == 0 && !DesignMode)
 				return;
 
-			PopupMenuWindow jp = null;
+			DropDownMenuWindow jp = null;
 			if (jp == null)
 			{
-				jp = new PopupMenuWindow(this, this.commands, null, null);
+				jp = new DropDownMenuWindow(this, this.commands, null, null);
 			}
 
 			// Set some member variables on the popup object.
@@ -1507,7 +1507,7 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				PopupMenuWindow menu = this.childMenu;
+				DropDownMenuWindow menu = this.childMenu;
 				if (menu != null)
 				{
 					while (menu.GetParentMenu() != null)
@@ -1573,7 +1573,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		RibbonColorScheme ICommandHost.ColorScheme
+		JNSDF ICommandHost.ColorScheme
 		{
 			get { return this.colorScheme; }
 		}
@@ -1623,7 +1623,7 @@ namespace Janus.Windows.Ribbon
 
 		Point ICommandHost.PointToScreen(Point clientPoint)
 		{
-			PopupMenuWindow menu = this.childMenu;
+			DropDownMenuWindow menu = this.childMenu;
 			if (menu != null)
 			{
 				while (menu.GetParentMenu() != null)
@@ -1648,7 +1648,7 @@ namespace Janus.Windows.Ribbon
 			get { return DesignMode; }
 		}
 
-		PopupMenuWindow ICommandHost.ChildMenu
+		DropDownMenuWindow ICommandHost.ChildMenu
 		{
 			get { return this.childMenu; }
 			set { this.ChildMenu = value; }
@@ -1810,7 +1810,7 @@ namespace Janus.Windows.Ribbon
 
 				for (int i = 0; i < this.Commands.Count; i++)
 				{
-					this.Commands[i].SetOwner(null);
+					this.Commands[i].SetParentCommand(null);
 					this.Commands[i].CommandsOwner = null;
 					this.Commands[i].Dispose();
 				}

@@ -82,66 +82,66 @@ namespace Janus.Windows.Ribbon
 
         void ICommandContainer.RemoveCore(CommandBase command)
         {
-            this.Commands.RemoveCore(command);
+            this.Commands.RemoveAndCleanupInternal(command);
         }
 
         void ICommandContainer.CommandAdded(CommandBase command)
         {
-            if (this.Parent != null)
+            if (this.ParentCommand != null)
             {
-                this.Parent.CommandAdded(command);
+                this.ParentCommand.CommandAdded(command);
             }
         }
 
         void ICommandContainer.CommandRemoved(CommandBase command)
         {
-            if (this.Parent != null)
+            if (this.ParentCommand != null)
             {
-                this.Parent.CommandRemoved(command);
+                this.ParentCommand.CommandRemoved(command);
             }
         }
 
         void ICommandContainer.CommandClicked(CommandEventArgs e)
         {
-            if (this.Parent != null)
+            if (this.ParentCommand != null)
             {
-                this.Parent.CommandClicked(e);
+                this.ParentCommand.CommandClicked(e);
             }
         }
 
         bool ICommandContainer.CommandDropDownClosing(DropDownClosingEventArgs e)
         {
-            return this.Parent != null && this.Parent.CommandDropDownClosing(e);
+            return this.ParentCommand != null && this.ParentCommand.CommandDropDownClosing(e);
         }
 
         void ICommandContainer.CommandDropDownClosed(CommandEventArgs e)
         {
-            if (this.Parent != null)
+            if (this.ParentCommand != null)
             {
-                this.Parent.CommandDropDownClosed(e);
+                this.ParentCommand.CommandDropDownClosed(e);
             }
         }
 
         void ICommandContainer.CommandDropDownOpened(CommandEventArgs e)
         {
-            if (this.Parent != null)
+            if (this.ParentCommand != null)
             {
-                this.Parent.CommandDropDownOpened(e);
+                this.ParentCommand.CommandDropDownOpened(e);
             }
         }
 
         bool ICommandContainer.CommandDropDownOpening(CommandCancelEventArgs e)
         {
-            return this.Parent != null && this.Parent.CommandDropDownOpening(e);
+            return this.ParentCommand != null && this.ParentCommand.CommandDropDownOpening(e);
         }
 
         Ribbon ICommandContainer.Ribbon
         {
             get
             {
-                if (this.Parent != null)
+                if (this.ParentCommand != null)
                 {
-                    return this.Parent.Ribbon;
+                    return this.ParentCommand.Ribbon;
                 }
                 return null;
             }
@@ -151,9 +151,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.Parent != null)
+                if (this.ParentCommand != null)
                 {
-                    return this.Parent.RibbonContextMenu;
+                    return this.ParentCommand.RibbonContextMenu;
                 }
                 return null;
             }

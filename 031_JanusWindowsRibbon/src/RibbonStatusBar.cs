@@ -222,7 +222,7 @@ namespace Janus.Windows.Ribbon
             get { return Font; }
         }
 
-        Janus.Windows.Ribbon.ColorScheme ICommandHost.ColorScheme
+        JNSDF ICommandHost.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -232,13 +232,13 @@ namespace Janus.Windows.Ribbon
             get { return VisualStyle; }
         }
 
-        UIElement ICommandHost.FocusItem
+        JNSW ICommandHost.FocusItem
         {
             get { return FocusedItem;}
             set { FocusedItem = value; }
         }
 
-        UIElement ICommandHost.MouseDownItem
+        JNSW ICommandHost.MouseDownItem
         {
             get { return PushCommand; }
             set { PushCommand = value; }
@@ -259,7 +259,7 @@ namespace Janus.Windows.Ribbon
             get { return 1; }
         }
 
-        UIElement ICommandHost.ActiveInputItem
+        JNSW ICommandHost.ActiveInputItem
         {
             get { return null; }
             set
@@ -293,7 +293,7 @@ namespace Janus.Windows.Ribbon
             get { return this; }
         }
 
-        IPopupMenu ICommandHost.ChildMenu
+        DropDownMenuWindow ICommandHost.ChildMenu
         {
             get { return popupMenu; }
             set { PopupMenu = value; }
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
             get { return RibbonHelper.GetParentForm(this); }
         }
 
-        UIElement ICommandHost.SelectedItem
+        JNSW ICommandHost.SelectedItem
         {
             get { return null; }
             set
@@ -348,7 +348,7 @@ namespace Janus.Windows.Ribbon
 
         Rectangle IRibbonContainer.GetCommandBounds(CommandBase command)
         {
-            UIElement element = GetRenderObject(command);
+            JNSW element = GetRenderObject(command);
             if (element != null)
                 return element.Bounds;
             return Rectangle.Empty;
@@ -364,7 +364,7 @@ namespace Janus.Windows.Ribbon
             return GetCommandAt(pt);
         }
 
-        Janus.Windows.Ribbon.ColorScheme IRibbonContainer.ColorScheme
+        JNSDF IRibbonContainer.ColorScheme
         {
             get { return colorScheme; }
         }
@@ -439,13 +439,13 @@ namespace Janus.Windows.Ribbon
         private CommandCollection leftPanelCommands;
         private CommandCollection rightPanelCommands;
         private bool needLayout = false;
-        private IPopupMenu popupMenu;
+        private DropDownMenuWindow popupMenu;
         private BufferedGraphics backBuffer;
         private bool backBufferValid = false;
         private Size imageSize;
-        private UIElement hotCommand;
-        private UIElement pushCommand;
-        internal Janus.Windows.Ribbon.ColorScheme colorScheme;
+        private JNSW hotCommand;
+        private JNSW pushCommand;
+        internal JNSDF colorScheme;
         private bool showToolTips;
         private OfficeColorScheme officeColorScheme;
         private Color officeCustomColor;
@@ -525,9 +525,9 @@ namespace Janus.Windows.Ribbon
         private void InitColorScheme()
         {
             if (this.VisualStyle == VisualStyle.Office2010)
-                this.colorScheme = new Janus.Windows.Ribbon.ColorScheme(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             else
-                this.colorScheme = new Janus.Windows.Ribbon.ColorScheme(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
+                this.colorScheme = new JNSDF(Janus.Windows.Common.Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(OfficeColorScheme), OfficeCustomColor), visualStyle);
             this.ForeColor = this.colorScheme.ForeColor;
             Invalidate();
             if (Popup != null)
@@ -593,13 +593,13 @@ namespace Janus.Windows.Ribbon
                 return HitTest.StatusBarResizePanel;
             if (this.leftBarManager != null)
             {
-                UIElement element = this.leftBarManager.HitTest(x, y);
+                JNSW element = this.leftBarManager.HitTest(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
             if (this.rightBarManager != null)
             {
-                UIElement element = this.rightBarManager.HitTest(x, y);
+                JNSW element = this.rightBarManager.HitTest(x, y);
                 if (element != null)
                     return HitTest.Command;
             }
@@ -647,7 +647,7 @@ namespace Janus.Windows.Ribbon
 
         internal Rectangle GetCommandBounds(CommandBase command)
         {
-            UIElement element = GetRenderObject(command);
+            JNSW element = GetRenderObject(command);
             if (element != null)
             {
                 Rectangle rectangle = element.Bounds;
@@ -658,7 +658,7 @@ namespace Janus.Windows.Ribbon
             return Rectangle.Empty;
         }
 
-        internal UIElement GetRenderObject(CommandBase command)
+        internal JNSW GetRenderObject(CommandBase command)
         {
             if (!IsHandleCreated)
                 return null;
@@ -672,7 +672,7 @@ namespace Janus.Windows.Ribbon
                 g.Dispose();
                 g = null;
             }
-            UIElement renderObject = this.leftBarManager.GetRenderObject(command);
+            JNSW renderObject = this.leftBarManager.GetRenderObject(command);
             if (renderObject != null)
                 return renderObject;
             renderObject = this.rightBarManager.GetRenderObject(command);
@@ -711,14 +711,14 @@ namespace Janus.Windows.Ribbon
         private void AddMaxItemSpringWidth(int width)
         {
             bool foundSpring = false;
-            foreach (UIElement element in this.leftBarManager.panels)
+            foreach (JNSW element in this.leftBarManager.panels)
             {
                 if (element is StatusBarPanelRenderUnit &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
                     foundSpring = true;
             }
             
-            foreach (UIElement element in this.rightBarManager.panels)
+            foreach (JNSW element in this.rightBarManager.panels)
             {
                 if (element is StatusBarPanelRenderUnit &&
                     ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -731,7 +731,7 @@ namespace Janus.Windows.Ribbon
             { 
                 while (width > 0)
                 {
-                    foreach (UIElement element in this.leftBarManager.panels)
+                    foreach (JNSW element in this.leftBarManager.panels)
                     {
                         if (element is StatusBarPanelRenderUnit && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -743,7 +743,7 @@ namespace Janus.Windows.Ribbon
                                 break;
                         }
                     }
-                    foreach (UIElement element in this.rightBarManager.panels)
+                    foreach (JNSW element in this.rightBarManager.panels)
                     {
                         if (element is StatusBarPanelRenderUnit && 
                             ((StatusBarPanel)element.Command).AutoSize == System.Windows.Forms.StatusBarPanelAutoSize.Spring)
@@ -931,7 +931,7 @@ namespace Janus.Windows.Ribbon
             return true;
         }
 
-        internal void UpdateToolTip(UIElement renderObject)
+        internal void UpdateToolTip(JNSW renderObject)
         {
             if (!ShowToolTips)
                 return;
@@ -1066,7 +1066,7 @@ namespace Janus.Windows.Ribbon
             get { return this.rightPanelCommands; }
         }
 
-        internal IPopupMenu PopupMenu
+        internal DropDownMenuWindow PopupMenu
         {
             get { return this.popupMenu; }
             set
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal UIElement FocusedItem
+        internal JNSW FocusedItem
         {
             get { return this.hotCommand; }
             set
@@ -1122,7 +1122,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal UIElement PushCommand
+        internal JNSW PushCommand
         {
             get { return this.pushCommand; }
             set

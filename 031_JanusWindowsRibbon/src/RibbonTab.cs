@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
         // Dispose groups.
         foreach (RibbonGroup item in this.Groups)
         {
-          ((CommandBase)item).Parent = null;
+          ((CommandBase)item).SetParentCommand(null);
           item.Dispose();
         }
         SetRibbonParent(null);

@@ -532,7 +532,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bem != null && bem.bqc(l()))
             {
-                ((JNSAS)bem).MoveDown(l());
+                ((ILayoutNavigator)bem).MoveDown(l());
                 return;
             }
             if (bez != null)
@@ -556,7 +556,7 @@ namespace Janus.Windows.Ribbon
             bfm = global::a.bpk("");
             if (bem != null && bem.bqc(l()))
             {
-                ((JNSAS)bem).MoveUp(l());
+                ((ILayoutNavigator)bem).MoveUp(l());
                 return;
             }
             if (bez != null)
@@ -600,7 +600,7 @@ namespace Janus.Windows.Ribbon
             }
             if (bem != null && bem.bqc(l()))
             {
-                ((JNSAS)bem).MoveLeft(l());
+                ((ILayoutNavigator)bem).MoveLeft(l());
                 return;
             }
             if (l() == null || l() is JNSAL)
@@ -634,7 +634,7 @@ namespace Janus.Windows.Ribbon
             }
             if (bem != null && bem.bqc(l()))
             {
-                ((JNSAS)bem).MoveRight(l());
+                ((ILayoutNavigator)bem).MoveRight(l());
                 return;
             }
             if (l() == null || l() is JNSAL)
@@ -666,7 +666,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bem != null)
                 {
-                    ((JNSAS)bem).MoveNext(null);
+                    ((ILayoutNavigator)bem).MoveNext(null);
                     return;
                 }
                 JNSAL tabElement = bek.a(SelectedTab);
@@ -679,7 +679,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (bem != null && bem.bqc(l()))
                 {
-                    ((JNSAS)bem).MoveNext(l());
+                    ((ILayoutNavigator)bem).MoveNext(l());
                     return;
                 }
                 if (l() is JNSAL)
@@ -701,7 +701,7 @@ namespace Janus.Windows.Ribbon
                         }
                         if (bem != null)
                         {
-                            ((JNSAS)bem).MoveNext(null);
+                            ((ILayoutNavigator)bem).MoveNext(null);
                         }
                     }
                 }
@@ -725,14 +725,14 @@ namespace Janus.Windows.Ribbon
             }
             if (bem != null && bem.bqc(l()))
             {
-                ((JNSAS)bem).MovePrevious(l());
+                ((ILayoutNavigator)bem).MovePrevious(l());
                 return;
             }
             if (l() is JNSAL)
             {
                 if (bem != null)
                 {
-                    ((JNSAS)bem).MovePrevious(null);
+                    ((ILayoutNavigator)bem).MovePrevious(null);
                     return;
                 }
                 if (bgo != null)
@@ -916,12 +916,12 @@ namespace Janus.Windows.Ribbon
                                 }
                                 return handled;
                             case Keys.F4:
-                                // F4 is consumed only when m() is true and l() is a JNSAM, which
+                                // F4 is consumed only when m() is true and l() is a IDropDownCommand, which
                                 // gets DropDown(true). Otherwise the case breaks out to the
                                 // shortcut lookup, so an F4 Shortcut can still fire.
-                                if (m() && l() is JNSAM)
+                                if (m() && l() is IDropDownCommand)
                                 {
-                                    ((JNSAM)l()).DropDown(true);
+                                    ((IDropDownCommand)l()).DropDown(true);
                                     return true;
                                 }
                                 break;
@@ -929,15 +929,15 @@ namespace Janus.Windows.Ribbon
                             case Keys.Space:
                                 // Enter and Space are consumed whenever m() is true, even when l()
                                 // is null or its command is disabled; in those cases nothing runs.
-                                // A JNSAM drops down, and a command that is a IMouseEventTarget gets
+                                // A IDropDownCommand drops down, and a command that is a IMouseEventTarget gets
                                 // InvokeOnClick. Other commands are ignored.
                                 if (m())
                                 {
                                     if (l() != null && (l().a() == null || l().a().Enabled))
                                     {
-                                        if (l() is JNSAM)
+                                        if (l() is IDropDownCommand)
                                         {
-                                            ((JNSAM)l()).DropDown(true);
+                                            ((IDropDownCommand)l()).DropDown(true);
                                         }
                                         else if (l().a() is IMouseEventTarget)
                                         {
@@ -1155,7 +1155,7 @@ namespace Janus.Windows.Ribbon
                 if (d().e() != null && d().e() is DropDownCommand)
                 {
                     DropDownCommand dropDown = d().e() as DropDownCommand;
-                    if (dropDown.a(reason))
+                    if (dropDown.ClosePopup(reason))
                     {
                         if (reason != CommandCloseReason.Keyboard)
                         {

@@ -13,7 +13,7 @@ namespace Janus.Windows.Ribbon
     /// <summary>
     /// Represents a Separator Command.
     /// </summary>
-    public class SeparatorCommand : CommandBase, IChildCommand, IInvalidatable
+    public class SeparatorCommand : CommandBase, IKeyTipProvider, IInvalidatable
     {
         /// <summary>
         /// Never null: InitializeFields sets it to "", and both the setter and Deserialize supply
@@ -87,12 +87,12 @@ namespace Janus.Windows.Ribbon
         /// <summary>
         /// A separator never takes a key tip, so it reports none and an empty key tip.
         /// </summary>
-        bool IChildCommand.HasKeyTip
+        bool IKeyTipProvider.HasKeyTip
         {
             get { return false; }
         }
 
-        string IChildCommand.KeyTip
+        string IKeyTipProvider.KeyTip
         {
             get { return ""; }
         }

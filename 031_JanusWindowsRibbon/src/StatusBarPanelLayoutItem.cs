@@ -19,7 +19,7 @@ namespace Janus.Windows.Ribbon
 
         private bool mustInitializeLayoutItems_;
 
-        internal IList<LayoutItem> layoutItems_;
+        internal IList<JNSW> layoutItems_;
 
         private RibbonStatusBar statusBar_ = null;
 
@@ -80,7 +80,7 @@ namespace Janus.Windows.Ribbon
             mustInitializeLayoutItems_ = true;
         }
 
-        internal LayoutItem CreateLayoutItem(CommandBase command)
+        internal JNSW CreateLayoutItem(CommandBase command)
         {
             switch (command.CommandType)
             {
@@ -110,13 +110,13 @@ namespace Janus.Windows.Ribbon
             {
                 statusBar_.Controls.Clear();
             }
-            layoutItems_ = new List<LayoutItem>();
+            layoutItems_ = new List<JNSW>();
 
             foreach (CommandBase command in commands_)
             {
                 if (command.Visible)
                 {
-                    LayoutItem layoutItem = CreateLayoutItem(command);
+                    JNSW layoutItem = CreateLayoutItem(command);
                     if (layoutItem != null)
                     {
                         layoutItems_.Add(layoutItem);
@@ -126,14 +126,14 @@ namespace Janus.Windows.Ribbon
 
             if (DesignerMouseIn)
             {
-                LayoutItem addCommandLayoutItem = new AddCommandLayoutItem(statusBar_, this);
+                JNSW addCommandLayoutItem = new AddCommandLayoutItem(statusBar_, this);
                 layoutItems_.Add(addCommandLayoutItem);
             }
 
             mustInitializeLayoutItems_ = false;
         }
 
-        internal int CalculateLayoutWidth(Graphics g, ToolbarTextRenderer textRenderer, Font font)
+        internal int CalculateLayoutWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             if (mustInitializeLayoutItems_)
             {
@@ -145,7 +145,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                LayoutItem layoutItem = layoutItems_[i];
+                JNSW layoutItem = layoutItems_[i];
 
                 layoutItem.CalculateFullItemWidth(g, textRenderer, font);
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                LayoutItem layoutItem = layoutItems_[i];
+                JNSW layoutItem = layoutItems_[i];
 
                 count += layoutItem.itemWidth;
 
@@ -208,7 +208,7 @@ namespace Janus.Windows.Ribbon
             return count;
         }
 
-        internal void ComputeLayout(Graphics g, ToolbarTextRenderer textRenderer, Rectangle bounds)
+        internal void ComputeLayout(Graphics g, JNSDL textRenderer, Rectangle bounds)
         {
             panelBounds_ = bounds;
             int x = bounds.X;
@@ -223,7 +223,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                LayoutItem layoutItem = layoutItems_[i];
+                JNSW layoutItem = layoutItems_[i];
 
                 if (x + layoutItem.itemWidth > bounds.Right || x < 0)
                 {
@@ -263,11 +263,11 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal LayoutItem GetLayoutItemFromPoint(int x, int y)
+        internal JNSW GetLayoutItemFromPoint(int x, int y)
         {
             if (layoutItems_ != null)
             {
-                foreach (LayoutItem layoutItem in layoutItems_)
+                foreach (JNSW layoutItem in layoutItems_)
                 {
                     if (layoutItem.visible_ && layoutItem.itemBounds.Contains(x, y))
                     {
@@ -280,7 +280,7 @@ namespace Janus.Windows.Ribbon
 
         internal CommandBase GetCommandFromPoint(int x, int y)
         {
-            LayoutItem itemPoint = GetLayoutItemFromPoint(x, y);
+            JNSW itemPoint = GetLayoutItemFromPoint(x, y);
 
             if (itemPoint != null)
             {
@@ -290,11 +290,11 @@ namespace Janus.Windows.Ribbon
             return null;
         }
 
-        internal LayoutItem GetLayoutItemFromCommand(CommandBase command)
+        internal JNSW GetLayoutItemFromCommand(CommandBase command)
         {
             if (layoutItems_ != null)
             {
-                foreach (LayoutItem layoutItem in layoutItems_)
+                foreach (JNSW layoutItem in layoutItems_)
                 {
                     if (layoutItem.command_ == command)
                     {
@@ -311,7 +311,7 @@ namespace Janus.Windows.Ribbon
             {
                 mouseDown_ = false;
 
-                LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+                JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
                 if (layoutItem != null)
                 {
                     layoutItem.OnMouseUp(e);
@@ -325,7 +325,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnWmMouseDown(MouseEventArgs e)
         {
-            LayoutItem layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
+            JNSW layoutItem = GetLayoutItemFromPoint(e.X, e.Y);
             if (layoutItem != null)
             {
                 mouseDown_ = true;
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
 
         internal bool OnMouseMove(MouseEventArgs e)
         {
-            LayoutItem layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
+            JNSW layoutItemMouseIn = GetLayoutItemFromPoint(e.X, e.Y);
 
             if (layoutItemMouseIn != null)
             {
@@ -355,7 +355,7 @@ namespace Janus.Windows.Ribbon
         }
 
 
-        internal void Draw(Graphics g, ToolbarTextRenderer textRenderer, StatusBarColorScheme colorScheme,
+        internal void Draw(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
                                   Font font, Rectangle clipBounds)
         {
             if (panelBounds_.Width <= 0 || panelBounds_.Height <= 0)
@@ -371,7 +371,7 @@ namespace Janus.Windows.Ribbon
 
             for (int i = 0; i < layoutItems_.Count; i++)
             {
-                LayoutItem layoutItem = layoutItems_[i];
+                JNSW layoutItem = layoutItems_[i];
 
                 if (layoutItem.visible_)
                 {
@@ -402,7 +402,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawSizeGrip(Graphics g, StatusBarColorScheme colorScheme)
+        private void DrawSizeGrip(Graphics g, JNSDF colorScheme)
         {
             System.Drawing.Brush darkBrush = null;
             System.Drawing.Brush lightBrush = null;
@@ -460,7 +460,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        private void DrawPanelSeparator(Graphics g, int x, StatusBarColorScheme colorScheme)
+        private void DrawPanelSeparator(Graphics g, int x, JNSDF colorScheme)
         {
             if (panelBounds_.Height < 3)
             {
@@ -601,7 +601,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackground(Graphics g, StatusBarColorScheme colorScheme, Rectangle bounds)
+        internal void DrawBackground(Graphics g, JNSDF colorScheme, Rectangle bounds)
         {
             try
             {
@@ -626,7 +626,7 @@ namespace Janus.Windows.Ribbon
             }
         }
 
-        internal void DrawBackgroundGradient(Graphics g, StatusBarColorScheme colorScheme, Rectangle bounds)
+        internal void DrawBackgroundGradient(Graphics g, JNSDF colorScheme, Rectangle bounds)
         {
             if (VisualStyle == VisualStyle.Office2007)
             {

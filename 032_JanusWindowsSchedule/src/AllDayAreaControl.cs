@@ -61,7 +61,7 @@ namespace Janus.Windows.Schedule
 			SetStyle(ControlStyles.UserPaint, true);
 			SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 			SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
-			this.BackColor = this.schedule.s();
+			this.BackColor = this.schedule._WindowColor;
 		}
 
 		protected override void OnDoubleClick(EventArgs e)
@@ -81,7 +81,7 @@ namespace Janus.Windows.Schedule
             Point point = new Point(e.X, e.Y);
 			// The hot header is tracked only when headers are drawn unthemed in Normal style, or
 			// in PopUp or FlatBorderless style.
-			if ((!schedule.a(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Regular) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
+			if ((!schedule.IsThemedAreaUsed(ThemedArea.Headers) && schedule.HeaderAppearance == Appearance.Regular) || (schedule.HeaderAppearance == Appearance.PopUp || schedule.HeaderAppearance == Appearance.FlatBorderless))
 			{
 				StorageInfo dayHeader = GetDayHeader(point);
 				this.SetHotHeader(dayHeader);
@@ -200,7 +200,7 @@ namespace Janus.Windows.Schedule
             }
             if (formatStyle != null)
             {
-                Brush brush = formatStyle.a(rectangle);
+                Brush brush = formatStyle.GetBackBrush(rectangle);
                 if (brush != null)
                 {
                     g.FillRectangle(brush, rectangle);
@@ -236,9 +236,9 @@ namespace Janus.Windows.Schedule
                 left += this.rowHeight;
                 right -= this.rowHeight;
             }
-            VisualStyle visualStyle = schedule.a(ScheduleArea.AllDayArea);
+            VisualStyle visualStyle = schedule.GetAreaVisualStyle(ScheduleArea.AllDayArea);
             Pen separatorPen = null;
-            if (ScheduleUtility.IsOfficeStyle(visualStyle) && this.schedule.a(ThemedArea.Headers))
+            if (ScheduleUtility.IsOfficeStyle(visualStyle) && this.schedule.IsThemedAreaUsed(ThemedArea.Headers))
             {
                 separatorPen = new Pen(JNSY.a(schedule.VisualStyle));
             }
@@ -611,7 +611,7 @@ namespace Janus.Windows.Schedule
 				this.verticalScrollBar.Bounds = bounds;
 			}
 			this.verticalScrollBar.a(schedule.VisualStyle);
-			this.verticalScrollBar.amg = schedule.ScrollBarStyle;
+			this.verticalScrollBar.BarStyle = schedule.ScrollBarStyle;
 			this.verticalScrollBar.a(schedule.Office2007ColorScheme);
 			this.verticalScrollBar.a(schedule.Office2007CustomColor);
 		}
@@ -1036,7 +1036,7 @@ namespace Janus.Windows.Schedule
         {
             System.Drawing.Rectangle clipBounds = System.Drawing.Rectangle.Intersect(this.ClientRectangle, r);
 
-            Brush brush = new SolidBrush(this.schedule.s());
+            Brush brush = new SolidBrush(this.schedule._WindowColor);
             g.FillRectangle(brush, clipBounds);
             brush.Dispose();
 
@@ -1063,9 +1063,9 @@ namespace Janus.Windows.Schedule
             // The strip is made as tall as this control plus the schedule, so a gradient lines up
             // with the navigator drawn in the schedule body.
             navigatorBounds.Height = this.ClientRectangle.Height + this.schedule.ClientRectangle.Height;
-            if (!this.schedule.a(ThemedArea.TimeNavigator))
+            if (!this.schedule.IsThemedAreaUsed(ThemedArea.TimeNavigator))
             {
-                brush = navigatorStyle.a(navigatorBounds);
+                brush = navigatorStyle.GetBackBrush(navigatorBounds);
                 if (brush != null)
                 {
                     g.FillRectangle(brush, navigatorBounds);
@@ -1076,7 +1076,7 @@ namespace Janus.Windows.Schedule
                 this.schedule.a(g, navigatorBounds);
             }
 
-            if (!this.schedule.a(ThemedArea.AllDayArea))
+            if (!this.schedule.IsThemedAreaUsed(ThemedArea.AllDayArea))
             {
                 ScheduleFormatStyle allDayStyle = new ScheduleFormatStyle(this.schedule.AllDayAreaBackgroundStyle);
                 Rectangle brushBounds = allDayBounds;
@@ -1085,18 +1085,18 @@ namespace Janus.Windows.Schedule
                 // edges fall outside the filled rectangle.
                 brushBounds.Inflate(1, 0);
 
-                brush = allDayStyle.a(brushBounds);
+                brush = allDayStyle.GetBackBrush(brushBounds);
                 if (brush != null)
                 {
                     g.FillRectangle(brush, allDayBounds);
                 }
-                allDayStyle.bfp();
+                allDayStyle.DisposeResources();
             }
             else
             {
                 this.schedule.b(g, allDayBounds);
             }
-            navigatorStyle.bfp();
+            navigatorStyle.DisposeResources();
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -1481,7 +1481,7 @@ namespace Janus.Windows.Schedule
                 {
                     this.UpdateButtonStates(pt, true, false);
                 }
-                if (this.schedule.a(ThemedArea.Headers))
+                if (this.schedule.IsThemedAreaUsed(ThemedArea.Headers))
                 {
                     this.UpdateButtonStates(pt, true, false);
                 }
@@ -1520,7 +1520,7 @@ namespace Janus.Windows.Schedule
 			if (buttonBackgroundBrush == null)
 			{
 				ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.AllDayAreaBackgroundStyle);
-				this.buttonBackgroundBrush = formatStyle.a(rectangle);
+				this.buttonBackgroundBrush = formatStyle.GetBackBrush(rectangle);
 			}
             return this.buttonBackgroundBrush;
         }
@@ -1530,7 +1530,7 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.HeadersFormatStyle);
             // A new brush is created on every call. The previous one is overwritten without being
             // disposed.
-            headerBackgroundBrush = formatStyle.a(rectangle);
+            headerBackgroundBrush = formatStyle.GetBackBrush(rectangle);
             return headerBackgroundBrush;
         }
 
@@ -1551,7 +1551,7 @@ namespace Janus.Windows.Schedule
                 return;
             }
 
-            if (!this.schedule.a(ThemedArea.Headers))
+            if (!this.schedule.IsThemedAreaUsed(ThemedArea.Headers))
             {
                 Color backColor = Color.Empty;
                 ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.schedule.HeadersFormatStyle);
@@ -1562,13 +1562,13 @@ namespace Janus.Windows.Schedule
                 r1.X = this.GetLeftDayPanelWidth();
                 r1.Height = rectangle.Height;
 
-                Brush brush = formatStyle.a(r1);
+                Brush brush = formatStyle.GetBackBrush(r1);
                 backColor = formatStyle.BackColor;
                 Color arrowColor = formatStyle.ForeColor;
 
                 if (arrowColor == Color.Empty)
                 {
-                    arrowColor = this.schedule.r();
+                    arrowColor = this.schedule._ControlTextColor;
                 }
                 // In Normal style the button grows by one pixel to overlap the header borders. It
                 // is then pulled back at the control edges so it stays inside.
@@ -1604,7 +1604,7 @@ namespace Janus.Windows.Schedule
                     false,
                     true,
                     this.schedule.HeaderAppearance);
-                formatStyle.bfp();
+                formatStyle.DisposeResources();
                 this.scrollBarStyle.j();
                 return;
             }

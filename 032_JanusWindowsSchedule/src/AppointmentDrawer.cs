@@ -507,7 +507,7 @@ namespace Janus.Windows.Schedule
             // Only a move drag that the schedule itself started (gz is set around the drag call in
             // OnMouseMove) sets an effect. With the Control key alone held and gy set, it becomes
             // a copy.
-            if (schedule.gz && schedule.ls == DragType.Move)
+            if (schedule.gz && schedule.dragType == DragType.Move)
             {
                 if (schedule.gy && System.Windows.Forms.Control.ModifierKeys == Keys.Control)
                 {
@@ -757,20 +757,20 @@ namespace Janus.Windows.Schedule
                         {
                             if (condition.AllowMerge)
                             {
-                                mergedStyle = mergedStyle.a(condition.FormatStyle);
+                                mergedStyle = mergedStyle.Override(condition.FormatStyle);
                             }
                             else
                             {
-                                mergedStyle = formatStyle.a(condition.FormatStyle);
+                                mergedStyle = formatStyle.Override(condition.FormatStyle);
                             }
                         }
                     }
                     formatStyle = mergedStyle;
                     // The appointment's own style is applied after all conditions, so it overrides
                     // them.
-                    if (!appointment.FormatStyle.b())
+                    if (!appointment.FormatStyle.IsDefault())
                     {
-                        formatStyle = formatStyle.a(appointment.FormatStyle);
+                        formatStyle = formatStyle.Override(appointment.FormatStyle);
                     }
                     // These colours are taken before the selection style is applied, so they keep
                     // the unselected colours.
@@ -783,11 +783,11 @@ namespace Janus.Windows.Schedule
                     {
                         if (schedule.ContainsFocus)
                         {
-                            formatStyle = formatStyle.a(schedule.SelectedFormatStyle);
+                            formatStyle = formatStyle.Override(schedule.SelectedFormatStyle);
                         }
                         else
                         {
-                            formatStyle = formatStyle.a(schedule.SelectedInactiveFormatStyle);
+                            formatStyle = formatStyle.Override(schedule.SelectedInactiveFormatStyle);
                         }
                     }
                 }
@@ -968,7 +968,7 @@ namespace Janus.Windows.Schedule
             else
             {
                 // Width 0 measures the text unwrapped, so the result is its single-line width.
-                int textWidth = renderer.a(g, text, FormatStyle.bfo(TextFont), 0).ToSize().Width;
+                int textWidth = renderer.a(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
                 if (textWidth > textBounds.Width)
                 {
                     textTruncated = true;
@@ -982,7 +982,7 @@ namespace Janus.Windows.Schedule
             {
                 renderer.b(StringAlignment.Center);
                 renderer.a(StringTrimming.EllipsisCharacter);
-                renderer.a(g, text, textBounds, FormatStyle.bfo(TextFont), FormatStyle.a(schedule.r()));
+                renderer.a(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
             // The renderer is released before the clip is restored. The clip is only replaced when
             // images were drawn.
@@ -997,7 +997,7 @@ namespace Janus.Windows.Schedule
 
         private void DrawBar(Graphics g, bool drawContent, Rectangle bounds)
         {
-            Brush brush = FormatStyle.a(bounds);
+            Brush brush = FormatStyle.GetBackBrush(bounds);
             if (brush != null)
             {
                 g.FillRectangle(brush, bounds);
@@ -1063,7 +1063,7 @@ namespace Janus.Windows.Schedule
                     Brush brush = new SolidBrush(schedule.aM().v);
                     try
                     {
-                        renderer.a(g, schedule.NewAppointmentText, bounds, FormatStyle.bfo(TextFont), brush);
+                        renderer.a(g, schedule.NewAppointmentText, bounds, FormatStyle.ResolveFont(TextFont), brush);
                     }
                     finally
                     {
@@ -1215,7 +1215,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                int textWidth = renderer.a(g, text, FormatStyle.bfo(TextFont), 0).ToSize().Width;
+                int textWidth = renderer.a(g, text, FormatStyle.ResolveFont(TextFont), 0).ToSize().Width;
                 if (textWidth > textBounds.Width)
                 {
                     textTruncated = true;
@@ -1228,7 +1228,7 @@ namespace Janus.Windows.Schedule
             if (text.Length > 0 && textBounds.Width > 0)
             {
                 renderer.a(StringTrimming.EllipsisCharacter);
-                renderer.a(g, text, textBounds, FormatStyle.bfo(TextFont), FormatStyle.a(schedule.r()));
+                renderer.a(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
             renderer.bdi();
             if (clipRegion != null)
@@ -1354,7 +1354,7 @@ namespace Janus.Windows.Schedule
             // it does not show behind the editor.
             if (state == AppointmentState.Normal || !schedule.qo)
             {
-                Font font = FormatStyle.bfo(TextFont);
+                Font font = FormatStyle.ResolveFont(TextFont);
                 // The extra 2 px vertical inset is used only if the row still leaves more than 4
                 // px beyond the font height.
                 if (RowHeight - 4 > font.Height)
@@ -1383,7 +1383,7 @@ namespace Janus.Windows.Schedule
                 {
                     text = Appointment.Text;
                 }
-                DrawText(g, text, textBounds, FormatStyle.bfo(TextFont), FormatStyle.a(schedule.r()),
+                DrawText(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor),
                          ShouldShowTimeHint());
             }
             if (clipRegion != null)
@@ -1519,7 +1519,7 @@ namespace Janus.Windows.Schedule
             // The visible limit is the first visible time plus the visible row count times the
             // minute interval.
             limit =
-                limit.Add(new TimeSpan(0, (int) ((ScrollableBase) schedule).o().g() * schedule.MinuteInterval, 0));
+                limit.Add(new TimeSpan(0, (int) ((ScrollableBase) schedule).VertScrollBar.g() * schedule.MinuteInterval, 0));
             return visibleEnd > limit;
         }
 
@@ -2111,7 +2111,7 @@ namespace Janus.Windows.Schedule
                     g.FillRectangle(brush, outerInner);
                 }
             }
-            else if (JNSAT.a(schedule.a(ScheduleArea.AppointmetsBorder)))
+            else if (JNSAT.a(schedule.GetAreaVisualStyle(ScheduleArea.AppointmetsBorder)))
             {
                 Rectangle shadowBounds = new Rectangle(bounds.Left + 5, bounds.Y, bounds.Width, bounds.Height);
                 DrawShadow(g, shadowBounds);
@@ -2123,7 +2123,7 @@ namespace Janus.Windows.Schedule
             g.DrawRectangle(borderPen, contentBounds.Left, contentBounds.Top, contentBounds.Width - 1, contentBounds.Height - 1);
             Rectangle contentInner = contentBounds;
             contentInner.Inflate(-1, -1);
-            Brush brush2 = FormatStyle.a(contentInner);
+            Brush brush2 = FormatStyle.GetBackBrush(contentInner);
             if (brush2 != null)
             {
                 g.FillRectangle(brush2, contentInner);
@@ -2166,7 +2166,7 @@ namespace Janus.Windows.Schedule
                 {
                     text = Appointment.Text;
                 }
-                DrawText(g, text, textBounds, FormatStyle.bfo(TextFont), FormatStyle.a(schedule.r()), ShouldShowTimeHint());
+                DrawText(g, text, textBounds, FormatStyle.ResolveFont(TextFont), FormatStyle.GetForeColor(schedule._ControlTextColor), ShouldShowTimeHint());
             }
             if (clipRegion != null)
             {
@@ -2188,7 +2188,7 @@ namespace Janus.Windows.Schedule
                 ScheduleFormatStyle style = new ScheduleFormatStyle(schedule.SelectedFormatStyle);
                 style.BackColor = color;
                 style.BackgroundGradientMode = BackgroundGradientMode.Solid;
-                borderBrush = style.a(Rectangle.Empty);
+                borderBrush = style.GetBackBrush(Rectangle.Empty);
             }
             return borderBrush;
         }
@@ -2198,9 +2198,9 @@ namespace Janus.Windows.Schedule
             if (timeBarBrush == null)
             {
                 ScheduleFormatStyle style = new ScheduleFormatStyle(schedule.SelectedFormatStyle);
-                style.BackColor = schedule.s();
+                style.BackColor = schedule._WindowColor;
                 style.BackgroundGradientMode = BackgroundGradientMode.Solid;
-                timeBarBrush = style.a(Rectangle.Empty);
+                timeBarBrush = style.GetBackBrush(Rectangle.Empty);
             }
             return timeBarBrush;
         }
@@ -2219,7 +2219,7 @@ namespace Janus.Windows.Schedule
             }
             if (formatStyle != null)
             {
-                formatStyle.bfp();
+                formatStyle.DisposeResources();
                 formatStyle = null;
             }
         }
@@ -2273,7 +2273,7 @@ namespace Janus.Windows.Schedule
 
         public void OnMouseLeave(EventArgs e)
         {
-            schedule.a((Cursor) null);
+            schedule.SetCursor((Cursor) null);
             HideToolTip();
         }
 
@@ -2327,10 +2327,10 @@ namespace Janus.Windows.Schedule
                     if (infoTip == null)
                     {
                         infoTip = new JNSAH();
-                        if (((ScrollableBase) schedule).f() != null)
+                        if (((ScrollableBase) schedule).GetActiveColorScheme() != null)
                         {
-                            infoTip.b(((ScrollableBase) schedule).f().InfoColor);
-                            infoTip.a(((ScrollableBase) schedule).f().InfoTextColor);
+                            infoTip.b(((ScrollableBase) schedule).GetActiveColorScheme().InfoColor);
+                            infoTip.a(((ScrollableBase) schedule).GetActiveColorScheme().InfoTextColor);
                         }
                         string text = "";
                         if (Appointment.Prefix != "")
@@ -2471,7 +2471,7 @@ namespace Janus.Windows.Schedule
                     allowEditOnClick = false;
                     if ((allowDrag & AllowAppointmentDrag.Move) != AllowAppointmentDrag.None)
                     {
-                        schedule.a((Cursor) null);
+                        schedule.SetCursor((Cursor) null);
                         dragType = DragType.Move;
                     }
                 }
@@ -2483,7 +2483,7 @@ namespace Janus.Windows.Schedule
                         // type changes.
                         if (schedule.a(appointment, AppointmentDragType.EndTimeChange))
                         {
-                            schedule.a(Cursors.SizeNS);
+                            schedule.SetCursor(Cursors.SizeNS);
                             dragType = DragType.ResizeRight;
                         }
                     }
@@ -2493,13 +2493,13 @@ namespace Janus.Windows.Schedule
                         {
                             if (schedule.a(appointment, AppointmentDragType.StartTimeChange))
                             {
-                                schedule.a(Cursors.SizeNS);
+                                schedule.SetCursor(Cursors.SizeNS);
                                 dragType = DragType.ResizeLeft;
                             }
                         }
                         else
                         {
-                            schedule.a((Cursor) null);
+                            schedule.SetCursor((Cursor) null);
                             dragType = DragType.Move;
                         }
                     }
@@ -2511,7 +2511,7 @@ namespace Janus.Windows.Schedule
                 if (e.X <= Bounds.Left + 5 && showStart && (allowDrag & AllowAppointmentDrag.Resize) != AllowAppointmentDrag.None)
                 {
                     dragType = DragType.ResizeLeft;
-                    schedule.a(Cursors.SizeWE);
+                    schedule.SetCursor(Cursors.SizeWE);
                 }
                 else
                 {
@@ -2521,7 +2521,7 @@ namespace Janus.Windows.Schedule
                         (allowDrag & AllowAppointmentDrag.Resize) != AllowAppointmentDrag.None)
                     {
                         dragType = DragType.ResizeRight;
-                        schedule.a(Cursors.SizeWE);
+                        schedule.SetCursor(Cursors.SizeWE);
                     }
                     else
                     {
@@ -2529,20 +2529,20 @@ namespace Janus.Windows.Schedule
                         {
                             if ((allowDrag & AllowAppointmentDrag.Move) != AllowAppointmentDrag.None)
                             {
-                                schedule.a(Cursors.SizeAll);
+                                schedule.SetCursor(Cursors.SizeAll);
                                 dragType = DragType.Move;
                             }
                         }
                         else
                         {
                             dragType = DragType.Move;
-                            schedule.a((Cursor) null);
+                            schedule.SetCursor((Cursor) null);
                         }
                     }
                 }
             }
             // The schedule reads this in OnDragOver to tell a move from a resize.
-            schedule.ls = dragType;
+            schedule.dragType = dragType;
         }
 
         public void OnMouseDown(MouseEventArgs e)
@@ -2596,7 +2596,7 @@ namespace Janus.Windows.Schedule
                 startText = appointment.startTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
                 text = startText + global::a.bck("ᒉ") + appointment.endTime.ToString(global::a.bck("ᓝ"), System.Windows.Forms.Application.CurrentCulture);
             }
-            Font font = FormatStyle.bfo(TextFont);
+            Font font = FormatStyle.ResolveFont(TextFont);
             int textWidth;
             SizeF size = renderer.a(g, text, font, 0);
             textWidth = (int) size.Width;
@@ -2604,14 +2604,14 @@ namespace Janus.Windows.Schedule
             // start alone, otherwise neither, and the bounds are not narrowed.
             if (Bounds.Width - textWidth >= 50)
             {
-                renderer.a(g, text, bounds, font, FormatStyle.a(schedule.r()));
+                renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
             }
             else
             {
                 textWidth = (int) renderer.a(g, startText, font, 0).Width;
                 if (Bounds.Width - textWidth >= 50)
                 {
-                    renderer.a(g, startText, bounds, font, FormatStyle.a(schedule.r()));
+                    renderer.a(g, startText, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                 }
                 else
                 {
@@ -2645,12 +2645,12 @@ namespace Janus.Windows.Schedule
             {
                 text = FormatTime(appointment.StartTime);
                 text2 = text + global::a.bck("ᒖ") + FormatTime(appointment.EndTime);
-                Font font = FormatStyle.bfo(TextFont);
+                Font font = FormatStyle.ResolveFont(TextFont);
                 SizeF size = renderer.a(g, text2, font, 0);
                 textWidth = (int) size.Width;
                 if (Bounds.Width - textWidth >= 50)
                 {
-                    renderer.a(g, text2, bounds, font, FormatStyle.a(schedule.r()));
+                    renderer.a(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                 }
                 else
                 {
@@ -2658,7 +2658,7 @@ namespace Janus.Windows.Schedule
                     textWidth = (int) startSize.Width;
                     if (Bounds.Width - textWidth >= 50)
                     {
-                        renderer.a(g, text, bounds, font, FormatStyle.a(schedule.r()));
+                        renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                     }
                     else
                     {
@@ -2695,7 +2695,7 @@ namespace Janus.Windows.Schedule
                 {
                     text2 = schedule.ToText + global::a.bck("ᒉ") + appointment.EndTime.ToString(global::a.bck("ᒶᒶᒶᒉᓍᓍ"));
                 }
-                Font font = FormatStyle.bfo(TextFont);
+                Font font = FormatStyle.ResolveFont(TextFont);
                 int startWidth = 0;
                 int endWidth = 0;
                 if (text.Length > 0)
@@ -2711,9 +2711,9 @@ namespace Janus.Windows.Schedule
                 // drawn and the bounds stay whole.
                 if (Bounds.Width - startWidth - endWidth >= 50)
                 {
-                    renderer.a(g, text, bounds, font, FormatStyle.a(schedule.r()));
+                    renderer.a(g, text, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                     renderer.a(StringAlignment.Far);
-                    renderer.a(g, text2, bounds, font, FormatStyle.a(schedule.r()));
+                    renderer.a(g, text2, bounds, font, FormatStyle.GetForeColor(schedule._ControlTextColor));
                     renderer.a(StringAlignment.Near);
                     bounds.X += startWidth;
                     bounds.Width -= endWidth + startWidth;

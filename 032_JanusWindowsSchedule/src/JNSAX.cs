@@ -41,7 +41,7 @@ namespace Janus.Windows.Schedule {
 		/// Adds an appointment to the list of Appointments
 		/// </summary>
 		/// <param name="app">The Appointment that you wish to add</param>
-		public void Add(JNSAC app) {
+		public void Add(DayAppointments app) {
 			// No check for duplicates, so the same appointment can be added more than once.
 			appointments.Add(app);
 		}
@@ -50,7 +50,7 @@ namespace Janus.Windows.Schedule {
 		/// removes an appointment from the Appointment list.
 		/// </summary>
 		/// <param name="app">The Appointment to remove from the collection</param>
-		public void Remove(JNSAC app) {
+		public void Remove(DayAppointments app) {
 			// Removes only the first matching entry; an appointment that is not in the list is
 			// ignored without error.
 			appointments.Remove(app);
@@ -63,12 +63,12 @@ namespace Janus.Windows.Schedule {
 		/// Search for appointments by start date.
 		/// </summary>
 		[System.Runtime.CompilerServices.IndexerName("Item")]
-		public JNSAC this[DateTime st] {
+		public DayAppointments this[DateTime st] {
 			get {
 				// Returns the first appointment whose start equals st exactly, ticks included;
 				// null when none match.
-				foreach(JNSAC appointment in appointments) {
-					if(appointment.StartTime==st)
+				foreach(DayAppointments appointment in appointments) {
+					if(appointment.Date==st)
 						return appointment;
 				}
 				return null;
@@ -78,13 +78,13 @@ namespace Janus.Windows.Schedule {
 		/// search for the appointments by date and owner.
 		/// </summary>
 		[System.Runtime.CompilerServices.IndexerName("Item")]
-		public JNSAC this[DateTime st, ScheduleAppointmentOwner so] {
+		public DayAppointments this[DateTime st, ScheduleAppointmentOwner so] {
 			get {
-				foreach(JNSAC appointment in appointments) {
+				foreach(DayAppointments appointment in appointments) {
 					// The == test catches the same reference, and Equals catches an equal owner
 					// that is a different object. A null Owner gets past == only when so is also
 					// null; otherwise Equals throws.
-					if(appointment.StartTime==st && (appointment.Owner==so || appointment.Owner.Equals(so))) {
+					if(appointment.Date==st && (appointment.Owner==so || appointment.Owner.Equals(so))) {
 						return appointment;
 					}
 				}

@@ -41,10 +41,10 @@ namespace Janus.Windows.Schedule
                   }
                   // This opens the "Menu" theme handle, reads the OLE color at index 13 and closes
                   // the handle before comparing, so no return path leaks the handle.
-                  IntPtr hTheme = JNSAP.a(IntPtr.Zero, "Menu");
-                  int num = JNSAP.bdr(hTheme, 13);
+                  IntPtr hTheme = NativeMethods.OpenThemeData(IntPtr.Zero, "Menu");
+                  int num = NativeMethods.GetThemeSysColor(hTheme, 13);
                   Color color = ColorTranslator.FromOle(num);
-                  JNSAP.a(ref hTheme);
+                  NativeMethods.CloseThemeData(ref hTheme);
                   hTheme = IntPtr.Zero;
                   if (((color.R == 0x31) && (color.G == 0x6a)) && (color.B == 0xc5))
                   {
@@ -82,13 +82,13 @@ namespace Janus.Windows.Schedule
               {
                   return false;
               }
-              IntPtr hdc = JNSAP.a(IntPtr.Zero);
+              IntPtr hdc = NativeMethods.GetDC(IntPtr.Zero);
               // This reads the value at index 12 from the screen device context; values below 0x10
               // report no support.
-              IntPtr ptr2 = JNSAP.a(hdc, 12);
+              IntPtr ptr2 = NativeMethods.GetDeviceCaps(hdc, 12);
               int num = ptr2.ToInt32();
               // The device context is released before the value is compared.
-              JNSAP.a(IntPtr.Zero, hdc);
+              NativeMethods.ReleaseDC(IntPtr.Zero, hdc);
               if (num < 0x10)
               {
                   return false;

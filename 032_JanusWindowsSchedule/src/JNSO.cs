@@ -135,7 +135,7 @@ namespace Janus.Windows.Schedule
         internal void CloseDropDown(bool accept)
         {
             base.Visible = false;
-            JNSAP.bdt(base.Handle, this.previousParent);
+            NativeMethods.SetParent(base.Handle, this.previousParent);
             this.timer.Enabled = false;
             ScheduleUtility.SetCapture(this, false);
             this.isDroppedDown = false;
@@ -156,10 +156,10 @@ namespace Janus.Windows.Schedule
             itemSize.Height = (itemSize.Height * 7) + 2;
             base.Size = itemSize;
             this.firstMonth = date.AddMonths(-3);
-            this.previousParent = JNSAP.bdt(base.Handle, IntPtr.Zero);
+            this.previousParent = NativeMethods.SetParent(base.Handle, IntPtr.Zero);
             // The -1 handle is HWND_TOPMOST. Flags 0x43 are SWP_NOSIZE|SWP_NOMOVE|SWP_SHOWWINDOW,
             // so the popup is only raised and shown.
-            JNSAP.a(base.Handle, (IntPtr) (-1), 0, 0, 0, 0, 0x43);
+            NativeMethods.SetWindowPos(base.Handle, (IntPtr) (-1), 0, 0, 0, 0, 0x43);
             base.Location = location;
             ScheduleUtility.SetCapture(this, true);
         }
@@ -179,12 +179,12 @@ namespace Janus.Windows.Schedule
                 // Matching is by month and year only; the day in the selected value is ignored.
                 if ((this.selectedValue != null) && (c.Month == ((DateTime) this.selectedValue).Month) && (c.Year == ((DateTime) this.selectedValue).Year))
                 {
-                    Brush brush2 = this.formatStyle.a(rectangle1);
+                    Brush brush2 = this.formatStyle.GetBackBrush(rectangle1);
                     if (brush2 != null)
                     {
                         e.Graphics.FillRectangle(brush2, rectangle1);
                     }
-                    originalString.a(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.formatStyle.a(SystemColors.HighlightText));
+                    originalString.a(e.Graphics, c.ToString(this.Format, Application.CurrentCulture), rectangle1, this.Font, this.formatStyle.GetForeColor(SystemColors.HighlightText));
                 }
                 else
                 {

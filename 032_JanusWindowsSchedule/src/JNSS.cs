@@ -22,6 +22,8 @@ namespace Janus.Windows.Schedule
         private String text;
         private bool focused;
         private bool trailing;
+        // false for the days of the adjacent months when they are not shown
+        private bool visible = true;
         private ScheduleFormatStyle formatStyle;
 
         #endregion
@@ -76,6 +78,12 @@ namespace Janus.Windows.Schedule
         {
             get { return this.trailing; }
             set { this.trailing = value; }
+        }
+
+        internal bool Visible
+        {
+            get { return this.visible; }
+            set { this.visible = value; }
         }
 
         public ScheduleFormatStyle FormatStyle

@@ -158,8 +158,8 @@ namespace Janus.Windows.Schedule
                 if (time >= scheduleHourRange.StartTime && time < scheduleHourRange.EndTime)
                 {
                     if (alternating)
-                        return stylesFromDefinition.a(scheduleHourRange.AlternatingFormatStyle);
-                    return stylesFromDefinition.a(scheduleHourRange.FormatStyle);
+                        return stylesFromDefinition.Override(scheduleHourRange.AlternatingFormatStyle);
+                    return stylesFromDefinition.Override(scheduleHourRange.FormatStyle);
                 }
             }
             return (ScheduleFormatStyle)null;
@@ -321,7 +321,7 @@ namespace Janus.Windows.Schedule
             // A loaded style is relinked to this range so its later changes reach
             // InvalidateFormatStyleLayout and redraw the owner.
             if (this.formatStyle != null)
-                this.formatStyle.azz = (IFormatStyleOwner)this;
+                this.formatStyle.owner = (IFormatStyleOwner)this;
             PropertyValue propertyValue = info[global::a.bck("ᒻᓎᓌᓞᓛᓛᓎᓗᓌᓎᒹᓊᓝᓝᓎᓛᓗ")];
             if (propertyValue != null)
             {
@@ -337,7 +337,7 @@ namespace Janus.Windows.Schedule
                 this.RecurrencePattern = (WorkingHourRecurrencePattern)null;
             this.alternatingFormatStyle = (ScheduleFormatStyle)JanusLayoutReader.GetPropertyValue(info, global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), typeof(ScheduleFormatStyle), (object)null);
             if (this.alternatingFormatStyle != null)
-                this.alternatingFormatStyle.azz = (IFormatStyleOwner)this;
+                this.alternatingFormatStyle.owner = (IFormatStyleOwner)this;
             // Each default passed here matches the value Serialize omits, so a value left out on
             // save comes back unchanged on load.
             this.dayOfWeek = (ScheduleDayOfWeek)JanusLayoutReader.GetPropertyValue(info, global::a.bck("ᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), (object)ScheduleDayOfWeek.Monday);
@@ -379,9 +379,9 @@ namespace Janus.Windows.Schedule
                 info.AddValue(global::a.bck("ᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), (object)this.dayOfWeek);
             // A style whose check b() is true is not written; Deserialize then leaves that style
             // null.
-            if (this.formatStyle != null && !this.formatStyle.b())
+            if (this.formatStyle != null && !this.formatStyle.IsDefault())
                 info.AddValue(global::a.bck("ᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.formatStyle);
-            if (this.alternatingFormatStyle != null && !this.alternatingFormatStyle.b())
+            if (this.alternatingFormatStyle != null && !this.alternatingFormatStyle.IsDefault())
                 info.AddValue(global::a.bck("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), (object)this.alternatingFormatStyle);
             if (this.ShouldSerializeStartTime())
                 info.AddValue(global::a.bck("ᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), (object)this.startTime);
@@ -493,15 +493,15 @@ namespace Janus.Windows.Schedule
             // changes invalidate this range's owner.
             if (this.alternatingFormatStyle != null)
             {
-                scheduleHourRange.alternatingFormatStyle = this.alternatingFormatStyle.bfk();
-                scheduleHourRange.alternatingFormatStyle.azz = (IFormatStyleOwner)this;
+                scheduleHourRange.alternatingFormatStyle = this.alternatingFormatStyle.Clone();
+                scheduleHourRange.alternatingFormatStyle.owner = (IFormatStyleOwner)this;
             }
             scheduleHourRange.DayOfWeek = this.dayOfWeek;
             scheduleHourRange.EndTime = this.endTime;
             if (this.formatStyle != null)
             {
-                scheduleHourRange.formatStyle = this.formatStyle.bfk();
-                scheduleHourRange.formatStyle.azz = (IFormatStyleOwner)this;
+                scheduleHourRange.formatStyle = this.formatStyle.Clone();
+                scheduleHourRange.formatStyle.owner = (IFormatStyleOwner)this;
             }
             scheduleHourRange.Key = this.key;
             scheduleHourRange.StartTime = this.startTime;
@@ -584,7 +584,7 @@ namespace Janus.Windows.Schedule
                     }
 
                     // Links the pattern back to this range.
-                    this.recurrencePattern.a = this;
+                    this.recurrencePattern.hourRange = this;
                 }
 
                 this.InvalidateOwner();
@@ -693,8 +693,8 @@ namespace Janus.Windows.Schedule
                 return false;
             // A style linked to another range is always serialized; one linked to this range is
             // serialized only when b() is false.
-            if (this.formatStyle.azz == this)
-                return !this.formatStyle.b();
+            if (this.formatStyle.owner == this)
+                return !this.formatStyle.IsDefault();
             return true;
         }
 
@@ -731,8 +731,8 @@ namespace Janus.Windows.Schedule
             if (this.alternatingFormatStyle == null)
                 return false;
             // Same rule as ShouldSerializeFormatStyle.
-            if (this.alternatingFormatStyle.azz == this)
-                return !this.alternatingFormatStyle.b();
+            if (this.alternatingFormatStyle.owner == this)
+                return !this.alternatingFormatStyle.IsDefault();
             return true;
         }
 

@@ -178,7 +178,7 @@ namespace Janus.Windows.Schedule
 			int day;
 			for (day = 0; day < 7; day++)
 			{
-				dayHeaders[day].a(new Rectangle(left, top, dayWidth, dayHeight + 1));
+				dayHeaders[day].Bounds = new Rectangle(left, top, dayWidth, dayHeight + 1);
 				left += dayWidth;
 			}
 			// Headers are one pixel taller than day cells, so rows start one pixel lower to avoid
@@ -190,15 +190,15 @@ namespace Janus.Windows.Schedule
 				left = location.X + tw + titleBounds.Left;
 				for (day = 0; day < 7; day++)
 				{
-					days[week, day].a(new Rectangle(left, top, dayWidth, dayHeight));
+					days[week, day].Bounds = new Rectangle(left, top, dayWidth, dayHeight);
 					left += dayWidth;
 				}
 			}
 			// Size is taken from the bottom-right cell, days[5, 6], so it covers the whole grid
 			// plus the right strip.
-			MonthSize = new Size(days[5, 6].a().Right + tw, days[5, 6].a().Bottom);
+			MonthSize = new Size(days[5, 6].Bounds.Right + tw, days[5, 6].Bounds.Bottom);
 			leftBounds = new Rectangle(location.X + titleBounds.Left, titleBounds.Bottom, tw, MonthSize.Height - titleBounds.Height);
-			rightBounds = new Rectangle(dayHeaders[6].a().Right, titleBounds.Bottom, tw, leftBounds.Height);
+			rightBounds = new Rectangle(dayHeaders[6].Bounds.Right, titleBounds.Bottom, tw, leftBounds.Height);
 		}
 		/// <summary>
 		/// Variant that keeps the current MonthSize width and only recomputes the height; th is
@@ -213,7 +213,7 @@ namespace Janus.Windows.Schedule
 			int day;
 			for (day = 0; day < 7; day++)
 			{
-				dayHeaders[day].a(new Rectangle(left, top, dayWidth, dayHeight + 1));
+				dayHeaders[day].Bounds = new Rectangle(left, top, dayWidth, dayHeight + 1);
 				left += dayWidth;
 			}
 			top++;
@@ -227,7 +227,7 @@ namespace Janus.Windows.Schedule
 				left = location.X + th + tw;
 				for (day = 0; day < 7; day++)
 				{
-					days[week, day].a(new Rectangle(left, top, dayWidth, dayHeight));
+					days[week, day].Bounds = new Rectangle(left, top, dayWidth, dayHeight);
 					left += dayWidth;
 				}
 			}
@@ -235,7 +235,7 @@ namespace Janus.Windows.Schedule
 			// loop does not include.
 			MonthSize = new Size(MonthSize.Width, height + dayHeight);
 			leftBounds = new Rectangle(titleBounds.Left, titleBounds.Bottom, th, height - titleBounds.Height);
-			rightBounds = new Rectangle(dayHeaders[6].a().Right, titleBounds.Bottom, th, leftBounds.Height);
+			rightBounds = new Rectangle(dayHeaders[6].Bounds.Right, titleBounds.Bottom, th, leftBounds.Height);
 		}
 		/// <summary>
 		/// Assigns a date to every cell starting from the week containing the 1st, and records the
@@ -290,22 +290,22 @@ namespace Janus.Windows.Schedule
 				for (int dayIndex = 0; dayIndex < 7; dayIndex++)
 				{
 					JNSS day = days[week, dayIndex];
-					day.a(date);
+					day.Date = date;
 					// Days outside MinDate..MaxDate are marked through b(false) before styling,
 					// and ApplyWorkingHoursStyle reads that flag.
 					if (date < minDate || date > maxDate)
 					{
-						day.b(false);
+						day.Enabled = false;
 					}
 					else
 					{
-						day.b(true);
+						day.Enabled = true;
 					}
 					ApplyWorkingHoursStyle(day, date);
-					day.c(true);
-					day.d(false);
-					day.e(false);
-					day.a(false);
+					day.Visible = true;
+					day.Selected = false;
+					day.Hot = false;
+					day.Trailing = false;
 					// Days from adjacent months are either flagged as trailing days or hidden,
 					// depending on the show flags.
 					if (date.Month != month)
@@ -314,25 +314,25 @@ namespace Janus.Windows.Schedule
 						{
 							if (showPreviousDays)
 							{
-								day.a(true);
+								day.Trailing = true;
 							}
 							else
 							{
-								day.c(false);
+								day.Visible = false;
 							}
 						}
 						else if (showNextDays)
 						{
-							day.a(true);
+							day.Trailing = true;
 						}
 						else
 						{
-							day.c(false);
+							day.Visible = false;
 						}
 					}
-					if (day.c())
+					if (day.Visible)
 					{
-						day.a(date.Day.ToString(Application.CurrentCulture));
+						day.Text = date.Day.ToString(Application.CurrentCulture);
 						// MinValue serves as a "not yet set" marker; if no cell is visible, both
 						// range ends stay at MinValue.
 						if (rangeStart == DateTime.MinValue)
@@ -362,21 +362,21 @@ namespace Janus.Windows.Schedule
 		}
 		private void ApplyWorkingHoursStyle(JNSS e, DateTime d)
 		{
-			if (e.b() && workingHoursSchema != null)
+			if (e.Enabled && workingHoursSchema != null)
 			{
-				ScheduleHourRange scheduleHourRange = workingHoursSchema.a(new DateRange(d, d.AddDays(1.0)));
+				ScheduleHourRange scheduleHourRange = workingHoursSchema.HourRangeFromDateRange(new DateRange(d, d.AddDays(1.0)));
 				if (scheduleHourRange != null)
 				{
-					e.a(scheduleHourRange.FormatStyle);
+					e.FormatStyle = scheduleHourRange.FormatStyle;
 				}
 				else
 				{
-					e.a((ScheduleFormatStyle)null);
+					e.FormatStyle = (ScheduleFormatStyle)null;
 				}
 			}
 			else
 			{
-				e.a((ScheduleFormatStyle)null);
+				e.FormatStyle = (ScheduleFormatStyle)null;
 			}
 		}
 		/// <summary>
@@ -453,20 +453,20 @@ namespace Janus.Windows.Schedule
 			{
 				JNSS firstDay = days[0, 0];
 				JNSS lastDay = days[5, 6];
-				if (mouseY < firstDay.a().Top || mouseY > lastDay.a().Bottom)
+				if (mouseY < firstDay.Bounds.Top || mouseY > lastDay.Bounds.Bottom)
 				{
 					result = null;
 				}
 				else
 				{
-					if (mouseX < firstDay.a().Left || mouseX > lastDay.a().Right)
+					if (mouseX < firstDay.Bounds.Left || mouseX > lastDay.Bounds.Right)
 					{
 						result = null;
 					}
 					else
 					{
-						mouseX -= firstDay.a().Left;
-						mouseY -= firstDay.a().Top;
+						mouseX -= firstDay.Bounds.Left;
+						mouseY -= firstDay.Bounds.Top;
 						int week = mouseY / daySize.Height;
 						int dayIndex = mouseX / daySize.Width;
 						// A point on the bottom or right edge divides to 6 or 7, so it is clamped
@@ -480,7 +480,7 @@ namespace Janus.Windows.Schedule
 							dayIndex = 6;
 						}
 						JNSS day = days[week, dayIndex];
-						if (day.c() || !valid)
+						if (day.Visible || !valid)
 						{
 							result = day;
 						}
@@ -491,7 +491,7 @@ namespace Janus.Windows.Schedule
 							// right; in later rows it moves left.
 							if (week == 0)
 							{
-								while (!day.c())
+								while (!day.Visible)
 								{
 									if (column > 6)
 									{
@@ -503,7 +503,7 @@ namespace Janus.Windows.Schedule
 							}
 							else
 							{
-								while (!day.c())
+								while (!day.Visible)
 								{
 									if (column < 0)
 									{

@@ -222,20 +222,20 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void SortAppTime()
 		{
-			// Outside DayView only kd is sorted. In DayView every SortingCache in op is sorted by
+			// Outside DayView only kd is sorted. In DayView every Appointments list in helper5 is sorted by
 			// start time instead. Placement is first-fit, so this order decides which appointments
 			// take the leftmost arrays.
-			if (this.ju != ScheduleView.DayView)
+			if (this.previousView != ScheduleView.DayView)
 			{
 				MonthAppointmentComparer ompString = new MonthAppointmentComparer();
 				this.kd.Sort(ompString);
 				return;
 			}
 
-			foreach (DayAppointments appInCache in op)
+			foreach (DayAppointments appInCache in helper5)
 			{
 				AppByStartTime appByStartTime = new AppByStartTime();
-				appInCache.SortingCache.Sort(appByStartTime);
+				appInCache.Appointments.Sort(appByStartTime);
 			}
 		}
 
@@ -250,9 +250,9 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				// The slot count per array is qg × 24 in the classic style and 1440 in Office
+				// The slot count per array is interval × 24 in the classic style and 1440 in Office
 				// 2007, matching how each placement method indexes its slots.
-				int columns = (int)qg * 24;
+				int columns = (int)interval * 24;
 				if (VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 				{
 					columns = 1440;
@@ -297,22 +297,22 @@ namespace Janus.Windows.Schedule
 					this.appointmentArray = new ScheduleAppointment[columns];
 					this.jx.Add(this.appointmentArray);
 					ArrayList applicableApps;
-					// The appointments come from op for this day. When grouped they are filtered
+					// The appointments come from helper5 for this day. When grouped they are filtered
 					// by the day's owner, otherwise by CurrentOwner when it is set. The list is
 					// also stored in kd.
 					if (IsOwnerView())
 					{
-						applicableApps = op.OverlappingAppts(inAss.Date, inAss.Owner).SortingCache;
+						applicableApps = helper5[inAss.Date, inAss.Owner].Appointments;
 					}
 					else
 					{
 						if (CurrentOwner == null)
 						{
-							applicableApps = op.OverlappingAppts(inAss.Date).SortingCache;
+							applicableApps = helper5[inAss.Date].Appointments;
 						}
 						else
 						{
-							applicableApps = op.OverlappingAppts(inAss.Date, CurrentOwner).SortingCache;
+							applicableApps = helper5[inAss.Date, CurrentOwner].Appointments;
 						}
 					}
 
@@ -541,7 +541,7 @@ namespace Janus.Windows.Schedule
 
 				qe = false;
 
-				if (this.ju == ScheduleView.DayView)
+				if (this.previousView == ScheduleView.DayView)
 				{
 					// In Office 2007 DayView with no appointments at all, the find-appointment
 					// buttons are painted if ShowFindAppointmentButtons is set. Otherwise the
@@ -1139,12 +1139,12 @@ namespace Janus.Windows.Schedule
 			if (this.jy)
 			{
 				// The range ends the day after the last shown day, so appointments on that day are
-				// fetched. pq filters them when grouped or when CurrentOwner is set, and jy is
+				// fetched. owner2 filters them when grouped or when CurrentOwner is set, and jy is
 				// cleared after the fetch.
 				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date.AddDays(1));
 				if (IsOwnerView() || CurrentOwner != null)
 				{
-					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, pq);
+					this.kd = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, true, owner2);
 				}
 				else
 				{
@@ -1381,12 +1381,12 @@ namespace Janus.Windows.Schedule
 			DateRange nominaltotal;
 			if (this.jy)
 			{
-				// Unlike month view, this range ends at the last day. pq is applied only when not
+				// Unlike month view, this range ends at the last day. owner2 is applied only when not
 				// grouped and CurrentOwner is set. jy is not cleared here.
 				nominaltotal = new DateRange(this.helper3.GetDay(0).Date, this.helper3.GetDay(this.helper3.Count - 1).Date);
 				if (!IsOwnerView() && CurrentOwner != null)
 				{
-					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, pq);
+					this.ke = this.appointments.GetAppointmentsByDateRangeAndOwner(nominaltotal, false, owner2);
 				}
 				else
 				{
@@ -1595,7 +1595,7 @@ namespace Janus.Windows.Schedule
 			}
 
 			Brush backBrush = null;
-			if (ju == ScheduleView.MonthView && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
+			if (previousView == ScheduleView.MonthView && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 			{
 				backBrush = new SolidBrush(GetOffice2007Colors().MonthBackColor);
 			}

@@ -27,12 +27,12 @@ namespace Janus.Windows.Schedule
     private void InternalDrawMonthView(Graphics graphics)
     {
       this.L();
-      if (base.m())
+      if (base.IsHorizontalScrollBarVisible())
       {
-        base.b(false);
+        base.SetHorizontalScrollBarVisible(false);
         return;
       }
-      base.a(0);
+      base.VertScrollBar.Value = 0;
       // With a single row, the control switches its View to week view and draws that layout
       // instead.
       if (this.mo == 1)
@@ -63,9 +63,9 @@ namespace Janus.Windows.Schedule
         num5 += headerHeight + 1;
         num3 -= headerHeight + 1;
       }
-      base.o().c(104);
+      base.VertScrollBar.c(104);
       this.b(0, 104, this.Weeks, this.hj);
-      base.a(true);
+      base.SetVerticalScrollBarVisible(true);
       // When pu is set there are six columns, because Saturday and Sunday share one column, split
       // vertically.
       int num6 = 7;
@@ -182,7 +182,7 @@ namespace Janus.Windows.Schedule
         // There are three row-end cases here. A shared Sunday ends the row. Any other day ends it
         // unless it is Saturday. A Saturday in the last column only moves down so that Sunday
         // lands below it.
-        if (empty.Right + num10 > this.h())
+        if (empty.Right + num10 > this.GetAvailableWidth())
         {
           cell.Bounds.Width += num7;
           if (cell.Header != null)
@@ -290,7 +290,7 @@ namespace Janus.Windows.Schedule
           if (flag4)
           {
             StorageInfo headerColumn = new StorageInfo(new Rectangle(cell.Bounds.Left, num15, cell.Bounds.Width, this.lj), string.Empty);
-            if (headerColumn.storeBounds.Right > this.h())
+            if (headerColumn.storeBounds.Right > this.GetAvailableWidth())
             {
               headerColumn.storeBounds.Width -= 1;
             }
@@ -313,10 +313,10 @@ namespace Janus.Windows.Schedule
       // Once every cell is placed, the week labels are measured, the measurer and style are
       // released, and the day-name text is chosen last.
       ScheduleFormatStyle formatStyle = new ScheduleFormatStyle(this.headersFormatStyle);
-      Font font = formatStyle.bfo(MonthFont);
+      Font font = formatStyle.ResolveFont(MonthFont);
       LabelMeasure(graphics, graphicsUtilsMeasure, font, false);
       graphicsUtilsMeasure.bdi();
-      formatStyle.bfp();
+      formatStyle.DisposeResources();
       this.x();
       this.qd = false;
       DrawLabels(graphics);
@@ -446,7 +446,7 @@ namespace Janus.Windows.Schedule
         text = cellDate.ToLongDateString();
         bounds = cell.Bounds;
         bounds.Height = this.lj;
-        if (bounds.Right > this.h())
+        if (bounds.Right > this.GetAvailableWidth())
         {
           bounds.Width -= 1;
         }
@@ -480,7 +480,7 @@ namespace Janus.Windows.Schedule
           item.setHeaderBackgroundText(text);
         }
       }
-      formatStyle.bfp();
+      formatStyle.DisposeResources();
     }
 
     /// <summary>
@@ -489,25 +489,25 @@ namespace Janus.Windows.Schedule
     /// </summary>
     internal Font GetViewFont(ScheduleFormatStyle style)
     {
-      if (this.ju == ScheduleView.DayView)
+      if (this.previousView == ScheduleView.DayView)
       {
         if (style != null)
         {
-          return style.bfo(DayFont);
+          return style.ResolveFont(DayFont);
         }
         return DayFont;
       }
-      if (this.ju == ScheduleView.WeekView)
+      if (this.previousView == ScheduleView.WeekView)
       {
         if (style != null)
         {
-          return style.bfo(WeekFont);
+          return style.ResolveFont(WeekFont);
         }
         return WeekFont;
       }
       if (style != null)
       {
-        return style.bfo(MonthFont);
+        return style.ResolveFont(MonthFont);
       }
       return MonthFont;
     }
@@ -522,12 +522,12 @@ namespace Janus.Windows.Schedule
     {
       this.L();
       bool flag = false;
-      if (base.m())
+      if (base.IsHorizontalScrollBarVisible())
       {
-        base.b(false);
+        base.SetHorizontalScrollBarVisible(false);
         return;
       }
-      base.a(0);
+      base.VertScrollBar.Value = 0;
       // Week-range labels are not used in this view. LabelMeasure does nothing while hu is null.
       this.hu = null;
       if (graphics == null)
@@ -539,7 +539,7 @@ namespace Janus.Windows.Schedule
       this.z();
       int columnHeaderHeight = this.lj;
       this.b(0, 104, 1, this.hj);
-      base.a(true);
+      base.SetVerticalScrollBarVisible(true);
       int num = this.ClientRectangle.Top;
       int num2;
       // Row height is a third of the client height, less the header band when both ap() and qx
@@ -620,7 +620,7 @@ namespace Janus.Windows.Schedule
         }
         // For a day that ends its column, the cell is lengthened. Any day other than Saturday then
         // moves the position to the top of the next column.
-        if (empty.Bottom + num11 > this.i())
+        if (empty.Bottom + num11 > this.GetAvailableHeight())
         {
           cell.Bounds.Height += num6;
           if (current.DayOfWeek != DayOfWeek.Saturday)
@@ -667,11 +667,11 @@ namespace Janus.Windows.Schedule
       ScheduleHourRangeCollection scheduleHourRangeCollection = null;
       if (owner != null)
       {
-        scheduleHourRangeCollection = this.WorkingHourSchema.a(dr, owner.WorkingHourSchema);
+        scheduleHourRangeCollection = this.WorkingHourSchema.GetOptimized(dr, owner.WorkingHourSchema);
       }
       else
       {
-        scheduleHourRangeCollection = this.WorkingHourSchema.bfi(dr);
+        scheduleHourRangeCollection = this.WorkingHourSchema.GetOptimized(dr);
       }
       return scheduleHourRangeCollection;
     }
@@ -711,10 +711,10 @@ namespace Janus.Windows.Schedule
         ui = this.CreateGraphics();
         flag = true;
       }
-      switch (this.ju)
+      switch (this.previousView)
       {
         case ScheduleView.DayView:
-          this.g(ui);
+          this.SetDateUI(ui);
           break;
         case ScheduleView.MonthView:
           this.InternalDrawMonthView(ui);

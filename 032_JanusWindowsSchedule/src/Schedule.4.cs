@@ -71,7 +71,7 @@ namespace Janus.Windows.Schedule
 					// go through the appointments to update them
 					foreach (AppointmentDrawer appointment in list6)
 						appointment.AllowDrag = value;
-					if (ju==ScheduleView.WorkWeek)
+					if (previousView==ScheduleView.WorkWeek)
 						foreach (AppointmentDrawer appointment in list7)
 							appointment.AllowDrag = value;
 				}
@@ -98,7 +98,7 @@ namespace Janus.Windows.Schedule
 					foreach (AppointmentDrawer appointment in list6)
 						appointment.AllowEdit = value;
 					
-					if (ju==ScheduleView.WorkWeek)
+					if (previousView==ScheduleView.WorkWeek)
 						foreach (AppointmentDrawer appointment in list7)
 							appointment.AllowEdit = value;
 				}
@@ -135,7 +135,7 @@ namespace Janus.Windows.Schedule
 			}
 			
 			hu = null;
-			int minuteva = (int)qg;
+			int minuteva = (int)interval;
 			int hourva = minuteva * 24;	// number of intervals in a day
 			// Worked example: with minuteva 4, DayStartHour 8 and DayEndHour 18, hourva is 96 and
 			// intervalConst is 40 slots.
@@ -303,7 +303,7 @@ namespace Janus.Windows.Schedule
 			if (this.UseCompatibleTextRendering)
 				maxWidthLeft += 2;
 
-			if (this.qg == Interval.SixtyMinutes)
+			if (this.interval == Interval.SixtyMinutes)
 			{
 				addsize = format.MeasureString(graphics, "22 AM", this.ku, 0);
 				textWidth = addsize.Width;
@@ -600,7 +600,7 @@ namespace Janus.Windows.Schedule
 			//need to reset our up and down scroll
 			int offset = mq - GetPageScrollMinimumAmt();
 
-			this.VerticalDisplayScrollBar.Value = offset;
+			this.VertScrollBar.Value = offset;
 			this.SetVerticalScrollParams(0, intervalConst - 1, minuteDifference, offset);
 			this.mj.Size= new Size(GetHeaderControlWidth(), this.jz);
 			this.mj.Visible=true;
@@ -613,13 +613,13 @@ namespace Janus.Windows.Schedule
 
 			// If the day's last slot ends above the bottom, the bar moves on by the whole slots of
 			// empty space. Example: 45 spare pixels with lj 20 add 2.
-			if (mq + VerticalDisplayScrollBar.Maximum >= hourva)
+			if (mq + VertScrollBar.Maximum >= hourva)
 			{
 				int scrollMaxAmount = this.GetAvailableHeight() - helper3.GetDay(0).Slots.GetRelative(hourva-1).rect.Bottom;
 				int amount = scrollMaxAmount/this.lj;
 				if (amount>0)
 				{
-					DisplayScrollBar displayScrollBar = this.VerticalDisplayScrollBar;
+					JNSAO displayScrollBar = this.VertScrollBar;
 					displayScrollBar.Value = displayScrollBar.Value + amount;
 				}
 			}
@@ -869,12 +869,12 @@ namespace Janus.Windows.Schedule
 			// explicitly
 			if (appointment!=null)
 			{
-				// dbItem and schedule are set only while the appointment is added, with qv marking
+				// dbItem and schedule are set only while the appointment is added, with addAction marking
 				// the add as a data source notification. Example: with 5 items in jn, position 2
 				// inserts at 2 and position 4 appends.
 				appointment.dbItem = currencyManager.List[positionChange];
 				appointment.schedule = this;
-				qv = AddAction.DataSourceNotification;
+				addAction = AddAction.DataSourceNotification;
 				if (positionChange < jn.Count - 1)
 				{
 					jy = true;

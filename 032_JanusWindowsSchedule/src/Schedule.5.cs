@@ -455,7 +455,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// There are two paths. When not hosted, the given source and member are stored and bound
         /// through BindingContext. When hosted, the arguments are not used and the control binds to
-        /// its own table od.
+        /// its own table dataTable.
         /// </summary>
         void SetDataConnection(object newDataSource, System.Windows.Forms.BindingMemberInfo newDataMember, bool force)
         {
@@ -508,26 +508,26 @@ namespace Janus.Windows.Schedule
             else
             {
                 // no table created yet, then create one
-                if (this.od == null)
+                if (this.dataTable == null)
                 {
                     force = true;
                     this.CreateDataSourceAsTable();
                 }
 
-                if (this.od != null)
+                if (this.dataTable != null)
                 {
                     // always rebind if explicitly told to
                     if (this.BindingContext != null)
                     {
-                        if (force && this.od != null)
-                            this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)this.BindingContext[this.od]);
+                        if (force && this.dataTable != null)
+                            this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)this.BindingContext[this.dataTable]);
                     }
                     else
                     {
                         // With no BindingContext, a new one is created just for this lookup, and
                         // wiring then happens on every call, not only when forced.
                         System.Windows.Forms.BindingContext b = new System.Windows.Forms.BindingContext();
-                        this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)b[this.od]);
+                        this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)b[this.dataTable]);
                     }
                 }
             }

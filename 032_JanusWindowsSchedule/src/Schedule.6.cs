@@ -57,7 +57,7 @@ namespace Janus.Windows.Schedule
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"), this.hourBackgroundStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.monthDaysFormatStyle);
             this.kv = (Font)Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, global::a.bck("ᒶᓘᓗᓝᓑᒯᓘᓗᓝ"), typeof(Font), null);
-            reader.DeserializeObject(global::a.bck("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), this.gf);
+            reader.DeserializeObject(global::a.bck("ᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), this.scrollBarStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedFormatStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.selectedInactiveFormatStyle);
             this.XmlLayoutLoadObject(reader, global::a.bck("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), this.timeNavigatorFormatStyle);
@@ -353,7 +353,7 @@ namespace Janus.Windows.Schedule
             if (this.ownerSetting)
                 writer.AddValue(global::a.bck("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), this.ownerSetting);
             // The working hours schema is added only when js.bfj() returns true.
-            if (this.workingHoursSchema.bfj())
+            if (this.workingHoursSchema.HasContent())
                 writer.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.workingHoursSchema);
         }
 

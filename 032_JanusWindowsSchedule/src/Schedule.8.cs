@@ -229,11 +229,293 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Gets or sets whether the owner names are shown above the day columns in owner view.
+		/// </summary>
+		[DefaultValue(false)]
+		[Category("Appearance")]
+		[Description("Determines whether the owner names are shown above the day columns in owner view.")]
+		public bool ShowOwnersHeader
+		{
+			get { return this.qx; }
+			set
+			{
+				if (this.qx != value)
+				{
+					this.qx = value;
+					this.RedrawControls();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the number of weeks shown in month view.
+		/// </summary>
+		[DefaultValue(5)]
+		[Category("Behavior")]
+		[Description("Determines the number of weeks shown in month view.")]
+		public int Weeks
+		{
+			get { return this.mo; }
+			set
+			{
+				if (this.mo != value)
+				{
+					this.mo = value;
+					this.RedrawControls();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets whether Saturday and Sunday share one column in month view.
+		/// </summary>
+		[DefaultValue(false)]
+		[Category("Appearance")]
+		[Description("Determines whether Saturday and Sunday share one column in month view.")]
+		public bool CompressWeekEnds
+		{
+			get { return this.pu; }
+			set
+			{
+				if (this.pu != value)
+				{
+					this.pu = value;
+					this.RedrawControls();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the number of rows the all-day area shows before it scrolls; -1 for no limit.
+		/// </summary>
+		[DefaultValue(-1)]
+		[Category("Appearance")]
+		[Description("Determines the number of rows the all-day area shows before it scrolls.")]
+		public int MaxAllDayRows
+		{
+			get { return this.value11; }
+			set
+			{
+				if (this.value11 != value)
+				{
+					this.value11 = value;
+					this.RedrawControls();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the earliest date the user can move to.
+		/// </summary>
+		[Category("Behavior")]
+		[Description("The earliest date the user can move to.")]
+		public DateTime MinDate
+		{
+			get { return this.minDate; }
+			set { this.minDate = value; }
+		}
+
+		/// <summary>
+		/// Gets or sets the latest date the user can move to.
+		/// </summary>
+		[Category("Behavior")]
+		[Description("The latest date the user can move to.")]
+		public DateTime MaxDate
+		{
+			get { return this.maxDate; }
+			set { this.maxDate = value; }
+		}
+
+		/// <summary>
+		/// Gets the range of days that is selected.
+		/// </summary>
+		[Browsable(false)]
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public DateRange SelectedDays
+		{
+			get { return this.dateRange; }
+		}
+
+		/// <summary>
+		/// Gets or sets the images the appointments and owners refer to by index or key.
+		/// </summary>
+		[DefaultValue(null)]
+		[Category("Appearance")]
+		[Description("The images the appointments and owners refer to by index or key.")]
+		public ImageList Images
+		{
+			get { return this.imageList1; }
+			set
+			{
+				if (this.imageList1 != value)
+				{
+					this.imageList1 = value;
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets or sets the image shown on appointments with a reminder.
+		/// </summary>
+		[Category("Appearance")]
+		public int ReminderImageIndex
+		{
+			get { return this.value21; }
+			set { this.value21 = value; this.Invalidate(true); }
+		}
+
+		/// <summary>
+		/// Gets or sets the image shown on recurring appointments.
+		/// </summary>
+		[Category("Appearance")]
+		public int RecurrenceImageIndex
+		{
+			get { return this.value22; }
+			set { this.value22 = value; this.Invalidate(true); }
+		}
+
+		/// <summary>
+		/// Gets or sets the image shown on the exceptions of recurring appointments.
+		/// </summary>
+		[Category("Appearance")]
+		public int RecurrenceExceptionImageIndex
+		{
+			get { return this.value23; }
+			set { this.value23 = value; this.Invalidate(true); }
+		}
+
+		/// <summary>
+		/// The owner whose Value equals the given appointment owner value, or null.
+		/// </summary>
+		internal ScheduleAppointmentOwner GetOwner(object value)
+		{
+			return this.owners == null ? null : this.owners.FindByValue(value);
+		}
+
+		/// <summary>
+		/// True when an appointment starts after the last shown date; with move set, the schedule
+		/// moves to the date of the first such appointment.
+		/// </summary>
+		internal bool NextAppointmentsExist(bool move)
+		{
+			if (this.appointments == null || this.dates == null || this.dates.Count == 0)
+				return false;
+			DateTime last = ((DateTime)this.dates[this.dates.Count - 1]).Date.AddDays(1);
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.StartTime >= last && (found == null || appointment.StartTime < found.StartTime))
+					found = appointment;
+			}
+			if (found != null && move)
+				this.Date = found.StartTime.Date;
+			return found != null;
+		}
+
+		/// <summary>
+		/// True when an appointment ends before the first shown date; with move set, the schedule
+		/// moves to the date of the last such appointment.
+		/// </summary>
+		internal bool PreviousAppointmentsExist(bool move)
+		{
+			if (this.appointments == null || this.dates == null || this.dates.Count == 0)
+				return false;
+			DateTime first = ((DateTime)this.dates[0]).Date;
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.EndTime <= first && (found == null || appointment.StartTime > found.StartTime))
+					found = appointment;
+			}
+			if (found != null && move)
+				this.Date = found.StartTime.Date;
+			return found != null;
+		}
+
+		/// <summary>
+		/// Sets the mouse cursor over the schedule; null restores the default cursor.
+		/// </summary>
+		internal void SetCursor(Cursor cursor)
+		{
+			this.Cursor = cursor == null ? Cursors.Default : cursor;
+		}
+
+		/// <summary>
+		/// True when the area is one of ThemedAreas and the control draws with a visual style.
+		/// </summary>
+		internal bool IsThemedAreaUsed(ThemedArea area)
+		{
+			return (this.ThemedAreas & area) == area && this.IsVisualStyleUsed();
+		}
+
+		/// <summary>
+		/// The visual style an area is drawn with: its own setting in VisualStyleAreas, or the
+		/// control's VisualStyle when that is Default.
+		/// </summary>
+		internal VisualStyle GetAreaVisualStyle(ScheduleArea area)
+		{
+			VisualStyle style = VisualStyle.Default;
+			ScheduleVisualStyleAreas areas = this.VisualStyleAreas;
+			if (areas != null)
+			{
+				switch (area)
+				{
+					case ScheduleArea.Headers:
+						style = areas.HeadersStyle;
+						break;
+					case ScheduleArea.TimeNavigator:
+						style = areas.TimeNavigatorStyle;
+						break;
+					case ScheduleArea.AllDayArea:
+						style = areas.AllDayAreaStyle;
+						break;
+					case ScheduleArea.GridLine:
+						style = areas.GridLineStyle;
+						break;
+					case ScheduleArea.ControlBorder:
+						style = areas.ControlBorderStyle;
+						break;
+					case ScheduleArea.AppointmetsBorder:
+						style = areas.AppointmentsBorder;
+						break;
+				}
+			}
+			return style == VisualStyle.Default ? this.VisualStyle : style;
+		}
+
+		/// <summary>
+		/// The right edge of the area the views lay their columns and cells out in.
+		/// </summary>
+		internal int GetAvailableWidth()
+		{
+			return this.ClientRectangle.Right;
+		}
+
+		/// <summary>
+		/// The bottom edge of the area the views lay their rows and cells out in.
+		/// </summary>
+		internal int GetAvailableHeight()
+		{
+			return this.ClientRectangle.Bottom;
+		}
+
+		/// <summary>
 		/// True when the day views show one column per owner: MultiOwner is set and there are owners.
 		/// </summary>
 		internal bool IsOwnerView()
 		{
 			return this.ownerSetting && this.owners != null && this.owners.Count > 0;
+		}
+
+		/// <summary>
+		/// Asks for the hour ranges of every day again (working hours or their exceptions changed)
+		/// and lays the schedule out again.
+		/// </summary>
+		internal void RefreshWorkingHours()
+		{
+			this.mr = true;
+			this.RedrawControls();
 		}
 
 		/// <summary>

@@ -102,7 +102,7 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private bool initializing;
 		/// <summary>
-		/// Empty defers to base.e() inside UpdateClockTimer, True forces the clock timer on, and
+		/// Empty defers to base.IsVisualStyleUsed() inside UpdateClockTimer, True forces the clock timer on, and
 		/// False forces it off.
 		/// </summary>
 		private TriState highlightCurrentTime;
@@ -455,6 +455,147 @@ namespace Janus.Windows.Schedule
 		internal string ki;
 		internal string kj;
 		internal string kk;
+		// the slot at the top of the visible part of the day views
+		internal AppointmentView mm;
+		// the find previous / find next appointment buttons
+		internal FindButton hz;
+		internal FindButton ia;
+		// the number of week rows in month view
+		internal int mo = 5;
+		// owner headers are shown above the day columns in owner view
+		internal bool qx;
+		// Saturday and Sunday share one column in month view
+		internal bool pu;
+		// all-day area: first visible row and the gap between rows
+		internal int hl;
+		internal int hn;
+		// the time of the first visible slot
+		internal TimeSpan mk;
+		// the owners shown as columns in owner view
+		internal ArrayList jk = new ArrayList();
+		internal bool ll;
+		internal bool qd;
+		internal bool ri;
+		internal bool nh;
+		internal bool jt;
+		internal bool oc;
+		internal bool ib;
+		internal bool gy;
+		internal bool re;
+		internal bool kp;
+		internal int ka;
+		internal int oy;
+		internal int hk;
+		internal int ga;
+		internal DateTime jp;
+		internal Rectangle ks;
+		// the first and last date of the month being shown
+		internal DateTime pa;
+		internal DateTime oz;
+		internal Font ku;
+		internal TimeSpan lz;
+		internal IList nc;
+		internal ScheduleAppointment lt;
+		internal AppointmentDrawer md;
+		// handed to the date header when it is created
+		internal int kw;
+		internal int kx;
+		// AllowDragInNonWorkingTime and AllowDayResize
+		internal bool mu = true;
+		internal bool my = true;
+		internal bool flagDisplayUnassignedAppointments;
+		internal bool fireDeleteProtect;
+		internal bool showingAppointment;
+		internal bool layoutSerStore;
+		internal bool workingHoursChanged;
+		// Fields the 033 partial files use by these names.
+		internal int _appHeight;
+		// the date the views are built around (the Date property)
+		internal DateTime _displayDate = DateTime.Today;
+		internal int _appHeightConstant;
+		internal int yheadheight;
+		internal bool akf;
+		internal DateRange _lastRange;
+		internal Timer _toolTipTimer;
+		internal Timer _timer;
+		internal Font _MonthFont;
+		internal Font _WeekFont;
+		internal Font _DayFont;
+		internal Font _dayHeaderFont;
+		internal Font _hourFont;
+		internal int rowHeight = -1;
+		internal DateTime _currentDate;
+		internal DateTime _lastTopDate;
+		internal DateTime _firstVisibleDate;
+		internal DateTime _date;
+		internal bool _hourHeightChanged;
+		internal TriState _viewNavigationMode;
+		internal TriState _showWeekHeaders;
+		internal ArrayList _selectedOwners = new ArrayList();
+		internal ArrayList _appCollection;
+		internal ArrayList _visibleDates = new ArrayList();
+		internal bool _reGenerateFirstColumn;
+		internal bool _allowed = true;
+		internal bool _loading;
+		internal bool _allocationDates;
+		internal bool showAllDayArea = true;
+		internal bool showDayNavigation;
+		internal DateRange _selection;
+		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
+		internal TimeSpan _dayStart;
+		internal bool _layoutChanged;
+		internal int _dayColumns;
+		internal bool _refreshingDays;
+		internal bool _alwaysShowReminders;
+		internal string apf;
+		internal int _minute;
+		internal bool _allowPaint;
+		internal bool _listOwnerVisible;
+		internal int _firstColLeft;
+		internal int _defaultColumnWidth;
+		internal int _topTableHeight;
+		internal int _timeRowHeight;
+		internal bool ajp;
+		internal bool ajn;
+		internal bool apc;
+		internal bool ape;
+		internal ScheduleDayOfWeek _workingFirstDay;
+		internal IList ajf;
+		internal bool aho;
+		internal int _weekScrollDistance;
+		internal bool _flagDateChanged;
+		internal bool _isExecutingDatesChanged;
+		internal bool _isWorkWeek;
+		// the data members the bound fields were taken from
+		internal string akh;
+		internal string aki;
+		internal string akj;
+		internal string akk;
+		internal string akl;
+		internal string akm;
+		internal string akn;
+		// settings that only 033's layout reader and writer (Schedule.8) read and write
+		internal bool ags = true;
+		internal bool ajb = true;
+		internal bool aix = true;
+		internal bool ahx = true;
+		internal bool alt;
+		internal bool amh = true;
+		internal bool ahf;
+		internal bool ail = true;
+		internal bool aeo;
+		internal bool aep = true;
+		internal string aev;
+		internal string agk;
+		internal string agi;
+		internal string agj;
+		internal string agm;
+		internal string agl;
+		// keys of the events kept in Events
+		private static readonly object _validatingAppText = new object();
+		private static readonly object _editingAppt = new object();
+		private static readonly object _layout = new object();
+		private static readonly object _layoutChanging = new object();
 		// the header cells and the week-range labels
 		internal StorageArea hm;
 		internal StorageArea hu;
@@ -491,7 +632,7 @@ namespace Janus.Windows.Schedule
 			// PersistenceMode.None, and none of the collection handling below runs.
 			if (this.deserializeAsLayout)
 			{
-				this.a(info, PersistenceMode.None);
+				this.ReadLayout(info, PersistenceMode.None);
 			}
 			else
 			{
@@ -622,7 +763,8 @@ namespace Janus.Windows.Schedule
         {
             // With a current layout, each section is written only when its bit is clear in the
             // flags returned by currentLayout.a(). For example, if that returns Fields combined
-            // with StoredFilters, c and f are skipped while h, g, i, b and j still run.
+            // with StoredFilters, WriteFields and WriteStoredFilters are skipped while the others
+            // still run.
             if (this.currentLayout != null)
             {
                 // Update runs before the first call to a(), so every flag test below sees the
@@ -630,42 +772,42 @@ namespace Janus.Windows.Schedule
                 this.currentLayout.Update();
                 if ((this.currentLayout.a() & PersistenceMode.Fields) == 0)
                 {
-                    this.c(JanusLayoutWriter);
+                    this.WriteFields(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.FormatConditions) == 0)
                 {
-                    this.h(JanusLayoutWriter);
+                    this.WriteFormatConditions(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.StoredFilters) == 0)
                 {
-                    this.f(JanusLayoutWriter);
+                    this.WriteStoredFilters(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.FilterCondition) == 0)
                 {
-                    this.g(JanusLayoutWriter);
+                    this.WriteFilterCondition(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.InternalImageList) == 0)
                 {
-                    this.i(JanusLayoutWriter);
+                    this.WriteInternalImageList(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.AppearanceProperties) == 0)
                 {
-                    this.b(JanusLayoutWriter);
+                    this.WriteAppearanceProperties(JanusLayoutWriter);
                 }
                 if ((this.currentLayout.a() & PersistenceMode.OtherProperties) == 0)
                 {
-                    this.j(JanusLayoutWriter);
+                    this.WriteLayoutProperties(JanusLayoutWriter);
                 }
                 // The extra date section needs Day view and more than one date: Day view with
-                // three dates calls e, while Day view with one date, or Week view with three
+                // three dates calls WriteDates, while Day view with one date, or Week view with three
                 // dates, does not.
-                if (this.View == ScheduleView.Day && this.dates.Count > 1)
+                if (this.View == ScheduleView.DayView && this.dates.Count > 1)
                 {
-                    this.e(JanusLayoutWriter);
+                    this.WriteDates(JanusLayoutWriter);
                 }
-                // No persistence flag controls d, so it is written in both branches.
-                this.d(JanusLayoutWriter);
-                if (this.workingHoursSchema.bfj())
+                // No persistence flag controls WriteOwners, so it is written in both branches.
+                this.WriteOwners(JanusLayoutWriter);
+                if (this.workingHoursSchema.HasContent())
                 {
                     JanusLayoutWriter.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.workingHoursSchema);
                     return;
@@ -674,23 +816,23 @@ namespace Janus.Windows.Schedule
             else
             {
                 // Without a current layout every section is written unconditionally but in a
-                // different order: d follows c directly, and the working hours schema comes before
+                // different order: WriteOwners follows WriteFields directly, and the working hours schema comes before
                 // the extra date section.
-                this.c(JanusLayoutWriter);
-                this.d(JanusLayoutWriter);
-                this.h(JanusLayoutWriter);
-                this.f(JanusLayoutWriter);
-                this.g(JanusLayoutWriter);
-                this.i(JanusLayoutWriter);
-                this.b(JanusLayoutWriter);
-                this.j(JanusLayoutWriter);
-                if (this.workingHoursSchema.bfj())
+                this.WriteFields(JanusLayoutWriter);
+                this.WriteOwners(JanusLayoutWriter);
+                this.WriteFormatConditions(JanusLayoutWriter);
+                this.WriteStoredFilters(JanusLayoutWriter);
+                this.WriteFilterCondition(JanusLayoutWriter);
+                this.WriteInternalImageList(JanusLayoutWriter);
+                this.WriteAppearanceProperties(JanusLayoutWriter);
+                this.WriteLayoutProperties(JanusLayoutWriter);
+                if (this.workingHoursSchema.HasContent())
                 {
                     JanusLayoutWriter.AddValue(global::a.bck("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒼᓌᓑᓎᓖᓊ"), this.workingHoursSchema);
                 }
-                if (this.View == ScheduleView.Day && this.dates.Count > 1)
+                if (this.View == ScheduleView.DayView && this.dates.Count > 1)
                 {
-                    this.e(JanusLayoutWriter);
+                    this.WriteDates(JanusLayoutWriter);
                 }
             }
         }
@@ -792,12 +934,12 @@ namespace Janus.Windows.Schedule
 
         void ICalendarOwner.InvalidateHour()
         {
-            // The flag is set whatever the view, but @as runs immediately only in Day view; in
+            // The flag is set whatever the view, but RedrawControls runs immediately only in Day view; in
             // other views the flag simply stays set.
             this.hourLayoutChanged = true;
-            if (this.view == ScheduleView.Day)
+            if (this.previousView == ScheduleView.DayView)
             {
-                this.@as();
+                this.RedrawControls();
             }
         }
         #endregion ICalendarOwner Members
@@ -962,9 +1104,9 @@ namespace Janus.Windows.Schedule
 
         private void UpdateClockTimer()
         {
-            // The timer is wanted when highlighting is True, or when it is Empty and base.e() is
-            // true. For example, Empty with base.e() false tears down an existing timer.
-            if (this.highlightCurrentTime == TriState.True || (this.highlightCurrentTime == TriState.Empty && base.e()))
+            // The timer is wanted when highlighting is True, or when it is Empty and base.IsVisualStyleUsed() is
+            // true. For example, Empty with base.IsVisualStyleUsed() false tears down an existing timer.
+            if (this.highlightCurrentTime == TriState.True || (this.highlightCurrentTime == TriState.Empty && base.IsVisualStyleUsed()))
             {
                 // Only one timer is created; while it exists, later calls leave it, its interval
                 // and its handler as they are.
@@ -1032,11 +1174,11 @@ namespace Janus.Windows.Schedule
                 if (this.showAllDayAreaScrollBar != value)
                 {
                     this.showAllDayAreaScrollBar = value;
-                    // Only Day view triggers @as immediately; in other views the value is only
+                    // Only Day view triggers RedrawControls immediately; in other views the value is only
                     // stored.
-                    if (this.view == ScheduleView.Day)
+                    if (this.previousView == ScheduleView.DayView)
                     {
-                        this.@as();
+                        this.RedrawControls();
                     }
                 }
             }
@@ -1057,11 +1199,11 @@ namespace Janus.Windows.Schedule
                 if (this.showFindAppointmentButtons != value)
                 {
                     this.showFindAppointmentButtons = value;
-                    // As with the scroll bar setting, only Day view triggers @as immediately and
+                    // As with the scroll bar setting, only Day view triggers RedrawControls immediately and
                     // other views only store the value.
-                    if (this.view == ScheduleView.Day)
+                    if (this.previousView == ScheduleView.DayView)
                     {
-                        this.@as();
+                        this.RedrawControls();
                     }
                 }
             }
@@ -1072,7 +1214,7 @@ namespace Janus.Windows.Schedule
             // the style tested on the next line. True always shows the bar and False never does.
             if (this.ShowAllDayAreaScrollBar == TriState.Empty)
             {
-                VisualStyle la = this.a(ScheduleArea.AllDayArea);
+                VisualStyle la = this.GetAreaVisualStyle(ScheduleArea.AllDayArea);
                 if (la == VisualStyle.Office2007)
                 {
                     return true;
@@ -1197,14 +1339,14 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                // An unset colour falls back to base.f()'s WindowColor when base.f() is non-null,
+                // An unset colour falls back to base.GetActiveColorScheme()'s WindowColor when base.GetActiveColorScheme() is non-null,
                 // and otherwise to SystemColors.Window. The fallback is computed on each read and
                 // never stored.
                 if (this.blendColor.IsEmpty)
                 {
-                    if (base.f() != null)
+                    if (base.GetActiveColorScheme() != null)
                     {
-                        return base.f().WindowColor;
+                        return base.GetActiveColorScheme().WindowColor;
                     }
                     return System.Drawing.SystemColors.Window;
                 }

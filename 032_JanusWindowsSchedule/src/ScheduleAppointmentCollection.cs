@@ -794,7 +794,7 @@ namespace Janus.Windows.Schedule
 			// keep the dateSorted order.
 			if (hasRecur)
 			{
-				if (schedule.View == ScheduleView.Day || schedule.View == ScheduleView.WorkWeek)
+				if (schedule.View == ScheduleView.DayView || schedule.View == ScheduleView.WorkWeek)
 				{
 					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);
@@ -842,7 +842,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (hasRecur)
 			{
-				if (schedule.View == ScheduleView.Day || schedule.View == ScheduleView.WorkWeek)
+				if (schedule.View == ScheduleView.DayView || schedule.View == ScheduleView.WorkWeek)
 				{
 					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);
@@ -920,7 +920,7 @@ namespace Janus.Windows.Schedule
 			}	
 			if (hasRecur)
 			{
-				if (schedule.View == ScheduleView.Day || schedule.View  == ScheduleView.WorkWeek)
+				if (schedule.View == ScheduleView.DayView || schedule.View  == ScheduleView.WorkWeek)
 				{
 					AppointmentComparer dsc = new AppointmentComparer();
 					alist.Sort(dsc);

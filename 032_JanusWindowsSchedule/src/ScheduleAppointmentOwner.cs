@@ -146,7 +146,7 @@ namespace Janus.Windows.Schedule
             }
 
             // The schema is written only when its own check reports something to save.
-            if (workingHourSchema.bfj())
+            if (workingHourSchema.HasContent())
             {
                 info.AddValue("mScheduleViewSchema", workingHourSchema);
             }
@@ -189,7 +189,7 @@ namespace Janus.Windows.Schedule
             if (this.Schedule != null)
             {
                 this.Schedule.mr = true;
-                this.Schedule.@as();
+                this.Schedule.RedrawControls();
             }
         }
         DateTime ICalendarOwner.MinDate
@@ -373,7 +373,7 @@ namespace Janus.Windows.Schedule
         private void OnChanged()
         {
             if (collection != null)
-                this.collection.aoy.h(false);
+                this.collection.schedule.h(false);
         }
         internal int index = -1;
         /// <summary>
@@ -424,14 +424,14 @@ namespace Janus.Windows.Schedule
                 {
                     // Hiding the current owner is refused while the Schedule's check reports an
                     // edit in progress; showing it, or hiding any other owner, is always allowed.
-                    if (this.collection != null && this.collection.aoy.CurrentOwner != null && this.collection.aoy.CurrentOwner.Equals(this) &&
+                    if (this.collection != null && this.collection.schedule.CurrentOwner != null && this.collection.schedule.CurrentOwner.Equals(this) &&
                         !value && !this.Schedule.aq())
                         throw new System.InvalidOperationException("You cannot hide current AppointmentOwner during edition process.");
                     this.visible = value;
                     // Visibility changes pass true, where text, image and value changes pass
                     // false.
                     if (this.collection != null)
-                        this.collection.aoy.h(true);
+                        this.collection.schedule.h(true);
                 }
 
             }
@@ -506,7 +506,7 @@ namespace Janus.Windows.Schedule
                     }
                     this.value = value;
                     if (this.collection != null)
-                        this.collection.aoy.h(false);
+                        this.collection.schedule.h(false);
                 }
             }
         }

@@ -195,4 +195,38 @@ namespace Janus.Windows.Schedule
 		None,
 		Automatic
 	}
+
+	/// <summary>
+	/// What a mouse drag does to an appointment.
+	/// </summary>
+	internal enum DragType
+	{
+		Move,
+		ResizeLeft,
+		ResizeRight
+	}
+
+	/// <summary>
+	/// Which end of an appointment a resize drag changes.
+	/// </summary>
+	internal enum AppointmentDragType
+	{
+		StartTimeChange,
+		EndTimeChange
+	}
+
+	/// <summary>
+	/// The first day of the week of a printed month grid; Default takes it from the culture.
+	/// </summary>
+	internal enum CalendarDayOfWeek
+	{
+		Default,
+		Sunday,
+		Monday,
+		Tuesday,
+		Wednesday,
+		Thursday,
+		Friday,
+		Saturday
+	}
 }

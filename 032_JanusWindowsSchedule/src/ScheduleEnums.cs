@@ -332,6 +332,7 @@ namespace Janus.Windows.Schedule
 	[Flags]
 	internal enum PersistenceMode
 	{
+		None=0,
 		Fields=1,
 		FormatConditions=2,
 		StoredFilters=4,
@@ -403,7 +404,15 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Office 2007 appearance.
 		/// </summary>
-		Office2007
+		Office2007,
+		/// <summary>
+		/// Office 2010 appearance.
+		/// </summary>
+		Office2010,
+		/// <summary>
+		/// Visual Studio 2010 appearance.
+		/// </summary>
+		VS2010
 	}
 	/// <summary>
 	/// Defines the behavior of scroll bar.

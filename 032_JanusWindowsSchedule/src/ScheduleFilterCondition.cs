@@ -129,9 +129,9 @@ namespace Janus.Windows.Schedule
 				info.AddValue("Value2", compareValue2);
 			}
 			if (valueField1 != null)
-				info.AddValue("ValueField1Key", valueField1.xz);
+				info.AddValue("ValueField1Key", valueField1.index);
 			if (valueField2 != null)
-				info.AddValue("ValueField2Key", valueField2.xz);
+				info.AddValue("ValueField2Key", valueField2.index);
 			if (conditions.Count > 0)
 				info.AddValue("Conditions", conditions);
 			if (key != "")
@@ -351,7 +351,7 @@ namespace Janus.Windows.Schedule
 			if (filterField == null)
 				text = "Unknown";
 			else if (filterField.Key == "")
-				text = filterField.xz.ToString();
+				text = filterField.index.ToString();
 			else
 				text = filterField.Key;
 			string text2;
@@ -361,7 +361,7 @@ namespace Janus.Windows.Schedule
 			else
 			{
 				if (valueField1.Key == "")
-					text = valueField1.xz.ToString();
+					text = valueField1.index.ToString();
 				else
 					text = valueField1.Key;
 				// When the compared value is another field, its key or index is written followed
@@ -373,7 +373,7 @@ namespace Janus.Windows.Schedule
 				if (valueField2 != null)
 				{
 					if (valueField2.Key == "")
-						text = valueField2.xz.ToString();
+						text = valueField2.index.ToString();
 					else
 						text = valueField2.Key;
 					text2 = text2 + " AND " + text + ")";
@@ -516,16 +516,16 @@ namespace Janus.Windows.Schedule
 				if (dataRow == null)
 					return false;
 				else
-					value = Schedule.a(appointment, filterField);
+					value = Schedule.GetValue(appointment, filterField);
 			}
 			else
 				value = appointment.GetValue(filterField);
 			object firstValue = compareValue1;
 			object secondValue = compareValue2;
 			if (valueField1 != null)
-				firstValue = ownerSchedule.a(appointment, valueField1);
+				firstValue = ownerSchedule.GetValue(appointment, valueField1);
 			if (valueField2 != null)
-				secondValue = ownerSchedule.a(appointment, valueField2);
+				secondValue = ownerSchedule.GetValue(appointment, valueField2);
 			bool flag;
 			switch (filterOperator)
 			{
@@ -680,12 +680,12 @@ namespace Janus.Windows.Schedule
 
 		internal void ConvertValuesToFieldType()
 		{
-			if (filterField != null && filterField.a() != null)
+			if (filterField != null && filterField.DataMemberPropertyDescriptor != null)
 			{
 				if (compareValue1 != null)
-					compareValue1 = PropertyValue.ConvertValue((string) compareValue1, filterField.a().PropertyType);
+					compareValue1 = PropertyValue.ConvertValue((string) compareValue1, filterField.DataMemberPropertyDescriptor.PropertyType);
 				if (compareValue2 != null)
-					compareValue2 = PropertyValue.ConvertValue((string) compareValue2, filterField.a().PropertyType);
+					compareValue2 = PropertyValue.ConvertValue((string) compareValue2, filterField.DataMemberPropertyDescriptor.PropertyType);
 			}
 			if (conditions == null)
 				return;

@@ -103,7 +103,7 @@ namespace Janus.Windows.Schedule
         void Common.Layouts.IJanusXmlLayoutsSupport.Serialize(Common.Layouts.JanusLayoutWriter info)
         {
 	        if (this.field != null)
-		        info.AddValue("FieldIndex", (object) this.field.xz);
+		        info.AddValue("FieldIndex", (object) this.field.index);
 	        // Only non-default values are written. Each default skipped here (Equal, enabled true,
 	        // index -1, empty key, Color.Empty) must match the default Deserialize uses when the
 	        // entry is absent.
@@ -503,8 +503,8 @@ namespace Janus.Windows.Schedule
                 return false;
             else
             {
-                if (formatStyle.azz == this &&
-                    formatStyle.b())
+                if (formatStyle.owner == this &&
+                    formatStyle.IsDefault())
                     return false;
             }
             return true;
@@ -547,8 +547,8 @@ namespace Janus.Windows.Schedule
             item.borderColor = this.borderColor;
             // The clone gets its own copy of the style, re-owned by the clone, so edits to one
             // style do not reach the other.
-            item.formatStyle = this.FormatStyle.bfk();
-            item.formatStyle.azz = item;
+            item.formatStyle = this.FormatStyle.Clone();
+            item.formatStyle.owner = item;
             item.imageIndex1 = this.imageIndex1;
             item.imageIndex2 = this.imageIndex2;
             item.imageIndex3 = this.imageIndex3;
@@ -799,7 +799,7 @@ namespace Janus.Windows.Schedule
 	        else if (dataRow == null)
 		        return false;
 	        else
-		        objectOf = this.Schedule.a(appointment, this.field);
+		        objectOf = this.Schedule.GetValue(appointment, this.field);
 	        // The stored value1 is overwritten with a copy converted to the runtime type of the
 	        // appointment's value, so the conversion lasts beyond this call. For example, the
 	        // string "5" from a layout becomes Int32 5 when the field yields Int32.

@@ -682,9 +682,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color monthBackColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).f() != null)
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
                 {
-                    monthBackColor = ((ScrollableBase)schedule).f().ControlColor;
+                    monthBackColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                     monthBackColor = ControlPaint.Dark(monthBackColor, 0);
                 }
                 noUnselectedPen = new Pen(monthBackColor);
@@ -695,7 +695,7 @@ namespace Janus.Windows.Schedule
             for (int i = 0; i < 7; i++)
             {
                 JNSS d = calendar.bdy(i);
-                day = d.a();
+                day = d.Bounds;
                 day.Height -= 1;
                 g.DrawLine(noUnselectedPen, day.Left, day.Bottom, day.Right, day.Bottom);
                 layoutRect = day;
@@ -703,8 +703,8 @@ namespace Janus.Windows.Schedule
             }
 
             Brush grayTextBrush = null;
-            if (((ScrollableBase)schedule).f() != null)
-                grayTextBrush = new System.Drawing.SolidBrush(((ScrollableBase)schedule).f().GrayTextColor);
+            if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
+                grayTextBrush = new System.Drawing.SolidBrush(((ScrollableBase)schedule).GetActiveColorScheme().GrayTextColor);
             else
                 grayTextBrush = new System.Drawing.SolidBrush(SystemColors.GrayText);
 
@@ -714,21 +714,21 @@ namespace Janus.Windows.Schedule
                 {
                     JNSS d = calendar.a(i, j);
                     Brush brsh;
-                    if (d.a())
+                    if (d.Trailing)
                         brsh = grayTextBrush;
                     else
                         brsh = appFontBrush;
 
-                    day = d.a();
+                    day = d.Bounds;
                     layoutRect = day;
 
                     System.Drawing.Font fnt;
-                    if (d.d())
+                    if (d.Selected)
                         fnt = monthHeadingsBFont;
                     else
                         fnt = monthHeadingsFont;
 
-                    g.DrawString(d.a(), fnt, brsh, layoutRect, textFormat);
+                    g.DrawString(d.Text, fnt, brsh, layoutRect, textFormat);
                 }
             }
 
@@ -928,7 +928,7 @@ namespace Janus.Windows.Schedule
             bool validity = true;
             string date;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -978,7 +978,7 @@ namespace Janus.Windows.Schedule
                     item.setDate(date);
                 }
             }
-            format.bfp();
+            format.DisposeResources();
         }
 
         /// <summary>
@@ -1013,13 +1013,13 @@ namespace Janus.Windows.Schedule
                     {
                         dayStyle = new ScheduleFormatStyle(schedule.MonthDaysFormatStyle);
                         if (dayCell.Date.Month % 2 == 0)
-                            dayStyle = dayStyle.a(schedule.AlternatingMonthDaysFormatStyle);
+                            dayStyle = dayStyle.Override(schedule.AlternatingMonthDaysFormatStyle);
                         if (dayCell.FormatStyle != null)
-                            dayStyle = dayStyle.a(dayCell.FormatStyle);
+                            dayStyle = dayStyle.Override(dayCell.FormatStyle);
 
                         if (grayShading)
                         {
-                            Brush backBrush = dayStyle.a(bounds);
+                            Brush backBrush = dayStyle.GetBackBrush(bounds);
                             if (backBrush != null)
                                 g.FillRectangle(backBrush, bounds);
                         }
@@ -1031,14 +1031,14 @@ namespace Janus.Windows.Schedule
                         bounds.Width -= 1;
                         if (grayShading)
                         {
-                            Brush textBrush = dayStyle.bfq(schedule.r());
+                            Brush textBrush = dayStyle.GetForeBrush(schedule._ControlTextColor);
                             if (textBrush != null)
-                                g.DrawString(dayCell.Text, dayStyle.bfo(MonthFont), textBrush, bounds, textFormat);
+                                g.DrawString(dayCell.Text, dayStyle.ResolveFont(MonthFont), textBrush, bounds, textFormat);
                         }
                         else
-                            g.DrawString(dayCell.Text, dayStyle.bfo(MonthFont), appFontBrush, bounds, textFormat);
+                            g.DrawString(dayCell.Text, dayStyle.ResolveFont(MonthFont), appFontBrush, bounds, textFormat);
 
-                        dayStyle.bfp();
+                        dayStyle.DisposeResources();
                     }
                 }
             }
@@ -1082,14 +1082,14 @@ namespace Janus.Windows.Schedule
                     bounds.Height -= dayInterval;
                     dayStyle = new ScheduleFormatStyle(schedule.WeekDaysBackgroundStyle);
                     if (dayCell.FormatStyle != null)
-                        dayStyle = dayStyle.a(dayCell.FormatStyle);
+                        dayStyle = dayStyle.Override(dayCell.FormatStyle);
                     if (grayShading)
                     {
-                        Brush backBrush = dayStyle.a(bounds);
+                        Brush backBrush = dayStyle.GetBackBrush(bounds);
                         if (backBrush != null)
                             g.FillRectangle(backBrush, bounds);
                     }
-                    dayStyle.bfp();
+                    dayStyle.DisposeResources();
                 }
             }
 
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.Schedule
         {
             Color backColor = Color.Empty;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             StringFormat header = new StringFormat();
             header.Alignment = StringAlignment.Center;
@@ -1176,7 +1176,7 @@ namespace Janus.Windows.Schedule
                 ScheduleUtility.DrawBorder(g, Pens.Black, headerRectangle);
             else
             {
-                Brush dayBackBrush = format.a(headerRectangle);
+                Brush dayBackBrush = format.GetBackBrush(headerRectangle);
                 backColor = format.BackColor;
                 schedule.ScrollBarStyle.a(g, headerRectangle, false, false, schedule.HeaderAppearance, backColor, dayBackBrush);
 
@@ -1184,7 +1184,7 @@ namespace Janus.Windows.Schedule
 
             if (grayShading)
             {
-                Brush dayTextBrush = format.bfq(schedule.r());
+                Brush dayTextBrush = format.GetForeBrush(schedule._ControlTextColor);
                 if (dayTextBrush != null)
                     g.DrawString(value, GetFormatFont(format), dayTextBrush, headerRectangle, header);
             }
@@ -1193,7 +1193,7 @@ namespace Janus.Windows.Schedule
 
             header.Dispose();
             header = null;
-            format.bfp();
+            format.DisposeResources();
             schedule.ScrollBarStyle.j();
         }
 
@@ -1213,7 +1213,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).f() != null) decoratedColor = ((ScrollableBase)schedule).f().ControlColor;
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1315,7 +1315,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color decoratedColor = SystemColors.Control;
-                if (((ScrollableBase)schedule).f() != null) decoratedColor = ((ScrollableBase)schedule).f().ControlColor;
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) decoratedColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                 Brush decoratedBrush = new SolidBrush(decoratedColor);
 
                 if (decoratedBrush != null)
@@ -1357,17 +1357,17 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                format.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Rectangle bounds = formatCalender;
                 bounds.Width = dayAreaLeft - formatCalender.Left - 5;
                 bounds.Height = printArea.Height;
 
                 Rectangle bounds1 = bounds;
                 bounds1.Height = formatCalender.Height;
-                Brush bkBrush = format.a(bounds);
+                Brush bkBrush = format.GetBackBrush(bounds);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, bounds1);
-                format.bfp();
+                format.DisposeResources();
                 Rectangle bounds2 = new Rectangle(dayAreaLeft - 5, printArea.Top + dayInterval, printArea.Right - dayAreaLeft + 5, formatCalender.Height - dayInterval);
                 if (schedule.IsOwnerView() && schedule.ShowOwnersHeader)
                 {
@@ -1375,19 +1375,19 @@ namespace Janus.Windows.Schedule
                     bounds2.Height -= dayInterval;
                 }
                 ScheduleFormatStyle alldayFormat = new ScheduleFormatStyle(PredefinedStyle.AllDay);
-                alldayFormat.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
-                bkBrush = alldayFormat.a(bounds2);
+                alldayFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                bkBrush = alldayFormat.GetBackBrush(bounds2);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, bounds2);
-                alldayFormat.bfp();
+                alldayFormat.DisposeResources();
             }
 
             if (grayShading)
             {
                 Color gray = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).f() != null)
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
                 {
-                    gray = ((ScrollableBase)schedule).f().ControlColor;
+                    gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                     gray = ControlPaint.Dark(gray, 0);
                 }
 
@@ -1537,7 +1537,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color gray = SystemColors.Control;
-                if (((ScrollableBase)schedule).f() != null) gray = ((ScrollableBase)schedule).f().ControlColor;
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null) gray = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                 Brush bkBrsh = new SolidBrush(gray);
 
                 if (bkBrsh != null)
@@ -2506,7 +2506,7 @@ namespace Janus.Windows.Schedule
 
             Pen dayDecorator = null;
             ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-            calendarFormat.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
             CultureInfo cInfo = CultureInfo.CurrentCulture;
             string amDesignator = cInfo.DateTimeFormat.AMDesignator;
             if (amDesignator == "") amDesignator = "AM";
@@ -2528,7 +2528,7 @@ namespace Janus.Windows.Schedule
             if (timeInterval != Interval.SixtyMinutes)
                 rowAltnate = rowAltnate * 2;
 
-            Font aFont = calendarFormat.bfo(DayFont);
+            Font aFont = calendarFormat.ResolveFont(DayFont);
 
             dayAreaLeft = printArea.Left + widthRequired + 10;
             int x = (int)g.MeasureString("HH:mm", hourFont, rowHeader.Width, format).Width + printArea.Left;
@@ -2564,7 +2564,7 @@ namespace Janus.Windows.Schedule
 
             if (grayShading)
             {
-                Brush bkBrush = calendarFormat.a(rowHeader);
+                Brush bkBrush = calendarFormat.GetBackBrush(rowHeader);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, rowHeader);
             }
@@ -2575,9 +2575,9 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 Color tmpColor = SystemColors.ControlDark;
-                if (((ScrollableBase)schedule).f() != null)
+                if (((ScrollableBase)schedule).GetActiveColorScheme() != null)
                 {
-                    tmpColor = ((ScrollableBase)schedule).f().ControlColor;
+                    tmpColor = ((ScrollableBase)schedule).GetActiveColorScheme().ControlColor;
                     tmpColor = ControlPaint.Dark(tmpColor, 0);
                 }
                 Pen rowDecorator = new Pen(tmpColor);
@@ -2611,7 +2611,7 @@ namespace Janus.Windows.Schedule
                     else
                         timeString += " p";
                 }
-                Brush textBrush = calendarFormat.bfq(schedule.r());
+                Brush textBrush = calendarFormat.GetForeBrush(schedule._ControlTextColor);
                 format.Alignment = StringAlignment.Far;
                 Rectangle viewArea = new Rectangle(printArea.Left, topOfDayArea, widthRequired - amWidthRequired + 1, rowAltnate);
 
@@ -2682,7 +2682,7 @@ namespace Janus.Windows.Schedule
 
             format.Dispose();
             format = null;
-            calendarFormat.bfp();
+            calendarFormat.DisposeResources();
             if (dayDecorator != null)
             {
                 dayDecorator.Dispose();
@@ -2772,9 +2772,9 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                JNSAC timeSpan = schedule.op.a(arrayList.Date, arrayList.Owner);
+                DayAppointments timeSpan = schedule.helper5[arrayList.Date, arrayList.Owner];
                 if (timeSpan != null)
-                    dayList = timeSpan.a();
+                    dayList = timeSpan.Appointments;
                 else
                     dayList = new ArrayList();
 
@@ -2815,7 +2815,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -2933,7 +2933,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.a(VisualStyle.Standard, ((ScrollableBase)schedule).f(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -3245,7 +3245,7 @@ namespace Janus.Windows.Schedule
             textFormat.Trimming = StringTrimming.EllipsisCharacter;
 
             appointmentFormatStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
-            adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.Appointment.FormatStyle);
+            adjustedAppointmentFormatStyle = appointmentFormatStyle.Override(appointment.Appointment.FormatStyle);
 
             int startStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
             int endStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
@@ -3264,7 +3264,7 @@ namespace Janus.Windows.Schedule
 
                 if (cond.AllowMerge)
                 {
-                    adjustedAppointmentFormatStyle = adjustedAppointmentFormatStyle.a(cond.FormatStyle);
+                    adjustedAppointmentFormatStyle = adjustedAppointmentFormatStyle.Override(cond.FormatStyle);
 
                     if (tmpStartImageIndex != -1) startStyle = tmpStartImageIndex;
                     if (tmpEndImageIndex != -1) endStyle = tmpEndImageIndex;
@@ -3273,7 +3273,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    adjustedAppointmentFormatStyle = appointmentFormatStyle.a(appointment.Appointment.FormatStyle).a(cond.FormatStyle);
+                    adjustedAppointmentFormatStyle = appointmentFormatStyle.Override(appointment.Appointment.FormatStyle).Override(cond.FormatStyle);
 
                     if (tmpStartImageIndex != -1)
                         startStyle = tmpStartImageIndex;
@@ -3298,7 +3298,7 @@ namespace Janus.Windows.Schedule
             }
             if (grayShading)
             {
-                Brush backBrush = adjustedAppointmentFormatStyle.a(dayViewArea);
+                Brush backBrush = adjustedAppointmentFormatStyle.GetBackBrush(dayViewArea);
                 if (backBrush != null)
                     g.FillRectangle(backBrush, dayViewArea);
             }
@@ -3365,20 +3365,20 @@ namespace Janus.Windows.Schedule
                     textFormat.Alignment = schedule.AllDayEventsAlignment;
                 if (grayShading)
                 {
-                    Color textColor = adjustedAppointmentFormatStyle.a(schedule.r());
+                    Color textColor = adjustedAppointmentFormatStyle.GetForeColor(schedule._ControlTextColor);
                     Brush textBrush = new SolidBrush(textColor);
 
-                    g.DrawString(str, adjustedAppointmentFormatStyle.bfo(GetAppropriateFont()), textBrush, dayViewArea, textFormat);
+                    g.DrawString(str, adjustedAppointmentFormatStyle.ResolveFont(GetAppropriateFont()), textBrush, dayViewArea, textFormat);
                     textBrush.Dispose();
                 }
                 else
-                    g.DrawString(str, adjustedAppointmentFormatStyle.bfo(GetAppropriateFont()), appFontBrush, dayViewArea, textFormat);
+                    g.DrawString(str, adjustedAppointmentFormatStyle.ResolveFont(GetAppropriateFont()), appFontBrush, dayViewArea, textFormat);
             }
 
             if (adjustedAppointmentFormatStyle != null)
-                adjustedAppointmentFormatStyle.bfp();
+                adjustedAppointmentFormatStyle.DisposeResources();
             if (appointmentFormatStyle != null)
-                appointmentFormatStyle.bfp();
+                appointmentFormatStyle.DisposeResources();
             textFormat.Dispose();
             textFormat = null;
         }
@@ -3561,11 +3561,11 @@ namespace Janus.Windows.Schedule
                 commonCollection.Add(copyAppt);
                 System.Collections.ArrayList aptList;
                 if (schedule.IsOwnerView())
-                    aptList = schedule.op.a(o.Date, o.Owner).a();
+                    aptList = schedule.helper5[o.Date, o.Owner].Appointments;
                 else if (schedule.CurrentOwner == null)
-                    aptList = schedule.op.a(o.Date).a();
+                    aptList = schedule.helper5[o.Date].Appointments;
                 else
-                    aptList = schedule.op.a(o.Date, schedule.CurrentOwner).a();
+                    aptList = schedule.helper5[o.Date, schedule.CurrentOwner].Appointments;
 
                 foreach (ScheduleAppointment item in aptList)
                 {
@@ -3666,7 +3666,7 @@ namespace Janus.Windows.Schedule
             innerBounds.Inflate(-1, -1);
 
             ScheduleFormatStyle saveStyle = new ScheduleFormatStyle(schedule.AppointmentsFormatStyle);
-            ScheduleFormatStyle formatStyle = saveStyle.a(appointment.Appointment.FormatStyle);
+            ScheduleFormatStyle formatStyle = saveStyle.Override(appointment.Appointment.FormatStyle);
 
             int startStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
             int endStyle = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
@@ -3686,7 +3686,7 @@ namespace Janus.Windows.Schedule
 
                 if (fcond.AllowMerge)
                 {
-                    formatStyle = formatStyle.a(fcond.FormatStyle);
+                    formatStyle = formatStyle.Override(fcond.FormatStyle);
 
                     if (tmpStartImageIndex != -1) startStyle = tmpStartImageIndex;
                     if (tmpEndImageIndex != -1) endStyle = tmpEndImageIndex;
@@ -3695,7 +3695,7 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    formatStyle = saveStyle.a(appointment.Appointment.FormatStyle).a(fcond.FormatStyle);
+                    formatStyle = saveStyle.Override(appointment.Appointment.FormatStyle).Override(fcond.FormatStyle);
 
                     startStyle = tmpStartImageIndex != -1 ? tmpStartImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex1, appointment.Appointment.ImageKey1);
                     endStyle = tmpEndImageIndex != -1 ? tmpEndImageIndex : ScheduleUtility.GetImageIndex(appointment.AppointmentImages, appointment.Appointment.ImageIndex2, appointment.Appointment.ImageKey2);
@@ -3710,7 +3710,7 @@ namespace Janus.Windows.Schedule
 
             if (grayShading)
             {
-                Brush b = formatStyle.a(innerBounds);
+                Brush b = formatStyle.GetBackBrush(innerBounds);
                 if (b != null)
                     g.FillRectangle(b, innerBounds);
             }
@@ -3742,14 +3742,14 @@ namespace Janus.Windows.Schedule
             else StrToPrint = appointment.Appointment.Text;
 
             if (grayShading)
-                appointment.DrawText(g, StrToPrint, r1, GetFormatFont(formatStyle), formatStyle.a(schedule.r()), IsTimeHintPrintRequired(appointment));
+                appointment.DrawText(g, StrToPrint, r1, GetFormatFont(formatStyle), formatStyle.GetForeColor(schedule._ControlTextColor), IsTimeHintPrintRequired(appointment));
             else
                 appointment.DrawText(g, StrToPrint, r1, GetFormatFont(formatStyle), Color.Black, IsTimeHintPrintRequired(appointment));
 
             if (formatStyle != null)
-                formatStyle.bfp();
+                formatStyle.DisposeResources();
             if (saveStyle != null)
-                saveStyle.bfp();
+                saveStyle.DisposeResources();
 
             if (RowRegion != null)
             {
@@ -3930,11 +3930,11 @@ namespace Janus.Windows.Schedule
             ScheduleFormatStyle style3, ScheduleDay i)
         {
             ScheduleFormatStyle gStyle = schedule.a(h, style0, style1, style2, style3);
-            Brush gBrush = gStyle.a(h.storeBounds);
+            Brush gBrush = gStyle.GetBackBrush(h.storeBounds);
             if (gBrush != null)
                 g.FillRectangle(gBrush, h.storeBounds);
 
-            gStyle.bfp();
+            gStyle.DisposeResources();
         }
 
         /// <summary>
@@ -4064,9 +4064,9 @@ namespace Janus.Windows.Schedule
                 outLinePen = schedule.ak();
 
             ScheduleFormatStyle rowStyle = new ScheduleFormatStyle(schedule.HourBackgroundStyle);
-            ScheduleFormatStyle alternateRowStyle = rowStyle.a(schedule.AlternatingHourBackgroundStyle);
-            ScheduleFormatStyle temporarayRowStyle = rowStyle.a(schedule.WorkingHourBackgroundStyle);
-            ScheduleFormatStyle repeatedRowStyle = temporarayRowStyle.a(schedule.AlternatingWorkingHourBackgroundStyle);
+            ScheduleFormatStyle alternateRowStyle = rowStyle.Override(schedule.AlternatingHourBackgroundStyle);
+            ScheduleFormatStyle temporarayRowStyle = rowStyle.Override(schedule.WorkingHourBackgroundStyle);
+            ScheduleFormatStyle repeatedRowStyle = temporarayRowStyle.Override(schedule.AlternatingWorkingHourBackgroundStyle);
 
             for (int x = 0; x < arrayList.Rows.Count; x++)
             {
@@ -4087,10 +4087,10 @@ namespace Janus.Windows.Schedule
 
             g.DrawLine(outLinePen, arrayList.Bounds.Left, arrayList.Bounds.Top, arrayList.Bounds.Left, arrayList.Bounds.Bottom);
             g.DrawLine(outLinePen, arrayList.Bounds.Right, arrayList.Bounds.Top, arrayList.Bounds.Right, arrayList.Bounds.Bottom);
-            repeatedRowStyle.bfp();
-            temporarayRowStyle.bfp();
-            alternateRowStyle.bfp();
-            rowStyle.bfp();
+            repeatedRowStyle.DisposeResources();
+            temporarayRowStyle.DisposeResources();
+            alternateRowStyle.DisposeResources();
+            rowStyle.DisposeResources();
         }
         #endregion
 
@@ -4185,10 +4185,10 @@ namespace Janus.Windows.Schedule
         private System.Drawing.Font GetFormatFont(ScheduleFormatStyle style)
         {
             if (schedule.View == ScheduleView.MonthView)
-                return style.bfo(MonthFont);
+                return style.ResolveFont(MonthFont);
             if (schedule.View == ScheduleView.WeekView)
-                return style.bfo(WeekFont);
-            return style.bfo(DayFont);
+                return style.ResolveFont(WeekFont);
+            return style.ResolveFont(DayFont);
         }
 
         /// <summary>

@@ -74,18 +74,18 @@ namespace Janus.Windows.Schedule
 			this.lineColor = Color.Black;
 			// The handle opened here must be released before leaving; the call after the two
 			// 3822/3823 reads does that. Adding an early return between them would leak it.
-			IntPtr value = JNSAP.a(IntPtr.Zero, global::a.bck("ᒫᒾᒽᒽᒸᒷ"));
-			int num = JNSAP.bdr(value, 15);
+			IntPtr value = NativeMethods.OpenThemeData(IntPtr.Zero, global::a.bck("ᒫᒾᒽᒽᒸᒷ"));
+			int num = NativeMethods.GetThemeSysColor(value, 15);
 			// FromOle reads num as a COLORREF (0x00BBGGRR). For example, 0x00C0D0E0 gives R=0xE0,
 			// G=0xD0, B=0xC0.
 			this.buttonFaceColor = ColorTranslator.FromOle(num);
-			JNSAP.a(value, 1, 1, 3823, ref num);
+			NativeMethods.GetThemeColor(value, 1, 1, 3823, ref num);
 			this.themeAccentColor = ColorTranslator.FromOle(num);
 			this.controlLightColor = SystemColors.ControlLightLight;
 			this.controlDarkColor = SystemColors.ControlDark;
-			JNSAP.a(value, 1, 1, 3822, ref num);
+			NativeMethods.GetThemeColor(value, 1, 1, 3822, ref num);
 			this.themeBorderColor = ColorTranslator.FromOle(num);
-			JNSAP.a(ref value);
+			NativeMethods.CloseThemeData(ref value);
 			VisualStyleElement element = VisualStyleElement.ComboBox.DropDownButton.Normal;
 			// If the drop-down element isn't defined, for example when visual styles are off,
 			// dropDownBorderColor stays empty and DropDownBorderPen draws with an empty colour.

@@ -804,9 +804,9 @@ namespace Janus.Windows.Schedule
                 if (component is ScheduleFormatStyle)
                 {
                     ScheduleFormatStyle scheduleFormatStyle = (ScheduleFormatStyle)component;
-                    if ((object)scheduleFormatStyle.azz == (object)owner)
+                    if ((object)scheduleFormatStyle.owner == (object)owner)
                     {
-                        result = scheduleFormatStyle.baa;
+                        result = scheduleFormatStyle.GetIdentifier();
                     }
                 }
             }

@@ -112,8 +112,8 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                if (this.hourRange != null && this.hourRange.a() != null)
-                    return this.hourRange.a().FirstDayOfWeek;
+                if (this.hourRange != null && this.hourRange.Owner != null)
+                    return this.hourRange.Owner.FirstDayOfWeek;
                 else
                     return ScheduleDayOfWeek.Sunday;
             }
@@ -122,8 +122,8 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                if (this.hourRange != null && this.hourRange.a() != null)
-                    return this.hourRange.a().WorkWeek;
+                if (this.hourRange != null && this.hourRange.Owner != null)
+                    return this.hourRange.Owner.WorkWeek;
                 else
                     return ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday |
                            ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
@@ -141,7 +141,7 @@ namespace Janus.Windows.Schedule
             if (this.Schedule != null)
             {
                 this.Schedule.mr = true;
-                this.Schedule.@as();
+                this.Schedule.RedrawControls();
             }
         }
         DateTime ICalendarOwner.MinDate
@@ -177,7 +177,7 @@ namespace Janus.Windows.Schedule
                                                Friday | ScheduleDayOfWeek.Saturday;
             this.hourRange = new ScheduleHourRange(mDaysFlag, new TimeSpan(0), new TimeSpan(24, 0, 0));
             // Attaches this exception to the hour range.
-            this.hourRange.a(this);
+            this.hourRange.Owner = this;
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace Janus.Windows.Schedule
         private void OnChanged()
         {
             if (this.collection != null)
-                this.collection.a();
+                this.collection.CollectionChanged();
         }
         #endregion InternalMethods
     }

@@ -9,7 +9,7 @@ namespace Janus.Windows.Schedule
     {
         #region Internal Members
 
-        private WorkingHourOwner owner;
+        private ICalendarOwner owner;
 
         /// <summary>
         /// A null identifier together with IsCollection marks this as a list whose items are
@@ -49,7 +49,7 @@ namespace Janus.Windows.Schedule
                 // InnerList bypasses the insert callbacks, so the owner is set by hand and no
                 // change notification fires per item.
                 this.InnerList.Add(exception);
-                exception.owner = this;
+                exception.collection = this;
                 i++;
                 pv = info["WorkingHourExceptions" + i];
             }
@@ -77,7 +77,7 @@ namespace Janus.Windows.Schedule
             }            
         }
 
-        internal WorkingHourExceptionCollection(WorkingHourOwner owner)
+        internal WorkingHourExceptionCollection(ICalendarOwner owner)
         {
             this.owner = owner;
         }
@@ -107,7 +107,7 @@ namespace Janus.Windows.Schedule
                 WorkingHourException selection = exceptions[i];
                 if (selection == null)
                     throw new ArgumentNullException();
-                if (selection.owner != null)
+                if (selection.collection != null)
                 {
                     if (selection.Schedule != this.Schedule)
                         throw new InvalidOperationException("An ItemSelection item cannot be added to more than one ItemSelectionCollection");
@@ -117,7 +117,7 @@ namespace Janus.Windows.Schedule
                 // InnerList skips OnInsertComplete, so the owner is set here and a single
                 // notification is raised after the loop.
                 InnerList.Add(selection);
-			    selection.owner = this;
+			    selection.collection = this;
             }
             this.CollectionChanged();
         }
@@ -131,7 +131,7 @@ namespace Janus.Windows.Schedule
                 throw new ArgumentNullException();
             // An exception belongs to at most one collection at a time; it must be removed before
             // it is added again.
-            if (exception.owner != null)
+            if (exception.collection != null)
             {
                 if (exception.Schedule != this.Schedule)
                     throw new InvalidOperationException("An ItemSelection item cannot be added to more than one ItemSelectionCollection");
@@ -170,7 +170,7 @@ namespace Janus.Windows.Schedule
             {
                 WorkingHourException selection = this[i];
                 InnerList.Remove(selection);
-                selection.owner = null;                
+                selection.collection = null;                
             }
             CollectionChanged();
         }
@@ -181,14 +181,14 @@ namespace Janus.Windows.Schedule
         protected override void OnRemoveComplete(int index, object value)
         {
             WorkingHourException selection = (WorkingHourException)value;            
-            selection.owner = null;
+            selection.collection = null;
             CollectionChanged();
         }
 
         protected override void OnInsertComplete(int index, object value)
         {
             WorkingHourException selection = (WorkingHourException)value;            
-            selection.owner = this;
+            selection.collection = this;
             CollectionChanged();
         }
 

@@ -120,7 +120,7 @@ namespace Janus.Windows.Schedule
         if (this.IsYearlyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -163,7 +163,7 @@ namespace Janus.Windows.Schedule
           if (nthTimeSpan.Day == occurrence && nthTimeSpan.Month == this.Pattern.MonthOfYear)
           {
             ScheduleHourRange hourRange =
-              this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+              this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
             arrayList.Add(hourRange);
           }
         }
@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
           if (base.IsMonthNthOccurrence(nthTimeSpan, appointmentStartTime, occurrence))
           {
             ScheduleHourRange hourRange =
-              this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+              this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
             arrayList.Add(hourRange);
           }
         }
@@ -226,7 +226,7 @@ namespace Janus.Windows.Schedule
         if (this.IsMonthlyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -243,7 +243,7 @@ namespace Janus.Windows.Schedule
         if (this.IsWeeklyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }
@@ -260,7 +260,7 @@ namespace Janus.Windows.Schedule
         if (this.IsDailyOccurrence(nthTimeSpan, appointmentStartTime))
         {
           ScheduleHourRange hourRange =
-            this.Pattern.HourRange.a(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
+            this.Pattern.HourRange.CloneFor(ScheduleUtility.ToScheduleDayOfWeek(nthTimeSpan.DayOfWeek), this.Pattern.StartTime, this.Pattern.EndTime);
           arrayList.Add(hourRange);
         }
       }

@@ -52,7 +52,7 @@ namespace Janus.Windows.Schedule
 		{
 			// Skipped while editing and when the pattern is not attached to an hour range.
 			if(!bDefining && HourRange!=null)
-				HourRange.InvalidateSchedule();
+				HourRange.InvalidateOwner();
 		}
 
 		
@@ -68,10 +68,10 @@ namespace Janus.Windows.Schedule
 				ScheduleDayOfWeek.Monday | 
 				ScheduleDayOfWeek.Tuesday;
 
-			if(this.hourRange != null && this.hourRange.GetCalendarComponent() != null)			
+			if(this.hourRange != null && this.hourRange.Owner != null)			
 			{
-				firstDayOfWeek = this.hourRange.GetCalendarComponent().FirstDayOfWeek;
-				workingDays = this.hourRange.GetCalendarComponent().WorkWeek;
+				firstDayOfWeek = this.hourRange.Owner.FirstDayOfWeek;
+				workingDays = this.hourRange.Owner.WorkWeek;
 			}
 
 
@@ -85,9 +85,9 @@ namespace Janus.Windows.Schedule
 				range.End = range.End.Date.AddDays(1);
 
 			
-			WorkingHourRecurrenceCalculator r = new WorkingHourRecurrenceCalculator(this,firstDayOfWeek,workingDays);
+			WorkingHourRecurrenceEvaluator r = new WorkingHourRecurrenceEvaluator(this,firstDayOfWeek,workingDays);
 
-			return r.GetOccurences(range);
+			return r.GetHourRanges(range);
 		}
 
 		

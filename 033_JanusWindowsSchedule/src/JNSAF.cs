@@ -825,8 +825,8 @@ namespace Janus.Windows.Schedule
             else if (scheduleAware is ScheduleFormatStyle)
             {
                 ScheduleFormatStyle sfs = (ScheduleFormatStyle)scheduleAware ;
-                if ((object)sfs.Owner == (object)schedule)	// It's a shared style
-                    name = sfs.Key;
+                if ((object)sfs.owner == (object)schedule)	// It's a shared style
+                    name = sfs.GetIdentifier();
             }
 
             return name;

@@ -22,10 +22,10 @@ namespace Janus.Windows.Schedule
                 _printRoot = null;
             }
             // Set the default owner appointment.
-            if (_appointmentOwners.Count > 0)
+            if (owners.Count > 0)
             {
                 _listOwnerVisible = true;
-                if (CurrentOwner != null && owner2._collection != _appointmentOwners)
+                if (CurrentOwner != null && owner2._collection != owners)
                 {
                     owner2 = null;
                 }
@@ -110,12 +110,12 @@ namespace Janus.Windows.Schedule
 
                 if (_firstColDim != null)
                 {
-                    if ((View == ScheduleView.Day))
+                    if ((View == ScheduleView.DayView))
                         return new Rectangle(_firstColLeft - _defaultColumnWidth, _topTableHeight + 1, ClientRectangle.Width - _firstColLeft + _defaultColumnWidth, ClientRectangle.Height - _topTableHeight - 1);
                     else
                     {
                         int top = ClientRectangle.Top + _timeRowHeight;
-                        if (_showOwnerHeader && owner2 != null)
+                        if (qx && owner2 != null)
                             top += _timeRowHeight;
                         return new Rectangle(ClientRectangle.Left, top, ClientRectangle.Width, ClientRectangle.Height - top);
                     }
@@ -141,7 +141,7 @@ namespace Janus.Windows.Schedule
                 if (_dayColumns != value)
                 {
                     _dayColumns = value;
-                    if (View == ScheduleView.Day)
+                    if (View == ScheduleView.DayView)
                         UpdateDayColumns();
                 }
             }
@@ -168,7 +168,7 @@ namespace Janus.Windows.Schedule
                 return;
 
             _refreshingDays = true;
-            if (View != ScheduleView.Day)
+            if (View != ScheduleView.DayView)
             {
                 _reGenerateFirstColumn = true;
                 _hourHeightChanged = true;

@@ -271,11 +271,11 @@ namespace Janus.Windows.Schedule
 		{
 			// A cached object is reused only while its key matches, ignoring case; changing
 			// SettingsKey from "schedule1" to "main" creates a new one.
-			if (apd == null || string.Compare(apd.SettingsKey, SettingsKey, true) != 0)
+			if (applicationSettings == null || string.Compare(applicationSettings.SettingsKey, SettingsKey, true) != 0)
 			{
-				apd = new JanusApplicationSettings(this, SettingsKey);
+				applicationSettings = new JanusApplicationSettings(this, SettingsKey);
 			}
-			return apd;
+			return applicationSettings;
 		}
 		
 		public void LoadComponentSettings()

@@ -803,13 +803,13 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                return this.useCompatibleTextRendering.HasValue ? this.useCompatibleTextRendering.Value : VisualStyleManager.DefaultUseCompatibleTextRendering;
+                return this.nullableFlag.HasValue ? this.nullableFlag.Value : VisualStyleManager.DefaultUseCompatibleTextRendering;
             }
             set
             {
-                if (this.useCompatibleTextRendering != value)
+                if (this.nullableFlag != value)
                 {
-                    this.useCompatibleTextRendering = value;
+                    this.nullableFlag = value;
                     RedrawControls();
                 }
             }
@@ -818,9 +818,9 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void ResetUseCompatibleTextRendering()
         {
-            if (useCompatibleTextRendering.HasValue)
+            if (nullableFlag.HasValue)
             {
-                useCompatibleTextRendering = null;
+                nullableFlag = null;
                 RedrawControls();
             }
         }
@@ -828,7 +828,7 @@ namespace Janus.Windows.Schedule
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeUseCompatibleTextRendering()
         {
-            return useCompatibleTextRendering.HasValue;
+            return nullableFlag.HasValue;
         }
         #endregion
 
@@ -1216,13 +1216,13 @@ namespace Janus.Windows.Schedule
                     {
                         this.yheadheight = _appHeightConstant;
 
-                        if (HasEvents && this._ownerHeaderVisible)
+                        if (HasEvents && this.qx)
                             this.yheadheight += _appHeightConstant;
                     }
                     else
                     {
                         this.yheadheight = _appHeight * 2 + 2;
-                        if (this.HasEvents && this._ownerHeaderVisible)
+                        if (this.HasEvents && this.qx)
                             this.yheadheight += _appHeight;
                     }
                 }
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.Schedule
                     int maximum = this._verticalScroll.Value + pageSize;
                     if (value < this._verticalScroll.Value || value >= maximum)
                     {
-                        base.BaseVerticalScrollBar.Value = value;
+                        base.VertScrollBar.Value = value;
                     }
                 }
                 else
@@ -1297,7 +1297,7 @@ namespace Janus.Windows.Schedule
 
                     if (selectedday != null && (selectedday.Index < this.FirstDayVisible || selectedday.Index > this.FirstDayVisible + this.DaysPerPage - 1))
                     {
-                        base.BaseHorizontalScrollBar.Value = selectedday.Index;
+                        base.HorzScrollBar.Value = selectedday.Index;
                     }
                 }
             }

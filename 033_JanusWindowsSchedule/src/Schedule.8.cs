@@ -18,50 +18,50 @@ namespace Janus.Windows.Schedule
     {
         private void ReadLayoutProperties(JanusLayoutReader reader)
         {
-            this.aen = (System.Drawing.StringAlignment) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), typeof(System.Drawing.StringAlignment), System.Drawing.StringAlignment.Center);
+            this.allDayEventsAlignment = (System.Drawing.StringAlignment) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), typeof(System.Drawing.StringAlignment), System.Drawing.StringAlignment.Center);
             this.ags = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓌᓌᓎᓙᓝᓜᒽᓊᓋ"), typeof(bool), true);
             this.addNewMode = (AddNewMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), typeof(AddNewMode), Janus.Windows.Schedule.AddNewMode.Automatic);
             this.ajb = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓊᓢᒻᓎᓜᓒᓣᓎ"), typeof(bool), true);
             this.aix = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), typeof(bool), true);
             this.ahx = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒭᓎᓕᓎᓝᓎ"), typeof(bool), true);
-            this.aiy = (AllowAppointmentDrag) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), typeof(AllowAppointmentDrag), Janus.Windows.Schedule.AllowAppointmentDrag.All);
+            this.allowAppointmentDrag = (AllowAppointmentDrag) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), typeof(AllowAppointmentDrag), Janus.Windows.Schedule.AllowAppointmentDrag.All);
             this.mw = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓕᓕᓘᓠᒮᓍᓒᓝ"), typeof(bool), true);
             this.alt = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓖᓙᓛᓎᓜᓜᓀᓎᓎᓔᒮᓗᓍᓜ"), typeof(bool), false);
             this.amh = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), typeof(bool), true);
             this.rg = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), typeof(int), -1);
             this.ahf = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), false);
-            this.ahb = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
-            this.aky = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
-            this.amg = (HideSelection) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), typeof(HideSelection), Janus.Windows.Schedule.HideSelection.HideSelection);
+            this.dayOfWeek1 = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), Janus.Windows.Schedule.ScheduleDayOfWeek.Sunday);
+            this.hiddenAppointmentMode = (HiddenAppointmentMode) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), typeof(HiddenAppointmentMode), Janus.Windows.Schedule.HiddenAppointmentMode.Automatic);
+            this.hideSelection = (HideSelection) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), typeof(HideSelection), Janus.Windows.Schedule.HideSelection.HideSelection);
             this.hourEvenOdd = (HourEvenOdd) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), typeof(HourEvenOdd), Janus.Windows.Schedule.HourEvenOdd.None);
-            this.alu = (ImageSource) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), typeof(ImageSource), Janus.Windows.Schedule.ImageSource.ExternalImageList);
+            this.imageSource = (ImageSource) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), typeof(ImageSource), Janus.Windows.Schedule.ImageSource.ExternalImageList);
             this.Interval = (Interval) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒲᓗᓝᓎᓛᓟᓊᓕ"), typeof(Interval), Janus.Windows.Schedule.Interval.ThirtyMinutes);
-            this.ala = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MaxValue.Date.AddYears(-1));
-            this.alb = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MinValue.AddMonths(1));
+            this.maxDate = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MaxValue.Date.AddYears(-1));
+            this.minDate = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), typeof(DateTime), DateTime.MinValue.AddMonths(1));
             this.ail = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓞᓕᓝᓒᒼᓎᓕᓎᓌᓝ"), typeof(bool), true);
-            this.ali = (TimeFormat) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), typeof(TimeFormat), Janus.Windows.Schedule.TimeFormat.TwelveHours);
+            this.timeFormat = (TimeFormat) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), typeof(TimeFormat), Janus.Windows.Schedule.TimeFormat.TwelveHours);
             this.VerticalScrollBar = (VerticalScrollBar) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(VerticalScrollBar), Janus.Windows.Schedule.VerticalScrollBar.Automatic);
             this.Weeks = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓎᓎᓔᓜ"), typeof(int), 5);
-            this.ahk = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(0x11, 0, 0));
-            this.ahj = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
+            this.workEndTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(0x11, 0, 0));
+            this.span5 = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
             this.HighlightCurrentTime = (TriState) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), typeof(TriState), TriState.Empty);
             this.aeo = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒶᓒᓗᓞᓝᓎᓜᒲᓗᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛ"), typeof(bool), false);
-            this.adp = (TriState) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(TriState), TriState.Empty);
+            this.showAllDayAreaScrollBar = (TriState) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), typeof(TriState), TriState.Empty);
             this.aep = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒯᓒᓗᓍᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒫᓞᓝᓝᓘᓗᓜ"), typeof(bool), true);
             this.aev = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒹᓛᓎᓏᓒᓡ"), typeof(string), a.bcu(""));
             object optionalValue = JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), typeof(bool), null);
             if (optionalValue != null)
             {
-                this.ahd = new bool?((bool) optionalValue);
+                this.nullableFlag = new bool?((bool) optionalValue);
             }
-            this.amj = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), typeof(int), -1);
+            this.value11 = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), typeof(int), -1);
             ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
-            this.agz = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), week);
+            this.workWeek = (ScheduleDayOfWeek) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), typeof(ScheduleDayOfWeek), week);
             this.MultiOwner = (bool) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒶᓞᓕᓝᓒᒸᓠᓗᓎᓛ"), typeof(bool), false);
-            this.ahr = (TimeHintOnAppointments) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), typeof(TimeHintOnAppointments), Janus.Windows.Schedule.TimeHintOnAppointments.Automatic);
+            this.timeHintOnAppointments = (TimeHintOnAppointments) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), typeof(TimeHintOnAppointments), Janus.Windows.Schedule.TimeHintOnAppointments.Automatic);
             this.FirstVisibleTime = (TimeSpan) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), typeof(TimeSpan), new TimeSpan(8, 0, 0));
-            this.ahi = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), typeof(int), 0x18);
-            this.ahh = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), typeof(int), 0);
+            this.value10 = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), typeof(int), 0x18);
+            this.value9 = (int) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), typeof(int), 0);
             this.Date = (DateTime) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒭᓊᓝᓎ"), typeof(DateTime), DateTime.Today);
             this.agk = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒷᓎᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒬᓕᓒᓌᓔᒉᓝᓘᒉᓊᓍᓍᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
             this.agi = (string) JanusLayoutReader.GetPropertyValue(reader, a.bcu("ᒷᓎᓡᓝᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒽᓎᓡᓝ"), typeof(string), a.bcu("ᒷᓎᓡᓝᒉᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"));
@@ -82,9 +82,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒪᓍᓍᒷᓎᓠᒶᓘᓍᓎ"), this.AddNewMode);
             }
-            if (this.aen != System.Drawing.StringAlignment.Center)
+            if (this.allDayEventsAlignment != System.Drawing.StringAlignment.Center)
             {
-                writer.AddValue(a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), this.aen);
+                writer.AddValue(a.bcu("ᒪᓕᓕᒭᓊᓢᒮᓟᓎᓗᓝᓜᒪᓕᓒᓐᓗᓖᓎᓗᓝ"), this.allDayEventsAlignment);
             }
             if (!this.ajb)
             {
@@ -98,9 +98,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒭᓛᓊᓐᒲᓗᒷᓘᓗᓀᓘᓛᓔᓒᓗᓐᒽᓒᓖᓎ"), this.aix);
             }
-            if (this.aiy != Janus.Windows.Schedule.AllowAppointmentDrag.All)
+            if (this.allowAppointmentDrag != Janus.Windows.Schedule.AllowAppointmentDrag.All)
             {
-                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), this.aiy);
+                writer.AddValue(a.bcu("ᒪᓕᓕᓘᓠᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒭᓛᓊᓐ"), this.allowAppointmentDrag);
             }
             if (!this.mw)
             {
@@ -127,25 +127,25 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒭᓊᓢᒷᓊᓟᓒᓐᓊᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᓜ"), this.ahf);
             }
-            if (this.ahb != ScheduleDayOfWeek.Sunday)
+            if (this.dayOfWeek1 != ScheduleDayOfWeek.Sunday)
             {
-                writer.AddValue(a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), this.ahb);
+                writer.AddValue(a.bcu("ᒯᓒᓛᓜᓝᒭᓊᓢᒸᓏᓀᓎᓎᓔ"), this.dayOfWeek1);
             }
-            if (this.aky != Janus.Windows.Schedule.HiddenAppointmentMode.Off)
+            if (this.hiddenAppointmentMode != Janus.Windows.Schedule.HiddenAppointmentMode.Off)
             {
-                writer.AddValue(a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), this.aky);
+                writer.AddValue(a.bcu("ᒱᓒᓍᓍᓎᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒶᓘᓍᓎ"), this.hiddenAppointmentMode);
             }
-            if (this.amg != Janus.Windows.Schedule.HideSelection.HideSelection)
+            if (this.hideSelection != Janus.Windows.Schedule.HideSelection.HideSelection)
             {
-                writer.AddValue(a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), this.amg);
+                writer.AddValue(a.bcu("ᒱᓒᓍᓎᒼᓎᓕᓎᓌᓝᓒᓘᓗ"), this.hideSelection);
             }
             if (this.hourEvenOdd != Janus.Windows.Schedule.HourEvenOdd.None)
             {
                 writer.AddValue(a.bcu("ᒱᓘᓞᓛᒮᓟᓎᓗᒸᓍᓍ"), this.hourEvenOdd);
             }
-            if (this.alu != Janus.Windows.Schedule.ImageSource.ExternalImageList)
+            if (this.imageSource != Janus.Windows.Schedule.ImageSource.ExternalImageList)
             {
-                writer.AddValue(a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), this.alu);
+                writer.AddValue(a.bcu("ᒲᓖᓊᓐᓎᒼᓘᓞᓛᓌᓎ"), this.imageSource);
             }
             if (this.interval != Janus.Windows.Schedule.Interval.ThirtyMinutes)
             {
@@ -153,19 +153,19 @@ namespace Janus.Windows.Schedule
             }
             if (this.ShouldSerializeMaxDate())
             {
-                writer.AddValue(a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), this.ala);
+                writer.AddValue(a.bcu("ᒶᓊᓡᒭᓊᓝᓎ"), this.maxDate);
             }
             if (this.ShouldSerializeMinDate())
             {
-                writer.AddValue(a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), this.alb);
+                writer.AddValue(a.bcu("ᒶᓒᓗᒭᓊᓝᓎ"), this.minDate);
             }
             if (!this.ail)
             {
                 writer.AddValue(a.bcu("ᒶᓞᓕᓝᓒᒼᓎᓕᓎᓌᓝ"), this.ail);
             }
-            if (this.ali != Janus.Windows.Schedule.TimeFormat.TwelveHours)
+            if (this.timeFormat != Janus.Windows.Schedule.TimeFormat.TwelveHours)
             {
-                writer.AddValue(a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), this.ali);
+                writer.AddValue(a.bcu("ᒽᓒᓖᓎᒯᓘᓛᓖᓊᓝ"), this.timeFormat);
             }
             if (this.VerticalScrollBar != Janus.Windows.Schedule.VerticalScrollBar.Automatic)
             {
@@ -177,11 +177,11 @@ namespace Janus.Windows.Schedule
             }
             if (this.ShouldSerializeWorkEndTime())
             {
-                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), this.ahk);
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒮᓗᓍᒽᓒᓖᓎ"), this.workEndTime);
             }
             if (this.ShouldSerializeWorkStartTime())
             {
-                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), this.ahj);
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᒼᓝᓊᓛᓝᒽᓒᓖᓎ"), this.span5);
             }
             if (this.aeo)
             {
@@ -191,46 +191,46 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒼᓑᓘᓠᒯᓒᓗᓍᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᒫᓞᓝᓝᓘᓗᓜ"), this.aep);
             }
-            if (this.adp != TriState.Empty)
+            if (this.showAllDayAreaScrollBar != TriState.Empty)
             {
-                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.adp);
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.showAllDayAreaScrollBar);
             }
             if (this.highlightCurrentTime != TriState.Empty)
             {
                 writer.AddValue(a.bcu("ᒱᓒᓐᓑᓕᓒᓐᓑᓝᒬᓞᓛᓛᓎᓗᓝᒽᓒᓖᓎ"), this.highlightCurrentTime);
             }
             ScheduleDayOfWeek week = ScheduleDayOfWeek.Monday | ScheduleDayOfWeek.Tuesday | ScheduleDayOfWeek.Wednesday | ScheduleDayOfWeek.Thursday | ScheduleDayOfWeek.Friday;
-            if (this.agz != week)
+            if (this.workWeek != week)
             {
-                writer.AddValue(a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), this.agz);
+                writer.AddValue(a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), this.workWeek);
             }
-            if (this.ahr != Janus.Windows.Schedule.TimeHintOnAppointments.Off)
+            if (this.timeHintOnAppointments != Janus.Windows.Schedule.TimeHintOnAppointments.Off)
             {
-                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.ahr);
+                writer.AddValue(a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.timeHintOnAppointments);
             }
             if (this.ShouldSerializeFirstVisibleTime())
             {
                 writer.AddValue(a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), this.aic);
             }
-            if (this.ahh != 0)
+            if (this.value9 != 0)
             {
-                writer.AddValue(a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), this.ahh);
+                writer.AddValue(a.bcu("ᒭᓊᓢᒼᓝᓊᓛᓝᒱᓘᓞᓛ"), this.value9);
             }
-            if (this.ahi != 0x18)
+            if (this.value10 != 0x18)
             {
-                writer.AddValue(a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), this.ahi);
+                writer.AddValue(a.bcu("ᒭᓊᓢᒮᓗᓍᒱᓘᓞᓛ"), this.value10);
             }
-            if (this.amj != -1)
+            if (this.value11 != -1)
             {
-                writer.AddValue(a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.amj);
+                writer.AddValue(a.bcu("ᒶᓊᓡᒪᓕᓕᒭᓊᓢᒻᓘᓠᓜ"), this.value11);
             }
             if (this.ownerDrawnArea != Janus.Windows.Schedule.OwnerDrawnArea.None)
             {
                 writer.AddValue(a.bcu("ᒸᓠᓗᓎᓛᒭᓛᓊᓠᓗᒪᓛᓎᓊ"), this.ownerDrawnArea);
             }
-            if (this.ahd.HasValue)
+            if (this.nullableFlag.HasValue)
             {
-                writer.AddValue(a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), this.ahd);
+                writer.AddValue(a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), this.nullableFlag);
             }
             if (this.ahl != -1)
             {

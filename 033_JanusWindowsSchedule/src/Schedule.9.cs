@@ -748,13 +748,13 @@ namespace Janus.Windows.Schedule {
 #region DataTable
 
         internal void AddField(ScheduleField field, EditType change) {
-            if ((this.UsingDataTable) && (this.akg != null)) {
+            if ((this.UsingDataTable) && (this.dataTable != null)) {
                 switch (change) {
                     case EditType.Add:
-                        this.akg.Columns.Add(field.DataMember, field.Type);
+                        this.dataTable.Columns.Add(field.DataMember, field.Type);
                         break;
                     case EditType.Remove:
-                        this.akg.Columns.Remove(field.DataMember);
+                        this.dataTable.Columns.Remove(field.DataMember);
                         break;
                     case EditType.Clear:
                         this.InitTable( );

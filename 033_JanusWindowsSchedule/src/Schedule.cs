@@ -289,11 +289,11 @@ namespace Janus.Windows.Schedule
 			this.storedFilters=new ScheduleStoredFilterCollection(this);
 			this.owners = new Janus.Windows.Schedule.ScheduleAppointmentOwnerCollection(this);
 			this.selectedAppointments=new ScheduleSelectedAppointments(this);
-            this._scheduleLayouts =new ScheduleLayoutCollection(this);
+            this.layouts =new ScheduleLayoutCollection(this);
 			this.dates=new Janus.Windows.Schedule.DateCollection(this);
 
 
-			this._viewType=Janus.Windows.Schedule.ScheduleView.DayView;
+			this.previousView=Janus.Windows.Schedule.ScheduleView.DayView;
 			this.previousView=Janus.Windows.Schedule.ScheduleView.DayView;
 			#endregion
 
@@ -305,7 +305,7 @@ namespace Janus.Windows.Schedule
 
 			this._nonWorkingHour = new TimeSpan(0,0,0);
 
-			this._firstDayOfWeek=ScheduleDayOfWeek.Sunday;
+			this.dayOfWeek1=ScheduleDayOfWeek.Sunday;
 			this._visibleDays=ScheduleDayOfWeek.Monday|ScheduleDayOfWeek.Tuesday|ScheduleDayOfWeek.Wednesday|ScheduleDayOfWeek.Thursday|ScheduleDayOfWeek.Friday;
 
 			//init time navigator
@@ -327,43 +327,43 @@ namespace Janus.Windows.Schedule
 			this._appointmentMargin = 4;
 
 			this.hourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.Hour);
-			this.hourBackgroundStyle.Key = EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.hourBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 			
 			this.alternatingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
-			this.alternatingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.alternatingHourBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 
 			this.alternatingWorkingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.None);
-			this.alternatingWorkingHourBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.alternatingWorkingHourBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 
 			this.workingHourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.WorkHour);
-			this.workingHourBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.workingHourBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᓀᓘᓛᓔᓒᓗᓐᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 
 			this.selectedFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.Selected);
-			this.selectedFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.selectedFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.selectedInactiveFormatStyle = new ScheduleFormatStyle(this,PredefinedStyle.SelectedInactive);
-			this.selectedInactiveFormatStyle.Key = EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.selectedInactiveFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒼᓎᓕᓎᓌᓝᓎᓍᒲᓗᓊᓌᓝᓒᓟᓎᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.allDayAreaBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.AllDay);
-			this.allDayAreaBackgroundStyle.Key = EncodedStrings.Decode("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.allDayAreaBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓕᓕᒭᓊᓢᒪᓛᓎᓊᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 
 			this.appointmentsFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Appointment);
-			this.appointmentsFormatStyle.Key = EncodedStrings.Decode("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.appointmentsFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.timeNavigatorFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.TimeNavigator);
-			this.timeNavigatorFormatStyle.Key = EncodedStrings.Decode("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.timeNavigatorFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒽᓒᓖᓎᒷᓊᓟᓒᓐᓊᓝᓘᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.headersFormatStyle= new ScheduleFormatStyle(this,PredefinedStyle.Header);
-			HeadersFormatStyle.Key = EncodedStrings.Decode("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			HeadersFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒱᓎᓊᓍᓎᓛᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.weekDaysBackgroundStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
-			this.weekDaysBackgroundStyle.Key = EncodedStrings.Decode("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ");
+			this.weekDaysBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᓀᓎᓎᓔᒭᓊᓢᓜᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
 
 			this.monthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.Day);
-			this.monthDaysFormatStyle.Key = EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.monthDaysFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
 			this.alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
-			this.alternatingMonthDaysFormatStyle.Key = EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ");
+			this.alternatingMonthDaysFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
             this._currentDate = this._displayDate.Add(this._dayStart);
             Date = DateTime.Today;
@@ -401,7 +401,7 @@ namespace Janus.Windows.Schedule
 		private void ShowDateToolTip() 
 		{
             DateTime currentDate;
-            int daysToAdd = (base.GetVerticalScrollBar().Value - _weekScrollDistance) * 7;
+            int daysToAdd = (base.VertScrollBar.Value - _weekScrollDistance) * 7;
             try
             {
                 currentDate = Date.AddDays(daysToAdd);
@@ -574,7 +574,7 @@ namespace Janus.Windows.Schedule
 						//scroll to the day of the specified date
 						int days = (int)((_displayDate.Ticks- oldDate.Ticks)/(TimeSpan.TicksPerDay*7));
 						this._weekScrollDistance += days;
-						ScheduleScrollBar scrollBar = base.GetVerticalScrollBar();
+						JNSAO scrollBar = base.VertScrollBar;
 						scrollBar.Value = scrollBar.Value + days;
 						this.UpdateVisibleDates();
 					}
@@ -631,7 +631,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.currentLayout != null)
 				return false;
-			return this._viewType==ScheduleView.DayView&&this.dates.Count>1;
+			return this.previousView==ScheduleView.DayView&&this.dates.Count>1;
 		}
 
 		/// <summary>
@@ -795,7 +795,7 @@ namespace Janus.Windows.Schedule
 
 					#region Special actions when changing from/to day view mode
 
-					if (this._viewType==ScheduleView.DayView)
+					if (this.previousView==ScheduleView.DayView)
 					{
 						if (this._renamingHost!=null)
 						{
@@ -833,10 +833,10 @@ namespace Janus.Windows.Schedule
 					else
 					{
 						//adjust the date to be between the available days if necessary
-						if (this._displayDate<this._min.Date)
-							this._displayDate=this._min.Date;
-						if (this._displayDate>this._max.Date)
-							this._displayDate=this._max.Date;
+						if (this._displayDate<this.minDate.Date)
+							this._displayDate=this.minDate.Date;
+						if (this._displayDate>this.maxDate.Date)
+							this._displayDate=this.maxDate.Date;
 
 						//adjust the start of the visible rows from midnight to the start of day hour
 						ScheduleAppointmentTimeComparer comparer  = new ScheduleAppointmentTimeComparer();
@@ -859,7 +859,7 @@ namespace Janus.Windows.Schedule
 						this.previousView = ScheduleView.WorkWeek;
 						_layoutChanged = true;
 						this._refreshVisibleDays = true;
-                        this._viewType = value;
+                        this.previousView = value;
                         this.SynchronizeDatesToGrid(_displayDate);
 					}
 					else
@@ -868,13 +868,13 @@ namespace Janus.Windows.Schedule
 						this.previousView = value;
 					}
 
-					this._viewType=value;
+					this.previousView=value;
 					//
 					EventArgs args = new EventArgs();
 					_layoutChanged = true;
 					this.InitializeAppointmentType();
 					this.RefreshUI();
-					if (this._viewType != ScheduleView.DayView)
+					if (this.previousView != ScheduleView.DayView)
 						this.UpdateVisibleDates();
 					else if (this.previousView == ScheduleView.DayView)
 					{
@@ -917,7 +917,7 @@ namespace Janus.Windows.Schedule
 				if (this._showWeekHeaders!=value)
 				{
 					this._showWeekHeaders=value;
-					if (this._viewType==ScheduleView.MonthView)
+					if (this.previousView==ScheduleView.MonthView)
 						this.RefreshUI();
 				}
 			}

@@ -25,14 +25,14 @@ namespace Janus.Windows.Schedule
 
 		public void Add(ScheduleField field)
 		{
-			if (field.list != null)
+			if (field.collection != null)
 			{
 				string text = string.Empty;
-				text = ((field.list != this) ? "The field is already part of another collection. Use RemoveAt or Remove in that collection to remove this field if you want to add it to this collection." : "This field is already part of the collection.");
+				text = ((field.collection != this) ? "The field is already part of another collection. Use RemoveAt or Remove in that collection to remove this field if you want to add it to this collection." : "This field is already part of the collection.");
 				throw new InvalidOperationException(text);
 			}
 			field.index = base.List.Count;
-			field.list = this;
+			field.collection = this;
 			base.List.Add(field);
 		}
 
@@ -41,14 +41,14 @@ namespace Janus.Windows.Schedule
 			for (int i = 0; i < fields.Length; i++)
 			{
 				ScheduleField scheduleField = fields[i];
-				if (scheduleField.list != null)
+				if (scheduleField.collection != null)
 				{
 					string text = string.Empty;
-					text = ((scheduleField.list != this) ? "The field is already part of another collection. Use RemoveAt or Remove in that collection to remove this field if you want to add it to this collection." : "This field is already part of the collection.");
+					text = ((scheduleField.collection != this) ? "The field is already part of another collection. Use RemoveAt or Remove in that collection to remove this field if you want to add it to this collection." : "This field is already part of the collection.");
 					throw new InvalidOperationException(text);
 				}
 				scheduleField.index = base.List.Count;
-				scheduleField.list = this;
+				scheduleField.collection = this;
 				base.List.Add(scheduleField);
 			}
 		}
@@ -57,7 +57,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (base.List.Contains(field))
 			{
-				field.list = null;
+				field.collection = null;
 				field.index = -1;
 				base.List.Remove(field);
 			}
@@ -116,7 +116,7 @@ namespace Janus.Windows.Schedule
 		{
 			foreach (ScheduleField item in base.List)
 			{
-				item.list = null;
+				item.collection = null;
 				item.index = -1;
 			}
 		}
@@ -158,7 +158,7 @@ namespace Janus.Windows.Schedule
 			{
 				ScheduleField scheduleField = new ScheduleField();
 				base.InnerList.Add(scheduleField);
-				scheduleField.list = this;
+				scheduleField.collection = this;
 				scheduleField.index = num;
 				num++;
 			}

@@ -13,9 +13,9 @@ namespace Janus.Windows.Schedule
     {
         #region Private Members
 
-        private MyScroll _hScroll;
+        private JNSAO _hScroll;
         internal Panel hscrollPanel;
-        private MyScroll _vScroll;
+        private JNSAO _vScroll;
         private int _barWidth;
 
         private ScheduleVisualStyleAreas visualStyleAreas;
@@ -116,9 +116,9 @@ namespace Janus.Windows.Schedule
         {
             scrollBarStyle = new ScrollBarStyle(this);
 
-            _vScroll = new MyScroll(ScrollBarType.Vertical);
+            _vScroll = new JNSAO(ScrollBarType.Vertical);
             _vScroll.BarStyle = scrollBarStyle;
-            _hScroll = new MyScroll(ScrollBarType.Horizontal);
+            _hScroll = new JNSAO(ScrollBarType.Horizontal);
             _hScroll.BarStyle = scrollBarStyle;
 
             hscrollPanel = new Panel();
@@ -935,7 +935,7 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        internal MyScroll HorzScrollBar
+        internal JNSAO HorzScrollBar
         {
             get { return _hScroll; }
         }
@@ -977,7 +977,7 @@ namespace Janus.Windows.Schedule
             catch { }
         }
 
-        internal MyScroll VertScrollBar
+        internal JNSAO VertScrollBar
         {
             get { return _vScroll; }
         }

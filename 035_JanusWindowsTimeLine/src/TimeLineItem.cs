@@ -1176,5 +1176,101 @@ namespace Janus.Windows.TimeLine
                 rows = value;
             }
         }
+            // Layout positions that the control's layout pass (TimeLine.AddRow, CalculateItemBounds) and
+        // the print document record on each item: starts and widths are in bottom-tier cells, the
+        // pixel widths feed the duration bars (SetDurationBarBounds/SetLayoutBounds).
+        double absoluteMinimum;
+        double absoluteMaximum;
+        double relativeStartPosition;
+        double relativeEstimatedStartPosition;
+        double relativeWidth;
+        double estimatedRelativeWidth;
+        double rowEnd;
+        int rowIndex;
+        int subRowIndex;
+
+        internal double AbsoluteMinimum
+        {
+            get { return absoluteMinimum; }
+            set { absoluteMinimum = value; }
+        }
+
+        internal double AbsoluteMaximum
+        {
+            get { return absoluteMaximum; }
+            set { absoluteMaximum = value; }
+        }
+
+        internal double RelativeStartPosition
+        {
+            get { return relativeStartPosition; }
+            set { relativeStartPosition = value; }
+        }
+
+        internal double RelativeEstimatedStartPosition
+        {
+            get { return relativeEstimatedStartPosition; }
+            set { relativeEstimatedStartPosition = value; }
+        }
+
+        internal double RelativeWidth
+        {
+            get { return relativeWidth; }
+            set { relativeWidth = value; }
+        }
+
+        internal double EstimatedRelativeWidth
+        {
+            get { return estimatedRelativeWidth; }
+            set { estimatedRelativeWidth = value; }
+        }
+
+        internal double PixelWidth
+        {
+            get { return width; }
+            set { width = value; }
+        }
+
+        internal double EstimatedPixelWidth
+        {
+            get { return widthEstimated; }
+            set { widthEstimated = value; }
+        }
+
+        /// <summary>
+        /// Stores the end, in cells, of the sub-row the item was packed on.
+        /// </summary>
+        internal void SetLocation(double end)
+        {
+            rowEnd = end;
+        }
+
+        /// <summary>
+        /// Stores the index of the layout row the item is drawn on.
+        /// </summary>
+        internal void SetLineNumber(int index)
+        {
+            rowIndex = index;
+        }
+
+        internal int GetRowIndex()
+        {
+            return rowIndex;
+        }
+
+        internal int GetSubRowIndex()
+        {
+            return subRowIndex;
+        }
+
+        internal void SetDurationBarLocation(float x, int height)
+        {
+            SetDurationBarBounds(x, height);
+        }
+
+        internal void SetEstimatedDurationBarLocation(float x, int height)
+        {
+            SetLayoutBounds(x, height);
+        }
     }
 }

@@ -663,7 +663,7 @@ namespace Janus.Windows.TimeLine
 			timeLine.GetHeaderHeight();
 			foreach (TimeLineItem item in visibleItems2)
 			{
-				if (this.Overlaps(item.ItemStartDouble, item.ItemEndDouble))
+				if (this.Overlaps(item.AbsoluteMinimum, item.AbsoluteMaximum))
 				{
 					this.visibleItems.Add(item);
 				}
@@ -725,15 +725,15 @@ namespace Janus.Windows.TimeLine
 			{
 				if (current.GetSubRowIndex() + current.GetRowIndex() >= this.startRow && current.GetSubRowIndex() + current.GetRowIndex() <= num)
 				{
-					float x3 = bounds.Left + (float)((current.ItemStartDouble - this.itemBlockLeftDouble) * this.visibleIntervalWidth);
+					float x3 = bounds.Left + (float)((current.AbsoluteMinimum - this.itemBlockLeftDouble) * this.visibleIntervalWidth);
 					DrawingElement rowElement = (DrawingElement)this.visibleElements[current.GetRowIndex()];
 					int num4 = rowElement.Bounds.Top + 1;
 					num4 += current.GetSubRowIndex() * (headerHeight - 1);
-					current.itemBounds = new System.Drawing.RectangleF(x3, (float)num4, (float)((current.ItemEndDouble - current.ItemStartDouble) * this.visibleIntervalWidth), (float)(headerHeight - 2));
-					current.ItemDurationBarWidth = current.ItemDuration * this.visibleIntervalWidth;
-					current.ItemEstimatedDurationWidth = current.ItemEstimatedDuration * this.visibleIntervalWidth;
-                    current.SetBarBounds(bounds.Left + (float)((current.EstimatedBarStart - this.itemBlockLeftDouble) * visibleIntervalWidth), timeLine.ItemsDurationBarHeight);
-                    current.SetBarBounds2(bounds.Left + (float)((current.BarStart - this.itemBlockLeftDouble) * visibleIntervalWidth), timeLine.ItemsDurationBarHeight);
+					current.itemBounds = new System.Drawing.RectangleF(x3, (float)num4, (float)((current.AbsoluteMaximum - current.AbsoluteMinimum) * this.visibleIntervalWidth), (float)(headerHeight - 2));
+					current.PixelWidth = current.RelativeWidth * this.visibleIntervalWidth;
+					current.EstimatedPixelWidth = current.EstimatedRelativeWidth * this.visibleIntervalWidth;
+                    current.SetEstimatedDurationBarLocation(bounds.Left + (float)((current.RelativeEstimatedStartPosition - this.itemBlockLeftDouble) * visibleIntervalWidth), timeLine.ItemsDurationBarHeight);
+                    current.SetDurationBarLocation(bounds.Left + (float)((current.RelativeStartPosition - this.itemBlockLeftDouble) * visibleIntervalWidth), timeLine.ItemsDurationBarHeight);
 					this.visibleItems.Add(current);
 				}
 				else
@@ -819,8 +819,8 @@ namespace Janus.Windows.TimeLine
 										estimatedDuration = 0;
 									}
 									record.ItemStart = startOffset + timeLine.MeasureString(g, text, item, format, itemFormat) / interval;
-									item.ItemDuration = duration;
-									item.ItemEstimatedDuration = estimatedDuration;
+									item.RelativeWidth = duration;
+									item.EstimatedRelativeWidth = estimatedDuration;
 									if ((duration + startOffset) > record.ItemStart)
 									{
 										record.ItemStart = duration + startOffset;
@@ -829,18 +829,18 @@ namespace Janus.Windows.TimeLine
 									{
 										record.ItemStart = (estimatedStartOffset + estimatedDuration);
 									}
-									item.BarStart = startOffset;
-									item.ItemStartDouble = startOffset;
+									item.RelativeStartPosition = startOffset;
+									item.AbsoluteMinimum = startOffset;
 									item.SetRowPosition(record.ItemStart);
-									if (item.BarStart <= item.EstimatedBarStart)
+									if (item.RelativeStartPosition <= item.RelativeEstimatedStartPosition)
 									{
-										item.ItemStartDouble = item.BarStart;
+										item.AbsoluteMinimum = item.RelativeStartPosition;
 									}
 									else
 									{
-										item.ItemStartDouble = item.EstimatedBarStart;
+										item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 									}
-									item.ItemEndDouble = record.ItemStart;
+									item.AbsoluteMaximum = record.ItemStart;
 									break;
 								}
 							}
@@ -867,8 +867,8 @@ namespace Janus.Windows.TimeLine
 							temp.ItemStart = startOffset + timeLine.MeasureString(g, text, item, format, itemFormat) / interval;
 							if (duration < 0)
 								duration = 0;
-							item.ItemDuration = duration;
-							item.ItemEstimatedDuration = estimatedDuration;
+							item.RelativeWidth = duration;
+							item.EstimatedRelativeWidth = estimatedDuration;
 							if ((duration + startOffset) > temp.ItemStart)
 							{
 								temp.ItemStart = duration + startOffset;
@@ -877,18 +877,18 @@ namespace Janus.Windows.TimeLine
 							{
 								temp.ItemStart = estimatedStartOffset + estimatedDuration;
 							}
-							item.BarStart = startOffset;
-							item.EstimatedBarStart = estimatedStartOffset;
+							item.RelativeStartPosition = startOffset;
+							item.RelativeEstimatedStartPosition = estimatedStartOffset;
 							item.SetRowPosition(temp.ItemStart);
-							if (item.BarStart <= item.EstimatedBarStart)
+							if (item.RelativeStartPosition <= item.RelativeEstimatedStartPosition)
 							{
-								item.ItemStartDouble = item.BarStart;
+								item.AbsoluteMinimum = item.RelativeStartPosition;
 							}
 							else
 							{
-								item.ItemStartDouble = item.EstimatedBarStart;
+								item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 							}
-							item.ItemEndDouble = temp.ItemStart;
+							item.AbsoluteMaximum = temp.ItemStart;
 							item.SetRowPosition(temp.ItemStart);
 							drawingManager.Add(child);
 						}

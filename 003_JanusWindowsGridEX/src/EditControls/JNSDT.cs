@@ -1174,11 +1174,11 @@ namespace Janus.Windows.GridEX.EditControls
 
 					if (CheckBoxWithBackground.CurrentCheckState == CheckState.Checked)
 					{
-						return JNSCY.CheckBoxUncheckKeyName;
+						return LayoutItem.CheckBoxUncheckKeyName;
 					}
 					else
 					{
-						return JNSCY.CheckBoxCheckKeyName;
+						return LayoutItem.CheckBoxCheckKeyName;
 					}
 				}
 			}

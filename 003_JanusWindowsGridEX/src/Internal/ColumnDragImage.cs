@@ -11,8 +11,8 @@ namespace Janus.Windows.GridEX.Internal
     internal class ColumnDragImage
     {
         internal int dropIndex = -1;
-        internal JNSCX owner;
-        internal JNSCY item;
+        internal LayoutRowInfo owner;
+        internal LayoutItem item;
         private Rectangle bounds;
         private Bitmap image;
         private Bitmap backgroundImage;
@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Internal
         {
         }
 
-        internal ColumnDragImage(Graphics g, JNSCY item, int width, int height)
+        internal ColumnDragImage(Graphics g, LayoutItem item, int width, int height)
         {
             if (width > 10000)
             {
@@ -38,7 +38,7 @@ namespace Janus.Windows.GridEX.Internal
             this.Initialize(g, item, width, height);
         }
 
-        private void Initialize(Graphics graphics, JNSCY dragItem, int width, int height)
+        private void Initialize(Graphics graphics, LayoutItem dragItem, int width, int height)
         {
             this.item = dragItem;
             this.bounds = new Rectangle(0, 0, width, height);

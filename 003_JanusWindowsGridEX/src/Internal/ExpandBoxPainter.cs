@@ -143,12 +143,12 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="rect">Layout item rectangle.</param>
 		/// <param name="selected">Item is selected.</param>
 		/// <param name="focused">GridEX has focus.</param>
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (this.a(rect))
 				return;
 
-			GridEX gridEX = item.bli.GridEXRow.GridEX;
+			GridEX gridEX = item.LayoutRow.GridEXRow.GridEX;
 			ExpandBoxStyle expandBoxStyle = ExpandBoxStyle.Classic;
 			Image expandGlyph = null;
 			Image collapseGlyph = null;
@@ -182,7 +182,7 @@ namespace Janus.Windows.GridEX.Internal
 			this.PaintTreeLines(g, item, rect, Rectangle.Empty, expandBoxStyle);
 
 			// Paint Icon
-			if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && expandGlyph != null && item.bli.GridEXRow.Expanded)
+			if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && expandGlyph != null && item.LayoutRow.GridEXRow.Expanded)
 			{
 				if (rect.Width >= expandGlyph.Width && rect.Height >= expandGlyph.Height)
 				{
@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX.Internal
 				return;
 			}
 
-			if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && collapseGlyph != null && !item.bli.GridEXRow.Expanded)
+			if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && collapseGlyph != null && !item.LayoutRow.GridEXRow.Expanded)
 			{
 				if (rect.Width >= collapseGlyph.Width && rect.Height >= collapseGlyph.Height)
 				{
@@ -208,14 +208,14 @@ namespace Janus.Windows.GridEX.Internal
 
 			if (expandBoxStyle == ExpandBoxStyle.Arrows)
 			{
-				ExpandBoxPainter.PaintArrow(g, rect, item.bli.GridEXRow.Expanded, item.blb);
+				ExpandBoxPainter.PaintArrow(g, rect, item.LayoutRow.GridEXRow.Expanded, item.blb);
 				return;
 			}
 
 			if (ge.a() || ge.cal)
 			{
 				Image img = null;
-				if (item.bli.GridEXRow.Expanded)
+				if (item.LayoutRow.GridEXRow.Expanded)
 					img = this.expandedImage;
 				else
 					img = this.collapsedImage;
@@ -230,11 +230,11 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if (ge.cal)
 				{
-					this.PaintThemedGlyph(g, rect, item.bli.GridEXRow.Expanded);
+					this.PaintThemedGlyph(g, rect, item.LayoutRow.GridEXRow.Expanded);
 				}
 				else
 				{
-					bool _expanded = item.bli.GridEXRow.Expanded;
+					bool _expanded = item.LayoutRow.GridEXRow.Expanded;
 					if (gf.IsPrinting() && gf.PrintDocument.PrintCollapsedRows)
 						_expanded = true;
 

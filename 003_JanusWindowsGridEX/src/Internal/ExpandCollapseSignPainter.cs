@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="rect">Layout item rectangle.</param>
 		/// <param name="selected">Item is selected.</param>
 		/// <param name="focused">GridEX has focus.</param>
-		internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 		}
 
@@ -43,7 +43,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="rect">Layout item rectangle.</param>
 		/// <param name="selected">Item is selected.</param>
 		/// <param name="focused">GridEX has focus.</param>
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (this.a(rect))
 				return;
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX.Internal
 					foreColor = ge.a().a(GridColors.CardCaptionText);
 			}
 
-			bool isFilter = Data.JNSBV.a(item.bli.GridEXRow.a()).b();
+			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
 				JNSO.a(g, JNSBB.a(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);

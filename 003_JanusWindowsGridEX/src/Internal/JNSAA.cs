@@ -19,14 +19,14 @@ namespace Janus.Windows.GridEX.Internal
             _isThemedScrollBar = false;
         }
 
-        internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+        internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
         {
             if (ge.a())
             {
                 if (ge.a() != null)
                 {
-                    if (item.blt == LayoutItemType.CellUpButton ||
-                        item.blt == LayoutItemType.CellDownButton)
+                    if (item.ItemType == LayoutItemType.CellUpButton ||
+                        item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.blb || item.blc)
                             ge.a().DrawBorder(g, rect, item.blb, item.blc, item.c(), item.blr);
@@ -68,7 +68,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             if (rect.Width <= 0 || rect.Height <= 0)
                 return;
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else if (ge.cal)
             {
-                switch (item.blt)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.CellUpDownBackground:
                         break;
@@ -169,7 +169,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             if (_UpDownPainter != null)
             {
@@ -201,7 +201,7 @@ namespace Janus.Windows.GridEX.Internal
                     image = item.bls;
                 int arrowSpace = 0;
                 ButtonStyle buttonStyle;
-                switch (item.blt)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.CellUpDownBackground:
                         return;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX.Internal
                         else
                         {
                             buttonStyle = ButtonStyle.Image;
-                            image = JNSCY.a(item.blj.FilterRowComparison);
+                            image = LayoutItem.a(item.blj.FilterRowComparison);
                         }
                         break;
                     default:
@@ -336,8 +336,8 @@ namespace Janus.Windows.GridEX.Internal
                                 outPen = _UpDownPainter.e();
                             else
                                 outPen = _UpDownPainter.b();
-                            if (item.blt == LayoutItemType.CellDownButton ||
-                                item.blt == LayoutItemType.CellUpButton)
+                            if (item.ItemType == LayoutItemType.CellDownButton ||
+                                item.ItemType == LayoutItemType.CellUpButton)
                             {
                                 arrowSpace = rect.Height + 2;
                             }

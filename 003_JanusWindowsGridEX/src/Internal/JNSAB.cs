@@ -10,17 +10,17 @@ namespace Janus.Windows.GridEX.Internal
         {
         }
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             if (ge.a())
             {
-                if (item.blt != LayoutItemType.CellUpDownBackground &&
+                if (item.ItemType != LayoutItemType.CellUpDownBackground &&
                     !item.blb && !item.blc)
                     return;
             }
             else if (ge.cal)
             {
-                switch (item.blt)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.CellUpDownBackground:
                         return;

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.Internal
         {
         }
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             rect.Width -= 1;
             if (ge.a() != null)
@@ -19,7 +19,7 @@ namespace Janus.Windows.GridEX.Internal
                 base.PaintBackground(g, item, style, rect, selected, focused);
                 Rectangle shadowRect = new Rectangle(rect.X - 1, rect.Y - 1, rect.Width + 2, rect.Height + 1);
 
-                if (!item.bli.GridEXRow.Expanded)
+                if (!item.LayoutRow.GridEXRow.Expanded)
                     shadowRect.Height += 1;
                 Pen outerPen = new Pen(ge.a().BorderColor);
                 JNSBB.a(g, outerPen, shadowRect);
@@ -53,7 +53,7 @@ namespace Janus.Windows.GridEX.Internal
                 base.PaintBackground(g, item, style, rect, selected, focused);
         }
 
-        internal override Brush GetBackBrush(Rectangle rect, JNSCY item, GridEXFormatStyle style, bool selected, bool focused)
+        internal override Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused)
         {
             Color backColor = Color.Empty, backColorGradient = Color.Empty;
 
@@ -155,7 +155,7 @@ namespace Janus.Windows.GridEX.Internal
                 return base.GetBackBrush(rect, item, style, selected, focused);
         }
 
-        internal override Brush GetForeBrush(GridEXFormatStyle style, JNSCY item, bool selected, bool focused)
+        internal override Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
         {
             if (ge.cal)
             {

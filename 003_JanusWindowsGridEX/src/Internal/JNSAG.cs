@@ -37,11 +37,11 @@ namespace Janus.Windows.GridEX.Internal
 			return this.headerBorderPen;
 		}
 
-        internal override void PaintGridlines(Graphics g, JNSCY item, Rectangle rect)
+        internal override void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect)
 		{
 		}
 
-		internal override Brush GetForeBrush(GridEXFormatStyle style, JNSCY item, bool selected, bool focused)
+		internal override Brush GetForeBrush(GridEXFormatStyle style, LayoutItem item, bool selected, bool focused)
 		{
 			if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
 			{
@@ -54,7 +54,7 @@ namespace Janus.Windows.GridEX.Internal
 			return base.GetForeBrush(style, item, selected, focused);
 		}
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
             {
@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX.Internal
             base.PaintBackground(g, item, style, rect, selected, focused);
         }
 
-		internal override Brush GetBackBrush(Rectangle rect, JNSCY item, GridEXFormatStyle style, bool selected, bool focused)
+		internal override Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused)
 		{
 
             Color Col1 = Color.Empty;
@@ -209,7 +209,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-		internal override Rectangle GetForegroundRect(Rectangle rect, JNSCY item, GridEXFormatStyle style)
+		internal override Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
 		{
 			Rectangle result;
 			if (this.ge.a() == VisualStyle.Standard)
@@ -228,12 +228,12 @@ namespace Janus.Windows.GridEX.Internal
 			return result;
 		}
 
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			base.PaintForeground(g, item, style, rect, selected, focused);
 		}
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
 			if (this.ge.a() == VisualStyle.Standard)
 			{

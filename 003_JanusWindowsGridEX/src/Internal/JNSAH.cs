@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 
-		internal override Rectangle GetForegroundRect(Rectangle rect, JNSCY item, GridEXFormatStyle style)
+		internal override Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
 		{
 			Rectangle rect2 = base.GetForegroundRect(rect, item, style);
 			if (item.blj != null && item.blx)
@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.Internal
 			return rect2;
 		}
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
             SortOrder direction = SortOrder.Unsorted;
 			if (item.blx)

@@ -17,7 +17,7 @@ namespace Janus.Windows.GridEX.Internal
 			this.checkStyle = checkStyle;
 		}
 
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (!this.a(rect))
 			{

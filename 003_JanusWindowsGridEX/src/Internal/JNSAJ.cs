@@ -16,7 +16,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
 			base.PaintAddornments(g, item, style, rect);
 			

@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX.Internal
 			: base(owner, drawingStyle)
 		{
 		}
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (this.a(rect) || item == null || item.a() == null)
 			{
@@ -33,25 +33,25 @@ namespace Janus.Windows.GridEX.Internal
 			base.PaintForeground(g, item, style, rect, false, false);
 		}
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
 			base.PaintAddornments(g, item, style, rect);
 
-			if (item.bli != null && item.bli.GridEXRow != null)
+			if (item.LayoutRow != null && item.LayoutRow.GridEXRow != null)
 			{
-				GridEX gridEXControl = item.bli.GridEXRow.GridEX;
+				GridEX gridEXControl = item.LayoutRow.GridEXRow.GridEX;
 
 				if (gridEXControl == null)
 					return;
 
-				bool isCurrentRow = (gridEXControl.Row == item.bli.GridEXRow.Position);
-				if (item.bli.GridEXRow.a() is JNSH)
+				bool isCurrentRow = (gridEXControl.Row == item.LayoutRow.GridEXRow.Position);
+				if (item.LayoutRow.GridEXRow.a() is JNSH)
 					isCurrentRow = false;
-				bool isFilterRow = (item.bli.GridEXRow.RowType == RowType.FilterRow);
-				bool isNewRecord = (item.bli.GridEXRow.RowType == RowType.NewRecord);
-				bool isTotalRow = (item.bli.GridEXRow.RowType == RowType.TotalRow);
+				bool isFilterRow = (item.LayoutRow.GridEXRow.RowType == RowType.FilterRow);
+				bool isNewRecord = (item.LayoutRow.GridEXRow.RowType == RowType.NewRecord);
+				bool isTotalRow = (item.LayoutRow.GridEXRow.RowType == RowType.TotalRow);
 				bool isRowDirty = false;
-				if ((isCurrentRow) && (!isFilterRow) && (item.bli.GridEXRow.a()))
+				if ((isCurrentRow) && (!isFilterRow) && (item.LayoutRow.GridEXRow.a()))
 				{
 					isRowDirty = true;
 				}
@@ -90,7 +90,7 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					JNSO.a(g, JNSBB.a(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
-				if (gridEXControl.ShowErrors && item.bli.GridEXRow.b().Length > 0)
+				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
 				{
 					Image image = gridEXControl.bG();
 					if (image != null)

@@ -27,7 +27,7 @@ namespace Janus.Windows.GridEX.Internal
 			return this.pen;
 		}
 
-		internal virtual void PaintGridlines(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		internal virtual void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
             if (!owner.IsPrinting() && item.a() != null)
@@ -41,12 +41,12 @@ namespace Janus.Windows.GridEX.Internal
 
 			bool outlook2003 = false;
 
-			if(item.blt == LayoutItemType.GroupHeaderRow ||
-					item.blt == LayoutItemType.GroupExpandBox)
+			if(item.ItemType == LayoutItemType.GroupHeaderRow ||
+					item.ItemType == LayoutItemType.GroupExpandBox)
 			{
-				if (item.bli != null && item.bli.GridEXRow != null)
+				if (item.LayoutRow != null && item.LayoutRow.GridEXRow != null)
 				{
-					GridEX grid = item.bli.GridEXRow.GridEX;
+					GridEX grid = item.LayoutRow.GridEXRow.GridEX;
 					if (grid != null)
 					{
 						outlook2003 = (grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003);
@@ -69,12 +69,12 @@ namespace Janus.Windows.GridEX.Internal
 			bool flag = false;
 			if (owner.IsPrinting())
 			{
-				if (item.blt == LayoutItemType.GroupExpandBox && item.a() != null)
+				if (item.ItemType == LayoutItemType.GroupExpandBox && item.a() != null)
 				{
 					GridLines gridLines = item.a().a();
 					flag = (gridLines == GridLines.Both || gridLines == GridLines.Vertical || gridLines == GridLines.RowOutline);
 				}
-				else if (item.blt != LayoutItemType.GroupHeaderRow)
+				else if (item.ItemType != LayoutItemType.GroupHeaderRow)
 				{
 					flag = item.j();
 				}
@@ -83,13 +83,13 @@ namespace Janus.Windows.GridEX.Internal
 			if (item.a() != null && this.owner.IsPrinting())
 			{
 				bool flag3 = false;
-				if (item.blt == LayoutItemType.Cell || item.blt == LayoutItemType.EmptyCell)
+				if (item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell)
 				{
 					flag3 = true;
 				}
 				if (flag3 && item.a().a() == GridLines.RowOutline)
 				{
-					JNSCX jNSCX = item.bli as JNSCX;
+					LayoutRowInfo jNSCX = item.LayoutRow as LayoutRowInfo;
 					if (jNSCX != null)
 					{
 						Rectangle rectangle = item.cqh();
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
             if (rightToLeft)
             {
-                if (flag && item.blt != LayoutItemType.Connector && item.blt != LayoutItemType.ExpandBox)
+                if (flag && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
                 {
                     g.DrawLine(pen, rect.Right + 1, rect.Top, rect.Right + 1, rect.Bottom - 1);
                 }
@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else
             {
-                if (flag && item.blt != LayoutItemType.Connector && item.blt != LayoutItemType.ExpandBox)
+                if (flag && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox)
                 {
                     g.DrawLine(pen, rect.X - 1, rect.Top, rect.X - 1, rect.Bottom - 1);
                 }
@@ -123,7 +123,7 @@ namespace Janus.Windows.GridEX.Internal
             }
 		}
 
-		internal void a(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		internal void a(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			if (item.h())
 			{
@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX.Internal
                     pen = this.GetPen();
                 }
 
-				if (item.blt == LayoutItemType.CardCell)
+				if (item.ItemType == LayoutItemType.CardCell)
 				{
 					g.DrawLine(pen, rect.X - 1, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 				}

@@ -7,6 +7,6 @@ namespace Janus.Windows.GridEX.Internal
 
         void RemoveListener(JNSAN listener);
 
-        void StartDrag(JNSCY item, int offsetX, int offsetY);
+        void StartDrag(LayoutItem item, int offsetX, int offsetY);
     }
 }

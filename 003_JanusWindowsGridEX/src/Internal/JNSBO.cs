@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX.Internal
     {
         internal ArrayList items;
         internal GridEXTable table;
-        internal JNSCY layoutInfo;
+        internal LayoutItem layoutInfo;
         internal int topOffset;
         internal int reserved;
         internal Size size;

@@ -33,9 +33,9 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
-            GridEXRow row = item.bli.GridEXRow;
+            GridEXRow row = item.LayoutRow.GridEXRow;
             GridEX grid = row.GridEX;
             if (grid != null &&
                 grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             if (row.Children > 0)
             {
-                if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && treeCollapseGlyph != null && item.bli.GridEXRow.Expanded)
+                if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && treeCollapseGlyph != null && item.LayoutRow.GridEXRow.Expanded)
                 {
                     if (rect.Width >= treeCollapseGlyph.Width &&
                         rect.Height >= treeCollapseGlyph.Height)
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.Internal
                     else
                         g.DrawImage(treeCollapseGlyph, rect);
                 }
-                else if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && treeExpandGlyph != null && !item.bli.GridEXRow.Expanded)
+                else if (expandBoxStyle == ExpandBoxStyle.UseCustomGlyph && treeExpandGlyph != null && !item.LayoutRow.GridEXRow.Expanded)
                 {
                     if (rect.Width >= treeExpandGlyph.Width &&
                         rect.Height >= treeExpandGlyph.Height)

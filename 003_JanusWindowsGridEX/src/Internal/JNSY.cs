@@ -9,13 +9,13 @@ namespace Janus.Windows.GridEX.Internal
         {
         }
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
         }
 
-        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
-            GridEXRow row = item.bli.GridEXRow;
+            GridEXRow row = item.LayoutRow.GridEXRow;
             if (row != null && row.GridEX != null &&
                 row.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
             {

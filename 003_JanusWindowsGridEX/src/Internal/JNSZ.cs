@@ -11,17 +11,17 @@ namespace Janus.Windows.GridEX.Internal
         {
         }
 
-        internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+        internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
         {
             ;
         }
 
-        internal override void PaintGridlines(Graphics g, JNSCY item, Rectangle rect)
+        internal override void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect)
         {
             ;
         }
 
-        internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             if (this.a(rect))
                 return;
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX.Internal
                 base.PaintBackground(g, item, style, rect, false, false);
         }
 
-        internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+        internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
         {
             ;
         }

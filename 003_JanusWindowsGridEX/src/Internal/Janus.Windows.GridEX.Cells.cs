@@ -312,10 +312,10 @@ namespace Janus.Windows.GridEX.Internal
 	    bool enabled = true;
 	    if ((item.Owner is LayoutRowInfo)) {
 		LayoutRowInfo row = (LayoutRowInfo) item.Owner;
-		if (row.RowType == LayoutRowType.EmptyRow) {
+		if (row.rowType == LayoutRowType.EmptyRow) {
 		    return;
 		}
-		if ((row.RowType == LayoutRowType.NewRow) && (row.GridEXRow != null) && !row.GridEXRow.Selected) {
+		if ((row.rowType == LayoutRowType.NewRow) && (row.GridEXRow != null) && !row.GridEXRow.Selected) {
 		    return;
 		}
 		GridEXRow parentRow = row.ParentRow;
@@ -385,13 +385,13 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	    LayoutRowInfo row = item.Owner as LayoutRowInfo;
 	    if (row != null) {
-		if (row.RowType == LayoutRowType.EmptyRow) {
+		if (row.rowType == LayoutRowType.EmptyRow) {
 		    return;
 		}
-		if ((row.RowType == LayoutRowType.NewRow) && !selected) {
+		if ((row.rowType == LayoutRowType.NewRow) && !selected) {
 		    return;
 		}
-		if ((row.RowType == LayoutRowType.FilterRow) && (item.Column != null) && item.Column.ActAsSelector) {
+		if ((row.rowType == LayoutRowType.FilterRow) && (item.Column != null) && item.Column.ActAsSelector) {
 		    return;
 		}
 	    }

@@ -33,30 +33,30 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal bool Contains ( JNSCX row )
+		internal bool Contains ( LayoutRowInfo row )
 		{
             return this.rows.Contains(row);
 		}
 
-		internal JNSCX this [ int index ]
+		internal LayoutRowInfo this [ int index ]
 		{
 			get
 			{
-				return (JNSCX)this.rows[index];
+				return (LayoutRowInfo)this.rows[index];
 			}
 		}
         
-		internal void Add ( JNSCX row )
+		internal void Add ( LayoutRowInfo row )
 		{
             this.rows.Add(row);
 		}
 
-		internal void AddFirst ( JNSCX row )
+		internal void AddFirst ( LayoutRowInfo row )
 		{
 			this.Insert ( 0 , row ) ;
 		}
 
-		internal void Insert ( int index , JNSCX row )
+		internal void Insert ( int index , LayoutRowInfo row )
 		{
             this.rows.Insert(index, row);
 		}
@@ -70,9 +70,9 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if ( detachCells )
 			{
-				foreach ( JNSCX r in this )
+				foreach ( LayoutRowInfo r in this )
 				{
-					foreach ( JNSCY y in r.bkl )
+					foreach ( LayoutItem y in r.bkl )
 					{
 						y.a ( (JanusRow)null ) ;
 					}
@@ -105,9 +105,9 @@ namespace Janus.Windows.GridEX.Internal
 			int top = firstRowTop;
             int n = 0;
             this.totalHeight = 0;
-            foreach (JNSCX tmp in rows)
+            foreach (LayoutRowInfo tmp in rows)
             {                
-                Point p = tmp.a();
+                Point p = tmp.Location;
                 p.Y = top;
                 tmp.a(p);
 				top += tmp.bko ;
@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX.Internal
                     tmp.bkq != LayoutRowType.Space &&
                     tmp.bkq != LayoutRowType.ColumnHeader)
                 {
-                    if (tmp.a().Y + tmp.bko <= firstRowTop + clientHeight)
+                    if (tmp.Location.Y + tmp.bko <= firstRowTop + clientHeight)
                     {
                         n++;
                     }
@@ -137,13 +137,13 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 		
-		internal JNSCX Find ( LayoutRowType type , JanusRow row , bool remove )
+		internal LayoutRowInfo Find ( LayoutRowType type , JanusRow row , bool remove )
 		{
 			if ( row == null )
 			{
 				return null ;
 			}
-			foreach ( JNSCX j in this )
+			foreach ( LayoutRowInfo j in this )
 			{
 				if ( ( j.bkq == type ) && ( j.bkk == row ) )
 				{
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			for ( int i = 0 ; i < this.rows.Count ; i++ )
 			{
-				JNSCX j = this [ i ] ;
+				LayoutRowInfo j = this [ i ] ;
 				if ( ( j.bkq == LayoutRowType.ColumnHeader ) && ( j.bkm == table ) )
 				{
 					return i ;
@@ -174,7 +174,7 @@ namespace Janus.Windows.GridEX.Internal
 		internal LayoutRowList Clone ( )
 		{
 			LayoutRowList w = new LayoutRowList ( ) ;
-			foreach ( JNSCX j in this )
+			foreach ( LayoutRowInfo j in this )
 			{
 				w.Add ( j ) ;
 			}
@@ -190,12 +190,12 @@ namespace Janus.Windows.GridEX.Internal
 		{
             int IComparer.Compare(object x, object y)
             {
-                JNSCX t1 = x as JNSCX;
-                JNSCX t2 = y as JNSCX;
+                LayoutRowInfo t1 = x as LayoutRowInfo;
+                LayoutRowInfo t2 = y as LayoutRowInfo;
                 
-                Point point = t1.a();
+                Point point = t1.Location;
                 int left = point.Y;
-                return left.CompareTo(t2.a().Y);
+                return left.CompareTo(t2.Location.Y);
             }
 		}
 	}

@@ -18,12 +18,12 @@ namespace Janus.Windows.GridEX.Internal
 		private Point lastLocation;
 		private IntPtr arrowsBackground = IntPtr.Zero;
 
-		public ScreenDragImage ( Graphics g , JNSCY item , int width , int height )
+		public ScreenDragImage ( Graphics g , LayoutItem item , int width , int height )
 		{
 			this.Initialize ( g , item , width , height ) ;
 		}
 
-		private void Initialize ( Graphics graphics , JNSCY item , int width , int height )
+		private void Initialize ( Graphics graphics , LayoutItem item , int width , int height )
 		{
 			if ( width > 10000 )
 			{

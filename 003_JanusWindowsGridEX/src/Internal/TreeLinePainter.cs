@@ -47,11 +47,11 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="rect">Layout item rectangle.</param>
 		/// <param name="selected">Item is selected.</param>
 		/// <param name="focused">GridEX has focus.</param>
-		internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 		}
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
 		}
 
@@ -68,9 +68,9 @@ namespace Janus.Windows.GridEX.Internal
 			return this.treeLinePen;
 		}
 
-		internal void PaintTreeLines(Graphics g, JNSCY item, Rectangle rect, Rectangle rect2, ExpandBoxStyle style)
+		internal void PaintTreeLines(Graphics g, LayoutItem item, Rectangle rect, Rectangle rect2, ExpandBoxStyle style)
 		{
-			if (item.blt != LayoutItemType.SelfReferencingExpandBox && style != ExpandBoxStyle.Arrows)
+			if (item.ItemType != LayoutItemType.SelfReferencingExpandBox && style != ExpandBoxStyle.Arrows)
 			{
 				if (rect2.IsEmpty)
 				{
@@ -117,7 +117,7 @@ namespace Janus.Windows.GridEX.Internal
 		/// <param name="rect">Layout item rectangle.</param>
 		/// <param name="selected">Item is selected.</param>
 		/// <param name="focused">GridEX has focus.</param>
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (this.a(rect))
 				return;
@@ -125,8 +125,8 @@ namespace Janus.Windows.GridEX.Internal
 			GridEX gridEX = null;
 			if (item.a() != null)
 				gridEX = item.a().GridEX;
-			else if ((item.bli != null) && (item.bli.GridEXRow != null))
-				gridEX = item.bli.GridEXRow.GridEX;
+			else if ((item.LayoutRow != null) && (item.LayoutRow.GridEXRow != null))
+				gridEX = item.LayoutRow.GridEXRow.GridEX;
 			ExpandBoxStyle expandBoxStyle = ExpandBoxStyle.Classic;
 			if (gridEX != null)
 			{

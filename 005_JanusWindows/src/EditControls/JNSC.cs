@@ -639,7 +639,7 @@ namespace Janus.Windows.EditControls
 
             System.Drawing.Font itemFont = null;
 
-            if (item.Font == null || !OwnerDrawText)
+            if (item.fFamily == null || !OwnerDrawText)
             {
                 itemFont = itemStyle.NewFont(this.Font);
                 JNSCH.a(graphics, foreBrush, item.Text, itemImage, imageIndex, Images, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, this.StringFormat, itemFont, rightToLeft, true, Color.Empty);
@@ -650,25 +650,25 @@ namespace Janus.Windows.EditControls
                 // probe.
                 if (!item.StyleAvailable)
                 {
-                    if (item.Font.IsStyleAvailable(FontStyle.Regular))
+                    if (item.fFamily.IsStyleAvailable(FontStyle.Regular))
                     {
-                        item.Style = FontStyle.Regular;
+                        item.fStyle = FontStyle.Regular;
                     }
-                    else if (item.Font.IsStyleAvailable(FontStyle.Bold))
+                    else if (item.fFamily.IsStyleAvailable(FontStyle.Bold))
                     {
-                        item.Style = FontStyle.Bold;
+                        item.fStyle = FontStyle.Bold;
                     }
-                    else if (item.Font.IsStyleAvailable(FontStyle.Italic))
+                    else if (item.fFamily.IsStyleAvailable(FontStyle.Italic))
                     {
-                        item.Style = FontStyle.Italic;
+                        item.fStyle = FontStyle.Italic;
                     }
-                    else if (item.Font.IsStyleAvailable(FontStyle.Strikeout))
+                    else if (item.fFamily.IsStyleAvailable(FontStyle.Strikeout))
                     {
-                        item.Style = FontStyle.Strikeout;
+                        item.fStyle = FontStyle.Strikeout;
                     }
-                    else if (item.Font.IsStyleAvailable(FontStyle.Underline))
+                    else if (item.fFamily.IsStyleAvailable(FontStyle.Underline))
                     {
-                        item.Style = FontStyle.Underline;
+                        item.fStyle = FontStyle.Underline;
                     }
                     else
                     {
@@ -683,13 +683,13 @@ namespace Janus.Windows.EditControls
                     item.StyleAvailable = true;
                 }
 
-                itemFont = new System.Drawing.Font(item.Font, Font.Size, item.Style);
+                itemFont = new System.Drawing.Font(item.fFamily, Font.Size, item.fStyle);
                 // Fonts taller than the row are shrunk by 2 pt and top-aligned so the glyphs stay
                 // inside.
                 if ((int)itemFont.GetHeight() > bounds.Height + 2)
                 {
                     itemFont.Dispose();
-                    itemFont = new System.Drawing.Font(item.Font, Font.Size - 2, item.Style);
+                    itemFont = new System.Drawing.Font(item.fFamily, Font.Size - 2, item.fStyle);
                     this.StringFormat.LineAlignment = StringAlignment.Near;
                 }
                 else
@@ -792,7 +792,7 @@ namespace Janus.Windows.EditControls
             // Scrolls so the current pick is the first row when the list opens.
             if (this.Selected != null)
             {
-                this.FirstItemIndex = this.Selected.Index;
+                this.FirstItemIndex = this.Selected.index;
             }
 
             base.d(true);
@@ -823,7 +823,7 @@ namespace Janus.Windows.EditControls
                 {
                     try
                     {
-                        AccessibilityNotifyClients(AccessibleEvents.Focus, Selected.Index);
+                        AccessibilityNotifyClients(AccessibleEvents.Focus, Selected.index);
                     }
                     catch
                     {

@@ -42,7 +42,7 @@ namespace Janus.Windows.EditControls
         {
             if (index >= 0 && index < dropDownList.Items.Count)
             {
-                return dropDownList.Items[index].AccessibilityObject;
+                return dropDownList.Items[index].GetAccessibilityObject();
             }
             // An index out of range gives the list itself rather than null.
             return dropDownList.AccessibilityObject;

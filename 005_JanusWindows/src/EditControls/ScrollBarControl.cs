@@ -18,7 +18,7 @@ namespace Janus.Windows.EditControls
         internal const int EndScroll = 5;
         private Timer pressTimer;
         private Timer hoverTimer;
-        private ScrollBarOrientation orientation;
+        private ScrollBarType orientation;
         private bool draggingThumb;
         private int dragOffset;
         private int dragStartValue;
@@ -67,7 +67,7 @@ namespace Janus.Windows.EditControls
             base.Dispose(disposing);
         }
 
-        public ScrollBarOrientation Orientation
+        public ScrollBarType Orientation
         {
             get
             {
@@ -117,7 +117,7 @@ namespace Janus.Windows.EditControls
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            if (orientation == ScrollBarOrientation.Vertical)
+            if (orientation == ScrollBarType.Vertical)
             {
                 if (this.Width != SystemInformation.VerticalScrollBarWidth)
                 {
@@ -249,7 +249,7 @@ namespace Janus.Windows.EditControls
         {
             try
             {
-                if (this.orientation == ScrollBarOrientation.Horizontal)
+                if (this.orientation == ScrollBarType.Horizontal)
                 {
                     this.UpdateHorizontalRectangles();
                 }
@@ -327,7 +327,7 @@ namespace Janus.Windows.EditControls
             ScrollBarControl.ScrollBarPart sb;
 
             bool enable = !this.Enabled;
-            if (this.orientation == ScrollBarOrientation.Vertical)
+            if (this.orientation == ScrollBarType.Vertical)
             {
                 sb = this.parts[ArrowDecrement];
                 if (sb.IsVisible && !ShadowPainter.DrawUpArrow(g, sb.Rectangle, sb.IsHot, sb.IsPressed, !enable))
@@ -389,13 +389,13 @@ namespace Janus.Windows.EditControls
             {
                 case 0:
 
-                    if (this.orientation == ScrollBarOrientation.Vertical)
+                    if (this.orientation == ScrollBarType.Vertical)
                         this.Appearance.DrawVerticalScrollArrow(g, sb.Rectangle, -1, sb.IsPressed, sb.IsHot, Enabled);
                     else
                         this.Appearance.DrawHorizontalScrollArrow(g, sb.Rectangle, -1, sb.IsPressed, sb.IsHot, Enabled);
                     break;
                 case 4:
-                    if (this.orientation == ScrollBarOrientation.Vertical)
+                    if (this.orientation == ScrollBarType.Vertical)
                         this.Appearance.DrawVerticalScrollArrow(g, sb.Rectangle, 1, sb.IsPressed, sb.IsHot, Enabled);
                     else
                         this.Appearance.DrawHorizontalScrollArrow(g, sb.Rectangle, 1, sb.IsPressed, sb.IsHot, Enabled);

@@ -129,7 +129,7 @@ namespace Janus.Windows.EditControls
         }
         #endregion
         #region Public Methods
-        internal UIBarsLicenseProvider.bn GetLicenseFeature()
+        internal UIBarsLicenseProvider.BarsLicense GetLicenseFeature()
         {
             return license.ImportFeatureBars();
         }

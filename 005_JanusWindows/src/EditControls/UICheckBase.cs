@@ -31,7 +31,7 @@ namespace Janus.Windows.EditControls
                 }
                 // Both drop-down styles report ButtonDropDown so accessibility clients announce
                 // the extra menu; every other style is a plain push button.
-                if ((this.button.GetButtonStyle() == ButtonStyle.DropDown) || (this.button.GetButtonStyle() == ButtonStyle.DropDownButton))
+                if ((this.button.ButtonStyle == ButtonStyle.DropDown) || (this.button.ButtonStyle == ButtonStyle.DropDownButton))
                 {
                     return AccessibleRole.ButtonDropDown;
                 }
@@ -59,7 +59,7 @@ namespace Janus.Windows.EditControls
         /// <exclude/>
         internal ThemedButtonRenderer renderer;
         /// <exclude/>
-        internal ButtonColorTable colorTable;
+        internal ButtonColorTable colorTable = new ButtonColorTable();
         private Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense license;
         private static readonly object licenseLock = new object();
         private System.Windows.Forms.Appearance appearance = System.Windows.Forms.Appearance.Normal;
@@ -82,7 +82,7 @@ namespace Janus.Windows.EditControls
         private bool pushed = false;
         private bool wordWrap = true;
 
-        internal Janus.Windows.UI.UIBarsLicenseProvider.LicenseState GetLicenseState()
+        internal Janus.Windows.UI.UIBarsLicenseProvider.BarsLicense GetLicenseState()
         {
             // Requires ValidateLicense to have run first; before that the license field is null
             // and this call throws NullReferenceException.
@@ -167,7 +167,7 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Determines the appearance of the check box control
         /// </summary>
-        [DefaultValue(Appearance.Normal)]
+        [DefaultValue(System.Windows.Forms.Appearance.Normal)]
         [Description("Determines the appearance of the check box control")]
         public System.Windows.Forms.Appearance Appearance
         {
@@ -460,8 +460,8 @@ namespace Janus.Windows.EditControls
                 {
                     throw new System.ArgumentException();
                 }
-                // Default is stored as Near, so the getter never returns Default.
-                if (value == TextAlignment.Default)
+                // Empty is stored as Near, so the getter never returns Empty.
+                if (value == TextAlignment.Empty)
                 {
                     value = TextAlignment.Near;
                 }
@@ -528,7 +528,7 @@ namespace Janus.Windows.EditControls
         /// </summary>
         private Rectangle GetCheckRectangle(int circleSize, ref Rectangle clip)
         {
-            if (this.appearance == Appearance.Button)
+            if (this.appearance == System.Windows.Forms.Appearance.Button)
             {
                 return Rectangle.Empty;
             }
@@ -624,6 +624,44 @@ namespace Janus.Windows.EditControls
             }
 
             return circle;
+        }
+
+        /// <summary>
+        /// Lays out the glyph, image and text rectangles that the paint code draws into (the
+        /// subclasses call it while needsLayout is set): the glyph by CheckAlign, the image before
+        /// or after the text by ImageAlignment and vertically by ImageVerticalAlignment, the text in
+        /// what is left.
+        /// </summary>
+        internal void CalculateLayout(Graphics g, UIFormatStyle style, StringFormat sf)
+        {
+            Rectangle clip = this.ClientRectangle;
+            this.checkRectangle = GetCheckRectangle(13, ref clip);
+            this.imageRectangle = Rectangle.Empty;
+            Size imgSize = GetImageSize();
+            if (!imgSize.IsEmpty)
+            {
+                int y;
+                switch (this.imageVerticalAlignment)
+                {
+                    case Janus.Windows.EditControls.ImageAlignment.Top:
+                        y = clip.Top;
+                        break;
+                    case Janus.Windows.EditControls.ImageAlignment.Bottom:
+                        y = clip.Bottom - imgSize.Height;
+                        break;
+                    default:
+                        y = clip.Top + (clip.Height - imgSize.Height) / 2;
+                        break;
+                }
+                bool afterText = this.imageAlignment == ImageHorizontalAlignment.AfterText || this.imageAlignment == ImageHorizontalAlignment.Far;
+                bool atRight = afterText != (this.RightToLeft == RightToLeft.Yes);
+                this.imageRectangle = new Rectangle(atRight ? clip.Right - imgSize.Width : clip.X, y, imgSize.Width, imgSize.Height);
+                clip.Width -= imgSize.Width + 2;
+                if (!atRight)
+                    clip.X += imgSize.Width + 2;
+            }
+            this.textRectangle = clip;
+            this.needsLayout = false;
         }
 
         /// <summary>

@@ -64,6 +64,8 @@ namespace Janus.Windows.EditControls
 		/// CheckState to Indeterminate when it is false.
 		/// </summary>
 		private bool threeSate = false;
+		// Made for one paint when themes are in use; the drawing helpers use their own drawing when it is null.
+		private ThemedRenderer __themedRenderer;
 
 		#endregion
 
@@ -77,7 +79,7 @@ namespace Janus.Windows.EditControls
 		{
             if (Assembly.GetCallingAssembly() != this.GetType().Assembly)
             {
-                base.LicenseVerify();
+                base.ValidateLicense();
             }
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
@@ -477,7 +479,7 @@ namespace Janus.Windows.EditControls
 			UIFormatStyle style = GetStyle();
 			style = style.CombineWith(this.FormatStyle);
 
-			// Layout is only recalculated while recalculateLayout is set, using the same style and
+			// Layout is only recalculated while needsLayout is set, using the same style and
 			// format the text is drawn with.
 			if (needsLayout)
 				CalculateLayout(e.Graphics, style, sf);
@@ -500,7 +502,7 @@ namespace Janus.Windows.EditControls
             else
                 DrawCheckBox(e.Graphics, style, e.ClipRectangle, Checked, CheckState == CheckState.Indeterminate);
 
-            DrawText(e.Graphics, style, sf);
+            PaintImageAndText(e.Graphics, style, sf);
 
             // The renderer is released and cleared after the text is drawn, so no later paint or
             // input sees a stale one.
@@ -655,6 +657,15 @@ namespace Janus.Windows.EditControls
                 innerBrush.Dispose();
             }
             #endregion
+        }
+
+        /// <summary>
+        /// Button appearance: the whole control is drawn as a button, pushed while checked; an
+        /// indeterminate state is drawn as not enabled.
+        /// </summary>
+        private void DrawCheckBox(Graphics g, UIFormatStyle style, Rectangle clip, bool isChecked, bool indeterminate)
+        {
+            PaintBackground(g, style, imageRectangle, isChecked, indeterminate);
         }
 
         /// <summary>
@@ -841,7 +852,7 @@ namespace Janus.Windows.EditControls
 
             bool enabled = Enabled;
 
-            if ( CheckState == CheckState.Indeterminate && this.Appearance == Appearance.Button)
+            if ( CheckState == CheckState.Indeterminate && this.Appearance == System.Windows.Forms.Appearance.Button)
                 enabled = false;
 
             if (enabled)

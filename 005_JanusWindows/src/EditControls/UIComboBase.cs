@@ -22,15 +22,15 @@ namespace Janus.Windows.EditControls
 	[ToolboxItem(false)]
 	public partial class UIComboBase :
 		Control,
-		IJanusDropHostControl,
-		IControlAppearanceOwner,
+		JNSF,
+		JNSA,
 		IFormatStyleOwner,
 		ITextBoxOwner
 	{
 		#region Private Members
 
 		internal TextBox textBox;
-		internal JComboTree dropTreeListControl;
+		internal JNSC dropTreeListControl;
 		ContextMenu _contextMenu;
 		private UIBarsLicenseProvider.BarsLicense _runtimeLicenser;
 		private Pen _oneFlatBorderPen;
@@ -80,6 +80,8 @@ namespace Janus.Windows.EditControls
 		private bool _hasImage = true;
 		private bool _hasText = true;
 		private int iImageIndex = -1;
+		private string imageKey = "";
+		private bool useCustomBindings = true;
 		private UIFormatStyle formatStyleItems = null;
 		private UIFormatStyle formatStyle = null;
 		private bool _includeLiterals = true;
@@ -115,7 +117,7 @@ namespace Janus.Windows.EditControls
 			// The drop-down controls are created after the text box and before anything reads
 			// them. The VisualStyle setter and OnSystemColorsChanged dereference
 			// listControlDropList without a null check.
-			dropTreeListControl = new JComboTree();
+			dropTreeListControl = new JNSC();
 			dropTreeListControl.IndentWidth = _indentWidth;
 			listControlDropList = new JanusDropListControl();
 			listControlDropList.VisualStyle = _visualStyle;
@@ -174,7 +176,7 @@ namespace Janus.Windows.EditControls
 		/// <summary>
 		/// Gets the licenser.
 		/// </summary>
-		internal UIBarsLicenseProvider.Licenser GetLicenser()
+		internal UIBarsLicenseProvider.BarsLicense GetLicenser()
 		{
 			return _runtimeLicenser.GetLicenser();
 		}
@@ -220,14 +222,14 @@ namespace Janus.Windows.EditControls
 			base.Dispose(disposing);
 		}
 
-		#region IControlAppearanceOwner implementation
+		#region JNSA implementation
 
-		Pen IControlAppearanceOwner.FlatBorderPen
+		Pen JNSA.FlatBorderPen
 		{
 			get { return oneFlatBorderPen; }
 		}
 
-		void IControlAppearanceOwner.OnControlStyleChanged()
+		void JNSA.OnControlStyleChanged()
 		{
 			Invalidate();
 		}
@@ -827,7 +829,7 @@ namespace Janus.Windows.EditControls
 		/// <returns>The object corresponding to the accessibility instance for this control.</returns>
 		protected override AccessibleObject CreateAccessibilityInstance()
 		{
-			return new UIComboAccObj(this);
+			return new JNSM(this);
 		}
 		#endregion
 
@@ -1268,6 +1270,11 @@ namespace Janus.Windows.EditControls
 				{
 					image = _imageList.Images[iImageIndex];
 					imageIndex = iImageIndex;
+				}
+				else if (image == null && _imageList != null && imageKey.Length > 0 && _imageList.Images.ContainsKey(imageKey))
+				{
+					imageIndex = _imageList.Images.IndexOfKey(imageKey);
+					image = _imageList.Images[imageIndex];
 				}
 			}
 			Brush foreBrush = FS.GetForeBrush();
@@ -1871,17 +1878,17 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
-		IntPtr IJanusDropHostControl.DropWindowHandle
+		IntPtr JNSF.DropWindowHandle
 		{
 			get { return dropTreeListControl.Handle; }
 		}
 
-		void IJanusDropHostControl.OnDropListHide(bool cancel)
+		void JNSF.OnDropListHide(bool cancel)
 		{
 			this.OnDropHide(cancel);
 		}
 
-		void IJanusDropHostControl.OnComputeRows()
+		void JNSF.OnComputeRows()
 		{
 		}
 
@@ -2176,6 +2183,49 @@ namespace Janus.Windows.EditControls
 			}
 		}
 
+		// UIComboBox (036) sets the shown image through these when its selected item changes.
+		internal void setImageIndex(int value)
+		{
+			ImageIndex = value;
+		}
+
+		internal void setImageKey(string value)
+		{
+			if (imageKey != value)
+			{
+				imageKey = value;
+				invalidateLayout();
+			}
+		}
+
+		/// <summary>
+		/// Selects a range of the text in the edit portion of the control.
+		/// </summary>
+		public void Select(int start, int length)
+		{
+			if (textBox != null)
+				textBox.Select(start, length);
+		}
+
+		internal bool isDesignMode()
+		{
+			return DesignMode;
+		}
+
+		/// <summary>
+		/// True while the items are added by code; false while they are built from a data source
+		/// (UIComboBox's DataSource setter reports it through internalDataBinding).
+		/// </summary>
+		internal bool UseCustomBindings
+		{
+			get { return useCustomBindings; }
+		}
+
+		internal void internalDataBinding(bool noDataSource)
+		{
+			useCustomBindings = noDataSource;
+		}
+
 		/// <summary>
 		/// The ImageList that contains the images used in the control.
 		/// </summary>
@@ -2191,7 +2241,7 @@ namespace Janus.Windows.EditControls
 				{
 					_imageList = value;
 					if (dropTreeListControl != null)
-						dropTreeListControl.ImageList = value;
+						dropTreeListControl.Images = value;
 					invalidateLayout();
 				}
 			}
@@ -2337,7 +2387,7 @@ namespace Janus.Windows.EditControls
 		protected virtual void OnControlStyleChanged()
 		{
 			if (dropTreeListControl != null)
-				dropTreeListControl.ControlAppearance = ControlAppearance;
+				dropTreeListControl.SetControlsLayout(ControlAppearance);
 		}
 
 		/// <summary>

@@ -37,6 +37,7 @@ namespace Janus.Windows.EditControls
         
 		private string itemText = null;
 		private int imageIndex = -1;
+		private string imageKey = "";
 		private Image image = null;
 		private AccessibleObject _accessibilityObject = null;
 
@@ -45,6 +46,10 @@ namespace Janus.Windows.EditControls
         internal FontFamily fFamily = null;
         internal FontStyle fStyle;
         internal bool isHtmlTextParsed = false;
+        // Set on the separator lines of a font list, which are drawn as a line and never selected.
+        internal bool IsSeparator = false;
+        // Set once fStyle holds a style the item's font family has.
+        internal bool StyleAvailable = false;
 
 		#endregion
 
@@ -54,12 +59,17 @@ namespace Janus.Windows.EditControls
 		{
 			// The item's value text identifies the item in a layout, so items with no value have
 			// no identifier.
-			get	{ return SystemCollection.IsNull(itemValue) ? null : itemValue.ToString(); }
+			get	{ return JNSCH.IsDBNull(itemValue) ? null : itemValue.ToString(); }
 		}
 
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get	{ return false; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
 		}
 
 		/// <summary>
@@ -414,14 +424,38 @@ namespace Janus.Windows.EditControls
 		}
 
 		/// <summary>
-		/// An explicit Image takes precedence over ImageIndex. An index outside the image list
-		/// gives null rather than throwing.
+		/// The key in the image list of the image displayed by the item; used when ImageIndex is not set.
+		/// </summary>
+		[DefaultValue("")]
+		[Description("Represents the image list key of the image displayed by the item.")]
+		[Localizable(true)]
+		public string ImageKey
+		{
+			get { return imageKey; }
+			set
+			{
+				if (value == null)
+					value = "";
+				if (value != imageKey)
+				{
+					imageKey = value;
+					ParentRefresh();
+				}
+			}
+		}
+
+		/// <summary>
+		/// An explicit Image takes precedence over ImageIndex, and ImageIndex over ImageKey. An index
+		/// outside the image list gives null rather than throwing.
 		/// </summary>
 		internal Image GetImage(ImageList imageList)
 		{
 			if (image != null)
 				return image;
 			
+			if (imageList != null && imageIndex < 0 && imageKey.Length > 0)
+				return imageList.Images.ContainsKey(imageKey) ? imageList.Images[imageKey] : null;
+
 			if (imageList != null)
                 if (imageIndex >= 0 && imageIndex < imageList.Images.Count)
                     try
@@ -645,6 +679,11 @@ namespace Janus.Windows.EditControls
 	    bool IJanusXmlLayoutsSupport.IsCollection
 	    {
 	        get { return true; }
+	    }
+
+	    string IJanusXmlLayoutsSupport.CollectionElementName
+	    {
+	        get { return PropertyNames.Item; }
 	    }
 
 	    /// <summary>
@@ -906,7 +945,7 @@ namespace Janus.Windows.EditControls
 				// Linear search on the resolved Value, so items whose value comes from a data row
 				// are matched too. The first match wins when values repeat.
 				foreach (UIComboBoxItem item in InnerList)
-                    if (SystemCollection.AreIdentical(value, item.Value, null, true) == 0)
+                    if (DrawingUtilities.CompareValues(value, item.Value, null, true) == 0)
 						return item;
 				return null;
 			}
@@ -920,7 +959,7 @@ namespace Janus.Windows.EditControls
 		public bool Contains(object value)
 		{
             foreach (UIComboBoxItem item in InnerList)
-                if (SystemCollection.AreIdentical(value, item.Value, null, true) == 0)
+                if (DrawingUtilities.CompareValues(value, item.Value, null, true) == 0)
                     return true;
 			return false;
 		}
@@ -936,7 +975,7 @@ namespace Janus.Windows.EditControls
                 foreach (UIComboBoxItem item in InnerList)
                 {
                     FontFamily fontFamily = ((Font)item.Value).FontFamily;
-                    if (SystemCollection.CompareObjects(family, fontFamily, null, true) == 0)
+                    if (DrawingUtilities.CompareValues(family, fontFamily, null, true) == 0)
                         return item;
                 }
                 return null;

@@ -47,7 +47,7 @@ using Janus.Windows.UI;
 			// The license is checked only when created from outside this assembly.
 			if (System.Reflection.Assembly.GetCallingAssembly() != GetType().Assembly)
 			{
-				base.CheckLicenseAndExpiration();
+				base.validateLicense();
 			}
 
 			// This call is required by the Windows.Forms Designer.
@@ -313,7 +313,7 @@ using Janus.Windows.UI;
 				Text.Length > 0)
 			{
 				string partialstr = Text;
-				UIComboBoxItem item = UIComboBoxItems.GetItemByText(partialstr);
+				UIComboBoxItem item = UIComboBoxItems.Navigate(partialstr);
 				if (item != null)
 				{
 					Text = item.Text;
@@ -544,11 +544,11 @@ using Janus.Windows.UI;
 					{
 						// Must run before GetItemByFamily: AddToRecentItems assigns RecentItems,
 						// which reloads all items and replaces the old item objects.
-						AddToRecentItems(prevItem.value);
+						AddToRecentItems(prevItem.fFamily);
 						// Redirects the selection from a recent-block entry to the same family's
 						// entry in the full list, so the highlight and SelectedIndex point into
 						// the main list.
-						UIComboBoxItem bestItem = GetItemByFamily(prevItem.value);
+						UIComboBoxItem bestItem = GetItemByFamily(prevItem.fFamily);
 						if (bestItem != null)
 							prevItem = bestItem;
 					}
@@ -693,7 +693,7 @@ using Janus.Windows.UI;
 				if (prevItem != null)
 					idx = UIComboBoxItems.IndexOf(prevItem);
 
-				UIComboBoxItem item = UIComboBoxItems.GetItemByText(idx, s);
+				UIComboBoxItem item = UIComboBoxItems.Navigate(idx, s);
 				if (item != null)
 				{
 					SelectedItem = item;
@@ -719,7 +719,7 @@ using Janus.Windows.UI;
 				UIComboBoxItem item = items[i];
 				// Compares family names case-insensitively under the invariant culture, so a
 				// family object from another source still finds its entry.
-				if (item.isSeparator == false && 0 == string.Compare(item.value.Name, family.Name, true, ci))
+				if (item.IsSeparator == false && 0 == string.Compare(item.fFamily.Name, family.Name, true, ci))
 					return item;
 			}
 			return null;
@@ -1131,11 +1131,11 @@ using Janus.Windows.UI;
 					item = new UIComboBoxItem(m, 0);
 					item.Image = itemImage;
 					item.Text = m.GetName(lcid);
-					item.value = m;
+					item.fFamily = m;
 					UIComboBoxItems.Add(item);
 				}
 				item = new UIComboBoxItem(null);
-				item.isSeparator = true;
+				item.IsSeparator = true;
 				UIComboBoxItems.Add(item);
 				separatorID = item.index;
 			}
@@ -1156,7 +1156,7 @@ using Janus.Windows.UI;
 				UIComboBoxItem item = new UIComboBoxItem(m, 0);
 				item.Image = itemImage;
 				item.Text = m.GetName(lcid);
-				item.value = m;
+				item.fFamily = m;
 				UIComboBoxItems.Add(item);
 			}
 

@@ -133,7 +133,7 @@ namespace Janus.Windows.EditControls
 
         #region Public Methods
 
-        internal UIBarsLicenseProvider.LicenseStatus GetLicenseStatus()
+        internal UIBarsLicenseProvider.BarsLicense GetLicenseStatus()
         {
             return this.license.GetLicenseStatus();
         }
@@ -456,9 +456,9 @@ namespace Janus.Windows.EditControls
                 // Any value not defined in TextAlignment throws before the field changes.
                 if (!Enum.IsDefined(typeof(TextAlignment), value))
                     throw new ArgumentException();
-                // Default is stored as Near, so drawing code only ever sees Near, Center or Far;
+                // Empty is stored as Near, so drawing code only ever sees Near, Center or Far;
                 // values outside the enum throw.
-                if (value == TextAlignment.Default)
+                if (value == TextAlignment.Empty)
                     value = TextAlignment.Near;
                 if (value != this.textAlignment)
                 {

@@ -27,6 +27,8 @@ namespace Janus.Windows.EditControls
         private bool isChecked = false;
         private object customCheckedValue = null;
         private object bindableValue = (object)false;
+        // Made for one paint when themes are in use; DrawNormalMode and PaintBorder test it for null to pick the themed path.
+        private ThemedRenderer xpTheme;
 
         #endregion
 
@@ -39,7 +41,7 @@ namespace Janus.Windows.EditControls
         {
             // The license check runs only when the control is created from outside this assembly.
             if (Assembly.GetCallingAssembly() != this.GetType().Assembly)
-                CheckInitialize();
+                ValidateLicense();
 
             SetStyle(ControlStyles.StandardClick, true);
         }
@@ -354,10 +356,10 @@ namespace Janus.Windows.EditControls
             // The theme handle lives only for one paint. It is created here only when themes are
             // enabled for the current style and disposed after drawing. DrawNormalMode and
             // PaintBorder test xpTheme for null to pick the themed path.
-            if (UseThemes && JNSCW.ThemesEnabled(VisualStyle == VisualStyle.Office2003))
-                xpTheme = new UIXpThemes("BUTTON", VisualStyle == VisualStyle.Office2003);
+            if (UseThemes && ThemeHelper.IsThemeActive(VisualStyle == VisualStyle.Office2003))
+                xpTheme = new ThemedRenderer("BUTTON", VisualStyle == VisualStyle.Office2003);
 
-            if (this.Appearance == Appearance.Normal)
+            if (this.Appearance == System.Windows.Forms.Appearance.Normal)
             {
                 DrawNormalMode(e.Graphics, formatStyle, e.ClipRectangle);
             }
@@ -366,7 +368,7 @@ namespace Janus.Windows.EditControls
                 DrawButtonMode(e.Graphics, formatStyle, e.ClipRectangle, Checked, false);
             }
 
-            DrawCheckBoxAndText(e.Graphics, formatStyle, stringFormat);
+            PaintImageAndText(e.Graphics, formatStyle, stringFormat);
 
             if (xpTheme != null)
             {
@@ -379,6 +381,12 @@ namespace Janus.Windows.EditControls
             stringFormat = null;
             base.OnPaint(e);
 
+        }
+
+        // Button appearance: the whole control is drawn as a button, pushed while checked.
+        private void DrawButtonMode(Graphics graphics, UIFormatStyle formatStyle, Rectangle clipRectangle, bool isChecked, bool pressed)
+        {
+            PaintBackground(graphics, formatStyle, imageRectangle, isChecked, pressed);
         }
 
         private void DrawNormalMode(Graphics graphics, UIFormatStyle formatStyle, Rectangle clipRectangle)
@@ -394,7 +402,7 @@ namespace Janus.Windows.EditControls
 
             if (xpTheme != null)
             {
-                xpTheme.DrawBackground(graphics, xpRect, this.IsHot, this.IsPushed && this.IsHot, this.Checked, this.Enabled);
+                xpTheme.DrawBackground(graphics, checkRectangle, this.IsHot, this.IsPushed && this.IsHot, this.Checked, this.Enabled);
                 return;
             }
 
@@ -407,7 +415,7 @@ namespace Janus.Windows.EditControls
                 if (this.Checked) state |= ButtonState.Checked;
                 if (this.IsPushed) state |= ButtonState.Pushed;
                 if (!Enabled) state |= ButtonState.Inactive;
-                ControlPaint.DrawRadioButton(graphics, xpRect, state);
+                ControlPaint.DrawRadioButton(graphics, checkRectangle, state);
                 return;
             }
 
@@ -433,9 +441,9 @@ namespace Janus.Windows.EditControls
             {
                 backBrush = new SolidBrush(SystemColors.Window);
             }
-            Rectangle buttonRectangle = xpRect;
+            Rectangle buttonRectangle = checkRectangle;
             // The circle is shrunk by 2 pixels in each dimension so the outline pen stays inside
-            // xpRect. For example, a 13x13 glyph area draws an 11x11 circle.
+            // checkRectangle. For example, a 13x13 glyph area draws an 11x11 circle.
             buttonRectangle.Height -= 2;
             buttonRectangle.Width -= 2;
             graphics.FillEllipse(backBrush, buttonRectangle);
@@ -481,13 +489,13 @@ namespace Janus.Windows.EditControls
                     if (this.IsHot)
                     {
                         if (this.IsPushed)
-                            buttonBrush = new LinearGradientBrush(xpRect, xpTheme.CheckedBackColor1, xpTheme.CheckedBackColor2, LinearGradientMode.Vertical);
+                            buttonBrush = new LinearGradientBrush(checkRectangle, xpTheme.PressedBorder, xpTheme.PressedInnerBorder, LinearGradientMode.Vertical);
                         else
-                            buttonBrush = new LinearGradientBrush(xpRect, xpTheme.HotBackColor1, xpTheme.HotBackColor2, LinearGradientMode.Vertical);
+                            buttonBrush = new LinearGradientBrush(checkRectangle, xpTheme.GradientDarkColor, xpTheme.GradientLightColor, LinearGradientMode.Vertical);
                     }
                     else
                     {
-                        buttonBrush = new LinearGradientBrush(xpRect, xpTheme.ColorLight, Color.White, LinearGradientMode.ForwardDiagonal);
+                        buttonBrush = new LinearGradientBrush(checkRectangle, xpTheme.Empty, Color.White, LinearGradientMode.ForwardDiagonal);
                         // The gradient is weighted by three stops, so the colour shifts mostly in
                         // the first 30 percent of the diagonal and then fades to white.
                         Blend blend = new Blend(3);
@@ -496,7 +504,7 @@ namespace Janus.Windows.EditControls
                         ((LinearGradientBrush)buttonBrush).Blend = blend;
 
                     }
-                    pen = new Pen(xpTheme.UiHighlight);
+                    pen = new Pen(xpTheme.OtherEmpty);
                 }
                 else if (this.IsHot)
                 {
@@ -512,7 +520,7 @@ namespace Janus.Windows.EditControls
                 else
                 {
                     sysHighlight = SystemColors.ControlDark;
-                    buttonBrush = new LinearGradientBrush(xpRect, SystemColors.ControlDark, Color.White, LinearGradientMode.ForwardDiagonal);
+                    buttonBrush = new LinearGradientBrush(checkRectangle, SystemColors.ControlDark, Color.White, LinearGradientMode.ForwardDiagonal);
                     Blend blend = new Blend(3);
                     blend.Positions = new float[] { 0.0f, .3f, 1.0f };
                     blend.Factors = new float[] { 0.6f, 0.8f, 1.0f };
@@ -525,7 +533,7 @@ namespace Janus.Windows.EditControls
             SmoothingMode smoothingMode = graphics.SmoothingMode;
             graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-            Rectangle buttonRectangle = xpRect;
+            Rectangle buttonRectangle = checkRectangle;
             buttonRectangle.Width -= 2;
             buttonRectangle.Height -= 2;
             graphics.FillEllipse(buttonBrush, buttonRectangle);

@@ -29,7 +29,7 @@ namespace Janus.Web.UI.CommandBars
     /// Represents a UICommand object that contains a command along with its associated display properties.
     /// </summary>
     [ParseChildren(false)]
-    [ControlBuilder(typeof(UICommandControlBuilder))]
+    [ControlBuilder(typeof(Janus.Web.UI.Design.JNSL))]
     [PersistChildren(true)]
     public class UICommand : IStateManager, IParserAccessor, ICommandManagerProvider, IJanusXmlLayoutsSupport, IWebControlOwner
     {
@@ -948,6 +948,59 @@ namespace Janus.Web.UI.CommandBars
 
         #region PopupSettings
 
+        #region Command styles
+
+        // The command-level styles that UICommandManager.FillCommandClasses merges over the bar's
+        // five styles (missing in the first commit): created on first read, owned by this command.
+        private UIFormatStyle mCommandOverImageFormatStyle;
+        private UIFormatStyle mCommandImageFormatStyle;
+        private UIFormatStyle mCommandLabelFormatStyle;
+        private UIFormatStyle mCommandLeftImageContainerFormatStyle;
+        private UIFormatStyle mCommandLeftSpaceFormatStyle;
+
+        private UIFormatStyle GetCommandStyle(ref UIFormatStyle field)
+        {
+            if (field == null)
+            {
+                field = new UIFormatStyle((IWebControlOwner)this);
+                if (mSubscribedToViewStateEvents)
+                    ((IStateManager)field).TrackViewState();
+            }
+            return field;
+        }
+
+        [Browsable(false)]
+        public UIFormatStyle CommandOverImageFormatStyle
+        {
+            get { return GetCommandStyle(ref mCommandOverImageFormatStyle); }
+        }
+
+        [Browsable(false)]
+        public UIFormatStyle CommandImageFormatStyle
+        {
+            get { return GetCommandStyle(ref mCommandImageFormatStyle); }
+        }
+
+        [Browsable(false)]
+        public UIFormatStyle CommandLabelFormatStyle
+        {
+            get { return GetCommandStyle(ref mCommandLabelFormatStyle); }
+        }
+
+        [Browsable(false)]
+        public UIFormatStyle CommandLeftImageContainerFormatStyle
+        {
+            get { return GetCommandStyle(ref mCommandLeftImageContainerFormatStyle); }
+        }
+
+        [Browsable(false)]
+        public UIFormatStyle CommandLeftSpaceFormatStyle
+        {
+            get { return GetCommandStyle(ref mCommandLeftSpaceFormatStyle); }
+        }
+
+        #endregion
+
         [Description("Gets the UIPopupSettings used to render the popup window that contains the child commands.")]
         [NotifyParentProperty(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
@@ -1378,16 +1431,16 @@ namespace Janus.Web.UI.CommandBars
             // The themed value always starts from the scheme class, with the table class prepended
             // and a space between when an entry exists. For example, table "a" and scheme "b" give
             // "a b".
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
                 normalStyle = string.Empty;
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    normalStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuBarItem);
+                    normalStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarItem);
                 }
                 else
                 {
-                    normalStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.ToolBarItem);
+                    normalStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarItem);
                 }
 
                 if (css != null)
@@ -1407,16 +1460,16 @@ namespace Janus.Web.UI.CommandBars
             }
 
             css = this.GetStyleIndex("HotStyle");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
                 hotStyle = string.Empty;
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    hotStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuBarHotItem);
+                    hotStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarHotItem);
                 }
                 else
                 {
-                    hotStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.ToolBarHotItem);
+                    hotStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarHotItem);
                 }
 
                 if (css != null)
@@ -1435,15 +1488,15 @@ namespace Janus.Web.UI.CommandBars
 
             // Pressed follows the same menu-bar versus toolbar choice as normal and hot.
             css = this.GetStyleIndex("PressedStyle");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    pressedStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuBarPressedItem);
+                    pressedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarPressedItem);
                 }
                 else
                 {
-                    pressedStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.ToolBarPressedItem);
+                    pressedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarPressedItem);
                 }
 
                 if (css != null)
@@ -1462,9 +1515,9 @@ namespace Janus.Web.UI.CommandBars
 
             // Selected uses the ToolBarSelectedItem scheme element whatever the bar type.
             css = this.GetStyleIndex("SelectedStyle");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
-                selectedStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.ToolBarSelectedItem);
+                selectedStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.ToolBarSelectedItem);
                 if (css != null)
                 {
                     selectedStyle = string.Concat(css.First as string, " ", selectedStyle);
@@ -1483,9 +1536,9 @@ namespace Janus.Web.UI.CommandBars
             // Drop-down area class, from the "DropDownArea" table entry and the MenuItemDropDown
             // scheme element.
             css = this.GetStyleIndex("DropDownArea");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
-                dropDownStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuItemDropDown);
+                dropDownStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemDropDown);
                 if (css != null)
                 {
                     dropDownStyle = string.Concat(css.First as string, " ", dropDownStyle);
@@ -1504,9 +1557,9 @@ namespace Janus.Web.UI.CommandBars
             string borderStyle = string.Empty;
             // Border and hot border use the MenuItem and MenuItemHot scheme elements.
             css = this.GetStyleIndex("Border");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
-                borderStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuItem);
+                borderStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItem);
                 if (css != null)
                 {
                     borderStyle = string.Concat(css.First as string, " ", borderStyle);
@@ -1523,9 +1576,9 @@ namespace Janus.Web.UI.CommandBars
 
             string hotBorderStyle = string.Empty;
             css = this.GetStyleIndex("HotBorder");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
-                hotBorderStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuItemHot);
+                hotBorderStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemHot);
                 if (css != null)
                 {
                     hotBorderStyle = string.Concat(css.First as string, " ", hotBorderStyle);
@@ -1545,15 +1598,15 @@ namespace Janus.Web.UI.CommandBars
             // Reads the "PressedStyle" table entry again, this time paired with
             // MenuBarToolBarPressedItem on non-menu bars, for the eighth field.
             css = this.GetStyleIndex("PressedStyle");
-            if (GetCommandManager().IsThemed())
+            if (GetCommandManager().IsStandard())
             {
                 if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                 {
-                    pressedImageAreaStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuBarPressedItem);
+                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarPressedItem);
                 }
                 else
                 {
-                    pressedImageAreaStyle = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuBarToolBarPressedItem);
+                    pressedImageAreaStyle = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuBarToolBarPressedItem);
                 }
 
                 if (css != null)
@@ -1576,9 +1629,9 @@ namespace Janus.Web.UI.CommandBars
             if (this.HasCommands())
             {
                 css = this.GetStyleIndex("ImageArea");
-                if (GetCommandManager().IsThemed())
+                if (GetCommandManager().IsStandard())
                 {
-                    imageArea = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuItemImageArea);
+                    imageArea = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemImageArea);
                     if (css != null)
                     {
                         imageArea = string.Concat(css.First as string, " ", imageArea);
@@ -1591,9 +1644,9 @@ namespace Janus.Web.UI.CommandBars
 
             // The pressed image-area class comes only from the scheme, with no style-table entry,
             // and only for themed commands with children.
-            if (this.HasCommands() && GetCommandManager().IsThemed())
+            if (this.HasCommands() && GetCommandManager().IsStandard())
             {
-                pressedImageArea = this.GetCommandManager().CommandsBarScheme.Get(CommandsBarSchemeElement.MenuItemImageAreaPressed);
+                pressedImageArea = this.GetCommandManager().GetSchemeManager().a(CommandsBarSchemeElement.MenuItemImageAreaPressed);
             }
 
             // Field order is fixed: normal, hot, pressed, selected, drop-down, border, hot border,
@@ -1729,7 +1782,7 @@ namespace Janus.Web.UI.CommandBars
         #region Styles
 
         /// <summary>
-        /// Looks up a Pair in the manager's styleTable, most specific key first: per command on the
+        /// Looks up a Pair in the manager's m_CommandClasseIDPairs, most specific key first: per command on the
         /// bar, then per bar, then by UIID. For "HotStyle", bar 0 and Index 2 the keys are
         /// "SGHotStyleG0S2", then "SGHotStyleG0", then "SGHotStyleG" + GetCommandUIID(). Callers
         /// read First as a class name and Second as a UIFormatStyle. The result is null if no key
@@ -1742,11 +1795,11 @@ namespace Janus.Web.UI.CommandBars
             if (this.GetCommandBar() != null)
             {
                 index = string.Format("SG{0}G{1}S{2}", value, this.GetCommandBar().Index, Index);
-                result = (Pair)GetCommandManager().styleTable[index];
+                result = (Pair)GetCommandManager().m_CommandClasseIDPairs[index];
                 if (result == null)
                 {
                     index = string.Format("SG{0}G{1}", value, this.GetCommandBar().Index);
-                    result = (Pair)GetCommandManager().styleTable[index];
+                    result = (Pair)GetCommandManager().m_CommandClasseIDPairs[index];
                 }
             }
 
@@ -1754,7 +1807,7 @@ namespace Janus.Web.UI.CommandBars
             if (result == null)
             {
                 index = string.Format("SG{0}G{1}", value, GetCommandUIID());
-                result = (Pair)GetCommandManager().styleTable[index];
+                result = (Pair)GetCommandManager().m_CommandClasseIDPairs[index];
             }
             return result;
         }
@@ -1892,7 +1945,7 @@ namespace Janus.Web.UI.CommandBars
                     elementStyle = Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSelectedItem;
                 }
 
-                if (GetCommandManager().IsThemed() || GetCommandManager().IsOffice2k7())
+                if (GetCommandManager().IsStandard() || GetCommandManager().IsOffice2k7())
                 {
                     if (GetCommandManager().IsOffice2k7())
                     {
@@ -1900,7 +1953,7 @@ namespace Janus.Web.UI.CommandBars
                         // UIFormatStyle and render it as inline attributes. This needs a
                         // style-table entry to exist.
                         UIFormatStyle style = (UIFormatStyle)css.Second;
-                        GetCommandManager().CommandsBarScheme.ApplySchemeElement(style, elementStyle);
+                        GetCommandManager().GetSchemeManager().a(style, elementStyle);
                         style.AddAttributesToRender(writer);
                     }
                     else
@@ -1908,7 +1961,7 @@ namespace Janus.Web.UI.CommandBars
                         // Themed managers join the table class name and the scheme class into one
                         // class attribute.
                         string className = (string)css.First;
-                        className = string.Concat(className, " ", GetCommandManager().CommandsBarScheme.Get(elementStyle));
+                        className = string.Concat(className, " ", GetCommandManager().GetSchemeManager().a(elementStyle));
                         writer.AddAttribute(HtmlTextWriterAttribute.Class, className);
                     }
                 }
@@ -1961,15 +2014,15 @@ namespace Janus.Web.UI.CommandBars
 
                     css = this.GetStyleIndex("CurrentStyle");
                     mouseOutStyle = (string)css.First;
-                    if (GetCommandManager().IsThemed())
+                    if (GetCommandManager().IsStandard())
                     {
                         if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                         {
-                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItem));
+                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItem));
                         }
                         else
                         {
-                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItem));
+                            mouseOutStyle = string.Concat(mouseOutStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItem));
                         }
                     }
                     else if ((css.Second as UIFormatStyle).HasStyle())
@@ -1979,15 +2032,15 @@ namespace Janus.Web.UI.CommandBars
 
                     css = this.GetStyleIndex("HotStyle");
                     mouseOverStyle = (string)css.First;
-                    if (GetCommandManager().IsThemed())
+                    if (GetCommandManager().IsStandard())
                     {
                         if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                         {
-                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarHotItem));
+                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarHotItem));
                         }
                         else
                         {
-                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarHotItem));
+                            mouseOverStyle = string.Concat(mouseOverStyle, " ", GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarHotItem));
                         }
                     }
                     else if ((css.Second as UIFormatStyle).HasStyle())
@@ -2038,15 +2091,15 @@ namespace Janus.Web.UI.CommandBars
                 // Separators: themed managers use the scheme class, Office2k7 managers apply the
                 // scheme element inline, and the rest draw toolbar.separator.gif repeated across
                 // the cell.
-                if (GetCommandManager().IsThemed() || GetCommandManager().IsOffice2k7())
+                if (GetCommandManager().IsStandard() || GetCommandManager().IsOffice2k7())
                 {
-                    if (GetCommandManager().IsThemed())
+                    if (GetCommandManager().IsStandard())
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator));
                     }
                     else
                     {
-                        GetCommandManager().CommandsBarScheme.ApplySchemeElement(separatorStyle, Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator);
+                        GetCommandManager().GetSchemeManager().a(separatorStyle, Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarSeparator);
                         separatorStyle.AddAttributesToRender(writer);
                     }
                 }
@@ -2075,7 +2128,7 @@ namespace Janus.Web.UI.CommandBars
             if (this.CommandType != CommandType.Separator)
             {
                 // Unthemed managers clip the inner span to the cell and keep it on one line.
-                if (!this.GetCommandManagerFromCommand().IsThemed())
+                if (!this.GetCommandManagerFromCommand().IsStandard())
                 {
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
                     writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
@@ -2090,15 +2143,15 @@ namespace Janus.Web.UI.CommandBars
                     writer.AddStyleAttribute(HtmlTextWriterStyle.WhiteSpace, "nowrap");
                 }
 
-                if (this.GetCommandManagerFromCommand().IsThemed())
+                if (this.GetCommandManagerFromCommand().IsStandard())
                 {
                     if (this.GetCommandBar() != null && this.GetCommandBar().CommandBarType == CommandBarType.Menu)
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItemInnerSpan));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarItemInnerSpan));
                     }
                     else
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItemInnerSpan));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandBar().CommandManager.GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.ToolBarItemInnerSpan));
                     }
                 }
                 // swidth is set only in the toolbar-with-children case above.
@@ -2179,9 +2232,9 @@ namespace Janus.Web.UI.CommandBars
                 // Ribbon.ExpandIndicator.gif, which is the space the 15px reduction left free.
                 if (isToolStrip && mCommands != null && mCommands.Count > 0)
                 {
-                    if (this.GetCommandManagerFromCommand().IsThemed())
+                    if (this.GetCommandManagerFromCommand().IsStandard())
                     {
-                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarDropDownIndicator));
+                        writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuBarDropDownIndicator));
                     }
                     else
                     {
@@ -2234,9 +2287,9 @@ namespace Janus.Web.UI.CommandBars
                 // Themed: the scheme class, with the table's "DropDownArea" class prepended when
                 // present. Unthemed: the style's CssClass, or the table class when the style holds
                 // no settings.
-                if (this.GetCommandManager().IsThemed())
+                if (this.GetCommandManager().IsStandard())
                 {
-                    string popupMenuClassName = this.GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemDropDown);
+                    string popupMenuClassName = this.GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemDropDown);
 
                     if (dropDownClass != null)
                     {
@@ -2323,9 +2376,9 @@ namespace Janus.Web.UI.CommandBars
                         writer.AddStyleAttribute(HtmlTextWriterStyle.VerticalAlign, "middle");
                         writer.AddStyleAttribute(HtmlTextWriterStyle.Display, "table-row");
                     }
-                    else if (manager.IsThemed())
+                    else if (manager.IsStandard())
                     {
-                        string classname = GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItem);
+                        string classname = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItem);
                         if (dropDownClass != null)
                         {
                             classname = string.Concat(dropDownClass.First as string, " ", classname);
@@ -2370,7 +2423,7 @@ namespace Janus.Web.UI.CommandBars
 
                     // Themed inner tables get 2px padding except for clients reported by
                     // SupportsIE50.
-                    if (GetCommandManager().IsThemed() && !Janus.Web.Common.JanusClient.SupportsIE50(GetCommandManager()))
+                    if (GetCommandManager().IsStandard() && !Janus.Web.Common.JanusClient.SupportsIE50(GetCommandManager()))
                     {
                         writer.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px 2px 2px 2px");
                     }
@@ -2384,9 +2437,9 @@ namespace Janus.Web.UI.CommandBars
                     // three columns with ead.menu.separator.gif as its background.
                     if (command.CommandType == CommandType.Separator)
                     {
-                        if (GetCommandManager().IsThemed())
+                        if (GetCommandManager().IsStandard())
                         {
-                            string imageAreaClass = GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
+                            string imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
                             if (popupMenuClass != null)
                             {
                                 imageAreaClass = string.Concat(popupMenuClass.First as string, " ", imageAreaClass);
@@ -2398,7 +2451,7 @@ namespace Janus.Web.UI.CommandBars
                             writer.Write("&nbsp;");
                             writer.RenderEndTag();
 
-                            writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemSeparator));
+                            writer.AddAttribute(HtmlTextWriterAttribute.Class, GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemSeparator));
                             writer.AddAttribute(HtmlTextWriterAttribute.Colspan, "2");
                             writer.RenderBeginTag(HtmlTextWriterTag.Td);
                             writer.RenderBeginTag(HtmlTextWriterTag.Div);
@@ -2431,13 +2484,13 @@ namespace Janus.Web.UI.CommandBars
                         // Themed image-area cell: the scheme's image-area class, switched to the
                         // pressed variant for a checked ToggleButton, with the table's "ImageArea"
                         // class prepended when present.
-                        if (GetCommandManager().IsThemed())
+                        if (GetCommandManager().IsStandard())
                         {
-                            string imageAreaClass = GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
+                            string imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageArea);
 
                             if (command.CommandType == CommandType.ToggleButton && command.Checked)
                             {
-                                imageAreaClass = GetCommandManager().CommandsBarScheme.Get(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageAreaPressed);
+                                imageAreaClass = GetCommandManager().GetSchemeManager().a(Janus.Web.UI.Internal.CommandsBarSchemeElement.MenuItemImageAreaPressed);
                             }
 
 
@@ -3024,7 +3077,7 @@ namespace Janus.Web.UI.CommandBars
             {
                 this.mPopupSettings = (UIPopupSettings)obj;
                 // Parsed popup settings get their back reference to this command set here.
-                this.mPopupSettings.mCommand = this;
+                this.mPopupSettings.kk = this;
                 if (mSubscribedToViewStateEvents)
                 {
                     ((IStateManager)this.mPopupSettings).TrackViewState();
@@ -3137,7 +3190,7 @@ namespace Janus.Web.UI.CommandBars
         {
             if (this.mViewState != null)
             {
-                ViewStateHelper.SetDirtyFlag(this.mViewState);
+                Utility.MarkDirty(this.mViewState);
             }
 
             if (this.mPopupSettings != null)

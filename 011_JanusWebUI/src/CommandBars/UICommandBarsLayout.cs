@@ -108,9 +108,9 @@ namespace Janus.Web.UI.CommandBars {
                 // false clears it even when some other layout is current.
                 if (this.parentCollection != null) {
                     if (value)
-                        this.parentCollection.OwnerManager.CurrentLayout = this;
+                        this.parentCollection.CommandManager.CurrentLayout = this;
                     else
-                        this.parentCollection.OwnerManager.CurrentLayout = null;
+                        this.parentCollection.CommandManager.CurrentLayout = null;
                 } else {
                     isCurrentLayout = value;
                 }
@@ -169,7 +169,7 @@ namespace Janus.Web.UI.CommandBars {
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
         public UICommandBarsLayout ParentLayout {
             get {
-                if (this.parentCollection != null) return this.parentCollection.OwnerLayout;
+                if (this.parentCollection != null) return this.parentCollection.Parent;
                 return null;
             }
         }
@@ -333,6 +333,21 @@ namespace Janus.Web.UI.CommandBars {
             return resultLayout;
         }
 
+        // Named by UICommandBarsLayoutCollection (missing in the first commit): this layout when its
+        // key matches, ignoring case, else the first match among the child layouts; and the first
+        // layout, depth first, that holds a layout string.
+        internal UICommandBarsLayout FindDefinedLayoutByKey(string key) {
+            if (string.Compare(this.Key, key, true) == 0)
+                return this;
+            return this.layouts == null ? null : this.layouts.FindDefinedLayoutByKey(key);
+        }
+
+        internal UICommandBarsLayout FindDefinedLayoutCollection() {
+            if (this.LayoutString.Length > 0)
+                return this;
+            return this.layouts == null ? null : this.layouts.FindDefinedLayoutCollection();
+        }
+
         internal UICommandBarsLayout FindCurrentLayout() {
             // Searches depth first, parent before children, by the local flag rather than the
             // IsCurrentLayout property. Returns null when no layout in the subtree has the flag
@@ -404,7 +419,7 @@ namespace Janus.Web.UI.CommandBars {
             // Only the containing collection supplies the manager here, so a layout attached
             // through SetOwner alone still reports no manager.
             if (this.parentCollection != null)
-                return this.parentCollection.OwnerManager;
+                return this.parentCollection.CommandManager;
             return null;
         }
 

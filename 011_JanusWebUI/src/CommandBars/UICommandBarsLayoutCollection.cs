@@ -92,7 +92,7 @@ namespace Janus.Web.UI.CommandBars
 					return mgr;
 				}
 
-				return owner.PrivateGetCommandManager();
+				return owner.GetCurrentCommandManager();
 			}
 		}
 
@@ -107,7 +107,7 @@ namespace Janus.Web.UI.CommandBars
 				return mgr;
 			}
 
-			return owner.PrivateGetCommandManager();
+			return owner.GetCurrentCommandManager();
 		}
 
 
@@ -518,7 +518,7 @@ namespace Janus.Web.UI.CommandBars
 				if (!((IStateManager)layout).IsTrackingViewState)
 				{
 					// If we are marked, then it's important to mark all new items as tracking.
-					layout.TrackViewState();
+					((IStateManager)layout).TrackViewState();
 				}
 
 				((IStateManager)layout).TrackViewState();
@@ -558,6 +558,31 @@ namespace Janus.Web.UI.CommandBars
 		#endregion
 
 		#region Private functions
+
+		// Named by the layouts and the manager (missing in the first commit): the layout whose
+		// reference key (see UICommandBarsLayout.LocateLayout) matches, and the layout whose stored
+		// current flag is set, each searched depth first through the child layouts.
+		internal UICommandBarsLayout InnerFindLayout(string objectId)
+		{
+			foreach (UICommandBarsLayout layout in this)
+			{
+				UICommandBarsLayout found = layout.LocateLayout(objectId);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		internal UICommandBarsLayout FindCurrentLayout()
+		{
+			foreach (UICommandBarsLayout layout in this)
+			{
+				UICommandBarsLayout found = layout.FindCurrentLayout();
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
 
 		/// <summary>
 		/// Looks through the layouts of this collection for a defined layout

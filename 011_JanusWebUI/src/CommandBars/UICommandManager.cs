@@ -388,18 +388,18 @@ namespace Janus.Web.UI.CommandBars
 					// before the new one is attached.
 					if (m_CurrentLayout != null)
 					{
-						m_CurrentLayout.SetCommandManagerInternal(null);
-						m_CurrentLayout.mInheritsPropertiesFromCommandManager = false;
+						m_CurrentLayout.SetOwner(null);
+						m_CurrentLayout.currentLayout = false;
 					}
 					m_CurrentLayout = value; 
 					if (m_CurrentLayout != null)
-						m_CurrentLayout.SetCommandManagerInternal(this);
+						m_CurrentLayout.SetOwner(this);
 					// Applies the new layout's settings, or an empty reader when there is no
 					// layout or its layout string is empty.
 					this.LoadCurrentLayout();
 					// Stores the name in view state, so a later postback can restore this layout
 					// through CanLoadDynamicLayout and ApplyCommandsLayout.
-					this.SetCurrentLayoutName(m_CurrentLayout != null ? m_CurrentLayout.Name : null);
+					this.SetCurrentLayoutName(m_CurrentLayout != null ? m_CurrentLayout.GetReferenceCommandBarKey() : null);
 				}
 			}
 		}
@@ -419,7 +419,7 @@ namespace Janus.Web.UI.CommandBars
 						return true;
 					return false;
 				}
-				if(this.m_CurrentLayout != null && CurrentLayoutName.Length > 0 && string.Compare(this.m_CurrentLayout.Name,CurrentLayoutName,true) != 0)
+				if(this.m_CurrentLayout != null && CurrentLayoutName.Length > 0 && string.Compare(this.m_CurrentLayout.GetReferenceCommandBarKey(),CurrentLayoutName,true) != 0)
 					return true;
 				return false;
 			}
@@ -791,6 +791,12 @@ namespace Janus.Web.UI.CommandBars
 				return true;
 			return false;
 		}
+
+		// Named by the commands (missing in the first commit): the Office 2007 style.
+		internal bool IsOffice2k7()
+		{
+			return this.VisualStyle == VisualStyle.Office2007Blue;
+		}
 		#endregion
 		#region Private methods		
 		internal void ReCreateControls()
@@ -1085,11 +1091,11 @@ namespace Janus.Web.UI.CommandBars
 
 				UICommandBarsLayout layout = obj as UICommandBarsLayout;
 				m_Layouts.Add(layout);
-				layout.initialize();
-				if(layout.mCurrent)
+				layout.CreateLayout();
+				if(layout.currentLayout)
 				{
 					m_CurrentLayout = layout;
-					m_CurrentLayout.mCommandManger = this;
+					m_CurrentLayout.cmdManager = this;
 				}
 			}
 			else if(obj is UIFormatStyle)
@@ -1112,7 +1118,7 @@ namespace Janus.Web.UI.CommandBars
             {
                 m_PopupSettings = (UIPopupSettings) obj;
                 // The adopted popup settings get this manager as their root.
-                m_PopupSettings.mRoot = this;
+                m_PopupSettings.kk = this;
                 if (this.IsTrackingViewState) ((IStateManager)m_PopupSettings).TrackViewState();
             }
 		}
@@ -1126,7 +1132,7 @@ namespace Janus.Web.UI.CommandBars
 		{
 			foreach(UICommand uiC in commands)
 			{
-				if(uiC.HasCommands)
+				if(uiC.HasCommands())
 				{
 					this.m_commandsWithPopup.Add(uiC);
 					this.GetUICommandWithPopup(uiC.Commands);
@@ -1155,35 +1161,35 @@ namespace Janus.Web.UI.CommandBars
 			string cp = string.Empty;
 
 			cs = inCommand.PopupSettings.PopupFormatStyle;
-			if(!cs.IsEmpty())
+			if(cs.HasStyle())
 			{
-				cp = string.Format("p{0}",inCommand.Identifier);
+				cp = string.Format("p{0}",inCommand.Key);
 				cid = new System.Web.UI.Pair(string.Format("{0}",this.ClientID),cs);
 				m_CommandClasseIDPairs[cp] = cid;
 			}
 			cs = inCommand.PopupSettings.PopupOverImageFormatStyle;
-			if(!cs.IsEmpty())
+			if(cs.HasStyle())
 			{
-				cp = string.Format("o{0}",inCommand.Identifier);
+				cp = string.Format("o{0}",inCommand.Key);
 				cid = new System.Web.UI.Pair(string.Format("{0}_o",this.ClientID),cs);
 				m_CommandClasseIDPairs[cp] = cid;
 			}
 			cs = inCommand.PopupSettings.PopupBackgroundImageFormatStyle;
-			if(!cs.IsEmpty())
+			if(cs.HasStyle())
 			{
-				cp = string.Format("i{0}",inCommand.Identifier);
+				cp = string.Format("i{0}",inCommand.Key);
 				cid = new System.Web.UI.Pair(string.Format("{0}_i",this.ClientID),cs);
 				m_CommandClasseIDPairs[cp] = cid;
 			}
 			cs = inCommand.PopupSettings.PopupLabelFormatStyle;
-			if(!cs.IsEmpty())
+			if(cs.HasStyle())
 			{
-				cp = string.Format("l{0}",inCommand.Identifier);
+				cp = string.Format("l{0}",inCommand.Key);
 				cid = new System.Web.UI.Pair(string.Format("{0}_l",this.ClientID),cs);
 				m_CommandClasseIDPairs[cp] = cid;
 			}
 			// Recurses into child commands, so popups at every depth add their styles.
-			if(inCommand.HasCommands)
+			if(inCommand.HasCommands())
 			{
 				foreach(UICommand childCommand in inCommand.Commands)
 				{
@@ -1197,7 +1203,7 @@ namespace Janus.Web.UI.CommandBars
 			// It reads mCommands and recurses only when that collection exists and is not empty.
 			foreach(UICommand uiC in commands)
 			{				
-				if(uiC.Identifier == value)
+				if(uiC.Key == value)
 				{
 					return uiC;
 				}
@@ -1275,7 +1281,7 @@ namespace Janus.Web.UI.CommandBars
 				foreach(UICommand uiC in cb.Commands)
 				{
 					cs = uiC.CommandOverImageFormatStyle;	
-					if(!cs.IsEmpty())
+					if(cs.HasStyle())
 					{
 						cp = string.Format("b{0}",cb.Index);
 						cid = new System.Web.UI.Pair(string.Format("{0}_o{1}_o{2}",this.ClientID,cb.Index,uiC.Index),new UIFormatStyle((UIFormatStyle)((System.Web.UI.Pair)m_CommandClasseIDPairs[cp]).Second));	
@@ -1284,7 +1290,7 @@ namespace Janus.Web.UI.CommandBars
 						m_CommandClasseIDPairs[cp] = cid;
 					}
 					cs = uiC.CommandImageFormatStyle;	
-					if(!cs.IsEmpty())
+					if(cs.HasStyle())
 					{
 						cp = string.Format("o{0}",cb.Index);
 						cid = new System.Web.UI.Pair(string.Format("{0}_i{1}_i{2}",this.ClientID,cb.Index,uiC.Index),new UIFormatStyle((UIFormatStyle)((System.Web.UI.Pair)m_CommandClasseIDPairs[cp]).Second));	
@@ -1293,7 +1299,7 @@ namespace Janus.Web.UI.CommandBars
 						m_CommandClasseIDPairs[cp] = cid;
 					}
 					cs = uiC.CommandLabelFormatStyle;	
-					if(!cs.IsEmpty())
+					if(cs.HasStyle())
 					{
 						cp = string.Format("i{0}",cb.Index);
 						cid = new System.Web.UI.Pair(string.Format("{0}_l{1}_l{2}",this.ClientID,cb.Index,uiC.Index),new UIFormatStyle((UIFormatStyle)((System.Web.UI.Pair)m_CommandClasseIDPairs[cp]).Second));	
@@ -1302,7 +1308,7 @@ namespace Janus.Web.UI.CommandBars
 						m_CommandClasseIDPairs[cp] = cid;
 					}
 					cs = uiC.CommandLeftImageContainerFormatStyle;	
-					if(!cs.IsEmpty())
+					if(cs.HasStyle())
 					{
 						cp = string.Format("l{0}",cb.Index);
 						cid = new System.Web.UI.Pair(string.Format("{0}_x{1}_x{2}",this.ClientID,cb.Index,uiC.Index),new UIFormatStyle((UIFormatStyle)((System.Web.UI.Pair)m_CommandClasseIDPairs[cp]).Second));	
@@ -1311,7 +1317,7 @@ namespace Janus.Web.UI.CommandBars
 						m_CommandClasseIDPairs[cp] = cid;
 					}
 					cs = uiC.CommandLeftSpaceFormatStyle;	
-					if(!cs.IsEmpty())
+					if(cs.HasStyle())
 					{
 						cp = string.Format("x{0}",cb.Index);
 						cid = new System.Web.UI.Pair(string.Format("{0}_n{1}_n{2}",this.ClientID,cb.Index,uiC.Index),new UIFormatStyle((UIFormatStyle)((System.Web.UI.Pair)m_CommandClasseIDPairs[cp]).Second));	
@@ -1322,7 +1328,7 @@ namespace Janus.Web.UI.CommandBars
 
 					// Only the bar's top-level commands are visited here. AddCellClassStyleInfo
 					// covers the popups and their nested commands.
-					if(uiC.HasCommands)
+					if(uiC.HasCommands())
 					{
 						this.AddCellClassStyleInfo(uiC);
 					}
@@ -1589,12 +1595,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().SetInheritedStyle(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
+							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarLeftSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetStyle(CommandsBarSchemeElement.ToolBarLeftSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarLeftSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();
@@ -1644,12 +1650,12 @@ namespace Janus.Web.UI.CommandBars
 						UIFormatStyle inherited = new UIFormatStyle();
 						if(this.IsColorSchemeApplied())
 						{
-							this.GetSchemeManager().SetInheritedStyle(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
+							this.GetSchemeManager().a(inherited,CommandsBarSchemeElement.ToolBarRightSeparator);
 							inherited.AddAttributesToRender(output);
 						}
 						else
 						{
-							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().GetStyle(CommandsBarSchemeElement.ToolBarRightSeparator));
+							output.AddAttribute(HtmlTextWriterAttribute.Class,this.GetSchemeManager().a(CommandsBarSchemeElement.ToolBarRightSeparator));
 						}
 						output.RenderBeginTag(HtmlTextWriterTag.Td);
 						output.RenderEndTag();
@@ -1667,7 +1673,7 @@ namespace Janus.Web.UI.CommandBars
 		private void ApplyCommandsLayout()
 		{
 			// Looks up the layout named in view state. When none matches, nothing changes.
-			UICommandBarsLayout newLayout = this.m_Layouts.GetLayout(CurrentLayoutName);
+			UICommandBarsLayout newLayout = this.m_Layouts.InnerFindLayout(CurrentLayoutName);
 			if(newLayout != null)
 			{
 				// The flag stays set only around the assignment, so no changing or changed event
@@ -1688,7 +1694,7 @@ namespace Janus.Web.UI.CommandBars
 				UICommandBarsLayout layout = null;
 				if(m_CurrentLayout != null)
 				{
-					layout = m_CurrentLayout.GetLayoutCore();
+					layout = m_CurrentLayout.CreateNewLayoutFromParent();
 				}
 				// Without a layout or its data, an empty reader is applied instead of the layout's
 				// settings.
@@ -1784,11 +1790,11 @@ namespace Janus.Web.UI.CommandBars
 			// A null layout and a layout with an empty string both throw ArgumentNullException.
 			if(layout == null || layout.LayoutString == String.Empty)
 				throw new ArgumentNullException();
-			if(!layout.CanBeLoaded())
+			if(!layout.StandAlone)
 				throw new InvalidOperationException("The layout cannot be loaded by this UICommandManager.");
 			// Applies the settings only. CurrentLayout, the stored layout name and the layout
 			// events stay as they are.
-			layout = layout.GetLayoutCore();
+			layout = layout.CreateNewLayoutFromParent();
 			JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
 			PropertyValue pv = reader["uiCommandManager1"];
 			if(pv != null)
@@ -1817,7 +1823,7 @@ namespace Janus.Web.UI.CommandBars
 				// The layout flagged current goes through the CurrentLayout setter, so the
 				// changing and changed events fire. Without such a layout the current layout is
 				// set to null.
-				UICommandBarsLayout current = this.m_Layouts != null ? this.m_Layouts.GetCurrentLayout() : null;
+				UICommandBarsLayout current = this.m_Layouts != null ? this.m_Layouts.FindCurrentLayout() : null;
 				if(current != null)
 				{
 					this.CurrentLayout = current;

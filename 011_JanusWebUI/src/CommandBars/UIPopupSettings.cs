@@ -63,7 +63,7 @@ namespace Janus.Web.UI.CommandBars
 
         /// <summary>
         /// Builds the effective image area style in a fixed order. It copies the manager's
-        /// PopupSettings style, applies the manager's ControlStyle through a, then merges this
+        /// PopupSettings style, applies the manager's ControlStyle font through CopyFontFrom, then merges this
         /// instance's own style last. Reading the properties creates empty sub-styles where none
         /// exist. When this object is the manager's own PopupSettings, the copied style and the
         /// merged style are the same object.
@@ -71,7 +71,7 @@ namespace Janus.Web.UI.CommandBars
         internal UIFormatStyle qj()
         {
             UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.ImageAreaFormatStyle);
-            style.a(this.a().ControlStyle);
+            style.CopyFontFrom(this.a().ControlStyle);
             style.MergeWith(this.ImageAreaFormatStyle);
             return style;
         }
@@ -99,7 +99,7 @@ namespace Janus.Web.UI.CommandBars
         internal UIFormatStyle b()
         {
             UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.PopupFormatStyle);
-            style.a(this.a().ControlStyle);
+            style.CopyFontFrom(this.a().ControlStyle);
             style.MergeWith(this.PopupFormatStyle);
             return style;
         }
@@ -128,7 +128,7 @@ namespace Janus.Web.UI.CommandBars
         internal UIFormatStyle c()
         {
             UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.StateStyles.FormatStyle);
-            style.a(this.a().ControlStyle);
+            style.CopyFontFrom(this.a().ControlStyle);
             style.MergeWith(this.StateStyles.FormatStyle);
             return style;
         }
@@ -139,14 +139,14 @@ namespace Janus.Web.UI.CommandBars
         internal UIFormatStyle d()
         {
             UIFormatStyle style = new UIFormatStyle(this.a().PopupSettings.StateStyles.HotFormatStyle);
-            style.a(this.a().ControlStyle);
+            style.CopyFontFrom(this.a().ControlStyle);
             style.MergeWith(this.StateStyles.HotFormatStyle);
             return style;
         }
 
         /// <summary>
         /// Resolves the owning manager. A manager owner is returned as is, and a command owner is
-        /// asked through mw.
+        /// asked through GetCommandManagerFromCommand.
         /// </summary>
         [SpecialName]
         internal UICommandManager a()
@@ -161,7 +161,7 @@ namespace Janus.Web.UI.CommandBars
             }
             if (this.kk is UICommand)
             {
-                return (this.kk as UICommand).mw();
+                return (this.kk as UICommand).GetCommandManagerFromCommand();
             }
             return null;
         }
@@ -354,7 +354,7 @@ namespace Janus.Web.UI.CommandBars
             }
             if (this.kk is UICommand)
             {
-                return (this.kk as UICommand).en.mo();
+                return (this.kk as UICommand).GetCommandManagerFromCommand();
             }
             return null;
         }

@@ -77,7 +77,7 @@ namespace Janus.Web.UI.Design
 					if (index == -1)
 					{
 						// this will retrieve the temporary index
-						index = panel.InnerContainerFrames.GetIndex(containerFrame);
+						index = panel.InnerContainerFrames.IndexOf(containerFrame);
 					}
 
 					// create list item

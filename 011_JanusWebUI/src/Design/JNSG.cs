@@ -3,6 +3,8 @@
  * builders fill in by overriding FillFilteredProperties. Init calls that override after the base
  * initialisation. GetChildControlType then returns the mapped type for a tag matched
  * case-insensitively, and falls back to the default ControlBuilder lookup for any other tag.
+ * It is public because the public panel builders derive from it (their first form names it
+ * UIPanelBaseBuilder, with tableProperties and FillTableProperties).
  */
 namespace Janus.Web.UI.Design
 {
@@ -14,7 +16,7 @@ namespace Janus.Web.UI.Design
 	///	Provides a base implementation of <see cref="ControlBuilder" /> that indicates whether a property can be persisted
 	///	as a child control or as an attribute.
 	///	</summary>
-	internal class JNSG: ControlBuilder
+	public class JNSG: ControlBuilder
 	{
 		/// <summary>
 		/// Empty here; filled only by overrides of FillFilteredProperties during Init.

@@ -14,7 +14,7 @@ namespace Janus.Web.UI.Design
         protected override void FillFilteredProperties()
         {
             base.FillFilteredProperties();
-            a.Add(@"Proxies", typeof(Janus.Web.UI.Callback.UICallbackInstance));
+            filteredProperties.Add(@"Proxies", typeof(Janus.Web.UI.Callback.UICallbackInstance));
         }
     }
 }

@@ -63,7 +63,7 @@ namespace Janus.Web.UI.Design
 				{
 					if (cmd.CommandType == CommandType.Custom)
 					{
-						TemplateDefinition td = new TemplateDefinition(this, cmd.Name, cmd, "MenuTemplate");
+						TemplateDefinition td = new TemplateDefinition(this, cmd.Key, cmd, "MenuTemplate");
 						attr.AddTemplateDefinition(td);
 					}
 					if (cmd.mCommands != null && cmd.mCommands.Count>0)

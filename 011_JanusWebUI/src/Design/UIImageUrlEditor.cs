@@ -36,9 +36,9 @@ namespace Janus.Web.UI.Design
                 if (context.Instance is UIFormatStyle)
                 {
                     UIFormatStyle fs = (UIFormatStyle) context.Instance;
-                    if (fs.di != null)
+                    if (fs.mOwner != null)
                     {
-                        currentWebControl = fs.di.Control;
+                        currentWebControl = fs.mOwner.Control;
                     }
                 }
                 else

@@ -9,22 +9,22 @@ using Janus.Web.UI.Callback;
 using Janus.Web.UI.Dock;
 namespace Janus.Web.UI.Design
 {
-    public class UIPanelBuilder : UIPanelBaseBuilder
+    public class UIPanelBuilder : JNSG
     {
         public UIPanelBuilder() : base()
         {
         }
 
-        protected override void FillTableProperties()
+        protected override void FillFilteredProperties()
         {
-            base.FillTableProperties ();
+            base.FillFilteredProperties ();
 
-            tableProperties.Add(global::a.lh("ᓓᓠᓞᒣᒾᒲᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒯᓛᓊᓖᓎ"), typeof(UIInnerContainerFrame));
+            filteredProperties.Add(global::a.lh("ᓓᓠᓞᒣᒾᒲᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒯᓛᓊᓖᓎ"), typeof(UIInnerContainerFrame));
             
             if (InDesigner)
-                tableProperties.Add(global::a.lh("ᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(UIInnerContainerDesigner));
+                filteredProperties.Add(global::a.lh("ᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(UIInnerContainerDesigner));
             else
-                tableProperties.Add(global::a.lh("ᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(UIInnerContainer));
+                filteredProperties.Add(global::a.lh("ᒲᓗᓗᓎᓛᒬᓘᓗᓝᓊᓒᓗᓎᓛᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(UIInnerContainer));
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Janus.Web.UI.Design
     /// <summary>
     /// UIPanelGroupBuilder builder class.
     /// </summary>
-    public class UIPanelGroupBuilder : UIPanelBaseBuilder
+    public class UIPanelGroupBuilder : JNSG
     {
         /// <summary>
         /// Constructor.
@@ -23,15 +23,15 @@ namespace Janus.Web.UI.Design
         /// <summary>
         /// Fills in the table properties of the panel group.
         /// </summary>
-        protected override void FillTableProperties()
+        protected override void FillFilteredProperties()
         {
-            base.FillTableProperties ();
+            base.FillFilteredProperties ();
 
             // The key is the property name and the value is the element type that collection
             // holds.
-            tableProperties.Add("Tabs", typeof(TabSeparator));
-            tableProperties.Add("PanelGroups", typeof(UIPanelGroup)); 
-            tableProperties.Add("Panels", typeof(UIPanel)); 
+            filteredProperties.Add("Tabs", typeof(TabSeparator));
+            filteredProperties.Add("PanelGroups", typeof(UIPanelGroup)); 
+            filteredProperties.Add("Panels", typeof(UIPanel)); 
         }
     }
 }

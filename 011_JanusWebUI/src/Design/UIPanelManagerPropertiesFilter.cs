@@ -17,14 +17,14 @@ namespace Janus.Web.UI.Design
         /// </summary>
         protected override void FillFilteredProperties()
         {
-            this.a.Add(global::a.lh("ᒬᓕᓒᓎᓗᓝᒮᓟᓎᓗᓝᓜ"), typeof(Janus.Web.UI.Dock.UIClientEvents));
-            this.a.Add(global::a.lh("ᒭᓎᓏᓊᓞᓕᓝᒹᓊᓗᓎᓕᒼᓎᓝᓝᓒᓗᓐᓜ"), typeof(Janus.Web.UI.Dock.DefaultPanelSettings));
-            this.a.Add(global::a.lh("ᒹᓊᓗᓎᓕ"), typeof(Janus.Web.UI.Dock.UIPanel));
-            this.a.Add(global::a.lh("ᒰᓛᓘᓞᓙᒹᓊᓗᓎᓕ"), typeof(Janus.Web.UI.Dock.UIPanelGroup));
-            this.a.Add(global::a.lh("ᒹᓊᓗᓎᓕᒹᓊᓍᓍᓒᓗᓐ"), typeof(Janus.Web.UI.Dock.PanelPadding));
-            this.a.Add(global::a.lh("ᒽᓊᓋᒼᓎᓝᓝᓒᓗᓐᓜ"), typeof(Janus.Web.UI.Dock.TabSettings));
-            this.a.Add(global::a.lh("ᒽᓊᓋᒼᓝᓛᓒᓙᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), typeof(UIFormatStyle));
-            this.a.Add(global::a.lh("ᓓᓠᓞᒣᒾᒲᒹᓊᓗᓎᓕᒵᓊᓢᓘᓞᓝ"), typeof(Janus.Web.UI.Dock.UIPanelLayout));
+            this.filteredProperties.Add(global::a.lh("ᒬᓕᓒᓎᓗᓝᒮᓟᓎᓗᓝᓜ"), typeof(Janus.Web.UI.Dock.UIClientEvents));
+            this.filteredProperties.Add(global::a.lh("ᒭᓎᓏᓊᓞᓕᓝᒹᓊᓗᓎᓕᒼᓎᓝᓝᓒᓗᓐᓜ"), typeof(Janus.Web.UI.Dock.DefaultPanelSettings));
+            this.filteredProperties.Add(global::a.lh("ᒹᓊᓗᓎᓕ"), typeof(Janus.Web.UI.Dock.UIPanel));
+            this.filteredProperties.Add(global::a.lh("ᒰᓛᓘᓞᓙᒹᓊᓗᓎᓕ"), typeof(Janus.Web.UI.Dock.UIPanelGroup));
+            this.filteredProperties.Add(global::a.lh("ᒹᓊᓗᓎᓕᒹᓊᓍᓍᓒᓗᓐ"), typeof(Janus.Web.UI.Dock.PanelPadding));
+            this.filteredProperties.Add(global::a.lh("ᒽᓊᓋᒼᓎᓝᓝᓒᓗᓐᓜ"), typeof(Janus.Web.UI.Dock.TabSettings));
+            this.filteredProperties.Add(global::a.lh("ᒽᓊᓋᒼᓝᓛᓒᓙᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), typeof(UIFormatStyle));
+            this.filteredProperties.Add(global::a.lh("ᓓᓠᓞᒣᒾᒲᒹᓊᓗᓎᓕᒵᓊᓢᓘᓞᓝ"), typeof(Janus.Web.UI.Dock.UIPanelLayout));
         }
     }
 }

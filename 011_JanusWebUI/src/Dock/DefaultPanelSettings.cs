@@ -564,7 +564,7 @@ namespace Janus.Web.UI.Dock
 		{
 			UIFormatStyle formatStyle = new UIFormatStyle(panelManager.VisualStyle, this);
 			formatStyle.MergeWith(panelManager.ControlStyle);
-			formatStyle.Merge(TabStateStyle.FormatStyle, inherit);
+			formatStyle.SetTabStyle(TabStateStyle.FormatStyle, inherit);
 			formatStyle.MergeWith(this.TabStateStyles.FormatStyle);
 			return formatStyle;
 		}
@@ -581,7 +581,7 @@ namespace Janus.Web.UI.Dock
 		{
 			UIFormatStyle formatStyle = new UIFormatStyle(panelManager.VisualStyle, this);
 			this.InitNormalFormatStyle(formatStyle);
-			formatStyle.Merge(TabStateStyle.DisabledFormatStyle, inherit);
+			formatStyle.SetTabStyle(TabStateStyle.DisabledFormatStyle, inherit);
 			formatStyle.MergeWith(this.TabStateStyles.DisabledFormatStyle);
 			return formatStyle;
 		}
@@ -596,7 +596,7 @@ namespace Janus.Web.UI.Dock
 		{
 			UIFormatStyle formatStyle = new UIFormatStyle(panelManager.VisualStyle, this);
 			this.InitNormalFormatStyle(formatStyle);
-			formatStyle.Merge(TabStateStyle.HotFormatStyle, inherit);
+			formatStyle.SetTabStyle(TabStateStyle.HotFormatStyle, inherit);
 			formatStyle.MergeWith(this.TabStateStyles.HotFormatStyle);
 			return formatStyle;
 		}
@@ -610,7 +610,7 @@ namespace Janus.Web.UI.Dock
 			// the pressed preset and the user's PressedFormatStyle.
 			UIFormatStyle formatStyle = new UIFormatStyle(panelManager.VisualStyle, this);
 			this.InitSelectedFormatStyle(formatStyle);
-			formatStyle.Merge(TabStateStyle.PressedFormatStyle, inherit);
+			formatStyle.SetTabStyle(TabStateStyle.PressedFormatStyle, inherit);
 			formatStyle.MergeWith(this.TabStateStyles.PressedFormatStyle);
 			return formatStyle;
 		}
@@ -624,7 +624,7 @@ namespace Janus.Web.UI.Dock
 			// style are added after it.
 			UIFormatStyle formatStyle = new UIFormatStyle(panelManager.VisualStyle, this);
 			this.InitNormalFormatStyle(formatStyle);
-			formatStyle.Merge(TabStateStyle.SelectedFormatStyle, inherit);
+			formatStyle.SetTabStyle(TabStateStyle.SelectedFormatStyle, inherit);
 			formatStyle.MergeWith(this.TabStateStyles.SelectedFormatStyle);
 			return formatStyle;
 		}

@@ -274,7 +274,7 @@ namespace Janus.Web.UI.Dock
                 string url = this.Url;
                 try
                 {
-                    url = this.Panel.ResolveClientUrl(url);
+                    url = this.Panel.PanelManager.ResolveClientUrl(url);
                 }
                 catch { }
                 return url;

@@ -79,7 +79,7 @@ namespace Janus.Web.UI.Dock
 		{
             // The base class is built with the Table tag, so AddAttributesToRender's attributes go
             // on the table that sits inside the div from RenderBeginTag.
-            this._panelType = UIPanelType.Panel;
+            this.panelType = UIPanelType.Panel;
 		}
 		
 
@@ -94,7 +94,7 @@ namespace Janus.Web.UI.Dock
             // arguments are either object literals or the word null. Example: Draggable true and
             // Enabled false give ",1,0," in those positions.
             return string.Format(@"objUIPanel{1} = new UIPanel('{0}',objPanelManager{1}, '{2}', {3},{4}, '{5}',{6},{7},{8},{9});",
-                this.ObjectID, this.PanelManager.ClientID, this.Key, this.ClientCustomization,
+                ((Janus.Web.UI.Internal.IScriptObject)this).ObjectID, this.PanelManager.ClientID, this.Key, this.ClientCustomization,
                 this.GetInnerContainerFrameCode(),
                 this.GetInnerContainerFramesCode(),
                 this.Draggable ? 1 : 0,
@@ -316,7 +316,7 @@ namespace Janus.Web.UI.Dock
                 if (this._innerContainerFrames == null)
                 {
                     this._innerContainerFrames = new UIInnerContainerFrameCollection(this);
-                    if (this._isTrackingViewState)
+                    if (this.isTrackingViewState)
                     {
                         ((IStateManager) this._innerContainerFrames).TrackViewState();
                     }
@@ -529,7 +529,7 @@ namespace Janus.Web.UI.Dock
                 }
             }
             output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
-            output.AddAttribute(HtmlTextWriterAttribute.Id, this.ObjectID);
+            output.AddAttribute(HtmlTextWriterAttribute.Id, ((Janus.Web.UI.Internal.IScriptObject)this).ObjectID);
             output.AddAttribute(HtmlTextWriterAttribute.Type, "panel");
             output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
             output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
@@ -672,14 +672,14 @@ namespace Janus.Web.UI.Dock
                     // When the caption is shown and the height is automatic, the caption height is
                     // taken off. An explicit CaptionHeight is used if it is not 0, otherwise the
                     // default. Example: group 300 and CaptionHeight 24 give 276.
-                    if (containerHeight != - 1 && (this.IsCaptionVisible && (this.IsAutoContainerHeight)))
+                    if (containerHeight != - 1 && (this.ConsolidateCaptionVisibleValueFromHierarchy() && (this.IsAutoContainerHeight)))
                     {
-                        if(this.ConvertUnitToInt(this.CaptionHeight)!=0)
+                        if(Janus.Web.UI.Internal.Utility.PixelValue(this.CaptionHeight)!=0)
                         {
-                            containerHeight -= this.ConvertUnitToInt(this.CaptionHeight);
+                            containerHeight -= Janus.Web.UI.Internal.Utility.PixelValue(this.CaptionHeight);
                         }else
                         {
-                            containerHeight -= this.ConvertUnitToInt(this.defaultCaptionHeight);
+                            containerHeight -= Janus.Web.UI.Internal.Utility.PixelValue(this.defaultCaptionHeight);
                         }
                         
                     }
@@ -697,14 +697,14 @@ namespace Janus.Web.UI.Dock
         {
             // Same caption subtraction as GetCoreContainerHeight. Example: height 300 with a
             // default caption height of 20 stores 280.
-            if((this.IsCaptionVisible && (this.IsAutoContainerHeight)))
+            if((this.ConsolidateCaptionVisibleValueFromHierarchy() && (this.IsAutoContainerHeight)))
             {
-                if (ConvertUnitToInt(this.CaptionHeight) != 0)
+                if (Janus.Web.UI.Internal.Utility.PixelValue(this.CaptionHeight) != 0)
                 {
-                    height -= ConvertUnitToInt(this.CaptionHeight);
+                    height -= Janus.Web.UI.Internal.Utility.PixelValue(this.CaptionHeight);
                 }else
                 {
-                    height -= ConvertUnitToInt(this.defaultCaptionHeight);
+                    height -= Janus.Web.UI.Internal.Utility.PixelValue(this.defaultCaptionHeight);
                 }
             }
             this.containerHeight = height;
@@ -804,7 +804,7 @@ namespace Janus.Web.UI.Dock
         /// <param name="output">Output stream to write HTML content.</param>
         protected internal override void RenderContents(HtmlTextWriter output)
         {
-            if(this.IsCaptionVisible)
+            if(this.ConsolidateCaptionVisibleValueFromHierarchy())
             {
                 this.RenderPanelCaption(output);
             }
@@ -866,7 +866,7 @@ namespace Janus.Web.UI.Dock
                     output.RenderBeginTag(HtmlTextWriterTag.Td);
                         output.AddStyleAttribute(HtmlTextWriterStyle.Margin, "0px");
                         output.AddAttribute(HtmlTextWriterAttribute.Align, "absmiddle");
-                        output.AddAttribute(HtmlTextWriterAttribute.Src, this.PanelManager.GetCallbackLoadingUrl());
+                        output.AddAttribute(HtmlTextWriterAttribute.Src, this.PanelManager.GetCallBackLoadingImageUrl());
                         output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
                         output.RenderBeginTag(HtmlTextWriterTag.Img);
                         output.RenderEndTag();
@@ -884,7 +884,7 @@ namespace Janus.Web.UI.Dock
             if (this.InnerContainerType == InnerContainerType.UseUrl)
             {
                 if (this.InnerContainerUrlLoadingMode == InnerContainerUrlLoadingMode.OnPanelLoad ||
-                    this._parentGroup == null || (this._parentGroup!= null && this._parentGroup.SelectedPanel == this))
+                    this.parentPanelGroup == null || (this.parentPanelGroup!= null && this.parentPanelGroup.SelectedPanel == this))
                 {
                     string strUrl = this.InnerContainerUrlForClient;
                     if (!String.IsNullOrEmpty(strUrl))
@@ -1033,7 +1033,7 @@ namespace Janus.Web.UI.Dock
                 // Border colors come from CaptionColor. Example: R=10, G=20, B=30 gives
                 // "rgb(10,20,30)". An open panel with a caption colors its sides, and its bottom
                 // unless the group is in expando mode.
-                if (!this.Closed && this.IsCaptionVisible)
+                if (!this.Closed && this.ConsolidateCaptionVisibleValueFromHierarchy())
                 {
                     String strRGB = String.Format("rgb({0},{1},{2})", this.CaptionColor.R , this.CaptionColor.G , this.CaptionColor.B);
                     output.AddStyleAttribute("border-left-color", strRGB);
@@ -1047,11 +1047,11 @@ namespace Janus.Web.UI.Dock
                 {
                     // A closed or captionless panel gets the whole border colored outside expando
                     // mode. With a caption and a fixed height, the bottom border is removed.
-                    if(this._parentGroup == null || (this._parentGroup!=null 
+                    if(this.parentPanelGroup == null || (this.parentPanelGroup!=null 
                         && !this.ParentGroup.IsExpandoMode))
                     {
                         output.AddStyleAttribute("border-color", String.Format("rgb({0},{1},{2})", this.CaptionColor.R, this.CaptionColor.G, this.CaptionColor.B));
-                        if(this.IsCaptionVisible && !this.IsAutoContainerHeight)
+                        if(this.ConsolidateCaptionVisibleValueFromHierarchy() && !this.IsAutoContainerHeight)
                         {
                             output.AddStyleAttribute("border-bottom", "0px");
                         }
@@ -1139,7 +1139,7 @@ namespace Janus.Web.UI.Dock
                 {
                     if (this._innerContainerTemplate == null && this._innerContainerTemplateInnerText.Length > 0)
                     {
-                        this._innerContainerTemplate = this.PanelManager.BuildTemplateFromTextToInstance(this._innerContainerTemplateInnerText);
+                        this._innerContainerTemplate = this.PanelManager.ParseTemplate(this._innerContainerTemplateInnerText);
                     }
 
                     if (this._innerContainer == null)

@@ -245,7 +245,7 @@ namespace Janus.Web.UI.Dock
 
         internal System.Drawing.Color ConsolidateBorderCaptionColorValueFromHierarchy()
         {
-            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007Style)
+            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007())
             {
                 switch (PanelManager.VisualStyle)
                 {
@@ -343,7 +343,7 @@ namespace Janus.Web.UI.Dock
         internal System.Drawing.Color ConsolidateBorderPanelColorValueFromHierarchy()
         {
 
-            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007Style)
+            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007())
             {
                 switch (PanelManager.VisualStyle)
                 {
@@ -735,7 +735,7 @@ namespace Janus.Web.UI.Dock
         internal void SelectInParentGroup()
         {
             if (parentPanelGroup != null)
-                parentPanelGroup.SetSelectedPanel(this, false);
+                parentPanelGroup.SetSelectedPanelCore(this, false);
         }
 
         /// <summary>
@@ -1607,7 +1607,7 @@ namespace Janus.Web.UI.Dock
         protected internal virtual void SerializeLayout(Janus.Windows.Common.Layouts.JanusLayoutWriter writer)
         {
 
-            if (activeCaptionFormatStyle != null && !activeCaptionFormatStyle.IsEmpty())
+            if (activeCaptionFormatStyle != null && activeCaptionFormatStyle.HasStyle())
             {
                 writer.AddValue("PanelFormatStyleActiveCaption", activeCaptionFormatStyle);
             }
@@ -1656,7 +1656,7 @@ namespace Janus.Web.UI.Dock
             }
 
 
-            if (captionFormatStyle != null && !captionFormatStyle.IsEmpty())
+            if (captionFormatStyle != null && captionFormatStyle.HasStyle())
             {
                 writer.AddValue("PanelFormatStyleStandardCaption", captionFormatStyle);
             }
@@ -1742,7 +1742,7 @@ namespace Janus.Web.UI.Dock
             }
 
 
-            if (infoTextFormatStyle != null && !infoTextFormatStyle.IsEmpty())
+            if (infoTextFormatStyle != null && infoTextFormatStyle.HasStyle())
             {
                 writer.AddValue("PanelFormatStyleInfoText", infoTextFormatStyle);
             }
@@ -2160,7 +2160,7 @@ namespace Janus.Web.UI.Dock
         /// <param name="eventName">The name of the client-side event.</param>
         /// <param name="arguments">The arguments to include when raising the client-side event.</param>
         /// <returns>A reference to a client-side script function.</returns>
-        protected internal virtual string GetClientEvent(string eventName, string[] arguments)
+        protected internal virtual string GetClientEvent(string eventName, params string[] arguments)
         {
             if (arguments == null)
                 arguments = new string[0];
@@ -2262,7 +2262,7 @@ namespace Janus.Web.UI.Dock
                     else
                         wrt.AddAttribute(HtmlTextWriterAttribute.Class, css[0]);
                 }
-                if (PanelManager.IsEnabled)
+                if (PanelManager.Enabled)
                 {
                     string groupId = string.Format("'{0}'", ((IScriptObject)this.parentPanelGroup).ObjectID);
                     wrt.AddAttribute("onMouseOver", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'M'" }));
@@ -2342,7 +2342,7 @@ namespace Janus.Web.UI.Dock
         /// <returns>The text to render.</returns>
         private string FormatAccessKey(string text)
         {
-            if (PanelManager.IsEnabled || PanelManager.DynamicPopulate)
+            if (PanelManager.Enabled || PanelManager.DynamicPopulate)
             {
                 try
                 {
@@ -2385,7 +2385,7 @@ namespace Janus.Web.UI.Dock
             }
 
             #region MouseEvents
-            if (PanelManager.IsEnabled)
+            if (PanelManager.Enabled)
             {
                 string groupId = ((IScriptObject)ParentGroup).ObjectID;
                 string url = GetUrlFromJavaScript();
@@ -2410,20 +2410,20 @@ namespace Janus.Web.UI.Dock
 
             if (PanelManager.VisualStyle == PanelVisualStyle.Standard)
             {
-                if (this.ParentGroup.TabStripPlacement == TabStripAlignment.Bottom)
+                if (this.ParentGroup.GetTabStripAlignment() == TabStripAlignment.Bottom)
                     wrt.AddStyleAttribute("vertical-align", "top");
                 else
                     wrt.AddStyleAttribute("vertical-align", "bottom");
             }
-            if (this.PanelManager.IsEnabled)
+            if (this.PanelManager.Enabled)
                 wrt.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}MT{1}", this.PanelManager.ClientID, Index));
 
             wrt.RenderBeginTag(HtmlTextWriterTag.Td);
-            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007Style)
+            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007())
             {
                 wrt.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
                 wrt.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-                if (PanelManager.IsOffice2007Style)
+                if (PanelManager.IsOffice2007())
                     format.AddAttributesToRender(wrt);
                 wrt.RenderBeginTag(HtmlTextWriterTag.Table);
                 UIFormatStyle fmt;
@@ -2431,34 +2431,34 @@ namespace Janus.Web.UI.Dock
                     fmt = GetSelectedTabFormatStyle();
                 else
                     fmt = GetTabFormatStyle();
-                if (PanelManager.IsOffice2007Style)
+                if (PanelManager.IsOffice2007())
                     fmt.AddCssStyleAttributesToRender(wrt);
                 wrt.RenderBeginTag(HtmlTextWriterTag.Tr);
                 //the left exterior and interior edges
-                if (ParentGroup.TabStripPlacement == TabStripAlignment.Bottom)
+                if (ParentGroup.GetTabStripAlignment() == TabStripAlignment.Bottom)
                 {
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlD = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCellCtrlD, UISchemeElement.TabButtonCellD, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlD, UISchemeElement.TabButtonCellD, isSelected);
                         formatStyleCellCtrlD.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellD));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellD));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
 
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
                     wrt.RenderEndTag();
 
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCtrlE = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCtrlE, UISchemeElement.TabButtonCellE, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCtrlE, UISchemeElement.TabButtonCellE, isSelected);
                         formatStyleCtrlE.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellE));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellE));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     if (PanelManager.TabSettings.TextOrientation == TextOrientation.Vertical)
                         wrt.AddStyleAttribute("text-orientation", "sideways-left");
@@ -2467,28 +2467,28 @@ namespace Janus.Web.UI.Dock
                 }
                 else
                 {
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlA = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCellCtrlA, UISchemeElement.TabButtonCellA, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlA, UISchemeElement.TabButtonCellA, isSelected);
                         formatStyleCellCtrlA.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellA));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellA));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
 
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
                     wrt.RenderEndTag();
 
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlB = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCellCtrlB, UISchemeElement.TabButtonCellB, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlB, UISchemeElement.TabButtonCellB, isSelected);
                         formatStyleCellCtrlB.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellB));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellB));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                 }
@@ -2537,7 +2537,7 @@ namespace Janus.Web.UI.Dock
 
             if (this.PanelManager.TabSettings.TextOrientation == TextOrientation.Vertical)
             {
-                if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007Style)
+                if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007())
                     wrt.AddStyleAttribute("text-align", "middle");
             }
 
@@ -2570,19 +2570,19 @@ namespace Janus.Web.UI.Dock
                 wrt.RenderEndTag();
             wrt.RenderEndTag();
 
-            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007Style)
+            if (PanelManager.IsOffice2003Style || PanelManager.IsOffice2007())
             {
                 wrt.RenderEndTag();
-                if (ParentGroup.TabStripPlacement == TabStripAlignment.Bottom)
+                if (ParentGroup.GetTabStripAlignment() == TabStripAlignment.Bottom)
                 {
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlF = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCellCtrlF, UISchemeElement.TabButtonCellF, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlF, UISchemeElement.TabButtonCellF, isSelected);
                         formatStyleCellCtrlF.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellF));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellF));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
@@ -2590,14 +2590,14 @@ namespace Janus.Web.UI.Dock
                 }
                 else
                 {
-                    if (PanelManager.IsOffice2007Style)
+                    if (PanelManager.IsOffice2007())
                     {
                         UIFormatStyle formatStyleCellCtrlC = new UIFormatStyle();
-                        this.PanelManager.EnsureStyleSchemeInstance().Map(formatStyleCellCtrlC, UISchemeElement.TabButtonCellC, isSelected);
+                        this.PanelManager.GetSchemeProvider().a(formatStyleCellCtrlC, UISchemeElement.TabButtonCellC, isSelected);
                         formatStyleCellCtrlC.AddAttributesToRender(wrt);
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonCellC));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonCellC));
                     wrt.AddAttribute(HtmlTextWriterAttribute.Nowrap, "nowrap");
                     wrt.RenderBeginTag(HtmlTextWriterTag.Td);
                     wrt.Write("&nbsp;");
@@ -2640,9 +2640,9 @@ namespace Janus.Web.UI.Dock
             if (ParentGroup.AddSeparators && Index != ParentGroup.MaxPanelIndex)
             {
                 wrt.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}MT8", this.PanelManager.ClientID));
-                if (this.PanelManager.IsOffice2003Style || this.PanelManager.IsOffice2007Style)
+                if (this.PanelManager.IsOffice2003Style || this.PanelManager.IsOffice2007())
                 {
-                    if (this.PanelManager.IsOffice2007Style)
+                    if (this.PanelManager.IsOffice2007())
                     {
                         wrt.AddStyleAttribute("padding", "0px 1px 0px 1px");
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(2).ToString());
@@ -2651,7 +2651,7 @@ namespace Janus.Web.UI.Dock
                         wrt.AddStyleAttribute("vertical-align", "middle");
                     }
                     else
-                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.TabButtonSeparator));
+                        wrt.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonSeparator));
                 }
                 else
                 {
@@ -2682,7 +2682,7 @@ namespace Janus.Web.UI.Dock
                     if (isSelected
                         || ParentGroup.SelectedPanel != null && Index + 1 == ParentGroup.SelectedPanel.Index)
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
-                    if (!this.PanelManager.IsOffice2003Style && !this.PanelManager.IsOffice2007Style)
+                    if (!this.PanelManager.IsOffice2003Style && !this.PanelManager.IsOffice2007())
                     {
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(2).ToString());
@@ -2694,7 +2694,7 @@ namespace Janus.Web.UI.Dock
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb(158, 190, 245)));
                         wrt.AddStyleAttribute("border-left-color", String.Format("{0}", System.Drawing.ColorTranslator.ToHtml(System.Drawing.SystemColors.Window)));
                     }
-                    else if (this.PanelManager.IsOffice2007Style)
+                    else if (this.PanelManager.IsOffice2007())
                     {
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(13).ToString());
                         wrt.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Pixel(2).ToString());
@@ -2751,7 +2751,7 @@ namespace Janus.Web.UI.Dock
             }
             wrt.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(defaultOutlookButtonHeight).ToString());
 
-            if (PanelManager.IsEnabled)
+            if (PanelManager.Enabled)
             {
                 string groupId = string.Format("'{0}'", ((IScriptObject)this.parentPanelGroup).ObjectID);
                 wrt.AddAttribute("onMouseOver", GetClientEvent("SelectTabPanel", new string[] { groupId, Index.ToString(), "'M'" }));
@@ -3151,14 +3151,14 @@ namespace Janus.Web.UI.Dock
                 if (captionStyle == PanelCaptionStyle.Dark)
                 {
                     if (IsStyledAsOutlookNavigator)
-                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.DarkCaptionEx));
+                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.DarkCaptionEx));
                     else
-                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.DarkCaption));
+                        output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.DarkCaption));
                 }
                 else if (IsStyledAsOutlookNavigator)
-                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.LightCaptionEx));
+                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.LightCaptionEx));
                 else
-                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.EnsureStyleSchemeInstance().GetClassNameForElement(UISchemeElement.LightCaption));
+                    output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.LightCaption));
                 RenderPanelSpaceAfterButton(output);
             }
             if (!ConsolidateBorderCaptionValueFromHierarchy() && !ConsolidateBorderPanelValueFromHierarchy())
@@ -3176,7 +3176,7 @@ namespace Janus.Web.UI.Dock
                 if (!caption.ForeColor.IsEmpty)
                     output.AddStyleAttribute(HtmlTextWriterStyle.Color, ColorTranslator.ToHtml(caption.ForeColor));
             output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
-            if (PanelManager.IsEnabled)
+            if (PanelManager.Enabled)
             {
                 if (PanelManager.ClientEvents.MouseOutCaption.Length > 0)
                     output.AddAttribute("onMouseOut", GetClientEvent("SelectTabCaption", new string[] { "'F'", string.Format("'{0}'", ((IScriptObject)this).ObjectID) }));

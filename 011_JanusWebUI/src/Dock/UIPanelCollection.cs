@@ -143,7 +143,7 @@ namespace Janus.Web.UI.Dock {
             foreach (UIPanelBase panel in this.List) {
                 // Matches ObjectID without regard to case and returns the first hit or null; the
                 // layout reader uses this to find the live panel for each saved entry.
-                if (string.Compare(panel.ObjectID, objectId, true) == 0)
+                if (string.Compare(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID, objectId, true) == 0)
                     return panel;
             }
             return null;
@@ -218,10 +218,10 @@ namespace Janus.Web.UI.Dock {
             // Parent links are cleared only when they point at this collection's owner, so a panel
             // that already belongs to another manager or group keeps that link.
             if (this.parentGroup == panel.ParentGroup) {
-                panel.ParentGroup = null;
+                panel.parentPanelGroup = null;
             }
-            if (this.parentManager == panel.ParentManager) {
-                panel.ParentManager = null;
+            if (this.parentManager == panel.PanelManager) {
+                panel.panelMgr = null;
             }
 
             // Going through List rather than InnerList runs CollectionBase's remove hooks before
@@ -278,7 +278,7 @@ namespace Janus.Web.UI.Dock {
             if (panel == null)
                 throw new ArgumentNullException();
 
-            if (panel.ParentManager != null)
+            if (panel.PanelManager != null)
                 throw new InvalidOperationException();
 
             if (panel.ParentGroup != null)
@@ -300,7 +300,7 @@ namespace Janus.Web.UI.Dock {
         private void InitializePanel(UIPanelBase panel) {
             //Initialize the parent manager
             if (this.parentManager != null)
-                panel.ParentManager = this.parentManager;
+                panel.PanelManager = this.parentManager;
 
             //Initialize the parent group
             if (this.parentGroup != null) {
@@ -309,14 +309,14 @@ namespace Janus.Web.UI.Dock {
                 // Runs when the group has nothing selected yet. With no manager, or when
                 // BeforePanelActivate returns false, the field is set and InnerAfterPanelActivate
                 // is called. When it returns true, the group is left without a selection here.
-                if (panel.ParentGroup.selectedPanel == null) { //select the first child in the group by default
+                if (panel.ParentGroup._selectedPanelObject == null) { //select the first child in the group by default
                     bool allowActivate = false;
                     if (this.PanelManager != null)
                         allowActivate = this.PanelManager.BeforePanelActivate(panel);
 
                     //Sets 'selectedPanel' field so we don't want to trigger EndUpdate logic with SelectedPanel property...
                     if (!allowActivate)
-                        panel.ParentGroup.selectedPanel = panel;
+                        panel.ParentGroup._selectedPanelObject = panel;
 
                     if (this.PanelManager != null && !allowActivate)
                         this.PanelManager.InnerAfterPanelActivate(panel);
@@ -409,7 +409,7 @@ namespace Janus.Web.UI.Dock {
                         UIPanelBase panel = (UIPanelBase)panelList[index];
                         // Panels are found by ObjectID, not by position, so the saved order does
                         // not reorder the collection.
-                        UIPanelBase panelToSet = GetPanel(panel.ObjectID);
+                        UIPanelBase panelToSet = GetPanel(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID);
 
                         // When the collection is tracking, the target panel is made to track
                         // before its values are written, so those values are set while tracking is
@@ -449,7 +449,7 @@ namespace Janus.Web.UI.Dock {
                 System.Collections.ArrayList panelBars = new ArrayList(this.Count);
                 for (int i = 0; i < this.Count; i++) {
                     UIPanelBase panel = (UIPanelBase)List[i];
-                    Pair p = new Pair(panel.ObjectID, ((IStateManager)panel).SaveViewState());
+                    Pair p = new Pair(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID, ((IStateManager)panel).SaveViewState());
                     panelBars.Add(p);
                 }
 
@@ -466,7 +466,7 @@ namespace Janus.Web.UI.Dock {
                     object state = ((IStateManager)panel).SaveViewState();
                     if (state != null) {
                         indexes.Add(i);
-                        states.Add(new Pair(panel.ObjectID, state));
+                        states.Add(new Pair(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID, state));
                     }
                 }
                 if (states.Count == 0)

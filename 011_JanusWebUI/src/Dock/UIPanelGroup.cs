@@ -112,7 +112,7 @@ namespace Janus.Web.UI.Dock
 		{
 			// PanelType is set in the constructor, so every instance reports the group type from
 			// creation on.
-			this.PanelType = UIPanelType.PanelGroup;
+			this.panelType = UIPanelType.PanelGroup;
 		}
 
 		/// <summary>
@@ -366,7 +366,7 @@ namespace Janus.Web.UI.Dock
 			{
 				// A panel whose _parentGroup is not this group throws InvalidOperationException;
 				// null is allowed and clears the selection.
-				if ((selectedPanel != null) && ((Object) selectedPanel._parentGroup != (Object) this))
+				if ((selectedPanel != null) && ((Object) selectedPanel.parentPanelGroup != (Object) this))
 					throw new InvalidOperationException();
 
 				Boolean canceled = false;
@@ -376,7 +376,7 @@ namespace Janus.Web.UI.Dock
 				// view state and from a saved layout pass false, so no events fire then.
 				if (this.PanelManager != null)
 					if (setSelectedOnPanel)
-						canceled = this.PanelManager.OnPreviewSelectionChanged(selectedPanel);
+						canceled = this.PanelManager.OnSelectedPanelChanging(selectedPanel);
 
 				if (!canceled)
 				{
@@ -384,7 +384,7 @@ namespace Janus.Web.UI.Dock
 
 					if (this.PanelManager != null)
 						if (setSelectedOnPanel)
-							this.PanelManager.OnPanelManagerSelectionChanged(selectedPanel);
+							this.PanelManager.OnSelectedPanelChanged(selectedPanel);
 				
 					// The index, not the panel, goes to view state under SelectedPanelKey, so
 					// LoadViewState can resolve it against the restored Panels.
@@ -574,7 +574,7 @@ namespace Janus.Web.UI.Dock
 				{
 					UIPanel panel = (UIPanel)_panel;
 
-					if (panel.InnerContainerType == UIPanel.ContainerType.Http && panel.InnerContainerUrl.Length > 0)
+					if (panel.InnerContainerType == InnerContainerType.UseUrl && panel.InnerContainerUrl.Length > 0)
 						return false;
 				}
 			}
@@ -589,7 +589,7 @@ namespace Janus.Web.UI.Dock
 				// Only a top-level group computes this, once, caching it in _originalHeightTiled.
 				// A Height that is empty or not in pixels returns -1 without caching, so the next
 				// read tries again. Nested groups return the field as it stands.
-				if (this._originalHeightTiled == -1 && this._parentGroup == null)
+				if (this._originalHeightTiled == -1 && this.parentPanelGroup == null)
 				{
 					Int32 height;
 
@@ -598,7 +598,7 @@ namespace Janus.Web.UI.Dock
 					if (sizeDefined.IsEmpty ||
 						this.Height.Type != UnitType.Pixel)
 						return -1;
-					else height = AdapterToolkit.ConvertUnitToInt(this.Height);
+					else height = Utility.PixelValue(this.Height);
 
 					// Depending on the style of the group we adjust the height
 					if (this.GroupStyle == PanelGroupStyle.OutlookNavigator)
@@ -918,10 +918,10 @@ namespace Janus.Web.UI.Dock
 				Int32 height = -1;
 				
 				// The height of the panel group is defined
-				if (this._parentGroup == null &&
-					AdapterToolkit.ConvertUnitToInt(this.Height) != 0)
+				if (this.parentPanelGroup == null &&
+					Utility.PixelValue(this.Height) != 0)
 				{
-					height = AdapterToolkit.ConvertUnitToInt(this.Height);
+					height = Utility.PixelValue(this.Height);
 					if (height == 0)
 						return -1;
 				}
@@ -930,13 +930,13 @@ namespace Janus.Web.UI.Dock
 				if (this.GroupStyle == PanelGroupStyle.HorizontalTiles ||
 					this.GroupStyle == PanelGroupStyle.VerticalTiles)
 				{
-					if (this.IsCaptionVisible() && this.IsTitleBarVisible())
+					if (this.ConsolidateCaptionVisibleValueFromHierarchy() && this.IsTitleBarVisible())
 					{
 						// OriginalTitleHeight is used when it converts to a non-zero value;
 						// otherwise the base class default caption height is taken off.
-						if (AdapterToolkit.ConvertUnitToInt(this.OriginalTitleHeight) != 0)
-							height -= AdapterToolkit.ConvertUnitToInt(this.OriginalTitleHeight);
-						else height -= AdapterToolkit.ConvertUnitToInt(UIPanelBase.defaultCaptionHeight);
+						if (Utility.PixelValue(this.OriginalTitleHeight) != 0)
+							height -= Utility.PixelValue(this.OriginalTitleHeight);
+						else height -= Utility.PixelValue(this.defaultCaptionHeight);
 					}
 				}
 
@@ -1052,8 +1052,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonTopSelected), styleKey);
-						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonSelected), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonTopSelected), styleKey);
+						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonSelected), styleKey);
 
 						// The chosen name is also written into the style's CssClass, on the same
 						// object RenderTabs later reads from CssHotDefinitionTabs.
@@ -1094,8 +1094,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonTop), styleKey);
-						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButton), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonTop), styleKey);
+						else s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButton), styleKey);
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKey, s);
@@ -1131,8 +1131,8 @@ namespace Janus.Web.UI.Dock
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 
 						if (this.GetTabStripAlignment() == TabStripAlignment.Top)
-							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonHotTop), styleKey);
-						else  s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonHot), styleKey);
+							s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonHotTop), styleKey);
+						else  s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonHot), styleKey);
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKeyHot, s);
@@ -1167,7 +1167,7 @@ namespace Janus.Web.UI.Dock
 						String styleKey = String.Empty;
 						sharedStyle = this.EnsureUniqueness(hashedStyles, style, hashKey, ref styleKey);
 						
-						s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonPressed), styleKey);				
+						s = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonPressed), styleKey);				
 
 						style.CssClass = s;
 						this.CssPostBack.Add(itemKeyPressed, s);
@@ -1212,13 +1212,13 @@ namespace Janus.Web.UI.Dock
 					// single rule.
 					Object[] hashedStyles = new Object[4];
 
-					style = panel.GetButtonStyle();
+					style = panel.GetTabFormatStyle();
 					String css;
 					if (this.PanelManager.IsAdvancedVisualStyle)
 					{
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItem), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem), styleKey);
 
 						// Only the first occurrence of an equal style writes a rule; repeats
 						// return null from EnsureUniqueness and add nothing.
@@ -1244,13 +1244,13 @@ namespace Janus.Web.UI.Dock
 					cssClasses[0] = css;
 
 					#region Background hot
-					style = panel.GetButtonHotStyle();
+					style = panel.GetHotTabFormatStyle();
 					if (this.PanelManager.IsAdvancedVisualStyle)
 					{
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItemHot), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemHot), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1277,13 +1277,13 @@ namespace Janus.Web.UI.Dock
 					#endregion
 
 					#region Backround selected
-					style = panel.GetButtonSelectedStyle();
+					style = panel.GetSelectedTabFormatStyle();
 					if (this.PanelManager.IsAdvancedVisualStyle)
 					{
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItemSelected), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemSelected), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1310,13 +1310,13 @@ namespace Janus.Web.UI.Dock
 					#endregion
 
 					#region Background pressed
-					style = panel.GetButtonPressedStyle();
+					style = panel.GetPressedTabFormatStyle();
 					if (this.PanelManager.IsAdvancedVisualStyle)
 					{
 						String styleKey = String.Empty;
 						UIFormatStyle sharedStyle = this.EnsureUniqueness(hashedStyles, style, buttonKey, ref styleKey);
 
-						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItemPressed), styleKey);
+						css = String.Format(".BKUIPG_{0}", this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemPressed), styleKey);
 
 						if (sharedStyle != null && styleKey.Length > 0)
 						{
@@ -1389,7 +1389,7 @@ namespace Janus.Web.UI.Dock
 					// The selected tab sits 1px lower when the strip is at the bottom and at 0px
 					// otherwise, with the same bottom border attribute in both cases. With
 					// PanelVisualStyle.Standard the background becomes the system window colour.
-					style = panel.GetTabSelectedStyle(true);
+					style = panel.GetSelectedTabFormatStyle(true);
 
 					if (this.GetTabStripAlignment() == TabStripAlignment.Bottom)
 					{
@@ -1413,7 +1413,7 @@ namespace Janus.Web.UI.Dock
 					String itemKey = String.Format("panel{0}TabItemKey", index);
 					// Normal tabs get a 1px border at the bottom when the strip is at the bottom
 					// and at the top otherwise; Standard style uses the button face colour.
-					style = panel.GetTabStyle(true);
+					style = panel.GetTabFormatStyle(true);
 
 					if (this.GetTabStripAlignment() == TabStripAlignment.Bottom)
 					{
@@ -1438,7 +1438,7 @@ namespace Janus.Web.UI.Dock
 					String itemKeyHot = String.Format("panel{0}TabItemKeyHot", index);
 					// Hot tabs get the same border placement as normal tabs, tested here from the
 					// Top side; Standard style uses the light control colour.
-					style = panel.GetTabHotStyle(true);
+					style = panel.GetHotTabFormatStyle(true);
 
 					if (this.GetTabStripAlignment() == TabStripAlignment.Top)
 					{
@@ -1459,7 +1459,7 @@ namespace Janus.Web.UI.Dock
 
 					#region Background pressed
 					String itemKeyPressed = String.Format("panel{0}TabItemKeyPressed", index);
-					style = panel.GetTabPressedStyle(true);
+					style = panel.GetPressedTabFormatStyle(true);
 
 					// Pressed tabs keep the style from GetTabPressedStyle with no border changes;
 					// Standard style uses the dark control colour.
@@ -1554,10 +1554,10 @@ namespace Janus.Web.UI.Dock
 					return "null";
 
 				return String.Format("[\"{0}\",\"{1}\",\"{2}\",\"{3}\"]",
-					this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItem),
-					this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItemHot),
-					this.PanelManager.GetSchemeElement(UISchemeElement.MenuItem),
-					this.PanelManager.GetSchemeElement(UISchemeElement.MenuItemHot)					);
+					this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem),
+					this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItemHot),
+					this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItem),
+					this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemHot)					);
 			}
 		}
 
@@ -1642,7 +1642,7 @@ namespace Janus.Web.UI.Dock
 									this.GetPressedTabCssClasses(),
 									(this.PanelManager.TabSettings.MultiLine) ? "true" : "false",
 									this.TabResourceUrls,									
-									(this.IsCaptionVisible())? 1 : 0,
+									(this.ConsolidateCaptionVisibleValueFromHierarchy())? 1 : 0,
 									(this.PanelManager.TabSettings.ShowCloseButton)? 1 : 0,															
 									(Enabled)? 1 : 0
 					});		
@@ -1679,7 +1679,7 @@ namespace Janus.Web.UI.Dock
 									this.CountClosedPanels,
 									this.CalculateLayouts,
 									this.OriginalCount,
-									(this.IsCaptionVisible())? 1 : 0,
+									(this.ConsolidateCaptionVisibleValueFromHierarchy())? 1 : 0,
 									(Enabled)? 1 : 0
 								}
 					);
@@ -1713,7 +1713,7 @@ namespace Janus.Web.UI.Dock
 									this.CalculateLayouts,
 									this.OriginalCount,
 									(panelKeyObjectIdMapping.Length == 0)? "null" : String.Format("{{{0}}}", panelKeyObjectIdMapping),
-									(this.IsCaptionVisible())? 1 : 0,
+									(this.ConsolidateCaptionVisibleValueFromHierarchy())? 1 : 0,
 									(Enabled)? 1 : 0
 								}
 					);
@@ -1765,7 +1765,7 @@ namespace Janus.Web.UI.Dock
 									String.Format("{{{0}}}", sbScriptUniquenessPanelGroup.ToString()),
 									this.SelectedPanelIndex,
 									this.Key,
-									(this.IsCaptionVisible())? 1 : 0,
+									(this.ConsolidateCaptionVisibleValueFromHierarchy())? 1 : 0,
 									this.Panels.VisibleCount,
 									(Enabled)? 1 : 0,
 									(this.ShowOutlookNavigatorConfigureMenu)? 1 : 0,
@@ -1795,15 +1795,15 @@ namespace Janus.Web.UI.Dock
 				Int32 width = -1;
 				
 				// The width of the panel group is defined
-				if (this._parentGroup == null &&
-					AdapterToolkit.ConvertUnitToInt(this.Width) != 0)
+				if (this.parentPanelGroup == null &&
+					Utility.PixelValue(this.Width) != 0)
 				{
-					width = AdapterToolkit.ConvertUnitToInt(this.Width);
+					width = Utility.PixelValue(this.Width);
 					if (width == 0)
 						return -1;
 
-					width -= this.PanelPadding.Left;
-					width -= this.PanelPadding.Right;
+					width -= this.PanelManager.PanelPadding.Left;
+					width -= this.PanelManager.PanelPadding.Right;
 				}			
 
 				this.containerWidth = width;
@@ -1897,7 +1897,7 @@ namespace Janus.Web.UI.Dock
 			output.AddAttribute(HtmlTextWriterAttribute.Type, ((Int32) HtmlTextWriterTag.Tr).ToString());
 
 			// Height
-			if (!this.PanelManager.IsReallyFirefox)
+			if (!this.PanelManager.SupportsMozilla())
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(0).ToString());
 
 			// Column and row
@@ -1906,7 +1906,7 @@ namespace Janus.Web.UI.Dock
 			// Adjust height of the row appropiately
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.HorizontalTilesSplit));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.HorizontalTilesSplit));
 			else
 			{
 				output.AddStyleAttribute("border-right-style", "none");				
@@ -1924,7 +1924,7 @@ namespace Janus.Web.UI.Dock
 			output.RenderBeginTag(HtmlTextWriterTag.Td);
 
 			// The div's height is 0 when IsFirefox is true and the splitter size otherwise.
-			if (this.PanelManager.IsFirefox)
+			if (this.PanelManager.SupportsMozilla())
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(0).ToString());
 			else
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(this.PanelGroupSplitterSize).ToString());
@@ -1959,7 +1959,7 @@ namespace Janus.Web.UI.Dock
 			// Advanced styles use a scheme class; otherwise inline styles take the width from
 			// PanelGroupSplitterSize and the colour from VerticalTilesSplitterColor.
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.VerticalTilesSplit));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.VerticalTilesSplit));
 			else
 			{
 				output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
@@ -2087,10 +2087,10 @@ namespace Janus.Web.UI.Dock
 			output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 
 			// Set the container properties
-			if (!this.PanelManager.IsReallyFirefox)
+			if (!this.PanelManager.SupportsMozilla())
 				output.AddStyleAttribute("border-collapse", "collapse");
 				
-			// BorderCollapse is always added; the IsReallyFirefox test above adds the same
+			// BorderCollapse is always added; the SupportsMozilla test above adds the same
 			// property by name when that check is false.
 			output.AddStyleAttribute(HtmlTextWriterStyle.BorderCollapse, "collapse");
 			output.AddAttribute(HtmlTextWriterAttribute.Id, ((IScriptObject)this).ObjectID);
@@ -2100,7 +2100,7 @@ namespace Janus.Web.UI.Dock
 
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
 			
-			if (this.IsCaptionVisible())
+			if (this.ConsolidateCaptionVisibleValueFromHierarchy())
 				this.RenderPanelCaption(output);
 
 			if (this.Panels.Count > 0)
@@ -2267,7 +2267,7 @@ namespace Janus.Web.UI.Dock
 
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
 			
-			if (this.IsCaptionVisible())
+			if (this.ConsolidateCaptionVisibleValueFromHierarchy())
 				this.RenderPanelCaption(output);
 
 			output.RenderBeginTag(HtmlTextWriterTag.Tr);
@@ -2424,7 +2424,7 @@ namespace Janus.Web.UI.Dock
 						rowContents.Add(panel);
 					}
 								
-					if (panel.IsSelectedPanel)
+					if (panel.IsSelected)
 					{
 						if (arrayPanelsPerRow.Count > 0)
 							selectedRow = arrayPanelsPerRow.Count;
@@ -2581,7 +2581,7 @@ namespace Janus.Web.UI.Dock
 					output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(TranslateTilesColor(this.PanelManager.VisualStyle)));
 				}
 				else 
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.TabButtonsBackground));
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.TabButtonsBackground));
 
 			}
 			else
@@ -2694,7 +2694,7 @@ namespace Janus.Web.UI.Dock
 				// Set the container properties
 				if (Janus.Web.Common.JanusClient.SupportsIE50(this.PanelManager))
 					output.AddStyleAttribute("overflow-y", "visible");
-				else if (Janus.Web.Common.JanusClient.SupportsMozilla(this.PanelManager) && this.IsCaptionVisible())
+				else if (Janus.Web.Common.JanusClient.SupportsMozilla(this.PanelManager) && this.ConsolidateCaptionVisibleValueFromHierarchy())
 					output.AddStyleAttribute("overflow-y", "visible");
 
 				output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
@@ -2723,9 +2723,9 @@ namespace Janus.Web.UI.Dock
 
 		private void NavigatorLayout(HtmlTextWriter output)
 		{
-			// With IsReallyFirefox the whole navigator sits inside a div with hidden overflow,
+			// With SupportsMozilla the whole navigator sits inside a div with hidden overflow,
 			// closed by the last lines of the method.
-			if (this.PanelManager.IsReallyFirefox)
+			if (this.PanelManager.SupportsMozilla())
 			{
 				output.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "Hidden");
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
@@ -2739,7 +2739,7 @@ namespace Janus.Web.UI.Dock
 				output.AddAttribute(HtmlTextWriterAttribute.Cellspacing, "0");
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 
-				if (this.PanelManager.IsReallyFirefox)
+				if (this.PanelManager.SupportsMozilla())
 					output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 
 				// Key and selection handlers are attached only with MutuableClient, passing the
@@ -2786,7 +2786,7 @@ namespace Janus.Web.UI.Dock
 				output.RenderEndTag();
 			}
 
-			if (this.PanelManager.IsReallyFirefox)
+			if (this.PanelManager.SupportsMozilla())
 				output.RenderEndTag();
 		}
 
@@ -2872,7 +2872,7 @@ namespace Janus.Web.UI.Dock
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "2px");
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.MenuItemDropDown));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemDropDown));
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 
@@ -2908,7 +2908,7 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 
 				if (this.PanelManager.IsAdvancedVisualStyle)
-							output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.MenuItem));
+							output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItem));
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.AddAttribute(HtmlTextWriterAttribute.Cellpadding, "0");
@@ -2919,7 +2919,7 @@ namespace Janus.Web.UI.Dock
 				
 
 				if (this.PanelManager.IsAdvancedVisualStyle)
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.MenuItemImageArea));
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.MenuItemImageArea));
 
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 
@@ -3010,7 +3010,7 @@ namespace Janus.Web.UI.Dock
 			// one through its CssClass. A 1px border is drawn on the right, top and left only.
 			if (this.PanelManager.IsAdvancedVisualStyle)
 			{
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorItem));
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorItem));
 				marginBottom.AddStyleToAttributeCollection(output);
 			}
 			else if (!marginBottom.IsDefined())
@@ -3055,7 +3055,7 @@ namespace Janus.Web.UI.Dock
 			output.RenderBeginTag(HtmlTextWriterTag.Table);
 			output.RenderBeginTag(HtmlTextWriterTag.Tr);
 	
-			if (!this.PanelManager.IsReallyFirefox)
+			if (!this.PanelManager.SupportsMozilla())
 			{
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.Write("&nbsp;");
@@ -3105,7 +3105,7 @@ namespace Janus.Web.UI.Dock
 
 			}
 
-			if (!this.PanelManager.IsReallyFirefox)
+			if (!this.PanelManager.SupportsMozilla())
 			{
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
 				output.Write("&nbsp;");
@@ -3126,7 +3126,7 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px 1px 0px 1px");
 				output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("B{0}", ((IScriptObject)this).ObjectID));
 				output.RenderBeginTag(HtmlTextWriterTag.Td);
-				output.AddAttribute(HtmlTextWriterAttribute.Src, this.PanelManager.GetClientScriptResourceUrl("solutionbar.gif"));
+				output.AddAttribute(HtmlTextWriterAttribute.Src, this.PanelManager.GetResourceUrl("solutionbar.gif"));
 				output.AddAttribute(HtmlTextWriterAttribute.Align, "Bottom");
 				output.AddStyleAttribute("display", "none");
 				output.RenderBeginTag(HtmlTextWriterTag.Img);
@@ -3173,15 +3173,15 @@ namespace Janus.Web.UI.Dock
 			}
 			else
 			{
-				if (this.PanelManager.IsReallyFirefox)
+				if (this.PanelManager.SupportsMozilla())
 					output.AddStyleAttribute("-moz-font-selection", "none");
 
-				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorSplit));					
+				output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorSplit));					
 			}
 
 			String id = ((IScriptObject)this).ObjectID;
 
-			if (this.PanelManager.IsReallyFirefox)
+			if (this.PanelManager.SupportsMozilla())
 				output.AddStyleAttribute("user-select", "none");
 
 			output.AddStyleAttribute(HtmlTextWriterStyle.Padding, "0px");
@@ -3208,7 +3208,7 @@ namespace Janus.Web.UI.Dock
 			output.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}", id));
 
 			if (this.PanelManager.IsAdvancedVisualStyle)
-					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeElement(UISchemeElement.OutlookNavigatorSplit));				
+					output.AddAttribute(HtmlTextWriterAttribute.Class, this.PanelManager.GetSchemeProvider().a(UISchemeElement.OutlookNavigatorSplit));				
 
 			output.RenderBeginTag(HtmlTextWriterTag.Div);
 			output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
@@ -3221,18 +3221,18 @@ namespace Janus.Web.UI.Dock
 
 			String splitterImageUrl;
 			// The image comes from the images path when the manager has one and from client script
-			// resources otherwise. With IsReallyFirefox it is drawn as an img element, otherwise
+			// resources otherwise. With SupportsMozilla it is drawn as an img element, otherwise
 			// as the cell background.
 			if (this.PanelManager.HasImagesPath)
 				splitterImageUrl = this.PanelManager.GetImageUrl(UIPanelGroup.defaultBackgroundOutlookSeparator);
-			else splitterImageUrl = this.PanelManager.GetClientScriptResourceUrl(UIPanelGroup.defaultBackgroundOutlookSeparator);
+			else splitterImageUrl = this.PanelManager.GetResourceUrl(UIPanelGroup.defaultBackgroundOutlookSeparator);
 
-			if (!this.PanelManager.IsReallyFirefox)
+			if (!this.PanelManager.SupportsMozilla())
 				output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundImage, splitterImageUrl);
 
 			output.RenderBeginTag(HtmlTextWriterTag.Td);
 
-			if (this.PanelManager.IsReallyFirefox)
+			if (this.PanelManager.SupportsMozilla())
 			{
 				output.AddAttribute(HtmlTextWriterAttribute.Border, "0");
 				output.AddAttribute("unselectable", "on");

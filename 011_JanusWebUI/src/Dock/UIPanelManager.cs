@@ -53,7 +53,7 @@ namespace Janus.Web.UI.Dock
     [ParseChildren(false)]
     [PersistChildren(false)]
     [LicenseProvider(typeof(UIBarsLicenseProvider))]
-    [ControlBuilder(typeof(JNSM))]
+    [ControlBuilder(typeof(UIPanelManagerPropertiesFilter))]
     public class UIPanelManager : WebControl,
                                   IWebControlOwner,
                                   JNSO,
@@ -151,8 +151,8 @@ namespace Janus.Web.UI.Dock
             if (key.Length != 3)
                 throw new InvalidOperationException();
 
-            UIPanelBase groupPanel = Panels.a(key[1]);
-            UIPanelBase panel = Panels.a(key[2]);
+            UIPanelBase groupPanel = Panels.GetPanel(key[1]);
+            UIPanelBase panel = Panels.GetPanel(key[2]);
 
             // When either lookup returns null, the event is dropped without raising Changing or
             // Changed, so stale client data cannot raise events for panels that are no longer in
@@ -169,13 +169,13 @@ namespace Janus.Web.UI.Dock
         }
 
         /// <summary>
-        /// lp is called on the panel before any handler runs. A null panel skips that call but
+        /// SelectInParentGroup is called on the panel before any handler runs. A null panel skips that call but
         /// still raises the event, with null in the event arguments.
         /// </summary>
         internal void OnSelectedPanelChanged(UIPanelBase panel)
         {
             if (panel != null) {
-                panel.lp();
+                panel.SelectInParentGroup();
             }
 
             PanelActionEventHandler en = (PanelActionEventHandler)Events[EventSelectedPanelChanged];
@@ -424,6 +424,12 @@ namespace Janus.Web.UI.Dock
         internal String GetResourceUrl(String name)
         {
             return Page.ClientScript.GetWebResourceUrl(typeof(UIPanelManager), String.Format("resources.{0}", name));
+        }
+
+        // Taken from the older UIPanelManager.2.cs (left out of the build): the panels ask for it.
+        internal string GetImageUrl(string imageName)
+        {
+            return Page.ClientScript.GetWebResourceUrl(typeof(UIPanelManager), string.Format(global::a.lh("ᒳᓊᓗᓞᓜᒗᓀᓎᓋᒗᒾᒲᒗᓛᓎᓜᓘᓞᓛᓌᓎᓜᒗᓒᓖᓊᓐᓎᓜᒗᓤᒙᓦ"), imageName));
         }
 
         internal String GetSchemeImageUrl(String name)
@@ -1032,7 +1038,7 @@ namespace Janus.Web.UI.Dock
         /// </summary>
         private void AddPanels(UIPanelCollection col, UIPanelBase p)
         {
-            col.a(p);
+            col.AddInternal(p);
             if (p is UIPanelGroup)
             {
                 UIPanelGroup g = (UIPanelGroup)p;
@@ -1241,6 +1247,22 @@ namespace Janus.Web.UI.Dock
             return VisualStyle == PanelVisualStyle.Office2007Blue;
         }
 
+        // Named by the panels (missing in the first commit): the Office 2003 styles, and any style
+        // drawn from a colour scheme (every style but Standard and UseDefault, at run or design time).
+        internal bool IsOffice2003Style {
+            get {
+                return VisualStyle == PanelVisualStyle.Office2003Blue ||
+                    VisualStyle == PanelVisualStyle.Office2003Olive ||
+                    VisualStyle == PanelVisualStyle.Office2003Silver;
+            }
+        }
+
+        internal bool IsAdvancedVisualStyle {
+            get {
+                return UseColorScheme() || UseDesignColorScheme();
+            }
+        }
+
         /// <summary>
         /// The design-time counterpart of UseColorScheme: true only in the designer, and only for
         /// styles other than Standard and UseDefault.
@@ -1315,9 +1337,9 @@ namespace Janus.Web.UI.Dock
                     throw new InvalidOperationException();
                 }
 
-                // bm on the incoming panel must be null; SetRootPanel sets it to this control
+                // The incoming panel must have no manager (panelMgr); SetRootPanel sets it to this control
                 // below.
-                if (value.bm != null) {
+                if (value.panelMgr != null) {
                     throw new InvalidOperationException();
                 }
 
@@ -1332,17 +1354,17 @@ namespace Janus.Web.UI.Dock
         /// </summary>
         internal void SetRootPanel(UIPanelBase value) {
             // When this control is already tracking view state, the new root starts tracking too.
-            // lw is called first when the panel was not yet tracking, so panels attached late
+            // SetDirtyViewState is called first when the panel was not yet tracking, so panels attached late
             // still save their later changes.
             if (IsTrackingViewState && value != null) {
                 if (!((IStateManager)value).IsTrackingViewState)
-                    value.lw();
+                    value.SetDirtyViewState();
                 ((IStateManager)value).TrackViewState();
             }
             rootPanel = value;
 
             if (rootPanel != null) {
-                rootPanel.bm = this;
+                rootPanel.panelMgr = this;
                 // A root without a Key gets one from Utility.IndexedName(UniqueID, 0), so the key is tied to
                 // this control's UniqueID.
                 if (rootPanel.Key.Length == 0)
@@ -1814,7 +1836,7 @@ namespace Janus.Web.UI.Dock
             eventParams = values[ClientID + "_EventParams"];
             if (eventParams != null && eventParams.Length > 0) {
                 // Entries are separated by '|', and the first comma-separated part of each entry
-                // is a panel ObjectID; the whole entry goes to that panel's mj. For "p1,a,b|p2,c",
+                // is a panel ObjectID; the whole entry goes to that panel's ApplyClientStatus. For "p1,a,b|p2,c",
                 // panel p1 gets "p1,a,b" and p2 gets "p2,c".
                 string[] e = eventParams.Split('|');
                 foreach (string en in e) {
@@ -1828,7 +1850,7 @@ namespace Janus.Web.UI.Dock
                             String.Format(
                                 "This control doesn't container panel with id={0}.",
                                 ev));
-                    p.mj(en);
+                    p.ApplyClientStatus(en);
                 }
                 // After replaying, the current layout is updated so it holds the state the client
                 // reported.
@@ -1965,13 +1987,13 @@ namespace Janus.Web.UI.Dock
 
             AppendPanelsContent(doc);
 
-            // The document is passed to UICallbackManager.a(doc, this) after the panel content has
-            // been added. The script string from UICallbackManager.a(this) then fills
-            // CallBackScripts, and the string from UICallbackManager.a(script, this) fills
+            // The document is passed to UICallbackManager._RegisterClientStartupScriptString(doc, this) after the panel content has
+            // been added. The script string from UICallbackManager._GetClientMessage(this) then fills
+            // CallBackScripts, and the string from UICallbackManager._GetClientMessage(script, this) fills
             // CallBackNoCacheScripts.
-            UICallbackManager.a(doc, this);
-            String script = UICallbackManager.a(this);
-            String noCache = UICallbackManager.a(script, this);
+            UICallbackManager._RegisterClientStartupScriptString(doc, this);
+            String script = UICallbackManager._GetClientMessage(this);
+            String noCache = UICallbackManager._GetClientMessage(script, this);
 
             XmlNode nodeCallBackScripts = doc.CreateNode(XmlNodeType.Element, "CallBackScripts", String.Empty);
             root.AppendChild(nodeCallBackScripts);
@@ -2046,9 +2068,9 @@ namespace Janus.Web.UI.Dock
                 nodeContent.Value = content;
                 nodePanel.AppendChild(nodeContent);
 
-                UICallbackManager.a(doc, this);
-                string script = UICallbackManager.a(this);
-                String noCache = UICallbackManager.a(script, this);
+                UICallbackManager._RegisterClientStartupScriptString(doc, this);
+                string script = UICallbackManager._GetClientMessage(this);
+                String noCache = UICallbackManager._GetClientMessage(script, this);
 
                 XmlNode nodeCallBackScripts = doc.CreateNode(XmlNodeType.Element, "CallBackScripts", String.Empty);
                 root.AppendChild(nodeCallBackScripts);

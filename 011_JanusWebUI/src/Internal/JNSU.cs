@@ -194,9 +194,9 @@ namespace Janus.Web.UI.Internal
                     format.Height = global::System.Web.UI.WebControls.Unit.Pixel(22);
                     format.Padding = "0px 7px";
                     format.Width = global::System.Web.UI.WebControls.Unit.Pixel(3);
-                    // The image is assigned only when the manager's a returns something, so an
+                    // The image is assigned only when the manager's GetSchemeImageUrl returns something, so an
                     // empty result leaves any earlier BackgroundImage in place.
-                    string str = this.manager.a(this.kp, this.GetImagePath(up, element));
+                    string str = this.manager.GetSchemeImageUrl(this.kp, this.GetImagePath(up, element));
                     if (!string.IsNullOrEmpty(str))
                     {
                         format.BackgroundImage = str;
@@ -209,7 +209,7 @@ namespace Janus.Web.UI.Internal
                     format.BackgroundRepeat = ImageRepeat.RepeatX;
                     format.Height = global::System.Web.UI.WebControls.Unit.Pixel(22);
                     format.Padding = "0px 6px 0px 6px";
-                    string str2 = this.manager.a(this.kp, this.GetImagePath(up, element));
+                    string str2 = this.manager.GetSchemeImageUrl(this.kp, this.GetImagePath(up, element));
                     if (!string.IsNullOrEmpty(str2))
                     {
                         format.BackgroundImage = str2;

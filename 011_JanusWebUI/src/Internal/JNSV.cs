@@ -70,6 +70,15 @@ namespace Janus.Web.UI.Internal
             this.schemeValues[0x17] = "%(item_hl_font_color)";
         }
 
+        /// <summary>
+        /// Named by UICommandManager.RegisterColorScheme (missing in the first commit): the embedded
+        /// style sheet of the style, named the way GetResUrl names the command bar resources.
+        /// </summary>
+        internal string GetVisualStyleResourceFileName()
+        {
+            return string.Format("Janus.Web.UI.CommandBars.Resources.{0}.css", this.GetStyleName());
+        }
+
         public string b()
         {
             return string.Format("Telerik.WebControls.GlobalSkinManager.CurrentSkinCS=\"{0}\";", this.GetStyleName());
@@ -92,7 +101,7 @@ namespace Janus.Web.UI.Internal
         {
             switch (element)
             {
-                case CommandsBarSchemeElement.TopBar:
+                case CommandsBarSchemeElement.ToolBar:
                 case CommandsBarSchemeElement.MenuBar:
                     format.BackColor = Color.Empty;
                     format.BackgroundImage = this.a("menubar_bg.gif");
@@ -123,7 +132,7 @@ namespace Janus.Web.UI.Internal
                         format.SetStyleAttribute("background-position", "Center");
                         format.Padding = "0px 4px 0px 4px";
                         format.Position = Position.Relative;
-                        format.Top = global::System.Web.UI.WebControls.Unit.Pixel(-2);
+                        format.Top = global::System.Web.UI.WebControls.Unit.Pixel(-2).ToString();
                     }
                     format.SetStyleAttribute("margin", "0px 3px");
                     break;

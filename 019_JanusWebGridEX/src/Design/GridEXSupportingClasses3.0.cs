@@ -141,7 +141,7 @@ namespace Janus.Web.GridEX
 
 namespace Janus.Web.GridEX.Design
 {
-	class GridEXControlBuilder: JNSL
+	class GridEXControlBuilder: FilteredPropertiesBuilder
 	{
 		public GridEXControlBuilder()
 			: base()
@@ -150,7 +150,7 @@ namespace Janus.Web.GridEX.Design
 
 		protected override void FillFilteredProperties()
 		{
-			this.fk.Add(Res.str("2A5B5A584640336039637339"), typeof(GridEXLayout) );
+			this.filteredProperties.Add(Res.str("2A5B5A584640336039637339"), typeof(GridEXLayout) );
 		}
 
 		public override Type GetChildControlType(string tagName, IDictionary attribs)

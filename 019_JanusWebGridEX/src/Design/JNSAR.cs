@@ -6,7 +6,7 @@ using System.Web.UI.Design;
 
 namespace Janus.Web.GridEX.Design
 {
-	internal class JNSAR: JNSL
+	internal class JNSAR: FilteredPropertiesBuilder
 	{
 		public JNSAR()
 		{
@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX.Design
 
 		protected override void FillFilteredProperties() 
 		{
-			fk.Add(a.asl("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
+			filteredProperties.Add(a.asl("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
 		}
 	}
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 namespace Janus.Web.GridEX.Design
 {
-	internal class JNSBU : JNSL
+	internal class JNSBU : FilteredPropertiesBuilder
 	{
 		int navigatorPosition = -1;
 		internal JNSBU()

@@ -15,14 +15,14 @@ using Janus.Web.GridEX.Data;
 namespace Janus.Web.GridEX.Design
 {	
 	#region class JNSCA
-	internal class JNSCA : JNSL
+	internal class JNSCA : FilteredPropertiesBuilder
 	{		
 		#region Public methods
 		public JNSCA()
 		{}
 		protected override void FillFilteredProperties()
 		{
-			fk.Add(a.asl("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
+			filteredProperties.Add(a.asl("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
 		}		
 		#endregion		
 	}

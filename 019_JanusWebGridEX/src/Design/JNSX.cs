@@ -2,7 +2,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSX : JNSL
+    internal class JNSX : FilteredPropertiesBuilder
     {
         public JNSX() : base()
         {
@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX.Design
 
         protected override void FillFilteredProperties()
         {
-            fk.Add(a.asl("ᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
+            filteredProperties.Add(a.asl("ᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), typeof(GridEXFilterCondition));
         }
     }
 }

@@ -2,7 +2,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSY : JNSL
+    internal class JNSY : FilteredPropertiesBuilder
     {
         public JNSY() : base()
         {
@@ -10,7 +10,7 @@ namespace Janus.Web.GridEX.Design
 
         protected override void FillFilteredProperties()
         {
-            fk.Add(a.asl("ᓓᓠᓐᒣᒰᓛᓒᓍᒮᓁᒬᓞᓜᓝᓘᓖᒰᓛᓘᓞᓙᒻᓘᓠ"), typeof(GridEXCustomGroupRow));
+            filteredProperties.Add(a.asl("ᓓᓠᓐᒣᒰᓛᓒᓍᒮᓁᒬᓞᓜᓝᓘᓖᒰᓛᓘᓞᓙᒻᓘᓠ"), typeof(GridEXCustomGroupRow));
         }
     }
 }

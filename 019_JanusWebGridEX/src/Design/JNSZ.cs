@@ -4,7 +4,7 @@ using System.Web.UI;
 
 namespace Janus.Web.GridEX.Design
 {
-    internal class JNSZ : JNSL
+    internal class JNSZ : FilteredPropertiesBuilder
     {
         public JNSZ() : base()
         {
@@ -12,15 +12,15 @@ namespace Janus.Web.GridEX.Design
 
         protected override void FillFilteredProperties()
         {
-            fk.Add(a.asl("ᒬᓎᓕᓕᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
-            fk.Add(a.asl("ᒱᓎᓊᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
-            fk.Add(a.asl("ᒲᓖᓊᓐᓎᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
-            fk.Add(a.asl("ᓓᓠᓐᒣᒰᓛᓒᓍᒮᓁᒿᓊᓕᓞᓎᒵᓒᓜᓝᒲᓝᓎᓖ"), typeof(GridEXValueListItem));
+            filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
+            filteredProperties.Add(a.asl("ᒱᓎᓊᓍᓎᓛᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
+            filteredProperties.Add(a.asl("ᒲᓖᓊᓐᓎᒼᓝᓢᓕᓎ"), typeof(GridEXFormatStyle));
+            filteredProperties.Add(a.asl("ᓓᓠᓐᒣᒰᓛᓒᓍᒮᓁᒿᓊᓕᓞᓎᒵᓒᓜᓝᒲᓝᓎᓖ"), typeof(GridEXValueListItem));
 
             if (InDesigner)
-                fk.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(JNSN));
+                filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(JNSN));
             else
-                fk.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(GridEXCellTemplate));
+                filteredProperties.Add(a.asl("ᒬᓎᓕᓕᒽᓎᓖᓙᓕᓊᓝᓎ"), typeof(GridEXCellTemplate));
         }
 
         public override Type GetChildControlType(string tagName, IDictionary attribs)

@@ -10,7 +10,7 @@ using Janus.Web.GridEX.StyleLayout;
 
 namespace Janus.Web.GridEX.StyleLayout
 {
-	internal class ColumnHeaderStyleLayout : JNSBG
+	internal class ColumnHeaderStyleLayout : IStyleLayout
 	{
 		private GridEXColumn column;
         private ColumnHeaderStyleOwner styleOwner;
@@ -21,9 +21,9 @@ namespace Janus.Web.GridEX.StyleLayout
             this.styleOwner = styleOwner;
 		}
 
-        void JNSBG.ApplyStyle(HtmlTextWriter writer)
+        void IStyleLayout.ApplyStyle(HtmlTextWriter writer)
         {
-            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((JNSBG)this).IsSchemeLayout)) || column.GridEX.p())
+            if (((column.GridEX.v() && !styleOwner.IsCustomStyle) && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
             {
                 if (column.GridEX.n())
                 {
@@ -54,7 +54,7 @@ namespace Janus.Web.GridEX.StyleLayout
             }
         }
 
-        bool JNSBG.IsDefaultLayout
+        bool IStyleLayout.IsDefaultLayout
         {
             get
             {
@@ -62,7 +62,7 @@ namespace Janus.Web.GridEX.StyleLayout
             }
         }
 
-        bool JNSBG.IsSchemeLayout
+        bool IStyleLayout.IsSchemeLayout
         {
             get
             {
@@ -70,7 +70,7 @@ namespace Janus.Web.GridEX.StyleLayout
             }
         }
 
-        StyleOwner JNSBG.StyleOwner
+        StyleOwner IStyleLayout.StyleOwner
         {
             get
             {
@@ -79,9 +79,9 @@ namespace Janus.Web.GridEX.StyleLayout
         }
 	
 
-		void JNSBG.ApplyChildStyle(HtmlTextWriter writer)
+		void IStyleLayout.ApplyChildStyle(HtmlTextWriter writer)
 		{
-            if ((column.GridEX.v() && !(((JNSBG)this).IsSchemeLayout)) || column.GridEX.p())
+            if ((column.GridEX.v() && !(((IStyleLayout)this).IsSchemeLayout)) || column.GridEX.p())
             {
                 GridEXFormatStyle style = new GridEXFormatStyle(styleOwner.FormatStyle);
                 if (!column.GridEX.p())
@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX.StyleLayout
         }
 
 
-        void JNSBG.AppendStyleDefinition(StringBuilder builder)
+        void IStyleLayout.AppendStyleDefinition(StringBuilder builder)
         {
             StyleOwner owner = styleOwner;
             if (!(owner.FormatStyle.Z()) && !(owner.DefinitionApplied))

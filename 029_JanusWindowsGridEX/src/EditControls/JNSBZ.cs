@@ -17,16 +17,16 @@ namespace Janus.Windows.GridEX.EditControls
         private ILookUpTable lookUpTable;
         private GridEX grid;
         private Rectangle dropBounds;
-        private JNSCY okButton;
-        private JNSCY cancelButton;
+        private LayoutItem okButton;
+        private LayoutItem cancelButton;
         private bool showButtons = true;
         private BindingContext bindingContext = new BindingContext();
         internal Form ownerForm;
-        private JNSB dropDownOwner;
+        private IDropListOwner dropDownOwner;
         private int buttonWidth;
         private ControlStyle controlStyle;
-        private JNSCY mouseOverButton;
-        private JNSCY mouseDownButton;
+        private LayoutItem mouseOverButton;
+        private LayoutItem mouseDownButton;
         private bool hiding;
         private bool themed = true;
         internal JNSBZ(ILookUpTable lookUpTable, ImageList imageList)
@@ -49,7 +49,7 @@ namespace Janus.Windows.GridEX.EditControls
         internal string OkText { get { return okText; } set { if (value == null) okText = BDDQ_1.ciu(""); else okText = value; } }
         internal bool ShowButtons { get { return showButtons; } set { if (showButtons != value) { showButtons = value; if (Visible) { ShowDropDown(dropBounds); } } } }
         internal string CancelText { get { return cancelText; } set { if (value == null) cancelText = BDDQ_1.ciu(""); else cancelText = value; } }
-        internal JNSB Form { get { return dropDownOwner; } set { dropDownOwner = value; } }
+        internal IDropListOwner Form { get { return dropDownOwner; } set { dropDownOwner = value; } }
         private void CreateLayout()
         {
             if (lookUpTable is GridEXValueListItemCollection)
@@ -141,12 +141,12 @@ namespace Janus.Windows.GridEX.EditControls
             int w = buttonWidth * 2 + 8;
 
             Rectangle r = new Rectangle((Width - w) / 2, ClientRectangle.Bottom - h - 6, buttonWidth, h);
-            JNSCY layoutButton = new JNSCY(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
+            LayoutItem layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
             layoutButton.a(ButtonStyle.TextButton);
             okButton = layoutButton;
 
             r = new Rectangle((Width - w) / 2 + buttonWidth + 8, ClientRectangle.Bottom - h - 6, buttonWidth, h);
-            layoutButton = new JNSCY(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
+            layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
             layoutButton.a(ButtonStyle.TextButton);
             cancelButton = layoutButton;
         }
@@ -372,22 +372,22 @@ namespace Janus.Windows.GridEX.EditControls
                 JNSEO renderer = new JNSEO(theme, style);
                 if (okButton != null)
                 {
-                    renderer.a(e.Graphics, okButton.bav, Font, okText, okButton.ban, okButton.bam, RightToLeft == RightToLeft.Yes);
+                    renderer.a(e.Graphics, okButton.Bounds, Font, okText, okButton.ban, okButton.bam, RightToLeft == RightToLeft.Yes);
                 }
                 if (cancelButton != null)
                 {
-                    renderer.a(e.Graphics, cancelButton.bav, Font, cancelText, cancelButton.ban, cancelButton.bam, RightToLeft == RightToLeft.Yes);
+                    renderer.a(e.Graphics, cancelButton.Bounds, Font, cancelText, cancelButton.ban, cancelButton.bam, RightToLeft == RightToLeft.Yes);
                 }
             }
         }
         
-        private JNSCY ButtonFromPoint(int x, int y)
+        private LayoutItem ButtonFromPoint(int x, int y)
         {
-            if (okButton.bav.Contains(x, y))
+            if (okButton.Bounds.Contains(x, y))
             {
                 return okButton;
             }
-            if (cancelButton.bav.Contains(x, y))
+            if (cancelButton.Bounds.Contains(x, y))
             {
                 return cancelButton;
             }
@@ -395,9 +395,9 @@ namespace Janus.Windows.GridEX.EditControls
         }
 
 
-        private JNSCY MouseOverButton { get { return mouseOverButton; } set { if (mouseOverButton != value) { if (mouseOverButton != null) { mouseOverButton.bam = false; } mouseOverButton = value; if (mouseOverButton != null) { mouseOverButton.bam = true; } Invalidate(); } } }
+        private LayoutItem MouseOverButton { get { return mouseOverButton; } set { if (mouseOverButton != value) { if (mouseOverButton != null) { mouseOverButton.bam = false; } mouseOverButton = value; if (mouseOverButton != null) { mouseOverButton.bam = true; } Invalidate(); } } }
 
-        private JNSCY MouseDownButton { get { return mouseDownButton; } set { if (mouseDownButton != value) { if (mouseDownButton != null) { mouseDownButton.ban = false; } mouseDownButton = value; if (mouseDownButton != null) { MouseOverButton = null; mouseDownButton.ban = true; } Invalidate(); } } }
+        private LayoutItem MouseDownButton { get { return mouseDownButton; } set { if (mouseDownButton != value) { if (mouseDownButton != null) { mouseDownButton.ban = false; } mouseDownButton = value; if (mouseDownButton != null) { MouseOverButton = null; mouseDownButton.ban = true; } Invalidate(); } } }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -421,7 +421,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             if (MouseDownButton != null)
             {
-                if (MouseDownButton.bav.Contains(e.X, e.Y))
+                if (MouseDownButton.Bounds.Contains(e.X, e.Y))
                 {
                     if (!MouseDownButton.ban)
                     {
@@ -451,7 +451,7 @@ namespace Janus.Windows.GridEX.EditControls
             }
         }
 
-        private void PerformButtonClick(JNSCY button)
+        private void PerformButtonClick(LayoutItem button)
         {
             if (button == okButton)
             {

@@ -799,7 +799,7 @@ namespace Janus.Windows.GridEX.EditControls
                 {
                     if (this.m_Buttons[buttonIndex].Pressed || this.m_Buttons[buttonIndex].Hot)
                     {
-                        JNSCY template = new JNSCY(LayoutItemType.FreeButton, null, null);
+                        LayoutItem template = new LayoutItem(LayoutItemType.FreeButton, null, null);
                         template.bam = this.m_Buttons[buttonIndex].Hot;
                         template.ban = this.m_Buttons[buttonIndex].Pressed;
                         JNSAJ layoutItemPainter = this.cStyle.a().a(template);

@@ -17,12 +17,12 @@ namespace Janus.Windows.GridEX.Internal
         private Point lastLocation;
         private IntPtr arrowsBackground;
 
-        public ColumnHeaderDragImage(Graphics g, JNSCY item, int width, int height)
+        public ColumnHeaderDragImage(Graphics g, LayoutItem item, int width, int height)
         {
             this.Initialize(g, item, width, height);
         }
 
-        private void Initialize(Graphics graphics, JNSCY item, int width, int height)
+        private void Initialize(Graphics graphics, LayoutItem item, int width, int height)
         {
             if (width > 0x2710)
             {

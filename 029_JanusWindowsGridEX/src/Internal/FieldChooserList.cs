@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX.Internal
 
                         // Declare the layout columns.
                         this.rowHeight = GetRowHeight();
-                        this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                        this.layoutColumns = new LayoutRowInfo(LayoutRowType.ColumnHeader, this.table);
                         {
                             int top = ClientRectangle.Top;
                             int width = ClientRectangle.Width;
@@ -214,7 +214,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 GridEXColumn column = goodColumns[i];
 
-                                JNSCY row = new JNSCY(LayoutItemType.ColumnHeader, this.layoutColumns, column);
+                                LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
                                 row.rectangle = new Rectangle(0, top, width, this.rowHeight);
                                 top += this.rowHeight;
                                 this.layoutColumns.rows.Add(row);
@@ -272,7 +272,7 @@ namespace Janus.Windows.GridEX.Internal
 
                             // Declare the layout columns.
                             this.rowHeight = this.GetRowHeight();
-                            this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                            this.layoutColumns = new LayoutRowInfo(LayoutRowType.ColumnHeader, this.table);
                             {
                                 int top = ClientRectangle.Top;
                                 int width = ClientRectangle.Width;
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX.Internal
                                 {
                                     GridEXColumn column = goodColumns[i];
 
-                                    JNSCY row = new JNSCY(LayoutItemType.ColumnHeader, this.layoutColumns, column);
+                                    LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
                                     row.rectangle = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
                                     this.layoutColumns.rows.Add(row);
@@ -323,7 +323,7 @@ namespace Janus.Windows.GridEX.Internal
 
                             // Declare the layout columns.
                             this.rowHeight = this.GetRowHeight();
-                            this.layoutColumns = new JNSCX(LayoutRowType.ColumnHeader, this.table);
+                            this.layoutColumns = new LayoutRowInfo(LayoutRowType.ColumnHeader, this.table);
                             {
                                 int top = ClientRectangle.Top;
                                 int width = ClientRectangle.Width;
@@ -331,7 +331,7 @@ namespace Janus.Windows.GridEX.Internal
                                 {
                                     GridEXColumnSet columnSet = goodColumns[i];
 
-                                    JNSCY row = new JNSCY(LayoutItemType.ColumnSetHeader, this.layoutColumns, null);
+                                    LayoutItem row = new LayoutItem(LayoutItemType.ColumnSetHeader, this.layoutColumns, null);
                                     row.columnSet = columnSet;
                                     row.rectangle = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
@@ -382,7 +382,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 this.grid.p();
                 GridEXFormatStyle formatStyle = this.grid.b(this.table);
-                foreach (JNSCY row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.rows)
                 {
                     this.grid.a(e.Graphics, row, formatStyle, row.rectangle, row.rectangle);
                 }
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX.Internal
             return height;
         }
 
-        private JNSCY Column
+        private LayoutItem Column
         {
             get
             {
@@ -490,7 +490,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        private JNSCY Hilite
+        private LayoutItem Hilite
         {
             get
             {
@@ -520,9 +520,9 @@ namespace Janus.Windows.GridEX.Internal
 
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (JNSCY row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.rows)
                 {
-                    Rectangle r = row.cnc();
+                    Rectangle r = row.GetBounds();
 
                     if (r.Contains(p.X, p.Y))
                     {
@@ -532,10 +532,10 @@ namespace Janus.Windows.GridEX.Internal
                         }
                         else
                         {
-                            if (row.bau != null)
+                            if (row.Column != null)
                             {
-                                row.bau.Visible = true;
-                                this.grid.EnsureVisible(this.grid.Row, row.bau);
+                                row.Column.Visible = true;
+                                this.grid.EnsureVisible(this.grid.Row, row.Column);
                             }
                             else if (row.columnSet != null)
                             {
@@ -562,9 +562,9 @@ namespace Janus.Windows.GridEX.Internal
             // Hit test
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (JNSCY row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.rows)
                 {
-                    Rectangle r = row.cnc();
+                    Rectangle r = row.GetBounds();
 
                     if (r.Contains(e.X, e.Y))
                     {
@@ -591,13 +591,13 @@ namespace Janus.Windows.GridEX.Internal
         {
             base.OnMouseMove(e);
 
-            JNSCY highLite = null;
+            LayoutItem highLite = null;
             if (this.layoutColumns != null && this.grid != null)
             {
                 Rectangle r;
-                foreach (JNSCY row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.rows)
                 {
-                    r = row.cnc();
+                    r = row.GetBounds();
                     if (r.Contains(e.X, e.Y))
                     {
                         highLite = row;
@@ -640,11 +640,11 @@ namespace Janus.Windows.GridEX.Internal
 
         private bool isDoubleClicking = true;
 
-        private JNSCX layoutColumns;
+        private LayoutRowInfo layoutColumns;
 
         private int scroll = 0;
 
-        private JNSCY pressedItem = null;
-        private JNSCY highLitedItem = null;
+        private LayoutItem pressedItem = null;
+        private LayoutItem highLitedItem = null;
     }
 }

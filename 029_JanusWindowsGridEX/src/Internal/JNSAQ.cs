@@ -29,7 +29,7 @@ namespace Janus.Windows.GridEX.Internal
         /// Gets the backcolor brush.
         /// </summary>
         /// <param name="rect">The rect.</param>
-        internal override Brush GetBackBrush(System.Drawing.Rectangle rect, JNSCY item, GridEXFormatStyle style, bool selected, bool focused)
+        internal override Brush GetBackBrush(System.Drawing.Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused)
         {
             if (selected && focused)
                 return base.GetBackBrush(rect, item, style, selected, focused);
@@ -37,16 +37,16 @@ namespace Janus.Windows.GridEX.Internal
             System.Drawing.Rectangle rectFirst = rect;
            
             GridEX grid =null;
-            if ( item != null && item.bat != null && item.bat.GridEXRow != null )
-                grid=item.bat.GridEXRow.GridEX ;
+            if ( item != null && item.LayoutRow != null && item.LayoutRow.GridEXRow != null )
+                grid=item.LayoutRow.GridEXRow.GridEX ;
             if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)
                 return base.GetBackBrush(rect, item, style, selected, focused);
 
             if (grid != null && grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)
-                if (item.bbe == LayoutItemType.GroupHeaderRow || item.bbe == LayoutItemType.GroupExpandBox)
+                if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
                 {
-                    GridEXFormatStyle tableStyle = grid.e(item.bat.GridEXRow.Table);
-                    GridEXFormatStyle rowStyle = tableStyle.a(item.bat.GridEXRow.RowStyle );                                        
+                    GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
+                    GridEXFormatStyle rowStyle = tableStyle.a(item.LayoutRow.GridEXRow.RowStyle );                                        
                     return rowStyle.a(rect);
                 }
 
@@ -78,7 +78,7 @@ namespace Janus.Windows.GridEX.Internal
 
                 if (aiw.a() == VisualStyle.Office2007)
                 {
-                    if (item.bbe == LayoutItemType.GroupIndent)
+                    if (item.ItemType == LayoutItemType.GroupIndent)
                         brush = new SolidBrush(color2);
                     else
                     {
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX.Internal
         /// </summary>
         /// <param name="g">The g.</param>
         /// <param name="rect">The rect.</param>
-        internal override void PaintAddornments(System.Drawing.Graphics g, JNSCY item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
+        internal override void PaintAddornments(System.Drawing.Graphics g, LayoutItem item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
         {
         }
     }

@@ -32,13 +32,13 @@ namespace Janus.Windows.GridEX.Internal
         /// </summary>
         /// <param name="g">The g.</param>
         /// <param name="rect">The rect.</param>
-        internal override void PaintAddornments(System.Drawing.Graphics g, JNSCY item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
+        internal override void PaintAddornments(System.Drawing.Graphics g, LayoutItem item, GridEXFormatStyle style, System.Drawing.Rectangle rect)
         {
             if (aiw.a())
             {
                 if (aiw.a() != null)
                 {
-                    if (item.bbe == LayoutItemType.CellUpButton || item.bbe == LayoutItemType.CellDownButton)
+                    if (item.ItemType == LayoutItemType.CellUpButton || item.ItemType == LayoutItemType.CellDownButton)
                     {
                         if (item.bam || item.ban)
                             aiw.a().DrawBorder(g, rect, item.bam, item.ban, item.bbb, item.bbc);
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX.Internal
         /// <param name="g">The g.</param>
         /// <param name="rect">The rect.</param>
         /// <param name="item">The button.</param>
-        internal override void PaintBackground(System.Drawing.Graphics g, JNSCY item,
+        internal override void PaintBackground(System.Drawing.Graphics g, LayoutItem item,
             GridEXFormatStyle style, System.Drawing.Rectangle rect, bool selected, bool focused)
         {
             if (rect.Width <= 0 || rect.Height <= 0)
@@ -147,7 +147,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else if (aiw.bmo)
             {
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.CellUpDownBackground:
                         break;
@@ -183,7 +183,7 @@ namespace Janus.Windows.GridEX.Internal
         /// </summary>
         /// <param name="g">The g.</param>
         /// <param name="rect">The rect.</param>
-        internal override void PaintForeground(System.Drawing.Graphics g, JNSCY item,
+        internal override void PaintForeground(System.Drawing.Graphics g, LayoutItem item,
             GridEXFormatStyle style, System.Drawing.Rectangle rect, bool selected, bool focused)
         {
             if (aje == null)
@@ -194,7 +194,7 @@ namespace Janus.Windows.GridEX.Internal
             ButtonStyle style2;
             Image image = null;
             int imageIndex = -1;
-            if (item.bau != null)
+            if (item.Column != null)
             {
                 if (item.a() == ButtonStyle.ButtonCell)
                 {
@@ -206,7 +206,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
 
                 if (image == null)
-                    image = item.bau.ButtonImage;
+                    image = item.Column.ButtonImage;
             }
             else if (item.baf is JNSI)
             {
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX.Internal
                 image = item.bbd;
 
             int arrowWidth = 0;
-            switch (item.bbe)
+            switch (item.ItemType)
             {
                 case LayoutItemType.CellUpDownBackground:
                     return;
@@ -241,15 +241,15 @@ namespace Janus.Windows.GridEX.Internal
                     image = JNSCK.a(JNSBX.C(), Color.Magenta);
                     break;
                 case LayoutItemType.FilterRowDropDown:
-                    if (item.bau.FilterRowComparison == ConditionOperator.IsEmpty ||
-                        item.bau.FilterRowComparison == ConditionOperator.NotIsEmpty)
+                    if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty ||
+                        item.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)
                     {
                         style2 = ButtonStyle.TextButton;
                     }
                     else
                     {
                         style2 = ButtonStyle.Image;
-                        image = JNSCY.a(item.bau.FilterRowComparison);
+                        image = LayoutItem.a(item.Column.FilterRowComparison);
                     }
                     break;
                 default:
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX.Internal
                         else
                             pen = aje.b();
 
-                        if (item.bbe == LayoutItemType.CellDownButton || item.bbe == LayoutItemType.CellUpButton)
+                        if (item.ItemType == LayoutItemType.CellDownButton || item.ItemType == LayoutItemType.CellUpButton)
                             arrowWidth = rect.Height + 2;
 
 

@@ -32,13 +32,13 @@ namespace Janus.Windows.GridEX.Internal
 
 
 
-		internal override void PaintBackground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 		}
 
 
 
-		internal override void PaintAddornments(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect)
+		internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect)
 		{
 		}
 
@@ -57,9 +57,9 @@ namespace Janus.Windows.GridEX.Internal
 
 
 
-		internal void DrawTreelines(Graphics graphics, JNSCY item, Rectangle bounds, Rectangle glyphBounds)
+		internal void DrawTreelines(Graphics graphics, LayoutItem item, Rectangle bounds, Rectangle glyphBounds)
 		{
-			if (item.bbe != LayoutItemType.SelfReferencingExpandBox)
+			if (item.ItemType != LayoutItemType.SelfReferencingExpandBox)
 			{
 				if (glyphBounds.IsEmpty)
 				{
@@ -74,7 +74,7 @@ namespace Janus.Windows.GridEX.Internal
 				if (this.ShowTreelines)
 				{
 					Pen pen = this.GetTreelinePen();
-					if ((item.bar & BorderFlags.ConnectorLeft) != 0)
+					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
 						if (!item.a(aix.RightToLeft))
 						{
@@ -85,11 +85,11 @@ namespace Janus.Windows.GridEX.Internal
 							graphics.DrawLine(pen, glyphBounds.Right, glyphBounds.Top + glyphBounds.Height / 2, bounds.Right, glyphBounds.Top + glyphBounds.Height / 2);
 						}
 					}
-					if ((item.bar & BorderFlags.ConnectorTop) != 0)
+					if ((item.Borders & BorderFlags.ConnectorTop) != 0)
 					{
 						graphics.DrawLine(pen, glyphBounds.Left + glyphBounds.Width / 2, bounds.Top, glyphBounds.Left + glyphBounds.Width / 2, glyphBounds.Top - 1);
 					}
-					if ((item.bar & BorderFlags.ConnectorRight) != 0)
+					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
 						if (!item.a(aix.RightToLeft))
 						{
@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX.Internal
 							graphics.DrawLine(pen, bounds.Left, glyphBounds.Top + glyphBounds.Height / 2, glyphBounds.Left - 1, glyphBounds.Top + glyphBounds.Height / 2);
 						}
 					}
-					if ((item.bar & BorderFlags.ConnectorBottom) != 0)
+					if ((item.Borders & BorderFlags.ConnectorBottom) != 0)
 					{
 						graphics.DrawLine(pen, glyphBounds.Left + glyphBounds.Width / 2, glyphBounds.Bottom, glyphBounds.Left + glyphBounds.Width / 2, bounds.Bottom);
 					}
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX.Internal
 
 
 
-		internal override void PaintForeground(Graphics g, JNSCY item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
+		internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused)
 		{
 			if (this.a(rect))
 			{

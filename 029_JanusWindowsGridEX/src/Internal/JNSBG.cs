@@ -26,7 +26,7 @@ namespace Janus.Windows.GridEX.Internal
 			return linePen;
 		}
 
-		internal virtual void PaintGridlines(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		internal virtual void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
 			if (!gridOwner.IsPrinting() && item.a() != null) 
@@ -34,11 +34,11 @@ namespace Janus.Windows.GridEX.Internal
 			else
 				pen = GetPen();
 			bool isGroupByRow = false;
-			if (item.bbe == LayoutItemType.GroupHeaderRow || item.bbe == LayoutItemType.GroupExpandBox)
+			if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
 			{
-				if (item.bat != null && item.bat.GridEXRow != null)
+				if (item.LayoutRow != null && item.LayoutRow.GridEXRow != null)
 				{
-					GridEX grid = item.bat.GridEXRow.GridEX;
+					GridEX grid = item.LayoutRow.GridEXRow.GridEX;
 					if (grid != null)
 						isGroupByRow = grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003;
 				}
@@ -56,13 +56,13 @@ namespace Janus.Windows.GridEX.Internal
 			bool notbottomRight = item.h();
 			if (item.a() != null && gridOwner.IsPrinting())
 			{
-				bool isCellField = item.bbe == LayoutItemType.Cell || item.bbe == LayoutItemType.EmptyCell;
+				bool isCellField = item.ItemType == LayoutItemType.Cell || item.ItemType == LayoutItemType.EmptyCell;
 				if (isCellField && item.a().a() == GridLines.RowOutline)
 				{
-					JNSCX cell = item.bat as JNSCX;
+					LayoutRowInfo cell = item.LayoutRow as LayoutRowInfo;
 					if (cell != null)
 					{
-						Rectangle itemRect = item.cnc();
+						Rectangle itemRect = item.GetBounds();
 						Rectangle rowRect = cell.cmz();
 						notbottomRight = itemRect.Right == rowRect.Right;
 						notTopLeft = itemRect.Left == rowRect.Left;
@@ -71,21 +71,21 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			if (rightToLeft)
 			{
-				if (notTopLeft && item.bbe != LayoutItemType.Connector && item.bbe != LayoutItemType.ExpandBox) 
+				if (notTopLeft && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox) 
 					g.DrawLine(pen, rect.Right + 1, rect.Top, rect.Right + 1, rect.Bottom - 1);
 				if (notbottomRight) 
 					g.DrawLine(pen, rect.X, rect.Top, rect.X, rect.Bottom - 1);
 			}
 			else
 			{
-				if (notTopLeft && item.bbe != LayoutItemType.Connector && item.bbe != LayoutItemType.ExpandBox) 
+				if (notTopLeft && item.ItemType != LayoutItemType.Connector && item.ItemType != LayoutItemType.ExpandBox) 
 					g.DrawLine(pen, rect.X - 1, rect.Top, rect.X - 1, rect.Bottom - 1);
 				if (notbottomRight) 
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 			}
 		}
 
-		internal void a(Graphics g, JNSCY item, Rectangle rect, bool rightToLeft)
+		internal void a(Graphics g, LayoutItem item, Rectangle rect, bool rightToLeft)
 		{
 			Pen pen;
 			if (item.f())
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen = item.a().a(); 			
 				else
 					pen = GetPen();
-				if (item.bbe == LayoutItemType.CardCell)
+				if (item.ItemType == LayoutItemType.CardCell)
 					g.DrawLine(pen, rect.X - 1, rect.Y - 1, rect.Right - 1, rect.Y - 1);
 				else
 					g.DrawLine(pen, rect.X, rect.Y - 1, rect.Right - 1, rect.Y - 1);

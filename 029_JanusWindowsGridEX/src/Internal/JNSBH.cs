@@ -13,9 +13,9 @@ namespace Janus.Windows.GridEX.Internal
 
 		#region Members
 
-		internal JNSCX ajp = null;
+		internal LayoutRowInfo ajp = null;
 		internal int ajo = -1;
-		internal JNSCY ajq = null;
+		internal LayoutItem ajq = null;
 
 		private Rectangle bounds = Rectangle.Empty;
 		private Bitmap drawBitmap = null;
@@ -30,7 +30,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 		}
 
-		internal JNSBH(Graphics graphics, JNSCY item, int width, int height)
+		internal JNSBH(Graphics graphics, LayoutItem item, int width, int height)
 		{
 			if (width > 10000)
 				width = 10000;
@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX.Internal
 
 		#region Internals
 
-		private void Initialize(Graphics graphics, JNSCY item, int width, int height)
+		private void Initialize(Graphics graphics, LayoutItem item, int width, int height)
 		{
 			this.ajq = item;
 			this.bounds = new Rectangle(0, 0, width, height);

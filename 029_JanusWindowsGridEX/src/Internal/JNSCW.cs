@@ -23,30 +23,30 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal bool Contains(JNSCX layoutRow)
+		internal bool Contains(LayoutRowInfo layoutRow)
 		{
 			return innerList.Contains(layoutRow);
 		}
 
-		internal JNSCX this[int index]
+		internal LayoutRowInfo this[int index]
 		{
 			get
 			{
-				return (JNSCX)innerList[index];
+				return (LayoutRowInfo)innerList[index];
 			}
 		}
 
-		internal void Add(JNSCX layoutRow)
+		internal void Add(LayoutRowInfo layoutRow)
 		{
 			innerList.Add(layoutRow);
 		}
 
-		internal void Insert(JNSCX layoutRow)
+		internal void Insert(LayoutRowInfo layoutRow)
 		{
 			Insert(0, layoutRow);
 		}
 
-		internal void Insert(int index, JNSCX layoutRow)
+		internal void Insert(int index, LayoutRowInfo layoutRow)
 		{
 			innerList.Insert(index, layoutRow);
 		}
@@ -60,9 +60,9 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if(releaseCells)
 			{
-				foreach(JNSCX layoutRow in this)
+				foreach(LayoutRowInfo layoutRow in this)
 				{
-					foreach(JNSCY cell in layoutRow.list_0)
+					foreach(LayoutItem cell in layoutRow.list_0)
 					{
 						cell.method_0(null);
 					}
@@ -96,7 +96,7 @@ namespace Janus.Windows.GridEX.Internal
 			int count = 0;
 			int countVisible = 0;
 			height = 0;
-			foreach(JNSCX layoutRow in innerList)
+			foreach(LayoutRowInfo layoutRow in innerList)
 			{
 				Point location;
 				location = layoutRow.Location;
@@ -136,14 +136,14 @@ namespace Janus.Windows.GridEX.Internal
 			}
 		}
 
-		internal JNSCX Find(LayoutRowType layoutRowType, Janus.Data.JanusRow row, bool clearFromList)
+		internal LayoutRowInfo Find(LayoutRowType layoutRowType, Janus.Data.JanusRow row, bool clearFromList)
 		{
 			if(row == null)
 			{
 				return null;
 			}
 
-			foreach(JNSCX layoutRow in this)
+			foreach(LayoutRowInfo layoutRow in this)
 			{
 				if(layoutRow.layoutRowType_0 == layoutRowType &&
 					layoutRow.bookmark_0 == row)
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			for(int i = 0; i < innerList.Count; i++)
 			{
-				JNSCX layoutRow = this[i];
+				LayoutRowInfo layoutRow = this[i];
 				if(layoutRow.layoutRowType_0 == LayoutRowType.ColumnHeader && layoutRow.gridEXTable_0 == table)
 				{
 					return i;
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX.Internal
 		internal JNSCW Clone()
 		{
 			JNSCW copy = new JNSCW();
-			foreach(JNSCX layoutRow in this)
+			foreach(LayoutRowInfo layoutRow in this)
 			{
 				copy.Add(layoutRow);
 			}
@@ -192,8 +192,8 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			int IComparer.Compare(object x, object y)
 			{
-				JNSCX first = x as JNSCX;
-				JNSCX second = y as JNSCX;
+				LayoutRowInfo first = x as LayoutRowInfo;
+				LayoutRowInfo second = y as LayoutRowInfo;
 				Point location = first.Location;
 				return location.Y.CompareTo(second.Location.Y);
 			}

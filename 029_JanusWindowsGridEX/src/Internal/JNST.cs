@@ -28,16 +28,16 @@ namespace Janus.Windows.GridEX.Internal
             return this.maxTableValue;
         }
 
-        internal bool a(JNSCX pageElement, bool force)
+        internal bool a(LayoutRowInfo pageElement, bool force)
         {
-            if (!force && (this.ot.a() != 0) && (this.usedHeight + pageElement.azz >= this.rc))
+            if (!force && (this.ot.a() != 0) && (this.usedHeight + pageElement.Height >= this.rc))
             {
                 return false;
             }
             this.ot.cmx(pageElement);
             pageElement.a(new Point(this.left, this.top));
-            this.top += (int) pageElement.azz;
-            this.usedHeight += (int) pageElement.azz;
+            this.top += (int) pageElement.Height;
+            this.usedHeight += (int) pageElement.Height;
             if (pageElement.Table.f() > this.maxTableValue)
             {
                 this.maxTableValue = pageElement.azx.f();

@@ -858,8 +858,8 @@ internal class LayoutItem
                 {
                     case LayoutItemType.RowSelector:
                     {
-                        JNSCX layoutRow = this.LayoutRow as JNSCX;
-                        if (layoutRow != null && layoutRow.bab == LayoutRowType.ColumnHeader)
+                        LayoutRowInfo layoutRow = this.LayoutRow as LayoutRowInfo;
+                        if (layoutRow != null && layoutRow.rowType == LayoutRowType.ColumnHeader)
                         {
                             if (this.LayoutRow != null && this.LayoutRow.Table != null && this.LayoutRow.Table.GridEX != null)
                             {
@@ -1095,10 +1095,10 @@ internal class LayoutItem
                     case LayoutItemType.CardCell:
                     case LayoutItemType.FilterRowCell:
                     {
-                        if (this.LayoutRow is JNSCX)
+                        if (this.LayoutRow is LayoutRowInfo)
                         {
-                            JNSCX layoutRow = (JNSCX) this.LayoutRow;
-                            if (layoutRow.bab == LayoutRowType.EmptyRow)
+                            LayoutRowInfo layoutRow = (LayoutRowInfo) this.LayoutRow;
+                            if (layoutRow.rowType == LayoutRowType.EmptyRow)
                             {
                                 return "";
                             }
@@ -1221,9 +1221,9 @@ internal class LayoutItem
         {
             get
             {
-                if (this.LayoutRow is JNSCX)
+                if (this.LayoutRow is LayoutRowInfo)
                 {
-                    JNSCX layoutRow = (JNSCX) this.LayoutRow;
+                    LayoutRowInfo layoutRow = (LayoutRowInfo) this.LayoutRow;
                     if (!layoutRow.azy || this.Bounds.Y != 0)
                     {
                         return false;
@@ -1265,7 +1265,7 @@ internal class LayoutItem
         {
             get
             {
-                JNSCX layoutRow;
+                LayoutRowInfo layoutRow;
                 switch (ItemType)
                 {
                     case LayoutItemType.Cell:
@@ -1277,7 +1277,7 @@ internal class LayoutItem
                         GridLines gridLines = this.Table.a();
                         if (gridLines == GridLines.RowOutline)
                         {
-                            layoutRow = this.LayoutRow as JNSCX;
+                            layoutRow = this.LayoutRow as LayoutRowInfo;
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
@@ -1305,7 +1305,7 @@ internal class LayoutItem
                         GridLines gridLines = this.Table.a();
                         if (gridLines == GridLines.RowOutline)
                         {
-                            layoutRow = this.LayoutRow as JNSCX;
+                            layoutRow = this.LayoutRow as LayoutRowInfo;
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
@@ -1343,7 +1343,7 @@ internal class LayoutItem
                         GridLines gridLines = this.Table.a();
                         if (gridLines == GridLines.RowOutline)
                         {
-                            layoutRow = this.LayoutRow as JNSCX;
+                            layoutRow = this.LayoutRow as LayoutRowInfo;
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
@@ -1384,7 +1384,7 @@ internal class LayoutItem
                         GridLines gridLines = this.Table.a();
                         if (gridLines == GridLines.RowOutline)
                         {
-                            var layoutRow = this.LayoutRow as JNSCX;
+                            var layoutRow = this.LayoutRow as LayoutRowInfo;
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
@@ -1412,7 +1412,7 @@ internal class LayoutItem
                         {
                             if ((this.ItemType != LayoutItemType.PreviewRow) && (this.ItemType != LayoutItemType.ExpandBox))
                             {
-                                var layoutRow = this.LayoutRow as JNSCX;
+                                var layoutRow = this.LayoutRow as LayoutRowInfo;
                                 if (layoutRow != null)
                                 {
                                     Rectangle bounds = GetBounds();
@@ -1512,9 +1512,9 @@ internal class LayoutItem
             {
                 case LayoutItemType.RowHeader:
                 {
-                    if (LayoutRow is JNSCX)
+                    if (LayoutRow is LayoutRowInfo)
                     {
-                        LayoutRowType thisRowType = ((JNSCX)LayoutRow).bab;
+                        LayoutRowType thisRowType = ((LayoutRowInfo)LayoutRow).rowType;
                         if (thisRowType == LayoutRowType.EmptyRow || thisRowType == LayoutRowType.ColumnHeader)
                             return false;
                     }
@@ -1523,9 +1523,9 @@ internal class LayoutItem
                 case LayoutItemType.Cell:
                 case LayoutItemType.EmptyCell:
                 {
-                    if (this.LayoutRow is JNSCX)
+                    if (this.LayoutRow is LayoutRowInfo)
                     {
-                        if (((JNSCX)this.LayoutRow).bab == LayoutRowType.EmptyRow)
+                        if (((LayoutRowInfo)this.LayoutRow).rowType == LayoutRowType.EmptyRow)
                             return false;
                     }
                     return true;

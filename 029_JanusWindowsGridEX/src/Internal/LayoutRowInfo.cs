@@ -90,25 +90,25 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        public JNSCY GetColumnHeader(GridEXColumn column)
+        public LayoutItem GetColumnHeader(GridEXColumn column)
         {
-            foreach (JNSCY item in items)
+            foreach (LayoutItem item in items)
             {
-                if (item.bbe == LayoutItemType.ColumnHeader && item.bau == column)
+                if (item.ItemType == LayoutItemType.ColumnHeader && item.Column == column)
                     return item;
             }
             return null;
         }
 
-        public JNSCY GetHeaderOrTotalItem(GridEXColumn column)
+        public LayoutItem GetHeaderOrTotalItem(GridEXColumn column)
         {
-            foreach (JNSCY item in items)
+            foreach (LayoutItem item in items)
             {
-                if (item.bau != column)
+                if (item.Column != column)
                     continue;
-                if (item.bbe == LayoutItemType.ColumnHeader ||
-                    item.bbe == LayoutItemType.FilterRowCell || item.bbe == LayoutItemType.GroupTotalCell ||
-                    item.bbe == LayoutItemType.TotalRowCell)
+                if (item.ItemType == LayoutItemType.ColumnHeader ||
+                    item.ItemType == LayoutItemType.FilterRowCell || item.ItemType == LayoutItemType.GroupTotalCell ||
+                    item.ItemType == LayoutItemType.TotalRowCell)
                     return item;
             }
             return null;
@@ -120,9 +120,9 @@ namespace Janus.Windows.GridEX.Internal
                 return cachedBounds;
 
             int left = -1, right = -1, top = -1, bottom = -1;
-            foreach (JNSCY item in items)
+            foreach (LayoutItem item in items)
             {
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.GroupByBoxInfo:
                         break;
@@ -135,14 +135,14 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.EmptyCell:
                     case LayoutItemType.FilterRowCell:
 
-                        if (top > item.bav.Top || top == -1)
-                            top = item.bav.Top;
-                        if (left > item.bav.Left || left == -1)
-                            left = item.bav.Left;
-                        if (right < item.bav.Right)
-                            right = item.bav.Right;
-                        if (bottom < item.bav.Bottom || bottom == -1)
-                            bottom = item.bav.Bottom;
+                        if (top > item.Bounds.Top || top == -1)
+                            top = item.Bounds.Top;
+                        if (left > item.Bounds.Left || left == -1)
+                            left = item.Bounds.Left;
+                        if (right < item.Bounds.Right)
+                            right = item.Bounds.Right;
+                        if (bottom < item.Bounds.Bottom || bottom == -1)
+                            bottom = item.Bounds.Bottom;
                         break;
                     case LayoutItemType.GroupByBoxHeader:
                         break;
@@ -169,9 +169,9 @@ namespace Janus.Windows.GridEX.Internal
         internal Rectangle GetBounds()
         {
             int left = -1, right = -1, top = -1, bottom = -1;
-            foreach (JNSCY item in items)
+            foreach (LayoutItem item in items)
             {
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.GroupByBoxInfo:
                         break;
@@ -188,14 +188,14 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.FilterRowCell:
                     case LayoutItemType.TableHeader:
 
-                        if (top > item.bav.Top || top == -1)
-                            top = item.bav.Top;
-                        if (left > item.bav.Left || left == -1)
-                            left = item.bav.Left;
-                        if (right < item.bav.Right)
-                            right = item.bav.Right;
-                        if (bottom < item.bav.Bottom || bottom == -1)
-                            bottom = item.bav.Bottom;
+                        if (top > item.Bounds.Top || top == -1)
+                            top = item.Bounds.Top;
+                        if (left > item.Bounds.Left || left == -1)
+                            left = item.Bounds.Left;
+                        if (right < item.Bounds.Right)
+                            right = item.Bounds.Right;
+                        if (bottom < item.Bounds.Bottom || bottom == -1)
+                            bottom = item.Bounds.Bottom;
                         break;
                     case LayoutItemType.GroupByBoxHeader:
                         break;
@@ -226,24 +226,24 @@ namespace Janus.Windows.GridEX.Internal
         internal int GetRightEdge(int columnPosition)
         {
             int rP = -1;
-            foreach (JNSCY item in items)
+            foreach (LayoutItem item in items)
             {
-                switch (item.bbe)
+                switch (item.ItemType)
                 {
                     case LayoutItemType.ColumnHeader:
                     case LayoutItemType.Cell:
-                        if (item.bau.bcs < columnPosition)
+                        if (item.Column.bcs < columnPosition)
                         {
-                            if (rP < item.bav.Right)
-                                rP = item.bav.Right;
+                            if (rP < item.Bounds.Right)
+                                rP = item.Bounds.Right;
                         }
                         break;
                     case LayoutItemType.RowHeader:
                     case LayoutItemType.ExpandBox:
                     case LayoutItemType.GroupIndent:
                     case LayoutItemType.Connector:
-                        if (rP < item.bav.Right)
-                            rP = item.bav.Right;
+                        if (rP < item.Bounds.Right)
+                            rP = item.Bounds.Right;
                         break;
                     case LayoutItemType.TotalRowCell:
                         break;
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX.Internal
             table = null;
             if (this.items != null)
             {
-                foreach (JNSCY item in this.items)
+                foreach (LayoutItem item in this.items)
                 {
                     item.cnf();
                 }

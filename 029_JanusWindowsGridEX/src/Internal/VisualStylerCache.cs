@@ -215,23 +215,23 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        internal JNSAJ VisualStyler(JNSCY item)
+        internal JNSAJ VisualStyler(LayoutItem item)
         {
-            switch (item.bbe)
+            switch (item.ItemType)
             {
                 case LayoutItemType.Cell:
                 case LayoutItemType.CardCell:
-                    if (item.bau != null)
+                    if (item.Column != null)
                     {
-                        if (item.bau.ColumnType == ColumnType.CheckBox)
+                        if (item.Column.ColumnType == ColumnType.CheckBox)
                         {
                             return this.CheckBox();
                         }
-                        if (item.bau.ColumnType == ColumnType.BoundImage)
+                        if (item.Column.ColumnType == ColumnType.BoundImage)
                         {
                             return this.BoundImage();
                         }
-                        if (item.bau.MultipleValues)
+                        if (item.Column.MultipleValues)
                         {
                             return this.Multiline();
                         }
@@ -257,16 +257,16 @@ namespace Janus.Windows.GridEX.Internal
                 case LayoutItemType.GroupByBoxTableHeader:
                     return this.GroupByBoxHeader();
                 case LayoutItemType.FilterRowCell:
-                    if (item.bau != null)
+                    if (item.Column != null)
                     {
-                        if (item.bau.ColumnType == ColumnType.CheckBox)
+                        if (item.Column.ColumnType == ColumnType.CheckBox)
                         {
-                            if ((item.bau.EditType == EditType.CheckBox && item.bau.FilterEditType == FilterEditType.SameAsEditType || item.bau.FilterEditType == FilterEditType.CheckBox) && !JNSCK.cmh(item.a()))
+                            if ((item.Column.EditType == EditType.CheckBox && item.Column.FilterEditType == FilterEditType.SameAsEditType || item.Column.FilterEditType == FilterEditType.CheckBox) && !JNSCK.cmh(item.a()))
                             {
                                 return this.CheckBox();
                             }
                         }
-                        else if (item.bau.MultipleValues)
+                        else if (item.Column.MultipleValues)
                         {
                             return this.Multiline();
                         }
@@ -278,7 +278,7 @@ namespace Janus.Windows.GridEX.Internal
                 case LayoutItemType.CardHeader:
                     return this.Cell();
                 case LayoutItemType.EmptyCell:
-                    if (item.bat.GridEXRow != null && item.bat.GridEXRow.RowType == RowType.GroupFooter)
+                    if (item.LayoutRow.GridEXRow != null && item.LayoutRow.GridEXRow.RowType == RowType.GroupFooter)
                     {
                         return this.GroupRow();
                     }
@@ -301,9 +301,9 @@ namespace Janus.Windows.GridEX.Internal
                 case LayoutItemType.RowHeader:
                     return this.RowHeader();
                 case LayoutItemType.ColumnHeader:
-                    if (item.bau != null)
+                    if (item.Column != null)
                     {
-                        if (item.bau.ActAsSelector && item.bau.UseHeaderSelector)
+                        if (item.Column.ActAsSelector && item.Column.UseHeaderSelector)
                         {
                             return this.CheckBoxHeader();
                         }
@@ -366,7 +366,7 @@ namespace Janus.Windows.GridEX.Internal
             return this.stylers[3];
         }
 
-        private JNSAJ GroupExpandBox(JNSCY item)
+        private JNSAJ GroupExpandBox(LayoutItem item)
         {
             JNSAS styler = (JNSAS)this.stylers[4];
             if (styler == null)

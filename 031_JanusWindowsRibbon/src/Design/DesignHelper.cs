@@ -54,15 +54,15 @@ namespace Janus.Windows.Ribbon.Design
         }        
         public static void RemoveFromOwner(CommandBase command)
         {
-            if (command.GetCommandsOwner() != null)
+            if (command.ParentCommand != null)
             {
-                command.GetCommandsOwner().RemoveCore(command);
+                command.ParentCommand.RemoveCore(command);
             }
         }
 
         public static System.ComponentModel.Component GetOwner(CommandBase command)
         {
-            return command.GetCommandsOwner() as System.ComponentModel.Component;
+            return command.ParentCommand as System.ComponentModel.Component;
         }
 
         public static CommandBase GetCommandAt(object glyphOwner, Point point)
@@ -372,7 +372,7 @@ namespace Janus.Windows.Ribbon.Design
             ItemsBox itemsBox = ctl as ItemsBox;
             if (itemsBox != null)
             {
-                RibbonColorScheme colorScheme = itemsBox.ColorScheme;
+                JNSDF colorScheme = itemsBox.ColorScheme;
                 RibbonPainter.DrawRectangleFromColorScheme(graphics, bounds, colorScheme, true);
             }
         }
@@ -386,8 +386,8 @@ namespace Janus.Windows.Ribbon.Design
 
         public static void InsertCommandInOwner(CommandBase command, int index, CommandBase commandToInsert)
         {
-            if (command.GetCommandsOwner() != null)
-                command.GetCommandsOwner().InsertCommand(index, commandToInsert);
+            if (command.ParentCommand != null)
+                command.ParentCommand.InsertCommand(index, commandToInsert);
         }
 
         public static int GetSmallItemHeight(RibbonContextMenu cm)

@@ -327,7 +327,7 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array.Length; i++)
 			{
 				ScheduleField scheduleField = array[i];
-				scheduleField.ya = null;
+				scheduleField.collection = null;
 			}
 			scheduleFieldCollection.AddRange(fields);
 			((System.ComponentModel.ISupportInitialize)scheduleFieldCollection.Schedule).EndInit();
@@ -344,7 +344,7 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array2.Length; i++)
 			{
 				WorkingHourException workingHourException = array2[i];
-				workingHourException.xv = null;
+				workingHourException.collection = null;
 			}
 			workingHourExceptionCollection.AddRange(array);
 			return true;
@@ -360,7 +360,7 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array2.Length; i++)
 			{
 				ScheduleHourRange scheduleHourRange = array2[i];
-				scheduleHourRange.a(null);
+				scheduleHourRange.Owner = null;
 			}
 			scheduleHourRangeCollection.AddRange(array);
 			return true;
@@ -616,7 +616,7 @@ namespace Janus.Windows.Schedule.Design
     private void AddField()
 		{
 			ScheduleField scheduleField = new ScheduleField();
-			scheduleField.ya = (ScheduleFieldCollection)editedCollection;
+			scheduleField.collection = (ScheduleFieldCollection)editedCollection;
 			scheduleField.Key = this.GetUniqueKey(typeof(ScheduleField), "Nuevo campo", 1);
 			this.AddNewItem(scheduleField);
 		}
@@ -632,7 +632,7 @@ namespace Janus.Windows.Schedule.Design
     private void AddWorkingHourException()
 		{
 			WorkingHourException workingHourException = new WorkingHourException();
-			workingHourException.xv = (WorkingHourExceptionCollection)editedCollection;
+			workingHourException.collection = (WorkingHourExceptionCollection)editedCollection;
 			workingHourException.Key = this.GetUniqueKey(typeof(WorkingHourException), "NuevaExcepcionHorario", 1);
 			this.AddNewItem(workingHourException);
 		}

@@ -36,9 +36,9 @@ namespace Janus.Windows.Schedule.EditControls
         internal FilterConditionEditor()
         {
             InitializeComponent();
-            btnValue1Mode.a(new object[] { global::a.bck("ᒿᓊᓕᓞᓎ"), global::a.bck("ᒯᓒᓎᓕᓍ") });
-            btnNot.a(new object[] { global::a.bck(""), global::a.bck("ᒷᓘᓝ") });
-            btnValue2Mode.a(new object[] { global::a.bck("ᒿᓊᓕᓞᓎ"), global::a.bck("ᒯᓒᓎᓕᓍ") });
+            btnValue1Mode.Items = new object[] { global::a.bck("ᒿᓊᓕᓞᓎ"), global::a.bck("ᒯᓒᓎᓕᓍ") };
+            btnNot.Items = new object[] { global::a.bck(""), global::a.bck("ᒷᓘᓝ") };
+            btnValue2Mode.Items = new object[] { global::a.bck("ᒿᓊᓕᓞᓎ"), global::a.bck("ᒯᓒᓎᓕᓍ") };
             FillOperators();
             LoadCondition();
             // Double buffering with all painting in WM_PAINT avoids flicker when the borders and
@@ -341,18 +341,18 @@ namespace Janus.Windows.Schedule.EditControls
                 txtValue2.Text = "" + condition.Value2;
                 if (condition.Negation)
                 {
-                    btnNot.a(1);
+                    btnNot.SelectedIndex = 1;
                 }
                 else
                 {
-                    btnNot.a(0);
+                    btnNot.SelectedIndex = 0;
                 }
             }
             else
             {
                 try
                 {
-                    btnValue1Mode.a(0);
+                    btnValue1Mode.SelectedIndex = 0;
                     if (cboField.Items.Count > 0)
                     {
                         cboField.SelectedIndex = 0;
@@ -380,7 +380,7 @@ namespace Janus.Windows.Schedule.EditControls
                     txtValue1.Text = global::a.bck("");
                     txtValue2.Text = global::a.bck("");
                     cboOperator.SelectedIndex = -1;
-                    btnNot.a(0);
+                    btnNot.SelectedIndex = 0;
                 }
                 catch (System.Exception ex)
                 {
@@ -529,7 +529,7 @@ namespace Janus.Windows.Schedule.EditControls
                 else if (control is JNSB)
                 {
                     JNSB button = (JNSB)control;
-                    button.b(new System.EventHandler(LogicalOperatorButton_ValueChanged));
+                    button.SelectedIndexChanged -= new System.EventHandler(LogicalOperatorButton_ValueChanged);
                     this.Controls.Remove(button);
                 }
             }
@@ -635,44 +635,44 @@ namespace Janus.Windows.Schedule.EditControls
             txtValue2.Text = global::a.bck("");
             txtValue2.Visible = false;
             txtValue2.TextChanged += new System.EventHandler(ValueText_TextChanged);
-            btnValue1Mode.a().ButtonAppearance = Appearance.Flat;
+            btnValue1Mode.ScrollBarStyle.ButtonAppearance = Appearance.Flat;
             btnValue1Mode.Enabled = false;
             btnValue1Mode.Font = new System.Drawing.Font(global::a.bck("ᒽᓊᓑᓘᓖᓊ"), 6.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             btnValue1Mode.Location = new System.Drawing.Point(324, 2);
             btnValue1Mode.Name = global::a.bck("ᓖᓘᓙᓝᒿᓊᓕᓞᓎᒚ");
-            btnValue1Mode.a(-1);
-            btnValue1Mode.a((object)null);
+            btnValue1Mode.SelectedIndex = -1;
+            btnValue1Mode.SelectedItem = (object)null;
             btnValue1Mode.Size = new System.Drawing.Size(50, 20);
             btnValue1Mode.TabIndex = 25;
             btnValue1Mode.Text = global::a.bck("ᓖᓞᓕᓝᓒᒸᓙᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᒚ");
-            btnValue1Mode.a(false);
-            btnValue1Mode.a((object[])null);
-            btnValue1Mode.a(new System.EventHandler(btnValue1Mode_ValueChanged));
-            btnValue2Mode.a().ButtonAppearance = Appearance.Flat;
+            btnValue1Mode.Pressed = false;
+            btnValue1Mode.Items = (object[])null;
+            btnValue1Mode.SelectedIndexChanged += new System.EventHandler(btnValue1Mode_ValueChanged);
+            btnValue2Mode.ScrollBarStyle.ButtonAppearance = Appearance.Flat;
             btnValue2Mode.Enabled = false;
             btnValue2Mode.Font = new System.Drawing.Font(global::a.bck("ᒽᓊᓑᓘᓖᓊ"), 6.75f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
             btnValue2Mode.Location = new System.Drawing.Point(520, 2);
             btnValue2Mode.Name = global::a.bck("ᓖᓘᓙᓝᒿᓊᓕᓞᓎᒛ");
-            btnValue2Mode.a(-1);
-            btnValue2Mode.a((object)null);
+            btnValue2Mode.SelectedIndex = -1;
+            btnValue2Mode.SelectedItem = (object)null;
             btnValue2Mode.Size = new System.Drawing.Size(50, 20);
             btnValue2Mode.TabIndex = 26;
             btnValue2Mode.Text = global::a.bck("ᓖᓞᓕᓝᓒᒸᓙᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᒚ");
-            btnValue2Mode.a(false);
-            btnValue2Mode.a((object[])null);
+            btnValue2Mode.Pressed = false;
+            btnValue2Mode.Items = (object[])null;
             btnValue2Mode.Visible = false;
-            btnValue2Mode.a(new System.EventHandler(btnValue2Mode_ValueChanged));
-            btnNot.a().ButtonAppearance = Appearance.Flat;
+            btnValue2Mode.SelectedIndexChanged += new System.EventHandler(btnValue2Mode_ValueChanged);
+            btnNot.ScrollBarStyle.ButtonAppearance = Appearance.Flat;
             btnNot.Location = new System.Drawing.Point(4, 2);
             btnNot.Name = global::a.bck("ᓖᓘᓙᓝᒷᓘᓝ");
-            btnNot.a(-1);
-            btnNot.a((object)null);
+            btnNot.SelectedIndex = -1;
+            btnNot.SelectedItem = (object)null;
             btnNot.Size = new System.Drawing.Size(34, 20);
             btnNot.TabIndex = 27;
             btnNot.Text = global::a.bck("ᓖᓞᓕᓝᓒᒸᓙᓝᓒᓘᓗᒫᓞᓝᓝᓘᓗᒚ");
-            btnNot.a(false);
-            btnNot.a((object[])null);
-            btnNot.a(new System.EventHandler(btnNot_ValueChanged));
+            btnNot.Pressed = false;
+            btnNot.Items = (object[])null;
+            btnNot.SelectedIndexChanged += new System.EventHandler(btnNot_ValueChanged);
             this.BackColor = System.Drawing.SystemColors.Window;
             this.Controls.AddRange(new System.Windows.Forms.Control[] { btnNot, btnValue2Mode, btnValue1Mode, lblAnd, cboOperator, cboField, lblField, txtValue1, cboFieldValue1, txtValue2, cboFieldValue2 });
             this.Font = new System.Drawing.Font(global::a.bck("ᒽᓊᓑᓘᓖᓊ"), 8.25f, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
@@ -701,8 +701,8 @@ namespace Janus.Windows.Schedule.EditControls
             }
             lblAnd.Visible = isRange;
             btnValue2Mode.Visible = isRange;
-            txtValue2.Visible = isRange && btnValue2Mode.c() == 0;
-            cboFieldValue2.Visible = isRange && btnValue2Mode.c() == 1;
+            txtValue2.Visible = isRange && btnValue2Mode.SelectedIndex == 0;
+            cboFieldValue2.Visible = isRange && btnValue2Mode.SelectedIndex == 1;
             ArrangeControls();
             NotifyFilterChanged();
         }
@@ -913,8 +913,8 @@ namespace Janus.Windows.Schedule.EditControls
                     lblField.Visible = showConditionRow;
                     cboField.Visible = showConditionRow;
                     cboOperator.Visible = showConditionRow;
-                    txtValue1.Visible = showConditionRow && btnValue1Mode.c() == 0;
-                    cboFieldValue1.Visible = showConditionRow && btnValue1Mode.c() == 1;
+                    txtValue1.Visible = showConditionRow && btnValue1Mode.SelectedIndex == 0;
+                    cboFieldValue1.Visible = showConditionRow && btnValue1Mode.SelectedIndex == 1;
                     btnValue1Mode.Visible = showConditionRow;
                     ConditionOperator conditionOperator = ConditionOperator.Equal;
                     if (cboOperator.SelectedValue != null)
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.Schedule.EditControls
             {
                 JNSB button = (JNSB)sender;
                 ScheduleFilterCondition child = (ScheduleFilterCondition)button.Tag;
-                child.LogicalOperator = (LogicalOperator)button.d();
+                child.LogicalOperator = (LogicalOperator)button.SelectedItem;
                 NotifyFilterChanged();
             }
         }
@@ -1116,15 +1116,15 @@ namespace Janus.Windows.Schedule.EditControls
         private JNSB CreateLogicalOperatorButton(ScheduleFilterCondition child)
         {
             JNSB button = new JNSB();
-            button.a(true);
-            button.a(new object[] { LogicalOperator.And, LogicalOperator.Or, LogicalOperator.Xor });
-            button.a((object)child.LogicalOperator);
+            button.Pressed = true;
+            button.Items = new object[] { LogicalOperator.And, LogicalOperator.Or, LogicalOperator.Xor };
+            button.SelectedItem = (object)child.LogicalOperator;
             button.Tag = child;
-            button.a().ButtonAppearance = Appearance.Flat;
+            button.ScrollBarStyle.ButtonAppearance = Appearance.Flat;
             button.Font = btnValue1Mode.Font;
             button.Size = new System.Drawing.Size(36, 20);
             button.GotFocus += new System.EventHandler(Control_GotFocus);
-            button.a(new System.EventHandler(LogicalOperatorButton_ValueChanged));
+            button.SelectedIndexChanged += new System.EventHandler(LogicalOperatorButton_ValueChanged);
             return button;
         }
 
@@ -1134,8 +1134,8 @@ namespace Janus.Windows.Schedule.EditControls
         /// </summary>
         private void btnValue1Mode_ValueChanged(System.Object sender, System.EventArgs e)
         {
-            txtValue1.Visible = btnValue1Mode.c() == 0;
-            cboFieldValue1.Visible = btnValue1Mode.c() == 1;
+            txtValue1.Visible = btnValue1Mode.SelectedIndex == 0;
+            cboFieldValue1.Visible = btnValue1Mode.SelectedIndex == 1;
             if (!cboFieldValue1.Visible)
             {
                 cboFieldValue1.SelectedIndex = -1;
@@ -1150,7 +1150,7 @@ namespace Janus.Windows.Schedule.EditControls
         {
             if (condition != null)
             {
-                condition.Negation = btnNot.c() == 1;
+                condition.Negation = btnNot.SelectedIndex == 1;
                 NotifyFilterChanged();
             }
         }
@@ -1160,8 +1160,8 @@ namespace Janus.Windows.Schedule.EditControls
         /// </summary>
         private void btnValue2Mode_ValueChanged(System.Object sender, System.EventArgs e)
         {
-            txtValue2.Visible = btnValue2Mode.c() == 0;
-            cboFieldValue2.Visible = btnValue2Mode.c() == 1;
+            txtValue2.Visible = btnValue2Mode.SelectedIndex == 0;
+            cboFieldValue2.Visible = btnValue2Mode.SelectedIndex == 1;
             if (!cboFieldValue2.Visible)
             {
                 cboFieldValue2.SelectedIndex = -1;

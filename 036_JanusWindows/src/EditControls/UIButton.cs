@@ -147,7 +147,7 @@ namespace Janus.Windows.EditControls
             base.Dispose(disposing);
         }
 
-        internal UIBarsLicenseProvider.bq GetLicenseInfo()
+        internal UIBarsLicenseProvider.BarsLicense GetLicenseInfo()
         {
             if (license != null)
                 return license.a();

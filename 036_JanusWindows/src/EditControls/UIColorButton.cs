@@ -38,7 +38,7 @@ namespace Janus.Windows.EditControls
 		{
             if (System.Reflection.Assembly.GetCallingAssembly() != this.GetType().Assembly)
             {
-                LicenseVerifier.VerifyLicense();
+                ValidateLicense();
             }
 
             ButtonStyle = ButtonStyle.DropDown;
@@ -120,7 +120,7 @@ namespace Janus.Windows.EditControls
 				if (hasImage != value)
 				{
 					hasImage = value;
-					this.LayoutButton();
+					this.InvalidateLayout();
 				}
 			}
 		}
@@ -138,7 +138,7 @@ namespace Janus.Windows.EditControls
 				if (emptyColorText != value)
 				{
 					emptyColorText = value;
-					this.LayoutButton();	
+					this.InvalidateLayout();	
 				}
 			}
 		}
@@ -159,7 +159,7 @@ namespace Janus.Windows.EditControls
 					selectedColor = value;
 					this.OnSelectedColorChanged(EventArgs.Empty);
 					colorPicker.SelectedColor = value;
-					this.LayoutButton();		
+					this.InvalidateLayout();		
 				}
 			}
 		}
@@ -241,7 +241,7 @@ namespace Janus.Windows.EditControls
 
             JNSCB.PaintContextMenu(this.VisualStyle, this.ResolveIInheritableUIColors());
 
-            this.LayoutButton();
+            this.InvalidateLayout();
         }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Janus.Windows.EditControls
                 if (useColorName != value)
                 {
                     useColorName = value;
-                    this.LayoutButton();
+                    this.InvalidateLayout();
                 }
             }
         }
@@ -278,7 +278,7 @@ namespace Janus.Windows.EditControls
                 if (imageReplaceableColor != value)
                 {
                     imageReplaceableColor = value;
-                    this.LayoutButton();
+                    this.InvalidateLayout();
                 }
             }
         }
@@ -365,7 +365,7 @@ namespace Janus.Windows.EditControls
         /// <param name="style"></param>
         protected override void DrawImage(Graphics g, Janus.Windows.UI.UIFormatStyle style)
         {
-            if (this.imageRec != Rectangle.Empty)
+            if (this.imageBounds != Rectangle.Empty)
             {
                 Image image = this.GetImage(this.IsHot, this.IsPressed);
                 int index = this.GetImageIndex(this.IsHot, this.IsPressed);
@@ -382,7 +382,7 @@ namespace Janus.Windows.EditControls
                         imgAttrs.SetRemapTable(new ColorMap[] { cMap }, ColorAdjustType.Bitmap);
                     }
                     JNSCB.DrawImage(g, this.Icon, image, index, this.ImageList,
-                       this.imageRec, this.Enabled, false, false, style.BackColor,
+                       this.imageBounds, this.Enabled, false, false, style.BackColor,
                        this.VisualStyle, this.UseThemes, imgAttrs);
                     if (imgAttrs != null)
                     {
@@ -394,9 +394,9 @@ namespace Janus.Windows.EditControls
                 {
                     using (Brush brush = new System.Drawing.SolidBrush(this.selectedColor))
                     {
-                        g.FillRectangle(brush, imageRec);
+                        g.FillRectangle(brush, imageBounds);
                     }
-                    JNSCB.DrawRectangle(g, System.Drawing.Pens.Black, imageRec);
+                    JNSCB.DrawRectangle(g, System.Drawing.Pens.Black, imageBounds);
                 }
             }
         }

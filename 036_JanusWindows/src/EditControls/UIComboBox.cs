@@ -141,7 +141,7 @@ namespace Janus.Windows.EditControls
 		{
 			components = new Container();
         }
-        internal UIBarsLicenseProvider.UILicenseInfo UILicense
+        internal UIBarsLicenseProvider.BarsLicense UILicense
         {
             get
             {
@@ -573,7 +573,7 @@ namespace Janus.Windows.EditControls
 		/// </summary>
 		internal void refreshItems()
 		{
-            this.Items.clear();
+            this.Items.Clear();
 			if (this.DataManager == null)
 			{
 				if (this.SelectedItem != null && !this.Items.Contains(this.SelectedItem.Value))
@@ -599,7 +599,7 @@ namespace Janus.Windows.EditControls
 							continue;
 					}
 					UIComboBoxItem item = new UIComboBoxItem(this.DataManager.List[i]);
-                    this.baseItems.InnerAdd(item);
+                    this.baseItems.internalAdd(item);
 				}
 				// Sorted list order is different.
 				if (this.sorted)
@@ -702,7 +702,7 @@ namespace Janus.Windows.EditControls
 					if (this.sorted)
 						this.CurrencyManager.Position = prevSelectedItem.position;
 					else
-						this.CurrencyManager.Position = prevSelectedItem.Index;
+						this.CurrencyManager.Position = prevSelectedItem.index;
 				}
 				else if (this.CurrencyManager.Count > 0)
 					this.CurrencyManager.Position = 0;
@@ -793,7 +793,7 @@ namespace Janus.Windows.EditControls
                         UIComboBoxItem item = GetItem(e.NewIndex);
 						if (item != null)
 						{
-                            this.baseItems.InnerRemove(item);
+                            this.baseItems.internalRemove(item);
 							item.DataRow = null;
 						}
 					}
@@ -807,7 +807,7 @@ namespace Janus.Windows.EditControls
                         UIComboBoxItem itemToMove = GetItem(e.OldIndex);
                         if (itemToMove != null)
                         {
-                            this.Items.MoveItem(itemToMove,e.NewIndex);
+                            this.Items.ChangeIndex(itemToMove,e.NewIndex);
                         }
                     }
 						
@@ -842,7 +842,7 @@ namespace Janus.Windows.EditControls
 					return;
 			}
 			UIComboBoxItem itemToAdd = new UIComboBoxItem(addingData);
-            this.Items.InsertAt(newIndex,itemToAdd);
+            this.Items.internalInsert(newIndex,itemToAdd);
 		}
 		private void datamanagerListChanged(object sender, ListChangedEventArgs e)
 		{
@@ -1001,8 +1001,8 @@ namespace Janus.Windows.EditControls
 				// The ListChanged unhook uses the same test as the hook in
 				// RegisterNewManagerEvents, so a handler added there is removed here.
 				if (this.SupportsBindingChangedNotification())
-					((IBindingList)this.DataManager.List).ListChanged -= new ListChangedEventHandler(this.datamanagerListChanged);
-				this.DataManager.ItemChanged -= new ItemChangedEventHandler(this.handleItemChanged);
+					((IBindingList)this.DataManager.List).ListChanged -= new System.ComponentModel.ListChangedEventHandler(this.datamanagerListChanged);
+				this.DataManager.ItemChanged -= new System.Windows.Forms.ItemChangedEventHandler(this.handleItemChanged);
 				this.DataManager.PositionChanged -= new EventHandler(this.handleCurrentItemChanged);
 			}
 		}
@@ -1013,8 +1013,8 @@ namespace Janus.Windows.EditControls
 				// save off the final list object so that even if we're sorted we still have a reference to what the original might be
 				this.finalBaseItems = DataManager.List;
 				if (this.SupportsBindingChangedNotification())
-					((IBindingList)this.DataManager.List).ListChanged += new ListChangedEventHandler(this.datamanagerListChanged);
-				this.DataManager.ItemChanged += new ItemChangedEventHandler(this.handleItemChanged);
+					((IBindingList)this.DataManager.List).ListChanged += new System.ComponentModel.ListChangedEventHandler(this.datamanagerListChanged);
+				this.DataManager.ItemChanged += new System.Windows.Forms.ItemChangedEventHandler(this.handleItemChanged);
 				this.DataManager.PositionChanged += new EventHandler(this.handleCurrentItemChanged);
 			}
 		}
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.EditControls
                             if (this.provider)
                                 base.Text = "";
                         }
-                        base.setImage(null);
+                        base.SetImage(null);
                         base.setImageIndex(-1);
                         base.setImageKey("");
                     }
@@ -1073,11 +1073,11 @@ namespace Janus.Windows.EditControls
                         this.ignoreTextChanged = false;
                         if (value.Image != null)
                         {
-                            base.setImage(value.Image);
+                            base.SetImage(value.Image);
                         }
                         else
                         {
-                            base.setImage(null);
+                            base.SetImage(null);
                             base.setImageIndex(value.ImageIndex);
                             base.setImageKey(value.ImageKey);
                         }
@@ -1230,7 +1230,7 @@ namespace Janus.Windows.EditControls
                 if (this.Text.Length > 0)
 				{
 					string currText = this.Text;
-					UIComboBoxItem itemFound = this.Items.FindStartingWith(currText);
+					UIComboBoxItem itemFound = this.Items.Navigate(currText);
 					if (itemFound != null)
 					{
 						base.Text = itemFound.Text;
@@ -1259,12 +1259,12 @@ namespace Janus.Windows.EditControls
         protected override void InternalProcessChar(char keyChar)
         {
             // Only letters and digits, and only in DropDownList edit style, start a search.
-            // FindNext receives the current item's place in the collection (-1 with no selection)
+            // Navigate receives the current item's place in the collection (-1 with no selection)
             // and the typed character. Any item it returns becomes the selection; no match leaves
             // the selection as it is.
             if (Char.IsLetterOrDigit(keyChar))
             {
-                if (this.EditStyle == EditStyle.DropDownList)
+                if (this.Style == EditStyle.DropDownList)
                 {
                     // Incremental search.
                     string searchKey = keyChar.ToString();
@@ -1272,7 +1272,7 @@ namespace Janus.Windows.EditControls
                     if (this.prevSelectedItem != null)
                         index = baseItems.IndexOf(this.prevSelectedItem);
 
-                    UIComboBoxItem item = baseItems.FindNext(index, searchKey);
+                    UIComboBoxItem item = baseItems.Navigate(index, searchKey);
 
                     if (item != null)
                     {
@@ -1404,7 +1404,7 @@ namespace Janus.Windows.EditControls
 						if (this.prevSelectedItem != null)
 						{
 							this.prevSelectedItem = null;
-							base.setImage(null);
+							base.SetImage(null);
 							OnSelectedItemChanged(EventArgs.Empty);
 							OnSelectedIndexChanged(EventArgs.Empty);
 						}
@@ -1619,14 +1619,14 @@ namespace Janus.Windows.EditControls
 					e.Handled = true;
 					break;
                 case Keys.Left:
-                    if (this.EditStyle == EditStyle.DropDownList)
+                    if (this.Style == EditStyle.DropDownList)
                     {
                         this.movedIndexUp(1);
                         e.Handled = true;
                     }
                     break;
                 case Keys.Right:
-                    if (this.EditStyle == EditStyle.DropDownList)
+                    if (this.Style == EditStyle.DropDownList)
                     {
                         movedIndexDown(1);
                         e.Handled = true;
@@ -1830,7 +1830,7 @@ namespace Janus.Windows.EditControls
 				{
 					base.Text = this.prevSelectedItem.Text;
 					if (this.prevSelectedItem.Image != null)
-						base.setImage(this.prevSelectedItem.Image);
+						base.SetImage(this.prevSelectedItem.Image);
 					else
 					{
 						base.setImageIndex(this.prevSelectedItem.ImageIndex);
@@ -1840,17 +1840,17 @@ namespace Janus.Windows.EditControls
 			}
 			else
 			{
-				if (this.editBox != null && this.selectTextOnDrop)
+				if (this.textBox != null && this.selectTextOnDrop)
 				{
 					this.Select(0, Text.Length);
-					JNSCB.FocusControl(this.editBox);
+					JNSCB.FocusControl(this.textBox);
 				}
 				if (this.UIComboBoxDrop.ChosenItem != null)
 				{
 					this.UIComboBoxDrop.ChosenItem.AttachTo(this.Items);
 				}
 				SelectedItem = this.UIComboBoxDrop.ChosenItem;
-				if (this.editBox != null)
+				if (this.textBox != null)
 				{
 					this.Select(0, Text.Length);
 				}

@@ -103,7 +103,7 @@ namespace Janus.Windows.EditControls
         #endregion
 
         // For licensing reasons -- DO NOT REMOVE
-        internal UIBarsLicenseProvider.LicensedFeatures GetLicensedFeatures()
+        internal UIBarsLicenseProvider.BarsLicense GetLicensedFeatures()
         {
             // Null when no validation stored a license, for example for an instance constructed
             // from within its own assembly.

@@ -23,7 +23,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </summary>
     [ToolboxItem(false), TypeConverter(typeof(UICommandConverter)), DefaultProperty("CommandType"), DesignTimeVisible(false)]
     [DesignerSerializer(typeof(UICommandSerializer), typeof(CodeDomSerializer)), DefaultEvent("Click")]
-    public class UICommand : Component, IDisposable, IUICommandOwner, IFormatStyleOwner, IJanusXmlLayoutsSupport
+    public class UICommand : Component, IDisposable, ICommandOwner, IFormatStyleOwner, IJanusXmlLayoutsSupport
     {
         #region Private Members
 
@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.CommandBars
         private DateTime _lastClickTime = DateTime.MinValue;
         private DateTime _lastClickTimeForCommand = DateTime.MinValue;
         internal bool isClickInvoked = false;
-        private IUICommandOwner _owner = null;
+        private ICommandOwner _owner = null;
 
         #endregion
 
@@ -3952,13 +3952,13 @@ namespace Janus.Windows.UI.CommandBars
             OnMouseLeave(e);
         }
 
-        internal IUICommandOwner ContainerCommand
+        internal ICommandOwner ContainerCommand
         {
             get { return _owner; }
             set { _owner = value; }
         }
         
-        void IUICommandOwner.OnInvalidateCommand()
+        void ICommandOwner.OnInvalidateCommand()
         {
             this.OnInvalidateCommand(EventArgs.Empty);
         }
@@ -3966,7 +3966,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Image lists come from the owning container. A command with no owner has none.
         /// </summary>
-        ImageList IUICommandOwner.GetImageList(bool smallIcons, UICommand cmd)
+        ImageList ICommandOwner.GetImageList(bool smallIcons, UICommand cmd)
         {
             if (_owner != null)
                 return _owner.GetImageList(smallIcons, this);
@@ -3974,32 +3974,32 @@ namespace Janus.Windows.UI.CommandBars
                 return null;
         }
 
-        UICommandManager IUICommandOwner.GetCommandManager()
+        UICommandManager ICommandOwner.GetCommandManager()
         {
             return this.CommandManager;
         }
 
-        void IUICommandOwner.OnCommandExpanded(CommandEventArgs e)
+        void ICommandOwner.OnCommandExpanded(CommandEventArgs e)
         {
             this.OnCommandExpanded(e);
         }
 
-        void IUICommandOwner.OnCommandCollapsed(CommandEventArgs e)
+        void ICommandOwner.OnCommandCollapsed(CommandEventArgs e)
         {
             this.OnCommandCollapsed(e);
         }
 
-        void IUICommandOwner.OnCommandAdded(CommandCollectionEventArgs e)
+        void ICommandOwner.OnCommandAdded(CommandCollectionEventArgs e)
         {
             this.OnCommandAdded(e);
         }
 
-        void IUICommandOwner.OnCommandRemoved(CommandCollectionEventArgs e)
+        void ICommandOwner.OnCommandRemoved(CommandCollectionEventArgs e)
         {
             this.OnCommandRemoved(e);
         }
         
-        void IUICommandOwner.OnCommandControlValueChanged(CommandEventArgs e)
+        void ICommandOwner.OnCommandControlValueChanged(CommandEventArgs e)
         {
             this.OnCommandControlValueChanged(e);
         }
@@ -4008,41 +4008,41 @@ namespace Janus.Windows.UI.CommandBars
         /// A child click moves the owner's LastClickTimeForCommand forward, so a parent counts as
         /// used when any child is used.
         /// </summary>
-        void IUICommandOwner.OnCommandClicked(CommandEventArgs e)
+        void ICommandOwner.OnCommandClicked(CommandEventArgs e)
         {
             this.LastClickTimeForCommand = e.Command.LastClickTimeForCommand;
             this.OnCommandClicked(e);
         }
 
-        void IUICommandOwner.OnCommandHover(CommandEventArgs e)
+        void ICommandOwner.OnCommandHover(CommandEventArgs e)
         {
             this.OnCommandHover(e);
         }
 
-        void IUICommandOwner.OnCommandMouseLeave(CommandEventArgs e)
+        void ICommandOwner.OnCommandMouseLeave(CommandEventArgs e)
         {
             this.OnCommandMouseLeave(e);
         }
 
-        void IUICommandOwner.OnCommandPopUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandPopUp(CommandEventArgs e)
         {
             this.OnCommandPopUp(e);
         }
 
-        void IUICommandOwner.OnCommandCloseUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandCloseUp(CommandEventArgs e)
         {
             this.OnCommandCloseUp(e);
         }
 
-        bool IUICommandOwner.IsInitializing
+        bool ICommandOwner.IsInitializing
         {
-            get { return this.CommandManager != null && ((IUICommandOwner)this.CommandManager).IsInitializing; }
+            get { return this.CommandManager != null && ((ICommandOwner)this.CommandManager).IsInitializing; }
         }
 
         /// <summary>
         /// Falls back to the manager's site when this command is not sited.
         /// </summary>
-        ISite IUICommandOwner.OwnerSite
+        ISite ICommandOwner.OwnerSite
         {
             get
             {

@@ -18,7 +18,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal UICommandCollection advancedCommandCollection = null;
         private bool addCommands = true;
         internal UICommandCollection instanceBackup = null;
-		internal JNSZ owner = null;
+		internal ICommandOwner owner = null;
 
 
         #region IJanusLayoutsSupport Members
@@ -59,7 +59,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             // ClearInternal sets the owner to null, so the owner is saved and put back around it.
-            JNSZ oldOwner = this.owner;
+            ICommandOwner oldOwner = this.owner;
             this.ClearInternal();
             this.owner = oldOwner;
 
@@ -168,13 +168,13 @@ namespace Janus.Windows.UI.CommandBars
 		/// mergedCollection marks a collection that holds merged or advanced commands. Such
 		/// collections always serialize by position.
 		/// </summary>
-		internal UICommandCollection(JNSZ owner, bool mergedCollection)
+		internal UICommandCollection(ICommandOwner owner, bool mergedCollection)
 		{
 			this.owner = owner;
 			PermanentCollection = mergedCollection;
 		}
 
-		internal UICommandCollection(JNSZ owner)
+		internal UICommandCollection(ICommandOwner owner)
 		{
 			this.owner = owner;
 		}
@@ -591,8 +591,8 @@ namespace Janus.Windows.UI.CommandBars
 				cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
 				cmd.SubCommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
 				cmd.SubCommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
-				cmd.CommandAdded -= new JNSX(this.OnChildCommandAdded);
-				cmd.CommandRemoved -= new JNSX(this.OnChildCommandRemoved);
+				cmd.CommandAdded -= new CommandCollectionEventHandler(this.OnChildCommandAdded);
+				cmd.CommandRemoved -= new CommandCollectionEventHandler(this.OnChildCommandRemoved);
 				cmd.SubCommandPopup -= new CommandEventHandler(this.OnCommandPopup);
 				cmd.SubCommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
 				cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
@@ -1068,7 +1068,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				parent = this.owner as UICommand;
 			}
-			JNSW e = new JNSW(cmd, parent);
+			CommandCollectionEventArgs e = new CommandCollectionEventArgs(cmd, parent);
 			this.owner.OnCommandAdded(e);
 
 			// In the designer, a command that is not in a container yet is added to the owner's
@@ -1275,8 +1275,8 @@ namespace Janus.Windows.UI.CommandBars
 				cmd.SubCommandCollapsed += new CommandEventHandler(this.OnChildCommandCollapsed);
 			}
 
-			cmd.CommandAdded += new JNSX(this.OnChildCommandAdded);
-			cmd.CommandRemoved +=new JNSX(this.OnChildCommandRemoved);
+			cmd.CommandAdded += new CommandCollectionEventHandler(this.OnChildCommandAdded);
+			cmd.CommandRemoved +=new CommandCollectionEventHandler(this.OnChildCommandRemoved);
 		}
 
 		private void UnsubscribeCommandEvents(UICommand cmd)
@@ -1297,8 +1297,8 @@ namespace Janus.Windows.UI.CommandBars
 			cmd.InvalidateCommand -= new EventHandler(this.OnInvalidateCommand);
 			cmd.SubCommandExpanded -= new CommandEventHandler(this.OnChildCommandExpanded);
 			cmd.SubCommandCollapsed -= new CommandEventHandler(this.OnChildCommandCollapsed);
-			cmd.CommandAdded -= new JNSX(this.OnChildCommandAdded);
-			cmd.CommandRemoved -= new JNSX(this.OnChildCommandRemoved);
+			cmd.CommandAdded -= new CommandCollectionEventHandler(this.OnChildCommandAdded);
+			cmd.CommandRemoved -= new CommandCollectionEventHandler(this.OnChildCommandRemoved);
 			cmd.SubCommandPopup -= new CommandEventHandler(this.OnCommandPopup);
 			cmd.SubCommandCloseUp -= new CommandEventHandler(this.OnCommandCloseUp);
 
@@ -1332,7 +1332,7 @@ namespace Janus.Windows.UI.CommandBars
 			{
 				parent = this.owner as UICommand;
 			}
-			JNSW e = new JNSW(cmd, parent);
+			CommandCollectionEventArgs e = new CommandCollectionEventArgs(cmd, parent);
 			this.owner.OnCommandRemoved(e);
 
 			if (cmd.Container != null)
@@ -1458,7 +1458,7 @@ namespace Janus.Windows.UI.CommandBars
 			this.owner.OnCommandControlValueChanged(e);
 		}
 
-		private void OnChildCommandAdded(object sender, JNSW e)
+		private void OnChildCommandAdded(object sender, CommandCollectionEventArgs e)
 		{
 			if (this.owner != null)
 			{
@@ -1466,7 +1466,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
-		private void OnChildCommandRemoved(object sender, JNSW e)
+		private void OnChildCommandRemoved(object sender, CommandCollectionEventArgs e)
 		{
 			if (this.owner != null)
 			{

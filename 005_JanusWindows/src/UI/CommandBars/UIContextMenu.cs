@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </remarks>
     [DefaultProperty("VisualStyle"), DefaultEvent("CommandClick"), ToolboxItem(false)]
     [TypeConverter(typeof (ContextMenuConverter)), Editor(typeof (ContextMenuEditor), typeof (UITypeEditor))]
-    public class UIContextMenu : Component, JNSZ, IFormatStyleOwner, JNSAD, ISupportInitialize, IJanusXmlLayoutsSupport
+    public class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSAD, ISupportInitialize, IJanusXmlLayoutsSupport
     {
         #region Private Events
 
@@ -512,9 +512,9 @@ namespace Janus.Windows.UI.CommandBars
         }
         #endregion
 
-        #region JNSZ Members
+        #region ICommandOwner Members
 
-        ImageList JNSZ.GetImageList(bool smallIcons, UICommand cmd)
+        ImageList ICommandOwner.GetImageList(bool smallIcons, UICommand cmd)
         {
             if (smallIcons)
                 return GetImageList(View.SmallIcons, cmd);
@@ -522,74 +522,74 @@ namespace Janus.Windows.UI.CommandBars
                 return GetImageList(View.LargeIcons, cmd);
         }
 
-        ISite JNSZ.OwnerSite
+        ISite ICommandOwner.OwnerSite
         {
             // Falls back to the manager's site only when this component has no site of its own.
             get { return (Site ?? (CommandManager == null ? Site : CommandManager.Site)); }
         }
 
-        void JNSZ.OnInvalidateCommand()
+        void ICommandOwner.OnInvalidateCommand()
         {
             RefreshMenus();
         }
 
-        void JNSZ.OnCommandPopUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandPopUp(CommandEventArgs e)
         {
             if (!e.Command.IsCommonCommand)
                 OnCommandPopup(e);
         }
 
-        void JNSZ.OnCommandCloseUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandCloseUp(CommandEventArgs e)
         {
             if (!e.Command.IsCommonCommand)
                 OnCommandCloseUp(e);
         }
 
-        UICommandManager JNSZ.GetCommandManager()
+        UICommandManager ICommandOwner.GetCommandManager()
         {
             return (this.CommandManager);
         }
 
-        void JNSZ.OnCommandCollapsed(CommandEventArgs e)
+        void ICommandOwner.OnCommandCollapsed(CommandEventArgs e)
         {
             if (this.ParentMenu != null)
                 this.ParentMenu.HandleCommandCollapsed(e.Command);
         }
 
-        void JNSZ.OnCommandExpanded(CommandEventArgs e)
+        void ICommandOwner.OnCommandExpanded(CommandEventArgs e)
         {
             this.ShowInternal(sourceControl, Cursor.Position, 0);
         }
 
-        void JNSZ.OnCommandAdded(JNSW e)
+        void ICommandOwner.OnCommandAdded(CommandCollectionEventArgs e)
         {
             RefreshMenus();
         }
 
-        void JNSZ.OnCommandRemoved(JNSW e)
+        void ICommandOwner.OnCommandRemoved(CommandCollectionEventArgs e)
         {
             RefreshMenus();
         }
 
-        void JNSZ.OnCommandHover(CommandEventArgs e)
+        void ICommandOwner.OnCommandHover(CommandEventArgs e)
         {
             if (!e.Command.IsCommonCommand)
                 OnCommandMouseHover(e);
         }
 
-        void JNSZ.OnCommandMouseLeave(CommandEventArgs e)
+        void ICommandOwner.OnCommandMouseLeave(CommandEventArgs e)
         {
             if (!e.Command.IsCommonCommand)
                 OnCommandMouseLeave(e);
         }
 
-        void JNSZ.OnCommandControlValueChanged(CommandEventArgs e)
+        void ICommandOwner.OnCommandControlValueChanged(CommandEventArgs e)
         {
             if (!e.Command.IsCommonCommand)
                 OnCommandControlValueChanged(e);
         }
 
-        void JNSZ.OnCommandClicked(CommandEventArgs e)
+        void ICommandOwner.OnCommandClicked(CommandEventArgs e)
         {
             // Clicks are raised only when they come from a shortcut, from an open popup, or from a
             // command that handles its own click. Other clicks are dropped.
@@ -610,7 +610,7 @@ namespace Janus.Windows.UI.CommandBars
             
         }
 
-        bool JNSZ.IsInitializing
+        bool ICommandOwner.IsInitializing
         {
             get { return IsInitializing; }
         }

@@ -13,7 +13,7 @@ namespace Janus.Windows.UI.CommandBars
     public class UIPopupSettings : IFormatStyleOwner, IJanusXmlLayoutsSupport
     {
         private bool empty = true;
-        internal JNSZ _settings;
+        internal ICommandOwner _settings;
         private InheritableBoolean sidebarVisible = InheritableBoolean.Default;
         private UIFormatStyle sidebarFormatStyle;
         private UIFormatStyle imageAreaFormatStyle;
@@ -92,11 +92,11 @@ namespace Janus.Windows.UI.CommandBars
         {
         }
 
-        internal UIPopupSettings(JNSZ owner)
+        internal UIPopupSettings(ICommandOwner owner)
             : this(owner, VisualStyle.Default, true)
         {
         }
-        internal UIPopupSettings(JNSZ owner, VisualStyle style, bool empty)
+        internal UIPopupSettings(ICommandOwner owner, VisualStyle style, bool empty)
         {
             this._settings = owner;
             this.empty = empty;

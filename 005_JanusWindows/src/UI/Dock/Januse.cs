@@ -211,8 +211,8 @@ namespace Janus.Windows.UI.Dock
 
 				case "MoreItems":
 					style = GetButtonFormatStyle(button);
-					renderer.a(graphics, button.g(), button.i(), Janush.a, style);
-					renderer.a(graphics, vp, button.i(), Janush.a);
+					renderer.a(graphics, button.g(), button.i(), ButtonState.Normal, style);
+					renderer.a(graphics, vp, button.i(), ButtonState.Normal);
 					return;
 
 				case "Grab":

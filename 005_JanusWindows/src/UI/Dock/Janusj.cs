@@ -299,21 +299,21 @@ namespace Janus.Windows.UI.Dock
 		{
 			Rectangle bounds = tab.k();
 			bounds.Offset(tabs.c().Location);
-			Janush state = Janush.a;
+			ButtonState state = ButtonState.Normal;
 			if (x() == tab.h())
 			{
 				if (tab.bcx)
 				{
-					state = Janush.d;
+					state = ButtonState.Pressed;
 				}
 				else
 				{
-					state = Janush.c;
+					state = ButtonState.Selected;
 				}
 			}
 			else if (tab.bcx)
 			{
-				state = Janush.b;
+				state = ButtonState.Hot;
 			}
 			UIFormatStyle style = tab.h().c(state);
 			renderer.b(graphics, tab.h(), style, state, bounds);

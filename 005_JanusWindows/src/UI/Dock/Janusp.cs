@@ -216,7 +216,7 @@ namespace Janus.Windows.UI.Dock
         /// Fills the document-tab shape from f with a vertical BackColor-to-BackColorGradient
         /// gradient, then outlines it in the PanelColors.Border colour with antialiasing.
         /// </summary>
-        public override void a(Graphics g, UIMdiTabGroup tabGroup, UIFormatStyle style, Janush state, Rectangle bounds, bool extend)
+        public override void a(Graphics g, UIMdiTabGroup tabGroup, UIFormatStyle style, ButtonState state, Rectangle bounds, bool extend)
         {
 			if (bounds.Width > 0)
 			{
@@ -248,9 +248,9 @@ namespace Janus.Windows.UI.Dock
 					bounds.Height++;
 					bounds.Inflate(-1, -1);
 					Brush brush;
-					// Only state Janush.a takes its brush from the base a(bounds, ...); every
+					// Only state ButtonState.Normal takes its brush from the base a(bounds, ...); every
 					// other state uses a brush built here with the one-pixel margin.
-					if (state == Janush.a)
+					if (state == ButtonState.Normal)
 					{
 						brush = this.a(bounds, backColor, backColorGradient, LinearGradientMode.Vertical);
 					}
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.Dock
         /// filled with BackColor over BackColorGradient and outlined with a pen made from
         /// panel.bf(). Every other case, including a null panel, draws only a separator.
         /// </summary>
-        public override void a(Graphics g, UIPanelBase panel, UIFormatStyle style, Janush state, Rectangle bounds)
+        public override void a(Graphics g, UIPanelBase panel, UIFormatStyle style, ButtonState state, Rectangle bounds)
         {
 			if (bounds.Width > 0)
 			{
@@ -334,7 +334,7 @@ namespace Janus.Windows.UI.Dock
 				{
 					if (panel != null)
 					{
-						if (state == Janush.c || state == Janush.d)
+						if (state == ButtonState.Selected || state == ButtonState.Pressed)
 						{
 							// Uses the same grow-then-restore as the document tab, so the path is
 							// built on (X-1, Y-1, W+2, H+1).
@@ -569,10 +569,10 @@ namespace Janus.Windows.UI.Dock
         /// fill. In other states ForeColor is used only when the panel contains focus and uses the
         /// active caption style; otherwise the caption style's text colour is used.
         /// </summary>
-        public override void a(Graphics g, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq button, Rectangle bounds, Janush state, Font font, UIFormatStyle style, Image image)
+        public override void a(Graphics g, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq button, Rectangle bounds, ButtonState state, Font font, UIFormatStyle style, Image image)
         {
-			bool flag = state == Janush.d;
-			bool flag2 = state == Janush.b;
+			bool flag = state == ButtonState.Pressed;
+			bool flag2 = state == ButtonState.Hot;
 			Color color;
 			if (flag2 || flag)
 			{
@@ -708,7 +708,7 @@ namespace Janus.Windows.UI.Dock
 		/// <summary>
 		/// The border uses DefaultPanelSettings.BorderPanelColor regardless of panel or state.
 		/// </summary>
-		public override void a(Graphics g, UIPanelBase panel, Rectangle bounds, Janush state)
+		public override void a(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state)
 		{
 			Color borderPanelColor = this.c().DefaultPanelSettings.BorderPanelColor;
 			Pen pen = new Pen(borderPanelColor);
@@ -719,7 +719,7 @@ namespace Janus.Windows.UI.Dock
 		/// <summary>
 		/// Ignores panel and state and draws only the plain vertical style gradient from b.
 		/// </summary>
-		public override void a(Graphics g, UIPanelBase panel, Rectangle bounds, Janush state, UIFormatStyle style)
+		public override void a(Graphics g, UIPanelBase panel, Rectangle bounds, ButtonState state, UIFormatStyle style)
 		{
 			this.b(g, bounds, style.BackColor, style.BackColorGradient);
 		}

@@ -31,11 +31,11 @@ namespace Janus.Windows.UI.Dock
 			}
 			base.a(graphics, captionStyle, panel, bounds, style);
 		}
-		public override void a(global::System.Drawing.Graphics graphics, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq button, global::System.Drawing.Rectangle bounds, Janush state, global::System.Drawing.Font font, UIFormatStyle formatStyle, global::System.Drawing.Image image)
+		public override void a(global::System.Drawing.Graphics graphics, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq button, global::System.Drawing.Rectangle bounds, ButtonState state, global::System.Drawing.Font font, UIFormatStyle formatStyle, global::System.Drawing.Image image)
 		{
 			UIFormatStyle style = new UIFormatStyle();
-			bool pressed = ((state & Janush.d) == Janush.d);
-			bool hot = ((state & Janush.b) == Janush.b);
+			bool pressed = ((state & ButtonState.Pressed) == ButtonState.Pressed);
+			bool hot = ((state & ButtonState.Hot) == ButtonState.Hot);
 			if (pressed)
 			{
 				style.ForeColor = this.b().a(PanelColors.PressedElementText);
@@ -54,15 +54,15 @@ namespace Janus.Windows.UI.Dock
 			style = formatStyle.a(style);
 			base.a(graphics, captionStyle, panel, button, bounds, state, font, style, image);
 		}
-		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, global::System.Drawing.Rectangle bounds, Janush state, UIFormatStyle formatStyle)
+		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, global::System.Drawing.Rectangle bounds, ButtonState state, UIFormatStyle formatStyle)
 		{
 			bool selected = false;
 			bool hot = false;
 			bool pressed = false;
 			UIFormatStyle style = new UIFormatStyle();
-			if ((state & Janush.c) != 0)
+			if ((state & ButtonState.Selected) != 0)
 			{
-				if ((state & Janush.b) != 0)
+				if ((state & ButtonState.Hot) != 0)
 				{
 					pressed = true;
 				}
@@ -73,13 +73,13 @@ namespace Janus.Windows.UI.Dock
 			}
 			else
 			{
-				if ((state & Janush.b) != 0)
+				if ((state & ButtonState.Hot) != 0)
 				{
 					hot = true;
 				}
 				else
 				{
-					if ((state & Janush.d) != 0)
+					if ((state & ButtonState.Pressed) != 0)
 					{
 						pressed = true;
 					}
@@ -123,13 +123,13 @@ namespace Janus.Windows.UI.Dock
 			graphics.FillRectangle(brush, bounds);
 			brush.Dispose();
 		}
-		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, global::System.Drawing.Rectangle bounds)
+		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, global::System.Drawing.Rectangle bounds)
 		{
 			if ((bounds.Width > 0 && bounds.Height > 0))
 			{
 				if (!((object)panel == null))
 				{
-					if (state == Janush.c || state == Janush.d)
+					if (state == ButtonState.Selected || state == ButtonState.Pressed)
 					{
 						bounds.Inflate(1, 1);
 						bounds.Height--;
@@ -175,7 +175,7 @@ namespace Janus.Windows.UI.Dock
 			}
 			pen.Dispose();
 		}
-		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, global::System.Drawing.Rectangle bounds, Janush state)
+		public override void a(global::System.Drawing.Graphics graphics, UIPanelBase panel, global::System.Drawing.Rectangle bounds, ButtonState state)
 		{
 			global::System.Drawing.Color borderColor = this.b().a(PanelColors.Border);
 			global::System.Drawing.Pen pen = new global::System.Drawing.Pen(borderColor);

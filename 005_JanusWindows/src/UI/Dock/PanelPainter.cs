@@ -122,19 +122,19 @@ namespace Janus.Windows.UI.Dock
         /// direction -1 and 1. Other kinds draw the given image in a square at the right end of
         /// bounds.
         /// </summary>
-        public virtual void DrawCaptionButton(System.Drawing.Graphics graphics, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq buttonKind, System.Drawing.Rectangle bounds, Janush state, System.Drawing.Font font, UIFormatStyle formatStyle, System.Drawing.Image image)
+        public virtual void DrawCaptionButton(System.Drawing.Graphics graphics, PanelCaptionStyle captionStyle, UIPanelBase panel, Janusq buttonKind, System.Drawing.Rectangle bounds, ButtonState state, System.Drawing.Font font, UIFormatStyle formatStyle, System.Drawing.Image image)
         {
             Janus.Windows.UI.Janusf.a(graphics, formatStyle, bounds, bounds);
 
             // Janusq.e and Janusq.f take the same path and differ only in the -1 or 1 passed. The
-            // last argument is true for every state except Janush.e.
+            // last argument is true for every state except ButtonState.Disabled.
             if (buttonKind == Janusq.e)
             {
                 System.Drawing.Pen leftPen = new System.Drawing.Pen(formatStyle.ForeColor);
                 // The glyph is drawn one pixel lower. Y is restored right after, so the caption
                 // text and hover border below still use the caller's bounds.
                 ++bounds.Y;
-                Janus.Windows.UI.Janusf.a(graphics, bounds.Height, bounds, -1, leftPen, state != Janush.e);
+                Janus.Windows.UI.Janusf.a(graphics, bounds.Height, bounds, -1, leftPen, state != ButtonState.Disabled);
                 --bounds.Y;
                 leftPen.Dispose();
             }
@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.Dock
             {
                 System.Drawing.Pen rightPen = new System.Drawing.Pen(formatStyle.ForeColor);
                 ++bounds.Y;
-                Janus.Windows.UI.Janusf.a(graphics, bounds.Height, bounds, 1, rightPen, state != Janush.e);
+                Janus.Windows.UI.Janusf.a(graphics, bounds.Height, bounds, 1, rightPen, state != ButtonState.Disabled);
                 --bounds.Y;
                 rightPen.Dispose();
             }
@@ -166,12 +166,12 @@ namespace Janus.Windows.UI.Dock
                 this.DrawCaptionText(graphics, captionStyle, panel, bounds, font, formatStyle, null);
             }
 
-            // States Janush.a and Janush.e get no outline. Every other state gets a
+            // States ButtonState.Normal and ButtonState.Disabled get no outline. Every other state gets a
             // HotElementBorder outline drawn on top of the glyph and text.
             switch (state)
             {
-                case Janush.a:
-                case Janush.e:
+                case ButtonState.Normal:
+                case ButtonState.Disabled:
                     {
                         break;
                     }
@@ -213,22 +213,22 @@ namespace Janus.Windows.UI.Dock
         /// The background is painted first so the image and text drawn by DrawTabContent land on
         /// top of it. Either step can be overridden on its own.
         /// </summary>
-        public virtual void DrawTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds)
+        public virtual void DrawTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds)
         {
             this.DrawTabBackground(graphics, panel, formatStyle, state, bounds);
             DrawTabContent(graphics, panel, formatStyle, state, bounds);
         }
 
         /// <summary>
-        /// States Janush.c and Janush.d get a raised look. The rectangle grows one pixel on each
+        /// States ButtonState.Selected and ButtonState.Pressed get a raised look. The rectangle grows one pixel on each
         /// side and one pixel taller, the left and top edges get a ControlLightLight highlight, and
         /// the right edge gets the MDI border colour. All other states are filled as given and get
         /// a short separator at the right edge.
         /// </summary>
-        public virtual void DrawMdiTabBackground(System.Drawing.Graphics graphics, UIMdiTabGroup tabGroup, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds, bool isActive)
+        public virtual void DrawMdiTabBackground(System.Drawing.Graphics graphics, UIMdiTabGroup tabGroup, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds, bool isActive)
         {
             System.Drawing.Color borderColor = this.panelManager.TabbedMdiSettings.BorderColor;
-            if (state == Janush.c || state == Janush.d)
+            if (state == ButtonState.Selected || state == ButtonState.Pressed)
             {
                 // For example, bounds (10,0,50,20) become (9,0,52,21). The highlight is drawn at
                 // x=9 and the border line at x=61.
@@ -259,7 +259,7 @@ namespace Janus.Windows.UI.Dock
         /// the text up to the right edge. With no image the text starts at bounds.X. For example,
         /// X=100 with a 16-wide image puts the image at 104 and the text at 124.
         /// </summary>
-        public virtual void DrawMdiTabContent(System.Drawing.Graphics graphics, UIMdiTabGroup tabGroup, UIMdiChildTab tab, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipBounds)
+        public virtual void DrawMdiTabContent(System.Drawing.Graphics graphics, UIMdiTabGroup tabGroup, UIMdiChildTab tab, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds, System.Drawing.Rectangle clipBounds)
         {
             string text = tab.Text;
             System.Drawing.Font font = formatStyle.b(tabGroup.Font);
@@ -325,16 +325,16 @@ namespace Janus.Windows.UI.Dock
         }
 
         /// <summary>
-        /// States Janush.c and Janush.d are widened by a pixel on each side, filled, and given a
+        /// States ButtonState.Selected and ButtonState.Pressed are widened by a pixel on each side, filled, and given a
         /// ControlLightLight left edge plus bottom and right lines in the panel's bf() colour.
         /// Other states are moved down one pixel, filled, and given a short separator through
         /// DrawTabSeparator.
         /// </summary>
-        public virtual void DrawTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds)
+        public virtual void DrawTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds)
         {
             System.Drawing.Color borderColor = panel.bf();
 
-            if (state == Janush.c || state == Janush.d)
+            if (state == ButtonState.Selected || state == ButtonState.Pressed)
             {
                 bounds.Inflate(1, 0);
 
@@ -373,7 +373,7 @@ namespace Janus.Windows.UI.Dock
         /// therefore starts at X+4 with no image, and at X+4+width+4 with one. For example, X=0
         /// with a 16-wide image puts the image at 4 and the text at 24.
         /// </summary>
-        public virtual void DrawTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds)
+        public virtual void DrawTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds)
         {
             // The font comes from the panel's a method given this format style.
             System.Drawing.Font font = panel.a(formatStyle);
@@ -720,19 +720,19 @@ namespace Janus.Windows.UI.Dock
             DrawGrip(graphics, panel, bounds);
         }
 
-        public virtual void DrawGroupButton(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janush state, Janus.Windows.UI.Internal.Janush image, UIFormatStyle formatStyle)
+        public virtual void DrawGroupButton(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, ButtonState state, Janus.Windows.UI.Internal.Janush image, UIFormatStyle formatStyle)
         {
             this.DrawGroupButtonBackground(graphics, panel, bounds, state, formatStyle);
             this.DrawGroupButtonImage(graphics, panel, bounds, image, state, formatStyle);
         }
 
         /// <summary>
-        /// No background for state Janush.a. Every other state reuses DrawGroupItemBackground, so
+        /// No background for state ButtonState.Normal. Every other state reuses DrawGroupItemBackground, so
         /// overriding that method also changes group buttons.
         /// </summary>
-        public virtual void DrawGroupButtonBackground(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janush state, UIFormatStyle formatStyle)
+        public virtual void DrawGroupButtonBackground(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, ButtonState state, UIFormatStyle formatStyle)
         {
-            if (state != Janush.a)
+            if (state != ButtonState.Normal)
             {
                 this.DrawGroupItemBackground(graphics, panel, bounds, state, formatStyle);
             }
@@ -742,7 +742,7 @@ namespace Janus.Windows.UI.Dock
         /// Centres the image in bounds. For example, a 16x16 image in 24x24 bounds is offset by 4
         /// in each direction. A null image draws nothing.
         /// </summary>
-        public virtual void DrawGroupButtonImage(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janus.Windows.UI.Internal.Janush image, Janush state, UIFormatStyle formatStyle)
+        public virtual void DrawGroupButtonImage(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janus.Windows.UI.Internal.Janush image, ButtonState state, UIFormatStyle formatStyle)
         {
             System.Drawing.Rectangle imageBounds = bounds;
             if (image != null)
@@ -798,7 +798,7 @@ namespace Janus.Windows.UI.Dock
         /// Background, then content, then border. The border comes last so the fill and content
         /// cannot cover it.
         /// </summary>
-        public virtual void DrawGroupItem(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janush state, Janus.Windows.UI.Internal.Janush image, string text, UIFormatStyle formatStyle, System.Drawing.Font font)
+        public virtual void DrawGroupItem(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, ButtonState state, Janus.Windows.UI.Internal.Janush image, string text, UIFormatStyle formatStyle, System.Drawing.Font font)
         {
             this.DrawGroupItemBackground(graphics, panel, bounds, state, formatStyle);
 
@@ -811,7 +811,7 @@ namespace Janus.Windows.UI.Dock
         /// The brush comes from formatStyle.a for these bounds. When it returns null, the item
         /// background is left untouched.
         /// </summary>
-        public virtual void DrawGroupItemBackground(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janush state, UIFormatStyle formatStyle)
+        public virtual void DrawGroupItemBackground(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, ButtonState state, UIFormatStyle formatStyle)
         {
             System.Drawing.Brush brush = formatStyle.a(bounds);
             if (brush != null)
@@ -826,7 +826,7 @@ namespace Janus.Windows.UI.Dock
         /// indent 8 and a 16-wide image put the image at 8 and the text at 32. The string drawn is
         /// the panel's Text property.
         /// </summary>
-        public virtual void DrawGroupItemContent(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, string text, Janus.Windows.UI.Internal.Janush image, Janush state, UIFormatStyle formatStyle, System.Drawing.Font font)
+        public virtual void DrawGroupItemContent(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, string text, Janus.Windows.UI.Internal.Janush image, ButtonState state, UIFormatStyle formatStyle, System.Drawing.Font font)
         {
             System.Drawing.Brush foreBrush = formatStyle.ForeBrush;
             System.Drawing.StringFormat format = new System.Drawing.StringFormat();
@@ -869,7 +869,7 @@ namespace Janus.Windows.UI.Dock
         /// Uses the parent group's bf() colour when the panel belongs to a group, so all items in a
         /// group share one border colour.
         /// </summary>
-        public virtual void DrawGroupItemBorder(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, Janush state)
+        public virtual void DrawGroupItemBorder(System.Drawing.Graphics graphics, UIPanelBase panel, System.Drawing.Rectangle bounds, ButtonState state)
         {
             System.Drawing.Color borderColor;
             if (panel.ParentGroup != null)
@@ -890,7 +890,7 @@ namespace Janus.Windows.UI.Dock
         /// Centres the image returned by Janusf.a in bounds at its natural size; the state and
         /// format style do not change it.
         /// </summary>
-        internal virtual void DrawChevron(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, Janush state, UIFormatStyle formatStyle)
+        internal virtual void DrawChevron(System.Drawing.Graphics graphics, System.Drawing.Rectangle bounds, ButtonState state, UIFormatStyle formatStyle)
         {
             System.Drawing.Image chevron = Janus.Windows.UI.Janusf.a("ChevronOutlook.bmp");
             System.Drawing.Rectangle chevronBounds = new System.Drawing.Rectangle(bounds.X + (bounds.Width - chevron.Width) / 2, bounds.Top + (bounds.Height - chevron.Height) / 2, chevron.Width, chevron.Height);
@@ -927,7 +927,7 @@ namespace Janus.Windows.UI.Dock
         /// <summary>
         /// Background, then image and optional text.
         /// </summary>
-        internal virtual void DrawHorizontalAutoHideTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, Janush state, System.Drawing.Rectangle bounds, bool showText, bool selected)
+        internal virtual void DrawHorizontalAutoHideTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, ButtonState state, System.Drawing.Rectangle bounds, bool showText, bool selected)
         {
             this.DrawHorizontalAutoHideTabBackground(graphics, panel, formatStyle, state, bounds, selected);
             this.DrawHorizontalAutoHideTabContent(graphics, panel, formatStyle, font, state, bounds, showText);
@@ -938,7 +938,7 @@ namespace Janus.Windows.UI.Dock
         /// outlines bounds and draws a short separator 3 pixels in from the top and bottom, both in
         /// the default panel border colour rather than the panel's own.
         /// </summary>
-        internal virtual void DrawHorizontalAutoHideTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds, bool selected)
+        internal virtual void DrawHorizontalAutoHideTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds, bool selected)
         {
             System.Drawing.Color borderColor = this.panelManager.DefaultPanelSettings.BorderPanelColor;
             System.Drawing.Brush brush = formatStyle.a(bounds);
@@ -958,7 +958,7 @@ namespace Janus.Windows.UI.Dock
         /// Same layout as DrawTabContent: 4 pixels, the image, 4 pixels, then the text. The text is
         /// drawn only when showText is true.
         /// </summary>
-        internal virtual void DrawHorizontalAutoHideTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, Janush state, System.Drawing.Rectangle bounds, bool showText)
+        internal virtual void DrawHorizontalAutoHideTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, ButtonState state, System.Drawing.Rectangle bounds, bool showText)
         {
             int x = bounds.X;
             Janus.Windows.UI.Internal.Janush image = panel.am();
@@ -990,7 +990,7 @@ namespace Janus.Windows.UI.Dock
         /// <summary>
         /// Background, then image and optional text, stacked vertically.
         /// </summary>
-        internal virtual void DrawVerticalAutoHideTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, Janush state, System.Drawing.Rectangle bounds, bool showText, bool selected)
+        internal virtual void DrawVerticalAutoHideTab(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, ButtonState state, System.Drawing.Rectangle bounds, bool showText, bool selected)
         {
             this.DrawVerticalAutoHideTabBackground(graphics, panel, formatStyle, state, bounds, selected);
             this.DrawVerticalAutoHideTabContent(graphics, panel, formatStyle, font, state, bounds, showText);
@@ -1000,7 +1000,7 @@ namespace Janus.Windows.UI.Dock
         /// Same look as the horizontal version, except the fill uses Janusf.a with formatStyle
         /// instead of a brush from formatStyle.a.
         /// </summary>
-        internal virtual void DrawVerticalAutoHideTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, Janush state, System.Drawing.Rectangle bounds, bool selected)
+        internal virtual void DrawVerticalAutoHideTabBackground(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, ButtonState state, System.Drawing.Rectangle bounds, bool selected)
         {
             System.Drawing.Color borderColor = this.panelManager.DefaultPanelSettings.BorderPanelColor;
             Janus.Windows.UI.Janusf.a(graphics, formatStyle, bounds, bounds);
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.UI.Dock
         /// Stacks the content downwards: 4 pixels, the image centred horizontally, 4 pixels, then
         /// the text. For example, Y=0 with a 16-high image puts the image at 4 and the text at 24.
         /// </summary>
-        internal virtual void DrawVerticalAutoHideTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, Janush state, System.Drawing.Rectangle bounds, bool showText)
+        internal virtual void DrawVerticalAutoHideTabContent(System.Drawing.Graphics graphics, UIPanelBase panel, UIFormatStyle formatStyle, System.Drawing.Font font, ButtonState state, System.Drawing.Rectangle bounds, bool showText)
         {
             int y = bounds.Y;
             Janus.Windows.UI.Internal.Janush image = panel.am();

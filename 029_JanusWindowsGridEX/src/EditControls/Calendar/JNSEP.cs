@@ -138,7 +138,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// <summary>
 		/// Told once about the close and then cleared in f.
 		/// </summary>
-		private JNSB dropOwner;
+		private IDropListOwner dropOwner;
 
 		private GridEXFormatStyle selectedFormatStyle;
 		/// <summary>
@@ -759,7 +759,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			GridEXColumn column1 = new GridEXColumn();
 			column1.Caption = month.a();
 
-			Janus.Windows.GridEX.Internal.JNSCY col = new Janus.Windows.GridEX.Internal.JNSCY(Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader, null, column1, bounds);
+			Janus.Windows.GridEX.Internal.LayoutItem col = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader, null, column1, bounds);
 			col.bam = month.a().b;
 			col.ban = month.a().awo;
 			 
@@ -1601,7 +1601,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		/// low, it flips above when there is more room above, clamped at the top, or else its
 		/// height shrinks to fit below.
 		/// </summary>
-		internal void a(Rectangle bounds, JNSB owner)
+		internal void a(Rectangle bounds, IDropListOwner owner)
 		{
 			this.byv = true;
 			this.dropOwner = owner;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    internal class JNSBC : JNSW
+    internal class JNSBC : IRebarOwner
     {
         JNSBC parentRow;
         UIRebar rebar;
@@ -1607,7 +1607,7 @@ namespace Janus.Windows.UI.CommandBars
             movedBar.aay = true;
         }
 
-        bool Janus.Windows.UI.CommandBars.JNSW.IsInitializing
+        bool IRebarOwner.IsInitializing
         {
             get
             {
@@ -1615,7 +1615,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        void Janus.Windows.UI.CommandBars.JNSW.OnBarAdded(UICommandBar commandBar)
+        void IRebarOwner.OnBarAdded(UICommandBar commandBar)
         {
             commandBar.aaz = true;
             commandBar.a(this);
@@ -1798,7 +1798,7 @@ namespace Janus.Windows.UI.CommandBars
             this.UpdateRowWrapping();
         }
 
-        void Janus.Windows.UI.CommandBars.JNSW.OnBarRemoved(UICommandBar commandBar)
+        void IRebarOwner.OnBarRemoved(UICommandBar commandBar)
         {
             if (this.savedRowIndex == -1 && this.commandBars.Count > 0)
             {
@@ -1833,7 +1833,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        void Janus.Windows.UI.CommandBars.JNSW.Invalidate()
+        void IRebarOwner.Invalidate()
         {
             this.UpdateBarsLength();
             this.rebar.u();
@@ -1844,7 +1844,7 @@ namespace Janus.Windows.UI.CommandBars
         {
         }
 
-        UICommandManager Janus.Windows.UI.CommandBars.JNSW.GetCommandManagerOwner()
+        UICommandManager IRebarOwner.GetCommandManagerOwner()
         {
             return this.rebar.CommandManager;
         }

@@ -55,12 +55,12 @@ namespace Janus.Windows.UI.CommandBars
             if (mergeResultBarsCollection != null)
                 info.AddValue("MergeResultBarsCollection", mergeResultBarsCollection);
         }
-        internal UICommandBarCollection(JNSW owner, bool validateBars)
+        internal UICommandBarCollection(IRebarOwner owner, bool validateBars)
         {
             this.validateBars = validateBars;
             this.owner = owner;
         }
-        internal UICommandBarCollection(JNSW owner)
+        internal UICommandBarCollection(IRebarOwner owner)
         {
             this.owner = owner;
         }
@@ -300,7 +300,7 @@ namespace Janus.Windows.UI.CommandBars
         #region Private members
 
         private bool validateBars = true;
-        internal JNSW owner;
+        internal IRebarOwner owner;
         private void checkNotUsed(UICommandBar commandBar)
         {
             if (validateBars && commandBar.CommandManager != null &&

@@ -108,6 +108,11 @@ namespace Janus.Windows.UI.Dock.Internal
 				return false;
 			}
 		}
+
+		string Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
 		
 		void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader reader)
 		{

@@ -305,6 +305,11 @@ namespace Janus.Windows.UI.Dock.Internal
 			get { return false; }
 		}	
 
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return null; }
+		}
+
 		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
 		{
 			// The default for each property matches the value Serialize omits, so a missing entry
@@ -345,7 +350,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				// A root with the default Left side writes no DockStyle, and an auto-hide offset
 				// of (-1,-1) is left out.
-				if (this.Root.DockState == PanelDockState.Dock)
+				if (this.Root.DockState == PanelDockState.Docked)
 				{
 					if (this.dockingIn != PanelDockStyle.Left)
 						info.AddValue("DockStyle", this.dockingIn);

@@ -181,6 +181,11 @@ namespace Janus.Windows.UI.Dock.Internal
 			get { return true; }
 		}	
 
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+			get { return "Children"; }
+		}
+
 		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
 		{
 			int i = 0;

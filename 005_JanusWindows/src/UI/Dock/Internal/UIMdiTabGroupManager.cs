@@ -550,6 +550,11 @@ namespace Janus.Windows.UI.Dock.Internal
             get { return false; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
         {
             MdiClient client = this.mdiClient;

@@ -1,0 +1,14 @@
+// A control that opens a drop-down window (UIComboBase): the drop list JNSC tells it when it closes, and
+// the menus ask for the drop window's handle. No part defines this interface, which UIComboBase names
+// IJanusDropHostControl. Written from its callers and implementers.
+using System;
+
+namespace Janus.Windows.EditControls
+{
+	internal interface JNSF
+	{
+		IntPtr DropWindowHandle { get; }
+		void OnDropListHide(bool cancel);
+		void OnComputeRows();
+	}
+}

@@ -1,0 +1,19 @@
+/*
+ * Builder named on UIPanelLayout (missing in the first commit): a layout's child tags are layouts, under
+ * the same (hidden) tag name that UIPanelManagerPropertiesFilter maps to UIPanelLayout.
+ */
+namespace Janus.Web.UI.Design
+{
+	internal class UIPanelLayoutBuilder : JNSG
+	{
+		public UIPanelLayoutBuilder() : base()
+		{
+		}
+
+		protected override void FillFilteredProperties()
+		{
+			base.FillFilteredProperties();
+			this.filteredProperties.Add(global::a.lh("ᓓᓠᓞᒣᒾᒲᒹᓊᓗᓎᓕᒵᓊᓢᓘᓞᓝ"), typeof(Janus.Web.UI.Dock.UIPanelLayout));
+		}
+	}
+}

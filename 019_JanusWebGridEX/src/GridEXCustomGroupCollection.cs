@@ -1,0 +1,139 @@
+// The custom groups of a table (missing from the first commit), written from its callers: GridEXTable (CustomGroups, its view
+// state and its layout) and GridEXCustomGroup. Items keep their own view state; the collection saves the state of each.
+using System.Web.UI;
+using Janus.Data;
+using Janus.Windows.Common.Layouts;
+
+namespace Janus.Web.GridEX
+{
+	public class GridEXCustomGroupCollection : JanusCustomGroupCollectionBase, IJanusXmlLayoutsSupport, IStateManager
+	{
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
+		private bool isTrackingViewState;
+
+		internal GridEXCustomGroupCollection(GridEXTable table) : base(table)
+		{
+		}
+
+		public GridEXTable Table
+		{
+			get { return (GridEXTable)BaseTable; }
+		}
+
+		public GridEXCustomGroup this[int index]
+		{
+			get { return (GridEXCustomGroup)List[index]; }
+		}
+
+		public int Add(GridEXCustomGroup item)
+		{
+			int index = BaseAdd(item);
+			if (this.isTrackingViewState)
+			{
+				((IStateManager)item).TrackViewState();
+			}
+			return index;
+		}
+
+		/// <summary>
+		/// Marks the items' state to be saved in full (GridEXTable.ResetViewState).
+		/// </summary>
+		internal void a()
+		{
+			foreach (IStateManager item in List)
+			{
+				if (!item.IsTrackingViewState)
+				{
+					item.TrackViewState();
+				}
+			}
+		}
+
+		#region IJanusXmlLayoutsSupport
+
+		string IJanusXmlLayoutsSupport.Identifier
+		{
+			get { return null; }
+		}
+
+		bool IJanusXmlLayoutsSupport.IsCollection
+		{
+			get { return true; }
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer)
+		{
+			for (int i = 0; i < List.Count; i++)
+			{
+				writer.AddValue("CustomGroup" + i, List[i]);
+			}
+		}
+
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader)
+		{
+			Clear();
+			for (int i = 0; ; i++)
+			{
+				PropertyValue value = reader["CustomGroup" + i];
+				if (value == null)
+				{
+					break;
+				}
+				GridEXCustomGroup item = new GridEXCustomGroup();
+				BaseAdd(item);
+				value.DeserializeObject(item);
+			}
+		}
+
+		#endregion
+
+		#region IStateManager
+
+		bool IStateManager.IsTrackingViewState
+		{
+			get { return this.isTrackingViewState; }
+		}
+
+		void IStateManager.TrackViewState()
+		{
+			this.isTrackingViewState = true;
+			foreach (IStateManager item in List)
+			{
+				item.TrackViewState();
+			}
+		}
+
+		object IStateManager.SaveViewState()
+		{
+			if (List.Count == 0)
+			{
+				return null;
+			}
+			object[] states = new object[List.Count];
+			for (int i = 0; i < List.Count; i++)
+			{
+				states[i] = ((IStateManager)List[i]).SaveViewState();
+			}
+			return states;
+		}
+
+		void IStateManager.LoadViewState(object savedState)
+		{
+			object[] states = savedState as object[];
+			if (states == null)
+			{
+				return;
+			}
+			for (int i = 0; i < states.Length; i++)
+			{
+				if (i >= List.Count)
+				{
+					BaseAdd(new GridEXCustomGroup());
+				}
+				((IStateManager)List[i]).LoadViewState(states[i]);
+			}
+		}
+
+		#endregion
+	}
+}

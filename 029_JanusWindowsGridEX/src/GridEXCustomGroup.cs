@@ -1,0 +1,20 @@
+// A custom group of a table (rows grouped by conditions). No part holds this class; written from its callers (begun).
+using Janus.Data;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEXCustomGroup : JanusCustomGroupBase
+	{
+		public GridEXCustomGroup()
+		{
+		}
+	}
+
+	// One row (one condition) of a custom group.
+	public class GridEXCustomGroupRow : JanusCustomGroupRowBase
+	{
+		public GridEXCustomGroupRow()
+		{
+		}
+	}
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// The button at the left or right edge of the day columns that moves the schedule to the
+	/// previous or next appointment outside the shown dates. Written from its callers (Schedule.4).
+	/// </summary>
+	internal class FindButton : Button
+	{
+		private Schedule schedule;
+		private FindButtonType type;
+		private string text;
+		// below this width the button shows only an arrow
+		internal int compressedWidth;
+
+		internal FindButton(Schedule schedule, string text, FindButtonType type)
+		{
+			this.schedule = schedule;
+			this.text = text;
+			this.type = type;
+			this.TabStop = false;
+			this.FlatStyle = FlatStyle.System;
+		}
+
+		/// <summary>
+		/// Shows the full text when it fits and an arrow otherwise.
+		/// </summary>
+		internal void SetState(Graphics graphics, bool pressed)
+		{
+			string arrow = this.type == FindButtonType.FindNext ? ">" : "<";
+			this.Text = this.Width <= this.compressedWidth ? arrow : this.text;
+		}
+
+		protected override void OnClick(EventArgs e)
+		{
+			base.OnClick(e);
+			if (this.type == FindButtonType.FindNext)
+				this.schedule.NextAppointmentsExist(true);
+			else
+				this.schedule.PreviousAppointmentsExist(true);
+		}
+	}
+}

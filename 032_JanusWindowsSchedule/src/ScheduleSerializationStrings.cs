@@ -1,0 +1,12 @@
+namespace Janus.Windows.Schedule
+{
+	/// <summary>
+	/// The layout keys WorkingHoursSchema writes its two parts under and reads them back from.
+	/// Written from its callers.
+	/// </summary>
+	internal static class ScheduleSerializationStrings
+	{
+		internal const string WorkingHoursRange = "WorkingHoursRange";
+		internal const string Exceptions = "Exceptions";
+	}
+}

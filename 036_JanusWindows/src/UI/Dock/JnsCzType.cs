@@ -1,0 +1,13 @@
+// The kinds of button JNSCG (the Outlook-style panel group) lays out: no part defines it. Written from its callers.
+namespace Janus.Windows.UI.Dock
+{
+	internal enum JnsCzType
+	{
+		Button,
+		SmallButton,
+		SmallButtonShadow,
+		OutlookBar,
+		OutlookSettingsButton,
+		GrabResizer
+	}
+}
