@@ -505,8 +505,8 @@ namespace Janus.Windows.Ribbon
 
             }
             {
-                JNSCR comparer = new JNSCR(this);
-                // After all items are placed the list is sorted with JNSCR and renumbered, so the
+                JNSCE comparer = new JNSCE(this);
+                // After all items are placed the list is sorted with JNSCE and renumbered, so the
                 // final order comes from that comparer, not from append order.
                 InnerList.Sort(comparer);
                 UpdateIndices();
@@ -561,8 +561,8 @@ namespace Janus.Windows.Ribbon
                 }
             }
 
-            JNSCU comparer = new JNSCU(this);
-            // The restored list is sorted with JNSCU and renumbered.
+            JNSCH comparer = new JNSCH(this);
+            // The restored list is sorted with JNSCH and renumbered.
             InnerList.Sort(comparer);
             UpdateIndices();
         }

@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            JNSCT comparer = new JNSCT();
+            JNSCG comparer = new JNSCG();
             base.InnerList.Sort(comparer);
             this.ReIndex();
         }
@@ -444,7 +444,7 @@ namespace Janus.Windows.Ribbon
                 }
                 i++;
             }
-            JNSCW comparer = new JNSCW();
+            JNSCJ comparer = new JNSCJ();
             base.InnerList.Sort(comparer);
             this.ReIndex();
         }

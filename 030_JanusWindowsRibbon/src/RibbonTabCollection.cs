@@ -438,7 +438,7 @@ namespace Janus.Windows.Ribbon
 				}
 				index++;
 			}
-			JNSCV comparer = new JNSCV();
+			JNSCI comparer = new JNSCI();
 			InnerList.Sort(comparer);
 			UpdateIndexes();
 		}

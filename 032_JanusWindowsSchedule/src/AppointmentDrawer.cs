@@ -753,7 +753,7 @@ namespace Janus.Windows.Schedule
                     ScheduleFormatStyle mergedStyle = new ScheduleFormatStyle(formatStyle);
                     foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
                     {
-                        if (condition.Enabled && condition.a(appointment))
+                        if (condition.Enabled && condition.Evaluate(appointment))
                         {
                             if (condition.AllowMerge)
                             {
@@ -813,7 +813,7 @@ namespace Janus.Windows.Schedule
             // where the condition has none.
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
-                if (condition.Enabled && condition.a(appointment))
+                if (condition.Enabled && condition.Evaluate(appointment))
                 {
                     int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
                     int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.Schedule
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
                 Color conditionBorderColor = condition.BorderColor;
-                if (!conditionBorderColor.IsEmpty && condition.Enabled && condition.a(appointment))
+                if (!conditionBorderColor.IsEmpty && condition.Enabled && condition.Evaluate(appointment))
                 {
                     borderColor = condition.BorderColor;
                 }
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.Schedule
             int image4 = ScheduleUtility.GetImageIndex(AppointmentImages, appointment.ImageIndex4, appointment.ImageKey4);
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
-                if (condition.Enabled && condition.a(appointment))
+                if (condition.Enabled && condition.Evaluate(appointment))
                 {
                     int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
                     int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
@@ -1251,7 +1251,7 @@ namespace Janus.Windows.Schedule
             Color borderColor = Color.Empty;
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
-                if (condition.Enabled && condition.a(appointment))
+                if (condition.Enabled && condition.Evaluate(appointment))
                 {
                     int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
                     int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);
@@ -2030,7 +2030,7 @@ namespace Janus.Windows.Schedule
             Color borderColor = appointment.BorderColor;
             foreach (ScheduleFormatCondition condition in schedule.FormatConditions)
             {
-                if (condition.Enabled && condition.a(appointment))
+                if (condition.Enabled && condition.Evaluate(appointment))
                 {
                     int conditionImage1 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex1, condition.ImageKey1);
                     int conditionImage2 = ScheduleUtility.GetImageIndex(AppointmentImages, condition.ImageIndex2, condition.ImageKey2);

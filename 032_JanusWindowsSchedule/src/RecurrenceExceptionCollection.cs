@@ -48,10 +48,10 @@ namespace Janus.Windows.Schedule
             while (propertyValue != null)
             {
                 RecurrenceException exception = new RecurrenceException();
-                // isOriginal starts out false for the first read, which only has to fill
+                // deserializeAppointment starts out false for the first read, which only has to fill
                 // OriginalDate so an existing exception can be found.
-                exception.recurrencePattern = this.recurrencePattern;
-                exception.isOriginal = false;
+                exception.pattern = this.recurrencePattern;
+                exception.deserializeAppointment = false;
                 propertyValue.DeserializeObject(exception);
                 if (this.recurrencePattern != null)
                 {
@@ -60,8 +60,8 @@ namespace Janus.Windows.Schedule
                     RecurrenceException originalException = this[exception.OriginalDate];
                     if (originalException == null)
                     {
-                        exception.isOriginal = true;
-                        // The entry is read a second time with isOriginal true, so the full state
+                        exception.deserializeAppointment = true;
+                        // The entry is read a second time with deserializeAppointment true, so the full state
                         // is loaded before the exception is added.
                         propertyValue.DeserializeObject(exception);
                         List.Add(exception);
@@ -74,11 +74,11 @@ namespace Janus.Windows.Schedule
                 }
                 else
                 {
-                    exception.isOriginal = true;
+                    exception.deserializeAppointment = true;
                     propertyValue.DeserializeObject(exception);
                     List.Add(exception);
                 }
-                exception.isOriginal = true;
+                exception.deserializeAppointment = true;
                 i++;
                 propertyValue = info["RecurrenceException" + i];
             }

@@ -19,6 +19,8 @@ namespace Janus.Windows.Schedule
 		/// through LoadPendingExceptions.
 		/// </summary>
 		internal bool deferExceptionLoading;
+		// set while a copy is being made, so the changes made to it do not drop its exceptions
+		internal bool ul;
 		private PropertyValue pendingExceptions;
 		private RecurrenceExceptionCollection exceptions;
 		internal ScheduleAppointment masterAppointment;

@@ -193,7 +193,7 @@ namespace Janus.Windows.Schedule
                 if (propertyValue != null)
                 {
                     this.filterCondition = new ScheduleFilterCondition();
-                    this.filterCondition.FilterCondition.ais = this;
+                    this.filterCondition.FilterCondition.container = this;
                     propertyValue.DeserializeObject((ScheduleFilterCondition)this.filterCondition);
                 }
                 else

@@ -501,6 +501,16 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// True when the appointment passes the schedule's FilterCondition (always, without one).
+		/// </summary>
+		internal bool AppointmentInRange(ScheduleAppointment appointment)
+		{
+			if (this.filterCondition == null || this.filterCondition.FilterCondition == null)
+				return true;
+			return this.filterCondition.FilterCondition.Evaluate(appointment);
+		}
+
+		/// <summary>
 		/// True when the day views show one column per owner: MultiOwner is set and there are owners.
 		/// </summary>
 		internal bool IsOwnerView()

@@ -770,31 +770,31 @@ namespace Janus.Windows.Schedule
                 // Update runs before the first call to a(), so every flag test below sees the
                 // layout as it stands after Update.
                 this.currentLayout.Update();
-                if ((this.currentLayout.a() & PersistenceMode.Fields) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.Fields) == 0)
                 {
                     this.WriteFields(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.FormatConditions) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.FormatConditions) == 0)
                 {
                     this.WriteFormatConditions(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.StoredFilters) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.StoredFilters) == 0)
                 {
                     this.WriteStoredFilters(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.FilterCondition) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.FilterCondition) == 0)
                 {
                     this.WriteFilterCondition(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.InternalImageList) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.InternalImageList) == 0)
                 {
                     this.WriteInternalImageList(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.AppearanceProperties) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.AppearanceProperties) == 0)
                 {
                     this.WriteAppearanceProperties(JanusLayoutWriter);
                 }
-                if ((this.currentLayout.a() & PersistenceMode.OtherProperties) == 0)
+                if ((this.currentLayout.PersistenceMode & PersistenceMode.OtherProperties) == 0)
                 {
                     this.WriteLayoutProperties(JanusLayoutWriter);
                 }
@@ -1045,8 +1045,8 @@ namespace Janus.Windows.Schedule
                 this.currentLayout = this.layouts.b();
                 if (this.currentLayout != null && this.currentLayout != this.appliedLayout)
                 {
-                    this.currentLayout.er = true;
-                    this.currentLayout.a(this);
+                    this.currentLayout.isCurrentLayout = true;
+                    this.currentLayout.OwnerSchedule = this;
                     this.O();
                 }
                 // LayoutLoad is raised on every completed initialisation, whether or not a layout

@@ -65,7 +65,7 @@ namespace Janus.Windows.Schedule
 		        // The filter's back reference is set before its content is read, so it is already
 		        // attached while it deserializes.
 		        this.filterCondition = new ScheduleFilterCondition();
-		        this.filterCondition.ais = this;
+		        this.filterCondition.container = this;
 		        propertyValue.DeserializeObject(this.filterCondition);
 	        }
 	        else
@@ -769,10 +769,10 @@ namespace Janus.Windows.Schedule
                     // filter points back to this condition. Changing the filter does not repaint
                     // the schedule.
                     if (this.filterCondition != null)
-                        this.filterCondition.ais = null;
+                        this.filterCondition.container = null;
                     this.filterCondition = value;
                     if (this.filterCondition != null)
-                        this.filterCondition.ais = this;
+                        this.filterCondition.container = this;
                 }
             }
         }
@@ -788,7 +788,7 @@ namespace Janus.Windows.Schedule
 	        // When a filter condition is set, it alone decides the match; Field, ConditionOperator
 	        // and the values are ignored even if they are set.
 	        if (this.filterCondition != null)
-		        return this.filterCondition.a(appointment);
+		        return this.filterCondition.Evaluate(appointment);
 	        if (this.field == null)
 		        return false;
 	        object objectOf;

@@ -63,7 +63,7 @@ namespace Janus.Windows.Schedule
 			// layouts are flagged Current, the last one in list order wins.
 			foreach (ScheduleLayout layout in this)
 			{
-				if (layout.Current)
+				if (layout.IsCurrentLayout)
 				{
 					this.Schedule.CurrentLayout = layout;
 				}
@@ -115,7 +115,7 @@ namespace Janus.Windows.Schedule
 			{
 				return this.schedule;
 			}
-			return this.parentLayout.getSchedule();
+			return this.parentLayout.Schedule;
 		}
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace Janus.Windows.Schedule
 			// Runs only after the list insert succeeds, so a rejected layout is never attached or
 			// announced.
 			ScheduleLayout layout = (ScheduleLayout)value;
-			layout.setParentCollection(this);
+			layout.ParentCollection = this;
 			layout.raiseAdded();
 		}
 
@@ -192,7 +192,7 @@ namespace Janus.Windows.Schedule
 			{
 				schedule.CurrentLayout = null;
 			}
-			((ScheduleLayout)value).setParentCollection(null);
+			((ScheduleLayout)value).ParentCollection = null;
 		}
 
 		protected override void OnClear()
@@ -201,7 +201,7 @@ namespace Janus.Windows.Schedule
 			// enumerated and detached.
 			foreach (ScheduleLayout layout in this)
 			{
-				layout.setParentCollection(null);
+				layout.ParentCollection = null;
 			}
 		}
 

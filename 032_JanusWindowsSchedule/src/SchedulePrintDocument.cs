@@ -3255,7 +3255,7 @@ namespace Janus.Windows.Schedule
             foreach (ScheduleFormatCondition cond in schedule.FormatConditions)
             {
                 if (cond.Enabled == false) continue;
-                if (cond.a(appointment.Appointment) == false) continue;
+                if (cond.Evaluate(appointment.Appointment) == false) continue;
 
                 int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex1, cond.ImageKey1);
                 int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, cond.ImageIndex2, cond.ImageKey2);
@@ -3677,7 +3677,7 @@ namespace Janus.Windows.Schedule
             foreach (ScheduleFormatCondition fcond in schedule.FormatConditions)
             {
                 if (fcond.Enabled == false) continue;
-                if (fcond.a(appointment.Appointment) == false) continue;
+                if (fcond.Evaluate(appointment.Appointment) == false) continue;
 
                 int tmpStartImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex1, fcond.ImageKey1);
                 int tmpEndImageIndex = ScheduleUtility.GetImageIndex(appointment.AppointmentImages, fcond.ImageIndex2, fcond.ImageKey2);

@@ -267,7 +267,7 @@ namespace Janus.Windows.Schedule
             }
             set
             {
-                if ((value != null) && (value.b() != this))
+                if ((value != null) && (value.OwnerSchedule != this))
                 {
                     throw new InvalidOperationException(a.bcu("ᒽᓑᓎᒉᓕᓊᓢᓘᓞᓝᒉᓖᓞᓜᓝᒉᓋᓎᓕᓘᓗᓐᒉᓝᓘᒉᓝᓑᓎᒉᒵᓊᓢᓘᓞᓝᓜᒉᓌᓘᓕᓕᓎᓌᓝᓒᓘᓗᒉᓘᓏᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕ"));
                 }
@@ -286,13 +286,13 @@ namespace Janus.Windows.Schedule
                     {
                         if (this.currentLayout != null)
                         {
-                            this.currentLayout.a(null);
-                            this.currentLayout.auq = false;
+                            this.currentLayout.OwnerSchedule = null;
+                            this.currentLayout.isCurrentLayout = false;
                         }
                         this.currentLayout = value;
                         if (this.currentLayout != null)
                         {
-                            this.currentLayout.a(this);
+                            this.currentLayout.OwnerSchedule = this;
                         }
                         if (!this.ael)
                         {
@@ -309,7 +309,7 @@ namespace Janus.Windows.Schedule
             ScheduleLayout anotherLayout = null;
             if (this.currentLayout != null)
             {
-                anotherLayout = this.currentLayout.bfk();
+                anotherLayout = (ScheduleLayout)this.currentLayout.Clone();
             }
             if ((anotherLayout == null) || (anotherLayout.LayoutString == a.bcu("")))
             {

@@ -30,7 +30,7 @@ namespace Janus.Windows.Schedule {
             JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
             PropertyValue scheduleValues = reader[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP];
             if (scheduleValues != null) {
-                LoadProperties(scheduleValues.GetLayoutReader( ), layout.ValidMode);
+                LoadProperties(scheduleValues.GetLayoutReader( ), layout.PersistenceMode);
                 PostLayoutChanges(this.ajg, this.ajh, true);
             }
         }
@@ -88,12 +88,12 @@ namespace Janus.Windows.Schedule {
 
                         layout.schedule = this;
 
-                        layout.ValidMode =
+                        layout.PersistenceMode =
                             PersistenceMode.Fields | PersistenceMode.FormatConditions | PersistenceMode.StoredFilters |
                             PersistenceMode.FilterCondition | PersistenceMode.InternalImageList | PersistenceMode.Dates;
 
                         JanusLayoutWriter writer = new JanusLayoutWriter( );
-                        SaveLayoutFile(writer, layout.ValidMode);
+                        SaveLayoutFile(writer, layout.PersistenceMode);
                         JanusLayoutWriter.StoreInLayout(ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP, writer, layout);
 
                         layout.DataMember = this.DataMember;
@@ -108,7 +108,7 @@ namespace Janus.Windows.Schedule {
             }
             set {
                 if (value != null) {
-                    value.ValidMode =
+                    value.PersistenceMode =
                         PersistenceMode.Fields | PersistenceMode.FormatConditions | PersistenceMode.StoredFilters |
                         PersistenceMode.FilterCondition | PersistenceMode.InternalImageList | PersistenceMode.Dates;
 
@@ -152,15 +152,15 @@ namespace Janus.Windows.Schedule {
         /// </summary>
         [EditorBrowsable(EditorBrowsableState.Never)]
         public bool ShouldSerializeDesignTimeLayout( ) {
-            if ((this.fields.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.Fields) == 0))) { return true;}
+            if ((this.fields.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.Fields) == 0))) { return true;}
 
-            if ((this.formatConditions.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.FormatConditions) == 0))) { return true; }
+            if ((this.formatConditions.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.FormatConditions) == 0))) { return true; }
 
-            if ((this.storedFilters.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.StoredFilters) == 0))) { return true; }
+            if ((this.storedFilters.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.StoredFilters) == 0))) { return true; }
 
-            if (this.filterCondition != null && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.FilterCondition) == 0))) { return true; }
+            if (this.filterCondition != null && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.FilterCondition) == 0))) { return true; }
 
-            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.ValidMode & PersistenceMode.InternalImageList) == 0))) { return true; }
+            if ((this.pw != null && this.pw.Images.Count > 0) && ((this.currentLayout == null) || ((this.currentLayout.PersistenceMode & PersistenceMode.InternalImageList) == 0))) { return true; }
 
             if (workingHoursSchema.Exceptions.Count > 0 || workingHoursSchema.WorkingHoursRange.Count > 0) {
                 if (this.currentLayout == null) { return true; }
@@ -180,7 +180,7 @@ namespace Janus.Windows.Schedule {
             ScheduleLayout res = new ScheduleLayout( );
 
             JanusLayoutWriter writer = new JanusLayoutWriter( );
-            SaveLayoutFile(writer, res.ValidMode);
+            SaveLayoutFile(writer, res.PersistenceMode);
             JanusLayoutWriter.StoreInLayout(ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP, writer, res);
 
             res.DataMember = this.DataMember;

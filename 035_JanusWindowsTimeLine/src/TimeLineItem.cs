@@ -1176,7 +1176,8 @@ namespace Janus.Windows.TimeLine
                 rows = value;
             }
         }
-            // Layout positions that the control's layout pass (TimeLine.AddRow, CalculateItemBounds) and
+
+        // Layout positions that the control's layout pass (TimeLine.AddRow, CalculateItemBounds) and
         // the print document record on each item: starts and widths are in bottom-tier cells, the
         // pixel widths feed the duration bars (SetDurationBarBounds/SetLayoutBounds).
         double absoluteMinimum;

@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX.EditControls
     using Janus.Windows.GridEX.Internal;
 
     [ToolboxItem(false)]
-    internal class DropDownEditBox : JNSAS
+    internal class DropDownEditBox : EditControlBase
 	{
 		internal GridEXDropDown dropDown;
 		private bool autoComplete = true;

@@ -37,10 +37,10 @@ internal class JNSCH : JNSD
 	protected override Control CreateEditControl()
 	{
 		JNSDA editor = new JNSDA(null);
-		((JNSAS)editor).a(base.a());
+		((EditControlBase)editor).a(base.a());
 		editor.c(new EventHandler(OnEditorChange));
 		editor.e(new EventHandler(OnEditorDroppingList));
-		((JNSAS)editor).a(new JNSEL(OnEditorDropDownHide));
+		((EditControlBase)editor).a(new JNSEL(OnEditorDropDownHide));
 		return editor;
 	}
 
@@ -56,13 +56,13 @@ internal class JNSCH : JNSD
 			switch (editType)
 			{
 			case EditType.TextBox:
-				((JNSAS)Editor()).a(EditStyle.Text);
+				((EditControlBase)Editor()).a(EditStyle.Text);
 				return;
 			case EditType.MultiColumnCombo:
-				((JNSAS)Editor()).a(EditStyle.Combo);
+				((EditControlBase)Editor()).a(EditStyle.Combo);
 				return;
 			case EditType.MultiColumnDropDown:
-				((JNSAS)Editor()).a(EditStyle.DropDownList);
+				((EditControlBase)Editor()).a(EditStyle.DropDownList);
 				return;
 			default:
 				throw new InvalidOperationException();
@@ -77,22 +77,22 @@ internal class JNSCH : JNSD
 		editor.a(column.DropDown);
 		if (column.TextAlignment != TextAlignment.Empty)
 		{
-			((JNSAS)editor).a(column.TextAlignment);
+			((EditControlBase)editor).a(column.TextAlignment);
 		}
 		else
 		{
-			((JNSAS)editor).a(style.TextAlignment);
+			((EditControlBase)editor).a(style.TextAlignment);
 		}
 		editor.a(column.AutoComplete);
-		((JNSAS)editor).b(column.InputMask);
-		((JNSAS)editor).a(base.a());
-		((JNSAS)editor).b(column.MaskPrompt);
+		((EditControlBase)editor).b(column.InputMask);
+		((EditControlBase)editor).a(base.a());
+		((EditControlBase)editor).b(column.MaskPrompt);
 		editor.i(column.IncludeLiterals);
-		((JNSAS)editor).a(image);
-		((JNSAS)editor).a(grid.ao());
-		((JNSAS)editor).a(column.a(style, !grid.UseCompatibleTextRendering));
-		((JNSAS)editor).a(style.ImageHorizontalAlignment);
-		((JNSAS)editor).a(style.ImageVerticalAlignment);
+		((EditControlBase)editor).a(image);
+		((EditControlBase)editor).a(grid.ao());
+		((EditControlBase)editor).a(column.a(style, !grid.UseCompatibleTextRendering));
+		((EditControlBase)editor).a(style.ImageHorizontalAlignment);
+		((EditControlBase)editor).a(style.ImageVerticalAlignment);
 		if (cell.CellDisplayType == ColumnType.Image || cell.CellDisplayType == ColumnType.ImageAndText)
 		{
 			editor.f(true);
@@ -103,15 +103,15 @@ internal class JNSCH : JNSD
 		}
 		editor.g(cell.CellDisplayType == ColumnType.Text || cell.CellDisplayType == ColumnType.ImageAndText || cell.CellDisplayType == ColumnType.Link);
 		editor.e(column.WordWrap);
-		((JNSAS)editor).b(column.LineAlignment);
+		((EditControlBase)editor).b(column.LineAlignment);
 		editor.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 		editor.b(value);
 		editor.BackColor = JNSDF.a(grid, style);
 		editor.ForeColor = JNSDF.b(grid, style);
 		editor.Font = JNSDF.c(grid, style);
-		((JNSAS)editor).a(column.MaxLength);
-		((JNSAS)editor).b(b());
-		((JNSAS)editor).a(column.CharacterCasing);
+		((EditControlBase)editor).a(column.MaxLength);
+		((EditControlBase)editor).b(b());
+		((EditControlBase)editor).a(column.CharacterCasing);
 	}
 
 	public override void OnDropDownButtonMouseDown()
@@ -134,14 +134,14 @@ internal class JNSCH : JNSD
 
 	public override void InitEdit(char editChar)
 	{
-		((JNSAS)Editor()).a(editChar);
+		((EditControlBase)Editor()).a(editChar);
 	}
 
 	protected override void OnControlStyleChanged()
 	{
 		if (Editor() != null)
 		{
-			((JNSAS)Editor()).a(base.a());
+			((EditControlBase)Editor()).a(base.a());
 		}
 	}
 
@@ -182,7 +182,7 @@ internal class JNSCH : JNSD
 
 	protected override void OnUseThemesChanged()
 	{
-		((JNSAS)Editor()).b(b());
+		((EditControlBase)Editor()).b(b());
 	}
 
 	public override TextBox EditTextBox
@@ -220,7 +220,7 @@ internal class JNSCH : JNSD
 
 	public override bool DoMouseWheel(int delta)
 	{
-		return ((JNSAS)Editor()).b(delta);
+		return ((EditControlBase)Editor()).b(delta);
 	}
 
 	public override void Destroy()
@@ -230,7 +230,7 @@ internal class JNSCH : JNSD
 		{
 			editor.d(new EventHandler(OnEditorChange));
 			editor.f(new EventHandler(OnEditorDroppingList));
-			((JNSAS)editor).b(new JNSEL(OnEditorDropDownHide));
+			((EditControlBase)editor).b(new JNSEL(OnEditorDropDownHide));
 		}
 		base.Destroy();
 	}

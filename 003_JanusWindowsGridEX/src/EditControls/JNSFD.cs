@@ -29,10 +29,10 @@ namespace Janus.Windows.GridEX.EditControls
 		protected override Control CreateEditControl()
 		{
 			JNSBN calendar = new JNSBN();
-			((JNSAS)calendar).a(base.a());
+			((EditControlBase)calendar).a(base.a());
 			calendar.c(new EventHandler(this.dateTimePicker_ValueChanged));
 			calendar.e(new EventHandler(this.dateTimePicker_DroppingList));
-			((JNSAS)calendar).a(new JNSEL(this.OnDropDownHide));
+			((EditControlBase)calendar).a(new JNSEL(this.OnDropDownHide));
 			return calendar;
 		}
 
@@ -48,11 +48,11 @@ namespace Janus.Windows.GridEX.EditControls
 				switch (_editType)
 				{
 					case EditType.CalendarCombo:
-						((JNSAS)Calendar).a(EditStyle.Combo);
+						((EditControlBase)Calendar).a(EditStyle.Combo);
 						break;
 
 					case EditType.CalendarDropDown:
-						((JNSAS)Calendar).a(EditStyle.DropDownList);
+						((EditControlBase)Calendar).a(EditStyle.DropDownList);
 						break;
 
 					default:
@@ -67,15 +67,15 @@ namespace Janus.Windows.GridEX.EditControls
 			JNSBN dtp = this.Calendar;
             if (column.TextAlignment != TextAlignment.Near)
 			{
-				((JNSAS)dtp).a(column.TextAlignment);
+				((EditControlBase)dtp).a(column.TextAlignment);
 			}
 			else
 			{
-				((JNSAS)dtp).a(style.TextAlignment);
+				((EditControlBase)dtp).a(style.TextAlignment);
             }
-            ((JNSAS)dtp).a(column.a(style, !grid.UseCompatibleTextRendering));
-			((JNSAS)dtp).a(style.ImageHorizontalAlignment);
-			((JNSAS)dtp).a(style.ImageVerticalAlignment);
+            ((EditControlBase)dtp).a(column.a(style, !grid.UseCompatibleTextRendering));
+			((EditControlBase)dtp).a(style.ImageHorizontalAlignment);
+			((EditControlBase)dtp).a(style.ImageVerticalAlignment);
 			dtp.sy = grid.SelectedFormatStyle;
 			string todayButton = grid.BuiltInTexts[GridEXBuiltInText.CalendarTodayButton];
 			string noneButton = grid.BuiltInTexts[GridEXBuiltInText.CalendarNoneButton];
@@ -100,11 +100,11 @@ namespace Janus.Windows.GridEX.EditControls
 
 			dtp.a(todayButton);
 			dtp.b(noneButton);
-            ((JNSAS)dtp).b(column.InputMask);
-			((JNSAS)dtp).b(column.MaskPrompt);
+            ((EditControlBase)dtp).b(column.InputMask);
+			((EditControlBase)dtp).b(column.MaskPrompt);
             dtp.i(column.IncludeLiterals);
-			((JNSAS)dtp).a(image);
-			((JNSAS)dtp).a(grid.ao());
+			((EditControlBase)dtp).a(image);
+			((EditControlBase)dtp).a(grid.ao());
 			if (cell.CellDisplayType == ColumnType.Image || cell.CellDisplayType == ColumnType.ImageAndText)
 			{
 				dtp.f(true);
@@ -115,17 +115,17 @@ namespace Janus.Windows.GridEX.EditControls
 			}
             dtp.c(column.FormatString);
 			dtp.g((cell.CellDisplayType == ColumnType.Text || cell.CellDisplayType == ColumnType.ImageAndText || cell.CellDisplayType == ColumnType.Link));
-			((JNSAS)dtp).a(base.a());
+			((EditControlBase)dtp).a(base.a());
 			dtp.e(column.WordWrap);
-			((JNSAS)dtp).b(column.LineAlignment);
+			((EditControlBase)dtp).b(column.LineAlignment);
             dtp.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 			dtp.b(value);
 			dtp.BackColor = JNSDF.a(grid, style);
 			dtp.ForeColor = JNSDF.b(grid, style);
 			dtp.Font = JNSDF.c(grid, style);
-			((JNSAS)dtp).a(column.MaxLength);
-			((JNSAS)dtp).b(base.b());
-			((JNSAS)dtp).a(column.CharacterCasing);
+			((EditControlBase)dtp).a(column.MaxLength);
+			((EditControlBase)dtp).b(base.b());
+			((EditControlBase)dtp).a(column.CharacterCasing);
 		}
 
 		public override void OnDropDownButtonMouseDown()
@@ -175,14 +175,14 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public override void InitEdit(char editChar)
 		{
-			((JNSAS)Calendar).a(editChar);
+			((EditControlBase)Calendar).a(editChar);
 		}
 
 		protected override void OnControlStyleChanged()
 		{
 			if (Calendar != null)
 			{
-				((JNSAS)Calendar).a(this.a());
+				((EditControlBase)Calendar).a(this.a());
 			}
 		}
 
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX.EditControls
 
         protected override void OnUseThemesChanged()
         {
-            ((JNSAS)Calendar).b(base.b());
+            ((EditControlBase)Calendar).b(base.b());
         }
 
 		public override TextBox EditTextBox
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX.EditControls
 
         public override bool DoMouseWheel(int delta)
         {
-            return ((JNSAS)this.Calendar).b(delta);
+            return ((EditControlBase)this.Calendar).b(delta);
         }
 
 		public override void Destroy()
@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				calendar.d(new EventHandler(this.dateTimePicker_ValueChanged));
 				calendar.f(new EventHandler(this.dateTimePicker_DroppingList));
-                ((JNSAS)calendar).b(new JNSEL(this.OnDropDownHide));
+                ((EditControlBase)calendar).b(new JNSEL(this.OnDropDownHide));
 			}
 			base.Destroy();
 		}

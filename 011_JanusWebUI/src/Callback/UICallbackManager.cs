@@ -142,7 +142,7 @@ function getServerMessage() {{ return {0}_CallbackEvents.ServerMessage();}}; fun
                         UICallbackInstance inst = CallbackInstances[i];
                         if (i > 0)
                             str.Append(",");
-                        str.Append(inst.ClientScriptBlock);
+                        str.Append(inst.ToClientScript());
                     }
                     return (string.Format("[{0}]", str.ToString()));
                 }

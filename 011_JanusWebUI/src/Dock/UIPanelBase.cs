@@ -1284,7 +1284,7 @@ namespace Janus.Web.UI.Dock
 
         internal UIFormatStyle GetTabFormatStyle(bool useMergedSettings)
         {
-            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetPanelTabFormattingSettings(useMergedSettings);
+            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetNormalFormatStyle(useMergedSettings);
             settings.MergeWith(this.TabStateStyles.FormatStyle);
             return settings;
         }
@@ -1296,7 +1296,7 @@ namespace Janus.Web.UI.Dock
 
         internal UIFormatStyle GetDisabledTabFormatStyle(bool useMergedSettings)
         {
-            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetDisabledTabFormattingSettings(useMergedSettings);
+            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetDisabledFormatStyle(useMergedSettings);
             settings.MergeWith(this.TabStateStyles.DisabledFormatStyle);
             return settings;
         }
@@ -1308,7 +1308,7 @@ namespace Janus.Web.UI.Dock
 
         internal UIFormatStyle GetHotTabFormatStyle(bool useMergedSettings)
         {
-            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetMouseOverTabFormattingSettings(useMergedSettings);
+            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetHotFormatStyle(useMergedSettings);
             settings.MergeWith(this.TabStateStyles.HotFormatStyle);
             return settings;
         }
@@ -1320,7 +1320,7 @@ namespace Janus.Web.UI.Dock
 
         internal UIFormatStyle GetSelectedTabFormatStyle(bool useMergedSettings)
         {
-            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetSelectedTabFormattingSettings(useMergedSettings);
+            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetSelectedFormatStyle(useMergedSettings);
             settings.MergeWith(this.TabStateStyles.SelectedFormatStyle);
             return settings;
         }
@@ -1332,7 +1332,7 @@ namespace Janus.Web.UI.Dock
 
         internal UIFormatStyle GetPressedTabFormatStyle(bool useMergedSettings)
         {
-            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetPressedTabFormattingSettings(useMergedSettings);
+            UIFormatStyle settings = PanelManager.DefaultPanelSettings.GetPressedFormatStyle(useMergedSettings);
             settings.MergeWith(this.TabStateStyles.PressedFormatStyle);
             return settings;
         }

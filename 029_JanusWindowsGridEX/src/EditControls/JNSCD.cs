@@ -34,10 +34,10 @@ namespace Janus.Windows.GridEX.EditControls {
 			JNSDA editControl = new JNSDA();
 			if (this.a() != null)
 				editControl.a(this.a().a());
-			((JNSC) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.a());
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
-			((JNSC) editControl).a(new JNSBS(this.EditControl_DropDownHide));
+			((EditControlBase) editControl).a(new JNSBS(this.EditControl_DropDownHide));
 			editControl.a(new EventHandler(this.EditControl_ItemChanged));
 			return editControl;
 		}
@@ -55,16 +55,16 @@ namespace Janus.Windows.GridEX.EditControls {
 				this.editType = value;
 				switch (this.editType) {
 					case EditType.NoEdit:
-						((JNSC) this.GetComboEditor()).a(EditStyle.None);
+						((EditControlBase) this.GetComboEditor()).a(EditStyle.None);
 						break;
 					case EditType.TextBox:
-						((JNSC) this.GetComboEditor()).a(EditStyle.Text);
+						((EditControlBase) this.GetComboEditor()).a(EditStyle.Text);
 						break;
 					case EditType.Combo:
-						((JNSC) this.GetComboEditor()).a(EditStyle.Combo);
+						((EditControlBase) this.GetComboEditor()).a(EditStyle.Combo);
 						break;
 					case EditType.DropDownList:
-						((JNSC) this.GetComboEditor()).a(EditStyle.DropDownList);
+						((EditControlBase) this.GetComboEditor()).a(EditStyle.DropDownList);
 						break;
 					default:
 						throw new InvalidOperationException();
@@ -77,21 +77,21 @@ namespace Janus.Windows.GridEX.EditControls {
 
 			JNSDA editControl = this.GetComboEditor();
 
-			((JNSC) editControl).c(column.PasswordChar);
+			((EditControlBase) editControl).c(column.PasswordChar);
 			if (column.TextAlignment != TextAlignment.Near)
-				((JNSC) editControl).a(column.TextAlignment);
+				((EditControlBase) editControl).a(column.TextAlignment);
 			else
-				((JNSC) editControl).a(style.TextAlignment);
-			((JNSC) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+				((EditControlBase) editControl).a(style.TextAlignment);
+			((EditControlBase) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
 			editControl.b(column.AutoComplete);
-			((JNSC) editControl).a(style.ImageHorizontalAlignment);
-			((JNSC) editControl).a(style.ImageVerticalAlignment);
+			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
+			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
 			editControl.fi = grid.SelectedFormatStyle;
-			((JNSC) editControl).b(column.InputMask);
-			((JNSC) editControl).b(column.MaskPrompt);
+			((EditControlBase) editControl).b(column.InputMask);
+			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);
-			((JNSC) editControl).a(image);
-			((JNSC) editControl).a(grid.ai());
+			((EditControlBase) editControl).a(image);
+			((EditControlBase) editControl).a(grid.ai());
             bool hasValueList = column.HasValueList;
             if (isFilterCell && (this.editType == EditType.TextBox)) hasValueList = false;
 			if (hasValueList) {
@@ -110,22 +110,22 @@ namespace Janus.Windows.GridEX.EditControls {
 			else
                 editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
             editControl.e(column.WordWrap);
-			((JNSC) editControl).b(column.LineAlignment);
+			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin, column.RightMargin, column.BottomMargin);
 			editControl.BackColor = JNSCA.a(grid, style);
 			editControl.ForeColor = JNSCA.b(grid, style);
 			editControl.Font = JNSCA.c(grid, style);
 			editControl.a(grid.Font);
-			((JNSC) editControl).a(column.MaxLength);
-			((JNSC) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));
-			((JNSC) editControl).a(column.CharacterCasing);
-			((JNSC) editControl).a(this.a().Type);
+			((EditControlBase) editControl).a(column.MaxLength);
+			((EditControlBase) editControl).b(((ScrollableBase) grid).a(ThemedArea.EditControls));
+			((EditControlBase) editControl).a(column.CharacterCasing);
+			((EditControlBase) editControl).a(this.a().Type);
 			editControl.b(value);
 		}
 
 
 		public override void OnDropDownButtonMouseDown() {
-			((JNSC) this.GetComboEditor()).h();
+			((EditControlBase) this.GetComboEditor()).h();
 		}
 
 		public override Control DropControl {
@@ -135,16 +135,16 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override void DropList() {
-			((JNSC) this.GetComboEditor()).c(true);
+			((EditControlBase) this.GetComboEditor()).c(true);
 		}
 
 		public override void InitEdit(char editChar) {
-			((JNSC) this.GetComboEditor()).a(editChar);
+			((EditControlBase) this.GetComboEditor()).a(editChar);
 		}
 
 		protected override void OnControlStyleChanged() {
 			if (this.GetComboEditor() != null)
-				((JNSC) this.GetComboEditor()).a(this.a());
+				((EditControlBase) this.GetComboEditor()).a(this.a());
 		}
 
 		public override void SetComboVirtualWidth(int virtualWidth) {
@@ -171,7 +171,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		protected override void OnUseThemesChanged() {
-			((JNSC) this.GetComboEditor()).b(this.b());
+			((EditControlBase) this.GetComboEditor()).b(this.b());
 		}
 
 		public override TextBox EditTextBox {
@@ -182,10 +182,10 @@ namespace Janus.Windows.GridEX.EditControls {
 
 		public override bool DroppedDown {
 			get {
-				return ((JNSC) this.GetComboEditor()).i();
+				return ((EditControlBase) this.GetComboEditor()).i();
 			}
 			set {
-				((JNSC) this.GetComboEditor()).c(value);
+				((EditControlBase) this.GetComboEditor()).c(value);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX.EditControls {
 
 
 		public override bool DoMouseWheel(int delta) {
-			return ((JNSC) this.GetComboEditor()).b(delta);
+			return ((EditControlBase) this.GetComboEditor()).b(delta);
 		}
 
 		public override void Destroy() {
@@ -203,7 +203,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			if (editControl != null) {
 				editControl.d(new EventHandler(this.EditControl_Changed));
 				editControl.f(new EventHandler(this.EditControl_DroppingList));
-				((JNSC) editControl).b(new JNSBS(this.EditControl_DropDownHide));
+				((EditControlBase) editControl).b(new JNSBS(this.EditControl_DropDownHide));
 				editControl.b(new EventHandler(this.EditControl_ItemChanged));
 			}
 			base.Destroy();

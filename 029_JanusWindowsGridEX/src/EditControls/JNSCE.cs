@@ -14,10 +14,10 @@ namespace Janus.Windows.GridEX.EditControls {
 		
 		protected override Control CreateEditControl() {
 			JNSER editControl = new JNSER();
-			((JNSC) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.a());
 			editControl.c(new EventHandler(this.EditControl_Changed));
 			editControl.e(new EventHandler(this.EditControl_DroppingList));
-			((JNSC) editControl).a(new JNSBS(this.EditControl_DropDownHide));
+			((EditControlBase) editControl).a(new JNSBS(this.EditControl_DropDownHide));
 			return editControl;
 		}
 
@@ -30,10 +30,10 @@ namespace Janus.Windows.GridEX.EditControls {
 				this.editType = value;
 				switch (this.editType) {
 					case EditType.CalendarCombo:
-						((JNSC) this.GetCalendarEditor()).a(EditStyle.Combo);
+						((EditControlBase) this.GetCalendarEditor()).a(EditStyle.Combo);
 						break;
 					case EditType.CalendarDropDown:
-						((JNSC) this.GetCalendarEditor()).a(EditStyle.DropDownList);
+						((EditControlBase) this.GetCalendarEditor()).a(EditStyle.DropDownList);
 						break;
 					default:
 						throw new InvalidOperationException();
@@ -45,12 +45,12 @@ namespace Janus.Windows.GridEX.EditControls {
 			base.StartEdit(grid, column, style, value, image, capture, control, isFilterCell);
 			JNSER editControl = this.GetCalendarEditor();
 			if (column.TextAlignment != TextAlignment.Near)
-				((JNSC) editControl).a(column.TextAlignment);
+				((EditControlBase) editControl).a(column.TextAlignment);
 			else
-				((JNSC) editControl).a(style.TextAlignment);
-			((JNSC) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
-			((JNSC) editControl).a(style.ImageHorizontalAlignment);
-			((JNSC) editControl).a(style.ImageVerticalAlignment);
+				((EditControlBase) editControl).a(style.TextAlignment);
+			((EditControlBase) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
+			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
 			editControl.fi = grid.SelectedFormatStyle;
 			if (column.CalendarTodayButtonVisible != TriState.False)
 				editControl.a(grid.BuiltInTexts[GridEXBuiltInText.CalendarTodayButton]);
@@ -60,28 +60,28 @@ namespace Janus.Windows.GridEX.EditControls {
 				editControl.b(grid.BuiltInTexts[GridEXBuiltInText.CalendarNoneButton]);
 			else
 				editControl.b("");
-			((JNSC) editControl).b(column.InputMask);
-			((JNSC) editControl).b(column.MaskPrompt);
+			((EditControlBase) editControl).b(column.InputMask);
+			((EditControlBase) editControl).b(column.MaskPrompt);
 			editControl.i(column.IncludeLiterals);
-			((JNSC) editControl).a(image);
-			((JNSC) editControl).a(grid.ai());
+			((EditControlBase) editControl).a(image);
+			((EditControlBase) editControl).a(grid.ai());
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
 				editControl.f(true);
 			else
 				editControl.f(false);
 			editControl.c(column.FormatString);
 			editControl.g(column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link);
-			((JNSC) editControl).a(this.a());
+			((EditControlBase) editControl).a(this.a());
 			editControl.e(column.WordWrap);
-			((JNSC) editControl).b(column.LineAlignment);
+			((EditControlBase) editControl).b(column.LineAlignment);
 			editControl.a(column.LeftMargin, column.TopMargin - 1, column.RightMargin, column.BottomMargin - 1);
 			editControl.b(value);
 			editControl.BackColor = JNSCA.a(grid, style);
 			editControl.ForeColor = JNSCA.b(grid, style);
 			editControl.Font = JNSCA.c(grid, style);
-			((JNSC) editControl).a(column.MaxLength);
-			((JNSC) editControl).b(this.b());
-			((JNSC) editControl).a(column.CharacterCasing);
+			((EditControlBase) editControl).a(column.MaxLength);
+			((EditControlBase) editControl).b(this.b());
+			((EditControlBase) editControl).a(column.CharacterCasing);
 		}
 
 		public override void OnDropDownButtonMouseDown() {
@@ -99,12 +99,12 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override void InitEdit(char editChar) {
-			((JNSC) this.GetCalendarEditor()).a(editChar);
+			((EditControlBase) this.GetCalendarEditor()).a(editChar);
 		}
 
 		protected override void OnControlStyleChanged() {
 			if (this.GetCalendarEditor() != null)
-				((JNSC) this.GetCalendarEditor()).a(this.a());
+				((EditControlBase) this.GetCalendarEditor()).a(this.a());
 		}
 
 		public override void SetComboVirtualWidth(int virtualWidth) {
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		protected override void OnUseThemesChanged() {
-			((JNSC) this.GetCalendarEditor()).b(this.b());
+			((EditControlBase) this.GetCalendarEditor()).b(this.b());
 		}
 		
 		public override TextBox EditTextBox {
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX.EditControls {
 		}
 
 		public override bool DoMouseWheel(int delta) {
-			return ((JNSC) this.GetCalendarEditor()).b(delta);
+			return ((EditControlBase) this.GetCalendarEditor()).b(delta);
 		}
 
 		public override void Destroy() {
@@ -152,7 +152,7 @@ namespace Janus.Windows.GridEX.EditControls {
 			if (editControl != null) {
 				editControl.d(new EventHandler(this.EditControl_Changed));
 				editControl.f(new EventHandler(this.EditControl_DroppingList));
-				((JNSC) editControl).b(new JNSBS(this.EditControl_DropDownHide));
+				((EditControlBase) editControl).b(new JNSBS(this.EditControl_DropDownHide));
 			}
 			base.Destroy();
 		}

@@ -37,10 +37,10 @@ namespace Janus.Windows.GridEX.EditControls
 		protected override Control CreateEditControl()
 		{
 			JNSD textEdit = new JNSD(null);
-			((JNSC)textEdit).a(this.a());
+			((EditControlBase)textEdit).a(this.a());
 			textEdit.c( new EventHandler(this.HandleEditChanged) );
 			textEdit.e( new EventHandler(this.HandleEditDroppingList) );
-			((JNSC)textEdit).a(new JNSBS(this.HandleEditDropDownHide));
+			((EditControlBase)textEdit).a(new JNSBS(this.HandleEditDropDownHide));
 			return textEdit;
 		}
 
@@ -56,13 +56,13 @@ namespace Janus.Windows.GridEX.EditControls
 				switch ( this._editType )
 				{
 					case EditType.TextBox:
-					    ((JNSC)this.ComboEdit).a(EditStyle.Text);
+					    ((EditControlBase)this.ComboEdit).a(EditStyle.Text);
 						break;
 					case EditType.MultiColumnCombo:
-						((JNSC)this.ComboEdit).a(EditStyle.Combo);
+						((EditControlBase)this.ComboEdit).a(EditStyle.Combo);
 						break;
 					case EditType.MultiColumnDropDown:
-						((JNSC)this.ComboEdit).a(EditStyle.DropDownList);
+						((EditControlBase)this.ComboEdit).a(EditStyle.DropDownList);
 						break;
 					default:
 						throw new InvalidOperationException();
@@ -79,23 +79,23 @@ namespace Janus.Windows.GridEX.EditControls
 
 			if (column.TextAlignment != TextAlignment.Empty)
 			{
-			    ((JNSC)textEdit).a(column.TextAlignment);
+			    ((EditControlBase)textEdit).a(column.TextAlignment);
 			}
 			else
 			{
-			    ((JNSC)textEdit).a(style.TextAlignment);
+			    ((EditControlBase)textEdit).a(style.TextAlignment);
 			}
 
 			textEdit.a(column.AutoComplete);
-			((JNSC)textEdit).b(column.InputMask);
-			((JNSC)textEdit).a( this.a() );
-			((JNSC)textEdit).b(column.MaskPrompt);
+			((EditControlBase)textEdit).b(column.InputMask);
+			((EditControlBase)textEdit).a( this.a() );
+			((EditControlBase)textEdit).b(column.MaskPrompt);
 			textEdit.i(column.IncludeLiterals);
-			((JNSC)textEdit).a( image );
-			((JNSC)textEdit).a(grid.ai());
-			((JNSC)textEdit).a( column.a(style, !grid.UseCompatibleTextRendering));
-			((JNSC)textEdit).a(style.ImageHorizontalAlignment);
-			((JNSC)textEdit).a(style.ImageVerticalAlignment);
+			((EditControlBase)textEdit).a( image );
+			((EditControlBase)textEdit).a(grid.ai());
+			((EditControlBase)textEdit).a( column.a(style, !grid.UseCompatibleTextRendering));
+			((EditControlBase)textEdit).a(style.ImageHorizontalAlignment);
+			((EditControlBase)textEdit).a(style.ImageVerticalAlignment);
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)
 			{
 				textEdit.f( true);
@@ -106,15 +106,15 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 			textEdit.g((column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText || column.ColumnType == ColumnType.Link));
 			textEdit.e( column.WordWrap);
-			((JNSC)textEdit).b(column.LineAlignment);
+			((EditControlBase)textEdit).b(column.LineAlignment);
 			textEdit.a(column.LeftMargin, column.TopMargin-1, column.RightMargin, column.BottomMargin-1);
 			textEdit.b( value);
 			textEdit.BackColor = JNSCA.a(grid, style);
 			textEdit.ForeColor = JNSCA.b(grid, style);
 			textEdit.Font = JNSCA.c(grid, style);
-			((JNSC)textEdit).a(column.MaxLength);
-			((JNSC)textEdit).b(this.b());
-			((JNSC)textEdit).a(column.CharacterCasing);
+			((EditControlBase)textEdit).a(column.MaxLength);
+			((EditControlBase)textEdit).b(this.b());
+			((EditControlBase)textEdit).a(column.CharacterCasing);
         }
 
 		public override void OnDropDownButtonMouseDown()
@@ -137,14 +137,14 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public override void InitEdit(char editChar)
 		{
-			((JNSC)this.ComboEdit).a(editChar);
+			((EditControlBase)this.ComboEdit).a(editChar);
 		}
 
 		protected override void OnControlStyleChanged()
 		{
 			if ( this.ComboEdit != null )
 			{
-				((JNSC)this.ComboEdit).a(this.a());
+				((EditControlBase)this.ComboEdit).a(this.a());
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override void OnUseThemesChanged()
 		{
-			((JNSC)this.ComboEdit).b(this.b());
+			((EditControlBase)this.ComboEdit).b(this.b());
 		}
 
 		public override TextBox EditTextBox
@@ -218,7 +218,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		public override bool DoMouseWheel(int delta)
 		{
-			return ((JNSC)this.ComboEdit).b(delta);
+			return ((EditControlBase)this.ComboEdit).b(delta);
 		}
 
 		public override void Destroy()
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				textEdit.d(new EventHandler(this.HandleEditChanged));
 				textEdit.f(new EventHandler(this.HandleEditDroppingList));
-				((JNSC)textEdit).b(new JNSBS(this.HandleEditDropDownHide));
+				((EditControlBase)textEdit).b(new JNSBS(this.HandleEditDropDownHide));
 			}
 			base.Destroy();
 		}

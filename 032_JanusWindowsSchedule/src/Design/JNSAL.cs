@@ -270,7 +270,7 @@ namespace Janus.Windows.Schedule.Design
 				ScheduleStoredFilter scheduleStoredFilter = (ScheduleStoredFilter)items[i];
 				// A stored filter with no condition always passes. Only an existing condition is
 				// checked against the schedule's fields.
-				if(scheduleStoredFilter.FilterCondition != null && !scheduleStoredFilter.FilterCondition.a(schedule))
+				if(scheduleStoredFilter.FilterCondition != null && !scheduleStoredFilter.FilterCondition.IsFromSchedule(schedule))
 				{
 					itemsList.SelectedIndex = i;
 					System.Windows.Forms.MessageBox.Show("Se han asignado a uno o más filtros almacenados, un campo que ha sido eliminado de la programación.\r\n\r\nEsto no puede suceder.", "Editor de filtros almacenados", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);

@@ -431,9 +431,9 @@ namespace Janus.Windows.Schedule.EditControls
             RemoveChildEditors();
             if (condition != null && condition.IsComposite)
             {
-                // When condition.a() is true, the condition row is hidden and the first child gets
+                // When condition.IsEmptyCondition() is true, the condition row is hidden and the first child gets
                 // no logical operator button. Every later child still gets one.
-                ShowConditionRow = !condition.a();
+                ShowConditionRow = !condition.IsEmptyCondition();
                 System.Int32 top = 2;
                 if (showConditionRow)
                 {
@@ -441,7 +441,7 @@ namespace Janus.Windows.Schedule.EditControls
                 }
                 foreach (ScheduleFilterCondition child in condition.Conditions)
                 {
-                    if (!condition.a() || condition.Conditions.IndexOf(child) > 0)
+                    if (!condition.IsEmptyCondition() || condition.Conditions.IndexOf(child) > 0)
                     {
                         top += 2;
                         JNSB button = CreateLogicalOperatorButton(child);

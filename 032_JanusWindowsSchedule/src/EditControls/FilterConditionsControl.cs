@@ -202,7 +202,7 @@ namespace Janus.Windows.Schedule.EditControls
       if (this.FilterCondition != null)
       {
         // Clear is enabled for composite conditions, or when a() reports false for a simple one.
-        this.clearButton.Enabled = !this.FilterCondition.a() || this.FilterCondition.IsComposite;
+        this.clearButton.Enabled = !this.FilterCondition.IsEmptyCondition() || this.FilterCondition.IsComposite;
       }
       else
       {

@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
     /// <summary>
     /// Represents a Janus Calendar Edit Control
     /// </summary>
-    internal class CalendarCombo : JNSAS
+    internal class CalendarCombo : EditControlBase
     {
         protected override AccessibleObject CreateAccessibilityInstance()
         {

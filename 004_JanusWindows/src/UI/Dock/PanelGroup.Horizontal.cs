@@ -11,7 +11,7 @@ namespace Janus.Windows.UI.Dock
 	/// Layout for a panel group that shows one panel at a time, with a strip of tabs along its top
 	/// or bottom edge when it holds more than one panel.
 	/// </summary>
-	internal class HorizTabGroupLayout : PanelGroupLayoutBase
+	internal class HorizTabGroupLayout : PanelGroupLayout
 	{
 		internal TabItemCollection tabs;
 
@@ -29,7 +29,7 @@ namespace Janus.Windows.UI.Dock
 			{
 				// Falls back to the first panel when the selection is missing, closed or now
 				// belongs to another group, so a non-empty group always has a visible panel.
-				if (SelectedPanel == null || SelectedPanel.Closed || SelectedPanel.ParentGroup != Group)
+				if (SelectedPanel == null || SelectedPanel.Closed || SelectedPanel.ParentGroup != panelGroup)
 					SelectedPanel = Panels[0];
 			}
 			
@@ -47,21 +47,21 @@ namespace Janus.Windows.UI.Dock
 			// A single panel gets no tab strip, and neither does a group showing an auto-hide
 			// strip; tabs is then set to null, and the rest of this class treats null as "no
 			// tabs".
-			if (Panels.Count > 1 && Group.AutoHideStrip == null)
+			if (Panels.Count > 1 && panelGroup.AutoHideStrip == null)
 			{
 				// build tabs
 				tabs = new TabItemCollection();
 				for (int i = 0; i < Panels.Count; i++)
 				{
-					TabItem tab = new TabItem(Panels[i], Group);
+					TabItem tab = new TabItem(Panels[i], panelGroup);
 					// Tabs are rebuilt on every layout, so hover and selection state are copied
 					// over from the fields that outlive them.
 					if (tab.Panel == hoverPanel)
 						tab.HotTracking = true;
-					if (tab.Panel == Group.SelectedPanel)
+					if (tab.Panel == panelGroup.SelectedPanel)
 						tab.Selected = true;
 					
-					switch(Group.TabDisplayMode)
+					switch(panelGroup.TabDisplayMode)
 					{
 						case TabDisplayMode.Image:
 							tab.ShowImage = true;
@@ -75,22 +75,22 @@ namespace Janus.Windows.UI.Dock
 							tab.ShowImage = true;
 							// ShowText keeps its default of true for the selected tab, so only
 							// that tab shows its text next to the image.
-							if (tab.Panel != Group.SelectedPanel)
+							if (tab.Panel != panelGroup.SelectedPanel)
 								tab.ShowText = false;
 							break;
 					}
 					tabs.Add(tab);
 				}
 
-				Graphics g = Group.CreateGraphics();
-				Size size = tabs.GetSize(g, Group.Font, 1, 0);
+				Graphics g = panelGroup.CreateGraphics();
+				Size size = tabs.GetSize(g, panelGroup.Font, 1, 0);
 				g.Dispose();
 
 				// The extra pixel sits below the tab row. For example, tabs measured at 22 pixels
 				// give a 23-pixel strip, and the panels lose 23 pixels of height.
 				tabsHeight = size.Height + 1;
 				Rectangle tabsRectangle = DisplayRectangle;
-				if (Group.TabsLocation == TabAlignment.Bottom)
+				if (panelGroup.TabsLocation == TabAlignment.Bottom)
 					tabsRectangle.Y = tabsRectangle.Bottom - tabsHeight;
 				tabsRectangle.Height = tabsHeight;
 				tabs.Bounds = tabsRectangle;
@@ -104,7 +104,7 @@ namespace Janus.Windows.UI.Dock
 			// Every panel gets the same rectangle; only the selected one shows, because it was
 			// brought to front above.
 			childrenRect.Height -= tabsHeight;
-			if (Group.TabsLocation == TabAlignment.Top)
+			if (panelGroup.TabsLocation == TabAlignment.Top)
 				childrenRect.Y += tabsHeight;
 			
 			foreach (UIPanelBase panel in Panels) 
@@ -119,7 +119,7 @@ namespace Janus.Windows.UI.Dock
 				return base.GetChildPanelEdges(panel);
 			else
 			{
-				if (Group.NoChildBorders)
+				if (panelGroup.NoChildBorders)
 					return BorderEdges.None;
 				else
 				{
@@ -128,7 +128,7 @@ namespace Janus.Windows.UI.Dock
 					else
 					{
 						// The side facing the tab strip is left without a border.
-						if (Group.TabsLocation == TabAlignment.Top)
+						if (panelGroup.TabsLocation == TabAlignment.Top)
 							return BorderEdges.Left | BorderEdges.Right | BorderEdges.Bottom;
 						else
 							return BorderEdges.Left | BorderEdges.Top | BorderEdges.Right;
@@ -201,7 +201,7 @@ namespace Janus.Windows.UI.Dock
 			if (tabs == null)
 				return null;
 
-			Point mousePoint = Group.PointToClient(screenPoint);
+			Point mousePoint = panelGroup.PointToClient(screenPoint);
 
 			Rectangle tabsRectangle = tabs.Bounds;
 			if (tabsRectangle.Contains(mousePoint))
@@ -209,9 +209,9 @@ namespace Janus.Windows.UI.Dock
 				PanelDropInfo info = new PanelDropInfo();
 				info.Orientation = PanelGroupStyle.Tab;
 				info.CreateNewGroup = false;
-				info.TargetGroup = Group;
+				info.TargetGroup = panelGroup;
 				info.TargetGroupBounds = panelGroup.Bounds;
-				info.TargetGroupBounds.Location = Group.PointToScreen(info.TargetGroupBounds.Location);
+				info.TargetGroupBounds.Location = panelGroup.PointToScreen(info.TargetGroupBounds.Location);
 				info.TargetBounds = Rectangle.Empty;
 
 				// Dropping left of the first tab inserts at the front.
@@ -228,7 +228,7 @@ namespace Janus.Windows.UI.Dock
 						info.TargetIndex = hoveredTab.Panel.PanelIndex;
 						// When a panel moves right within its own group, the index goes up by one
 						// to account for the panel itself.
-						if (panel.ParentGroup == Group && panel.PanelIndex < info.TargetIndex)
+						if (panel.ParentGroup == panelGroup && panel.PanelIndex < info.TargetIndex)
 							info.TargetIndex++;
 						info.TargetBounds = hoveredTab.Bounds;
 					}
@@ -237,16 +237,16 @@ namespace Janus.Windows.UI.Dock
 						// Dropping in empty strip space appends the panel. A panel from another
 						// group is shown just past the last tab; a panel from this group is shown
 						// over the last tab.
-						info.TargetIndex = Group.Panels.Count;
+						info.TargetIndex = panelGroup.Panels.Count;
 						Rectangle r = tabs[tabs.Count - 1].Bounds;
-						if (panel.ParentGroup != Group)
+						if (panel.ParentGroup != panelGroup)
 							r.X = r.Right;
 						info.TargetBounds = r;
 					}
 				}
 
 				info.TargetBounds.Offset(tabs.Bounds.Location);
-				info.TargetBounds.Location = Group.PointToScreen(info.TargetBounds.Location);
+				info.TargetBounds.Location = panelGroup.PointToScreen(info.TargetBounds.Location);
 				// The preview is clamped so it never extends past the group's right edge.
 				if (info.TargetBounds.Width > info.TargetGroupBounds.Width)
 					info.TargetBounds.Width = info.TargetGroupBounds.Width;
@@ -281,8 +281,8 @@ namespace Janus.Windows.UI.Dock
 				tabBounds.Offset(tabs.Bounds.Location);
 
 				// convert to screen coordinates
-				if (Group != null)
-					tabBounds.Location = Group.PointToScreen(tabBounds.Location);
+				if (panelGroup != null)
+					tabBounds.Location = panelGroup.PointToScreen(tabBounds.Location);
 
 				return tabBounds;
 			}
@@ -301,7 +301,7 @@ namespace Janus.Windows.UI.Dock
 					panelGroup.Activate();
 
 					// Static groups never start a tab drag, but clicking still selects the tab.
-					if (!Group.StaticGroup)
+					if (!panelGroup.StaticGroup)
 					{
 						this.panelDragData = tab;
 						dragRectangle = tab.Bounds;
@@ -326,7 +326,7 @@ namespace Janus.Windows.UI.Dock
 					panelDragData = null;
 
 					if (panel.CanDrag)
-						Group.PanelManager.BeginDragTab(panel, e.X, 10);
+						panelGroup.PanelManager.BeginDragTab(panel, e.X, 10);
 				}
 			}
 			else if (e.Button == MouseButtons.None)
@@ -338,7 +338,7 @@ namespace Janus.Windows.UI.Dock
 					if (hoverPanel != null)
 					{
 						hoverPanel = null;
-						Group.InvalidateGroup();
+						panelGroup.InvalidateGroup();
 					}
 				}
 				else
@@ -346,7 +346,7 @@ namespace Janus.Windows.UI.Dock
 					if (hoverPanel != hoverTab.Panel)
 					{
 						hoverPanel = hoverTab.Panel;
-						Group.InvalidateGroup();
+						panelGroup.InvalidateGroup();
 					}
 				}
 			}
@@ -363,18 +363,18 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (tabs != null)
 			{
-				UITabPageRenderer renderer = Group.PanelManager.UITabPageRenderer;
+				UITabPageRenderer renderer = panelGroup.PanelManager.UITabPageRenderer;
 
 				// draw tab strip
-				if (Group.SelectedPanel != null)
+				if (panelGroup.SelectedPanel != null)
 				{
-					if (Group.TabsLocation == TabAlignment.Top)
+					if (panelGroup.TabsLocation == TabAlignment.Top)
 					{
-						renderer.DrawTabStrip(e.Graphics, Group, tabs.Bounds, Group.PanelManager.GroupPageToolBorder, Group.SelectedPanel.Style, PanelDockStyle.Top);
+						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.GroupPageToolBorder, panelGroup.SelectedPanel.Style, PanelDockStyle.Top);
 					}
 					else
 					{
-						renderer.DrawTabStrip(e.Graphics, Group, tabs.Bounds, Group.PanelManager.GroupPageToolBorder, Group.SelectedPanel.Style, PanelDockStyle.Bottom);
+						renderer.DrawTabStrip(e.Graphics, panelGroup, tabs.Bounds, panelGroup.PanelManager.GroupPageToolBorder, panelGroup.SelectedPanel.Style, PanelDockStyle.Bottom);
 					}
 				}
 
@@ -425,7 +425,7 @@ namespace Janus.Windows.UI.Dock
 				state = ButtonState.Disabled;
 
 			UIFormatStyle style = tab.Panel.GetFormatStyle(state);
-			renderer.DrawTabHorizontal(g, tab.Panel, Group.TabsLocation, style, state, tabBounds);
+			renderer.DrawTabHorizontal(g, tab.Panel, panelGroup.TabsLocation, style, state, tabBounds);
 		}
 
 		internal override void OnSelectedPanelChanged(bool activate)
@@ -437,7 +437,7 @@ namespace Janus.Windows.UI.Dock
 
 			// Layout is rebuilt because the Selected flag and, with ImageAndTextOnSelected, the
 			// tab widths depend on the selection.
-			Group.Invalidate();
+			panelGroup.Invalidate();
 			RefreshGroupLayout();
 			base.OnSelectedPanelChanged (activate);
 		}
@@ -458,15 +458,15 @@ namespace Janus.Windows.UI.Dock
 					dropInfo.CreateNewGroup = false;
 					dropInfo.TargetIndex = Panels.Count;
 				}
-				dropInfo.TargetGroup = Group;
+				dropInfo.TargetGroup = panelGroup;
 			}
 		}
 
 		internal override bool ProcessDoubleClick()
 		{
-			if (!Group.StaticGroup)
+			if (!panelGroup.StaticGroup)
 			{
-				Point mousePoint = Group.PointToClient(Cursor.Position);
+				Point mousePoint = panelGroup.PointToClient(Cursor.Position);
 				// Check if the Mouse is over the Tabs
 				TabItem tabItem = GetTabAt(mousePoint.X, mousePoint.Y);
 				if (tabItem != null && tabItem.Panel != null && tabItem.Panel.CaptionDoubleClickAction == CaptionDoubleClickAction.ToggleDockState)
@@ -488,9 +488,9 @@ namespace Janus.Windows.UI.Dock
 
 		internal override bool ProcessCloseButtonClick(UIPanelBase panel)
 		{
-			if (Group.IsFloating)
+			if (panelGroup.IsFloating)
 			{
-				Group.Closed = true;
+				panelGroup.Closed = true;
 				return true;
 			}
 			return false;
@@ -500,16 +500,16 @@ namespace Janus.Windows.UI.Dock
 		{
 			// When the panel's auto-hide matches the group's, the whole group is toggled;
 			// otherwise only the panel is toggled.
-			if (Group.AutoHide == panel.AutoHide)
-				Group.AutoHide = !Group.AutoHide;
+			if (panelGroup.AutoHide == panel.AutoHide)
+				panelGroup.AutoHide = !panelGroup.AutoHide;
 			else
 				panel.AutoHide = !panel.AutoHide;
 
-			if (Group.PanelManager != null)
-				Group.PanelManager.InvalidateLayout();
+			if (panelGroup.PanelManager != null)
+				panelGroup.PanelManager.InvalidateLayout();
 
-			Group.SelectedPanel = panel;
-			Group.InvalidateGroup();
+			panelGroup.SelectedPanel = panel;
+			panelGroup.InvalidateGroup();
 
 			// A panel that is now auto-hidden is not activated.
 			if (!panel.AutoHide)

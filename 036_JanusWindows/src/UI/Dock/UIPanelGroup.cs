@@ -206,6 +206,11 @@ namespace Janus.Windows.UI.Dock
         {
             RefreshGroupLayout();
         }
+
+        // The accessible children a layout draws itself (tabs, buttons); a layout without any has none.
+        internal virtual int GetAccessibleChildCount() { return 0; }
+
+        internal virtual AccessibleObject GetAccessibleChild(int index) { return null; }
     };
     #endregion
     #region DropDownPanelGroupLayout
