@@ -2279,6 +2279,15 @@ namespace Janus.Web.UI
         // their calls: a style with a class of its own keeps that class; otherwise its settings
         // are written as CSS text, either into a generated rule or inline.
 
+        /// <summary>
+        /// Marks every value of the style dirty, so the whole style is saved again (as
+        /// UIPanelBase.SetDirtyViewStateCore does for the panels).
+        /// </summary>
+        internal void SetDirtyViewStateCore()
+        {
+            Utility.MarkDirty(ViewState);
+        }
+
         internal bool HasCssClass()
         {
             return CssClass.Length > 0;

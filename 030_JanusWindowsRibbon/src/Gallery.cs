@@ -16,7 +16,7 @@ using Janus.Windows.UI.CommandBars;
 
 namespace Janus.Windows.Ribbon
 {
-	[Designer(typeof(JNSDL))]
+	[Designer("Janus.Windows.Ribbon.Design.CommandDesigner, Janus.Windows.Ribbon.Design, Version=4.0.52.0, Culture=neutral, PublicKeyToken=21d5517571b185bf")]
 	public class Gallery : DropDownCommand
 	{
 		/// <summary>

@@ -16,10 +16,10 @@ namespace Janus.Windows.Ribbon
 		private bool? fontUnderline;
 		private Color foreColor;
 
-		private JNSG owner;
+		private IInvalidatable owner;
 		private Font font;
 
-		internal RibbonForegroundStyle(JNSG owner)
+		internal RibbonForegroundStyle(IInvalidatable owner)
 		{
 			this.foreColor = Color.Empty;
 			this.owner = owner;
@@ -137,7 +137,7 @@ namespace Janus.Windows.Ribbon
 			}
 		}
 
-		internal RibbonForegroundStyle Clone(JNSG owner)
+		internal RibbonForegroundStyle Clone(IInvalidatable owner)
 		{
 			RibbonForegroundStyle newStyle = new RibbonForegroundStyle(owner);
 			newStyle.fontBold = this.fontBold;

@@ -240,11 +240,11 @@ namespace Janus.Windows.Schedule
             Pen separatorPen = null;
             if (ScheduleUtility.IsOfficeStyle(visualStyle) && this.schedule.IsThemedAreaUsed(ThemedArea.Headers))
             {
-                separatorPen = new Pen(JNSY.a(schedule.VisualStyle));
+                separatorPen = new Pen(ScheduleThemePainter.GetBorderColor(schedule.VisualStyle));
             }
             else
             {
-                separatorPen = new Pen(System.Windows.Forms.ControlPaint.DarkDark(schedule.a(visualStyle)));
+                separatorPen = new Pen(System.Windows.Forms.ControlPaint.DarkDark(ScheduleThemePainter.GetBorderColor(visualStyle)));
             }
             // A range spanning at least a full day is shaded per column. A selection within a
             // single day is not painted here.
@@ -307,7 +307,7 @@ namespace Janus.Windows.Schedule
                             if (dayHeader.getDate().Date == DateTime.Today &&
                                 this.schedule.HighlightCurrentTime != TriState.False)
                             {
-                                using (Pen pen = new Pen(this.schedule.aM().p))
+                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().p))
                                 {
                                     g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
                                     g.DrawLine(pen, bounds1.Right - 2, bounds1.Bottom, bounds1.Right - 2, this.Bounds.Bottom - 1);
@@ -318,7 +318,7 @@ namespace Janus.Windows.Schedule
                             }
                             else
                             {
-                                using (Pen pen = new Pen(this.schedule.aM().j))
+                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().j))
                                 {
                                     g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
                                     g.DrawLine(pen, bounds1.X, bounds1.Bottom, bounds1.X, this.Bounds.Bottom - 1);
@@ -396,7 +396,7 @@ namespace Janus.Windows.Schedule
                         }
                         if (visualStyle == VisualStyle.Office2007)
                         {
-                            using (Pen pen = new Pen(this.schedule.aM().j))
+                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().j))
                             {
                                 g.DrawLine(pen,
                                     ownerHeader.storeBounds.Right - 1, 
@@ -473,7 +473,7 @@ namespace Janus.Windows.Schedule
 
                         if (dayHeader.getDate().Date == DateTime.Today)
                         {
-                            using (Pen pen = new Pen(this.schedule.aM().p))
+                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().p))
                             {
                                 // With owner headers, today's border starts at headerHeight, under
                                 // both header rows, instead of under the date header.
@@ -536,7 +536,7 @@ namespace Janus.Windows.Schedule
                 this.buttonBackgroundBrush = null;
             }
 
-            this.scrollBarStyle.j();
+            this.scrollBarStyle.Dispose();
             if (this.schedule != null)
             {
                 this.schedule.am();
@@ -1151,14 +1151,14 @@ namespace Janus.Windows.Schedule
                     {
                         if (column.DatesHeaderScrollUp != null)
                         {
-                            this.schedule.aM().a(e.Graphics,
+                            this.schedule.GetOffice2007Colors().PaintExpandArrow(e.Graphics,
                                 column.DatesHeaderScrollUp.storeBounds,
                                 -1,
                                 column.DatesHeaderScrollUp.a());
                         }
                         if (column.DatesHeaderScrollDown != null)
                         {
-                            this.schedule.aM().a(e.Graphics,
+                            this.schedule.GetOffice2007Colors().PaintExpandArrow(e.Graphics,
                                 column.DatesHeaderScrollDown.storeBounds,
                                 1,
                                 column.DatesHeaderScrollDown.a());
@@ -1586,7 +1586,7 @@ namespace Janus.Windows.Schedule
                     }
                 }
 
-                this.scrollBarStyle.a(g,
+                this.scrollBarStyle.PaintButton(g,
                     rectangle,
                     highlighted,
                     pushed,
@@ -1596,7 +1596,7 @@ namespace Janus.Windows.Schedule
 
                 rectangle.Inflate(-2, -2);
 
-                this.scrollBarStyle.a(g,
+                this.scrollBarStyle.PaintArrowButton(g,
                     rectangle,
                     arrowColor,
                     direction, 
@@ -1605,7 +1605,7 @@ namespace Janus.Windows.Schedule
                     true,
                     this.schedule.HeaderAppearance);
                 formatStyle.DisposeResources();
-                this.scrollBarStyle.j();
+                this.scrollBarStyle.Dispose();
                 return;
             }
 

@@ -150,7 +150,7 @@ namespace Janus.Windows.Schedule
             this.schedule = schedule;
             // The image list is fetched once here, so images set on the schedule later are not
             // seen by this instance.
-            AppointmentImages = schedule.ar();
+            AppointmentImages = schedule.GetImageList();
             allowEdit = schedule.AllowEdit;
             allowDrag = schedule.AllowAppointmentDrag;
             InitializeTimer();
@@ -441,9 +441,9 @@ namespace Janus.Windows.Schedule
                             contentBounds = new Rectangle(timeBarBounds.Right - 1, timeBarBounds.Top, Bounds.Right - timeBarBounds.Right + 1, timeBarBounds.Height);
                             // If an editor is open, it gets this drawer's font so its text matches
                             // the redrawn appointment.
-                            if (schedule.C() != null)
+                            if (schedule.textEditor != null)
                             {
-                                schedule.C().yx.Font = TextFont;
+                                schedule.textEditor.textBox.Font = TextFont;
                             }
                         }
                         else
@@ -464,9 +464,9 @@ namespace Janus.Windows.Schedule
                     {
                         if (state == AppointmentState.Normal)
                         {
-                            if (schedule.C() != null)
+                            if (schedule.textEditor != null)
                             {
-                                schedule.C().yx.Font = TextFont;
+                                schedule.textEditor.textBox.Font = TextFont;
                             }
                         }
                         else
@@ -555,7 +555,7 @@ namespace Janus.Windows.Schedule
         {
             // Only closes the editor when it is editing this appointment, so other appointments'
             // edits survive.
-            if ((schedule.C() != null) && schedule.C().yz.Equals(appointment))
+            if ((schedule.textEditor != null) && schedule.textEditor.appointment.Equals(appointment))
             {
                 schedule.D();
             }
@@ -600,7 +600,7 @@ namespace Janus.Windows.Schedule
             // Editing starts only when no editor is open or it already shows this appointment, the
             // timer is not already running, the last mouse move was not over the work-week time
             // bar, and at most one appointment is selected.
-            if (schedule.C() == null || schedule.C().yz.Equals(appointment))
+            if (schedule.textEditor == null || schedule.textEditor.appointment.Equals(appointment))
             {
                 if (!editTimer.Enabled && allowEditOnClick)
                 {
@@ -629,7 +629,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         internal void UpdateLayout()
         {
-            if (schedule.VisualStyle == Janus.Windows.Common.VisualStyle.Office2007)
+            if (schedule.VisualStyle == VisualStyle.Office2007)
             {
                 // Office 2007 draws no separate time bar or outer frame; the whole bounds are
                 // content.
@@ -779,7 +779,7 @@ namespace Janus.Windows.Schedule
                     // The selection styling applies only to bar-style appointments in the Normal
                     // state outside Office 2007. It depends on whether the schedule has focus.
                     if (state == AppointmentState.Normal && (view != ScheduleView.WorkWeek || allDay) &&
-                        (schedule.VisualStyle != Janus.Windows.Common.VisualStyle.Office2007))
+                        (schedule.VisualStyle != VisualStyle.Office2007))
                     {
                         if (schedule.ContainsFocus)
                         {
@@ -1049,7 +1049,7 @@ namespace Janus.Windows.Schedule
                     borderColor = appointment.BorderColor;
                 }
             }
-            schedule.aM().a(g, this, bounds, FormatStyle, borderColor, appointment.Selected, !appointment.aqm, appointment.Duration, schedule.MinuteInterval);
+            schedule.GetOffice2007Colors().PaintTag(g, this, bounds, FormatStyle, borderColor, appointment.Selected, !appointment.aqm, appointment.Duration, schedule.MinuteInterval);
             if (drawContent)
             {
                 // Content is inset 2 px so it stays inside the frame drawn just above.
@@ -1060,7 +1060,7 @@ namespace Janus.Windows.Schedule
                     renderer.a(StringAlignment.Center);
                     renderer.b(StringAlignment.Center);
                     renderer.a(StringTrimming.EllipsisCharacter);
-                    Brush brush = new SolidBrush(schedule.aM().v);
+                    Brush brush = new SolidBrush(schedule.GetOffice2007Colors().v);
                     try
                     {
                         renderer.a(g, schedule.NewAppointmentText, bounds, FormatStyle.ResolveFont(TextFont), brush);
@@ -1085,7 +1085,7 @@ namespace Janus.Windows.Schedule
             // The work-week decoration is drawn after the content so it stays on top of the text.
             if ((view == ScheduleView.WorkWeek) && !allDay && !IsNewAppointment)
             {
-                schedule.aM().c(g, bounds);
+                schedule.GetOffice2007Colors().PaintShadow(g, bounds);
             }
         }
 
@@ -1470,7 +1470,7 @@ namespace Janus.Windows.Schedule
         {
             // While this appointment is being edited with qo set, no images are drawn, so the
             // editor gets the whole area.
-            if (schedule.qo && (schedule.C() != null) && schedule.C().yz.Equals(appointment))
+            if (schedule.qo && (schedule.textEditor != null) && schedule.textEditor.appointment.Equals(appointment))
             {
                 return false;
             }
@@ -2111,7 +2111,7 @@ namespace Janus.Windows.Schedule
                     g.FillRectangle(brush, outerInner);
                 }
             }
-            else if (JNSAT.a(schedule.GetAreaVisualStyle(ScheduleArea.AppointmetsBorder)))
+            else if (ScheduleUtility.IsOfficeStyle(schedule.GetAreaVisualStyle(ScheduleArea.AppointmetsBorder)))
             {
                 Rectangle shadowBounds = new Rectangle(bounds.Left + 5, bounds.Y, bounds.Width, bounds.Height);
                 DrawShadow(g, shadowBounds);
@@ -2256,7 +2256,7 @@ namespace Janus.Windows.Schedule
             // The pen is fetched on every draw so theme changes apply. The cached brushes and
             // style are released after each draw.
             borderPen = schedule.aj();
-            if (schedule.VisualStyle == Janus.Windows.Common.VisualStyle.Office2007)
+            if (schedule.VisualStyle == VisualStyle.Office2007)
             {
                 DrawOffice2007(g, drawContent, bounds);
             }
@@ -2751,9 +2751,9 @@ namespace Janus.Windows.Schedule
             return result;
         }
 
-        internal void SetEditorBounds(Graphics g, JNSX editor)
+        internal void SetEditorBounds(Graphics g, AppointmentTextEditor editor)
         {
-            if (schedule.VisualStyle == Janus.Windows.Common.VisualStyle.Office2007)
+            if (schedule.VisualStyle == VisualStyle.Office2007)
             {
                 Rectangle bounds = Bounds;
                 if (view == ScheduleView.WorkWeek && !allDay)
@@ -2771,7 +2771,7 @@ namespace Janus.Windows.Schedule
                         bounds.Width -= 5;
                     }
                     bounds.Inflate(-4, -2);
-                    if (RowHeight - 4 > editor.yx.Font.Height)
+                    if (RowHeight - 4 > editor.textBox.Font.Height)
                     {
                         bounds.Inflate(0, -2);
                     }
@@ -2789,13 +2789,13 @@ namespace Janus.Windows.Schedule
                 switch (alignment)
                 {
                     case StringAlignment.Center:
-                        editor.yx.TextAlign = HorizontalAlignment.Center;
+                        editor.textBox.TextAlign = HorizontalAlignment.Center;
                         return;
                     case StringAlignment.Near:
-                        editor.yx.TextAlign = HorizontalAlignment.Left;
+                        editor.textBox.TextAlign = HorizontalAlignment.Left;
                         return;
                     case StringAlignment.Far:
-                        editor.yx.TextAlign = HorizontalAlignment.Right;
+                        editor.textBox.TextAlign = HorizontalAlignment.Right;
                         return;
                     default:
                         return;

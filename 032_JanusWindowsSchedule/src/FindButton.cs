@@ -13,8 +13,8 @@ namespace Janus.Windows.Schedule
 		private Schedule schedule;
 		private FindButtonType type;
 		private string text;
-		// below this width the button shows only an arrow
-		internal int compressedWidth;
+		// set when the button is too short for its text: it shows only an arrow
+		internal bool compressedWidth;
 
 		internal FindButton(Schedule schedule, string text, FindButtonType type)
 		{
@@ -26,12 +26,12 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Shows the full text when it fits and an arrow otherwise.
+		/// Shows the full text, or only an arrow when the button is too short for it.
 		/// </summary>
 		internal void SetState(Graphics graphics, bool pressed)
 		{
 			string arrow = this.type == FindButtonType.FindNext ? ">" : "<";
-			this.Text = this.Width <= this.compressedWidth ? arrow : this.text;
+			this.Text = this.compressedWidth ? arrow : this.text;
 		}
 
 		protected override void OnClick(EventArgs e)

@@ -134,7 +134,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            this.schedule.aM().a(e.Graphics, this);
+            this.schedule.GetOffice2007Colors().PaintFindButton(e.Graphics, this);
         }
         #endregion JNSP specific
 

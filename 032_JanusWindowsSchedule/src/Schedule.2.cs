@@ -227,14 +227,14 @@ namespace Janus.Windows.Schedule
 			// take the leftmost arrays.
 			if (this.previousView != ScheduleView.DayView)
 			{
-				MonthAppointmentComparer ompString = new MonthAppointmentComparer();
+				AppointmentComparer ompString = new AppointmentComparer();
 				this.kd.Sort(ompString);
 				return;
 			}
 
 			foreach (DayAppointments appInCache in helper5)
 			{
-				AppByStartTime appByStartTime = new AppByStartTime();
+				ScheduleAppointmentComparer appByStartTime = new ScheduleAppointmentComparer();
 				appInCache.Appointments.Sort(appByStartTime);
 			}
 		}
@@ -1395,7 +1395,7 @@ namespace Janus.Windows.Schedule
 			}
 			else
 			{
-				this.ke.Sort(new AppByStartTime());
+				this.ke.Sort(new ScheduleAppointmentComparer());
 			}
 
 			foreach (ScheduleAppointment scheduleAppointment in this.ke)
@@ -1623,13 +1623,13 @@ namespace Janus.Windows.Schedule
 				switch (imageDrawMode)
 				{
 					case ImageDrawMode.Centered:
-						ImageHelper.DrawCentered(g, image, imageBounds, paintRect);
+						JNSAF.DrawCenteredTiledImage(g, image, imageBounds, paintRect);
 						break;
 					case ImageDrawMode.Stretched:
-						ImageHelper.DrawStretched(g, image, imageBounds, paintRect);
+						JNSAF.DrawImageNoClip(g, image, imageBounds, paintRect);
 						break;
 					case ImageDrawMode.Tiled:
-						ImageHelper.DrawTiled(g, image, imageBounds, paintRect);
+						JNSAF.DrawTiledImage(g, image, imageBounds, paintRect);
 						break;
 				}
 			}

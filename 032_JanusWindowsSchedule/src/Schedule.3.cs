@@ -151,7 +151,7 @@ namespace Janus.Windows.Schedule
         empty = new Rectangle(num4, num5, num10, num16);
         // The cell for this date is searched across the whole index range of helper4; when found, it is
         // reused with new bounds and text instead of being created.
-        ScheduleDay cell = this.a(val, 0, this.helper4.Count - 1);
+        ScheduleDay cell = this.FindCachedDay(val, 0, this.helper4.Count - 1);
         if (cell == null)
         {
           cell = new ScheduleDay(val, empty, text);
@@ -580,7 +580,7 @@ namespace Janus.Windows.Schedule
         if (current.DayOfWeek == DayOfWeek.Saturday)
         {
           empty = new Rectangle(num10, num3, num4, num7);
-          cell = this.a(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
@@ -594,7 +594,7 @@ namespace Janus.Windows.Schedule
         else if (current.DayOfWeek == DayOfWeek.Sunday)
         {
           empty = new Rectangle(num10, num3, num4, num7 + num8);
-          cell = this.a(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);
@@ -608,7 +608,7 @@ namespace Janus.Windows.Schedule
         else
         {
           empty = new Rectangle(num10, num3, num4, num2);
-          cell = this.a(current, 0, this.helper4.Count - 1);
+          cell = this.FindCachedDay(current, 0, this.helper4.Count - 1);
           if (cell == null)
           {
             cell = new ScheduleDay(current, empty);

@@ -25,7 +25,6 @@ using System.Windows.Forms.Design;
 using System.Xml.Serialization;
 using Janus.Windows.Common;
 using Janus.Windows.Common.Layouts;
-using Janus.Windows.Schedule.ColorPicker;
 using Janus.Windows.Schedule.Design;
 
 namespace Janus.Windows.Schedule
@@ -229,14 +228,14 @@ namespace Janus.Windows.Schedule
 							// OnQueryHourRange. Handlers may replace e.HourRanges before they are
 							// applied.
 							DateRange dayRange = new DateRange(day, day.AddDays(1));
-							ScheduleHourRangeCollection hourRanges = GetHourRangesAtDateFromDB(dayRange, ownerAdded);
+							ScheduleHourRangeCollection hourRanges = GetWorkingHours(dayRange, ownerAdded);
 							QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(hourRanges, day, ownerAdded);
 							OnQueryHourRange(e);
 							appView.SetHourRanges(e.HourRanges);
 						}
 						else
 						{
-							ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, ownerAdded);
+							ScheduleHourRangeCollection hourRangeCollection = FindDisplayAndWorkingHours(oldList, day, ownerAdded);
 							appView.SetHourRanges(hourRangeCollection);
 						}
 						helper3.Add(appView);
@@ -251,14 +250,14 @@ namespace Janus.Windows.Schedule
 					if (mr)
 					{
 						DateRange dayRange = new DateRange(day, day.AddDays(1));
-						ScheduleHourRangeCollection hourRanges = GetHourRangesAtDateFromDB(dayRange, null);
+						ScheduleHourRangeCollection hourRanges = GetWorkingHours(dayRange, null);
 						QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(hourRanges, day, null);
 						OnQueryHourRange(e);
 						appView.SetHourRanges(e.HourRanges);
 					}
 					else
 					{
-						ScheduleHourRangeCollection hourRangeCollection = GetHourRangesAtDate(oldList, day, null);
+						ScheduleHourRangeCollection hourRangeCollection = FindDisplayAndWorkingHours(oldList, day, null);
 						appView.SetHourRanges(hourRangeCollection);
 					}
 					helper3.Add(appView);
@@ -287,7 +286,7 @@ namespace Janus.Windows.Schedule
 
 			// Everything from here to ml works out the width of the time ruler.
 			SizeF addsize;
-			ScheduleFormat format = new ScheduleFormat(!UseCompatibleTextRendering);
+			JNSAB format = new JNSAB(!UseCompatibleTextRendering);
 			int maxWidthLeft = 0;
 			int maxWidth = 0;
 			string s = CultureInfo.CurrentCulture.DateTimeFormat.AMDesignator;
@@ -297,7 +296,7 @@ namespace Janus.Windows.Schedule
 				s="AM";
 			float textWidth;
 
-			addsize = format.MeasureString(graphics, s, this.DayFont, 0);
+			addsize = format.a(graphics, s, this.DayFont, 0);
 			maxWidthLeft = (int)addsize.Width;
 
 			if (this.UseCompatibleTextRendering)
@@ -305,18 +304,18 @@ namespace Janus.Windows.Schedule
 
 			if (this.interval == Interval.SixtyMinutes)
 			{
-				addsize = format.MeasureString(graphics, "22 AM", this.ku, 0);
+				addsize = format.a(graphics, "22 AM", this.ku, 0);
 				textWidth = addsize.Width;
 				// The ruler width is the sample hour text plus the designator width.
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 			else
 			{
-				textWidth = format.MeasureString(graphics, "22 AM", this.ku, 0).Width;
+				textWidth = format.a(graphics, "22 AM", this.ku, 0).Width;
 				maxWidth = (int)textWidth + maxWidthLeft;
 			}
 
-			format.ResetFormat();
+			format.bdi();
 
 			// Buttons Start Where The TimeRuler Ends
 			this.ml = maxWidth + 5 + hg + ClientRectangle.Left;
@@ -691,14 +690,14 @@ namespace Janus.Windows.Schedule
 			if (this.ia==null)
 				this.ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
-			ScheduleFormat format = new ScheduleFormat(false);
-			format.CenterAlign(true);
+			JNSAB format = new JNSAB(false);
+			format.a(StringAlignment.Center);
 
 			
 			// The measured text width becomes the button's height (space), so the longer label
 			// decides the length of both buttons.
-			int textHeightPrev = (int)format.MeasureString(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
-			int textHeightNext = (int)format.MeasureString(graphics, NextAppointmentText, DayFont, 0).Width+1;
+			int textHeightPrev = (int)format.a(graphics, PreviousAppointmentText, DayFont, 0).Width+1;
+			int textHeightNext = (int)format.a(graphics, NextAppointmentText, DayFont, 0).Width+1;
 			int maxTextHeight =textHeightPrev;
 
 			if (textHeightNext>textHeightPrev)
@@ -813,9 +812,9 @@ namespace Janus.Windows.Schedule
 					owner = null;
 				// With no end time the appointment gets zero length at its start time.
 				if (endTimeTime!=DateTime.MinValue)
-                    appointment = getAppointment(startTimeTime, endTimeTime, text);
+                    appointment = CreateAppointment(startTimeTime, endTimeTime, text);
 				else 
-                    appointment = getAppointment(startTimeTime, startTimeTime, text);
+                    appointment = CreateAppointment(startTimeTime, startTimeTime, text);
 
 				// A DBNull owner is not copied; a null or real value is.
 				if (owner != DBNull.Value)
@@ -1019,7 +1018,7 @@ namespace Janus.Windows.Schedule
 							foreach (ScheduleField field in Fields)
 							{
 								if (!IsSystemField(field) && field.IncludeInCopy)
-									SetRowValue(row, field.DataMember, appointment.GetValue(field));
+									SetValue(row, field.DataMember, appointment.GetValue(field));
 							}
 							appointment.ClearCustomValues();
 						}

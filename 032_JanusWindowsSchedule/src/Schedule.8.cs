@@ -7,6 +7,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.Schedule
 {
@@ -508,6 +509,134 @@ namespace Janus.Windows.Schedule
 			if (this.filterCondition == null || this.filterCondition.FilterCondition == null)
 				return true;
 			return this.filterCondition.FilterCondition.Evaluate(appointment);
+		}
+
+		/// <summary>
+		/// The Office 2007 painter for the current Office2007ColorScheme and Office2007CustomColor;
+		/// made again when either has changed.
+		/// </summary>
+		internal Office2007ScheduleRenderer GetOffice2007Colors()
+		{
+			if (this.office2007Renderer == null || this.office2007RendererScheme != this.Office2007ColorScheme
+				|| this.office2007RendererColor != this.Office2007CustomColor)
+			{
+				this.office2007RendererScheme = this.Office2007ColorScheme;
+				this.office2007RendererColor = this.Office2007CustomColor;
+				this.office2007Renderer = new Office2007ScheduleRenderer(this.office2007RendererScheme, this.office2007RendererColor);
+			}
+			return this.office2007Renderer;
+		}
+
+		private Office2007ScheduleRenderer office2007Renderer;
+		private Office2007ColorScheme office2007RendererScheme;
+		private Color office2007RendererColor;
+
+		/// <summary>
+		/// True when the slot of the given length that starts at time on day lies in working hours:
+		/// the working-hours schema has a range for it and that range is working time.
+		/// </summary>
+		internal bool IsWorkingTime(DateTime day, DateTime time, TimeSpan length)
+		{
+			if (this.workingHoursSchema == null)
+				return false;
+			DateTime start = day.Date.Add(time.TimeOfDay);
+			ScheduleHourRange range = this.workingHoursSchema.HourRangeFromDateRange(new DateRange(start, start.Add(length)));
+			return range != null && range.IsWorkingTime;
+		}
+
+		/// <summary>
+		/// The cached month or week cell for a date, searched by date between two indexes of the
+		/// cache (which is in date order); null when there is none.
+		/// </summary>
+		internal ScheduleDay FindCachedDay(DateTime date, int first, int last)
+		{
+			while (first <= last)
+			{
+				int middle = (first + last) / 2;
+				ScheduleDay day = this.helper4.GetDay(middle);
+				if (day.Date == date)
+					return day;
+				if (day.Date < date)
+					first = middle + 1;
+				else
+					last = middle - 1;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The images appointments and owners use: the Images list, or the list stored with the
+		/// layout when ImageSource is ImageList.
+		/// </summary>
+		internal ImageList GetImageList()
+		{
+			return this.imageSource == ImageSource.ExternalImageList ? this.imageList1 : this.pw;
+		}
+
+		/// <summary>
+		/// Raises AddingAppointment for an appointment about to be added; false when a handler
+		/// cancels the add.
+		/// </summary>
+		internal bool NotifyAppointmentAdd(ScheduleAppointment appointment)
+		{
+			AddAppointmentEventArgs e = new AddAppointmentEventArgs(appointment, this.addAction);
+			this.OnAddingAppointment(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
+		/// Raises AppointmentAdded once an appointment is in the collection.
+		/// </summary>
+		internal void ProcessAppointmentAdd(ScheduleAppointment appointment)
+		{
+			this.OnAppointmentAdded(appointment);
+		}
+
+		/// <summary>
+		/// Raises RemovingAppointment for an appointment about to be removed; false when a handler
+		/// cancels it. While the collection is being cleared (fireDeleteProtect off) it is not asked.
+		/// </summary>
+		internal bool NotifyDelete(ScheduleAppointment appointment)
+		{
+			if (!this.fireDeleteProtect)
+				return true;
+			AppointmentCancelEventArgs e = new AppointmentCancelEventArgs(appointment);
+			this.OnRemovingAppointment(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
+		/// Raises AppointmentRemoved once an appointment has left the collection.
+		/// </summary>
+		internal void ProcessAppointmentRemove(ScheduleAppointment appointment)
+		{
+			this.OnAppointmentRemoved(appointment);
+		}
+
+		/// <summary>
+		/// Called by the appointment collection after every add, remove, change or clear: the
+		/// schedule lays its appointments out again.
+		/// </summary>
+		internal void OnAppointmentChange(ScheduleAppointmentCollection collection, ScheduleAppointment appointment, EditType editType)
+		{
+			this.RedrawControls();
+		}
+
+		/// <summary>
+		/// Unselects every appointment.
+		/// </summary>
+		internal void ClearSelection()
+		{
+			if (this.selectedAppointments != null)
+				this.selectedAppointments.Clear();
+		}
+
+		/// <summary>
+		/// Raises AppointmentRead for an appointment just read from a stream.
+		/// </summary>
+		internal void OnAppointmentRead(ScheduleAppointment appointment, JanusLayoutReader reader)
+		{
+			this.OnAppointmentRead(new AppointmentEventArgs(appointment));
 		}
 
 		/// <summary>

@@ -242,7 +242,7 @@ namespace Janus.Windows.Schedule
 		internal ScheduleAppointment appointment2;
 		private bool flag17 = true;
 		private bool flag18 = true;
-		private JNSX textEditor;
+		internal AppointmentTextEditor textEditor;
 		internal ScheduleAppointment appointment3;
 		private DateRange dateRange;
 		private TimeSpan span5 = new TimeSpan(8, 0, 0);
@@ -504,7 +504,7 @@ namespace Janus.Windows.Schedule
 		internal bool mu = true;
 		internal bool my = true;
 		internal bool flagDisplayUnassignedAppointments;
-		internal bool fireDeleteProtect;
+		internal bool fireDeleteProtect = true;
 		internal bool showingAppointment;
 		internal bool layoutSerStore;
 		internal bool workingHoursChanged;
@@ -566,14 +566,6 @@ namespace Janus.Windows.Schedule
 		internal bool _flagDateChanged;
 		internal bool _isExecutingDatesChanged;
 		internal bool _isWorkWeek;
-		// the data members the bound fields were taken from
-		internal string akh;
-		internal string aki;
-		internal string akj;
-		internal string akk;
-		internal string akl;
-		internal string akm;
-		internal string akn;
 		// settings that only 033's layout reader and writer (Schedule.8) read and write
 		internal bool ags = true;
 		internal bool ajb = true;
@@ -847,7 +839,7 @@ namespace Janus.Windows.Schedule
                 // returned.
                 if (this.textEditor != null)
                 {
-                    return this.textEditor.yx;
+                    return this.textEditor.textBox;
                 }
                 return null;
             }
@@ -868,13 +860,13 @@ namespace Janus.Windows.Schedule
                     this.useDefaultMenu = value;
                     if (this.textEditor != null)
                     {
-                        if (!this.useDefaultMenu && this.textEditor.yx.ContextMenu == this.GetDefaultMenu())
+                        if (!this.useDefaultMenu && this.textEditor.textBox.ContextMenu == this.GetDefaultMenu())
                         {
-                            this.textEditor.yx.ContextMenu = null;
+                            this.textEditor.textBox.ContextMenu = null;
                         }
                         else
                         {
-                            this.textEditor.yx.ContextMenu = this.GetDefaultMenu();
+                            this.textEditor.textBox.ContextMenu = this.GetDefaultMenu();
                         }
                     }
                 }

@@ -76,6 +76,20 @@ namespace Janus.Windows.Schedule
 			this.label = text;
 		}
 
+		// The end is left at the start: the collection gives a zero-length appointment its
+		// DefaultDuration when it is added.
+		public ScheduleAppointment(DateTime startTime) : this(startTime, startTime, "")
+		{
+		}
+
+		public ScheduleAppointment(DateTime startTime, DateTime endTime) : this(startTime, endTime, "")
+		{
+		}
+
+		public ScheduleAppointment(DateTime startTime, string text) : this(startTime, startTime, text)
+		{
+		}
+
 		#endregion
 
 		/// <summary>

@@ -77,7 +77,7 @@ namespace Janus.Windows.Schedule
 				pv = info["Appointment"+ i.ToString()];
 			
 				AppointmentEventArgs ae = new AppointmentEventArgs(sc);
-				schedule.OnAppointmentAdd(ae);
+				schedule.OnAppointmentAdded(ae.Appointment);
 			}
 		}
 

@@ -1178,7 +1178,7 @@ namespace Janus.Windows.Schedule
             {
                 Brush dayBackBrush = format.GetBackBrush(headerRectangle);
                 backColor = format.BackColor;
-                schedule.ScrollBarStyle.a(g, headerRectangle, false, false, schedule.HeaderAppearance, backColor, dayBackBrush);
+                schedule.ScrollBarStyle.PaintButton(g, headerRectangle, false, false, schedule.HeaderAppearance, backColor, dayBackBrush);
 
             }
 
@@ -1194,7 +1194,7 @@ namespace Janus.Windows.Schedule
             header.Dispose();
             header = null;
             format.DisposeResources();
-            schedule.ScrollBarStyle.j();
+            schedule.ScrollBarStyle.Dispose();
         }
 
         /// <summary>
@@ -2398,7 +2398,7 @@ namespace Janus.Windows.Schedule
                     topOfDayArea += dayInterval;
 
                     timeSpanRow.setHeaderBackgroundColumn(array.Date.DayOfWeek);
-                    timeSpanRow.c(schedule.a(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    timeSpanRow.c(schedule.IsWorkingTime(array.Date, timeToDisplay, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     timeSpanRow.c(i);
                     array.Rows.addItem(timeSpanRow);
                     timeSpanRow.setDayColumn(array);
@@ -4037,7 +4037,7 @@ namespace Janus.Windows.Schedule
                     dayRow.setDate(firstTime);
                     topOfDayArea += dayInterval;
 
-                    dayRow.c(schedule.a(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
+                    dayRow.c(schedule.IsWorkingTime(array.Date, firstTime, new TimeSpan(0, schedule.MinuteInterval, 0)));
                     dayRow.c(i);
                     array.Rows.addItem(dayRow);
                     dayRow.setDayColumn(array);

@@ -24,6 +24,7 @@ namespace Janus.Windows.Schedule
 		private int imageIndex = -1;
 		private bool hot;
 		private object dayColumn;
+		private bool workingTime;
 
 		internal StorageInfo(Rectangle bounds, string text)
 		{
@@ -78,6 +79,12 @@ namespace Janus.Windows.Schedule
 		internal void c(int row)
 		{
 			this.row = row;
+		}
+
+		// whether a printed time row lies in working hours
+		internal void c(bool workingTime)
+		{
+			this.workingTime = workingTime;
 		}
 
 		internal DayOfWeek getHeaderBackgroundColumn()

@@ -86,7 +86,7 @@ namespace Janus.Windows.Schedule
             num2a++;
             int height1 = height / air;
             int width1 = (ClientRectangle.Width - num3) / columns;
-            helper3.Clear();
+            mn.Clear();
             // Halves used for the stacked weekend cells: an odd height1 gives Sunday the spare
             // pixel, e.g. 101 splits into Saturday 50 and Sunday 51.
             int valaddday1 = (height1) / 2;
@@ -335,7 +335,7 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                helper3.addItem(item);
+                mn.addItem(item);
             }
             // After every cell is placed, the week labels get their text and the weekday strips
             // get their names; amc is cleared once layout completes.
@@ -475,7 +475,7 @@ namespace Janus.Windows.Schedule
             string busday;
             ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
 
-            foreach (ScheduleDay item in this.helper3)
+            foreach (ScheduleDay item in this.mn)
             {
                 System.DateTime date = item.getDate();
                 busday = date.ToLongDateString();
@@ -578,7 +578,7 @@ namespace Janus.Windows.Schedule
             int num6 = (ClientRectangle.Height) % 3;
             num5++;
             num6++;
-            helper3.Clear();
+            mn.Clear();
             System.Drawing.Rectangle cellRect = System.Drawing.Rectangle.Empty;
             // The weekend halves split height; an odd height gives Sunday the extra pixel from
             // num2e.
@@ -670,7 +670,7 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                helper3.addItem(item);
+                mn.addItem(item);
             }
             // Headers are built only after every cell has its final bounds, because each header
             // copies its cell's rectangle.

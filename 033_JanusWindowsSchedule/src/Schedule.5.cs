@@ -111,11 +111,11 @@ namespace Janus.Windows.Schedule
 			{
 				appointments = new ArrayList();
 
-				foreach (ScheduleDay previousHourControl in helper3)
+				foreach (ScheduleDay previousHourControl in mn)
 					appointments.Add(previousHourControl);
 			}
 
-			helper3 = new ScheduleDayCollection();
+			mn = new ScheduleDayCollection();
 
 			// Independent calendars get one column per date and owner, in date-major order: every
 			// owner for the first date, then every owner for the next date.
@@ -143,7 +143,7 @@ namespace Janus.Windows.Schedule
 							hourControl.AddHourRangeCollection(availableHourRanges);
 						}
 
-						helper3.Add(hourControl);
+						mn.Add(hourControl);
 					}
 				}
 			}
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 						hourControl.AddHourRangeCollection(availableHourRanges);
 					}
 
-					helper3.Add(hourControl);
+					mn.Add(hourControl);
 				}
 			}
 
@@ -190,7 +190,7 @@ namespace Janus.Windows.Schedule
 			else if (mq < 0)
 				mq = (int)aic.TotalMinutes / jj;
 
-			int dayCount = helper3.Count;
+			int dayCount = mn.Count;
 			MeasureStringHelper helper = new MeasureStringHelper(!UseCompatibleTextRendering);
 			int amWidth = 0;
 			int columnTotalWidth = 0;
@@ -413,7 +413,7 @@ namespace Janus.Windows.Schedule
 			int xCoord = ml - ms * (calendarWidth + hg);
 			int extraWidth = 0;
 
-			foreach (ScheduleDay hourControl in helper3)
+			foreach (ScheduleDay hourControl in mn)
 			{
 				hourControl.Hours.Clear();
 				// A leftover strip narrower than dayCount pixels is given to the column so that no
@@ -424,7 +424,7 @@ namespace Janus.Windows.Schedule
 
 				if (remainingWidth < dayCount && remainingWidth > 0)
 				{
-					if (dayCount > calendarWidth && hourControl.Index < helper3.Count - 1)
+					if (dayCount > calendarWidth && hourControl.Index < mn.Count - 1)
 						extraWidth = 0;
 					else
 						extraWidth = remainingWidth;
@@ -480,9 +480,9 @@ namespace Janus.Windows.Schedule
 			// aip is rebound to the cell with the same index in the first column, because the old
 			// cells were cleared above.
 			if (aip == null)
-				aip = helper3.GetHourControl(0).Hours.GetHourCell(mq);
+				aip = mn.GetHourControl(0).Hours.GetHourCell(mq);
 			else
-				aip = helper3.GetHourControl(0).Hours.GetHourCell(aip.Index);
+				aip = mn.GetHourControl(0).Hours.GetHourCell(aip.Index);
 
 			int columnRowOffset = mq - GetHourRowOffset();
 			base.GetScrollState().SetFirstVisibleRow(columnRowOffset);
@@ -496,7 +496,7 @@ namespace Janus.Windows.Schedule
 			// first visible row in the scroll state is advanced by that many rows.
 			if (mq + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
 			{
-				int tempInt = GetClientHeight() - helper3.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
+				int tempInt = GetClientHeight() - mn.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
 				int tempInt2 = tempInt / lj;
 
 				if (tempInt2 > 0)

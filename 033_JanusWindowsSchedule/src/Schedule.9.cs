@@ -30,7 +30,7 @@ namespace Janus.Windows.Schedule {
             JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
             PropertyValue scheduleValues = reader[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP];
             if (scheduleValues != null) {
-                LoadProperties(scheduleValues.GetLayoutReader( ), layout.PersistenceMode);
+                ReadLayout(scheduleValues.GetLayoutReader( ), layout.PersistenceMode);
                 PostLayoutChanges(this.ajg, this.ajh, true);
             }
         }
@@ -60,14 +60,14 @@ namespace Janus.Windows.Schedule {
                         JanusLayoutReader layoutValues = JanusLayoutReader.FromString(value);
 
                         PropertyValue scheduleValues = layoutValues[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP];
-                        LoadProperties(scheduleValues.GetLayoutReader( ),
+                        ReadLayout(scheduleValues.GetLayoutReader( ),
                             PersistenceMode.Fields | PersistenceMode.FormatConditions | PersistenceMode.StoredFilters |
                             PersistenceMode.FilterCondition | PersistenceMode.InternalImageList | PersistenceMode.Dates);
                     } catch (Exception e) {
                         throw new ArgumentException(TSMessageString.IVALID_LAYOUT_DATA, "value", e);
                     } 
                 } else {
-                    LoadProperties(new JanusLayoutReader( ), 0);
+                    ReadLayout(new JanusLayoutReader( ), 0);
                 }
             }
         }
@@ -93,7 +93,7 @@ namespace Janus.Windows.Schedule {
                             PersistenceMode.FilterCondition | PersistenceMode.InternalImageList | PersistenceMode.Dates;
 
                         JanusLayoutWriter writer = new JanusLayoutWriter( );
-                        SaveLayoutFile(writer, layout.PersistenceMode);
+                        WriteLayout(writer, layout.PersistenceMode);
                         JanusLayoutWriter.StoreInLayout(ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP, writer, layout);
 
                         layout.DataMember = this.DataMember;
@@ -180,7 +180,7 @@ namespace Janus.Windows.Schedule {
             ScheduleLayout res = new ScheduleLayout( );
 
             JanusLayoutWriter writer = new JanusLayoutWriter( );
-            SaveLayoutFile(writer, res.PersistenceMode);
+            WriteLayout(writer, res.PersistenceMode);
             JanusLayoutWriter.StoreInLayout(ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP, writer, res);
 
             res.DataMember = this.DataMember;
@@ -190,7 +190,7 @@ namespace Janus.Windows.Schedule {
 
         internal string GetPartialLayoutData(PersistenceMode mode) {
             JanusLayoutWriter writer = new JanusLayoutWriter( );
-            SaveLayoutFile(writer, mode);
+            WriteLayout(writer, mode);
 
             PropertyValue schedule = new PropertyValue(ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP, new RawXML(writer.ToString( )));
             JanusLayoutWriter scheduleWriter = new JanusLayoutWriter(schedule, false);
@@ -209,7 +209,7 @@ namespace Janus.Windows.Schedule {
                 this.CurrentLayout = null;
 
                 JanusLayoutReader layoutValue = scheduleValues.GetLayoutReader( );
-                LoadProperties(layoutValue, 0);
+                ReadLayout(layoutValue, 0);
 
                 layouts.Clear( );
                 scheduleValues = layoutValue[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUTS];
@@ -334,11 +334,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo5 = currentBindingMemberInfo;
-                        akl = memberInfo5.BindingField;
+                        memberName5 = memberInfo5.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo5 = currentBindingMemberInfo;
-                        akl = memberInfo5.BindingField;
+                        memberName5 = memberInfo5.BindingField;
                     }
                 }
             }
@@ -365,11 +365,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo6 = currentBindingMemberInfo;
-                        akm = memberInfo6.BindingField;
+                        memberName6 = memberInfo6.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo6 = currentBindingMemberInfo;
-                        akm = memberInfo6.BindingField;
+                        memberName6 = memberInfo6.BindingField;
                     }
                 }
             }
@@ -396,11 +396,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo7 = currentBindingMemberInfo;
-                        akn = memberInfo7.BindingField;
+                        memberName7 = memberInfo7.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo7 = currentBindingMemberInfo;
-                        akn = memberInfo7.BindingField;
+                        memberName7 = memberInfo7.BindingField;
                     }
                 }
             }
@@ -427,11 +427,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo1 = currentBindingMemberInfo;
-                        akh = memberInfo1.BindingField;
+                        memberName1 = memberInfo1.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo1 = currentBindingMemberInfo;
-                        akh = memberInfo1.BindingField;
+                        memberName1 = memberInfo1.BindingField;
                     }
                 }
             }
@@ -458,11 +458,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo2 = currentBindingMemberInfo;
-                        aki = memberInfo2.BindingField;
+                        memberName2 = memberInfo2.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo2 = currentBindingMemberInfo;
-                        aki = memberInfo2.BindingField;
+                        memberName2 = memberInfo2.BindingField;
                     }
                 }
             }
@@ -682,11 +682,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo3 = currentBindingMemberInfo;
-                        akj = memberInfo3.BindingField;
+                        memberName3 = memberInfo3.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo3 = currentBindingMemberInfo;
-                        akj = memberInfo3.BindingField;
+                        memberName3 = memberInfo3.BindingField;
                     }
                 }
             }
@@ -713,11 +713,11 @@ namespace Janus.Windows.Schedule {
                             DataMember = currentBindingMemberInfo.BindingPath;
                         }
                         memberInfo4 = currentBindingMemberInfo;
-                        akk = memberInfo4.BindingField;
+                        memberName4 = memberInfo4.BindingField;
                         OnListReset( );
                     } else {
                         memberInfo4 = currentBindingMemberInfo;
-                        akk = memberInfo4.BindingField;
+                        memberName4 = memberInfo4.BindingField;
                     }
                 }
             }
@@ -800,7 +800,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableStartMember;
                 }
-                return this.akh;
+                return this.memberName1;
             }
         }
 
@@ -809,7 +809,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableEndMember;
                 }
-                return this.aki;
+                return this.memberName2;
             }
         } 
 
@@ -818,7 +818,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableTextMember;
                 }
-                return this.akj;
+                return this.memberName3;
             }
         }
 
@@ -827,7 +827,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableDescriptionMember;
                 }
-                return this.akk;
+                return this.memberName4;
             }
         }
 
@@ -836,7 +836,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableOwnerMember;
                 }
-                return this.akl;
+                return this.memberName5;
             }
         }
 
@@ -845,7 +845,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableRecurrenceInfoMember;
                 }
-                return this.akm;
+                return this.memberName6;
             }
         }
 
@@ -854,7 +854,7 @@ namespace Janus.Windows.Schedule {
                 if (this.akf) {
                     return this.datatableAppointSettingMember;
                 }
-                return this.akn;
+                return this.memberName7;
             }
         }
 

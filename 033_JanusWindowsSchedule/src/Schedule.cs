@@ -839,7 +839,7 @@ namespace Janus.Windows.Schedule
 							this._displayDate=this.maxDate.Date;
 
 						//adjust the start of the visible rows from midnight to the start of day hour
-						ScheduleAppointmentTimeComparer comparer  = new ScheduleAppointmentTimeComparer();
+						ScheduleAppointmentComparer comparer  = new ScheduleAppointmentComparer();
 
 						this.appointments.InnerItems.Sort(comparer);
 

@@ -403,7 +403,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = ItemFiller.FillFromRow(r);
+					item = new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 

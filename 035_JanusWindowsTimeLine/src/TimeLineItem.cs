@@ -1273,5 +1273,13 @@ namespace Janus.Windows.TimeLine
         {
             SetLayoutBounds(x, height);
         }
+
+        int startPage;
+        // The index among the printed rows at which the print document placed this item.
+        internal int StartPage
+        {
+            get { return startPage; }
+            set { startPage = value; }
+        }
     }
 }

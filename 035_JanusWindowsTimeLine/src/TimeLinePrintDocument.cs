@@ -17,7 +17,7 @@ namespace Janus.Windows.TimeLine
 	{
 		private Rectangle bounds = Rectangle.Empty;
 		private int totalPages;
-		private DrawingElementCollection drawingManager;
+		private LayoutRowCollection drawingManager;
 		private int headerHeight;
 		private int groupRowHeight;
 		private ArrayList visibleElements;
@@ -451,10 +451,10 @@ namespace Janus.Windows.TimeLine
 		internal void PopulateHierarchyList(Graphics g)
 		{
 			//Populate the cache
-			drawingManager = new DrawingElementCollection();
+			drawingManager = new LayoutRowCollection();
 			if (timeLine.DataProvider.RootRow != null)
 			{
-				DrawingElement element = new DrawingElement(RowType.SourceRow, (JanusRow)timeLine.DataProvider.RootRow, null);
+				LayoutRow element = new LayoutRow(RowType.SourceRow, (JanusRow)timeLine.DataProvider.RootRow, null);
 				PopulateHierarchyList(g, ((JanusRow)timeLine.DataProvider.RootRow).Rows, element);
 				BeTruePagePositions();
 			}
@@ -471,27 +471,27 @@ namespace Janus.Windows.TimeLine
 			bool prevRowExpanded = true;
 			int previousGroupIndex = 0;
 			totalHeightInPixels = 0;
-			foreach (DrawingElement element in drawingManager)
+			foreach (LayoutRow element in drawingManager)
 			{
 				if (element.RowType == RowType.Group)
 				{
-					if (prevRowExpanded || printCollapsedRows || element.Row.Group.Index <= previousGroupIndex)
+					if (prevRowExpanded || printCollapsedRows || element.Node.Group.Index <= previousGroupIndex)
 					{
 						element.StartPage = visibleElements.Count;
-						if (element.Row.Group.Index != (timeLine.Groups.Count - 1) || timeLine.ShowLastGroupAsRowHeader == false)
+						if (element.Node.Group.Index != (timeLine.Groups.Count - 1) || timeLine.ShowLastGroupAsRowHeader == false)
 						{
 							visibleElements.Add(element);
-							prevRowExpanded = element.Row.Expanded;
+							prevRowExpanded = element.Node.Expanded;
 							totalHeightInPixels += groupRowHeight - 1;
 						}
 						else
 						{
 							prevRowExpanded = true;
 						}
-						previousGroupIndex = element.Row.Group.Index;
-						if (element.Row.Rows.Group == null && (prevRowExpanded || printCollapsedRows))
+						previousGroupIndex = element.Node.Group.Index;
+						if (element.Node.Rows.Group == null && (prevRowExpanded || printCollapsedRows))
 						{
-							foreach(JanusRow row in element.Row.Rows)
+							foreach(JanusRow row in element.Node.Rows)
 							{
 								//Get all the row from the adapter
 								JanusDataRow dataRow = row as JanusDataRow;
@@ -499,8 +499,8 @@ namespace Janus.Windows.TimeLine
 								{
 									if (dataRow.DataHolder.Tag is TimeLineDataItem)
 									{
-										TimeLineItem item = TimeLineItemFactory.FromRow(row);
-										item = item.GetOriginalCopy();
+										TimeLineItem item = new TimeLineItem(row);
+										item = item.InternalClone();
 										item.StartPage = visibleElements.Count;
 										visibleItems2.Add(item);
 									}
@@ -526,8 +526,8 @@ namespace Janus.Windows.TimeLine
 				{
 					if (row.Visible)
 					{
-						TimeLineItem item = TimeLineItemFactory.FromRow(row);
-						item = item.GetOriginalCopy();
+						TimeLineItem item = new TimeLineItem(row);
+						item = item.InternalClone();
 						item.StartPage = 0;
 						visibleItems2.Add(item);
 					}
@@ -535,14 +535,14 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		private void PopulateHierarchyList(Graphics g, JanusRowCollection jRowColl, DrawingElement element)
+		private void PopulateHierarchyList(Graphics g, JanusRowCollection jRowColl, LayoutRow element)
 		{
 			if (jRowColl.Group == null)
 			{
 				//Populate the items of the row
-				if (element.Row.Group != null)
+				if (element.Node.Group != null)
 				{
-                    PopulateItemDataFromAdapter(jRowColl, g, element, element.Row.Group.Index);
+                    PopulateItemDataFromAdapter(jRowColl, g, element, element.Node.Group.Index);
 				}
 				else
 				{
@@ -557,8 +557,8 @@ namespace Janus.Windows.TimeLine
 					if (row.Visible)
 					{
 						//Make a drawelement for the group
-						DrawingElement child = new DrawingElement(RowType.Group, row, element);
-                        child.Level = jRowColl.Group.Index;
+						LayoutRow child = new LayoutRow(RowType.Group, row, element);
+                        child.Indent = jRowColl.Group.Index;
 						drawingManager.Add(child);
 						PopulateHierarchyList(g, row.Rows, child);
 					}
@@ -676,22 +676,22 @@ namespace Janus.Windows.TimeLine
 			int num2 = timeLine.GetHeaderHeight() + bounds.Top + 1;
 			for (int i = startRow; i < visibleElements.Count; i++)
 			{
-				DrawingElement element = (DrawingElement)visibleElements[i];
+				LayoutRow element = (LayoutRow)visibleElements[i];
 				if (element.RowType == RowType.Group)
 				{
-					int x = bounds.Left + timeLine.GroupIndent * element.Level;
+					int x = bounds.Left + timeLine.GroupIndent * element.Indent;
 					element.Bounds = new Rectangle(x, num2, bounds.Right - x, groupRowHeight);
 					num2 += groupRowHeight - 1;
 				}
 				else
 				{
-					int x2 = bounds.Left + timeLine.GroupIndent * element.Level;
+					int x2 = bounds.Left + timeLine.GroupIndent * element.Indent;
 					element.Bounds = new Rectangle(x2, num2, bounds.Right - x2, headerHeight);
-					if (element.DrawElement != null)
+					if (element.GroupRow != null)
 					{
-						System.Drawing.Rectangle rowBounds = element.BoundsRow;
+						System.Drawing.Rectangle rowBounds = element.TextBounds;
 						if (!rowBounds.IsEmpty)
-							element.BoundsRow = new Rectangle(element.BoundsRow.Left, num2, element.BoundsRow.Width, element.BoundsRow.Height);
+							element.TextBounds = new Rectangle(element.TextBounds.Left, num2, element.TextBounds.Width, element.TextBounds.Height);
 					}
 					num2 += headerHeight - 1;
 				}
@@ -700,24 +700,24 @@ namespace Janus.Windows.TimeLine
 			num2 = timeLine.GetHeaderHeight() + bounds.Top + 1;
 			for (int i = startRow - 1; i >= 0; i--)
 			{
-				DrawingElement element;
-				element = (DrawingElement)visibleElements[i];
+				LayoutRow element;
+				element = (LayoutRow)visibleElements[i];
 				if (element.RowType == RowType.Group)
 				{
-					int x = bounds.Left + timeLine.GroupIndent * element.Level;
+					int x = bounds.Left + timeLine.GroupIndent * element.Indent;
 					num2 -= groupRowHeight - 1;
 					element.Bounds = new Rectangle(x, num2, bounds.Right - x, groupRowHeight);
 				}
 				else
 				{
-					int x2 = bounds.Left + timeLine.GroupIndent * element.Level;
+					int x2 = bounds.Left + timeLine.GroupIndent * element.Indent;
 					num2 -= headerHeight - 1;
 					element.Bounds = new Rectangle(x2, num2, bounds.Right - x2, headerHeight);
-					if (element.DrawElement != null)
+					if (element.GroupRow != null)
 					{
-						System.Drawing.Rectangle rowBounds = element.BoundsRow;
+						System.Drawing.Rectangle rowBounds = element.TextBounds;
 						if (!rowBounds.IsEmpty)
-							element.BoundsRow = new Rectangle(element.BoundsRow.Left, num2, element.BoundsRow.Width, element.BoundsRow.Height);
+							element.TextBounds = new Rectangle(element.TextBounds.Left, num2, element.TextBounds.Width, element.TextBounds.Height);
 					}
 				}
 			}
@@ -726,7 +726,7 @@ namespace Janus.Windows.TimeLine
 				if (current.GetSubRowIndex() + current.GetRowIndex() >= this.startRow && current.GetSubRowIndex() + current.GetRowIndex() <= num)
 				{
 					float x3 = bounds.Left + (float)((current.AbsoluteMinimum - this.itemBlockLeftDouble) * this.visibleIntervalWidth);
-					DrawingElement rowElement = (DrawingElement)this.visibleElements[current.GetRowIndex()];
+					LayoutRow rowElement = (LayoutRow)this.visibleElements[current.GetRowIndex()];
 					int num4 = rowElement.Bounds.Top + 1;
 					num4 += current.GetSubRowIndex() * (headerHeight - 1);
 					current.itemBounds = new System.Drawing.RectangleF(x3, (float)num4, (float)((current.AbsoluteMaximum - current.AbsoluteMinimum) * this.visibleIntervalWidth), (float)(headerHeight - 2));
@@ -744,12 +744,12 @@ namespace Janus.Windows.TimeLine
 				}
 			}
 		}
-		private void PopulateItemDataFromAdapter(JanusRowCollection rows, Graphics g, DrawingElement element, int rowIndex)
+		private void PopulateItemDataFromAdapter(JanusRowCollection rows, Graphics g, LayoutRow element, int rowIndex)
 		{
 			int rowCount = 0;
-			RowRecordCollection list = new RowRecordCollection();
+			RangeRowCollection list = new RangeRowCollection();
 			float interval = visibleIntervalWidth;
-			TextFormat format = new TextFormat(false);
+			JNSAB format = new JNSAB(false);
 			format.SetAlignment(StringAlignment.Center);
 			TimeLineItem item;
 			object val;
@@ -771,8 +771,8 @@ namespace Janus.Windows.TimeLine
 			{
 				if (row.Visible)
 				{					
-					item = TimeLineItemFactory.FromRow(row);
-					item.GroupLevel = rowIndex;
+					item = new TimeLineItem(row);
+					item.SetLineNumber(rowIndex);
 					val = item.StartTime;
 					endTime = item.EndTime;
 					estimatedStartTime = item.EstimatedStartTime;
@@ -798,15 +798,15 @@ namespace Janus.Windows.TimeLine
 
 						//Get the text for the item.
 						if (timeLine.ShowLabel)
-							text =  timeLine.GetText(item);
+							text =  timeLine.GetItemString(item);
 							
 						bool createNewRecord = true;
 						if(allOnOneRow ||this.TimeLine.ItemLayoutMode==ItemLayoutMode.NewRowOnOverlap)
 						{
 							//Check to see if there is a record near enough.
-							foreach (RowRecord record in list)
+							foreach (RangeRow record in list)
 							{
-								if (allOnOneRow || (record.ItemStart <= startOffset && record.ItemStart <= estimatedStartOffset))
+								if (allOnOneRow || (record.GetEnd() <= startOffset && record.GetEnd() <= estimatedStartOffset))
 								{
 									createNewRecord = false;
 									duration = timeLine.DateToPixel(itemTime, endTime);
@@ -818,20 +818,20 @@ namespace Janus.Windows.TimeLine
 									{
 										estimatedDuration = 0;
 									}
-									record.ItemStart = startOffset + timeLine.MeasureString(g, text, item, format, itemFormat) / interval;
+									record.SetEnd(startOffset + timeLine.GetItemWidth(g, text, item, format, itemFormat) / interval);
 									item.RelativeWidth = duration;
 									item.EstimatedRelativeWidth = estimatedDuration;
-									if ((duration + startOffset) > record.ItemStart)
+									if ((duration + startOffset) > record.GetEnd())
 									{
-										record.ItemStart = duration + startOffset;
+										record.SetEnd(duration + startOffset);
 									}
-									if ((estimatedDuration + estimatedStartOffset) > record.ItemStart)
+									if ((estimatedDuration + estimatedStartOffset) > record.GetEnd())
 									{
-										record.ItemStart = (estimatedStartOffset + estimatedDuration);
+										record.SetEnd((estimatedStartOffset + estimatedDuration));
 									}
 									item.RelativeStartPosition = startOffset;
 									item.AbsoluteMinimum = startOffset;
-									item.SetRowPosition(record.ItemStart);
+									item.SetLocation(record.GetEnd());
 									if (item.RelativeStartPosition <= item.RelativeEstimatedStartPosition)
 									{
 										item.AbsoluteMinimum = item.RelativeStartPosition;
@@ -840,7 +840,7 @@ namespace Janus.Windows.TimeLine
 									{
 										item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 									}
-									item.AbsoluteMaximum = record.ItemStart;
+									item.AbsoluteMaximum = record.GetEnd();
 									break;
 								}
 							}
@@ -848,13 +848,13 @@ namespace Janus.Windows.TimeLine
 						if (createNewRecord)
 						{
 							rowCount++;
-							DrawingElement child = new DrawingElement(RowType.Record, rowIndex, element);
+							LayoutRow child = new LayoutRow(RowType.Record, rowIndex, element);
 							if (isRowHeaderShowing && element!=null)
 							{
-								TimeLineGroupRow grouprow = timeLine.ComputeRowHeader(element.Row);
-								child.DrawElement = grouprow;
+								TimeLineGroupRow grouprow = timeLine.ComputeRowHeader(element.Node);
+								child.GroupRow = grouprow;
 							}
-							RowRecord temp = list.AddRecord();
+							RangeRow temp = list.Add();
 							duration = timeLine.DateToPixel(itemTime, endTime);
 							if (estimatedEndTime != DateTime.MinValue)
 							{
@@ -864,22 +864,22 @@ namespace Janus.Windows.TimeLine
 							{
 								estimatedDuration = 0;
 							}
-							temp.ItemStart = startOffset + timeLine.MeasureString(g, text, item, format, itemFormat) / interval;
+							temp.SetEnd(startOffset + timeLine.GetItemWidth(g, text, item, format, itemFormat) / interval);
 							if (duration < 0)
 								duration = 0;
 							item.RelativeWidth = duration;
 							item.EstimatedRelativeWidth = estimatedDuration;
-							if ((duration + startOffset) > temp.ItemStart)
+							if ((duration + startOffset) > temp.GetEnd())
 							{
-								temp.ItemStart = duration + startOffset;
+								temp.SetEnd(duration + startOffset);
 							}
-							if ((estimatedDuration + estimatedStartOffset) > temp.ItemStart)
+							if ((estimatedDuration + estimatedStartOffset) > temp.GetEnd())
 							{
-								temp.ItemStart = estimatedStartOffset + estimatedDuration;
+								temp.SetEnd(estimatedStartOffset + estimatedDuration);
 							}
 							item.RelativeStartPosition = startOffset;
 							item.RelativeEstimatedStartPosition = estimatedStartOffset;
-							item.SetRowPosition(temp.ItemStart);
+							item.SetLocation(temp.GetEnd());
 							if (item.RelativeStartPosition <= item.RelativeEstimatedStartPosition)
 							{
 								item.AbsoluteMinimum = item.RelativeStartPosition;
@@ -888,8 +888,8 @@ namespace Janus.Windows.TimeLine
 							{
 								item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 							}
-							item.AbsoluteMaximum = temp.ItemStart;
-							item.SetRowPosition(temp.ItemStart);
+							item.AbsoluteMaximum = temp.GetEnd();
+							item.SetLocation(temp.GetEnd());
 							drawingManager.Add(child);
 						}
 					}
@@ -899,19 +899,19 @@ namespace Janus.Windows.TimeLine
 			if (isRowHeaderShowing)			
 			{
 				//Create a drawing element for the complete hierarchy node, so the RowHeader drawn node can grow vertically
-				DrawingElement dw = this.drawingManager.GetDrawElement(drawingCount);
+				LayoutRow dw = this.drawingManager[drawingCount];
 				int width = this.TimeLine.RowHeaderWidth;
 				int left = bounds.Left + (this.TimeLine.GroupIndent*rowIndex)-1;
 				Rectangle rect = new Rectangle(left,0,width,this.headerHeight*(this.drawingManager.Count-drawingCount)-(this.drawingManager.Count-(drawingCount+1)));
-				dw.BoundsRow = rect;
+				dw.TextBounds = rect;
 				//Reset the DrawElements in the node so it will not draw
 				for (int i=drawingCount+1;i<this.drawingManager.Count;i++)
 				{
-					DrawingElement jna = this.drawingManager.GetDrawElement(i);
-					jna.BoundsRow = Rectangle.Empty;
+					LayoutRow jna = this.drawingManager[i];
+					jna.TextBounds = Rectangle.Empty;
 				}
 			}
-			element.RowCount = rowCount;
+			element.SetRecordCount(rowCount);
 			itemFormat.Reset();
 		}
 
@@ -931,7 +931,7 @@ namespace Janus.Windows.TimeLine
             int calculatedHeight = this.timeLine.GetHeaderHeight()+1;
 			for (int i = startRow; i < this.visibleElements.Count; i++)
 			{
-				DrawingElement any = (DrawingElement)this.visibleElements[i];
+				LayoutRow any = (LayoutRow)this.visibleElements[i];
 				if (any.RowType == RowType.Group)
 				{
 					//Overflow here
@@ -1228,7 +1228,7 @@ namespace Janus.Windows.TimeLine
 			if (timeLine.ShowLabel)
 				if (item.IsLabelVisible && r0.Width > 0)
 				{
-					string text = timeLine.GetText(item);
+					string text = timeLine.GetItemString(item);
 					if (foreColorBrush != null)
 					{
 						//restrict drawing of text to part that is not overlapped by image.
@@ -1343,7 +1343,7 @@ namespace Janus.Windows.TimeLine
 			{
 				int num4 = bounds.Left;
 				int num5 = bounds.Right;
-				foreach (DrawingElement any in this.visibleElements)
+				foreach (LayoutRow any in this.visibleElements)
 				{
 					System.Drawing.Rectangle rectangle = any.Bounds;
 					if (!rectangle.IsEmpty)
@@ -1374,7 +1374,7 @@ namespace Janus.Windows.TimeLine
 			int y = bounds.Top + (this.timeLine.GetHeaderHeight()) + 1 ;
 			int num = y;
 
-			DrawingElement previousElement = null;
+			LayoutRow previousElement = null;
 			
 			TimeLineFormatStyle itemStyle1 = new TimeLineFormatStyle(PredefinedStyle.GroupRow);
 			itemStyle1.SetColorScheme(VisualStyle.Standard, this.timeLine.ColorSchemeText,null);
@@ -1395,7 +1395,7 @@ namespace Janus.Windows.TimeLine
 			{
 				for (int i = 0; i < this.visibleElements.Count; i++)
 				{
-					DrawingElement element = (DrawingElement)this.visibleElements[i];
+					LayoutRow element = (LayoutRow)this.visibleElements[i];
 					System.Drawing.Rectangle clipRectangle2 = element.Bounds;
 					y = clipRectangle2.Y;
 					if (i > rightCol)
@@ -1408,7 +1408,7 @@ namespace Janus.Windows.TimeLine
 					{
 						if (element.RowType == RowType.Group)
 						{
-							group1 = (TimeLineGroup)element.Row.Group;
+							group1 = (TimeLineGroup)element.Node.Group;
 
 							DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.GroupRow, element.Bounds, element,null,DateTime.MinValue);
 							ev1.SetPreviousDrawingElement(previousElement);
@@ -1420,37 +1420,37 @@ namespace Janus.Windows.TimeLine
 						}
 						else
 						{
-							if (element.DrawElement != null)
+							if (element.GroupRow != null)
 							{
-								System.Drawing.Rectangle rowBounds = element.BoundsRow;
+								System.Drawing.Rectangle rowBounds = element.TextBounds;
 								if (!rowBounds.IsEmpty)
 								{
-									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.BoundsRow, element,null,DateTime.MinValue);
+									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
 									ev1.SetPreviousDrawingElement(previousElement);
 									this.TimeLine.OnDrawTimeLineArea(ev1);
 									if(!ev1.Handled)
 									{
-										this.PaintRowHeaderLayout(g, num, element, element.DrawElement, previousElement, sf,itemStyle2,clip);
+										this.PaintRowHeaderLayout(g, num, element, element.GroupRow, previousElement, sf,itemStyle2,clip);
 									}
 								}
 							}	                        
-							timeLine.DrawItemLayout(g,this.bounds,element,y,element.Level,false,itemStyle1,!this.grayShading);
+							timeLine.DrawItemLayout(g,this.bounds,element,y,element.Indent,false,itemStyle1,!this.grayShading);
 						}
 						previousElement = element;
 					}
-					else if (element.DrawElement != null)
+					else if (element.GroupRow != null)
 					{
-						if (i + element.BoundsRow.Height / (this.headerHeight - 1) > this.startRow)
+						if (i + element.TextBounds.Height / (this.headerHeight - 1) > this.startRow)
 						{
-							System.Drawing.Rectangle rowBounds = element.BoundsRow;
+							System.Drawing.Rectangle rowBounds = element.TextBounds;
 							if(!rowBounds.IsEmpty)
 							{
-								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.BoundsRow, element,null,DateTime.MinValue);
+								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
 								ev1.SetPreviousDrawingElement(previousElement);
 								this.TimeLine.OnDrawTimeLineArea(ev1);
 								if(!ev1.Handled)
 								{
-									this.PaintRowHeaderLayout(g, num, element, element.DrawElement, previousElement, sf,itemStyle1,clip);
+									this.PaintRowHeaderLayout(g, num, element, element.GroupRow, previousElement, sf,itemStyle1,clip);
 								}
 							}
 						}
@@ -1492,10 +1492,10 @@ namespace Janus.Windows.TimeLine
 			itemStyle1.Reset();
 		}
 
-		private void PaintGroupLayout(Graphics g, Rectangle bounds, DrawingElement element, StringFormat format, DrawingElement previousElement, TimeLineGroup group, TimeLineFormatStyle mainStyle, Rectangle layerColumn)
+		private void PaintGroupLayout(Graphics g, Rectangle bounds, LayoutRow element, StringFormat format, LayoutRow previousElement, TimeLineGroup group, TimeLineFormatStyle mainStyle, Rectangle layerColumn)
 		{
 			int num = group.Index;
-			TimeLineGroupRow grouprow = this.timeLine.ComputeRowHeader(element.Row);
+			TimeLineGroupRow grouprow = this.timeLine.ComputeRowHeader(element.Node);
 			
 			System.Drawing.Rectangle boundsRow = new System.Drawing.Rectangle(bounds.Left + (this.timeLine.GroupIndent - 14) / 2 + num, 
 				bounds.Top+(this.groupRowHeight-14)/2, 12, 12);
@@ -1575,11 +1575,11 @@ namespace Janus.Windows.TimeLine
 				DrawExpandBox(g, boundsRow, mainStyle, element.Expanded, false);
 		}
 
-		private void PaintRowHeaderLayout(Graphics g, int my, DrawingElement element, TimeLineGroupRow grouprow, DrawingElement previousElement
+		private void PaintRowHeaderLayout(Graphics g, int my, LayoutRow element, TimeLineGroupRow grouprow, LayoutRow previousElement
 			, StringFormat format, TimeLineFormatStyle itemstyle, Rectangle layer)
 		{
 			TimeLineGroup tlg = grouprow.Group;
-			System.Drawing.Rectangle boundsRow = element.BoundsRow;
+			System.Drawing.Rectangle boundsRow = element.TextBounds;
 			
 			int childrenOffset = boundsRow.Top;
 
@@ -1731,7 +1731,7 @@ namespace Janus.Windows.TimeLine
 			, bool drawOutSide
 			)
 		{
-			TextFormat format = new TextFormat(false);
+			JNSAB format = new JNSAB(false);
 			format.SetAlignment(StringAlignment.Center);
 			format.SetLineAlignment(StringAlignment.Near);
 			
@@ -1802,7 +1802,7 @@ namespace Janus.Windows.TimeLine
 				formatStyle.ForeColor = Color.Black;
 			}
 
-			TextFormat format = new TextFormat(false);
+			JNSAB format = new JNSAB(false);
 			format.SetAlignment(StringAlignment.Far);
 			format.SetLineAlignment(StringAlignment.Near);
 			this.TimeLine.DrawLowerScale(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);

@@ -1828,7 +1828,7 @@ namespace Janus.Web.UI.CommandBars
                 // template only when none exists.
                 if (mCommandTemplate == null && commandTemplateText.Length > 0)
                 {
-                    mCommandTemplate = GetCommandManager().GetCommandTemplate(commandTemplateText);
+                    mCommandTemplate = GetCommandManager().CreateTemplate(commandTemplateText);
                 }
 
                 if (mCommandTemplate != null)
@@ -1860,7 +1860,7 @@ namespace Janus.Web.UI.CommandBars
             // commands, and when the template was cleared to null.
             if (!mInitializing && GetCommandManager() != null && this.CommandType == CommandType.Custom && CommandTemplate != null)
             {
-                GetCommandManager().ForceReinitialize();
+                GetCommandManager().ReCreateControls();
             }
         }
 

@@ -512,6 +512,9 @@ namespace Janus.Web.UI.CommandBars
 			}
 		}
 
+		// Missing in the first commit: the default images folder, empty as the layout reader's default.
+		internal const string DefaultCoreImageFolderPath = "";
+
 		/// <summary>
 		/// This member is not longer used at runtime,
 		/// instead the images are taken from the dll.
@@ -1413,7 +1416,7 @@ namespace Janus.Web.UI.CommandBars
 					// Outside the IsStandard case, ToStandardString is used; in that case
 					// ToStyleString is used. Each entry gives one rule, for example ".cm_o{...}".
 					if(!this.IsStandard())
-						sbStyle.AppendFormat(".{0}{{{1}}}",currentStyle.First,((UIFormatStyle)currentStyle.Second).ToStandardString());
+						sbStyle.AppendFormat(".{0}{{{1}}}",currentStyle.First,((UIFormatStyle)currentStyle.Second).ToStyleString());
 					else
 					{
 						sbStyle.AppendFormat(".{0}{{{1}}}",currentStyle.First,((UIFormatStyle)currentStyle.Second).ToStyleString());

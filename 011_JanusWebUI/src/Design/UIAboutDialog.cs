@@ -1,5 +1,5 @@
 /*
- * About window of the command manager designer, written from its caller (UICommandManagerDesigner.OnAbout):
+ * About window of the command manager designer, written from its caller (the OnAbout of the command and panel manager designers):
  * it names the control's assembly and version and, for a trial licence, the trial message.
  */
 namespace Janus.Web.UI.Design
@@ -19,13 +19,17 @@ namespace Janus.Web.UI.Design
 			this.ClientSize = new Size(420, 140);
 		}
 
-		public DialogResult ShowDialog(UICommandManager manager)
+		public DialogResult ShowDialog(object component)
 		{
 			System.Reflection.AssemblyName name = typeof(UICommandManager).Assembly.GetName();
 			this.Text = name.Name;
 			Label text = new Label();
 			text.Text = name.Name + " " + name.Version;
-			UIBarsLicenseProvider.TrialInfo trial = manager == null ? null : manager.GetLicenseProvider();
+			UIBarsLicenseProvider.TrialInfo trial = null;
+			if (component is UICommandManager)
+				trial = ((UICommandManager)component).GetLicenseProvider();
+			else if (component is Janus.Web.UI.Dock.UIPanelManager)
+				trial = ((Janus.Web.UI.Dock.UIPanelManager)component).GetLicenseInfo();
 			if (trial != null)
 				text.Text += "\r\n" + trial.Message;
 			text.SetBounds(12, 12, 396, 80);

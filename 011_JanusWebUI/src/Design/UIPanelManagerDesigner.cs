@@ -204,7 +204,7 @@ namespace Janus.Web.UI.Design
 
         public void OnAbout()
         {
-            new JNSA().a(Component);
+            new UIAboutDialog().ShowDialog(Component);
         }
 
         /// <summary>

@@ -144,7 +144,7 @@ namespace Janus.Web.UI.Dock
                 {
                     sbFrames.Append(",");
                 }
-                sbFrames.AppendFormat(@"{{ID:'{0}',Key:'{1}',Url:'{2}'}}",frame.FrameID,frame.Key, frame.UrlForClient);
+                sbFrames.AppendFormat(@"{{ID:'{0}',Key:'{1}',Url:'{2}'}}",frame.GetCollectionString(),frame.Key, frame.TheURL);
             }
             // An empty frames collection sends null rather than an empty Frames array.
             if(sbFrames.Length == 0)
@@ -523,7 +523,7 @@ namespace Janus.Web.UI.Dock
             if (this._visible)
             {
                 output.AddStyleAttribute(HtmlTextWriterStyle.Display, "");
-                if (this.PanelManager != null && this.PanelManager.IsResizeSupported)
+                if (this.PanelManager != null && this.PanelManager.SupportsResizeCursors())
                 {
                     output.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
                 }
@@ -759,7 +759,7 @@ namespace Janus.Web.UI.Dock
                             writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
                         }
                     }
-                    else if (this.PanelManager.HasDesigner && this.ParentGroup != null && this.ParentGroup.GroupStyle == PanelGroupStyle.OutlookNavigator)
+                    else if (this.PanelManager.IsDesignMode() && this.ParentGroup != null && this.ParentGroup.GroupStyle == PanelGroupStyle.OutlookNavigator)
                     {
                         writer.AddStyleAttribute(HtmlTextWriterStyle.Overflow, "hidden");
                     }
@@ -919,9 +919,9 @@ namespace Janus.Web.UI.Dock
                     }
                     if(this.InnerContainerUrlLoadingMode == InnerContainerUrlLoadingMode.OnPanelLoad || this.InnerContainerFrame == frame)
                     {
-                        output.AddAttribute(HtmlTextWriterAttribute.Src,frame.UrlForClient);
+                        output.AddAttribute(HtmlTextWriterAttribute.Src,frame.TheURL);
                     }
-                    output.AddAttribute(HtmlTextWriterAttribute.Id,frame.FrameID);
+                    output.AddAttribute(HtmlTextWriterAttribute.Id,frame.GetCollectionString());
                     output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100.0).ToString());
                     // Clients for which SupportsMozilla is true get the panel's fixed Height when
                     // it is set and not automatic; all others get 100%.
@@ -988,7 +988,7 @@ namespace Janus.Web.UI.Dock
             {
                 // Content is always rendered when it is being updated or the manager works in
                 // server mode. In other cases panels in a tab group do not render it.
-                if(this.UpdatesContent || this.PanelManager.OperationMode == OperationMode.Server)
+                if(this.UpdateContentOnCallback || this.PanelManager.OperationMode == OperationMode.Server)
                 {
                     return true;
                 }
@@ -1035,7 +1035,7 @@ namespace Janus.Web.UI.Dock
                 // unless the group is in expando mode.
                 if (!this.Closed && this.ConsolidateCaptionVisibleValueFromHierarchy())
                 {
-                    String strRGB = String.Format("rgb({0},{1},{2})", this.CaptionColor.R , this.CaptionColor.G , this.CaptionColor.B);
+                    String strRGB = String.Format("rgb({0},{1},{2})", this.ConsolidateBorderCaptionColorValueFromHierarchy().R , this.ConsolidateBorderCaptionColorValueFromHierarchy().G , this.ConsolidateBorderCaptionColorValueFromHierarchy().B);
                     output.AddStyleAttribute("border-left-color", strRGB);
                     output.AddStyleAttribute("border-right-color", strRGB);
                     if(this.ParentGroup == null || (this.ParentGroup != null && !this.ParentGroup.IsExpandoMode))
@@ -1050,7 +1050,7 @@ namespace Janus.Web.UI.Dock
                     if(this.parentPanelGroup == null || (this.parentPanelGroup!=null 
                         && !this.ParentGroup.IsExpandoMode))
                     {
-                        output.AddStyleAttribute("border-color", String.Format("rgb({0},{1},{2})", this.CaptionColor.R, this.CaptionColor.G, this.CaptionColor.B));
+                        output.AddStyleAttribute("border-color", String.Format("rgb({0},{1},{2})", this.ConsolidateBorderCaptionColorValueFromHierarchy().R, this.ConsolidateBorderCaptionColorValueFromHierarchy().G, this.ConsolidateBorderCaptionColorValueFromHierarchy().B));
                         if(this.ConsolidateCaptionVisibleValueFromHierarchy() && !this.IsAutoContainerHeight)
                         {
                             output.AddStyleAttribute("border-bottom", "0px");

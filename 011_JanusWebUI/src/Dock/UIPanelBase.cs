@@ -461,7 +461,7 @@ namespace Janus.Web.UI.Dock
         {
             UIFormatStyle settings;
             if (ConsolidateCaptionStyleValueFromHierarchy() == PanelCaptionStyle.Standard)
-                settings = PanelManager.DefaultPanelSettings.StandardCaptionFormatStyle;
+                settings = PanelManager.DefaultPanelSettings.CaptionFormatStyle;
             else if (ConsolidateCaptionStyleValueFromHierarchy() == PanelCaptionStyle.Light)
                 settings = PanelManager.DefaultPanelSettings.LightCaptionFormatStyle;
             else
@@ -2088,7 +2088,7 @@ namespace Janus.Web.UI.Dock
                 if (selectedPanelIndex != -1)
                     panelGroup.ParentGroup.Panels.Insert(selectedPanelIndex, panelGroup);
                 else
-                    panelGroup.ParentGroup.Panels.AddPanel(panelGroup);
+                    panelGroup.ParentGroup.Panels.Add(panelGroup);
             }
             if (PanelManager != null)
                 PanelManager.InvalidateUnloadedViewState();

@@ -300,11 +300,11 @@ namespace Janus.Web.UI.Dock {
         private void InitializePanel(UIPanelBase panel) {
             //Initialize the parent manager
             if (this.parentManager != null)
-                panel.PanelManager = this.parentManager;
+                panel.panelMgr = this.parentManager;
 
             //Initialize the parent group
             if (this.parentGroup != null) {
-                panel.ParentGroup = this.parentGroup;
+                panel.parentPanelGroup = this.parentGroup;
 
                 // Runs when the group has nothing selected yet. With no manager, or when
                 // BeforePanelActivate returns false, the field is set and InnerAfterPanelActivate

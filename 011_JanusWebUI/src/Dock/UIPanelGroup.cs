@@ -930,12 +930,12 @@ namespace Janus.Web.UI.Dock
 				if (this.GroupStyle == PanelGroupStyle.HorizontalTiles ||
 					this.GroupStyle == PanelGroupStyle.VerticalTiles)
 				{
-					if (this.ConsolidateCaptionVisibleValueFromHierarchy() && this.IsTitleBarVisible())
+					if (this.ConsolidateCaptionVisibleValueFromHierarchy() && this.ShouldRenderCaption())
 					{
-						// OriginalTitleHeight is used when it converts to a non-zero value;
+						// The caption height is used when it converts to a non-zero value;
 						// otherwise the base class default caption height is taken off.
-						if (Utility.PixelValue(this.OriginalTitleHeight) != 0)
-							height -= Utility.PixelValue(this.OriginalTitleHeight);
+						if (Utility.PixelValue(this.ConsolidateCaptionHeightValueFromHierarchy()) != 0)
+							height -= Utility.PixelValue(this.ConsolidateCaptionHeightValueFromHierarchy());
 						else height -= Utility.PixelValue(this.defaultCaptionHeight);
 					}
 				}
@@ -967,7 +967,7 @@ namespace Janus.Web.UI.Dock
 				UIFormatStyle existingStyle = (UIFormatStyle)hashedStyles[count];
 
 				if (existingStyle != null &&
-					existingStyle.IsEqual(style))
+					existingStyle.Equals(style))
 				{
 					styleKey = String.Format("{0}?{1}", hashKey, count);
 					return null;
@@ -1847,8 +1847,8 @@ namespace Janus.Web.UI.Dock
 		/// <param name="output">Do not use.</param>
 		protected internal override void RenderBorderPanelCaption(HtmlTextWriter output)
 		{
-			// Draws a 1px solid border in BorderColorCore on all four sides.
-			String text = String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.BorderColorCore));
+			// Draws a 1px solid border in the panel border colour on all four sides.
+			String text = String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.ConsolidateBorderPanelColorValueFromHierarchy()));
 
 			output.AddStyleAttribute("Border-Right", text);
 			output.AddStyleAttribute("border-bottom", text);
@@ -2507,10 +2507,10 @@ namespace Janus.Web.UI.Dock
 							!formatTabNotSelected.IsDefined())		||
 							(!this.PanelManager.IsAdvancedVisualStyle &&
 							!formatTabNotSelected.IsDefined()))
-								row.RenderSettingStyle(output, formatTabNotSelected);
+								row.RenderTabButton(output, formatTabNotSelected);
 						else if (!formatTabNotSelected.IsDefined())
-								row.RenderSettingStyle(output, (String) this.CssPostBack[hashKeyNotSelectedTab], formatTabNotSelected);					
-						else row.RenderSettingStyle(output, formatTabNotSelected.CssClass, formatTabNotSelected);
+								row.RenderTabButton(output, (String) this.CssPostBack[hashKeyNotSelectedTab], formatTabNotSelected);					
+						else row.RenderTabButton(output, formatTabNotSelected.CssClass, formatTabNotSelected);
 					}
 					else
 					{
@@ -2522,10 +2522,10 @@ namespace Janus.Web.UI.Dock
 							!formatTab.IsDefined())	||
 							(!this.PanelManager.IsAdvancedVisualStyle &&
 							!formatTab.IsDefined()))
-							row.RenderSettingStyle(output, formatTab);
+							row.RenderTabButton(output, formatTab);
 						else if (!formatTab.IsDefined())
-							row.RenderSettingStyle(output, (String) this.CssPostBack[hashKeyTab], formatTab);					
-						else row.RenderSettingStyle(output, formatTab.CssClass, formatTab);
+							row.RenderTabButton(output, (String) this.CssPostBack[hashKeyTab], formatTab);					
+						else row.RenderTabButton(output, formatTab.CssClass, formatTab);
 					}
 
 					// Verify any styles related to currently hot panels
@@ -2536,10 +2536,10 @@ namespace Janus.Web.UI.Dock
 						!formatTabHot.IsDefined())	||
 						(!this.PanelManager.IsAdvancedVisualStyle &&
 						!formatTabHot.IsDefined()))
-						row.RenderSettingHotStyle(output, formatTabHot);
+						row.RenderTabButton(output, formatTabHot);
 					else if (!formatTabHot.IsDefined())
-						row.RenderSettingHotStyle(output, (String) this.CssPostBack[hashKeyTabHot], formatTabHot);					
-					else row.RenderSettingHotStyle(output, formatTabHot.CssClass, formatTabHot);
+						row.RenderTabButton(output, (String) this.CssPostBack[hashKeyTabHot], formatTabHot);					
+					else row.RenderTabButton(output, formatTabHot.CssClass, formatTabHot);
 
 					// Verify any styles related to currently pressed panels
 					String hashKeyTabPressed = String.Format("panel{0}TabItemKeyPressed", rowIndex);				
@@ -2549,10 +2549,10 @@ namespace Janus.Web.UI.Dock
 						!formatTabPressed.IsDefined())	||
 						(!this.PanelManager.IsAdvancedVisualStyle &&
 						!formatTabPressed.IsDefined()))
-						row.RenderSettingPressedStyle(output, formatTabPressed);
+						row.RenderTabButton(output, formatTabPressed);
 					else if (!formatTabPressed.IsDefined())
-						row.RenderSettingPressedStyle(output, (String) this.CssPostBack[hashKeyTabPressed], formatTabPressed);					
-					else row.RenderSettingPressedStyle(output, formatTabPressed.CssClass, formatTabPressed);
+						row.RenderTabButton(output, (String) this.CssPostBack[hashKeyTabPressed], formatTabPressed);					
+					else row.RenderTabButton(output, formatTabPressed.CssClass, formatTabPressed);
 				}
 			}
 				
@@ -2769,7 +2769,7 @@ namespace Janus.Web.UI.Dock
 			else
 			{
 				// A navigator without panels renders only a bordered, full-size empty table.
-				output.AddStyleAttribute("border", String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.BorderColorAdvanced)));
+				output.AddStyleAttribute("border", String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.ConsolidateBorderPanelColorValueFromHierarchy())));
 				output.AddStyleAttribute(HtmlTextWriterStyle.Width, Unit.Percentage(100).ToString());
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Percentage(100).ToString());
 
@@ -2991,10 +2991,10 @@ namespace Janus.Web.UI.Dock
 						String itemKey = String.Format("panel{0}Button", index);
 						String[] styles = (String[]) this.CssPostBack[itemKey];
 
-						panel.RenderSettingStyles(output, this, styles);
+						panel.RenderOutlookButton(output, this, styles);
 					}
 					else 
-						panel.RenderSettingStyle(output, this);
+						panel.RenderOutlookButton(output, this);
 
 					output.RenderEndTag();					
 				}
@@ -3017,7 +3017,7 @@ namespace Janus.Web.UI.Dock
 				marginBottom.AddAttributesToRender(output);
 			else output.AddAttribute(HtmlTextWriterAttribute.Class, marginBottom.CssClass);
 
-			String var = String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.BorderColorAdvanced));
+			String var = String.Format("Solid 1px {0};", ColorTranslator.ToHtml(this.ConsolidateBorderPanelColorValueFromHierarchy()));
 			output.AddStyleAttribute("Border-Right", var);					
 			output.AddStyleAttribute("Border-Top", var);
 			output.AddStyleAttribute("Border-Left", var);
@@ -3164,9 +3164,9 @@ namespace Janus.Web.UI.Dock
 				output.AddStyleAttribute("border-left-style", "none");
 
 				output.AddStyleAttribute(HtmlTextWriterStyle.Height, Unit.Pixel(UIPanelGroup.defaultOutlookSeparatorHeight).ToString());
-				output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(this.BackColorSplitter));
+				output.AddStyleAttribute(HtmlTextWriterStyle.BackgroundColor, ColorTranslator.ToHtml(this.PanelManager.BackColorSplitter));
 
-				String text = String.Format("solid 1px {0};", ColorTranslator.ToHtml(this.BorderColorCore));
+				String text = String.Format("solid 1px {0};", ColorTranslator.ToHtml(this.ConsolidateBorderPanelColorValueFromHierarchy()));
 				output.AddStyleAttribute("Border-Right", text);					
 				output.AddStyleAttribute("border-bottom", "none");
 				output.AddStyleAttribute("Border-Left", text);

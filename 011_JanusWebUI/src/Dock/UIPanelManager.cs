@@ -1247,13 +1247,26 @@ namespace Janus.Web.UI.Dock
             return VisualStyle == PanelVisualStyle.Office2007Blue;
         }
 
-        // Named by the panels (missing in the first commit): the Office 2003 styles, and any style
-        // drawn from a colour scheme (every style but Standard and UseDefault, at run or design time).
+        // Named by the panels (missing in the first commit): the Office 2003 styles, the Office styles,
+        // a Width set on the manager, and any style drawn from a colour scheme (every style but
+        // Standard and UseDefault, at run or design time).
         internal bool IsOffice2003Style {
             get {
                 return VisualStyle == PanelVisualStyle.Office2003Blue ||
                     VisualStyle == PanelVisualStyle.Office2003Olive ||
                     VisualStyle == PanelVisualStyle.Office2003Silver;
+            }
+        }
+
+        internal bool IsOfficeStyle {
+            get {
+                return IsOffice2003Style || IsOffice2007();
+            }
+        }
+
+        internal bool HasExplicitWidth {
+            get {
+                return !Width.IsEmpty;
             }
         }
 
@@ -1941,7 +1954,7 @@ namespace Janus.Web.UI.Dock
                     StringBuilder sb = new StringBuilder();
                     StringWriter sw = new StringWriter(sb);
                     HtmlTextWriter w = new HtmlTextWriter(sw);
-                    (p as UIPanel).b(w);
+                    (p as UIPanel).RenderContainer(w);
 
                     String content = sb.ToString();
 
@@ -2043,17 +2056,17 @@ namespace Janus.Web.UI.Dock
             // GetCallbackResult turns into an error document.
             string[] key = eventArgument.Split(':');
             UIPanelBase panel = FindPanel(key[1]);
-            // Only a plain UIPanel is rendered. lz() and then a(true) are called on it before b
+            // Only a plain UIPanel is rendered. EnsurePanelControls is called and IsContentLoaded set before
             // writes its markup, and the response holds that markup in a CDATA section, followed
             // by the same script elements as GetPanelsCallbackResult.
             if (panel != null && panel is UIPanel) {
-                (panel as UIPanel).lz();
-                (panel as UIPanel).a(true);
+                (panel as UIPanel).EnsurePanelControls();
+                (panel as UIPanel).IsContentLoaded = true;
 
                 StringBuilder sb = new StringBuilder();
                 StringWriter sw = new StringWriter(sb);
                 HtmlTextWriter w = new HtmlTextWriter(sw);
-                (panel as UIPanel).b(w);
+                (panel as UIPanel).RenderContainer(w);
 
                 String content = sb.ToString();
 
@@ -2477,7 +2490,7 @@ namespace Janus.Web.UI.Dock
                 defaultPanelSettings = (DefaultPanelSettings)obj;
                 if (IsTrackingViewState)
                     ((IStateManager)defaultPanelSettings).TrackViewState();
-                defaultPanelSettings.bs = this;
+                defaultPanelSettings.panelManager = this;
             }
             else if(obj is PanelPadding)
             {
@@ -2532,7 +2545,7 @@ namespace Janus.Web.UI.Dock
                     Panel = (UIPanel)obj;
                 else if (obj is UIPanelGroup)
                     GroupPanel = (UIPanelGroup)obj;
-                RootPanel.md();
+                RootPanel.InitializePanelObject();
             }
         }
 
@@ -2577,11 +2590,11 @@ namespace Janus.Web.UI.Dock
             Controls.Clear();
             ClearChildState();
 
-            // lz() is called on the root only when neither a layout nor view state is being
+            // EnsurePanelControls is called on the root only when neither a layout nor view state is being
             // loaded; LoadViewState calls lz() itself once all slots are loaded.
             if (loadingLayout == false) {
                 if (rootPanel != null && !loadingViewState) {
-                    rootPanel.lz();
+                    rootPanel.EnsurePanelControls();
                 }
             }
         }
@@ -3021,14 +3034,14 @@ namespace Janus.Web.UI.Dock
             if (ChildControlsCreated == false)
                 EnsureChildControls(); 
 
-            // a(true) is called on each UIPanel whose h() is true and whose ParentGroup is the
+            // IsContentLoaded is set on each UIPanel whose ShouldRenderContent is true and whose ParentGroup is the
             // root; deeper panels are not touched here.
             foreach (UIPanelBase p in Panels) 
             {
                 if (p is UIPanel && 
-                    (p as UIPanel).h() && p.ParentGroup != null && p.ParentGroup == RootPanel)
+                    (p as UIPanel).ShouldRenderContent && p.ParentGroup != null && p.ParentGroup == RootPanel)
                 {
-                    (p as UIPanel).a(true);
+                    (p as UIPanel).IsContentLoaded = true;
                 }
             }
             
@@ -3247,7 +3260,7 @@ namespace Janus.Web.UI.Dock
                             UIPanelGroup gPanel = p as UIPanelGroup;
                             if (gPanel.GroupStyle == PanelGroupStyle.OutlookNavigator
                                     && gPanel.ShowOutlookNavigatorConfigureMenu) {
-                                gPanel.i(output);
+                                gPanel.RenderAdvancedMenuGroup(output);
                             }
                         }
                     }
@@ -3290,10 +3303,10 @@ namespace Janus.Web.UI.Dock
 
             state[3] = rootPanel != null ?
                                 ((IStateManager)rootPanel).SaveViewState() : null;
-            // bc is saved next to the root state so LoadViewState can create a root of the right
+            // The root's panelType is saved next to the root state so LoadViewState can create a root of the right
             // kind before loading into it when none exists yet.
             if (rootPanel != null)
-                state[4] = rootPanel.bc;
+                state[4] = rootPanel.panelType;
             else
                 state[4] = null;
 
@@ -3352,7 +3365,7 @@ namespace Janus.Web.UI.Dock
         /// does not match that key and the key names a different layout, the layouts from slot 6
         /// are loaded and the layout is restored silently. If it does not match for any other
         /// reason, the remaining slots are skipped. Then the remaining slots are loaded into their
-        /// objects, and lz() is called on the root last.
+        /// objects, and EnsurePanelControls is called on the root last.
         /// </summary>
         protected override void LoadViewState(object savedState)
         {
@@ -3440,9 +3453,9 @@ namespace Janus.Web.UI.Dock
                 ((IStateManager)TabSettings).LoadViewState(state[8]);
             }
 
-            // Runs after every slot has been loaded, so lz() sees the root's restored state.
+            // Runs after every slot has been loaded, so EnsurePanelControls sees the root's restored state.
             if (rootPanel != null) {
-                rootPanel.lz();
+                rootPanel.EnsurePanelControls();
             }
 
             loadingViewState = false;

@@ -47,7 +47,7 @@ namespace Janus.Windows.Schedule.Design
 					listBox.SelectedIndex = 0;
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		public override object EditValue(ITypeDescriptorContext context, System.IServiceProvider provider, object value)

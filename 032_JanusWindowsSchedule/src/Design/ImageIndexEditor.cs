@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule.Design
 				listBox.SelectedIndex = selectedListIndex;
 			}
 
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		/// <summary>

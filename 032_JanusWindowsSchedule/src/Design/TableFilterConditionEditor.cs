@@ -38,7 +38,7 @@ namespace Janus.Windows.Schedule.Design
 					listBox.SelectedIndex = listBox.Items.Count - 1;
 				}
 			}
-			listBox.BorderStyle = BorderStyle.None;
+			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 		}
 
 		/// <summary>

@@ -204,5 +204,35 @@ namespace Janus.Windows.TimeLine.Internal
         return true;
       }
     }
+
+    private int recordCount;
+    private int startPage;
+
+    // The number of sub-rows the layout pass packed the row's items on.
+    public int RecordCount
+    {
+      get
+      {
+        return this.recordCount;
+      }
+    }
+
+    public void SetRecordCount(int count)
+    {
+      this.recordCount = count;
+    }
+
+    // The index among the printed rows at which the print document placed this row.
+    public int StartPage
+    {
+      get
+      {
+        return this.startPage;
+      }
+      set
+      {
+        this.startPage = value;
+      }
+    }
   }
 }

@@ -8,10 +8,10 @@ namespace Janus.Windows.UI.Dock
 	public class UIPanelCollection : IList
 	{
 		private ArrayList panels;
-		private JNSBP owner;
+		private IPanelContainer owner;
 		private bool setOwner;
 
-		internal UIPanelCollection(JNSBP owner, bool setOwner)
+		internal UIPanelCollection(IPanelContainer owner, bool setOwner)
 		{
 			if (owner == null)
 			{
@@ -37,8 +37,8 @@ namespace Janus.Windows.UI.Dock
 				{
 					// The outgoing panel's owner is cleared before the replacement gets it, and
 					// only when this collection assigns owners.
-					docPanel.b(null);
-					dockingPanel.b(owner);
+					docPanel.SetParentArea(null);
+					dockingPanel.SetParentArea(owner);
 				}
                 owner.InvalidateLayout();
             }
@@ -83,7 +83,7 @@ namespace Janus.Windows.UI.Dock
             if (panel != null && !Contains(panel) && owner.OnPanelAdd(panel, panels.Count))
             {
                 panels.Add(panel);
-                if (setOwner) panel.b(owner);
+                if (setOwner) panel.SetParentArea(owner);
                 owner.OnPanelAdded(panel);
             }
         }
@@ -109,7 +109,7 @@ namespace Janus.Windows.UI.Dock
                     {
                         panels.Insert(index, panel);
                         if (setOwner)
-                            panel.b(owner);
+                            panel.SetParentArea(owner);
                         owner.OnPanelAdded(panel);
                     }
 				}
@@ -165,8 +165,8 @@ namespace Janus.Windows.UI.Dock
                 owner.OnPanelRemoved(panel);
                 // The owner is cleared only if it is still this collection's owner, so a panel
                 // already handed to another layout keeps its new owner.
-                if (panel.al() == owner)
-                    panel.b(null);
+                if (panel.GetParentArea() == owner)
+                    panel.SetParentArea(null);
             }
         }
 
@@ -195,8 +195,8 @@ namespace Janus.Windows.UI.Dock
             {
                 panels.Remove(panel);
                 owner.OnPanelRemoved(panel);
-                if (panel.al() == owner)
-                    panel.b(null);
+                if (panel.GetParentArea() == owner)
+                    panel.SetParentArea(null);
             }
         }
 

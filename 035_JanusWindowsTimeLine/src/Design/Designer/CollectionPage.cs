@@ -8,7 +8,7 @@ using System.Collections;
 namespace Janus.Windows.TimeLine.Design.Designer
 {
 	[ToolboxItem(false)]
-	public class CollectionPage : UserControl , IPageControl
+	public class CollectionPage : UserControl , JNSN
 	{
 		private System.ComponentModel.IContainer components;
 		System.Collections.ICollection collection;
@@ -50,7 +50,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			base.Dispose( disposing );
 		}
 
-		object IPageControl.SelectedObject
+		object JNSN.SelectedObject
 		{
 			get { return this.collection; }
 			set 
@@ -121,7 +121,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 				return "[" + index + "] : " + item.GetType().Name + (" ");
 		}
 		
-		bool IPageControl.CommitChanges()
+		bool JNSN.CommitChanges()
 		{
 			switch(collectionType)
 			{
@@ -151,7 +151,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 		
-		System.Drawing.Image IPageControl.ItemImage
+		System.Drawing.Image JNSN.ItemImage
 		{
 			get {
 				return itemImage;
@@ -440,11 +440,11 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			return true;
 		}
 
-		void IPageControl.SetSite(System.ComponentModel.ISite site){}
+		void JNSN.SetSite(System.ComponentModel.ISite site){}
 		
-		void IPageControl.Unload(){}
+		void JNSN.Unload(){}
 		
-		bool IPageControl.Support(ToolbarOptions option)
+		bool JNSN.Support(ToolbarOptions option)
 		{
 			bool b = (option & supportedToolbarOptions) != 0;
 			
@@ -564,13 +564,13 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			MoveSelectedItemDown(lstItems.SelectedIndex);
 		}
 		
-		event EventHandler IPageControl.SelectedObjectChanged 
+		event EventHandler JNSN.SelectedObjectChanged 
 		{
 			add { Events.AddHandler(selectedObjectChangedKey, value);}
 			remove { Events.RemoveHandler(selectedObjectChangedKey, value); }
 		}
 		
-		event EventHandler IPageControl.RefreshTree
+		event EventHandler JNSN.RefreshTree
 		{
 			add { Events.AddHandler(refreshTreeEvent, value);}
 			remove { Events.RemoveHandler(refreshTreeEvent, value); }	

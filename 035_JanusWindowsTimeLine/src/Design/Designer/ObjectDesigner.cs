@@ -10,7 +10,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 	/// Summary description for ObjectDesigner.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class ObjectDesigner : System.Windows.Forms.UserControl , IObjectDesigner
+	public class ObjectDesigner : System.Windows.Forms.UserControl , JNSN
 	{
 		private static object EventSelectedObjectChanged = new object();
 		private static object EventRefreshTree = new object();
@@ -105,9 +105,9 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		}
 		#endregion
 
-		#region IObjectDesigner Members
+		#region JNSN Members
 
-		object IObjectDesigner.SelectedObject
+		object JNSN.SelectedObject
 		{
 			get
 			{
@@ -143,20 +143,20 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool IObjectDesigner.CommitChanges()
+		bool JNSN.CommitChanges()
 		{
 			return true;
 		}
 
-		void IObjectDesigner.SetSite(System.ComponentModel.ISite site)
+		void JNSN.SetSite(System.ComponentModel.ISite site)
 		{
 		}
   
-		void IObjectDesigner.Unload()
+		void JNSN.Unload()
 		{
 		}
 
-		System.Drawing.Image IObjectDesigner.ItemImage
+		System.Drawing.Image JNSN.ItemImage
 		{
 			get 
 			{
@@ -167,7 +167,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		bool IObjectDesigner.Support(ToolbarOptions option)
+		bool JNSN.Support(ToolbarOptions option)
 		{
 			return (toolbarOptions & option) != 0;
 		}
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler IObjectDesigner.SelectedObjectChanged
+		event EventHandler JNSN.SelectedObjectChanged
 		{
 			add 
 			{
@@ -223,7 +223,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			}
 		}
 
-		event EventHandler IObjectDesigner.RefreshTree
+		event EventHandler JNSN.RefreshTree
 		{
 			add 
 			{

@@ -1,0 +1,18 @@
+// A docking panel: no part defines it. Written from its callers (AddPanelWizard, the layouts, the painters).
+using System;
+using System.ComponentModel;
+
+namespace Janus.Windows.UI.Dock
+{
+	public class UIPanel : UIPanelBase
+	{
+		public UIPanel()
+		{
+		}
+
+		public UIPanel(string text) : this()
+		{
+			this.Text = text;
+		}
+	}
+}

@@ -1,0 +1,517 @@
+// The docking manager: no part defines it. Written from its callers (UIPanelBase, the group layouts,
+// the MDI tab groups, the panel painters, the designers); it holds the top-level panels of one form,
+// hands them its settings and styles, and counts layout suspensions.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.Common;
+using Janus.Windows.UI.Dock.Internal;
+
+namespace Janus.Windows.UI.Dock
+{
+	[ToolboxItem(true)]
+	public class UIPanelManager : Component, ISupportInitialize, IPanelContainer
+	{
+		private UIPanelCollection _panels;
+		private Control _containerControl;
+		private DefaultPanelSettings _defaultPanelSettings;
+		private TabbedMdiSettings _tabbedMdiSettings;
+		private UIFormatStyle _tabStripFormatStyle = new UIFormatStyle();
+		private ImageList _imageList;
+		private ImageList _largeImageList;
+		private PanelVisualStyle _visualStyle = PanelVisualStyle.Standard;
+		private TabGroupStyle _defaultTabGroupStyle = TabGroupStyle.Tab;
+		private bool _allowPanelDrag = true;
+		private bool _allowPanelDrop = true;
+		private bool _allowPanelResize = true;
+		private bool _useCompatibleTextRendering;
+		private bool _useThemes = true;
+		private int _splitterSize = 4;
+		private Color _backColorAutoHideStrip = Color.Empty;
+		private Color _backColorResizeBar = Color.Empty;
+		private Color _backColorSplitter = Color.Empty;
+		private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Blue;
+		private Color _officeCustomColor = Color.Empty;
+		private Office2007ColorScheme _office2007ColorScheme = Office2007ColorScheme.Blue;
+		private Color _office2007CustomColor = Color.Empty;
+		private int _layoutSuspendCount;
+		private bool _initializing;
+		private PanelPainter _painter;
+		private UIPanelBase _activePanel;
+		private Guid _id = Guid.NewGuid();
+		internal bool _inDesigner;
+
+		public UIPanelManager()
+		{
+			_panels = new UIPanelCollection(this, true);
+			_defaultPanelSettings = new DefaultPanelSettings();
+			_tabbedMdiSettings = new TabbedMdiSettings(this);
+		}
+
+		public UIPanelManager(IContainer container) : this()
+		{
+			container.Add(this);
+		}
+
+		#region Properties
+
+		/// <summary>
+		/// The panels docked or floating directly in the manager (groups hold their own panels).
+		/// </summary>
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public UIPanelCollection Panels
+		{
+			get { return _panels; }
+		}
+
+		/// <summary>
+		/// The form or control that holds the docked panels.
+		/// </summary>
+		[DefaultValue(null)]
+		public Control ContainerControl
+		{
+			get { return _containerControl; }
+			set
+			{
+				if (_containerControl != value)
+				{
+					_containerControl = value;
+					foreach (UIPanelBase panel in _panels)
+						panel.OnHolderChanged();
+					UpdateLayout();
+				}
+			}
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public DefaultPanelSettings DefaultPanelSettings
+		{
+			get { return _defaultPanelSettings; }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public TabbedMdiSettings TabbedMdiSettings
+		{
+			get { return _tabbedMdiSettings; }
+		}
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public UIFormatStyle TabStripFormatStyle
+		{
+			get { return _tabStripFormatStyle; }
+		}
+
+		[DefaultValue(null)]
+		public ImageList ImageList
+		{
+			get { return _imageList; }
+			set { _imageList = value; RefreshPanels(); }
+		}
+
+		[DefaultValue(null)]
+		public ImageList LargeImageList
+		{
+			get { return _largeImageList; }
+			set { _largeImageList = value; RefreshPanels(); }
+		}
+
+		[DefaultValue(PanelVisualStyle.Standard)]
+		public PanelVisualStyle VisualStyle
+		{
+			get { return _visualStyle; }
+			set
+			{
+				if (_visualStyle != value)
+				{
+					_visualStyle = value;
+					_painter = null;
+					RefreshPanels();
+				}
+			}
+		}
+
+		[DefaultValue(TabGroupStyle.Tab)]
+		public TabGroupStyle DefaultTabGroupStyle
+		{
+			get { return _defaultTabGroupStyle; }
+			set { _defaultTabGroupStyle = value; }
+		}
+
+		[DefaultValue(true)]
+		public bool AllowPanelDrag
+		{
+			get { return _allowPanelDrag; }
+			set { _allowPanelDrag = value; }
+		}
+
+		[DefaultValue(true)]
+		public bool AllowPanelDrop
+		{
+			get { return _allowPanelDrop; }
+			set { _allowPanelDrop = value; }
+		}
+
+		[DefaultValue(true)]
+		public bool AllowPanelResize
+		{
+			get { return _allowPanelResize; }
+			set { _allowPanelResize = value; }
+		}
+
+		[DefaultValue(false)]
+		public bool UseCompatibleTextRendering
+		{
+			get { return _useCompatibleTextRendering; }
+			set { _useCompatibleTextRendering = value; RefreshPanels(); }
+		}
+
+		[DefaultValue(true)]
+		public bool UseThemes
+		{
+			get { return _useThemes; }
+			set { _useThemes = value; RefreshPanels(); }
+		}
+
+		[DefaultValue(4)]
+		public int SplitterSize
+		{
+			get { return _splitterSize; }
+			set
+			{
+				if (value < 0)
+					throw new ArgumentOutOfRangeException("value");
+				_splitterSize = value;
+				UpdateLayout();
+			}
+		}
+
+		public Color BackColorAutoHideStrip
+		{
+			get { return _backColorAutoHideStrip.IsEmpty ? SystemColors.ControlDark : _backColorAutoHideStrip; }
+			set { _backColorAutoHideStrip = value; RefreshPanels(); }
+		}
+
+		public Color BackColorResizeBar
+		{
+			get { return _backColorResizeBar.IsEmpty ? SystemColors.Control : _backColorResizeBar; }
+			set { _backColorResizeBar = value; }
+		}
+
+		public Color BackColorSplitter
+		{
+			get { return _backColorSplitter.IsEmpty ? SystemColors.Control : _backColorSplitter; }
+			set { _backColorSplitter = value; RefreshPanels(); }
+		}
+
+		[DefaultValue(OfficeColorScheme.Blue)]
+		public OfficeColorScheme OfficeColorScheme
+		{
+			get { return _officeColorScheme; }
+			set { _officeColorScheme = value; _painter = null; RefreshPanels(); }
+		}
+
+		public Color OfficeCustomColor
+		{
+			get { return _officeCustomColor; }
+			set { _officeCustomColor = value; _painter = null; RefreshPanels(); }
+		}
+
+		[DefaultValue(Office2007ColorScheme.Blue)]
+		public Office2007ColorScheme Office2007ColorScheme
+		{
+			get { return _office2007ColorScheme; }
+			set { _office2007ColorScheme = value; _painter = null; RefreshPanels(); }
+		}
+
+		public Color Office2007CustomColor
+		{
+			get { return _office2007CustomColor; }
+			set { _office2007CustomColor = value; _painter = null; RefreshPanels(); }
+		}
+
+		/// <summary>
+		/// The panel that holds the focus, or null.
+		/// </summary>
+		[Browsable(false)]
+		public UIPanelBase ActivePanel
+		{
+			get { return _activePanel; }
+		}
+
+		/// <summary>
+		/// The painter that draws the panels of this manager in its visual style.
+		/// </summary>
+		internal PanelPainter PanelLayoutStyle
+		{
+			get
+			{
+				if (_painter == null)
+					_painter = new PanelPainter(this);
+				return _painter;
+			}
+		}
+
+		#endregion
+
+		#region Layout
+
+		public void SuspendPanelLayout()
+		{
+			_layoutSuspendCount++;
+		}
+
+		public void ResumePanelLayout()
+		{
+			if (_layoutSuspendCount > 0)
+				_layoutSuspendCount--;
+			if (_layoutSuspendCount == 0)
+				UpdateLayout();
+		}
+
+		internal bool IsLayoutSuspended()
+		{
+			return _layoutSuspendCount > 0 || _initializing;
+		}
+
+		/// <summary>
+		/// Lays the docked panels out again in the container.
+		/// </summary>
+		public void UpdateLayout()
+		{
+			if (IsLayoutSuspended() || _containerControl == null)
+				return;
+			_containerControl.PerformLayout();
+		}
+
+		/// <summary>
+		/// Repaints every panel of the manager.
+		/// </summary>
+		public void RefreshPanels()
+		{
+			foreach (UIPanelBase panel in _panels)
+				panel.Invalidate(true);
+		}
+
+		public void InvalidateLayout()
+		{
+			UpdateLayout();
+		}
+
+		internal void UpdateBounds(UIPanelBase panel)
+		{
+			UpdateLayout();
+		}
+
+		internal void UpdateAutoHideStrip()
+		{
+			if (_containerControl != null)
+				_containerControl.Invalidate();
+		}
+
+		internal void UpdatePanelAutoHide(UIPanelBase panel, bool autoHide)
+		{
+			UpdateAutoHideStrip();
+			UpdateLayout();
+		}
+
+		internal void UpdateOnPanelCloseStateChanged(UIPanelBase panel)
+		{
+			if (panel == _activePanel && panel.Closed)
+				_activePanel = null;
+			UpdateLayout();
+		}
+
+		// Called by the layouts after a group's auto-hide state is toggled.
+		internal void V()
+		{
+			UpdateAutoHideStrip();
+			UpdateLayout();
+		}
+
+		#endregion
+
+		#region Panel notifications
+
+		internal void OnPanelActivated(UIPanelBase panel)
+		{
+			_activePanel = panel;
+		}
+
+		internal void OnPanelAutoHideChanged(UIPanelBase panel)
+		{
+			UpdateAutoHideStrip();
+		}
+
+		internal void OnPanelDockStatusChanged(UIPanelBase panel)
+		{
+			UpdateLayout();
+		}
+
+		internal void OnPanelSizing(string action, UIPanelBase panel)
+		{
+		}
+
+		internal void OnPanelSized(string action, UIPanelBase panel)
+		{
+			UpdateLayout();
+		}
+
+		internal void OnStartDrag(UIPanelBase panel, int x, int y)
+		{
+			if (!_allowPanelDrag || panel == null)
+				return;
+			panel.Activate();
+		}
+
+		internal bool CanClosePanel(UIPanelBase panel)
+		{
+			return panel != null;
+		}
+
+		internal bool CanAutoHidePanel(UIPanelBase panel)
+		{
+			return panel != null && panel.DockState == PanelDockState.Docked;
+		}
+
+		/// <summary>
+		/// Gives the focus to the container's first control outside the panels, once a panel hides.
+		/// </summary>
+		internal void FocusNearestControl()
+		{
+			if (_containerControl == null)
+				return;
+			foreach (Control c in _containerControl.Controls)
+			{
+				if (!(c is UIPanelBase) && c.CanFocus)
+				{
+					c.Focus();
+					return;
+				}
+			}
+		}
+
+		#endregion
+
+		#region Styles
+
+		internal UIFormatStyle GetDefaultStyle(PanelCaptionStyle captionStyle, bool active)
+		{
+			if (active)
+				return _defaultPanelSettings.ActiveCaptionFormatStyle;
+			switch (captionStyle)
+			{
+				case PanelCaptionStyle.Dark:
+					return _defaultPanelSettings.DarkCaptionFormatStyle;
+				case PanelCaptionStyle.Light:
+					return _defaultPanelSettings.LightCaptionFormatStyle;
+				default:
+					return _defaultPanelSettings.CaptionFormatStyle;
+			}
+		}
+
+		internal UIFormatStyle GetActiveCaptionFormatStyle()
+		{
+			return _defaultPanelSettings.ActiveCaptionFormatStyle;
+		}
+
+		internal UIFormatStyle GetDisabledCaptionFormatStyle()
+		{
+			UIFormatStyle style = new UIFormatStyle();
+			style.ForeColor = SystemColors.GrayText;
+			return style;
+		}
+
+		private static UIFormatStyle GetStateStyle(UIStateStyles styles, bool hot, bool selected, bool pressed, bool disabled)
+		{
+			if (disabled)
+				return styles.DisabledFormatStyle;
+			if (pressed)
+				return styles.PressedFormatStyle;
+			if (selected)
+				return styles.SelectedFormatStyle;
+			if (hot)
+				return styles.HotFormatStyle;
+			return styles.FormatStyle;
+		}
+
+		internal UIFormatStyle GetTabButtonFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
+		{
+			return GetStateStyle(_defaultPanelSettings.TabStateStyles, hot, selected, pressed, disabled);
+		}
+
+		internal UIFormatStyle GetTabColorButtonFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
+		{
+			return GetStateStyle(_tabbedMdiSettings.TabStateStyles, hot, selected, pressed, disabled);
+		}
+
+		internal UIFormatStyle GetCaptionButtonFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
+		{
+			return GetStateStyle(_defaultPanelSettings.TabStateStyles, hot, selected, pressed, disabled);
+		}
+
+		internal UIFormatStyle GetTabToolTipFormatStyle(bool hot, bool selected, bool pressed, bool disabled)
+		{
+			return _defaultPanelSettings.InfoTextFormatStyle;
+		}
+
+		#endregion
+
+		#region IPanelContainer
+
+		bool IPanelContainer.OnPanelAdd(UIPanelBase panel, int index)
+		{
+			return panel != null;
+		}
+
+		void IPanelContainer.OnPanelAdded(UIPanelBase panel)
+		{
+			UpdateLayout();
+		}
+
+		bool IPanelContainer.OnPanelRemove(UIPanelBase panel)
+		{
+			return true;
+		}
+
+		void IPanelContainer.OnPanelRemoved(UIPanelBase panel)
+		{
+			if (panel == _activePanel)
+				_activePanel = null;
+			UpdateLayout();
+		}
+
+		bool IPanelContainer.OnPanelMove(UIPanelBase panel, int index)
+		{
+			return true;
+		}
+
+		void IPanelContainer.OnPanelMoved(UIPanelBase panel)
+		{
+			UpdateLayout();
+		}
+
+		UIPanelManager IPanelContainer.PanelManager
+		{
+			get { return this; }
+		}
+
+		Guid IPanelContainer.Id
+		{
+			get { return _id; }
+		}
+
+		#endregion
+
+		void ISupportInitialize.BeginInit()
+		{
+			_initializing = true;
+		}
+
+		void ISupportInitialize.EndInit()
+		{
+			_initializing = false;
+			UpdateLayout();
+		}
+	}
+}
