@@ -454,6 +454,23 @@ namespace Janus.Web.UI {
 
 		#endregion
 
+		// Named by UICommandManager.AddParsedSubObject (missing in the first commit): the state styles
+		// parsed from markup are merged into this object's, state by state.
+		internal void MergeWith(UIStateStyles styles) {
+			if (styles == null)
+				return;
+			if (styles.disabledStyle != null)
+				this.DisabledFormatStyle.MergeWith(styles.disabledStyle);
+			if (styles.formatStyle != null)
+				this.FormatStyle.MergeWith(styles.formatStyle);
+			if (styles.hotStyle != null)
+				this.HotFormatStyle.MergeWith(styles.hotStyle);
+			if (styles.pressedStyle != null)
+				this.PressedFormatStyle.MergeWith(styles.pressedStyle);
+			if (styles.selectedStyle != null)
+				this.SelectedFormatStyle.MergeWith(styles.selectedStyle);
+		}
+
 		internal void ReloadStyles() {
 			if (this.formatStyle != null) {
 				this.formatStyle.ReloadOwner();

@@ -9,6 +9,11 @@ namespace Janus.Web.GridEX
 			get { return this.Grid; }
 		}
 
+		internal GridEX ParentGrid
+		{
+			get { return this.Grid; }
+		}
+
 		internal GridEXTable ChildTable
 		{
 			get { return this.tableOwner; }

@@ -1059,7 +1059,7 @@ namespace Janus.Windows.GridEX
 			if (this.ContainsFocus || this.DesignMode || this is GridEXDropDown)
 			{
 				bool handled;
-				if (vf == View.TableView)
+				if (viewMode == View.TableView)
 					handled = d(e);
 				else
 					handled = HandleSpecialMouseDown(e);
@@ -1116,7 +1116,7 @@ namespace Janus.Windows.GridEX
 
 					if (e.Button == MouseButtons.Left)
 					{
-						if (vf == View.TableView)
+						if (viewMode == View.TableView)
 						{
 							// In table view, an expand hit toggles the row when it is xq's row or
 							// when SelectOnExpand is false. Otherwise the row is not toggled here.

@@ -783,7 +783,7 @@ namespace Janus.Windows.GridEX
         {
             // Table view looks up the layout row. Data, new, group header, group total and total
             // rows return their position row.e. Other rows, or no row at all, give -3.
-            if (vf == View.TableView)
+            if (viewMode == View.TableView)
             {
                 LayoutRowInfo row = this.a(new Point(x, y));
                 if (row == null)
@@ -849,7 +849,7 @@ namespace Janus.Windows.GridEX
                 return GridArea.BackGround;
             }
 
-            if (vf == View.TableView)
+            if (viewMode == View.TableView)
             {
                 switch (item.ItemType)
                 {

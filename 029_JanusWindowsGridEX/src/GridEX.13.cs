@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
                 // e.KeyCode.
                 if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
                 {
-                    if (vf == View.Table)
+                    if (viewMode == View.Table)
                     {
                         if (key == Keys.Left)
                             key = Keys.Right;
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
                     // row, az() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
                     case Keys.Right:
-                        if (vf == View.Table)
+                        if (viewMode == View.Table)
                         {
                             if (xq != null)
                                 if (xq.RowType == RowType.GroupHeader)
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
                     // column, no column from e(xq), or xs already is that column. Unlike Right, a
                     // missing current row does nothing in table view.
                     case Keys.Left:
-                        if (vf == View.Table)
+                        if (viewMode == View.Table)
                         {
                             if (xq != null)
                                 if (xq.RowType == RowType.GroupHeader)
@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
                             else if (e.KeyChar == '-')
                                 xq.Expanded = false;
                         }
-                        else if (vf != View.Table)
+                        else if (viewMode != View.Table)
                             if (xs == null)
                                 if (e.KeyChar == '+' || e.KeyChar == '-')
                                     f(xq.a());
@@ -656,7 +656,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void HandleDown()
         {
-            if (vf == View.Table)
+            if (viewMode == View.Table)
             {
                 if (CurrentTable != null)
                 {
@@ -754,7 +754,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void HandleUp()
         {
-            if (vf == View.Table)
+            if (viewMode == View.Table)
             {
                 if (CurrentTable != null)
                 {
@@ -864,13 +864,13 @@ namespace Janus.Windows.GridEX
                 }
                 else
                 {
-                    if (vf != View.SingleCard)
+                    if (viewMode != View.SingleCard)
                         if (Row != RowCount - 1)
                         {
                             if (this.l(Row + 1, 0))
                             {
                                 az();
-                                if (vf == View.Table)
+                                if (viewMode == View.Table)
                                     d(0);
                                 else
                                     f(0);
@@ -919,7 +919,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void CheckNextRow(bool activate)
         {
-            if (vf == View.SingleCard)
+            if (viewMode == View.SingleCard)
                 return;
             if (xq == null)
             {
@@ -957,7 +957,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         void CheckPreviousRow(bool activate)
         {
-            if (vf == View.SingleCard)
+            if (viewMode == View.SingleCard)
                 return;
             if (xq == null)
             {
@@ -976,7 +976,7 @@ namespace Janus.Windows.GridEX
             {
                 if (Row == 0)
                 {
-                    if (vf == View.Table)
+                    if (viewMode == View.Table)
                     {
                         if (IsNewRowOnTop())
                         {
@@ -1104,7 +1104,7 @@ namespace Janus.Windows.GridEX
             }
             // At the first column, or with no current column, the move goes to the last column of
             // the previous row, except in SingleCard view.
-            if (vf != View.SingleCard)
+            if (viewMode != View.SingleCard)
                 LastColumn(Row - 1);
         }
 
@@ -1344,9 +1344,9 @@ namespace Janus.Windows.GridEX
         {
             if (xt || !IsHandleCreated)
                 return;
-            if (vf == View.Table)
+            if (viewMode == View.Table)
                 EnsureTableVisible(rowPosition, column);
-            else if (vf == View.CardView || vf == View.SingleCard)
+            else if (viewMode == View.CardView || viewMode == View.SingleCard)
                 EnsureCardVisible(rowPosition, column);
             else
                 this.FirstRow = rowPosition;

@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
             // 12 gives 500 - 24 = 476.
             get
             {
-                return vf == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : yo;
+                return viewMode == View.SingleCard ? ClientRectangle.Width - CardSpacing * 2 : yo;
             }
             set
             {
@@ -240,7 +240,7 @@ namespace Janus.Windows.GridEX
                 if (value != yp)
                 {
                     yp = value;
-                    if (vf == View.CardView)
+                    if (viewMode == View.CardView)
                     {
                         n();
                     }
@@ -266,7 +266,7 @@ namespace Janus.Windows.GridEX
                 if (value != yq)
                 {
                     yq = value;
-                    if (vf != View.TableView)
+                    if (viewMode != View.TableView)
                     {
                         n();
                     }
@@ -293,7 +293,7 @@ namespace Janus.Windows.GridEX
                 if (yr != value)
                 {
                     yr = value;
-                    if (vf != View.TableView)
+                    if (viewMode != View.TableView)
                     {
                         n();
                     }
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX
                 if (value != ys)
                 {
                     ys = value;
-                    if (vf != View.TableView)
+                    if (viewMode != View.TableView)
                     {
                         Invalidate();
                     }
@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX
                 if (yt != value)
                 {
                     yt = value;
-                    if (vf != View.TableView)
+                    if (viewMode != View.TableView)
                     {
                         n();
                     }
@@ -371,7 +371,7 @@ namespace Janus.Windows.GridEX
                 if (value != yu)
                 {
                     yu = value;
-                    if (vf == View.CardView)
+                    if (viewMode == View.CardView)
                     {
                         n();
                     }
@@ -416,7 +416,7 @@ namespace Janus.Windows.GridEX
                 if (value != yw)
                 {
                     yw = value;
-                    if (vf == View.CardView)
+                    if (viewMode == View.CardView)
                     {
                         n();
                     }
@@ -446,7 +446,7 @@ namespace Janus.Windows.GridEX
                     {
                         ExpandCards();
                     }
-                    if (vf != View.TableView)
+                    if (viewMode != View.TableView)
                     {
                         n();
                     }
@@ -473,7 +473,7 @@ namespace Janus.Windows.GridEX
                 if (value != yz)
                 {
                     yz = value;
-                    if (vf != View.SingleCard)
+                    if (viewMode != View.SingleCard)
                     {
                         n();
                     }
@@ -487,7 +487,7 @@ namespace Janus.Windows.GridEX
         {
             // Rows are collapsed only outside TableView and when a row manager exists, but n()
             // runs in every case. Each row is changed through JNSDN.a(row).b(false).
-            if (vf != View.TableView && aR() != null)
+            if (viewMode != View.TableView && aR() != null)
             {
                 for (int i = 0; i < aR().Count; i++)
                 {
@@ -1372,7 +1372,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         public GridEXFieldChooser ShowFieldChooser()
         {
-            if (vf != View.TableView)
+            if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
             zj.a(this, RootTable,true);
@@ -1380,7 +1380,7 @@ namespace Janus.Windows.GridEX
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner)
         {
-            if (vf != View.TableView)
+            if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
             zj.Owner = owner;
@@ -1389,7 +1389,7 @@ namespace Janus.Windows.GridEX
         }
         public GridEXFieldChooser ShowFieldChooser(Form owner, string caption)
         {
-            if (vf != View.TableView)
+            if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
             zj.Owner = owner;
@@ -1407,7 +1407,7 @@ namespace Janus.Windows.GridEX
             if (table != null)
                 if (table.GridEX != this)
                     throw new ArgumentException();
-            if (vf != View.TableView)
+            if (viewMode != View.TableView)
                 throw new InvalidOperationException();
             aO();
             zj.Owner = owner;
@@ -1480,7 +1480,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         void aQ()
         {
-            if (vf == View.TableView && zk)
+            if (viewMode == View.TableView && zk)
             {
                 foreach (GridEXTable t in xv)
                 {

@@ -95,7 +95,7 @@ namespace Janus.Windows.GridEX
                 if (value != this.aan)
                 {
                     this.aan = value;
-                    if (this.vf == View.SingleCard)
+                    if (this.viewMode == View.SingleCard)
                         this.RecalcLayout();
                 }
             }
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX
             // the delta: a negative delta advances and a positive one goes back, and a zero delta
             // does nothing. For example, Value 40 with SmallStep 10 becomes 50 on a delta of -120
             // and 30 on +120.
-            if (vf == View.CardView)
+            if (viewMode == View.CardView)
             {
                 if (this.UseScrollBars)
                 {

@@ -154,8 +154,8 @@ namespace Janus.Windows.GridEX
                 writer.AddValue("TotalRow", this.TotalRow);
             if (!this.xi)
                 writer.AddValue(global::a.ciu("ᒽᓛᓎᓎᒵᓒᓗᓎᓜ"), this.xi);
-            if (this.vf != default(View))
-                writer.AddValue(global::a.ciu("ᒿᓒᓎᓠ"), this.vf);
+            if (this.viewMode != default(View))
+                writer.AddValue(global::a.ciu("ᒿᓒᓎᓠ"), this.viewMode);
             // RecordNavigator is stored only when true.
             if (this.RecordNavigator)
                 writer.AddValue("RecordNavigator", this.RecordNavigator);

@@ -714,7 +714,7 @@ namespace Janus.Windows.GridEX
             }
             // When vf is 0, or no card in vk has the requested position, the result is
             // Rectangle.Empty.
-            if (this.vf != 0)
+            if (this.viewMode != 0)
             {
                 foreach (JNSCJ card in this.vk)
                 {
@@ -821,7 +821,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private int bw()
         {
-            if (this.vf != 0)
+            if (this.viewMode != 0)
             {
                 return 0;
             }
@@ -848,7 +848,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private int b(LayoutRowInfo row)
         {
-            if (this.vf == 0 && this.bw() != 0)
+            if (this.viewMode == 0 && this.bw() != 0)
             {
                 // Rows whose azx.CellLayoutMode is not JNSAS.Grid get 0. So do all rows when vf is
                 // nonzero or no columns are frozen.
@@ -915,7 +915,7 @@ namespace Janus.Windows.GridEX
         {
             Cursor cursor = null;
             System.Drawing.Point p = this.PointToClient(Cursor.Position);
-            if (this.vf == 0)
+            if (this.viewMode == 0)
             {
                 // When vf is 0, a hit on f gives the cursor from JNSCK.cmg(). A splitter from h,
                 // or an item with a non-empty b() or a non-null a(ai()), then overrides it.

@@ -340,7 +340,7 @@ namespace Janus.Windows.GridEX
 		{
 			// vj is set by both layout passes; while it is false and a view is active, t() is
 			// called first, before vr is used as the limit.
-			if (this.vf != View.None && !vj)
+			if (this.viewMode != View.None && !vj)
 				t();
 
 			int maxOffset = vr + yq * 2;

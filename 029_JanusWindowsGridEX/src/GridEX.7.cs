@@ -856,15 +856,15 @@ namespace Janus.Windows.GridEX
             {
                 selectionOnly = true ;
             }
-            if( document.PrintHierarchical && vf == View.Default && Hierarchical )
+            if( document.PrintHierarchical && viewMode == View.Default && Hierarchical )
                 rows = uh.b( document.PrintCollapsedRows , selectionOnly );
-            else if( vf == View.Default )
+            else if( viewMode == View.Default )
                 rows = uh.a( document.PrintCollapsedRows , selectionOnly );
             else
                 rows = uh.a( false , selectionOnly );
             // The bottom-fixed total row is placed apart from the data rows during layout, so it
             // is appended last here.
-            if (vf == View.Default && afj == TotalRowPosition.BottomFixed && uh.a() != null)
+            if (viewMode == View.Default && afj == TotalRowPosition.BottomFixed && uh.a() != null)
             {
                 rows.Add(uh.a());
             }

@@ -50,7 +50,7 @@ namespace Janus.Windows.GridEX
         [SpecialName]
         private Rectangle GetRowsBounds()
         {
-            if (vf == Janus.Windows.GridEX.View.TableView)
+            if (viewMode == Janus.Windows.GridEX.View.TableView)
                 return Rectangle.FromLTRB(ClientRectangle.Left, vs, ClientRectangle.Right, vt);
             return ClientRectangle;
         }
@@ -767,7 +767,7 @@ namespace Janus.Windows.GridEX
         public int LastVisibleRow(bool includePartialRows)
         {
             int result = FirstRow;
-            if (vf == Janus.Windows.GridEX.View.TableView)
+            if (viewMode == Janus.Windows.GridEX.View.TableView)
             {
                 if (vl != null)
                 {
@@ -799,7 +799,7 @@ namespace Janus.Windows.GridEX
                     }
                 }
             }
-            else if (vf == Janus.Windows.GridEX.View.CardView && vk != null)
+            else if (viewMode == Janus.Windows.GridEX.View.CardView && vk != null)
             {
                 // Cards are tested on the horizontal axis instead. With includePartialRows, a card
                 // counts once its left edge lies before ClientRectangle.Right; without it, only

@@ -1128,7 +1128,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         protected internal override void OnScrollBarScroll(int scrollCode)
         {
-            if (vf == View.TableView)
+            if (viewMode == View.TableView)
             {
                 switch (scrollCode)
                 {

@@ -28,5 +28,9 @@ namespace Janus.Windows.GridEX
 
 		// The new row.
 		private GridEXRow xp;
+
+		// The view (table, card or single card) that the View property sets; GridEX.4 reads it as viewMode,
+		// the other partial files read it as vf (pointed here).
+		private View viewMode;
 	}
 }

@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX
             if(IsDisposed || Disposing)
                 return;
 
-            if(vf != Janus.Windows.GridEX.View.CardView)
+            if(viewMode != Janus.Windows.GridEX.View.CardView)
             {
                 FirstRow = rowIndex;
                 return;
@@ -754,7 +754,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (vf == View.TableView)
+			if (viewMode == View.TableView)
 			{
 				Internal.LayoutRowInfo rowLayout = null;
 				if (this.vl != null)
@@ -827,7 +827,7 @@ namespace Janus.Windows.GridEX
 			{
 				return;
 			}
-			if (vf == View.TableView)
+			if (viewMode == View.TableView)
 			{
 				Internal.LayoutRowInfo rowLayout = null;
 				if (this.vl != null)
@@ -935,7 +935,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (RootTable != null && RootTable.i() && RootTable.a() == Janus.Windows.GridEX.NewRowPosition.TopRow)
 				{
-					return vf == View.TableView;
+					return viewMode == View.TableView;
 				}
 				return false;
 			}
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.GridEX
 			{
 				return null;
 			}
-			if (vf == View.TableView)
+			if (viewMode == View.TableView)
 			{
 				Janus.Windows.GridEX.Internal.LayoutItemType itemType = Internal.LayoutItemType.Cell;
 				if (this.vm != null)
@@ -1115,7 +1115,7 @@ namespace Janus.Windows.GridEX
 			{
 				return null;
 			}
-			if (vf == View.TableView && this.vm != null)
+			if (viewMode == View.TableView && this.vm != null)
 			{
 				foreach (Internal.LayoutRowInfo rowLayout in this.vm)
 				{

@@ -1,4 +1,4 @@
-// Window message numbers that CustomizeForm's message loop tests: no part defines this class. The values are
+// Window message numbers that CustomizeForm's message loop and CustomToolTip test: no part defines this class. The values are
 // the standard Win32 ones.
 namespace Janus.Windows.UI
 {
@@ -26,5 +26,17 @@ namespace Janus.Windows.UI
 		internal const int MBUTTONUP = 0x0208;
 		internal const int XBUTTONDOWN = 0x020B;
 		internal const int XBUTTONUP = 0x020C;
+		internal const int ACTIVATE = 0x0006;
+		internal const int PAINT = 0x000F;
+		internal const int ACTIVATEAPP = 0x001C;
+		internal const int MOUSEACTIVATE = 0x0021;
+		internal const int NCHITTEST = 0x0084;
+		internal const int NCLBUTTONDBLCLK = 0x00A3;
+		internal const int NCRBUTTONDBLCLK = 0x00A6;
+		internal const int NCMBUTTONDBLCLK = 0x00A9;
+		internal const int LBUTTONDBLCLK = 0x0203;
+		internal const int RBUTTONDBLCLK = 0x0206;
+		internal const int MBUTTONDBLCLK = 0x0209;
+		internal const int USER = 0x0400;
 	}
 }

@@ -2637,7 +2637,7 @@ namespace Janus.Web.UI.Dock
                 wrt.RenderEndTag();
             }
             wrt.RenderEndTag();
-            if (ParentGroup.AddSeparators && Index != ParentGroup.MaxPanelIndex)
+            if (ParentGroup.IsTabStyleSeparator() && Index != ParentGroup.Panels.Count - 1)
             {
                 wrt.AddAttribute(HtmlTextWriterAttribute.Id, String.Format("{0}MT8", this.PanelManager.ClientID));
                 if (this.PanelManager.IsOffice2003Style || this.PanelManager.IsOffice2007())

@@ -1766,7 +1766,7 @@ namespace Janus.Web.UI.Dock
 									this.SelectedPanelIndex,
 									this.Key,
 									(this.ConsolidateCaptionVisibleValueFromHierarchy())? 1 : 0,
-									this.Panels.VisibleCount,
+									this.Panels.GetOpenPanelCount(),
 									(Enabled)? 1 : 0,
 									(this.ShowOutlookNavigatorConfigureMenu)? 1 : 0,
 									this.ButtonConfigurationItemsText,
@@ -2925,7 +2925,7 @@ namespace Janus.Web.UI.Dock
 
 				// Images are written with display:none; without an image the cell holds a
 				// non-breaking space.
-				String imageSpec = panel.GetTabMenuImageUrl();
+				String imageSpec = panel.GetResolvedImageUrl();
 				if (!String.IsNullOrEmpty(imageSpec))
 				{
 					output.AddStyleAttribute("display", "none");

@@ -2057,7 +2057,7 @@ namespace Janus.Web.UI.Dock
             string[] key = eventArgument.Split(':');
             UIPanelBase panel = FindPanel(key[1]);
             // Only a plain UIPanel is rendered. EnsurePanelControls is called and IsContentLoaded set before
-            // writes its markup, and the response holds that markup in a CDATA section, followed
+            // RenderContainer writes its markup, and the response holds that markup in a CDATA section, followed
             // by the same script elements as GetPanelsCallbackResult.
             if (panel != null && panel is UIPanel) {
                 (panel as UIPanel).EnsurePanelControls();
@@ -2538,7 +2538,7 @@ namespace Janus.Web.UI.Dock
             }
 
             // Any parsed panel or group becomes the root through Panel or GroupPanel, which go
-            // through RootPanel's checks, and md() is then called on it.
+            // through RootPanel's checks, and InitializePanelObject is then called on it.
             if (obj is UIPanelBase)
             {
                 if (obj is UIPanel)
@@ -2591,7 +2591,7 @@ namespace Janus.Web.UI.Dock
             ClearChildState();
 
             // EnsurePanelControls is called on the root only when neither a layout nor view state is being
-            // loaded; LoadViewState calls lz() itself once all slots are loaded.
+            // loaded; LoadViewState calls it itself once all slots are loaded.
             if (loadingLayout == false) {
                 if (rootPanel != null && !loadingViewState) {
                     rootPanel.EnsurePanelControls();

@@ -33,7 +33,7 @@ namespace Janus.Windows.UI.CommandBars
     /// </remarks>
     [DefaultProperty("VisualStyle"), DefaultEvent("CommandClick"), ToolboxItem(false)]
     [TypeConverter(typeof (ContextMenuConverter)), Editor(typeof (ContextMenuEditor), typeof (UITypeEditor))]
-    public class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSAD, ISupportInitialize, IJanusXmlLayoutsSupport
+    public class UIContextMenu : Component, ICommandOwner, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport
     {
         #region Private Events
 
@@ -633,7 +633,7 @@ namespace Janus.Windows.UI.CommandBars
 
         #region Internal Properties
 
-        Form JNSAD.FindForm
+        Form JNSK.FindForm
         {
             get
             {
@@ -645,7 +645,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font JNSAD.Font
+        Font JNSK.Font
         {
             get
             {
@@ -660,13 +660,13 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Point JNSAD.MousePoint
+        Point JNSK.MousePoint
         {
             get { return Point.Empty; }
             set { }
         }
 
-        bool JNSAD.ShowToolTips
+        bool JNSK.ShowToolTips
         {
             get { return ActualShowToolTips; }
         }
@@ -675,7 +675,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Themes apply only when the platform allows them for the current style. Default then
         /// follows the manager, or counts as false when there is no manager.
         /// </summary>
-        bool JNSAD.CanUseThemes
+        bool JNSK.CanUseThemes
         {
             get
             {
@@ -690,7 +690,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager JNSAD.CommandManagerOwner
+        UICommandManager JNSK.CommandManagerOwner
         {
             get { return this.CommandManager; }
         }
@@ -699,7 +699,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Large images are used only in large-icon view and only when some large image list can be
         /// found. Otherwise small images are used.
         /// </summary>
-        bool JNSAD.UseSmallImages
+        bool JNSK.UseSmallImages
         {
             get
             {
@@ -709,7 +709,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection JNSAD.Commands
+        UICommandCollection JNSK.Commands
         {
             get { return Commands; }
         }
@@ -718,38 +718,38 @@ namespace Janus.Windows.UI.CommandBars
         /// An empty size here means the manager's size is inherited. A menu with no manager keeps
         /// Size.Empty.
         /// </summary>
-        Size JNSAD.LargeImageSize
+        Size JNSK.LargeImageSize
         {
             get { return (this._largeImageSize.IsEmpty && this.commandManager != null ? this.commandManager.LargeImageSize : this._largeImageSize); }
         }
 
-        Size JNSAD.SmallImageSize
+        Size JNSK.SmallImageSize
         {
             get { return (this._smallImageSize.IsEmpty && this.commandManager != null ? this.commandManager.SmallImageSize : this._smallImageSize); }
         }
 
-        VisualStyle JNSAD.RealStyle
+        VisualStyle JNSK.RealStyle
         {
             get { return GetRealStyle(); }
         }
 
-        DropDownAnimation JNSAD.RealAnimation
+        DropDownAnimation JNSK.RealAnimation
         {
             get { return GetRealAnimation(); }
         }
 
-        ImageList JNSAD.ImageList(UICommand cmd)
+        ImageList JNSK.ImageList(UICommand cmd)
         {
             return GetImageList(GetRealView(), cmd);
         }
 
-        UICommand JNSAD.SelectedCommand
+        UICommand JNSK.SelectedCommand
         {
             get { return null; }
             set { }
         }
 
-        JNSCT JNSAD.ChildMenu
+        JNSCT JNSK.ChildMenu
         {
             get
             {
@@ -761,7 +761,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool JNSAD.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
+        bool JNSK.ShowInfrequentItems { get { return this.ShowInfrequentItems; } set { this.ShowInfrequentItems = value; } }
 
         [Browsable(false)]
         public int Index

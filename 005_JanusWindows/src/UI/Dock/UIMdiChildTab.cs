@@ -1,23 +1,69 @@
 // The tab of one MDI child form in a UIMdiTabGroup: no part defines it. Written from its callers
-// (UIMdiTabGroupManager, MdiTabInfo, the MDI tab event args, the painters).
+// (UIMdiTabGroup, UIMdiTabGroupManager, MdiTabInfo, the MDI tab event args, the panel painters).
 using System;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace Janus.Windows.UI.Dock
 {
-	public class UIMdiChildTab
+	public class UIMdiChildTab : IDisposable
 	{
 		private Form _form;
+		private UIMdiTabGroup _group;
 
 		internal UIMdiChildTab(Form form)
 		{
+			if (form == null)
+				throw new ArgumentNullException("form");
 			this._form = form;
 		}
 
+		/// <summary>
+		/// The MDI child form the tab stands for.
+		/// </summary>
 		public Form Form
 		{
 			get { return this._form; }
+		}
+
+		/// <summary>
+		/// The tab's text: the form's caption.
+		/// </summary>
+		public string Text
+		{
+			get { return this._form.Text; }
+		}
+
+		/// <summary>
+		/// The group that shows the tab, or null.
+		/// </summary>
+		public UIMdiTabGroup TabGroup
+		{
+			get { return this._group; }
+		}
+
+		internal void SetTabGroup(UIMdiTabGroup group)
+		{
+			this._group = group;
+		}
+
+		/// <summary>
+		/// The size of the form's icon on the tab, or empty when the form shows none.
+		/// </summary>
+		internal Size GetIconSize()
+		{
+			if (this._form.Icon == null || !this._form.ShowIcon)
+				return Size.Empty;
+			return new Size(16, 16);
+		}
+
+		/// <summary>
+		/// Closes the tab's form.
+		/// </summary>
+		public void Dispose()
+		{
+			if (!this._form.IsDisposed)
+				this._form.Dispose();
 		}
 	}
 }

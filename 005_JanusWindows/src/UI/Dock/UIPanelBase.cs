@@ -91,8 +91,8 @@ namespace Janus.Windows.UI.Dock
 		private bool _initializing;
 		private IPanelContainer _parentGroup;
 
-		internal PanelArea _dockableArea;
-		internal PanelArea _floatingArea;
+		internal PanelArea _dockableArea = new PanelArea();
+		internal PanelArea _floatingArea = new PanelArea();
 		internal bool _notInCollection;
 		private PanelTextAlignment _captionTextAlignment;
 		private PanelImageAlignment _captionImageAlignment;
@@ -129,7 +129,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _captionVisible; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -359,7 +359,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _useActiveCaptionStyle; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _allowResize; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -558,7 +558,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _allowPanelDrag; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -588,7 +588,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _autoHideButtonVisible; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -709,7 +709,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _borderPanel; }
 			set
 			{
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -1365,7 +1365,7 @@ namespace Janus.Windows.UI.Dock
 			get { return _borderCaption; }
             set
             {
-				if (!Enum.IsDefined(typeof(Janus.Windows.UI.Dock.InheritableBoolean), value))
+				if (!Enum.IsDefined(typeof(InheritableBoolean), value))
 				{
 					throw new System.ComponentModel.InvalidEnumArgumentException();
 				}
@@ -2514,7 +2514,7 @@ namespace Janus.Windows.UI.Dock
 			}
 
 			if (!_splitterBounds.IsEmpty)
-				PanelManager.PanelLayoutStyle.DrawBackground(e.Graphics, _splitterBounds);
+				PanelManager.PanelLayoutStyle.DrawBackground(e.Graphics, this, _splitterBounds);
 
 			//Draw the border panel if needed.
 			if (ShouldPanelBeDrawnWithBorder())
@@ -3148,7 +3148,7 @@ namespace Janus.Windows.UI.Dock
 			_captionDisplayMode = (PanelCaptionDisplayMode)JanusLayoutReader.GetPropertyValue(reader, "CaptionDisplayMode", typeof(Janus.Windows.UI.Dock.PanelCaptionDisplayMode), PanelCaptionDisplayMode.UseDefault);
 			_autoHideTabDisplay = (TabDisplayMode)JanusLayoutReader.GetPropertyValue(reader, "AutoHideTabDisplay", typeof(Janus.Windows.UI.Dock.TabDisplayMode), TabDisplayMode.UseDefault);
 			_captionStyle = (PanelCaptionStyle)JanusLayoutReader.GetPropertyValue(reader, "CaptionStyle", typeof(Janus.Windows.UI.Dock.PanelCaptionStyle), PanelCaptionStyle.UseDefault);
-			_captionVisible = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "CaptionVisible", typeof(Janus.Windows.UI.Dock.InheritableBoolean), InheritableBoolean.Default);
+			_captionVisible = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "CaptionVisible", typeof(InheritableBoolean), InheritableBoolean.Default);
 
 			this._borderCaption = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "BorderCaption", typeof(InheritableBoolean), InheritableBoolean.Default);
 			this._borderPanel = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "BorderPanel", typeof(InheritableBoolean), InheritableBoolean.Default);
@@ -3940,6 +3940,18 @@ namespace Janus.Windows.UI.Dock
 				if (_floatingWindow == null)
 					SetParent2(null);
 			}
+		}
+
+		/// <summary>
+		/// Lays the panel out again and repaints it after a setting that changes its caption, borders
+		/// or place in its group.
+		/// </summary>
+		internal virtual void UpdateRelationships()
+		{
+			if (IsLayoutSuspended())
+				return;
+			RefreshLayout();
+			Invalidate();
 		}
 
 		internal bool IsLayoutSuspended()

@@ -1,21 +1,317 @@
 // A group of docking panels: no part defines it. Written from its callers (UIPanelBase, AddPanelWizard,
-// the group layouts in 036 UIPanelGroup.cs / JNSCG and 004 PanelGroup.Horizontal.cs).
+// the designers, DockGuideWindow, DragToolFloatingPanel). It holds its panels and hands the work of
+// arranging them to one of the group layouts in 036 UIPanelGroup.cs / JNSCG and 004 PanelGroup.Horizontal.cs.
 using System;
 using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.Dock.Internal;
 
 namespace Janus.Windows.UI.Dock
 {
-	public class UIPanelGroup : UIPanelBase
+	public class UIPanelGroup : UIPanelBase, IPanelContainer
 	{
-		private PanelGroupStyle _groupStyle;
+		private UIPanelCollection _panels;
+		private PanelGroupStyle _groupStyle = PanelGroupStyle.Tab;
+		private PanelGroupLayout _layout;
+		private bool _staticGroup;
+		private bool _noChildBorders;
+		private TabDisplayMode _tabDisplayMode = TabDisplayMode.ImageAndText;
+		private TabAlignment _tabsLocation = TabAlignment.Bottom;
+		private PanelInfo _dockedInfo;
+		private PanelInfo _floatingInfo;
 
 		public UIPanelGroup()
 		{
+			_panels = new UIPanelCollection(this, true);
+			_layout = CreateLayout(_groupStyle);
 		}
 
 		public UIPanelGroup(PanelGroupStyle groupStyle) : this()
 		{
-			this._groupStyle = groupStyle;
+			this.GroupStyle = groupStyle;
 		}
+
+		#region Properties
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public UIPanelCollection Panels
+		{
+			get { return _panels; }
+		}
+
+		/// <summary>
+		/// How the group arranges its panels: as tabs, as a task pane or as an Outlook navigator.
+		/// </summary>
+		[DefaultValue(PanelGroupStyle.Tab)]
+		public PanelGroupStyle GroupStyle
+		{
+			get { return _groupStyle; }
+			set
+			{
+				if (!Enum.IsDefined(typeof(PanelGroupStyle), value))
+					throw new InvalidEnumArgumentException();
+				if (_groupStyle != value)
+				{
+					UIPanelBase selected = SelectedPanel;
+					if (_layout != null)
+						_layout.Dispose();
+					_groupStyle = value;
+					_layout = CreateLayout(value);
+					if (_layout != null)
+					{
+						_layout.RefreshVisiblePanels();
+						if (selected != null)
+							_layout.SetSelectedPanel(selected, false);
+					}
+					InvalidateGroup();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The panel shown in front of the others (the selected tab), or null.
+		/// </summary>
+		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+		public UIPanelBase SelectedPanel
+		{
+			get { return _layout != null ? _layout.SelectedPanel : null; }
+			set
+			{
+				if (_layout != null)
+					_layout.SelectedPanel = value;
+			}
+		}
+
+		/// <summary>
+		/// A static group keeps its panels: they cannot be docked, undocked or dragged out of it.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool StaticGroup
+		{
+			get { return _staticGroup; }
+			set { _staticGroup = value; InvalidateGroup(); }
+		}
+
+		[DefaultValue(false)]
+		public bool NoChildBorders
+		{
+			get { return _noChildBorders; }
+			set { _noChildBorders = value; InvalidateGroup(); }
+		}
+
+		[DefaultValue(TabDisplayMode.ImageAndText)]
+		public TabDisplayMode TabDisplayMode
+		{
+			get { return _tabDisplayMode; }
+			set { _tabDisplayMode = value; InvalidateGroup(); }
+		}
+
+		[DefaultValue(TabAlignment.Bottom)]
+		public TabAlignment TabsLocation
+		{
+			get { return _tabsLocation; }
+			set { _tabsLocation = value; InvalidateGroup(); }
+		}
+
+		/// <summary>
+		/// True when the group lays its panels side by side (wider than high).
+		/// </summary>
+		internal bool IsHorizontal
+		{
+			get { return this.Width >= this.Height; }
+		}
+
+		/// <summary>
+		/// An auto-hide group's members act as one auto-hide panel.
+		/// </summary>
+		internal bool ShouldBeAnAutoHidePanel
+		{
+			get { return this.AutoHide; }
+		}
+
+		// The layout that arranges the panels (DockGuideWindow hands it its drop info).
+		internal PanelGroupLayout apy
+		{
+			get { return _layout; }
+		}
+
+		#endregion
+
+		private PanelGroupLayout CreateLayout(PanelGroupStyle style)
+		{
+			switch (style)
+			{
+				case PanelGroupStyle.Tab:
+					return new HorizTabGroupLayout(this);
+				case PanelGroupStyle.OfficeTaskPane:
+					return new DropDownPanelGroupLayout(this);
+				default:
+					// No kept layout arranges tiles or the Outlook navigator yet.
+					return null;
+			}
+		}
+
+		#region Work handed to the layout
+
+		internal void InvalidateGroup()
+		{
+			if (_layout != null)
+			{
+				_layout.RefreshVisiblePanels();
+				_layout.RefreshGroupLayout();
+			}
+			this.Invalidate();
+		}
+
+		internal override void UpdateRelationships()
+		{
+			base.UpdateRelationships();
+			InvalidateGroup();
+		}
+
+		internal bool AllowsPanelDocking()
+		{
+			return !_staticGroup;
+		}
+
+		internal bool IsPanelMember(UIPanelBase panel)
+		{
+			return _panels.Contains(panel);
+		}
+
+		internal bool IsContainerControl(UIPanelBase panel)
+		{
+			return _layout != null && _layout.TreatChildPanelTextAsButton();
+		}
+
+		internal bool DragsAsGroup()
+		{
+			return _layout != null && _layout.ShouldDragGroup();
+		}
+
+		internal bool CloseActivePanelOnly(UIPanelBase panel)
+		{
+			return _layout != null && _layout.ProcessCloseButtonClick(panel);
+		}
+
+		internal bool AutoHideActivePanel(UIPanelBase panel)
+		{
+			return _layout != null && _layout.ProcessAutoHideButtonClick(panel);
+		}
+
+		internal void CaptionButtonClick(UIPanelBase panel, Rectangle bounds)
+		{
+			if (_layout != null)
+				_layout.ProcessCaptionButtonDown(panel, bounds);
+		}
+
+		internal BorderEdges GetBorderEdge(UIPanelBase panel)
+		{
+			return _layout != null ? _layout.GetChildPanelEdges(panel) : BorderEdges.All;
+		}
+
+		internal BorderEdges GetBorderEdges(UIPanelBase panel)
+		{
+			return GetBorderEdge(panel);
+		}
+
+		#endregion
+
+		#region Members the layouts call
+
+		// The area inside the group's borders that the layout fills.
+		internal Rectangle ai()
+		{
+			return this.DisplayRectangle;
+		}
+
+		// Whether the children share the group's border instead of drawing their own.
+		internal bool an()
+		{
+			return _noChildBorders;
+		}
+
+		// Whether the group floats (a caption double-click then docks it).
+		internal bool J()
+		{
+			return this.DockState == PanelDockState.Floating;
+		}
+
+		// Asked before the selected panel changes; the group lets it.
+		internal bool a(UIPanelBase panel, bool giveFocus)
+		{
+			return panel == null || _panels.Contains(panel);
+		}
+
+		// After the selected panel changed.
+		internal void m()
+		{
+			this.Invalidate();
+		}
+
+		// After a member's auto-hide state was toggled.
+		internal void Y()
+		{
+			InvalidateGroup();
+		}
+
+		#endregion
+
+		#region IPanelContainer
+
+		bool IPanelContainer.OnPanelAdd(UIPanelBase panel, int index)
+		{
+			return panel != null && panel != this;
+		}
+
+		void IPanelContainer.OnPanelAdded(UIPanelBase panel)
+		{
+			if (SelectedPanel == null && _layout != null)
+				_layout.SetSelectedPanel(panel, false);
+			InvalidateGroup();
+		}
+
+		bool IPanelContainer.OnPanelRemove(UIPanelBase panel)
+		{
+			return !_staticGroup || this.DesignMode;
+		}
+
+		void IPanelContainer.OnPanelRemoved(UIPanelBase panel)
+		{
+			if (SelectedPanel == panel && _layout != null)
+				_layout.SetSelectedPanel(_panels.Count > 0 ? (UIPanelBase)_panels[0] : null, false);
+			InvalidateGroup();
+		}
+
+		bool IPanelContainer.OnPanelMove(UIPanelBase panel, int index)
+		{
+			return true;
+		}
+
+		void IPanelContainer.OnPanelMoved(UIPanelBase panel)
+		{
+			InvalidateGroup();
+		}
+
+		void IPanelContainer.InvalidateLayout()
+		{
+			InvalidateGroup();
+		}
+
+		PanelInfo IPanelContainer.GetPanelInfo(PanelDockState dockState)
+		{
+			if (dockState == PanelDockState.Floating)
+			{
+				if (_floatingInfo == null)
+					_floatingInfo = new PanelInfo(this.Id, dockState);
+				return _floatingInfo;
+			}
+			if (_dockedInfo == null)
+				_dockedInfo = new PanelInfo(this.Id, dockState);
+			return _dockedInfo;
+		}
+
+		#endregion
 	}
 }

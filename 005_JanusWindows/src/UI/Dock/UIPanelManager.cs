@@ -37,9 +37,11 @@ namespace Janus.Windows.UI.Dock
 		private Color _office2007CustomColor = Color.Empty;
 		private int _layoutSuspendCount;
 		private bool _initializing;
-		private PanelPainter _painter;
+		private JNSAA _painter;
 		private UIPanelBase _activePanel;
 		private Guid _id = Guid.NewGuid();
+		private PanelInfo _dockedInfo;
+		private PanelInfo _floatingInfo;
 		internal bool _inDesigner;
 
 		public UIPanelManager()
@@ -240,16 +242,48 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
-		/// The painter that draws the panels of this manager in its visual style.
+		/// The painter that draws the panels of this manager in its visual style (the JNSAA family).
 		/// </summary>
-		internal PanelPainter PanelLayoutStyle
+		internal JNSAA PanelLayoutStyle
 		{
 			get
 			{
 				if (_painter == null)
-					_painter = new PanelPainter(this);
+				{
+					switch (_visualStyle)
+					{
+						case PanelVisualStyle.VS2005:
+							_painter = new JNSAM(this);
+							break;
+						case PanelVisualStyle.Office2003:
+							_painter = new JNSAB(this);
+							break;
+						case PanelVisualStyle.Office2007:
+							_painter = new JNSAC(this, true);
+							break;
+						case PanelVisualStyle.VS2010:
+							_painter = new JNSBN(this, true);
+							break;
+						case PanelVisualStyle.Office2010:
+							_painter = new JNSAD(this);
+							break;
+						default:
+							_painter = new JNSBO(this);
+							break;
+					}
+				}
 				return _painter;
 			}
+		}
+
+		internal JNSAA Renderer
+		{
+			get { return this.PanelLayoutStyle; }
+		}
+
+		internal JNSAA GetPanelRenderer()
+		{
+			return this.PanelLayoutStyle;
 		}
 
 		#endregion
@@ -499,6 +533,39 @@ namespace Janus.Windows.UI.Dock
 		Guid IPanelContainer.Id
 		{
 			get { return _id; }
+		}
+
+		PanelInfo IPanelContainer.GetPanelInfo(PanelDockState dockState)
+		{
+			if (dockState == PanelDockState.Floating)
+			{
+				if (_floatingInfo == null)
+					_floatingInfo = new PanelInfo(_id, dockState);
+				return _floatingInfo;
+			}
+			if (_dockedInfo == null)
+				_dockedInfo = new PanelInfo(_id, dockState);
+			return _dockedInfo;
+		}
+
+		/// <summary>
+		/// Moves a top-level panel's area from the tree of its previous dock state to the current one.
+		/// </summary>
+		internal void UpdatePanelInfo(Guid panelId, PanelDockState previous, PanelDockState current)
+		{
+			IPanelContainer container = this;
+			foreach (UIPanelBase panel in _panels)
+			{
+				if (panel.Id == panelId)
+				{
+					PanelArea area = panel.GetCurrentArea();
+					PanelArea found = area.FindArea(container.GetPanelInfo(previous));
+					if (found != null)
+						found.SetParentArea(container.GetPanelInfo(current));
+					else
+						area.SetParentArea(container.GetPanelInfo(current));
+				}
+			}
 		}
 
 		#endregion

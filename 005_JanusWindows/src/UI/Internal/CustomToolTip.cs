@@ -637,34 +637,34 @@ namespace Janus.Windows.UI.Internal
 		protected override void WndProc(ref Message m)
 		{
 			// WM_USER + 1 is a private request to hide the tooltip.
-			if (m.Msg == (int)WindowMessages.WM_USER + 1)
+			if (m.Msg == WM.USER + 1)
 			{
 				Hide();
 				return;
 			}
 			switch (m.Msg)
 			{
-				case (int)WindowMessages.WM_NCHITTEST:
+				case WM.NCHITTEST:
 					// HTTRANSPARENT lets mouse input fall through to the window underneath.
 					m.Result = new IntPtr(-1); // transparent to the mouse
 					return;
-				case (int)WindowMessages.WM_RBUTTONDOWN:
-				case (int)WindowMessages.WM_NCRBUTTONDOWN:
-				case (int)WindowMessages.WM_NCMBUTTONDOWN:
-				case (int)WindowMessages.WM_MBUTTONDOWN:
-				case (int)WindowMessages.WM_LBUTTONDOWN:
-				case (int)WindowMessages.WM_NCLBUTTONDOWN:
-				case (int)WindowMessages.WM_ACTIVATEAPP:
+				case WM.RBUTTONDOWN:
+				case WM.NCRBUTTONDOWN:
+				case WM.NCMBUTTONDOWN:
+				case WM.MBUTTONDOWN:
+				case WM.LBUTTONDOWN:
+				case WM.NCLBUTTONDOWN:
+				case WM.ACTIVATEAPP:
 					Hide();
 					return;
-				case (int)WindowMessages.WM_MOUSEACTIVATE:
+				case WM.MOUSEACTIVATE:
 					// Clicking the tooltip must not take focus from the owner form.
 					m.Result = new IntPtr((int)MouseActivateFlags.MA_NOACTIVATE);
 					return;
-				case (int)WindowMessages.WM_PAINT:
+				case WM.PAINT:
 					PaintShadow(m);
 					return;
-				case (int)WindowMessages.WM_SETCURSOR:
+				case WM.SETCURSOR:
 					// Keeps the arrow cursor instead of any cursor the class would set.
 					NativeMethods.SetCursor(NativeMethods.LoadCursor(IntPtr.Zero, 32512));
 					return;
@@ -832,7 +832,7 @@ namespace Janus.Windows.UI.Internal
 			{
 				// Activation of the owner's top level window, or of the owner itself without one,
 				// hides the tooltip.
-				case (int)WindowMessages.WM_ACTIVATE:
+				case WM.ACTIVATE:
 					if (OwnerControl != null)
 					{
 						new UIPermission(UIPermissionWindow.AllWindows).Assert();
@@ -854,18 +854,18 @@ namespace Janus.Windows.UI.Internal
 						}
 					}
 					break;
-				case (int)WindowMessages.WM_NCLBUTTONDOWN:
-				case (int)WindowMessages.WM_LBUTTONDOWN:
-				case (int)WindowMessages.WM_LBUTTONDBLCLK:
-				case (int)WindowMessages.WM_NCLBUTTONDBLCLK:
-				case (int)WindowMessages.WM_NCMBUTTONDOWN:
-				case (int)WindowMessages.WM_MBUTTONDOWN:
-				case (int)WindowMessages.WM_MBUTTONDBLCLK:
-				case (int)WindowMessages.WM_NCMBUTTONDBLCLK:
-				case (int)WindowMessages.WM_NCRBUTTONDOWN:
-				case (int)WindowMessages.WM_RBUTTONDOWN:
-				case (int)WindowMessages.WM_RBUTTONDBLCLK:
-				case (int)WindowMessages.WM_NCRBUTTONDBLCLK:
+				case WM.NCLBUTTONDOWN:
+				case WM.LBUTTONDOWN:
+				case WM.LBUTTONDBLCLK:
+				case WM.NCLBUTTONDBLCLK:
+				case WM.NCMBUTTONDOWN:
+				case WM.MBUTTONDOWN:
+				case WM.MBUTTONDBLCLK:
+				case WM.NCMBUTTONDBLCLK:
+				case WM.NCRBUTTONDOWN:
+				case WM.RBUTTONDOWN:
+				case WM.RBUTTONDBLCLK:
+				case WM.NCRBUTTONDBLCLK:
 					Hide();
 					break;
 			}

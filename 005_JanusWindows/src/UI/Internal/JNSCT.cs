@@ -17,7 +17,7 @@ using View = Janus.Windows.UI.CommandBars.View;
 
 namespace Janus.Windows.UI.Internal
 {
-	internal partial class JNSCT : System.Windows.Forms.Control, JNSAD, Janus.Windows.UI.CommandBars.JNSY
+	internal partial class JNSCT : System.Windows.Forms.Control, JNSK, Janus.Windows.UI.CommandBars.JNSY
 	{
 		
 		internal bool byb = false;
@@ -150,7 +150,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private bool can = false;
 		
-		private JNSAD cao;
+		private JNSK cao;
 		
 		private JNSCT cap;
 		
@@ -200,7 +200,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Point JNSAD.MousePoint
+		System.Drawing.Point JNSK.MousePoint
 		{
 			get
 			{
@@ -212,7 +212,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Size JNSAD.LargeImageSize
+		System.Drawing.Size JNSK.LargeImageSize
 		{
 			get
 			{
@@ -224,7 +224,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Drawing.Size JNSAD.SmallImageSize
+		System.Drawing.Size JNSK.SmallImageSize
 		{
 			get
 			{
@@ -236,7 +236,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSAD.UseSmallImages
+		bool JNSK.UseSmallImages
 		{
 			get
 			{
@@ -244,7 +244,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		System.Windows.Forms.Form JNSAD.FindForm
+		System.Windows.Forms.Form JNSK.FindForm
 		{
 			get
 			{
@@ -252,7 +252,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		UICommandManager JNSAD.CommandManagerOwner
+		UICommandManager JNSK.CommandManagerOwner
 		{
 			get
 			{
@@ -260,7 +260,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSAD.ShowToolTips
+		bool JNSK.ShowToolTips
 		{
 			get
 			{
@@ -268,7 +268,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		bool JNSAD.ShowInfrequentItems
+		bool JNSK.ShowInfrequentItems
 		{
 			get
 			{
@@ -1367,7 +1367,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool j()
 		{
-			JNSAD owner = cao;
+			JNSK owner = cao;
 			while (owner != null)
 			{
 				if (owner is UIContextMenu)
@@ -2721,12 +2721,12 @@ namespace Janus.Windows.UI.Internal
 			can = value;
 		}
 		
-		public JNSAD s()
+		public JNSK s()
 		{
 			return cao;
 		}
 		
-		public void a(JNSAD owner)
+		public void a(JNSK owner)
 		{
 			cao = owner;
 		}

@@ -205,7 +205,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 			
 			foreach(TimeLineFormatCondition fc in GetPersistableObjects)
-				fc.TimeLineFormatConditionCollection = null;
+				fc.SetOwner(null);
 			
 			formatConditions.AddRange(GetPersistableObjects);
 			
@@ -293,7 +293,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 			
 			foreach(TimeLineGroup group in GetPersistableObjects)
-				group.TimeLineGroupCollection = null;
+				group.SetParentCollection(null);
 			
 			groups.AddRange(GetPersistableObjects);
 			
@@ -318,7 +318,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 			
 			foreach(TimeLineGroupHeaderTotal ght in GetPersistableObjects)
-				ght.TimeLineGroupHeaderTotalCollection = null;
+				ght.SetParentCollection(null);
 			
 			ghts.AddRange(GetPersistableObjects);
 			
@@ -396,7 +396,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			foreach(TimeLineField field in GetPersistableObjects)
 			{
 				if(!fields.Contains(field))
-					field.TimeLineFieldCollection = null;
+					field.SetParentCollection(null);
 			}
 			
 			fields.SetObjects(GetPersistableObjects);
@@ -675,7 +675,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		{
 			TimeLineField field = new TimeLineField(); 
 			
-			field.TimeLineFieldCollection = (TimeLineFieldCollection)collection;
+			field.SetParentCollection((TimeLineFieldCollection)collection);
 			
 			field.Key = GetUniqueKey(typeof(TimeLineField), "Field", 1);
 			
@@ -686,8 +686,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		{
 			TimeLineGroupHeaderTotal ght = new TimeLineGroupHeaderTotal();
 			
-			ght.TimeLineGroupHeaderTotalCollection = 
-				(TimeLineGroupHeaderTotalCollection)collection;
+			ght.SetParentCollection((TimeLineGroupHeaderTotalCollection)collection);
 			
 			ght.Key = GetUniqueKey(typeof(TimeLineGroupHeaderTotal), "GroupHeaderTotal", 1);
 			
@@ -729,8 +728,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		private void CreateNewFormatCondition()
 		{
 			TimeLineFormatCondition formatCondition = new TimeLineFormatCondition();
-			formatCondition.TimeLineFormatConditionCollection = 
-				(TimeLineFormatConditionCollection)collection;
+			formatCondition.SetOwner((TimeLineFormatConditionCollection)collection);
 			formatCondition.Key = GetUniqueKey(typeof(TimeLineFormatCondition), 
 				"FormatCondition", 
 				1);
@@ -740,8 +738,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 		private void CreateNewGroup()
 		{
 			TimeLineGroup group = new TimeLineGroup();
-			group.TimeLineGroupCollection = 
-				(TimeLineGroupCollection)collection;
+			group.SetParentCollection((TimeLineGroupCollection)collection);
 			AddItem(group);
 		}
 

@@ -14,7 +14,7 @@ using System.Drawing.Drawing2D;
 
 namespace Janus.Windows.UI.Dock
 {
-    internal class JNSAM : JNSB
+    internal class JNSAM : JNSAA
     {
         /// <summary>
         /// Lets derived classes pass createColorScheme themselves; unlike the internal constructor,
