@@ -41,7 +41,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void RefreshItem(int itemIndex)
         {
-            ScheduleAppointment a = this.GetAppointment(itemIndex);
+            ScheduleAppointment a = this.GetAppointmentByRowIndex(itemIndex);
             // Nothing is refreshed when no appointment sits at this index or when nw is null, so
             // nw must be set before any other column is read.
             if (a != null && this.memberDescriptor1 != null)
@@ -179,7 +179,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void RemoveItem(int itemIndex)
         {
-            ScheduleAppointment a = this.GetAppointment(itemIndex);
+            ScheduleAppointment a = this.GetAppointmentByRowIndex(itemIndex);
             if (a != null)
             {
                 // An edit in progress on this appointment is ended before it leaves the
@@ -208,9 +208,9 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                if (this.EditCurrencyManager.List == null) return false;
-                if (!typeof(IBindingList).IsAssignableFrom(this.EditCurrencyManager.List.GetType())) return false;
-                return ((IBindingList) this.EditCurrencyManager.List).SupportsChangeNotification;
+                if (this.ListManager.List == null) return false;
+                if (!typeof(IBindingList).IsAssignableFrom(this.ListManager.List.GetType())) return false;
+                return ((IBindingList) this.ListManager.List).SupportsChangeNotification;
             }
         }
         /// <summary>
@@ -246,7 +246,7 @@ namespace Janus.Windows.Schedule
                 // the edit currency manager's list is the same object as nc.
                 if (this.NeedToCreateCurrencyManger)
                 {
-                    if ((this.EditCurrencyManager.List != this.nc))
+                    if ((this.ListManager.List != this.nc))
                     {
                         appointments.FastClear();
                         jn.FastClear();
@@ -502,7 +502,7 @@ namespace Janus.Windows.Schedule
                         this.currencyManager2 = _NewCurrencyManager;
 
                     if (dataSourceChanged || dataMemberChanged || force)
-                        this.WireCurrencyManager(this.currencyManager2);
+                        this.ListManager = this.currencyManager2;
                 }
             }
             else
@@ -520,14 +520,14 @@ namespace Janus.Windows.Schedule
                     if (this.BindingContext != null)
                     {
                         if (force && this.dataTable != null)
-                            this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)this.BindingContext[this.dataTable]);
+                            this.ListManager = (System.Windows.Forms.CurrencyManager)this.BindingContext[this.dataTable];
                     }
                     else
                     {
                         // With no BindingContext, a new one is created just for this lookup, and
                         // wiring then happens on every call, not only when forced.
                         System.Windows.Forms.BindingContext b = new System.Windows.Forms.BindingContext();
-                        this.WireCurrencyManager((System.Windows.Forms.CurrencyManager)b[this.dataTable]);
+                        this.ListManager = (System.Windows.Forms.CurrencyManager)b[this.dataTable];
                     }
                 }
             }

@@ -653,7 +653,7 @@ namespace Janus.Windows.Schedule
 				// empty binding member. Both calls happen before the appointment collections are
 				// rebuilt.
 				this.ac();
-				this.a(null, new System.Windows.Forms.BindingMemberInfo(""), false);
+				this.SetDataConnection(null, new System.Windows.Forms.BindingMemberInfo(""), false);
 				Common.Layouts.PropertyValue propertyValue2 = info[global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ")];
 				// Both appointment collections are replaced and the recurrence appointments are
 				// cleared, then the saved list is read into layoutAppointments only; appointments

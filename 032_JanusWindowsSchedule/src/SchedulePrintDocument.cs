@@ -997,7 +997,7 @@ namespace Janus.Windows.Schedule
             textFormat.LineAlignment = StringAlignment.Near;
             textFormat.FormatFlags = StringFormatFlags.NoWrap;
             ScheduleFormatStyle dayStyle = null;
-            schedule.a(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
+            schedule.PaintBackground(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -1058,7 +1058,7 @@ namespace Janus.Windows.Schedule
                 linePen = schedule.ak();
 
             ScheduleFormatStyle dayStyle = null;
-            schedule.a(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
+            schedule.PaintBackground(g, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -2030,19 +2030,19 @@ namespace Janus.Windows.Schedule
 
             if (schedule.View == ScheduleView.MonthView)
             {
-                currentIndex = schedule.a(displayDate.DayOfWeek);
+                currentIndex = schedule.SGetDayNumber(displayDate.DayOfWeek);
 
                 // Compressed weekends need the grid to start on Monday, so a Sunday first day is
                 // moved to Monday.
                 if (compressWeekEndsInUse && schedule.FirstDayOfWeek == ScheduleDayOfWeek.Sunday)
                 {
                     firstDayOfWeek = ScheduleDayOfWeek.Monday;
-                    currentIndex = schedule.a(displayDate.DayOfWeek);
+                    currentIndex = schedule.SGetDayNumber(displayDate.DayOfWeek);
                     startIndex = 2;
 
                 }
                 else
-                    startIndex = schedule.a(schedule.FirstDayOfWeek);
+                    startIndex = schedule.SGetDayOfWeek(schedule.FirstDayOfWeek);
 
                 // Days to step back from the display date to the start of its week. Example: start
                 // index 2 and current index 5 steps back 3 days.
@@ -4314,7 +4314,7 @@ namespace Janus.Windows.Schedule
                             DrawScheduleAreaEventArgs backgroundArgs = new DrawScheduleAreaEventArgs(e.Graphics, schedule, OwnerDrawnArea.ControlBackground, printArea, null);
                             schedule.RaiseDrawScheduleArea(backgroundArgs);
                             if (!backgroundArgs.Handled)
-                                schedule.a(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
+                                schedule.PaintBackground(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
                             PrintDayViewRow(e.Graphics, dayColumn);
                             PrintTimeNavigator(e.Graphics);
@@ -4340,7 +4340,7 @@ namespace Janus.Windows.Schedule
                             DrawScheduleAreaEventArgs backgroundArgs = new DrawScheduleAreaEventArgs(e.Graphics, schedule, OwnerDrawnArea.ControlBackground, printArea, null);
                             schedule.RaiseDrawScheduleArea(backgroundArgs);
                             if (!backgroundArgs.Handled)
-                                schedule.a(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
+                                schedule.PaintBackground(e.Graphics, printArea, dayArea, schedule.BackgroundImage, dayArea);
 
                             PrintTimeNavigator(e.Graphics);
                             foreach (ScheduleDay dayColumn in dayViewRowCollection)

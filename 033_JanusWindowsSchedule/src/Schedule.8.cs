@@ -313,8 +313,8 @@ namespace Janus.Windows.Schedule
             }
             if ((anotherLayout == null) || (anotherLayout.LayoutString == a.bcu("")))
             {
-                this.a(new JanusLayoutReader(), PersistenceMode.None);
-                this.a(null, new BindingMemberInfo(a.bcu("")), true);
+                this.ReadLayout(new JanusLayoutReader(), PersistenceMode.None);
+                this.SetDataConnection(null, new BindingMemberInfo(a.bcu("")), true);
             }
             else
             {
@@ -324,7 +324,7 @@ namespace Janus.Windows.Schedule
                 {
                     layoutData.DeserializeObject(this);
                 }
-                this.a(this.currentLayout.DataSource, new BindingMemberInfo(this.currentLayout.DataMember), true);
+                this.SetDataConnection(this.currentLayout.DataSource, new BindingMemberInfo(this.currentLayout.DataMember), true);
                 if (!this.ael)
                 {
                     this.OnLayoutLoad(EventArgs.Empty);

@@ -288,7 +288,7 @@ namespace Janus.Windows.Schedule {
                         ajf = null;
                     }
 
-                    OnListReset( );
+                    ReloadItems( );
 
                     AttachManagerEvents( );
                 }
@@ -298,18 +298,18 @@ namespace Janus.Windows.Schedule {
         private void UnattachManagerEvents( ) {
             if (currencyManager != null) {
                 if (IsBindingList( )) {
-                    ((IBindingList)ListManager.List).ListChanged -= new ListChangedEventHandler(this.OnDataListChanged);
+                    ((IBindingList)ListManager.List).ListChanged -= new ListChangedEventHandler(this.CurrencyManager_ListChanged);
                 }
-                ListManager.ItemChanged -= new ItemChangedEventHandler(this.OnManagerItemChanged);
+                ListManager.ItemChanged -= new ItemChangedEventHandler(this.CurrencyManager_ItemChanged);
             }
         }
 
         private void AttachManagerEvents( ) {
             if (currencyManager != null) {
                 if (IsBindingList( )) {
-                    ((IBindingList)ListManager.List).ListChanged += new ListChangedEventHandler(this.OnDataListChanged);
+                    ((IBindingList)ListManager.List).ListChanged += new ListChangedEventHandler(this.CurrencyManager_ListChanged);
                 }
-                ListManager.ItemChanged += new ItemChangedEventHandler(this.OnManagerItemChanged);
+                ListManager.ItemChanged += new ItemChangedEventHandler(this.CurrencyManager_ItemChanged);
             }
         }
 
@@ -335,7 +335,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo5 = currentBindingMemberInfo;
                         memberName5 = memberInfo5.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo5 = currentBindingMemberInfo;
                         memberName5 = memberInfo5.BindingField;
@@ -366,7 +366,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo6 = currentBindingMemberInfo;
                         memberName6 = memberInfo6.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo6 = currentBindingMemberInfo;
                         memberName6 = memberInfo6.BindingField;
@@ -397,7 +397,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo7 = currentBindingMemberInfo;
                         memberName7 = memberInfo7.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo7 = currentBindingMemberInfo;
                         memberName7 = memberInfo7.BindingField;
@@ -428,7 +428,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo1 = currentBindingMemberInfo;
                         memberName1 = memberInfo1.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo1 = currentBindingMemberInfo;
                         memberName1 = memberInfo1.BindingField;
@@ -459,7 +459,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo2 = currentBindingMemberInfo;
                         memberName2 = memberInfo2.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo2 = currentBindingMemberInfo;
                         memberName2 = memberInfo2.BindingField;
@@ -683,7 +683,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo3 = currentBindingMemberInfo;
                         memberName3 = memberInfo3.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo3 = currentBindingMemberInfo;
                         memberName3 = memberInfo3.BindingField;
@@ -714,7 +714,7 @@ namespace Janus.Windows.Schedule {
                         }
                         memberInfo4 = currentBindingMemberInfo;
                         memberName4 = memberInfo4.BindingField;
-                        OnListReset( );
+                        ReloadItems( );
                     } else {
                         memberInfo4 = currentBindingMemberInfo;
                         memberName4 = memberInfo4.BindingField;

@@ -14,12 +14,12 @@ namespace Janus.Windows.UI.Dock
 
         internal JNSAB(UIPanelManager manager) : base(manager, false)
         {
-            yh = new JNSB(PanelVisualStyle.Office2003, false, yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+            PanelStyles = new JNSB(PanelVisualStyle.Office2003, false, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
         }
 
         public override void ResetDefaultColors()
         {
-            yh.dbt();
+            PanelStyles.dbt();
         }
 
         public override void DrawFloatingBorder(Graphics g, UIPanelBase panel, Rectangle borderRect)
@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.Dock
             // The background is painted first, and the two nested rectangles drawn over it form a
             // two-pixel border.
             DrawBackground(g, null, borderRect);
-            Pen pen = new Pen(yh.a(PanelColors.FloatingWindowBorder));
+            Pen pen = new Pen(PanelStyles.a(PanelColors.FloatingWindowBorder));
             JNSCB.a(g, pen, borderRect);
             borderRect.Inflate(-1, -1);
             JNSCB.a(g, pen, borderRect);
@@ -98,7 +98,7 @@ namespace Janus.Windows.UI.Dock
             // The two factor sets differ only in where the colour jump sits. The first holds near
             // color1 (0.17 to 0.19) before running to color2. The second climbs halfway at once,
             // which gives a sharper glossy band.
-            if (!yh.b())
+            if (!PanelStyles.b())
             {
                 blend.Factors = new float[]
                 {
@@ -279,7 +279,7 @@ namespace Janus.Windows.UI.Dock
                     // This uses the same five-factor gloss as CreateGlossyBrush. Here the gloss is
                     // laid across the height because the tab is horizontal.
                     blend = JNSCB.a(bounds.Height);
-                    if (!yh.b())
+                    if (!PanelStyles.b())
                     {
                         blend.Factors = new float[]
                         {
@@ -352,7 +352,7 @@ namespace Janus.Windows.UI.Dock
                     Blend blend = null;
                     // For vertical tabs the gloss follows the width, not the height.
                     blend = JNSCB.a(bounds.Width);
-                    if (!yh.b())
+                    if (!PanelStyles.b())
                     {
                         blend.Factors = new float[]
                         {
@@ -661,7 +661,7 @@ namespace Janus.Windows.UI.Dock
                     color3 = color2;
                 }
                 FillVerticalGradient(g, buttonBounds, color2, color3);
-                Pen pen = new Pen(yh.a(PanelColors.HotElementBorder));
+                Pen pen = new Pen(PanelStyles.a(PanelColors.HotElementBorder));
                 JNSCB.a(g, pen, buttonBounds);
                 pen.Dispose();
                 color = captionFormatStyle.ForeColor;
@@ -675,13 +675,13 @@ namespace Janus.Windows.UI.Dock
                 switch (titleStyle)
                 {
                     case PanelCaptionStyle.Dark:
-                        color = yh.a(PanelColors.DarkCaptionText);
+                        color = PanelStyles.a(PanelColors.DarkCaptionText);
                         break;
                     case PanelCaptionStyle.Light:
-                        color = yh.a(PanelColors.LightCaptionText);
+                        color = PanelStyles.a(PanelColors.LightCaptionText);
                         break;
                     default:
-                        color = yh.a(PanelColors.CaptionText);
+                        color = PanelStyles.a(PanelColors.CaptionText);
                         break;
                 }
             }

@@ -11,8 +11,8 @@ namespace Janus.Windows.UI.Dock
 		internal JNSAC(UIPanelManager manager, bool createScheme) : base(manager, false)
 		{
 			if (createScheme)
-				yh = new JNSB(PanelVisualStyle.Office2007, true,
-					yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+				PanelStyles = new JNSB(PanelVisualStyle.Office2007, true,
+					ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 		}
 
 		public override void DrawPanelCaptionBackground(Graphics g, PanelCaptionStyle captionStyle, UIPanelBase panel, Rectangle captionBounds, UIFormatStyle captionFormatStyle)
@@ -67,16 +67,16 @@ namespace Janus.Windows.UI.Dock
 
 		internal override void  DrawAutoHideStripCorner(Graphics g, Control sender, Rectangle bounds, ContentAlignment cornerAlignment)
 		{
-			Color color = yh.a(PanelColors.AutoHideStrip);
-			Color color2 = yh.a(PanelColors.AutoHideStripGradient);;
+			Color color = PanelStyles.a(PanelColors.AutoHideStrip);
+			Color color2 = PanelStyles.a(PanelColors.AutoHideStripGradient);;
 
 			a(g,sender,bounds,color,color2);
 		}
 
 		internal override void DrawAutoHideStripBackground(Graphics g, Control sender, Rectangle bounds, AutoHideStripDock stripDock)
 		{
-			Color color = yh.a(PanelColors.AutoHideStrip);
-			Color color2 = yh.a(PanelColors.AutoHideStripGradient);;
+			Color color = PanelStyles.a(PanelColors.AutoHideStrip);
+			Color color2 = PanelStyles.a(PanelColors.AutoHideStripGradient);;
 
 			a(g,sender,bounds,color,color2);
 		}
@@ -257,9 +257,9 @@ namespace Janus.Windows.UI.Dock
 
 				Color borderColor;
 				if (b)
-					borderColor = this.yh.a(PanelColors.PressedElementBorder);
+					borderColor = this.PanelStyles.a(PanelColors.PressedElementBorder);
 				else
-					borderColor = this.yh.a(PanelColors.HotElementBorder);
+					borderColor = this.PanelStyles.a(PanelColors.HotElementBorder);
 
 				Pen pen = new Pen(borderColor);
 				JNSCB.a(g, pen, buttonBounds);
@@ -276,16 +276,16 @@ namespace Janus.Windows.UI.Dock
 				switch ( titleStyle )
 				{
 					case PanelCaptionStyle.Dark:
-						textColor = this.yh.a(PanelColors.DarkCaptionText);
+						textColor = this.PanelStyles.a(PanelColors.DarkCaptionText);
 						break;
 					case PanelCaptionStyle.Light:
-						textColor = this.yh.a(PanelColors.LightCaptionText);
+						textColor = this.PanelStyles.a(PanelColors.LightCaptionText);
 						break;
 					default:
-						if (this.yh.f())
-							textColor = this.yh.a(PanelColors.DarkCaptionText);
+						if (this.PanelStyles.f())
+							textColor = this.PanelStyles.a(PanelColors.DarkCaptionText);
 						else
-							textColor = this.yh.a(PanelColors.CaptionText);
+							textColor = this.PanelStyles.a(PanelColors.CaptionText);
 						break;
 				}
 			}

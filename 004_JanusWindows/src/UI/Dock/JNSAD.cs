@@ -23,7 +23,7 @@ namespace Janus.Windows.UI.Dock
 
 		{
 
-			yh = new JNSB(PanelVisualStyle.Office2010, true, yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+			PanelStyles = new JNSB(PanelVisualStyle.Office2010, true, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 
 			officePainter = new JNSCP(manager.OfficeColorScheme, manager.OfficeCustomColor);
 
@@ -391,7 +391,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				using (Pen pen3 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen3 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -431,7 +431,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				using (Pen pen5 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen5 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -918,23 +918,23 @@ namespace Janus.Windows.UI.Dock
 
 				case PanelCaptionStyle.Dark:
 
-					color = this.yh.a(PanelColors.DarkCaptionText);
+					color = this.PanelStyles.a(PanelColors.DarkCaptionText);
 
 					break;
 
 				case PanelCaptionStyle.Light:
 
-					color = this.yh.a(PanelColors.LightCaptionText);
+					color = this.PanelStyles.a(PanelColors.LightCaptionText);
 
 					break;
 
 				default:
 
-					if (this.yh.f())
+					if (this.PanelStyles.f())
 
 					{
 
-						color = this.yh.a(PanelColors.DarkCaptionText);
+						color = this.PanelStyles.a(PanelColors.DarkCaptionText);
 
 					}
 
@@ -942,7 +942,7 @@ namespace Janus.Windows.UI.Dock
 
 					{
 
-						color = this.yh.a(PanelColors.CaptionText);
+						color = this.PanelStyles.a(PanelColors.CaptionText);
 
 					}
 
@@ -1195,7 +1195,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				using (Pen pen3 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen3 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -1235,7 +1235,7 @@ namespace Janus.Windows.UI.Dock
 
 			{
 
-				using (Pen pen5 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen5 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -1448,7 +1448,7 @@ namespace Janus.Windows.UI.Dock
 			// pixel further in.
 			rectangle.Inflate(-3, -2);
 
-			using (Pen pen = new Pen(this.yh.a(PanelColors.Border)))
+			using (Pen pen = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 			{
 
@@ -1466,7 +1466,7 @@ namespace Janus.Windows.UI.Dock
 
 			rectangle2.Height++;
 
-			using (Brush brush = new LinearGradientBrush(rectangle2, this.yh.a(PanelColors.OutlookResizeBar), this.yh.a(PanelColors.OutlookResizeBarGradient), LinearGradientMode.Vertical))
+			using (Brush brush = new LinearGradientBrush(rectangle2, this.PanelStyles.a(PanelColors.OutlookResizeBar), this.PanelStyles.a(PanelColors.OutlookResizeBarGradient), LinearGradientMode.Vertical))
 
 			{
 
@@ -1728,7 +1728,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				using (Pen pen3 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen3 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -1910,7 +1910,7 @@ namespace Janus.Windows.UI.Dock
 
 				}
 
-				using (Pen pen3 = new Pen(this.yh.a(PanelColors.Border)))
+				using (Pen pen3 = new Pen(this.PanelStyles.a(PanelColors.Border)))
 
 				{
 
@@ -1982,7 +1982,7 @@ namespace Janus.Windows.UI.Dock
 			// then outlines it; a null sender is passed.
 			this.DrawBackground(g, null, borderRect);
 
-			Pen pen = new Pen(this.yh.a(PanelColors.FloatingWindowBorder));
+			Pen pen = new Pen(this.PanelStyles.a(PanelColors.FloatingWindowBorder));
 
 			Janus.Windows.UI.JNSCB.a(g, pen, borderRect);
 

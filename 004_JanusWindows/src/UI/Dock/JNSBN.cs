@@ -15,13 +15,13 @@ namespace Janus.Windows.UI.Dock
 	{
 		/// <summary>
 		/// The base is always built with false, so a color scheme exists only when createScheme is
-		/// true. Callers passing false must set yh themselves before any method that reads it runs.
+		/// true. Callers passing false must set PanelStyles themselves before any method that reads it runs.
 		/// </summary>
 		internal JNSBN(UIPanelManager manager, bool createScheme) : base(manager, false)
 		{
 			if (createScheme)
 			{
-				yh = new JNSB(PanelVisualStyle.VS2010, false, yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+				PanelStyles = new JNSB(PanelVisualStyle.VS2010, false, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 			}
 		}
 
@@ -112,7 +112,7 @@ namespace Janus.Windows.UI.Dock
 			{
 				if (isPressed)
 				{
-					using (Brush b = new SolidBrush(yh.a(PanelColors.PressedElement)))
+					using (Brush b = new SolidBrush(PanelStyles.a(PanelColors.PressedElement)))
 					{
 						g.FillRectangle(b, bounds);
 					}
@@ -121,7 +121,7 @@ namespace Janus.Windows.UI.Dock
 				{
 					if (isSelected)
 					{
-						using (Brush b = new SolidBrush(yh.a(PanelColors.SelectedElement)))
+						using (Brush b = new SolidBrush(PanelStyles.a(PanelColors.SelectedElement)))
 						{
 							g.FillRectangle(b, bounds);
 						}
@@ -163,7 +163,7 @@ namespace Janus.Windows.UI.Dock
 				}
 
 				// All three active states share the same border color.
-				using (Pen p = new Pen(yh.a(PanelColors.HotElementBorder)))
+				using (Pen p = new Pen(PanelStyles.a(PanelColors.HotElementBorder)))
 				{
 					JNSCB.a(g, p, bounds);
 				}
@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.Dock
 			{
 				if (isPressed)
 				{
-					using (Brush b = new SolidBrush(yh.a(PanelColors.PressedElement)))
+					using (Brush b = new SolidBrush(PanelStyles.a(PanelColors.PressedElement)))
 					{
 						g.FillRectangle(b, buttonBounds);
 					}
@@ -221,7 +221,7 @@ namespace Janus.Windows.UI.Dock
 					}
 				}
 
-				using (Pen p = new Pen(yh.a(PanelColors.HotElementBorder)))
+				using (Pen p = new Pen(PanelStyles.a(PanelColors.HotElementBorder)))
 				{
 					JNSCB.a(g, p, buttonBounds);
 				}
@@ -551,7 +551,7 @@ namespace Janus.Windows.UI.Dock
 					// uses the original bounds and is clipped to the outline.
 					newBounds.Inflate(0, 1);
 					GraphicsPath gp = a(newBounds, TabStripAlignment.Top);
-					Color borderColor = yh.a(PanelColors.HotElementBorder);
+					Color borderColor = PanelStyles.a(PanelColors.HotElementBorder);
 
 					if (state == ButtonState.Selected || state == ButtonState.Pressed)
 					{

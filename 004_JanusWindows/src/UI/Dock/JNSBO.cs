@@ -12,7 +12,7 @@ namespace Janus.Windows.UI.Dock
 	{
 		internal JNSBO(UIPanelManager manager) : base(manager, false)
 		{
-			yh = new JNSB(PanelVisualStyle.Standard, true, yj, manager.OfficeColorScheme, manager.OfficeCustomColor);
+			PanelStyles = new JNSB(PanelVisualStyle.Standard, true, ColorScheme, manager.OfficeColorScheme, manager.OfficeCustomColor);
 		}
 	}
 }

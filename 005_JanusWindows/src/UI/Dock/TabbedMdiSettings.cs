@@ -11,6 +11,7 @@ namespace Janus.Windows.UI.Dock
 	{
 		private UIPanelManager _manager;
 		private UIStateStyles _tabStateStyles = new UIStateStyles();
+		private PanelPadding _windowPadding = new PanelPadding();
 
 		internal TabbedMdiSettings(UIPanelManager manager)
 		{
@@ -46,6 +47,9 @@ namespace Janus.Windows.UI.Dock
 
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public UIStateStyles TabStateStyles { get { return _tabStateStyles; } }
+
+		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
+		public PanelPadding WindowPadding { get { return _windowPadding; } }
 
 		// The style the MDI tabs are drawn in: their own, or the manager's when left at Default.
 		internal PanelVisualStyle cpw()

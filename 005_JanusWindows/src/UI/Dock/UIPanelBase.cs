@@ -36,7 +36,7 @@ namespace Janus.Windows.UI.Dock
 		private bool _inResizing = false;
 		private UIAutoHideStrip _autoHideStrip = null;
 		private System.Drawing.Rectangle _dragRectangle = Rectangle.Empty;
-		internal CaptionButtonCollection _captionButtonCollection = null;
+		internal PanelCaption _captionButtonCollection = null;
 		internal UIFloatingWindow _floatingWindow;
 		private System.Drawing.Rectangle _splitterBounds = Rectangle.Empty;
 		private System.Drawing.Rectangle _displayRectangle = Rectangle.Empty;
@@ -1891,9 +1891,9 @@ namespace Janus.Windows.UI.Dock
 				//--Check if a caption button is being dragged.
 				if (_captionButtonCollection != null)
 				{
-					if (_captionButtonCollection.PressedButton != null)
+					if (_captionButtonCollection.MouseCapture != null)
 					{
-						if (_captionButtonCollection.HotButton == _captionButtonCollection.PressedButton)
+						if (_captionButtonCollection.MouseHover == _captionButtonCollection.MouseCapture)
 							return System.Windows.Forms.Cursors.SizeAll;
 					}
 				}
@@ -2239,7 +2239,7 @@ namespace Janus.Windows.UI.Dock
                 Point p = this.PointToClient(System.Windows.Forms.Cursor.Position);
 				if (!AutoHide)
 				{
-                    if (this._captionButtonCollection.ClientRectangle.Contains(p))
+                    if (this._captionButtonCollection.CaptionBounds.Contains(p))
                     {
                         #region PanelDocking
 
@@ -2473,7 +2473,7 @@ namespace Janus.Windows.UI.Dock
 		{
 			//--Force the buttons to update its hot state.
 			if (this._captionButtonCollection != null)
-				this._captionButtonCollection.MouseLeave();
+				this._captionButtonCollection.OnMouseLeave();
 
 			base.OnMouseLeave (e);
 		}
@@ -2998,12 +2998,12 @@ namespace Janus.Windows.UI.Dock
 
 			if (HasCaption)
 			{
-				this._captionButtonCollection = new CaptionButtonCollection(this);
+				this._captionButtonCollection = new PanelCaption(this);
 
 				// The caption overlaps the client area by one pixel. Example: caption 20 high
 				// moves Y down by 19 and shrinks Height by 19.
-				_clientRectangleWithoutCaption.Y += _captionButtonCollection.ClientRectangle.Height - 1;
-				_clientRectangleWithoutCaption.Height -= _captionButtonCollection.ClientRectangle.Height - 1;
+				_clientRectangleWithoutCaption.Y += _captionButtonCollection.CaptionBounds.Height - 1;
+				_clientRectangleWithoutCaption.Height -= _captionButtonCollection.CaptionBounds.Height - 1;
 			}
 			else
 				this._captionButtonCollection = null;
@@ -3692,7 +3692,7 @@ namespace Janus.Windows.UI.Dock
 
             if (_captionButtonCollection != null)
             {
-                size.Height += _captionButtonCollection.ClientRectangle.Height - 1;
+                size.Height += _captionButtonCollection.CaptionBounds.Height - 1;
             }
             return size;
         }
@@ -3914,7 +3914,7 @@ namespace Janus.Windows.UI.Dock
 				if (ParentGroup.DrawCaption(graphics, this._captionButtonCollection))
 				    return;
 			}
-		    this._captionButtonCollection.Draw(graphics, false);
+		    this._captionButtonCollection.Paint(graphics, false, 0, 0);
 	    }
         #endregion Miscellaneous properties.
 

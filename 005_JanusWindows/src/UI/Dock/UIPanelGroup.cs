@@ -20,6 +20,10 @@ namespace Janus.Windows.UI.Dock
 		private TabAlignment _tabsLocation = TabAlignment.Bottom;
 		private PanelInfo _dockedInfo;
 		private PanelInfo _floatingInfo;
+		private bool _closable;
+		private bool _allowOutlookButtonsResize = true;
+		private bool _showOutlookNavigatorConfigureMenu = true;
+		private int _visibleOutlookButtons = -1;
 
 		public UIPanelGroup()
 		{
@@ -115,6 +119,52 @@ namespace Janus.Windows.UI.Dock
 		}
 
 		/// <summary>
+		/// Whether the close button closes the whole group instead of its selected panel.
+		/// </summary>
+		[DefaultValue(false)]
+		public bool Closable
+		{
+			get { return _closable; }
+			set { _closable = value; }
+		}
+
+		/// <summary>
+		/// Outlook navigator: whether the user can drag the bar above the buttons to show more or fewer.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool AllowOutlookButtonsResize
+		{
+			get { return _allowOutlookButtonsResize; }
+			set { _allowOutlookButtonsResize = value; }
+		}
+
+		/// <summary>
+		/// Outlook navigator: whether the button strip offers its configure menu.
+		/// </summary>
+		[DefaultValue(true)]
+		public bool ShowOutlookNavigatorConfigureMenu
+		{
+			get { return _showOutlookNavigatorConfigureMenu; }
+			set { _showOutlookNavigatorConfigureMenu = value; InvalidateGroup(); }
+		}
+
+		/// <summary>
+		/// Outlook navigator: how many panels show as large buttons; -1 shows them all.
+		/// </summary>
+		[DefaultValue(-1)]
+		public int VisibleOutlookButtons
+		{
+			get { return _visibleOutlookButtons; }
+			set
+			{
+				if (value < -1)
+					throw new ArgumentOutOfRangeException("value");
+				_visibleOutlookButtons = value;
+				InvalidateGroup();
+			}
+		}
+
+		/// <summary>
 		/// True when the group lays its panels side by side (wider than high).
 		/// </summary>
 		internal bool IsHorizontal
@@ -146,8 +196,10 @@ namespace Janus.Windows.UI.Dock
 					return new HorizTabGroupLayout(this);
 				case PanelGroupStyle.OfficeTaskPane:
 					return new DropDownPanelGroupLayout(this);
+				case PanelGroupStyle.OutlookNavigator:
+					return new JNSCG(this);
 				default:
-					// No kept layout arranges tiles or the Outlook navigator yet.
+					// No kept layout arranges tiles yet.
 					return null;
 			}
 		}
@@ -173,6 +225,12 @@ namespace Janus.Windows.UI.Dock
 		internal bool AllowsPanelDocking()
 		{
 			return !_staticGroup;
+		}
+
+		// Whether the panel is shown inside the group's client area.
+		internal bool ContainsPanel(UIPanelBase panel)
+		{
+			return panel != null && this.Controls.Contains(panel);
 		}
 
 		internal bool IsPanelMember(UIPanelBase panel)
@@ -204,6 +262,12 @@ namespace Janus.Windows.UI.Dock
 		{
 			if (_layout != null)
 				_layout.ProcessCaptionButtonDown(panel, bounds);
+		}
+
+		// Lets the layout draw a member's caption bar (a task pane draws it as a pressed button).
+		internal bool DrawCaption(Graphics g, PanelCaption captionBar)
+		{
+			return _layout != null && _layout.PaintChildCaptionBar(g, captionBar);
 		}
 
 		internal BorderEdges GetBorderEdge(UIPanelBase panel)

@@ -38,6 +38,7 @@ namespace Janus.Windows.UI.Dock
 		private int _layoutSuspendCount;
 		private bool _initializing;
 		private JNSAA _painter;
+		private PanelColorTable _colorTable;
 		private UIPanelBase _activePanel;
 		private Guid _id = Guid.NewGuid();
 		private PanelInfo _dockedInfo;
@@ -127,7 +128,7 @@ namespace Janus.Windows.UI.Dock
 				if (_visualStyle != value)
 				{
 					_visualStyle = value;
-					_painter = null;
+					_painter = null; _colorTable = null;
 					RefreshPanels();
 				}
 			}
@@ -172,7 +173,7 @@ namespace Janus.Windows.UI.Dock
 		public bool UseThemes
 		{
 			get { return _useThemes; }
-			set { _useThemes = value; RefreshPanels(); }
+			set { _useThemes = value; _colorTable = null; RefreshPanels(); }
 		}
 
 		[DefaultValue(4)]
@@ -210,26 +211,26 @@ namespace Janus.Windows.UI.Dock
 		public OfficeColorScheme OfficeColorScheme
 		{
 			get { return _officeColorScheme; }
-			set { _officeColorScheme = value; _painter = null; RefreshPanels(); }
+			set { _officeColorScheme = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		public Color OfficeCustomColor
 		{
 			get { return _officeCustomColor; }
-			set { _officeCustomColor = value; _painter = null; RefreshPanels(); }
+			set { _officeCustomColor = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		[DefaultValue(Office2007ColorScheme.Blue)]
 		public Office2007ColorScheme Office2007ColorScheme
 		{
 			get { return _office2007ColorScheme; }
-			set { _office2007ColorScheme = value; _painter = null; RefreshPanels(); }
+			set { _office2007ColorScheme = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		public Color Office2007CustomColor
 		{
 			get { return _office2007CustomColor; }
-			set { _office2007CustomColor = value; _painter = null; RefreshPanels(); }
+			set { _office2007CustomColor = value; _painter = null; _colorTable = null; RefreshPanels(); }
 		}
 
 		/// <summary>
@@ -286,6 +287,31 @@ namespace Janus.Windows.UI.Dock
 			return this.PanelLayoutStyle;
 		}
 
+		internal JNSAA GetDisplayManager()
+		{
+			return this.PanelLayoutStyle;
+		}
+
+		/// <summary>
+		/// A colour of the manager's palette in its visual style.
+		/// </summary>
+		internal Color GetDefaultColor(PanelColors color)
+		{
+			if (_colorTable == null)
+			{
+				_colorTable = new PanelColorTable();
+				_colorTable.UseThemes = _useThemes;
+				_colorTable.VisualStyle = _visualStyle;
+				_colorTable.Refresh();
+			}
+			return _colorTable[color];
+		}
+
+		internal JanusColorScheme GetJanusColorScheme()
+		{
+			return new JanusColorScheme();
+		}
+
 		#endregion
 
 		#region Layout
@@ -330,6 +356,16 @@ namespace Janus.Windows.UI.Dock
 		public void InvalidateLayout()
 		{
 			UpdateLayout();
+		}
+
+		internal void OnLayout()
+		{
+			UpdateLayout();
+		}
+
+		internal Point PointToScreen(Point point)
+		{
+			return _containerControl != null ? _containerControl.PointToScreen(point) : point;
 		}
 
 		internal void UpdateBounds(UIPanelBase panel)
@@ -442,6 +478,11 @@ namespace Janus.Windows.UI.Dock
 				default:
 					return _defaultPanelSettings.CaptionFormatStyle;
 			}
+		}
+
+		internal UIFormatStyle GetPanelStyle(PanelCaptionStyle captionStyle, bool active)
+		{
+			return GetDefaultStyle(captionStyle, active);
 		}
 
 		internal UIFormatStyle GetActiveCaptionFormatStyle()

@@ -9,7 +9,7 @@ using Janus.Windows.UI.Internal;
 namespace Janus.Windows.UI.Dock
 {
 	/// <exclude/>
-	internal class JNSCG : JNSQ, IPanelButtonOwner
+	internal class JNSCG : PanelGroupLayout, IPanelButtonOwner
     {
         private int resizerHeight;
         private bool suspendInvalidate;

@@ -45,6 +45,11 @@ namespace Janus.Windows.UI.Dock
             }
         }
         internal ArrayList VisiblePanels { get { return visiblePanels; } }
+        // The names JNSCG (the Outlook navigator layout) reads the group, its panels and its selection by.
+        internal UIPanelGroup SupergroupOwner { get { return panelGroup; } }
+        internal UIPanelCollection Panels { get { return panelGroup.Panels; } }
+        internal UIPanelBase FirstNonEmptyPanel { get { return selectedPanel; } }
+        internal void SelectPanel(UIPanelBase panel) { SelectedPanel = panel; }
         internal void RefreshVisiblePanels()
         {
             DetachPanelEvents();
@@ -164,7 +169,7 @@ namespace Janus.Windows.UI.Dock
 
         internal virtual bool TreatChildPanelTextAsButton() { return false; }
 
-        internal virtual bool PaintChildCaptionBar(Graphics g, JNSBQ captionBar) { return false; }
+        internal virtual bool PaintChildCaptionBar(Graphics g, PanelCaption captionBar) { return false; }
 
         internal void AttachPanelEvents()
         {
@@ -385,11 +390,11 @@ namespace Janus.Windows.UI.Dock
             contextMenu.Show(SelectedPanel, new Point(buttonBounds.Right, buttonBounds.Bottom + 1));
         }
 
-        internal override bool PaintChildCaptionBar(Graphics g, JNSBQ captionBar)
+        internal override bool PaintChildCaptionBar(Graphics g, PanelCaption captionBar)
         {
             if (captionButtonPressed)
             {
-                captionBar.a(g, captionButtonPressed, 0, 0);
+                captionBar.Paint(g, captionButtonPressed, 0, 0);
                 return true;
             }
             return false;

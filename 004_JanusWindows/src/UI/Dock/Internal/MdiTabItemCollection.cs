@@ -47,7 +47,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				this.commandManager = null;
 			}
 		}
-		internal JNSDD CloseButton
+		internal TabButton CloseButton
 		{
 			get
 			{
@@ -58,7 +58,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				return null;
 			}
 		}
-		internal JNSDD ActiveFilesButton
+		internal TabButton ActiveFilesButton
 		{
 			get
 			{
@@ -73,14 +73,14 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			return this.tabsArea;
 		}
-		internal void MoveTab(JNSDD h, JNSDD i)
+		internal void MoveTab(TabButton h, TabButton i)
 		{
 			// Keeps the X of the current first tab so the reordered row starts where the old one
 			// did.
 			int num = 0;
 			if (this.Count > 0)
 			{
-				Point point = ((JNSDD)this.tabs[0]).a();
+				Point point = ((TabButton)this.tabs[0]).a();
 				num = point.X;
 			}
 			// After h is removed, the index of i already excludes h. When h started left of i it
@@ -96,13 +96,13 @@ namespace Janus.Windows.UI.Dock.Internal
 			this.tabs.Insert(num2, h);
 			// Packs the tabs again from the saved start. Each tab's X is the previous X plus its
 			// width plus the value from a().
-			foreach (JNSDD jnsdd in this.tabs)
+			foreach (TabButton jnsdd in this.tabs)
 			{
 				jnsdd.a(new Point(num, jnsdd.a().Y));
 				num += jnsdd.a().Width + jnsdd.a();
 			}
 		}
-		internal void Add(JNSDD h)
+		internal void Add(TabButton h)
 		{
 			if (this.useActiveFilesMenu)
 			{
@@ -223,7 +223,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (this.tabs.Count > 1)
 				{
-					foreach (JNSDD jnsdd in this.tabs)
+					foreach (TabButton jnsdd in this.tabs)
 					{
 						jnsdd.b(jnsdd.a().Right < this.tabsArea.Right - 1);
 						if (!jnsdd.c())
@@ -231,7 +231,7 @@ namespace Janus.Windows.UI.Dock.Internal
 							this.hasHiddenTabs = true;
 						}
 					}
-					JNSDD jnsdd2 = this.tabs[0] as JNSDD;
+					TabButton jnsdd2 = this.tabs[0] as TabButton;
 					jnsdd2.b(true);
 				}
 			}
@@ -293,7 +293,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			return rectangle;
 		}
-		internal JNSDD FindTab(Form h)
+		internal TabButton FindTab(Form h)
 		{
 			if (this.tabs != null)
 			{
@@ -301,7 +301,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			return null;
 		}
-		internal Rectangle GetTabBounds(JNSDD h, bool i)
+		internal Rectangle GetTabBounds(TabButton h, bool i)
 		{
 			int h2 = this.tabs.IndexOf(h);
 			return this.GetTabBounds(h2, i);
@@ -325,7 +325,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				{
 					if (this.useActiveFilesMenu)
 					{
-						JNSDD jnsdd = this.FindTab(h);
+						TabButton jnsdd = this.FindTab(h);
 						if (jnsdd != null)
 						{
 							this.tabGroup.c(jnsdd.a());
@@ -414,7 +414,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			else
 			{
-				foreach (JNSDD jnsdd in this.tabs)
+				foreach (TabButton jnsdd in this.tabs)
 				{
 					int num2 = jnsdd.a(h, this.tabShapeEnabled, this.tabGroup.PanelManager.TabbedMdiSettings.a(), this.tabGroup.a(jnsdd.a(), jnsdd.a(), false), i, j, this.orientation);
 					if (num2 > num)
@@ -428,7 +428,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			// top margin.
 			int num3 = 16;
 			int num4 = 16;
-			foreach (JNSDD jnsdd2 in this.tabs)
+			foreach (TabButton jnsdd2 in this.tabs)
 			{
 				jnsdd2.a(new Point(x, 0));
 				jnsdd2.a(jnsdd2.a(h, this.tabShapeEnabled, this.tabGroup.a(jnsdd2.a(), jnsdd2.a(), false), i, j, this.orientation, num, this.tabGroup.SelectedTab == jnsdd2.a()));
@@ -461,7 +461,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			{
 				if (this.tabGroup.PanelManager.TabbedMdiSettings.ShowCloseButtonOnSelectedTab && this.tabGroup.SelectedTab != null)
 				{
-					this.closeButton = new JNSDD(TabButtonType.Close, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
 					Rectangle rectangle2 = this.GetTabBounds(this[this.tabGroup.SelectedTab], false);
 					this.closeButton.a(new Point(rectangle2.Right - 17, k.Y + 2 + (num - num4) / 2));
 					this.closeButton.a(new Size(num3, num4));
@@ -469,7 +469,7 @@ namespace Janus.Windows.UI.Dock.Internal
 				else
 				{
 					num5 -= num3;
-					this.closeButton = new JNSDD(TabButtonType.Close, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+					this.closeButton = new TabButton(TabButtonType.Close, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
 					this.closeButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
 					this.closeButton.a(new Size(num3, num4));
 					this.hasButtons = true;
@@ -486,7 +486,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (this.useActiveFilesMenu)
 			{
 				num5 -= num3;
-				this.activeFilesButton = new JNSDD(TabButtonType.ActiveFiles, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+				this.activeFilesButton = new TabButton(TabButtonType.ActiveFiles, null, this.tabGroup, false, this.showCloseButtonOnSelectedTab, this.tabGroup.PanelManager.TabbedMdiSettings.a());
 				this.activeFilesButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
 				this.activeFilesButton.a(new Size(num3, num4));
 				this.hasButtons = true;
@@ -505,11 +505,11 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (this.scrollButtons == TabScrollButtons.Always || (this.scrollButtons == TabScrollButtons.Automatic && num5 < x))
 			{
 				num5 -= num3;
-				this.scrollRightButton = new JNSDD(TabButtonType.ScrollRight, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+				this.scrollRightButton = new TabButton(TabButtonType.ScrollRight, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
 				this.scrollRightButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
 				this.scrollRightButton.a(new Size(num3, num4));
 				num5 -= num3;
-				this.scrollLeftButton = new JNSDD(TabButtonType.ScrollLeft, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
+				this.scrollLeftButton = new TabButton(TabButtonType.ScrollLeft, null, this.tabGroup, false, false, this.tabGroup.PanelManager.TabbedMdiSettings.a());
 				this.scrollLeftButton.a(new Point(num5, k.Y + 1 + (num - num4) / 2));
 				this.scrollLeftButton.a(new Size(num3, num4));
 				this.hasButtons = true;
@@ -541,14 +541,14 @@ namespace Janus.Windows.UI.Dock.Internal
 				return this.hasButtons;
 			}
 		}
-		internal JNSDD ScrollLeftButton
+		internal TabButton ScrollLeftButton
 		{
 			get
 			{
 				return this.scrollLeftButton;
 			}
 		}
-		internal JNSDD ScrollRightButton
+		internal TabButton ScrollRightButton
 		{
 			get
 			{
@@ -559,18 +559,18 @@ namespace Janus.Windows.UI.Dock.Internal
 		{
 			return this.tabs.GetEnumerator();
 		}
-		internal JNSDD this[int h]
+		internal TabButton this[int h]
 		{
 			get
 			{
-				return (JNSDD)this.tabs[h];
+				return (TabButton)this.tabs[h];
 			}
 		}
-		internal JNSDD this[UIMdiChildTab h]
+		internal TabButton this[UIMdiChildTab h]
 		{
 			get
 			{
-				foreach (JNSDD jnsdd in this.tabs)
+				foreach (TabButton jnsdd in this.tabs)
 				{
 					if (jnsdd.a() == h)
 					{
@@ -606,7 +606,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// Clears the hot flag on the previous tab and on its own close button before marking the
 		/// new one.
 		/// </summary>
-		internal JNSDD HotTab
+		internal TabButton HotTab
 		{
 			get
 			{
@@ -614,7 +614,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			set
 			{
-				JNSDD h = value;
+				TabButton h = value;
 				if (this.hotTab != h)
 				{
 					if (this.hotTab != null)
@@ -633,9 +633,9 @@ namespace Janus.Windows.UI.Dock.Internal
 				}
 			}
 		}
-		internal JNSDD GetTabByForm(Form h)
+		internal TabButton GetTabByForm(Form h)
 		{
-			foreach (JNSDD jnsdd in this.tabs)
+			foreach (TabButton jnsdd in this.tabs)
 			{
 				if (jnsdd.a().Form == h)
 				{
@@ -659,7 +659,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// Buttons are tested first so they win over tabs beneath them. The tab of the given form
 		/// is tested before the rest so its shape wins where neighbouring shapes overlap.
 		/// </summary>
-		internal JNSDD HitTest(Form h, int i, int j)
+		internal TabButton HitTest(Form h, int i, int j)
 		{
 			if (this.showCloseButton && this.closeButton.a(false, i, j))
 			{
@@ -680,7 +680,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			int num = this.IndexOf(h);
 			if (num != -1)
 			{
-				JNSDD jnsdd = this[num];
+				TabButton jnsdd = this[num];
 				if (jnsdd.a(this.GetTabBounds(num, false), this.tabShapeEnabled, i, j))
 				{
 					return jnsdd;
@@ -688,7 +688,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 			for (int k = 0; k < this.Count; k++)
 			{
-				JNSDD jnsdd2 = this[k];
+				TabButton jnsdd2 = this[k];
 				if (jnsdd2.a(this.GetTabBounds(k, false), this.tabShapeEnabled, i, j))
 				{
 					return jnsdd2;
@@ -790,7 +790,7 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// </summary>
 		private void ContextMenu_CommandClick(object h, CommandEventArgs i)
 		{
-			JNSDD jnsdd = i.Command.Tag as JNSDD;
+			TabButton jnsdd = i.Command.Tag as TabButton;
 			if (jnsdd != null)
 			{
 				if (jnsdd.a().Right > this.tabsArea.Right - 1)
@@ -810,9 +810,9 @@ namespace Janus.Windows.UI.Dock.Internal
 
 		private bool activeFilesButtonPressed;
 
-		private JNSDD activeFilesButton;
+		private TabButton activeFilesButton;
 
-		private JNSDD closeButton;
+		private TabButton closeButton;
 
 		private UIMdiTabGroup tabGroup;
 
@@ -834,9 +834,9 @@ namespace Janus.Windows.UI.Dock.Internal
 
 		private Rectangle tabsArea;
 
-		private JNSDD scrollLeftButton;
+		private TabButton scrollLeftButton;
 
-		private JNSDD scrollRightButton;
+		private TabButton scrollRightButton;
 
 		private bool hasButtons;
 
@@ -844,6 +844,6 @@ namespace Janus.Windows.UI.Dock.Internal
 
 		private Rectangle bounds;
 
-		private JNSDD hotTab;
+		private TabButton hotTab;
 	}
 }

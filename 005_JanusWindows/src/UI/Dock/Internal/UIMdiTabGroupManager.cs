@@ -20,6 +20,25 @@ namespace Janus.Windows.UI.Dock.Internal
         UIMdiClientSubclass mdiClientSubclass;
         bool deserializing;
 
+        // Hooks the MDI form and its client area (Dispose undoes each step); no part held this constructor.
+        internal UIMdiTabGroupManager(UIPanelManager panelManager, Form form)
+        {
+            this.groups = new ArrayList();
+            this.panelManager = panelManager;
+            this.panelParent = form;
+            this.panelParent.ControlAdded += new ControlEventHandler(mdiClient_ControlAdded);
+            this.panelParent.ControlRemoved += new ControlEventHandler(mdiClient_ControlRemoved);
+            this.panelParent.MdiChildActivate += new EventHandler(mdiClient_MdiChildActivate);
+            foreach (Control c in form.Controls)
+            {
+                if (c is MdiClient)
+                {
+                    this.SetMdiClient((MdiClient)c);
+                    break;
+                }
+            }
+        }
+
         internal ArrayList Groups
         {
             get { return this.groups; }
@@ -300,7 +319,7 @@ namespace Janus.Windows.UI.Dock.Internal
 
             if (tabGroupCount > 0)
             {
-                if (this.panelManager.TabbedMdiSettings.GroupOrientation == Orientation.Horizontal)
+                if (this.panelManager.TabbedMdiSettings.GroupOrientation == MdiGroupOrientation.Horizontal)
                 {
                     int totalHeight = parentArea.Height;
                     if (this.groups.Count > 1)

@@ -225,10 +225,10 @@ namespace Janus.Windows.UI.Dock.Internal
 			if (m_captionBounds.Height > 18)
 				buttonWidth = 18;
 
-			captionHeight = m_parentPanel.PreferredCaptionHeight;
+			captionHeight = m_parentPanel.GetCaptionBarHeight();
 
 			// Close button
-			if (m_parentPanel.ShowCloseButton)
+			if (m_parentPanel.IsCloseButtonVisible())
 			{
 				m_closeButton = new CaptionButton();
 				m_closeButton.ButtonType = PanelButtonType.CloseButton;
@@ -244,7 +244,7 @@ namespace Janus.Windows.UI.Dock.Internal
 			}
 
 			// Auto hide button
-			if (m_parentPanel.ShowAutoHideButton)
+			if (m_parentPanel.IsAutoHide())
 			{
 				m_autoHideButton = new CaptionButton();
 				m_autoHideButton.ButtonType = PanelButtonType.AutoHideButton;

@@ -1,0 +1,51 @@
+// The palette the 004 panel painters (JNSAA..JNSAD, JNSBO, JNSBN) read their colours from, under the name
+// they use: PanelColorTable, the panel palette of this part, built for the painter's visual style.
+// Written from those callers.
+using System;
+using System.Drawing;
+using Janus.Windows.Common;
+
+namespace Janus.Windows.UI.Dock
+{
+	internal class JNSB : PanelColorTable
+	{
+		private JanusColorScheme _colorScheme;
+		private OfficeColorScheme _officeColorScheme;
+		private Color _officeCustomColor;
+
+		internal JNSB(PanelVisualStyle visualStyle, bool useThemes, JanusColorScheme colorScheme, OfficeColorScheme officeColorScheme, Color officeCustomColor)
+		{
+			this._colorScheme = colorScheme;
+			this._officeColorScheme = officeColorScheme;
+			this._officeCustomColor = officeCustomColor;
+			this.UseThemes = useThemes;
+			this.VisualStyle = visualStyle;
+			this.Refresh();
+		}
+
+		/// <summary>
+		/// The colour of one palette slot.
+		/// </summary>
+		internal Color a(PanelColors color)
+		{
+			return this[color];
+		}
+
+		internal Color GetDefaultColor(PanelColors color)
+		{
+			return this[color];
+		}
+
+		/// <summary>
+		/// Moves a colour the given percentage of the way towards another (0 keeps it, 100 gives the other).
+		/// </summary>
+		internal static Color a(Color color, Color towards, int percent)
+		{
+			return Color.FromArgb(
+				color.A + (towards.A - color.A) * percent / 100,
+				color.R + (towards.R - color.R) * percent / 100,
+				color.G + (towards.G - color.G) * percent / 100,
+				color.B + (towards.B - color.B) * percent / 100);
+		}
+	}
+}
