@@ -20,6 +20,14 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		private static readonly object agf = new object();
 
+		/// <summary>
+		/// The number of pages, as the page navigator settings hold it (GetPageCount, GridEX.4.cs).
+		/// </summary>
+		internal int PageCount
+		{
+			get { return this.GetPageCount(); }
+		}
+
 		// Fields that the parts set and read under these names and that no part declares.
 		private System.Collections.ArrayList agn;
 		private System.Collections.ArrayList ago;

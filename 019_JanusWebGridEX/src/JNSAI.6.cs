@@ -545,7 +545,7 @@ namespace Janus.Web.GridEX
 		{
 			writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("Grids['{0}'].DoExpandCollapse('{1}')/* AllowMultipleExpand */;", new object[]
 			{
-				this.a().ClientID,
+				this.Grid.ClientID,
 				this.a().e()
 			}));
 			writer.AddStyleAttribute("border-bottom-color", "Black");

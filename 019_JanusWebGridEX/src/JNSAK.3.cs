@@ -620,7 +620,7 @@ namespace Janus.Web.GridEX
 						writer.AddAttribute(HtmlTextWriterAttribute.Checked, "checked");
 
 					if (JanusClient.SupportsUpLevelScripts(this.a()))
-						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.a().ClientID, this.Row.GetRecordCount()));
+						writer.AddAttribute(HtmlTextWriterAttribute.Onclick, string.Format("javascript:__doPostBack(\'{0}{1}\',\'SCHECK{1}\'+document.getElementById(\'{2}\').__COUNT + document.getElementById(\'{3}\').checked);", this.a().b(), this.a().e(), this.GridEX.ClientID, this.Row.GetRecordCount()));
 
 					writer.RenderBeginTag(HtmlTextWriterTag.Input);
 					writer.RenderEndTag();
@@ -668,7 +668,7 @@ namespace Janus.Web.GridEX
 							infoProperties = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoProperties.Length == 2)
 							{
-								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.a().a(this.a(), this.a().w()), infoProperties[1]));
+								writer.Write(String.Format("{0}{1}{2}", infoProperties[0], this.GridEX.a(this.a(), this.a().w()), infoProperties[1]));
 							}
 						}
 						else
@@ -676,7 +676,7 @@ namespace Janus.Web.GridEX
 							infoRangeProperties = this.Row.Table.GroupRangeInfoText.Split('|');
 							if (infoRangeProperties.Length == 4)
 							{
-								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.a().a(this.a(), this.a().w()), infoRangeProperties[2], infoRangeProperties[3]));
+								writer.Write(String.Format("{0}{1}{2}{1}{3}{4}", infoRangeProperties[0], infoRangeProperties[1], this.GridEX.a(this.a(), this.a().w()), infoRangeProperties[2], infoRangeProperties[3]));
 							}
 						}
 					}
@@ -687,7 +687,7 @@ namespace Janus.Web.GridEX
 							infoPropertiesImags = this.Row.Table.GroupCountInfoText.Split('|');
 							if (infoPropertiesImags.Length == 2)
 							{
-								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.a().a(this.a(), this.a().w()), infoPropertiesImags[1]));
+								writer.Write(String.Format("{0}{1}{2}", infoPropertiesImags[0], this.GridEX.a(this.a(), this.a().w()), infoPropertiesImags[1]));
 							}
 						}
 						else

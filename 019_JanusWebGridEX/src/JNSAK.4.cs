@@ -14,7 +14,7 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=a().a();
 			int headerWidth;
-			if(!a().Hierarchical&&a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count==0&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().b()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
@@ -31,11 +31,11 @@ namespace Janus.Web.GridEX
 				e(writer);
 				writer.RenderEndTag();
 			}
-			bool isSelected=a().Selected;
+			bool isSelected=this.vb.Selected;
 			AddAttributesToRender(writer);
 			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			int innerHeaderWidth;
-			if(a().Hierarchical||a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count>0)
+			if(this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Td);
@@ -144,12 +144,12 @@ namespace Janus.Web.GridEX
 			}
 			if(a().f()==InheritableBoolean.True)
 			{
-				a().a(writer,RowHeaderType.FilterRow);
+				this.GridEX.a(writer,RowHeaderType.FilterRow);
 			}
 			Array columnSets;
 			if(a().o())
 			{
-				columnSets=a().ColumnSets.a();
+				columnSets=this.vb.Table.ColumnSets.a();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -160,10 +160,10 @@ namespace Janus.Web.GridEX
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
-						System.Web.UI.WebControls.Unit rowHeight=a().ColumnSetRowHeight;
+						System.Web.UI.WebControls.Unit rowHeight=this.vb.Table.ColumnSetRowHeight;
 						if(!rowHeight.IsEmpty)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,a().ColumnSetRowHeight.ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.vb.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
@@ -184,7 +184,7 @@ namespace Janus.Web.GridEX
 			{
 				j(writer,rowStyle);
 			}
-			if(a().Hierarchical||a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count>0)
+			if(this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
 			{
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -204,7 +204,7 @@ namespace Janus.Web.GridEX
 			}
 			GridEXFormatStyle rowStyle=a().a();
 			int headerWidth;
-			if(!a().Hierarchical&&a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count==0&&a().a()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
+			if(!this.GridEX.Hierarchical&&this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count==0&&a().a()!=NewRowPosition.BottomRow&&a().b()&&!a().o())
 			{
 				writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Colgroup);
 				if(a().f()==InheritableBoolean.True)
@@ -221,14 +221,14 @@ namespace Janus.Web.GridEX
 				e(writer);
 				writer.RenderEndTag();
 			}
-			bool isSelected=a().Selected;
+			bool isSelected=this.vb.Selected;
 			AddAttributesToRender(writer);
 			writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Tr);
 			int innerHeaderWidth;
 			Array columnSets;
 			GridEXFormatStyle separatorStyle;
 			int separatorWidth;
-			if(vb.ParentRow!=null||a().Hierarchical||a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count>0)
+			if(vb.ParentRow!=null||this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
 			{
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,System.Web.UI.WebControls.Unit.Percentage(100d).ToString());
@@ -243,7 +243,7 @@ namespace Janus.Web.GridEX
 					writer.AddStyleAttribute(global::a.asl("ᓝᓊᓋᓕᓎᒖᓕᓊᓢᓘᓞᓝ"),global::a.asl("ᓏᓒᓡᓎᓍ"));
 					if(!a().e()||a().f())
 					{
-						if(!a().Hierarchical||a().HierarchicalMode==HierarchicalMode.UseChildTables)
+						if(!this.GridEX.Hierarchical||this.vb.Table.HierarchicalMode==HierarchicalMode.UseChildTables)
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(d()).ToString());
 						}
@@ -256,7 +256,7 @@ namespace Janus.Web.GridEX
 					j(writer);
 					if(vb.ParentRow!=null&&vb.ParentRow.RowType==RowType.Record)
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,a().Indent.ToString());
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
@@ -277,7 +277,7 @@ namespace Janus.Web.GridEX
 				a().adq=vb;
 				k(writer);
 				a().adq=null;
-				if(a().ParentRow!=null&&a().ParentRow.RowType==RowType.Record)
+				if(this.vb.ParentRow!=null&&this.vb.ParentRow.RowType==RowType.Record)
 				{
 					f(writer);
 				}
@@ -377,7 +377,7 @@ namespace Janus.Web.GridEX
 			}
 			if(a().o())
 			{
-				columnSets=a().ColumnSets.a();
+				columnSets=this.vb.Table.ColumnSets.a();
 				foreach(GridEXColumnSet columnSet in columnSets)
 				{
 					if(columnSet.Visible)
@@ -388,10 +388,10 @@ namespace Janus.Web.GridEX
 						{
 							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,columnSet.Width.ToString());
 						}
-						System.Web.UI.WebControls.Unit rowHeight=a().ColumnSetRowHeight;
+						System.Web.UI.WebControls.Unit rowHeight=this.vb.Table.ColumnSetRowHeight;
 						if(!rowHeight.IsEmpty)
 						{
-							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,a().ColumnSetRowHeight.ToString());
+							writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Height,this.vb.Table.ColumnSetRowHeight.ToString());
 						}
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Padding,global::a.asl("ᒙᓙᓡᒉᒙᓙᓡ"));
 						writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.VerticalAlign,global::a.asl("ᓝᓘᓙ"));
@@ -412,7 +412,7 @@ namespace Janus.Web.GridEX
 			{
 				j(writer,rowStyle);
 			}
-			if(vb.ParentRow!=null||a().Hierarchical||a().ParentTable==null&&((JanusCollectionBase)a().Groups).Count>0)
+			if(vb.ParentRow!=null||this.GridEX.Hierarchical||this.vb.Table.ParentTable==null&&((JanusCollectionBase)this.vb.Table.Groups).Count>0)
 			{
 				writer.RenderEndTag();
 				writer.RenderEndTag();
@@ -424,7 +424,7 @@ namespace Janus.Web.GridEX
 			writer.RenderEndTag();
 			if(vb.ParentRow!=null&&a().a()==NewRowPosition.TopRow)
 			{
-				if(!a().IsVisible)
+				if(!this.vb.IsVisible)
 				{
 					writer.AddStyleAttribute(global::a.asl("ᓍᓒᓜᓙᓕᓊᓢ"),global::a.asl("ᓗᓘᓗᓎ"));
 				}
@@ -450,7 +450,7 @@ namespace Janus.Web.GridEX
 					j(writer);
 					if(vb.ParentRow!=null&&vb.ParentRow.RowType==RowType.Record)
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,a().Indent.ToString());
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Width,this.GridEX.Indent.ToString());
 						writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Col);
 						writer.RenderEndTag();
 					}
@@ -463,7 +463,7 @@ namespace Janus.Web.GridEX
 				a().adq=vb;
 				f(writer,true);
 				a().adq=null;
-				if(a().ParentRow!=null&&a().ParentRow.RowType==RowType.Record)
+				if(this.vb.ParentRow!=null&&this.vb.ParentRow.RowType==RowType.Record)
 				{
 					c(writer,true);
 				}
@@ -477,7 +477,7 @@ namespace Janus.Web.GridEX
 					separatorStyle.Appearance=Appearance.RaisedLight;
 					if(a().n())
 					{
-						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,a().SchemeItems[GridEXSchemeItem.TopRowSeparator]);
+						writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Class,this.GridEX.SchemeItems[GridEXSchemeItem.TopRowSeparator]);
 					}
 					else if(a().o())
 					{
@@ -515,9 +515,9 @@ namespace Janus.Web.GridEX
 					separatorStyle.e(writer);
 				}
 				separatorWidth=a().b();
-				if(((JanusCollectionBase)a().Groups).Count==0&&((JanusCollectionBase)a().ChildTables).Count>0)
+				if(((JanusCollectionBase)this.vb.Table.Groups).Count==0&&((JanusCollectionBase)this.vb.Table.ChildTables).Count>0)
 				{
-					separatorWidth-=JNSAW.ayr(a().Indent);
+					separatorWidth-=JNSAW.ayr(this.GridEX.Indent);
 				}
 				writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Width,System.Web.UI.WebControls.Unit.Pixel(separatorWidth).ToString());
 				writer.AddAttribute(System.Web.UI.HtmlTextWriterAttribute.Id,string.Format(global::a.asl("ᓗᓛᓜᓎᓙᓤᒙᓦ"),a().e()));

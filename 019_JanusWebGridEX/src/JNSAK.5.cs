@@ -214,7 +214,7 @@ namespace Janus.Web.GridEX
 				{
 					if (this.Row.Table.PreviewRow)
 					{
-						this.a().c(z, this.Row.PreviewRowVisible);
+						this.GridEX.c(z, this.Row.PreviewRowVisible);
 					}
 					else
 					{
@@ -577,7 +577,7 @@ namespace Janus.Web.GridEX
 				}
 				if (this.Row.Table.PreviewRow && this.Row.Table.ExpandablePreviewRows && this.Row.Table.PreviewRow)
 				{
-					this.a().c(z, false);
+					this.GridEX.c(z, false);
 				}
 				if (this.a().o())
 				{

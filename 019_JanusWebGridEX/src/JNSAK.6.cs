@@ -179,7 +179,7 @@ namespace Janus.Web.GridEX
 			}
 			if(this.a().f() == InheritableBoolean.True)
 			{
-				this.a().a(writer, RowHeaderType.TotalRow);
+				this.GridEX.a(writer, RowHeaderType.TotalRow);
 			}
 			if(this.Row.Table.ExpandablePreviewRows && this.Row.Table.Groups != null && this.Row.Table.Groups.Count == 0)
 			{
@@ -455,7 +455,7 @@ namespace Janus.Web.GridEX
 			{
 				if(((this.a().v() != null && this.a().v() != this.Row.Table.e()) || (this.a().v() == null && this.Row.Table.ParentTable != null)))
 				{
-					this.a().a(writer, this.a());
+					this.GridEX.a(writer, this.a());
 				}
 			}
 			if(this.a().e() == InheritableBoolean.True || (this.Row.Table.ParentTable == null && !this.a().a().tf) || (this.Row.Table.ParentTable != null && !this.a().bfq().bgo(this.a())))

@@ -175,7 +175,7 @@ namespace Janus.Web.GridEX
 			{
 				GridEXFormatStyle formatStyle = this.Grid.FocusCellFormatStyle;
 				JNSI kx = new JNSI(StyleType.FocusRow, formatStyle);
-				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), a().ClientID));
+				kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒻ"), this.Grid.ClientID));
 				a().b(kx);
 				a().afq = kx.ClassName;
 				a().aft = true;
@@ -309,7 +309,7 @@ namespace Janus.Web.GridEX
 							if (!formatStyle.Z() && !formatStyle.IsEmpty)
 							{
 								JNSI kx = new JNSI(StyleType.FocusCell, formatStyle);
-								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), a().ClientID));
+								kx.ClassName = JNSAW.b(string.Format(global::a.asl("ᓤᒙᓦᒯᓃᒬ"), this.Grid.ClientID));
 								a().b(kx);
 								a().afr = kx.ClassName;
 							}

@@ -1,4 +1,4 @@
-// Event data classes that this generation's grid raises and no part of it holds: ported unchanged from
+// Event data classes that this generation's grid raises and no part of it holds: moved unchanged from
 // 028 GridEXEventArgs.cs (the older generation's copies fit the new callers).
 using System;
 using Janus.Windows.GridEX.Internal;

@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX
     {
 
         #region "Internal Methods"
-        internal TableLayoutRow Layout(Graphics g, JanusRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn, bool forceHeader)
+        internal LayoutRowInfo Layout(Graphics g, JanusRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn, bool forceHeader)
         {
 
             int tableHeaderLeft = 0;
@@ -23,9 +23,9 @@ namespace Janus.Windows.GridEX
             int[] setHeaderHeightArray = new int[akb];
             Font font = GridEX.Font;
 
-            TableLayoutItem layoutItem;
+            LayoutItem layoutItem;
             // Layout
-            TableLayoutRow row = new TableLayoutRow(LayoutRowType.ColumnHeader,this);
+            LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.ColumnHeader,this);
 
             //Process the Heights of the Headers
             if (IsHeaderVisible() || forceHeader)
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX
                 if (IsRowHeaderVisible())
                 {
                     tableheaderWidth += RowHeaderWidth;
-                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new System.Drawing.Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
                     if (IsCollapsed())
                     {
@@ -108,7 +108,7 @@ namespace Janus.Windows.GridEX
             {
                 row.Height += tableHeaderHeight;
                 tableheaderWidth = FormatRow(row, member, false, true);
-                foreach (TableLayoutItem li in row.Items)
+                foreach (LayoutItem li in row.Items)
                 {
                     li.Visible = startColumn == 0;
                 }
@@ -122,7 +122,7 @@ namespace Janus.Windows.GridEX
                 if (IsRowHeaderVisible())
                 {
                     tableheaderWidth += RowHeaderWidth;
-                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
 
                     if (IsCollapsed())
                     {
@@ -187,7 +187,7 @@ namespace Janus.Windows.GridEX
                         {
 
                             setHeaderRowWidth = cs.Width + rowHeaderWidth;
-                            layoutItem = new TableLayoutItem(LayoutItemType.ColumnSetHeader, row, null, new Rectangle(row.Left, row.Top, setHeaderRowWidth, row.Height));
+                            layoutItem = new LayoutItem(LayoutItemType.ColumnSetHeader, row, null, new Rectangle(row.Left, row.Top, setHeaderRowWidth, row.Height));
 
                             if (i == firstVisible)
                             {
@@ -259,7 +259,7 @@ namespace Janus.Windows.GridEX
 
 
                                         Rectangle r = new Rectangle(row.Left, row.Top, headerWidth, currentRowHeight);
-                                        layoutItem = new TableLayoutItem(LayoutItemType.ColumnHeader, row, column, r);
+                                        layoutItem = new LayoutItem(LayoutItemType.ColumnHeader, row, column, r);
 
                                         if (i != firstVisible || j != 0)
                                         {
@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX
                                         int tempWidth = cs.GetColumnWidth(j) + rowHeaderWidth;
                                         int tempHeight = row.Height;
                                         Rectangle r = new Rectangle(row.Left, row.Top, tempWidth, tempHeight);
-                                        layoutItem = new TableLayoutItem(LayoutItemType.EmptyHeader, row, null, r);
+                                        layoutItem = new LayoutItem(LayoutItemType.EmptyHeader, row, null, r);
                                         layoutItem.RowHeaderWidth = j;
                                         layoutItem.RowIndex = x;
                                         layoutItem.GridEXColumnSet = cs;
@@ -364,7 +364,7 @@ namespace Janus.Windows.GridEX
                 if (IsCollapsed())
                 {
                     Rectangle r = new Rectangle(tableHeaderLeft, 0, GetCollapsedTableHeaderWidth(true), tableHeaderHeight);
-                    layoutItem = new TableLayoutItem(LayoutItemType.TableHeader, row, null, r);
+                    layoutItem = new LayoutItem(LayoutItemType.TableHeader, row, null, r);
                     row.Items.Add(layoutItem);
                     layoutItem.Visible = startColumn == 0;
                 }
@@ -377,7 +377,7 @@ namespace Janus.Windows.GridEX
             row.Offset(new Point(0, 0));
             return row;
         }
-        internal TableLayoutRow Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
+        internal LayoutRowInfo Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
@@ -387,12 +387,12 @@ namespace Janus.Windows.GridEX
             int rowHeaderWidth = 0;
             Font font = GridEX.Font;
             int newRowCellHeight = 0;
-            TableLayoutItem layoutItem;
+            LayoutItem layoutItem;
             // Layout
-            TableLayoutRow row;
+            LayoutRowInfo row;
             Size gexNewRowSize = GridEX.GetNewRowCellHeight();
             newRowCellHeight = gexNewRowSize.Height;
-            row = new TableLayoutRow(LayoutRowType.NewRow,this);
+            row = new LayoutRowInfo(LayoutRowType.NewRow,this);
             if (aku == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle.GetProperty(member.RowStyle);
@@ -473,7 +473,7 @@ namespace Janus.Windows.GridEX
                 tableheaderWidth = GetTableHeaderWidth(true);
                 if (startColumn != 0)
                 {
-                    foreach (TableLayoutItem li in row.Items)
+                    foreach (LayoutItem li in row.Items)
                     {
                         li.Visible = false;
                     }
@@ -482,7 +482,7 @@ namespace Janus.Windows.GridEX
                 if (IsRowHeaderVisible())
                 {
                     tableheaderWidth += RowHeaderWidth;
-                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                     layoutItem.Borders |= BorderFlags.ConnectorTop;
                     layoutItem.Visible = (startColumn == 0);
                     row.Items.Add(layoutItem);
@@ -499,7 +499,7 @@ namespace Janus.Windows.GridEX
                 tableheaderWidth = FormatRow(row, member.Row, false, true);
                 if (startColumn != 0)
                 {
-                    foreach (TableLayoutItem li in row.Items)
+                    foreach (LayoutItem li in row.Items)
                     {
                         li.Visible = false;
                     }
@@ -511,7 +511,7 @@ namespace Janus.Windows.GridEX
                 if (IsRowHeaderVisible())
                 {
                     tableheaderWidth += RowHeaderWidth;
-                    layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                    layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                     layoutItem.Borders |= BorderFlags.ConnectorTop;
                     layoutItem.Visible = startColumn == 0;
                     row.Items.Add(layoutItem);
@@ -521,12 +521,12 @@ namespace Janus.Windows.GridEX
             }
 
             {
-                TableLayoutItem[] li = new TableLayoutItem[Columns.Count];
+                LayoutItem[] li = new LayoutItem[Columns.Count];
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
                     int index = column.ColumnOrder;
-                    li[index] = new TableLayoutItem(LayoutItemType.Cell, row, column);
+                    li[index] = new LayoutItem(LayoutItemType.Cell, row, column);
                 }
                 for (int n = 0; n < li.Length; n++)
                 {
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
                     {
                         int cellWidth = li[n].Column.Width + tableheaderWidth;
                         Rectangle r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
-                        layoutItem = new TableLayoutItem(LayoutItemType.Cell, row, li[n].Column, r);
+                        layoutItem = new LayoutItem(LayoutItemType.Cell, row, li[n].Column, r);
 
                         if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
                             layoutItem.Border = BorderFlags.Bottom;
@@ -564,7 +564,7 @@ namespace Janus.Windows.GridEX
                     row.Height = 4;
                     row.Left = rowHeaderWidth;
                     Rectangle r = new Rectangle(row.Left, row.Top, separatorWidth, row.Height);
-                    layoutItem = new TableLayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
+                    layoutItem = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
                     row.Left += layoutItem.Bounds.Width;
                     row.Items.Add(layoutItem);
                 }
@@ -574,7 +574,7 @@ namespace Janus.Windows.GridEX
                 return row;
             }
         }
-        internal TableLayoutRow Layout(Graphics g, GridEXFormatStyle formatStyle, int startColumn)
+        internal LayoutRowInfo Layout(Graphics g, GridEXFormatStyle formatStyle, int startColumn)
         {
             if (ajz == CellLayoutMode.UseColumnSets)
             {
@@ -587,9 +587,9 @@ namespace Janus.Windows.GridEX
             int newRowCellHeight = GridEX.GetNewRowCellHeight().Height;
             if (newRowCellHeight < 16) { newRowCellHeight = 17; }
 
-            TableLayoutItem layoutItem;
+            LayoutItem layoutItem;
             // Layout
-            TableLayoutRow row = new TableLayoutRow(LayoutRowType.FilterRow, this);
+            LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
             if (aku == -1)
             {
                 GridEXFormatStyle rowStyle = formatStyle;
@@ -634,7 +634,7 @@ namespace Janus.Windows.GridEX
             tableheaderWidth = GetTableHeaderWidth(true);
             if (startColumn != 0)
             {
-                foreach (TableLayoutItem li in row.Items)
+                foreach (LayoutItem li in row.Items)
                 {
                     li.Visible = false;
                 }
@@ -646,7 +646,7 @@ namespace Janus.Windows.GridEX
             {
                 tableheaderWidth += RowHeaderWidth;
 
-                layoutItem = new TableLayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
+                layoutItem = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, tableheaderWidth, row.Height));
                 layoutItem.Borders = BorderFlags.Right | BorderFlags.Bottom;
                 if (IsCollapsed() || IsHeaderVisible()) layoutItem.Borders |= BorderFlags.ConnectorTop;
                 layoutItem.Visible = startColumn == 0;
@@ -656,12 +656,12 @@ namespace Janus.Windows.GridEX
             }
 
             {
-                TableLayoutItem[] li = new TableLayoutItem[Columns.Count];
+                LayoutItem[] li = new LayoutItem[Columns.Count];
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
                     int index = column.ColumnOrder;
-                    li[index] = new TableLayoutItem(LayoutItemType.FilterRowCell, row, column);
+                    li[index] = new LayoutItem(LayoutItemType.FilterRowCell, row, column);
                 }
 
                 for (int n = 0; n < li.Length; n++)
@@ -670,7 +670,7 @@ namespace Janus.Windows.GridEX
                     {
                         int cellWidth = li[n].Column.Width + tableheaderWidth;
                         r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
-                        layoutItem = new TableLayoutItem(LayoutItemType.FilterRowCell, row, li[n].Column, r);
+                        layoutItem = new LayoutItem(LayoutItemType.FilterRowCell, row, li[n].Column, r);
                         if (GridLines == GridLines.Both || GridLines == GridLines.Vertical)
                             layoutItem.Border = BorderFlags.Right;
                         if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
@@ -697,7 +697,7 @@ namespace Janus.Windows.GridEX
                 row.Height = 4;
                 row.Left = rowHeaderWidth;
                 r = new Rectangle(row.Left, row.Top, separatorWidth, row.Height);
-                layoutItem = new TableLayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
+                layoutItem = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, r);
                 row.Left += layoutItem.Bounds.Width;
                 row.Items.Add(layoutItem);
                 row.Height = row.Top = row.Top + row.Height;

@@ -26,7 +26,7 @@ namespace Janus.Windows.Schedule
 		internal ScheduleAppointment masterAppointment;
 		void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Deserialize(Janus.Windows.Common.Layouts.JanusLayoutReader info)
 		{
-			base.a(info);
+			base.ReadLayout(info);
 			this.id = (Guid)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "ID", typeof(Guid), Guid.Empty);
 			this.originalDate = (DateTime)Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "OriginalDate", typeof(DateTime), DateTime.MinValue);
 			// Stored even when deferring; it stays pending until LoadPendingExceptions runs.
@@ -54,7 +54,7 @@ namespace Janus.Windows.Schedule
 		}
 		void Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.Serialize(Janus.Windows.Common.Layouts.JanusLayoutWriter info)
 		{
-			base.a(info);
+			base.WriteLayout(info);
 			if (this.originalDate != DateTime.MinValue)
 			{
 				info.AddValue("OriginalDate", this.originalDate);
@@ -147,7 +147,7 @@ namespace Janus.Windows.Schedule
 					// Only the original date and the Deleted flag are copied into each exception.
 					RecurrenceException copiedException = new RecurrenceException(e, recurrencePattern, recurrenceException.OriginalDate);
 					copiedException.Deleted = recurrenceException.Deleted;
-					recurrencePattern.exceptions.a(copiedException);
+					recurrencePattern.exceptions.Add(copiedException);
 				}
 			}
 			this.ul = false;

@@ -494,9 +494,9 @@ namespace Janus.Windows.Schedule
 
 			// Page scroll drawing is turned off only when every working slot fits on screen.
 			if ((this.ClientRectangle.Height - this.jz)/lj >= intervalConst)
-				this.SetDrawPageScroll(false);
+				this.SetVerticalScrollBarVisible(false);
 			else
-				this.SetDrawPageScroll(true);
+				this.SetVerticalScrollBarVisible(true);
 		
 			//NOTE: The following block determines how many day views to draw and column width.
 			// If there are too many the day view columns must scroll.
@@ -600,7 +600,7 @@ namespace Janus.Windows.Schedule
 			int offset = mq - GetPageScrollMinimumAmt();
 
 			this.VertScrollBar.Value = offset;
-			this.SetVerticalScrollParams(0, intervalConst - 1, minuteDifference, offset);
+			this.SetVerticalScrollValues(0, intervalConst - 1, minuteDifference, offset);
 			this.mj.Size= new Size(GetHeaderControlWidth(), this.jz);
 			this.mj.Visible=true;
 		
@@ -634,24 +634,24 @@ namespace Janus.Windows.Schedule
 				// exception just shows the arrows.
 				if (columnWidth <=1)
 				{
-					this.SetScrollParams(0, rowcount-1,1, ms);
+					this.SetHorizontalScrollValues(0, rowcount-1,1, ms);
 					if (rowcount>1)
-						this.SetScrollDrawingParams(true);
+						this.SetHorizontalScrollBarVisible(true);
 					else 
-						this.SetScrollDrawingParams(false);
+						this.SetHorizontalScrollBarVisible(false);
 				}
 				else
 				{
-					this.SetScrollParams(0, rowcount-1,(GetAvailableWidth() - ml)/ (columnWidth) , ms);
+					this.SetHorizontalScrollValues(0, rowcount-1,(GetAvailableWidth() - ml)/ (columnWidth) , ms);
 					if ((GetAvailableWidth() - ml) / (columnWidth-1) >= rowcount)
-						this.SetScrollDrawingParams(false);
+						this.SetHorizontalScrollBarVisible(false);
 					else 
-						this.SetScrollDrawingParams(true);
+						this.SetHorizontalScrollBarVisible(true);
 				}
 			}
 			catch
 			{
-				this.SetScrollDrawingParams(true);
+				this.SetHorizontalScrollBarVisible(true);
 			}
 		}
 

@@ -440,7 +440,7 @@ namespace Janus.Windows.Schedule
                 {
                     // The hosted branch of SetDataConnection never stores the member, so it is
                     // stored here when hosted.
-                    if (this.IsHosted)
+                    if (this.UsingDataTable)
                         this.dataMember = new System.Windows.Forms.BindingMemberInfo(value);
                     this.SetDataConnection(this.dataSource, new System.Windows.Forms.BindingMemberInfo(value), false);
                 }
@@ -459,14 +459,14 @@ namespace Janus.Windows.Schedule
         /// </summary>
         void SetDataConnection(object newDataSource, System.Windows.Forms.BindingMemberInfo newDataMember, bool force)
         {
-            if (this.IsHosted)
+            if (this.UsingDataTable)
                 this.CheckAndBreakOnData(newDataSource == null);
 
             // CurrencyManager was not created yet. we need to set force to true then.
             if (this.currencyManager == null)
                 force = true;
 
-            if (!this.IsHosted)
+            if (!this.UsingDataTable)
             {
                 // do we need a rebind?  whenever any of our parameters change.
                 bool dataSourceChanged = !(this.dataSource == newDataSource);
@@ -511,7 +511,7 @@ namespace Janus.Windows.Schedule
                 if (this.dataTable == null)
                 {
                     force = true;
-                    this.CreateDataSourceAsTable();
+                    this.InitTable();
                 }
 
                 if (this.dataTable != null)

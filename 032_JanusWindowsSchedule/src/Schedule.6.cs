@@ -169,7 +169,7 @@ namespace Janus.Windows.Schedule
                 this.owners = new ScheduleAppointmentOwnerCollection(this);
                 if (propertyValue != null)
                     propertyValue.DeserializeObject(this.owners);
-                this.h(true);
+                this.ResetViews(true);
             }
             if (loadStoredFilters)
             {

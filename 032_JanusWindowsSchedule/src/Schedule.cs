@@ -1034,7 +1034,7 @@ namespace Janus.Windows.Schedule
                 // The layout returned by layouts.b() becomes current. It is applied only when it
                 // is non-null and not the same reference as appliedLayout; er is set before
                 // a(this) runs, and O runs afterwards.
-                this.currentLayout = this.layouts.b();
+                this.currentLayout = this.layouts.GetCurrentLayout();
                 if (this.currentLayout != null && this.currentLayout != this.appliedLayout)
                 {
                     this.currentLayout.isCurrentLayout = true;

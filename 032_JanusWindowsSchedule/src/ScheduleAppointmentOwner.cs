@@ -373,7 +373,7 @@ namespace Janus.Windows.Schedule
         private void OnChanged()
         {
             if (collection != null)
-                this.collection.schedule.h(false);
+                this.collection.schedule.ResetViews(false);
         }
         internal int index = -1;
         /// <summary>
@@ -431,7 +431,7 @@ namespace Janus.Windows.Schedule
                     // Visibility changes pass true, where text, image and value changes pass
                     // false.
                     if (this.collection != null)
-                        this.collection.schedule.h(true);
+                        this.collection.schedule.ResetViews(true);
                 }
 
             }
@@ -502,11 +502,11 @@ namespace Janus.Windows.Schedule
                     {
                         // The collection is given the new value before it is stored, so it can
                         // inspect or reject it while the old value is still in place.
-                        this.collection.beb(value);
+                        this.collection.EnsureUniqueValue(value);
                     }
                     this.value = value;
                     if (this.collection != null)
-                        this.collection.schedule.h(false);
+                        this.collection.schedule.ResetViews(false);
                 }
             }
         }

@@ -218,7 +218,7 @@ namespace Janus.Windows.Schedule
 
 		private void InvalidateSchedule()
 		{
-			this.schedule.h(true);
+			this.schedule.ResetViews(true);
 		}
 		/// <summary>
 		/// Gets the owner at the specified index.

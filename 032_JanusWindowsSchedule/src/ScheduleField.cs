@@ -159,7 +159,7 @@ namespace Janus.Windows.Schedule
                         {
                             this.Schedule.InvalidateFilter();
                         }
-                        this.Schedule.DrawScheduleBuffer();
+                        this.Schedule.RedrawControls();
                     }
                 }
                 else if (dataMember != value)
@@ -178,7 +178,7 @@ namespace Janus.Windows.Schedule
                         {
                             this.Schedule.InvalidateFilter();
                         }
-                        this.Schedule.DrawScheduleBuffer();
+                        this.Schedule.RedrawControls();
                     }
                     dataMember = value;
                     if (key == "")
@@ -212,7 +212,7 @@ namespace Janus.Windows.Schedule
                         {
                             this.Schedule.InvalidateFilter();
                         }
-                        this.Schedule.DrawScheduleBuffer();
+                        this.Schedule.RedrawControls();
                     }
                 }
             }
@@ -239,7 +239,7 @@ namespace Janus.Windows.Schedule
                         {
                             this.Schedule.InvalidateFilter();
                         }
-                        this.Schedule.DrawScheduleBuffer();
+                        this.Schedule.RedrawControls();
                     }
                 }
             }
@@ -281,7 +281,7 @@ namespace Janus.Windows.Schedule
         private void FieldChanged()
         {
             if (collection != null)
-                collection.OnCollectionChanged(this, EditType.Change);
+                collection.OnFieldChanged(this, EditType.Change);
         }
 
         private void FieldLayoutChanged()

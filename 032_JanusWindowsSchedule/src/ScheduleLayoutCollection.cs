@@ -18,6 +18,8 @@ namespace Janus.Windows.Schedule
 	{
 		private ScheduleLayout parentLayout;
 		private Schedule schedule;
+		// The element name each layout is written under, followed by its index (as DateCollection uses "Date").
+		private const string CollectionElementName = "Layout";
 		#region IJanusXmlLayoutsSupport Members
 		string IJanusXmlLayoutsSupport.Identifier
 		{
@@ -291,7 +293,7 @@ namespace Janus.Windows.Schedule
 			{
 				// The first non-null answer in list order wins; null means no layout reported a
 				// current one.
-				ScheduleLayout current = layout.getCurrentLayout();
+				ScheduleLayout current = layout.GetParentLayoutTopoLayout();
 				if (current != null)
 				{
 					return current;

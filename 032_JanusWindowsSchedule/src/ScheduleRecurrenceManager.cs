@@ -608,7 +608,7 @@ namespace Janus.Windows.Schedule
             // Exceptions in the range are only collected when includeExceptions is true. Otherwise
             // moved instances are left out of the result.
             if (includeExceptions == true)
-                exceptions = this.Pattern.Exceptions.GetInDateRange(dateRange);
+                exceptions = this.Pattern.Exceptions.GetExceptions(dateRange);
 
             ArrayList arrayAppointments = null;
 

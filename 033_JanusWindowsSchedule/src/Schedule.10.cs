@@ -25,7 +25,7 @@ namespace Janus.Windows.Schedule
             if (owners.Count > 0)
             {
                 _listOwnerVisible = true;
-                if (CurrentOwner != null && owner2._collection != owners)
+                if (CurrentOwner != null && owner2.collection != owners)
                 {
                     owner2 = null;
                 }

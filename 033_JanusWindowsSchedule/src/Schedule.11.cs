@@ -96,7 +96,7 @@ namespace Janus.Windows.Schedule
 		{
 			// Runs before the base call, and so before subscribers to BindingContextChanged are
 			// notified.
-			a(ajg, ajh, false);
+			SetDataConnection(dataSource, dataMember, false);
 			base.OnBindingContextChanged(e);
 		}
 		
@@ -122,7 +122,7 @@ namespace Janus.Windows.Schedule
 				field = fields[index];
 				if (appointment.DataRow != null)
 				{
-					object value = a(appointment, field);
+					object value = GetValue(appointment, field);
 					if (value != null)
 					{
 						writer.AddValue(global::a.bcu("ᒯᓒᓎᓕᓍ") + index, value);
@@ -143,11 +143,11 @@ namespace Janus.Windows.Schedule
 				editable.BeginEdit();
 			}
 			// The five fixed appointment values are written before any custom field.
-			b(row, V(), appointment.startTime);
-			b(row, W(), appointment.EndTime);
-			b(row, X(), appointment.Text);
-			b(row, Z(), appointment.Owner);
-			b(row, Y(), appointment.Description);
+			SetValue(row, StartMember, appointment.startTime);
+			SetValue(row, EndMember, appointment.EndTime);
+			SetValue(row, InternalTextMember, appointment.Text);
+			SetValue(row, InternalOwnerMember, appointment.Owner);
+			SetValue(row, InternalDescriptionMember, appointment.Description);
 			int index = 0;
 			foreach (ScheduleField field in fields)
 			{
@@ -156,7 +156,7 @@ namespace Janus.Windows.Schedule
 				object value = JanusLayoutReader.GetPropertyValue(reader, global::a.bcu("ᒯᓒᓎᓕᓍ") + index, field.Type, null);
 				if (value != null)
 				{
-					b(row, field.DataMember, value);
+					SetValue(row, field.DataMember, value);
 				}
 				index++;
 			}
@@ -183,7 +183,7 @@ namespace Janus.Windows.Schedule
 		{
 			// Does nothing when ajq is null or U() returns true; otherwise ajj is rebuilt with one
 			// field for each item property, using the property names as they are.
-			if (currencyManager != null && !U())
+			if (currencyManager != null && !UsingDataTable)
 			{
 				fields.Clear();
 				PropertyDescriptorCollection properties = currencyManager.GetItemProperties();
@@ -225,7 +225,7 @@ namespace Janus.Windows.Schedule
 			Invalidate();
 			OnAppointmentsLoaded(System.EventArgs.Empty);
 			ajn = true;
-			h(true);
+			ResetViews(true);
 		}
 		
 		internal void RaiseAppointmentRead(AppointmentEventArgs e)
@@ -258,13 +258,13 @@ namespace Janus.Windows.Schedule
 			}
 			// A custom field is also reserved when its DataMember matches one of seven member
 			// names, ignoring case.
-			return string.Compare(field.DataMember, Y(), true) == 0
-				|| string.Compare(field.DataMember, X(), true) == 0
-				|| string.Compare(field.DataMember, V(), true) == 0
-				|| string.Compare(field.DataMember, W(), true) == 0
-				|| string.Compare(field.DataMember, Z(), true) == 0
-				|| string.Compare(field.DataMember, aa(), true) == 0
-				|| string.Compare(field.DataMember, ab(), true) == 0;
+			return string.Compare(field.DataMember, InternalDescriptionMember, true) == 0
+				|| string.Compare(field.DataMember, InternalTextMember, true) == 0
+				|| string.Compare(field.DataMember, StartMember, true) == 0
+				|| string.Compare(field.DataMember, EndMember, true) == 0
+				|| string.Compare(field.DataMember, InternalOwnerMember, true) == 0
+				|| string.Compare(field.DataMember, RecurrenceInfoMemberMember, true) == 0
+				|| string.Compare(field.DataMember, AppointmentSettingMember, true) == 0;
 		}
 		
 		internal JanusApplicationSettings GetApplicationSettings()

@@ -21,8 +21,8 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                if (ForeColor == SystemColors.ControlText && StyleInformation != null)
-                    return StyleInformation.ControlTextColor;
+                if (ForeColor == SystemColors.ControlText && this.GetActiveColorScheme() != null)
+                    return this.GetActiveColorScheme().ControlTextColor;
                 else
                     return base.ForeColor;
             }
@@ -31,8 +31,8 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                if (!ShouldSerializeBackColor() && StyleInformation != null)
-                    return StyleInformation.WindowColor;
+                if (!ShouldSerializeBackColor() && this.GetActiveColorScheme() != null)
+                    return this.GetActiveColorScheme().WindowColor;
                 else
                     return BackColor;
             }

@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), this.ThemedAreas);
 			}
-			if (this.OfficeColorScheme != default(Office2003ColorScheme))
+			if (this.OfficeColorScheme != default(OfficeColorScheme))
 			{
 				writer.AddValue(global::a.bcu("ᒸᓏᓏᓒᓌᓎᒬᓘᓕᓘᓛᒼᓌᓑᓎᓖᓎ"), this.OfficeColorScheme);
 			}
@@ -194,7 +194,7 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒸᓏᓏᓒᓌᓎᒬᓞᓜᓝᓘᓖᒬᓘᓕᓘᓛ"), this.OfficeCustomColor);
 			}
-			if (this.OfficeScrollBarStyle != default(Office2003ScrollButtonStyle))
+			if (this.OfficeScrollBarStyle != default(OfficeScrollBarStyle))
 			{
 				writer.AddValue(global::a.bcu("ᒸᓏᓏᓒᓌᓎᒼᓌᓛᓘᓕᓕᒫᓊᓛᒼᓝᓢᓕᓎ"), this.OfficeScrollBarStyle);
 			}

@@ -21,17 +21,17 @@ namespace Janus.Windows.Schedule {
             if (layout == null || layout.LayoutString == "") {
                 throw new ArgumentNullException( );
             }
-            if (!layout.IsValid) {
+            if (!layout.IsTopoLayout) {
                 throw new InvalidOperationException(ScheduleLayout.ChildInvalidLayout);
             }
 
-            layout = layout.ApplyDefaultProperties( );
+            layout = layout.GetMergedLayout( );
 
             JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
             PropertyValue scheduleValues = reader[ScheduleLayoutConstants.SCHEDULE_XML_LAYOUT_GROUP];
             if (scheduleValues != null) {
                 ReadLayout(scheduleValues.GetLayoutReader( ), layout.PersistenceMode);
-                PostLayoutChanges(this.ajg, this.ajh, true);
+                SetDataConnection(this.dataSource, this.dataMember, true);
             }
         }
 #endregion
@@ -217,7 +217,7 @@ namespace Janus.Windows.Schedule {
                     scheduleValues.DeserializeObject(layouts);
                 }
 
-                ScheduleLayout layout = layouts.FirstEnabledLayout;
+                ScheduleLayout layout = layouts.GetCurrentLayout();
                 if (layout != null) {
                     this.CurrentLayout = layout;
                 } else {

@@ -89,7 +89,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (enableEvents)
 			{
-				((ScheduleField)value).list = null;
+				((ScheduleField)value).collection = null;
 				((ScheduleField)value).index = -1;
 				OnFieldChanged((ScheduleField)value, EditType.Remove);
 			}
@@ -166,7 +166,7 @@ namespace Janus.Windows.Schedule
 			for (PropertyValue propertyValue2 = info["field" + num]; propertyValue2 != null; propertyValue2 = info["field" + num])
 			{
 				propertyValue2.DeserializeObject(this[num]);
-				schedule.OnFieldCollectionChanged(this[num], EditType.Add);
+				schedule.AddField(this[num], EditType.Add);
 				num++;
 			}
 		}
@@ -185,7 +185,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (schedule != null)
 			{
-				schedule.OnFieldCollectionChanged(field, editType);
+				schedule.AddField(field, editType);
 			}
 		}
 	}

@@ -10,7 +10,7 @@ namespace Janus.Windows.Schedule
 	/// Represents a stored filter for a Schedule.
 	/// </summary>
 	[TypeConverter( typeof( ScheduleStoredFilterConverter ) )]
-	public class ScheduleStoredFilter : ScheduleObject, IFilterCondition, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport
+	public class ScheduleStoredFilter : ScheduleObject, IFilterCondition, Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport, JNSH
 	{
 		internal int				index		= -1;
 		private string				key			= "";
@@ -112,12 +112,12 @@ namespace Janus.Windows.Schedule
 			}
 			set
 			{
-				if (value != null && value.instance != null)
+				if (value != null && value.container != null)
 					throw new InvalidOperationException("Cannot assign a nested filter condition to a stored filter ");
 				if (value != filterCondition) {
 					filterCondition = value;
 					if (filterCondition != null) {
-						filterCondition.instance = this;
+						filterCondition.container = this;
 					}
 				}
 			}
@@ -195,7 +195,7 @@ namespace Janus.Windows.Schedule
 			PropertyValue cValue = info["Condition"];
 			if(cValue != null ) {
 				filterCondition = new ScheduleFilterCondition();
-				filterCondition.instance = this;
+				filterCondition.container = this;
 				cValue.DeserializeObject( filterCondition );
 			}
 		}

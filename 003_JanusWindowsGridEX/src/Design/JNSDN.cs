@@ -878,7 +878,7 @@ namespace Janus.Windows.GridEX.Design
 
 			set
 			{
-				if(switchToNavigateMode && JNSBB.IsDateFormat(value))
+				if(switchToNavigateMode && JNSCK.IsDateFormat(value))
 				{					
 					ShowNumericEditSettings = true;
 					return;

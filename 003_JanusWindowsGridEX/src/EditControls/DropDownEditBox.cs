@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX.EditControls
                 ((ScrollableBase)dropDown).a(D());
                 dropDown.a(dropDownListBounds, this);
                 Cursor = Cursors.Arrow;
-                Janus.Windows.GridEX.Internal.JNSBB.a(dropDown, setCapture);
+                Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, setCapture);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.EditControls
                 if (rs != null)
                 {
                     a(Text.Length, 0);
-                    Janus.Windows.GridEX.Internal.JNSBB.cmw(rs);
+                    Janus.Windows.GridEX.Internal.JNSCK.cmw(rs);
                 }
             }
 
@@ -99,7 +99,7 @@ namespace Janus.Windows.GridEX.EditControls
             base.OnMouseUp(me);
             if (i() && dropDown != null)
             {
-                Janus.Windows.GridEX.Internal.JNSBB.a(dropDown, true);
+                Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, true);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.EditControls
                 Point p = MousePosition;
                 if (dropDown.Bounds.Contains(p.X, p.Y))
                 {
-                    Janus.Windows.GridEX.Internal.JNSBB.a(dropDown, true);
+                    Janus.Windows.GridEX.Internal.JNSCK.a(dropDown, true);
                 }
             }
         }
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 if (k() == EditStyle.DropDownList && char.IsLetterOrDigit(keyChar))
                 {
-                    string identity = keyChar.ToString(Janus.Windows.GridEX.Internal.JNSBB.a());
+                    string identity = keyChar.ToString(Janus.Windows.GridEX.Internal.JNSCK.a());
                     object v = dropDown.a(Value, identity);
                     if (v != null)
                     {
@@ -306,13 +306,13 @@ namespace Janus.Windows.GridEX.EditControls
 							base.a(dropDown.a(currentValue));
 						}
 					}
-					else if (Janus.Windows.GridEX.Internal.JNSBB.cna(value))
+					else if (Janus.Windows.GridEX.Internal.JNSCK.cna(value))
 					{
 						Text = string.Empty;
 					}
 					else
 					{
-						Text = Janus.Windows.GridEX.Internal.JNSBB.a(value);
+						Text = Janus.Windows.GridEX.Internal.JNSCK.a(value);
 					}
 					updatingText = false;
 

@@ -28,7 +28,7 @@ namespace Janus.Windows.GridEX.EditControls
         {
             get
             {
-                if (JNSBB.cna(iud.BindableValue))
+                if (JNSCK.cna(iud.BindableValue))
                     return true;
                 else
                     return (iud.Value >= iud.Minimum && iud.Value <= iud.Maximum);

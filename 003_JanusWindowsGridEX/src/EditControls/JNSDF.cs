@@ -626,12 +626,12 @@ namespace Janus.Windows.GridEX.EditControls
         protected override void OnHandleCreated(EventArgs e)
         {
             base.OnHandleCreated(e);
-            JNSBK.SendMessage(Handle, "#32774", new System.IntPtr(1));
+            JNSCV.SendMessage(Handle, "#32774", new System.IntPtr(1));
         }
         
         protected override void OnHandleDestroyed(EventArgs e)
         {
-            JNSBK.PostMessage(Handle, "#32774");
+            JNSCV.PostMessage(Handle, "#32774");
             base.OnHandleDestroyed(e);
         }
 
@@ -677,7 +677,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
-			IJanusContainer container = JNSBB.GetParentJanusContainer(this);
+			IJanusContainer container = JNSCK.GetParentJanusContainer(this);
 			if (container != null && container.PreProcessDialogKey(keyData))
 				return true;
 			return base.ProcessDialogKey(keyData);
@@ -700,27 +700,27 @@ namespace Janus.Windows.GridEX.EditControls
 
 		private void SubEdit_MouseDown(object sender, MouseEventArgs e)
 		{
-			this.OnMouseDown(JNSBB.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseDown(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseClick(object sender, MouseEventArgs e)
 		{
-			this.OnMouseClick(JNSBB.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseClick(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseDoubleClick(object sender, MouseEventArgs e)
 		{
-			this.OnMouseDoubleClick(JNSBB.TranslateMouseEventArgs((Control)sender, this, e));
+			this.OnMouseDoubleClick(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseUp(object sender, MouseEventArgs e)
 		{
-			OnMouseUp(JNSBB.TranslateMouseEventArgs((Control)sender, this, e));
+			OnMouseUp(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_MouseMove(object sender, MouseEventArgs e)
 		{
-			OnMouseMove(JNSBB.TranslateMouseEventArgs((Control)sender, this, e));
+			OnMouseMove(JNSCK.TranslateMouseEventArgs((Control)sender, this, e));
 		}
 
 		private void SubEdit_Click(object sender, EventArgs e)
@@ -823,7 +823,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 	    private bool PreProcessDialogKey(Keys keyData)
 	    {
-	        IJanusContainer container = JNSBB.GetParentJanusContainer(this);
+	        IJanusContainer container = JNSCK.GetParentJanusContainer(this);
 	        return (container != null && container.PreProcessDialogKey(keyData));
 	    }
 

@@ -137,7 +137,7 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 			set
 			{
-				if (JNSBB.CompareOrdinal(value, this._value, null, true) != 0)
+				if (JNSCK.CompareOrdinal(value, this._value, null, true) != 0)
 				{
 					if (_allowIndeterminate)
 					{
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 		internal static bool IsEqual(Object a, Object b)
 		{
-			return (JNSBB.CompareOrdinal(a, b, null, true) == 0);
+			return (JNSCK.CompareOrdinal(a, b, null, true) == 0);
 		}
 
 		internal static Rectangle Align(Rectangle parent, CheckBoxAlignment alignment, int len)
@@ -608,7 +608,7 @@ namespace Janus.Windows.GridEX.EditControls
 				normalColor = new Pen(Color.Silver);
 
 
-			r = JNSBB.DrawBorder(g, normalColor, r);
+			r = JNSCK.DrawBorder(g, normalColor, r);
 
 			g.FillRectangle(SystemBrushes.Window, r);
 
@@ -819,15 +819,15 @@ namespace Janus.Windows.GridEX.EditControls
 			g.FillRectangle(backBrush, r);
 			backBrush.Dispose();
 
-			Pen borderPen = new Pen(JNSBB.Blend(colors.GetColor(GridColors.ControlBorder), Color.Black, 0.5f));
-			JNSBB.DrawBorder(g, borderPen, r);
+			Pen borderPen = new Pen(JNSCK.Blend(colors.GetColor(GridColors.ControlBorder), Color.Black, 0.5f));
+			JNSCK.DrawBorder(g, borderPen, r);
 			borderPen.Dispose();
 
 			Color checkColor = SystemColors.Highlight;
 			if (!enabled)
 				checkColor = SystemColors.GrayText;
 			if (checkColor.GetBrightness() > 0.4)
-				checkColor = JNSBB.Blend(checkColor, Color.Black, 0.75f);
+				checkColor = JNSCK.Blend(checkColor, Color.Black, 0.75f);
 
 			if (state == TriState.True)
 			{
@@ -840,7 +840,7 @@ namespace Janus.Windows.GridEX.EditControls
 
 			if (state == TriState.Empty)
 			{
-				checkColor = JNSBB.Blend(checkColor, Color.White, 0.5f);
+				checkColor = JNSCK.Blend(checkColor, Color.White, 0.5f);
 				if (showIndeterminateCheck)
 				{
 					r.Inflate(-2, -2);
@@ -849,7 +849,7 @@ namespace Janus.Windows.GridEX.EditControls
 					fillBrush.Dispose();
 					checkColor = SystemColors.Highlight;
 					if (checkColor.GetBrightness() > 0.4)
-						checkColor = JNSBB.Blend(checkColor, Color.Black, 0.75f);
+						checkColor = JNSCK.Blend(checkColor, Color.Black, 0.75f);
 					borderPen = new Pen(checkColor);
 					DrawCheckShadow(g, r, borderPen);
 					borderPen.Dispose();
@@ -921,14 +921,14 @@ namespace Janus.Windows.GridEX.EditControls
 				if (checkState == CheckState.Indeterminate)
 				{
 					filledIndeterminate = true;
-					outlineColorDark = JNSBB.Blend(colors.GetColor(GridColors.ControlDark), outlineColorDark, 0.75f);
-					backColorDark = JNSBB.Blend(colors.GetColor(GridColors.ControlDark), backColorDark, 0.75f);
+					outlineColorDark = JNSCK.Blend(colors.GetColor(GridColors.ControlDark), outlineColorDark, 0.75f);
+					backColorDark = JNSCK.Blend(colors.GetColor(GridColors.ControlDark), backColorDark, 0.75f);
 					checkbgColor =
 						new LinearGradientBrush(Rectangle.Inflate(r, 1, 1),
-												JNSBB.Blend(
+												JNSCK.Blend(
 													colors.GetColor(GridColors.ControlDark),
 													Color.White, 0.8f),
-												JNSBB.Blend(
+												JNSCK.Blend(
 													colors.GetColor(GridColors.ControlDark),
 													Color.White, 0.5f),
 												LinearGradientMode.ForwardDiagonal);
@@ -964,15 +964,15 @@ namespace Janus.Windows.GridEX.EditControls
 				if (checkState == CheckState.Indeterminate)
 				{
 					outlineColorDark =
-						JNSBB.Blend(colors.GetColor(GridColors.ControlDark),
+						JNSCK.Blend(colors.GetColor(GridColors.ControlDark),
 									Color.Black, 0.5f);
 					backColorDark = colors.GetColor(GridColors.ControlDark);
 					checkbgColor =
 						new LinearGradientBrush(Rectangle.Inflate(r, 1, 1),
-												JNSBB.Blend(
+												JNSCK.Blend(
 													colors.GetColor(GridColors.ControlDark),
 													Color.White, 0f),
-												JNSBB.Blend(
+												JNSCK.Blend(
 													colors.GetColor(GridColors.ControlDark),
 													Color.White, 0.4f),
 												LinearGradientMode.ForwardDiagonal);
@@ -998,12 +998,12 @@ namespace Janus.Windows.GridEX.EditControls
 				{
 					filledIndeterminate = true;
 					outlineColorDark = colors.GetColor(GridColors.ControlDark);
-					backColorDark = JNSBB.Blend(outlineColorDark, Color.Black, 0.5f);
+					backColorDark = JNSCK.Blend(outlineColorDark, Color.Black, 0.5f);
 					checkbgColor =
 						new LinearGradientBrush(Rectangle.Inflate(r, 1, 1),
-								JNSBB.Blend(colors.GetColor(GridColors.ControlDark),
+								JNSCK.Blend(colors.GetColor(GridColors.ControlDark),
 											Color.White, 0.4f),
-								JNSBB.Blend(colors.GetColor(GridColors.ControlDark),
+								JNSCK.Blend(colors.GetColor(GridColors.ControlDark),
 											Color.White, 0f),
 								LinearGradientMode.ForwardDiagonal);
 				}
@@ -1011,12 +1011,12 @@ namespace Janus.Windows.GridEX.EditControls
 				{
 					checkbgColor =
 						new LinearGradientBrush(Rectangle.Inflate(r, 1, 1),
-								JNSBB.Blend(
+								JNSCK.Blend(
 									colors.GetColor(GridColors.Control),
 									Color.FromArgb(224, 224, 224), 0.6f),
 								Color.White,
 								LinearGradientMode.ForwardDiagonal);
-					outlineColorDark = JNSBB.Blend(
+					outlineColorDark = JNSCK.Blend(
 							colors.GetColor(GridColors.Control),
 							Color.FromArgb(192, 192, 192), 0.6f);
 					backColorDark = Color.White;

@@ -111,14 +111,14 @@ namespace Janus.Windows.GridEX.Internal
 			b.Blend = blend;
 			g.FillRectangle(b, R);
 			b.Dispose();
-			Pen pen = new Pen(JNSBB.a(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
-			JNSBB.a(g, pen, R);
+			Pen pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
+			JNSCK.a(g, pen, R);
 			pen.Dispose();
-			pen = new Pen(JNSBB.a(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
+			pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
 			g.DrawLine(pen, R.X, R.Y + 1, R.X, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Y, R.Right - 2, R.Y);
 			pen.Dispose();
-			pen = new Pen(JNSBB.a(drawingStyle.a(GridColors.ControlBorder), Color.Black, 0.75f));
+			pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.ControlBorder), Color.Black, 0.75f));
 			g.DrawLine(pen, R.Right - 1, R.Y + 1, R.Right - 1, R.Bottom - 2);
 			g.DrawLine(pen, R.X + 1, R.Bottom - 1, R.Right - 2, R.Bottom - 1);
 			R.Inflate(-3, -3);
@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX.Internal
 					rect = r;
 					g.FillRectangle(SystemBrushes.Window, rect);
 					Pen pen = new Pen(treeLineColor);
-					JNSBB.a(g, pen, rect);
+					JNSCK.a(g, pen, rect);
 					pen.Dispose();
 					rect.Inflate(-2, -2);
 					rect.Width -= 1;

@@ -39,19 +39,19 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.c())
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
-                        JNSBB.a(g, outPen, rect);
+                        JNSCK.a(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else if (item.blb || item.blc)
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.HotElementBorder));
-                        JNSBB.a(g, outPen, rect);
+                        JNSCK.a(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.ControlBorder));
-                        JNSBB.a(g, outPen, rect);
+                        JNSCK.a(g, outPen, rect);
                         outPen.Dispose();
                     }
                 }
@@ -61,7 +61,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (_UpDownPainter != null)
                 {
                     if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.blb || item.blc))
-                        JNSBB.a(g, _UpDownPainter, rect, BorderStyle.Flat);
+                        JNSCK.a(g, _UpDownPainter, rect, BorderStyle.Flat);
                     else
                         _UpDownPainter.c(g, rect, item.blb, item.blc);
                 }
@@ -142,7 +142,7 @@ namespace Janus.Windows.GridEX.Internal
                             JNSFC.a(g, rect, item.blb, item.blc, item.c());
                         break;
                     case LayoutItemType.CellDropDownButton:
-                        if(JNSBB.cmz())
+                        if(JNSCK.cmz())
                         {
                             JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
                             JNSCL.a(g, rect, !item.c());
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Internal
                         break;                                                                    
                     case LayoutItemType.FilterClearButton:
                         buttonStyle = ButtonStyle.Image;
-                        image = JNSBB.a(JNSBL.C(), Color.Magenta);
+                        image = JNSCK.a(JNSBL.C(), Color.Magenta);
                         break;
                     case LayoutItemType.FilterRowDropDown:
                         if (item.blj.FilterRowComparison == ConditionOperator.IsEmpty || item.blj.FilterRowComparison == ConditionOperator.NotIsEmpty)
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.ButtonCell:
                         Font f = GetFont(style);
                         JNSDQ renderer = GetTextRenderer(item.bky, style);
-                        JNSBB.a(g, _UpDownPainter.b(), item.b(), image,
+                        JNSCK.a(g, _UpDownPainter.b(), item.b(), image,
                             rect, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, renderer, f, item.cql(gf.RightToLeft), imageIndex, il, gf.IsPrinting());
                         break;
                     case ButtonStyle.Ellipsis:

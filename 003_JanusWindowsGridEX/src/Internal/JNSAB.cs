@@ -25,7 +25,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellUpDownBackground:
                         return;
                     case LayoutItemType.CellDownButton:
-                        if (JNSBB.cmz())
+                        if (JNSCK.cmz())
                         {
                             JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
                             ControlStyle.a(g, rect.Width, rect, 1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
@@ -34,7 +34,7 @@ namespace Janus.Windows.GridEX.Internal
                             JNSFC.l(g, rect, item.blb, item.blc, !item.c());
                         return;
                     case LayoutItemType.CellUpButton:
-                        if (JNSBB.cmz())
+                        if (JNSCK.cmz())
                         {
                             JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
                             ControlStyle.a(g, rect.Width, rect, -1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);

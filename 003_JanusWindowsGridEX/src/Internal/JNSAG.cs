@@ -167,7 +167,7 @@ namespace Janus.Windows.GridEX.Internal
                         Col1 = style.BackColor;
                         Col2 = style.BackColorGradient;
                         if (Col2.IsEmpty)
-                            Col2 = JNSBB.a(Col1, Color.Black, 0.5F);
+                            Col2 = JNSCK.a(Col1, Color.Black, 0.5F);
                     }
                 }
                 rect.Y--;
@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX.Internal
 						rect.Y--;
 						rect.Height++;
 					}
-					JNSBB.a(g, pen, rect);
+					JNSCK.a(g, pen, rect);
 					pen.Dispose();
 					pen = null;
 				}
@@ -311,13 +311,13 @@ namespace Janus.Windows.GridEX.Internal
 					rect.Height--;
 					LinearGradientBrush brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 90f);
 					Pen pen = new Pen(brush);
-					JNSBB.a(g, pen, rect);
+					JNSCK.a(g, pen, rect);
 					pen.Dispose();
 					brush.Dispose();
 					rect.Inflate(-1, -1);
-					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSBB.a(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSBB.a(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
+					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.a(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSCK.a(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
 					pen = new Pen(brush);
-					JNSBB.a(g, pen, rect);
+					JNSCK.a(g, pen, rect);
 					pen.Dispose();
 					brush.Dispose();
 				}
@@ -330,7 +330,7 @@ namespace Janus.Windows.GridEX.Internal
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();
 					rect.Inflate(-1, -1);
-					pen = new Pen(JNSBB.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.35f));
+					pen = new Pen(JNSCK.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.35f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					if (item.h())
@@ -340,7 +340,7 @@ namespace Janus.Windows.GridEX.Internal
 					pen.Dispose();
 					rect.Width--;
 					rect.Height--;
-					pen = new Pen(JNSBB.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.1f));
+					pen = new Pen(JNSCK.a(SystemColors.ControlDark, this.ge.a().a(GridColors.HeaderGradient), 0.1f));
 					g.DrawLine(pen, rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(pen, rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					pen.Dispose();
@@ -358,7 +358,7 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					pen = new Pen(JNSBB.a(style.i(), Color.Black, 0.5f));
+					pen = new Pen(JNSCK.a(style.i(), Color.Black, 0.5f));
 					flag = true;
 				}
 				if (item.h())

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.Internal
 			if (ge.a() == VisualStyle.Office2007 && !item.blb && !item.blc)
 			{
 				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
-				JNSBB.a(g, thePen, rect);
+				JNSCK.a(g, thePen, rect);
 				thePen.Dispose();
 			}
 		}

@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (!this.gf.IsPrinting())
 					{
-						JNSO.a(g, JNSBB.a(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.a(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 					}
 				}
 				else if (isFilterRow)
 				{
-					JNSO.a(g, JNSBB.a(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.a(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				else if (isTotalRow)
 				{
-					JNSO.a(g, JNSBB.a(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.a(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				else if (isCurrentRow)
 				{
 					if (!gf.IsPrinting())
 					{
-						JNSO.a(g, JNSBB.a(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.a(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 					}
 				}
 				else if (isNewRecord)
 				{
-					JNSO.a(g, JNSBB.a(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.a(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
 				{
@@ -97,7 +97,7 @@ namespace Janus.Windows.GridEX.Internal
 					{
 						Rectangle rect2 = rect;
 						rect2.Inflate(-2, -2);
-						JNSBB.a(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(gf.RightToLeft), -1, null, gf.IsPrinting());
+						JNSCK.a(g, null, "", image, rect2, ImageHorizontalAlignment.Far, ImageVerticalAlignment.Center, null, null, item.cql(gf.RightToLeft), -1, null, gf.IsPrinting());
 					}
 				}
 			}

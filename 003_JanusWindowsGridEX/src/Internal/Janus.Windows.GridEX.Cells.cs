@@ -14,7 +14,7 @@ namespace Janus.Windows.GridEX.Internal
 	internal ListCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
 	}
 
-	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (((item.GetValue() is IList)) && ((item.Column != null))) {
 		CellTextRenderer renderer = this.GetTextRenderer(item, style);
 		Brush brush = this.GetForeBrush(style, item, selected, focused);
@@ -251,7 +251,7 @@ namespace Janus.Windows.GridEX.Internal
 	internal ImageCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
 	}
 
-	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
@@ -285,7 +285,7 @@ namespace Janus.Windows.GridEX.Internal
 	    this.UseEllipsis = false;
 	}
 
-	internal override CellTextRenderer GetTextRenderer(LayoutItemInfo item, GridEXFormatStyle style) {
+	internal override CellTextRenderer GetTextRenderer(LayoutItem item, GridEXFormatStyle style) {
 	    CellTextRenderer renderer = item.CreateTextRenderer(style, this.Theme.CompatibleTextRendering);
 	    renderer.SetWordWrap(true);
 	    if (this.Host.RightToLeft) {
@@ -299,13 +299,13 @@ namespace Janus.Windows.GridEX.Internal
 	internal RowCheckCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
 	}
 
-	internal override void PaintAddornments(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect) {
+	internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect) {
 	}
 
-	internal override void PaintBackground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	}
 
-	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	}
 
-	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (base.IsOutsideClip(rect)) {
 		return;
 	    }
@@ -463,10 +463,10 @@ namespace Janus.Windows.GridEX.Internal
 	internal GroupByBoxInfoPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
 	}
 
-	internal override void PaintGridlines(Graphics g, LayoutItemInfo item, Rectangle rect) {
+	internal override void PaintGridlines(Graphics g, LayoutItem item, Rectangle rect) {
 	}
 
-	internal override Brush GetBackBrush(Rectangle rect, LayoutItemInfo item, GridEXFormatStyle style, bool selected, bool focused) {
+	internal override Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused) {
 	    if (this.Theme.IsThemed && this.Theme.IsOfficeStyle) {
 		rect.Inflate(1, 1);
 		LinearGradientBrush brush = new LinearGradientBrush(rect, this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfo), this.Theme.ColorTable.GetColor(GridColors.GroupByBoxInfoGradient), 90f);
@@ -480,7 +480,7 @@ namespace Janus.Windows.GridEX.Internal
 	    return base.GetBackBrush(rect, item, style, selected, focused);
 	}
 
-	internal override void PaintBackground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintBackground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
@@ -533,7 +533,7 @@ namespace Janus.Windows.GridEX.Internal
 	    this.gradientBounds = new Rectangle(0, 0, 200, 200);
 	}
 
-	internal override Brush GetBackBrush(Rectangle rect, LayoutItemInfo item, GridEXFormatStyle style, bool selected, bool focused) {
+	internal override Brush GetBackBrush(Rectangle rect, LayoutItem item, GridEXFormatStyle style, bool selected, bool focused) {
 	    if (selected) {
 		if (focused) {
 		    return base.GetBackBrush(rect, item, style, selected, focused);
@@ -586,7 +586,7 @@ namespace Janus.Windows.GridEX.Internal
 	    return base.GetBackBrush(rect, item, style, selected, focused);
 	}
 
-	internal override void PaintAddornments(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect) {
+	internal override void PaintAddornments(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect) {
 	}
     }
 
@@ -594,13 +594,13 @@ namespace Janus.Windows.GridEX.Internal
 	internal GroupHeaderCellPainter(PainterHost owner, PainterTheme drawingStyle) : base(owner, drawingStyle) {
 	}
 
-	internal override void PaintForeground(Graphics g, LayoutItemInfo item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
+	internal override void PaintForeground(Graphics g, LayoutItem item, GridEXFormatStyle style, Rectangle rect, bool selected, bool focused) {
 	    if (this.IsOutsideClip(rect)) {
 		return;
 	    }
 	    int captionX = -1;
 	    int frozenX = 0;
-	    foreach (LayoutItemInfo cell in item.Owner.Items) {
+	    foreach (LayoutItem cell in item.Owner.Items) {
 		if (((cell.RowRedraw) && (cell.RowPart == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
 		    if (cell.RedrawFirstDirty) {
 			if (frozenX == 0) {

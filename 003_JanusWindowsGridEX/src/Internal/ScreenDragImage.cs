@@ -38,12 +38,12 @@ namespace Janus.Windows.GridEX.Internal
 
 			this.image = new Bitmap ( width , height , graphics ) ;
 
-			IntPtr screenDC = JNSBK.cns ( System.IntPtr.Zero ) ;
+			IntPtr screenDC = JNSCV.cns ( System.IntPtr.Zero ) ;
 
 			this.image = new Bitmap ( width , height ) ;
-			this.background = JNSBK.a ( screenDC , width , height ) ;
+			this.background = JNSCV.a ( screenDC , width , height ) ;
 
-			JNSBK.cnu ( System.IntPtr.Zero , screenDC ) ;
+			JNSCV.cnu ( System.IntPtr.Zero , screenDC ) ;
 		}
 
 		internal override void Move ( )
@@ -58,12 +58,12 @@ namespace Janus.Windows.GridEX.Internal
 				Point p = System.Windows.Forms.Cursor.Position ;
 				left = p.X ;
 				top = System.Windows.Forms.Cursor.Position.Y ;
-				screenDC = JNSBK.cns ( System.IntPtr.Zero ) ;
+				screenDC = JNSCV.cns ( System.IntPtr.Zero ) ;
 				Point location = new Point ( left - this.fs.X , top - this.fs.Y ) ;
 
-				backgroundDC = JNSBK.d ( screenDC ) ;
+				backgroundDC = JNSCV.d ( screenDC ) ;
 
-				oldBitmap = JNSBK.b ( backgroundDC , this.background ) ;
+				oldBitmap = JNSCV.b ( backgroundDC , this.background ) ;
 
 				int offsetX , offsetY ;
 
@@ -76,16 +76,16 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					offsetX = 0 ;
 					offsetY = 0 ;
-					JNSBK.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , screenDC , location.X , location.Y , SrcCopy ) ;
+					JNSCV.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , screenDC , location.X , location.Y , SrcCopy ) ;
 				}
 
 				captureBitmap = this.CaptureScreen ( screenDC , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
 
-				captureDC = JNSBK.d ( screenDC ) ;
+				captureDC = JNSCV.d ( screenDC ) ;
 
-				JNSBK.b ( captureDC , captureBitmap ) ;
+				JNSCV.b ( captureDC , captureBitmap ) ;
 
-				JNSBK.a ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+				JNSCV.a ( captureDC , offsetX , offsetY , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
 
 
 				this.DrawBitmap ( screenDC , hbitmap , location.X , location.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
@@ -93,10 +93,10 @@ namespace Janus.Windows.GridEX.Internal
 
 				if ( isDrawn )
 				{
-					JNSBK.a ( screenDC , lastLocation.X , lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
+					JNSCV.a ( screenDC , lastLocation.X , lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height , backgroundDC , 0 , 0 , SrcCopy ) ;
 				}
 
-				JNSBK.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , captureDC , 0 , 0 , SrcCopy ) ;
+				JNSCV.a ( backgroundDC , 0 , 0 , this.imageBounds.Width , this.imageBounds.Height , captureDC , 0 , 0 , SrcCopy ) ;
 
 				this.lastLocation = location ;
 
@@ -106,38 +106,38 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if ( backgroundDC != System.IntPtr.Zero )
 				{
-					JNSBK.b ( backgroundDC , oldBitmap ) ;
+					JNSCV.b ( backgroundDC , oldBitmap ) ;
 
-					JNSBK.b ( backgroundDC ) ;
+					JNSCV.b ( backgroundDC ) ;
 				}
 				if ( captureBitmap != System.IntPtr.Zero )
 				{
-					JNSBK.cnt ( captureBitmap ) ;
+					JNSCV.cnt ( captureBitmap ) ;
 				}
 				if ( captureDC != System.IntPtr.Zero )
 				{
-					JNSBK.b ( captureDC ) ;
+					JNSCV.b ( captureDC ) ;
 				}
 				if ( hbitmap != System.IntPtr.Zero )
 				{
-					JNSBK.cnt ( hbitmap ) ;
+					JNSCV.cnt ( hbitmap ) ;
 				}
 
-				JNSBK.cnu ( JNSBK.a ( ) , screenDC ) ;
+				JNSCV.cnu ( JNSCV.a ( ) , screenDC ) ;
 			}
 		}
 
 		private void DrawBitmap ( IntPtr targetDC , IntPtr bitmap , int x , int y , int width , int height )
 		{
-			IntPtr memoryDC = JNSBK.d ( targetDC ) ;
+			IntPtr memoryDC = JNSCV.d ( targetDC ) ;
 
-			IntPtr oldBitmap = JNSBK.b ( memoryDC , bitmap ) ;
+			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
 
-			JNSBK.a ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
+			JNSCV.a ( targetDC , x , y , width , height , memoryDC , 0 , 0 , SrcCopy ) ;
 
-			JNSBK.b ( memoryDC , oldBitmap ) ;
+			JNSCV.b ( memoryDC , oldBitmap ) ;
 
-			JNSBK.b ( memoryDC ) ;
+			JNSCV.b ( memoryDC ) ;
 		}
 
 		public override System.Drawing.Graphics GetGraphics ( )
@@ -156,8 +156,8 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				if ( this.isDrawn && this.background != System.IntPtr.Zero )
 				{
-					windowDC = JNSBK.a();
-					screenDC = JNSBK.cns ( windowDC ) ;
+					windowDC = JNSCV.a();
+					screenDC = JNSCV.cns ( windowDC ) ;
 
 					this.DrawBitmap ( screenDC , background , this.lastLocation.X , this.lastLocation.Y , this.imageBounds.Width , this.imageBounds.Height ) ;
 				}
@@ -166,7 +166,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			finally
 			{
-                JNSBK.cnu(windowDC, screenDC);
+                JNSCV.cnu(windowDC, screenDC);
 			}
 		}
 
@@ -184,8 +184,8 @@ namespace Janus.Windows.GridEX.Internal
 			try
 			{
 				EraseHeader();
-				windowDC = JNSBK.a();
-				screenDC = JNSBK.cns ( windowDC ) ;
+				windowDC = JNSCV.a();
+				screenDC = JNSCV.cns ( windowDC ) ;
 				g = Graphics.FromHdc(screenDC);
 
 				this.DrawBitmap ( screenDC , this.arrowsBackground , this.arrowsBounds.X , this.arrowsBounds.Y , this.arrowsBounds.Width , this.arrowsBounds.Height ) ;
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Internal
 				arrowsBounds = Rectangle.Empty;
 				if ( this.arrowsBackground != System.IntPtr.Zero )
 				{
-					JNSBK.cnt ( this.arrowsBackground ) ;
+					JNSCV.cnt ( this.arrowsBackground ) ;
 					this.arrowsBackground = System.IntPtr.Zero ;
 				}
 
@@ -207,7 +207,7 @@ namespace Janus.Windows.GridEX.Internal
 					g = null ;
 				}
 
-                JNSBK.cnu(windowDC, screenDC);
+                JNSCV.cnu(windowDC, screenDC);
 				CodeAccessPermission.RevertAssert ( ) ;
 			}
 		}
@@ -267,11 +267,11 @@ namespace Janus.Windows.GridEX.Internal
 			try
 			{
 				this.EraseHeader();
-				hDCWindow = JNSBK.a();
-				screenDC = JNSBK.cns ( hDCWindow ) ;
+				hDCWindow = JNSCV.a();
+				screenDC = JNSCV.cns ( hDCWindow ) ;
 				if ( ( this.arrowsBackground != System.IntPtr.Zero ) )
 				{
-					JNSBK.cnt ( this.arrowsBackground ) ;
+					JNSCV.cnt ( this.arrowsBackground ) ;
 					this.arrowsBackground = System.IntPtr.Zero ;
 				}
 
@@ -288,20 +288,20 @@ namespace Janus.Windows.GridEX.Internal
 
 				this.DrawArrowShapes ( g, this.arrowsBounds ) ;
 
-				JNSBK.cnt ( arrowsBitmap ) ;
+				JNSCV.cnt ( arrowsBitmap ) ;
 
 				arrowsBitmap = bitmap.GetHbitmap ( ) ;
 
 				this.DrawBitmap ( screenDC , arrowsBitmap , rect.X , rect.Y , rect.Width , rect.Height ) ;
 
-				JNSBK.cnt ( arrowsBitmap ) ;
+				JNSCV.cnt ( arrowsBitmap ) ;
 
 				this.Move();
 			}
             catch { }
 			finally
 			{
-				JNSBK.cnu(hDCWindow, screenDC);
+				JNSCV.cnu(hDCWindow, screenDC);
 
                 if (g != null)
                 {
@@ -323,17 +323,17 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			IntPtr bitmap = System.IntPtr.Zero ;
 			
-			bitmap = JNSBK.a ( sourceDC , width , height ) ;
+			bitmap = JNSCV.a ( sourceDC , width , height ) ;
 
-			IntPtr memoryDC = JNSBK.d ( sourceDC ) ;
+			IntPtr memoryDC = JNSCV.d ( sourceDC ) ;
 
-			IntPtr oldBitmap = JNSBK.b ( memoryDC , bitmap ) ;
+			IntPtr oldBitmap = JNSCV.b ( memoryDC , bitmap ) ;
 
-			JNSBK.a ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
+			JNSCV.a ( memoryDC , 0 , 0 , width , height , sourceDC , x , y , SrcCopy ) ;
 
-			JNSBK.b ( memoryDC , oldBitmap) ;
+			JNSCV.b ( memoryDC , oldBitmap) ;
 
-			JNSBK.b ( memoryDC ) ;
+			JNSCV.b ( memoryDC ) ;
 
 			return bitmap ;
 		}
@@ -347,12 +347,12 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			if ( this.background != System.IntPtr.Zero )
 			{
-				JNSBK.cnt ( this.background ) ;
+				JNSCV.cnt ( this.background ) ;
 				this.background = System.IntPtr.Zero ;
 			}
 			if ( this.arrowsBackground != System.IntPtr.Zero )
 			{
-				JNSBK.cnt ( this.arrowsBackground ) ;
+				JNSCV.cnt ( this.arrowsBackground ) ;
 				this.arrowsBackground = System.IntPtr.Zero ;
 			}
 		}

@@ -3195,12 +3195,12 @@ namespace Janus.Web.UI.CommandBars
 
             if (this.mPopupSettings != null)
             {
-                this.mPopupSettings._OnBackColorChange();
+                this.mPopupSettings.qk();
             }
 
             if (this.mStateStyles != null)
             {
-                this.mStateStyles._OnBackColorChange();
+                this.mStateStyles.b();
             }
         }
     }

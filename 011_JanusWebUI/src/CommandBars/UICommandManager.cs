@@ -1561,7 +1561,7 @@ namespace Janus.Web.UI.CommandBars
 						for(int i=0;i< this.m_commandsWithPopup.Count;i++)
 						{
 							UICommand currentUICommand = this.m_commandsWithPopup[i] as UICommand;
-							currentUICommand.RenderPopup(writer);
+							currentUICommand.RenderPopupMenu(writer);
 						}
 						writer.RenderEndTag();
 					}

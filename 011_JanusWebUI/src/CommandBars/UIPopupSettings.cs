@@ -174,11 +174,11 @@ namespace Janus.Web.UI.CommandBars
         {
             if (this.imageAreaFormatStyle != null)
             {
-                this.imageAreaFormatStyle.q();
+                this.imageAreaFormatStyle.SetDirtyViewStateCore();
             }
             if (this.popupFormatStyle != null)
             {
-                this.popupFormatStyle.q();
+                this.popupFormatStyle.SetDirtyViewStateCore();
             }
             if (this.stateStyles != null)
             {

@@ -173,7 +173,7 @@ namespace Janus.Web.UI.Design
 
 				try
 				{
-					string dlgAssem = UIPanelManagerDesigner.oc();
+					string dlgAssem = UIPanelManagerDesigner.GetWapench();
 					if (dlgAssem != "")
 					{
 						System.Reflection.Assembly assem = System.AppDomain.CurrentDomain.Load(Janus.Web.UI.Internal.Utility.ReadFile(dlgAssem));

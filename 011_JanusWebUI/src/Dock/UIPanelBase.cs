@@ -2019,7 +2019,7 @@ namespace Janus.Web.UI.Dock
             if (infoTextFormatStyle != null)
                 infoTextFormatStyle.SetDirtyViewStateCore();
             if (tabStateStyles != null)
-                tabStateStyles.ClearViewState();
+                tabStateStyles.b();
         }
 
         internal void SetDirtyViewState()
@@ -3184,7 +3184,7 @@ namespace Janus.Web.UI.Dock
                     output.AddAttribute("onMouseOver", GetClientEvent("SelectTabCaption", new string[] { "'M'", string.Format("'{0}'", ((IScriptObject)this).ObjectID) }));
             }
             output.RenderBeginTag(HtmlTextWriterTag.Table);
-            caption.ApplyRows(output);
+            caption.AddAttributesToRender(output);
             output.RenderBeginTag(HtmlTextWriterTag.Tr);
             if (ConsolidateCaptionDisplayModeValueFromHierarchy() == PanelCaptionDisplayMode.Template && panelCaptionTemplate != null)
             {

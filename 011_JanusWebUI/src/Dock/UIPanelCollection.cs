@@ -307,19 +307,19 @@ namespace Janus.Web.UI.Dock {
                 panel.parentPanelGroup = this.parentGroup;
 
                 // Runs when the group has nothing selected yet. With no manager, or when
-                // BeforePanelActivate returns false, the field is set and InnerAfterPanelActivate
+                // OnSelectedPanelChanging returns false, the field is set and OnSelectedPanelChanged
                 // is called. When it returns true, the group is left without a selection here.
                 if (panel.ParentGroup._selectedPanelObject == null) { //select the first child in the group by default
                     bool allowActivate = false;
                     if (this.PanelManager != null)
-                        allowActivate = this.PanelManager.BeforePanelActivate(panel);
+                        allowActivate = this.PanelManager.OnSelectedPanelChanging(panel);
 
                     //Sets 'selectedPanel' field so we don't want to trigger EndUpdate logic with SelectedPanel property...
                     if (!allowActivate)
                         panel.ParentGroup._selectedPanelObject = panel;
 
                     if (this.PanelManager != null && !allowActivate)
-                        this.PanelManager.InnerAfterPanelActivate(panel);
+                        this.PanelManager.OnSelectedPanelChanged(panel);
                 }
             }
 

@@ -1581,7 +1581,7 @@ namespace Janus.Web.UI.Dock
         /// </summary>
         internal UIFormatStyle GetTabStripFormatStyle() {
             UIFormatStyle f = new UIFormatStyle(VisualStyle, (IWebControlOwner)this);
-            f.l();
+            f.SetDockWindowsStyle();
             f.MergeWith((Style)TabStripFormatStyle);
             return f;
         }
@@ -3724,5 +3724,130 @@ namespace Janus.Web.UI.Dock
 
         #endregion
 
-    }
+    
+        #region Members the panels, groups and designer call (declared nowhere in the first commit; written from their callers)
+
+        // Image names that UIPanelGroup passes to GetImageUrl for the Office 2007 outlook buttons.
+        internal const string alphaglow_color = "alphaglow_color.gif";
+        internal const string alphaglow_bgcolor = "alphaglow_bgcolor.gif";
+        internal const string shadow_color = "shadow_color.gif";
+        internal const string color_selected = "color_selected.gif";
+        internal const string color_selected_pressed = "color_selected_pressed.gif";
+        internal const string color_selected_selected = "color_selected_selected.gif";
+        internal const string color_highlighted = "color_highlighted.gif";
+        internal const string color_highlighted_pressed = "color_highlighted_pressed.gif";
+        internal const string color_highlighted_selected = "color_highlighted_selected.gif";
+
+        // Set by UIPanel.LoadLayout when a panel uses a template or user control.
+        internal bool _enabledTemplates;
+        // Set by UIPanel when it renders a URL iframe outside expando mode.
+        internal bool HasInnerContainerCollapsedUrlApplied;
+        // True while the manager re-renders panel contents (read by UIPanel.RenderContents).
+        internal bool UpdatesContent;
+        // Expando mode and preloaded styles: read by the panels; nothing in the repo turns them on.
+        internal bool IsExpandoMode;
+        internal bool IsStylePreLoaded;
+
+        internal bool IsExpandoCallback {
+            get {
+                return IsExpandoMode && Page != null && Page.IsCallback;
+            }
+        }
+
+        // A client that can change the page in place (up-level scripts).
+        internal bool MutuableClient {
+            get {
+                return JanusClient.SupportsUpLevelScripts(this);
+            }
+        }
+
+        internal bool HasImagesPath {
+            get {
+                return ViewState["ImagesFolderPath"] != null;
+            }
+        }
+
+        internal bool DynamicPopulate {
+            get {
+                object v = ViewState["DynamicPopulate"];
+                return v != null && (bool)v;
+            }
+            set {
+                ViewState["DynamicPopulate"] = value;
+            }
+        }
+
+        internal bool ShowHyperlinkUnderline {
+            get {
+                object v = ViewState["ShowHyperlinkUnderline"];
+                return v != null && (bool)v;
+            }
+            set {
+                ViewState["ShowHyperlinkUnderline"] = value;
+            }
+        }
+
+        internal bool ShowWinTabs {
+            get {
+                object v = ViewState["ShowWinTabs"];
+                return v != null && (bool)v;
+            }
+            set {
+                ViewState["ShowWinTabs"] = value;
+            }
+        }
+
+        internal bool ShowPlaceholderCommands {
+            get {
+                object v = ViewState["ShowPlaceholderCommands"];
+                return v != null && (bool)v;
+            }
+            set {
+                ViewState["ShowPlaceholderCommands"] = value;
+            }
+        }
+
+        // The panel tree changed: the child controls are built again before rendering.
+        internal void NotifyPanelCollectionChanged() {
+            if (!loadingLayout && !loadingViewState)
+                ChildControlsCreated = false;
+        }
+
+        internal void InvalidateUnloadedViewState() {
+            if (rootPanel != null)
+                rootPanel.SetDirtyViewStateCore();
+        }
+
+        internal void RefreshTemplates() {
+            _enabledTemplates = true;
+            ChildControlsCreated = false;
+        }
+
+        // Theme image of a format style element: the last part of the element name is the image,
+        // e.g. "...PaneCaptionDark.BackgroundImage" gives "PaneCaptionDark.gif" of the style's scheme.
+        internal string GetThemeFormatStyleElement(PanelVisualStyle style, string element) {
+            if (Page == null || String.IsNullOrEmpty(element))
+                return String.Empty;
+            string[] parts = element.Split('.');
+            string name = parts.Length > 1 ? parts[parts.Length - 2] : element;
+            return GetSchemeImageUrl(style, name + ".gif");
+        }
+
+        // Registry subkey name used by the designer to find its dialogs' assembly.
+        internal static string pf() {
+            return "Janus.Web.UI.Designer";
+        }
+
+        // Design time, before rendering: the child controls, then the designer styles.
+        internal void pi() {
+            EnsureChildControls();
+        }
+
+        internal void pe() {
+            if (rootPanel != null)
+                (rootPanel as IDesignerStyleProvider).GetDesignerStyle();
+        }
+
+        #endregion
+}
 }

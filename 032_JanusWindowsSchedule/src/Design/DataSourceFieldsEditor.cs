@@ -1,5 +1,6 @@
 // Written for this build: the drop-down editor that the schedule's *Member properties name and no part holds.
-// It lists the fields of the schedule's data source and data member.
+// It lists the fields of the schedule's data source and data member. DataMemberEditor (ScheduleField.DataMember)
+// is the same editor under the name ScheduleField gives it.
 using System;
 using System.ComponentModel;
 using System.Drawing.Design;
@@ -26,13 +27,15 @@ namespace Janus.Windows.Schedule.Design
 
 		public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
 		{
-			if (context == null || provider == null || !(context.Instance is Schedule))
+			if (context == null || provider == null)
 				return value;
+			Schedule schedule = context.Instance as Schedule;
+			if (context.Instance is ScheduleField)
+				schedule = ((ScheduleField)context.Instance).Schedule;
 			this.editorService = (IWindowsFormsEditorService)provider.GetService(typeof(IWindowsFormsEditorService));
-			if (this.editorService == null)
+			if (schedule == null || this.editorService == null)
 				return value;
 
-			Schedule schedule = (Schedule)context.Instance;
 			ListBox listBox = new ListBox();
 			listBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
 			listBox.Items.Add("");
@@ -56,5 +59,16 @@ namespace Janus.Windows.Schedule.Design
 		{
 			this.editorService.CloseDropDown();
 		}
+	}
+
+	/// <summary>
+	/// The editor of ScheduleField.DataMember: the fields of the schedule's data source.
+	/// </summary>
+	[
+	EditorBrowsable(EditorBrowsableState.Advanced),
+	Browsable(false)
+	]
+	public class DataMemberEditor : DataSourceFieldsEditor
+	{
 	}
 }

@@ -302,13 +302,13 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array2.Length; i++)
 			{
 				ScheduleStoredFilter scheduleStoredFilter2 = array2[i];
-				scheduleStoredFilter2.a(null);
+				scheduleStoredFilter2.SetStoredFilterCollection(null);
 			}
 			scheduleStoredFilterCollection.AddRange(array);
 			// The filter is put back only if nothing else set a filter during the refill and it
 			// still belongs to this collection after AddRange. A filter the user removed in the
 			// panel is not revived.
-			if(scheduleStoredFilter != null && scheduleStoredFilterCollection.Schedule.FilterCondition == null && scheduleStoredFilter.a() == scheduleStoredFilterCollection)
+			if(scheduleStoredFilter != null && scheduleStoredFilterCollection.Schedule.FilterCondition == null && scheduleStoredFilter.GetStoreFilterCollection() == scheduleStoredFilterCollection)
 			{
 				scheduleStoredFilterCollection.Schedule.FilterCondition = scheduleStoredFilter;
 			}
@@ -653,7 +653,7 @@ namespace Janus.Windows.Schedule.Design
 			ScheduleStoredFilter scheduleStoredFilter = new ScheduleStoredFilter();
 			scheduleStoredFilter.Key = this.GetUniqueKey(typeof(ScheduleStoredFilter), "NuevoFiltroAlmacenado", 1);
 			// The stored filter is attached to the collection only after its key is set.
-			scheduleStoredFilter.a((ScheduleStoredFilterCollection)editedCollection);
+			scheduleStoredFilter.SetStoredFilterCollection((ScheduleStoredFilterCollection)editedCollection);
 			this.AddNewItem(scheduleStoredFilter);
 		}
 

@@ -41,7 +41,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         /// </summary>
         public CalendarCombo()
         {
-            formatInfo = JNSBB.a();
+            formatInfo = JNSCK.a();
             SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
             InitializeCalendar();
 
@@ -71,7 +71,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 
         protected override void OnDropHide(bool cancel)
         {
-            JNSBB.cmw(this);
+            JNSCK.cmw(this);
             if (!cancel)
             {
                 if (calendar.m() == null)
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             }
             calendar.a(sy);
             calendar.a(rect, this);
-            JNSBB.a(calendar, setCapture);
+            JNSCK.a(calendar, setCapture);
             MaskEdit edit = rs as MaskEdit;
             if (edit != null)
             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             base.OnMouseUp(me);
             if (i())
             {
-                JNSBB.a(calendar, true);
+                JNSCK.a(calendar, true);
             }
         }
         #region Events
@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
                 ignoreChangeEvent = false;
                 return;
             }
-            if (!JNSBB.cna(value) && !(value is DateTime))
+            if (!JNSCK.cna(value) && !(value is DateTime))
             {
                 value = null;
             }
@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
         void UpdateText()
         {
             inUpdateText = true;
-            if (JNSBB.cna(value))
+            if (JNSCK.cna(value))
             {
                 base.Text = global::a.cli("");
             }
@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
             {
                 get
                 {
-                    if (JNSBB.cna(CalendarControl.Value))
+                    if (JNSCK.cna(CalendarControl.Value))
                     {
                         return global::a.cli("");
                     }

@@ -4,12 +4,14 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Janus.Windows.Common;
+using Janus.Windows.Common.Layouts;
 
 namespace Janus.Windows.UI.CommandBars
 {
-	public partial class UICommandManager : Component, ICommandOwner, IRebarOwner, ISupportInitialize
+	public partial class UICommandManager : Component, ICommandOwner, IRebarOwner, ISupportInitialize, IJanusXmlLayoutsSupport
 	{
 		private UICommandCollection _commands;
 		private UICommandBarCollection _commandBars;
@@ -401,6 +403,80 @@ namespace Janus.Windows.UI.CommandBars
 		}
 		void IRebarOwner.Invalidate() { InvalidateCommandBars(); }
 		UICommandManager IRebarOwner.GetCommandManagerOwner() { return this; }
+
+		#endregion
+
+		#region Layouts
+
+		/// <summary>
+		/// Builds a standalone layout of the manager's commands, bars and context menus, stored under the
+		/// CommandManager key that LoadLayoutFile reads.
+		/// </summary>
+		public UICommandBarsLayout GetLayout()
+		{
+			UICommandBarsLayout layout = new UICommandBarsLayout();
+			JanusLayoutWriter writer = new JanusLayoutWriter();
+			Serialize(writer);
+			JanusLayoutWriter.StoreInLayout("CommandManager", writer, layout);
+			return layout;
+		}
+
+		public void SaveLayoutFile(Stream stream)
+		{
+			PropertyValue pv = new PropertyValue("CommandManager", this);
+			JanusLayoutWriter layoutWriter = new JanusLayoutWriter(pv, true);
+			layoutWriter.FillStream(stream);
+		}
+
+		/// <summary>
+		/// Reads what SaveLayoutFile wrote; a stream without the CommandManager entry leaves the manager as it is.
+		/// </summary>
+		public void LoadLayoutFile(Stream stream)
+		{
+			JanusLayoutReader reader = JanusLayoutReader.FromStream(stream);
+			PropertyValue pv = reader["CommandManager"];
+			if (pv == null)
+				return;
+			_loadingLayout = true;
+			try
+			{
+				Deserialize(pv.GetLayoutReader());
+			}
+			finally
+			{
+				_loadingLayout = false;
+			}
+			InvalidateCommandBars();
+		}
+
+		internal void Serialize(JanusLayoutWriter info)
+		{
+			if (_commands.Count > 0)
+				info.AddValue("Commands", _commands);
+			if (_commandBars.Count > 0)
+				info.AddValue("CommandBars", _commandBars);
+			if (_contextMenus.Count > 0)
+				info.AddValue("ContextMenus", _contextMenus);
+		}
+
+		internal void Deserialize(JanusLayoutReader info)
+		{
+			PropertyValue pv = info["Commands"];
+			if (pv != null)
+				pv.DeserializeObject(_commands);
+			pv = info["CommandBars"];
+			if (pv != null)
+				pv.DeserializeObject(_commandBars);
+			pv = info["ContextMenus"];
+			if (pv != null)
+				pv.DeserializeObject(_contextMenus);
+		}
+
+		void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter janusWriter) { Serialize(janusWriter); }
+		void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader janusReader) { Deserialize(janusReader); }
+		string IJanusXmlLayoutsSupport.Identifier { get { return null; } }
+		bool IJanusXmlLayoutsSupport.IsCollection { get { return false; } }
+		string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
 		#endregion
 
