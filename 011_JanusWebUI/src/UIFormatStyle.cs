@@ -2642,5 +2642,30 @@ namespace Janus.Web.UI
         }
 
         #endregion
-    }
+    
+        #region Members the panels call (declared nowhere in the first commit; written from the callers)
+
+        // The Office 2003 theme colours are the three caption colours above.
+        internal static Color Office2003BorderBlue = UIControlCaptionDark;
+        internal static Color Office2003BorderOlive = UIControlCaptionLight;
+        internal static Color Office2003BorderSilver = UIControlCaptionStandard;
+        internal static Color Office2003BlueCaptionColor = UIControlCaptionDark;
+        internal static Color Office2003OliveCaptionColor = UIControlCaptionLight;
+        internal static Color Office2003SilverCaptionColor = UIControlCaptionStandard;
+        internal static Color Office2007BlueCaptionColor = UIControlTabHot;
+        internal static Color Office2007OutlookBlueColor = UIControlTabPressed;
+
+        // The element name the parser gave this style (NamingProperty).
+        internal string FormatStyleName
+        {
+            get { return namedName; }
+        }
+
+        internal string _element
+        {
+            get { return namedName; }
+        }
+
+        #endregion
+}
 }

@@ -488,5 +488,33 @@ namespace Janus.Web.UI {
 				this.disabledStyle.ReloadOwner();
 			}
 		}
-	}
+	
+		// Callers: UIPopupSettings.qk, UICommand.OnBackColorChanged, UIPanelBase, UICommandManager
+		// (declared nowhere in the first commit; written from the callers).
+		internal void b() {
+			if (this.formatStyle != null) {
+				this.formatStyle.SetDirtyViewStateCore();
+			}
+			if (this.hotStyle != null) {
+				this.hotStyle.SetDirtyViewStateCore();
+			}
+			if (this.selectedStyle != null) {
+				this.selectedStyle.SetDirtyViewStateCore();
+			}
+			if (this.pressedStyle != null) {
+				this.pressedStyle.SetDirtyViewStateCore();
+			}
+			if (this.disabledStyle != null) {
+				this.disabledStyle.SetDirtyViewStateCore();
+			}
+		}
+
+		internal void Clear() {
+			this.formatStyle = null;
+			this.hotStyle = null;
+			this.selectedStyle = null;
+			this.pressedStyle = null;
+			this.disabledStyle = null;
+		}
+}
 }

@@ -3203,5 +3203,8 @@ namespace Janus.Web.UI.CommandBars
                 this.mStateStyles.b();
             }
         }
-    }
+    
+        // Set by UICommandManager around a Checked change it makes itself (declared nowhere in the first commit).
+        internal bool programatic;
+}
 }

@@ -544,5 +544,13 @@ namespace Janus.Web.UI.CommandBars {
                 Utility.MarkDirty(this._stateBag);
             }
         }
-    }
+    
+        // Called when the layout is added to a collection (declared nowhere in the first commit):
+        // a layout without a key is known by its position.
+        internal void SetIndexAlias() {
+            if (this.Key.Length == 0 && this.LayoutCollection != null) {
+                this.Key = string.Format("Layout{0}", this.LayoutCollection.IndexOf(this));
+            }
+        }
+}
 }

@@ -2380,5 +2380,39 @@ namespace Janus.Web.UI.CommandBars
 
 
 
-    }
+    
+		#region Members the commands and designer call (declared nowhere in the first commit; written from the callers)
+
+		// A command was added or removed: the child controls are built again before rendering.
+		internal void OnCommandsCollectionChanged(UICommand command)
+		{
+			this.ChildControlsCreated = false;
+		}
+
+		internal void FormatControls()
+		{
+			this.ApplyCommandsLayout();
+		}
+
+		internal void RecreateCommands(bool raiseEvents, bool designMode)
+		{
+			this.ChildControlsCreated = false;
+			this.EnsureChildControls();
+		}
+
+		// Popup menus keep an image area unless the image area style is hidden.
+		internal bool UseImageArea()
+		{
+			return this.PopupSettings.ImageAreaFormatStyle.Width != Unit.Pixel(0);
+		}
+
+		// Inline style attributes in place of the table class name; off unless set.
+		internal bool UsesDBRInheritableClass()
+		{
+			object v = this.ViewState["UsesDBRInheritableClass"];
+			return v != null && (bool)v;
+		}
+
+		#endregion
+}
 }

@@ -375,5 +375,46 @@ namespace Janus.Web.UI.CommandBars
                 return this.ResolveCommandManager();
             }
         }
-    }
+    
+        // Read by UICommandManager's popup classes (declared nowhere in the first commit; written like PopupFormatStyle).
+        private UIFormatStyle popupOverImageFormatStyle;
+        private UIFormatStyle popupBackgroundImageFormatStyle;
+        private UIFormatStyle popupLabelFormatStyle;
+
+        internal UIFormatStyle PopupOverImageFormatStyle
+        {
+            get
+            {
+                if (this.popupOverImageFormatStyle == null)
+                {
+                    this.popupOverImageFormatStyle = new UIFormatStyle(this);
+                }
+                return this.popupOverImageFormatStyle;
+            }
+        }
+
+        internal UIFormatStyle PopupBackgroundImageFormatStyle
+        {
+            get
+            {
+                if (this.popupBackgroundImageFormatStyle == null)
+                {
+                    this.popupBackgroundImageFormatStyle = new UIFormatStyle(this);
+                }
+                return this.popupBackgroundImageFormatStyle;
+            }
+        }
+
+        internal UIFormatStyle PopupLabelFormatStyle
+        {
+            get
+            {
+                if (this.popupLabelFormatStyle == null)
+                {
+                    this.popupLabelFormatStyle = new UIFormatStyle(this);
+                }
+                return this.popupLabelFormatStyle;
+            }
+        }
+}
 }

@@ -943,5 +943,17 @@ namespace Janus.Web.UI.Dock
 			this.TextAlignment = (PanelTextAlignment)JanusLayoutReader.GetPropertyValue(reader, "TextAlignment", typeof(PanelTextAlignment), PanelTextAlignment.Near);
 		}
 		#endregion
-	}
+	
+		// Read by UIPanelGroup's outlook navigator (declared nowhere in the first commit; written from the callers).
+		private UIFormatStyle _marginBottomStyle;
+		internal UIFormatStyle MarginBottomStyle
+		{
+			get
+			{
+				if (_marginBottomStyle == null)
+					_marginBottomStyle = new UIFormatStyle(this);
+				return _marginBottomStyle;
+			}
+		}
+}
 }

@@ -410,5 +410,17 @@ namespace Janus.Web.UI.Dock
 			return (_textOrientation != TextOrientation.Default) ? _textOrientation : TextOrientation.Horizontal;
 		}
 		#endregion Internals
-	}
+	
+		// Read by UIPanelGroup's tab header (declared nowhere in the first commit; written from the callers).
+		private UIFormatStyle _headerStyle;
+		internal UIFormatStyle HeaderStyle {
+			get {
+				if (_headerStyle == null)
+					_headerStyle = new UIFormatStyle();
+				return _headerStyle;
+			}
+		}
+		// The Visual Basic tab look; nothing in the repo turns it on.
+		internal bool IsVisualBasic;
+}
 }

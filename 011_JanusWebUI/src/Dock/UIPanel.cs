@@ -1321,5 +1321,55 @@ namespace Janus.Web.UI.Dock
             }
         }
         #endregion
-    }
+    
+        #region Members its own code calls (declared nowhere in the first commit; written from the callers)
+
+        // Read by AddAttributesToRender; the panel starts visible.
+        internal bool _visible = true;
+
+        internal string ClientID
+        {
+            get { return ((Janus.Web.UI.Internal.IScriptObject)this).ObjectID; }
+        }
+
+        public bool Draggable
+        {
+            get
+            {
+                object v = this.ViewState["Draggable"];
+                return v == null || (bool)v;
+            }
+            set { this.ViewState["Draggable"] = value; }
+        }
+
+        public bool AnimationsEnabled
+        {
+            get
+            {
+                object v = this.ViewState["AnimationsEnabled"];
+                return v == null || (bool)v;
+            }
+            set { this.ViewState["AnimationsEnabled"] = value; }
+        }
+
+        // A panel with its own caption colour colours its borders itself.
+        internal bool IsCustomizationEnabled
+        {
+            get { return !this.BorderCaptionColor.IsEmpty; }
+        }
+
+        // The client script's customization argument: 1 or 0.
+        internal string ClientCustomization
+        {
+            get { return this.IsCustomizationEnabled ? "1" : "0"; }
+        }
+
+        // Without an explicit height the container takes the space left by the caption.
+        internal bool IsAutoContainerHeight
+        {
+            get { return this.Height.IsEmpty; }
+        }
+
+        #endregion
+}
 }

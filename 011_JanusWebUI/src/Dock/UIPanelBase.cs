@@ -3296,5 +3296,33 @@ namespace Janus.Web.UI.Dock
 
         #endregion
         #endregion
-    }
+    
+        #region Members the groups and collections call (declared nowhere in the first commit; written from the callers)
+
+        // A closed panel in a tiles group.
+        internal virtual bool IITilesClosedPanel
+        {
+            get { return Closed; }
+        }
+
+        internal int OriginalHeight
+        {
+            get { return Janus.Web.UI.Internal.Utility.PixelValue(Height); }
+        }
+
+        internal void ClearViewState()
+        {
+            SetDirtyViewStateCore();
+        }
+
+        // An outlook navigator button; hidden ones are written with display:none.
+        internal void RenderContentsOutlook(HtmlTextWriter output, UIPanelGroup parentPanelGroup, bool hidden, string[] css)
+        {
+            if (hidden)
+                output.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
+            RenderOutlookButton(output, parentPanelGroup, css);
+        }
+
+        #endregion
+}
 }

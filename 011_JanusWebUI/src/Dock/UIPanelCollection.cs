@@ -514,5 +514,15 @@ namespace Janus.Web.UI.Dock {
             }
         }
         #endregion
-    }
+    
+        // All the panels, as one row (UIPanelGroup's tab rows).
+        internal UIPanelBase[] Full {
+            get { return (UIPanelBase[])this.InnerList.ToArray(typeof(UIPanelBase)); }
+        }
+
+        internal void SetDirty() {
+            foreach (UIPanelBase panel in this.List)
+                panel.SetDirtyViewStateCore();
+        }
+}
 }

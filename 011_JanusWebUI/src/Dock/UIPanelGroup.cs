@@ -2060,7 +2060,7 @@ namespace Janus.Web.UI.Dock
 				}
 		}
 
-		private Boolean IITilesClosedPanel
+		internal override Boolean IITilesClosedPanel
 		{
 			get
 			{
@@ -3390,5 +3390,43 @@ namespace Janus.Web.UI.Dock
 				this._panels.SetDirty();
 		}
 		#endregion
-	}
+	
+		#region Members the panels and manager call (declared nowhere in the first commit; written from the callers)
+
+		// Set while the group re-renders its contents or runs an operation on all its panels.
+		internal bool UpdatesContent;
+		internal bool IsGlobalOperation;
+		// Set when the automatic dimension of an auto-sized group has been changed.
+		internal bool IsAutoDimensionChanged;
+
+		internal bool IsExpandoMode
+		{
+			get { return this.PanelManager != null && this.PanelManager.IsExpandoMode; }
+		}
+
+		// A tiles group without an explicit height or width sizes itself.
+		internal bool IsAutoSizable
+		{
+			get { return this.Height.IsEmpty || this.Width.IsEmpty; }
+		}
+
+		internal bool IsSplitterVisible()
+		{
+			return this.PanelGroupSplitterSize > 0;
+		}
+
+		// The group has a selected panel.
+		internal bool g()
+		{
+			return this._selectedPanelObject != null;
+		}
+
+		// Multi-line tabs never scroll, so they need no scroll strip.
+		internal bool h()
+		{
+			return this.PanelManager.TabSettings.MultiLine;
+		}
+
+		#endregion
+}
 }

@@ -1224,7 +1224,7 @@ namespace Janus.Web.UI.Dock
                     }
 
                     // Called on every actual style change, including a change back to the default.
-                    DefaultPanelSettings.ml();
+                    DefaultPanelSettings.SetVisualStyled();
                 }
             }
         }

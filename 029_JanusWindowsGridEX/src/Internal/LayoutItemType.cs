@@ -1,4 +1,4 @@
-// The kinds of layout item, taken from 002 Internal/LayoutItemType.cs with the values that this
+// The kinds of layout item, moved from 002 Internal/LayoutItemType.cs with the values that this
 // generation's painters and hit tests also name (FilterRowDropDown, RowSelector, GroupHeaderCell,
 // SelfReferencingExpandBox).
 namespace Janus.Windows.GridEX.Internal

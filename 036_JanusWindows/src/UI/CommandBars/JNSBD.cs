@@ -7,11 +7,11 @@ using System.Xml.Serialization;
 
 namespace Janus.Windows.UI.CommandBars
 {
-    internal class JNSBD : EventArgs
+    internal class CommandCollectionEventArgs : EventArgs
     {
         private UICommand _command;
         private UICommand _parentCommand;
-        internal JNSBD(UICommand command, UICommand parentCommand)
+        internal CommandCollectionEventArgs(UICommand command, UICommand parentCommand)
         {
             _command = command;
             _parentCommand = parentCommand;
