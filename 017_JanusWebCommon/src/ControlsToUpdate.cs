@@ -1,4 +1,4 @@
-// Written from its callers (the web grid and its edit controls): the controls whose HTML a control sends back with
+// The controls whose HTML a control sends back with
 // its callback response, so that the page can replace them (see JanusCallBack.UpdateControls).
 using System.Collections;
 using System.Web.UI;

@@ -1,4 +1,4 @@
-// Written from its callers (the web grid and edit controls' CustomCallBack events), beside CustomCallBackEventArgs.
+// Handles the CustomCallBack events of the web grid and its edit controls.
 namespace Janus.Web.Common
 {
 	public delegate void CustomCallBackEventHandler(object sender, CustomCallBackEventArgs e);

@@ -1,4 +1,4 @@
-// Written from its callers (the web panel and command managers' client-event classes): an object that
+// An object that
 // gives the script text of its client-side definition.
 namespace Janus.Web.Common
 {

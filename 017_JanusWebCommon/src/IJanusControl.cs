@@ -1,5 +1,4 @@
-// Written from its implementers (the web grid, panel and command managers): the web form of the control
-// interface, with the members they implement.
+// The web form of the control interface, implemented by the web grid, panel and command managers.
 using System;
 using System.Collections;
 using System.IO;

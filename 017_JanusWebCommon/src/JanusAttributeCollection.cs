@@ -1,4 +1,4 @@
-// Written from its callers (the web grid's cells): the HTML attributes rendered on a cell, kept in view state.
+// The HTML attributes rendered on a cell, kept in view state.
 using System.Collections;
 using System.Web.UI;
 

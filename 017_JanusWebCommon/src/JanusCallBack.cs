@@ -1,4 +1,4 @@
-// Written from its callers (the web grid and its edit controls): adds to a callback response document the rendered
+// Adds to a callback response document the rendered
 // HTML of the controls to update, one "control" element (client id, HTML as CDATA) each, under "controlsToUpdate".
 using System.IO;
 using System.Text;

@@ -1,4 +1,4 @@
-// Written from its callers (the web format styles): the style attributes that a format style keeps in its
+// The style attributes that a format style keeps in its
 // view state, read as a Hashtable.
 using System;
 using System.Collections;

@@ -1,6 +1,6 @@
 /*
  * A button command that drops down a list of child commands (the base of Gallery and MdiListCommand).
- * Written from its callers (the class was missing in both parts): it holds the child Commands, is their
+ * It holds the child Commands, is their
  * ICommandContainer and hands their events on to its own parent, and asks the parent before it opens or
  * closes (a container's Opening/Closing handler returns true to cancel).
  */

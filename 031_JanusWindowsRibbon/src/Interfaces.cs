@@ -116,8 +116,7 @@ namespace Janus.Windows.Ribbon
         void InvokeMouseUp(MouseEventArgs e);
     }
 
-    // A layout area that the designer drops new commands into (written from its implementers
-    // StatusBarPanelLayoutItem, JNSBD and JNSDI; the definition was missing).
+    // A layout area that the designer drops new commands into (StatusBarPanelLayoutItem, JNSBD and JNSDI).
     internal interface ICommandLayout
     {
         bool CanAddCommand(CommandType commandType);

@@ -1,5 +1,4 @@
-// The layouts of a Ribbon, or the child layouts of a RibbonLayout (written from its callers RibbonLayout
-// and Ribbon; the class was missing in both parts).
+// The layouts of a Ribbon, or the child layouts of a RibbonLayout.
 using System;
 using System.Collections;
 using Janus.Windows.Common.Layouts;

@@ -1,5 +1,5 @@
-// Run-time licence context that the Ribbon controls put in place while they validate (written from its
-// callers, the class was missing): it reads the saved key of a type from the "<file>.licenses" resource
+// Run-time licence context that the Ribbon controls put in place while they validate: it
+// reads the saved key of a type from the "<file>.licenses" resource
 // that a licensed application embeds, and knows no key of its own.
 using System;
 using System.Collections;

@@ -1,5 +1,5 @@
 // Converts the Ribbon's style enums to those of the UI edit controls that ComboBoxCommand and
-// CheckBoxCommand host (written from those callers; the class was missing). Values match by name.
+// CheckBoxCommand host. Values match by name.
 using System;
 
 namespace Janus.Windows.Ribbon

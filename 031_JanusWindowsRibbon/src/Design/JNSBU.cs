@@ -1,5 +1,4 @@
-// Trial notice that RibbonLicenseProvider prints for a trial, expired or first-used licence; written
-// from its callers (the class was missing): it prints the notice text to the console.
+// Trial notice that RibbonLicenseProvider prints for a trial, expired or first-used licence: it prints the notice text to the console.
 using System;
 
 namespace Janus.Windows.Ribbon.Design

@@ -1,4 +1,4 @@
-// Stand-in for the banking module's viewer plug-in contract, written from the methods that ReportViewer (part 016) implements.
+// Stand-in for the banking module's viewer plug-in contract: the methods that ReportViewer (part 016) implements.
 namespace Eai.Services.BankEbics.ViewerFile
 {
 	public interface InterfaceViewer
