@@ -1618,7 +1618,7 @@ namespace Janus.Windows.UI
 
 				for ( int i = 1; i < rectangles.Length; i++ )
 				{
-					Janusd.i emptyRect = BRARORA.FromRectangle( Rectangle.Empty );
+					BRARORA.RECT emptyRect = BRARORA.FromRectangle( Rectangle.Empty );
 
 					IntPtr frame = CreateFrameRegion( rectangles[ i ], sizeBorder );
 					IntPtr combined = BRARORA.CreateRectRgnIndirect( ref emptyRect );
@@ -1634,7 +1634,7 @@ namespace Janus.Windows.UI
 				IntPtr hDC = BRARORA.GetDC( IntPtr.Zero );
 				BRARORA.SelectClipRgn( hDC, region );
 
-				Janusd.i clip = new Janusd.i( );
+				BRARORA.RECT clip = new BRARORA.RECT( );
 				BRARORA.GetClipBox( hDC, ref clip );
 
 				IntPtr brush = CreateHalftoneBrush( );
@@ -1665,7 +1665,7 @@ namespace Janus.Windows.UI
 
 				IntPtr hBitmap = bitmap.GetHbitmap( );
 
-				Janusd.h logBrush = new Janusd.h( );
+				BRARORA.LOGBRUSH logBrush = new BRARORA.LOGBRUSH( );
 				logBrush.a = BS_PATTERN;
 				logBrush.c = hBitmap;
 
@@ -1677,7 +1677,7 @@ namespace Janus.Windows.UI
 
 		internal static IntPtr CreateFrameRegion( Rectangle bounds,  int borderSize)
 		{
-			Janusd.i rect = BRARORA.FromRectangle( bounds );
+			BRARORA.RECT rect = BRARORA.FromRectangle( bounds );
 
 			IntPtr outer = BRARORA.CreateRectRgnIndirect( ref rect );
 
@@ -1689,7 +1689,7 @@ namespace Janus.Windows.UI
 
 				IntPtr inner = BRARORA.CreateRectRgnIndirect( ref rect );
 
-				Janusd.i emptyRect = new Janusd.i( );
+				BRARORA.RECT emptyRect = new BRARORA.RECT( );
 				IntPtr frame = BRARORA.CreateRectRgnIndirect( ref emptyRect );
 
 				BRARORA.CombineRgn( frame, outer, inner, RGN_XOR );

@@ -255,7 +255,7 @@ namespace Janus.Windows.UI.Internal
 
                     IntPtr hdc = bitG.GetHdc();
                     Rectangle boundaryRect = new Rectangle(0, 0, rectangle.Width, rectangle.Height);
-                    Janusd.c boundRect = Janusd.c.a(boundaryRect);
+                    BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(boundaryRect);
 					
                     BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
                     bitG.ReleaseHdc(hdc);
@@ -277,7 +277,7 @@ namespace Janus.Windows.UI.Internal
 			else
 			{
 				IntPtr hdc = g.GetHdc();
-				Janusd.c boundRect = Janusd.c.a(rectangle);
+				BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(rectangle);
 
 				BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, stateId, boundRect, boundRect);
                 
@@ -352,7 +352,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 
             IntPtr hdc = g.GetHdc();
-            Janusd.c boundRect = Janusd.c.a(r);
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 			if (IsExpanded)
                 BRARORA.DrawThemeBackground(hRebarTheme, hdc, 1, 1, boundRect, boundRect);
 			else
@@ -370,7 +370,7 @@ namespace Janus.Windows.UI.Internal
                 return;
 
             IntPtr hdc = g.GetHdc();
-            Janusd.c boundRect = Janusd.c.a(r);
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
             if (IsExpanded)
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 5, 1, boundRect, boundRect);
             else
@@ -387,7 +387,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 			
 			IntPtr hdc = g.GetHdc();
-			Janusd.c boundRect = Janusd.c.a(CellBounds);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(CellBounds);
 
 			if (ExpandStyle == 3 && expanded != false)
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 2, boundRect, boundRect);
@@ -396,7 +396,7 @@ namespace Janus.Windows.UI.Internal
 
 			if (!ExpandedButtonRect.IsEmpty)
 			{
-				boundRect = Janusd.c.a(ExpandedButtonRect);
+				boundRect = BRARORA.Rect.FromRectangle(ExpandedButtonRect);
 				
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, ExpandStyle, boundRect, boundRect);
 
@@ -412,7 +412,7 @@ namespace Janus.Windows.UI.Internal
         public static void FillParentBackground(Graphics g, Rectangle r, IntPtr hWnd)
 		{
 			IntPtr hdc = g.GetHdc();
-            Janusd.i boundRect = BRARORA.FromRectangle(r);
+            BRARORA.RECT boundRect = BRARORA.FromRectangle(r);
             BRARORA.DrawThemeParentBackground(hWnd, hdc, ref boundRect);
 			
 			g.ReleaseHdc(hdc);
@@ -424,7 +424,7 @@ namespace Janus.Windows.UI.Internal
 			r.Height -= 6;
 
 			IntPtr hdc = g.GetHdc();
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 			if (frame == FrameStyle.Top)
 			{
 				r.Inflate(-2, 0);
@@ -432,7 +432,7 @@ namespace Janus.Windows.UI.Internal
 				if (textAlignment != TextAlignment.Near)
 				{
 					Rectangle lr = new Rectangle(r.X, r.Y, textRect.X, 1);
-                    Janusd.c lineRect = Janusd.c.a(lr);
+                    BRARORA.Rect lineRect = BRARORA.Rect.FromRectangle(lr);
 
                     BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				}
@@ -440,7 +440,7 @@ namespace Janus.Windows.UI.Internal
 				if (textAlignment != TextAlignment.Far)
 				{
 					Rectangle rr = new Rectangle(textRect.Right, r.Y, r.Right - 1, 1);
-                    Janusd.c lineRect = Janusd.c.a(rr);
+                    BRARORA.Rect lineRect = BRARORA.Rect.FromRectangle(rr);
 
                     BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				}
@@ -448,18 +448,18 @@ namespace Janus.Windows.UI.Internal
 			else
 			{
 				Rectangle lr = new Rectangle(r.X, r.Y, textRect.X, r.Height);
-                Janusd.c lineRect = Janusd.c.a(lr);
+                BRARORA.Rect lineRect = BRARORA.Rect.FromRectangle(lr);
 
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 				
 
 				lr = new Rectangle(textRect.Right, r.Y, r.Width, r.Height);
-                lineRect = Janusd.c.a(lr);
+                lineRect = BRARORA.Rect.FromRectangle(lr);
 
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 
 				lr = new Rectangle(r.X, textRect.Bottom, r.Width, r.Height);
-                lineRect = Janusd.c.a(lr);
+                lineRect = BRARORA.Rect.FromRectangle(lr);
 
                 BRARORA.DrawThemeBackground(hTabTheme, hdc, 4, 1, boundRect, lineRect);
 			}
@@ -929,7 +929,7 @@ namespace Janus.Windows.UI.Internal
 				return;
 
 			IntPtr hdc = g.GetHdc();
-			Janusd.c boundRect = Janusd.c.a(rectangle);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(rectangle);
 
 			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, toolBarState, boundRect, boundRect);
 
@@ -959,11 +959,11 @@ namespace Janus.Windows.UI.Internal
 			r.Width = r.Width * Value / 100;
 			
 			IntPtr hdc = g.GetHdc();
-			Janusd.c boundRect = Janusd.c.a(rectangle);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(rectangle);
 
 			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
 
-			boundRect = Janusd.c.a(r);
+			boundRect = BRARORA.Rect.FromRectangle(r);
 			BRARORA.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
 
             g.ReleaseHdc(hdc);
@@ -1048,7 +1048,7 @@ namespace Janus.Windows.UI.Internal
 			IntPtr hdc = g.GetHdc();
 
 			r.Width += 2;
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 			
 			BRARORA.DrawThemeBackground(hTabTheme, hdc, 3, 1, boundRect, boundRect);
 
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.UI.Internal
 
 			IntPtr hdc = g.GetHdc();
 
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 			
 			BRARORA.DrawThemeBackground(hTabTheme, hdc, 1, 1, boundRect, boundRect);
 
@@ -1098,7 +1098,7 @@ namespace Janus.Windows.UI.Internal
 
             IntPtr hdc = g.GetHdc();
 
-            Janusd.c boundRect = Janusd.c.a(outerRect);
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(outerRect);
 			
             BRARORA.DrawThemeBackground(hTabTheme, hdc, 2, 1, boundRect, boundRect);
 
@@ -1107,7 +1107,7 @@ namespace Janus.Windows.UI.Internal
 			r.Height -= outerRect.Height;
 			r.Width = 3;
             
-           boundRect = Janusd.c.a(r);
+           boundRect = BRARORA.Rect.FromRectangle(r);
 			
             BRARORA.DrawThemeBackground(hTabTheme, hdc, 10, 1, boundRect, boundRect);
 			
@@ -1117,7 +1117,7 @@ namespace Janus.Windows.UI.Internal
 			r.X = borderRectangle.Right - 3;
 			r.Width = 3;
 
-            boundRect = Janusd.c.a(r);
+            boundRect = BRARORA.Rect.FromRectangle(r);
 			
             BRARORA.DrawThemeBackground(hTabTheme, hdc, 11, 1, boundRect, boundRect);
 
@@ -1125,7 +1125,7 @@ namespace Janus.Windows.UI.Internal
 			r.Y = borderRectangle.Bottom - 3;
 			r.Height = 3;
 
-            boundRect = Janusd.c.a(r);
+            boundRect = BRARORA.Rect.FromRectangle(r);
 			
             BRARORA.DrawThemeBackground(hTabTheme, hdc, 12, 1, boundRect, boundRect);
 
@@ -1137,7 +1137,7 @@ namespace Janus.Windows.UI.Internal
 
 				imgRect.Inflate(-2, -2);
 
-                boundRect = Janusd.c.a(imgRect);
+                boundRect = BRARORA.Rect.FromRectangle(imgRect);
 
 				BRARORA.DrawThemeBackground(hTabTheme, hdc, 19, state, boundRect, boundRect);
 			}
@@ -1220,7 +1220,7 @@ namespace Janus.Windows.UI.Internal
 
             IntPtr hdc = g.GetHdc();
 
-            Janusd.c boundRect = Janusd.c.a(rectangle);
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(rectangle);
 
             
             BRARORA.DrawThemeBackground(hTabTheme, hdc, partId, 1, boundRect, boundRect);
@@ -1242,7 +1242,7 @@ namespace Janus.Windows.UI.Internal
 			r.Inflate(1, 1);
 
 			
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 
 			int state = 1;
 
@@ -1271,7 +1271,7 @@ namespace Janus.Windows.UI.Internal
 
             IntPtr hdc = g.GetHdc();
 
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 
 			int state = 1;
 
@@ -1344,7 +1344,7 @@ namespace Janus.Windows.UI.Internal
 
             IntPtr hdc = g.GetHdc();
 
-            Janusd.c boundRect = Janusd.c.a(r);
+            BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 
             BRARORA.DrawThemeBackground(hScrollBarTheme, hdc, partId, stateId, boundRect, boundRect);
 
@@ -1460,7 +1460,7 @@ namespace Janus.Windows.UI.Internal
         {
             IntPtr hdc = g.GetHdc();
 
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 
 			int state;
 
@@ -1493,7 +1493,7 @@ namespace Janus.Windows.UI.Internal
 		{
             IntPtr hdc = g.GetHdc();
 
-			Janusd.c boundRect = Janusd.c.a(r);
+			BRARORA.Rect boundRect = BRARORA.Rect.FromRectangle(r);
 
 			int state;
 

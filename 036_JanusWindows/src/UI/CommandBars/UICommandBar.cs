@@ -113,7 +113,7 @@ namespace Janus.Windows.UI.CommandBars
         private Form ownerForm;
         private Form mdiChildForm;
         private bool handlersAttached;
-        internal FloatingBarForm floatingForm;
+        internal JNSX floatingForm;
         private bool mergedState;
         private UICommand mdiCommand;
 
