@@ -117,8 +117,6 @@ namespace Janus.Windows.UI.CommandBars
         private bool mergedState;
         private UICommand mdiCommand;
 
-        public ImageList ImageList { get; set; }
-
         /// <summary>
         /// Chains to the main constructor with no manager and an empty key.
         /// </summary>

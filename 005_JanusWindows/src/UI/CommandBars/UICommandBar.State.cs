@@ -1,0 +1,132 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Windows.UI.Internal;
+
+namespace Janus.Windows.UI.CommandBars
+{
+	// The state that the command bar's partial files read under their own names. A name that stands for a
+	// value the bar already keeps (its commands, manager, styles, floating window, rebar, dock style) reads
+	// and writes that one field; the others are the bar's own fields.
+	public partial class UICommandBar
+	{
+		private UICommandCollection zu { get { return this.commands; } set { this.commands = value; } }
+		private UICommandCollection _commands { get { return this.commands; } set { this.commands = value; } }
+		private UICommandManager yn { get { return this.commandManager; } set { this.commandManager = value; } }
+		private UICommandManager _commandManager { get { return this.commandManager; } set { this.commandManager = value; } }
+		private JNSX zn { get { return this.floatingForm; } set { this.floatingForm = value; } }
+		private UIRebar zr { get { return this.rebar; } set { this.rebar = value; } }
+		private BarsDockStyle zp { get { return this.dockStyle; } set { this.dockStyle = value; } }
+		private BarsDockStyle _dockStyle { get { return this.dockStyle; } set { this.dockStyle = value; } }
+		private View zh { get { return this.view; } set { this.view = value; } }
+		private View zg { get { return this.commandsView; } set { this.commandsView = value; } }
+		private DropDownAnimation zi { get { return this.animation; } set { this.animation = value; } }
+		private TextAlign zf { get { return this.textAlign; } set { this.textAlign = value; } }
+		private CommandStyle zy { get { return this.commandStyle; } set { this.commandStyle = value; } }
+		private UIPopupSettings zz { get { return this.popupSettings; } set { this.popupSettings = value; } }
+		private UIStateStyles zw { get { return this.commandsStateStyles; } set { this.commandsStateStyles = value; } }
+		private UIFormatStyle zx { get { return this.formatStyle; } set { this.formatStyle = value; } }
+		private InheritableBoolean abe { get { return this.allowMerge; } set { this.allowMerge = value; } }
+		private Point zk { get { return this.floatingLocation; } set { this.floatingLocation = value; } }
+		private Size zl { get { return this.floatingSize; } set { this.floatingSize = value; } }
+		private CommandBarType yo { get { return this.commandBarType; } set { this.commandBarType = value; } }
+		private CommandBarType _commandBarType { get { return this.commandBarType; } set { this.commandBarType = value; } }
+		private InheritableBoolean _allowCustomize { get { return this.allowCustomize; } set { this.allowCustomize = value; } }
+		private InheritableBoolean _allowClose { get { return this.allowClose; } set { this.allowClose = value; } }
+		private VisualStyle _visualStyle { get { return this.visualStyle; } set { this.visualStyle = value; } }
+		private Office2007ColorScheme _office2007ColorScheme { get { return this.office2007ColorScheme; } set { this.office2007ColorScheme = value; } }
+		private Color _office2007CustomColor { get { return this.office2007CustomColor; } set { this.office2007CustomColor = value; } }
+		private string _key { get { return this.key; } set { this.key = value; } }
+		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
+		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
+		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
+
+		// Text shown by the bar's tooltip when SetToolTip(string) was called.
+		private string aai = "";
+		// The colour scheme name inherited from the manager.
+		private string ze;
+		private InheritableBoolean zs;
+		private InheritableBoolean aab;
+		private InheritableBoolean abj;
+		private InheritableBoolean _isWrappable;
+		private InheritableBoolean _isWrappableDefault;
+		private InheritableBoolean _showCustomizeButton;
+		private InheritableBoolean _showAddRemoveButton;
+		private InheritableBoolean _useThemes;
+		private JNSBC zq;
+		private JNSBP yg;
+		private JNSCT aaa;
+		private JNSCL abs;
+		private JNSAS aag;
+		private Form abx;
+		private Form abw;
+		private ArrayList abh;
+		private UICommand abt;
+		private UICommand acd;
+		private UICommand _cmdCustomize;
+		private Guid zv;
+		private Color abp;
+		private Point yh;
+		private Point aaw;
+		private Point abz;
+		private Point aao;
+		private Point aar;
+		private Point abl;
+		private BarsDockStyle aaq;
+		private Janus.Windows.UI.Internal.LayoutItemCollection _layoutItems;
+		private int aav;
+		private int acc;
+		private int aax;
+		private int abb;
+		private int aba;
+		private int aan;
+		private int aap;
+		private int aau;
+		private int abg;
+		private int _cachedHeight;
+		private int _commandBarIndex;
+		internal int preferRowIndex = -1;
+		internal int indexInCommandManager = -1;
+		internal bool abr;
+		private bool zj;
+		private bool yd;
+		private bool abi;
+		private bool aay;
+		private bool yf;
+		private bool zt;
+		private bool yi;
+		private bool abo;
+		private bool aaz;
+		private bool yl;
+		private bool acb;
+		private bool abv;
+		private bool aat;
+		private bool aac;
+		private bool abn;
+		private bool aby;
+		private bool yk;
+		private bool zo;
+		private bool yp;
+		private bool yb;
+		private bool aas;
+		private bool yx;
+		private bool abc;
+		private bool abd;
+		private bool abf;
+		private bool isDirty;
+		private bool _fullRow;
+		private bool _keepCustomizedMerged;
+		private bool _showMinimizeDropdownButton;
+		private bool _suspendLayoutUpdate;
+		private bool _forceCommandClick;
+		private bool _commandsLocked;
+		private bool _needsLayout;
+		private bool keepPopupOpened;
+		private bool controlWon;
+		internal bool lockUpdate;
+		internal bool isArranged;
+		internal bool hasRowIndex;
+		internal bool overlapWrapDock;
+	}
+}
