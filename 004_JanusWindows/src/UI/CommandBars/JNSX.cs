@@ -175,7 +175,7 @@ namespace Janus.Windows.UI.CommandBars
         // raised.
         if (bar.P() != null)
         {
-          Janus.Windows.UI.Internal.JNSY
+          Janus.Windows.UI.Internal.JNSCT
             menu = bar.P();
           JNSCQ.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
           while (menu.ChildMenu != null)
@@ -950,7 +950,7 @@ namespace Janus.Windows.UI.CommandBars
     }
     private void PaintDropDownPressedBorder(Graphics graphics, Rectangle bounds, UIFormatStyle format)
     {
-      Janus.Windows.UI.Internal.JNSY
+      Janus.Windows.UI.Internal.JNSCT
       menu = this.d().P();
       if (menu != null)
       {

@@ -10,7 +10,7 @@ namespace Janus.Windows.UI.Internal
     /// </summary>
     internal interface JNSK
     {
-        JNSY ChildMenu { get; set; }
+        JNSCT ChildMenu { get; set; }
         UICommandCollection Commands { get; }
         UICommandManager CommandManagerOwner { get; }
         Size SmallImageSize { get; }

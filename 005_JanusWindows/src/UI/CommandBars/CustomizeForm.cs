@@ -65,7 +65,7 @@ namespace Janus.Windows.UI.CommandBars
 		private UICommandCategoryCollection filteredCategories = null;
 		private UICommandManager uiCommandManager = null;
 		private JNSCG paintInfo = null;
-		private JNSCM lsmItems = null;
+		private ControlItemCollection lsmItems = null;
 		private UICommandBar _comemntBarForUI = null;
 		private IntPtr hCursor = IntPtr.Zero;
 		private bool killFloatingThread = false;
@@ -766,7 +766,7 @@ namespace Janus.Windows.UI.CommandBars
 				return;
 			
 			base.OnLoad (e);
-			lsmItems = new JNSCM(lbCommands);
+			lsmItems = new ControlItemCollection(lbCommands);
 			lbCommands.BackColor = SystemColors.Control;
 
 			if(CommandManager != null)

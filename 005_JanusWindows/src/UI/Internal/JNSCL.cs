@@ -131,7 +131,7 @@ namespace Janus.Windows.UI.Internal
 
         #region PUBLIC members
 
-        public Janus.Windows.UI.Internal.JNSCM Collection = null;
+        public Janus.Windows.UI.Internal.ControlItemCollection Collection = null;
 
         public bool IsClone = false;
 
@@ -287,11 +287,11 @@ namespace Janus.Windows.UI.Internal
     /// Item list bound to one parent control that is invalidated for repaints. Owner needs
     /// ParentControl to be non-null.
     /// </summary>
-    internal class JNSCM : System.Collections.CollectionBase
+    internal class ControlItemCollection : System.Collections.CollectionBase
     {
         #region Constructors
 
-        internal JNSCM(System.Windows.Forms.Control parent)
+        internal ControlItemCollection(System.Windows.Forms.Control parent)
         {
             this.ParentControl = parent;
         }

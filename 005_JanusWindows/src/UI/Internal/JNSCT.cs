@@ -44,7 +44,7 @@ namespace Janus.Windows.UI.Internal
 		
 		private System.ComponentModel.IContainer bym;
 		
-		internal JNSCM byn = null;
+		internal ControlItemCollection byn = null;
 		
 		private JNSCK byo;
 		
@@ -144,7 +144,7 @@ namespace Janus.Windows.UI.Internal
 		
 		internal bool cak = false;
 		
-		internal JNSCM cal = null;
+		internal ControlItemCollection cal = null;
 		
 		private UICommandCollection cam;
 		
@@ -291,7 +291,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 		
-		JNSCM Janus.Windows.UI.CommandBars.JNSY.LayoutItems
+		ControlItemCollection Janus.Windows.UI.CommandBars.JNSY.LayoutItems
 		{
 			get
 			{
@@ -2527,7 +2527,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		internal int a(Graphics graphics, ref int width, int left, int top, System.Drawing.StringFormat format)
 		{
-			cal = new JNSCM(this);
+			cal = new ControlItemCollection(this);
 			System.Collections.ArrayList commandBars = new System.Collections.ArrayList();
 			
 			if (t().C() != null)
@@ -2546,7 +2546,7 @@ namespace Janus.Windows.UI.Internal
 			int totalHeight = 0;
 			int maxRight = width - 2;
 			
-			JNSCM rowItems = new JNSCM(null);
+			ControlItemCollection rowItems = new ControlItemCollection(null);
 			UIFormatStyle barStyle = null;
 			UIFormatStyle itemStyle = null;
 			

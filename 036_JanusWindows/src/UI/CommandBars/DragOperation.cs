@@ -410,7 +410,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (collection != null && !ctrlCopy)
                             {
                                 collection.Remove(dragCommand);
-                                commandManager.a((JNSAI)null);
+                                commandManager.a((JNSY)null);
                             }
                             targetBar.h(-1);
                             targetBar.a((JNSCT)null);
@@ -423,14 +423,14 @@ namespace Janus.Windows.UI.CommandBars
                             dragCommand.Visible = InheritableBoolean.False;
                             if (collection.cgl is UICommandBar && ((UICommandBar)collection.cgl).ap())
                             {
-                                commandManager.a((JNSAI)null);
+                                commandManager.a((JNSY)null);
                                 commandManager.r();
 
                                 return;
                             }
                         }
                         collection.Remove(dragCommand);
-                        commandManager.a((JNSAI)null);
+                        commandManager.a((JNSY)null);
                     }
                 }
             }

@@ -27,7 +27,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a command bar control.
     /// </summary>
-    public partial class UICommandBar : Control, ICommandContainer, ICommandControlContainer, IFormatStyleOwner, IColorSchemeSupport, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, IColorSchemeSupport, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         #region Formatting Fields
 
@@ -1314,23 +1314,23 @@ namespace Janus.Windows.UI.CommandBars
         }
         #endregion
 
-        Control ICommandControlContainer.Control
+        Control JNSY.Control
         {
             get { return this; }
         }
 
-        LayoutItemCollection ICommandControlContainer.LayoutItems
+        LayoutItemCollection JNSY.LayoutItems
         {
             get { return _layoutItems; }
         }
 
-        UICommand ICommandControlContainer.SelectedCommand
+        UICommand JNSY.SelectedCommand
         {
             get { return SelectedControl; }
             set { SelectedControl = value; }
         }
 
-        UICommandCollection ICommandControlContainer.Commands
+        UICommandCollection JNSY.Commands
         {
             get { return Commands; }
         }
@@ -1339,7 +1339,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Maps the boolean to the View used for image lookup: true gives SmallIcons and false
         /// gives LargeIcons.
         /// </summary>
-        ImageList ICommandContainer.GetImageList(bool smallIcons, UICommand cmd)
+        ImageList ICommandOwner.GetImageList(bool smallIcons, UICommand cmd)
         {
             return GetImageList(smallIcons ? View.SmallIcons : View.LargeIcons, cmd);
         }
@@ -1350,7 +1350,7 @@ namespace Janus.Windows.UI.CommandBars
         /// In every other case, including a hidden bar, the work goes to
         /// InvalidateForCommandManager.
         /// </summary>
-        void ICommandContainer.OnInvalidateCommand()
+        void ICommandOwner.OnInvalidateCommand()
         {
             if (!IsInitializing && CommandManager != null
                 && !CommandManager.SuspendUpdates && !CommandManager.LoadingLayout)
@@ -1371,7 +1371,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager ICommandContainer.GetCommandManager()
+        UICommandManager ICommandOwner.GetCommandManager()
         {
             return CommandManager;
         }
@@ -1380,7 +1380,7 @@ namespace Janus.Windows.UI.CommandBars
         /// A newly added combo box command gets this bar's BindingContext, so its binding uses the
         /// same context as the bar.
         /// </summary>
-        void ICommandContainer.OnCommandAdded(CommandCollectionEventArgs e)
+        void ICommandOwner.OnCommandAdded(CommandCollectionEventArgs e)
         {
             if (e.Command != null)
             {
@@ -1409,7 +1409,7 @@ namespace Janus.Windows.UI.CommandBars
         /// is recomputed immediately only for a bar that is not disposing, not disposed and already
         /// has an owner form; otherwise the work goes to InvalidateForCommandManager.
         /// </summary>
-        void ICommandContainer.OnCommandRemoved(CommandCollectionEventArgs e)
+        void ICommandOwner.OnCommandRemoved(CommandCollectionEventArgs e)
         {
             if (e.Command.ToolStripItem != null)
             {
@@ -1437,7 +1437,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Hover, leave and value-change events are ignored for commands this bar does not hold
         /// unless a design-mode popup is active. Merged commands never raise the bar's own events.
         /// </summary>
-        void ICommandContainer.OnCommandHover(CommandEventArgs e)
+        void ICommandOwner.OnCommandHover(CommandEventArgs e)
         {
             if (ActivePopupDesignMode == null && !_commands.Contains(e.Command))
                 return;
@@ -1446,7 +1446,7 @@ namespace Janus.Windows.UI.CommandBars
                 OnCommandMouseHover(e);
         }
 
-        void ICommandContainer.OnCommandMouseLeave(CommandEventArgs e)
+        void ICommandOwner.OnCommandMouseLeave(CommandEventArgs e)
         {
             if (ActivePopupDesignMode == null && !_commands.Contains(e.Command))
                 return;
@@ -1455,7 +1455,7 @@ namespace Janus.Windows.UI.CommandBars
                 OnCommandMouseLeave(e);
         }
 
-        void ICommandContainer.OnCommandControlValueChanged(CommandEventArgs e)
+        void ICommandOwner.OnCommandControlValueChanged(CommandEventArgs e)
         {
             if (ActivePopupDesignMode == null && !_commands.Contains(e.Command))
                 return;
@@ -1474,7 +1474,7 @@ namespace Janus.Windows.UI.CommandBars
         /// that takes focus, the click is raised and the method returns; otherwise controlWon is
         /// cleared and the click is raised below. Parent commands leave the popup untouched.
         /// </summary>
-        void ICommandContainer.OnCommandClicked(CommandEventArgs e)
+        void ICommandOwner.OnCommandClicked(CommandEventArgs e)
         {
             if (!_forceCommandClick && ActivePopupDesignMode == null && !_commands.Contains(e.Command) && !e.Command.IsOverflowButton)
                 return;
@@ -1507,7 +1507,7 @@ namespace Janus.Windows.UI.CommandBars
         /// Popup, close-up and closing events use the same filter as hover, and merged commands are
         /// skipped as well.
         /// </summary>
-        void ICommandContainer.OnCommandPopUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandPopUp(CommandEventArgs e)
         {
             if (!Commands.Contains(e.Command) && ActivePopupDesignMode == null)
                 return;
@@ -1516,7 +1516,7 @@ namespace Janus.Windows.UI.CommandBars
                 OnCommandPopup(e);
         }
 
-        void ICommandContainer.OnCommandCloseUp(CommandEventArgs e)
+        void ICommandOwner.OnCommandCloseUp(CommandEventArgs e)
         {
             if (!Commands.Contains(e.Command) && ActivePopupDesignMode == null)
                 return;
@@ -1526,7 +1526,7 @@ namespace Janus.Windows.UI.CommandBars
                 OnCommandCloseUp(e);
         }
 
-        void ICommandContainer.OnCommandClosing(CommandClosingEventArgs e)
+        void ICommandOwner.OnCommandClosing(CommandClosingEventArgs e)
         {
             if (!Commands.Contains(e.Command) && ActivePopupDesignMode == null)
                 return;
@@ -1539,18 +1539,18 @@ namespace Janus.Windows.UI.CommandBars
         /// Expansion relays out the items only when the bar is visible and its layout collection
         /// exists, whether or not the bar holds the command.
         /// </summary>
-        void ICommandContainer.OnCommandExpanded(CommandEventArgs e)
+        void ICommandOwner.OnCommandExpanded(CommandEventArgs e)
         {
             if (Visible && _layoutItems != null)
                 LayoutItemsPositionChanged(e.Command);
         }
 
-        bool ICommandContainer.IsInitializing
+        bool ICommandOwner.IsInitializing
         {
             get { return IsInitializing; }
         }
 
-        ISite ICommandContainer.OwnerSite
+        ISite ICommandOwner.OwnerSite
         {
             // Falls back to the manager's site when the bar itself is not sited. When neither has
             // a site, the result is null.
@@ -1569,7 +1569,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// A collapse is forwarded only to an active design-mode popup; otherwise it has no effect.
         /// </summary>
-        void ICommandContainer.OnCommandCollapsed(CommandEventArgs e)
+        void ICommandOwner.OnCommandCollapsed(CommandEventArgs e)
         {
             if (ActivePopupDesignMode != null)
             {

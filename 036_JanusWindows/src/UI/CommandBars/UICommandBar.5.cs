@@ -22,7 +22,7 @@ namespace Janus.Windows.UI.CommandBars
     using Janus.Windows.Common.Layouts;
     using Janus.Windows.EditControls;
 
-    public partial class UICommandBar : System.Windows.Forms.Control, IJanusXmlLayoutsSupport, ISupportVisualStyles, ISupportInitialize, JNSAI, JNSAH, JNSA, IFormatStyleOwner
+    public partial class UICommandBar : System.Windows.Forms.Control, IJanusXmlLayoutsSupport, ISupportVisualStyles, ISupportInitialize, JNSY, ICommandOwner, JNSK, IFormatStyleOwner
     {
         /// <summary>
         /// Returns zq.d() whenever zq is set and only falls back to the value stored by g(int)
@@ -155,14 +155,14 @@ namespace Janus.Windows.UI.CommandBars
 
         /// <summary>
         /// Runs only for the three control-box children that were given this handler. yf is cleared
-        /// and a((JNSAU)null) is called before the key is examined, for every key. Any other key
+        /// and a((JNSCT)null) is called before the key is examined, for every key. Any other key
         /// falls through the switch with only those two steps done.
         /// </summary>
         private void ControlBoxCommand_Click(object sender, CommandEventArgs args)
         {
             yf = false;
 
-            a((JNSAU)null);
+            a((JNSCT)null);
 
             switch (args.Command.Key)
             {

@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a toolbar or menu bar.
     /// </summary>
-    public partial class UICommandBar : Control, JNSAH, JNSAI, IFormatStyleOwner, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
 
         #region Commands
@@ -255,7 +255,7 @@ namespace Janus.Windows.UI.CommandBars
         /// the point held in abz. For example, with a 4x4 drag size and abz at (100,20), the box
         /// spans x 96 to 103 and y 16 to 23, so (104,20) returns true.
         /// </summary>
-        bool JNSAI.b(int x, int y)
+        bool JNSY.b(int x, int y)
         {
             Size size = SystemInformation.DragSize;
             Rectangle r = new Rectangle(this.abz.X - size.Width, this.abz.Y - size.Height, size.Width * 2, size.Height * 2);
@@ -314,7 +314,7 @@ namespace Janus.Windows.UI.CommandBars
             // drag box. Smaller moves return here, so hover state does not change during them.
             if (this.abr != null && this.abr.MouseDown && !this.abz.IsEmpty)
             {
-                if (((JNSAI)this).b(e.X, e.Y) && this.aca == null)
+                if (((JNSY)this).b(e.X, e.Y) && this.aca == null)
                 {
                     this.af();
                     this.aca = new JNSCA(this.CommandManager, this, this.abz);
@@ -340,7 +340,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             if (this.abs != null && this.abs.dbt(e))
-                ((JNSAI)this).b(this.abs.a());
+                ((JNSY)this).b(this.abs.a());
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
             // inside its bounds calls ay and a and then returns; a point outside it calls
@@ -702,7 +702,7 @@ namespace Janus.Windows.UI.CommandBars
         /// index from visible positions, moves the drop index through h, and opens a JNSCT for a
         /// parent cell under the pointer.
         /// </summary>
-        void JNSAI.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void JNSY.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             try
             {
@@ -783,7 +783,7 @@ namespace Janus.Windows.UI.CommandBars
         /// bar finds the index, takes the command out of newParent, inserts it into Commands, and
         /// finally clears the drop index and any popup.
         /// </summary>
-        void JNSAI.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void JNSY.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             if (this.P() != null)
             {
@@ -915,7 +915,7 @@ namespace Janus.Windows.UI.CommandBars
             else
             {
                 // A drop that found no index passes null to CommandManager.a and inserts nothing.
-                this.CommandManager.a((JNSAI)null);
+                this.CommandManager.a((JNSY)null);
             }
             #endregion
 
@@ -930,7 +930,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected with elm.a(false) in force. h opens a popup only
         /// when elm.a() is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
-        void JNSAI.f(Point screen)
+        void JNSY.f(Point screen)
         {
             if (this.P() != null)
             {
@@ -965,7 +965,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
-        JNSCK JNSAI.g(Point screen)
+        JNSCK JNSY.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
             if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
@@ -985,7 +985,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
                 // command, because h also passes the bar to the same call when acd is non-null.
-                this.CommandManager.a((JNSAI)this);
+                this.CommandManager.a((JNSY)this);
                 this.h(elm.cdo);
                 Rectangle r = elm.cdl;
                 r.Location = PointToScreen(r.Location);
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.acd != null)
                 {
-                    this.CommandManager.a((JNSAI)this);
+                    this.CommandManager.a((JNSY)this);
 
                     if (this.P() == null)
                     {
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.UI.CommandBars
                                 UIPopupSettings settings = this.c(this.acd);
                                 JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
-                                this.CommandManager.a((JNSAI)toolbar);
+                                this.CommandManager.a((JNSY)toolbar);
                                 toolbar.b(this.PointToScreen(elm.cdl.Location));
                             }                            
                         }

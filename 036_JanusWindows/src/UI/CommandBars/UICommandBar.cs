@@ -25,7 +25,7 @@ namespace Janus.Windows.UI.CommandBars
     [DefaultEvent("CommandClick")]
     [Designer(typeof(Janus.Windows.UI.Design.CommandBarDesigner))]
     [ToolboxItem(false)]
-    public partial class UICommandBar : Control, ICommandCollectionOwner, IStylesOwner, IFormatStyleOwner, ICommandContainer, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
         /// <summary>
         /// True only while the body of Deserialize runs; it is cleared before the restored location
@@ -72,7 +72,7 @@ namespace Janus.Windows.UI.CommandBars
         private UIFormatStyle formatStyle;
         private CommandStyle commandStyle;
         private UIPopupSettings popupSettings;
-        private PopupMenuWindow childMenu;
+        private JNSCT childMenu;
         private InheritableBoolean allowDelete;
         private bool customizing;
         private ToolTipHelper toolTipHelper;
@@ -251,7 +251,7 @@ namespace Janus.Windows.UI.CommandBars
             // The new collection is owned by this bar. It replaces the current one only when the
             // Commands entry is missing or has a nested reader.
             PropertyValue commandsProperty = reader["Commands"];
-            UICommandCollection commands = new UICommandCollection((ICommandCollectionOwner) this);
+            UICommandCollection commands = new UICommandCollection((ICommandOwner) this);
 
             if (commandsProperty != null)
             {
@@ -712,7 +712,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Form ICommandContainer.FindForm
+        Form JNSK.FindForm
         {
             get
             {
@@ -720,7 +720,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Point ICommandContainer.MousePoint
+        Point JNSK.MousePoint
         {
             get
             {
@@ -733,7 +733,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommand ICommandContainer.SelectedCommand
+        UICommand JNSK.SelectedCommand
         {
             // Null when no item is selected.
             get
@@ -765,7 +765,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool ICommandContainer.CanUseThemes
+        bool JNSK.CanUseThemes
         {
             get
             {
@@ -773,7 +773,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandCollection ICommandContainer.Commands
+        UICommandCollection JNSK.Commands
         {
             get
             {
@@ -781,7 +781,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        PopupMenuWindow ICommandContainer.ChildMenu
+        JNSCT JNSK.ChildMenu
         {
             get
             {
@@ -794,7 +794,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool ICommandContainer.ShowToolTips
+        bool JNSK.ShowToolTips
         {
             get
             {
@@ -803,7 +803,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        bool ICommandContainer.ShowInfrequentItems
+        bool JNSK.ShowInfrequentItems
         {
             get
             {
@@ -816,7 +816,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        UICommandManager ICommandContainer.CommandManagerOwner
+        UICommandManager JNSK.CommandManagerOwner
         {
             get
             {
@@ -824,7 +824,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        DropDownAnimation ICommandContainer.RealAnimation
+        DropDownAnimation JNSK.RealAnimation
         {
             get
             {
@@ -832,7 +832,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Font ICommandContainer.Font
+        Font JNSK.Font
         {
             get
             {
@@ -840,7 +840,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        ImageList ICommandContainer.ImageList(UICommand cmd)
+        ImageList JNSK.ImageList(UICommand cmd)
         {
             // In LargeIcons view with no large list for the command, the small list is used. In
             // any other view a null result is returned as is.
@@ -850,7 +850,7 @@ namespace Janus.Windows.UI.CommandBars
             return img;
         }
 
-        Size ICommandContainer.SmallImageSize
+        Size JNSK.SmallImageSize
         {
             get
             {
@@ -863,7 +863,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        Size ICommandContainer.LargeImageSize
+        Size JNSK.LargeImageSize
         {
             get
             {
@@ -874,7 +874,7 @@ namespace Janus.Windows.UI.CommandBars
            }
         }
 
-        bool ICommandContainer.UseSmallImages
+        bool JNSK.UseSmallImages
         {
             get
             {
@@ -884,7 +884,7 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
-        VisualStyle ICommandContainer.RealStyle
+        VisualStyle JNSK.RealStyle
         {
             get
             {
