@@ -364,6 +364,11 @@ namespace Janus.Windows.UI.CommandBars {
             get { return this.key; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection {
             get { return false; }
         }
@@ -770,6 +775,11 @@ namespace Janus.Windows.UI.CommandBars {
 
         string IJanusXmlLayoutsSupport.Identifier {
             get { return null; }
+        }
+
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return global::b.a("ᒵᓊᓢᓘᓞᓝ"); }
         }
 
         bool IJanusXmlLayoutsSupport.IsCollection {

@@ -4391,6 +4391,11 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get

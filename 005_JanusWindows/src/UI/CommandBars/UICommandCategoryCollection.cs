@@ -28,6 +28,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+		    get { return "cCategoryCollectionInnerType"; }
+		}
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get

@@ -28,6 +28,11 @@ namespace Janus.Windows.UI.CommandBars
             get { return null; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return "C"; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return true; }

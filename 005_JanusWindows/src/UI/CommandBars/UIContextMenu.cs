@@ -47,6 +47,11 @@ namespace Janus.Windows.UI.CommandBars
         {
             get { return Key.Length > 0 ? Key : ""; }
         }
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection { get { return false; } }
 
         /// <summary>

@@ -134,6 +134,11 @@ namespace Janus.Windows.UI.CommandBars
             }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get

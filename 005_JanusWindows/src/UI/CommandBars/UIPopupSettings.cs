@@ -28,6 +28,11 @@ namespace Janus.Windows.UI.CommandBars
             get { return null; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }

@@ -1219,6 +1219,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 		}
 		
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+		    get { return null; }
+		}
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get

@@ -19,6 +19,11 @@ namespace Janus.Windows.UI.Internal
 				return null;
 			}
 		}
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+		    get { return null; }
+		}
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get

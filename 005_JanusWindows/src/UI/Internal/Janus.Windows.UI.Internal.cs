@@ -98,6 +98,11 @@ namespace Janus.Windows.UI.Internal
 			get { return null; }
 		}
 
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+		    get { return null; }
+		}
+
 		bool IJanusXmlLayoutsSupport.IsCollection
 		{
 			get { return false; }
@@ -154,6 +159,11 @@ namespace Janus.Windows.UI.Internal
 		string IJanusXmlLayoutsSupport.Identifier
 		{
 			get { return null; }
+		}
+
+		string IJanusXmlLayoutsSupport.CollectionElementName
+		{
+		    get { return null; }
 		}
 
 		bool IJanusXmlLayoutsSupport.IsCollection

@@ -175,6 +175,11 @@ namespace Janus.Windows.UI.Tab
             get { return null; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }

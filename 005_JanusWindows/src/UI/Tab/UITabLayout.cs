@@ -409,6 +409,11 @@ namespace Janus.Windows.UI.Tab
             get { return key; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }
@@ -651,6 +656,11 @@ namespace Janus.Windows.UI.Tab
         string IJanusXmlLayoutsSupport.Identifier
         {
             get { return null; }
+        }
+
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return typeof(UITabLayout).Name; }
         }
 
         bool IJanusXmlLayoutsSupport.IsCollection
