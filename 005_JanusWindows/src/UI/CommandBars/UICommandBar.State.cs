@@ -57,7 +57,7 @@ namespace Janus.Windows.UI.CommandBars
 		private JNSBC zq;
 		private JNSBP yg;
 		private JNSCT aaa;
-		private JNSCL abs;
+		private FormBorderButtons abs;
 		private JNSAS aag;
 		private Form abx;
 		private Form abw;

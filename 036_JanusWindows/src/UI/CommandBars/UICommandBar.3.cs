@@ -21,7 +21,7 @@ using Janus.Windows.Common.Layouts;
 using Janus.Windows.UI.Internal;
 using Janus.Windows.EditControls;
 using Janus.Windows.UI.Dock;
-using IUIElement = Janus.Windows.UI.Internal.JNSCK;
+using IUIElement = Janus.Windows.UI.Internal.JNSCL;
 
 namespace Janus.Windows.UI.CommandBars
 {
@@ -1274,7 +1274,7 @@ namespace Janus.Windows.UI.CommandBars
                 return null;
             }
         }
-        internal Janus.Windows.UI.Internal.JNSCK FocusedElement
+        internal Janus.Windows.UI.Internal.JNSCL FocusedElement
         {
             get { return aak; }
         }

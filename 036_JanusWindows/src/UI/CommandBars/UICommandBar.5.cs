@@ -233,7 +233,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (abr == null)
                 {
-                    abr = new JNSCJ((Control)this);
+                    abr = new JNSCK((Control)this);
                 }
 
                 if (horizontal)
@@ -273,7 +273,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (abq == null)
                 {
-                    abq = new JNSCK(q(), "");
+                    abq = new JNSCL(q(), "");
                     abq.cdm = this;
                 }
             }
@@ -291,7 +291,7 @@ namespace Janus.Windows.UI.CommandBars
                 totalLength += 51;
                 if (abs == null)
                 {
-                    abs = new JNSCL(this);
+                    abs = new FormBorderButtons(this);
                 }
 
                 if (horizontal)
@@ -304,8 +304,8 @@ namespace Janus.Windows.UI.CommandBars
                 }
 
                 UICommand controlBoxCommand = CreateControlBoxCommand();
-                JNSCK controlBoxItem = new JNSCK(controlBoxCommand, "");
-                ye.a((JNSCJ)controlBoxItem);
+                JNSCL controlBoxItem = new JNSCL(controlBoxCommand, "");
+                ye.a((JNSCK)controlBoxItem);
                 // zh is switched to SmallIcons only while the control-box item is measured and is
                 // then restored, so the commands measured afterward use the bar's own view.
                 View savedView = zh;
@@ -366,7 +366,7 @@ namespace Janus.Windows.UI.CommandBars
                         else
                             hasPrecedingCommand = true;
 
-                        JNSCK item = new JNSCK(command, command.o());
+                        JNSCL item = new JNSCL(command, command.o());
                         // The item is enabled when its command is enabled and the bar is enabled,
                         // or whenever CommandManager.avl is true, regardless of either.
                         item.b(command.IsEnabled && Enabled || CommandManager.avl);
@@ -420,7 +420,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         item.a(command.IsParent);
                         group.a().Add(item);
-                        ye.a((JNSCJ)item);
+                        ye.a((JNSCK)item);
                         commandStyle.czo();
                     }
 
@@ -437,7 +437,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     for (int index = group.a().Count - 1; index >= 0; index--)
                     {
-                        JNSCK lastItem = (JNSCK)group.a()[index];
+                        JNSCL lastItem = (JNSCL)group.a()[index];
                         if (lastItem.cdo == null || !lastItem.cdo.ag())
                             break;
                         if (horizontal)
@@ -625,11 +625,11 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (abr != null)
                 {
-                    abs.a(controlBoxBounds, horizontal, 0xB);
+                    abs.Layout(controlBoxBounds, horizontal, 0xB);
                 }
                 else
                 {
-                    abs.a(controlBoxBounds, horizontal, 2);
+                    abs.Layout(controlBoxBounds, horizontal, 2);
                 }
             }
 
@@ -685,7 +685,7 @@ namespace Janus.Windows.UI.CommandBars
             // whatever the item measured.
             if (row.a().Count == 0)
             {
-                JNSCK firstItem = (JNSCK)group.a()[0];
+                JNSCL firstItem = (JNSCL)group.a()[0];
                 bool isSeparator = false;
                 if (firstItem.cdo != null && firstItem.cdo.ag())
                     isSeparator = true;
@@ -702,7 +702,7 @@ namespace Janus.Windows.UI.CommandBars
                     abh.Insert(rowIndex, separatorRow);
 
                     // The moved item is also removed from ye when ye holds it.
-                    if (ye.dcp((JNSCJ)firstItem))
+                    if (ye.dcp((JNSCK)firstItem))
                         ye.b(firstItem);
 
                     return true;
@@ -723,7 +723,7 @@ namespace Janus.Windows.UI.CommandBars
             int movedLength = 0;
             for (int index = 0; index < group.a().Count; index++)
             {
-                JNSCK item = (JNSCK)group.a()[index];
+                JNSCL item = (JNSCL)group.a()[index];
                 bool isSeparator = false;
                 if (item.cdo != null && item.cdo.ag())
                     isSeparator = true;
@@ -902,7 +902,7 @@ namespace Janus.Windows.UI.CommandBars
                     // height, 6 pixels tall, and adds no width to the bar.
                     if (row.bgr)
                     {
-                        JNSCK separatorItem = (JNSCK)row.a()[0];
+                        JNSCL separatorItem = (JNSCL)row.a()[0];
                         separatorItem.cdl = new Rectangle(0, height, 0, row.b);
                         rowSize = new System.Drawing.Size(0, row.b);
                     }
@@ -945,7 +945,7 @@ namespace Janus.Windows.UI.CommandBars
                     System.Drawing.Size rowSize;
                     if (row.bgr)
                     {
-                        JNSCK separatorItem = (JNSCK)row.a()[0];
+                        JNSCL separatorItem = (JNSCL)row.a()[0];
                         separatorItem.cdl = new Rectangle(width, 0, row.b, 0);
                         rowSize = new System.Drawing.Size(row.b, 0);
                     }
@@ -985,7 +985,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             int left = this.ClientRectangle.Left;
             int height = 22;
-            foreach (JNSCK item in row.a())
+            foreach (JNSCL item in row.a())
             {
                 System.Drawing.Rectangle bounds = new Rectangle(item.cdl.X + left, top, item.cdl.Width, item.cdl.Height);
                 item.cdl = bounds;
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.UI.CommandBars
                     yd = false;
                     Rectangle hostedBounds = new Rectangle(x, y, hosted.Width, hosted.Height);
                     hosted.Bounds = hostedBounds;
-                    hosted.Enabled = ((JNSCJ)item).b();
+                    hosted.Enabled = ((JNSCK)item).b();
 
                     // Handlers are attached only when the control is first added to Controls, so
                     // later layout passes never subscribe twice.
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             int top = this.ClientRectangle.Top;
             int width = 0;
-            foreach (JNSCK item in row.a())
+            foreach (JNSCL item in row.a())
             {
                 System.Drawing.Rectangle bounds = new Rectangle(left, top + item.cdl.Y, item.cdl.Width, item.cdl.Height);
                 item.cdl = bounds;
@@ -1091,7 +1091,7 @@ namespace Janus.Windows.UI.CommandBars
                     return;
 
                 Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-                JNSCK item = a(point.X, point.Y);
+                JNSCL item = a(point.X, point.Y);
                 d(item);
                 e(item);
             }
@@ -1133,7 +1133,7 @@ namespace Janus.Windows.UI.CommandBars
                 return;
 
             Point point = PointToClient(System.Windows.Forms.Cursor.Position);
-            JNSCK item = a(point.X, point.Y);
+            JNSCL item = a(point.X, point.Y);
             this.d(item);
             // While this bar is the manager's H(), leaving a combo toward no item or toward the
             // item hosting that same control calls b(true) on the combo and returns before
@@ -1258,7 +1258,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (abr == null)
                 {
-                    abr = new JNSCJ((Control)this);
+                    abr = new JNSCK((Control)this);
                 }
 
                 // abr is always an 8-pixel strip along the top in this pass, and its 8 pixels
@@ -1368,13 +1368,13 @@ namespace Janus.Windows.UI.CommandBars
         /// pixels inside the item and centered, but Enabled is set before Bounds and yd is left
         /// untouched. Handlers are attached only on first add.
         /// </summary>
-        private void f(JNSCK item)
+        private void f(JNSCL item)
         {
             Control hosted = item.cdo.Control;
             int x = item.cdl.Right - hosted.Width - 2;
             int y = item.cdl.Y + (item.cdl.Height - hosted.Height) / 2;
             System.Drawing.Rectangle bounds = new Rectangle(x, y, hosted.Width, hosted.Height);
-            hosted.Enabled = ((JNSCJ)item).b();
+            hosted.Enabled = ((JNSCK)item).b();
             hosted.Bounds = bounds;
 
             if (!Controls.Contains(hosted))

@@ -88,7 +88,7 @@ namespace Janus.Windows.UI.CommandBars
 
                         // The enabled flag is the command's IsEnabled combined with the bar's
                         // Enabled, unless CommandManager.avl forces it on.
-                        JNSCK comData = new JNSCK(comm, comm.o());
+                        JNSCL comData = new JNSCL(comm, comm.o());
                         comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
 
                         saveStyle = oldStyle;
@@ -120,7 +120,7 @@ namespace Janus.Windows.UI.CommandBars
                                     totalWidth = barLength - startOffset;
                                     if (!comData.cdo.ag())
                                     {
-                                        this.abm.a((JNSCJ)comData);
+                                        this.abm.a((JNSCK)comData);
                                     }
                                     go = false;
                                     if (comData.cdo.Y())
@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.CommandBars
                             if  (size.Height > barHeight)
                                 barHeight = size.Height;
                             comData.a(comm.IsParent);
-                            this.ye.a((JNSCJ)comData);
+                            this.ye.a((JNSCK)comData);
                         }
                         else
                         {
@@ -156,7 +156,7 @@ namespace Janus.Windows.UI.CommandBars
                                     DisplayCommand(comData.cdo);
                                 }
                                 comData.a(comm.IsParent);
-                                this.abm.a((JNSCJ)comData);
+                                this.abm.a((JNSCK)comData);
                             }
                         }
                         saveStyle.czo();
@@ -176,7 +176,7 @@ namespace Janus.Windows.UI.CommandBars
                 // the last S left at the end leaves A, S, B.
                 if (ye.Count>0)
                 {
-                    JNSCK co = (JNSCK) ye.a(ye.Count - 1);
+                    JNSCL co = (JNSCL) ye.a(ye.Count - 1);
                     if (co.cdo.ag())
                     {
                         ye.b(co);
@@ -212,7 +212,7 @@ namespace Janus.Windows.UI.CommandBars
                     // back to this bar.
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq = new JNSCL(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
                     
@@ -309,7 +309,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq = new JNSCL(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
 
@@ -384,7 +384,7 @@ namespace Janus.Windows.UI.CommandBars
                         else
                             hr = true;
 
-                        JNSCK comData = new JNSCK(comm, comm.o());
+                        JNSCL comData = new JNSCL(comm, comm.o());
                         comData.b(comm.IsEnabled && Enabled || CommandManager.avl);
 
                         saveStyle = oldStyle;
@@ -409,7 +409,7 @@ namespace Janus.Windows.UI.CommandBars
                                     totalHeight = barLength - currentOffset;
                                     if (!comData.cdo.ag())
                                     {
-                                        this.abm.a((JNSCJ)comData);
+                                        this.abm.a((JNSCK)comData);
                                     }
                                     go = false;
                                     continue;
@@ -421,7 +421,7 @@ namespace Janus.Windows.UI.CommandBars
                             if (size.Width > barWidth)
                                 barWidth = size.Width;
                             comData.a(comm.IsParent);
-                            this.ye.a((JNSCJ)comData);   
+                            this.ye.a((JNSCK)comData);   
                         }
                         else
                         {
@@ -433,7 +433,7 @@ namespace Janus.Windows.UI.CommandBars
                                 }
 
                                 comData.a(comm.IsParent);
-                                this.abm.a((JNSCJ)comData);
+                                this.abm.a((JNSCK)comData);
                             }
                         }
                         saveStyle.czo();
@@ -442,7 +442,7 @@ namespace Janus.Windows.UI.CommandBars
 
                 if (ye.Count>0)
                 {
-                    JNSCK co = (JNSCK) ye.a(ye.Count - 1);
+                    JNSCL co = (JNSCL) ye.a(ye.Count - 1);
                     if (co.cdo.ag())
                     {
                         ye.b(co);
@@ -473,7 +473,7 @@ namespace Janus.Windows.UI.CommandBars
                     {
                         if (this.abq == null)
                         {
-                            this.abq = new JNSCK(q(), global::a.cxq(""));
+                            this.abq = new JNSCL(q(), global::a.cxq(""));
                             this.abq.cdm = this;
                         }
                     
@@ -556,7 +556,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (this.abq == null)
                     {
-                        this.abq = new JNSCK(q(), global::a.cxq(""));
+                        this.abq = new JNSCL(q(), global::a.cxq(""));
                         this.abq.cdm = this;
                     }
 
@@ -692,7 +692,7 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.abr == null)
                 {
-                    this.abr = new JNSCJ(this);
+                    this.abr = new JNSCK(this);
                 }
                 this.abr.cdl = new Rectangle(startOffset, currentOffset, 8,
                                              this.ClientRectangle.Height - 2);
@@ -832,7 +832,7 @@ namespace Janus.Windows.UI.CommandBars
                 {
                     if (bar.bgr)
                     {
-                        JNSCK cd = (JNSCK)bar.a()[0];
+                        JNSCL cd = (JNSCL)bar.a()[0];
                         // When I() holds, rectangles span the client width and keep their own top
                         // and height; otherwise they span the client height and keep their own
                         // left and width.
@@ -1277,7 +1277,7 @@ namespace Janus.Windows.UI.CommandBars
                 Rectangle inter = Rectangle.Intersect(e.ClipRectangle, this.abs.cdl);
                 if (inter.Width > 0 && inter.Height > 0)
                 {
-                    this.abs.a(e.Graphics, this.yg, drawStates, D(), ForeColor);
+                    this.abs.Draw(e.Graphics, this.yg, drawStates, D(), ForeColor);
                 }
             }
 
@@ -1307,12 +1307,12 @@ namespace Janus.Windows.UI.CommandBars
                 e.Graphics.Clip=clipRegion;
             }
 
-            foreach (JNSCK rb in this.ye)
+            foreach (JNSCL rb in this.ye)
             {
                 // Only commands whose a() is true and whose rectangle meets the invalid area are
                 // drawn. A command with a non-empty O() is clipped to its own rectangle, and the
                 // previous clip is restored afterwards.
-                if (((JNSCJ)rb).a())
+                if (((JNSCK)rb).a())
                 {
                     Rectangle inter = Rectangle.Intersect(e.ClipRectangle, rb.cdl);
                     if (inter.Width > 0 && inter.Height > 0)

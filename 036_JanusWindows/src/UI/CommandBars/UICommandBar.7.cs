@@ -36,7 +36,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// look. Example: a vertical item of height 20 shifts down 2 and shrinks by 8 to 12, and
 		/// the loop draws at heights 12, 8 and 4, giving three dots.
 		/// </summary>
-		private void a(Graphics g, JNSCJ item, bool vertical)
+		private void a(Graphics g, JNSCK item, bool vertical)
 		{
 			Brush darkBrush = null;
 			Brush lightBrush = new SolidBrush(JNSCB.a(ColorName.Window, z()));
@@ -91,7 +91,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Draws the grip area, using the dotted grip from the method above when w() is true, with
 		/// zj passed as its vertical flag.
 		/// </summary>
-		private void a(Graphics g, JNSCJ item, Color backColor)
+		private void a(Graphics g, JNSCK item, Color backColor)
 		{
 			VisualStyle style = D();
 			if (w())
@@ -168,7 +168,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// is true, and the glyph images differ between the yg.bie, plain yg, w() and default
 		/// paths. The button counts as pressed only when it is aaf, and as hot when c() is true.
 		/// </summary>
-		private void a(Graphics g, ImagesState stateStyles, JNSCK command, Rectangle bounds)
+		private void a(Graphics g, ImagesState stateStyles, JNSCL command, Rectangle bounds)
 		{
 			bool pressed = command == aaf;
 			bool hot = command.c();
@@ -185,7 +185,7 @@ namespace Janus.Windows.UI.CommandBars
 					endGlyph = JNSCB.a(JNSF.d());
 					if (command.c()  || pressed)
 					{
-						yg.c(g, bounds, ((JNSCJ)command).b(), command.c(), pressed, false);
+						yg.c(g, bounds, ((JNSCK)command).b(), command.c(), pressed, false);
 					}
 				}
 				else
@@ -322,7 +322,7 @@ namespace Janus.Windows.UI.CommandBars
 						// paints the button.
 						formatStyle.BackColor = abp;
 					}
-					JNSCB.a(g, (JNSCJ)command, null, D(), formatStyle, z(), hot, pressed);
+					JNSCB.a(g, (JNSCK)command, null, D(), formatStyle, z(), hot, pressed);
 					formatStyle.czo();
 				}
 			}
@@ -388,7 +388,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Unless Y() is true, it then draws the image, except in Text style, and the non-empty
 		/// caption in HighlightText, except in Image style.
 		/// </summary>
-		private void a(Graphics g, JNSCK command, Font font, JNSAW format)
+		private void a(Graphics g, JNSCL command, Font font, JNSAW format)
 		{
 			using (Brush brush = new SolidBrush(JNSCB.a(ColorName.Highlight, z())))
 			{
@@ -412,7 +412,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// Draws Standard-style 3D button borders. When neither hot nor pressed is set, nothing is
 		/// drawn.
 		/// </summary>
-		private void a(Graphics g, JNSCK command, Color backColor, bool hot, bool pressed)
+		private void a(Graphics g, JNSCL command, Color backColor, bool hot, bool pressed)
 		{
 			if (backColor.IsEmpty)
 			{
@@ -507,7 +507,7 @@ namespace Janus.Windows.UI.CommandBars
 		{
 			int position = 0;
 
-			JNSCK command = null;
+			JNSCL command = null;
 			int length = 0;
 			if (ye.Count == 0)
 			{
@@ -529,11 +529,11 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			else if (acc >= ye.Count)
 			{
-				command = (JNSCK)ye.a(ye.Count - 1);
+				command = (JNSCL)ye.a(ye.Count - 1);
 			}
 			else
 			{
-				command = (JNSCK)ye.a(acc);
+				command = (JNSCL)ye.a(acc);
 			}
 			if (acb && command != null)
 			{
@@ -542,7 +542,7 @@ namespace Janus.Windows.UI.CommandBars
 				// edge.
 				if (acc < ye.Count - 1)
 				{
-					JNSCK nextCommand = (JNSCK)ye.a(acc + 1);
+					JNSCL nextCommand = (JNSCL)ye.a(acc + 1);
 					if (!nextCommand.cdo.ag())
 					{
 						if (I())
@@ -649,7 +649,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// passes !zj. With yg set and w() false, yg draws it on its own. Otherwise the line is
 		/// centred. Example: a width of 8 gives x = X + 3, so the 2-pixel pair sits in the middle.
 		/// </summary>
-		private void a(Graphics g, JNSCK command, UIFormatStyle style, bool horizontal)
+		private void a(Graphics g, JNSCL command, UIFormatStyle style, bool horizontal)
 		{
 			if (yg != null && !w())
 			{
@@ -806,7 +806,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// helpers, then the drop-down arrow, and finally the image and caption. The caption comes
 		/// last so that it lies over the background.
 		/// </summary>
-		internal void a(Graphics g, JNSBP painter, JNSCK command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
+		internal void a(Graphics g, JNSBP painter, JNSCL command, ImagesState stateStyles, JNSAW format, Rectangle paintBounds)
 		{
 			// A command is pushed when d() or IsChecked is true, or when it is aaf.
 			bool pushed = command.d() || command.cdo.IsChecked;
@@ -823,7 +823,7 @@ namespace Janus.Windows.UI.CommandBars
 			}
 			// The pushed look is applied only to non-parent or checked commands. b() false marks
 			// the disabled drawing used at 834 and 873.
-			UIFormatStyle style = a(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCJ)command).b(), !command.e);
+			UIFormatStyle style = a(commandStyles, hot, pushed && (!command.cdo.IsParent || command.cdo.IsChecked), ((JNSCK)command).b(), !command.e);
 			if (command.cdo.ag())
 			{
 				a(g, command, style, !zj);
@@ -846,13 +846,13 @@ namespace Janus.Windows.UI.CommandBars
 				else if (painter.bie)
 				{
 					bool highlighted = command.c() || command.e;
-					painter.c(g, command.cdl, ((JNSCJ)command).b(), highlighted, command.d(), command.cdo.IsChecked);
+					painter.c(g, command.cdl, ((JNSCK)command).b(), highlighted, command.d(), command.cdo.IsChecked);
 					if (!command.cds.IsEmpty)
 					{
-						painter.b(g, command.cds, ((JNSCJ)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
+						painter.b(g, command.cds, ((JNSCK)command).b(), highlighted, command.e || command.d(), command.cdo.IsChecked);
 					}
 				}
-				else if (((JNSCJ)command).b() && (command.c() || pushed))
+				else if (((JNSCK)command).b() && (command.c() || pushed))
 				{
 					if (command == aaf)
 					{
@@ -867,7 +867,7 @@ namespace Janus.Windows.UI.CommandBars
 						{
 							bounds.X -= 1;
 						}
-						painter.a(g, bounds, command.c(), pushed, ((JNSCJ)command).b(), true, zj);
+						painter.a(g, bounds, command.c(), pushed, ((JNSCK)command).b(), true, zj);
 						if (!command.cds.IsEmpty)
 						{
 							using (Pen pen = new Pen(painter.bhw))
@@ -911,7 +911,7 @@ namespace Janus.Windows.UI.CommandBars
 				{
 					JNSCB.a(g, style, paintBounds, command.cdl);
 				}
-				if (((JNSCJ)command).b())
+				if (((JNSCK)command).b())
 				{
 					if (command.c() || pushed)
 					{
@@ -942,7 +942,7 @@ namespace Janus.Windows.UI.CommandBars
 				// A disabled command in Standard style draws its arrow with the back colour when
 				// t() is false. Otherwise a pen is used, taking ForeColor first, then GrayText
 				// when disabled or ControlText when enabled.
-				if (!((JNSCJ)command).b() && !t() && D() == VisualStyle.Standard)
+				if (!((JNSCK)command).b() && !t() && D() == VisualStyle.Standard)
 				{
 					Color arrowBackColor = style.BackColor;
 					if (arrowBackColor.IsEmpty)
@@ -956,7 +956,7 @@ namespace Janus.Windows.UI.CommandBars
 					Color arrowColor = style.ForeColor;
 					if (arrowColor == Color.Empty)
 					{
-						if (!((JNSCJ)command).b())
+						if (!((JNSCK)command).b())
 						{
 							arrowColor = JNSCB.a(ColorName.GrayText, z());
 						}
@@ -980,7 +980,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// unless ai() is also true. An empty style back colour falls back to abp, which is first
 		/// set from the system Control colour if it is empty.
 		/// </summary>
-		private void a(Graphics g, JNSCK command, UIFormatStyle style, JNSAW format)
+		private void a(Graphics g, JNSCL command, UIFormatStyle style, JNSAW format)
 		{
 			CommandStyle commandStyle = d(command.cdo);
 			if (!command.cdo.Y() || !zj || command.cdo.ai())
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.UI.CommandBars
 					// In Standard style, a disabled caption uses DrawStringDisabled with the back
 					// colour and returns. Every other caption is drawn by format in the style's
 					// font and the czq() colour.
-					if (!((JNSCJ)command).b() && D() == VisualStyle.Standard)
+					if (!((JNSCK)command).b() && D() == VisualStyle.Standard)
 					{
 						if (abp.IsEmpty)
 						{

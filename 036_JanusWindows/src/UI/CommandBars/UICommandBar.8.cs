@@ -1169,7 +1169,7 @@ namespace Janus.Windows.UI.CommandBars
 		internal void ClearHotTracking()
 		{
 			if (abs != null)
-				abs.SetHotElement(null);
+				abs.HotButton = null;
 
             SetActiveElement(null);
 
@@ -1200,7 +1200,7 @@ namespace Janus.Windows.UI.CommandBars
 			else
 			{
                 if (abs != null)
-                    abs.ProcessMouseUp(e);
+                    abs.OnMouseUp(e);
 
 				UIElement element = GetCommandElementAt(e.X, e.Y);
 				if (element != null && element.MouseDown)
@@ -1318,7 +1318,7 @@ namespace Janus.Windows.UI.CommandBars
 				}
 				
 				if (abs != null)
-					abs.ProcessMouseDown(e);
+					abs.OnMouseDown(e);
 
 				if (abq != null && abq.Bounds.Contains(e.X, e.Y))
 				{

@@ -272,7 +272,7 @@ namespace Janus.Windows.UI.CommandBars
             // EventArgs carries no coordinates, so the current cursor position is converted to
             // client coordinates.
             Point p = this.PointToClient(Cursor.Position);
-            JNSCK elm = this.a(p.X, p.Y);
+            JNSCL elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside abr's bounds
             // sets Width or Height, depending on zj, to al().
@@ -339,7 +339,7 @@ namespace Janus.Windows.UI.CommandBars
             if (this.CommandManager.avl)
                 return;
 
-            if (this.abs != null && this.abs.dbt(e))
+            if (this.abs != null && this.abs.OnMouseMove(e))
                 ((JNSY)this).b(this.abs.a());
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
@@ -362,7 +362,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The cell under the pointer may be null; it is passed to d before the checks below
             // use it.
-            JNSCK item = this.a(e.X, e.Y);
+            JNSCL item = this.a(e.X, e.Y);
             this.d(item);
             // Outside menu bars, moving onto a cell other than aaf while P() is non-null calls aP;
             // staying on aaf, or having no P(), calls aQ.
@@ -481,7 +481,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnLeave(e);
             // Leaving the bar clears the current cell through e(null) and resets S() with d(false)
             // and c(false). Mouse moves call c(true) instead.
-            this.e((JNSCK)null);
+            this.e((JNSCL)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Losing focus performs the same reset as leaving the bar.
             base.OnLostFocus(e);
-            this.e((JNSCK)null);
+            this.e((JNSCL)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -505,13 +505,13 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            // With no W(), focus goes to the first item in ye that is a JNSCK. Other JNSCJ items
+            // With no W(), focus goes to the first item in ye that is a JNSCL. Other JNSCK items
             // are skipped, and an empty or null ye changes nothing.
             if (this.W() == null && this.ye != null && this.ye.Count > 0)
             {
-                foreach (JNSCJ item in this.ye)
+                foreach (JNSCK item in this.ye)
                 {
-                    JNSCK cell = item as JNSCK;
+                    JNSCL cell = item as JNSCL;
                     if (cell != null)
                     {
                         this.e(cell);
@@ -602,7 +602,7 @@ namespace Janus.Windows.UI.CommandBars
         /// inverted for X above 55. isdrag selects Commands.IndexOf, which counts every command;
         /// otherwise g is used, which counts only visible commands.
         /// </summary>
-        private int a(JNSCK elm, Point pt, ref bool inverted, bool isdrag)
+        private int a(JNSCL elm, Point pt, ref bool inverted, bool isdrag)
         {
             int index = -1;
             if (elm != null)
@@ -722,7 +722,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (newParent != null)
                     drag = this.Commands.Contains(command);
                 Point pt = this.PointToClient(screen);
-                JNSCK cell = this.a(pt.X, pt.Y);
+                JNSCL cell = this.a(pt.X, pt.Y);
                 bool inverted = false;
                 int index = this.a(cell, pt, ref inverted, false);
                 // When the side flips, b is called for the old acc and acc is cleared directly, so
@@ -744,7 +744,7 @@ namespace Janus.Windows.UI.CommandBars
                 // cell is also cleared so that no popup opens for it.
                 if (drag && !duplicate)
                 {
-                    JNSCK elm = this.ye.a(command);
+                    JNSCL elm = this.ye.a(command);
                     if (elm != null)
                     {
                         if (elm.cdg == index || (elm.cdg - 1 == index && inverted) || (elm.cdg + 1 == index && !inverted))
@@ -807,7 +807,7 @@ namespace Janus.Windows.UI.CommandBars
 
             #region Find Drop Location
             Point pt = this.PointToClient(screen);
-            JNSCK cell = this.a(pt.X, pt.Y);
+            JNSCL cell = this.a(pt.X, pt.Y);
             bool inverted = false;
 
             // isdrag is true here, so hidden commands are counted and the index matches
@@ -821,7 +821,7 @@ namespace Janus.Windows.UI.CommandBars
             if (drag && !duplicate)
             {
 
-                JNSCK elm = this.ye.a(command);
+                JNSCL elm = this.ye.a(command);
                 if (elm != null)
                 {
                     // This is the same no-move test used while dragging, but here it clears the
@@ -944,7 +944,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             Point pt = this.PointToClient(screen);
-            JNSCK elm = this.a(pt.X, pt.Y);
+            JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 bool old = elm.a();
@@ -965,7 +965,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
-        JNSCK JNSY.g(Point screen)
+        JNSCL JNSY.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
             if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
@@ -980,7 +980,7 @@ namespace Janus.Windows.UI.CommandBars
                     return tb.d(screen);
             }
 
-            JNSCK elm = this.a(pt.X, pt.Y);
+            JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.UI.CommandBars
 
                     if (this.P() == null)
                     {
-                        JNSCK elm = this.ye.a(this.acd);
+                        JNSCL elm = this.ye.a(this.acd);
                         if (elm != null && elm.a())
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Returns the cell in ye that holds acd, or null when no command is selected.
         /// </summary>
-        internal JNSCK aU()
+        internal JNSCL aU()
         {
             if (this.acd != null)
                 return this.ye.a(acd);
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.UI.CommandBars
             // index returns abq's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
-                return ((JNSCK)this.a.ye.a(index)).a();
+                return ((JNSCL)this.a.ye.a(index)).a();
             else if (index >= this.a.ye.Count && this.a.abq != null)
                 return this.a.abq.a();
 

@@ -1419,13 +1419,13 @@ namespace Janus.Windows.UI.Internal
 				b = new SolidBrush(C);
 			return b;
 		}
-		public void a(Graphics g, Rectangle r, JNSCK button)
+		public void a(Graphics g, Rectangle r, JNSCL button)
 		{
 			r.Inflate(2, 2);
 			Pen outsideBorderPen = null;
-			if (((JNSCJ)button).b())
+			if (((JNSCK)button).b())
 			{
-				Brush runBrush = this.a(((JNSCJ)button).b(), true, button.c());
+				Brush runBrush = this.a(((JNSCK)button).b(), true, button.c());
 				if (runBrush != null)
 				{
 					g.FillRectangle(runBrush, r);
@@ -1442,7 +1442,7 @@ namespace Janus.Windows.UI.Internal
 			outsideBorderPen.Dispose();
 			outsideBorderPen = null;
 		}
-		public void a(Graphics g, JNSCJ split)
+		public void a(Graphics g, JNSCK split)
 		{
 			Rectangle temp = split.cdl;
 			temp.Inflate(-1, -1);
@@ -2152,7 +2152,7 @@ namespace Janus.Windows.UI.Internal
 			if (TrySetElement(vse))
 				renderer.DrawBackground(g, r);
 		}
-		public void a(Graphics g, Rectangle clientR, Rectangle titleR, JNSCJ dso)
+		public void a(Graphics g, Rectangle clientR, Rectangle titleR, JNSCK dso)
 		{
 			VisualStyleElement vse = VisualStyleElement.Window.SmallCaption.Active;
 			if (TrySetElement(vse))

@@ -187,7 +187,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private UIFormatStyle GetItemFormatStyle(JNSCK item)
+		private UIFormatStyle GetItemFormatStyle(JNSCL item)
 		{
 			UIFormatStyle uIFormatStyle = new UIFormatStyle(this.baseFormatStyle);
 			if (!item.cdo.ac().FormatStyle.a())
@@ -211,7 +211,7 @@ namespace Janus.Windows.UI.Internal
 			return uIFormatStyle;
 		}
 
-		public void DrawItem(Graphics graphics, JNSCK item, Rectangle bounds)
+		public void DrawItem(Graphics graphics, JNSCL item, Rectangle bounds)
 		{
 			System.Drawing.Brush brush = this.baseFormatStyle.a(bounds);
 			if (brush != null)
@@ -244,7 +244,7 @@ namespace Janus.Windows.UI.Internal
 			uIFormatStyle.czo();
 		}
 
-		private void DrawSeparator(Graphics graphics, JNSCK item)
+		private void DrawSeparator(Graphics graphics, JNSCL item)
 		{
 			if (!this.useThemes || this.visualStyle == VisualStyle.Office2003 || this.visualStyle == VisualStyle.Office2007)
 			{
@@ -278,7 +278,7 @@ namespace Janus.Windows.UI.Internal
 			pen = null;
 		}
 
-		private void LayoutItem(Graphics graphics, JNSCK item, Rectangle bounds)
+		private void LayoutItem(Graphics graphics, JNSCL item, Rectangle bounds)
 		{
 			int offset = 0;
 			int textStart = this.imageAreaWidth + offset;
@@ -319,7 +319,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawItemBackground(Graphics graphics, JNSCK item, bool imageAreaDrawn, UIFormatStyle style, Rectangle clip)
+		private void DrawItemBackground(Graphics graphics, JNSCL item, bool imageAreaDrawn, UIFormatStyle style, Rectangle clip)
 		{
 			Rectangle itemBounds = item.cdl;
 			if (!imageAreaDrawn || item.d())
@@ -369,7 +369,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawEditArea(Graphics graphics, JNSCK item, UIFormatStyle style)
+		private void DrawEditArea(Graphics graphics, JNSCL item, UIFormatStyle style)
 		{
 			graphics.FillRectangle(SystemBrushes.Window, item.cds);
 			if (this.useThemes && this.visualStyle != VisualStyle.Office2003 && JNSAT.a())
@@ -441,7 +441,7 @@ namespace Janus.Windows.UI.Internal
 			}
 		}
 
-		private void DrawItemContent(Graphics graphics, JNSCK item, System.Drawing.Brush textBrush, System.Drawing.Color backColor, System.Drawing.Color foreColor)
+		private void DrawItemContent(Graphics graphics, JNSCL item, System.Drawing.Brush textBrush, System.Drawing.Color backColor, System.Drawing.Color foreColor)
 		{
 			Rectangle imageBounds = item.cdi;
 			System.Drawing.Size empty = System.Drawing.Size.Empty;
@@ -473,7 +473,7 @@ namespace Janus.Windows.UI.Internal
 					JNSCB.a(graphics, this.baseFormatStyle.BackColor, imageBounds, BorderStyle.RaisedLight3D);
 					imageBounds.Inflate(-2, -2);
 				}
-				JNSCB.a(graphics, item.cdo.p(), null, -1, null, imageBounds, ((JNSCJ)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
+				JNSCB.a(graphics, item.cdo.p(), null, -1, null, imageBounds, ((JNSCK)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
 			}
 			else
 			{
@@ -500,7 +500,7 @@ namespace Janus.Windows.UI.Internal
 						JNSCB.a(graphics, this.baseFormatStyle.BackColor, imageBounds, BorderStyle.RaisedLight3D);
 						imageBounds.Inflate(-2, -2);
 					}
-					JNSCB.a(graphics, null, image, imageIndex, imageList, imageBounds, ((JNSCJ)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
+					JNSCB.a(graphics, null, image, imageIndex, imageList, imageBounds, ((JNSCK)item).b(), item.d(), false, backColor, this.visualStyle, this.useThemes, null);
 				}
 			}
 			if (textBrush != null)
