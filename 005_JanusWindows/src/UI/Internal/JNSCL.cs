@@ -159,12 +159,28 @@ namespace Janus.Windows.UI.Internal
         internal ref Rectangle cdl { get { return ref this.Bounds; } }
         internal ref Rectangle cdi { get { return ref this.ImageBounds; } }
         internal ref Rectangle cdj { get { return ref this.TextBounds; } }
+        internal ref string cdk { get { return ref this.Text; } }
+        internal ref Image cdh { get { return ref this.SubImage; } }
+        internal ref int cdg { get { return ref this.CollectionIndex; } }
+        internal ref Janus.Windows.UI.Internal.ControlItemCollection cde { get { return ref this.Collection; } }
+
+        // The command bars and the popup menu read the item's state through these methods: a is Visible,
+        // b Enabled, c Hot (the pointer is over it) and d Pressed.
+        internal bool a() { return this.Visible; }
+        internal bool b() { return this.Enabled; }
+        internal void b(bool value) { this.Enabled = value; }
+        internal bool c() { return this.Hot; }
+        internal void c(bool value) { this.Hot = value; }
+        internal bool d() { return this.Pressed; }
+        internal void d(bool value) { this.Pressed = value; }
 
         public Rectangle TextBounds = Rectangle.Empty;
 
         public System.Windows.Forms.Control ParentControl = null;
 
         public bool Pressed = false;
+
+        public bool Hot = false;
 
         #endregion
     }
@@ -218,8 +234,22 @@ namespace Janus.Windows.UI.Internal
 
         public Janus.Windows.UI.CommandBars.UICommand Command = null;
 
-        // The popup menu (JNSCT) reads Command under this name.
+        // The popup menu (JNSCT) reads Command under this name, the command bar (036) under cdo, and its
+        // owning bar under cdm.
         internal ref Janus.Windows.UI.CommandBars.UICommand boo { get { return ref this.Command; } }
+        internal ref Janus.Windows.UI.CommandBars.UICommand cdo { get { return ref this.Command; } }
+        internal ref Janus.Windows.UI.CommandBars.UICommandBar cdm { get { return ref this.Owner; } }
+
+        /// <summary>
+        /// The box of the edit part of a combo or text-box command; empty for other commands.
+        /// </summary>
+        public System.Drawing.Rectangle TextBoxRectangle = Rectangle.Empty;
+        internal ref System.Drawing.Rectangle cds { get { return ref this.TextBoxRectangle; } }
+
+        /// <summary>
+        /// True while the item is selected, that is drawn highlighted.
+        /// </summary>
+        internal bool HasSelection() { return this.Selected; }
 
         public bool PaintFasterFood = false;
 
