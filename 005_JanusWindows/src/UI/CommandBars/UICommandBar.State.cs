@@ -41,6 +41,16 @@ namespace Janus.Windows.UI.CommandBars
 		private ToolTip aah { get { return this.toolTip; } set { this.toolTip = value; } }
 		private ImageList aal { get { return this.smallImageList; } set { this.smallImageList = value; } }
 		private ImageList aam { get { return this.largeImageList; } set { this.largeImageList = value; } }
+		private JNSCT aaa { get { return this.childMenu; } set { this.childMenu = value; } }
+
+		// The getters that the partial files call as methods.
+		internal JNSBC L() { return this.WindowSizedKEandling; }
+		internal Point ai() { return this.Origin; }
+		internal TextAlign A() { return this.InheritedTextAlign; }
+		internal VisualStyle D() { return this.InheritsVisualStyle; }
+		internal Office2007ColorScheme E() { return this.InheritsOffice2007ColorScheme; }
+		internal Color F() { return this.InheritsOffice2007CustomColor; }
+		internal JNSCT P() { return this.PopupMenu; }
 
 		// Text shown by the bar's tooltip when SetToolTip(string) was called.
 		private string aai = "";
@@ -56,7 +66,6 @@ namespace Janus.Windows.UI.CommandBars
 		private InheritableBoolean _useThemes;
 		private JNSBC zq;
 		private JNSBP yg;
-		private JNSCT aaa;
 		private FormBorderButtons abs;
 		private JNSAS aag;
 		private Form abx;
