@@ -2,6 +2,7 @@
 // member here hands on to the method of the same signature and job, so no job is written twice.
 using System.Drawing;
 using Janus.Windows.Common;
+using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI
 {
@@ -36,6 +37,60 @@ namespace Janus.Windows.UI
         internal void czo()
         {
             this.DisposeInternal();
+        }
+
+        internal void dgz()
+        {
+            this.DisposeInternal();
+        }
+
+        internal void Dispose()
+        {
+            this.DisposeInternal();
+        }
+
+        // Append, Merge and UpdateFormatStyle overlay another style, as ApplyTo does.
+        internal UIFormatStyle Append(UIFormatStyle formatStyle)
+        {
+            return this.ApplyTo(formatStyle);
+        }
+
+        internal UIFormatStyle Merge(UIFormatStyle formatStyle)
+        {
+            return this.ApplyTo(formatStyle);
+        }
+
+        internal UIFormatStyle UpdateFormatStyle(UIFormatStyle formatStyle)
+        {
+            return this.ApplyTo(formatStyle);
+        }
+
+        // The font to draw with: the style's own, else the inherited one.
+        internal Font GetFont(Font inheritedFont)
+        {
+            return this.GetRenderingFont(inheritedFont);
+        }
+
+        internal Font czp(Font inheritedFont)
+        {
+            return this.GetRenderingFont(inheritedFont);
+        }
+
+        internal bool IsDefault
+        {
+            get { return this.IsEmpty(); }
+        }
+
+        internal IFormatStyleOwner Owner
+        {
+            get { return this.owner; }
+            set { this.owner = value; }
+        }
+
+        internal IFormatStyleOwner _owner
+        {
+            get { return this.owner; }
+            set { this.owner = value; }
         }
     }
 }

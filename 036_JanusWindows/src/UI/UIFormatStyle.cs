@@ -1184,39 +1184,6 @@ namespace Janus.Windows.UI
             }
         }
 
-        // The controls call these under other names: Append and Merge overlay another style as ApplyTo
-        // does, GetFont and czp give the rendering font, IsDefault tells an empty style, Dispose frees
-        // the brushes and font.
-        internal UIFormatStyle Append(UIFormatStyle formatStyle)
-        {
-            return this.ApplyTo(formatStyle);
-        }
-
-        internal UIFormatStyle Merge(UIFormatStyle formatStyle)
-        {
-            return this.ApplyTo(formatStyle);
-        }
-
-        internal Font GetFont(Font inheritedFont)
-        {
-            return this.GetRenderingFont(inheritedFont);
-        }
-
-        internal Font czp(Font inheritedFont)
-        {
-            return this.GetRenderingFont(inheritedFont);
-        }
-
-        internal bool IsDefault
-        {
-            get { return this.IsEmpty(); }
-        }
-
-        internal void Dispose()
-        {
-            this.DisposeInternal();
-        }
-
         internal void DisposeInternal()
         {
             if (bgBrush != null)
