@@ -149,6 +149,19 @@ namespace Janus.Windows.UI
 
             public override void Dispose() { }
 
+            // The controls keep the validated licence and read it back through these names; each gives the
+            // licence itself (its trial state and key stay as validated).
+            internal BarsLicense a() { return this; }
+            internal BarsLicense _bq { get { return this; } }
+            internal BarsLicense GetLicenseInfo() { return this; }
+            internal BarsLicense GetLicensedFeatures() { return this; }
+            internal BarsLicense GetLicenseItem() { return this; }
+            internal BarsLicense GetLicenseStatus() { return this; }
+            internal BarsLicense GetStatus() { return this; }
+            internal BarsLicense GetState() { return this; }
+            internal BarsLicense GetLicenser() { return this; }
+            internal BarsLicense ImportFeatureBars() { return this; }
+
         }
         #endregion
         #region Trial

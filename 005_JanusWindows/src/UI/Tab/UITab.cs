@@ -411,7 +411,7 @@ namespace Janus.Windows.UI.Tab
         /// <summary>
         /// Reports the status held by the license object that InitComponents obtained.
         /// </summary>
-        internal UIBarsLicenseProvider.LicenseStatus GetLicenseStatus()
+        internal UIBarsLicenseProvider.BarsLicense GetLicenseStatus()
         {
             return this.licenseProviderValidationValue.GetStatus();
         }

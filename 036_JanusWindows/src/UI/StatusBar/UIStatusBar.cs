@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		internal UIBarsLicenseProvider.bq GetLicense()
+		internal UIBarsLicenseProvider.BarsLicense GetLicense()
 		{
 			if (_bp != null)
 			{
