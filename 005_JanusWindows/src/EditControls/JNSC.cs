@@ -1074,6 +1074,22 @@ namespace Janus.Windows.EditControls
         /// <summary>
         /// Defaults to window colours; recreated after every paint because PaintItems disposes it.
         /// </summary>
+        // The combo box (036) drives the list through these names.
+        internal void SetItems(UIComboBoxItemCollection items) { this.Items = items; }
+        internal void SetImageList(ImageList imageList) { this.Images = imageList; }
+        internal void SetMaxDropDownItems(int count) { this.ItemVisibleCount = count; }
+        internal void SetMaxDropDownWidth(int width) { this.DropDownWidth = width; }
+        internal void SetItemsFormatStyle(UIFormatStyle style) { this.ListFormatStyle = style; }
+        internal void SetSelectedItemFormatStyle(UIFormatStyle style) { this.SelectedFormatStyle = style; }
+        // The highlighted item.
+        internal UIComboBoxItem ChosenItem { get { return this.Selected; } }
+        internal void ApplyDrop(UIComboBoxItem item) { this.Selected = item; }
+        internal void EnsureChosenVisible() { this.l(); }
+        internal bool ListExpanded { get { return this.DroppedDown; } }
+        internal void AdjustWidth(int minWidth) { this.d(minWidth); }
+        internal void ShowDrop(System.Drawing.Rectangle bounds, JNSF owner) { this.a(bounds, owner); }
+        internal void AcceptChanges(bool cancel) { this.c(cancel); }
+
         internal UIFormatStyle ListFormatStyle
         {
             get

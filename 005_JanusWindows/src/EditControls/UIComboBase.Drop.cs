@@ -1,0 +1,14 @@
+namespace Janus.Windows.EditControls
+{
+	public partial class UIComboBase
+	{
+		/// <summary>
+		/// The drop-down list, under the name the combo box (036) uses for it.
+		/// </summary>
+		internal JNSC UIComboBoxDrop
+		{
+			get { return this.dropTreeListControl; }
+			set { this.dropTreeListControl = value; }
+		}
+	}
+}
