@@ -1133,7 +1133,7 @@ namespace Janus.Windows.EditControls
           Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control."),
           DefaultValue(null),
           TypeConverter(typeof(Janus.Windows.UI.Design.ColorSchemeConverter)),
-          Editor(typeof(Janus.Windows.UI.Design.ColorSchemeEditor), typeof(UITypeEditor))
+          Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor))
         ]
         public string ColorScheme
         {

@@ -1045,7 +1045,7 @@ namespace Janus.Windows.EditControls
 		[TypeConverter(typeof(Janus.Windows.UI.Design.ColorSchemeConverter))]
 		[Category("Appearance")]
 		[Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control.")]
-		[Editor(typeof(Janus.Windows.UI.Design.ColorSchemeEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		[Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(System.Drawing.Design.UITypeEditor))]
 		[DefaultValue((string)null)]
 		public string ColorScheme {
 			get { return theme; }

@@ -691,7 +691,7 @@ namespace Janus.Windows.EditControls
         /// Names a scheme in the attached manager; the name is resolved only while a manager is
         /// set.
         /// </summary>
-        [Editor(typeof(Janus.Windows.UI.Design.ColorSchemeEditor), typeof(UITypeEditor))]
+        [Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor))]
         [Category("Appearance")]
         [TypeConverter(typeof(Janus.Windows.UI.Design.ColorSchemeConverter))]
         [Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control."), DefaultValue(null)]

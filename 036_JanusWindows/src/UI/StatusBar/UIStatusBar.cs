@@ -811,7 +811,7 @@ namespace Janus.Windows.UI.StatusBar
 		Category("Appearance"),
 		DefaultValue(null),
 		TypeConverter(typeof(Janus.Windows.UI.Design.ColorSchemeConverter)),
-		Editor(typeof(Janus.Windows.UI.Design.ColorSchemeEditor), typeof(UITypeEditor)),
+		Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor)),
 		Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control.")
 		]
 		public string ColorScheme
