@@ -90,5 +90,135 @@ namespace Janus.Windows.UI
 		{
 			JNSCH.DrawImage(g, image, rcBounds, newColor);
 		}
+
+		internal static System.Windows.Forms.Control b(System.Windows.Forms.Control control)
+		{
+			return control == null ? null : control.Parent;
+		}
+
+		// The background image centred, stretched or tiled over the bounds.
+		internal static void b(Graphics g, Image image, Rectangle bounds)
+		{
+			DrawingUtilities.DrawImageCentered(g, image, bounds);
+		}
+
+		internal static void c(Graphics g, Image image, Rectangle bounds)
+		{
+			DrawingUtilities.DrawImageStretched(g, image, bounds);
+		}
+
+		internal static void d(Graphics g, Image image, Rectangle bounds)
+		{
+			DrawingUtilities.DrawImageTiled(g, image, bounds);
+		}
+
+		internal static void DrawImageOnCenter(Graphics g, Image image, Rectangle bounds)
+		{
+			DrawingUtilities.DrawImageCentered(g, image, bounds);
+		}
+
+		// The drop-down arrow: a triangle of the given size centred in the bounds.
+		internal static void b(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void b(Graphics g, int size, Rectangle bounds, int direction, Color color)
+		{
+			using (Pen pen = new Pen(color))
+				DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void DrawDropDownArrow(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void FillEqualTraingle(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void FillEqualTraingle(Graphics g, int size, Rectangle bounds, int direction, Pen pen, bool filled)
+		{
+			DrawingUtilities.DrawVerticalArrow(g, size, bounds, direction, pen, filled);
+		}
+
+		internal static Rectangle DrawRectangle(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawingUtilities.DrawRectangleBorder(g, pen, bounds);
+		}
+
+		// A border of one colour: the flat line in that colour, or 3D shades derived from it.
+		internal static Rectangle DrawRectangle(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
+		}
+
+		internal static Rectangle DrawBorder(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return JNSCH.DrawFlatBorder(g, pen, bounds);
+		}
+
+		internal static Rectangle DrawBorder(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
+		}
+
+		internal static Rectangle DrawBorders(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return JNSCH.DrawFlatBorder(g, pen, bounds);
+		}
+
+		internal static Rectangle DrawBorders(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
+		}
+
+		internal static Rectangle DrawButton(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
+		}
+
+		// The style's background (colours, gradient and image) over the bounds.
+		internal static void DrawFormattedRectangle(Graphics g, UIFormatStyle style, Rectangle clipBounds, Rectangle bounds)
+		{
+			DrawingUtilities.DrawBackground(g, style, clipBounds, bounds);
+		}
+
+		internal static void DrawFormatStyle(Graphics g, UIFormatStyle style, Rectangle clipBounds, Rectangle bounds)
+		{
+			DrawingUtilities.DrawBackground(g, style, clipBounds, bounds);
+		}
+
+		internal static Brush GetBrush(Color color, int alpha, AlphaMode alphaMode)
+		{
+			return DrawingUtilities.CreateBrush(color, alpha, alphaMode);
+		}
+
+		internal static Brush GetBrush(Color startColor, Color endColor, Rectangle bounds, BackgroundGradientMode gradientMode, int alpha, AlphaMode alphaMode)
+		{
+			return DrawingUtilities.CreateGradientBrush(startColor, endColor, bounds, gradientMode, alpha, alphaMode);
+		}
+
+		internal static Brush CreateFlatBrush(Color color)
+		{
+			return new SolidBrush(color);
+		}
+
+		internal static void Draw(Graphics g, Icon icon, Image image, int imageIndex, System.Windows.Forms.ImageList imageList, Rectangle bounds,
+			bool enabled, bool hot, bool pressed, Color backColor, VisualStyle visualStyle, bool useThemes, object attributes)
+		{
+			Janus.Windows.EditControls.ControlUtilities.DrawImage(g, icon, image, imageIndex, imageList, bounds, enabled, hot, pressed, backColor, visualStyle, useThemes, attributes);
+		}
+
+		// The name a component has on the design surface, else its type's name.
+		internal static string GetComponentName(object component)
+		{
+			System.ComponentModel.IComponent c = component as System.ComponentModel.IComponent;
+			if (c != null && c.Site != null && c.Site.Name != null)
+				return c.Site.Name;
+			return component == null ? "" : component.GetType().Name;
+		}
 	}
 }
