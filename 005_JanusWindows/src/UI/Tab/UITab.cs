@@ -175,6 +175,11 @@ namespace Janus.Windows.UI.Tab
             get { return null; }
         }
 
+        string IJanusXmlLayoutsSupport.CollectionElementName
+        {
+            get { return null; }
+        }
+
         bool Janus.Windows.Common.Layouts.IJanusXmlLayoutsSupport.IsCollection
         {
             get { return false; }
@@ -406,7 +411,7 @@ namespace Janus.Windows.UI.Tab
         /// <summary>
         /// Reports the status held by the license object that InitComponents obtained.
         /// </summary>
-        internal UIBarsLicenseProvider.LicenseStatus GetLicenseStatus()
+        internal UIBarsLicenseProvider.BarsLicense GetLicenseStatus()
         {
             return this.licenseProviderValidationValue.GetStatus();
         }

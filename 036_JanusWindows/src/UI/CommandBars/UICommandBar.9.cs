@@ -24,7 +24,7 @@ namespace Janus.Windows.UI.CommandBars
     /// <summary>
     /// Represents a toolbar or menu bar.
     /// </summary>
-    public partial class UICommandBar : Control, JNSAH, JNSAI, IFormatStyleOwner, JNSA, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
+    public partial class UICommandBar : Control, ICommandOwner, JNSY, IFormatStyleOwner, JNSK, ISupportInitialize, IJanusXmlLayoutsSupport, ISupportVisualStyles
     {
 
         #region Commands
@@ -255,7 +255,7 @@ namespace Janus.Windows.UI.CommandBars
         /// the point held in abz. For example, with a 4x4 drag size and abz at (100,20), the box
         /// spans x 96 to 103 and y 16 to 23, so (104,20) returns true.
         /// </summary>
-        bool JNSAI.b(int x, int y)
+        bool JNSY.b(int x, int y)
         {
             Size size = SystemInformation.DragSize;
             Rectangle r = new Rectangle(this.abz.X - size.Width, this.abz.Y - size.Height, size.Width * 2, size.Height * 2);
@@ -272,7 +272,7 @@ namespace Janus.Windows.UI.CommandBars
             // EventArgs carries no coordinates, so the current cursor position is converted to
             // client coordinates.
             Point p = this.PointToClient(Cursor.Position);
-            JNSCK elm = this.a(p.X, p.Y);
+            JNSCL elm = this.a(p.X, p.Y);
             // Double-clicking a parent cell runs every subcommand that is enabled, visible and for
             // which P() is true. Otherwise, unless abi is set, a double-click inside abr's bounds
             // sets Width or Height, depending on zj, to al().
@@ -314,7 +314,7 @@ namespace Janus.Windows.UI.CommandBars
             // drag box. Smaller moves return here, so hover state does not change during them.
             if (this.abr != null && this.abr.MouseDown && !this.abz.IsEmpty)
             {
-                if (((JNSAI)this).b(e.X, e.Y) && this.aca == null)
+                if (((JNSY)this).b(e.X, e.Y) && this.aca == null)
                 {
                     this.af();
                     this.aca = new JNSCA(this.CommandManager, this, this.abz);
@@ -339,8 +339,8 @@ namespace Janus.Windows.UI.CommandBars
             if (this.CommandManager.avl)
                 return;
 
-            if (this.abs != null && this.abs.dbt(e))
-                ((JNSAI)this).b(this.abs.a());
+            if (this.abs != null && this.abs.OnMouseMove(e))
+                ((JNSY)this).b(this.abs.a());
 
             // abq is handled before the cells. If abq is pressed or no button is down, a point
             // inside its bounds calls ay and a and then returns; a point outside it calls
@@ -362,7 +362,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // The cell under the pointer may be null; it is passed to d before the checks below
             // use it.
-            JNSCK item = this.a(e.X, e.Y);
+            JNSCL item = this.a(e.X, e.Y);
             this.d(item);
             // Outside menu bars, moving onto a cell other than aaf while P() is non-null calls aP;
             // staying on aaf, or having no P(), calls aQ.
@@ -481,7 +481,7 @@ namespace Janus.Windows.UI.CommandBars
             base.OnLeave(e);
             // Leaving the bar clears the current cell through e(null) and resets S() with d(false)
             // and c(false). Mouse moves call c(true) instead.
-            this.e((JNSCK)null);
+            this.e((JNSCL)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -493,7 +493,7 @@ namespace Janus.Windows.UI.CommandBars
         {
             // Losing focus performs the same reset as leaving the bar.
             base.OnLostFocus(e);
-            this.e((JNSCK)null);
+            this.e((JNSCL)null);
             if (this.S() != null)
             {
                 this.S().d(false);
@@ -505,13 +505,13 @@ namespace Janus.Windows.UI.CommandBars
         protected override void OnGotFocus(EventArgs e)
         {
             base.OnGotFocus(e);
-            // With no W(), focus goes to the first item in ye that is a JNSCK. Other JNSCJ items
+            // With no W(), focus goes to the first item in ye that is a JNSCL. Other JNSCK items
             // are skipped, and an empty or null ye changes nothing.
             if (this.W() == null && this.ye != null && this.ye.Count > 0)
             {
-                foreach (JNSCJ item in this.ye)
+                foreach (JNSCK item in this.ye)
                 {
-                    JNSCK cell = item as JNSCK;
+                    JNSCL cell = item as JNSCL;
                     if (cell != null)
                     {
                         this.e(cell);
@@ -602,7 +602,7 @@ namespace Janus.Windows.UI.CommandBars
         /// inverted for X above 55. isdrag selects Commands.IndexOf, which counts every command;
         /// otherwise g is used, which counts only visible commands.
         /// </summary>
-        private int a(JNSCK elm, Point pt, ref bool inverted, bool isdrag)
+        private int a(JNSCL elm, Point pt, ref bool inverted, bool isdrag)
         {
             int index = -1;
             if (elm != null)
@@ -702,7 +702,7 @@ namespace Janus.Windows.UI.CommandBars
         /// index from visible positions, moves the drop index through h, and opens a JNSCT for a
         /// parent cell under the pointer.
         /// </summary>
-        void JNSAI.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void JNSY.a(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             try
             {
@@ -722,7 +722,7 @@ namespace Janus.Windows.UI.CommandBars
                 if (newParent != null)
                     drag = this.Commands.Contains(command);
                 Point pt = this.PointToClient(screen);
-                JNSCK cell = this.a(pt.X, pt.Y);
+                JNSCL cell = this.a(pt.X, pt.Y);
                 bool inverted = false;
                 int index = this.a(cell, pt, ref inverted, false);
                 // When the side flips, b is called for the old acc and acc is cleared directly, so
@@ -744,7 +744,7 @@ namespace Janus.Windows.UI.CommandBars
                 // cell is also cleared so that no popup opens for it.
                 if (drag && !duplicate)
                 {
-                    JNSCK elm = this.ye.a(command);
+                    JNSCL elm = this.ye.a(command);
                     if (elm != null)
                     {
                         if (elm.cdg == index || (elm.cdg - 1 == index && inverted) || (elm.cdg + 1 == index && !inverted))
@@ -783,7 +783,7 @@ namespace Janus.Windows.UI.CommandBars
         /// bar finds the index, takes the command out of newParent, inserts it into Commands, and
         /// finally clears the drop index and any popup.
         /// </summary>
-        void JNSAI.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
+        void JNSY.b(UICommand command, Point screen, UICommandCollection newParent, bool duplicate)
         {
             if (this.P() != null)
             {
@@ -807,7 +807,7 @@ namespace Janus.Windows.UI.CommandBars
 
             #region Find Drop Location
             Point pt = this.PointToClient(screen);
-            JNSCK cell = this.a(pt.X, pt.Y);
+            JNSCL cell = this.a(pt.X, pt.Y);
             bool inverted = false;
 
             // isdrag is true here, so hidden commands are counted and the index matches
@@ -821,7 +821,7 @@ namespace Janus.Windows.UI.CommandBars
             if (drag && !duplicate)
             {
 
-                JNSCK elm = this.ye.a(command);
+                JNSCL elm = this.ye.a(command);
                 if (elm != null)
                 {
                     // This is the same no-move test used while dragging, but here it clears the
@@ -915,7 +915,7 @@ namespace Janus.Windows.UI.CommandBars
             else
             {
                 // A drop that found no index passes null to CommandManager.a and inserts nothing.
-                this.CommandManager.a((JNSAI)null);
+                this.CommandManager.a((JNSY)null);
             }
             #endregion
 
@@ -930,7 +930,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected with elm.a(false) in force. h opens a popup only
         /// when elm.a() is true, so none opens here, and the previous value is restored afterwards.
         /// </summary>
-        void JNSAI.f(Point screen)
+        void JNSY.f(Point screen)
         {
             if (this.P() != null)
             {
@@ -944,7 +944,7 @@ namespace Janus.Windows.UI.CommandBars
             }
 
             Point pt = this.PointToClient(screen);
-            JNSCK elm = this.a(pt.X, pt.Y);
+            JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 bool old = elm.a();
@@ -965,7 +965,7 @@ namespace Janus.Windows.UI.CommandBars
         /// whose cdo.ag() is false is selected, its bounds are converted to screen coordinates, and
         /// a JNSDK runs ddb on it.
         /// </summary>
-        JNSCK JNSAI.g(Point screen)
+        JNSCL JNSY.g(Point screen)
         {
             Point pt = this.PointToClient(screen);
             if (this.abr != null && this.abr.cdl.Contains(pt.X, pt.Y))
@@ -980,12 +980,12 @@ namespace Janus.Windows.UI.CommandBars
                     return tb.d(screen);
             }
 
-            JNSCK elm = this.a(pt.X, pt.Y);
+            JNSCL elm = this.a(pt.X, pt.Y);
             if (elm != null && !elm.cdo.ag())
             {
                 // The bar registers itself with CommandManager.a before h selects the cell's
                 // command, because h also passes the bar to the same call when acd is non-null.
-                this.CommandManager.a((JNSAI)this);
+                this.CommandManager.a((JNSY)this);
                 this.h(elm.cdo);
                 Rectangle r = elm.cdl;
                 r.Location = PointToScreen(r.Location);
@@ -1013,11 +1013,11 @@ namespace Janus.Windows.UI.CommandBars
             {
                 if (this.acd != null)
                 {
-                    this.CommandManager.a((JNSAI)this);
+                    this.CommandManager.a((JNSY)this);
 
                     if (this.P() == null)
                     {
-                        JNSCK elm = this.ye.a(this.acd);
+                        JNSCL elm = this.ye.a(this.acd);
                         if (elm != null && elm.a())
                         {
                             if (elm.cdo != null && elm.cdo.AllowCustomizeCommands != InheritableBoolean.False)
@@ -1025,7 +1025,7 @@ namespace Janus.Windows.UI.CommandBars
                                 UIPopupSettings settings = this.c(this.acd);
                                 JNSCT toolbar = new JNSCT(this.acd.Commands, elm, this, settings, false);
                                 this.a(toolbar);
-                                this.CommandManager.a((JNSAI)toolbar);
+                                this.CommandManager.a((JNSY)toolbar);
                                 toolbar.b(this.PointToScreen(elm.cdl.Location));
                             }                            
                         }
@@ -1047,7 +1047,7 @@ namespace Janus.Windows.UI.CommandBars
         /// <summary>
         /// Returns the cell in ye that holds acd, or null when no command is selected.
         /// </summary>
-        internal JNSCK aU()
+        internal JNSCL aU()
         {
             if (this.acd != null)
                 return this.ye.a(acd);
@@ -1131,7 +1131,7 @@ namespace Janus.Windows.UI.CommandBars
             // index returns abq's when it exists. Any other index returns the bar's own
             // AccessibilityObject rather than null.
             if (index >= 0 && index < this.a.ye.Count)
-                return ((JNSCK)this.a.ye.a(index)).a();
+                return ((JNSCL)this.a.ye.a(index)).a();
             else if (index >= this.a.ye.Count && this.a.abq != null)
                 return this.a.abq.a();
 

@@ -31,7 +31,7 @@ namespace Janus.Windows.UI.StatusBar
 		
 		private Container components;
 		
-		private JNSCJ grip;
+		private JNSCK grip;
 		
 		private UIBarsLicenseProvider.BarsLicense _bp;
 		private static bool validated;
@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 		}
 		
-		internal UIBarsLicenseProvider.bq GetLicense()
+		internal UIBarsLicenseProvider.BarsLicense GetLicense()
 		{
 			if (_bp != null)
 			{
@@ -811,7 +811,7 @@ namespace Janus.Windows.UI.StatusBar
 		Category("Appearance"),
 		DefaultValue(null),
 		TypeConverter(typeof(Janus.Windows.UI.Design.ColorSchemeConverter)),
-		Editor(typeof(Janus.Windows.UI.Design.ColorSchemeEditor), typeof(UITypeEditor)),
+		Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor)),
 		Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control.")
 		]
 		public string ColorScheme
@@ -1101,7 +1101,7 @@ namespace Janus.Windows.UI.StatusBar
 			int availableWidth = Width - 3;
 			if (this.CanShowSizeGrip)
 			{
-				this.grip = new JNSCJ();
+				this.grip = new JNSCK();
 				availableWidth -= 18;
 			}
 			else
