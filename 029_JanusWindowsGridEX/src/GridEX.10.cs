@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
 					if (co.ItemType == Internal.LayoutItemType.ColumnHeader ||
 						co.ItemType == Internal.LayoutItemType.EmptyHeader)
 					{
-						if (co.baq)
+						if (co.Scrollable)
 						{
 							bounds = co.GetBounds();
 							if (bounds.Right > vg)
@@ -791,27 +791,27 @@ namespace Janus.Windows.GridEX
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.a(wu.cnc(), wu.baq).Contains(e.X, e.Y))
+				if (this.a(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
 				{
-					if (wu.bbe == Internal.LayoutItemType.ColumnHeader)
+					if (wu.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
-						if (wu.bau.ActAsSelector && wu.bau.UseHeaderSelector)
+						if (wu.Column.ActAsSelector && wu.Column.UseHeaderSelector)
 						{
 							ToggleHeaderCheckState(wu.a());
-							OnColumnHeaderClick(new ColumnActionEventArgs(wu.bau));
+							OnColumnHeaderClick(new ColumnActionEventArgs(wu.Column));
 						}
 						else
 						{
-							ColumnHeaderClicked(wu.bau);
+							ColumnHeaderClicked(wu.Column);
 						}
 					}
-					else if (wu.bbe == Internal.LayoutItemType.GroupByBoxHeader)
+					else if (wu.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
 					{
-						GroupByBoxHeaderClicked(wu.bap);
+						GroupByBoxHeaderClicked(wu.Group);
 					}
 				}
 
-				wu.ban = false;
+				wu.Pressed = false;
 				wu = null;
 				h((Graphics)null);
 				this.Invalidate();
@@ -1100,9 +1100,9 @@ namespace Janus.Windows.GridEX
 					// check state on release.
 					if (item.ItemType == Internal.LayoutItemType.CardSelector || item.ItemType == Internal.LayoutItemType.RowSelector)
 					{
-						item.ban = true;
+						item.Pressed = true;
 						wo = item;
-						this.Invalidate(this.a(item.GetBounds(), item.baq));
+						this.Invalidate(this.a(item.GetBounds(), item.Scrollable));
 					}
 
 					if (item.d())

@@ -64,24 +64,24 @@ namespace Janus.Windows.GridEX
                         // A group-by box header can be dropped back onto the header row only when
                         // it carries a column (bau not null) and that column's table is the table
                         // of this row.
-                        if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+                        if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            wt.a(wt.ajq.bau != null && row.azx == wt.ajq.bau.Table);
+                            wt.a(wt.ajq.Column != null && row.azx == wt.ajq.Column.Table);
                         }
-                        else if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+                        else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // A dragged column whose Position is below this.bw() is accepted only
                             // while it is hidden. Any other column is accepted only on a header
                             // row of its own table.
-                            if (wt.ajq.bau.Position < this.bw())
-                                wt.a(!wt.ajq.bau.Visible);
+                            if (wt.ajq.Column.Position < this.bw())
+                                wt.a(!wt.ajq.Column.Visible);
                             else
-                                wt.a(row.azx == wt.ajq.bau.Table);
+                                wt.a(row.azx == wt.ajq.Column.Table);
                         }
                         else {
                             // Any remaining item type (a column set header) must belong to the
                             // row's table.
-                            wt.a(row.azx == wt.ajq.bbh.Table);
+                            wt.a(row.azx == wt.ajq.ColumnSet.Table);
                         }
                         
                         // Once the drop is rejected, no scrolling and no marker work happens, and
@@ -172,8 +172,8 @@ namespace Janus.Windows.GridEX
                             // Each cell's client rectangle is computed before the type test, so
                             // after the loop marker holds the last cell visited even when nothing
                             // matched.
-                            marker = this.a(column.GetBounds(), column.baq);
-                            if (wt.ajq.bbe == LayoutItemType.ColumnHeader || wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+                            marker = this.a(column.GetBounds(), column.Scrollable);
+                            if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                             {
                                 if (column.ItemType == LayoutItemType.ColumnHeader &&
                                     marker.Contains(pt))
@@ -195,7 +195,7 @@ namespace Janus.Windows.GridEX
                                             // Reordering by target index is done only in
                                             // UseColumns layout. In any other cell layout mode,
                                             // dropping onto a column header is refused.
-                                            if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 wt.ajo = column.Column.bcs + 1;
                                                 // A target index below this.bw() is refused, so a
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                             // edge and the target is the column's own bcs, meaning
                                             // before it.
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 wt.ajo = column.Column.bcs;
                                                 if (wt.ajo < this.bw())
@@ -262,7 +262,7 @@ namespace Janus.Windows.GridEX
                                         if (marker.Right - pt.X > pt.X - marker.X)
                                         {
                                             marker = new Rectangle(marker.X, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 wt.ajo = column.Column.bcs + 1;
                                                 if (wt.ajo < this.bw())
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.UseColumns)
+                                            if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
                                                 wt.ajo = column.Column.bcs;
                                                 if (wt.ajo < this.bw())
@@ -315,7 +315,7 @@ namespace Janus.Windows.GridEX
                                     break;
                                 }
                             }
-                            else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader)
+                            else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
                             {
                                 // Column set headers are compared only with other column set
                                 // headers, and their targets use the set's Position. These targets
@@ -330,12 +330,12 @@ namespace Janus.Windows.GridEX
                                             if (pt.X - marker.X > marker.Right - pt.X)
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.bbh.Position + 1;
+                                                wt.ajo = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.bbh.Position;
+                                                wt.ajo = column.ColumnSet.Position;
                                             }
                                         }
                                         else
@@ -347,12 +347,12 @@ namespace Janus.Windows.GridEX
                                             if (marker.Right - pt.X > pt.X - marker.X)
                                             {
                                                 marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.bbh.Position + 1;
+                                                wt.ajo = column.ColumnSet.Position + 1;
                                             }
                                             else
                                             {
                                                 marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                                wt.ajo = column.bbh.Position;
+                                                wt.ajo = column.ColumnSet.Position;
                                             }
                                         }
                                     }
@@ -373,7 +373,7 @@ namespace Janus.Windows.GridEX
                             {
                                 wt.ajo = 0;
                                 marker = wt.ajp.cmz();
-                                marker.Height = wt.ajq.bav.Height;
+                                marker.Height = wt.ajq.Bounds.Height;
                             }
                             else if (wt.ajp.azx.CellLayoutMode == CellLayoutMode.UseColumnSets)
                             {
@@ -387,7 +387,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     wt.ajo = 0;
                                     marker = wt.ajp.cmz();
-                                    marker.Height = wt.ajq.bav.Height;
+                                    marker.Height = wt.ajq.Bounds.Height;
                                 }
                             }
                         }
@@ -397,7 +397,7 @@ namespace Janus.Windows.GridEX
                             // the same top, means the drop would not move it, so the arrows are
                             // erased. Only a marker on another header, or at another height, is
                             // drawn.
-                            Rectangle col = this.a(wt.ajq.cnc(), wt.ajq.baq);
+                            Rectangle col = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
                             if ((marker.X != col.X && marker.X != col.Right) || marker.Y != col.Y)
                             {
                                 // The marker's x is clamped into the client area before turning it
@@ -420,11 +420,11 @@ namespace Janus.Windows.GridEX
                         // Only column headers and group-by box headers may be dropped into the
                         // group-by box. Acceptance starts from the AllowGroup of the table given
                         // by wt.ajq.a(). A column header also needs the column's own AllowGroup.
-                        if (wt.ajq.bbe == LayoutItemType.ColumnHeader || wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+                        if (wt.ajq.ItemType == LayoutItemType.ColumnHeader || wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
                             wt.a(wt.ajq.a().AllowGroup);
-                            if (wt.ajq.bbe == LayoutItemType.ColumnHeader &&
-                                !wt.ajq.bau.AllowGroup)
+                            if (wt.ajq.ItemType == LayoutItemType.ColumnHeader &&
+                                !wt.ajq.Column.AllowGroup)
                                 wt.a(false);
                             // When s() or t() is true for the dragged item's table, the box row
                             // must belong to that same table. Otherwise it must belong to that
@@ -445,7 +445,7 @@ namespace Janus.Windows.GridEX
                         }
                         else
                             wt.a(false);
-                        if (row != null && row.Table != null && wt.ajq.bbe == LayoutItemType.ColumnHeader)
+                        if (row != null && row.Table != null && wt.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
                             // When the row's table cannot group by the column, acceptance is
                             // worked out again, which can overturn the result above. The table
@@ -455,7 +455,7 @@ namespace Janus.Windows.GridEX
                             // grid-level AllowChildTableGroups. The column must come from another
                             // table. Then both AllowGroup flags decide; in every other case the
                             // drop is refused.
-                            if (!row.Table.CanGroupBy(wt.ajq.bau))
+                            if (!row.Table.CanGroupBy(wt.ajq.Column))
                             {
                                 GridEXTable groupTable = wt.ajq.a().a();
 
@@ -467,9 +467,9 @@ namespace Janus.Windows.GridEX
                                         (groupTable.AllowChildTableGroups == InheritableBoolean.Default &&
                                         !this.AllowChildTableGroups))
                                     {
-                                        if (groupTable != wt.ajq.bau.Table)
+                                        if (groupTable != wt.ajq.Column.Table)
                                             wt.a(wt.ajq.a().AllowGroup &&
-                                                wt.ajq.bau.AllowGroup);
+                                                wt.ajq.Column.AllowGroup);
                                         else
                                             wt.a(false);
                                     }
@@ -492,7 +492,7 @@ namespace Janus.Windows.GridEX
                                 // Index and its right half gives Index + 1.
                                 if (this.RightToLeft != RightToLeft.Yes)
                                 {
-                                    marker = this.a(column.GetBounds(), column.baq);
+                                    marker = this.a(column.GetBounds(), column.Scrollable);
                                     if (marker.Right > pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
@@ -500,13 +500,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                wt.ajo = column.bap.Index;
+                                                wt.ajo = column.Group.Index;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            wt.ajo = column.bap.Index + 1;
+                                            wt.ajo = column.Group.Index + 1;
                                         }
                                         break;
                                     }
@@ -517,7 +517,7 @@ namespace Janus.Windows.GridEX
                                     // edge is before the pointer is used, and the index mapping is
                                     // mirrored. The half nearer the header's left edge gives Index
                                     // + 1, the other half gives Index.
-                                    marker = this.a(column.GetBounds(), column.baq);
+                                    marker = this.a(column.GetBounds(), column.Scrollable);
                                     if (marker.X < pt.X && column.ItemType == LayoutItemType.GroupByBoxHeader)
                                     {
                                         if (pt.X - marker.X < marker.Width / 2)
@@ -525,13 +525,13 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (column.ItemType == LayoutItemType.GroupByBoxHeader)
                                             {
-                                                wt.ajo = column.bap.Index + 1;
+                                                wt.ajo = column.Group.Index + 1;
                                             }
                                         }
                                         else
                                         {
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
-                                            wt.ajo = column.bap.Index;
+                                            wt.ajo = column.Group.Index;
                                         }
                                         break;
                                     }
@@ -565,9 +565,9 @@ namespace Janus.Windows.GridEX
                                 // info item has a null group, and its edge becomes the marker.
                                 foreach (LayoutItem cell in wt.ajp.azw)
                                 {
-                                    if (cell.ItemType == itemType && cell.bap == lastGroup)
+                                    if (cell.ItemType == itemType && cell.Group == lastGroup)
                                     {
-                                        marker = this.a(cell.GetBounds(), cell.baq);
+                                        marker = this.a(cell.GetBounds(), cell.Scrollable);
                                         if (lastGroup == null)
                                         {
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
@@ -587,7 +587,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // A column header being dropped into the box always shows arrows
                                 // at the computed place.
-                                if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+                                if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
                                 {
                                     if (marker.X < 0)
                                         marker.X = 0;
@@ -596,16 +596,16 @@ namespace Janus.Windows.GridEX
                                     marker.Location = this.PointToScreen(marker.Location);
                                     wt.DrawArrows(marker);
                                 }
-                                else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+                                else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                                 {
                                     // A group header moved within its own table shows arrows only
                                     // when the target changes its order. For a group at Index 2,
                                     // targets 2 and 3 would leave it in place and are skipped. An
                                     // Index of -1 bypasses the second check.
-                                    if (wt.ajq.a() == wt.ajp.azx && wt.ajq.bap.Index != wt.ajo &&
-                                        (wt.ajq.bap.Index + 1 != wt.ajo || wt.ajq.bap.Index == -1))
+                                    if (wt.ajq.a() == wt.ajp.azx && wt.ajq.Group.Index != wt.ajo &&
+                                        (wt.ajq.Group.Index + 1 != wt.ajo || wt.ajq.Group.Index == -1))
                                     {
-                                        Rectangle headerRect = this.a(wt.ajq.cnc(), wt.ajq.baq);
+                                        Rectangle headerRect = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
                                         if (marker.X != headerRect.X && marker.X != headerRect.Right)
                                         {
                                             if (marker.X < 0)
@@ -742,7 +742,7 @@ namespace Janus.Windows.GridEX
             // Only a column set header counts; a column header inside a set still returns null.
             if (item.ItemType == LayoutItemType.ColumnSetHeader)
             {
-                return item.bbh;
+                return item.ColumnSet;
             }
             return null;
         }
@@ -758,7 +758,7 @@ namespace Janus.Windows.GridEX
             LayoutItem item = this.e(x, y);
             if (item.ItemType == LayoutItemType.GroupByBoxHeader)
             {
-                return item.bap;
+                return item.Group;
             }
             return null;
         }

@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
                                 // is skipped even when its rectangle contains the point.
                                 if (jnsc.bba)
                                 {
-                                    Rectangle rect = a(jnsc.GetBounds(), jnsc.baq);
+                                    Rectangle rect = a(jnsc.GetBounds(), jnsc.Scrollable);
                                     // A preview row's rectangle is moved so that it starts at
                                     // ClientRectangle.X. In left-to-right mode this happens when
                                     // it starts left of the client area; in right-to-left mode it
@@ -91,13 +91,13 @@ namespace Janus.Windows.GridEX
                                         // are tested, so a child that contains the point wins. If
                                         // no child contains it, the parent item itself is
                                         // returned.
-                                        if (jnsc.bah != null)
+                                        if (jnsc.ChildItems != null)
                                         {
-                                            foreach (LayoutItem jdsn in jnsc.bah)
+                                            foreach (LayoutItem jdsn in jnsc.ChildItems)
                                             {
                                                 if (jdsn.bba)
                                                 {
-                                                    rect = this.a(jdsn.GetBounds(), jdsn.baq);
+                                                    rect = this.a(jdsn.GetBounds(), jdsn.Scrollable);
                                                     if (rect.Contains(clientX, clientY))
                                                         return jdsn;
                                                 }
@@ -158,16 +158,16 @@ namespace Janus.Windows.GridEX
 							jnsc2 = (LayoutItem)jcnc.avy[i];
 							if (jnsc2.bba)
 							{
-								rect = this.a(jnsc2.GetBounds(), jnsc2.baq);
+								rect = this.a(jnsc2.GetBounds(), jnsc2.Scrollable);
 								if (rect.Contains(clientX, clientY))
 								{
-									if (jnsc2.bah != null)
+									if (jnsc2.ChildItems != null)
 									{
-										foreach (LayoutItem jcnd in jnsc2.bah)
+										foreach (LayoutItem jcnd in jnsc2.ChildItems)
 										{
 											if (jcnd.bba)
 											{
-												rect = this.a(jcnd.GetBounds(), jcnd.baq);
+												rect = this.a(jcnd.GetBounds(), jcnd.Scrollable);
 												if (rect.Contains(clientX, clientY))
 													return jcnd;
 											}
@@ -668,7 +668,7 @@ namespace Janus.Windows.GridEX
 				bool flag;
 				foreach (LayoutItem jdsn in jsnr.items)
 				{
-					Rectangle rect = a(jdsn.GetBounds(), jdsn.baq);
+					Rectangle rect = a(jdsn.GetBounds(), jdsn.Scrollable);
 					if (jdsn.ItemType == LayoutItemType.ColumnHeader || jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 					{
 						Rectangle rectangle2;
@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
 							}
 							if (jdsn.ItemType == LayoutItemType.ColumnSetHeader)
 							{
-								flag = jdsn.bbh.AllowSize;
+								flag = jdsn.ColumnSet.AllowSize;
 								if (flag)
 									return jdsn;
 								else
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (node.ItemType == LayoutItemType.CardExpandBox)
                     {
-                        Rectangle rect = a(node.GetBounds(), node.baq);
+                        Rectangle rect = a(node.GetBounds(), node.Scrollable);
                         if (rect.Contains(clientX, clientY))
                         {
                             return record.a();

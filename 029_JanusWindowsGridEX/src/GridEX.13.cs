@@ -1370,7 +1370,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
                     {
-                        Rectangle r = b(rowCell.GetBounds(), rowCell.baq);
+                        Rectangle r = b(rowCell.GetBounds(), rowCell.Scrollable);
                         if (r.Right > top)
                             top = r.Right;
                     }
@@ -1435,7 +1435,7 @@ namespace Janus.Windows.GridEX
                     if (item.Column == column)
                         if (!i(item))
                         {
-                            Rectangle r = b(item.GetBounds(), item.baq);
+                            Rectangle r = b(item.GetBounds(), item.Scrollable);
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)
@@ -1510,7 +1510,7 @@ namespace Janus.Windows.GridEX
                             foreach (LayoutItem cell in card.avy)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
-                                    Rectangle bounds = this.a(cell.GetBounds(), cell.baq);
+                                    Rectangle bounds = this.a(cell.GetBounds(), cell.Scrollable);
 
                                     if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
                                         break;

@@ -170,7 +170,7 @@ namespace Janus.Windows.GridEX
 				item = b(xq, xs);
 				if (item != null && item.Column.FilterEditType != FilterEditType.NoEdit)
 				{
-					if (item.bah != null)
+					if (item.ChildItems != null)
 					{
 						k(item);
 						this.e(item);
@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX
 				yd.a(images);
 				yd.a(conditions[(object)item.Column.FilterRowComparison]);
 
-				Rectangle bounds = this.a(item.GetBounds(), item.baq);
+				Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
 				bounds.Location = this.PointToScreen(bounds.Location);
 				// The grid passes itself as the IDropListOwner container. Its OnDropListHide below handles
 				// the closing list and disposes yd.

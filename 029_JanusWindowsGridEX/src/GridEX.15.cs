@@ -1142,14 +1142,14 @@ namespace Janus.Windows.GridEX
 				}
 				if (cellStyle != null)
 				{
-					if (refreshList && cellStyle.bah != null)
+					if (refreshList && cellStyle.ChildItems != null)
 					{
 						this.k(cellStyle);
 						this.e(cellStyle);
 					}
 					// The cell rectangle is computed and then mirrored by the style when
 					// RightToLeft is Yes.
-					Rectangle cellRectangle = this.a(cellStyle.GetBounds(), cellStyle.baq);
+					Rectangle cellRectangle = this.a(cellStyle.GetBounds(), cellStyle.Scrollable);
 					cellRectangle = cellStyle.a(cellRectangle, this.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
 
 	                Rectangle clientRectangle = ClientRectangle;
@@ -1158,7 +1158,7 @@ namespace Janus.Windows.GridEX
 		            // overlap. With a client width of 500 and th of 40, X becomes 39 and the width
 		            // 460. In right-to-left layout X returns to ClientRectangle.Left, which is 0
 		            // in Windows Forms, so the width stays 460.
-		            if (bw() != 0 && cellStyle.baq)
+		            if (bw() != 0 && cellStyle.Scrollable)
 					{
 						int th = 0;
 						th = this.a((Janus.Windows.GridEX.Internal.LayoutRowInfo)cellStyle.LayoutRow);

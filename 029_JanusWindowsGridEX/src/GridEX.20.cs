@@ -836,7 +836,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private static bool i(LayoutItem item)
         {
-            if (!item.baq && item.ItemType != LayoutItemType.PreviewRow && item.ItemType != LayoutItemType.TableHeader)
+            if (!item.Scrollable && item.ItemType != LayoutItemType.PreviewRow && item.ItemType != LayoutItemType.TableHeader)
             {
                 return true;
             }
@@ -860,7 +860,7 @@ namespace Janus.Windows.GridEX
                 Rectangle bounds;
                 foreach (LayoutItem item in row.items)
                 {
-                    if (!item.baq)
+                    if (!item.Scrollable)
                     {
                         bounds = item.GetBounds();
                         if (bounds.Right > right)

@@ -36,11 +36,11 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		void UpdateButtonsVisibility(Janus.Windows.GridEX.Internal.LayoutItem item)
 		{
-			if (item.bah != null)
+			if (item.ChildItems != null)
 			{
 				bool visible;
 				Janus.Windows.GridEX.GridEXCell cell;
-				foreach (Janus.Windows.GridEX.Internal.LayoutItem child in item.bah)
+				foreach (Janus.Windows.GridEX.Internal.LayoutItem child in item.ChildItems)
 				{
 					if (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.RowSelector)
 					{
@@ -400,13 +400,13 @@ namespace Janus.Windows.GridEX
 				}
 			}
 
-			if (item.bah != null)
+			if (item.ChildItems != null)
 			{
 				// Children get the possibly replaced style and the clipBounds as adjusted above,
 				// in reverse array order.
-				for (int i = item.bah.Length - 1; i >= 0; i--)
+				for (int i = item.ChildItems.Length - 1; i >= 0; i--)
 				{
-					a(graphics, item.bah[i], style, clipBounds);
+					a(graphics, item.ChildItems[i], style, clipBounds);
 				}
 			}
 
@@ -423,7 +423,7 @@ namespace Janus.Windows.GridEX
 		{
 			if (afb != GroupRowVisualStyle.UseRowStyle && gk.a().c().bmo == true)
 			{
-				return g(item.bap.Table);
+				return g(item.Group.Table);
 			}
 
 			GridEXRow row = this.g(item.a());
@@ -435,8 +435,8 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				groupStyle = g(item.bap.Table);
-				baseStyle = groupStyle.a(item.bap.clt());
+				groupStyle = g(item.Group.Table);
+				baseStyle = groupStyle.a(item.Group.clt());
 			}
 
 			GridEXFormatStyle rowStyle, formattedStyle;

@@ -453,13 +453,13 @@ namespace Janus.Windows.GridEX
 
                 Janus.Windows.GridEX.Internal.LayoutItem item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardCaption, renderer, null, new Rectangle(0, 0, cardWidth + 1, caption_0001));
                 Janus.Windows.GridEX.Internal.LayoutItem captionItem = item;
-                item.baw = 2;
+                item.LeftMargin = 2;
 
                 if (RootTable.Columns.bbq != null)
-                    item.bbd = row.Cells[RootTable.Columns.bbq.Index].a(ai());
+                    item.CaptionImage = row.Cells[RootTable.Columns.bbq.Index].a(ai());
 
                 if (this.aes && this.a(row))
-                    item.bbd = this.bv();
+                    item.CaptionImage = this.bv();
 
                 renderer.avy.Add(item);
 
@@ -468,7 +468,7 @@ namespace Janus.Windows.GridEX
                     // The expand box is a square as tall as the caption and sits at the right end.
                     // captionItem.bay is set to that size plus 4.
                     item = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.CardExpandBox, renderer, null, new Rectangle(cardWidth - caption_0001 - 2, 0, caption_0001, caption_0001));
-                    captionItem.bay = caption_0001 + 4;
+                    captionItem.RightMargin = caption_0001 + 4;
                     renderer.avy.Add(item);
                 }
 
@@ -491,7 +491,7 @@ namespace Janus.Windows.GridEX
                 {
                     // The selector is a square, as tall as the caption, at X = 2. The caption's
                     // baw grows from 2 to that height plus 4.
-                    captionItem.baw = captionItem.Bounds.Height + 4;
+                    captionItem.LeftMargin = captionItem.Bounds.Height + 4;
                     Rectangle r = captionItem.Bounds;
                     r.Width = r.Height;
                     r.X = 2;

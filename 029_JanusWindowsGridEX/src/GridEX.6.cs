@@ -133,8 +133,8 @@ namespace Janus.Windows.GridEX
                     // The caption text moves right by the selector square plus 2 pixels. The
                     // selector reuses the caption's top and height, is as wide as it is tall, and
                     // sits at X = 2.
-                    item.TextLeft += item.BoundRectangle.Height + 2;
-                    Rectangle boundRectangle = item.BoundRectangle;
+                    item.TextLeft += item.Bounds.Height + 2;
+                    Rectangle boundRectangle = item.Bounds;
                     boundRectangle.Width = boundRectangle.Height;
                     boundRectangle.X = 2;
                     item = new LayoutItem( LayoutItemType.CardSelector, layoutRow, selectorColumn, boundRectangle );
@@ -471,13 +471,13 @@ namespace Janus.Windows.GridEX
                                         // Spanning columns keep the CardRealHeight worked out
                                         // above, while single-row columns take the row's final
                                         // height.
-                                        item.BoundRectangle = new Rectangle( leftOffset, topOffset, captionWidth, column.CardRealHeight );
+                                        item.Bounds = new Rectangle( leftOffset, topOffset, captionWidth, column.CardRealHeight );
                                         if ( column.RowSpan == 1 )
-                                            item.BoundRectangle.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
+                                            item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
                                         layoutRow.Items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.BoundRectangle.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.yr;
                                     }
                                 }
 
@@ -536,14 +536,14 @@ namespace Janus.Windows.GridEX
 
                                     if ( columnSetColumnWidth > 0 )
                                     {
-                                        item.BoundRectangle = new Rectangle( leftOffset, topOffset, columnSetColumnWidth, column.CardRealHeight );
+                                        item.Bounds = new Rectangle( leftOffset, topOffset, columnSetColumnWidth, column.CardRealHeight );
                                         if ( column.RowSpan == 1 )
-                                            item.BoundRectangle.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
+                                            item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
                                         item.Column = column;
                                         layoutRow.Items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.BoundRectangle.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.yr;
                                     }
                                 }
                             }

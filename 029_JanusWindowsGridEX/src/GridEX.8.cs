@@ -116,7 +116,7 @@ namespace Janus.Windows.GridEX
                     }
                     // Here each item is tested against the part chosen above rather than against
                     // o(), so an item lying outside its own frozen or scrollable part is skipped.
-                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(bounds, itemBounds).IsEmpty)
                     {
                         GridEXFormatStyle columnStyle = rowStyle;
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
                     {
                         if ((item.b()).Length > 0)
                         {
-                            Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                            Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                             if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                             {
                                 GridEXFormatStyle totalStyle = null;
@@ -306,7 +306,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                         if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                         {
                             a(graphics, item, finalRowStyle, bounds);
@@ -566,7 +566,7 @@ namespace Janus.Windows.GridEX
                     }
                     if (item != previewItem)
                     {
-                        Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                        Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                         // An item is painted when its overlap with o() has positive height.
                         if (Rectangle.Intersect(o(), itemBounds).Height > 0)
                         {
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
@@ -998,7 +998,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.Column != null)
@@ -1064,7 +1064,7 @@ namespace Janus.Windows.GridEX
                     {
                         bounds = frozenBounds;
                     }
-                    Rectangle itemBounds = a(item.GetBounds(), item.baq);
+                    Rectangle itemBounds = a(item.GetBounds(), item.Scrollable);
                     if (!Rectangle.Intersect(o(), itemBounds).IsEmpty)
                     {
                         if (item.ItemType == LayoutItemType.TableHeader)
@@ -1075,9 +1075,9 @@ namespace Janus.Windows.GridEX
                         {
                             itemStyle = headerStyle.a(item.Column.HeaderStyle);
                         }
-                        else if (item.bbh != null)
+                        else if (item.ColumnSet != null)
                         {
-                            itemStyle = headerStyle.a(item.bbh.HeaderStyle);
+                            itemStyle = headerStyle.a(item.ColumnSet.HeaderStyle);
                         }
                         else
                         {

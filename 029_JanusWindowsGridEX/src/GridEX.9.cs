@@ -79,7 +79,7 @@ namespace Janus.Windows.GridEX
             // regardless and rely on the clipping area passed to DrawRow.
             foreach (LayoutItem item in rowElement.avy)
             {
-                Rectangle rect3 = this.a(item.GetBounds(), item.baq);
+                Rectangle rect3 = this.a(item.GetBounds(), item.Scrollable);
                 rect3 = Rectangle.Intersect(rect3, o());
 
                 switch (item.ItemType)
@@ -508,8 +508,8 @@ namespace Janus.Windows.GridEX
                         // case.
                         itemStyle = b(item.a());
                         GridEXFormatStyle hotItemStyle;
-                        if (item.bap.Column != null)
-                            hotItemStyle = itemStyle.a(item.bap.Column.HeaderStyle);
+                        if (item.Group.Column != null)
+                            hotItemStyle = itemStyle.a(item.Group.Column.HeaderStyle);
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
@@ -521,13 +521,13 @@ namespace Janus.Windows.GridEX
                     {
                         // Connectors get no icon rectangle, so DrawConnector centres its lines on
                         // the item.
-                        Rectangle itemRect = this.a(item.GetBounds(), item.baq);
+                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
                         DrawConnector(g, item, itemRect, Rectangle.Empty);
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxTableHeader)
                     {
                         itemStyle = this.j(item.a());
-                        Rectangle itemRect = this.a(item.GetBounds(), item.baq);
+                        Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
                         DrawRow(g, item, itemStyle, o());
                         itemStyle.cjq();
                     }
@@ -579,7 +579,7 @@ namespace Janus.Windows.GridEX
             if ((layoutColumn.Borders & BorderFlags.ConnectorTop) != 0)
             {
                 g.DrawLine(connectorPen,
-                    iconRect.Left + (iconRect.Width / 2), itemRect.Top + layoutColumn.bax,
+                    iconRect.Left + (iconRect.Width / 2), itemRect.Top + layoutColumn.TopMargin,
                     iconRect.Left + (iconRect.Width / 2), iconRect.Top - 1);
             }
 
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void DrawRow(Graphics g, LayoutItem layoutColumn, GridEXFormatStyle formatStyle, Rectangle clippingArea)
         {
-            Rectangle rect = this.a(layoutColumn.GetBounds(), layoutColumn.baq);
+            Rectangle rect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
             this.a(g, layoutColumn, formatStyle, rect, clippingArea);
         }
 
@@ -931,13 +931,13 @@ namespace Janus.Windows.GridEX
             {
                 if (wu.a(gk.a()))
                 {
-                    wu.ban = true;
+                    wu.Pressed = true;
                     this.e(wu);
                     Update();
                 }
                 else
                 {
-                    Rectangle rect = this.a(wu.cnc(), wu.baq);
+                    Rectangle rect = this.a(wu.GetBounds(), wu.Scrollable);
                     rect = Rectangle.Intersect(rect, ClientRectangle);
 
                     // FillReversibleRectangle works in screen coordinates and inverts colors, so
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.GridEX
                     LayoutItem layoutColumn = layout.b(xs);
                     if (layoutColumn != null)
                     {
-                        cellRect = this.a(layoutColumn.GetBounds(), layoutColumn.baq);
+                        cellRect = this.a(layoutColumn.GetBounds(), layoutColumn.Scrollable);
                         if (layoutColumn.h())
                             cellRect.Width -= 1;
 
@@ -1199,7 +1199,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (item.ItemType == LayoutItemType.ColumnHeader || item.ItemType == LayoutItemType.EmptyHeader)
                     {
-                        if (item.baq)
+                        if (item.Scrollable)
                         {
                             Rectangle rect = item.GetBounds();
                             // Item X values include the offset from b(layout), so vg is shifted by

@@ -31,7 +31,7 @@ namespace Janus.Windows.GridEX
 			LayoutItem item = h(e.X, e.Y);
 			if (item != null && e.Button == MouseButtons.Left)
 			{
-				Rectangle bounds = this.a(item.GetBounds(), item.baq);
+				Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
 				wq = item;
 				// wh.d at -1 means no resize line has been placed yet, so the first
 				// TrackColumnResize call skips clearing an old one.
@@ -50,11 +50,11 @@ namespace Janus.Windows.GridEX
 				}
 				else if (RightToLeft == RightToLeft.No)
 				{
-					wh.b = bounds.Right - item.bbh.Width + 8;
+					wh.b = bounds.Right - item.ColumnSet.Width + 8;
 				}
 				else
 				{
-					wh.b = bounds.Left + item.bbh.Width - 8;
+					wh.b = bounds.Left + item.ColumnSet.Width - 8;
 				}
 				return true;
 			}
@@ -242,24 +242,24 @@ namespace Janus.Windows.GridEX
 			}
 			else if (item.ItemType == LayoutItemType.ColumnSetHeader)
 			{
-				allowDrag = item.bbh.AllowDrag;
+				allowDrag = item.ColumnSet.AllowDrag;
 				if (zz && allowDrag)
 				{
-					ColumnSetActionCancelEventArgs columnSetArgs = new ColumnSetActionCancelEventArgs(item.bbh, false);
+					ColumnSetActionCancelEventArgs columnSetArgs = new ColumnSetActionCancelEventArgs(item.ColumnSet, false);
 					OnDraggingColumnSet(columnSetArgs);
 					cancel = columnSetArgs.Cancel;
 				}
 			}
 			else if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
-				if (!item.bap.AllowRemove)
+				if (!item.Group.AllowRemove)
 				{
 					cancel = true;
 				}
 				else
 				{
 					allowDrag = true;
-					GroupActionCancelEventArgs groupArgs = new GroupActionCancelEventArgs(item.bap, false);
+					GroupActionCancelEventArgs groupArgs = new GroupActionCancelEventArgs(item.Group, false);
 					OnDraggingGroup(groupArgs);
 					cancel = groupArgs.Cancel;
 				}
@@ -283,7 +283,7 @@ namespace Janus.Windows.GridEX
 		private void StartHeaderDragImage()
 		{
 			LayoutItem item = wu;
-			Rectangle bounds = this.a(item.GetBounds(), item.baq);
+			Rectangle bounds = this.a(item.GetBounds(), item.Scrollable);
 			// The table's format style is combined with the header style of the group's column,
 			// the column or the column set; a group with no column combines with null. Both styles
 			// are released with cjq() at the end.
@@ -291,10 +291,10 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle headerStyle;
 			if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
-				if (item.bap.Column == null)
+				if (item.Group.Column == null)
 					headerStyle = tableStyle.a((GridEXFormatStyle)null);
 				else
-					headerStyle = tableStyle.a(item.bap.Column.HeaderStyle);
+					headerStyle = tableStyle.a(item.Group.Column.HeaderStyle);
 			}
 			else if (item.ItemType == LayoutItemType.ColumnHeader)
 			{
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX
 			}
 			else
 			{
-				headerStyle = tableStyle.a(item.bbh.HeaderStyle);
+				headerStyle = tableStyle.a(item.ColumnSet.HeaderStyle);
 			}
 			// wx is set before the drag header exists, so a second left press in BeginHeaderDrag
 			// ends this drag.
@@ -324,12 +324,12 @@ namespace Janus.Windows.GridEX
 			bounds.Offset(-bounds.X, -bounds.Y);
 			// ban and bam are cleared only while painting; ban is set back to true afterwards, bam
 			// is left false.
-			item.ban = false;
-			item.bam = false;
+			item.Pressed = false;
+			item.Hot = false;
 			this.a(bounds);
 			p();
 			this.a(graphics, item, headerStyle, bounds, bounds);
-			item.ban = true;
+			item.Pressed = true;
 			headerStyle.cjq();
 			tableStyle.cjq();
 		}
@@ -371,10 +371,10 @@ namespace Janus.Windows.GridEX
 			wt.aju = new Point(offsetX, offsetY);
 			bounds.Offset(-bounds.X, -bounds.Y);
 			p();
-			item.ban = false;
+			item.Pressed = false;
 			this.a(bounds);
 			this.a(graphics, item, style, bounds, bounds);
-			item.ban = true;
+			item.Pressed = true;
 			style.cjq();
 			JNSCK.a(this, true);
 		}
@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 				wy = true;
 				if (wu != null)
 				{
-					wu.ban = false;
+					wu.Pressed = false;
 					wu = null;
 				}
 				wt.EraseArrows();
@@ -455,17 +455,17 @@ namespace Janus.Windows.GridEX
 					// handling.
 					if (zj != null && zj.Visible && zj.c())
 					{
-						if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+						if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 						{
-							if (wt.ajq.bau.c() && wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+							if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
 							{
-								wt.ajq.bau.Visible = false;
+								wt.ajq.Column.Visible = false;
 								droppedOnFieldChooser = true;
 							}
 						}
-						else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader)
+						else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
 						{
-							wt.ajq.bbh.Visible = false;
+							wt.ajq.ColumnSet.Visible = false;
 							droppedOnFieldChooser = true;
 						}
 					}
@@ -478,21 +478,21 @@ namespace Janus.Windows.GridEX
 								// Drop on a column header row with a valid position ajo.
 								if (wt.ajp.bab == LayoutRowType.ColumnHeader)
 								{
-									if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+									if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group header dropped here first removes its group,
 										// then moves its column to ajo when the table uses
 										// TableLayout; each step raises its own cancellable event.
-										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.a(), GroupChangeAction.Remove, -1);
+										GroupsChangingEventArgs removeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.a(), GroupChangeAction.Remove, -1);
 										OnGroupsChanging(removeArgs);
 										if (!removeArgs.Cancel)
 										{
 											removeArgs.Table.Groups.Remove(removeArgs.Group);
 											OnGroupsChanged(new GroupsChangedEventArgs(removeArgs.Table));
 										}
-										if (wt.ajq.bap != null && wt.ajq.bap.Column != null)
+										if (wt.ajq.Group != null && wt.ajq.Group.Column != null)
 										{
-											GridEXColumn groupColumn = wt.ajq.bap.Column;
+											GridEXColumn groupColumn = wt.ajq.Group.Column;
 											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.bcs)
 											{
 												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
@@ -513,29 +513,29 @@ namespace Janus.Windows.GridEX
 											}
 										}
 									}
-									else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader)
+									else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader)
 									{
 										// Same index adjustment for column sets, but with no
 										// event: a drop at or before the current Position is used
 										// directly, later ones minus 1.
-										if (wt.ajo <= wt.ajq.bbh.Position)
-											wt.ajq.bbh.Position = wt.ajo;
+										if (wt.ajo <= wt.ajq.ColumnSet.Position)
+											wt.ajq.ColumnSet.Position = wt.ajo;
 										else
-											wt.ajq.bbh.Position = wt.ajo - 1;
-										wt.ajq.bbh.Visible = true;
+											wt.ajq.ColumnSet.Position = wt.ajo - 1;
+										wt.ajq.ColumnSet.Visible = true;
 									}
-									else if (wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.bau.bcs || !wt.ajq.bau.Visible))
+									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.Column.bcs || !wt.ajq.Column.Visible))
 									{
-										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.bau, wt.ajo);
+										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.Column, wt.ajo);
 										OnMovingColumn(columnMoveArgs);
 										if (!columnMoveArgs.Cancel)
 										{
-											if (columnMoveArgs.ProposedPosition < wt.ajq.bau.Position)
-												wt.ajq.bau.Position = columnMoveArgs.ProposedPosition;
-											else if (columnMoveArgs.ProposedPosition > wt.ajq.bau.bcs)
-												wt.ajq.bau.Position = columnMoveArgs.ProposedPosition - 1;
-											wt.ajq.bau.Visible = true;
-											OnColumnMoved(new ColumnActionEventArgs(wt.ajq.bau));
+											if (columnMoveArgs.ProposedPosition < wt.ajq.Column.Position)
+												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition;
+											else if (columnMoveArgs.ProposedPosition > wt.ajq.Column.bcs)
+												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
+											wt.ajq.Column.Visible = true;
+											OnColumnMoved(new ColumnActionEventArgs(wt.ajq.Column));
 										}
 									}
 								}
@@ -544,24 +544,24 @@ namespace Janus.Windows.GridEX
 									// A column with a CustomGroup turns the dragged item into a
 									// group-by-box header for that group and clears bau, so the
 									// group-by-box header branch below handles it.
-									if (wt.ajq.bbe == LayoutItemType.ColumnHeader && wt.ajq.bau.CustomGroup != null)
+									if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.CustomGroup != null)
 									{
-										wt.ajq.bbe = LayoutItemType.GroupByBoxHeader;
-										wt.ajq.bap = new GridEXGroup(wt.ajq.bau.CustomGroup);
-										wt.ajq.bau = null;
+										wt.ajq.ItemType = LayoutItemType.GroupByBoxHeader;
+										wt.ajq.Group = new GridEXGroup(wt.ajq.Column.CustomGroup);
+										wt.ajq.Column = null;
 									}
-									if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+									if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 									{
-										GridEXGroup newGroup = new GridEXGroup(wt.ajq.bau);
+										GridEXGroup newGroup = new GridEXGroup(wt.ajq.Column);
 										// A new group keeps the column's sort order unless that is
 										// None; it goes to the target row's table, or to the
 										// column's own table when that one cannot group by the
 										// column.
-										if (wt.ajq.bau.SortOrder != SortOrder.None)
-											newGroup.SortOrder = wt.ajq.bau.SortOrder;
+										if (wt.ajq.Column.SortOrder != SortOrder.None)
+											newGroup.SortOrder = wt.ajq.Column.SortOrder;
 										GridEXTable targetTable = wt.ajp.Table;
-										if (!targetTable.CanGroupBy(wt.ajq.bau))
-											targetTable = wt.ajq.bau.Table;
+										if (!targetTable.CanGroupBy(wt.ajq.Column))
+											targetTable = wt.ajq.Column.Table;
 										GroupsChangingEventArgs addArgs = new GroupsChangingEventArgs(newGroup, targetTable, GroupChangeAction.Add, wt.ajo);
 										OnGroupsChanging(addArgs);
 										if (!addArgs.Cancel)
@@ -570,28 +570,28 @@ namespace Janus.Windows.GridEX
 											OnGroupsChanged(new GroupsChangedEventArgs(targetTable));
 										}
 									}
-									else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+									else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
 										// A group with no table but a CustomGroup is inserted into
 										// azx; a group already in azx is moved there with
 										// Groups.a.
-										if (wt.ajq.bap.Table == null && wt.ajq.bap.CustomGroup != null)
+										if (wt.ajq.Group.Table == null && wt.ajq.Group.CustomGroup != null)
 										{
-											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
 											OnGroupsChanging(customAddArgs);
 											if (!customAddArgs.Cancel)
 											{
-												wt.ajp.azx.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.bap);
+												wt.ajp.azx.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
 											}
 										}
-										else if (wt.ajq.bap.Table == wt.ajp.azx)
+										else if (wt.ajq.Group.Table == wt.ajp.azx)
 										{
-											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajp.azx, GroupChangeAction.Move, wt.ajo);
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.azx, GroupChangeAction.Move, wt.ajo);
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												wt.ajp.azx.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.bap);
+												wt.ajp.azx.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -601,12 +601,12 @@ namespace Janus.Windows.GridEX
 											// and a new group for bau with the same sort order is
 											// added to azx. The two events are separate, so one
 											// can be cancelled while the other applies.
-											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.bau, wt.ajq.bap.SortOrder);
-											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.a().a(), GroupChangeAction.Remove, -1);
+											GridEXGroup movedGroup = new GridEXGroup(wt.ajq.Column, wt.ajq.Group.SortOrder);
+											GroupsChangingEventArgs changeArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.a().a(), GroupChangeAction.Remove, -1);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajq.bap.a().Remove(wt.ajq.bap);
+												wt.ajq.Group.a().Remove(wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
@@ -620,37 +620,37 @@ namespace Janus.Windows.GridEX
 									}
 								}
 							}
-							else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader)
+							else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 							{
 								// A valid drop with no target position ungroups a group header and
 								// shows its column, hides a column header released outside the
 								// column header area, or hides a column set in UseColumnSets mode.
-								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.Table, GroupChangeAction.Remove, -1);
+								GroupsChangingEventArgs ungroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
 								OnGroupsChanging(ungroupArgs);
 								if (!ungroupArgs.Cancel)
 								{
-									if (wt.ajq.bau != null)
-										wt.ajq.bau.Visible = true;
-									if (wt.ajq.bap != null && wt.ajq.bap.a() != null)
+									if (wt.ajq.Column != null)
+										wt.ajq.Column.Visible = true;
+									if (wt.ajq.Group != null && wt.ajq.Group.a() != null)
 									{
-										wt.ajq.bap.a().Remove(wt.ajq.bap);
+										wt.ajq.Group.a().Remove(wt.ajq.Group);
 										OnGroupsChanged(new GroupsChangedEventArgs(ungroupArgs.Table));
 									}
 								}
 							}
-							else if (wt.ajq.bbe == LayoutItemType.ColumnHeader)
+							else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
 							{
-								if (wt.ajq.bau.c() && wt.ajq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
-									wt.ajq.bau.Visible = false;
+								if (wt.ajq.Column.c() && wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+									wt.ajq.Column.Visible = false;
 							}
-							else if (wt.ajq.bbe == LayoutItemType.ColumnSetHeader && wt.ajq.bbh.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
+							else if (wt.ajq.ItemType == LayoutItemType.ColumnSetHeader && wt.ajq.ColumnSet.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
 							{
-								wt.ajq.bbh.Visible = false;
+								wt.ajq.ColumnSet.Visible = false;
 							}
 						}
-						else if (wt.ajq.bbe == LayoutItemType.GroupByBoxHeader && wt.ajq.bap.Table != null)
+						else if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader && wt.ajq.Group.Table != null)
 						{
-							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(wt.ajq.bap, wt.ajq.bap.Table, GroupChangeAction.Remove, -1);
+							GroupsChangingEventArgs removeGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajq.Group.Table, GroupChangeAction.Remove, -1);
 							OnGroupsChanging(removeGroupArgs);
 							if (!removeGroupArgs.Cancel)
 							{
@@ -660,9 +660,9 @@ namespace Janus.Windows.GridEX
 								OnGroupsChanged(new GroupsChangedEventArgs(removeGroupArgs.Table));
 							}
 						}
-						else if (wt.ajq.bbe == LayoutItemType.ColumnHeader && wt.ajq.bau.c() && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
+						else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader && wt.ajq.Column.c() && HitTest(mousePosition.X, mousePosition.Y) != GridArea.ColumnHeader)
 						{
-							wt.ajq.bau.Visible = false;
+							wt.ajq.Column.Visible = false;
 						}
 					}
 				}

@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                                 layoutItem.RowHeaderWidth = rowHeaderWidth;
                                 rowHeaderWidth = 0;
                             }
-                            layoutItem.GridEXColumnSet = cs;
+                            layoutItem.ColumnSet = cs;
                             layoutItem.Visible = cs.Position >= startColumn;
                             row.Items.Add(layoutItem);
                         }
@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX
                                         {
                                             layoutItem.DrawRowSelector(member);
                                         }
-                                        layoutItem.GridEXColumnSet = cs;
+                                        layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
 
                                         if (rowHeaderWidth != 0)
@@ -318,7 +318,7 @@ namespace Janus.Windows.GridEX
                                         layoutItem = new LayoutItem(LayoutItemType.EmptyHeader, row, null, r);
                                         layoutItem.RowHeaderWidth = j;
                                         layoutItem.RowIndex = x;
-                                        layoutItem.GridEXColumnSet = cs;
+                                        layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
                                         if (rowHeaderWidth != 0)
                                         {
@@ -537,10 +537,10 @@ namespace Janus.Windows.GridEX
                         layoutItem = new LayoutItem(LayoutItemType.Cell, row, li[n].Column, r);
 
                         if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
-                            layoutItem.Border = BorderFlags.Bottom;
+                            layoutItem.Borders = BorderFlags.Bottom;
 
                         if (GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
-                            layoutItem.Border |= BorderFlags.Right;
+                            layoutItem.Borders |= BorderFlags.Right;
 
                         if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
                         layoutItem.DrawRowSelector(li[n].Column);
@@ -672,9 +672,9 @@ namespace Janus.Windows.GridEX
                         r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
                         layoutItem = new LayoutItem(LayoutItemType.FilterRowCell, row, li[n].Column, r);
                         if (GridLines == GridLines.Both || GridLines == GridLines.Vertical)
-                            layoutItem.Border = BorderFlags.Right;
+                            layoutItem.Borders = BorderFlags.Right;
                         if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
-                            layoutItem.Border |= BorderFlags.Bottom;
+                            layoutItem.Borders |= BorderFlags.Bottom;
 
                         if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
 

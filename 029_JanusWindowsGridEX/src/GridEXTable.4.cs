@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX
             rowHeaderWidth = this.a(rItem, row.a(), false, true);
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
-                    cellLayout.baq = false;
+                    cellLayout.Scrollable = false;
 
             left = rItem.baa;
             rItem.Height -= 4;
@@ -90,8 +90,8 @@ namespace Janus.Windows.GridEX
             {
                 rowHeaderWidth += RowHeaderWidth;
                 cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, rowHeaderWidth, rItem.Height));
-                cItem.bas |= BorderFlags.ConnectorTop;
-                cItem.baq = leftCellIndex == 0;
+                cItem.HeaderBorders |= BorderFlags.ConnectorTop;
+                cItem.Scrollable = leftCellIndex == 0;
                 rItem.items.Add(cItem);
                 rItem.baa += rowHeaderWidth;
                 rowHeaderWidth = 0;
@@ -122,7 +122,7 @@ namespace Janus.Windows.GridEX
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
                     if (cItem.Column.bcs < leftCellIndex)
-                        cItem.baq = false;
+                        cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);
 
@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX
 
                     if (rowHeaderWidth != 0)
                     {
-                        cItem.baw += rowHeaderWidth;
+                        cItem.LeftMargin += rowHeaderWidth;
                         rowHeaderWidth = 0;
                     }
                     rItem.items.Add(cItem);
@@ -302,8 +302,8 @@ namespace Janus.Windows.GridEX
                 {
                     specialWidth += RowHeaderWidth;
                     LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, specialWidth, rItem.Height));
-                    cItem.bas = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
-                    cItem.baq = leftCellIndex == 0;
+                    cItem.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
+                    cItem.Scrollable = leftCellIndex == 0;
                     rItem.items.Add(cItem);
                     rItem.baa += specialWidth;
                     specialWidth = 0;
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX
 
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
-                    cellLayout.baq = false;
+                    cellLayout.Scrollable = false;
 
             columnCount = rItem.items.Count;
             left = rItem.baa;
@@ -347,7 +347,7 @@ namespace Janus.Windows.GridEX
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
                     if (cItem.Column.bcs < leftCellIndex)
-                        cItem.baq = false;
+                        cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);
 
@@ -423,17 +423,17 @@ namespace Janus.Windows.GridEX
                         this.a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
                     
-                    cItem.baq = leftCellIndex == 0;
+                    cItem.Scrollable = leftCellIndex == 0;
 
                     rItem.baa += cItem.Bounds.Width;
 
-                    cItem.baw = akc;
-                    cItem.bax = 2;
-                    cItem.bay = 2;
-                    cItem.baz = 2;
+                    cItem.LeftMargin = akc;
+                    cItem.TopMargin = 2;
+                    cItem.RightMargin = 2;
+                    cItem.BottomMargin = 2;
                     rItem.items.Add(cItem);
                     for (int collsTableIndex = 0; collsTableIndex < columnCount; collsTableIndex++)
-                        ((LayoutItem)rItem.items[collsTableIndex]).bav.Height += rItem.Height;
+                        ((LayoutItem)rItem.items[collsTableIndex]).Bounds.Height += rItem.Height;
 
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
@@ -500,7 +500,7 @@ namespace Janus.Windows.GridEX
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
-                                item.bap = (GridEXGroup)r.Group;
+                                item.Group = (GridEXGroup)r.Group;
                                 item.a(r);
                                 item.Borders = BorderFlags.Right;
 
@@ -552,7 +552,7 @@ namespace Janus.Windows.GridEX
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
-                                item.bap = (GridEXGroup)r.Group;
+                                item.Group = (GridEXGroup)r.Group;
                                 item.a(r);
                                 item.Borders = BorderFlags.Right;
                                 if (r.Expanded == false && filterResult == false)

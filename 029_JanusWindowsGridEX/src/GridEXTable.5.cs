@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX
                 {
                     foreach (LayoutItem cxRekt in objCX.rectCels)
                     {
-                        cxRekt.UseHOffset = false;
+                        cxRekt.Scrollable = false;
                     }
                 }
 
@@ -221,13 +221,13 @@ namespace Janus.Windows.GridEX
                                         rect.ConfigureWith(ctCol);
                                         if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
                                         {
-                                            rect.Edges = BorderFlags.Right;
+                                            rect.Borders = BorderFlags.Right;
                                         }
                                         if (ctCol.ColumnSetRow + ctCol.rowSpan == akb)
                                         {
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                             {
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
                                             }
                                         }
 
@@ -239,7 +239,7 @@ namespace Janus.Windows.GridEX
                                             startwidth = 0;
                                         }
 
-                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
+                                        rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         objCX.rectCels.Add(rect);
                                     }
                                     else if (ctCol == null || ctCol.Visible == false)
@@ -250,11 +250,11 @@ namespace Janus.Windows.GridEX
 
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                            rect.Edges = BorderFlags.Right;
+                                            rect.Borders = BorderFlags.Right;
                                         if (i == akb - 1)
                                         {
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
                                         }
                                         objCX.layoutWidth += rect.BoundsClient.Width;
 
@@ -263,7 +263,7 @@ namespace Janus.Windows.GridEX
                                             rect.OffSetX += startwidth;
                                             startwidth = 0;
                                         }
-                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
+                                        rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         objCX.rectCels.Add(rect);
                                     }
                                     else
@@ -482,8 +482,8 @@ namespace Janus.Windows.GridEX
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
                         rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
-                        rect.HeaderEdges = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
-                        rect.UseHOffset = columnsHOffset == 0;
+                        rect.HeaderBorders = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
+                        rect.Scrollable = columnsHOffset == 0;
                         objCX.rectCels.Add(rect);
 
                         objCX.layoutWidth += rowHeaderWidth;
@@ -497,7 +497,7 @@ namespace Janus.Windows.GridEX
                     {
                         foreach (LayoutItem cxRekt in objCX.rectCels)
                         {
-                            cxRekt.UseHOffset = false;
+                            cxRekt.Scrollable = false;
                         }
                     }
                 }
@@ -563,10 +563,10 @@ namespace Janus.Windows.GridEX
                                             rect.ConfigureWith(ctCol);
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                                rect.Edges = BorderFlags.Right;
+                                                rect.Borders = BorderFlags.Right;
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
 
                                             objCX.layoutWidth += rect.BoundsClient.Width;
 
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX
                                             }
 
                                             objCX.rectCels.Add(rect);
-                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                            rect.Scrollable = ctLayout.position >= columnsHOffset;
                                         }
                                         else if (ctCol == null || ctCol.Visible == false)
                                         {
@@ -588,10 +588,10 @@ namespace Janus.Windows.GridEX
                                             rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical || GetActualGridLines() == GridLines.RowOutline)
-                                                rect.Edges = BorderFlags.Right;
+                                                rect.Borders = BorderFlags.Right;
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.RowOutline)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
 
                                             objCX.layoutWidth += rect.BoundsClient.Width;
 
@@ -602,7 +602,7 @@ namespace Janus.Windows.GridEX
                                             }
 
                                             objCX.rectCels.Add(rect);
-                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                            rect.Scrollable = ctLayout.position >= columnsHOffset;
                                         }
                                         else if (ctCol.columnSetRow != i)
                                         {
@@ -678,16 +678,16 @@ namespace Janus.Windows.GridEX
 
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null, bounds);
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                rect.Edges = BorderFlags.Right;
+                                rect.Borders = BorderFlags.Right;
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                rect.Edges |= BorderFlags.Bottom;
+                                rect.Borders |= BorderFlags.Bottom;
 
                             objCX.layoutWidth += rect.BoundsClient.Width;
                             rect.OffSetX = this.akc;
                             rect.OffSetY = 2;
                             rect.OffSetT = 2;
                             rect.OffSetB = 2;
-                            rect.UseHOffset = columnsHOffset == 0;
+                            rect.Scrollable = columnsHOffset == 0;
                             objCX.rectCels.Add(rect);
 
                             for (int index = 0; index < layoutCount; index++)
@@ -697,9 +697,9 @@ namespace Janus.Windows.GridEX
 
                             foreach (LayoutItem cxRekt in objCX.rectCels)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Edges & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
-                                    cxRekt.Edges = cxRekt.Edges ^ BorderFlags.Bottom;
+                                    cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }
                             }
 

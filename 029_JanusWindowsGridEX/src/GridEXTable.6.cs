@@ -139,23 +139,23 @@ namespace Janus.Windows.GridEX
 
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    if (cells[i].GridEXColumn.Visible)
+                    if (cells[i].Column.Visible)
                     {
-                        int width = cells[i].GridEXColumn.Width + x;
+                        int width = cells[i].Column.Width + x;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
-                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
+                        if (cell.Column.LayoutOrder < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }
 
                         if ((i == cells.Length - 1 && this.GetDefaultOrGridEXGridLines() == GridLines.Both) || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
-                            cell.BorderToPaint = BorderFlags.Right;
+                            cell.Borders = BorderFlags.Right;
                         }
-                        cell.BorderToPaint |= BorderFlags.Bottom;
+                        cell.Borders |= BorderFlags.Bottom;
 
-                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+                        cell.SetupGridEXItem(cells[i].Column);
 
                         if (x != 0)
                         {
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX
                             x = 0;
                         }
 
-                        row.Left += cell.Rectangle.Width;
+                        row.Left += cell.Bounds.Width;
                         row.Cells.Add(cell);
                     }
                 }
@@ -272,17 +272,17 @@ namespace Janus.Windows.GridEX
                         groupTotalRowStyle.Dispose();
                     }
                 }
-                if (gridEXGroup.Rectangle.Height < row.Height)
+                if (gridEXGroup.Bounds.Height < row.Height)
                 {
                     foreach (LayoutItem item in row.Cells)
                     {
-                        item.Rectangle.Height = row.Height;
+                        item.Bounds.Height = row.Height;
                     }
-                    if (gridEXGroup.Cells != null)
+                    if (gridEXGroup.ChildItems != null)
                     {
-                        foreach (LayoutItem parentColumn in gridEXGroup.Cells)
+                        foreach (LayoutItem parentColumn in gridEXGroup.ChildItems)
                         {
-                            parentColumn.Rectangle.Height = row.Height;
+                            parentColumn.Bounds.Height = row.Height;
                         }
                     }
                 }
@@ -304,19 +304,19 @@ namespace Janus.Windows.GridEX
                 bool firstLeft = true;
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    if (cells[i].GridEXColumn.Visible)
+                    if (cells[i].Column.Visible)
                     {
-                        int width = cells[i].GridEXColumn.Width;
+                        int width = cells[i].Column.Width;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
-                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
+                        if (cell.Column.LayoutOrder < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }
 
-                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+                        cell.SetupGridEXItem(cells[i].Column);
 
-                        row.Left += cell.Rectangle.Width;
+                        row.Left += cell.Bounds.Width;
                         row.Cells.Add(cell);
                         if (firstLeft)
                         {
@@ -427,20 +427,20 @@ namespace Janus.Windows.GridEX
             if (this.RowSelectorStyle != RowSelectorStyle.None)
             {
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
-                rowIndicatorCell.Rectangle = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
-                cell.Cells = new LayoutItem[] {rowIndicatorCell};
+                rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
+                cell.ChildItems = new LayoutItem[] {rowIndicatorCell};
                 cell.Left += 18;
                 rowIndicatorCell.Scrollable = (freezeLevel == 0);
             }
 
             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
             {
-                cell.BorderToPaint = BorderFlags.Right;
+                cell.Borders = BorderFlags.Right;
             }
 
             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
             {
-                cell.BorderToPaint |= BorderFlags.Bottom;
+                cell.Borders |= BorderFlags.Bottom;
             }
 
             if (row.Cells.Count == 0)

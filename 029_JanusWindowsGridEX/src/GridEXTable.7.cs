@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
@@ -664,7 +664,7 @@ namespace Janus.Windows.GridEX
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
@@ -680,7 +680,7 @@ namespace Janus.Windows.GridEX
 					indent += this.RowHeaderWidth;
 					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
 					layout.baa += indent;
 					indent = 0;
@@ -716,10 +716,10 @@ namespace Janus.Windows.GridEX
 							layout.baa += columnSetWidth;
 							if (pendingIndent != 0)
 							{
-								columnSetItem.baw = pendingIndent;
+								columnSetItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
-							columnSetItem.bbh = columnSet;
+							columnSetItem.ColumnSet = columnSet;
 							layout.items.Add(columnSetItem);
 						}
 					}
@@ -761,7 +761,7 @@ namespace Janus.Windows.GridEX
 							layout.baa += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
-								headerItem.baw = pendingIndent;
+								headerItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
 							layout.items.Add(headerItem);
@@ -776,7 +776,7 @@ namespace Janus.Windows.GridEX
 							layout.baa += emptyItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
-								emptyItem.baw = pendingIndent;
+								emptyItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
 							layout.items.Add(emptyItem);

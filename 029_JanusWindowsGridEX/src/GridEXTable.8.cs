@@ -321,10 +321,10 @@ namespace Janus.Windows.GridEX
 
                         layi.baa += litem.Bounds.Width;
 
-                        litem.baw = akc;
-                        litem.bax = 2;
-                        litem.bay = 2;
-                        litem.baz = 2;
+                        litem.LeftMargin = akc;
+                        litem.TopMargin = 2;
+                        litem.RightMargin = 2;
+                        litem.BottomMargin = 2;
 
                         layi.items.Add(litem);
 
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
+                                ((LayoutItem)layi.items[lx]).Bounds.Height += layi.Height;
                             }
                         }
 
@@ -648,10 +648,10 @@ namespace Janus.Windows.GridEX
 
                         layi.baa += litem.Bounds.Width;
 
-                        litem.baw = akc;
-                        litem.bax = 2;
-                        litem.bay = 2;
-                        litem.baz = 2;
+                        litem.LeftMargin = akc;
+                        litem.TopMargin = 2;
+                        litem.RightMargin = 2;
+                        litem.BottomMargin = 2;
 
                         layi.items.Add(litem);
 
@@ -659,7 +659,7 @@ namespace Janus.Windows.GridEX
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
+                                ((LayoutItem)layi.items[lx]).Bounds.Height += layi.Height;
                             }
                         }
 

@@ -289,7 +289,7 @@ namespace Janus.Windows.GridEX
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
-					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
 					total.BodyStartX += extraright;
 					extraright = 0;
@@ -308,7 +308,7 @@ namespace Janus.Windows.GridEX
 				{
 					extraright += this.RowHeaderWidth;
 					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
-					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
 					total.BodyStartX += extraright;
 					extraright = 0;
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
 					start = 0;
 
 					LayoutItem layout = new LayoutItem(LayoutItemType.TotalRowSeparator, total, null, bounds);
-					layout.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					layout.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					layout.RowIndex = col;
 					total.items.Add(layout);
 
@@ -764,7 +764,7 @@ namespace Janus.Windows.GridEX
 					int captionWidth = int.MaxValue;
 					foreach (LayoutItem info in caption.items)
 					{
-						if (info.RowIndex == 0 && info.LayoutItemType == LayoutItemType.GroupHeaderCell)
+						if (info.RowIndex == 0 && info.ItemType == LayoutItemType.GroupHeaderCell)
 							if (info.Bounds.Left < captionWidth)
 								captionWidth = info.Bounds.Left;
 					}
@@ -773,11 +773,11 @@ namespace Janus.Windows.GridEX
 					// Asigna el ancho a cada link para colocar el caption.
 					foreach (LayoutItem captionElement in caption.items)
 					{
-						if (captionElement.LayoutItemType == LayoutItemType.GroupHeaderCell)
+						if (captionElement.ItemType == LayoutItemType.GroupHeaderCell)
 						{
 							if (extra != captionElement.RowIndex)
 							{
-								captionElement.LayoutItemType = Internal.LayoutItemType.GroupHeaderCell;
+								captionElement.ItemType = Internal.LayoutItemType.GroupHeaderCell;
 								if (captionElement.RowIndex == 0)
 									captionElement.Bounds.X += minWidth;
 

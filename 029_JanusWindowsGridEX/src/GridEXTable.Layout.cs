@@ -83,17 +83,17 @@ namespace Janus.Windows.GridEX {
 
       if (frozenColumnPos != 0) {
         foreach (LayoutItem cell in row.layoutItems) {
-          cell.needsScrolling = false;
+          cell.Scrollable = false;
         }
       }
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-        c.BorderColorFlags = BorderFlags.Right | BorderFlags.Bottom;
+        c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
         if (NeedsVerticalScrollBar() || NeedsHorizontalScrollBar() || HasVerticalScrollBar())
-          c.BorderColorFlags |= BorderFlags.ConnectorTop;
+          c.HeaderBorders |= BorderFlags.ConnectorTop;
 
-        c.needsScrolling = frozenColumnPos == 0;
+        c.Scrollable = frozenColumnPos == 0;
         row.layoutItems.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
                 row.layoutItems.Add(c);
               }
               else if (col == null || !col.Visible) {
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
                 row.layoutItems.Add(c);
               }
               else {
@@ -271,7 +271,7 @@ namespace Janus.Windows.GridEX {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
           row.layoutItems.Add(c);
-          c.needsScrolling = frozenColumnPos == 0;
+          c.Scrollable = frozenColumnPos == 0;
           row.layoutItemColumnPos += width;
           width = 0;
         }
@@ -334,7 +334,7 @@ namespace Janus.Windows.GridEX {
                 }
                 row.layoutItems.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
-                  c.needsScrolling = false;
+                  c.Scrollable = false;
                 }
               }
               else if (col == null || !col.Visible) {
@@ -355,7 +355,7 @@ namespace Janus.Windows.GridEX {
                 }
                 row.layoutItems.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
-                  c.needsScrolling = false;
+                  c.Scrollable = false;
                 }
               }
               else {
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX {
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-        c.BorderColorFlags |= BorderFlags.ConnectorTop;
+        c.HeaderBorders |= BorderFlags.ConnectorTop;
         row.layoutItems.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
@@ -474,7 +474,7 @@ namespace Janus.Windows.GridEX {
 
       if (frozenColumnPos != 0) {
         foreach (LayoutItem cell in row.layoutItems) {
-          cell.needsScrolling = false;
+          cell.Scrollable = false;
         }
       }
 
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
                 row.layoutItems.Add(c);
               }
               else if (col == null || !col.Visible) {
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
                 row.layoutItems.Add(c);
               }
               else {

@@ -1411,7 +1411,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.baq);
+                rectRow = this.a(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // With a client area spanning 0 to 500, a cell from 480 to 560 overlaps and is
                 // visible, while a cell from 510 to 600 lies wholly to the right and is not.
@@ -1485,7 +1485,7 @@ namespace Janus.Windows.GridEX
             if (layoutItem != null && layoutItem.ItemType != LayoutItemType.EmptyItem)
             {
                 Rectangle rectRow = layoutItem.GetBounds();
-                rectRow = this.a(rectRow, layoutItem.baq);
+                rectRow = this.a(rectRow, layoutItem.Scrollable);
                 Rectangle clientRect1 = this.ClientRectangle;
                 // A rectangle that overlaps the client area only partly is returned whole, not
                 // clipped; one lying fully to the left or right gives Rectangle.Empty.
@@ -1536,7 +1536,7 @@ namespace Janus.Windows.GridEX
             {
                 if ((object)layoutItem.Column == (object)column)
                 {
-                    Rectangle rect = this.a(layoutItem.GetBounds(), layoutItem.baq);
+                    Rectangle rect = this.a(layoutItem.GetBounds(), layoutItem.Scrollable);
                     if (this.ClientRectangle.Contains(rect))
                     {
                         break;

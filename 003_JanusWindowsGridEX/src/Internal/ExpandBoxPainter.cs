@@ -208,7 +208,7 @@ namespace Janus.Windows.GridEX.Internal
 
 			if (expandBoxStyle == ExpandBoxStyle.Arrows)
 			{
-				ExpandBoxPainter.PaintArrow(g, rect, item.LayoutRow.GridEXRow.Expanded, item.blb);
+				ExpandBoxPainter.PaintArrow(g, rect, item.LayoutRow.GridEXRow.Expanded, item.Hot);
 				return;
 			}
 

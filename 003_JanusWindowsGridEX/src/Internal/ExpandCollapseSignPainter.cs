@@ -59,26 +59,26 @@ namespace Janus.Windows.GridEX.Internal
 					this.PaintCaptionCircle(g, rect, selected);
 					if (selected)
 					{
-						if (item.blb)
+						if (item.Hot)
 							foreColor = ge.a().a(GridColors.CardCaptionGradient);
 						else
 							foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
 					}
 					else
 					{
-						if (item.blb)
+						if (item.Hot)
 							foreColor = Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText));
 						else
 							foreColor = ge.a().a(GridColors.CardCaptionText);
 					}
 				}
-				else if (item.blb)
+				else if (item.Hot)
 				{
 					JNSO.a(g, imageRectangle, Appearance.RaisedLight, style.i());
 					imageRectangle.Inflate(-1,-1);
 				}
 			}
-			else if (item.blb)
+			else if (item.Hot)
 			{
 				foreColor = Color.Black;
 				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ge.a().a(GridColors.HotElement), ge.a().a(GridColors.HotElementGradient), 90);

@@ -28,11 +28,11 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.ItemType == LayoutItemType.CellUpButton ||
                         item.ItemType == LayoutItemType.CellDownButton)
                     {
-                        if (item.blb || item.blc)
-                            ge.a().DrawBorder(g, rect, item.blb, item.blc, item.c(), item.blr);
+                        if (item.Hot || item.Pressed)
+                            ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.c(), item.blr);
                     }
                     else
-                        ge.a().DrawBorder(g, rect, item.blb, item.blc, item.c(), item.blr, _shrinkUp, _shrinkDown);
+                        ge.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.c(), item.blr, _shrinkUp, _shrinkDown);
                 }
                 else
                 {
@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX.Internal
                         JNSCK.a(g, outPen, rect);
                         outPen.Dispose();
                     }
-                    else if (item.blb || item.blc)
+                    else if (item.Hot || item.Pressed)
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.HotElementBorder));
                         JNSCK.a(g, outPen, rect);
@@ -60,10 +60,10 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (_UpDownPainter != null)
                 {
-                    if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.blb || item.blc))
+                    if (this._isThemedScrollBar && _UpDownPainter.ButtonAppearance == ButtonAppearance.FlatBorderless && !(item.Hot || item.Pressed))
                         JNSCK.a(g, _UpDownPainter, rect, BorderStyle.Flat);
                     else
-                        _UpDownPainter.c(g, rect, item.blb, item.blc);
+                        _UpDownPainter.c(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -76,7 +76,7 @@ namespace Janus.Windows.GridEX.Internal
             if (ge.a() != null)
             {
                 rect.Inflate(-1, -1);
-                ge.a().DrawEditButtonBackground(g, rect, item.blb, item.blc, item.c());
+                ge.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.c());
             }
             else if (ge.a())
             {
@@ -86,12 +86,12 @@ namespace Janus.Windows.GridEX.Internal
                 if (item.c())
                     darkColor =
                     lightColor = ge.a().a(GridColors.DisabledColor);
-                else if (item.blc)
+                else if (item.Pressed)
                 {
                     darkColor = ge.a().a(GridColors.PressedElement);
                     lightColor = ge.a().a(GridColors.PressedElementGradient);
                 }
-                else if (item.blb)
+                else if (item.Hot)
                 {
                     darkColor = ge.a().a(GridColors.HotElement);
                     lightColor = ge.a().a(GridColors.HotElementGradient);
@@ -136,36 +136,36 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellColumnButton:
                         if (item.a() == ButtonStyle.DownArrow)
                         {
-                            JNSFC.b(g, rect, item.blb, item.blc, !item.c());
+                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.c());
                         }
                         else
-                            JNSFC.a(g, rect, item.blb, item.blc, item.c());
+                            JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
                         break;
                     case LayoutItemType.CellDropDownButton:
                         if(JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
                             JNSCL.a(g, rect, !item.c());
                         }
                         else
-                            JNSFC.b(g, rect, item.blb, item.blc, !item.c());
+                            JNSFC.b(g, rect, item.Hot, item.Pressed, !item.c());
                         break;                        
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
-                        JNSFC.a(g, rect, item.blb, item.blc, item.c());
+                        JNSFC.a(g, rect, item.Hot, item.Pressed, item.c());
                         break;                    
                     case LayoutItemType.CellDownButton:
-                        JNSFC.l(g, rect, item.blb, item.blc, true);
+                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSFC.l(g, rect, item.blb, item.blc, true);
+                        JNSFC.l(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }
             else
             {
                 if (_UpDownPainter != null)
-                    _UpDownPainter.b(g, rect, item.blb, item.blc);
+                    _UpDownPainter.b(g, rect, item.Hot, item.Pressed);
             }
         }
 
@@ -177,7 +177,7 @@ namespace Janus.Windows.GridEX.Internal
                 int arrowType = 1;
                 Image image = null;
                 int imageIndex = -1;
-                if (item.blj != null)
+                if (item.Column != null)
                 {
                     if (item.a() == ButtonStyle.ButtonCell)
                     {
@@ -188,7 +188,7 @@ namespace Janus.Windows.GridEX.Internal
                             imageIndex = gf.GetImageList().Images.IndexOfKey(imageKey);
                     }
                     if (image == null)
-                        image = item.blj.ButtonImage;
+                        image = item.Column.ButtonImage;
                 }
                 else if (item.bku is JNSA)
                 {
@@ -223,12 +223,12 @@ namespace Janus.Windows.GridEX.Internal
                         image = JNSCK.a(JNSBL.C(), Color.Magenta);
                         break;
                     case LayoutItemType.FilterRowDropDown:
-                        if (item.blj.FilterRowComparison == ConditionOperator.IsEmpty || item.blj.FilterRowComparison == ConditionOperator.NotIsEmpty)
+                        if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty || item.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)
                             buttonStyle = ButtonStyle.TextButton;
                         else
                         {
                             buttonStyle = ButtonStyle.Image;
-                            image = LayoutItem.a(item.blj.FilterRowComparison);
+                            image = LayoutItem.a(item.Column.FilterRowComparison);
                         }
                         break;
                     default:
@@ -273,7 +273,7 @@ namespace Janus.Windows.GridEX.Internal
                             {
                                 rect.Inflate(-1, -1);
                             }
-                            _UpDownPainter.d(g, rect, item.blc, !item.c());
+                            _UpDownPainter.d(g, rect, item.Pressed, !item.c());
                         }
                         break;
                     case ButtonStyle.Image:
@@ -316,7 +316,7 @@ namespace Janus.Windows.GridEX.Internal
                     case ButtonStyle.DownArrow:
                         if (ge.a() != null)
                         {
-                            ge.a().DrawButtonArrow(g, rect, arrowType, item.blb, item.blc, item.c());
+                            ge.a().DrawButtonArrow(g, rect, arrowType, item.Hot, item.Pressed, item.c());
                         }
                         else if (ge.a())
                         {

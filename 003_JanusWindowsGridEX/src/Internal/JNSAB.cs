@@ -15,7 +15,7 @@ namespace Janus.Windows.GridEX.Internal
             if (ge.a())
             {
                 if (item.ItemType != LayoutItemType.CellUpDownBackground &&
-                    !item.blb && !item.blc)
+                    !item.Hot && !item.Pressed)
                     return;
             }
             else if (ge.cal)
@@ -27,20 +27,20 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CellDownButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
                             ControlStyle.a(g, rect.Width, rect, 1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.l(g, rect, item.blb, item.blc, !item.c());
+                            JNSFC.l(g, rect, item.Hot, item.Pressed, !item.c());
                         return;
                     case LayoutItemType.CellUpButton:
                         if (JNSCK.cmz())
                         {
-                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.blc, item.blb, false);
+                            JNSCL.a(g, rect, gf.RightToLeft, !item.c(), item.Pressed, item.Hot, false);
                             ControlStyle.a(g, rect.Width, rect, -1, (item.c()) ? SystemPens.GrayText : SystemPens.ControlText);
                         }
                         else
-                            JNSFC.k(g, rect, item.blb, item.blc, !item.c());
+                            JNSFC.k(g, rect, item.Hot, item.Pressed, !item.c());
                         return;    
                 }
             }

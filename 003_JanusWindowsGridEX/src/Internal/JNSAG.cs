@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
 			{
-				if (item.blc || item.blb)
+				if (item.Pressed || item.Hot)
 				{
 					return new SolidBrush(System.Drawing.Color.Black);
 				}
@@ -58,12 +58,12 @@ namespace Janus.Windows.GridEX.Internal
         {
             if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2010)
             {
-                if (item.blc)
+                if (item.Pressed)
                 {
                     this.ge.a().DrawEditButtonBackground(g, rect, false, true, false);
                     return;
                 }
-                if (item.blb)
+                if (item.Hot)
                 {
                     this.ge.a().DrawEditButtonBackground(g, rect, true, false, false);
                     return;
@@ -80,7 +80,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.ge.a() != null && this.ge.a() == VisualStyle.Office2007)
             {
                 ColorBlend colorBlend = null;
-                if (item.blc)
+                if (item.Pressed)
                 {
                     colorBlend = new ColorBlend();
                     colorBlend.Colors = new Color[]
@@ -92,7 +92,7 @@ namespace Janus.Windows.GridEX.Internal
 							};
                     colorBlend.Positions = new float[] { 0f, .45f, .45f, 1f };
                 }
-                else if (item.blb)
+                else if (item.Hot)
                 {
                     colorBlend = new ColorBlend();
                     colorBlend.Colors = new Color[]
@@ -125,7 +125,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 Blend theBlend = null;
                 bool theIsPressedHot = (this.ge.a() == VisualStyle.Standard);
-                if (item.blc)
+                if (item.Pressed)
                 {
                     Col1 = this.ge.a().a(GridColors.PressedElement);
                     Col2 = this.ge.a().a(GridColors.PressedElementGradient);
@@ -139,7 +139,7 @@ namespace Janus.Windows.GridEX.Internal
                         theBlend.Positions = new float[] { 0, 0.35F, 0.5F, 1.0F };
                         theBlend.Factors = new float[] { 0.2F, 0.25F, 1.0F, 1.0F };
                     }
-                    if (item.blb)
+                    if (item.Hot)
                     {
                         Col1 = this.ge.a().a(GridColors.HotElement);
                         Col2 = this.ge.a().a(GridColors.HotElementGradient);
@@ -148,7 +148,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 if (this.ge.cal)
                 {
-                    if (!item.blc && !item.blb)
+                    if (!item.Pressed && !item.Hot)
                     {
                         Col1 = this.ge.a().a(GridColors.Header);
                         Col2 = this.ge.a().a(GridColors.HeaderGradient);
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 else
                 {
-                    if (!item.blc && !item.blb)
+                    if (!item.Pressed && !item.Hot)
                     {
                         Col1 = style.BackColor;
                         Col2 = style.BackColorGradient;
@@ -180,7 +180,7 @@ namespace Janus.Windows.GridEX.Internal
             }
             else if (this.ge.cal == true)
             {
-                if (item.blc)
+                if (item.Pressed)
                 {
                     Col1 = this.ge.a().a(GridColors.PressedElement);
                     Col2 = this.ge.a().a(GridColors.PressedElementGradient);
@@ -237,7 +237,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (this.ge.a() == VisualStyle.Standard)
 			{
-				if (item.blc || item.blb)
+				if (item.Pressed || item.Hot)
 				{
 					Pen pen = new Pen(this.ge.a().a(GridColors.HotElementBorder));
 					if (item.h())
@@ -254,37 +254,37 @@ namespace Janus.Windows.GridEX.Internal
 					if (this.ge.a() != VisualStyle.VS2010)
 					{
 						//Draw the white lines
-						if ((item.blh & BorderFlags.ConnectorLeft) == BorderFlags.ConnectorLeft)
+						if ((item.Borders & BorderFlags.ConnectorLeft) == BorderFlags.ConnectorLeft)
 						{
 							g.DrawLine(Pens.White, rect.X, rect.Y + 4, rect.X, rect.Bottom - 4);
 						}
-						if ((item.blh & BorderFlags.ConnectorTop) == BorderFlags.ConnectorTop)
+						if ((item.Borders & BorderFlags.ConnectorTop) == BorderFlags.ConnectorTop)
 						{
 							g.DrawLine(Pens.White, rect.X, rect.Y, rect.Right - 1, rect.Y);
 						}
 					}
 					Pen pen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
-					if ((item.blh & BorderFlags.ConnectorRight) == BorderFlags.ConnectorRight)
+					if ((item.Borders & BorderFlags.ConnectorRight) == BorderFlags.ConnectorRight)
 					{
 						g.DrawLine(pen, rect.Right - 1, rect.Y + 3, rect.Right - 1, rect.Bottom - 5);
 					}
-					if ((item.blh & BorderFlags.ConnectorBottom) == BorderFlags.ConnectorBottom)
+					if ((item.Borders & BorderFlags.ConnectorBottom) == BorderFlags.ConnectorBottom)
 					{
 						g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					}
-					if ((item.blh & BorderFlags.Left) == BorderFlags.Left)
+					if ((item.Borders & BorderFlags.Left) == BorderFlags.Left)
 					{
 						g.DrawLine(pen, rect.X, rect.Y, rect.X, rect.Bottom - 1);
 					}
-					if ((item.blh & BorderFlags.Top) == BorderFlags.Top)
+					if ((item.Borders & BorderFlags.Top) == BorderFlags.Top)
 					{
                         g.DrawLine(pen, rect.X, rect.Y, rect.Right - 1, rect.Y);
 					}
-					if ((item.blh & BorderFlags.Right) == BorderFlags.Right)
+					if ((item.Borders & BorderFlags.Right) == BorderFlags.Right)
 					{
 						g.DrawLine(pen, rect.Right - 1, rect.Y, rect.Right - 1, rect.Bottom - 1);
 					}
-					if ((item.blh & BorderFlags.Bottom) == BorderFlags.Bottom)
+					if ((item.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
 					{
 						g.DrawLine(pen, rect.X, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					}
@@ -297,13 +297,13 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			else if (this.ge.cal == true)
 			{
-				if (item.blc)
+				if (item.Pressed)
 				{
 					g.DrawLine(this.a(), rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(this.a(), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);
 					rect.Inflate(-2, -2);
 				}
-				else if (item.blb)
+				else if (item.Hot)
 				{
 					g.DrawLine(this.a(), rect.Left, rect.Bottom - 1, rect.Right - 1, rect.Bottom - 1);
 					g.DrawLine(this.a(), rect.Right - 1, rect.Top, rect.Right - 1, rect.Bottom - 1);

@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX.Internal
 		internal override Rectangle GetForegroundRect(Rectangle rect, LayoutItem item, GridEXFormatStyle style)
 		{
 			Rectangle rect2 = base.GetForegroundRect(rect, item, style);
-			if (item.blj != null && item.blx)
+			if (item.Column != null && item.blx)
 			{
                 SortOrder theSortOrder = SortOrder.Unsorted;
 				if (item.ble != null)
@@ -29,9 +29,9 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-					if(item.blj != null)
+					if(item.Column != null)
 					{
-						switch (item.blj.SortIndicator)
+						switch (item.Column.SortIndicator)
 						{
 							case SortIndicator.Ascending:
 								theSortOrder = SortOrder.Ascending;
@@ -40,7 +40,7 @@ namespace Janus.Windows.GridEX.Internal
 								theSortOrder = SortOrder.Descending;
 								break;
 							case SortIndicator.Automatic:
-								theSortOrder = item.blj.SortOrder;
+								theSortOrder = item.Column.SortOrder;
 								break;
 						}
 					}
@@ -75,9 +75,9 @@ namespace Janus.Windows.GridEX.Internal
 				}
 				else
 				{
-                    if (item.blj != null)
+                    if (item.Column != null)
                     {
-                        switch (item.blj.SortIndicator)
+                        switch (item.Column.SortIndicator)
                         {
                             case SortIndicator.Ascending:
                                 direction = SortOrder.Ascending;
@@ -86,7 +86,7 @@ namespace Janus.Windows.GridEX.Internal
                                 direction = SortOrder.Descending;
                                 break;
                             case SortIndicator.Automatic:
-                                direction = item.blj.SortOrder;
+                                direction = item.Column.SortOrder;
                                 break;
                         }
                     }
@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			base.PaintAddornments(g, item, style, rect);
 
-			 if(ge.a() == VisualStyle.Standard && !ge.cal && item.blc)
+			 if(ge.a() == VisualStyle.Standard && !ge.cal && item.Pressed)
 			{
 				SolidBrush brush = new SolidBrush(Color.FromArgb(122, Color.Black));
 				g.FillRectangle(brush, rect);

@@ -21,7 +21,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			if (!this.a(rect))
 			{
-				if (!item.blj.UseHeaderSelector)
+				if (!item.Column.UseHeaderSelector)
 				{
 					base.PaintForeground(g, item, style, rect, selected, focused);
 				}
@@ -47,20 +47,20 @@ namespace Janus.Windows.GridEX.Internal
 					}
 					if (this.ge.a() == VisualStyle.Standard)
 					{
-						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.ge.a() == VisualStyle.VS2010)
 					{
-						JNSDT.b(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+						JNSDT.b(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
 					}
 					else if (this.checkStyle.a() == true)
 					{
-						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.blb, item.blc, true, true);
+						JNSDT.a(g, rect, null, this.ge.a(), triState, true, item.Hot, item.Pressed, true, true);
 
 					}
 					else if (this.checkStyle.cal == true)
 					{
-						JNSDT.a(g, rect, null, triState, item.blb, item.blc, true, true, true);
+						JNSDT.a(g, rect, null, triState, item.Hot, item.Pressed, true, true, true);
 					}
 					else
 					{

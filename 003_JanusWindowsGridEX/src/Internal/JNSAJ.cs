@@ -20,7 +20,7 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			base.PaintAddornments(g, item, style, rect);
 			
-			if (ge.a() == VisualStyle.Office2007 && !item.blb && !item.blc)
+			if (ge.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
 			{
 				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
 				JNSCK.a(g, thePen, rect);

@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX.Internal
                 else if (expandBoxStyle == ExpandBoxStyle.Arrows)
                 {
                     rect.X += 4;
-                    JNSAF.a(g, rect, item.a().Expanded, item.blb);
+                    JNSAF.a(g, rect, item.a().Expanded, item.Hot);
                 }
                 else if (ge.a() && !gf.IsPrinting())
                 {

@@ -310,8 +310,8 @@ namespace Janus.Windows.GridEX.Internal
 		return;
 	    }
 	    bool enabled = true;
-	    if ((item.Owner is LayoutRowInfo)) {
-		LayoutRowInfo row = (LayoutRowInfo) item.Owner;
+	    if ((item.LayoutRow is LayoutRowInfo)) {
+		LayoutRowInfo row = (LayoutRowInfo) item.LayoutRow;
 		if (row.rowType == LayoutRowType.EmptyRow) {
 		    return;
 		}
@@ -343,19 +343,19 @@ namespace Janus.Windows.GridEX.Internal
 		    break;
 	    }
 	    if (this.Theme.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, true, item.IsHot, item.IsPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, true, item.IsHot, item.IsPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.Theme.IsThemed) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, true, item.IsHot, item.IsPressed, true, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, true, item.CheckBoxHot, item.CheckBoxPressed, true, enabled);
 		return;
 	    }
 	    if (this.Theme.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.IsHot, item.IsPressed, true, true, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, true, true, enabled);
 		return;
 	    }
 	    Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, true, true, enabled);
@@ -383,7 +383,7 @@ namespace Janus.Windows.GridEX.Internal
 	    if (base.IsOutsideClip(rect)) {
 		return;
 	    }
-	    LayoutRowInfo row = item.Owner as LayoutRowInfo;
+	    LayoutRowInfo row = item.LayoutRow as LayoutRowInfo;
 	    if (row != null) {
 		if (row.rowType == LayoutRowType.EmptyRow) {
 		    return;
@@ -417,10 +417,10 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    bool enabled = true;
-	    if (item.Owner != null) {
+	    if (item.LayoutRow != null) {
 		GridEXCell cell = null;
-		if (item.Owner.GridEXRow != null) {
-		    cell = item.Owner.GridEXRow.Cells[item.Column];
+		if (item.LayoutRow.GridEXRow != null) {
+		    cell = item.LayoutRow.GridEXRow.Cells[item.Column];
 		}
 		if (cell != null) {
 		    enabled = cell.Enabled;
@@ -440,19 +440,19 @@ namespace Janus.Windows.GridEX.Internal
 		}
 	    }
 	    if (this.Theme.ColorTable != null) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ColorTable, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.Theme.VisualStyle == VisualStyle.VS2010) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBoxVS2010(g, rect, item.Column, this.Theme.VisualStyle, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.Theme.IsThemed) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, this.checkAlignment == TextAlignment.Center, item.IsHot, item.IsPressed, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, this.Theme.ThemeRenderer, state, this.checkAlignment == TextAlignment.Center, item.CheckBoxHot, item.CheckBoxPressed, isRowCheck, enabled);
 		return;
 	    }
 	    if (this.Theme.IsOfficeStyle) {
-		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.IsHot, item.IsPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
+		Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, item.CheckBoxHot, item.CheckBoxPressed, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
 		return;
 	    }
 	    Janus.Windows.GridEX.EditControls.CheckBoxDrawer.DrawCheckBox(g, rect, item.Column, state, this.checkAlignment == TextAlignment.Center, isRowCheck, enabled);
@@ -541,16 +541,16 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	    Rectangle cellBounds = rect;
 	    GridEX grid = null;
-	    if (((item != null) && (item.Owner != null)) && (item.Owner.GridEXRow != null)) {
-		grid = item.Owner.GridEXRow.GridEX;
+	    if (((item != null) && (item.LayoutRow != null)) && (item.LayoutRow.GridEXRow != null)) {
+		grid = item.LayoutRow.GridEXRow.GridEX;
 	    }
 	    if ((grid != null) && (grid.GroupRowVisualStyle == GroupRowVisualStyle.UseRowStyle)) {
 		return base.GetBackBrush(rect, item, style, selected, focused);
 	    }
 	    if ((grid != null) && (grid.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003)) {
-		if (((item.RowPart == LayoutItemType.GroupHeaderRow) || (item.RowPart == LayoutItemType.GroupExpandBox))) {
-		    GridEXFormatStyle tableStyle = grid.GetGroupRowFormatStyle(item.Owner.GridEXRow.Table);
-		    GridEXFormatStyle rowStyle = tableStyle.Combine(item.Owner.GridEXRow.RowStyle);
+		if (((item.ItemType == LayoutItemType.GroupHeaderRow) || (item.ItemType == LayoutItemType.GroupExpandBox))) {
+		    GridEXFormatStyle tableStyle = grid.GetGroupRowFormatStyle(item.LayoutRow.GridEXRow.Table);
+		    GridEXFormatStyle rowStyle = tableStyle.Combine(item.LayoutRow.GridEXRow.RowStyle);
 		    return rowStyle.CreateBackBrush(rect);
 		}
 	    }
@@ -572,7 +572,7 @@ namespace Janus.Windows.GridEX.Internal
 		rect = Rectangle.Inflate(this.gradientBounds, 1, 1);
 		Brush brush;
 		if (this.Theme.VisualStyle == VisualStyle.Office2007) {
-		    if (item.RowPart == LayoutItemType.GroupIndent) {
+		    if (item.ItemType == LayoutItemType.GroupIndent) {
 			brush = new SolidBrush(endColor);
 		    } else {
 			cellBounds.Inflate(0, 1);
@@ -600,8 +600,8 @@ namespace Janus.Windows.GridEX.Internal
 	    }
 	    int captionX = -1;
 	    int frozenX = 0;
-	    foreach (LayoutItem cell in item.Owner.Items) {
-		if (((cell.RowRedraw) && (cell.RowPart == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
+	    foreach (LayoutItem cell in item.LayoutRow.Items) {
+		if (((cell.RowRedraw) && (cell.ItemType == LayoutItemType.GroupHeaderCell)) && (cell.GroupLevel == item.GroupLevel)) {
 		    if (cell.RedrawFirstDirty) {
 			if (frozenX == 0) {
 			    frozenX = cell.Bounds.X;
@@ -620,8 +620,8 @@ namespace Janus.Windows.GridEX.Internal
 	    GridEX grid;
 	    if (captionX != -1) {
 		width = captionX - item.Bounds.X;
-		if (((item.Owner != null) && (item.Owner.GridEXRow != null))) {
-		    grid = item.Owner.GridEXRow.GridEX;
+		if (((item.LayoutRow != null) && (item.LayoutRow.GridEXRow != null))) {
+		    grid = item.LayoutRow.GridEXRow.GridEX;
 		    if (((grid != null) && (grid.FrozenColumns != 0))) {
 			if ((frozenX - item.Bounds.X) > grid.HorizontalScrollPosition) {
 			    width -= grid.HorizontalScrollPosition;
@@ -635,7 +635,7 @@ namespace Janus.Windows.GridEX.Internal
 		}
 		rect.Width = width;
 	    }
-	    GridEXRow row = item.Owner.GridEXRow;
+	    GridEXRow row = item.LayoutRow.GridEXRow;
 	    if (((row.GridEX != null) && (row.GridEX.GroupRowVisualStyle == GroupRowVisualStyle.Outlook2003))) {
 		int offset = (int) ((rect.Height - 1) * 0.33f);
 		rect.Y += offset;

@@ -85,23 +85,23 @@ namespace Janus.Windows.GridEX.Internal
 				if (this.paintTreeLines)
 				{
 					Pen pen = this.GetTreeLinePen();
-					if ((item.blg & BorderFlags.ConnectorLeft) != 0)
+					if ((item.Borders & BorderFlags.ConnectorLeft) != 0)
 					{
 						if (!(item.cql(gf.RightToLeft)))
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
 					}
-					if ((item.blg & BorderFlags.ConnectorTop) != 0)
+					if ((item.Borders & BorderFlags.ConnectorTop) != 0)
 						g.DrawLine(pen, rect2.Left + rect2.Width / 2, rect.Top, rect2.Left + rect2.Width / 2, rect2.Top - 1);
-					if ((item.blg & BorderFlags.ConnectorRight) != 0)
+					if ((item.Borders & BorderFlags.ConnectorRight) != 0)
 					{
 						if (!(item.cql(gf.RightToLeft)))
 							g.DrawLine(pen, rect2.Right, rect2.Top + rect2.Height / 2, rect.Right, rect2.Top + rect2.Height / 2);
 						else
 							g.DrawLine(pen, rect.Left, rect2.Top + rect2.Height / 2, rect2.Left - 1, rect2.Top + rect2.Height / 2);
 					}
-					if ((item.blg & BorderFlags.ConnectorBottom) != 0)
+					if ((item.Borders & BorderFlags.ConnectorBottom) != 0)
 						g.DrawLine(pen, rect2.Left + rect2.Width / 2, rect2.Bottom, rect2.Left + rect2.Width / 2, rect.Bottom);
 				}
 			}

@@ -372,11 +372,11 @@ namespace Janus.Windows.GridEX.EditControls
                 JNSEO renderer = new JNSEO(theme, style);
                 if (okButton != null)
                 {
-                    renderer.a(e.Graphics, okButton.Bounds, Font, okText, okButton.ban, okButton.bam, RightToLeft == RightToLeft.Yes);
+                    renderer.a(e.Graphics, okButton.Bounds, Font, okText, okButton.Pressed, okButton.Hot, RightToLeft == RightToLeft.Yes);
                 }
                 if (cancelButton != null)
                 {
-                    renderer.a(e.Graphics, cancelButton.Bounds, Font, cancelText, cancelButton.ban, cancelButton.bam, RightToLeft == RightToLeft.Yes);
+                    renderer.a(e.Graphics, cancelButton.Bounds, Font, cancelText, cancelButton.Pressed, cancelButton.Hot, RightToLeft == RightToLeft.Yes);
                 }
             }
         }
@@ -395,9 +395,9 @@ namespace Janus.Windows.GridEX.EditControls
         }
 
 
-        private LayoutItem MouseOverButton { get { return mouseOverButton; } set { if (mouseOverButton != value) { if (mouseOverButton != null) { mouseOverButton.bam = false; } mouseOverButton = value; if (mouseOverButton != null) { mouseOverButton.bam = true; } Invalidate(); } } }
+        private LayoutItem MouseOverButton { get { return mouseOverButton; } set { if (mouseOverButton != value) { if (mouseOverButton != null) { mouseOverButton.Hot = false; } mouseOverButton = value; if (mouseOverButton != null) { mouseOverButton.Hot = true; } Invalidate(); } } }
 
-        private LayoutItem MouseDownButton { get { return mouseDownButton; } set { if (mouseDownButton != value) { if (mouseDownButton != null) { mouseDownButton.ban = false; } mouseDownButton = value; if (mouseDownButton != null) { MouseOverButton = null; mouseDownButton.ban = true; } Invalidate(); } } }
+        private LayoutItem MouseDownButton { get { return mouseDownButton; } set { if (mouseDownButton != value) { if (mouseDownButton != null) { mouseDownButton.Pressed = false; } mouseDownButton = value; if (mouseDownButton != null) { MouseOverButton = null; mouseDownButton.Pressed = true; } Invalidate(); } } }
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
@@ -423,15 +423,15 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 if (MouseDownButton.Bounds.Contains(e.X, e.Y))
                 {
-                    if (!MouseDownButton.ban)
+                    if (!MouseDownButton.Pressed)
                     {
-                        MouseDownButton.ban = true;
+                        MouseDownButton.Pressed = true;
                         Invalidate();
                     }
                 }
-                else if (MouseDownButton.ban)
+                else if (MouseDownButton.Pressed)
                 {
-                    MouseDownButton.ban = false;
+                    MouseDownButton.Pressed = false;
                     Invalidate();
                 }
             }
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             if (MouseDownButton != null)
             {
-                if (MouseDownButton.ban)
+                if (MouseDownButton.Pressed)
                 {
                     PerformButtonClick(MouseDownButton);
                 }

@@ -800,8 +800,8 @@ namespace Janus.Windows.GridEX.EditControls
                     if (this.m_Buttons[buttonIndex].Pressed || this.m_Buttons[buttonIndex].Hot)
                     {
                         LayoutItem template = new LayoutItem(LayoutItemType.FreeButton, null, null);
-                        template.bam = this.m_Buttons[buttonIndex].Hot;
-                        template.ban = this.m_Buttons[buttonIndex].Pressed;
+                        template.Hot = this.m_Buttons[buttonIndex].Hot;
+                        template.Pressed = this.m_Buttons[buttonIndex].Pressed;
                         JNSAJ layoutItemPainter = this.cStyle.a().a(template);
                         Rectangle r = this.m_Buttons[buttonIndex].Rectangle;
                         layoutItemPainter.PaintBackground(g, template, null, r, false, false);

@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX.Internal
                                 GridEXColumn column = goodColumns[i];
 
                                 LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
-                                row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                 top += this.rowHeight;
                                 this.layoutColumns.rows.Add(row);
                             }
@@ -281,7 +281,7 @@ namespace Janus.Windows.GridEX.Internal
                                     GridEXColumn column = goodColumns[i];
 
                                     LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
-                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
                                     this.layoutColumns.rows.Add(row);
                                 }
@@ -332,8 +332,8 @@ namespace Janus.Windows.GridEX.Internal
                                     GridEXColumnSet columnSet = goodColumns[i];
 
                                     LayoutItem row = new LayoutItem(LayoutItemType.ColumnSetHeader, this.layoutColumns, null);
-                                    row.columnSet = columnSet;
-                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    row.ColumnSet = columnSet;
+                                    row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
                                     this.layoutColumns.rows.Add(row);
                                 }
@@ -384,7 +384,7 @@ namespace Janus.Windows.GridEX.Internal
                 GridEXFormatStyle formatStyle = this.grid.b(this.table);
                 foreach (LayoutItem row in this.layoutColumns.rows)
                 {
-                    this.grid.a(e.Graphics, row, formatStyle, row.rectangle, row.rectangle);
+                    this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
                 }
                 formatStyle.cjq();
 
@@ -537,9 +537,9 @@ namespace Janus.Windows.GridEX.Internal
                                 row.Column.Visible = true;
                                 this.grid.EnsureVisible(this.grid.Row, row.Column);
                             }
-                            else if (row.columnSet != null)
+                            else if (row.ColumnSet != null)
                             {
-                                row.columnSet.Visible = true;
+                                row.ColumnSet.Visible = true;
                             }
                         }
                         this.UpdateTable();

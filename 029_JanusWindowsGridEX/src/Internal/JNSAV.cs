@@ -40,17 +40,17 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     if (item.ItemType == LayoutItemType.CellUpButton || item.ItemType == LayoutItemType.CellDownButton)
                     {
-                        if (item.bam || item.ban)
-                            aiw.a().DrawBorder(g, rect, item.bam, item.ban, item.bbb, item.bbc);
+                        if (item.Hot || item.Pressed)
+                            aiw.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     }
                     else
-                        aiw.a().DrawBorder(g, rect, item.bam, item.ban, item.bbb, item.bbc);
+                        aiw.a().DrawBorder(g, rect, item.Hot, item.Pressed, item.Disabled, item.bbc);
                     return;
                 }                
 
                 Pen pen;
 
-                if (item.bam || item.ban)
+                if (item.Hot || item.Pressed)
                 {
                     pen = new Pen(aiw.a().a(GridColors.HotElementBorder));
                     JNSCK.a(g, pen, rect);
@@ -66,10 +66,10 @@ namespace Janus.Windows.GridEX.Internal
             {
                 if (aje != null)
                 {
-                    if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.bam && !item.ban)
+                    if (this.a && aje.ButtonAppearance == ButtonAppearance.FlatBorderless && !item.Hot && !item.Pressed)
                         JNSCK.a(g, aje, rect, BorderStyle.Flat);
                     else
-                        aje.c(g, rect, item.bam, item.ban);
+                        aje.c(g, rect, item.Hot, item.Pressed);
                 }
             }
         }
@@ -90,24 +90,24 @@ namespace Janus.Windows.GridEX.Internal
             {
                 rect.Inflate(-1, -1);
 
-                aiw.a().DrawEditButtonBackground(g, rect, item.bam, item.ban, item.bbb);
+                aiw.a().DrawEditButtonBackground(g, rect, item.Hot, item.Pressed, item.Disabled);
             }
             else if (aiw.a())
             {
                 System.Drawing.Color color1;
                 System.Drawing.Color color2;
 
-                if (item.bbb)
+                if (item.Disabled)
                 {
                     color1 = aiw.a().a(GridColors.DisabledColor);
                     color2 = color1;
                 }
-                else if (item.ban)
+                else if (item.Pressed)
                 {
                     color1 = aiw.a().a(GridColors.PressedElement);
                     color2 = aiw.a().a(GridColors.PressedElementGradient);
                 }
-                else if (item.bam)
+                else if (item.Hot)
                 {
                     color1 = aiw.a().a(GridColors.HotElement);
                     color2 = aiw.a().a(GridColors.HotElementGradient);
@@ -155,27 +155,27 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
                         if (item.a() == ButtonStyle.DownArrow)
-                            JNSAC.b(g, rect, item.bam, item.ban, !item.bbb);
+                            JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         else
-                            JNSAC.a(g, rect, item.bam, item.ban, item.bbb);
+                            JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDropDownButton:
-                        JNSAC.b(g, rect, item.bam, item.ban, !item.bbb);
+                        JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         break;
                     case LayoutItemType.FilterClearButton:
                     case LayoutItemType.FilterRowDropDown:
-                        JNSAC.a(g, rect, item.bam, item.ban, item.bbb);
+                        JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
                         break;
                     case LayoutItemType.CellDownButton:
-                        JNSAC.l(g, rect, item.bam, item.ban, true);
+                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
                         break;
                     case LayoutItemType.CellUpButton:
-                        JNSAC.l(g, rect, item.bam, item.ban, true);
+                        JNSAC.l(g, rect, item.Hot, item.Pressed, true);
                         break;
                 }
             }
             else if (aje != null)
-                aje.b(g, rect, item.bam, item.ban);
+                aje.b(g, rect, item.Hot, item.Pressed);
         }
 
         /// <summary>
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX.Internal
                 imageList = radioButton.lc;
             }
             else
-                image = item.bbd;
+                image = item.CaptionImage;
 
             int arrowWidth = 0;
             switch (item.ItemType)
@@ -279,14 +279,14 @@ namespace Janus.Windows.GridEX.Internal
                             Brush pen;
                             if (aiw.a() != null)
                             {
-                                if (item.bbb)
+                                if (item.Disabled)
                                     pen = new SolidBrush(aiw.a().DisabledGlyphColor);
                                 else
                                     pen = new SolidBrush(aiw.a().GlyphColor);
                             }
                             else
                             {
-                                if (item.bbb)
+                                if (item.Disabled)
                                     pen = new SolidBrush(SystemColors.GrayText);
                                 else
                                     pen = new SolidBrush(aiw.a().a(GridColors.ButtonText));
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX.Internal
                             if (aiw.bmo)
                                 rect.Inflate(-1, -1);
 
-                            aje.e(g, rect, item.ban, !item.bbb);
+                            aje.e(g, rect, item.Pressed, !item.Disabled);
                         }
                         break;
                     }
@@ -333,7 +333,7 @@ namespace Janus.Windows.GridEX.Internal
                             stringFormat.a(RightToLeft.Yes);
 
                         Color color = aje.ControlTextColor;
-                        if (item.bbb)
+                        if (item.Disabled)
                         {
                             if (aiw.a() != null)
                                 color = aiw.a().DisabledGlyphColor;
@@ -351,12 +351,12 @@ namespace Janus.Windows.GridEX.Internal
                     if (aiw.a() != null)
                     {
                         aiw.a().DrawButtonArrow(g, rect,
-                             arrowDirection, item.bam, item.ban, item.bbb);
+                             arrowDirection, item.Hot, item.Pressed, item.Disabled);
                     }
                     else if (aiw.a())
                     {
                         Pen pen;
-                        if (!item.bbb)
+                        if (!item.Disabled)
                             pen = new Pen(aiw.a().a(GridColors.ButtonText));
                         else
                             pen = new Pen(aiw.a().a(GridColors.ControlDark));
@@ -368,7 +368,7 @@ namespace Janus.Windows.GridEX.Internal
                     else if (!aiw.bmo)
                     {
                         Pen pen;
-                        if (item.bbb)
+                        if (item.Disabled)
                             pen = aje.e();
                         else
                             pen = aje.b();

@@ -37,6 +37,16 @@ internal class LayoutItem
         internal GridEXColumnSet ColumnSet;
         internal bool Resizable = true;
         internal bool DrawBottomBorder = true;
+        // Hot and pressed states of a button or header item (the check box has its own).
+        internal bool Hot;
+        internal bool Pressed;
+        // False for items fixed at the left (frozen columns, row headers): they do not move with the horizontal scroll.
+        internal bool Scrollable = true;
+
+        internal bool Disabled
+        {
+            get { return !this.Enabled; }
+        }
 
         internal LayoutItem(LayoutItemType type, JNSCI owner, GridEXColumn column) : this(type, owner, column, Rectangle.Empty)
         {

@@ -760,8 +760,8 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			column1.Caption = month.a();
 
 			Janus.Windows.GridEX.Internal.LayoutItem col = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.ColumnHeader, null, column1, bounds);
-			col.bam = month.a().b;
-			col.ban = month.a().awo;
+			col.Hot = month.a().b;
+			col.Pressed = month.a().awo;
 			 
 			GridEXFormatStyle headerFormat = new GridEXFormatStyle();
 			headerFormat.TextAlignment = TextAlignment.Center;
