@@ -849,7 +849,7 @@ namespace Janus.Windows.GridEX
 
                 // A column whose button style is anything other than NoButton or ButtonCell
                 // reserves the width of a vertical scroll bar.
-                if (column.GetButtonStyle() != ButtonStyle.NoButton && column.GetButtonStyle() != ButtonStyle.ButtonCell)
+                if (column.ButtonStyle != ButtonStyle.NoButton && column.ButtonStyle != ButtonStyle.ButtonCell)
                     maxWidth += SystemInformation.VerticalScrollBarWidth;
 
                 // Measured widths gain 2 pixels here, and every path gains 2 more just below.

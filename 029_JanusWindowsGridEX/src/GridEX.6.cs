@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
 
                             // A column can appear at several grid positions. Requiring its own
                             // ColumnSetColumn and ColumnSetRow means each column is measured once.
-                            if ( column.ColumnSetColumn != setColumnCounter || column.ColumnSetRow != setRowCounter)
+                            if ( column.ColumnIndex != setColumnCounter || column.RowIndex != setRowCounter)
                                 continue;
 
                             Image headerImage;
@@ -255,15 +255,15 @@ namespace Janus.Windows.GridEX
                             // Only a column's anchor position is measured, so spanned grid cells
                             // are not counted twice.
                             if (column.RowIndex != setRowCounter ||
-                                column.ColumnSetColumn != setColumnCounter)
+                                column.ColumnIndex != setColumnCounter)
                                 continue;
 
                             // Row width is split evenly per grid column and multiplied by ColSpan.
                             // The column that reaches the set's last grid column also gets the
                             // remainder. For example, rowWidth 301 with 3 columns gives 100 each,
                             // and the last one gets 101.
-                            int columnSetColumnWidth = rowWidth / columnSet.ColumnCount * column.ColSpan;
-                            if ( setColumnCounter + column.ColSpan == columnSet.ColumnCount )
+                            int columnSetColumnWidth = rowWidth / columnSet.ColumnCount * column.ColumnSpan;
+                            if ( setColumnCounter + column.ColumnSpan == columnSet.ColumnCount )
                                 columnSetColumnWidth += rowWidth % columnSet.ColumnCount;
 
                             // This value is stored on the shared column object, so each record
@@ -378,7 +378,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // Calculate subtractor.
                                 int midHeight = 0;
-                                for ( int tempRow = column.ColumnSetRow ; tempRow < column.ColumnSetRow + column.RowSpan - 1; tempRow++ )
+                                for ( int tempRow = column.RowIndex ; tempRow < column.RowIndex + column.RowSpan - 1; tempRow++ )
                                 {
                                     midHeight += cardMergedColumnSetRowHeight[ tempRow ];
                                 }
@@ -401,7 +401,7 @@ namespace Janus.Windows.GridEX
                         for ( int setColumnCounter = 0; setColumnCounter < columnSet.ColumnCount; setColumnCounter++ )
                         {
                             GridEXColumn column = columnSet[ setRowCounter, setColumnCounter ];
-                            if ( column != null && column.Visible && column.ColumnSetColumn == setColumnCounter && column.ColumnSetRow == setRowCounter )
+                            if ( column != null && column.Visible && column.ColumnIndex == setColumnCounter && column.RowIndex == setRowCounter )
                             {
                                 LayoutItem item;
 
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
                                     if (column.CardViewCaptionVisible)
                                     {
                                         columnSetColumnWidth -= captionRowSize[ setColumnCounter ] + this.yr * 2 ;
-                                        if ( column.ColumnSetColumn + column.ColSpan == columnSet.ColumnCount )
+                                        if ( column.ColumnIndex + column.ColumnSpan == columnSet.ColumnCount )
                                             columnSetColumnWidth -= this.yr;
                                     }
                                     else
@@ -547,7 +547,7 @@ namespace Janus.Windows.GridEX
                                     }
                                 }
                             }
-                            else if ( column == null || !column.Visible || column.ColumnSetRow != setRowCounter)
+                            else if ( column == null || !column.Visible || column.RowIndex != setRowCounter)
                             {
                                 leftOffset += rowWidth / columnSet.ColumnCount;
                             }

@@ -1,6 +1,8 @@
-// A column of a grid table, a field of Janus.Data. No part holds this class; written from its callers
-// (begun: the settings the layout and painters read most; the data member, key and table come from the field).
+// A column of a grid table: a Janus.Data field (data member, key, table) with the grid's display, edit,
+// filter and layout settings.
+using System;
 using System.Drawing;
+using System.Windows.Forms;
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
@@ -115,5 +117,95 @@ namespace Janus.Windows.GridEX
 			get { return this.boundImageSize; }
 			set { this.boundImageSize = value; this.OnSettingsChanged(); }
 		}
+
+		public GridEX GridEX
+		{
+			get { return this.Table == null ? null : this.Table.GridEX; }
+		}
+
+		// Position among the table's columns, and the place in a column set (row, column and spans).
+		public int Position { get; set; }
+		public GridEXColumnSet ColumnSet { get; set; }
+		public int RowIndex { get; set; }
+		public int ColumnIndex { get; set; }
+		public int RowSpan { get; set; } = 1;
+		public int ColumnSpan { get; set; } = 1;
+
+		// Display.
+		public TextAlignment TextAlignment { get; set; }
+		public TextAlignment HeaderAlignment { get; set; }
+		public GridEXFormatStyle CellStyle { get; set; } = new GridEXFormatStyle();
+		public GridEXFormatStyle HeaderStyle { get; set; } = new GridEXFormatStyle();
+		public string FormatString { get; set; } = "";
+		public int MaxLines { get; set; } = 1;
+		public int MinLines { get; set; } = 1;
+		public bool IsRightToLeft { get; set; }
+		public RightToLeft RightToLeft { get; set; } = RightToLeft.Inherit;
+		public Image HeaderImage { get; set; }
+		public string HeaderImageKey { get; set; } = "";
+		public int HeaderImageIndex { get; set; } = -1;
+		public ColumnOwnerDrawnMode OwnerDrawnMode { get; set; }
+		public bool CardViewCaptionVisible { get; set; } = true;
+		public int CardRealHeight { get; set; }
+		public int CardRealWidth { get; set; }
+		public int ActualWidth { get; set; }
+		public int BoundWidth { get; set; }
+		public Color BoundImageMaskColor { get; set; } = Color.Empty;
+		public SortOrder SortOrder { get; set; }
+		public SortIndicator SortIndicator { get; set; }
+		public bool IsSorted { get; set; }
+		public bool IsGrouped { get; set; }
+
+		// What the user may do with the column.
+		public bool AllowSize { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
+		public bool AllowGroup { get; set; } = true;
+		public bool AllowDrag { get; set; } = true;
+		public bool Selectable { get; set; } = true;
+		public SelectableCells SelectableCells { get; set; } = SelectableCells.All;
+		public bool ShowInFieldChooser { get; set; } = true;
+		public bool ShowWhenGrouped { get; set; }
+		public bool ShowRowSelector { get; set; }
+		public bool UseHeaderSelector { get; set; }
+
+		// Data and comparison.
+		public Type Type { get; set; }
+		public TypeCode DataTypeCode { get; set; } = TypeCode.Object;
+		public ColumnBoundMode BoundMode { get; set; } = ColumnBoundMode.Bound;
+		public ColumnCompareTarget CompareTarget { get; set; }
+		public bool MultipleValues { get; set; }
+		public string MultipleValueDataMember { get; set; } = "";
+		public object DefaultValue { get; set; }
+
+		// Editing.
+		public GridEXValueListItemCollection ValueList { get; set; }
+		public bool HasValueList { get; set; }
+		public GridEXDropDown DropDown { get; set; }
+		public ButtonStyle ButtonStyle { get; set; } = ButtonStyle.NoButton;
+		public string ButtonText { get; set; } = "";
+		public Image ButtonImage { get; set; }
+		public CellButtonDisplayMode ButtonDisplayMode { get; set; }
+		public CellButtonDisplayMode EditButtonDisplayMode { get; set; }
+		public CheckBoxAlignment CheckBoxAlignment { get; set; }
+		public object CheckBoxTrueValue { get; set; } = true;
+		public object CheckBoxFalseValue { get; set; } = false;
+		public object CheckBoxNullValue { get; set; }
+		public bool CheckBoxTriState { get; set; }
+		public TriState CalendarTodayButtonVisible { get; set; }
+		public TriState CalendarNoneButtonVisible { get; set; }
+		public int MaxLength { get; set; }
+		public CharacterCasing CharacterCasing { get; set; } = CharacterCasing.Normal;
+		public string InputMask { get; set; } = "";
+		public char MaskPrompt { get; set; } = '_';
+		public bool IncludeLiterals { get; set; } = true;
+		public char PasswordChar { get; set; }
+		public bool AutoComplete { get; set; } = true;
+		public decimal UpDownMinimum { get; set; }
+		public decimal UpDownMaximum { get; set; } = 100;
+		public decimal UpDownIncrement { get; set; } = 1;
+
+		// Filter row.
+		public ConditionOperator FilterRowComparison { get; set; } = ConditionOperator.Equal;
+		public FilterEditType FilterEditType { get; set; }
 	}
 }

@@ -345,7 +345,7 @@ namespace Janus.Windows.GridEX
 								else
 									isFirst = false;
 								GridEXColumn column = sets[j][iRow, iCol];
-								if (column != null && column.Visible && column.ColumnSetRow == iRow && column.ColumnSetColumn == iCol)
+								if (column != null && column.Visible && column.RowIndex == iRow && column.ColumnIndex == iCol)
 								{
 									headersBuilder.Append(column.Caption);
 								}

@@ -248,9 +248,9 @@ namespace Janus.Windows.GridEX
 
                                         //Set the current row Height to the current Header Height with multiple column values. 
                                         int currentRowHeight = 0;
-                                        if (column.ColumnRowSpan > 1)
+                                        if (column.RowSpan > 1)
                                         {
-                                            for (int y = column.RowIndex; y < column.RowIndex + column.ColumnRowSpan; y++)
+                                            for (int y = column.RowIndex; y < column.RowIndex + column.RowSpan; y++)
                                             {
                                                 currentRowHeight += setHeaderHeightArray[y];
                                             }
@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
-                    int index = column.ColumnOrder;
+                    int index = column.Position;
                     li[index] = new LayoutItem(LayoutItemType.Cell, row, column);
                 }
                 for (int n = 0; n < li.Length; n++)
@@ -542,7 +542,7 @@ namespace Janus.Windows.GridEX
                         if (GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
                             layoutItem.Borders |= BorderFlags.Right;
 
-                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+                        if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
                         layoutItem.DrawRowSelector(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;
                         if (tableheaderWidth != 0)
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
-                    int index = column.ColumnOrder;
+                    int index = column.Position;
                     li[index] = new LayoutItem(LayoutItemType.FilterRowCell, row, column);
                 }
 
@@ -676,7 +676,7 @@ namespace Janus.Windows.GridEX
                         if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
                             layoutItem.Borders |= BorderFlags.Bottom;
 
-                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+                        if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
 
                         layoutItem.DrawRowSelector(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;

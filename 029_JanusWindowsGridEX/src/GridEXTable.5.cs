@@ -60,7 +60,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
                                 {
 
                                     int l = tempLayoutHeightSize;
@@ -85,10 +85,10 @@ namespace Janus.Windows.GridEX
                                         dataStyle.Dispose();
                                     }
 
-                                    if (c1.rowSpan > 1)
+                                    if (c1.RowSpan > 1)
                                     {
                                         int heightMinusRow = 0;
-                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        for (int k = c1.RowIndex; k < c1.RowIndex + c1.RowSpan - 1; k++)
                                         {
                                             heightMinusRow += aCLayoutHeights[k];
                                         }
@@ -197,15 +197,15 @@ namespace Janus.Windows.GridEX
                                 for (int k = 0; k < ctLayout.ColumnCount; k++)
                                 {
                                     GridEXColumn ctCol = ctLayout[i, k];
-                                    if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
                                     {
                                         int layoutWidth = ctCol.Width + startwidth;
                                         int layoutHeight = 0;
 
                                         //handle spanning indexes
-                                        if (ctCol.rowSpan > 1)
+                                        if (ctCol.RowSpan > 1)
                                         {
-                                            for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                            for (int lHIndex = ctCol.RowIndex; lHIndex < ctCol.RowIndex + ctCol.RowSpan; lHIndex++)
                                             {
                                                 layoutHeight += aCLayoutHeights[lHIndex];
                                             }
@@ -223,7 +223,7 @@ namespace Janus.Windows.GridEX
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
-                                        if (ctCol.ColumnSetRow + ctCol.rowSpan == akb)
+                                        if (ctCol.RowIndex + ctCol.RowSpan == akb)
                                         {
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                             {
@@ -268,7 +268,7 @@ namespace Janus.Windows.GridEX
                                     }
                                     else
                                     {
-                                        if (ctCol.ColumnSetRow != i)
+                                        if (ctCol.RowIndex != i)
                                         {
                                             objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
                                         }
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
                                 {
 
                                     int c1Width = tempLayoutHeightSize;
@@ -420,10 +420,10 @@ namespace Janus.Windows.GridEX
                                         c1Width = 14 + c1.TopMargin + c1.BottomMargin;
                                     }
 
-                                    if (c1.rowSpan > 1)
+                                    if (c1.RowSpan > 1)
                                     {
                                         int heightMinusRow = 0;
-                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        for (int k = c1.RowIndex; k < c1.RowIndex + c1.RowSpan - 1; k++)
                                         {
                                             heightMinusRow += aCLayoutHeights[k];
                                         }
@@ -539,15 +539,15 @@ namespace Janus.Windows.GridEX
                                     for (int k = 0; k < ctLayout.ColumnCount; k++)
                                     {
                                         GridEXColumn ctCol = ctLayout[i, k];
-                                        if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
                                         {
                                             int layoutWidth = ctCol.Width + startwidth;
                                             int layoutHeight = 0;
 
                                             //handle spanning indexes
-                                            if (ctCol.rowSpan > 1)
+                                            if (ctCol.RowSpan > 1)
                                             {
-                                                for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                                for (int lHIndex = ctCol.RowIndex; lHIndex < ctCol.RowIndex + ctCol.RowSpan; lHIndex++)
                                                 {
                                                     layoutHeight += aCLayoutHeights[lHIndex];
                                                 }
@@ -604,7 +604,7 @@ namespace Janus.Windows.GridEX
                                             objCX.rectCels.Add(rect);
                                             rect.Scrollable = ctLayout.position >= columnsHOffset;
                                         }
-                                        else if (ctCol.columnSetRow != i)
+                                        else if (ctCol.RowIndex != i)
                                         {
                                             objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
                                             startwidth = 0;

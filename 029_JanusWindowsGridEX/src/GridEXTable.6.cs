@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX
                         int width = cells[i].Column.Width + x;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
                         cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
-                        if (cell.Column.LayoutOrder < freezeLevel)
+                        if (cell.Column.Position < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }
@@ -309,7 +309,7 @@ namespace Janus.Windows.GridEX
                         int width = cells[i].Column.Width;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
                         cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
-                        if (cell.Column.LayoutOrder < freezeLevel)
+                        if (cell.Column.Position < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }

@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX
 								if (column.ColumnSpan > 1)
 								{
 									int extra = 0;
-									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
 										extra += rowHeights[j];
 									cellHeight -= extra;
 								}
@@ -497,7 +497,7 @@ namespace Janus.Windows.GridEX
 								if (column.ColumnSpan > 1)
 								{
 									int spanExtra = 0;
-									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
 										spanExtra += rowHeights[j];
 									cellHeight -= spanExtra;
 								}

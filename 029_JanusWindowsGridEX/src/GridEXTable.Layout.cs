@@ -32,7 +32,7 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[r, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == r && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == r && col.ColumnIndex == cc) {
                   int nrh = rh;
                   if (col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
                     GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
                   int nrh = rh;
                   if (col.ColumnType == ColumnType.BoundImage) {
                     if (col.BoundImageSize != Size.Empty) {
@@ -359,7 +359,7 @@ namespace Janus.Windows.GridEX {
                 }
               }
               else {
-                if (col.ColumnSetRow != i) {
+                if (col.RowIndex != i) {
                   row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;
@@ -411,7 +411,7 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
                   int nrh = rh;
                   GridEXFormatStyle cs = fs.EffectiveStyle(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
                   Font cf = cs.EffectiveFont(defaultFont);
@@ -544,7 +544,7 @@ namespace Janus.Windows.GridEX {
                 row.layoutItems.Add(c);
               }
               else {
-                if (col.ColumnSetRow != i) {
+                if (col.RowIndex != i) {
                   row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;

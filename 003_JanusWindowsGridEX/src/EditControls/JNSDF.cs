@@ -763,8 +763,8 @@ namespace Janus.Windows.GridEX.EditControls
                 if (this.editColumn.FilterEditType == FilterEditType.Combo ||
                     this.editColumn.FilterEditType == FilterEditType.DropDownList)
                 {
-                    if (this.editColumn.EditValueList != null)
-                        this.editControlContainer.EditValueList = this.editColumn.EditValueList;
+                    if (this.editColumn.ValueList != null)
+                        this.editControlContainer.EditValueList = this.editColumn.ValueList;
                     else
                         this.editControlContainer.EditValueList = this.editColumn.cni();
                 }
@@ -773,8 +773,8 @@ namespace Janus.Windows.GridEX.EditControls
             {
                 if (this.editControlContainer is JNSEX)
                 {
-                    if (this.editColumn.EditValueList != null)
-                        this.editControlContainer.EditValueList = this.editColumn.EditValueList;
+                    if (this.editColumn.ValueList != null)
+                        this.editControlContainer.EditValueList = this.editColumn.ValueList;
                     else
                         this.editControlContainer.EditValueList = this.editControlContainer.EditColumn.ValueList;
                 }

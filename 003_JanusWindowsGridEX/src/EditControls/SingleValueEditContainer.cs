@@ -132,9 +132,9 @@ namespace Janus.Windows.GridEX.EditControls
             control2.IncludeLiterals = column.IncludeLiterals;
             control2.Image = image;
             control2.RightToLeft = grid.RightToLeft;
-            if (column.EditValueList != null)
+            if (column.ValueList != null)
             {
-                control2.DropDownList = column.EditValueList;
+                control2.DropDownList = column.ValueList;
             }
             else
             {

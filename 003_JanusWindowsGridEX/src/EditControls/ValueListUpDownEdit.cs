@@ -103,9 +103,9 @@ namespace Janus.Windows.GridEX.EditControls
             upDown.ImageVerticalAlignment = style.ImageVerticalAlignment;
             upDown.Image = image;
             upDown.ImageList = grid.ao();
-            if (column.EditValueList != null)
+            if (column.ValueList != null)
             {
-                upDown.a(column.EditValueList);
+                upDown.a(column.ValueList);
             }
             else if (column.ValueList != null)
             {

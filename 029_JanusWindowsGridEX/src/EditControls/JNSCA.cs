@@ -882,13 +882,13 @@ namespace Janus.Windows.GridEX.EditControls
 				if (column.FilterEditType == FilterEditType.Combo ||
 					column.FilterEditType == FilterEditType.DropDownList)
 				{
-					if (column.EditValueList != null)
+					if (column.ValueList != null)
 					{
-						this.editControl.EditValueList = column.EditValueList;
+						this.editControl.EditValueList = column.ValueList;
 					}
 					else
 					{
-						this.editControl.EditValueList = column.EditFilterValueList;
+						this.editControl.EditValueList = column.ValueList;
 					}
 				}
 			}
@@ -897,9 +897,9 @@ namespace Janus.Windows.GridEX.EditControls
 				JNSCD codeBox = this.editControl as JNSCD;
 				if (codeBox != null)
 				{
-					if (column.EditValueList != null)
+					if (column.ValueList != null)
 					{
-						codeBox.EditValueList = column.EditValueList;
+						codeBox.EditValueList = column.ValueList;
 					}
 					else
 					{

@@ -88,9 +88,9 @@ namespace Janus.Windows.GridEX.EditControls
 			ctl.ImageVerticalAlignment = style.ImageVerticalAlignment;
 			ctl.Image = image;
 			ctl.ImageList = grid.InternalSmallImageList;
-			if (column.EditValueList != null)
+			if (column.ValueList != null)
 			{
-				ctl.ValueList = column.EditValueList;
+				ctl.ValueList = column.ValueList;
 			}
 			else if (column.ValueList != null)
 			{

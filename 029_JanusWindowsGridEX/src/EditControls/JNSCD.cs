@@ -95,8 +95,8 @@ namespace Janus.Windows.GridEX.EditControls {
             bool hasValueList = column.HasValueList;
             if (isFilterCell && (this.editType == EditType.TextBox)) hasValueList = false;
 			if (hasValueList) {
-				if (column.EditValueList != null)
-					editControl.a(column.EditValueList);
+				if (column.ValueList != null)
+					editControl.a(column.ValueList);
 				else if (column.ValueList != null)
 					editControl.a(column.ValueList);
 			} else

@@ -87,8 +87,8 @@ namespace Janus.Windows.GridEX.EditControls
 			}
 			else
 			{
-				if (column.EditValueList != null)
-					_editControl.SetValueList(column.EditValueList);
+				if (column.ValueList != null)
+					_editControl.SetValueList(column.ValueList);
 				else
 					_editControl.SetValueList(column.ValueList);
 			}

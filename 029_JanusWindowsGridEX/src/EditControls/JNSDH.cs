@@ -408,7 +408,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     checkBoxAlignment = CheckBoxAlignment.MiddleLeft;
             }
-            if (column != null && column.ShouldRightToLeft())
+            if (column != null && column.IsRightToLeft)
                 checkBoxAlignment = MirrorAlignment(checkBoxAlignment);
 
             int size = 13;
@@ -435,7 +435,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     checkBoxAlignment = CheckBoxAlignment.MiddleLeft;
             }
-            if (column != null && column.ShouldRightToLeft())
+            if (column != null && column.IsRightToLeft)
                 checkBoxAlignment = MirrorAlignment(checkBoxAlignment);
 
             int size = 11;
@@ -563,7 +563,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     checkBoxAlignment = CheckBoxAlignment.MiddleLeft;
             }
-            if (column != null && column.ShouldRightToLeft())
+            if (column != null && column.IsRightToLeft)
                 checkBoxAlignment = MirrorAlignment(checkBoxAlignment);
 
             int size = 13;
@@ -650,7 +650,7 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     checkBoxAlignment = CheckBoxAlignment.MiddleLeft;
             }
-            if (column != null && column.ShouldRightToLeft())
+            if (column != null && column.IsRightToLeft)
                 checkBoxAlignment = MirrorAlignment(checkBoxAlignment);
 
             int size = 13;
