@@ -1460,7 +1460,7 @@ namespace Janus.Windows.GridEX
                         }
                 // cjq runs on the style from b(column.Table) once the item loop is done, even when
                 // no item matched.
-                style.cjq();
+                style.Dispose();
             }
         }
 

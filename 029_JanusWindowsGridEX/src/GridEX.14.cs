@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX
 			// holds its own Font instance.
 			GridEXFormatStyle style = f(item);
 			if (style.Font == null)
-				style.Font = (Font)style.cjo(this.Font).Clone();
+				style.Font = (Font)style.GetFont(this.Font).Clone();
 
 			InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
 			OnInitCustomEdit(args);
@@ -261,7 +261,7 @@ namespace Janus.Windows.GridEX
 			// Non-custom filter editors use the base style from this.a(null) merged with the
 			// column's CellStyle, not the per-item style f(item).
 			GridEXFormatStyle baseStyle = this.a((GridEXTable)null);
-			GridEXFormatStyle cellStyle = baseStyle.a(item.Column.CellStyle);
+			GridEXFormatStyle cellStyle = baseStyle.Merge(item.Column.CellStyle);
 			object value = item.a();
 
 			bool customBySameEditType = item.Column.FilterEditType == FilterEditType.SameAsEditType && item.Column.EditType == EditType.Custom;
@@ -271,7 +271,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXFormatStyle style = f(item);
 				if (style.Font == null)
-					style.Font = (Font)style.cjo(this.Font).Clone();
+					style.Font = (Font)style.GetFont(this.Font).Clone();
 
 				InitCustomEditEventArgs args = new InitCustomEditEventArgs(xq, item.Column, style, value, keyChar);
 				OnInitCustomEdit(args);

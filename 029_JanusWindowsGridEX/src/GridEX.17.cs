@@ -786,9 +786,9 @@ namespace Janus.Windows.GridEX
 					if (column.SortOrder != System.Windows.Forms.SortOrder.None)
 						maxWidth += 8 + 4;
 
-					columnHeaderStyle.Release();
+					columnHeaderStyle.Dispose();
 					columnHeaderStyle = null;
-					formatStyle.Release();
+					formatStyle.Dispose();
 					formatStyle = null;
 					#endregion
 					break;
@@ -1002,22 +1002,22 @@ namespace Janus.Windows.GridEX
                     maxWidth += 16;
 
 				if (cellStyle != cellFormatStyle)
-					cellStyle.Release();
+					cellStyle.Dispose();
 
 				if (cellFormatStyle != columnDefaultFormatStyle)
-					cellFormatStyle.Release();
+					cellFormatStyle.Dispose();
 
 				if (columnDefaultFormatStyle != headerStyle)
-					columnDefaultFormatStyle.Release();
+					columnDefaultFormatStyle.Dispose();
 
 				if (headerStyle != themedFormatStyle)
-					headerStyle.Release();
+					headerStyle.Dispose();
 
 				if (themedFormatStyle != rowStyleFormatStyle)
-					themedFormatStyle.Release();
+					themedFormatStyle.Dispose();
 
 				if (rowStyleFormatStyle != formatStyle)
-					rowStyleFormatStyle.Release();
+					rowStyleFormatStyle.Dispose();
 
 				return maxWidth;
 			}
@@ -1044,9 +1044,9 @@ namespace Janus.Windows.GridEX
             JNSBO texBuffer = column.GetTextBuffer(columnDefFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefFormatStyle, texBuffer, image, column);
             texBuffer.Release();
-            columnDefFormatStyle.Release();
-            rowStyleFormatStyle.Release();
-            themedFormatStyle.Release();
+            columnDefFormatStyle.Dispose();
+            rowStyleFormatStyle.Dispose();
+            themedFormatStyle.Dispose();
 
             return maxWidth;
         }
@@ -1085,11 +1085,11 @@ namespace Janus.Windows.GridEX
             JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Release();
-            columnDefaultFormatStyle.Release();
-            rowStyleFormatStyle.Release();
-            themedFormatStyle.Release();
+            columnDefaultFormatStyle.Dispose();
+            rowStyleFormatStyle.Dispose();
+            themedFormatStyle.Dispose();
             if (gridHeaderTotalFormatStyle != null)
-                gridHeaderTotalFormatStyle.Release();
+                gridHeaderTotalFormatStyle.Dispose();
 
             return maxWidth;
         }
@@ -1113,8 +1113,8 @@ namespace Janus.Windows.GridEX
             JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Release();
-            columnDefaultFormatStyle.Release();
-            rowStyleFormatStyle.Release();
+            columnDefaultFormatStyle.Dispose();
+            rowStyleFormatStyle.Dispose();
 
             return maxWidth;
         }

@@ -341,7 +341,7 @@ namespace Janus.Windows.GridEX
 								textRenderer.b(true);
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
-									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.cjo(this.Font), this.RightToLeft == RightToLeft.Yes));
+									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
 								}
 							}
 							break;
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
 										image = this.i(item.cne());
 									}
 									Size textSize = JNSCK.a(graphics, item.Column, item.b(), image, foregroundBounds, style.ImageHorizontalAlignment,
-													style.ImageVerticalAlignment, textRenderer, style.cjo(this.Font), this.RightToLeft == RightToLeft.Yes);
+													style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes);
 									// The size is reduced by 2 in height and 3 in width, floored
 									// at zero. For example, 40x15 is stored as 37x13 and 2x1
 									// becomes 0x0.
@@ -436,13 +436,13 @@ namespace Janus.Windows.GridEX
 			else
 			{
 				groupStyle = g(item.Group.Table);
-				baseStyle = groupStyle.a(item.Group.clt());
+				baseStyle = groupStyle.Merge(item.Group.clt());
 			}
 
 			GridEXFormatStyle rowStyle, formattedStyle;
 			if (row != null)
 			{
-				rowStyle = baseStyle.a(row.RowStyle);
+				rowStyle = baseStyle.Merge(row.RowStyle);
 				formattedStyle = rowStyle.a(row.a());
 			}
 			else
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle result;
 			if (highlighted && (item.ItemType == Janus.Windows.GridEX.Internal.LayoutItemType.GroupExpandBox) && item.LayoutRow.GridEXRow.Selected == true)
 			{
-				result = formattedStyle.a(this.A());
+				result = formattedStyle.Merge(this.A());
 			}
 			else
 			{
@@ -994,7 +994,7 @@ namespace Janus.Windows.GridEX
 					style = h(row.Table);
 					if (row.Group != null && row.Group.Column != null)
 					{
-						style = style.a(row.Group.Column.GroupRowStyle);
+						style = style.Merge(row.Group.Column.GroupRowStyle);
 					}
 					break;
 				case RowType.Record:
@@ -1008,10 +1008,10 @@ namespace Janus.Windows.GridEX
 					else
 					{
 						style = this.a(row.Table, row.a());
-						style = style.a(abh);
+						style = style.Merge(abh);
 						if (row.Table != null && row.Table.NewRowFormatStyle != null)
 						{
-							style = style.a(row.Table.NewRowFormatStyle);
+							style = style.Merge(row.Table.NewRowFormatStyle);
 						}
 					}
 					break;
@@ -1021,7 +1021,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (row.Group.Column != null)
 						{
-							style = style.a(row.Group.Column.GroupRowStyle);
+							style = style.Merge(row.Group.Column.GroupRowStyle);
 						}
 					}
 					break;
@@ -1029,7 +1029,7 @@ namespace Janus.Windows.GridEX
 					style = this.f(row.Table);
 					break;
 			}
-			style = style.a(row.RowStyle);
+			style = style.Merge(row.RowStyle);
 			style = style.a(row.a());
 			return style;
 		}
@@ -1094,7 +1094,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle fs = GetRowStyle(row);
 			// The font is resolved with cjo(Font), using the control's Font, before it is spread
 			// into the style; a(true) is then called on the result.
-			ApplyFont(fs, fs.cjo(Font));
+			ApplyFont(fs, fs.GetFont(Font));
 			fs.a(true);
 			return fs;
 		}
@@ -1115,13 +1115,13 @@ namespace Janus.Windows.GridEX
 			// own a().
 			if (cell.Row.RowType != RowType.GroupFooter)
 			{
-				fs = fs.a(cell.Column.CellStyle);
+				fs = fs.Merge(cell.Column.CellStyle);
 			}
 			if (cell.Row.RowType == RowType.Record)
 			{
-				fs = fs.a(cell.a());
+				fs = fs.Merge(cell.a());
 			}
-			ApplyFont(fs, fs.cjo(Font));
+			ApplyFont(fs, fs.GetFont(Font));
 			fs.a(true);
 			return fs;
 		}

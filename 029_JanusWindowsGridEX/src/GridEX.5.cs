@@ -105,8 +105,8 @@ namespace Janus.Windows.GridEX
 
 				Internal.JNSCJ drawing = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle);
 
-                cFormatStyle.cjq();
-                formatStyle.cjq();
+                cFormatStyle.Dispose();
+                formatStyle.Dispose();
 
 				// The first card of a column is placed without the overflow check, so a card
 				// taller than the client still takes the top slot instead of being pushed on to
@@ -255,8 +255,8 @@ namespace Janus.Windows.GridEX
 
 				last = CreateRowDrawing(g, false, gRow, ci, formatStyle, cFormatStyle, ClientRectangle.Width - yq * 2 - spacing);
                 
-                cFormatStyle.cjq();
-                formatStyle.cjq();
+                cFormatStyle.Dispose();
+                formatStyle.Dispose();
 
                 if (pLocation.Y == yq)
 					last.awf = pLocation;
@@ -441,12 +441,12 @@ namespace Janus.Windows.GridEX
                     // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
                     // 23.
-                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.a(g, gridStyle.cjo(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
+                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.a(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
                     ftext.clb();
                 }
                 else
                 {
-                    caption_0001 = (int)gridStyle.cjo(this.Font).GetHeight(g) + 8;
+                    caption_0001 = (int)gridStyle.GetFont(this.Font).GetHeight(g) + 8;
                 }
 
                 renderer.awb = caption_0001;
@@ -531,7 +531,7 @@ namespace Janus.Windows.GridEX
                                 im = this.a(column.HeaderImageKey);
                         }
 
-						GridEXFormatStyle sc = columnHeaderStyle.a(column.HeaderStyle);
+						GridEXFormatStyle sc = columnHeaderStyle.Merge(column.HeaderStyle);
 					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(sc, !UseCompatibleTextRendering);
 						hCaptionWidth = this.a(g, column.Caption, sc, ftext, im, column);
                         ftext.clb();
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
 						// the style it was derived from. This pattern repeats below and leaves the
 						// shared base styles untouched.
 						if (sc != columnHeaderStyle)
-							sc.cjq();
+							sc.Dispose();
 					}
 
 					if (hCaptionWidth > maxCaptionWidth)
@@ -551,10 +551,10 @@ namespace Janus.Windows.GridEX
 				if (maxCaptionWidth > cardWidth - 4)
 					maxCaptionWidth = cardWidth - 4;
 
-				GridEXFormatStyle nc = cc.a(row.RowStyle);
+				GridEXFormatStyle nc = cc.Merge(row.RowStyle);
 
 				GridEXFormatStyle nc2 = nc.a(row.a());
-				Font font = nc2.cjo(this.Font);
+				Font font = nc2.GetFont(this.Font);
 				int lineHeight = Internal.JNSCK.a(font.GetHeight(g)) + 2;
 
 				foreach (GridEXColumn column in columns)
@@ -591,10 +591,10 @@ namespace Janus.Windows.GridEX
 						}
 						else if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
 						{
-							GridEXFormatStyle nc3 = nc2.a(column.CellStyle);
-							GridEXFormatStyle nc4 = nc3.a(row.Cells[column.Index].a());
-							GridEXFormatStyle nc5 = nc4.a(row.Cells[column.Index].FormatStyle);
-							Font fontColumn = nc5.cjo(this.Font);
+							GridEXFormatStyle nc3 = nc2.Merge(column.CellStyle);
+							GridEXFormatStyle nc4 = nc3.Merge(row.Cells[column.Index].a());
+							GridEXFormatStyle nc5 = nc4.Merge(row.Cells[column.Index].FormatStyle);
+							Font fontColumn = nc5.GetFont(this.Font);
 
 							// Text is measured only when its font differs from the row font or it
 							// wraps; otherwise it keeps lineHeight. The measuring width is the
@@ -612,11 +612,11 @@ namespace Janus.Windows.GridEX
 							columnHeight += column.TopMargin + column.BottomMargin;
 
 							if (nc5 != nc4)
-								nc5.cjq();
+								nc5.Dispose();
 							if (nc4 != nc3)
-								nc4.cjq();
+								nc4.Dispose();
 							if (nc3 != nc2)
-								nc3.cjq();
+								nc3.Dispose();
 						}
 						else if (column.ColumnType == ColumnType.Image)
 						{
@@ -732,9 +732,9 @@ namespace Janus.Windows.GridEX
 				}
 
 				if (nc2 != nc)
-					nc2.cjq();
+					nc2.Dispose();
 				if (nc != cc)
-					nc.cjq();
+					nc.Dispose();
 			}
 
 			// When horizontal lines are drawn and fields were laid out, one pixel is taken back so

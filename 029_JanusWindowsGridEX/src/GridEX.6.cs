@@ -76,14 +76,14 @@ namespace Janus.Windows.GridEX
                 {
                     // Calculate required height of caption.
                     TextStringFormat format2 = JNSCK.GetTextStringFormat( captionStyle, !UseCompatibleTextRendering);
-                    captionHeight = JNSCK.MeasureHeight( g, captionStyle.GetCurrentFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
+                    captionHeight = JNSCK.MeasureHeight( g, captionStyle.GetFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
                     format2.Dispose();
                 }
                 else
                 {
                     // Without measurable text, the caption is one font line tall plus 8. For
                     // example, a font height of 13.6 truncates to 13, giving 21.
-                    captionHeight =  ( int )captionStyle.GetCurrentFont( this.Font ).GetHeight( g ) + 8;
+                    captionHeight =  ( int )captionStyle.GetFont( this.Font ).GetHeight( g ) + 8;
                 }
                 // CardHeight records only the caption strip height, not the height of the fields.
                 layoutRow.CardHeight = captionHeight;
@@ -155,11 +155,11 @@ namespace Janus.Windows.GridEX
             {
                 rowWidth++;
                 // Iterate through each column and show the columns.
-                GridEXFormatStyle rowStyleWithInheritence = rowStyle.GetInheritedStyle( row.RowStyle );
+                GridEXFormatStyle rowStyleWithInheritence = rowStyle.Merge( row.RowStyle );
                 GridEXFormatStyle CurrentStyle;
-                CurrentStyle = rowStyleWithInheritence.GetInheritedStyle(row.FormatStyle);
+                CurrentStyle = rowStyleWithInheritence.Merge(row.FormatStyle);
                 // Find out the height used.
-                Font mainFont = CurrentStyle.GetCurrentFont( this.Font );
+                Font mainFont = CurrentStyle.GetFont( this.Font );
                 int mainFontHeight =  ( int ) mainFont.GetHeight( g );
 
                 // Column sets are placed by their Index so they are walked in Index order. Each
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                 }
                             }
 
-                            GridEXFormatStyle columnHeaderStyle = headerStyle.GetInheritedStyle( column.HeaderStyle );
+                            GridEXFormatStyle columnHeaderStyle = headerStyle.Merge( column.HeaderStyle );
                             TextStringFormat headerStringFormat = JNSCK.GetTextStringFormat( columnHeaderStyle, !UseCompatibleTextRendering);
                             // The result is used as the width of the header area for this grid
                             // column.
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                     {
                         // Every set row starts with one line of the row font as its minimum
                         // height. Cells below can only raise it.
-                        cardMergedColumnSetRowHeight[ setRowCounter ] = ( int ) CurrentStyle.GetCurrentFont( this.Font ).GetHeight( g );
+                        cardMergedColumnSetRowHeight[ setRowCounter ] = ( int ) CurrentStyle.GetFont( this.Font ).GetHeight( g );
 
                         for ( int setColumnCounter = 0; setColumnCounter < columnSet.ColumnCount; setColumnCounter++ )
                         {
@@ -320,10 +320,10 @@ namespace Janus.Windows.GridEX
                             {
                                 // The cell style chain runs from the row style through the column
                                 // CellStyle, the cell's RowStyle, and the cell's FormatStyle.
-                                GridEXFormatStyle columnCellRowMergedStyle = CurrentStyle.GetInheritedStyle( column.CellStyle );
-                                GridEXFormatStyle columnRowCellStyle = columnCellRowMergedStyle.GetInheritedStyle( row.Cells[ column.Index ].RowStyle );
-                                GridEXFormatStyle cellSpecificStyle = columnRowCellStyle.GetInheritedStyle( row.Cells[ column.Index ].FormatStyle );
-                                Font font = cellSpecificStyle.GetCurrentFont( this.Font );
+                                GridEXFormatStyle columnCellRowMergedStyle = CurrentStyle.Merge( column.CellStyle );
+                                GridEXFormatStyle columnRowCellStyle = columnCellRowMergedStyle.Merge( row.Cells[ column.Index ].RowStyle );
+                                GridEXFormatStyle cellSpecificStyle = columnRowCellStyle.Merge( row.Cells[ column.Index ].FormatStyle );
+                                Font font = cellSpecificStyle.GetFont( this.Font );
                                 TextStringFormat format2 = column.GetTextStringFormat( cellSpecificStyle, !UseCompatibleTextRendering);
                                 // Text wraps in the width left after the caption, the margins, and
                                 // 2 pixels. For example, a width of 100 with caption 40 and

@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX
                 if (RootTable.f()) {
                     GridEXFormatStyle formatStyle = this.b(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
-                    formatStyle.cjq();
+                    formatStyle.Dispose();
                     layoutRow.a(new Point(ClientRectangle.Left, top));
                     top += layoutRow.Height;
                     vs = top;
@@ -228,7 +228,7 @@ namespace Janus.Windows.GridEX
                     GridEXFormatStyle formatStyle = this.a(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
-                    formatStyle.cjq();
+                    formatStyle.Dispose();
                     layoutRow.a(new Point(ClientRectangle.Left, top));
                     top += layoutRow.Height;
                     vs = top;
@@ -258,7 +258,7 @@ namespace Janus.Windows.GridEX
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.i(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
-                    formatStyle.cjq();
+                    formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
                     layoutRow.a(new Point(ClientRectangle.Left, top));
                     top += layoutRow.Height;
@@ -279,7 +279,7 @@ namespace Janus.Windows.GridEX
                         this.a(row, false);
                         GridEXFormatStyle formatStyle = this.f(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
-                        formatStyle.cjq();
+                        formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
                         layoutRow.a(new Point(ClientRectangle.Left, vt));
@@ -362,7 +362,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         GridEXFormatStyle formatStyle = this.b(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
-                                        formatStyle.cjq();
+                                        formatStyle.Dispose();
                                         layoutRow.azv = currentRow;
                                         layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
                                     }
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = this.g(table);
                                     Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = headerRow;
                                 }
                                 break;
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                 }
 
                                 break;
@@ -447,7 +447,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = h(table);
                                     Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = footerRow;
                                 }
                                 break;
@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         totalRow = table.d(graphics, row, previousRow, formatStyle, bw());
                                     }
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = totalRow;
                                 }
                                 break;
@@ -488,7 +488,7 @@ namespace Janus.Windows.GridEX
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = a(table, rowPosition);
                                     Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = dataRow;
                                 }
 
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
-                            formatStyle.cjq();
+                            formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = uh.a();
                             emptyRow.gridEXRow = row;

@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = f(row.Table);
-                GridEXFormatStyle rowStyle = tableStyle.a(row.gridEXRow.RowStyle);
+                GridEXFormatStyle rowStyle = tableStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 // selectedStyle stays null unless the row is selected. When xh is not EntireRow,
                 // it is set only if xw.Count exceeds 1 or xs is null, so with xw.Count of 1 and xs
@@ -128,9 +128,9 @@ namespace Janus.Windows.GridEX
                         {
                             if (item.Column.CellStyle != null)
                             {
-                                columnStyle = rowStyle.a(item.Column.CellStyle);
+                                columnStyle = rowStyle.Merge(item.Column.CellStyle);
                             }
-                            cellStyle = columnStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                            cellStyle = columnStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                         }
                         else
                         {
@@ -149,7 +149,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if ((xs == null || item.Column != xs))
                                     {
-                                        finalStyle = cellStyle.a(selectedStyle);
+                                        finalStyle = cellStyle.Merge(selectedStyle);
                                     }
                                     else
                                     {
@@ -158,7 +158,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    finalStyle = cellStyle.a(selectedStyle);
+                                    finalStyle = cellStyle.Merge(selectedStyle);
                                 }
                             }
                             else
@@ -179,15 +179,15 @@ namespace Janus.Windows.GridEX
                         {
                             if (finalStyle != cellStyle)
                             {
-                                finalStyle.cjq();
+                                finalStyle.Dispose();
                             }
                             if (cellStyle != columnStyle)
                             {
-                                cellStyle.cjq();
+                                cellStyle.Dispose();
                             }
                             if (columnStyle != rowStyle)
                             {
-                                columnStyle.cjq();
+                                columnStyle.Dispose();
                             }
                         }
                     }
@@ -218,15 +218,15 @@ namespace Janus.Windows.GridEX
                 if (afb == GroupRowVisualStyle.Outlook2003)
                 {
                     groupStyle = g(row.Table);
-                    groupStyle = groupStyle.a(row.GridEXRow.Group.clt());
+                    groupStyle = groupStyle.Merge(row.GridEXRow.Group.clt());
                 }
                 else
                 {
                     GridEXFormatStyle tableGroupStyle = g(row.Table);
-                    groupStyle = tableGroupStyle.a(row.GridEXRow.Group.clt());
+                    groupStyle = tableGroupStyle.Merge(row.GridEXRow.Group.clt());
                 }
             }
-            GridEXFormatStyle rowStyle = groupStyle.a(row.gridEXRow.RowStyle);
+            GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
             GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
             Rectangle rowBounds = new Rectangle(ClientRectangle.X, row.Location.Y, ClientRectangle.Width, row.Height);
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
@@ -235,7 +235,7 @@ namespace Janus.Windows.GridEX
                 if (row.gridEXRow.Selected)
                 {
                     GridEXFormatStyle selectedStyle = GetSelectedFormatStyle();
-                    finalRowStyle = rowFormatStyle.a(selectedStyle);
+                    finalRowStyle = rowFormatStyle.Merge(selectedStyle);
                 }
                 else
                 {
@@ -270,11 +270,11 @@ namespace Janus.Windows.GridEX
                                 GridEXGroupHeaderTotal headerTotal = row.gridEXRow.Cells[item.Column.Index].bvt as GridEXGroupHeaderTotal;
                                 if (headerTotal != null)
                                 {
-                                    totalStyle = rowFormatStyle.a(headerTotal.FormatStyle);
-                                    cellStyle = totalStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                                    totalStyle = rowFormatStyle.Merge(headerTotal.FormatStyle);
+                                    cellStyle = totalStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                                     if (row.gridEXRow.Selected)
                                     {
-                                        finalStyle = cellStyle.a(GetSelectedFormatStyle());
+                                        finalStyle = cellStyle.Merge(GetSelectedFormatStyle());
                                     }
                                     else
                                     {
@@ -283,10 +283,10 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    cellStyle = rowFormatStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                                    cellStyle = rowFormatStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                                     if (row.gridEXRow.Selected)
                                     {
-                                        finalStyle = cellStyle.a(GetSelectedFormatStyle());
+                                        finalStyle = cellStyle.Merge(GetSelectedFormatStyle());
                                     }
                                     else
                                     {
@@ -496,11 +496,11 @@ namespace Janus.Windows.GridEX
                     else
                     {
                         baseStyle = a(row.Table, row.Location);
-                        newRowStyle = baseStyle.a(abh);
+                        newRowStyle = baseStyle.Merge(abh);
                         baseStyle = newRowStyle;
                         if (row.Table != null && row.Table.NewRowFormatStyle != null)
                         {
-                            customNewRowStyle = baseStyle.a(row.Table.NewRowFormatStyle);
+                            customNewRowStyle = baseStyle.Merge(row.Table.NewRowFormatStyle);
                             baseStyle = customNewRowStyle;
                         }
                     }
@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
                 }
-                GridEXFormatStyle rowStyle = baseStyle.a(row.gridEXRow.RowStyle);
+                GridEXFormatStyle rowStyle = baseStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle rowFormatStyle = rowStyle.a(row.gridEXRow.a());
                 GridEXFormatStyle columnCellStyle = null;
                 GridEXFormatStyle cellStyle = null;
@@ -578,15 +578,15 @@ namespace Janus.Windows.GridEX
                             {
                                 if (item.Column.ColumnType == ColumnType.Link)
                                 {
-                                    linkStyle = rowFormatStyle.a(aav);
+                                    linkStyle = rowFormatStyle.Merge(aav);
                                 }
                                 else
                                 {
                                     linkStyle = rowFormatStyle;
                                 }
-                                columnCellStyle = linkStyle.a(item.Column.CellStyle);
-                                cellStyle = columnCellStyle.a(row.gridEXRow.Cells[item.Column.Index].a());
-                                cellFormatStyle = cellStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                                columnCellStyle = linkStyle.Merge(item.Column.CellStyle);
+                                cellStyle = columnCellStyle.Merge(row.gridEXRow.Cells[item.Column.Index].a());
+                                cellFormatStyle = cellStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                             }
                             else
                             {
@@ -600,7 +600,7 @@ namespace Janus.Windows.GridEX
                             {
                                 if (HasRowError(row.gridEXRow))
                                 {
-                                    errorStyle = cellFormatStyle.a(aau);
+                                    errorStyle = cellFormatStyle.Merge(aau);
                                 }
                                 else
                                 {
@@ -625,7 +625,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         if (xs == null || item.Column != xs || !ContainsFocus)
                                         {
-                                            finalStyle = errorStyle.a(selectedStyle);
+                                            finalStyle = errorStyle.Merge(selectedStyle);
                                         }
                                         else
                                         {
@@ -633,11 +633,11 @@ namespace Janus.Windows.GridEX
                                             {
                                                 if (FocusCellDisplayMode == FocusCellDisplayMode.UseFocusCellFormatStyle)
                                                 {
-                                                    finalStyle = errorStyle.a(aaw);
+                                                    finalStyle = errorStyle.Merge(aaw);
                                                 }
                                                 else
                                                 {
-                                                    finalStyle = errorStyle.a(abj);
+                                                    finalStyle = errorStyle.Merge(abj);
                                                 }
                                             }
                                             else
@@ -648,7 +648,7 @@ namespace Janus.Windows.GridEX
                                     }
                                     else
                                     {
-                                        finalStyle = errorStyle.a(selectedStyle);
+                                        finalStyle = errorStyle.Merge(selectedStyle);
                                     }
                                 }
                                 else
@@ -666,27 +666,27 @@ namespace Janus.Windows.GridEX
                             // handled once after the loop.
                             if (finalStyle != errorStyle)
                             {
-                                finalStyle.cjq();
+                                finalStyle.Dispose();
                             }
                             if (errorStyle != null && errorStyle != cellFormatStyle)
                             {
-                                errorStyle.cjq();
+                                errorStyle.Dispose();
                             }
                             if (cellFormatStyle != null && cellFormatStyle != rowFormatStyle)
                             {
-                                cellFormatStyle.cjq();
+                                cellFormatStyle.Dispose();
                             }
                             if (cellStyle != null && cellStyle != columnCellStyle)
                             {
-                                cellStyle.cjq();
+                                cellStyle.Dispose();
                             }
                             if (columnCellStyle != null && columnCellStyle != linkStyle)
                             {
-                                columnCellStyle.cjq();
+                                columnCellStyle.Dispose();
                             }
                             if (linkStyle != null && linkStyle != rowFormatStyle)
                             {
-                                linkStyle.cjq();
+                                linkStyle.Dispose();
                             }
                         }
                     }
@@ -696,15 +696,15 @@ namespace Janus.Windows.GridEX
                 // layer.
                 if (rowFormatStyle != null)
                 {
-                    rowFormatStyle.cjq();
+                    rowFormatStyle.Dispose();
                 }
                 if (rowStyle != null)
                 {
-                    rowStyle.cjq();
+                    rowStyle.Dispose();
                 }
                 if (baseStyle != null)
                 {
-                    baseStyle.cjq();
+                    baseStyle.Dispose();
                 }
                 // For a new row, a(graphics, row) is called only after its cells are painted.
                 if (row.rowType == LayoutRowType.NewRow)
@@ -719,17 +719,17 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle customPreviewStyle = null;
                 GridEXFormatStyle previewBaseStyle = a(row.Table, row.Location);
-                GridEXFormatStyle previewStyle = previewBaseStyle.a(abi);
+                GridEXFormatStyle previewStyle = previewBaseStyle.Merge(abi);
                 if (previewItem.a() != null && previewItem.a().PreviewRowFormatStyle != null)
                 {
-                    customPreviewStyle = previewStyle.a(previewItem.a().PreviewRowFormatStyle);
+                    customPreviewStyle = previewStyle.Merge(previewItem.a().PreviewRowFormatStyle);
                     previewStyle = customPreviewStyle;
                 }
-                GridEXFormatStyle previewCellStyle = previewStyle.a(row.gridEXRow.b());
+                GridEXFormatStyle previewCellStyle = previewStyle.Merge(row.gridEXRow.b());
                 GridEXFormatStyle previewFinalStyle;
                 if (row.GridEXRow.Selected)
                 {
-                    previewFinalStyle = previewCellStyle.a(GetSelectedFormatStyle());
+                    previewFinalStyle = previewCellStyle.Merge(GetSelectedFormatStyle());
                 }
                 else
                 {
@@ -739,23 +739,23 @@ namespace Janus.Windows.GridEX
                 // Each layer of the preview chain gets cjq once the preview has been painted.
                 if (previewFinalStyle != null)
                 {
-                    previewFinalStyle.cjq();
+                    previewFinalStyle.Dispose();
                 }
                 if (previewCellStyle != null)
                 {
-                    previewCellStyle.cjq();
+                    previewCellStyle.Dispose();
                 }
                 if (customPreviewStyle != null)
                 {
-                    customPreviewStyle.cjq();
+                    customPreviewStyle.Dispose();
                 }
                 if (previewStyle != null)
                 {
-                    previewStyle.cjq();
+                    previewStyle.Dispose();
                 }
                 if (previewBaseStyle != null)
                 {
-                    previewBaseStyle.cjq();
+                    previewBaseStyle.Dispose();
                 }
             }
         }
@@ -879,7 +879,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (item.Column != null)
                         {
-                            cellStyle = tableStyle.a(item.Column.CellStyle);
+                            cellStyle = tableStyle.Merge(item.Column.CellStyle);
                         }
                         else
                         {
@@ -893,7 +893,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     if (xs == null || item.Column != xs)
                                     {
-                                        finalStyle = cellStyle.a(selectedStyle);
+                                        finalStyle = cellStyle.Merge(selectedStyle);
                                     }
                                     else
                                     {
@@ -902,7 +902,7 @@ namespace Janus.Windows.GridEX
                                 }
                                 else
                                 {
-                                    finalStyle = cellStyle.a(selectedStyle);
+                                    finalStyle = cellStyle.Merge(selectedStyle);
                                 }
                             }
                             else
@@ -959,8 +959,8 @@ namespace Janus.Windows.GridEX
             if (!Rectangle.Intersect(o(), rowBounds).IsEmpty)
             {
                 GridEXFormatStyle tableStyle = h(row.Table);
-                GridEXFormatStyle groupStyle = tableStyle.a(row.gridEXRow.Group.clt());
-                GridEXFormatStyle rowStyle = groupStyle.a(row.gridEXRow.RowStyle);
+                GridEXFormatStyle groupStyle = tableStyle.Merge(row.gridEXRow.Group.clt());
+                GridEXFormatStyle rowStyle = groupStyle.Merge(row.gridEXRow.RowStyle);
                 GridEXFormatStyle selectedStyle = null;
                 GridEXFormatStyle cellStyle = null;
                 GridEXFormatStyle finalStyle = null;
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.GridEX
                     {
                         if (item.Column != null)
                         {
-                            cellStyle = rowStyle.a(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
+                            cellStyle = rowStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                         }
                         else
                         {
@@ -1013,7 +1013,7 @@ namespace Janus.Windows.GridEX
                         {
                             if (item.ItemType == LayoutItemType.EmptyCell || item.ItemType == LayoutItemType.GroupTotalCell)
                             {
-                                finalStyle = cellStyle.a(selectedStyle);
+                                finalStyle = cellStyle.Merge(selectedStyle);
                             }
                             else
                             {
@@ -1073,11 +1073,11 @@ namespace Janus.Windows.GridEX
                         }
                         else if (item.Column != null)
                         {
-                            itemStyle = headerStyle.a(item.Column.HeaderStyle);
+                            itemStyle = headerStyle.Merge(item.Column.HeaderStyle);
                         }
                         else if (item.ColumnSet != null)
                         {
-                            itemStyle = headerStyle.a(item.ColumnSet.HeaderStyle);
+                            itemStyle = headerStyle.Merge(item.ColumnSet.HeaderStyle);
                         }
                         else
                         {
@@ -1088,13 +1088,13 @@ namespace Janus.Windows.GridEX
                         // itself. headerStyle gets cjq once, after the loop.
                         if (itemStyle != headerStyle)
                         {
-                            itemStyle.cjq();
+                            itemStyle.Dispose();
                         }
                     }
                 }
                 if (headerStyle != null)
                 {
-                    headerStyle.cjq();
+                    headerStyle.Dispose();
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace Janus.Windows.GridEX
             // expand box and the fallback frame color, and is passed to cjq at the end only if it
             // differs from formatStyle.
             if (rowElement.GridEXRow.Selected)
-                rowFormatStyle = formatStyle.a(A());
+                rowFormatStyle = formatStyle.Merge(A());
             else
                 rowFormatStyle = formatStyle;
 
@@ -57,8 +57,8 @@ namespace Janus.Windows.GridEX
             GridEXFormatStyle hotHeaderFormatStyle = h(rowElement.b());
             // The chain runs from the header style to the row's RowStyle and then to the row's own
             // style, giving formatStyle2, which every card cell starts from.
-            GridEXFormatStyle combinedFormatStyle = headerFormatStyle.a(rowElement.GridEXRow.RowStyle);
-            GridEXFormatStyle formatStyle2 = combinedFormatStyle.a(rowElement.GridEXRow.a());
+            GridEXFormatStyle combinedFormatStyle = headerFormatStyle.Merge(rowElement.GridEXRow.RowStyle);
+            GridEXFormatStyle formatStyle2 = combinedFormatStyle.Merge(rowElement.GridEXRow.a());
             Rectangle rect = this.a(rowElement.cma(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
@@ -91,10 +91,10 @@ namespace Janus.Windows.GridEX
                                 // The column's HeaderStyle is layered on the hot header style.
                                 // When the layering returns the same object, nothing is passed to
                                 // cjq.
-                                GridEXFormatStyle headerStyle = hotHeaderFormatStyle.a(item.Column.HeaderStyle);
+                                GridEXFormatStyle headerStyle = hotHeaderFormatStyle.Merge(item.Column.HeaderStyle);
                                 DrawRow(g, item, headerStyle, o());
                                 if (headerStyle != hotHeaderFormatStyle)
-                                    headerStyle.cjq();
+                                    headerStyle.Dispose();
                             }
 
                             break;
@@ -109,22 +109,22 @@ namespace Janus.Windows.GridEX
                                 // Link columns add aav below the column's CellStyle, so column,
                                 // row-cell and cell settings are layered after it.
                                 if (item.Column.ColumnType == ColumnType.Link)
-                                    baseStyle = formatStyle2.a(aav);
+                                    baseStyle = formatStyle2.Merge(aav);
                                 else
                                     baseStyle = formatStyle2;
 
-                                GridEXFormatStyle columnStyle = baseStyle.a(item.Column.CellStyle);
+                                GridEXFormatStyle columnStyle = baseStyle.Merge(item.Column.CellStyle);
                                 // Each layer is derived from the previous one in this order: base,
                                 // column CellStyle, the row cell's a() style, then the cell's
                                 // FormatStyle. The cell is looked up by the column's collection
                                 // Index.
-                                GridEXFormatStyle rowCellStyle = columnStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].a());
-                                GridEXFormatStyle formatting = rowCellStyle.a(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
+                                GridEXFormatStyle rowCellStyle = columnStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].a());
+                                GridEXFormatStyle formatting = rowCellStyle.Merge(rowElement.GridEXRow.Cells[((JanusCollectionElement)item.Column).Index].FormatStyle);
                                 GridEXFormatStyle hotFormatStyle;
 
                                 // aau is layered on top only when a(rowElement.awg) returns true.
                                 if (a(rowElement.awg))
-                                    hotFormatStyle = formatting.a(aau);
+                                    hotFormatStyle = formatting.Merge(aau);
                                 else
                                     hotFormatStyle = formatting;
                                 DrawRow(g, item, hotFormatStyle, o());
@@ -133,13 +133,13 @@ namespace Janus.Windows.GridEX
                                 // when it is a new object. The chain stops at formatStyle2, which
                                 // is handled after the loop.
                                 if (hotFormatStyle != formatting)
-                                    hotFormatStyle.cjq();
+                                    hotFormatStyle.Dispose();
                                 if (formatting != rowCellStyle)
-                                    formatting.cjq();
+                                    formatting.Dispose();
                                 if (rowCellStyle != columnStyle)
-                                    rowCellStyle.cjq();
+                                    rowCellStyle.Dispose();
                                 if (columnStyle != formatStyle2)
-                                    columnStyle.cjq();
+                                    columnStyle.Dispose();
                             }
                             else
                             {
@@ -161,7 +161,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The caption uses the selection-aware style with the row's own style
                             // layered on top.
-                            GridEXFormatStyle captionStyle = rowFormatStyle.a(rowElement.GridEXRow.a());
+                            GridEXFormatStyle captionStyle = rowFormatStyle.Merge(rowElement.GridEXRow.a());
                             DrawRow(g, item, captionStyle, o());
                             break;
                         }
@@ -184,13 +184,13 @@ namespace Janus.Windows.GridEX
             // headerFormatStyle itself is never passed to cjq here.
             if (formatStyle2 != combinedFormatStyle)
             {
-                formatStyle2.cjq();
+                formatStyle2.Dispose();
                 formatStyle2 = null;
             }
 
             if (combinedFormatStyle != headerFormatStyle)
             {
-                combinedFormatStyle.cjq();
+                combinedFormatStyle.Dispose();
                 combinedFormatStyle = null;
             }
 
@@ -247,7 +247,7 @@ namespace Janus.Windows.GridEX
             // Released only after the frame, because the fallback frame reads
             // rowFormatStyle.BackColor.
             if (rowFormatStyle != formatStyle)
-                rowFormatStyle.cjq();
+                rowFormatStyle.Dispose();
 
             // With a style-defined border, DrawRectangle paints the frame again, clipped to o().
             // The previous clip is restored before the temporary region is disposed.
@@ -499,7 +499,7 @@ namespace Janus.Windows.GridEX
 
                         DrawRow(g, item, itemStyle, o());
 
-                        itemStyle.cjq();
+                        itemStyle.Dispose();
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxHeader)
                     {
@@ -509,13 +509,13 @@ namespace Janus.Windows.GridEX
                         itemStyle = b(item.a());
                         GridEXFormatStyle hotItemStyle;
                         if (item.Group.Column != null)
-                            hotItemStyle = itemStyle.a(item.Group.Column.HeaderStyle);
+                            hotItemStyle = itemStyle.Merge(item.Group.Column.HeaderStyle);
                         else
                             hotItemStyle = new GridEXFormatStyle(itemStyle);
 
                         DrawRow(g, item, hotItemStyle, o());
-                        hotItemStyle.cjq();
-                        itemStyle.cjq();
+                        hotItemStyle.Dispose();
+                        itemStyle.Dispose();
                     }
                     else if (item.ItemType == LayoutItemType.GroupByBoxConnector)
                     {
@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX
                         itemStyle = this.j(item.a());
                         Rectangle itemRect = this.a(item.GetBounds(), item.Scrollable);
                         DrawRow(g, item, itemStyle, o());
-                        itemStyle.cjq();
+                        itemStyle.Dispose();
                     }
                 }
             }
@@ -666,7 +666,7 @@ namespace Janus.Windows.GridEX
             // Starts from formatStyle derived for the document. Row headers, separators and group
             // indents replace it with the document's own style for that item, while both connector
             // types keep it.
-            GridEXFormatStyle myStyle = formatStyle.a(doc);
+            GridEXFormatStyle myStyle = formatStyle.Merge(doc);
 
             // Get Table for the Layout Item
             JNSAJ table = doc.aqa.a().a(layoutItem);

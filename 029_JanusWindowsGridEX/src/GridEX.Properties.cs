@@ -292,17 +292,17 @@ namespace Janus.Windows.GridEX
 			if (item.ItemType == LayoutItemType.GroupByBoxHeader)
 			{
 				if (item.Group.Column == null)
-					headerStyle = tableStyle.a((GridEXFormatStyle)null);
+					headerStyle = tableStyle.Merge((GridEXFormatStyle)null);
 				else
-					headerStyle = tableStyle.a(item.Group.Column.HeaderStyle);
+					headerStyle = tableStyle.Merge(item.Group.Column.HeaderStyle);
 			}
 			else if (item.ItemType == LayoutItemType.ColumnHeader)
 			{
-				headerStyle = tableStyle.a(item.Column.HeaderStyle);
+				headerStyle = tableStyle.Merge(item.Column.HeaderStyle);
 			}
 			else
 			{
-				headerStyle = tableStyle.a(item.ColumnSet.HeaderStyle);
+				headerStyle = tableStyle.Merge(item.ColumnSet.HeaderStyle);
 			}
 			// wx is set before the drag header exists, so a second left press in BeginHeaderDrag
 			// ends this drag.
@@ -330,8 +330,8 @@ namespace Janus.Windows.GridEX
 			p();
 			this.a(graphics, item, headerStyle, bounds, bounds);
 			item.Pressed = true;
-			headerStyle.cjq();
-			tableStyle.cjq();
+			headerStyle.Dispose();
+			tableStyle.Dispose();
 		}
 
 		/// <summary>
@@ -375,7 +375,7 @@ namespace Janus.Windows.GridEX
 			this.a(bounds);
 			this.a(graphics, item, style, bounds, bounds);
 			item.Pressed = true;
-			style.cjq();
+			style.Dispose();
 			JNSCK.a(this, true);
 		}
 
@@ -394,7 +394,7 @@ namespace Janus.Windows.GridEX
 				return 0;
 			GridEXFormatStyle style = b(RootTable);
 			int height = RootTable.a(graphics, style, false);
-			style.cjq();
+			style.Dispose();
 			if (RootTable.q())
 				height += RootTable.a(graphics);
 			return height;
@@ -423,7 +423,7 @@ namespace Janus.Windows.GridEX
 				// azz is read before cna() and cjq() release the layout and the style.
 				int height = rowLayout.Height;
 				rowLayout.cna();
-				style.cjq();
+				style.Dispose();
 				return height;
 			}
 			return RootTable.RowHeight;

@@ -168,3 +168,18 @@ namespace Janus.Windows.GridEX
         CardCaption = 1024
     }
 }
+
+namespace Janus.Windows.GridEX
+{
+    // The border look of a format style's area.
+    public enum Appearance
+    {
+        Empty,
+        Flat,
+        Raised,
+        RaisedLight,
+        Sunken,
+        SunkenLight,
+        FlatBorderless
+    }
+}

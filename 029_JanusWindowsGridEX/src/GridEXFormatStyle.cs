@@ -1,5 +1,6 @@
-// A format style of the grid (colors, font, alignment of an area). No part holds this class; written from
-// its callers (begun: the constructors they call and the owner it reports changes to).
+// A format style of the grid: the colors, font, alignment and appearance of an area. A style merged onto another
+// takes the other's values where they are set and keeps its own elsewhere.
+using System.Drawing;
 using Janus.Windows.GridEX.Internal;
 
 namespace Janus.Windows.GridEX
@@ -8,6 +9,8 @@ namespace Janus.Windows.GridEX
 	{
 		private IFormatStyleOwner owner;
 		private PredefinedStyle predefinedStyle;
+		private Font cachedFont;
+		private Font cachedBaseFont;
 
 		public GridEXFormatStyle()
 		{
@@ -19,6 +22,7 @@ namespace Janus.Windows.GridEX
 			{
 				this.owner = style.owner;
 				this.predefinedStyle = style.predefinedStyle;
+				this.CopyFrom(style, false);
 			}
 		}
 
@@ -36,6 +40,139 @@ namespace Janus.Windows.GridEX
 		public PredefinedStyle PredefinedStyle
 		{
 			get { return this.predefinedStyle; }
+		}
+
+		public string Key { get; set; } = "";
+		public GridEX GridEX { get; set; }
+		public GridEXTable GridEXTable { get; set; }
+
+		public Color BackColor { get; set; } = Color.Empty;
+		public Color BackColorGradient { get; set; } = Color.Empty;
+		public Color ForeColor { get; set; } = Color.Empty;
+		public Color GridLineColor { get; set; } = Color.Empty;
+		public AlphaMode BackColorAlphaMode { get; set; }
+		public AlphaMode ForeColorAlphaMode { get; set; }
+		public int Alpha { get; set; } = 255;
+		public Image BackgroundImage { get; set; }
+		public Appearance Appearance { get; set; }
+
+		public Font Font { get; set; }
+		public string FontName { get; set; } = "";
+		public float FontSize { get; set; }
+		public TriState FontBold { get; set; }
+		public TriState FontItalic { get; set; }
+		public TriState FontUnderline { get; set; }
+		public TriState FontStrikeout { get; set; }
+
+		public TextAlignment TextAlignment { get; set; }
+		public TextAlignment LineAlignment { get; set; }
+		public ImageHorizontalAlignment ImageHorizontalAlignment { get; set; }
+		public ImageVerticalAlignment ImageVerticalAlignment { get; set; }
+
+		internal bool IsPredefinedFormatStyle()
+		{
+			return this.predefinedStyle != PredefinedStyle.None;
+		}
+
+		internal object GetOwner()
+		{
+			return this.owner;
+		}
+
+		internal Color GetBackColor()
+		{
+			return this.BackColor;
+		}
+
+		// A new style with this style's values, overridden by the values the given style sets.
+		internal GridEXFormatStyle Merge(GridEXFormatStyle style)
+		{
+			GridEXFormatStyle merged = new GridEXFormatStyle(this);
+			if (style != null)
+			{
+				merged.CopyFrom(style, true);
+			}
+			return merged;
+		}
+
+		private void CopyFrom(GridEXFormatStyle style, bool onlySet)
+		{
+			if (!onlySet || !style.BackColor.IsEmpty) this.BackColor = style.BackColor;
+			if (!onlySet || !style.BackColorGradient.IsEmpty) this.BackColorGradient = style.BackColorGradient;
+			if (!onlySet || !style.ForeColor.IsEmpty) this.ForeColor = style.ForeColor;
+			if (!onlySet || !style.GridLineColor.IsEmpty) this.GridLineColor = style.GridLineColor;
+			if (!onlySet || style.BackColorAlphaMode != AlphaMode.Empty) this.BackColorAlphaMode = style.BackColorAlphaMode;
+			if (!onlySet || style.ForeColorAlphaMode != AlphaMode.Empty) this.ForeColorAlphaMode = style.ForeColorAlphaMode;
+			if (!onlySet || style.Alpha != 255) this.Alpha = style.Alpha;
+			if (!onlySet || style.BackgroundImage != null) this.BackgroundImage = style.BackgroundImage;
+			if (!onlySet || style.Appearance != Appearance.Empty) this.Appearance = style.Appearance;
+			if (!onlySet || style.Font != null) this.Font = style.Font;
+			if (!onlySet || style.FontName.Length > 0) this.FontName = style.FontName;
+			if (!onlySet || style.FontSize > 0) this.FontSize = style.FontSize;
+			if (!onlySet || style.FontBold != TriState.Empty) this.FontBold = style.FontBold;
+			if (!onlySet || style.FontItalic != TriState.Empty) this.FontItalic = style.FontItalic;
+			if (!onlySet || style.FontUnderline != TriState.Empty) this.FontUnderline = style.FontUnderline;
+			if (!onlySet || style.FontStrikeout != TriState.Empty) this.FontStrikeout = style.FontStrikeout;
+			if (!onlySet || style.TextAlignment != TextAlignment.Empty) this.TextAlignment = style.TextAlignment;
+			if (!onlySet || style.LineAlignment != TextAlignment.Empty) this.LineAlignment = style.LineAlignment;
+			if (!onlySet || style.ImageHorizontalAlignment != ImageHorizontalAlignment.Empty) this.ImageHorizontalAlignment = style.ImageHorizontalAlignment;
+			if (!onlySet || style.ImageVerticalAlignment != ImageVerticalAlignment.Empty) this.ImageVerticalAlignment = style.ImageVerticalAlignment;
+		}
+
+		// The font of the style: the given font with the style's font settings applied (kept until Dispose).
+		internal Font GetFont(Font baseFont)
+		{
+			Font font = this.Font ?? baseFont;
+			if (font == null)
+			{
+				return null;
+			}
+			if (this.FontName.Length == 0 && this.FontSize <= 0 && this.FontBold == TriState.Empty && this.FontItalic == TriState.Empty
+				&& this.FontUnderline == TriState.Empty && this.FontStrikeout == TriState.Empty)
+			{
+				return font;
+			}
+			if (this.cachedFont != null && this.cachedBaseFont == font)
+			{
+				return this.cachedFont;
+			}
+			FontStyle fontStyle = font.Style;
+			fontStyle = ApplyTriState(fontStyle, FontStyle.Bold, this.FontBold);
+			fontStyle = ApplyTriState(fontStyle, FontStyle.Italic, this.FontItalic);
+			fontStyle = ApplyTriState(fontStyle, FontStyle.Underline, this.FontUnderline);
+			fontStyle = ApplyTriState(fontStyle, FontStyle.Strikeout, this.FontStrikeout);
+			this.ClearCache();
+			this.cachedBaseFont = font;
+			this.cachedFont = new Font(this.FontName.Length > 0 ? this.FontName : font.Name, this.FontSize > 0 ? this.FontSize : font.Size, fontStyle);
+			return this.cachedFont;
+		}
+
+		private static FontStyle ApplyTriState(FontStyle fontStyle, FontStyle flag, TriState value)
+		{
+			if (value == TriState.True)
+			{
+				return fontStyle | flag;
+			}
+			if (value == TriState.False)
+			{
+				return fontStyle & ~flag;
+			}
+			return fontStyle;
+		}
+
+		internal void ClearCache()
+		{
+			if (this.cachedFont != null)
+			{
+				this.cachedFont.Dispose();
+				this.cachedFont = null;
+				this.cachedBaseFont = null;
+			}
+		}
+
+		public void Dispose()
+		{
+			this.ClearCache();
 		}
 	}
 }

@@ -44,12 +44,12 @@ namespace Janus.Windows.GridEX
                             {
                                 if (cs[x, y].HeaderStyle != null)
                                 {
-                                    GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs[x, y].HeaderStyle);
+                                    GridEXFormatStyle tempStyle = formatStyle.Merge(cs[x, y].HeaderStyle);
                                     int tempNewHeight = tempStyle.GetFont(font).Height * akh;
                                     if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
                                     if (tempStyle != formatStyle)
                                     {
-                                        tempStyle.Free(); tempStyle = null;
+                                        tempStyle.Dispose(); tempStyle = null;
                                     }
                                 }
                                 y += cs[x, y].ColumnSpan - 1;//Skip this.
@@ -70,12 +70,12 @@ namespace Janus.Windows.GridEX
                 {
                     if (cs.HeaderStyle != null)
                     {
-                        GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs.HeaderStyle);
+                        GridEXFormatStyle tempStyle = formatStyle.Merge(cs.HeaderStyle);
                         int tempNewHeight = tempStyle.GetFont(font).Height * akj;
                         if (tempNewHeight > newRowHeight) { newRowHeight = tempNewHeight; }
                         if (tempStyle != formatStyle)
                         {
-                            tempStyle.Free(); tempStyle = null;
+                            tempStyle.Dispose(); tempStyle = null;
                         }
 
                     }
@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX
             row = new LayoutRowInfo(LayoutRowType.NewRow,this);
             if (aku == -1)
             {
-                GridEXFormatStyle rowStyle = formatStyle.GetProperty(member.RowStyle);
+                GridEXFormatStyle rowStyle = formatStyle.Merge(member.RowStyle);
                 Font rowFont = rowStyle.GetFont(font);
                 int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
                 row.Height = 0;
@@ -428,8 +428,8 @@ namespace Janus.Windows.GridEX
                             || column.ColumnType == ColumnType.Text
                             || column.ColumnType == ColumnType.ImageAndText)
                         {
-                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
-                            GridEXFormatStyle formatStyle2 = formatStyle1.GetProperty(member.Cells[column.Index].FormatStyle);
+                            GridEXFormatStyle formatStyle1 = rowStyle.Merge(column.CellStyle);
+                            GridEXFormatStyle formatStyle2 = formatStyle1.Merge(member.Cells[column.Index].FormatStyle);
                             Font cellFont = formatStyle2.GetFont(font);
                             if (cellFont != rowFont || column.WordWrap)
                             {
@@ -440,10 +440,10 @@ namespace Janus.Windows.GridEX
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight) rowHeight = newRowCellHeight;
                             rowHeight += column.TopMargin + column.BottomMargin;
                             if (formatStyle2 != formatStyle1)
-                                formatStyle2.Free();
+                                formatStyle2.Dispose();
 
                             if (formatStyle1 != rowStyle)
-                                formatStyle1.Free();
+                                formatStyle1.Dispose();
                         }
                         else if (column.ColumnType == ColumnType.ImageAndText)
                         {
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
                 row.Height += 2;
 
                 if (rowStyle != formatStyle)
-                    rowStyle.Free();
+                    rowStyle.Dispose();
             }
             else
                 row.Height = aku;
@@ -606,14 +606,14 @@ namespace Janus.Windows.GridEX
                         int rowHeight = fontHeight;
                         if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
                         {
-                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
+                            GridEXFormatStyle formatStyle1 = rowStyle.Merge(column.CellStyle);
                             Font cellFont = formatStyle1.GetFont(font);
                             if (cellFont != rowFont) rowHeight = LayoutHelper.ConvertToInt(cellFont.GetHeight(g));
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight)
                                 rowHeight = newRowCellHeight;
                             rowHeight += column.TopMargin + column.BottomMargin;
                             if (formatStyle1 != rowStyle)
-                                formatStyle1.Free();
+                                formatStyle1.Dispose();
                         }
                         else if (column.ColumnType == ColumnType.CheckBox)
                         {

@@ -42,8 +42,8 @@ namespace Janus.Windows.GridEX
             int totalRowHeight;
             if (this.aku == -1)
             {
-                GridEXFormatStyle headerRowStyle = formatStyle.a(row.RowStyle);
-                Font headerRowFont = headerRowStyle.cjo(font);
+                GridEXFormatStyle headerRowStyle = formatStyle.Merge(row.RowStyle);
+                Font headerRowFont = headerRowStyle.GetFont(font);
                 int headerRowHeight = JNSCK.a(headerRowFont.GetHeight(graphics)) + 2;
                 rItem.Height = dataRowMinHeight;
                 foreach (GridEXColumn column in Columns)
@@ -51,8 +51,8 @@ namespace Janus.Windows.GridEX
                     if (column.Visible)
                     {
                         totalRowHeight = headerRowHeight;
-                        GridEXFormatStyle cellFormatStyle = headerRowStyle.a(row.Cells[column.Index].FormatStyle);
-                        Font cellFont = cellFormatStyle.cjo(font);
+                        GridEXFormatStyle cellFormatStyle = headerRowStyle.Merge(row.Cells[column.Index].FormatStyle);
+                        Font cellFont = cellFormatStyle.GetFont(font);
                         if (cellFont != headerRowFont)
                         {
                             JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX
                             totalRowHeight = dataRowMinHeight;
                         totalRowHeight += column.TopMargin + column.BottomMargin;
                         if (cellFormatStyle != headerRowStyle)
-                            cellFormatStyle.cjq();
+                            cellFormatStyle.Dispose();
                         if (rItem.Height < totalRowHeight)
                             rItem.Height = totalRowHeight;
                     }
@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX
                     rItem.Height = dataRowMinHeight + 2;
                 rItem.Height += 2;
                 if (headerRowStyle != formatStyle)
-                    headerRowStyle.cjq();
+                    headerRowStyle.Dispose();
             }
             else
                 rItem.Height = this.aku;
@@ -173,10 +173,10 @@ namespace Janus.Windows.GridEX
 
             if (this.aku == -1)
             {
-                GridEXFormatStyle rowStlye = formatStyle.a(row.RowStyle);
+                GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle groupStyle = rowStlye.a(row.a());
 
-                Font groupFont = groupStyle.cjo(font);
+                Font groupFont = groupStyle.GetFont(font);
                 int groupRowHeight = JNSCK.a(groupFont.GetHeight(graphics)) + 3;
 
                 rItem.Height = 0;
@@ -208,12 +208,12 @@ namespace Janus.Windows.GridEX
                             case ColumnType.Link:
                             case ColumnType.Text:
                             case ColumnType.ImageAndText:
-                                GridEXFormatStyle colGroupstyle = groupStyle.a(column.CellStyle);
+                                GridEXFormatStyle colGroupstyle = groupStyle.Merge(column.CellStyle);
 
-                                GridEXFormatStyle cellStyle = colGroupstyle.a(row.Cells[column.Index].a());
-                                GridEXFormatStyle cellFormatStyle = cellStyle.a(row.Cells[column.Index].FormatStyle);
+                                GridEXFormatStyle cellStyle = colGroupstyle.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle cellFormatStyle = cellStyle.Merge(row.Cells[column.Index].FormatStyle);
 
-                                Font cellFont = cellFormatStyle.cjo(font);
+                                Font cellFont = cellFormatStyle.GetFont(font);
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
                                     JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
@@ -254,13 +254,13 @@ namespace Janus.Windows.GridEX
                                 }
 
                                 if (cellFormatStyle != cellStyle)
-                                    cellFormatStyle.cjq();
+                                    cellFormatStyle.Dispose();
 
                                 if (cellStyle != colGroupstyle)
-                                    cellStyle.cjq();
+                                    cellStyle.Dispose();
 
                                 if (colGroupstyle != groupStyle)
-                                    colGroupstyle.cjq();
+                                    colGroupstyle.Dispose();
                                 break;
 
                             case ColumnType.Image:
@@ -285,9 +285,9 @@ namespace Janus.Windows.GridEX
                     rItem.Height = dataRowMinHeight + 3;
 
                 if (groupStyle != rowStlye)
-                    groupStyle.cjq();
+                    groupStyle.Dispose();
                 if (rowStlye != formatStyle)
-                    rowStlye.cjq();
+                    rowStlye.Dispose();
             }
             else
             {
@@ -368,14 +368,14 @@ namespace Janus.Windows.GridEX
                 {
                     GridEXFormatStyle emptyStyle, groupStyle, cellFormatStyle;
 
-                    emptyStyle = formatStyle.a(row.RowStyle);
+                    emptyStyle = formatStyle.Merge(row.RowStyle);
 
                     groupStyle = emptyStyle.a(row.a());
-                    cellFormatStyle = groupStyle.a(GridEX.PreviewRowFormatStyle);
+                    cellFormatStyle = groupStyle.Merge(GridEX.PreviewRowFormatStyle);
                     if (aly != null)
                     {
-                        GridEXFormatStyle tmpCFS = cellFormatStyle.a(aly);
-                        cellFormatStyle.cjq();
+                        GridEXFormatStyle tmpCFS = cellFormatStyle.Merge(aly);
+                        cellFormatStyle.Dispose();
                         cellFormatStyle = tmpCFS;
                     }
 
@@ -393,14 +393,14 @@ namespace Janus.Windows.GridEX
                     LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
                     JNSBO strAl = cItem.a(formatStyle, !GridEX.UseCompatibleTextRendering);
                     strAl.b(true);
-                    minSize = strAl.a(graphics, text, cellFormatStyle.cjo(font), wdt);
+                    minSize = strAl.a(graphics, text, cellFormatStyle.GetFont(font), wdt);
 
                     wdt += indent;
                     String testString = "L";
                     for (int i = 1; i < akg; i++)
                         testString += "\r\nL"; //test string to measure akg lines of text.
                     rItem.Height = (int)minSize.Height;
-                    int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.cjo(font), wdt).Height;
+                    int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
                     if (rItem.Height > testHeight)
                         rItem.Height = testHeight;
                     rItem.Height += 6;
@@ -444,13 +444,13 @@ namespace Janus.Windows.GridEX
                     }
 
                     if (cellFormatStyle != groupStyle)
-                        cellFormatStyle.cjq();
+                        cellFormatStyle.Dispose();
 
                     if (groupStyle != emptyStyle)
-                        groupStyle.cjq();
+                        groupStyle.Dispose();
 
                     if (emptyStyle != formatStyle)
-                        emptyStyle.cjq();
+                        emptyStyle.Dispose();
                 }
             }
 

@@ -39,8 +39,8 @@ namespace Janus.Windows.GridEX
             #region Calculate Layout
             if (aku == -1)
             {
-                ctgStyle = ctDefStyle.GetComputedStyle(ctRow.Group.GetTotalRowStyle());
-                rowStyle = ctgStyle.GetComputedStyle(ctRow.RowStyle);
+                ctgStyle = ctDefStyle.Merge(ctRow.Group.GetTotalRowStyle());
+                rowStyle = ctgStyle.Merge(ctRow.RowStyle);
 
                 tempFont = rowStyle.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(tempFont.GetHeight(g)) + 2;
@@ -65,7 +65,7 @@ namespace Janus.Windows.GridEX
 
                                     int l = tempLayoutHeightSize;
 
-                                    GridEXFormatStyle dataStyle = rowStyle.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                    GridEXFormatStyle dataStyle = rowStyle.Merge(ctRow.Cells[c1.Index].FormatStyle);
                                     Font font = dataStyle.GetFont(ctDefFont);
 
                                     if (font != tempFont)
@@ -320,8 +320,8 @@ namespace Janus.Windows.GridEX
             #region Calculate Layout
             if (this.aku == -1)
             {
-                s3 = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
-                s4 = s3.GetComputedStyle(ctRow.GetRowNode());
+                s3 = ctDefStyle.Merge(ctRow.RowStyle);
+                s4 = s3.Merge(ctRow.GetRowNode());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
@@ -371,9 +371,9 @@ namespace Janus.Windows.GridEX
                                     }
                                     else if (c1.ColumnType == ColumnType.Link || c1.ColumnType == ColumnType.Text || c1.ColumnType == ColumnType.ImageAndText)
                                     {
-                                        GridEXFormatStyle s1 = s4.GetComputedStyle(c1.CellStyle);
-                                        GridEXFormatStyle s2 = s1.GetComputedStyle(ctRow.Cells[c1.Index].GetCellStyle());
-                                        GridEXFormatStyle s5 = s2.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                        GridEXFormatStyle s1 = s4.Merge(c1.CellStyle);
+                                        GridEXFormatStyle s2 = s1.Merge(ctRow.Cells[c1.Index].GetCellStyle());
+                                        GridEXFormatStyle s5 = s2.Merge(ctRow.Cells[c1.Index].FormatStyle);
                                         Font cellFont = s5.GetFont(ctDefFont);
 
                                         if (cellFont != font || c1.WordWrap)
@@ -634,13 +634,13 @@ namespace Janus.Windows.GridEX
                         if (text.Length > 0)
                         {
 
-                            GridEXFormatStyle rowTableStyle = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.GetComputedStyle(ctRow.GetRowNode());
+                            GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.GetRowNode());
 
-                            GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.GetComputedStyle(this.GridEX.PreviewRowFormatStyle);
+                            GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)
                             {
-                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.GetComputedStyle(this.aly);
+                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.Merge(this.aly);
                                 rowPreviewTableStyle.Dispose();
                                 rowPreviewTableStyle = tempFormatStyle;
                             }

@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
                 Font columnFont;
                 if (aku == -1)
                 {
-                    groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
+                    groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     groupTotalRowFont = groupTotalRowStyle.GetFont(defaultFont);
                     groupTotalRowHeight = (int) groupTotalRowFont.GetHeight(graphics) + 2;
                     row.Height = 0;
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                         if (c.Visible)
                         {
                             cellHeight = groupTotalRowHeight;
-                            columnStyle = groupTotalRowStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+                            columnStyle = groupTotalRowStyle.Merge(group.Cells[c.Index].FormatStyle);
                             columnFont = columnStyle.GetFont(defaultFont);
                             if (columnFont != groupTotalRowFont)
                             {
@@ -196,8 +196,8 @@ namespace Janus.Windows.GridEX
 
                 if (aku == -1)
                 {
-                    GridEXFormatStyle groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
-                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+                    GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.ParentRow.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
                     int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
@@ -210,10 +210,10 @@ namespace Janus.Windows.GridEX
                             GridEXGroupHeaderTotal groupHeaderTotalColumn = group.Cells[c.Index].ValueAsIGridEXBuilder as GridEXGroupHeaderTotal;
                             if (groupHeaderTotalColumn != null)
                             {
-                                columnStyle = groupBaseRowStyle.GetSubStyle(groupHeaderTotalColumn.FormatStyle);
+                                columnStyle = groupBaseRowStyle.Merge(groupHeaderTotalColumn.FormatStyle);
                             }
 
-                            GridEXFormatStyle gridEXStyle = columnStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+                            GridEXFormatStyle gridEXStyle = columnStyle.Merge(group.Cells[c.Index].FormatStyle);
 
                             Font columnFont = gridEXStyle.GetFont(defaultFont);
 
@@ -368,9 +368,9 @@ namespace Janus.Windows.GridEX
                     maxImageHeight = group.GroupImage.Size.Height;
                 }
 
-                GridEXFormatStyle groupStyleSub = groupStyle.GetSubStyle(group.Group.GroupFormatStyle);
-                GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.GetSubStyle(group.RowStyle);
-                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+                GridEXFormatStyle groupStyleSub = groupStyle.Merge(group.Group.GroupFormatStyle);
+                GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.Merge(group.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.ParentRow.RowStyle);
 
                 row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
                 if (row.Height < maxImageHeight + 4)
@@ -1086,7 +1086,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (column.HeaderStyle != null)
 						{
-							GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(column.HeaderStyle);
+							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
 							minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 							if (minHeight > requiredWidth)
 							{
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (columnSet.HeaderStyle != null)
 				{
-					GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(columnSet.HeaderStyle);
+					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
 					minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 					if (minHeight > requiredWidth)
 					{

@@ -556,14 +556,14 @@ namespace Janus.Windows.GridEX
 				headerRowCount = 0;
 			}
 			Font font = this.GridEX.Font;
-			int defaultRowHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 			int tableHeaderHeight = 0;
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.q())
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
-				tableHeaderHeight = JNSCK.a(tableHeaderStyle.cjo(this.GridEX.Font).GetHeight(graphics)) + 2;
+				tableHeaderHeight = JNSCK.a(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
 				if (tableHeaderHeight < this.GridEX.aj().Height + 2)
 				{
 					tableHeaderHeight = this.GridEX.aj().Height + 2;
@@ -586,11 +586,11 @@ namespace Janus.Windows.GridEX
 							int cellHeight;
 							if (cell.oj.HeaderStyle != null)
 							{
-								GridEXFormatStyle headerStyle = pageHeaderStyle.a(cell.oj.HeaderStyle);
-								cellHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.oj.HeaderStyle);
+								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 								if (headerStyle != pageHeaderStyle)
 								{
-									headerStyle.cjq();
+									headerStyle.Dispose();
 								}
 							}
 							else
@@ -618,20 +618,20 @@ namespace Janus.Windows.GridEX
 			}
 			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
-				columnSetHeaderHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akj;
+				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akj;
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
 					{
-						GridEXFormatStyle headerStyle = pageHeaderStyle.a(gridEXColumnSet.HeaderStyle);
-						int setHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akj;
+						GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(gridEXColumnSet.HeaderStyle);
+						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akj;
 						if (setHeight > columnSetHeaderHeight)
 						{
 							columnSetHeaderHeight = setHeight;
 						}
 						if (headerStyle != pageHeaderStyle)
 						{
-							headerStyle.cjq();
+							headerStyle.Dispose();
 						}
 					}
 				}

@@ -38,9 +38,9 @@ namespace Janus.Windows.GridEX
 			// Estimate max sizes.
             if (aku == -1)
             {
-                GridEXFormatStyle rs = formatStyle.a(row.RowStyle);
+                GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle rsn = rs.a(row.a());
-                Font maxHsf = rsn.cjo(docFont);
+                Font maxHsf = rsn.GetFont(docFont);
 
                 int p = JNSCK.a(maxHsf.GetHeight(grx)) + 2;
 
@@ -92,11 +92,11 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.Text ||
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
-                                GridEXFormatStyle linkTwoStyles = rsn.a(column.CellStyle);
-                                GridEXFormatStyle printStyles = linkTwoStyles.a(row.Cells[column.Index].a());
-                                GridEXFormatStyle fs = printStyles.a(row.Cells[column.Index].FormatStyle);
+                                GridEXFormatStyle linkTwoStyles = rsn.Merge(column.CellStyle);
+                                GridEXFormatStyle printStyles = linkTwoStyles.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle fs = printStyles.Merge(row.Cells[column.Index].FormatStyle);
 
-                                Font f = fs.cjo(docFont);
+                                Font f = fs.GetFont(docFont);
 
                                 if (f != maxHsf || column.WordWrap)
                                 {
@@ -111,11 +111,11 @@ namespace Janus.Windows.GridEX
                                 t += column.TopMargin + column.BottomMargin;
 
                                 if (fs != printStyles)
-                                    fs.cjq();
+                                    fs.Dispose();
                                 if (printStyles != linkTwoStyles)
-                                    printStyles.cjq();
+                                    printStyles.Dispose();
                                 if (linkTwoStyles != rsn)
-                                    linkTwoStyles.cjq();
+                                    linkTwoStyles.Dispose();
                             }
                             else if (column.ColumnType == ColumnType.Image)
                             {
@@ -148,9 +148,9 @@ namespace Janus.Windows.GridEX
                 }
 
                 if (rsn != rs)
-                    rsn.cjq();
+                    rsn.Dispose();
                 if (rs != formatStyle)
-                    rs.cjq();
+                    rs.Dispose();
             }
             else
             {
@@ -257,13 +257,13 @@ namespace Janus.Windows.GridEX
                     string previewRowText = row.PreviewRowText;
                     if (previewRowText.Length > 0)
                     {
-                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
-                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (aly != null)
                         {
-                            GridEXFormatStyle tps = printStyles.a(aly);
-                            printStyles.cjq();
+                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            printStyles.Dispose();
                             printStyles = tps;
                         }
 
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;
@@ -343,11 +343,11 @@ namespace Janus.Windows.GridEX
                         }
 
                         if (printStyles != rowSecStyle)
-                            printStyles.cjq();
+                            printStyles.Dispose();
                         if (rowSecStyle != rowStyles)
-                            rowSecStyle.cjq();
+                            rowSecStyle.Dispose();
                         if (rowStyles != formatStyle)
-                            rowStyles.cjq();
+                            rowStyles.Dispose();
 
                         layi.c += layi.Height;
                     }
@@ -438,7 +438,7 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
                                 GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.oj]);
-                                Font f = fs.cjo(docFont);
+                                Font f = fs.GetFont(docFont);
 
                                 JNSBO sbrush = column.a(fs, false);
                                 t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
@@ -584,13 +584,13 @@ namespace Janus.Windows.GridEX
                     string previewRowText = row.PreviewRowText;
                     if (previewRowText.Length > 0)
                     {
-                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
-                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (aly != null)
                         {
-                            GridEXFormatStyle tps = printStyles.a(aly);
-                            printStyles.cjq();
+                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            printStyles.Dispose();
                             printStyles = tps;
                         }
 
@@ -607,7 +607,7 @@ namespace Janus.Windows.GridEX
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -619,7 +619,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;
@@ -670,11 +670,11 @@ namespace Janus.Windows.GridEX
                         }
 
                         if (printStyles != rowSecStyle)
-                            printStyles.cjq();
+                            printStyles.Dispose();
                         if (rowSecStyle != rowStyles)
-                            rowSecStyle.cjq();
+                            rowSecStyle.Dispose();
                         if (rowStyles != formatStyle)
-                            rowStyles.cjq();
+                            rowStyles.Dispose();
 
                         layi.c += layi.Height;
                     }

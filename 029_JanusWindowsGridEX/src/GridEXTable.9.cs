@@ -152,8 +152,8 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.TotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle headerFormatStyle = defaultStyle.GetFormatStyle(gridRow.RowStyle);
-				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				Font rowFont = rowFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
 
@@ -189,9 +189,9 @@ namespace Janus.Windows.GridEX
 								}
 								else if (column.ColumnType == ColumnType.Link || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
 								{
-									GridEXFormatStyle columnsHeaderFormatStyle = rowFormatStyle.GetFormatStyle(column.CellStyle);
-									GridEXFormatStyle columnFormatStyle = columnsHeaderFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].ApplyFormatStyle());
-									GridEXFormatStyle cellFormatStyle = columnFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+									GridEXFormatStyle columnsHeaderFormatStyle = rowFormatStyle.Merge(column.CellStyle);
+									GridEXFormatStyle columnFormatStyle = columnsHeaderFormatStyle.Merge(gridRow.Cells[column.Index].ApplyFormatStyle());
+									GridEXFormatStyle cellFormatStyle = columnFormatStyle.Merge(gridRow.Cells[column.Index].FormatStyle);
 
 									Font cellFont = cellFormatStyle.GetFont(gridFont);
 
@@ -217,11 +217,11 @@ namespace Janus.Windows.GridEX
 
 									// Libera los recursos si es necesario.
 									if (cellFormatStyle != columnFormatStyle)
-										cellFormatStyle.Free();
+										cellFormatStyle.Dispose();
 									if (columnFormatStyle != columnsHeaderFormatStyle)
-										columnFormatStyle.Free();
+										columnFormatStyle.Dispose();
 									if (columnsHeaderFormatStyle != rowFormatStyle)
-										columnsHeaderFormatStyle.Free();
+										columnsHeaderFormatStyle.Dispose();
 								}
 								else if (column.ColumnType == ColumnType.Image)
 								{
@@ -259,9 +259,9 @@ namespace Janus.Windows.GridEX
 
 				// Libera los resursos.
 				if (rowFormatStyle != headerFormatStyle)
-					rowFormatStyle.Free();
+					rowFormatStyle.Dispose();
 				if (headerFormatStyle != defaultStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 			}
 			else
 			{
@@ -451,8 +451,8 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
-				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
+				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
 								
@@ -473,7 +473,7 @@ namespace Janus.Windows.GridEX
 							{
 								GridEXColumn column = jnsr.Column;
 								int cellHeight = rowHeight;
-								GridEXFormatStyle cellLevelFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+								GridEXFormatStyle cellLevelFormatStyle = headerFormatStyle.Merge(gridRow.Cells[column.Index].FormatStyle);
 								Font cellFont = cellLevelFormatStyle.GetFont(gridFont);
 
 								// Calcula el alto del texto.
@@ -491,7 +491,7 @@ namespace Janus.Windows.GridEX
 
 								// Libera los resursos.
 								if (cellLevelFormatStyle != headerFormatStyle)
-									cellLevelFormatStyle.Free();
+									cellLevelFormatStyle.Dispose();
 
 								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
 								if (column.ColumnSpan > 1)
@@ -520,9 +520,9 @@ namespace Janus.Windows.GridEX
 
 				// Libera los resursos.
 				if (headerFormatStyle != columnLevelFormatStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 				if (columnLevelFormatStyle != defaultStyle)
-					columnLevelFormatStyle.Free();
+					columnLevelFormatStyle.Dispose();
 			}
 			else
 			{
@@ -697,9 +697,9 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupHeaderRow, this);
 
 			{
-				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
-				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
-				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.Merge(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				total.DetailAreaHeight = 4 + (int)rowFormatStyle.GetFont(this.GridEX.Font).GetHeight(graphics);
 
 				if (total.DetailAreaHeight < minLines + 2)
@@ -708,11 +708,11 @@ namespace Janus.Windows.GridEX
 
 				// Libera los recursos temporales.
 				if (rowFormatStyle != headerFormatStyle)
-					rowFormatStyle.Free();
+					rowFormatStyle.Dispose();
 				if (headerFormatStyle != rowLevelFormatStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 				if (rowLevelFormatStyle != defaultStyle)
-					rowLevelFormatStyle.Free();
+					rowLevelFormatStyle.Dispose();
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
 				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);

@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX {
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
-        Font f = fs.EffectiveFont(defaultFont);
+        Font f = fs.GetFont(defaultFont);
         int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
 
         for (int r = 0; r < akb; r++) {
@@ -35,8 +35,8 @@ namespace Janus.Windows.GridEX {
                 if (col != null && col.Visible && col.RowIndex == r && col.ColumnIndex == cc) {
                   int nrh = rh;
                   if (col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
-                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
-                    Font cf = cs.EffectiveFont(defaultFont);
+                    GridEXFormatStyle cs = fs.Merge(col.CellStyle);
+                    Font cf = cs.GetFont(defaultFont);
                     if (cf != f) {
                       nrh = LayoutUtils.CeilingF(cf.GetHeight(g));
                     }
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX {
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
-        Font f = fs.EffectiveFont(defaultFont);
+        Font f = fs.GetFont(defaultFont);
         int rh = (int) f.GetHeight(g) + 2;
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
@@ -224,8 +224,8 @@ namespace Janus.Windows.GridEX {
                     }
                   }
                   else if (col.ColumnType == ColumnType.Link || col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
-                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
-                    Font cf = cs.EffectiveFont(defaultFont);
+                    GridEXFormatStyle cs = fs.Merge(col.CellStyle);
+                    Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {
                       TextFormat sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
                       nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
@@ -400,8 +400,8 @@ namespace Janus.Windows.GridEX {
       LayoutRow row = new LayoutRow(LayoutRowType.TotalRow, this);
 
       if (aku == -1) {
-        GridEXFormatStyle fs = defaultFormatStyle.EffectiveStyle(tr.RowStyle);
-        Font f = fs.EffectiveFont(defaultFont);
+        GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
+        Font f = fs.GetFont(defaultFont);
         int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
 
         row.layoutItemRowHeight = 0;
@@ -413,8 +413,8 @@ namespace Janus.Windows.GridEX {
                 GridEXColumn col = columnSet[i, cc];
                 if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
                   int nrh = rh;
-                  GridEXFormatStyle cs = fs.EffectiveStyle(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
-                  Font cf = cs.EffectiveFont(defaultFont);
+                  GridEXFormatStyle cs = fs.Merge(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
+                  Font cf = cs.GetFont(defaultFont);
                   if (cf != f || col.WordWrap) {
                     TextFormat sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
                     nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);

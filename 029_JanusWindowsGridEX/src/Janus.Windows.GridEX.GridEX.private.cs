@@ -226,8 +226,8 @@ namespace Janus.Windows.GridEX
 				// style obtained in this file is.
 				GridEXFormatStyle rootStyle = a(RootTable, row.Table);
 				Internal.JNSCJ cardItem = a(g, false, row, cardStyle, tableStyle, rootStyle);
-				rootStyle.cjq();
-				tableStyle.cjq();
+				rootStyle.Dispose();
+				tableStyle.Dispose();
 				// Only the very first card skips the height check, so it is placed even if it is
 				// taller than the client area.
 				if (point.Y == yq)
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX
 							{
 								rowHeight += table.a(g);
 							}
-							style.cjq();
+							style.Dispose();
 							totalHeight += rowHeight;
 							top += rowHeight;
 						}
@@ -352,7 +352,7 @@ namespace Janus.Windows.GridEX
 							case RowType.GroupHeader:
 								style = this.g(table);
 								rowLayout = table.g(g, row, previousRow, style, this.bw());
-								style.cjq();
+								style.Dispose();
 								break;
 							case RowType.NewRecord:
 							{
@@ -368,13 +368,13 @@ namespace Janus.Windows.GridEX
 
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
 								}
-								style.cjq();
+								style.Dispose();
 								break;
 							}
 							case RowType.GroupFooter:
 								style = h(table);
 								rowLayout = table.f(g, row, previousRow, style, this.bw());
-								style.cjq();
+								style.Dispose();
 								break;
 							case RowType.TotalRow:
 								style = f(table);
@@ -388,14 +388,14 @@ namespace Janus.Windows.GridEX
 								{
 									rowLayout = table.d(g, row, previousRow, style, this.bw());
 								}
-								style.cjq();
+								style.Dispose();
 								break;
 							default:
 								{
 									int childPosition = dataRow.ParentRow.PositionOfChild(dataRow);
 									style = this.a(table, childPosition);
 									rowLayout = table.a(g, row, previousRow, style, this.ClientRectangle.Width, this.bw());
-									style.cjq();
+									style.Dispose();
 									break;
 								}
 						}
@@ -1156,15 +1156,15 @@ namespace Janus.Windows.GridEX
                 bn = this.a(item.a(), row.a());
             }
 			
-			GridEXFormatStyle bn2 = bn.a(row.RowStyle);
+			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
 			GridEXFormatStyle bn3 = bn2.a(row.a());
-			GridEXFormatStyle bn4 = bn3.a(item.Column.CellStyle);
-			GridEXFormatStyle bn5 = bn4.a(row.Cells[item.Column.Index].a());
-			GridEXFormatStyle bn6 = bn5.a(row.Cells[item.Column.Index].FormatStyle);
+			GridEXFormatStyle bn4 = bn3.Merge(item.Column.CellStyle);
+			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].a());
+			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
 			if (this.a(item.LayoutRow.GridEXRow))
 			{
-				bn7 = bn6.a(this.aau);
+				bn7 = bn6.Merge(this.aau);
 			}
 			else
 			{
@@ -1175,11 +1175,11 @@ namespace Janus.Windows.GridEX
 			{
 				if (this.FocusCellDisplayMode == FocusCellDisplayMode.FocusedCell)
 				{
-					bn8 = bn7.a(this.aaw);
+					bn8 = bn7.Merge(this.aaw);
 				}
 				else
 				{
-					bn8 = bn7.a(this.abj);
+					bn8 = bn7.Merge(this.abj);
 				}
 			}
 			else
@@ -1188,27 +1188,27 @@ namespace Janus.Windows.GridEX
 			}
 			if (bn != bn2)
 			{
-				bn.cjq();
+				bn.Dispose();
 			}
 			if (bn2 != bn3)
 			{
-				bn2.cjq();
+				bn2.Dispose();
 			}
 			if (bn3 != bn4)
 			{
-				bn3.cjq();
+				bn3.Dispose();
 			}
 			if (bn4 != bn5)
 			{
-				bn4.cjq();
+				bn4.Dispose();
 			}
 			if (bn5 != bn6)
 			{
-				bn5.cjq();
+				bn5.Dispose();
 			}
 			if (bn7 != bn8)
 			{
-				bn7.cjq();
+				bn7.Dispose();
 			}
 			return bn8;
 		}

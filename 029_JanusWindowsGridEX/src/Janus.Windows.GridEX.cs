@@ -1548,7 +1548,7 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            DefaultStyleArg.cjq();
+            DefaultStyleArg.Dispose();
             return true;
         }
     }

@@ -386,7 +386,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
                 }
-                formatStyle.cjq();
+                formatStyle.Dispose();
 
                 base.a(e.Graphics);
             }
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX.Internal
 
             GridEXFormatStyle style = this.grid.b(this.table);
             Graphics graphics = this.CreateGraphics();
-            int height = JNSCK.a(style.cjo(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
+            int height = JNSCK.a(style.GetFont(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
             if (height < this.grid.aj().Height + 2)
                 height = this.grid.aj().Height + 2;
 

@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
                 {
                     GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
-                    GridEXFormatStyle rowStyle = tableStyle.a(item.LayoutRow.GridEXRow.RowStyle );                                        
+                    GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle );                                        
                     return rowStyle.a(rect);
                 }
 

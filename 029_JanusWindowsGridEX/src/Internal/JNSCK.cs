@@ -1225,7 +1225,7 @@ namespace Janus.Windows.GridEX.Internal
 
         public static bool HasFont(GridEXFormatStyle style)
         {
-            return ((style != null) && (style.font != null));
+            return ((style != null) && (style.Font != null));
         }
 
         public static string GetComponentName(GridEX grid, object o)

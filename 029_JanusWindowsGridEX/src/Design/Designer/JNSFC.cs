@@ -722,7 +722,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 
 			foreach (GridEXFormatStyle item in items)
 			{
-				item.table = null;
+				item.GridEXTable = null;
 			}
 
 			gx.AddRange(items);
@@ -1051,7 +1051,7 @@ namespace Janus.Windows.GridEX.Design.Designer
 		private void AddFormatStyle()
 		{
 			GridEXFormatStyle element = new GridEXFormatStyle();
-			element.table = (GridEXFormatStyleCollection) this.collection;
+			element.GridEXTable = (GridEXFormatStyleCollection) this.collection;
 			element.Key = CreateDefaultKey(typeof(GridEXFormatStyle), "FormatStyle", 1);
 
 			AddItem(element);
