@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX
                         // of this row.
                         if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
                         {
-                            wt.a(wt.ajq.Column != null && row.azx == wt.ajq.Column.Table);
+                            wt.a(wt.ajq.Column != null && row.Table == wt.ajq.Column.Table);
                         }
                         else if (wt.ajq.ItemType == LayoutItemType.ColumnHeader)
                         {
@@ -76,12 +76,12 @@ namespace Janus.Windows.GridEX
                             if (wt.ajq.Column.Position < this.bw())
                                 wt.a(!wt.ajq.Column.Visible);
                             else
-                                wt.a(row.azx == wt.ajq.Column.Table);
+                                wt.a(row.Table == wt.ajq.Column.Table);
                         }
                         else {
                             // Any remaining item type (a column set header) must belong to the
                             // row's table.
-                            wt.a(row.azx == wt.ajq.ColumnSet.Table);
+                            wt.a(row.Table == wt.ajq.ColumnSet.Table);
                         }
                         
                         // Once the drop is rejected, no scrolling and no marker work happens, and
@@ -140,7 +140,7 @@ namespace Janus.Windows.GridEX
                                 scrollForward = pt.X < this.ClientRectangle.Left + 8; 
                             if (scrollForward)
                             {
-                                int tableWidth = row.azx.cka();
+                                int tableWidth = row.Table.cka();
                                 // Scrolls only while part of the table lies past the visible
                                 // width. Example: tableWidth 1000, client width 700, vg 250 gives
                                 // 750 > 700, so newPos is 330. Since 1000 - 330 = 670 is less than
@@ -368,17 +368,17 @@ namespace Janus.Windows.GridEX
                         // the dragged header's height.
                         if (wt.ajo == -1)
                         {
-                            if (wt.ajp.azx.CellLayoutMode == CellLayoutMode.UseColumns &&
+                            if (wt.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumns &&
                                 wt.ajp.Table.Columns.a() == null)
                             {
                                 wt.ajo = 0;
-                                marker = wt.ajp.cmz();
+                                marker = wt.ajp.GetBounds();
                                 marker.Height = wt.ajq.Bounds.Height;
                             }
-                            else if (wt.ajp.azx.CellLayoutMode == CellLayoutMode.UseColumnSets)
+                            else if (wt.ajp.Table.CellLayoutMode == CellLayoutMode.UseColumnSets)
                             {
                                 int visibleSets = 0;
-                                foreach (GridEXColumnSet cs in wt.ajp.azx.ColumnSets)
+                                foreach (GridEXColumnSet cs in wt.ajp.Table.ColumnSets)
                                 {
                                     if (cs.Visible)
                                         visibleSets++;
@@ -386,7 +386,7 @@ namespace Janus.Windows.GridEX
                                 if (visibleSets == 0)
                                 {
                                     wt.ajo = 0;
-                                    marker = wt.ajp.cmz();
+                                    marker = wt.ajp.GetBounds();
                                     marker.Height = wt.ajq.Bounds.Height;
                                 }
                             }
@@ -462,7 +462,7 @@ namespace Janus.Windows.GridEX
                                 if (groupTable == null || groupTable == row.Table)
                                 {
                                     if (groupTable == null)
-                                        groupTable = row.azx;
+                                        groupTable = row.Table;
                                     if (groupTable.AllowChildTableGroups == InheritableBoolean.False ||
                                         (groupTable.AllowChildTableGroups == InheritableBoolean.Default &&
                                         !this.AllowChildTableGroups))
@@ -543,14 +543,14 @@ namespace Janus.Windows.GridEX
                             // item.
                             if (wt.ajo == -1)
                             {
-                                wt.ajo = wt.ajp.azx.Groups.Count;
+                                wt.ajo = wt.ajp.Table.Groups.Count;
 
                                 GridEXGroup lastGroup = null;
                                 LayoutItemType itemType = LayoutItemType.GroupByBoxInfo;
 
-                                if (wt.ajp.azx.Groups.Count > 0)
+                                if (wt.ajp.Table.Groups.Count > 0)
                                 {
-                                    lastGroup = wt.ajp.azx.Groups[wt.ajp.azx.Groups.Count - 1];
+                                    lastGroup = wt.ajp.Table.Groups[wt.ajp.Table.Groups.Count - 1];
                                     itemType = LayoutItemType.GroupByBoxHeader;
                                     wt.ajo = lastGroup.Index + 1;
                                 }
@@ -563,7 +563,7 @@ namespace Janus.Windows.GridEX
                                 // The loop keeps the last matching cell. That is the last group's
                                 // header, or the info item when lastGroup is null because only the
                                 // info item has a null group, and its edge becomes the marker.
-                                foreach (LayoutItem cell in wt.ajp.azw)
+                                foreach (LayoutItem cell in wt.ajp.Items)
                                 {
                                     if (cell.ItemType == itemType && cell.Group == lastGroup)
                                     {
@@ -602,7 +602,7 @@ namespace Janus.Windows.GridEX
                                     // when the target changes its order. For a group at Index 2,
                                     // targets 2 and 3 would leave it in place and are skipped. An
                                     // Index of -1 bypasses the second check.
-                                    if (wt.ajq.a() == wt.ajp.azx && wt.ajq.Group.Index != wt.ajo &&
+                                    if (wt.ajq.a() == wt.ajp.Table && wt.ajq.Group.Index != wt.ajo &&
                                         (wt.ajq.Group.Index + 1 != wt.ajo || wt.ajq.Group.Index == -1))
                                     {
                                         Rectangle headerRect = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
@@ -623,7 +623,7 @@ namespace Janus.Windows.GridEX
                                         // A group header dragged in from another table's box
                                         // always shows arrows, because any target there is a real
                                         // move.
-                                        if (wt.ajq.a() != wt.ajp.azx)
+                                        if (wt.ajq.a() != wt.ajp.Table)
                                         {
                                             if (marker.X < 0)
                                                 marker.X = 0;
@@ -795,7 +795,7 @@ namespace Janus.Windows.GridEX
                     case LayoutRowType.GroupHeaderRow:
                     case LayoutRowType.GroupTotalRow:
                     case LayoutRowType.TotalRow:
-                        return row.e;
+                        return row.position;
                     default:
                         return -3;
                 }
@@ -910,13 +910,13 @@ namespace Janus.Windows.GridEX
                         // A row selector reports a group-row checkbox when its row is a group
                         // header row, and a cell otherwise. This reads the item's bat as a layout
                         // row.
-                        if (((LayoutRowInfo)item.LayoutRow).bab == LayoutRowType.GroupHeaderRow)
+                        if (((LayoutRowInfo)item.LayoutRow).rowType == LayoutRowType.GroupHeaderRow)
                             return GridArea.GroupRowCheckBox;
                         return GridArea.Cell;
                     default:
                         // Item types not listed still report the group-by box when they sit on the
                         // group-by box row, and background otherwise.
-                        if (((LayoutRowInfo)item.LayoutRow).bab == LayoutRowType.GroupByBox)
+                        if (((LayoutRowInfo)item.LayoutRow).rowType == LayoutRowType.GroupByBox)
                             return GridArea.GroupByBox;
                         return GridArea.BackGround;
                 }

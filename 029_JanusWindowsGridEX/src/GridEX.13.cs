@@ -1423,7 +1423,7 @@ namespace Janus.Windows.GridEX
                 {
                     Point p = rowLayout.Location;
                     p.X = column.Table.b(true);
-                    rowLayout.a(p);
+                    rowLayout.Location = p;
                 }
                 // Only the first item for the column that i rejects is used. If it starts at or
                 // left of offset, d receives 0 for position 0, or else the cell's left minus

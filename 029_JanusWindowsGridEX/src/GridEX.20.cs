@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
             {
                 // Rows whose azx.CellLayoutMode is not JNSAS.Grid get 0. So do all rows when vf is
                 // nonzero or no columns are frozen.
-                if (row.azx.CellLayoutMode != JNSAS.Grid)
+                if (row.Table.CellLayoutMode != JNSAS.Grid)
                 {
                     return 0;
                 }

@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
                 {
                     item.CardCaptionText = this.CurrentCellCaptionText;
                 }
-                layoutRow.Items.Add( item );
+                layoutRow.items.Add( item );
 
                 if ( yy )
                 {
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                     // TextRight keeps caption text from running under the box.
                     LayoutItem expandItem = new LayoutItem( LayoutItemType.CardExpandBox, layoutRow, null, new Rectangle( rowWidth - captionHeight - 2, 0, captionHeight, captionHeight ) );
                     item.TextRight = captionHeight + 4;
-                    layoutRow.Items.Add( expandItem );
+                    layoutRow.items.Add( expandItem );
                 }
 
                 bool selectorVisible = false;
@@ -138,7 +138,7 @@ namespace Janus.Windows.GridEX
                     boundRectangle.Width = boundRectangle.Height;
                     boundRectangle.X = 2;
                     item = new LayoutItem( LayoutItemType.CardSelector, layoutRow, selectorColumn, boundRectangle );
-                    layoutRow.Items.Add( item );
+                    layoutRow.items.Add( item );
                     layoutRow.CardSelectorItem = item;
                 }
             }
@@ -474,7 +474,7 @@ namespace Janus.Windows.GridEX
                                         item.Bounds = new Rectangle( leftOffset, topOffset, captionWidth, column.CardRealHeight );
                                         if ( column.RowSpan == 1 )
                                             item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
-                                        layoutRow.Items.Add( item );
+                                        layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
                                         leftOffset += item.Bounds.Width + this.yr;
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX
                                         if ( column.RowSpan == 1 )
                                             item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
                                         item.Column = column;
-                                        layoutRow.Items.Add( item );
+                                        layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
                                         leftOffset += item.Bounds.Width + this.yr;

@@ -211,7 +211,7 @@ namespace Janus.Windows.GridEX
                     GridEXFormatStyle formatStyle = this.b(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
                     formatStyle.Dispose();
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
                     if (xd)
@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
                     formatStyle.Dispose();
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
                     vm.cmx(layoutRow);
@@ -260,7 +260,7 @@ namespace Janus.Windows.GridEX
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
                     formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vm.cmx(layoutRow);
                     vs = top;
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
                         formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
-                        layoutRow.a(new Point(ClientRectangle.Left, vt));
+                        layoutRow.Location = new Point(ClientRectangle.Left, vt);
                         vn.cmx(layoutRow);
                     }
                 }
@@ -332,9 +332,9 @@ namespace Janus.Windows.GridEX
                                     if( layoutRow == null )
                                     {
                                         layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
-                                        layoutRow.azv = currentRow;
+                                        layoutRow.dataRow = currentRow;
                                     }
-                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     vl.cmx(layoutRow);
                                     top += layoutRow.Height;
                                 }
@@ -363,10 +363,10 @@ namespace Janus.Windows.GridEX
                                         GridEXFormatStyle formatStyle = this.b(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
                                         formatStyle.Dispose();
-                                        layoutRow.azv = currentRow;
+                                        layoutRow.dataRow = currentRow;
                                         layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
                                     }
-                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
                                     {
                                         layoutRow.azy = true;
@@ -503,14 +503,14 @@ namespace Janus.Windows.GridEX
                         layoutRow.gridEXRow = row;
                         // e holds the row-manager index, which links the painted row back to its
                         // place in the list.
-                        layoutRow.e = rowIndex;
-                        layoutRow.a(new Point(ClientRectangle.Left, top));
+                        layoutRow.position = rowIndex;
+                        layoutRow.Location = new Point(ClientRectangle.Left, top);
                         if (afterSpace)
                         {
                             layoutRow.azy = true;
                             afterSpace = false;
                         }
-                        layoutRow.azv = currentRow;
+                        layoutRow.dataRow = currentRow;
                         vl.cmx(layoutRow);
                         top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
@@ -543,8 +543,8 @@ namespace Janus.Windows.GridEX
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = uh.a();
                             emptyRow.gridEXRow = row;
-                            emptyRow.e = rowPosition;
-                            emptyRow.a(new Point(ClientRectangle.Left, top));
+                            emptyRow.position = rowPosition;
+                            emptyRow.Location = new Point(ClientRectangle.Left, top);
                             vl.cmx(emptyRow);
                             top += emptyRow.Height;
                         }

@@ -211,7 +211,7 @@ namespace Janus.Windows.GridEX
             // remaining branches build the same chain.
             if (afb == GroupRowVisualStyle.UseRowStyle)
             {
-                groupStyle = a(row.azx, row.Location);
+                groupStyle = a(row.Table, row.Location);
             }
             else
             {
@@ -778,7 +778,7 @@ namespace Janus.Windows.GridEX
                     for (int index = vl.a() - 1; index >= 0; index--)
                     {
                         LayoutRowInfo layoutRow = vl.a(index);
-                        Rectangle rowBounds = a(layoutRow.cmz(), true);
+                        Rectangle rowBounds = a(layoutRow.GetBounds(), true);
                         if (includePartialRows)
                         {
                             if (rowBounds.Top >= ClientRectangle.Bottom || layoutRow.gridEXRow == null)

@@ -981,7 +981,7 @@ namespace Janus.Windows.GridEX
                    xw.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
-                cellRect = this.a(layout.cmz(), bw() == 0);
+                cellRect = this.a(layout.GetBounds(), bw() == 0);
                 if (cellRect.Width > 0 && cellRect.Height > 0)
                 {
                     // Clamped horizontally to the client area: X -5 with width 100 becomes X 0

@@ -476,7 +476,7 @@ namespace Janus.Windows.GridEX
 							if (wt.ajp != null && wt.ajo != -1)
 							{
 								// Drop on a column header row with a valid position ajo.
-								if (wt.ajp.bab == LayoutRowType.ColumnHeader)
+								if (wt.ajp.rowType == LayoutRowType.ColumnHeader)
 								{
 									if (wt.ajq.ItemType == LayoutItemType.GroupByBoxHeader)
 									{
@@ -539,7 +539,7 @@ namespace Janus.Windows.GridEX
 										}
 									}
 								}
-								else if (wt.ajp.bab == LayoutRowType.GroupByBox)
+								else if (wt.ajp.rowType == LayoutRowType.GroupByBox)
 								{
 									// A column with a CustomGroup turns the dragged item into a
 									// group-by-box header for that group and clears bau, so the
@@ -577,21 +577,21 @@ namespace Janus.Windows.GridEX
 										// Groups.a.
 										if (wt.ajq.Group.Table == null && wt.ajq.Group.CustomGroup != null)
 										{
-											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
+											GroupsChangingEventArgs customAddArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
 											OnGroupsChanging(customAddArgs);
 											if (!customAddArgs.Cancel)
 											{
-												wt.ajp.azx.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.Group);
+												wt.ajp.Table.Groups.Insert(customAddArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(customAddArgs.Table));
 											}
 										}
-										else if (wt.ajq.Group.Table == wt.ajp.azx)
+										else if (wt.ajq.Group.Table == wt.ajp.Table)
 										{
-											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.azx, GroupChangeAction.Move, wt.ajo);
+											GroupsChangingEventArgs moveGroupArgs = new GroupsChangingEventArgs(wt.ajq.Group, wt.ajp.Table, GroupChangeAction.Move, wt.ajo);
 											OnGroupsChanging(moveGroupArgs);
 											if (!moveGroupArgs.Cancel)
 											{
-												wt.ajp.azx.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.Group);
+												wt.ajp.Table.Groups.a(moveGroupArgs.ProposedPosition, wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(moveGroupArgs.Table));
 											}
 										}
@@ -609,11 +609,11 @@ namespace Janus.Windows.GridEX
 												wt.ajq.Group.a().Remove(wt.ajq.Group);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
-											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.azx, GroupChangeAction.Add, wt.ajo);
+											changeArgs = new GroupsChangingEventArgs(movedGroup, wt.ajp.Table, GroupChangeAction.Add, wt.ajo);
 											OnGroupsChanging(changeArgs);
 											if (!changeArgs.Cancel)
 											{
-												wt.ajp.azx.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
+												wt.ajp.Table.Groups.Insert(changeArgs.ProposedPosition, movedGroup);
 												OnGroupsChanged(new GroupsChangedEventArgs(changeArgs.Table));
 											}
 										}

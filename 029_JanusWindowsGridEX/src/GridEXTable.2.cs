@@ -412,7 +412,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (obj.Group.Index == 0 && !objTable.HasParent)
                     {
-                        r = new Rectangle(ROW.X, ROW.Y, this.GetGroupIndentWidth(), ROW.Height);
+                        r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidth(), ROW.Height);
                         i = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.Connector, ROW, null, r);
                         if (objTable.GridLines == GridLines.Both || objTable.GridLines == GridLines.Vertical)
                             i.Borders = BorderFlags.Right;
@@ -456,12 +456,12 @@ namespace Janus.Windows.GridEX
                             i.Borders |= (BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom);
                         }
 
-                        ROW.X += r.Width;
+                        ROW.Left += r.Width;
 
                         ROW.Items.Add(i);
                     }
 
-                    r = new Rectangle(ROW.X, ROW.Y, this.GetGroupIndentWidthLevel(), ROW.Height);
+                    r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidthLevel(), ROW.Height);
 
                     if (obj == row && ROW.rowType == Janus.Windows.GridEX.Internal.LayoutRowType.GroupHeaderRow)
                     {
@@ -523,12 +523,12 @@ namespace Janus.Windows.GridEX
                     else
                         continue;
 
-                    ROW.X += r.Width;
+                    ROW.Left += r.Width;
                     ROW.Items.Add(i);
                 }
                 else if (objTable.HasChildTables && objT != RowType.TotalRow || objTable.ParentTable != null)
                 {
-                    r = new Rectangle(ROW.X, ROW.Y, this.GetGroupIndentWidth(), ROW.Height);
+                    r = new Rectangle(ROW.Left, ROW.Top, this.GetGroupIndentWidth(), ROW.Height);
                     i = null;
 
                     if (obj == row && !objTable.IsLeafTable && JNSDN.IsLastObject(row) &&
@@ -583,7 +583,7 @@ namespace Janus.Windows.GridEX
                     else if (JNSDN.GetFirstChildRow(obj) != null)
                         i.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
 
-                    ROW.X += r.Width;
+                    ROW.Left += r.Width;
                     if (obj == row)
                     {
                         if (objTable.GridLines == GridLines.Both || objTable.GridLines == GridLines.Vertical)
@@ -601,9 +601,9 @@ namespace Janus.Windows.GridEX
                 if (addRowHeader)
                 {
                     i = new Janus.Windows.GridEX.Internal.LayoutItem(Janus.Windows.GridEX.Internal.LayoutItemType.RowHeader, ROW, null,
-                                                  new Rectangle(ROW.X, ROW.Y, this.RowHeaderWidth, ROW.Height));
+                                                  new Rectangle(ROW.Left, ROW.Top, this.RowHeaderWidth, ROW.Height));
                     i.Borders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
-                    ROW.X += i.Width;
+                    ROW.Left += i.Width;
                     ROW.Items.Add(i);
                 }
             }
@@ -749,7 +749,7 @@ namespace Janus.Windows.GridEX
                 if ((parentRow == null || row == null) && this.HasParent)
                 {
                     // DESIGN COLUMNS: Child Level!
-                    ROW.Y = colHeaderHeight;
+                    ROW.Top = colHeaderHeight;
                     extraWidth = GetGroupIndent(true);
 
                     if (ShouldDisplayRowHeaders && headerWidth)
@@ -757,7 +757,7 @@ namespace Janus.Windows.GridEX
                         extraWidth += this.RowHeaderWidth;
 
                         barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
-                                                        new Rectangle(ROW.X, ROW.Y, extraWidth, ROW.Height)
+                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
                                                         );
                         if (HasPreview)
                         {
@@ -767,7 +767,7 @@ namespace Janus.Windows.GridEX
                         ROW.Items.Add(barBase);
                         barBase.Far = (rowIndex == 0);
 
-                        ROW.X += extraWidth;
+                        ROW.Left += extraWidth;
 
                         extraWidth = 0;
                     }
@@ -782,8 +782,8 @@ namespace Janus.Windows.GridEX
                     {
                         i.Far = rowIndex == 0;
                     }
-                    starX = ROW.X;
-                    ROW.Y += colHeaderHeight;
+                    starX = ROW.Left;
+                    ROW.Top += colHeaderHeight;
 
                     ROW.Height = rowHeaderWidth;
 
@@ -792,7 +792,7 @@ namespace Janus.Windows.GridEX
                         extraWidth += this.RowHeaderWidth;
 
                         barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.RowHeader, ROW, null,
-                                                        new Rectangle(ROW.X, ROW.Y, extraWidth, ROW.Height)
+                                                        new Rectangle(ROW.Left, ROW.Top, extraWidth, ROW.Height)
                                                         );
                         barBase.Far = (rowIndex == 0);
                         if (HasPreview)
@@ -801,7 +801,7 @@ namespace Janus.Windows.GridEX
                         }
                         ROW.Items.Add(barBase);
 
-                        ROW.X += extraWidth;
+                        ROW.Left += extraWidth;
 
                         extraWidth = 0;
                     }
@@ -843,7 +843,7 @@ namespace Janus.Windows.GridEX
                         if (columnArray[k].Column.Visible)
                         {
                             int currentWidth = columnArray[k].Column.Width + extraWidth;
-                            Rectangle headerRect = new Rectangle(ROW.X, ROW.Y, currentWidth, ROW.Height);
+                            Rectangle headerRect = new Rectangle(ROW.Left, ROW.Top, currentWidth, ROW.Height);
                             barBase = new Janus.Windows.GridEX.Internal.LayoutItem(LayoutItemType.ColumnHeader, ROW, columnArray[k].Column, headerRect);
 
                             if (k != firstVisibleIndex || this.ShouldDisplayRowHeaders)
@@ -874,7 +874,7 @@ namespace Janus.Windows.GridEX
                             if (barBase.Column.Position < rowIndex)
                                 barBase.Far = false;
 
-                            ROW.X += barBase.Width;
+                            ROW.Left += barBase.Width;
                             barBase.Start = 1;
                             barBase.Stop = 1;
                             barBase.Spacing = 1;
@@ -905,13 +905,13 @@ namespace Janus.Windows.GridEX
 
                 // Final settings.
                 ROW.OffsetY = 0;
-                ROW.X = starX;
+                ROW.Left = starX;
                 if (headerWidth)
-                    ROW.Height += ROW.Y;
+                    ROW.Height += ROW.Top;
                 else
                     ROW.Height = colHeaderHeight;
 
-                ROW.Origin = new Point(0, 0);
+                ROW.Location = new Point(0, 0);
                 #endregion
             }
             return ROW;

@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
                 row.Left = tableHeaderLeft;
                 row.Height = row.Top;
             }
-            row.Offset(new Point(0, 0));
+            row.Location = new Point(0, 0);
             return row;
         }
         internal LayoutRowInfo Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
@@ -569,7 +569,7 @@ namespace Janus.Windows.GridEX
                     row.Items.Add(layoutItem);
                 }
                 row.Height = row.Top = row.Top + row.Height;
-                row.Offset(new Point(0, 0));
+                row.Location = new Point(0, 0);
 
                 return row;
             }
@@ -702,7 +702,7 @@ namespace Janus.Windows.GridEX
                 row.Items.Add(layoutItem);
                 row.Height = row.Top = row.Top + row.Height;
 
-                row.Offset(new Point(0, 0));
+                row.Location = new Point(0, 0);
                 return row;
             }
         }

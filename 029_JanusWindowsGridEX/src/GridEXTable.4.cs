@@ -82,18 +82,18 @@ namespace Janus.Windows.GridEX
                 foreach (LayoutItem cellLayout in rItem.items)
                     cellLayout.Scrollable = false;
 
-            left = rItem.baa;
+            left = rItem.Left;
             rItem.Height -= 4;
-            rItem.c += 4;
+            rItem.Top += 4;
 
             if (e())
             {
                 rowHeaderWidth += RowHeaderWidth;
-                cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, rowHeaderWidth, rItem.Height));
+                cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, rowHeaderWidth, rItem.Height));
                 cItem.HeaderBorders |= BorderFlags.ConnectorTop;
                 cItem.Scrollable = leftCellIndex == 0;
                 rItem.items.Add(cItem);
-                rItem.baa += rowHeaderWidth;
+                rItem.Left += rowHeaderWidth;
                 rowHeaderWidth = 0;
             }
 
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                 if (cellarr[c].Column.Visible)
                 {
                     int width = cellarr[c].Column.Width + rowHeaderWidth;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     cItem = new LayoutItem(LayoutItemType.TotalRowCell, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
@@ -126,7 +126,7 @@ namespace Janus.Windows.GridEX
 
                     cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
                     if (rowHeaderWidth != 0)
                     {
@@ -137,19 +137,19 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            rItem.c += rItem.Height;
+            rItem.Top += rItem.Height;
 
-            int contentWidth = rItem.baa - left;
-            rItem.c -= rItem.Height + 4;
-            rItem.baa = left;
+            int contentWidth = rItem.Left - left;
+            rItem.Top -= rItem.Height + 4;
+            rItem.Left = left;
 
-            Rectangle separatorRect = new Rectangle(rItem.baa, rItem.c, contentWidth, 4);
+            Rectangle separatorRect = new Rectangle(rItem.Left, rItem.Top, contentWidth, 4);
             cItem = new LayoutItem(LayoutItemType.TotalRowSeparator, rItem, null, separatorRect);
-            rItem.baa += cItem.Bounds.Width;
+            rItem.Left += cItem.Bounds.Width;
             rItem.items.Add(cItem);
             rItem.Height += 4;
 
-            rItem.a(new Point(0, 0));
+            rItem.Location = new Point(0, 0);
 
             return rItem;
         }
@@ -301,11 +301,11 @@ namespace Janus.Windows.GridEX
                 if (e())
                 {
                     specialWidth += RowHeaderWidth;
-                    LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, specialWidth, rItem.Height));
+                    LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, specialWidth, rItem.Height));
                     cItem.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
                     cItem.Scrollable = leftCellIndex == 0;
                     rItem.items.Add(cItem);
-                    rItem.baa += specialWidth;
+                    rItem.Left += specialWidth;
                     specialWidth = 0;
                 }
             }
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX
                     cellLayout.Scrollable = false;
 
             columnCount = rItem.items.Count;
-            left = rItem.baa;
+            left = rItem.Left;
 
             LayoutItem[] cellarr = new LayoutItem[Columns.Count];
             for (int t = 0; t < Columns.Count; t++)
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
                 {
                     int width = cellarr[c].Column.Width + specialWidth;
                     specialWidth = 0;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     LayoutItem cItem = new LayoutItem(type, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
@@ -351,13 +351,13 @@ namespace Janus.Windows.GridEX
 
                     cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
                     rItem.items.Add(cItem);
                 }
             }
 
-            rItem.d = rItem.baa - 1;
+            rItem.DetailAreaHeight = rItem.Left - 1;
 
             if (row.PreviewRowVisible)
             {
@@ -379,7 +379,7 @@ namespace Janus.Windows.GridEX
                         cellFormatStyle = tmpCFS;
                     }
 
-                    rItem.c += rItem.Height;
+                    rItem.Top += rItem.Height;
                     int wdt = cjv();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                         rItem.Height = testHeight;
                     rItem.Height += 6;
 
-                    Rectangle rect = new Rectangle(left, rItem.c, wdt, rItem.Height);
+                    Rectangle rect = new Rectangle(left, rItem.Top, wdt, rItem.Height);
                     if (this.a() == GridLines.Horizontal)
                     {
                         foreach (LayoutItem ci in rItem.items)
@@ -425,7 +425,7 @@ namespace Janus.Windows.GridEX
                     
                     cItem.Scrollable = leftCellIndex == 0;
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
                     cItem.LeftMargin = akc;
                     cItem.TopMargin = 2;
@@ -437,7 +437,7 @@ namespace Janus.Windows.GridEX
 
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
-                        if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.c && 
+                        if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.Top && 
                             ajz == CellLayoutMode.UseColumnWidths &&
                             (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
                                 cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
@@ -454,11 +454,11 @@ namespace Janus.Windows.GridEX
                 }
             }
 
-            rItem.Height = rItem.c + rItem.Height;
-            rItem.baa = left - 1;
-            rItem.c = -1;
+            rItem.Height = rItem.Top + rItem.Height;
+            rItem.Left = left - 1;
+            rItem.Top = -1;
 
-            rItem.a(new Point(0, 0));
+            rItem.Location = new Point(0, 0);
 
             return rItem;
         }
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
             LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
-            separator.azx = this;
+            separator.Table = this;
             separator.Height = height;
 
             LayoutItem item;
@@ -484,19 +484,19 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.a() == GridLines.Both || t.a() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
                                     item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                         if (r.Table != row1.Table)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
@@ -507,7 +507,7 @@ namespace Janus.Windows.GridEX
                                 if (r.Expanded == false && filterResult == false)
                                     item.Borders |= BorderFlags.Bottom;
 
-                                separator.baa += rect.Width;
+                                separator.Left += rect.Width;
                                 separator.items.Add(item);
                             }
                         }
@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                     }
@@ -537,18 +537,18 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                                 item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                         if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
@@ -557,7 +557,7 @@ namespace Janus.Windows.GridEX
                                 item.Borders = BorderFlags.Right;
                                 if (r.Expanded == false && filterResult == false)
                                     item.Borders |= BorderFlags.Bottom;
-                                separator.baa += rect.Width;
+                                separator.Left += rect.Width;
                                 separator.items.Add(item);
                             }
                         }
@@ -566,11 +566,11 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                     }

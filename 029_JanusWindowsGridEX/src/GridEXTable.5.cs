@@ -45,7 +45,7 @@ namespace Janus.Windows.GridEX
                 tempFont = rowStyle.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(tempFont.GetHeight(g)) + 2;
 
-                objCX.layoutHeight = 0;
+                objCX.DetailAreaHeight = 0;
 
 
                 for (int i = 0; i < akb; i++)
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    objCX.layoutHeight += aCLayoutHeights[i];
+                    objCX.DetailAreaHeight += aCLayoutHeights[i];
 
                     if (rowStyle != ctgStyle)
                     {
@@ -122,7 +122,7 @@ namespace Janus.Windows.GridEX
                     aCLayoutHeights[i] = aku;
                 }
 
-                objCX.layoutHeight = akb * aku;
+                objCX.DetailAreaHeight = akb * aku;
             }
             #endregion
 
@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
                 AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
-                    foreach (LayoutItem cxRekt in objCX.rectCels)
+                    foreach (LayoutItem cxRekt in objCX.Items)
                     {
                         cxRekt.Scrollable = false;
                     }
@@ -154,12 +154,12 @@ namespace Janus.Windows.GridEX
                     indentWidth += GetExpandColumnWidth();
                 }
 
-                width = objCX.layoutWidth;
+                width = objCX.Left;
             }
             #endregion
 
             {
-                int originLayoutWidth = objCX.layoutWidth;
+                int originLayoutWidth = objCX.Left;
 
                 // Layout Columns
 
@@ -186,8 +186,8 @@ namespace Janus.Windows.GridEX
                     for (int i = 0; i < akb; i++)
                     {
                         int startwidth = indentWidth;
-                        objCX.layoutHeight = aCLayoutHeights[i];
-                        objCX.layoutWidth = originLayoutWidth;
+                        objCX.DetailAreaHeight = aCLayoutHeights[i];
+                        objCX.Left = originLayoutWidth;
                         for (int j = 0; j < ajy.Count; j++)
                         {
 
@@ -215,7 +215,7 @@ namespace Janus.Windows.GridEX
                                             layoutHeight = aCLayoutHeights[i];
                                         }
 
-                                        Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                        Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
@@ -231,7 +231,7 @@ namespace Janus.Windows.GridEX
                                             }
                                         }
 
-                                        objCX.layoutWidth += rect.BoundsClient.Width;
+                                        objCX.Left += rect.BoundsClient.Width;
 
                                         if (startwidth != 0)
                                         {
@@ -240,13 +240,13 @@ namespace Janus.Windows.GridEX
                                         }
 
                                         rect.Scrollable = ctLayout.Position >= columnsHOffset;
-                                        objCX.rectCels.Add(rect);
+                                        objCX.Items.Add(rect);
                                     }
                                     else if (ctCol == null || ctCol.Visible == false)
                                     {
                                         int columnWidth = ctLayout.GetColumnWidth(k) + startwidth;
-                                        int columnHeight = objCX.layoutHeight;
-                                        Rectangle rect3 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, columnWidth, columnHeight);
+                                        int columnHeight = objCX.DetailAreaHeight;
+                                        Rectangle rect3 = new Rectangle(objCX.Left, objCX.Top, columnWidth, columnHeight);
 
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
@@ -256,7 +256,7 @@ namespace Janus.Windows.GridEX
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
                                         }
-                                        objCX.layoutWidth += rect.BoundsClient.Width;
+                                        objCX.Left += rect.BoundsClient.Width;
 
                                         if (startwidth != 0)
                                         {
@@ -264,13 +264,13 @@ namespace Janus.Windows.GridEX
                                             startwidth = 0;
                                         }
                                         rect.Scrollable = ctLayout.Position >= columnsHOffset;
-                                        objCX.rectCels.Add(rect);
+                                        objCX.Items.Add(rect);
                                     }
                                     else
                                     {
                                         if (ctCol.RowIndex != i)
                                         {
-                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                            objCX.Left += ctLayout.GetColumnWidth(k) + startwidth;
                                         }
 
                                         startwidth = 0;
@@ -278,16 +278,16 @@ namespace Janus.Windows.GridEX
                                 }
                             }
                         }
-                        objCX.layoutTop += objCX.layoutHeight;
+                        objCX.Top += objCX.DetailAreaHeight;
 
                     }
                 }
                 #endregion
 
-                objCX.layoutHeight = objCX.layoutTop;
-                objCX.layoutWidth = width;
+                objCX.DetailAreaHeight = objCX.Top;
+                objCX.Left = width;
                 objCX.layoutMargin = 0;
-                objCX.ResetExtreme(new Point(0, 0));
+                objCX.Location = new Point(0, 0);
 
                 return objCX;
             }
@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
                     if (GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.Both)
                         aCLayoutHeights[i]++;
 
-                    objCX.layoutHeight += aCLayoutHeights[i];
+                    objCX.DetailAreaHeight += aCLayoutHeights[i];
 
                     if (s4 != s3)
                     {
@@ -467,7 +467,7 @@ namespace Janus.Windows.GridEX
                     aCLayoutHeights[i] = this.aku;
                 }
 
-                objCX.layoutHeight = this.akb * this.aku;
+                objCX.DetailAreaHeight = this.akb * this.aku;
             }
             #endregion
 
@@ -481,12 +481,12 @@ namespace Janus.Windows.GridEX
                     if (AreRowHeadersVisible())
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
-                        rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
+                        rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.Left, objCX.Top, rowHeaderWidth, objCX.DetailAreaHeight));
                         rect.HeaderBorders = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
                         rect.Scrollable = columnsHOffset == 0;
-                        objCX.rectCels.Add(rect);
+                        objCX.Items.Add(rect);
 
-                        objCX.layoutWidth += rowHeaderWidth;
+                        objCX.Left += rowHeaderWidth;
                         rowHeaderWidth = 0;
                     }
                 }
@@ -495,19 +495,19 @@ namespace Janus.Windows.GridEX
                     AddChildRecordBorders(objCX, ctRow.GetRowNode());
                     if (columnsHOffset != 0)
                     {
-                        foreach (LayoutItem cxRekt in objCX.rectCels)
+                        foreach (LayoutItem cxRekt in objCX.Items)
                         {
                             cxRekt.Scrollable = false;
                         }
                     }
                 }
 
-                layoutCount = objCX.rectCels.Count;
-                width = objCX.layoutWidth;
+                layoutCount = objCX.Items.Count;
+                width = objCX.Left;
 
 
                 {
-                    int originLayoutWidth = objCX.layoutWidth;
+                    int originLayoutWidth = objCX.Left;
 
                     // Layout Columns
 
@@ -528,8 +528,8 @@ namespace Janus.Windows.GridEX
                         for (int i = 0; i < this.akb; i++)
                         {
                             int startwidth = rowHeaderWidth;
-                            objCX.layoutHeight = aCLayoutHeights[i];
-                            objCX.layoutWidth = originLayoutWidth;
+                            objCX.DetailAreaHeight = aCLayoutHeights[i];
+                            objCX.Left = originLayoutWidth;
                             for (int j = 0; j < this.ajy.Count; j++)
                             {
 
@@ -557,7 +557,7 @@ namespace Janus.Windows.GridEX
                                                 layoutHeight = aCLayoutHeights[i];
                                             }
 
-                                            Rectangle rectLayout = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                            Rectangle rectLayout = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                             rect = new LayoutItem(LayoutItemType.Cell, objCX, ctCol, rectLayout);
 
                                             rect.ConfigureWith(ctCol);
@@ -568,7 +568,7 @@ namespace Janus.Windows.GridEX
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.layoutWidth += rect.BoundsClient.Width;
+                                            objCX.Left += rect.BoundsClient.Width;
 
                                             if (startwidth != 0)
                                             {
@@ -576,14 +576,14 @@ namespace Janus.Windows.GridEX
                                                 startwidth = 0;
                                             }
 
-                                            objCX.rectCels.Add(rect);
+                                            objCX.Items.Add(rect);
                                             rect.Scrollable = ctLayout.position >= columnsHOffset;
                                         }
                                         else if (ctCol == null || ctCol.Visible == false)
                                         {
                                             int layoutWidth = ctLayout.GetColumnWidth(k) + startwidth;
-                                            int layoutHeight = objCX.layoutHeight;
-                                            Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                            int layoutHeight = objCX.DetailAreaHeight;
+                                            Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
 
                                             rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
 
@@ -593,7 +593,7 @@ namespace Janus.Windows.GridEX
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.RowOutline)
                                                 rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.layoutWidth += rect.BoundsClient.Width;
+                                            objCX.Left += rect.BoundsClient.Width;
 
                                             if (startwidth != 0)
                                             {
@@ -601,23 +601,23 @@ namespace Janus.Windows.GridEX
                                                 startwidth = 0;
                                             }
 
-                                            objCX.rectCels.Add(rect);
+                                            objCX.Items.Add(rect);
                                             rect.Scrollable = ctLayout.position >= columnsHOffset;
                                         }
                                         else if (ctCol.RowIndex != i)
                                         {
-                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                            objCX.Left += ctLayout.GetColumnWidth(k) + startwidth;
                                             startwidth = 0;
                                         }
                                     }
                                 }
                             }
-                            objCX.layoutTop += objCX.layoutHeight;
+                            objCX.Top += objCX.DetailAreaHeight;
 
                         }
 
-                        objCX.layoutTop -= objCX.layoutHeight;
-                        objCX.layoutMargin = objCX.layoutWidth - 1;
+                        objCX.Top -= objCX.DetailAreaHeight;
+                        objCX.layoutMargin = objCX.Left - 1;
                     }
                     #endregion
 
@@ -646,7 +646,7 @@ namespace Janus.Windows.GridEX
                             }
 
                             int rowTableWidth = 0;
-                            objCX.layoutTop += objCX.layoutHeight;
+                            objCX.Top += objCX.DetailAreaHeight;
                             textWidth = GetColsWidth();
                             if (textWidth > left)
                             {
@@ -668,13 +668,13 @@ namespace Janus.Windows.GridEX
                             textWidth += rowTableWidth;
                             cellHeight = (int)rowPreviewTableStyle.GetFont(ctDefFont).GetHeight(g);
 
-                            objCX.layoutHeight = (int)size.Height;
-                            if (objCX.layoutHeight > cellHeight * this.akg)
-                                objCX.layoutHeight = cellHeight * this.akg;
+                            objCX.DetailAreaHeight = (int)size.Height;
+                            if (objCX.DetailAreaHeight > cellHeight * this.akg)
+                                objCX.DetailAreaHeight = cellHeight * this.akg;
 
-                            objCX.layoutHeight += 6;
+                            objCX.DetailAreaHeight += 6;
 
-                            Rectangle bounds = new Rectangle(width, objCX.layoutTop, textWidth, objCX.layoutHeight);
+                            Rectangle bounds = new Rectangle(width, objCX.Top, textWidth, objCX.DetailAreaHeight);
 
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null, bounds);
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
@@ -682,22 +682,22 @@ namespace Janus.Windows.GridEX
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                 rect.Borders |= BorderFlags.Bottom;
 
-                            objCX.layoutWidth += rect.BoundsClient.Width;
+                            objCX.Left += rect.BoundsClient.Width;
                             rect.OffSetX = this.akc;
                             rect.OffSetY = 2;
                             rect.OffSetT = 2;
                             rect.OffSetB = 2;
                             rect.Scrollable = columnsHOffset == 0;
-                            objCX.rectCels.Add(rect);
+                            objCX.Items.Add(rect);
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.rectCels[index]).BoundsClient.Height += objCX.layoutHeight;
+                                ((LayoutItem)objCX.Items[index]).BoundsClient.Height += objCX.DetailAreaHeight;
                             }
 
-                            foreach (LayoutItem cxRekt in objCX.rectCels)
+                            foreach (LayoutItem cxRekt in objCX.Items)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
                                     cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }
@@ -716,10 +716,10 @@ namespace Janus.Windows.GridEX
                     }
                     #endregion
 
-                    objCX.layoutHeight = objCX.layoutTop + objCX.layoutHeight;
-                    objCX.layoutWidth = width;
-                    objCX.layoutTop = -1;
-                    objCX.ResetExtreme(new Point(0, 0));
+                    objCX.DetailAreaHeight = objCX.Top + objCX.DetailAreaHeight;
+                    objCX.Left = width;
+                    objCX.Top = -1;
+                    objCX.Location = new Point(0, 0);
 
                     return objCX;
                 }

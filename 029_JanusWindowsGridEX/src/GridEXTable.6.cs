@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 
                 if ((freezeLevel != 0))
                 {
-                    foreach (LayoutItem c in row.Cells)
+                    foreach (LayoutItem c in row.Items)
                     {
                         c.Scrollable = false;
                     }
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX
                         }
 
                         row.Left += cell.Bounds.Width;
-                        row.Cells.Add(cell);
+                        row.Items.Add(cell);
                     }
                 }
 
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
                 row.Top = -1;
 
                 
-                row.SetOffset(new Point(0, 0));
+                row.Location = new Point(0, 0);
                 return row;
             }
         }
@@ -274,7 +274,7 @@ namespace Janus.Windows.GridEX
                 }
                 if (gridEXGroup.Bounds.Height < row.Height)
                 {
-                    foreach (LayoutItem item in row.Cells)
+                    foreach (LayoutItem item in row.Items)
                     {
                         item.Bounds.Height = row.Height;
                     }
@@ -317,7 +317,7 @@ namespace Janus.Windows.GridEX
                         cell.SetupGridEXItem(cells[i].Column);
 
                         row.Left += cell.Bounds.Width;
-                        row.Cells.Add(cell);
+                        row.Items.Add(cell);
                         if (firstLeft)
                         {
                             firstLeft = false;
@@ -327,7 +327,7 @@ namespace Janus.Windows.GridEX
                 }
                 row.Right = row.Left - 1;
                 row.Height = row.Top + row.Height;
-                row.SetOffset(new Point(0, 0));
+                row.Location = new Point(0, 0);
             }
 		}
 
@@ -407,7 +407,7 @@ namespace Janus.Windows.GridEX
 			
             SetLayoutRowBaseProperties(row, group.Parent);
 
-            foreach (LayoutItem c in row.Cells)
+            foreach (LayoutItem c in row.Items)
             {
                 c.Scrollable = (freezeLevel == 0);
             }
@@ -443,16 +443,16 @@ namespace Janus.Windows.GridEX
                 cell.Borders |= BorderFlags.Bottom;
             }
 
-            if (row.Cells.Count == 0)
+            if (row.Items.Count == 0)
             {
                 offset = 0;
             }
             else
             {
-                offset = ((LayoutItem) row.Cells[row.Cells.Count - 1]).Rectangle.Left - 1;
+                offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Rectangle.Left - 1;
             }
             row.Left = row.Left + GetCurrentRowWidth(true);
-            row.Cells.Add(cell);
+            row.Items.Add(cell);
             if (hasCaptions)
             {
                 LayoutGroupTotalHeaderLayoutRow(graphics, group, gBand, groupStyle, freezeLevel, row, cell); 
@@ -461,7 +461,7 @@ namespace Janus.Windows.GridEX
             row.Right = row.Left - 1;
             row.Top = -1;
             row.Left = offset;
-            row.SetOffset(new Point(0, 0));
+            row.Location = new Point(0, 0);
 
             return row;
         }

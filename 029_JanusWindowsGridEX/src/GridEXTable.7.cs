@@ -640,68 +640,68 @@ namespace Janus.Windows.GridEX
 			}
 			if (row == null || nextRow == null)
 			{
-				layout.c = tableHeaderHeight;
+				layout.Top = tableHeaderHeight;
 				indent = this.b(pd.PrintHierarchical);
-				headerLeft = layout.baa;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
 			else if (row is JanusGroupRow)
 			{
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
-				layoutLeft = layout.baa;
-				headerLeft = layout.baa;
+				layoutLeft = layout.Left;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
 			else
 			{
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
-				layoutLeft = layout.baa;
-				headerLeft = layout.baa;
+				layoutLeft = layout.Left;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
 					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
-			layout.c = tableHeaderHeight;
+			layout.Top = tableHeaderHeight;
 			foreach (LayoutItem existingItem in layout.items)
 			{
 				existingItem.bao = 0;
 			}
-			int pageLeft = layout.baa;
+			int pageLeft = layout.Left;
 			int pendingIndent = indent;
-			int headerTop = layout.c;
+			int headerTop = layout.Top;
 			for (int pageIndex = 0; pageIndex < this.ala.c; pageIndex++)
 			{
-				layout.c = headerTop;
+				layout.Top = headerTop;
 				JNSS page = this.ala.oq[pageIndex];
 				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
-					layout.baa = pageLeft;
+					layout.Left = pageLeft;
 					GridEXColumnSet previousColumnSet = null;
 					for (int m = 0; m < page.a(); m++)
 					{
@@ -710,10 +710,10 @@ namespace Janus.Windows.GridEX
 						{
 							previousColumnSet = columnSet;
 							int columnSetWidth = page.a(columnSet) + pendingIndent;
-							Rectangle columnSetBounds = new Rectangle(layout.baa, layout.c, columnSetWidth, layout.Height);
+							Rectangle columnSetBounds = new Rectangle(layout.Left, layout.Top, columnSetWidth, layout.Height);
 							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
 							columnSetItem.bao = pageIndex;
-							layout.baa += columnSetWidth;
+							layout.Left += columnSetWidth;
 							if (pendingIndent != 0)
 							{
 								columnSetItem.LeftMargin = pendingIndent;
@@ -723,7 +723,7 @@ namespace Janus.Windows.GridEX
 							layout.items.Add(columnSetItem);
 						}
 					}
-					layout.c += layout.Height;
+					layout.Top += layout.Height;
 				}
 				for (int rowIndex = 0; rowIndex < headerRowCount; rowIndex++)
 				{
@@ -736,7 +736,7 @@ namespace Janus.Windows.GridEX
 					{
 						pendingIndent = 0;
 					}
-					layout.baa = pageLeft;
+					layout.Left = pageLeft;
 					for (int columnIndex = 0; columnIndex < page.a(); columnIndex++)
 					{
 						JNSR cell = page.a(rowIndex, columnIndex);
@@ -755,10 +755,10 @@ namespace Janus.Windows.GridEX
 							{
 								cellHeight = layout.Height;
 							}
-							Rectangle bounds = new Rectangle(layout.baa, layout.c, cellWidth, cellHeight);
+							Rectangle bounds = new Rectangle(layout.Left, layout.Top, cellWidth, cellHeight);
 							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
 							headerItem.bao = pageIndex;
-							layout.baa += headerItem.Bounds.Width;
+							layout.Left += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
 								headerItem.LeftMargin = pendingIndent;
@@ -770,10 +770,10 @@ namespace Janus.Windows.GridEX
 						{
 							int emptyWidth = page.cjd(columnIndex, columnIndex) + pendingIndent;
 							int emptyHeight = layout.Height;
-							Rectangle emptyBounds = new Rectangle(layout.baa, layout.c, emptyWidth, emptyHeight);
+							Rectangle emptyBounds = new Rectangle(layout.Left, layout.Top, emptyWidth, emptyHeight);
 							LayoutItem emptyItem = new LayoutItem(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
 							emptyItem.bao = pageIndex;
-							layout.baa += emptyItem.Bounds.Width;
+							layout.Left += emptyItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
 								emptyItem.LeftMargin = pendingIndent;
@@ -785,12 +785,12 @@ namespace Janus.Windows.GridEX
 						{
 							if (cell.b != rowIndex)
 							{
-								layout.baa += page.cjd(columnIndex, columnIndex) + pendingIndent;
+								layout.Left += page.cjd(columnIndex, columnIndex) + pendingIndent;
 							}
 							pendingIndent = 0;
 						}
 					}
-					layout.c += layout.Height;
+					layout.Top += layout.Height;
 				}
 				if (this.q())
 				{
@@ -799,17 +799,17 @@ namespace Janus.Windows.GridEX
 					{
 						tableHeaderLeft = headerLeft;
 					}
-					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.baa - tableHeaderLeft, tableHeaderHeight);
+					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.Left - tableHeaderLeft, tableHeaderHeight);
 					LayoutItem tableHeaderItem = new LayoutItem(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
 					tableHeaderItem.bao = pageIndex;
 					layout.items.Add(tableHeaderItem);
 				}
 				pageLeft = 0;
 			}
-			layout.d = 0;
-			layout.baa = layoutLeft;
-			layout.Height = layout.c;
-			layout.a(new Point(0, 0));
+			layout.DetailAreaHeight = 0;
+			layout.Left = layoutLeft;
+			layout.Height = layout.Top;
+			layout.Location = new Point(0, 0);
 			return layout;
 		}
 	}

@@ -168,19 +168,19 @@ namespace Janus.Windows.GridEX
                 ll.bao = 0;
 
             int count = layi.items.Count;
-            int rowStartX = layi.baa;
-            int rowStartY = layi.c;
+            int rowStartX = layi.Left;
+            int rowStartY = layi.Top;
             int previewHeight = 0;
 
             for (int setIndex = 0; setIndex < ala.c; setIndex++)
             {
-                layi.c = rowStartY;
+                layi.Top = rowStartY;
                 JNSS fInf = ala.oq[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
                     layi.Height = maxHS[i];
-                    layi.baa = rowStartX;
+                    layi.Left = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                             else
                                 cellHeight = maxHS[i];
 
-                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
@@ -206,14 +206,14 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
                         {
                             int emptyWidth = fInf.cjd(k, k);
                             int emptyHeight = layi.Height;
-                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
@@ -229,27 +229,27 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
-                            layi.baa += fInf.cjd(k, k);
+                            layi.Left += fInf.cjd(k, k);
                         }
                     }
 
-                    layi.c += layi.Height;
+                    layi.Top += layi.Height;
                 }
 
-                layi.d = layi.baa - 1;
+                layi.DetailAreaHeight = layi.Left - 1;
 
 			    // PreviewRow
                 if (row.PreviewRowVisible)
@@ -267,7 +267,7 @@ namespace Janus.Windows.GridEX
                             printStyles = tps;
                         }
 
-                        int prevs = layi.d - rowStartX;
+                        int prevs = layi.DetailAreaHeight - rowStartX;
 
                         int previewSize = akc + 2;
 
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX
                         else
                             layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
@@ -319,7 +319,7 @@ namespace Janus.Windows.GridEX
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.Bounds.Width;
+                        layi.Left += litem.Bounds.Width;
 
                         litem.LeftMargin = akc;
                         litem.TopMargin = 2;
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
@@ -349,18 +349,18 @@ namespace Janus.Windows.GridEX
                         if (rowStyles != formatStyle)
                             rowStyles.Dispose();
 
-                        layi.c += layi.Height;
+                        layi.Top += layi.Height;
                     }
                 }
 
                 rowStartX = 0;
             }
 
-            layi.d = 0;
-            layi.baa = startX;
-            layi.Height = layi.c;
+            layi.DetailAreaHeight = 0;
+            layi.Left = startX;
+            layi.Height = layi.Top;
 
-			layi.a(new Point(0, 0));
+			layi.Location = new Point(0, 0);
 
 			return layi;
 		}
@@ -495,19 +495,19 @@ namespace Janus.Windows.GridEX
                 ll.bao = 0;
 
             int count = layi.items.Count;
-            int rowStartX = layi.baa;
-            int rowStartY = layi.c;
+            int rowStartX = layi.Left;
+            int rowStartY = layi.Top;
             int previewHeight = 0;
 
             for (int setIndex = 0; setIndex < ala.c; setIndex++)
             {
-                layi.c = rowStartY;
+                layi.Top = rowStartY;
                 JNSS fInf = ala.oq[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
                     layi.Height = maxHS[i];
-                    layi.baa = rowStartX;
+                    layi.Left = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
                             else
                                 cellHeight = maxHS[i];
 
-                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
@@ -533,14 +533,14 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
@@ -548,7 +548,7 @@ namespace Janus.Windows.GridEX
                         {
                             int emptyWidth = fInf.cjd(k, k);
                             int emptyHeight = layi.Height;
-                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
@@ -556,27 +556,27 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
-                            layi.baa += fInf.cjd(k, k);
+                            layi.Left += fInf.cjd(k, k);
                         }
                     }
 
-                    layi.c += layi.Height;
+                    layi.Top += layi.Height;
                 }
 
-                layi.d = layi.baa - 1;
+                layi.DetailAreaHeight = layi.Left - 1;
 
 			    // PreviewRow
                 if (row.RowType == RowType.Record && row.PreviewRowVisible)
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
                             printStyles = tps;
                         }
 
-                        int prevs = layi.d - rowStartX;
+                        int prevs = layi.DetailAreaHeight - rowStartX;
 
                         int previewSize = akc + 2;
 
@@ -631,7 +631,7 @@ namespace Janus.Windows.GridEX
                         else
                             layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
@@ -646,7 +646,7 @@ namespace Janus.Windows.GridEX
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.Bounds.Width;
+                        layi.Left += litem.Bounds.Width;
 
                         litem.LeftMargin = akc;
                         litem.TopMargin = 2;
@@ -665,7 +665,7 @@ namespace Janus.Windows.GridEX
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
@@ -676,18 +676,18 @@ namespace Janus.Windows.GridEX
                         if (rowStyles != formatStyle)
                             rowStyles.Dispose();
 
-                        layi.c += layi.Height;
+                        layi.Top += layi.Height;
                     }
                 }
 
                 rowStartX = 0;
             }
 
-            layi.d = 0;
-            layi.baa = startX;
-            layi.Height = layi.c;
+            layi.DetailAreaHeight = 0;
+            layi.Left = startX;
+            layi.Height = layi.Top;
 
-			layi.a(new Point(0, 0));
+			layi.Location = new Point(0, 0);
 
 			return layi;
 		}

@@ -280,18 +280,18 @@ namespace Janus.Windows.GridEX
 				// El ancho del cuerpo de la tabla.
 				total.DetailAreaHeight += 4; 
 				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
-				start = total.BodyStartX;
+				start = total.Left;
 				total.DetailAreaHeight -= 4;
-				total.Y += 4;
+				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
 					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
-					total.BodyStartX += extraright;
+					total.Left += extraright;
 					extraright = 0;
 				}
 			}
@@ -299,18 +299,18 @@ namespace Janus.Windows.GridEX
 			{
 				total.DetailAreaHeight += 4;
 				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
-				start = total.BodyStartX;
+				start = total.Left;
 				total.DetailAreaHeight -= 4;
-				total.Y += 4;
+				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
 					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
-					total.BodyStartX += extraright;
+					total.Left += extraright;
 					extraright = 0;
 				}
 			}
@@ -320,18 +320,18 @@ namespace Janus.Windows.GridEX
 
 			// Cuerpo de la tabla.
 			{
-				int rowStartVar = total.BodyStartX;
+				int rowStartVar = total.Left;
 				int rowHeadersGap = extraright;
 
 				// Cuerpo de la tabla.
-				int totalH = total.Y;
+				int totalH = total.Top;
 
 				#region Calculo de la posición de las celdas
 				for (int col = 0; col < this.ala.LevelCount; col++)
 				{
-					total.Y = totalH;
+					total.Top = totalH;
 					JNSS lvlLayout = this.ala.Levels[col];
-					Rectangle bounds = new Rectangle(start, total.Y - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
+					Rectangle bounds = new Rectangle(start, total.Top - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
 					start = 0;
 
 					LayoutItem layout = new LayoutItem(LayoutItemType.TotalRowSeparator, total, null, bounds);
@@ -348,7 +348,7 @@ namespace Janus.Windows.GridEX
 						else
 							extraright = 0;
 
-						total.BodyStartX = rowStartVar;
+						total.Left = rowStartVar;
 
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
@@ -367,21 +367,21 @@ namespace Janus.Windows.GridEX
 								else
 									bh = rowHeights[index];
 
-								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
 								layout.RowIndex = col;
 								layout.LoadColorBorderThikness(jnsr.Column);
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
-									if (total.BodyStartX == 0)
+									if (total.Left == 0)
 										layout.Borders |= BorderFlags.Left;
 								}
 
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders |= BorderFlags.Bottom;
 
-								total.BodyStartX += layout.Bounds.Width;
+								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
 									layout.ExtraAtLeft = extraright;
@@ -394,19 +394,19 @@ namespace Janus.Windows.GridEX
 								int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
 								int bh = total.DetailAreaHeight;
 
-								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 								layout.RowIndex = col;
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
-									if (total.BodyStartX == 0)
+									if (total.Left == 0)
 										layout.Borders |= BorderFlags.Left;
 								}
 
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;
-								total.BodyStartX += layout.Bounds.Width;
+								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
 									layout.ExtraAtLeft = extraright;
@@ -417,22 +417,22 @@ namespace Janus.Windows.GridEX
 							else
 							{
 								if (jnsr.RLineIndex != index)
-									total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i) + extraright;
+									total.Left += lvlLayout.GetMinReferenceAreaAllocation(i, i) + extraright;
 								extraright = 0;
 							}
 						}
 
-						total.Y += total.DetailAreaHeight;
+						total.Top += total.DetailAreaHeight;
 					}
 
 					rowStartVar = 0;
 				}
 				#endregion
 				
-				total.RowIndex = 0;
-				total.BodyStartX = bottomWidth;
-				total.DetailAreaHeight = total.Y;
-				total.SetNewOrigin(new Point(0, 0));
+				total.position = 0;
+				total.Left = bottomWidth;
+				total.DetailAreaHeight = total.Top;
+				total.Location = new Point(0, 0);
 
 				return total;
 			}
@@ -551,16 +551,16 @@ namespace Janus.Windows.GridEX
 				extra += this.RowHeaderWidth;
 			if (HasHierarchy && printDocument.PrintHierarchical)
 				extra += this.HierarchicalIndentWidth;
-			int rowStartVar = total.BodyStartX;
+			int rowStartVar = total.Left;
 			int rowHeadersGap = extra;
 
 			// Cuerpo de la tabla.
-			int totalH = total.Y;
+			int totalH = total.Top;
 
 			#region Calculo de la posición de las celdas
 			for (int col = 0; col < this.ala.LevelCount; col++)
 			{
-				total.Y = totalH;
+				total.Top = totalH;
 				JNSS lvlLayout = this.ala.Levels[col];
 				for (int index = 0; index < rowCount; index++)
 				{
@@ -571,7 +571,7 @@ namespace Janus.Windows.GridEX
 					else
 						extra = 0;
 
-					total.BodyStartX = rowStartVar;
+					total.Left = rowStartVar;
 
 					for (int i = 0; i < lvlLayout.Count; i++)
 					{
@@ -590,7 +590,7 @@ namespace Janus.Windows.GridEX
 							else
 								bh = rowHeights[index];
 
-							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							Rectangle bounds = new Rectangle(total.Left, total.Top, bw, bh);
 							LayoutItem layout = new LayoutItem(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
 							layout.RowIndex = col;
 
@@ -598,7 +598,7 @@ namespace Janus.Windows.GridEX
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
-							if(total.BodyStartX == 0)
+							if(total.Left == 0)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
@@ -615,7 +615,7 @@ namespace Janus.Windows.GridEX
 								extra = 0;
 							}
 
-							total.BodyStartX += layout.Bounds.Width;
+							total.Left += layout.Bounds.Width;
 							total.items.Add(layout);
 						}
 						else if (jnsr == null)
@@ -623,13 +623,13 @@ namespace Janus.Windows.GridEX
 							int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
 							int bh = total.DetailAreaHeight;
 
-							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							Rectangle bounds = new Rectangle(total.Left, total.Top, bw, bh);
 							LayoutItem layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 							layout.RowIndex = col;
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
-							if (total.BodyStartX == 0)
+							if (total.Left == 0)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
@@ -646,28 +646,28 @@ namespace Janus.Windows.GridEX
 								extra = 0;
 							}
 
-							total.BodyStartX += layout.Bounds.Width;
+							total.Left += layout.Bounds.Width;
 							total.items.Add(layout);
 						}
 						else
 						{
 							if (jnsr.RLineIndex != index)
-								total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i);
+								total.Left += lvlLayout.GetMinReferenceAreaAllocation(i, i);
 							extra = 0;
 						}
 					}
 
-					total.Y += total.DetailAreaHeight;
+					total.Top += total.DetailAreaHeight;
 				}
 
 				rowStartVar = 0;
 			}
 			#endregion
 
-			total.RowIndex = 0;
-			total.BodyStartX = bottomWidth;
-			total.DetailAreaHeight = total.Y;
-			total.SetNewOrigin(new Point(0, 0));
+			total.position = 0;
+			total.Left = bottomWidth;
+			total.DetailAreaHeight = total.Top;
+			total.Location = new Point(0, 0);
 
 			return total;			
 		}
@@ -720,8 +720,8 @@ namespace Janus.Windows.GridEX
 					item.RowIndex = 0;
 
 				// Crea el primer link.
-				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.BodyStartX;
-				Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.Left;
+				Rectangle bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 				layout.RowIndex = 0;
 				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
@@ -733,15 +733,15 @@ namespace Janus.Windows.GridEX
 				else
 					leftPosition = 0;
 
-				total.BodyStartX += layout.Bounds.Width;
+				total.Left += layout.Bounds.Width;
 				total.items.Add(layout);
 
 				// Calcula la posición de cada link.
 				for (int i = 1; i < this.ala.LevelCount; i++)
 				{
-					total.BodyStartX = 0;
+					total.Left = 0;
 					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
-					bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+					bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 					layout.RowIndex = i;
 					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
@@ -800,11 +800,11 @@ namespace Janus.Windows.GridEX
 					}
 				}
 
-				total.DetailAreaHeight += total.Y;
-				total.RowIndex = total.BodyStartX - 1;
-				total.Y = -1;
-				total.BodyStartX = leftPosition;
-				total.SetNewOrigin(new Point(0, 0));
+				total.DetailAreaHeight += total.Top;
+				total.position = total.Left - 1;
+				total.Top = -1;
+				total.Left = leftPosition;
+				total.Location = new Point(0, 0);
 				
 				return total;
 			}

@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX {
       width = GetTableWidth(true);
 
       if (frozenColumnPos != 0) {
-        foreach (LayoutItem cell in row.layoutItems) {
+        foreach (LayoutItem cell in row.items) {
           cell.Scrollable = false;
         }
       }
@@ -94,7 +94,7 @@ namespace Janus.Windows.GridEX {
           c.HeaderBorders |= BorderFlags.ConnectorTop;
 
         c.Scrollable = frozenColumnPos == 0;
-        row.layoutItems.Add(c);
+        row.items.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
       }
@@ -144,7 +144,7 @@ namespace Janus.Windows.GridEX {
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(cc) + offsetWidth;
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX {
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                row.items.Add(c);
               }
               else {
                 if (col.RowIndex != r) {
@@ -181,7 +181,7 @@ namespace Janus.Windows.GridEX {
       row.layoutItemRowHeight = 4;
       Rectangle bounds2 = new Rectangle(0, row.layoutItemRowPos, row.layoutItemWidth, row.layoutItemRowHeight);
       c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds2);
-      row.layoutItems.Add(c);
+      row.items.Add(c);
       row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
       row.layoutItemColumnPos = save;
       row.layoutItemRowPos = -1;
@@ -270,7 +270,7 @@ namespace Janus.Windows.GridEX {
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-          row.layoutItems.Add(c);
+          row.items.Add(c);
           c.Scrollable = frozenColumnPos == 0;
           row.layoutItemColumnPos += width;
           width = 0;
@@ -289,7 +289,7 @@ namespace Janus.Windows.GridEX {
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-          row.layoutItems.Add(c);
+          row.items.Add(c);
           row.layoutItemColumnPos += width;
           width = 0;
         }
@@ -332,7 +332,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                row.layoutItems.Add(c);
+                row.items.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
                   c.Scrollable = false;
                 }
@@ -353,7 +353,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                row.layoutItems.Add(c);
+                row.items.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
                   c.Scrollable = false;
                 }
@@ -377,7 +377,7 @@ namespace Janus.Windows.GridEX {
         Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width2, row.layoutItemRowHeight);
         c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds);
         row.layoutItemColumnPos += c.Bounds.Width;
-        row.layoutItems.Add(c);
+        row.items.Add(c);
       }
 
       row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
@@ -467,13 +467,13 @@ namespace Janus.Windows.GridEX {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
         c.HeaderBorders |= BorderFlags.ConnectorTop;
-        row.layoutItems.Add(c);
+        row.items.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
       }
 
       if (frozenColumnPos != 0) {
-        foreach (LayoutItem cell in row.layoutItems) {
+        foreach (LayoutItem cell in row.items) {
           cell.Scrollable = false;
         }
       }
@@ -522,7 +522,7 @@ namespace Janus.Windows.GridEX {
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
@@ -541,7 +541,7 @@ namespace Janus.Windows.GridEX {
                   offsetWidth = 0;
                 }
                 c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                row.items.Add(c);
               }
               else {
                 if (col.RowIndex != i) {
@@ -559,7 +559,7 @@ namespace Janus.Windows.GridEX {
       Rectangle bounds2 = new Rectangle(row.layoutItemColumnPos, 0, width2, 4);
       c = new LayoutItem(LayoutItemType.TotalRowSeparator, row, null, bounds2);
       row.layoutItemColumnPos += c.Bounds.Width;
-      row.layoutItems.Add(c);
+      row.items.Add(c);
       row.layoutItemRowHeight = row.layoutItemRowPos;
 
       row.SetOffset(new Point(0, 0));

@@ -1474,7 +1474,7 @@ namespace Janus.Windows.GridEX
                 {
                     return Rectangle.Empty;
                 }
-                Rectangle area1 = recordManager.cmz();
+                Rectangle area1 = recordManager.GetBounds();
                 area1 = this.a(area1, true);
                 return area1;
             }

@@ -93,7 +93,7 @@ namespace Janus.Windows.GridEX.Internal
 					if (jNSCX != null)
 					{
 						Rectangle rectangle = item.cqh();
-						Rectangle rectangle2 = jNSCX.cqe();
+						Rectangle rectangle2 = jNSCX.GetBounds();
 						flag2 = (rectangle.Right == rectangle2.Right);
 						flag = (rectangle.Left == rectangle2.Left);
 					}

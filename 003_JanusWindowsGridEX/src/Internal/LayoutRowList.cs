@@ -72,11 +72,11 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				foreach ( LayoutRowInfo r in this )
 				{
-					foreach ( LayoutItem y in r.bkl )
+					foreach ( LayoutItem y in r.Items )
 					{
 						y.a ( (JanusRow)null ) ;
 					}
-					r.bkl.Clear ( ) ;
+					r.Items.Clear ( ) ;
 				}
 			}
             rows.Clear();
@@ -109,14 +109,14 @@ namespace Janus.Windows.GridEX.Internal
             {                
                 Point p = tmp.Location;
                 p.Y = top;
-                tmp.a(p);
-				top += tmp.bko ;
-				this.totalHeight += tmp.bko ;
-                if (tmp.bkq != LayoutRowType.EmptyRow &&
-                    tmp.bkq != LayoutRowType.Space &&
-                    tmp.bkq != LayoutRowType.ColumnHeader)
+                tmp.Location = p;
+				top += tmp.Height ;
+				this.totalHeight += tmp.Height ;
+                if (tmp.rowType != LayoutRowType.EmptyRow &&
+                    tmp.rowType != LayoutRowType.Space &&
+                    tmp.rowType != LayoutRowType.ColumnHeader)
                 {
-                    if (tmp.Location.Y + tmp.bko <= firstRowTop + clientHeight)
+                    if (tmp.Location.Y + tmp.Height <= firstRowTop + clientHeight)
                     {
                         n++;
                     }
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX.Internal
 			}
 			foreach ( LayoutRowInfo j in this )
 			{
-				if ( ( j.bkq == type ) && ( j.bkk == row ) )
+				if ( ( j.rowType == type ) && ( j.dataRow == row ) )
 				{
 					if ( remove )
 					{
@@ -163,7 +163,7 @@ namespace Janus.Windows.GridEX.Internal
 			for ( int i = 0 ; i < this.rows.Count ; i++ )
 			{
 				LayoutRowInfo j = this [ i ] ;
-				if ( ( j.bkq == LayoutRowType.ColumnHeader ) && ( j.bkm == table ) )
+				if ( ( j.rowType == LayoutRowType.ColumnHeader ) && ( j.Table == table ) )
 				{
 					return i ;
 				}

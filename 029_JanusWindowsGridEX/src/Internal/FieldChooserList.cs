@@ -217,7 +217,7 @@ namespace Janus.Windows.GridEX.Internal
                                 LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
                                 row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                 top += this.rowHeight;
-                                this.layoutColumns.rows.Add(row);
+                                this.layoutColumns.Items.Add(row);
                             }
                         }
                     }
@@ -283,7 +283,7 @@ namespace Janus.Windows.GridEX.Internal
                                     LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
                                     row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
-                                    this.layoutColumns.rows.Add(row);
+                                    this.layoutColumns.Items.Add(row);
                                 }
                             }
                         }
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX.Internal
                                     row.ColumnSet = columnSet;
                                     row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
-                                    this.layoutColumns.rows.Add(row);
+                                    this.layoutColumns.Items.Add(row);
                                 }
                             }
                         }
@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 if (this.layoutColumns != null && this.maxVisibleRows >= 0)
                 {
-                    this.layoutColumns.a(new Point(this.ge, this.ge));
+                    this.layoutColumns.Location = new Point(this.ge, this.ge);
                     int height = this.ge * 2;
                     this.Height = height + this.rowHeight * this.maxVisibleRows;
                     this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
@@ -382,7 +382,7 @@ namespace Janus.Windows.GridEX.Internal
             {
                 this.grid.p();
                 GridEXFormatStyle formatStyle = this.grid.b(this.table);
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
                 }
@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX.Internal
 
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     Rectangle r = row.GetBounds();
 
@@ -562,7 +562,7 @@ namespace Janus.Windows.GridEX.Internal
             // Hit test
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     Rectangle r = row.GetBounds();
 
@@ -595,7 +595,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.layoutColumns != null && this.grid != null)
             {
                 Rectangle r;
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     r = row.GetBounds();
                     if (r.Contains(e.X, e.Y))

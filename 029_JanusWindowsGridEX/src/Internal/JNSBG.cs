@@ -63,7 +63,7 @@ namespace Janus.Windows.GridEX.Internal
 					if (cell != null)
 					{
 						Rectangle itemRect = item.GetBounds();
-						Rectangle rowRect = cell.cmz();
+						Rectangle rowRect = cell.GetBounds();
 						notbottomRight = itemRect.Right == rowRect.Right;
 						notTopLeft = itemRect.Left == rowRect.Left;
 					}

@@ -62,11 +62,11 @@ namespace Janus.Windows.GridEX.Internal
 			{
 				foreach(LayoutRowInfo layoutRow in this)
 				{
-					foreach(LayoutItem cell in layoutRow.list_0)
+					foreach(LayoutItem cell in layoutRow.Items)
 					{
 						cell.method_0(null);
 					}
-					layoutRow.list_0.Clear();
+					layoutRow.Items.Clear();
 				}
 			}
 			innerList.Clear();
@@ -102,20 +102,20 @@ namespace Janus.Windows.GridEX.Internal
 				location = layoutRow.Location;
 				location.Y = top;
 				layoutRow.Location = location;
-				top += layoutRow.int_0;
-				height += layoutRow.int_0;
+				top += layoutRow.Height;
+				height += layoutRow.Height;
 
-				if(layoutRow.layoutRowType_0 != LayoutRowType.ColumnHeader &&
-					layoutRow.layoutRowType_0 != LayoutRowType.Space)
+				if(layoutRow.rowType != LayoutRowType.ColumnHeader &&
+					layoutRow.rowType != LayoutRowType.Space)
 				{
 					++count;
 				}
 
-				if (layoutRow.layoutRowType_0 != LayoutRowType.EmptyRow &&
-					layoutRow.layoutRowType_0 != LayoutRowType.Space &&
-					layoutRow.layoutRowType_0 != LayoutRowType.ColumnHeader)
+				if (layoutRow.rowType != LayoutRowType.EmptyRow &&
+					layoutRow.rowType != LayoutRowType.Space &&
+					layoutRow.rowType != LayoutRowType.ColumnHeader)
 				{
-					if (layoutRow.Location.Y + layoutRow.int_0 <= startTop + availableHeight)
+					if (layoutRow.Location.Y + layoutRow.Height <= startTop + availableHeight)
 					{
 						countVisible++;
 
@@ -145,8 +145,8 @@ namespace Janus.Windows.GridEX.Internal
 
 			foreach(LayoutRowInfo layoutRow in this)
 			{
-				if(layoutRow.layoutRowType_0 == layoutRowType &&
-					layoutRow.bookmark_0 == row)
+				if(layoutRow.rowType == layoutRowType &&
+					layoutRow.dataRow == row)
 				{
                     if(clearFromList)
                     {
@@ -164,7 +164,7 @@ namespace Janus.Windows.GridEX.Internal
 			for(int i = 0; i < innerList.Count; i++)
 			{
 				LayoutRowInfo layoutRow = this[i];
-				if(layoutRow.layoutRowType_0 == LayoutRowType.ColumnHeader && layoutRow.gridEXTable_0 == table)
+				if(layoutRow.rowType == LayoutRowType.ColumnHeader && layoutRow.Table == table)
 				{
 					return i;
 				}

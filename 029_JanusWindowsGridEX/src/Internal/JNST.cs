@@ -35,12 +35,12 @@ namespace Janus.Windows.GridEX.Internal
                 return false;
             }
             this.ot.cmx(pageElement);
-            pageElement.a(new Point(this.left, this.top));
+            pageElement.Location = new Point(this.left, this.top);
             this.top += (int) pageElement.Height;
             this.usedHeight += (int) pageElement.Height;
             if (pageElement.Table.f() > this.maxTableValue)
             {
-                this.maxTableValue = pageElement.azx.f();
+                this.maxTableValue = pageElement.Table.f();
             }
             return true;
 

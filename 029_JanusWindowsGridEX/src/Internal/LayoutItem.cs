@@ -1291,7 +1291,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1319,7 +1319,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1357,7 +1357,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1398,7 +1398,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Right == layoutRow.cmz().Right)
+                                if (bounds.Right == layoutRow.GetBounds().Right)
                                 {
                                     return true;
                                 }
@@ -1426,7 +1426,7 @@ internal class LayoutItem
                                 if (layoutRow != null)
                                 {
                                     Rectangle bounds = GetBounds();
-                                    if (bounds.Right == layoutRow.cmz().Right)
+                                    if (bounds.Right == layoutRow.GetBounds().Right)
                                     {
                                         return true;
                                     }

@@ -20,6 +20,11 @@ namespace Janus.Windows.GridEX.Internal
         private Point location;
         internal GridEXRow gridEXRow;
         private Rectangle cachedBounds;
+        // Where the table's layout puts the row's next item while it builds the row: the left edge, the top
+        // and the height of the items' area.
+        internal int Left;
+        internal int Top;
+        internal int DetailAreaHeight;
         internal LayoutRowInfo(LayoutRowType rowType, GridEXTable table)
         {
             this.rowType = rowType;
@@ -28,7 +33,7 @@ namespace Janus.Windows.GridEX.Internal
             this.items = new ArrayList();
         }
 
-        IList JNSCI.Items
+        public IList Items
         {
             get { return this.items; }
         }
