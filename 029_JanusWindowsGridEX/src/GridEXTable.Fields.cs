@@ -1,0 +1,58 @@
+// Fields of GridEXTable behind its properties and layout (the property each backs is named beside it).
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Janus.Windows.GridEX
+{
+	public partial class GridEXTable
+	{
+		private int aku; // RowHeight
+		private int akb;
+		private CellLayoutMode ajz; // CellLayoutMode
+		private GridEXFormatStyle aly; // PreviewRowFormatStyle
+		private GridEXFormatStyle alu; // GetGroupFormatStyle
+		private GridEXFormatStyle alt; // AlternatingRowFormatStyle
+		private GridEXFormatStyle alo; // GroupByBoxInfoFormatStyle
+		private GridEXFormatStyle alp; // RowFormatStyle
+		private GridEXFormatStyle alr; // HeaderFormatStyle
+		private GridEXFormatStyle alq; // RowHeaderFormatStyle
+		private GridEXFormatStyle alw; // TotalRowFormatStyle
+		private GridEXFormatStyle alv; // GroupTotalRowFormatStyle
+		private GridEX ajx; // GridEX
+		private GridEXFormatStyle als; // TableHeaderFormatStyle
+		private GridEXFormatStyle alx; // NewRowFormatStyle
+		private int akh; // HeaderLines
+		private InheritableBoolean aka; // ColumnSetHeaders
+		private bool akz;
+		private int akg; // PreviewRowLines
+		private Pen akp; // GridLinePen
+		private bool ake; // PreviewRow
+		private int akc;
+		private InheritableBoolean aln; // UseGroupRowSelector
+		private InheritableBoolean alf; // TableHeader
+		private RowHeaderContent alm; // RowHeaderContent
+		private int akj; // ColumnSetHeaderLines
+		private GridLines akn; // GridLines
+		private InheritableBoolean aks; // RepeatHeaders
+		private int alg; // ImageIndex
+		private Color akm; // GridLineColor
+		private string alk; // CellToolTipText
+		private GridLineStyle ako; // GridLineStyle
+		private InheritableBoolean akq; // AllowEdit
+		private InheritableBoolean ald; // ExpandableGroups
+		private string alh; // ImageKey
+		private int akl; // RowHeaderWidth
+		private InheritableBoolean aki; // ColumnHeaders
+		private InheritableBoolean akk; // RowHeaders
+		private InheritableBoolean akr; // AllowDelete
+		private bool akw;
+		private bool akx; // ShowGroupConditionCount
+		private InheritableBoolean alc; // AllowRemoveColumns
+		private string ale; // NewRowInfoText
+		private string akf; // PreviewRowMember
+		private string aky; // GroupConditionCountTitle
+		private InheritableBoolean alb; // HideColumnsWhenGrouped
+		private bool ali; // AllowGroup
+		private PropertyDescriptor akd; // PropTotalRowDescriptor
+	}
+}
