@@ -1,5 +1,5 @@
-// A row as the grid shows it, over a Janus.Data row. No part holds this class; written from its callers
-// (begun: the Janus.Data row under it, which its callers read as a(), and what that row already tells).
+// A row as the grid shows it, over a Janus.Data row: its cells, state and texts.
+using System.Drawing;
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
@@ -9,6 +9,7 @@ namespace Janus.Windows.GridEX
 		private JanusRow dataRow;
 		private GridEX gridEX;
 		private GridEXFormatStyle rowStyle;
+		private GridEXCellCollection cells;
 
 		internal GridEXRow(JanusRow dataRow, GridEX gridEX)
 		{
@@ -54,8 +55,7 @@ namespace Janus.Windows.GridEX
 			get { return this.dataRow == null ? -1 : this.dataRow.RowManagerPosition; }
 		}
 
-		// The kind of row, from the kind of Janus.Data row under it (the filter row and group footers are not
-		// yet made by anything in this generation).
+		// The kind of row, from the kind of Janus.Data row under it.
 		public RowType RowType
 		{
 			get
@@ -80,6 +80,119 @@ namespace Janus.Windows.GridEX
 		{
 			get { return this.rowStyle; }
 			set { this.rowStyle = value; }
+		}
+
+		public GridEXCellCollection Cells
+		{
+			get
+			{
+				if (this.cells == null)
+				{
+					this.cells = new GridEXCellCollection(this);
+				}
+				return this.cells;
+			}
+		}
+
+		public bool Selected { get; set; }
+
+		public GridEXGroup Group
+		{
+			get { return this.dataRow == null ? null : this.dataRow.Group as GridEXGroup; }
+		}
+
+		public GridEXRow Parent
+		{
+			get
+			{
+				if (this.dataRow == null || this.dataRow.ParentRow == null)
+				{
+					return null;
+				}
+				return new GridEXRow(this.dataRow.ParentRow, this.gridEX);
+			}
+		}
+
+		public bool IsVisible
+		{
+			get { return this.dataRow != null && this.dataRow.Visible; }
+		}
+
+		public bool IsChecked
+		{
+			get { return this.dataRow != null && this.dataRow.IsChecked; }
+			set
+			{
+				if (this.dataRow != null)
+				{
+					this.dataRow.IsChecked = value;
+				}
+			}
+		}
+
+		public RowCheckState CheckState
+		{
+			get
+			{
+				if (this.dataRow == null)
+				{
+					return RowCheckState.Unchecked;
+				}
+				switch (this.dataRow.CheckedState)
+				{
+					case CheckedState.Checked:
+						return RowCheckState.Checked;
+					case CheckedState.Unchecked:
+						return RowCheckState.Unchecked;
+					default:
+						return RowCheckState.Mixed;
+				}
+			}
+			set
+			{
+				if (this.dataRow != null && value != RowCheckState.Mixed)
+				{
+					this.dataRow.CheckedState = value == RowCheckState.Checked ? CheckedState.Checked : CheckedState.Unchecked;
+				}
+			}
+		}
+
+		public string GroupCaption
+		{
+			get
+			{
+				JanusGroupRow groupRow = this.dataRow as JanusGroupRow;
+				return groupRow == null ? "" : groupRow.GroupText;
+			}
+		}
+
+		public Image GroupImage { get; set; }
+		public string PreviewRowText { get; set; } = "";
+		public string CardCaptionText { get; set; } = "";
+		public bool PreviewRowVisible { get; set; } = true;
+
+		public void BeginEdit()
+		{
+			if (this.dataRow != null)
+			{
+				this.dataRow.BeginEdit();
+			}
+		}
+
+		public void EndEdit()
+		{
+			if (this.dataRow != null)
+			{
+				this.dataRow.EndEdit();
+			}
+		}
+
+		public void CancelEdit()
+		{
+			if (this.dataRow != null)
+			{
+				this.dataRow.CancelEdit();
+			}
 		}
 	}
 }

@@ -1,0 +1,89 @@
+// The columns of a grid table: its Janus.Data fields, by index, key or position.
+using Janus.Data;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEXColumnCollection : JanusFieldCollectionBase
+	{
+		internal GridEXColumnCollection(GridEXTable table) : base(table)
+		{
+		}
+
+		public GridEXTable Table
+		{
+			get { return (GridEXTable)this.BaseTable; }
+		}
+
+		public GridEXColumn this[int index]
+		{
+			get { return (GridEXColumn)this.BaseGet(index); }
+		}
+
+		public GridEXColumn this[string key]
+		{
+			get { return (GridEXColumn)this.BaseGet(key); }
+		}
+
+		public GridEXColumn Add(GridEXColumn column)
+		{
+			this.BaseAdd(column);
+			return column;
+		}
+
+		public GridEXColumn Add(string key)
+		{
+			GridEXColumn column = new GridEXColumn(key);
+			column.Key = key;
+			column.Caption = key;
+			return this.Add(column);
+		}
+
+		public void Insert(int index, GridEXColumn column)
+		{
+			this.BaseInsert(index, column);
+		}
+
+		public void Remove(GridEXColumn column)
+		{
+			this.BaseRemove(column);
+		}
+
+		public void RemoveAt(int index)
+		{
+			this.BaseRemoveAt(index);
+		}
+
+		public bool Contains(string key)
+		{
+			return this.BaseContains(key);
+		}
+
+		public bool Contains(GridEXColumn column)
+		{
+			return this.BaseContains(column);
+		}
+
+		public int IndexOf(GridEXColumn column)
+		{
+			return this.BaseIndexOf(column);
+		}
+
+		public int IndexOf(string key)
+		{
+			return this.BaseIndexOf(key);
+		}
+
+		// The visible column shown at the given position (columns ordered by Position).
+		public GridEXColumn GetColumnInPosition(int position)
+		{
+			foreach (GridEXColumn column in this)
+			{
+				if (column.Visible && column.Position == position)
+				{
+					return column;
+				}
+			}
+			return null;
+		}
+	}
+}
