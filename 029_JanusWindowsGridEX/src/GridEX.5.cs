@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
                     // MinLines and MaxLines, plus 8 pixels. Without caption text, or without bbp,
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
                     // 23.
-                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.a(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
+                    caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.GetBestHeight(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
                     ftext.clb();
                 }
                 else
@@ -555,7 +555,7 @@ namespace Janus.Windows.GridEX
 
 				GridEXFormatStyle nc2 = nc.a(row.a());
 				Font font = nc2.GetFont(this.Font);
-				int lineHeight = Internal.JNSCK.a(font.GetHeight(g)) + 2;
+				int lineHeight = Internal.JNSCK.RoundToInt(font.GetHeight(g)) + 2;
 
 				foreach (GridEXColumn column in columns)
 				{
@@ -602,7 +602,7 @@ namespace Janus.Windows.GridEX
 							if (fontColumn != font || column.WordWrap)
 							{
 								Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(nc5, !UseCompatibleTextRendering);
-								columnHeight = Internal.JNSCK.a(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
+								columnHeight = Internal.JNSCK.GetBestHeight(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
                                 ftext.clb();
 							}
 

@@ -204,7 +204,7 @@ namespace Janus.Windows.GridEX
                     Pen gridPen = new Pen(gk.a().f().a().BorderColor);
                     Rectangle frameRect = this.a(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
-                    JNSCK.a(g, gridPen, frameRect);
+                    JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
                     gridPen = null;
                 }
@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX
                     Pen gridPen = new Pen(rowFormatStyle.BackColor);
                     Rectangle frameRect = this.a(rowElement.cly(), true);
                     frameRect.Inflate(1, 1);
-                    JNSCK.a(g, gridPen, frameRect);
+                    JNSCK.DrawBackground(g, gridPen, frameRect);
                     gridPen.Dispose();
                     gridPen = null;
                 }
@@ -1053,7 +1053,7 @@ namespace Janus.Windows.GridEX
                 Brush brush = new HatchBrush(HatchStyle.Percent50,
                 backColor, foreColor);
                 Pen backRectPen = new Pen(brush);
-                JNSCK.a(g, backRectPen, rect);
+                JNSCK.DrawBackground(g, backRectPen, rect);
                 backRectPen.Dispose();
                 brush.Dispose();
             }
@@ -1065,7 +1065,7 @@ namespace Janus.Windows.GridEX
                 else
                     framePen = new Pen(abj.BackColor);
 
-                JNSCK.a(g, framePen, rect);
+                JNSCK.DrawBackground(g, framePen, rect);
                 framePen.Dispose();
                 framePen = null;
             }

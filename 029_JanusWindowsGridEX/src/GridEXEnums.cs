@@ -1,5 +1,4 @@
-// Enums that the grid's files use and no part holds (JanusGridEX.cs packs the others); each lists the
-// values its callers name.
+// Enums of the grid beside those JanusGridEX.cs packs; each lists the values its callers name.
 using System;
 
 namespace Janus.Windows.GridEX

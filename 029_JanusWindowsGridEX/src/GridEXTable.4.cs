@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
             {
                 GridEXFormatStyle headerRowStyle = formatStyle.Merge(row.RowStyle);
                 Font headerRowFont = headerRowStyle.GetFont(font);
-                int headerRowHeight = JNSCK.a(headerRowFont.GetHeight(graphics)) + 2;
+                int headerRowHeight = JNSCK.RoundToInt(headerRowFont.GetHeight(graphics)) + 2;
                 rItem.Height = dataRowMinHeight;
                 foreach (GridEXColumn column in Columns)
                 {
@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX
                         if (cellFont != headerRowFont)
                         {
                             JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                            totalRowHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                            totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.clb();
                         }
                         if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
@@ -177,7 +177,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle groupStyle = rowStlye.a(row.a());
 
                 Font groupFont = groupStyle.GetFont(font);
-                int groupRowHeight = JNSCK.a(groupFont.GetHeight(graphics)) + 3;
+                int groupRowHeight = JNSCK.RoundToInt(groupFont.GetHeight(graphics)) + 3;
 
                 rItem.Height = 0;
                 foreach (GridEXColumn column in Columns)
@@ -217,10 +217,10 @@ namespace Janus.Windows.GridEX
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
                                     JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                                    cellHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     if (column.WordWrap && column.MaxLines > 1)
                                     {
-                                        cellHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment,
+                                        cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment,
                                             column.bds - column.LeftMargin - column.RightMargin - 2,
                                             column.MinLines, column.MaxLines) - 2;
                                         if (cellHeight != groupRowHeight)

@@ -563,7 +563,7 @@ namespace Janus.Windows.GridEX
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
-				tableHeaderHeight = JNSCK.a(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
+				tableHeaderHeight = JNSCK.RoundToInt(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
 				if (tableHeaderHeight < this.GridEX.aj().Height + 2)
 				{
 					tableHeaderHeight = this.GridEX.aj().Height + 2;

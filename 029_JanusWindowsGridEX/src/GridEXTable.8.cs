@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
                 GridEXFormatStyle rsn = rs.a(row.a());
                 Font maxHsf = rsn.GetFont(docFont);
 
-                int p = JNSCK.a(maxHsf.GetHeight(grx)) + 2;
+                int p = JNSCK.RoundToInt(maxHsf.GetHeight(grx)) + 2;
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
                                 if (f != maxHsf || column.WordWrap)
                                 {
                                     JNSBO sbrush = column.a(fs, false);
-                                    t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     sbrush.clb();
                                 }
 
@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
                                 Font f = fs.GetFont(docFont);
 
                                 JNSBO sbrush = column.a(fs, false);
-                                t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 sbrush.clb();
 
                                 if (column.ColumnType == ColumnType.ImageAndText &&

@@ -112,7 +112,7 @@ namespace Janus.Windows.GridEX.Internal
 			g.FillRectangle(b, R);
 			b.Dispose();
 			Pen pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.Header), Color.White, 0.5f));
-			JNSCK.a(g, pen, R);
+			JNSCK.DrawBackground(g, pen, R);
 			pen.Dispose();
 			pen = new Pen(JNSCK.a(drawingStyle.a(GridColors.ControlBorder), Color.White, 0.75f));
 			g.DrawLine(pen, R.X, R.Y + 1, R.X, R.Bottom - 2);
@@ -244,7 +244,7 @@ namespace Janus.Windows.GridEX.Internal
 					rect = r;
 					g.FillRectangle(SystemBrushes.Window, rect);
 					Pen pen = new Pen(treeLineColor);
-					JNSCK.a(g, pen, rect);
+					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
 					rect.Inflate(-2, -2);
 					rect.Width -= 1;

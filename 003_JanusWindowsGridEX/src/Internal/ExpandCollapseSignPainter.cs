@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.Internal
 				if (ge.a() != VisualStyle.Office2007)
 				{
 					Pen pen = new Pen(ge.a().a(GridColors.HotElementBorder));
-					JNSCK.a(g, pen, imageRectangle);
+					JNSCK.DrawBackground(g, pen, imageRectangle);
 					pen.Dispose();
 				}
 			}
@@ -102,11 +102,11 @@ namespace Janus.Windows.GridEX.Internal
 			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
-				JNSO.a(g, JNSCK.a(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
 			}
 			else
 			{
-				JNSO.a(g, JNSCK.a(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
 			}
 		}
 

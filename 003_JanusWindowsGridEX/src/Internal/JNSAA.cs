@@ -39,19 +39,19 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.c())
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.DisabledBorder));
-                        JNSCK.a(g, outPen, rect);
+                        JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else if (item.Hot || item.Pressed)
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.HotElementBorder));
-                        JNSCK.a(g, outPen, rect);
+                        JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                     else
                     {
                         Pen outPen = new Pen(ge.a().a(GridColors.ControlBorder));
-                        JNSCK.a(g, outPen, rect);
+                        JNSCK.DrawBackground(g, outPen, rect);
                         outPen.Dispose();
                     }
                 }
@@ -220,7 +220,7 @@ namespace Janus.Windows.GridEX.Internal
                         break;                                                                    
                     case LayoutItemType.FilterClearButton:
                         buttonStyle = ButtonStyle.Image;
-                        image = JNSCK.a(JNSBL.C(), Color.Magenta);
+                        image = JNSCK.FillImageBackground(JNSBL.C(), Color.Magenta);
                         break;
                     case LayoutItemType.FilterRowDropDown:
                         if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty || item.Column.FilterRowComparison == ConditionOperator.NotIsEmpty)

@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (!item.LayoutRow.GridEXRow.Expanded)
                     shadowRect.Height += 1;
                 Pen outerPen = new Pen(ge.a().BorderColor);
-                JNSCK.a(g, outerPen, shadowRect);
+                JNSCK.DrawBackground(g, outerPen, shadowRect);
                 outerPen.Dispose();
             }
             else if (ge.cal)
@@ -127,7 +127,7 @@ namespace Janus.Windows.GridEX.Internal
                         backColor = style.BackColor;
                         backColorGradient = style.BackColorGradient;
                         if (backColorGradient.IsEmpty)
-                            backColorGradient = JNSCK.a(backColor, Color.Black, 0.25f);
+                            backColorGradient = JNSCK.Blend(backColor, Color.Black, 0.25f);
                     }
                     rect.Inflate(1, 1);
                     LinearGradientBrush b = new LinearGradientBrush(rect, backColor, backColorGradient, LinearGradientMode.Horizontal);

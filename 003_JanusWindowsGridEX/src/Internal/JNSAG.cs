@@ -167,7 +167,7 @@ namespace Janus.Windows.GridEX.Internal
                         Col1 = style.BackColor;
                         Col2 = style.BackColorGradient;
                         if (Col2.IsEmpty)
-                            Col2 = JNSCK.a(Col1, Color.Black, 0.5F);
+                            Col2 = JNSCK.Blend(Col1, Color.Black, 0.5F);
                     }
                 }
                 rect.Y--;
@@ -245,7 +245,7 @@ namespace Janus.Windows.GridEX.Internal
 						rect.Y--;
 						rect.Height++;
 					}
-					JNSCK.a(g, pen, rect);
+					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
 					pen = null;
 				}
@@ -311,13 +311,13 @@ namespace Janus.Windows.GridEX.Internal
 					rect.Height--;
 					LinearGradientBrush brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 90f);
 					Pen pen = new Pen(brush);
-					JNSCK.a(g, pen, rect);
+					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
 					brush.Dispose();
 					rect.Inflate(-1, -1);
 					brush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), JNSCK.a(this.ge.a().a(GridColors.HotElement), this.ge.a().a(GridColors.HotElementGradient), 0.5f), JNSCK.a(Color.White, this.ge.a().a(GridColors.HotElementGradient), 0f), 90f);
 					pen = new Pen(brush);
-					JNSCK.a(g, pen, rect);
+					JNSCK.DrawBackground(g, pen, rect);
 					pen.Dispose();
 					brush.Dispose();
 				}

@@ -97,11 +97,11 @@ namespace Janus.Windows.GridEX.Internal
 			Image image = null;
             if (direction == SortOrder.Ascending)
             {
-                image = JNSCK.a(JNSBL.G(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSBL.G(), Color.Magenta);
             }
 			else if (direction == SortOrder.Descending)
 			{
-                image = JNSCK.a(JNSBL.g(), Color.Magenta);
+                image = JNSCK.FillImageBackground(JNSBL.g(), Color.Magenta);
 			}
 			if (image != null)
 			{

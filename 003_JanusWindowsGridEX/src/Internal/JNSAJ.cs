@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.Internal
 			if (ge.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
 			{
 				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
-				JNSCK.a(g, thePen, rect);
+				JNSCK.DrawBackground(g, thePen, rect);
 				thePen.Dispose();
 			}
 		}

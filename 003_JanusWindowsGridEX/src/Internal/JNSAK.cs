@@ -68,27 +68,27 @@ namespace Janus.Windows.GridEX.Internal
 				{
 					if (!this.gf.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.a(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.h(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 					}
 				}
 				else if (isFilterRow)
 				{
-					JNSO.a(g, JNSCK.a(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.j(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				else if (isTotalRow)
 				{
-					JNSO.a(g, JNSCK.a(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.F(), Color.Magenta), rect, glyphTintColor, false, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				else if (isCurrentRow)
 				{
 					if (!gf.IsPrinting())
 					{
-						JNSO.a(g, JNSCK.a(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+						JNSO.a(g, JNSCK.FillImageBackground(JNSBL.e(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 					}
 				}
 				else if (isNewRecord)
 				{
-					JNSO.a(g, JNSCK.a(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
+					JNSO.a(g, JNSCK.FillImageBackground(JNSBL.t(), Color.Magenta), rect, glyphTintColor, gf.RightToLeft, ImageHorizontalAlignment.Far, gf.RightToLeft);
 				}
 				if (gridEXControl.ShowErrors && item.LayoutRow.GridEXRow.b().Length > 0)
 				{

@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX.EditControls
 			brush.Dispose();
 			Rectangle rect = this.ClientRectangle;
 			rect.Inflate(-4, 0);
-			JNSCK.a(e.Graphics, SystemPens.ControlDark, rect);
+			JNSCK.DrawBackground(e.Graphics, SystemPens.ControlDark, rect);
 			rect.Inflate(-4, -4);
 			brush = null;
 			JNSBO stringFormat = new JNSBO(true);

@@ -12,7 +12,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.drawingStyle.a().DrawBorder(graphics, bounds, hot, pressed, false, false);
 				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
 				textFormat.a(System.Drawing.StringAlignment.Center);
-				Janus.Windows.GridEX.Internal.JNSCK.a(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
+				Janus.Windows.GridEX.Internal.JNSCK.DrawImage(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
 				return;
 			}
 			if (this.drawingStyle.a()) {
@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX.EditControls
 				Janus.Windows.GridEX.Internal.JNSAC.a(graphics, bounds, hot, pressed, false);
 				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
 				textFormat.a(System.Drawing.StringAlignment.Center);
-				Janus.Windows.GridEX.Internal.JNSCK.a(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
+				Janus.Windows.GridEX.Internal.JNSCK.DrawImage(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
 				return;
 			}
 			this.DrawStyledButton(graphics, bounds, font, text, pressed, hot, rightToLeft);
@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX.EditControls
 			graphics.FillRectangle(backBrush, bounds);
 			backBrush.Dispose();
 			System.Drawing.Pen pen = new System.Drawing.Pen(this.drawingStyle.a().a(Janus.Windows.GridEX.GridColors.ControlBorder));
-			Janus.Windows.GridEX.Internal.JNSCK.a(graphics, pen, bounds);
+			Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, bounds);
 			pen.Dispose();
 			DrawButtonText(graphics, text, bounds, font, System.Drawing.SystemColors.ControlText, rightToLeft, drawingStyle.b());
 		}

@@ -725,7 +725,7 @@ namespace Janus.Windows.GridEX.EditControls
                     return;
                 }
                 Pen borderPen = new Pen(visualProperties.a().a(GridColors.ControlBorder));
-                JNSCK.a(g, borderPen, rctButtonRecord);
+                JNSCK.DrawBackground(g, borderPen, rctButtonRecord);
                 borderPen.Dispose();
             }
         }

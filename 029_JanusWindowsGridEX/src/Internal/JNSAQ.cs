@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX.Internal
                     if (style.BackColorGradient.IsEmpty)
                     {
                         color2 = style.BackColor;
-                        color1 = JNSCK.a(Color.White, color2, 0.75f);
+                        color1 = JNSCK.Blend(Color.White, color2, 0.75f);
                     }
                     else
                         color2 = style.BackColorGradient;

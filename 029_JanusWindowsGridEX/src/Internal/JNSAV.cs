@@ -53,13 +53,13 @@ namespace Janus.Windows.GridEX.Internal
                 if (item.Hot || item.Pressed)
                 {
                     pen = new Pen(aiw.a().a(GridColors.HotElementBorder));
-                    JNSCK.a(g, pen, rect);
+                    JNSCK.DrawBackground(g, pen, rect);
                     pen.Dispose();
                     return;
                 }
 
                 pen = new Pen(aiw.a().a(GridColors.ControlBorder));
-                JNSCK.a(g, pen, rect);
+                JNSCK.DrawBackground(g, pen, rect);
                 pen.Dispose();
             }
             else if (!aiw.bmo)
@@ -238,7 +238,7 @@ namespace Janus.Windows.GridEX.Internal
                     break;
                 case LayoutItemType.FilterClearButton:
                     style2 = ButtonStyle.Image;
-                    image = JNSCK.a(JNSBX.C(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(JNSBX.C(), Color.Magenta);
                     break;
                 case LayoutItemType.FilterRowDropDown:
                     if (item.Column.FilterRowComparison == ConditionOperator.IsEmpty ||

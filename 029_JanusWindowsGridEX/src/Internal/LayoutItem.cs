@@ -167,43 +167,43 @@ internal class LayoutItem
             switch (conditionOperator)
             {
                 case ConditionOperator.BeginsWith:
-                    return image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.H(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.H(), Color.Magenta);
 
                 case ConditionOperator.Contains:
-                    return image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.J(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.J(), Color.Magenta);
 
                 case ConditionOperator.EndsWith:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.K(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.K(), Color.Magenta);
                     break;
 
                 case ConditionOperator.Equal:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.L(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.L(), Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThan:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.M(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.M(), Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThanOrEqualTo:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.N(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.N(), Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThan:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.O(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.O(), Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThanOrEqualTo:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.P(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.P(), Color.Magenta);
                     break;
 
                 case ConditionOperator.NotEqual:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.Q(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.Q(), Color.Magenta);
                     break;
 
                 case ConditionOperator.NotContains:
                 case ConditionOperator.IsEmpty:
                 case ConditionOperator.NotIsEmpty:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.R(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.R(), Color.Magenta);
                     break;
             }
             return image;
@@ -331,7 +331,7 @@ internal class LayoutItem
                         case FilterRowButtonStyle.ClearButton:
                             hasButton = true;
                             buttonStyle = ButtonStyle.Image;
-                            image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.C(), Color.Magenta);
+                            image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.C(), Color.Magenta);
                             break;
 
                         case FilterRowButtonStyle.ConditionOperatorDropDown:

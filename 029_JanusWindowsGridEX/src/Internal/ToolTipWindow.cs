@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX.Internal
                 bounds.Width -= 4;
                 bounds.Height -= 4;
             }
-            bounds = JNSCK.a(graphics, SystemPens.ControlDarkDark, bounds);
+            bounds = JNSCK.DrawBackground(graphics, SystemPens.ControlDarkDark, bounds);
             textRenderer.a(StringAlignment.Near);
             textRenderer.b(StringAlignment.Center);
             textRenderer.b(wordWrap);

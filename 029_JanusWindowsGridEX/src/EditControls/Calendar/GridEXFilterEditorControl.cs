@@ -135,7 +135,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					break;
 				}
 			}
-			Janus.Windows.GridEX.Internal.JNSCK.a(e.Graphics, SystemPens.WindowFrame, ClientRectangle);
+			Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(e.Graphics, SystemPens.WindowFrame, ClientRectangle);
 			textRenderer.clb();
 			backBrush.Dispose();
 			backBrush = null;

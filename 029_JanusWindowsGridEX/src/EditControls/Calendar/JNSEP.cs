@@ -514,7 +514,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				// Border
 				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
-				rectangle = Janus.Windows.GridEX.Internal.JNSCK.a(graphics, pen, rectangle);
+				rectangle = Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
 				pen.Dispose();
@@ -523,7 +523,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			else if (knsdp != null && knsdp.bmo)
 			{
 				Pen pen = new Pen(knsdp.a().a(GridColors.ControlBorder));
-				Janus.Windows.GridEX.Internal.JNSCK.a(graphics, pen, rectangle);
+				Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(graphics, pen, rectangle);
 
 				// Clean up
 				pen.Dispose();
@@ -1381,7 +1381,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				DateTime curDay = (DateTime) this.selection.a();
 				
-				while (Janus.Windows.GridEX.Internal.JNSCK.a(curDay, this.selection.b()) <= 0)
+				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.b()) <= 0)
 				{
 					result = this.DayOf(curDay);
 					if (result  != null)
@@ -1407,7 +1407,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			{
 				DateTime curDay = (DateTime) this.selection.a();
 
-				while (Janus.Windows.GridEX.Internal.JNSCK.a(curDay, this.selection.b()) <= 0)
+				while (Janus.Windows.GridEX.Internal.JNSCK.CompareCellDate(curDay, this.selection.b()) <= 0)
 				{
 					result = this.DayOf (curDay);
 					if (result != null)
