@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
 
 			GridEXColumnSet[] sets = new GridEXColumnSet[ajy.Count];
 			foreach (GridEXColumnSet set in ajy)
-				sets[set._columnSetPosition] = set;
+				sets[set.Position] = set;
 			{
 				//add the headers
 				if (this.AllowManualColumnSetSelect)

@@ -153,7 +153,7 @@ namespace Janus.Windows.GridEX
                 for (int x = 0; x < ajy.Count; x++)
                 {
                     GridEXColumnSet cs = ajy[x];
-                    int index = cs.ColumnSetOrder;
+                    int index = cs.Position;
                     arColumnSet[index] = cs;
                 }
 

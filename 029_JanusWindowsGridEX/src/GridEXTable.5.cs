@@ -173,9 +173,9 @@ namespace Janus.Windows.GridEX
                     for (int i = 0; i < ajy.Count; i++)
                     {
                         GridEXColumnSet l = ajy[i];
-                        int pos = l.position;
+                        int pos = l.Position;
                         ctLayouts[pos] = l;
-                        if (lastPosOnFirstRow == null || lastPosOnFirstRow.position < pos)
+                        if (lastPosOnFirstRow == null || lastPosOnFirstRow.Position < pos)
                         {
                             lastPosOnFirstRow = l;
                         }
@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX
                         for (int i = 0; i < this.ajy.Count; i++)
                         {
                             GridEXColumnSet l = this.ajy[i];
-                            int pos = l.position;
+                            int pos = l.Position;
                             ctLayouts[pos] = l;
                         }
 
@@ -577,7 +577,7 @@ namespace Janus.Windows.GridEX
                                             }
 
                                             objCX.Items.Add(rect);
-                                            rect.Scrollable = ctLayout.position >= columnsHOffset;
+                                            rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         }
                                         else if (ctCol == null || ctCol.Visible == false)
                                         {
@@ -602,7 +602,7 @@ namespace Janus.Windows.GridEX
                                             }
 
                                             objCX.Items.Add(rect);
-                                            rect.Scrollable = ctLayout.position >= columnsHOffset;
+                                            rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         }
                                         else if (ctCol.RowIndex != i)
                                         {

@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int r = 0; r < akb; r++) {
         offsetWidth = width;
@@ -143,7 +143,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
                 row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
@@ -162,7 +162,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
                 row.items.Add(c);
               }
               else {
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
@@ -485,7 +485,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
                 row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
@@ -540,7 +540,7 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.Scrollable = columnSet.LayoutIndex >= frozenColumnPos;
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
                 row.items.Add(c);
               }
               else {
