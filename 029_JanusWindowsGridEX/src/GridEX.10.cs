@@ -687,8 +687,8 @@ namespace Janus.Windows.GridEX
 			if (this.a(K().cnc(), K().baq).Contains(p.X, p.Y) && K().d())
 			{
 				K().ban = false;
-				wd.bam = false;
-				if (wd.bbe == Internal.LayoutItemType.CellDownButton || wd.bbe == Internal.LayoutItemType.CellUpButton)
+				wd.Hot = false;
+				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
 					if (xz != null)
 						xz.d();
@@ -849,10 +849,10 @@ namespace Janus.Windows.GridEX
 				// A row or card selector toggles on release inside its bounds. A selector in a
 				// column header row toggles the header state, and group header rows report
 				// GroupRowChange.
-				if (wo.bbe == Internal.LayoutItemType.CardSelector || wo.bbe == Internal.LayoutItemType.RowSelector)
+				if (wo.ItemType == Internal.LayoutItemType.CardSelector || wo.ItemType == Internal.LayoutItemType.RowSelector)
 				{
-					wo.ban = false;
-					Rectangle bounds = this.a(wo.cnc(), wo.baq);
+					wo.Pressed = false;
+					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.bat as Janus.Windows.GridEX.Internal.LayoutRowInfo;

@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                                             // dropping onto a column header is refused.
                                             if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.bcs + 1;
+                                                wt.ajo = column.Column.Position + 1;
                                                 // A target index below this.bw() is refused, so a
                                                 // column cannot be dropped in front of that
                                                 // boundary.
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Left, marker.Top, 0, marker.Height);
                                             if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.bcs;
+                                                wt.ajo = column.Column.Position;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.X, marker.Top, 0, marker.Height);
                                             if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.bcs + 1;
+                                                wt.ajo = column.Column.Position + 1;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
                                             marker = new Rectangle(marker.Right, marker.Top, 0, marker.Height);
                                             if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
                                             {
-                                                wt.ajo = column.Column.bcs;
+                                                wt.ajo = column.Column.Position;
                                                 if (wt.ajo < this.bw())
                                                 {
                                                     wt.ajo = -1;

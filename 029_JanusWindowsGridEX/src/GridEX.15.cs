@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX
                     if (!this.c(row, col))
                     {
                         if (column.Table.CellLayoutMode == CellLayoutMode.UseColumns)
-                            return this.l(rowIndex, col.bcs);
+                            return this.l(rowIndex, col.Position);
                         else
                             return this.l(rowIndex, col.bct);
                     }

@@ -518,7 +518,7 @@ namespace Janus.Windows.GridEX
 				{
 					// The columns are placed by their bcs value, so the second loop visits fields
 					// in bcs order rather than collection order.
-					columns[column.bcs] = column;
+					columns[column.Position] = column;
                     int hCaptionWidth = 0;
 
 					if (column.Visible && column.Caption.Length > 0 && column.CardViewCaptionVisible && !column.ActAsSelector)

@@ -849,16 +849,16 @@ namespace Janus.Windows.GridEX
                 {
                     if (wd != null)
                     {
-                        wd.ban = false;
+                        wd.Pressed = false;
                         this.e(wd);
                     }
                     wd = value;
                     if (wd != null)
                     {
-                        wd.ban = true;
+                        wd.Pressed = true;
                         this.e(wd);
 
-                        switch (wd.bbe)
+                        switch (wd.ItemType)
                         {
                             // Entering a drop-down button while xz exists first calls Update, then
                             // xz.b().
@@ -876,7 +876,7 @@ namespace Janus.Windows.GridEX
                             case LayoutItemType.CellDownButton:
                                 if (xz != null)
                                 {
-                                    if (wd.bbe == LayoutItemType.CellDownButton)
+                                    if (wd.ItemType == LayoutItemType.CellDownButton)
                                         xz.a(-1);
                                     else
                                         xz.a(1);

@@ -493,7 +493,7 @@ namespace Janus.Windows.GridEX
 										if (wt.ajq.Group != null && wt.ajq.Group.Column != null)
 										{
 											GridEXColumn groupColumn = wt.ajq.Group.Column;
-											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.bcs)
+											if (groupColumn.Table.CellLayoutMode == CellLayoutMode.TableLayout && wt.ajo != groupColumn.Position)
 											{
 												MovingColumnEventArgs moveArgs = new MovingColumnEventArgs(groupColumn, wt.ajo);
 												OnMovingColumn(moveArgs);
@@ -505,7 +505,7 @@ namespace Janus.Windows.GridEX
 													// gives 1.
 													if (moveArgs.ProposedPosition < groupColumn.Position)
 														groupColumn.Position = moveArgs.ProposedPosition;
-													else if (moveArgs.ProposedPosition > groupColumn.bcs)
+													else if (moveArgs.ProposedPosition > groupColumn.Position)
 														groupColumn.Position = moveArgs.ProposedPosition - 1;
 													groupColumn.Visible = true;
 													OnColumnMoved(new ColumnActionEventArgs(groupColumn));
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
 											wt.ajq.ColumnSet.Position = wt.ajo - 1;
 										wt.ajq.ColumnSet.Visible = true;
 									}
-									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.Column.bcs || !wt.ajq.Column.Visible))
+									else if (wt.ajq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout && (wt.ajo != wt.ajq.Column.Position || !wt.ajq.Column.Visible))
 									{
 										MovingColumnEventArgs columnMoveArgs = new MovingColumnEventArgs(wt.ajq.Column, wt.ajo);
 										OnMovingColumn(columnMoveArgs);
@@ -532,7 +532,7 @@ namespace Janus.Windows.GridEX
 										{
 											if (columnMoveArgs.ProposedPosition < wt.ajq.Column.Position)
 												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition;
-											else if (columnMoveArgs.ProposedPosition > wt.ajq.Column.bcs)
+											else if (columnMoveArgs.ProposedPosition > wt.ajq.Column.Position)
 												wt.ajq.Column.Position = columnMoveArgs.ProposedPosition - 1;
 											wt.ajq.Column.Visible = true;
 											OnColumnMoved(new ColumnActionEventArgs(wt.ajq.Column));
@@ -770,7 +770,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (x == wh.d)
 				return;
-			Rectangle headerBounds = this.a(wq.cnc(), wq.baq);
+			Rectangle headerBounds = this.a(wq.GetBounds(), wq.Scrollable);
 			Point lineTop, lineBottom;
 			if (wh.d != -1)
 			{
@@ -801,7 +801,7 @@ namespace Janus.Windows.GridEX
 			{
 				x = wh.b;
 			}
-			Rectangle headerBounds = this.a(wq.cnc(), wq.baq);
+			Rectangle headerBounds = this.a(wq.GetBounds(), wq.Scrollable);
 			if (wh.d != -1)
 			{
 				Point lineTop = this.PointToScreen(new Point(wh.d, headerBounds.Top));
@@ -810,43 +810,43 @@ namespace Janus.Windows.GridEX
 			}
 			if (!cancel)
 			{
-				if (wq.bbe == LayoutItemType.ColumnHeader)
+				if (wq.ItemType == LayoutItemType.ColumnHeader)
 				{
 					int columnWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnWidth = wq.bau.Width + (x - headerBounds.Right + 1);
+						columnWidth = wq.Column.Width + (x - headerBounds.Right + 1);
 					else
-						columnWidth = wq.bau.bds + (headerBounds.Left - x + 1);
-					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(wq.bau, columnWidth, false);
+						columnWidth = wq.Column.Width + (headerBounds.Left - x + 1);
+					SizingColumnEventArgs columnArgs = new SizingColumnEventArgs(wq.Column, columnWidth, false);
 					OnSizingColumn(columnArgs);
 					if (!columnArgs.Cancel)
 					{
 						// With zk set and TableLayout, the width goes through table.a and akz is
 						// set before n(); otherwise Width is assigned directly.
-						if (zk && wq.bau.Table.CellLayoutMode == CellLayoutMode.TableLayout)
+						if (zk && wq.Column.Table.CellLayoutMode == CellLayoutMode.TableLayout)
 						{
-							GridEXTable table = wq.bau.Table;
-							table.a(wq.bau, columnArgs.ProposedWidth);
+							GridEXTable table = wq.Column.Table;
+							table.a(wq.Column, columnArgs.ProposedWidth);
 							table.akz = true;
 							this.n();
 						}
 						else
 						{
-							wq.bau.Width = columnArgs.ProposedWidth;
+							wq.Column.Width = columnArgs.ProposedWidth;
 						}
 					}
 				}
-				else if (wq.bbe == LayoutItemType.ColumnSetHeader)
+				else if (wq.ItemType == LayoutItemType.ColumnSetHeader)
 				{
 					int columnSetWidth;
 					if (RightToLeft == RightToLeft.No)
-						columnSetWidth = wq.bbh.Width + (x - headerBounds.Right + 1);
+						columnSetWidth = wq.ColumnSet.Width + (x - headerBounds.Right + 1);
 					else
-						columnSetWidth = wq.bbh.Width + (headerBounds.Left - x + 1);
-					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(wq.bbh, columnSetWidth, false);
+						columnSetWidth = wq.ColumnSet.Width + (headerBounds.Left - x + 1);
+					SizingColumnSetEventArgs columnSetArgs = new SizingColumnSetEventArgs(wq.ColumnSet, columnSetWidth, false);
 					OnSizingColumnSet(columnSetArgs);
 					if (!columnSetArgs.Cancel)
-						wq.bbh.Width = columnSetArgs.ProposedWidth;
+						wq.ColumnSet.Width = columnSetArgs.ProposedWidth;
 				}
 				// k(true) runs after any non-cancelled resize, even if the Sizing event itself was
 				// cancelled.

@@ -56,7 +56,7 @@ namespace Janus.Windows.GridEX
                         if (cellFont != headerRowFont)
                         {
                             JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                            totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                            totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.clb();
                         }
                         if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
-                int index = col.bcs;
+                int index = col.Position;
                 cellarr[index] = new LayoutItem(LayoutItemType.TotalRowCell, rItem, col);
             }
 
@@ -121,7 +121,7 @@ namespace Janus.Windows.GridEX
                         a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.Column.bcs < leftCellIndex)
+                    if (cItem.Column.Position < leftCellIndex)
                         cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);
@@ -217,11 +217,11 @@ namespace Janus.Windows.GridEX
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
                                     JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                                    cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     if (column.WordWrap && column.MaxLines > 1)
                                     {
                                         cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment,
-                                            column.bds - column.LeftMargin - column.RightMargin - 2,
+                                            column.Width - column.LeftMargin - column.RightMargin - 2,
                                             column.MinLines, column.MaxLines) - 2;
                                         if (cellHeight != groupRowHeight)
                                             cellHeight += 2;
@@ -325,7 +325,7 @@ namespace Janus.Windows.GridEX
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
-                int index = col.bcs;
+                int index = col.Position;
                 cellarr[index] = new LayoutItem(LayoutItemType.ColumnHeader, rItem, col);
             }
 
@@ -346,7 +346,7 @@ namespace Janus.Windows.GridEX
                         a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.Column.bcs < leftCellIndex)
+                    if (cItem.Column.Position < leftCellIndex)
                         cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);

@@ -133,7 +133,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
-                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    int layoutOrder = (int) this.Columns[i].Position;
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
-                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    int layoutOrder = (int) this.Columns[i].Position;
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
@@ -449,7 +449,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Rectangle.Left - 1;
+                offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Bounds.Left - 1;
             }
             row.Left = row.Left + GetCurrentRowWidth(true);
             row.Items.Add(cell);

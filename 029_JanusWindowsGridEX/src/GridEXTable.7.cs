@@ -197,14 +197,14 @@ namespace Janus.Windows.GridEX
 			GridEXColumn lastColumn = null;
 			foreach (GridEXColumn gridEXColumn in this.Columns)
 			{
-				orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+				orderedColumns[gridEXColumn.Position] = gridEXColumn;
 				if (gridEXColumn.Visible)
 				{
-					if (lastColumn == null || lastColumn.bcs < gridEXColumn.bcs)
+					if (lastColumn == null || lastColumn.Position < gridEXColumn.Position)
 					{
 						lastColumn = gridEXColumn;
 					}
-					totalWidth += gridEXColumn.bds;
+					totalWidth += gridEXColumn.Width;
 				}
 			}
 			if (totalWidth == 0)
@@ -221,38 +221,38 @@ namespace Janus.Windows.GridEX
 				GridEXColumn gridEXColumn = orderedColumns[i];
 				if (gridEXColumn.Visible && gridEXColumn != column)
 				{
-					followingWidth += orderedColumns[i].bds;
+					followingWidth += orderedColumns[i].Width;
 					if (gridEXColumn.AllowSize)
 					{
 						minimumWidth += 8;
 					}
 					else
 					{
-						minimumWidth += gridEXColumn.bds;
+						minimumWidth += gridEXColumn.Width;
 					}
 				}
 			}
-			if (width > followingWidth + column.bds - minimumWidth)
+			if (width > followingWidth + column.Width - minimumWidth)
 			{
-				width = followingWidth + column.bds - minimumWidth;
+				width = followingWidth + column.Width - minimumWidth;
 			}
-			int delta = column.bds - width;
+			int delta = column.Width - width;
 			int distributed = 0;
 			for (int j = position + 1; j < orderedColumns.Length; j++)
 			{
 				GridEXColumn gridEXColumn = orderedColumns[j];
 				if (gridEXColumn.Visible && gridEXColumn.AllowSize && gridEXColumn != column)
 				{
-					int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)followingWidth));
-					if (gridEXColumn.bds + share >= 8)
+					int share = (int)((float)delta * ((float)gridEXColumn.Width / (float)followingWidth));
+					if (gridEXColumn.Width + share >= 8)
 					{
-						gridEXColumn.bds += share;
+						gridEXColumn.Width += share;
 						distributed += share;
 					}
 					else
 					{
-						distributed += 8 - gridEXColumn.bds;
-						gridEXColumn.bds = 8;
+						distributed += 8 - gridEXColumn.Width;
+						gridEXColumn.Width = 8;
 					}
 				}
 			}
@@ -269,10 +269,10 @@ namespace Janus.Windows.GridEX
 						{
 							step = -1;
 						}
-						if (gridEXColumn.bds + step >= 8)
+						if (gridEXColumn.Width + step >= 8)
 						{
 							changedCount++;
-							gridEXColumn.bds += step;
+							gridEXColumn.Width += step;
 							distributed += step;
 						}
 					}
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 					break;
 				}
 			}
-			column.bds = width;
+			column.Width = width;
 			this.ckd();
 		}
 
@@ -303,15 +303,15 @@ namespace Janus.Windows.GridEX
 				if (gridEXColumn.Visible)
 				{
 					visibleCount++;
-					totalWidth += gridEXColumn.bds;
+					totalWidth += gridEXColumn.Width;
 					if (gridEXColumn.AllowSize)
 					{
 						minimumWidth += 8;
-						sizableWidth += gridEXColumn.bds;
+						sizableWidth += gridEXColumn.Width;
 					}
 					else
 					{
-						minimumWidth += gridEXColumn.bds;
+						minimumWidth += gridEXColumn.Width;
 					}
 				}
 			}
@@ -336,7 +336,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
 					{
-						gridEXColumn.bds = 8;
+						gridEXColumn.Width = 8;
 					}
 				}
 			}
@@ -349,29 +349,29 @@ namespace Janus.Windows.GridEX
 				{
 					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
 					{
-						int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)sizableWidth));
-						if (gridEXColumn.bds + share >= 8)
+						int share = (int)((float)delta * ((float)gridEXColumn.Width / (float)sizableWidth));
+						if (gridEXColumn.Width + share >= 8)
 						{
-							gridEXColumn.bds += share;
+							gridEXColumn.Width += share;
 							distributed += share;
 						}
 						else
 						{
-							distributed += 8 - gridEXColumn.bds;
-							gridEXColumn.bds = 8;
+							distributed += 8 - gridEXColumn.Width;
+							gridEXColumn.Width = 8;
 						}
 					}
 				}
 				GridEXColumn[] orderedColumns = new GridEXColumn[this.Columns.Count];
 				foreach (GridEXColumn gridEXColumn in this.Columns)
 				{
-					if (gridEXColumn.bcs == -1)
+					if (gridEXColumn.Position == -1)
 					{
 						orderedColumns[gridEXColumn.Index] = gridEXColumn;
 					}
 					else
 					{
-						orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+						orderedColumns[gridEXColumn.Position] = gridEXColumn;
 					}
 				}
 				while (distributed != delta)
@@ -387,10 +387,10 @@ namespace Janus.Windows.GridEX
 							{
 								step = -1;
 							}
-							if (gridEXColumn.bds + step >= 8)
+							if (gridEXColumn.Width + step >= 8)
 							{
 								changedCount++;
-								gridEXColumn.bds += step;
+								gridEXColumn.Width += step;
 								distributed += step;
 							}
 						}

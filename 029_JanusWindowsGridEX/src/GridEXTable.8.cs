@@ -441,7 +441,7 @@ namespace Janus.Windows.GridEX
                                 Font f = fs.GetFont(docFont);
 
                                 JNSBO sbrush = column.a(fs, false);
-                                t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 sbrush.clb();
 
                                 if (column.ColumnType == ColumnType.ImageAndText &&

@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.EditControls
                 GridEXColumn column = grid.RootTable.Columns.Add(BDDQ_1.ciu("ᒼᓎᓕᓎᓌᓝᓘᓛ"));
                 column.ActAsSelector = true;
                 column.Selectable = false;
-                column.bds = 16;
+                column.Width = 16;
                 column.AllowSize = false;
                 column = grid.RootTable.Columns.Add(BDDQ_1.ciu("ᒽᓎᓡᓝ"), ColumnType.ImageAndText);
                 column.Selectable = false;

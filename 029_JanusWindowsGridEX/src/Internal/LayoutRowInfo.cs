@@ -237,7 +237,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     case LayoutItemType.ColumnHeader:
                     case LayoutItemType.Cell:
-                        if (item.Column.bcs < columnPosition)
+                        if (item.Column.Position < columnPosition)
                         {
                             if (rP < item.Bounds.Right)
                                 rP = item.Bounds.Right;
