@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
 					if (co.ItemType == Internal.LayoutItemType.ColumnHeader ||
 						co.ItemType == Internal.LayoutItemType.EmptyHeader)
 					{
-						if (co.baq)
+						if (co.Scrollable)
 						{
 							bounds = co.GetBounds();
 							if (bounds.Right > vg)
@@ -687,8 +687,8 @@ namespace Janus.Windows.GridEX
 			if (this.a(K().cnc(), K().baq).Contains(p.X, p.Y) && K().d())
 			{
 				K().ban = false;
-				wd.bam = false;
-				if (wd.bbe == Internal.LayoutItemType.CellDownButton || wd.bbe == Internal.LayoutItemType.CellUpButton)
+				wd.Hot = false;
+				if (wd.ItemType == Internal.LayoutItemType.CellDownButton || wd.ItemType == Internal.LayoutItemType.CellUpButton)
 				{
 					if (xz != null)
 						xz.d();
@@ -791,27 +791,27 @@ namespace Janus.Windows.GridEX
 				// A header click fires only when the release is inside the header that was
 				// pressed. A selector column that uses a header selector toggles the check state
 				// instead of sorting.
-				if (this.a(wu.cnc(), wu.baq).Contains(e.X, e.Y))
+				if (this.a(wu.GetBounds(), wu.Scrollable).Contains(e.X, e.Y))
 				{
-					if (wu.bbe == Internal.LayoutItemType.ColumnHeader)
+					if (wu.ItemType == Internal.LayoutItemType.ColumnHeader)
 					{
-						if (wu.bau.ActAsSelector && wu.bau.UseHeaderSelector)
+						if (wu.Column.ActAsSelector && wu.Column.UseHeaderSelector)
 						{
 							ToggleHeaderCheckState(wu.a());
-							OnColumnHeaderClick(new ColumnActionEventArgs(wu.bau));
+							OnColumnHeaderClick(new ColumnActionEventArgs(wu.Column));
 						}
 						else
 						{
-							ColumnHeaderClicked(wu.bau);
+							ColumnHeaderClicked(wu.Column);
 						}
 					}
-					else if (wu.bbe == Internal.LayoutItemType.GroupByBoxHeader)
+					else if (wu.ItemType == Internal.LayoutItemType.GroupByBoxHeader)
 					{
-						GroupByBoxHeaderClicked(wu.bap);
+						GroupByBoxHeaderClicked(wu.Group);
 					}
 				}
 
-				wu.ban = false;
+				wu.Pressed = false;
 				wu = null;
 				h((Graphics)null);
 				this.Invalidate();
@@ -849,10 +849,10 @@ namespace Janus.Windows.GridEX
 				// A row or card selector toggles on release inside its bounds. A selector in a
 				// column header row toggles the header state, and group header rows report
 				// GroupRowChange.
-				if (wo.bbe == Internal.LayoutItemType.CardSelector || wo.bbe == Internal.LayoutItemType.RowSelector)
+				if (wo.ItemType == Internal.LayoutItemType.CardSelector || wo.ItemType == Internal.LayoutItemType.RowSelector)
 				{
-					wo.ban = false;
-					Rectangle bounds = this.a(wo.cnc(), wo.baq);
+					wo.Pressed = false;
+					Rectangle bounds = this.a(wo.GetBounds(), wo.Scrollable);
 					if (bounds.Contains(e.X, e.Y))
 					{
 						Janus.Windows.GridEX.Internal.LayoutRowInfo headerRow = wo.bat as Janus.Windows.GridEX.Internal.LayoutRowInfo;
@@ -1100,9 +1100,9 @@ namespace Janus.Windows.GridEX
 					// check state on release.
 					if (item.ItemType == Internal.LayoutItemType.CardSelector || item.ItemType == Internal.LayoutItemType.RowSelector)
 					{
-						item.ban = true;
+						item.Pressed = true;
 						wo = item;
-						this.Invalidate(this.a(item.GetBounds(), item.baq));
+						this.Invalidate(this.a(item.GetBounds(), item.Scrollable));
 					}
 
 					if (item.d())

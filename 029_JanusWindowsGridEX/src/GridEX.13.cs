@@ -1370,7 +1370,7 @@ namespace Janus.Windows.GridEX
                 {
                     if (i(rowCell) && rowCell.ItemType != LayoutItemType.GroupHeaderRow)
                     {
-                        Rectangle r = b(rowCell.GetBounds(), rowCell.baq);
+                        Rectangle r = b(rowCell.GetBounds(), rowCell.Scrollable);
                         if (r.Right > top)
                             top = r.Right;
                     }
@@ -1423,7 +1423,7 @@ namespace Janus.Windows.GridEX
                 {
                     Point p = rowLayout.Location;
                     p.X = column.Table.b(true);
-                    rowLayout.a(p);
+                    rowLayout.Location = p;
                 }
                 // Only the first item for the column that i rejects is used. If it starts at or
                 // left of offset, d receives 0 for position 0, or else the cell's left minus
@@ -1435,7 +1435,7 @@ namespace Janus.Windows.GridEX
                     if (item.Column == column)
                         if (!i(item))
                         {
-                            Rectangle r = b(item.GetBounds(), item.baq);
+                            Rectangle r = b(item.GetBounds(), item.Scrollable);
                             if (r.Left <= offset)
                             {
                                 if (column.Position == 0)
@@ -1460,7 +1460,7 @@ namespace Janus.Windows.GridEX
                         }
                 // cjq runs on the style from b(column.Table) once the item loop is done, even when
                 // no item matched.
-                style.cjq();
+                style.Dispose();
             }
         }
 
@@ -1510,7 +1510,7 @@ namespace Janus.Windows.GridEX
                             foreach (LayoutItem cell in card.avy)
                                 if (cell.ItemType == LayoutItemType.CardCell && cell.Column == column)
                                 {
-                                    Rectangle bounds = this.a(cell.GetBounds(), cell.baq);
+                                    Rectangle bounds = this.a(cell.GetBounds(), cell.Scrollable);
 
                                     if (Rectangle.Intersect(ClientRectangle, bounds) == bounds)
                                         break;

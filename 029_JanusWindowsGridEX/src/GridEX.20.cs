@@ -836,7 +836,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private static bool i(LayoutItem item)
         {
-            if (!item.baq && item.ItemType != LayoutItemType.PreviewRow && item.ItemType != LayoutItemType.TableHeader)
+            if (!item.Scrollable && item.ItemType != LayoutItemType.PreviewRow && item.ItemType != LayoutItemType.TableHeader)
             {
                 return true;
             }
@@ -852,7 +852,7 @@ namespace Janus.Windows.GridEX
             {
                 // Rows whose azx.CellLayoutMode is not JNSAS.Grid get 0. So do all rows when vf is
                 // nonzero or no columns are frozen.
-                if (row.azx.CellLayoutMode != JNSAS.Grid)
+                if (row.Table.CellLayoutMode != JNSAS.Grid)
                 {
                     return 0;
                 }
@@ -860,7 +860,7 @@ namespace Janus.Windows.GridEX
                 Rectangle bounds;
                 foreach (LayoutItem item in row.items)
                 {
-                    if (!item.baq)
+                    if (!item.Scrollable)
                     {
                         bounds = item.GetBounds();
                         if (bounds.Right > right)

@@ -76,14 +76,14 @@ namespace Janus.Windows.GridEX
                 {
                     // Calculate required height of caption.
                     TextStringFormat format2 = JNSCK.GetTextStringFormat( captionStyle, !UseCompatibleTextRendering);
-                    captionHeight = JNSCK.MeasureHeight( g, captionStyle.GetCurrentFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
+                    captionHeight = JNSCK.MeasureHeight( g, captionStyle.GetFont( this.Font ), row.CardCaptionText, format2, rowWidth - 4, this.RootTable.Columns.CardCaptionConfiguration.MinLines, this.RootTable.Columns.CardCaptionConfiguration.MaxLines ) + 8;
                     format2.Dispose();
                 }
                 else
                 {
                     // Without measurable text, the caption is one font line tall plus 8. For
                     // example, a font height of 13.6 truncates to 13, giving 21.
-                    captionHeight =  ( int )captionStyle.GetCurrentFont( this.Font ).GetHeight( g ) + 8;
+                    captionHeight =  ( int )captionStyle.GetFont( this.Font ).GetHeight( g ) + 8;
                 }
                 // CardHeight records only the caption strip height, not the height of the fields.
                 layoutRow.CardHeight = captionHeight;
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
                 {
                     item.CardCaptionText = this.CurrentCellCaptionText;
                 }
-                layoutRow.Items.Add( item );
+                layoutRow.items.Add( item );
 
                 if ( yy )
                 {
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                     // TextRight keeps caption text from running under the box.
                     LayoutItem expandItem = new LayoutItem( LayoutItemType.CardExpandBox, layoutRow, null, new Rectangle( rowWidth - captionHeight - 2, 0, captionHeight, captionHeight ) );
                     item.TextRight = captionHeight + 4;
-                    layoutRow.Items.Add( expandItem );
+                    layoutRow.items.Add( expandItem );
                 }
 
                 bool selectorVisible = false;
@@ -133,12 +133,12 @@ namespace Janus.Windows.GridEX
                     // The caption text moves right by the selector square plus 2 pixels. The
                     // selector reuses the caption's top and height, is as wide as it is tall, and
                     // sits at X = 2.
-                    item.TextLeft += item.BoundRectangle.Height + 2;
-                    Rectangle boundRectangle = item.BoundRectangle;
+                    item.TextLeft += item.Bounds.Height + 2;
+                    Rectangle boundRectangle = item.Bounds;
                     boundRectangle.Width = boundRectangle.Height;
                     boundRectangle.X = 2;
                     item = new LayoutItem( LayoutItemType.CardSelector, layoutRow, selectorColumn, boundRectangle );
-                    layoutRow.Items.Add( item );
+                    layoutRow.items.Add( item );
                     layoutRow.CardSelectorItem = item;
                 }
             }
@@ -155,11 +155,11 @@ namespace Janus.Windows.GridEX
             {
                 rowWidth++;
                 // Iterate through each column and show the columns.
-                GridEXFormatStyle rowStyleWithInheritence = rowStyle.GetInheritedStyle( row.RowStyle );
+                GridEXFormatStyle rowStyleWithInheritence = rowStyle.Merge( row.RowStyle );
                 GridEXFormatStyle CurrentStyle;
-                CurrentStyle = rowStyleWithInheritence.GetInheritedStyle(row.FormatStyle);
+                CurrentStyle = rowStyleWithInheritence.Merge(row.FormatStyle);
                 // Find out the height used.
-                Font mainFont = CurrentStyle.GetCurrentFont( this.Font );
+                Font mainFont = CurrentStyle.GetFont( this.Font );
                 int mainFontHeight =  ( int ) mainFont.GetHeight( g );
 
                 // Column sets are placed by their Index so they are walked in Index order. Each
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
 
                             // A column can appear at several grid positions. Requiring its own
                             // ColumnSetColumn and ColumnSetRow means each column is measured once.
-                            if ( column.ColumnSetColumn != setColumnCounter || column.ColumnSetRow != setRowCounter)
+                            if ( column.ColumnIndex != setColumnCounter || column.RowIndex != setRowCounter)
                                 continue;
 
                             Image headerImage;
@@ -219,7 +219,7 @@ namespace Janus.Windows.GridEX
                                 }
                             }
 
-                            GridEXFormatStyle columnHeaderStyle = headerStyle.GetInheritedStyle( column.HeaderStyle );
+                            GridEXFormatStyle columnHeaderStyle = headerStyle.Merge( column.HeaderStyle );
                             TextStringFormat headerStringFormat = JNSCK.GetTextStringFormat( columnHeaderStyle, !UseCompatibleTextRendering);
                             // The result is used as the width of the header area for this grid
                             // column.
@@ -241,7 +241,7 @@ namespace Janus.Windows.GridEX
                     {
                         // Every set row starts with one line of the row font as its minimum
                         // height. Cells below can only raise it.
-                        cardMergedColumnSetRowHeight[ setRowCounter ] = ( int ) CurrentStyle.GetCurrentFont( this.Font ).GetHeight( g );
+                        cardMergedColumnSetRowHeight[ setRowCounter ] = ( int ) CurrentStyle.GetFont( this.Font ).GetHeight( g );
 
                         for ( int setColumnCounter = 0; setColumnCounter < columnSet.ColumnCount; setColumnCounter++ )
                         {
@@ -255,15 +255,15 @@ namespace Janus.Windows.GridEX
                             // Only a column's anchor position is measured, so spanned grid cells
                             // are not counted twice.
                             if (column.RowIndex != setRowCounter ||
-                                column.ColumnSetColumn != setColumnCounter)
+                                column.ColumnIndex != setColumnCounter)
                                 continue;
 
                             // Row width is split evenly per grid column and multiplied by ColSpan.
                             // The column that reaches the set's last grid column also gets the
                             // remainder. For example, rowWidth 301 with 3 columns gives 100 each,
                             // and the last one gets 101.
-                            int columnSetColumnWidth = rowWidth / columnSet.ColumnCount * column.ColSpan;
-                            if ( setColumnCounter + column.ColSpan == columnSet.ColumnCount )
+                            int columnSetColumnWidth = rowWidth / columnSet.ColumnCount * column.ColumnSpan;
+                            if ( setColumnCounter + column.ColumnSpan == columnSet.ColumnCount )
                                 columnSetColumnWidth += rowWidth % columnSet.ColumnCount;
 
                             // This value is stored on the shared column object, so each record
@@ -320,10 +320,10 @@ namespace Janus.Windows.GridEX
                             {
                                 // The cell style chain runs from the row style through the column
                                 // CellStyle, the cell's RowStyle, and the cell's FormatStyle.
-                                GridEXFormatStyle columnCellRowMergedStyle = CurrentStyle.GetInheritedStyle( column.CellStyle );
-                                GridEXFormatStyle columnRowCellStyle = columnCellRowMergedStyle.GetInheritedStyle( row.Cells[ column.Index ].RowStyle );
-                                GridEXFormatStyle cellSpecificStyle = columnRowCellStyle.GetInheritedStyle( row.Cells[ column.Index ].FormatStyle );
-                                Font font = cellSpecificStyle.GetCurrentFont( this.Font );
+                                GridEXFormatStyle columnCellRowMergedStyle = CurrentStyle.Merge( column.CellStyle );
+                                GridEXFormatStyle columnRowCellStyle = columnCellRowMergedStyle.Merge( row.Cells[ column.Index ].RowStyle );
+                                GridEXFormatStyle cellSpecificStyle = columnRowCellStyle.Merge( row.Cells[ column.Index ].FormatStyle );
+                                Font font = cellSpecificStyle.GetFont( this.Font );
                                 TextStringFormat format2 = column.GetTextStringFormat( cellSpecificStyle, !UseCompatibleTextRendering);
                                 // Text wraps in the width left after the caption, the margins, and
                                 // 2 pixels. For example, a width of 100 with caption 40 and
@@ -378,7 +378,7 @@ namespace Janus.Windows.GridEX
                             {
                                 // Calculate subtractor.
                                 int midHeight = 0;
-                                for ( int tempRow = column.ColumnSetRow ; tempRow < column.ColumnSetRow + column.RowSpan - 1; tempRow++ )
+                                for ( int tempRow = column.RowIndex ; tempRow < column.RowIndex + column.RowSpan - 1; tempRow++ )
                                 {
                                     midHeight += cardMergedColumnSetRowHeight[ tempRow ];
                                 }
@@ -401,7 +401,7 @@ namespace Janus.Windows.GridEX
                         for ( int setColumnCounter = 0; setColumnCounter < columnSet.ColumnCount; setColumnCounter++ )
                         {
                             GridEXColumn column = columnSet[ setRowCounter, setColumnCounter ];
-                            if ( column != null && column.Visible && column.ColumnSetColumn == setColumnCounter && column.ColumnSetRow == setRowCounter )
+                            if ( column != null && column.Visible && column.ColumnIndex == setColumnCounter && column.RowIndex == setRowCounter )
                             {
                                 LayoutItem item;
 
@@ -471,13 +471,13 @@ namespace Janus.Windows.GridEX
                                         // Spanning columns keep the CardRealHeight worked out
                                         // above, while single-row columns take the row's final
                                         // height.
-                                        item.BoundRectangle = new Rectangle( leftOffset, topOffset, captionWidth, column.CardRealHeight );
+                                        item.Bounds = new Rectangle( leftOffset, topOffset, captionWidth, column.CardRealHeight );
                                         if ( column.RowSpan == 1 )
-                                            item.BoundRectangle.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
-                                        layoutRow.Items.Add( item );
+                                            item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
+                                        layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.BoundRectangle.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.yr;
                                     }
                                 }
 
@@ -521,7 +521,7 @@ namespace Janus.Windows.GridEX
                                     if (column.CardViewCaptionVisible)
                                     {
                                         columnSetColumnWidth -= captionRowSize[ setColumnCounter ] + this.yr * 2 ;
-                                        if ( column.ColumnSetColumn + column.ColSpan == columnSet.ColumnCount )
+                                        if ( column.ColumnIndex + column.ColumnSpan == columnSet.ColumnCount )
                                             columnSetColumnWidth -= this.yr;
                                     }
                                     else
@@ -536,18 +536,18 @@ namespace Janus.Windows.GridEX
 
                                     if ( columnSetColumnWidth > 0 )
                                     {
-                                        item.BoundRectangle = new Rectangle( leftOffset, topOffset, columnSetColumnWidth, column.CardRealHeight );
+                                        item.Bounds = new Rectangle( leftOffset, topOffset, columnSetColumnWidth, column.CardRealHeight );
                                         if ( column.RowSpan == 1 )
-                                            item.BoundRectangle.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
+                                            item.Bounds.Height = cardMergedColumnSetRowHeight[ setRowCounter ];
                                         item.Column = column;
-                                        layoutRow.Items.Add( item );
+                                        layoutRow.items.Add( item );
 
                                         // Move forward by this block width.
-                                        leftOffset += item.BoundRectangle.Width + this.yr;
+                                        leftOffset += item.Bounds.Width + this.yr;
                                     }
                                 }
                             }
-                            else if ( column == null || !column.Visible || column.ColumnSetRow != setRowCounter)
+                            else if ( column == null || !column.Visible || column.RowIndex != setRowCounter)
                             {
                                 leftOffset += rowWidth / columnSet.ColumnCount;
                             }

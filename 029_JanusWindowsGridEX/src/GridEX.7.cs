@@ -210,8 +210,8 @@ namespace Janus.Windows.GridEX
                 if (RootTable.f()) {
                     GridEXFormatStyle formatStyle = this.b(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, null, null, formatStyle, this.bw(), false);
-                    formatStyle.cjq();
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    formatStyle.Dispose();
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
                     if (xd)
@@ -228,8 +228,8 @@ namespace Janus.Windows.GridEX
                     GridEXFormatStyle formatStyle = this.a(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, formatStyle, bw());
                     layoutRow.gridEXRow = this.al();
-                    formatStyle.cjq();
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    formatStyle.Dispose();
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vs = top;
                     vm.cmx(layoutRow);
@@ -258,9 +258,9 @@ namespace Janus.Windows.GridEX
                     this.a(row, false);
                     GridEXFormatStyle formatStyle = this.i(RootTable);
                     Internal.LayoutRowInfo layoutRow = RootTable.a(graphics, row, null, formatStyle, bw() );
-                    formatStyle.cjq();
+                    formatStyle.Dispose();
                     layoutRow.gridEXRow = row;
-                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                     top += layoutRow.Height;
                     vm.cmx(layoutRow);
                     vs = top;
@@ -279,10 +279,10 @@ namespace Janus.Windows.GridEX
                         this.a(row, false);
                         GridEXFormatStyle formatStyle = this.f(RootTable);
                         Internal.LayoutRowInfo layoutRow = RootTable.d(graphics, row, null, formatStyle, bw() );
-                        formatStyle.cjq();
+                        formatStyle.Dispose();
                         layoutRow.gridEXRow = row;
                         vt -= layoutRow.Height;
-                        layoutRow.a(new Point(ClientRectangle.Left, vt));
+                        layoutRow.Location = new Point(ClientRectangle.Left, vt);
                         vn.cmx(layoutRow);
                     }
                 }
@@ -332,9 +332,9 @@ namespace Janus.Windows.GridEX
                                     if( layoutRow == null )
                                     {
                                         layoutRow = RootTable.a(graphics, currentRow, previousRow, zd, false );
-                                        layoutRow.azv = currentRow;
+                                        layoutRow.dataRow = currentRow;
                                     }
-                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     vl.cmx(layoutRow);
                                     top += layoutRow.Height;
                                 }
@@ -362,11 +362,11 @@ namespace Janus.Windows.GridEX
                                     {
                                         GridEXFormatStyle formatStyle = this.b(table) ;
                                         layoutRow = table.a(graphics, currentRow, previousRow, formatStyle, bw(), false);
-                                        formatStyle.cjq();
-                                        layoutRow.azv = currentRow;
+                                        formatStyle.Dispose();
+                                        layoutRow.dataRow = currentRow;
                                         layoutRow.azu = !JNSDN.c(currentRow) && previousRow!=null ;
                                     }
-                                    layoutRow.a(new Point(ClientRectangle.Left, top));
+                                    layoutRow.Location = new Point(ClientRectangle.Left, top);
                                     if (afterSpace)
                                     {
                                         layoutRow.azy = true;
@@ -405,7 +405,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = this.g(table);
                                     Internal.LayoutRowInfo headerRow = table.g(graphics, row, previousRow, formatStyle, bw() );
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = headerRow;
                                 }
                                 break;
@@ -434,7 +434,7 @@ namespace Janus.Windows.GridEX
                                         newRow.rowType = Internal.LayoutRowType.NewRow;
                                         layoutRow = newRow;
                                     }
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                 }
 
                                 break;
@@ -447,7 +447,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     GridEXFormatStyle formatStyle = h(table);
                                     Internal.LayoutRowInfo footerRow = table.f(graphics, row, previousRow, formatStyle, bw() );
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = footerRow;
                                 }
                                 break;
@@ -471,7 +471,7 @@ namespace Janus.Windows.GridEX
                                     {
                                         totalRow = table.d(graphics, row, previousRow, formatStyle, bw());
                                     }
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = totalRow;
                                 }
                                 break;
@@ -488,7 +488,7 @@ namespace Janus.Windows.GridEX
                                     rowPosition = currentRow.ParentRow.PositionOfChild(currentRow);
                                     GridEXFormatStyle formatStyle = a(table, rowPosition);
                                     Internal.LayoutRowInfo dataRow = table.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw());
-                                    formatStyle.cjq();
+                                    formatStyle.Dispose();
                                     layoutRow = dataRow;
                                 }
 
@@ -503,14 +503,14 @@ namespace Janus.Windows.GridEX
                         layoutRow.gridEXRow = row;
                         // e holds the row-manager index, which links the painted row back to its
                         // place in the list.
-                        layoutRow.e = rowIndex;
-                        layoutRow.a(new Point(ClientRectangle.Left, top));
+                        layoutRow.position = rowIndex;
+                        layoutRow.Location = new Point(ClientRectangle.Left, top);
                         if (afterSpace)
                         {
                             layoutRow.azy = true;
                             afterSpace = false;
                         }
-                        layoutRow.azv = currentRow;
+                        layoutRow.dataRow = currentRow;
                         vl.cmx(layoutRow);
                         top += layoutRow.Height;
                         // previousRow feeds the next row's build and the next table-change check.
@@ -539,12 +539,12 @@ namespace Janus.Windows.GridEX
                             rowPosition++;
                             GridEXFormatStyle formatStyle = this.a(RootTable, rowPosition);
                             Internal.LayoutRowInfo emptyRow = RootTable.a(graphics, row, previousRow, formatStyle, ClientRectangle.Width, bw() );
-                            formatStyle.cjq();
+                            formatStyle.Dispose();
                             emptyRow.rowType = Internal.LayoutRowType.EmptyRow;
                             previousRow = uh.a();
                             emptyRow.gridEXRow = row;
-                            emptyRow.e = rowPosition;
-                            emptyRow.a(new Point(ClientRectangle.Left, top));
+                            emptyRow.position = rowPosition;
+                            emptyRow.Location = new Point(ClientRectangle.Left, top);
                             vl.cmx(emptyRow);
                             top += emptyRow.Height;
                         }

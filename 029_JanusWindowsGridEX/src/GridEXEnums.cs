@@ -1,5 +1,4 @@
-// Enums that the grid's files use and no part holds (JanusGridEX.cs packs the others); each lists the
-// values its callers name.
+// Enums of the grid beside those JanusGridEX.cs packs; each lists the values its callers name.
 using System;
 
 namespace Janus.Windows.GridEX
@@ -166,5 +165,20 @@ namespace Janus.Windows.GridEX
         PreviewRows = 256,
         NewAndTotalRowSeparators = 512,
         CardCaption = 1024
+    }
+}
+
+namespace Janus.Windows.GridEX
+{
+    // The border look of a format style's area.
+    public enum Appearance
+    {
+        Empty,
+        Flat,
+        Raised,
+        RaisedLight,
+        Sunken,
+        SunkenLight,
+        FlatBorderless
     }
 }

@@ -297,7 +297,7 @@ namespace Janus.Windows.GridEX
 
 			GridEXColumnSet[] sets = new GridEXColumnSet[ajy.Count];
 			foreach (GridEXColumnSet set in ajy)
-				sets[set._columnSetPosition] = set;
+				sets[set.Position] = set;
 			{
 				//add the headers
 				if (this.AllowManualColumnSetSelect)
@@ -345,7 +345,7 @@ namespace Janus.Windows.GridEX
 								else
 									isFirst = false;
 								GridEXColumn column = sets[j][iRow, iCol];
-								if (column != null && column.Visible && column.ColumnSetRow == iRow && column.ColumnSetColumn == iCol)
+								if (column != null && column.Visible && column.RowIndex == iRow && column.ColumnIndex == iCol)
 								{
 									headersBuilder.Append(column.Caption);
 								}

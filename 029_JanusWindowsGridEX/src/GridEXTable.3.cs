@@ -44,12 +44,12 @@ namespace Janus.Windows.GridEX
                             {
                                 if (cs[x, y].HeaderStyle != null)
                                 {
-                                    GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs[x, y].HeaderStyle);
+                                    GridEXFormatStyle tempStyle = formatStyle.Merge(cs[x, y].HeaderStyle);
                                     int tempNewHeight = tempStyle.GetFont(font).Height * akh;
                                     if (tempNewHeight > tempHeight) { tempHeight = tempNewHeight; }
                                     if (tempStyle != formatStyle)
                                     {
-                                        tempStyle.Free(); tempStyle = null;
+                                        tempStyle.Dispose(); tempStyle = null;
                                     }
                                 }
                                 y += cs[x, y].ColumnSpan - 1;//Skip this.
@@ -70,12 +70,12 @@ namespace Janus.Windows.GridEX
                 {
                     if (cs.HeaderStyle != null)
                     {
-                        GridEXFormatStyle tempStyle = formatStyle.GetProperty(cs.HeaderStyle);
+                        GridEXFormatStyle tempStyle = formatStyle.Merge(cs.HeaderStyle);
                         int tempNewHeight = tempStyle.GetFont(font).Height * akj;
                         if (tempNewHeight > newRowHeight) { newRowHeight = tempNewHeight; }
                         if (tempStyle != formatStyle)
                         {
-                            tempStyle.Free(); tempStyle = null;
+                            tempStyle.Dispose(); tempStyle = null;
                         }
 
                     }
@@ -153,7 +153,7 @@ namespace Janus.Windows.GridEX
                 for (int x = 0; x < ajy.Count; x++)
                 {
                     GridEXColumnSet cs = ajy[x];
-                    int index = cs.ColumnSetOrder;
+                    int index = cs.Position;
                     arColumnSet[index] = cs;
                 }
 
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                                 layoutItem.RowHeaderWidth = rowHeaderWidth;
                                 rowHeaderWidth = 0;
                             }
-                            layoutItem.GridEXColumnSet = cs;
+                            layoutItem.ColumnSet = cs;
                             layoutItem.Visible = cs.Position >= startColumn;
                             row.Items.Add(layoutItem);
                         }
@@ -248,9 +248,9 @@ namespace Janus.Windows.GridEX
 
                                         //Set the current row Height to the current Header Height with multiple column values. 
                                         int currentRowHeight = 0;
-                                        if (column.ColumnRowSpan > 1)
+                                        if (column.RowSpan > 1)
                                         {
-                                            for (int y = column.RowIndex; y < column.RowIndex + column.ColumnRowSpan; y++)
+                                            for (int y = column.RowIndex; y < column.RowIndex + column.RowSpan; y++)
                                             {
                                                 currentRowHeight += setHeaderHeightArray[y];
                                             }
@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX
                                         {
                                             layoutItem.DrawRowSelector(member);
                                         }
-                                        layoutItem.GridEXColumnSet = cs;
+                                        layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
 
                                         if (rowHeaderWidth != 0)
@@ -318,7 +318,7 @@ namespace Janus.Windows.GridEX
                                         layoutItem = new LayoutItem(LayoutItemType.EmptyHeader, row, null, r);
                                         layoutItem.RowHeaderWidth = j;
                                         layoutItem.RowIndex = x;
-                                        layoutItem.GridEXColumnSet = cs;
+                                        layoutItem.ColumnSet = cs;
                                         row.Left += layoutItem.Bounds.Width;
                                         if (rowHeaderWidth != 0)
                                         {
@@ -374,7 +374,7 @@ namespace Janus.Windows.GridEX
                 row.Left = tableHeaderLeft;
                 row.Height = row.Top;
             }
-            row.Offset(new Point(0, 0));
+            row.Location = new Point(0, 0);
             return row;
         }
         internal LayoutRowInfo Layout(Graphics g, GridEXRow member, JanusRow nextMember, GridEXFormatStyle formatStyle, int startColumn)
@@ -395,7 +395,7 @@ namespace Janus.Windows.GridEX
             row = new LayoutRowInfo(LayoutRowType.NewRow,this);
             if (aku == -1)
             {
-                GridEXFormatStyle rowStyle = formatStyle.GetProperty(member.RowStyle);
+                GridEXFormatStyle rowStyle = formatStyle.Merge(member.RowStyle);
                 Font rowFont = rowStyle.GetFont(font);
                 int fontHeight = LayoutHelper.ConvertToInt(rowFont.GetHeight(g)) + 2;
                 row.Height = 0;
@@ -428,8 +428,8 @@ namespace Janus.Windows.GridEX
                             || column.ColumnType == ColumnType.Text
                             || column.ColumnType == ColumnType.ImageAndText)
                         {
-                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
-                            GridEXFormatStyle formatStyle2 = formatStyle1.GetProperty(member.Cells[column.Index].FormatStyle);
+                            GridEXFormatStyle formatStyle1 = rowStyle.Merge(column.CellStyle);
+                            GridEXFormatStyle formatStyle2 = formatStyle1.Merge(member.Cells[column.Index].FormatStyle);
                             Font cellFont = formatStyle2.GetFont(font);
                             if (cellFont != rowFont || column.WordWrap)
                             {
@@ -440,10 +440,10 @@ namespace Janus.Windows.GridEX
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight) rowHeight = newRowCellHeight;
                             rowHeight += column.TopMargin + column.BottomMargin;
                             if (formatStyle2 != formatStyle1)
-                                formatStyle2.Free();
+                                formatStyle2.Dispose();
 
                             if (formatStyle1 != rowStyle)
-                                formatStyle1.Free();
+                                formatStyle1.Dispose();
                         }
                         else if (column.ColumnType == ColumnType.ImageAndText)
                         {
@@ -463,7 +463,7 @@ namespace Janus.Windows.GridEX
                 row.Height += 2;
 
                 if (rowStyle != formatStyle)
-                    rowStyle.Free();
+                    rowStyle.Dispose();
             }
             else
                 row.Height = aku;
@@ -525,7 +525,7 @@ namespace Janus.Windows.GridEX
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
-                    int index = column.ColumnOrder;
+                    int index = column.Position;
                     li[index] = new LayoutItem(LayoutItemType.Cell, row, column);
                 }
                 for (int n = 0; n < li.Length; n++)
@@ -537,12 +537,12 @@ namespace Janus.Windows.GridEX
                         layoutItem = new LayoutItem(LayoutItemType.Cell, row, li[n].Column, r);
 
                         if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
-                            layoutItem.Border = BorderFlags.Bottom;
+                            layoutItem.Borders = BorderFlags.Bottom;
 
                         if (GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
-                            layoutItem.Border |= BorderFlags.Right;
+                            layoutItem.Borders |= BorderFlags.Right;
 
-                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+                        if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
                         layoutItem.DrawRowSelector(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;
                         if (tableheaderWidth != 0)
@@ -569,7 +569,7 @@ namespace Janus.Windows.GridEX
                     row.Items.Add(layoutItem);
                 }
                 row.Height = row.Top = row.Top + row.Height;
-                row.Offset(new Point(0, 0));
+                row.Location = new Point(0, 0);
 
                 return row;
             }
@@ -606,14 +606,14 @@ namespace Janus.Windows.GridEX
                         int rowHeight = fontHeight;
                         if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
                         {
-                            GridEXFormatStyle formatStyle1 = rowStyle.GetProperty(column.CellStyle);
+                            GridEXFormatStyle formatStyle1 = rowStyle.Merge(column.CellStyle);
                             Font cellFont = formatStyle1.GetFont(font);
                             if (cellFont != rowFont) rowHeight = LayoutHelper.ConvertToInt(cellFont.GetHeight(g));
                             if (column.ColumnType == ColumnType.ImageAndText && rowHeight < newRowCellHeight)
                                 rowHeight = newRowCellHeight;
                             rowHeight += column.TopMargin + column.BottomMargin;
                             if (formatStyle1 != rowStyle)
-                                formatStyle1.Free();
+                                formatStyle1.Dispose();
                         }
                         else if (column.ColumnType == ColumnType.CheckBox)
                         {
@@ -660,7 +660,7 @@ namespace Janus.Windows.GridEX
                 for (int n = 0; n < Columns.Count; n++)
                 {
                     GridEXColumn column = Columns[n];
-                    int index = column.ColumnOrder;
+                    int index = column.Position;
                     li[index] = new LayoutItem(LayoutItemType.FilterRowCell, row, column);
                 }
 
@@ -672,11 +672,11 @@ namespace Janus.Windows.GridEX
                         r = new Rectangle(row.Left, row.Top, cellWidth, row.Height);
                         layoutItem = new LayoutItem(LayoutItemType.FilterRowCell, row, li[n].Column, r);
                         if (GridLines == GridLines.Both || GridLines == GridLines.Vertical)
-                            layoutItem.Border = BorderFlags.Right;
+                            layoutItem.Borders = BorderFlags.Right;
                         if (GridLines == GridLines.Both || GridLines == GridLines.Horizontal)
-                            layoutItem.Border |= BorderFlags.Bottom;
+                            layoutItem.Borders |= BorderFlags.Bottom;
 
-                        if (layoutItem.Column.ColumnOrder < startColumn) layoutItem.Visible = false;
+                        if (layoutItem.Column.Position < startColumn) layoutItem.Visible = false;
 
                         layoutItem.DrawRowSelector(li[n].Column);
                         row.Left += layoutItem.Bounds.Width;
@@ -702,7 +702,7 @@ namespace Janus.Windows.GridEX
                 row.Items.Add(layoutItem);
                 row.Height = row.Top = row.Top + row.Height;
 
-                row.Offset(new Point(0, 0));
+                row.Location = new Point(0, 0);
                 return row;
             }
         }

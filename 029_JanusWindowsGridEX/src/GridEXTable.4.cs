@@ -42,28 +42,28 @@ namespace Janus.Windows.GridEX
             int totalRowHeight;
             if (this.aku == -1)
             {
-                GridEXFormatStyle headerRowStyle = formatStyle.a(row.RowStyle);
-                Font headerRowFont = headerRowStyle.cjo(font);
-                int headerRowHeight = JNSCK.a(headerRowFont.GetHeight(graphics)) + 2;
+                GridEXFormatStyle headerRowStyle = formatStyle.Merge(row.RowStyle);
+                Font headerRowFont = headerRowStyle.GetFont(font);
+                int headerRowHeight = JNSCK.RoundToInt(headerRowFont.GetHeight(graphics)) + 2;
                 rItem.Height = dataRowMinHeight;
                 foreach (GridEXColumn column in Columns)
                 {
                     if (column.Visible)
                     {
                         totalRowHeight = headerRowHeight;
-                        GridEXFormatStyle cellFormatStyle = headerRowStyle.a(row.Cells[column.Index].FormatStyle);
-                        Font cellFont = cellFormatStyle.cjo(font);
+                        GridEXFormatStyle cellFormatStyle = headerRowStyle.Merge(row.Cells[column.Index].FormatStyle);
+                        Font cellFont = cellFormatStyle.GetFont(font);
                         if (cellFont != headerRowFont)
                         {
                             JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                            totalRowHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                            totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.clb();
                         }
                         if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
                             totalRowHeight = dataRowMinHeight;
                         totalRowHeight += column.TopMargin + column.BottomMargin;
                         if (cellFormatStyle != headerRowStyle)
-                            cellFormatStyle.cjq();
+                            cellFormatStyle.Dispose();
                         if (rItem.Height < totalRowHeight)
                             rItem.Height = totalRowHeight;
                     }
@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX
                     rItem.Height = dataRowMinHeight + 2;
                 rItem.Height += 2;
                 if (headerRowStyle != formatStyle)
-                    headerRowStyle.cjq();
+                    headerRowStyle.Dispose();
             }
             else
                 rItem.Height = this.aku;
@@ -80,20 +80,20 @@ namespace Janus.Windows.GridEX
             rowHeaderWidth = this.a(rItem, row.a(), false, true);
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
-                    cellLayout.baq = false;
+                    cellLayout.Scrollable = false;
 
-            left = rItem.baa;
+            left = rItem.Left;
             rItem.Height -= 4;
-            rItem.c += 4;
+            rItem.Top += 4;
 
             if (e())
             {
                 rowHeaderWidth += RowHeaderWidth;
-                cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, rowHeaderWidth, rItem.Height));
-                cItem.bas |= BorderFlags.ConnectorTop;
-                cItem.baq = leftCellIndex == 0;
+                cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, rowHeaderWidth, rItem.Height));
+                cItem.HeaderBorders |= BorderFlags.ConnectorTop;
+                cItem.Scrollable = leftCellIndex == 0;
                 rItem.items.Add(cItem);
-                rItem.baa += rowHeaderWidth;
+                rItem.Left += rowHeaderWidth;
                 rowHeaderWidth = 0;
             }
 
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
-                int index = col.bcs;
+                int index = col.Position;
                 cellarr[index] = new LayoutItem(LayoutItemType.TotalRowCell, rItem, col);
             }
 
@@ -110,7 +110,7 @@ namespace Janus.Windows.GridEX
                 if (cellarr[c].Column.Visible)
                 {
                     int width = cellarr[c].Column.Width + rowHeaderWidth;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     cItem = new LayoutItem(LayoutItemType.TotalRowCell, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
@@ -121,35 +121,35 @@ namespace Janus.Windows.GridEX
                         a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.Column.bcs < leftCellIndex)
-                        cItem.baq = false;
+                    if (cItem.Column.Position < leftCellIndex)
+                        cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
                     if (rowHeaderWidth != 0)
                     {
-                        cItem.baw += rowHeaderWidth;
+                        cItem.LeftMargin += rowHeaderWidth;
                         rowHeaderWidth = 0;
                     }
                     rItem.items.Add(cItem);
                 }
             }
 
-            rItem.c += rItem.Height;
+            rItem.Top += rItem.Height;
 
-            int contentWidth = rItem.baa - left;
-            rItem.c -= rItem.Height + 4;
-            rItem.baa = left;
+            int contentWidth = rItem.Left - left;
+            rItem.Top -= rItem.Height + 4;
+            rItem.Left = left;
 
-            Rectangle separatorRect = new Rectangle(rItem.baa, rItem.c, contentWidth, 4);
+            Rectangle separatorRect = new Rectangle(rItem.Left, rItem.Top, contentWidth, 4);
             cItem = new LayoutItem(LayoutItemType.TotalRowSeparator, rItem, null, separatorRect);
-            rItem.baa += cItem.Bounds.Width;
+            rItem.Left += cItem.Bounds.Width;
             rItem.items.Add(cItem);
             rItem.Height += 4;
 
-            rItem.a(new Point(0, 0));
+            rItem.Location = new Point(0, 0);
 
             return rItem;
         }
@@ -173,11 +173,11 @@ namespace Janus.Windows.GridEX
 
             if (this.aku == -1)
             {
-                GridEXFormatStyle rowStlye = formatStyle.a(row.RowStyle);
+                GridEXFormatStyle rowStlye = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle groupStyle = rowStlye.a(row.a());
 
-                Font groupFont = groupStyle.cjo(font);
-                int groupRowHeight = JNSCK.a(groupFont.GetHeight(graphics)) + 3;
+                Font groupFont = groupStyle.GetFont(font);
+                int groupRowHeight = JNSCK.RoundToInt(groupFont.GetHeight(graphics)) + 3;
 
                 rItem.Height = 0;
                 foreach (GridEXColumn column in Columns)
@@ -208,20 +208,20 @@ namespace Janus.Windows.GridEX
                             case ColumnType.Link:
                             case ColumnType.Text:
                             case ColumnType.ImageAndText:
-                                GridEXFormatStyle colGroupstyle = groupStyle.a(column.CellStyle);
+                                GridEXFormatStyle colGroupstyle = groupStyle.Merge(column.CellStyle);
 
-                                GridEXFormatStyle cellStyle = colGroupstyle.a(row.Cells[column.Index].a());
-                                GridEXFormatStyle cellFormatStyle = cellStyle.a(row.Cells[column.Index].FormatStyle);
+                                GridEXFormatStyle cellStyle = colGroupstyle.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle cellFormatStyle = cellStyle.Merge(row.Cells[column.Index].FormatStyle);
 
-                                Font cellFont = cellFormatStyle.cjo(font);
+                                Font cellFont = cellFormatStyle.GetFont(font);
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
                                     JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
-                                    cellHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     if (column.WordWrap && column.MaxLines > 1)
                                     {
-                                        cellHeight = JNSCK.a(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment,
-                                            column.bds - column.LeftMargin - column.RightMargin - 2,
+                                        cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment,
+                                            column.Width - column.LeftMargin - column.RightMargin - 2,
                                             column.MinLines, column.MaxLines) - 2;
                                         if (cellHeight != groupRowHeight)
                                             cellHeight += 2;
@@ -254,13 +254,13 @@ namespace Janus.Windows.GridEX
                                 }
 
                                 if (cellFormatStyle != cellStyle)
-                                    cellFormatStyle.cjq();
+                                    cellFormatStyle.Dispose();
 
                                 if (cellStyle != colGroupstyle)
-                                    cellStyle.cjq();
+                                    cellStyle.Dispose();
 
                                 if (colGroupstyle != groupStyle)
-                                    colGroupstyle.cjq();
+                                    colGroupstyle.Dispose();
                                 break;
 
                             case ColumnType.Image:
@@ -285,9 +285,9 @@ namespace Janus.Windows.GridEX
                     rItem.Height = dataRowMinHeight + 3;
 
                 if (groupStyle != rowStlye)
-                    groupStyle.cjq();
+                    groupStyle.Dispose();
                 if (rowStlye != formatStyle)
-                    rowStlye.cjq();
+                    rowStlye.Dispose();
             }
             else
             {
@@ -301,11 +301,11 @@ namespace Janus.Windows.GridEX
                 if (e())
                 {
                     specialWidth += RowHeaderWidth;
-                    LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.baa, rItem.c, specialWidth, rItem.Height));
-                    cItem.bas = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
-                    cItem.baq = leftCellIndex == 0;
+                    LayoutItem cItem = new LayoutItem(LayoutItemType.RowHeader, rItem, null, new Rectangle(rItem.Left, rItem.Top, specialWidth, rItem.Height));
+                    cItem.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
+                    cItem.Scrollable = leftCellIndex == 0;
                     rItem.items.Add(cItem);
-                    rItem.baa += specialWidth;
+                    rItem.Left += specialWidth;
                     specialWidth = 0;
                 }
             }
@@ -316,16 +316,16 @@ namespace Janus.Windows.GridEX
 
             if (leftCellIndex != 0)
                 foreach (LayoutItem cellLayout in rItem.items)
-                    cellLayout.baq = false;
+                    cellLayout.Scrollable = false;
 
             columnCount = rItem.items.Count;
-            left = rItem.baa;
+            left = rItem.Left;
 
             LayoutItem[] cellarr = new LayoutItem[Columns.Count];
             for (int t = 0; t < Columns.Count; t++)
             {
                 GridEXColumn col = Columns[t];
-                int index = col.bcs;
+                int index = col.Position;
                 cellarr[index] = new LayoutItem(LayoutItemType.ColumnHeader, rItem, col);
             }
 
@@ -335,7 +335,7 @@ namespace Janus.Windows.GridEX
                 {
                     int width = cellarr[c].Column.Width + specialWidth;
                     specialWidth = 0;
-                    Rectangle rect = new Rectangle(rItem.baa, rItem.c, width, rItem.Height);
+                    Rectangle rect = new Rectangle(rItem.Left, rItem.Top, width, rItem.Height);
                     LayoutItem cItem = new LayoutItem(type, rItem, cellarr[c].Column, rect);
 
                     if (a() == GridLines.Both ||
@@ -346,18 +346,18 @@ namespace Janus.Windows.GridEX
                         a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
 
-                    if (cItem.Column.bcs < leftCellIndex)
-                        cItem.baq = false;
+                    if (cItem.Column.Position < leftCellIndex)
+                        cItem.Scrollable = false;
 
                     cItem.a(cellarr[c].Column);
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
                     rItem.items.Add(cItem);
                 }
             }
 
-            rItem.d = rItem.baa - 1;
+            rItem.DetailAreaHeight = rItem.Left - 1;
 
             if (row.PreviewRowVisible)
             {
@@ -368,18 +368,18 @@ namespace Janus.Windows.GridEX
                 {
                     GridEXFormatStyle emptyStyle, groupStyle, cellFormatStyle;
 
-                    emptyStyle = formatStyle.a(row.RowStyle);
+                    emptyStyle = formatStyle.Merge(row.RowStyle);
 
                     groupStyle = emptyStyle.a(row.a());
-                    cellFormatStyle = groupStyle.a(GridEX.PreviewRowFormatStyle);
+                    cellFormatStyle = groupStyle.Merge(GridEX.PreviewRowFormatStyle);
                     if (aly != null)
                     {
-                        GridEXFormatStyle tmpCFS = cellFormatStyle.a(aly);
-                        cellFormatStyle.cjq();
+                        GridEXFormatStyle tmpCFS = cellFormatStyle.Merge(aly);
+                        cellFormatStyle.Dispose();
                         cellFormatStyle = tmpCFS;
                     }
 
-                    rItem.c += rItem.Height;
+                    rItem.Top += rItem.Height;
                     int wdt = cjv();
                     if (wdt > specifiedWidth)
                         wdt = specifiedWidth;
@@ -393,19 +393,19 @@ namespace Janus.Windows.GridEX
                     LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
                     JNSBO strAl = cItem.a(formatStyle, !GridEX.UseCompatibleTextRendering);
                     strAl.b(true);
-                    minSize = strAl.a(graphics, text, cellFormatStyle.cjo(font), wdt);
+                    minSize = strAl.a(graphics, text, cellFormatStyle.GetFont(font), wdt);
 
                     wdt += indent;
                     String testString = "L";
                     for (int i = 1; i < akg; i++)
                         testString += "\r\nL"; //test string to measure akg lines of text.
                     rItem.Height = (int)minSize.Height;
-                    int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.cjo(font), wdt).Height;
+                    int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
                     if (rItem.Height > testHeight)
                         rItem.Height = testHeight;
                     rItem.Height += 6;
 
-                    Rectangle rect = new Rectangle(left, rItem.c, wdt, rItem.Height);
+                    Rectangle rect = new Rectangle(left, rItem.Top, wdt, rItem.Height);
                     if (this.a() == GridLines.Horizontal)
                     {
                         foreach (LayoutItem ci in rItem.items)
@@ -423,42 +423,42 @@ namespace Janus.Windows.GridEX
                         this.a() == GridLines.Horizontal)
                         cItem.Borders = cItem.Borders | BorderFlags.Bottom;
                     
-                    cItem.baq = leftCellIndex == 0;
+                    cItem.Scrollable = leftCellIndex == 0;
 
-                    rItem.baa += cItem.Bounds.Width;
+                    rItem.Left += cItem.Bounds.Width;
 
-                    cItem.baw = akc;
-                    cItem.bax = 2;
-                    cItem.bay = 2;
-                    cItem.baz = 2;
+                    cItem.LeftMargin = akc;
+                    cItem.TopMargin = 2;
+                    cItem.RightMargin = 2;
+                    cItem.BottomMargin = 2;
                     rItem.items.Add(cItem);
                     for (int collsTableIndex = 0; collsTableIndex < columnCount; collsTableIndex++)
-                        ((LayoutItem)rItem.items[collsTableIndex]).bav.Height += rItem.Height;
+                        ((LayoutItem)rItem.items[collsTableIndex]).Bounds.Height += rItem.Height;
 
                     foreach (LayoutItem cellLayout in rItem.items)
                     {
-                        if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.c && 
+                        if (cellLayout.ItemType == LayoutItemType.Cell && cellLayout.Bounds.Bottom == rItem.Top && 
                             ajz == CellLayoutMode.UseColumnWidths &&
                             (cellLayout.Borders & BorderFlags.Bottom) == BorderFlags.Bottom)
                                 cellLayout.Borders = cellLayout.Borders ^ BorderFlags.Bottom;
                     }
 
                     if (cellFormatStyle != groupStyle)
-                        cellFormatStyle.cjq();
+                        cellFormatStyle.Dispose();
 
                     if (groupStyle != emptyStyle)
-                        groupStyle.cjq();
+                        groupStyle.Dispose();
 
                     if (emptyStyle != formatStyle)
-                        emptyStyle.cjq();
+                        emptyStyle.Dispose();
                 }
             }
 
-            rItem.Height = rItem.c + rItem.Height;
-            rItem.baa = left - 1;
-            rItem.c = -1;
+            rItem.Height = rItem.Top + rItem.Height;
+            rItem.Left = left - 1;
+            rItem.Top = -1;
 
-            rItem.a(new Point(0, 0));
+            rItem.Location = new Point(0, 0);
 
             return rItem;
         }
@@ -466,7 +466,7 @@ namespace Janus.Windows.GridEX
         internal LayoutRowInfo a(Graphics graphics, JanusRow row1, JanusRow row2, int height, bool filterResult)
         {
             LayoutRowInfo separator = new LayoutRowInfo(LayoutRowType.Space, this);
-            separator.azx = this;
+            separator.Table = this;
             separator.Height = height;
 
             LayoutItem item;
@@ -484,30 +484,30 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.a() == GridLines.Both || t.a() == GridLines.Vertical)
                                 if (r.Table != row1.Table)
                                     item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                         if (r.Table != row1.Table)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
-                                item.bap = (GridEXGroup)r.Group;
+                                item.Group = (GridEXGroup)r.Group;
                                 item.a(r);
                                 item.Borders = BorderFlags.Right;
 
                                 if (r.Expanded == false && filterResult == false)
                                     item.Borders |= BorderFlags.Bottom;
 
-                                separator.baa += rect.Width;
+                                separator.Left += rect.Width;
                                 separator.items.Add(item);
                             }
                         }
@@ -516,11 +516,11 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                     }
@@ -537,27 +537,27 @@ namespace Janus.Windows.GridEX
                     {
                         if (r.Group.Index == 0 && t.a() == false)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                                 item.Borders = BorderFlags.Right;
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders |= BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                         if (t.HierarchyLevel <= ((GridEXTable)row1.Table).HierarchyLevel)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, cke(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, cke(), separator.Height);
                             if (a((GridEXGroup)r.Group))
                             {
                                 item = new LayoutItem(LayoutItemType.GroupIndent, separator, null, rect);
-                                item.bap = (GridEXGroup)r.Group;
+                                item.Group = (GridEXGroup)r.Group;
                                 item.a(r);
                                 item.Borders = BorderFlags.Right;
                                 if (r.Expanded == false && filterResult == false)
                                     item.Borders |= BorderFlags.Bottom;
-                                separator.baa += rect.Width;
+                                separator.Left += rect.Width;
                                 separator.items.Add(item);
                             }
                         }
@@ -566,11 +566,11 @@ namespace Janus.Windows.GridEX
                     {
                         if (t.g() || t.ParentTable != null)
                         {
-                            rect = new Rectangle(separator.baa, separator.c, ckc(), separator.Height);
+                            rect = new Rectangle(separator.Left, separator.Top, ckc(), separator.Height);
                             item = new LayoutItem(LayoutItemType.Connector, separator, null, rect);
                             if (JNSDN.d(r) == false || r == row1 || JNSDN.cof(r) != null)
                                 item.Borders = BorderFlags.ConnectorTop | BorderFlags.ConnectorBottom;
-                            separator.baa += rect.Width;
+                            separator.Left += rect.Width;
                             separator.items.Add(item);
                         }
                     }

@@ -39,13 +39,13 @@ namespace Janus.Windows.GridEX
             #region Calculate Layout
             if (aku == -1)
             {
-                ctgStyle = ctDefStyle.GetComputedStyle(ctRow.Group.GetTotalRowStyle());
-                rowStyle = ctgStyle.GetComputedStyle(ctRow.RowStyle);
+                ctgStyle = ctDefStyle.Merge(ctRow.Group.GetTotalRowStyle());
+                rowStyle = ctgStyle.Merge(ctRow.RowStyle);
 
                 tempFont = rowStyle.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(tempFont.GetHeight(g)) + 2;
 
-                objCX.layoutHeight = 0;
+                objCX.DetailAreaHeight = 0;
 
 
                 for (int i = 0; i < akb; i++)
@@ -60,12 +60,12 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
                                 {
 
                                     int l = tempLayoutHeightSize;
 
-                                    GridEXFormatStyle dataStyle = rowStyle.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                    GridEXFormatStyle dataStyle = rowStyle.Merge(ctRow.Cells[c1.Index].FormatStyle);
                                     Font font = dataStyle.GetFont(ctDefFont);
 
                                     if (font != tempFont)
@@ -85,10 +85,10 @@ namespace Janus.Windows.GridEX
                                         dataStyle.Dispose();
                                     }
 
-                                    if (c1.rowSpan > 1)
+                                    if (c1.RowSpan > 1)
                                     {
                                         int heightMinusRow = 0;
-                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        for (int k = c1.RowIndex; k < c1.RowIndex + c1.RowSpan - 1; k++)
                                         {
                                             heightMinusRow += aCLayoutHeights[k];
                                         }
@@ -103,7 +103,7 @@ namespace Janus.Windows.GridEX
                         }
                     }
 
-                    objCX.layoutHeight += aCLayoutHeights[i];
+                    objCX.DetailAreaHeight += aCLayoutHeights[i];
 
                     if (rowStyle != ctgStyle)
                     {
@@ -122,7 +122,7 @@ namespace Janus.Windows.GridEX
                     aCLayoutHeights[i] = aku;
                 }
 
-                objCX.layoutHeight = akb * aku;
+                objCX.DetailAreaHeight = akb * aku;
             }
             #endregion
 
@@ -131,9 +131,9 @@ namespace Janus.Windows.GridEX
                 AddChildRecordBorders(objCX, ctRow.GetRowNode().ParentRow, false, true);
                 if (columnsHOffset != 0)
                 {
-                    foreach (LayoutItem cxRekt in objCX.rectCels)
+                    foreach (LayoutItem cxRekt in objCX.Items)
                     {
-                        cxRekt.UseHOffset = false;
+                        cxRekt.Scrollable = false;
                     }
                 }
 
@@ -154,12 +154,12 @@ namespace Janus.Windows.GridEX
                     indentWidth += GetExpandColumnWidth();
                 }
 
-                width = objCX.layoutWidth;
+                width = objCX.Left;
             }
             #endregion
 
             {
-                int originLayoutWidth = objCX.layoutWidth;
+                int originLayoutWidth = objCX.Left;
 
                 // Layout Columns
 
@@ -173,9 +173,9 @@ namespace Janus.Windows.GridEX
                     for (int i = 0; i < ajy.Count; i++)
                     {
                         GridEXColumnSet l = ajy[i];
-                        int pos = l.position;
+                        int pos = l.Position;
                         ctLayouts[pos] = l;
-                        if (lastPosOnFirstRow == null || lastPosOnFirstRow.position < pos)
+                        if (lastPosOnFirstRow == null || lastPosOnFirstRow.Position < pos)
                         {
                             lastPosOnFirstRow = l;
                         }
@@ -186,8 +186,8 @@ namespace Janus.Windows.GridEX
                     for (int i = 0; i < akb; i++)
                     {
                         int startwidth = indentWidth;
-                        objCX.layoutHeight = aCLayoutHeights[i];
-                        objCX.layoutWidth = originLayoutWidth;
+                        objCX.DetailAreaHeight = aCLayoutHeights[i];
+                        objCX.Left = originLayoutWidth;
                         for (int j = 0; j < ajy.Count; j++)
                         {
 
@@ -197,15 +197,15 @@ namespace Janus.Windows.GridEX
                                 for (int k = 0; k < ctLayout.ColumnCount; k++)
                                 {
                                     GridEXColumn ctCol = ctLayout[i, k];
-                                    if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                    if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
                                     {
                                         int layoutWidth = ctCol.Width + startwidth;
                                         int layoutHeight = 0;
 
                                         //handle spanning indexes
-                                        if (ctCol.rowSpan > 1)
+                                        if (ctCol.RowSpan > 1)
                                         {
-                                            for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                            for (int lHIndex = ctCol.RowIndex; lHIndex < ctCol.RowIndex + ctCol.RowSpan; lHIndex++)
                                             {
                                                 layoutHeight += aCLayoutHeights[lHIndex];
                                             }
@@ -215,23 +215,23 @@ namespace Janus.Windows.GridEX
                                             layoutHeight = aCLayoutHeights[i];
                                         }
 
-                                        Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                        Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
                                         if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
                                         {
-                                            rect.Edges = BorderFlags.Right;
+                                            rect.Borders = BorderFlags.Right;
                                         }
-                                        if (ctCol.ColumnSetRow + ctCol.rowSpan == akb)
+                                        if (ctCol.RowIndex + ctCol.RowSpan == akb)
                                         {
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
                                             {
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
                                             }
                                         }
 
-                                        objCX.layoutWidth += rect.BoundsClient.Width;
+                                        objCX.Left += rect.BoundsClient.Width;
 
                                         if (startwidth != 0)
                                         {
@@ -239,38 +239,38 @@ namespace Janus.Windows.GridEX
                                             startwidth = 0;
                                         }
 
-                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
-                                        objCX.rectCels.Add(rect);
+                                        rect.Scrollable = ctLayout.Position >= columnsHOffset;
+                                        objCX.Items.Add(rect);
                                     }
                                     else if (ctCol == null || ctCol.Visible == false)
                                     {
                                         int columnWidth = ctLayout.GetColumnWidth(k) + startwidth;
-                                        int columnHeight = objCX.layoutHeight;
-                                        Rectangle rect3 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, columnWidth, columnHeight);
+                                        int columnHeight = objCX.DetailAreaHeight;
+                                        Rectangle rect3 = new Rectangle(objCX.Left, objCX.Top, columnWidth, columnHeight);
 
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
                                         if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                            rect.Edges = BorderFlags.Right;
+                                            rect.Borders = BorderFlags.Right;
                                         if (i == akb - 1)
                                         {
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
                                         }
-                                        objCX.layoutWidth += rect.BoundsClient.Width;
+                                        objCX.Left += rect.BoundsClient.Width;
 
                                         if (startwidth != 0)
                                         {
                                             rect.OffSetX += startwidth;
                                             startwidth = 0;
                                         }
-                                        rect.UseHOffset = ctLayout.Position >= columnsHOffset;
-                                        objCX.rectCels.Add(rect);
+                                        rect.Scrollable = ctLayout.Position >= columnsHOffset;
+                                        objCX.Items.Add(rect);
                                     }
                                     else
                                     {
-                                        if (ctCol.ColumnSetRow != i)
+                                        if (ctCol.RowIndex != i)
                                         {
-                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                            objCX.Left += ctLayout.GetColumnWidth(k) + startwidth;
                                         }
 
                                         startwidth = 0;
@@ -278,16 +278,16 @@ namespace Janus.Windows.GridEX
                                 }
                             }
                         }
-                        objCX.layoutTop += objCX.layoutHeight;
+                        objCX.Top += objCX.DetailAreaHeight;
 
                     }
                 }
                 #endregion
 
-                objCX.layoutHeight = objCX.layoutTop;
-                objCX.layoutWidth = width;
+                objCX.DetailAreaHeight = objCX.Top;
+                objCX.Left = width;
                 objCX.layoutMargin = 0;
-                objCX.ResetExtreme(new Point(0, 0));
+                objCX.Location = new Point(0, 0);
 
                 return objCX;
             }
@@ -320,8 +320,8 @@ namespace Janus.Windows.GridEX
             #region Calculate Layout
             if (this.aku == -1)
             {
-                s3 = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
-                s4 = s3.GetComputedStyle(ctRow.GetRowNode());
+                s3 = ctDefStyle.Merge(ctRow.RowStyle);
+                s4 = s3.Merge(ctRow.GetRowNode());
 
                 font = s4.GetFont(ctDefFont);
                 tempLayoutHeightSize = JNSCK.FromDoubleToInt(font.GetHeight(g)) + 2;
@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
                             {
 
                                 GridEXColumn c1 = cs[i, j];
-                                if (c1 != null && c1.Visible && c1.GetColumnSetRow() == i && c1.columnSetOffset == j)
+                                if (c1 != null && c1.Visible && c1.RowIndex == i && c1.columnSetOffset == j)
                                 {
 
                                     int c1Width = tempLayoutHeightSize;
@@ -371,9 +371,9 @@ namespace Janus.Windows.GridEX
                                     }
                                     else if (c1.ColumnType == ColumnType.Link || c1.ColumnType == ColumnType.Text || c1.ColumnType == ColumnType.ImageAndText)
                                     {
-                                        GridEXFormatStyle s1 = s4.GetComputedStyle(c1.CellStyle);
-                                        GridEXFormatStyle s2 = s1.GetComputedStyle(ctRow.Cells[c1.Index].GetCellStyle());
-                                        GridEXFormatStyle s5 = s2.GetComputedStyle(ctRow.Cells[c1.Index].FormatStyle);
+                                        GridEXFormatStyle s1 = s4.Merge(c1.CellStyle);
+                                        GridEXFormatStyle s2 = s1.Merge(ctRow.Cells[c1.Index].GetCellStyle());
+                                        GridEXFormatStyle s5 = s2.Merge(ctRow.Cells[c1.Index].FormatStyle);
                                         Font cellFont = s5.GetFont(ctDefFont);
 
                                         if (cellFont != font || c1.WordWrap)
@@ -420,10 +420,10 @@ namespace Janus.Windows.GridEX
                                         c1Width = 14 + c1.TopMargin + c1.BottomMargin;
                                     }
 
-                                    if (c1.rowSpan > 1)
+                                    if (c1.RowSpan > 1)
                                     {
                                         int heightMinusRow = 0;
-                                        for (int k = c1.columnSetRow; k < c1.columnSetRow + c1.rowSpan - 1; k++)
+                                        for (int k = c1.RowIndex; k < c1.RowIndex + c1.RowSpan - 1; k++)
                                         {
                                             heightMinusRow += aCLayoutHeights[k];
                                         }
@@ -448,7 +448,7 @@ namespace Janus.Windows.GridEX
                     if (GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.Both)
                         aCLayoutHeights[i]++;
 
-                    objCX.layoutHeight += aCLayoutHeights[i];
+                    objCX.DetailAreaHeight += aCLayoutHeights[i];
 
                     if (s4 != s3)
                     {
@@ -467,7 +467,7 @@ namespace Janus.Windows.GridEX
                     aCLayoutHeights[i] = this.aku;
                 }
 
-                objCX.layoutHeight = this.akb * this.aku;
+                objCX.DetailAreaHeight = this.akb * this.aku;
             }
             #endregion
 
@@ -481,12 +481,12 @@ namespace Janus.Windows.GridEX
                     if (AreRowHeadersVisible())
                     {
                         rowHeaderWidth += this.RowHeaderWidth;
-                        rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.layoutWidth, objCX.layoutTop, rowHeaderWidth, objCX.layoutHeight));
-                        rect.HeaderEdges = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
-                        rect.UseHOffset = columnsHOffset == 0;
-                        objCX.rectCels.Add(rect);
+                        rect = new LayoutItem(LayoutItemType.RowHeader, objCX, null, new Rectangle(objCX.Left, objCX.Top, rowHeaderWidth, objCX.DetailAreaHeight));
+                        rect.HeaderBorders = BorderFlags.Left | BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop;
+                        rect.Scrollable = columnsHOffset == 0;
+                        objCX.Items.Add(rect);
 
-                        objCX.layoutWidth += rowHeaderWidth;
+                        objCX.Left += rowHeaderWidth;
                         rowHeaderWidth = 0;
                     }
                 }
@@ -495,19 +495,19 @@ namespace Janus.Windows.GridEX
                     AddChildRecordBorders(objCX, ctRow.GetRowNode());
                     if (columnsHOffset != 0)
                     {
-                        foreach (LayoutItem cxRekt in objCX.rectCels)
+                        foreach (LayoutItem cxRekt in objCX.Items)
                         {
-                            cxRekt.UseHOffset = false;
+                            cxRekt.Scrollable = false;
                         }
                     }
                 }
 
-                layoutCount = objCX.rectCels.Count;
-                width = objCX.layoutWidth;
+                layoutCount = objCX.Items.Count;
+                width = objCX.Left;
 
 
                 {
-                    int originLayoutWidth = objCX.layoutWidth;
+                    int originLayoutWidth = objCX.Left;
 
                     // Layout Columns
 
@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX
                         for (int i = 0; i < this.ajy.Count; i++)
                         {
                             GridEXColumnSet l = this.ajy[i];
-                            int pos = l.position;
+                            int pos = l.Position;
                             ctLayouts[pos] = l;
                         }
 
@@ -528,8 +528,8 @@ namespace Janus.Windows.GridEX
                         for (int i = 0; i < this.akb; i++)
                         {
                             int startwidth = rowHeaderWidth;
-                            objCX.layoutHeight = aCLayoutHeights[i];
-                            objCX.layoutWidth = originLayoutWidth;
+                            objCX.DetailAreaHeight = aCLayoutHeights[i];
+                            objCX.Left = originLayoutWidth;
                             for (int j = 0; j < this.ajy.Count; j++)
                             {
 
@@ -539,15 +539,15 @@ namespace Janus.Windows.GridEX
                                     for (int k = 0; k < ctLayout.ColumnCount; k++)
                                     {
                                         GridEXColumn ctCol = ctLayout[i, k];
-                                        if (ctCol != null && ctCol.Visible && ctCol.columnSetRow == i && ctCol.columnSetOffset == k)
+                                        if (ctCol != null && ctCol.Visible && ctCol.RowIndex == i && ctCol.columnSetOffset == k)
                                         {
                                             int layoutWidth = ctCol.Width + startwidth;
                                             int layoutHeight = 0;
 
                                             //handle spanning indexes
-                                            if (ctCol.rowSpan > 1)
+                                            if (ctCol.RowSpan > 1)
                                             {
-                                                for (int lHIndex = ctCol.columnSetRow; lHIndex < ctCol.columnSetRow + ctCol.rowSpan; lHIndex++)
+                                                for (int lHIndex = ctCol.RowIndex; lHIndex < ctCol.RowIndex + ctCol.RowSpan; lHIndex++)
                                                 {
                                                     layoutHeight += aCLayoutHeights[lHIndex];
                                                 }
@@ -557,18 +557,18 @@ namespace Janus.Windows.GridEX
                                                 layoutHeight = aCLayoutHeights[i];
                                             }
 
-                                            Rectangle rectLayout = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                            Rectangle rectLayout = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
                                             rect = new LayoutItem(LayoutItemType.Cell, objCX, ctCol, rectLayout);
 
                                             rect.ConfigureWith(ctCol);
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                                rect.Edges = BorderFlags.Right;
+                                                rect.Borders = BorderFlags.Right;
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.layoutWidth += rect.BoundsClient.Width;
+                                            objCX.Left += rect.BoundsClient.Width;
 
                                             if (startwidth != 0)
                                             {
@@ -576,24 +576,24 @@ namespace Janus.Windows.GridEX
                                                 startwidth = 0;
                                             }
 
-                                            objCX.rectCels.Add(rect);
-                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                            objCX.Items.Add(rect);
+                                            rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         }
                                         else if (ctCol == null || ctCol.Visible == false)
                                         {
                                             int layoutWidth = ctLayout.GetColumnWidth(k) + startwidth;
-                                            int layoutHeight = objCX.layoutHeight;
-                                            Rectangle rect2 = new Rectangle(objCX.layoutWidth, objCX.layoutTop, layoutWidth, layoutHeight);
+                                            int layoutHeight = objCX.DetailAreaHeight;
+                                            Rectangle rect2 = new Rectangle(objCX.Left, objCX.Top, layoutWidth, layoutHeight);
 
                                             rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical || GetActualGridLines() == GridLines.RowOutline)
-                                                rect.Edges = BorderFlags.Right;
+                                                rect.Borders = BorderFlags.Right;
 
                                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.RowOutline)
-                                                rect.Edges |= BorderFlags.Bottom;
+                                                rect.Borders |= BorderFlags.Bottom;
 
-                                            objCX.layoutWidth += rect.BoundsClient.Width;
+                                            objCX.Left += rect.BoundsClient.Width;
 
                                             if (startwidth != 0)
                                             {
@@ -601,23 +601,23 @@ namespace Janus.Windows.GridEX
                                                 startwidth = 0;
                                             }
 
-                                            objCX.rectCels.Add(rect);
-                                            rect.UseHOffset = ctLayout.position >= columnsHOffset;
+                                            objCX.Items.Add(rect);
+                                            rect.Scrollable = ctLayout.Position >= columnsHOffset;
                                         }
-                                        else if (ctCol.columnSetRow != i)
+                                        else if (ctCol.RowIndex != i)
                                         {
-                                            objCX.layoutWidth += ctLayout.GetColumnWidth(k) + startwidth;
+                                            objCX.Left += ctLayout.GetColumnWidth(k) + startwidth;
                                             startwidth = 0;
                                         }
                                     }
                                 }
                             }
-                            objCX.layoutTop += objCX.layoutHeight;
+                            objCX.Top += objCX.DetailAreaHeight;
 
                         }
 
-                        objCX.layoutTop -= objCX.layoutHeight;
-                        objCX.layoutMargin = objCX.layoutWidth - 1;
+                        objCX.Top -= objCX.DetailAreaHeight;
+                        objCX.layoutMargin = objCX.Left - 1;
                     }
                     #endregion
 
@@ -634,19 +634,19 @@ namespace Janus.Windows.GridEX
                         if (text.Length > 0)
                         {
 
-                            GridEXFormatStyle rowTableStyle = ctDefStyle.GetComputedStyle(ctRow.RowStyle);
-                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.GetComputedStyle(ctRow.GetRowNode());
+                            GridEXFormatStyle rowTableStyle = ctDefStyle.Merge(ctRow.RowStyle);
+                            GridEXFormatStyle rowTableDataStyle = rowTableStyle.Merge(ctRow.GetRowNode());
 
-                            GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.GetComputedStyle(this.GridEX.PreviewRowFormatStyle);
+                            GridEXFormatStyle rowPreviewTableStyle = rowTableDataStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                             if (this.aly != null)
                             {
-                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.GetComputedStyle(this.aly);
+                                GridEXFormatStyle tempFormatStyle = rowPreviewTableStyle.Merge(this.aly);
                                 rowPreviewTableStyle.Dispose();
                                 rowPreviewTableStyle = tempFormatStyle;
                             }
 
                             int rowTableWidth = 0;
-                            objCX.layoutTop += objCX.layoutHeight;
+                            objCX.Top += objCX.DetailAreaHeight;
                             textWidth = GetColsWidth();
                             if (textWidth > left)
                             {
@@ -668,38 +668,38 @@ namespace Janus.Windows.GridEX
                             textWidth += rowTableWidth;
                             cellHeight = (int)rowPreviewTableStyle.GetFont(ctDefFont).GetHeight(g);
 
-                            objCX.layoutHeight = (int)size.Height;
-                            if (objCX.layoutHeight > cellHeight * this.akg)
-                                objCX.layoutHeight = cellHeight * this.akg;
+                            objCX.DetailAreaHeight = (int)size.Height;
+                            if (objCX.DetailAreaHeight > cellHeight * this.akg)
+                                objCX.DetailAreaHeight = cellHeight * this.akg;
 
-                            objCX.layoutHeight += 6;
+                            objCX.DetailAreaHeight += 6;
 
-                            Rectangle bounds = new Rectangle(width, objCX.layoutTop, textWidth, objCX.layoutHeight);
+                            Rectangle bounds = new Rectangle(width, objCX.Top, textWidth, objCX.DetailAreaHeight);
 
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null, bounds);
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
-                                rect.Edges = BorderFlags.Right;
+                                rect.Borders = BorderFlags.Right;
                             if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
-                                rect.Edges |= BorderFlags.Bottom;
+                                rect.Borders |= BorderFlags.Bottom;
 
-                            objCX.layoutWidth += rect.BoundsClient.Width;
+                            objCX.Left += rect.BoundsClient.Width;
                             rect.OffSetX = this.akc;
                             rect.OffSetY = 2;
                             rect.OffSetT = 2;
                             rect.OffSetB = 2;
-                            rect.UseHOffset = columnsHOffset == 0;
-                            objCX.rectCels.Add(rect);
+                            rect.Scrollable = columnsHOffset == 0;
+                            objCX.Items.Add(rect);
 
                             for (int index = 0; index < layoutCount; index++)
                             {
-                                ((LayoutItem)objCX.rectCels[index]).BoundsClient.Height += objCX.layoutHeight;
+                                ((LayoutItem)objCX.Items[index]).BoundsClient.Height += objCX.DetailAreaHeight;
                             }
 
-                            foreach (LayoutItem cxRekt in objCX.rectCels)
+                            foreach (LayoutItem cxRekt in objCX.Items)
                             {
-                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.layoutTop && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Edges & BorderFlags.Bottom) != 0))
+                                if (cxRekt.ItemType == LayoutItemType.Cell && cxRekt.BoundsClient.Bottom == objCX.Top && this.ajz == CellLayoutMode.UseColumnSets && ((cxRekt.Borders & BorderFlags.Bottom) != 0))
                                 {
-                                    cxRekt.Edges = cxRekt.Edges ^ BorderFlags.Bottom;
+                                    cxRekt.Borders = cxRekt.Borders ^ BorderFlags.Bottom;
                                 }
                             }
 
@@ -716,10 +716,10 @@ namespace Janus.Windows.GridEX
                     }
                     #endregion
 
-                    objCX.layoutHeight = objCX.layoutTop + objCX.layoutHeight;
-                    objCX.layoutWidth = width;
-                    objCX.layoutTop = -1;
-                    objCX.ResetExtreme(new Point(0, 0));
+                    objCX.DetailAreaHeight = objCX.Top + objCX.DetailAreaHeight;
+                    objCX.Left = width;
+                    objCX.Top = -1;
+                    objCX.Location = new Point(0, 0);
 
                     return objCX;
                 }

@@ -42,7 +42,7 @@ namespace Janus.Windows.GridEX
                 Font columnFont;
                 if (aku == -1)
                 {
-                    groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
+                    groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
                     groupTotalRowFont = groupTotalRowStyle.GetFont(defaultFont);
                     groupTotalRowHeight = (int) groupTotalRowFont.GetHeight(graphics) + 2;
                     row.Height = 0;
@@ -52,7 +52,7 @@ namespace Janus.Windows.GridEX
                         if (c.Visible)
                         {
                             cellHeight = groupTotalRowHeight;
-                            columnStyle = groupTotalRowStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+                            columnStyle = groupTotalRowStyle.Merge(group.Cells[c.Index].FormatStyle);
                             columnFont = columnStyle.GetFont(defaultFont);
                             if (columnFont != groupTotalRowFont)
                             {
@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX
 
                 if ((freezeLevel != 0))
                 {
-                    foreach (LayoutItem c in row.Cells)
+                    foreach (LayoutItem c in row.Items)
                     {
                         c.Scrollable = false;
                     }
@@ -133,29 +133,29 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
-                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    int layoutOrder = (int) this.Columns[i].Position;
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    if (cells[i].GridEXColumn.Visible)
+                    if (cells[i].Column.Visible)
                     {
-                        int width = cells[i].GridEXColumn.Width + x;
+                        int width = cells[i].Column.Width + x;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
-                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
+                        if (cell.Column.Position < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }
 
                         if ((i == cells.Length - 1 && this.GetDefaultOrGridEXGridLines() == GridLines.Both) || this.GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                         {
-                            cell.BorderToPaint = BorderFlags.Right;
+                            cell.Borders = BorderFlags.Right;
                         }
-                        cell.BorderToPaint |= BorderFlags.Bottom;
+                        cell.Borders |= BorderFlags.Bottom;
 
-                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+                        cell.SetupGridEXItem(cells[i].Column);
 
                         if (x != 0)
                         {
@@ -163,8 +163,8 @@ namespace Janus.Windows.GridEX
                             x = 0;
                         }
 
-                        row.Left += cell.Rectangle.Width;
-                        row.Cells.Add(cell);
+                        row.Left += cell.Bounds.Width;
+                        row.Items.Add(cell);
                     }
                 }
 
@@ -175,7 +175,7 @@ namespace Janus.Windows.GridEX
                 row.Top = -1;
 
                 
-                row.SetOffset(new Point(0, 0));
+                row.Location = new Point(0, 0);
                 return row;
             }
         }
@@ -196,8 +196,8 @@ namespace Janus.Windows.GridEX
 
                 if (aku == -1)
                 {
-                    GridEXFormatStyle groupTotalRowStyle = groupStyle.GetSubStyle(group.RowStyle);
-                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+                    GridEXFormatStyle groupTotalRowStyle = groupStyle.Merge(group.RowStyle);
+                    GridEXFormatStyle groupBaseRowStyle = groupTotalRowStyle.Merge(group.Parent.ParentRow.RowStyle);
                     Font groupTotalRowFont = groupBaseRowStyle.GetFont(defaultFont);
                     int groupTotalRowHeight = GraphicsUtilities.RoundToInt(groupTotalRowFont.GetHeight(graphics)) + 2;
 
@@ -210,10 +210,10 @@ namespace Janus.Windows.GridEX
                             GridEXGroupHeaderTotal groupHeaderTotalColumn = group.Cells[c.Index].ValueAsIGridEXBuilder as GridEXGroupHeaderTotal;
                             if (groupHeaderTotalColumn != null)
                             {
-                                columnStyle = groupBaseRowStyle.GetSubStyle(groupHeaderTotalColumn.FormatStyle);
+                                columnStyle = groupBaseRowStyle.Merge(groupHeaderTotalColumn.FormatStyle);
                             }
 
-                            GridEXFormatStyle gridEXStyle = columnStyle.GetSubStyle(group.Cells[c.Index].FormatStyle);
+                            GridEXFormatStyle gridEXStyle = columnStyle.Merge(group.Cells[c.Index].FormatStyle);
 
                             Font columnFont = gridEXStyle.GetFont(defaultFont);
 
@@ -272,17 +272,17 @@ namespace Janus.Windows.GridEX
                         groupTotalRowStyle.Dispose();
                     }
                 }
-                if (gridEXGroup.Rectangle.Height < row.Height)
+                if (gridEXGroup.Bounds.Height < row.Height)
                 {
-                    foreach (LayoutItem item in row.Cells)
+                    foreach (LayoutItem item in row.Items)
                     {
-                        item.Rectangle.Height = row.Height;
+                        item.Bounds.Height = row.Height;
                     }
-                    if (gridEXGroup.Cells != null)
+                    if (gridEXGroup.ChildItems != null)
                     {
-                        foreach (LayoutItem parentColumn in gridEXGroup.Cells)
+                        foreach (LayoutItem parentColumn in gridEXGroup.ChildItems)
                         {
-                            parentColumn.Rectangle.Height = row.Height;
+                            parentColumn.Bounds.Height = row.Height;
                         }
                     }
                 }
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
                 for (int i = 0; i < this.Columns.Count; i++)
                 {
                     GridEXColumn c = this.Columns[i] as GridEXColumn;
-                    int layoutOrder = (int) this.Columns[i].LayoutOrder;
+                    int layoutOrder = (int) this.Columns[i].Position;
                     cells[layoutOrder] = new LayoutItem(LayoutItemType.ColumnHeader, row, c);
                 }
 
@@ -304,20 +304,20 @@ namespace Janus.Windows.GridEX
                 bool firstLeft = true;
                 for (int i = 0; i < cells.Length; i++)
                 {
-                    if (cells[i].GridEXColumn.Visible)
+                    if (cells[i].Column.Visible)
                     {
-                        int width = cells[i].GridEXColumn.Width;
+                        int width = cells[i].Column.Width;
                         Rectangle rect = new Rectangle(row.Left, row.Top, width, row.Height);
-                        cell = new LayoutItem(cellItemType, row, cells[i].GridEXColumn, rect);
-                        if (cell.GridEXColumn.LayoutOrder < freezeLevel)
+                        cell = new LayoutItem(cellItemType, row, cells[i].Column, rect);
+                        if (cell.Column.Position < freezeLevel)
                         {
                             cell.Scrollable = false;
                         }
 
-                        cell.SetupGridEXItem(cells[i].GridEXColumn);
+                        cell.SetupGridEXItem(cells[i].Column);
 
-                        row.Left += cell.Rectangle.Width;
-                        row.Cells.Add(cell);
+                        row.Left += cell.Bounds.Width;
+                        row.Items.Add(cell);
                         if (firstLeft)
                         {
                             firstLeft = false;
@@ -327,7 +327,7 @@ namespace Janus.Windows.GridEX
                 }
                 row.Right = row.Left - 1;
                 row.Height = row.Top + row.Height;
-                row.SetOffset(new Point(0, 0));
+                row.Location = new Point(0, 0);
             }
 		}
 
@@ -368,9 +368,9 @@ namespace Janus.Windows.GridEX
                     maxImageHeight = group.GroupImage.Size.Height;
                 }
 
-                GridEXFormatStyle groupStyleSub = groupStyle.GetSubStyle(group.Group.GroupFormatStyle);
-                GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.GetSubStyle(group.RowStyle);
-                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.GetSubStyle(group.Parent.ParentRow.RowStyle);
+                GridEXFormatStyle groupStyleSub = groupStyle.Merge(group.Group.GroupFormatStyle);
+                GridEXFormatStyle groupBaseRowIndentStyle = groupStyleSub.Merge(group.RowStyle);
+                GridEXFormatStyle groupBaseRowStyle = groupBaseRowIndentStyle.Merge(group.Parent.ParentRow.RowStyle);
 
                 row.Height = (int)groupBaseRowStyle.GetFont(this.GridEX.Font).GetHeight(graphics) + 6;
                 if (row.Height < maxImageHeight + 4)
@@ -407,7 +407,7 @@ namespace Janus.Windows.GridEX
 			
             SetLayoutRowBaseProperties(row, group.Parent);
 
-            foreach (LayoutItem c in row.Cells)
+            foreach (LayoutItem c in row.Items)
             {
                 c.Scrollable = (freezeLevel == 0);
             }
@@ -427,32 +427,32 @@ namespace Janus.Windows.GridEX
             if (this.RowSelectorStyle != RowSelectorStyle.None)
             {
                 LayoutItem rowIndicatorCell = new LayoutItem(LayoutItemType.RowSelector, row, null);
-                rowIndicatorCell.Rectangle = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
-                cell.Cells = new LayoutItem[] {rowIndicatorCell};
+                rowIndicatorCell.Bounds = new Rectangle(row.Left + 2, row.Top, 16, row.Height);
+                cell.ChildItems = new LayoutItem[] {rowIndicatorCell};
                 cell.Left += 18;
                 rowIndicatorCell.Scrollable = (freezeLevel == 0);
             }
 
             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
             {
-                cell.BorderToPaint = BorderFlags.Right;
+                cell.Borders = BorderFlags.Right;
             }
 
             if (this.GetDefaultOrGridEXGridLines() == GridLines.Both || this.GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
             {
-                cell.BorderToPaint |= BorderFlags.Bottom;
+                cell.Borders |= BorderFlags.Bottom;
             }
 
-            if (row.Cells.Count == 0)
+            if (row.Items.Count == 0)
             {
                 offset = 0;
             }
             else
             {
-                offset = ((LayoutItem) row.Cells[row.Cells.Count - 1]).Rectangle.Left - 1;
+                offset = ((LayoutItem) row.Items[row.Items.Count - 1]).Bounds.Left - 1;
             }
             row.Left = row.Left + GetCurrentRowWidth(true);
-            row.Cells.Add(cell);
+            row.Items.Add(cell);
             if (hasCaptions)
             {
                 LayoutGroupTotalHeaderLayoutRow(graphics, group, gBand, groupStyle, freezeLevel, row, cell); 
@@ -461,7 +461,7 @@ namespace Janus.Windows.GridEX
             row.Right = row.Left - 1;
             row.Top = -1;
             row.Left = offset;
-            row.SetOffset(new Point(0, 0));
+            row.Location = new Point(0, 0);
 
             return row;
         }
@@ -1086,7 +1086,7 @@ namespace Janus.Windows.GridEX
 					{
 						if (column.HeaderStyle != null)
 						{
-							GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(column.HeaderStyle);
+							GridEXFormatStyle columnStyle = groupStyle.Merge(column.HeaderStyle);
 							minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 							if (minHeight > requiredWidth)
 							{
@@ -1127,7 +1127,7 @@ namespace Janus.Windows.GridEX
 			{
 				if (columnSet.HeaderStyle != null)
 				{
-					GridEXFormatStyle columnStyle = groupStyle.GetSubStyle(columnSet.HeaderStyle);
+					GridEXFormatStyle columnStyle = groupStyle.Merge(columnSet.HeaderStyle);
 					minHeight = GraphicsUtilities.RoundToInt(columnStyle.GetFont(defaultFont).GetHeight(graphics)) * this.akh + 5;
 					if (minHeight > requiredWidth)
 					{

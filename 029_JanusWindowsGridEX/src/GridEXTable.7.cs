@@ -197,14 +197,14 @@ namespace Janus.Windows.GridEX
 			GridEXColumn lastColumn = null;
 			foreach (GridEXColumn gridEXColumn in this.Columns)
 			{
-				orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+				orderedColumns[gridEXColumn.Position] = gridEXColumn;
 				if (gridEXColumn.Visible)
 				{
-					if (lastColumn == null || lastColumn.bcs < gridEXColumn.bcs)
+					if (lastColumn == null || lastColumn.Position < gridEXColumn.Position)
 					{
 						lastColumn = gridEXColumn;
 					}
-					totalWidth += gridEXColumn.bds;
+					totalWidth += gridEXColumn.Width;
 				}
 			}
 			if (totalWidth == 0)
@@ -221,38 +221,38 @@ namespace Janus.Windows.GridEX
 				GridEXColumn gridEXColumn = orderedColumns[i];
 				if (gridEXColumn.Visible && gridEXColumn != column)
 				{
-					followingWidth += orderedColumns[i].bds;
+					followingWidth += orderedColumns[i].Width;
 					if (gridEXColumn.AllowSize)
 					{
 						minimumWidth += 8;
 					}
 					else
 					{
-						minimumWidth += gridEXColumn.bds;
+						minimumWidth += gridEXColumn.Width;
 					}
 				}
 			}
-			if (width > followingWidth + column.bds - minimumWidth)
+			if (width > followingWidth + column.Width - minimumWidth)
 			{
-				width = followingWidth + column.bds - minimumWidth;
+				width = followingWidth + column.Width - minimumWidth;
 			}
-			int delta = column.bds - width;
+			int delta = column.Width - width;
 			int distributed = 0;
 			for (int j = position + 1; j < orderedColumns.Length; j++)
 			{
 				GridEXColumn gridEXColumn = orderedColumns[j];
 				if (gridEXColumn.Visible && gridEXColumn.AllowSize && gridEXColumn != column)
 				{
-					int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)followingWidth));
-					if (gridEXColumn.bds + share >= 8)
+					int share = (int)((float)delta * ((float)gridEXColumn.Width / (float)followingWidth));
+					if (gridEXColumn.Width + share >= 8)
 					{
-						gridEXColumn.bds += share;
+						gridEXColumn.Width += share;
 						distributed += share;
 					}
 					else
 					{
-						distributed += 8 - gridEXColumn.bds;
-						gridEXColumn.bds = 8;
+						distributed += 8 - gridEXColumn.Width;
+						gridEXColumn.Width = 8;
 					}
 				}
 			}
@@ -269,10 +269,10 @@ namespace Janus.Windows.GridEX
 						{
 							step = -1;
 						}
-						if (gridEXColumn.bds + step >= 8)
+						if (gridEXColumn.Width + step >= 8)
 						{
 							changedCount++;
-							gridEXColumn.bds += step;
+							gridEXColumn.Width += step;
 							distributed += step;
 						}
 					}
@@ -282,7 +282,7 @@ namespace Janus.Windows.GridEX
 					break;
 				}
 			}
-			column.bds = width;
+			column.Width = width;
 			this.ckd();
 		}
 
@@ -303,15 +303,15 @@ namespace Janus.Windows.GridEX
 				if (gridEXColumn.Visible)
 				{
 					visibleCount++;
-					totalWidth += gridEXColumn.bds;
+					totalWidth += gridEXColumn.Width;
 					if (gridEXColumn.AllowSize)
 					{
 						minimumWidth += 8;
-						sizableWidth += gridEXColumn.bds;
+						sizableWidth += gridEXColumn.Width;
 					}
 					else
 					{
-						minimumWidth += gridEXColumn.bds;
+						minimumWidth += gridEXColumn.Width;
 					}
 				}
 			}
@@ -336,7 +336,7 @@ namespace Janus.Windows.GridEX
 				{
 					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
 					{
-						gridEXColumn.bds = 8;
+						gridEXColumn.Width = 8;
 					}
 				}
 			}
@@ -349,29 +349,29 @@ namespace Janus.Windows.GridEX
 				{
 					if (gridEXColumn.Visible && gridEXColumn.AllowSize)
 					{
-						int share = (int)((float)delta * ((float)gridEXColumn.bds / (float)sizableWidth));
-						if (gridEXColumn.bds + share >= 8)
+						int share = (int)((float)delta * ((float)gridEXColumn.Width / (float)sizableWidth));
+						if (gridEXColumn.Width + share >= 8)
 						{
-							gridEXColumn.bds += share;
+							gridEXColumn.Width += share;
 							distributed += share;
 						}
 						else
 						{
-							distributed += 8 - gridEXColumn.bds;
-							gridEXColumn.bds = 8;
+							distributed += 8 - gridEXColumn.Width;
+							gridEXColumn.Width = 8;
 						}
 					}
 				}
 				GridEXColumn[] orderedColumns = new GridEXColumn[this.Columns.Count];
 				foreach (GridEXColumn gridEXColumn in this.Columns)
 				{
-					if (gridEXColumn.bcs == -1)
+					if (gridEXColumn.Position == -1)
 					{
 						orderedColumns[gridEXColumn.Index] = gridEXColumn;
 					}
 					else
 					{
-						orderedColumns[gridEXColumn.bcs] = gridEXColumn;
+						orderedColumns[gridEXColumn.Position] = gridEXColumn;
 					}
 				}
 				while (distributed != delta)
@@ -387,10 +387,10 @@ namespace Janus.Windows.GridEX
 							{
 								step = -1;
 							}
-							if (gridEXColumn.bds + step >= 8)
+							if (gridEXColumn.Width + step >= 8)
 							{
 								changedCount++;
-								gridEXColumn.bds += step;
+								gridEXColumn.Width += step;
 								distributed += step;
 							}
 						}
@@ -556,14 +556,14 @@ namespace Janus.Windows.GridEX
 				headerRowCount = 0;
 			}
 			Font font = this.GridEX.Font;
-			int defaultRowHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+			int defaultRowHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 			int tableHeaderHeight = 0;
 			LayoutRowInfo layout = new LayoutRowInfo(LayoutRowType.ColumnHeader, this);
 			if (this.q())
 			{
 				GridEXFormatStyle tableHeaderStyle = this.GridEX.c(this);
 				tableHeaderStyle.a(pageHeaderStyle.a());
-				tableHeaderHeight = JNSCK.a(tableHeaderStyle.cjo(this.GridEX.Font).GetHeight(graphics)) + 2;
+				tableHeaderHeight = JNSCK.RoundToInt(tableHeaderStyle.GetFont(this.GridEX.Font).GetHeight(graphics)) + 2;
 				if (tableHeaderHeight < this.GridEX.aj().Height + 2)
 				{
 					tableHeaderHeight = this.GridEX.aj().Height + 2;
@@ -586,11 +586,11 @@ namespace Janus.Windows.GridEX
 							int cellHeight;
 							if (cell.oj.HeaderStyle != null)
 							{
-								GridEXFormatStyle headerStyle = pageHeaderStyle.a(cell.oj.HeaderStyle);
-								cellHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akh + 4;
+								GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(cell.oj.HeaderStyle);
+								cellHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akh + 4;
 								if (headerStyle != pageHeaderStyle)
 								{
-									headerStyle.cjq();
+									headerStyle.Dispose();
 								}
 							}
 							else
@@ -618,20 +618,20 @@ namespace Janus.Windows.GridEX
 			}
 			if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 			{
-				columnSetHeaderHeight = (int)pageHeaderStyle.cjo(font).GetHeight(graphics) * this.akj;
+				columnSetHeaderHeight = (int)pageHeaderStyle.GetFont(font).GetHeight(graphics) * this.akj;
 				foreach (GridEXColumnSet gridEXColumnSet in this.ajy)
 				{
 					if (gridEXColumnSet.Visible && gridEXColumnSet.HeaderStyle != null)
 					{
-						GridEXFormatStyle headerStyle = pageHeaderStyle.a(gridEXColumnSet.HeaderStyle);
-						int setHeight = (int)headerStyle.cjo(font).GetHeight(graphics) * this.akj;
+						GridEXFormatStyle headerStyle = pageHeaderStyle.Merge(gridEXColumnSet.HeaderStyle);
+						int setHeight = (int)headerStyle.GetFont(font).GetHeight(graphics) * this.akj;
 						if (setHeight > columnSetHeaderHeight)
 						{
 							columnSetHeaderHeight = setHeight;
 						}
 						if (headerStyle != pageHeaderStyle)
 						{
-							headerStyle.cjq();
+							headerStyle.Dispose();
 						}
 					}
 				}
@@ -640,68 +640,68 @@ namespace Janus.Windows.GridEX
 			}
 			if (row == null || nextRow == null)
 			{
-				layout.c = tableHeaderHeight;
+				layout.Top = tableHeaderHeight;
 				indent = this.b(pd.PrintHierarchical);
-				headerLeft = layout.baa;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
 			else if (row is JanusGroupRow)
 			{
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
-				layoutLeft = layout.baa;
-				headerLeft = layout.baa;
+				layoutLeft = layout.Left;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
 			else
 			{
 				indent = this.a(layout, row, false, pd.PrintHierarchical);
-				layoutLeft = layout.baa;
-				headerLeft = layout.baa;
+				layoutLeft = layout.Left;
+				headerLeft = layout.Left;
 				if (this.e())
 				{
 					indent += this.RowHeaderWidth;
-					Rectangle bounds = new Rectangle(layout.baa, layout.c + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
+					Rectangle bounds = new Rectangle(layout.Left, layout.Top + tableHeaderHeight, indent, layout.Height - tableHeaderHeight);
 					LayoutItem rowHeaderItem = new LayoutItem(LayoutItemType.RowHeader, layout, null, bounds);
-					rowHeaderItem.bas = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
+					rowHeaderItem.HeaderBorders = (BorderFlags.Right | BorderFlags.Bottom | BorderFlags.ConnectorTop);
 					layout.items.Add(rowHeaderItem);
-					layout.baa += indent;
+					layout.Left += indent;
 					indent = 0;
 				}
 			}
-			layout.c = tableHeaderHeight;
+			layout.Top = tableHeaderHeight;
 			foreach (LayoutItem existingItem in layout.items)
 			{
 				existingItem.bao = 0;
 			}
-			int pageLeft = layout.baa;
+			int pageLeft = layout.Left;
 			int pendingIndent = indent;
-			int headerTop = layout.c;
+			int headerTop = layout.Top;
 			for (int pageIndex = 0; pageIndex < this.ala.c; pageIndex++)
 			{
-				layout.c = headerTop;
+				layout.Top = headerTop;
 				JNSS page = this.ala.oq[pageIndex];
 				if (this.b() && this.ajz == CellLayoutMode.UseColumnSets)
 				{
 					layout.Height = columnSetHeaderHeight;
-					layout.baa = pageLeft;
+					layout.Left = pageLeft;
 					GridEXColumnSet previousColumnSet = null;
 					for (int m = 0; m < page.a(); m++)
 					{
@@ -710,20 +710,20 @@ namespace Janus.Windows.GridEX
 						{
 							previousColumnSet = columnSet;
 							int columnSetWidth = page.a(columnSet) + pendingIndent;
-							Rectangle columnSetBounds = new Rectangle(layout.baa, layout.c, columnSetWidth, layout.Height);
+							Rectangle columnSetBounds = new Rectangle(layout.Left, layout.Top, columnSetWidth, layout.Height);
 							LayoutItem columnSetItem = new LayoutItem(LayoutItemType.ColumnSetHeader, layout, null, columnSetBounds);
 							columnSetItem.bao = pageIndex;
-							layout.baa += columnSetWidth;
+							layout.Left += columnSetWidth;
 							if (pendingIndent != 0)
 							{
-								columnSetItem.baw = pendingIndent;
+								columnSetItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
-							columnSetItem.bbh = columnSet;
+							columnSetItem.ColumnSet = columnSet;
 							layout.items.Add(columnSetItem);
 						}
 					}
-					layout.c += layout.Height;
+					layout.Top += layout.Height;
 				}
 				for (int rowIndex = 0; rowIndex < headerRowCount; rowIndex++)
 				{
@@ -736,7 +736,7 @@ namespace Janus.Windows.GridEX
 					{
 						pendingIndent = 0;
 					}
-					layout.baa = pageLeft;
+					layout.Left = pageLeft;
 					for (int columnIndex = 0; columnIndex < page.a(); columnIndex++)
 					{
 						JNSR cell = page.a(rowIndex, columnIndex);
@@ -755,13 +755,13 @@ namespace Janus.Windows.GridEX
 							{
 								cellHeight = layout.Height;
 							}
-							Rectangle bounds = new Rectangle(layout.baa, layout.c, cellWidth, cellHeight);
+							Rectangle bounds = new Rectangle(layout.Left, layout.Top, cellWidth, cellHeight);
 							LayoutItem headerItem = new LayoutItem(LayoutItemType.ColumnHeader, layout, cell.oj, bounds);
 							headerItem.bao = pageIndex;
-							layout.baa += headerItem.Bounds.Width;
+							layout.Left += headerItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
-								headerItem.baw = pendingIndent;
+								headerItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
 							layout.items.Add(headerItem);
@@ -770,13 +770,13 @@ namespace Janus.Windows.GridEX
 						{
 							int emptyWidth = page.cjd(columnIndex, columnIndex) + pendingIndent;
 							int emptyHeight = layout.Height;
-							Rectangle emptyBounds = new Rectangle(layout.baa, layout.c, emptyWidth, emptyHeight);
+							Rectangle emptyBounds = new Rectangle(layout.Left, layout.Top, emptyWidth, emptyHeight);
 							LayoutItem emptyItem = new LayoutItem(LayoutItemType.EmptyHeader, layout, null, emptyBounds);
 							emptyItem.bao = pageIndex;
-							layout.baa += emptyItem.Bounds.Width;
+							layout.Left += emptyItem.Bounds.Width;
 							if (pendingIndent != 0)
 							{
-								emptyItem.baw = pendingIndent;
+								emptyItem.LeftMargin = pendingIndent;
 								pendingIndent = 0;
 							}
 							layout.items.Add(emptyItem);
@@ -785,12 +785,12 @@ namespace Janus.Windows.GridEX
 						{
 							if (cell.b != rowIndex)
 							{
-								layout.baa += page.cjd(columnIndex, columnIndex) + pendingIndent;
+								layout.Left += page.cjd(columnIndex, columnIndex) + pendingIndent;
 							}
 							pendingIndent = 0;
 						}
 					}
-					layout.c += layout.Height;
+					layout.Top += layout.Height;
 				}
 				if (this.q())
 				{
@@ -799,17 +799,17 @@ namespace Janus.Windows.GridEX
 					{
 						tableHeaderLeft = headerLeft;
 					}
-					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.baa - tableHeaderLeft, tableHeaderHeight);
+					Rectangle tableHeaderBounds = new Rectangle(tableHeaderLeft, 0, layout.Left - tableHeaderLeft, tableHeaderHeight);
 					LayoutItem tableHeaderItem = new LayoutItem(LayoutItemType.TableHeader, layout, null, tableHeaderBounds);
 					tableHeaderItem.bao = pageIndex;
 					layout.items.Add(tableHeaderItem);
 				}
 				pageLeft = 0;
 			}
-			layout.d = 0;
-			layout.baa = layoutLeft;
-			layout.Height = layout.c;
-			layout.a(new Point(0, 0));
+			layout.DetailAreaHeight = 0;
+			layout.Left = layoutLeft;
+			layout.Height = layout.Top;
+			layout.Location = new Point(0, 0);
 			return layout;
 		}
 	}

@@ -38,11 +38,11 @@ namespace Janus.Windows.GridEX
 			// Estimate max sizes.
             if (aku == -1)
             {
-                GridEXFormatStyle rs = formatStyle.a(row.RowStyle);
+                GridEXFormatStyle rs = formatStyle.Merge(row.RowStyle);
                 GridEXFormatStyle rsn = rs.a(row.a());
-                Font maxHsf = rsn.cjo(docFont);
+                Font maxHsf = rsn.GetFont(docFont);
 
-                int p = JNSCK.a(maxHsf.GetHeight(grx)) + 2;
+                int p = JNSCK.RoundToInt(maxHsf.GetHeight(grx)) + 2;
 
                 for (int i = 0; i < colSets; i++)
                 {
@@ -92,16 +92,16 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.Text ||
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
-                                GridEXFormatStyle linkTwoStyles = rsn.a(column.CellStyle);
-                                GridEXFormatStyle printStyles = linkTwoStyles.a(row.Cells[column.Index].a());
-                                GridEXFormatStyle fs = printStyles.a(row.Cells[column.Index].FormatStyle);
+                                GridEXFormatStyle linkTwoStyles = rsn.Merge(column.CellStyle);
+                                GridEXFormatStyle printStyles = linkTwoStyles.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle fs = printStyles.Merge(row.Cells[column.Index].FormatStyle);
 
-                                Font f = fs.cjo(docFont);
+                                Font f = fs.GetFont(docFont);
 
                                 if (f != maxHsf || column.WordWrap)
                                 {
                                     JNSBO sbrush = column.a(fs, false);
-                                    t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                    t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     sbrush.clb();
                                 }
 
@@ -111,11 +111,11 @@ namespace Janus.Windows.GridEX
                                 t += column.TopMargin + column.BottomMargin;
 
                                 if (fs != printStyles)
-                                    fs.cjq();
+                                    fs.Dispose();
                                 if (printStyles != linkTwoStyles)
-                                    printStyles.cjq();
+                                    printStyles.Dispose();
                                 if (linkTwoStyles != rsn)
-                                    linkTwoStyles.cjq();
+                                    linkTwoStyles.Dispose();
                             }
                             else if (column.ColumnType == ColumnType.Image)
                             {
@@ -148,9 +148,9 @@ namespace Janus.Windows.GridEX
                 }
 
                 if (rsn != rs)
-                    rsn.cjq();
+                    rsn.Dispose();
                 if (rs != formatStyle)
-                    rs.cjq();
+                    rs.Dispose();
             }
             else
             {
@@ -168,19 +168,19 @@ namespace Janus.Windows.GridEX
                 ll.bao = 0;
 
             int count = layi.items.Count;
-            int rowStartX = layi.baa;
-            int rowStartY = layi.c;
+            int rowStartX = layi.Left;
+            int rowStartY = layi.Top;
             int previewHeight = 0;
 
             for (int setIndex = 0; setIndex < ala.c; setIndex++)
             {
-                layi.c = rowStartY;
+                layi.Top = rowStartY;
                 JNSS fInf = ala.oq[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
                     layi.Height = maxHS[i];
-                    layi.baa = rowStartX;
+                    layi.Left = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
@@ -197,7 +197,7 @@ namespace Janus.Windows.GridEX
                             else
                                 cellHeight = maxHS[i];
 
-                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
@@ -206,14 +206,14 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
@@ -221,7 +221,7 @@ namespace Janus.Windows.GridEX
                         {
                             int emptyWidth = fInf.cjd(k, k);
                             int emptyHeight = layi.Height;
-                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
@@ -229,27 +229,27 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
-                            layi.baa += fInf.cjd(k, k);
+                            layi.Left += fInf.cjd(k, k);
                         }
                     }
 
-                    layi.c += layi.Height;
+                    layi.Top += layi.Height;
                 }
 
-                layi.d = layi.baa - 1;
+                layi.DetailAreaHeight = layi.Left - 1;
 
 			    // PreviewRow
                 if (row.PreviewRowVisible)
@@ -257,17 +257,17 @@ namespace Janus.Windows.GridEX
                     string previewRowText = row.PreviewRowText;
                     if (previewRowText.Length > 0)
                     {
-                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
-                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (aly != null)
                         {
-                            GridEXFormatStyle tps = printStyles.a(aly);
-                            printStyles.cjq();
+                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            printStyles.Dispose();
                             printStyles = tps;
                         }
 
-                        int prevs = layi.d - rowStartX;
+                        int prevs = layi.DetailAreaHeight - rowStartX;
 
                         int previewSize = akc + 2;
 
@@ -280,7 +280,7 @@ namespace Janus.Windows.GridEX
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;
@@ -304,7 +304,7 @@ namespace Janus.Windows.GridEX
                         else
                             layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
@@ -319,12 +319,12 @@ namespace Janus.Windows.GridEX
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.Bounds.Width;
+                        layi.Left += litem.Bounds.Width;
 
-                        litem.baw = akc;
-                        litem.bax = 2;
-                        litem.bay = 2;
-                        litem.baz = 2;
+                        litem.LeftMargin = akc;
+                        litem.TopMargin = 2;
+                        litem.RightMargin = 2;
+                        litem.BottomMargin = 2;
 
                         layi.items.Add(litem);
 
@@ -332,35 +332,35 @@ namespace Janus.Windows.GridEX
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
+                                ((LayoutItem)layi.items[lx]).Bounds.Height += layi.Height;
                             }
                         }
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
                         if (printStyles != rowSecStyle)
-                            printStyles.cjq();
+                            printStyles.Dispose();
                         if (rowSecStyle != rowStyles)
-                            rowSecStyle.cjq();
+                            rowSecStyle.Dispose();
                         if (rowStyles != formatStyle)
-                            rowStyles.cjq();
+                            rowStyles.Dispose();
 
-                        layi.c += layi.Height;
+                        layi.Top += layi.Height;
                     }
                 }
 
                 rowStartX = 0;
             }
 
-            layi.d = 0;
-            layi.baa = startX;
-            layi.Height = layi.c;
+            layi.DetailAreaHeight = 0;
+            layi.Left = startX;
+            layi.Height = layi.Top;
 
-			layi.a(new Point(0, 0));
+			layi.Location = new Point(0, 0);
 
 			return layi;
 		}
@@ -438,10 +438,10 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
                                 GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.oj]);
-                                Font f = fs.cjo(docFont);
+                                Font f = fs.GetFont(docFont);
 
                                 JNSBO sbrush = column.a(fs, false);
-                                t = JNSCK.a(grx, f, row.Cells[column.Index].Text, sbrush, column.bds - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
+                                t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 sbrush.clb();
 
                                 if (column.ColumnType == ColumnType.ImageAndText &&
@@ -495,19 +495,19 @@ namespace Janus.Windows.GridEX
                 ll.bao = 0;
 
             int count = layi.items.Count;
-            int rowStartX = layi.baa;
-            int rowStartY = layi.c;
+            int rowStartX = layi.Left;
+            int rowStartY = layi.Top;
             int previewHeight = 0;
 
             for (int setIndex = 0; setIndex < ala.c; setIndex++)
             {
-                layi.c = rowStartY;
+                layi.Top = rowStartY;
                 JNSS fInf = ala.oq[setIndex];
 
                 for (int i = 0; i < colSets; i++)
                 {
                     layi.Height = maxHS[i];
-                    layi.baa = rowStartX;
+                    layi.Left = rowStartX;
 
                     for (int k = 0; k < fInf.a(); k++)
                     {
@@ -524,7 +524,7 @@ namespace Janus.Windows.GridEX
                             else
                                 cellHeight = maxHS[i];
 
-                            Rectangle cellBounds = new Rectangle(layi.baa, layi.c, w1, cellHeight);
+                            Rectangle cellBounds = new Rectangle(layi.Left, layi.Top, w1, cellHeight);
                             litem = new LayoutItem(LayoutItemType.Cell, layi, info.oj, cellBounds);
                             litem.bao = setIndex;
                             litem.a(info.oj);
@@ -533,14 +533,14 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
@@ -548,7 +548,7 @@ namespace Janus.Windows.GridEX
                         {
                             int emptyWidth = fInf.cjd(k, k);
                             int emptyHeight = layi.Height;
-                            Rectangle emptyBounds = new Rectangle(layi.baa, layi.c, emptyWidth, emptyHeight);
+                            Rectangle emptyBounds = new Rectangle(layi.Left, layi.Top, emptyWidth, emptyHeight);
                             litem = new LayoutItem(LayoutItemType.EmptyCell, layi, (GridEXColumn)null, emptyBounds);
                             litem.bao = setIndex;
 
@@ -556,27 +556,27 @@ namespace Janus.Windows.GridEX
                             {
                                 litem.Borders = BorderFlags.Right;
 
-                                if (layi.baa == 0)
+                                if (layi.Left == 0)
                                     litem.Borders |= BorderFlags.Left;
                             }
 
                             if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                                 litem.Borders |= BorderFlags.Bottom;
 
-                            layi.baa += litem.Bounds.Width;
+                            layi.Left += litem.Bounds.Width;
 
                             layi.items.Add(litem);
                         }
                         else if (info.b != i)
                         {
-                            layi.baa += fInf.cjd(k, k);
+                            layi.Left += fInf.cjd(k, k);
                         }
                     }
 
-                    layi.c += layi.Height;
+                    layi.Top += layi.Height;
                 }
 
-                layi.d = layi.baa - 1;
+                layi.DetailAreaHeight = layi.Left - 1;
 
 			    // PreviewRow
                 if (row.RowType == RowType.Record && row.PreviewRowVisible)
@@ -584,17 +584,17 @@ namespace Janus.Windows.GridEX
                     string previewRowText = row.PreviewRowText;
                     if (previewRowText.Length > 0)
                     {
-                        GridEXFormatStyle rowStyles = formatStyle.a(row.RowStyle);
+                        GridEXFormatStyle rowStyles = formatStyle.Merge(row.RowStyle);
                         GridEXFormatStyle rowSecStyle = rowStyles.a(row.a());
-                        GridEXFormatStyle printStyles = rowSecStyle.a(this.GridEX.PreviewRowFormatStyle);
+                        GridEXFormatStyle printStyles = rowSecStyle.Merge(this.GridEX.PreviewRowFormatStyle);
                         if (aly != null)
                         {
-                            GridEXFormatStyle tps = printStyles.a(aly);
-                            printStyles.cjq();
+                            GridEXFormatStyle tps = printStyles.Merge(aly);
+                            printStyles.Dispose();
                             printStyles = tps;
                         }
 
-                        int prevs = layi.d - rowStartX;
+                        int prevs = layi.DetailAreaHeight - rowStartX;
 
                         int previewSize = akc + 2;
 
@@ -607,7 +607,7 @@ namespace Janus.Windows.GridEX
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
                         dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.cjo(docFont), prevs);
+                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -619,7 +619,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.cjo(docFont), prevs).Height;
+                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;
@@ -631,7 +631,7 @@ namespace Janus.Windows.GridEX
                         else
                             layi.Height = previewHeight;
 
-                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.c, prevs, layi.Height);
+                        Rectangle pRowBounds = new Rectangle(rowStartX, layi.Top, prevs, layi.Height);
 
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null, pRowBounds);
                         litem.bao = setIndex;
@@ -646,12 +646,12 @@ namespace Janus.Windows.GridEX
                         if (this.a() == GridLines.Both || this.a() == GridLines.Horizontal)
                             litem.Borders |= BorderFlags.Bottom;
 
-                        layi.baa += litem.Bounds.Width;
+                        layi.Left += litem.Bounds.Width;
 
-                        litem.baw = akc;
-                        litem.bax = 2;
-                        litem.bay = 2;
-                        litem.baz = 2;
+                        litem.LeftMargin = akc;
+                        litem.TopMargin = 2;
+                        litem.RightMargin = 2;
+                        litem.BottomMargin = 2;
 
                         layi.items.Add(litem);
 
@@ -659,35 +659,35 @@ namespace Janus.Windows.GridEX
                         {
                             for (int lx = 0; lx < count; lx++)
                             {
-                                ((LayoutItem)layi.items[lx]).bav.Height += layi.Height;
+                                ((LayoutItem)layi.items[lx]).Bounds.Height += layi.Height;
                             }
                         }
 
                         foreach (LayoutItem v in layi.items)
                         {
-                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.c && ajz == CellLayoutMode.UseColumns)
+                            if (v.ItemType == LayoutItemType.Cell && v.Bounds.Bottom == layi.Top && ajz == CellLayoutMode.UseColumns)
                                 v.k = false;
                         }
 
                         if (printStyles != rowSecStyle)
-                            printStyles.cjq();
+                            printStyles.Dispose();
                         if (rowSecStyle != rowStyles)
-                            rowSecStyle.cjq();
+                            rowSecStyle.Dispose();
                         if (rowStyles != formatStyle)
-                            rowStyles.cjq();
+                            rowStyles.Dispose();
 
-                        layi.c += layi.Height;
+                        layi.Top += layi.Height;
                     }
                 }
 
                 rowStartX = 0;
             }
 
-            layi.d = 0;
-            layi.baa = startX;
-            layi.Height = layi.c;
+            layi.DetailAreaHeight = 0;
+            layi.Left = startX;
+            layi.Height = layi.Top;
 
-			layi.a(new Point(0, 0));
+			layi.Location = new Point(0, 0);
 
 			return layi;
 		}

@@ -152,8 +152,8 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.TotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle headerFormatStyle = defaultStyle.GetFormatStyle(gridRow.RowStyle);
-				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				GridEXFormatStyle headerFormatStyle = defaultStyle.Merge(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				Font rowFont = rowFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
 
@@ -189,9 +189,9 @@ namespace Janus.Windows.GridEX
 								}
 								else if (column.ColumnType == ColumnType.Link || column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
 								{
-									GridEXFormatStyle columnsHeaderFormatStyle = rowFormatStyle.GetFormatStyle(column.CellStyle);
-									GridEXFormatStyle columnFormatStyle = columnsHeaderFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].ApplyFormatStyle());
-									GridEXFormatStyle cellFormatStyle = columnFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+									GridEXFormatStyle columnsHeaderFormatStyle = rowFormatStyle.Merge(column.CellStyle);
+									GridEXFormatStyle columnFormatStyle = columnsHeaderFormatStyle.Merge(gridRow.Cells[column.Index].ApplyFormatStyle());
+									GridEXFormatStyle cellFormatStyle = columnFormatStyle.Merge(gridRow.Cells[column.Index].FormatStyle);
 
 									Font cellFont = cellFormatStyle.GetFont(gridFont);
 
@@ -217,11 +217,11 @@ namespace Janus.Windows.GridEX
 
 									// Libera los recursos si es necesario.
 									if (cellFormatStyle != columnFormatStyle)
-										cellFormatStyle.Free();
+										cellFormatStyle.Dispose();
 									if (columnFormatStyle != columnsHeaderFormatStyle)
-										columnFormatStyle.Free();
+										columnFormatStyle.Dispose();
 									if (columnsHeaderFormatStyle != rowFormatStyle)
-										columnsHeaderFormatStyle.Free();
+										columnsHeaderFormatStyle.Dispose();
 								}
 								else if (column.ColumnType == ColumnType.Image)
 								{
@@ -236,7 +236,7 @@ namespace Janus.Windows.GridEX
 								if (column.ColumnSpan > 1)
 								{
 									int extra = 0;
-									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
 										extra += rowHeights[j];
 									cellHeight -= extra;
 								}
@@ -259,9 +259,9 @@ namespace Janus.Windows.GridEX
 
 				// Libera los resursos.
 				if (rowFormatStyle != headerFormatStyle)
-					rowFormatStyle.Free();
+					rowFormatStyle.Dispose();
 				if (headerFormatStyle != defaultStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 			}
 			else
 			{
@@ -280,18 +280,18 @@ namespace Janus.Windows.GridEX
 				// El ancho del cuerpo de la tabla.
 				total.DetailAreaHeight += 4; 
 				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
-				start = total.BodyStartX;
+				start = total.Left;
 				total.DetailAreaHeight -= 4;
-				total.Y += 4;
+				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
-					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
+					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
-					total.BodyStartX += extraright;
+					total.Left += extraright;
 					extraright = 0;
 				}
 			}
@@ -299,18 +299,18 @@ namespace Janus.Windows.GridEX
 			{
 				total.DetailAreaHeight += 4;
 				extraright = this.CalcTableBodyWidth(total, gridRow.Cells, false, true);
-				start = total.BodyStartX;
+				start = total.Left;
 				total.DetailAreaHeight -= 4;
-				total.Y += 4;
+				total.Top += 4;
 
 				// Agrega el borde izquierdo de la tabla.
 				if(IsRowHeaderVisible)
 				{
 					extraright += this.RowHeaderWidth;
-					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.BodyStartX, total.Y, extraright, total.DetailAreaHeight));
-					item.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					LayoutItem item = new LayoutItem(LayoutItemType.RowHeader, total, null, new Rectangle(total.Left, total.Top, extraright, total.DetailAreaHeight));
+					item.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					total.items.Add(item);
-					total.BodyStartX += extraright;
+					total.Left += extraright;
 					extraright = 0;
 				}
 			}
@@ -320,22 +320,22 @@ namespace Janus.Windows.GridEX
 
 			// Cuerpo de la tabla.
 			{
-				int rowStartVar = total.BodyStartX;
+				int rowStartVar = total.Left;
 				int rowHeadersGap = extraright;
 
 				// Cuerpo de la tabla.
-				int totalH = total.Y;
+				int totalH = total.Top;
 
 				#region Calculo de la posición de las celdas
 				for (int col = 0; col < this.ala.LevelCount; col++)
 				{
-					total.Y = totalH;
+					total.Top = totalH;
 					JNSS lvlLayout = this.ala.Levels[col];
-					Rectangle bounds = new Rectangle(start, total.Y - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
+					Rectangle bounds = new Rectangle(start, total.Top - 4, lvlLayout.GetReferenceAreaWidth() - start, 4);
 					start = 0;
 
 					LayoutItem layout = new LayoutItem(LayoutItemType.TotalRowSeparator, total, null, bounds);
-					layout.OuterBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
+					layout.HeaderBorders = Janus.Windows.GridEX.BorderFlags.Right | Janus.Windows.GridEX.BorderFlags.Bottom | Janus.Windows.GridEX.BorderFlags.ConnectorTop;
 					layout.RowIndex = col;
 					total.items.Add(layout);
 
@@ -348,7 +348,7 @@ namespace Janus.Windows.GridEX
 						else
 							extraright = 0;
 
-						total.BodyStartX = rowStartVar;
+						total.Left = rowStartVar;
 
 						for (int i = 0; i < lvlLayout.Count; i++)
 						{
@@ -367,21 +367,21 @@ namespace Janus.Windows.GridEX
 								else
 									bh = rowHeights[index];
 
-								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.TotalRowCell, total, jnsr.Column, bounds);
 								layout.RowIndex = col;
 								layout.LoadColorBorderThikness(jnsr.Column);
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
-									if (total.BodyStartX == 0)
+									if (total.Left == 0)
 										layout.Borders |= BorderFlags.Left;
 								}
 
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders |= BorderFlags.Bottom;
 
-								total.BodyStartX += layout.Bounds.Width;
+								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
 									layout.ExtraAtLeft = extraright;
@@ -394,19 +394,19 @@ namespace Janus.Windows.GridEX
 								int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
 								int bh = total.DetailAreaHeight;
 
-								bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+								bounds = new Rectangle(total.Left, total.Top, bw, bh);
 								layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 								layout.RowIndex = col;
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 								{
 									layout.Borders = BorderFlags.Right;
-									if (total.BodyStartX == 0)
+									if (total.Left == 0)
 										layout.Borders |= BorderFlags.Left;
 								}
 
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
 									layout.Borders = layout.Borders | BorderFlags.Bottom;
-								total.BodyStartX += layout.Bounds.Width;
+								total.Left += layout.Bounds.Width;
 								if (extraright != 0)
 								{
 									layout.ExtraAtLeft = extraright;
@@ -417,22 +417,22 @@ namespace Janus.Windows.GridEX
 							else
 							{
 								if (jnsr.RLineIndex != index)
-									total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i) + extraright;
+									total.Left += lvlLayout.GetMinReferenceAreaAllocation(i, i) + extraright;
 								extraright = 0;
 							}
 						}
 
-						total.Y += total.DetailAreaHeight;
+						total.Top += total.DetailAreaHeight;
 					}
 
 					rowStartVar = 0;
 				}
 				#endregion
 				
-				total.RowIndex = 0;
-				total.BodyStartX = bottomWidth;
-				total.DetailAreaHeight = total.Y;
-				total.SetNewOrigin(new Point(0, 0));
+				total.position = 0;
+				total.Left = bottomWidth;
+				total.DetailAreaHeight = total.Top;
+				total.Location = new Point(0, 0);
 
 				return total;
 			}
@@ -451,8 +451,8 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupTotalRow, this);
 			if (this.aku == -1)
 			{
-				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
-				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
+				GridEXFormatStyle columnLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = columnLevelFormatStyle.Merge(gridRow.RowStyle);
 				Font rowFont = headerFormatStyle.GetFont(gridFont);
 				int rowHeight = Internal.JNSCK.GetInt(rowFont.GetHeight(graphics)) + 2;
 								
@@ -473,7 +473,7 @@ namespace Janus.Windows.GridEX
 							{
 								GridEXColumn column = jnsr.Column;
 								int cellHeight = rowHeight;
-								GridEXFormatStyle cellLevelFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.Cells[column.Index].FormatStyle);
+								GridEXFormatStyle cellLevelFormatStyle = headerFormatStyle.Merge(gridRow.Cells[column.Index].FormatStyle);
 								Font cellFont = cellLevelFormatStyle.GetFont(gridFont);
 
 								// Calcula el alto del texto.
@@ -491,13 +491,13 @@ namespace Janus.Windows.GridEX
 
 								// Libera los resursos.
 								if (cellLevelFormatStyle != headerFormatStyle)
-									cellLevelFormatStyle.Free();
+									cellLevelFormatStyle.Dispose();
 
 								// Si ocupa más de una columna resta el espacio para que no afecte el calculo del alto.
 								if (column.ColumnSpan > 1)
 								{
 									int spanExtra = 0;
-									for (int j = column.ColumnSetColumnIndex; j < column.ColumnSetColumnIndex + column.ColumnSpan - 1; j++)
+									for (int j = column.ColumnIndex; j < column.ColumnIndex + column.ColumnSpan - 1; j++)
 										spanExtra += rowHeights[j];
 									cellHeight -= spanExtra;
 								}
@@ -520,9 +520,9 @@ namespace Janus.Windows.GridEX
 
 				// Libera los resursos.
 				if (headerFormatStyle != columnLevelFormatStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 				if (columnLevelFormatStyle != defaultStyle)
-					columnLevelFormatStyle.Free();
+					columnLevelFormatStyle.Dispose();
 			}
 			else
 			{
@@ -551,16 +551,16 @@ namespace Janus.Windows.GridEX
 				extra += this.RowHeaderWidth;
 			if (HasHierarchy && printDocument.PrintHierarchical)
 				extra += this.HierarchicalIndentWidth;
-			int rowStartVar = total.BodyStartX;
+			int rowStartVar = total.Left;
 			int rowHeadersGap = extra;
 
 			// Cuerpo de la tabla.
-			int totalH = total.Y;
+			int totalH = total.Top;
 
 			#region Calculo de la posición de las celdas
 			for (int col = 0; col < this.ala.LevelCount; col++)
 			{
-				total.Y = totalH;
+				total.Top = totalH;
 				JNSS lvlLayout = this.ala.Levels[col];
 				for (int index = 0; index < rowCount; index++)
 				{
@@ -571,7 +571,7 @@ namespace Janus.Windows.GridEX
 					else
 						extra = 0;
 
-					total.BodyStartX = rowStartVar;
+					total.Left = rowStartVar;
 
 					for (int i = 0; i < lvlLayout.Count; i++)
 					{
@@ -590,7 +590,7 @@ namespace Janus.Windows.GridEX
 							else
 								bh = rowHeights[index];
 
-							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							Rectangle bounds = new Rectangle(total.Left, total.Top, bw, bh);
 							LayoutItem layout = new LayoutItem(LayoutItemType.GroupTotalCell, total, jnsr.Column, bounds);
 							layout.RowIndex = col;
 
@@ -598,7 +598,7 @@ namespace Janus.Windows.GridEX
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
-							if(total.BodyStartX == 0)
+							if(total.Left == 0)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
@@ -615,7 +615,7 @@ namespace Janus.Windows.GridEX
 								extra = 0;
 							}
 
-							total.BodyStartX += layout.Bounds.Width;
+							total.Left += layout.Bounds.Width;
 							total.items.Add(layout);
 						}
 						else if (jnsr == null)
@@ -623,13 +623,13 @@ namespace Janus.Windows.GridEX
 							int bw = lvlLayout.GetMinReferenceAreaAllocation(i, i);
 							int bh = total.DetailAreaHeight;
 
-							Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, bw, bh);
+							Rectangle bounds = new Rectangle(total.Left, total.Top, bw, bh);
 							LayoutItem layout = new LayoutItem(LayoutItemType.EmptyCell, total, null, bounds);
 							layout.RowIndex = col;
 
 							if ((i == lvlLayout.Count - 1 && this.GridLines == GridLines.Both) || this.GridLines == GridLines.Vertical)
 								layout.Borders = BorderFlags.Right;
-							if (total.BodyStartX == 0)
+							if (total.Left == 0)
 							{
 								if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Vertical)
 									layout.Borders = layout.Borders | BorderFlags.Left;
@@ -646,28 +646,28 @@ namespace Janus.Windows.GridEX
 								extra = 0;
 							}
 
-							total.BodyStartX += layout.Bounds.Width;
+							total.Left += layout.Bounds.Width;
 							total.items.Add(layout);
 						}
 						else
 						{
 							if (jnsr.RLineIndex != index)
-								total.BodyStartX += lvlLayout.GetMinReferenceAreaAllocation(i, i);
+								total.Left += lvlLayout.GetMinReferenceAreaAllocation(i, i);
 							extra = 0;
 						}
 					}
 
-					total.Y += total.DetailAreaHeight;
+					total.Top += total.DetailAreaHeight;
 				}
 
 				rowStartVar = 0;
 			}
 			#endregion
 
-			total.RowIndex = 0;
-			total.BodyStartX = bottomWidth;
-			total.DetailAreaHeight = total.Y;
-			total.SetNewOrigin(new Point(0, 0));
+			total.position = 0;
+			total.Left = bottomWidth;
+			total.DetailAreaHeight = total.Top;
+			total.Location = new Point(0, 0);
 
 			return total;			
 		}
@@ -697,9 +697,9 @@ namespace Janus.Windows.GridEX
 			Internal.LayoutRowInfo total = new Internal.LayoutRowInfo(Internal.LayoutRowType.GroupHeaderRow, this);
 
 			{
-				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.GetFormatStyle(gridRow.Group.GetRowType());
-				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.GetFormatStyle(gridRow.RowStyle);
-				GridEXFormatStyle rowFormatStyle = headerFormatStyle.GetFormatStyle(gridRow.ApplyRowFormatStyle());
+				GridEXFormatStyle rowLevelFormatStyle = defaultStyle.Merge(gridRow.Group.GetRowType());
+				GridEXFormatStyle headerFormatStyle = rowLevelFormatStyle.Merge(gridRow.RowStyle);
+				GridEXFormatStyle rowFormatStyle = headerFormatStyle.Merge(gridRow.ApplyRowFormatStyle());
 				total.DetailAreaHeight = 4 + (int)rowFormatStyle.GetFont(this.GridEX.Font).GetHeight(graphics);
 
 				if (total.DetailAreaHeight < minLines + 2)
@@ -708,11 +708,11 @@ namespace Janus.Windows.GridEX
 
 				// Libera los recursos temporales.
 				if (rowFormatStyle != headerFormatStyle)
-					rowFormatStyle.Free();
+					rowFormatStyle.Dispose();
 				if (headerFormatStyle != rowLevelFormatStyle)
-					headerFormatStyle.Free();
+					headerFormatStyle.Dispose();
 				if (rowLevelFormatStyle != defaultStyle)
-					rowLevelFormatStyle.Free();
+					rowLevelFormatStyle.Dispose();
 
 				// Analiza si hay más de un header y calcula el ancho que requiere cada header.
 				this.CalcTableBodyWidth(total, gridRow.Cells, false, printDocument.PrintHierarchical);
@@ -720,8 +720,8 @@ namespace Janus.Windows.GridEX
 					item.RowIndex = 0;
 
 				// Crea el primer link.
-				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.BodyStartX;
-				Rectangle bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+				int lastLinkWidth = this.ala.Levels[0].GetReferenceAreaWidth() - total.Left;
+				Rectangle bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 				Internal.LayoutItem layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 				layout.RowIndex = 0;
 				if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
@@ -733,15 +733,15 @@ namespace Janus.Windows.GridEX
 				else
 					leftPosition = 0;
 
-				total.BodyStartX += layout.Bounds.Width;
+				total.Left += layout.Bounds.Width;
 				total.items.Add(layout);
 
 				// Calcula la posición de cada link.
 				for (int i = 1; i < this.ala.LevelCount; i++)
 				{
-					total.BodyStartX = 0;
+					total.Left = 0;
 					lastLinkWidth = this.ala.Levels[i].GetReferenceAreaWidth();
-					bounds = new Rectangle(total.BodyStartX, total.Y, lastLinkWidth, total.DetailAreaHeight);
+					bounds = new Rectangle(total.Left, total.Top, lastLinkWidth, total.DetailAreaHeight);
 					layout = new Internal.LayoutItem(LayoutItemType.GroupHeaderRow, (JNSCI)total, gridRow.Group.Column, bounds);
 					layout.RowIndex = i;
 					if (this.GridLines == GridLines.Both || this.GridLines == GridLines.Horizontal)
@@ -764,7 +764,7 @@ namespace Janus.Windows.GridEX
 					int captionWidth = int.MaxValue;
 					foreach (LayoutItem info in caption.items)
 					{
-						if (info.RowIndex == 0 && info.LayoutItemType == LayoutItemType.GroupHeaderCell)
+						if (info.RowIndex == 0 && info.ItemType == LayoutItemType.GroupHeaderCell)
 							if (info.Bounds.Left < captionWidth)
 								captionWidth = info.Bounds.Left;
 					}
@@ -773,11 +773,11 @@ namespace Janus.Windows.GridEX
 					// Asigna el ancho a cada link para colocar el caption.
 					foreach (LayoutItem captionElement in caption.items)
 					{
-						if (captionElement.LayoutItemType == LayoutItemType.GroupHeaderCell)
+						if (captionElement.ItemType == LayoutItemType.GroupHeaderCell)
 						{
 							if (extra != captionElement.RowIndex)
 							{
-								captionElement.LayoutItemType = Internal.LayoutItemType.GroupHeaderCell;
+								captionElement.ItemType = Internal.LayoutItemType.GroupHeaderCell;
 								if (captionElement.RowIndex == 0)
 									captionElement.Bounds.X += minWidth;
 
@@ -800,11 +800,11 @@ namespace Janus.Windows.GridEX
 					}
 				}
 
-				total.DetailAreaHeight += total.Y;
-				total.RowIndex = total.BodyStartX - 1;
-				total.Y = -1;
-				total.BodyStartX = leftPosition;
-				total.SetNewOrigin(new Point(0, 0));
+				total.DetailAreaHeight += total.Top;
+				total.position = total.Left - 1;
+				total.Top = -1;
+				total.Left = leftPosition;
+				total.Location = new Point(0, 0);
 				
 				return total;
 			}

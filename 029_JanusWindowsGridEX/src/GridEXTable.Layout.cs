@@ -23,7 +23,7 @@ namespace Janus.Windows.GridEX {
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
-        Font f = fs.EffectiveFont(defaultFont);
+        Font f = fs.GetFont(defaultFont);
         int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
 
         for (int r = 0; r < akb; r++) {
@@ -32,11 +32,11 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[r, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == r && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == r && col.ColumnIndex == cc) {
                   int nrh = rh;
                   if (col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
-                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
-                    Font cf = cs.EffectiveFont(defaultFont);
+                    GridEXFormatStyle cs = fs.Merge(col.CellStyle);
+                    Font cf = cs.GetFont(defaultFont);
                     if (cf != f) {
                       nrh = LayoutUtils.CeilingF(cf.GetHeight(g));
                     }
@@ -82,19 +82,19 @@ namespace Janus.Windows.GridEX {
       width = GetTableWidth(true);
 
       if (frozenColumnPos != 0) {
-        foreach (LayoutItem cell in row.layoutItems) {
-          cell.needsScrolling = false;
+        foreach (LayoutItem cell in row.items) {
+          cell.Scrollable = false;
         }
       }
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-        c.BorderColorFlags = BorderFlags.Right | BorderFlags.Bottom;
+        c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
         if (NeedsVerticalScrollBar() || NeedsHorizontalScrollBar() || HasVerticalScrollBar())
-          c.BorderColorFlags |= BorderFlags.ConnectorTop;
+          c.HeaderBorders |= BorderFlags.ConnectorTop;
 
-        c.needsScrolling = frozenColumnPos == 0;
-        row.layoutItems.Add(c);
+        c.Scrollable = frozenColumnPos == 0;
+        row.items.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
       }
@@ -107,7 +107,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int r = 0; r < akb; r++) {
         offsetWidth = width;
@@ -143,8 +143,8 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
+                row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(cc) + offsetWidth;
@@ -162,8 +162,8 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
+                row.items.Add(c);
               }
               else {
                 if (col.RowIndex != r) {
@@ -181,7 +181,7 @@ namespace Janus.Windows.GridEX {
       row.layoutItemRowHeight = 4;
       Rectangle bounds2 = new Rectangle(0, row.layoutItemRowPos, row.layoutItemWidth, row.layoutItemRowHeight);
       c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds2);
-      row.layoutItems.Add(c);
+      row.items.Add(c);
       row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
       row.layoutItemColumnPos = save;
       row.layoutItemRowPos = -1;
@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX {
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
-        Font f = fs.EffectiveFont(defaultFont);
+        Font f = fs.GetFont(defaultFont);
         int rh = (int) f.GetHeight(g) + 2;
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
                   int nrh = rh;
                   if (col.ColumnType == ColumnType.BoundImage) {
                     if (col.BoundImageSize != Size.Empty) {
@@ -224,8 +224,8 @@ namespace Janus.Windows.GridEX {
                     }
                   }
                   else if (col.ColumnType == ColumnType.Link || col.ColumnType == ColumnType.TextBox || col.ColumnType == ColumnType.ImageAndText) {
-                    GridEXFormatStyle cs = fs.EffectiveStyle(col.CellStyle);
-                    Font cf = cs.EffectiveFont(defaultFont);
+                    GridEXFormatStyle cs = fs.Merge(col.CellStyle);
+                    Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {
                       TextFormat sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
                       nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
@@ -270,8 +270,8 @@ namespace Janus.Windows.GridEX {
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-          row.layoutItems.Add(c);
-          c.needsScrolling = frozenColumnPos == 0;
+          row.items.Add(c);
+          c.Scrollable = frozenColumnPos == 0;
           row.layoutItemColumnPos += width;
           width = 0;
         }
@@ -289,7 +289,7 @@ namespace Janus.Windows.GridEX {
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
           c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-          row.layoutItems.Add(c);
+          row.items.Add(c);
           row.layoutItemColumnPos += width;
           width = 0;
         }
@@ -302,7 +302,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
@@ -332,9 +332,9 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                row.layoutItems.Add(c);
+                row.items.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
-                  c.needsScrolling = false;
+                  c.Scrollable = false;
                 }
               }
               else if (col == null || !col.Visible) {
@@ -353,13 +353,13 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                row.layoutItems.Add(c);
+                row.items.Add(c);
                 if (columnSet.Position < frozenColumnPos) {
-                  c.needsScrolling = false;
+                  c.Scrollable = false;
                 }
               }
               else {
-                if (col.ColumnSetRow != i) {
+                if (col.RowIndex != i) {
                   row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;
@@ -377,7 +377,7 @@ namespace Janus.Windows.GridEX {
         Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width2, row.layoutItemRowHeight);
         c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds);
         row.layoutItemColumnPos += c.Bounds.Width;
-        row.layoutItems.Add(c);
+        row.items.Add(c);
       }
 
       row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
@@ -400,8 +400,8 @@ namespace Janus.Windows.GridEX {
       LayoutRow row = new LayoutRow(LayoutRowType.TotalRow, this);
 
       if (aku == -1) {
-        GridEXFormatStyle fs = defaultFormatStyle.EffectiveStyle(tr.RowStyle);
-        Font f = fs.EffectiveFont(defaultFont);
+        GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
+        Font f = fs.GetFont(defaultFont);
         int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
 
         row.layoutItemRowHeight = 0;
@@ -411,10 +411,10 @@ namespace Janus.Windows.GridEX {
             if (columnSet.Visible) {
               for (int cc = 0; cc < columnSet.ColumnCount; cc++) {
                 GridEXColumn col = columnSet[i, cc];
-                if (col != null && col.Visible && col.GetRowIndex() == i && col.ColumnIndex == cc) {
+                if (col != null && col.Visible && col.RowIndex == i && col.ColumnIndex == cc) {
                   int nrh = rh;
-                  GridEXFormatStyle cs = fs.EffectiveStyle(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
-                  Font cf = cs.EffectiveFont(defaultFont);
+                  GridEXFormatStyle cs = fs.Merge(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
+                  Font cf = cs.GetFont(defaultFont);
                   if (cf != f || col.WordWrap) {
                     TextFormat sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
                     nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
@@ -466,15 +466,15 @@ namespace Janus.Windows.GridEX {
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
         c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
-        c.BorderColorFlags |= BorderFlags.ConnectorTop;
-        row.layoutItems.Add(c);
+        c.HeaderBorders |= BorderFlags.ConnectorTop;
+        row.items.Add(c);
         row.layoutItemColumnPos += width;
         width = 0;
       }
 
       if (frozenColumnPos != 0) {
-        foreach (LayoutItem cell in row.layoutItems) {
-          cell.needsScrolling = false;
+        foreach (LayoutItem cell in row.items) {
+          cell.Scrollable = false;
         }
       }
 
@@ -485,7 +485,7 @@ namespace Janus.Windows.GridEX {
       // order the column sets layout based on their arrangement in table
       for (int i = 0; i < ajy.Count; i++) {
         GridEXColumnSet columnSet = ajy[i];
-        orderedColumnSets[columnSet.LayoutIndex] = columnSet;
+        orderedColumnSets[columnSet.Position] = columnSet;
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
@@ -521,8 +521,8 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
+                row.items.Add(c);
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
@@ -540,11 +540,11 @@ namespace Janus.Windows.GridEX {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
                 }
-                c.needsScrolling = columnSet.LayoutIndex >= frozenColumnPos;
-                row.layoutItems.Add(c);
+                c.Scrollable = columnSet.Position >= frozenColumnPos;
+                row.items.Add(c);
               }
               else {
-                if (col.ColumnSetRow != i) {
+                if (col.RowIndex != i) {
                   row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;
@@ -559,7 +559,7 @@ namespace Janus.Windows.GridEX {
       Rectangle bounds2 = new Rectangle(row.layoutItemColumnPos, 0, width2, 4);
       c = new LayoutItem(LayoutItemType.TotalRowSeparator, row, null, bounds2);
       row.layoutItemColumnPos += c.Bounds.Width;
-      row.layoutItems.Add(c);
+      row.items.Add(c);
       row.layoutItemRowHeight = row.layoutItemRowPos;
 
       row.SetOffset(new Point(0, 0));

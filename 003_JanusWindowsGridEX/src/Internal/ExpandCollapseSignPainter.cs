@@ -59,26 +59,26 @@ namespace Janus.Windows.GridEX.Internal
 					this.PaintCaptionCircle(g, rect, selected);
 					if (selected)
 					{
-						if (item.blb)
+						if (item.Hot)
 							foreColor = ge.a().a(GridColors.CardCaptionGradient);
 						else
 							foreColor = ge.a().a(GridColors.SelectedCardCaptionText);
 					}
 					else
 					{
-						if (item.blb)
+						if (item.Hot)
 							foreColor = Color.FromArgb(124, ge.a().a(GridColors.CardCaptionText));
 						else
 							foreColor = ge.a().a(GridColors.CardCaptionText);
 					}
 				}
-				else if (item.blb)
+				else if (item.Hot)
 				{
 					JNSO.a(g, imageRectangle, Appearance.RaisedLight, style.i());
 					imageRectangle.Inflate(-1,-1);
 				}
 			}
-			else if (item.blb)
+			else if (item.Hot)
 			{
 				foreColor = Color.Black;
 				Brush brush = new LinearGradientBrush(Rectangle.Inflate(imageRectangle, 0, 1), ge.a().a(GridColors.HotElement), ge.a().a(GridColors.HotElementGradient), 90);
@@ -87,7 +87,7 @@ namespace Janus.Windows.GridEX.Internal
 				if (ge.a() != VisualStyle.Office2007)
 				{
 					Pen pen = new Pen(ge.a().a(GridColors.HotElementBorder));
-					JNSCK.a(g, pen, imageRectangle);
+					JNSCK.DrawBackground(g, pen, imageRectangle);
 					pen.Dispose();
 				}
 			}
@@ -102,11 +102,11 @@ namespace Janus.Windows.GridEX.Internal
 			bool isFilter = Data.JNSBV.a(item.LayoutRow.GridEXRow.a()).b();
 			if (!isFilter)
 			{
-				JNSO.a(g, JNSCK.a(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.c(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
 			}
 			else
 			{
-				JNSO.a(g, JNSCK.a(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
+				JNSO.a(g, JNSCK.FillImageBackground(JNSBL.d(), Color.Magenta), imageRectangle, foreColor, false, ImageHorizontalAlignment.Center, gf.RightToLeft);
 			}
 		}
 

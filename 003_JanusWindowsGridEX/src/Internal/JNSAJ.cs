@@ -20,10 +20,10 @@ namespace Janus.Windows.GridEX.Internal
 		{
 			base.PaintAddornments(g, item, style, rect);
 			
-			if (ge.a() == VisualStyle.Office2007 && !item.blb && !item.blc)
+			if (ge.a() == VisualStyle.Office2007 && !item.Hot && !item.Pressed)
 			{
 				var thePen = new Pen(this.ge.a().a(GridColors.HeaderBorder));
-				JNSCK.a(g, thePen, rect);
+				JNSCK.DrawBackground(g, thePen, rect);
 				thePen.Dispose();
 			}
 		}

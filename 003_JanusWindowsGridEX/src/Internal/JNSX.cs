@@ -101,7 +101,7 @@ namespace Janus.Windows.GridEX.Internal
                 else if (expandBoxStyle == ExpandBoxStyle.Arrows)
                 {
                     rect.X += 4;
-                    JNSAF.a(g, rect, item.a().Expanded, item.blb);
+                    JNSAF.a(g, rect, item.a().Expanded, item.Hot);
                 }
                 else if (ge.a() && !gf.IsPrinting())
                 {
@@ -144,8 +144,8 @@ namespace Janus.Windows.GridEX.Internal
 
                         if (gf.IsPrinting())
                         {
-                            Pen myPen = new Pen(JNSCK.a(style.GetBackColor(), Color.Black, 0.5f));
-                            JNSCK.a(g, myPen, rect);
+                            Pen myPen = new Pen(JNSCK.Blend(style.GetBackColor(), Color.Black, 0.5f));
+                            JNSCK.DrawBackground(g, myPen, rect);
                             myPen.Dispose();
 
                             if (gf.PrintDocument.PrintCollapsedRows)

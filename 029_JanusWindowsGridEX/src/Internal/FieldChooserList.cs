@@ -215,9 +215,9 @@ namespace Janus.Windows.GridEX.Internal
                                 GridEXColumn column = goodColumns[i];
 
                                 LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
-                                row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                 top += this.rowHeight;
-                                this.layoutColumns.rows.Add(row);
+                                this.layoutColumns.Items.Add(row);
                             }
                         }
                     }
@@ -281,9 +281,9 @@ namespace Janus.Windows.GridEX.Internal
                                     GridEXColumn column = goodColumns[i];
 
                                     LayoutItem row = new LayoutItem(LayoutItemType.ColumnHeader, this.layoutColumns, column);
-                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
-                                    this.layoutColumns.rows.Add(row);
+                                    this.layoutColumns.Items.Add(row);
                                 }
                             }
                         }
@@ -332,10 +332,10 @@ namespace Janus.Windows.GridEX.Internal
                                     GridEXColumnSet columnSet = goodColumns[i];
 
                                     LayoutItem row = new LayoutItem(LayoutItemType.ColumnSetHeader, this.layoutColumns, null);
-                                    row.columnSet = columnSet;
-                                    row.rectangle = new Rectangle(0, top, width, this.rowHeight);
+                                    row.ColumnSet = columnSet;
+                                    row.Bounds = new Rectangle(0, top, width, this.rowHeight);
                                     top += this.rowHeight;
-                                    this.layoutColumns.rows.Add(row);
+                                    this.layoutColumns.Items.Add(row);
                                 }
                             }
                         }
@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.Internal
                 }
                 if (this.layoutColumns != null && this.maxVisibleRows >= 0)
                 {
-                    this.layoutColumns.a(new Point(this.ge, this.ge));
+                    this.layoutColumns.Location = new Point(this.ge, this.ge);
                     int height = this.ge * 2;
                     this.Height = height + this.rowHeight * this.maxVisibleRows;
                     this.UpdateScrollBar(0, this.totalRows - 1, this.maxVisibleRows - 1, this.scroll);
@@ -382,11 +382,11 @@ namespace Janus.Windows.GridEX.Internal
             {
                 this.grid.p();
                 GridEXFormatStyle formatStyle = this.grid.b(this.table);
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
-                    this.grid.a(e.Graphics, row, formatStyle, row.rectangle, row.rectangle);
+                    this.grid.a(e.Graphics, row, formatStyle, row.Bounds, row.Bounds);
                 }
-                formatStyle.cjq();
+                formatStyle.Dispose();
 
                 base.a(e.Graphics);
             }
@@ -454,7 +454,7 @@ namespace Janus.Windows.GridEX.Internal
 
             GridEXFormatStyle style = this.grid.b(this.table);
             Graphics graphics = this.CreateGraphics();
-            int height = JNSCK.a(style.cjo(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
+            int height = JNSCK.RoundToInt(style.GetFont(this.grid.Font).GetHeight(graphics)) * this.table.HeaderLines + 2;
             if (height < this.grid.aj().Height + 2)
                 height = this.grid.aj().Height + 2;
 
@@ -520,7 +520,7 @@ namespace Janus.Windows.GridEX.Internal
 
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     Rectangle r = row.GetBounds();
 
@@ -537,9 +537,9 @@ namespace Janus.Windows.GridEX.Internal
                                 row.Column.Visible = true;
                                 this.grid.EnsureVisible(this.grid.Row, row.Column);
                             }
-                            else if (row.columnSet != null)
+                            else if (row.ColumnSet != null)
                             {
-                                row.columnSet.Visible = true;
+                                row.ColumnSet.Visible = true;
                             }
                         }
                         this.UpdateTable();
@@ -562,7 +562,7 @@ namespace Janus.Windows.GridEX.Internal
             // Hit test
             if (this.layoutColumns != null && this.grid != null)
             {
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     Rectangle r = row.GetBounds();
 
@@ -595,7 +595,7 @@ namespace Janus.Windows.GridEX.Internal
             if (this.layoutColumns != null && this.grid != null)
             {
                 Rectangle r;
-                foreach (LayoutItem row in this.layoutColumns.rows)
+                foreach (LayoutItem row in this.layoutColumns.Items)
                 {
                     r = row.GetBounds();
                     if (r.Contains(e.X, e.Y))

@@ -46,7 +46,7 @@ namespace Janus.Windows.GridEX.Internal
                 if (item.ItemType == LayoutItemType.GroupHeaderRow || item.ItemType == LayoutItemType.GroupExpandBox)
                 {
                     GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
-                    GridEXFormatStyle rowStyle = tableStyle.a(item.LayoutRow.GridEXRow.RowStyle );                                        
+                    GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle );                                        
                     return rowStyle.a(rect);
                 }
 
@@ -66,7 +66,7 @@ namespace Janus.Windows.GridEX.Internal
                     if (style.BackColorGradient.IsEmpty)
                     {
                         color2 = style.BackColor;
-                        color1 = JNSCK.a(Color.White, color2, 0.75f);
+                        color1 = JNSCK.Blend(Color.White, color2, 0.75f);
                     }
                     else
                         color2 = style.BackColorGradient;

@@ -37,6 +37,16 @@ internal class LayoutItem
         internal GridEXColumnSet ColumnSet;
         internal bool Resizable = true;
         internal bool DrawBottomBorder = true;
+        // Hot and pressed states of a button or header item (the check box has its own).
+        internal bool Hot;
+        internal bool Pressed;
+        // False for items fixed at the left (frozen columns, row headers): they do not move with the horizontal scroll.
+        internal bool Scrollable = true;
+
+        internal bool Disabled
+        {
+            get { return !this.Enabled; }
+        }
 
         internal LayoutItem(LayoutItemType type, JNSCI owner, GridEXColumn column) : this(type, owner, column, Rectangle.Empty)
         {
@@ -157,43 +167,43 @@ internal class LayoutItem
             switch (conditionOperator)
             {
                 case ConditionOperator.BeginsWith:
-                    return image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.H(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.H(), Color.Magenta);
 
                 case ConditionOperator.Contains:
-                    return image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.J(), Color.Magenta);
+                    return image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.J(), Color.Magenta);
 
                 case ConditionOperator.EndsWith:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.K(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.K(), Color.Magenta);
                     break;
 
                 case ConditionOperator.Equal:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.L(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.L(), Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThan:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.M(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.M(), Color.Magenta);
                     break;
 
                 case ConditionOperator.GreaterThanOrEqualTo:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.N(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.N(), Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThan:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.O(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.O(), Color.Magenta);
                     break;
 
                 case ConditionOperator.LessThanOrEqualTo:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.P(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.P(), Color.Magenta);
                     break;
 
                 case ConditionOperator.NotEqual:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.Q(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.Q(), Color.Magenta);
                     break;
 
                 case ConditionOperator.NotContains:
                 case ConditionOperator.IsEmpty:
                 case ConditionOperator.NotIsEmpty:
-                    image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.R(), Color.Magenta);
+                    image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.R(), Color.Magenta);
                     break;
             }
             return image;
@@ -321,7 +331,7 @@ internal class LayoutItem
                         case FilterRowButtonStyle.ClearButton:
                             hasButton = true;
                             buttonStyle = ButtonStyle.Image;
-                            image = JNSCK.a(global::Janus.Windows.GridEX.Internal.JNSBX.C(), Color.Magenta);
+                            image = JNSCK.FillImageBackground(global::Janus.Windows.GridEX.Internal.JNSBX.C(), Color.Magenta);
                             break;
 
                         case FilterRowButtonStyle.ConditionOperatorDropDown:
@@ -1281,7 +1291,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1309,7 +1319,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1347,7 +1357,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Bottom == layoutRow.cmz().Bottom)
+                                if (bounds.Bottom == layoutRow.GetBounds().Bottom)
                                 {
                                     return true;
                                 }
@@ -1388,7 +1398,7 @@ internal class LayoutItem
                             if (layoutRow != null)
                             {
                                 Rectangle bounds = GetBounds();
-                                if (bounds.Right == layoutRow.cmz().Right)
+                                if (bounds.Right == layoutRow.GetBounds().Right)
                                 {
                                     return true;
                                 }
@@ -1416,7 +1426,7 @@ internal class LayoutItem
                                 if (layoutRow != null)
                                 {
                                     Rectangle bounds = GetBounds();
-                                    if (bounds.Right == layoutRow.cmz().Right)
+                                    if (bounds.Right == layoutRow.GetBounds().Right)
                                     {
                                         return true;
                                     }
