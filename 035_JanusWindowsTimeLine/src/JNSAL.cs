@@ -548,6 +548,13 @@ namespace Janus.Windows.TimeLine
             return this.backgroundBrush;
         }
 
+        // Names the painting code of the timescale uses for the painter's colours.
+        internal Color LightBackColor { get { return this.f; } }
+        internal Color DarkBackColor { get { return this.g; } }
+        internal Color BorderColor { get { return this.um; } }
+        internal Color LightBorderColor { get { return this.un; } }
+        internal Color NotSoLightBorderColor { get { return this.uo; } }
+
         public void aqn()
         {
             if (this.backgroundBrush != null)

@@ -169,7 +169,7 @@ namespace Janus.Windows.TimeLine
 		private long lastClickTicks;
 		private TimeLineItem pressedItem;
 		private TimeLineItem editItem;
-		private JNSAD editor;
+		private ItemTextEditor editor;
 		private System.Drawing.Point mouseDownLocation;
 		private stv.LayoutRow focusedRow;
 		private TimeLineItem focusedItem;
@@ -685,7 +685,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (editor != null)
 				{
-					return editor.se;
+					return editor.textBox;
 				}
 				return null;
 			}
@@ -705,13 +705,13 @@ namespace Janus.Windows.TimeLine
 					useDefaultMenu = value;
 					if (editor != null)
 					{
-						if (!useDefaultMenu && editor.se.ContextMenu == GetDefaultContextMenu())
+						if (!useDefaultMenu && editor.textBox.ContextMenu == GetDefaultContextMenu())
 						{
-							editor.se.ContextMenu = null;
+							editor.textBox.ContextMenu = null;
 						}
 						else
 						{
-							editor.se.ContextMenu = GetDefaultContextMenu();
+							editor.textBox.ContextMenu = GetDefaultContextMenu();
 						}
 					}
 				}
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.TimeLine
 					ar();
 					if (AllowEdit && m(editItem))
 					{
-						editor = new JNSAD(this, editItem, useDefaultMenu);
+						editor = new ItemTextEditor(this, editItem, useDefaultMenu);
 						Controls.Add(editor);
 						// The editor bounds are clipped to the visible items area. For example, an
 						// item at X 50 and width 200 with a left limit of 120 becomes X 120 and
@@ -1242,14 +1242,14 @@ namespace Janus.Windows.TimeLine
 						if (rectangle.X < num)
 						{
 							int value = num - rectangle.X;
-							editor.sh = false;
+							editor.DrawLeftBorder = false;
 							rectangle.Width -= value;
 							rectangle.X = num;
 						}
 						if (rectangle.Right > ClientRectangle.Right)
 						{
 							int value2 = rectangle.Right - ClientRectangle.Right;
-							editor.si = false;
+							editor.DrawRightBorder = false;
 							rectangle.Width -= value2;
 						}
 						editor.Bounds = rectangle;

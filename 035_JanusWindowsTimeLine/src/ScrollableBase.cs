@@ -438,7 +438,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Paints the border of the control.
 		/// </summary>
-		internal void PaintBorder(System.Drawing.Graphics dc, System.Drawing.Rectangle rect, ColorScheme borderColors, Janus.Windows.TimeLine.BorderStyle borderStyle)
+		internal void PaintBorder(System.Drawing.Graphics dc, System.Drawing.Rectangle rect, JanusColorScheme borderColors, Janus.Windows.TimeLine.BorderStyle borderStyle)
 		{			
 			if (borderStyle == Janus.Windows.TimeLine.BorderStyle.None)
 				return;
@@ -453,7 +453,7 @@ namespace Janus.Windows.TimeLine
 
 					if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 					{
-						Pen pen = new Pen(borderColors.ControlDarkDark);
+						Pen pen = new Pen(borderColors.ControlDarkColor);
 						// border.
 						rect = TimeLineHelper.DrawBorder(dc, pen, rect);
 						pen.Dispose(); pen = null;
@@ -461,7 +461,7 @@ namespace Janus.Windows.TimeLine
 					else
 					{
 						// frame border
-						rect = TimeLineHelper.DrawBorder(dc, borderColors.ControlDark, rect);
+						rect = TimeLineHelper.DrawBorder(dc, borderColors.ControlDarkColor, rect);
 						// 3d border
 						TimeLineHelper.DrawBorder(dc, System.Drawing.SystemPens.ControlLightLight, rect);
 					}
@@ -472,6 +472,60 @@ namespace Janus.Windows.TimeLine
 
 			// paint with default
 			TimeLineHelper.DrawBorder(dc, this.scrollbarStyle, rect, borderStyle);
+		}
+
+		/// <summary>
+		/// Applies a changed visual style to the scroll bars and lays the control out again.
+		/// </summary>
+		internal void k()
+		{
+			this.UpdateScrollBarStyle();
+			this.AdjustLayout();
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// True when the control draws itself in the Office or VS2010 styles.
+		/// </summary>
+		internal bool n()
+		{
+			VisualStyle style = this.VisualStyle;
+			return style == VisualStyle.Office2007 || style == VisualStyle.Office2010 || style == VisualStyle.VS2010;
+		}
+
+		internal bool IsFreeStyling()
+		{
+			return this.n();
+		}
+
+		/// <summary>
+		/// The visual style the themed areas are drawn with.
+		/// </summary>
+		internal VisualStyle m()
+		{
+			return this.VisualStyle;
+		}
+
+		/// <summary>
+		/// The rectangle the border is drawn on: the whole control.
+		/// </summary>
+		internal Rectangle a()
+		{
+			return new Rectangle(0, 0, this.Width, this.Height);
+		}
+
+		/// <summary>
+		/// The border style in force.
+		/// </summary>
+		internal Janus.Windows.TimeLine.BorderStyle l()
+		{
+			return this.EffectiveBorderStyle;
+		}
+
+		// The colour scheme that the control's colours come from.
+		internal JanusColorScheme ColorTable
+		{
+			get { return this.ColorSchemeText; }
 		}
 
 		internal int FlatBorderSize

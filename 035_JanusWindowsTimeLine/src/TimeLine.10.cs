@@ -537,7 +537,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.editor != null)
             {
-                string t = this.editor.TextBox.Text;
+                string t = this.editor.textBox.Text;
                 ValidatingItemTextEventArgs e = new ValidatingItemTextEventArgs(this.editItem, t);
                 this.OnValidatingItemText(e);
                 // Clearing EditedItem commits the text, because the setter copies the editor text
@@ -547,7 +547,7 @@ namespace Janus.Windows.TimeLine
                     this.EditedItem = null;
                 }
                 else
-                    HotComboBox.InvokeFocus(this.editor.TextBox);
+                    HotComboBox.InvokeFocus(this.editor.textBox);
 
                 return !e.Cancel;
             }
@@ -575,7 +575,7 @@ namespace Janus.Windows.TimeLine
                     // disposed, so switching items or setting null commits the edit.
                     if (this.editor != null && this.editItem != null)
                     {
-                        this.editItem.Text = this.editor.TextBox.Text;
+                        this.editItem.Text = this.editor.textBox.Text;
                         this.UpdateItem(this.editItem);
                         this.editor.Dispose();
                         this.editor = null;

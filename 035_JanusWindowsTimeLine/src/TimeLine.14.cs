@@ -845,7 +845,7 @@ namespace Janus.Windows.TimeLine
                 {
                     if (this.m(this.editItem))
                     {
-                        this.editor = new JNSAD(this, this.editItem, this.zt);
+                        this.editor = new ItemTextEditor(this, this.editItem, this.useDefaultMenu);
                         base.Controls.Add(this.editor);
                         // The editor starts at editItem's bounds and is clipped to the space between
                         // the group columns and the client's right edge.
@@ -857,7 +857,7 @@ namespace Janus.Windows.TimeLine
                         if (editorBounds.X < minLeft)
                         {
                             int overflow = minLeft - editorBounds.X;
-                            this.editor.sh = false;
+                            this.editor.DrawLeftBorder = false;
                             editorBounds.Width -= overflow;
                             editorBounds.X = minLeft;
                         }
@@ -865,7 +865,7 @@ namespace Janus.Windows.TimeLine
                         if (editorBounds.Right > this.ClientRectangle.Right)
                         {
                             int overflow = editorBounds.Right - this.ClientRectangle.Right;
-                            this.editor.si = false;
+                            this.editor.DrawRightBorder = false;
                             editorBounds.Width -= overflow;
                         }
                         this.editor.Bounds = editorBounds;

@@ -757,20 +757,20 @@ namespace Janus.Windows.TimeLine
 			Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 			if (this.VisualStyle == VisualStyle.Office2010)
 			{
-				renderer = Office2010SchemeInformation.GetControlRenderer(Office2010ColorHelper.GetOffice2010Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 			else if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				renderer = Office2007SchemeInformation.GetControlRenderer(Office2007ColorHelper.GetOffice2007Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Office2007SchemeInformation.GetControlRenderer((Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 
-			this.timeLineUnitHeader.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyleHighlight.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineGroupRowStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineCaptionStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.dropDownCalendarStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyleSelected.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
+			this.timescaleFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.hotItemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.groupRowFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.itemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.headerFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.dropDownCalendarStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.selectedFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 
 			if (this.dropDownCalendar != null)
 			{
@@ -820,13 +820,13 @@ namespace Janus.Windows.TimeLine
 				Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 				if (this.VisualStyle == VisualStyle.Office2010)
 				{
-					renderer = Office2010SchemeInformation.GetControlRenderer(Office2010ColorHelper.GetOffice2010Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+					renderer = Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme, this.OfficeCustomColor);
 				}
 				else if (this.VisualStyle == VisualStyle.Office2007)
 				{
-					renderer = Office2007SchemeInformation.GetControlRenderer(Office2007ColorHelper.GetOffice2007Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+					renderer = Office2007SchemeInformation.GetControlRenderer((Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 				}
-				style.ChangeVisualStyle(visualStyle, this.ScaledValue, renderer);
+				style.ChangeVisualStyle(visualStyle, this.ColorSchemeTextGet, renderer);
 			}
 		}		
 		/// <summary>
@@ -862,7 +862,7 @@ namespace Janus.Windows.TimeLine
 					break;
 
 				case ThemedArea.GroupRows:
-					this.ApplyStyle(timeLineGroupRowStyle, visualStyle);
+					this.ApplyStyle(groupRowFormatStyle, visualStyle);
 					break;
 			}
 
@@ -958,17 +958,17 @@ namespace Janus.Windows.TimeLine
 			{
 				if (this.currencyManager != null)
 				{
-					this.currencyManager.ItemChanged -= new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged -= new ItemChangedEventHandler(this.currencyManager_ItemChanged);
 				}
 
 				this.currencyManager = currencyManager;
 				
 				if (this.currencyManager != null)
 				{
-					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.currencyManager_ItemChanged);
 					// The new manager is wrapped as the root list the internal time line reads its
 					// items from.
-					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
+					this.dataManager.BindableRootList = new JNSG(this.currencyManager);
 				}
 
 				// These steps also run when the new manager is null, leaving an empty, repainted
@@ -985,14 +985,14 @@ namespace Janus.Windows.TimeLine
 		/// An index of -1 reports a change to the whole list rather than to one row. The wrapper is
 		/// rebuilt only when the manager now points at a different list instance.
 		/// </summary>
-		private void ItemChanged(object sender, ItemChangedEventArgs e)
+		private void currencyManager_ItemChanged(object sender, ItemChangedEventArgs e)
 		{
 			if (e.Index == -1)
 			{
-				TimeLineCurrencyManager ccm2 = this.dataManager.BindableRootList as TimeLineCurrencyManager;
+				JNSG ccm2 = this.dataManager.BindableRootList as JNSG;
 				if (ccm2 != null && ccm2.List != this.currencyManager.List)
 				{
-					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
+					this.dataManager.BindableRootList = new JNSG(this.currencyManager);
 				}
 			}
 		}

@@ -1133,19 +1133,19 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Walks the group tree depth first and carries the running height total through each call.
-        /// Group rows produce entries in layoutEngine; the heights come from GetRowHeights at the leaves.
+        /// Group rows produce entries in layoutEngine; the heights come from AddRow at the leaves.
         /// </summary>
-        private int GetRowWithLanesHeights(Graphics graphics, JanusRowCollection rows, TimeLineItemsListEntry entry, int totalRowHeight)
+        private int GetRowWithLanesHeights(Graphics graphics, JanusRowCollection rows, LayoutRow entry, int totalRowHeight)
         {
-            // A collection with no Group holds data rows. Their heights come from GetRowHeights,
+            // A collection with no Group holds data rows. Their heights come from AddRow,
             // using the index of the enclosing entry's group, or 0 when there is none.
             if (rows.Group == null)
             {
                 // for data rows with root group
-                if (entry.GroupEntry != null && entry.GroupEntry.Group != null)
-                    totalRowHeight = this.GetRowHeights(rows, graphics, entry, entry.GroupEntry.Group.Index, totalRowHeight);
+                if (entry.RowType == RowType.Group && entry.GroupIndex >= 0)
+                    totalRowHeight = this.AddRow(rows, graphics, entry, entry.GroupIndex, totalRowHeight);
                 else
-                    totalRowHeight = this.GetRowHeights(rows, graphics, entry, 0, totalRowHeight);
+                    totalRowHeight = this.AddRow(rows, graphics, entry, 0, totalRowHeight);
 
                 return totalRowHeight;
             }
@@ -1156,8 +1156,8 @@ namespace Janus.Windows.TimeLine
                 // entries nor height.
                 if (group.Visible)
                 {
-                    TimeLineItemsListEntry currentEntry = new TimeLineItemsListEntry(RowType.Group, group, entry);
-                    currentEntry.SetGroupPosition(rows.Group.Index);
+                    LayoutRow currentEntry = new LayoutRow(RowType.Group, group, entry);
+                    currentEntry.GroupIndex = rows.Group.Index;
                     // The group's entry is added before its children's entries, so layoutEngine ends up in
                     // depth-first pre-order, with each group followed by its contents.
                     layoutEngine.Add(currentEntry);

@@ -394,7 +394,7 @@ namespace Janus.Windows.TimeLine
 			bool groupAsRowHeader = ShowLastGroupAsRowHeader && Groups.Count > 0;
 			// The index of the first sub-row this call adds, used later to size the shared row
 			// header.
-			int firstRowIndex = Items.Count;
+			int firstRowIndex = layoutEngine.Count;
 
 			TimeLineItem item = null;
 			foreach (Janus.Data.JanusRow r in value)
@@ -403,7 +403,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = new TimeLineItem(r);
+					item = JNSK.a(r) ?? new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 
@@ -512,6 +512,7 @@ namespace Janus.Windows.TimeLine
 										item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 
 									item.AbsoluteMaximum = rangeRow.GetEnd();
+									item.layoutRow = rangeRow.Row;
 									// Stops at the first sub-row that fits, so an item is never
 									// placed on two sub-rows.
 									break;
@@ -530,10 +531,12 @@ namespace Janus.Windows.TimeLine
 							if (groupAsRowHeader && row != null)
 							{
 								JanusGroupRow gr = row.Node as JanusGroupRow;
-								TimeLineGroupRow tlGroupRow = FindTimelineGroupRow(gr);
+								TimeLineGroupRow tlGroupRow = gr == null ? null : dataManager.GetTimeLineGroupRow(gr);
 								newRow.GroupRow = tlGroupRow;
 							}
 							RangeRow rangeRow = rows.Add();
+							rangeRow.Row = newRow;
+							item.layoutRow = newRow;
 
 							// The same width and end rules as the reuse branch above, applied to
 							// the new sub-row.
@@ -572,7 +575,7 @@ namespace Janus.Windows.TimeLine
 
 							item.AbsoluteMaximum = rangeRow.GetEnd();
 
-							Items.Add(newRow);
+							layoutEngine.Add(newRow);
 
 							// y advances by one row height for each sub-row added, and the caller
 							// receives it as the next starting Y.
@@ -586,17 +589,17 @@ namespace Janus.Windows.TimeLine
 			{
 				// The first sub-row of the group carries a header tall enough for all its
 				// sub-rows, and the others get empty header bounds.
-				LayoutRow rh = Items.GetAt(firstRowIndex);
+				LayoutRow rh = layoutEngine.GetAt(firstRowIndex);
 				int groupRowWidth = RowHeaderWidth;
 				// The header is indented by rowIndent for each nesting level.
 				int groupRowX = ClientRectangle.Left + rowIndent * itemNumber;
 				// The height allows for the one-pixel overlap between sub-rows: three sub-rows at
 				// RowHeight 20 give 60 - 2 = 58.
-				Rectangle rect = new Rectangle(groupRowX, 0, groupRowWidth, RowHeight * (Items.Count - firstRowIndex) - ((Items.Count - (firstRowIndex + 1))));
+				Rectangle rect = new Rectangle(groupRowX, 0, groupRowWidth, RowHeight * (layoutEngine.Count - firstRowIndex) - ((layoutEngine.Count - (firstRowIndex + 1))));
 				rh.TextBounds = rect;
-				for (int i = firstRowIndex + 1; i < Items.Count; i++)
+				for (int i = firstRowIndex + 1; i < layoutEngine.Count; i++)
 				{
-					LayoutRow hiddenRow = Items.GetAt(i);
+					LayoutRow hiddenRow = layoutEngine.GetAt(i);
 					hiddenRow.TextBounds = Rectangle.Empty;
 				}
 			}

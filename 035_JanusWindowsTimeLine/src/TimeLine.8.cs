@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
                 // rowsInvalid is cleared before the rebuild so that OnPaint and EnsureVisible do not call
                 // M again for the same pending change.
                 this.rowsInvalid = false;
-                this.a(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
+                this.GetRowWithLanesHeights(graphics, ((JanusRow)this.dataManager.RootRow).Rows, jnsag, num);
                 this.s();
                 // The Graphics comes from CreateGraphics and is owned here, so it is disposed once
                 // the rebuild and s() are done.
@@ -294,7 +294,7 @@ namespace Janus.Windows.TimeLine
             {
                 // The base class handles the wheel first; the date window moves only when pk is
                 // set after that call.
-                base.b(delta);
+                base.ProcessMouseWheel(delta);
                 if (this.pk)
                 {
                     // The local copy of scaleHeight is taken just before the divisions below, so the ratio

@@ -800,7 +800,7 @@ namespace Janus.Windows.TimeLine
 			// A tooltip appears only when the control has no form or its form contains the focus.
 			if (form == null || form.ContainsFocus)
 			{
-				if (ToolTipRenderer.IsSupported())
+				if (TimeLineToolTip.IsSupported())
 				{
 					// A new tooltip is built only when none exists; the ToolTipItem setter clears
 					// the old one before calling here.

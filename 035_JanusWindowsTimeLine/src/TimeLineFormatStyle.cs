@@ -422,6 +422,23 @@ namespace Janus.Windows.TimeLine
 			this.foreColorAlphaMode = baseStyle.foreColorAlphaMode;
 		}
 
+        // A copy of baseStyle whose empty font and colours are filled with the given defaults.
+        internal TimeLineFormatStyle(TimeLineFormatStyle baseStyle, Font defaultFont, Color defaultForeColor, Color defaultBackColor) : this(baseStyle)
+        {
+            if (this.font == null && defaultFont != null)
+                this.font = (Font)defaultFont.Clone();
+            if (this.foreColor.IsEmpty)
+                this.foreColor = defaultForeColor;
+            if (this.backColor.IsEmpty)
+                this.backColor = defaultBackColor;
+        }
+
+        // Gives the style the colours of a visual style; the Office styles take theirs from the renderer.
+        internal void ChangeVisualStyle(VisualStyle visualStyle, JanusColorScheme scheme, Office2007ControlRenderer renderer)
+        {
+            this.SetColorScheme(visualStyle, scheme, renderer);
+        }
+
         internal TimeLineFormatStyle(TimeLineFormatStyle baseStyle, int defaultAlphaLevel, AlphaMode defaultBackColorAlphaMode, AlphaMode  defaultForeColorAlphaMode)
         {
 			this.predefinedStyle = PredefinedStyle.None;

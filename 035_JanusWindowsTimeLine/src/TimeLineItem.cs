@@ -1254,8 +1254,13 @@ namespace Janus.Windows.TimeLine
             rowIndex = index;
         }
 
+        // The record row the layout pass placed the item on.
+        internal Janus.Windows.TimeLine.Internal.LayoutRow layoutRow;
+
         internal int GetRowIndex()
         {
+            if (layoutRow != null)
+                return layoutRow.RowIndex;
             return rowIndex;
         }
 

@@ -353,15 +353,15 @@ namespace Janus.Windows.TimeLine
                     Color washColor = _washColor;
                     if (_washMode == WashMode.System)
                     {
-                        if (_tmLine.IsVisualStyleActive || ((_tmLine.ThemedAreas != 0) && JVS.IsThemed(_tmLine.ActiveThemedAreas)))
+                        if (_tmLine.n() || ((_tmLine.ThemedAreas != 0) && JNSAM.a(_tmLine.m())))
                         {
-                            VSR renderer = new VSR(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
-                            washColor = renderer.SR;
-                            renderer.Dispose();
+                            JNSAL renderer = new JNSAL(_tmLine.VisualStyle, _tmLine.OfficeColorScheme, _tmLine.OfficeCustomColor);
+                            washColor = renderer.g;
+                            renderer.aqn();
                             renderer = null;
                         }
-                        else if (null != _tmLine.VseColorScheme)
-                            washColor = _tmLine.VseColorScheme.ControlDarkColor;
+                        else if (null != _tmLine.ColorSchemeText)
+                            washColor = _tmLine.ColorSchemeText.ControlDarkColor;
                         else
                             washColor = SystemColors.ControlDark;
                     }

@@ -106,7 +106,7 @@ namespace Janus.Windows.TimeLine.Data
 
 			if (this.OwnerTimeLine != null && this.OwnerTimeLine.ShowLastGroupAsRowHeader && BaseGroups.Count > 0)
 			{
-				TimeLineGroup lastGroup = (TimeLineGroup)BaseGroups[BaseGroups.Count - 1];
+				TimeLineGroup lastGroup = (TimeLineGroup)((System.Collections.IList)BaseGroups)[BaseGroups.Count - 1];
 
 				if (this.OwnerTimeLine.GroupMode == GroupMode.Collapsed)
 				{

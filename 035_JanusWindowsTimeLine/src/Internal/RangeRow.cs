@@ -5,6 +5,8 @@ namespace Janus.Windows.TimeLine.Internal
   internal class RangeRow
   {
     private double end;
+    // The record row the sub-row stands for.
+    internal LayoutRow Row;
 
     public double GetEnd()
     {

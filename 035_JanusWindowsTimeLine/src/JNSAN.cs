@@ -1,0 +1,40 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.TimeLine
+{
+	/// <summary>
+	/// The translucent window that follows the pointer while items are dragged; r() removes it.
+	/// </summary>
+	internal class JNSAN : Form
+	{
+		internal JNSAN(Image image)
+		{
+			this.FormBorderStyle = FormBorderStyle.None;
+			this.ShowInTaskbar = false;
+			this.StartPosition = FormStartPosition.Manual;
+			this.TopMost = true;
+			this.Opacity = 0.6;
+			if (image != null)
+			{
+				this.BackgroundImage = image;
+				this.Size = image.Size;
+			}
+		}
+
+		protected override bool ShowWithoutActivation
+		{
+			get { return true; }
+		}
+
+		internal void r()
+		{
+			if (!this.IsDisposed)
+			{
+				this.Hide();
+				this.Dispose();
+			}
+		}
+	}
+}

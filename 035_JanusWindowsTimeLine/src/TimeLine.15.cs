@@ -1,0 +1,705 @@
+/*
+ * Row list and shared helpers of the timeline control. s() turns the row tree that M() builds in
+ * layoutEngine into rows, the list of rows that expanded groups show, numbers them and stacks them
+ * below the timescale from the first visible row (ags) down; rows before it get bounds above the
+ * client area. The group and hot-tracking helpers, the inherited colours used by the item styles
+ * and the small refresh steps that the property setters call sit here too.
+ */
+using System;
+using System.Collections;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using Janus.Data;
+using Janus.Windows.Common;
+using Janus.Windows.TimeLine.Data;
+using Janus.Windows.TimeLine.Internal;
+
+namespace Janus.Windows.TimeLine
+{
+	public partial class TimeLine
+	{
+		private TimeLineFormatStyle dropDownCalendarStyle = new TimeLineFormatStyle();
+		private bool overwriteFieldsDuringLoadItems;
+		private bool isSelectionChanged;
+		private object designTimeList;
+		private GroupMode defaultRowAreCollapsed = GroupMode.Expanded;
+		private TimeLineItem hotItem;
+		private TimeLineGroupRow hotGroupRow;
+		private ItemHighlight highlight;
+
+		/// <summary>
+		/// Rebuilds rows from layoutEngine. A row is listed when every group above it is expanded;
+		/// with ShowLastGroupAsRowHeader the rows of the last group level are not listed as group
+		/// rows, their record rows carry the header. Bounds follow from the first visible row ags:
+		/// group rows are groupHeaderHeight tall, record rows RowHeight, and neighbours share one
+		/// pixel.
+		/// </summary>
+		internal void s()
+		{
+			ArrayList list = new ArrayList();
+			if (layoutEngine != null)
+			{
+				foreach (LayoutRow row in layoutEngine)
+				{
+					row.Bounds = Rectangle.Empty;
+					if (row.RowType == RowType.SourceRow)
+						continue;
+					if (!IsRowShown(row))
+						continue;
+					if (row.RowType == RowType.Group && ShowLastGroupAsRowHeader && Groups.Count > 0 && row.GroupIndex == Groups.Count - 1)
+						continue;
+					row.RowIndex = list.Count;
+					row.Indent = GetRowLevel(row);
+					JanusGroupRow groupRow = row.Node as JanusGroupRow;
+					if (row.RowType == RowType.Group && groupRow != null)
+					{
+						row.GroupRow = dataManager.GetTimeLineGroupRow(groupRow);
+						row.Text = row.GroupRow.GroupCaption;
+					}
+					list.Add(row);
+				}
+			}
+			rows = list;
+			int first = 0;
+			if (ags != null && rows.Contains(ags))
+				first = ags.RowIndex;
+			else
+				ags = rows.Count > 0 ? (LayoutRow)rows[0] : null;
+			int top = base.GetHeaderHeight() + base.ClientRectangle.Top + 1;
+			for (int i = first; i < rows.Count; i++)
+			{
+				LayoutRow row = (LayoutRow)rows[i];
+				int height = GetLayoutRowHeight(row);
+				SetRowBounds(row, top, height);
+				top += height - 1;
+			}
+			emptyAreaTop = top;
+			top = base.GetHeaderHeight() + base.ClientRectangle.Top + 1;
+			for (int i = first - 1; i >= 0; i--)
+			{
+				LayoutRow row = (LayoutRow)rows[i];
+				int height = GetLayoutRowHeight(row);
+				top -= height - 1;
+				SetRowBounds(row, top, height);
+			}
+			layoutPending = true;
+		}
+
+		// A row is shown when none of the group rows above it is collapsed.
+		private bool IsRowShown(LayoutRow row)
+		{
+			LayoutRow parent = row.ParentRow;
+			while (parent != null)
+			{
+				if (parent.RowType == RowType.Group && !parent.Expanded)
+					return false;
+				parent = parent.ParentRow;
+			}
+			return true;
+		}
+
+		// The number of group rows above the row.
+		private int GetRowLevel(LayoutRow row)
+		{
+			int level = 0;
+			LayoutRow parent = row.ParentRow;
+			while (parent != null)
+			{
+				if (parent.RowType == RowType.Group)
+					level++;
+				parent = parent.ParentRow;
+			}
+			return level;
+		}
+
+		private int GetLayoutRowHeight(LayoutRow row)
+		{
+			if (row.RowType == RowType.Group)
+				return groupHeaderHeight;
+			return RowHeight;
+		}
+
+		private void SetRowBounds(LayoutRow row, int top, int height)
+		{
+			int left = base.ClientRectangle.Left;
+			row.Bounds = new Rectangle(left, top, base.ClientRectangle.Right - left, height);
+			int indent = agp * row.Indent;
+			if (row.RowType == RowType.Group)
+			{
+				row.ExpandGlyphBounds = new Rectangle(left + indent + (agp - 12) / 2, top + (height - 12) / 2, 12, 12);
+				row.TextBounds = new Rectangle(left + indent, top, Math.Max(0, base.ClientRectangle.Right - left - indent), height);
+			}
+			else if (ShowLastGroupAsRowHeader && Groups.Count > 0)
+			{
+				if (row.TextBounds != Rectangle.Empty || row.GroupRow != null)
+					row.TextBounds = new Rectangle(left + indent, top, RowHeaderWidth, row.TextBounds.Height > 0 ? row.TextBounds.Height : height);
+			}
+		}
+
+		/// <summary>
+		/// Gives the row the focus and scrolls it into view.
+		/// </summary>
+		private void b(LayoutRow row)
+		{
+			if (row == null)
+				return;
+			focusedRow = row;
+			if (row.RowType == RowType.Group && row.GroupRow != null)
+				SetSelection(row);
+			if (rows != null && base.VerticalScrollingBar != null)
+			{
+				if (row.RowIndex < base.VerticalScrollingBar.Value)
+					base.VerticalScrollingBar.Value = row.RowIndex;
+				else if (row.RowIndex >= base.VerticalScrollingBar.Value + Math.Max(1, base.VerticalScrollingBar.LargeChange))
+					base.VerticalScrollingBar.Value = Math.Max(0, row.RowIndex - base.VerticalScrollingBar.LargeChange + 1);
+			}
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Finds the group row whose TimeLineGroupRow has the given key among the listed rows.
+		/// </summary>
+		internal TimeLineGroupRow FindTimeLineRow(int key)
+		{
+			if (rows == null)
+				return null;
+			foreach (LayoutRow row in rows)
+			{
+				if (row.GroupRow != null && row.RowIndex == key)
+					return row.GroupRow;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Rebuilds the rows after a group was expanded or collapsed.
+		/// </summary>
+		private void UpdateGroupRows()
+		{
+			s();
+			Invalidate();
+		}
+
+		private void UpdateGroup()
+		{
+			M();
+		}
+
+		private void UpdateFilterRow()
+		{
+			M();
+		}
+
+		/// <summary>
+		/// Gets whether a group row may take dragged items: only with AllowItemDrag.All and a row
+		/// under a group.
+		/// </summary>
+		private bool CanChangeGroup(TimeLineGroupRow groupRow)
+		{
+			return groupRow != null && (this.allowItemDrag & AllowItemDrag.All) == AllowItemDrag.All;
+		}
+
+		/// <summary>
+		/// Number of bottom-tier units between two dates, with the fraction of the last unit.
+		/// </summary>
+		private double GetChangeInDays(DateTime from, DateTime to)
+		{
+			if (unitSeconds <= 0)
+				return to.Subtract(from).TotalDays;
+			return to.Subtract(from).TotalSeconds / unitSeconds;
+		}
+
+		/// <summary>
+		/// The item under the pointer is hot-tracked: it is repainted with the hot style.
+		/// </summary>
+		internal void SetItemToHotTracking(TimeLineItem item)
+		{
+			if (hotItem == item)
+				return;
+			if (hotItem != null)
+				InvalidateItem(hotItem);
+			hotItem = item;
+			if (hotItem != null)
+				InvalidateItem(hotItem);
+		}
+
+		internal TimeLineItem HotItem
+		{
+			get { return hotItem; }
+		}
+
+		private void SetGroupRowHotTracking(TimeLineGroupRow groupRow)
+		{
+			if (hotGroupRow == groupRow)
+				return;
+			if (hotGroupRow != null)
+				Invalidate(hotGroupRow.bounds);
+			hotGroupRow = groupRow;
+			if (hotGroupRow != null)
+				Invalidate(hotGroupRow.bounds);
+		}
+
+		private void InvalidateItem(TimeLineItem item)
+		{
+			Rectangle r = TimeLineHelper.ToRectangle(item.itemBounds);
+			r.Inflate(2, 2);
+			Invalidate(r);
+		}
+
+		/// <summary>
+		/// Writes the edited item back and repaints it.
+		/// </summary>
+		private void UpdateItem(TimeLineItem item)
+		{
+			if (item == null)
+				return;
+			M();
+			Invalidate();
+		}
+
+		// Selection bookkeeping of TimeLineItem.Selected.
+		internal void Unselect(TimeLineItem item)
+		{
+			if (selectedItems != null && selectedItems.Contains(item))
+			{
+				selectedItems.Remove(item);
+				isSelectionChanged = true;
+			}
+			Invalidate();
+		}
+
+		internal void SetSelected(TimeLineItem item)
+		{
+			if (selectedItems != null && !selectedItems.Contains(item))
+			{
+				if (!MultiSelect)
+					selectedItems.Clear();
+				selectedItems.Add(item);
+				isSelectionChanged = true;
+			}
+			Invalidate();
+		}
+
+		internal void OnSelectedItemCollectionChanged()
+		{
+			isSelectionChanged = true;
+			RaiseSelectedItemsChanged();
+			isSelectionChanged = false;
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Called by a Timescale whose settings changed: the tiers are laid out again.
+		/// </summary>
+		internal void OnTimescaleChanged()
+		{
+			P();
+		}
+
+		/// <summary>
+		/// Marks the timescale, the rows and the layout as out of date and repaints.
+		/// </summary>
+		internal void U()
+		{
+			timescaleInvalid = true;
+			rowsInvalid = true;
+			layoutPending = true;
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Applies a newly loaded layout: the rows are rebuilt and the control repainted.
+		/// </summary>
+		internal void V()
+		{
+			if (isInitializing)
+				return;
+			timescaleInvalid = true;
+			rowsInvalid = true;
+			M();
+		}
+
+		/// <summary>
+		/// Before a layout's fields are applied the bound data is released.
+		/// </summary>
+		private void v()
+		{
+			ClearSelection();
+			focusedRow = null;
+			focusedItem = null;
+			ags = null;
+		}
+
+		private void UIDirty()
+		{
+			calcDirty = true;
+			pageDirty = true;
+		}
+
+		private void ResizeControl()
+		{
+			resizeDirty = true;
+			layoutPending = true;
+			Invalidate();
+		}
+
+		private void RefreshHeaders()
+		{
+			timescaleInvalid = true;
+			Invalidate();
+		}
+
+		private void Render()
+		{
+			Invalidate();
+		}
+
+		private void SynchRowTop()
+		{
+			rowsInvalid = true;
+			layoutPending = true;
+			Invalidate();
+		}
+
+		private void RefreshBoundItems()
+		{
+			if (dataManager != null && dataManager.RootTable != null)
+				M();
+		}
+
+		private void RefreshContent()
+		{
+			rowsInvalid = true;
+		}
+
+		private void RefreshBottomTierSettings()
+		{
+			BottomTier.IsValid = true;
+			timescaleInvalid = true;
+		}
+
+		private void RefreshTopTierSettings()
+		{
+			timescaleInvalid = true;
+		}
+
+		private void UpdateScrollBars()
+		{
+			layoutPending = true;
+			Invalidate();
+		}
+
+		private void ClearTimeLineItem()
+		{
+			ClearSelection();
+			currentItem = null;
+			focusedItem = null;
+			hotItem = null;
+		}
+
+		/// <summary>
+		/// Reloads the items from the data source manager and rebuilds the rows.
+		/// </summary>
+		private void UnloadAndLoadItems()
+		{
+			ClearTimeLineItem();
+			rowsInvalid = true;
+			M();
+		}
+
+		/// <summary>
+		/// Number of rows that fit under the timescale.
+		/// </summary>
+		private int GetVisibleRowCount()
+		{
+			int height = base.ClientRectangle.Height - base.GetHeaderHeight();
+			if (RowHeight <= 1)
+				return 0;
+			return Math.Max(0, height / (RowHeight - 1));
+		}
+
+		// True when the cells from start to end overlap the visible cells.
+		private bool IsRangeVisible(double start, double end)
+		{
+			return IsIncluded(start, end);
+		}
+
+		private TimeLineGroupRow GetSelectedGroupRow()
+		{
+			return focusedRow == null ? null : focusedRow.GroupRow;
+		}
+
+		private TimeLineItem GetSelectedItem()
+		{
+			if (selectedItems != null && selectedItems.Count > 0)
+				return selectedItems[0].Item;
+			return null;
+		}
+
+		// Font and colours the item styles fall back to.
+		internal Font GetInheritedFont()
+		{
+			return this.Font;
+		}
+
+		internal Color GetInheritedForeColor()
+		{
+			return this.EffectiveForeColor;
+		}
+
+		internal Color GetInheritedBackColor()
+		{
+			return this.EffectiveBackColor;
+		}
+
+		internal Font GetDefaultFont()
+		{
+			return this.Font;
+		}
+
+		internal Color GetDefaultForeColor()
+		{
+			return SystemColors.ControlText;
+		}
+
+		internal Color GetDefaultBackgroundColor()
+		{
+			return SystemColors.Control;
+		}
+
+		internal Color GetLineBackColor()
+		{
+			return this.EffectiveBackColor;
+		}
+
+		internal Color GetTextColor()
+		{
+			return this.EffectiveForeColor;
+		}
+
+		/// <summary>
+		/// The control's background colour: BackColor, or the window colour when it is empty.
+		/// </summary>
+		internal Color al()
+		{
+			if (!this.BackColor.IsEmpty)
+				return this.BackColor;
+			return SystemColors.Window;
+		}
+
+		internal VisualStyle GetVisualStyle(ThemedArea area)
+		{
+			return GetStyle(area);
+		}
+
+		// Whether the area is drawn with the Office colour blending.
+		internal bool AreaUsesOfficeThemeColorBlending(ThemedArea area)
+		{
+			VisualStyle style = GetStyle(area);
+			return style == VisualStyle.Office2007 || style == VisualStyle.Office2010;
+		}
+
+		// The colour scheme the Office styles draw with, or null for the other styles.
+		internal JanusColorScheme GetOfficeColorTable()
+		{
+			if (this.VisualStyle == VisualStyle.Office2010 || this.VisualStyle == VisualStyle.Office2007)
+				return this.ColorSchemeText;
+			return null;
+		}
+
+		// The colour scheme chosen through ColorScheme and the VisualStyleManager, or null.
+		internal JanusColorScheme CurrentTheme
+		{
+			get { return this.ColorSchemeText; }
+		}
+
+		// The image list the item images come from.
+		private ImageList GetItemImageList()
+		{
+			if (imageSource == ImageSource.InternalImageList)
+				return internalImageList;
+			return externalImageList;
+		}
+
+		private int GetImageWidth(TimeLineItem item)
+		{
+			if (!showItemImages || item == null)
+				return 0;
+			Image image = item.Image;
+			if (image != null)
+				return image.Width + 2;
+			ImageList list = GetItemImageList();
+			if (list != null && (item.ImageIndex >= 0 || !string.IsNullOrEmpty(item.ImageKey)))
+				return list.ImageSize.Width + 2;
+			return 0;
+		}
+
+		private Image GetImageForVirtualMode(TimeLineItem item, int imageIndex)
+		{
+			if (item != null && item.Image != null)
+				return item.Image;
+			ImageList list = GetItemImageList();
+			if (list == null)
+				return null;
+			if (imageIndex >= 0 && imageIndex < list.Images.Count)
+				return list.Images[imageIndex];
+			if (item != null && !string.IsNullOrEmpty(item.ImageKey) && list.Images.ContainsKey(item.ImageKey))
+				return list.Images[item.ImageKey];
+			return null;
+		}
+
+		private Image GetGroupImage(TimeLineGroupRow groupRow)
+		{
+			return groupRow == null ? null : groupRow.Image;
+		}
+
+		/// <summary>
+		/// The height of a group row caption.
+		/// </summary>
+		internal int GetCaptionHeight()
+		{
+			return groupHeaderHeight;
+		}
+
+		/// <summary>
+		/// The left edge of the item area: the group indents and, with row headers, their width.
+		/// </summary>
+		private int ComputeLeftEdge(int left)
+		{
+			if (Groups.Count > 0)
+			{
+				left += (Groups.Count - 1) * agp;
+				if (ShowLastGroupAsRowHeader)
+					left += RowHeaderWidth;
+				else
+					left += agp;
+			}
+			return left;
+		}
+
+		/// <summary>
+		/// Formats the time of the bottom-tier captions: the TimeFormatString, or the short time
+		/// pattern of the culture.
+		/// </summary>
+		internal string ap()
+		{
+			if (timeFormat == TimeFormat.TwentyFourHours)
+				return "HH:mm";
+			return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
+		}
+
+		private string GetSmartDateFormat()
+		{
+			return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
+		}
+
+		// Column indexes of the item values in the items table.
+		internal int StartTimeIndex { get { return GetItemsColumn(startTimeMember); } }
+		internal int EndTimeIndex { get { return GetItemsColumn(endTimeMember); } }
+		internal int TextIndex { get { return GetItemsColumn(textMember); } }
+		internal int EstimatedStartTimeIndex { get { return GetItemsColumn(acp); } }
+		internal int EstimatedEndTimeIndex { get { return GetItemsColumn(acq); } }
+
+		private int GetItemsColumn(string member)
+		{
+			if (itemsTable == null || string.IsNullOrEmpty(member))
+				return -1;
+			return itemsTable.Columns.IndexOf(member);
+		}
+
+		// The scale, in percent, that item widths follow.
+		private int scale
+		{
+			get { return zoomPercent; }
+		}
+
+		/// <summary>
+		/// Copies the bound list of the design surface, so the designer shows sample rows.
+		/// </summary>
+		private void InitializeCurrencyManagerHandler()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("StartTime", typeof(DateTime));
+			table.Columns.Add("EndTime", typeof(DateTime));
+			table.Columns.Add("Text", typeof(string));
+			designTimeList = table;
+		}
+
+		private void DestroyCurrencyManagerHandler(bool disconnect)
+		{
+			if (disconnect)
+				designTimeList = null;
+		}
+
+		private void RaiseDataSourceRetrieved(EventArgs e)
+		{
+			Invalidate();
+		}
+
+		private DataSourceManager GetDataTable()
+		{
+			return dataManager;
+		}
+
+		/// <summary>
+		/// Tells whether the left button moved far enough from the press point to start a drag.
+		/// </summary>
+		private bool IsDragStart(int x, int y)
+		{
+			Size size = SystemInformation.DragSize;
+			Rectangle r = new Rectangle(mouseDownLocation.X - size.Width / 2, mouseDownLocation.Y - size.Height / 2, size.Width, size.Height);
+			return !r.Contains(x, y);
+		}
+
+		/// <summary>
+		/// The time-of-day zones painted in the bottom tier: a tile of the working hours.
+		/// </summary>
+		private bool IsNonWorkingItem(TimeLineHourRange hourRange, DateTime start, TimeSpan length)
+		{
+			return !a(hourRange, start, length);
+		}
+
+		// Marks a pending layout; the next paint lays the rows out.
+		private void PerformPendingLayout()
+		{
+			layoutUpdating = false;
+			M();
+		}
+
+		private void ResetMeasurements()
+		{
+			rowsInvalid = true;
+			calcDirty = true;
+		}
+
+		private void UpdateView()
+		{
+			layoutPending = true;
+			Invalidate();
+		}
+
+		// Moves the item focus to the row of the date, as the keyboard handlers do.
+		private void SetCurrentRow(LayoutRow row, DateTime date, int itemIndex, int itemRow)
+		{
+			a(row, date, itemIndex, itemRow);
+		}
+
+		// Shared tooltip of the items; only one is shown at a time.
+		internal TimeLineToolTip TextTooltipWindow
+		{
+			get { return aeu; }
+		}
+	}
+
+	/// <summary>
+	/// The selection frame drawn around the selected item.
+	/// </summary>
+	internal class ItemHighlight
+	{
+		internal bool HighlightLeft;
+		internal bool HighlightRight;
+		internal Rectangle Bounds;
+	}
+}
