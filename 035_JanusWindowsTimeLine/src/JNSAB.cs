@@ -252,6 +252,12 @@ namespace Janus.Windows.TimeLine
             flagsDirty = false;
         }
 
+        // Releases the StringFormat once the painter is no longer used.
+        internal void aqa()
+        {
+            this.ResetFormat();
+        }
+
         public void ResetFormat()
         {
             if (stringFormat != null)

@@ -168,8 +168,8 @@ namespace Janus.Windows.TimeLine
             JNSAB range
                 = new JNSAB(!this.cancel);
 
-            range.HorzAlign = StringAlignment.Center;
-            range.VertAlign = StringAlignment.Center;
+            range.Alignment = StringAlignment.Center;
+            range.LineAlignment = StringAlignment.Center;
 
             // Initialize our brush & bounds
             Brush emptyBrush = new SolidBrush(this.BackColor);
@@ -198,7 +198,7 @@ namespace Janus.Windows.TimeLine
 					if (hotBrush != null)
 						e.Graphics.FillRectangle(hotBrush, rectHeader);
 
-					range.ToString(e.Graphics,
+					range.a(e.Graphics,
 								last.ToString("MMMM yyyy", Application.CurrentCulture),
 								rectHeader,
 								this.Font,
@@ -211,7 +211,7 @@ namespace Janus.Windows.TimeLine
 					e.Graphics.FillRectangle(emptyBrush, rectHeader);
 
 					// Draw the label text
-					range.ToString(e.Graphics,
+					range.a(e.Graphics,
 						last.ToString("MMMM yyyy", Application.CurrentCulture),
 						rectHeader,
 						this.Font,
@@ -220,7 +220,7 @@ namespace Janus.Windows.TimeLine
             }
 
             // Free the brushes
-            range.Dispose();
+            range.aqa();
             emptyBrush.Dispose(); emptyBrush = null;
 
 			// Draw our border

@@ -1005,7 +1005,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (focusedItem != null)
 					{
-						a(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
+						a(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.TimeLine
 				else if (focusedItem != null)
 				{
 					row = GetPreviousGroupRow();
-					a(row, focusedItem.StartTime, focusedItem.b(), focusedItem.d());
+					a(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Up:
@@ -1069,7 +1069,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (focusedItem != null)
 					{
-						b(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
+						b(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.TimeLine
 				else if (focusedItem != null)
 				{
 					row = GetPreviousGroupRow();
-					b(row, focusedItem.StartTime, focusedItem.b(), focusedItem.d());
+					b(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Down:

@@ -595,11 +595,11 @@ namespace Janus.Windows.TimeLine
         /// report immediate bounds, then every item of afb. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void SetFormatCondition(Graphics graphics, ItemTextPainter item, Rectangle rectangle)
+        void SetFormatCondition(Graphics graphics, JNSAB item, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
-            item.SetAlignment(StringAlignment.Far);
+            item.Alignment = StringAlignment.Far;
 
             // The three base styles are built once per call, and unset font and colors are taken
             // from the control's inherited values. Per-item styles are then produced with AddWith,
@@ -610,7 +610,7 @@ namespace Janus.Windows.TimeLine
      
             // DrawItem uses this x-coordinate as the leftmost point where images and text may
             // start, so an item scrolled partly off the left still shows its label.
-            int left = ComputeLeftEdge(base.ClientRectangle.Left);
+            int left = f(base.ClientRectangle.Left);
 
 
 
@@ -818,7 +818,7 @@ namespace Janus.Windows.TimeLine
                 }
             }
             // The painter is left at Center alignment for callers that use it after this method.
-            item.SetAlignment(StringAlignment.Center);
+            item.Alignment = StringAlignment.Center;
         }
 
         /// <summary>
@@ -951,7 +951,7 @@ namespace Janus.Windows.TimeLine
         /// The selected styles are layered exactly as in DrawItemsBackground, so the text color
         /// matches the highlighted background.
         /// </summary>
-        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, ItemTextPainter formatStringAlignmentCenter)
+        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, JNSAB formatStringAlignmentCenter)
         {
             if (item.Selected)
             {
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.TimeLine
 
                     // Width is checked again because the left trim can reduce it to zero or below.
                     if ( r.Width > 0 )
-                        formatStringAlignmentCenter.DrawText( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
+                        formatStringAlignmentCenter.a( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
                 }
             }
         }

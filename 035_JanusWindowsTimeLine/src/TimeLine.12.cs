@@ -50,11 +50,11 @@ namespace Janus.Windows.TimeLine
 			}
 			set
 			{
-				// The equality guard means assigning the current value again does not run F and V.
+				// The equality guard means assigning the current value again does not run SynchHeight and V.
 				if (this.imageSource != value)
 				{
 					this.imageSource = value;
-					this.F();
+					this.SynchHeight();
 					this.V();
 				}
 			}
@@ -103,7 +103,7 @@ namespace Janus.Windows.TimeLine
 				if (this.externalImageList != value)
 				{
 					this.externalImageList = value;
-					this.F();
+					this.SynchHeight();
 					this.V();
 				}
 			}
@@ -130,7 +130,7 @@ namespace Janus.Windows.TimeLine
 					{
 						this.imageSource = ImageSource.ExternalImageList;
 					}
-					this.F();
+					this.SynchHeight();
 					this.V();
 				}
 			}
@@ -192,7 +192,7 @@ namespace Janus.Windows.TimeLine
 						if (!groupArgs.Handled)
 						{
 							TimeLineGroupRow groupRow = this.GetGroupRow(row.Node);
-							this.a(g, groupBounds, row, groupRow, textRenderer, previousRow, groupRowsThemed, groupRowsVisualStyle, groupRowStyle, clipRectangle, true);
+							this.DrawRowBorder(g, groupBounds, row, groupRow, textRenderer, previousRow, groupRowsThemed, groupRowsVisualStyle, groupRowStyle, clipRectangle, true);
 						}
 					}
 					else
@@ -610,11 +610,11 @@ namespace Janus.Windows.TimeLine
 				Image glyph = null;
 				if (expanded)
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.b());
+					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image1);
 				}
 				else
 				{
-					glyph = TimeLineHelper.MakeTransparent(JNSAC.a());
+					glyph = TimeLineHelper.MakeTransparent(JNSAC.Image2);
 				}
 				if (glyph != null)
 				{
@@ -677,9 +677,10 @@ namespace Janus.Windows.TimeLine
 				expandWidth = 16;
 			}
 			// The box, which is empty when expanding is not allowed, is stored on the row and on
-			// row.a() before anything is drawn.
+			// its group row before anything is drawn.
 			row.ExpandGlyphBounds = expandBounds;
-			row.a().rt = expandBounds;
+			if (row.GroupRow != null)
+				row.GroupRow.bounds = expandBounds;
 			TimeLineFormatStyle headerStyle = style;
 			if (group.FormatStyle.ShouldSerialize())
 			{
@@ -784,9 +785,9 @@ namespace Janus.Windows.TimeLine
 			}
 			if (this.AllowExpandRowHeader)
 			{
-				// Always requests the bitmap form. row.a().c() decides expanded and row.b() is
+				// Always requests the bitmap form. The group row decides expanded and row.Highlighted is
 				// passed as hot.
-				this.DrawExpandBox(g, expandBounds, this.appearance, headerStyle, visualStyle, row.a().c(), true, themed, row.TextBounds);
+				this.DrawExpandBox(g, expandBounds, this.appearance, headerStyle, visualStyle, (row.GroupRow != null ? row.GroupRow.Expanded : row.Expanded), true, themed, row.Highlighted);
 			}
 		}
 
@@ -979,7 +980,7 @@ namespace Janus.Windows.TimeLine
 				{
 					this.currentLayout.isCurrent = true;
 					this.currentLayout.ParentTimeLine = this;
-					this.i();
+					this.LoadCurrentLayout();
 				}
 				this.PrepareFormatConditions();
 				this.V();

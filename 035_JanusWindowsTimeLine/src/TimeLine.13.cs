@@ -34,7 +34,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		/// <param name="graphics">The graphc canvas to draw upon.</param>
 		/// <param name="rect">The bounding rectangle of the group row.</param>
-		/// <param name="hoverArea">The <see cref="GroupRowHitArea"/> of the row being drawn.</param>
+		/// <param name="hoverArea">The <see cref="LayoutRow"/> of the row being drawn.</param>
 		/// <param name="groupRow">The <see cref="TimeLineGroupRow"/> to draw.</param>
 		/// <param name="stringDrawer">The <see cref="JNSAB"/> that does the actual drawing.</param>
 		/// <param name="hover">When set, a top border is drawn.</param>
@@ -43,8 +43,8 @@ namespace Janus.Windows.TimeLine
 		/// <param name="lookup">The base <see cref="TimeLineFormatStyle"/>.</param>
 		/// <param name="clipRectangle">The clipping rectangle.</param>
 		/// <param name="drawText">Indictes whether text should be drawn</param>
-        private void DrawRowBorder(Graphics graphics, Rectangle rect, GroupRowHitArea hoverArea, TimeLineGroupRow groupRow, JNSAB stringDrawer,
-																	GroupRowHitArea hover, bool useTheme, VisualStyle style, TimeLineFormatStyle lookup, 
+        private void DrawRowBorder(Graphics graphics, Rectangle rect, LayoutRow hoverArea, TimeLineGroupRow groupRow, JNSAB stringDrawer,
+																	LayoutRow hover, bool useTheme, VisualStyle style, TimeLineFormatStyle lookup, 
 																	Rectangle clipRectangle, bool drawText)
 		{									
 			// A row with no group draws nothing and returns before SetExpandBounds, so its hit
@@ -68,7 +68,7 @@ namespace Janus.Windows.TimeLine
 
 			// The glyph bounds are stored on the hit area so later hit testing can find the expand
 			// box.
-			hoverArea.SetExpandBounds(glyphRta);
+			hoverArea.ExpandGlyphBounds = glyphRta;
 
 			// Styles are merged in this order: base, then group, then row. A merge happens only
 			// when that level's style is not empty.
@@ -91,7 +91,7 @@ namespace Janus.Windows.TimeLine
 			// When the control has lost focus and hideSelection is not False, inactiveFormatStyle is merged only for
 			// HighlightInactive; otherwise the unfocused selection gets no extra style. When the
 			// control has focus, or hideSelection is False, selectedFormatStyle is merged.
-			if(hoverArea.IsSelected())
+			if(hoverArea.Selected)
 			{
                 if (!this.ContainsFocus && this.hideSelection != HideSelection.Highlight)
 				{
@@ -149,7 +149,7 @@ namespace Janus.Windows.TimeLine
 
 					// This needs the row's parent row to carry a TimeLineGroup; the strip takes
 					// the parent group's colours over the base style.
-					TimeLineGroup group1 = (TimeLineGroup)hoverArea.GetRow().GetParentRow().Group;
+					TimeLineGroup group1 = (hoverArea.ParentRow != null && hoverArea.ParentRow.GroupRow != null) ? hoverArea.ParentRow.GroupRow.Group : group;
 
 					TimeLineFormatStyle stylesStyle = lookup;
 
@@ -288,7 +288,7 @@ namespace Janus.Windows.TimeLine
 
             // The indicator's drawing depends on appearance and on the hit area's expanded and hot
             // states.
-            this.DrawExpandIndicator(graphics, glyphRta, this.appearance, expandIndicatorFormatStyle, style, hoverArea.IsExpanded(), false, useTheme, hoverArea.IsHot());
+            this.DrawExpandBox(graphics, glyphRta, this.appearance, expandIndicatorFormatStyle, style, hoverArea.Expanded, false, useTheme, hoverArea.Highlighted);
 
 			groupTLFormatStyle.DisposeStyleCachedData();
 			expandIndicatorFormatStyle.DisposeStyleCachedData();
@@ -490,7 +490,7 @@ namespace Janus.Windows.TimeLine
 			
 			// Each caption shows zoneEndDate, while the pixel width is measured from
 			// zoneStartDate.
-			DateTime zoneEndDate = GetAderEnd(aderStartDate, scale.Interval, scale.Count);
+			DateTime zoneEndDate = GetIntervalEnd(aderStartDate, scale.Interval, scale.Count);
 
 			Rectangle zoneBar = Rectangle.Empty;
 
@@ -1253,7 +1253,7 @@ namespace Janus.Windows.TimeLine
 			noWordWrapStringDrawer.LineAlignment = StringAlignment.Far;
 
 			noWordWrapStringDrawer.Alignment = StringAlignment.Near;
-            this.DrawEveryTime(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
+            this.a(g, noWordWrapStringDrawer, start, rta1, pixelsPerSecond, interval, tempTheme, defaultColors, item);
 
 
 			noWordWrapStringDrawer.ResetFormat();

@@ -57,7 +57,7 @@ namespace Janus.Windows.TimeLine
             string format = this.ap();
             // The first date is aligned by the same call that starts the background loop, which
             // keeps the text and the shaded columns on the same intervals.
-            DateTime date = this.a(startDate, this.BottomTier.Interval, this.BottomTier.Count);
+            DateTime date = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
             // Week numbers are added only when the aed flag is set and the bottom tier counts in
             // weeks.
             bool showWeekNumber = this.aed && (this.BottomTier.Interval == TimeLineInterval.Week);
@@ -194,7 +194,7 @@ namespace Janus.Windows.TimeLine
         /// </summary>
         internal void a(Graphics graphics, Rectangle bounds, DateTime startDate, int intervalWidth, int left)
         {
-            DateTime intervalStart = this.a(startDate, this.BottomTier.Interval, this.BottomTier.Count);
+            DateTime intervalStart = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);
             DateTime intervalEnd = intervalStart;
             int x = left;
             int intervalSeconds = this.unitSeconds;
@@ -526,7 +526,7 @@ namespace Janus.Windows.TimeLine
                         {
                             appliedEstimatedBarStyle = appliedEstimatedBarStyle.ApplyStyle(item.ItemEstimatedBarFormatStyle);
                         }
-                        this.a(args.Graphics, item, this.ClientRectangle, appliedItemStyle, appliedBarStyle, appliedEstimatedBarStyle, args.Bounds, !this.ahn);
+                        this.DrawItemsBackground(args.Graphics, item, this.ClientRectangle, appliedItemStyle, appliedBarStyle, appliedEstimatedBarStyle, args.Bounds, !this.ahn);
                         // ard is called on all three applied styles after drawing.
                         appliedItemStyle.DisposeStyleCachedData();
                         appliedEstimatedBarStyle.DisposeStyleCachedData();
@@ -550,8 +550,8 @@ namespace Janus.Windows.TimeLine
                         TimeLineFormatStyle groupStyle = new TimeLineFormatStyle(this.groupRowFormatStyle, this.EffectiveAlpha, this.EffectiveBackAlphamode, this.EffectiveForeAlphamode);
                         // The group row is drawn with no text painter and with themed and visual
                         // settings taken from the GroupRows area.
-                        TimeLineGroupRow groupRow = this.c(group.Node);
-                        this.a(args.Graphics, args.Bounds, group, groupRow, (JNSAB) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
+                        TimeLineGroupRow groupRow = this.GetGroupRow(group.Node);
+                        this.DrawRowBorder(args.Graphics, args.Bounds, group, groupRow, (JNSAB) null, args.a(), themed, visualStyle, groupStyle, args.Bounds, false);
                         return;
                     }
                 case OwnerDrawnArea.RowHeader:
@@ -564,9 +564,9 @@ namespace Janus.Windows.TimeLine
                             VisualStyle visualStyle = this.GetStyle(ThemedArea.RowHeader);
                             // The row header is drawn in two calls, the first placed just below
                             // the header at base.GetHeaderHeight() + ClientRectangle.Top + 1, the second using
-                            // the group's top and c().
-                            this.a(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.a(), args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
-                            this.a(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
+                            // the group's top and indent.
+                            this.DrawRowHeader(args.Graphics, base.GetHeaderHeight() + this.ClientRectangle.Top + 1, group, group.GroupRow, args.a(), (JNSAB) null, themed, visualStyle, headerStyle, args.Bounds, false);
+                            this.DrawRowIndent(args.Graphics, this.ClientRectangle, group, group.Bounds.Top, group.Indent, themed, headerStyle, false);
                         }
                         break;
                     }
@@ -602,7 +602,7 @@ namespace Janus.Windows.TimeLine
                 {
                     // The WatermarkImage getter creates watermarkImage on first access, so this check always
                     // passes and watermarkImage exists before watermarkImage.a runs.
-                    this.watermarkImage.a(graphics, bounds);
+                    this.watermarkImage.Draw(graphics, bounds);
                 }
             }
         }
@@ -891,7 +891,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// timer is stopped and its Interval reset to the system double-click time only when timer exists
-        /// and is enabled. i(null) runs in every case.
+        /// and is enabled. The blinking item is cleared in every case.
         /// </summary>
         private void ar()
         {
@@ -900,7 +900,7 @@ namespace Janus.Windows.TimeLine
                 this.timer.Stop();
                 this.timer.Interval = SystemInformation.DoubleClickTime;
             }
-            this.i(null);
+            this.HotTrackItem = null;
         }
 
         internal TimeLineTable @as()

@@ -564,22 +564,6 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// The left edge of the item area: the group indents and, with row headers, their width.
-		/// </summary>
-		private int ComputeLeftEdge(int left)
-		{
-			if (Groups.Count > 0)
-			{
-				left += (Groups.Count - 1) * agp;
-				if (ShowLastGroupAsRowHeader)
-					left += RowHeaderWidth;
-				else
-					left += agp;
-			}
-			return left;
-		}
-
-		/// <summary>
 		/// Formats the time of the bottom-tier captions: the TimeFormatString, or the short time
 		/// pattern of the culture.
 		/// </summary>
@@ -686,10 +670,292 @@ namespace Janus.Windows.TimeLine
 			a(row, date, itemIndex, itemRow);
 		}
 
+		/// <summary>
+		/// Defaults of the layout state that the constructor does not set through a property.
+		/// </summary>
+		private void j()
+		{
+			aat = true;
+			agp = 20;
+			dataCellMaxSize = -1;
+			showLabel = true;
+			minItemWidth = 20;
+			maximumLabelLength = 255;
+			rowIndent = 20;
+			indentWidth = 20;
+			adq = -1;
+			aef = 20;
+			ahq = true;
+			toolTipDelay = 500;
+			rowHeaderWidth = 120;
+			calcDirty = true;
+			resizeDirty = true;
+		}
+
+		/// <summary>
+		/// Unbound mode keeps the items in an own table (acn set); a data source switches it off.
+		/// </summary>
+		private void b(bool unbound)
+		{
+			if (acn == unbound && (!unbound || itemsTable != null))
+				return;
+			acn = unbound;
+			if (unbound)
+			{
+				CreateDataTable();
+				if (dataManager != null)
+					dataManager.BindableRootList = new BindableList(itemsTable.DefaultView);
+			}
+			else
+			{
+				ReleaseDataTable();
+			}
+		}
+
+		/// <summary>
+		/// True while the items are kept in the control's own table.
+		/// </summary>
+		private bool t()
+		{
+			return acn;
+		}
+
+		/// <summary>
+		/// The fields were cleared: the own table starts again with its fixed columns.
+		/// </summary>
+		private void u()
+		{
+			if (acn)
+			{
+				CreateDataTable();
+				if (dataManager != null)
+					dataManager.BindableRootList = new BindableList(itemsTable.DefaultView);
+			}
+		}
+
+		/// <summary>
+		/// Raised when a layout brought its own fields: the rows are built again.
+		/// </summary>
+		private void a(EventArgs e)
+		{
+			if (acn)
+				u();
+			V();
+		}
+
+		/// <summary>
+		/// Tab moves the keyboard focus to the next zone: the tiers from top to bottom, then the
+		/// items, then back to the first tier shown.
+		/// </summary>
+		private void ah()
+		{
+			FocusZone next;
+			switch (aq())
+			{
+				case FocusZone.TopTierScale:
+					next = this.TimescaleTiers == TimescaleTiers.OneTier ? FocusZone.BottomTierScale : FocusZone.MiddleTierScale;
+					break;
+				case FocusZone.MiddleTierScale:
+					next = FocusZone.BottomTierScale;
+					break;
+				case FocusZone.BottomTierScale:
+					next = FocusZone.Items;
+					break;
+				default:
+					if (this.TimescaleTiers == TimescaleTiers.ThreeTiers)
+						next = FocusZone.TopTierScale;
+					else if (this.TimescaleTiers == TimescaleTiers.TwoTiers)
+						next = FocusZone.MiddleTierScale;
+					else
+						next = FocusZone.BottomTierScale;
+					break;
+			}
+			b(next);
+			Invalidate();
+		}
+
+		/// <summary>
+		/// The end of the interval of count units that starts at start.
+		/// </summary>
+		internal DateTime GetIntervalEnd(DateTime start, TimeLineInterval interval, int count)
+		{
+			switch (interval)
+			{
+				case TimeLineInterval.Second: return start.AddSeconds(count);
+				case TimeLineInterval.Minute: return start.AddMinutes(count);
+				case TimeLineInterval.Hour: return start.AddHours(count);
+				case TimeLineInterval.Day: return start.AddDays(count);
+				case TimeLineInterval.Week: return start.AddDays(7 * count);
+				case TimeLineInterval.Month: return start.AddMonths(count);
+				case TimeLineInterval.Year: return start.AddYears(count);
+			}
+			return start;
+		}
+
+		/// <summary>
+		/// Seconds in one bottom-tier cell, the unit the caption widths are measured in.
+		/// </summary>
+		internal int GetCaptionLength(DateTime start, bool upperTier)
+		{
+			return unitSeconds > 0 ? unitSeconds : 86400;
+		}
+
+		/// <summary>
+		/// Seconds of the selected range.
+		/// </summary>
+		internal double GetCaptionLength()
+		{
+			return SelectedRange.End.Subtract(SelectedRange.Start).TotalSeconds;
+		}
+
+		/// <summary>
+		/// The style of an interval column: the working-time style inside working hours, the
+		/// background style outside.
+		/// </summary>
+		internal TimeLineFormatStyle a(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
+		{
+			if (this.ShowWorkingHours && this.IsWorkingTime(range.Start, range.End))
+				return workingStyle;
+			return backgroundStyle;
+		}
+
+		/// <summary>
+		/// Draws the control border on top of everything else.
+		/// </summary>
+		internal void a(Graphics graphics, Rectangle bounds, JNSAL borderPainter, BorderStyle borderStyle)
+		{
+			base.PaintBorder(graphics, bounds, base.ColorSchemeText, borderStyle);
+		}
+
+		/// <summary>
+		/// The item images read from the ImageMember column, or null without one.
+		/// </summary>
+		internal ItemImageSource B()
+		{
+			if (string.IsNullOrEmpty(imageMember))
+				return null;
+			return new ItemImageSource(imageMember);
+		}
+
+		// The timeline draws no sort indicator.
+		internal VisualStyleTarget UISortIndicatorStyle
+		{
+			get { return null; }
+		}
+
+		// The scroll bars take the visual style through the scroll bar style.
+		internal VisualStyleTarget Scroller
+		{
+			get { return new VisualStyleTarget(this); }
+		}
+
 		// Shared tooltip of the items; only one is shown at a time.
 		internal TimeLineToolTip TextTooltipWindow
 		{
 			get { return aeu; }
+		}
+	}
+
+	/// <summary>
+	/// Reads an item's image from a field of its row: an Image, or the bytes of one.
+	/// </summary>
+	internal class ItemImageSource
+	{
+		private readonly string member;
+
+		internal ItemImageSource(string member)
+		{
+			this.member = member;
+		}
+
+		internal Image aqw(TimeLineItem item)
+		{
+			object value;
+			try
+			{
+				value = item.GetValue(member);
+			}
+			catch
+			{
+				return null;
+			}
+			Image image = value as Image;
+			if (image != null)
+				return image;
+			byte[] bytes = value as byte[];
+			if (bytes != null && bytes.Length > 0)
+			{
+				try
+				{
+					return Image.FromStream(new System.IO.MemoryStream(bytes));
+				}
+				catch
+				{
+					return null;
+				}
+			}
+			return null;
+		}
+
+		internal int a(TimeLineItem item)
+		{
+			Image image = aqw(item);
+			return image == null ? 0 : image.Width;
+		}
+	}
+
+	/// <summary>
+	/// Passes a visual style change on to the control's scroll bars.
+	/// </summary>
+	internal class VisualStyleTarget
+	{
+		private readonly ScrollableBase owner;
+
+		internal VisualStyleTarget(ScrollableBase owner)
+		{
+			this.owner = owner;
+		}
+
+		internal void ChangeVisualStyle(VisualStyle style)
+		{
+			owner.UpdateScrollBarStyle();
+		}
+
+		internal void ChangeVisualStyle(OfficeScrollBarStyle style)
+		{
+			owner.UpdateScrollBarStyle();
+		}
+
+		internal void ChangeVisualStyle(OfficeColorScheme scheme)
+		{
+			owner.UpdateScrollBarStyle();
+		}
+
+		internal void ChangeVisualStyle(Color customColor)
+		{
+			owner.UpdateScrollBarStyle();
+		}
+	}
+
+	/// <summary>
+	/// Paints the marker of the running current-time caption.
+	/// </summary>
+	internal static class TextTooltip
+	{
+		internal static void PaintTextTooltipResetButton(Graphics graphics, Rectangle bounds, Color color)
+		{
+			if (bounds.Width <= 0 || bounds.Height <= 0)
+				return;
+			int size = Math.Min(bounds.Width, bounds.Height) / 2;
+			Point center = new Point(bounds.Left + bounds.Width / 2, bounds.Top + bounds.Height / 2);
+			Point[] wedge = new Point[]
+			{
+				new Point(center.X - size / 2, center.Y - size / 2),
+				new Point(center.X + size / 2, center.Y - size / 2),
+				new Point(center.X, center.Y + size / 2)
+			};
+			using (Brush brush = new SolidBrush(color))
+				graphics.FillPolygon(brush, wedge);
 		}
 	}
 

@@ -321,7 +321,7 @@ namespace Janus.Windows.TimeLine
 				if (aak != value)
 				{
 					aak = value;
-					ad();
+					UpdateUpdateTimer();
 					Invalidate();
 				}
 			}

@@ -757,11 +757,11 @@ namespace Janus.Windows.TimeLine
 			Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 			if (this.VisualStyle == VisualStyle.Office2010)
 			{
-				renderer = Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme, this.OfficeCustomColor);
+				renderer = Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 			else if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				renderer = Office2007SchemeInformation.GetControlRenderer((Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
+				renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 
 			this.timescaleFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
@@ -820,11 +820,11 @@ namespace Janus.Windows.TimeLine
 				Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 				if (this.VisualStyle == VisualStyle.Office2010)
 				{
-					renderer = Office2010SchemeInformation.GetControlRenderer(this.OfficeColorScheme, this.OfficeCustomColor);
+					renderer = Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 				}
 				else if (this.VisualStyle == VisualStyle.Office2007)
 				{
-					renderer = Office2007SchemeInformation.GetControlRenderer((Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
+					renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 				}
 				style.ChangeVisualStyle(visualStyle, this.ColorSchemeTextGet, renderer);
 			}

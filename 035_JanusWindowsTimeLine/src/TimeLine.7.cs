@@ -1026,7 +1026,7 @@ namespace Janus.Windows.TimeLine
 			if (diffBetweenDates == 0)
 				diffBetweenDates++;
 
-			DateTime dateOfFirstColumn = GetColumnDate(firstDate, BottomTier.Interval, BottomTier.Count);
+			DateTime dateOfFirstColumn = _CalcGroupDate(firstDate, BottomTier.Interval, BottomTier.Count);
 			switch (BottomTier.Interval)
 			{
 				case TimeLineInterval.Second:
@@ -1291,6 +1291,8 @@ namespace Janus.Windows.TimeLine
 			else
 				AllowVerticalScroll = true;
 
+			// adr keeps the x of the first visible cell, where the bottom tier starts drawing.
+			adr = startVisiblePixelX;
 			// endPos is set before item bounds are computed so the visible range is current.
 			endPos = DateToPixel(minDate, lastDate);
 

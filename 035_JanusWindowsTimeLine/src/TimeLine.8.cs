@@ -434,7 +434,7 @@ namespace Janus.Windows.TimeLine
                 int num = 0;
                 if (this.ags != null)
                 {
-                    num = this.ags.b();
+                    num = this.ags.RowIndex;
                 }
                 base.VerticalScrollingBar.f(num);
                 this.OnVerticalScrollPositionChanged(EventArgs.Empty);
@@ -545,7 +545,7 @@ namespace Janus.Windows.TimeLine
                 // An item that starts exactly at fromDate is taken only if its b() differs from
                 // itemIndex and its d() is no greater than itemRow. This keeps the search from
                 // landing on the item it started from.
-                if (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() <= itemRow)))
+                if (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() <= itemRow)))
                 {
                     dataRow = row2;
                     break;
@@ -573,16 +573,16 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // Fallback when no earlier item qualifies: the group from f() is focused instead, currentItem
+            // Fallback when no earlier item qualifies: the previous group row is focused instead, currentItem
             // is cleared, and b(JanusRow) is asked to show that group's row. b(JanusRow) does
             // nothing for a row without a visible item.
-            LayoutRow jnsag = this.f();
+            LayoutRow jnsag = this.GetPreviousGroupRow();
             if (jnsag != null)
             {
                 this.afp = jnsag;
                 this.currentItem = null;
                 this.b(this.afp);
-                this.b(this.afp.a());
+                this.b(this.afp.Node);
             }
         }
 
@@ -617,7 +617,7 @@ namespace Janus.Windows.TimeLine
                 // A non-null groupValue must be Equals to the item's value; a null groupValue
                 // matches only a null value. The same start-time and tie rules as the ungrouped
                 // backward search apply.
-                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate >= item.StartTime) && (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() <= itemRow))))
+                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate >= item.StartTime) && (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() <= itemRow))))
                 {
                     dataRow = row2;
                     break;
@@ -637,13 +637,13 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            LayoutRow jnsag = this.f();
+            LayoutRow jnsag = this.GetPreviousGroupRow();
             if (jnsag != null)
             {
                 this.currentItem = null;
                 this.afp = jnsag;
                 this.b(this.afp);
-                this.b(this.afp.a());
+                this.b(this.afp.Node);
             }
         }
 
@@ -661,7 +661,7 @@ namespace Janus.Windows.TimeLine
             }
             else if ((fromGroup != null) && (fromGroup.Node != null))
             {
-                row = fromGroup.Node.a();
+                row = fromGroup.Node;
             }
             else
             {
@@ -679,7 +679,7 @@ namespace Janus.Windows.TimeLine
                     continue;
                 }
                 obj2 = item.GetValue(this.Groups[this.Groups.Count - 1].Field);
-                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate <= item.StartTime) && (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() >= itemRow))))
+                if (((groupValue == null) || groupValue.Equals(obj2)) && ((groupValue != null) || (groupValue == obj2)) && (fromDate <= item.StartTime) && (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() >= itemRow))))
                 {
                     dataRow = row2;
                     break;
@@ -718,14 +718,14 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // Last fallback: the group from e() is focused with no item, and e() may return null,
+            // Last fallback: the next group row is focused with no item, and it may be null,
             // which leaves currentItem untouched.
-            this.afp = this.e();
+            this.afp = this.GetNextGroupRow();
             if (this.afp != null)
             {
                 this.currentItem = null;
                 this.b(this.afp);
-                this.b(this.afp.a());
+                this.b(this.afp.Node);
             }
         }
 
@@ -759,7 +759,7 @@ namespace Janus.Windows.TimeLine
                 {
                     continue;
                 }
-                if (!(fromDate == item.StartTime) || ((item.b() != itemIndex) && (item.d() >= itemRow)))
+                if (!(fromDate == item.StartTime) || ((item.Index != itemIndex) && (item.GetSubRowIndex() >= itemRow)))
                 {
                     dataRow = row2;
                     break;
@@ -804,12 +804,12 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            this.afp = this.e();
+            this.afp = this.GetNextGroupRow();
             if (this.afp != null)
             {
                 this.currentItem = null;
                 this.b(this.afp);
-                this.b(this.afp.a());
+                this.b(this.afp.Node);
             }
         }
 
@@ -964,7 +964,7 @@ namespace Janus.Windows.TimeLine
                 // num is item.c() plus item.d(). If Value plus LargeChange is less than num + 1, Value is
                 // moved so that num is the last position shown; if Value is past num, Value becomes
                 // num. For example, l 10, h 5 and num 20 give e(16).
-                int num = item.c() + item.d();
+                int num = item.GetRowIndex() + item.GetSubRowIndex();
                 if ((base.VerticalScrollingBar.Value + base.VerticalScrollingBar.LargeChange) < (num + 1))
                 {
                     base.VerticalScrollingBar.Value = ((num + 1) - base.VerticalScrollingBar.LargeChange);
@@ -982,12 +982,12 @@ namespace Janus.Windows.TimeLine
                 }
                 else
                 {
-                    // The offset in front of the item uses item.a() columns of width agp, plus the
+                    // The offset in front of the item uses item.GroupLevel columns of width agp, plus the
                     // row-header width groupHeaderWidth when abc is set. Each part is converted to seconds
                     // through scaleHeight and unitSeconds, plus one second.
-                    if (item.a() > 0)
+                    if (item.GroupLevel > 0)
                     {
-                        num2 = ((int) ((((float) (this.agp*item.a()))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
+                        num2 = ((int) ((((float) (this.agp*item.GroupLevel))/((float) this.scaleHeight))*this.unitSeconds)) + 1;
                         if (this.abc)
                         {
                             num2 += ((int) ((((float) this.groupHeaderWidth)/((float) this.scaleHeight))*this.unitSeconds)) + 1;
@@ -1003,7 +1003,7 @@ namespace Janus.Windows.TimeLine
                         // The start time is first passed through a(DateTime, TimeLineInterval,
                         // int) with the bottom tier's interval and count, and then moved back by
                         // the offset, so the item lands just after the header columns.
-                        startTime = this.a(startTime, this.BottomTier.Interval, this.BottomTier.Count);
+                        startTime = this._CalcGroupDate(startTime, this.BottomTier.Interval, this.BottomTier.Count);
                         startTime = startTime.AddSeconds((double)-num2);
                         this.FirstDate = startTime;
                     }
@@ -1012,8 +1012,8 @@ namespace Janus.Windows.TimeLine
                         this.FirstDate = this.minDate;
                     }
                 }
-                // i(item) runs after both the vertical and the date adjustment.
-                this.i(item);
+                // The item starts blinking after both the vertical and the date adjustment.
+                this.HotTrackItem = item;
             }
         }
 
@@ -1181,7 +1181,7 @@ namespace Janus.Windows.TimeLine
             // The background is offered to owner drawing first; the default background is drawn
             // only when the handler leaves Handled false.
             DrawTimeLineAreaEventArgs args = new DrawTimeLineAreaEventArgs(e.Graphics, this, OwnerDrawnArea.ControlBackground, base.ClientRectangle, null, null, DateTime.MinValue);
-            this.a(args);
+            this.RaiseDrawTimeLineArea(args);
             if (!args.Handled)
             {
                 this.a(e.Graphics, base.ClientRectangle, this.BackgroundImage, e.ClipRectangle);
@@ -1197,18 +1197,18 @@ namespace Janus.Windows.TimeLine
                 this.a(e.Graphics);
             }
             Janus.Windows.TimeLine.JNSAB format = new Janus.Windows.TimeLine.JNSAB(!this.UseCompatibleTextRendering);
-            format.a(StringAlignment.Near);
-            format.b(StringAlignment.Center);
-            format.a(StringTrimming.EllipsisCharacter);
+            format.Alignment = StringAlignment.Near;
+            format.LineAlignment = StringAlignment.Center;
+            format.Trimming = StringTrimming.EllipsisCharacter;
             Rectangle clientRectangle = base.ClientRectangle;
             // The header height is base.GetHeaderHeight() + 1; the clip set below adds one more pixel so that
             // the bottom edge of the tiers is drawn too.
             clientRectangle.Height = base.GetHeaderHeight() + 1;
             if (this.GridLines != GridLines.None)
             {
-                this.a(e.Graphics, base.ClientRectangle);
+                this.DrawGridLines(e.Graphics, base.ClientRectangle);
             }
-            this.a(e.Graphics, e.ClipRectangle, format);
+            this.DrawRows(e.Graphics, e.ClipRectangle, format);
             // The caller's clip is saved and restored at the end, after the header and item clips
             // have been set in turn.
             Region clip = e.Graphics.Clip;
@@ -1223,7 +1223,7 @@ namespace Janus.Windows.TimeLine
                 {
                     aed = false;
                 }
-                this.a(e.Graphics, this.TopTier, this.firstDate, this.TopTier.Bounds, e.ClipRectangle, aed, true, true);
+                this.DrawRemainingRange(e.Graphics, this.TopTier, this.firstDate, this.TopTier.Bounds, e.ClipRectangle, aed, true, true);
             }
             if (this.TimescaleTiers != TimescaleTiers.OneTier)
             {
@@ -1234,7 +1234,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // The next-to-last flag is true only when timescaleTiers is TwoTiers, so the middle tier
                 // draws differently when it is the upper tier.
-                this.a(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.Bounds, e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
+                this.DrawRemainingRange(e.Graphics, this.MiddleTier, this.firstDate, this.MiddleTier.Bounds, e.ClipRectangle, flag2, this.timescaleTiers == TimescaleTiers.TwoTiers, false);
                 // In three-tier mode a separator is drawn along the top edge of the middle tier.
                 // VS2010 uses painter's um color in a pen disposed here; other styles except
                 // Office2010 use the system ControlLightLight pen.
@@ -1257,7 +1257,7 @@ namespace Janus.Windows.TimeLine
                     }
                 }
             }
-            this.a(e.Graphics, this.firstDate, this.BottomTier.Bounds, this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.b());
+            this.DrawEveryTime(e.Graphics, this.firstDate, this.BottomTier.Bounds, (float)this.adr, this.scaleHeight, e.ClipRectangle, this.BottomTier.HasFocus);
             region2.Dispose();
             region2 = null;
             int x = clientRectangle.Left;
@@ -1277,7 +1277,7 @@ namespace Janus.Windows.TimeLine
             // edges of the client area.
             region2 = new Region(new Rectangle(x, (base.GetHeaderHeight() + clientRectangle.Top) + 1, (base.ClientRectangle.Width - x) + clientRectangle.Left, base.ClientRectangle.Height - base.GetHeaderHeight()));
             e.Graphics.Clip = region2;
-            this.a(e.Graphics, format, e.ClipRectangle);
+            this.SetFormatCondition(e.Graphics, format, e.ClipRectangle);
             region2.Dispose();
             region2 = null;
             e.Graphics.Clip = clip;

@@ -909,7 +909,7 @@ namespace Janus.Windows.TimeLine
 					}
 					break;
 				case TimeLineInterval.Week:
-					dd = _GetStartDayOfWeek(dd);
+					dd = GetFirstDayOfWeek(dd);
 					if (nUnit != 1)
 					{
 						// The week of year, under the control's WeekRule and FirstDayOfWeek,

@@ -143,7 +143,7 @@ System.ComponentModel.Description("Represents the first visible date in the cont
             this.j();
             // The start date is today at midnight, set through the field rather than the property.
             firstDate = System.DateTime.Today;
-            this.F();
+            this.SynchHeight();
             b(true);
             // Each predefined style is created against this control and given its own aip key. The
             // two styles built with PredefinedStyle.None differ only by that key.
@@ -416,7 +416,7 @@ System.ComponentModel.DefaultValue(null), System.ComponentModel.AttributeProvide
                 {
                     foreach (Janus.Windows.TimeLine.TimeLineStoredFilter storedFilter in this.StoredFilters)
                     {
-                        if (storedFilter.a())
+                        if (storedFilter.IsCurrent)
                         {
                             dataManager.RootTable.FilterCondition = storedFilter;
                             break;

@@ -1257,6 +1257,12 @@ namespace Janus.Windows.TimeLine
         // The record row the layout pass placed the item on.
         internal Janus.Windows.TimeLine.Internal.LayoutRow layoutRow;
 
+        // The number of groups above the item's row.
+        internal int GroupLevel
+        {
+            get { return layoutRow != null ? layoutRow.Indent : 0; }
+        }
+
         internal int GetRowIndex()
         {
             if (layoutRow != null)
