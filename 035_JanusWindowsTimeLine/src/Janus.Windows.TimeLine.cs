@@ -348,7 +348,7 @@ namespace Janus.Windows.TimeLine
 		private Image agw;
 		private Image agx;
 		private Image agy;
-		private bool useCompatibleTextRendering;
+		private bool? useCompatibleTextRendering;
 		private bool showLastGroupAsRowHeader;
 		private int rowHeaderWidth;
 		private bool allowExpandLastGroup;

@@ -911,7 +911,7 @@ namespace Janus.Windows.TimeLine
 
         /// <summary>
         /// Gives the row's JNSH tag a TimeLineItem once; a holder that already has one is left
-        /// alone. When abw is set, that single instance is rebound to this row rather than a new
+        /// alone. While ignoreChangeEvents holds the item being written, that instance is rebound to this row rather than a new
         /// item being made. Otherwise a new item is created with ala taken from items, and OnItemRead
         /// is called.
         /// </summary>
@@ -920,10 +920,10 @@ namespace Janus.Windows.TimeLine
             JNSH holder = (JNSH) row.Tag;
             if (holder.item == null)
             {
-                if (this.abw != null)
+                if (this.ignoreChangeEvents != null)
                 {
-                    this.abw.dataRow = row as DataHolderRow;
-                    holder.item = this.abw;
+                    this.ignoreChangeEvents.dataRow = row as DataHolderRow;
+                    holder.item = this.ignoreChangeEvents;
                 }
                 else
                 {

@@ -28,6 +28,7 @@ namespace Janus.Windows.TimeLine
 		private TimeLineItem hotItem;
 		private TimeLineGroupRow hotGroupRow;
 		private ItemHighlight highlight;
+		private TimeLineItem dropTarget;
 
 		/// <summary>
 		/// Rebuilds rows from layoutEngine. A row is listed when every group above it is expanded;
@@ -847,6 +848,28 @@ namespace Janus.Windows.TimeLine
 		internal VisualStyleTarget Scroller
 		{
 			get { return new VisualStyleTarget(this); }
+		}
+
+		/// <summary>
+		/// The item under the pointer while items are dragged over the control.
+		/// </summary>
+		internal TimeLineItem DropTarget
+		{
+			get { return dropTarget; }
+			set { dropTarget = value; }
+		}
+
+		/// <summary>
+		/// The fields switched to reading the bound list: the items are read again.
+		/// </summary>
+		internal void BindList()
+		{
+			UnloadAndLoadItems();
+		}
+
+		internal void UnbindList()
+		{
+			ClearTimeLineItem();
 		}
 
 		// Shared tooltip of the items; only one is shown at a time.

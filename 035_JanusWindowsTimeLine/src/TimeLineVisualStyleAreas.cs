@@ -68,6 +68,17 @@ namespace Janus.Windows.TimeLine
             return false;
         }
 
+        // Every area follows the control's VisualStyle again.
+        internal void Reset()
+        {
+            this.GroupRowsStyle = VisualStyle.Default;
+            this.RowHeaderStyle = VisualStyle.Default;
+            this.UpperTierScaleStyle = VisualStyle.Default;
+            this.BottomTierScaleStyle = VisualStyle.Default;
+            this.DropDownCalendarStyle = VisualStyle.Default;
+            this.ControlBorderStyle = VisualStyle.Default;
+        }
+
         internal TimeLineVisualStyleAreas(ScrollableBase owner)
         {
             _owner = owner;
