@@ -43,15 +43,15 @@ namespace Janus.Windows.TimeLine
                 // subtracts half the days of value's month.
                 DateTime st = this.ConvertTo(value, -(float)dragOffset);
                 DateTime et = st.Add(dragItem.Duration);
-                DraggingItemEventArgs e = new DraggingItemEventArgs(dragItem.Item, dragType, st, et, gr);
+                DraggingItemEventArgs e = new DraggingItemEventArgs(dragItem.OriginalItem ?? dragItem, dragType, st, et, gr);
                 OnDraggingItem(e);
                 // A cancelled event leaves every item unchanged, including its group.
                 if (e.Cancel) return;
                 // The shift is the pointer's distance from MinDate less dragItem.startTime, in the
                 // units GetChangeInDays returns. For example, if value lies 12.5 from MinDate,
                 // dragItem.startTime is 10 and dragOffset is 0.5, change is 2.5 and each item moves by 2.0.
-                double change = GetChangeInDays(MinDate, value);
-                change -= dragItem.startTime;
+                double change = DateToPixel(MinDate, value);
+                change -= dragItem.RelativeStartPosition;
                 int gi = -1;
                 Janus.Windows.TimeLine.Internal.LayoutRow gr1 = _RowAtPoint(p);
 
@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
                         // A parent that is itself a record row, or a row with a sub group, keeps
                         // the parent's index. Otherwise the index after the parent is used. For
                         // example, a parent at 4 and a hit row at 7 give gi 5 and GroupIndex 2.
-                        if (gr1.ParentRow.RowType == RowType.Record || gr1.SubGroup != null)
+                        if (gr1.ParentRow.RowType == RowType.Record || gr1.GroupRow != null)
                             gi = gr1.ParentRow.RowIndex;
                         else gi = gr1.ParentRow.RowIndex + 1;
                     }
@@ -76,14 +76,13 @@ namespace Janus.Windows.TimeLine
                 // kept.
                 foreach (TimeLineItem item in afb)
                 {
-                    item.Time += change - dragOffset;
-                    item.endTime += change - dragOffset;
-                    item.startTime += change - dragOffset;
-                    item.estimatedStartTime += change - dragOffset;
+                    item.AbsoluteMinimum += change - dragOffset;
+                    item.AbsoluteMaximum += change - dragOffset;
+                    item.RelativeStartPosition += change - dragOffset;
+                    item.RelativeEstimatedStartPosition += change - dragOffset;
                     if (gi >= 0)
                     {
-                        item.OrderIndex = gi;
-                        item.GroupIndex = (gr1.RowIndex - gi);
+                        item.layoutRow = gr1;
                     }
                 }
             }
@@ -342,7 +341,7 @@ namespace Janus.Windows.TimeLine
             if (e.Button == System.Windows.Forms.MouseButtons.Left && !mouseDownLocation.IsEmpty &&
                 this.IsDragStart(e.X, e.Y) && CheckCursor(e.X))
             {
-                DoDragDrop();
+                _PerformMoveItem();
                 return;
             }
             // selectingRange is set while a range selection started in the bottom tier rows is being dragged.

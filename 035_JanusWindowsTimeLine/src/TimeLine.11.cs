@@ -851,7 +851,7 @@ namespace Janus.Windows.TimeLine
 
             if (formatStyle.BackgroundImage != null)
             {
-                DrawBackground(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                a(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
         }
 
@@ -910,14 +910,14 @@ namespace Janus.Windows.TimeLine
             // rectangle.
             if (formatStyle.BackgroundImage != null)
             {
-                DrawBackground(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                a(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
 
             // Draw the duration bar, using the specified format
             // (either barFormatStyle, or a conditional one)
-            if (item.BarLength > 0d && this.adx) DrawItemBar( graphics, item.BarBounds, barFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.PixelWidth > 0d && this.adx) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
             // Draw the estimated duration bar
-            if (item.EstimatedBarLength > 0d && this.ady) DrawItemBar( graphics, item.EstimatedBarBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.EstimatedPixelWidth > 0d && this.ady) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
 
 
             // The item border depends on ItemsLineStyle. Solid uses the bar style's back color.

@@ -203,16 +203,6 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Number of bottom-tier units between two dates, with the fraction of the last unit.
-		/// </summary>
-		private double GetChangeInDays(DateTime from, DateTime to)
-		{
-			if (unitSeconds <= 0)
-				return to.Subtract(from).TotalDays;
-			return to.Subtract(from).TotalSeconds / unitSeconds;
-		}
-
-		/// <summary>
 		/// The item under the pointer is hot-tracked: it is repainted with the hot style.
 		/// </summary>
 		internal void SetItemToHotTracking(TimeLineItem item)
@@ -870,6 +860,23 @@ namespace Janus.Windows.TimeLine
 		internal void UnbindList()
 		{
 			ClearTimeLineItem();
+		}
+
+		/// <summary>
+		/// Seconds of the bottom-tier unit that starts at date.
+		/// </summary>
+		private double GroupIntervalInSeconds(DateTime date)
+		{
+			return GetIntervalEnd(date, BottomTier.Interval, BottomTier.Count).Subtract(date).TotalSeconds;
+		}
+
+		/// <summary>
+		/// Places the dragged copies where the drag moved them and lists them for painting.
+		/// </summary>
+		private void CalculateDragItemBounds()
+		{
+			additionalItems = afb;
+			CalculateItemBounds();
 		}
 
 		// Shared tooltip of the items; only one is shown at a time.

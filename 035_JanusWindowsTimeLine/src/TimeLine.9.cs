@@ -36,12 +36,12 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		protected override void OnClientResize()
 		{
-			_CalcGroupRows();
+			s();
 
 			if (rows != null)
 			{
 				long t1 = DateTime.Now.Ticks;
-				_CalcItemRows();
+				CalculateItemBounds();
 
 				foreach (LayoutRow grow in rows)
 				{
@@ -53,7 +53,7 @@ namespace Janus.Windows.TimeLine
 				}
 				t1 = (DateTime.Now.Ticks - t1);
 			}
-			this._Repaint();
+			this.Invalidate();
 		}
 
 		/// <summary>
@@ -61,10 +61,10 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal void RecalculateLayout()
 		{
-			// _RecalculateLayout only raises a flag and invalidates, so _Repaint is added here to
+			// _RecalculateLayout only raises a flag and invalidates, so Invalidate is added here to
 			// show the result straight away.
 			this._RecalculateLayout();
-			this._Repaint();
+			this.Invalidate();
 		}
 
 		internal void _RecalculateLayout()
@@ -236,9 +236,9 @@ namespace Janus.Windows.TimeLine
 									return TimeLineArea.GroupRow;
 							}
 
-							if (grp.RecordRow != null)
+							if (grp.GroupRow != null)
 							{
-								if (grp.RecordRow.ExpandBoxRectangle.Contains(x, y))
+								if (grp.GroupRow.bounds.Contains(x, y))
 									return TimeLineArea.ExpandBox;
 
 								// The row header band starts after agp pixels per nesting level.
@@ -376,37 +376,36 @@ namespace Janus.Windows.TimeLine
 
 			if (Groups.Count == 0)
 			{
-				// Without groups, the row is taken from rows at the item's own index, which relies
-				// on rows positions lining up with item indexes.
-				LayoutRow row = (LayoutRow)rows[item.Index];
-				this._FindPreviousItem(row, item.StartTime, item.Duration, item.Index);
+				// Without groups, the search runs on the record row the item was placed on.
+				LayoutRow row = item.layoutRow;
+				this.a(row, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
-				// With groups, the search runs on the group row at the item's level whose Index is
-				// one less than GroupRow, or on the record row at that level whose Index equals
-				// GroupRow. Record rows also pass their group value to _FindPreviousItem.
+				// With groups, the search runs on the group row that holds the item's row, or on
+				// the item's own row when it carries the row header; such a row also passes its
+				// group value.
 				foreach (LayoutRow grow in rows)
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow - 1)
-							this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
+						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
+							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
-					else if (grow.RecordRow != null)
+					else if (grow.GroupRow != null)
 					{
-						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow)
-							this._FindPreviousItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
+						if (grow == item.layoutRow)
+							this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
 			this.b(FocusZone.Items);
-			// The _Find helpers leave their result in currentItem, which is scrolled into view and
+			// The search helpers leave their result in currentItem, which is scrolled into view and
 			// selected here instead of being assigned through CurrentItem.
 			if (currentItem != null)
 			{
 				this.EnsureVisible(this.currentItem);
-				this._SelectItem(this.currentItem);
+				this.SetSelection(this.currentItem);
 			}
 		}
 
@@ -470,9 +469,8 @@ namespace Janus.Windows.TimeLine
 
 			if (Groups.Count == 0)
 			{
-				// Same row choice as the grouped MovePrevious overload, but each match goes to
-				// _FindNextItem.
-				this._FindNextItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				// Same row choice as the MovePrevious overload, but the search runs forward.
+				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 			}
 			else
 			{
@@ -480,13 +478,13 @@ namespace Janus.Windows.TimeLine
 				{
 					if (grow.RowType == RowType.Group)
 					{
-						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow - 1)
-							this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
+						if (item.layoutRow != null && item.layoutRow.ParentRow == grow)
+							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					}
-					else if (grow.RecordRow != null)
+					else if (grow.GroupRow != null)
 					{
-						if (grow.Indent == item.GroupIndex && grow.RowIndex == item.ParentRow)
-							this._FindNextItem(grow.RecordRow, item.StartTime, item.Duration, item.Index, grow.RecordRow.Group.GroupValue);
+						if (grow == item.layoutRow)
+							this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex(), grow.GroupRow.Value);
 					}
 				}
 			}
@@ -495,7 +493,7 @@ namespace Janus.Windows.TimeLine
 			if (currentItem != null)
 			{
 				this.EnsureVisible(this.currentItem);
-				this._SelectItem(this.currentItem);
+				this.SetSelection(this.currentItem);
 			}
 		}
 
@@ -506,21 +504,21 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				// The result is read back from currentItem, which _FindNextItem leaves behind.
-				this._FindNextItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				// The result is read back from currentItem, which the forward search leaves behind.
+				this.b(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
 			foreach (LayoutRow grow in rows)
 			{
-				if (grow.RowType != RowType.Group && grow.RecordRow == null)
+				if (grow.RowType != RowType.Group && grow.GroupRow == null)
                     continue;
                     
 				// Unlike MoveNext, the first group or record row at the item's level is used,
 				// whatever its Index. The method returns null when no row has that level.
-				if (grow.Indent == item.GroupIndex)
+				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this._FindNextItem(grow, item.StartTime, item.Duration, item.Index);
+					this.b(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 
 					return this.currentItem;
 				}
@@ -536,20 +534,20 @@ namespace Janus.Windows.TimeLine
 		{
 			if (Groups.Count == 0)
 			{
-				this._FindPreviousItem((LayoutRow)rows[item.Index], item.StartTime, item.Duration, item.Index);
+				this.a(item.layoutRow, item.StartTime, item.Index, item.GetSubRowIndex());
 				return this.currentItem;
 			}
 
 			foreach (LayoutRow grow in rows)
 			{
-				if (grow.RowType != RowType.Group && grow.RecordRow == null)
+				if (grow.RowType != RowType.Group && grow.GroupRow == null)
                     continue;
                 
 				// Same rule as GetNextItem: the first row at the item's level is searched, and the
 				// method returns null when none exists.
-				if (grow.Indent == item.GroupIndex)
+				if (item.layoutRow != null && (item.layoutRow.ParentRow == grow || item.layoutRow == grow))
 				{
-					this._FindPreviousItem(grow, item.StartTime, item.Duration, item.Index);
+					this.a(grow, item.StartTime, item.Index, item.GetSubRowIndex());
 					return this.currentItem;
 				}
 			}
@@ -590,7 +588,7 @@ namespace Janus.Windows.TimeLine
 				return null;
 
 			// check if in area
-			if (x < this._RightX(ClientRectangle.Left))
+			if (x < this.f(ClientRectangle.Left))
 				return null;
 
 			Rectangle rMiddle = MiddleTier.Bounds;
@@ -950,7 +948,7 @@ namespace Janus.Windows.TimeLine
 
 		private void _PerformMoveItem()
 		{
-			_CalcGroupRows();
+			s();
 
 			dragItem = this.currentItem;
 			afb = new ArrayList();
@@ -969,7 +967,7 @@ namespace Janus.Windows.TimeLine
 
 				if (!e.Cancel)
 				{
-					TimeLineItem newTimeLineItem = tItem.Item.CloneForDrag();
+					TimeLineItem newTimeLineItem = tItem.Item.InternalClone();
 					afb.Add(newTimeLineItem);
 
 					if (tItem.Item == this.currentItem)
@@ -1088,7 +1086,7 @@ namespace Janus.Windows.TimeLine
 				// Runs on every drag tick. The pointer time comes from GetDateTimeAt, and a
 				// MinValue result, meaning no time under the pointer, resets the clones.
 				Point pt = PointToClient(Cursor.Position);
-				_MovingTo(pt);
+				UpdateTimes(pt);
 				DateTime newRefTime = this.GetDateTimeAt(pt);
 
 				if (newRefTime == DateTime.MinValue)
@@ -1116,8 +1114,8 @@ namespace Janus.Windows.TimeLine
 								dragOffset = 0;
 							}
 
-							this._MoveItemTo(newRefTime, pt);
-							this._GetVisibleItems();
+							this.UpdateDateChange(newRefTime, pt);
+							this.CalculateDragItemBounds();
 							break;
 
 						case ItemDragType.EndTimeChange:
@@ -1126,7 +1124,7 @@ namespace Janus.Windows.TimeLine
 								// End-type drags add the seconds returned by
 								// _GroupIntervalInSeconds to the snapped time.
 								newRefTime = newRefTime.AddSeconds(
-									_GroupIntervalInSeconds(newRefTime, false));
+									GroupIntervalInSeconds(newRefTime));
 							}
 
 							// The end is clamped so it never precedes the clone's start; the start
@@ -1164,7 +1162,7 @@ namespace Janus.Windows.TimeLine
 							if (aaf)
 							{
 								newRefTime = newRefTime.AddSeconds(
-									_GroupIntervalInSeconds(newRefTime, false));
+									GroupIntervalInSeconds(newRefTime));
 							}
 
 							// An unset estimated start defaults to the item's start before the end
@@ -1206,12 +1204,12 @@ namespace Janus.Windows.TimeLine
 				item.SetOldValues();
 			}
 
-			this._GetVisibleItems();
+			this.CalculateDragItemBounds();
 		}
 
 		private void _ProcessDrop(Point pt)
 		{
-			this._GetRow(dragItem.ParentRow);
+			this._GetRow(dragItem.GetRowIndex());
 			TimeLineGroupRow groupRowAt;
 			bool droppable;
 			DateTime adjustedStart, adjustedEnd;
@@ -1225,15 +1223,15 @@ namespace Janus.Windows.TimeLine
 					if (!droppable)
 						groupRowAt = null;
 
-					this._GetVisibleItems();
+					this.CalculateDragItemBounds();
 					foreach (TimeLineItem item in afb)
 					{
 						if (aaf)
 						{
 							// With snapping, the bar's left edge plus one pixel is converted to a
 							// time and then snapped down to its bottom-tier bucket.
-							adjustedStart = _TruncPixel(item.itemDurationBounds.X + 1);
-							estAdjustedStart = _TruncPixel(item.itemEstimatedBounds.X + 1);
+							adjustedStart = GetDateTimeAt((int)item.itemDurationBounds.X + 1);
+							estAdjustedStart = GetDateTimeAt((int)item.itemEstimatedBounds.X + 1);
 
 							adjustedStart = _CalcGroupDate(adjustedStart,
 								this.BottomTier.Interval, this.BottomTier.Count);
@@ -1242,13 +1240,13 @@ namespace Janus.Windows.TimeLine
 						}
 						else
 						{
-							adjustedStart = _TruncPixel(item.itemDurationBounds.X);
-							estAdjustedStart = _TruncPixel(item.itemEstimatedBounds.X);
+							adjustedStart = GetDateTimeAt((int)item.itemDurationBounds.X);
+							estAdjustedStart = GetDateTimeAt((int)item.itemEstimatedBounds.X);
 						}
 						// Ends are start plus the clone's duration, so a move keeps each item's
 						// length.
 						adjustedEnd = adjustedStart + item.Duration;
-						estAdjustedEnd = estAdjustedStart + item.EstimatedDuration;
+						estAdjustedEnd = estAdjustedStart + item.DurationEstimated;
                         
 						DroppingItemEventArgs dropArgs =
 							new DroppingItemEventArgs(item.OriginalItem, adjustedStart, adjustedEnd, groupRowAt);
@@ -1343,16 +1341,16 @@ namespace Janus.Windows.TimeLine
 				return;
 
 			// get duration
-			double ticks = _GetRefDiff(dragItem.EstimatedStartTime, newDate);
+			double ticks = DateToPixel(dragItem.EstimatedStartTime, newDate);
 			dragItem.EstimatedEndTime = newDate;
-			dragItem.EDuration = ticks;
-			dragItem.EEDuration = ticks * scaleHeight;
+			dragItem.EstimatedRelativeWidth = ticks;
+			dragItem.EstimatedPixelWidth = ticks * scaleHeight;
             
 			// convert into pixel offset
-			float changeX = (float)((dragItem.ESPoint - begPos) * scaleHeight)
+			float changeX = (float)((dragItem.RelativeEstimatedStartPosition - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
 
-			dragItem.SetL(changeX, ItemsDurationBarHeight);
+			dragItem.SetEstimatedDurationBarLocation(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _EstStartTimeItemTo(DateTime newDate, Point pt)
@@ -1369,18 +1367,18 @@ namespace Janus.Windows.TimeLine
 			dragItem.EstimatedStartTime = newDate;
 			// The new start is measured from minDate, and that offset, minus begPos and scaled by scaleHeight,
 			// gives the bar's left pixel.
-			double ticks = _GetRefDiff(minDate, newDate);
+			double ticks = DateToPixel(minDate, newDate);
 			float changeX = (float)((ticks - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
-			dragItem.ESPoint = ticks;
+			dragItem.RelativeEstimatedStartPosition = ticks;
             
 			// The duration is recomputed from the new start to the unchanged estimated end, so the
 			// bar's right edge stays put.
-			double estDuration = _GetRefDiff(newDate, dragItem.EstimatedEndTime);
-			dragItem.EDuration = estDuration;
-			dragItem.EEDuration = estDuration * scaleHeight;
+			double estDuration = DateToPixel(newDate, dragItem.EstimatedEndTime);
+			dragItem.EstimatedRelativeWidth = estDuration;
+			dragItem.EstimatedPixelWidth = estDuration * scaleHeight;
             
-			dragItem.SetL(changeX, ItemsDurationBarHeight);
+			dragItem.SetEstimatedDurationBarLocation(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _EndTimeItemTo(DateTime newDate, Point pt)
@@ -1397,16 +1395,16 @@ namespace Janus.Windows.TimeLine
 				return;
 
 			// get duration
-			double ticks = _GetRefDiff(dragItem.StartTime, newDate);
+			double ticks = DateToPixel(dragItem.StartTime, newDate);
 			dragItem.EndTime = newDate;
-			dragItem.UnitDuration = ticks;
-			dragItem.PixelDuration = ticks * scaleHeight;
+			dragItem.RelativeWidth = ticks;
+			dragItem.PixelWidth = ticks * scaleHeight;
             
 			// The left edge comes from the unchanged SPoint, so only the bar's width changes.
-			float changeX = (float)((dragItem.SPoint - begPos) * scaleHeight)
+			float changeX = (float)((dragItem.RelativeStartPosition - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
             
-			dragItem.SetRect(changeX, ItemsDurationBarHeight);
+			dragItem.SetDurationBarLocation(changeX, ItemsDurationBarHeight);
 		}
 
 		private void _StartTimeItemTo(DateTime newDate, Point pt)
@@ -1423,18 +1421,18 @@ namespace Janus.Windows.TimeLine
 			dragItem.StartTime = newDate;
 			// For example, a start 50 units after minDate with begPos 20 and scaleHeight 2 places the left edge
 			// 60 pixels right of the client left.
-			double ticks = _GetRefDiff(minDate, newDate);
+			double ticks = DateToPixel(minDate, newDate);
 			float changeX = (float)((ticks - begPos) * scaleHeight)
 				+ ClientRectangle.Left;
-			dragItem.SPoint = ticks;
+			dragItem.RelativeStartPosition = ticks;
             
 			// The duration is recomputed against the unchanged EndTime, so the right edge stays in
 			// place.
-			double duration = _GetRefDiff(newDate, dragItem.EndTime);
-			dragItem.UnitDuration = duration;
-			dragItem.PixelDuration = duration * scaleHeight;
+			double duration = DateToPixel(newDate, dragItem.EndTime);
+			dragItem.RelativeWidth = duration;
+			dragItem.PixelWidth = duration * scaleHeight;
             
-			dragItem.SetRect(changeX, ItemsDurationBarHeight);
+			dragItem.SetDurationBarLocation(changeX, ItemsDurationBarHeight);
 		}
 
 		private bool _IsDroppable(TimeLineGroupRow g)

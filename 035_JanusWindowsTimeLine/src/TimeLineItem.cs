@@ -932,6 +932,14 @@ namespace Janus.Windows.TimeLine
             item.widthEstimated = this.widthEstimated;
             item.itemEstimatedBounds = this.itemEstimatedBounds;
             item.itemDurationBounds = this.itemDurationBounds;
+            item.absoluteMinimum = this.absoluteMinimum;
+            item.absoluteMaximum = this.absoluteMaximum;
+            item.relativeStartPosition = this.relativeStartPosition;
+            item.relativeEstimatedStartPosition = this.relativeEstimatedStartPosition;
+            item.relativeWidth = this.relativeWidth;
+            item.estimatedRelativeWidth = this.estimatedRelativeWidth;
+            item.layoutRow = this.layoutRow;
+            item.subRowIndex = this.subRowIndex;
             item.OriginalItem = this;
             return item;
         }
@@ -1256,6 +1264,38 @@ namespace Janus.Windows.TimeLine
 
         // The record row the layout pass placed the item on.
         internal Janus.Windows.TimeLine.Internal.LayoutRow layoutRow;
+
+        /// <summary>
+        /// A drag copy takes back the times and places of the item it was copied from.
+        /// </summary>
+        internal void SetOldValues()
+        {
+            if (originalItem == null)
+                return;
+            this.startTime = originalItem.StartTime;
+            this.endTime = originalItem.EndTime;
+            this.estimatedStartTime = originalItem.EstimatedStartTime;
+            this.estimatedEndTime = originalItem.EstimatedEndTime;
+            this.absoluteMinimum = originalItem.absoluteMinimum;
+            this.absoluteMaximum = originalItem.absoluteMaximum;
+            this.relativeStartPosition = originalItem.relativeStartPosition;
+            this.relativeEstimatedStartPosition = originalItem.relativeEstimatedStartPosition;
+            this.relativeWidth = originalItem.relativeWidth;
+            this.estimatedRelativeWidth = originalItem.estimatedRelativeWidth;
+            this.layoutRow = originalItem.layoutRow;
+        }
+
+        // True when the layout pass gave the item a place that is shown.
+        internal bool HasImmediateBounds()
+        {
+            return this.IsVisible && !this.itemBounds.IsEmpty;
+        }
+
+        // True when the item has text to draw.
+        internal bool HasContent()
+        {
+            return !string.IsNullOrEmpty(this.Text);
+        }
 
         // The number of groups above the item's row.
         internal int GroupLevel
