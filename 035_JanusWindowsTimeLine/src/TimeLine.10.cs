@@ -546,7 +546,7 @@ namespace Janus.Windows.TimeLine
                     this.EditedItem = null;
                 }
                 else
-                    HotComboBox.InvokeFocus(this.editor.textBox);
+                    TimeLineHelper.FocusControl(this.editor.textBox);
 
                 return !e.Cancel;
             }
@@ -723,7 +723,7 @@ namespace Janus.Windows.TimeLine
                 return;
 
             this.ClearSelection();
-            HotComboBox.InvokeFocus(this);
+            TimeLineHelper.FocusControl(this);
 
             if (e.Button == MouseButtons.Left)
             {
@@ -851,7 +851,7 @@ namespace Janus.Windows.TimeLine
             // Flagging the drop here lets OnLostFocus close the calendar.
             calendarDropped = true;
             dropDownCalendar.Drop(r, this);
-            HotComboBox.InvokeFocus(dropDownCalendar, showUpDown);
+            TimeLineHelper.FocusControl(dropDownCalendar);
             OnCalendarDropDown(EventArgs.Empty);
         }
         /// <summary>
@@ -889,7 +889,7 @@ namespace Janus.Windows.TimeLine
 
             DateTime dt = this.GetDateTimeAt(x);
             if (roundDate)
-                dt = this.GetTierDateTime(dt, BottomTier.Interval, BottomTier.Count);
+                dt = this._CalcGroupDate(dt, BottomTier.Interval, BottomTier.Count);
             return dt;
         }
 
@@ -1185,9 +1185,9 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // An enabled item with selectedItems holding one entry goes into edit mode when AllowEdit is
+            // A shown item with selectedItems holding one entry goes into edit mode when AllowEdit is
             // set. The selection is left as it is.
-            if (item.Enabled && selectedItems.Count == 1)
+            if (item.IsVisible && selectedItems.Count == 1)
             {
                 if (AllowEdit)
                     EditedItem = item;
@@ -1242,7 +1242,7 @@ namespace Janus.Windows.TimeLine
                                 // is set and the click is inside the row header band. For example,
                                 // agp 16 and two parent groups put the band between x 32 and 32 +
                                 // RowHeaderWidth, both ends excluded.
-                                int x = ClientRectangle.Left + this.agp * gr.ParentGroupsCount;
+                                int x = ClientRectangle.Left + this.agp * gr.Indent;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
                                     gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;

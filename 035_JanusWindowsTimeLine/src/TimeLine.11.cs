@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// The units are checked for the new tier count before it is stored, so an
 					// invalid combination throws and the previous count stays in effect.
-					if (!AreTierUnitsValid(value))
+					if (!this.a(value))
 					{
 						throw new ArgumentException();
 					}

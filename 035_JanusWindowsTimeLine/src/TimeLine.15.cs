@@ -26,9 +26,11 @@ namespace Janus.Windows.TimeLine
 		private object designTimeList;
 		private GroupMode defaultRowAreCollapsed = GroupMode.Expanded;
 		private TimeLineItem hotItem;
-		private TimeLineGroupRow hotGroupRow;
 		private ItemHighlight highlight;
 		private TimeLineItem dropTarget;
+		// The dates the items span and the end of the last bottom-tier cell laid out.
+		private DateRange dateRange = new DateRange(DateTime.Today, DateTime.Today.AddDays(1));
+		private DateTime endTime;
 
 		/// <summary>
 		/// Rebuilds rows from layoutEngine. A row is listed when every group above it is expanded;
@@ -221,15 +223,22 @@ namespace Janus.Windows.TimeLine
 			get { return hotItem; }
 		}
 
-		private void SetGroupRowHotTracking(TimeLineGroupRow groupRow)
+		// The row whose expand box is under the pointer is drawn hot.
+		private void SetGroupRowHotTracking(LayoutRow row)
 		{
-			if (hotGroupRow == groupRow)
+			if (hotRow == row)
 				return;
-			if (hotGroupRow != null)
-				Invalidate(hotGroupRow.bounds);
-			hotGroupRow = groupRow;
-			if (hotGroupRow != null)
-				Invalidate(hotGroupRow.bounds);
+			if (hotRow != null)
+			{
+				hotRow.Highlighted = false;
+				Invalidate(hotRow.Bounds);
+			}
+			hotRow = row;
+			if (hotRow != null)
+			{
+				hotRow.Highlighted = true;
+				Invalidate(hotRow.Bounds);
+			}
 		}
 
 		private void InvalidateItem(TimeLineItem item)
@@ -570,18 +579,14 @@ namespace Janus.Windows.TimeLine
 			return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;
 		}
 
-		// Column indexes of the item values in the items table.
-		internal int StartTimeIndex { get { return GetItemsColumn(startTimeMember); } }
-		internal int EndTimeIndex { get { return GetItemsColumn(endTimeMember); } }
-		internal int TextIndex { get { return GetItemsColumn(textMember); } }
-		internal int EstimatedStartTimeIndex { get { return GetItemsColumn(acp); } }
-		internal int EstimatedEndTimeIndex { get { return GetItemsColumn(acq); } }
-
-		private int GetItemsColumn(string member)
+		/// <summary>
+		/// Widens the bottom-tier cells so that a three-digit caption fits in each.
+		/// </summary>
+		private void AutosizeToFit()
 		{
-			if (itemsTable == null || string.IsNullOrEmpty(member))
-				return -1;
-			return itemsTable.Columns.IndexOf(member);
+			int needed = bottomDataCellMaxVisualized + 4;
+			if (scaleHeight < needed)
+				scaleHeight = needed;
 		}
 
 		// The scale, in percent, that item widths follow.
@@ -805,7 +810,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		internal TimeLineFormatStyle a(DateRange range, TimeLineFormatStyle backgroundStyle, TimeLineFormatStyle workingStyle)
 		{
-			if (this.ShowWorkingHours && this.IsWorkingTime(range.Start, range.End))
+			if (this.showWorkingHours && this.IsWorkingTime(range.Start, range.End))
 				return workingStyle;
 			return backgroundStyle;
 		}

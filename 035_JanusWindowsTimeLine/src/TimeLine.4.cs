@@ -1127,13 +1127,13 @@ namespace Janus.Windows.TimeLine
 		{
 			// Copies the deserialized item's values into its backing row in one BeginEdit/EndEdit
 			// batch: first the five time and text values, then one value per field.
-			JanusRow r = item._Row;
+			JanusRow r = item.dataRow;
 			r.BeginEdit();
-			r.SetValue(this.StartTimeIndex, item.StartTime);
-			r.SetValue(this.EndTimeIndex, item.EndTime);
-			r.SetValue(this.TextIndex, item.Text);
-            r.SetValue(this.EstimatedStartTimeIndex, item.EstimatedStartTime);
-            r.SetValue(this.EstimatedEndTimeIndex, item.EstimatedEndTime);
+			r.SetValue(this.GetStartTimeMemberField, item.StartTime);
+			r.SetValue(this.GetEndTimeMemberField, item.EndTime);
+			r.SetValue(this.GetTitleMemberField, item.Text);
+            r.SetValue(this.GetStartDateMemberField, item.EstimatedStartTime);
+            r.SetValue(this.GetEndDateMemberField, item.EstimatedEndTime);
 			int count = 0;
 			foreach (TimeLineField field in this.Fields)
 			{

@@ -589,11 +589,11 @@ namespace Janus.Windows.TimeLine
         internal void RemoveObjectFromSelectedCollection(ITimeLineObject item)
         {
             // Objects not in the collection are ignored. When the object wraps an item, that
-            // item's ActiveStateSelected flag is cleared before the object is removed.
+            // item's selected flag is cleared before the object is removed.
             if (selectedItems != null && selectedItems.Contains(item))
             {
                 if (item.Item != null)
-                    item.Item.ActiveStateSelected = false;
+                    item.Item.selected = false;
 
                 selectedItems.Remove(item);
             }
@@ -944,8 +944,8 @@ namespace Janus.Windows.TimeLine
                 // on every call, so it tracks changes to those sources.
                 if (adl.IsEmpty)
                 {
-                    if (this.VisualStyleManager != null)
-                        return VisualStyleManager.WindowColor;
+                    if (this.VisualStyleManager != null && this.ColorSchemeText != null)
+                        return this.ColorSchemeText.WindowColor;
                     return SystemColors.Window;
                 }
                 return adl;

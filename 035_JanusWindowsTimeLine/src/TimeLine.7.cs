@@ -623,9 +623,9 @@ namespace Janus.Windows.TimeLine
 		/// <returns>The computed width.</returns>
 		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, JNSAB measure, TimeLineFormatStyle style)
 		{
-			// In fixed-width mode, text and images are ignored and every item gets minItemWidth
-			// pixels.
-			if (ItemSizeMode == ItemSizeMode.FixedWidth)
+			// In duration-based mode, text and images are ignored and every item gets
+			// minItemWidth pixels.
+			if (ItemSizeMode == ItemSizeMode.DurationBased)
 				return minItemWidth;
 
 			float width = 0;
@@ -1300,11 +1300,11 @@ namespace Janus.Windows.TimeLine
 
 			if (GetSelectedItem() != null && highlight != null)
 			{
-				Rectangle highlightBounds = RectangleHelper.ToRectangle(selectedItem.ItemRectangle);
+				Rectangle highlightBounds = TimeLineHelper.ToRectangle(GetSelectedItem().itemBounds);
 				// The highlight is clipped on the left at the indent of the selected item's line
 				// and on the right at the client edge; each edge flag is cleared when that side is
 				// cut.
-				int minX = ClientRectangle.Left + rowIndent * selectedItem.GetLineNumber() + 1;
+				int minX = ClientRectangle.Left + rowIndent * GetSelectedItem().GroupLevel + 1;
 
 				if (highlightBounds.X < minX)
 				{
@@ -1346,7 +1346,7 @@ namespace Janus.Windows.TimeLine
 		{
 			TimeLineFormatStyle resultFormatStyle = null;
 			// Looks up the working-hour tile for the range; the result may be null.
-			TimeLineHourRange hourRange = this.WorkingHourSchema.GetTimeTile(item);
+			TimeLineHourRange hourRange = this.WorkingHourSchema.GetWorkingHoursRange(item);
 			// Non-working time takes the second style and working time takes the first.
 			if (IsNonWorkingItem(hourRange, item.Start, item.End.Subtract(item.Start)))
 			{

@@ -477,7 +477,7 @@ namespace Janus.Windows.TimeLine
         public object GetValue(TimeLineField field)
         {
             if (dataRow != null)
-                return dataRow.GetValue(field);
+                return dataRow.GetValue((JanusFieldBase)field);
             return null;
         }
 
@@ -492,7 +492,7 @@ namespace Janus.Windows.TimeLine
             {
                 Janus.Data.IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldKey];
                 if (field != null)
-                    return this.dataRow.GetValue(field);
+                    return this.dataRow.GetValue((JanusFieldBase)field);
             }
             return null;
         }
@@ -507,7 +507,7 @@ namespace Janus.Windows.TimeLine
             if (dataRow != null)
             {
                 Janus.Data.IJanusField field = ((IJanusTable)dataRow.Table).Fields[fieldIndex];
-                return dataRow.GetValue(field);
+                return dataRow.GetValue((JanusFieldBase)field);
             }
             return null;
         }
