@@ -20,7 +20,7 @@ namespace Janus.Windows.TimeLine
 		private TimeLineFormatStyle formatStyle;
 		private OwnerDrawnArea area;
 		private bool handled;
-		private Janus.Windows.TimeLine.Internal.SharedIntKey _auxInt;
+		private Janus.Windows.TimeLine.Internal.LayoutRow _auxInt;
 		private Janus.Windows.TimeLine.Internal.LayoutRow previousRow;
 
 		internal DrawTimeLineAreaEventArgs(
@@ -78,7 +78,7 @@ namespace Janus.Windows.TimeLine
 			}
 		}
 
-		internal Janus.Windows.TimeLine.Internal.SharedIntKey _AuxInt
+		internal Janus.Windows.TimeLine.Internal.LayoutRow _AuxInt
 		{
 			get { return _auxInt; }
 			set { _auxInt = value; }
@@ -111,15 +111,15 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.OwnerDrawnArea == OwnerDrawnArea.GroupRow)
 						{
-							Janus.Windows.TimeLine.Internal.SharedIntKey sharedEntry = itemDraw as Janus.Windows.TimeLine.Internal.SharedIntKey;
+							Janus.Windows.TimeLine.Internal.LayoutRow sharedEntry = itemDraw as Janus.Windows.TimeLine.Internal.LayoutRow;
 							if (sharedEntry != null)
-								return this.timeline.FindTimeLineRow(sharedEntry._key);
+								return this.timeline.GetGroupRow(sharedEntry.Node);
 						}
 						else if (this.OwnerDrawnArea == OwnerDrawnArea.RowHeader)
 						{
-							Janus.Windows.TimeLine.Internal.SharedIntKey sharedEntry = itemDraw as Janus.Windows.TimeLine.Internal.SharedIntKey;
+							Janus.Windows.TimeLine.Internal.LayoutRow sharedEntry = itemDraw as Janus.Windows.TimeLine.Internal.LayoutRow;
 							if (sharedEntry != null)
-								return sharedEntry._key;
+								return sharedEntry.GroupRow;
 						}
 						else if (this.OwnerDrawnArea == OwnerDrawnArea.Items)
 						{

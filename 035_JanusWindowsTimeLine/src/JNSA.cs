@@ -102,7 +102,7 @@ namespace Janus.Windows.TimeLine
         internal void InitializeInternals()
         {
             if (this.Field != null && !this.Field.Type.Equals(typeof(string)))
-                if (this.Field.CompareTarget == TimeLineCompareTarget.SpecificDateTime)
+                if (this.Field.CompareTarget == FieldCompareTarget.Value)
                 {
                     if (this.Value1 != null)
                         if (this.Value1 is string)

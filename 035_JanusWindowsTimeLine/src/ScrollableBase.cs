@@ -461,7 +461,8 @@ namespace Janus.Windows.TimeLine
 					else
 					{
 						// frame border
-						rect = TimeLineHelper.DrawBorder(dc, borderColors.ControlDarkColor, rect);
+						using (Pen framePen = new Pen(borderColors.ControlDarkColor))
+							rect = TimeLineHelper.DrawBorder(dc, framePen, rect);
 						// 3d border
 						TimeLineHelper.DrawBorder(dc, System.Drawing.SystemPens.ControlLightLight, rect);
 					}

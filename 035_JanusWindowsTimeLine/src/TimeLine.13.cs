@@ -196,7 +196,7 @@ namespace Janus.Windows.TimeLine
 
 			// An unselected themed row takes the theme brush. Selected or non-themed rows use the
 			// merged style, so selection colours appear even when themed.
-			if (useTheme && !hoverArea.IsSelected())
+			if (useTheme && !hoverArea.Selected)
 			{
                 // The theme fill is skipped for a row with zero or negative size.
                 if (rect.Width > 0 && rect.Height > 0)
@@ -263,8 +263,8 @@ namespace Janus.Windows.TimeLine
                 }
 
                 groupTLFormatStyle.GetFont(this.Font);
-                // The caption is the group caption followed by the row's filter text.
-                string displayText = groupRow.GroupCaption + groupRow.GetFilterDisplayText();
+                // The caption is the group caption followed by the row's totals.
+                string displayText = groupRow.GroupCaption + groupRow.TotalsText;
                 // Line breaks become spaces so the caption draws on a single line.
                 displayText = displayText.Replace("\r\n", " ");
 

@@ -162,21 +162,6 @@ namespace Janus.Windows.TimeLine
 		}
 
 		/// <summary>
-		/// Finds the group row whose TimeLineGroupRow has the given key among the listed rows.
-		/// </summary>
-		internal TimeLineGroupRow FindTimeLineRow(int key)
-		{
-			if (rows == null)
-				return null;
-			foreach (LayoutRow row in rows)
-			{
-				if (row.GroupRow != null && row.RowIndex == key)
-					return row.GroupRow;
-			}
-			return null;
-		}
-
-		/// <summary>
 		/// Rebuilds the rows after a group was expanded or collapsed.
 		/// </summary>
 		private void UpdateGroupRows()

@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // Restrictions are applied to a returned copy. From here on the method reads that
                 // result instead of the caller's object.
-                layout = layout.ApplyLayoutRestrictions();
+                layout = layout.GetMergedLayout();
                 JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
                 // Only the child property named "Layout" is read. GetLayoutString and
                 // DesignTimeLayout both write their content under this same name.

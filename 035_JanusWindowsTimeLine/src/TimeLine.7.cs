@@ -589,7 +589,7 @@ namespace Janus.Windows.TimeLine
 			{
 				// The first sub-row of the group carries a header tall enough for all its
 				// sub-rows, and the others get empty header bounds.
-				LayoutRow rh = layoutEngine.GetAt(firstRowIndex);
+				LayoutRow rh = layoutEngine[firstRowIndex];
 				int groupRowWidth = RowHeaderWidth;
 				// The header is indented by rowIndent for each nesting level.
 				int groupRowX = ClientRectangle.Left + rowIndent * itemNumber;
@@ -599,7 +599,7 @@ namespace Janus.Windows.TimeLine
 				rh.TextBounds = rect;
 				for (int i = firstRowIndex + 1; i < layoutEngine.Count; i++)
 				{
-					LayoutRow hiddenRow = layoutEngine.GetAt(i);
+					LayoutRow hiddenRow = layoutEngine[i];
 					hiddenRow.TextBounds = Rectangle.Empty;
 				}
 			}

@@ -225,6 +225,16 @@ namespace Janus.Windows.TimeLine
         /// <summary>
         /// Returns a <b>TimeLineLayout</b> object representing the current control layout, including parent layout.
         /// </summary>
+        // A layout can be read when it holds the XML of a layout.
+        internal bool IsCompatible
+        {
+            get
+            {
+                string s = this.LayoutString;
+                return s != null && s.TrimStart().StartsWith("<");
+            }
+        }
+
         internal TimeLineLayout GetMergedLayout()
         {
             if (this.ParentLayout == null) return this;
