@@ -24,7 +24,7 @@ namespace Janus.Windows.TimeLine
 
 		private IContainer components;
 		internal Timer scrolTimer;
-		internal CalendarUpDownBox calendarUpDownControl;
+		internal JNSF calendarUpDownControl;
 		private TimelineCtrl[,] calCtrl = new TimelineCtrl[0, 0];
 		private IntPtr parentWndProc = IntPtr.Zero;
 		private bool firstVisible = true;
@@ -38,7 +38,7 @@ namespace Janus.Windows.TimeLine
 		private TimelineCtrl selectionControl;
 		private Brush altBrush;
 		private Pen dayHeadersLine;
-		private OfficeScheme officeScheme;
+		private JNSAL officeScheme;
 		private Font trailingFont;
 		private bool weekNumbers;
 		private int controlBoxItemHeight;
@@ -84,7 +84,7 @@ namespace Janus.Windows.TimeLine
 		private bool todayRect = true;
 		private DateTime maxDate = DateTime.MaxValue.Date.AddYears(-1);
 		private DateTime minDate = DateTime.MinValue.AddMonths(1);
-		private DropDownOwner ownerControl;
+		private JNSC ownerControl;
 		internal bool ignoreValidateClparentMouse = true;
 		private Rectangle headerClientArea;
 		private ButtonItem buttonToday;
@@ -339,8 +339,8 @@ namespace Janus.Windows.TimeLine
 			dayHeadersStyle = new TimeLineFormatStyle(this, PredefinedStyle.None);
 
 			this.UseThemes = true;
-			this.calendarUpDownControl = new CalendarUpDownBox(!this.CompatTimeLine);
-			this.calendarUpDownControl.CalendarControl = this;
+			this.calendarUpDownControl = new JNSF(!this.CompatTimeLine);
+			this.calendarUpDownControl.calendarOwner = this;
 			this.calendarUpDownControl.Visible = false;
 			this.calendarUpDownControl.Location = new Point(7, 34);
 			this.calendarUpDownControl.TabIndex = 0;
@@ -638,28 +638,28 @@ namespace Janus.Windows.TimeLine
 					this.calendarUpDownControl.BackColor = GetBackColor();
 					this.calendarUpDownControl.ForeColor = GetForeColor();
 					this.calendarUpDownControl.Font = Font;
-					this.calendarUpDownControl.SetDate(new DateTime(selTimelineCtrl.Year,selTimelineCtrl.Month,1));
-					this.calendarUpDownControl.FormatStyle = this.selectedStyle;
+					this.calendarUpDownControl.Selection = new DateTime(selTimelineCtrl.Year,selTimelineCtrl.Month,1);
+					this.calendarUpDownControl.formatStyle = this.selectedStyle;
 
 					if (this.UsesOfficeRendering)
 					{
 						if (this.IsFlat)
 						{
-							officeScheme = new OfficeScheme(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
-							this.calendarUpDownControl.OfficeBackground = officeScheme.BorderColor;
-							this.officeScheme.Cleanup();
+							officeScheme = new JNSAL(this.VisualStyle, this.OfficeColorScheme, OfficeCustomColor);
+							this.calendarUpDownControl.borderStyle = officeScheme.BorderColor;
+							this.officeScheme.aqn();
 							this.officeScheme=null;
 						}
 						else if (this.WindowsThemedVisualStyle==null)
-							this.calendarUpDownControl.OfficeBackground= SystemColors.ControlDark;
+							this.calendarUpDownControl.borderStyle= SystemColors.ControlDark;
 						else
-							this.calendarUpDownControl.OfficeBackground= WindowsThemedVisualStyle.ControlDarkColor;
+							this.calendarUpDownControl.borderStyle= WindowsThemedVisualStyle.ControlDarkColor;
 					}
 					else
 					{
-						this.calendarUpDownControl.OfficeBackground = this.selectedStyle.BackColor;
+						this.calendarUpDownControl.borderStyle = this.selectedStyle.BackColor;
 					}
-					this.calendarUpDownControl.Drop(loc, rect.Size, (DateTime)this.calendarUpDownControl.GetDate());
+					this.calendarUpDownControl.Drop(loc, rect.Size, (DateTime)this.calendarUpDownControl.Selection);
 					return;
 				}
 
@@ -742,7 +742,7 @@ namespace Janus.Windows.TimeLine
 			if (flatStyle && this.borderStyle != Janus.Windows.TimeLine.BorderStyle.None)
 			{
 				if(this.officeScheme==null)
-					this.officeScheme=new OfficeScheme(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
+					this.officeScheme=new JNSAL(this.VisualStyle, this.OfficeColorScheme,this.OfficeCustomColor);
 				if (this.UsesOfficeRendering)
 				{
 					borderPen = new Pen(officeScheme.BorderColor);
@@ -751,7 +751,7 @@ namespace Janus.Windows.TimeLine
 					borderPen=null;
 					return;
 				}
-				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.GetPen(), rectC);
+				rectC = TimeLineHelper.DrawBorder(graphics, this.officeScheme.a(), rectC);
 				TimeLineHelper.DrawBorder(graphics, SystemPens.ControlLightLight, rectC);
 				return;
 			}
@@ -854,7 +854,7 @@ namespace Janus.Windows.TimeLine
 					}
 					else if(officeScheme==null)
 					{
-						officeScheme = new OfficeScheme(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
+						officeScheme = new JNSAL(this.VisualStyle,this.OfficeColorScheme,this.OfficeCustomColor);
 					}
 					for (column = 0; column < calWidth; column++)
 					{
@@ -921,7 +921,7 @@ namespace Janus.Windows.TimeLine
 					}
 				}
 
-				DrawingHelpers body;
+				JNSAB body;
 				Rectangle voRect;
 				Brush headerBrush;
 				ScrollBarStyle style;
@@ -931,16 +931,16 @@ namespace Janus.Windows.TimeLine
 					{
 						if (this.UsesOfficeRendering)
 						{
-							officeScheme.DrawButton(g, buttonToday.Bounds, this.VisualStyle, buttonToday.Hot, buttonToday.Pressed, Enabled);
-							body = new DrawingHelpers(!this.CompatTimeLine);
+							officeScheme.a(g, buttonToday.Bounds, buttonToday.Pressed, buttonToday.Hot, true);
+							body = new JNSAB(!this.CompatTimeLine);
 							body.Alignment = StringAlignment.Center;
 							body.LineAlignment = StringAlignment.Center;
 							body.RightToLeft = this.RightToLeft;
-							body.Draw(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+							body.a(g, this.TodayText, buttonToday.Bounds, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 						}
 						else
 						{
-							ThemeHelper.DrawThemedButton(g, buttonToday.Bounds, HeaderFont, todayText, buttonToday.Hot, buttonToday.Pressed);
+							VisualStyleHelper.DrawThemedButton(g, buttonToday.Bounds, HeaderFont, todayText, buttonToday.Hot, buttonToday.Pressed);
 						}
 					}
 					else if (this.UsesOfficeRendering)
@@ -959,11 +959,11 @@ namespace Janus.Windows.TimeLine
 						if (headerBrush!=null)
 							g.FillRectangle(headerBrush, voRect);
 
-						body = new DrawingHelpers(!this.CompatTimeLine);
+						body = new JNSAB(!this.CompatTimeLine);
 						body.Alignment = StringAlignment.Center;
 						body.LineAlignment = StringAlignment.Center;
 						body.RightToLeft = this.RightToLeft;
-						body.Draw(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
+						body.a(g, this.TodayText, voRect, HeaderFormatStyle.GetFont(Font), HeaderFormatStyle.GetForeColor(GetForeColor()));
 
 						if (buttonToday.Hot || buttonToday.Pressed)
 						{
@@ -984,7 +984,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (this.VisualStyle == VisualStyle.Office2007 || this.UseThemes && VisualStyleHelper.IsThemeActive(this.UsesOfficeRendering))
 					{
-						if (!ThemeHelper.DrawThemedButton(g, buttonNone.Bounds, HeaderFont, noneText, buttonNone.Hot, buttonNone.Pressed))
+						if (!VisualStyleHelper.DrawThemedButton(g, buttonNone.Bounds, HeaderFont, noneText, buttonNone.Hot, buttonNone.Pressed))
 						{
 							buttonNone.Draw(g, noneText, HeaderFont, timeLine.ScrollBarStyle, RightToLeft == RightToLeft.Yes);
 						}
@@ -1028,7 +1028,7 @@ namespace Janus.Windows.TimeLine
 		{
 			if (officeScheme != null)
 			{
-				officeScheme.Cleanup();
+				officeScheme.aqn();
 				officeScheme = null;
 			}
 
@@ -1172,13 +1172,13 @@ namespace Janus.Windows.TimeLine
 			Rectangle headerRect;
 			DateAppointment day;
 			System.DayOfWeek dayOfWeek = this.ConvertDayOfWeek(this.FirstDayOfWeek);
-			DrawingHelpers dh = new DrawingHelpers(!this.CompatTimeLine);
+			JNSAB dh = new JNSAB(!this.CompatTimeLine);
 			dh.LineAlignment = StringAlignment.Center;
 			dh.ClearType = true;
 			TimeLineFormatStyle finalDaysStyle		= TimeLineFormatStyle.GetStyle(this.daysStyle, null);
-			TimeLineFormatStyle finalSelectedStyle	= finalDaysStyle.GetFinal(this.selectedStyle);
-			TimeLineFormatStyle trailingDaysStyle	= finalDaysStyle.GetFinal(this.trailingStyle);
-			TimeLineFormatStyle dayHeaders			= finalDaysStyle.GetFinal(this.dayHeadersStyle);
+			TimeLineFormatStyle finalSelectedStyle	= finalDaysStyle.ApplyStyle(this.selectedStyle);
+			TimeLineFormatStyle trailingDaysStyle	= finalDaysStyle.ApplyStyle(this.trailingStyle);
+			TimeLineFormatStyle dayHeaders			= finalDaysStyle.ApplyStyle(this.dayHeadersStyle);
 
 			if(this.UsesOfficeRendering)
 			{
@@ -1212,7 +1212,7 @@ namespace Janus.Windows.TimeLine
 					graphics.FillRectangle(dayHeaderBrush, headerRect);
 				}
 				headerRect.X += 2;
-				dh.Draw(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
+				dh.a(graphics, daysOfWeekArray[i], headerRect, lightFont, lightColor);
 			}
 			//Days
 			dh.Alignment = StringAlignment.Far;
@@ -1267,7 +1267,7 @@ namespace Janus.Windows.TimeLine
 							headerRect.Width -= 2;
 						if (foreBrush != null)
 						{
-							dh.Draw(graphics, day.Text, headerRect, ctrlFont, foreBrush);
+							dh.a(graphics, day.Text, headerRect, ctrlFont, foreBrush);
 						}
 						if (!this.CompatTimeLine)
 							headerRect.Width += 2;
@@ -1300,7 +1300,7 @@ namespace Janus.Windows.TimeLine
 						dayRect.X = headerNumberArea.X;
 						if (!this.CompatTimeLine)
 							dayRect.Width -= 2;
-						dh.Draw(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
+						dh.a(graphics, actualWeekOfTheYear.ToString(System.Windows.Forms.Application.CurrentCulture), dayRect, TrailingFont, lightColor);
 						Rectangle headerBottomRect = day.Rectangle;
 						printOffset = headerBottomRect.Bottom - 3;
 					}
@@ -1322,7 +1322,7 @@ namespace Janus.Windows.TimeLine
 			trailingDaysStyle.DisposeStyleCachedData();
 			dayHeadersLine.Dispose();
 			dayHeadersLine = null;
-			dh.Cleanup();
+			dh.aqa();
 		}
 
 		[ Description("Indicates whether the Calendar control displays week numbers (1-52) to the left of each row of days.") ]
@@ -1401,19 +1401,19 @@ namespace Janus.Windows.TimeLine
 			{
 				if (dir == -1)
 				{
-					Bitmap b = ControlHelper.GetBitmap(DrawingResources.ButtonLeft);
+					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonLeft);
 					if (b != null)
 					{
-						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
 				else
 				{
-					Bitmap b = ControlHelper.GetBitmap(DrawingResources.ButtonRight);
+					Bitmap b = TimeLineHelper.MakeTransparent(DrawingResources.ButtonRight);
 					if (b != null)
 					{
-						officeScheme.DrawBitmap(g, b, rect, arrowColor, dir, borderSize.Width / 2);
+						officeScheme.a(g, b, rect, arrowColor, dir, borderSize.Width / 2);
 						return;
 					}
 				}
@@ -1629,7 +1629,7 @@ namespace Janus.Windows.TimeLine
 		internal void SyncTimelineCompatibility()
 		{
 			if(this.calendarUpDownControl != null)
-				this.calendarUpDownControl.CompatTimeLine = this.CompatTimeLine;
+				this.calendarUpDownControl.cancel = this.CompatTimeLine;
 		}
 
 		/// <summary>
@@ -1688,8 +1688,8 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Gets or sets the color scheme of the control.
 		/// </summary>
-		[Editor(typeof(Janus.Windows.TimeLine.Design.ColorSchemeEditor), typeof(UITypeEditor))]
-		[TypeConverter(typeof(Janus.Windows.TimeLine.Design.ColorSchemeConverter))]
+		[Editor(typeof(Janus.Windows.Common.Design.ColorSchemeEditor), typeof(UITypeEditor))]
+		[TypeConverter(typeof(Janus.Windows.Common.Design.ColorSchemeConverter))]
 		[
 		Description("Indicates the name of the ColorScheme in the VisualStyleManager that defines the appearance of the control."),
 		DefaultValue(null)
@@ -1715,7 +1715,7 @@ namespace Janus.Windows.TimeLine
 			get
 			{
 				if(this.customColorScheme==null && this.timeLine!=null)
-					return ((ScrollableBase)timeLine).JanusColorScheme;
+					return ((ScrollableBase)timeLine).ColorSchemeText;
 				return this.customColorScheme;
 			}
 			set
@@ -1789,12 +1789,12 @@ namespace Janus.Windows.TimeLine
 
 		private void DrawHeaderText(Graphics g, TimelineCtrl ctrl, Rectangle rect, TimeLineFormatStyle style)
 		{
-			DrawingHelpers drawer = new DrawingHelpers(!this.CompatTimeLine);
+			JNSAB drawer = new JNSAB(!this.CompatTimeLine);
 			drawer.Alignment = StringAlignment.Center;
 			drawer.LineAlignment = StringAlignment.Center;
 			drawer.RightToLeft = this.RightToLeft;
-			drawer.Draw(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
-			drawer.Cleanup();
+			drawer.a(g, ctrl.Text, rect, style.GetFont(HeaderFont), style.GetForeColor(GetForeColor()));
+			drawer.aqa();
 		}
 
 		protected override void OnFontChanged(EventArgs e)
@@ -1861,22 +1861,22 @@ namespace Janus.Windows.TimeLine
 			Graphics graphics;
 			Size controlsSize;
 			SizeF result;
-			DrawingHelpers jNSFDraw = new DrawingHelpers(!this.CompatTimeLine);
+			JNSAB jNSFDraw = new JNSAB(!this.CompatTimeLine);
 			jNSFDraw.ClearType = true;
 			if (this.HeaderFont == null || textCtrlFont == null) 
 				return;
 			templateCtrl = new TimelineCtrl();
 			graphics = this.CreateGraphics();
-			result = jNSFDraw.MeasureString(graphics, "0", HeaderFont, 0);
+			result = jNSFDraw.a(graphics, "0", HeaderFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemHeight = controlsSize.Height + 6;
-			result = jNSFDraw.MeasureString(graphics, "0", textCtrlFont, 0);
+			result = jNSFDraw.a(graphics, "0", textCtrlFont, 0);
 			controlsSize = new Size((int)result.Width, (int)result.Height);
 			controlBoxItemWidth = controlsSize.Width + 2;
 			controlBoxHeight = controlsSize.Height + 3;
 			for (int i = 0; i < 7; i++)
 			{
-				result = jNSFDraw.MeasureString(graphics, daysOfWeekArray[i], base.Font, 0);
+				result = jNSFDraw.a(graphics, daysOfWeekArray[i], base.Font, 0);
 				controlsSize = new Size((int)result.Width, (int)result.Height);
 				if (controlsSize.Width + 2 > controlBoxItemWidth)
 				{
@@ -1892,7 +1892,7 @@ namespace Janus.Windows.TimeLine
 			graphics = null;
 
 			ComputeDroppedControlSize();
-			jNSFDraw.Cleanup();
+			jNSFDraw.aqa();
 			Invalidate();
 		}
 
@@ -2826,18 +2826,18 @@ namespace Janus.Windows.TimeLine
 			Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 			if (this.VisualStyle == VisualStyle.Office2010)
 			{
-				renderer = Janus.Windows.Common.Office2010SchemeInformation.GetControlRenderer(TimeLineHelper.ToOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Janus.Windows.Common.Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 			else if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				renderer = Janus.Windows.Common.Office2007SchemeInformation.GetControlRenderer(TimeLineHelper.ToOfficeColorScheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Janus.Windows.Common.Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 			if (headerStyle != null)
-				HeaderFormatStyle.UpdateThemedVisualStyle(this.VisualStyle, WindowsThemedVisualStyle, renderer);
+				HeaderFormatStyle.SetColorScheme(this.VisualStyle, WindowsThemedVisualStyle, renderer);
 			if (this.selectedStyle != null)
-				SelectedFormatStyle.UpdateThemedVisualStyle(this.VisualStyle, WindowsThemedVisualStyle, renderer);
+				SelectedFormatStyle.SetColorScheme(this.VisualStyle, WindowsThemedVisualStyle, renderer);
 			if (this.trailingStyle != null)
-				TrailingFormatStyle.UpdateThemedVisualStyle(this.VisualStyle, WindowsThemedVisualStyle, renderer);
+				TrailingFormatStyle.SetColorScheme(this.VisualStyle, WindowsThemedVisualStyle, renderer);
 			Invalidate();
 		}
 		#endregion New Styles
@@ -2923,7 +2923,7 @@ namespace Janus.Windows.TimeLine
 						throw new ArgumentOutOfRangeException(value.ToShortDateString() + "(MaxDate)" + "CalendarDateOutOfRange" + "MaxDate" + " " + "1900/01/01" + ",  " + "2900/01/01" + ". " + "1-1-1-MaxDate");
 					}
 					maxDate = value.Date;
-					this.calendarUpDownControl.Maximum = maxDate;
+					this.calendarUpDownControl.max = maxDate;
 
 					DateTime aux = currentMonth.AddMonths(1);
 					if (calCtrl.Length > 1)
@@ -2970,7 +2970,7 @@ namespace Janus.Windows.TimeLine
 						throw new ArgumentOutOfRangeException(value.ToShortDateString() + "(MinDate)" + "CalendarDateOutOfRange" + "MinDate" + " " + "1900/01/01" + ", " + "2900/01/01" + " " + "1-1-1-MinDate");
 					}
 					minDate = value.Date;
-					this.calendarUpDownControl.Minimum = minDate;
+					this.calendarUpDownControl.min = minDate;
 
 					//If minDate is after the first month, the calendar moves so the minDate is in the first month.
 					if (minDate > CurrentMonth)
@@ -3079,10 +3079,10 @@ namespace Janus.Windows.TimeLine
 		protected internal virtual void Drop(System.Drawing.Rectangle rect, object owner)
 		{
 			this.isDropped = true;
-			this.ownerControl = (DropDownOwner)owner;
+			this.ownerControl = (JNSC)owner;
 			this.PropertyChanged();
 			this.ComputeDroppedControlSize();
-			this.parentWndProc = DropHelper.SetParentWindow(Handle, IntPtr.Zero);
+			this.parentWndProc = JNSAO.AttachToDesktop(Handle, IntPtr.Zero);
 
 			Point location = new Point(rect.X - 1, rect.Top);
 
@@ -3148,7 +3148,7 @@ namespace Janus.Windows.TimeLine
 		{
 			isDropped = false;
 			Hide();
-			DropHelper.SetParentWindow(Handle, parentWndProc);
+			JNSAO.DetachFromDesktop(Handle, parentWndProc);
 			TimeLineHelper.SetCapture(this, false);
 			parentWndProc = IntPtr.Zero;
 		}
@@ -3352,7 +3352,7 @@ namespace Janus.Windows.TimeLine
 			int top = ctrlSize.Height + borderSize.Height / 2;
 			if (showTodayButton || showNoneButton)
 			{
-				DrawingHelpers measurer = new DrawingHelpers(!this.CompatTimeLine);
+				JNSAB measurer = new JNSAB(!this.CompatTimeLine);
 				measurer.Alignment = StringAlignment.Center;
 				int fontHeight;
 				Graphics g = CreateGraphics();
@@ -3365,14 +3365,14 @@ namespace Janus.Windows.TimeLine
 				int left;
 				if (showTodayButton)
 				{
-					SizeF textSize = measurer.MeasureString(g, todayText, HeaderFont, 0);
+					SizeF textSize = measurer.a(g, todayText, HeaderFont, 0);
 					todayWidth = (int)textSize.Width + 8;
 					if (todayWidth < minButtonWidth)
 						todayWidth = minButtonWidth;
 				}
 				if (showNoneButton)
 				{
-					noneWidth = (int)measurer.MeasureString(g, noneText, HeaderFont, 0).Width + 8;
+					noneWidth = (int)measurer.a(g, noneText, HeaderFont, 0).Width + 8;
 					if (noneWidth < minButtonWidth)
 						noneWidth = minButtonWidth;
 				}
@@ -3430,6 +3430,42 @@ namespace Janus.Windows.TimeLine
 		void IVisualStyleManagerListener.OnDefaultSettingsChanged()
 		{
 			ColorSchemeChanged();
+		}
+
+		/// <summary>
+		/// The visual style the calendar takes from its TimeLine's DropDownCalendar area.
+		/// </summary>
+		internal void SetEditBoxStyle(VisualStyle style)
+		{
+			if (style == VisualStyle.Default && this.timeLine != null)
+				style = this.timeLine.VisualStyle;
+			if (style != VisualStyle.Default)
+				this.VisualStyle = style;
+			this.SetWindowsThemedVisualStyle();
+		}
+
+		/// <summary>
+		/// Whether the calendar draws with the system themes.
+		/// </summary>
+		internal void SetThemeSettings(bool themed)
+		{
+			this.UseThemes = themed;
+		}
+
+		private bool canShowDropDownMonths;
+
+		/// <summary>
+		/// Whether the designer keeps the month list of the caption open.
+		/// </summary>
+		internal bool CanShowDropDownMonths
+		{
+			get { return canShowDropDownMonths; }
+		}
+
+		internal void iChangeShowDropDownMonths(bool value)
+		{
+			canShowDropDownMonths = value;
+			Invalidate();
 		}
 
 		internal delegate void DateSelectedHandler(DateTime SelDate);

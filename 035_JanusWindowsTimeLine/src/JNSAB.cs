@@ -268,9 +268,14 @@ namespace Janus.Windows.TimeLine
             flagsDirty = true;
         }
 
+        // With ClearType the GDI+ text is drawn with ClearType smoothing.
+        internal bool ClearType;
+
         internal void a(Graphics g, string s, Rectangle bounds, Font font,
             Brush b)
         {
+            if (ClearType && !useTextRenderer)
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.ClearTypeGridFit;
             if (useTextRenderer && b is SolidBrush)
                 TextRenderer.DrawText(g, s, font,
                     bounds, ((SolidBrush)b).Color, this.TextFormatFlags);

@@ -554,6 +554,20 @@ namespace Janus.Windows.TimeLine
         internal Color BorderColor { get { return this.um; } }
         internal Color LightBorderColor { get { return this.un; } }
         internal Color NotSoLightBorderColor { get { return this.uo; } }
+        internal Color HeaderColor { get { return this.un; } }
+        internal Color DarkLineColor { get { return this.g; } }
+        internal Color SelectedBackColor { get { return this.h; } }
+        internal Color ArrowColor { get { return this.um; } }
+
+        /// <summary>
+        /// Fills a caption with the painter's background for the visual style.
+        /// </summary>
+        internal void DrawControl(Graphics g, Rectangle bounds, Rectangle clip, Rectangle area, VisualStyle visualStyle)
+        {
+            if (bounds.Width <= 0 || bounds.Height <= 0)
+                return;
+            g.FillRectangle(this.a(bounds, visualStyle), bounds);
+        }
 
         public void aqn()
         {

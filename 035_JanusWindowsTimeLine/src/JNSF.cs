@@ -123,7 +123,7 @@ namespace Janus.Windows.TimeLine
 			// the parent screen
 
 			if (this.calendarOwner != null)
-				this.calendarOwner.Flush(this.Selection);
+				this.calendarOwner.Callback(this.Selection);
 		}
 		internal virtual void Drop(Point pt,
 							 Size szHeader,

@@ -1209,14 +1209,14 @@ namespace Janus.Windows.TimeLine
 				{
 					if (calendarDropped)
 					{
-						if (dropDownCalendar.bf != null && dropDownCalendar.bf.fj)
+						if (dropDownCalendar.calendarUpDownControl != null && dropDownCalendar.calendarUpDownControl.isDrop)
 						{
-							dropDownCalendar.bf.UnDrop(false);
+							dropDownCalendar.calendarUpDownControl.UnDrop(false);
 						}
 						dropDownCalendar.UnDrop(false);
 					}
 				}
-				else if (dropDownCalendar.a(keyData))
+				else if (dropDownCalendar.ProcessDlgKey(keyData))
 				{
 					return true;
 				}

@@ -435,8 +435,8 @@ namespace Janus.Windows.TimeLine
             // before the outer one.
             if (calendarDropped)
             {
-                if (dropDownCalendar.PopupCalendar != null && dropDownCalendar.PopupCalendar.IsDropped)
-                    dropDownCalendar.PopupCalendar.UnDrop(false);
+                if (dropDownCalendar.calendarUpDownControl != null && dropDownCalendar.calendarUpDownControl.isDrop)
+                    dropDownCalendar.calendarUpDownControl.UnDrop(false);
                 dropDownCalendar.UnDrop(false);
             }
             Invalidate();
@@ -834,7 +834,7 @@ namespace Janus.Windows.TimeLine
 
             dropDownCalendar.OfficeColorScheme = this.OfficeColorScheme;
             dropDownCalendar.OfficeCustomColor = this.OfficeCustomColor;
-            DropDownCalendar.Initialize();
+            DropDownCalendar.PropertyChanged();
             dropDownCalendar.FirstDayOfWeek = FirstDayOfWeek;
 
             Rectangle r = this.ClientRectangle;

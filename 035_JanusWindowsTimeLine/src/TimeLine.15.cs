@@ -869,6 +869,17 @@ namespace Janus.Windows.TimeLine
 			CalculateItemBounds();
 		}
 
+		// The visual style and the theming the drop-down calendar is drawn with.
+		private VisualStyle GetEditBoxStyle(ThemedArea area)
+		{
+			return GetStyle(area);
+		}
+
+		private bool GetThemeSettings(ThemedArea area)
+		{
+			return (this.ThemedAreas & area) != ThemedArea.None;
+		}
+
 		// Shared tooltip of the items; only one is shown at a time.
 		internal TimeLineToolTip TextTooltipWindow
 		{

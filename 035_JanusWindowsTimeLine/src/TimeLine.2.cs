@@ -49,10 +49,10 @@ namespace Janus.Windows.TimeLine
             {
                 dropDownCalendar.MinDate = minDate;
             }
-            // Default is one year before DateTime.MaxValue; dropDownCalendar.A runs between this read and the
-            // dropDownCalendar.h call that receives the max date, and that call order is kept.
+            // Default is one year before DateTime.MaxValue; the calendar's maximum is reset between this read and the
+            // assignment that receives the max date, and that call order is kept.
             maxDate = (DateTime)JanusLayoutReader.GetPropertyValue(reader, "MaxDate", typeof(DateTime), DateTime.MaxValue.AddYears(-1));
-            dropDownCalendar.A();
+            dropDownCalendar.ResetMaxDate();
             dropDownCalendar.MaxDate = maxDate;
             aaf = (bool)JanusLayoutReader.GetPropertyValue(reader, "ShowScrollButtonForVerticalBar", typeof(bool), true);
             MouseWheelBehavior = (MouseWheelBehavior)JanusLayoutReader.GetPropertyValue(reader, "MouseWheelBehavior", typeof(MouseWheelBehavior), MouseWheelBehavior.Automatic);

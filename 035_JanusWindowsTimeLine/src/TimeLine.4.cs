@@ -774,7 +774,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.dropDownCalendar != null)
 			{
-				this.dropDownCalendar.ReReadDropdown();
+				this.dropDownCalendar.SetWindowsThemedVisualStyle();
 			}
 
 			this.Invalidate();
@@ -857,8 +857,8 @@ namespace Janus.Windows.TimeLine
 					break;
 
 				case ThemedArea.DropDownCalendar:
-					this.dropDownCalendar.ChangeVisualStyle(visualStyle);
-					this.dropDownCalendar.UpdateAppearance();
+					this.dropDownCalendar.SetEditBoxStyle(visualStyle);
+					this.dropDownCalendar.PropertyChanged();
 					break;
 
 				case ThemedArea.GroupRows:
@@ -879,7 +879,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.dropDownCalendar != null)
 			{
-				this.dropDownCalendar.ReReadDropdown();
+				this.dropDownCalendar.SetWindowsThemedVisualStyle();
 			}
 
 			this.Invalidate();

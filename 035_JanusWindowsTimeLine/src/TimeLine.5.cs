@@ -864,7 +864,7 @@ namespace Janus.Windows.TimeLine
 
                     if (this.DropDownCalendar != null)
                     {
-                        this.DropDownCalendar.InvalidateLayout();
+                        this.DropDownCalendar.PropertyChanged();
                     }
                 }
             }
@@ -894,7 +894,7 @@ namespace Janus.Windows.TimeLine
 
                 if (this.DropDownCalendar != null)
                 {
-                    this.DropDownCalendar.InvalidateLayout();
+                    this.DropDownCalendar.PropertyChanged();
                 }
             }
         }
