@@ -880,6 +880,35 @@ namespace Janus.Windows.TimeLine
 			return (this.ThemedAreas & area) != ThemedArea.None;
 		}
 
+		// Set while the print document draws the items through the control's painters.
+		internal bool IsPrinting;
+
+		// The visual style, colour scheme and Office renderer the item styles are printed with.
+		internal VisualStyle GetEffectiveVisualStyle()
+		{
+			return this.VisualStyle;
+		}
+
+		internal JanusColorScheme GetEffectiveColorScheme()
+		{
+			return this.ColorSchemeText;
+		}
+
+		internal Office2007ControlRenderer GetOffice2007Renderer()
+		{
+			if (this.VisualStyle == VisualStyle.Office2010)
+				return Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
+			if (this.VisualStyle == VisualStyle.Office2007)
+				return Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
+			return null;
+		}
+
+		// Draws the backgrounds of the row headers.
+		internal RowHeaderPainter HeaderRenderer
+		{
+			get { return new RowHeaderPainter(); }
+		}
+
 		// Shared tooltip of the items; only one is shown at a time.
 		internal TimeLineToolTip TextTooltipWindow
 		{
@@ -965,6 +994,34 @@ namespace Janus.Windows.TimeLine
 		internal void ChangeVisualStyle(Color customColor)
 		{
 			owner.UpdateScrollBarStyle();
+		}
+	}
+
+	/// <summary>
+	/// Paints a row header: its background and a border that follows the header appearance.
+	/// </summary>
+	internal class RowHeaderPainter
+	{
+		internal void DrawRowHeaderBackground(Graphics g, Rectangle bounds, bool hot, bool pressed, Appearance appearance, Color backColor, Brush brush)
+		{
+			if (bounds.Width <= 0 || bounds.Height <= 0)
+				return;
+			if (brush != null)
+				g.FillRectangle(brush, bounds);
+			else
+				using (Brush back = new SolidBrush(backColor.IsEmpty ? SystemColors.Control : backColor))
+					g.FillRectangle(back, bounds);
+			switch (appearance)
+			{
+				case Appearance.Flat:
+					ControlPaint.DrawBorder(g, bounds, ControlPaint.Dark(backColor.IsEmpty ? SystemColors.Control : backColor), ButtonBorderStyle.Solid);
+					break;
+				case Appearance.FlatBorderless:
+					break;
+				default:
+					ControlPaint.DrawBorder3D(g, bounds, pressed ? Border3DStyle.SunkenOuter : Border3DStyle.RaisedInner);
+					break;
+			}
 		}
 	}
 

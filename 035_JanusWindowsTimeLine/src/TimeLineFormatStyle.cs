@@ -433,6 +433,12 @@ namespace Janus.Windows.TimeLine
                 this.backColor = defaultBackColor;
         }
 
+        // A copy of baseStyle with the colours of a visual style.
+        internal TimeLineFormatStyle(TimeLineFormatStyle baseStyle, VisualStyle visualStyle, JanusColorScheme scheme, Office2007ControlRenderer renderer) : this(baseStyle)
+        {
+            this.SetColorScheme(visualStyle, scheme, renderer);
+        }
+
         // Gives the style the colours of a visual style; the Office styles take theirs from the renderer.
         internal void ChangeVisualStyle(VisualStyle visualStyle, JanusColorScheme scheme, Office2007ControlRenderer renderer)
         {

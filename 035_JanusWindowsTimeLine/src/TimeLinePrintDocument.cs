@@ -421,7 +421,7 @@ namespace Janus.Windows.TimeLine
 				printArea = bounds;
 			    headerHeight = timeLine.RowHeight;
 
-				groupRowHeight = timeLine.GetGroupRowHeight();
+				groupRowHeight = timeLine.GetCaptionHeight();
 				
 				int availableIntervals = CalculateVisibleIntervalWidth();
 
@@ -497,7 +497,7 @@ namespace Janus.Windows.TimeLine
 								JanusDataRow dataRow = row as JanusDataRow;
 								if(dataRow != null && dataRow.Visible && dataRow.DataHolder != null)
 								{
-									if (dataRow.DataHolder.Tag is TimeLineDataItem)
+									if (dataRow.DataHolder.Tag is JNSH)
 									{
 										TimeLineItem item = new TimeLineItem(row);
 										item = item.InternalClone();
@@ -581,7 +581,7 @@ namespace Janus.Windows.TimeLine
             int availableIntervals = bounds.Width / visibleIntervalWidth;
 			xOrigin = bounds.Left;
 
-			DateTime dt = timeLine.NormalizeToInterval(itemBlockStart, timeLine.BottomTier.Interval, timeLine.BottomTier.Count);
+			DateTime dt = timeLine._CalcGroupDate(itemBlockStart, timeLine.BottomTier.Interval, timeLine.BottomTier.Count);
 			int viewInterval = timeLine.unitSeconds;
 			switch(this.TimeLine.BottomTier.Interval)
 			{
@@ -739,8 +739,8 @@ namespace Janus.Windows.TimeLine
 				else
 				{
 					current.itemBounds = Rectangle.Empty;
-					current.BarBounds = Rectangle.Empty;
-					current.BarBounds2 = Rectangle.Empty;
+					current.itemDurationBounds = Rectangle.Empty;
+					current.itemEstimatedBounds = Rectangle.Empty;
 				}
 			}
 		}
@@ -750,7 +750,7 @@ namespace Janus.Windows.TimeLine
 			RangeRowCollection list = new RangeRowCollection();
 			float interval = visibleIntervalWidth;
 			JNSAB format = new JNSAB(false);
-			format.SetAlignment(StringAlignment.Center);
+			format.Alignment = StringAlignment.Center;
 			TimeLineItem item;
 			object val;
 			DateTime endTime;
@@ -851,7 +851,7 @@ namespace Janus.Windows.TimeLine
 							LayoutRow child = new LayoutRow(RowType.Record, rowIndex, element);
 							if (isRowHeaderShowing && element!=null)
 							{
-								TimeLineGroupRow grouprow = timeLine.ComputeRowHeader(element.Node);
+								TimeLineGroupRow grouprow = timeLine.GetGroupRow(element.Node);
 								child.GroupRow = grouprow;
 							}
 							RangeRow temp = list.Add();
@@ -1020,9 +1020,9 @@ namespace Janus.Windows.TimeLine
 				format.FormatFlags |= StringFormatFlags.FitBlackBox;
 				format.LineAlignment = StringAlignment.Center;
 				format.Trimming = StringTrimming.EllipsisCharacter;
-				if (timeLine.UsesThemes() && timeLine.ThemeRenderer == null)
+				if (timeLine.n() && timeLine.painter == null)
 				{
-					timeLine.ThemeRenderer = new ThemeRenderer(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
+					timeLine.painter = new JNSAL(timeLine.VisualStyle,timeLine.OfficeColorScheme,timeLine.OfficeCustomColor);
 				}
 
 				if (grayShading)
@@ -1030,13 +1030,13 @@ namespace Janus.Windows.TimeLine
 					DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(e.Graphics, this.TimeLine, OwnerDrawnArea.ControlBackground, bounds,null,null,DateTime.MinValue);
 					timeLine.OnDrawTimeLineArea(ev1);
 					if(!ev1.Handled)
-						timeLine.DrawBackground(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
+						timeLine.a(e.Graphics, currentPageBounds, timeLine.BackgroundImage, currentPageBounds);
 				
 					if (this.TimeLine.BottomTier.Interval != TimeLineInterval.Year && 
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Month &&
 						this.TimeLine.BottomTier.Interval != TimeLineInterval.Week)
 					{
-						timeLine.DrawVerticalDayBars(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
+						timeLine.a(e.Graphics, bounds, itemBlockStart, visibleIntervalWidth, (int)xOrigin);
 					}
 				}
 
@@ -1046,7 +1046,7 @@ namespace Janus.Windows.TimeLine
 				region.Dispose();
 				region = null;
 
-				int xposBorder = timeLine.CalculateBorderSize(bounds.Left);
+				int xposBorder = timeLine.f(bounds.Left);
 				region = new Region(new Rectangle(xposBorder, timeLine.GetHeaderHeight() + currentPageBounds.Top + 1, bounds.Right - xposBorder, currentPageBounds.Height - timeLine.GetHeaderHeight()));
 				e.Graphics.Clip = region;
 				this.DrawItems(e.Graphics, format, bounds);
@@ -1061,7 +1061,7 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.DrawBorder(e.Graphics, currentPageBounds, null, BorderStyle.Flat);
+					timeLine.a(e.Graphics, currentPageBounds, (JNSAL)null, BorderStyle.Flat);
 				}
 				this.DrawHeaderAndFooter(e.Graphics, e.MarginBounds, format );
 
@@ -1091,8 +1091,8 @@ namespace Janus.Windows.TimeLine
 				}
 				else
 				{
-					timeLine.CalculateDrawingLayout();
-					timeLine.CalculateItemPositions();
+					timeLine.M();
+					timeLine.U();
 				}
 			}
 			if(PrinterSettings.PrintRange == PrintRange.SomePages)
@@ -1111,7 +1111,7 @@ namespace Janus.Windows.TimeLine
 			TimeLineFormatStyle itemcopy = new TimeLineFormatStyle(timeLine.ItemsFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itembarcopy = new TimeLineFormatStyle(timeLine.ItemsBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
 			TimeLineFormatStyle itemestcopy= new TimeLineFormatStyle(timeLine.ItemsEstimatedBarFormatStyle,timeLine.GetEffectiveVisualStyle(),timeLine.GetEffectiveColorScheme(),timeLine.GetOffice2007Renderer());
-			int xposBorder = this.timeLine.CalculateBorderSize(bounds.Left);
+			int xposBorder = this.timeLine.f(bounds.Left);
 
 			TimeLineFormatStyle monochromeStyle = new TimeLineFormatStyle();
 			monochromeStyle.ForeColor = Color.Black;
@@ -1179,7 +1179,7 @@ namespace Janus.Windows.TimeLine
 						timeLine.OnDrawTimeLineArea(e1);
 						if(!e1.Handled)
 						{
-                            timeLine.DrawTimelineItem(g, item, rect, itemStyle, barStyle, estimatedStyle, rect, false);
+                            timeLine.DrawItemsBackground(g, item, rect, itemStyle, barStyle, estimatedStyle, rect, false);
 							this.DrawItemContent(g, item, imageIndex, xposBorder, itemStyle, format);
 						}
 						if(grayShading==false)
@@ -1226,7 +1226,7 @@ namespace Janus.Windows.TimeLine
 			}
 
 			if (timeLine.ShowLabel)
-				if (item.IsLabelVisible && r0.Width > 0)
+				if (timeLine.ShowLabel && item.HasContent() && r0.Width > 0)
 				{
 					string text = timeLine.GetItemString(item);
 					if (foreColorBrush != null)
@@ -1331,7 +1331,7 @@ namespace Janus.Windows.TimeLine
                 this.TimeLine.GridLines == GridLines.Both)
 			{
 				int num = (int)this.xOrigin;
-				int num2 = bounds.Top + ((ScrollableBase)this.TimeLine).GetBarsScrollDistance()+ 1;
+				int num2 = bounds.Top + ((ScrollableBase)this.TimeLine).GetHeaderHeight()+ 1;
 				int num3 = bounds.Bottom;
 				while (num <= bounds.Right)
 				{
@@ -1411,7 +1411,7 @@ namespace Janus.Windows.TimeLine
 							group1 = (TimeLineGroup)element.Node.Group;
 
 							DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.GroupRow, element.Bounds, element,null,DateTime.MinValue);
-							ev1.SetPreviousDrawingElement(previousElement);
+							ev1.a(previousElement);
 							this.TimeLine.OnDrawTimeLineArea(ev1);
 							if(!ev1.Handled)
 							{
@@ -1426,7 +1426,7 @@ namespace Janus.Windows.TimeLine
 								if (!rowBounds.IsEmpty)
 								{
 									DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-									ev1.SetPreviousDrawingElement(previousElement);
+									ev1.a(previousElement);
 									this.TimeLine.OnDrawTimeLineArea(ev1);
 									if(!ev1.Handled)
 									{
@@ -1434,7 +1434,7 @@ namespace Janus.Windows.TimeLine
 									}
 								}
 							}	                        
-							timeLine.DrawItemLayout(g,this.bounds,element,y,element.Indent,false,itemStyle1,!this.grayShading);
+							timeLine.DrawRowIndent(g,this.bounds,element,y,element.Indent,false,itemStyle1,!this.grayShading);
 						}
 						previousElement = element;
 					}
@@ -1446,7 +1446,7 @@ namespace Janus.Windows.TimeLine
 							if(!rowBounds.IsEmpty)
 							{
 								DrawTimeLineAreaEventArgs ev1 = new DrawTimeLineAreaEventArgs(g, this.TimeLine, OwnerDrawnArea.RowHeader, element.TextBounds, element,null,DateTime.MinValue);
-								ev1.SetPreviousDrawingElement(previousElement);
+								ev1.a(previousElement);
 								this.TimeLine.OnDrawTimeLineArea(ev1);
 								if(!ev1.Handled)
 								{
@@ -1495,11 +1495,11 @@ namespace Janus.Windows.TimeLine
 		private void PaintGroupLayout(Graphics g, Rectangle bounds, LayoutRow element, StringFormat format, LayoutRow previousElement, TimeLineGroup group, TimeLineFormatStyle mainStyle, Rectangle layerColumn)
 		{
 			int num = group.Index;
-			TimeLineGroupRow grouprow = this.timeLine.ComputeRowHeader(element.Node);
+			TimeLineGroupRow grouprow = this.timeLine.GetGroupRow(element.Node);
 			
 			System.Drawing.Rectangle boundsRow = new System.Drawing.Rectangle(bounds.Left + (this.timeLine.GroupIndent - 14) / 2 + num, 
 				bounds.Top+(this.groupRowHeight-14)/2, 12, 12);
-			element.ExpandBoxBounds = boundsRow;
+			element.ExpandGlyphBounds = boundsRow;
 			System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(bounds.Left + this.timeLine.GroupIndent + 5, 
 				bounds.Top, bounds.Width-bounds.Left+1, groupRowHeight);
 			System.Drawing.Rectangle rectangle2 = rectangle;
@@ -1561,7 +1561,7 @@ namespace Janus.Windows.TimeLine
 
             Font tempFont = mainStyle.GetFont(this.timeLine.Font);
 			Brush brush3 = mainStyle.GetForeBrush(this.TimeLine.EffectiveForeColor);
-			string groupHeading = grouprow.GroupCaption + grouprow.GetRowCountDisplayText();
+			string groupHeading = grouprow.GroupCaption + grouprow.TotalsText;
 			groupHeading = groupHeading.Replace("&&","&");
 			if (groupHeading.Length > 0 && brush3 != null)
 			{
@@ -1597,7 +1597,7 @@ namespace Janus.Windows.TimeLine
 				rightOffset = 16;
 			}
 
-			element.ExpandBoxBounds = expandBoxRectangle;
+			element.ExpandGlyphBounds = expandBoxRectangle;
 
 			System.Drawing.Rectangle rectangle = new System.Drawing.Rectangle(boundsRow.Left + rightOffset, childrenOffset, boundsRow.Width - rightOffset, this.headerHeight);
 			System.Drawing.Rectangle rectangle2 = rectangle;
@@ -1651,7 +1651,7 @@ namespace Janus.Windows.TimeLine
                 g.DrawString(groupHeading, itemstyle.GetFont(this.TimeLine.Font), foreColorBrush, rectangle, format);
 			}
 			if (this.TimeLine.AllowExpandRowHeader && PrintExpandBox)
-				DrawExpandBox(g, expandBoxRectangle, itemstyle, element.Parent.Expanded, true);
+				DrawExpandBox(g, expandBoxRectangle, itemstyle, element.ParentRow.Expanded, true);
 		}
 
 		private void DrawExpandBox(Graphics g,System.Drawing.Rectangle bounds,TimeLineFormatStyle formatstyle, bool expanded, bool rowheader)
@@ -1671,10 +1671,10 @@ namespace Janus.Windows.TimeLine
 			bounds2.Height ++;
 			TimeLineHelper.DrawBorder(g,Pens.Black, bounds);
 			bounds2.Inflate(-2,-2);
-			ExpandBoxStyle ebox = this.timeLine.GetExpandBoxStyle(expanded,VisualStyle.Standard);
+			ExpandBoxStyle ebox = this.timeLine.NormalizeExpandBoxStyle(expanded,VisualStyle.Standard);
 			if (ebox == ExpandBoxStyle.Arrows)
 			{
-				this.TimeLine.DrawExpandArrows(g,bounds,expanded,false);
+				this.TimeLine.DrawExpandArrow(g,bounds,expanded,false);
 				return ;
 			}
 			if (ebox == ExpandBoxStyle.UseCustomGlyph)
@@ -1702,11 +1702,11 @@ namespace Janus.Windows.TimeLine
 				Image image = null;
 				if (expanded == true)
 				{
-					image = DrawingUtils.ToImage(ExpandBoxImages.GetMinusImage());
+					image = JNSAC.Image1;
 				}
 				else
 				{
-					image = DrawingUtils.ToImage(ExpandBoxImages.GetPlusImage());
+					image = JNSAC.Image2;
 				}
 				if (image != null)
 				{
@@ -1732,8 +1732,8 @@ namespace Janus.Windows.TimeLine
 			)
 		{
 			JNSAB format = new JNSAB(false);
-			format.SetAlignment(StringAlignment.Center);
-			format.SetLineAlignment(StringAlignment.Near);
+			format.Alignment = StringAlignment.Center;
+			format.LineAlignment = StringAlignment.Near;
 			
 			TimeLineFormatStyle formatStyle = new TimeLineFormatStyle(PredefinedStyle.UpperScale);
 			formatStyle.SetColorScheme(VisualStyle.Standard,this.timeLine.ColorSchemeText,null);
@@ -1770,12 +1770,12 @@ namespace Janus.Windows.TimeLine
 				formatStyle.BackColor = Color.Black;
 			}
 
-            timeLine.DrawUpperScale(g, timeScale, dt, bounds, format, formatStyle, drawWeekNr,firstUpperScale,visibleIntervalWidth,drawOutSide);
+            timeLine.DrawDateRange(g, timeScale, dt, bounds, format, formatStyle, drawWeekNr,firstUpperScale,visibleIntervalWidth,drawOutSide);
 			
 			//Draw the bottom line.			
 			g.DrawLine(gold,bounds.Left,bounds.Bottom,bounds.Right-1,bounds.Bottom);
 			gold.Dispose();			
-			format.Dispose();
+			format.aqa();
 			formatStyle.Reset();
 		}
 
@@ -1803,11 +1803,11 @@ namespace Janus.Windows.TimeLine
 			}
 
 			JNSAB format = new JNSAB(false);
-			format.SetAlignment(StringAlignment.Far);
-			format.SetLineAlignment(StringAlignment.Near);
-			this.TimeLine.DrawLowerScale(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
+			format.Alignment = StringAlignment.Far;
+			format.LineAlignment = StringAlignment.Near;
+			this.TimeLine.a(g, format, startTime, bounds, xOrigin, visibleIntervalWidth, false, formatStyle, RectangleF.Empty);
 			formatStyle.Reset();
-			format.Dispose();
+			format.aqa();
 		}
 
 
