@@ -233,6 +233,12 @@ namespace Janus.Windows.TimeLine
             }
         }
 
+        // The designer checks that no other condition of the collection has the same key.
+        internal bool IsUnqiue(TimeLine owner)
+        {
+            return TimeLineHelper.IsKeyUnique(this, this.Key, this._collection);
+        }
+
         internal TimeLineFormatConditionCollection GetOwner()
         {
             return this._collection;

@@ -102,6 +102,13 @@ namespace Janus.Windows.TimeLine
 			OnListChange(null, EditType.Clear);
 		}
 
+		// Puts the given fields in place of the collection's fields.
+		internal void SetObjects(TimeLineField[] fields)
+		{
+			this.BaseReplaceElements(fields);
+			OnListChange(null, EditType.Clear);
+		}
+
 		/// <summary>
 		/// Removes the specified field from the collection.
 		/// </summary>

@@ -188,6 +188,12 @@ namespace Janus.Windows.TimeLine
 
 		#region Properties
 
+		// The designer checks that no other condition beside it has the same key.
+		internal bool IsUnqiue(TimeLine owner)
+		{
+			return TimeLineHelper.IsKeyUnique(this, this.Key, base.BaseParentCollection);
+		}
+
 		/// <summary>
 		/// The key used to identify this object in a colletion.
 		/// </summary>

@@ -141,6 +141,12 @@ namespace Janus.Windows.TimeLine
         #endregion
 
         #region Methods
+        // The designer checks that no other group of the collection has the same key.
+        internal bool IsUnqiue(object owner)
+        {
+            return TimeLineHelper.IsKeyUnique(this, this.Key, this.ParentCollection);
+        }
+
         internal TimeLineGroupCollection ParentCollection
         {
             get { return (TimeLineGroupCollection)BaseParentCollection; }

@@ -104,6 +104,12 @@ namespace Janus.Windows.TimeLine
 
         #region Internal methods and properties
 
+        // The designer checks that no other total of the collection has the same key.
+        internal bool IsUnqiue(TimeLine owner)
+        {
+            return TimeLineHelper.IsKeyUnique(this, this.Key, this.ParentCollection);
+        }
+
         internal TimeLineGroupHeaderTotalCollection ParentCollection
         {
             get

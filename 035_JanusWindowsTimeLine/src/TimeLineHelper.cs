@@ -1231,6 +1231,24 @@ namespace Janus.Windows.TimeLine
 			return text;
 		}
 
+		/// <summary>
+		/// True when no other element of siblings has the same non-empty key.
+		/// </summary>
+		internal static bool IsKeyUnique(object item, string key, System.Collections.IEnumerable siblings)
+		{
+			if (string.IsNullOrEmpty(key) || siblings == null)
+				return true;
+			foreach (object other in siblings)
+			{
+				if (other == item)
+					continue;
+				System.Reflection.PropertyInfo keyProperty = other.GetType().GetProperty("Key");
+				if (keyProperty != null && key.Equals(keyProperty.GetValue(other, null) as string))
+					return false;
+			}
+			return true;
+		}
+
 		internal static Rectangle ToRectangle(RectangleF r)
 		{
 			int num = (int)Math.Round((double)r.Left, 0);

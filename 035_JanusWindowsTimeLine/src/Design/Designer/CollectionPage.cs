@@ -377,7 +377,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			
 			ghts.AddRange(GetPersistableObjects);
 			
-			if(storedFilter != null && ghts.TimeLine.FilterCondition == null && storedFilter.GetBindableObject() == ghts)
+			if(storedFilter != null && ghts.TimeLine.FilterCondition == null && storedFilter.ParentCollection == ghts)
 				ghts.TimeLine.FilterCondition = storedFilter;	
 			
 			((System.ComponentModel.ISupportInitialize)(ghts.TimeLine)).EndInit();
@@ -433,7 +433,7 @@ namespace Janus.Windows.TimeLine.Design.Designer
 			items.CopyTo(GetPersistableObjects);
 
 			foreach (TimeLineHourRange tick in GetPersistableObjects)
-				tick.Collection = null;
+				tick._container = null;
 
 			ticks.AddRange(GetPersistableObjects);
 
