@@ -529,6 +529,41 @@ namespace Janus.Windows.TimeLine
 			get { return this.ColorSchemeText; }
 		}
 
+		// The colour the background is filled with.
+		internal Color GetBackgroundColor()
+		{
+			return this.BackColor.IsEmpty ? SystemColors.Window : this.BackColor;
+		}
+
+		// Fills the area with the colour and draws the image over it when there is one.
+		internal void PaintBackground(Graphics graphics, Rectangle bounds, Image image, Color color)
+		{
+			using (Brush brush = new SolidBrush(color))
+				graphics.FillRectangle(brush, bounds);
+			if (image != null)
+				graphics.DrawImage(image, bounds);
+		}
+
+		internal void ShowHorizontalScrollBar(bool value)
+		{
+			this.AllowHorizontalScroll = value;
+		}
+
+		internal void ShowVerticalScrollBar(bool value)
+		{
+			this.AllowVerticalScroll = value;
+		}
+
+		internal void SetHorizontalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			this.InitHorizontalScroll(minimum, maximum, largeChange, value);
+		}
+
+		internal void SetVerticalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			this.InitVerticalScroll(minimum, maximum, largeChange, value);
+		}
+
 		internal int FlatBorderSize
 		{
 			get { return flatBorderSize; }

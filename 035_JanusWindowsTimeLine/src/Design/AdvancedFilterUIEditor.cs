@@ -29,7 +29,7 @@ namespace Janus.Windows.TimeLine.Design
             this.panel1.Controls.Add(this.groupBox);
             this.Controls.Add(this.panel1);
             this.ThemedAreas = ThemedArea.None;
-            this.scrollBarSettings.ButtonAppearance = Janus.Windows.TimeLine.Appearance.Light3D;
+            this.ScrollBarStyle.ButtonAppearance = Janus.Windows.TimeLine.Appearance.Light3D;
         }
 
         private void OnGroupBoxFocusChanged(object sender, EventArgs e)
@@ -186,8 +186,8 @@ namespace Janus.Windows.TimeLine.Design
                 {
                     value = 0;
                 }
-                this.HorizontalScrollBar.Value = value;
-                this.scrollX = this.HorizontalScrollBar.Value;
+                this.HorizontalScrollingBar.Value = value;
+                this.scrollX = this.HorizontalScrollingBar.Value;
                 this.groupBox.Left = -(this.scrollX - 2);
             }
         }
@@ -204,8 +204,8 @@ namespace Janus.Windows.TimeLine.Design
                 {
                     value = 0;
                 }
-                this.VerticalScrollBar.Value = value;
-                this.scrollY = this.VerticalScrollBar.Value;
+                this.VerticalScrollingBar.Value = value;
+                this.scrollY = this.VerticalScrollingBar.Value;
                 this.groupBox.Top = -(this.scrollY - 4);
             }
         }
@@ -217,11 +217,11 @@ namespace Janus.Windows.TimeLine.Design
             {
                 case 7:
                 case 8:
-                    this.ScrollX = this.HorizontalScrollBar.Value;
+                    this.ScrollX = this.HorizontalScrollingBar.Value;
                     return;
                 case 0:
                 case 1:
-                    this.ScrollY = this.VerticalScrollBar.Value;
+                    this.ScrollY = this.VerticalScrollingBar.Value;
                     return;
             }
         }

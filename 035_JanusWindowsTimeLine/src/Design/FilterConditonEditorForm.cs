@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine.Design
                 this.conditionOwner = value;
                 if (this.conditionOwner != null)
                 {
-                    this.conditionControl1.Source = ((Janus.Windows.TimeLine.Data.TimeLineTable)this.conditionOwner.Table).Source;
+                    this.conditionControl1.Source = ((Janus.Windows.TimeLine.Data.TimeLineTable)this.conditionOwner.Table).OwnerTimeLine;
                 }
                 else
                     this.conditionControl1.Source = null;
@@ -124,7 +124,7 @@ namespace Janus.Windows.TimeLine.Design
         private void buttonOK_Click(object sender, System.EventArgs e)
         {
             if (this.conditionControl1.Filter != null)
-                this.conditionControl1.Filter.ApplyNow();
+                this.conditionControl1.Filter.ConvertValuesToFieldType();
             this.Close();
         }
     }
