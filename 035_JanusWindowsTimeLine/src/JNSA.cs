@@ -102,7 +102,7 @@ namespace Janus.Windows.TimeLine
         internal void InitializeInternals()
         {
             if (this.Field != null && !this.Field.Type.Equals(typeof(string)))
-                if (this.Field.CompareTarget == TimeLineCompareTarget.SpecificDateTime)
+                if (this.Field.CompareTarget == FieldCompareTarget.Value)
                 {
                     if (this.Value1 != null)
                         if (this.Value1 is string)
@@ -231,6 +231,12 @@ namespace Janus.Windows.TimeLine
                         this._filterCondition.BaseOwner = this;
                 }
             }
+        }
+
+        // The designer checks that no other condition of the collection has the same key.
+        internal bool IsUnqiue(TimeLine owner)
+        {
+            return TimeLineHelper.IsKeyUnique(this, this.Key, this._collection);
         }
 
         internal TimeLineFormatConditionCollection GetOwner()

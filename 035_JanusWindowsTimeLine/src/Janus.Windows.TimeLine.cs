@@ -169,7 +169,7 @@ namespace Janus.Windows.TimeLine
 		private long lastClickTicks;
 		private TimeLineItem pressedItem;
 		private TimeLineItem editItem;
-		private JNSAD editor;
+		private ItemTextEditor editor;
 		private System.Drawing.Point mouseDownLocation;
 		private stv.LayoutRow focusedRow;
 		private TimeLineItem focusedItem;
@@ -348,7 +348,7 @@ namespace Janus.Windows.TimeLine
 		private Image agw;
 		private Image agx;
 		private Image agy;
-		private bool useCompatibleTextRendering;
+		private bool? useCompatibleTextRendering;
 		private bool showLastGroupAsRowHeader;
 		private int rowHeaderWidth;
 		private bool allowExpandLastGroup;
@@ -685,7 +685,7 @@ namespace Janus.Windows.TimeLine
 			{
 				if (editor != null)
 				{
-					return editor.se;
+					return editor.textBox;
 				}
 				return null;
 			}
@@ -705,13 +705,13 @@ namespace Janus.Windows.TimeLine
 					useDefaultMenu = value;
 					if (editor != null)
 					{
-						if (!useDefaultMenu && editor.se.ContextMenu == GetDefaultContextMenu())
+						if (!useDefaultMenu && editor.textBox.ContextMenu == GetDefaultContextMenu())
 						{
-							editor.se.ContextMenu = null;
+							editor.textBox.ContextMenu = null;
 						}
 						else
 						{
-							editor.se.ContextMenu = GetDefaultContextMenu();
+							editor.textBox.ContextMenu = GetDefaultContextMenu();
 						}
 					}
 				}
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (focusedItem != null)
 					{
-						a(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
+						a(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
@@ -1015,7 +1015,7 @@ namespace Janus.Windows.TimeLine
 				else if (focusedItem != null)
 				{
 					row = GetPreviousGroupRow();
-					a(row, focusedItem.StartTime, focusedItem.b(), focusedItem.d());
+					a(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Up:
@@ -1069,7 +1069,7 @@ namespace Janus.Windows.TimeLine
 				{
 					if (focusedItem != null)
 					{
-						b(focusedRow, focusedItem.StartTime, focusedItem.b(), focusedItem.d(), focusedRow.GroupRow.a().GroupValue);
+						b(focusedRow, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex(), focusedRow.GroupRow.GroupRow.GroupValue);
 					}
 					else
 					{
@@ -1079,7 +1079,7 @@ namespace Janus.Windows.TimeLine
 				else if (focusedItem != null)
 				{
 					row = GetPreviousGroupRow();
-					b(row, focusedItem.StartTime, focusedItem.b(), focusedItem.d());
+					b(row, focusedItem.StartTime, focusedItem.Index, focusedItem.GetSubRowIndex());
 				}
 				return;
 			case Keys.Down:
@@ -1209,14 +1209,14 @@ namespace Janus.Windows.TimeLine
 				{
 					if (calendarDropped)
 					{
-						if (dropDownCalendar.bf != null && dropDownCalendar.bf.fj)
+						if (dropDownCalendar.calendarUpDownControl != null && dropDownCalendar.calendarUpDownControl.isDrop)
 						{
-							dropDownCalendar.bf.UnDrop(false);
+							dropDownCalendar.calendarUpDownControl.UnDrop(false);
 						}
 						dropDownCalendar.UnDrop(false);
 					}
 				}
-				else if (dropDownCalendar.a(keyData))
+				else if (dropDownCalendar.ProcessDlgKey(keyData))
 				{
 					return true;
 				}
@@ -1231,7 +1231,7 @@ namespace Janus.Windows.TimeLine
 					ar();
 					if (AllowEdit && m(editItem))
 					{
-						editor = new JNSAD(this, editItem, useDefaultMenu);
+						editor = new ItemTextEditor(this, editItem, useDefaultMenu);
 						Controls.Add(editor);
 						// The editor bounds are clipped to the visible items area. For example, an
 						// item at X 50 and width 200 with a left limit of 120 becomes X 120 and
@@ -1242,14 +1242,14 @@ namespace Janus.Windows.TimeLine
 						if (rectangle.X < num)
 						{
 							int value = num - rectangle.X;
-							editor.sh = false;
+							editor.DrawLeftBorder = false;
 							rectangle.Width -= value;
 							rectangle.X = num;
 						}
 						if (rectangle.Right > ClientRectangle.Right)
 						{
 							int value2 = rectangle.Right - ClientRectangle.Right;
-							editor.si = false;
+							editor.DrawRightBorder = false;
 							rectangle.Width -= value2;
 						}
 						editor.Bounds = rectangle;

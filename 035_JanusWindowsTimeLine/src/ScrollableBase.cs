@@ -438,7 +438,7 @@ namespace Janus.Windows.TimeLine
 		/// <summary>
 		/// Paints the border of the control.
 		/// </summary>
-		internal void PaintBorder(System.Drawing.Graphics dc, System.Drawing.Rectangle rect, ColorScheme borderColors, Janus.Windows.TimeLine.BorderStyle borderStyle)
+		internal void PaintBorder(System.Drawing.Graphics dc, System.Drawing.Rectangle rect, JanusColorScheme borderColors, Janus.Windows.TimeLine.BorderStyle borderStyle)
 		{			
 			if (borderStyle == Janus.Windows.TimeLine.BorderStyle.None)
 				return;
@@ -453,7 +453,7 @@ namespace Janus.Windows.TimeLine
 
 					if (TimeLineHelper.IsOfficeVisualStyle(visualStyle))
 					{
-						Pen pen = new Pen(borderColors.ControlDarkDark);
+						Pen pen = new Pen(borderColors.ControlDarkColor);
 						// border.
 						rect = TimeLineHelper.DrawBorder(dc, pen, rect);
 						pen.Dispose(); pen = null;
@@ -461,7 +461,8 @@ namespace Janus.Windows.TimeLine
 					else
 					{
 						// frame border
-						rect = TimeLineHelper.DrawBorder(dc, borderColors.ControlDark, rect);
+						using (Pen framePen = new Pen(borderColors.ControlDarkColor))
+							rect = TimeLineHelper.DrawBorder(dc, framePen, rect);
 						// 3d border
 						TimeLineHelper.DrawBorder(dc, System.Drawing.SystemPens.ControlLightLight, rect);
 					}
@@ -472,6 +473,95 @@ namespace Janus.Windows.TimeLine
 
 			// paint with default
 			TimeLineHelper.DrawBorder(dc, this.scrollbarStyle, rect, borderStyle);
+		}
+
+		/// <summary>
+		/// Applies a changed visual style to the scroll bars and lays the control out again.
+		/// </summary>
+		internal void k()
+		{
+			this.UpdateScrollBarStyle();
+			this.AdjustLayout();
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// True when the control draws itself in the Office or VS2010 styles.
+		/// </summary>
+		internal bool n()
+		{
+			VisualStyle style = this.VisualStyle;
+			return style == VisualStyle.Office2007 || style == VisualStyle.Office2010 || style == VisualStyle.VS2010;
+		}
+
+		internal bool IsFreeStyling()
+		{
+			return this.n();
+		}
+
+		/// <summary>
+		/// The visual style the themed areas are drawn with.
+		/// </summary>
+		internal VisualStyle m()
+		{
+			return this.VisualStyle;
+		}
+
+		/// <summary>
+		/// The rectangle the border is drawn on: the whole control.
+		/// </summary>
+		internal Rectangle a()
+		{
+			return new Rectangle(0, 0, this.Width, this.Height);
+		}
+
+		/// <summary>
+		/// The border style in force.
+		/// </summary>
+		internal Janus.Windows.TimeLine.BorderStyle l()
+		{
+			return this.EffectiveBorderStyle;
+		}
+
+		// The colour scheme that the control's colours come from.
+		internal JanusColorScheme ColorTable
+		{
+			get { return this.ColorSchemeText; }
+		}
+
+		// The colour the background is filled with.
+		internal Color GetBackgroundColor()
+		{
+			return this.BackColor.IsEmpty ? SystemColors.Window : this.BackColor;
+		}
+
+		// Fills the area with the colour and draws the image over it when there is one.
+		internal void PaintBackground(Graphics graphics, Rectangle bounds, Image image, Color color)
+		{
+			using (Brush brush = new SolidBrush(color))
+				graphics.FillRectangle(brush, bounds);
+			if (image != null)
+				graphics.DrawImage(image, bounds);
+		}
+
+		internal void ShowHorizontalScrollBar(bool value)
+		{
+			this.AllowHorizontalScroll = value;
+		}
+
+		internal void ShowVerticalScrollBar(bool value)
+		{
+			this.AllowVerticalScroll = value;
+		}
+
+		internal void SetHorizontalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			this.InitHorizontalScroll(minimum, maximum, largeChange, value);
+		}
+
+		internal void SetVerticalScrollRange(int minimum, int maximum, int largeChange, int value)
+		{
+			this.InitVerticalScroll(minimum, maximum, largeChange, value);
 		}
 
 		internal int FlatBorderSize

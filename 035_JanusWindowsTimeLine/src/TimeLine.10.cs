@@ -43,15 +43,15 @@ namespace Janus.Windows.TimeLine
                 // subtracts half the days of value's month.
                 DateTime st = this.ConvertTo(value, -(float)dragOffset);
                 DateTime et = st.Add(dragItem.Duration);
-                DraggingItemEventArgs e = new DraggingItemEventArgs(dragItem.Item, dragType, st, et, gr);
+                DraggingItemEventArgs e = new DraggingItemEventArgs(dragItem.OriginalItem ?? dragItem, dragType, st, et, gr);
                 OnDraggingItem(e);
                 // A cancelled event leaves every item unchanged, including its group.
                 if (e.Cancel) return;
                 // The shift is the pointer's distance from MinDate less dragItem.startTime, in the
                 // units GetChangeInDays returns. For example, if value lies 12.5 from MinDate,
                 // dragItem.startTime is 10 and dragOffset is 0.5, change is 2.5 and each item moves by 2.0.
-                double change = GetChangeInDays(MinDate, value);
-                change -= dragItem.startTime;
+                double change = DateToPixel(MinDate, value);
+                change -= dragItem.RelativeStartPosition;
                 int gi = -1;
                 Janus.Windows.TimeLine.Internal.LayoutRow gr1 = _RowAtPoint(p);
 
@@ -65,7 +65,7 @@ namespace Janus.Windows.TimeLine
                         // A parent that is itself a record row, or a row with a sub group, keeps
                         // the parent's index. Otherwise the index after the parent is used. For
                         // example, a parent at 4 and a hit row at 7 give gi 5 and GroupIndex 2.
-                        if (gr1.ParentRow.RowType == RowType.Record || gr1.SubGroup != null)
+                        if (gr1.ParentRow.RowType == RowType.Record || gr1.GroupRow != null)
                             gi = gr1.ParentRow.RowIndex;
                         else gi = gr1.ParentRow.RowIndex + 1;
                     }
@@ -76,14 +76,13 @@ namespace Janus.Windows.TimeLine
                 // kept.
                 foreach (TimeLineItem item in afb)
                 {
-                    item.Time += change - dragOffset;
-                    item.endTime += change - dragOffset;
-                    item.startTime += change - dragOffset;
-                    item.estimatedStartTime += change - dragOffset;
+                    item.AbsoluteMinimum += change - dragOffset;
+                    item.AbsoluteMaximum += change - dragOffset;
+                    item.RelativeStartPosition += change - dragOffset;
+                    item.RelativeEstimatedStartPosition += change - dragOffset;
                     if (gi >= 0)
                     {
-                        item.OrderIndex = gi;
-                        item.GroupIndex = (gr1.RowIndex - gi);
+                        item.layoutRow = gr1;
                     }
                 }
             }
@@ -342,7 +341,7 @@ namespace Janus.Windows.TimeLine
             if (e.Button == System.Windows.Forms.MouseButtons.Left && !mouseDownLocation.IsEmpty &&
                 this.IsDragStart(e.X, e.Y) && CheckCursor(e.X))
             {
-                DoDragDrop();
+                _PerformMoveItem();
                 return;
             }
             // selectingRange is set while a range selection started in the bottom tier rows is being dragged.
@@ -436,8 +435,8 @@ namespace Janus.Windows.TimeLine
             // before the outer one.
             if (calendarDropped)
             {
-                if (dropDownCalendar.PopupCalendar != null && dropDownCalendar.PopupCalendar.IsDropped)
-                    dropDownCalendar.PopupCalendar.UnDrop(false);
+                if (dropDownCalendar.calendarUpDownControl != null && dropDownCalendar.calendarUpDownControl.isDrop)
+                    dropDownCalendar.calendarUpDownControl.UnDrop(false);
                 dropDownCalendar.UnDrop(false);
             }
             Invalidate();
@@ -537,7 +536,7 @@ namespace Janus.Windows.TimeLine
         {
             if (this.editor != null)
             {
-                string t = this.editor.TextBox.Text;
+                string t = this.editor.textBox.Text;
                 ValidatingItemTextEventArgs e = new ValidatingItemTextEventArgs(this.editItem, t);
                 this.OnValidatingItemText(e);
                 // Clearing EditedItem commits the text, because the setter copies the editor text
@@ -547,7 +546,7 @@ namespace Janus.Windows.TimeLine
                     this.EditedItem = null;
                 }
                 else
-                    HotComboBox.InvokeFocus(this.editor.TextBox);
+                    TimeLineHelper.FocusControl(this.editor.textBox);
 
                 return !e.Cancel;
             }
@@ -575,7 +574,7 @@ namespace Janus.Windows.TimeLine
                     // disposed, so switching items or setting null commits the edit.
                     if (this.editor != null && this.editItem != null)
                     {
-                        this.editItem.Text = this.editor.TextBox.Text;
+                        this.editItem.Text = this.editor.textBox.Text;
                         this.UpdateItem(this.editItem);
                         this.editor.Dispose();
                         this.editor = null;
@@ -724,7 +723,7 @@ namespace Janus.Windows.TimeLine
                 return;
 
             this.ClearSelection();
-            HotComboBox.InvokeFocus(this);
+            TimeLineHelper.FocusControl(this);
 
             if (e.Button == MouseButtons.Left)
             {
@@ -835,7 +834,7 @@ namespace Janus.Windows.TimeLine
 
             dropDownCalendar.OfficeColorScheme = this.OfficeColorScheme;
             dropDownCalendar.OfficeCustomColor = this.OfficeCustomColor;
-            DropDownCalendar.Initialize();
+            DropDownCalendar.PropertyChanged();
             dropDownCalendar.FirstDayOfWeek = FirstDayOfWeek;
 
             Rectangle r = this.ClientRectangle;
@@ -852,7 +851,7 @@ namespace Janus.Windows.TimeLine
             // Flagging the drop here lets OnLostFocus close the calendar.
             calendarDropped = true;
             dropDownCalendar.Drop(r, this);
-            HotComboBox.InvokeFocus(dropDownCalendar, showUpDown);
+            TimeLineHelper.FocusControl(dropDownCalendar);
             OnCalendarDropDown(EventArgs.Empty);
         }
         /// <summary>
@@ -890,7 +889,7 @@ namespace Janus.Windows.TimeLine
 
             DateTime dt = this.GetDateTimeAt(x);
             if (roundDate)
-                dt = this.GetTierDateTime(dt, BottomTier.Interval, BottomTier.Count);
+                dt = this._CalcGroupDate(dt, BottomTier.Interval, BottomTier.Count);
             return dt;
         }
 
@@ -1186,9 +1185,9 @@ namespace Janus.Windows.TimeLine
                     return;
                 }
             }
-            // An enabled item with selectedItems holding one entry goes into edit mode when AllowEdit is
+            // A shown item with selectedItems holding one entry goes into edit mode when AllowEdit is
             // set. The selection is left as it is.
-            if (item.Enabled && selectedItems.Count == 1)
+            if (item.IsVisible && selectedItems.Count == 1)
             {
                 if (AllowEdit)
                     EditedItem = item;
@@ -1243,7 +1242,7 @@ namespace Janus.Windows.TimeLine
                                 // is set and the click is inside the row header band. For example,
                                 // agp 16 and two parent groups put the band between x 32 and 32 +
                                 // RowHeaderWidth, both ends excluded.
-                                int x = ClientRectangle.Left + this.agp * gr.ParentGroupsCount;
+                                int x = ClientRectangle.Left + this.agp * gr.Indent;
                                 if (p.X > x && p.X < x + RowHeaderWidth)
                                 {
                                     gr.ParentRow.GroupRow.Expanded = !gr.ParentRow.GroupRow.Expanded;

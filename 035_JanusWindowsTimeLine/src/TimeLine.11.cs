@@ -339,7 +339,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// The units are checked for the new tier count before it is stored, so an
 					// invalid combination throws and the previous count stays in effect.
-					if (!AreTierUnitsValid(value))
+					if (!this.a(value))
 					{
 						throw new ArgumentException();
 					}
@@ -595,11 +595,11 @@ namespace Janus.Windows.TimeLine
         /// report immediate bounds, then every item of afb. Items from the second pass are drawn
         /// later, so they paint over first-pass items where the two overlap.
         /// </summary>
-        void SetFormatCondition(Graphics graphics, ItemTextPainter item, Rectangle rectangle)
+        void SetFormatCondition(Graphics graphics, JNSAB item, Rectangle rectangle)
         {
             // The painter is switched to Far alignment for all items and set to Center on return,
             // whatever its alignment was on entry.
-            item.SetAlignment(StringAlignment.Far);
+            item.Alignment = StringAlignment.Far;
 
             // The three base styles are built once per call, and unset font and colors are taken
             // from the control's inherited values. Per-item styles are then produced with AddWith,
@@ -610,7 +610,7 @@ namespace Janus.Windows.TimeLine
      
             // DrawItem uses this x-coordinate as the leftmost point where images and text may
             // start, so an item scrolled partly off the left still shows its label.
-            int left = ComputeLeftEdge(base.ClientRectangle.Left);
+            int left = f(base.ClientRectangle.Left);
 
 
 
@@ -818,7 +818,7 @@ namespace Janus.Windows.TimeLine
                 }
             }
             // The painter is left at Center alignment for callers that use it after this method.
-            item.SetAlignment(StringAlignment.Center);
+            item.Alignment = StringAlignment.Center;
         }
 
         /// <summary>
@@ -851,7 +851,7 @@ namespace Janus.Windows.TimeLine
 
             if (formatStyle.BackgroundImage != null)
             {
-                DrawBackground(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                a(graphics, barBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
         }
 
@@ -910,14 +910,14 @@ namespace Janus.Windows.TimeLine
             // rectangle.
             if (formatStyle.BackgroundImage != null)
             {
-                DrawBackground(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
+                a(graphics, itemBounds, formatStyle.BackgroundImage, formatStyle.BackgroundImageDrawMode, clipRectangle);
             }
 
             // Draw the duration bar, using the specified format
             // (either barFormatStyle, or a conditional one)
-            if (item.BarLength > 0d && this.adx) DrawItemBar( graphics, item.BarBounds, barFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.PixelWidth > 0d && this.adx) DrawItemBar( graphics, item.itemDurationBounds, barFormatStyle, clipRectangle, bounds, applyClip );
             // Draw the estimated duration bar
-            if (item.EstimatedBarLength > 0d && this.ady) DrawItemBar( graphics, item.EstimatedBarBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
+            if (item.EstimatedPixelWidth > 0d && this.ady) DrawItemBar( graphics, item.itemEstimatedBounds, estimatedFormatStyle, clipRectangle, bounds, applyClip );
 
 
             // The item border depends on ItemsLineStyle. Solid uses the bar style's back color.
@@ -951,7 +951,7 @@ namespace Janus.Windows.TimeLine
         /// The selected styles are layered exactly as in DrawItemsBackground, so the text color
         /// matches the highlighted background.
         /// </summary>
-        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, ItemTextPainter formatStringAlignmentCenter)
+        internal void DrawItem(Graphics graphics, TimeLineItem item, int imageIndex, int left, TimeLineFormatStyle timeLineFormatStyle, JNSAB formatStringAlignmentCenter)
         {
             if (item.Selected)
             {
@@ -1017,7 +1017,7 @@ namespace Janus.Windows.TimeLine
 
                     // Width is checked again because the left trim can reduce it to zero or below.
                     if ( r.Width > 0 )
-                        formatStringAlignmentCenter.DrawText( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
+                        formatStringAlignmentCenter.a( graphics, text, r, timeLineFormatStyle.GetFont( Font ), fontBrush );
                 }
             }
         }

@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine
                 }
                 // Restrictions are applied to a returned copy. From here on the method reads that
                 // result instead of the caller's object.
-                layout = layout.ApplyLayoutRestrictions();
+                layout = layout.GetMergedLayout();
                 JanusLayoutReader reader = JanusLayoutReader.FromLayout(layout);
                 // Only the child property named "Layout" is read. GetLayoutString and
                 // DesignTimeLayout both write their content under this same name.
@@ -757,24 +757,24 @@ namespace Janus.Windows.TimeLine
 			Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 			if (this.VisualStyle == VisualStyle.Office2010)
 			{
-				renderer = Office2010SchemeInformation.GetControlRenderer(Office2010ColorHelper.GetOffice2010Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 			else if (this.VisualStyle == VisualStyle.Office2007)
 			{
-				renderer = Office2007SchemeInformation.GetControlRenderer(Office2007ColorHelper.GetOffice2007Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+				renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 			}
 
-			this.timeLineUnitHeader.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyleHighlight.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineGroupRowStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineCaptionStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.dropDownCalendarStyle.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
-			this.timeLineItemStyleSelected.ChangeVisualStyle(this.VisualStyle, this.ScaledValue, renderer);
+			this.timescaleFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.hotItemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.groupRowFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.itemFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.headerFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.dropDownCalendarStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
+			this.selectedFormatStyle.ChangeVisualStyle(this.VisualStyle, this.ColorSchemeTextGet, renderer);
 
 			if (this.dropDownCalendar != null)
 			{
-				this.dropDownCalendar.ReReadDropdown();
+				this.dropDownCalendar.SetWindowsThemedVisualStyle();
 			}
 
 			this.Invalidate();
@@ -820,13 +820,13 @@ namespace Janus.Windows.TimeLine
 				Janus.Windows.Common.Office2007ControlRenderer renderer = null;
 				if (this.VisualStyle == VisualStyle.Office2010)
 				{
-					renderer = Office2010SchemeInformation.GetControlRenderer(Office2010ColorHelper.GetOffice2010Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+					renderer = Office2010SchemeInformation.GetControlRenderer((Janus.Windows.Common.OfficeColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 				}
 				else if (this.VisualStyle == VisualStyle.Office2007)
 				{
-					renderer = Office2007SchemeInformation.GetControlRenderer(Office2007ColorHelper.GetOffice2007Scheme(this.OfficeColorScheme), this.OfficeCustomColor);
+					renderer = Office2007SchemeInformation.GetControlRenderer((Janus.Windows.Common.Office2007ColorScheme)(int)this.OfficeColorScheme, this.OfficeCustomColor);
 				}
-				style.ChangeVisualStyle(visualStyle, this.ScaledValue, renderer);
+				style.ChangeVisualStyle(visualStyle, this.ColorSchemeTextGet, renderer);
 			}
 		}		
 		/// <summary>
@@ -857,12 +857,12 @@ namespace Janus.Windows.TimeLine
 					break;
 
 				case ThemedArea.DropDownCalendar:
-					this.dropDownCalendar.ChangeVisualStyle(visualStyle);
-					this.dropDownCalendar.UpdateAppearance();
+					this.dropDownCalendar.SetEditBoxStyle(visualStyle);
+					this.dropDownCalendar.PropertyChanged();
 					break;
 
 				case ThemedArea.GroupRows:
-					this.ApplyStyle(timeLineGroupRowStyle, visualStyle);
+					this.ApplyStyle(groupRowFormatStyle, visualStyle);
 					break;
 			}
 
@@ -879,7 +879,7 @@ namespace Janus.Windows.TimeLine
 
 			if (this.dropDownCalendar != null)
 			{
-				this.dropDownCalendar.ReReadDropdown();
+				this.dropDownCalendar.SetWindowsThemedVisualStyle();
 			}
 
 			this.Invalidate();
@@ -958,17 +958,17 @@ namespace Janus.Windows.TimeLine
 			{
 				if (this.currencyManager != null)
 				{
-					this.currencyManager.ItemChanged -= new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged -= new ItemChangedEventHandler(this.currencyManager_ItemChanged);
 				}
 
 				this.currencyManager = currencyManager;
 				
 				if (this.currencyManager != null)
 				{
-					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.ItemChanged);
+					this.currencyManager.ItemChanged +=new ItemChangedEventHandler(this.currencyManager_ItemChanged);
 					// The new manager is wrapped as the root list the internal time line reads its
 					// items from.
-					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
+					this.dataManager.BindableRootList = new JNSG(this.currencyManager);
 				}
 
 				// These steps also run when the new manager is null, leaving an empty, repainted
@@ -985,14 +985,14 @@ namespace Janus.Windows.TimeLine
 		/// An index of -1 reports a change to the whole list rather than to one row. The wrapper is
 		/// rebuilt only when the manager now points at a different list instance.
 		/// </summary>
-		private void ItemChanged(object sender, ItemChangedEventArgs e)
+		private void currencyManager_ItemChanged(object sender, ItemChangedEventArgs e)
 		{
 			if (e.Index == -1)
 			{
-				TimeLineCurrencyManager ccm2 = this.dataManager.BindableRootList as TimeLineCurrencyManager;
+				JNSG ccm2 = this.dataManager.BindableRootList as JNSG;
 				if (ccm2 != null && ccm2.List != this.currencyManager.List)
 				{
-					this.dataManager.BindableRootList = new TimeLineCurrencyManager(this.currencyManager);
+					this.dataManager.BindableRootList = new JNSG(this.currencyManager);
 				}
 			}
 		}
@@ -1127,13 +1127,13 @@ namespace Janus.Windows.TimeLine
 		{
 			// Copies the deserialized item's values into its backing row in one BeginEdit/EndEdit
 			// batch: first the five time and text values, then one value per field.
-			JanusRow r = item._Row;
+			JanusRow r = item.dataRow;
 			r.BeginEdit();
-			r.SetValue(this.StartTimeIndex, item.StartTime);
-			r.SetValue(this.EndTimeIndex, item.EndTime);
-			r.SetValue(this.TextIndex, item.Text);
-            r.SetValue(this.EstimatedStartTimeIndex, item.EstimatedStartTime);
-            r.SetValue(this.EstimatedEndTimeIndex, item.EstimatedEndTime);
+			r.SetValue(this.GetStartTimeMemberField, item.StartTime);
+			r.SetValue(this.GetEndTimeMemberField, item.EndTime);
+			r.SetValue(this.GetTitleMemberField, item.Text);
+            r.SetValue(this.GetStartDateMemberField, item.EstimatedStartTime);
+            r.SetValue(this.GetEndDateMemberField, item.EstimatedEndTime);
 			int count = 0;
 			foreach (TimeLineField field in this.Fields)
 			{

@@ -394,7 +394,7 @@ namespace Janus.Windows.TimeLine
 			bool groupAsRowHeader = ShowLastGroupAsRowHeader && Groups.Count > 0;
 			// The index of the first sub-row this call adds, used later to size the shared row
 			// header.
-			int firstRowIndex = Items.Count;
+			int firstRowIndex = layoutEngine.Count;
 
 			TimeLineItem item = null;
 			foreach (Janus.Data.JanusRow r in value)
@@ -403,7 +403,7 @@ namespace Janus.Windows.TimeLine
 				{
 					// Each visible record is turned into a new item, and the item is tagged with
 					// the group nesting level passed in as itemNumber.
-					item = new TimeLineItem(r);
+					item = JNSK.a(r) ?? new TimeLineItem(r);
 
 					item.SetLineNumber(itemNumber);
 
@@ -512,6 +512,7 @@ namespace Janus.Windows.TimeLine
 										item.AbsoluteMinimum = item.RelativeEstimatedStartPosition;
 
 									item.AbsoluteMaximum = rangeRow.GetEnd();
+									item.layoutRow = rangeRow.Row;
 									// Stops at the first sub-row that fits, so an item is never
 									// placed on two sub-rows.
 									break;
@@ -530,10 +531,12 @@ namespace Janus.Windows.TimeLine
 							if (groupAsRowHeader && row != null)
 							{
 								JanusGroupRow gr = row.Node as JanusGroupRow;
-								TimeLineGroupRow tlGroupRow = FindTimelineGroupRow(gr);
+								TimeLineGroupRow tlGroupRow = gr == null ? null : dataManager.GetTimeLineGroupRow(gr);
 								newRow.GroupRow = tlGroupRow;
 							}
 							RangeRow rangeRow = rows.Add();
+							rangeRow.Row = newRow;
+							item.layoutRow = newRow;
 
 							// The same width and end rules as the reuse branch above, applied to
 							// the new sub-row.
@@ -572,7 +575,7 @@ namespace Janus.Windows.TimeLine
 
 							item.AbsoluteMaximum = rangeRow.GetEnd();
 
-							Items.Add(newRow);
+							layoutEngine.Add(newRow);
 
 							// y advances by one row height for each sub-row added, and the caller
 							// receives it as the next starting Y.
@@ -586,17 +589,17 @@ namespace Janus.Windows.TimeLine
 			{
 				// The first sub-row of the group carries a header tall enough for all its
 				// sub-rows, and the others get empty header bounds.
-				LayoutRow rh = Items.GetAt(firstRowIndex);
+				LayoutRow rh = layoutEngine[firstRowIndex];
 				int groupRowWidth = RowHeaderWidth;
 				// The header is indented by rowIndent for each nesting level.
 				int groupRowX = ClientRectangle.Left + rowIndent * itemNumber;
 				// The height allows for the one-pixel overlap between sub-rows: three sub-rows at
 				// RowHeight 20 give 60 - 2 = 58.
-				Rectangle rect = new Rectangle(groupRowX, 0, groupRowWidth, RowHeight * (Items.Count - firstRowIndex) - ((Items.Count - (firstRowIndex + 1))));
+				Rectangle rect = new Rectangle(groupRowX, 0, groupRowWidth, RowHeight * (layoutEngine.Count - firstRowIndex) - ((layoutEngine.Count - (firstRowIndex + 1))));
 				rh.TextBounds = rect;
-				for (int i = firstRowIndex + 1; i < Items.Count; i++)
+				for (int i = firstRowIndex + 1; i < layoutEngine.Count; i++)
 				{
-					LayoutRow hiddenRow = Items.GetAt(i);
+					LayoutRow hiddenRow = layoutEngine[i];
 					hiddenRow.TextBounds = Rectangle.Empty;
 				}
 			}
@@ -620,9 +623,9 @@ namespace Janus.Windows.TimeLine
 		/// <returns>The computed width.</returns>
 		internal float GetItemWidth(Graphics g, string text, TimeLineItem item, JNSAB measure, TimeLineFormatStyle style)
 		{
-			// In fixed-width mode, text and images are ignored and every item gets minItemWidth
-			// pixels.
-			if (ItemSizeMode == ItemSizeMode.FixedWidth)
+			// In duration-based mode, text and images are ignored and every item gets
+			// minItemWidth pixels.
+			if (ItemSizeMode == ItemSizeMode.DurationBased)
 				return minItemWidth;
 
 			float width = 0;
@@ -1023,7 +1026,7 @@ namespace Janus.Windows.TimeLine
 			if (diffBetweenDates == 0)
 				diffBetweenDates++;
 
-			DateTime dateOfFirstColumn = GetColumnDate(firstDate, BottomTier.Interval, BottomTier.Count);
+			DateTime dateOfFirstColumn = _CalcGroupDate(firstDate, BottomTier.Interval, BottomTier.Count);
 			switch (BottomTier.Interval)
 			{
 				case TimeLineInterval.Second:
@@ -1288,6 +1291,8 @@ namespace Janus.Windows.TimeLine
 			else
 				AllowVerticalScroll = true;
 
+			// adr keeps the x of the first visible cell, where the bottom tier starts drawing.
+			adr = startVisiblePixelX;
 			// endPos is set before item bounds are computed so the visible range is current.
 			endPos = DateToPixel(minDate, lastDate);
 
@@ -1295,11 +1300,11 @@ namespace Janus.Windows.TimeLine
 
 			if (GetSelectedItem() != null && highlight != null)
 			{
-				Rectangle highlightBounds = RectangleHelper.ToRectangle(selectedItem.ItemRectangle);
+				Rectangle highlightBounds = TimeLineHelper.ToRectangle(GetSelectedItem().itemBounds);
 				// The highlight is clipped on the left at the indent of the selected item's line
 				// and on the right at the client edge; each edge flag is cleared when that side is
 				// cut.
-				int minX = ClientRectangle.Left + rowIndent * selectedItem.GetLineNumber() + 1;
+				int minX = ClientRectangle.Left + rowIndent * GetSelectedItem().GroupLevel + 1;
 
 				if (highlightBounds.X < minX)
 				{
@@ -1341,7 +1346,7 @@ namespace Janus.Windows.TimeLine
 		{
 			TimeLineFormatStyle resultFormatStyle = null;
 			// Looks up the working-hour tile for the range; the result may be null.
-			TimeLineHourRange hourRange = this.WorkingHourSchema.GetTimeTile(item);
+			TimeLineHourRange hourRange = this.WorkingHourSchema.GetWorkingHoursRange(item);
 			// Non-working time takes the second style and working time takes the first.
 			if (IsNonWorkingItem(hourRange, item.Start, item.End.Subtract(item.Start)))
 			{
