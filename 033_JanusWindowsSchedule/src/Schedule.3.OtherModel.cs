@@ -1,6 +1,9 @@
-// Members moved here from Schedule.3.cs unchanged. Nothing outside them calls them, and they work on a
-// third model of the days and appointments (ScheduleItem, _visuals, _col, _tabDays, ...) that exists in no part;
-// the project leaves this file out of the build.
+// Members of 033 Schedule.3.cs, as the first commit holds them, that work on a third model of the days and
+// appointments (ScheduleItem, AppointmentVisual, _visuals, _col, _days, _dates, ...) that exists in no part:
+// the selected/focused day and appointment, UpdateDates and ShouldChangeWorkWeek, the appointment allocation of
+// the week and month views, and Reset. IsValidRange, DateRange and WorkWeek stand here in their first form too;
+// the copies built in Schedule.3.cs read 032's fields instead, and WorkWeek no longer calls UpdateDates. Nothing
+// outside this file calls the other members; the project leaves this file out of the build.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -89,22 +92,25 @@ namespace Janus.Windows.Schedule
             }
         }
         #endregion
+
+        #region DateRange
+
         private void UpdateDates(System.DateTime value)
         {
-            int dayOfWeek1 = this.From(this.FirstDayOfWeek);
-            dayOfWeek1--;
+            int firstDayOfWeek = this.From(this.FirstDayOfWeek);
+            firstDayOfWeek--;
             int dayofweek = (int)value.DayOfWeek;
             int daysInAdvance = 6;
-            if (dayofweek > dayOfWeek1)
-                daysInAdvance = dayofweek - dayOfWeek1;
-            else if (dayofweek == dayOfWeek1)
+            if (dayofweek > firstDayOfWeek)
+                daysInAdvance = dayofweek - firstDayOfWeek;
+            else if (dayofweek == firstDayOfWeek)
                 daysInAdvance = 0;
             else
-                daysInAdvance = 7 - (dayOfWeek1 - dayofweek);
+                daysInAdvance = 7 - (firstDayOfWeek - dayofweek);
 
             System.DateTime startdate = value.Date;
 
-            if (startdate.AddDays(-daysInAdvance) < this.NormalizeDate(this.minDate))
+            if (startdate.AddDays(-daysInAdvance) < this.NormalizeDate(this._minDate))
             {
                 this.Date = value.AddDays(1);
                 return;
@@ -113,21 +119,21 @@ namespace Janus.Windows.Schedule
             startdate = value.Date;
             System.DateTime date = startdate.AddDays(-daysInAdvance);
             System.DateTime enddate = date.AddDays(7);
-            this.dates.Clear();
+            this._dates.Clear();
             while (date < enddate)
             {
-                if ((JNSAF.GetDOW(date.DayOfWeek) & this.workWeek) != 0)
+                if ((ScheduleHelper.From(date.DayOfWeek) & this.workWeek) != 0)
                 {
-                    if (!this.dates.Contains(date.Date))
-                        this.dates.Add(date);
+                    if (!this._dates.Contains(date.Date))
+                        this._dates.Add(date);
                 }
                 date = date.AddDays(1);
             }
 
-            System.DateTime enddate1 = this.dates[this.dates.Count - 1];
-            if (enddate1.Date > this.NormalizeMaxDate(this.maxDate))
+            System.DateTime enddate1 = this._dates[this._dates.Count - 1];
+            if (enddate1.Date > this.NormalizeMaxDate(this._maxDate))
             {
-                System.DateTime startDate = this.dates[0];
+                System.DateTime startDate = this._dates[0];
                 if (startDate.AddDays(-7) > this.NormalizeDate(this.Date))
                 {
                     this.Date = this.Date.AddDays(-1);
@@ -135,7 +141,7 @@ namespace Janus.Windows.Schedule
                 }
             }
             //setting the public Date property without triggering DatePropertyChnaged
-            this._date = this.dates[0];
+            this._date = this._dates[0];
 
             _datesUpdated = true;
 
@@ -146,14 +152,41 @@ namespace Janus.Windows.Schedule
         {
             if (this.View == ScheduleView.DayView)
             {
-                foreach (System.DateTime i in this.dates)
+                foreach (System.DateTime i in this._dates)
                 {
-                    if ((JNSAF.GetDOW(i.DayOfWeek) & this.workWeek) == 0)
+                    if ((ScheduleHelper.From(i.DayOfWeek) & this.workWeek) == 0)
                         return false;
                 }
             }
             return false;
         }
+
+        public bool IsValidRange()
+        {
+            System.DateTime previousValue = this._dates[0];
+
+            for (int i = 1; i < this._dates.Count; i++)
+            {
+                System.DateTime currentvalue = this._dates[i];
+                if (currentvalue != previousValue.AddDays(1))
+                    return false;
+
+                previousValue = previousValue.AddDays(1);
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Gets the current date range displayed by the control.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public DateRange DateRange
+        {
+            get { return _dates.Count > 0 ? new DateRange(_dates[0], _dates[_dates.Count - 1]) : new DateRange(DateTime.MinValue, DateTime.MinValue); }
+        }
+        #endregion
 
         private void ReallocateAppointments()
         {
@@ -162,23 +195,23 @@ namespace Janus.Windows.Schedule
 
             int appHeight = _appHeight;
 
-            foreach (ScheduleDay day in this.helper3)
+            foreach (ScheduleDay day in this._days)
             {
                 day.NeedsVerticalScroll = false;
             }
 
             //reset all AppointmentVisuals
-            foreach (AppointmentDrawer appVisual in this._visuals)
+            foreach (AppointmentVisual appVisual in this._visuals)
             {
                 appVisual.Bounds = Rectangle.Empty;
-                appVisual.ResetOffScreenState();
+                appVisual.NeedsUpdate();
             }
 
             //when the dates changed, ask the appointment collection
             //for the appointments between the first and the last day
             if (this._allocationDates)
             {
-                DateRange dr = new DateRange(this.helper3[0].Date, this.helper3[this.helper3.Count - 1].Date);
+                DateRange dr = new DateRange(this._days[0].Date, this._days[this._days.Count - 1].Date);
                 if (this.HasEvents || this.CurrentOwner != null)
                 {
                     this._appCollection = this._col.BetweenDates(dr, true, this._filterFlags);
@@ -197,23 +230,23 @@ namespace Janus.Windows.Schedule
             foreach (ScheduleAppointment app in this._appCollection)
             {
 
-                ScheduleDay day = this.helper3[app.StartTime.Date];
+                ScheduleDay day = this._days[app.StartTime.Date];
 
-                if (day == null || app.StartTime.Date < this.helper3[0].Date)
-                    day = this.helper3[0];
+                if (day == null || app.StartTime.Date < this._days[0].Date)
+                    day = this._days[0];
 
                 int x = day.Bounds.Left;
                 int y = day.Bounds.Top + appHeight + 4;
 
-                AppointmentDrawer vis = this.CreateMonthLayout(x, y, day, app, this.MonthFont, false);
+                AppointmentVisual vis = this.AllocateAppointment(x, y, day, app, this.MonthFont, false);
                 if (vis == null)
                     continue;
-                vis.Bounds = new Rectangle(day.Bounds.Left + 4, vis.RowTop, 0, appHeight);
+                vis.Bounds = new Rectangle(day.Bounds.Left + 4, vis.Top, 0, appHeight);
 
                 if (vis.Date == app.StartTime.Date)
-                    vis.ShowStart = true;
+                    vis.IsShowDate = true;
                 else
-                    vis.ContinuesBefore = true;
+                    vis.IsContinued = true;
 
                 this.ReallocateAppointmentsMonth(vis, day);
 
@@ -244,7 +277,7 @@ namespace Janus.Windows.Schedule
 
         }
 
-        private void ReallocateAppointments(AppointmentDrawer visual, ScheduleDay day)
+        private void ReallocateAppointments(AppointmentVisual visual, ScheduleDay day)
         {
             int daynr = day.Index;
             int dayWidth = day.Bounds.Width;
@@ -264,23 +297,23 @@ namespace Janus.Windows.Schedule
                     if (index > lastDayIndex)
                     {
                         //the appointment continues on the next row
-                        visual.ShowEnd = false;
+                        visual.IsShowEndDate = false;
 
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                             visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
-                        if (daynr >= this.helper3.Count)
+                        if (daynr >= this._days.Count)
                             break;
-                        ScheduleDay tmpday = this.helper3[daynr];
+                        ScheduleDay tmpday = this._days[daynr];
                         int x = tmpday.Bounds.Left;
                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                        AppointmentDrawer tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
                         if (tmp == null)
                             break;
-                        Rectangle bounds = this.helper3[daynr].Bounds;
-                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.RowTop, 0, _appHeight);
-                        tmp.ShowStart = false;
-                        this.ReallocateAppointments(tmp, this.helper3[daynr]);
+                        Rectangle bounds = this._days[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
+                        tmp.IsShowDate = false;
+                        this.ReallocateAppointments(tmp, this._days[daynr]);
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                         {
                             tmp.Bounds.X = tmp.Bounds.X - 4;
@@ -292,15 +325,15 @@ namespace Janus.Windows.Schedule
                     else
                     {
                         //appointment continues
-                        if (daynr < this.helper3.Count)
+                        if (daynr < this._days.Count)
                         {
                             if (cur.DayOfWeek == DayOfWeek.Sunday || cur.DayOfWeek == DayOfWeek.Saturday)
                             {
-                                ScheduleDay tmpday = this.helper3[daynr];
+                                ScheduleDay tmpday = this._days[daynr];
 
                                 if (cur.DayOfWeek == DayOfWeek.Saturday)
                                 {
-                                    if ((visual.RowTop + _appHeight) <= tmpday.Bounds.Bottom)
+                                    if ((visual.Top + _appHeight) <= tmpday.Bounds.Bottom)
                                     {
                                         // this saturday has enough space to allocate the appointment
                                         visual.Bounds.Width += dayWidth;
@@ -310,26 +343,26 @@ namespace Janus.Windows.Schedule
                                         int x = tmpday.Bounds.Left;
                                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                                        AppointmentDrawer tmp;
+                                        AppointmentVisual tmp;
                                         if (firstTime == true)
                                             tmp = visual;
                                         else
-                                            tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, true);
+                                            tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, true);
 
                                         if (tmp != null)
                                         {
-                                            tmp.Bounds = new Rectangle(tmpday.Bounds.Left + 4, tmp.RowTop, dayWidth - 8, _appHeight);
+                                            tmp.Bounds = new Rectangle(tmpday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
 
-                                            tmp.ShowStart = false;
-                                            visual.ShowEnd = false;
+                                            tmp.IsShowDate = false;
+                                            visual.IsShowEndDate = false;
                                             if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
                                             {
-                                                tmp.ShowEnd = false;
+                                                tmp.IsShowEndDate = false;
                                             }
 
                                             if (visual.Appointment.StartTime.Date == tmpday.Date)
                                             {
-                                                tmp.ShowStart = true;
+                                                tmp.IsShowDate = true;
                                             }
 
                                             if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
@@ -347,42 +380,42 @@ namespace Janus.Windows.Schedule
                                         }
                                         else
                                         {
-                                            visual.ShowEnd = false;
-                                            visual.ContinuesAfter = true;
+                                            visual.IsShowEndDate = false;
+                                            visual.IsTruncated = true;
                                         }
                                     }
                                 }
                                 else
                                 {
                                     //may have several visuals if vertical appointments
-                                    ScheduleDay nextday = this.helper3[daynr];
+                                    ScheduleDay nextday = this._days[daynr];
                                     int x = nextday.Bounds.Left;
                                     int y = nextday.Bounds.Top + _appHeight + 4;
 
-                                    AppointmentDrawer tmp;
+                                    AppointmentVisual tmp;
                                     if (firstTime == true)
                                     {
                                         tmp = visual;
                                     }
                                     else
                                     {
-                                        tmp = this.CreateMonthLayout(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                        tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
                                     }
                                     if (tmp != null)
                                     {
-                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.RowTop, dayWidth - 8, _appHeight);
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, dayWidth - 8, _appHeight);
 
-                                        tmp.ShowStart = false;
-                                        visual.ShowEnd = false;
+                                        tmp.IsShowDate = false;
+                                        visual.IsShowEndDate = false;
 
                                         if (tmpday.Date.AddDays(1) < visual.Appointment.EndTime)
                                         {
-                                            tmp.ShowEnd = false;
+                                            tmp.IsShowEndDate = false;
                                         }
 
                                         if (visual.Appointment.StartTime.Date == tmpday.Date)
                                         {
-                                            tmp.ShowStart = true;
+                                            tmp.IsShowDate = true;
                                         }
 
                                         if (this.SelectedAppointment != null && this.SelectedAppointment.InternalReference == tmp.Appointment)
@@ -400,8 +433,8 @@ namespace Janus.Windows.Schedule
                                     }
                                     else
                                     {
-                                        visual.ShowEnd = false;
-                                        visual.ContinuesAfter = true;
+                                        visual.IsShowEndDate = false;
+                                        visual.IsTruncated = true;
                                     }
                                 }
                             }
@@ -409,28 +442,28 @@ namespace Janus.Windows.Schedule
                             {
                                 if (cur.DayOfWeek == DayOfWeek.Monday && firstTime == false)
                                 {
-                                    ScheduleDay nextday = this.helper3[daynr];
+                                    ScheduleDay nextday = this._days[daynr];
                                     int x = nextday.Bounds.Left;
                                     int y = nextday.Bounds.Top + _appHeight + 4;
 
-                                    AppointmentDrawer tmp;
+                                    AppointmentVisual tmp;
 
-                                    tmp = this.CreateMonthLayout(x, y, nextday, visual.Appointment, this.MonthFont, true);
+                                    tmp = this.AllocateAppointment(x, y, nextday, visual.Appointment, this.MonthFont, true);
                                     if (tmp != null)
                                     {
-                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.RowTop, 0, _appHeight);
+                                        tmp.Bounds = new Rectangle(nextday.Bounds.Left + 4, tmp.Top, 0, _appHeight);
 
-                                        tmp.ShowStart = false;
-                                        visual.ShowEnd = false;
-                                        visual.ContinuesAfter = false;
+                                        tmp.IsShowDate = false;
+                                        visual.IsShowEndDate = false;
+                                        visual.IsTruncated = false;
 
                                         this.ReallocateAppointments(tmp, nextday);
                                         break;
 
                                     }
 
-                                    visual.ShowEnd = false;
-                                    visual.ContinuesAfter = true;
+                                    visual.IsShowEndDate = false;
+                                    visual.IsTruncated = true;
                                 }
                                 else
                                 {
@@ -459,7 +492,7 @@ namespace Janus.Windows.Schedule
             visual.Bounds.Width -= 8;
         }
 
-        private void ReallocateAppointmentsMonth(AppointmentDrawer visual, ScheduleDay day)
+        private void ReallocateAppointmentsMonth(AppointmentVisual visual, ScheduleDay day)
         {
             if (this.View == ScheduleView.MonthView && this.AllowVerticalAppointments)
             {
@@ -473,7 +506,7 @@ namespace Janus.Windows.Schedule
 
             if (visual.Appointment.StartTime.Date < this.DateRange.Start)
             {
-                visual.ShowStart = false;
+                visual.IsShowDate = false;
             }
 
             if (visual.Appointment.StartTime.Date == visual.Appointment.EndTime.Date)
@@ -491,24 +524,24 @@ namespace Janus.Windows.Schedule
                     if (index > max)
                     {
                         //the appointment continues on the next row
-                        visual.ShowEnd = false;
+                        visual.IsShowEndDate = false;
 
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                             visual.Bounds.Width = this.ClientRectangle.Right - visual.Bounds.X + 8;
 
-                        if (daynr >= this.helper3.Count)
+                        if (daynr >= this._days.Count)
                             break;
-                        ScheduleDay tmpday = this.helper3[daynr];
+                        ScheduleDay tmpday = this._days[daynr];
                         int x = tmpday.Bounds.Left;
                         int y = tmpday.Bounds.Top + _appHeight + 4;
 
-                        AppointmentDrawer tmp = this.CreateMonthLayout(x, y, tmpday, visual.Appointment, this.MonthFont, false);
+                        AppointmentVisual tmp = this.AllocateAppointment(x, y, tmpday, visual.Appointment, this.MonthFont, false);
                         if (tmp == null)
                             break;
-                        Rectangle bounds = this.helper3[daynr].Bounds;
-                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.RowTop, 0, _appHeight);
-                        tmp.ShowStart = false;
-                        this.ReallocateAppointmentsMonth(tmp, this.helper3[daynr]);
+                        Rectangle bounds = this._days[daynr].Bounds;
+                        tmp.Bounds = new Rectangle(bounds.Left + 4, tmp.Top, 0, _appHeight);
+                        tmp.IsShowDate = false;
+                        this.ReallocateAppointmentsMonth(tmp, this._days[daynr]);
                         if (this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2010)
                         {
                             tmp.Bounds.X = tmp.Bounds.X - 4;
@@ -544,9 +577,31 @@ namespace Janus.Windows.Schedule
 
             if (visual.Appointment.EndTime.Date > this.DateRange.End.Date.AddDays(1))
             {
-                visual.ShowEnd = false;
+                visual.IsShowEndDate = false;
             }
         }
+
+        public ScheduleDayOfWeek WorkWeek
+        {
+            get { return this.workWeek; }
+            set
+            {
+                if (this.workWeek != value)
+                {
+                    if (value == 0)
+                        throw new System.ArgumentException();
+
+                    this.workWeek = value;
+                    if (this._allocateDatesNow)
+                    {
+                        this.UpdateDates(this._date);
+                        this._allocationDates = true;
+                    }
+                    this.RedrawControls();
+                }
+            }
+        }
+
         [EditorBrowsable(EditorBrowsableState.Never)]
         public void Reset()
         {

@@ -1,6 +1,6 @@
 /*
  * Lays out the schedule control's month and week views. Each redraw divides the client area into
- * day cells and, for every date in aft, reuses or creates a ScheduleDay. The item gets its bounds
+ * day cells and, for every date in aft, reuses or creates a DateTimeItem. The item gets its bounds
  * and text, is marked unused when outside alb..ala, and is collected in aiq. Month view also
  * builds weekday header strips in adt and, when a left strip is reserved, week-range labels in
  * aeb; DrawArea and drawShadows then pick full or shortened text that fits. Week view lays days
@@ -51,14 +51,14 @@ namespace Janus.Windows.Schedule
             // num3 is the width of a left strip (ahm pixels) that is kept free of day cells; flag3
             // records that the strip exists, so week-range labels are built for it at each row
             // end.
-            if (hx == TriState.True || (hx == TriState.Default && IsRightToLeft()))
+            if (aee == TriState.True || (aee == TriState.Default && IsRightToLeft()))
             {
-                num3 = lj;
+                num3 = ahm;
                 flag3 = true;
             }
             // The top ahm pixels are left for the weekday header strips, and when owners are shown
             // with amw set, a further ahm + 1 pixels are taken before the cells start.
-            int num8 = lj;
+            int num8 = ahm;
             System.Drawing.Rectangle cellBounds = System.Drawing.Rectangle.Empty;
             int height = ClientRectangle.Height - num8;
             int left = ClientRectangle.Left + num3;
@@ -86,7 +86,7 @@ namespace Janus.Windows.Schedule
             num2a++;
             int height1 = height / air;
             int width1 = (ClientRectangle.Width - num3) / columns;
-            mn.Clear();
+            aiq.Clear();
             // Halves used for the stacked weekend cells: an odd height1 gives Sunday the spare
             // pixel, e.g. 101 splits into Saturday 50 and Sunday 51.
             int valaddday1 = (height1) / 2;
@@ -100,16 +100,16 @@ namespace Janus.Windows.Schedule
             // on each new row. weeknumber limits header-strip creation to the first seven dates.
             int daycount = 1;
             int weeknumber = 0;
-            this.hm = new StorageArea();
+            this.adt = new StorageArea();
             this.agv = new System.Drawing.Rectangle(ClientRectangle.Left + num3, y, ClientRectangle.Width - num3, height);
             int rtop = ClientRectangle.Top;
-            this.hu = new StorageArea();
+            this.aeb = new StorageArea();
             if (HasOwners() && this.amw)
             {
-                rtop += this.lj;
+                rtop += this.ahm;
             }
             JanusGraphics gp = new JanusGraphics(!UseCompatibleTextRendering);
-            foreach (DateTime date in dates)
+            foreach (DateTime date in aft)
             {
                 // The first date shown and every 1st of a month carry the month name; all other
                 // cells show only the day number. Right-to-left layouts use the abbreviated name
@@ -164,10 +164,10 @@ namespace Janus.Windows.Schedule
                 cellBounds = new System.Drawing.Rectangle(left, y, width1, cheight1);
                 // Items already in ais are reused, so only their bounds and text are replaced. A
                 // new item is created only when FindItem finds none in the range 0..Count-1.
-                ScheduleDay item = this.FindItem(date, 0, ais.Count - 1);
+                DateTimeItem item = this.FindItem(date, 0, ais.Count - 1);
                 if (item == null)
                 {
-                    item = new ScheduleDay(date, cellBounds, dayString);
+                    item = new DateTimeItem(date, cellBounds, dayString);
                 }
                 else
                 {
@@ -178,7 +178,7 @@ namespace Janus.Windows.Schedule
                 // right-to-left layouts; otherwise it is cleared.
                 if (IsRightToLeft())
                 {
-                    var rect = new System.Drawing.Rectangle(left, y, width1, lj);
+                    var rect = new System.Drawing.Rectangle(left, y, width1, ahm);
                     item.headerRectangle = new StorageInfo(date, rect);
                 }
                 else
@@ -218,7 +218,7 @@ namespace Janus.Windows.Schedule
                             int ypos = 0;
                             if (IsRightToLeft())
                             {
-                                ypos = this.lj;
+                                ypos = this.ahm;
                             }
                             int tpos = y + ypos;
                             if (alt)
@@ -229,7 +229,7 @@ namespace Janus.Windows.Schedule
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, tpos, num3, height1 - ypos);
                             StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
                             newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
-                            hu.addItem(newWeekstorrect);
+                            aeb.addItem(newWeekstorrect);
                         }
                         // Sunday's height plus the Saturday half above it brings y to the top of
                         // the next row.
@@ -248,13 +248,13 @@ namespace Janus.Windows.Schedule
                             int ypos = 0;
                             if (IsRightToLeft())
                             {
-                                ypos = lj;
+                                ypos = ahm;
                             }
                             var r = ClientRectangle;
                             System.Drawing.Rectangle newWrect = new System.Drawing.Rectangle(r.Left, y + ypos, num3, cheight1 - ypos);
                             StorageInfo newWeekstorrect = new StorageInfo(newWrect, "");
                             newWeekstorrect.headerRange = new DateRange(date.AddDays(-6), date);
-                            hu.addItem(newWeekstorrect);
+                            aeb.addItem(newWeekstorrect);
                         }
                         System.Drawing.Rectangle r1 = ClientRectangle;
                         left = r1.Left + num3;
@@ -315,7 +315,7 @@ namespace Janus.Windows.Schedule
                     }
                     if (doit == true)
                     {
-                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, lj), "");
+                        StorageInfo newtstorrect = new StorageInfo(new System.Drawing.Rectangle(item.cellBounds.Left, rtop, item.cellBounds.Width, ahm), "");
                         // A strip that would pass the right bound is trimmed by one pixel.
                         if (newtstorrect.storeBounds.Right > GetRightBound())
                         {
@@ -323,7 +323,7 @@ namespace Janus.Windows.Schedule
                         }
                         newtstorrect.setHeaderBackgroundColumn(wstart);
                         newtstorrect.setupDrawing(item.getStyle());
-                        hm.addItem(newtstorrect);
+                        adt.addItem(newtstorrect);
                     }
                     weeknumber++;
                 }
@@ -335,11 +335,11 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                mn.addItem(item);
+                aiq.addItem(item);
             }
             // After every cell is placed, the week labels get their text and the weekday strips
             // get their names; amc is cleared once layout completes.
-            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
+            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(afe);
             this.drawShadows(P_0, gp, wstyle.getFormatStyle(MonthFont), false);
             gp.ReleaseHeightFont();
             wstyle.resetFormat();
@@ -360,7 +360,7 @@ namespace Janus.Windows.Schedule
         {
             System.Globalization.DateTimeFormatInfo dtfi = System.Globalization.DateTimeFormatInfo.CurrentInfo;
             bool notEnough = true;
-            foreach (StorageInfo dayStore in hm)
+            foreach (StorageInfo dayStore in adt)
             {
                 string wday;
                 if (alt == true &&
@@ -387,7 +387,7 @@ namespace Janus.Windows.Schedule
             }
             if (notEnough == false)
             {
-                foreach (StorageInfo dayStore in hm)
+                foreach (StorageInfo dayStore in adt)
                 {
                     string wday;
                     if (alt == true &&
@@ -414,9 +414,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void drawShadows(Graphics graphics, JanusGraphics gp, System.Drawing.Font startFont, bool smallDates)
         {
-            if (this.hu != null)
+            if (this.aeb != null)
             {
-                foreach (StorageInfo storeinfo in this.hu)
+                foreach (StorageInfo storeinfo in this.aeb)
                 {
                     System.DateTime rangeStart = storeinfo.headerRange.Start;
                     System.DateTime rangeEnd = storeinfo.headerRange.End;
@@ -473,14 +473,14 @@ namespace Janus.Windows.Schedule
         {
             bool notEnough = true;
             string busday;
-            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(headersFormatStyle);
+            ScheduleFormatStyle wstyle = new ScheduleFormatStyle(afe);
 
-            foreach (ScheduleDay item in this.mn)
+            foreach (DateTimeItem item in this.aiq)
             {
                 System.DateTime date = item.getDate();
                 busday = date.ToLongDateString();
                 System.Drawing.Rectangle r = item.cellBounds;
-                r.Height = lj;
+                r.Height = ahm;
                 if (r.Right > GetRightBound())
                 {
                     r.Width -= 1;
@@ -495,11 +495,11 @@ namespace Janus.Windows.Schedule
                     notEnough = false;
                 }
                 dayStore.setupDrawing(item.getStyle());
-                hm.addItem(dayStore);
+                adt.addItem(dayStore);
             }
             if (agn != "")
             {
-                foreach (StorageInfo dayStore in hm)
+                foreach (StorageInfo dayStore in adt)
                 {
                     System.DateTime item = dayStore.getDate();
                     System.DateTime date = item.Date;
@@ -511,7 +511,7 @@ namespace Janus.Windows.Schedule
             }
             else if (notEnough == false)
             {
-                foreach (StorageInfo dayStore in hm)
+                foreach (StorageInfo dayStore in adt)
                 {
                     System.DateTime date = dayStore.getDate();
                     busday = date.Date.ToShortDateString();
@@ -523,6 +523,34 @@ namespace Janus.Windows.Schedule
         #endregion
 
         #region GetViewFont
+        /// <summary>
+        /// Returns the font for the view in afx; MonthView and any other value fall through to
+        /// MonthFont. When a style is given, the font is passed through myStyle.getFormatStyle.
+        /// </summary>
+        internal System.Drawing.Font GetViewFont(ScheduleFormatStyle myStyle)
+        {
+            switch (afx)
+            {
+                case ScheduleView.DayView:
+                    if (myStyle != null)
+                    {
+                        return myStyle.getFormatStyle(this.DayFont);
+                    }
+                    return this.DayFont;
+                case ScheduleView.WeekView:
+                    if (myStyle != null)
+                    {
+                        return myStyle.getFormatStyle(WeekFont);
+                    }
+                    return this.WeekFont;
+                default:
+                    if (myStyle != null)
+                    {
+                        return myStyle.getFormatStyle(MonthFont);
+                    }
+                    return MonthFont;
+            }
+        }
         #endregion
 
         #region RedrawWeekView
@@ -542,7 +570,7 @@ namespace Janus.Windows.Schedule
                 return;
             }
             base.SetBackbuffer(0);
-            this.hu = null;
+            this.aeb = null;
             if (redrawgraphic == null)
             {
                 redrawgraphic = CreateGraphics();
@@ -551,7 +579,7 @@ namespace Janus.Windows.Schedule
             this.areaInit();
             this.InitDateRow();
 
-            int num4 = this.lj;
+            int num4 = this.ahm;
             SetScrollRange(0, 104, 1, adq);
             base.ShowScrollBars(true);
             int height = 0;
@@ -578,7 +606,7 @@ namespace Janus.Windows.Schedule
             int num6 = (ClientRectangle.Height) % 3;
             num5++;
             num6++;
-            mn.Clear();
+            aiq.Clear();
             System.Drawing.Rectangle cellRect = System.Drawing.Rectangle.Empty;
             // The weekend halves split height; an odd height gives Sunday the extra pixel from
             // num2e.
@@ -586,10 +614,10 @@ namespace Janus.Windows.Schedule
             int num2e = (height) % 2;
             int weekract = 1;
             int previewttop = ClientRectangle.Left;
-            this.hm = new StorageArea();
+            this.adt = new StorageArea();
             this.agv = ClientRectangle;
-            ScheduleDay item;
-            foreach (System.DateTime date in dates)
+            DateTimeItem item;
+            foreach (System.DateTime date in aft)
             {
                 // weekract starts at 1 and reaches 2 when the first column ends, so the first date
                 // of the second column widens width by num5.
@@ -605,7 +633,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new ScheduleDay(date, cellRect);
+                        item = new DateTimeItem(date, cellRect);
                     }
                     else
                     {
@@ -619,7 +647,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new ScheduleDay(date, cellRect);
+                        item = new DateTimeItem(date, cellRect);
                     }
                     else
                     {
@@ -633,7 +661,7 @@ namespace Janus.Windows.Schedule
                     item = this.FindItem(date, 0, ais.Count - 1);
                     if (item == null)
                     {
-                        item = new ScheduleDay(date, cellRect);
+                        item = new DateTimeItem(date, cellRect);
                     }
                     else
                     {
@@ -670,7 +698,7 @@ namespace Janus.Windows.Schedule
                 {
                     item.setOwner(CurrentOwner);
                 }
-                mn.addItem(item);
+                aiq.addItem(item);
             }
             // Headers are built only after every cell has its final bounds, because each header
             // copies its cell's rectangle.
@@ -716,7 +744,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private ScheduleHourRangeCollection FindHours(System.Collections.ArrayList sourceArray, System.DateTime sDate, ScheduleAppointmentOwner sOwner)
         {
-            foreach (ScheduleDay mDTitem in sourceArray)
+            foreach (DateTimeItem mDTitem in sourceArray)
             {
                 if (mDTitem.getDate() == sDate &&
                     (object)mDTitem.getOwner() == (object)sOwner)
@@ -748,11 +776,11 @@ namespace Janus.Windows.Schedule
                 privategraphics = CreateGraphics();
                 forcenew = true;
             }
-            if (ju == ScheduleView.DayView)
+            if (afx == ScheduleView.DayView)
             {
                 this.RedrawDayView(privategraphics);
             }
-            else if (this.ju == ScheduleView.MonthView)
+            else if (this.afx == ScheduleView.MonthView)
             {
                 RedrawMonthView(privategraphics);
             }

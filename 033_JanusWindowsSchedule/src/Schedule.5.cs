@@ -33,11 +33,11 @@ namespace Janus.Windows.Schedule
 				disposeGraphics = true;
 			}
 
-			hu = null;
+			aeb = null;
 			// interval is the number of rows per hour, since maxScrollHeight = interval * 24 rows
 			// covers a whole day. For example, with interval 2, a day has 48 rows, and
 			// DayStartHour 8 to DayEndHour 17 gives an 18-row working window.
-			int interval = (int)this.interval;
+			int interval = (int)amf;
 			int maxScrollHeight = interval * 24;
 			int maxScrollWindowHeight = interval * (DayEndHour - DayStartHour);
 			UpdateControlVisible();
@@ -46,14 +46,14 @@ namespace Janus.Windows.Schedule
 
 			// adn is the gap between calendar columns in every width calculation below; a single
 			// calendar view has no gap.
-			hg = 5;
+			adn = 5;
 
 			if (IsSingleCalendarView())
-				hg = 0;
+				adn = 0;
 
 			// At least one date must be shown, so the anchor date afs is added through Dates when
 			// the list is empty.
-			if (dates.Count == 0)
+			if (aft.Count == 0)
 			{
 				Dates.Add(afs.Date);
 				newCalendars = true;
@@ -61,34 +61,34 @@ namespace Janus.Windows.Schedule
 
 			// Dates outside the alb..ala range are dropped; i-- keeps the loop on the element that
 			// moved into the removed slot.
-			for (int i = 0; i < dates.Count; i++)
+			for (int i = 0; i < aft.Count; i++)
 			{
-				DateTime dateTemp = dates[i];
+				DateTime dateTemp = aft[i];
 
 				if (dateTemp.Date < alb.Date || dateTemp.Date > ala)
 				{
-					dates.RemoveAt(i);
+					aft.RemoveAt(i);
 					newCalendars = true;
 					i--;
 				}
 			}
 
 			// Repeated because the range filter above can empty the list.
-			if (dates.Count == 0)
+			if (aft.Count == 0)
 			{
 				Dates.Add(afs.Date);
 				newCalendars = true;
 			}
 
 			// afs must be one of the shown dates; otherwise it falls back to the first one.
-			if (!dates.Contains(afs))
-				afs = dates[0];
+			if (!aft.Contains(afs))
+				afs = aft[0];
 
 			// With afw set and a single date, SetDateInternal takes over and the DatesChanged
 			// notification below is skipped.
-			if (afw && dates.Count == 1)
+			if (afw && aft.Count == 1)
 			{
-				SetDateInternal(dates[0]);
+				SetDateInternal(aft[0]);
 				newCalendars = false;
 			}
 
@@ -97,7 +97,7 @@ namespace Janus.Windows.Schedule
 			if (newCalendars)
 			{
 				ani = true;
-				mr = true;
+				aiu = true;
 				OnDatesChanged(EventArgs.Empty);
 				ani = false;
 				RefreshAppointments();
@@ -107,27 +107,27 @@ namespace Janus.Windows.Schedule
 
 			// When not re-querying, the old hour controls are kept so that
 			// CombineHourRangeCollections can carry their ranges into the new controls.
-			if (!mr)
+			if (!aiu)
 			{
 				appointments = new ArrayList();
 
-				foreach (ScheduleDay previousHourControl in mn)
+				foreach (HourControl previousHourControl in aiq)
 					appointments.Add(previousHourControl);
 			}
 
-			mn = new ScheduleDayCollection();
+			aiq = new HourControlCollection();
 
 			// Independent calendars get one column per date and owner, in date-major order: every
 			// owner for the first date, then every owner for the next date.
 			if (AreCalendarsIndependent())
 			{
-				foreach (DateTime dateTime in dates)
+				foreach (DateTime dateTime in aft)
 				{
 					foreach (ScheduleAppointmentOwner owner in afn)
 					{
-						ScheduleDay hourControl = new ScheduleDay(dateTime, owner);
+						HourControl hourControl = new HourControl(dateTime, owner);
 
-						if (mr)
+						if (aiu)
 						{
 							// Ranges start from GetAvailableHourRangeCollection for the whole
 							// 24-hour day, and handlers of QueryHourRange may change them through
@@ -143,17 +143,17 @@ namespace Janus.Windows.Schedule
 							hourControl.AddHourRangeCollection(availableHourRanges);
 						}
 
-						mn.Add(hourControl);
+						aiq.Add(hourControl);
 					}
 				}
 			}
 			else
 			{
-				foreach (DateTime dateTime in dates)
+				foreach (DateTime dateTime in aft)
 				{
-					ScheduleDay hourControl = new ScheduleDay(dateTime);
+					HourControl hourControl = new HourControl(dateTime);
 
-					if (mr)
+					if (aiu)
 					{
 						ScheduleHourRangeCollection availableHourRanges = GetAvailableHourRangeCollection(new DateRange(dateTime, dateTime.AddDays(1)), null);
 						QueryHourRangeEventArgs e = new QueryHourRangeEventArgs(availableHourRanges, dateTime, null);
@@ -166,14 +166,14 @@ namespace Janus.Windows.Schedule
 						hourControl.AddHourRangeCollection(availableHourRanges);
 					}
 
-					mn.Add(hourControl);
+					aiq.Add(hourControl);
 				}
 			}
 
 			appointments = null;
 			// Cleared so that later layouts reuse the existing ranges until the dates change
 			// again.
-			mr = false;
+			aiu = false;
 
 			// The first visible row ait follows the current cell aip, but it is not allowed to
 			// start before DayStartHour. For example, with afm 30 and index 10 (5:00),
@@ -181,16 +181,16 @@ namespace Janus.Windows.Schedule
 			// derived from aic in minutes.
 			if (aip != null)
 			{
-				mq = aip.Index;
-				TimeSpan startTime = new TimeSpan(0, jj * mq, 0);
+				ait = aip.Index;
+				TimeSpan startTime = new TimeSpan(0, afm * ait, 0);
 
 				if (startTime.Hours < DayStartHour)
-					mq = DayStartHour * 60 / jj;
+					ait = DayStartHour * 60 / afm;
 			}
-			else if (mq < 0)
-				mq = (int)aic.TotalMinutes / jj;
+			else if (ait < 0)
+				ait = (int)aic.TotalMinutes / afm;
 
-			int dayCount = mn.Count;
+			int dayCount = aiq.Count;
 			MeasureStringHelper helper = new MeasureStringHelper(!UseCompatibleTextRendering);
 			int amWidth = 0;
 			int columnTotalWidth = 0;
@@ -208,7 +208,7 @@ namespace Janus.Windows.Schedule
 
 			// Hourly intervals label every row with ":00 PM", so they need wider text than the
 			// ":00" used by finer intervals.
-			if (this.interval == Interval.SixtyMinutes)
+			if (amf == Interval.SixtyMinutes)
 			{
 				columnTotalWidth = (int)helper.GetCharLengths(g, ":00 PM", agx, 0).Width + amWidth;
 			}
@@ -220,37 +220,37 @@ namespace Janus.Windows.Schedule
 			helper.Dispose();
 			// aio is the x position where the first calendar column starts: the label width plus 5
 			// pixels of padding, the column gap and the client left edge.
-			ml = columnTotalWidth + 5 + hg + ClientRectangle.Left;
-			hm.Clear();
+			aio = columnTotalWidth + 5 + adn + ClientRectangle.Left;
+			adt.Clear();
 
 			int calendarWidth = 0;
 
 			// When ang is between 1 and dayCount-1, only ang columns share the width and the rest
 			// are reached by horizontal scrolling. For example, with client width 800, aio 60, adn
 			// 5 and 3 days, each column is (800-60-10)/3 = 243 pixels.
-			if (rg < dayCount && rg > 0)
-				calendarWidth = (GetClientWidth() - ml - (rg - 1) * hg) / rg;
+			if (ang < dayCount && ang > 0)
+				calendarWidth = (GetClientWidth() - aio - (ang - 1) * adn) / ang;
 			else
-				calendarWidth = (GetClientWidth() - ml - (dayCount - 1) * hg) / dayCount;
+				calendarWidth = (GetClientWidth() - aio - (dayCount - 1) * adn) / dayCount;
 
-			if (mj == null)
+			if (aim == null)
 			{
 				// The time column width subtracts aiv * (calendarWidth + adn), shifting the header
 				// left by the columns scrolled off, the same way xCoord is shifted for the hour
 				// columns.
-				mj = new DateHeaderContainer(this, dates, lj, ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg), agz, aha);
-				mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
-				mj.ShowOwners = AreCalendarsIndependent();
-				mj.Font = DayFont;
-				mj.CalendarWidth = calendarWidth + hg;
-				mj.BringToFront();
-				mj.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
-				Controls.Add(mj);
-				mj.CalendarCount = dayCount;
+				aim = new DayOfWeekHeaderControl(this, aft, ahm, aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn), agz, aha);
+				aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
+				aim.ShowOwners = AreCalendarsIndependent();
+				aim.Font = DayFont;
+				aim.CalendarWidth = calendarWidth + adn;
+				aim.BringToFront();
+				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), agc);
+				Controls.Add(aim);
+				aim.CalendarCount = dayCount;
 
 				if (HandleSpecialLayout(g))
 				{
-					SetupControl(mj, false);
+					SetupControl(aim, false);
 
 					if (disposeGraphics)
 						g.Dispose();
@@ -260,30 +260,30 @@ namespace Janus.Windows.Schedule
 
 				// Header height agc is either measured (+2) or built from rows of height ahn, with
 				// a second ahn row when calendars are independent and amw is set.
-				if (ld)
+				if (ahg)
 				{
-					jz = GetHeaderControlHeight() + 2;
+					agc = GetHeaderControlHeight() + 2;
 				}
 				else
 				{
-					jz = lk;
+					agc = ahn;
 
 					if (AreCalendarsIndependent() && amw)
-						jz += lk;
+						agc += ahn;
 				}
 
-				SetupControl(mj, false);
+				SetupControl(aim, false);
 			}
 			else
 			{
 				// Kept hidden while its bounds and dates change; it is shown again once the grid
 				// is built.
-				mj.Visible = false;
-				mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
-				mj.ShowOwners = AreCalendarsIndependent();
-				mj.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), jz);
-				mj.CalendarWidth = calendarWidth + hg;
-				mj.CalendarCount = dayCount;
+				aim.Visible = false;
+				aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
+				aim.ShowOwners = AreCalendarsIndependent();
+				aim.Bounds = new Rectangle(ClientRectangle.Left, ClientRectangle.Top, GetHeaderControlWidth(), agc);
+				aim.CalendarWidth = calendarWidth + adn;
+				aim.CalendarCount = dayCount;
 
 				if (HandleSpecialLayout(g))
 				{
@@ -293,61 +293,61 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				jz = GetHeaderControlHeight() + 2;
-				mj.RowHeight = lj;
-				mj.SetDates(dates);
-				mj.LayoutPending = true;
+				agc = GetHeaderControlHeight() + 2;
+				aim.RowHeight = ahm;
+				aim.SetDates(aft);
+				aim.LayoutPending = true;
 			}
 
-			if (ld)
+			if (ahg)
 			{
-				jz = GetHeaderControlHeight() + 2;
-				mj.RowHeight = lj;
+				agc = GetHeaderControlHeight() + 2;
+				aim.RowHeight = ahm;
 			}
 			else
 			{
-				jz = lk;
+				agc = ahn;
 
 				if (AreCalendarsIndependent() && amw)
-					jz += lk;
+					agc += ahn;
 
-				mj.RowHeight = lk;
+				aim.RowHeight = ahn;
 			}
 
-			mj.TimeColumnWidth = ml - hg - ClientRectangle.Left - ms * (calendarWidth + hg);
+			aim.TimeColumnWidth = aio - adn - ClientRectangle.Left - aiv * (calendarWidth + adn);
 
 			// agd is the pixel remainder of the grid height that does not fill a whole row. For
 			// example, with height 500, agc 40 and ahm 22, there are 460/22 = 20 whole rows and 20
 			// pixels left over. With ahg set, the header grows by 20; otherwise each of the 20
 			// rows grows by 1, to 23.
-			double fPart = ((double)ClientRectangle.Height - (double)jz) / lj;
-			int wholeRows = (ClientRectangle.Height - jz) / lj;
-			fPart = (fPart - wholeRows) * lj;
+			double fPart = ((double)ClientRectangle.Height - (double)agc) / ahm;
+			int wholeRows = (ClientRectangle.Height - agc) / ahm;
+			fPart = (fPart - wholeRows) * ahm;
 			agd = (int)Math.Round(fPart);
 
 			if (agd > 0)
 			{
-				if (ld)
+				if (ahg)
 				{
-					jz += agd;
+					agc += agd;
 				}
-				else if ((ClientRectangle.Height - jz) / lj > 0)
+				else if ((ClientRectangle.Height - agc) / ahm > 0)
 				{
-					lj += agd / ((ClientRectangle.Height - jz) / lj);
+					ahm += agd / ((ClientRectangle.Height - agc) / ahm);
 				}
 			}
 
-			int numberOfVisibleRows = (ClientRectangle.Height - jz) / lj;
+			int numberOfVisibleRows = (ClientRectangle.Height - agc) / ahm;
 
 			// If more rows fit than the working-hour window holds, the rows are stretched so that
 			// exactly that window fills the height; with ahg set, any pixel remainder goes to the
 			// header.
 			if (numberOfVisibleRows > maxScrollWindowHeight)
 			{
-				lj = (ClientRectangle.Height - jz) / maxScrollWindowHeight;
+				ahm = (ClientRectangle.Height - agc) / maxScrollWindowHeight;
 
-				if (ld)
-					jz += ClientRectangle.Height - jz - maxScrollWindowHeight * lj;
+				if (ahg)
+					agc += ClientRectangle.Height - agc - maxScrollWindowHeight * ahm;
 
 				numberOfVisibleRows = maxScrollWindowHeight;
 			}
@@ -355,45 +355,45 @@ namespace Janus.Windows.Schedule
 			// ait is clamped so that the visible rows end no later than the end of the day, then
 			// no later than DayEndHour, but not before DayStartHour. For example, with interval 2,
 			// DayEndHour 17, ait 30 and 10 visible rows, 40 > 34, so ait becomes 24.
-			int newStartHour = mq + numberOfVisibleRows;
+			int newStartHour = ait + numberOfVisibleRows;
 
 			if (newStartHour > maxScrollHeight)
-				mq -= newStartHour - maxScrollHeight;
+				ait -= newStartHour - maxScrollHeight;
 
-			if (mq + numberOfVisibleRows > DayEndHour * interval)
+			if (ait + numberOfVisibleRows > DayEndHour * interval)
 			{
-				mq -= mq + numberOfVisibleRows - DayEndHour * interval;
+				ait -= ait + numberOfVisibleRows - DayEndHour * interval;
 
-				if (mq < DayStartHour * interval)
-					mq = DayStartHour * interval;
+				if (ait < DayStartHour * interval)
+					ait = DayStartHour * interval;
 			}
 
-			if (mq < 0)
-				mq = 0;
+			if (ait < 0)
+				ait = 0;
 
 			// ain is the time of day shown in the first visible row.
-			ain = new TimeSpan(0, mq * jj, 0);
+			ain = new TimeSpan(0, ait * afm, 0);
 
-			if (aip != null && aip.Index != mq)
-				aip.Index = mq;
+			if (aip != null && aip.Index != ait)
+				aip.Index = ait;
 
 			// With ahg set, when the rows from ait to the end of the day are too few to fill the
 			// height, the header absorbs the empty space.
-			if (ld)
+			if (ahg)
 			{
-				if (ClientRectangle.Height - (maxScrollHeight - mq) * lj - jz > 0)
-					jz = ClientRectangle.Height - (maxScrollHeight - mq) * lj;
+				if (ClientRectangle.Height - (maxScrollHeight - ait) * ahm - agc > 0)
+					agc = ClientRectangle.Height - (maxScrollHeight - ait) * ahm;
 			}
 
 			if (!IsHeaderVisible())
 				base.SetScrollTopOffset(0);
 			else
-				base.SetScrollTopOffset(jz);
+				base.SetScrollTopOffset(agc);
 
 			amc = false;
 
 			// The vertical scroll bar is hidden only when the whole working-hour window fits.
-			if ((ClientRectangle.Height - jz) / lj >= maxScrollWindowHeight)
+			if ((ClientRectangle.Height - agc) / ahm >= maxScrollWindowHeight)
 			{
 				base.ShowVerticalScrollBar(false);
 			}
@@ -404,16 +404,16 @@ namespace Janus.Windows.Schedule
 
 			// Recomputed with the same formula after the header height, row height and scroll bar
 			// visibility have been settled.
-			if (rg < dayCount && rg > 0)
-				calendarWidth = (GetClientWidth() - ml - (rg - 1) * hg) / rg;
+			if (ang < dayCount && ang > 0)
+				calendarWidth = (GetClientWidth() - aio - (ang - 1) * adn) / ang;
 			else
-				calendarWidth = (GetClientWidth() - ml - (dayCount - 1) * hg) / dayCount;
+				calendarWidth = (GetClientWidth() - aio - (dayCount - 1) * adn) / dayCount;
 
-			agv = new Rectangle(ml - hg, jz, GetClientWidth() - (ml - hg), ClientRectangle.Height - jz);
-			int xCoord = ml - ms * (calendarWidth + hg);
+			agv = new Rectangle(aio - adn, agc, GetClientWidth() - (aio - adn), ClientRectangle.Height - agc);
+			int xCoord = aio - aiv * (calendarWidth + adn);
 			int extraWidth = 0;
 
-			foreach (ScheduleDay hourControl in mn)
+			foreach (HourControl hourControl in aiq)
 			{
 				hourControl.Hours.Clear();
 				// A leftover strip narrower than dayCount pixels is given to the column so that no
@@ -424,7 +424,7 @@ namespace Janus.Windows.Schedule
 
 				if (remainingWidth < dayCount && remainingWidth > 0)
 				{
-					if (dayCount > calendarWidth && hourControl.Index < mn.Count - 1)
+					if (dayCount > calendarWidth && hourControl.Index < aiq.Count - 1)
 						extraWidth = 0;
 					else
 						extraWidth = remainingWidth;
@@ -434,70 +434,70 @@ namespace Janus.Windows.Schedule
 					extraWidth = 0;
 				}
 
-				hourControl.Bounds = new Rectangle(xCoord, jz + ClientRectangle.Top, calendarWidth + extraWidth, ClientRectangle.Height - jz);
-				int yCoord = jz + ClientRectangle.Top;
-				DateTime oldHourControlTimeStampPlus = hourControl.Date.Add(ain.Subtract(new TimeSpan(0, jj, 0)));
+				hourControl.Bounds = new Rectangle(xCoord, agc + ClientRectangle.Top, calendarWidth + extraWidth, ClientRectangle.Height - agc);
+				int yCoord = agc + ClientRectangle.Top;
+				DateTime oldHourControlTimeStampPlus = hourControl.Date.Add(ain.Subtract(new TimeSpan(0, afm, 0)));
 
 				// Cells above the first visible row are built upward from row ait-1 to row 0 with
 				// y above the grid top. Each step goes back afm minutes, and Reverse then puts
 				// Hours in row order.
-				for (int rowCount = mq - 1; rowCount >= 0; rowCount--)
+				for (int rowCount = ait - 1; rowCount >= 0; rowCount--)
 				{
-					yCoord -= lj;
-					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, lj);
+					yCoord -= ahm;
+					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, ahm);
 					HourCell hourCell = new HourCell(rowCount, cellRectangle);
 					hourCell.HourValue = oldHourControlTimeStampPlus;
 					hourCell.DayOfWeek = hourControl.Date.DayOfWeek;
-					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, jj, 0));
+					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, afm, 0));
 					hourCell.Index = rowCount;
 					hourControl.Hours.AddHourCell(hourCell);
 					hourCell.Calendar = hourControl;
-					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.Subtract(new TimeSpan(0, jj, 0));
+					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.Subtract(new TimeSpan(0, afm, 0));
 				}
 
 				hourControl.Hours.Reverse();
-				yCoord = jz + ClientRectangle.Top;
+				yCoord = agc + ClientRectangle.Top;
 				oldHourControlTimeStampPlus = hourControl.Date.Add(ain);
 
 				// Rows from ait to the end of the day are laid out downward from the grid top,
 				// each afm minutes after the previous one.
-				for (int rowCount = mq; rowCount < maxScrollHeight; rowCount++)
+				for (int rowCount = ait; rowCount < maxScrollHeight; rowCount++)
 				{
-					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, lj);
+					Rectangle cellRectangle = new Rectangle(xCoord, yCoord, calendarWidth + extraWidth, ahm);
 					HourCell hourCell = new HourCell(rowCount, cellRectangle);
 					hourCell.HourValue = oldHourControlTimeStampPlus;
-					yCoord += lj;
+					yCoord += ahm;
 					hourCell.DayOfWeek = hourControl.Date.DayOfWeek;
-					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, jj, 0));
+					hourCell.IsVisible = IsDateTimeVisible(hourControl.Date, oldHourControlTimeStampPlus, new TimeSpan(0, afm, 0));
 					hourControl.Hours.AddHourCell(hourCell);
 					hourCell.Calendar = hourControl;
-					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.AddMinutes(jj);
+					oldHourControlTimeStampPlus = oldHourControlTimeStampPlus.AddMinutes(afm);
 				}
 
-				xCoord += calendarWidth + hg + extraWidth;
+				xCoord += calendarWidth + adn + extraWidth;
 			}
 
 			// aip is rebound to the cell with the same index in the first column, because the old
 			// cells were cleared above.
 			if (aip == null)
-				aip = mn.GetHourControl(0).Hours.GetHourCell(mq);
+				aip = aiq.GetHourControl(0).Hours.GetHourCell(ait);
 			else
-				aip = mn.GetHourControl(0).Hours.GetHourCell(aip.Index);
+				aip = aiq.GetHourControl(0).Hours.GetHourCell(aip.Index);
 
-			int columnRowOffset = mq - GetHourRowOffset();
+			int columnRowOffset = ait - GetHourRowOffset();
 			base.GetScrollState().SetFirstVisibleRow(columnRowOffset);
 			UpdateTimeColumnCells(0, maxScrollWindowHeight - 1, numberOfVisibleRows, columnRowOffset);
-			mj.Size = new Size(GetHeaderControlWidth(), jz);
-			mj.Visible = true;
+			aim.Size = new Size(GetHeaderControlWidth(), agc);
+			aim.Visible = true;
 			UpdateDisplayedHours();
-			mq = aip.Index;
+			ait = aip.Index;
 
 			// When the last row of the day is visible and whole empty rows remain below it, the
 			// first visible row in the scroll state is advanced by that many rows.
-			if (mq + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
+			if (ait + base.GetScrollState().GetVisibleRowCount() >= maxScrollHeight)
 			{
-				int tempInt = GetClientHeight() - mn.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
-				int tempInt2 = tempInt / lj;
+				int tempInt = GetClientHeight() - aiq.GetHourControl(0).Hours.GetHourCell(maxScrollHeight - 1).Rectangle.Bottom;
+				int tempInt2 = tempInt / ahm;
 
 				if (tempInt2 > 0)
 				{
@@ -516,7 +516,7 @@ namespace Janus.Windows.Schedule
 			{
 				if (calendarWidth <= 1)
 				{
-					base.ResetScrollControlPositions(0, dayCount - 1, 1, ms);
+					base.ResetScrollControlPositions(0, dayCount - 1, 1, aiv);
 
 					if (dayCount > 1)
 					{
@@ -529,9 +529,9 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					base.ResetScrollControlPositions(0, dayCount - 1, (GetClientWidth() - ml) / calendarWidth, ms);
+					base.ResetScrollControlPositions(0, dayCount - 1, (GetClientWidth() - aio) / calendarWidth, aiv);
 
-					if ((GetClientWidth() - ml) / (calendarWidth - 1) >= dayCount)
+					if ((GetClientWidth() - aio) / (calendarWidth - 1) >= dayCount)
 					{
 						base.ShowHorizontalScrollBar(false);
 					}
@@ -556,11 +556,11 @@ namespace Janus.Windows.Schedule
 			if (buttonSize < 24)
 				buttonSize = 24;
 
-			if (hz == null)
-				hz = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
+			if (aeg == null)
+				aeg = new FindButton(this, PreviousAppointmentText, FindButtonType.FindPrevious);
 
-			if (ia == null)
-				ia = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
+			if (aeh == null)
+				aeh = new FindButton(this, NextAppointmentText, FindButtonType.FindNext);
 
 			MeasureStringHelper helper = new MeasureStringHelper(false);
 			helper.UseCompatibleTextRendering = true;
@@ -581,21 +581,21 @@ namespace Janus.Windows.Schedule
 			// If the buttons would reach into the header, they become compact: 32 pixels tall and
 			// centred in the area below the header. If even that does not fit, both buttons are
 			// removed.
-			if (controlTop < jz)
+			if (controlTop < agc)
 			{
 				compact = true;
 				totalTextWidth = 32;
-				int removableHeight = Height - jz;
-				controlTop = jz + ((removableHeight - totalTextWidth) / 2);
+				int removableHeight = Height - agc;
+				controlTop = agc + ((removableHeight - totalTextWidth) / 2);
 
-				if (controlTop < jz)
+				if (controlTop < agc)
 				{
 					DestroyHeaderButtons();
 					return;
 				}
 			}
 
-			Rectangle previousButtonRectangle = new Rectangle(ml - hg, controlTop, buttonSize, totalTextWidth);
+			Rectangle previousButtonRectangle = new Rectangle(aio - adn, controlTop, buttonSize, totalTextWidth);
 			Rectangle nextButtonRectangle = new Rectangle(this.ClientRectangle.Right - buttonSize, controlTop, buttonSize, totalTextWidth);
 
 			// The buttons are also removed when the grid is too narrow for them to sit side by
@@ -606,18 +606,18 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			hz.Bounds = previousButtonRectangle;
-			ia.Bounds = nextButtonRectangle;
-			hz.Compact = compact;
-			ia.Compact = compact;
-			hz.Enabled = EnableNextPreviousButton(false);
-			ia.Enabled = EnablePreviousNextButton(false);
-			hz.MeasureTextHeight(g, false);
-			ia.MeasureTextHeight(g, false);
-			Controls.Add(hz);
-			Controls.Add(ia);
-			hz.BringToFront();
-			ia.BringToFront();
+			aeg.Bounds = previousButtonRectangle;
+			aeh.Bounds = nextButtonRectangle;
+			aeg.Compact = compact;
+			aeh.Compact = compact;
+			aeg.Enabled = EnableNextPreviousButton(false);
+			aeh.Enabled = EnablePreviousNextButton(false);
+			aeg.MeasureTextHeight(g, false);
+			aeh.MeasureTextHeight(g, false);
+			Controls.Add(aeg);
+			Controls.Add(aeh);
+			aeg.BringToFront();
+			aeh.BringToFront();
 		}
 
 		/// <summary>
@@ -625,16 +625,16 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void DestroyHeaderButtons()
 		{
-			if (hz != null)
+			if (aeg != null)
 			{
-				hz.Dispose();
-				hz = null;
+				aeg.Dispose();
+				aeg = null;
 			}
 
-			if (ia != null)
+			if (aeh != null)
 			{
-				ia.Dispose();
-				ia = null;
+				aeh.Dispose();
+				aeh = null;
 			}
 		}
 
@@ -647,7 +647,7 @@ namespace Janus.Windows.Schedule
 		{
 			ScheduleAppointment appointment = null;
 
-			if (memberDescriptor1 != null)
+			if (ajz != null)
 			{
 				object dateTimeValue;
 				object toDateTimeValue;
@@ -657,7 +657,7 @@ namespace Janus.Windows.Schedule
 				DateTime dateTime = DateTime.MinValue;
 				DateTime toDateTime = DateTime.MinValue;
 				string text = string.Empty;
-				dateTimeValue = memberDescriptor1.GetValue(currencyManager.List[mergedObjectIndex]);
+				dateTimeValue = ajz.GetValue(ajq.List[mergedObjectIndex]);
 				string description = "";
 
 				// Null or DBNull values keep their defaults: DateTime.MinValue, an empty text or
@@ -665,32 +665,32 @@ namespace Janus.Windows.Schedule
 				if (dateTimeValue != null && dateTimeValue != DBNull.Value)
 					dateTime = (DateTime)dateTimeValue;
 
-				if (memberDescriptor2 != null)
+				if (aka != null)
 				{
-					toDateTimeValue = memberDescriptor2.GetValue(currencyManager.List[mergedObjectIndex]);
+					toDateTimeValue = aka.GetValue(ajq.List[mergedObjectIndex]);
 
 					if (toDateTimeValue != null && toDateTimeValue != DBNull.Value)
 						toDateTime = (DateTime)toDateTimeValue;
 				}
 
-				if (memberDescriptor3 != null)
+				if (akb != null)
 				{
-					textValue = memberDescriptor3.GetValue(currencyManager.List[mergedObjectIndex]);
+					textValue = akb.GetValue(ajq.List[mergedObjectIndex]);
 
 					if (textValue != null && textValue != DBNull.Value)
 						text = textValue.ToString();
 				}
 
-				if (memberDescriptor4 != null)
+				if (akc != null)
 				{
-					descriptionValue = memberDescriptor4.GetValue(currencyManager.List[mergedObjectIndex]);
+					descriptionValue = akc.GetValue(ajq.List[mergedObjectIndex]);
 
 					if (descriptionValue != null && descriptionValue != DBNull.Value)
 						description = descriptionValue.ToString();
 				}
 
-				if (memberDescriptor5 != null)
-					rootValue = memberDescriptor5.GetValue(currencyManager.List[mergedObjectIndex]);
+				if (ajy != null)
+					rootValue = ajy.GetValue(ajq.List[mergedObjectIndex]);
 
 				// A row without an end time gives a zero-length appointment at its start time.
 				if (toDateTime != DateTime.MinValue)
@@ -704,11 +704,11 @@ namespace Janus.Windows.Schedule
 				appointment.Description = description;
 				// validate is off only while the recurrence pattern is applied; a pattern that
 				// fails to parse leaves the appointment without recurrence.
-				appointment.updateDataSource = false;
+				appointment.validate = false;
 
-				if (memberDescriptor6 != null)
+				if (akd != null)
 				{
-					object recurrencePatternValue = memberDescriptor6.GetValue(currencyManager.List[mergedObjectIndex]);
+					object recurrencePatternValue = akd.GetValue(ajq.List[mergedObjectIndex]);
 
 					if (recurrencePatternValue != null)
 					{
@@ -730,11 +730,11 @@ namespace Janus.Windows.Schedule
 						}
 					}
 				}
-				appointment.updateDataSource = true;
+				appointment.validate = true;
 
-				if (memberDescriptor7 != null)
+				if (ake != null)
 				{
-					object settingsValue = memberDescriptor7.GetValue(currencyManager.List[mergedObjectIndex]);
+					object settingsValue = ake.GetValue(ajq.List[mergedObjectIndex]);
 
 					if (settingsValue != null)
 					{
@@ -761,24 +761,24 @@ namespace Janus.Windows.Schedule
 			{
 				// The row and the schedule are attached only while the appointment is added to afp
 				// with amu set to DataSourceNotification, and are detached again afterward.
-				appointment.dbItem = currencyManager.List[mergedObjectIndex];
+				appointment.mergedObject = ajq.List[mergedObjectIndex];
 				appointment.schedule = this;
 				amu = AddAction.DataSourceNotification;
 
 				// The appointment is inserted at the row's index, except for the last position,
 				// where it is appended.
-				if (mergedObjectIndex < jn.Count - 1)
+				if (mergedObjectIndex < afq.Count - 1)
 				{
-					jy = true;
-					appointments.Insert(mergedObjectIndex, appointment);
+					agb = true;
+					afp.Insert(mergedObjectIndex, appointment);
 				}
 				else
 				{
-					jy = true;
-					appointments.Add(appointment);
+					agb = true;
+					afp.Add(appointment);
 				}
 
-				appointment.dbItem = null;
+				appointment.mergedObject = null;
 				appointment.schedule = null;
 			}
 		}
@@ -786,7 +786,7 @@ namespace Janus.Windows.Schedule
 		private void RemoveReminders()
 		{
 			// ResetReminders runs only when the bound list has rows.
-			if (currencyManager != null && currencyManager.Count > 0)
+			if (ajq != null && ajq.Count > 0)
 				ResetReminders();
 		}
 
@@ -797,35 +797,35 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private void UpdateAppointment(ScheduleAppointment appointment)
 		{
-			if (!gz && currencyManager != null)
+			if (!adg && ajq != null)
 			{
-				mt = false;
+				aiw = false;
 
 				try
 				{
 					object mergedObject;
 
-					if (appointment.dbItem != null)
-						mergedObject = appointment.dbItem;
+					if (appointment.mergedObject != null)
+						mergedObject = appointment.mergedObject;
 					else
-						mergedObject = currencyManager.List[appointment.dataRowIndex];
+						mergedObject = ajq.List[appointment.mergedObjectIndex];
 
 					if (mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).BeginEdit();
 
-					currencyManager.RemoveAt(appointment.dataRowIndex);
+					ajq.RemoveAt(appointment.mergedObjectIndex);
 
 					if (mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).EndEdit();
 				}
 				catch
 				{
-					mt = true;
+					aiw = true;
 				}
 
-				appointment.dataRowIndex = -1;
+				appointment.mergedObjectIndex = -1;
 
-				mt = true;
+				aiw = true;
 			}
 		}
 
@@ -835,9 +835,9 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private ScheduleAppointment GetAppointmentAssociatedWithMergedObjectIndex(int mergedObjectIndex)
 		{
-			foreach (ScheduleAppointment appointment in jn)
+			foreach (ScheduleAppointment appointment in afq)
 			{
-				if (appointment.dataRowIndex == mergedObjectIndex)
+				if (appointment.mergedObjectIndex == mergedObjectIndex)
 					return appointment;
 			}
 
@@ -848,11 +848,11 @@ namespace Janus.Windows.Schedule
 		{
 			// Runs unless adg is set and ade already holds an appointment that is not a recurrence
 			// exception.
-			if (!gz || appointment.recurrenceState == RecurrenceState.Exception || gx == null || !gx.Contains(appointment))
+			if (!adg || appointment.recurrenceState == RecurrenceState.Exception || ade == null || !ade.Contains(appointment))
 			{
 				if (GetDataSource() != null && appointment.DataRow == null)
 				{
-					na = false;
+					ajd = false;
 					object mergedObject = null;
 					bool newObject = false;
 
@@ -869,16 +869,16 @@ namespace Janus.Windows.Schedule
 					{
 						try
 						{
-							currencyManager.AddNew();
-							mergedObject = currencyManager.Current;
+							ajq.AddNew();
+							mergedObject = ajq.Current;
 						}
 						catch (Exception ex)
 						{
 							// If AddNew fails, the appointment is removed from both afp and afq
 							// before the exception propagates, so no appointment is left without a
 							// row.
-							appointments.FastRemove(appointment);
-							jn.FastRemove(appointment);
+							afp.RemoveInternal(appointment);
+							afq.RemoveInternal(appointment);
 							throw ex;
 						}
 					}
@@ -887,55 +887,55 @@ namespace Janus.Windows.Schedule
 						newObject = true;
 					}
 
-					if (memberDescriptor1 != null)
+					if (ajz != null)
 					{
-						appointment.dbItem = mergedObject;
+						appointment.mergedObject = mergedObject;
 
 						// A recurrence exception without an index is tied to the last list
 						// position.
-						if (appointment.dataRowIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
-							appointment.dataRowIndex = currencyManager.List.Count - 1;
+						if (appointment.mergedObjectIndex < 0 && appointment.recurrenceState == RecurrenceState.Exception)
+							appointment.mergedObjectIndex = ajq.List.Count - 1;
 
 						// Start time is always written; the other fields are written only when
 						// their descriptor exists and, except for the end time, is writable. A
 						// null owner is never written.
-						memberDescriptor1.SetValue(mergedObject, appointment.StartTime);
+						ajz.SetValue(mergedObject, appointment.StartTime);
 
-						if (memberDescriptor2 != null)
-							memberDescriptor2.SetValue(mergedObject, appointment.EndTime);
+						if (aka != null)
+							aka.SetValue(mergedObject, appointment.EndTime);
 
-						if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
-							memberDescriptor3.SetValue(mergedObject, appointment.Text);
+						if (akb != null && !akb.IsReadOnly)
+							akb.SetValue(mergedObject, appointment.Text);
 
-						if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
-							memberDescriptor4.SetValue(mergedObject, appointment.Description);
+						if (akc != null && !akc.IsReadOnly)
+							akc.SetValue(mergedObject, appointment.Description);
 
-						if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
+						if (ajy != null && !ajy.IsReadOnly)
 						{
 							object ownerValue = appointment.Owner;
 
 							if (ownerValue != null)
-								memberDescriptor5.SetValue(mergedObject, ownerValue);
+								ajy.SetValue(mergedObject, ownerValue);
 						}
 
-						if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
-							memberDescriptor6.SetValue(mergedObject, appointment.RecurrencePatternInfo);
+						if (akd != null && !akd.IsReadOnly)
+							akd.SetValue(mergedObject, appointment.RecurrencePatternInfo);
 
-						if (memberDescriptor7 != null && !memberDescriptor7.IsReadOnly)
-							memberDescriptor7.SetValue(mergedObject, appointment.SettingsInfo);
+						if (ake != null && !ake.IsReadOnly)
+							ake.SetValue(mergedObject, appointment.SettingsInfo);
 
 						// For a selected appointment, every non-binding field marked IncludeInCopy
 						// is also copied into the row.
-						if (appointment.HasCustomValues())
+						if (appointment.IsSelected())
 						{
 							foreach (ScheduleField appointmentField in Fields)
 								if (!IsDataBindingField(appointmentField) && appointmentField.IncludeInCopy)
 									SetValueForProperty(mergedObject, appointmentField.DataMember, appointment.GetValue(appointmentField));
 
-							appointment.ClearCustomValues();
+							appointment.SelectField();
 						}
 
-						appointment.SetBoundToDataSource(true);
+						appointment.SetApplied(true);
 						appointment.schedule = this;
 					}
 
@@ -944,13 +944,13 @@ namespace Janus.Windows.Schedule
 					// around the add.
 					if (newObject)
 					{
-						IList tempList = currencyManager.List;
+						IList tempList = ajq.List;
 						SaveAllMergedListSortDescriptions();
-						currencyManager.SuspendBinding();
+						ajq.SuspendBinding();
 						tempList.Add(mergedObject);
-						currencyManager.ResumeBinding();
+						ajq.ResumeBinding();
 						RestoreAllMergedListSortDescriptions();
-						na = true;
+						ajd = true;
 					}
 				}
 			}
@@ -962,23 +962,23 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		internal void UpdateAppointments(ScheduleAppointment appointment)
 		{
-			if (currencyManager != null)
+			if (ajq != null)
 			{
-				mz = false;
+				ajc = false;
 				object mergedObject;
 
-				if (appointment.dbItem != null)
-					mergedObject = appointment.dbItem;
+				if (appointment.mergedObject != null)
+					mergedObject = appointment.mergedObject;
 				else
-					mergedObject = currencyManager.List[appointment.dataRowIndex];
+					mergedObject = ajq.List[appointment.mergedObjectIndex];
 
-				if (!appointment.IsInEdit() && mergedObject is IEditableObject)
+				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).BeginEdit();
 
-				if (memberDescriptor6 != null && !memberDescriptor6.IsReadOnly)
-					memberDescriptor6.SetValue(mergedObject, appointment.RecurrencePatternInfo);
+				if (akd != null && !akd.IsReadOnly)
+					akd.SetValue(mergedObject, appointment.RecurrencePatternInfo);
 
-				if (!appointment.IsInEdit() && mergedObject is IEditableObject)
+				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 					((IEditableObject)mergedObject).EndEdit();
 
 				// The schedule is attached before IsSatisfied is evaluated. An appointment that
@@ -988,12 +988,12 @@ namespace Janus.Windows.Schedule
 					if (appointment.Schedule == null)
 						appointment.schedule = this;
 
-					if (!FilterConditionApplied.IsSatisfied(appointment) && appointments.Contains(appointment))
+					if (!FilterConditionApplied.IsSatisfied(appointment) && afp.Contains(appointment))
 					{
-						appointment.removingByFilter = true;
-						appointments.FastRemove(appointment);
+						appointment.filtered = true;
+						afp.RemoveInternal(appointment);
 						appointment.schedule = this;
-						appointment.removingByFilter = false;
+						appointment.filtered = false;
 					}
 					else
 					{
@@ -1001,69 +1001,120 @@ namespace Janus.Windows.Schedule
 					}
 				}
 
-				if (!appointment.IsInEdit())
-					currencyManager.EndCurrentEdit();
+				if (!appointment.IsNewAppointment())
+					ajq.EndCurrentEdit();
 			}
 
-			mz = true;
+			ajc = true;
 		}
 
+		internal void UpdateSettingsInfo(ScheduleAppointment appointment)
+		{
+			if (ajq != null)
+			{
+				ajc = false;
+				object mergedObject;
+
+				// With neither a row object nor a valid index there is nothing to write, so the
+				// method returns after restoring ajc.
+				if (appointment.mergedObject != null)
+				{
+					mergedObject = appointment.mergedObject;
+				}
+				else if (appointment.mergedObjectIndex >= 0)
+				{
+					mergedObject = ajq.List[appointment.mergedObjectIndex];
+				}
+				else
+				{
+					ajc = true;
+					return;
+				}
+
+				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+					((IEditableObject)mergedObject).BeginEdit();
+
+				if (ake != null && !ake.IsReadOnly)
+					ake.SetValue(mergedObject, appointment.SettingsInfo);
+
+				if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
+					((IEditableObject)mergedObject).EndEdit();
+
+				if (FilterConditionApplied != null && !FilterConditionApplied.IsSatisfied(appointment) && afp.Contains(appointment))
+				{
+					appointment.filtered = true;
+					afp.RemoveInternal(appointment);
+					appointment.schedule = this;
+					appointment.filtered = false;
+				}
+
+				if (!appointment.IsNewAppointment())
+					ajq.EndCurrentEdit();
+			}
+
+			ajc = true;
+
+			// For a recurrence exception, the master's recurrence pattern is written again after
+			// its settings change.
+			if (appointment.RecurrenceState == RecurrenceState.Exception && appointment.MasterAppointment != null)
+				UpdateAppointments(appointment.MasterAppointment);
+		}
 
 		private void UpdateMergedAppointment(ScheduleAppointment appointment)
 		{
-			if (!gz)
+			if (!adg)
 			{
-				if (currencyManager != null)
+				if (ajq != null)
 				{
 					// Occurrences are not written here;
-					// CreateException handles them instead.
+					// OccurrenceMergedAppointmentManipulationNeeded handles them instead.
 					if (appointment.RecurrenceState == RecurrenceState.Occurrence)
 					{
-						appointment.CreateException();
+						appointment.OccurrenceMergedAppointmentManipulationNeeded();
 						return;
 					}
 
-					mz = false;
+					ajc = false;
 					object mergedObject;
 
-					if (appointment.dbItem != null)
+					if (appointment.mergedObject != null)
 					{
-						mergedObject = appointment.dbItem;
+						mergedObject = appointment.mergedObject;
 					}
 					else
 					{
-						mergedObject = currencyManager.List[appointment.dataRowIndex];
+						mergedObject = ajq.List[appointment.mergedObjectIndex];
 					}
 
-					if (!appointment.IsInEdit() && mergedObject is IEditableObject)
+					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).BeginEdit();
 
 					// aje is true only while the start and end times are written to the row.
-					nb = true;
+					aje = true;
 
-					if (memberDescriptor1 != null)
-						memberDescriptor1.SetValue(mergedObject, appointment.StartTime);
+					if (ajz != null)
+						ajz.SetValue(mergedObject, appointment.StartTime);
 
-					if (memberDescriptor2 != null)
-						memberDescriptor2.SetValue(mergedObject, appointment.EndTime);
+					if (aka != null)
+						aka.SetValue(mergedObject, appointment.EndTime);
 
-					nb = false;
+					aje = false;
 
-					if (memberDescriptor3 != null && !memberDescriptor3.IsReadOnly)
-						memberDescriptor3.SetValue(mergedObject, appointment.Text);
+					if (akb != null && !akb.IsReadOnly)
+						akb.SetValue(mergedObject, appointment.Text);
 
-					if (memberDescriptor4 != null && !memberDescriptor4.IsReadOnly)
-						memberDescriptor4.SetValue(mergedObject, appointment.Description);
+					if (akc != null && !akc.IsReadOnly)
+						akc.SetValue(mergedObject, appointment.Description);
 
-					if (memberDescriptor5 != null && !memberDescriptor5.IsReadOnly)
+					if (ajy != null && !ajy.IsReadOnly)
 					{
 						object ownerValue = appointment.Owner;
 
 						if (ownerValue != null)
-							memberDescriptor5.SetValue(mergedObject, ownerValue);
+							ajy.SetValue(mergedObject, ownerValue);
 					}
 
-					if (!appointment.IsInEdit() && mergedObject is IEditableObject)
+					if (!appointment.IsNewAppointment() && mergedObject is IEditableObject)
 						((IEditableObject)mergedObject).EndEdit();
 
 					// Filter membership is kept in step both ways: an appointment that fails is
@@ -1074,30 +1125,137 @@ namespace Janus.Windows.Schedule
 
 						if (!satisfiedFilters)
 						{
-							if (appointments.Contains(appointment))
+							if (afp.Contains(appointment))
 							{
-								appointment.removingByFilter = true;
-								appointments.FastRemove(appointment);
+								appointment.filtered = true;
+								afp.RemoveInternal(appointment);
 								appointment.schedule = this;
-								appointment.removingByFilter = false;
+								appointment.filtered = false;
 							}
 						}
-						else if (!appointments.Contains(appointment))
+						else if (!afp.Contains(appointment))
 						{
-							appointments.FastAppend(appointment);
+							afp.AddInternal(appointment);
 						}
 					}
 
-					if (!appointment.IsInEdit())
-						currencyManager.EndCurrentEdit();
+					if (!appointment.IsNewAppointment())
+						ajq.EndCurrentEdit();
 				}
 
-				mz = true;
+				ajc = true;
 			}
 		}
 
+		[Category("Behavior"), Description("Indicates whether the user can drag the appoinments over non working times"), DefaultValue(true)]
+		public bool AllowDragInNonWorkingTime
+		{
+			get
+			{
+				return aix;
+			}
+			set
+			{
+				aix = value;
+			}
+		}
 
+		/// <summary>
+		/// Specifies the appointments those can be moved by dragging.
+		/// </summary>
+		[
+		DefaultValue(Janus.Windows.Schedule.AllowAppointmentDrag.All),
+		Description("Indicates which options the user has when dragging appointments."),
+		Category("Behavior"),
+		TypeConverter(typeof(FlagsEnumConverter)),
+		Editor(typeof(FlagsEnumEditor),typeof(UITypeEditor))
+		]
+		public AllowAppointmentDrag AllowAppointmentDrag
+		{
+			get
+			{
+				return aiy;
+			}
+			set
+			{
+				// Changes are pushed to the lane collections in aku, and to those in akv only when
+				// afx is the default ScheduleView. Setting the same value again does nothing.
+				if (aiy != value)
+				{
+					aiy = value;
 
+					foreach (LaneRectangleCollection lanerectanglecollection in aku)
+					{
+						lanerectanglecollection.UpdateAppointmentDrag(value);
+					}
 
+					if (afx == default(ScheduleView))
+					{
+						foreach (LaneRectangleCollection lanerectanglecollection in akv)
+						{
+							lanerectanglecollection.UpdateAppointmentDrag(value);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Indicates whether this schedule is editable or not.		
+		/// </summary>
+		[
+		DefaultValue(true),
+		Category("Behavior"),
+		Description("Indicates whether edits are allowed")
+		]
+		public bool AllowEdit
+		{
+			get
+			{
+				return aiz;
+			}
+			set
+			{
+				// Propagated the same way as AllowAppointmentDrag: always to aku, and to akv only
+				// for the default ScheduleView.
+				if (aiz != value)
+				{
+					aiz = value;
+
+					foreach (LaneRectangleCollection lanerectanglecollection in aku)
+					{
+						lanerectanglecollection.UpdateAppointmentEdit(value);
+					}
+
+					if (afx == default(ScheduleView))
+					{
+						foreach (LaneRectangleCollection lanerectanglecollection in akv)
+						{
+							lanerectanglecollection.UpdateAppointmentEdit(value);
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Determines whether the user can resize day columns when in day or work week view.
+		/// </summary>
+		[
+		DefaultValue(true),
+		Category("Behavior"),
+		Description("Determines whether the user can resize day columns when in day or work week view.")
+		]
+		public bool AllowDayResize
+		{
+			get
+			{
+				return ajb;
+			}
+			set
+			{
+				ajb = value;
+			}
+		}
 	}
 }

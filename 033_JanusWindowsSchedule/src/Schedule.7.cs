@@ -22,65 +22,55 @@ namespace Janus.Windows.Schedule
     {
         #region Public Methods
         /// <summary>
-        /// Reads the object stored under the key into obj; an absent key leaves obj as it is.
-        /// </summary>
-        internal void XmlLayoutLoadObject(JanusLayoutReader reader, string key, object obj)
-        {
-            PropertyValue propertyValue = reader[key];
-            if (propertyValue != null)
-                propertyValue.DeserializeObject(obj);
-        }
-
-        /// <summary>
-        /// Copies appearance values from the reader onto the control. Style objects such as
-        /// allDayAreaBackgroundStyle and alternatingHourBackgroundStyle are passed by key to XmlLayoutLoadObject. Scalar values come from GetPropertyValue
+        /// Copies appearance values from the reader onto the control. Style objects such as aff and
+        /// afa are passed by key to XmlLayoutLoadObject. Scalar values come from GetPropertyValue
         /// with a typed default. The order matters because OfficeColorScheme must be read before
         /// VisualStyle, and the change notification comes last.
         /// </summary>
         private void XmlLayoutLoadLayout(JanusLayoutReader reader)
         {
-            this.XmlLayoutLoadObject(reader , "actionHeaderStyle" , this.allDayAreaBackgroundStyle);
-            this.XmlLayoutLoadObject(reader , "actionColStyle" , this.alternatingHourBackgroundStyle);
-            this.XmlLayoutLoadObject(reader , "actionRowStyle" , this.alternatingMonthDaysFormatStyle);
-            this.XmlLayoutLoadObject(reader , "actionRowHeaderAltStyle" , this.alternatingWorkingHourBackgroundStyle);
+            this.XmlLayoutLoadObject(reader , "actionHeaderStyle" , this.aff);
+            this.XmlLayoutLoadObject(reader , "actionColStyle" , this.afa);
+            this.XmlLayoutLoadObject(reader , "actionRowStyle" , this.aez);
+            this.XmlLayoutLoadObject(reader , "actionRowHeaderAltStyle" , this.afi);
             // Unlike the scalar reads, this deserializes into the existing VisualStyleAreas
             // object, not a new value.
             reader.DeserializeObject("arrowColor",  this.VisualStyleAreas);
-            this.pf  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "arrowBackColor", typeof(Color), Color.Black));
-            this.XmlLayoutLoadObject(reader , "arrowStyle" , this.appointmentsFormatStyle);
+            this.alf  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "arrowBackColor", typeof(Color), Color.Black));
+            this.XmlLayoutLoadObject(reader , "arrowStyle" , this.afg);
             this.BackColor  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColor", typeof(Color), System.Drawing.SystemColors.Window));
-            this.iq  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColorAlt", typeof(Color), Color.Empty));
+            this.aeu  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backColorAlt", typeof(Color), Color.Empty));
             // The same "font" key is read again further down, where Font itself is assigned only
             // when a value was stored.
-            this.lb  = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "font", typeof(Font), null));
+            this.ahe  = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "font", typeof(Font), null));
             this.FlatBorderColor  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderColor", typeof(Color), Color.Empty));
-            this.ln  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderLightColor", typeof(Color), Color.Empty));
-            this.lm  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderDarkColor", typeof(Color), Color.Empty));
-            this.XmlLayoutLoadObject(reader , "headerStyle" , this.headersFormatStyle);
-            this.XmlLayoutLoadObject(reader , "colStyle" , this.hourBackgroundStyle);
-            this.XmlLayoutLoadObject(reader , "rowColStyle" , this.monthDaysFormatStyle);
-            this.kv = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionRowsFont", typeof(Font), null));
+            this.ahq  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderLightColor", typeof(Color), Color.Empty));
+            this.ahp  = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorderDarkColor", typeof(Color), Color.Empty));
+            this.XmlLayoutLoadObject(reader , "headerStyle" , this.afe);
+            this.XmlLayoutLoadObject(reader , "colStyle" , this.aew);
+            this.XmlLayoutLoadObject(reader , "rowColStyle" , this.aey);
+            this.agy = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionRowsFont", typeof(Font), null));
             reader.DeserializeObject("actionColor",  this._actionColor);
-            this.XmlLayoutLoadObject(reader , "rowStyle" , this.selectedFormatStyle);
-            this.XmlLayoutLoadObject(reader , "rowAltStyle" , this.selectedInactiveFormatStyle);
-            this.XmlLayoutLoadObject(reader , "rowHeaderStyle" , this.timeNavigatorFormatStyle);
-            this.XmlLayoutLoadObject(reader , "rowHeaderAltStyle" , this.weekDaysBackgroundStyle);
-            this.kz = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "fontBodyHeader", typeof(Font), null));
-            this.XmlLayoutLoadObject(reader , "bodyHeaderStyle" , this.workingHourBackgroundStyle);
-            this.ko = (int)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackgroundAlpha", typeof(int), 255));
-            this.alphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackAlphaMode", typeof(AlphaMode), AlphaMode.Opaque));
-            this.backColorAlphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
-            this.foreColorAlphaMode = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAltAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
+            this.XmlLayoutLoadObject(reader , "rowStyle" , this.afb);
+            this.XmlLayoutLoadObject(reader , "rowAltStyle" , this.afc);
+            this.XmlLayoutLoadObject(reader , "rowHeaderStyle" , this.afd);
+            this.XmlLayoutLoadObject(reader , "rowHeaderAltStyle" , this.aex);
+            this.ahc = (Font)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "fontBodyHeader", typeof(Font), null));
+            this.XmlLayoutLoadObject(reader , "bodyHeaderStyle" , this.afh);
+            this.agr = (int)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackgroundAlpha", typeof(int), 255));
+            this.ago = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackAlphaMode", typeof(AlphaMode), AlphaMode.Opaque));
+            this.agp = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
+            this.agq = (AlphaMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionBackColorAltAlphaMode", typeof(AlphaMode), AlphaMode.Empty));
             this.BackgroundImage  = (Image)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImage", typeof(Image), null));
-            this.imageDrawMode  = (ImageDrawMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImageDrawMode", typeof(ImageDrawMode), ImageDrawMode.Stretched));
+            this.agu  = (ImageDrawMode)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "backgroundImageDrawMode", typeof(ImageDrawMode), ImageDrawMode.Stretched));
             this.BorderStyle  = (BorderStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "borderStyle", typeof(BorderStyle), Janus.Windows.Schedule.BorderStyle.SunkenLight3D));
-            this.clockStyle  = (ClockStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "clockStyle", typeof(ClockStyle), Janus.Windows.Schedule.ClockStyle.Enhanced));
-            this.defaultBlend  = (float)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionHeight", typeof(float), 0.0f));
-            this.appearance  = (Appearance)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "selectorAppearance", typeof(Appearance), Appearance.Light3D));
-            this.qw  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "autoScroll", typeof(bool), true));
-            this.ld  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorder", typeof(bool), true));
-            this.hx  = (TriState)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionsHorizontalDragging", typeof(TriState), TriState.Empty));
-            this.qj  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "alwaysShowCapital", typeof(bool), true));
+            this.alr  = (ClockStyle)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "clockStyle", typeof(ClockStyle), Janus.Windows.Schedule.ClockStyle.Enhanced));
+            this.aet  = (float)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionHeight", typeof(float), 0.0f));
+            this.als  = (Appearance)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "selectorAppearance", typeof(Appearance), Appearance.Light3D));
+            this.amv  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "autoScroll", typeof(bool), true));
+            this.ahg  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "flatBorder", typeof(bool), true));
+            this.aee  = (TriState)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "actionsHorizontalDragging", typeof(TriState), TriState.Empty));
+            this.ami  = (bool)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "alwaysShowCapital", typeof(bool), true));
             // The "officeColorScheme" key is read first as the Office2007ColorScheme enum. That
             // value is converted with FromOffice2007 and passed as the default when the same key
             // is read again as OfficeColorScheme.
@@ -174,19 +164,19 @@ namespace Janus.Windows.Schedule
                 PropertyValue propertyValue = reader["Fields"];
                 // A new collection replaces the old one even when the layout has no "Fields"
                 // entry, which leaves the control with no fields.
-                this.fields = new ScheduleFieldCollection(this);
+                this.ajj = new ScheduleFieldCollection(this);
                 if (propertyValue != null)
                 {
-                    propertyValue.DeserializeObject(this.fields);
+                    propertyValue.DeserializeObject(this.ajj);
                 }
             }
             if (flag8)
             {
                 PropertyValue propertyValue2 = reader["Owners"];
-                this.owners = new ScheduleAppointmentOwnerCollection(this);
+                this.afo = new ScheduleAppointmentOwnerCollection(this);
                 if (propertyValue2 != null)
                 {
-                    propertyValue2.DeserializeObject(this.owners);
+                    propertyValue2.DeserializeObject(this.afo);
                 }
                 // This runs after the owner collection has been replaced, so the current owner is
                 // chosen from the freshly loaded owners.
@@ -197,10 +187,10 @@ namespace Janus.Windows.Schedule
                 PropertyValue propertyValue3 = reader["StoredFilters"];
                 // Stored filters are loaded before the filter condition, so the fallback search
                 // below sees the filters from this layout.
-                this.storedFilters = new ScheduleStoredFilterCollection(this);
+                this.anb = new ScheduleStoredFilterCollection(this);
                 if (propertyValue3 != null)
                 {
-                    reader.DeserializeObject("StoredFilters", this.storedFilters);
+                    reader.DeserializeObject("StoredFilters", this.anb);
                 }
             }
             if (flag9)
@@ -210,20 +200,20 @@ namespace Janus.Windows.Schedule
                 {
                     // The new condition's FilterCondition is tied to this schedule before
                     // deserialization fills it in.
-                    this.filterCondition = new ScheduleFilterCondition();
-                    this.filterCondition.FilterCondition.Schedule = this;
-                    propertyValue4.DeserializeObject(this.filterCondition  as ScheduleFilterCondition);
+                    this.akp = new ScheduleFilterCondition();
+                    this.akp.FilterCondition.Schedule = this;
+                    propertyValue4.DeserializeObject(this.akp  as ScheduleFilterCondition);
                 }
                 else
                 {
                     // With no stored filterCondition, the first stored filter that reports
                     // IsCurrentFilter becomes akp. If none does, akp keeps its previous value.
                     // When flag5 is false, this search runs over the stored filters already held.
-                    foreach (ScheduleStoredFilter filter in this.storedFilters)
+                    foreach (ScheduleStoredFilter filter in this.anb)
                     {
                         if (filter.IsCurrentFilter())
                         {
-                            this.filterCondition = filter;
+                            this.akp = filter;
                             break;
                         }
                     }
@@ -232,10 +222,10 @@ namespace Janus.Windows.Schedule
             if (flag7)
             {
                 PropertyValue propertyValue5 = reader["formatConditions"];
-                this.formatConditions = new ScheduleFormatConditionCollection(this);
+                this.ako = new ScheduleFormatConditionCollection(this);
                 if (propertyValue5 != null)
                 {
-                    propertyValue5.DeserializeObject(this.formatConditions);
+                    propertyValue5.DeserializeObject(this.ako);
                 }
             }
             if (flag2)
@@ -258,24 +248,24 @@ namespace Janus.Windows.Schedule
                 // a layout saved without dates leaves the current dates untouched.
                 if (propertyValue6 != null)
                 {
-                    this.dates = new DateCollection(this);
-                    reader.DeserializeObject("Dates", this.dates);
+                    this.aft = new DateCollection(this);
+                    reader.DeserializeObject("Dates", this.aft);
                 }
             }
             PropertyValue propertyValue7 = reader["HourRanges"];
             // The hour ranges are rebuilt first because the working hours schema is constructed
             // over this same collection. The schema's own stored values are then deserialized into
             // it.
-            this.hourRanges = new ScheduleHourRangeCollection(this);
+            this.afu = new ScheduleHourRangeCollection(this);
             if (propertyValue7 != null)
             {
-                propertyValue7.DeserializeObject(this.hourRanges);
+                propertyValue7.DeserializeObject(this.afu);
             }
-            this.workingHoursSchema = new WorkingHoursSchema(this, this.hourRanges);
+            this.afv = new WorkingHoursSchema(this, this.afu);
             PropertyValue propertyValue8 = reader["WorkingHoursSchema"];
             if (propertyValue8 != null)
             {
-                propertyValue8.DeserializeObject(this.workingHoursSchema);
+                propertyValue8.DeserializeObject(this.afv);
             }
             this.ajk = false;
         }
@@ -285,9 +275,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveLFormatConditions(JanusLayoutWriter writer)
         {
-            if (this.fields.Count > 0)
+            if (this.ajj.Count > 0)
             {
-                writer.AddValue("Fields", this.fields);
+                writer.AddValue("Fields", this.ajj);
             }
         }
         /// <summary>
@@ -296,9 +286,9 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveOwners(JanusLayoutWriter writer)
         {
-            if (this.owners.Count > 0)
+            if (this.afo.Count > 0)
             {
-                writer.AddValue("Owners", this.owners);
+                writer.AddValue("Owners", this.afo);
             }
         }
         /// <summary>
@@ -307,16 +297,16 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveDates(JanusLayoutWriter writer)
         {
-            if (this.dates.Count > 0)
+            if (this.aft.Count > 0)
             {
-                writer.AddValue("Dates", this.dates);
+                writer.AddValue("Dates", this.aft);
             }
         }
         private void XmlLayoutSaveStoredFilters(JanusLayoutWriter writer)
         {
-            if (this.storedFilters.Count > 0)
+            if (this.anb.Count > 0)
             {
-                writer.AddValue("StoredFilters", this.storedFilters);
+                writer.AddValue("StoredFilters", this.anb);
             }
         }
         /// <summary>
@@ -326,16 +316,16 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void XmlLayoutSaveFilterCondition(JanusLayoutWriter writer)
         {
-            if (this.filterCondition != null && this.filterCondition is ScheduleFilterCondition)
+            if (this.akp != null && this.akp is ScheduleFilterCondition)
             {
-                writer.AddValue("filterCondition", this.filterCondition );
+                writer.AddValue("filterCondition", this.akp );
             }
         }
         private void XmlLayoutSaveConditions(JanusLayoutWriter writer)
         {
-            if (this.formatConditions.Count > 0)
+            if (this.ako.Count > 0)
             {
-                writer.AddValue("formatConditions", this.formatConditions);
+                writer.AddValue("formatConditions", this.ako);
             }
         }
         /// <summary>
@@ -373,7 +363,7 @@ namespace Janus.Windows.Schedule
             // Dates are written only in day view with at least two dates. For example, a single
             // date in day view is not written, and loading that layout leaves the control's dates
             // as they are.
-            if (((persistenceMode & PersistenceMode.Dates) != PersistenceMode.None) && (this.View == ScheduleView.DayView) && (this.dates.Count > 1))
+            if (((persistenceMode & PersistenceMode.Dates) != PersistenceMode.None) && (this.View == ScheduleView.DayView) && (this.aft.Count > 1))
             {
                 this.XmlLayoutSaveDates(writer);
             }
@@ -424,38 +414,38 @@ namespace Janus.Windows.Schedule
             // The working hours schema is written only when ShouldSerialize reports something
             // worth storing. If it is absent, the loader leaves the newly built schema as
             // constructed.
-            if (this.workingHoursSchema.ShouldSerialize())
+            if (this.afv.ShouldSerialize())
             {
-                writer.AddValue("WorkingHoursSchema", this.workingHoursSchema);
+                writer.AddValue("WorkingHoursSchema", this.afv);
             }
         }
         private void XmlLayoutLoadLayoutImageList(JanusLayoutReader reader)
         {
             // The current list is dropped and a new ImageList is always created, even if the
             // layout stores no image list keys.
-            if (this.pw != null)
+            if (this.alv != null)
             {
-                this.pw = null;
+                this.alv = null;
             }
-            this.pw = new System.Windows.Forms.ImageList();
+            this.alv = new System.Windows.Forms.ImageList();
             // Each read uses the new list's own current value as its default, so absent keys leave
             // the ImageList defaults. ColorDepth and ImageSize are set before ImageStream because
             // changing either on a WinForms ImageList discards the images it already holds.
-            this.pw.ColorDepth = (ColorDepth)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ColorDepth", typeof(ColorDepth), this.pw.ColorDepth));
-            this.pw.ImageSize = (Size)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageSize", typeof(Size), this.pw.ImageSize));
-            this.pw.ImageStream = (ImageListStreamer)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageStream", typeof(ImageListStreamer), this.pw.ImageStream));
-            this.pw.TransparentColor = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.TransparentColor", typeof(Color), this.pw.TransparentColor));
+            this.alv.ColorDepth = (ColorDepth)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ColorDepth", typeof(ColorDepth), this.alv.ColorDepth));
+            this.alv.ImageSize = (Size)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageSize", typeof(Size), this.alv.ImageSize));
+            this.alv.ImageStream = (ImageListStreamer)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.ImageStream", typeof(ImageListStreamer), this.alv.ImageStream));
+            this.alv.TransparentColor = (Color)(Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(reader, "imageList.TransparentColor", typeof(Color), this.alv.TransparentColor));
         }
         private void XmlLayoutSaveLayoutImageList(JanusLayoutWriter writer)
         {
             // Nothing is written for a null or empty list. Loading such a layout still replaces
             // alv with a new empty list when the image list section is selected.
-            if (this.pw != null && (this.pw.Images.Count > 0))
+            if (this.alv != null && (this.alv.Images.Count > 0))
             {
-                writer.AddValue("imageList.ColorDepth", this.pw.ColorDepth);
-                writer.AddValue("imageList.ImageSize", this.pw.ImageSize);
-                writer.AddValue("imageList.ImageStream", this.pw.ImageStream);
-                writer.AddValue("imageList.TransparentColor", this.pw.TransparentColor);
+                writer.AddValue("imageList.ColorDepth", this.alv.ColorDepth);
+                writer.AddValue("imageList.ImageSize", this.alv.ImageSize);
+                writer.AddValue("imageList.ImageStream", this.alv.ImageStream);
+                writer.AddValue("imageList.TransparentColor", this.alv.TransparentColor);
             }
         }
         #endregion

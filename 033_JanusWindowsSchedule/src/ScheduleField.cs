@@ -181,7 +181,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (list != null)
 			{
-				list.OnFieldChanged(this, EditType.Change);
+				list.OnFieldChanged(this, FieldEditType.Change);
 			}
 		}
 
