@@ -1,48 +1,96 @@
-// Licence provider of the Schedule control, written from its callers (Schedule.ValidateLicense and
-// GetLicense) and the sibling providers: no key scheme is known here, so it never grants a full licence;
-// every request gets a trial licence, and at run time the trial notice is shown once per process.
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Microsoft.Win32;
 
 namespace Janus.Windows.Schedule
 {
+	/// <summary>
+	/// Implements licensing of the Schedule. Every licence it makes is a trial licence whose trial is kept
+	/// in a record of the current user's registry: at design time an expired trial is refused, at run time
+	/// a trial that has not started, has expired or was used on another day shows the trial notice.
+	/// </summary>
 	internal class ScheduleLicenseProvider : LicenseProvider
 	{
 		/// <summary>
 		/// Types whose trial notice was already shown, so each is shown once.
 		/// </summary>
-		private static System.Collections.ArrayList trialWarnings;
+		private static ArrayList daysRemainingWarnings;
 
 		/// <summary>
-		/// Shows the trial notice for a type in a modal window that stays open until the user closes it.
+		/// Shows the trial notice for a type, once per type.
 		/// </summary>
+		/// <param name="type">Type that the user is attempting to obtain a license for</param>
 		internal static void ShowTrialWarning(Type type)
 		{
-			if (trialWarnings == null)
-				trialWarnings = new System.Collections.ArrayList();
-			else if (trialWarnings.Contains(type))
-				return;
-			trialWarnings.Add(type);
-			MessageBox.Show("This application uses a trial copy of the " + type.Name + " control.");
+			if (daysRemainingWarnings != null)
+			{
+				if (daysRemainingWarnings.Contains(type))
+					return;
+			}
+			else
+				daysRemainingWarnings = new ArrayList();
+
+			MessageBox.Show(global::a.bck("ᒽᓑᓒᓜᒉᓊᓙᓙᓕᓒᓌᓊᓝᓒᓘᓗᒉᓒᓜᒉᓞᓜᓒᓗᓐᒉᓊᓗᒉᓞᓗᓊᓞᓝᓑᓘᓛᓒᓣᓎᓍᒉᓌᓘᓙᓢᒉᓘᓏᒉᒳᓊᓗᓞᓜᒉ") + type.Name + global::a.bck("ᒉᓌᓘᓗᓝᓛᓘᓕᒗ"));
+
+			daysRemainingWarnings.Add(type);
 		}
 
 		/// <summary>
-		/// Hands out a trial licence; at run time the trial notice is shown first.
+		/// Throws a <see cref="LicenseException"/> to notify the caller that the license could not be found
+		/// </summary>
+		/// <param name="type">Type that the user is attempting to obtain a license for</param>
+		/// <param name="instance">Object that is requesting the license</param>
+		internal static void ThrowLicenseException(Type type, object instance)
+		{
+			throw new LicenseException(type, instance, global::a.bck("ᒬᓘᓞᓕᓍᓗᒐᓝᒉᓐᓎᓝᒉᓍᓎᓜᓒᓐᓗᒖᓝᓒᓖᓎᒉᓕᓒᓌᓎᓗᓜᓎᒉᓏᓘᓛᒉᒐ") + type.FullName + global::a.bck("ᒐᑳᑶᒽᓛᓒᓊᓕᒉᓙᓎᓛᓒᓘᓍᒉᓑᓊᓜᒉᓎᓡᓙᓒᓛᓎᓍᒗ"));
+		}
+
+		/// <summary>
+		/// Creates the trial licence for a type. At design time an expired trial is refused (with a
+		/// <see cref="LicenseException"/> when allowExceptions is true, else with no licence) and a trial used
+		/// on another day shows how many days are left; at run time the trial notice is shown.
 		/// </summary>
 		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
 		{
-			bf license = new bf(new bg());
-			if (context.UsageMode == LicenseUsageMode.Runtime)
+			bool designTime = (context.UsageMode == LicenseUsageMode.Designtime);
+			bf license = new bf(new bg(designTime));
+
+			if (designTime)
+			{
+				if (license.a().Expired)
+				{
+					if (allowExceptions)
+					{
+						ThrowLicenseException(type, this);
+					}
+					else
+					{
+						license = null;
+					}
+				}
+				else if (license.a().EndChanged)
+				{
+					MessageBox.Show(license.a().Message);
+				}
+			}
+			else if (!license.a().Active || license.a().Expired || license.a().EndChanged)
+			{
 				ShowTrialWarning(type);
+			}
+
 			return license;
 		}
 
 		/// <summary>
-		/// The licence object that LicenseManager.Validate returns for the control; this provider makes only trial ones.
+		/// The trial licence that LicenseManager.Validate returns for the control.
 		/// </summary>
 		internal class bf : License
 		{
+			/// <summary>
+			/// The trial this licence runs under.
+			/// </summary>
 			private bg info;
 
 			internal bf(bg info)
@@ -55,7 +103,7 @@ namespace Janus.Windows.Schedule
 			/// </summary>
 			public override string LicenseKey
 			{
-				get { return string.Empty; }
+				get { return global::a.bck(""); }
 			}
 
 			internal bg a()
@@ -69,10 +117,252 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// What the licence holds, as Schedule.GetLicense hands it on.
+		/// The state of the trial, read from and written back to the trial record: a 36-character string
+		/// holding the start date, the date of the last use, a day count and the expired flag.
 		/// </summary>
 		internal class bg
 		{
+			private bool designMode;
+			private bool active;
+			private bool expired;
+			private DateTime start;
+			private DateTime end;
+			private int dayCount;
+			private bool endChanged = true;
+			private int endOffset;
+
+			internal bg(bool designTime)
+			{
+				designMode = designTime;
+				active = false;
+				expired = false;
+				start = DateTime.Today;
+				end = DateTime.Today;
+				dayCount = 45;
+				ReadTrialState();
+			}
+
+			private string GetHashString()
+			{
+				string first = global::a.bck("ᓛᓎᓑᓜᓋᓊᓜᓗᓍ");
+				string second = global::a.bck("ᓑᓓᓚᓎᓠᓑᓋᓌᓡ");
+				string third = global::a.bck("ᓜᓓᓔᓍᓒᓙᓘᓒᓊ");
+				string fourth = global::a.bck("ᓗᓐᓑᓏᓓᓜᓊᓔᓒ");
+				return first + third + second + fourth;
+			}
+
+			/// <summary>
+			/// Gets the notice with the days left of the trial.
+			/// </summary>
+			internal string Message
+			{
+				get
+				{
+					return global::a.bck("ᓂᓘᓞᒉᓑᓊᓟᓎᒉ") + (31 - endOffset) + global::a.bck("ᒉᓌᓊᓕᓎᓗᓍᓊᓛᒉᓍᓊᓢᓜᒉᓕᓎᓏᓝᒉᓝᓘᒉᓝᓎᓜᓝᒉᓝᓑᓎᒉᓌᓘᓗᓝᓛᓘᓕᒗ");
+				}
+			}
+
+			internal bool DesignMode
+			{
+				get { return designMode; }
+			}
+
+			internal bool Active
+			{
+				get { return active; }
+			}
+
+			internal bool Expired
+			{
+				get { return expired; }
+			}
+
+			internal DateTime Start
+			{
+				get { return start; }
+			}
+
+			internal DateTime End
+			{
+				get { return end; }
+			}
+
+			internal int DayCount
+			{
+				get { return dayCount; }
+			}
+
+			internal bool EndChanged
+			{
+				get { return endChanged; }
+			}
+
+			internal int EndOffset
+			{
+				get { return endOffset; }
+			}
+
+			private void ParseHashString(string hashString)
+			{
+				start = ReadDate(hashString, new int[] { 12, 25, 3, 8, 33, 11, 28, 5 }, 99);
+				end = ReadDate(hashString, new int[] { 34, 22, 6, 4, 15, 29, 19, 16 }, 109);
+				string strN = hashString.Substring(10, 1) + hashString.Substring(23, 1);
+				char[] chN = strN.ToCharArray();
+				dayCount = 46;
+				try
+				{
+					int rem1 = ((int)chN[0] - 102);
+					int rem2 = ((int)chN[1] - 102);
+					dayCount = rem1 * 10 + rem2;
+				}
+				catch { }
+
+				// 'w' at offset 30 marks a running trial; anything else an expired one.
+				expired = hashString.Substring(30, 1) != global::a.bck("ᓠ");
+
+				endChanged = (end != DateTime.Today);
+
+				if (!expired)
+				{
+					TimeSpan span = DateTime.Today.Subtract(start);
+					endOffset = 32;
+					try
+					{
+						endOffset = (int)span.TotalDays;
+					}
+					catch { }
+					if (endChanged)
+					{
+						dayCount = dayCount + 1;
+					}
+					if (endOffset > 31)
+					{
+						expired = true;
+					}
+				}
+			}
+
+			private string BuildHashString(string hashString)
+			{
+				char[] ch = hashString.ToCharArray();
+				ch = WriteDate(ch, start, new int[] { 12, 25, 3, 8, 33, 11, 28, 5 }, 99);
+				ch = WriteDate(ch, DateTime.Today, new int[] { 34, 22, 6, 4, 15, 29, 19, 16 }, 109);
+				int rem1 = dayCount / 10;
+				int rem2 = dayCount - rem1 * 10;
+				ch[10] = (char)(rem1 + 102);
+				ch[23] = (char)(rem2 + 102);
+				ch[30] = expired ? 'm' : 'w';
+				return new string(ch);
+			}
+
+			private DateTime ReadDate(string hashString, int[] offsets, int sub)
+			{
+				char[] ch = new char[offsets.Length];
+				for (int i = 0; i < offsets.Length; i++)
+				{
+					ch[i] = (char)((int)hashString[offsets[i]] - sub);
+				}
+				try
+				{
+					int year = ch[0] * 1000 + ch[1] * 100 + ch[2] * 10 + ch[3];
+					int month = ch[4] * 10 + ch[5];
+					int day = ch[6] * 10 + ch[7];
+					return new DateTime(year, month, day);
+				}
+				catch
+				{
+					return new DateTime(1, 1, 1);
+				}
+			}
+
+			private char[] WriteDate(char[] ch, DateTime time, int[] offsets, int add)
+			{
+				string strDate = time.ToString(global::a.bck("ᓢᓢᓢᓢᒶᒶᓍᓍ"));
+				for (int f = 0; f < offsets.Length; f++)
+				{
+					ch[offsets[f]] = (char)(int.Parse(strDate[f].ToString()) + add);
+				}
+				return ch;
+			}
+
+			/// <summary>
+			/// Reads the trial record of the current user and writes it back with today's date. With no
+			/// record, a design-time request starts the trial; a run-time request leaves it not started.
+			/// </summary>
+			private void ReadTrialState()
+			{
+				string subKey = global::a.bck("ᒠᒫᒟᒫᒛᒟᒚᒪᒖᒮᒠᒝᒞᒖᒝᒞᒙᒠᒖᒫᒪᒪᒠᒖᒠᒙᒙᒙᒞᒫᒟᒡᒢᒡᒛᒙ");
+				RegistryKey userKey = null;
+				string hashString = GetHashString();
+				try
+				{
+					userKey = Registry.CurrentUser.OpenSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᓀᓒᓗᒯᓘᓛᓖᓜᒉᓟᒝᓅ"), true);
+				}
+				catch { }
+				if (userKey == null)
+				{
+					if (designMode)
+					{
+						StartTrial();
+					}
+					else
+					{
+						active = false;
+					}
+				}
+				else
+				{
+					hashString = (string)userKey.GetValue(subKey, GetHashString());
+					if ((hashString == null) || (hashString.Length != 36))
+					{
+						expired = true;
+					}
+					else if (string.Compare(hashString, GetHashString(), true) == 0)
+					{
+						StartTrial();
+					}
+					else
+					{
+						ParseHashString(hashString);
+						active = true;
+					}
+				}
+
+				if (designMode || active)
+				{
+					if (userKey == null)
+					{
+						userKey = Registry.CurrentUser.CreateSubKey(global::a.bck("ᒼᓘᓏᓝᓠᓊᓛᓎᓅᒳᓊᓗᓞᓜᒉᒼᓢᓜᓝᓎᓖᓜᓅᓀᓒᓗᒯᓘᓛᓖᓜᒉᓟᒝᓅ"));
+					}
+					if (userKey != null)
+					{
+						try
+						{
+							userKey.SetValue(subKey, BuildHashString(hashString));
+							userKey.Flush();
+						}
+						catch { }
+						finally
+						{
+							userKey.Close();
+						}
+					}
+				}
+			}
+
+			/// <summary>
+			/// Starts the trial today.
+			/// </summary>
+			private void StartTrial()
+			{
+				expired = false;
+				start = DateTime.Today;
+				end = DateTime.Today;
+				dayCount = 1;
+				endOffset = 1;
+				endChanged = true;
+				active = true;
+			}
 		}
 	}
 }
