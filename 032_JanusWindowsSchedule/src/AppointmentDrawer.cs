@@ -172,7 +172,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceExceptionImageIndex;
                         if (imageIndex == -2)
                         {
-                            return ScheduleUtility.MakeTransparent(JNSM.e());
+                            return ScheduleUtility.MakeTransparent(JNSM.Bitmap5);
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -184,7 +184,7 @@ namespace Janus.Windows.Schedule
                         int imageIndex = schedule.RecurrenceImageIndex;
                         if (imageIndex == -2)
                         {
-                            return ScheduleUtility.MakeTransparent(JNSM.d());
+                            return ScheduleUtility.MakeTransparent(JNSM.Bitmap4);
                         }
                         if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                         {
@@ -213,7 +213,7 @@ namespace Janus.Windows.Schedule
                     int imageIndex = schedule.ReminderImageIndex;
                     if (imageIndex == -2)
                     {
-                        return ScheduleUtility.MakeTransparent(JNSM.f());
+                        return ScheduleUtility.MakeTransparent(JNSM.Bitmap6);
                     }
                     if (imageIndex >= 0 && AppointmentImages != null && imageIndex < AppointmentImages.Images.Count)
                     {
@@ -326,11 +326,11 @@ namespace Janus.Windows.Schedule
                 Bitmap clockImage = null;
                 if (isAfternoon)
                 {
-                    clockImage = ScheduleUtility.MakeTransparent(JNSM.b());
+                    clockImage = ScheduleUtility.MakeTransparent(JNSM.Bitmap2);
                 }
                 else
                 {
-                    clockImage = ScheduleUtility.MakeTransparent(JNSM.a());
+                    clockImage = ScheduleUtility.MakeTransparent(JNSM.Bitmap1);
                 }
                 g.DrawImageUnscaled(clockImage, (int) clockRect.X, (int) clockRect.Y);
             }

@@ -120,5 +120,32 @@ namespace Janus.Windows.Schedule
                 return (Bitmap) obj2;
             }
         }
+
+        internal static Bitmap AppointmentFormattingIcon
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("AppointmentFormattingIcon", culture);
+                return (Bitmap) obj2;
+            }
+        }
+
+        internal static Bitmap TaskIcon
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("TaskIcon", culture);
+                return (Bitmap) obj2;
+            }
+        }
+
+        internal static Bitmap TaskFormattingIcon
+        {
+            get
+            {
+                object obj2 = ResourceManager.GetObject("TaskFormattingIcon", culture);
+                return (Bitmap) obj2;
+            }
+        }
     }
 }

@@ -102,7 +102,7 @@ namespace Janus.Windows.Schedule
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (this.buttonType == FindButtonType.Next)
+            if (this.buttonType == FindButtonType.FindNext)
                 this.schedule.e(true);
             else
                 this.schedule.f(true);

@@ -526,7 +526,7 @@ namespace Janus.Windows.Schedule
 			bool paintedFlag = false;
 			// A tag colour of Color.Blue counts as no flag; the flag is painted only in day/week
 			// view.
-			if (!tagColor.IsEmpty && tagColor!= Color.Blue && tag.View == ScheduleView.DayAndWeekView)
+			if (!tagColor.IsEmpty && tagColor!= Color.Blue && (tag.View == ScheduleView.DayView || tag.View == ScheduleView.WorkWeek))
 			{
 				// Tags shorter than one scroll interval get a flag sized to their share of the
 				// row, with at least 5 px. For example, a 10-minute tag with a 30-minute interval
@@ -554,7 +554,7 @@ namespace Janus.Windows.Schedule
 				paintedFlag = true;
 			}
 
-            PaintTagBorder(g, r, borderColor, borderColorGradient, paintedFlag, selected, tag.ShowStart, tag.ShowEnd, isBusyTag, tag.View == ScheduleView.DayAndWeekView && !tag.AllDay, (int)duration.TotalMinutes, scrollInterval, tag.SpansMultipleDays);
+            PaintTagBorder(g, r, borderColor, borderColorGradient, paintedFlag, selected, tag.ShowStart, tag.ShowEnd, isBusyTag, (tag.View == ScheduleView.DayView || tag.View == ScheduleView.WorkWeek) && !tag.AllDay, (int)duration.TotalMinutes, scrollInterval, tag.SpansMultipleDays);
 
             path.Dispose();
             brush.Dispose();
@@ -777,7 +777,7 @@ namespace Janus.Windows.Schedule
 		{
 			GraphicsPath path = new GraphicsPath();
 
-			if (duration < scrollInterval && view == ScheduleView.DayAndWeekView && isCustomDay)
+			if (duration < scrollInterval && (view == ScheduleView.DayView || view == ScheduleView.WorkWeek) && isCustomDay)
 			{
 				int height = Math.Max((int) ((double) duration/scrollInterval*r.Height), 5);
 				path.AddLine(r.X, r.Y, r.Right - 3, r.Y);

@@ -47,7 +47,7 @@ namespace Janus.Windows.Schedule
       bool flag = false;
       // The left label column is shown when hx is True, or when it is Default under the Office
       // 2007 style; its width, lj, shifts every cell to the right.
-      if (this.hx == TriState.True || (this.hx == TriState.Default && this.VisualStyle == VisualStyle.Office2007))
+      if (this.hx == TriState.True || (this.hx == TriState.Empty && this.VisualStyle == VisualStyle.Office2007))
       {
         num = this.lj;
         flag = true;

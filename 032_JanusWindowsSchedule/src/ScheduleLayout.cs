@@ -667,6 +667,11 @@ namespace Janus.Windows.Schedule
 			return null;
 		}
 
+		/// <summary>
+		/// The message given when a layout whose ancestors are not complete layouts is loaded.
+		/// </summary>
+		internal const string ChildInvalidLayout = "The layout is an incremental layout without a complete parent layout and can not be loaded.";
+
 		internal bool IsTopoLayout
 		{
 			get

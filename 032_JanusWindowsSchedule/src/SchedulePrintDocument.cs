@@ -128,7 +128,7 @@ namespace Janus.Windows.Schedule
         string ResolveVariables(string template, int totalPages, int pageNumber)
         {
             string result = template;
-            if (schedule.TimeFormat == TimeFormat.DefaultFormat)
+            if (schedule.TimeFormat == TimeFormat.TwelveHours)
                 result = result.Replace("$TIME$", System.DateTime.Now.ToShortTimeString());
             else
                 result = result.Replace("$TIME$", System.DateTime.Now.ToString("HH:mm"));
@@ -3193,9 +3193,9 @@ namespace Janus.Windows.Schedule
                 Bitmap image = null;
 
                 if (isPM == true)
-                    image = ScheduleUtility.MakeTransparent(JNSM.b());
+                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap2);
                 else
-                    image = ScheduleUtility.MakeTransparent(JNSM.a());
+                    image = ScheduleUtility.MakeTransparent(JNSM.Bitmap1);
 
                 if (bounds.Right > clock.Right &&
                     bounds.Left <= clock.Left)

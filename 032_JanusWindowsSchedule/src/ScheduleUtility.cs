@@ -637,20 +637,20 @@ namespace Janus.Windows.Schedule
             Pen pen = null;
             if (borderStyle == BorderStyle.Flat)
             {
-                return DrawBorder(graphics, style.c(), bounds);
+                return DrawBorder(graphics, style.ButtonColorPen, bounds);
             }
             BorderStyle currentStyle = borderStyle;
             switch (currentStyle)
             {
                 case BorderStyle.RaisedLight3D:
                 case BorderStyle.Raised:
-                    pen = style.d();
+                    pen = style.ShadowPen;
                     break;
                 case BorderStyle.SunkenLight3D:
-                    pen = style.e();
+                    pen = style.ButtonShadowPen;
                     break;
                 case BorderStyle.Sunken:
-                    pen = style.f();
+                    pen = style.ButtonDarkShadowPen;
                     break;
             }
             graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
@@ -659,16 +659,16 @@ namespace Janus.Windows.Schedule
             switch (currentStyle)
             {
                 case BorderStyle.Raised:
-                    pen = style.f();
+                    pen = style.ButtonDarkShadowPen;
                     break;
                 case BorderStyle.RaisedLight3D:
-                    pen = style.e();
+                    pen = style.ButtonShadowPen;
                     break;
                 case BorderStyle.SunkenLight3D:
-                    pen = style.d();
+                    pen = style.ShadowPen;
                     break;
                 case BorderStyle.Sunken:
-                    pen = style.d();
+                    pen = style.ShadowPen;
                     break;
             }
             graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
@@ -678,21 +678,21 @@ namespace Janus.Windows.Schedule
                 bounds.Inflate(-1, -1);
                 if (borderStyle == BorderStyle.Raised)
                 {
-                    pen = style.b();
+                    pen = style.ButtonHighlightPen;
                 }
                 else
                 {
-                    pen = style.e();
+                    pen = style.ButtonShadowPen;
                 }
                 graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Left, bounds.Top);
                 graphics.DrawLine(pen, bounds.Left, bounds.Top, bounds.Right - 1, bounds.Top);
                 if (borderStyle == BorderStyle.Raised)
                 {
-                    pen = style.e();
+                    pen = style.ButtonShadowPen;
                 }
                 else
                 {
-                    pen = style.b();
+                    pen = style.ButtonHighlightPen;
                 }
                 graphics.DrawLine(pen, bounds.Left, bounds.Bottom - 1, bounds.Right - 1, bounds.Bottom - 1);
                 graphics.DrawLine(pen, bounds.Right - 1, bounds.Top, bounds.Right - 1, bounds.Bottom - 1);

@@ -120,7 +120,7 @@ namespace Janus.Windows.Schedule
         {
             // A style built without an owner raises no change notice at all.
             if (this.owner != null)
-                this.owner.OnVisualStyleChanged();
+                this.owner.OnAreaStyleChanged(EventArgs.Empty);
         }
 
         /// <summary>
@@ -1578,7 +1578,7 @@ namespace Janus.Windows.Schedule
             {
                 // With no owner this always returns true. Otherwise the owner must have scroll
                 // bars themed and the XP color scheme must be available.
-                return this.owner == null || ((this.owner.ThemedAreas & ThemedArea.ScrollBars) != 0 && JanusWindowsXPColorScheme.IsXPColorSchemeAvailable(false));
+                return this.owner == null || ((this.owner.ThemedAreas & ThemedArea.ScrollBars) != 0 && VisualStyleHelper.UseAreaStyle(false));
             }
         }
         #endregion

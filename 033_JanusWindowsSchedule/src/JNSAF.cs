@@ -663,19 +663,19 @@ namespace Janus.Windows.Schedule
             Pen pen = null;
 
             if (borderStyel == BorderStyle.Flat)
-                return BorderStyleRectangle(g, lightStyle.LightColorBorderPen(), r);
+                return BorderStyleRectangle(g, lightStyle.ButtonColorPen, r);
 
             switch (borderStyel)
             {
                 case BorderStyle.Raised:
                 case BorderStyle.RaisedLight3D:
-                    pen = lightStyle.RaisedLightColorBorderPen();// RaisedLight3D
+                    pen = lightStyle.ShadowPen;// RaisedLight3D
                     break;
                 case BorderStyle.SunkenLight3D:
-                    pen = lightStyle.SunkenLightColorBorderPen();
+                    pen = lightStyle.ButtonShadowPen;
                     break;
                 case BorderStyle.Sunken:
-                    pen = lightStyle.SunkenNonLight3DColorPen();
+                    pen = lightStyle.ButtonDarkShadowPen;
                     break;
             }
 
@@ -687,16 +687,16 @@ namespace Janus.Windows.Schedule
             switch (borderStyel)
             {
                 case BorderStyle.Raised:
-                    pen = lightStyle.SunkenNonLight3DColorPen();
+                    pen = lightStyle.ButtonDarkShadowPen;
                     break;
                 case BorderStyle.RaisedLight3D:
-                    pen = lightStyle.SunkenLightColorBorderPen();
+                    pen = lightStyle.ButtonShadowPen;
                     break;
                 case BorderStyle.SunkenLight3D:
-                    pen = lightStyle.RaisedLightColorBorderPen();
+                    pen = lightStyle.ShadowPen;
                     break;
                 case BorderStyle.Sunken:
-                    pen = lightStyle.RaisedLightColorBorderPen();
+                    pen = lightStyle.ShadowPen;
                     break;
             }
 
@@ -707,12 +707,12 @@ namespace Janus.Windows.Schedule
             if (borderStyel == BorderStyle.Raised || borderStyel == BorderStyle.Sunken)
             {
                 r.Inflate(-1, -1);
-                if (borderStyel == BorderStyle.Raised) pen = lightStyle.Raised3DBorderStyle();
-                else pen = lightStyle.SunkenLightColorBorderPen();
+                if (borderStyel == BorderStyle.Raised) pen = lightStyle.ButtonHighlightPen;
+                else pen = lightStyle.ButtonShadowPen;
                 g.DrawLine(pen, r.Left, r.Bottom - 1, r.Left, r.Top);
                 g.DrawLine(pen, r.Left, r.Top, r.Right - 1, r.Top);
-                if (borderStyel == BorderStyle.Raised) pen = lightStyle.SunkenLightColorBorderPen();
-                else pen = lightStyle.Raised3DBorderStyle();
+                if (borderStyel == BorderStyle.Raised) pen = lightStyle.ButtonShadowPen;
+                else pen = lightStyle.ButtonHighlightPen;
                 g.DrawLine(pen, r.Left, r.Bottom - 1, r.Right - 1, r.Bottom - 1);
                 g.DrawLine(pen, r.Right - 1, r.Top, r.Right - 1, r.Bottom - 1);
             }

@@ -154,7 +154,7 @@ namespace Janus.Windows.Schedule
                         return this.rpBase.PatternEndDate.Add(this.rpBase.EndTime);
                     }
                     return this.rpBase.PatternEndDate.Date;
-                case RecurrenceEndMode.Count:
+                case RecurrenceEndMode.Occurrences:
                     DateTime endDate = this.rpBase.PatternStartDate.Add(this.rpBase.StartTime);
                     switch (this.rpBase.RecurrenceType)
                     {

@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᓀᓘᓛᓔᓀᓎᓎᓔ"), this.workWeek);
             }
-            if (this.timeHintOnAppointments != Janus.Windows.Schedule.TimeHintOnAppointments.Off)
+            if (this.timeHintOnAppointments != Janus.Windows.Schedule.TimeHintOnAppointments.Never)
             {
                 writer.AddValue(a.bcu("ᒼᓑᓘᓠᒽᓒᓖᓎᒱᓒᓗᓝᒸᓗᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ"), this.timeHintOnAppointments);
             }

@@ -538,7 +538,7 @@ namespace Janus.Windows.Schedule
         {
             SetJanusScheme(GetActiveColorScheme());
             RefreshBorder();
-            this.scrollBarStyle.RefreshColorScheme(VisualStyleScheme);
+            this.scrollBarStyle.SetColorScheme(VisualStyleScheme);
             this.OnAreaStyleChanged(EventArgs.Empty);
             this.Invalidate(true);
         }

@@ -46,6 +46,14 @@ namespace Janus.Windows.Common.Layouts
             set { this.layoutType = value; }
         }
 
+        /// <summary>
+        /// The layout type names that the controls' layouts write into <see cref="LayoutType"/>.
+        /// </summary>
+        public static class JanusClassTypeNames
+        {
+            public const string ScheduleLayout = "Janus.Windows.Schedule.ScheduleLayout";
+        }
+
         public string Name
         {
             get { return this.name; }
