@@ -327,6 +327,18 @@ namespace Janus.Windows.Schedule
 			set { this.maxDate = value; }
 		}
 
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeMinDate()
+		{
+			return this.minDate != DateTime.MinValue.AddMonths(1);
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeMaxDate()
+		{
+			return this.maxDate != DateTime.MaxValue.Date.AddYears(-1);
+		}
+
 		/// <summary>
 		/// Gets the range of days that is selected.
 		/// </summary>

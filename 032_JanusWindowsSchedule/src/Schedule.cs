@@ -442,7 +442,7 @@ namespace Janus.Windows.Schedule
 		internal bool qj;
 		internal int ko;
 		internal TriState hx;
-		internal System.Drawing.Color pf;
+		internal System.Drawing.Color pf = System.Drawing.Color.Black;
 		internal System.Drawing.Color iq;
 		internal System.Drawing.Color lm;
 		internal System.Drawing.Color ln;

@@ -36,7 +36,7 @@ namespace Janus.Windows.Schedule
 				if (value != this.imageDrawMode)
 				{
 					this.imageDrawMode = value;
-					this.Invalidate(this.agv);
+					this.Invalidate();
 				}
 			}
 		}

@@ -121,7 +121,7 @@ namespace Janus.Windows.Schedule
 			{
 				writer.AddValue(global::a.bcu("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎ"), this.VisualStyle);
 			}
-			if (VisualStyleAreas.a())
+			if (VisualStyleAreas.ShouldSerialize())
 			{
 				writer.AddValue(global::a.bcu("ᒿᓒᓜᓞᓊᓕᒼᓝᓢᓕᓎᒪᓛᓎᓊᓜ"), this.VisualStyleAreas);
 			}
@@ -204,7 +204,7 @@ namespace Janus.Windows.Schedule
 			}
 			if (this.ShouldSerializeWatermarkImage())
 			{
-				writer.AddValue(global::a.bcu("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), this.agt);
+				writer.AddValue(global::a.bcu("ᓀᓊᓝᓎᓛᓖᓊᓛᓔᒲᓖᓊᓐᓎ"), this.watermarkImage);
 			}
 			// The font is written only when it is not equal to Control.DefaultFont.
 			if (!this.Font.Equals(Control.DefaultFont))

@@ -118,7 +118,7 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒬᓘᓗᓝᓒᓗᓞᓘᓞᓜᒼᓌᓛᓘᓕᓕ"), this.amh);
             }
-            writer.AddValue(a.bcu("ᒭᓊᓝᓎ"), this.afs);
+            writer.AddValue(a.bcu("ᒭᓊᓝᓎ"), this._displayDate);
             if (this.rg != -1)
             {
                 writer.AddValue(a.bcu("ᒭᓊᓢᒬᓘᓕᓞᓖᓗᓜ"), this.rg);
@@ -171,9 +171,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒿᓎᓛᓝᓒᓌᓊᓕᒼᓌᓛᓘᓕᓕᒫᓊᓛ"), this.VerticalScrollBar);
             }
-            if (this.air != 5)
+            if (this.mo != 5)
             {
-                writer.AddValue(a.bcu("ᓀᓎᓎᓔᓜ"), this.air);
+                writer.AddValue(a.bcu("ᓀᓎᓎᓔᓜ"), this.mo);
             }
             if (this.ShouldSerializeWorkEndTime())
             {
@@ -232,9 +232,9 @@ namespace Janus.Windows.Schedule
             {
                 writer.AddValue(a.bcu("ᒾᓜᓎᒬᓘᓖᓙᓊᓝᓒᓋᓕᓎᒽᓎᓡᓝᒻᓎᓗᓍᓎᓛᓒᓗᓐ"), this.nullableFlag);
             }
-            if (this.ahl != -1)
+            if (this.rowHeight != -1)
             {
-                writer.AddValue(a.bcu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), this.ahl);
+                writer.AddValue(a.bcu("ᒻᓘᓠᒱᓎᓒᓐᓑᓝ"), this.rowHeight);
             }
             if (this.agk != a.bcu("ᒬᓕᓒᓌᓔᒉᓝᓘᒉᓊᓍᓍᒉᓊᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝ"))
             {
