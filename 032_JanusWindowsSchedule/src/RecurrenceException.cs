@@ -33,7 +33,7 @@ namespace Janus.Windows.Schedule
             {
                 if (this.RecurrencePattern != null)
                 {
-                    return this.RecurrencePattern.a();
+                    return this.RecurrencePattern.PatternId;
                 }
                 return this.patternId;
             }

@@ -160,6 +160,22 @@ namespace Janus.Windows.Schedule
 				return this.id;
 			}
 		}
+
+		/// <summary>
+		/// The time up to which the reminders of the occurrences have been shown; an occurrence whose
+		/// reminder time is at or before it raises no reminder.
+		/// </summary>
+		private DateTime reminderTime = DateTime.MinValue;
+
+		internal DateTime a()
+		{
+			return this.reminderTime;
+		}
+
+		internal void a(DateTime value)
+		{
+			this.reminderTime = value;
+		}
 		/// <summary>
 		/// Gets the <see cref="Schedule"/> that owns this item.
 		/// </summary>

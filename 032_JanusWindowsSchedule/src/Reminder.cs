@@ -291,7 +291,7 @@ namespace Janus.Windows.Schedule
 					{
 						// Handlers may replace the proposed interval, so the stored value is the
 						// one from the event args, not the one assigned.
-						value = (TimeSpan)e.ProposedValue;
+						value = (TimeSpan)e.NewValue;
 
 						this.reminderInterval = value;
 

@@ -94,5 +94,72 @@ namespace Janus.Windows.Schedule
 		{
 			this.GridLineColorLight = Color.Empty;
 		}
+
+		/// <summary>
+		/// Takes a change of an appointment's recurrence pattern: the list of recurring appointments
+		/// follows whether it still has a pattern, and the views are laid out again when asked.
+		/// </summary>
+		internal void a(ScheduleAppointment appointment, bool redraw)
+		{
+			this.recurrenceAppointments.RemoveIfNotRecurring(appointment);
+			if (appointment.RecurrencePattern != null && !this.recurrenceAppointments.Contains(appointment))
+				this.recurrenceAppointments.AddIfRecurring(appointment);
+			if (redraw)
+				this.RedrawControls();
+		}
+
+		/// <summary>
+		/// Lays the views out again after the original date of a recurring appointment changed.
+		/// </summary>
+		internal void g(ScheduleAppointment masterAppointment)
+		{
+			this.a(masterAppointment, true);
+		}
+
+		/// <summary>
+		/// Lays the views out again after an exception of a recurring appointment was removed, so that
+		/// the occurrence it replaced shows again.
+		/// </summary>
+		internal void RemoveCachedRecurrence(ScheduleAppointment appointment)
+		{
+			this.RedrawControls();
+		}
+
+		/// <summary>
+		/// The currency manager of the bound list.
+		/// </summary>
+		internal System.Windows.Forms.CurrencyManager ListContext
+		{
+			get { return this.currencyManager; }
+		}
+
+		/// <summary>
+		/// True when the appointments come from a bound list.
+		/// </summary>
+		internal bool ScheduleInBindMode
+		{
+			get { return this.currencyManager != null; }
+		}
+
+		/// <summary>
+		/// The type code of the values of a bound field, read from the bound list's item properties.
+		/// </summary>
+		internal System.TypeCode GetTypeCodeForField(ScheduleField field)
+		{
+			PropertyDescriptor descriptor = field.DataMemberPropertyDescriptor;
+			if (descriptor == null)
+				return System.TypeCode.Object;
+			return System.Type.GetTypeCode(descriptor.PropertyType);
+		}
+
+		/// <summary>
+		/// The applied filter reads a field that changed: the bound rows are read again, so that each
+		/// appointment is checked against the filter anew.
+		/// </summary>
+		internal void InvalidateFilter()
+		{
+			if (this.currencyManager != null)
+				this.ReloadItems();
+		}
 	}
 }

@@ -300,10 +300,10 @@ namespace Janus.Windows.Schedule
         {
             get
             {
-                // When the collection's Schedule is not in bind mode, the code reads the type code
-                // from the Schedule and caches it over the stored value.
+                // When the collection's Schedule is bound, the type code is read from the bound
+                // list and cached over the stored value.
                 if (this.collection != null &&
-                    !this.collection.Schedule.ScheduleInBindMode)
+                    this.collection.Schedule.ScheduleInBindMode)
                 {
                     this.typeCode = this.collection.Schedule.GetTypeCodeForField(this);
                 }
@@ -314,7 +314,7 @@ namespace Janus.Windows.Schedule
                 // The setter throws under the same condition in which the getter re-reads the
                 // value from the Schedule, so a set value never gets overwritten by that read.
                 if (this.collection != null &&
-                    !this.collection.Schedule.ScheduleInBindMode)
+                    this.collection.Schedule.ScheduleInBindMode)
                 {
                     throw new InvalidOperationException("The DataType of the field can be modified only in Unbound mode.");
                 }

@@ -91,7 +91,7 @@ namespace Janus.Windows.Schedule
 
                     if (occ.Reminder != null)
                     {
-                        if (occ.Reminder.Enabled && occ.Reminder.HasReminder)
+                        if (occ.Reminder.Enabled && occ.Reminder.Active)
                         {
                             DateTime reminderDateTime = occ.Reminder.GetReminderDateTime();
                             if (reminderDateTime < minDateTime && reminderDateTime > this.Pattern.PatternStartDate)
@@ -118,7 +118,7 @@ namespace Janus.Windows.Schedule
 
                 if (exOcc.Reminder != null)
                 {
-                    if (exOcc.Reminder.Enabled && exOcc.Reminder.HasReminder)
+                    if (exOcc.Reminder.Enabled && exOcc.Reminder.Active)
                     {
                         DateTime reminderDateTime = exOcc.Reminder.GetReminderDateTime();
                         if (reminderDateTime < minDateTime)
