@@ -161,5 +161,53 @@ namespace Janus.Windows.Schedule
 			if (this.currencyManager != null)
 				this.ReloadItems();
 		}
+
+		private bool multiSelect = true;
+
+		/// <summary>
+		/// Gets or sets whether more than one appointment can be selected.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(true)]
+		[Description("Indicates whether more than one appointment can be selected.")]
+		public bool MultiSelect
+		{
+			get { return this.multiSelect; }
+			set { this.multiSelect = value; }
+		}
+
+		/// <summary>
+		/// The selected appointments changed: the views are repainted and SelectedAppointmentsChanged is raised.
+		/// </summary>
+		internal void OnSelectionChanged()
+		{
+			this.Invalidate(true);
+			this.OnSelectedAppointmentsChanged(System.EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The appointment collection was cleared: nothing stays selected and the views are laid out again.
+		/// </summary>
+		internal void NormalClear()
+		{
+			this.ClearSelection();
+			this.RedrawControls();
+		}
+
+		/// <summary>
+		/// An appointment was added to the collection: AppointmentAdded is raised.
+		/// </summary>
+		internal void NormalAdd(ScheduleAppointment appointment)
+		{
+			this.ProcessAppointmentAdd(appointment);
+		}
+
+		/// <summary>
+		/// True when no appointment text is being edited in place.
+		/// </summary>
+		internal bool aq()
+		{
+			return this.textEditor == null;
+		}
 	}
 }

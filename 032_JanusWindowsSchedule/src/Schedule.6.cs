@@ -186,7 +186,7 @@ namespace Janus.Windows.Schedule
             {
                 // When a filter condition was saved, a new ScheduleFilterCondition is attached to
                 // this control through ais before its values are read. Otherwise om becomes the
-                // first stored filter in rc that passes sf.a(), and it stays unchanged if none
+                // first stored filter in rc that passes sf.GetIsDeleted(), and it stays unchanged if none
                 // passes. WriteFilterCondition never writes a stored filter, so a layout whose
                 // active filter was a stored filter always takes this fallback path.
                 Common.Layouts.PropertyValue propertyValue = reader[global::a.bck("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ")];
@@ -200,7 +200,7 @@ namespace Janus.Windows.Schedule
                 {
                     foreach (ScheduleStoredFilter sf in this.storedFilters)
                     {
-                        if (sf.a())
+                        if (sf.GetIsDeleted())
                         {
                             this.filterCondition = sf;
                             break;

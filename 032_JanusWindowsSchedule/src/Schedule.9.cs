@@ -56,7 +56,7 @@ namespace Janus.Windows.Schedule
 		/// <summary>
 		/// Closes the in-place text editor, keeping the typed text unless an EditingAppointment handler cancels.
 		/// </summary>
-		private void EndEdit()
+		internal void EndEdit()
 		{
 			AppointmentTextEditor editor = this.textEditor;
 			if (editor == null)

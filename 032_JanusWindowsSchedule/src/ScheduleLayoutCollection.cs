@@ -173,7 +173,7 @@ namespace Janus.Windows.Schedule
 			// announced.
 			ScheduleLayout layout = (ScheduleLayout)value;
 			layout.ParentCollection = this;
-			layout.raiseAdded();
+			layout.CreateRelativeLayoutIfNeeded();
 		}
 
 		/// <summary>

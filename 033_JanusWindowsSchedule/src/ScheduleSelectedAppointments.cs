@@ -61,7 +61,7 @@ namespace Janus.Windows.Schedule
 
 		private void raiseTimeSelectionEvent()
 		{
-			schedule.executeEditing( null, null, EditType.None );
+			schedule.EndEdit();
 			schedule.OnSelectionChanged();
 		}
 
