@@ -1,0 +1,213 @@
+using System.ComponentModel;
+using System.Drawing;
+
+namespace Janus.Windows.Schedule
+{
+	public partial class Schedule
+	{
+		/// <summary>
+		/// Gets or sets the color of the line drawn around the appointments.
+		/// </summary>
+		[Category("Appearance")]
+		[Description("The color of the line drawn around the appointments.")]
+		public Color AppointmentOutLineColor
+		{
+			get { return this.pf; }
+			set
+			{
+				if (this.pf != value)
+				{
+					this.pf = value;
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeAppointmentOutLineColor()
+		{
+			return this.pf != Color.Black;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetAppointmentOutLineColor()
+		{
+			this.AppointmentOutLineColor = Color.Black;
+		}
+
+		/// <summary>
+		/// Gets or sets the color of the grid lines between the hours; empty takes the color of the visual style.
+		/// </summary>
+		[Category("Appearance")]
+		[Description("The color of the grid lines.")]
+		public Color GridLineColor
+		{
+			get { return this.lm; }
+			set
+			{
+				if (this.lm != value)
+				{
+					this.lm = value;
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeGridLineColor()
+		{
+			return !this.lm.IsEmpty;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetGridLineColor()
+		{
+			this.GridLineColor = Color.Empty;
+		}
+
+		/// <summary>
+		/// Gets or sets the color of the light grid lines between the half hours; empty takes the color of the visual style.
+		/// </summary>
+		[Category("Appearance")]
+		[Description("The color of the light grid lines.")]
+		public Color GridLineColorLight
+		{
+			get { return this.ln; }
+			set
+			{
+				if (this.ln != value)
+				{
+					this.ln = value;
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeGridLineColorLight()
+		{
+			return !this.ln.IsEmpty;
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void ResetGridLineColorLight()
+		{
+			this.GridLineColorLight = Color.Empty;
+		}
+
+		/// <summary>
+		/// Takes a change of an appointment's recurrence pattern: the list of recurring appointments
+		/// follows whether it still has a pattern, and the views are laid out again when asked.
+		/// </summary>
+		internal void a(ScheduleAppointment appointment, bool redraw)
+		{
+			this.recurrenceAppointments.RemoveIfNotRecurring(appointment);
+			if (appointment.RecurrencePattern != null && !this.recurrenceAppointments.Contains(appointment))
+				this.recurrenceAppointments.AddIfRecurring(appointment);
+			if (redraw)
+				this.RedrawControls();
+		}
+
+		/// <summary>
+		/// Lays the views out again after the original date of a recurring appointment changed.
+		/// </summary>
+		internal void g(ScheduleAppointment masterAppointment)
+		{
+			this.a(masterAppointment, true);
+		}
+
+		/// <summary>
+		/// Lays the views out again after an exception of a recurring appointment was removed, so that
+		/// the occurrence it replaced shows again.
+		/// </summary>
+		internal void RemoveCachedRecurrence(ScheduleAppointment appointment)
+		{
+			this.RedrawControls();
+		}
+
+		/// <summary>
+		/// The currency manager of the bound list.
+		/// </summary>
+		internal System.Windows.Forms.CurrencyManager ListContext
+		{
+			get { return this.currencyManager; }
+		}
+
+		/// <summary>
+		/// True when the appointments come from a bound list.
+		/// </summary>
+		internal bool ScheduleInBindMode
+		{
+			get { return this.currencyManager != null; }
+		}
+
+		/// <summary>
+		/// The type code of the values of a bound field, read from the bound list's item properties.
+		/// </summary>
+		internal System.TypeCode GetTypeCodeForField(ScheduleField field)
+		{
+			PropertyDescriptor descriptor = field.DataMemberPropertyDescriptor;
+			if (descriptor == null)
+				return System.TypeCode.Object;
+			return System.Type.GetTypeCode(descriptor.PropertyType);
+		}
+
+		/// <summary>
+		/// The applied filter reads a field that changed: the bound rows are read again, so that each
+		/// appointment is checked against the filter anew.
+		/// </summary>
+		internal void InvalidateFilter()
+		{
+			if (this.currencyManager != null)
+				this.ReloadItems();
+		}
+
+		private bool multiSelect = true;
+
+		/// <summary>
+		/// Gets or sets whether more than one appointment can be selected.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(true)]
+		[Description("Indicates whether more than one appointment can be selected.")]
+		public bool MultiSelect
+		{
+			get { return this.multiSelect; }
+			set { this.multiSelect = value; }
+		}
+
+		/// <summary>
+		/// The selected appointments changed: the views are repainted and SelectedAppointmentsChanged is raised.
+		/// </summary>
+		internal void OnSelectionChanged()
+		{
+			this.Invalidate(true);
+			this.OnSelectedAppointmentsChanged(System.EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// The appointment collection was cleared: nothing stays selected and the views are laid out again.
+		/// </summary>
+		internal void NormalClear()
+		{
+			this.ClearSelection();
+			this.RedrawControls();
+		}
+
+		/// <summary>
+		/// An appointment was added to the collection: AppointmentAdded is raised.
+		/// </summary>
+		internal void NormalAdd(ScheduleAppointment appointment)
+		{
+			this.ProcessAppointmentAdd(appointment);
+		}
+
+		/// <summary>
+		/// True when no appointment text is being edited in place.
+		/// </summary>
+		internal bool aq()
+		{
+			return this.textEditor == null;
+		}
+	}
+}
