@@ -1,5 +1,5 @@
-// Licence context JNSAY (missing from the first commit), written from its callers: the run-time context
-// that GridEX and the edit controls swap in while they validate their licence. It holds no saved key.
+// Licence context JNSAY: the run-time context that GridEX and the edit controls swap in while they validate
+// their licence. It holds no saved key.
 using System.ComponentModel;
 
 namespace Janus.Web.GridEX

@@ -1,6 +1,7 @@
-// Licence provider JNSBR (missing from the first commit; named by [LicenseProvider] on GridEX and the edit
-// controls), written from its callers. No key is held or accepted here: every licence it gives is a trial
-// licence (JNSAU with its JNSAV trial data), so the trial checks and notices stay in force.
+// Licence provider of GridEX and the edit controls. It holds and accepts no key: every licence it gives is a
+// trial licence (JNSAU with its JNSAV trial record). At run time a trial that has run out, or whose record is
+// missing, is flagged (bValidated) with its message (oTimebomb); at design time a trial that has run out is
+// refused, with a LicenseException when the caller allows exceptions.
 using System;
 using System.ComponentModel;
 
@@ -11,7 +12,24 @@ namespace Janus.Web.GridEX
 		public override License GetLicense(LicenseContext context, Type type, object instance, bool allowExceptions)
 		{
 			bool designTime = context != null && context.UsageMode == LicenseUsageMode.Designtime;
-			return new JNSAU(this, type, true, designTime);
+			JNSAU lic = new JNSAU(this, type, true, designTime);
+			if (designTime)
+			{
+				if (lic.LicData.Valid)
+				{
+					if (allowExceptions)
+						throw new LicenseException(type, instance, lic.LicData.Msg);
+					return null;
+				}
+				if (lic.LicData.CheckLastDate)
+					lic.LicData.Flag = true;
+			}
+			else if (!lic.LicData.Corrupt || lic.LicData.Valid)
+			{
+				lic.bValidated = true;
+				lic.oTimebomb = lic.LicData.Msg;
+			}
+			return lic;
 		}
 
 		/// <summary>
@@ -19,7 +37,7 @@ namespace Janus.Web.GridEX
 		/// </summary>
 		internal License w(Type type)
 		{
-			return new JNSAU(this, type, true, false);
+			return GetLicense(new JNSAY(), type, null, false);
 		}
 
 		/// <summary>

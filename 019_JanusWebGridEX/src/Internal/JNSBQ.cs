@@ -1,5 +1,5 @@
-// Internal helper class JNSBQ (missing from the first commit), written from its callers: null and empty
-// tests, value compare and text, the culture used for masks, style resource names and the licence notice.
+// Internal helper class JNSBQ: null and empty tests, value compare and text, the culture used for masks,
+// style resource names and the licence notice.
 using System;
 using System.Globalization;
 using System.Web.UI;
@@ -71,10 +71,15 @@ namespace Janus.Web.GridEX.Internal
 
 		/// <summary>
 		/// The licence notice a control shows in the page: empty with a full licence; with a trial or no
-		/// licence, the trial message (or, without trial data, a notice naming the control).
+		/// licence, the trial message (or, without trial data, a notice naming the control); a trial that the
+		/// provider flagged as run out gives the message the provider set.
 		/// </summary>
 		internal static string a(Control control, string controlName, JNSAU license)
 		{
+			if (license != null && license.bValidated)
+			{
+				return license.oTimebomb;
+			}
 			if (license != null && !license.Trial)
 			{
 				return string.Empty;
