@@ -8,6 +8,7 @@
 	<form id="form1" runat="server">
 		<h1>Janus Web Suite samples</h1>
 		<p>Served at <%= DateTime.Now.ToString("u") %>.</p>
+		<p><a href="UI/Default.aspx">Janus.Web.UI: panels, command bars, callbacks</a></p>
 	</form>
 </body>
 </html>

@@ -1785,8 +1785,8 @@ namespace Janus.Web.UI.CommandBars
         /// Looks up a Pair in the manager's m_CommandClasseIDPairs, most specific key first: per command on the
         /// bar, then per bar, then by UIID. For "HotStyle", bar 0 and Index 2 the keys are
         /// "SGHotStyleG0S2", then "SGHotStyleG0", then "SGHotStyleG" + GetCommandUIID(). Callers
-        /// read First as a class name and Second as a UIFormatStyle. The result is null if no key
-        /// matches.
+        /// read First as a class name and Second as a UIFormatStyle. With no key matching, the class
+        /// is empty and the style holds no settings.
         /// </summary>
         private Pair GetStyleIndex(string value)
         {
@@ -1809,7 +1809,8 @@ namespace Janus.Web.UI.CommandBars
                 index = string.Format("SG{0}G{1}", value, GetCommandUIID());
                 result = (Pair)GetCommandManager().m_CommandClasseIDPairs[index];
             }
-            return result;
+            // A style the manager's table holds no entry for renders with no class and an empty style.
+            return result ?? new Pair(string.Empty, new UIFormatStyle());
         }
         #endregion
 

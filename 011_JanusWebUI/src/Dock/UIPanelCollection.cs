@@ -110,20 +110,20 @@ namespace Janus.Web.UI.Dock {
         }
 
         /// <summary>
-        /// Used when view state describes more panels than exist. The new panel goes through
-        /// List.Add, so CollectionBase's insert hooks run, and it is then initialized like any
-        /// added panel.
+        /// Used when view state or a layout describes more panels than exist. The new panel goes
+        /// through List.Add, so CollectionBase's insert hooks run, and it is then initialized like
+        /// any added panel, without selection events.
         /// </summary>
         internal UIPanelBase CreateNewPanel(UIPanelType panelType) {
             if (panelType == UIPanelType.PanelGroup) {
                 UIPanelGroup panelGroup = new UIPanelGroup();
                 List.Add(panelGroup);
-                this.InitializePanel(panelGroup);
+                this.InitializePanel(panelGroup, false);
                 return panelGroup;
             }
             UIPanel panel = new UIPanel();
             List.Add(panel);
-            this.InitializePanel(panel);
+            this.InitializePanel(panel, false);
             return panel;
         }
 
@@ -260,9 +260,10 @@ namespace Janus.Web.UI.Dock {
                 // SaveViewState write every panel instead of just the changed ones.
                 _dirty = true;
             }
-            // The group's selected panel is gone after a Clear, so the selection is reset.
+            // The group's selected panel is gone after a Clear, so the selection is reset, with no
+            // events: view state and layouts clear a group before they restore its panels.
             if (this.parentGroup != null)
-                this.parentGroup.SelectedPanel = null;
+                this.parentGroup.SetSelectedPanelCore(null, false);
         }
 
         internal void ClearViewState() {
@@ -297,7 +298,7 @@ namespace Janus.Web.UI.Dock {
         /// Parents are set first so that PanelManager and the group selection below can be reached,
         /// and the change notice comes last, after tracking is set up.
         /// </summary>
-        private void InitializePanel(UIPanelBase panel) {
+        private void InitializePanel(UIPanelBase panel, bool raiseEvents = true) {
             //Initialize the parent manager
             if (this.parentManager != null)
                 panel.panelMgr = this.parentManager;
@@ -309,16 +310,17 @@ namespace Janus.Web.UI.Dock {
                 // Runs when the group has nothing selected yet. With no manager, or when
                 // OnSelectedPanelChanging returns false, the field is set and OnSelectedPanelChanged
                 // is called. When it returns true, the group is left without a selection here.
+                // Panels created while view state or a layout is restored raise no events.
                 if (panel.ParentGroup._selectedPanelObject == null) { //select the first child in the group by default
                     bool allowActivate = false;
-                    if (this.PanelManager != null)
+                    if (this.PanelManager != null && raiseEvents)
                         allowActivate = this.PanelManager.OnSelectedPanelChanging(panel);
 
                     //Sets 'selectedPanel' field so we don't want to trigger EndUpdate logic with SelectedPanel property...
                     if (!allowActivate)
                         panel.ParentGroup._selectedPanelObject = panel;
 
-                    if (this.PanelManager != null && !allowActivate)
+                    if (this.PanelManager != null && !allowActivate && raiseEvents)
                         this.PanelManager.OnSelectedPanelChanged(panel);
                 }
             }
@@ -379,8 +381,7 @@ namespace Janus.Web.UI.Dock {
 
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader) {
             // Reads in two passes. First it collects every numbered entry into throwaway panels to
-            // learn their ObjectIDs, then it writes each entry into the live panel with that
-            // ObjectID.
+            // learn their types, then it writes each entry into the live panel at its position.
             ArrayList panelList = null;
             PropertyValue panelValue = null;
             int index = 0;
@@ -407,9 +408,10 @@ namespace Janus.Web.UI.Dock {
 
                     if (panelValue != null) {
                         UIPanelBase panel = (UIPanelBase)panelList[index];
-                        // Panels are found by ObjectID, not by position, so the saved order does
-                        // not reorder the collection.
-                        UIPanelBase panelToSet = GetPanel(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID);
+                        // Each entry goes into the panel at its position (its ObjectID is the
+                        // group's plus that index), or into a new panel of the saved type when the
+                        // collection is shorter, as a group's panels are cleared before they are read.
+                        UIPanelBase panelToSet = index < Count ? this[index] : CreateNewPanel(panel.panelType);
 
                         // When the collection is tracking, the target panel is made to track
                         // before its values are written, so those values are set while tracking is
@@ -443,13 +445,13 @@ namespace Janus.Web.UI.Dock {
         }
 
         object IStateManager.SaveViewState() {
-            // After a tracked Clear, every panel is saved as Pair(ObjectID, state) in an
+            // After a tracked Clear, every panel is saved as Pair(panel type, state) in an
             // ArrayList, so loading can rebuild the whole list.
             if (this._dirty) {
                 System.Collections.ArrayList panelBars = new ArrayList(this.Count);
                 for (int i = 0; i < this.Count; i++) {
                     UIPanelBase panel = (UIPanelBase)List[i];
-                    Pair p = new Pair(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID, ((IStateManager)panel).SaveViewState());
+                    Pair p = new Pair(panel.panelType, ((IStateManager)panel).SaveViewState());
                     panelBars.Add(p);
                 }
 
@@ -457,7 +459,7 @@ namespace Janus.Web.UI.Dock {
             } else {
                 // Otherwise only panels with non-null state are saved, together with their
                 // positions. For three panels where only the one at index 2 has state, the result
-                // is Pair([2], [Pair(id, state)]); with no state at all it is null.
+                // is Pair([2], [Pair(type, state)]); with no state at all it is null.
                 System.Collections.ArrayList states = new ArrayList();
                 System.Collections.ArrayList indexes = new ArrayList();
 
@@ -466,7 +468,7 @@ namespace Janus.Web.UI.Dock {
                     object state = ((IStateManager)panel).SaveViewState();
                     if (state != null) {
                         indexes.Add(i);
-                        states.Add(new Pair(((Janus.Web.UI.Internal.IScriptObject)panel).ObjectID, state));
+                        states.Add(new Pair(panel.panelType, state));
                     }
                 }
                 if (states.Count == 0)

@@ -1,0 +1,72 @@
+using System;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Janus.Web.UI.Tests
+{
+	[Collection("Site")]
+	public class PanelTests
+	{
+		SiteFixture site;
+
+		public PanelTests(SiteFixture site)
+		{
+			this.site = site;
+		}
+
+		static string Status(string html)
+		{
+			return Regex.Match(html, "<span id=\"Status\">([^<]*)</span>").Groups[1].Value.Trim();
+		}
+
+		[Fact]
+		public void DockedTabbedAndNavigatorPanelsRenderWithTheirContent()
+		{
+			string html = site.Get("UI/Panels.aspx");
+
+			foreach (string panel in new[] { "Mail", "Calendar", "Contacts", "Details", "First tab", "Second tab" })
+				Assert.Contains(">" + panel + "<", html);
+			foreach (string panel in new[] { "Mail", "Calendar", "Contacts", "Details", "First tab" })
+				Assert.Contains("<p class=\"content\">Content of " + panel + "</p>", html);
+			Assert.Equal("Details open; selected tab: First tab.", Status(html));
+		}
+
+		[Fact]
+		public void ClosedPanelAndSelectedTabKeepTheirStateOverPostbacks()
+		{
+			string html = site.Get("UI/Panels.aspx");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
+			Assert.Equal("Details closed; selected tab: First tab.", Status(html));
+			Assert.DoesNotContain("Content of Details", html);
+			html = site.Post("UI/Panels.aspx", html, "SelectSecond", "Select Second tab");
+			html = site.Post("UI/Panels.aspx", html, "Refresh", "Post back");
+			Assert.Equal("Details closed; selected tab: Second tab.", Status(html));
+			Assert.Contains("Content of Second tab", html);
+		}
+
+		[Fact]
+		public void TheClientsPostedPanelStatusAndSelectionEventApply()
+		{
+			string html = site.Get("UI/Panels.aspx");
+			html = site.Post("UI/Panels.aspx", html, "Dock_EventParams", "MC_pDock11,1,0");
+			Assert.Equal("SelectedPanelChanged: Second tab. Details open; selected tab: Second tab.", Status(html));
+			html = site.Post("UI/Panels.aspx", html, "__EVENTTARGET", "Dock", "__EVENTARGUMENT", "SelectedPanelChanged:MC_pDock11:MC_pDock110");
+			Assert.Equal("SelectedPanelChanged: First tab. Details open; selected tab: First tab.", Status(html));
+		}
+
+		[Fact]
+		public void LayoutsAreKeptAndLoaded()
+		{
+			string html = site.Get("UI/Panels.aspx");
+			html = site.Post("UI/Panels.aspx", html, "KeepLayout", "GetLayout");
+			html = site.Post("UI/Panels.aspx", html, "SaveFile", "SaveLayoutFile");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
+			Assert.Equal("Details closed; selected tab: First tab.", Status(html));
+			html = site.Post("UI/Panels.aspx", html, "RestoreLayout", "LoadLayout");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
+			html = site.Post("UI/Panels.aspx", html, "LoadFile", "LoadLayoutFile");
+			Assert.Equal("Layout file loaded. Details open; selected tab: First tab.", Status(html));
+			Assert.Contains("Content of Details", html);
+		}
+	}
+}
