@@ -491,17 +491,35 @@ namespace Janus.Web.UI.CommandBars {
         string IJanusXmlLayoutsSupport.CollectionElementName { get { return null; } }
 
         bool IJanusXmlLayoutsSupport.IsCollection {
-            get { return true; }
+            get { return false; }
         }
 
         string IJanusXmlLayoutsSupport.Identifier {
-            get { return null; }
+            get { return Key; }
         }
 
+        // The same entries as a panel layout's: absent ones read as empty strings and false.
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader reader) {
+            Description = (string)JanusLayoutReader.GetPropertyValue(reader, "Description", typeof(string), string.Empty);
+            Key = (string)JanusLayoutReader.GetPropertyValue(reader, "Key", typeof(string), string.Empty);
+            LayoutString = ((RawXML)JanusLayoutReader.GetPropertyValue(reader, "LayoutString", typeof(RawXML), new RawXML(""))).XML;
+            currentLayout = (bool)JanusLayoutReader.GetPropertyValue(reader, "CurrentLayout", typeof(bool), false);
+            PropertyValue pv = reader["ChildLayouts"];
+            if (pv != null)
+                pv.DeserializeObject(ChildLayouts);
         }
 
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter writer) {
+            if (Description != "")
+                writer.AddValue("Description", Description);
+            if (Key != "")
+                writer.AddValue("Key", Key);
+            if (LayoutString != "")
+                writer.AddValue(new PropertyValue("LayoutString", new RawXML(LayoutString)));
+            if (currentLayout)
+                writer.AddValue("CurrentLayout", currentLayout);
+            if (layouts.Count > 0)
+                writer.AddValue("ChildLayouts", layouts);
         }
         #endregion
 
