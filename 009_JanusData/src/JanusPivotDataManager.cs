@@ -26,6 +26,7 @@ namespace Janus.Data
     public JanusPivotDataManager(DataSourceManager owner)
     {
       this.janusDataSourceManager = owner;
+      owner.pivotDataManager = this;
       this.janusAggregateFunction = AggregateFunction.Sum;
       this._yreset();
     }

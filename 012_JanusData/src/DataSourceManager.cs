@@ -487,7 +487,7 @@ namespace Janus.Data
                 }
             }
             if (rootRow != null)
-                this.OnRowChange(rootRow, RowChangeType.ChildRowReset);
+                this.OnRootRowChange(rootRow, RowChangeType.ChildRowReset);
         }
 
         private void DisposeRootRows()
@@ -1209,13 +1209,23 @@ namespace Janus.Data
             }
         }
 
+        // The pivot made on this manager last: it groups the root table and follows the changes of its rows.
+        internal JanusPivotDataManager pivotDataManager;
+
+        private void OnRootRowChange(JanusRow row, RowChangeType change)
+        {
+            if (pivotDataManager != null)
+                pivotDataManager.OnRowChanged(row, change);
+            this.OnRowChange(row, change);
+        }
+
         internal void OnRowChange(JanusRow row, RowChangeType change, JanusRootRow rootRow)
         {
             if (rootRow == RootRow)
             {
                 if (rowManager!=null)
                     rowManager.InternalNotifyChanges(row, change);
-                this.OnRowChange(row, change);
+                this.OnRootRowChange(row, change);
             }
             else if (rootRow == NonGroupedRootRow)
             {
@@ -1698,7 +1708,7 @@ namespace Janus.Data
         internal void AfterRowDeletion(object dataRow)
         {
             if (rootRow != null)
-                this.OnRowChange(rootRow, RowChangeType.ChildRowReset);
+                this.OnRootRowChange(rootRow, RowChangeType.ChildRowReset);
         }
 
         internal void RecreateGroupRowFromDataHolder(DataHolderRow row)
