@@ -126,7 +126,7 @@ namespace Janus.Web.UI.Tests
 		// A page that failed comes back as Mono's error page: its exception fails the test.
 		static string Checked(string html)
 		{
-			Match error = Regex.Match(html, "<h2 class=\"exceptionMessage\">([^<]*)</h2>[\\s\\S]*?<div class=\"details\">([^<]*)");
+			Match error = Regex.Match(html, "<h2 class=\"exceptionMessage\">([^<]*)</h2>[\\s\\S]*?<!--([\\s\\S]*)-->");
 			if (error.Success)
 				throw new Exception(HttpUtility.HtmlDecode(error.Groups[1].Value + "\n" + error.Groups[2].Value));
 			return html;
