@@ -44,29 +44,44 @@ namespace Janus.Web.UI.Tests
 			Assert.Contains("Content of Second tab", html);
 		}
 
+		// What the client script posts: the tab group's status (selected tab 1, tab 0 closed) in the
+		// manager's field, and the selection event as the postback argument.
 		[Fact]
 		public void TheClientsPostedPanelStatusAndSelectionEventApply()
 		{
 			string html = site.Get("UI/Panels.aspx");
 			html = site.Post("UI/Panels.aspx", html, "Dock_EventParams", "MC_pDock11,1,0");
 			Assert.Equal("SelectedPanelChanged: Second tab. Details open; selected tab: Second tab.", Status(html));
-			html = site.Post("UI/Panels.aspx", html, "__EVENTTARGET", "Dock", "__EVENTARGUMENT", "SelectedPanelChanged:MC_pDock11:MC_pDock110");
-			Assert.Equal("SelectedPanelChanged: First tab. Details open; selected tab: First tab.", Status(html));
+			html = site.Post("UI/Panels.aspx", html, "Refresh", "Post back");
+			Assert.Equal("Details open; selected tab: Second tab.", Status(html));
+			Assert.DoesNotContain(">First tab<", html);
+
+			html = site.Get("UI/Panels.aspx");
+			html = site.Post("UI/Panels.aspx", html, "__EVENTTARGET", "Dock", "__EVENTARGUMENT", "SelectedPanelChanged:MC_pDock11:MC_pDock111");
+			Assert.Equal("SelectedPanelChanged: Second tab. Details open; selected tab: Second tab.", Status(html));
 		}
 
 		[Fact]
 		public void LayoutsAreKeptAndLoaded()
 		{
 			string html = site.Get("UI/Panels.aspx");
+			html = site.Post("UI/Panels.aspx", html, "SelectSecond", "Select Second tab");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
 			html = site.Post("UI/Panels.aspx", html, "KeepLayout", "GetLayout");
 			html = site.Post("UI/Panels.aspx", html, "SaveFile", "SaveLayoutFile");
-			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
-			Assert.Equal("Details closed; selected tab: First tab.", Status(html));
+			html = site.Post("UI/Panels.aspx", html, "SelectFirst", "Select First tab");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Open Details");
+			Assert.Equal("Details open; selected tab: First tab.", Status(html));
 			html = site.Post("UI/Panels.aspx", html, "RestoreLayout", "LoadLayout");
-			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Close Details");
+			Assert.Equal("Layout loaded. Details closed; selected tab: Second tab.", Status(html));
+			Assert.Contains("Content of Second tab", html);
+			html = site.Post("UI/Panels.aspx", html, "SelectFirst", "Select First tab");
+			html = site.Post("UI/Panels.aspx", html, "ToggleDetails", "Open Details");
 			html = site.Post("UI/Panels.aspx", html, "LoadFile", "LoadLayoutFile");
-			Assert.Equal("Layout file loaded. Details open; selected tab: First tab.", Status(html));
-			Assert.Contains("Content of Details", html);
+			Assert.Equal("Layout file loaded. Details closed; selected tab: Second tab.", Status(html));
+			html = site.Post("UI/Panels.aspx", html, "Refresh", "Post back");
+			Assert.Equal("Details closed; selected tab: Second tab.", Status(html));
+			Assert.Contains("Content of Second tab", html);
 		}
 	}
 }

@@ -1551,6 +1551,8 @@ namespace Janus.Web.UI.Dock
 
             SetExpanded((bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Expanded", typeof(bool), false));
 
+            Closed = (bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Closed", typeof(bool), false);
+
             Enabled = (bool)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Enabled", typeof(bool), true);
 
             Unit panelLayoutHeight = (Unit)global::Janus.Windows.Common.Layouts.JanusLayoutReader.GetPropertyValue(info, "Height", typeof(Unit), Unit.Empty);
@@ -1696,6 +1698,12 @@ namespace Janus.Web.UI.Dock
             if (GetExpanded())
             {
                 writer.AddValue("Expanded", GetExpanded());
+            }
+
+
+            if (Closed)
+            {
+                writer.AddValue("Closed", Closed);
             }
 
 

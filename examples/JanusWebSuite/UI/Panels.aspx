@@ -11,7 +11,8 @@
 		<p><a href="Default.aspx">Janus.Web.UI samples</a></p>
 		<p>
 			<asp:Button ID="ToggleDetails" runat="server" Text="Close Details" OnClick="ToggleDetails_Click" />
-			<asp:Button ID="SelectSecond" runat="server" Text="Select Second tab" OnClick="SelectSecond_Click" />
+			<asp:Button ID="SelectFirst" runat="server" Text="Select First tab" OnClick="SelectTab_Click" CommandArgument="First" />
+			<asp:Button ID="SelectSecond" runat="server" Text="Select Second tab" OnClick="SelectTab_Click" CommandArgument="Second" />
 			<asp:Button ID="Refresh" runat="server" Text="Post back" />
 		</p>
 		<p>

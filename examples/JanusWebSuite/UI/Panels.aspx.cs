@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Web.UI;
+using System.Web.UI.WebControls;
 using Janus.Web.UI.Dock;
 
 namespace JanusWebSuite.UI
@@ -62,9 +63,9 @@ namespace JanusWebSuite.UI
 			Find("Details").Closed = !Find("Details").Closed;
 		}
 
-		protected void SelectSecond_Click(object sender, EventArgs e)
+		protected void SelectTab_Click(object sender, EventArgs e)
 		{
-			((UIPanelGroup)Find("Tabs")).SelectedPanel = Find("Second");
+			((UIPanelGroup)Find("Tabs")).SelectedPanel = Find(((Button)sender).CommandArgument);
 		}
 
 		protected void Dock_SelectedPanelChanged(object sender, PanelActionEventArgs e)
