@@ -24,8 +24,12 @@ namespace Janus.Web.UI.Tests
 		{
 			string html = site.Get("UI/Panels.aspx");
 
-			foreach (string panel in new[] { "Mail", "Calendar", "Contacts", "Details", "First tab", "Second tab" })
-				Assert.Contains(">" + panel + "<", html);
+			string[] buttons = { "Mail", "Calendar", "Contacts" };
+			for (int i = 0; i < buttons.Length; i++)
+				Assert.Matches("<td [^>]*id=\"DockMT" + i + "\"[^>]*><span[^>]*>" + buttons[i] + "</span></td>", html);
+			foreach (string tab in new[] { "First tab", "Second tab" })
+				Assert.Contains("<span style=\"white-space:nowrap;\">" + tab + "</span>", html);
+			Assert.Contains(">Details</td>", html);
 			foreach (string panel in new[] { "Mail", "Calendar", "Contacts", "Details", "First tab" })
 				Assert.Contains("<p class=\"content\">Content of " + panel + "</p>", html);
 			Assert.Equal("Details open; selected tab: First tab.", Status(html));
