@@ -25,10 +25,51 @@ namespace PluginViewer.Tests
 			BkECFonbBlock block = Assert.Single(file.Blocks);
 			Assert.Equal("01/12/23", block.Header[0].Champ5);
 			Assert.Equal(2, block.Body.Count);
-			Assert.Equal(" - 15000", block.Body[0].Champ5);
+			Assert.Equal("1000,00", block.Header[0].Champ6);
+			Assert.Equal(" - 150,00", block.Body[0].Champ5);
+			Assert.Equal("250,00", block.Body[1].Champ5);
 			Assert.Equal("ECHEANCE DECEMBRE", Assert.Single(block.Body[0].SubLines).Champ2.Trim());
 			Assert.Equal("REF0002", block.Body[1].Champ6.Trim());
-			Assert.Equal("110000", block.Footer[0].Champ6);
+			Assert.Equal("1100,00", block.Footer[0].Champ6);
+		}
+
+		[Theory]
+		[InlineData('2', "12500,00", " - 84,37")]
+		[InlineData('0', "1250000", " - 8437")]
+		[InlineData('3', "1250,000", " - 8,437")]
+		public void StatementAmountsTakeTheNumberOfDecimalsOfTheirRecord(char decimals, string credit, string debit)
+		{
+			string path = Path.Combine(Path.GetTempPath(), "pv-decimales-" + decimals + ".cfonb120");
+			string header = Record120("01", decimals, "011223", "0000000125000{");
+			string movement = Record120("04", decimals, "021223", "0000000000843P");
+			string footer = Record120("07", decimals, "031223", "0000000124156M");
+			File.WriteAllText(path, header + "\r\n" + movement + "\r\n" + footer + "\r\n");
+
+			BkECFonbBlock block = Assert.Single(LoadCfonb("cfonb120.releve.xml", "120", path).Blocks);
+			Assert.Equal(credit, block.Header[0].Champ6);
+			Assert.Equal(debit, block.Body[0].Champ5);
+		}
+
+		// a CFONB 120 record: code, bank, branch, currency, number of decimals, account, date, amount (positions 91-104)
+		private static string Record120(string code, char decimals, string date, string amount)
+		{
+			string r = code + "30004    00012EUR" + decimals + " 12345678901  " + date;
+			r = r.PadRight(90) + amount;
+			return r.PadRight(120);
+		}
+
+		[Fact]
+		public void EveryCfonbTypeOfTheSignatureSummariesHasItsDefinition()
+		{
+			foreach (string typeMDP in new[] { "BAP", "LCR", "PRE", "VIE", "VIET", "VIR", "VIRS", "VIT" })
+			{
+				Assert.NotNull(PluginViewer.Signature.ResumeSignature.GetResumeByType(typeMDP));
+				BkECServiceType service = PluginViewer.Signature.EditionSignatureCFonbHelper.GetServiceType(Path.Combine(AppFolder, "rdlc"), typeMDP);
+				Assert.True(service != null, typeMDP + " has no definition");
+				BkECFonbLoader loader = new BkECFonbLoader("B", "S", service.Longueur);
+				loader.LoadModele(service.FileName);
+				Assert.Equal(typeMDP, loader.DefinitionFile.TypeMDP);
+			}
 		}
 
 		[Fact]
@@ -94,6 +135,8 @@ namespace PluginViewer.Tests
 			Assert.Equal(new[] { "Header", "Body", "Body", "Footer" }, lines.Select(l => l.Type));
 			Assert.Equal("EXEMFRPPXXX", lines[0].Champ2);
 			Assert.Equal("FR7630004000120001234567890", lines[0].Champ4);
+			// a debtor account given as <Othr> shows its identifier
+			Assert.Equal("CLIENT UN\n13807000010000111222333\nCCBPFRPPXXX", lines[1].Champ3);
 			Assert.Equal("CLIENT DEUX\nFR7618206000020000444555666\nAGRIFRPPXXX", lines[2].Champ3);
 			Assert.Equal("MANDAT-02", lines[2].Champ7);
 			Assert.Equal("80,00", lines[3].Champ1);

@@ -87,6 +87,29 @@ namespace PluginViewer.Tests
 			Assert.Contains("2100,00", text);
 		}
 
+		[Theory]
+		[InlineData("VIR", "virements.cfonb160", "25,50", "1500,00", "1525,50")]
+		[InlineData("VIRS", "virements.cfonb160", "25,50", "1500,00", "1525,50")]
+		[InlineData("VIT", "virements.cfonb160", "25,50", "1500,00", "1525,50")]
+		[InlineData("PRE", "prelevements.cfonb160", "30,75", "50,00", "80,75")]
+		[InlineData("LCR", "effets.cfonb160", "450,50", "1200,00", "1650,50")]
+		[InlineData("BAP", "apayer.cfonb160", "20,25", "980,00", "1000,25")]
+		[InlineData("VIE", "internationaux.cfonb320", "120,75", "2500,00", "2620,75")]
+		[InlineData("VIET", "internationaux.cfonb320", "120,75", "2500,00", "2620,75")]
+		public void EachCfonbTypeBecomesItsReportAndItsSignatureSummary(string typeMDP, string file, string lowest, string highest, string total)
+		{
+			string report = Load("CFONB", typeMDP, file);
+			Assert.Contains("CFONB " + typeMDP, report);
+			Assert.Contains(lowest, report);
+			Assert.Contains(highest, report);
+			Assert.Contains(total, report);
+
+			string summary = Signature("CFONB", typeMDP, file);
+			Assert.Contains(lowest, summary);
+			Assert.Contains(highest, summary);
+			Assert.Contains(total, summary);
+		}
+
 		[Fact]
 		public void SignatureSummaryOfSepaFileGivesOneRowPerDocument()
 		{
@@ -113,6 +136,26 @@ namespace PluginViewer.Tests
 			using (Image image = Image.FromFile(page))
 			{
 				Assert.True(image.Width > image.Height);
+			}
+		}
+
+		[Fact]
+		public void PrintOfOtherFileRendersItsPagesForThePrinter()
+		{
+			string page = Path.Combine(Path.GetTempPath(), "reportSD", "page1.png");
+			File.Delete(page);
+			try
+			{
+				Viewer.Print(AppFolder, "BANQUE EXEMPLE", "Service EBICS", Sample("notes.txt"), "DIVERS", "DIVERS", "DIVERS",
+					"", "", "", Color.Navy, Color.SteelBlue, Color.LightGray, "Copyright exemple");
+			}
+			catch (InvalidPrinterException)
+			{
+				// no printer on this machine: PrintDocument stops here, after the pages were rendered
+			}
+			using (Image image = Image.FromFile(page))
+			{
+				Assert.True(image.Width < image.Height);
 			}
 		}
 

@@ -159,6 +159,7 @@ namespace PluginViewer.CFONB
             _computeFunctions[BkECFonbChampType.chaine] = ComputeDataToString;
             _computeFunctions[BkECFonbChampType.Montant16] = ComputeDataToSignedAmount;
             _computeFunctions[BkECFonbChampType.Montant14] = ComputeDataToAmount;
+            _computeFunctions[BkECFonbChampType.Montant12] = ComputeDataToAmount14;   // montant en centimes sur la longueur du champ (formats 160)
             _computeFunctions[BkECFonbChampType.DateTime14] = ComputeDataToDateTime14;
             _computeFunctions[BkECFonbChampType.Date8] = ComputeDataToDate8;
             _computeFunctions[BkECFonbChampType.Date5] = ComputeDataToDate5;
@@ -500,6 +501,18 @@ namespace PluginViewer.CFONB
             if (!string.IsNullOrEmpty(Vs))
             {
                 Vs = Vs.Substring(0, Vs.Length-1) + Convert.ToChar(offset);
+
+                //{ le nombre de décimales est en position 20 de l'enregistrement (2 par défaut) }
+                int nDec = 2;
+                if (line.SourceLine.Length > 19 && char.IsDigit(line.SourceLine[19]))
+                {
+                    nDec = line.SourceLine[19] - '0';
+                }
+                if (nDec > 0)
+                {
+                    Vs = Vs.PadLeft(nDec + 1, '0');
+                    Vs = Vs.Substring(0, Vs.Length - nDec) + "," + Vs.Substring(Vs.Length - nDec);
+                }
                 if (!positif)
                 {
                     Vs = " - " + Vs;

@@ -650,8 +650,8 @@ namespace PluginViewer.SEPA
 
                     string nameDbtr = DrctDbtTxInf.Dbtr.Nm;
                     string accountDbr = "";
-                    if (DrctDbtTxInf.DbtrAcct.Id.Item is Xsd.pain00800101.SimpleIdentificationInformation2) // IBAN
-                        accountDbr = ((Xsd.pain00800101.SimpleIdentificationInformation2)DrctDbtTxInf.DbtrAcct.Id.Item).Id.ToString();
+                    if (DrctDbtTxInf.DbtrAcct.Id.Item is Xsd.pain00800102.GenericAccountIdentification1) // IBAN
+                        accountDbr = ((Xsd.pain00800102.GenericAccountIdentification1)DrctDbtTxInf.DbtrAcct.Id.Item).Id.ToString();
                     else
                         accountDbr = DrctDbtTxInf.DbtrAcct.Id.Item.ToString();
                     string debitBank = "";

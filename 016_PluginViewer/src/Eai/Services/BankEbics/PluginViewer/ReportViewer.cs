@@ -87,6 +87,12 @@ namespace Eai.Services.BankEbics.PluginViewer
                 global::PluginViewer.SWIFT.EditionSwiftHelper.Print(currentApplicationFolder, bankName, nomService, cheminFichier,
                     typeMDP, title, imageBandeau, imageFiller, imageLogo, (System.Drawing.Color)Titre, (System.Drawing.Color)sousTitre, (System.Drawing.Color)fondBandeau, copyright);
             }
+            else
+            {
+                // DIVERS and any other norm, as LoadDocument does
+                global::PluginViewer.DIVERS.EditionDiversHelper.Print(currentApplicationFolder, bankName, nomService, cheminFichier,
+                    typeMDP, title, imageBandeau, imageFiller, imageLogo, (System.Drawing.Color)Titre, (System.Drawing.Color)sousTitre, (System.Drawing.Color)fondBandeau, copyright);
+            }
         }
     }
 }
