@@ -1,6 +1,6 @@
 // Stand-in for the development web server (WebDev.WebServer.exe) that Janus.RunWebControls starts: it takes the same
 // arguments (/path:"<folder>" /port:<n> /vpath:/<name>) and serves the folder at http://localhost:<port>/<name>/
-// by handing on to Debian's fastcgi-mono-server4 behind nginx, until it is stopped.
+// by handing on to Debian's fastcgi-mono-server4 behind nginx, until it is stopped; those two end with it.
 using System;
 using System.Diagnostics;
 using System.IO;
@@ -64,9 +64,11 @@ namespace WebDevServer
 			return 0;
 		}
 
+		// Each is started under setpriv --pdeathsig TERM, so the kernel ends it when this server ends, however it is
+		// stopped (a killed process runs no exit handler).
 		static Process Start(string file, string arguments)
 		{
-			ProcessStartInfo info = new ProcessStartInfo(file, arguments);
+			ProcessStartInfo info = new ProcessStartInfo("setpriv", "--pdeathsig TERM -- " + file + " " + arguments);
 			info.UseShellExecute = false;
 			return Process.Start(info);
 		}
