@@ -91,6 +91,16 @@ namespace Janus.Windows.UI
 			JNSCH.DrawImage(g, image, rcBounds, newColor);
 		}
 
+		internal static Rectangle a(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawingUtilities.DrawRectangleBorder(g, pen, bounds);
+		}
+
+		internal static Rectangle a(Graphics g, Color color, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
+		}
+
 		internal static System.Windows.Forms.Control b(System.Windows.Forms.Control control)
 		{
 			return control == null ? null : control.Parent;

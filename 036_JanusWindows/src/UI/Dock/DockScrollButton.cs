@@ -132,13 +132,13 @@ namespace Janus.Windows.UI.Dock
 			{
 				if (this.hot)
 				{
-					Janus.Windows.UI.Dock.JNSAT.a(e.Graphics, Janus.Windows.UI.Dock.JNSAT.a(ColorName.Control, this.ColorScheme), base.ClientRectangle, BorderStyle.SunkenLight3D);
+					JNSCB.a(e.Graphics, JNSCB.a(ColorName.Control, this.ColorScheme), base.ClientRectangle, BorderStyle.SunkenLight3D);
 				}
 				else
 				{
-					using (Pen pen = new Pen(Janus.Windows.UI.Dock.JNSAT.a(ColorName.ControlDark, this.ColorScheme)))
+					using (Pen pen = new Pen(JNSCB.a(ColorName.ControlDark, this.ColorScheme)))
 					{
-						Janus.Windows.UI.Dock.JNSAT.a(e.Graphics, pen, base.ClientRectangle);
+						JNSCB.a(e.Graphics, pen, base.ClientRectangle);
 					}
 				}
 			}
@@ -162,31 +162,31 @@ namespace Janus.Windows.UI.Dock
 				}
 				else
 				{
-					Color color3 = Janus.Windows.UI.Dock.JNSAT.a(ColorName.Control, this.ColorScheme);
-					Color color4 = Janus.Windows.UI.Dock.JNSAT.a(ColorName.Highlight, this.ColorScheme);
+					Color color3 = JNSCB.a(ColorName.Control, this.ColorScheme);
+					Color color4 = JNSCB.a(ColorName.Highlight, this.ColorScheme);
 					if (hot)
 					{
 						color2 = color4;
-						Color color5 = Janus.Windows.UI.Dock.JNSAT.a(ColorName.Window, this.ColorScheme);
-						Color color6 = Janus.Windows.UI.Dock.JNSAT.a(color3, color4, 0.1f);
-						color = Janus.Windows.UI.Dock.JNSAT.a(color6, color5, 0.33f);
+						Color color5 = JNSCB.a(ColorName.Window, this.ColorScheme);
+						Color color6 = JNSCB.a(color3, color4, 0.1f);
+						color = JNSCB.a(color6, color5, 0.33f);
 						float num = (color.R + color.G + color.B) / 3f / 255f;
 						if (num >= 0.85f)
 						{
 							float num2 = num - 0.45f;
-							color = Janus.Windows.UI.Dock.JNSAT.a(Janus.Windows.UI.Dock.JNSAT.a(color6, Color.Black, 1f - num2), color5, 0.33f);
+							color = JNSCB.a(JNSCB.a(color6, Color.Black, 1f - num2), color5, 0.33f);
 						}
 					}
 					else
 					{
-						color2 = Janus.Windows.UI.Dock.JNSAT.a(ColorName.ControlDark, this.ColorScheme);
+						color2 = JNSCB.a(ColorName.ControlDark, this.ColorScheme);
 						color = color3;
 					}
 				}
 				Brush brush = new SolidBrush(color);
 				Pen pen2 = new Pen(color2);
 				e.Graphics.FillRectangle(brush, base.ClientRectangle);
-				Janus.Windows.UI.Dock.JNSAT.a(e.Graphics, pen2, base.ClientRectangle);
+				JNSCB.a(e.Graphics, pen2, base.ClientRectangle);
 				pen2.Dispose();
 				pen2 = null;
 				brush.Dispose();
@@ -195,17 +195,17 @@ namespace Janus.Windows.UI.Dock
 			Image image = null;
 			if (this.step < 0)
 			{
-				image = Janus.Windows.UI.Dock.JNSAT.a(Janus.Windows.UI.Dock.JNSCX.l());
+				image = JNSCB.a(Janus.Windows.UI.Dock.JNSCX.l());
 			}
 			else
 			{
-				image = Janus.Windows.UI.Dock.JNSAT.a(Janus.Windows.UI.Dock.JNSCX.F());
+				image = JNSCB.a(Janus.Windows.UI.Dock.JNSCX.F());
 			}
 			if (!this.NormalOrientation)
 			{
 				image.RotateFlip(RotateFlipType.Rotate90FlipX);
 			}
-			Janus.Windows.UI.Dock.JNSAT.b(e.Graphics, image, base.ClientRectangle);
+			JNSCB.b(e.Graphics, image, base.ClientRectangle);
 			base.OnPaint(e);
 		}
 
