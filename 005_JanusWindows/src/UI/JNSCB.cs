@@ -101,6 +101,29 @@ namespace Janus.Windows.UI
 			return DrawingUtilities.DrawBorder(g, color, color, bounds, borderStyle);
 		}
 
+		// The style's background (colours, gradient and image) over the bounds.
+		internal static void a(Graphics g, UIFormatStyle style, Rectangle clipBounds, Rectangle bounds)
+		{
+			DrawingUtilities.DrawBackground(g, style, clipBounds, bounds);
+		}
+
+		internal static void a(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawingUtilities.DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		// The image's shape in one colour.
+		internal static void a(Graphics g, Image image, Rectangle bounds, Color color)
+		{
+			JNSCH.DrawImage(g, image, bounds, color);
+		}
+
+		// The form that owns the control's window (for a control on a floating window, that window's owner).
+		internal static System.Windows.Forms.Form a(System.Windows.Forms.Control control)
+		{
+			return JNSCH.GetOwnerWindow(control);
+		}
+
 		internal static System.Windows.Forms.Control b(System.Windows.Forms.Control control)
 		{
 			return control == null ? null : control.Parent;
