@@ -184,7 +184,7 @@ namespace Janus.Windows.GridEX
                 // e.KeyCode.
                 if (RightToLeft == System.Windows.Forms.RightToLeft.Yes)
                 {
-                    if (viewMode == View.Table)
+                    if (viewMode == View.TableView)
                     {
                         if (key == Keys.Left)
                             key = Keys.Right;
@@ -225,7 +225,7 @@ namespace Janus.Windows.GridEX
                     // row, az() runs only if l(0, 0) returns true. Card views always take the next
                     // cell.
                     case Keys.Right:
-                        if (viewMode == View.Table)
+                        if (viewMode == View.TableView)
                         {
                             if (xq != null)
                                 if (xq.RowType == RowType.GroupHeader)
@@ -264,7 +264,7 @@ namespace Janus.Windows.GridEX
                     // column, no column from e(xq), or xs already is that column. Unlike Right, a
                     // missing current row does nothing in table view.
                     case Keys.Left:
-                        if (viewMode == View.Table)
+                        if (viewMode == View.TableView)
                         {
                             if (xq != null)
                                 if (xq.RowType == RowType.GroupHeader)
@@ -606,7 +606,7 @@ namespace Janus.Windows.GridEX
                             else if (e.KeyChar == '-')
                                 xq.Expanded = false;
                         }
-                        else if (viewMode != View.Table)
+                        else if (viewMode != View.TableView)
                             if (xs == null)
                                 if (e.KeyChar == '+' || e.KeyChar == '-')
                                     f(xq.a());
@@ -656,7 +656,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void HandleDown()
         {
-            if (viewMode == View.Table)
+            if (viewMode == View.TableView)
             {
                 if (CurrentTable != null)
                 {
@@ -754,7 +754,7 @@ namespace Janus.Windows.GridEX
         /// </summary>
         private void HandleUp()
         {
-            if (viewMode == View.Table)
+            if (viewMode == View.TableView)
             {
                 if (CurrentTable != null)
                 {
@@ -870,7 +870,7 @@ namespace Janus.Windows.GridEX
                             if (this.l(Row + 1, 0))
                             {
                                 az();
-                                if (viewMode == View.Table)
+                                if (viewMode == View.TableView)
                                     d(0);
                                 else
                                     f(0);
@@ -976,7 +976,7 @@ namespace Janus.Windows.GridEX
             {
                 if (Row == 0)
                 {
-                    if (viewMode == View.Table)
+                    if (viewMode == View.TableView)
                     {
                         if (IsNewRowOnTop())
                         {
@@ -1023,7 +1023,7 @@ namespace Janus.Windows.GridEX
         private int RowIndexByPageDown()
         {
             int index;
-            if (this.View != View.Table)
+            if (this.View != View.TableView)
                 index = Row + 1;
             else if (base.h())
                 index = Row + PageRowCount() - 1;
@@ -1044,7 +1044,7 @@ namespace Janus.Windows.GridEX
         private int RowIndexByPageUp()
         {
             int index;
-            if (this.View != View.Table)
+            if (this.View != View.TableView)
             {
                 index = Row - 1;
                 if (index < 0)
@@ -1344,7 +1344,7 @@ namespace Janus.Windows.GridEX
         {
             if (xt || !IsHandleCreated)
                 return;
-            if (viewMode == View.Table)
+            if (viewMode == View.TableView)
                 EnsureTableVisible(rowPosition, column);
             else if (viewMode == View.CardView || viewMode == View.SingleCard)
                 EnsureCardVisible(rowPosition, column);

@@ -1,4 +1,4 @@
-// A cell of a grid row. No part holds this class; written from its callers (begun).
+// A cell of a grid row.
 namespace Janus.Windows.GridEX
 {
 	public class GridEXCell

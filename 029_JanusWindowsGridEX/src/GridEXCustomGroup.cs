@@ -1,4 +1,4 @@
-// A custom group of a table (rows grouped by conditions). No part holds this class; written from its callers (begun).
+// A custom group of a table (rows grouped by conditions).
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

@@ -1,5 +1,4 @@
-// A filter condition on a column (operator and values), a condition of Janus.Data. No part holds this
-// class; written from its callers.
+// A filter condition on a column (operator and values), a condition of Janus.Data.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

@@ -1,11 +1,11 @@
-// A grouping of the rows by a column or by a custom group. No part holds this class; written from its callers.
+// A grouping of the rows by a column or by a custom group.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
 {
 	public class GridEXGroup : JanusGroupBase
 	{
-		private GridEXCustomGroup customGroup;
+		private string groupPrefix = "";
 
 		public GridEXGroup()
 		{
@@ -22,13 +22,42 @@ namespace Janus.Windows.GridEX
 
 		public GridEXGroup(GridEXCustomGroup customGroup)
 		{
-			this.customGroup = customGroup;
+			this.BaseCustomGroup = customGroup;
 		}
 
 		public GridEXCustomGroup CustomGroup
 		{
-			get { return this.customGroup; }
-			set { this.customGroup = value; }
+			get { return this.BaseCustomGroup as GridEXCustomGroup; }
+			set { this.BaseCustomGroup = value; }
+		}
+
+		public GridEXColumn Column
+		{
+			get { return this.BaseField as GridEXColumn; }
+			set { this.BaseField = value; }
+		}
+
+		public SortOrder SortOrder
+		{
+			get { return this.BaseSortOrder == Janus.Data.SortOrder.Descending ? SortOrder.Descending : SortOrder.Ascending; }
+			set { this.BaseSortOrder = value == SortOrder.Descending ? Janus.Data.SortOrder.Descending : Janus.Data.SortOrder.Ascending; }
+		}
+
+		// The text drawn before the group value in a group row.
+		public string GroupPrefix
+		{
+			get { return this.groupPrefix; }
+			set { this.groupPrefix = value == null ? "" : value; }
+		}
+
+		public GridEXTable Table
+		{
+			get { return this.BaseTable as GridEXTable; }
+		}
+
+		public GridEX GridEX
+		{
+			get { return this.Table == null ? null : this.Table.GridEX; }
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// A total shown in a group header. No part holds this class; written from its callers (begun).
+// A total shown in a group header.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

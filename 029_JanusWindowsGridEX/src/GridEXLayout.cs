@@ -1,4 +1,4 @@
-// A saved layout of the grid. No part holds this class; written from its callers (begun).
+// A saved layout of the grid.
 namespace Janus.Windows.GridEX
 {
 	public class GridEXLayout

@@ -1,4 +1,4 @@
-// A selected row of the grid. No part holds this class; written from its callers (begun).
+// A selected row of the grid.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

@@ -1,5 +1,4 @@
-// The self-referencing (tree) settings of a table, over Janus.Data's settings. No part holds this class;
-// written from its callers (begun: the settings the hierarchical settings dialog reads and writes).
+// The self-referencing (tree) settings of a table, over Janus.Data's settings.
 using Janus.Data;
 using Janus.Windows.GridEX.Data;
 

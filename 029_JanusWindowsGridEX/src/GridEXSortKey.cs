@@ -1,4 +1,4 @@
-// A sort key of a table: a column and a direction. No part holds this class; written from its callers.
+// A sort key of a table: a column and a direction.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX
@@ -16,6 +16,23 @@ namespace Janus.Windows.GridEX
 		public GridEXSortKey(GridEXColumn column, SortOrder sortOrder)
 			: base(column, sortOrder == SortOrder.Descending ? Janus.Data.SortOrder.Descending : Janus.Data.SortOrder.Ascending)
 		{
+		}
+
+		public GridEXColumn Column
+		{
+			get { return this.BaseField as GridEXColumn; }
+			set { this.BaseField = value; }
+		}
+
+		public SortOrder SortOrder
+		{
+			get { return this.BaseSortOrder == Janus.Data.SortOrder.Descending ? SortOrder.Descending : SortOrder.Ascending; }
+			set { this.BaseSortOrder = value == SortOrder.Descending ? Janus.Data.SortOrder.Descending : Janus.Data.SortOrder.Ascending; }
+		}
+
+		public GridEXTable Table
+		{
+			get { return this.BaseTable as GridEXTable; }
 		}
 	}
 }

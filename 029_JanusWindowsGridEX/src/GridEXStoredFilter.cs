@@ -1,4 +1,4 @@
-// A named filter that a table keeps. No part holds this class; written from its callers (begun).
+// A named filter that a table keeps.
 using Janus.Data;
 
 namespace Janus.Windows.GridEX

@@ -219,13 +219,13 @@ namespace Janus.Windows.GridEX
                                         rect = new LayoutItem(LayoutItemType.GroupTotalCell, objCX, ctCol, rect2);
 
                                         rect.ConfigureWith(ctCol);
-                                        if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                        if (ctLayout == lastPosOnFirstRow && ctCol.columnSetOffset + ctCol.columnSpan == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                         {
                                             rect.Borders = BorderFlags.Right;
                                         }
                                         if (ctCol.RowIndex + ctCol.RowSpan == akb)
                                         {
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                             {
                                                 rect.Borders |= BorderFlags.Bottom;
                                             }
@@ -249,11 +249,11 @@ namespace Janus.Windows.GridEX
                                         Rectangle rect3 = new Rectangle(objCX.Left, objCX.Top, columnWidth, columnHeight);
 
                                         rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect3);
-                                        if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                        if (ctLayout == lastPosOnFirstRow && k == ctLayout.ColumnCount && GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                             rect.Borders = BorderFlags.Right;
                                         if (i == akb - 1)
                                         {
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
                                         }
                                         objCX.Left += rect.BoundsClient.Width;
@@ -445,7 +445,7 @@ namespace Janus.Windows.GridEX
                     //Add the margins
                     aCLayoutHeights[i] = aCLayoutHeights[i] + 2;
 
-                    if (GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.Both)
+                    if (GetDefaultOrGridEXGridLines() == GridLines.Horizontal || GetDefaultOrGridEXGridLines() == GridLines.Both)
                         aCLayoutHeights[i]++;
 
                     objCX.DetailAreaHeight += aCLayoutHeights[i];
@@ -562,10 +562,10 @@ namespace Janus.Windows.GridEX
 
                                             rect.ConfigureWith(ctCol);
 
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                                 rect.Borders = BorderFlags.Right;
 
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                                 rect.Borders |= BorderFlags.Bottom;
 
                                             objCX.Left += rect.BoundsClient.Width;
@@ -587,10 +587,10 @@ namespace Janus.Windows.GridEX
 
                                             rect = new LayoutItem(LayoutItemType.EmptyCell, objCX, ctCol, rect2);
 
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical || GetActualGridLines() == GridLines.RowOutline)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical || GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                                                 rect.Borders = BorderFlags.Right;
 
-                                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal || GetActualGridLines() == GridLines.RowOutline)
+                                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal || GetDefaultOrGridEXGridLines() == GridLines.RowOutline)
                                                 rect.Borders |= BorderFlags.Bottom;
 
                                             objCX.Left += rect.BoundsClient.Width;
@@ -654,7 +654,7 @@ namespace Janus.Windows.GridEX
                             }
                             rowTableWidth = this.akc + 2;
 
-                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                 rowTableWidth++;
 
                             textWidth -= rowTableWidth;
@@ -677,9 +677,9 @@ namespace Janus.Windows.GridEX
                             Rectangle bounds = new Rectangle(width, objCX.Top, textWidth, objCX.DetailAreaHeight);
 
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null, bounds);
-                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Vertical)
+                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Vertical)
                                 rect.Borders = BorderFlags.Right;
-                            if (GetActualGridLines() == GridLines.Both || GetActualGridLines() == GridLines.Horizontal)
+                            if (GetDefaultOrGridEXGridLines() == GridLines.Both || GetDefaultOrGridEXGridLines() == GridLines.Horizontal)
                                 rect.Borders |= BorderFlags.Bottom;
 
                             objCX.Left += rect.BoundsClient.Width;

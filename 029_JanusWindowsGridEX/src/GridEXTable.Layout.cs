@@ -133,9 +133,9 @@ namespace Janus.Windows.GridEX {
                 Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
                 c.Initialize(col);
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
                 row.layoutItemColumnPos += c.Bounds.Width;
@@ -152,9 +152,9 @@ namespace Janus.Windows.GridEX {
                 Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
                 row.layoutItemColumnPos += c.Bounds.Width;
@@ -250,8 +250,8 @@ namespace Janus.Windows.GridEX {
           rowHeights[i] += 2;
           // Add the additional line for the horizontal border
           if (
-            GetEffectiveGridLines() == GridLines.Horizontal ||
-            GetEffectiveGridLines() == GridLines.Both
+            GetDefaultOrGridEXGridLines() == GridLines.Horizontal ||
+            GetDefaultOrGridEXGridLines() == GridLines.Both
             )
             rowHeights[i]++;
 
@@ -343,9 +343,9 @@ namespace Janus.Windows.GridEX {
                 Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
                 row.layoutItemColumnPos += c.Bounds.Width;
@@ -511,9 +511,9 @@ namespace Janus.Windows.GridEX {
                 Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
                 c.Initialize(col);
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
                 row.layoutItemColumnPos += c.Bounds.Width;
 
@@ -530,9 +530,9 @@ namespace Janus.Windows.GridEX {
                 Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Vertical))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
-                if ((GetEffectiveGridLines() == GridLines.Both) || (GetEffectiveGridLines() == GridLines.Horizontal))
+                if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
                 row.layoutItemColumnPos += c.Bounds.Width;

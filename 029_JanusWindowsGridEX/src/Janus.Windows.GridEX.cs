@@ -558,7 +558,7 @@ namespace Janus.Windows.GridEX
         /// <summary>
         /// Maps Default to Both; every other value passes through as stored.
         /// </summary>
-        internal GridLines GetEffectiveGridLines()
+        internal GridLines GetDefaultOrGridEXGridLines()
         {
             if (this.zu == Janus.Windows.GridEX.GridLines.Default)
             {

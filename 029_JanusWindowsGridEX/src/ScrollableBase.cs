@@ -1,5 +1,4 @@
-// The scrolling base control of the grid and the field chooser list. No part of this generation holds it
-// (002 and 028 have older versions built on their own private classes); written from its callers.
+// The scrolling base control of the grid and the field chooser list.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -13,6 +12,28 @@ namespace Janus.Windows.GridEX
 		{
 			base.SetStyle(ControlStyles.UserPaint, true);
 			base.SetStyle(ControlStyles.Selectable, true);
+		}
+
+		private bool useCompatibleTextRendering;
+
+		// Whether text is drawn with GDI+ (Graphics.DrawString) instead of GDI (TextRenderer).
+		[DefaultValue(false), Category("Behavior")]
+		public bool UseCompatibleTextRendering
+		{
+			get { return this.useCompatibleTextRendering; }
+			set
+			{
+				if (this.useCompatibleTextRendering != value)
+				{
+					this.useCompatibleTextRendering = value;
+					this.OnUseCompatibleTextRenderingChanged();
+				}
+			}
+		}
+
+		protected virtual void OnUseCompatibleTextRenderingChanged()
+		{
+			this.Invalidate();
 		}
 	}
 }

@@ -1,5 +1,5 @@
-// The grid's host interface, written from GridEX's explicit implementation (GridEX.21.cs): controls attached
-// to the grid (JNSK) register for refreshes, and a layout item can start a drag on it.
+// The grid's host interface: controls attached to the grid (JNSK) register for refreshes, and a layout
+// item can start a drag on it.
 namespace Janus.Windows.GridEX.Internal
 {
 	internal interface JNSAD

@@ -1,5 +1,5 @@
-// The layout-row interface that LayoutRowInfo implements and LayoutItem keeps as its owner row; written from
-// those two classes (its items, grid row, table and the item rectangle within the row).
+// The layout-row interface that LayoutRowInfo implements and LayoutItem keeps as its owner row: its items,
+// grid row, table and the item rectangle within the row.
 using System.Collections;
 using System.Drawing;
 

@@ -1,6 +1,4 @@
-// The kinds of layout item, moved from 002 Internal/LayoutItemType.cs with the values that this
-// generation's painters and hit tests also name (FilterRowDropDown, RowSelector, GroupHeaderCell,
-// SelfReferencingExpandBox).
+// The kinds of layout item.
 namespace Janus.Windows.GridEX.Internal
 {
     internal enum LayoutItemType

@@ -1,4 +1,4 @@
-// The kinds of layout row, moved from 002 Internal/LayoutRowType.cs (this generation names the same values).
+// The kinds of layout row.
 namespace Janus.Windows.GridEX.Internal
 {
     internal enum LayoutRowType
