@@ -431,7 +431,7 @@ namespace Janus.Windows.GridEX
 				row.Cells[column].DataChanged = true;
 
 			column.ResetFilterRowComparison();
-			xq.Cells[column].a((object)null, true);
+			xq.Cells[column].SetValue((object)null, true);
 			this.n(true);
 			// Exceptions from this second assignment to Row are ignored, so ClearFilterButtonClick
 			// can still be raised.

@@ -577,13 +577,13 @@ namespace Janus.Windows.GridEX
 											{
 												xq.Cells[column].Value = ecuce.Value;
 
-												xq.Cells[column.Index].a(xq.Cells[column].Value, true);
+												xq.Cells[column.Index].SetValue(xq.Cells[column].Value, true);
 												xq.h();
 												xq.Cells[column.Index].e();      
 											}
 											else
 											{
-												xq.Cells[column.Index].a(ecuce.Value, true);
+												xq.Cells[column.Index].SetValue(ecuce.Value, true);
 											}
 										}
 										catch (Exception exp)
@@ -677,7 +677,7 @@ namespace Janus.Windows.GridEX
 								    // set to Manual is always updated.
 								    if (!discard || this.xq.RowType == RowType.FilterRow && zi == FilterMode.Manual)
 								    {
-                                        xq.Cells[column.Index].a(ecuce.Value, true);
+                                        xq.Cells[column.Index].SetValue(ecuce.Value, true);
 								    }
 								}
 

@@ -788,7 +788,7 @@ namespace Janus.Windows.GridEX
                     // Saved values are put back with a(value, false). A column that is new since
                     // the last build finds no key and its cell stays empty.
                     if (ht.ContainsKey(dataCell.Column))
-                        dataCell.a(ht[dataCell.Column], false);
+                        dataCell.SetValue(ht[dataCell.Column], false);
                 }
             }
             n();

@@ -1119,7 +1119,7 @@ namespace Janus.Windows.GridEX
 			}
 			if (cell.Row.RowType == RowType.Record)
 			{
-				fs = fs.Merge(cell.a());
+				fs = fs.Merge(cell.GetCellStyle());
 			}
 			ApplyFont(fs, fs.GetFont(Font));
 			fs.a(true);

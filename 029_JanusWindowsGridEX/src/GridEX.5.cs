@@ -592,7 +592,7 @@ namespace Janus.Windows.GridEX
 						else if (column.ColumnType == ColumnType.Text || column.ColumnType == ColumnType.ImageAndText)
 						{
 							GridEXFormatStyle nc3 = nc2.Merge(column.CellStyle);
-							GridEXFormatStyle nc4 = nc3.Merge(row.Cells[column.Index].a());
+							GridEXFormatStyle nc4 = nc3.Merge(row.Cells[column.Index].GetCellStyle());
 							GridEXFormatStyle nc5 = nc4.Merge(row.Cells[column.Index].FormatStyle);
 							Font fontColumn = nc5.GetFont(this.Font);
 

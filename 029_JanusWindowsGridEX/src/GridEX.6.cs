@@ -1,5 +1,5 @@
 /*
- * Lays out one grid record as a card, made of LayoutItem rectangles held in a LayoutRow.
+ * Lays out one grid record as a card, made of LayoutItem rectangles held in a LayoutRowInfo.
  * GetRowLayout first builds the caption strip when yz is set: the caption, an optional expand box
  * when yy is set, and an optional selector square. When the card is open, or yy is off, it then
  * walks each visible column set three times. The first pass finds caption widths, the second finds
@@ -56,13 +56,13 @@ namespace Janus.Windows.GridEX
         /// one while fields are laid out, so the returned width equals the width passed in; without
         /// fields it is one less.
         /// </summary>
-        private LayoutRow GetRowLayout( Graphics g, bool expanded, GridEXRow row, GridEXFormatStyle captionStyle, GridEXFormatStyle headerStyle, GridEXFormatStyle rowStyle, int rowWidth )
+        private LayoutRowInfo GetRowLayout( Graphics g, bool expanded, GridEXRow row, GridEXFormatStyle captionStyle, GridEXFormatStyle headerStyle, GridEXFormatStyle rowStyle, int rowWidth )
         {
             // The RowHeightReal height is the fallback height for Image cells and the minimum text
             // height for ImageAndText cells.
             System.Drawing.Size size = this.RowHeightReal;
             int rowHeight = size.Height;
-            LayoutRow layoutRow = new LayoutRow( LayoutRowType.DataRow, this.RootTable );
+            LayoutRowInfo layoutRow = new LayoutRowInfo( LayoutRowType.DataRow, this.RootTable );
             layoutRow.GridEXRow = row;
 
             int captionHeight = 0;

@@ -585,7 +585,7 @@ namespace Janus.Windows.GridEX
                                     linkStyle = rowFormatStyle;
                                 }
                                 columnCellStyle = linkStyle.Merge(item.Column.CellStyle);
-                                cellStyle = columnCellStyle.Merge(row.gridEXRow.Cells[item.Column.Index].a());
+                                cellStyle = columnCellStyle.Merge(row.gridEXRow.Cells[item.Column.Index].GetCellStyle());
                                 cellFormatStyle = cellStyle.Merge(row.gridEXRow.Cells[item.Column.Index].FormatStyle);
                             }
                             else

@@ -295,7 +295,7 @@ namespace Janus.Windows.GridEX
                             value = PropertyValue.ConvertValue((string)value, this.xp.Cells[i].Column.Type);
                         // zg is cleared each time a value is applied, and stays as it was when no
                         // key matched.
-                        this.xp.Cells[i].a(value, true);
+                        this.xp.Cells[i].SetValue(value, true);
                         this.zg = false;
                     }
                 }

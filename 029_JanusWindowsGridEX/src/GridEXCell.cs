@@ -62,5 +62,63 @@ namespace Janus.Windows.GridEX
 
 		public System.Drawing.Image Image { get; set; }
 		public bool DataChanged { get; set; }
+
+		// The cell's own style, merged over its row's and column's styles when it is drawn.
+		public GridEXFormatStyle FormatStyle { get; set; }
+
+		// The size a bound image is drawn at; empty for the image's own size.
+		public System.Drawing.Size ImageSize { get; set; }
+
+		private int imageIndex = -1;
+		private string imageKey = "";
+
+		public int ImageIndex
+		{
+			get { return this.imageIndex; }
+			set { this.imageIndex = value; }
+		}
+
+		public string ImageKey
+		{
+			get { return this.imageKey; }
+			set { this.imageKey = value == null ? "" : value; }
+		}
+
+		internal GridEXFormatStyle GetCellStyle()
+		{
+			return this.FormatStyle;
+		}
+
+		internal void SetValue(object value, bool dataChanged)
+		{
+			Janus.Data.JanusRow dataRow = this.row.a();
+			if (dataRow != null)
+			{
+				dataRow.SetValue(this.column, value);
+			}
+			if (dataChanged)
+			{
+				this.DataChanged = true;
+			}
+		}
+
+		internal bool HasImage()
+		{
+			return this.Image != null || this.imageIndex >= 0 || this.imageKey.Length > 0;
+		}
+
+		// The cell's image: its own, else the one its key or index names in the image list.
+		internal System.Drawing.Image GetImage(System.Windows.Forms.ImageList imageList)
+		{
+			if (this.Image != null || imageList == null)
+			{
+				return this.Image;
+			}
+			if (this.imageKey.Length > 0)
+			{
+				return imageList.Images.ContainsKey(this.imageKey) ? imageList.Images[this.imageKey] : null;
+			}
+			return this.imageIndex >= 0 && this.imageIndex < imageList.Images.Count ? imageList.Images[this.imageIndex] : null;
+		}
 	}
 }

@@ -210,7 +210,7 @@ namespace Janus.Windows.GridEX
                             case ColumnType.ImageAndText:
                                 GridEXFormatStyle colGroupstyle = groupStyle.Merge(column.CellStyle);
 
-                                GridEXFormatStyle cellStyle = colGroupstyle.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle cellStyle = colGroupstyle.Merge(row.Cells[column.Index].GetCellStyle());
                                 GridEXFormatStyle cellFormatStyle = cellStyle.Merge(row.Cells[column.Index].FormatStyle);
 
                                 Font cellFont = cellFormatStyle.GetFont(font);
@@ -246,7 +246,7 @@ namespace Janus.Windows.GridEX
                                 if (cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.TopOfText ||
                                     cellFormatStyle.ImageVerticalAlignment == ImageVerticalAlignment.BottomOfText)
                                 {
-                                    Image groupExpandIcon = row.Cells[column.Index].a(GridEX.ai());
+                                    Image groupExpandIcon = row.Cells[column.Index].GetImage(GridEX.ai());
                                     if (groupExpandIcon != null)
                                     {
                                         cellHeight += groupExpandIcon.Height + 4;

@@ -93,7 +93,7 @@ namespace Janus.Windows.GridEX
                                 column.ColumnType == ColumnType.ImageAndText)
                             {
                                 GridEXFormatStyle linkTwoStyles = rsn.Merge(column.CellStyle);
-                                GridEXFormatStyle printStyles = linkTwoStyles.Merge(row.Cells[column.Index].a());
+                                GridEXFormatStyle printStyles = linkTwoStyles.Merge(row.Cells[column.Index].GetCellStyle());
                                 GridEXFormatStyle fs = printStyles.Merge(row.Cells[column.Index].FormatStyle);
 
                                 Font f = fs.GetFont(docFont);

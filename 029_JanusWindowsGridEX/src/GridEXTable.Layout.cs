@@ -9,7 +9,7 @@ namespace Janus.Windows.GridEX {
   /// </summary>
   public partial class GridEXTable : JanusTableBase, IFormatStyleOwner, IJanusXmlLayoutsSupport {
 
-    internal LayoutRow CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+    internal LayoutRowInfo CreateGridEXLayoutRow(Graphics g, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
       int width = 0;
       int[] rowHeights = new int[akb];
       Font defaultFont = GridEX.Font;
@@ -18,7 +18,7 @@ namespace Janus.Windows.GridEX {
 
       LayoutItemType t = LayoutItemType.FilterRowCell;
 
-      LayoutRow row = new LayoutRow(LayoutRowType.FilterRow, this);
+      LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.FilterRow, this);
       LayoutItem c;
 
       if (aku == -1) {
@@ -70,13 +70,13 @@ namespace Janus.Windows.GridEX {
             rowHeights[r] = imageHeight + 2;
           }
           rowHeights[r] += 2;
-          row.layoutItemRowHeight += rowHeights[r];
+          row.DetailAreaHeight += rowHeights[r];
         }
       } else {
         for (int r = 0; r < akb; r++) {
           rowHeights[r] = aku;
         }
-        row.layoutItemRowHeight = akb * aku;
+        row.DetailAreaHeight = akb * aku;
       }
 
       width = GetTableWidth(true);
@@ -88,20 +88,20 @@ namespace Janus.Windows.GridEX {
       }
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
-        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders = BorderFlags.Right | BorderFlags.Bottom;
         if (NeedsVerticalScrollBar() || NeedsHorizontalScrollBar() || HasVerticalScrollBar())
           c.HeaderBorders |= BorderFlags.ConnectorTop;
 
         c.Scrollable = frozenColumnPos == 0;
         row.items.Add(c);
-        row.layoutItemColumnPos += width;
+        row.Left += width;
         width = 0;
       }
 
       int offsetWidth = 0;
-      int save = row.layoutItemColumnPos;
-      int save2 = row.layoutItemColumnPos;
+      int save = row.Left;
+      int save2 = row.Left;
       GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
 
       // order the column sets layout based on their arrangement in table
@@ -111,8 +111,8 @@ namespace Janus.Windows.GridEX {
       }
       for (int r = 0; r < akb; r++) {
         offsetWidth = width;
-        row.layoutItemRowHeight = rowHeights[r];
-        row.layoutItemColumnPos = save2;
+        row.DetailAreaHeight = rowHeights[r];
+        row.Left = save2;
         for (int s = 0; s < ajy.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
@@ -130,7 +130,7 @@ namespace Janus.Windows.GridEX {
                   rowHeight = rowHeights[r];
                 }
 
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
                 c.Initialize(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
@@ -138,7 +138,7 @@ namespace Janus.Windows.GridEX {
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
@@ -148,8 +148,8 @@ namespace Janus.Windows.GridEX {
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(cc) + offsetWidth;
-                int rowHeight = row.layoutItemRowHeight;
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                int rowHeight = row.DetailAreaHeight;
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
@@ -157,7 +157,7 @@ namespace Janus.Windows.GridEX {
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
@@ -167,29 +167,29 @@ namespace Janus.Windows.GridEX {
               }
               else {
                 if (col.RowIndex != r) {
-                  row.layoutItemColumnPos += columnSet.GetColumnWidth(cc) + offsetWidth;
+                  row.Left += columnSet.GetColumnWidth(cc) + offsetWidth;
                 }
                 offsetWidth = 0;
               }
             }
           }
         }
-        row.layoutItemRowPos += row.layoutItemRowHeight;
+        row.Top += row.DetailAreaHeight;
       }
 
-      row.layoutItemWidth = row.layoutItemColumnPos;
-      row.layoutItemRowHeight = 4;
-      Rectangle bounds2 = new Rectangle(0, row.layoutItemRowPos, row.layoutItemWidth, row.layoutItemRowHeight);
+      row.Width = row.Left;
+      row.DetailAreaHeight = 4;
+      Rectangle bounds2 = new Rectangle(0, row.Top, row.Width, row.DetailAreaHeight);
       c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds2);
       row.items.Add(c);
-      row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
-      row.layoutItemColumnPos = save;
-      row.layoutItemRowPos = -1;
+      row.DetailAreaHeight = row.Top + row.DetailAreaHeight;
+      row.Left = save;
+      row.Top = -1;
       row.SetOffset(new Point(0, 0));
       return row;
     }
 
-    internal LayoutRow CreateGridEXLayoutRow(Graphics g, GridEXRow gr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+    internal LayoutRowInfo CreateGridEXLayoutRow(Graphics g, GridEXRow gr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
 
       int width = 0;
       int save6 = 0;
@@ -198,7 +198,7 @@ namespace Janus.Windows.GridEX {
       LayoutItemType t = LayoutItemType.Cell;
       LayoutItem c;
 
-      LayoutRow row = new LayoutRow(LayoutRowType.NewRow, this);
+      LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.NewRow, this);
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle;
@@ -255,48 +255,48 @@ namespace Janus.Windows.GridEX {
             )
             rowHeights[i]++;
 
-          row.layoutItemRowHeight += rowHeights[i];
+          row.DetailAreaHeight += rowHeights[i];
         }
       }
       else {
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = aku;
         }
-        row.layoutItemRowHeight = akb * aku;
+        row.DetailAreaHeight = akb * aku;
       }
       if (r == null && IsRootTable()) {
         width = GetTableWidth(true);
-        save6 = row.layoutItemColumnPos;
+        save6 = row.Left;
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
-          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
           c.Scrollable = frozenColumnPos == 0;
-          row.layoutItemColumnPos += width;
+          row.Left += width;
           width = 0;
         }
       }
       else {
         if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
-          row.layoutItemRowHeight += 4;
+          row.DetailAreaHeight += 4;
         }
         width = AddIndentItems(row, gr.GetDataRow(), false, true);
-        save6 = row.layoutItemColumnPos;
+        save6 = row.Left;
         if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
-          row.layoutItemRowHeight -= 4;
+          row.DetailAreaHeight -= 4;
         }
 
         if (GetShowRowHeaders()) {
           width += RowHeaderWidth;
-          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+          c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
           row.items.Add(c);
-          row.layoutItemColumnPos += width;
+          row.Left += width;
           width = 0;
         }
       }
 
       int offsetWidth = 0;
-      int save2 = row.layoutItemColumnPos;
+      int save2 = row.Left;
       GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
 
       // order the column sets layout based on their arrangement in table
@@ -306,8 +306,8 @@ namespace Janus.Windows.GridEX {
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
-        row.layoutItemRowHeight = rowHeights[i];
-        row.layoutItemColumnPos = save2;
+        row.DetailAreaHeight = rowHeights[i];
+        row.Left = save2;
         for (int s = 0; s < ajy.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
@@ -324,10 +324,10 @@ namespace Janus.Windows.GridEX {
                 else {
                   rowHeight = rowHeights[i];
                 }
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
                 c.Initialize(col);
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
@@ -339,8 +339,8 @@ namespace Janus.Windows.GridEX {
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
-                int rowHeight = row.layoutItemRowHeight;
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                int rowHeight = row.DetailAreaHeight;
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
@@ -348,7 +348,7 @@ namespace Janus.Windows.GridEX {
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
@@ -360,32 +360,32 @@ namespace Janus.Windows.GridEX {
               }
               else {
                 if (col.RowIndex != i) {
-                  row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
+                  row.Left += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;
               }
             }
           }
         }
-        row.layoutItemRowPos += row.layoutItemRowHeight;
+        row.Top += row.DetailAreaHeight;
       }
 
       if (GetEffectiveNewRowPosition() == NewRowPosition.TopRow) {
-        int width2 = row.layoutItemColumnPos - save6;
-        row.layoutItemRowHeight = 4;
-        row.layoutItemColumnPos = save6;
-        Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width2, row.layoutItemRowHeight);
+        int width2 = row.Left - save6;
+        row.DetailAreaHeight = 4;
+        row.Left = save6;
+        Rectangle bounds = new Rectangle(row.Left, row.Top, width2, row.DetailAreaHeight);
         c = new LayoutItem(LayoutItemType.NewRowSeparator, row, null, bounds);
-        row.layoutItemColumnPos += c.Bounds.Width;
+        row.Left += c.Bounds.Width;
         row.items.Add(c);
       }
 
-      row.layoutItemRowHeight = row.layoutItemRowPos + row.layoutItemRowHeight;
+      row.DetailAreaHeight = row.Top + row.DetailAreaHeight;
       row.SetOffset(new Point(0, 0));
       return row;
     }
 
-    internal LayoutRow CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
+    internal LayoutRowInfo CreateGridEXTotalLayoutRow(Graphics g, GridEXRow tr, JanusRow r, GridEXFormatStyle defaultFormatStyle, int frozenColumnPos) {
 
       int save = 0;
       int[] rowHeights = new int[akb];
@@ -397,14 +397,14 @@ namespace Janus.Windows.GridEX {
 
       LayoutItemType t = LayoutItemType.TotalRowCell;
 
-      LayoutRow row = new LayoutRow(LayoutRowType.TotalRow, this);
+      LayoutRowInfo row = new LayoutRowInfo(LayoutRowType.TotalRow, this);
 
       if (aku == -1) {
         GridEXFormatStyle fs = defaultFormatStyle.Merge(tr.RowStyle);
         Font f = fs.GetFont(defaultFont);
         int rh = LayoutUtils.CeilingF(f.GetHeight(g)) + 2;
 
-        row.layoutItemRowHeight = 0;
+        row.DetailAreaHeight = 0;
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = rh;
           foreach (GridEXColumnSet columnSet in ajy) {
@@ -443,7 +443,7 @@ namespace Janus.Windows.GridEX {
               }
             }
           }
-          row.layoutItemRowHeight += rowHeights[i];
+          row.DetailAreaHeight += rowHeights[i];
           if (fs != defaultFormatStyle) {
             fs.ClearCache();
           }
@@ -453,22 +453,22 @@ namespace Janus.Windows.GridEX {
         for (int i = 0; i < akb; i++) {
           rowHeights[i] = aku;
         }
-        row.layoutItemRowHeight = akb * aku;
+        row.DetailAreaHeight = akb * aku;
       }
 
-      row.layoutItemRowHeight += 4;
+      row.DetailAreaHeight += 4;
       width = AddIndentItems(row, tr.GetDataRow(), false, true);
 
-      save = row.layoutItemColumnPos;
-      row.layoutItemRowHeight -= 4;
-      row.layoutItemRowPos += 4;
+      save = row.Left;
+      row.DetailAreaHeight -= 4;
+      row.Top += 4;
 
       if (GetShowRowHeaders()) {
         width += RowHeaderWidth;
-        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, width, row.layoutItemRowHeight));
+        c = new LayoutItem(LayoutItemType.RowHeader, row, null, new Rectangle(row.Left, row.Top, width, row.DetailAreaHeight));
         c.HeaderBorders |= BorderFlags.ConnectorTop;
         row.items.Add(c);
-        row.layoutItemColumnPos += width;
+        row.Left += width;
         width = 0;
       }
 
@@ -479,7 +479,7 @@ namespace Janus.Windows.GridEX {
       }
 
       int offsetWidth = 0;
-      int save2 = row.layoutItemColumnPos;
+      int save2 = row.Left;
       GridEXColumnSet[] orderedColumnSets = new GridEXColumnSet[ajy.Count];
 
       // order the column sets layout based on their arrangement in table
@@ -489,8 +489,8 @@ namespace Janus.Windows.GridEX {
       }
       for (int i = 0; i < akb; i++) {
         offsetWidth = width;
-        row.layoutItemRowHeight = rowHeights[i];
-        row.layoutItemColumnPos = save2;
+        row.DetailAreaHeight = rowHeights[i];
+        row.Left = save2;
         for (int s = 0; s < ajy.Count; s++) {
           GridEXColumnSet columnSet = orderedColumnSets[s];
           if (columnSet.Visible) {
@@ -508,14 +508,14 @@ namespace Janus.Windows.GridEX {
                 else {
                   rowHeight = rowHeights[i];
                 }
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(t, row, col, bounds);
                 c.Initialize(col);
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
                   c.Borders = BorderFlags.Right;
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
 
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
@@ -526,8 +526,8 @@ namespace Janus.Windows.GridEX {
               }
               else if (col == null || !col.Visible) {
                 int columnWidth = columnSet.GetColumnWidth(j) + offsetWidth;
-                int rowHeight = row.layoutItemRowHeight;
-                Rectangle bounds = new Rectangle(row.layoutItemColumnPos, row.layoutItemRowPos, columnWidth, rowHeight);
+                int rowHeight = row.DetailAreaHeight;
+                Rectangle bounds = new Rectangle(row.Left, row.Top, columnWidth, rowHeight);
                 c = new LayoutItem(LayoutItemType.EmptyCell, row, col, bounds);
 
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Vertical))
@@ -535,7 +535,7 @@ namespace Janus.Windows.GridEX {
                 if ((GetDefaultOrGridEXGridLines() == GridLines.Both) || (GetDefaultOrGridEXGridLines() == GridLines.Horizontal))
                   c.Borders |= BorderFlags.Bottom;
 
-                row.layoutItemColumnPos += c.Bounds.Width;
+                row.Left += c.Bounds.Width;
                 if (offsetWidth != 0) {
                   c.offset += offsetWidth;
                   offsetWidth = 0;
@@ -545,22 +545,22 @@ namespace Janus.Windows.GridEX {
               }
               else {
                 if (col.RowIndex != i) {
-                  row.layoutItemColumnPos += columnSet.GetColumnWidth(j) + offsetWidth;
+                  row.Left += columnSet.GetColumnWidth(j) + offsetWidth;
                 }
                 offsetWidth = 0;
               }
             }
           }
         }
-        row.layoutItemRowPos += row.layoutItemRowHeight;
+        row.Top += row.DetailAreaHeight;
       }
-      int width2 = row.layoutItemColumnPos - save;
-      row.layoutItemColumnPos = save;
-      Rectangle bounds2 = new Rectangle(row.layoutItemColumnPos, 0, width2, 4);
+      int width2 = row.Left - save;
+      row.Left = save;
+      Rectangle bounds2 = new Rectangle(row.Left, 0, width2, 4);
       c = new LayoutItem(LayoutItemType.TotalRowSeparator, row, null, bounds2);
-      row.layoutItemColumnPos += c.Bounds.Width;
+      row.Left += c.Bounds.Width;
       row.items.Add(c);
-      row.layoutItemRowHeight = row.layoutItemRowPos;
+      row.DetailAreaHeight = row.Top;
 
       row.SetOffset(new Point(0, 0));
       return row;

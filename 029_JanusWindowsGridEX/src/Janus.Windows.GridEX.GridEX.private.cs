@@ -1159,7 +1159,7 @@ namespace Janus.Windows.GridEX
 			GridEXFormatStyle bn2 = bn.Merge(row.RowStyle);
 			GridEXFormatStyle bn3 = bn2.a(row.a());
 			GridEXFormatStyle bn4 = bn3.Merge(item.Column.CellStyle);
-			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].a());
+			GridEXFormatStyle bn5 = bn4.Merge(row.Cells[item.Column.Index].GetCellStyle());
 			GridEXFormatStyle bn6 = bn5.Merge(row.Cells[item.Column.Index].FormatStyle);
 			GridEXFormatStyle bn7;
 			if (this.a(item.LayoutRow.GridEXRow))

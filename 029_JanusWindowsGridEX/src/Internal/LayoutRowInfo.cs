@@ -25,6 +25,11 @@ namespace Janus.Windows.GridEX.Internal
         internal int Left;
         internal int Top;
         internal int DetailAreaHeight;
+        // The width of the laid-out items; for a card, the caption strip height, its selector and its whole size.
+        internal int Width;
+        internal int CardHeight;
+        internal LayoutItem CardSelectorItem;
+        internal Size SizeRowTotal;
         internal LayoutRowInfo(LayoutRowType rowType, GridEXTable table)
         {
             this.rowType = rowType;
@@ -93,6 +98,11 @@ namespace Janus.Windows.GridEX.Internal
                     cachedBounds = Rectangle.Empty;
                 }
             }
+        }
+
+        internal void SetOffset(Point offset)
+        {
+            this.Location = offset;
         }
 
         public LayoutItem GetColumnHeader(GridEXColumn column)
