@@ -181,4 +181,74 @@ namespace Janus.Windows.GridEX
         SunkenLight,
         FlatBorderless
     }
+
+    public enum CardViewGridlines
+    {
+        None,
+        Both,
+        Horizontal,
+        Vertical,
+        FieldsOnly
+    }
+
+    public enum FilterMode
+    {
+        None,
+        Automatic,
+        Manual
+    }
+
+    public enum CellToolTip
+    {
+        Default,
+        None,
+        TruncatedText,
+        UseCellToolTipText,
+        UseHeaderToolTip,
+        FetchToolTipText
+    }
+
+    public enum ColumnAutoSizeMode
+    {
+        Default,
+        AllCells,
+        AllCellsAndHeader,
+        ColumnHeader,
+        DiaplayedCells,
+        DisplayedCellsAndHeader
+    }
+
+    public enum EditMode
+    {
+        EditOff,
+        EditOn,
+        Never,
+        OnProgrammaticEdit,
+        FormattedText
+    }
+
+    public enum CellSelectionMode
+    {
+        EntireRow,
+        SingleCell
+    }
+
+    public enum BackgroundImageDrawMode
+    {
+        Empty,
+        Center,
+        Stretch,
+        Tile
+    }
+
+    public enum EnterKeyBehavior
+    {
+        Default,
+        None,
+        NextCell,
+        NextRow,
+        AddRowAndMoveToAddedRow,
+        AddRowAndMoveToFirstCellInNewRow,
+        AddRowAndStayInCurrentCell
+    }
 }
