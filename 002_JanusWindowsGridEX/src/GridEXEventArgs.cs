@@ -3,26 +3,6 @@ using System.Windows.Forms;
 
 namespace Janus.Windows.GridEX
 {
-    /// <summary>
-    /// Defines the data for the <see cref="GridEX.RowDrag"/> event.
-    /// </summary>
-    public class RowDragEventArgs : EventArgs
-    {
-        private readonly MouseButtons _button;
-
-        internal RowDragEventArgs(MouseButtons button)
-		{
-			this._button = button;
-		}
-
-        /// <summary>
-        /// Gets which mouse button was pressed.
-        /// </summary>
-        public MouseButtons Button
-        {
-            get { return this._button; }
-        }
-    }
 
     /// <summary>
     /// Defines the data for the <see cref="GridEX.RowLoad"/> event.
@@ -611,65 +591,4 @@ namespace Janus.Windows.GridEX
 		}
 	}
 
-    /// <summary>
-    /// Defines the data for the <see cref="GridEX.ParseEditValue"/> event.
-    /// </summary>
-    public class ParseEditValueEventArgs : EventArgs
-    {
-        private readonly GridEXRow _Row;
-        private readonly GridEXColumn _Column;
-        private Exception f_ParseException;
-        private object f_Value;
-        private object f_ProposedValue;
-
-		internal ParseEditValueEventArgs(GridEXRow row, GridEXColumn column, object proposedValue, object value)
-		{
-			this._Row = row;
-			this._Column = column;
-			this.f_ProposedValue = proposedValue;
-			this.f_Value = value;
-		}
-
-		/// <summary>
-		/// Gets the row that is updated/added.
-		/// </summary>
-		public GridEXRow Row
-		{
-            get { return this._Row; }
-		}
-
-		/// <summary>
-		/// Gets the column in which context the parsing happens.
-		/// </summary>
-		public GridEXColumn Column
-		{
-            get { return this._Column; }
-		}
-
-		/// <summary>
-		/// Gets or sets the exception that was obtained when parsing.
-		/// </summary>
-		public Exception ParseException
-		{
-            get { return this.f_ParseException; }
-            set { this.f_ParseException = value; }
-		}
-
-		/// <summary>
-		/// Gets the value obtained after the parsing was done on the <see cref="ConvertedValue"/>.
-		/// </summary>
-		public object Value
-		{
-            get { return this.f_Value; }
-		}
-
-		/// <summary>
-        /// Gets or sets the proposed value in string format that must be used to parse back the edit value.
-		/// </summary>
-		public object ConvertedValue
-		{
-            get { return this.f_ProposedValue; }
-            set { this.f_ProposedValue = value; }
-		}
-    }
 }

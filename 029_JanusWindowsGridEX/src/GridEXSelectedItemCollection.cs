@@ -1,0 +1,51 @@
+// The selected rows of a grid, kept in the order of their positions when sorted.
+using System.Collections;
+
+namespace Janus.Windows.GridEX
+{
+	public class GridEXSelectedItemCollection : CollectionBase
+	{
+		private GridEX gridEX;
+
+		internal GridEXSelectedItemCollection(GridEX gridEX)
+		{
+			this.gridEX = gridEX;
+		}
+
+		public GridEX GridEX
+		{
+			get { return this.gridEX; }
+		}
+
+		public GridEXSelectedItem this[int index]
+		{
+			get { return (GridEXSelectedItem)this.InnerList[index]; }
+		}
+
+		public int Add(GridEXSelectedItem item)
+		{
+			return this.InnerList.Add(item);
+		}
+
+		public void Remove(GridEXSelectedItem item)
+		{
+			this.InnerList.Remove(item);
+		}
+
+		public bool Contains(GridEXSelectedItem item)
+		{
+			return this.InnerList.Contains(item);
+		}
+
+		public int IndexOf(GridEXSelectedItem item)
+		{
+			return this.InnerList.IndexOf(item);
+		}
+
+		// Orders the items by their row positions.
+		internal void Sort()
+		{
+			this.InnerList.Sort(new SelectedItemPositionComparer());
+		}
+	}
+}
