@@ -555,7 +555,7 @@ namespace Janus.Windows.GridEX
         private void SelectRange(int pos, int endPos, bool sameTable)
         {
             xx = true;
-            xw.Clear();
+            selectedItems.Clear();
 
             if (pos > endPos)
             {

@@ -814,7 +814,7 @@ namespace Janus.Windows.GridEX
 		public void Delete()
 		{
 			// Does nothing when nothing is selected.
-			if (xw.Count <= 0)
+			if (selectedItems.Count <= 0)
 			{
 				return;
 			}
@@ -826,9 +826,9 @@ namespace Janus.Windows.GridEX
 			int tempPosition = Row;
 
 			// The selection is sorted so that the reversed list below deletes later rows first.
-			xw.Sort();
-			System.Collections.ArrayList dataRowsToDelete = new System.Collections.ArrayList(xw.Count);
-			foreach (Janus.Windows.GridEX.GridEXSelectedItem selectedItem in xw)
+			selectedItems.Sort();
+			System.Collections.ArrayList dataRowsToDelete = new System.Collections.ArrayList(selectedItems.Count);
+			foreach (Janus.Windows.GridEX.GridEXSelectedItem selectedItem in selectedItems)
 			{
 				// Only data rows whose table passes Table.k() are collected. Other selected items
 				// are ignored, and an empty result returns before any event.
@@ -967,7 +967,7 @@ namespace Janus.Windows.GridEX
 			{
 				int tempPosition = Row;
 
-				xw.Sort();
+				selectedItems.Sort();
 				if (gridExRow.Position >= 0 && gridExRow.Position < tempPosition)
 				{
 					tempPosition = gridExRow.Position;

@@ -658,9 +658,9 @@ namespace Janus.Windows.GridEX
                         GridEXSelectedItem item = null;
                         // The selected item at the row position is found first, because its bnv
                         // flag must be cleared after the row object is replaced.
-                        for (int i = 0; i < xw.Count; i++)
+                        for (int i = 0; i < selectedItems.Count; i++)
                         {
-                            GridEXSelectedItem tmp = xw[i];
+                            GridEXSelectedItem tmp = selectedItems[i];
                             if (tmp.Position == Row)
                             {
                                 item = tmp;
@@ -682,12 +682,12 @@ namespace Janus.Windows.GridEX
                         // The selection list is cleared with xw.b(). Only a fresh item for the
                         // refetched row is added back, when that row is selected, and the list is
                         // then sorted again.
-                        xw.b();
+                        selectedItems.b();
                         if (xq != null && xq.Selected)
                         {
                             JNSDN.a(xq.a()).a(true);
-                            xw.a(new GridEXSelectedItem(this, xq.a()));
-                            xw.Sort();
+                            selectedItems.a(new GridEXSelectedItem(this, xq.a()));
+                            selectedItems.Sort();
                         }
                         n();
                         return;

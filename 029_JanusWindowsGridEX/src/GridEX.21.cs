@@ -747,7 +747,7 @@ namespace Janus.Windows.GridEX
 						afh = true;
 						xx = true;
 						xq = null;
-						xw.Clear();
+						selectedItems.Clear();
 						xx = false;
 						xy = false;
 						// xt is true during the a(position, xs, false) call only when the old

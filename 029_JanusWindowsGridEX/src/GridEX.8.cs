@@ -78,7 +78,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (xw.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || xs == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }
@@ -523,7 +523,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (xw.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || xs == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }
@@ -847,7 +847,7 @@ namespace Janus.Windows.GridEX
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
-                    else if (xw.Count > 1 || xs == null)
+                    else if (selectedItems.Count > 1 || xs == null)
                     {
                         selectedStyle = GetSelectedFormatStyle();
                     }
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
                     }
                     else
                     {
-                        if (xw.Count > 1 || xs == null)
+                        if (selectedItems.Count > 1 || xs == null)
                         {
                             selectedStyle = GetSelectedFormatStyle();
                         }

@@ -978,7 +978,7 @@ namespace Janus.Windows.GridEX
             // be drawn as well.
             if (xh == CellSelectionMode.EntireRow ||
                    xs == null ||
-                   xw.Count > 1 ||
+                   selectedItems.Count > 1 ||
                    layout.rowType == LayoutRowType.GroupHeaderRow)
             {
                 cellRect = this.a(layout.GetBounds(), bw() == 0);

@@ -215,5 +215,36 @@ namespace Janus.Windows.GridEX
 		private int wv;
 		private Point vz;
 		private int us;
+			// The item whose tooltip shows, and the item under the mouse that is drawn hot.
+		private LayoutItem toolTipItem;
+		private LayoutItem hotItem;
+
+		// The colour of the tree lines of a self-referencing table and the pens drawn with it.
+		private Color treeLineColor;
+		private Pen treeLinePen;
+		private Pen treeLineDotPen;
+
+		private ImageList imageList;
+		private BindingContext bindingCtx;
+
+		// The first row shown and the horizontal scroll position.
+		private int topIndex;
+		private int scrollPos;
+
+		// The bound data source and data member.
+		private object dataSource;
+		private string dataMm = "";
+
+		// The filter mode, the card view's grid lines and the cell selection mode.
+		private FilterMode zi;
+		private CardViewGridlines yt;
+		private CellSelectionMode xh;
+
+		private GridEXSelectedItemCollection selectedItems;
+		private GridEXFormatStyleCollection formatStyles;
+		private GridEXDropDownCollection gridEXDropDownCollection;
+
+		// The row whose data row is the currency manager's current one.
+		private GridEXRow activeRow;
 	}
 }

@@ -567,7 +567,7 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal GridEXSelectedItem s(int position)
 		{
-			if (xg == Janus.Windows.GridEX.SelectionMode.SingleSelection && xw.Count > 0)
+			if (xg == Janus.Windows.GridEX.SelectionMode.SingleSelection && selectedItems.Count > 0)
 			{
 				throw new System.InvalidOperationException();
 			}
@@ -578,7 +578,7 @@ namespace Janus.Windows.GridEX
 			Janus.Data.JanusRow row = uh.a(position);
 			if (xg == Janus.Windows.GridEX.SelectionMode.MultipleSelectionSameTable)
 			{
-				foreach (GridEXSelectedItem selectedItem in xw)
+				foreach (GridEXSelectedItem selectedItem in selectedItems)
 				{
 					Janus.Windows.GridEX.GridEXRow lastSelectedRow = selectedItem.GetRow();
 					if (lastSelectedRow.Table != row.Table)
@@ -594,7 +594,7 @@ namespace Janus.Windows.GridEX
 				// The row is flagged and repainted before the item joins xw.
 				Janus.Windows.GridEX.Data.JNSDN.a(row).a(true);
 				this.h(row);
-				xw.a(item);
+				selectedItems.a(item);
 			}
 			// xx suppresses the event, which lets az() make several changes under one
 			// notification.
@@ -712,17 +712,17 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		internal void aw()
 		{
-			if (xw.Count == 0)
+			if (selectedItems.Count == 0)
 			{
 				return;
 			}
-			foreach (GridEXSelectedItem selectedItem in xw)
+			foreach (GridEXSelectedItem selectedItem in selectedItems)
 			{
 				Janus.Windows.GridEX.Data.JNSDN.a(selectedItem.bnw).a(false);
 				this.h(selectedItem.bnw);
 				selectedItem.bnv = false;
 			}
-			xw.cnv();
+			selectedItems.cnv();
 			if (!xx)
 			{
 				this.OnSelectionChanged(System.EventArgs.Empty);
@@ -738,7 +738,7 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return xw;
+				return selectedItems;
 			}
 		}
 
@@ -1012,17 +1012,17 @@ namespace Janus.Windows.GridEX
 		/// </summary>
 		private void az()
 		{
-			if (Row == -3 && xw.Count == 0)
+			if (Row == -3 && selectedItems.Count == 0)
 			{
 				return;
 			}
-			if (xw.Count == 1 && xw[0].Position == Row && ((xq != null) && (xq.a() == xw[0].bnw)))
+			if (selectedItems.Count == 1 && selectedItems[0].Position == Row && ((xq != null) && (xq.a() == selectedItems[0].bnw)))
 			{
 				return;
 			}
 
 			xx = true;
-			xw.Clear();
+			selectedItems.Clear();
 			this.u(Row);
 			// A Row of -2 resets wf to 0; any other Row is copied.
 			if (Row == -2)
