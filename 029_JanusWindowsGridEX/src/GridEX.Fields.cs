@@ -246,5 +246,10 @@ namespace Janus.Windows.GridEX
 
 		// The row whose data row is the currency manager's current one.
 		private GridEXRow activeRow;
+
+		private ResizeState wh = new ResizeState();
+
+		// The field chooser window, made once and reused.
+		private GridEXFieldChooser zj;
 	}
 }
