@@ -67,7 +67,7 @@ namespace Janus.Windows.GridEX
 
                 // Outside Table view the column is kept only when the flag read through JNSDN for
                 // the row's data, held in group, is true.
-                if (col != null && viewMode != View.Table)
+                if (col != null && viewMode != View.TableView)
                 {
                     bool group = Janus.Windows.GridEX.Data.JNSDN.a(row.a()).b();
 
@@ -847,7 +847,7 @@ namespace Janus.Windows.GridEX
                         // In Table view the selection moves to the saved next row if it still has
                         // a data manager, otherwise f(true) runs. The column index is then
                         // restored and the control repaints at once.
-                        if (viewMode == View.Table)
+                        if (viewMode == View.TableView)
                         {
                             if (nextRow != null && nextRow.a() != null && nextRow.a().DataSourceManager != null)
                             {
@@ -1174,7 +1174,7 @@ namespace Janus.Windows.GridEX
 						}
 					}
 					// In Table view with a valid Row the editor area stops at vt.
-					if (viewMode == View.Table && Row >= 0 && Row < RowCount)
+					if (viewMode == View.TableView && Row >= 0 && Row < RowCount)
 						clientRectangle.Height = vt - clientRectangle.Top;
 
 					// The old bounds are invalidated before the move, so the spot the editor

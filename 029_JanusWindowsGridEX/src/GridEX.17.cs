@@ -691,7 +691,7 @@ namespace Janus.Windows.GridEX
             if (this.IsDisposed || this.Disposing || GetDataBinder() == null)
                 return;
 
-			if (View != View.Table) //autosize on table only
+			if (View != View.TableView) //autosize on table only
 				return;
 
 			if (column == null)

@@ -249,6 +249,13 @@ namespace Janus.Windows.GridEX
 
 		private ResizeState wh = new ResizeState();
 
+		// How selected rows look while the grid has no focus, and how the background image is drawn.
+		private HideSelection za = HideSelection.HideSelection;
+		private BackgroundImageDrawMode zb = BackgroundImageDrawMode.Center;
+
+		// The handlers of the event whose accessors swap them in with CompareExchange.
+		private System.EventHandler ze;
+
 		// The field chooser window, made once and reused.
 		private GridEXFieldChooser zj;
 	}

@@ -251,4 +251,15 @@ namespace Janus.Windows.GridEX
         AddRowAndMoveToFirstCellInNewRow,
         AddRowAndStayInCurrentCell
     }
+
+    // The border drawn around the grid and its edit controls.
+    public enum BorderStyle
+    {
+        Flat = 0,
+        Raised = 1,
+        RaisedLight3D = 2,
+        Sunken = 3,
+        SunkenLight3D = 4,
+        None = 5
+    }
 }

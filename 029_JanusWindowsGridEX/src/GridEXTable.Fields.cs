@@ -54,5 +54,18 @@ namespace Janus.Windows.GridEX
 		private InheritableBoolean alb; // HideColumnsWhenGrouped
 		private bool ali; // AllowGroup
 		private PropertyDescriptor akd; // PropTotalRowDescriptor
+		private GridEXColumnSetCollection ajy; // ColumnSets
+		private GridEXFormatConditionCollection akt; // FormatConditions
+		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
+
+		// Whether the rows of this table show a row header: its own setting, else the grid's.
+		internal bool IsRowHeaderVisible()
+		{
+			if (this.akk == InheritableBoolean.Default)
+			{
+				return this.GridEX != null && this.GridEX.RowHeaders == InheritableBoolean.True;
+			}
+			return this.akk == InheritableBoolean.True;
+		}
 	}
 }

@@ -305,7 +305,7 @@ namespace Janus.Windows.GridEX
 			BaseResetCollections();
 			if (ajy != null)
 			{
-				ajy.asp = null;
+				ajy.table = null;
 				ajy.Clear();
 			}
 			ajy = new GridEXColumnSetCollection(this);

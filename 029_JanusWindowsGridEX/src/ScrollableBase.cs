@@ -15,6 +15,23 @@ namespace Janus.Windows.GridEX
 		}
 
 		private bool useCompatibleTextRendering;
+		private BorderStyle borderStyle = BorderStyle.SunkenLight3D;
+
+		[DefaultValue(BorderStyle.SunkenLight3D), Description("Represents the border style for the control."), Category("Appearance")]
+		public BorderStyle BorderStyle
+		{
+			get { return this.borderStyle; }
+			set
+			{
+				if (!Enum.IsDefined(typeof(BorderStyle), value))
+					throw new InvalidEnumArgumentException();
+				if (this.borderStyle != value)
+				{
+					this.borderStyle = value;
+					this.Invalidate();
+				}
+			}
+		}
 
 		// Whether text is drawn with GDI+ (Graphics.DrawString) instead of GDI (TextRenderer).
 		[DefaultValue(false), Category("Behavior")]
