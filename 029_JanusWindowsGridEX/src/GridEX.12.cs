@@ -947,14 +947,14 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return selectionMode;
+				return xg;
 			}
 			set
 			{
 				// Only the field is updated; n() is not called for a selection mode change.
-				if (value != selectionMode)
+				if (value != xg)
 				{
-					selectionMode = value;                    
+					xg = value;                    
 				}
 			}
 		}
@@ -969,12 +969,12 @@ namespace Janus.Windows.GridEX
 		{
 			get
 			{
-				return cellSelectionMode;
+				return xh;
 			}
 			set
 			{
 				// Always calls n(), even when the value is unchanged.
-				cellSelectionMode = value;
+				xh = value;
 				n();
 			}
 		}

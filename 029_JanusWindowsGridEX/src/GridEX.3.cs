@@ -88,7 +88,7 @@ namespace Janus.Windows.GridEX
 			SetRecordNavigatorText((System.String)JanusLayoutReader.GetPropertyValue(reader, "RecordNavigatorText", typeof(System.String), "Record:"));
 			rowHeaders = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "RowHeaders", typeof(InheritableBoolean), InheritableBoolean.True);
 			rowHeadersPerLatestLayout = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "RowHeadersPerLatestLayout", typeof(InheritableBoolean), InheritableBoolean.False);
-			selectionMode = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), Janus.Windows.GridEX.SelectionMode.SingleSelection);
+			xg = (SelectionMode)JanusLayoutReader.GetPropertyValue(reader, "SelectionMode", typeof(SelectionMode), Janus.Windows.GridEX.SelectionMode.SingleSelection);
 			selectedBackColorOnLostFocus = (System.Boolean)JanusLayoutReader.GetPropertyValue(reader, "SelectedBackColorOnLostFocus", typeof(System.Boolean), true);
 			groupHeaderHeight = (System.Int32)JanusLayoutReader.GetPropertyValue(reader, "GroupHeaderHeight", typeof(System.Int32), 4);
 			TotalRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "TotalRow", typeof(InheritableBoolean), InheritableBoolean.False);
@@ -104,7 +104,7 @@ namespace Janus.Windows.GridEX
 			showFilterRow = (InheritableBoolean)JanusLayoutReader.GetPropertyValue(reader, "ShowFilterRow", typeof(InheritableBoolean), InheritableBoolean.False);
 			groupByBoxVisible = (System.Boolean)JanusLayoutReader.GetPropertyValue(reader, "GroupByBoxVisible", typeof(System.Boolean), true);
 			showTextEditorsInCard = (System.Boolean)JanusLayoutReader.GetPropertyValue(reader, "ShowTextEditorsInCard", typeof(System.Boolean), false);
-			cellSelectionMode = (CellSelectionMode)JanusLayoutReader.GetPropertyValue(reader, "CellSelectionMode", typeof(CellSelectionMode), Janus.Windows.GridEX.CellSelectionMode.EntireRow);
+			xh = (CellSelectionMode)JanusLayoutReader.GetPropertyValue(reader, "CellSelectionMode", typeof(CellSelectionMode), Janus.Windows.GridEX.CellSelectionMode.EntireRow);
 			AllowChildTableGroups = (System.Boolean)JanusLayoutReader.GetPropertyValue(reader, "AllowChildTableGroups", typeof(System.Boolean), false);
 			automaticSort = (System.Boolean)JanusLayoutReader.GetPropertyValue(reader, "AutomaticSort", typeof(System.Boolean), true);
 			ColumnAutoSizeMode = (ColumnAutoSizeMode)JanusLayoutReader.GetPropertyValue(reader, "columnAutoSizeMode", typeof(ColumnAutoSizeMode), Janus.Windows.GridEX.ColumnAutoSizeMode.AllCellsAndHeader);

@@ -258,5 +258,43 @@ namespace Janus.Windows.GridEX
 
 		// The field chooser window, made once and reused.
 		private GridEXFieldChooser zj;
+
+		// The currency manager of the bound list.
+		private CurrencyManager currencyManager;
+
+		// Layout settings: whether the group-by box shows, the indents of child tables and groups, the tree lines
+		// of a self-referencing table and the horizontal scroll step (-1 for a column at a time).
+		private bool groupByBoxVisible = true;
+		private int indent = 18;
+		private int groupIndent = 16;
+		private bool treeLines = true;
+		private int horizontalScrollIncrement = 8;
+
+		// Painting state: the vertical scroll offset of the rows, whether a paint must come from the cache, whether
+		// a paint is running and whether updates of the display are suspended.
+		private int scrollRowPos;
+		private bool needPaintCache;
+		private bool isOverPainting;
+		private bool suspendUpdateUI;
+
+		// Whether the grid is between BeginInit and EndInit, whether its layout was initialized, and the row
+		// count at the last refresh.
+		private bool initializing;
+		private bool islayoutinit;
+		private int oldRowCount;
+
+		// Keys of the grid's events in its Events list.
+		private static readonly object abo = new object(), abp = new object(), abq = new object(), abr = new object(), abs = new object(), abt = new object();
+		private static readonly object abu = new object(), abv = new object(), abw = new object(), abx = new object(), aby = new object(), abz = new object();
+		private static readonly object aca = new object(), acb = new object(), acc = new object(), acd = new object(), ace = new object(), acf = new object();
+		private static readonly object acg = new object(), ach = new object(), aci = new object(), acj = new object(), ack = new object(), acl = new object();
+		private static readonly object acm = new object(), acn = new object(), aco = new object(), acp = new object(), acq = new object(), acr = new object();
+		private static readonly object acs = new object(), act = new object(), acu = new object(), acv = new object(), acw = new object(), acx = new object();
+		private static readonly object acy = new object(), acz = new object(), ada = new object(), adb = new object(), adc = new object(), ade = new object();
+		private static readonly object adf = new object(), adg = new object(), adh = new object(), adi = new object(), adj = new object(), adk = new object();
+		private static readonly object adl = new object(), adm = new object(), adn = new object(), ado = new object(), adp = new object(), adq = new object();
+		private static readonly object adr = new object(), ads = new object(), adt = new object(), adu = new object(), adv = new object(), adw = new object();
+		private static readonly object adx = new object(), ady = new object(), adz = new object(), aea = new object(), aeb = new object(), aec = new object();
+		private static readonly object aed = new object(), aee = new object(), aef = new object(), aeg = new object(), aeh = new object(), aei = new object();
 	}
 }
