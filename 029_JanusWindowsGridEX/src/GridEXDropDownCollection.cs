@@ -24,12 +24,17 @@ namespace Janus.Windows.GridEX
 
 		public GridEXDropDown Add(GridEXDropDown dropDown)
 		{
+			dropDown.DropDownCollection = this;
 			this.InnerList.Add(dropDown);
 			return dropDown;
 		}
 
 		public void Remove(GridEXDropDown dropDown)
 		{
+			if (dropDown.DropDownCollection == this)
+			{
+				dropDown.DropDownCollection = null;
+			}
 			this.InnerList.Remove(dropDown);
 		}
 

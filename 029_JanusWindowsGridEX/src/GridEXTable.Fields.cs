@@ -58,6 +58,12 @@ namespace Janus.Windows.GridEX
 		private GridEXFormatConditionCollection akt; // FormatConditions
 		private GridEXFormatCondition akv; // the table's own condition, which the conditions collection owns
 
+		// Whether the rows show a preview row: it is on and names the field it shows.
+		internal bool HasPreview
+		{
+			get { return this.ake && !string.IsNullOrEmpty(this.akf); }
+		}
+
 		// Whether the rows of this table show a row header: its own setting, else the grid's.
 		internal bool IsRowHeaderVisible()
 		{

@@ -48,6 +48,45 @@ namespace Janus.Windows.GridEX
 			}
 		}
 
+		private ThemedArea themedAreas = ThemedArea.All;
+
+		[DefaultValue(ThemedArea.All)]
+		[Description("Indicates which areas of the GridEX control should be drawn using Microsoft Windows XP Visual Styles.")]
+		[TypeConverter(typeof(Janus.Windows.GridEX.Design.FlagsEnumConverter))]
+		[Editor(typeof(Janus.Windows.GridEX.Design.FlagsEnumEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public ThemedArea ThemedAreas
+		{
+			get { return this.themedAreas; }
+			set
+			{
+				if (this.themedAreas != value)
+				{
+					this.themedAreas = value;
+					this.OnThemedAreasChanged();
+					this.OnVisualStyleAreaChanged();
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		// Runs after ThemedAreas changes.
+		protected virtual void OnThemedAreasChanged()
+		{
+			this.Invalidate(true);
+		}
+
+		// Runs after the areas drawn with a visual style change.
+		protected virtual void OnVisualStyleAreaChanged()
+		{
+			this.Invalidate();
+		}
+
+		// The image list of the control's items; the base control has none.
+		protected virtual ImageList GetControlImageList()
+		{
+			return null;
+		}
+
 		protected virtual void OnUseCompatibleTextRenderingChanged()
 		{
 			this.Invalidate();
