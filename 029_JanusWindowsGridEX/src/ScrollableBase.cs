@@ -1,5 +1,4 @@
-// The scrolling base control of the grid and the field chooser list. No part of this generation holds it
-// (002 and 028 have older versions built on their own private classes); written from its callers.
+// The scrolling base control of the grid and the field chooser list.
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
@@ -13,6 +12,84 @@ namespace Janus.Windows.GridEX
 		{
 			base.SetStyle(ControlStyles.UserPaint, true);
 			base.SetStyle(ControlStyles.Selectable, true);
+		}
+
+		private bool useCompatibleTextRendering;
+		private BorderStyle borderStyle = BorderStyle.SunkenLight3D;
+
+		[DefaultValue(BorderStyle.SunkenLight3D), Description("Represents the border style for the control."), Category("Appearance")]
+		public BorderStyle BorderStyle
+		{
+			get { return this.borderStyle; }
+			set
+			{
+				if (!Enum.IsDefined(typeof(BorderStyle), value))
+					throw new InvalidEnumArgumentException();
+				if (this.borderStyle != value)
+				{
+					this.borderStyle = value;
+					this.Invalidate();
+				}
+			}
+		}
+
+		// Whether text is drawn with GDI+ (Graphics.DrawString) instead of GDI (TextRenderer).
+		[DefaultValue(false), Category("Behavior")]
+		public bool UseCompatibleTextRendering
+		{
+			get { return this.useCompatibleTextRendering; }
+			set
+			{
+				if (this.useCompatibleTextRendering != value)
+				{
+					this.useCompatibleTextRendering = value;
+					this.OnUseCompatibleTextRenderingChanged();
+				}
+			}
+		}
+
+		private ThemedArea themedAreas = ThemedArea.All;
+
+		[DefaultValue(ThemedArea.All)]
+		[Description("Indicates which areas of the GridEX control should be drawn using Microsoft Windows XP Visual Styles.")]
+		[TypeConverter(typeof(Janus.Windows.GridEX.Design.FlagsEnumConverter))]
+		[Editor(typeof(Janus.Windows.GridEX.Design.FlagsEnumEditor), typeof(System.Drawing.Design.UITypeEditor))]
+		public ThemedArea ThemedAreas
+		{
+			get { return this.themedAreas; }
+			set
+			{
+				if (this.themedAreas != value)
+				{
+					this.themedAreas = value;
+					this.OnThemedAreasChanged();
+					this.OnVisualStyleAreaChanged();
+					this.Invalidate(true);
+				}
+			}
+		}
+
+		// Runs after ThemedAreas changes.
+		protected virtual void OnThemedAreasChanged()
+		{
+			this.Invalidate(true);
+		}
+
+		// Runs after the areas drawn with a visual style change.
+		protected virtual void OnVisualStyleAreaChanged()
+		{
+			this.Invalidate();
+		}
+
+		// The image list of the control's items; the base control has none.
+		protected virtual ImageList GetControlImageList()
+		{
+			return null;
+		}
+
+		protected virtual void OnUseCompatibleTextRenderingChanged()
+		{
+			this.Invalidate();
 		}
 	}
 }
