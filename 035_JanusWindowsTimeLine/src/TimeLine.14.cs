@@ -54,7 +54,7 @@ namespace Janus.Windows.TimeLine
             }
             float lineTop = intervalBounds.Bottom - 1f;
             string text = "";
-            string format = this.ap();
+            string format = this.GetTimeDateDescription();
             // The first date is aligned by the same call that starts the background loop, which
             // keeps the text and the shaded columns on the same intervals.
             DateTime date = this._CalcGroupDate(startDate, this.BottomTier.Interval, this.BottomTier.Count);

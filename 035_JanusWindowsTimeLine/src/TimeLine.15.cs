@@ -548,17 +548,6 @@ namespace Janus.Windows.TimeLine
 			return groupHeaderHeight;
 		}
 
-		/// <summary>
-		/// Formats the time of the bottom-tier captions: the TimeFormatString, or the short time
-		/// pattern of the culture.
-		/// </summary>
-		internal string ap()
-		{
-			if (timeFormat == TimeFormat.TwentyFourHours)
-				return "HH:mm";
-			return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortTimePattern;
-		}
-
 		private string GetSmartDateFormat()
 		{
 			return System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.ShortDatePattern;

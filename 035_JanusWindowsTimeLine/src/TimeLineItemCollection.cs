@@ -125,6 +125,7 @@ namespace Janus.Windows.TimeLine
 			for (int i = 0; i < manager.Count; i++)
 			{
 				JanusDataRow dRow = manager[i] as JanusDataRow;
+				JNSK.a(dRow);
 				JNSH jdrh = (JNSH) dRow.DataHolder.Tag;
 				if (jdrh.item == item) 
 				{
@@ -322,6 +323,7 @@ namespace Janus.Windows.TimeLine
         {
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
+                JNSK.a(dRow);
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
                 if (jdrh.item == item)
                     return true;
@@ -367,8 +369,11 @@ namespace Janus.Windows.TimeLine
         public IEnumerator GetEnumerator()
         {
             ArrayList ar = new ArrayList();
+            if (owner.DataProvider.NonGroupedRowManager == null)
+                return ar.GetEnumerator();
             foreach (JanusDataRow dRow in owner.DataProvider.NonGroupedRowManager)
             {
+                JNSK.a(dRow);
                 JNSH jdrh = (JNSH)dRow.DataHolder.Tag;
                 ar.Add(jdrh.item);
             }

@@ -28,6 +28,7 @@ namespace Janus.Windows.Example
             AddCalendarComboSample();
             AddButtonBarSample();
             AddExplorerBarSample();
+            AddTimeLineSample();
         }
 
         private void InitializeComponent()

@@ -14,6 +14,8 @@ namespace Janus.Windows.TimeLine.Data
 		internal JNSK(TimeLine timeLine)
 		{
 			this.timeLine = timeLine;
+			// The items collection and the layout pass walk the rows without groups too.
+			this.HasNonGroupedView = true;
 		}
 
 		protected override JanusTableBase CreateJanusTable()
@@ -28,6 +30,10 @@ namespace Janus.Windows.TimeLine.Data
 		{
 			if (row == null)
 				return null;
+			// A data row keeps its item on the row that holds its data.
+			JanusDataRow dataRow = row as JanusDataRow;
+			if (dataRow != null && dataRow.DataHolder != null)
+				row = dataRow.DataHolder;
 			JNSH holder = row.Tag as JNSH;
 			if (holder == null)
 			{
