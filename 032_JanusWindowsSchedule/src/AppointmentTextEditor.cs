@@ -29,7 +29,7 @@ namespace Janus.Windows.Schedule
             this.InitializeComponents();
             this.schedule = schedule;
             // A Schedule must be passed, since its font is read here.
-            textBox.Font = this.schedule.GetFont(null);
+            textBox.Font = this.schedule.GetViewFont(null);
             if (!useDefaultMenu)
                 textBox.ContextMenu = new ContextMenu();
             this.appointment = app;
@@ -62,7 +62,7 @@ namespace Janus.Windows.Schedule
             // Enter saves instead of inserting a new line in the multiline box.
             if (keyData == Keys.Enter)
             {
-                schedule.SaveInDialogBox();
+                schedule.EndEdit();
                 return true;
             }
             // With AcceptsTab, Tab or Shift+Tab goes to the schedule first; if it does not handle
@@ -73,7 +73,7 @@ namespace Janus.Windows.Schedule
                 {
                     if (schedule.ControlHandlesTab(keyData))
                         return true;
-                    schedule.SaveInDialogBox();
+                    schedule.EndEdit();
                 }
             }
             if (keyData == Keys.Escape)

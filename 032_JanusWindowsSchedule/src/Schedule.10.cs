@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Janus.Windows.Schedule
 {
@@ -208,6 +209,67 @@ namespace Janus.Windows.Schedule
 		internal bool aq()
 		{
 			return this.textEditor == null;
+		}
+
+		/// <summary>
+		/// Opens the in-place text editor over an appointment; the editor starts with the given text, or
+		/// with the appointment's text when none is given.
+		/// </summary>
+		internal void a(AppointmentDrawer drawer, string text)
+		{
+			if (this.textEditor != null)
+				this.EndEdit();
+			AppointmentTextEditor editor = new AppointmentTextEditor(this, drawer.Appointment, this.useDefaultMenu);
+			editor.textBox.Text = text.Length > 0 ? text : drawer.Appointment.Text;
+			this.textEditor = editor;
+			this.Controls.Add(editor);
+			editor.Bounds = drawer.Bounds;
+			editor.BringToFront();
+			editor.textBox.Focus();
+		}
+
+		/// <summary>
+		/// Closes the in-place text editor and drops the typed text.
+		/// </summary>
+		internal void D()
+		{
+			if (this.textEditor != null)
+				this.CancelDialogBox(this.textEditor.appointment);
+		}
+
+		/// <summary>
+		/// Closes the in-place text editor of an appointment and drops the typed text.
+		/// </summary>
+		internal void CancelDialogBox(ScheduleAppointment appointment)
+		{
+			AppointmentTextEditor editor = this.textEditor;
+			if (editor == null)
+				return;
+			this.textEditor = null;
+			this.Controls.Remove(editor);
+			editor.Dispose();
+			appointment.TakeOffEdit(true);
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// Tab (Shift+Tab) while editing: the edit is saved and the next (previous) appointment of the
+		/// shown dates, in order of time, is selected. False when there is none.
+		/// </summary>
+		internal bool ControlHandlesTab(Keys keyData)
+		{
+			if (this.textEditor == null)
+				return false;
+			ScheduleAppointment[] shown = this.GetAppointmentsFromRange(this.DateRange);
+			System.Array.Sort(shown, new ScheduleAppointmentComparer());
+			int index = System.Array.IndexOf(shown, this.textEditor.appointment);
+			int next = (keyData & Keys.Shift) == Keys.Shift ? index - 1 : index + 1;
+			if (index < 0 || next < 0 || next >= shown.Length)
+				return false;
+			this.EndEdit();
+			this.SelectedAppointments.Clear();
+			this.SelectedAppointments.Add(shown[next]);
+			return true;
 		}
 	}
 }
