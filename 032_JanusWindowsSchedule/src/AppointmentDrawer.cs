@@ -1984,7 +1984,7 @@ namespace Janus.Windows.Schedule
             // A double click opens the appointment in the schedule and suppresses the pending
             // in-place edit.
             editTimer.Stop();
-            schedule.z(appointment);
+            schedule.OnAppointmentDoubleClick(appointment);
             wasDoubleClicked = true;
         }
 

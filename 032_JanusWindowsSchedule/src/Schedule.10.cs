@@ -271,5 +271,90 @@ namespace Janus.Windows.Schedule
 			this.SelectedAppointments.Add(shown[next]);
 			return true;
 		}
+
+		/// <summary>
+		/// True: the text and images of an appointment that is edited in place are not drawn under the editor.
+		/// </summary>
+		internal bool qo = true;
+
+		private Pen outlinePen;
+
+		/// <summary>
+		/// The pen that draws the outline of the appointments, in AppointmentOutLineColor.
+		/// </summary>
+		internal Pen aj()
+		{
+			if (this.outlinePen == null || this.outlinePen.Color != this.pf)
+			{
+				if (this.outlinePen != null)
+					this.outlinePen.Dispose();
+				this.outlinePen = new Pen(this.pf);
+			}
+			return this.outlinePen;
+		}
+
+		private bool showToolTips = true;
+
+		/// <summary>
+		/// Gets or sets whether a tip with the appointment's details shows when the mouse rests on it.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(true)]
+		[Description("Indicates whether a tip with the appointment's details shows when the mouse rests on it.")]
+		public bool ShowToolTips
+		{
+			get { return this.showToolTips; }
+			set { this.showToolTips = value; }
+		}
+
+		/// <summary>
+		/// Gets or sets the time of day shown at the top of the day and work-week views.
+		/// </summary>
+		[Category("Dates/Times")]
+		[Description("The time of day shown at the top of the day and work-week views.")]
+		public System.TimeSpan FirstVisibleTime
+		{
+			get { return this.mq < 0 ? this.lz : this.mk; }
+			set
+			{
+				this.lz = value;
+				this.mm = null;
+				this.mq = -1;
+				this.RedrawControls();
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeFirstVisibleTime()
+		{
+			return this.FirstVisibleTime != new System.TimeSpan(8, 0, 0);
+		}
+
+		/// <summary>
+		/// Brings a time of day into the hours the day view shows (DayStartHour to DayEndHour).
+		/// </summary>
+		internal System.TimeSpan ConvertDayEndHour(System.TimeSpan time)
+		{
+			System.TimeSpan first = System.TimeSpan.FromHours(this.DayStartHour);
+			System.TimeSpan last = System.TimeSpan.FromHours(this.DayEndHour).Subtract(System.TimeSpan.FromMinutes(this.jj));
+			if (time < first)
+				return first;
+			if (time > last)
+				return last < first ? first : last;
+			return time;
+		}
+
+		/// <summary>
+		/// Selects a range of time; SelectedDaysChanged is raised when it differs from the selected one.
+		/// </summary>
+		internal void SetSelection(System.DateTime start, System.DateTime end)
+		{
+			DateRange range = new DateRange(start, end);
+			if (this.dateRange.Equals(range))
+				return;
+			this.dateRange = range;
+			this.Invalidate(true);
+			this.OnSelectedDaysChanged(System.EventArgs.Empty);
+		}
 	}
 }

@@ -416,7 +416,7 @@ namespace Janus.Windows.Schedule
 		internal int jj;
 		internal int jz;
 		internal int lk;
-		internal int mq;
+		internal int mq = -1;
 		internal int ml;
 		internal int ms;
 		internal int rg;
@@ -493,7 +493,7 @@ namespace Janus.Windows.Schedule
 		internal DateTime pa;
 		internal DateTime oz;
 		internal Font ku;
-		internal TimeSpan lz;
+		internal TimeSpan lz = new TimeSpan(8, 0, 0);
 		internal IList nc;
 		internal ScheduleAppointment lt;
 		internal AppointmentDrawer md;
@@ -540,7 +540,6 @@ namespace Janus.Windows.Schedule
 		internal bool _allocationDates;
 		internal bool showAllDayArea = true;
 		internal bool showDayNavigation;
-		internal DateRange _selection;
 		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
 		internal TimeSpan _dayStart;
 		internal bool _layoutChanged;
@@ -548,7 +547,6 @@ namespace Janus.Windows.Schedule
 		internal bool _refreshingDays;
 		internal bool _alwaysShowReminders;
 		internal string apf;
-		internal int _minute;
 		internal bool _allowPaint;
 		internal bool _listOwnerVisible;
 		internal int _firstColLeft;

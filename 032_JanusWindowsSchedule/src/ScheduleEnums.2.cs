@@ -105,19 +105,22 @@ namespace Janus.Windows.Schedule
 		Day
 	}
 
+	/// <summary>
+	/// The length of the time slots of the day view; each value is the number of slots in an hour.
+	/// </summary>
 	public enum Interval
 	{
-		OneMinute,
-		TwoMinutes,
-		ThreeMinutes,
-		FourMinutes,
-		FiveMinutes,
-		SixMinutes,
-		TenMinutes,
-		FifteenMinutes,
-		TwentyMinutes,
-		ThirtyMinutes,
-		SixtyMinutes
+		OneMinute = 60,
+		TwoMinutes = 30,
+		ThreeMinutes = 20,
+		FourMinutes = 15,
+		FiveMinutes = 12,
+		SixMinutes = 10,
+		TenMinutes = 6,
+		FifteenMinutes = 4,
+		TwentyMinutes = 3,
+		ThirtyMinutes = 2,
+		SixtyMinutes = 1
 	}
 
 	public enum AppointmentState

@@ -2,8 +2,9 @@
 // appointments (ScheduleItem, AppointmentVisual, _visuals, _col, _days, _dates, ...) that exists in no part:
 // the selected/focused day and appointment, UpdateDates and ShouldChangeWorkWeek, the appointment allocation of
 // the week and month views, and Reset. IsValidRange, DateRange and WorkWeek stand here in their first form too;
-// the copies built in Schedule.3.cs read 032's fields instead, and WorkWeek no longer calls UpdateDates. Nothing
-// outside this file calls the other members; the project leaves this file out of the build.
+// the copies built in Schedule.3.cs read 032's fields instead, and WorkWeek no longer calls UpdateDates. The two
+// EnsureVisible methods scroll that model's day tabs; the ones built in Schedule.3.cs scroll 032's day view.
+// Nothing outside this file calls the other members; the project leaves this file out of the build.
 using System;
 using System.Collections;
 using System.ComponentModel;
@@ -626,5 +627,95 @@ namespace Janus.Windows.Schedule
 
             this.RedrawControls();
         }
+
+        #region EnsureVisible(DateTime date)
+        /// <summary>
+        /// EnsureVisible looks for the date supplied as a parameter and sets the relevant controls
+        /// to display it.
+        /// </summary>
+        /// <param name="date"></param>
+        public void EnsureVisible(System.DateTime date, ScheduleAppointmentOwner owner)
+        {
+            if (this._layoutNeedsUpdate == true)
+            {
+                this.RepositionControls(null);
+            }
+            //start with the current date if not displayed
+            //jump to the new date
+
+            if (!this._dates.Contains(date.Date))
+            {
+                if (this.Date.Date != date.Date)
+                {
+                    this.Date = date;
+                    this.RepositionControls(null);
+
+                }
+            }
+
+            //now if the argument has hours too
+            //make sure the view is scrolled down so
+            //the hours matches
+
+            if (this.View == ScheduleView.DayView)
+            {
+                int value = ((int)date.TimeOfDay.TotalMinutes - (this.dayStartHour * 60)) / this._minute;
+                int pageSize = (this.ClientRectangle.Height - this.yheadheight) / _appHeight;
+                if (this._verticalScroll != null)
+                {
+                    int maximum = this._verticalScroll.Value + pageSize;
+                    if (value < this._verticalScroll.Value || value >= maximum)
+                    {
+                        base.BaseVerticalScrollBar.Value = value;
+                    }
+                }
+                else
+                {
+                    this.TopVisibleHour = value;
+                }
+
+                if (this.DaysPerPage > 0)
+                {
+                    ScheduleDay selectedday = null;
+
+                    if (this.HasEvents && owner != null)
+                    {
+                        selectedday = this.GetDay(date, owner);
+                    }
+                    else
+                    {
+                        selectedday = this.SelectDay(date);
+                    }
+
+                    if (selectedday != null && (selectedday.Index < this.FirstDayVisible || selectedday.Index > this.FirstDayVisible + this.DaysPerPage - 1))
+                    {
+                        base.BaseHorizontalScrollBar.Value = selectedday.Index;
+                    }
+                }
+            }
+            else
+            {
+                if (this.HasEvents && owner != null)
+                {
+                    this.CurrentOwner = owner;
+                }
+            }
+        }
+
+        public void EnsureVisible(ScheduleAppointment appointment)
+        {
+            if (appointment == null)
+                return;
+
+            this.EnsureVisible(appointment.StartTime, this.GetOwner(appointment.Category));
+
+            //if appointment is all day it is displayed in the all-day area
+            if (appointment.Duration.TotalDays >= 1 && this.View == ScheduleView.DayView)
+            {
+                if (this._tabDays != null)
+                    this._tabDays.ShowAllDay(appointment);
+            }
+        }
+        #endregion
     }
 }

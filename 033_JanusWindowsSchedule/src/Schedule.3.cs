@@ -400,8 +400,7 @@ namespace Janus.Windows.Schedule
                 if (this.showDayNavigation != value)
                 {
                     this.showDayNavigation = value;
-                    if (this._tabDays != null)
-                        this._tabDays.ShowDayNavigation(value);
+                    this.RedrawControls();
                 }
             }
         }
@@ -518,8 +517,8 @@ namespace Janus.Windows.Schedule
                 if (this.span5 != value)
                 {
                     this.span5 = value;
-                    if (this._selection.Start.TimeOfDay == this.span5 && this._selection.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this._minute, 0)))
-                        this.SetSelection(this._selection.Start.Date.Add(this.span5), this._selection.Start.AddMinutes(this._minute));
+                    if (this.dateRange.Start.TimeOfDay == this.span5 && this.dateRange.End.TimeOfDay == this.span5.Add(new TimeSpan(0, this.jj, 0)))
+                        this.SetSelection(this.dateRange.Start.Date.Add(this.span5), this.dateRange.Start.AddMinutes(this.jj));
 
                     this.RedrawControls();
                 }
@@ -644,7 +643,7 @@ namespace Janus.Windows.Schedule
 
             if (this.View == ScheduleView.DayView)
             {
-                int hours = (int)this._timeScale * (this.value10 - this.value9);
+                int hours = (int)this.interval * (this.value10 - this.value9);
 
                 if (this.yheadheight == 0)
                 {
@@ -675,74 +674,28 @@ namespace Janus.Windows.Schedule
         #region EnsureVisible(DateTime date)
         /// <summary>
         /// EnsureVisible looks for the date supplied as a parameter and sets the relevant controls
-        /// to display it.
+        /// to display it: the date is brought into the shown dates, and in the day and work-week
+        /// views the day is scrolled so that the time of the date shows.
         /// </summary>
         /// <param name="date"></param>
         public void EnsureVisible(System.DateTime date, ScheduleAppointmentOwner owner)
         {
-            if (this._layoutNeedsUpdate == true)
-            {
-                this.RepositionControls(null);
-            }
-            //start with the current date if not displayed
-            //jump to the new date
-
             if (!this.dates.Contains(date.Date))
             {
-                if (this.Date.Date != date.Date)
+                this.Date = date;
+            }
+            if ((this.View == ScheduleView.DayView || this.View == ScheduleView.WorkWeek) && this.lj > 0 && this.jj > 0)
+            {
+                int visibleSlots = Math.Max(1, (this.ClientRectangle.Height - this.jz) / this.lj);
+                TimeSpan lastVisible = this.mk.Add(new TimeSpan(0, visibleSlots * this.jj, 0));
+                if (date.TimeOfDay < this.mk || date.TimeOfDay >= lastVisible)
                 {
-                    this.Date = date;
-                    this.RepositionControls(null);
-
+                    this.FirstVisibleTime = date.TimeOfDay;
                 }
             }
-
-            //now if the argument has hours too
-            //make sure the view is scrolled down so
-            //the hours matches
-
-            if (this.View == ScheduleView.DayView)
+            if (owner != null && this.IsOwnerView())
             {
-                int value = ((int)date.TimeOfDay.TotalMinutes - (this.value9 * 60)) / this._minute;
-                int pageSize = (this.ClientRectangle.Height - this.yheadheight) / _appHeight;
-                if (this._verticalScroll != null)
-                {
-                    int maximum = this._verticalScroll.Value + pageSize;
-                    if (value < this._verticalScroll.Value || value >= maximum)
-                    {
-                        base.VertScrollBar.Value = value;
-                    }
-                }
-                else
-                {
-                    this.TopVisibleHour = value;
-                }
-
-                if (this.DaysPerPage > 0)
-                {
-                    ScheduleDay selectedday = null;
-
-                    if (this.MultiOwner && owner != null)
-                    {
-                        selectedday = this.GetDay(date, owner);
-                    }
-                    else
-                    {
-                        selectedday = this.SelectDay(date);
-                    }
-
-                    if (selectedday != null && (selectedday.Index < this.FirstDayVisible || selectedday.Index > this.FirstDayVisible + this.DaysPerPage - 1))
-                    {
-                        base.HorzScrollBar.Value = selectedday.Index;
-                    }
-                }
-            }
-            else
-            {
-                if (this.MultiOwner && owner != null)
-                {
-                    this.CurrentOwner = owner;
-                }
+                this.CurrentOwner = owner;
             }
         }
 
@@ -752,13 +705,6 @@ namespace Janus.Windows.Schedule
                 return;
 
             this.EnsureVisible(appointment.StartTime, this.GetOwner(appointment.Owner));
-
-            //if appointment is all day it is displayed in the all-day area
-            if (appointment.Duration.TotalDays >= 1 && this.View == ScheduleView.DayView)
-            {
-                if (this._tabDays != null)
-                    this._tabDays.ShowAllDay(appointment);
-            }
         }
         #endregion
     }
