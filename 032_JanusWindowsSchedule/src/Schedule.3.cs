@@ -714,6 +714,7 @@ namespace Janus.Windows.Schedule
       switch (this.previousView)
       {
         case ScheduleView.DayView:
+        case ScheduleView.WorkWeek:
           this.SetDateUI(ui);
           break;
         case ScheduleView.MonthView:

@@ -179,7 +179,6 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private WorkingHoursSchema workingHoursSchema;
 		internal bool flag8;
-		private ScheduleView view;
 		private ScheduleView previousView;
 		private ScheduleAppointment[] appointmentArray;
 		internal ArrayList list3;

@@ -275,7 +275,6 @@ namespace Janus.Windows.Schedule
 		private void InitializeControl()
 		{
 			//interval
-			_iconFont=(Font) Control.DefaultFont.Clone();
 			interval=Janus.Windows.Schedule.Interval.ThirtyMinutes;
 
 			jj=60/(int)interval;
@@ -299,33 +298,16 @@ namespace Janus.Windows.Schedule
 			#endregion
 
 
-			this.InitializeAppointmentType();
 			
-			//adjust headers height
-			this._headerHeight=2*_borderSize+ 10 + ClientRectangle.Top;
 
-			this._nonWorkingHour = new TimeSpan(0,0,0);
 
 			this.dayOfWeek1=ScheduleDayOfWeek.Sunday;
-			this._visibleDays=ScheduleDayOfWeek.Monday|ScheduleDayOfWeek.Tuesday|ScheduleDayOfWeek.Wednesday|ScheduleDayOfWeek.Thursday|ScheduleDayOfWeek.Friday;
 
-			//init time navigator
-			this._timeNavigatorItems = new DrawableItemCollection();
-			//init the calendar days
-			this.InitializeVisibleDays(true);
-			//init appointments collection
-			this._activeAppointments=new DrawableItemCollection();
 
-			this._lastRange=new DateRange(DateTime.MinValue,DateTime.MinValue);
 			
-            this._dayStart = new TimeSpan(8, 0, 0);
-			this._dayEnd =new TimeSpan(17,0,0);
 
-			this._toolTipTimer = new Timer();
-			this._toolTipTimer.Tick+=new EventHandler(OnToolTipTimerTick);
 
 			this.settingsKey = EncodedStrings.Decode("");
-			this._appointmentMargin = 4;
 
 			this.hourBackgroundStyle = new ScheduleFormatStyle(this,PredefinedStyle.Hour);
 			this.hourBackgroundStyle.SetIdentifier(EncodedStrings.Decode("ᒱᓘᓞᓛᒫᓊᓌᓔᓐᓛᓘᓞᓗᓍᒼᓝᓢᓕᓎ"));
@@ -366,13 +348,11 @@ namespace Janus.Windows.Schedule
 			this.alternatingMonthDaysFormatStyle=new ScheduleFormatStyle(this,PredefinedStyle.AlternatingDay);
 			this.alternatingMonthDaysFormatStyle.SetIdentifier(EncodedStrings.Decode("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒶᓘᓗᓝᓑᒭᓊᓢᓜᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"));
 
-            this._currentDate = this._displayDate.Add(this._dayStart);
             Date = DateTime.Today;
             Dates.SetDate(this._displayDate.Date);
 			
 			this.hourRanges=new ScheduleHourRangeCollection(this);
 			this.workingHoursSchema=new WorkingHoursSchema(this,hourRanges);
-			this._accessibilityRectangle = Janus.Windows.Schedule.OwnerDrawnArea.None;
 		} 
 		
         /// <summary>
@@ -396,51 +376,6 @@ namespace Janus.Windows.Schedule
             Rectangle ret = ClientRectangle;
             return ret.Height + ClientRectangle.Top;
         }
-		/// <summary>
-		/// Shows or updates the tooltip with the date reached by scrolling.
-		/// </summary>
-		private void ShowDateToolTip() 
-		{
-            DateTime currentDate;
-            int daysToAdd = (base.VertScrollBar.Value - _weekScrollDistance) * 7;
-            try
-            {
-                currentDate = Date.AddDays(daysToAdd);
-            }
-            catch
-            {
-                currentDate = Date;
-            }
-            if (_scrollToolTip == null)
-            {
-                _scrollToolTip = new ScrollDateToolTip(this, currentDate, -1, Janus.Windows.Schedule.HiddenAppointmentMode.Manual);
-
-                Point location = Cursor.Position;
-                Graphics graphics = CreateGraphics();
-                location = PointToClient(location);
-
-                LabelFormatStyle format = new LabelFormatStyle(!UseCompatibleTextRendering);
-                Size size = format.CalculateSize(graphics, currentDate.ToShortDateString(), Font, 0).ToSize();
-                format.Close();
-                size.Width += 2;
-                size.Height += 2;
-                Rectangle bounds =
-                    new Rectangle(GetClientRectangleMarginRight() - size.Width - 5, location.Y, size.Width, size.Height);
-                _scrollToolTip.Bounds =
-                    bounds;
-                _scrollToolTip.Show(true);
-
-                graphics.Dispose();
-                graphics = null;
-
-                Controls.Add(_scrollToolTip);
-            }
-            else
-            {
-                _scrollToolTip.DisplayDate = currentDate;
-                _scrollToolTip.Invalidate();
-            }
-		}
 
         /// <summary>
         /// Gets the minute interval used in the control.
@@ -463,34 +398,8 @@ namespace Janus.Windows.Schedule
             {
                 this.SaveComponentSettings();
             }
-            if (_tlTip != null) { _tlTip.Dispose(); _tlTip = null; }
-            if (_toolTipTimer != null)
-            {
-                _toolTipTimer.Stop();
-                _toolTipTimer.Tick -= new EventHandler(OnToolTipTimerTick);
-                _toolTipTimer.Dispose();
-                _toolTipTimer = null;
-            }
-            //
-            this.FinalizeAppointmentType();
-
-            if (_renamingHost != null && !_renamingHost.IsDisposed)
-                this.HideInnerControl(this._renamingHost, true);
-            if (_timer != null)
-            {
-                try
-                {
-                    _timer.Enabled = false;
-                    _timer.Tick -= new EventHandler(OnTimerTick);
-                    _timer.Dispose();
-                    _timer = null;
-                }
-                catch { }
-            }
-
-            //attempt to free up memory
-            if (disposing && imageResizer != null)
-                imageResizer.Dispose();
+            // An open in-place editor is closed without keeping its text.
+            this.D();
             base.Dispose(disposing);
         }
 		
@@ -536,55 +445,51 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
-		/// Represents the first visible date in the control
+		/// Gets or sets the date the views show: the day of the day view, the week of the work-week and
+		/// week views and the month of the month view. It is kept between MinDate and MaxDate.
 		/// </summary>
-		/// <value></value>
-		[Localizable(true),Category("Dates/Times"),Description("Represents the first visible date in the control")]
 		public DateTime Date
 		{
 			get{return _displayDate;}
 			set
 			{
-				if (this._displayDate != value.Date)
+				DateTime date = value.Date;
+				if (date < this.minDate.Date)
+					date = this.minDate.Date;
+				if (date > this.maxDate.Date)
+					date = this.maxDate.Date;
+				if (this._displayDate != date || this.dates.Count == 0)
 				{
-					if (!this.OnDatesChanging())
-						return;
-
-					if (this._toolTip != null)
-					{
-                        this._toolTip.Close();
-						this._toolTip = null;
-					}
-					DateTime oldDate = this._displayDate;
-					this._displayDate = value.Date;
-                    this._displayDate = this.NormalizeDate(this._displayDate);
-					if (this.View == ScheduleView.DayView)
-					{
-						this.dates.ClearDates();
-						this.Dates.SetDate(this._displayDate.Date);
-                        this._flagDateChanged = true;
-                        this._isExecutingDatesChanged = true;
-                        this.OnDatesChanged(EventArgs.Empty);
-                        this._flagDateChanged = false;
-						this.AttemptToChangeView();
-					}
-					else if (this.View == ScheduleView.WorkWeek)
-						this.UpdateVisibleDates();
-					else
-					{	
-						//scroll to the day of the specified date
-						int days = (int)((_displayDate.Ticks- oldDate.Ticks)/(TimeSpan.TicksPerDay*7));
-						this._weekScrollDistance += days;
-						JNSAO scrollBar = base.VertScrollBar;
-						scrollBar.Value = scrollBar.Value + days;
-						this.UpdateVisibleDates();
-					}
-					if (this.View != ScheduleView.DayView)
-						this.AttemptToChangeView();
-					_layoutChanged = true;
-					this.RefreshUI();
+					this._displayDate = date;
+					this.SetViewDates();
+					this.OnDatesChanged(EventArgs.Empty);
+					this.RedrawControls();
 				}
-			}		
+			}
+		}
+
+		/// <summary>
+		/// Fills Dates with the days the current view shows for Date: the date itself in the day, week and
+		/// month views (which lay their days out from it), and the working days of its week in the
+		/// work-week view.
+		/// </summary>
+		private void SetViewDates()
+		{
+			this.jp = this._displayDate;
+			this.dates.ClearDates();
+			if (this.previousView == ScheduleView.WorkWeek)
+			{
+				int offset = ((int)this._displayDate.DayOfWeek - (int)ScheduleUtility.ToDayOfWeek(this.FirstDayOfWeek) + 7) % 7;
+				DateTime first = this._displayDate.AddDays(-offset);
+				for (int i = 0; i < 7; i++)
+				{
+					DateTime day = first.AddDays(i);
+					if ((ScheduleUtility.ToScheduleDayOfWeek(day.DayOfWeek) & this.workWeek) != 0)
+						this.dates.a(day);
+				}
+			}
+			if (this.dates.Count == 0)
+				this.dates.a(this._displayDate);
 		}
 
         /// <summary>
@@ -642,10 +547,9 @@ namespace Janus.Windows.Schedule
 		public void ResetDates()
 		{
 			this.dates=new Janus.Windows.Schedule.DateCollection(this);
-			if (this._renamingHost!=null)
-				this._renamingHost.SetCalendar(this.dates);
+			this.SetViewDates();
 			this._layoutChanged = true;
-			this.RefreshUI();
+			this.RedrawControls();
 		}
 
 		/// <summary>
@@ -770,9 +674,11 @@ namespace Janus.Windows.Schedule
 
 		#region View
 		/// <summary>
-		/// Specifies the style used to display dates in a Schedule control.
+		/// Gets or sets the view of the control: day, work week, week or month.
 		/// </summary>
-		[Category("Appearance"),Description("Specifies the style used to display dates in a Schedule control."),DefaultValue(Janus.Windows.Schedule.ScheduleView.DayView)]
+		[Category("Behavior")]
+		[DefaultValue(ScheduleView.DayView)]
+		[Description("Specifies the view of the control.")]
 		public ScheduleView View
 		{
 			get{return this.previousView;}
@@ -783,108 +689,13 @@ namespace Janus.Windows.Schedule
 
 				if (this.previousView != value)
 				{
-					this._isExecutingDatesChanged = true;
-					if (!this.OnDatesChanging())
-						return;
-
-					//redraw the whole schedule control
-					this.Invalidate(true);
-
-					//reset the bounds of the day items to force their recalculation
-					foreach (DateItem dailyItem in this._dayItems)
-						dailyItem.BoundingRectangle = Rectangle.Empty;
-
-					#region Special actions when changing from/to day view mode
-
-					if (this.previousView==ScheduleView.DayView)
-					{
-						if (this._renamingHost!=null)
-						{
-							this.HideInnerControl(this._renamingHost,true);
-                            this._renamingHost.Dispose();
-							this._renamingHost = null;
-                            this.Controls.Remove(this._renamingHost);
-
-							this.UpdateOwnerVisibility();
-						}
-
-						ScheduleAppointmentComparer comparer  = new ScheduleAppointmentComparer();
-
-						this.appointments.InnerItems.Sort(comparer);
-
-                        DateTime scrollTarget = _lastRange.Start;
-                        scrollTarget = scrollTarget.Date;
-                        _currentDate = scrollTarget;
-                        _lastTopDate = scrollTarget;
-                        //scroll to the range containing the current date
-                        if ((value == ScheduleView.WeekView) || (value == ScheduleView.MonthView))
-                        {
-                            if (_lastRange.End.Date != scrollTarget || _lastRange.End.TimeOfDay != TimeSpan.Zero)
-                                this.ScrollTo(new DateRange(scrollTarget, this._lastRange.End.Date.AddDays(1.0)));
-                            else
-                                this.ScrollTo(new DateRange(scrollTarget, this._lastRange.End.Date));
-                        }
-                        else
-                        {
-                            _currentDate = _currentDate.Add(_lastRange.Start.TimeOfDay);
-                            _lastTopDate = _currentDate;
-                            this.ScrollTo(new DateRange(scrollTarget, scrollTarget.AddMinutes(this.jj)));
-                        }
-					}
-					else
-					{
-						//adjust the date to be between the available days if necessary
-						if (this._displayDate<this.minDate.Date)
-							this._displayDate=this.minDate.Date;
-						if (this._displayDate>this.maxDate.Date)
-							this._displayDate=this.maxDate.Date;
-
-						//adjust the start of the visible rows from midnight to the start of day hour
-						ScheduleAppointmentComparer comparer  = new ScheduleAppointmentComparer();
-
-						this.appointments.InnerItems.Sort(comparer);
-
-						DateTime scrollTarget = this._lastRange.Start.Date.Add(_dayStart);
-						_currentDate = scrollTarget;
-						_lastTopDate = scrollTarget;
-						this.ScrollTo(new DateRange(scrollTarget,scrollTarget.AddMinutes(this.jj)));
-					}
-					this.RecalculateLayout();
-					if (value == ScheduleView.DayView || value == ScheduleView.WeekView) 
-						this.dates.ClearDates();
-					#endregion
-					if(value == ScheduleView.WorkWeek)
-					{
-						_isWorkWeek = true;
-						value = ScheduleView.DayView;
-						this.previousView = ScheduleView.WorkWeek;
-						_layoutChanged = true;
-						this._refreshVisibleDays = true;
-                        this.previousView = value;
-                        this.SynchronizeDatesToGrid(_displayDate);
-					}
-					else
-					{
-						_isWorkWeek = false;
-						this.previousView = value;
-					}
-
-					this.previousView=value;
-					//
-					EventArgs args = new EventArgs();
-					_layoutChanged = true;
-					this.InitializeAppointmentType();
-					this.RefreshUI();
-					if (this.previousView != ScheduleView.DayView)
-						this.UpdateVisibleDates();
-					else if (this.previousView == ScheduleView.DayView)
-					{
-						this.dates.SetDate(this._displayDate);
-						this.UpdateRenamingHost();
-					}
-		
-					this.OnViewChanged(args);
-					this.AttemptToChangeView();
+					// An appointment edited in place keeps its text before the view changes.
+					this.EndEdit();
+					this.previousView = value;
+					this.SetViewDates();
+					this.OnDatesChanged(EventArgs.Empty);
+					this.OnViewChanged(EventArgs.Empty);
+					this.RedrawControls();
 				}
 			}
 		}
@@ -919,40 +730,13 @@ namespace Janus.Windows.Schedule
 				{
 					this._showWeekHeaders=value;
 					if (this.previousView==ScheduleView.MonthView)
-						this.RefreshUI();
+						this.RedrawControls();
 				}
 			}
 		}
 		#endregion
 
-        /// <summary>
-        /// Gets or sets the site of the control.
-        /// </summary>
-        public override ISite Site
-        {
-            get { return base.Site; }
-            set
-            {
-                base.Site = value;
-                if (this.DesignMode == true)
-                    DesignHelper.AcceptVisualStyle();
-            }
-        }
 
-		internal bool IsViewNavigationEnabled
-		{
-			get
-			{
-				if (this._timeNavigatorItems != null && this._timeNavigatorItems.Count > 1)
-				{
-					if (this._viewNavigationMode == Janus.Windows.Schedule.TriState.True)
-						return true;
-					if (this._viewNavigationMode == Janus.Windows.Schedule.TriState.Empty && this.IsDefaultViewNavigation())
-						return true;
-				}
-				return false;
-			}
-		}
 
 		internal void InvalidateAll()
 		{
