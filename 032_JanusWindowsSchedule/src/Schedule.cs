@@ -542,7 +542,7 @@ namespace Janus.Windows.Schedule
 		internal TimeSpan workEndTime = new TimeSpan(17, 0, 0);
 		internal TimeSpan _dayStart;
 		internal bool _layoutChanged;
-		internal int _dayColumns;
+		internal int _dayColumns = -1;
 		internal bool _refreshingDays;
 		internal bool _alwaysShowReminders;
 		internal string apf;

@@ -16,11 +16,6 @@ namespace Janus.Windows.Schedule
         internal void ResetViews(bool notify)
         {
             _allowPaint = true;
-            if (_printRoot != null)
-            {
-                _printRoot.Dispose();
-                _printRoot = null;
-            }
             // Set the default owner appointment.
             if (owners.Count > 0)
             {
@@ -36,96 +31,18 @@ namespace Janus.Windows.Schedule
                 owner2 = null;
             }
 
-            if (MultiOwner)
-            {
-                SaveSelectedOwners();
-                if (CurrentOwner == null && _selectedOwners.Count > 0)
-                    CurrentOwner = (ScheduleAppointmentOwner)_selectedOwners[0];
-            }
+            if (MultiOwner && CurrentOwner == null && owners.Count > 0)
+                CurrentOwner = owners[0];
 
             // Invalidate the first column cache.
             _reGenerateFirstColumn = true;
-            UpdateGraphics(null);
+            RedrawControls();
 
             if (notify && Owners.Count > 0)
                 OnOwnersChanged(EventArgs.Empty);
 
             Invalidate();
         }
-
-        #region Calculated Properties
-
-        /// <summary>
-        /// Gets the width in pixels of the vertical navigator .
-        /// </summary>
-        [Browsable(false)]
-        public int TimeNavigatorWidth
-        {
-            get
-            {
-                CultureInfo culture = CultureInfo.CurrentCulture;
-                string amDesignator = culture.DateTimeFormat.AMDesignator;
-                TextOptions options = new TextOptions(!UseCompatibleTextRendering);
-                options.Alignment = StringAlignment.Center;
-                options.LineAlignment = StringAlignment.Center;
-                options.AutoSize = false;
-                if (amDesignator == "")
-                    amDesignator = L10n.GetString("Schedule_AMDesignator");//"AM";
-
-                int num1 = 0;
-                if (_hourHeightChanged)
-                    AutosizeHourHeight();
-
-                using (Graphics g = CreateGraphics())
-                {
-                    int num2 = (int)options.MeasureString(g, amDesignator, DayFont, 0).Width;
-                    if (UseCompatibleTextRendering)
-                        num2 += 2;
-
-                    if (interval == Interval.SixtyMinutes)
-                    {
-                        SizeF fSize = options.MeasureString(g, FormatClockText(24, 0, ClockHours.Twenty_Four, false), _hourFont, 0);
-                        num1 = (int)fSize.Width + num2;
-                    }
-                    else
-                        num1 = (int)options.MeasureString(g, "9" + FormatTwoDigitDecimal(15), _hourFont, 0).Width
-                            + num2;
-                }
-
-                return num1 + 5;
-            }
-        }
-
-        /// <summary>
-        /// Gets the bounds of the area in the display rectangle where the
-        /// day area are being painted.
-        /// </summary>
-        [Browsable(false)]
-        public Rectangle DayAreaBounds
-        {
-            get
-            {
-                if (_hourHeightChanged)
-                    UpdateGraphics(null);
-
-                if (_firstColDim != null)
-                {
-                    if ((View == ScheduleView.DayView))
-                        return new Rectangle(_firstColLeft - _defaultColumnWidth, _topTableHeight + 1, ClientRectangle.Width - _firstColLeft + _defaultColumnWidth, ClientRectangle.Height - _topTableHeight - 1);
-                    else
-                    {
-                        int top = ClientRectangle.Top + _timeRowHeight;
-                        if (qx && owner2 != null)
-                            top += _timeRowHeight;
-                        return new Rectangle(ClientRectangle.Left, top, ClientRectangle.Width, ClientRectangle.Height - top);
-                    }
-                }
-
-                return ClientRectangle;
-            }
-        }
-
-        #endregion
 
         /// <summary>
         /// Indicates the number of day columns visible in a Schedule control.
@@ -142,63 +59,12 @@ namespace Janus.Windows.Schedule
                 {
                     _dayColumns = value;
                     if (View == ScheduleView.DayView)
-                        UpdateDayColumns();
+                        RedrawControls();
                 }
             }
         }
 
-        private void CloseOwnerDropDown(bool cancel)
-        {
-            _ownerDropDownVisible = false;
-            _ownerDropDownPressed = false;
-            _ownerDropDown.Close();
-            if (!cancel && _ownerDropDown.GetSelectedOwner() != null)
-                CurrentOwner = _ownerDropDown.GetSelectedOwner();
 
-            if (_ownerDropDown != null)
-            {
-                _ownerDropDown.Dispose();
-                _ownerDropDown = null;
-            }
-        }
-
-        internal void RefreshDays()
-        {
-            if (_refreshingDays)
-                return;
-
-            _refreshingDays = true;
-            if (View != ScheduleView.DayView)
-            {
-                _reGenerateFirstColumn = true;
-                _hourHeightChanged = true;
-                if (View == ScheduleView.WorkWeek)
-                {
-                    _reGenerateFirstColumn = true;
-                    _hourHeightChanged = true;
-                    ShowWorkWeek(_firstVisibleDate);
-                    return;
-                }
-                UpdateVisibleDays();
-                UpdateScrollBars();
-                return;
-            }
-
-            EventArgs e = new EventArgs();
-            _reGenerateFirstColumn = true;
-            _hourHeightChanged = true;
-            if (_dayArea != null)
-            {
-                _dayArea._needsUpdate = true;
-                _dayArea.Invalidate();
-            }
-            UpdateScrollBars();
-            _allowPaint = true;
-            if (_visibleDates.Count > 0)
-                _firstVisibleDate = _visibleDates[0];
-            OnDatesChanged(e);
-            _refreshingDays = false;
-        }
 
         private bool _ownerListVisible = true;
         /// <summary>
@@ -527,7 +393,7 @@ namespace Janus.Windows.Schedule
             OnAppointmentChanged(e);
             if (e.Appointment.Reminder.Enabled)
             {
-                switch (e.PropertyChanged)
+                switch (e.Change)
                 {
                     case AppointmentChange.EndTime:
                     case AppointmentChange.Description:
@@ -546,7 +412,7 @@ namespace Janus.Windows.Schedule
             }
             else
             {
-                if (e.PropertyChanged == AppointmentChange.ReminderEnabled)
+                if (e.Change == AppointmentChange.ReminderEnabled)
                     UpdateReminders(appointment);
             }
             
@@ -817,7 +683,7 @@ namespace Janus.Windows.Schedule
 
         internal bool OnEditingAppointment(ScheduleAppointment appointment, string text)
         {
-            if (!AllowInPlaceEditing)
+            if (!AllowEdit)
                 return false;
 
             AppointmentCancelEventArgs e = new AppointmentCancelEventArgs(appointment);
