@@ -356,5 +356,14 @@ namespace Janus.Windows.Schedule
 			this.Invalidate(true);
 			this.OnSelectedDaysChanged(System.EventArgs.Empty);
 		}
+
+		/// <summary>
+		/// True when the layout the control has before the user's saved settings are applied is kept as
+		/// the default layout: once the control has left BeginInit/EndInit.
+		/// </summary>
+		private bool b()
+		{
+			return !this.initializing;
+		}
 	}
 }

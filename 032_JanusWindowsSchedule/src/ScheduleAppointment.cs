@@ -535,6 +535,15 @@ namespace Janus.Windows.Schedule
 			return this.recurrenceException;
 		}
 
+		/// <summary>
+		/// Makes room for the values of the custom fields before they are copied in.
+		/// </summary>
+		internal void a(ScheduleFieldCollection fields)
+		{
+			if (this.customValues == null)
+				this.customValues = new Hashtable(fields.Count);
+		}
+
 		internal void a(RecurrenceException exception)
 		{
 			this.recurrenceException = exception;

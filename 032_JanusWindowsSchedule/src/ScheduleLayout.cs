@@ -538,7 +538,7 @@ namespace Janus.Windows.Schedule
 
         #endregion
 
-        private Schedule schedule;
+        internal Schedule schedule;
         private object _tag;
         internal bool isCurrentLayout;
         private ScheduleLayoutCollection parentCollection;

@@ -426,7 +426,7 @@ namespace Janus.Windows.Schedule
                     this.showAllDayArea = value;
                     this.yheadheight = 0;
 
-                    if (this.view == ScheduleView.DayView)
+                    if (this.previousView == ScheduleView.DayView)
                     {
                         this.RedrawControls();
                     }

@@ -210,7 +210,7 @@ namespace Janus.Windows.Schedule
             }
             if (this.ShouldSerializeFirstVisibleTime())
             {
-                writer.AddValue(global::a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), this.aic);
+                writer.AddValue(global::a.bcu("ᒯᓒᓛᓜᓝᒿᓒᓜᓒᓋᓕᓎᒽᓒᓖᓎ"), this.FirstVisibleTime);
             }
             if (this.value9 != 0)
             {
@@ -278,7 +278,7 @@ namespace Janus.Windows.Schedule
                 if (this.currentLayout != value)
                 {
                     this.jy = true;
-                    this.amc = true;
+                    this._layoutChanged = true;
                     this.qe = true;
                     CancelEventArgs args = new CancelEventArgs(false);
                     this.OnCurrentLayoutChanging(args);
@@ -294,7 +294,7 @@ namespace Janus.Windows.Schedule
                         {
                             this.currentLayout.OwnerSchedule = this;
                         }
-                        if (!this.ael)
+                        if (!this.initializing)
                         {
                             this.ApplyCurrentLayout();
                         }
@@ -305,7 +305,7 @@ namespace Janus.Windows.Schedule
 
         private void ApplyCurrentLayout()
         {
-            this.ajm = this.currentLayout;
+            this.appliedLayout = this.currentLayout;
             ScheduleLayout anotherLayout = null;
             if (this.currentLayout != null)
             {
@@ -325,7 +325,7 @@ namespace Janus.Windows.Schedule
                     layoutData.DeserializeObject(this);
                 }
                 this.SetDataConnection(this.currentLayout.DataSource, new BindingMemberInfo(this.currentLayout.DataMember), true);
-                if (!this.ael)
+                if (!this.initializing)
                 {
                     this.OnLayoutLoad(EventArgs.Empty);
                 }

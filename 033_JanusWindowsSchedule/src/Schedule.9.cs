@@ -251,25 +251,12 @@ namespace Janus.Windows.Schedule {
             get { return this.appointment5; }
             set {
                 this.appointment5 = value;
-                this.alh.Clear();
-                this.ResetDayViewEditState( );
+                this.EndEdit( );
+                this.SelectedAppointments.Clear( );
 
-                if (this.appointments.Contains(value)) {
-                    this.appointment5.Selected = true;
-
-                    DateSeparatorArea curDsa;
-
-                    if (this.appointment5.EndTime.TimeOfDay < FirstVisibleTime || this.appointment5.StartTime.TimeOfDay > LastVisibleTime) {
-                        this.EnsureVisible(this.appointment5);
-                    }
-                    Refresh(null);
-
-                    if (mw && this.appointment5 != null) {
-                        curDsa = GetDateSeparatorArea(this.appointment5);
-                        if (curDsa != null) {
-                            BeginEdit(curDsa, this.appointment5.Text);
-                        }
-                    }
+                if (value != null && this.appointments.Contains(value)) {
+                    this.SelectedAppointments.Add(value);
+                    this.EnsureVisible(value);
                 }
             }
         }
