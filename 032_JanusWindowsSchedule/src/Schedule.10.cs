@@ -365,5 +365,28 @@ namespace Janus.Windows.Schedule
 		{
 			return !this.initializing;
 		}
+
+		/// <summary>
+		/// The object that locks the licence context while the licence is validated.
+		/// </summary>
+		private static readonly object im = new object();
+
+		/// <summary>
+		/// The clock timer ticked: the views repaint, so the current time is highlighted where it now is.
+		/// </summary>
+		private void g(object sender, System.EventArgs e)
+		{
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// A drop-down list of the control closed: the control takes the focus back and repaints the area
+		/// under the list.
+		/// </summary>
+		private void i(bool cancel)
+		{
+			this.Focus();
+			this.Invalidate(true);
+		}
 	}
 }

@@ -73,8 +73,6 @@ namespace Janus.Windows.Schedule
 		private StorageArea viewInfo1 = new StorageArea();
 		internal int value5;
 		private StorageInfo renderer1;
-		internal JNSY tracker1;
-		private JNSL layoutHelper;
 		private ScheduleAppointment appointment1;
 		private Timer timer1;
 		private AppointmentDrawer dragInfo1;
@@ -396,7 +394,6 @@ namespace Janus.Windows.Schedule
 		/// </summary>
 		private bool ownerSetting;
 		internal bool flag46;
-		private JNSAE helper7;
 		private int value26 = -1;
 		private bool flag47;
 		private bool flag48;
@@ -599,10 +596,10 @@ namespace Janus.Windows.Schedule
 		public Schedule()
 		{
 			// The licence check runs before any other setup, so if LicenseManager.Validate throws
-			// a LicenseException the instance never reaches InitializeControl, aO or the style settings.
+			// a LicenseException the instance never reaches InitializeControl, UpdateClockTimer or the style settings.
 			this.ValidateLicense();
 			this.InitializeControl();
-			this.aO();
+			this.UpdateClockTimer();
 			// Sets the style for the control to improve drawing performance.
 			this.SetStyle(ControlStyles.UserPaint, true);
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
@@ -646,10 +643,10 @@ namespace Janus.Windows.Schedule
 				{
 					propertyValue1.DeserializeObject(this.owners);
 				}
-				// After the owners are restored, ac runs and a is called with a null source and an
+				// After the owners are restored, ResetViews runs and a is called with a null source and an
 				// empty binding member. Both calls happen before the appointment collections are
 				// rebuilt.
-				this.ac();
+				this.ResetViews(false);
 				this.SetDataConnection(null, new System.Windows.Forms.BindingMemberInfo(""), false);
 				Common.Layouts.PropertyValue propertyValue2 = info[global::a.bck("ᒪᓙᓙᓘᓒᓗᓝᓖᓎᓗᓝᓜ")];
 				// Both appointment collections are replaced and the recurrence appointments are
@@ -1030,13 +1027,13 @@ namespace Janus.Windows.Schedule
                 this.initializing = false;
                 // The layout returned by layouts.b() becomes current. It is applied only when it
                 // is non-null and not the same reference as appliedLayout; er is set before
-                // a(this) runs, and O runs afterwards.
+                // a(this) runs, and ApplyCurrentLayout runs afterwards.
                 this.currentLayout = this.layouts.GetCurrentLayout();
                 if (this.currentLayout != null && this.currentLayout != this.appliedLayout)
                 {
                     this.currentLayout.isCurrentLayout = true;
                     this.currentLayout.OwnerSchedule = this;
-                    this.O();
+                    this.ApplyCurrentLayout();
                 }
                 // LayoutLoad is raised on every completed initialisation, whether or not a layout
                 // was applied.
