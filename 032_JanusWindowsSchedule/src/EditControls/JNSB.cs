@@ -11,7 +11,7 @@ namespace Janus.Windows.Schedule.EditControls
 	[ToolboxItem(false)]
 	internal class JNSB : 
         Control, 
-		JNSA
+		IFlatBorderControl
 	{
         /// <summary>
         /// Holds the style that paints the border and the drop arrow; it is created once here and
@@ -33,7 +33,7 @@ namespace Janus.Windows.Schedule.EditControls
             get { return _scrollBarStyle; }
         }
 
-        System.Drawing.Pen JNSA.FlatBorderPen
+        System.Drawing.Pen IFlatBorderControl.FlatBorderPen
         {
             get { return System.Drawing.SystemPens.ControlDark; }
         }
@@ -42,7 +42,7 @@ namespace Janus.Windows.Schedule.EditControls
         /// Called when the shared control style changes, so the border and arrow are repainted with
         /// the new look.
         /// </summary>
-        void JNSA.OnControlStyleChanged()
+        void IFlatBorderControl.OnControlStyleChanged()
         {
             this.Invalidate();
         }
