@@ -29,12 +29,12 @@ namespace Janus.Windows.Schedule
 
 			InitializeComponent();
 
-			// Colors come from the schedule's Office 2007 scheme when one is set, otherwise from
+			// Colors come from the schedule's colour scheme when one is set, otherwise from
 			// the system tooltip colors.
-			if (schedule.Office2007ColorScheme!=null)
+			if (schedule.GetActiveColorScheme()!=null)
 			{
-				BackColor = schedule.Office2007ColorScheme.InfoColor;
-				ForeColor = schedule.Office2007ColorScheme.ControlTextColor;
+				BackColor = schedule.GetActiveColorScheme().InfoColor;
+				ForeColor = schedule.GetActiveColorScheme().ControlTextColor;
 			}
 			else
 			{
@@ -116,7 +116,7 @@ namespace Janus.Windows.Schedule
 				}
 				else
 				{
-					schedule.jump(day);
+					schedule.EnsureVisible(day, null);
 				}
 			}
 		}

@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -387,6 +388,48 @@ namespace Janus.Windows.Schedule
 		{
 			this.Focus();
 			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// The "next appointment" button: the view moves to the first appointment that starts after the
+		/// shown dates and, when asked, selects it.
+		/// </summary>
+		internal void e(bool select)
+		{
+			DateTime after = this.DateRange.End.Date.AddDays(1);
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.StartTime >= after && (found == null || appointment.StartTime < found.StartTime))
+					found = appointment;
+			}
+			this.GoToAppointment(found, select);
+		}
+
+		/// <summary>
+		/// The "previous appointment" button: the view moves to the last appointment that ends before the
+		/// shown dates and, when asked, selects it.
+		/// </summary>
+		internal void f(bool select)
+		{
+			DateTime before = this.DateRange.Start.Date;
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.EndTime <= before && (found == null || appointment.StartTime > found.StartTime))
+					found = appointment;
+			}
+			this.GoToAppointment(found, select);
+		}
+
+		private void GoToAppointment(ScheduleAppointment appointment, bool select)
+		{
+			if (appointment == null)
+				return;
+			if (select)
+				this.CurrentAppointment = appointment;
+			else
+				this.EnsureVisible(appointment);
 		}
 	}
 }

@@ -29,7 +29,7 @@ namespace Janus.Windows.Schedule.Design
 			if (value.GetType() == typeof(ScheduleField))
 			{
 				ScheduleField field = (ScheduleField)value;
-				return "＜" + field.Name + " – идентификатор: " + field.Key + "＞";
+				return "＜" + field.DataMember + " – идентификатор: " + field.Key + "＞";
 			}
 			return base.ConvertTo(context, culture, value, destinationType);
 		}

@@ -29,7 +29,7 @@ namespace Janus.Windows.Schedule.Design
 			else if (value is ScheduleStoredFilter)
 			{
 				ScheduleStoredFilter filter = (ScheduleStoredFilter)value;
-				return "＜Позиция: " + filter.GetOwnerCollection().IndexOf(filter) + "; идентификатор: " + filter.Key + "＞";
+				return "＜Позиция: " + filter.GetStoreFilterCollection().IndexOf(filter) + "; идентификатор: " + filter.Key + "＞";
 			}
 			return "(Empty)";
 		}
