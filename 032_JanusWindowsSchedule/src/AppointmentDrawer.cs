@@ -2376,7 +2376,7 @@ namespace Janus.Windows.Schedule
                         {
                             infoTip.a(new Size(Bounds.Width, 0));
                         }
-                        infoTip.a(schedule.a((ScheduleFormatStyle) null));
+                        infoTip.a(schedule.GetViewFont((ScheduleFormatStyle) null));
                         infoTip.b(0);
                         infoTip.a(tipText, location, schedule);
                     }
@@ -2882,7 +2882,7 @@ namespace Janus.Windows.Schedule
             }
             if (schedule != null && appointment != null)
             {
-                schedule.a(this, appointment.arf);
+                schedule.a(this, appointment.Text);
             }
         }
     }

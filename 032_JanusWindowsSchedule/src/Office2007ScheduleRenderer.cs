@@ -937,7 +937,7 @@ namespace Janus.Windows.Schedule
             Brush buttonBrush = null;
             buttonBrush = new LinearGradientBrush(buttonRectangle, findButton_Back, findButton_BackGradient, LinearGradientMode.Horizontal);
 
-            if (r.xe == FindButtonType.FindPrevious)
+            if (r.buttonType == FindButtonType.FindPrevious)
             {
                 path.AddLine(buttonRectangle.X, buttonRectangle.Y, buttonRectangle.Right - radius, buttonRectangle.Y);
                 path.AddArc(buttonRectangle.Right - diameter, buttonRectangle.Y, diameter, diameter, 270, 90);
@@ -963,7 +963,7 @@ namespace Janus.Windows.Schedule
             Color buttonHighlightColorTopStart;
             Color buttonHighlightColorBottomEnd;
 
-            if (r.b())
+            if (r.Hovered)
             {
                 buttonHighlightColorTopStart = Color.FromArgb(60, Color.White);
                 buttonHighlightColorBottomEnd = Color.FromArgb(10, Color.White);
@@ -986,14 +986,14 @@ namespace Janus.Windows.Schedule
 
             PaintFindButtonArrow(g, r);
 
-            if (!r.xf)
+            if (!r.isCompact)
             {
                 if (r.Enabled)
                 {
                     Brush btnBrush = new SolidBrush(Color.Black);
                     try
                     {
-                        DrawVerticalText(g, r.Text, r.xd.DayFont, btnBrush, r.xg);
+                        DrawVerticalText(g, r.Text, r.schedule.DayFont, btnBrush, r.innerBounds);
                     }
                     finally
                     {
@@ -1005,7 +1005,7 @@ namespace Janus.Windows.Schedule
                     Brush btnBrush = new SolidBrush(SystemColors.GrayText);
                     try
                     {
-                        DrawVerticalText(g, r.Text, r.xd.DayFont, btnBrush, r.xg);
+                        DrawVerticalText(g, r.Text, r.schedule.DayFont, btnBrush, r.innerBounds);
                     }
                     finally
                     {
@@ -1037,7 +1037,7 @@ namespace Janus.Windows.Schedule
             }
 
 
-            if (r.xe == FindButtonType.FindPrevious)
+            if (r.buttonType == FindButtonType.FindPrevious)
             {
                 g.DrawLine(icoPen, startLeft, startTop, startLeft, startTop + 8);
                 startLeft += 6;

@@ -431,5 +431,47 @@ namespace Janus.Windows.Schedule
 			else
 				this.EnsureVisible(appointment);
 		}
+
+		/// <summary>
+		/// The mouse went down on an appointment: it is selected. With Ctrl held, and when MultiSelect
+		/// allows it, it is added to the selected appointments.
+		/// </summary>
+		internal void c(ScheduleAppointment appointment)
+		{
+			if (this.SelectedAppointments.Contains(appointment))
+				return;
+			if (!this.MultiSelect || (Control.ModifierKeys & Keys.Control) != Keys.Control)
+				this.SelectedAppointments.Clear();
+			this.SelectedAppointments.Add(appointment);
+		}
+
+		/// <summary>
+		/// The mouse went down on an appointment: an in-place edit of another appointment is saved.
+		/// </summary>
+		internal void b(AppointmentDrawer drawer)
+		{
+			if (this.textEditor != null && !this.textEditor.appointment.Equals(drawer.Appointment))
+				this.EndEdit();
+		}
+
+		/// <summary>
+		/// Asks the AppointmentChanging handlers before the start or end time of an appointment is
+		/// dragged; false when one of them cancels.
+		/// </summary>
+		internal bool a(ScheduleAppointment appointment, AppointmentDragType dragType)
+		{
+			AppointmentChange change = dragType == AppointmentDragType.StartTimeChange ? AppointmentChange.StartTime : AppointmentChange.EndTime;
+			AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(appointment, change, null);
+			this.OnAppointmentChanging(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
+		/// Starts dragging an appointment, grabbed at a time of day at a point of the screen.
+		/// </summary>
+		internal void a(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
+		{
+			this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
+		}
 	}
 }
