@@ -454,10 +454,10 @@ namespace Janus.Windows.Schedule
 		public void SetDefaultValuesForDate(DateTime date)
 		{
 			dayOfMonth = date.Day;
-			dayOfWeek = RecurrenceHelper.ToScheduleDayOfWeek(date.DayOfWeek);
+			dayOfWeek = ScheduleUtility.ToScheduleDayOfWeek(date.DayOfWeek);
 			monthOfYear = date.Month;
 			// Uses the dayOfWeek just assigned above, so it must come after that line.
-			occurrenceInMonth = RecurrenceHelper.GetOccurrenceInMonth(date, dayOfWeek);
+			occurrenceInMonth = ScheduleUtility.GetOccurrenceInMonth(date, dayOfWeek);
 		}
 
 		#endregion

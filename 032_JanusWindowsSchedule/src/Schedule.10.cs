@@ -473,5 +473,29 @@ namespace Janus.Windows.Schedule
 		{
 			this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
 		}
+
+		/// <summary>
+		/// The bound list, or null when the control is not bound.
+		/// </summary>
+		private System.Collections.IList GetDataList()
+		{
+			return this.currencyManager != null ? this.currencyManager.List : null;
+		}
+
+		/// <summary>
+		/// The control writes to the bound list: the change notices it causes do not refresh appointments.
+		/// </summary>
+		private void BeginDataSourceUpdate()
+		{
+			this.mz = false;
+		}
+
+		/// <summary>
+		/// The control has written to the bound list: change notices refresh appointments again.
+		/// </summary>
+		private void EndDataSourceUpdate()
+		{
+			this.mz = true;
+		}
 	}
 }

@@ -1017,7 +1017,7 @@ namespace Janus.Windows.Schedule
 						{
 							foreach (ScheduleField field in Fields)
 							{
-								if (!IsSystemField(field) && field.IncludeInCopy)
+								if (!IsReservedField(field) && field.IncludeInCopy)
 									SetValue(row, field.DataMember, appointment.GetValue(field));
 							}
 							appointment.ClearCustomValues();

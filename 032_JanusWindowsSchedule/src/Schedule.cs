@@ -427,10 +427,10 @@ namespace Janus.Windows.Schedule
 		internal int kc;
 		internal int ov;
 		internal bool jy;
-		internal bool mz;
-		internal bool mt;
+		internal bool mz = true;
+		internal bool mt = true;
 		internal bool qe;
-		internal bool na;
+		internal bool na = true;
 		internal bool nb;
 		internal bool gz;
 		internal bool mw = true;
