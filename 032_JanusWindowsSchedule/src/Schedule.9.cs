@@ -1,6 +1,5 @@
 /*
- * Written for this build: the bound-mode helpers that Schedule.5 (032) and Schedule.9 (033) call and
- * that no part holds. ReloadItems rebuilds the bound appointments from the currency manager's list,
+ * The bound-mode helpers of the schedule. ReloadItems rebuilds the bound appointments from the currency manager's list,
  * AddItem turns one row into an appointment (RefreshItem fills its values), EndEdit closes the in-place
  * text editor. InitTable builds the table the control binds to when it keeps its own data (UsingDataTable).
  */

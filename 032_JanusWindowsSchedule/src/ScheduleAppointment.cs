@@ -8,9 +8,6 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// Represents an appointment shown by a <see cref="Schedule"/>.
 	/// </summary>
-	/// <remarks>
-	/// Written from its callers: the parts use it without holding it.
-	/// </remarks>
 	public class ScheduleAppointment
 	{
 		#region Fields

@@ -1,5 +1,4 @@
-// Enumerations the schedule's files use and the first commit does not hold; written from their
-// callers (members as they are called; AllowAppointmentDrag and BorderFlags are combined as flags).
+// Enumerations of the schedule's settings and states (AllowAppointmentDrag and BorderFlags combine as flags).
 namespace Janus.Windows.Schedule
 {
 	public enum AlphaMode
