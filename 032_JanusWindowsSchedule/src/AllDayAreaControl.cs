@@ -108,7 +108,7 @@ namespace Janus.Windows.Schedule
 								{
 									if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
-                                        schedule.i(column.Date);
+                                        schedule.OnHiddenAppointmentClick(column.Date);
                                     }
                                     else
                                     {
@@ -124,7 +124,7 @@ namespace Janus.Windows.Schedule
 								{
                                     if (schedule.HiddenAppointmentMode == HiddenAppointmentMode.Manual)
                                     {
-										schedule.i(column.Date);
+										schedule.OnHiddenAppointmentClick(column.Date);
                                     }
                                     else
                                     {

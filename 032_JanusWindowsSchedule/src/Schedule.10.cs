@@ -497,5 +497,30 @@ namespace Janus.Windows.Schedule
 		{
 			this.mz = true;
 		}
+
+		/// <summary>
+		/// The day-navigation "next" button: the view moves on by the days it shows (a week in the
+		/// work-week view).
+		/// </summary>
+		internal void MoveNext()
+		{
+			this.Date = this.Date.AddDays(this.NavigationStep());
+		}
+
+		/// <summary>
+		/// The day-navigation "previous" button: the view moves back by the days it shows (a week in the
+		/// work-week view).
+		/// </summary>
+		internal void MovePrevious()
+		{
+			this.Date = this.Date.AddDays(-this.NavigationStep());
+		}
+
+		private int NavigationStep()
+		{
+			if (this.View == ScheduleView.WorkWeek || this.View == ScheduleView.WeekView)
+				return 7;
+			return Math.Max(1, this.dates.Count);
+		}
 	}
 }

@@ -928,7 +928,7 @@ namespace Janus.Windows.Schedule
             bool validity = true;
             string date;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             foreach (ScheduleDay dayCell in dayViewRowCollection)
             {
@@ -1164,7 +1164,7 @@ namespace Janus.Windows.Schedule
         {
             Color backColor = Color.Empty;
             ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.Header);
-            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
 
             StringFormat header = new StringFormat();
             header.Alignment = StringAlignment.Center;
@@ -1357,7 +1357,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle format = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                format.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Rectangle bounds = formatCalender;
                 bounds.Width = dayAreaLeft - formatCalender.Left - 5;
                 bounds.Height = printArea.Height;
@@ -1375,7 +1375,7 @@ namespace Janus.Windows.Schedule
                     bounds2.Height -= dayInterval;
                 }
                 ScheduleFormatStyle alldayFormat = new ScheduleFormatStyle(PredefinedStyle.AllDay);
-                alldayFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                alldayFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 bkBrush = alldayFormat.GetBackBrush(bounds2);
                 if (bkBrush != null)
                     g.FillRectangle(bkBrush, bounds2);
@@ -2506,7 +2506,7 @@ namespace Janus.Windows.Schedule
 
             Pen dayDecorator = null;
             ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-            calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+            calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
             CultureInfo cInfo = CultureInfo.CurrentCulture;
             string amDesignator = cInfo.DateTimeFormat.AMDesignator;
             if (amDesignator == "") amDesignator = "AM";
@@ -2815,7 +2815,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
@@ -2933,7 +2933,7 @@ namespace Janus.Windows.Schedule
             if (grayShading)
             {
                 ScheduleFormatStyle calendarFormat = new ScheduleFormatStyle(PredefinedStyle.TimeNavigator);
-                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), Office2007ColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
+                calendarFormat.SetFormatStyle(VisualStyle.Standard, ((ScrollableBase)schedule).GetActiveColorScheme(), OfficeColorScheme.Default, Color.Empty, (Janus.Windows.Common.Office2007ControlRenderer)null);
                 Color tmpColor = calendarFormat.BackColor;
                 tmpColor = ControlPaint.Dark(tmpColor, 0);
                 Pen rowDecorator = GetPen(tmpColor);
