@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Windows.Forms;
 
 namespace Janus.Windows.Schedule
 {
@@ -208,6 +210,317 @@ namespace Janus.Windows.Schedule
 		internal bool aq()
 		{
 			return this.textEditor == null;
+		}
+
+		/// <summary>
+		/// Opens the in-place text editor over an appointment; the editor starts with the given text, or
+		/// with the appointment's text when none is given.
+		/// </summary>
+		internal void a(AppointmentDrawer drawer, string text)
+		{
+			if (this.textEditor != null)
+				this.EndEdit();
+			AppointmentTextEditor editor = new AppointmentTextEditor(this, drawer.Appointment, this.useDefaultMenu);
+			editor.textBox.Text = text.Length > 0 ? text : drawer.Appointment.Text;
+			this.textEditor = editor;
+			this.Controls.Add(editor);
+			editor.Bounds = drawer.Bounds;
+			editor.BringToFront();
+			editor.textBox.Focus();
+		}
+
+		/// <summary>
+		/// Closes the in-place text editor and drops the typed text.
+		/// </summary>
+		internal void D()
+		{
+			if (this.textEditor != null)
+				this.CancelDialogBox(this.textEditor.appointment);
+		}
+
+		/// <summary>
+		/// Closes the in-place text editor of an appointment and drops the typed text.
+		/// </summary>
+		internal void CancelDialogBox(ScheduleAppointment appointment)
+		{
+			AppointmentTextEditor editor = this.textEditor;
+			if (editor == null)
+				return;
+			this.textEditor = null;
+			this.Controls.Remove(editor);
+			editor.Dispose();
+			appointment.TakeOffEdit(true);
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// Tab (Shift+Tab) while editing: the edit is saved and the next (previous) appointment of the
+		/// shown dates, in order of time, is selected. False when there is none.
+		/// </summary>
+		internal bool ControlHandlesTab(Keys keyData)
+		{
+			if (this.textEditor == null)
+				return false;
+			ScheduleAppointment[] shown = this.GetAppointmentsFromRange(this.DateRange);
+			System.Array.Sort(shown, new ScheduleAppointmentComparer());
+			int index = System.Array.IndexOf(shown, this.textEditor.appointment);
+			int next = (keyData & Keys.Shift) == Keys.Shift ? index - 1 : index + 1;
+			if (index < 0 || next < 0 || next >= shown.Length)
+				return false;
+			this.EndEdit();
+			this.SelectedAppointments.Clear();
+			this.SelectedAppointments.Add(shown[next]);
+			return true;
+		}
+
+		/// <summary>
+		/// True: the text and images of an appointment that is edited in place are not drawn under the editor.
+		/// </summary>
+		internal bool qo = true;
+
+		private Pen outlinePen;
+
+		/// <summary>
+		/// The pen that draws the outline of the appointments, in AppointmentOutLineColor.
+		/// </summary>
+		internal Pen aj()
+		{
+			if (this.outlinePen == null || this.outlinePen.Color != this.pf)
+			{
+				if (this.outlinePen != null)
+					this.outlinePen.Dispose();
+				this.outlinePen = new Pen(this.pf);
+			}
+			return this.outlinePen;
+		}
+
+		private bool showToolTips = true;
+
+		/// <summary>
+		/// Gets or sets whether a tip with the appointment's details shows when the mouse rests on it.
+		/// </summary>
+		[Category("Behavior")]
+		[DefaultValue(true)]
+		[Description("Indicates whether a tip with the appointment's details shows when the mouse rests on it.")]
+		public bool ShowToolTips
+		{
+			get { return this.showToolTips; }
+			set { this.showToolTips = value; }
+		}
+
+		/// <summary>
+		/// Gets or sets the time of day shown at the top of the day and work-week views.
+		/// </summary>
+		[Category("Dates/Times")]
+		[Description("The time of day shown at the top of the day and work-week views.")]
+		public System.TimeSpan FirstVisibleTime
+		{
+			get { return this.mq < 0 ? this.lz : this.mk; }
+			set
+			{
+				this.lz = value;
+				this.mm = null;
+				this.mq = -1;
+				this.RedrawControls();
+			}
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public bool ShouldSerializeFirstVisibleTime()
+		{
+			return this.FirstVisibleTime != new System.TimeSpan(8, 0, 0);
+		}
+
+		/// <summary>
+		/// Brings a time of day into the hours the day view shows (DayStartHour to DayEndHour).
+		/// </summary>
+		internal System.TimeSpan ConvertDayEndHour(System.TimeSpan time)
+		{
+			System.TimeSpan first = System.TimeSpan.FromHours(this.DayStartHour);
+			System.TimeSpan last = System.TimeSpan.FromHours(this.DayEndHour).Subtract(System.TimeSpan.FromMinutes(this.jj));
+			if (time < first)
+				return first;
+			if (time > last)
+				return last < first ? first : last;
+			return time;
+		}
+
+		/// <summary>
+		/// Selects a range of time; SelectedDaysChanged is raised when it differs from the selected one.
+		/// </summary>
+		internal void SetSelection(System.DateTime start, System.DateTime end)
+		{
+			DateRange range = new DateRange(start, end);
+			if (this.dateRange.Equals(range))
+				return;
+			this.dateRange = range;
+			this.Invalidate(true);
+			this.OnSelectedDaysChanged(System.EventArgs.Empty);
+		}
+
+		/// <summary>
+		/// True when the layout the control has before the user's saved settings are applied is kept as
+		/// the default layout: once the control has left BeginInit/EndInit.
+		/// </summary>
+		private bool b()
+		{
+			return !this.initializing;
+		}
+
+		/// <summary>
+		/// The object that locks the licence context while the licence is validated.
+		/// </summary>
+		private static readonly object im = new object();
+
+		/// <summary>
+		/// The clock timer ticked: the views repaint, so the current time is highlighted where it now is.
+		/// </summary>
+		private void g(object sender, System.EventArgs e)
+		{
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// A drop-down list of the control closed: the control takes the focus back and repaints the area
+		/// under the list.
+		/// </summary>
+		private void i(bool cancel)
+		{
+			this.Focus();
+			this.Invalidate(true);
+		}
+
+		/// <summary>
+		/// The "next appointment" button: the view moves to the first appointment that starts after the
+		/// shown dates and, when asked, selects it.
+		/// </summary>
+		internal void e(bool select)
+		{
+			DateTime after = this.DateRange.End.Date.AddDays(1);
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.StartTime >= after && (found == null || appointment.StartTime < found.StartTime))
+					found = appointment;
+			}
+			this.GoToAppointment(found, select);
+		}
+
+		/// <summary>
+		/// The "previous appointment" button: the view moves to the last appointment that ends before the
+		/// shown dates and, when asked, selects it.
+		/// </summary>
+		internal void f(bool select)
+		{
+			DateTime before = this.DateRange.Start.Date;
+			ScheduleAppointment found = null;
+			foreach (ScheduleAppointment appointment in this.appointments)
+			{
+				if (appointment.EndTime <= before && (found == null || appointment.StartTime > found.StartTime))
+					found = appointment;
+			}
+			this.GoToAppointment(found, select);
+		}
+
+		private void GoToAppointment(ScheduleAppointment appointment, bool select)
+		{
+			if (appointment == null)
+				return;
+			if (select)
+				this.CurrentAppointment = appointment;
+			else
+				this.EnsureVisible(appointment);
+		}
+
+		/// <summary>
+		/// The mouse went down on an appointment: it is selected. With Ctrl held, and when MultiSelect
+		/// allows it, it is added to the selected appointments.
+		/// </summary>
+		internal void c(ScheduleAppointment appointment)
+		{
+			if (this.SelectedAppointments.Contains(appointment))
+				return;
+			if (!this.MultiSelect || (Control.ModifierKeys & Keys.Control) != Keys.Control)
+				this.SelectedAppointments.Clear();
+			this.SelectedAppointments.Add(appointment);
+		}
+
+		/// <summary>
+		/// The mouse went down on an appointment: an in-place edit of another appointment is saved.
+		/// </summary>
+		internal void b(AppointmentDrawer drawer)
+		{
+			if (this.textEditor != null && !this.textEditor.appointment.Equals(drawer.Appointment))
+				this.EndEdit();
+		}
+
+		/// <summary>
+		/// Asks the AppointmentChanging handlers before the start or end time of an appointment is
+		/// dragged; false when one of them cancels.
+		/// </summary>
+		internal bool a(ScheduleAppointment appointment, AppointmentDragType dragType)
+		{
+			AppointmentChange change = dragType == AppointmentDragType.StartTimeChange ? AppointmentChange.StartTime : AppointmentChange.EndTime;
+			AppointmentChangeCancelEventArgs e = new AppointmentChangeCancelEventArgs(appointment, change, null);
+			this.OnAppointmentChanging(e);
+			return !e.Cancel;
+		}
+
+		/// <summary>
+		/// Starts dragging an appointment, grabbed at a time of day at a point of the screen.
+		/// </summary>
+		internal void a(ScheduleAppointment appointment, DateTime grabbedTime, Point screenPoint)
+		{
+			this.DoDragDrop(appointment, DragDropEffects.Move | DragDropEffects.Copy);
+		}
+
+		/// <summary>
+		/// The bound list, or null when the control is not bound.
+		/// </summary>
+		private System.Collections.IList GetDataList()
+		{
+			return this.currencyManager != null ? this.currencyManager.List : null;
+		}
+
+		/// <summary>
+		/// The control writes to the bound list: the change notices it causes do not refresh appointments.
+		/// </summary>
+		private void BeginDataSourceUpdate()
+		{
+			this.mz = false;
+		}
+
+		/// <summary>
+		/// The control has written to the bound list: change notices refresh appointments again.
+		/// </summary>
+		private void EndDataSourceUpdate()
+		{
+			this.mz = true;
+		}
+
+		/// <summary>
+		/// The day-navigation "next" button: the view moves on by the days it shows (a week in the
+		/// work-week view).
+		/// </summary>
+		internal void MoveNext()
+		{
+			this.Date = this.Date.AddDays(this.NavigationStep());
+		}
+
+		/// <summary>
+		/// The day-navigation "previous" button: the view moves back by the days it shows (a week in the
+		/// work-week view).
+		/// </summary>
+		internal void MovePrevious()
+		{
+			this.Date = this.Date.AddDays(-this.NavigationStep());
+		}
+
+		private int NavigationStep()
+		{
+			if (this.View == ScheduleView.WorkWeek || this.View == ScheduleView.WeekView)
+				return 7;
+			return Math.Max(1, this.dates.Count);
 		}
 	}
 }

@@ -8,9 +8,6 @@ namespace Janus.Windows.Schedule
 	/// <summary>
 	/// Represents an appointment shown by a <see cref="Schedule"/>.
 	/// </summary>
-	/// <remarks>
-	/// Written from its callers: the parts use it without holding it.
-	/// </remarks>
 	public class ScheduleAppointment
 	{
 		#region Fields
@@ -533,6 +530,15 @@ namespace Janus.Windows.Schedule
 		internal RecurrenceException GetRecurringInfo()
 		{
 			return this.recurrenceException;
+		}
+
+		/// <summary>
+		/// Makes room for the values of the custom fields before they are copied in.
+		/// </summary>
+		internal void a(ScheduleFieldCollection fields)
+		{
+			if (this.customValues == null)
+				this.customValues = new Hashtable(fields.Count);
 		}
 
 		internal void a(RecurrenceException exception)

@@ -1,5 +1,4 @@
-// Enumerations the schedule's files use and the first commit does not hold; written from their
-// callers (members as they are called; AllowAppointmentDrag and BorderFlags are combined as flags).
+// Enumerations of the schedule's settings and states (AllowAppointmentDrag and BorderFlags combine as flags).
 namespace Janus.Windows.Schedule
 {
 	public enum AlphaMode
@@ -105,19 +104,22 @@ namespace Janus.Windows.Schedule
 		Day
 	}
 
+	/// <summary>
+	/// The length of the time slots of the day view; each value is the number of slots in an hour.
+	/// </summary>
 	public enum Interval
 	{
-		OneMinute,
-		TwoMinutes,
-		ThreeMinutes,
-		FourMinutes,
-		FiveMinutes,
-		SixMinutes,
-		TenMinutes,
-		FifteenMinutes,
-		TwentyMinutes,
-		ThirtyMinutes,
-		SixtyMinutes
+		OneMinute = 60,
+		TwoMinutes = 30,
+		ThreeMinutes = 20,
+		FourMinutes = 15,
+		FiveMinutes = 12,
+		SixMinutes = 10,
+		TenMinutes = 6,
+		FifteenMinutes = 4,
+		TwentyMinutes = 3,
+		ThirtyMinutes = 2,
+		SixtyMinutes = 1
 	}
 
 	public enum AppointmentState
