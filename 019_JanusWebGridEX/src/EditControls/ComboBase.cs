@@ -144,7 +144,7 @@ namespace Janus.Web.GridEX.EditControls
             get
             {
                 if(CallBackLoadingImage == EncodedStrings.Decode("ᓓᓜᓕᓘᓊᓍᓒᓗᓐᒗᓐᓒᓏ"))
-                    return this.GetScriptFileUrl(EncodedStrings.Decode("ᓓᓜᓕᓘᓊᓍᓒᓗᓐᒗᓐᓒᓏ"));
+                    return this.GetImageUrl(EncodedStrings.Decode("ᓓᓜᓕᓘᓊᓍᓒᓗᓐᒗᓐᓒᓏ"));
                 
                 return CallBackLoadingImage;
             }
@@ -370,7 +370,7 @@ namespace Janus.Web.GridEX.EditControls
             get
             {
                 if(DropDownImage == EncodedStrings.Decode("ᓓᓜᒭᓛᓘᓙᒭᓘᓠᓗᒗᓐᓒᓏ"))
-                    return this.GetScriptFileUrl(EncodedStrings.Decode("ᓓᓜᒭᓛᓘᓙᒭᓘᓠᓗᒗᓐᓒᓏ"));
+                    return this.GetImageUrl(EncodedStrings.Decode("ᓓᓜᒭᓛᓘᓙᒭᓘᓠᓗᒗᓐᓒᓏ"));
                 
                 return DropDownImage;
             }
@@ -404,7 +404,7 @@ namespace Janus.Web.GridEX.EditControls
         {
             get
             {
-                return this.GetScriptFileUrl(this.DropDownHotImage);
+                return this.GetImageUrl(this.DropDownHotImage);
             }
         }
 

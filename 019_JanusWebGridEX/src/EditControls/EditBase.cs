@@ -40,6 +40,22 @@ namespace Janus.Web.GridEX.EditControls
 		internal JNSAU _license;
 		private object JNS_STATIC = new object();
 		private string _error = string.Empty;
+
+		// View state keys of the public properties.
+		private const string JNS_AUTOPOSTBACK = "AutoPostBack";
+		private const string JNS_CALLBACK_LOADING_TEXT = "CallBackLoadingText";
+		private const string JNS_COLOR_SCHEME_FOLDER = "ColorSchemeFolderPath";
+		private const string JNS_IMG_FOLDER = "ImagesFolderPath";
+		private const string JNS_SCRIPT_FOLDER = "ScriptsFolderPath";
+		private const string JNS_TEXT_ALIGN = "TextAlignment";
+		private const string JNS_OPERATING_MODE = "OperationMode";
+		private const string JNS_READONLY = "ReadOnly";
+		private const string JNS_RIGHTTOLEFT = "RightToLeft";
+		private const string JNS_VISUALSTYLE = "VisualStyle";
+
+		// Node names of the callback answer: the root node and the node that echoes the event argument.
+		private const string CALLBACK_EDITCONTROL_NODE = "xml";
+		private const string CALLBACK_EVENTARGS_NODE = "clientstatexml";
 		#endregion
 
 		#region - Public properties -
@@ -119,12 +135,12 @@ namespace Janus.Web.GridEX.EditControls
 			get
 			{
 				string s = (string)ViewState[JNS_IMG_FOLDER];
-				if (s == null || s.Length == 0) return JanusTradeMark.JANUS_DEFAULT_IMAGES_FOLDER;
+				if (s == null || s.Length == 0) return "~/Janus.Web.GridEX.v2/Janus.Web.GridEX/images";
 				return s;
 			}
 			set
 			{
-				if (string.Compare(value, JanusTradeMark.JANUS_DEFAULT_IMAGES_FOLDER, true) == 0)
+				if (string.Compare(value, "~/Janus.Web.GridEX.v2/Janus.Web.GridEX/images", true) == 0)
 					ViewState[JNS_IMG_FOLDER] = null;
 				else ViewState[JNS_IMG_FOLDER] = value;
 			}
