@@ -1,0 +1,230 @@
+/*
+ * A layout item: the area that one command, tab, group or menu entry takes in a ribbon, a popup
+ * or a status bar. The host (Owner) lays the items out in two passes, CalculateFullItemWidth for
+ * the width each wants and ComputeLayout for the area it gets, then paints them with Paint and
+ * sends them the mouse. An item inside another item (a gallery in a group, a button in a button
+ * group) knows that item as LayoutItemOwner.
+ */
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Janus.Windows.Ribbon
+{
+	internal class JNSW : JNSV
+	{
+		private object component;
+		private ICommandHost owner;
+		private JNSW layoutItemOwner;
+		private int width;
+		private bool active;
+
+		public JNSW(object component, ICommandHost owner, JNSW layoutItemOwner)
+			: base(owner != null ? owner.ParentControl : null)
+		{
+			this.component = component;
+			this.owner = owner;
+			this.layoutItemOwner = layoutItemOwner;
+		}
+
+		public JNSW(Control parentControl)
+			: base(parentControl)
+		{
+			this.owner = parentControl as ICommandHost;
+		}
+
+		// The command, tab, group or menu that the item shows.
+		public object Component
+		{
+			get { return this.component; }
+		}
+
+		public CommandBase Command
+		{
+			get { return this.component as CommandBase; }
+		}
+
+		// The caption the item shows: a button command's text.
+		public virtual string Text
+		{
+			get
+			{
+				ButtonCommand button = this.component as ButtonCommand;
+				return button != null ? button.Text : null;
+			}
+		}
+
+		public ICommandHost Owner
+		{
+			get { return this.owner; }
+		}
+
+		public JNSW LayoutItemOwner
+		{
+			get { return this.layoutItemOwner; }
+		}
+
+		public override Control ParentControl
+		{
+			get
+			{
+				if (this.owner != null && this.owner.ParentControl != null)
+					return this.owner.ParentControl;
+				return base.ParentControl;
+			}
+		}
+
+		public virtual CommandType CommandType
+		{
+			get { return this.Command != null ? this.Command.CommandType : CommandType.CommandBase; }
+		}
+
+		public VisualStyle VisualStyle
+		{
+			get { return this.owner != null ? this.owner.VisualStyle : VisualStyle.Office2007; }
+		}
+
+		// The space between an entry of a popup menu and the menu's edge.
+		public Padding PopupItemMargin
+		{
+			get { return new Padding(2); }
+		}
+
+		// The width CalculateFullItemWidth asks for.
+		public int Width
+		{
+			get { return this.width; }
+			set { this.width = value; }
+		}
+
+		internal void AssignItemWidth(int itemWidth)
+		{
+			this.width = itemWidth;
+		}
+
+		// True while the item's drop-down is open.
+		public bool Active
+		{
+			get { return this.active; }
+			set
+			{
+				if (this.active != value)
+				{
+					this.active = value;
+					this.Invalidate();
+				}
+			}
+		}
+
+		public virtual bool Selected
+		{
+			get { return this.owner != null && this.owner.SelectedItem == this; }
+		}
+
+		public virtual bool Focusable
+		{
+			get { return this.mn && this.mo; }
+		}
+
+		public virtual bool HasChildren
+		{
+			get { return false; }
+		}
+
+		public virtual void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
+		{
+			string text = this.Text;
+			int textWidth = string.IsNullOrEmpty(text) ? 0 : (int)g.MeasureString(text, font).Width + 1;
+			this.width = textWidth + this.PopupItemMargin.Horizontal * 2;
+		}
+
+		public virtual void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
+		{
+			this.ml = new Rectangle(left, top, width, itemHeight);
+		}
+
+		// Moves the item to another row top, keeping its inner areas where they were in it.
+		public virtual void MoveY(int y)
+		{
+			int offset = y - this.ml.Y;
+			this.ml.Y = y;
+			if (!this.c.IsEmpty)
+				this.c.Y += offset;
+		}
+
+		// A key tip sits centred under the item.
+		public virtual Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
+		{
+			return new Point(this.ml.X + this.ml.Width / 2, this.ml.Bottom);
+		}
+
+		public virtual void OnMouseMove(MouseEventArgs e)
+		{
+			this.Hot = this.mo && this.ml.Contains(e.X, e.Y);
+		}
+
+		public virtual void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Left && this.mo)
+			{
+				this.Pushed = true;
+				if (this.owner != null)
+					this.owner.MouseDownItem = this;
+			}
+		}
+
+		public virtual void OnMouseUp(MouseEventArgs e)
+		{
+			bool wasPushed = this.Pushed;
+			this.Pushed = false;
+			if (this.owner != null && this.owner.MouseDownItem == this)
+				this.owner.MouseDownItem = null;
+			if (wasPushed && this.ml.Contains(e.X, e.Y) && this.Command != null)
+				this.Command.InvokeOnClick();
+		}
+
+		public override void DoDefaultAction()
+		{
+			if (this.Command != null && this.mo)
+				this.Command.InvokeOnClick();
+			else
+				base.DoDefaultAction();
+		}
+
+		public override string AccessibleName
+		{
+			get
+			{
+				CommandBase command = this.Command;
+				if (command != null)
+					return !string.IsNullOrEmpty(command.AccessibleName) ? command.AccessibleName : this.Text;
+				return base.AccessibleName;
+			}
+			set { base.AccessibleName = value; }
+		}
+
+		public override string AccessibleDescription
+		{
+			get { return this.Command != null ? this.Command.AccessibleDescription : base.AccessibleDescription; }
+		}
+
+		public override AccessibleRole AccessibleRole
+		{
+			get { return this.Command != null ? this.Command.AccessibleRole : base.AccessibleRole; }
+		}
+
+		// The host forgets the item when it goes.
+		public virtual void Dispose()
+		{
+			if (this.owner == null)
+				return;
+			if (this.owner.FocusItem == this)
+				this.owner.FocusItem = null;
+			if (this.owner.MouseDownItem == this)
+				this.owner.MouseDownItem = null;
+			if (this.owner.SelectedItem == this)
+				this.owner.SelectedItem = null;
+			if (this.owner.ActiveInputItem == this)
+				this.owner.ActiveInputItem = null;
+		}
+	}
+}
