@@ -43,7 +43,7 @@ namespace Janus.Windows.Schedule
         private bool getFooterCenter = true;
         private bool showDateHeader = true;
         private bool grayShading = true;
-        private JNSAS calendar;
+        private MonthLayout calendar;
         private Rectangle dayArea = Rectangle.Empty;
 
         private int dayInterval;
@@ -612,7 +612,7 @@ namespace Janus.Windows.Schedule
         {
             try
             {
-                calendar = new JNSAS(null, "AAAAAA,AAAAAA");
+                calendar = new MonthLayout(null, "AAAAAA,AAAAAA");
 
                 Size dayRect;
                 SizeF size;
@@ -637,8 +637,8 @@ namespace Janus.Windows.Schedule
                 int monthHeadingSpacing = (int)(dayWidth * 0.66);
                 Rectangle headingArea = new Rectangle(pt.X, pt.Y, monthHeadingSpacing * 2 + dayWidth * 7, dayHeight);
 
-                calendar.a(headingArea);
-                calendar.a(dayWidth, dayHeader, monthHeadingSpacing, new Point(0, 0));
+                calendar.TitleBounds = headingArea;
+                calendar.Layout(dayWidth, dayHeader, monthHeadingSpacing, new Point(0, 0));
             }
             catch { }
 
@@ -666,7 +666,7 @@ namespace Janus.Windows.Schedule
         /// <summary>
         /// Draws the weekday headings and days of a small month calendar
         /// </summary>
-        private void PrintCalendar(Graphics g, JNSAS calendar)
+        private void PrintCalendar(Graphics g, MonthLayout calendar)
         {
             StringFormat textFormat = new StringFormat();
             textFormat.Alignment = StringAlignment.Far;
@@ -694,7 +694,7 @@ namespace Janus.Windows.Schedule
 
             for (int i = 0; i < 7; i++)
             {
-                JNSS d = calendar.bdy(i);
+                JNSS d = calendar.GetDayHeader(i);
                 day = d.Bounds;
                 day.Height -= 1;
                 g.DrawLine(noUnselectedPen, day.Left, day.Bottom, day.Right, day.Bottom);
@@ -712,7 +712,7 @@ namespace Janus.Windows.Schedule
             {
                 for (int j = 0; j < 7; j++)
                 {
-                    JNSS d = calendar.a(i, j);
+                    JNSS d = calendar.GetDay(i, j);
                     Brush brsh;
                     if (d.Trailing)
                         brsh = grayTextBrush;
@@ -780,12 +780,12 @@ namespace Janus.Windows.Schedule
             else
                 end = schedule.Dates[0];
 
-            calendar.c(end.Year);
-            calendar.b(end.Month);
-            calendar.a(false, false, GetCalendarDayOfWeek(schedule.FirstDayOfWeek));
+            calendar.Year = end.Year;
+            calendar.Month = end.Month;
+            calendar.FillDays(false, false, GetCalendarDayOfWeek(schedule.FirstDayOfWeek));
             // The month calendar shows the end date's month; a range that starts in another month
             // adds that month 110 pixels to the left.
-            PrintString(g, calendar.a(), monthHeadingsFont, appFontBrush, calendar.a(), StringAlignment.Center, StringAlignment.Center, false);
+            PrintString(g, calendar.Title, monthHeadingsFont, appFontBrush, calendar.TitleBounds, StringAlignment.Center, StringAlignment.Center, false);
             PrintCalendar(g, calendar);
 
             if (first != DateTime.MinValue &&
@@ -794,10 +794,10 @@ namespace Janus.Windows.Schedule
                 pt.Offset(-110, 0);
                 PrintMonthDayHeadings(g, pt);
 
-                calendar.c(first.Year);
-                calendar.b(first.Month);
-                calendar.a(false, false, GetCalendarDayOfWeek(schedule.FirstDayOfWeek));
-                PrintString(g, calendar.a(), monthHeadingsFont, appFontBrush, calendar.a(), StringAlignment.Center, StringAlignment.Center, false);
+                calendar.Year = first.Year;
+                calendar.Month = first.Month;
+                calendar.FillDays(false, false, GetCalendarDayOfWeek(schedule.FirstDayOfWeek));
+                PrintString(g, calendar.Title, monthHeadingsFont, appFontBrush, calendar.TitleBounds, StringAlignment.Center, StringAlignment.Center, false);
                 PrintCalendar(g, calendar);
             }
         }
@@ -819,7 +819,7 @@ namespace Janus.Windows.Schedule
         /// </summary>
         private void GetCalendarObject(ScheduleDay arrayList, DateTime arraylistDate)
         {
-            ScheduleDay newArrayList = schedule.c(arraylistDate);
+            ScheduleDay newArrayList = schedule.helper3.GetDay(arraylistDate);
             if (newArrayList != null)
                 arrayList.FormatStyle = newArrayList.FormatStyle;
         }
@@ -966,7 +966,7 @@ namespace Janus.Windows.Schedule
                         date = "";
                     }
 
-                    item.setDate(date);
+                    item.setHeaderBackgroundText(date);
                 }
             }
             else if (!validity)
@@ -975,7 +975,7 @@ namespace Janus.Windows.Schedule
                 {
                     DateTime cellDate = item.getDate();
                     date = cellDate.Date.ToShortDateString();
-                    item.setDate(date);
+                    item.setHeaderBackgroundText(date);
                 }
             }
             format.DisposeResources();
@@ -2240,7 +2240,7 @@ namespace Janus.Windows.Schedule
                         }
 
                         StorageInfo columnHead = new StorageInfo(new Rectangle(arrayList.Bounds.Left, yPos, arrayList.Bounds.Width, dayInterval), "");
-                        columnHead.setDate(day);
+                        columnHead.setHeaderBackgroundColumn(day);
                         columnHead.b(arrayList.Column);
                         if (cellCount == 6)
                         {
