@@ -1442,7 +1442,7 @@ namespace Janus.Windows.Schedule
 
                 temp += widthofEachColumn;
 
-                if (schedule.IsOwnerView() == false && schedule.HeaderAppearance != ScheduleHeaderAppearance.None)
+                if (schedule.IsOwnerView() == false && schedule.HeaderAppearance != Appearance.FlatBorderless)
                     if (colCount != totalColumns)
                         g.DrawLine(Pens.Black, rec.Right, rec.Bottom + 1, rec.Right, topOfAppointment - 2);
 
@@ -1469,7 +1469,7 @@ namespace Janus.Windows.Schedule
 
                     temp += widthofEachColumn;
 
-                    if (schedule.HeaderAppearance != ScheduleHeaderAppearance.None)
+                    if (schedule.HeaderAppearance != Appearance.FlatBorderless)
                         if (colCount != totalColumns)
                             g.DrawLine(Pens.Black, rec.Right, rec.Bottom + 1, rec.Right, topOfAppointment - 2);
 
@@ -1975,7 +1975,7 @@ namespace Janus.Windows.Schedule
             appt.TextFont = objFont;
 
             appt.RowTop = howMuch;
-            appt.ShowClocks = schedule.ShowTimeAsClocks;
+            appt.ShowClocks = schedule.ClockStyle != ClockStyle.None;
 
             if ((int)record.Duration.TotalDays >= 1)
                 appt.SpansMultipleDays = true;
@@ -3058,7 +3058,7 @@ namespace Janus.Windows.Schedule
         {
             if (schedule.IsOwnerView())
             {
-                LayoutOwnerAllDayAppointment(p, p.Appointment.asd.Date, q);
+                LayoutOwnerAllDayAppointment(p, p.Appointment.StartTime.Date, q);
                 return;
             }
             int dayViewAppointmentWidth = dayWidth;
@@ -3911,9 +3911,9 @@ namespace Janus.Windows.Schedule
             System.Collections.ArrayList apptContainerList = schedule.list7;
             foreach (AppointmentDrawer apptContainer in apptContainerList)
             {
-                Rectangle tt = apptContainer.a().a();
+                Rectangle tt = apptContainer.Bounds;
                 if (tt.Bottom > ySecondLine)
-                    ySecondLine = apptContainer.a().a().Bottom;
+                    ySecondLine = apptContainer.Bounds.Bottom;
 
             }
 
