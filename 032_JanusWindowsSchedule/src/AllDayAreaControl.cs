@@ -307,7 +307,7 @@ namespace Janus.Windows.Schedule
                             if (dayHeader.getDate().Date == DateTime.Today &&
                                 this.schedule.HighlightCurrentTime != TriState.False)
                             {
-                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().p))
+                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().headerHighlight_Border))
                                 {
                                     g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
                                     g.DrawLine(pen, bounds1.Right - 2, bounds1.Bottom, bounds1.Right - 2, this.Bounds.Bottom - 1);
@@ -318,7 +318,7 @@ namespace Janus.Windows.Schedule
                             }
                             else
                             {
-                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().j))
+                                using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().headerSimple_Border))
                                 {
                                     g.DrawLine(pen, bounds1.Right - 1, bounds1.Bottom, bounds1.Right - 1, this.Bounds.Bottom - 1);
                                     g.DrawLine(pen, bounds1.X, bounds1.Bottom, bounds1.X, this.Bounds.Bottom - 1);
@@ -396,7 +396,7 @@ namespace Janus.Windows.Schedule
                         }
                         if (visualStyle == VisualStyle.Office2007)
                         {
-                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().j))
+                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().headerSimple_Border))
                             {
                                 g.DrawLine(pen,
                                     ownerHeader.storeBounds.Right - 1, 
@@ -473,7 +473,7 @@ namespace Janus.Windows.Schedule
 
                         if (dayHeader.getDate().Date == DateTime.Today)
                         {
-                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().p))
+                            using (Pen pen = new Pen(this.schedule.GetOffice2007Colors().headerHighlight_Border))
                             {
                                 // With owner headers, today's border starts at headerHeight, under
                                 // both header rows, instead of under the date header.
