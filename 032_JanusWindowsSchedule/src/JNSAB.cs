@@ -1,5 +1,5 @@
-// Text measuring and drawing helper of the schedule's painters, written from its callers: it draws
-// through TextRenderer (GDI) or, for compatible text rendering, through Graphics.DrawString.
+// Text measuring and drawing helper of the schedule's painters: it draws through TextRenderer (GDI) or,
+// for compatible text rendering, through Graphics.DrawString.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -47,6 +47,17 @@ namespace Janus.Windows.Schedule
 				this.format.FormatFlags &= ~StringFormatFlags.NoWrap;
 			else
 				this.format.FormatFlags |= StringFormatFlags.NoWrap;
+		}
+
+		/// <summary>
+		/// Sets whether the text runs from top to bottom (drawn through Graphics.DrawString).
+		/// </summary>
+		internal void b(bool vertical)
+		{
+			if (vertical)
+				this.format.FormatFlags |= StringFormatFlags.DirectionVertical;
+			else
+				this.format.FormatFlags &= ~StringFormatFlags.DirectionVertical;
 		}
 
 		/// <summary>
