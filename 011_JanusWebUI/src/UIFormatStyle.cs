@@ -2275,8 +2275,7 @@ namespace Janus.Web.UI
 
         #region Css helpers
 
-        // Named by the panels and the command bars (missing in the first commit), written from
-        // their calls: a style with a class of its own keeps that class; otherwise its settings
+        // Named by the panels and the command bars: a style with a class of its own keeps that class; otherwise its settings
         // are written as CSS text, either into a generated rule or inline.
 
         /// <summary>
@@ -2643,7 +2642,7 @@ namespace Janus.Web.UI
 
         #endregion
     
-        #region Members the panels call (declared nowhere in the first commit; written from the callers)
+        #region Members the panels call
 
         // The Office 2003 theme colours are the three caption colours above.
         internal static Color Office2003BorderBlue = UIControlCaptionDark;

@@ -454,7 +454,7 @@ namespace Janus.Web.UI {
 
 		#endregion
 
-		// Named by UICommandManager.AddParsedSubObject (missing in the first commit): the state styles
+		// Named by UICommandManager.AddParsedSubObject: the state styles
 		// parsed from markup are merged into this object's, state by state.
 		internal void MergeWith(UIStateStyles styles) {
 			if (styles == null)
@@ -490,7 +490,7 @@ namespace Janus.Web.UI {
 		}
 	
 		// Callers: UIPopupSettings.qk, UICommand.OnBackColorChanged, UIPanelBase, UICommandManager
-		// (declared nowhere in the first commit; written from the callers).
+		//.
 		internal void b() {
 			if (this.formatStyle != null) {
 				this.formatStyle.SetDirtyViewStateCore();

@@ -71,7 +71,7 @@ namespace Janus.Data
 
 		#endregion
 
-		// Written from its caller (TableListHolderRow.AddNewCommit): a committed new item gets its node unless the list already raised it.
+		// A committed new item gets its node unless the list already raised it.
 		internal void NewRow(object dataRow)
 		{
 			if (((System.Collections.IList)this).IndexOf(dataRow) < 0)

@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace Janus.Data
 {
-	// Written from its callers (DataHolderRow, JanusUnboundDataRow): the values a row keeps beside its data source
+	// The values a row keeps beside its data source
 	// item (the values of its unbound fields), and the access to the bound values through the item's properties.
 	internal class JanusDataSourceRow
 	{

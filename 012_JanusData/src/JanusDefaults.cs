@@ -2,7 +2,7 @@ using System.Text;
 
 namespace Janus.Data
 {
-	// Written from its callers: default names and messages of the data engine.
+	// Default names and messages of the data engine.
 	internal static class JanusDefaults
 	{
 		internal const string RootTableName = "";

@@ -1635,7 +1635,7 @@ namespace Janus.Data
             return IsParentTableOf(table);
         }
 
-        // No on-demand setting stands in the first commit, and a synchronized row must be built at once
+        // No on-demand setting exists, and a synchronized row must be built at once
         // (its sort values and its visibility under the filter), as the group rows are.
         internal bool EnableSynchronizeOnDemand()
         {

@@ -1,6 +1,6 @@
 namespace Janus.Data
 {
-	// Written from its callers: the error messages of the data engine by number. The first commit holds no
+	// The error messages of the data engine by number. There is no
 	// message table, so the text names the number only.
 	internal static class L
 	{

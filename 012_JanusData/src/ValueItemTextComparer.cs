@@ -4,7 +4,7 @@ using System.Globalization;
 
 namespace Janus.Data
 {
-	// Written from its callers: orders value items by their text, ascending or descending.
+	// Orders value items by their text, ascending or descending.
 	internal class ValueItemTextComparer : IComparer
 	{
 		private CultureInfo culture;

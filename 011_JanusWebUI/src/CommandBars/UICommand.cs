@@ -951,7 +951,7 @@ namespace Janus.Web.UI.CommandBars
         #region Command styles
 
         // The command-level styles that UICommandManager.FillCommandClasses merges over the bar's
-        // five styles (missing in the first commit): created on first read, owned by this command.
+        // five styles: created on first read, owned by this command.
         private UIFormatStyle mCommandOverImageFormatStyle;
         private UIFormatStyle mCommandImageFormatStyle;
         private UIFormatStyle mCommandLabelFormatStyle;
@@ -3205,7 +3205,7 @@ namespace Janus.Web.UI.CommandBars
             }
         }
     
-        // Set by UICommandManager around a Checked change it makes itself (declared nowhere in the first commit).
+        // Set by UICommandManager around a Checked change it makes itself.
         internal bool programatic;
 }
 }

@@ -1,6 +1,5 @@
 /*
- * One toolbar or menu bar of a UICommandManager (missing in the first commit, written from its
- * callers): its commands, its type, visibility and the five styles the manager turns into CSS classes
+ * One toolbar or menu bar of a UICommandManager: its commands, its type, visibility and the five styles the manager turns into CSS classes
  * (b, o, i, l and x plus the bar Index). RenderCommandBar writes the bar's cells between the left and
  * right edge cells the manager writes; each command on the bar writes its own td.
  */

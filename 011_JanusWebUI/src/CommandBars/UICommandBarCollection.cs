@@ -1,5 +1,5 @@
 /*
- * The command bars of a UICommandManager (missing in the first commit, written from its callers): each
+ * The command bars of a UICommandManager: each
  * added bar is attached to the collection, through which it reaches the manager; the bars' view state
  * is kept by position and the collection goes into the layout.
  */

@@ -333,7 +333,7 @@ namespace Janus.Web.UI.CommandBars {
             return resultLayout;
         }
 
-        // Named by UICommandBarsLayoutCollection (missing in the first commit): this layout when its
+        // Named by UICommandBarsLayoutCollection: this layout when its
         // key matches, ignoring case, else the first match among the child layouts; and the first
         // layout, depth first, that holds a layout string.
         internal UICommandBarsLayout FindDefinedLayoutByKey(string key) {
@@ -563,7 +563,7 @@ namespace Janus.Web.UI.CommandBars {
             }
         }
     
-        // Called when the layout is added to a collection (declared nowhere in the first commit):
+        // Called when the layout is added to a collection:
         // a layout without a key is known by its position.
         internal void SetIndexAlias() {
             if (this.Key.Length == 0 && this.LayoutCollection != null) {

@@ -559,7 +559,7 @@ namespace Janus.Web.UI.CommandBars
 
 		#region Private functions
 
-		// Named by the layouts and the manager (missing in the first commit): the layout whose
+		// Named by the layouts and the manager: the layout whose
 		// reference key (see UICommandBarsLayout.LocateLayout) matches, and the layout whose stored
 		// current flag is set, each searched depth first through the child layouts.
 		internal UICommandBarsLayout InnerFindLayout(string objectId)

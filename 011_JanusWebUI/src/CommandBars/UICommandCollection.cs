@@ -1,6 +1,5 @@
 /*
- * The commands of a command bar or of a parent command (missing in the first commit, written from its
- * callers): each added command is attached to the collection, through which it reaches its bar, its
+ * The commands of a command bar or of a parent command: each added command is attached to the collection, through which it reaches its bar, its
  * parent command and its command manager; the commands' view state is kept by position and the
  * collection goes into the layout.
  */

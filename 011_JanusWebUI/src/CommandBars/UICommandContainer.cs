@@ -1,5 +1,5 @@
 /*
- * Template container of a custom command (missing in the first commit, written from its callers):
+ * Template container of a custom command:
  * the command instantiates its CommandTemplate into it and adds it to the command manager's controls;
  * parsed from markup (the CommandBars child of JNSL), it carries the template the command takes.
  */

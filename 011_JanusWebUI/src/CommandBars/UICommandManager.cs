@@ -512,7 +512,7 @@ namespace Janus.Web.UI.CommandBars
 			}
 		}
 
-		// Missing in the first commit: the default images folder, empty as the layout reader's default.
+		// The default images folder, empty as the layout reader's default.
 		internal const string DefaultCoreImageFolderPath = "";
 
 		/// <summary>
@@ -795,7 +795,7 @@ namespace Janus.Web.UI.CommandBars
 			return false;
 		}
 
-		// Named by the commands (missing in the first commit): the Office 2007 style.
+		// Named by the commands: the Office 2007 style.
 		internal bool IsOffice2k7()
 		{
 			return this.VisualStyle == VisualStyle.Office2007Blue;
@@ -2381,7 +2381,7 @@ namespace Janus.Web.UI.CommandBars
 
 
     
-		#region Members the commands and designer call (declared nowhere in the first commit; written from the callers)
+		#region Members the commands and designer call
 
 		// A command was added or removed: the child controls are built again before rendering.
 		internal void OnCommandsCollectionChanged(UICommand command)

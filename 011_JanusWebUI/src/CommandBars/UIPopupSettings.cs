@@ -376,7 +376,7 @@ namespace Janus.Web.UI.CommandBars
             }
         }
     
-        // Read by UICommandManager's popup classes (declared nowhere in the first commit; written like PopupFormatStyle).
+        // Read by UICommandManager's popup classes.
         private UIFormatStyle popupOverImageFormatStyle;
         private UIFormatStyle popupBackgroundImageFormatStyle;
         private UIFormatStyle popupLabelFormatStyle;

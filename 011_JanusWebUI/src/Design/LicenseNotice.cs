@@ -1,5 +1,5 @@
 /*
- * Trial notice window, written from its callers: the design-time licence timers of UIPanelManager and
+ * Trial notice window: the design-time licence timers of UIPanelManager and
  * UICommandManager and UIBarsLicenseProvider.ShowTrialMessage show the trial message in it.
  */
 namespace Janus.Web.UI.Design

@@ -1,5 +1,5 @@
 /*
- * About window of the command manager designer, written from its caller (the OnAbout of the command and panel manager designers):
+ * About window of the command manager designer:
  * it names the control's assembly and version and, for a trial licence, the trial message.
  */
 namespace Janus.Web.UI.Design

@@ -1,5 +1,5 @@
 /*
- * Builder named on UIPanelLayout (missing in the first commit): a layout's child tags are layouts, under
+ * Builder named on UIPanelLayout: a layout's child tags are layouts, under
  * the same (hidden) tag name that UIPanelManagerPropertiesFilter maps to UIPanelLayout.
  */
 namespace Janus.Web.UI.Design

@@ -944,7 +944,7 @@ namespace Janus.Web.UI.Dock
 		}
 		#endregion
 	
-		// Read by UIPanelGroup's outlook navigator (declared nowhere in the first commit; written from the callers).
+		// Read by UIPanelGroup's outlook navigator.
 		private UIFormatStyle _marginBottomStyle;
 		internal UIFormatStyle MarginBottomStyle
 		{

@@ -1,5 +1,5 @@
 /*
- * Padding of the panel manager's outer div (missing in the first commit, written from its callers):
+ * Padding of the panel manager's outer div:
  * four pixel edges kept in view state and in the layout; a() gives the CSS padding value that
  * UIPanelManager.AddAttributesToRender writes, and UIPanelGroup subtracts Left and Right from the
  * root group's width.

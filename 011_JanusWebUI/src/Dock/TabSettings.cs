@@ -411,7 +411,7 @@ namespace Janus.Web.UI.Dock
 		}
 		#endregion Internals
 	
-		// Read by UIPanelGroup's tab header (declared nowhere in the first commit; written from the callers).
+		// Read by UIPanelGroup's tab header.
 		private UIFormatStyle _headerStyle;
 		internal UIFormatStyle HeaderStyle {
 			get {

@@ -1,5 +1,5 @@
 /*
- * Content container of a UIPanel (missing in the first commit, written from its callers): the panel
+ * Content container of a UIPanel: the panel
  * instantiates its InnerContainerTemplate or loads its user control into it and adds it to the panel
  * manager's controls; parsed from markup, it carries the template the panel takes.
  * UIInnerContainerDesigner is the same container as the builder maps it in the designer.

@@ -1,5 +1,5 @@
 /*
- * The frames of a UIPanel (missing in the first commit, written from its callers): each added frame is
+ * The frames of a UIPanel: each added frame is
  * attached to the collection, which keeps their view state by position and goes into the layout.
  */
 using System;

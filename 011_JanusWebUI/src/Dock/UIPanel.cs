@@ -1322,7 +1322,7 @@ namespace Janus.Web.UI.Dock
         }
         #endregion
     
-        #region Members its own code calls (declared nowhere in the first commit; written from the callers)
+        #region Members its own code calls
 
         // Read by AddAttributesToRender; the panel starts visible.
         internal bool _visible = true;

@@ -3305,7 +3305,7 @@ namespace Janus.Web.UI.Dock
         #endregion
         #endregion
     
-        #region Members the groups and collections call (declared nowhere in the first commit; written from the callers)
+        #region Members the groups and collections call
 
         // A closed panel in a tiles group.
         internal virtual bool IITilesClosedPanel

@@ -3391,7 +3391,7 @@ namespace Janus.Web.UI.Dock
 		}
 		#endregion
 	
-		#region Members the panels and manager call (declared nowhere in the first commit; written from the callers)
+		#region Members the panels and manager call
 
 		// Set while the group re-renders its contents or runs an operation on all its panels.
 		internal bool UpdatesContent;

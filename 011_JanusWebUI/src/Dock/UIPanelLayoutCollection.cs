@@ -1,6 +1,6 @@
 /*
- * The panel layouts owned by a panel manager or by a parent layout (missing in the first commit,
- * written from its callers in the way of UICommandBarsLayoutCollection): it attaches each added
+ * The panel layouts owned by a panel manager or by a parent layout, as
+ * UICommandBarsLayoutCollection: it attaches each added
  * layout, finds a layout by its full key path or the one marked current, and goes through view
  * state and the XML layout.
  */

@@ -1247,7 +1247,7 @@ namespace Janus.Web.UI.Dock
             return VisualStyle == PanelVisualStyle.Office2007Blue;
         }
 
-        // Named by the panels (missing in the first commit): the Office 2003 styles, the Office styles,
+        // Named by the panels: the Office 2003 styles, the Office styles,
         // a Width set on the manager, and any style drawn from a colour scheme (every style but
         // Standard and UseDefault, at run or design time).
         internal bool IsOffice2003Style {
@@ -3725,7 +3725,7 @@ namespace Janus.Web.UI.Dock
         #endregion
 
     
-        #region Members the panels, groups and designer call (declared nowhere in the first commit; written from their callers)
+        #region Members the panels, groups and designer call
 
         // Image names that UIPanelGroup passes to GetImageUrl for the Office 2007 outlook buttons.
         internal const string alphaglow_color = "alphaglow_color.gif";

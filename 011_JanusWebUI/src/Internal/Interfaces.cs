@@ -53,7 +53,7 @@ namespace Janus.Web.UI.Internal
 
 namespace Janus.Web.UI.Internal
 {
-	// Missing in the first commit: UIPanelManager lists it among its interfaces, and nothing calls a
+	// UIPanelManager lists it among its interfaces, and nothing calls a
 	// member through it, so it declares none.
 	internal interface JNSO
 	{

@@ -71,7 +71,7 @@ namespace Janus.Web.UI.Internal
         }
 
         /// <summary>
-        /// Named by UICommandManager.RegisterColorScheme (missing in the first commit): the embedded
+        /// Named by UICommandManager.RegisterColorScheme: the embedded
         /// style sheet of the style, named the way GetResUrl names the command bar resources.
         /// </summary>
         internal string GetVisualStyleResourceFileName()

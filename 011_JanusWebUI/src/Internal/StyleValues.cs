@@ -1,5 +1,5 @@
 /*
- * Constants that the style code names and the first commit does not hold (written from their callers):
+ * Constants that the style code names:
  * the CSS values given to UIFormatStyle.BackgroundRepeat, Cursor, VerticalAlign and Position, and the attribute names under
  * which UIFormatStyle writes its properties in its style strings (the markup names of the properties).
  */
