@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
+using Janus.Windows.UI.Internal;
 
 namespace Janus.Windows.UI
 {
@@ -70,5 +71,60 @@ namespace Janus.Windows.UI
 		{
 			DrawingUtilities.DrawBottomShadowCorner(graphics, location, startAlpha, alphaStep, color);
 		}
-	}
+	
+		internal static void a(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void a(Graphics g, int size, Rectangle bounds, int direction, Color color)
+		{
+			using (Pen pen = new Pen(color))
+				DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		internal static void a(Graphics g, Image image, Rectangle bounds, Color color)
+		{
+			DrawImage(g, image, bounds, color);
+		}
+
+		// Draws an item's image (the image, else the list's entry at imageIndex) and its text in the
+		// bounds: the image at the near edge (the far edge after the text or right-to-left), aligned
+		// vertically as asked, and the text in the rest; a disabled item draws both greyed.
+		internal static void a(Graphics g, Brush foreBrush, string text, Image image, int imageIndex, ImageList images,
+			Rectangle bounds, Janus.Windows.EditControls.ImageHorizontalAlignment imageAlign,
+			Janus.Windows.EditControls.ImageVerticalAlignment imageVerticalAlign, StringFormat format, Font font,
+			bool rightToLeft, bool enabled, Color disabledColor)
+		{
+			if (image == null && images != null && imageIndex >= 0 && imageIndex < images.Images.Count)
+				image = images.Images[imageIndex];
+			Rectangle textBounds = bounds;
+			if (image != null)
+			{
+				bool far = rightToLeft != (imageAlign == Janus.Windows.EditControls.ImageHorizontalAlignment.AfterText || imageAlign == Janus.Windows.EditControls.ImageHorizontalAlignment.Far);
+				int x = far ? bounds.Right - image.Width - 2 : bounds.X + 2;
+				int y;
+				if (imageVerticalAlign == Janus.Windows.EditControls.ImageVerticalAlignment.Near || imageVerticalAlign == Janus.Windows.EditControls.ImageVerticalAlignment.TopOfText)
+					y = bounds.Y;
+				else if (imageVerticalAlign == Janus.Windows.EditControls.ImageVerticalAlignment.Far || imageVerticalAlign == Janus.Windows.EditControls.ImageVerticalAlignment.BottomOfText)
+					y = bounds.Bottom - image.Height;
+				else
+					y = bounds.Y + (bounds.Height - image.Height) / 2;
+				if (enabled)
+					g.DrawImage(image, x, y, image.Width, image.Height);
+				else
+					ControlPaint.DrawImageDisabled(g, image, x, y, disabledColor.IsEmpty ? SystemColors.Control : disabledColor);
+				int used = image.Width + 4;
+				textBounds.Width -= used;
+				if (!far)
+					textBounds.X += used;
+			}
+			if (string.IsNullOrEmpty(text) || textBounds.Width <= 0)
+				return;
+			if (enabled)
+				g.DrawString(text, font, foreBrush, textBounds, format);
+			else
+				ControlPaint.DrawStringDisabled(g, text, font, disabledColor.IsEmpty ? SystemColors.Control : disabledColor, textBounds, format);
+		}
+}
 }
