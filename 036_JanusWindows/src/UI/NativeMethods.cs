@@ -15,6 +15,26 @@ namespace Janus.Windows.UI
 	[SuppressUnmanagedCodeSecurity]
 	internal class NativeMethods
 	{
+		// Window messages, window styles and show commands used by the popup windows.
+		internal const int WM_PAINT = 0x000F;
+		internal const int WM_ACTIVATEAPP = 0x001C;
+		internal const int WM_SETCURSOR = 0x0020;
+		internal const int WM_MOUSEACTIVATE = 0x0021;
+		internal const int WM_NCHITTEST = 0x0084;
+		internal const int WM_LBUTTONDOWN = 0x0201;
+		internal const int WM_RBUTTONDOWN = 0x0204;
+		internal const int WM_MBUTTONDOWN = 0x0207;
+		internal const int MA_NOACTIVATE = 3;
+		internal const uint WS_POPUP = 0x80000000;
+		internal const int WS_EX_TOPMOST = 0x00000008;
+		internal const int WS_EX_TOOLWINDOW = 0x00000080;
+		internal const int WS_EX_LAYERED = 0x00080000;
+		internal const int SW_HIDE = 0;
+		internal const int SW_SHOWNA = 8;
+
+		[DllImport("user32.dll")]
+		internal static extern bool GetClientRect(IntPtr hWnd, ref NativeMethods.RECT lpRect);
+
 		internal struct SIZE
 		{
 			public int cx;

@@ -181,7 +181,7 @@ namespace Janus.Windows.UI.Internal
         private Size GetSizeNeeded()
         {
             Size sizeNeeded;
-            IntPtr hDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
+            IntPtr hDC = NativeMethods.GetDC(IntPtr.Zero);
             Graphics g = JNSCB.FromHDC(hDC);
             JNSAW flags = new JNSAW(!useGDIPlusTextRendering);
             flags.Align = StringAlignment.Near;
@@ -198,7 +198,7 @@ namespace Janus.Windows.UI.Internal
             sizeNeeded.Height += 1;
             sizeNeeded.Width += 1;
             g.Dispose();
-            UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, hDC);
+            NativeMethods.ReleaseDC(IntPtr.Zero, hDC);
             sizeNeeded.Width += 6;
             sizeNeeded.Height += 8;
             Rectangle rectangle = System.Windows.Forms.SystemInformation.VirtualScreen;
@@ -330,16 +330,16 @@ namespace Janus.Windows.UI.Internal
 			CreateParams cp = new CreateParams();
 			cp.X = bounds.X;
 			cp.Y = bounds.Y;
-			cp.Style = unchecked((int)(UnsafeNativeMethods.WS_POPUP));
+			cp.Style = unchecked((int)(NativeMethods.WS_POPUP));
 			cp.Height = bounds.Height;
 			cp.Width = bounds.Width;
 			cp.Parent = IntPtr.Zero;
-			cp.ExStyle = UnsafeNativeMethods.WS_EX_TOOLWINDOW | UnsafeNativeMethods.WS_EX_TOPMOST;
+			cp.ExStyle = NativeMethods.WS_EX_TOOLWINDOW | NativeMethods.WS_EX_TOPMOST;
             if (layered)
-                cp.ExStyle += UnsafeNativeMethods.WS_EX_LAYERED;
+                cp.ExStyle += NativeMethods.WS_EX_LAYERED;
 			base.CreateHandle(cp);
 			
-			UnsafeNativeMethods.ShowWindow(this.Handle, UnsafeNativeMethods.SW_SHOWNA);
+			NativeMethods.ShowWindow(this.Handle, NativeMethods.SW_SHOWNA);
             OnShown(EventArgs.Empty);
             if (layered && floatNeedUpdate && steppingTimer != null)
                 steppingTimer.Start();
@@ -432,7 +432,7 @@ namespace Janus.Windows.UI.Internal
             }
 
             MakeVisible();
-            UnsafeNativeMethods.SetCursor(UnsafeNativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
+            NativeMethods.SetCursor(NativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
             created = true;
         }
 
@@ -458,7 +458,7 @@ namespace Janus.Windows.UI.Internal
             opacityX = 255;
             floatNeedUpdate = false;
             bounds.Location = newLocation;            
-            UnsafeNativeMethods.SetWindowPos(Handle, IntPtr.Zero, newLocation.X, newLocation.Y, 0, 0, SWP_NOSIZE_NOACTIVATE_NOOWNERZORDER);            
+            NativeMethods.SetWindowPos(Handle, IntPtr.Zero, newLocation.X, newLocation.Y, 0, 0, SWP_NOSIZE_NOACTIVATE_NOOWNERZORDER);            
             if (layered)
                 DrawLayered();
             floatNeedUpdate = true;
@@ -487,7 +487,7 @@ namespace Janus.Windows.UI.Internal
             }
             if (created)
             {
-                UnsafeNativeMethods.ShowWindow(this.Handle, UnsafeNativeMethods.SW_HIDE);
+                NativeMethods.ShowWindow(this.Handle, NativeMethods.SW_HIDE);
                 this.DestroyHandle();
                 animationTimer = new System.Windows.Forms.Timer();
                 animationTimer.Tick += new EventHandler(AnimationTimerTick);
@@ -522,7 +522,7 @@ namespace Janus.Windows.UI.Internal
             animationRunning = false;
             if (created)
             {
-                UnsafeNativeMethods.ShowWindow(this.Handle, UnsafeNativeMethods.SW_HIDE);
+                NativeMethods.ShowWindow(this.Handle, NativeMethods.SW_HIDE);
                 this.DestroyHandle();
                 SecurityPermission permission = new SecurityPermission(SecurityPermissionFlag.UnmanagedCode);
                 permission.Assert();
@@ -610,28 +610,28 @@ namespace Janus.Windows.UI.Internal
 			}
 			switch(m.Msg)
 			{
-				case UnsafeNativeMethods.WM_NCHITTEST:
+				case NativeMethods.WM_NCHITTEST:
                     m.Result = (IntPtr)(-1);
 					break;
 				case WM_NCLBUTTONDOWN:
 				case WM_NCRBUTTONDOWN:
 				case WM_NCMBUTTONDOWN:
-				case UnsafeNativeMethods.WM_LBUTTONDOWN:
-				case UnsafeNativeMethods.WM_RBUTTONDOWN:
-				case UnsafeNativeMethods.WM_MBUTTONDOWN:
-				case UnsafeNativeMethods.WM_ACTIVATEAPP:
+				case NativeMethods.WM_LBUTTONDOWN:
+				case NativeMethods.WM_RBUTTONDOWN:
+				case NativeMethods.WM_MBUTTONDOWN:
+				case NativeMethods.WM_ACTIVATEAPP:
 					this.Destroy();
 					break;
 				
-				case UnsafeNativeMethods.WM_MOUSEACTIVATE:
-					m.Result = (IntPtr) UnsafeNativeMethods.MA_NOACTIVATE;
+				case NativeMethods.WM_MOUSEACTIVATE:
+					m.Result = (IntPtr) NativeMethods.MA_NOACTIVATE;
 					break;
-				case UnsafeNativeMethods.WM_PAINT:
+				case NativeMethods.WM_PAINT:
 					PaintLayered(m);					
 					break;
 
-				case UnsafeNativeMethods.WM_SETCURSOR:
-					UnsafeNativeMethods.SetCursor(UnsafeNativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
+				case NativeMethods.WM_SETCURSOR:
+					NativeMethods.SetCursor(NativeMethods.LoadCursor(IntPtr.Zero, IDC_ARROW));
 					break;
 
 				default:
@@ -653,14 +653,14 @@ namespace Janus.Windows.UI.Internal
 
             DrawNotOpaque(graphics, layeredRect);
             
-            IntPtr screenDC = UnsafeNativeMethods.GetDC(IntPtr.Zero);
-            IntPtr compTempDC = UnsafeNativeMethods.CreateCompatibleDC(screenDC);
+            IntPtr screenDC = NativeMethods.GetDC(IntPtr.Zero);
+            IntPtr compTempDC = NativeMethods.CreateCompatibleDC(screenDC);
             IntPtr hBitmap = layeredBitmap.GetHbitmap(Color.FromArgb(0));
-            IntPtr hOld = UnsafeNativeMethods.SelectObject(compTempDC, hBitmap);
+            IntPtr hOld = NativeMethods.SelectObject(compTempDC, hBitmap);
             
-            UnsafeNativeMethods.POINT srcLoc;
-            UnsafeNativeMethods.POINT dstLoc = new UnsafeNativeMethods.POINT();
-            UnsafeNativeMethods.SIZE newSize = new UnsafeNativeMethods.SIZE();
+            NativeMethods.POINT srcLoc;
+            NativeMethods.POINT dstLoc = new NativeMethods.POINT();
+            NativeMethods.SIZE newSize = new NativeMethods.SIZE();
 
 
             srcLoc.x = bounds.X;
@@ -668,12 +668,12 @@ namespace Janus.Windows.UI.Internal
             newSize.cx = bounds.Width;
             newSize.cy = bounds.Height;
 
-            UnsafeNativeMethods.BLENDFUNCTION blend = new UnsafeNativeMethods.BLENDFUNCTION();
+            NativeMethods.BLENDFUNCTION blend = new NativeMethods.BLENDFUNCTION();
             blend.AlphaFormat = AC_SRC_ALPHA;
             blend.SourceConstantAlpha = (byte)opacityX;
             blend.BlendFlags = 0;
             blend.BlendOp = 0; // AC_SRC_OVER
-            UnsafeNativeMethods.UpdateLayeredWindow(Handle,
+            NativeMethods.UpdateLayeredWindow(Handle,
                                                     screenDC,
                                                     ref srcLoc,
                                                     ref newSize,
@@ -682,27 +682,27 @@ namespace Janus.Windows.UI.Internal
                                                     0,
                                                     ref blend,
                                                     ULW_ALPHA);
-            UnsafeNativeMethods.SelectObject(compTempDC, hOld);
-            UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
-            UnsafeNativeMethods.DeleteObject(hBitmap);
-            UnsafeNativeMethods.DeleteDC(compTempDC);
+            NativeMethods.SelectObject(compTempDC, hOld);
+            NativeMethods.ReleaseDC(IntPtr.Zero, screenDC);
+            NativeMethods.DeleteObject(hBitmap);
+            NativeMethods.DeleteDC(compTempDC);
             graphics.Dispose();
             layeredBitmap.Dispose();
         }
 		
 		/// <summary>
-		/// Called if UnsafeNativeMethods.WM_PAINT is sent
+		/// Called if NativeMethods.WM_PAINT is sent
 		/// </summary>
 		protected void PaintLayered(Message m)
 		{
 			// begin paint
-			UnsafeNativeMethods.PAINTSTRUCT ps = new UnsafeNativeMethods.PAINTSTRUCT();
-			IntPtr hdc = UnsafeNativeMethods.BeginPaint(m.HWnd, ref ps);
+			NativeMethods.PAINTSTRUCT ps = new NativeMethods.PAINTSTRUCT();
+			IntPtr hdc = NativeMethods.BeginPaint(m.HWnd, ref ps);
 
 			// get client rect
-			UnsafeNativeMethods.RECT cRect = new UnsafeNativeMethods.RECT();
-			UnsafeNativeMethods.GetClientRect(m.HWnd, ref cRect);
-			Rectangle rect = new Rectangle(0, 0, cRect.right - cRect.left, cRect.bottom - cRect.top);
+			NativeMethods.RECT cRect = new NativeMethods.RECT();
+			NativeMethods.GetClientRect(m.HWnd, ref cRect);
+			Rectangle rect = new Rectangle(0, 0, cRect.Right - cRect.Left, cRect.Bottom - cRect.Top);
 
 			Graphics g = JNSCB.FromHDC(hdc);
 
@@ -722,7 +722,7 @@ namespace Janus.Windows.UI.Internal
 			bitmapDB.Dispose();
 			// end paint
 			g.Dispose();
-			UnsafeNativeMethods.EndPaint(m.HWnd, ref ps);
+			NativeMethods.EndPaint(m.HWnd, ref ps);
 		}
 
 		private void InitializeAnimationTimer()
@@ -799,11 +799,11 @@ namespace Janus.Windows.UI.Internal
                 case WM_NCRBUTTONDBLCLK:
                 case WM_NCMBUTTONDOWN:
                 case WM_NCMBUTTONDBLCLK:
-                case UnsafeNativeMethods.WM_LBUTTONDOWN:
+                case NativeMethods.WM_LBUTTONDOWN:
                 case WM_LBUTTONDBLCLK:
-                case UnsafeNativeMethods.WM_RBUTTONDOWN:
+                case NativeMethods.WM_RBUTTONDOWN:
                 case WM_RBUTTONDBLCLK:
-                case UnsafeNativeMethods.WM_MBUTTONDOWN:
+                case NativeMethods.WM_MBUTTONDOWN:
                 case WM_MBUTTONDBLCLK:
                     this.Destroy();
                     break;

@@ -46,12 +46,12 @@ namespace Janus.Windows.UI.Internal
                     if (System.Windows.Forms.VisualStyles.VisualStyleInformation.ColorScheme == "NormalColor")
                         return true;
 
-                    IntPtr hDC = UnsafeNativeMethods.GetScreenDC(IntPtr.Zero, "msstyles.dll");
-                    int colorCode = UnsafeNativeMethods.GetPixelColorCode(hDC, 13);
+                    IntPtr hDC = NativeMethods.OpenThemeData(IntPtr.Zero, "msstyles.dll");
+                    int colorCode = NativeMethods.GetThemeSysColor(hDC, 13);
                     
                     Color color = System.Drawing.ColorTranslator.FromOle(colorCode);
 
-                    UnsafeNativeMethods.ReleaseScreenDC(ref hDC);
+                    NativeMethods.CloseThemeData(ref hDC);
                     hDC = IntPtr.Zero;
 
                     if (color.R == 49 && color.G == 106 && color.B == 197) // blue
@@ -82,10 +82,10 @@ namespace Janus.Windows.UI.Internal
                     return false;
                 }
 
-                IntPtr hDc = UnsafeNativeMethods.GetDC(IntPtr.Zero);
-                IntPtr result = UnsafeNativeMethods.GetDeviceCaps(hDc, 12);
+                IntPtr hDc = NativeMethods.GetDC(IntPtr.Zero);
+                IntPtr result = NativeMethods.GetDeviceCaps(hDc, 12);
                 int iColorDepth = result.ToInt32();
-                UnsafeNativeMethods.ReleaseDC(IntPtr.Zero, hDc);
+                NativeMethods.ReleaseDC(IntPtr.Zero, hDc);
                 //Don't use 16 bit display depth 5,6,5
                 if (iColorDepth < 16)
                 {
