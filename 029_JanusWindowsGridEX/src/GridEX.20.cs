@@ -44,7 +44,7 @@ namespace Janus.Windows.GridEX
             }
             else
             {
-                this.a(writer, layout.a());
+                this.a(writer, layout.LayoutType);
             }
             // Stores the writer under the same "GridEX" key that LoadLayoutFile looks up, then
             // copies DataMember and DataSource onto the layout.
@@ -87,10 +87,10 @@ namespace Janus.Windows.GridEX
                 if (layout != null)
                 {
                     this.uy.a(layout);
-                    // Assigns ut and up onto the layout before it becomes CurrentLayout, so the
-                    // new layout carries them from the start.
-                    layout.bof = this.ut;
-                    layout.c = this.up;
+                    // Assigns the data source and member onto the layout before it becomes
+                    // CurrentLayout, so the new layout carries them from the start.
+                    layout.DataSourceV = this.dataSource;
+                    layout.DataMemberV = this.dataMm;
                     this.CurrentLayout = layout;
                     // Applies the rest of the reader's contents through c only after CurrentLayout
                     // has been replaced.

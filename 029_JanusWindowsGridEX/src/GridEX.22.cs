@@ -414,15 +414,15 @@ namespace Janus.Windows.GridEX
 				if (BoundMode != value)
 				{
                     uh.BoundMode = JNSEB.a(value);
-					// Switching to Unbound drops ut and up before rebinding, so a(ut, up, true)
-					// rebinds with no source. Other changes rebind with the source and member
-					// already held.
+					// Switching to Unbound drops the data source and member before rebinding, so
+					// internalSetData rebinds with no source. Other changes rebind with the source
+					// and member already held.
 					if (BoundMode == BoundMode.Unbound)
 					{
-						ut = null;
-						up = "";
+						dataSource = null;
+						dataMm = "";
 					}
-					a(ut, up, true);
+					internalSetData(dataSource, dataMm, true);
 				}
 			}
 		}

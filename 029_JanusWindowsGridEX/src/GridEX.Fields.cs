@@ -194,8 +194,6 @@ namespace Janus.Windows.GridEX
 		private bool vx;
 		private bool zg;
 		private bool aey;
-		private JanusNewDataRow ut;
-		private string up;
 		private ContentAlignment aga;
 		private MouseButtons wk;
 		private bool yh;
@@ -258,6 +256,11 @@ namespace Janus.Windows.GridEX
 
 		// The field chooser window, made once and reused.
 		private GridEXFieldChooser zj;
+
+		// The grid's layouts, the one applied now and the one applied last.
+		private GridEXLayoutCollection myGridEXLayoutCollection;
+		private GridEXLayout currentLayout;
+		private GridEXLayout lastAppliedLayout;
 
 		// The currency manager of the bound list.
 		private CurrencyManager currencyManager;
