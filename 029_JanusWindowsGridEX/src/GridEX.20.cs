@@ -1001,25 +1001,25 @@ namespace Janus.Windows.GridEX
         protected override void OnVisualStyleAreaChanged()
         {
             base.OnVisualStyleAreaChanged();
-            this.aba.cjn();
-            this.aau.cjn();
-            this.aav.cjn();
-            this.abb.cjn();
-            this.abl.cjn();
-            this.abm.cjn();
-            this.abn.cjn();
-            this.abc.cjn();
-            this.abd.cjn();
-            this.abe.cjn();
-            this.abf.cjn();
-            this.aaz.cjn();
-            this.aay.cjn();
-            this.abi.cjn();
-            this.aax.cjn();
-            this.abj.cjn();
-            this.abk.cjn();
-            this.abg.cjn();
-            this.aaw.cjn();
+            this.aba.ClearCache();
+            this.aau.ClearCache();
+            this.aav.ClearCache();
+            this.abb.ClearCache();
+            this.abl.ClearCache();
+            this.abm.ClearCache();
+            this.abn.ClearCache();
+            this.abc.ClearCache();
+            this.abd.ClearCache();
+            this.abe.ClearCache();
+            this.abf.ClearCache();
+            this.aaz.ClearCache();
+            this.aay.ClearCache();
+            this.abi.ClearCache();
+            this.aax.ClearCache();
+            this.abj.ClearCache();
+            this.abk.ClearCache();
+            this.abg.ClearCache();
+            this.aaw.ClearCache();
             this.n();
         }
         /// <summary>

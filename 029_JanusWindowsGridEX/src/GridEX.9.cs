@@ -62,7 +62,7 @@ namespace Janus.Windows.GridEX
             Rectangle rect = this.a(rowElement.cma(), true);
             // A null brush means nothing is filled. Otherwise only the part of the card inside o()
             // is painted, and nothing is painted when the two do not overlap.
-            Brush backBrush = formatStyle2.a(rect);
+            Brush backBrush = formatStyle2.GetBackBrush(rect);
 
             if (backBrush != null)
             {

@@ -34,43 +34,43 @@ namespace Janus.Windows.GridEX
             // Each format style is written only when its b() returns false. The load side resets
             // every style before reading it, so a style that was skipped comes back in its reset
             // state.
-            if (!this.aba.b())
+            if (!this.aba.IsEmpty())
                 detailsWriter.AddValue("SelectedFormatStyle", this.aba);
-            if (!this.aau.b())
+            if (!this.aau.IsEmpty())
                 detailsWriter.AddValue("NormalStyle", this.aau);
-            if (!this.aav.b())
+            if (!this.aav.IsEmpty())
                 detailsWriter.AddValue("HeaderFormatStyle", this.aav);
-            if (!this.abb.b())
+            if (!this.abb.IsEmpty())
                 detailsWriter.AddValue("PreviewRowFormatStyle", this.abb);
-            if (!this.abl.b())
+            if (!this.abl.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalBarFormatStyle", this.abl);
-            if (!this.abm.b())
+            if (!this.abm.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalLineFormatStyle", this.abm);
-            if (!this.abn.b())
+            if (!this.abn.IsEmpty())
                 detailsWriter.AddValue("RowSubtotalBarLineFormatStyle", this.abn);
-            if (!this.abc.b())
+            if (!this.abc.IsEmpty())
                 detailsWriter.AddValue("CardCaptionFormatStyle", this.abc);
-            if (!this.abd.b())
+            if (!this.abd.IsEmpty())
                 detailsWriter.AddValue("CardFieldCaptionFormatStyle", this.abd);
-            if (!this.abe.b())
+            if (!this.abe.IsEmpty())
                 detailsWriter.AddValue("CardFieldValueFormatStyle", this.abe);
-            if (!this.abf.b())
+            if (!this.abf.IsEmpty())
                 detailsWriter.AddValue("HeaderFieldsFormatStyle", this.abf);
-            if (!this.aaz.b())
+            if (!this.aaz.IsEmpty())
                 detailsWriter.AddValue("AlternatingColorFormatStyle", this.aaz);
-            if (!this.aay.b())
+            if (!this.aay.IsEmpty())
                 detailsWriter.AddValue("TotalRowFormatStyle", this.aay);
-            if (!this.abi.b())
+            if (!this.abi.IsEmpty())
                 detailsWriter.AddValue("FilterRowButtonStyle", this.abi);
-            if (!this.aax.b())
+            if (!this.aax.IsEmpty())
                 detailsWriter.AddValue("FilterRowFormatStyle", this.aax);
-            if (!this.abj.b())
+            if (!this.abj.IsEmpty())
                 detailsWriter.AddValue("FilterRowInfoButtonStyle", this.abj);
-            if (!this.abk.b())
+            if (!this.abk.IsEmpty())
                 detailsWriter.AddValue("NewRecordFormatStyle", this.abk);
-            if (!this.abg.b())
+            if (!this.abg.IsEmpty())
                 detailsWriter.AddValue("GroupCaptionFormatStyle", this.abg);
-            if (!this.aaw.b())
+            if (!this.aaw.IsEmpty())
                 detailsWriter.AddValue("GroupTotalsFormatStyle", this.aaw);
             if (this.afb != GroupRowVisualStyle.Standard)
                 detailsWriter.AddValue("GroupRowVisualStyle", this.afb);

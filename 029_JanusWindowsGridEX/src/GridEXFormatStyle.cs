@@ -160,6 +160,34 @@ namespace Janus.Windows.GridEX
 			return fontStyle;
 		}
 
+		// Whether the style sets nothing, so that it is not saved in a layout.
+		internal bool IsEmpty()
+		{
+			return this.BackColor.IsEmpty && this.BackColorGradient.IsEmpty && this.ForeColor.IsEmpty && this.GridLineColor.IsEmpty
+				&& this.BackColorAlphaMode == AlphaMode.Empty && this.ForeColorAlphaMode == AlphaMode.Empty && this.Alpha == 255
+				&& this.BackgroundImage == null && this.Appearance == Appearance.Empty && this.Font == null && this.FontName.Length == 0
+				&& this.FontSize <= 0 && this.FontBold == TriState.Empty && this.FontItalic == TriState.Empty
+				&& this.FontUnderline == TriState.Empty && this.FontStrikeout == TriState.Empty
+				&& this.TextAlignment == TextAlignment.Empty && this.LineAlignment == TextAlignment.Empty
+				&& this.ImageHorizontalAlignment == ImageHorizontalAlignment.Empty && this.ImageVerticalAlignment == ImageVerticalAlignment.Empty;
+		}
+
+		// The brush that fills a rectangle with the style's back color, or its gradient; null with no back color.
+		internal Brush GetBackBrush(Rectangle rect)
+		{
+			if (this.BackColor.IsEmpty)
+			{
+				return null;
+			}
+			Color back = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColor) : this.BackColor;
+			if (!this.BackColorGradient.IsEmpty && rect.Width > 0 && rect.Height > 0)
+			{
+				Color gradient = this.Alpha < 255 ? Color.FromArgb(this.Alpha, this.BackColorGradient) : this.BackColorGradient;
+				return new System.Drawing.Drawing2D.LinearGradientBrush(rect, back, gradient, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
+			}
+			return new SolidBrush(back);
+		}
+
 		internal void ClearCache()
 		{
 			if (this.cachedFont != null)

@@ -85,9 +85,9 @@ namespace Janus.Windows.GridEX
 			if (FilterCondition is GridEXFilterCondition) info.AddValue(global::a.ciu("ᒯᓒᓕᓝᓎᓛᒬᓘᓗᓍᓒᓝᓒᓘᓗ"), FilterCondition);
 			if (als != null)
 			{
-				if (als.sl == this)
+				if (als.GridEXTable == this)
 				{
-					if (!als.b()) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), als);
+					if (!als.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓊᓋᓕᓎᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), als);
 				}
 				else
 				{
@@ -100,9 +100,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alt != null)
 			{
-				if (alt.sl == this)
+				if (alt.GridEXTable == this)
 				{
-					if (!alt.b()) info.AddValue(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alt);
+					if (!alt.IsEmpty()) info.AddValue(global::a.ciu("ᒪᓕᓝᓎᓛᓗᓊᓝᓒᓗᓐᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alt);
 				}
 				else
 				{
@@ -115,9 +115,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alo != null)
 			{
-				if (alo.sl == this)
+				if (alo.GridEXTable == this)
 				{
-					if (!alo.b()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alo);
+					if (!alo.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒫᓢᒫᓘᓡᒲᓗᓏᓘᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alo);
 				}
 				else
 				{
@@ -130,9 +130,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alp != null)
 			{
-				if (alp.sl == this)
+				if (alp.GridEXTable == this)
 				{
-					if (!alp.b()) info.AddValue(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alp);
+					if (!alp.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alp);
 				}
 				else
 				{
@@ -145,9 +145,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alr != null)
 			{
-				if (alr.sl == this)
+				if (alr.GridEXTable == this)
 				{
-					if (!alr.b()) info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alr);
+					if (!alr.IsEmpty()) info.AddValue(global::a.ciu("ᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alr);
 				}
 				else
 				{
@@ -160,9 +160,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alq != null)
 			{
-				if (alq.sl == this)
+				if (alq.GridEXTable == this)
 				{
-					if (!alq.b()) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alq);
+					if (!alq.IsEmpty()) info.AddValue(global::a.ciu("ᒻᓘᓠᒱᓎᓊᓍᓎᓛᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alq);
 				}
 				else
 				{
@@ -175,9 +175,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alu != null)
 			{
-				if (alu.sl == this)
+				if (alu.GridEXTable == this)
 				{
-					if (!alu.b()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alu);
+					if (!alu.IsEmpty()) info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alu);
 				}
 				else
 				{
@@ -190,9 +190,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alw != null)
 			{
-				if (alw.sl == this)
+				if (alw.GridEXTable == this)
 				{
-					if (!alw.b()) info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alw);
+					if (!alw.IsEmpty()) info.AddValue(global::a.ciu("ᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alw);
 				}
 				else
 				{
@@ -205,9 +205,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alv != null)
 			{
-				if (alv.sl == this)
+				if (alv.GridEXTable == this)
 				{
-					if (!alv.b())
+					if (!alv.IsEmpty())
 						info.AddValue(global::a.ciu("ᒰᓛᓘᓞᓙᒽᓘᓝᓊᓕᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alv);
 				}
 				else
@@ -221,9 +221,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (alx != null)
 			{
-				if (alx.sl == this)
+				if (alx.GridEXTable == this)
 				{
-					if (!alx.b()) info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alx);
+					if (!alx.IsEmpty()) info.AddValue(global::a.ciu("ᒷᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), alx);
 				}
 				else
 				{
@@ -236,9 +236,9 @@ namespace Janus.Windows.GridEX
 			}
 			if (aly != null)
 			{
-				if (aly.sl == this)
+				if (aly.GridEXTable == this)
 				{
-					if (!aly.b()) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), aly);
+					if (!aly.IsEmpty()) info.AddValue(global::a.ciu("ᒹᓛᓎᓟᓒᓎᓠᒻᓘᓠᒯᓘᓛᓖᓊᓝᒼᓝᓢᓕᓎ"), aly);
 				}
 				else
 				{

@@ -47,7 +47,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     GridEXFormatStyle tableStyle = grid.e(item.LayoutRow.GridEXRow.Table);
                     GridEXFormatStyle rowStyle = tableStyle.Merge(item.LayoutRow.GridEXRow.RowStyle );                                        
-                    return rowStyle.a(rect);
+                    return rowStyle.GetBackBrush(rect);
                 }
 
             if (aiw.a() || aiw.bmo)
