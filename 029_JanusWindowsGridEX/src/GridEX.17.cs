@@ -621,7 +621,7 @@ namespace Janus.Windows.GridEX
                 bool wordWrap = false;
                 if (column != null)
                     wordWrap = column.WordWrap;
-                int width = (int)buffer.MeasureText(graphics, text, formatStyle.GetFont(Font), 0, wordWrap).Width;
+                int width = (int)buffer.MeasureString(graphics, text, formatStyle.GetFont(Font), 0, wordWrap).Width;
                 result += width;
             }
             if (column != null)
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 
 					// The header buffer and both merged styles are released once measuring is
 					// done, and the local style references are cleared.
-					headerBuffer.Release();
+					headerBuffer.Dispose();
 					if (column.SortOrder != System.Windows.Forms.SortOrder.None)
 						maxWidth += 8 + 4;
 
@@ -984,7 +984,7 @@ namespace Janus.Windows.GridEX
 				if (maxWidth == -1)
 					maxWidth = GetTextWidth(graphics, text, cellStyle, texBuffer, image, column);
 
-				texBuffer.Release();
+				texBuffer.Dispose();
 
 				// The hierarchy column adds room for indentation: one more than the level returned
 				// by JNSDN.GetLevel, times the table's indent width, minus 4. For example, level 1
@@ -1043,7 +1043,7 @@ namespace Janus.Windows.GridEX
             text = row.Cells[column.Index].Text;
             JNSBO texBuffer = column.GetTextBuffer(columnDefFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
             themedFormatStyle.Dispose();
@@ -1084,7 +1084,7 @@ namespace Janus.Windows.GridEX
             text = row.Cells[column.Index].Text;
             JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
             themedFormatStyle.Dispose();
@@ -1112,7 +1112,7 @@ namespace Janus.Windows.GridEX
             text = row.Cells[column.Index].Text;
             JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
 

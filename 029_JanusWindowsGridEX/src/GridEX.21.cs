@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 					{
 						case LayoutItemType.PreviewRow:
 							{
-								textRenderer.b(true);
+								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
 									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
@@ -361,7 +361,7 @@ namespace Janus.Windows.GridEX
 								{
 									if (item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 									{
-										textRenderer.b(false);
+										textRenderer.WordWrap = false;
 									}
 									Image image = item.b((ImageList)null);
 									if (image == null)

@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
                     // it is a single font line plus 8; for example, a font height of 15.4 gives
                     // 23.
                     caption_0001 = Janus.Windows.GridEX.Internal.JNSCK.GetBestHeight(g, gridStyle.GetFont(this.Font), row.CardCaptionText, ftext, cardWidth - 4, RootTable.Columns.bbp.MinLines, RootTable.Columns.bbp.MaxLines) + 8;
-                    ftext.clb();
+                    ftext.Dispose();
                 }
                 else
                 {
@@ -534,7 +534,7 @@ namespace Janus.Windows.GridEX
 						GridEXFormatStyle sc = columnHeaderStyle.Merge(column.HeaderStyle);
 					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(sc, !UseCompatibleTextRendering);
 						hCaptionWidth = this.a(g, column.Caption, sc, ftext, im, column);
-                        ftext.clb();
+                        ftext.Dispose();
 						// A derived style has cjq called only when it is a different object from
 						// the style it was derived from. This pattern repeats below and leaves the
 						// shared base styles untouched.
@@ -603,7 +603,7 @@ namespace Janus.Windows.GridEX
 							{
 								Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(nc5, !UseCompatibleTextRendering);
 								columnHeight = Internal.JNSCK.GetBestHeight(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
-                                ftext.clb();
+                                ftext.Dispose();
 							}
 
 							if (column.ColumnType == ColumnType.ImageAndText && columnHeight < captionHeight)

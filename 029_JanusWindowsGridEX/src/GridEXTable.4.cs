@@ -57,7 +57,7 @@ namespace Janus.Windows.GridEX
                         {
                             JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
                             totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
-                            stringAlignment.clb();
+                            stringAlignment.Dispose();
                         }
                         if (row.Cells[column.Index].cox() && totalRowHeight < dataRowMinHeight)
                             totalRowHeight = dataRowMinHeight;
@@ -225,13 +225,13 @@ namespace Janus.Windows.GridEX
                                             column.MinLines, column.MaxLines) - 2;
                                         if (cellHeight != groupRowHeight)
                                             cellHeight += 2;
-                                        stringAlignment.b(false);
+                                        stringAlignment.WordWrap = false;
                                     }
                                     else if (cellFont == groupFont && column.WordWrap && column.MaxLines == 1)
                                     {
                                         cellHeight = groupRowHeight;
                                     }
-                                    stringAlignment.clb();
+                                    stringAlignment.Dispose();
                                 }
 
                                 if (column.ColumnType == ColumnType.ImageAndText
@@ -392,15 +392,15 @@ namespace Janus.Windows.GridEX
                     SizeF minSize = new SizeF(0,0);
                     LayoutItem cItem = new LayoutItem(LayoutItemType.PreviewRow, rItem, null);
                     JNSBO strAl = cItem.a(formatStyle, !GridEX.UseCompatibleTextRendering);
-                    strAl.b(true);
-                    minSize = strAl.a(graphics, text, cellFormatStyle.GetFont(font), wdt);
+                    strAl.WordWrap = true;
+                    minSize = strAl.MeasureString(graphics, text, cellFormatStyle.GetFont(font), wdt);
 
                     wdt += indent;
                     String testString = "L";
                     for (int i = 1; i < akg; i++)
                         testString += "\r\nL"; //test string to measure akg lines of text.
                     rItem.Height = (int)minSize.Height;
-                    int testHeight = (int)strAl.a(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
+                    int testHeight = (int)strAl.MeasureString(graphics, testString, cellFormatStyle.GetFont(font), wdt).Height;
                     if (rItem.Height > testHeight)
                         rItem.Height = testHeight;
                     rItem.Height += 6;

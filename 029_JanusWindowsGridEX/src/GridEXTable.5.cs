@@ -662,7 +662,7 @@ namespace Janus.Windows.GridEX
                             SizeF size = new SizeF(0, 0);
                             rect = new LayoutItem(LayoutItemType.PreviewRow, objCX, null);
                             JNSBO sf = rect.getStringFormat(ctDefStyle, !this.GridEX.UseCompatibleTextRendering);
-                            sf.SetWordWrap(true);
+                            sf.WordWrap = true;
 
                             size = sf.MeasureString(g, text, rowPreviewTableStyle.GetFont(ctDefFont), textWidth);
                             textWidth += rowTableWidth;

@@ -102,7 +102,7 @@ namespace Janus.Windows.GridEX
                                 {
                                     JNSBO sbrush = column.a(fs, false);
                                     t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
-                                    sbrush.clb();
+                                    sbrush.Dispose();
                                 }
 
                                 if (column.ColumnType == ColumnType.ImageAndText &&
@@ -279,8 +279,8 @@ namespace Janus.Windows.GridEX
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
-                        dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
+                        dummy.WordWrap = true;
+                        SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -292,7 +292,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
+                            int hR = (int)dummy.MeasureString(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;
@@ -442,7 +442,7 @@ namespace Janus.Windows.GridEX
 
                                 JNSBO sbrush = column.a(fs, false);
                                 t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
-                                sbrush.clb();
+                                sbrush.Dispose();
 
                                 if (column.ColumnType == ColumnType.ImageAndText &&
                                     t < PRETXTHeight)
@@ -606,8 +606,8 @@ namespace Janus.Windows.GridEX
                         litem = new LayoutItem(LayoutItemType.PreviewRow, layi, (GridEXColumn)null);
                         litem.bao = setIndex;
                         JNSBO dummy = litem.a(formatStyle, false);
-                        dummy.b(true);
-                        SizeF pTextSize = dummy.a(grx, previewRowText, printStyles.GetFont(docFont), prevs);
+                        dummy.WordWrap = true;
+                        SizeF pTextSize = dummy.MeasureString(grx, previewRowText, printStyles.GetFont(docFont), prevs);
 
                         prevs += previewSize + 1;
 
@@ -619,7 +619,7 @@ namespace Janus.Windows.GridEX
 
                             layi.Height = (int)pTextSize.Height;
 
-                            int hR = (int)dummy.a(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
+                            int hR = (int)dummy.MeasureString(grx, pStr, printStyles.GetFont(docFont), prevs).Height;
 
                             if (layi.Height > hR)
                                 layi.Height = hR;

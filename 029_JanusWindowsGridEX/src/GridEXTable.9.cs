@@ -202,7 +202,7 @@ namespace Janus.Windows.GridEX
 										cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 											column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 											column.MinLines, column.MaxLines);
-										draw.Free();
+										draw.Dispose();
 									}
 
 									if (column.ColumnType == ColumnType.ImageAndText)
@@ -483,7 +483,7 @@ namespace Janus.Windows.GridEX
 									cellHeight = Internal.JNSCK.GetInt(graphics, cellFont, gridRow.Cells[column.Index].Text, draw,
 										column.BoundWidth - column.LeftMargin - column.RightMargin - 2,
 										column.MinLines, column.MaxLines);
-									draw.Free();
+									draw.Dispose();
 								}
 
 								// Calcula el alto del borde y de los márgenes

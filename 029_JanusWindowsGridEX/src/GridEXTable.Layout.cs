@@ -227,7 +227,7 @@ namespace Janus.Windows.GridEX {
                     GridEXFormatStyle cs = fs.Merge(col.CellStyle);
                     Font cf = cs.GetFont(defaultFont);
                     if (cf != f || col.WordWrap) {
-                      TextFormat sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
+                      JNSBO sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
                       nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                       sf.Release();
                     }
@@ -416,7 +416,7 @@ namespace Janus.Windows.GridEX {
                   GridEXFormatStyle cs = fs.Merge(tr.Cells[((JanusCollectionElement) col).Index].FormatStyle);
                   Font cf = cs.GetFont(defaultFont);
                   if (cf != f || col.WordWrap) {
-                    TextFormat sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
+                    JNSBO sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
                     nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
                     sf.Release();
                   }

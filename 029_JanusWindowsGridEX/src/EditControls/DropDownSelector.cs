@@ -141,9 +141,9 @@ namespace Janus.Windows.GridEX.EditControls
                 else
                     textColor = SystemColors.GrayText;
                 Internal.JNSBO textRenderer = new Internal.JNSBO(true);
-                textRenderer.a(e.Graphics, Internal.JNSCK.a(this.SelectedItem), clientRectangle,
+                textRenderer.DrawText(e.Graphics, Internal.JNSCK.a(this.SelectedItem), clientRectangle,
                      this.Font, textColor);
-                textRenderer.clb();
+                textRenderer.Dispose();
             }
         }
 

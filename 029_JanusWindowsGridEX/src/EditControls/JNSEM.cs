@@ -59,20 +59,20 @@ namespace Janus.Windows.GridEX.EditControls
 			rect.Inflate(-4, -4);
 			brush = null;
 			JNSBO stringFormat = new JNSBO(true);
-			stringFormat.b(true);
+			stringFormat.WordWrap = true;
 			string text;
 			if (this.cond1 != null)
 			{
 				text = this.cond1.ToString ();
-				stringFormat.a(e.Graphics, text, rect, this.Font, this.ForeColor);
+				stringFormat.DrawText(e.Graphics, text, rect, this.Font, this.ForeColor);
 			}
 			else
 			{
-				stringFormat.a(StringAlignment.Center);
+				stringFormat.Alignment = StringAlignment.Center;
 				text = global::a.ciu("ᒬᓕᓒᓌᓔᒉᓒᓗᒉᓝᓑᓎᒉᒪᓍᓍᒉᒬᓘᓗᓍᓒᓝᓒᓘᓗᒉᓋᓞᓝᓝᓘᓗᒉᓝᓘᒉᓌᓛᓎᓊᓝᓎᒉᓊᒉᓗᓎᓠᒉᓏᓒᓕᓝᓎᓛᒉᓌᓘᓗᓍᓒᓝᓒᓘᓗ");
-				stringFormat.a(e.Graphics, text , rect, this.Font, this.ForeColor);
+				stringFormat.DrawText(e.Graphics, text , rect, this.Font, this.ForeColor);
 			}
-			stringFormat.clb();
+			stringFormat.Dispose();
 		}
 	}
 }

@@ -11,7 +11,7 @@ namespace Janus.Windows.GridEX.EditControls
 				this.drawingStyle.a().DrawEditButtonBackground(graphics, bounds, hot, pressed, false);
 				this.drawingStyle.a().DrawBorder(graphics, bounds, hot, pressed, false, false);
 				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
-				textFormat.a(System.Drawing.StringAlignment.Center);
+				textFormat.Alignment = System.Drawing.StringAlignment.Center;
 				Janus.Windows.GridEX.Internal.JNSCK.DrawImage(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
 				return;
 			}
@@ -22,7 +22,7 @@ namespace Janus.Windows.GridEX.EditControls
 			if (this.drawingStyle.bmo) {
 				Janus.Windows.GridEX.Internal.JNSAC.a(graphics, bounds, hot, pressed, false);
 				Janus.Windows.GridEX.Internal.JNSBO textFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.drawingStyle.b());
-				textFormat.a(System.Drawing.StringAlignment.Center);
+				textFormat.Alignment = System.Drawing.StringAlignment.Center;
 				Janus.Windows.GridEX.Internal.JNSCK.DrawImage(graphics, System.Drawing.SystemBrushes.ControlText, text, null, bounds, ImageHorizontalAlignment.BeforeText, ImageVerticalAlignment.Center, textFormat, font, rightToLeft, -1, null, false);
 				return;
 			}
@@ -62,12 +62,12 @@ namespace Janus.Windows.GridEX.EditControls
 		
 		private static void DrawButtonText(System.Drawing.Graphics graphics, string text, System.Drawing.Rectangle bounds, System.Drawing.Font font, System.Drawing.Color color, bool rightToLeft, bool formatOption) {
 			Janus.Windows.GridEX.Internal.JNSBO format = new Janus.Windows.GridEX.Internal.JNSBO(formatOption);
-			format.a(System.Drawing.StringAlignment.Center);
+			format.Alignment = System.Drawing.StringAlignment.Center;
 			if (rightToLeft) {
 				format.a(System.Windows.Forms.RightToLeft.Yes);
 			}
-			format.a(graphics, text, bounds, font, color);
-			format.clb();
+			format.DrawText(graphics, text, bounds, font, color);
+			format.Dispose();
 		}		
 		
 		#region Fields

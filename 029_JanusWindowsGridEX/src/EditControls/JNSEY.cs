@@ -397,9 +397,9 @@ namespace Janus.Windows.GridEX.EditControls
             get { return this.m_PositionSplitter; }
             set { if (value != this.m_PositionSplitter) { this.m_PositionSplitter = value; this.OnRightToLeftChanged(); } }
         }
-        private StringLayout GetStringLayout()
+        private JNSBO GetStringLayout()
         {
-            StringLayout stringLayout = new StringLayout(!IsRightToLeft);
+            JNSBO stringLayout = new JNSBO(!IsRightToLeft);
 
             stringLayout.HorizontalAlignment = StringAlignment.Near;
             stringLayout.VerticalAlignment = StringAlignment.Center;
@@ -462,7 +462,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             Rectangle clientRect = this.ClientRectangle;
 
-            StringLayout stringLayout = this.GetStringLayout();
+            JNSBO stringLayout = this.GetStringLayout();
 
             Font navigatorFont = this.GetEditFont();
 
@@ -684,7 +684,7 @@ namespace Janus.Windows.GridEX.EditControls
             if (this.cStyle.a(GridStyleArea.EditControls).a() != null)
                 textColor = this.cStyle.a(GridStyleArea.EditControls).a().ControlTextColor;
 
-            StringLayout stringLayout = new StringLayout(this.IsRightToLeft);
+            JNSBO stringLayout = new JNSBO(this.IsRightToLeft);
 
             Font navigatorFont = this.GetEditFont();
 

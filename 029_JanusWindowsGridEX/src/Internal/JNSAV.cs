@@ -326,8 +326,8 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.b().Length > 0)
                     {
                         JNSBO stringFormat = new JNSBO(aiw.b());
-                        stringFormat.a(StringAlignment.Center);
-                        stringFormat.b(StringAlignment.Center);
+                        stringFormat.Alignment = StringAlignment.Center;
+                        stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
                         if (item.a(aix.RightToLeft))
                             stringFormat.a(RightToLeft.Yes);
@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.Internal
                         else if (aiw.a() != null)
                             color = aiw.a().GlyphColor;
 
-                        stringFormat.a(g, item.b(), rect, aix.DefaultFont, color);
+                        stringFormat.DrawText(g, item.b(), rect, aix.DefaultFont, color);
                     }
                     break;
 

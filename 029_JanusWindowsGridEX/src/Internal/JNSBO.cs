@@ -344,6 +344,12 @@ namespace Janus.Windows.GridEX.Internal
 			_RenderingChanged = false;
 		}
 
+		// Releases the string format; the next drawing builds it again.
+		internal void Dispose()
+		{
+			this.UpdateStringDrawer();
+		}
+
 		public void UpdateStringDrawer()
 		{
 			if (this._StringFormat != null)

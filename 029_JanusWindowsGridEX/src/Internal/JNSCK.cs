@@ -529,7 +529,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        public static int GetHorizontalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, string text, GridEXStringFormat format, Font font, bool rightToLeft)
+        public static int GetHorizontalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, string text, JNSBO format, Font font, bool rightToLeft)
         {
             switch (imageHorizontalAlignment)
             {
@@ -598,7 +598,7 @@ namespace Janus.Windows.GridEX.Internal
             return x;
         }
 
-        public static int GetVerticalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageVerticalAlignment imageVerticalAlignment, string text, GridEXStringFormat format, Font font, bool rightToLeft)
+        public static int GetVerticalAlignment(Graphics g, Size imageSize, ref Rectangle contentBounds, ImageVerticalAlignment imageVerticalAlignment, string text, JNSBO format, Font font, bool rightToLeft)
         {
             switch (imageVerticalAlignment)
             {
@@ -629,7 +629,7 @@ namespace Janus.Windows.GridEX.Internal
             return contentBounds.Top + ((contentBounds.Height - imageSize.Height) / 2);
         }
 
-        public static void DrawImage(Graphics g, Brush brush, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, GridEXStringFormat format, Font font, bool rightToLeft, int imageIndex, ImageList imageList, bool fromColumn)
+        public static void DrawImage(Graphics g, Brush brush, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, JNSBO format, Font font, bool rightToLeft, int imageIndex, ImageList imageList, bool fromColumn)
         {
             if (!contentBounds.IsEmpty)
             {
@@ -693,7 +693,7 @@ namespace Janus.Windows.GridEX.Internal
             }
         }
 
-        public static Size ImageMeasureString(Graphics g, GridEXColumn column, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, GridEXStringFormat format, Font font, bool rightToLeft)
+        public static Size ImageMeasureString(Graphics g, GridEXColumn column, string text, Image image, Rectangle contentBounds, ImageHorizontalAlignment imageHorizontalAlignment, ImageVerticalAlignment imageVerticalAlignment, JNSBO format, Font font, bool rightToLeft)
         {
             if (!IsTextLengthValid(text))
             {
@@ -979,9 +979,9 @@ namespace Janus.Windows.GridEX.Internal
             return StringAlignment.Center;
         }
 
-        public static GridEXStringFormat GetStringFormatter(GridEXFormatStyle style, bool rtl)
+        public static JNSBO GetStringFormatter(GridEXFormatStyle style, bool rtl)
         {
-            GridEXStringFormat format = new GridEXStringFormat(rtl);
+            JNSBO format = new JNSBO(rtl);
             if (style != null)
             {
                 format.Alignment = GetStringAlignmentFromNear(style.TextAlignment);
@@ -1171,7 +1171,7 @@ namespace Janus.Windows.GridEX.Internal
             return (int)Math.Round((double)value, 0);
         }
 
-        public static int GetBestHeight(Graphics g, Font f, string text, GridEXStringFormat format, int width, int minLines, int maxLines)
+        public static int GetBestHeight(Graphics g, Font f, string text, JNSBO format, int width, int minLines, int maxLines)
         {
             if (!IsTextLengthValid(text))
             {

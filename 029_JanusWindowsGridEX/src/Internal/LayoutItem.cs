@@ -496,9 +496,9 @@ internal class LayoutItem
             else if (((buttonStyle == ButtonStyle.TextButton) && (text.Length > 0)) && ((graphics != null) && (font != null)))
             {
                 var stringAlignment = new JNSBO(rightToLeft);
-                stringAlignment.a(StringAlignment.Center);
-                stringAlignment.b(StringAlignment.Center);
-                width = (int) stringAlignment.a(graphics, text, font, 0).Width;
+                stringAlignment.Alignment = StringAlignment.Center;
+                stringAlignment.LineAlignment = StringAlignment.Center;
+                width = (int) stringAlignment.MeasureString(graphics, text, font, 0).Width;
                 width += 6;
             }
             else if (painter.a())
@@ -725,7 +725,7 @@ internal class LayoutItem
                     }
                     if (formatStyle.LineAlignment == global::System.Drawing.StringAlignment.Near)
                     {
-                        stringFormat.b(StringAlignment.Near);
+                        stringFormat.LineAlignment = StringAlignment.Near;
                     }
                     return stringFormat;
 
@@ -738,15 +738,15 @@ internal class LayoutItem
 
                 case LayoutItemType.GroupByBoxTableHeader:
                     stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
-                    stringFormat.b(false);
-                    stringFormat.a(StringAlignment.Near);
-                    stringFormat.b(StringAlignment.Center);
+                    stringFormat.WordWrap = false;
+                    stringFormat.Alignment = StringAlignment.Near;
+                    stringFormat.LineAlignment = StringAlignment.Center;
                     return stringFormat;
 
                 case LayoutItemType.PreviewRow:
                     stringFormat = Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);
-                    stringFormat.b(StringAlignment.Near);
-                    stringFormat.b(true);
+                    stringFormat.LineAlignment = StringAlignment.Near;
+                    stringFormat.WordWrap = true;
                     return stringFormat;
             }
             return Janus.Windows.GridEX.Internal.JNSCK.a(formatStyle, rightToLeft);

@@ -148,16 +148,16 @@ namespace Janus.Windows.GridEX.Internal
         private void DrawTip(Graphics graphics, Rectangle bounds)
         {
             JNSBO textRenderer = new JNSBO(false);
-            textRenderer.aow = ownerControl.RightToLeft;
+            textRenderer.RTLLayout = ownerControl.RightToLeft;
             if (layered)
             {
                 bounds.Width -= 4;
                 bounds.Height -= 4;
             }
             bounds = JNSCK.DrawBackground(graphics, SystemPens.ControlDarkDark, bounds);
-            textRenderer.a(StringAlignment.Near);
-            textRenderer.b(StringAlignment.Center);
-            textRenderer.b(wordWrap);
+            textRenderer.Alignment = StringAlignment.Near;
+            textRenderer.LineAlignment = StringAlignment.Center;
+            textRenderer.WordWrap = wordWrap;
             if (colorScheme == null)
                 graphics.FillRectangle(SystemBrushes.Info, bounds);
             else
@@ -172,11 +172,11 @@ namespace Janus.Windows.GridEX.Internal
             else
                 textBrush = new SolidBrush(colorScheme.InfoTextColor);
             if (!JNSCK.b(text))
-                textRenderer.a(graphics, JNSCK.cmd(text), bounds, GetFont(), textBrush);
+                textRenderer.DrawText(graphics, JNSCK.cmd(text), bounds, GetFont(), textBrush);
             else
-                textRenderer.a(graphics, text, bounds, GetFont(), textBrush);
+                textRenderer.DrawText(graphics, text, bounds, GetFont(), textBrush);
             textBrush.Dispose();
-            textRenderer.clb();
+            textRenderer.Dispose();
             bounds.Inflate(1, 1);
             if (layered)
                 DrawShadow(graphics, bounds);
@@ -190,16 +190,16 @@ namespace Janus.Windows.GridEX.Internal
             try
             {
                 JNSBO textRenderer = new JNSBO(false);
-                textRenderer.b(wordWrap);
+                textRenderer.WordWrap = wordWrap;
                 actualSize = infoSize;
                 if (actualSize.Width == 0)
                 {
                     IntPtr hdc = JNSCV.c(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
                     if (!JNSCK.b(text))
-                        actualSize = textRenderer.a(graphics, JNSCK.cmd(text), font, 0).ToSize();
+                        actualSize = textRenderer.MeasureString(graphics, JNSCK.cmd(text), font, 0).ToSize();
                     else
-                        actualSize = textRenderer.a(graphics, text, GetFont(), 0).ToSize();
+                        actualSize = textRenderer.MeasureString(graphics, text, GetFont(), 0).ToSize();
                     actualSize.Height += 1;
                     actualSize.Width += 1;
                     graphics.Dispose();
@@ -209,7 +209,7 @@ namespace Janus.Windows.GridEX.Internal
                 {
                     IntPtr hdc = JNSCV.c(IntPtr.Zero);
                     Graphics graphics = Graphics.FromHdc(hdc);
-                    actualSize.Height = (int)textRenderer.a(graphics, text, GetFont(), actualSize.Width).Height + 1;
+                    actualSize.Height = (int)textRenderer.MeasureString(graphics, text, GetFont(), actualSize.Width).Height + 1;
                     graphics.Dispose();
                     JNSCV.cmq(IntPtr.Zero, hdc);
                 }

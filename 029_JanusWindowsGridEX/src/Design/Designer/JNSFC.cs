@@ -1225,8 +1225,8 @@ namespace Janus.Windows.GridEX.Design.Designer
 				
 				if (!JNSCK.b(itemText))
 					itemText = JNSCK.cmd(itemText);
-				uiComboBoxDrawString.a(e.Graphics, itemText, textBounds, this.listBox.Font, e.ForeColor);
-				uiComboBoxDrawString.clb();
+				uiComboBoxDrawString.DrawText(e.Graphics, itemText, textBounds, this.listBox.Font, e.ForeColor);
+				uiComboBoxDrawString.Dispose();
 			}
 			
 			if ((e.State & DrawItemState.Focus) != 0)

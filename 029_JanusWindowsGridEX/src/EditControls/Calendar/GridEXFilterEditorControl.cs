@@ -106,7 +106,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			int row;
 			int top;
 			Janus.Windows.GridEX.Internal.JNSBO textRenderer = new Janus.Windows.GridEX.Internal.JNSBO(drawRightToLeft);
-			textRenderer.a(StringAlignment.Center);
+			textRenderer.Alignment = StringAlignment.Center;
 			bounds = ClientRectangle;
 			top = bounds.Top;
 			month = firstMonth;
@@ -118,12 +118,12 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 					Brush selectedBrush = new SolidBrush(selectedBackColor);
 					e.Graphics.FillRectangle(selectedBrush, itemBounds);
 					selectedBrush.Dispose();
-					textRenderer.a(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, selectedForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, selectedForeColor);
 				}
 				else
 				{
 					e.Graphics.FillRectangle(backBrush, itemBounds);
-					textRenderer.a(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, ForeColor);
+					textRenderer.DrawText(e.Graphics, month.ToString(global::a.ciu("ᒶᒶᒶᒶᒉᓢᓢᓢᓢ"), Janus.Windows.GridEX.Internal.JNSCK.a()), itemBounds, Font, ForeColor);
 				}
 				top += itemHeight;
 				try
@@ -136,7 +136,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				}
 			}
 			Janus.Windows.GridEX.Internal.JNSCK.DrawBackground(e.Graphics, SystemPens.WindowFrame, ClientRectangle);
-			textRenderer.clb();
+			textRenderer.Dispose();
 			backBrush.Dispose();
 			backBrush = null;
 		}

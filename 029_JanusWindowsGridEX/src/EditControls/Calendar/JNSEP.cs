@@ -582,28 +582,28 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		{
 			Rectangle rec = month.a().awn;
 			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
-			stringFormat.a(StringAlignment.Center);
+			stringFormat.Alignment = StringAlignment.Center;
 
 			if (visualSettings.a())
 			{
 				Brush brush1 = new SolidBrush(visualSettings.a().a(GridColors.HeaderGradient));
 				graphics.FillRectangle(brush1, rec);
 				brush1.Dispose();
-				stringFormat.a(graphics, month.a(), rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
+				stringFormat.DrawText(graphics, month.a(), rec, Font, this.visualSettings.a().a(GridColors.HeaderText));
 			}
 			else if (visualSettings.bmo)
 				this.PaintThemedHeader(graphics, month, month.a());
 			else
 			{
 				this.byo.a(graphics, rec, month.a().b, month.a().awo);
-				stringFormat.a(graphics, month.a(), rec, Font, this.byo.b());
+				stringFormat.DrawText(graphics, month.a(), rec, Font, this.byo.b());
 			}
 
 			Rectangle rectangle = new Rectangle(rec.Left, rec.Top, rec.Height, rec.Height);
 			this.byo.b(graphics, rectangle, -1, month.a().awo, month.a().d);
 			rectangle = new Rectangle(rec.Right - rec.Height, rec.Top, rec.Height, rec.Height);
 			this.byo.b(graphics, rectangle, 1, month.a().awo, month.a().d);
-			stringFormat.clb();
+			stringFormat.Dispose();
 		}
 		/// <summary>
 		/// Each header is inset 12 px at the sides and 1 px at top and bottom, so clicks at the
@@ -633,7 +633,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 		void PaintDays(Graphics graphics, JNSCQ month)
 		{
 			Janus.Windows.GridEX.Internal.JNSBO stringFormat = new Janus.Windows.GridEX.Internal.JNSBO(this.visualSettings.b());
-			stringFormat.a(StringAlignment.Far);
+			stringFormat.Alignment = StringAlignment.Far;
 
 			Pen pen1;
 			if (visualSettings.a() == VisualStyle.Standard && !visualSettings.bmo)
@@ -650,7 +650,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 				rec = result.a();
                 rec.Height -= 1;
 				graphics.DrawLine(pen1, rec.Left, rec.Bottom, rec.Right, rec.Bottom);
-				stringFormat.a(graphics, this.dayNames[i], rec, this.Font, this.byo.g());
+				stringFormat.DrawText(graphics, this.dayNames[i], rec, this.Font, this.byo.g());
 			}
 			// Disposed only when created here; the shared pen from byo is left alone.
 			if (pen1 != byo.e())
@@ -727,7 +727,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 							font1 = Font;
 
 						// Drawing the Day String
-						stringFormat.a(graphics, result.a(), rec, font1, brush3);
+						stringFormat.DrawText(graphics, result.a(), rec, font1, brush3);
 
 
 						// Drawing the Rect around today
@@ -745,7 +745,7 @@ namespace Janus.Windows.GridEX.EditControls.Calendar
 			// Clean up
 			brush1.Dispose();
 			brush4.Dispose();
-			stringFormat.clb();
+			stringFormat.Dispose();
 			stringFormat = null;
 		}
 
