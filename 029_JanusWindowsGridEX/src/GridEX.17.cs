@@ -400,7 +400,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
-                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.xq.GetJanusRow();
+                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.xq.a();
                             janusNewDataRow.AddExtraNewRow();
                         }
                         if (this.xq.RowType != RowType.FilterRow)
@@ -730,9 +730,9 @@ namespace Janus.Windows.GridEX
 						CalculateLayout(graph);
 					foreach (LayoutRowInfo item in vl)
 					{
-						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.GetJanusRow() != null)
+						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
 						{
-							listForAdjust.Add(item.GridEXRow.GetJanusRow());
+							listForAdjust.Add(item.GridEXRow.a());
 						}
 					}
 					break;
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 					|| column.ColumnType == ColumnType.Link || column.MultipleValues)
 					text = row.Cells[column.Index].Text;
 
-				JNSBO texBuffer = column.GetTextBuffer(cellStyle, !UseCompatibleTextRendering);
+				JNSBO texBuffer = column.GetStringFormat(cellStyle, !UseCompatibleTextRendering);
 
 				// -1 marks a width not yet measured, so GetTextWidth runs unless a MultipleValues
 				// column was already measured by GetValueWidth.
@@ -992,7 +992,7 @@ namespace Janus.Windows.GridEX
 				if (column.Table.GetHierarchyColumn() == column)
 				{
 					//Get the level of the row
-					int level = JNSDN.GetLevel(row.GetJanusRow()) + 1;
+					int level = JNSDN.GetLevel(row.a()) + 1;
 					level = level*column.Table.GetIndentWidth();
 					maxWidth += (level) - 4;
 				}
@@ -1041,7 +1041,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefFormatStyle.Dispose();
@@ -1082,7 +1082,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
@@ -1110,7 +1110,7 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
             texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
@@ -1156,10 +1156,10 @@ namespace Janus.Windows.GridEX
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
-                        ToggleGroupRow(xq.GetJanusRow());
+                        ToggleGroupRow(xq.a());
                     else if (hitTestArea == GridArea.CardCaption && yy)
                     {
-                        ToggleCardExpanded(xq.GetJanusRow());
+                        ToggleCardExpanded(xq.a());
                     }
                 }
             }

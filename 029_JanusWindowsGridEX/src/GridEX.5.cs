@@ -532,7 +532,7 @@ namespace Janus.Windows.GridEX
                         }
 
 						GridEXFormatStyle sc = columnHeaderStyle.Merge(column.HeaderStyle);
-					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(sc, !UseCompatibleTextRendering);
+					    Janus.Windows.GridEX.Internal.JNSBO ftext = column.GetStringFormat(sc, !UseCompatibleTextRendering);
 						hCaptionWidth = this.a(g, column.Caption, sc, ftext, im, column);
                         ftext.Dispose();
 						// A derived style has cjq called only when it is a different object from
@@ -601,7 +601,7 @@ namespace Janus.Windows.GridEX
 							// space left after the label column and the margins.
 							if (fontColumn != font || column.WordWrap)
 							{
-								Janus.Windows.GridEX.Internal.JNSBO ftext = column.a(nc5, !UseCompatibleTextRendering);
+								Janus.Windows.GridEX.Internal.JNSBO ftext = column.GetStringFormat(nc5, !UseCompatibleTextRendering);
 								columnHeight = Internal.JNSCK.GetBestHeight(g, fontColumn, row.Cells[column.Index].Text, ftext, cardWidth - maxCaptionWidth - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines) - 2;
                                 ftext.Dispose();
 							}

@@ -207,5 +207,15 @@ namespace Janus.Windows.GridEX
 		// Filter row.
 		public ConditionOperator FilterRowComparison { get; set; } = ConditionOperator.Equal;
 		public FilterEditType FilterEditType { get; set; }
+	
+
+		// The text format of the column's cells in a style: the style's alignments, with the column's wrapping.
+		internal Janus.Windows.GridEX.Internal.JNSBO GetStringFormat(GridEXFormatStyle style, bool useTextRenderer)
+		{
+			Janus.Windows.GridEX.Internal.JNSBO format = Janus.Windows.GridEX.Internal.JNSCK.GetStringFormatter(style, useTextRenderer);
+			format.WordWrap = this.WordWrap;
+			format.MultiLines = this.WordWrap || this.MaxLines > 1;
+			return format;
+		}
 	}
 }

@@ -55,7 +55,7 @@ namespace Janus.Windows.GridEX
                         Font cellFont = cellFormatStyle.GetFont(font);
                         if (cellFont != headerRowFont)
                         {
-                            JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
+                            JNSBO stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
                             totalRowHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                             stringAlignment.Dispose();
                         }
@@ -216,7 +216,7 @@ namespace Janus.Windows.GridEX
                                 Font cellFont = cellFormatStyle.GetFont(font);
                                 if (cellFont != groupFont || column.WordWrap)
                                 {
-                                    JNSBO stringAlignment = column.a(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
+                                    JNSBO stringAlignment = column.GetStringFormat(cellFormatStyle, !GridEX.UseCompatibleTextRendering);
                                     cellHeight = JNSCK.GetBestHeight(graphics, cellFont, row.Cells[column.Index].Text, stringAlignment, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     if (column.WordWrap && column.MaxLines > 1)
                                     {

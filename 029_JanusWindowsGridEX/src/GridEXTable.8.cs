@@ -100,7 +100,7 @@ namespace Janus.Windows.GridEX
 
                                 if (f != maxHsf || column.WordWrap)
                                 {
-                                    JNSBO sbrush = column.a(fs, false);
+                                    JNSBO sbrush = column.GetStringFormat(fs, false);
                                     t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, w1 - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                     sbrush.Dispose();
                                 }
@@ -440,7 +440,7 @@ namespace Janus.Windows.GridEX
                                 GridEXFormatStyle fs = this.GridEX.GetCellFormatStyle(row.Cells[info.oj]);
                                 Font f = fs.GetFont(docFont);
 
-                                JNSBO sbrush = column.a(fs, false);
+                                JNSBO sbrush = column.GetStringFormat(fs, false);
                                 t = JNSCK.GetBestHeight(grx, f, row.Cells[column.Index].Text, sbrush, column.Width - column.LeftMargin - column.RightMargin - 2, column.MinLines, column.MaxLines);
                                 sbrush.Dispose();
 

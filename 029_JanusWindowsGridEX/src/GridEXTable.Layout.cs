@@ -229,7 +229,7 @@ namespace Janus.Windows.GridEX {
                     if (cf != f || col.WordWrap) {
                       JNSBO sf = col.GetStringFormat(fs, !GridEX.UseCompatibleTextRendering);
                       nrh = LayoutUtils.CalcHeight(g, cf, gr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
-                      sf.Release();
+                      sf.Dispose();
                     }
                     nrh += col.TopMargin + col.BottomMargin;
                   }
@@ -418,7 +418,7 @@ namespace Janus.Windows.GridEX {
                   if (cf != f || col.WordWrap) {
                     JNSBO sf = col.GetStringFormat(cs, !GridEX.UseCompatibleTextRendering);
                     nrh = LayoutUtils.CalcHeight(g, cf, tr.Cells[((JanusCollectionElement) col).Index].Text, sf, col.ActualWidth - col.LeftMargin - col.RightMargin - 2, col.MinLines, col.MaxLines);
-                    sf.Release();
+                    sf.Dispose();
                   }
 
                   if (tr.Cells[((JanusCollectionElement) col).Index].IsInEditMode() && (nrh < imageHeight)) {

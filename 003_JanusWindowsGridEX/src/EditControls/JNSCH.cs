@@ -90,7 +90,7 @@ internal class JNSCH : JNSD
 		editor.i(column.IncludeLiterals);
 		((EditControlBase)editor).a(image);
 		((EditControlBase)editor).a(grid.ao());
-		((EditControlBase)editor).a(column.a(style, !grid.UseCompatibleTextRendering));
+		((EditControlBase)editor).a(column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 		((EditControlBase)editor).a(style.ImageHorizontalAlignment);
 		((EditControlBase)editor).a(style.ImageVerticalAlignment);
 		if (cell.CellDisplayType == ColumnType.Image || cell.CellDisplayType == ColumnType.ImageAndText)

@@ -73,7 +73,7 @@ namespace Janus.Windows.GridEX.EditControls
 			{
 				((EditControlBase)dtp).a(style.TextAlignment);
             }
-            ((EditControlBase)dtp).a(column.a(style, !grid.UseCompatibleTextRendering));
+            ((EditControlBase)dtp).a(column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 			((EditControlBase)dtp).a(style.ImageHorizontalAlignment);
 			((EditControlBase)dtp).a(style.ImageVerticalAlignment);
 			dtp.sy = grid.SelectedFormatStyle;

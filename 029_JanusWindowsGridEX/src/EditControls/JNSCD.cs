@@ -82,7 +82,7 @@ namespace Janus.Windows.GridEX.EditControls {
 				((EditControlBase) editControl).a(column.TextAlignment);
 			else
 				((EditControlBase) editControl).a(style.TextAlignment);
-			((EditControlBase) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+			((EditControlBase) editControl).a(column.GetStringFormat(style,!grid.UseCompatibleTextRendering));
 			editControl.b(column.AutoComplete);
 			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
 			((EditControlBase) editControl).a(style.ImageVerticalAlignment);

@@ -48,7 +48,7 @@ namespace Janus.Windows.GridEX.EditControls {
 				((EditControlBase) editControl).a(column.TextAlignment);
 			else
 				((EditControlBase) editControl).a(style.TextAlignment);
-			((EditControlBase) editControl).a(column.a(style,!grid.UseCompatibleTextRendering));
+			((EditControlBase) editControl).a(column.GetStringFormat(style,!grid.UseCompatibleTextRendering));
 			((EditControlBase) editControl).a(style.ImageHorizontalAlignment);
 			((EditControlBase) editControl).a(style.ImageVerticalAlignment);
 			editControl.fi = grid.SelectedFormatStyle;

@@ -93,7 +93,7 @@ namespace Janus.Windows.GridEX.EditControls
 			textEdit.i(column.IncludeLiterals);
 			((EditControlBase)textEdit).a( image );
 			((EditControlBase)textEdit).a(grid.ai());
-			((EditControlBase)textEdit).a( column.a(style, !grid.UseCompatibleTextRendering));
+			((EditControlBase)textEdit).a( column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 			((EditControlBase)textEdit).a(style.ImageHorizontalAlignment);
 			((EditControlBase)textEdit).a(style.ImageVerticalAlignment);
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)

@@ -64,7 +64,7 @@ namespace Janus.Windows.GridEX.EditControls
 			Janus.Windows.GridEX.Internal.JNSBO format = new Janus.Windows.GridEX.Internal.JNSBO(formatOption);
 			format.Alignment = System.Drawing.StringAlignment.Center;
 			if (rightToLeft) {
-				format.a(System.Windows.Forms.RightToLeft.Yes);
+				format.RTLLayout = System.Windows.Forms.RightToLeft.Yes;
 			}
 			format.DrawText(graphics, text, bounds, font, color);
 			format.Dispose();

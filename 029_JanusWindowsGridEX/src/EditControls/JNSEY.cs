@@ -472,7 +472,7 @@ namespace Janus.Windows.GridEX.EditControls
 
             if (this.m_prew.Length > 0)
             {
-                SizeF s = stringLayout.a(g, this.m_prew, navigatorFont, 0);
+                SizeF s = stringLayout.MeasureString(g, this.m_prew, navigatorFont, 0);
                 buttonSpace = (int)s.Width + 6;
             }
 
@@ -480,16 +480,16 @@ namespace Janus.Windows.GridEX.EditControls
 
             if (this.m_PositionSplitter.Length > 0)
             {
-                SizeF s = stringLayout.a(g, this.m_PositionSplitter, navigatorFont, 0);
+                SizeF s = stringLayout.MeasureString(g, this.m_PositionSplitter, navigatorFont, 0);
                 ofSpace = (int)s.Width + 6;
             }
 
-            int countSpace = (int)stringLayout.a(g, this.ItemCount.ToString("D1", Application.CurrentCulture), navigatorFont, 0).Width + 2;
+            int countSpace = (int)stringLayout.MeasureString(g, this.ItemCount.ToString("D1", Application.CurrentCulture), navigatorFont, 0).Width + 2;
 
             // width for edit control
-            int editSpace = (int)stringLayout.a(g, this.ItemCount.ToString("D1", Application.CurrentCulture), navigatorFont, 0).Width + 4;
+            int editSpace = (int)stringLayout.MeasureString(g, this.ItemCount.ToString("D1", Application.CurrentCulture), navigatorFont, 0).Width + 4;
 
-            int minimumEditSpace = (int)stringLayout.a(g, "10000", navigatorFont, 0).Width + 6;
+            int minimumEditSpace = (int)stringLayout.MeasureString(g, "10000", navigatorFont, 0).Width + 6;
 
             if (editSpace < minimumEditSpace)
                 editSpace = minimumEditSpace;
@@ -689,13 +689,13 @@ namespace Janus.Windows.GridEX.EditControls
             Font navigatorFont = this.GetEditFont();
 
             if (this.m_prew.Length > 0)
-                stringLayout.a(g, this.m_prew, this.m_FirstTextRect, navigatorFont, textColor);
+                stringLayout.DrawText(g, this.m_prew, this.m_FirstTextRect, navigatorFont, textColor);
 
             if (this.m_PositionSplitter.Length > 0)
-                stringLayout.a(g, this.m_PositionSplitter, this.m_positionRect, navigatorFont, textColor);
+                stringLayout.DrawText(g, this.m_PositionSplitter, this.m_positionRect, navigatorFont, textColor);
 
             string spin = this.ItemCount.ToString("D1", Application.CurrentCulture);
-            stringLayout.a(g, spin, this.m_CurrentLabelRect, navigatorFont, textColor);
+            stringLayout.DrawText(g, spin, this.m_CurrentLabelRect, navigatorFont, textColor);
 
             JNSDP visualProperties = this.cStyle.a().d();
 

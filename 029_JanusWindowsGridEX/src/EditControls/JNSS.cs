@@ -72,7 +72,7 @@ namespace Janus.Windows.GridEX.EditControls
 			combo.i(column.IncludeLiterals);			
 			((JNSBG)combo).a(image);
 			((JNSBG)combo).a(grid.Y());
-			((JNSBG)combo).a(column.a(style, !grid.UseCompatibleTextRendering));
+			((JNSBG)combo).a(column.GetStringFormat(style, !grid.UseCompatibleTextRendering));
 			((JNSBG)combo).a(style.ImageHorizontalAlignment);
 			((JNSBG)combo).a(style.ImageVerticalAlignment);
 			if (column.ColumnType == ColumnType.Image || column.ColumnType == ColumnType.ImageAndText)

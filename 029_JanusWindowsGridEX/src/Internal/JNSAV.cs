@@ -330,7 +330,7 @@ namespace Janus.Windows.GridEX.Internal
                         stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
                         if (item.a(aix.RightToLeft))
-                            stringFormat.a(RightToLeft.Yes);
+                            stringFormat.RTLLayout = RightToLeft.Yes;
 
                         Color color = aje.ControlTextColor;
                         if (item.Disabled)

@@ -701,21 +701,21 @@ internal class LayoutItem
                     {
                         break;
                     }
-                    return this.Column.a(formatStyle, rightToLeft);
+                    return this.Column.GetStringFormat(formatStyle, rightToLeft);
 
                 case LayoutItemType.GroupByBoxHeader:
                     if (this.Column == null)
                     {
                         break;
                     }
-                    return this.Column.b(formatStyle, rightToLeft);
+                    return this.Column.GetStringFormat(formatStyle, rightToLeft);
 
                 case LayoutItemType.ColumnHeader:
                     if (this.Column == null)
                     {
                         break;
                     }
-                    return this.Column.b(formatStyle, rightToLeft);
+                    return this.Column.GetStringFormat(formatStyle, rightToLeft);
 
                 case LayoutItemType.CardHeader:
                     stringFormat = this.Column.a(formatStyle, this.Column.HeaderAlignment, rightToLeft);
