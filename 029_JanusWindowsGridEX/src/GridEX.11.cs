@@ -431,7 +431,7 @@ namespace Janus.Windows.GridEX
                             // table's a() table, or to RootTable when a() is null.
                             if (wt.ajq.a().s() || wt.ajq.a().t())
                             {
-                                if (row.Table != wt.ajq.a())
+                                if (row.Table != wt.ajq.Table)
                                     wt.a(false);
                             }
                             else
@@ -602,7 +602,7 @@ namespace Janus.Windows.GridEX
                                     // when the target changes its order. For a group at Index 2,
                                     // targets 2 and 3 would leave it in place and are skipped. An
                                     // Index of -1 bypasses the second check.
-                                    if (wt.ajq.a() == wt.ajp.Table && wt.ajq.Group.Index != wt.ajo &&
+                                    if (wt.ajq.Table == wt.ajp.Table && wt.ajq.Group.Index != wt.ajo &&
                                         (wt.ajq.Group.Index + 1 != wt.ajo || wt.ajq.Group.Index == -1))
                                     {
                                         Rectangle headerRect = this.a(wt.ajq.GetBounds(), wt.ajq.Scrollable);
@@ -623,7 +623,7 @@ namespace Janus.Windows.GridEX
                                         // A group header dragged in from another table's box
                                         // always shows arrows, because any target there is a real
                                         // move.
-                                        if (wt.ajq.a() != wt.ajp.Table)
+                                        if (wt.ajq.Table != wt.ajp.Table)
                                         {
                                             if (marker.X < 0)
                                                 marker.X = 0;

@@ -380,13 +380,13 @@ namespace Janus.Windows.GridEX
 									// becomes 0x0.
 									textSize.Height = Math.Max(0, textSize.Height - 2);
 									textSize.Width = Math.Max(0, textSize.Width - 3);
-									item.a(textSize);
+									item.CustomSize = textSize;
 								}
 								break;
 							}
 						case LayoutItemType.GroupHeaderRow:
 						default:
-							item.a(new Size(0, 0));
+							item.CustomSize = new Size(0, 0);
 							break;
 					}
 				}

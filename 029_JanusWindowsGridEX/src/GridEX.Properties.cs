@@ -131,7 +131,7 @@ namespace Janus.Windows.GridEX
 					{
 						// Shift and Control selections are refused across tables: a press in a
 						// table other than CurrentTable clears xt and does nothing.
-						if (item.a() != CurrentTable)
+						if (item.Table != CurrentTable)
 						{
 							xt = false;
 							return;
@@ -145,7 +145,7 @@ namespace Janus.Windows.GridEX
 					}
 					else if (Control.ModifierKeys == Keys.Control)
 					{
-						if (item.a() != CurrentTable)
+						if (item.Table != CurrentTable)
 						{
 							xt = false;
 							return;

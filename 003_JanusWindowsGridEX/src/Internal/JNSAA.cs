@@ -134,7 +134,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.Cell:
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
-                        if (item.a() == ButtonStyle.DownArrow)
+                        if (item.ButtonStyle == ButtonStyle.DownArrow)
                         {
                             JNSFC.b(g, rect, item.Hot, item.Pressed, !item.c());
                         }
@@ -179,7 +179,7 @@ namespace Janus.Windows.GridEX.Internal
                 int imageIndex = -1;
                 if (item.Column != null)
                 {
-                    if (item.a() == ButtonStyle.ButtonCell)
+                    if (item.ButtonStyle == ButtonStyle.ButtonCell)
                     {
                         image = item.b(gf.GetImageList());
                         imageIndex = item.cqj();

@@ -142,12 +142,12 @@ namespace Janus.Windows.GridEX.EditControls
 
             Rectangle r = new Rectangle((Width - w) / 2, ClientRectangle.Bottom - h - 6, buttonWidth, h);
             LayoutItem layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
-            layoutButton.a(ButtonStyle.TextButton);
+            layoutButton.ButtonStyle = ButtonStyle.TextButton;
             okButton = layoutButton;
 
             r = new Rectangle((Width - w) / 2 + buttonWidth + 8, ClientRectangle.Bottom - h - 6, buttonWidth, h);
             layoutButton = new LayoutItem(LayoutItemType.CellColumnButton, (JNSCI)null, (GridEXColumn)null, r);
-            layoutButton.a(ButtonStyle.TextButton);
+            layoutButton.ButtonStyle = ButtonStyle.TextButton;
             cancelButton = layoutButton;
         }
 

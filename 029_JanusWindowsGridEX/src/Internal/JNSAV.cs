@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.Cell:
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
-                        if (item.a() == ButtonStyle.DownArrow)
+                        if (item.ButtonStyle == ButtonStyle.DownArrow)
                             JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         else
                             JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Internal
             int imageIndex = -1;
             if (item.Column != null)
             {
-                if (item.a() == ButtonStyle.ButtonCell)
+                if (item.ButtonStyle == ButtonStyle.ButtonCell)
                 {
                     image = item.b(aix.GetImageList());
                     imageIndex = item.cne();
