@@ -262,4 +262,26 @@ namespace Janus.Windows.GridEX
         SunkenLight3D = 4,
         None = 5
     }
+
+    // Whether a column's values come from the data source, are fetched on demand, or are kept by the grid.
+    public enum ColumnBoundMode
+    {
+        Bound,
+        UnboundFetch,
+        Unbound
+    }
+
+    // The editor a column shows in the filter row.
+    public enum FilterEditType
+    {
+        SameAsEditType,
+        NoEdit,
+        TextBox,
+        Combo,
+        DropDownList,
+        CalendarCombo,
+        CalendarDropDown,
+        CheckBox,
+        Custom
+    }
 }

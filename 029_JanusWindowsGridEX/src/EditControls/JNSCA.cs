@@ -9,6 +9,7 @@ namespace Janus.Windows.GridEX.EditControls
 	using Janus.Windows.GridEX;
 	using Janus.Windows.GridEX.Internal;
 	using Janus.Data;
+	using FilterEditType = Janus.Windows.GridEX.FilterEditType;
 
 	[ToolboxItem(false)]
 	internal class JNSCA : ContainerControl, IJanusContainer
