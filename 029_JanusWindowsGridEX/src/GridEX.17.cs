@@ -400,7 +400,7 @@ namespace Janus.Windows.GridEX
                         {
                             // The cast requires a NewRecord row's Janus row to be a
                             // JanusNewDataRow.
-                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.xq.GetJanusRow();
+                            JanusNewDataRow janusNewDataRow = (JanusNewDataRow)this.xq.a();
                             janusNewDataRow.AddExtraNewRow();
                         }
                         if (this.xq.RowType != RowType.FilterRow)
@@ -621,7 +621,7 @@ namespace Janus.Windows.GridEX
                 bool wordWrap = false;
                 if (column != null)
                     wordWrap = column.WordWrap;
-                int width = (int)buffer.MeasureText(graphics, text, formatStyle.GetFont(Font), 0, wordWrap).Width;
+                int width = (int)buffer.MeasureString(graphics, text, formatStyle.GetFont(Font), 0, wordWrap).Width;
                 result += width;
             }
             if (column != null)
@@ -730,9 +730,9 @@ namespace Janus.Windows.GridEX
 						CalculateLayout(graph);
 					foreach (LayoutRowInfo item in vl)
 					{
-						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.GetJanusRow() != null)
+						if (item.Table == column.Table && item.GridEXRow != null && item.GridEXRow.a() != null)
 						{
-							listForAdjust.Add(item.GridEXRow.GetJanusRow());
+							listForAdjust.Add(item.GridEXRow.a());
 						}
 					}
 					break;
@@ -782,7 +782,7 @@ namespace Janus.Windows.GridEX
 
 					// The header buffer and both merged styles are released once measuring is
 					// done, and the local style references are cleared.
-					headerBuffer.Release();
+					headerBuffer.Dispose();
 					if (column.SortOrder != System.Windows.Forms.SortOrder.None)
 						maxWidth += 8 + 4;
 
@@ -972,7 +972,7 @@ namespace Janus.Windows.GridEX
 					|| column.ColumnType == ColumnType.Link || column.MultipleValues)
 					text = row.Cells[column.Index].Text;
 
-				JNSBO texBuffer = column.GetTextBuffer(cellStyle, !UseCompatibleTextRendering);
+				JNSBO texBuffer = column.GetStringFormat(cellStyle, !UseCompatibleTextRendering);
 
 				// -1 marks a width not yet measured, so GetTextWidth runs unless a MultipleValues
 				// column was already measured by GetValueWidth.
@@ -984,7 +984,7 @@ namespace Janus.Windows.GridEX
 				if (maxWidth == -1)
 					maxWidth = GetTextWidth(graphics, text, cellStyle, texBuffer, image, column);
 
-				texBuffer.Release();
+				texBuffer.Dispose();
 
 				// The hierarchy column adds room for indentation: one more than the level returned
 				// by JNSDN.GetLevel, times the table's indent width, minus 4. For example, level 1
@@ -992,7 +992,7 @@ namespace Janus.Windows.GridEX
 				if (column.Table.GetHierarchyColumn() == column)
 				{
 					//Get the level of the row
-					int level = JNSDN.GetLevel(row.GetJanusRow()) + 1;
+					int level = JNSDN.GetLevel(row.a()) + 1;
 					level = level*column.Table.GetIndentWidth();
 					maxWidth += (level) - 4;
 				}
@@ -1041,9 +1041,9 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
             themedFormatStyle.Dispose();
@@ -1082,9 +1082,9 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
             themedFormatStyle.Dispose();
@@ -1110,9 +1110,9 @@ namespace Janus.Windows.GridEX
             string text = "";
 
             text = row.Cells[column.Index].Text;
-            JNSBO texBuffer = column.GetTextBuffer(columnDefaultFormatStyle, !UseCompatibleTextRendering);
+            JNSBO texBuffer = column.GetStringFormat(columnDefaultFormatStyle, !UseCompatibleTextRendering);
             int maxWidth = GetTextWidth(graphics, text, columnDefaultFormatStyle, texBuffer, image, column);
-            texBuffer.Release();
+            texBuffer.Dispose();
             columnDefaultFormatStyle.Dispose();
             rowStyleFormatStyle.Dispose();
 
@@ -1156,10 +1156,10 @@ namespace Janus.Windows.GridEX
                     // row, not on the row under the point.
                     GridArea hitTestArea = HitTest(point.X, point.Y);
                     if (hitTestArea == GridArea.GroupRow)
-                        ToggleGroupRow(xq.GetJanusRow());
+                        ToggleGroupRow(xq.a());
                     else if (hitTestArea == GridArea.CardCaption && yy)
                     {
-                        ToggleCardExpanded(xq.GetJanusRow());
+                        ToggleCardExpanded(xq.a());
                     }
                 }
             }

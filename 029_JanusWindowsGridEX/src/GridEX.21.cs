@@ -338,7 +338,7 @@ namespace Janus.Windows.GridEX
 					{
 						case LayoutItemType.PreviewRow:
 							{
-								textRenderer.b(true);
+								textRenderer.WordWrap = true;
 								if (item.a().a() == Janus.Windows.GridEX.CellToolTip.TruncatedText)
 								{
 									item.a(JNSCK.a(graphics, null, item.b(), null, foregroundBounds, style.ImageHorizontalAlignment, style.ImageVerticalAlignment, textRenderer, style.GetFont(this.Font), this.RightToLeft == RightToLeft.Yes));
@@ -361,7 +361,7 @@ namespace Janus.Windows.GridEX
 								{
 									if (item.ItemType == LayoutItemType.GroupTotalCell || item.ItemType == LayoutItemType.TotalRowCell)
 									{
-										textRenderer.b(false);
+										textRenderer.WordWrap = false;
 									}
 									Image image = item.b((ImageList)null);
 									if (image == null)
@@ -380,13 +380,13 @@ namespace Janus.Windows.GridEX
 									// becomes 0x0.
 									textSize.Height = Math.Max(0, textSize.Height - 2);
 									textSize.Width = Math.Max(0, textSize.Width - 3);
-									item.a(textSize);
+									item.CustomSize = textSize;
 								}
 								break;
 							}
 						case LayoutItemType.GroupHeaderRow:
 						default:
-							item.a(new Size(0, 0));
+							item.CustomSize = new Size(0, 0);
 							break;
 					}
 				}

@@ -154,7 +154,7 @@ namespace Janus.Windows.GridEX.Internal
                     case LayoutItemType.Cell:
                     case LayoutItemType.CardCell:
                     case LayoutItemType.CellColumnButton:
-                        if (item.a() == ButtonStyle.DownArrow)
+                        if (item.ButtonStyle == ButtonStyle.DownArrow)
                             JNSAC.b(g, rect, item.Hot, item.Pressed, !item.Disabled);
                         else
                             JNSAC.a(g, rect, item.Hot, item.Pressed, item.Disabled);
@@ -196,7 +196,7 @@ namespace Janus.Windows.GridEX.Internal
             int imageIndex = -1;
             if (item.Column != null)
             {
-                if (item.a() == ButtonStyle.ButtonCell)
+                if (item.ButtonStyle == ButtonStyle.ButtonCell)
                 {
                     image = item.b(aix.GetImageList());
                     imageIndex = item.cne();
@@ -326,11 +326,11 @@ namespace Janus.Windows.GridEX.Internal
                     if (item.b().Length > 0)
                     {
                         JNSBO stringFormat = new JNSBO(aiw.b());
-                        stringFormat.a(StringAlignment.Center);
-                        stringFormat.b(StringAlignment.Center);
+                        stringFormat.Alignment = StringAlignment.Center;
+                        stringFormat.LineAlignment = StringAlignment.Center;
                         stringFormat.a(true);
                         if (item.a(aix.RightToLeft))
-                            stringFormat.a(RightToLeft.Yes);
+                            stringFormat.RTLLayout = RightToLeft.Yes;
 
                         Color color = aje.ControlTextColor;
                         if (item.Disabled)
@@ -343,7 +343,7 @@ namespace Janus.Windows.GridEX.Internal
                         else if (aiw.a() != null)
                             color = aiw.a().GlyphColor;
 
-                        stringFormat.a(g, item.b(), rect, aix.DefaultFont, color);
+                        stringFormat.DrawText(g, item.b(), rect, aix.DefaultFont, color);
                     }
                     break;
 
