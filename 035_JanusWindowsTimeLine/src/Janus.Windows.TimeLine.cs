@@ -260,7 +260,6 @@ namespace Janus.Windows.TimeLine
 		private bool aak;
 		private bool adx;
 		private bool ady;
-		private bool adz;
 		private bool abc;
 		private bool aah;
 		private bool aed;

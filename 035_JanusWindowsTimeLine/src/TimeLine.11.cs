@@ -998,9 +998,9 @@ namespace Janus.Windows.TimeLine
                 }
             }
 
-            // Text is drawn only when adz is set, the item has content and some width remains
+            // Text is drawn only when showLabel is set, the item has content and some width remains
             // after the image.
-            if ( this.adz && item.HasContent() && r.Width > 0 )
+            if ( this.showLabel && item.HasContent() && r.Width > 0 )
             {
                 string text = GetItemString( item );
 

@@ -649,6 +649,14 @@ namespace Janus.Windows.TimeLine
 			agp = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;
+			adx = true;
+			aah = true;
+			aaf = true;
+			adn = 7;
+			ahl = "Year";
+			ahm = 100;
+			gridLineStyle = GridLineStyle.SmallDots;
+			allowExpandLastGroup = true;
 			minItemWidth = 20;
 			maximumLabelLength = 255;
 			rowIndent = 20;

@@ -185,11 +185,11 @@ namespace Janus.Windows.TimeLine
 			{
 				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), ady);
 			}
-			// adz follows the same pattern: it is written only when false and read back with a
+			// showLabel follows the same pattern: it is written only when false and read back with a
 			// fallback of true.
-			if (!adz)
+			if (!showLabel)
 			{
-				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), adz);
+				writer.AddValue(global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), showLabel);
 			}
 			if (ThemedAreas != ThemedArea.All)
 			{
@@ -287,7 +287,7 @@ namespace Janus.Windows.TimeLine
 			adx = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), true);
 			ady = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒲᓝᓎᓖᓜᒮᓜᓝᓒᓖᓊᓝᓎᓍᒭᓞᓛᓊᓝᓒᓘᓗᒫᓊᓛ"), typeof(bool), false);
 			FlatBorderColor = (Color)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓕᓊᓝᒫᓘᓛᓍᓎᓛᒬᓘᓕᓘᓛ"), typeof(Color), Color.Empty);
-			adz = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
+			showLabel = (bool)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒼᓑᓘᓠᒵᓊᓋᓎᓕ"), typeof(bool), true);
 			ThemedAreas = (ThemedArea)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒽᓑᓎᓖᓎᓍᒪᓛᓎᓊᓜ"), typeof(ThemedArea), ThemedArea.All);
 			Font = (Font)JanusLayoutReader.GetPropertyValue(reader, global::a.apr("ᒯᓘᓗᓝ"), typeof(Font), Font);
 			// The scroll bar style and watermark image are reset and then filled in place, like

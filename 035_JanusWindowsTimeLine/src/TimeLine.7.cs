@@ -753,6 +753,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void InitUI()
 		{
+			timescaleInvalid = false;
 			// Each shown tier is its font height plus 14 pixels tall, and a hidden tier gets
 			// height 0.
 			if (timescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.ThreeTiers)
@@ -955,6 +956,7 @@ namespace Janus.Windows.TimeLine
 
 		void RefreshScrollBars()
 		{
+			layoutPending = false;
 			// The tier bounds are laid out first because everything below is positioned from the
 			// client area.
 			DrawTimescaleTiers();

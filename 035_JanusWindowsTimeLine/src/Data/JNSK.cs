@@ -18,6 +18,34 @@ namespace Janus.Windows.TimeLine.Data
 			this.HasNonGroupedView = true;
 		}
 
+		// Rows that were added, changed or removed lay the control's rows out again.
+		protected override void OnRowChange(JanusRow row, RowChangeType change)
+		{
+			this.timeLine._RecalculateLayout();
+		}
+
+		protected override void OnRowChanged(JanusRow row)
+		{
+			this.timeLine._RecalculateLayout();
+		}
+
+		protected override void OnNonGroupRowManagerChange()
+		{
+			this.timeLine._RecalculateLayout();
+		}
+
+		protected override void OnDataRowDelete(DataHolderRow row)
+		{
+			this.timeLine.OnRowRemoved(row);
+			this.timeLine._RecalculateLayout();
+		}
+
+		// A row read from the list gets its item.
+		protected override void OnDataRowRead(DataHolderRow row)
+		{
+			a(row);
+		}
+
 		protected override JanusTableBase CreateJanusTable()
 		{
 			return new TimeLineTable(this.timeLine);
