@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Janus.Windows.TimeLine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Janus.Windows.TimeLine.Tests
+{
+	// One short test per job of the TimeLine, each on a shown control as a user has it.
+	public class TimeLineTests : IDisposable
+	{
+		// The licence check runs with no key: the first control of the process shows the trial notice, which is
+		// closed here as a user closes it, with its button.
+		private static int noticesClosed;
+		private Form form;
+		private static readonly DateTime Day = new DateTime(2024, 3, 11);
+
+		private static void CloseOpenDialogs(string typeName)
+		{
+			foreach (Form open in new List<Form>(EnumerateForms()))
+			{
+				if (open.GetType().Name != typeName)
+					continue;
+				Button button = FindButton(open);
+				if (button != null)
+					button.PerformClick();
+				else
+					open.Close();
+				if (typeName == "JNSM")
+					noticesClosed++;
+			}
+		}
+
+		// Runs action while a timer closes the dialogs of the given type that it opens.
+		private static T WhileClosing<T>(string typeName, Func<T> action)
+		{
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 100;
+			timer.Tick += delegate { CloseOpenDialogs(typeName); };
+			timer.Start();
+			try
+			{
+				return action();
+			}
+			finally
+			{
+				timer.Stop();
+				timer.Dispose();
+			}
+		}
+
+		private static IEnumerable<Form> EnumerateForms()
+		{
+			foreach (Form open in Application.OpenForms)
+				yield return open;
+		}
+
+		private static Button FindButton(Control parent)
+		{
+			foreach (Control child in parent.Controls)
+			{
+				if (child is Button)
+					return (Button)child;
+				Button found = FindButton(child);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		private TimeLine CreateShown()
+		{
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			TimeLine timeLine = WhileClosing("JNSM", () => new TimeLine());
+			timeLine.Dock = DockStyle.Fill;
+			timeLine.FirstDate = Day;
+			form = new Form();
+			form.ClientSize = new Size(700, 300);
+			form.Controls.Add(timeLine);
+			form.Show();
+			Pump();
+			return timeLine;
+		}
+
+		private static void Pump()
+		{
+			for (int i = 0; i < 5; i++)
+			{
+				Application.DoEvents();
+				Thread.Sleep(20);
+			}
+		}
+
+		private static void AddItems(TimeLine timeLine)
+		{
+			timeLine.Items.Add(new TimeLineItem(Day.AddDays(1), Day.AddDays(3), "Planning"));
+			timeLine.Items.Add(new TimeLineItem(Day.AddDays(2), Day.AddDays(5), "Design"));
+			timeLine.Items.Add(new TimeLineItem(Day.AddDays(4), Day.AddDays(6), "Build"));
+		}
+
+		private static void Repaint(TimeLine timeLine)
+		{
+			timeLine.Refresh();
+			Pump();
+		}
+
+		private static void Mouse(Control control, string method, MouseButtons button, Point p)
+		{
+			MouseEventArgs args = new MouseEventArgs(button, 1, p.X, p.Y, 0);
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+		}
+
+		private static Rectangle BoundsOf(TimeLineItem item)
+		{
+			RectangleF r = (RectangleF)typeof(TimeLineItem).GetField("itemBounds", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(item);
+			return Rectangle.Round(r);
+		}
+
+		private static Point Center(TimeLineItem item)
+		{
+			Rectangle r = BoundsOf(item);
+			return new Point(r.Left + r.Width / 2, r.Top + r.Height / 2);
+		}
+
+		public void Dispose()
+		{
+			if (form != null)
+				form.Dispose();
+		}
+
+		[Fact]
+		public void ItemsStandOnTheTimescaleBoundAndUnbound()
+		{
+			TimeLine unbound = CreateShown();
+			Assert.True(noticesClosed >= 1);
+			AddItems(unbound);
+			Repaint(unbound);
+			Assert.Equal(3, unbound.Items.Count);
+			TimeLineItem planning = unbound.Items[0];
+			Assert.Equal("Planning", planning.Text);
+			Assert.Same(planning, unbound.GetItemAt(Center(planning)));
+			Assert.True(BoundsOf(unbound.Items[2]).Left > BoundsOf(planning).Left);
+			unbound.TimescaleTiers = TimescaleTiers.ThreeTiers;
+			Repaint(unbound);
+			Assert.Equal(TimeLineArea.TopTier, unbound.HitTest(5, 5));
+			unbound.TimescaleTiers = TimescaleTiers.OneTier;
+			Repaint(unbound);
+			Assert.Equal(TimeLineArea.BottomTier, unbound.HitTest(5, 5));
+
+			form.Dispose();
+			TimeLine bound = CreateShown();
+			DataTable table = new DataTable("Tasks");
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Name", typeof(string));
+			table.Rows.Add(Day.AddDays(1), Day.AddDays(2), "Write");
+			table.Rows.Add(Day.AddDays(3), Day.AddDays(4), "Test");
+			bound.StartTimeMember = "Start";
+			bound.EndTimeMember = "End";
+			bound.TextMember = "Name";
+			bound.DataSource = table;
+			bound.RetrieveFields();
+			Repaint(bound);
+			Assert.Equal(2, bound.Items.Count);
+			Assert.Equal("Test", bound.Items[1].Text);
+			Assert.Equal(Day.AddDays(3), bound.Items[1].StartTime);
+		}
+	}
+}
