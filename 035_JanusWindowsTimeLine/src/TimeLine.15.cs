@@ -47,6 +47,7 @@ namespace Janus.Windows.TimeLine
 				foreach (LayoutRow row in layoutEngine)
 				{
 					row.Bounds = Rectangle.Empty;
+					row.RowIndex = -1;
 					if (row.RowType == RowType.SourceRow)
 						continue;
 					if (!IsRowShown(row))

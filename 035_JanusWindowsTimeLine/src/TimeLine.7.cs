@@ -57,7 +57,11 @@ namespace Janus.Windows.TimeLine
 				if (!IsRangeVisible(item.AbsoluteMinimum, item.AbsoluteMaximum))
 					continue;
 
-				LayoutRow row = (LayoutRow)rows[item.GetRowIndex()];
+				// Items whose row is not listed, under a collapsed group, get no bounds.
+				int rowIndex = item.GetRowIndex();
+				if (rowIndex < 0 || rowIndex >= rows.Count)
+					continue;
+				LayoutRow row = (LayoutRow)rows[rowIndex];
 				if (row == null)
 					continue;
 

@@ -136,6 +136,59 @@ namespace Janus.Windows.TimeLine.Tests
 				form.Dispose();
 		}
 
+		private static DataTable Tasks()
+		{
+			DataTable table = new DataTable("Tasks");
+			table.Columns.Add("Start", typeof(DateTime));
+			table.Columns.Add("End", typeof(DateTime));
+			table.Columns.Add("Name", typeof(string));
+			table.Columns.Add("Team", typeof(string));
+			table.Columns.Add("Hours", typeof(int));
+			table.Rows.Add(Day.AddDays(1), Day.AddDays(2), "Write", "Docs", 5);
+			table.Rows.Add(Day.AddDays(3), Day.AddDays(4), "Review", "Docs", 3);
+			table.Rows.Add(Day.AddDays(2), Day.AddDays(5), "Code", "Dev", 20);
+			return table;
+		}
+
+		private static void Bind(TimeLine timeLine, DataTable table)
+		{
+			timeLine.StartTimeMember = "Start";
+			timeLine.EndTimeMember = "End";
+			timeLine.TextMember = "Name";
+			timeLine.DataSource = table;
+			timeLine.RetrieveFields();
+		}
+
+		[Fact]
+		public void GroupsShowTotalsAndExpandAndCollapse()
+		{
+			TimeLine timeLine = CreateShown();
+			Bind(timeLine, Tasks());
+			timeLine.Groups.Add(new TimeLineGroup(timeLine.Fields["Team"]));
+			TimeLineGroupHeaderTotal total = new TimeLineGroupHeaderTotal();
+			total.Field = timeLine.Fields["Hours"];
+			total.AggregateFunction = AggregateFunction.Sum;
+			timeLine.GroupHeaderTotals.Add(total);
+			Repaint(timeLine);
+			TimeLineGroupRow[] groups = timeLine.GetGroupRows();
+			Assert.Equal(2, groups.Length);
+			TimeLineGroupRow docs = Array.Find(groups, g => "Docs".Equals(g.Value));
+			Assert.NotNull(docs);
+			Assert.Equal(2, docs.GetTimeLineItems().Count);
+			Assert.Equal(8, Convert.ToInt32(docs.GetSubTotal(timeLine.Fields["Hours"], AggregateFunction.Sum, null)));
+			Point inDocs = Center(timeLine.Items[0]);
+			Assert.NotNull(timeLine.GetItemAt(inDocs));
+
+			timeLine.CollapseGroups();
+			Repaint(timeLine);
+			Assert.False(docs.Expanded);
+			Assert.Null(timeLine.GetItemAt(inDocs));
+			timeLine.ExpandGroups();
+			Repaint(timeLine);
+			Assert.True(docs.Expanded);
+			Assert.NotNull(timeLine.GetItemAt(Center(timeLine.Items[0])));
+		}
+
 		[Fact]
 		public void ItemsStandOnTheTimescaleBoundAndUnbound()
 		{

@@ -46,6 +46,12 @@ namespace Janus.Windows.TimeLine.Data
 			a(row);
 		}
 
+		// The fields read from the list are TimeLine fields.
+		protected override JanusFieldBase CreateJanusField()
+		{
+			return new TimeLineField();
+		}
+
 		protected override JanusTableBase CreateJanusTable()
 		{
 			return new TimeLineTable(this.timeLine);
