@@ -47,6 +47,7 @@ namespace Janus.Windows.TimeLine
 				foreach (LayoutRow row in layoutEngine)
 				{
 					row.Bounds = Rectangle.Empty;
+					row.RowIndex = -1;
 					if (row.RowType == RowType.SourceRow)
 						continue;
 					if (!IsRowShown(row))
@@ -649,6 +650,14 @@ namespace Janus.Windows.TimeLine
 			agp = 20;
 			dataCellMaxSize = -1;
 			showLabel = true;
+			adx = true;
+			aah = true;
+			aaf = true;
+			adn = 7;
+			ahl = "Year";
+			ahm = 100;
+			gridLineStyle = GridLineStyle.SmallDots;
+			allowExpandLastGroup = true;
 			minItemWidth = 20;
 			maximumLabelLength = 255;
 			rowIndent = 20;

@@ -57,7 +57,11 @@ namespace Janus.Windows.TimeLine
 				if (!IsRangeVisible(item.AbsoluteMinimum, item.AbsoluteMaximum))
 					continue;
 
-				LayoutRow row = (LayoutRow)rows[item.GetRowIndex()];
+				// Items whose row is not listed, under a collapsed group, get no bounds.
+				int rowIndex = item.GetRowIndex();
+				if (rowIndex < 0 || rowIndex >= rows.Count)
+					continue;
+				LayoutRow row = (LayoutRow)rows[rowIndex];
 				if (row == null)
 					continue;
 
@@ -753,6 +757,7 @@ namespace Janus.Windows.TimeLine
 		/// </summary>
 		private void InitUI()
 		{
+			timescaleInvalid = false;
 			// Each shown tier is its font height plus 14 pixels tall, and a hidden tier gets
 			// height 0.
 			if (timescaleTiers == Janus.Windows.TimeLine.TimescaleTiers.ThreeTiers)
@@ -955,6 +960,7 @@ namespace Janus.Windows.TimeLine
 
 		void RefreshScrollBars()
 		{
+			layoutPending = false;
 			// The tier bounds are laid out first because everything below is positioned from the
 			// client area.
 			DrawTimescaleTiers();
