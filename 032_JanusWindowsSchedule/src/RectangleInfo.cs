@@ -15,7 +15,7 @@ namespace Janus.Windows.Schedule
         private Int32 row = -1;
         private DayOfWeek dayOfWeek;
         private ScheduleAppointmentOwner owner;
-        private OwnerHeader ownerHeader;
+        private StorageInfo ownerHeader;
         private String text = String.Empty;
         private Boolean selected;
         private Boolean highlighted;
@@ -79,13 +79,13 @@ namespace Janus.Windows.Schedule
                 if (owner != null)
                 { return this.owner; }
                 if (ownerHeader != null)
-                { return ownerHeader.Owner; }
+                { return (ScheduleAppointmentOwner)ownerHeader.getOwner(); }
                 return null;
             }
             set { this.owner = value; }
         }
 
-        public OwnerHeader OwnerHeader
+        public StorageInfo OwnerHeader
         {
             get { return this.ownerHeader; }
             set { this.ownerHeader = value; }

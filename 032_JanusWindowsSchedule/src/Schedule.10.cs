@@ -294,6 +294,77 @@ namespace Janus.Windows.Schedule
 			return this.outlinePen;
 		}
 
+		private Pen gridLinePen;
+		private SolidBrush timeBarBrush;
+		private SolidBrush busyBrush;
+
+		/// <summary>
+		/// The pen of the grid lines: GridLineColor, or the dark control colour when it is empty.
+		/// </summary>
+		internal Pen ak()
+		{
+			Color color = this.lm.IsEmpty ? SystemColors.ControlDark : this.lm;
+			if (this.gridLinePen == null || this.gridLinePen.Color != color)
+			{
+				if (this.gridLinePen != null)
+					this.gridLinePen.Dispose();
+				this.gridLinePen = new Pen(color);
+			}
+			return this.gridLinePen;
+		}
+
+		/// <summary>
+		/// The brush of the free part of the time bar beside the appointments, in the window colour.
+		/// </summary>
+		internal Brush an()
+		{
+			if (this.timeBarBrush == null || this.timeBarBrush.Color != this._WindowColor)
+			{
+				if (this.timeBarBrush != null)
+					this.timeBarBrush.Dispose();
+				this.timeBarBrush = new SolidBrush(this._WindowColor);
+			}
+			return this.timeBarBrush;
+		}
+
+		/// <summary>
+		/// The brush of the busy part of the time bar for an appointment: the border colour of the
+		/// last enabled format condition that matches it, else its own border colour, else the
+		/// appointment outline colour.
+		/// </summary>
+		internal Brush n(ScheduleAppointment appointment)
+		{
+			Color color = Color.Empty;
+			foreach (ScheduleFormatCondition condition in this.FormatConditions)
+			{
+				if (!condition.BorderColor.IsEmpty && condition.Enabled && condition.Evaluate(appointment))
+					color = condition.BorderColor;
+			}
+			if (color.IsEmpty)
+				color = appointment.BorderColor.IsEmpty ? this.pf : appointment.BorderColor;
+			if (this.busyBrush == null || this.busyBrush.Color != color)
+			{
+				if (this.busyBrush != null)
+					this.busyBrush.Dispose();
+				this.busyBrush = new SolidBrush(color);
+			}
+			return this.busyBrush;
+		}
+
+		/// <summary>
+		/// The style of a day view row: the working-hour styles for a row in working time, else the
+		/// hour styles; the alternating one of the pair for even or odd hours as HourEvenOdd says.
+		/// </summary>
+		internal ScheduleFormatStyle a(StorageInfo row, ScheduleFormatStyle hourStyle, ScheduleFormatStyle alternatingHourStyle,
+			ScheduleFormatStyle workingHourStyle, ScheduleFormatStyle alternatingWorkingHourStyle)
+		{
+			bool alternate = this.hourEvenOdd != HourEvenOdd.None
+				&& (row.getDate().Hour % 2 == 0) == (this.hourEvenOdd == HourEvenOdd.Even);
+			if (row.getWorkingTime())
+				return new ScheduleFormatStyle(alternate ? alternatingWorkingHourStyle : workingHourStyle);
+			return new ScheduleFormatStyle(alternate ? alternatingHourStyle : hourStyle);
+		}
+
 		private bool showToolTips = true;
 
 		/// <summary>

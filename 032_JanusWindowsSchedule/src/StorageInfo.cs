@@ -6,7 +6,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// A header cell of the schedule (a day, owner, time row or week-range label): its bounds, the
-	/// date or range it stands for, its text and where it sits. Written from its callers.
+	/// date or range it stands for, its text and where it sits.
 	/// </summary>
 	internal class StorageInfo
 	{
@@ -85,6 +85,11 @@ namespace Janus.Windows.Schedule
 		internal void c(bool workingTime)
 		{
 			this.workingTime = workingTime;
+		}
+
+		internal bool getWorkingTime()
+		{
+			return this.workingTime;
 		}
 
 		internal DayOfWeek getHeaderBackgroundColumn()
