@@ -266,8 +266,8 @@ namespace Janus.Windows.Schedule.EditControls
                 LoadCondition();
                 if (value != null)
                 {
-                    // Only a condition whose air is null is selected automatically on assignment.
-                    if (value.air == null)
+                    // Only a condition with no parent collection is selected automatically on assignment.
+                    if (value.parentCollection == null)
                     {
                         IsSelected = true;
                     }

@@ -52,19 +52,19 @@ namespace Janus.Windows.Schedule.EditControls
       get
       {
         // Returns the editor's root condition, which may be null when no filter exists.
-        return this.filterEditor.f();
+        return this.filterEditor.SelectedItem;
       }
       set
       {
         // Setting the root refreshes the preview, button states and raises FilterChanged.
-        this.filterEditor.a(value);
+        this.filterEditor.SelectedItem = value;
         this.UpdateFilter(EventArgs.Empty);
       }
     }
     public Schedule Schedule
     {
-      get { return this.filterEditor.g(); }
-      set { this.filterEditor.a(value); }
+      get { return this.filterEditor.SBGroup; }
+      set { this.filterEditor.SBGroup = value; }
     }
  
 		#endregion
@@ -118,18 +118,18 @@ namespace Janus.Windows.Schedule.EditControls
       // 
       this.filterEditor.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right;
       this.filterEditor.BorderStyle = global::Janus.Windows.Schedule.BorderStyle.Flat;
-      this.filterEditor.a((ScheduleFilterCondition)null);
+      this.filterEditor.SelectedItem = (ScheduleFilterCondition)null;
       this.filterEditor.FlatBorderColor = SystemColors.ControlDark;
       this.filterEditor.Location = new Point(4, 27);
       this.filterEditor.Name = "JNSBM";
-      this.filterEditor.b((ScheduleFilterCondition)null);
+      this.filterEditor.ExpandedFilter = (ScheduleFilterCondition)null;
       this.filterEditor.Size = new Size(564, 328);
       this.filterEditor.TabIndex = 11;
-      this.filterEditor.a((Schedule)null);
+      this.filterEditor.SBGroup = null;
       this.filterEditor.Text = "JNSBM";
       this.filterEditor.ThemedAreas = ThemedArea.None;
-      this.filterEditor.a(new EventHandler(this.OnSelectedConditionChanged));
-      this.filterEditor.c(new EventHandler(this.OnEditorFilterChanged));
+      this.filterEditor.Changed += new EventHandler(this.OnSelectedConditionChanged);
+      this.filterEditor.SelectedFilterChanged += new EventHandler(this.OnEditorFilterChanged);
       // 
       // JNSBI
       // 
@@ -237,12 +237,12 @@ namespace Janus.Windows.Schedule.EditControls
       // the change.
       ScheduleFilterCondition tempFilterCondition = this.FilterCondition;
       tempFilterCondition.Clear();
-      this.filterEditor.a(tempFilterCondition);
+      this.filterEditor.SelectedItem = tempFilterCondition;
     }
 
     private void OnSelectedConditionChanged(object sender, EventArgs e)
     {
-      ScheduleFilterCondition tempFilterCondition = this.filterEditor.h();
+      ScheduleFilterCondition tempFilterCondition = this.filterEditor.ExpandedFilter;
       this.filterPreview.b(tempFilterCondition);
       if (tempFilterCondition == null)
       {
@@ -262,17 +262,17 @@ namespace Janus.Windows.Schedule.EditControls
     {
       // With no root the new condition becomes the root; otherwise it is added to the root and
       // selected.
-      if (this.filterEditor.f() == null)
+      if (this.filterEditor.SelectedItem == null)
       {
-        this.filterEditor.a(new ScheduleFilterCondition());
+        this.filterEditor.SelectedItem = new ScheduleFilterCondition();
       }
       else
       {
-        ScheduleFilterCondition filterToSave = this.filterEditor.f();
+        ScheduleFilterCondition filterToSave = this.filterEditor.SelectedItem;
         ScheduleFilterCondition conditionToAdd = new ScheduleFilterCondition();
         filterToSave.AddCondition(conditionToAdd);
-        this.filterEditor.a(filterToSave);
-        this.filterEditor.b(conditionToAdd);
+        this.filterEditor.SelectedItem = filterToSave;
+        this.filterEditor.ExpandedFilter = conditionToAdd;
       }
     }
 
@@ -280,31 +280,31 @@ namespace Janus.Windows.Schedule.EditControls
     {
       // The new condition is nested inside the selected one, and the root is then reassigned to
       // refresh the editor.
-      if (this.filterEditor.f() != null)
+      if (this.filterEditor.SelectedItem != null)
       {
-        ScheduleFilterCondition filterToSave = this.filterEditor.h();
+        ScheduleFilterCondition filterToSave = this.filterEditor.ExpandedFilter;
         ScheduleFilterCondition conditionToAdd = new ScheduleFilterCondition();
         filterToSave.AddCondition(conditionToAdd);
-        this.filterEditor.a(this.filterEditor.f());
-        this.filterEditor.b(conditionToAdd);
+        this.filterEditor.SelectedItem = this.filterEditor.SelectedItem;
+        this.filterEditor.ExpandedFilter = conditionToAdd;
       }
     }
 
     private void OnDeleteConditionButtonClick(object sender, EventArgs e)
     {
-      if (this.filterEditor.f() != null)
+      if (this.filterEditor.SelectedItem != null)
       {
-        ScheduleFilterCondition filterToDelete = this.filterEditor.h();
+        ScheduleFilterCondition filterToDelete = this.filterEditor.ExpandedFilter;
         // Deleting the root removes the whole filter; any other condition is removed from its
-        // parent via air.a().
-        if (filterToDelete == this.filterEditor.f())
+        // parent collection's owner.
+        if (filterToDelete == this.filterEditor.SelectedItem)
         {
-          this.filterEditor.a((ScheduleFilterCondition)null);
+          this.filterEditor.SelectedItem = (ScheduleFilterCondition)null;
         }
         else
         {
-          filterToDelete.air.a().RemoveCondition(filterToDelete);
-          this.filterEditor.a(this.filterEditor.f());
+          filterToDelete.parentCollection.a().RemoveCondition(filterToDelete);
+          this.filterEditor.SelectedItem = this.filterEditor.SelectedItem;
         }
       }
     }

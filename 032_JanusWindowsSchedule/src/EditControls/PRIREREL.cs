@@ -14,7 +14,7 @@ namespace Janus.Windows.Schedule.EditControls
  [ToolboxItem(false)]
  internal class PRIREREL:ScrollableBase
  {
-  private JNSAV filterPanel;
+  private FilterConditionEditor filterPanel;
 
       // Data
   private Panel panel;
@@ -45,16 +45,16 @@ namespace Janus.Windows.Schedule.EditControls
       {
           panel = new Panel();
 
-          filterPanel = new JNSAV();
+          filterPanel = new FilterConditionEditor();
           // The (2, 4) margin must match the Inflate(2, 4) in PanelRectangle and the +2 and +4 in
           // the offset setters; change all of them together.
           filterPanel.Location = new Point(2, 4);
           filterPanel.Resize += new EventHandler(filterPanel_Resize);
-          filterPanel.c(new EventHandler(filterPanel_FilterChanged));
-          filterPanel.a(new EventHandler(filterPanel_ItemChanged));
+          filterPanel.FilterChanged += new EventHandler(filterPanel_FilterChanged);
+          filterPanel.SelectedFilterConditionChanged += new EventHandler(filterPanel_ItemChanged);
 
           // After a button click, the view scrolls to the control returned by j().
-          filterPanel.e(new EventHandler(this.ButtonClicked));
+          filterPanel.ActiveControlChanged += new EventHandler(this.ButtonClicked);
           
           panel.Controls.Add(filterPanel);
           Controls.Add(panel);
@@ -62,7 +62,7 @@ namespace Janus.Windows.Schedule.EditControls
           ThemedAreas = ThemedArea.None;
 
           // Set default styles.
-          gf.ButtonAppearance = Appearance.Light3D;
+          scrollBarStyle.ButtonAppearance = Appearance.Light3D;
       }
 
       #endregion
@@ -71,7 +71,7 @@ namespace Janus.Windows.Schedule.EditControls
 
       void ButtonClicked(object sender, EventArgs e)
       {
-          Control control =  filterPanel.j();
+          Control control =  filterPanel.GetActiveControl();
           this.ScrollToButton(control);
       }
 
@@ -192,11 +192,22 @@ namespace Janus.Windows.Schedule.EditControls
 
   protected override void OnPaint(PaintEventArgs e)
   {
-   DrawBackgroundImage(e.Graphics, null);
+   e.Graphics.Clear(this.BackColor);
   }
   #endregion
 
       #region Private methods
+
+      /// <summary>
+      /// Sets the range of a scroll bar; the large change is the visible extent.
+      /// </summary>
+      private static void SetScrollRange(JNSAO bar, int minimum, int maximum, int largeChange, int value)
+      {
+          bar.Minimum = minimum;
+          bar.Maximum = maximum;
+          bar.LargeChange = largeChange;
+          bar.Value = value;
+      }
 
       // Panel rectangle
       private Rectangle PanelRectangle
@@ -234,30 +245,30 @@ namespace Janus.Windows.Schedule.EditControls
           if (rPanel.Width > rClient.Width)
           {
               // The horizontal bar is shown only while the content is wider than the client area.
-              EnableScrollBar(true);
-              Scroll_Horizontal(0, PanelRectangle.Width, ClientRectangle.Width, h_offset);
+              SetHorizontalScrollBarVisible(true);
+              SetScrollRange(HorzScrollBar, 0, PanelRectangle.Width, ClientRectangle.Width, h_offset);
           }
           else
           {
               // The offset is reset before the bar is disabled so the panel returns to its left
               // margin.
               HorizontalOffset = 0;
-              EnableScrollBar(false);
+              SetHorizontalScrollBarVisible(false);
           }
 
           // setup vertical scrollbar
           if (rPanel.Height > rClient.Height)
           {
               // The vertical bar is shown only while the content is taller than the client area.
-              EnableScrollBarVertical(true);
-              Scroll_Vertical(0, PanelRectangle.Height, ClientRectangle.Height, v_offset);
+              SetVerticalScrollBarVisible(true);
+              SetScrollRange(VertScrollBar, 0, PanelRectangle.Height, ClientRectangle.Height, v_offset);
           }
           else
           {
               // The offset is reset before the bar is disabled so the panel returns to its top
               // margin.
               VerticalOffset = 0;
-              EnableScrollBarVertical(false);
+              SetVerticalScrollBarVisible(false);
           }
       }
 
@@ -275,8 +286,8 @@ namespace Janus.Windows.Schedule.EditControls
 
               // The offset is read back from the scroll bar's Value, so h_offset stays within the
               // range the bar accepts.
-              HorizontalScrollProperty.Position = value;
-              h_offset = HorizontalScrollProperty.Value;
+              HorzScrollBar.Value = value;
+              h_offset = HorzScrollBar.Value;
 
               // Move the panel
               filterPanel.Left = -h_offset + 2;
@@ -297,8 +308,8 @@ namespace Janus.Windows.Schedule.EditControls
 
               // The offset is read back from the scroll bar's Value, so v_offset stays within the
               // range the bar accepts.
-              VerticalScrollProperty.Position = value;
-              v_offset= VerticalScrollProperty.Value;
+              VertScrollBar.Value = value;
+              v_offset= VertScrollBar.Value;
 
               // Move the panel
               filterPanel.Top = -v_offset + 4;
@@ -317,12 +328,12 @@ namespace Janus.Windows.Schedule.EditControls
           {
               case 7:
               case 8:
-                  HorizontalOffset = HorizontalScrollProperty.Value;
+                  HorizontalOffset = HorzScrollBar.Value;
                   break;
 
               case 0:
               case 1:
-                  VerticalOffset = VerticalScrollProperty.Value;
+                  VerticalOffset = VertScrollBar.Value;
                   break;
           }
       }
@@ -335,11 +346,11 @@ namespace Janus.Windows.Schedule.EditControls
       {
           get
           {
-              return this.filterPanel.f();
+              return this.filterPanel.FilterCondition;
           }
           set
           {
-              this.filterPanel.a(value);
+              this.filterPanel.FilterCondition = value;
           }
       }
 
@@ -347,11 +358,11 @@ namespace Janus.Windows.Schedule.EditControls
       {
           get
           {
-              return this.filterPanel.a();
+              return this.filterPanel.Schedule;
           }
           set
           {
-              this.filterPanel.a(value);
+              this.filterPanel.Schedule = value;
           }
       }
 
@@ -359,14 +370,14 @@ namespace Janus.Windows.Schedule.EditControls
       {
           get
           {
-              return this.filterPanel.u();
+              return this.filterPanel.SelectedFilterCondition;
           }
           set
           {
-              this.filterPanel.e(value);
-              // c(value) returns the button for the expanded filter; when it is null, no scrolling
+              this.filterPanel.SelectedFilterCondition = value;
+              // FindEditor returns the editor for the expanded filter; when it is null, no scrolling
               // happens.
-              JNSAV expandButton =  this.filterPanel.c(value);
+              FilterConditionEditor expandButton =  this.filterPanel.FindEditor(value);
 
               if(expandButton!=null)
                   this.ScrollToButton(expandButton);
