@@ -50,7 +50,7 @@ namespace Janus.Windows.Schedule.EditControls
             // The border sits 4 pixels in from the left and right edges, and the text a further 4
             // pixels in on every side.
             rect.Inflate(-4, 0);
-            PaintHelper.DrawBorder(e.Graphics, SystemPens.ControlDark, rect);
+            ScheduleUtility.DrawBorder(e.Graphics, SystemPens.ControlDark, rect);
             rect.Inflate(-4, -4);
             brush = null;
             if (condition != null)
@@ -80,7 +80,7 @@ namespace Janus.Windows.Schedule.EditControls
                     bool sucess = false;
                     // h1 is taken as the text that comes before the highlighted part; its length
                     // is the start of the range to shade.
-                    string h1 = condition.ToString(highlightCondition, ref sucess);
+                    string h1 = condition.BuildFilterTextUntil(highlightCondition, ref sucess);
                     string h2 = highlightCondition.ToString();
                     // Example: with h1 of 12 characters and h2 of 8, characters 12 to 19 of the
                     // full text are measured and shaded.

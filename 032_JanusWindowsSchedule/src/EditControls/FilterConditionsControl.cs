@@ -21,7 +21,7 @@ namespace Janus.Windows.Schedule.EditControls
     private Button deleteConditionButton;
     private Button addInnerConditionButton;
     private Button addConditionButton;
-    private JNSBD filterPreview;
+    private FilterConditionPreview filterPreview;
     private Container components;
     private EventHandler filterChanged;
 
@@ -73,7 +73,7 @@ namespace Janus.Windows.Schedule.EditControls
 
     private void InitializeComponent()
     {
-      this.filterPreview = new JNSBD();
+      this.filterPreview = new FilterConditionPreview();
       this.splitter = new Splitter();
       this.panel = new Panel();
       this.filterEditor = new PRIREREL();
@@ -87,11 +87,11 @@ namespace Janus.Windows.Schedule.EditControls
       // JNSBF
       // 
       this.filterPreview.Dock = DockStyle.Top;
-      this.filterPreview.a((ScheduleFilterCondition)null);
+      this.filterPreview.Condition = null;
       this.filterPreview.ForeColor = SystemColors.WindowText;
       this.filterPreview.Location = new Point(1, 1);
       this.filterPreview.Name = "JNSBF";
-      this.filterPreview.b((ScheduleFilterCondition)null);
+      this.filterPreview.HightlightCondition = null;
       this.filterPreview.Size = new Size(573, 39);
       this.filterPreview.TabIndex = 0;
       this.filterPreview.Text = "JNSBF2";
@@ -198,7 +198,7 @@ namespace Janus.Windows.Schedule.EditControls
     private void UpdateFilter(EventArgs e)
     {
       // The preview must be updated before the button states so it shows the root now set.
-      this.filterPreview.a(this.FilterCondition);
+      this.filterPreview.Condition = this.FilterCondition;
       if (this.FilterCondition != null)
       {
         // Clear is enabled for composite conditions, or when a() reports false for a simple one.
@@ -243,7 +243,7 @@ namespace Janus.Windows.Schedule.EditControls
     private void OnSelectedConditionChanged(object sender, EventArgs e)
     {
       ScheduleFilterCondition tempFilterCondition = this.filterEditor.ExpandedFilter;
-      this.filterPreview.b(tempFilterCondition);
+      this.filterPreview.HightlightCondition = tempFilterCondition;
       if (tempFilterCondition == null)
       {
         this.deleteConditionButton.Enabled = false;

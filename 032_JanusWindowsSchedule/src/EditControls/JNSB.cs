@@ -184,7 +184,11 @@ namespace Janus.Windows.Schedule.EditControls
             //---------------------------
             // Draw the border
             //---------------------------
-            this._scrollBarStyle.DrawBorder(e.Graphics, this.ClientRectangle, this.down, this.wasPressed);
+            // The border takes the hover look while the mouse is over the control or pressed on it.
+            if (this.down || this.wasPressed)
+                this._scrollBarStyle.PaintHover(e.Graphics, this.ClientRectangle, this.Enabled, this.wasPressed);
+            else
+                this._scrollBarStyle.PaintButton(e.Graphics, this.ClientRectangle, this.Enabled, this.wasPressed);
 
             Rectangle rectangle1 = this.ClientRectangle;
 
@@ -193,7 +197,7 @@ namespace Janus.Windows.Schedule.EditControls
             //---------------------------
 			Rectangle rectangle2 = new Rectangle(rectangle1.Right - 10, rectangle1.Top, 10, rectangle1.Height);
             // The arrow button takes the rightmost 10 pixels of the client area.
-            this._scrollBarStyle.DrawArrowButton(e.Graphics, rectangle2, 1, this.wasPressed, this.down, this.Enabled);
+            this._scrollBarStyle.PaintArrowButton(e.Graphics, rectangle2, 1, this.Enabled, this.wasPressed, this.Enabled);
 
             //---------------------------
             // Grapical stuff
