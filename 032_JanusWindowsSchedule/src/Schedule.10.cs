@@ -294,6 +294,35 @@ namespace Janus.Windows.Schedule
 			return this.outlinePen;
 		}
 
+		/// <summary>
+		/// Sets the appearance properties back to their defaults and drops the filter and the
+		/// format conditions.
+		/// </summary>
+		[EditorBrowsable(EditorBrowsableState.Never)]
+		public void Reset()
+		{
+			this.FilterCondition = null;
+			this.FormatConditions.Clear();
+			this.ResetAppointmentOutLineColor();
+			this.ResetGridLineColor();
+			this.ResetGridLineColorLight();
+			this.ResetBlendColor();
+			this.ResetHourBackgroundStyle();
+			this.ResetWeekDaysBackgroundStyle();
+			this.ResetMonthDaysFormatStyle();
+			this.ResetAlternatingMonthDaysFormatStyle();
+			this.ResetAlternatingHourBackgroundStyle();
+			this.ResetSelectedFormatStyle();
+			this.ResetSelectedInactiveFormatStyle();
+			this.ResetTimeNavigatorFormatStyle();
+			this.ResetHeaderFormatStyle();
+			this.ResetAllDayAreaBackgroundStyle();
+			this.ResetAppointmentFormatStyle();
+			this.ResetWorkingHourBackgroundStyle();
+			this.ResetAlternatingWorkingHourBackgroundStyle();
+			this.Invalidate(true);
+		}
+
 		private Pen gridLinePen;
 		private SolidBrush timeBarBrush;
 		private SolidBrush busyBrush;

@@ -224,7 +224,7 @@ namespace Janus.Windows.Schedule.Design
 				ScheduleFormatCondition scheduleFormatCondition = (ScheduleFormatCondition)items[i];
 				// A condition that refers to a field no longer in the schedule stops the commit.
 				// The offending item is selected so the message points at it.
-				if(!scheduleFormatCondition.a(((ScheduleFormatConditionCollection)editedCollection).uk))
+				if(!scheduleFormatCondition.CanApply(((ScheduleFormatConditionCollection)editedCollection).uk))
 				{
 					itemsList.SelectedIndex = i;
 					System.Windows.Forms.MessageBox.Show("Se ha asignado a una o más condiciones de formato, un campo que ha sido eliminado de la programación.\r\n\r\nEsto no puede suceder.", "Editor de la condiciones de formato", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
@@ -255,7 +255,7 @@ namespace Janus.Windows.Schedule.Design
 			for(int i = 0; i < array2.Length; i++)
 			{
 				ScheduleFormatCondition scheduleFormatCondition = array2[i];
-				scheduleFormatCondition.ua = null;
+				scheduleFormatCondition.owner = null;
 			}
 			conditions.AddRange(array);
 			((System.ComponentModel.ISupportInitialize)conditions.uk).EndInit();
