@@ -2320,7 +2320,7 @@ namespace Janus.Windows.Schedule
             // Tooltips show only when the hosting form has focus, or when there is no form.
             if (form == null || form.ContainsFocus)
             {
-                if (JNSK.b())
+                if (JNSK.IsLayeredWindowSupported())
                 {
                     // The info tip is created once per hover and kept until HideToolTip, so
                     // repeated mouse moves do not rebuild it.
