@@ -1,5 +1,4 @@
-// Event data, delegates and enums of the appointment events that Schedule raises and the first commit
-// does not hold; written from their callers (the constructors as Schedule calls them).
+// Event data, delegates and enums of the appointment events that Schedule raises.
 using System;
 
 namespace Janus.Windows.Schedule

@@ -6,7 +6,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// One time slot (row) of a day column in the day views: its slot index, bounds, start time,
-	/// weekday and working-time state. Written from its callers (Schedule.2, Schedule.4).
+	/// weekday and working-time state.
 	/// </summary>
 	internal class AppointmentView
 	{

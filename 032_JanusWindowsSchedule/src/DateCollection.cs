@@ -1,5 +1,4 @@
-// The dates a Schedule shows (its Dates property), written from its callers in the Schedule partials,
-// AllDayAreaControl and SchedulePrintDocument; kept in layouts as Date0, Date1, ...
+// The dates a Schedule shows (its Dates property); kept in layouts as Date0, Date1, ...
 using System;
 using System.Collections;
 

@@ -7,8 +7,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The strip above the day columns of the day views: one header cell per column with its date,
-	/// and in owner view a second row with the owner of each column. Written from its callers
-	/// (Schedule.2, Schedule.4, SchedulePrintDocument).
+	/// and in owner view a second row with the owner of each column.
 	/// </summary>
 	internal class DateHeaderContainer : Control
 	{

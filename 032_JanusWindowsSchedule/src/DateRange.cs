@@ -1,5 +1,4 @@
-// A start and an end time; the schedule's files use it and the first commit does not hold it.
-// Written from its callers (DateRangeConverter builds it from Start and End).
+// A start and an end time (DateRangeConverter builds it from Start and End).
 using System;
 using System.ComponentModel;
 

@@ -1,5 +1,4 @@
-// Event data and delegate of Schedule.DrawScheduleArea (owner drawing of an area); written from the
-// callers that build it in the area painters and the print document.
+// Event data and delegate of Schedule.DrawScheduleArea (owner drawing of an area).
 using System;
 using System.Drawing;
 

@@ -6,7 +6,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The button at the left or right edge of the day columns that moves the schedule to the
-	/// previous or next appointment outside the shown dates. Written from its callers (Schedule.4).
+	/// previous or next appointment outside the shown dates.
 	/// </summary>
 	internal class FindButton : Button
 	{

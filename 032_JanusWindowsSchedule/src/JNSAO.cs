@@ -8,8 +8,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The scroll bar of the schedule and of its all-day area: a horizontal or vertical bar whose
-	/// value stays between Minimum and the last page. Written from its callers (ScrollableBase,
-	/// AllDayAreaControl, Schedule); it hosts a standard scroll bar for the drawing and the input.
+	/// value stays between Minimum and the last page; it hosts a standard scroll bar for the drawing and the input.
 	/// </summary>
 	internal class JNSAO : Control
 	{

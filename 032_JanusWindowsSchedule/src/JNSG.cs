@@ -1,5 +1,5 @@
-// Interfaces that Schedule implements and its helpers call, which the first commit does not hold;
-// written from their callers (Schedule.cs implements both; ScheduleFilterCondition holds a JNSH).
+// Interfaces that Schedule implements and its helpers call (Schedule.cs implements both;
+// ScheduleFilterCondition holds a JNSH).
 namespace Janus.Windows.Schedule
 {
 	/// <summary>

@@ -6,8 +6,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// One day column of the day views, or one day cell of the week and month views: its date, owner,
-	/// bounds, header, time slots, hour ranges and overflow state. Written from its callers
-	/// (Schedule.2-.4, AllDayAreaControl, SchedulePrintDocument).
+	/// bounds, header, time slots, hour ranges and overflow state.
 	/// </summary>
 	internal class ScheduleDay
 	{

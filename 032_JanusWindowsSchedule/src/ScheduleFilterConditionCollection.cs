@@ -6,8 +6,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.Schedule
 {
 	/// <summary>
-	/// Represents the child conditions of a filter condition (written from its callers in
-	/// ScheduleFilterCondition).
+	/// Represents the child conditions of a filter condition.
 	/// </summary>
 	public class ScheduleFilterConditionCollection : CollectionBase, ICloneable, IJanusXmlLayoutsSupport
 	{

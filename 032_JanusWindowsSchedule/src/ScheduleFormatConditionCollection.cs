@@ -6,8 +6,7 @@ using Janus.Windows.Common.Layouts;
 namespace Janus.Windows.Schedule
 {
 	/// <summary>
-	/// Represents the collection of format conditions of a schedule (written from its callers,
-	/// in the form of the stored filter collection beside it).
+	/// Represents the collection of format conditions of a schedule.
 	/// </summary>
 	public class ScheduleFormatConditionCollection : CollectionBase, IJanusXmlLayoutsSupport
 	{

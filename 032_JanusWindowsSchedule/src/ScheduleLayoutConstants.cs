@@ -2,7 +2,7 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The element names a layout file and a layout string keep the schedule's settings under
-	/// (written and read back by Schedule.9). Written from its callers.
+	/// (written and read back by Schedule.9).
 	/// </summary>
 	internal static class ScheduleLayoutConstants
 	{
@@ -12,7 +12,7 @@ namespace Janus.Windows.Schedule
 	}
 
 	/// <summary>
-	/// The texts of the exceptions the layout methods throw. Written from its callers.
+	/// The texts of the exceptions the layout methods throw.
 	/// </summary>
 	internal static class TSMessageString
 	{

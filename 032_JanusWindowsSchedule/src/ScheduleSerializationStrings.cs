@@ -2,7 +2,6 @@ namespace Janus.Windows.Schedule
 {
 	/// <summary>
 	/// The layout keys WorkingHoursSchema writes its two parts under and reads them back from.
-	/// Written from its callers.
 	/// </summary>
 	internal static class ScheduleSerializationStrings
 	{

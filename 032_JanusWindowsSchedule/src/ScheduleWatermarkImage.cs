@@ -5,8 +5,7 @@ using System.Drawing.Imaging;
 namespace Janus.Windows.Schedule
 {
 	/// <summary>
-	/// A faint image drawn in the bottom-right corner of the schedule's background (written from its
-	/// callers in Schedule; the sibling TimeLine control's watermark is the model).
+	/// A faint image drawn in the bottom-right corner of the schedule's background.
 	/// </summary>
 	public class ScheduleWatermarkImage
 	{

@@ -1,4 +1,4 @@
-// Border helpers of the scroll bar buttons, written from their callers in ScrollBarStyle.
+// Border helpers of the scroll bar buttons.
 using System.Drawing;
 
 namespace Janus.Windows.Schedule

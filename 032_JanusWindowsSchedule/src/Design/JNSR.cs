@@ -1,4 +1,4 @@
-// The page a designer dialog hosts (JNSAL and JNSAW implement it), written from its implementers.
+// The page a designer dialog hosts (JNSAL and JNSAW implement it).
 using System;
 using System.ComponentModel;
 using System.Drawing;
