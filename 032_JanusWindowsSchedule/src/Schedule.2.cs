@@ -1597,11 +1597,11 @@ namespace Janus.Windows.Schedule
 			Brush backBrush = null;
 			if (previousView == ScheduleView.MonthView && this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007)
 			{
-				backBrush = new SolidBrush(GetOffice2007Colors().MonthBackColor);
+				backBrush = new SolidBrush(GetOffice2007Colors().bodyInnerBackground);
 			}
 			else
 			{
-				backBrush = new SolidBrush(GetBackgroundColor());
+				backBrush = new SolidBrush(this._WindowColor);
 			}
 
 			g.FillRectangle(backBrush, paintRect);
