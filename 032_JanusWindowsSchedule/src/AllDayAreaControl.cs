@@ -55,7 +55,7 @@ namespace Janus.Windows.Schedule
 			this.startDay = startDay;
 			this.schedule = schedule;
 			columnCount = this.GetDates().Count;
-			this.SetScrollBarBounds(schedule.DayNavigationButtons);
+			this.SetScrollBarBounds(Rectangle.Empty);
 			scrollBarStyle = schedule.ScrollBarStyle;
 			this.InitializeComponent();
 			SetStyle(ControlStyles.UserPaint, true);
@@ -619,7 +619,7 @@ namespace Janus.Windows.Schedule
         internal void LayoutHeaders(System.Drawing.Graphics g)
         {
             int scrollBarWidth = 0;
-            if (schedule.d())
+            if (schedule.ShowsAllDayScrollBar())
             {
                 scrollBarWidth = System.Windows.Forms.SystemInformation.VerticalScrollBarWidth;
             }
@@ -838,7 +838,7 @@ namespace Janus.Windows.Schedule
             }
 
 
-            if (this.schedule.d())
+            if (this.schedule.ShowsAllDayScrollBar())
             {
                 Rectangle scrollBarBounds = new Rectangle(this.displayBounds.Right, 
                     this.displayBounds.Top, 

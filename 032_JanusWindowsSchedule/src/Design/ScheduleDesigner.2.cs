@@ -66,7 +66,7 @@ namespace Janus.Windows.Schedule.Design {
 				JNSN dlg=new JNSN();
 				// Only a DialogResult of OK triggers the change notification; any other result
 				// leaves the host unaware of edits.
-				dlg.SetGridEx((Schedule)Control);
+				dlg.EditSchedule((Schedule)Control);
 				if(dlg.DialogResult == DialogResult.OK) {
 					Refresh();
 				}
