@@ -101,7 +101,7 @@ namespace Janus.Web.GridEX {
 			}
 		}
 		[Browsable(false), DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), ReadOnly(true)]
-		public int RecordCount { get { return this.aeq.a(); } }
+		public int RecordCount { get { return this.aeq.RecordCount; } }
 		private int RenderedRowCount {
 			get {
 				int ah = 0;

@@ -503,7 +503,7 @@ namespace Janus.Web.GridEX {
             }
             if(exRow == null) {
                 try {
-                    exRow = this.aeq.a(rowPosition);
+                    exRow = this.aeq.RowManager[rowPosition];
                 } catch { }
 
             }

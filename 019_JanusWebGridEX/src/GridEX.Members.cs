@@ -1,6 +1,5 @@
-// Members of GridEX that its parts use and none declares (missing from the first commit), written from their
-// callers: the licence fields that InitializeLicense (GridEXclass1.cs) fills, fields the parts set and read, and
-// the grid's data source manager.
+// Members of GridEX that its parts use: the licence fields that InitializeLicense (GridEXclass1.cs) fills, fields
+// the parts set and read, and the grid's data source manager.
 namespace Janus.Web.GridEX
 {
 	public partial class GridEX
@@ -42,6 +41,15 @@ namespace Janus.Web.GridEX
 		private GridEXRow[] agp;
 
 		private Janus.Web.GridEX.Data.DataSourceManager dataSourceManager;
+
+		/// <summary>
+		/// Whether the grid tracks view state, so that the tables, columns and conditions its data source
+		/// manager creates track theirs too.
+		/// </summary>
+		internal bool ViewStateEnabled
+		{
+			get { return this.IsTrackingViewState; }
+		}
 
 		/// <summary>
 		/// The manager of the grid's bound rows, created on first use.

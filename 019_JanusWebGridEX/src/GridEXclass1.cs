@@ -802,7 +802,7 @@ namespace Janus.Web.GridEX
 		internal JanusRow[] GetTableRowList(JanusTableBase table)
 		{
 			
-			ArrayList ret = this.aeq.GetTableRowList(table);
+			ArrayList ret = this.aeq.GetRows(table);
 			return  (JanusRow[]) ret.ToArray(typeof(JanusRow));
 		}
 

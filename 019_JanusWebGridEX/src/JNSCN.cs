@@ -231,11 +231,11 @@ namespace Janus.Web.GridEX
         //Add a new item to the Hashtable collection
         public void Add(GridEXRow row)
         {
-            if (__Hashtable.Contains(row.JanusRow()))
+            if (__Hashtable.Contains(row.LogicalRow))
             {
-                __Hashtable.Remove(row.JanusRow());
+                __Hashtable.Remove(row.LogicalRow);
             }
-            __Hashtable.Add(row.JanusRow(), row);
+            __Hashtable.Add(row.LogicalRow, row);
         }
 
         //Clear the Hashtable collection

@@ -93,7 +93,7 @@ namespace Janus.Web.GridEX.Data
 
 			if (grid != null && grid.ViewStateEnabled)
 			{
-				column.Tracking = true;
+				((System.Web.UI.IStateManager)column).TrackViewState();
 			}
 
 			return column;
@@ -104,7 +104,7 @@ namespace Janus.Web.GridEX.Data
 
 			if (grid != null && grid.ViewStateEnabled)
 			{
-				condition.Tracking = true;
+				((System.Web.UI.IStateManager)condition).TrackViewState();
 			}
 
 			return condition;
@@ -277,19 +277,19 @@ namespace Janus.Web.GridEX.Data
 		}
 		protected override bool OnCollapsingRow(JanusRow row)
 		{
-			return grid.OnInternalCollapsingRow(row);
+			return grid.OnCollapsing(row);
 		}
 		protected override void OnRowCollapsed(JanusRow row)
 		{
-			grid.OnInternalRowCollapsed(row);
+			grid.OnCollapsed(row);
 		}
 		protected override bool OnExpandingRow(JanusRow row)
 		{
-			return grid.OnInternalExpandingRow(row);
+			return grid.OnExpanding(row);
 		}
 		protected override void OnRowExpanded(JanusRow row)
 		{
-			grid.OnInternalRowExpanded(row);
+			grid.OnExpanded(row);
 		}
 		protected override void OnRowManagerChange()
 		{
@@ -321,7 +321,7 @@ namespace Janus.Web.GridEX.Data
 					return BuiltInTexts[GridEXBuiltInText.OutlookDateNextMonth];
 				case OutlookDateRange.NextWeek: 
 					return BuiltInTexts[GridEXBuiltInText.OutlookDateNextWeek];
-				case OutlookDateRange.NoDate: 
+				case OutlookDateRange.NullDate: 
 					return BuiltInTexts[GridEXBuiltInText.OutlookDateEmpty];
 				case OutlookDateRange.Older: 
 					return BuiltInTexts[GridEXBuiltInText.OutlookDateOlder];

@@ -118,7 +118,7 @@ namespace Janus.Web.GridEX.Data
 			{
 				case Janus.Data.CheckedState.Checked:
 					return RowCheckState.Checked;
-				case Janus.Data.CheckedState.Indeterminate:
+				case Janus.Data.CheckedState.Mixed:
 					return RowCheckState.Mixed;
 				case Janus.Data.CheckedState.Unchecked:
 					return RowCheckState.Unchecked;
@@ -134,7 +134,7 @@ namespace Janus.Web.GridEX.Data
 				case RowCheckState.Unchecked:
 					return Janus.Data.CheckedState.Unchecked;
 				case RowCheckState.Mixed:
-					return Janus.Data.CheckedState.Indeterminate;
+					return Janus.Data.CheckedState.Mixed;
 				case RowCheckState.Checked:
 					return Janus.Data.CheckedState.Checked;
 				default:
@@ -149,7 +149,7 @@ namespace Janus.Web.GridEX.Data
 			{
 				case Janus.Data.ColumnBoundMode.Bound:
 					return ColumnBoundMode.Bound;
-				case Janus.Data.ColumnBoundMode.Unbound:
+				case Janus.Data.ColumnBoundMode.UnboundKeepValues:
 					return ColumnBoundMode.Unbound;
 				case Janus.Data.ColumnBoundMode.UnboundFetch:
 					return ColumnBoundMode.UnboundFetch;
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX.Data
 				case ColumnBoundMode.Bound:
 					return Janus.Data.ColumnBoundMode.Bound;
 				case ColumnBoundMode.Unbound:
-					return Janus.Data.ColumnBoundMode.Unbound;
+					return Janus.Data.ColumnBoundMode.UnboundKeepValues;
 				case ColumnBoundMode.UnboundFetch:
 					return Janus.Data.ColumnBoundMode.UnboundFetch;
 				default:
@@ -306,7 +306,7 @@ namespace Janus.Web.GridEX.Data
 			
 			switch (val)
 			{
-				case Janus.Data.CheckedBehavior.CheckStateDependsOnChild:
+				case Janus.Data.CheckedBehavior.CheckChildRows:
 					return RowCheckStateBehavior.CheckStateDependsOnChild;
 				case Janus.Data.CheckedBehavior.CheckIndividualRows:
 					return RowCheckStateBehavior.CheckIndividualRows;
@@ -323,7 +323,7 @@ namespace Janus.Web.GridEX.Data
 				case RowCheckStateBehavior.CheckIndividualRows:
 					return Janus.Data.CheckedBehavior.CheckIndividualRows;
 				case RowCheckStateBehavior.CheckStateDependsOnChild:
-					return Janus.Data.CheckedBehavior.CheckStateDependsOnChild;
+					return Janus.Data.CheckedBehavior.CheckChildRows;
 				default:
 					throw new InvalidEnumArgumentException();
 			}
@@ -556,7 +556,7 @@ namespace Janus.Web.GridEX.Data
 			{
 				case Janus.Data.GroupTotals.Always:
 					return GroupTotals.Always;
-				case Janus.Data.GroupTotals.ExpandedGroup:
+				case Janus.Data.GroupTotals.ExpandedRow:
 					return GroupTotals.ExpandedGroup;
 				case Janus.Data.GroupTotals.Never:
 					return GroupTotals.Never;
@@ -571,7 +571,7 @@ namespace Janus.Web.GridEX.Data
 				case GroupTotals.Always:
 					return Janus.Data.GroupTotals.Always;
 				case GroupTotals.ExpandedGroup:
-					return Janus.Data.GroupTotals.ExpandedGroup;
+					return Janus.Data.GroupTotals.ExpandedRow;
 				case GroupTotals.Never:
 					return Janus.Data.GroupTotals.Never;
 				default:
