@@ -116,7 +116,7 @@ namespace Janus.Web.GridEX.Data
 
 		protected override object CreateNewRow(JanusNewDataRow row)
 		{
-			return grid.CreateNewRow(row);
+			return grid.GetNewRowObject(row);
 		}
 
 		internal void FindGroupRows(ArrayList list, JanusRow row, JanusTableBase table, JanusGroupBase group)
