@@ -411,11 +411,11 @@ namespace Janus.Windows.CalendarCombo
 		{
 			Janusc firstCell = this.dayCells[0, 0];
 			Janusc lastCell = this.dayCells[5, 6];
-			if(y < firstCell.g().Top || y > lastCell.g().Bottom)
+			if(y < firstCell.g().Top || y >= lastCell.g().Bottom)
 			{
 				return null;
 			}
-			if(x < firstCell.g().Left || x > lastCell.g().Right)
+			if(x < firstCell.g().Left || x >= lastCell.g().Right)
 			{
 				return null;
 			}

@@ -682,6 +682,12 @@ namespace Janus.Windows.CalendarCombo
 			}
 		}
 
+		// The window may take the keyboard while it shows: the keys go to the owner first, which hands them to the calendar.
+		public override bool PreProcessMessage(ref Message msg)
+		{
+			return ((Control)owner).PreProcessMessage(ref msg) || base.PreProcessMessage(ref msg);
+		}
+
 		protected override void OnClosed(ToolStripDropDownClosedEventArgs e)
 		{
 			base.OnClosed(e);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using Janus.Windows.CalendarCombo;
@@ -20,11 +21,6 @@ namespace Janus.Windows.CalendarCombo.Tests
 		{
 			foreach (char c in text)
 				OnKeyPress(new KeyPressEventArgs(c));
-		}
-
-		internal bool DialogKey(Keys key)
-		{
-			return ProcessDialogKey(key);
 		}
 	}
 
@@ -98,6 +94,71 @@ namespace Janus.Windows.CalendarCombo.Tests
 			MouseEventArgs args = new MouseEventArgs(MouseButtons.Left, 1, x, y, 0);
 			typeof(Control).GetMethod("OnMouseDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
 			typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
+		}
+
+		// An X key event, as the X server hands it to the window with the keyboard focus.
+		[StructLayout(LayoutKind.Sequential, Size = 192)]
+		private struct XKeyEvent
+		{
+			public int Type;
+			public IntPtr Serial;
+			public int SendEvent;
+			public IntPtr Display;
+			public IntPtr Window;
+			public IntPtr Root;
+			public IntPtr Subwindow;
+			public IntPtr Time;
+			public int X, Y, XRoot, YRoot;
+			public int State;
+			public int Keycode;
+			public int SameScreen;
+		}
+
+		[DllImport("libX11")]
+		private static extern IntPtr XOpenDisplay(IntPtr name);
+
+		[DllImport("libX11")]
+		private static extern int XCloseDisplay(IntPtr display);
+
+		[DllImport("libX11")]
+		private static extern int XSetInputFocus(IntPtr display, IntPtr window, int revertTo, IntPtr time);
+
+		[DllImport("libX11")]
+		private static extern IntPtr XStringToKeysym(string name);
+
+		[DllImport("libX11")]
+		private static extern int XKeysymToKeycode(IntPtr display, IntPtr keysym);
+
+		[DllImport("libX11")]
+		private static extern int XSendEvent(IntPtr display, IntPtr window, bool propagate, IntPtr mask, ref XKeyEvent e);
+
+		// Presses and releases the keys (X key names) on the form's window, which gets the keyboard focus, while the
+		// application's message loop runs: the keys come in as typed.
+		private static void TypeKeys(Form form, params string[] keys)
+		{
+			IntPtr display = XOpenDisplay(IntPtr.Zero);
+			XSetInputFocus(display, form.Handle, 2, IntPtr.Zero);
+			foreach (string key in keys)
+			{
+				XKeyEvent e = new XKeyEvent();
+				e.Display = display;
+				e.Window = form.Handle;
+				e.SameScreen = 1;
+				e.Keycode = XKeysymToKeycode(display, XStringToKeysym(key));
+				e.Type = 2; // KeyPress, to the windows that ask for KeyPressMask
+				XSendEvent(display, form.Handle, true, (IntPtr)1, ref e);
+				e.Type = 3; // KeyRelease, KeyReleaseMask
+				XSendEvent(display, form.Handle, true, (IntPtr)2, ref e);
+			}
+			XCloseDisplay(display);
+
+			ApplicationContext context = new ApplicationContext();
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate { context.ExitThread(); };
+			timer.Start();
+			Application.Run(context);
+			timer.Dispose();
 		}
 
 		public void Dispose()
@@ -186,21 +247,26 @@ namespace Janus.Windows.CalendarCombo.Tests
 			combo.DropDown += delegate { dropDowns++; };
 			combo.CloseUp += delegate { closeUps++; };
 
+			combo.Focus();
 			combo.DroppedDown = true;
 			Assert.Equal(1, dropDowns);
 			Assert.True(combo.DropDownCalendar.Visible);
 			Assert.Equal(new DateTime(2024, 3, 1), combo.DropDownCalendar.FirstMonth);
 
-			Assert.True(combo.DialogKey(Keys.Right));
-			Assert.True(combo.DialogKey(Keys.Return));
+			// A click on the border right of the last column hits no day.
+			Calendar calendar = combo.DropDownCalendar;
+			Click(calendar, calendar.Width - 1, calendar.Height / 2);
+			Assert.True(combo.DroppedDown);
+
+			TypeKeys(form, "Right", "Down", "Return");
 			Assert.Equal(1, closeUps);
 			Assert.False(combo.DroppedDown);
-			Assert.Equal(new DateTime(2024, 3, 16, 10, 30, 0), combo.Value);
+			Assert.Equal(new DateTime(2024, 3, 23, 10, 30, 0), combo.Value);
 
 			combo.DroppedDown = true;
-			Assert.True(combo.DialogKey(Keys.Escape));
+			TypeKeys(form, "Right", "Escape");
 			Assert.False(combo.DroppedDown);
-			Assert.Equal(new DateTime(2024, 3, 16, 10, 30, 0), combo.Value);
+			Assert.Equal(new DateTime(2024, 3, 23, 10, 30, 0), combo.Value);
 		}
 
 		[Fact]
