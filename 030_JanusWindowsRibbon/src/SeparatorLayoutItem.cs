@@ -32,14 +32,14 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
             FullItemWidth = 8;
-            ItemWidth = 8;
+            Width = 8;
         }
 
         /// <exclude/>
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
             // The given width is kept as is, not clamped to the fixed width.
-            Bounds = new Rectangle(left, top, width, itemHeight);
+            ml = new Rectangle(left, top, width, itemHeight);
         }
 
         /// <exclude/>
@@ -47,14 +47,14 @@ namespace Janus.Windows.Ribbon
         {
             // Centres the two-pixel pair, e.g. X=10, Width=8 gives x=13, so the lines fall at 13
             // and 14.
-            int x = Bounds.X + (Bounds.Width - 2) / 2;
+            int x = ml.X + (ml.Width - 2) / 2;
             // With Y=0 and height 24, lines run from 6 down to 17 (Bottom 24 minus 7).
-            int top = Bounds.Y + 6;
+            int top = ml.Y + 6;
 
             // Paints the highlight.
             using (Pen penHighlight = new Pen(Color.FromArgb(200, Color.White)))
             {
-                g.DrawLine(penHighlight, x, top, x, Bounds.Bottom - 7);
+                g.DrawLine(penHighlight, x, top, x, ml.Bottom - 7);
                 // Shifts one pixel so the shadow sits directly right of the highlight.
                 x++;
             }
@@ -62,7 +62,7 @@ namespace Janus.Windows.Ribbon
             // Paints the shadow.
             using (Pen penShadow = new Pen(colorScheme.SeparatorShadow))
             {
-                g.DrawLine(penShadow, x, top, x, Bounds.Bottom - 7);
+                g.DrawLine(penShadow, x, top, x, ml.Bottom - 7);
             }
         }
     }

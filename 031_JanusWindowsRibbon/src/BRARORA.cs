@@ -42,7 +42,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.cm as ContainerControlCommand;
+                return this.Command as ContainerControlCommand;
             }
         }
 
@@ -53,9 +53,9 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (this.cm is ContainerControlCommand)
+                if (this.Command is ContainerControlCommand)
                 {
-                    return ((ContainerControlCommand)this.cm).Control;
+                    return ((ContainerControlCommand)this.Command).Control;
                 }
 
                 return null;
@@ -96,7 +96,7 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.imageDrawn = JNSDJ.hasImage(this.cm as ButtonCommand,CommandSizeStyle.Small, this.Layout.GetImageList(this.Layout), this.Layout.GetLargeImageList(this.Layout));
+                this.imageDrawn = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
                 textRenderer.a(false);
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
@@ -113,11 +113,11 @@ namespace Janus.Windows.Ribbon
                 int imageWidth = 0;
                 if (this.imageDrawn)
                 {
-                    imageWidth = this.Layout.SmallImageSize.Width + 4;
+                    imageWidth = this.Owner.SmallImageSize.Width + 4;
                 }
 
                 int textBoxWidth = 0;
-                if (this.Command != null || this.Layout.IsInDesignMode)
+                if (this.Command != null || this.Owner.IsInDesignMode)
                 {
                     textBoxWidth = this.Command.ControlWidth;
                     if (this.imageDrawn && this.textDrawn)
@@ -139,11 +139,11 @@ namespace Janus.Windows.Ribbon
                 int iWidth;
                 if (this.imageDrawn)
                 {
-                    Size sz = this.Layout.SmallImageSize;
+                    Size sz = this.Owner.SmallImageSize;
                     iWidth = sz.Width;
                     
                     // si se muestra
-                    this.imageRectangle = new Rectangle(left + 2, top + 2, iWidth, this.Layout.SmallImageSize.Height);
+                    this.imageRectangle = new Rectangle(left + 2, top + 2, iWidth, this.Owner.SmallImageSize.Height);
 
                     this.textRectangle = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
                     right += iWidth + 4 + this.textWidth;
@@ -183,11 +183,11 @@ namespace Janus.Windows.Ribbon
         /// <param name="control">Control a ajustar</param>
         private void AdjustControl(System.Windows.Forms.Control control)
         {
-            if (this.Layout != null && this.Layout.ParentControl != null && !this.Layout.ParentControl.Controls.Contains(control))
+            if (this.Owner != null && this.Owner.ParentControl != null && !this.Owner.ParentControl.Controls.Contains(control))
             {
-                if (this.Layout.ParentControl is Ribbon && ((Ribbon)this.Layout.ParentControl).Minimized)
+                if (this.Owner.ParentControl is Ribbon && ((Ribbon)this.Owner.ParentControl).Minimized)
                     return;// Do not add
-                this.Layout.ParentControl.Controls.Add(control);
+                this.Owner.ParentControl.Controls.Add(control);
             }
         }
 
@@ -228,12 +228,12 @@ namespace Janus.Windows.Ribbon
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
                 textRenderer.a(g, this.Command.Text, this.textRectangle, this.Command.ForegroundStyle, font, 
-                    foreColor, colorScheme.en, this.Layout.IsEnabled);
+                    foreColor, colorScheme.en, this.Owner.IsEnabled);
             }
 
             if (this.imageDrawn)
             {
-                JNSDJ.a(g, (ButtonCommand)this.Command, this.Layout.GetLargeImageList(this.Layout), this.Layout.GetImageList(this.Layout), this.imageRectangle, this.Command.SizeStyle, false, colorScheme);
+                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.imageRectangle, this.Command.SizeStyle, false, colorScheme);
             }
         }
 

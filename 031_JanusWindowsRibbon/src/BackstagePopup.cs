@@ -286,7 +286,7 @@ namespace Janus.Windows.Ribbon
 			itemsPanel.ComputeLayout(o, p, -ScrollPosition.X, -ScrollPosition.Y, itemsPanel.mu, num);
 			foreach (JNSW item in itemsPanel.nj)
 			{
-				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).a().a() && SelectedItemCore != item)
+				if (item is JNSAC && ((JNSAC)(object)item).a() != null && ((JNSAC)(object)item).Command.a() && SelectedItemCore != item)
 				{
 					SelectedItemCore = item;
 					break;
@@ -565,7 +565,7 @@ namespace Janus.Windows.Ribbon
 						}
 						System.Windows.Forms.Control parentControl = parentHost.ParentControl;
 						Point screenPoint = PointToScreen(keyTipLocation);
-						bool isEnabled = item.a().IsEnabled;
+						bool isEnabled = item.Command.IsEnabled;
 						JNSDD keyTipView = new JNSDD(Font, parentHost.UseCompatibleTextRendering, command.KeyTip, VisualStyle, ribbon.bes);
 						keyTipView.a(b: true);
 						keyTipView.aje = isEnabled;

@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
                         }
                     }
                     item.CalculateFullItemWidth(g, textRenderer, font);
-                    val = Math.Max(item.mu, val);
+                    val = Math.Max(item.Width, val);
                     this.nj.Add(item);
                 }
             }
@@ -71,7 +71,7 @@ namespace Janus.Windows.Ribbon
             {
                 JNSAP jnsap = new JNSAP(this.nf, this);
                 jnsap.CalculateFullItemWidth(g, textRenderer, font);
-                val = Math.Max(jnsap.mu, val);
+                val = Math.Max(jnsap.Width, val);
                 this.nj.Add(jnsap);
             }
             if (this.a() == null)
@@ -209,7 +209,7 @@ namespace Janus.Windows.Ribbon
                         {
                             foreach (JNSW jnsw in this.nj)
                             {
-                                if (jnsw.mz == component)
+                                if (jnsw.Component == component)
                                 {
                                     this.DrawSelectionFrame(g, jnsw.ml, DashStyle.Dot);
                                     break;

@@ -38,10 +38,10 @@ namespace Janus.Windows.Ribbon
             {
                 font = this.backstageTab.Font;
             }
-            base.q = (base.n != null);
-            if (base.p != null)
+            base.q = (base.Command != null);
+            if (base.Owner != null)
             {
-                this.f = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.p.GetImageList(base.n) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.p.GetImageList(base.n).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
+                this.f = (this.backstageTab.Icon != null || this.backstageTab.Image != null || base.Owner.GetImageList(base.Command) != null && this.backstageTab.ImageIndex >= 0 && this.backstageTab.ImageIndex < base.Owner.GetImageList(base.Command).Images.Count || this.backstageTab.ImageKey != null && this.backstageTab.ImageKey.Trim().Length > 0);
                 textRenderer.c(false);
                 int num = 0;
                 if (this.TabText.Length > 0)
@@ -75,7 +75,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            if (base.p != null)
+            if (base.Owner != null)
             {
                 this.h = new System.Drawing.Rectangle(left, top, width, itemHeight);
                 left += 6;
@@ -296,9 +296,9 @@ namespace Janus.Windows.Ribbon
 
         public override void Paint(System.Drawing.Graphics g, Janus.Windows.Ribbon.JNSDL textRenderer, Janus.Windows.Ribbon.JNSDF colorScheme, System.Drawing.Font font, System.Drawing.Color foreColor, System.Drawing.Rectangle clipRect)
         {
-            if (base.n != null)
+            if (base.Command != null)
             {
-                if (base.p != null)
+                if (base.Owner != null)
                 {
                     if (this.backstageTab != null && this.backstageTab.Font != null)
                     {
@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
                     }
                     bool flag = base.Hot || base.Active;
                     bool flag2 = base.Pushed;
-                    if (base.Selected || ((base.p.IsEnabled || base.Active) && (flag || flag2)))
+                    if (base.Selected || ((base.Owner.IsEnabled || base.Active) && (flag || flag2)))
                     {
                         this.DrawButtonBackground(g, this.h, colorScheme, Janus.Windows.Ribbon.CommandSizeStyle.Small, flag, base.Selected, flag2);
                     }
@@ -315,12 +315,12 @@ namespace Janus.Windows.Ribbon
                         System.Drawing.Rectangle rectangle = this.i;
                         textRenderer.a(System.Drawing.StringAlignment.Center);
                         textRenderer.b(System.Drawing.StringAlignment.Near);
-                        textRenderer.a(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.p.IsEnabled);
+                        textRenderer.a(g, this.TabText, rectangle, this.backstageTab.ForegroundStyle, font, foreColor, colorScheme.en, base.Owner.IsEnabled);
                         textRenderer.c(false);
                     }
                     if (this.f)
                     {
-                        Janus.Windows.Ribbon.JNSDJ.a(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.p.GetImageList(base.n), this.c, this.backstageTab.IsEnabled, base.p.Ribbon.bd(), colorScheme);
+                        Janus.Windows.Ribbon.JNSDJ.a(g, this.backstageTab.Icon, this.backstageTab.Image, this.backstageTab.ImageIndex, this.backstageTab.ImageKey, base.Owner.GetImageList(base.Command), this.c, this.backstageTab.IsEnabled, base.Owner.Ribbon.bd(), colorScheme);
                     }
                 }
             }
@@ -338,7 +338,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return base.p.SmallImageSize;
+                return base.Owner.SmallImageSize;
             }
         }
 
@@ -360,7 +360,7 @@ namespace Janus.Windows.Ribbon
 
         public override void OnMouseUp(System.Windows.Forms.MouseEventArgs e)
         {
-            if (base.p is Janus.Windows.Ribbon.IMouseEventTarget && base.p.IsEnabled)
+            if (base.Owner is Janus.Windows.Ribbon.IMouseEventTarget && base.Owner.IsEnabled)
             {
                 if (e.Button == System.Windows.Forms.MouseButtons.Left)
                 {
@@ -368,20 +368,20 @@ namespace Janus.Windows.Ribbon
                     {
                         this.g.Ribbon.bg().d(Janus.Windows.Ribbon.CommandCloseReason.CommandClicked);
                     }
-                    base.p.InvokeOnClick();
+                    base.Owner.InvokeOnClick();
                 }
-                else if (base.p != null && base.p.MouseDownItem == this && e.Button == System.Windows.Forms.MouseButtons.Right)
+                else if (base.Owner != null && base.Owner.MouseDownItem == this && e.Button == System.Windows.Forms.MouseButtons.Right)
                 {
-                    base.p.ShowQuickCustomizeMenu(base.p);
+                    base.Owner.ShowQuickCustomizeMenu(base.Owner);
                 }
-                ((Janus.Windows.Ribbon.IMouseEventTarget)base.p).InvokeMouseUp(e);
+                ((Janus.Windows.Ribbon.IMouseEventTarget)base.Owner).InvokeMouseUp(e);
                 return;
             }
-            if (e.Button == System.Windows.Forms.MouseButtons.Right && base.p != null && base.p.MouseDownItem == this)
+            if (e.Button == System.Windows.Forms.MouseButtons.Right && base.Owner != null && base.Owner.MouseDownItem == this)
             {
-                if (base.p != null && base.p.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
+                if (base.Owner != null && base.Owner.CommandType != Janus.Windows.Ribbon.CommandType.Separator)
                 {
-                    base.p.ShowQuickCustomizeMenu(base.p);
+                    base.Owner.ShowQuickCustomizeMenu(base.Owner);
                 }
             }
         }

@@ -139,12 +139,12 @@ namespace Janus.Windows.Ribbon
 				leftPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.LeftPanelWidth > 0) && (leftPanel.vw.Count > 0))
 				{
-					leftPanel.mu = menu.LeftPanelWidth;
+					leftPanel.Width = menu.LeftPanelWidth;
 				}
-				if (leftPanel.mu > 0)
+				if (leftPanel.Width > 0)
 				{
 					qn.Add(leftPanel);
-					num = num + leftPanel.mu;
+					num = num + leftPanel.Width;
 					num2 = leftPanel.a(rf.SmallItemHeight);
 				}
 				else
@@ -162,12 +162,12 @@ namespace Janus.Windows.Ribbon
 				rightPanel.CalculateFullItemWidth(g, textRenderer, Font);
 				if ((menu.RightPanelWidth > 0) && (rightPanel.vw.Count > 0))
 				{
-					rightPanel.mu = menu.RightPanelWidth;
+					rightPanel.Width = menu.RightPanelWidth;
 				}
-				if (rightPanel.mu > 0)
+				if (rightPanel.Width > 0)
 				{
 					qn.Add(rightPanel);
-					num = num + rightPanel.mu;
+					num = num + rightPanel.Width;
 					num3 = rightPanel.a(rf.SmallItemHeight);
 				}
 				else
@@ -183,7 +183,7 @@ namespace Janus.Windows.Ribbon
 			{
 				bottomPanel = new JNSBD(menu.BottomCommands, this, this, rf.SmallItemHeight, ControlBoxPanelType.Bottom);
 				bottomPanel.CalculateFullItemWidth(g, textRenderer, Font);
-				if (bottomPanel.mu > 0)
+				if (bottomPanel.Width > 0)
 				{
 					qn.Add(bottomPanel);
 					int val = bottomPanel.a(rf.SmallItemHeight) + 1;
@@ -192,9 +192,9 @@ namespace Janus.Windows.Ribbon
 						val = val + 3;
 					}
 					bottomAreaHeight = System.Math.Max(bottomAreaHeight, val);
-					if (bottomPanel.mu > num)
+					if (bottomPanel.Width > num)
 					{
-						num = bottomPanel.mu;
+						num = bottomPanel.Width;
 					}
 				}
 				else
@@ -256,16 +256,16 @@ namespace Janus.Windows.Ribbon
 			{
 				backstageItem = new JNSAN(sp.BackstageMenu);
 				backstageItem.CalculateFullItemWidth(g, textRenderer, sp.Font);
-				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.mu, ss - 1);
+				backstageItem.ComputeLayout(g, textRenderer, 1, 1, backstageItem.Width, ss - 1);
 			}
 			if (leftPanel != null)
 			{
-				leftPanel.ComputeLayout(g, textRenderer, left, num, leftPanel.mu, height + rs);
-				left = left + leftPanel.mu;
+				leftPanel.ComputeLayout(g, textRenderer, left, num, leftPanel.Width, height + rs);
+				left = left + leftPanel.Width;
 			}
 			if (rightPanel != null)
 			{
-				rightPanel.ComputeLayout(g, textRenderer, left, num, rightPanel.mu, height + rs);
+				rightPanel.ComputeLayout(g, textRenderer, left, num, rightPanel.Width, height + rs);
 			}
 			if (bottomPanel != null)
 			{
@@ -911,7 +911,7 @@ namespace Janus.Windows.Ribbon
 							{
 								JNSDD jNSDD = new JNSDD(Font, rf.UseCompatibleTextRendering, jNSC.KeyTip, d(), rz);
 								jNSDD.a(true);
-								jNSDD.aje = current.a().IsEnabled;
+								jNSDD.aje = current.Command.IsEnabled;
 								jNSDD.c(true);
 								jNSDD.a(rf.ParentControl, PointToScreen(keyTipLocation));
 								JNSCO item = new JNSCO(jNSC.KeyTip, current.a(), current, jNSDD, jNSDD.aje);

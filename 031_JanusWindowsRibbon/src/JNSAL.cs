@@ -158,13 +158,13 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g,
             JNSDL textRender, Font font)
         {
-            mv = JNSDJ.a(tab.Icon, tab.Image, ItemHolder.GetImageList(ItemHolder), tab.ImageIndex, tab.ImageKey);
-            mu = ((int)textRender.a(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
+            mv = JNSDJ.a(tab.Icon, tab.Image, Owner.GetImageList(Owner), tab.ImageIndex, tab.ImageKey);
+            Width = ((int)textRender.a(g, tab.Text, tab.ForegroundStyle, font, 0, 0).Width) + 1;
             if (mv)
             {
-                mu += ItemHolder.SmallImageSize.Width + 4;
+                Width += Owner.SmallImageSize.Width + 4;
             }
-            mu += 13;
+            Width += 13;
 
             #region Recalculate width for contextual headers
             if (tab.f() is RibbonContextualTab)
@@ -175,16 +175,16 @@ namespace Janus.Windows.Ribbon
                 {
                     JNSCP headerItem = new JNSCP(
                         tab.f() as RibbonContextualTab,
-                        ItemHolder);
+                        Owner);
 
                     headerItem.CalculateFullItemWidth(g, textRender, font);
 
-                    int headerItemWidth = headerItem.mu;
+                    int headerItemWidth = headerItem.Width;
 
-                    if (headerItemWidth > mu)
+                    if (headerItemWidth > Width)
                     {
                         minimumWidth = headerItemWidth;
-                        mu = headerItemWidth;
+                        Width = headerItemWidth;
                     }
                     else
                     {
@@ -196,7 +196,7 @@ namespace Janus.Windows.Ribbon
 
             spacingWidth = 0;
 
-            base.a(mu);
+            base.a(Width);
         }
         public override void ComputeLayout(Graphics g,
             JNSDL textRenderer,
@@ -208,11 +208,11 @@ namespace Janus.Windows.Ribbon
             {
                 c = new Rectangle(
                            left,
-                           top + (itemHeight - ItemHolder.SmallImageSize.Height) / 2,
-                           ItemHolder.SmallImageSize.Width,
-                           ItemHolder.SmallImageSize.Height);
+                           top + (itemHeight - Owner.SmallImageSize.Height) / 2,
+                           Owner.SmallImageSize.Width,
+                           Owner.SmallImageSize.Height);
 
-                tabTextOffset += ItemHolder.SmallImageSize.Width + 4;
+                tabTextOffset += Owner.SmallImageSize.Width + 4;
             }
             else
             {
@@ -221,7 +221,7 @@ namespace Janus.Windows.Ribbon
 
             int extraWidth = width + spacingWidth + 8;//For left and right padding
 
-            int desiredWidth = ((int)textRenderer.a(g, tab.Text, tab.ForegroundStyle, ItemHolder.Font, 0, 0).Width) + 1;
+            int desiredWidth = ((int)textRenderer.a(g, tab.Text, tab.ForegroundStyle, Owner.Font, 0, 0).Width) + 1;
 
             if (desiredWidth > extraWidth)
             {
@@ -341,7 +341,7 @@ namespace Janus.Windows.Ribbon
                     }
                     else
                     {
-                        if (RendersOnGlass && ItemHolder.Ribbon != null && ItemHolder.Ribbon.y())
+                        if (RendersOnGlass && Owner.Ribbon != null && Owner.Ribbon.y())
                         {
                             foreColor = Color.White;
                         }
@@ -382,7 +382,7 @@ namespace Janus.Windows.Ribbon
             if (mv)
             {
                 JNSDJ.a(g, tab.Icon, tab.Image, tab.ImageIndex,
-                    tab.ImageKey, ItemHolder.GetImageList(ItemHolder), c,
+                    tab.ImageKey, Owner.GetImageList(Owner), c,
                     tab.h(), false, colorScheme);
             }
 

@@ -38,30 +38,30 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRender, Font font)
 		{
-			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).a().GetImageList(((JNSW)this).a()), backstageMenu.ImageIndex, backstageMenu.ImageKey);
-			mu = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
+			mv = JNSDJ.a(backstageMenu.Icon, backstageMenu.Image, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), backstageMenu.ImageIndex, backstageMenu.ImageKey);
+			Width = (int)textRender.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, font, 0, 0).Width + 1;
 			if (mv)
 			{
-				mu += ((JNSW)this).a().SmallImageSize.Width + 4;
+				Width += ((JNSW)this).Owner.SmallImageSize.Width + 4;
 			}
-			mu += 30;
+			Width += 30;
 			ty = 0;
-			((JNSW)this).a(mu);
+			((JNSW)this).a(Width);
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
 			int num = 0;
 			if (mv)
 			{
-				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((JNSW)this).a().SmallImageSize.Height) / 2, ((JNSW)this).a().SmallImageSize.Width, ((JNSW)this).a().SmallImageSize.Height);
-				num += ((JNSW)this).a().SmallImageSize.Width + 4;
+				((JNSV)this).c = new Rectangle(left, top + (itemHeight - ((JNSW)this).Owner.SmallImageSize.Height) / 2, ((JNSW)this).Owner.SmallImageSize.Width, ((JNSW)this).Owner.SmallImageSize.Height);
+				num += ((JNSW)this).Owner.SmallImageSize.Width + 4;
 			}
 			else
 			{
 				((JNSV)this).c = Rectangle.Empty;
 			}
 			int num2 = width + ty + 8;
-			int num3 = (int)textRenderer.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).a().Font, 0, 0).Width + 1;
+			int num3 = (int)textRenderer.a(g, backstageMenu.Text, backstageMenu.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width + 1;
 			if (num3 > num2)
 			{
 				mm = new Rectangle(left + num, top, num2, itemHeight);
@@ -319,7 +319,7 @@ namespace Janus.Windows.Ribbon
 			}
 			if (mv)
 			{
-				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSV)this).c, true, false, colorScheme);
+				JNSDJ.a(g, backstageMenu.Icon, backstageMenu.Image, backstageMenu.ImageIndex, backstageMenu.ImageKey, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), ((JNSV)this).c, true, false, colorScheme);
 			}
 			if (((JNSAL)this).a())
 			{

@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
 			arrowWidth = 12;
 			int num = (int)textRenderer.a(g, global::a.bpk("ᒪᓍᓍᒉᒷᓎᓠᒉᒬᓘᓖᓖᓊᓗᓍᒉ"), (RibbonForegroundStyle)null, font, 0, 0).Width + 2;
 			mw = true;
-			mu = num + arrowWidth;
+			Width = num + arrowWidth;
 		}
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{

@@ -32,7 +32,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            this._rectangle = new Rectangle(left, top, width, itemHeight);
+            this.ml = new Rectangle(left, top, width, itemHeight);
 
             // Checking if we have images.
             if (_galleryItem.Style != CommandStyle.Text)
@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
                     }
 
                     // Computing main text region.
-                    Rectangle textRectangle = this._rectangle;
+                    Rectangle textRectangle = this.ml;
                     textRectangle.Inflate(-3, -3);
                     this._textRectangle = textRectangle;
 
@@ -90,10 +90,10 @@ namespace Janus.Windows.Ribbon
                         int left2 = this.GetImageLeft(g, imageSize, ref this._textRectangle, textWidth);
                         int top2 = this.GetImageTop(g, imageSize, ref this._textRectangle, font);
 
-                        base.ImageRectangle = new Rectangle(left2, top2 + 2, this.ImageSize.Width, this.ImageSize.Height);
+                        base.c = new Rectangle(left2, top2 + 2, this.ImageSize.Width, this.ImageSize.Height);
                     }
                     else
-                        base.ImageRectangle = Rectangle.Empty;
+                        base.c = Rectangle.Empty;
 
                     if (this._showDescription)
                     {
@@ -111,13 +111,13 @@ namespace Janus.Windows.Ribbon
 
                     if (this._hasImage)
                     {
-                        base.ImageRectangle = new Rectangle(this._rectangle.X + (this._rectangle.Width - this.ImageSize.Width) / 2,
-                            this._rectangle.Y + (this._rectangle.Height - this.ImageSize.Height) / 2,
+                        base.c = new Rectangle(this.ml.X + (this.ml.Width - this.ImageSize.Width) / 2,
+                            this.ml.Y + (this.ml.Height - this.ImageSize.Height) / 2,
                             this.ImageSize.Width, this.ImageSize.Height);
                     }
                     else // no image at all.
                     {
-                        base.ImageRectangle = Rectangle.Empty;
+                        base.c = Rectangle.Empty;
                     }
                 }
             }
@@ -326,7 +326,7 @@ namespace Janus.Windows.Ribbon
             bool isHot = this.Hot || this.Active;
             bool isSelected = this.Selected || this._galleryItem.Checked;
             if (_galleryItem.IsEnabled && (isHot || isSelected))
-                this.DrawButtonBackground(g, this._rectangle, colorScheme, CommandSizeStyle.Small, isHot, isSelected, this.Pushed);
+                this.DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, isHot, isSelected, this.Pushed);
 
             Color itemBackColor = this._galleryItem.BackColor;
             if (itemBackColor.IsEmpty)
@@ -336,7 +336,7 @@ namespace Janus.Windows.Ribbon
             {
                 using (Brush backgroundBrush = new SolidBrush(itemBackColor))
                 {
-                    Rectangle fillRect = Rectangle.Inflate(this._rectangle, -4, -4);
+                    Rectangle fillRect = Rectangle.Inflate(this.ml, -4, -4);
                     g.FillRectangle(backgroundBrush, fillRect);
                 }
             }
@@ -357,7 +357,7 @@ namespace Janus.Windows.Ribbon
 
             // Drawing the icon.
             if (this._hasImage)
-                JNSDJ.a(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.ImageRectangle, _galleryItem.IsEnabled, false, colorScheme);
+                JNSDJ.a(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
         }
 
         #endregion

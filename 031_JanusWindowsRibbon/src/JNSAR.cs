@@ -31,7 +31,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            this._rectangle = new Rectangle(left, top, width, itemHeight);
+            this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
         #endregion
@@ -39,11 +39,11 @@ namespace Janus.Windows.Ribbon
         public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
         {
             // Backgounrd.
-            JNSBY.e(g, this._rectangle, colorScheme, true);
+            JNSBY.e(g, this.ml, colorScheme, true);
 
             using (Brush foreBrush = new SolidBrush(foreColor))
             {
-                textRenderer.DrawString(g, "__more_options__", this._rectangle, font, foreBrush);
+                textRenderer.DrawString(g, "__more_options__", this.ml, font, foreBrush);
             }
         }
 

@@ -667,11 +667,11 @@ namespace Janus.Windows.Ribbon
                 if (Group.DialogButtonVisible)
                 {
                     dialogBox = new JNSAY(Parent, this);
-                    dialogBox.Rectangle = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
+                    dialogBox.ml = new Rectangle(left + width - 17, titleRectangle.Top + (titleRectangle.Height - 16) / 2, 15, 14);
                     textWidth -= 18;
 
                     if (Parent.VisualStyle == VisualStyle.Office2010)
-                        dialogBox.Rectangle.Offset(-1, 3);
+                        dialogBox.ml.Offset(-1, 3);
                 }
                 else
                     dialogBox = null;
@@ -746,8 +746,8 @@ namespace Janus.Windows.Ribbon
 
                 y += realHeight + itemWidth;
 
-                if (item.Rectangle.Width > maxWidth)
-                    maxWidth = item.Rectangle.Width;
+                if (item.ml.Width > maxWidth)
+                    maxWidth = item.ml.Width;
 
             }
 
@@ -1620,7 +1620,7 @@ namespace Janus.Windows.Ribbon
 
                 foreach (JNSW item in Layouts)
                 {
-                    Rectangle r1 = Rectangle.Intersect(r, item.Rectangle);
+                    Rectangle r1 = Rectangle.Intersect(r, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
                         item.Paint(graphics, textRenderer, colorScheme, font, Ribbon.ForeColorDark, r);
                 }
@@ -1678,7 +1678,7 @@ namespace Janus.Windows.Ribbon
 
                 foreach (JNSW item in Layouts)
                 {
-                    Rectangle r1 = Rectangle.Intersect(clipRectangle, item.Rectangle);
+                    Rectangle r1 = Rectangle.Intersect(clipRectangle, item.ml);
                     if (r1.Width > 0 && r1.Height > 0)
                         item.Paint(g, textRenderer, colorScheme, font, Ribbon.ForeColorDark, clipRectangle);
                 }
@@ -1712,7 +1712,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (dialogBox != null && e.Button == MouseButtons.Left)
                 {
-                    bool pushed = dialogBox.Rectangle.Contains(e.X, e.Y);
+                    bool pushed = dialogBox.ml.Contains(e.X, e.Y);
                     if (pushed != dialogBox.Pushed)
                         dialogBox.Pushed = pushed;
                 }
@@ -1726,7 +1726,7 @@ namespace Janus.Windows.Ribbon
         {
             if (dialogBox != null && Group.Enabled)
             {
-                dialogBox.Hot = dialogBox.Rectangle.Contains(e.X, e.Y);
+                dialogBox.Hot = dialogBox.ml.Contains(e.X, e.Y);
             }
 
             base.OnMouseMove(e);
@@ -1739,7 +1739,7 @@ namespace Janus.Windows.Ribbon
                 dialogBox.Pushed = false;
                 dialogBox.Hot = false;
 
-                if (dialogBox.Rectangle.Contains(e.X, e.Y))
+                if (dialogBox.ml.Contains(e.X, e.Y))
                 {
                     Ribbon.OnCommandClick(CommandCloseReason.CommandClicked);
                     Group.OnPopupDialogButtonClicked();
@@ -1786,7 +1786,7 @@ namespace Janus.Windows.Ribbon
                         {
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
                             JNSW firstcommand = subGroup.commands[0];
-                            di.Bounds = new Rectangle(r.X, firstcommand.Rectangle.Y, r.Width, firstcommand.Rectangle.Height);
+                            di.Bounds = new Rectangle(r.X, firstcommand.ml.Y, r.Width, firstcommand.ml.Height);
                             di.Index = Layouts.IndexOf(firstcommand);
                             return di;
                         }
@@ -1794,7 +1794,7 @@ namespace Janus.Windows.Ribbon
                         {
                             JNSW lastCommand = subGroup.commands[subGroup.commands.Count - 1];
                             Janus.Windows.Ribbon.Design.JNSE di = new Janus.Windows.Ribbon.Design.JNSE();
-                            di.Bounds = new Rectangle(r.X, lastCommand.Rectangle.Y + lastCommand.Rectangle.Height, r.Width, lastCommand.Rectangle.Height);
+                            di.Bounds = new Rectangle(r.X, lastCommand.ml.Y + lastCommand.ml.Height, r.Width, lastCommand.ml.Height);
                             di.Index = Layouts.IndexOf(lastCommand);
 
                             if (!subGroup.HasCommand(command))
@@ -2134,7 +2134,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in Layouts)
                 {
-                    if (item.Rectangle.Contains(x, y))
+                    if (item.ml.Contains(x, y))
                     {
                         if (item is ILayoutNavigator)
                         {

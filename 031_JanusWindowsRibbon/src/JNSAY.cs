@@ -43,8 +43,8 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public override void Invalidate()
         {
-            if (Root != null && Root.ParentControl != null)
-                Root.ParentControl.Invalidate(ClientRectangle);
+            if (Owner != null && Owner.ParentControl != null)
+                Owner.ParentControl.Invalidate(ml);
         }
 
         /// <summary>
@@ -57,16 +57,16 @@ namespace Janus.Windows.Ribbon
             if (Hot || Active)
             {
                 if (Pushed)
-                    JNSBY.a(g, this.ClientRectangle, colorScheme, true);
+                    JNSBY.a(g, this.ml, colorScheme, true);
                 else
-                    JNSBY.e(g, this.ClientRectangle, colorScheme, true);
+                    JNSBY.e(g, this.ml, colorScheme, true);
             }
 
             Image image = JNSDJ.a(JNSBM.b());
             if (image != null)
             {
-                Rectangle imageBounds = new Rectangle(ClientRectangle.X + (ClientRectangle.Width - image.Size.Width) / 2 + 1,
-                                                   ClientRectangle.Y + (ClientRectangle.Height - image.Size.Height) / 2,
+                Rectangle imageBounds = new Rectangle(ml.X + (ml.Width - image.Size.Width) / 2 + 1,
+                                                   ml.Y + (ml.Height - image.Size.Height) / 2,
                                                    image.Size.Width, image.Size.Height);
                 JNSDJ.a(g, image, imageBounds, colorScheme.em);
             }
@@ -84,8 +84,8 @@ namespace Janus.Windows.Ribbon
             if (keyTip.Length == 1)
                 keyTip = "Z";
             int width = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
-            int x = ClientRectangle.X + (ClientRectangle.Width - width) / 2;
-            int y = ClientRectangle.Bottom + 2;
+            int x = ml.X + (ml.Width - width) / 2;
+            int y = ml.Bottom + 2;
 
             return new Point(x, y);
         }

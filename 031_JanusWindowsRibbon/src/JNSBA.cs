@@ -18,7 +18,7 @@ namespace Janus.Windows.Ribbon
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
 
-            CliSmall = JNSDJ.a(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageList);
+            CliSmall = JNSDJ.a(buttonCommand, CommandSizeStyle.Small, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall, (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
 
             textRenderer.a(false);
             int textWidth = 0;
@@ -52,7 +52,7 @@ namespace Janus.Windows.Ribbon
             {
                 CliTextBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
             }
-            CliClientRectangle = new Rectangle(left, top, width, itemHeight);
+            ml = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
@@ -65,7 +65,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (isHot || isChecked || isPushed) 
                 {
-                    DrawButtonBackground(g, ClientRectangle, colorScheme, CommandSizeStyle.Small, isHot, isChecked, isPushed);
+                    DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, isHot, isChecked, isPushed);
                 }
                 else
                     DrawRectangle(g, colorScheme);
@@ -77,17 +77,17 @@ namespace Janus.Windows.Ribbon
                 Rectangle rectangle = CliTextBounds;
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
-                textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Root, foreColor,colorScheme.en,IsEnabled);
+                textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
                 textRenderer.a(false);
             }
             if (CliSmall)
             {
-                JNSDJ.a(g, buttonCommand, Root.GetLargeImageList(Root), Root.GetImageList(Root), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.a(g, buttonCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
             }
         }
         private void DrawRectangle(Graphics g, JNSDF colorScheme)
         {
-            Rectangle rectangle = ClientRectangle;
+            Rectangle rectangle = ml;
             rectangle.Inflate(-1, -1);
 
             if (VisualStyle == VisualStyle.Office2010)
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
             {
                 SmoothingMode previousSmoothingMode = g.SmoothingMode;
                 {
-                    Rectangle rectangle1 = ClientRectangle;
+                    Rectangle rectangle1 = ml;
                     using (Pen pen = new Pen(colorScheme.ct))
                     {
                         //Then draw the edges

@@ -25,8 +25,8 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                if (Root != null && Root.AccessibleRole != AccessibleRole.Default)
-                    return Root.AccessibleRole;
+                if (Owner != null && Owner.AccessibleRole != AccessibleRole.Default)
+                    return Owner.AccessibleRole;
                 if (HasChildren)
                     return AccessibleRole.MenuPopup;
                 else
@@ -149,8 +149,8 @@ namespace Janus.Windows.Ribbon
         public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
         {
             return new Point(
-                ClientRectangle.X + 12,
-                ClientRectangle.Bottom - 12
+                ml.X + 12,
+                ml.Bottom - 12
                 );
         }
         /// <summary>
@@ -170,9 +170,9 @@ namespace Janus.Windows.Ribbon
                 int imageWidth = imageSize.Width + 8;
                 ImageBounds = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
                 CliTextBounds = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
-                CliClientRectangle = new Rectangle(left, top, width, itemHeight);
+                ml = new Rectangle(left, top, width, itemHeight);
                 if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
-                    DropDownBounds = new Rectangle(ClientRectangle.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
+                    DropDownBounds = new Rectangle(ml.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
             }
         }
         /// <summary>
@@ -186,8 +186,8 @@ namespace Janus.Windows.Ribbon
             {
                 int dropWidth = 18;
                 CliSmall = JNSDJ.a(DDCommand, CommandSizeStyle.Small, 
-                    (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageListSmall,
-                    (VisualStyle == VisualStyle.Office2010 || Root.Ribbon == null) ? null : Root.Ribbon.ImageList);
+                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageListSmall,
+                    (VisualStyle == VisualStyle.Office2010 || Owner.Ribbon == null) ? null : Owner.Ribbon.ImageList);
                 int imageWidth = ContainerControl.SmallImageSize.Width + 8;
                 string val = this.DDCommand.Text;
                 if (ShowShortcut)
@@ -237,9 +237,9 @@ namespace Janus.Windows.Ribbon
                 bool enabled = IsEnabled;
 
                 if (enabled)
-                    DrawButtonBackground(g, ClientRectangle, colorScheme, CommandSizeStyle.Small, true, false, false);
+                    DrawButtonBackground(g, ml, colorScheme, CommandSizeStyle.Small, true, false, false);
                 else
-                    JNSBY.f(g, this.ClientRectangle, colorScheme, true);
+                    JNSBY.f(g, this.ml, colorScheme, true);
                   
             }
 
@@ -248,21 +248,21 @@ namespace Janus.Windows.Ribbon
                 Pen arrowPen = new Pen(foreColor);
 
                 Rectangle arrowRect = new Rectangle(
-                    ClientRectangle.Right - 19, 
-                    ClientRectangle.Y, 
+                    ml.Right - 19, 
+                    ml.Y, 
                     18, 
-                    ClientRectangle.Height);
+                    ml.Height);
                 JNSDJ.b(g, 17, arrowRect, 1, arrowPen);
                 arrowPen.Dispose();
             }
 
             textRenderer.b(StringAlignment.Center);
             textRenderer.a(StringAlignment.Near);
-            textRenderer.a(g, DDCommand.Text, CliTextBounds, DDCommand.ForegroundStyle, Root, foreColor, colorScheme.en, IsEnabled);
+            textRenderer.a(g, DDCommand.Text, CliTextBounds, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.a(StringAlignment.Far);
-                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), CliTextBounds, DDCommand.ForegroundStyle, Root, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), CliTextBounds, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
                 textRenderer.a(StringAlignment.Near);
             }
             if (DDCommand != null)
@@ -275,7 +275,7 @@ namespace Janus.Windows.Ribbon
                 }
             }
             if (CliSmall)
-                JNSDJ.a(g, DDCommand, Root.GetLargeImageList(Root), Root.GetImageList(Root), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
         }
         
         
@@ -320,33 +320,33 @@ namespace Janus.Windows.Ribbon
         internal void DrawButtonBackground(Graphics g, JNSDF c, bool hot, bool selected, bool pushed)
         {
             Rectangle ddBounds = DropDownBounds;
-            Rectangle clientBounds = this.ClientRectangle;
+            Rectangle clientBounds = this.ml;
             clientBounds.Inflate(0, -2);
             clientBounds.Width -= DropDownBounds.Width;
             if (ButtonLeftMouseEnter || Mid)
             {
-                Region left = new Region(new Rectangle(CliClientRectangle.X, CliClientRectangle.Y, CliClientRectangle.Width - DropDownBounds.Width, CliClientRectangle.Height));
+                Region left = new Region(new Rectangle(ml.X, ml.Y, ml.Width - DropDownBounds.Width, ml.Height));
                 Region oldClip = g.Clip;
                 g.Clip = left;
-                base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, true, selected && !ButtonLeftMouseEnter, false);
+                base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, true, selected && !ButtonLeftMouseEnter, false);
                 left.Dispose();
-                left = new Region(new Rectangle(ddBounds.X, CliClientRectangle.Y, ddBounds.Width, CliClientRectangle.Height));
+                left = new Region(new Rectangle(ddBounds.X, ml.Y, ddBounds.Width, ml.Height));
                 g.Clip = left;
-                base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed);
+                base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed);
                 g.Clip = oldClip;
                 left.Dispose();
             }
             else
                 if (hot)
                 {
-                    Region left = new Region(new Rectangle(CliClientRectangle.X, CliClientRectangle.Y, CliClientRectangle.Width - DropDownBounds.Width, CliClientRectangle.Height));
+                    Region left = new Region(new Rectangle(ml.X, ml.Y, ml.Width - DropDownBounds.Width, ml.Height));
                     Region oldClip = g.Clip;
                     g.Clip = left;
-                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed && !ButtonRightMouseEnter);
+                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed && !ButtonRightMouseEnter);
                     left.Dispose();
-                    left = new Region(new Rectangle(ddBounds.X, CliClientRectangle.Y, ddBounds.Width, CliClientRectangle.Height));
+                    left = new Region(new Rectangle(ddBounds.X, ml.Y, ddBounds.Width, ml.Height));
                     g.Clip = left;
-                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, true, false, false);
+                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, true, false, false);
                     g.Clip = oldClip;
                     left.Dispose();
                 }
@@ -354,7 +354,7 @@ namespace Janus.Windows.Ribbon
                 {
                     if (!hot && !selected && pushed)
                         return;
-                    base.DrawButtonBackground(g, CliClientRectangle, c, CommandSizeStyle.Small, hot, selected, pushed);
+                    base.DrawButtonBackground(g, ml, c, CommandSizeStyle.Small, hot, selected, pushed);
                 }
             using (SolidBrush brush = new SolidBrush(Color.FromArgb(150, Color.White)))
             {

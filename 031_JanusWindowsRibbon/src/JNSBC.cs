@@ -20,17 +20,17 @@ namespace Janus.Windows.Ribbon
 			if (((JNSW)this).a() != null)
 			{
 				int dropDownButtonWidth = 18;
-				mv = JNSDJ.a(base.a(), CommandSizeStyle.Small, ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSW)this).a().GetLargeImageList(((JNSW)this).a()));
+				mv = JNSDJ.a(base.a(), CommandSizeStyle.Small, ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).a()));
 				int imageWidth = 0;
 				if (mv)
 				{
-					imageWidth = ((JNSW)this).a().SmallImageSize.Width + 8;
+					imageWidth = ((JNSW)this).Owner.SmallImageSize.Width + 8;
 				}
 				// The measured width is truncated, then 5 pixels of padding are added.
-				int textWidth = ((int)textRenderer.a(g, base.a().Text, base.a().ForegroundStyle, ((JNSW)this).a().Font, 0, 0).Width) + 1 + 4;
+				int textWidth = ((int)textRenderer.a(g, base.Command.Text, base.Command.ForegroundStyle, ((JNSW)this).Owner.Font, 0, 0).Width) + 1 + 4;
 				// Example: a 16-pixel image gives 24, text measuring 50.7 gives 55, so mu = 24 +
 				// 55 + 18 = 97.
-				mu = imageWidth + textWidth + dropDownButtonWidth;
+				Width = imageWidth + textWidth + dropDownButtonWidth;
 			}
 		}
 
@@ -39,7 +39,7 @@ namespace Janus.Windows.Ribbon
 			int dropDownButtonWidth = 18;
 			if (((JNSW)this).a() != null)
 			{
-				Size size = ((JNSW)this).a().SmallImageSize;
+				Size size = ((JNSW)this).Owner.SmallImageSize;
 				int imageWidth = 0;
 				if (mv)
 				{

@@ -255,7 +255,7 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW item in items)
 				{
-					if (item.Bounds.Contains(x, y))
+					if (item.ml.Contains(x, y))
 					{
 						return item;
 					}
@@ -337,20 +337,20 @@ namespace Janus.Windows.Ribbon
 
 				if (panelType == ControlBoxPanelType.Bottom)
 				{
-					maxWidth += item.fullItemWidth + 6 /*spacing*/;
+					maxWidth += item.Width + 6 /*spacing*/;
 				}
-				else if (item.fullItemWidth > maxWidth)
+				else if (item.Width > maxWidth)
 				{
-					maxWidth = item.fullItemWidth;
+					maxWidth = item.Width;
 				}
 			}
 
-			fullItemWidth = maxWidth;
+			Width = maxWidth;
 		}
 
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int panelHeight)
 		{
-			this.Bounds = new Rectangle(left, top, width, panelHeight);
+			this.ml = new Rectangle(left, top, width, panelHeight);
 
 			int cy = top;
 
@@ -363,7 +363,7 @@ namespace Janus.Windows.Ribbon
 					item.ComputeLayout(g, textRenderer, left, cy, width, panelItemHeight);
 					if (item is JNSCT)
 					{
-						if (item.Bounds.Top < this.Bounds.Top || item.Bounds.Bottom > this.Bounds.Bottom)
+						if (item.ml.Top < this.ml.Top || item.ml.Bottom > this.ml.Bottom)
 						{
 							(item as JNSCT).InitPanelLayoutItems();
 						}
@@ -373,14 +373,14 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				int cx = this.Bounds.Right + 2;
+				int cx = this.ml.Right + 2;
 				for (int i = 0; i < items.Count; i++)
 				{
 					JNSW item = items[i];
 					int itemHeight = GetLayoutItemHeight(item, smallItemHeight);
 
-					cx -= item.fullItemWidth;
-					item.ComputeLayout(g, textRenderer, cx, cy, item.fullItemWidth, itemHeight);
+					cx -= item.Width;
+					item.ComputeLayout(g, textRenderer, cx, cy, item.Width, itemHeight);
 					cx -= 6;
 				}
 			}
@@ -394,13 +394,13 @@ namespace Janus.Windows.Ribbon
 				Color backgroundColor = colorScheme.cellBackColor;
 				using (Brush backBrush = new SolidBrush(backgroundColor))
 				{
-					g.FillRectangle(backBrush, this.Bounds);
+					g.FillRectangle(backBrush, this.ml);
 				}
 			}
 
 			foreach (JNSW item in items)
 			{
-				Rectangle rc = Rectangle.Intersect(clipRectangle,item.Bounds);
+				Rectangle rc = Rectangle.Intersect(clipRectangle,item.ml);
 				if (rc.Width > 0 && rc.Height > 0)
 				{
 					item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);

@@ -52,12 +52,12 @@ namespace Janus.Windows.Ribbon
 
         public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
         {
-            fullItemWidth = 13;
+            Width = 13;
         }
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.Bounds = new Rectangle(left, top, width, itemHeight);
+            this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
@@ -66,20 +66,20 @@ namespace Janus.Windows.Ribbon
             {
                 if (Selected || Pushed)
                 {
-                    JNSBY.DrawButton_Toolbar_Pushed(g, this.Bounds, colorScheme, true);
+                    JNSBY.DrawButton_Toolbar_Pushed(g, this.ml, colorScheme, true);
                 }
                 else
                 {
-                    JNSBY.DrawButton_Toolbar_Hot(g, this.Bounds, colorScheme, true);
+                    JNSBY.DrawButton_Toolbar_Hot(g, this.ml, colorScheme, true);
                 }
             }
             else if (Selected)
             {
-                JNSBY.DrawButton_Toolbar_Selected(g, this.Bounds, colorScheme, true);
+                JNSBY.DrawButton_Toolbar_Selected(g, this.ml, colorScheme, true);
             }
             Color focusColorLight = Color.FromArgb(130, Color.White);
-            Rectangle rcDots = Bounds;
-            Rectangle rcDotsShadow = Bounds;
+            Rectangle rcDots = ml;
+            Rectangle rcDotsShadow = ml;
             if (this.CommandSizeStyle == CommandSizeStyle.Small)
             {
                 rcDots.Inflate(-1, -1);
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
             JNSBH popup = new JNSBH(this.Ribbon, this.Owner, items, this);
             this.Active = true;
 
-            popup.Show(qaBarOwner.PointToScreen(this, new Point(Bounds.X, Bounds.Top)));
+            popup.Show(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
 
             this.Active = false;
         }
@@ -139,9 +139,9 @@ namespace Janus.Windows.Ribbon
 
             int textWidth = (int)textRenderer.GetTextSize(g, keyTip, font, 0, 0).Width;
 
-            int xCenter = Bounds.X + ((Bounds.Width - textWidth) / 2);
+            int xCenter = ml.X + ((ml.Width - textWidth) / 2);
 
-            int ybase = Bounds.Bottom - 10;
+            int ybase = ml.Bottom - 10;
 
             return qaBarOwner.PointToScreen(this, new Point(xCenter, ybase));
         }

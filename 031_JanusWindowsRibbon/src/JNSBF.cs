@@ -172,8 +172,8 @@ namespace Janus.Windows.Ribbon
 			if (this.ButtonStyle != null)
 			{
 				imageAndTextAreaExists = JNSDJ.UseLargeIconExists(group.Icon, group.Image, this.ButtonStyle.GetImageList(this.CommandSizeStyle), group.ImageIndex, group.ImageKey);
-				fullItemWidth = this.DefaultSmallImageSize.Width + 6;
-				base.SetLayoutItemWidth(fullItemWidth);
+				Width = this.DefaultSmallImageSize.Width + 6;
+				base.SetLayoutItemWidth(Width);
 			}
 		}
 
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
 					imageArea = new Rectangle(left + 2, top + ((itemHeight - h) / 2), w, h);
 				}
 
-				this.Bounds = new Rectangle(left, top, width, itemHeight);
+				this.ml = new Rectangle(left, top, width, itemHeight);
 			}
 		}
 
@@ -234,7 +234,7 @@ namespace Janus.Windows.Ribbon
 				{
 					if (active || selected || pushed)
 					{
-						DrawButtonBackground(g, this.Bounds, colorScheme, CommandSizeStyle.Small, active, selected, pushed);
+						DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small, active, selected, pushed);
 					}
 				}
 				SmoothingMode smoothingMode = g.SmoothingMode;
@@ -259,11 +259,11 @@ namespace Janus.Windows.Ribbon
         /// <param name="colorScheme">The color scheme.</param>
 		private void DrawArrow(Graphics g, JNSDF colorScheme)
 		{
-			Brush borderBrush = new LinearGradientBrush(Bounds, colorScheme.m_ToolbarButtonArrowColor, colorScheme.m_ToolbarButtonArrowColor2, LinearGradientMode.Vertical);
+			Brush borderBrush = new LinearGradientBrush(ml, colorScheme.m_ToolbarButtonArrowColor, colorScheme.m_ToolbarButtonArrowColor2, LinearGradientMode.Vertical);
 
 			Pen borderPen = new Pen(borderBrush);
 
-			Rectangle bounds = this.Bounds;
+			Rectangle bounds = this.ml;
 
 			// Draw round cornre.
 			GraphicsPath path = new GraphicsPath();
@@ -326,7 +326,7 @@ namespace Janus.Windows.Ribbon
 
 				this.ShowingPopup = true;
 
-				popup.Show(qaBarOwner.PointToScreen(this, new Point(Bounds.X, Bounds.Top)));
+				popup.Show(qaBarOwner.PointToScreen(this, new Point(ml.X, ml.Top)));
 
 				this.ShowingPopup = false;
 			}
@@ -348,8 +348,8 @@ namespace Janus.Windows.Ribbon
 			}
 			int textWidth = (int)textRenderer.GetTextSize(g, keyTip, font, 0, 0).Width;
 
-			int xCenter = Bounds.X + ((Bounds.Width - textWidth) / 2);
-			int ybase = Bounds.Bottom - 10;
+			int xCenter = ml.X + ((ml.Width - textWidth) / 2);
+			int ybase = ml.Bottom - 10;
 
 			return qaBarOwner.PointToScreen(this, new Point(xCenter, ybase));
 		}

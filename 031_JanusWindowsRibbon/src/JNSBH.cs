@@ -23,7 +23,7 @@ namespace Janus.Windows.Ribbon
             {
                 layoutItem.Owner = this;
             }
-            this.iconHeight = item.bounds.Height;
+            this.iconHeight = item.ml.Height;
         }
 
         #endregion
@@ -114,7 +114,7 @@ namespace Janus.Windows.Ribbon
             foreach (JNSW layoutItem in this.layoutItems)
             {
                 layoutItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
-                width += layoutItem.fullWidth;
+                width += layoutItem.Width;
             }
             height += this.iconHeight;
 
@@ -138,8 +138,8 @@ namespace Janus.Windows.Ribbon
 
             foreach (JNSW item in this.layoutItems)
             {
-                item.ComputeLayout(g, null, locX, locY, item.fullWidth, this.iconHeight);
-                locX += item.bounds.Width;
+                item.ComputeLayout(g, null, locX, locY, item.Width, this.iconHeight);
+                locX += item.ml.Width;
             }
 
             if (this.FocusItem == null && this.selectFirst && this.layoutItems.Count > 0)

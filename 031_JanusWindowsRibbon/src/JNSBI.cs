@@ -194,13 +194,13 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public bool AnyPopupOpen()
         {
-            if (this.customizeItem != null && this.customizeItem.IsVisible)
+            if (this.customizeItem != null && this.customizeItem.mn)
             {
                 return true;
             }
             foreach (JNSW item in this.items)
             {
-                if (item.IsVisible)
+                if (item.mn)
                 {
                     return true;
                 }
@@ -216,9 +216,9 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         public virtual void Shrink(Graphics g)
         {
-            if (this.customizeItem != null && this.customizeItem.IsVisible)
+            if (this.customizeItem != null && this.customizeItem.mn)
             {
-                this.customizeItem.IsVisible = false;
+                this.customizeItem.mn = false;
             }
 
             if (this.popupItem == null)
@@ -229,9 +229,9 @@ namespace Janus.Windows.Ribbon
             for (int i = this.items.Count - 1; i >= 0; i--)
             {
                 JNSW item = this.items[i];
-                if (item.IsVisible)
+                if (item.mn)
                 {
-                    item.IsVisible = false;
+                    item.mn = false;
                     break;
                 }
             }
@@ -241,9 +241,9 @@ namespace Janus.Windows.Ribbon
             JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
             foreach (JNSW item in this.items)
             {
-                if (item.IsVisible)
+                if (item.mn)
                 {
-                    this.fullWidth += item.fullWidth;
+                    this.Width += item.Width;
                 }
             }
 
@@ -255,8 +255,8 @@ namespace Janus.Windows.Ribbon
             if (this.popupItem != null)
             {
                 this.popupItem.CalculateFullItemWidth(g, null, null);
-                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.fullWidth, this.bounds.Y, this.popupItem.fullWidth, this.bounds.Height);
-                this.fullWidth += this.popupItem.fullWidth;
+                this.popupItem.ComputeLayout(g, null, this.bounds.X + this.Width, this.bounds.Y, this.popupItem.Width, this.bounds.Height);
+                this.Width += this.popupItem.Width;
             }
         }
 
@@ -294,7 +294,7 @@ namespace Janus.Windows.Ribbon
                 {
                     item.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
                     item.hasBigSize = !this.ribbon.IsMinimized && item.hasBigSize;
-                    totalItemSize += item.fullWidth;
+                    totalItemSize += item.Width;
                 }
 
                 if (totalItemSize > 0)
@@ -306,7 +306,7 @@ namespace Janus.Windows.Ribbon
                 {
                     this.customizeItem.CalculateFullItemWidth(g, textRenderer, this.ribbon.Font);
                     this.customizeItem.hasBigSize = !this.ribbon.IsMinimized;
-                    totalItemSize += this.customizeItem.fullWidth;
+                    totalItemSize += this.customizeItem.Width;
                 }
 
                 this.fullWidth = totalItemSize;
@@ -320,17 +320,17 @@ namespace Janus.Windows.Ribbon
 
                 foreach (JNSW item in this.items)
                 {
-                    item.ComputeLayout(g, null, x, y, item.fullWidth, clientHeight);
-                    item.IsVisible = true;
-                    x += item.bounds.Width;
+                    item.ComputeLayout(g, null, x, y, item.Width, clientHeight);
+                    item.mn = true;
+                    x += item.ml.Width;
                 }
 
                 x += 2; //border
 
                 if (this.customizeItem != null)
                 {
-                    this.customizeItem.ComputeLayout(g, null, x, y, this.customizeItem.fullWidth, clientHeight);
-                    this.customizeItem.IsVisible = true;
+                    this.customizeItem.ComputeLayout(g, null, x, y, this.customizeItem.Width, clientHeight);
+                    this.customizeItem.mn = true;
                 }
                 return;
             }
@@ -346,7 +346,7 @@ namespace Janus.Windows.Ribbon
             ArrayList list = new ArrayList();
             foreach (JNSW item in this.items)
             {
-                if (!item.IsVisible)
+                if (!item.mn)
                 {
                     list.Add(item);
                 }
@@ -363,12 +363,12 @@ namespace Janus.Windows.Ribbon
         /// </summary>
         internal virtual JNSW GetItemAt(Point pt)
         {
-            if (this.customizeItem != null && this.customizeItem.IsVisible && this.customizeItem.bounds.Contains(pt))
+            if (this.customizeItem != null && this.customizeItem.mn && this.customizeItem.ml.Contains(pt))
             {
                 return this.customizeItem;
             }
 
-            if (this.popupItem != null && this.popupItem.bounds.Contains(pt))
+            if (this.popupItem != null && this.popupItem.ml.Contains(pt))
             {
                 return this.popupItem;
             }
@@ -377,7 +377,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in this.items)
                 {
-                    if (item.IsVisible && item.bounds.Contains(pt))
+                    if (item.mn && item.ml.Contains(pt))
                     {
                         return item;
                     }
@@ -424,11 +424,11 @@ namespace Janus.Windows.Ribbon
             JNSDL textRenderer = new JNSDL(!this.ribbon.UseCompatibleTextRendering);
             foreach (JNSW item in this.items)
             {
-                if (!item.IsVisible)
+                if (!item.mn)
                 {
                     continue;
                 }
-                Rectangle productArea = Rectangle.Intersect(clipRectangle, item.bounds);
+                Rectangle productArea = Rectangle.Intersect(clipRectangle, item.ml);
 
                 if (productArea.Width <= 0 || productArea.Height <= 0)
                 {
@@ -437,7 +437,7 @@ namespace Janus.Windows.Ribbon
                 item.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
 
-            if (this.customizeItem != null && this.customizeItem.IsVisible)
+            if (this.customizeItem != null && this.customizeItem.mn)
             {
                 this.customizeItem.Paint(g, textRenderer, this.ribbon.colorScheme, null, this.ribbon.ForeColorDark, clipRectangle);
             }
@@ -691,7 +691,7 @@ namespace Janus.Windows.Ribbon
         {
             for (int i = this.items.Count - 1; i >= 0; i--)
             {
-                if (this.items[i].IsVisible)
+                if (this.items[i].mn)
                 {
                     return i;
                 }
@@ -738,7 +738,7 @@ namespace Janus.Windows.Ribbon
                 if (this.customizeItem != null || this.popupItem != null)
                 {
                     // Work out what is visible and return that item.
-                    if (this.customizeItem != null && this.customizeItem.IsVisible)
+                    if (this.customizeItem != null && this.customizeItem.mn)
                     {
                         next = this.customizeItem;
                     }
@@ -809,7 +809,7 @@ namespace Janus.Windows.Ribbon
             else if (this.items.Count == index && (this.customizeItem != null || this.popupItem != null))
             {
                 // Work out what is visible and return that item.
-                if (this.customizeItem != null && this.customizeItem.IsVisible)
+                if (this.customizeItem != null && this.customizeItem.mn)
                 {
                     next = this.customizeItem;
                 }
@@ -862,7 +862,7 @@ namespace Janus.Windows.Ribbon
                 // Since index is < 0 => no more items to select.
                 next = this.ribbon.RibbonButton;
             }
-            else if (this.customizeItem != null && this.customizeItem.IsVisible)
+            else if (this.customizeItem != null && this.customizeItem.mn)
             {
                 next = this.customizeItem;
             }
@@ -887,7 +887,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.ribbon.QuickAccessPosition == QuickAccessPosition.ABoveRibbon)
             {
-                int location = selectedItem.bounds.X + selectedItem.bounds.Width / 2;
+                int location = selectedItem.ml.X + selectedItem.ml.Width / 2;
 
                 JNSAL ribbonPage = ribbon.ribbonTabArea.FindTabPageOrGroup(location, this.ribbon.ribbonTabArea.bounds.Top + 6);
                 if (ribbonPage != null)
@@ -910,7 +910,7 @@ namespace Janus.Windows.Ribbon
             {
                 if (this.ribbon.Minimized)
                 {
-                    int x = selectedItem.bounds.X + selectedItem.bounds.Width / 2;
+                    int x = selectedItem.ml.X + selectedItem.ml.Width / 2;
                     JNSAL ribbonItem = this.ribbon.ribbonTabArea.FindTabPageOrGroup(x, this.ribbon.ribbonTabArea.bounds.Top + 6);
                     if (ribbonItem != null)
                     {
@@ -933,7 +933,7 @@ namespace Janus.Windows.Ribbon
 
         bool ILayoutNavigator.SelectLastItem()
         {
-            if (this.customizeItem != null && this.customizeItem.IsVisible)
+            if (this.customizeItem != null && this.customizeItem.mn)
             {
                 this.ribbon.ProcessMouseMove(this.customizeItem);
                 return true;
@@ -977,7 +977,7 @@ namespace Janus.Windows.Ribbon
 
             foreach (JNSW item in this.items)
             {
-                if (item.IsVisible)
+                if (item.mn)
                 {
                     string currentKeyTip;
                     if (!isEnded)
@@ -1042,7 +1042,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW layout in this.items)
                 {
-                    if (layout.bounds.Contains(x, y))
+                    if (layout.ml.Contains(x, y))
                     {
                         return layout.ParentAsCommandBase;
                     }

@@ -60,7 +60,7 @@ namespace Janus.Windows.Ribbon
 
 		public override void CalculateFullItemWidth(Graphics g, JNSDL textRenderer, Font font)
 		{
-			this.mu = 13;
+			this.Width = 13;
 		}
 
 		#endregion

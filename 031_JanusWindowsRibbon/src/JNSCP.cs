@@ -76,11 +76,11 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Layout.GetImageList (Layout),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (Owner),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.itemWidth = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
             if (this.imageDrawn)
             {
-                this.itemWidth += Layout.SmallImageSize.Width + 4;
+                this.itemWidth += Owner.SmallImageSize.Width + 4;
             }
             //añadimos de manera provisional unos pixeles
             this.itemWidth += 6;
@@ -96,12 +96,12 @@ namespace Janus.Windows.Ribbon
             this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Layout.GetImageList(Layout), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(Owner), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
             if (this.imageDrawn)
             {
-                this.imageRectangle = new Rectangle(left + 4, top + (itemHeight - 5 - Layout.SmallImageSize.Height) / 2 + 5, Layout.SmallImageSize.Width, Layout.SmallImageSize.Height);
-                iconWidth += Layout.SmallImageSize.Width + 4;
+                this.imageRectangle = new Rectangle(left + 4, top + (itemHeight - 5 - Owner.SmallImageSize.Height) / 2 + 5, Owner.SmallImageSize.Width, Owner.SmallImageSize.Height);
+                iconWidth += Owner.SmallImageSize.Width + 4;
             }
             else
             {
@@ -127,7 +127,7 @@ namespace Janus.Windows.Ribbon
             textRenderer.a(StringAlignment.Center);
             if (this.imageDrawn && !this._Ribbon.isContextualTabInvisible)
             {
-                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Layout.GetImageList(Layout), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(Owner), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.yc;
                 if (this.ContextualTab.e())
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Layout.GetImageList(Layout), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(Owner), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
 
                 }
                 if(setbold==true)

@@ -110,17 +110,17 @@ namespace Janus.Windows.Ribbon
                 int textBoxWidth = 100;
 
                 int iImageAndMargin;
-                iImageAndMargin = this.Layout.SmallImageSize.Width + 8;
+                iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
                 // small and large have the same behavior
                 if (this.SizeStyle == CommandSizeStyle.Large)
                 {
-                    this.imageWidth = this.Layout.LargeImageSize.Width + 12;
+                    this.imageWidth = this.Owner.LargeImageSize.Width + 12;
                     this.itemWidth = iImageAndMargin + textBoxWidth + 20;
                 }
                 else
                 {
-                    this.imageWidth = this.Layout.SmallItemHeight;
+                    this.imageWidth = this.Owner.SmallItemHeight;
                     this.itemWidth = iImageAndMargin + textBoxWidth + 20 ;
                 }
             }
@@ -135,7 +135,7 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
 
                 // calcula uns margen considenado una imagen
-                iImageAndMargin = this.Layout.SmallImageSize.Width + 8;
+                iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
                 this.imageRectangle = new Rectangle(left, top, iImageAndMargin, itemHeight);
 
@@ -153,18 +153,18 @@ namespace Janus.Windows.Ribbon
 
         internal void RemoveTextBox()
         {
-            if (this.Layout != null && this.Layout.ParentControl != null && this.Layout.ParentControl.Controls.Contains(this.TextBox))
+            if (this.Owner != null && this.Owner.ParentControl != null && this.Owner.ParentControl.Controls.Contains(this.TextBox))
             {
-                this.Layout.ParentControl.Controls.Remove(this.TextBox);
+                this.Owner.ParentControl.Controls.Remove(this.TextBox);
             }
         }
 
         internal void AdjustTextBox()
         {
-            if (this.Layout != null && this.Layout.ParentControl != null && !this.Layout.ParentControl.Controls.Contains(this.TextBox))
+            if (this.Owner != null && this.Owner.ParentControl != null && !this.Owner.ParentControl.Controls.Contains(this.TextBox))
             {
                     this.TextBox.Bounds = this.boundsTextBox;
-                    this.Layout.ParentControl.Controls.Add(this.TextBox);
+                    this.Owner.ParentControl.Controls.Add(this.TextBox);
                     this.TextBox.Focus();
             }
         }

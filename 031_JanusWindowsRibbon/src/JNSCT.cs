@@ -54,7 +54,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return this.cm as ButtonCommand;
+                return this.Command as ButtonCommand;
             }
         }
         #endregion
@@ -75,9 +75,9 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
                 int iImageAndMargin;
-                iImageAndMargin = this.Layout.SmallImageSize.Width + 8;
+                iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.imageDrawn = JNSDJ.hasImage(this.cm as ButtonCommand, CommandSizeStyle.Small, this.Layout.GetImageList(this.Layout), this.Layout.GetLargeImageList(this.Layout));
+                this.imageDrawn = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
 
                 textRenderer.a(false);
                 this.textWidth = 0;
@@ -110,7 +110,7 @@ namespace Janus.Windows.Ribbon
         {
             if (this.Control != null)
             {
-                Size sz = this.Layout.SmallImageSize;
+                Size sz = this.Owner.SmallImageSize;
                 int iImageAndMargin = sz.Width + 8;
 
                 // si se muestra
@@ -137,17 +137,17 @@ namespace Janus.Windows.Ribbon
 
         internal void RemoveControl()
         {
-            if (this.Layout != null && this.Layout.ParentControl != null && this.Layout.ParentControl.Controls.Contains(this.Control))
+            if (this.Owner != null && this.Owner.ParentControl != null && this.Owner.ParentControl.Controls.Contains(this.Control))
             {
-                this.Layout.ParentControl.Controls.Remove(this.Control);
+                this.Owner.ParentControl.Controls.Remove(this.Control);
             }
         }
 
         internal void AdjustControl(Control control)
         {
-            if (this.Layout != null && this.Layout.ParentControl != null && !this.Layout.ParentControl.Controls.Contains(control))
+            if (this.Owner != null && this.Owner.ParentControl != null && !this.Owner.ParentControl.Controls.Contains(control))
             {
-                this.Layout.ParentControl.Controls.Add(control);
+                this.Owner.ParentControl.Controls.Add(control);
             }
         }
 
@@ -171,12 +171,12 @@ namespace Janus.Windows.Ribbon
                 }
             }
                 Pen pen = new Pen(colorScheme.r);
-                if(this.Layout.IsEnabled && this.Hot)
+                if(this.Owner.IsEnabled && this.Hot)
                     DrawButtonBackground(g, this.visibleRectangle, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
                         textRenderer.b(StringAlignment.Center);
                         textRenderer.a(StringAlignment.Near);
                         textRenderer.a(g, base.Command.Text, this.textRectangle, base.Command.ForegroundStyle, font, 
-                            foreColor, colorScheme.en, this.cm.IsEnabled);
+                            foreColor, colorScheme.en, this.Command.IsEnabled);
 
                 if (this.Command != null && this.Command.Checked)
                 {
@@ -188,7 +188,7 @@ namespace Janus.Windows.Ribbon
                         if (this.imageDrawn)
                         {
                             // si se muestra
-                            JNSDJ.a(g, this.Command, this.Layout.GetLargeImageList(this.Layout), this.Layout.GetImageList(this.Layout), this.imageRectangle, CommandSizeStyle.Small ,false, colorScheme);
+                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.imageRectangle, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 

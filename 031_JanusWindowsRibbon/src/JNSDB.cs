@@ -37,9 +37,9 @@ namespace Janus.Windows.Ribbon
             for (int i = _tabPanels.Count - 1; i >= 0; i--)
             {
                 JNSW item = _tabPanels[i];
-                if(item.Visible)
+                if(item.mn)
                 {
-                    item.Visible = false;
+                    item.mn = false;
                     break;
                 }
             }
@@ -50,9 +50,9 @@ namespace Janus.Windows.Ribbon
 
             foreach (JNSW item in _tabPanels)
             {
-                if (item.Visible)
+                if (item.mn)
                 {
-                    headerWidth += item.Bounds.Width;
+                    headerWidth += item.ml.Width;
 
                 }
             }
@@ -354,8 +354,8 @@ namespace Janus.Windows.Ribbon
         }
         internal override System.Drawing.Point PointToScreen(JNSW item, System.Drawing.Point clientPt)
         {
-            if (item.ParentItem is JNSAI)
-                return item.ParentItem.PointToScreen(clientPt);
+            if (item.Owner is JNSAI)
+                return item.Owner.PointToScreen(clientPt);
             if (!Ribbon.IsRibbonClosed)
             {
                 //Account for the padding that the caption group has

@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
 				{
 					layoutItem = CreateLayoutItem(command);
 					layoutItem.CalculateFullItemWidth(g, textRenderer, font);
-					minWidth += layoutItem.ItemWidth;
+					minWidth += layoutItem.Width;
 
 					CommandLayoutItems.Add(layoutItem);
 				}
@@ -156,7 +156,7 @@ namespace Janus.Windows.Ribbon
 				mw = GetFullItemHeight(layoutItem, CommandBase.SmallItemHeight * CommandBase.MaxItemRows);
 				layoutItem.ParentRow = ParentRow;
 				layoutItem.ComputeLayout(g, textRenderer, currentLeft, currentTop, layoutItem.GetCalcWidth(), mw);
-				currentLeft += layoutItem.ItemWidth + ButtonGroupDistance;
+				currentLeft += layoutItem.Width + ButtonGroupDistance;
 			}
 		}
 
@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
 
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					CommandBase.ActiveInputItem = layoutItem;
 					return true;
@@ -201,7 +201,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
 
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					CommandBase.ActiveInputItem = layoutItem;
 					return true;
@@ -229,7 +229,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
 
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					CommandBase.ActiveInputItem = layoutItem;
 					return true;
@@ -257,7 +257,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
 
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					CommandBase.ActiveInputItem = layoutItem;
 					return true;
@@ -298,7 +298,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW layoutItem = (JNSW)CommandLayoutItems[i];
 
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					if (layoutItem is ILayoutNavigator && (((ILayoutNavigator)layoutItem).SelectLastItem()))
 					{
@@ -317,7 +317,7 @@ namespace Janus.Windows.Ribbon
 		{
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
-				if (!(layoutItem.CommandBase is SeparatorCommand))
+				if (!(layoutItem.Command is SeparatorCommand))
 				{
 					if (layoutItem is ILayoutNavigator && (((ILayoutNavigator)layoutItem).SelectFirstItem()))
 					{
@@ -342,16 +342,16 @@ namespace Janus.Windows.Ribbon
 				{
 					((ILayoutNavigator)layoutItem).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
 				}
-				else if (layoutItem.CommandBase is IKeyTipProvider)
+				else if (layoutItem.Command is IKeyTipProvider)
 				{
-					IKeyTipProvider command = (IKeyTipProvider)layoutItem.CommandBase;
+					IKeyTipProvider command = (IKeyTipProvider)layoutItem.Command;
 					
 					if (command.HasKeyTip)
 					{
 						JNSDD keyTipTooltip = new JNSDD(font, useCompatibleTextRendering, command.KeyTip, CommandBase, CommandBase.Ribbon.KeyTipFormat);
 						keyTipTooltip.FocusOnShow = true;
 						keyTipTooltip.ShowFocusRectangle = true;
-						keyTipTooltip.Focused = layoutItem.CommandBase.IsEnabled;
+						keyTipTooltip.Focused = layoutItem.Command.IsEnabled;
 
 						if (showToolTip)
 						{
@@ -359,7 +359,7 @@ namespace Janus.Windows.Ribbon
 								layoutItem.GetKeyTipLocation(g, textRenderer, font, command.KeyTip)));
 						}
 
-						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.CommandBase, layoutItem, keyTipTooltip, keyTipTooltip.Focused);
+						JNSCO ki = new JNSCO(command.KeyTip, layoutItem.Command, layoutItem, keyTipTooltip, keyTipTooltip.Focused);
 						keyTips.Add(ki);
 					}
 				}
@@ -372,14 +372,14 @@ namespace Janus.Windows.Ribbon
 			{
 				foreach (JNSW layoutItem in CommandLayoutItems)
 				{
-					if (layoutItem.Region.Contains(x, y))
+					if (layoutItem.ml.Contains(x, y))
 					{
 						if (layoutItem is ILayoutNavigator)
 						{
 							return ((ILayoutNavigator)layoutItem).GetCommandAt(x, y);
 						}
 						
-						return layoutItem.CommandBase;
+						return layoutItem.Command;
 					}
 				}
 
@@ -393,7 +393,7 @@ namespace Janus.Windows.Ribbon
 		{
 			foreach (JNSW layoutItem in CommandLayoutItems)
 			{
-				if (layoutItem.CommandBase == command)
+				if (layoutItem.Command == command)
 				{
 					return layoutItem;
 				}
@@ -440,7 +440,7 @@ namespace Janus.Windows.Ribbon
 			for (int i = 0; i < CommandLayoutItems.Count; i++)
 			{
 				JNSW item = CommandLayoutItems[i];
-				Rectangle intersect = Rectangle.Intersect(clip, item.Region);
+				Rectangle intersect = Rectangle.Intersect(clip, item.ml);
 				if (intersect.Width > 0 && intersect.Height > 0)
 				{
 					item.Paint(g, textRenderer, scheme, font, foreColor, clip);
@@ -493,7 +493,7 @@ namespace Janus.Windows.Ribbon
 				{
 					JNSW layoutItem = CommandLayoutItems[i];
 
-					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.Region);
+					Rectangle intersect = Rectangle.Intersect(clipRectangle, layoutItem.ml);
 					if (intersect.Width > 0 && intersect.Height > 0)
 					{
 						layoutItem.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
@@ -501,7 +501,7 @@ namespace Janus.Windows.Ribbon
 
 					if (i + 1 < CommandLayoutItems.Count)
 					{
-						DrawCommandSeparator(g, layoutItem.Region.Right, colorScheme.ButtonGroupBorder);
+						DrawCommandSeparator(g, layoutItem.ml.Right, colorScheme.ButtonGroupBorder);
 					}
 				}
 			}

@@ -100,7 +100,7 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.Items[0];
-                        tgl.Ruq = new Rectangle(colRect.X, firstItem.ML.Y, colRect.Width, firstItem.ML.Height);
+                        tgl.Ruq = new Rectangle(colRect.X, firstItem.ml.Y, colRect.Width, firstItem.ml.Height);
                         tgl.Ref = mItems.IndexOf(firstItem);
                         return tgl;
                     }
@@ -108,7 +108,7 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSW lastItem = col.Items[col.Items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(colRect.X, lastItem.ML.Y + lastItem.ML.Height, colRect.Width, lastItem.ML.Height);
+                        tgl.Ruq = new Rectangle(colRect.X, lastItem.ml.Y + lastItem.ml.Height, colRect.Width, lastItem.ml.Height);
                         tgl.Ref = mItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
@@ -125,7 +125,7 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSE tgl = new JNSE();
                         JNSW firstItem = col.Items[0];
-                        tgl.Ruq = new Rectangle(firstItem.ML.X, colRect.Y, firstItem.ML.Width, colRect.Height);
+                        tgl.Ruq = new Rectangle(firstItem.ml.X, colRect.Y, firstItem.ml.Width, colRect.Height);
                         tgl.Ref = mItems.IndexOf(firstItem);
                         return tgl;
                     }
@@ -133,8 +133,8 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSW lastItem = col.Layout()[col.Items.Count - 1];
                         JNSE tgl = new JNSE();
-                        tgl.Ruq = new Rectangle(lastItem.ML.X + lastItem.ML.Width - 10, colRect.Y,
-                            lastItem.ML.Width, colRect.Height);
+                        tgl.Ruq = new Rectangle(lastItem.ml.X + lastItem.ml.Width - 10, colRect.Y,
+                            lastItem.ml.Width, colRect.Height);
                         tgl.Ref = mItems.IndexOf(lastItem);
                         if (ctrlPressed || !col.Includes(command))
                             tgl.Ref++;
@@ -174,11 +174,11 @@ namespace Janus.Windows.Ribbon
                             curRow = 0;
                             totalWidth += maxWidth + space;
                             curHeight = itemHeight;
-                            maxWidth = item.mFullItemWidth;
+                            maxWidth = item.Width;
                         }
-                        else if (item.mFullItemWidth > maxWidth)
+                        else if (item.Width > maxWidth)
                         {
-                            maxWidth = item.mFullItemWidth;
+                            maxWidth = item.Width;
                             curHeight += itemHeight;
                         }
                         else
@@ -228,7 +228,7 @@ namespace Janus.Windows.Ribbon
                         }
                         curColumn.Items.Add(item);
                         mItems.Add(item);
-                        totalWidth += item.mFullItemWidth;
+                        totalWidth += item.Width;
                     }
                 }
                 totalWidth += (mItems.Count - 1) * space;
@@ -267,8 +267,8 @@ namespace Janus.Windows.Ribbon
                     item.mRTLEnabled = mRTLEnabled;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemMinHeight);
                     y += itemMinHeight + space;
-                    if (item.ML.Width > maxWidth)
-                        maxWidth = item.ML.Width;
+                    if (item.ml.Width > maxWidth)
+                        maxWidth = item.ml.Width;
                 }
             }
             else
@@ -278,7 +278,7 @@ namespace Janus.Windows.Ribbon
                     int itemHeight = GetMinSmallHeight(item, Ribbon.SmallItemHeight * Ribbon.MaxItemRows);
                     item.mRTLEnabled = mRTLEnabled;
                     item.ComputeLayout(g, textRenderer, x, y, item.Width, itemHeight);
-                    x += item.ML.Width + space;
+                    x += item.ml.Width + space;
                 }
             }
             if (Command.CenterItems && Command.BoxStyle == BoxStyle.Vertical)
@@ -366,9 +366,9 @@ namespace Janus.Windows.Ribbon
                 {
                     return goDown ? SelectItem(column + 1, row, goDown) : SelectItem(column - 1, row, goDown);
                 }
-                if (itemToGo.GetContainerItem() is ILayoutNavigator && itemToGo.GetContainerItem() != this)
+                if (itemToGo.LayoutItemOwner is ILayoutNavigator && itemToGo.LayoutItemOwner != this)
                 {
-                    return goDown ? ((ILayoutNavigator)itemToGo.GetContainerItem()).MoveRight(null) : ((ILayoutNavigator)itemToGo.GetContainerItem()).MoveLeft(null);
+                    return goDown ? ((ILayoutNavigator)itemToGo.LayoutItemOwner).MoveRight(null) : ((ILayoutNavigator)itemToGo.LayoutItemOwner).MoveLeft(null);
                 }
 
                 if (itemToGo is ILayoutNavigator)
@@ -474,16 +474,16 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    if (selectedItem.GetContainerItem() != this)
+                    if (selectedItem.LayoutItemOwner != this)
                     {
-                        if (selectedItem.GetContainerItem() is ILayoutNavigator)
-                            return ((ILayoutNavigator)selectedItem.GetContainerItem()).MoveDown(selectedItem);
-                        selectedItem = selectedItem.GetContainerItem();
+                        if (selectedItem.LayoutItemOwner is ILayoutNavigator)
+                            return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveDown(selectedItem);
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.GetContainerItem() == this)
+                            if (selectedItem.LayoutItemOwner == this)
                                 break;
-                            selectedItem = selectedItem.GetContainerItem();
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
 
@@ -512,16 +512,16 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    if (selectedItem.GetContainerItem() != this)
+                    if (selectedItem.LayoutItemOwner != this)
                     {
-                        if (selectedItem.GetContainerItem() is ILayoutNavigator)
-                            return ((ILayoutNavigator)selectedItem.GetContainerItem()).MoveUp(selectedItem);
-                        selectedItem = selectedItem.GetContainerItem();
+                        if (selectedItem.LayoutItemOwner is ILayoutNavigator)
+                            return ((ILayoutNavigator)selectedItem.LayoutItemOwner).MoveUp(selectedItem);
+                        selectedItem = selectedItem.LayoutItemOwner;
                         while (selectedItem != null)
                         {
-                            if (selectedItem.GetContainerItem() == this)
+                            if (selectedItem.LayoutItemOwner == this)
                                 break;
-                            selectedItem = selectedItem.GetContainerItem();
+                            selectedItem = selectedItem.LayoutItemOwner;
                         }
                     }
                     if (selectedItem == null)
@@ -542,7 +542,7 @@ namespace Janus.Windows.Ribbon
             for (int i = mItems.Count - 1; i >= 0; i--)
             {
                 JNSW item = mItems[i];
-                if (!(item.GetInternalCommand() is SeparatorCommand))
+                if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
                     {
@@ -563,7 +563,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (JNSW item in mItems)
             {
-                if (!(item.GetInternalCommand() is SeparatorCommand))
+                if (!(item.Command is SeparatorCommand))
                 {
                     if (item is ILayoutNavigator)
                     {
@@ -589,19 +589,19 @@ namespace Janus.Windows.Ribbon
                 {
                     ((ILayoutNavigator)item).AddKeyTips(g, textRenderer, font, keyTips, showToolTip);
                 }
-                else if (item.GetInternalCommand() is IKeyTipProvider)
+                else if (item.Command is IKeyTipProvider)
                 {
-                    IKeyTipProvider cmd = (IKeyTipProvider)item.GetInternalCommand();
+                    IKeyTipProvider cmd = (IKeyTipProvider)item.Command;
                     if (cmd.HasKeyTip)
                     {
                         JNSDD toolTip = new JNSDD(font, useGDI, cmd.KeyTip, this.Ribbon, this.Ribbon.Office2007KeyTipBorderColor);
                         toolTip.JNSBR(true);
                         toolTip.IsKeyTipMode = true;
-                        toolTip.IsEnabled = item.GetInternalCommand().IsEnabled;
+                        toolTip.IsEnabled = item.Command.IsEnabled;
                         if (showToolTip)
                             toolTip.Show(this.Ribbon.ParentControl, this.Ribbon.ParentControl.PointToScreen(item.GetKeyTipLocation(g, textRenderer, font, cmd.KeyTip)));
 
-                        JNSCO keyTip = new JNSCO(cmd.KeyTip, item.GetInternalCommand(), item, toolTip, toolTip.IsEnabled);
+                        JNSCO keyTip = new JNSCO(cmd.KeyTip, item.Command, item, toolTip, toolTip.IsEnabled);
 
                         keyTips.Add(keyTip);
                     }
@@ -615,12 +615,12 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW item in mItems)
                 {
-                    if (item.ML.Contains(x, y))
+                    if (item.ml.Contains(x, y))
                     {
                         if (item is ILayoutNavigator)
                             return ((ILayoutNavigator)item).GetCommandAt(x, y);
                         else
-                            return item.GetInternalCommand();
+                            return item.Command;
                     }
                 }
                 return this.Command;
@@ -631,7 +631,7 @@ namespace Janus.Windows.Ribbon
         {
             foreach (JNSW item in mItems)
             {
-                if (item.GetInternalCommand() == command)
+                if (item.Command == command)
                     return item;
                 if (item is ILayoutNavigator)
                 {
@@ -674,7 +674,7 @@ namespace Janus.Windows.Ribbon
             }
             foreach (JNSW item in mItems)
             {
-                Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ML);
+                Rectangle intersect = Rectangle.Intersect(clipRectangle, item.ml);
                 if (intersect.Width > 0 && intersect.Height > 0)
                     item.Paint(g, textRenderer, colorScheme, font, foreColor, clipRectangle);
             }

@@ -328,9 +328,9 @@ namespace Janus.Windows.Ribbon
                         {
                             ((IMouseEventTarget)value.a()).InvokeMouseEnter();
                         }
-                        if (value.a().Ribbon != null)
+                        if (value.Owner.Ribbon != null)
                         {
-                            value.a().Ribbon.d(value);
+                            value.Owner.Ribbon.d(value);
                         }
                     }
                     this.hoverItem = value;
@@ -534,7 +534,7 @@ namespace Janus.Windows.Ribbon
             }
             if (maxWidth == 0)
             {
-                return this.a().LargeImageSize.Width;
+                return this.Owner.LargeImageSize.Width;
             }
             return maxWidth;
         }
@@ -547,9 +547,9 @@ namespace Janus.Windows.Ribbon
             }
             if (this.gallery.GalleryItems.Count == 0)
             {
-                return this.a().LargeImageSize.Height;
+                return this.Owner.LargeImageSize.Height;
             }
-            int maxHeight = this.a().SmallItemHeight;
+            int maxHeight = this.Owner.SmallItemHeight;
             bool sideBySide = this.gallery.ItemsTextImageRelation != TextImageRelation.TextAboveImage && !(this.gallery.ItemsTextImageRelation == TextImageRelation.ImageAboveText);
             foreach (GalleryItem item in this.gallery.GalleryItems)
             {
@@ -596,7 +596,7 @@ namespace Janus.Windows.Ribbon
             {
                 this.scrollPosition = 0;
             }
-            Font font = this.a().Font;
+            Font font = this.Owner.Font;
             this.ml = new Rectangle(left, top, width, height);
             this.boxSize = new Size(width, height);
             this.LayoutItems(g, textRenderer, font, left, top);
@@ -636,7 +636,7 @@ namespace Janus.Windows.Ribbon
             this.itemWidth = this.CalculateItemWidth(g, textRenderer, font);
             this.itemHeight = this.CalculateItemHeight(g, textRenderer, font);
             this.CalculateViewportSize();
-            this.mu = this.viewportSize.Width;
+            this.Width = this.viewportSize.Width;
         }
 
         private void CalculateViewportSize()
@@ -1035,9 +1035,9 @@ namespace Janus.Windows.Ribbon
 
         public void ClickHoverItem()
         {
-            if (this.HoverItem != null && this.HoverItem.a().Enabled && this.HoverItem.a().CanBeClicked)
+            if (this.HoverItem != null && this.HoverItem.Command.Enabled && this.HoverItem.Command.CanBeClicked)
             {
-                this.HoverItem.a().InvokeOnClick();
+                this.HoverItem.Command.InvokeOnClick();
             }
         }
 
@@ -1096,7 +1096,7 @@ namespace Janus.Windows.Ribbon
         public override void OnMouseDown(MouseEventArgs e)
         {
             JNSW item = this.GetItemAt(e.X, e.Y);
-            this.a().MouseDownItem = item;
+            this.Owner.MouseDownItem = item;
             if (item != null && e.Button == MouseButtons.Left)
             {
                 item.Pushed = true;
@@ -1116,7 +1116,7 @@ namespace Janus.Windows.Ribbon
             }
             if (item != null && e.Button != MouseButtons.None)
             {
-                this.a().MouseDownItem = item;
+                this.Owner.MouseDownItem = item;
                 if (e.Button == MouseButtons.Left)
                 {
                     item.Pushed = true;
@@ -1128,11 +1128,11 @@ namespace Janus.Windows.Ribbon
         public override void OnMouseUp(MouseEventArgs e)
         {
             JNSW item = this.GetItemAt(e.X, e.Y);
-            if (item != null && item.a().Enabled)
+            if (item != null && item.Command.Enabled)
             {
                 if (!item.Pushed && e.Button == MouseButtons.Left)
                 {
-                    item.a().InvokeOnClick();
+                    item.Command.InvokeOnClick();
                 }
                 item.OnMouseUp(e);
             }
@@ -1219,7 +1219,7 @@ namespace Janus.Windows.Ribbon
                     }
                 }
             }
-            System.ComponentModel.Design.ISelectionService selectionService = (System.ComponentModel.Design.ISelectionService)this.a().Site.GetService(typeof(System.ComponentModel.Design.ISelectionService));
+            System.ComponentModel.Design.ISelectionService selectionService = (System.ComponentModel.Design.ISelectionService)this.Owner.Site.GetService(typeof(System.ComponentModel.Design.ISelectionService));
             if (selectionService != null && selectionService.SelectionCount > 1)
             {
                 foreach (System.ComponentModel.Component component in selectionService.GetSelectedComponents())

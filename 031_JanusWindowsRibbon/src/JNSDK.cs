@@ -128,7 +128,7 @@ namespace Janus.Windows.Ribbon
 		{
 			foreach (JNSW item in items)
 			{
-				if (item.GetCommand() == command)
+				if (item.Command == command)
 				{
 					return true;
 				}
@@ -281,7 +281,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW candidate = items[i];
 
-				if (candidate.GetCommand() is SeparatorCommand)
+				if (candidate.Command is SeparatorCommand)
 				{
 					continue;
 				}
@@ -323,7 +323,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW candidate = items[i];
 
-				if (candidate.GetCommand() is SeparatorCommand)
+				if (candidate.Command is SeparatorCommand)
 				{
 					continue;
 				}
@@ -365,7 +365,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW candidate = items[i];
 
-				if (candidate.GetCommand() is SeparatorCommand)
+				if (candidate.Command is SeparatorCommand)
 				{
 					continue;
 				}
@@ -434,7 +434,7 @@ namespace Janus.Windows.Ribbon
 			{
 				JNSW candidate = items[i];
 
-				if (candidate.GetCommand() is SeparatorCommand)
+				if (candidate.Command is SeparatorCommand)
 				{
 					continue;
 				}
@@ -504,7 +504,7 @@ namespace Janus.Windows.Ribbon
 					break;
 				}
 
-				if (item.GetCommand() is SeparatorCommand)
+				if (item.Command is SeparatorCommand)
 				{
 					continue;
 				}
@@ -535,7 +535,7 @@ namespace Janus.Windows.Ribbon
 					break;
 				}
 
-				if (item.GetCommand() is SeparatorCommand)
+				if (item.Command is SeparatorCommand)
 				{
 					continue;
 				}

@@ -77,11 +77,11 @@ namespace Janus.Windows.Ribbon
 			{
 				// Example: text measured at 40.6 pixels gives (int)40.6 + 1 + 17 = 58. An untitled
 				// item is always 4 wide.
-				mu = (int)textRenderer.MeasureText(g, text, foregroundStyle, font, 0, 0).Width + 1;
-				mu += 17;
+				Width = (int)textRenderer.MeasureText(g, text, foregroundStyle, font, 0, 0).Width + 1;
+				Width += 17;
 				return;
 			}
-			mu = 4;
+			Width = 4;
 		}
 
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)

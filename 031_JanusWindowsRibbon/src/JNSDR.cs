@@ -721,19 +721,19 @@ namespace Janus.Windows.Ribbon
                     if (item.mn)
                     {
                         item.CalculateFullItemWidth(graphics, format, this.ribbon.Font);
-                        totalWidth += item.mu;
+                        totalWidth += item.Width;
                         if (item is JNSAN)
                         {
-                            backstageWidth = item.mu;
+                            backstageWidth = item.Width;
                         }
-                        if (item.a() != null && item.a().f() is RibbonContextualTab)
+                        if (item.a() != null && item.Command.f() is RibbonContextualTab)
                         {
-                            if (contextualTab != null && item.a().f() != contextualTab)
+                            if (contextualTab != null && item.Command.f() != contextualTab)
                             {
                                 totalWidth += 2;
                                 contextualSpacing += 2;
                             }
-                            contextualTab = (item.a().f() as RibbonContextualTab);
+                            contextualTab = (item.Command.f() as RibbonContextualTab);
                         }
                     }
                 }
@@ -781,13 +781,13 @@ namespace Janus.Windows.Ribbon
                     {
                         JNSAL item = enumerator2.Current;
                         item.ty = 0;
-                        if (item.mu > minWidth)
+                        if (item.Width > minWidth)
                         {
                             wideItems.Add(item);
                         }
                         else
                         {
-                            spareWidth += minWidth - item.mu;
+                            spareWidth += minWidth - item.Width;
                         }
                     }
                 }
@@ -802,7 +802,7 @@ namespace Janus.Windows.Ribbon
                         for (int index = 0; index < wideItems.Count; index++)
                         {
                             JNSAL candidate = (JNSAL)wideItems[index];
-                            if (candidate.mu > ((JNSW)candidate).a())
+                            if (candidate.Width > ((JNSW)candidate).a())
                             {
                                 ((JNSW)candidate).a(((JNSW)candidate).a() + 1);
                                 spareWidth--;
@@ -829,13 +829,13 @@ namespace Janus.Windows.Ribbon
             contextualTab = null;
             foreach (JNSAL item in this.items)
             {
-                if (contextualSpacing > 0 && item.a() != null && item.a().f() is RibbonContextualTab)
+                if (contextualSpacing > 0 && item.a() != null && item.Command.f() is RibbonContextualTab)
                 {
-                    if (contextualTab != null && item.a().f() != contextualTab)
+                    if (contextualTab != null && item.Command.f() != contextualTab)
                     {
                         x += 2;
                     }
-                    contextualTab = (item.a().f() as RibbonContextualTab);
+                    contextualTab = (item.Command.f() as RibbonContextualTab);
                 }
                 if (item is JNSAN)
                 {
@@ -1163,7 +1163,7 @@ namespace Janus.Windows.Ribbon
                 {
                     return;
                 }
-                Color color = JNSDJ.a(group.a().BackColor, Color.White, 0.75f);
+                Color color = JNSDJ.a(group.Command.BackColor, Color.White, 0.75f);
                 LinearGradientBrush linearGradientBrush = new LinearGradientBrush(rect, Color.FromArgb(170, color), Color.FromArgb(5, color), LinearGradientMode.Vertical);
                 var positions = new float[5];
                 positions[1] = 0.5f;
@@ -1188,7 +1188,7 @@ namespace Janus.Windows.Ribbon
             }
             extraHeight = ((this.ribbon != null) ? this.ribbon.bgq : 0);
             System.Drawing.Rectangle rect3 = new System.Drawing.Rectangle(bounds.X, bounds.Y - extraHeight, bounds.Width, bounds.Height + extraHeight);
-            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.a().BackColor, Color.FromArgb(20, group.a().BackColor), LinearGradientMode.Vertical);
+            LinearGradientBrush linearGradientBrush2 = new LinearGradientBrush(rect3, group.Command.BackColor, Color.FromArgb(20, group.Command.BackColor), LinearGradientMode.Vertical);
             var positions2 = new float[5];
             positions2[1] = 0.5f;
             positions2[2] = 0.51f;
@@ -1641,7 +1641,7 @@ namespace Janus.Windows.Ribbon
             JNSAL item = this.GetItemAt(location.X, location.Y);
             if (item != null && this.ribbon != null && this.ribbon.MinimizeOnDoubleClick)
             {
-                if (item.a() != null && item.a().h())
+                if (item.a() != null && item.Command.h())
                 {
                     if (!this.ribbon.Minimized)
                     {
@@ -1649,7 +1649,7 @@ namespace Janus.Windows.Ribbon
                         {
                             this.ribbon.Minimized = true;
                         }
-                        else if (item.a().g())
+                        else if (item.Command.g())
                         {
                             this.ribbon.bhg = item;
                         }
@@ -1723,7 +1723,7 @@ namespace Janus.Windows.Ribbon
                             this.pressedItem = null;
                         }
                     }
-                    else if (item.a() != null && item.a().Enabled)
+                    else if (item.a() != null && item.Command.Enabled)
                     {
                         this.ribbon.Z();
                         if (this.ribbon.bhg == item)
@@ -1880,7 +1880,7 @@ namespace Janus.Windows.Ribbon
                     this.MinimizeButtonHot = false;
                 }
                 JNSAL item = this.GetItemAt(location.X, location.Y);
-                if (item != null && item.a() != null && !item.a().Enabled)
+                if (item != null && item.a() != null && !item.Command.Enabled)
                 {
                     item = null;
                 }

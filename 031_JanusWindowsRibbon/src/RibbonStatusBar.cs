@@ -350,7 +350,7 @@ namespace Janus.Windows.Ribbon
         {
             JNSW element = GetRenderObject(command);
             if (element != null)
-                return element.Bounds;
+                return element.ml;
             return Rectangle.Empty;
         }
 
@@ -650,7 +650,7 @@ namespace Janus.Windows.Ribbon
             JNSW element = GetRenderObject(command);
             if (element != null)
             {
-                Rectangle rectangle = element.Bounds;
+                Rectangle rectangle = element.ml;
                 if (element is ItemCommandRenderUnit)
                     rectangle.Inflate(0, -3);
                 return rectangle;
@@ -948,9 +948,9 @@ namespace Janus.Windows.Ribbon
                 HideToolTip();
                 this.lastSuperTipCommand = command;
                 string hintText = "";
-                Point superTipLocation = new Point(renderObject.Bounds.X, renderObject.Bounds.Bottom);
-                if (renderObject.Parent != null)
-                    superTipLocation = renderObject.Parent.PointToScreen(superTipLocation);
+                Point superTipLocation = new Point(renderObject.ml.X, renderObject.ml.Bottom);
+                if (renderObject.Owner != null)
+                    superTipLocation = renderObject.Owner.PointToScreen(superTipLocation);
                 else
                     superTipLocation = PointToScreen(superTipLocation);
 

@@ -493,7 +493,7 @@ namespace Janus.Windows.Ribbon
                             JNSCP current = enumerator.Current;
                             if (current.ml.Contains(point))
                             {
-                                foreach (RibbonTab tab in current.a().Tabs)
+                                foreach (RibbonTab tab in current.Command.Tabs)
                                 {
                                     if (tab.Visible && tab.Enabled)
                                     {

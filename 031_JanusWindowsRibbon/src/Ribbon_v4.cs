@@ -1203,7 +1203,7 @@ namespace Janus.Windows.Ribbon
             if (element != null)
             {
                 command = element.a();
-                if (element.mz is ButtonCommand)
+                if (element.Component is ButtonCommand)
                 {
                     buttonCommand = element.a() as ButtonCommand;
                     settings = ((ButtonCommand)element.a()).SuperTipSettings;
@@ -1289,7 +1289,7 @@ namespace Janus.Windows.Ribbon
                     {
                         location = new Point(element.ml.X, element.ml.Bottom + 2);
                     }
-                    location = element.a().PointToScreen(location);
+                    location = element.Owner.PointToScreen(location);
                 }
                 else
                 {

@@ -227,16 +227,16 @@ namespace Janus.Windows.Ribbon
 
                 if (x + layoutItem.itemWidth > bounds.Right || x < 0)
                 {
-                    layoutItem.visible_ = false;
+                    layoutItem.mn = false;
                     x += layoutItem.itemWidth;
                 }
                 else
                 {
-                    layoutItem.visible_ = true;
+                    layoutItem.mn = true;
 
                     layoutItem.ComputeLayout(g, textRenderer, x, bounds.Top + separatorOffset, layoutItem.itemWidth, bounds.Height - separatorOffset - 1);
 
-                    x += layoutItem.itemBounds.Width;
+                    x += layoutItem.ml.Width;
 
                     if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
                     {
@@ -269,7 +269,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW layoutItem in layoutItems_)
                 {
-                    if (layoutItem.visible_ && layoutItem.itemBounds.Contains(x, y))
+                    if (layoutItem.mn && layoutItem.ml.Contains(x, y))
                     {
                         return layoutItem;
                     }
@@ -296,7 +296,7 @@ namespace Janus.Windows.Ribbon
             {
                 foreach (JNSW layoutItem in layoutItems_)
                 {
-                    if (layoutItem.command_ == command)
+                    if (layoutItem.Command == command)
                     {
                         return layoutItem;
                     }
@@ -373,9 +373,9 @@ namespace Janus.Windows.Ribbon
             {
                 JNSW layoutItem = layoutItems_[i];
 
-                if (layoutItem.visible_)
+                if (layoutItem.mn)
                 {
-                    Rectangle layoutItemClipBounds = Rectangle.Intersect(clipBounds, layoutItem.itemBounds);
+                    Rectangle layoutItemClipBounds = Rectangle.Intersect(clipBounds, layoutItem.ml);
 
                     if (layoutItemClipBounds.Width > 0 && layoutItemClipBounds.Height > 0)
                     {
@@ -391,7 +391,7 @@ namespace Janus.Windows.Ribbon
 
                     if (layoutItem is CommandLayoutItem && i < layoutItems_.Count - 1)
                     {
-                        DrawPanelSeparator(g, layoutItem.itemBounds.Right, colorScheme);
+                        DrawPanelSeparator(g, layoutItem.ml.Right, colorScheme);
                     }
                 }
             }
