@@ -1,9 +1,9 @@
 /*
- * JNSB edits a UICommandCollection for an IPropertyShell host. The host assigns SelectedObject,
+ * JNSB edits a UICommandCollection for an IItemEditorPage host. The host assigns SelectedObject,
  * and InitGUI stores it as Commands and fills lbCommand with ON wrappers whose names stand in for
  * empty command text. Every button handler changes Commands directly, then calls RefreshMenuList
  * to rebuild the list, which ends in RefreshOptions to enable or disable buttons. Each handler
- * also raises RefreshTree. The UICommandManager given to the constructor is passed to fmAddObject
+ * also raises RefreshTree. The UICommandManager given to the constructor is passed to JNSH
  * when a new command is created.
  */
 namespace Janus.Web.UI.Designer.Design 
@@ -21,7 +21,6 @@ namespace Janus.Web.UI.Designer.Design
 	using System.Drawing.Design;
 	using System.ComponentModel.Design.Serialization;
 	using System.Web.UI.Design.WebControls;
-	using Janus.Web.UI.WebControls;
 
 	/// <summary>
 	/// Pairs any object with a display name. ToString returns the name, so a ListBox holding ON
@@ -71,7 +70,7 @@ namespace Janus.Web.UI.Designer.Design
 	}
 
 	#region JNSB
-	internal class JNSB : System.Windows.Forms.UserControl, IPropertyShell
+	internal class JNSB : System.Windows.Forms.UserControl, IItemEditorPage
 	{        
 		#region JNSC
 		#region Constructors
@@ -430,13 +429,13 @@ namespace Janus.Web.UI.Designer.Design
         }
 		#endregion
 
-        #region IPropertyShell Members
+        #region IItemEditorPage Members
 
         /// <summary>
         /// A value that is not an ICollection throws ArgumentException. Assigning the same
         /// reference again skips the rebuild.
         /// </summary>
-        object IPropertyShell.SelectedObject
+        object IItemEditorPage.SelectedObject
         {	
             get
             {
@@ -464,7 +463,7 @@ namespace Janus.Web.UI.Designer.Design
             RefreshMenuList(); 
         }
 
-        event EventHandler IPropertyShell.SelectedObjectChanged
+        event EventHandler IItemEditorPage.SelectedObjectChanged
         {
 			add
 			{
@@ -476,7 +475,7 @@ namespace Janus.Web.UI.Designer.Design
 			}
         }
 
-        event EventHandler IPropertyShell.RefreshTree
+        event EventHandler IItemEditorPage.RefreshTree
         {
 			add
 			{
@@ -520,12 +519,12 @@ namespace Janus.Web.UI.Designer.Design
         /// Every edit is applied to Commands the moment its button is clicked, so nothing is
         /// pending to commit.
         /// </summary>
-        bool IPropertyShell.CommitChanges()
+        bool IItemEditorPage.CommitChanges()
         {
             return true;
         }
 
-		System.Drawing.Image IPropertyShell.ItemImage
+		System.Drawing.Image IItemEditorPage.ItemImage
 		{
 			get
 			{
@@ -551,7 +550,7 @@ namespace Janus.Web.UI.Designer.Design
         /// For example, MoveDown on an empty list with no selection compares -1 with -1 and is
         /// refused.
         /// </summary>
-        bool IPropertyShell.Support(ToolbarOptions option)
+        bool IItemEditorPage.Support(ToolbarOptions option)
         {
             bool bMustSupport =  ((option & _Options) != 0);
             if( bMustSupport)
@@ -659,8 +658,8 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private void btAdd_Click(object sender, System.EventArgs e)
 		{
-			fmAddObject fm = new fmAddObject();
-            UICommand com = fm.GetNewCommand(Manager);
+			JNSH fm = new JNSH();
+            UICommand com = fm.Run(Manager);
 			if (com != null)
 			{
                 Commands.Add(com);

@@ -2,7 +2,7 @@
  * Shows the layouts of either a command manager or a panel manager as a tree, with a property grid
  * for the selected layout and buttons and toolbar actions that change the layout set. Every method
  * picks the manager by testing commandManager for null; when it is null, the panel manager is
- * used. Setting a manager through the JNSC interface rebuilds the tree. Each button handler edits
+ * used. Setting a manager through the IManagerEditorPage interface rebuilds the tree. Each button handler edits
  * the layout objects in place, rebuilds the tree with RefreshLayoutNodes, then reports the edit
  * through the designer's IComponentChangeService, the DataChanged event, or both. Tree nodes carry
  * their layout object in Tag, which FindNode uses to reselect a layout after a rebuild.
@@ -16,7 +16,7 @@ using Janus.Web.UI.Design;
 
 namespace Janus.Web.UI.Designer.Design
 {
-	internal class JNSD : System.Windows.Forms.UserControl, JNSC
+	internal partial class JNSD : System.Windows.Forms.UserControl, IManagerEditorPage
 	{
 		private System.Windows.Forms.ImageList imageList;
 		private System.Windows.Forms.SaveFileDialog saveFileDialog;
@@ -293,7 +293,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// Assigning a different manager rebuilds the tree at once. Assigning the same reference
 		/// again does nothing.
 		/// </summary>
-		UICommandManager JNSC.CommandManager
+		UICommandManager IManagerEditorPage.CommandManager
 		{
 			get
 			{
@@ -309,7 +309,7 @@ namespace Janus.Web.UI.Designer.Design
 			}
 		}
 
-		UICommandManagerDesigner JNSC.CommandManagerDesigner
+		UICommandManagerDesigner IManagerEditorPage.CommandManagerDesigner
 		{
 			get
 			{
@@ -321,7 +321,7 @@ namespace Janus.Web.UI.Designer.Design
 			}
 		}
 
-		UIPanelManager JNSC.PanelManager
+		UIPanelManager IManagerEditorPage.PanelManager
 		{
 			get
 			{
@@ -337,7 +337,7 @@ namespace Janus.Web.UI.Designer.Design
 			}
 		}
 
-		UIPanelManagerDesigner JNSC.PanelManagerDesigner
+		UIPanelManagerDesigner IManagerEditorPage.PanelManagerDesigner
 		{
 			get
 			{
@@ -355,7 +355,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// Edits are applied straight to the layout objects as they happen, so nothing is held back
 		/// here and success is always reported.
 		/// </summary>
-		bool JNSC.CommitChanges()
+		bool IManagerEditorPage.CommitChanges()
 		{
 			return true;
 		}
@@ -599,13 +599,13 @@ namespace Janus.Web.UI.Designer.Design
 
 		/// <summary>
 		/// Stores the layout returned by GetLayout as a new top-level layout and makes it current.
-		/// It is added to Layouts before its key is set. If setting the key to dlg.a() throws, the
+		/// It is added to Layouts before its key is set. If setting the key to dlg.InputText throws, the
 		/// first unused "LayoutN" is used instead: with Layout1 and Layout2 taken, it gets Layout3.
 		/// </summary>
 		private void btnRemoveLayout_Click(object sender, System.EventArgs e)
 		{
 			PRIREREL dlg = new PRIREREL();
-			dlg.a("");
+			dlg.InputText = "";
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
 				if (commandManager != null)
@@ -614,7 +614,7 @@ namespace Janus.Web.UI.Designer.Design
 					commandManager.Layouts.Add(layout);
 					try
 					{
-						layout.Key = dlg.a();
+						layout.Key = dlg.InputText;
 					}
 					catch
 					{
@@ -633,7 +633,7 @@ namespace Janus.Web.UI.Designer.Design
 					panelManager.Layouts.Add(layout);
 					try
 					{
-						layout.Key = dlg.a();
+						layout.Key = dlg.InputText;
 					}
 					catch
 					{
@@ -964,7 +964,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		private static readonly object selectTabEvent = new object();     // Event SelectTab
 
-		event System.EventHandler JNSC.SelectTab
+		event System.EventHandler IManagerEditorPage.SelectTab
 		{
 			add
 			{

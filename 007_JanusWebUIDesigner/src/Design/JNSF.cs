@@ -5,7 +5,7 @@
  * tbVerb_ButtonClick, which adds, deletes, clears or reorders entries in the copy and then raises
  * DataChanged. Delete, clear and adding a bar or panel write the copy straight back through the
  * per-kind routine that CommitChanges picks from collectionType. Moves change only the copy until
- * CommitChanges is called through JNSA, and every selection change re-runs SetupButtons so the
+ * CommitChanges is called through IItemEditorPage, and every selection change re-runs SetupButtons so the
  * button states follow the list.
  */
 using System;
@@ -24,7 +24,7 @@ namespace Janus.Web.UI.Designer.Design
 	/// Janus.Web.UI.CommandBars.UICommandCollection y Janus.Web.UI.Dock.UIPanelManager. 
 	/// </summary>
 	[ToolboxItem(false)]
-	internal class JNSF: System.Windows.Forms.UserControl, JNSA
+	internal class JNSF: System.Windows.Forms.UserControl, IItemEditorPage
 	{
 		#region "	Variable "
 		private System.ComponentModel.IContainer components;
@@ -33,7 +33,7 @@ namespace Janus.Web.UI.Designer.Design
 		private Janus.Web.UI.CommandBars.UICommandManager commandManager;
 		private Janus.Web.UI.Dock.UIPanelManager dockingManager;
 		/// <summary>
-		/// The collection under edit; it is replaced only through JNSA.SelectedObject and written
+		/// The collection under edit; it is replaced only through IItemEditorPage.SelectedObject and written
 		/// only by the CommitChanges routines.
 		/// </summary>
 		private ICollection selectedCollection;
@@ -148,7 +148,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// Setting the same instance again does nothing, so entries added or reordered in the
 		/// working copy are kept; a different collection rebuilds everything.
 		/// </summary>
-		object JNSA.SelectedObject
+		object IItemEditorPage.SelectedObject
 		{
 			get{return selectedCollection;}
 			set
@@ -299,14 +299,14 @@ namespace Janus.Web.UI.Designer.Design
 			if (EventDisableCancel != null)
 				EventDisableCancel(this, e);			
 		}	
-		bool JNSA.CommitChanges()
+		bool IItemEditorPage.CommitChanges()
 		{
 			return(CommitChanges());
 		}
 		/// <summary>
 		/// Imagen que se muestra en el nombre de los items
 		/// </summary>
-		System.Drawing.Image JNSA.ItemImage
+		System.Drawing.Image IItemEditorPage.ItemImage
 		{
 			get{return itemImage;}
 			set
@@ -425,7 +425,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// </summary>
 		/// <param name="option">opcion a determinar</param>
 		/// <returns>true si soporta la opción</returns>
-		bool JNSA.Support(ToolbarOptions option)
+		bool IItemEditorPage.Support(ToolbarOptions option)
 		{			
 
 			// The option must first be among _ToolbarOptions (All by default); then the single
@@ -596,17 +596,17 @@ namespace Janus.Web.UI.Designer.Design
 		#endregion
 		#region "	Eventos"
 		/// <summary>
-		/// Keys into the control's Events list for the two JNSA events.
+		/// Keys into the control's Events list for the two IItemEditorPage events.
 		/// </summary>
 		static object EVENT_SELECTEDOBJECTCHANGED = new object();
 		static object EVENT_TREECLICKED = new object();
 		
-		event EventHandler JNSA.SelectedObjectChanged
+		event EventHandler IItemEditorPage.SelectedObjectChanged
 		{
 			add{Events.AddHandler(EVENT_SELECTEDOBJECTCHANGED, value);}
 			remove{Events.RemoveHandler(EVENT_SELECTEDOBJECTCHANGED, value);}
 		}
-		event EventHandler JNSA.RefreshTree
+		event EventHandler IItemEditorPage.RefreshTree
 		{
 			add{Events.AddHandler(EVENT_TREECLICKED, value);}
 			remove{Events.RemoveHandler(EVENT_TREECLICKED, value);}
@@ -691,7 +691,7 @@ namespace Janus.Web.UI.Designer.Design
 				// manager; a null result adds nothing.
 				AddPanelWizard aWizard = new AddPanelWizard();
 				aWizard.panelGroup = ((UIPanelCollection)selectedCollection).ParentGroup;
-				UIPanelBase panel = aWizard.GetPanel(dockingManager, false);
+				UIPanelBase panel = aWizard.CreatePanel(dockingManager, false);
 				if (panel != null)
 				{
 					AddChild(panel);

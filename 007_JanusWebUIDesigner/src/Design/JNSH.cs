@@ -14,6 +14,7 @@ using System.Resources;
 using System.Data;
 using Janus.Web.UI;
 using Janus.Web.UI.CommandBars;
+using CommandType = Janus.Web.UI.CommandBars.CommandType;
 using Janus.Web.UI.Designer.Internal;
 
 namespace Janus.Web.UI.Designer.Design

@@ -1,7 +1,7 @@
 /*
  * Hosts a design-time editing surface that shows either a command manager or a panel manager as a
  * tree on the left, with a property editor for the selected tree node on the right. Assigning a
- * manager through the JNSC interface rebuilds the layout list, the title and the tree. Selecting a
+ * manager through the IManagerEditorPage interface rebuilds the layout list, the title and the tree. Selecting a
  * node stores its Tag as the selected object, which picks and creates an editor control, commits
  * and disposes the previous one, and docks the new one in the editor panel. Editor events flow
  * back out as DataChanged and DisableCancel, and an editor's RefreshTree request rebuilds the tree
@@ -25,12 +25,12 @@ namespace Janus.Web.UI.Designer.Design {
     using Janus.Web.UI.CommandBars;
 
     /// <summary>
-    /// Implements JNSC explicitly, so the manager properties, CommitChanges and SelectTab are
+    /// Implements IManagerEditorPage explicitly, so the manager properties, CommitChanges and SelectTab are
     /// reachable only through that interface; ToolboxItem(false) keeps the control off the designer
     /// toolbox.
     /// </summary>
     [ToolboxItem(false)]
-    internal class JNSK : System.Windows.Forms.UserControl, JNSC {
+    internal class JNSK : System.Windows.Forms.UserControl, IManagerEditorPage {
         /// <summary>
         /// Owns the non-control components, here the image list, so Dispose can release them.
         /// </summary>
@@ -67,7 +67,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// Current editor control; it is added to editorPanel and disposed when another editor
         /// replaces it.
         /// </summary>
-        private JNSA editor;
+        private IItemEditorPage editor;
         /// <summary>
         /// Key for the SelectTab handlers in the inherited Events list; static, so every instance
         /// uses the same key object.
@@ -128,7 +128,7 @@ namespace Janus.Web.UI.Designer.Design {
             }
         }
 
-        UICommandManager JNSC.CommandManager {
+        UICommandManager IManagerEditorPage.CommandManager {
             get { return this.commandManager; }
             set {
                 // Reference comparison: assigning the same manager again skips the rebuild, while
@@ -141,12 +141,12 @@ namespace Janus.Web.UI.Designer.Design {
             }
         }
 
-        UICommandManagerDesigner JNSC.CommandManagerDesigner {
+        UICommandManagerDesigner IManagerEditorPage.CommandManagerDesigner {
             get { return this.commandManagerDesigner; }
             set { this.commandManagerDesigner = value; }
         }
 
-        UIPanelManager JNSC.PanelManager {
+        UIPanelManager IManagerEditorPage.PanelManager {
             get { return this.panelManager; }
             set {
                 if (this.panelManager != value) {
@@ -157,7 +157,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         }
 
-        UIPanelManagerDesigner JNSC.PanelManagerDesigner {
+        UIPanelManagerDesigner IManagerEditorPage.PanelManagerDesigner {
             get { return this.panelManagerDesigner; }
             // Stored for NotifyPanelManagerChanged, which asks it to refresh its design-time HTML
             // after a change.
@@ -168,7 +168,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// Asks the active editor to keep its pending edits and passes its answer on; with no
         /// editor there is nothing pending, so the result is true.
         /// </summary>
-        bool JNSC.CommitChanges() {
+        bool IManagerEditorPage.CommitChanges() {
             if (this.editor != null) {
                 return this.editor.CommitChanges();
             }
@@ -469,7 +469,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// </summary>
         private System.Windows.Forms.TreeNode CreateCommandBarsNode(UICommandBarCollection commandBars) {
             System.Windows.Forms.TreeNode node = new System.Windows.Forms.TreeNode(
-                JNSI.jnse(this.commandManager, commandBars), 1, 1);
+                JNSI.GetDisplayName(this.commandManager, commandBars), 1, 1);
             foreach (UICommandBar commandBar in commandBars) {
                 node.Nodes.Add(this.CreateNode(commandBar));
             }
@@ -478,7 +478,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandBarNode(UICommandBar commandBar) {
             TreeNode node = new TreeNode(
-                JNSI.jnse(this.commandManager, commandBar), 2, 2);
+                JNSI.GetDisplayName(this.commandManager, commandBar), 2, 2);
             // Every bar gets exactly one child holding its Commands collection, even when that
             // collection is empty.
             node.Nodes.Add(this.CreateNode(commandBar.Commands));
@@ -487,7 +487,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandNode(UICommand command) {
             TreeNode node = new TreeNode(
-                JNSI.jnse(this.commandManager, command), 4, 4);
+                JNSI.GetDisplayName(this.commandManager, command), 4, 4);
             // Makes the tree recursive: command, its commands collection, each command in it, and
             // so on until a collection is empty.
             node.Nodes.Add(this.CreateNode(command.Commands));
@@ -496,7 +496,7 @@ namespace Janus.Web.UI.Designer.Design {
 
         private TreeNode CreateCommandsNode(UICommandCollection commands) {
             TreeNode node = new TreeNode(
-                JNSI.jnse(this.commandManager, commands), 3, 3);
+                JNSI.GetDisplayName(this.commandManager, commands), 3, 3);
             foreach (Janus.Web.UI.CommandBars.UICommand command in commands) {
                 node.Nodes.Add(this.CreateNode(command));
             }
@@ -782,7 +782,7 @@ namespace Janus.Web.UI.Designer.Design {
                         }
                     }
                     else {
-                        this.Editor = new JNSG();
+                        this.Editor = new PropsEditor();
                     }
                     this.ShowEditor();
                 }
@@ -806,7 +806,7 @@ namespace Janus.Web.UI.Designer.Design {
             return null;
         }
 
-        private JNSA Editor {
+        private IItemEditorPage Editor {
             get {
                 return this.editor;
             }
@@ -985,7 +985,7 @@ namespace Janus.Web.UI.Designer.Design {
         /// Handlers are kept in the inherited Events list under the static key instead of in a
         /// delegate field.
         /// </summary>
-        event EventHandler JNSC.SelectTab {
+        event EventHandler IManagerEditorPage.SelectTab {
             add {
                 Events.AddHandler(selectTabEvent, value);
             }

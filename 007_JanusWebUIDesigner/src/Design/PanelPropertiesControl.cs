@@ -77,7 +77,7 @@ namespace Janus.Web.UI.Designer.Design
 		{
 			if (_uiPanel != null)
 			{
-				this.propertyGrid.SelectedObject = new ExtendPropertyObject(_uiPanel, _propertyFilter);
+				this.propertyGrid.SelectedObject = new JNSE(_uiPanel, _propertyFilter);
 				if (this.propertyGrid.PropertySort == PropertySort.Categorized)
 				{
 					this.propertyGrid.CollapseAllGridItems();

@@ -48,7 +48,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// Backing field for mSelectedTab; it stays null until a Show method first selects a tab.
 		/// </summary>
 		private TabPage									mSelectedTabValue;
-		private IDesignerPage							mCurrentDataControllerValue;
+		private IManagerEditorPage							mCurrentDataControllerValue;
 
 		public UIBarsDesignerDialog()
 		{
@@ -286,10 +286,10 @@ namespace Janus.Web.UI.Designer.Design
 					switch(this.mSelectedTabValue.Name)
 					{
 						case "tabAdd"	:
-							mCurrentDataController = new DataControllerAdd();
+							mCurrentDataController = new JNSD();
 							break;
 						case "tabDesign":
-							mCurrentDataController = new DataControllerDesign();
+							mCurrentDataController = new JNSK();
 							break;
 						default			:
 							mCurrentDataController = null;
@@ -308,7 +308,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// Swaps the active page: the old one is unhooked and disposed, and the new one is
 		/// configured, hooked and placed on the tab that is now selected.
 		/// </summary>
-		private IDesignerPage	mCurrentDataController
+		private IManagerEditorPage	mCurrentDataController
 		{
 			get {return this.mCurrentDataControllerValue;}
 			set
@@ -519,11 +519,11 @@ namespace Janus.Web.UI.Designer.Design
 	}
 
 	/// <summary>
-	/// A property-grid page that implements IDataController, exposing SelectedObject,
+	/// A property-grid page that implements IItemEditorPage, exposing SelectedObject,
 	/// CommitChanges, Support and the tree-refresh events.
 	/// </summary>
 	[ToolboxItem(false)]	
-	internal class PropsEditor : UserControl, IDataController
+	internal class PropsEditor : UserControl, IItemEditorPage
 	{
 		private IContainer				components;
 		
@@ -631,9 +631,9 @@ namespace Janus.Web.UI.Designer.Design
 		}
 		#endregion
 
-		#region IDataController Members
+		#region IItemEditorPage Members
 
-		object IDataController.SelectedObject
+		object IItemEditorPage.SelectedObject
 		{
 			get {return this.mSelectedObject;}
 			// Every assignment refreshes the toolbar and the grid, even when the same object is
@@ -674,12 +674,12 @@ namespace Janus.Web.UI.Designer.Design
 			return true;
 		}
 
-		bool IDataController.CommitChanges()
+		bool IItemEditorPage.CommitChanges()
 		{
 			return true;
 		}
 
-		System.Drawing.Image IDataController.ItemImage
+		System.Drawing.Image IItemEditorPage.ItemImage
 		{
 			get {return null;}
 			set {}
@@ -703,7 +703,7 @@ namespace Janus.Web.UI.Designer.Design
 		/// <summary>
 		/// Tests whether any bit of option is present in mToolbarValue.
 		/// </summary>
-		bool IDataController.Support(ToolbarOptions option)
+		bool IItemEditorPage.Support(ToolbarOptions option)
 		{
 			return (this.mToolbarValue & option) == 0?false:true;
 		}
@@ -730,13 +730,13 @@ namespace Janus.Web.UI.Designer.Design
 		private static object	eventRefreshTree	= new object();
 		private static object	eventSelectedObject	= new object();
 
-		event EventHandler IDataController.SelectedObjectChanged
+		event EventHandler IItemEditorPage.SelectedObjectChanged
 		{
 			add		{base.Events.AddHandler(eventSelectedObject	, value); }
 			remove	{base.Events.RemoveHandler(eventSelectedObject	, value); }
 		}
 
-		event EventHandler IDataController.RefreshTree
+		event EventHandler IItemEditorPage.RefreshTree
 		{
 			add		{base.Events.AddHandler(eventRefreshTree	, value); }
 			remove	{base.Events.RemoveHandler(eventRefreshTree	, value); }

@@ -52,6 +52,12 @@ namespace Janus.Web.UI.CommandBars
 			return this.List.Add(bar);
 		}
 
+		public void AddRange(UICommandBar[] bars)
+		{
+			foreach (UICommandBar bar in bars)
+				this.List.Add(bar);
+		}
+
 		public int IndexOf(UICommandBar bar)
 		{
 			return this.List.IndexOf(bar);

@@ -74,6 +74,17 @@ namespace Janus.Web.UI.CommandBars
 			return this.List.Add(command);
 		}
 
+		/// <summary>
+		/// Adds a new command of type Separator and returns it.
+		/// </summary>
+		public UICommand AddSeparator()
+		{
+			UICommand separator = new UICommand();
+			separator.CommandType = CommandType.Separator;
+			this.List.Add(separator);
+			return separator;
+		}
+
 		public void Insert(int index, UICommand command)
 		{
 			this.List.Insert(index, command);

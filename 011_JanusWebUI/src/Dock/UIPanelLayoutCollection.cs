@@ -103,6 +103,14 @@ namespace Janus.Web.UI.Dock
 			return this.List.Contains(layout);
 		}
 
+		/// <summary>
+		/// True when a layout with the key, ignoring case, is in this collection.
+		/// </summary>
+		public bool Contains(string key)
+		{
+			return this[key] != null;
+		}
+
 		public int IndexOf(UIPanelLayout layout)
 		{
 			return this.List.IndexOf(layout);
