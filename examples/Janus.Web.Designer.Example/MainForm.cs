@@ -118,6 +118,9 @@ namespace Janus.Web.Designer.Example
 				text.Append(" ").Append(layout.Key);
 			text.AppendLine();
 			text.Append("Root panel: ").Append(Panels.RootPanel == null ? "(none)" : Panels.RootPanel.Key);
+			if (Panels.RootPanel is UIPanelGroup)
+				foreach (UIPanelBase panel in ((UIPanelGroup)Panels.RootPanel).Panels)
+					text.Append(" ").Append(panel.Key);
 			state.Text = text.ToString();
 		}
 	}

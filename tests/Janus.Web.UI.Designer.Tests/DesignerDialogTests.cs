@@ -1,0 +1,205 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Reflection;
+using System.Windows.Forms;
+using Janus.Web.UI.CommandBars;
+using Janus.Web.UI.Design;
+using Janus.Web.UI.Designer.Design;
+using Janus.Web.UI.Dock;
+using Xunit;
+
+namespace Janus.Web.UI.Designer.Tests
+{
+	public class DesignerDialogTests
+	{
+		[Fact]
+		public void CommandDesignerAddsASeparatorToTheBar()
+		{
+			UICommandManager bars = new UICommandManager();
+			bars.ID = "Bars";
+			bars.Site = new DesignSite(bars);
+			UICommandBar toolbar = new UICommandBar();
+			toolbar.Key = "Toolbar";
+			bars.CommandBars.Add(toolbar);
+			toolbar.Commands.Add(new UICommand("Save", "Save", CommandType.Command));
+			toolbar.Commands.Add(new UICommand("Bold", "Bold", CommandType.ToggleButton));
+
+			DialogResult result = Drive(dialog => dialog.ShowCommandDesigner(bars, NewDesigner<UICommandManagerDesigner>()),
+				dialog => SelectNode(dialog, toolbar.Commands),
+				dialog => Find<Button>(dialog, b => b.Name == "btAddSeparator").PerformClick());
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(3, toolbar.Commands.Count);
+			Assert.Equal(CommandType.Separator, toolbar.Commands[2].CommandType);
+			Assert.Equal("separator", toolbar.Commands[2].Key);
+		}
+
+		[Fact]
+		public void PanelDesignerAddsAPanelThroughTheWizard()
+		{
+			UIPanelManager panels = new UIPanelManager();
+			panels.ID = "Panels";
+			panels.Site = new DesignSite(panels);
+			UIPanelGroup root = new UIPanelGroup(PanelGroupStyle.VerticalTiles);
+			root.Key = "Root";
+			panels.RootPanel = root;
+			foreach (string key in new[] { "Navigation", "Details" })
+			{
+				UIPanel panel = new UIPanel();
+				panel.Key = key;
+				root.Panels.Add(panel);
+			}
+
+			DialogResult result = Drive(dialog => dialog.ShowDesigner(panels, NewDesigner<UIPanelManagerDesigner>()),
+				dialog => SelectNode(dialog, root.Panels),
+				dialog => ClickToolBarButton(Find<ToolBar>(dialog, t => t.Buttons.Count > 0 && (string)t.Buttons[0].Tag == "ADD"), "ADD"),
+				dialog =>
+				{
+					Form wizard = OpenForm(f => f.Text == "Add Panel");
+					Find<TextBox>(wizard, t => t.Name == "txtKey").Text = "Search";
+					Find<TextBox>(wizard, t => t.Name == "txtText").Text = "Search";
+					Find<Button>(wizard, b => b.Name == "btnOK").PerformClick();
+				});
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(3, root.Panels.Count);
+			Assert.IsType<UIPanel>(root.Panels["Search"]);
+			Assert.Equal("Search", root.Panels["Search"].Text);
+		}
+
+		/// <summary>
+		/// Opens the dialog and, once it shows, runs each step as a user action on its controls, one
+		/// step a tick (a step that opens a modal form lets the next tick act on that form); then
+		/// closes it with OK, answering Yes when it asks about discarding changes.
+		/// </summary>
+		static DialogResult Drive(Func<UIBarsDesignerDialog, DialogResult> show, params Action<UIBarsDesignerDialog>[] steps)
+		{
+			List<Action<UIBarsDesignerDialog>> actions = new List<Action<UIBarsDesignerDialog>>(steps);
+			actions.Add(d => Find<Button>(d, b => b.Name == "btnOK").PerformClick());
+			int next = 0;
+			Exception failure = null;
+			Timer timer = new Timer { Interval = 300 };
+			using (UIBarsDesignerDialog dialog = new UIBarsDesignerDialog())
+			{
+				timer.Tick += (s, e) =>
+				{
+					Form prompt = OpenForm(f => f.Text == "UI Manager Designer");
+					if (prompt != null)
+					{
+						Find<Button>(prompt, b => b.DialogResult == DialogResult.Yes || b.Text.Replace("&", "") == "Yes").PerformClick();
+						return;
+					}
+					if (!dialog.Visible || next >= actions.Count)
+						return;
+					Action<UIBarsDesignerDialog> action = actions[next++];
+					// Run after the tick returns: a step that opens a modal form must not hold the
+					// timer, which fires no more while its handler runs.
+					dialog.BeginInvoke((MethodInvoker)delegate
+					{
+						try
+						{
+							action(dialog);
+						}
+						catch (Exception ex)
+						{
+							failure = ex;
+							dialog.Close();
+						}
+					});
+				};
+				timer.Start();
+				DialogResult result = show(dialog);
+				timer.Dispose();
+				if (failure != null)
+					throw new Exception("A step failed", failure);
+				return result;
+			}
+		}
+
+		static void SelectNode(Control dialog, object tag)
+		{
+			TreeView tree = Find<TreeView>(dialog, t => t.Visible);
+			TreeNode node = FindNode(tree.Nodes, tag);
+			Assert.NotNull(node);
+			tree.SelectedNode = node;
+		}
+
+		static TreeNode FindNode(TreeNodeCollection nodes, object tag)
+		{
+			foreach (TreeNode node in nodes)
+			{
+				if (node.Tag == tag)
+					return node;
+				TreeNode found = FindNode(node.Nodes, tag);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Raises the bar's ButtonClick for the button as a mouse click on it does.
+		/// </summary>
+		static void ClickToolBarButton(ToolBar bar, string tag)
+		{
+			foreach (ToolBarButton button in bar.Buttons)
+				if ((string)button.Tag == tag)
+				{
+					typeof(ToolBar).GetMethod("OnButtonClick", BindingFlags.Instance | BindingFlags.NonPublic)
+						.Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(button) });
+					return;
+				}
+			throw new InvalidOperationException("no button " + tag);
+		}
+
+		static Form OpenForm(Predicate<Form> match)
+		{
+			foreach (Form form in Application.OpenForms)
+				if (form.Visible && match(form))
+					return form;
+			return null;
+		}
+
+		static T Find<T>(Control root, Predicate<T> match) where T : Control
+		{
+			foreach (Control child in root.Controls)
+			{
+				T found = child as T;
+				if (found != null && match(found))
+					return found;
+				found = Find(child, match);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// The control's designer as the dialogs take it. Mono's System.Web.UI.Design.ControlDesigner
+		/// throws NotImplementedException from its constructor, so there it is made without running it.
+		/// </summary>
+		static T NewDesigner<T>()
+		{
+			if (Type.GetType("Mono.Runtime") == null)
+				return (T)Activator.CreateInstance(typeof(T));
+			return (T)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(T));
+		}
+
+		class DesignSite : ISite
+		{
+			readonly IComponent component;
+
+			public DesignSite(IComponent component)
+			{
+				this.component = component;
+			}
+
+			public IComponent Component { get { return component; } }
+			public IContainer Container { get { return null; } }
+			public bool DesignMode { get { return true; } }
+			public string Name { get { return ((System.Web.UI.Control)component).ID; } set { } }
+			public object GetService(Type serviceType) { return null; }
+		}
+	}
+}
