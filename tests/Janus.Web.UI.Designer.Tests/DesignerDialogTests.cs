@@ -36,6 +36,25 @@ namespace Janus.Web.UI.Designer.Tests
 		}
 
 		[Fact]
+		public void LayoutsPageOfTheCommandDesignerAddsALayout()
+		{
+			UICommandManager bars = new UICommandManager();
+			bars.ID = "Bars";
+			bars.Site = new DesignSite(bars);
+			UICommandBar toolbar = new UICommandBar();
+			toolbar.Key = "Toolbar";
+			bars.CommandBars.Add(toolbar);
+
+			DialogResult result = Drive(dialog => dialog.ShowCommandDesigner(bars, NewDesigner<UICommandManagerDesigner>()),
+				dialog => Find<TabControl>(dialog, t => true).SelectedIndex = 1,
+				dialog => Find<Button>(dialog, b => b.Name == "btnDuplicateLayout").PerformClick());
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal(1, bars.Layouts.Count);
+			Assert.Equal("Layout1", bars.Layouts[0].Key);
+		}
+
+		[Fact]
 		public void PanelDesignerAddsAPanelThroughTheWizard()
 		{
 			UIPanelManager panels = new UIPanelManager();

@@ -527,7 +527,7 @@ namespace Janus.Web.UI.Designer.Design
 		}
 
 		/// <summary>
-		/// The change service is always fetched through the panel manager's Site.
+		/// The change service is fetched through the Site of the manager being edited.
 		/// OnComponentChanged is called with a null member and null values, which marks the whole
 		/// manager as changed. The design-time HTML is rebuilt only when asked, which is when the
 		/// current layout changed.
@@ -536,7 +536,7 @@ namespace Janus.Web.UI.Designer.Design
 		{
 			System.ComponentModel.Design.IComponentChangeService eventService =
 				(System.ComponentModel.Design.IComponentChangeService)
-				((System.Web.UI.Control)panelManager).Site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
+				(commandManager != null ? (System.Web.UI.Control)commandManager : panelManager).Site.GetService(typeof(System.ComponentModel.Design.IComponentChangeService));
 
 			if (eventService != null)
 			{
