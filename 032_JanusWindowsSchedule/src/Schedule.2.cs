@@ -572,7 +572,7 @@ namespace Janus.Windows.Schedule
 		{
 			Rectangle offStateDN;
 			// Office 2007 stores a thumb for each day with hidden appointments, while the classic
-			// style paints its button at once using the mode in ox. Days without hidden
+			// style paints its button at once using the hidden-appointment mode. Days without hidden
 			// appointments have their flag and thumb cleared.
 			foreach (ScheduleDay inAss in this.helper3)
 			{
@@ -587,7 +587,7 @@ namespace Janus.Windows.Schedule
 					else
 					{
 						offStateDN = new Rectangle(inAss.Bounds.Right - 21, inAss.Bounds.Bottom - 9, 20, 8);
-						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, ox);
+						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, this.hiddenAppointmentMode);
 					}
 				}
 				else
