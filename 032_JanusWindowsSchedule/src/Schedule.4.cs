@@ -656,6 +656,35 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Builds the find buttons again so they take new captions; buttons that are not shown stay
+		/// absent.
+		/// </summary>
+		private void UpdateFindAppointmentButtons()
+		{
+			bool shown = this.hz != null || this.ia != null;
+			this.DestroyAuxButtons();
+			if (shown && this.IsHandleCreated)
+			{
+				using (Graphics graphics = this.CreateGraphics())
+				{
+					this.CreateAuxButtons(graphics);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lays the date headers out again, so their texts follow a new date format.
+		/// </summary>
+		private void UpdateDateHeaders()
+		{
+			if (this.mj != null)
+			{
+				this.mj.SetDates(this.dates);
+			}
+			this.RedrawControls();
+		}
+
+		/// <summary>
 		/// Removes the previous/next appointment buttons.
 		/// </summary>
 		private void DestroyAuxButtons()
