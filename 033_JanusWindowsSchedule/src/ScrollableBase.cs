@@ -709,39 +709,6 @@ namespace Janus.Windows.Schedule
             }
         }
 
-        internal void DrawBorder(Graphics Graph, ScheduleDrawArgs drawArgs)
-        {
-            Rectangle rect = base.ClientRectangle;
-
-            if ((this.ThemedAreas & ThemedArea.ControlBorder) == ThemedArea.ControlBorder
-                && drawArgs != null && GetBorderStyle() != BorderStyle.None)
-            {
-                VisualStyle style = visualStyleAreas.ControlBorderStyle;
-
-                if (style == VisualStyle.Default)
-                {
-                    style = this.VisualStyle;
-                }
-
-                if (JNSAF.UseVisualStyleManagerSupport(style))
-                {
-                    Pen borderFlatPen = new Pen(drawArgs.FlatBorderColor);
-                    rect = JNSAF.BorderStyleRectangle(Graph, borderFlatPen, rect);
-                    borderFlatPen.Dispose();
-                    borderFlatPen = null;
-                }
-                else
-                {
-                    rect = JNSAF.BorderStyleRectangle(Graph, drawArgs.WindowsXPBorderPen(), rect);
-                    JNSAF.BorderStyleRectangle(Graph, SystemPens.ControlLightLight, rect);
-                }
-            }
-            else
-            {
-                JNSAF.BorderStyleRectangle(Graph, scrollBarStyle, rect, GetBorderStyle());
-            }
-        }
-
         internal void RefreshBorder()
         {
             if (hscrollPanel == null)
