@@ -1110,6 +1110,73 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// The drawer of an appointment in a week or month cell, at the first free row at or below
+		/// top: a drawer of list6 not placed in this pass, or a new one added there. When the row
+		/// would pass the bottom of the cell, the cell (and, unless formatSaturday is set, the
+		/// following cells the appointment covers) is marked as hiding appointments and null is
+		/// returned.
+		/// </summary>
+		private AppointmentDrawer CreateMonthLayout(int left, int top, ScheduleDay day, ScheduleAppointment appointment, Font font, bool formatSaturday)
+		{
+			top = this.GetFreeTopBelow(left + 5, top);
+			if (top + this.lj > day.Bounds.Bottom - 1)
+			{
+				day.HasHiddenAppointments = true;
+				if (!formatSaturday)
+				{
+					DateTime next = day.Date.AddDays(1);
+					for (int index = day.Index + 1; index < this.helper3.Count && next < appointment.EndTime; index++)
+					{
+						this.helper3.GetDay(index).HasHiddenAppointments = true;
+						next = next.AddDays(1);
+					}
+				}
+				return null;
+			}
+			AppointmentDrawer drawer = null;
+			foreach (AppointmentDrawer unplaced in this.list6)
+			{
+				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
+				{
+					drawer = unplaced;
+					break;
+				}
+			}
+			if (drawer == null)
+			{
+				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, day.Date, this, this.UseCompatibleTextRendering);
+				this.list6.Add(drawer);
+			}
+			drawer.Date = day.Date;
+			drawer.TextFont = font;
+			drawer.RowTop = top;
+			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+			drawer.SpansMultipleDays = (int)appointment.Duration.TotalDays >= 1;
+			return drawer;
+		}
+
+		/// <summary>
+		/// The drawer of one segment of an all-day appointment: a drawer of list7 for it that is not
+		/// placed in this pass, or a new one added there.
+		/// </summary>
+		private AppointmentDrawer GetAllDayLayout(ScheduleAppointment appointment)
+		{
+			foreach (AppointmentDrawer unplaced in this.list7)
+			{
+				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
+				{
+					return unplaced;
+				}
+			}
+			AppointmentDrawer drawer = new AppointmentDrawer(appointment, this.lj, this.jj, true, this.View, appointment.StartTime, this, this.UseCompatibleTextRendering);
+			drawer.TextFont = this.DayFont;
+			drawer.SpansMultipleDays = true;
+			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+			this.list7.Add(drawer);
+			return drawer;
+		}
+
+		/// <summary>
 		/// Lays out the appointments of the month view.
 		/// </summary>
 		private void SetMonthAppPositions()
