@@ -433,7 +433,7 @@ namespace Janus.Windows.Schedule
 							// hidden above. Both the day's flags and the overall flags are set.
 							if (maxWidthX > 0 && sApp.BoundsHeight > 0)
 							{
-								if (sApp.BoundsTop + 2 >= GetAppointmentsAreaBottom())
+								if (sApp.BoundsTop + 2 >= GetAvailableHeight())
 								{
 									inAss.ProceedExceededCellDown = true;
 									hasMoreDown = true;
@@ -464,7 +464,7 @@ namespace Janus.Windows.Schedule
 					{
 						this.PaintScrollDownInAppointments(this.dates[0], -1,
 							new Rectangle(
-								this.ml - 24, GetAppointmentsAreaBottom() - 9, 20, 8),
+								this.ml - 24, GetAvailableHeight() - 9, 20, 8),
 								HiddenAppointmentMode.Manual);
 					}
 				}
