@@ -664,7 +664,7 @@ namespace Janus.Windows.Schedule
 			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
 			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
 			// right.
-			int visibleColWidth = this.mj.ColumnWidth;
+			int visibleColWidth = this.mj.columnWidth;
 			int widthForOtherColumn = 0;
 			int hSkip = this.hg;
 			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
@@ -816,7 +816,7 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			int pix = this.mj.ColumnWidth;
+			int pix = this.mj.columnWidth;
 			int otherColumn = 0;
 			int pwSkip = this.hg;
 			// The added and subtracted hg cancel, so the left edge starts at ml.
@@ -841,7 +841,7 @@ namespace Janus.Windows.Schedule
 			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
 			// 10:00 to D4 00:00, D1 shifts the left edge to 160. D2 and D3 add 200 to the width,
 			// D2 sets mid, and D3 sets end. The result is 200 - 2 × hg.
-			foreach (System.DateTime x in this.mj.DateList)
+			foreach (System.DateTime x in this.mj.GetDates())
 			{
 				if (x >= actDay)
 				{

@@ -335,19 +335,19 @@ namespace Janus.Windows.Schedule
 			// is moved left by ms column widths to follow horizontal scrolling.
 			if (mj==null)
 			{
-				this.mj = new DateHeaderContainer(this, dates, lj, ml-hg-ClientRectangle.Left
-					-ms*(columnWidth+hg), this.kw, this.kx);
-				this.mj.SetShownWidth(ml - hg - ClientRectangle.Left
+				this.mj = new AllDayAreaControl(this, dates, lj, ml-hg-ClientRectangle.Left
+					-ms*(columnWidth+hg), this.workWeek, this.FirstDayOfWeek);
+				this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left
 					-ms*(columnWidth+hg));
 				this.mj.showOwners = this.IsOwnerView();
 				this.mj.Font = this.DayFont;
-				this.mj.dayViewWidth = columnWidth+hg;
+				this.mj.columnWidth = columnWidth+hg;
 				this.mj.BringToFront();
 				this.mj.Bounds= new Rectangle(ClientRectangle.Left,
 					ClientRectangle.Top,GetHeaderControlWidth(),this.jz);
 			
 				Controls.Add(this.mj);
-				this.mj.NumViews=rowcount;
+				this.mj.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
@@ -377,13 +377,13 @@ namespace Janus.Windows.Schedule
 				// The header stays hidden while its bounds, width and dates change, and is shown
 				// again once the layout is done.
 				this.mj.Visible = false;
-				this.mj.SetShownWidth(ml
+				this.mj.SetLeftDayPanelWidth(ml
 					-hg-ClientRectangle.Left-ms*(columnWidth+hg));
 				this.mj.showOwners = this.IsOwnerView();
 				this.mj.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
 					GetHeaderControlWidth(), this.jz);
-				this.mj.dayViewWidth = columnWidth+hg;
-				this.mj.NumViews=rowcount;
+				this.mj.columnWidth = columnWidth+hg;
+				this.mj.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
@@ -395,8 +395,8 @@ namespace Janus.Windows.Schedule
 
 				this.jz = GetTitleHeight()+2;
 				this.mj.rowHeight = lj;
-				this.mj.SetDates(this.dates);
-				this.mj.layoutChanged = true;
+				this.mj.SetDays(this.dates);
+				this.mj.layoutRequired = true;
 			}
 
 			// Must Have The Same Height In Order To Draw Line Properly
@@ -413,7 +413,7 @@ namespace Janus.Windows.Schedule
 					jz += this.lk;
 				this.mj.rowHeight = lk;
 			}
-			this.mj.SetShownWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
+			this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
 
 			// Set Up Bounds For Hours To Not Require A Resize	
 			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.jz) / lj );
@@ -679,7 +679,7 @@ namespace Janus.Windows.Schedule
 		{
 			if (this.mj != null)
 			{
-				this.mj.SetDates(this.dates);
+				this.mj.SetDays(this.dates);
 			}
 			this.RedrawControls();
 		}

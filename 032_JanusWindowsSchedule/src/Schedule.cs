@@ -252,7 +252,7 @@ namespace Janus.Windows.Schedule
 		private System.Drawing.Point point2 = System.Drawing.Point.Empty;
 		private bool flag19;
 		private bool flag20 = true;
-		internal DateHeaderContainer mj;
+		internal AllDayAreaControl mj;
 		internal TimeSpan span6;
 		internal int value14;
 		private StorageInfo renderer4;
@@ -493,9 +493,6 @@ namespace Janus.Windows.Schedule
 		internal IList nc;
 		internal ScheduleAppointment lt;
 		internal AppointmentDrawer md;
-		// handed to the date header when it is created
-		internal int kw;
-		internal int kx;
 		// AllowDragInNonWorkingTime and AllowDayResize
 		internal bool mu = true;
 		internal bool my = true;

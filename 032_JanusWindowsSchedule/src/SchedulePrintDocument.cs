@@ -1400,19 +1400,19 @@ namespace Janus.Windows.Schedule
             else
                 ScheduleUtility.DrawBorder(g, Pens.Black, formatCalender);
         }
-        private StorageInfo GetColumnHeader(DateHeaderContainer headers, DateTime value)
+        private StorageInfo GetColumnHeader(AllDayAreaControl headers, DateTime value)
         {
-            foreach (StorageInfo m in headers.bbq)
+            foreach (StorageInfo m in headers.dayHeaders)
             {
                 if (m.getDate().Date == value)
                     return m;
             }
             return null;
         }
-        private StorageInfo GetOwnerHeader(DateHeaderContainer headers, DateTime value)
+        private StorageInfo GetOwnerHeader(AllDayAreaControl headers, DateTime value)
         {
             int position = 0;
-            foreach (StorageInfo m in headers.bbr)
+            foreach (StorageInfo m in headers.ownerHeaders)
             {
                 if (m.getDate().Date == value && position == pageNumber)
                     return m;
@@ -1432,8 +1432,8 @@ namespace Janus.Windows.Schedule
             int temp = dayAreaLeft - 5;
             int colCount = 1;
 
-            DateHeaderContainer headers = schedule.mj;
-            foreach (StorageInfo ar in headers.bbq)
+            AllDayAreaControl headers = schedule.mj;
+            foreach (StorageInfo ar in headers.dayHeaders)
             {
                 if (colCount == totalColumns)
                     widthofEachColumn += extraSpace;
@@ -1459,7 +1459,7 @@ namespace Janus.Windows.Schedule
                 temp = dayAreaLeft - 5;
                 yCoordBelowHeader += dayInterval;
 
-                foreach (StorageInfo ar in headers.bbr)
+                foreach (StorageInfo ar in headers.ownerHeaders)
                 {
 
                     if (colCount == totalColumns)
@@ -1489,7 +1489,7 @@ namespace Janus.Windows.Schedule
         {
             int formatCalWidth = printArea.Right - dayAreaLeft + 5;
             int xCoord = dayAreaLeft - 5;
-            DateHeaderContainer headers = schedule.mj;
+            AllDayAreaControl headers = schedule.mj;
 
             StorageInfo columnHeader = GetColumnHeader(headers, currentDate.Date);
             Rectangle headerRectangle = new Rectangle(xCoord, yCoordHeader, formatCalWidth, dayInterval);
