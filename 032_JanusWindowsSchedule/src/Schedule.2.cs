@@ -1411,6 +1411,72 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// The top of the first all-day row at the current scroll position: one row below the client
+		/// top (two when grouped and qx is set), moved up hl rows of lj + hn.
+		/// </summary>
+		private int GetAllDayRowsTop()
+		{
+			int top = this.lj + ClientRectangle.Top + 1;
+			if (IsOwnerView() && qx)
+			{
+				top += lj;
+			}
+			return top - this.hl * (this.lj + this.hn);
+		}
+
+		/// <summary>
+		/// Counts in hk the rows the placed all-day appointments take, from the first row whatever
+		/// the scroll position, and has the all-day area lay out its scroll bar again.
+		/// </summary>
+		private void RefreshAllDayScrollState()
+		{
+			int pitch = this.lj + this.hn;
+			int top = this.GetAllDayRowsTop();
+			int rows = 0;
+			foreach (AppointmentDrawer drawer in this.list7)
+			{
+				if (!drawer.Bounds.IsEmpty)
+				{
+					rows = Math.Max(rows, (drawer.Bounds.Top - top) / pitch + 1);
+				}
+			}
+			this.hk = rows;
+			if (this.mj != null)
+			{
+				this.mj.layoutRequired = true;
+				this.mj.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// The height the header with the all-day area needs: the header rows and one row of lj + hn
+		/// for each all-day row (plus the add-new row), at most MaxAllDayRows when that is set.
+		/// </summary>
+		private int CalculateAllDayAreaHeight()
+		{
+			int rows = this.hk;
+			int maxRows = this.MaxAllDayRows;
+			if (this.AddNewMode != AddNewMode.None)
+			{
+				rows++;
+			}
+			else
+			{
+				maxRows++;
+			}
+			if (this.MaxAllDayRows > 0 && rows > maxRows)
+			{
+				rows = maxRows;
+			}
+			int height = this.lj + 1;
+			if (IsOwnerView() && qx)
+			{
+				height += lj;
+			}
+			return height + rows * (this.lj + this.hn);
+		}
+
+		/// <summary>
 		/// Lays out the all-day appointments and grows the All-day area to fit them.
 		/// </summary>
 		/// <param name="g">Graphics object. It has to carry the font information for the calculations.</param>
