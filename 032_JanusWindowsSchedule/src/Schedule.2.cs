@@ -1411,6 +1411,22 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Lays the all-day appointments out again after the all-day area scrolled to hl, and
+		/// repaints the area.
+		/// </summary>
+		internal void au()
+		{
+			using (Graphics g = this.CreateGraphics())
+			{
+				this.AdjustAllDaySizes(g);
+			}
+			if (this.mj != null)
+			{
+				this.mj.Invalidate();
+			}
+		}
+
+		/// <summary>
 		/// The top of the first all-day row at the current scroll position: one row below the client
 		/// top (two when grouped and qx is set), moved up hl rows of lj + hn.
 		/// </summary>
