@@ -239,6 +239,38 @@ namespace Janus.Windows.Schedule
 			}
 		}
 
+		/// <summary>
+		/// Builds helper5 again from the appointments: for each shown day the appointments of the
+		/// owner it shows (the day's owner, or CurrentOwner when not grouped), then those of every
+		/// owner. The owner entries come first, since the indexer by date and owner stops at the
+		/// first entry of the date. Each list is sorted by start time.
+		/// </summary>
+		private void UpdateAppointmentsAssignmentIndex()
+		{
+			this.helper5.Clear();
+			ArrayList allOwnerDates = new ArrayList();
+			foreach (ScheduleDay day in this.helper3)
+			{
+				ScheduleAppointmentOwner owner = IsOwnerView() ? day.Owner : CurrentOwner;
+				if (owner != null && this.helper5[day.Date, owner] == null)
+				{
+					this.helper5.Add(new DayAppointments(this.appointments, day.Date, false, owner));
+				}
+				if (!allOwnerDates.Contains(day.Date))
+				{
+					allOwnerDates.Add(day.Date);
+				}
+			}
+			foreach (DateTime date in allOwnerDates)
+			{
+				this.helper5.Add(new DayAppointments(this.appointments, date, false, null));
+			}
+			foreach (DayAppointments entry in this.helper5)
+			{
+				entry.Appointments.Sort(new ScheduleAppointmentComparer());
+			}
+		}
+
 		private void SetAppPositions()
 		{
 			try
