@@ -218,6 +218,37 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Gives the appointment just placed in a day column its drawer in list6 (the one it had
+		/// for that day and owner, or a new one) and the span of time its rows cover, from which
+		/// the drawer's time bar is drawn. The rows are slots of jj minutes, or of one minute in
+		/// the Office 2007 style. The end shows unless the placement had to be pulled back.
+		/// </summary>
+		private void AdjustHourColWidth(ScheduleAppointment appointment, DateTime date, int startSlot, int slots, ScheduleDay day, bool showEnd)
+		{
+			AppointmentDrawer drawer = null;
+			foreach (AppointmentDrawer candidate in this.list6)
+			{
+				if (candidate.Appointment == appointment && candidate.Date == date && candidate.Owner == day.Owner)
+				{
+					drawer = candidate;
+					break;
+				}
+			}
+			if (drawer == null)
+			{
+				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, date, this, this.UseCompatibleTextRendering);
+				drawer.Owner = day.Owner;
+				drawer.TextFont = this.DayFont;
+				drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+				this.list6.Add(drawer);
+			}
+			int slotMinutes = this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 ? 1 : this.jj;
+			drawer.VisibleStart = TimeSpan.FromMinutes(startSlot * slotMinutes);
+			drawer.VisibleEnd = TimeSpan.FromMinutes((startSlot + slots) * slotMinutes);
+			drawer.ShowEnd = showEnd;
+		}
+
+		/// <summary>
 		/// Helper method for sorting the cached appointments.
 		/// </summary>
 		internal void SortAppTime()
@@ -1439,6 +1470,17 @@ namespace Janus.Windows.Schedule
 					// A new format rebuilds the date headers instead of just invalidating.
 					UpdateDateHeaders();
 				}
+			}
+		}
+
+		/// <summary>
+		/// Repaints only the all-day area.
+		/// </summary>
+		internal void PaintAllDayAreaAlone()
+		{
+			if (this.mj != null)
+			{
+				this.mj.Invalidate();
 			}
 		}
 
