@@ -181,11 +181,11 @@ namespace Janus.Windows.Schedule
 				this.jp = (DateTime)dates[0];
 			}
 
-			// With jt set and a single date, SetDate takes over and areDatesAdded is cleared, so
+			// With jt set and a single date, the Date setter takes over and areDatesAdded is cleared, so
 			// this method does not raise DatesChanged.
 			if(jt && dates.Count==1)
 			{
-				this.SetDate((DateTime)dates[0]);
+				this.Date = (DateTime)dates[0];
 				areDatesAdded = false;
 			}
 
@@ -361,7 +361,7 @@ namespace Janus.Windows.Schedule
 				// With ld the header height comes from the title. Otherwise it is lk, plus one
 				// more lk in owner view when qx is set.
 				if (ld)
-					this.jz = GetTitleHeight()+2;
+					this.jz = CalculateAllDayAreaHeight()+2;
 				else
 				{
 					this.jz = this.lk;
@@ -393,7 +393,7 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				this.jz = GetTitleHeight()+2;
+				this.jz = CalculateAllDayAreaHeight()+2;
 				this.mj.rowHeight = lj;
 				this.mj.SetDays(this.dates);
 				this.mj.layoutRequired = true;
@@ -402,7 +402,7 @@ namespace Janus.Windows.Schedule
 			// Must Have The Same Height In Order To Draw Line Properly
 			if (ld)
 			{
-				this.jz = GetTitleHeight()+2;
+				this.jz = CalculateAllDayAreaHeight()+2;
 				this.mj.rowHeight = lj;
 			}
 			else
