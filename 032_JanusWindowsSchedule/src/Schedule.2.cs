@@ -218,6 +218,37 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// Gives the appointment just placed in a day column its drawer in list6 (the one it had
+		/// for that day and owner, or a new one) and the span of time its rows cover, from which
+		/// the drawer's time bar is drawn. The rows are slots of jj minutes, or of one minute in
+		/// the Office 2007 style. The end shows unless the placement had to be pulled back.
+		/// </summary>
+		private void AdjustHourColWidth(ScheduleAppointment appointment, DateTime date, int startSlot, int slots, ScheduleDay day, bool showEnd)
+		{
+			AppointmentDrawer drawer = null;
+			foreach (AppointmentDrawer candidate in this.list6)
+			{
+				if (candidate.Appointment == appointment && candidate.Date == date && candidate.Owner == day.Owner)
+				{
+					drawer = candidate;
+					break;
+				}
+			}
+			if (drawer == null)
+			{
+				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, date, this, this.UseCompatibleTextRendering);
+				drawer.Owner = day.Owner;
+				drawer.TextFont = this.DayFont;
+				drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+				this.list6.Add(drawer);
+			}
+			int slotMinutes = this.VisualStyle == Janus.Windows.Schedule.VisualStyle.Office2007 ? 1 : this.jj;
+			drawer.VisibleStart = TimeSpan.FromMinutes(startSlot * slotMinutes);
+			drawer.VisibleEnd = TimeSpan.FromMinutes((startSlot + slots) * slotMinutes);
+			drawer.ShowEnd = showEnd;
+		}
+
+		/// <summary>
 		/// Helper method for sorting the cached appointments.
 		/// </summary>
 		internal void SortAppTime()
@@ -236,6 +267,38 @@ namespace Janus.Windows.Schedule
 			{
 				ScheduleAppointmentComparer appByStartTime = new ScheduleAppointmentComparer();
 				appInCache.Appointments.Sort(appByStartTime);
+			}
+		}
+
+		/// <summary>
+		/// Builds helper5 again from the appointments: for each shown day the appointments of the
+		/// owner it shows (the day's owner, or CurrentOwner when not grouped), then those of every
+		/// owner. The owner entries come first, since the indexer by date and owner stops at the
+		/// first entry of the date. Each list is sorted by start time.
+		/// </summary>
+		private void UpdateAppointmentsAssignmentIndex()
+		{
+			this.helper5.Clear();
+			ArrayList allOwnerDates = new ArrayList();
+			foreach (ScheduleDay day in this.helper3)
+			{
+				ScheduleAppointmentOwner owner = IsOwnerView() ? day.Owner : CurrentOwner;
+				if (owner != null && this.helper5[day.Date, owner] == null)
+				{
+					this.helper5.Add(new DayAppointments(this.appointments, day.Date, false, owner));
+				}
+				if (!allOwnerDates.Contains(day.Date))
+				{
+					allOwnerDates.Add(day.Date);
+				}
+			}
+			foreach (DateTime date in allOwnerDates)
+			{
+				this.helper5.Add(new DayAppointments(this.appointments, date, false, null));
+			}
+			foreach (DayAppointments entry in this.helper5)
+			{
+				entry.Appointments.Sort(new ScheduleAppointmentComparer());
 			}
 		}
 
@@ -433,7 +496,7 @@ namespace Janus.Windows.Schedule
 							// hidden above. Both the day's flags and the overall flags are set.
 							if (maxWidthX > 0 && sApp.BoundsHeight > 0)
 							{
-								if (sApp.BoundsTop + 2 >= GetAppointmentsAreaBottom())
+								if (sApp.BoundsTop + 2 >= GetAvailableHeight())
 								{
 									inAss.ProceedExceededCellDown = true;
 									hasMoreDown = true;
@@ -464,7 +527,7 @@ namespace Janus.Windows.Schedule
 					{
 						this.PaintScrollDownInAppointments(this.dates[0], -1,
 							new Rectangle(
-								this.ml - 24, GetAppointmentsAreaBottom() - 9, 20, 8),
+								this.ml - 24, GetAvailableHeight() - 9, 20, 8),
 								HiddenAppointmentMode.Manual);
 					}
 				}
@@ -572,7 +635,7 @@ namespace Janus.Windows.Schedule
 		{
 			Rectangle offStateDN;
 			// Office 2007 stores a thumb for each day with hidden appointments, while the classic
-			// style paints its button at once using the mode in ox. Days without hidden
+			// style paints its button at once using the hidden-appointment mode. Days without hidden
 			// appointments have their flag and thumb cleared.
 			foreach (ScheduleDay inAss in this.helper3)
 			{
@@ -587,7 +650,7 @@ namespace Janus.Windows.Schedule
 					else
 					{
 						offStateDN = new Rectangle(inAss.Bounds.Right - 21, inAss.Bounds.Bottom - 9, 20, 8);
-						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, ox);
+						this.PaintScrollDownInAppointments(inAss.Date, -1, offStateDN, this.hiddenAppointmentMode);
 					}
 				}
 				else
@@ -664,7 +727,7 @@ namespace Janus.Windows.Schedule
 			// Example: the added and subtracted hg cancel, so the walk starts ms columns left of
 			// ml. Each day before the target, whatever its owner, moves pxAllCol one column to the
 			// right.
-			int visibleColWidth = this.mj.ColumnWidth;
+			int visibleColWidth = this.mj.columnWidth;
 			int widthForOtherColumn = 0;
 			int hSkip = this.hg;
 			int pxAllCol = this.ml - this.hg - (this.ms*visibleColWidth);
@@ -816,7 +879,7 @@ namespace Janus.Windows.Schedule
 				return;
 			}
 
-			int pix = this.mj.ColumnWidth;
+			int pix = this.mj.columnWidth;
 			int otherColumn = 0;
 			int pwSkip = this.hg;
 			// The added and subtracted hg cancel, so the left edge starts at ml.
@@ -841,7 +904,7 @@ namespace Janus.Windows.Schedule
 			// Example with columns of 100 and ml 60: for dates D1 to D4 and an appointment from D2
 			// 10:00 to D4 00:00, D1 shifts the left edge to 160. D2 and D3 add 200 to the width,
 			// D2 sets mid, and D3 sets end. The result is 200 - 2 × hg.
-			foreach (System.DateTime x in this.mj.DateList)
+			foreach (System.DateTime x in this.mj.GetDates())
 			{
 				if (x >= actDay)
 				{
@@ -1110,6 +1173,73 @@ namespace Janus.Windows.Schedule
 		}
 
 		/// <summary>
+		/// The drawer of an appointment in a week or month cell, at the first free row at or below
+		/// top: a drawer of list6 not placed in this pass, or a new one added there. When the row
+		/// would pass the bottom of the cell, the cell (and, unless formatSaturday is set, the
+		/// following cells the appointment covers) is marked as hiding appointments and null is
+		/// returned.
+		/// </summary>
+		private AppointmentDrawer CreateMonthLayout(int left, int top, ScheduleDay day, ScheduleAppointment appointment, Font font, bool formatSaturday)
+		{
+			top = this.GetFreeTopBelow(left + 5, top);
+			if (top + this.lj > day.Bounds.Bottom - 1)
+			{
+				day.HasHiddenAppointments = true;
+				if (!formatSaturday)
+				{
+					DateTime next = day.Date.AddDays(1);
+					for (int index = day.Index + 1; index < this.helper3.Count && next < appointment.EndTime; index++)
+					{
+						this.helper3.GetDay(index).HasHiddenAppointments = true;
+						next = next.AddDays(1);
+					}
+				}
+				return null;
+			}
+			AppointmentDrawer drawer = null;
+			foreach (AppointmentDrawer unplaced in this.list6)
+			{
+				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
+				{
+					drawer = unplaced;
+					break;
+				}
+			}
+			if (drawer == null)
+			{
+				drawer = new AppointmentDrawer(appointment, this.lj, this.jj, false, this.View, day.Date, this, this.UseCompatibleTextRendering);
+				this.list6.Add(drawer);
+			}
+			drawer.Date = day.Date;
+			drawer.TextFont = font;
+			drawer.RowTop = top;
+			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+			drawer.SpansMultipleDays = (int)appointment.Duration.TotalDays >= 1;
+			return drawer;
+		}
+
+		/// <summary>
+		/// The drawer of one segment of an all-day appointment: a drawer of list7 for it that is not
+		/// placed in this pass, or a new one added there.
+		/// </summary>
+		private AppointmentDrawer GetAllDayLayout(ScheduleAppointment appointment)
+		{
+			foreach (AppointmentDrawer unplaced in this.list7)
+			{
+				if (unplaced.Appointment == appointment && unplaced.Bounds.IsEmpty)
+				{
+					return unplaced;
+				}
+			}
+			AppointmentDrawer drawer = new AppointmentDrawer(appointment, this.lj, this.jj, true, this.View, appointment.StartTime, this, this.UseCompatibleTextRendering);
+			drawer.TextFont = this.DayFont;
+			drawer.SpansMultipleDays = true;
+			drawer.ShowClocks = this.ClockStyle != ClockStyle.None;
+			this.list7.Add(drawer);
+			return drawer;
+		}
+
+		/// <summary>
 		/// Lays out the appointments of the month view.
 		/// </summary>
 		private void SetMonthAppPositions()
@@ -1341,6 +1471,99 @@ namespace Janus.Windows.Schedule
 					UpdateDateHeaders();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Repaints only the all-day area.
+		/// </summary>
+		internal void PaintAllDayAreaAlone()
+		{
+			if (this.mj != null)
+			{
+				this.mj.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Lays the all-day appointments out again after the all-day area scrolled to hl, and
+		/// repaints the area.
+		/// </summary>
+		internal void au()
+		{
+			using (Graphics g = this.CreateGraphics())
+			{
+				this.AdjustAllDaySizes(g);
+			}
+			if (this.mj != null)
+			{
+				this.mj.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// The top of the first all-day row at the current scroll position: one row below the client
+		/// top (two when grouped and qx is set), moved up hl rows of lj + hn.
+		/// </summary>
+		private int GetAllDayRowsTop()
+		{
+			int top = this.lj + ClientRectangle.Top + 1;
+			if (IsOwnerView() && qx)
+			{
+				top += lj;
+			}
+			return top - this.hl * (this.lj + this.hn);
+		}
+
+		/// <summary>
+		/// Counts in hk the rows the placed all-day appointments take, from the first row whatever
+		/// the scroll position, and has the all-day area lay out its scroll bar again.
+		/// </summary>
+		private void RefreshAllDayScrollState()
+		{
+			int pitch = this.lj + this.hn;
+			int top = this.GetAllDayRowsTop();
+			int rows = 0;
+			foreach (AppointmentDrawer drawer in this.list7)
+			{
+				if (!drawer.Bounds.IsEmpty)
+				{
+					rows = Math.Max(rows, (drawer.Bounds.Top - top) / pitch + 1);
+				}
+			}
+			this.hk = rows;
+			if (this.mj != null)
+			{
+				this.mj.layoutRequired = true;
+				this.mj.Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// The height the header with the all-day area needs: the header rows and one row of lj + hn
+		/// for each all-day row (plus the add-new row), at most MaxAllDayRows when that is set.
+		/// </summary>
+		private int CalculateAllDayAreaHeight()
+		{
+			int rows = this.hk;
+			int maxRows = this.MaxAllDayRows;
+			if (this.AddNewMode != AddNewMode.None)
+			{
+				rows++;
+			}
+			else
+			{
+				maxRows++;
+			}
+			if (this.MaxAllDayRows > 0 && rows > maxRows)
+			{
+				rows = maxRows;
+			}
+			int height = this.lj + 1;
+			if (IsOwnerView() && qx)
+			{
+				height += lj;
+			}
+			return height + rows * (this.lj + this.hn);
 		}
 
 		/// <summary>

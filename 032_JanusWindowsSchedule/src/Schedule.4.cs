@@ -181,11 +181,11 @@ namespace Janus.Windows.Schedule
 				this.jp = (DateTime)dates[0];
 			}
 
-			// With jt set and a single date, SetDate takes over and areDatesAdded is cleared, so
+			// With jt set and a single date, the Date setter takes over and areDatesAdded is cleared, so
 			// this method does not raise DatesChanged.
 			if(jt && dates.Count==1)
 			{
-				this.SetDate((DateTime)dates[0]);
+				this.Date = (DateTime)dates[0];
 				areDatesAdded = false;
 			}
 
@@ -335,19 +335,19 @@ namespace Janus.Windows.Schedule
 			// is moved left by ms column widths to follow horizontal scrolling.
 			if (mj==null)
 			{
-				this.mj = new DateHeaderContainer(this, dates, lj, ml-hg-ClientRectangle.Left
-					-ms*(columnWidth+hg), this.kw, this.kx);
-				this.mj.SetShownWidth(ml - hg - ClientRectangle.Left
+				this.mj = new AllDayAreaControl(this, dates, lj, ml-hg-ClientRectangle.Left
+					-ms*(columnWidth+hg), this.workWeek, this.FirstDayOfWeek);
+				this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left
 					-ms*(columnWidth+hg));
 				this.mj.showOwners = this.IsOwnerView();
 				this.mj.Font = this.DayFont;
-				this.mj.dayViewWidth = columnWidth+hg;
+				this.mj.columnWidth = columnWidth+hg;
 				this.mj.BringToFront();
 				this.mj.Bounds= new Rectangle(ClientRectangle.Left,
 					ClientRectangle.Top,GetHeaderControlWidth(),this.jz);
 			
 				Controls.Add(this.mj);
-				this.mj.NumViews=rowcount;
+				this.mj.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
@@ -361,7 +361,7 @@ namespace Janus.Windows.Schedule
 				// With ld the header height comes from the title. Otherwise it is lk, plus one
 				// more lk in owner view when qx is set.
 				if (ld)
-					this.jz = GetTitleHeight()+2;
+					this.jz = CalculateAllDayAreaHeight()+2;
 				else
 				{
 					this.jz = this.lk;
@@ -377,13 +377,13 @@ namespace Janus.Windows.Schedule
 				// The header stays hidden while its bounds, width and dates change, and is shown
 				// again once the layout is done.
 				this.mj.Visible = false;
-				this.mj.SetShownWidth(ml
+				this.mj.SetLeftDayPanelWidth(ml
 					-hg-ClientRectangle.Left-ms*(columnWidth+hg));
 				this.mj.showOwners = this.IsOwnerView();
 				this.mj.Bounds= new Rectangle(ClientRectangle.Left,ClientRectangle.Top,
 					GetHeaderControlWidth(), this.jz);
-				this.mj.dayViewWidth = columnWidth+hg;
-				this.mj.NumViews=rowcount;
+				this.mj.columnWidth = columnWidth+hg;
+				this.mj.columnCount=rowcount;
 
 				// Synchronization Is Taking Place
 				if (this.AttemptSynchronization(graphics))
@@ -393,16 +393,16 @@ namespace Janus.Windows.Schedule
 					return;
 				}
 
-				this.jz = GetTitleHeight()+2;
+				this.jz = CalculateAllDayAreaHeight()+2;
 				this.mj.rowHeight = lj;
-				this.mj.SetDates(this.dates);
-				this.mj.layoutChanged = true;
+				this.mj.SetDays(this.dates);
+				this.mj.layoutRequired = true;
 			}
 
 			// Must Have The Same Height In Order To Draw Line Properly
 			if (ld)
 			{
-				this.jz = GetTitleHeight()+2;
+				this.jz = CalculateAllDayAreaHeight()+2;
 				this.mj.rowHeight = lj;
 			}
 			else
@@ -413,7 +413,7 @@ namespace Janus.Windows.Schedule
 					jz += this.lk;
 				this.mj.rowHeight = lk;
 			}
-			this.mj.SetShownWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
+			this.mj.SetLeftDayPanelWidth(ml - hg - ClientRectangle.Left - ms*(columnWidth+hg));
 
 			// Set Up Bounds For Hours To Not Require A Resize	
 			double newResizeControlValue = (((double)this.ClientRectangle.Height - (double)this.jz) / lj );
@@ -653,6 +653,35 @@ namespace Janus.Windows.Schedule
 			{
 				this.SetHorizontalScrollBarVisible(true);
 			}
+		}
+
+		/// <summary>
+		/// Builds the find buttons again so they take new captions; buttons that are not shown stay
+		/// absent.
+		/// </summary>
+		private void UpdateFindAppointmentButtons()
+		{
+			bool shown = this.hz != null || this.ia != null;
+			this.DestroyAuxButtons();
+			if (shown && this.IsHandleCreated)
+			{
+				using (Graphics graphics = this.CreateGraphics())
+				{
+					this.CreateAuxButtons(graphics);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Lays the date headers out again, so their texts follow a new date format.
+		/// </summary>
+		private void UpdateDateHeaders()
+		{
+			if (this.mj != null)
+			{
+				this.mj.SetDays(this.dates);
+			}
+			this.RedrawControls();
 		}
 
 		/// <summary>
