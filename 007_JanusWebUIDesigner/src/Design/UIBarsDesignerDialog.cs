@@ -617,6 +617,7 @@ namespace Janus.Web.UI.Designer.Design
 			this.pgProps.ToolbarVisible = false;
 			this.pgProps.ViewBackColor = System.Drawing.SystemColors.Window;
 			this.pgProps.ViewForeColor = System.Drawing.SystemColors.WindowText;
+			this.pgProps.PropertyValueChanged += new System.Windows.Forms.PropertyValueChangedEventHandler(this._PropertyValueChanged);
 			// 
 			// PropsEditor
 			// 
