@@ -3,7 +3,7 @@
  * between categorized, alphabetical and unsorted views. Assigning UIPanel and clicking a toolbar
  * button both go through SelectButton. SelectButton pushes the matching button and writes its tag
  * to PropertyFilter. That setter picks the sort order and calls Setup, which wraps the panel and
- * the filter string in a new ExtendPropertyObject. The stored panel and filter are shared by these
+ * the filter string in a new JNSE. The stored panel and filter are shared by these
  * steps, and the UIPanel setter stores the panel before it selects a button, so Setup always sees
  * the new panel.
  */
