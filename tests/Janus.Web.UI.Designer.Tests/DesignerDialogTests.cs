@@ -55,6 +55,34 @@ namespace Janus.Web.UI.Designer.Tests
 		}
 
 		[Fact]
+		public void LayoutMadeOnTheLayoutsPageIsShownAsCurrentOnTheDesignPage()
+		{
+			UIPanelManager panels = new UIPanelManager();
+			panels.ID = "Panels";
+			panels.Site = new DesignSite(panels);
+			UIPanel single = new UIPanel();
+			single.Key = "Single";
+			panels.RootPanel = single;
+			object shown = null;
+
+			DialogResult result = Drive(dialog => dialog.ShowDesigner(panels, NewDesigner<UIPanelManagerDesigner>()),
+				dialog => Find<TabControl>(dialog, t => true).SelectedIndex = 1,
+				dialog => Find<Button>(dialog, b => b.Name == "btnRemoveLayout").PerformClick(),
+				dialog =>
+				{
+					Form prompt = OpenForm(f => f.Name == "JTInsertTextForm");
+					Find<TextBox>(prompt, t => t.Name == "txtText").Text = "Main";
+					Find<Button>(prompt, b => b.Name == "btnOk").PerformClick();
+				},
+				dialog => Find<TabControl>(dialog, t => true).SelectedIndex = 0,
+				dialog => shown = Find<ComboBox>(dialog, c => c.Name == "jnsa").SelectedValue);
+
+			Assert.Equal(DialogResult.OK, result);
+			Assert.Equal("Main", panels.CurrentLayout.Key);
+			Assert.Same(panels.CurrentLayout, shown);
+		}
+
+		[Fact]
 		public void PanelDesignerAddsAPanelThroughTheWizard()
 		{
 			UIPanelManager panels = new UIPanelManager();

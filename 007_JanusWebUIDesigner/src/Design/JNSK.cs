@@ -190,8 +190,8 @@ namespace Janus.Web.UI.Designer.Design {
             else {
                 this.AddLayouts(items, panelManager.Layouts, 0);
             }
-            layoutComboBox.ValueMember = "Layout";
-            layoutComboBox.DisplayMember = "Text";
+            layoutComboBox.ValueMember = "Object";
+            layoutComboBox.DisplayMember = "Name";
             layoutComboBox.DataSource = items;
             // Reattached before the selection is restored; selecting the current layout then
             // reaches the handler but changes nothing, because the handler first compares the
