@@ -248,7 +248,26 @@ namespace Janus.Windows.ExplorerBar
 		[DefaultValue(VisualStyle.Standard)]
 		public VisualStyle VisualStyle
 		{
-			get { return this.visualStyle; }
+			get
+			{
+				// The colour scheme of the VisualStyleManager wins over the local field; a style without a case
+				// here, such as Office2003, maps to Office2003.
+				if (this.i() != null)
+				{
+					switch (this.i().VisualStyle)
+					{
+						case Janus.Windows.Common.VisualStyle.Standard:
+							return VisualStyle.Standard;
+						case Janus.Windows.Common.VisualStyle.VS2005:
+							return VisualStyle.VS2005;
+						case Janus.Windows.Common.VisualStyle.Office2007:
+							return VisualStyle.Office2007;
+						default:
+							return VisualStyle.Office2003;
+					}
+				}
+				return this.visualStyle;
+			}
 			set
 			{
 				if (value == VisualStyle.Default)
@@ -367,12 +386,8 @@ namespace Janus.Windows.ExplorerBar
 			{
 				return null;
 			}
-			string name = string.IsNullOrEmpty(this.colorScheme) ? this.visualStyleManager.DefaultColorScheme : this.colorScheme;
-			if (string.IsNullOrEmpty(name))
-			{
-				return null;
-			}
-			return this.visualStyleManager.ColorSchemes[name];
+			// A null name takes the manager's default scheme, or its first one when it names no default.
+			return this.visualStyleManager.ColorSchemes[this.colorScheme];
 		}
 
 		void IVisualStyleManagerListener.OnDefaultSettingsChanged()

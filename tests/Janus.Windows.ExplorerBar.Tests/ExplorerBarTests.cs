@@ -307,6 +307,35 @@ namespace Janus.Windows.ExplorerBar.Tests
 			}
 		}
 
+		// The bar registered with a VisualStyleManager paints with the style of the manager's scheme, and
+		// follows it when the scheme changes.
+		[Fact]
+		public void TheLookFollowsTheVisualStyleManagersScheme()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 2);
+				Point header = BarFixture.Center(bar.Groups[0].HeaderBounds);
+				Color standard = bar.Snapshot().GetPixel(header.X - 40, header.Y);
+				Janus.Windows.Common.VisualStyleManager manager = new Janus.Windows.Common.VisualStyleManager();
+				Janus.Windows.Common.JanusColorScheme scheme = new Janus.Windows.Common.JanusColorScheme("Scheme");
+				manager.ColorSchemes.Add(scheme);
+				manager.DefaultColorScheme = scheme.Name;
+				manager.AddControl(bar, false);
+
+				scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Office2007;
+				Assert.Equal(VisualStyle.Office2007, bar.VisualStyle);
+				Color office = bar.Snapshot().GetPixel(header.X - 40, header.Y);
+				Assert.NotEqual(standard.ToArgb(), office.ToArgb());
+				// With no default name the manager's first scheme still applies, to the style and the paint alike.
+				manager.DefaultColorScheme = null;
+				Assert.Equal(VisualStyle.Office2007, bar.VisualStyle);
+				Assert.Equal(office.ToArgb(), bar.Snapshot().GetPixel(header.X - 40, header.Y).ToArgb());
+				scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Standard;
+				Assert.Equal(standard.ToArgb(), bar.Snapshot().GetPixel(header.X - 40, header.Y).ToArgb());
+			}
+		}
+
 		// Job 5: the layout saved to a stream brings back the groups' state when it is loaded.
 		[Fact]
 		public void SavedLayoutLoadsBack()
