@@ -178,9 +178,9 @@ namespace Janus.Windows.ButtonBar
 		}
 
 		/// <summary>
-		/// Order matters: VisibleColorScheme is assigned first, so RefreshColors, the dy assignment
-		/// and the layout pass all run with the new scheme in place. The dy assignment is skipped
-		/// while dy is null.
+		/// Order matters: VisibleColorScheme is assigned first, so RefreshColors, the dy assignment,
+		/// the new dz and the layout pass all run with the new scheme in place. The dy assignment is
+		/// skipped while dy is null.
 		/// </summary>
 		private void UpdateVisibleColorScheme()
 		{
@@ -188,6 +188,7 @@ namespace Janus.Windows.ButtonBar
 			RefreshColors();
 			if (this.dy != null)
 				this.dy.ColorScheme = this.VisibleColorScheme;
+			this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 			RefreshLayout(false);
 		}
 
@@ -298,7 +299,8 @@ namespace Janus.Windows.ButtonBar
 			else
 			{
 				// dz is created on the first themed draw, using the VisualStyle, OfficeColorScheme
-				// and OfficeCustomColor current at that moment, and is reused afterwards.
+				// and OfficeCustomColor current at that moment, and is reused until the colour
+				// scheme changes.
 				if (this.dz == null)
 					this.dz = new ButtonBarPainter(this.VisualStyle, this.OfficeColorScheme, this.OfficeCustomColor);
 				// Office styles paint no background for an idle item, so it shows whatever lies

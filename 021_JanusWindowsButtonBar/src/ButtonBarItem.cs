@@ -92,7 +92,7 @@ namespace Janus.Windows.ButtonBar
             if(_tagString != m.a(15246))
                 info.AddValue(m.a(15247), _tagString);
             if(_text != m.a(15248))
-                info.AddValue(m.a(15249), _text);
+                info.AddValue(m.a(15283), _text);
 
             if (_textAlignment != Alignment.Near)
                 info.AddValue(m.a(15250), _textAlignment);

@@ -382,6 +382,31 @@ namespace Janus.Windows.ButtonBar.Tests
 				}
 			}
 		}
+
+		// A change of the manager's scheme (Blue to Black) reaches the painter of the group headers.
+		[Fact]
+		public void ASchemeChangeRepaintsTheGroupHeaders()
+		{
+			using (Form form = new Form())
+			{
+				TestBar bar = BarFixture.Create(form, 2, 1);
+				VisualStyleManager manager = new VisualStyleManager();
+				JanusColorScheme scheme = new JanusColorScheme("Office");
+				scheme.VisualStyle = Janus.Windows.Common.VisualStyle.Office2007;
+				scheme.OfficeColorScheme = Janus.Windows.Common.OfficeColorScheme.Blue;
+				manager.ColorSchemes.Add(scheme);
+				manager.DefaultColorScheme = scheme.Name;
+				manager.AddControl(bar, false);
+				Point header = BarFixture.Center(bar.Groups[1].Bounds);
+				Color blue, black;
+				using (Bitmap picture = bar.Snapshot())
+					blue = picture.GetPixel(header.X, header.Y + 5);
+				scheme.OfficeColorScheme = Janus.Windows.Common.OfficeColorScheme.Black;
+				using (Bitmap picture = bar.Snapshot())
+					black = picture.GetPixel(header.X, header.Y + 5);
+				Assert.NotEqual(blue.ToArgb(), black.ToArgb());
+			}
+		}
 	}
 
 	public class PresetTests
@@ -438,6 +463,8 @@ namespace Janus.Windows.ButtonBar.Tests
 					Assert.Equal(2, copy.Groups.Count);
 					Assert.Equal("Group 1", copy.Groups[1].Text);
 					Assert.Equal(2, copy.Groups[1].Items.Count);
+					Assert.Equal("Calendar", copy.Groups[1].Items[0].Text);
+					Assert.Equal("Item 1.1", copy.Groups[1].Items[1].Text);
 					Assert.Equal(VisualStyle.Office2010, copy.VisualStyle);
 					Assert.Equal(DragMode.None, copy.DragMode);
 					Assert.Equal(ButtonBarOrientation.Horizontal, copy.Orientation);
