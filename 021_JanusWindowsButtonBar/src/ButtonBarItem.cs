@@ -38,69 +38,69 @@ namespace Janus.Windows.ButtonBar
         void IJanusXmlLayoutsSupport.Serialize(JanusLayoutWriter info)
         {
             if (_cursor != null)
-                info.AddValue(m.a(15223), _cursor);
+                info.AddValue(m.a(15254), _cursor);
 
             if (!_enabled)
-                info.AddValue(m.a(15224), _enabled);
+                info.AddValue(m.a(15255), _enabled);
             if (_icon != null)
-                info.AddValue(m.a(15225), _icon);
+                info.AddValue(m.a(15256), _icon);
             if (_image != null)
-                info.AddValue(m.a(15226), _image);
+                info.AddValue(m.a(15257), _image);
             if (_imageAlignment != Alignment.Near)
-                info.AddValue(m.a(15227), _imageAlignment);            
+                info.AddValue(m.a(15258), _imageAlignment);            
             if (_key != m.a(15228))
-                info.AddValue(m.a(15229), _key);
+                info.AddValue(m.a(15259), _key);
             if (_largeImageDisabledIndex != -1)
-                info.AddValue(m.a(15232), _largeImageDisabledIndex);
+                info.AddValue(m.a(15264), _largeImageDisabledIndex);
             if (_largeImageDisabledKey.Length > 0) 
-                info.AddValue(m.a(15233), _largeImageDisabledKey);
+                info.AddValue(m.a(15265), _largeImageDisabledKey);
             if (_largeImageFocusIndex != -1)
-                info.AddValue(m.a(15234), _largeImageFocusIndex);
+                info.AddValue(m.a(15267), _largeImageFocusIndex);
             if (_largeImageFocusKey.Length > 0)
-                info.AddValue(m.a(15235), _largeImageFocusKey);
+                info.AddValue(m.a(15268), _largeImageFocusKey);
             if (_largeImageIndex != -1)
-                info.AddValue(m.a(15230), _largeImageIndex);
+                info.AddValue(m.a(15261), _largeImageIndex);
             if(_largeImageKey.Length>0)
-                info.AddValue(m.a(15231), _largeImageKey);
+                info.AddValue(m.a(15262), _largeImageKey);
             if (selected)
-                info.AddValue(m.a(15236), selected);
+                info.AddValue(m.a(15270), selected);
             if (_stateStyles.ShouldSerialize())
-                info.AddValue(m.a(15237), _stateStyles);
+                info.AddValue(m.a(15271), _stateStyles);
             if (_smallImageDisabledIndex != -1)
-                info.AddValue(m.a(15238), _smallImageDisabledIndex);
+                info.AddValue(m.a(15273), _smallImageDisabledIndex);
             if(_smallImageDisabledKey.Length > 0)
-                info.AddValue(m.a(15239), _smallImageDisabledKey);
+                info.AddValue(m.a(15274), _smallImageDisabledKey);
             if (_smallImageFocusIndex != -1)
-                info.AddValue(m.a(15240), _smallImageFocusIndex);
+                info.AddValue(m.a(15276), _smallImageFocusIndex);
             if(_smallImageFocusKey.Length > 0)
-                info.AddValue(m.a(15241), _smallImageFocusKey);
+                info.AddValue(m.a(15277), _smallImageFocusKey);
             if (_smallImageIndex != -1)
-                info.AddValue(m.a(15351), _smallImageIndex);
+                info.AddValue(m.a(15353), _smallImageIndex);
             if(_smallImageKey.Length > 0)
-                info.AddValue(m.a(15352), _smallImageKey);
+                info.AddValue(m.a(15354), _smallImageKey);
             if (_tag != null) {
                 if (_tag.GetType() != typeof(string))
-                info.AddValue(m.a(15242), _tag.GetType().FullName);
+                info.AddValue(m.a(15280), _tag.GetType().FullName);
                 if (_tag.GetType().IsEnum)
-                    info.AddValue(m.a(15243), _tag);
+                    info.AddValue(m.a(15279), _tag);
                 else {
                     if (_tag.GetType() != typeof(string))
-                        info.AddValue(m.a(15244), _tag.GetType().FullName);
-                    info.AddValue(m.a(15245), _tag);
+                        info.AddValue(m.a(15280), _tag.GetType().FullName);
+                    info.AddValue(m.a(15279), _tag);
                 }
             }
             if(_tagString != m.a(15246))
-                info.AddValue(m.a(15247), _tagString);
+                info.AddValue(m.a(15281), _tagString);
             if(_text != m.a(15248))
                 info.AddValue(m.a(15283), _text);
 
             if (_textAlignment != Alignment.Near)
-                info.AddValue(m.a(15250), _textAlignment);
+                info.AddValue(m.a(15285), _textAlignment);
 
             if(_tooltipText != m.a(15251))
-                info.AddValue(m.a(15252), _tooltipText);
+                info.AddValue(m.a(15286), _tooltipText);
             if (!_visible)
-                info.AddValue(m.a(15253), _visible);        
+                info.AddValue(m.a(15288), _visible);        
         }
 
         void IJanusXmlLayoutsSupport.Deserialize(JanusLayoutReader info)

@@ -449,6 +449,12 @@ namespace Janus.Windows.ButtonBar.Tests
 			{
 				TestBar bar = BarFixture.Create(form, 2, 2);
 				bar.Groups[1].Items[0].Text = "Calendar";
+				ButtonBarItem item = bar.Groups[1].Items[1];
+				item.Key = "notes";
+				item.ToolTipText = "Open the notes";
+				item.Enabled = false;
+				item.SmallImageIndex = 3;
+				item.Tag = 42;
 				bar.VisualStyle = VisualStyle.Office2010;
 				bar.DragMode = DragMode.None;
 				bar.Orientation = ButtonBarOrientation.Horizontal;
@@ -465,6 +471,12 @@ namespace Janus.Windows.ButtonBar.Tests
 					Assert.Equal(2, copy.Groups[1].Items.Count);
 					Assert.Equal("Calendar", copy.Groups[1].Items[0].Text);
 					Assert.Equal("Item 1.1", copy.Groups[1].Items[1].Text);
+					ButtonBarItem loaded = copy.Groups[1].Items[1];
+					Assert.Equal("notes", loaded.Key);
+					Assert.Equal("Open the notes", loaded.ToolTipText);
+					Assert.False(loaded.Enabled);
+					Assert.Equal(3, loaded.SmallImageIndex);
+					Assert.Equal(42, loaded.Tag);
 					Assert.Equal(VisualStyle.Office2010, copy.VisualStyle);
 					Assert.Equal(DragMode.None, copy.DragMode);
 					Assert.Equal(ButtonBarOrientation.Horizontal, copy.Orientation);
