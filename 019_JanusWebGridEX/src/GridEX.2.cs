@@ -14,9 +14,9 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets a value indicating whether a total row should be displayed at the end of the list.")]
 		[DefaultValue(InheritableBoolean.False)]
 		public InheritableBoolean TotalRow {
-			get { return Janus.Web.GridEX.Data.JNSV.a(this.aeq.TableTotalRows); }
+			get { return Janus.Web.GridEX.Data.JNSV.ConvertInheritableBoolean(this.aeq.TableTotalRows); }
 			set {
-				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.JNSV.a(value, false);
+				this.aeq.TableTotalRows = Janus.Web.GridEX.Data.JNSV.ConvertBool(value, false);
 				if (this.TotalRow != InheritableBoolean.False) {
 					ViewState[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;
 				}
@@ -130,9 +130,9 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets a value that specifies how rows are checked in a hierarchical grid.")]
 		[DefaultValue(RowCheckStateBehavior.CheckIndividualRows)]
 		public RowCheckStateBehavior RowCheckStateBehavior {
-			get { return JNSV.a(this.aeq.CheckedBehavior); }
+			get { return JNSV.ConvertOut(this.aeq.CheckedBehavior); }
 			set {
-				this.aeq.CheckedBehavior = JNSV.a(value);
+				this.aeq.CheckedBehavior = JNSV.ConvertIn(value);
 				if (this.RowCheckStateBehavior != RowCheckStateBehavior.CheckIndividualRows) {
 					ViewState[global::a.asl("ᒻᓘᓠᒬᓑᓎᓌᓔᒼᓝᓊᓝᓎᒫᓎᓑᓊᓟᓒᓘᓛ")] = this.RowCheckStateBehavior;
 				}

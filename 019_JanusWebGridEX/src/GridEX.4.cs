@@ -934,11 +934,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return Data.JNSV.a(aeq.BoundMode);
+                return Data.JNSV.ConvertOut(aeq.BoundMode);
             }
             set
             {
-                aeq.BoundMode = Data.JNSV.a(value);
+                aeq.BoundMode = Data.JNSV.ConvertIn(value);
                 if (BoundMode != BoundMode.Bound)
                 {
                     this.ViewState["_bd"] = this.BoundMode;

@@ -593,7 +593,7 @@ namespace Janus.Web.GridEX {
         /// <returns>The value of the specified column based on the aggregate function.</returns>
         public object GetTotal(GridEXColumn column, AggregateFunction aggregateFunction, GridEXFilterCondition filterCondition) {
             if(aeq.RootRow != null) {
-                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.JNSV.a(aggregateFunction), filterCondition);
+                return aeq.RootRow.GetTotal(column, Janus.Web.GridEX.Data.JNSV.ConvertIn(aggregateFunction), filterCondition);
             }
             return null;
         }

@@ -413,13 +413,13 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-				// The base value is converted through JNSV.JNSBR in both directions, so the public
+				// The base value is converted through JNSV in both directions, so the public
 				// and base enums can differ.
-				return Janus.Web.GridEX.Data.JNSV.JNSBR(BaseBoundMode);
+				return Janus.Web.GridEX.Data.JNSV.ConvertOut(BaseBoundMode);
 			}
 			set
 			{
-				BaseBoundMode = Janus.Web.GridEX.Data.JNSV.JNSBR(value);
+				BaseBoundMode = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
 				// Records the mode only when it differs from Bound, the default.
 				if (BoundMode != ColumnBoundMode.Bound)
 					LayoutProperties[Layout.BoundMode] = BoundMode;

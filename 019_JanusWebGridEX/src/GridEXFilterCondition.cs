@@ -35,7 +35,7 @@ namespace Janus.Web.GridEX {
 		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1) : this(column, conditionOperator, value1, null) {
 		}
 
-		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, object value2) : base(column, JNSV.a(conditionOperator), value1, value2) {
+		public GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, object value2) : base(column, JNSV.ConvertIn(conditionOperator), value1, value2) {
 		}
 
 		internal GridEXFilterCondition(GridEXColumn column, ConditionOperator conditionOperator, object value1, bool isTrackingViewState) : this(column, conditionOperator, value1) {
@@ -124,10 +124,10 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets the operator used for comparison.")]
 		public ConditionOperator ConditionOperator {
 			get {
-				return JNSV.a(base.BaseConditionOperator);
+				return JNSV.ConvertOut(base.BaseConditionOperator);
 			}
 			set {
-				base.BaseConditionOperator = JNSV.a(value);
+				base.BaseConditionOperator = JNSV.ConvertIn(value);
 				if (this.ConditionOperator != ConditionOperator.Equal) {
 					ViewState[global::a.asl("ᒬᓘᓗᓍᓒᓝᓒᓘᓗᒸᓙᓎᓛᓊᓝᓘᓛ")] = this.ConditionOperator;
 				} else {
@@ -148,10 +148,10 @@ namespace Janus.Web.GridEX {
 		[Description("Gets or sets the logical conjunction operator to use with the previous condition in the collection.")]
 		public LogicalOperator LogicalOperator {
 			get {
-				return JNSV.a(base.BaseLogicalOperator);
+				return JNSV.ConvertOut(base.BaseLogicalOperator);
 			}
 			set {
-				base.BaseLogicalOperator = JNSV.a(value);
+				base.BaseLogicalOperator = JNSV.ConvertIn(value);
 				if (this.LogicalOperator != LogicalOperator.None) {
 					ViewState[global::a.asl("ᒵᓘᓐᓒᓌᓊᓕᒸᓙᓎᓛᓊᓝᓘᓛ")] = this.LogicalOperator;
 				} else {
@@ -576,7 +576,7 @@ namespace Janus.Web.GridEX {
 		}
 
 		public void AddCondition(LogicalOperator logicalOperator, GridEXFilterCondition condition) {
-			base.BaseAddCondition(JNSV.a(logicalOperator), condition);
+			base.BaseAddCondition(JNSV.ConvertIn(logicalOperator), condition);
 			if (isTrackingViewState) {
 				if (!((IStateManager)condition).IsTrackingViewState) {
 					condition.MarkStateDirty();

@@ -181,13 +181,13 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                // The base class keeps the operator in its own operator type; JNSV.ConvertOperator
+                // The base class keeps the operator in its own operator type; JNSV
                 // translates in both directions.
-                return Data.JNSV.ConvertOperator(base.BaseConditionOperator);
+                return Data.JNSV.ConvertOut(base.BaseConditionOperator);
             }
             set
             {
-                base.BaseConditionOperator = Data.JNSV.ConvertOperator(value);
+                base.BaseConditionOperator = Data.JNSV.ConvertIn(value);
                 // The check reads back through the getter, so it tests the converted value; Equal,
                 // the default, is not kept in view state.
                 if (this.ConditionOperator != ConditionOperator.Equal)

@@ -789,7 +789,7 @@ namespace Janus.Web.GridEX
 				// InvalidOperationException.
 				if (this.logicalRow != null)
 				{
-					return JNSV.a(this.logicalRow.CheckedState);
+					return JNSV.ConvertOut(this.logicalRow.CheckedState);
 				}
 
 				return RowCheckState.Unchecked;
@@ -798,7 +798,7 @@ namespace Janus.Web.GridEX
 			{
 				if (this.logicalRow != null)
 				{
-					this.logicalRow.CheckedState = JNSV.a(value);
+					this.logicalRow.CheckedState = JNSV.ConvertIn(value);
 				}
 				else
 				{
@@ -2555,7 +2555,7 @@ namespace Janus.Web.GridEX
 			{
 				r = r.ParentRow;
 			}
-			return r.GetTotal(column, JNSV.a(aggregateFunction), filterCondition);
+			return r.GetTotal(column, JNSV.ConvertIn(aggregateFunction), filterCondition);
 		}
 
 		/// <summary>
@@ -4496,7 +4496,7 @@ namespace Janus.Web.GridEX
 			{
 				if (c.AggregateFunction != AggregateFunction.None)
 				{
-					object t = this.logicalRow.ParentRow.GetTotal(c, JNSV.a(c.AggregateFunction));
+					object t = this.logicalRow.ParentRow.GetTotal(c, JNSV.ConvertIn(c.AggregateFunction));
 					this.Cells[((JanusCollectionElement)c).Index].a(t, false);
 				}
 			}

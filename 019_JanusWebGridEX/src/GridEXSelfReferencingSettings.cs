@@ -287,11 +287,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-                return JNSV.a( base.BaseHierarchicalGroupMode );
+                return JNSV.ConvertOut( base.BaseHierarchicalGroupMode );
 			}
 			set
 			{
-                base.BaseHierarchicalGroupMode = JNSV.a( ( HierarchicalGroupMode )value );
+                base.BaseHierarchicalGroupMode = JNSV.ConvertIn( ( HierarchicalGroupMode )value );
                 if (this.HierarchicalGroupMode!=HierarchicalGroupMode.ParentRows)
                 {
                     this.ViewState["HierarchicalGroupMode"]=this.HierarchicalGroupMode;
@@ -331,11 +331,11 @@ namespace Janus.Web.GridEX
 		{
 			get
 			{
-			    return JNSV.a( base.BaseParentRootMode );
+			    return JNSV.ConvertOut( base.BaseParentRootMode );
 			}
 			set
 			{
-                base.BaseParentRootMode = JNSV.a( value );
+                base.BaseParentRootMode = JNSV.ConvertIn( value );
                 if (this.ParentRootMode!=ParentRootMode.UseParentRootValue)
                 {
                     this.ViewState["ParentRootMode"] = this.ParentRootMode;

@@ -810,10 +810,10 @@ namespace Janus.Web.GridEX
             DefaultValue(GroupMode.Default)]
         public GroupMode GroupMode
         {
-            get { return JNSV.ConvertGroupMode(BaseGroupMode); }
+            get { return JNSV.ConvertOut(BaseGroupMode); }
             set
             {
-                BaseGroupMode = JNSV.ConvertGroupMode(value);
+                BaseGroupMode = JNSV.ConvertIn(value);
                 if (GroupMode != GroupMode.Default)
                     GetStateBag()["GroupMode"] = GroupMode;
                 else

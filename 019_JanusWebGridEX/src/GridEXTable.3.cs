@@ -195,11 +195,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.a(BaseGroupTotalRows);
+				return JNSV.ConvertOut(BaseGroupTotalRows);
 			}
 			set 
 			{
-				BaseGroupTotalRows = JNSV.a(value);
+				BaseGroupTotalRows = JNSV.ConvertIn(value);
 				if (GroupTotals != Janus.Web.GridEX.GroupTotals.Default)
 					this.a()["GROUP_TOTALS_AFFECTED_IN_CUSTOMIZE_DIALOG"] = GroupTotals;
 				else
@@ -377,11 +377,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.a(BaseHierarchicalMode);
+				return JNSV.ConvertOut(BaseHierarchicalMode);
 			}
 			set 
 			{
-				BaseHierarchicalMode = JNSV.a(value);
+				BaseHierarchicalMode = JNSV.ConvertIn(value);
 				if (HierarchicalMode != Janus.Web.GridEX.HierarchicalMode.UseChildTables)
 					this.a()["AH_MODE"] = HierarchicalMode;
 				else
@@ -749,11 +749,11 @@ namespace Janus.Web.GridEX
 		{
 			get 
 			{
-				return JNSV.a(BaseNewRowPosition);
+				return JNSV.ConvertOut(BaseNewRowPosition);
 			}
 			set 
 			{
-				BaseNewRowPosition = JNSV.a(value);
+				BaseNewRowPosition = JNSV.ConvertIn(value);
 				if (NewRowPosition != Janus.Web.GridEX.NewRowPosition.Default)
 					this.a()["POSNEWROW"] = NewRowPosition;
 				else

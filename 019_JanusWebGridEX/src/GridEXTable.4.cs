@@ -957,10 +957,10 @@ namespace Janus.Web.GridEX
 		[DefaultValue(InheritableBoolean.Default)]
 		public InheritableBoolean TotalRow
 		{
-			get => Janus.Web.GridEX.Data.JNSV.a(base.BaseTotalRow);
+			get => Janus.Web.GridEX.Data.JNSV.ConvertOut(base.BaseTotalRow);
             set
 			{
-				base.BaseTotalRow = Janus.Web.GridEX.Data.JNSV.a(value);
+				base.BaseTotalRow = Janus.Web.GridEX.Data.JNSV.ConvertIn(value);
 				if (TotalRow != InheritableBoolean.Default)
 				{
 					GetStateBag()[global::a.asl("ᒽᓘᓝᓊᓕᒻᓘᓠ")] = TotalRow;

@@ -1065,11 +1065,11 @@ namespace Janus.Web.GridEX
           {
               // Both the getter and the setter pass the value through JNSV.a. The entry is saved
               // only when the converted value is not Default.
-              return JNSV.a(base.BaseAllowAddNew);
+              return JNSV.ConvertOut(base.BaseAllowAddNew);
           }
           set
           {
-              base.BaseAllowAddNew = JNSV.a(value);
+              base.BaseAllowAddNew = JNSV.ConvertIn(value);
               if (AllowAddNew != InheritableBoolean.Default)
                   this.GetStateBag()[AllowAddNewKey] = this.AllowAddNew;
               else
@@ -1104,11 +1104,11 @@ namespace Janus.Web.GridEX
           {
               // Uses the same JNSV.a conversion and the same rule for saving to view state as
               // AllowAddNew.
-              return JNSV.a(base.BaseAllowChildTableGroups);
+              return JNSV.ConvertOut(base.BaseAllowChildTableGroups);
           }
           set
           {
-              base.BaseAllowChildTableGroups = JNSV.a(value);
+              base.BaseAllowChildTableGroups = JNSV.ConvertIn(value);
               if (AllowChildTableGroups != InheritableBoolean.Default)
                   this.GetStateBag()[AllowChildTableGroupsKey] = this.AllowChildTableGroups;
               else
