@@ -1838,7 +1838,7 @@ namespace Janus.Web.GridEX
                     output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
 
             }
-            else if (Column.Trimming == Trimming.None && !Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox
+            else if (Column.Trimming == Trimming.NoTrimming && !Column.ActAsSelector && !Column.ShowRowSelector && Column.ColumnType != ColumnType.CheckBox
                 && !TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
             {
                 output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");
@@ -1964,7 +1964,7 @@ namespace Janus.Web.GridEX
                     sb.Append(";");
                     sb.Append("TEXT-OVERFLOW:ellipsis");                    
                 }
-                else if (Column.Trimming == Trimming.None && 
+                else if (Column.Trimming == Trimming.NoTrimming && 
                     !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox)
                 {
                     sb.Append(";");
@@ -2202,7 +2202,7 @@ namespace Janus.Web.GridEX
                     output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "ellipsis");
 
             }
-            else if (Column.Trimming == Trimming.None && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox
+            else if (Column.Trimming == Trimming.NoTrimming && !Column.ActAsSelector && Column.ColumnType != ColumnType.CheckBox
                 && !TheGridEX.WantsWordWrap() && !this.TheGridEX.WantsColumnWordWrap())
             {
                 output.AddStyleAttribute(HtmlTextWriterStyle.TextOverflow, "clip");

@@ -1410,9 +1410,9 @@ namespace Janus.Web.GridEX.EditControls
 			properties.Append("");
 			properties.AppendFormat("{0}", ItemTemplate == null ? 0 : 1);
 			properties.Append("");
-			properties.AppendFormat("{0}", LoadingMode != ComboBoxLoadingMode.LoadingOnDemand ? 0 : 1);
+			properties.AppendFormat("{0}", LoadingMode != ComboBoxLoadingMode.OnDemand ? 0 : 1);
 			properties.Append("");
-			properties.AppendFormat("{0}", LoadingMode == ComboBoxLoadingMode.LoadingOnDemand ? (LoadingOnDemandSettings.AutoCompleteOnDemand ? 1 : 0) : 0);
+			properties.AppendFormat("{0}", LoadingMode == ComboBoxLoadingMode.OnDemand ? (LoadingOnDemandSettings.AutoCompleteOnDemand ? 1 : 0) : 0);
 			properties.Append("");
 			int hoverMode = HoverMode != HoverMode.None && VisualStyle != VisualStyle.Standard ? (int) HoverMode : -1;
 			properties.AppendFormat("{0}", hoverMode);
@@ -2041,7 +2041,7 @@ namespace Janus.Web.GridEX.EditControls
 			output.AddStyleAttribute(StringResources.WhiteSpaceLine, "none");
 			output.AddStyleAttribute(HtmlTextWriterStyle.Visibility, "hidden");
 			output.AddStyleAttribute(StringResources.Position, "absolute");
-			if (LoadingMode == ComboBoxLoadingMode.LoadingOnDemand)
+			if (LoadingMode == ComboBoxLoadingMode.OnDemand)
 				output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "hidden");
 			output.AddStyleAttribute(HtmlTextWriterStyle.ZIndex, "100");
 			output.AddAttribute(HtmlTextWriterAttribute.Id, string.Format("{0}_cchItems", ClientID));
@@ -2089,7 +2089,7 @@ namespace Janus.Web.GridEX.EditControls
 			}
 			if (RightToLeft)
 				output.AddAttribute("dir", "rtl");
-			if (LoadingMode == ComboBoxLoadingMode.LoadingOnDemand)
+			if (LoadingMode == ComboBoxLoadingMode.OnDemand)
 				output.AddStyleAttribute(HtmlTextWriterStyle.Display, "none");
 			if (!fixedHeight)
 				output.AddStyleAttribute(HtmlTextWriterStyle.OverflowX, "hidden");
@@ -2104,7 +2104,7 @@ namespace Janus.Web.GridEX.EditControls
 			output.RenderEndTag(); //Div Items Area
 
 			//LOADING ON DEMAND Drop Area
-			if (LoadingMode == ComboBoxLoadingMode.LoadingOnDemand)
+			if (LoadingMode == ComboBoxLoadingMode.OnDemand)
 			{
 				output.AddStyleAttribute(HtmlTextWriterStyle.OverflowY, "hidden");
 				//
@@ -2482,7 +2482,7 @@ namespace Janus.Web.GridEX.EditControls
 					m_text = collection[this.ClientID + StringResources.ComboBoxTextKeySufix];
 					int indiceSeparador = compositeValue.IndexOf("_");
 					int newSelectedIndex = int.Parse(compositeValue.Substring(0, indiceSeparador), CultureInfo.InvariantCulture);
-					if (newSelectedIndex != -1 && this.LoadingMode == ComboBoxLoadingMode.LoadingOnDemand && (items == null || items.Count == 0))
+					if (newSelectedIndex != -1 && this.LoadingMode == ComboBoxLoadingMode.OnDemand && (items == null || items.Count == 0))
 						this.SetSelectedIndex(newSelectedIndex, null);
 					else
 						SelectedIndex = newSelectedIndex;
