@@ -726,15 +726,15 @@ namespace Janus.Web.GridEX
             // Null-like values sort before everything else and compare equal to each other; for
             // example, CompareValues(DBNull.Value, 5) is -1 and CompareValues(5, DBNull.Value) is
             // 1.
-            if (DataHelper.IsNull(x) && DataHelper.IsNull(y))
+            if (JNSBQ.IsNull(x) && JNSBQ.IsNull(y))
             {
                 return 0;
             }
-            if (DataHelper.IsNull(x))
+            if (JNSBQ.IsNull(x))
             {
                 return -1;
             }
-            if (DataHelper.IsNull(y))
+            if (JNSBQ.IsNull(y))
             {
                 return 1;
             }
@@ -817,7 +817,7 @@ namespace Janus.Web.GridEX
 		internal string GetTotalString(object val)
 		{
 			// Null-like totals render as an empty string.
-			if (!DataHelper.IsNull(val))
+			if (!JNSBQ.IsNull(val))
 			{
                 if (TotalFormatMode == FormatMode.UseIFormattable)
                 {
@@ -827,14 +827,14 @@ namespace Janus.Web.GridEX
                     // to ToText.
                     if (val != null && typeof(IFormattable).IsAssignableFrom(val.GetType()))
                     {
-                        return ((IFormattable)val).ToString(this.TotalFormatString, DataHelper.GetCulture());
+                        return ((IFormattable)val).ToString(this.TotalFormatString, JNSBQ.a());
                     }
                 }
                 else if (TotalFormatString.Length > 0)
                 {
                     // In other modes the format string is a composite pattern such as Total:
                     // {0:N2}; an empty format string skips to ToText.
-                    return String.Format(DataHelper.GetCulture(), TotalFormatString, val);
+                    return String.Format(JNSBQ.a(), TotalFormatString, val);
                 }				
 			}
 			else
@@ -842,7 +842,7 @@ namespace Janus.Web.GridEX
 				return string.Empty;
 			}
 			
-            return DataHelper.ToText(val);
+            return JNSBQ.ConvertToString(val);
 		}
 
         internal string GetImageUri(object cellValue, GridEXRow row)
@@ -882,19 +882,19 @@ namespace Janus.Web.GridEX
                     if (row.DataRow != null)
                     {
                         object value = row.DataGetValue(this.ImageDataMember);
-                        if (!DataHelper.IsNull(value))
+                        if (!JNSBQ.IsNull(value))
                         {
-                            uri = DataHelper.ToText(value);
+                            uri = JNSBQ.ConvertToString(value);
                         }
                     }
                 }
                 else if (!string.IsNullOrEmpty(this.ImageFormatString))
                 {
-                    if (!DataHelper.IsNull(cellValue))
+                    if (!JNSBQ.IsNull(cellValue))
                     {
                         // The cell text fills the format placeholder, so a pattern ~/img/{0}.gif
                         // with the value 3 gives ~/img/3.gif.
-                        uri = string.Format(this.ImageFormatString, DataHelper.ToText(cellValue));
+                        uri = string.Format(this.ImageFormatString, JNSBQ.ConvertToString(cellValue));
                     }
                 }
                 else if (!string.IsNullOrEmpty(this.Image))
@@ -903,9 +903,9 @@ namespace Janus.Web.GridEX
                 }
                 else if (searchForValueInCell)
                 {
-                    if (!DataHelper.IsNull(cellValue))
+                    if (!JNSBQ.IsNull(cellValue))
                     {
-                        uri = DataHelper.ToText(cellValue);
+                        uri = JNSBQ.ConvertToString(cellValue);
                     }
                 }
             }
@@ -924,12 +924,12 @@ namespace Janus.Web.GridEX
             if (DropDown != null && DropDown.ReplaceValues)
             {
                 object result = DropDown.GetText(cellValue);
-                if (DataHelper.IsNull(result))
+                if (JNSBQ.IsNull(result))
                 {
                     return string.Empty;
                 }
 
-                cellText = DataHelper.ToText(result);
+                cellText = JNSBQ.ConvertToString(result);
             }
             else
             {

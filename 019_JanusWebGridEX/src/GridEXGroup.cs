@@ -76,7 +76,7 @@ namespace Janus.Web.GridEX
         /// </summary>
         /// <param name="column">A GridEXColumn identifying the group values.</param>
         /// <param name="sortOrder">The sort order for the group.</param>
-        public GridEXGroup(GridEXColumn column, SortOrder sortOrder) : base(column,GridEXUtils.ToJanusSortOrder(sortOrder))
+        public GridEXGroup(GridEXColumn column, SortOrder sortOrder) : base(column,JNSV.ConvertIn(sortOrder))
         {
            // Only a non-ascending order is recorded, because an absent key already means Ascending
            // when LoadState runs.
@@ -91,7 +91,7 @@ namespace Janus.Web.GridEX
         /// <param name="column">A GridEXColumn identifying the group values.</param>
         /// <param name="sortOrder">The sort order for the group.</param>
         /// <param name="groupInterval">A GridEXInterval value, determining how groups are formed.</param>
-        public GridEXGroup(GridEXColumn column, SortOrder sortOrder, GroupInterval groupInterval) : base(column, GridEXUtils.ToJanusSortOrder(sortOrder))
+        public GridEXGroup(GridEXColumn column, SortOrder sortOrder, GroupInterval groupInterval) : base(column, JNSV.ConvertIn(sortOrder))
         {
 			// Same as the two-argument constructor. The GroupInterval setter then records the
 			// interval only if it is not Default.
@@ -249,11 +249,11 @@ namespace Janus.Web.GridEX
             {
                 // The base keeps the order in its own enum, and GridEXUtils converts it both ways.
                 // SaveViewState and LoadState work with the grid's own SortOrder.
-                return GridEXUtils.Convert(base.BaseSortOrder);
+                return JNSV.ConvertOut(base.BaseSortOrder);
             }
             set
             {
-                base.BaseSortOrder = GridEXUtils.ToJanusSortOrder(value);
+                base.BaseSortOrder = JNSV.ConvertIn(value);
 				// The value is read back through the getter after conversion. Ascending clears the
 				// key instead of storing it, so an unchanged order adds nothing to view state.
 				if(this.SortOrder!=SortOrder.Ascending)
@@ -325,11 +325,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return GridEXUtils.Convert(base.BaseGroupFormatMode);
+                return JNSV.ConvertOut(base.BaseGroupFormatMode);
             }
             set
             {
-                base.BaseGroupFormatMode = GridEXUtils.ToJanusFormatMode(value);
+                base.BaseGroupFormatMode = JNSV.ConvertIn(value);
 				// As with the other setters, the default clears the key and only other values are
 				// stored.
 				if(GroupFormatMode!=FormatMode.UseDefault)
@@ -392,11 +392,11 @@ namespace Janus.Web.GridEX
         {
             get
             {
-                return GridEXUtils.Convert(base.BaseGroupInterval);
+                return JNSV.ConvertOut(base.BaseGroupInterval);
             }
             set
             {
-                base.BaseGroupInterval = GridEXUtils.ToJanusGroupInterval(value);
+                base.BaseGroupInterval = JNSV.ConvertIn(value);
 				// Default clears the key. The effective interval that PartitionValueFromRow uses
 				// is worked out later in Interval.
 				if (this.GroupInterval != GroupInterval.Default)
@@ -941,7 +941,7 @@ namespace Janus.Web.GridEX
                 return value;
 			}
 			object result = null;
-            if (!DataHelper.IsNull(value) && !(value is DateTime))
+            if (!JNSBQ.IsNull(value) && !(value is DateTime))
 			{
 				try
 				{
@@ -1016,7 +1016,7 @@ namespace Janus.Web.GridEX
                     // Groups by the first character of the displayed text. Example: "Smith" gives
                     // "S" and a one-letter text stays as it is. A null value gives "" and text
                     // equal to NullText gives null, so these are two different keys.
-                    if (!DataHelper.IsNull(Column.SafeGetValue(Row)))
+                    if (!JNSBQ.IsNull(Column.SafeGetValue(Row)))
                     {
                         string text2 = Row.Cells[((JanusCollectionElement)Column).Index].Text;
                         if (text2 == null)

@@ -140,7 +140,7 @@ namespace Janus.Web.GridEX
 					}
 					else
 					{
-						if (ValueHelper.IsEmpty(sv))
+						if (JNSBQ.IsEmpty(sv))
 							v = null;
 						else
 							v = sv.Split(',');
@@ -166,7 +166,7 @@ namespace Janus.Web.GridEX
 
 				if (!ue.Cancel)
 				{
-					if (!ValueHelper.IsEmpty(ue.Value))
+					if (!JNSBQ.IsEmpty(ue.Value))
 					{
 						if (!parsed)
 							// Try to convert to the column type
@@ -511,7 +511,7 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if (ValueHelper.IsEmpty(sv))
+                        if (JNSBQ.IsEmpty(sv))
                             v = null;
                         else
                             v = sv.Split(',');
@@ -541,7 +541,7 @@ namespace Janus.Web.GridEX
 
                 if (!ue.Cancel)
                 {
-                    if (!ValueHelper.IsEmpty(ue.Value))
+                    if (!JNSBQ.IsEmpty(ue.Value))
                     {
                         // Try to convert to the column type
                         if (!parsed)
@@ -626,7 +626,7 @@ namespace Janus.Web.GridEX
         {
             if (c.EditType == EditType.CheckBox)
             {
-                if (fv && ValueHelper.IsEmpty(sv))
+                if (fv && JNSBQ.IsEmpty(sv))
                     // For filter format
                     return null;
 
@@ -793,7 +793,7 @@ namespace Janus.Web.GridEX
                     }
                     else
                     {
-                        if (ValueHelper.IsEmpty(sv))
+                        if (JNSBQ.IsEmpty(sv))
                             v = null;
                         else
                             v = sv.Split(',');
@@ -818,7 +818,7 @@ namespace Janus.Web.GridEX
 
                 if (!ue.Cancel)
                 {
-                    if (!ValueHelper.IsEmpty(ue.Value))
+                    if (!JNSBQ.IsEmpty(ue.Value))
                     {
                         // Try to convert to the column type 
                         if (!fv)

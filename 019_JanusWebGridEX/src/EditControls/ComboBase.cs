@@ -669,12 +669,12 @@ namespace Janus.Web.GridEX.EditControls
         protected virtual void AddDropDownAttributeCore(HtmlTextWriter writer,GridEXRow row)
         {
             object o = row.GetValue(DropDownList.Columns.GetColumnIndex(this.ValueMember));
-            if (!ValueHelper.IsNullValue(o))
-                writer.AddAttribute(HtmlTextWriterAttribute.Value, ValueHelper.FormatValue(o), true);
+            if (!JNSBQ.IsNull(o))
+                writer.AddAttribute(HtmlTextWriterAttribute.Value, JNSBQ.ConvertToString(o), true);
 
             o = row.GetValue(DropDownList.Columns.GetColumnIndex(this.DisplayMember));
-            if (!ValueHelper.IsNullValue(o))
-                writer.AddAttribute(EncodedStrings.Decode("ᓍᓖ"), ValueHelper.FormatValue(o), true);
+            if (!JNSBQ.IsNull(o))
+                writer.AddAttribute(EncodedStrings.Decode("ᓍᓖ"), JNSBQ.ConvertToString(o), true);
         }
 
         internal void AddDropDownAttributeCore1(HtmlTextWriter writer, GridEXRow row)
