@@ -23,7 +23,7 @@ namespace Janus.Windows.UI
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Portability", "CA1901:PInvokeDeclarationsShouldBePortable", MessageId = "7")]
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Portability", "CA1901:PInvokeDeclarationsShouldBePortable", MessageId = "9")]
     [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Portability", "CA1901:PInvokeDeclarationsShouldBePortable", MessageId = "8")]
-    internal class BRARORA
+    internal partial class BRARORA
     {
         //##################################################################################
         //##################################################################################
@@ -418,6 +418,13 @@ namespace Janus.Windows.UI
             public int time;
             public int pt_x;
             public int pt_y;
+
+            // The popup menu reads the fields under these names.
+            internal IntPtr a { get { return hWnd; } set { hWnd = value; } }
+            internal IntPtr hwnd { get { return hWnd; } set { hWnd = value; } }
+            internal int bxl { get { return message; } set { message = value; } }
+            internal IntPtr b { get { return wParam; } set { wParam = value; } }
+            internal IntPtr c { get { return lParam; } set { lParam = value; } }
         }
 
         [StructLayout(LayoutKind.Sequential)]
@@ -440,6 +447,10 @@ namespace Janus.Windows.UI
             public UInt32 lbStyle;
             public UInt32 lbColor;
             public IntPtr lbHatch;
+
+            internal UInt32 a { get { return lbStyle; } set { lbStyle = value; } }
+            internal IntPtr c { get { return lbHatch; } set { lbHatch = value; } }
+            internal IntPtr bxx { get { return lbHatch; } set { lbHatch = value; } }
         }
 
         // The rcPaint field uses System.Drawing.Rectangle, which lays out as x, y, width, height.
@@ -485,12 +496,21 @@ namespace Janus.Windows.UI
             public int right; //right Specifies the x-coordinate of the lower-right corner of the rectangle.
 
             public int bottom;//bottom Specifies the y-coordinate of the lower-right corner of the rectangle.
+
+            // The JNS-named files read the edges as a (left), b (top), c (right) and d (bottom).
+            internal int a { get { return left; } set { left = value; } }
+            internal int b { get { return top; } set { top = value; } }
+            internal int c { get { return right; } set { right = value; } }
+            internal int d { get { return bottom; } set { bottom = value; } }
         }
 
         internal struct POINTAPI
         {
             public int x;
             public int y;
+
+            internal int a { get { return x; } set { x = value; } }
+            internal int b { get { return y; } set { y = value; } }
         }
 
         // Pack = 1 keeps the four bytes tightly packed, so the structure is exactly four bytes.

@@ -2133,7 +2133,7 @@ namespace Janus.Windows.UI
 				// Combine the frames of the other rectangles
 				for (int i = 1; i < rc.Length; i++)
 				{
-					BRARORA.bl emptyRect = BRARORA.a(Rectangle.Empty);
+					BRARORA.RECT emptyRect = BRARORA.a(Rectangle.Empty);
 					IntPtr rgnFrame = CreateFrameRegion(rc[i], borderSize);
 					IntPtr rgnResult = BRARORA.a(ref emptyRect);
 
@@ -2154,7 +2154,7 @@ namespace Janus.Windows.UI
 				// Clip DC to the frames
 				BRARORA.csn(hdcDesktop, rgnCombined);
 
-				BRARORA.bl clipBox = default(BRARORA.bl);
+				BRARORA.RECT clipBox = default(BRARORA.RECT);
 				BRARORA.a(hdcDesktop, ref clipBox);
 
 				// Select Brush
@@ -2217,7 +2217,7 @@ namespace Janus.Windows.UI
 		/// </summary>
 		internal static IntPtr CreateFrameRegion(Rectangle rc, int borderSize)
 		{
-			BRARORA.bl rect = BRARORA.a(rc);
+			BRARORA.RECT rect = BRARORA.a(rc);
 			IntPtr rgnOuter = BRARORA.a(ref rect);
 
 			// When the rectangle is no larger than the border, or the border is zero or negative,
@@ -2229,7 +2229,7 @@ namespace Janus.Windows.UI
 			rect = BRARORA.a(rc);
 			IntPtr rgnInner = BRARORA.a(ref rect);
 
-			BRARORA.bl emptyRect = default(BRARORA.bl);
+			BRARORA.RECT emptyRect = default(BRARORA.RECT);
 			IntPtr rgnFrame = BRARORA.a(ref emptyRect);
 			// Outer XOR inner leaves only the band of borderSize pixels. For example, a 20x10
 			// rectangle with a border of 4 leaves a 12x2 hole in the middle.

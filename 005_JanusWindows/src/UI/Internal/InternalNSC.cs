@@ -140,11 +140,11 @@ namespace Janus.Windows.UI.Internal
             loSize.a = this._Bounds.Width;
             loSize.b = this._Bounds.Height;
 
-            BRARORA.j loLocation;
+            BRARORA.POINTAPI loLocation;
             loLocation.a = this._Bounds.X;
             loLocation.b = this._Bounds.Y;
 
-            BRARORA.j loSource;
+            BRARORA.POINTAPI loSource;
             loSource.a = 0;
             loSource.b = 0;
 
@@ -179,8 +179,8 @@ namespace Janus.Windows.UI.Internal
             loPS = new BRARORA.bk();
             IntPtr hdc = BRARORA.a(m.HWnd, ref loPS);
 
-            BRARORA.bl loRect;
-            loRect = new BRARORA.bl();
+            BRARORA.RECT loRect;
+            loRect = new BRARORA.RECT();
             BRARORA.csq(m.HWnd, ref loRect);
             // The client size is taken as the right coordinate minus the left and the bottom minus
             // the top, with the origin fixed at zero.

@@ -963,7 +963,7 @@ namespace Janus.Windows.UI.Internal
 		/// level counts as inside. While expanding, 13 pixels are added below to cover the height
 		/// still being animated.
 		/// </summary>
-		private bool a(BRARORA.j point)
+		private bool a(BRARORA.POINTAPI point)
 		{
 			System.Drawing.Rectangle bounds = this.Bounds;
 			
@@ -1009,7 +1009,7 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private bool d()
 		{
-			BRARORA.bf message = new BRARORA.bf();
+			BRARORA.MSG message = new BRARORA.MSG();
 			BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 			
 			if (this.cal != null && this.cal.Count > 0)
@@ -1048,7 +1048,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
 			{
-				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 				
 				this.a(cax, true);
@@ -1214,7 +1214,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (bzp && cax != null && cax.boo.IsParent && ((JNSCK) cax).b())
 			{
-				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 				
 				this.a(cax, true);
@@ -1233,7 +1233,7 @@ namespace Janus.Windows.UI.Internal
 		{
 			if (ChildMenu == null)
 			{
-				BRARORA.bf message = new BRARORA.bf();
+				BRARORA.MSG message = new BRARORA.MSG();
 				BRARORA.a(ref message, System.IntPtr.Zero, 0u, 0u);
 				
 				if (cal != null && cal.Count > 0)
@@ -1393,11 +1393,11 @@ namespace Janus.Windows.UI.Internal
 		/// </summary>
 		private void k()
 		{
-			BRARORA.bf message = new BRARORA.bf();
+			BRARORA.MSG message = new BRARORA.MSG();
 			
 			bool handled = false;
 			System.Drawing.Point cursorPosition;
-			BRARORA.j screenPoint = new BRARORA.j();
+			BRARORA.POINTAPI screenPoint = new BRARORA.POINTAPI();
 			
 			bool closeManager = false;
 			
@@ -1741,7 +1741,7 @@ namespace Janus.Windows.UI.Internal
 										case 9:
 											if (Control.ModifierKeys == Keys.Control && u() != null)
 											{
-												BRARORA.bf tabMessage = new BRARORA.bf();
+												BRARORA.MSG tabMessage = new BRARORA.MSG();
 												BRARORA.a(ref tabMessage, System.IntPtr.Zero, 0u, 0u);
 												
 												u().F();
@@ -1813,7 +1813,7 @@ namespace Janus.Windows.UI.Internal
 												// submenu timer and executes it.
 												if (this.ChildMenu == null && F().boo.IsParent && ((JNSCK)F()).b() && !F().boo.S())
 												{
-													BRARORA.bf openMessage = new BRARORA.bf();
+													BRARORA.MSG openMessage = new BRARORA.MSG();
 													BRARORA.a(ref openMessage, System.IntPtr.Zero, 0u, 0u);
 													
 													discard = false;
@@ -1823,7 +1823,7 @@ namespace Janus.Windows.UI.Internal
 													break;
 												}
 												
-												BRARORA.bf executeMessage = new BRARORA.bf();
+												BRARORA.MSG executeMessage = new BRARORA.MSG();
 												BRARORA.a(ref executeMessage, System.IntPtr.Zero, 0u, 0u);
 												discard = false;
 												handled = true;
@@ -1895,7 +1895,7 @@ namespace Janus.Windows.UI.Internal
 										// upper-case letters and digits come through as virtual
 										// keys here.
 										default:
-											BRARORA.bf charMessage = new BRARORA.bf();
+											BRARORA.MSG charMessage = new BRARORA.MSG();
 											BRARORA.a(ref charMessage, System.IntPtr.Zero, 0u, 0u);
 											
 											discard = false;
@@ -1951,7 +1951,7 @@ namespace Janus.Windows.UI.Internal
 						// translated and dispatched as usual; handled ones were already removed.
 						if (discard)
 						{
-							BRARORA.bf removeMessage = new BRARORA.bf();
+							BRARORA.MSG removeMessage = new BRARORA.MSG();
 							BRARORA.a(ref removeMessage, System.IntPtr.Zero, 0u, 0u);
 						}
 						else if (!handled)

@@ -12,9 +12,9 @@ namespace Janus.Windows.UI.Dock.Internal
             IntPtr rgn = JNSCH.a(bounds, frameWidth);
             IntPtr hdc = BRARORA.b(IntPtr.Zero);
             BRARORA.csn(hdc, rgn);
-            BRARORA.bl rect;
+            BRARORA.RECT rect;
 
-            rect = new BRARORA.bl();
+            rect = new BRARORA.RECT();
             BRARORA.a(hdc, ref rect);
             IntPtr hobj = JNSCH.a();
             // The previous object is kept so it can be restored before the handles it replaced are

@@ -1,0 +1,124 @@
+// The JNS-named files call BRARORA's functions under short names (a, b); each overload here hands on to
+// the function of the same signature and job, which the call sites show.
+using System;
+using System.Drawing;
+
+namespace Janus.Windows.UI
+{
+	internal partial class BRARORA
+	{
+		// Message loop.
+		internal static bool a(ref MSG msg, IntPtr hwnd, uint wMsgFilterMin, uint wMsgFilterMax)
+		{
+			return GetMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax);
+		}
+
+		internal static bool a(ref MSG msg, int hwnd, uint wMsgFilterMin, uint wMsgFilterMax, uint wRemoveMsg)
+		{
+			return PeekMessage(ref msg, hwnd, wMsgFilterMin, wMsgFilterMax, wRemoveMsg);
+		}
+
+		internal static bool a(ref MSG msg)
+		{
+			return TranslateMessage(ref msg);
+		}
+
+		internal static bool b(ref MSG msg)
+		{
+			return DispatchMessage(ref msg);
+		}
+
+		// Device contexts, GDI objects and regions.
+		internal static IntPtr b(IntPtr hwnd)
+		{
+			return GetDC(hwnd);
+		}
+
+		internal static int b(IntPtr hwnd, IntPtr hdc)
+		{
+			return ReleaseDC(hwnd, hdc);
+		}
+
+		internal static IntPtr a(IntPtr hObject)
+		{
+			return DeleteObject(hObject);
+		}
+
+		internal static IntPtr a(IntPtr hdc, IntPtr hGdiObj)
+		{
+			return SelectObject(hdc, hGdiObj);
+		}
+
+		internal static IntPtr a(IntPtr hdc, int nIndex)
+		{
+			return GetDeviceCaps(hdc, nIndex);
+		}
+
+		internal static int a(IntPtr hdc, ref RECT rect)
+		{
+			return GetClipBox(hdc, ref rect);
+		}
+
+		internal static bool a(IntPtr hdc, int x, int y, int width, int height, uint rop)
+		{
+			return PatBlt(hdc, x, y, width, height, rop);
+		}
+
+		internal static IntPtr a(ref LOGBRUSH brush)
+		{
+			return CreateBrushIndirect(ref brush);
+		}
+
+		internal static IntPtr a(ref RECT rect)
+		{
+			return CreateRectRgnIndirect(ref rect);
+		}
+
+		internal static int a(IntPtr hRgnDest, IntPtr hRgn1, IntPtr hRgn2, int combineMode)
+		{
+			return CombineRgn(hRgnDest, hRgn1, hRgn2, combineMode);
+		}
+
+		internal static RECT a(Rectangle rect)
+		{
+			return FromRectangle(rect);
+		}
+
+		// Windows, painting, cursors and icons.
+		internal static IntPtr a(IntPtr hwnd, ref PAINTSTRUCT ps)
+		{
+			return BeginPaint(hwnd, ref ps);
+		}
+
+		internal static IntPtr a(IntPtr hInstance, uint cursorName)
+		{
+			return LoadCursor(hInstance, cursorName);
+		}
+
+		internal static bool a(IntPtr hIcon, out ICONINFO iconInfo)
+		{
+			return GetIconInfo(hIcon, out iconInfo);
+		}
+
+		// Window themes.
+		internal static IntPtr a(IntPtr hwnd, string classes)
+		{
+			return OpenThemeData(hwnd, classes);
+		}
+
+		internal static IntPtr a(ref IntPtr hTheme)
+		{
+			return CloseThemeData(ref hTheme);
+		}
+
+		internal static IntPtr a(IntPtr hTheme, int part, int state, int propertyId, ref int color)
+		{
+			return GetThemeColor(hTheme, part, state, propertyId, ref color);
+		}
+
+		internal static int b(IntPtr hTheme, int color)
+		{
+			return GetThemeSysColor(hTheme, color);
+		}
+	}
+}
