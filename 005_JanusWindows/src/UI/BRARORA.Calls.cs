@@ -120,5 +120,15 @@ namespace Janus.Windows.UI
 		{
 			return GetThemeSysColor(hTheme, color);
 		}
-	}
+	
+		internal static IntPtr a(IntPtr hwnd, IntPtr hWndInsertAfter, int x, int y, int width, int height, int flags)
+		{
+			return SetWindowPos(hwnd, hWndInsertAfter, x, y, width, height, flags);
+		}
+
+		internal static IntPtr a(IntPtr hTheme, IntPtr hdc, int part, int state, Rect bounds, Rect clipBounds)
+		{
+			return DrawThemeBackground(hTheme, hdc, part, state, bounds, clipBounds);
+		}
+}
 }

@@ -161,11 +161,11 @@ namespace Janus.Windows.UI.CommandBars
       UICommandManager manager = this.d().CommandManager;
       // Flags 0x0011 keep the current size and skip activation, so only the position and z-order
       // change.
-      JNSCQ.a(this.Handle, new IntPtr(0), location.X, location.Y, 0, 0, 0x0011);
-      JNSCQ.dge(this.Handle, 4);
+      BRARORA.a(this.Handle, new IntPtr(0), location.X, location.Y, 0, 0, 0x0011);
+      BRARORA.ShowWindow(this.Handle, 4);
       if (!this.Visible)
       {
-        JNSCQ.dge(this.Handle, 1);
+        BRARORA.ShowWindow(this.Handle, 1);
       }
       if (!this.Visible) this.Show();
       foreach (UICommandBar bar in manager.CommandBars)
@@ -177,11 +177,11 @@ namespace Janus.Windows.UI.CommandBars
         {
           Janus.Windows.UI.Internal.JNSCT
             menu = bar.P();
-          JNSCQ.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
+          BRARORA.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
           while (menu.ChildMenu != null)
           {
             menu = menu.ChildMenu;
-            JNSCQ.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
+            BRARORA.a(menu.Handle, new IntPtr(0), 0, 0, 0, 0, 0x0013);
           }
           break;
         }
@@ -311,7 +311,7 @@ namespace Janus.Windows.UI.CommandBars
       if (e.Button == MouseButtons.Left)
       {
         // The window is raised in place without activation before hit testing.
-        JNSCQ.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, 0x0011);
+        BRARORA.a(this.Handle, new IntPtr(0), this.Location.X, this.Location.Y, 0, 0, 0x0011);
         Janus.Windows.UI.Internal.JNSBZ
           item = null;
         if (!this.IsCustomizing()) item = this.HitTest(e.X, e.Y);

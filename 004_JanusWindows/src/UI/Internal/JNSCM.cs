@@ -1433,13 +1433,13 @@ namespace Janus.Windows.UI.Internal
             // calls.
             if (this.menuTheme == IntPtr.Zero)
             {
-                this.menuTheme = JNSCQ.a(IntPtr.Zero, "MENU");
+                this.menuTheme = BRARORA.a(IntPtr.Zero, "MENU");
             }
             else if (string.Compare(this.themeClassName, "MENU", true) != 0)
             {
-                JNSCQ.a(ref this.menuTheme);
+                BRARORA.a(ref this.menuTheme);
                 this.menuTheme = IntPtr.Zero;
-                this.menuTheme = JNSCQ.a(IntPtr.Zero, "MENU");
+                this.menuTheme = BRARORA.a(IntPtr.Zero, "MENU");
             }
             if (ay)
             {
@@ -1450,8 +1450,8 @@ namespace Janus.Windows.UI.Internal
                     Bitmap bitmap = new Bitmap(au.Width, au.Height);
                     Graphics graphics = Graphics.FromImage(bitmap);
                     IntPtr hdc = graphics.GetHdc();
-                    JNSCQ.j @struct = JNSCQ.j.a(new Rectangle(0, 0, au.Width, au.Height));
-                    JNSCQ.a(this.menuTheme, hdc, aw, ax, @struct, @struct);
+                    BRARORA.Rect @struct = BRARORA.Rect.FromRectangle(new Rectangle(0, 0, au.Width, au.Height));
+                    BRARORA.a(this.menuTheme, hdc, aw, ax, @struct, @struct);
                     // The HDC must be released before GDI+ draws on the same Graphics again;
                     // GetPixel and DrawLine below depend on it being released.
                     JNSCB.a(graphics, hdc);
@@ -1474,8 +1474,8 @@ namespace Janus.Windows.UI.Internal
                 // The HDC is held only for the native draw call and released before any further
                 // GDI+ drawing on at.
                 IntPtr hdc2 = at.GetHdc();
-                JNSCQ.j struct2 = JNSCQ.j.a(au);
-                JNSCQ.a(this.menuTheme, hdc2, aw, ax, struct2, struct2);
+                BRARORA.Rect struct2 = BRARORA.Rect.FromRectangle(au);
+                BRARORA.a(this.menuTheme, hdc2, aw, ax, struct2, struct2);
                 JNSCB.a(at, hdc2);
             }
         }
@@ -2427,8 +2427,8 @@ namespace Janus.Windows.UI.Internal
                 {
                     // The theme handle is closed after the colour is read; both native handles
                     // here are opened and closed within this call.
-                    IntPtr intPtr = JNSCQ.a(IntPtr.Zero, "REBAR");
-                    int colorref = JNSCQ.b(intPtr, 13);
+                    IntPtr intPtr = BRARORA.a(IntPtr.Zero, "REBAR");
+                    int colorref = BRARORA.b(intPtr, 13);
                     Color color = ColorTranslator.FromOle(colorref);
                     if (color.R == 49 && color.G == 106 && color.B == 197)
                     {
@@ -2445,16 +2445,16 @@ namespace Janus.Windows.UI.Internal
                         value = Color.FromArgb(227, 227, 236);
                         value2 = Color.FromArgb(212, 213, 229);
                     }
-                    JNSCQ.a(ref intPtr);
+                    BRARORA.a(ref intPtr);
                 }
                 brush = new Drawing.LinearGradientBrush(au, value, value2, 90f);
             }
             else
             {
                 int colorref2 = 0;
-                IntPtr intPtr2 = JNSCQ.a(IntPtr.Zero, "DarkMode_Explorer::TREEVIEW");
-                JNSCQ.a(intPtr2, 5, 1, 3802, ref colorref2);
-                JNSCQ.a(ref intPtr2);
+                IntPtr intPtr2 = BRARORA.a(IntPtr.Zero, "DarkMode_Explorer::TREEVIEW");
+                BRARORA.a(intPtr2, 5, 1, 3802, ref colorref2);
+                BRARORA.a(ref intPtr2);
                 value = ColorTranslator.FromOle(colorref2);
                 brush = new SolidBrush(JNSCB.a(SystemColors.Window, value, 0.05f));
             }
@@ -2632,11 +2632,11 @@ namespace Janus.Windows.UI.Internal
             {
                 if (aw == PanelVisualStyle.VS2005)
                 {
-                    IntPtr intPtr = JNSCQ.a(IntPtr.Zero, "BUTTON");
-                    num = JNSCQ.b(intPtr, 15);
+                    IntPtr intPtr = BRARORA.a(IntPtr.Zero, "BUTTON");
+                    num = BRARORA.b(intPtr, 15);
                     Color color = ColorTranslator.FromOle(num);
                     Color controlDark = SystemColors.ControlDark;
-                    JNSCQ.a(ref intPtr);
+                    BRARORA.a(ref intPtr);
                     value = JNSCB.a(color, Color.White, 0.6f);
                     value2 = JNSCB.a(color, controlDark, 0.9f);
                     using (Brush brush = new Drawing.LinearGradientBrush(au, value, value2, 0f))
@@ -2652,8 +2652,8 @@ namespace Janus.Windows.UI.Internal
                 }
                 else
                 {
-                    IntPtr intPtr2 = JNSCQ.a(IntPtr.Zero, "REBAR");
-                    int colorref = JNSCQ.b(intPtr2, 13);
+                    IntPtr intPtr2 = BRARORA.a(IntPtr.Zero, "REBAR");
+                    int colorref = BRARORA.b(intPtr2, 13);
                     Color color2 = ColorTranslator.FromOle(colorref);
                     if (color2.R == 49 && color2.G == 106 && color2.B == 197)
                     {
@@ -2670,17 +2670,17 @@ namespace Janus.Windows.UI.Internal
                         value = Color.FromArgb(238, 238, 244);
                         value2 = Color.FromArgb(162, 162, 181);
                     }
-                    JNSCQ.a(ref intPtr2);
+                    BRARORA.a(ref intPtr2);
                 }
             }
             else
             {
-                IntPtr intPtr3 = JNSCQ.a(IntPtr.Zero, "DarkMode_Explorer::TREEVIEW");
-                JNSCQ.a(intPtr3, 1, 1, 3810, ref num);
+                IntPtr intPtr3 = BRARORA.a(IntPtr.Zero, "DarkMode_Explorer::TREEVIEW");
+                BRARORA.a(intPtr3, 1, 1, 3810, ref num);
                 value = ColorTranslator.FromOle(num);
-                JNSCQ.a(intPtr3, 1, 1, 3811, ref num);
+                BRARORA.a(intPtr3, 1, 1, 3811, ref num);
                 value2 = ColorTranslator.FromOle(num);
-                JNSCQ.a(ref intPtr3);
+                BRARORA.a(ref intPtr3);
             }
             Brush brush2 = new Drawing.LinearGradientBrush(au, value, value2, 90f);
             at.FillRectangle(brush2, au);
@@ -4661,7 +4661,7 @@ namespace Janus.Windows.UI.Internal
             }
             if (this.menuTheme != IntPtr.Zero)
             {
-                JNSCQ.a(ref this.menuTheme);
+                BRARORA.a(ref this.menuTheme);
                 this.menuTheme = IntPtr.Zero;
             }
         }

@@ -333,10 +333,10 @@ namespace Janus.Windows.UI.Dock.Internal
 		/// </summary>
 		internal void ShowInactive()
 		{
-			JNSCQ.dge(Handle, SW_SHOWNOACTIVATE);
+			BRARORA.ShowWindow(Handle, SW_SHOWNOACTIVATE);
 			if (!Visible)
 			{
-				JNSCQ.dge(Handle, SW_SHOWNORMAL);
+				BRARORA.ShowWindow(Handle, SW_SHOWNORMAL);
 			}
 			if (!Visible)
 			{
