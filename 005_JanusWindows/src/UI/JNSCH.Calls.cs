@@ -126,5 +126,44 @@ namespace Janus.Windows.UI
 			else
 				ControlPaint.DrawStringDisabled(g, text, font, disabledColor.IsEmpty ? SystemColors.Control : disabledColor, textBounds, format);
 		}
+
+		// The right-hand shadow corner (a draws the bottom one).
+		internal static void b(Graphics graphics, Point location, int startAlpha, int alphaStep, Color color)
+		{
+			DrawingUtilities.DrawRightShadowCorner(graphics, location, startAlpha, alphaStep, color);
+		}
+
+		internal static Control b(Control control)
+		{
+			return control == null ? null : control.Parent;
+		}
+
+		internal static Form FindRootForm(Control control)
+		{
+			return GetOwnerWindow(control);
+		}
+
+		internal static Rectangle DrawRectangle(Graphics g, Color backColor, Color borderColor, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawBorders(g, backColor, borderColor, bounds, borderStyle);
+		}
+
+		internal static Rectangle DrawEmptyRectWithPen(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawFlatBorder(g, pen, bounds);
+		}
+
+		// The images beside UIFormatStyle, by file name (null when absent).
+		internal static Bitmap LoadImage(string name)
+		{
+			return LoadBitmap(name);
+		}
+
+		// Keeps a dialog in front of the other windows of the application while true.
+		internal static void SetFormForeground(Form form, bool value)
+		{
+			if (form != null && form.TopMost != value)
+				form.TopMost = value;
+		}
 }
 }
