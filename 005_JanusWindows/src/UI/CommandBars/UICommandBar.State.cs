@@ -52,6 +52,17 @@ namespace Janus.Windows.UI.CommandBars
 		internal Color F() { return this.InheritsOffice2007CustomColor; }
 		internal JNSCT P() { return this.PopupMenu; }
 
+		// The popup-menu owner contract (UICommandBar.cs) reads the same values under these names.
+		internal VisualStyle GetRealStyle() { return this.InheritsVisualStyle; }
+		internal DropDownAnimation GetRealAnimation() { return this.InheritedAnimation; }
+		internal View GetRealView() { return this.InheritsView; }
+		internal ImageList GetImageList(View view, UICommand command) { return this.InheritsImageList(view, command); }
+		internal JNSCT GetChildMenu() { return this.PopupMenu; }
+		internal void SetChildMenu(JNSCT menu) { this.PopupMenu = menu; }
+		internal bool GetShowInfrequentItems() { return this.InheritedAlwaysShowFullMenu; }
+		internal void SetShowInfrequentItems(bool value) { this.InternalSetAlwaysShowFullMenu(value); }
+		internal void RefreshBar() { this.Refresh(); }
+
 		// Text shown by the bar's tooltip when SetToolTip(string) was called.
 		private string aai = "";
 		// The colour scheme name inherited from the manager.
