@@ -52,6 +52,17 @@ namespace Janus.Windows.UI
 
 			this.SetColors();
 		}
+		// The palettes built on this one read the scheme and custom colour under these names.
+		protected OfficeColorScheme colorScheme
+		{
+			get { return this._colorScheme; }
+		}
+
+		protected Color customColor
+		{
+			get { return this._customColor; }
+		}
+
 		internal OfficeColorScheme OfficeColorScheme
 		{
 			get

@@ -8,6 +8,23 @@ namespace Janus.Windows.UI
 {
 	internal class JNSCP:JNSAL
 	{
+		public Color captionBorder;
+		public Color captionText;
+		public Color captionButton;
+		public Color tabText;
+		public Color tabTextSelected;
+		public Color tabSeparator2;
+		public Color barFlat;
+		public Color barLined;
+		public Color bar1;
+		public Color buttonBar;
+		public Color button;
+		public Color buttonBorder;
+		public Color moreButton;
+		public Color confimationBorder;
+		public Color labelSplitterColor1;
+		public Color labelSplitterColor2;
+		public Color disabledFore;
 		public Color borderHot1;
 		public Color borderHot2;
 		public Color innerBorderHot1;
