@@ -49,7 +49,7 @@ namespace Janus.Windows.UI.StatusBar
 
 		#endregion
 
-		internal UIBarsLicenseProvider.bn GetLicenseInfo()
+		internal UIBarsLicenseProvider.BarsLicense GetLicenseInfo()
 		{
 			return _licenseProviderRuntimeInfo.a();
 		}
@@ -70,7 +70,7 @@ namespace Janus.Windows.UI.StatusBar
 						// Until UnlockContext is called with the same key object, other callers
 						// cannot change CurrentContext.
 						LicenseManager.LockContext(_securityLock);
-						_licenseProviderRuntimeInfo = (UIBarsLicenseProvider.bm)(object)LicenseManager.Validate(typeof(UIStatusBar), this);
+						_licenseProviderRuntimeInfo = (UIBarsLicenseProvider.BarsLicense)(object)LicenseManager.Validate(typeof(UIStatusBar), this);
 			
 					}
 					finally
@@ -84,7 +84,7 @@ namespace Janus.Windows.UI.StatusBar
 			}
 			else
 			{
-				_licenseProviderRuntimeInfo = (UIBarsLicenseProvider.bm)(object)LicenseManager.Validate(typeof(UIStatusBar), this);
+				_licenseProviderRuntimeInfo = (UIBarsLicenseProvider.BarsLicense)(object)LicenseManager.Validate(typeof(UIStatusBar), this);
 			}
 		}
 
@@ -142,7 +142,7 @@ namespace Janus.Windows.UI.StatusBar
 		/// </summary>
 		private bool licensed;
 		private Janus.Windows.UI.Internal.JNSCK _resizeGrip;
-		private UIBarsLicenseProvider.bm _licenseProviderRuntimeInfo;
+		private UIBarsLicenseProvider.BarsLicense _licenseProviderRuntimeInfo;
 		private static readonly object _securityLock = new object();
 
 		private UIStatusBarPanelCollection _panels;
