@@ -1368,7 +1368,7 @@ namespace Janus.Windows.UI.CommandBars
         /// pixels inside the item and centered, but Enabled is set before Bounds and yd is left
         /// untouched. Handlers are attached only on first add.
         /// </summary>
-        private void f(JNSCL item)
+        internal void f(JNSCL item)
         {
             Control hosted = item.cdo.Control;
             int x = item.cdl.Right - hosted.Width - 2;

@@ -503,7 +503,7 @@ namespace Janus.Windows.UI.CommandBars
 		/// goes just past abr, or at 0 with no length when abr is null. An acc past the end is
 		/// clamped to the last command.
 		/// </summary>
-		private void b(Graphics g)
+		internal void b(Graphics g)
 		{
 			int position = 0;
 
