@@ -93,7 +93,7 @@ namespace Janus.Windows.UI.Dock
 				// skipped.
 				if (captionBounds.Width > 0 && captionBounds.Height > 0)
 				{
-					if (captionFormatStyle.BackgroundGradientMode == BackgroundGradientMode.None)
+					if (captionFormatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty)
 						JNSAA.a(g, captionBounds, captionFormatStyle);
 					else
 						JNSCB.a(g, captionFormatStyle, captionBounds, captionBounds);

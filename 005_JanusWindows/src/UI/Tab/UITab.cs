@@ -3432,7 +3432,7 @@ namespace Janus.Windows.UI.Tab
                 }
                 else
                 {
-                    if (this.tabVisualStyle == TabVisualStyle.Standard)
+                    if (this.tabVisualStyle == TabVisualStyle.Normal)
                     {
                         UIFormatStyle formatstylebackgroundColor = new UIFormatStyle(TabStripFormatStyle);
                         if (formatstylebackgroundColor.BackColor.IsEmpty)
@@ -3476,7 +3476,7 @@ namespace Janus.Windows.UI.Tab
                     return;
                 }
 
-                if (this.tabVisualStyle == TabVisualStyle.Standard)
+                if (this.tabVisualStyle == TabVisualStyle.Normal)
                 {
                     UIFormatStyle formatstylebackgroundColor = new UIFormatStyle(TabStripFormatStyle);
                     if (formatstylebackgroundColor.BackColor.IsEmpty)
@@ -3516,7 +3516,7 @@ namespace Janus.Windows.UI.Tab
         private void DrawButton(Graphics g, Rectangle rect, bool isCloseButton, int direction, bool horizontal, bool hot, bool pressed, bool enabled)
         {
             UIStateStyles uistates = GetStates(true);
-            if (this.VisualStyle == TabVisualStyle.Standard)
+            if (this.VisualStyle == TabVisualStyle.Normal)
             {
                 Rectangle borderRect = rect;
                 if (enabled)
@@ -3869,7 +3869,7 @@ namespace Janus.Windows.UI.Tab
                 switch (this.TabStripAlignment)
                 {
                     case TabStripAlignment.Top:
-                        if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.None && this.VisualStyle == TabVisualStyle.Office2003)
+                        if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty && this.VisualStyle == TabVisualStyle.Office2003)
                         {
                             formatStyle.BackgroundGradientMode = Janus.Windows.UI.BackgroundGradientMode.Vertical;
                         }
@@ -3882,7 +3882,7 @@ namespace Janus.Windows.UI.Tab
                         mainRect.Height = this.ClientRectangle.Bottom - this.tabStripBounds.Top;
                         if (this.VisualStyle == TabVisualStyle.Office2003)
                         {
-                            if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.None)
+                            if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty)
                             {
                                 formatStyle.BackgroundGradientMode = Janus.Windows.UI.BackgroundGradientMode.Vertical;
                             }
@@ -3894,7 +3894,7 @@ namespace Janus.Windows.UI.Tab
                         break;
                     case TabStripAlignment.Left:
                         mainRect.Width = this.tabStripBounds.Right;
-                        if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.None && this.VisualStyle == TabVisualStyle.Office2003)
+                        if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty && this.VisualStyle == TabVisualStyle.Office2003)
                         {
                             formatStyle.BackgroundGradientMode = Janus.Windows.UI.BackgroundGradientMode.Horizontal;
                         }
@@ -3904,7 +3904,7 @@ namespace Janus.Windows.UI.Tab
                         mainRect.Width = this.ClientRectangle.Right - this.tabStripBounds.Left;
                         if (this.VisualStyle == TabVisualStyle.Office2003)
                         {
-                            if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.None)
+                            if (formatStyle.BackgroundGradientMode == BackgroundGradientMode.Empty)
                             {
                                 formatStyle.BackgroundGradientMode = Janus.Windows.UI.BackgroundGradientMode.Horizontal;
                             }
@@ -4139,7 +4139,7 @@ namespace Janus.Windows.UI.Tab
             // Standard and Light3D get a light 3D raised border; every other style gets a plain
             // raised one.
             BorderStyle borderStyle = BorderStyle.Raised;
-            if (this.tabVisualStyle == TabVisualStyle.Standard)
+            if (this.tabVisualStyle == TabVisualStyle.Normal)
             {
                 borderStyle = BorderStyle.RaisedLight3D;
             }

@@ -886,7 +886,7 @@ namespace Janus.Windows.UI.CommandBars
 
             // DefaultValue is resolved from A(): Underneath means the image is above the text, and
             // anything else means the image is before the text.
-            if (textImageRelation == TextImageRelation.DefaultValue)
+            if (textImageRelation == TextImageRelation.Default)
             {
                 if (A() == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                     textImageRelation = TextImageRelation.ImageAboveText;
@@ -960,7 +960,7 @@ namespace Janus.Windows.UI.CommandBars
             UICommand command = rowItem.cdo;
             TextImageRelation textImageRelation = command.L();
 
-            if (textImageRelation == TextImageRelation.DefaultValue)
+            if (textImageRelation == TextImageRelation.Default)
             {
                 if (A() == Janus.Windows.UI.CommandBars.TextAlign.Underneath)
                     textImageRelation = TextImageRelation.ImageAboveText;
@@ -1336,13 +1336,13 @@ namespace Janus.Windows.UI.CommandBars
         /// </summary>
         private CommandStyle GetStyle(UICommand cmd)
         {
-            if (cmd.I() != CommandStyle.Inherit)
+            if (cmd.I() != CommandStyle.Default)
                 return cmd.I();
 
-            if (zy != CommandStyle.Inherit)
+            if (zy != CommandStyle.Default)
                 return zy;
 
-            if (yn.CommandsStyle != CommandStyle.Inherit)
+            if (yn.CommandsStyle != CommandStyle.Default)
                 return yn.CommandsStyle;
 
             if (this.yo == Janus.Windows.UI.CommandBars.CommandBarType.Menu)

@@ -319,12 +319,12 @@ namespace Janus.Windows.UI.Dock
                 {
                     dropInfo.age.Height = DisplayRectangle.Height;
                 }
-                else if (dropInfo.agg == PanelGroupStyle.Tabbed)
+                else if (dropInfo.agg == PanelGroupStyle.Tab)
                 {
                     dropInfo.age.Width = dropInfo.agd.Bounds.Width;
                 }
 
-                if (dropInfo.agg != PanelGroupStyle.Tabbed && dropInfo.agg != PanelGroupStyle.VerticalTiles)
+                if (dropInfo.agg != PanelGroupStyle.Tab && dropInfo.agg != PanelGroupStyle.VerticalTiles)
                 {
                     dropInfo.agi = false;
                     dropInfo.agh = VisiblePanels.Count;

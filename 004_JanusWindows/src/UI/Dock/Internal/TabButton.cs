@@ -111,7 +111,7 @@ namespace Janus.Windows.UI.Dock.Internal
         {
             get
             {
-                if (_ButtonType == TabButtonType.Text)
+                if (_ButtonType == TabButtonType.ChildForm)
                 {
                     return AccessibleRole.PageTab;
                 }
@@ -144,7 +144,7 @@ namespace Janus.Windows.UI.Dock.Internal
                 {
                     state |= AccessibleStates.HotTracked;
                 }
-                if (_ButtonType == TabButtonType.Text)
+                if (_ButtonType == TabButtonType.ChildForm)
                 {
                     if (!IsDisabled)
                     {
@@ -170,7 +170,7 @@ namespace Janus.Windows.UI.Dock.Internal
         {
             get
             {
-                if (_ButtonType == TabButtonType.Text)
+                if (_ButtonType == TabButtonType.ChildForm)
                 {
                     return "Select";
                 }
@@ -214,7 +214,7 @@ namespace Janus.Windows.UI.Dock.Internal
             // non-null.
             get
             {
-                if (!_IsTabSelected || _ButtonType != TabButtonType.Text)
+                if (!_IsTabSelected || _ButtonType != TabButtonType.ChildForm)
                 {
                     return _IsTabSelected;
                 }
@@ -252,7 +252,7 @@ namespace Janus.Windows.UI.Dock.Internal
         {
             get
             {
-                if (_ButtonType == TabButtonType.Text)
+                if (_ButtonType == TabButtonType.ChildForm)
                 {
                     return _MdiChild.Text;
                 }
@@ -343,7 +343,7 @@ namespace Janus.Windows.UI.Dock.Internal
         /// </summary>
         internal int CalcHeight(Graphics g, bool useShadow, PanelVisualStyle visualStyle, UIFormatStyle formatStyle, Font caption, int width, ItemOrientation providedOrientation)
         {
-            if (_ButtonType != TabButtonType.Text) return 16;
+            if (_ButtonType != TabButtonType.ChildForm) return 16;
             _orientation = providedOrientation;
 
             Font formattedFont = formatStyle.ApplyTo(caption);
@@ -414,7 +414,7 @@ namespace Janus.Windows.UI.Dock.Internal
         /// </summary>
         internal Size CalcSize(Graphics g, bool useShadow, UIFormatStyle formatStyle, Font caption, int width, ItemOrientation providedOrientation, int height, bool mouseOverTab)
         {
-            if (_ButtonType != TabButtonType.Text) return new Size(16, 16);
+            if (_ButtonType != TabButtonType.ChildForm) return new Size(16, 16);
             _orientation = providedOrientation;
 
             Font formattedFont = formatStyle.ApplyTo(caption);
@@ -494,7 +494,7 @@ namespace Janus.Windows.UI.Dock.Internal
         {
             get
             {
-                return _ButtonType == TabButtonType.Text && !MdiChild.DockControl.IsAutoHide;
+                return _ButtonType == TabButtonType.ChildForm && !MdiChild.DockControl.IsAutoHide;
             }
         }
 
