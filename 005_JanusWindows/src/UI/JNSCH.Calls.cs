@@ -165,5 +165,79 @@ namespace Janus.Windows.UI
 			if (form != null && form.TopMost != value)
 				form.TopMost = value;
 		}
+
+		// Colour blends.
+		internal static Color Blend(Color colorOne, Color colorTwo, float alpha)
+		{
+			return GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
+		internal static Color BlendColors(Color colorOne, Color colorTwo, float alpha)
+		{
+			return GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
+		internal static Color GetColor(Color colorOne, Color colorTwo, float alpha)
+		{
+			return GetSystemColorBlend(colorOne, colorTwo, alpha);
+		}
+
+		// Borders and backgrounds.
+		internal static Rectangle DrawBorderBox(Graphics g, Color backColor, Color borderColor, Rectangle bounds, BorderStyle borderStyle)
+		{
+			return DrawBorders(g, backColor, borderColor, bounds, borderStyle);
+		}
+
+		internal static Rectangle DrawBorderLine(Graphics g, Pen pen, Rectangle bounds)
+		{
+			return DrawFlatBorder(g, pen, bounds);
+		}
+
+		internal static void PaintBackground(Graphics g, UIFormatStyle style, Rectangle fill, Rectangle paint)
+		{
+			FillBackGround(g, style, fill, paint);
+		}
+
+		internal static void PaintRectangle(Graphics g, UIFormatStyle style, Rectangle fill, Rectangle paint)
+		{
+			FillBackGround(g, style, fill, paint);
+		}
+
+		internal static void DrawArrow(Graphics g, int size, Rectangle bounds, int direction, Pen pen)
+		{
+			DrawVerticalTriangle(g, size, bounds, direction, pen);
+		}
+
+		// A command item's image (GetCheckImage, csg) and image index.
+		internal static Image GetCheckImage(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		{
+			return GetImage(imageList, item, view);
+		}
+
+		internal static Image csg(ImageList imageList, JNSCL item, Janus.Windows.UI.CommandBars.View view)
+		{
+			return GetImage(imageList, item, view);
+		}
+
+		// Windows and forms.
+		internal static Graphics FromWin32Handle(IntPtr hdc)
+		{
+			return Graphics_FromHdc(hdc);
+		}
+
+		internal static Form GetParentForm(Control control)
+		{
+			return GetOwnerWindow(control);
+		}
+
+		internal static Form FindParentForm(Control control)
+		{
+			return GetOwnerWindow(control);
+		}
+
+		internal static Control FindParent(Control control)
+		{
+			return control == null ? null : control.Parent;
+		}
 }
 }
