@@ -25,6 +25,65 @@ namespace Janus.Windows.Ribbon
 
     public partial class Ribbon
     {
+        #region Fields
+
+        private static readonly object BackstageClosedEvent = new object();
+        private static readonly object BackstageClosingEvent = new object();
+        private static readonly object BackstageOpenedEvent = new object();
+        private static readonly object BackstageOpeningEvent = new object();
+        private static readonly object ChangingSelectedTabEvent = new object();
+        private static readonly object CommandClickEvent = new object();
+        private static readonly object CommandDropDownClosedEvent = new object();
+        private static readonly object CommandDropDownClosingEvent = new object();
+        private static readonly object CommandDropDownOpenedEvent = new object();
+        private static readonly object CommandDropDownOpeningEvent = new object();
+        private static readonly object ControlBoxClosedEvent = new object();
+        private static readonly object ControlBoxClosingEvent = new object();
+        private static readonly object ControlBoxOpenedEvent = new object();
+        private static readonly object ControlBoxOpeningEvent = new object();
+        private static readonly object CurrentLayoutChangedEvent = new object();
+        private static readonly object CurrentLayoutChangingEvent = new object();
+        private static readonly object CustomizeCommandClickEvent = new object();
+        private static readonly object LayoutLoadEvent = new object();
+        private static readonly object MinimizedChangedEvent = new object();
+        private static readonly object QuickAccessCommandAddedEvent = new object();
+        private static readonly object QuickAccessCommandRemovedEvent = new object();
+        private static readonly object SelectedTabChangedEvent = new object();
+
+        private int _barBaseHeight;
+        private Rectangle _bodyBounds;
+        private bool _invalidateRibbon;
+        private bool _invalidateRibbonTabLayout;
+        private bool _isPainting;
+        private int _ribbonTabsTop;
+        private int _titleBarHeight;
+        private CommandCollection bdw;
+        private CommandCollection bdx;
+        private ControlBoxMenu bdy;
+        private RibbonTabCollection bdz;
+        private RibbonContextualTabCollection bea;
+        private CommandCollection beb;
+        private List<RibbonContextualTab> bec;
+        private Size bed;
+        private JNSDR bek;
+        private JanusSuperTip bff;
+        private bool bfn;
+        private BuiltInTextList bgf;
+        private bool bgr;
+        private bool bhb;
+        private bool bhc;
+        private bool bhn;
+        private bool bho;
+        private bool bhq;
+        private int bhr;
+        private BackstageMenu bhy;
+        private ButtonCommand bia;
+        private bool bii;
+        private bool bjr;
+        private bool bjv;
+
+        #endregion
+
         #region 4.0 Members
 
         /// <summary>
