@@ -1,12 +1,9 @@
-// Stand-in for the missing string decoder class `StringDecoder` that 031 calls as StringDecoder.Decode:
-// it returns its argument unchanged and decodes nothing.
-namespace Janus.Windows.Ribbon
+// Stand-in for the missing string decoder class `StringDecoder` that 031 calls as StringDecoder.Decode
+// and global::StringDecoder.Decode: it returns its argument unchanged and decodes nothing.
+internal static class StringDecoder
 {
-	internal static class StringDecoder
+	internal static string Decode(string s)
 	{
-		internal static string Decode(string s)
-		{
-			return s;
-		}
+		return s;
 	}
 }
