@@ -96,22 +96,22 @@ namespace Janus.Windows.Ribbon
             if (this.Control != null)
             {
 
-                this.imageDrawn = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
+                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand,CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
                 textRenderer.a(false);
                 this.textWidth = 0;
                 if (this.ShowImage && this.Command.Text.Length > 0)
                 {
                     this.textWidth = (int)textRenderer.a(g, this.Command.Text, this.Command.ForegroundStyle, font, 0, 0).Width + 1;
-                    this.textDrawn = true;
+                    this.mw = true;
                 }
                 else
                 {
-                    this.textDrawn = false;
+                    this.mw = false;
                 }
 
                 // su a la imagen
                 int imageWidth = 0;
-                if (this.imageDrawn)
+                if (this.mv)
                 {
                     imageWidth = this.Owner.SmallImageSize.Width + 4;
                 }
@@ -120,9 +120,9 @@ namespace Janus.Windows.Ribbon
                 if (this.Command != null || this.Owner.IsInDesignMode)
                 {
                     textBoxWidth = this.Command.ControlWidth;
-                    if (this.imageDrawn && this.textDrawn)
+                    if (this.mv && this.mw)
                         textBoxWidth += 2;// for next column
-                    else if (this.textDrawn)
+                    else if (this.mw)
                         textBoxWidth += 4;//number of pixels for no image and text
                 }
                 this.itemWidth = imageWidth + this.textWidth + textBoxWidth;
@@ -137,20 +137,20 @@ namespace Janus.Windows.Ribbon
             {
                 int right = left;
                 int iWidth;
-                if (this.imageDrawn)
+                if (this.mv)
                 {
                     Size sz = this.Owner.SmallImageSize;
                     iWidth = sz.Width;
                     
                     // si se muestra
-                    this.imageRectangle = new Rectangle(left + 2, top + 2, iWidth, this.Owner.SmallImageSize.Height);
+                    this.c = new Rectangle(left + 2, top + 2, iWidth, this.Owner.SmallImageSize.Height);
 
-                    this.textRectangle = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
+                    this.mm = new Rectangle(left + iWidth + 4, top, this.textWidth, itemHeight);
                     right += iWidth + 4 + this.textWidth;
                 }
-                else if (this.textDrawn)
+                else if (this.mw)
                 {
-                    this.textRectangle = new Rectangle(left + 2, top, this.textWidth, itemHeight);
+                    this.mm = new Rectangle(left + 2, top, this.textWidth, itemHeight);
                     right += this.textWidth + 4;
                 }
 
@@ -173,7 +173,7 @@ namespace Janus.Windows.Ribbon
                     this.AdjustControl(this.Control);
                     this.Control.Visible = Control.Visible;                      
                 }
-                this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+                this.ml = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -193,18 +193,18 @@ namespace Janus.Windows.Ribbon
 
         public override void MoveY(int y)
         {
-            int offsetY = this.visibleRectangle.Y - y;
+            int offsetY = this.ml.Y - y;
 
-            this.visibleRectangle.Y = y;
+            this.ml.Y = y;
 
-            if (!this.textRectangle.IsEmpty)
+            if (!this.mm.IsEmpty)
             {
-                this.textRectangle.Y -= offsetY;
+                this.mm.Y -= offsetY;
             }
 
-            if (!this.imageRectangle.IsEmpty)
+            if (!this.c.IsEmpty)
             {
-                this.imageRectangle.Y -= offsetY;
+                this.c.Y -= offsetY;
             }
 
             if (this.Control != null)
@@ -223,17 +223,17 @@ namespace Janus.Windows.Ribbon
         {
             this.Control.BringToFront();
 
-            if (this.textDrawn)
+            if (this.mw)
             {
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
-                textRenderer.a(g, this.Command.Text, this.textRectangle, this.Command.ForegroundStyle, font, 
+                textRenderer.a(g, this.Command.Text, this.mm, this.Command.ForegroundStyle, font, 
                     foreColor, colorScheme.en, this.Owner.IsEnabled);
             }
 
-            if (this.imageDrawn)
+            if (this.mv)
             {
-                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.imageRectangle, this.Command.SizeStyle, false, colorScheme);
+                JNSDJ.a(g, (ButtonCommand)this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.c, this.Command.SizeStyle, false, colorScheme);
             }
         }
 
@@ -241,7 +241,7 @@ namespace Janus.Windows.Ribbon
         {
             int x = 0;
             int y = 0;
-            Rectangle r = this.imageRectangle;
+            Rectangle r = this.c;
             if (r.IsEmpty)
             {
                 if (this.Control != null)
@@ -250,7 +250,7 @@ namespace Janus.Windows.Ribbon
                 }
                 else
                 {
-                    r = this.visibleRectangle;
+                    r = this.ml;
                 }
             }
 

@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
         public JNSAL(RibbonTab tab, Ribbon ribbon, bool contextualTab)
             : base(null, ribbon, null)
         {
-            nf = ribbon;
+            Ribbon = ribbon;
             this.tab = tab;
             this.contextualTab = contextualTab;
         }
@@ -113,7 +113,7 @@ namespace Janus.Windows.Ribbon
         {
             get
             {
-                return (nf != null && VisualStyle == VisualStyle.Office2010 && nf.p() && nf.t());
+                return (Ribbon != null && VisualStyle == VisualStyle.Office2010 && Ribbon.p() && Ribbon.t());
             }
         }
         #endregion
@@ -295,7 +295,7 @@ namespace Janus.Windows.Ribbon
         {
             if (RendersOnGlass)
             {
-                nf.g(true);
+                Ribbon.g(true);
                 return;
             }
             base.Invalidate();
@@ -632,7 +632,7 @@ namespace Janus.Windows.Ribbon
             }
             else
             {
-                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, nf.i(), LinearGradientMode.Vertical);
+                Brush borderBrush = new LinearGradientBrush(Rectangle.Inflate(rect, 1, 1), penColor, Ribbon.i(), LinearGradientMode.Vertical);
                 using (Pen pen = new Pen(borderBrush))
                 {
                     graphics.DrawPath(pen, myPath);
@@ -698,7 +698,7 @@ namespace Janus.Windows.Ribbon
                 Color color = colorScheme.ao;
                 if (contextualTab)
                 {
-                    int num = (nf != null) ? nf.bgq - 5 : 0;
+                    int num = (Ribbon != null) ? Ribbon.bgq - 5 : 0;
                     Rectangle r2 = new Rectangle(rect.X + 1, rect.Y - num, rect.Width - 2, rect.Height / 2 + num);
                     if (r2.Width <= 0 || r2.Height <= 0)
                     {
@@ -842,7 +842,7 @@ namespace Janus.Windows.Ribbon
             {
                 Color topColor;
                 Color bottomColor;
-                if (nf.y())
+                if (Ribbon.y())
                 {
                     highlightColor = Color.FromArgb(140, Color.White);
                     topColor = Color.FromArgb(75, Color.White);

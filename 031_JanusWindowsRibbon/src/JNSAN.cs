@@ -78,7 +78,7 @@ namespace Janus.Windows.Ribbon
 			SmoothingMode smoothingMode = g.SmoothingMode;
 			Rectangle tabBounds = ml;
 			tabBounds.Height += 1;
-			if (nf.q())
+			if (Ribbon.q())
 			{
 				tabBounds.Height += 1;
 			}
@@ -309,7 +309,7 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRect)
 		{
-			if (Selected || nf.q())
+			if (Selected || Ribbon.q())
 			{
 				PaintSelectedTab(g, colorScheme);
 			}
@@ -334,9 +334,9 @@ namespace Janus.Windows.Ribbon
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
-			if (nf != null)
+			if (Ribbon != null)
 			{
-				nf.a(this);
+				Ribbon.a(this);
 			}
 		}
 	}

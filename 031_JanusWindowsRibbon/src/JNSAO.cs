@@ -9,7 +9,7 @@ namespace Janus.Windows.Ribbon
 		private bool showPressed;
 		public JNSAO(Ribbon ribbon) : base((Control)ribbon)
 		{
-			nf = ribbon;
+			Ribbon = ribbon;
 			na = byte.MaxValue;
 		}
 		public bool a()
@@ -52,11 +52,11 @@ namespace Janus.Windows.Ribbon
 		}
 		public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme, Font font, Color foreColor, Rectangle clipRectangle)
 		{
-			if (nf.o() != ControlBoxMode.ControlBoxButton)
+			if (Ribbon.o() != ControlBoxMode.ControlBoxButton)
 			{
-				if (nf.w() != null)
+				if (Ribbon.w() != null)
 				{
-					JNSDJ.a(g, nf.r(), ml, true, SystemColors.Window, nf.t());
+					JNSDJ.a(g, Ribbon.r(), ml, true, SystemColors.Window, Ribbon.t());
 				}
 				return;
 			}
@@ -71,58 +71,58 @@ namespace Janus.Windows.Ribbon
 				{
 					JNSBY.a(g, ml, colorScheme);
 				}
-				JNSBY.a(g, ml, nf.bgo.na, colorScheme);
+				JNSBY.a(g, ml, Ribbon.bgo.na, colorScheme);
 			}
 			else
 			{
 				JNSBY.a(g, ml, colorScheme);
 			}
-			if (nf.w() != null)
+			if (Ribbon.w() != null)
 			{
 				Rectangle b = ml;
 				b.Inflate(-6, -6);
 				b.X++;
 				b.Y++;
-				JNSDJ.a(g, nf.r(), b, true, SystemColors.Window, nf.t());
+				JNSDJ.a(g, Ribbon.r(), b, true, SystemColors.Window, Ribbon.t());
 			}
 		}
 		public override void Invalidate()
 		{
-			if (nf != null)
+			if (Ribbon != null)
 			{
-				nf.Invalidate(nf.bga);
-				nf.Update();
-				if (nf.bfz != null)
+				Ribbon.Invalidate(Ribbon.bga);
+				Ribbon.Update();
+				if (Ribbon.bfz != null)
 				{
-					nf.bfz.a(true);
+					Ribbon.bfz.a(true);
 				}
 			}
 		}
 		internal void bpr()
 		{
-			if (nf.ShowToolTips && !nf.ControlBoxMenu.SuperTipSettings.IsEmpty)
+			if (Ribbon.ShowToolTips && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				nf.bff.InitialDelay = 900;
-				if (nf.SuperTipDelay <= 0)
+				Ribbon.bff.InitialDelay = 900;
+				if (Ribbon.SuperTipDelay <= 0)
 				{
-					nf.bff.ShowAlways = true;
+					Ribbon.bff.ShowAlways = true;
 				}
 				else
 				{
-					nf.bff.ShowAlways = false;
-					nf.bff.AutoPopDelay = nf.SuperTipDelay;
+					Ribbon.bff.ShowAlways = false;
+					Ribbon.bff.AutoPopDelay = Ribbon.SuperTipDelay;
 				}
-				nf.bff.BodyWidth = nf.SuperTipWidth;
-				nf.bff.OfficeColorScheme = JNSDJ.brb(nf.C());
-				nf.bff.OfficeCustomColor = nf.D();
-				nf.bff.Show(nf.ControlBoxMenu.SuperTipSettings, (Control)nf, Cursor.Position, nf.SuperTipDelay);
+				Ribbon.bff.BodyWidth = Ribbon.SuperTipWidth;
+				Ribbon.bff.OfficeColorScheme = JNSDJ.brb(Ribbon.C());
+				Ribbon.bff.OfficeCustomColor = Ribbon.D();
+				Ribbon.bff.Show(Ribbon.ControlBoxMenu.SuperTipSettings, (Control)Ribbon, Cursor.Position, Ribbon.SuperTipDelay);
 			}
 		}
 		internal void b()
 		{
-			if (nf != null && !nf.Disposing && !nf.IsDisposed && !nf.ControlBoxMenu.SuperTipSettings.IsEmpty)
+			if (Ribbon != null && !Ribbon.Disposing && !Ribbon.IsDisposed && !Ribbon.ControlBoxMenu.SuperTipSettings.IsEmpty)
 			{
-				nf.bff.HideActiveToolTip();
+				Ribbon.bff.HideActiveToolTip();
 			}
 		}
 		public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
@@ -132,14 +132,14 @@ namespace Janus.Windows.Ribbon
 				keyTip = global::a.bpk("ᓀ");
 			}
 			int val = (int)textRenderer.a(g, keyTip, font, 0, 0).Width;
-			Rectangle bga = nf.bga;
+			Rectangle bga = Ribbon.bga;
 			int x = bga.X + (bga.Width - val) / 2;
 			int y = bga.Y + bga.Height / 2 - 8;
 			return new Point(x, y);
 		}
 		void IDropDownCommand.DropDown(bool selectFirstItem)
 		{
-			nf.ax();
+			Ribbon.ax();
 		}
 	}
 }

@@ -14,7 +14,7 @@ namespace Janus.Windows.Ribbon
 		internal JNSAP(Ribbon ribbon, ICommandLayout owner)
 			: base((Control)ribbon)
 		{
-			nf = ribbon;
+			Ribbon = ribbon;
 			this.owner = owner;
 		}
 		public override CommandType CommandType => CommandType.SmallButton;
@@ -80,10 +80,10 @@ namespace Janus.Windows.Ribbon
 			{
 				Point location = owner.PointToScreen(new Point(ml.Left, ml.Bottom));
 				base.Pushed = true;
-				nf.bgz = true;
+				Ribbon.bgz = true;
 				a().akq = ml.Height;
 				a().Show(location);
-				nf.bgz = false;
+				Ribbon.bgz = false;
 				base.Pushed = false;
 			}
 		}
@@ -134,7 +134,7 @@ namespace Janus.Windows.Ribbon
 			{
 				((BackstageTab)commandBase).Text = commandBase.Key;
 			}
-			nf.d(commandBase);
+			Ribbon.d(commandBase);
 		}
 	}
 }

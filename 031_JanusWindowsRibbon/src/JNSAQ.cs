@@ -36,23 +36,23 @@ namespace Janus.Windows.Ribbon
 
             // Checking if we have images.
             if (_galleryItem.Style != CommandStyle.Text)
-                this._hasImage = JNSDJ.a(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
+                this.mv = JNSDJ.a(this._galleryItem.Icon, this._galleryItem.Image, this._galleryItemsOwner.ImageList, this._galleryItem.ImageIndex, this._galleryItem.ImageKey);
             else
-                this._hasImage = false;
+                this.mv = false;
 
             // Checking if we have text or not.
-            this._hasText = _galleryItem.Style != CommandStyle.Image && _galleryItem.Text.Length > 0;
+            this.mw = _galleryItem.Style != CommandStyle.Image && _galleryItem.Text.Length > 0;
 
             if (this._galleryItemsOwner != null)
             {
                 // Showing the description region.
                 this._showDescription = HasValidDescriptionRegion && _galleryItem.Description.Length > 0;
                 if (this._showDescription)
-                    this._showDescription = !this._hasImage || this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.TextAboveImage
+                    this._showDescription = !this.mv || this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.TextAboveImage
                         && this._galleryItemsOwner.ItemsTextImageRelation != System.Windows.Forms.TextImageRelation.ImageAboveText;
 
                 Size imageSize = System.Drawing.Size.Empty;
-                if (this._hasImage)
+                if (this.mv)
                 {
                     if (!this._galleryItemsOwner.ImageSize.IsEmpty)
                         this.ImageSize = this._galleryItemsOwner.ImageSize;
@@ -66,7 +66,7 @@ namespace Janus.Windows.Ribbon
                     imageSize = new Size(ImageSize.Width + 4, ImageSize.Height + 4);
                 }
 
-                if (this._hasText)
+                if (this.mw)
                 {
                     Font font = base.Item.Font;
                     int textWidth = (int)textRenderer.MeasureString(g, _galleryItem.Text, _galleryItem.ForegroundStyle, font, width, 0).Width + 1;
@@ -83,12 +83,12 @@ namespace Janus.Windows.Ribbon
                     // Computing main text region.
                     Rectangle textRectangle = this.ml;
                     textRectangle.Inflate(-3, -3);
-                    this._textRectangle = textRectangle;
+                    this.mm = textRectangle;
 
-                    if (this._hasImage)
+                    if (this.mv)
                     {
-                        int left2 = this.GetImageLeft(g, imageSize, ref this._textRectangle, textWidth);
-                        int top2 = this.GetImageTop(g, imageSize, ref this._textRectangle, font);
+                        int left2 = this.GetImageLeft(g, imageSize, ref this.mm, textWidth);
+                        int top2 = this.GetImageTop(g, imageSize, ref this.mm, font);
 
                         base.c = new Rectangle(left2, top2 + 2, this.ImageSize.Width, this.ImageSize.Height);
                     }
@@ -97,19 +97,19 @@ namespace Janus.Windows.Ribbon
 
                     if (this._showDescription)
                     {
-                        this._descriptionRectangle = this._textRectangle;
+                        this._descriptionRectangle = this.mm;
                         this._descriptionRectangle.Inflate(-2, 0);
 
-                        this._textRectangle.Height = font.Height + 1;
+                        this.mm.Height = font.Height + 1;
                         this._descriptionRectangle.Y += font.Height + 3;
                         this._descriptionRectangle.Height -= font.Height + 3;
                     }
                 }
                 else // no text at all.
                 {
-                    this._textRectangle = Rectangle.Empty;
+                    this.mm = Rectangle.Empty;
 
-                    if (this._hasImage)
+                    if (this.mv)
                     {
                         base.c = new Rectangle(this.ml.X + (this.ml.Width - this.ImageSize.Width) / 2,
                             this.ml.Y + (this.ml.Height - this.ImageSize.Height) / 2,
@@ -343,7 +343,7 @@ namespace Janus.Windows.Ribbon
 
             // Drawing the text.
             textRenderer.IsWordWrapping = false;
-            textRenderer.DrawString(g, this._galleryItem.Text, this._textRectangle, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
+            textRenderer.DrawString(g, this._galleryItem.Text, this.mm, this._galleryItem.ForegroundStyle, font, foreColor, colorScheme.en, this._galleryItem.IsEnabled);
             
             // Drawing the description.
             if (this._showDescription)
@@ -356,7 +356,7 @@ namespace Janus.Windows.Ribbon
             }
 
             // Drawing the icon.
-            if (this._hasImage)
+            if (this.mv)
                 JNSDJ.a(g, _galleryItem.Icon, _galleryItem.Image, _galleryItem.ImageIndex, _galleryItem.ImageKey, this._galleryItemsOwner.ImageList, base.c, _galleryItem.IsEnabled, false, colorScheme);
         }
 

@@ -45,12 +45,12 @@ namespace Janus.Windows.Ribbon
             {
                 int imageWidth = smallImageSize.Width;
                 int imageHeight = smallImageSize.Height;
-                ImageBounds = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
-                CliTextBounds = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
+                c = new Rectangle(left + 2, top + (itemHeight - imageHeight) / 2, imageWidth, imageHeight);
+                mm = new Rectangle(left + imageWidth + 4, top, width - imageWidth - 4, itemHeight);
             }
             else
             {
-                CliTextBounds = new Rectangle(left + 2, top, width - 4, itemHeight);
+                mm = new Rectangle(left + 2, top, width - 4, itemHeight);
             }
             ml = new Rectangle(left, top, width, itemHeight);
         }
@@ -74,7 +74,7 @@ namespace Janus.Windows.Ribbon
                 DrawRectangle(g, colorScheme);
             if (CliText)
             {
-                Rectangle rectangle = CliTextBounds;
+                Rectangle rectangle = mm;
                 textRenderer.b(StringAlignment.Center);
                 textRenderer.a(StringAlignment.Near);
                 textRenderer.a(g, buttonCommand.Text,rectangle, buttonCommand.ForegroundStyle, Owner, foreColor,colorScheme.en,IsEnabled);
@@ -82,7 +82,7 @@ namespace Janus.Windows.Ribbon
             }
             if (CliSmall)
             {
-                JNSDJ.a(g, buttonCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.a(g, buttonCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), c, CommandSizeStyle.Small, false, colorScheme);
             }
         }
         private void DrawRectangle(Graphics g, JNSDF colorScheme)

@@ -168,8 +168,8 @@ namespace Janus.Windows.Ribbon
             {
                 Size imageSize = ContainerControl.SmallImageSize;
                 int imageWidth = imageSize.Width + 8;
-                ImageBounds = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
-                CliTextBounds = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
+                c = new Rectangle(left + 4, top + 4, imageSize.Width, imageSize.Height);
+                mm = new Rectangle(left + imageWidth + 7, top, width - imageWidth - dropWidth - 6, itemHeight);
                 ml = new Rectangle(left, top, width, itemHeight);
                 if (DDCommand != null && DDCommand.DropDownStyle == DropDownButtonStyle.SplitButton)
                     DropDownBounds = new Rectangle(ml.Right - dropWidth - 1, top, dropWidth + 1, itemHeight);
@@ -258,24 +258,24 @@ namespace Janus.Windows.Ribbon
 
             textRenderer.b(StringAlignment.Center);
             textRenderer.a(StringAlignment.Near);
-            textRenderer.a(g, DDCommand.Text, CliTextBounds, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+            textRenderer.a(g, DDCommand.Text, mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
             if (ShowShortcut)
             {
                 textRenderer.a(StringAlignment.Far);
-                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), CliTextBounds, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
+                textRenderer.a(g, JNSDJ.a(DDCommand.Shortcut), mm, DDCommand.ForegroundStyle, Owner, foreColor, colorScheme.en, IsEnabled);
                 textRenderer.a(StringAlignment.Near);
             }
             if (DDCommand != null)
             {
                 if (DDCommand.Checked)
                 {
-                    Rectangle infIma = ImageBounds;
+                    Rectangle infIma = c;
                     infIma.Inflate(2, 2);
                     DrawCheckBoxText(g, infIma, colorScheme, CliSmall, foreColor);
                 }
             }
             if (CliSmall)
-                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), ImageBounds, CommandSizeStyle.Small, false, colorScheme);
+                JNSDJ.a(g, DDCommand, Owner.GetLargeImageList(Owner), Owner.GetImageList(Owner), c, CommandSizeStyle.Small, false, colorScheme);
         }
         
         
@@ -308,7 +308,7 @@ namespace Janus.Windows.Ribbon
             if (!smallImageSize)
             {
                 Image image = JNSDJ.a(JNSBM.a());
-                Rectangle bounds = ImageBounds;
+                Rectangle bounds = c;
                 if (image != null)
                 {
                     

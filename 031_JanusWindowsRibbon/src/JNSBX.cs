@@ -12,7 +12,7 @@ namespace Janus.Windows.Ribbon
 
 		public JNSBX(Ribbon ribbon, JNSBI qaBarOwner) : base(null, ribbon, null)
 		{
-            this.nf = ribbon;
+            this.Ribbon = ribbon;
 			this.qaBarOwner = qaBarOwner;
             this.ms = "EmptyItem";
 		}
@@ -160,12 +160,12 @@ namespace Janus.Windows.Ribbon
 
 		public void ShowQuickAccessMenu()
 		{
-			if (nf != null)
+			if (Ribbon != null)
 			{
 				if (!Active)
 				{
 					this.Active = true;
-                    nf.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Bottom)), this.ml.Size);
+                    Ribbon.a(this.qaBarOwner.PointToScreen(this, new Point(this.ml.X, this.ml.Bottom)), this.ml.Size);
 					this.Hot = false;
 					this.Active = false;
 				}

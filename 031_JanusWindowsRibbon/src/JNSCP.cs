@@ -35,7 +35,7 @@ namespace Janus.Windows.Ribbon
             : base(null, owner,null)
         {
             this.contextualTab = tab;
-            this._Ribbon = owner.Ribbon;
+            this.Ribbon = owner.Ribbon;
         }
 
         #endregion
@@ -76,9 +76,9 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
                 setbold = true;
             }
-            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (Owner),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image,Owner.GetImageList (Owner),this.ContextualTab.ImageIndex,this.ContextualTab.ImageKey);
             this.itemWidth = (int)textRender.a(g,this.ContextualTab.Text, this.ContextualTab.ForegroundStyle, textFont, 0, 0).Width + 1;
-            if (this.imageDrawn)
+            if (this.mv)
             {
                 this.itemWidth += Owner.SmallImageSize.Width + 4;
             }
@@ -93,22 +93,22 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+            this.ml = new Rectangle(left, top, width, itemHeight);
 
             int iconWidth = 0;
-            this.imageDrawn = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(Owner), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
+            this.mv = JNSDJ.hasImage(this.ContextualTab.Icon, this.ContextualTab.Image, Owner.GetImageList(Owner), this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey);
 
-            if (this.imageDrawn)
+            if (this.mv)
             {
-                this.imageRectangle = new Rectangle(left + 4, top + (itemHeight - 5 - Owner.SmallImageSize.Height) / 2 + 5, Owner.SmallImageSize.Width, Owner.SmallImageSize.Height);
+                this.c = new Rectangle(left + 4, top + (itemHeight - 5 - Owner.SmallImageSize.Height) / 2 + 5, Owner.SmallImageSize.Width, Owner.SmallImageSize.Height);
                 iconWidth += Owner.SmallImageSize.Width + 4;
             }
             else
             {
-                this.imageRectangle = Rectangle.Empty;
+                this.c = Rectangle.Empty;
             }
 
-            this.textBounds = new Rectangle(left + iconWidth, top + 5, this.visibleRectangle.Width - iconWidth, itemHeight - 5);
+            this.textBounds = new Rectangle(left + iconWidth, top + 5, this.ml.Width - iconWidth, itemHeight - 5);
         }
 
         /// <summary>
@@ -125,9 +125,9 @@ namespace Janus.Windows.Ribbon
                 textFont = new Font(font, FontStyle.Bold);
             }
             textRenderer.a(StringAlignment.Center);
-            if (this.imageDrawn && !this._Ribbon.isContextualTabInvisible)
+            if (this.mv && !this.Ribbon.isContextualTabInvisible)
             {
-                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(Owner), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+                JNSDJ.a(g, (this.ContextualTab.Icon), this.ContextualTab.Image, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey, Owner.GetImageList(Owner), this.c,this.ContextualTab.d(), false, colorScheme);
             }
                 Ribbon ActTab = this.ContextualTab.yc;
                 if (this.ContextualTab.e())
@@ -138,17 +138,17 @@ namespace Janus.Windows.Ribbon
                 {
                     JNSDJ.a(g, this.ContextualTab.Text, textFont, this.textBounds, 10, ActTab.x());
                     if (this.VisualStyle == VisualStyle.Office2007)
-                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme.aB);
+                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.aB);
                     else
-                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme);
+                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
                 }
                 else
                 {
                     if (this.VisualStyle == VisualStyle.Office2007)
-                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme.dH);
+                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme.dH);
                     else
-                        PaintContextual(g, this.visibleRectangle, this.ContextualTab.BackColor, colorScheme);
-                    if (this._Ribbon.t())
+                        PaintContextual(g, this.ml, this.ContextualTab.BackColor, colorScheme);
+                    if (this.Ribbon.t())
                     {
                         JNSDL traslucent_holoPen_VistaGlass_Softkey_Mask = new JNSDL(false);
                         traslucent_holoPen_VistaGlass_Softkey_Mask.a(StringTrimming.EllipsisCharacter);
@@ -160,7 +160,7 @@ namespace Janus.Windows.Ribbon
                         textRenderer.a(g, this.ContextualTab.Text, textBounds, textFont, foreColor);
                     }
                 }
-                if (this.imageDrawn && this._Ribbon.isContextualTabInvisible)
+                if (this.mv && this.Ribbon.isContextualTabInvisible)
                 {
                     //la ribbon está minimizada o la ficha contextual no se muestra
                     Image im = this.ContextualTab.Image;
@@ -168,7 +168,7 @@ namespace Janus.Windows.Ribbon
                         im = this.ContextualTab.Icon.ToBitmap();
 
 
-                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(Owner), this.imageRectangle,this.ContextualTab.d(), false, colorScheme);
+                    JNSDJ.a(g,null, im, this.ContextualTab.ImageIndex, this.ContextualTab.ImageKey , Owner.GetImageList(Owner), this.c,this.ContextualTab.d(), false, colorScheme);
 
                 }
                 if(setbold==true)
@@ -178,7 +178,7 @@ namespace Janus.Windows.Ribbon
 
         private void PaintContextual(Graphics g, Rectangle visibleBounds, Color themeColor, JNSDF colorScheme)
         {
-            if (this._Ribbon.t())
+            if (this.Ribbon.t())
                 themeColor = Color.FromArgb(254, themeColor);
             Rectangle colorTabArea = new Rectangle(visibleBounds.X, visibleBounds.Y + 1, visibleBounds.Width, 4);
             using (System.Drawing.Brush brush = new SolidBrush(themeColor))
@@ -186,7 +186,7 @@ namespace Janus.Windows.Ribbon
                 g.FillRectangle(brush, colorTabArea);
             }
             Rectangle fillRectangle = new Rectangle(visibleBounds.X +1, visibleBounds.Y +1 + 4,
-                visibleBounds.Width - 2, visibleBounds.Height - 5 + this._Ribbon.activeTabHeightOffset - 5);
+                visibleBounds.Width - 2, visibleBounds.Height - 5 + this.Ribbon.activeTabHeightOffset - 5);
             if (fillRectangle.Width <= 0 || fillRectangle.Height <= 0) return;
             {
                 Color colorTab = JNSDJ.a (themeColor, Color.White, 0.75F);
@@ -203,7 +203,7 @@ namespace Janus.Windows.Ribbon
                     linearBrush.Dispose();
                     //BORDES LATERALES
                     fillRectangle = new Rectangle(visibleBounds.X , visibleBounds.Y ,
-                visibleBounds.Width , visibleBounds.Height +this._Ribbon.activeTabHeightOffset);
+                visibleBounds.Width , visibleBounds.Height +this.Ribbon.activeTabHeightOffset);
                     using (LinearGradientBrush linearBrush2 = new LinearGradientBrush(fillRectangle,
                         themeColor,
                         System.Drawing.Color.FromArgb(20, themeColor),

@@ -105,8 +105,8 @@ namespace Janus.Windows.Ribbon
         {
             if (this.TextBox != null)
             {
-                this.imageDrawn = false;
-                this.textDrawn = false;
+                this.mv = false;
+                this.mw = false;
                 int textBoxWidth = 100;
 
                 int iImageAndMargin;
@@ -137,15 +137,15 @@ namespace Janus.Windows.Ribbon
                 // calcula uns margen considenado una imagen
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.imageRectangle = new Rectangle(left, top, iImageAndMargin, itemHeight);
+                this.c = new Rectangle(left, top, iImageAndMargin, itemHeight);
 
                 int right = left + iImageAndMargin + 10;
-                this.textRectangle = Rectangle.Empty;
+                this.mm = Rectangle.Empty;
 
                 this.boundsTextBox = new Rectangle(right, top + (itemHeight - this.TextBox.Height) / 2,
                     100, this.TextBox.Height );
 
-                this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+                this.ml = new Rectangle(left, top, width, itemHeight);
 
                 this.AdjustTextBox();
             }
@@ -178,13 +178,13 @@ namespace Janus.Windows.Ribbon
                 // Dibuja el rectángulo de imagen.            
                 using (System.Drawing.Brush brush = new SolidBrush(colorScheme.q ))
                 {
-                    g.FillRectangle(brush, this.imageRectangle);
+                    g.FillRectangle(brush, this.c);
                 }
             
                 // Dibuja el borde de imagen.
                 Pen pen = new Pen(colorScheme.r);
 
-                g.DrawLine(pen, this.imageRectangle.Right, this.imageRectangle.Y, this.imageRectangle.Right, this.imageRectangle.Bottom);
+                g.DrawLine(pen, this.c.Right, this.c.Y, this.c.Right, this.c.Bottom);
                 pen.Dispose();
         }
         #endregion

@@ -64,7 +64,7 @@ namespace Janus.Windows.Ribbon
         public override Point GetKeyTipLocation(Graphics g, JNSDL textRenderer, Font font, string keyTip)
         {            
                 // compute the location
-                return new Point(this.visibleRectangle.X + 12, this.visibleRectangle.Bottom - 12);
+                return new Point(this.ml.X + 12, this.ml.Bottom - 12);
         }
 
         /// <summary>
@@ -77,25 +77,25 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin;
                 iImageAndMargin = this.Owner.SmallImageSize.Width + 8;
 
-                this.imageDrawn = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
+                this.mv = JNSDJ.hasImage(this.Command as ButtonCommand, CommandSizeStyle.Small, this.Owner.GetImageList(this.Owner), this.Owner.GetLargeImageList(this.Owner));
 
                 textRenderer.a(false);
                 this.textWidth = 0;
                 if (this.ShowImage && base.Command.Text.Length > 0)
                 {
                     this.textWidth = (int)textRenderer.a(g, base.Command.Text, base.Command.ForegroundStyle, font, 0, 0).Width + 1 * 2;
-                    this.textDrawn = true;
+                    this.mw = true;
                 }
                 else
                 {
-                    this.textDrawn = false;
+                    this.mw = false;
                 }
 
                 int textBoxWidth = 0;
                 if (base.Command != null)
                 {
                     textBoxWidth = base.Command.ControlWidth;
-                    if (this.textDrawn)
+                    if (this.mw)
                     {
                         textBoxWidth += (3) * 2;
                     }
@@ -114,11 +114,11 @@ namespace Janus.Windows.Ribbon
                 int iImageAndMargin = sz.Width + 8;
 
                 // si se muestra
-                this.imageRectangle = new Rectangle(left + 4, top + 4, sz.Width, sz.Height);
+                this.c = new Rectangle(left + 4, top + 4, sz.Width, sz.Height);
 
-                if (this.textDrawn)
+                if (this.mw)
                 {
-                    this.textRectangle = new Rectangle(left + iImageAndMargin + 7, top,
+                    this.mm = new Rectangle(left + iImageAndMargin + 7, top,
                         this.textWidth, itemHeight);
                 }
 
@@ -131,7 +131,7 @@ namespace Janus.Windows.Ribbon
                     this.AdjustControl(this.Control);
                 }
 
-                this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+                this.ml = new Rectangle(left, top, width, itemHeight);
             }
         }
 
@@ -167,28 +167,28 @@ namespace Janus.Windows.Ribbon
                 // Draws the image rectangle.            
                 using (System.Drawing.Brush brush = new SolidBrush(colorScheme.q))
                 {
-                    g.FillRectangle(brush, this.imageRectangle);
+                    g.FillRectangle(brush, this.c);
                 }
             }
                 Pen pen = new Pen(colorScheme.r);
                 if(this.Owner.IsEnabled && this.Hot)
-                    DrawButtonBackground(g, this.visibleRectangle, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
+                    DrawButtonBackground(g, this.ml, colorScheme, CommandSizeStyle.Small,this.Hot,this.Selected,this.Pushed);          
                         textRenderer.b(StringAlignment.Center);
                         textRenderer.a(StringAlignment.Near);
-                        textRenderer.a(g, base.Command.Text, this.textRectangle, base.Command.ForegroundStyle, font, 
+                        textRenderer.a(g, base.Command.Text, this.mm, base.Command.ForegroundStyle, font, 
                             foreColor, colorScheme.en, this.Command.IsEnabled);
 
                 if (this.Command != null && this.Command.Checked)
                 {
-                    Rectangle checkRect = this.imageRectangle;
+                    Rectangle checkRect = this.c;
                     checkRect.Inflate(2, 2);
 
-                    DrawCheck(g, checkRect, colorScheme, imageDrawn, foreColor);
+                    DrawCheck(g, checkRect, colorScheme, mv, foreColor);
                 }
-                        if (this.imageDrawn)
+                        if (this.mv)
                         {
                             // si se muestra
-                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.imageRectangle, CommandSizeStyle.Small ,false, colorScheme);
+                            JNSDJ.a(g, this.Command, this.Owner.GetLargeImageList(this.Owner), this.Owner.GetImageList(this.Owner), this.c, CommandSizeStyle.Small ,false, colorScheme);
 
                         }
 
@@ -231,7 +231,7 @@ namespace Janus.Windows.Ribbon
             {
                 Image check = JNSDJ.GetResourceImage(ImageResourceName.Checked);
 
-                Rectangle checkBounds = this.imageRectangle;
+                Rectangle checkBounds = this.c;
 
                 if (check != null)
                 {

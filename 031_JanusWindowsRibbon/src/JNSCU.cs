@@ -50,7 +50,7 @@ namespace Janus.Windows.Ribbon
 
         public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
         {
-            this.visibleRectangle = new Rectangle(left, top, width, itemHeight);
+            this.ml = new Rectangle(left, top, width, itemHeight);
         }
 
         public override void Paint(Graphics g, JNSDL textRenderer, JNSDF colorScheme,
@@ -58,8 +58,8 @@ namespace Janus.Windows.Ribbon
         {
             using (Pen pen = new Pen(colorScheme.r))
             {
-                g.DrawLine(pen, this.visibleRectangle.X, this.visibleRectangle.Top,
-                    this.visibleRectangle.Right - 1, this.visibleRectangle.Top);
+                g.DrawLine(pen, this.ml.X, this.ml.Top,
+                    this.ml.Right - 1, this.ml.Top);
             }
         }
         #endregion

@@ -12,7 +12,12 @@ namespace Janus.Windows.Ribbon
 {
 	internal class JNSW : JNSV
 	{
+		// mm is the text area inside ml; mv and mw say whether the item draws an image and a text.
+		internal Rectangle mm;
+		internal bool mv;
+		internal bool mw;
 		private object component;
+		private Ribbon ribbon;
 		private ICommandHost owner;
 		private JNSW layoutItemOwner;
 		private int width;
@@ -24,12 +29,21 @@ namespace Janus.Windows.Ribbon
 			this.component = component;
 			this.owner = owner;
 			this.layoutItemOwner = layoutItemOwner;
+			this.ribbon = owner != null ? owner.Ribbon : null;
 		}
 
 		public JNSW(Control parentControl)
 			: base(parentControl)
 		{
 			this.owner = parentControl as ICommandHost;
+			this.ribbon = parentControl as Ribbon;
+		}
+
+		// The ribbon the item belongs to.
+		public Ribbon Ribbon
+		{
+			get { return this.ribbon; }
+			set { this.ribbon = value; }
 		}
 
 		// The command, tab, group or menu that the item shows.
