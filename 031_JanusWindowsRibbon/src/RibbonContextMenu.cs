@@ -866,7 +866,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (officeColorScheme == OfficeColorScheme.Default)
 				{
-					return EnumConvertor.FromOffice2007ColorsChema(VisualStyleManager.DefaultOfficeColorScheme);
+					return RibbonHelper.ConvertFromOffice2007ColorScheme(VisualStyleManager.DefaultOfficeColorScheme);
 				}
 				return officeColorScheme; 
 			}
@@ -892,8 +892,8 @@ namespace Janus.Windows.Ribbon
 		[Description("Specifies the color scheme used when VisualStyle of the control is Office2007.")]
         public Office2007ColorScheme Office2007ColorScheme
         {
-            get { return EnumConvertor.ToOffice2007ColorScheme(OfficeColorScheme); }
-            set { OfficeColorScheme = EnumConvertor.FromOffice2007ColorScheme (value); }
+            get { return RibbonHelper.ToOffice2007ColorScheme(OfficeColorScheme); }
+            set { OfficeColorScheme = RibbonHelper.ToOfficeColorScheme(value); }
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
@@ -1060,11 +1060,11 @@ namespace Janus.Windows.Ribbon
         {
             if (this.VisualStyle == VisualStyle.Office2010)
             {
-                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
             else
             {
-                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(EnumConvertor.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
+                colorScheme = new JNSDF(Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(this.OfficeColorScheme), OfficeCustomColor), VisualStyle);
             }
         }
 
@@ -1564,7 +1564,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (this.sourceControl != null)
 				{
-					Form form = EnumConvertor.GetParentForm(this.sourceControl);
+					Form form = RibbonHelper.GetParentForm(this.sourceControl);
 					if (form != null)
 						return form.Font;
 					return this.sourceControl.Font;
@@ -1664,7 +1664,7 @@ namespace Janus.Windows.Ribbon
 			get
 			{
 				if (this.sourceControl != null)
-					return EnumConvertor.GetParentForm(this.sourceControl);
+					return RibbonHelper.GetParentForm(this.sourceControl);
 				return null;
 			}
 		}

@@ -82,6 +82,42 @@ namespace Janus.Windows.Ribbon
         internal bool bjr;
         internal bool bjv;
 
+        private VisualStyle _visualStyle = VisualStyle.Office2007;
+        private OfficeScrollBarStyle _officeScrollBarStyle = OfficeScrollBarStyle.Dark;
+        private OfficeColorScheme _officeColorScheme = OfficeColorScheme.Default;
+        private Color _officeCustomColor = Color.Empty;
+        private bool _minimized;
+        private int _captionIndent;
+        private int _tabRowHeight;
+        private object _stateTag;
+
+        private JNSDF colorSchemeCache;
+        private VisualStyle colorSchemeStyle;
+        private OfficeColorScheme colorSchemeScheme;
+        private Color colorSchemeCustomColor;
+
+        // The colour scheme the ribbon paints with, built again when the style, the scheme or the
+        // custom colour has changed since the last one.
+        internal JNSDF bes
+        {
+            get
+            {
+                OfficeColorScheme scheme = EffectiveOfficeColorScheme;
+                Color customColor = EffectiveOfficeCustomColor;
+                if (colorSchemeCache == null || colorSchemeStyle != _visualStyle || colorSchemeScheme != scheme || colorSchemeCustomColor != customColor)
+                {
+                    Color[] colors = _visualStyle == VisualStyle.Office2010
+                        ? Office2010SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(scheme), customColor)
+                        : Office2007SchemeInformation.GetSchemeColors(RibbonHelper.ToCommonColorScheme(scheme), customColor);
+                    colorSchemeCache = new JNSDF(colors, _visualStyle);
+                    colorSchemeStyle = _visualStyle;
+                    colorSchemeScheme = scheme;
+                    colorSchemeCustomColor = customColor;
+                }
+                return colorSchemeCache;
+            }
+        }
+
         #endregion
 
         #region 4.0 Members
