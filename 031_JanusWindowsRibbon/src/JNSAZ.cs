@@ -49,7 +49,7 @@ namespace Janus.Windows.Ribbon
 					textRenderer.b(StringAlignment.Center);
 					textRenderer.a(StringAlignment.Near);
 				}
-				textRenderer.a(g, base.Text, item, base.a().ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).a().IsEnabled);
+				textRenderer.a(g, base.Text, item, base.Command.ForegroundStyle, font, foreColor, colorScheme.en, ((JNSW)this).Command.IsEnabled);
 				// Resetting to false after every text draw keeps the setting made for Large from
 				// staying on the renderer for later draws.
 				textRenderer.a(false);
@@ -58,7 +58,7 @@ namespace Janus.Windows.Ribbon
 			// size style.
 			if (mv)
 			{
-				JNSDJ.a(g, base.a(), ((JNSW)this).a().GetLargeImageList(((JNSW)this).a()), ((JNSW)this).a().GetImageList(((JNSW)this).a()), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
+				JNSDJ.a(g, base.a(), ((JNSW)this).Owner.GetLargeImageList(((JNSW)this).a()), ((JNSW)this).Owner.GetImageList(((JNSW)this).a()), ((JNSV)this).c, base.SizeStyle, base.UseBitmap, colorScheme);
 			}
 
 		}

@@ -91,13 +91,13 @@ namespace Janus.Windows.Ribbon
 			base.CalculateFullItemWidth(g, textRenderer, font);
 			if (this.Command.AutoSize == StatusBarPanelAutoSize.None)
 			{
-				fullItemWidth = this.Command.Width;
+				Width = this.Command.Width;
 			}
 		}
 
 		public override void ComputeLayout(Graphics g, JNSDL textRenderer, int left, int top, int width, int itemHeight)
 		{
-			this.Bounds = new Rectangle(left, top, width, itemHeight);
+			this.ml = new Rectangle(left, top, width, itemHeight);
 			if (this.Command != null)
 			{
 				if (imageAndTextAreaExists)
@@ -124,7 +124,7 @@ namespace Janus.Windows.Ribbon
 					itemImageHeight = this.SmallItemSize.Height;
 					imgBounds = SmallItemSize;
 
-					Rectangle textBounds = this.Bounds;
+					Rectangle textBounds = this.ml;
 
 					int aNewx = JNSDJ.DrawButtonImageAndText(g, imgBounds, ref textBounds, width, this.Command.ImageAlignment, this.Command.Text, textRenderer, Command.Font, this.Command.ForegroundStyle);
 					imageArea = new Rectangle(aNewx, top + (itemHeight - itemImageHeight) / 2, imgBounds.Width, imgBounds.Height);
@@ -176,7 +176,7 @@ namespace Janus.Windows.Ribbon
 			{
 				if (hot || selected || pushed)
 				{
-					DrawButtonBackground(g, this.Bounds, colorScheme, this.SizeStyle, hot, selected, pushed);
+					DrawButtonBackground(g, this.ml, colorScheme, this.SizeStyle, hot, selected, pushed);
 				}
 			}
 

@@ -22,7 +22,7 @@ namespace Janus.Windows.Ribbon
 
 		public DropDownCommand Command()
 		{
-			return this.mz as DropDownCommand;
+			return this.Component as DropDownCommand;
 		}
 
 		public override string DefaultAcction
@@ -136,7 +136,7 @@ namespace Janus.Windows.Ribbon
 			}
 			else
 			{
-				Font font = this.Command().ForegroundStyle.a(((JNSW)this).a().Font);
+				Font font = this.Command().ForegroundStyle.a(((JNSW)this).Owner.Font);
 				this.arrowGlyphBounds = JNSDJ.a(g, textRenderer, this.Command().Text, this.mm, font, this.arrowWidth, base.b);
 				this.Command().ForegroundStyle.b();
 				this.arrowBounds = new Rectangle(this.mm.X, this.mm.Y, this.mm.Width, this.ml.Bottom - this.mm.Y);
@@ -159,7 +159,7 @@ namespace Janus.Windows.Ribbon
 				JNSDJ.a(g, rect.Width, rect, 1, pen1);
 			}
 			Color color = colorScheme.bZ;
-			if (!((JNSW)this).a().IsEnabled)
+			if (!((JNSW)this).Command.IsEnabled)
 			{
 				color = colorScheme.ca;
 			}
@@ -204,7 +204,7 @@ namespace Janus.Windows.Ribbon
 		public override void OnMouseUp(MouseEventArgs e)
 		{
 			this.SetArrowPressed(false);
-			if (((JNSW)this).a().Enabled)
+			if (((JNSW)this).Command.Enabled)
 			{
 				if (e.Button == MouseButtons.Left && this.Command().DropDownStyle == DropDownButtonStyle.SplitButton)
 				{
@@ -215,7 +215,7 @@ namespace Janus.Windows.Ribbon
 				}
 				else if (e.Button == MouseButtons.Right)
 				{
-					((JNSW)this).a().ShowQuickCustomizeMenu(((JNSW)this).a());
+					((JNSW)this).Owner.ShowQuickCustomizeMenu(((JNSW)this).a());
 				}
 				((IMouseEventTarget)((JNSW)this).a()).InvokeMouseUp(e);
 			}
@@ -230,7 +230,7 @@ namespace Janus.Windows.Ribbon
 			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
 			if (dropDown.c())
 			{
-				ICommandHost owner = ((JNSW)this).a().ParentControl as ICommandHost;
+				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
 				if (owner == null && ((JNSW)this).a() is Ribbon)
 				{
 					owner = (Ribbon)((JNSW)this).a();
@@ -245,7 +245,7 @@ namespace Janus.Windows.Ribbon
 				}
 				else
 				{
-					pop.a(((JNSW)this).a().PointToScreen(new Point(this.ml.X, this.ml.Y)));
+					pop.a(((JNSW)this).Owner.PointToScreen(new Point(this.ml.X, this.ml.Y)));
 				}
 				this.canDropDown = true;
 				this.DroppedDown = false;

@@ -16,11 +16,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (this.mz.i() && this.mz.a() != null)
+				if (this.Component.i() && this.Component.a() != null)
 				{
-					return ((JNSW)this).a().a().t();
+					return ((JNSW)this).Command.Command.t();
 				}
-				return (((JNSW)this).a().Ribbon != null && ((JNSW)this).a().Ribbon.t());
+				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.t());
 			}
 		}
 
@@ -81,7 +81,7 @@ namespace Janus.Windows.Ribbon
 			DropDownCommand dropDown = ((JNSW)this).a() as DropDownCommand;
 			if (dropDown.c())
 			{
-				ICommandHost owner = ((JNSW)this).a().ParentControl as ICommandHost;
+				ICommandHost owner = ((JNSW)this).Owner.ParentControl as ICommandHost;
 				if (owner == null && ((JNSW)this).a() is Ribbon)
 				{
 					owner = (Ribbon)((JNSW)this).a();

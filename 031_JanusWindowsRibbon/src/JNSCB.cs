@@ -16,11 +16,11 @@ namespace Janus.Windows.Ribbon
 		{
 			get
 			{
-				if (this.mz.i() && this.mz.a() != null)
+				if (this.Component.i() && this.Component.a() != null)
 				{
-					return ((JNSW)this).a().a().t();
+					return ((JNSW)this).Command.Command.t();
 				}
-				return (((JNSW)this).a().Ribbon != null && ((JNSW)this).a().Ribbon.t());
+				return (((JNSW)this).Owner.Ribbon != null && ((JNSW)this).Owner.Ribbon.t());
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace Janus.Windows.Ribbon
 		{
 			if (((JNSW)this).a() != null)
 			{
-				return ((JNSW)this).a().Ribbon;
+				return ((JNSW)this).Owner.Ribbon;
 			}
 			return null;
 		}

@@ -1,8 +1,8 @@
 /*
  * The colours a ribbon control paints with, read from the scheme colour array that
  * Office2007SchemeInformation or Office2010SchemeInformation builds for the chosen scheme (see the
- * index constants of OfficeSchemeInformationBase): each colour reads one fixed entry, the
- * short-named ones in the array's order and the named ones the entry of the same part. An entry
+ * index constants of OfficeSchemeInformationBase): each colour reads one fixed entry, a named
+ * one the entry of the same part. An entry
  * the array lacks (an Office 2007 array is shorter) reads as Color.Empty.
  */
 using System.Drawing;
